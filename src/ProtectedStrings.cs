@@ -1,5 +1,3 @@
-using System.Globalization;
-
 /// <summary>
 /// Stand-in for the obfuscator's string decoder under the name that readable files know it by; it is not
 /// the program's logic. The hidden strings are not decoded: each id gives a fixed placeholder made from the
@@ -9,6 +7,6 @@ public static class ProtectedStrings
 {
     public static string Get(int id)
     {
-        return "s" + id.ToString(CultureInfo.InvariantCulture);
+        return StringTable.Get(id);
     }
 }

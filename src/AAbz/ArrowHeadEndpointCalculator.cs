@@ -389,8 +389,8 @@ namespace AAbz
         {
             var shape = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             shape.BoxModel = LAiK;
-            shape.aAvt(segments.Select<iA8Z.nA8X, AAfl.ShapePath.PathSegment>(segment => segment.cFNd()).ToList());
-            shape.sAvI();
+            shape.CopySegments(segments.Select<iA8Z.nA8X, AAfl.ShapePath.PathSegment>(segment => segment.cFNd()).ToList());
+            shape.Close();
             shape.XAvW(new BAW8.BoundingBox(RAiZ));
             return shape;
         }

@@ -339,6 +339,23 @@ namespace AAfl
 		{
 		}
 
+		/// <summary>
+		/// Sets the stroke thickness the following segments are aligned with; paths built with a
+		/// null thickness get theirs this way.
+		/// </summary>
+		public void XAvW(StrokeThickness thickness)
+		{
+			Thickness = thickness;
+		}
+
+		/// <summary>
+		/// The segments added so far, in order (the box edges come out top, right, bottom, left).
+		/// </summary>
+		public IEnumerable<PathSegment> tAvu()
+		{
+			return segments;
+		}
+
 		public void AddTransform(Matrix matrix)
 		{
 			segments.Add(new TransformSegment(matrix));

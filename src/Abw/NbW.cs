@@ -484,7 +484,7 @@ namespace Abw
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				Rf4.Logger.e23g(ex);
+				Rf4.Logger.LogException(ex);
 			}
 			foreach (string file in files)
 			{
@@ -512,7 +512,7 @@ namespace Abw
 				}
 				catch (Exception ex)
 				{
-					Rf4.Logger.e23g(ex);
+					Rf4.Logger.LogException(ex);
 				}
 			}
 			if (Directory.Exists(kjYv))
@@ -1067,8 +1067,8 @@ namespace Abw
 				}
 				catch (WebException ex)
 				{
-					Rf4.Logger.c23G(fraD.xraI.qESJ(50906));
-					Rf4.Logger.e23g(ex);
+					Rf4.Logger.Error(fraD.xraI.qESJ(50906));
+					Rf4.Logger.LogException(ex);
 					error = DfF.nf1.i2JE(fraD.xraI.qESJ(50810));
 					onCompleted?.Invoke();
 					return false;

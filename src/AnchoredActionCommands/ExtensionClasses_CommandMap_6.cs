@@ -298,11 +298,11 @@ namespace AnchorGrids {
                 // A selected cell shows an accent border only while CO95() is true. Otherwise it
                 // is filled with a soft or alternate colour depending on CO95().
                 if (IsSelected() && CO95()) {
-                    AAfl.ShapePath val2 = AAfl.ShapePath.JAf7(wO9U(), 1.0, new BAW8.BoundingBox(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                    AAfl.ShapePath val2 = AAfl.ShapePath.CreateRoundedCornersRectangle(wO9U(), 1.0, new BAW8.BoundingBox(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                     oABs.ColorBrush pen = new oABs.ColorBrush(val3.PrimaryUiAccentColor);
                     e.QFgk(pen, val2);
                 } else {
-                    AAfl.ShapePath val4 = AAfl.ShapePath.JAf7(wO9U(), 1.0, new BAW8.BoundingBox(0.5), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                    AAfl.ShapePath val4 = AAfl.ShapePath.CreateRoundedCornersRectangle(wO9U(), 1.0, new BAW8.BoundingBox(0.5), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                     e.nFgu(new KAvz.MAvp(CO95() ? val3.SoftContrastUiColor : val3.VUgg()), val4);
                 }
             }

@@ -141,7 +141,7 @@ namespace Aos
                 }
                 catch (Exception x)
                 {
-                    Logger.e23g(x);
+                    Logger.LogException(x);
                 }
 
             return isInstalledOnAos == true;
@@ -232,7 +232,7 @@ namespace Aos
                 }
                 catch (Exception x)
                 {
-                    Logger.e23g(x);
+                    Logger.LogException(x);
                     return false;
                 }
 
@@ -250,7 +250,7 @@ namespace Aos
                 }
                 catch (Exception x)
                 {
-                    Logger.e23g(x);
+                    Logger.LogException(x);
                     return false;
                 }
 
@@ -283,7 +283,7 @@ namespace Aos
                 }
                 catch (Exception x)
                 {
-                    Logger.e23g(x);
+                    Logger.LogException(x);
                     return false;
                 }
             }

@@ -83,7 +83,7 @@ namespace AwX
     /// <summary>
     /// Joins segments with '/', e.g. {"a","b"} gives "a/b"; SplitPath reverses it.
     /// </summary>
-    public static string JoinPath(object paths) => PUi.uUy.rTmW((IEnumerable<string>) paths, '/');
+    public static string JoinPath(object paths) => MelsaVan.StringExtensions.JoinWith((IEnumerable<string>) paths, '/');
 
     public static string[] SplitPath(object path) => ((string) path).Split('/');
 
@@ -119,7 +119,7 @@ namespace AwX
     {
       // Returns a null task rather than a completed one, so callers must check for null before
       // awaiting.
-      if (this.GreetingResponse == null || !this.HasLogin(false) || !PUi.uUy.cTsN(this.GreetingResponse.Shortcut))
+      if (this.GreetingResponse == null || !this.HasLogin(false) || !MelsaVan.StringExtensions.IsNotEmpty(this.GreetingResponse.Shortcut))
         return (Task<iw1.bw5>) null;
       return Task.Factory.StartNew<iw1.bw5>(new Func<iw1.bw5>(this.WsSF));
     }
@@ -257,7 +257,7 @@ namespace AwX
         // back to the inner exception of an AggregateException.
         if (ex is OU4.sUL suL)
           msg = suL.Message;
-        else if (PUi.uUy.hTsc(msg))
+        else if (MelsaVan.StringExtensions.IsEmpty(msg))
           msg = (ex is AggregateException ? ex.InnerException?.Message : (string) null) ?? ex.Message;
         return false;
       }

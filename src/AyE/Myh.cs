@@ -260,7 +260,7 @@ namespace AyE
 			{
 				// An empty WebUrl box gets the placeholder, which SelectAll then marks so typing
 				// replaces it.
-				if (PUi.uUy.hTsc(linkTextBox.Text))
+				if (MelsaVan.StringExtensions.IsEmpty(linkTextBox.Text))
 				{
 					linkTextBox.Text = "Target:";
 				}

@@ -84,8 +84,8 @@ namespace BNr
 			}
 			if (FHt.jHD.F2en<FRF.sR1>(selection))
 			{
-				Quaratia.DocumentModel.Objects.Layer layer = CRj.LogicExtensions.zgYm(selection);
-				Editor.jGXQ(CRj.LogicExtensions.AgYU(selection), layer);
+				Quaratia.DocumentModel.Objects.Layer layer = CRj.LogicExtensions.CommonLayer(selection);
+				Editor.jGXQ(CRj.LogicExtensions.CommonDiagram(selection), layer);
 			}
 			else if (viewState != null)
 			{

@@ -244,7 +244,7 @@ namespace BNr
 		private void PopulateLayerList()
 		{
 			Wrhg.urhS layerList = (Wrhg.urhS)EFY6().bcUK(fraD.xraI.qESJ(16138)).Info;
-			IEnumerable<FRF.sR1> items = FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.xgYE(Editor.SGNI(), null), new kHp.VHP<FRF.sR1, bool>(iJn));
+			IEnumerable<FRF.sR1> items = FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.InHitOrder(Editor.SGNI(), null), new kHp.VHP<FRF.sR1, bool>(iJn));
 			List<KeyValuePair<object, string>> entries = new List<KeyValuePair<object, string>>();
 			List<Quaratia.DocumentModel.Objects.Layer> layerStack = new List<Quaratia.DocumentModel.Objects.Layer>();
 			foreach (FRF.sR1 item in items)

@@ -95,8 +95,8 @@ namespace BNr{
             EFY6().bcUK(fraD.xraI.qESJ(15688)).fchP(selectedCount > 0 && firstChecked && !firstHasOwner);
             EFY6().bcUK(fraD.xraI.qESJ(16026)).fchP(true);
 
-            Client.KF3R().LockObjects.fchP(firstChecked && !CRj.LogicExtensions.YgYS(selection, true));
-            Client.KF3R().UnlockObjects.fchP(firstChecked && !CRj.LogicExtensions.lgY5(selection, true));
+            Client.KF3R().LockObjects.fchP(firstChecked && !CRj.LogicExtensions.AllLocked(selection, true));
+            Client.KF3R().UnlockObjects.fchP(firstChecked && !CRj.LogicExtensions.NoneLocked(selection, true));
             Client.KF3R().InsertLink.fchP(false);
             Client.KF3R().GcaP().fchP(FHt.jHD.b2eI<FRF.sR1>(selection, nNy.co.cob.cov));
             Client.KF3R().icaM().fchP(FHt.jHD.b2eI<FRF.sR1>(selection, nNy.co.cob.cox));
@@ -167,8 +167,8 @@ namespace BNr{
         // When the list is not empty, the editor switches to the object's layer before the object
         // is selected.
         if (FHt.jHD.F2en<FRF.sR1>(objects)) {
-        Quaratia.DocumentModel.Objects.Layer layer = CRj.LogicExtensions.zgYm(objects);
-        Editor.jGXQ(CRj.LogicExtensions.AgYU(objects), layer);
+        Quaratia.DocumentModel.Objects.Layer layer = CRj.LogicExtensions.CommonLayer(objects);
+        Editor.jGXQ(CRj.LogicExtensions.CommonDiagram(objects), layer);
         }
         Editor.TGvF(objects, false, false);
         }

@@ -300,7 +300,7 @@ namespace BNr
 
         public Err8.rrra HFYA()
         {
-            return CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null);
+            return CRj.LogicExtensions.CombinedStyle(Editor.Selection, fraD.xraI.qESJ(19242), null);
         }
 
         /// <summary>
@@ -446,7 +446,7 @@ namespace BNr
                 }
 
                 Capabilities = capabilities;
-                Controller.ccmh(CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null).YnnL());
+                Controller.ccmh(CRj.LogicExtensions.CombinedStyle(Editor.Selection, fraD.xraI.qESJ(19242), null).YnnL());
             }
         }
 
@@ -472,7 +472,7 @@ namespace BNr
 
             using (OUX.PUf.Q2nK(new sHu.JHH<bool>(mJI), g4W))
             {
-                Controller.ccmh(CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), names).YnnL());
+                Controller.ccmh(CRj.LogicExtensions.CombinedStyle(Editor.Selection, fraD.xraI.qESJ(19242), names).YnnL());
             }
         }
 

@@ -310,7 +310,7 @@ namespace BUaS
 				if (cornerRadius.HasValue)
 				{
 					AAfl.ShapePath clip = new AAfl.ShapePath(default(BAW8.BoundingBox?), BoxModel.BorderBox);
-					clip.rAvT((NA5v.GA5f)this.GO90(), this.CornerRadius.Value, Position.All);
+					clip.AddRoundedRectangle((NA5v.GA5f)this.GO90(), this.CornerRadius.Value, Position.All);
 					e.a1Jl().YFNV(clip, CombineMode.Replace);
 					// When highlighted, the outline is drawn by OnPaint around the inner bounds,
 					// so it is skipped here to avoid drawing it twice.
@@ -343,7 +343,7 @@ namespace BUaS
 				global::Geometry.Size2D size = this.Size;
 				// The area is the content size plus padding on both sides, clamped to the current
 				// size, then centred.
-				global::Geometry.Rect result = eAZd.PAZt.Center(size.EMcN(this.contentSize + gUig.yUir.Current.NU3t() * 2.0), this.wO9U());
+				global::Geometry.Rect result = eAZd.PAZt.Center(size.Min(this.contentSize + gUig.yUir.Current.NU3t() * 2.0), this.wO9U());
 				return result.lA5l(0);
 			}
 			return this.wO9U();

@@ -367,7 +367,7 @@ namespace BVe4
 				IDiagramObjectContainer container = obj as IDiagramObjectContainer;
 				if (container != null)
 				{
-					foreach (WVeU.VVe1 item in this.SearchObjects(eIpl.DiagramObjectExtensions.OIzY<InlineLink>(container.DiagramObjects), null, options))
+					foreach (WVeU.VVe1 item in this.SearchObjects(eIpl.DiagramObjectExtensions.SelectionTypeFilter<InlineLink>(container.DiagramObjects), null, options))
 					{
 						yield return item;
 					}

@@ -379,9 +379,8 @@ namespace Bay
 		)
 	{
 		var isEmptyName
-			= PUi
-                .uUy
-                .hTsc(stateName);
+			= MelsaVan.StringExtensions
+                .IsEmpty(stateName);
   
 		// The label is only built for the state at position 1; every other state returns after
 		// cC2p has reset gV9.
@@ -560,7 +559,7 @@ namespace Bay
 					);
 
 				paint.VmNu(new global::Quaratia.RectD(0d));
-				paint.Amce((nxqb.IPointQuad) item.ms8t());
+				paint.AddRectangle((nxqb.IPointQuad) item.ms8t());
 
 				graphics.uvkq().gCy3
 				(

@@ -135,7 +135,7 @@ namespace Bay
                 this.QtH3 = (Quaratia.Diagram)object_;
             }
             btHi().Clear();
-            utHg(LJz.DiagramObjectExtensions.r0m6(this.QtH3.T0wv<DiagramObject>(true, false, true)));
+            utHg(LJz.DiagramObjectExtensions.ToObjectSet(this.QtH3.T0wv<DiagramObject>(true, false, true)));
             this.QCRL();
 
             var object1 = this.Client.nCA0();

@@ -348,7 +348,7 @@ namespace Bay
             {
                 // Repeater and layer children are attached to the container's own node, one level
                 // deeper.
-                foreach (var child in LJz.DiagramObjectExtensions.o0m2(((Quaratia.DocumentModel.Objects.Repeater) item).BaseDiagram.DiagramObjects, null, Ht9Z()))
+                foreach (var child in LJz.DiagramObjectExtensions.TopLevelObjects(((Quaratia.DocumentModel.Objects.Repeater) item).BaseDiagram.DiagramObjects, null, Ht9Z()))
                 {
                     var childNode = It9o(child, parent);
                     TH4(childNode);

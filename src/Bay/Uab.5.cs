@@ -135,7 +135,7 @@ namespace Bay
                 return false;
             }
             closure.srcDiagram = Vt9V(a);
-            nF8.qFa references = LJz.DiagramObjectExtensions.r0m6(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(a, ot9F));
+            nF8.qFa references = LJz.DiagramObjectExtensions.ToObjectSet(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(a, ot9F));
             dxdh.jxdc destDiagram;
             if (b is kaM.Kai kai)
             {
@@ -395,7 +395,7 @@ namespace Bay
             {
                 Ix7j.jx7C graphics = a.uvkq();
                 gxqi.Qxqy content = Content.asoC();
-                rxAc.PathData frame = rxAc.PathData.cmci(exQj.dxQC.Center(content.Size, asoC()),
+                rxAc.PathData frame = rxAc.PathData.FromRoundedRectangle(exQj.dxQC.Center(content.Size, asoC()),
                     new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 nxAg.NxAU background;
                 // Disabled thumbnails draw the background at alpha 51, so they look faded.

@@ -534,8 +534,8 @@ namespace Bcc7
             {
                 TNOc.DialogControl dialog = new TNOc.DialogControl();
                 dialog.Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148));
-                dialog.SNOt(new global::Geometry.Size2D(700, 350));
-                dialog.wNOB(new global::Geometry.Size2D(700, 300));
+                dialog.InitialSize = new global::Geometry.Size2D(700, 350);
+                dialog.MinimumSize = new global::Geometry.Size2D(700, 300);
                 dialog.qNOh(this);
 
                 oyUQ.gyUo document = (oyUQ.gyUo)(object)Document;

@@ -349,7 +349,7 @@ namespace BmV
 		{
 			// An extension that passes hTsc is kept as is. Otherwise the prefix is added once, and
 			// never doubled.
-			extension = (PUi.uUy.hTsc(value) ? value : (value.StartsWith(FxDB.bJku(1512)) ? value : (FxDB.bJku(1512) + value)));
+			extension = (MelsaVan.StringExtensions.IsEmpty(value) ? value : (value.StartsWith(FxDB.bJku(1512)) ? value : (FxDB.bJku(1512) + value)));
 		}
 
 		public String GetEffectiveExtension()
@@ -358,7 +358,7 @@ namespace BmV
 			{
 				return FxDB.bJku(2594);
 			}
-			if (!PUi.uUy.hTsc(GetExtension()))
+			if (!MelsaVan.StringExtensions.IsEmpty(GetExtension()))
 			{
 				return GetExtension();
 			}

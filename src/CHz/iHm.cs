@@ -65,7 +65,7 @@ namespace CHz
 			if (active)
 			{
 				BmV.ImageAsset state = r7m();
-				if (state.ysLT() == null && f7J())
+				if (state.GetImage() == null && f7J())
 				{
 					Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(32052));
 					esGr(true);
@@ -86,7 +86,7 @@ namespace CHz
 
 			Text = "";
 			BmV.ImageAsset current = r7m();
-			bool hasImage = current.ysLT() != null;
+			bool hasImage = current.GetImage() != null;
 			esGr(!hasImage);
 			WsGT(hasImage ? Quaratia.Platform.ControlSize.Micro : default(Quaratia.Platform.ControlSize));
 			// Image previews use a tighter radius of 2 against 4 for the empty swatch.
@@ -109,14 +109,14 @@ namespace CHz
 
 		public void j70()
 		{
-			bool hasImage = r7m().ysLT() != null;
+			bool hasImage = r7m().GetImage() != null;
 			WsGT(hasImage ? Quaratia.Platform.ControlSize.Micro : default(Quaratia.Platform.ControlSize));
 			CornerRadius = hasImage ? 2 : 4;
 			ToolTip = hasImage ? hVv.VV2.DT1g(wxDc.FxDB.bJku(32190)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(32168));
 			// Without a source image the swatch falls back to the size of the base image.
 			global::Quaratia.SizeD size = hasImage ? nsQ1() : BaseImage().Size;
 			ImageKey key = default(ImageKey);
-			key.Hash = r7m().fsLx();
+			key.Hash = r7m().GetHash();
 			key.Size = size;
 			// A hit skips re-rendering; different sizes of the same source hash are cached
 			// separately.
@@ -141,15 +141,15 @@ namespace CHz
 						return;
 					}
 					gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size);
-					rxAc.PathData shape = rxAc.PathData.ymcP(bounds, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+					rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(bounds, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
 					using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN))
 					{
 						// Clipping to the rounded shape before drawing gives the preview its
 						// rounded corners.
 						graphics.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 						// The image size is placed centred within the preview bounds.
-						gxqi.Qxqy target = r7m().ysLT().Size.TWuT(bounds, Quaratia.Platform.Position.Center);
-						graphics.yCxI(r7m().ysLT(), target);
+						gxqi.Qxqy target = r7m().GetImage().Size.TWuT(bounds, Quaratia.Platform.Position.Center);
+						graphics.yCxI(r7m().GetImage(), target);
 					}
 					graphics.Dispose();
 					image = lvt.gvv.tvCF(surface);

@@ -348,7 +348,7 @@ namespace CNFY
 				return;
 			}
 			mainGrid.Visible = false;
-			TNUd().JNOT();
+			TNUd().PopDialogSize();
 			expandToggle.NO1x(false);
 		}
 
@@ -367,7 +367,7 @@ namespace CNFY
 			double x = location.X + 130.0;
 			location = TNUd().Location;
 			double y = location.Y;
-			TNUd().XNOH(expandedSize.IsEmpty() ? new Size2D(665.0, 370.0) : expandedSize, false);
+			TNUd().PushDialogSize(expandedSize.IsEmpty() ? new Size2D(665.0, 370.0) : expandedSize, false);
 			mainGrid.Visible = true;
 			expandToggle.NO1x(true);
 			if (center)
@@ -668,7 +668,7 @@ namespace CNFY
 
 		protected virtual void xLl8(object sender, EventArgs e)
 		{
-			TNUd().xNO1();
+			TNUd().Accept();
 		}
 
 		protected void ENF5(cVJj<string, YOFg> pages)

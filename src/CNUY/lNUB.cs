@@ -77,11 +77,11 @@ namespace CNUY
         }
         protected void wNU3(object sender, b14t.c14w e)
         {
-            TNUd().YNOy();
+            TNUd().Cancel();
         }
         protected void INUG(object sender, b14t.c14w e)
         {
-            TNUd().xNO1();
+            TNUd().Accept();
         }
         [System.Runtime.CompilerServices.SpecialName]
         public bool YNUZ()
@@ -142,8 +142,8 @@ namespace CNUY
             // uses, so clicks and keys end the dialog the same way.
             cNUo().GOLJ(new EventHandler<b14t.c14w>(INUG));
             QNUv().GOLJ(new EventHandler<b14t.c14w>(wNU3));
-            cNUo().Text = TNUd().BNOW();
-            QNUv().Text = TNUd().rNOS();
+            cNUo().Text = TNUd().AcceptText;
+            QNUv().Text = TNUd().CancelText;
 
             WUWq.GridDefinition layout = new WUWq.GridDefinition();
             layout.pUWp(15d);
@@ -249,7 +249,7 @@ namespace CNUY
             {
                 if (!a.L18v())
                 {
-                    TNUd().xNO1();
+                    TNUd().Accept();
                     a.J18n(true);
                 }
             }
@@ -257,7 +257,7 @@ namespace CNUY
             {
                 if (!a.L18v())
                 {
-                    TNUd().YNOy();
+                    TNUd().Cancel();
                     a.J18n(true);
                 }
             }

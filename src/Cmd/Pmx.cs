@@ -5,7 +5,7 @@ using Eff;
 using gmu;
 using gwn;
 using Jm8;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 
 namespace Cmd
 {

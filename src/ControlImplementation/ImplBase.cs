@@ -58,7 +58,7 @@ namespace ControlImplementation
             if (existing != null) {
                 dVzA.TVzO.zVzF(string.Concat(
                     lLQ0.ELQe.ULf1(393710),
-                    popup.zUJr() ?? lLQ0.ELQe.ULf1(30002),
+                    popup.Title ?? lLQ0.ELQe.ULf1(30002),
                     lLQ0.ELQe.ULf1(12774),
                     DateTime.Now.ToString(),
                     lLQ0.ELQe.ULf1(227446),
@@ -87,7 +87,7 @@ namespace ControlImplementation
             if (popup.zUJR() != null) {
                 foreach (var other in popupImplementations.Keys) {
                     if (popup.zUJR().COFm(other.vUJ5())) {
-                        other.aU8D(new B148.r144(popup.vUJ5()));
+                        other.aU8D(new B148.r144(popup.Content));
                         break;
                     }
                 }
@@ -110,14 +110,14 @@ namespace ControlImplementation
             popup.jU2l(new EventHandler(OnPopupChanged));
             popup.rU2W(new EventHandler(OnCloseOnOuterClickChanged));
             popup.DU2Q(new EventHandler<B148.r144>(OnPopupWindowAdded));
-            popup.lU2S(new EventHandler(OnPopupLocationChanged));
+            popup.PositionChanged += new EventHandler(OnPopupLocationChanged);
             implementation.VisibleChanged += OnImplementationVisibleChanged;
 
             // Drag handlers are attached only when the popup enables them, and CloseImplementation
             // never detaches them.
             if (popup.rUpE) {
                 popup.iU27(new EventHandler<q1JU.P1J1>(OnPopupMouseMove));
-                popup.JU2R(new EventHandler<q1JU.P1J1>(OnPopupMouseDown));
+                popup.ContentLeftMouseDown += new EventHandler<q1JU.P1J1>(OnPopupMouseDown);
             }
 
             // Runs after registration, so the implementation is already in both maps.
@@ -181,7 +181,7 @@ namespace ControlImplementation
             var implementation = popupImplementations.ContainsKey(popup) ? popupImplementations[popup] : null;
 
             if (implementation != null) {
-                implementation.AxLocation = popup.VUJm();
+                implementation.AxLocation = popup.Position;
             }
         }
 
@@ -249,7 +249,7 @@ namespace ControlImplementation
         private void OnCloseOnOuterClickChanged(object sender, EventArgs args)
         {
             var popup = (JU8a.Popup)sender;
-            popupImplementations[popup].CloseOnOuterMouseClick = popup.gUJT();
+            popupImplementations[popup].CloseOnOuterMouseClick = popup.CloseOnClickOutside;
         }
 
         private void OnPopupWindowAdded(object sender, B148.r144 args)

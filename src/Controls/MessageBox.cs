@@ -107,7 +107,7 @@ namespace Controls {
 
 			// Button captions come from TNUd() rather than from the caller's okButton and
 			// cancelButton strings.
-			cancelButton.Text = TNUd().rNOS();
+			cancelButton.Text = TNUd().CancelText;
 
 			cancelButton.GOLJ(new EventHandler<b14t.c14w>(CancelButton_Click));
 
@@ -115,7 +115,7 @@ namespace Controls {
 
 			okButton.UO9S(true);
 
-			okButton.Text = TNUd().BNOW();
+			okButton.Text = TNUd().AcceptText;
 
 			// Stored in the field so Dialog_Shown can focus it after the dialog appears.
 			OkButton = okButton;
@@ -150,7 +150,7 @@ namespace Controls {
 			// Enter confirms exactly as the OK button does, and the event is marked handled before
 			// passing it to the base.
 			if (e.l18X() == AxKeys.Enter) {
-				TNUd().xNO1();
+				TNUd().Accept();
 
 				e.J18n(true);
 			}
@@ -159,11 +159,11 @@ namespace Controls {
 		}
 
 		private void OkButton_Click(object sender, b14t.c14w e) {
-			TNUd().xNO1();
+			TNUd().Accept();
 		}
 
 		private void CancelButton_Click(object sender, b14t.c14w e) {
-			TNUd().YNOy();
+			TNUd().Cancel();
 		}
 
 		private void ExtraButton_Click(object sender, b14t.c14w e) {

@@ -357,7 +357,7 @@ namespace CpD
 			cgL editor = new cgL(dialog, Client, owner.Diagram, Literal.Scope, urlTextBox.Text, pageData, null);
 			editor.hjpF((DesignDocument)owner.pFVH());
 			dialog.qFEm(false);
-			if (dialog.mFEN() == AxDialogResult.OK)
+			if (dialog.ShowDialog() == AxDialogResult.OK)
 			{
 				Literal.Scope = editor.Ajp4();
 				Literal.RepeaterScope = editor.Data;

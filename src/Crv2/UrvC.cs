@@ -543,7 +543,7 @@ namespace Crv2
 
     public Yl3.ImageAsset OptimizeImage(Yl3.ImageAsset image)
     {
-      if (image.VYCL() != AxImageFormat.Png)
+      if (image.GetFormat() != AxImageFormat.Png)
         return this.CompressImage(image);
       return this.OptimizePng(image);
     }
@@ -568,7 +568,7 @@ namespace Crv2
       Stream stream;
       if (originalSize != size)
       {
-        BrbP.Jrb4 resized = this.imageProcessor.FIeh(image.IYCk(), size);
+        BrbP.Jrb4 resized = this.imageProcessor.FIeh(image.GetImage(), size);
         try
         {
           // Re-encoding uses 0.5 as the quality argument. Non-bitmap images are instead exported
@@ -583,17 +583,17 @@ namespace Crv2
       }
       else
       {
-        HrTj.VrTw bitmap = image.IYCk() as HrTj.VrTw;
+        HrTj.VrTw bitmap = image.GetImage() as HrTj.VrTw;
         if (bitmap != null)
           stream = bitmap.zIRL(0.5f);
         else
-          stream = image.IYCk().IFQN(AxImageFormat.Jpg, false);
+          stream = image.GetImage().IFQN(AxImageFormat.Jpg, false);
       }
       // The compressed copy is kept only when it is smaller than the source; otherwise the shared
       // YYCz value is returned.
       if (stream.Length < image.Length)
         return new Yl3.ImageAsset(stream, fraD.xraI.qESJ(72222), (string) null, true);
-      return Yl3.ImageAsset.YYCz;
+      return Yl3.ImageAsset.Default;
     }
 
     public void Exit()
@@ -919,7 +919,7 @@ namespace Crv2
 
     public char rF7s(AxKeys key)
     {
-      int virtualKey = Dix.KeyExtensions.H2UI(key);
+      int virtualKey = Dix.KeyExtensions.ToVirtualKey(key);
       char ch = ' ';
       byte[] keyState = new byte[256];
       UrvC.qIql(keyState);

@@ -203,12 +203,12 @@ internal class UMxs : CA2X.YA2W {
                     global::Quaratia.Geometry.Vector2D _offset = _center - _current.Location;
                     double _armRatioX = 0.37;
                     _current = this.yAzV();
-                    double _armWidth = AAfl.ShapePath.DAvQ(_armRatioX * _current.Width, _offset.X, 0, true);
+                    double _armWidth = AAfl.ShapePath.RoundToPixel(_armRatioX * _current.Width, _offset.X, 0, true);
                     _current = this.yAzV();
                     double _armX = _armWidth / _current.Width;
                     double _armRatioY = 0.37;
                     _current = this.yAzV();
-                    double _armHeight = AAfl.ShapePath.DAvQ(_armRatioY * _current.Height, _offset.Y, 0, true);
+                    double _armHeight = AAfl.ShapePath.RoundToPixel(_armRatioY * _current.Height, _offset.Y, 0, true);
                     _current = this.yAzV();
                     double _armY = _armHeight / _current.Height;
                     _points = BMxi((NA5v.GA5f)_bounds, inset, _armX, _armY);

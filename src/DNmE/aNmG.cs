@@ -51,7 +51,7 @@ namespace DNmE
                 return;
             }
             // Once the work is done and no result has been chosen yet, the dialog closes with OK.
-            if (worker.Gr26() && TNUd().TNML() == default(AxDialogResult))
+            if (worker.Gr26() && TNUd().GLln() == default(AxDialogResult))
             {
                 e.d158(false);
                 TNUd().aNMF(AxDialogResult.OK);
@@ -61,7 +61,7 @@ namespace DNmE
             // step 0. Any other result closes the dialog with Cancel.
             if (awaitingRetry)
             {
-                if (TNUd().TNML() != AxDialogResult.OK)
+                if (TNUd().GLln() != AxDialogResult.OK)
                 {
                     awaitingRetry = false;
                     RefreshUpgradeState();
@@ -73,7 +73,7 @@ namespace DNmE
                 e.d158(false);
                 return;
             }
-            if (TNUd().TNML() != AxDialogResult.OK)
+            if (TNUd().GLln() != AxDialogResult.OK)
             {
                 return;
             }

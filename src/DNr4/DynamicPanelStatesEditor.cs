@@ -324,7 +324,7 @@ namespace DNr4
             // Records which state to open, then closes the dialog through TNUd(); the caller reads
             // EditStateIndex afterwards.
             EditStateIndex = stateList.KUP9();
-            TNUd().xNO1();
+            TNUd().Accept();
         }
 
         private void OnEditAllStatesClick(object sender, c14w e)
@@ -332,7 +332,7 @@ namespace DNr4
             // EditAllStates is only ever set to true here; EditStateIndex keeps whatever value it
             // last had.
             EditAllStates = true;
-            TNUd().xNO1();
+            TNUd().Accept();
         }
 
         private void OnDeleteClick(object sender, c14w e)
@@ -375,7 +375,7 @@ namespace DNr4
             // the dialog.
             e.C14R(true);
             EditStateIndex = stateList.DU5J.CUDf(e.o147());
-            TNUd().xNO1();
+            TNUd().Accept();
         }
 
         private void OnItemRenaming(object sender, B148.r144 e)

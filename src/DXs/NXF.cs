@@ -222,10 +222,10 @@ public partial class NXF : M08.w04
         {
             return;
         }
-        popup.mUJ6(this);
+        popup.Owner = this;
         // Buttons are rebuilt on every opening so pressed state matches the active command at that
         // moment.
-        popup.SUJ4(new xmp.xm2.uczd(popup, CreateButtons(true)));
+        popup.Content = new xmp.xm2.uczd(popup, CreateButtons(true));
         // The popup is placed at a fixed offset from the control, shifted by its own vertical
         // position.
         var point = uOFt((global::Quaratia.Geometry.Vector2D)(-14d, 60d - uO9r().Y));

@@ -257,15 +257,15 @@ namespace DalvoBex
             if (a.IsEmpty())
             {
                 var p13 = new CmB.kmo();
-                p13.Add(wxDc.FxDB.bJku(412588), (QxsL.kxsj)a.fsLx());
+                p13.Add(wxDc.FxDB.bJku(412588), (QxsL.kxsj)a.GetHash());
                 return p13;
             }
             else
             {
                 var mna = new CmB.kmo();
-                mna.Add(wxDc.FxDB.bJku(412572), (QxsL.kxsj)new umj.PmC(a.asLv()));
-                mna.Add(wxDc.FxDB.bJku(269808), (QxsL.kxsj)a.asLm());
-                mna.Add(wxDc.FxDB.bJku(412588), (QxsL.kxsj)a.fsLx());
+                mna.Add(wxDc.FxDB.bJku(412572), (QxsL.kxsj)new umj.PmC(a.GetStream()));
+                mna.Add(wxDc.FxDB.bJku(269808), (QxsL.kxsj)a.GetExtension());
+                mna.Add(wxDc.FxDB.bJku(412588), (QxsL.kxsj)a.GetHash());
                 return mna;
             }
         }

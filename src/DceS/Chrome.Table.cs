@@ -711,7 +711,7 @@ namespace DceS
 				var rect = mouseDownPoint.RectTo(point);
 				// The rectangle is clamped with GMcg against gMcf so that a drag of zero size
 				// still intersects the cell under the pointer.
-				rect.Size = rect.Size.GMcg(global::Geometry.Size2D.One);
+				rect.Size = rect.Size.Max(global::Geometry.Size2D.One);
 				Editor.ncMp(SVYy.AllTableCells.Where(cell => cell.zIPM(rect)), false, false);
 				base.VLan(dx, dy, point);
 			}
@@ -776,7 +776,7 @@ namespace DceS
 				area = Editor.YcMg(new global::Geometry.Rect(0, 0, 3, 3));
 				double strokeWidth = area.Width;
 
-				AAfl.ShapePath shape = AAfl.ShapePath.JAf7(ccl3().UA8i() - inset, strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
+				AAfl.ShapePath shape = AAfl.ShapePath.CreateRoundedCornersRectangle(ccl3().UA8i() - inset, strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
 				canvas.QFgk(brush, shape);
 			}
 		}
@@ -1025,7 +1025,7 @@ namespace DceS
 				if (!wasSelectedOnMouseDown)
 				{
 					var rect = mouseDownPoint.RectTo(point);
-					rect.Size = rect.Size.GMcg(global::Geometry.Size2D.One);
+					rect.Size = rect.Size.Max(global::Geometry.Size2D.One);
 
 					if (orientation == Orientation.Horizontal)
 						rect.Width = SVYy.Width + 50;
@@ -1217,7 +1217,7 @@ namespace DceS
 						// Inner bands are inset by one pixel at the top and shortened by one pixel
 						// so neighbouring strokes do not overlap. The first and last bands keep
 						// their full height.
-						AAfl.ShapePath shape = AAfl.ShapePath.JAf7(
+						AAfl.ShapePath shape = AAfl.ShapePath.CreateRoundedCornersRectangle(
 							new global::Geometry.Rect(bounds.X, top + (row == 0 ? 0 : pixel), bounds.Width,
 								height - (row == 0 || row == SVYy.Rows - 1 ? 0 : pixel)),
 							strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
@@ -1235,7 +1235,7 @@ namespace DceS
 					{
 						double width = widths[column];
 
-						AAfl.ShapePath shape = AAfl.ShapePath.JAf7(
+						AAfl.ShapePath shape = AAfl.ShapePath.CreateRoundedCornersRectangle(
 							new global::Geometry.Rect(left + (column != 0 ? pixel : 0), bounds.Y,
 								width - (column == 0 || column == SVYy.Columns - 1 ? 0 : pixel), bounds.Height),
 							strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);

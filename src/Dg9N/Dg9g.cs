@@ -1125,8 +1125,8 @@ namespace Dg9N
         private void ShowCaseEditor(IxCase ixCase, TycJ.pyc8 copy, bool editExisting)
         {
             TNOc.DialogControl bounds = new TNOc.DialogControl();
-            bounds.SNOt(new global::Geometry.Size2D(790.0, 400.0));
-            bounds.wNOB(new global::Geometry.Size2D(700.0, 250.0));
+            bounds.InitialSize = new global::Geometry.Size2D(790.0, 400.0);
+            bounds.MinimumSize = new global::Geometry.Size2D(700.0, 250.0);
 
             SIDp.xID2 targetDiagram = this.xg97();
             if (targetDiagram == null)

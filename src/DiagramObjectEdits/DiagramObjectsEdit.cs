@@ -89,11 +89,11 @@ namespace DiagramObjectEdits
                 return null;
             }
 
-            global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BIp8(groups.First());
+            global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.OutlineBounds(groups.First());
             bool moved = false;
             foreach (List<eI6b.FI6j> group in groups)
             {
-                global::Quaratia.Geometry.Vector2D offset = GetAlignOffset(eIpl.DiagramObjectExtensions.BIp8(group), bounds, vertical, horizontal);
+                global::Quaratia.Geometry.Vector2D offset = GetAlignOffset(eIpl.DiagramObjectExtensions.OutlineBounds(group), bounds, vertical, horizontal);
                 // Groups whose offset is zero are not moved, so when nothing moves the result is
                 // null rather than an empty undo step.
                 if (!offset.IsNaN)
@@ -159,8 +159,8 @@ namespace DiagramObjectEdits
                 SortByCenter((diagram as SIDp.xID2).wIRg(diagramObjects), orientation);
             // The first and last groups stay fixed and the ones in between are spaced evenly; this
             // indexes groups[0], so an empty selection throws.
-            global::Geometry.Rect firstBounds = eIpl.DiagramObjectExtensions.BIp8(groups[0]);
-            global::Geometry.Rect lastBounds = eIpl.DiagramObjectExtensions.BIp8(groups[groups.Count - 1]);
+            global::Geometry.Rect firstBounds = eIpl.DiagramObjectExtensions.OutlineBounds(groups[0]);
+            global::Geometry.Rect lastBounds = eIpl.DiagramObjectExtensions.OutlineBounds(groups[groups.Count - 1]);
             // Free space starts as the gap between the outer groups and then loses the size of
             // each inner group. Example: outer edges at 100 and 400 with inner sizes 50 and 70
             // leave 180; with 4 groups the gap is 180 / 3 = 60.
@@ -169,7 +169,7 @@ namespace DiagramObjectEdits
                 : lastBounds.Left - firstBounds.Right;
             for (int i = 1; i <= groups.Count - 2; i += 1)
             {
-                global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BIp8(groups[i]);
+                global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.OutlineBounds(groups[i]);
                 double remaining = !c1Rc.l1RN.Horizontal(orientation) ? space - bounds.Height : space - bounds.Width;
                 space = remaining;
             }
@@ -181,7 +181,7 @@ namespace DiagramObjectEdits
             bool moved = false;
             foreach (List<eI6b.FI6j> group in groups)
             {
-                global::Geometry.Rect groupBounds = eIpl.DiagramObjectExtensions.BIp8(group);
+                global::Geometry.Rect groupBounds = eIpl.DiagramObjectExtensions.OutlineBounds(group);
                 global::Quaratia.Geometry.Vector2D offset;
                 if (c1Rc.l1RN.Horizontal(orientation))
                 {
@@ -239,10 +239,10 @@ namespace DiagramObjectEdits
             var list = new List<List<eI6b.FI6j>>();
             foreach (List<eI6b.FI6j> group in groups)
             {
-                global::Quaratia.Geometry.Vector2D center = eIpl.DiagramObjectExtensions.BIp8(group).Center;
+                global::Quaratia.Geometry.Vector2D center = eIpl.DiagramObjectExtensions.OutlineBounds(group).Center;
                 foreach (List<eI6b.FI6j> sorted in list)
                 {
-                    global::Quaratia.Geometry.Vector2D sortedCenter = eIpl.DiagramObjectExtensions.BIp8(sorted).Center;
+                    global::Quaratia.Geometry.Vector2D sortedCenter = eIpl.DiagramObjectExtensions.OutlineBounds(sorted).Center;
                     if (!c1Rc.l1RN.Horizontal(orientation))
                     {
                         if (center.Y >= sortedCenter.Y)

@@ -7,7 +7,7 @@ namespace Dialogs
     public class DialogTaskController : CNUY.lNUB
     {
         private readonly jN8c.sN8N task;
-        private void OnTaskFinished(object sender, EventArgs e) => this.TNUd().xNO1();
+        private void OnTaskFinished(object sender, EventArgs e) => this.TNUd().Accept();
         private void Subscribe()
         {
             this.TNUd().Shown += this.OnDialogShown;

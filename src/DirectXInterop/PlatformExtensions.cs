@@ -737,7 +737,7 @@ namespace DirectXInterop
       // event.
       KeyEvent keyEvent = new KeyEvent(KeyConverter.S2UE(((RawKeyArgs) keyArgs).pICU), new char?());
       AxKeys modifiers = GetModifierKeys();
-      keyEvent.mqSn(KeyConverter.d2mD(modifiers));
+      keyEvent.mqSn(KeyConverter.HasControl(modifiers));
       keyEvent.GqSE(KeyConverter.a2mH(modifiers));
       keyEvent.OqSg(KeyConverter.l2mv(modifiers));
       return keyEvent;

@@ -73,7 +73,7 @@ namespace Dra3
             {
                 xAkU.PAk1 gs = e.a1Jl();
                 global::Geometry.Rect bounds1 = Content.wO9U();
-                AAfl.ShapePath shape = AAfl.ShapePath.OAfa(eAZd.PAZt.Center(bounds1.Size, this.wO9U()), new BAW8.BoundingBox?(new BAW8.BoundingBox(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+                AAfl.ShapePath shape = AAfl.ShapePath.CreateRoundedRectangle(eAZd.PAZt.Center(bounds1.Size, this.wO9U()), new BAW8.BoundingBox?(new BAW8.BoundingBox(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
                 KABK.fABu backgroundColor;
                 // The full background colour is used only when CO95 holds; otherwise the same
                 // colour gets alpha 51 to stay translucent.

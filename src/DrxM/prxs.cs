@@ -8,7 +8,7 @@ namespace DrxM
     /// Build B's axis-aligned rectangle: location and size in doubles. The empty rect (Pc7C) has
     /// infinite location and negative infinite size, so it unions and intersects as "nothing".
     /// </summary>
-    public struct prxs : IEquatable<prxs>
+    public struct prxs : IEquatable<prxs>, zrxP.Erx4
     {
         public double X { get; set; }
         public double Y { get; set; }
@@ -178,8 +178,31 @@ namespace DrxM
         /// <summary>The same rect with a negative width or height turned positive.</summary>
         public prxs Yc77() => Gc7G();
 
-        /// <summary>The rect grown outward to whole units.</summary>
-        public prxs pFWB() => wcj8(false);
+        /// <summary>The unturned rect of the shape: a plain rect is its own.</summary>
+        public prxs pFWB() => this;
+
+        /// <summary>A plain rect bounds itself.</summary>
+        public prxs BoundingRect => this;
+
+        /// <summary>A plain rect is never turned.</summary>
+        public double Rotation => 0d;
+
+        /// <summary>Cosine of the (zero) turn.</summary>
+        public double dFWr() => 1d;
+
+        /// <summary>Sine of the (zero) turn.</summary>
+        public double nFWv() => 0d;
+
+        /// <summary>A plain rect is always axis-aligned.</summary>
+        public bool HFWd() => true;
+
+        /// <summary>The vector as fractions of the width and height.</summary>
+        public srxh NFWY(srxh vector) => new srxh(vector.X / Width, vector.Y / Height);
+
+        public zrxP.Erx4 Translate(srxh delta) => this + delta;
+
+        /// <summary>The rect as a rotated rect turned by angle degrees about its centre.</summary>
+        public qrxm.Irxp oFWm(double angle) => new qrxm.Irxp(this, angle);
 
         /// <summary>The rect grown outward to whole units.</summary>
         public prxs bc7r() => wcj8(false);

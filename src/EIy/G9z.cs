@@ -194,7 +194,7 @@ namespace EIy
 			} else
 			{
 				prxs editorRect = qgFG();
-				prxs contentRect = CRj.LogicExtensions.tgYr(i2z8());
+				prxs contentRect = CRj.LogicExtensions.CombinedSizingRect(i2z8());
 				bool left = contentRect.Left < editorRect.Left;
 				bool top = contentRect.Top < editorRect.Top;
 				bool right = !PgFn().FitToContent && contentRect.Right > editorRect.Right;
@@ -402,7 +402,7 @@ namespace EIy
 		/// </summary>
 		public System.Collections.Generic.IEnumerable<Erx4> BgF2(bool shadow, bool border, bool footnote, bool option4, bool option5)
 		{
-			prxs contentRect = CRj.LogicExtensions.ogYj(i2z8(), shadow, border, false, false, false);
+			prxs contentRect = CRj.LogicExtensions.VisualBounds(i2z8(), shadow, border, false, false, false);
 			prxs offsetRect = contentRect.Gc7G() + LocationInDiagram;
 			VrxX.brxf shadowStyle = mgFe().Pn5R().Value;
 			bool hasObjects = jHD.F2en<FRF.sR1>(i2z8());
@@ -546,7 +546,7 @@ namespace EIy
 				{
 					Orr7 style = IFbu();
 					ImageAsset image = style.qnSb().Value;
-					bool flag2 = image.PYCR();
+					bool flag2 = image.HasSource();
 					if (flag2)
 					{
 						bool flag3 = l50.i5Q.Near(style.VnS0().Value.AcmJ) && l50.i5Q.Near(IFbu().VnS0().Value.ocm4);

@@ -28,7 +28,7 @@ namespace EMj
     using StackPanel = VnM.jni;
     using StringTable = wxDc.FxDB;
     using TextLabel = V0H.TextLabel;
-    using TextUtil = PUi.uUy;
+    using TextUtil = MelsaVan.StringExtensions;
     using Thickness = global::Quaratia.RectD;
     using UiAction = Lg5.Ogg;
     using UiSize = global::Quaratia.SizeD;
@@ -116,7 +116,7 @@ namespace EMj
             Content = J7Q;
             //Add Userlogins to mini-profiles.
             foreach (UserLogin login in logins) {
-                if (TextUtil.hTsc(login.Email)) continue;
+                if (TextUtil.IsEmpty(login.Email)) continue;
                 AccountInfo account = AccountStore.Xv14(login.UserId);
                 AccountInfo.GetLoginDetails(login, false, account?.rvUE(), default(Guid), null);
             }
@@ -195,7 +195,7 @@ namespace EMj
         public void AddNameLabel(StackPanel background, AccountInfo account, UserLogin login, double maxWidth, FontPack pack) {
             string txt = account.XvUk();
             if (string.IsNullOrWhiteSpace(txt)) { txt = login.HvK6(); }
-            if (!TextUtil.cTsN(txt)) return;
+            if (!TextUtil.IsNotEmpty(txt)) return;
             TextLabel nameLabel = new TextLabel(txt, pack.Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             nameLabel.ts8x(login.HvQv());
             if (!login.HvQv()) nameLabel.Cursor = AppCursors.OWCp();
@@ -205,7 +205,7 @@ namespace EMj
                 // needs. Example: 250 px wide, 190 px limit, 25 chars gives 10 px per char, so 6
                 // are dropped and 19 are kept before the ellipsis is added.
                 double charWidth = nameLabel.Width / txt.Length; int length = txt.Length - (int)MathUtil.DTBK((nameLabel.Width - maxWidth) / charWidth);
-                nameLabel.Text = TextUtil.DTs5(txt, length, false);
+                nameLabel.Text = TextUtil.Truncate(txt, length, false);
             }
             background.Es7T(nameLabel, true);
         }
@@ -232,7 +232,7 @@ namespace EMj
                 // active logins, so an inactive row shows the cut host with no way to read it in
                 // full.
                 double charWidth = hostLabel.Width / host.Length; int length = host.Length - (int)MathUtil.DTBK((hostLabel.Width - maxWidth) / charWidth);
-                hostLabel.Text = TextUtil.DTs5(host, length, false);
+                hostLabel.Text = TextUtil.Truncate(host, length, false);
             }
             if (login.HvQv()) {
                 hostLabel.osDP(new EventHandler<ClickEventArgs>(OnHostClick));
@@ -246,7 +246,7 @@ namespace EMj
 
         public void AddEmailLabel(StackPanel background, UserLogin login, double maxWidth, FontPack pack) {
             string email = login.Email;
-            if (!TextUtil.cTsN(email)) return;
+            if (!TextUtil.IsNotEmpty(email)) return;
             var emailLabel = new TextLabel(email, pack, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             emailLabel.XsoH(login.HvQv() ? new Thickness(0, 0, 0, 1) : new Thickness(0, 0, 0, 2));
             emailLabel.ts8x(login.HvQv());

@@ -235,7 +235,7 @@ namespace ETY
             {
                 return;
             }
-            var mergedStyle = CRj.LogicExtensions.Ugq0(objects, fraD.xraI.qESJ(133206), null);
+            var mergedStyle = CRj.LogicExtensions.CombinedStyle(objects, fraD.xraI.qESJ(133206), null);
             mergedStyle.Overrides = false;
             foreach (rrra style in FHt.jHD.b2ev<rrra>(FHt.jHD.T21d<rrra>(this.GetSelectedStyleChain()), 2))
             {

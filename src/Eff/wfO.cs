@@ -13,7 +13,7 @@ using WvJ;
 using yxAb;
 using yxda;
 using GnV;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 
 using Quaratia;
 using Quaratia.Constants;
@@ -539,7 +539,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // When cTsN reports no usable text, the text contributes gWu3 in place of a measured
             // size. This method reads Image.Size, so it runs only with Image assigned.
-            global::Quaratia.SizeD textSize = PUi.uUy.cTsN(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : global::Quaratia.SizeD.Zero;
+            global::Quaratia.SizeD textSize = MelsaVan.StringExtensions.IsNotEmpty(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : global::Quaratia.SizeD.Zero;
             global::Quaratia.SizeD pictureSize = Image.Size;
             double height = 0d;
             double width = 0d;
@@ -621,7 +621,7 @@ using Quaratia.Platform.WindowlessControls;
         /// </summary>
         public bool fsGK()
         {
-            if (!PUi.uUy.cTsN(Text))
+            if (!MelsaVan.StringExtensions.IsNotEmpty(Text))
             {
                 return false;
             }
@@ -1092,7 +1092,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 // A color key that hTsc reports yields null, and null is what reaches the
                 // renderer.
-                return (PUi.uUy.hTsc(GsEE()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(GsEE())));
+                return (MelsaVan.StringExtensions.IsEmpty(GsEE()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(GsEE())));
             }
         }
 
@@ -1108,7 +1108,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> HoverColor()
         {
-            return (PUi.uUy.hTsc(JsEC()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(JsEC())));
+            return (MelsaVan.StringExtensions.IsEmpty(JsEC()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(JsEC())));
         }
 
         public string esE8()
@@ -1123,7 +1123,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> PressedColor()
         {
-            return (PUi.uUy.hTsc(esE8()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(esE8())));
+            return (MelsaVan.StringExtensions.IsEmpty(esE8()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(esE8())));
         }
 
         public string bsEV()
@@ -1138,7 +1138,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> BorderColor()
         {
-            return (PUi.uUy.hTsc(bsEV()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(bsEV())));
+            return (MelsaVan.StringExtensions.IsEmpty(bsEV()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(bsEV())));
         }
 
         public override void OnPaint(rvy.pvb e)

@@ -203,7 +203,7 @@ namespace ExportFootnote
                     if (info.fOl5() == lLQ0.ELQe.ULf1(2338))
                     {
                         kOSb.MasterBlobLink master = (kOSb.MasterBlobLink) info;
-                        switch (master.LOSY())
+                        switch (master.GetMasterMode())
                         {
                             case Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal:
                                 sb.Write(this.EscapeCsv(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136612))));

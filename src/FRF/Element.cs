@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Entities;
 using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.AxDM.StyleInternal;
 
 namespace FRF
 {

@@ -247,7 +247,7 @@ namespace FRF
 			// A repeater limit of -1 skips trapping repeaters.
 			if (closure.repeaterLimit != -1)
 			{
-				traps.x2nW(FHt.jHD.Select<Repeater, IDisposable>(FHt.jHD.S2Eh<Repeater>(CRj.LogicExtensions.YgYK(this, false, true, true, false, null)), new VHP<Repeater, IDisposable>(closure.ihn)));
+				traps.x2nW(FHt.jHD.Select<Repeater, IDisposable>(FHt.jHD.S2Eh<Repeater>(CRj.LogicExtensions.FlattenedFrom(this, false, true, true, false, null)), new VHP<Repeater, IDisposable>(closure.ihn)));
 			}
 			IDisposable result = TrapOverrides((IDisposable)traps);
 			rrra placedStyleToInherit = PlacedStyleToInherit;

@@ -99,7 +99,7 @@ namespace FTd
                     // its event value.
                     if (this.H7ww)
                     {
-                        this.z7wg(CRj.LogicExtensions.pgY1(G7wS(), I7wJ()).ToList<sR1>());
+                        this.z7wg(CRj.LogicExtensions.Among(G7wS(), I7wJ()).ToList<sR1>());
                         return;
                     }
                 }
@@ -149,7 +149,7 @@ namespace FTd
             // K7we.
             if (Gryj.sryw.DnYg(this.G7wH[this.styleState]))
             {
-                if (CRj.LogicExtensions.Ygq8(this.G7wS(), this.styleState))
+                if (CRj.LogicExtensions.StylesDiffer(this.G7wS(), this.styleState))
                 {
                     // Placeholder style with Overrides off, so it applies no changes; the editor
                     // is switched on by F7pn(true) for this case only.
@@ -251,7 +251,7 @@ namespace FTd
             // case the existing preview is cleared. H7ww is stored either way.
             if (c7wd() && b.Value)
             {
-                z7wg(CRj.LogicExtensions.pgY1(G7wS(), I7wJ()).ToList<sR1>());
+                z7wg(CRj.LogicExtensions.Among(G7wS(), I7wJ()).ToList<sR1>());
             }
             else
             {
@@ -337,8 +337,8 @@ namespace FTd
         /// </summary>
         public static rrra i7w1(IEnumerable<sR1> a, IxStyleState b)
         {
-            rrra style = CRj.LogicExtensions.kgqC(a, xraI.qESJ(133062), b);
-            zreQ.VnyZ(style, CRj.LogicExtensions.Ugq0(a, xraI.qESJ(133106), null));
+            rrra style = CRj.LogicExtensions.StyleForState(a, xraI.qESJ(133062), b);
+            zreQ.VnyZ(style, CRj.LogicExtensions.CombinedStyle(a, xraI.qESJ(133106), null));
             return style;
         }
 

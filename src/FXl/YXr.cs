@@ -396,7 +396,7 @@ namespace FXl
                 {
                     // Children are searched with no start object, so every child of a visited
                     // container is included.
-                    foreach (jXK.kXS result in SearchWidgets(LJz.DiagramObjectExtensions.R0mo<Quaratia.DocumentModel.Objects.InlineLink>(container.DiagramObjects), null, options))
+                    foreach (jXK.kXS result in SearchWidgets(LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.InlineLink>(container.DiagramObjects), null, options))
                     {
                         yield return result;
                     }

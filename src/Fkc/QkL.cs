@@ -124,7 +124,7 @@ namespace Fkc
 
         private bool IsOutsideWidgets(Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)
         {
-          return !CRj.LogicExtensions.Ygq8(this.Widgets, a);
+          return !CRj.LogicExtensions.StylesDiffer(this.Widgets, a);
         }
 
         private ValueTuple<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, Err8.rrra> WithPosition(Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)

@@ -92,7 +92,7 @@ namespace MasterEdits
                 {
                     // Applies the same single mode to every resolved master; modes captured
                     // beforehand are kept for rollback.
-                    master.ROS3(this.GetMasterMode());
+                    master.SetMasterMode(this.GetMasterMode());
                 }
             }
 
@@ -107,7 +107,7 @@ namespace MasterEdits
                 {
                     // Restores the mode captured for this master when the edit was built; every
                     // entry in masters has one, since both are filled together in the constructor.
-                    master.ROS3((Quaratia.Platform.ObjectPersistanceContext.MasterMode)this.originalModes[master]);
+                    master.SetMasterMode((Quaratia.Platform.ObjectPersistanceContext.MasterMode)this.originalModes[master]);
                 }
             }
 
@@ -134,7 +134,7 @@ namespace MasterEdits
                         masters.Add(master);
                         // Captures the current mode before any change so rollback can put each
                         // master back individually.
-                        originalModes[master] = master.LOSY();
+                        originalModes[master] = master.GetMasterMode();
                     }
                 }
             }

@@ -50,7 +50,7 @@ namespace Footnotes {
             frame = frame - new global::Geometry.Vector2D((size.Width + spacing) * index, 0.0);
             frame = frame.UWMd(offset);
             frame = frame.MWMV(0);
-            rxAc.PathData background = rxAc.PathData.emcg(frame, 1.0, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData background = rxAc.PathData.FromRectangle(frame, 1.0, Quaratia.Platform.BoxModel.BorderBox);
             graphics.gCy3(norratra.HtN.avcn().NvIz().Pm7S(), background);
             graphics.tCyd(new TxA2.zxA9(NxAU.smFS()), background);
             bxAt.VxAv format = new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near,

@@ -1270,7 +1270,7 @@ namespace FrTc
 
 		public void VFQh(Yl3.ImageAsset shape, DrxM.prxs outline_bounds, bool filled)
 		{
-			shape.KYCJ(this, outline_bounds, 1.0, filled);
+			shape.Draw(this, outline_bounds, 1.0, filled);
 		}
 
 		public void qI1a(BrbP.Jrb4 image, xrnm.wrnp scale)

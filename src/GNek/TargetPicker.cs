@@ -109,7 +109,7 @@ namespace GNek
 			// tree has a current node.
 			rDe activated = IsSecondOptionSelected ? this.secondTree.Sus() : this.firstTree.Sus();
 			if (activated != null)
-				TNUd().xNO1();
+				TNUd().Accept();
 		}
 
 		private void OnClearClicked(object sender, b14t.c14w args)
@@ -158,7 +158,7 @@ namespace GNek
 		{
 			// Removal uses a new delegate for the same method, which matches the one added in
 			// AttachFocusHandler because delegates to the same instance method compare equal.
-			TNUd().ONAo(new EventHandler(this.FocusSearchBox));
+			TNUd().Shown += new EventHandler(this.FocusSearchBox);
 		}
 
 		private void FocusSearchBox(object sender, EventArgs args)

@@ -14,13 +14,18 @@ namespace Geometry
             this.height = height;
         }
 
-        public Rect(global::Quaratia.Geometry.Vector2D location, lMNp.XMN2 size)
+        public Rect(global::Quaratia.Geometry.Vector2D location, global::Geometry.Size2D size)
             : this(location.X, location.Y, size.Width, size.Height)
         {
         }
 
-        public Rect(double x, double y, lMNp.XMN2 size)
+        public Rect(double x, double y, global::Geometry.Size2D size)
             : this(x, y, size.Width, size.Height)
+        {
+        }
+
+        public Rect(global::Quaratia.Geometry.Vector2D location, double width, double height)
+            : this(location.X, location.Y, width, height)
         {
         }
     }

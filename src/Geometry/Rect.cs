@@ -501,13 +501,13 @@ namespace Geometry
         {
             global::Quaratia.Geometry.Vector2D location = Location;
             global::Geometry.Size2D current = Size;
-            return new Rect(location, current.GMcg(size));
+            return new Rect(location, current.Max(size));
         }
         public Rect WithSizeMax(global::Geometry.Size2D size)
         {
             global::Quaratia.Geometry.Vector2D location = Location;
             global::Geometry.Size2D current = Size;
-            return new Rect(location, current.EMcN(size));
+            return new Rect(location, current.Min(size));
         }
         /// <summary>
         /// Left and top are rounded one way and right and bottom the other, before width and height

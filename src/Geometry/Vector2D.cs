@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using UxuM = global::Quaratia.SizeD;
 using G2e;
 using gxqi;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using xxq6;
 using YUv;
 
@@ -467,7 +467,7 @@ namespace Geometry
 
 		internal string ToFormattedString()
 		{
-			return uUy.TTmJ(wxDc.FxDB.bJku(526674), X, Y);
+			return uUy.FormatWith(wxDc.FxDB.bJku(526674), X, Y);
 		}
 
 		public Vector2D Perpendicular(bool counterClockwise)

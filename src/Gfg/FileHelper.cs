@@ -478,11 +478,11 @@ namespace Gfg
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				Rf4.Logger.e23g(ex);
+				Rf4.Logger.LogException(ex);
 			}
 			catch (DirectoryNotFoundException ex2)
 			{
-				Rf4.Logger.e23g(ex2);
+				Rf4.Logger.LogException(ex2);
 			}
 		}
 		

@@ -82,11 +82,11 @@ namespace GnV
 				{
 					// Fill and border share one rectangle so the border follows the same rounded
 					// outline as the fill.
-					rect = rxAc.PathData.cmci(this.asoC(), new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.FromRoundedRectangle(this.asoC(), new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 				else
 				{
-					rect = rxAc.PathData.cmci(this.asoC(), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.FromRoundedRectangle(this.asoC(), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 
 				// Background is null for a transparent color, and the fill is then skipped.

@@ -424,7 +424,7 @@ namespace GradientEditing {
             Ix7j.jx7C graphics = e.uvkq();
             gxqi.Qxqy bounds = gradientBar.asoC();
             rxAc.PathData border = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
-            border.Bmc6((nxqb.IPointQuad)bounds, 2d, Quaratia.Platform.Position.All);
+            border.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2d, Quaratia.Platform.Position.All);
             nxAg.NxAU background = nxAg.NxAU.kmFW();
             yxAb.GxAR backgroundBrush = background.Pm7S();
             gxAW.VxAD gradientBrush = new gxAW.VxAD((nxqb.IPointQuad)bounds, 0d, Wgh.zgc.vTqL<QxQ9.WxQE>(Stops));
@@ -587,7 +587,7 @@ namespace GradientEditing {
                 }
                 bounds = bounds - new global::Geometry.Vector2D(0d, 1d);
                 rxAc.PathData border = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
-                border.AmcZ((nxqb.IPointQuad)bounds);
+                border.AddEllipse((nxqb.IPointQuad)bounds);
                 using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN)) {
                     graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);
                     graphics.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), Selected ? 2.9 : 2.5), border);

@@ -146,7 +146,7 @@ if (widget is TextBox || widget is TextArea || widget is InlineFrame) {
 
 if (widget is vrN6.qrNR) {
   // Outline shifted down by 3 and shortened by 6 in height, so it keeps a 3 margin top and bottom.
-  AAfl.ShapePath cs = AAfl.ShapePath.JAf7(bounds + new dAPE(0.0, 3.0) - new Size2D(0.0, 6.0), 2.0, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+  AAfl.ShapePath cs = AAfl.ShapePath.CreateRoundedCornersRectangle(bounds + new dAPE(0.0, 3.0) - new Size2D(0.0, 6.0), 2.0, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
   ((PAk1)graphics).nFgu(gUig.yUir.zUBD().BUgJ().VABz(1.0), cs);
   return;
 }
@@ -157,7 +157,7 @@ if (widget is Screenshot) {
   // box.
   pA5n inner = bounds + new dAPE(4.0, 3.0) - new Size2D(8.0, 6.0);
   AAfl.ShapePath ae = new AAfl.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
-  ae.PAv9((NA5v.GA5f)inner, 2.0);
+  ae.AddCutCornerRectangle((NA5v.GA5f)inner, 2.0);
   ((PAk1)graphics).nFgu(gUig.yUir.zUBD().BUgJ().VABz(1.0), ae);
   return;
 }

@@ -133,8 +133,8 @@ namespace GsO
 		private void btnReset_Click(object sender, P57.H55 e)
 		{
 			// Resetting to the value already shown is a no-op and does not set Automatic.
-			if (previewImage.oYY7() == Yl3.ImageAsset.YYCz) return;
-			previewImage.dYYG(Yl3.ImageAsset.YYCz);
+			if (previewImage.oYY7() == Yl3.ImageAsset.Default) return;
+			previewImage.dYYG(Yl3.ImageAsset.Default);
 			Automatic = true;
 		}
 

@@ -196,7 +196,7 @@ namespace H6X
 
             if (T6e.e6K.yMBg(scaling))
             {
-                TdI.AppEngine.Ts0().Print.uCvq(Client, printables, scaling, File.DocumentSettings, qhp5());
+                TdI.AppEngine.MainWindow.Print.uCvq(Client, printables, scaling, File.DocumentSettings, qhp5());
             }
         }
 
@@ -239,7 +239,7 @@ namespace H6X
 
             if (T6e.e6K.yMBg(scaling))
             {
-                TdI.AppEngine.Ts0().Print.WCvT(Client, printables, scaling, File.DocumentSettings, qhp5());
+                TdI.AppEngine.MainWindow.Print.WCvT(Client, printables, scaling, File.DocumentSettings, qhp5());
             }
         }
 
@@ -459,7 +459,7 @@ namespace H6X
 
         private void OnNameTextChanged(object sender, EventArgs e)
         {
-            _addConfigurationButton.ts8x(PUi.uUy.cTsN(_newConfigurationName.Text));
+            _addConfigurationButton.ts8x(MelsaVan.StringExtensions.IsNotEmpty(_newConfigurationName.Text));
         }
 
         private void OnCancelNewConfigurationClicked(object sender, EventArgs e)

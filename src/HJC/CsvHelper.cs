@@ -261,7 +261,7 @@ namespace HJC
 				}
 				case DataType.Image:
 				{
-					ImageAsset image = ImageAsset.isLd;
+					ImageAsset image = ImageAsset.Empty;
 					// Image cells take the supplied byte arrays in order; once they run out, the
 					// remaining image cells get the default image.
 					if (imageIndex < imageCount)
@@ -302,10 +302,10 @@ namespace HJC
 					{
 						// Every image cell adds its bytes to the list, while only the first
 						// image's stream is also returned.
-						images.Add(pVo.oT3o(cell.aTjw().asLv()));
+						images.Add(pVo.oT3o(cell.aTjw().GetStream()));
 						if (!hasFirstImage)
 						{
-							firstImage = cell.aTjw().asLv();
+							firstImage = cell.aTjw().GetStream();
 							hasFirstImage = true;
 						}
 					}

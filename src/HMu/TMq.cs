@@ -34,7 +34,7 @@ namespace HMu
                 return AxDialogResult.None;
             }
 
-            Ppf.opO mode = Wgh.zgc.RTqu<Ppf.opO>(TdI.AppEngine.Ts0().LCvR());
+            Ppf.opO mode = Wgh.zgc.RTqu<Ppf.opO>(TdI.AppEngine.MainWindow.LCvR());
 
             H4h.k4c dialog = CreateDialog(source, simple, allowEdit, readOnly, mode);
             AxDialogResult result = dialog.Khp2();

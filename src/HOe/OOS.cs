@@ -326,7 +326,7 @@ if (!fnN.xn3.AsF1<bool>((object) item, Qf6.QfZ.Rs1f))
   continue;
 bool visible;
 // When the filter counts as empty by hTsc, every item is shown.
-if (PUi.uUy.hTsc(filter))
+if (MelsaVan.StringExtensions.IsEmpty(filter))
   visible = true;
 else
 {
@@ -1097,7 +1097,7 @@ public void ysBR ()
     // The border is drawn only under these conditions and only for the FixedSingle style.
     if (!this.sCUf() || !this.gs8e() || this.is7H() != Quaratia.Platform.BorderStyle.FixedSingle)
       return;
-    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.PathData.cmci((object) this.asoC(), new System.Nullable<global::Quaratia.RectD>(new global::Quaratia.RectD((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
+    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.PathData.FromRoundedRectangle((object) this.asoC(), new System.Nullable<global::Quaratia.RectD>(new global::Quaratia.RectD((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
     }
 
     /// <summary>Returns a string that represents the current object.</summary>

@@ -218,7 +218,7 @@ namespace HUt6
             this.container.vOFS(this.dropDownButton, true);
             this.vOFS(this.container, true);
             JU8a.Popup calendarPopup = new JU8a.Popup(false);
-            calendarPopup.mUJ6(this);
+            calendarPopup.Owner = this;
             this.popup = calendarPopup;
             this.fUdB().HU2n(new EventHandler(this.OnPopupVisibleChanged));
             this.textHost.MouseDown += new EventHandler<q1JU.P1J1>(this.OnTextHostMouseDown);
@@ -523,9 +523,9 @@ namespace HUt6
             }
             double height = this.Height;
             // Places the popup directly under the control, offset by its full height.
-            this.fUdB().XUJh(new global::Quaratia.Geometry.Vector2D(0.0, height));
-            this.fUdB().wUJe(default(global::Geometry.Size2D?));
-            this.fUdB().SUJ4(this.CreateCalendarView());
+            this.fUdB().Position = new global::Quaratia.Geometry.Vector2D(0.0, height);
+            this.fUdB().Size = default(global::Geometry.Size2D?);
+            this.fUdB().Content = this.CreateCalendarView();
             this.XOF4(this.fUdB());
             // Subscribers to the drop-down opening event are notified only after the popup has
             // been placed and shown.

@@ -445,7 +445,7 @@ namespace Hbg {
 			// The arrow is 7×5 at (16, 32). The caption starts at 16 + 7 + 5 = 28 and spans 20
 			// high, so the first placeholder block begins at 58.
 			Qxqy qxqy = new Qxqy(16.0, 32.0, 7.0, 5.0);
-			PathData arrow = PathData.omck(qxqy, -90.0, null);
+			PathData arrow = PathData.FromTriangle(qxqy, -90.0, null);
 			e.uvkq().gCy3(norratra.HtN.avcn().PrimaryTextColor.Pm7S(), arrow);
 			Qxqy qxqy2 = new Qxqy(qxqy.Right + 5.0, 28.0, interactionTree.Width, 20.0);
 			e.uvkq().fCxL(VV2.DT1g(FxDB.bJku(179244)), AppRuntime.AppHost.Assets.yvN3(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), qxqy2);

@@ -136,7 +136,7 @@ namespace HrFi
             bounds.Height = bounds.Height + 5;
             bounds.X = bounds.X + inset;
             bounds.Y = bounds.Y + 4;
-            painter.rAvT((NA5v.GA5f)bounds, 5, Quaratia.Platform.Position.All);
+            painter.AddRoundedRectangle((NA5v.GA5f)bounds, 5, Quaratia.Platform.Position.All);
             // The divider line is drawn only for diagram-object annotations, and only when no
             // style is set or the style has one of the two checked values. It is inset 14 per
             // side, so a 300-wide control gets a 272-wide line starting at X + 14.
@@ -1185,12 +1185,12 @@ namespace HrFi
                 staticFieldsEditor = new PRl.lRK(srsH().StaticFields);
                 staticFieldsEditor.hRW(new System.EventHandler(OnStaticFieldsApplied));
                 JU8a.Popup popup = new JU8a.Popup(true);
-                popup.mUJ6(overflowButton);
-                popup.SUJ4(staticFieldsEditor);
+                popup.Owner = overflowButton;
+                popup.Content = staticFieldsEditor;
                 staticFieldsPopup = popup;
             }
             staticFieldsEditor.CRa();
-            staticFieldsPopup.XUJh(new global::Quaratia.Geometry.Vector2D(0, overflowButton.Height));
+            staticFieldsPopup.Position = new global::Quaratia.Geometry.Vector2D(0, overflowButton.Height);
             overflowButton.Host.DOiv(staticFieldsPopup);
         }
 

@@ -488,7 +488,7 @@ namespace IFe
           var result = z04M(c, includeConditionText, usesSameCaseFormatting);
           // When there is no condition text, only the description is shown. Otherwise the text is
           // appended in parentheses, for example "Case 1 (If x > 1)".
-          if ( PUi.uUy.hTsc(result) )
+          if ( MelsaVan.StringExtensions.IsEmpty(result) )
           {
             return c.Description;
           }
@@ -534,7 +534,7 @@ namespace IFe
                                       {
                                         // line for case description if it exists
                                         var descriptionIfExists = W04h(kase, true, false);
-                                        if ( !(PUi.uUy.hTsc(descriptionIfExists))) 
+                                        if ( !(MelsaVan.StringExtensions.IsEmpty(descriptionIfExists))) 
                                         { 
                                           // Newlines inside a case description are replaced, so
                                           // each case stays on one line of the summary.

@@ -186,7 +186,7 @@ namespace ILU
 			wgtH().Clear();
 			// Bounds are captured before the edit; the edited repeater's own rect is included so a
 			// change in its size is redrawn too.
-			SetBoundsBefore(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(Objects)));
+			SetBoundsBefore(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.LayerOutlines(Objects)));
 			Quaratia.DocumentModel.Objects.Repeater repeater;
 			if (TryGetEditedRepeater(out repeater))
 			{
@@ -207,7 +207,7 @@ namespace ILU
 			// Regions after the edit are taken once the objects are in or out, so redraw covers
 			// both the old and the new placement.
 			agt2();
-			SetBoundsAfter(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(Objects)));
+			SetBoundsAfter(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.LayerOutlines(Objects)));
 			if (repeater != null)
 			{
 				wgtH().Add(repeater.Rect);
@@ -319,7 +319,7 @@ namespace ILU
 				BGc.IGt<Quaratia.DocumentModel.Objects.Connector> igt2 = FHt.jHD.I2eH(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(Diagram.DiagramObjects));
 				foreach (FRF.sR1 item2 in Objects)
 				{
-					TrackConnectors(FHt.jHD.I2eH(CRj.LogicExtensions.pgYl(Quaratia.DocumentModel.Objects.ConnEdit.GetConnsForObj(igt2, item2), igt)));
+					TrackConnectors(FHt.jHD.I2eH(CRj.LogicExtensions.ExceptObjects(Quaratia.DocumentModel.Objects.ConnEdit.GetConnsForObj(igt2, item2), igt)));
 				}
 				InitializeSegments(affectedConnectors);
 			}
@@ -337,7 +337,7 @@ namespace ILU
 			if (Mgts() != null)
 			{
 				// Only objects that are actually members of the target layer are taken out of it.
-				foreach (FRF.sR1 obj in CRj.LogicExtensions.pgY1(Objects, FHt.jHD.I2eH(Mgts().DiagramObjects)))
+				foreach (FRF.sR1 obj in CRj.LogicExtensions.Among(Objects, FHt.jHD.I2eH(Mgts().DiagramObjects)))
 				{
 					Mgts().Remove(obj);
 				}
@@ -358,7 +358,7 @@ namespace ILU
 		/// </summary>
 		public static CL3.EditBase PgtI(System.Collections.Generic.IEnumerable<FRF.sR1> a, object b, object c, Quaratia.DocumentModel.RetainAnn d)
 		{
-			System.Collections.Generic.Dictionary<mRL.NRt, System.Collections.Generic.List<FRF.sR1>> objectsByDiagram = CRj.LogicExtensions.PgYP(a, b);
+			System.Collections.Generic.Dictionary<mRL.NRt, System.Collections.Generic.List<FRF.sR1>> objectsByDiagram = CRj.LogicExtensions.PerDiagram(a, b);
 			TLQ.aLm annotationEdit;
 			// Unless all annotations are kept, an annotation edit is made, either for the objects
 			// as given or for the set the helper expands them to.
@@ -482,7 +482,7 @@ namespace ILU
 
 		private void StoreMasterPackages()
 		{
-			jgtK()[fraD.xraI.qESJ(359216)] = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.Select<MzC.xzO, MzC.xzO>(FHt.jHD.O2EL<MzC.xzO>(FHt.jHD.Select<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(CRj.LogicExtensions.VgYh(Objects), new kHp.VHP<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(GetMasterPackage))), new kHp.VHP<MzC.xzO, MzC.xzO>(CopyPackage)));
+			jgtK()[fraD.xraI.qESJ(359216)] = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.Select<MzC.xzO, MzC.xzO>(FHt.jHD.O2EL<MzC.xzO>(FHt.jHD.Select<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(CRj.LogicExtensions.ReferencedPages(Objects), new kHp.VHP<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(GetMasterPackage))), new kHp.VHP<MzC.xzO, MzC.xzO>(CopyPackage)));
 		}
 
 		private void RefreshRepeaterData()
@@ -536,7 +536,7 @@ namespace ILU
 		{
 			CRD.DesignDocument dRI = (CRD.DesignDocument)(object)Diagram.pFVH();
 			System.Collections.Generic.List<MzC.xzO> list = (System.Collections.Generic.List<MzC.xzO>)jgtK()[fraD.xraI.qESJ(359216)];
-			foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.VgYh(Objects))
+			foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.ReferencedPages(Objects))
 			{
 				P9J.f9o master = reference.ReferredMaster;
 				// Masters with no package, or whose package is already present, need nothing.
@@ -574,7 +574,7 @@ namespace ILU
 		{
 			// Only connectors not already tracked are snapshotted, so the first, pre-edit state is
 			// kept when a connector is touched more than once.
-			foreach (Quaratia.DocumentModel.Objects.Connector connector in CRj.LogicExtensions.pgYl<Quaratia.DocumentModel.Objects.Connector>(connectors, affectedConnectors))
+			foreach (Quaratia.DocumentModel.Objects.Connector connector in CRj.LogicExtensions.ExceptObjects<Quaratia.DocumentModel.Objects.Connector>(connectors, affectedConnectors))
 			{
 				affectedConnectors.Add(connector);
 				connectorStatesBefore.Add(new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(connector));

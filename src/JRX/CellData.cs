@@ -293,7 +293,7 @@ namespace JRX
                 return tuple.First;
             }
 
-            return Yl3.ImageAsset.YYCz;
+            return Yl3.ImageAsset.Default;
         }
 
         /// <summary>

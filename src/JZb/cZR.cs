@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using H4h;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using SxQx = global::Quaratia.RectD;
 using tvx;
 
@@ -506,7 +506,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	private void OnNewConfigurationNameChanged(object sender, EventArgs e)
 	{
 		// Create stays disabled until the name box passes the check on its text.
-		createButton.ts8x(uUy.cTsN(newConfigurationNameBox.Text));
+		createButton.ts8x(uUy.IsNotEmpty(newConfigurationNameBox.Text));
 	}
 
 	private void OnCancelNewConfigurationClick(object sender, EventArgs e)

@@ -367,7 +367,7 @@ namespace Jb5
 				return;
 			}
 			// With the checked modifier state active, keys are left alone so shortcuts still work.
-			if (Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
+			if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
 			{
 				return;
 			}
@@ -1275,7 +1275,7 @@ namespace Jb5
 				List<ReferenceDiagramObject> references = FHt.jHD.c2ed<ReferenceDiagramObject>(FHt.jHD.S2Eh<ReferenceDiagramObject>(objects));
 				List<FRF.sR1> referencedObjects = FHt.jHD.c2ed<FRF.sR1>(FHt.jHD.D2EN<ReferenceDiagramObject, FRF.sR1>(references, rdo => CRj.LogicExtensions.Flattened(rdo.DiagramObjects, false, true, false, true, false, false, null), false));
 				List<Layer> layers = FHt.jHD.c2ed<Layer>(FHt.jHD.S2Eh<Layer>(objects));
-				IEnumerable<FRF.sR1> layerMembers = CRj.LogicExtensions.jgYs(layers, true);
+				IEnumerable<FRF.sR1> layerMembers = CRj.LogicExtensions.ExpandLayers(layers, true);
 				List<ImageBox> imageBoxes = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(objects));
 				// Image bytes count only boxes whose image passes the check. The total also adds
 				// inline-frame custom images and repeater images.
@@ -1363,7 +1363,7 @@ namespace Jb5
 			{
 				B7o.O78.jq5V().tF7k();
 			}
-			B7o.O78.oq5W(Rf4.Logger.A231(true), fraD.xraI.qESJ(44364));
+			B7o.O78.oq5W(Rf4.Logger.MemoryUsage(true), fraD.xraI.qESJ(44364));
 		}
 
 		private static void ShowDebugWindow(object sender, object e)

@@ -424,7 +424,7 @@ namespace Jqt
             // Because this is an iterator, the selection is read again on every enumeration. The
             // callback built in CreateChangeScope enumerates it when the scope is disposed, after
             // the value has been written.
-            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.F0m0(LJz.DiagramObjectExtensions.d0mF(GetSelectedObjects(), false), property))
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.WithCapability(LJz.DiagramObjectExtensions.FlattenLayers(GetSelectedObjects(), false), property))
             {
                 // A tree root yields its descendants and skips itself because of the continue. A
                 // table or a menu yields its cells or children first and then itself.
@@ -1193,7 +1193,7 @@ namespace Jqt
         {
             R0q.G07 box = (R0q.G07)sender;
             // Text that fails cTsN is ignored and the model is left unchanged.
-            if (!PUi.uUy.cTsN(box.Text))
+            if (!MelsaVan.StringExtensions.IsNotEmpty(box.Text))
             {
                 return;
             }
@@ -1361,7 +1361,7 @@ namespace Jqt
 
         protected void ctPz(object a, EventArgs b)
         {
-            Controller[PName.IMAGE] = BmV.ImageAsset.isLd;
+            Controller[PName.IMAGE] = BmV.ImageAsset.Empty;
         }
 
         private void ApplyComboValue(Qf6.QfZ combo)

@@ -420,7 +420,7 @@ namespace Jymw
 
         private agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3> GetReferenceStatus(KeyValuePair<yOlc.Dependency, object> reference)
         {
-            return new agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>(reference, Team.J10B(reference.Key.eOlL()));
+            return new agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>(reference, Team.J10B(reference.Key.PackageId));
         }
 
         public partial class n10V

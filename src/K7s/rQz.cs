@@ -123,7 +123,7 @@ namespace K7s
             base.OnPaint(e);
             Ix7j.jx7C canvas = e.uvkq();
             PathData fxAB = new PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-            fxAB.AmcZ(asoC());
+            fxAB.AddEllipse(asoC());
             using (exQj.dxQC.km68(canvas, default(vxqL), double.NaN, double.NaN))
             {
                 // The fill colour is read at the marker's centre, so it changes whenever the

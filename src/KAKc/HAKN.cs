@@ -283,7 +283,7 @@ namespace KAKc
                 global::Geometry.Size2D size = this.wAux.Size;
                 // An outline whose overall size fails this check is left as it is; the loops are
                 // not offset.
-                if (!size.XMcY())
+                if (!size.IsEmpty())
                 {
                     // Moving each loop by minus half the stroke width lets the stroke, which is
                     // centred on the outline, sit outside the shape. A width of 4 gives a
@@ -305,7 +305,7 @@ namespace KAKc
                         foreach (List<CAed.aAet> loop in this.curveLoops)
                         {
                             global::Geometry.Rect bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, global::Geometry.Rect>(loop, (CAed.aAet curve) => curve.IFNm()), false);
-                            if (bounds.Size.XMcY())
+                            if (bounds.Size.IsEmpty())
                             {
                                 offsetLoops.Add(loop);
                             }

@@ -139,7 +139,7 @@ namespace KLs
         private static void WhbS(object graphics, Qxqy bounds, Direction direction)
         {
             Qxqy shadow = Ojz.uhbc(direction, bounds);
-            ((jx7C)graphics).gCy3(new VxAD((IPointQuad)shadow, norratra.HtN.avcn().PCei(), norratra.HtN.avcn().hCee(), Ojz.vhbN(direction)), PathData.emcg((object)shadow, 0.0, BoxModel.BorderBox));
+            ((jx7C)graphics).gCy3(new VxAD((IPointQuad)shadow, norratra.HtN.avcn().PCei(), norratra.HtN.avcn().hCee(), Ojz.vhbN(direction)), PathData.FromRectangle((object)shadow, 0.0, BoxModel.BorderBox));
         }
 
         private void Yhbn(jx7C graphics, Qxqy bounds)

@@ -263,7 +263,7 @@ namespace KLs
             vzf.wzO page = Client.rCA5().Wm04(value.cTAz());
             bool isPage = value.Type == DataType.Page && page != null;
             BmV.ImageAsset format = value.aTjw();
-            bool isImage = value.Type == DataType.Image && format != BmV.ImageAsset.isLd;
+            bool isImage = value.Type == DataType.Image && format != BmV.ImageAsset.Empty;
             StringLiteral literal = value.gTjt();
             bool isLiteral = value.Type == DataType.Literal && literal != null;
             // When the cell stops being a valid page, image or literal, the editor handlers

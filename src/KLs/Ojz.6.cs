@@ -94,7 +94,7 @@ namespace KLs
             {
                 return;
             }
-            if (type == BmV.ImageAsset.isLd)
+            if (type == BmV.ImageAsset.Empty)
             {
                 return;
             }
@@ -102,7 +102,7 @@ namespace KLs
             viewer.Bsmm(blockInvalidated: false);
             viewer.zssn(enabled: true);
             viewer.Wsmt(blockInvalidated: false);
-            global::Quaratia.SizeD displaySize = type.Vsjp();
+            global::Quaratia.SizeD displaySize = type.GetSize();
             // Previews larger than 256 in either direction are shown in a fixed 256 by 256 box,
             // with the viewer's block-invalidated flag set for that case only.
             if (displaySize.AnyAbove(256.0))

@@ -84,7 +84,7 @@ public class wtO : JnP
             end = PointOnCircle(center, Radius, angle + 269.0);
 
         var path = new rxAc.PathData(2.0, BoxModel.BorderBox);
-        path.xmcI(new Kxq3.kxqV(start, end, center, Radius, !secondPhase));
+        path.AddData(new Kxq3.kxqV(start, end, center, Radius, !secondPhase));
         // At the other boundary the arc has zero length, so nothing is drawn.
         if (!secondPhase && angle == 0.0)
             return;

@@ -444,7 +444,7 @@ namespace KrTS
 				return;
 			}
 			Hrkw.crkW shortcut = (Hrkw.crkW)s;
-			Keys keys2 = (Keys)Dix.KeyExtensions.H2UI(shortcut.Key);
+			Keys keys2 = (Keys)Dix.KeyExtensions.ToVirtualKey(shortcut.Key);
 			Keys keys = (keys2 | shortcut.Bco0());
 			((ToolStripMenuItem)t).ShortcutKeys = keys;
 			((ToolStripMenuItem)t).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm(shortcut);

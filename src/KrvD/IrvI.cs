@@ -193,7 +193,7 @@ namespace KrvD
             }
             string text = "";
             AxKeys key = mc.XcKr();
-            if (KeyExtensions.d2mD(key))
+            if (KeyExtensions.HasControl(key))
             {
                 text = text + xraI.qESJ(559010);
             }
@@ -205,7 +205,7 @@ namespace KrvD
             {
                 text = text + xraI.qESJ(559040);
             }
-            return text + aUs.Description(KeyExtensions.b2Ug(key));
+            return text + aUs.Description(KeyExtensions.GetKeyCode(key));
         }
 
         public string ConditionKey

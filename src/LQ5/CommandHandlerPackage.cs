@@ -134,7 +134,7 @@ namespace LQ5
         /// </summary>
         private static IEnumerable<sR1> GetByIdsOrSelection(ICollection<string> ids)
         {
-            return ids != null && !ids.Contains(fraD.xraI.qESJ(18186)) ? LogicExtensions.NgYy(GetWidgets(), ids) : LogicExtensions.NgYy(Selection, ids);
+            return ids != null && !ids.Contains(fraD.xraI.qESJ(18186)) ? LogicExtensions.OfTypeNames(GetWidgets(), ids) : LogicExtensions.OfTypeNames(Selection, ids);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace LQ5
             // Collects every ImageBox among all widgets that matches the ids; unlike the panel and
             // style setters there is no fallback, so an empty match still issues an empty
             // composite edit.
-            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.igYJ<ImageBox>(GetWidgets(), ids));
+            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.OfTypeNames<ImageBox>(GetWidgets(), ids));
             // Null entries are dropped before edits are built, because CreatePreserveCornersEdit
             // casts and reads each box.
             var targets = jHD.G2Em<ImageBox>(boxes, new VHP<ImageBox, bool>(box => box != null));
@@ -314,7 +314,7 @@ namespace LQ5
 
         public static void SetFitToImage(ICollection<string> ids, bool value)
         {
-            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.igYJ<ImageBox>(GetWidgets(), ids));
+            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.OfTypeNames<ImageBox>(GetWidgets(), ids));
             // Boxes are materialized into a list first, so the edit and the loop see the same set
             // even if the diagram changes during enumeration.
             using (BeginEdit(new FcR.acY((IEnumerable<sR1>)boxes)))
@@ -344,7 +344,7 @@ namespace LQ5
         /// </summary>
         public static void AutosizeFitChildren(ICollection<string> ids, bool val, IEnumerable<DynamicPanel> panels = null)
         {
-            var targets = panels ?? LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids);
+            var targets = panels ?? LogicExtensions.OfTypeNames<DynamicPanel>(GetWidgets(), ids);
             // Property changes must stay inside this using block; a FitToContent assignment
             // outside it would not be part of the undoable edit.
             using (BeginEdit(new FcR.acY((IEnumerable<sR1>)targets)))
@@ -363,7 +363,7 @@ namespace LQ5
 
         public static void AutosizeFitToParent(ICollection<string> ids, bool val, IEnumerable<DynamicPanel> panels = null)
         {
-            var targets = panels ?? LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids);
+            var targets = panels ?? LogicExtensions.OfTypeNames<DynamicPanel>(GetWidgets(), ids);
             // With no matching panels, the command applies to the panel or repeater open in the
             // editor instead, so it still works when nothing is selected.
             if (!jHD.F2en<DynamicPanel>(targets))
@@ -406,7 +406,7 @@ namespace LQ5
         public static void SetScrollbars(ICollection<string> ids, PanelScrollbars val, IEnumerable<DynamicPanel> panels = null)
         {
             // Materialized so the emptiness test and the edit enumerate the same list once.
-            var targets = panels ?? jHD.c2ed<DynamicPanel>(LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids));
+            var targets = panels ?? jHD.c2ed<DynamicPanel>(LogicExtensions.OfTypeNames<DynamicPanel>(GetWidgets(), ids));
             if (!jHD.F2en<DynamicPanel>(targets))
             {
                 // Same open-container fallback as AutosizeFitToParent, narrowed to DynamicPanel.
@@ -450,7 +450,7 @@ namespace LQ5
 
         public static void StyleEdits(ICollection<string> ids, bool b, IEnumerable<sR1> widgets = null)
         {
-            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.NgYy(GetWidgets(), ids));
+            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.OfTypeNames(GetWidgets(), ids));
             if (!jHD.F2en<sR1>(targets))
             {
                 // Null entries are dropped from the container result before the edit reads
@@ -462,7 +462,7 @@ namespace LQ5
 
         public static void AutoSizeEdits(ICollection<string> ids, bool b, IEnumerable<sR1> widgets = null)
         {
-            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.NgYy(GetWidgets(), ids));
+            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.OfTypeNames(GetWidgets(), ids));
             if (!jHD.F2en<sR1>(targets))
             {
                 // Same fallback and null filter as StyleEdits, applied to AutoSize.

@@ -7,7 +7,7 @@ namespace LQ5 {
       state = new vj();
       state.imageRef = image;
       System.Collections.Generic.List<Quaratia.DocumentModel.Objects.InlineFrame> frames =
-          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.InlineFrame>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.InlineFrame>(rOYF(true), ids));
+          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.InlineFrame>(CRj.LogicExtensions.OfTypeNames<Quaratia.DocumentModel.Objects.InlineFrame>(rOYF(true), ids));
       // When all frames already satisfy the state test on this image, nothing is applied, which
       // avoids an edit that would change nothing.
       if (FHt.jHD.All<Quaratia.DocumentModel.Objects.InlineFrame>(frames, new kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, bool>(state.fsf))) {
@@ -55,7 +55,7 @@ namespace LQ5 {
     /// </summary>
     public static void KOn9(System.Collections.Generic.ICollection<string> ids, bool value) {
       System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.SelectionButton> buttons =
-          CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.SelectionButton>(rOYF(true), ids);
+          CRj.LogicExtensions.OfTypeNames<Quaratia.DocumentModel.Objects.SelectionButton>(rOYF(true), ids);
       bool newValue = value;
       fOYy<bool, Quaratia.DocumentModel.Objects.SelectionButton>(buttons, newValue, vg.fjq.foz, vg.fjq.fpa);
     }
@@ -80,7 +80,7 @@ namespace LQ5 {
       state = new vk();
       state.groupName = (string)groupName;
       System.Collections.Generic.List<Quaratia.DocumentModel.Objects.RadioButton> buttons =
-          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.RadioButton>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.RadioButton>(rOYF(true), ids));
+          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.RadioButton>(CRj.LogicExtensions.OfTypeNames<Quaratia.DocumentModel.Objects.RadioButton>(rOYF(true), ids));
       // The group is applied only when at least one button fails the state test for the new name.
       if (FHt.jHD.b2eI<Quaratia.DocumentModel.Objects.RadioButton>(buttons, new kHp.VHP<Quaratia.DocumentModel.Objects.RadioButton, bool>(state.fsg))) {
         fOYy<string, Quaratia.DocumentModel.Objects.RadioButton>(buttons, state.groupName, vg.fjq.fpc, vg.fjq.fpd);
@@ -134,7 +134,7 @@ namespace LQ5 {
         yLB.CompositeEdit edits;
         type = l50.i5Q.sq3Q[typeIndex];
         edits = new yLB.CompositeEdit(new CL3.EditBase[] { });
-        foreach (Quaratia.DocumentModel.Objects.Connector connector in FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.Connector>(rOYF(true), ids))) {
+        foreach (Quaratia.DocumentModel.Objects.Connector connector in FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.OfTypeNames<Quaratia.DocumentModel.Objects.Connector>(rOYF(true), ids))) {
           edits.Add(new Quaratia.DocumentModel.Objects.ConnEdit(connector, type));
         }
         fOYJ(edits);

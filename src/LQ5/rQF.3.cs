@@ -169,7 +169,7 @@ namespace LQ5
 
 		public static void XOcU(ICollection<string> names, bool value)
 		{
-			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.igYJ<VectorShape>(rOYF(true), names));
+			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.OfTypeNames<VectorShape>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)shapes);
 			// Every shape change runs inside the edit scope, and each is wrapped by QqGE. The
 			// whole loop then forms one grouped edit.
@@ -187,7 +187,7 @@ namespace LQ5
 
 		public static void ROcQ(ICollection<string> names, bool value)
 		{
-			List<SelectionButton> buttons = FHt.jHD.c2ed<SelectionButton>(CRj.LogicExtensions.igYJ<SelectionButton>(rOYF(true), names));
+			List<SelectionButton> buttons = FHt.jHD.c2ed<SelectionButton>(CRj.LogicExtensions.OfTypeNames<SelectionButton>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)buttons);
 			using (oOY4(edit))
 			{
@@ -208,7 +208,7 @@ namespace LQ5
 
 		public static void wOch(ICollection<string> names, bool value)
 		{
-			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.igYJ<VectorShape>(rOYF(true), names));
+			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.OfTypeNames<VectorShape>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)shapes);
 			using (oOY4(edit))
 			{

@@ -246,7 +246,7 @@ namespace LQ5
             vm closure = new vm();
             // `value` must be a J9E.k9T or null; any other type throws InvalidCastException here.
             closure.submitButtonPath = (J9E.k9T)value;
-            List<sR1> widgets = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.NgYy(rOYF(true), ids));
+            List<sR1> widgets = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.OfTypeNames(rOYF(true), ids));
             // Nothing is written unless this check passes on the widget set.
             if (FHt.jHD.b2eI<sR1>(widgets, new kHp.VHP<sR1, bool>(closure.fsi)))
             {

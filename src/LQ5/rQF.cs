@@ -167,7 +167,7 @@ namespace LQ5
 
 		public static void UpdateMaxLength(ICollection<string> names, int length)
 		{
-			var textBoxes = CRj.LogicExtensions.igYJ<TextBox>(rOYF(true), names).ToList();
+			var textBoxes = CRj.LogicExtensions.OfTypeNames<TextBox>(rOYF(true), names).ToList();
 			// Writes only when at least one text box differs from the new length, so an unchanged
 			// value records no edit.
 			if (textBoxes.Any(p => p.MaxLength != length))
@@ -179,7 +179,7 @@ namespace LQ5
 		public static void UpdateHint(ICollection<string> names, object value)
 		{
 			string hint = (string)value;
-			var textBoxes = CRj.LogicExtensions.igYJ<PlainTextObject>(rOYF(true), names).ToList();
+			var textBoxes = CRj.LogicExtensions.OfTypeNames<PlainTextObject>(rOYF(true), names).ToList();
 			// Same guard as for max length: a hint equal on every box makes no change.
 			if (textBoxes.Any(p => p.Hint != hint))
 			{
@@ -196,7 +196,7 @@ namespace LQ5
 
 		public static void UpdateInputType(ICollection<string> names, InputType value)
 		{
-			var textBoxes = CRj.LogicExtensions.igYJ<TextBox>(rOYF(true), names);
+			var textBoxes = CRj.LogicExtensions.OfTypeNames<TextBox>(rOYF(true), names);
 			var inputType = value;
 			fOYy(textBoxes, inputType, tb => tb.InputType, (tb, newType) => tb.InputType = newType);
 		}
@@ -322,7 +322,7 @@ namespace LQ5
 
 		public static void UpdateScrollbars(ICollection<string> names, FrameScrollBars type)
 		{
-			var frames = CRj.LogicExtensions.igYJ<InlineFrame>(rOYF(true), names);
+			var frames = CRj.LogicExtensions.OfTypeNames<InlineFrame>(rOYF(true), names);
 			var scrollbars = type;
 			fOYy(frames, scrollbars, frame => frame.Scrollbars, (frame, value) => frame.Scrollbars = value);
 		}
@@ -360,7 +360,7 @@ namespace LQ5
 
 		public static void UpdatePreview(ICollection<string> names, FramePreview value)
 		{
-			var frames = CRj.LogicExtensions.igYJ<InlineFrame>(rOYF(true), names);
+			var frames = CRj.LogicExtensions.OfTypeNames<InlineFrame>(rOYF(true), names);
 			var framePreview = value;
 			fOYy(frames, framePreview, frame => frame.PreviewType, (frame, preview) => frame.PreviewType = preview);
 		}

@@ -195,7 +195,7 @@ NOcj(null);
 }
 public static void NOcj(ICollection<string> names) {
 POIc().PGv3(GetSelectedMenu(), false, true);
-List<MenuObject> menus = FHt.jHD.c2ed<MenuObject>(CRj.LogicExtensions.igYJ<MenuObject>(rOYF(true), names));
+List<MenuObject> menus = FHt.jHD.c2ed<MenuObject>(CRj.LogicExtensions.OfTypeNames<MenuObject>(rOYF(true), names));
 // This value is passed to the dialog together with each menu's current value.
 double defaultValue = 3d;
 kHp.VHP<MenuObject, double> currentValue = rQF.vg.flg ?? (rQF.vg.flg = new kHp.VHP<MenuObject, double>(rQF.vg.fjq.fpk));

@@ -56,7 +56,7 @@ namespace Lc1K
             var newSelection = qcMz(existing, trackHistory, layerSelect: true).lVD1();
 
             if (focusProperties && newSelection.yV7Q())
-                dcq4(eIpl.DiagramObjectExtensions.BIp8(newSelection));
+                dcq4(eIpl.DiagramObjectExtensions.OutlineBounds(newSelection));
 
             Selection.dyxU(newSelection);
 
@@ -83,7 +83,7 @@ namespace Lc1K
                 (newSelection.EV7h<DynamicPanel>(out var panel) && panel.InAllStatesMode)) return newSelection;
 
             var layer = layerSelect ? Jcj6() : 
-                eIpl.DiagramObjectExtensions.PIzo(newSelection);
+                eIpl.DiagramObjectExtensions.CommonLayer(newSelection);
 
             var href = newSelection.Select(ffx).DVkI().VVCV().lVD1();
 
@@ -106,7 +106,7 @@ namespace Lc1K
 
             if (Selection.WV7Y() is InlineLink) HcM2(Selection.First().iI83(), false, true);
 
-            var toMove = eIpl.DiagramObjectExtensions.OIzd(Selection, false).lVD1();
+            var toMove = eIpl.DiagramObjectExtensions.FlattenLayers(Selection, false).lVD1();
 
             // Moves are swallowed while any element sits in a dynamic panel in all-states mode.
             // Returning true still marks the key as handled.
@@ -115,7 +115,7 @@ namespace Lc1K
 
             // In this case the view scrolls by 10 units, or 100 with the fast-move key, instead of
             // moving the elements.
-            if (eIpl.DiagramObjectExtensions.cIzT(toMove, true))
+            if (eIpl.DiagramObjectExtensions.AllLocked(toMove, true))
             {
                 double moveDistance = fastMove ? 100.0 : 10.0;
                 var offset = global::Quaratia.Geometry.Vector2D.DirectionVectors[direction] * moveDistance;
@@ -129,11 +129,11 @@ namespace Lc1K
             // A fast move computes its step from the neighbouring targets. A normal move steps one
             // unit in the given direction.
             var unit = fastMove ?
-                ucqV(eIpl.DiagramObjectExtensions.BIp8(toMove), direction, original) :
+                ucqV(eIpl.DiagramObjectExtensions.OutlineBounds(toMove), direction, original) :
                 global::Quaratia.Geometry.Vector2D.DirectionVectors[direction];
             using (Y1pD.T1p7.k1p2())
             {
-                jcLQ(eIpl.DiagramObjectExtensions.iIzH(toMove, true).hVCN(), unit, true, true);
+                jcLQ(eIpl.DiagramObjectExtensions.Unlocked(toMove, true).hVCN(), unit, true, true);
             }
 
             // we use this timer to track if more moves happen, so that
@@ -146,7 +146,7 @@ namespace Lc1K
             VcYy.Start();
 
             gcqo(skipUndo: true);
-            ycqO(eIpl.DiagramObjectExtensions.BIp8(toMove), Position.None, original, true, true);
+            ycqO(eIpl.DiagramObjectExtensions.OutlineBounds(toMove), Position.None, original, true, true);
             kcL2();
 
             return true;
@@ -170,7 +170,7 @@ namespace Lc1K
             if (Diagram == null) return true;
 
             WcLV(true);
-            var parentContainer = eIpl.DiagramObjectExtensions.KIzD(eIpl.DiagramObjectExtensions.IIpR(Ic9s()));
+            var parentContainer = eIpl.DiagramObjectExtensions.ToObjectSet(eIpl.DiagramObjectExtensions.FlattenContainers(Ic9s()));
 
             if (parentContainer.IsEmpty())
                 return true;

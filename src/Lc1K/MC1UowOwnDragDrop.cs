@@ -30,8 +30,8 @@ namespace Lc1K
                 bool enteredPanel = false;
                 if (this.BcbM() && !this.CcTe())
                 {
-                    DynamicPanel targetPanel = eIpl.DiagramObjectExtensions.DIzV(
-                        eIpl.DiagramObjectExtensions.cIzF<eI6b.FI6j>(this.acsz(),
+                    DynamicPanel targetPanel = eIpl.DiagramObjectExtensions.GetAtIncludingHidden(
+                        eIpl.DiagramObjectExtensions.ExceptIn<eI6b.FI6j>(this.acsz(),
                             eVaz.mVap.hVCN<eI6b.FI6j>(eVaz.mVap.IV74<eI6b.FI6j>(this.Selection, this.ScY5))),
                         this.wcYq,
                         this.Jcj6()) as DynamicPanel;
@@ -102,8 +102,8 @@ namespace Lc1K
             // A null state skips the selection refresh and the UcOI call.
             if (state == null)
                 return;
-            if (eVaz.mVap.AV7e<SIDp.xID2>(eIpl.DiagramObjectExtensions.IIzZ(this.Selection), new LVaf.gVah<SIDp.xID2, bool>(fdf)))
-                this.McOx(eIpl.DiagramObjectExtensions.BIp8(this.Selection));
+            if (eVaz.mVap.AV7e<SIDp.xID2>(eIpl.DiagramObjectExtensions.Diagrams(this.Selection), new LVaf.gVah<SIDp.xID2, bool>(fdf)))
+                this.McOx(eIpl.DiagramObjectExtensions.OutlineBounds(this.Selection));
             this.UcOI(this.ScY5, state);
         }
 

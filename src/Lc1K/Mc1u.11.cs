@@ -42,7 +42,7 @@ namespace Lc1K
                     viewSize.Width = adaptiveView.Width;
                     viewSize.Height = adaptiveView.Height;
                 }
-                RectD viewBounds = viewSize.qMNz();
+                RectD viewBounds = viewSize.ToRect();
                 // When fitting the page, merge the content bounds with the page or adaptive-view
                 // rectangle, so the page frame is always in view even if it is empty.
                 bounds = eAZd.PAZt.zAZk(bounds, viewBounds.rA5S(SizeD.One), true);
@@ -112,7 +112,7 @@ namespace Lc1K
                 Hcsj().ScrollLocation = PointD.HA5T;
                 return;
             }
-            RectD diagramBounds = diagramSize.qMNz() * Zoom;
+            RectD diagramBounds = diagramSize.ToRect() * Zoom;
             RectD clientBounds = ncTE();
             // Reserve a 15-unit band at the top for centering, matching the -15 vertical scroll
             // below.
@@ -141,7 +141,7 @@ namespace Lc1K
             Zoom = 1d;
             visibleBounds = ycT3();
             SizeD visibleSize = visibleBounds.Size;
-            ScrollLocation = center - visibleSize.hMcA() / 2d;
+            ScrollLocation = center - visibleSize.ToPoint() / 2d;
         }
 
         public double Zoom
@@ -173,7 +173,7 @@ namespace Lc1K
                     ApplyZoom();
                     visibleBounds = ycT3();
                     SizeD visibleSize = visibleBounds.Size;
-                    ScrollLocation = center - visibleSize.hMcA() / 2d;
+                    ScrollLocation = center - visibleSize.ToPoint() / 2d;
                     ResetRenderCaches();
                     LcOm(EventArgs.Empty);
                 }
@@ -496,7 +496,7 @@ namespace Lc1K
 
         public bool EditImages(IEnumerable<ModelObject> source, bool isBackground = false)
         {
-            List<Quaratia.DocumentModel.Objects.ImageBox> images = Sequence.lVD1<Quaratia.DocumentModel.Objects.ImageBox>(Sequence.qVk1<Quaratia.DocumentModel.Objects.ImageBox>(eIpl.DiagramObjectExtensions.OIzd(source, true)));
+            List<Quaratia.DocumentModel.Objects.ImageBox> images = Sequence.lVD1<Quaratia.DocumentModel.Objects.ImageBox>(Sequence.qVk1<Quaratia.DocumentModel.Objects.ImageBox>(eIpl.DiagramObjectExtensions.FlattenLayers(source, true)));
             if (!Sequence.yV7Q<Quaratia.DocumentModel.Objects.ImageBox>(images))
                 return false;
             // Background and foreground image editing are each gated by their own check; when it

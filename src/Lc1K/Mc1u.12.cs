@@ -14,7 +14,7 @@ namespace Lc1K {
             var replacements = new Dictionary<FI6j, FI6j>();
             state.viewToStyles = new Dictionary<COnD.eOn7, IDictionary<FI6j, UO8i.zO8b>>();
             var placedObjects = new List<FI6j>();
-            var t = eIpl.DiagramObjectExtensions.fIzu(vcTF().UcK6.KcZW());
+            var t = eIpl.DiagramObjectExtensions.CommonDiagram(vcTF().UcK6.KcZW());
             // The region is normalised first and then moved into the container's local
             // coordinates, because image bounds are relative to the common parent found above.
             region = region.nA5a(0);
@@ -113,7 +113,7 @@ namespace Lc1K {
             var result = new List<R1w1.D1wy>();
             var didCrop = new Dictionary<FI6j, vyxV.tyxc>();
             state.viewToStyles = new Dictionary<COnD.eOn7, IDictionary<FI6j, UO8i.zO8b>>();
-            var t = eIpl.DiagramObjectExtensions.fIzu(vcTF().UcK6.KcZW());
+            var t = eIpl.DiagramObjectExtensions.CommonDiagram(vcTF().UcK6.KcZW());
             // The pointer is moved into the container's local coordinates so it can be compared
             // with each image's Rect.
             if (t is SyMy.ByMI container)
@@ -274,7 +274,7 @@ namespace Lc1K {
         {
             // Sizes are passed through GMcg with XMN2.gMcf before being stored, so every size
             // written to a style goes through that conversion.
-            CcMx(styles, item).Size = size.GMcg(global::Geometry.Size2D.One);
+            CcMx(styles, item).Size = size.Max(global::Geometry.Size2D.One);
         }
 
         private static void IcAp(IDictionary<FI6j, UO8i.zO8b> styles, object item, global::Quaratia.Geometry.Vector2D location)

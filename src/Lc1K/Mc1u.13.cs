@@ -84,7 +84,7 @@ namespace Lc1K
 
 			// When either check holds for the objects, WcM4 is called instead of filtering out
 			// locked items, so objects stays unfiltered.
-			if (eIpl.DiagramObjectExtensions.cIzT(objects, false) || eIpl.DiagramObjectExtensions.RIzj(objects, false))
+			if (eIpl.DiagramObjectExtensions.AllLocked(objects, false) || eIpl.DiagramObjectExtensions.AllUnlocked(objects, false))
 			{
 				WcM4(false, true);
 			}
@@ -94,7 +94,7 @@ namespace Lc1K
 				this.ncMp(eIpl.DiagramObjectExtensions.Locked(objects, false), false, true);
 				// Remove the locked items from the selection before performing the main Action.
 				// Otherwise undo will break ReferenceDiagramObjects.
-				objects = eIpl.DiagramObjectExtensions.iIzH(objects, false);
+				objects = eIpl.DiagramObjectExtensions.Unlocked(objects, false);
 			}
 
 			if (this.Client.hLn7().EditAllAdaptive || allAdaptiveViews)
@@ -114,7 +114,7 @@ namespace Lc1K
 					// If we are deleting objects that are in adaptive views we need to explicitly remove these adaptive views from the model
 					this.ycM1(this.hcMq(list, true, RetainAnn.None), true);
 					using (R1w1.D1wy.o1wA())	// Hide annotations, otherwise adding an annotation and deleting it (e.g. via function node) could crash.
-						Client.PHG().KBA(eIpl.DiagramObjectExtensions.CIzA<eI6b.FI6j>(objects, list));
+						Client.PHG().KBA(eIpl.DiagramObjectExtensions.ExceptObjects<eI6b.FI6j>(objects, list));
 				}
 				else
 					Client.PHG().KBA(objects);
@@ -142,14 +142,14 @@ namespace Lc1K
 
 			// This follows the same locked-item handling as Delete, so undo sees the same filtered
 			// set.
-			if (eIpl.DiagramObjectExtensions.cIzT(list, false) || eIpl.DiagramObjectExtensions.RIzj(list, false))
+			if (eIpl.DiagramObjectExtensions.AllLocked(list, false) || eIpl.DiagramObjectExtensions.AllUnlocked(list, false))
 			{
 				this.WcM4(false, true);
 			}
 			else
 			{
 				this.ncMp(eIpl.DiagramObjectExtensions.Locked(list, false), false, true);
-				list = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.iIzH(list, false));
+				list = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Unlocked(list, false));
 			}
 
 			((Aj4.mj5)this.Client.OLnh()).KBA(list);
@@ -174,7 +174,7 @@ namespace Lc1K
 			{
 				// Only when b is true do the objects go through OIzd before the action is built;
 				// with false they are used as given.
-				d = eIpl.DiagramObjectExtensions.OIzd(a, true);
+				d = eIpl.DiagramObjectExtensions.FlattenLayers(a, true);
 			}
 			return s1G4.ObjectsEditAction.CreateDeleteAction(d, c);
 		}
@@ -220,7 +220,7 @@ namespace Lc1K
 			// Collect the objects before the image is built, because that builder also returns the
 			// container actions that have to be undone.
 			List<eI6b.FI6j> objects = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(selection, true, true, true, true, false, false, null));
-			SIDp.xID2 diagram = eIpl.DiagramObjectExtensions.IIzv(selection);
+			SIDp.xID2 diagram = eIpl.DiagramObjectExtensions.FirstDiagram(selection);
 			// Create the actual compound image
 			Quaratia.DocumentModel.Objects.ImageBox image = Quaratia.DocumentModel.Objects.ImageBox.JyCB(diagram, objects, selection, svg, out List<R1w1.D1wy> compoundContainerPanelActions);
 			List<R1w1.D1wy> actions = new List<R1w1.D1wy>();
@@ -287,8 +287,8 @@ namespace Lc1K
 			// Record the deep selection and the per-view styles before anything moves, so fey can
 			// restore them when the compound action is undone or redone.
 			state.selectionDeep = rcAT(true);
-			SIDp.xID2 oldDiagram = eIpl.DiagramObjectExtensions.fIzu(Selection);
-			Quaratia.DocumentModel.Objects.Layer oldDefaultLayer = eIpl.DiagramObjectExtensions.PIzo(Selection);
+			SIDp.xID2 oldDiagram = eIpl.DiagramObjectExtensions.CommonDiagram(Selection);
+			Quaratia.DocumentModel.Objects.Layer oldDefaultLayer = eIpl.DiagramObjectExtensions.CommonLayer(Selection);
 			state.viewToObjectsToStyles = new Dictionary<COnD.eOn7, IDictionary<eI6b.FI6j, UO8i.zO8b>>();
 			lyUF.QyUL.yyUT(oldDiagram, new bVak.tVal<COnD.eOn7>(state.fex), true, false);
 			state.newLayer = new Quaratia.DocumentModel.Objects.Layer(oldDiagram.FORD());
@@ -300,7 +300,7 @@ namespace Lc1K
 
 			// Objects are moved one source layer at a time, so each move records the layer it came
 			// from.
-			foreach (sVPy.lVPc<Quaratia.DocumentModel.Objects.Layer, eI6b.FI6j> layerGroup in eIpl.DiagramObjectExtensions.CIzW(list))
+			foreach (sVPy.lVPc<Quaratia.DocumentModel.Objects.Layer, eI6b.FI6j> layerGroup in eIpl.DiagramObjectExtensions.GroupByLayer(list))
 			{
 				Quaratia.DocumentModel.Objects.Layer layer = layerGroup.Key;
 				IEnumerable<eI6b.FI6j> members = layerGroup.Group;
@@ -386,7 +386,7 @@ namespace Lc1K
 			// An empty selection returns false and never runs a.
 			bool result = eVaz.mVap.yV7Q<eI6b.FI6j>(Selection);
 			if (!b && result)
-				result = !eIpl.DiagramObjectExtensions.pIzf(Selection);
+				result = !eIpl.DiagramObjectExtensions.SpansMultipleDiagrams(Selection);
 
 			if (result)
 				a();

@@ -54,10 +54,10 @@ namespace Lc1K
       Mc1u.te state = new Mc1u.te();
       state.fez = this;
       TopLevelObjectList selection = Selection;
-      Layer layer = DiagramObjectExtensions.PIzo(selection);
+      Layer layer = DiagramObjectExtensions.CommonLayer(selection);
       int index = selection[0].eI4e();
       state.selectionDeep = mVap.lVD1<FI6j>(rcAT(true));
-      xID2 page = DiagramObjectExtensions.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
       string defaultName = Client.hLn7().cIDe().Vy15();
       string name = defaultName;
       // The user is asked for a name only when auto-naming is off; cancelling the dialog aborts
@@ -76,13 +76,13 @@ namespace Lc1K
           name = dialog.fgZy();
         }
       }
-      state.boundingRect = DiagramObjectExtensions.BIp8(selection);
+      state.boundingRect = DiagramObjectExtensions.OutlineBounds(selection);
       Guid masterId = Guid.NewGuid();
       mOlh masterNode = page.rFrX().pODe(masterId, ELQe.ULf1(2338), name);
       state.newMaster = new fyIY(page.rFrX(), page.FORD().GLnl());
       state.newMaster.sOan(masterId);
       state.masterMode = ObjectPersistanceContext.MasterMode.Normal;
-      ((kOSb.MasterBlobLink)(object)masterNode).ROS3(state.masterMode);
+      ((kOSb.MasterBlobLink)(object)masterNode).SetMasterMode(state.masterMode);
       bool isBackground = state.masterMode == ObjectPersistanceContext.MasterMode.Background;
       iyqy copySource = KcO5(page, selection, false, out Guid[] ids, true, true);
       // The copy goes into the master's diagram with no offset; the mapping from originals to
@@ -248,10 +248,10 @@ namespace Lc1K
     private void CreateDynamicPanelFromSelection()
     {
       TopLevelObjectList selection = Selection;
-      Layer layer = DiagramObjectExtensions.PIzo(selection);
+      Layer layer = DiagramObjectExtensions.CommonLayer(selection);
       int index = selection[0].eI4e();
       List<FI6j> objects = mVap.lVD1<FI6j>(this.rcAT(true));
-      xID2 page = DiagramObjectExtensions.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
       pA5n bounds = selection.yyxD();
       dAPE location = bounds.Location;
       DynamicPanel dynamicPanel = new DynamicPanel(page.FORD())
@@ -322,9 +322,9 @@ namespace Lc1K
         C123.X12Z(sIVi.UIVh(ELQe.ULf1(195124)), sIVi.UIVh(ELQe.ULf1(168084)));
         return;
       }
-      Layer layer = DiagramObjectExtensions.PIzo(selection);
+      Layer layer = DiagramObjectExtensions.CommonLayer(selection);
       int index = selection[0].eI4e();
-      xID2 page = DiagramObjectExtensions.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.FirstDiagram(selection);
       pA5n bounds = selection.yyxD();
       dAPE location = bounds.Location;
       Repeater repeater = new Repeater(page.FORD());
@@ -372,7 +372,7 @@ namespace Lc1K
       t.Add(this.hcMq(selection, true, RetainAnn.All));
       List<D1wy> list = t;
       // Edits are grouped per page, so each page gets its own edit with per-view state.
-      foreach (lVPc<xID2, FI6j> current in DiagramObjectExtensions.HIz0(selection))
+      foreach (lVPc<xID2, FI6j> current in DiagramObjectExtensions.GroupByDiagram(selection))
       {
         Mc1u.tk tk = new Mc1u.tk();
         List<D1wy> list2 = new List<D1wy>();

@@ -223,7 +223,7 @@ return edit;
 /// </summary>
 private void vcMQ(System.Func<System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> combine) {
 lcOT ();
-System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> selected = eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.VectorShape> (eIpl.DiagramObjectExtensions.OIzd (Selection, false));
+System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> selected = eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.VectorShape> (eIpl.DiagramObjectExtensions.FlattenLayers (Selection, false));
 LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Int32> orderKey = Mc1u.sh.ezw;
 if (orderKey == null) {
 orderKey = new LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Int32> (Mc1u.sh.eyr.fcf);

@@ -110,7 +110,7 @@ namespace Lc1K
 			this.lcOT();
 			// At least two vector shapes are needed. The first shape keeps the combined paths, and
 			// the others are passed on along with it.
-			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(DiagramObjectExtensions.OIzd(this.Selection, false)));
+			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(DiagramObjectExtensions.FlattenLayers(this.Selection, false)));
 			bool flag = mVap.Count<VectorShape>(shapes) > 1;
 			if (flag)
 			{
@@ -254,13 +254,13 @@ namespace Lc1K
 			// One z-order edit is built for each layer within each diagram of the selection, so
 			// reordering stays inside its own layer.
 			List<K1vE> list = new List<K1vE>();
-			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = DiagramObjectExtensions.HIz0(this.fcHN()).GetEnumerator())
+			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = DiagramObjectExtensions.GroupByDiagram(this.fcHN()).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					lVPc<xID2, FI6j> diagramGroup = enumerator.Current;
 					xID2 key = diagramGroup.Key;
-					using (IEnumerator<lVPc<Layer, FI6j>> enumerator2 = DiagramObjectExtensions.CIzW(diagramGroup.Group).GetEnumerator())
+					using (IEnumerator<lVPc<Layer, FI6j>> enumerator2 = DiagramObjectExtensions.GroupByLayer(diagramGroup.Group).GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
 						{
@@ -313,9 +313,9 @@ namespace Lc1K
 
 		public void UnlockObjects()
 		{
-			// If no selected object passes GIpK.eIz9, a message is shown and nothing is changed or
+			// If no selected object passes GIpK.Locked, a message is shown and nothing is changed or
 			// recorded.
-			bool flag = !mVap.yV7Q<FI6j>(mVap.lVD1<FI6j>(DiagramObjectExtensions.eIz9(this.Selection)));
+			bool flag = !mVap.yV7Q<FI6j>(mVap.lVD1<FI6j>(DiagramObjectExtensions.Locked(this.Selection)));
 			if (flag)
 			{
 				C123.u12S(AIVB.sIVi.UIVh(ELQe.ULf1(195322)));
@@ -344,7 +344,7 @@ namespace Lc1K
 			bool flag = this.Selection.Count == 0;
 			if (!flag)
 			{
-				c1oX edit = c1oX.K1ol(this.Selection, DiagramObjectExtensions.fIzu(this.Selection), orientation);
+				c1oX edit = c1oX.K1ol(this.Selection, DiagramObjectExtensions.CommonDiagram(this.Selection), orientation);
 				bool flag2 = edit != null;
 				if (flag2)
 				{
@@ -358,7 +358,7 @@ namespace Lc1K
 			bool flag = this.Selection.Count == 0;
 			if (!flag)
 			{
-				c1oX edit = c1oX.x1ou(this.Selection, DiagramObjectExtensions.fIzu(this.Selection), horizontal, vertical);
+				c1oX edit = c1oX.x1ou(this.Selection, DiagramObjectExtensions.CommonDiagram(this.Selection), horizontal, vertical);
 				bool flag2 = edit != null;
 				if (flag2)
 				{
@@ -369,14 +369,14 @@ namespace Lc1K
 
 		public void scMP(FI6j item, bool filter = false)
 		{
-			this.fcM5(DiagramObjectExtensions.vIzk(new tyxc(item)), filter);
+			this.fcM5(DiagramObjectExtensions.NotInLayers(new tyxc(item)), filter);
 		}
 
 		public void fcM5(IEnumerable<FI6j> items, bool filter = false)
 		{
-			// When filter is set, the items are first passed through GIpK.wIzh with Jcj6 before
+			// When filter is set, the items are first passed through GIpK.ProjectToLayer with Jcj6 before
 			// they replace the selection.
-			List<FI6j> procesed = filter ? mVap.lVD1<FI6j>(DiagramObjectExtensions.wIzh(items, this.Jcj6(), false)) : mVap.lVD1<FI6j>(items);
+			List<FI6j> procesed = filter ? mVap.lVD1<FI6j>(DiagramObjectExtensions.ProjectToLayer(items, this.Jcj6(), false)) : mVap.lVD1<FI6j>(items);
 			this.Selection.wyx1(procesed);
 			this.WcU2();
 			this.TcOp(EventArgs.Empty);

@@ -58,10 +58,10 @@ namespace Lc1K
         {
             // Without DcYT every placed object counts; with it, the objects selected by fdg are
             // left out.
-            if (!DcYT) return eIpl.DiagramObjectExtensions.BIp8(eIpl.DiagramObjectExtensions.Placed(ScY5));
+            if (!DcYT) return eIpl.DiagramObjectExtensions.OutlineBounds(eIpl.DiagramObjectExtensions.Placed(ScY5));
 
             var placed = eIpl.DiagramObjectExtensions.Placed(ScY5);
-            return eIpl.DiagramObjectExtensions.BIp8(eVaz.mVap.IV74<eI6b.FI6j>(placed, eVaz.mVap.CVkx<eI6b.FI6j>(ScY5, sh.eyr.fdg)));
+            return eIpl.DiagramObjectExtensions.OutlineBounds(eVaz.mVap.IV74<eI6b.FI6j>(placed, eVaz.mVap.CVkx<eI6b.FI6j>(ScY5, sh.eyr.fdg)));
         }
 
         private void Jcqe(bool value)

@@ -37,7 +37,7 @@ namespace Lc1K
             // below runs. This branch draws only placed connectors.
             if (state.preview && scFC() != null)
             {
-                foreach (eI6b.FI6j connector in eIpl.DiagramObjectExtensions.OIzY<Quaratia.DocumentModel.Objects.Connector>(eIpl.DiagramObjectExtensions.Placed(eIpl.DiagramObjectExtensions.OIzd(objects, false))))
+                foreach (eI6b.FI6j connector in eIpl.DiagramObjectExtensions.SelectionTypeFilter<Quaratia.DocumentModel.Objects.Connector>(eIpl.DiagramObjectExtensions.Placed(eIpl.DiagramObjectExtensions.FlattenLayers(objects, false))))
                 {
                     global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.Zero;
                     if (Dcit != null && eVaz.mVap.yV7Q<Guid>(Dcit))
@@ -145,7 +145,7 @@ namespace Lc1K
             else if (dcsK())
             {
                 acOS(graphics);
-                area = eIpl.DiagramObjectExtensions.jIpz(Wcs3().QcaY).BoundingRect;
+                area = eIpl.DiagramObjectExtensions.WidgetRect(Wcs3().QcaY).BoundingRect;
             }
             else if (GcYI)
             {
@@ -245,7 +245,7 @@ namespace Lc1K
             if (size.Height > 0d)
             {
                 double top = Math.Max(bounds.Y, 0d);
-                bounds = size.qMNz();
+                bounds = size.ToRect();
                 bounds.Y = top;
                 return bounds;
             }

@@ -46,7 +46,7 @@ namespace Lc1K
 				{
 					// A locked widget that is not already selected is skipped, and the widget
 					// under it is looked up instead, so a click passes through locked objects.
-					resolved = eIpl.DiagramObjectExtensions.MIzc(eIpl.DiagramObjectExtensions.iIzH(acsz(), true), a, ocj8());
+					resolved = eIpl.DiagramObjectExtensions.GetAt(eIpl.DiagramObjectExtensions.Unlocked(acsz(), true), a, ocj8());
 				}
 				else
 				{
@@ -65,7 +65,7 @@ namespace Lc1K
 			}
 			if (!Selection.Yyxq(instance))
 			{
-				return eIpl.DiagramObjectExtensions.DIzV(Selection, a, ocj8());
+				return eIpl.DiagramObjectExtensions.GetAtIncludingHidden(Selection, a, ocj8());
 			}
 			return instance;
 		}

@@ -376,7 +376,7 @@ namespace Lc1K
 		{
 			// Converts the point from canvas space to client space: the offset vcsg is subtracted
 			// first, then the result is scaled by BcTy.
-			a.XUJh((b - vcsg()) * this.BcTy());
+			a.Position = (b - vcsg()) * this.BcTy();
 			this.HciR.XOF4(a);
 		}
 		
@@ -477,7 +477,7 @@ namespace Lc1K
 
 		public void WcLE(IEnumerable<FI6j> a, GeometryEditType b)
 		{
-			global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.hIpp(a).mFcV();
+			global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BoundingBox(a).mFcV();
 			this.ucOd(new V15o.N15m<(global::Geometry.Rect, GeometryEditType)>((bounds.WA5K(false), b)));
 		}
 

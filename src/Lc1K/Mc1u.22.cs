@@ -179,13 +179,13 @@ namespace Lc1K
 			}
 			else if (!Selection.Yyxq(a))
 			{
-				eI6b.FI6j fI6j = eIpl.DiagramObjectExtensions.MIzc(Selection, ScjF(), null);
+				eI6b.FI6j fI6j = eIpl.DiagramObjectExtensions.GetAt(Selection, ScjF(), null);
 				if (fI6j == null || fI6j.IsLocked || eVaz.mVap.gVkL(eVaz.mVap.First<eI6b.FI6j>(Selection).wI8j()))
 				{
 					HcM2(a, false, true);
 				}
 			}
-			ScY5 = eVaz.mVap.hVCN(eIpl.DiagramObjectExtensions.GIz1(eIpl.DiagramObjectExtensions.iIzH(eIpl.DiagramObjectExtensions.OIzd(eVaz.mVap.gVkc(Selection, (eI6b.FI6j fI6j2) => fI6j2.SI6V("complex")), false), true), DiagramObjects));
+			ScY5 = eVaz.mVap.hVCN(eIpl.DiagramObjectExtensions.IntersectFrom(eIpl.DiagramObjectExtensions.Unlocked(eIpl.DiagramObjectExtensions.FlattenLayers(eVaz.mVap.gVkc(Selection, (eI6b.FI6j fI6j2) => fI6j2.SI6V("complex")), false), true), DiagramObjects));
 			if (eVaz.mVap.yV7Q(ScY5))
 			{
 				KcYP = new F1oj.o1oT(ScY5);
@@ -283,7 +283,7 @@ namespace Lc1K
 			// existing edit.
 			if (!flag)
 			{
-				Client.l9T(eIpl.DiagramObjectExtensions.IIzZ(objects));
+				Client.l9T(eIpl.DiagramObjectExtensions.Diagrams(objects));
 				if (notifyMove)
 				{
 					WcLE(KcYP.x1t7, GeometryEditType.Move);
@@ -335,7 +335,7 @@ namespace Lc1K
 
 		private void pcLv(ayq1.iyqy diagram)
 		{
-			R1w1.D1wy edit = hcMq(eIpl.DiagramObjectExtensions.iIzH(Selection, true), true, RetainAnn.All);
+			R1w1.D1wy edit = hcMq(eIpl.DiagramObjectExtensions.Unlocked(Selection, true), true, RetainAnn.All);
 			ycM1(edit, true);
 			if (DcTu() != null)
 			{

@@ -67,7 +67,7 @@ namespace Lc1K
 			double scale = Dc31 / BcTy();
 			global::Quaratia.Geometry.Vector2D size = vcsg() * Dc31;
 			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.BFxx();
-			global::Quaratia.Geometry.Vector2D limit = bounds.hMcA();
+			global::Quaratia.Geometry.Vector2D limit = bounds.ToPoint();
 			// Shifts the scroll so the anchor stays under the same screen point: the anchor scaled
 			// by the ratio minus its old position.
 			global::Quaratia.Geometry.Vector2D location = anchor * scale - anchor + HciR.Host.ScrollLocation;

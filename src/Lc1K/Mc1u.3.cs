@@ -285,8 +285,8 @@ public partial class Mc1u : GridDefinition
 		Size2D tile = new Size2D(repeats * subdivision, repeats * subdivision);
 		pA5n extents = Host.uOY1();
 		Size2D size = extents.Size / (2.0 * BcTy());
-		size = size.HMcy(tile);
-		Size2D snapped = size.GMcg(tile);
+		size = size.Floor(tile);
+		Size2D snapped = size.Max(tile);
 		// The side length is capped at 700 units.
 		double side = XVuG.jVu5(XVuG.vVu8(snapped.Width, snapped.Height), 700.0);
 		Size2D imageSize = new Size2D(side, side);
@@ -338,8 +338,8 @@ public partial class Mc1u : GridDefinition
 	{
 		pA5n extents = Host.uOY1();
 		Size2D size = extents.Size / (2.0 * BcTy());
-		size = size.HMcy(GridSize);
-		Size2D tileSize = size.GMcg(GridSize);
+		size = size.Floor(GridSize);
+		Size2D tileSize = size.Max(GridSize);
 		xAkT image = C123.D1px().QFND(tileSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)
 		{

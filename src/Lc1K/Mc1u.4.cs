@@ -124,9 +124,9 @@ namespace Lc1K {
             // With no scFC, the objects first pass through qcMz, honouring whether the user is
             // adding to the selection; otherwise they are matched against Selection directly.
             if(scFC() == null)
-                selected = eIpl.DiagramObjectExtensions.IIzq<eI6b.FI6j>(qcMz(objectSet, false, false, ecbG().AddToSelection), Selection);
+                selected = eIpl.DiagramObjectExtensions.WhereNotIn<eI6b.FI6j>(qcMz(objectSet, false, false, ecbG().AddToSelection), Selection);
             else
-                selected = eIpl.DiagramObjectExtensions.IIzq<eI6b.FI6j>(objectSet, Selection);
+                selected = eIpl.DiagramObjectExtensions.WhereNotIn<eI6b.FI6j>(objectSet, Selection);
 
             // Selected layers get their own highlight through qc14; everything else selected goes
             // to Cc18 below.
@@ -316,7 +316,7 @@ namespace Lc1K {
                 return;
 
             global::Geometry.Rect size = diagram.dyMB().Size.qMNz();
-            graphics.nFgu(KAvz.MAvp.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.mAfk(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
+            graphics.nFgu(KAvz.MAvp.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.CreateRectangle(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
         }
 
         private void DcUh(cyNs.RenderContext context, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects, bool option) {
@@ -364,7 +364,7 @@ namespace Lc1K {
         private void RcUQ(cyNs.RenderContext context, System.Collections.Generic.IEnumerable<eI6b.FI6j> objects, zVPW.PVPe<global::Geometry.Rect> regions, System.Collections.Generic.List<Quaratia.DocumentModel.Objects.IEditContainer> containers, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects) {
             // Only objects that intersect the invalidated regions are kept; extraObjects are then
             // added to them unfiltered.
-            System.Collections.Generic.IEnumerable<eI6b.FI6j> visible = eIpl.DiagramObjectExtensions.WIzg(objects, regions, containers, null);
+            System.Collections.Generic.IEnumerable<eI6b.FI6j> visible = eIpl.DiagramObjectExtensions.ObjectsIntersecting(objects, regions, containers, null);
             zVPW.PVPe<eI6b.FI6j> toRender = eVaz.mVap.hVCN<eI6b.FI6j>(visible);
             if((extraObjects!=null))
                 toRender.Add(extraObjects);

@@ -193,7 +193,7 @@ namespace Lc1K
 
 		public void InvalidateCombinedBounds(IEnumerable<FI6j> objects, PAk1 scope = null)
 		{
-			InvalidateRegions(mVap.lVD1<pA5n>(DiagramObjectExtensions.wIzn(objects)), scope);
+			InvalidateRegions(mVap.lVD1<pA5n>(DiagramObjectExtensions.LayerOutlineRects(objects)), scope);
 		}
 
 		public void InvalidateRegions(IReadOnlyCollection<pA5n> regions, PAk1 scope = null)
@@ -316,7 +316,7 @@ namespace Lc1K
 			{
 				pA5n bounds = new pA5n(PAZt.cASV(point, scope), 1d, 1d);
 				List<FI6j> objects = new List<FI6j>();
-				DiagramObjectExtensions.tIzN(objects, Qc9M(), new gVah<FI6j, bool>(a => InteractionMap.nWkm(a) || a.lWk0.TWki().wWkU(bounds)), xcLL(), null);
+				DiagramObjectExtensions.PopulateIntersecting(objects, Qc9M(), new gVah<FI6j, bool>(a => InteractionMap.nWkm(a) || a.lWk0.TWki().wWkU(bounds)), xcLL(), null);
 				using (xAkT surface = Diagram.lICd(false, ShowBackgroundStyles, false, Ic9R(), bounds, objects))
 				{
 					return surface.gFN9(new dAPE(0d, 0d));

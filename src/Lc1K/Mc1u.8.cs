@@ -72,7 +72,7 @@ namespace Lc1K
                 if (rcsP() || zcbO() || AcsC() || CcTX())
                 {
                     MAvp outlinePen = MAvp.sAnr(yUir.zUBD().PUNe(), 1.0);
-                    ShapePath outline = ShapePath.mAfk(selectionBounds.lA5l(0), 1.0, BoxModel.BorderBox);
+                    ShapePath outline = ShapePath.CreateRectangle(selectionBounds.lA5l(0), 1.0, BoxModel.BorderBox);
                     graphics.nFgu(outlinePen, outline);
                 }
 
@@ -311,7 +311,7 @@ namespace Lc1K
                 // left out.
                 double C5Y1 = this.ycT3() + 10.0;
                 this.qcBO = eVaz.mVap.hVCN(
-                    eVaz.mVap.CVkx(eIpl.DiagramObjectExtensions.IIpR(this.DiagramObjects), fi6j => !fi6j.IAD0 && fi6j.DAiC.WAr1(C5Y1)));
+                    eVaz.mVap.CVkx(eIpl.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects), fi6j => !fi6j.IAD0 && fi6j.DAiC.WAr1(C5Y1)));
             }
 
             return this.qcBO;

@@ -41,7 +41,7 @@ namespace Lc1K
                     DiagramObjectContainer container = result as DiagramObjectContainer;
                     while (container != null)
                     {
-                        eI6b.FI6j diagramObject = eIpl.DiagramObjectExtensions.MIzc(container.DiagramObjects, id, ocj8());
+                        eI6b.FI6j diagramObject = eIpl.DiagramObjectExtensions.GetAt(container.DiagramObjects, id, ocj8());
                         if (diagramObject == null)
                             break;
 

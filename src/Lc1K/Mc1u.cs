@@ -221,7 +221,7 @@ namespace Lc1K
             IEnumerable<eI6b.FI6j> newObjects = copy.Diagram.DiagramObjects.dyxi(state.targetDiagram.FORD(), state.oldToNew, true);
             if (extraObjects != null)
             {
-                newObjects = eIpl.DiagramObjectExtensions.GIz1(newObjects, extraObjects);
+                newObjects = eIpl.DiagramObjectExtensions.IntersectFrom(newObjects, extraObjects);
             }
             state.newObjects = eVaz.mVap.hVCN(newObjects);
             HyA8.lyA4 targetShape = state.targetDiagram as HyA8.lyA4;
@@ -233,7 +233,7 @@ namespace Lc1K
             state.stayInSamePlaceInEditor = null;
             // Objects are grouped by the diagram that holds them, because each group needs its own
             // offset to keep its on-screen position.
-            foreach (sVPy.lVPc<SIDp.xID2, eI6b.FI6j> group in eIpl.DiagramObjectExtensions.HIz0(objects))
+            foreach (sVPy.lVPc<SIDp.xID2, eI6b.FI6j> group in eIpl.DiagramObjectExtensions.GroupByDiagram(objects))
             {
                 SIDp.xID2 groupDiagram = group.Key;
                 // Objects already in the target diagram keep their coordinates, so they get no
@@ -504,7 +504,7 @@ namespace Lc1K
                                 List<eI6b.FI6j> selected = eVaz.mVap.lVD1(eVaz.mVap.CVkx(Selection, new LVaf.gVah<eI6b.FI6j, bool>(hover.eyl)));
                                 if (selected.Count > 0)
                                 {
-                                    ycUw(graphics, eIpl.DiagramObjectExtensions.BIp8(selected), hover.topObject.BoundingRect + zcj5(), true, true);
+                                    ycUw(graphics, eIpl.DiagramObjectExtensions.OutlineBounds(selected), hover.topObject.BoundingRect + zcj5(), true, true);
                                 }
                             }
                         }

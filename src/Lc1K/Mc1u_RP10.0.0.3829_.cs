@@ -201,7 +201,7 @@ namespace Lc1K
 				}
 				// The bounds of the top-level objects are shifted by the paste location before
 				// being handed on.
-				Editor.dcq4(eIpl.DiagramObjectExtensions.BIp8(topLevelPasteObjects) + location);
+				Editor.dcq4(eIpl.DiagramObjectExtensions.OutlineBounds(topLevelPasteObjects) + location);
 
 				// Link
 				Editor.DcqM(topLevelPasteObjects, location, material.ByqD(), material.AnnTreeFrag, pasteMap,

@@ -34,52 +34,52 @@ namespace Lc1K {
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.A16E(position))
-                        path.CAfz(rectangle.rFN8(), rectangle.lFNJ());
+                        path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
 
                     if (c1Rc.l1RN.w16t(position))
-                        path.CAfz(rectangle.lFNJ(), rectangle.WFNp());
+                        path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
 
                     if (c1Rc.l1RN.K16m(position))
-                        path.CAfz(rectangle.WFNp(), rectangle.SFN2());
+                        path.AddLine(rectangle.WFNp(), rectangle.SFN2());
                     output.nFgu(pen, path);
                 }
                 else if (!c1Rc.l1RN.A16E(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.w16t(position))
-                        path.CAfz(rectangle.lFNJ(), rectangle.WFNp());
+                        path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
 
                     if (c1Rc.l1RN.K16m(position))
-                        path.CAfz(rectangle.WFNp(), rectangle.SFN2());
+                        path.AddLine(rectangle.WFNp(), rectangle.SFN2());
 
                     if (c1Rc.l1RN.M163(position))
-                        path.CAfz(rectangle.SFN2(), rectangle.rFN8());
+                        path.AddLine(rectangle.SFN2(), rectangle.rFN8());
                     output.nFgu(pen, path);
                 }
                 else if (!c1Rc.l1RN.w16t(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.K16m(position))
-                        path.CAfz(rectangle.WFNp(), rectangle.SFN2());
+                        path.AddLine(rectangle.WFNp(), rectangle.SFN2());
 
                     if (c1Rc.l1RN.M163(position))
-                        path.CAfz(rectangle.SFN2(), rectangle.rFN8());
+                        path.AddLine(rectangle.SFN2(), rectangle.rFN8());
 
                     if (c1Rc.l1RN.A16E(position))
-                        path.CAfz(rectangle.rFN8(), rectangle.lFNJ());
+                        path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
                     output.nFgu(pen, path);
                 }
                 else if (!c1Rc.l1RN.K16m(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.M163(position))
-                        path.CAfz(rectangle.SFN2(), rectangle.rFN8());
+                        path.AddLine(rectangle.SFN2(), rectangle.rFN8());
 
                     if (c1Rc.l1RN.A16E(position))
-                        path.CAfz(rectangle.rFN8(), rectangle.lFNJ());
+                        path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
 
                     if (c1Rc.l1RN.w16t(position))
-                        path.CAfz(rectangle.lFNJ(), rectangle.WFNp());
+                        path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
                     output.nFgu(pen, path);
                 }
                 else
@@ -88,7 +88,7 @@ namespace Lc1K {
                     // returns to its start, so the corner where the path begins is joined like the
                     // others.
                     var path = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.rFN8(), rectangle.lFNJ(), rectangle.WFNp(), rectangle.SFN2(), rectangle.rFN8() });
-                    path.sAvI();
+                    path.Close();
                     output.nFgu(pen, path);
                 }
             }
@@ -104,7 +104,7 @@ namespace Lc1K {
             // The visible area is used only when GcB1 is set. Otherwise it stays RA4K, which the
             // IsEmpty check below treats as having no clipping test.
             global::Geometry.Rect visibleRect = GcB1 ? PcTR() * BcTy() : global::Geometry.Rect.Empty;
-            global::Geometry.Rect itemsRect = eIpl.DiagramObjectExtensions.DIpJ(repeater.PlacedObjects, false, false, false, false, true);
+            global::Geometry.Rect itemsRect = eIpl.DiagramObjectExtensions.VisualBounds(repeater.PlacedObjects, false, false, false, false, true);
             global::Geometry.Rect repeaterRect = repeater.EyPp(false, true);
 
             // A negative origin means content or the repeater sits left of or above the origin, so

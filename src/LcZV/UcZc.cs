@@ -778,7 +778,7 @@ namespace LcZV
                 dashedPen.qAnw(Quaratia.Platform.AxDashStyle.Custom);
                 dashedPen.iAnQ(DashPattern);
 
-                box.qAvM((NA5v.GA5f)bounds.lA5l(0));
+                box.AddRectangle((NA5v.GA5f)bounds.lA5l(0));
 
                 using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {

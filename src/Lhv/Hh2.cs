@@ -180,7 +180,7 @@ namespace Lhv
         {
             // Connectors already in savedConnectors are filtered out, so each connector's state is
             // captured only once, on its first call.
-            foreach (var conn in LJz.DiagramObjectExtensions.C0mI<Connector>(LJz.DiagramObjectExtensions.Q0mG<Connector>(connectors, savedConnectors), evtn))
+            foreach (var conn in LJz.DiagramObjectExtensions.ExceptList<Connector>(LJz.DiagramObjectExtensions.ExceptObjects<Connector>(connectors, savedConnectors), evtn))
             {
                 savedConnectors.Add(conn);
                 Hvt5(conn, new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));

@@ -85,8 +85,8 @@ namespace LinkEditing
             {
                 Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148))
             };
-            dialog.SNOt(new global::Geometry.Size2D(700.0, 350.0));
-            dialog.wNOB(new global::Geometry.Size2D(700.0, 300.0));
+            dialog.InitialSize = new global::Geometry.Size2D(700.0, 350.0);
+            dialog.MinimumSize = new global::Geometry.Size2D(700.0, 300.0);
             oyUQ.gyUo widget = (oyUQ.gyUo)this.Target.PFrl();
             orpe.lrpn editor = new orpe.lrpn(dialog, this.Client, widget.Diagram, this.Literal.Scope, this.urlTextBox.Text, this.scopeContext, null);
             editor.drpJ((dIDy.DesignDocument)widget.rFrX());

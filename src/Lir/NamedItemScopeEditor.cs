@@ -102,7 +102,7 @@ namespace Lir
       nameCombo.qsPC();
       nameCombo.Text = string.Empty;
       
-      if (!PUi.uUy.hTsc(EditedAction.EhuU()))
+      if (!MelsaVan.StringExtensions.IsEmpty(EditedAction.EhuU()))
       {
         for (int index = 0; index < Wgh.zgc.Count(Choices); index++)
         {

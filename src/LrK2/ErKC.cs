@@ -96,16 +96,16 @@ namespace LrK2
 			// Coefficients of c0 + c1 t + c2 t^2 + c3 t^3 built from the four control points in
 			// start, control1, control2, end order.
 			FnDn = new Polynomial(PowerCoefficients(ucO7.Y, QnDq.Y, AnDg.Y, UcOj.Y));
-			dnDI = FnDn.R2IA();
-			NnDe = dnDI.R2IA();
+			dnDI = FnDn.Derivative();
+			NnDe = dnDI.Derivative();
 			yExtremaRoots = new cUl(dnDI);
 			// Extrema are only kept inside the curve's own parameter range 0..1; roots outside it
 			// would add bounds for points the segment never reaches.
 			yExtremaRoots.C2IZ(0.0, 1.0);
 			yExtremaRoots.y2EI();
 			fnDY = new Polynomial(PowerCoefficients(ucO7.X, QnDq.X, AnDg.X, UcOj.X));
-			SnDc = fnDY.R2IA();
-			tnDE = SnDc.R2IA();
+			SnDc = fnDY.Derivative();
+			tnDE = SnDc.Derivative();
 			xExtremaRoots = new cUl(SnDc);
 			xExtremaRoots.C2IZ(0.0, 1.0);
 			xExtremaRoots.y2EI();
@@ -118,9 +118,9 @@ namespace LrK2
 		internal void xnVE()
 		{
 			FnDn = new Polynomial(new double[] { ucO7.Y, UcOj.Y - ucO7.Y });
-			dnDI = FnDn.R2IA();
+			dnDI = FnDn.Derivative();
 			fnDY = new Polynomial(new double[] { ucO7.X, UcOj.X - ucO7.X });
-			SnDc = fnDY.R2IA();
+			SnDc = fnDY.Derivative();
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace LrK2
 		/// </summary>
 		internal double InVS(double offset, double t, Polynomial direction)
 		{
-			double radius = ((direction.M2Ik(t) > 0.0) ? (-BnVw(t)) : BnVw(t));
+			double radius = ((direction.Evaluate(t) > 0.0) ? (-BnVw(t)) : BnVw(t));
 			if (double.IsInfinity(radius))
 			{
 				return 1.0;
@@ -265,7 +265,7 @@ namespace LrK2
 				return UcOj - ucO7;
 			}
 			EnsureCoefficients();
-			srxh result = new srxh(SnDc.M2Ik(u), dnDI.M2Ik(u));
+			srxh result = new srxh(SnDc.Evaluate(u), dnDI.Evaluate(u));
 			if (result == srxh.BcjK)
 			{
 				return lFQ6(u);
@@ -283,12 +283,12 @@ namespace LrK2
 		/// </summary>
 		internal srxh mnVe(double t)
 		{
-			srxh result = new srxh(SnDc.M2Ik(t), dnDI.M2Ik(t));
+			srxh result = new srxh(SnDc.Evaluate(t), dnDI.Evaluate(t));
 			if (!result.Ncjx())
 			{
 				return result;
 			}
-			srxh second = new srxh(tnDE.M2Ik(t), NnDe.M2Ik(t));
+			srxh second = new srxh(tnDE.Evaluate(t), NnDe.Evaluate(t));
 			if (t > 0.5)
 			{
 				return -second;
@@ -327,7 +327,7 @@ namespace LrK2
 		internal override srxh hFQZ(double t)
 		{
 			EnsureCoefficients();
-			return new srxh(fnDY.M2Ik(t), FnDn.M2Ik(t));
+			return new srxh(fnDY.Evaluate(t), FnDn.Evaluate(t));
 		}
 
 		/// <summary>
@@ -337,8 +337,8 @@ namespace LrK2
 		internal srxh RnVu(double t, double offset)
 		{
 			EnsureCoefficients();
-			double x = fnDY.M2Ik(t);
-			double y = FnDn.M2Ik(t);
+			double x = fnDY.Evaluate(t);
+			double y = FnDn.Evaluate(t);
 			if (!oUF.KU1.g2cG(offset, 1E-05))
 			{
 				srxh tangent = WFQ8(t);
@@ -455,26 +455,26 @@ namespace LrK2
 		/// </summary>
 		public double GnV4(srxh point, double xScale, double yScale, double granularity, double minParam, double maxParam, out double param)
 		{
-			Polynomial dy = FnDn.w2Is(point.Y).r2I9(yScale);
-			Polynomial dx = fnDY.w2Is(point.X).r2I9(xScale);
-			Polynomial distanceSquared = dy.J2I6(dy).Plus(dx.J2I6(dx));
-			BUw solver = new BUw(distanceSquared.R2IA(), granularity / Math.Max(xScale, yScale));
+			Polynomial dy = FnDn.Minus(point.Y).r2I9(yScale);
+			Polynomial dx = fnDY.Minus(point.X).r2I9(xScale);
+			Polynomial distanceSquared = dy.Multiply(dy).Plus(dx.Multiply(dx));
+			BUw solver = new BUw(distanceSquared.Derivative(), granularity / Math.Max(xScale, yScale));
 			solver.C2IZ(minParam, maxParam);
 			solver.t2Iz();
 			// At minParam 0 the constant coefficient already equals the value, so the evaluation
 			// is skipped.
-			double best = (oUF.KU1.g2cG(minParam, 1E-05) ? distanceSquared.o2Ih()[0] : distanceSquared.M2Ik(minParam));
+			double best = (oUF.KU1.g2cG(minParam, 1E-05) ? distanceSquared.GetCoefficients()[0] : distanceSquared.Evaluate(minParam));
 			param = minParam;
 			foreach (double candidate in solver.e2Ia())
 			{
-				double value = distanceSquared.M2Ik(candidate);
+				double value = distanceSquared.Evaluate(candidate);
 				if (value < best)
 				{
 					best = value;
 					param = candidate;
 				}
 			}
-			double atEnd = distanceSquared.M2Ik(maxParam);
+			double atEnd = distanceSquared.Evaluate(maxParam);
 			if (atEnd < best)
 			{
 				best = atEnd;
@@ -513,19 +513,19 @@ namespace LrK2
 		/// </summary>
 		internal Trxu.xrx6[] anVA(srxh point, double granularity = 0.1)
 		{
-			Polynomial dy = FnDn.w2Is(point.Y);
-			Polynomial dx = fnDY.w2Is(point.X);
-			Polynomial grdGX = dy.J2I6(dy).Plus(dx.J2I6(dx));
-			BUw solver = new BUw(grdGX.R2IA(), granularity);
+			Polynomial dy = FnDn.Minus(point.Y);
+			Polynomial dx = fnDY.Minus(point.X);
+			Polynomial grdGX = dy.Multiply(dy).Plus(dx.Multiply(dx));
+			BUw solver = new BUw(grdGX.Derivative(), granularity);
 			solver.C2IZ(0.0, 1.0);
 			solver.t2Iz();
-			double val = grdGX.o2Ih()[0];
+			double val = grdGX.GetCoefficients()[0];
 			double result = 0.0;
-			double val2 = grdGX.o2Ih()[0];
+			double val2 = grdGX.GetCoefficients()[0];
 			double result2 = 0.0;
 			foreach (double current in solver.e2Ia())
 			{
-				double num = grdGX.M2Ik(current);
+				double num = grdGX.Evaluate(current);
 				if (num < val)
 				{
 					val = num;
@@ -537,7 +537,7 @@ namespace LrK2
 					result2 = current;
 				}
 			}
-			double val3 = grdGX.M2Ik(1.0);
+			double val3 = grdGX.Evaluate(1.0);
 			if (val3 < val)
 			{
 				result = 1.0;
@@ -561,10 +561,10 @@ namespace LrK2
 		{
 			EnsureCoefficients();
 			curvatureNumerator = HnVs();
-			Polynomial numeratorSquared = curvatureNumerator.J2I6(curvatureNumerator);
-			Polynomial speedSquared = SnDc.J2I6(SnDc).Plus(dnDI.J2I6(dnDI));
-			Polynomial speedCubed = speedSquared.J2I6(speedSquared.J2I6(speedSquared));
-			return numeratorSquared.r2I9(offset * offset).y2Ix(speedCubed);
+			Polynomial numeratorSquared = curvatureNumerator.Multiply(curvatureNumerator);
+			Polynomial speedSquared = SnDc.Multiply(SnDc).Plus(dnDI.Multiply(dnDI));
+			Polynomial speedCubed = speedSquared.Multiply(speedSquared.Multiply(speedSquared));
+			return numeratorSquared.Scale(offset * offset).y2Ix(speedCubed);
 		}
 
 		/// <summary>
@@ -572,9 +572,9 @@ namespace LrK2
 		/// </summary>
 		internal Polynomial HnVs()
 		{
-			Polynomial yAcceleration = dnDI.R2IA();
-			Polynomial xAcceleration = SnDc.R2IA();
-			return SnDc.J2I6(yAcceleration).y2Ix(dnDI.J2I6(xAcceleration));
+			Polynomial yAcceleration = dnDI.Derivative();
+			Polynomial xAcceleration = SnDc.Derivative();
+			return SnDc.Multiply(yAcceleration).y2Ix(dnDI.Multiply(xAcceleration));
 		}
 
 		/// <summary>
@@ -688,7 +688,7 @@ namespace LrK2
 				roots = jHD.c2ed<double>(xRoots.e2Ia());
 				foreach (double root in roots)
 				{
-					if (!(SnDc.M2Ik(root) > 0.0 ^ hint.X > 0.0))
+					if (!(SnDc.Evaluate(root) > 0.0 ^ hint.X > 0.0))
 					{
 						matching.Add(root);
 					}
@@ -702,7 +702,7 @@ namespace LrK2
 				roots = jHD.c2ed<double>(yRoots.e2Ia());
 				foreach (double root in roots)
 				{
-					if (!(dnDI.M2Ik(root) > 0.0 ^ hint.Y > 0.0))
+					if (!(dnDI.Evaluate(root) > 0.0 ^ hint.Y > 0.0))
 					{
 						matching.Add(root);
 					}
@@ -711,7 +711,7 @@ namespace LrK2
 			else
 			{
 				// Parameters where the tangent is parallel to hint: x' hint.Y - y' hint.X = 0.
-				cUl tangentRoots = new cUl(SnDc.r2I9(hint.Y).y2Ix(dnDI.r2I9(hint.X)));
+				cUl tangentRoots = new cUl(SnDc.Scale(hint.Y).y2Ix(dnDI.Scale(hint.X)));
 				tangentRoots.y2EI();
 				roots = jHD.c2ed<double>(tangentRoots.e2Ia());
 				matching = jHD.c2ed<double>(jHD.G2Em<double>(roots, (double root) => !(SnDc.M2Ik(root) > 0.0 ^ hint.X > 0.0) && dnDI.M2Ik(root) > 0.0 == hint.Y > 0.0));
@@ -735,7 +735,7 @@ namespace LrK2
 
 		internal double hnVm(srxh point)
 		{
-			return NearestInterval(point, 1.0, 1.0, 1E-05).xnpy;
+			return NearestInterval(point, 1.0, 1.0, 1E-05).StartT;
 		}
 
 		/// <summary>
@@ -762,7 +762,7 @@ namespace LrK2
 			}
 			if (!flag)
 			{
-				BUw xSolver = new BUw(fnDY.w2Is(point.X), 1E-05);
+				BUw xSolver = new BUw(fnDY.Minus(point.X), 1E-05);
 				xSolver.C2IZ(0.0, 1.0);
 				xSolver.t2Iz();
 				foreach (double param in jHD.G2Em<double>(xSolver.e2Ia(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
@@ -772,7 +772,7 @@ namespace LrK2
 			}
 			if (!flag2)
 			{
-				BUw ySolver = new BUw(FnDn.w2Is(point.Y), 1E-05);
+				BUw ySolver = new BUw(FnDn.Minus(point.Y), 1E-05);
 				ySolver.C2IZ(0.0, 1.0);
 				ySolver.t2Iz();
 				foreach (double param in jHD.G2Em<double>(ySolver.e2Ia(), (double p) => lrVk.hrVA.pnXl(point, hFQZ(p), 0.01)))
@@ -799,26 +799,26 @@ namespace LrK2
 			}
 			if (!oUF.KU1.g2cG(dx, 1E-05))
 			{
-				Polynomial xOffset = fnDY.w2Is(start.X);
-				SHr.gHy solver = new SHr.gHy(FnDn.w2Is(start.Y).y2Ix(xOffset.r2I9(dy / dx)));
+				Polynomial xOffset = fnDY.Minus(start.X);
+				SHr.gHy solver = new SHr.gHy(FnDn.Minus(start.Y).y2Ix(xOffset.Scale(dy / dx)));
 				solver.C2IZ(0.0, 1.0);
 				solver.b2EE();
 				foreach (double param in solver.Y2IV())
 				{
-					if (XUW.PolynomialRootSolver.IsBetween(xOffset.M2Ik(param), 0.0, dx))
+					if (XUW.PolynomialRootSolver.IsBetween(xOffset.Evaluate(param), 0.0, dx))
 					{
 						result.Add(param);
 					}
 				}
 				return result;
 			}
-			Polynomial yOffset = FnDn.w2Is(start.Y);
-			SHr.gHy ySolver = new SHr.gHy(fnDY.w2Is(start.X).y2Ix(yOffset.r2I9(dx / dy)));
+			Polynomial yOffset = FnDn.Minus(start.Y);
+			SHr.gHy ySolver = new SHr.gHy(fnDY.Minus(start.X).y2Ix(yOffset.Scale(dx / dy)));
 			ySolver.C2IZ(0.0, 1.0);
 			ySolver.b2EE();
 			foreach (double param in ySolver.Y2IV())
 			{
-				if (XUW.PolynomialRootSolver.IsBetween(yOffset.M2Ik(param), 0.0, dy))
+				if (XUW.PolynomialRootSolver.IsBetween(yOffset.Evaluate(param), 0.0, dy))
 				{
 					result.Add(param);
 				}
@@ -943,7 +943,7 @@ namespace LrK2
 			double bestCross = 2.0;
 			foreach (LineInterval candidate in candidates)
 			{
-				double cross = Math.Abs(tangent.Ucj5(secondCurve.WFQ8(candidate.xnpy)));
+				double cross = Math.Abs(tangent.Ucj5(secondCurve.WFQ8(candidate.StartT)));
 				if (cross < bestCross)
 				{
 					bestCross = cross;
@@ -951,17 +951,17 @@ namespace LrK2
 				}
 			}
 			matched = true;
-			srxh secondPoint = best.wnp3;
-			double secondParam = best.xnpy;
+			srxh secondPoint = best.Start;
+			double secondParam = best.StartT;
 			if (keepOrder)
 			{
-				if (best.xnpy < 0.1 && lrVk.hrVA.pnXl(point, secondCurve.ucO7, snapTolerance))
+				if (best.StartT < 0.1 && lrVk.hrVA.pnXl(point, secondCurve.ucO7, snapTolerance))
 				{
 					hitSecondStart = true;
 					secondPoint = secondCurve.ucO7;
 					secondParam = 0.0;
 				}
-				else if (best.xnpy > 0.9 && lrVk.hrVA.pnXl(point, secondCurve.UcOj, snapTolerance))
+				else if (best.StartT > 0.9 && lrVk.hrVA.pnXl(point, secondCurve.UcOj, snapTolerance))
 				{
 					hitSecondEnd = true;
 					secondPoint = secondCurve.UcOj;
@@ -1005,9 +1005,9 @@ namespace LrK2
 					{
 						continue;
 					}
-					foreach (LineInterval[] item in LineInterval.cnDt(array[i], array2[j], A_2))
+					foreach (LineInterval[] item in LineInterval.Intersect(array[i], array2[j], A_2))
 					{
-						double num = item[0].xnpy - item[1].xnpy;
+						double num = item[0].StartT - item[1].StartT;
 						if (num > 0.1 || num < -0.1 || !flag)
 						{
 							list.Add(new Trxu.xrx6[2]
@@ -1024,13 +1024,13 @@ namespace LrK2
 
 		internal double YnVK(double x, double granularity, double minParam = 0.0, double maxParam = 1.0)
 		{
-			Polynomial offset = fnDY.w2Is(x);
+			Polynomial offset = fnDY.Minus(x);
 			return SolveParameter(granularity, minParam, maxParam, offset);
 		}
 
 		internal double vnVf(double y, double granularity, double minParam = 0.0, double maxParam = 1.0)
 		{
-			Polynomial offset = FnDn.w2Is(y);
+			Polynomial offset = FnDn.Minus(y);
 			return SolveParameter(granularity, minParam, maxParam, offset);
 		}
 
@@ -1049,11 +1049,11 @@ namespace LrK2
 			{
 				return jHD.First<double>(roots);
 			}
-			if (oUF.KU1.g2cG(function.M2Ik(minParam), 1E-05))
+			if (oUF.KU1.g2cG(function.Evaluate(minParam), 1E-05))
 			{
 				return minParam;
 			}
-			if (oUF.KU1.g2cG(function.M2Ik(maxParam), 1E-05))
+			if (oUF.KU1.g2cG(function.Evaluate(maxParam), 1E-05))
 			{
 				return maxParam;
 			}
@@ -1141,12 +1141,12 @@ namespace LrK2
 		internal double BnVw(double A_0)
 		{
 			EnsureCoefficients();
-			Polynomial grdGX = dnDI.R2IA();
-			Polynomial grdGX2 = SnDc.R2IA();
-			double xVelocity = SnDc.M2Ik(A_0);
-			double yVelocity = dnDI.M2Ik(A_0);
-			double xAcceleration = grdGX2.M2Ik(A_0);
-			double yAcceleration = grdGX.M2Ik(A_0);
+			Polynomial grdGX = dnDI.Derivative();
+			Polynomial grdGX2 = SnDc.Derivative();
+			double xVelocity = SnDc.Evaluate(A_0);
+			double yVelocity = dnDI.Evaluate(A_0);
+			double xAcceleration = grdGX2.Evaluate(A_0);
+			double yAcceleration = grdGX.Evaluate(A_0);
 			double numerator = Math.Pow(xVelocity * xVelocity + yVelocity * yVelocity, 1.5);
 			double denominator = xVelocity * yAcceleration - yVelocity * xAcceleration;
 			return Math.Abs(numerator / denominator);
@@ -1465,17 +1465,17 @@ namespace LrK2
 			foreach (LineInterval interval in wnV5())
 			{
 				double remainingSquared = remaining * remaining;
-				srxh chord = interval.RnpF - interval.wnp3;
+				srxh chord = interval.End - interval.Start;
 				double chordSquared = chord.Vcji();
 				if (chordSquared < remainingSquared)
 				{
 					remaining -= Math.Sqrt(chordSquared);
 					continue;
 				}
-				Polynomial dy = FnDn.w2Is(interval.wnp3.Y);
-				Polynomial dx = fnDY.w2Is(interval.wnp3.X);
-				BUw solver = new BUw(dx.J2I6(dx).Plus(dy.J2I6(dy)).w2Is(remainingSquared), 1E-05);
-				solver.C2IZ(interval.xnpy, interval.CnpJ);
+				Polynomial dy = FnDn.Minus(interval.Start.Y);
+				Polynomial dx = fnDY.Minus(interval.Start.X);
+				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
+				solver.C2IZ(interval.StartT, interval.EndT);
 				solver.t2Iz();
 				return jHD.First<double>(solver.e2Ia());
 			}
@@ -1495,17 +1495,17 @@ namespace LrK2
 			{
 				double remainingSquared = remaining * remaining;
 				LineInterval interval = list[index];
-				srxh chord = interval.RnpF - interval.wnp3;
+				srxh chord = interval.End - interval.Start;
 				double chordSquared = chord.Vcji();
 				if (chordSquared < remainingSquared)
 				{
 					remaining -= Math.Sqrt(chordSquared);
 					continue;
 				}
-				Polynomial dy = FnDn.w2Is(interval.RnpF.Y);
-				Polynomial dx = fnDY.w2Is(interval.RnpF.X);
-				BUw solver = new BUw(dx.J2I6(dx).Plus(dy.J2I6(dy)).w2Is(remainingSquared), 1E-05);
-				solver.C2IZ(interval.xnpy, interval.CnpJ);
+				Polynomial dy = FnDn.Minus(interval.End.Y);
+				Polynomial dx = fnDY.Minus(interval.End.X);
+				BUw solver = new BUw(dx.Multiply(dx).Plus(dy.Multiply(dy)).w2Is(remainingSquared), 1E-05);
+				solver.C2IZ(interval.StartT, interval.EndT);
 				solver.t2Iz();
 				return jHD.First<double>(solver.e2Ia());
 			}
@@ -1518,7 +1518,7 @@ namespace LrK2
 			FrSL result = null;
 			foreach (LineInterval interval in wnV5())
 			{
-				result = ((result == null) ? interval.MnD0(origin) : result.Add(interval.MnD0(origin)));
+				result = ((result == null) ? interval.Classify(origin) : result.Add(interval.Classify(origin)));
 			}
 			return result;
 		}
@@ -1535,7 +1535,7 @@ namespace LrK2
 			int index = -1;
 			for (int j = 0; j < list.Count - 1; j++)
 			{
-				if (oUF.KU1.h2c7(list[j].CnpJ, param, 1E-05))
+				if (oUF.KU1.h2c7(list[j].EndT, param, 1E-05))
 				{
 					index = j;
 					break;
@@ -1543,17 +1543,17 @@ namespace LrK2
 			}
 			if (index >= 0)
 			{
-				LineInterval merged = new LineInterval(this, list[index].xnpy, list[index + 1].CnpJ);
+				LineInterval merged = new LineInterval(this, list[index].StartT, list[index + 1].EndT);
 				list.RemoveRange(index, 2);
 				list.Insert(index, merged);
 			}
 			foreach (LineInterval interval in list)
 			{
-				bool spans = (interval.xnpy <= param && interval.CnpJ > param) || (interval.CnpJ == 1.0 && param == 1.0);
+				bool spans = (interval.StartT <= param && interval.EndT > param) || (interval.EndT == 1.0 && param == 1.0);
 				if (spans)
 				{
-					srxh from = interval.wnp3 - origin;
-					srxh to = interval.RnpF - origin;
+					srxh from = interval.Start - origin;
+					srxh to = interval.End - origin;
 					FrSL open = new FrSL(from, to, false, false);
 					FrSL closed = new FrSL(from, to, false, true);
 					if (plain == null)
@@ -1569,7 +1569,7 @@ namespace LrK2
 				}
 				else
 				{
-					FrSL piece = interval.MnD0(origin);
+					FrSL piece = interval.Classify(origin);
 					if (plain == null)
 					{
 						plain = piece;
@@ -1678,12 +1678,12 @@ namespace LrK2
 
 		private double XAt(double t)
 		{
-			return fnDY.M2Ik(t);
+			return fnDY.Evaluate(t);
 		}
 
 		private double YAt(double t)
 		{
-			return FnDn.M2Ik(t);
+			return FnDn.Evaluate(t);
 		}
 	}
 }

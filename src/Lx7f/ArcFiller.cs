@@ -26,7 +26,7 @@ namespace Lx7f
             // The stored half width takes its sign from arc[0].umU1, and that sign picks the side
             // every offset is taken on. Code that needs a distance uses Math.Abs of it instead.
             // Example: a half width of 2 with umU1 = 1 is stored as -2.
-            this.halfLineWidth = halfLineWidth * -1 * arc[0].umU1;
+            this.halfLineWidth = halfLineWidth * -1 * arc[0].side;
             extensions = new List<ixqs.dx7z>();
             arcIntervals = new List<wxqd.exqx>();
         }
@@ -51,7 +51,7 @@ namespace Lx7f
             strips = new List<oP8.sPq<double, double>>[maxIndex + 1];
             foreach (var item in arc)
             {
-                List<Cx7w.xx7n> offsetNodes = item.UmUB(halfLineWidth);
+                List<Cx7w.xx7n> offsetNodes = item.FindJunctions(halfLineWidth);
                 intersections.AddRange(offsetNodes);
                 AddStrip(item, offsetNodes);
             }
@@ -242,7 +242,7 @@ namespace Lx7f
 
         private void AddStrip(XxAm.OffsetCurve s, List<Cx7w.xx7n> intersections)
         {
-            if (s.SmUD > s.UmU7)
+            if (s.StartParameter > s.EndParameter)
             {
                 // SmUD past UmU7 means nothing of the curve is kept, so its strip covers the whole
                 // parameter range.
@@ -259,8 +259,8 @@ namespace Lx7f
             }
             // The -0.1 and 1.1 ends push these ranges past 0 and 1, so isOutBottom and isOutTop
             // recognise them after merging.
-            if (!YUv.eU2.lTBJ(s.SmUD, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(-0.1, s.SmUD));
-            if (!YUv.eU2.xTBu(s.UmU7, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(s.UmU7, 1.1));
+            if (!YUv.eU2.lTBJ(s.StartParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(-0.1, s.StartParameter));
+            if (!YUv.eU2.xTBu(s.EndParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(s.EndParameter, 1.1));
             List<oP8.sPq<double, double>> new_strip_sorted = MergeStrip(new_strip);
             // The list named outBottom holds ranges that run past 1. Their lowest start pulls UmU7
             // down, and ranges below 0 push SmUD up. Example: -0.1 to 0.2 merged with 0.15 to 0.3
@@ -268,12 +268,12 @@ namespace Lx7f
             var outBottom = new_strip_sorted.Where(a => isOutTop(a)).ToList();
             if (outBottom.Any())
             {
-                s.UmU7 = Math.Min(s.UmU7, outBottom.Min(_ => _.First));
+                s.EndParameter = Math.Min(s.EndParameter, outBottom.Min(_ => _.First));
             }
             var outTop = new_strip_sorted.Where(a => isOutBottom(a)).ToList();
             if (outTop.Any())
             {
-                s.SmUD = Math.Max(s.SmUD, outTop.Max(_ => _.OTRD()));
+                s.StartParameter = Math.Max(s.StartParameter, outTop.Max(_ => _.OTRD()));
             }
             strips[s.wWTS] = new_strip_sorted;
         }
@@ -331,11 +331,11 @@ namespace Lx7f
                 // and py the offset at the end of the earlier one.
                 if (joint.Kind != Quaratia.Platform.Drawing.Elbow.Outer) continue;
                 XxAm.OffsetCurve x = joint.Next;
-                global::Geometry.Vector2D px = x.FmSL(x.SmUD, halfLineWidth);
-                global::Geometry.Vector2D p = x.xCxM(x.SmUD);
+                global::Geometry.Vector2D px = x.FmSL(x.StartParameter, halfLineWidth);
+                global::Geometry.Vector2D p = x.xCxM(x.StartParameter);
                 XxAm.OffsetCurve xBeforeT = joint.Previous;
-                global::Geometry.Vector2D py = xBeforeT.FmSL(xBeforeT.UmU7, halfLineWidth);
-                global::Geometry.Vector2D pb = xBeforeT.xCxM(xBeforeT.UmU7);
+                global::Geometry.Vector2D py = xBeforeT.FmSL(xBeforeT.EndParameter, halfLineWidth);
+                global::Geometry.Vector2D pb = xBeforeT.xCxM(xBeforeT.EndParameter);
                 var firstlegZ = new NxqP.txql(px, px - p);
                 var firstlegA = new NxqP.txql(py, py + pb);
                 List<Bxqr.AxqI[]> bot1 = firstlegZ.zChR(firstlegA, false, true, false);
@@ -417,7 +417,7 @@ namespace Lx7f
             arcIndex.WWgG(arc[0], 0.5, out int windingA, out int windingB);
             // inside decides which side of arcIndex counts as the loop, from the winding numbers
             // at the middle of arc[0] and from the sign of umU1.
-            bool inside = Math.Abs(windingA) < Math.Abs(windingB) ^ arc[0].umU1 > 0;
+            bool inside = Math.Abs(windingA) < Math.Abs(windingB) ^ arc[0].side > 0;
             foreach (wxqd.exqx interval in arcIntervals)
             {
                 // A corner polygon is built where two consecutive kWwC intervals belong to
@@ -819,8 +819,8 @@ namespace Lx7f
                         // A solution is kept only if its point lies inside arcIndex and both
                         // parameters lie within their curve's SmUD to UmU7 range.
                         if (!arcIndex.oWgl(endPoint)) continue;
-                        if (t.X < thisCurve.SmUD || t.X > thisCurve.UmU7) continue;
-                        if (t.Y < other.SmUD || t.Y > other.UmU7) continue;
+                        if (t.X < thisCurve.StartParameter || t.X > thisCurve.EndParameter) continue;
+                        if (t.Y < other.StartParameter || t.Y > other.EndParameter) continue;
                         result.Add(
                             new Cx7w.xx7n()
                             {
@@ -924,16 +924,16 @@ namespace Lx7f
                     // Intervals lying wholly before SmUD or after UmU7, bounded by a node with
                     // hWwq set, are marked visited first. No loop starts from them, though a walk
                     // can still pass through them.
-                    if (!YUv.eU2.lTBJ(curve.SmUD, 1e-05) && interval.vWwZ != null && interval.vWwZ.hWwq)
+                    if (!YUv.eU2.lTBJ(curve.StartParameter, 1e-05) && interval.vWwZ != null && interval.vWwZ.hWwq)
                     {
-                        if (YUv.eU2.MTBB(interval.VWwI, curve.SmUD, 1e-05) || interval.VWwI < curve.SmUD)
+                        if (YUv.eU2.MTBB(interval.VWwI, curve.StartParameter, 1e-05) || interval.VWwI < curve.StartParameter)
                         {
                             topmosts.Add(interval);
                         }
                     }
-                    if (!YUv.eU2.xTBu(curve.UmU7, 1e-05) && interval.UWwl != null && interval.UWwl.hWwq)
+                    if (!YUv.eU2.xTBu(curve.EndParameter, 1e-05) && interval.UWwl != null && interval.UWwl.hWwq)
                     {
-                        if (YUv.eU2.MTBB(interval.EWwE, curve.UmU7, 1e-05) || interval.EWwE > curve.UmU7)
+                        if (YUv.eU2.MTBB(interval.EWwE, curve.EndParameter, 1e-05) || interval.EWwE > curve.EndParameter)
                         {
                             topmosts.Add(interval);
                         }

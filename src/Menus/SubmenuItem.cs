@@ -74,8 +74,8 @@ namespace Menus
 
             var arrow = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
             // Rotating by 90 degrees turns the shape to point sideways toward the submenu.
-            arrow.Emcc(new SxqS.SxqM(arrowRect, 90d), 0d, Quaratia.Platform.Drawing.TurnDirection.None);
-            arrow.gmcH();
+            arrow.AddTriangle(new SxqS.SxqM(arrowRect, 90d), 0d, Quaratia.Platform.Drawing.TurnDirection.None);
+            arrow.ClosePath();
 
             var graphics = a.uvkq();
 

@@ -74,7 +74,7 @@ namespace MqYG
 			global::Geometry.Rect bounds = CqGT();
 			// The bitmap size is the visible bounds rounded away from zero, so a fractional width
 			// still gets a covering pixel.
-			SharpDX.Direct2D1.BitmapRenderTarget bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(renderTarget, compatibleRenderTargetOptions, wqsY.aqsB.PqsQ(bounds.Size.AMcV(0, MidpointRounding.AwayFromZero)));
+			SharpDX.Direct2D1.BitmapRenderTarget bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(renderTarget, compatibleRenderTargetOptions, wqsY.aqsB.PqsQ(bounds.Size.Round(0, MidpointRounding.AwayFromZero)));
 			try
 			{
 				sqGQ(bitmapRenderTarget.Bitmap);
@@ -336,7 +336,7 @@ namespace MqYG
 				transform = SharpDX.Matrix3x2.Translation((float)(-qqw2) + (float)snapOffset.X - (float)boundsOffset.X, (float)snapOffset.Y - (float)boundsOffset.Y) * (SharpDX.Matrix3x2)transform;
 				((RenderTarget)FqGd()).Transform = transform;
 				((RenderTarget)FqGd()).Clear(null);
-				QqB5.gqBP.yqYr(FqGd(), Data, rqG9().Size.qMNz(), Quaratia.Platform.AxStringAlignment.Near, false, new global::Geometry.Rect(boundsOffset, bounds.Size / Scale));
+				QqB5.gqBP.yqYr(FqGd(), Data, rqG9().Size.ToRect(), Quaratia.Platform.AxStringAlignment.Near, false, new global::Geometry.Rect(boundsOffset, bounds.Size / Scale));
 			}
 			Lqtq = true;
 			if (invalidate)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace MqYG
 {

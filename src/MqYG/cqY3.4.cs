@@ -2,7 +2,7 @@ using System;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Win32.Direct2d.Text;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace MqYG
 {

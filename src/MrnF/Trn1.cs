@@ -473,7 +473,7 @@ namespace MrnF {
 			}
 			string mimePrefix = isPng ? xraI.qESJ(530234) : xraI.qESJ(530186);
 			Stream stream = image.IFQN(isPng ? AxImageFormat.Png : AxImageFormat.Jpg, false);
-			string hash = Yl3.ImageAsset.YYC1(stream);
+			string hash = Yl3.ImageAsset.ComputeHash(stream);
 			stream.Position = 0L;
 			XElement element;
 			// Stretchy mode embeds each image inline; other modes keep one definition per distinct
@@ -536,7 +536,7 @@ namespace MrnF {
 		/// </summary>
 		public void VFQh(Yl3.ImageAsset svg, DrxM.prxs rect, bool option)
 		{
-			Stream stream = svg.pYC6();
+			Stream stream = svg.GetSource();
 			stream.Position = 0L;
 			XElement svgRoot = XDocument.Load(new StreamReader(stream)).Root;
 			if (svgRoot == null)

@@ -47,7 +47,7 @@ namespace N8U
         {
             // Explicit status text set through SetStatusText takes priority over the default text
             // for the operation type.
-            if (PUi.uUy.cTsN(this.statusText))
+            if (MelsaVan.StringExtensions.IsNotEmpty(this.statusText))
             {
                 return this.statusText;
             }
@@ -253,7 +253,7 @@ namespace N8U
             // When the message is empty and the team reports the value checked here, the message
             // is replaced with an empty string so the status text has no stray content after the
             // separator.
-            if (PUi.uUy.hTsc(message) && File.Team.JvWY() != null)
+            if (MelsaVan.StringExtensions.IsEmpty(message) && File.Team.JvWY() != null)
             {
                 message = "";
             }

@@ -170,7 +170,7 @@ namespace NAW {
 			lrbk.FrbA graphics = e.OqSN();
 
 			Yl3.ImageAsset art = uBJ.YBo.qO4k(t7O.c77.condition_case_logic, "", 0, true);
-			art.KYCJ(graphics, artRect, 1d, true);
+			art.Draw(graphics, artRect, 1d, true);
 
 			// The label offsets are measured from the art's top-left corner, so they stay aligned
 			// with the picture wherever the art is centered.

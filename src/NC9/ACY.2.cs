@@ -299,7 +299,7 @@ namespace NC9
             using (isRow ? tY75() : null)
             {
                 // The second argument is true unless the modifier test on the current keys passes.
-                oY7u(cell, !KeyExtensions.d2mD(O78.jq5V().TFR2()));
+                oY7u(cell, !KeyExtensions.HasControl(O78.jq5V().TFR2()));
                 if (isRow)
                 {
                     HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));

@@ -196,7 +196,7 @@ namespace NJk
 			return result;
 		}
 
-		public ImageAsset aTjw() => Type == DataType.Image ? ((sPq<ImageAsset, string>)Value).First : ImageAsset.isLd;
+		public ImageAsset aTjw() => Type == DataType.Image ? ((sPq<ImageAsset, string>)Value).First : ImageAsset.Empty;
 
 		public StringLiteral gTjt() => Type == DataType.Literal ? (StringLiteral)Value : null;
 

@@ -17,8 +17,8 @@ namespace NNI1
             Width = width;
             JU8a.Popup newPopup = new JU8a.Popup(false);
             newPopup.RU8z(false);
-            newPopup.mUJ6(this);
-            newPopup.SUJ4(content);
+            newPopup.Owner = this;
+            newPopup.Content = content;
             newPopup.AU2B(false);
             newPopup.cUJB(true);
             newPopup.PUJt(true);
@@ -34,7 +34,7 @@ namespace NNI1
         private void OnContentChanged(object sender, EventArgs e)
         {
             // The companion popup is enabled only while the content reports false from YOs7.
-            this.companionPopup.TUJj(!((XOFN.YOFg)sender).YOs7());
+            this.companionPopup.CloseOnClickOutside = !((XOFN.YOFg)sender).YOs7();
         }
 
         private void OnCompanionVisibilityChanged(object sender, EventArgs e)
@@ -57,8 +57,8 @@ namespace NNI1
             global::Geometry.Rect arrowBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(left, Height / 2.0 - arrowSize.Height / 2.0), arrowSize);
             AAfl.ShapePath arrow = new AAfl.ShapePath(0.0, BoxModel.BorderBox);
             // The 90 degree rotation turns the arrow shape to point sideways toward the popup.
-            arrow.TAvq(new FA45.EA4P(arrowBounds, 90.0), 0.0, TurnDirection.None);
-            arrow.sAvI();
+            arrow.AddTriangle(new FA45.EA4P(arrowBounds, 90.0), 0.0, TurnDirection.None);
+            arrow.Close();
             xAkU.PAk1 graphics = context.a1Jl();
             // Text colour switches to the strong contrast colour when TOsR reports true, so the
             // arrow matches the label text.
@@ -93,7 +93,7 @@ namespace NNI1
             {
                 // The popup opens at the label's right edge, raised by a third of its own height,
                 // converted to the coordinates expected by the show call.
-                global::Quaratia.Geometry.Vector2D location = this.uOFt(new global::Quaratia.Geometry.Vector2D(this.Right, this.Top - this.popup.vUJ5().Height / 3.0));
+                global::Quaratia.Geometry.Vector2D location = this.uOFt(new global::Quaratia.Geometry.Vector2D(this.Right, this.Top - this.popup.Content.Height / 3.0));
                 B12G.C123.O127().dL2S(this.popup, location, null);
             }
         }

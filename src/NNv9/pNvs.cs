@@ -49,7 +49,7 @@ namespace NNv9
             {
                 return;
             }
-            if (TNUd().TNML() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().GLln() == Quaratia.Platform.AxDialogResult.OK)
             {
                 KOa.jOl.YO4().qLl7(new BNME.ErrorReportDialog(this.Error));
             }

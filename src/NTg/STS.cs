@@ -202,7 +202,7 @@ namespace NTg
             try
             {
                 // When Ygq8 rejects the state, only K7we runs and the style is left as it is.
-                if (!CRj.LogicExtensions.Ygq8(G7wS(), e7w9()))
+                if (!CRj.LogicExtensions.StylesDiffer(G7wS(), e7w9()))
                 {
                     K7we();
                     return;

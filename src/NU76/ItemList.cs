@@ -1394,7 +1394,7 @@ namespace NU76
             base.OnPaint(a);
             if(this.ALai() && this.tOHB() && (this.IOs9() == Quaratia.Platform.BorderStyle.FixedSingle))
             {
-                fu.nFgu(gUig.yUir.zUBD().PrimaryBorderColor.VABz(1d), AAfl.ShapePath.OAfa((System.Object)this.wO9U(), (BAW8.BoundingBox?)new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0d));
+                fu.nFgu(gUig.yUir.zUBD().PrimaryBorderColor.VABz(1d), AAfl.ShapePath.CreateRoundedRectangle((System.Object)this.wO9U(), (BAW8.BoundingBox?)new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
         }
         public override string ToString()

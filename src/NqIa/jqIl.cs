@@ -260,8 +260,8 @@ namespace NqIa
       // The location is set before the host is sized and the content attached, because the
       // placement uses the current window size.
       window.AxLocation = CalculateLocation(window, location);
-      window.Host.LOYA(info.vUJ5().Size);
-      window.Host.UOiS(info.vUJ5());
+      window.Host.LOYA(info.Content.Size);
+      window.Host.UOiS(info.Content);
       window.QqUd();
       // The event is raised before the info is made visible, so handlers run while it is still
       // hidden.
@@ -298,10 +298,10 @@ namespace NqIa
       Size size = window.Size;
       // Owner-relative modes apply only when an owner exists. Manual and CenterScreen, and any
       // mode without an owner, fall through to the branches below.
-      if (info.bUJQ() != StartupLocationMode.Manual && info.bUJQ() != StartupLocationMode.CenterScreen && info.WU21() != null)
+      if (info.StartupLocation != StartupLocationMode.Manual && info.StartupLocation != StartupLocationMode.CenterScreen && info.WU21() != null)
       {
         pA5n ownerRect = ((DqOV)info.WU21()).Rect;
-        switch (info.bUJQ())
+        switch (info.StartupLocation)
         {
           case StartupLocationMode.ParentCenter:
             // The -8 is applied in the owner-relative cases. Example: owner center X 500, width
@@ -325,7 +325,7 @@ namespace NqIa
         }
         return location;
       }
-      if (info.bUJQ() == StartupLocationMode.CenterScreen)
+      if (info.StartupLocation == StartupLocationMode.CenterScreen)
       {
         // Centering uses the full bounds of the owner's screen, not its work area, and applies no
         // -8.
@@ -334,7 +334,7 @@ namespace NqIa
         location.Y = screenRect.Center.Y - (double)(size.Height / 2) + info.cUpM.Y;
         return location;
       }
-      if (info.bUJQ() == StartupLocationMode.CursorPosition)
+      if (info.StartupLocation == StartupLocationMode.CursorPosition)
       {
         dAPE cursorPosition = KqVK.tqV8(System.Windows.Forms.Cursor.Position);
         // The work area is looked up from the passed location, not from the cursor, so the clamp
@@ -659,14 +659,14 @@ namespace NqIa
       if (targetSize.Width > 2048)
       {
         Size2D scaledSize = originalSize * (2048.0 / originalSize.Width);
-        targetSize = scaledSize.GMcI();
+        targetSize = scaledSize.Ceiling();
       }
       // Then height is capped at 4096 on the already scaled size. Example: 1000x8000 becomes
       // 512x4096.
       if (targetSize.Height > 4096)
       {
         Size2D scaledSize = targetSize * (4096.0 / targetSize.Height);
-        targetSize = scaledSize.GMcI();
+        targetSize = scaledSize.Ceiling();
       }
       Stream jpegStream;
       if (originalSize != targetSize)
@@ -1072,7 +1072,7 @@ namespace NqIa
       bool smallSize = false;
       int height = 0;
       // The target is set only when XMcY() is false. Each side goes through jVu5 with 2.
-      if (!size.XMcY())
+      if (!size.IsEmpty())
       {
         width = (int)tVuE.XVuG.jVu5(size.Width, 2d);
         height = (int)tVuE.XVuG.jVu5(size.Height, 2d);

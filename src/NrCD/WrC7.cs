@@ -223,7 +223,7 @@ namespace NrCD
 			{
 				SetCheckFinished(true);
 				B12G.C123.O127().aL26(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67680)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67726)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Asterisk);
-				TNUd().YNOy();
+				TNUd().Cancel();
 				return;
 			}
 
@@ -328,7 +328,7 @@ namespace NrCD
 
 		private void OnCloseClick(object sender, EventArgs e)
 		{
-			TNUd().YNOy();
+			TNUd().Cancel();
 		}
 
 		private void OnIgnoreAllClick(object sender, EventArgs e)

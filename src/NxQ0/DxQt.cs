@@ -190,10 +190,10 @@ public class DxQt : NxQ2
 		PathData shape = new PathData(default(SxQx?), BoxModel.BorderBox);
 		shape.VmNu(new SxQx(1.0));
 		shape.BoxModel = BoxModel.BorderBox;
-		shape.lmNM(zgc.ITqD(zgc.Select(subshapeSources, (mxqK x) => x.HCxc())), false);
+		shape.AddItems(zgc.ITqD(zgc.Select(subshapeSources, (mxqK x) => x.HCxc())), false);
 		if (tryToMergeSubshapes)
 		{
-			shape.gmcH();
+			shape.ClosePath();
 		}
 		return shape;
 	}

@@ -40,7 +40,7 @@ public partial class f4N : BlazorUCDialog
         // A failure in e23g is swallowed so that building the dialog never throws from the
         // constructor.
         try {
-            Logger.e23g(exception);
+            Logger.LogException(exception);
         } catch (Exception) {
             // Ignore errors
         }

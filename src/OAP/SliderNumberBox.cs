@@ -63,7 +63,7 @@ namespace OAP
 			{
 				return;
 			}
-			if (!PUi.uUy.hTsc(Slider.Text))
+			if (!MelsaVan.StringExtensions.IsEmpty(Slider.Text))
 			{
 				NumberBox.Value = Slider.Value;
 			}

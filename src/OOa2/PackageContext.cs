@@ -100,10 +100,10 @@ externals = new Dictionary<Guid, EO07.QO0k>();
 foreach (var external in externalReferences) externals.Add(external.RO04(), external);
 dependencies = new Dictionary<yOlc.Dependency, object>();
 foreach (var entry in dependencyMap) {
-var dependency = entry.Value; switch (dependency.gOl1()) {
+var dependency = entry.Value; switch (dependency.Kind) {
 case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage: dependencies[dependency] = new object(); break;
-case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage: dependencies[dependency] = documents[dependency.eOlL()]; break;
-case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.ExternalObject: dependencies[dependency] = externals[dependency.eOlL()]; break;
+case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage: dependencies[dependency] = documents[dependency.PackageId]; break;
+case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.ExternalObject: dependencies[dependency] = externals[dependency.PackageId]; break;
 default: throw new Exception(lLQ0.ELQe.ULf1(417336)); } }
 }
 /// <summary>

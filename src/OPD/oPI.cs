@@ -45,7 +45,7 @@ namespace OPD
 			// Any result other than OK passes the error on; only OK reports it.
 			if (this.D7NI().m7CM() != AxDialogResult.OK)
 			{
-				Rf4.Logger.e23g(this.Error);
+				Rf4.Logger.LogException(this.Error);
 			}
 			else
 			{

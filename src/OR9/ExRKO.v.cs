@@ -51,9 +51,9 @@ namespace OR9
         /// </summary>
         public Kdn.rdV<Yl3.ImageAsset, string> M2CI(Yl3.ImageAsset a, string b)
         {
-            if (this.nameByImageKey.ContainsKey(a.UYCf()))
+            if (this.nameByImageKey.ContainsKey(a.GetKey()))
             {
-                b = this.nameByImageKey[a.UYCf()];
+                b = this.nameByImageKey[a.GetKey()];
                 a = this.imageByName[b];
             }
             else
@@ -78,7 +78,7 @@ namespace OR9
                         counter++;
                     }
                 }
-                this.nameByImageKey[a.UYCf()] = b;
+                this.nameByImageKey[a.GetKey()] = b;
                 this.imageByName[b] = a;
                 // A new entry starts with no references, so a purge before any increment drops it
                 // again.
@@ -105,7 +105,7 @@ namespace OR9
             foreach (string name in unused)
             {
                 Yl3.ImageAsset image = this.imageByName[name];
-                string imageKey = image.UYCf();
+                string imageKey = image.GetKey();
                 this.nameByImageKey.Remove(imageKey);
                 this.imageByName.Remove(name);
                 this.referenceCounts.Remove(name);
@@ -121,14 +121,14 @@ namespace OR9
 
         public Yl3.ImageAsset z2C1(string a)
         {
-            return this.imageByName.ContainsKey(a) ? this.imageByName[a] : Yl3.ImageAsset.YYCz;
+            return this.imageByName.ContainsKey(a) ? this.imageByName[a] : Yl3.ImageAsset.Default;
         }
 
         public void V2Cu(Yl3.ImageAsset a)
         {
             // The image must have been registered first, or the key lookup throws. The count is
             // only changed here, never checked for range.
-            string key = this.nameByImageKey[a.UYCf()];
+            string key = this.nameByImageKey[a.GetKey()];
             int count = this.referenceCounts[key];
             this.referenceCounts[key] = count + 1;
         }
@@ -137,7 +137,7 @@ namespace OR9
         {
             // Nothing stops the count going below zero; a negative count is never removed by the
             // purge, which only matches zero.
-            string key = this.nameByImageKey[a.UYCf()];
+            string key = this.nameByImageKey[a.GetKey()];
             int count = this.referenceCounts[key];
             this.referenceCounts[key] = count - 1;
         }
@@ -905,7 +905,7 @@ namespace OR9
             {
                 JRX.CellData value = cell.GetData();
                 Yl3.ImageAsset image = value.u20V();
-                if ((value.Type == Quaratia.DocumentModel.DataType.Image) && (image != Yl3.ImageAsset.YYCz))
+                if ((value.Type == Quaratia.DocumentModel.DataType.Image) && (image != Yl3.ImageAsset.Default))
                 {
                     this.M2CI(image, value.t20a());
                     this.V2Cu(image);

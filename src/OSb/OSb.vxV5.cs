@@ -141,7 +141,7 @@ namespace OSb
             {
                 SxqS.SxqM placement = GyPd();
                 gxqi.Qxqy rect = placement.pWTJ();
-                rxAc.PathData box = rxAc.PathData.hmc1((object)new gxqi.Qxqy(new SxqS.SxqM(rect, placement.pChV(), placement.Rotation).Center -
+                rxAc.PathData box = rxAc.PathData.FromEllipse((object)new gxqi.Qxqy(new SxqS.SxqM(rect, placement.pChV(), placement.Rotation).Center -
                                                                      rect.Size / 2d, rect.Size), 1d,
                     Quaratia.Platform.BoxModel.BorderBox);
                 nxAg.NxAU fill;

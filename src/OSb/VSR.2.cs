@@ -38,7 +38,7 @@ namespace OSb
 				// Scales the 15-unit marker and 2-unit stroke by the inverse of BMAA() so they
 				// keep a fixed screen size.
 				double num = 1.0 / Editor.BMAA();
-				PathData box = PathData.cmci(WyRX.Mm7B.SquareAt(15.0 * num, Position.Center), default(SxQx?), BoxModel.BorderBox, 0.0);
+				PathData box = PathData.FromRoundedRectangle(WyRX.Mm7B.SquareAt(15.0 * num, Position.Center), default(SxQx?), BoxModel.BorderBox, 0.0);
 				context.tCyd(new zxA9(nxAg.NxAU.ImHq(), 2.0 * num), box);
 			}
 		}

@@ -214,7 +214,7 @@ namespace Ocmk
         {
             va closure = new va();
             closure.length = maxLength;
-            List<TextBox> textBoxes = mVap.lVD1<TextBox>(DiagramObjectExtensions.IIzi<TextBox>(Ecm7(true), ids));
+            List<TextBox> textBoxes = mVap.lVD1<TextBox>(DiagramObjectExtensions.SelectionFilter<TextBox>(Ecm7(true), ids));
             if (mVap.AV7e<TextBox>(textBoxes, new gVah<TextBox, bool>(closure.frq)))
             {
                 // The getter and setter delegates are built once and cached in static fields, so
@@ -233,7 +233,7 @@ namespace Ocmk
         {
             vb closure = new vb();
             closure.hint = (string)hint;
-            List<PlainTextObject> textObjects = mVap.lVD1<PlainTextObject>(DiagramObjectExtensions.IIzi<PlainTextObject>(Ecm7(true), ids));
+            List<PlainTextObject> textObjects = mVap.lVD1<PlainTextObject>(DiagramObjectExtensions.SelectionFilter<PlainTextObject>(Ecm7(true), ids));
             if (mVap.AV7e<PlainTextObject>(textObjects, new gVah<PlainTextObject, bool>(closure.frr)))
             {
                 qcm6<string, PlainTextObject>(textObjects, closure.hint,
@@ -251,7 +251,7 @@ namespace Ocmk
 
         public static void QchS(ICollection<string> ids, InputType inputType)
         {
-            IEnumerable<TextBox> textBoxes = DiagramObjectExtensions.IIzi<TextBox>(Ecm7(true), ids);
+            IEnumerable<TextBox> textBoxes = DiagramObjectExtensions.SelectionFilter<TextBox>(Ecm7(true), ids);
             qcm6<InputType, TextBox>(textBoxes, inputType,
                 uz.fkc ?? (uz.fkc = new gVah<TextBox, InputType>(uz.fjm.fod)),
                 uz.fkd ?? (uz.fkd = new kVa7<TextBox, InputType>(uz.fjm.foe)));
@@ -390,7 +390,7 @@ namespace Ocmk
 
         public static void Gch6(ICollection<string> ids, FrameScrollBars scrollBars)
         {
-            IEnumerable<InlineFrame> frames = DiagramObjectExtensions.IIzi<InlineFrame>(Ecm7(true), ids);
+            IEnumerable<InlineFrame> frames = DiagramObjectExtensions.SelectionFilter<InlineFrame>(Ecm7(true), ids);
             qcm6<FrameScrollBars, InlineFrame>(frames, scrollBars,
                 uz.fki ?? (uz.fki = new gVah<InlineFrame, FrameScrollBars>(uz.fjm.foj)),
                 uz.fkj ?? (uz.fkj = new kVa7<InlineFrame, FrameScrollBars>(uz.fjm.fok)));

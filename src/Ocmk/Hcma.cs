@@ -265,9 +265,9 @@ namespace Ocmk
         {
             if (ids != null && !ids.Contains(ELQe.ULf1(17240)))
             {
-                return DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids);
+                return DiagramObjectExtensions.SelectionFilter(Hcma.Ecm7(true), ids);
             }
-            return DiagramObjectExtensions.DIzb(Hcma.Selection, ids);
+            return DiagramObjectExtensions.SelectionFilter(Hcma.Selection, ids);
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace Ocmk
         {
             Hcma.uy closure = new Hcma.uy();
             closure.value = enable;
-            List<ImageBox> images = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
+            List<ImageBox> images = mVap.lVD1<ImageBox>(DiagramObjectExtensions.SelectionFilter<ImageBox>(Hcma.Ecm7(true), ids));
             Hcma.xcm8(new CompositeEdit(mVap.Select<ImageBox, PreserveCornersEdit>(mVap.CVkx<ImageBox>(images, new gVah<ImageBox, bool>(Hcma.uz.fjm.fno)), new gVah<ImageBox, PreserveCornersEdit>(closure.fjl))));
         }
 
@@ -468,7 +468,7 @@ namespace Ocmk
         /// </summary>
         public static void QchA(ICollection<string> ids, bool fit)
         {
-            List<ImageBox> list = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
+            List<ImageBox> list = mVap.lVD1<ImageBox>(DiagramObjectExtensions.SelectionFilter<ImageBox>(Hcma.Ecm7(true), ids));
             using (Hcma.TcmJ(new Y1h3(list)))
             {
                 foreach (ImageBox image in list)
@@ -499,7 +499,7 @@ namespace Ocmk
         /// </summary>
         public static void dchF(ICollection<string> ids, bool fit, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
+            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.SelectionFilter<DynamicPanel>(Hcma.Ecm7(true), ids);
             using (Hcma.TcmJ(new Y1h3(enumerable)))
             {
                 foreach (DynamicPanel panel in enumerable)
@@ -521,7 +521,7 @@ namespace Ocmk
         /// </summary>
         public static void Dch9(ICollection<string> ids, bool value, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
+            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.SelectionFilter<DynamicPanel>(Hcma.Ecm7(true), ids);
             if (!mVap.yV7Q<DynamicPanel>(enumerable))
             {
                 enumerable = mVap.qVk1<DynamicPanel>(Hcma.VcmC());
@@ -569,7 +569,7 @@ namespace Ocmk
         /// </summary>
         public static void MchY(ICollection<string> ids, PanelScrollbars scrollbars, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? mVap.lVD1<DynamicPanel>(DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids));
+            IEnumerable<DynamicPanel> enumerable = panels ?? mVap.lVD1<DynamicPanel>(DiagramObjectExtensions.SelectionFilter<DynamicPanel>(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<DynamicPanel>(enumerable))
             {
                 enumerable = mVap.lVD1<DynamicPanel>(mVap.qVk1<DynamicPanel>(Hcma.VcmC()));
@@ -621,7 +621,7 @@ namespace Ocmk
         /// </summary>
         public static void Gchd(ICollection<string> ids, bool value, IEnumerable<FI6j> items = null)
         {
-            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids));
+            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.SelectionFilter(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<FI6j>(enumerable))
             {
                 IEnumerable<FI6j> diagramItems = Hcma.VcmC();
@@ -636,7 +636,7 @@ namespace Ocmk
         /// </summary>
         public static void Vchm(ICollection<string> ids, bool value, IEnumerable<FI6j> items = null)
         {
-            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids));
+            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.SelectionFilter(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<FI6j>(enumerable))
             {
                 IEnumerable<FI6j> diagramItems = Hcma.VcmC();

@@ -169,7 +169,7 @@ namespace OpacitySliders
 
 			rxAc.PathData clipPath = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 
-			clipPath.Bmc6((nxqb.IPointQuad)asoC(), 3.0, Quaratia.Platform.Position.All);
+			clipPath.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 3.0, Quaratia.Platform.Position.All);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
@@ -221,7 +221,7 @@ namespace HueSliders
 			Ix7j.jx7C graphics = args.uvkq();
 
 			rxAc.PathData clipPath = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
-			clipPath.Bmc6((nxqb.IPointQuad)asoC(), 3, Quaratia.Platform.Position.All);
+			clipPath.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 3, Quaratia.Platform.Position.All);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
@@ -273,7 +273,7 @@ namespace OpacityThumbs
 
 			rxAc.PathData outline = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 			gxqi.Qxqy bounds = asoC();
-			outline.AmcZ((nxqb.IPointQuad)bounds);
+			outline.AddEllipse((nxqb.IPointQuad)bounds);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
@@ -325,7 +325,7 @@ namespace HueThumbs
 			gxqi.Qxqy bounds = asoC();
 			// Moves the outline 1.5 right.
 			bounds.X = bounds.X + 1.5;
-			outline.AmcZ((nxqb.IPointQuad)bounds);
+			outline.AddEllipse((nxqb.IPointQuad)bounds);
 
 			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 			try

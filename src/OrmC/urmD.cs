@@ -214,7 +214,7 @@ namespace OrmC
         [SpecialName]
         protected IEnumerable<FI6j> Vrho()
         {
-            return DiagramObjectExtensions.eIz9(Objects);
+            return DiagramObjectExtensions.Locked(Objects);
         }
 
         protected MsA Client
@@ -436,12 +436,12 @@ namespace OrmC
             }
             // Connectors are left out of geometry edits. If nothing else is selected, no change is
             // made.
-            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.OIzY<Connector>(Vrho()));
+            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.SelectionTypeFilter<Connector>(Vrho()));
             if (list.Count != 0 && !ApplyGeometry(list, getRectangle, false, false))
             {
                 // Reuse path: the client receives the edited items, the editor is told of the move
                 // when notifyEditor is true, and LOCATION is reported as changed.
-                Client.l9T(DiagramObjectExtensions.IIzZ(list));
+                Client.l9T(DiagramObjectExtensions.Diagrams(list));
                 if (notifyEditor)
                 {
                     Editor.WcLE(list, GeometryEditType.Move);
@@ -456,10 +456,10 @@ namespace OrmC
             {
                 return;
             }
-            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.OIzY<Connector>(Vrho()));
+            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.SelectionTypeFilter<Connector>(Vrho()));
             if (list.Count != 0 && !ApplyGeometry(list, getRectangle, killAutoWidth, killAutoHeight))
             {
-                Client.l9T(DiagramObjectExtensions.IIzZ(list));
+                Client.l9T(DiagramObjectExtensions.Diagrams(list));
                 Editor.WcLE(list, GeometryEditType.Resize);
                 Controller.SMdf(new L18J<PName>(new PName[] { PName.SIZE }));
             }
@@ -483,7 +483,7 @@ namespace OrmC
                     T1p7.e1z9(false);
                     if (this is nro0)
                     {
-                        yroQ = new Y1h3(DiagramObjectExtensions.OIzd(objects, false));
+                        yroQ = new Y1h3(DiagramObjectExtensions.FlattenLayers(objects, false));
                     }
                     else
                     {
@@ -923,7 +923,7 @@ namespace OrmC
 
         private void OnRepeaterFitToggled(object sender, EventArgs e)
         {
-            IEnumerable<Repeater> repeaters = DiagramObjectExtensions.IIzi<Repeater>(Objects, eVaz.mVap.yVDZ(lLQ0.ELQe.ULf1(15480)));
+            IEnumerable<Repeater> repeaters = DiagramObjectExtensions.SelectionFilter<Repeater>(Objects, eVaz.mVap.yVDZ(lLQ0.ELQe.ULf1(15480)));
             // sender must be a zOIq. Its toggle state becomes the value applied to every matching
             // Repeater in one change.
             bool fitToContent = ((zOIq)sender).dOyz();

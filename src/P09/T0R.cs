@@ -215,7 +215,7 @@ namespace P09
             POSO = irxv.srxh.BcjK;
             // If the pointer is still over jOSq and the current modifier check passes, that object
             // is selected directly.
-            if (jOSq != null && jOSq.IsAtPoint(FOFV(), false) && Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()))
+            if (jOSq != null && jOSq.IsAtPoint(FOFV(), false) && Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()))
             {
                 LOSG.PGv3(jOSq, false, false);
             }
@@ -226,7 +226,7 @@ namespace P09
                 // objects at any depth. A hit selects the shape and ends the press.
                 if (FHt.jHD.o2eY<Layer>(Selection, out layer))
                 {
-                    FRF.sR1 shape = LOFk(CRj.LogicExtensions.Pgqt(layer.ObjectsDeep(false)), FOFV());
+                    FRF.sR1 shape = LOFk(CRj.LogicExtensions.ExpandContainers(layer.ObjectsDeep(false)), FOFV());
                     if (shape != null)
                     {
                         LOSG.PGv3(shape, false, false);
@@ -262,7 +262,7 @@ namespace P09
 
         internal FRF.sR1 LOFk(IEnumerable<FRF.sR1> objects, irxv.srxh point)
         {
-            FRF.sR1 shape = CRj.LogicExtensions.OgYc(objects, point, LOFo());
+            FRF.sR1 shape = CRj.LogicExtensions.AtPoint(objects, point, LOFo());
             return ResolveNested(point, shape, shape);
         }
 
@@ -280,7 +280,7 @@ namespace P09
             // when something inside was hit. A miss returns null without switching.
             if (intoPanel && current is DynamicPanel panel)
             {
-                FRF.sR1 inner = CRj.LogicExtensions.OgYc(ObjectsWithinPanel(panel), point, null);
+                FRF.sR1 inner = CRj.LogicExtensions.AtPoint(ObjectsWithinPanel(panel), point, null);
                 if (inner != null)
                 {
                     LOSG.jGXQ(panel.CurrentPanelDiagram, null);
@@ -288,7 +288,7 @@ namespace P09
                 return ResolveNested(point, inner, inner);
             }
             // Outside a panel, the search starts from the current object.
-            FRF.sR1 shape = CRj.LogicExtensions.ygYI(AllObjects(), point, current);
+            FRF.sR1 shape = CRj.LogicExtensions.CandidateAtPoint(AllObjects(), point, current);
             return ResolveNested(point, shape, shape);
         }
 
@@ -299,7 +299,7 @@ namespace P09
             {
                 return (FRF.sR1)fallback;
             }
-            FRF.sR1 inner = CRj.LogicExtensions.lgYn(container.DiagramObjects, point, null);
+            FRF.sR1 inner = CRj.LogicExtensions.IncludedAtPoint(container.DiagramObjects, point, null);
             if (inner == null)
             {
                 return (FRF.sR1)fallback;

@@ -334,9 +334,9 @@ namespace P0y
 		{
 			if (FvLv() == null) return true;
 			return FvLv().IsMatch(
-				PUi.uUy.ITmt(Text, 0, vvLa())
+				MelsaVan.StringExtensions.SubstringRange(Text, 0, vvLa())
 				+ a+ 
-				PUi.uUy.STmw(Text, Math.Min(vvLa()+evLg(), Text.Length)));
+				MelsaVan.StringExtensions.SubstringFrom(Text, Math.Min(vvLa()+evLg(), Text.Length)));
 		}
 
 		string prefix;

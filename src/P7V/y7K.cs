@@ -42,7 +42,7 @@ namespace P7V {
     /// Derived from the current keys each time, so it follows any change made by the modifier
     /// setters.
     /// </summary>
-    public int yqFp() => Dix.KeyExtensions.H2UI(sqFb());
+    public int yqFp() => Dix.KeyExtensions.ToVirtualKey(sqFb());
 
     public string rqFX() => bqFa(XqFC(), bqSG());
     /// <summary>
@@ -82,18 +82,18 @@ namespace P7V {
 
     public bool sqFt() => this.keyFlag;
     public void CqFz(bool value) => this.keyFlag = value;
-    public AxKeys MqSj() => Dix.KeyExtensions.s2Uq(sqFb());
-    public AxKeys bqSG() => Dix.KeyExtensions.b2Ug(sqFb());
+    public AxKeys MqSj() => Dix.KeyExtensions.GetModifiers(sqFb());
+    public AxKeys bqSG() => Dix.KeyExtensions.GetKeyCode(sqFb());
     public bool HqS2() => Dix.KeyExtensions.l2mv(sqFb());
     /// <summary>
     /// Sets or clears the Alt modifier in the stored keys; Control and Shift below follow the same
     /// pattern.
     /// </summary>
-    public void OqSg(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Alt, value));
-    public bool zqSY() => Dix.KeyExtensions.d2mD(sqFb());
-    public void mqSn(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Control, value));
+    public void OqSg(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Alt, value));
+    public bool zqSY() => Dix.KeyExtensions.HasControl(sqFb());
+    public void mqSn(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Control, value));
     public bool WqSI() => Dix.KeyExtensions.a2mH(sqFb());
-    public void GqSE(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Shift, value));
+    public void GqSE(bool value) => SetKeys(Dix.KeyExtensions.SetModifiers(this.sqFb(), AxKeys.Shift, value));
     public bool KqS1() => Dix.KeyExtensions.j2Uc(sqFb());
 
     public override string ToString() => String.Format(fraD.xraI.qESJ(368786), Dix.KeyExtensions.Name(sqFb()), this.sqFt());

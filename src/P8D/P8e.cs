@@ -107,7 +107,7 @@ namespace P8D
                     foreach (var text in Wgh.zgc.ATqM<DiagramObject, string>(package.Diagram.DiagramObjects,
                                  diagramObject => diagramObject.GetTranslationStrings(), false))
                     {
-                        if (!PUi.uUy.hTsc(text))
+                        if (!MelsaVan.StringExtensions.IsEmpty(text))
                         {
                             helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), text);
                         }
@@ -115,9 +115,9 @@ namespace P8D
                 }
 
                 var libraryName = dFt.oFv.p0xP(app.PCAU(), view.PackageId);
-                if (PUi.uUy.cTsN(libraryName))
+                if (MelsaVan.StringExtensions.IsNotEmpty(libraryName))
                 {
-                    helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), PUi.uUy.QTmM(libraryName));
+                    helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), MelsaVan.StringExtensions.Escape(libraryName));
                 }
             }
 

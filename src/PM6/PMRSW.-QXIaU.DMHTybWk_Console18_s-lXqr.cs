@@ -314,22 +314,22 @@ namespace PM6
                     BmV.ImageAsset imageData = imageGenHint.Value;
 
                     // get the size of the image
-                    var img = imageData.ysLT();
+                    var img = imageData.GetImage();
                     // When no bitmap is available, 200×200 is used as a placeholder size.
                     var imageSize = img != null ? lvt.gvv.kvCX(img) : new global::Quaratia.SizeD(200, 200);
 
                     // get the location of the image
                     var normalSize = kynd(location, totalObjects, imageSize);
 
-                    if (imageData.rsjL())
+                    if (imageData.IsSvg())
                         try
                         {
-                            normalSize = kynd(location, totalObjects, imageData.Vsjp());
+                            normalSize = kynd(location, totalObjects, imageData.GetSize());
                             // Only the first image warning is kept. A parse failure below
                             // overwrites it, so the last failure is the one shown.
                             if (ppgTopZOrderWarning == null)
                             {
-                                var myWarning = imageData.csjr();
+                                var myWarning = imageData.GetSvgWarning();
                                 if (myWarning != null)
                                     ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(myWarning.Item1, myWarning.Item2, Editor.vsDY(normalSize.Location + global::Geometry.Vector2D.Ten));
                             }
@@ -406,7 +406,7 @@ namespace PM6
                     {
                         rtPasteMatch = richText != null
                             ? richText.Fv4P(vs.AttributedString)
-                            : vs.Text == PUi.uUy.UTs8(data);
+                            : vs.Text == MelsaVan.StringExtensions.ConvertChars(data);
                     }
                     else if (item is Quaratia.DocumentModel.Objects.InlineLink il && richText != null)
                     {
@@ -430,7 +430,7 @@ namespace PM6
                         data = richText.Text;
 
                     // Longer text gets a fixed width of 300px, shorter text fits its width.
-                    if (Wgh.zgc.Count(data) > 25 || PUi.uUy.UTs8(data).Contains("{{"))
+                    if (Wgh.zgc.Count(data) > 25 || MelsaVan.StringExtensions.ConvertChars(data).Contains("{{"))
                         vectorLabel.G0hG(new global::Quaratia.SizeD(300, 10), true, true);
                     else
                         vectorLabel.AutoFitWidth = true;
@@ -443,7 +443,7 @@ namespace PM6
                     {
                         // Plain text is converted through XTs9 before assignment. The match check
                         // above compares against UTs8 of the same data.
-                        vectorLabel.Text = PUi.uUy.XTs9(data);
+                        vectorLabel.Text = MelsaVan.StringExtensions.NormalizeLineBreaks(data);
                     }
                     vectorLabel.SyncAttrStringToStyle();
 

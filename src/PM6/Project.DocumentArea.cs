@@ -14,7 +14,7 @@ using AppRuntime;
 using ox7b;
 using PFE;
 using pJE;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using pvQ;
 using RFO;
 using System;
@@ -65,7 +65,7 @@ namespace PM6
 			cYx diagram = (object)DiagramObjectExtensions.Diagram(Selection) as cYx;
 			if (diagram != null && !diagram.A0wA())
 			{
-				bMNz(DiagramObjectExtensions.T0mJ(Selection));
+				bMNz(DiagramObjectExtensions.SizingBounds(Selection));
 			}
 			kMST(Oyhf, target);
 		}
@@ -124,7 +124,7 @@ namespace PM6
 				kytz = false;
 				// A snippet path takes precedence over the stored element. Both are cleared
 				// afterwards so the next drag starts empty.
-				if (uUy.cTsN(Yyhu))
+				if (uUy.IsNotEmpty(Yyhu))
 				{
 					SywF.aynk(new List<string>
 					{

@@ -57,7 +57,7 @@ namespace PM6
         public void CombineShapes()
         {
             iMSx();
-            List<VectorShape> shapes = LJz.DiagramObjectExtensions.d0mF(Selection, false).OfType<VectorShape>().ToList();
+            List<VectorShape> shapes = LJz.DiagramObjectExtensions.FlattenLayers(Selection, false).OfType<VectorShape>().ToList();
             // Combining needs at least two vector shapes; with zero or one this does nothing.
             if (shapes.Count <= 1)
             {
@@ -245,7 +245,7 @@ namespace PM6
         {
             // Objects are unlocked only when the check on the selection finds some; otherwise a
             // message is shown and no edit is recorded.
-            if (LJz.DiagramObjectExtensions.S0ml(Selection).ToList().Any())
+            if (LJz.DiagramObjectExtensions.Locked(Selection).ToList().Any())
             {
                 using (eMUM(new Jhw.ihn(Selection), true))
                 {
@@ -291,7 +291,7 @@ namespace PM6
         /// </summary>
         public void SelectObject(YJv.oJ2 item, bool inCurrentLayer = false)
         {
-            SetSelection(LJz.DiagramObjectExtensions.S0mU(new nF8.qFa(item)), inCurrentLayer);
+            SetSelection(LJz.DiagramObjectExtensions.TopLevel(new nF8.qFa(item)), inCurrentLayer);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace PM6
         {
             // With inCurrentLayer the items are first mapped into the current layer, so the count
             // may differ from what was passed.
-            List<YJv.oJ2> list = inCurrentLayer ? LJz.DiagramObjectExtensions.o0m2(items, mMLF(), false).ToList() : items.ToList();
+            List<YJv.oJ2> list = inCurrentLayer ? LJz.DiagramObjectExtensions.TopLevelObjects(items, mMLF(), false).ToList() : items.ToList();
             Selection.T0Wy(list);
             XMNA();
             aMSj(EventArgs.Empty);
@@ -388,7 +388,7 @@ namespace PM6
             if (item == null)
             {
                 ImageBox newItem = new ImageBox(Diagram.Vmsi());
-                newItem.Image = BmV.ImageAsset.GsL9;
+                newItem.Image = BmV.ImageAsset.Placeholder;
                 newItem.Text = hVv.VV2.DT1g("");
                 item = newItem;
                 item.SyncAttrStringToStyle();
@@ -428,7 +428,7 @@ namespace PM6
             items = BuildSelection(items, mapToLayer, true, true).ToList();
             if (scrollIntoView && items.Any())
             {
-                CMYc(LJz.DiagramObjectExtensions.T0mJ(items));
+                CMYc(LJz.DiagramObjectExtensions.SizingBounds(items));
             }
 
             Selection.n0WT(items);
@@ -453,7 +453,7 @@ namespace PM6
                 return newSelection;
             }
 
-            Layer layer = useCurrentLayer ? mMLF() : LJz.DiagramObjectExtensions.H0mf(newSelection);
+            Layer layer = useCurrentLayer ? mMLF() : LJz.DiagramObjectExtensions.CommonLayer(newSelection);
             // Each item is mapped to its counterpart in the chosen layer; the flattened result may
             // hold fewer items than the set it came from.
             List<YJv.oJ2> result = Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => GetObjectInLayer(o, layer)))).ToList();

@@ -22,7 +22,7 @@ namespace PM6
                 // corner is used.
                 var bounds = exQj.dxQC.em6p(
                     Wgh.zgc.Select(
-                        Wgh.zgc.jT4U(diagrams, LJz.DiagramObjectExtensions.R0mo<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
+                        Wgh.zgc.jT4U(diagrams, LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
                         new YgM.igb<Quaratia.DocumentModel.BasicDiagramObjectStyle, SxqS.SxqM>(si.faa.fdk)));
 
                 var location = bounds.Location;
@@ -292,7 +292,7 @@ namespace PM6
 
             internal Quaratia.DocumentModel.Objects.DiagramObject fhe(Quaratia.DocumentModel.Objects.DiagramObject obj)
             {
-                return obj.R0M0(LJz.DiagramObjectExtensions.H0mf(this.newSelection));
+                return obj.R0M0(LJz.DiagramObjectExtensions.CommonLayer(this.newSelection));
             }
         }
 
@@ -301,7 +301,7 @@ namespace PM6
             public YJW.mJD ann;
 
             internal bool fhf(string key) =>
-            PUi.uUy.cTsN
+            MelsaVan.StringExtensions.IsNotEmpty
             (this.ann.TTXJ(key));
         }
 

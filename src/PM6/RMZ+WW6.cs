@@ -178,7 +178,7 @@ namespace PM6
                         current.Update(Qwt.awv.Csrd(Editor.wMpA()));
                     }
                 }
-                Editor.CMYc(LJz.DiagramObjectExtensions.T0mJ(pasted) + offset);
+                Editor.CMYc(LJz.DiagramObjectExtensions.SizingBounds(pasted) + offset);
                 bool flag = false;
                 // The sequence number is incremented only when the caller asks. Otherwise null is
                 // passed.

@@ -12,7 +12,7 @@ namespace PM6 {
         }
         
         public void fMnS(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, bool flag = false) {
-            System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> images = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.ImageBox>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.ImageBox>(LJz.DiagramObjectExtensions.d0mF(objects, true)));
+            System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> images = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.ImageBox>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.ImageBox>(LJz.DiagramObjectExtensions.FlattenLayers(objects, true)));
             if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.ImageBox>(images)) {
                 xMjy().FifthTool.Wyaa(images);
                 xMjy().FifthTool.nyaP(flag);

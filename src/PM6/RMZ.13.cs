@@ -111,12 +111,12 @@ namespace PM6
                 return false;
             // If F0mC or W0mb holds, YMUS runs and the full list goes on to be deleted. Otherwise
             // only the locked objects stay selected, and J0mZ narrows what is deleted.
-            if (DiagramObjectExtensions.F0mC(objects, false) || DiagramObjectExtensions.W0mb(objects, false))
+            if (DiagramObjectExtensions.AllLocked(objects, false) || DiagramObjectExtensions.NoneLocked(objects, false))
                 this.YMUS(false, true);
             else
             {
                 fMUp(DiagramObjectExtensions.Locked(objects, false), false, true);
-                objects = DiagramObjectExtensions.J0mZ(objects, false);
+                objects = DiagramObjectExtensions.Unlocked(objects, false);
             }
             // The non-short-circuit | still reads EditAllAdaptive when the argument is true.
             if (Client.rCA5().EditAllAdaptive | allAdaptiveViews)
@@ -130,7 +130,7 @@ namespace PM6
                 {
                     mMUh(fMUv(destruction, true, RetainAnn.None), true);
                     using (LcP.gvwD())
-                        Client.Ixc().mkK(DiagramObjectExtensions.Q0mG<oJ2>(objects, destruction));
+                        Client.Ixc().mkK(DiagramObjectExtensions.ExceptObjects<oJ2>(objects, destruction));
                 }
                 else
                     Client.Ixc().mkK(objects);
@@ -151,14 +151,14 @@ namespace PM6
                 return false;
             if (Wgh.zgc.prs((object)destruction))
                 return false;
-            if (DiagramObjectExtensions.F0mC(destruction, false) || DiagramObjectExtensions.W0mb(destruction, false))
+            if (DiagramObjectExtensions.AllLocked(destruction, false) || DiagramObjectExtensions.NoneLocked(destruction, false))
                 this.YMUS(false, true);
             else
             {
                 fMUp(DiagramObjectExtensions.Locked(destruction, false), false, true);
                 // Locked objects stay selected and are filtered out of what is sent to limbo, as
                 // in Delete.
-                destruction = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.J0mZ(destruction, false));
+                destruction = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.Unlocked(destruction, false));
             }
             ((QHs)Client.nCA0()).mkK(destruction);
             return true;
@@ -172,7 +172,7 @@ namespace PM6
         internal LcP fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
         {
             // With includeRelated, d0mF widens the set before the edit is built.
-            return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.d0mF(objects, true), this.mMLF(), retainAnn);
+            return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.FlattenLayers(objects, true), this.mMLF(), retainAnn);
         }
 
         public bool SelectSimilar()

@@ -25,7 +25,7 @@ namespace PM6
       hF7.SameContainerObjectList selection1 = Selection;
       // Layer and stacking depth come from the first selected object; the new instance or
       // container takes this slot in the stack, so the selection must not be empty.
-      Layer layer = LJz.DiagramObjectExtensions.H0mf(selection1);
+      Layer layer = LJz.DiagramObjectExtensions.CommonLayer(selection1);
       int depth = selection1[0].U0TJ();
       // The selection is captured before any edit, because the delete edit built later removes
       // exactly these objects.
@@ -46,7 +46,7 @@ namespace PM6
       }
       // The bounding rectangle is taken before the objects are copied or deleted; the instance is
       // later placed at its top-left corner.
-      state.boundingRect = LJz.DiagramObjectExtensions.T0mJ(selection1);
+      state.boundingRect = LJz.DiagramObjectExtensions.SizingBounds(selection1);
       // The same key names the new master entry, the master object and its cache slot, so all
       // three stay linked.
       Guid key = Guid.NewGuid();
@@ -216,7 +216,7 @@ namespace PM6
     private void CreateDynamicPanelCore()
     {
       hF7.SameContainerObjectList jFQ = Selection;
-      Layer layer = LJz.DiagramObjectExtensions.H0mf(jFQ);
+      Layer layer = LJz.DiagramObjectExtensions.CommonLayer(jFQ);
       int depth = jFQ[0].U0TJ();
       List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(jFQ);
@@ -263,7 +263,7 @@ namespace PM6
         AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(189324)), hVv.VV2.DT1g(wxDc.FxDB.bJku(165864)));
         return;
       }
-      Layer layer = LJz.DiagramObjectExtensions.H0mf(jFQ);
+      Layer layer = LJz.DiagramObjectExtensions.CommonLayer(jFQ);
       int depth = jFQ[0].U0TJ();
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(jFQ);
       global::Geometry.Vector2D location = jFQ.g0W5().Location;

@@ -73,7 +73,7 @@ namespace PM6
 						YJv.oJ2 pobj = oldToNewDeep[current3];
 						// An empty override text means the text was not overridden, so the
 						// master's text stays.
-						if (!PUi.uUy.hTsc(value2.Text))
+						if (!MelsaVan.StringExtensions.IsEmpty(value2.Text))
 						{
 							pobj.Text = value2.Text;
 						}
@@ -230,7 +230,7 @@ namespace PM6
 		private void EMUG(Func<List<List<CxA6.lxAZ>>, List<List<CxA6.lxAZ>>, List<List<CxA6.lxAZ>>> selectionFunc)
 		{
 			iMSx();
-			IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> enumerable = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.d0mF(Selection, false));
+			IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> enumerable = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.FlattenLayers(Selection, false));
 			List<Quaratia.DocumentModel.Objects.VectorShape> ordered = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.XTqv<Quaratia.DocumentModel.Objects.VectorShape, int>(enumerable, (Quaratia.DocumentModel.Objects.VectorShape x) => x.OuterCurveCount()));
 			// Everything except the first ordered shape is merged into it and then deleted.
 			List<Quaratia.DocumentModel.Objects.VectorShape> results = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.fTqz<Quaratia.DocumentModel.Objects.VectorShape>(ordered, 1));

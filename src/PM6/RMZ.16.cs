@@ -18,13 +18,13 @@ namespace PM6
                 GMUr(Wgh.zgc.First<YJv.oJ2>(Selection).W0TY(), false, true);
             }
 
-            var widgets = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.d0mF(Selection, false));
+            var widgets = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.FlattenLayers(Selection, false));
             // The key still counts as handled even though nothing moves.
             if (Wgh.zgc.WTqi<YJv.oJ2>(widgets, si.faa.feh)) return true;
 
             // When the widgets cannot be moved, the arrow key scrolls the view instead, by 10 per
             // unit of direction, or 100 with shift.
-            if (LJz.DiagramObjectExtensions.F0mC(widgets, true))
+            if (LJz.DiagramObjectExtensions.AllLocked(widgets, true))
             {
                 // if shift key is pressed, use larger move factor
                 double mul = shiftKey ? 100d : 10d;
@@ -36,13 +36,13 @@ namespace PM6
             using (var keyboard = iMSZ(true))
             {
                 var position = shiftKey
-                    ? SMYt(LJz.DiagramObjectExtensions.T0mJ(widgets), direction, keyboard)
+                    ? SMYt(LJz.DiagramObjectExtensions.SizingBounds(widgets), direction, keyboard)
                     : global::Geometry.Vector2D.DirectionVectors[direction];
 
                 // move widgets
                 using (DvI.Yv1.Nv1u())
                 {
-                    gM61(Wgh.zgc.jTqX(LJz.DiagramObjectExtensions.J0mZ(widgets, true)), position, true, true);
+                    gM61(Wgh.zgc.jTqX(LJz.DiagramObjectExtensions.Unlocked(widgets, true)), position, true, true);
                 }
 
                 // The timer is created once and reused. Stopping and restarting it on every key
@@ -54,7 +54,7 @@ namespace PM6
                 NytA.Stop();
                 NytA.Start();
                 tMYK(true);
-                AMY0(LJz.DiagramObjectExtensions.T0mJ(widgets), Quaratia.Platform.Position.None, keyboard, true, true);
+                AMY0(LJz.DiagramObjectExtensions.SizingBounds(widgets), Quaratia.Platform.Position.None, keyboard, true, true);
                 sM6S();
             }
 
@@ -82,7 +82,7 @@ namespace PM6
             oMYA(true);
 
             // get all widgets in current active diagram
-            var widgetsZ = LJz.DiagramObjectExtensions.r0m6(LJz.DiagramObjectExtensions.N0mW(WMXM()));
+            var widgetsZ = LJz.DiagramObjectExtensions.ToObjectSet(LJz.DiagramObjectExtensions.FlattenContainers(WMXM()));
             if (widgetsZ.IsEmpty()) return true;
 
             List<YJv.oJ2> widgets = withEdit ? widgetsZ.l0WK() : Wgh.zgc.ITqD<YJv.oJ2>(widgetsZ);

@@ -149,7 +149,7 @@ namespace PM6 {
         {
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
 
-            System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = LJz.DiagramObjectExtensions.E0mN(objects).GetEnumerator();
+            System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = LJz.DiagramObjectExtensions.Refs(objects).GetEnumerator();
 
             // Reference objects get the cache service before the add edit is built, so they are
             // created with it already set.
@@ -860,7 +860,7 @@ namespace PM6 {
             {
                 // The dragged objects and the selection are excluded from the hit test, so a panel
                 // cannot become its own drop target.
-                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.DiagramObjectExtensions.P0mP(LJz.DiagramObjectExtensions.C0mI<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, mMLF()) as Quaratia.DocumentModel.Objects.DynamicPanel;
+                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.DiagramObjectExtensions.ObjectAtPoint(LJz.DiagramObjectExtensions.ExceptList<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, mMLF()) as Quaratia.DocumentModel.Objects.DynamicPanel;
 
                 if (panel != null && pxsC.gxsT.op_Inequality((object)panel, (object)LMLK()))
                 {

@@ -35,7 +35,7 @@ namespace PM6
 		{
 			if (this.uMYz(null))
 			{
-				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), PUi.uUy.STmy(bNewValue)));
+				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), MelsaVan.StringExtensions.ToDisplayString(bNewValue)));
 			}
 			this.DyhK = bNewValue;
 		}
@@ -180,7 +180,7 @@ namespace PM6
 				// is looked up instead.
 				if (hit.Locked(true) && !this.Selection.j0Wm(hit))
 				{
-					found = LJz.DiagramObjectExtensions.H0mg(LJz.DiagramObjectExtensions.J0mZ(this.jMp5(), true), location, this.yML5());
+					found = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(LJz.DiagramObjectExtensions.Unlocked(this.jMp5(), true), location, this.yML5());
 				}
 				else
 				{
@@ -194,7 +194,7 @@ namespace PM6
 			{
 				return found;
 			}
-			return LJz.DiagramObjectExtensions.P0mP(this.Selection, location, this.yML5());
+			return LJz.DiagramObjectExtensions.ObjectAtPoint(this.Selection, location, this.yML5());
 		}
 
 		private bool jMY5(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
@@ -426,9 +426,9 @@ namespace PM6
 			// When Lyhv is set, locked ife items are kept out of the placed bounds.
 			if (!this.Lyhv)
 			{
-				return LJz.DiagramObjectExtensions.T0mJ(LJz.DiagramObjectExtensions.Placed(this.Oyhf));
+				return LJz.DiagramObjectExtensions.SizingBounds(LJz.DiagramObjectExtensions.Placed(this.Oyhf));
 			}
-			return LJz.DiagramObjectExtensions.T0mJ(Wgh.zgc.vTqG<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
+			return LJz.DiagramObjectExtensions.SizingBounds(Wgh.zgc.vTqG<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
 		}
 
 		private void jMYl(bool selected)

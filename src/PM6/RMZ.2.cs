@@ -110,7 +110,7 @@ namespace PM6
                     shape.LChf(),
                     shape.wChI()
                 });
-                fillPath.gmcH();
+                fillPath.ClosePath();
                 context.tCyd(editorOutline, fillPath);
             }
         }
@@ -132,7 +132,7 @@ namespace PM6
             else if (gMpI())
             {
                 vMSF(context);
-                selectionBounds = LJz.DiagramObjectExtensions.B0mO(AMpW().OykG).BoundingRect;
+                selectionBounds = LJz.DiagramObjectExtensions.SizingRectInEditorDiagram(AMpW().OykG).BoundingRect;
             }
             else if (BytX)
             {
@@ -222,7 +222,7 @@ namespace PM6
                 else
                 {
                     gxqi.Qxqy imageBounds = exQj.dxQC.AmrC<Rxx1.cxx5>(fMNw(background), background, image.Size);
-                    image.OsLh(FMNO(context), imageBounds, 1.0, false);
+                    image.Draw(FMNO(context), imageBounds, 1.0, false);
                 }
             }
         }
@@ -378,14 +378,14 @@ namespace PM6
             // If the page image fails wsjX, only panel diagrams may still trigger growth, and only
             // when their background image passes wsjX and umk7 is not near zero on both wBDB and
             // eWDJ.
-            if (!image.wsjX())
+            if (!image.HasStream())
             {
                 if (!(Diagram is yYd.cYx))
                 {
                     return;
                 }
                 image = Diagram.aCcJ().Rmkb().Value;
-                if (!image.wsjX())
+                if (!image.HasStream())
                 {
                     return;
                 }

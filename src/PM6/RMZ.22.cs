@@ -327,7 +327,7 @@ namespace PM6
 
         public void BM6x(IEnumerable<YJv.oJ2> items, GeometryEditType editType)
         {
-            gxqi.Qxqy bounds = LJz.DiagramObjectExtensions.i0m4(items).RCh7();
+            gxqi.Qxqy bounds = LJz.DiagramObjectExtensions.SizingRect(items).RCh7();
             nMSE(new S2p.ValueEventArgs<ValueTuple<gxqi.Qxqy, GeometryEditType>>(
                 new ValueTuple<gxqi.Qxqy, GeometryEditType>(bounds.lWMF(false), editType)));
         }

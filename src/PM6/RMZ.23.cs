@@ -166,12 +166,12 @@ namespace PM6
 			{
 				YJv.oJ2 hit;
 
-				hit = LJz.DiagramObjectExtensions.H0mg(this.Selection, this.DMLM(), null);
+				hit = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.DMLM(), null);
 				if (hit == null || hit.IsLocked || Wgh.zgc.MTuN<pJE.tJh>(Wgh.zgc.First<YJv.oJ2>((IEnumerable<YJv.oJ2>)this.Selection).R0Tc()))
 					this.GMUr(item, false, true);
 			}
 
-			this.Oyhf = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.U0m1(LJz.DiagramObjectExtensions.J0mZ(LJz.DiagramObjectExtensions.d0mF(this.Selection, false), true), this.DiagramObjects));
+			this.Oyhf = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectFrom(LJz.DiagramObjectExtensions.Unlocked(LJz.DiagramObjectExtensions.FlattenLayers(this.Selection, false), true), this.DiagramObjects));
 
 			if (Wgh.zgc.PTqx<YJv.oJ2>(this.Oyhf))
 			{
@@ -324,7 +324,7 @@ namespace PM6
 		private void oM6Q(gYu.LYq copied)
 		{
 			OYs.oFz diagram = LJz.DiagramObjectExtensions.Diagram(this.Selection) as OYs.oFz;
-			acV.LcP changes = this.fMUv(LJz.DiagramObjectExtensions.J0mZ(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
+			acV.LcP changes = this.fMUv(LJz.DiagramObjectExtensions.Unlocked(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
 			this.mMUh(changes, true);
 			if (diagram != null)
 				changes.ClientState.yvwE = diagram.EmsJ();

@@ -217,7 +217,7 @@ namespace PM6
                 // The masterIds entry is written even when it is null.
                 dataObject.gvR4(wxDc.FxDB.bJku(208286), masterIds);
 
-                if (PUi.uUy.cTsN(text))
+                if (MelsaVan.StringExtensions.IsNotEmpty(text))
                 {
                     MemoryStream textStream = new MemoryStream();
                     StreamWriter stream = new StreamWriter(textStream);
@@ -274,7 +274,7 @@ namespace PM6
                 }
 
                 yPS.RPy<YJv.oJ2, YJv.oJ2> clones = new yPS.RPy<YJv.oJ2, YJv.oJ2>();
-                nF8.qFa objects = LJz.DiagramObjectExtensions.r0m6(LJz.DiagramObjectExtensions.d0mF(
+                nF8.qFa objects = LJz.DiagramObjectExtensions.ToObjectSet(LJz.DiagramObjectExtensions.FlattenLayers(
                     Wgh.zgc.bTuF<YJv.oJ2>(
                         LJz.DiagramObjectExtensions.FlattenObjects(((pJE.tJh)diagram).DiagramObjects, false, true, false, true, false, false, null),
                         widget => selection.Contains(widget)), true));

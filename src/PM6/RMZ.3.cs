@@ -392,7 +392,7 @@ namespace PM6 {
                 var itemList = Wgh.zgc.jTqX<YJv.oJ2>(items);
                 // Without NMr7(), items first pass through oMUX before being matched against
                 // Selection.
-                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(oMUX(itemList, true, false, false), Selection) : LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(itemList, Selection);
+                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(oMUX(itemList, true, false, false), Selection) : LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(itemList, Selection);
                 // Layers are redrawn first, then the remaining items are drawn in a second pass.
                 foreach (Quaratia.DocumentModel.Objects.Layer hostLayer in Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(source)) {
                     BMcr(graphics, hostLayer, true);

@@ -20,7 +20,7 @@ namespace PM6
         private void WMN8(IContext context, Repeater repeater)
         {
             var editorRect = kywA ? nMj9() * BMAA() : Rect.rWyH;
-            var objectsRect = LJz.DiagramObjectExtensions.z0mu(repeater.PlacedObjects, false, false, false, false, true);
+            var objectsRect = LJz.DiagramObjectExtensions.BoundingRect(repeater.PlacedObjects, false, false, false, false, true);
             // Only a negative origin counts as overflow for the repeater's content. Content
             // reaching past the right or bottom edge is not marked.
             var negativePosition = objectsRect.X < 0.0 || objectsRect.Y < 0.0;

@@ -403,7 +403,7 @@ namespace PM6
 
 		public void AMSs(IEnumerable<YJv.oJ2> objects, Ix7j.jx7C context = null)
 		{
-			IMSm(zgc.ITqD<Qxqy>(LJz.DiagramObjectExtensions.V0me(objects)), context);
+			IMSm(zgc.ITqD<Qxqy>(LJz.DiagramObjectExtensions.AncestorLayerEdges(objects)), context);
 		}
 
 		public void IMSm(IReadOnlyCollection<Qxqy> areas, Ix7j.jx7C context = null)

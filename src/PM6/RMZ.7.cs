@@ -246,7 +246,7 @@ namespace PM6
 				if (this.IsSelected() || this.LMLz() || this.IsHighlighted() || this.sMjZ())
 				{
 					zxA9 pen = zxA9.gmNZ(HtN.avcn().pvE2(), 1.0);
-					PathData outline = PathData.emcg(area.MWMV(0), 1.0, BoxModel.BorderBox);
+					PathData outline = PathData.FromRectangle(area.MWMV(0), 1.0, BoxModel.BorderBox);
 					context.tCyd(pen, outline);
 				}
 				foreach (txql line in snapLines)

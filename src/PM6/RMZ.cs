@@ -400,7 +400,7 @@ namespace PM6 {
                     if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.pMAw() > 0) {
                       // Selection boxes are drawn around the hovered object's rect, shifted by
                       // KML2.
-                      this.YMNQ(context, LJz.DiagramObjectExtensions.T0mJ(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
+                      this.YMNQ(context, LJz.DiagramObjectExtensions.SizingBounds(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
                     }
                   }
                 }
@@ -503,7 +503,7 @@ namespace PM6 {
         TxA2.zxA9 pen = new TxA2.zxA9(color, emphasized ? 1.5 : 1.0);
         // The first corner is repeated at the end so the outline closes.
         rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
-        path.gmcH();
+        path.ClosePath();
         context.tCyd(pen, path);
       }
       finally
@@ -513,7 +513,7 @@ namespace PM6 {
     }
     private void xMcp(Ix7j.jx7C context, System.Collections.Generic.IReadOnlyCollection<YJv.oJ2> objects, bool highlight = false) {
       if (highlight && NMr7() != null) {
-        var connectorEnumerator = LJz.DiagramObjectExtensions.R0mo<Quaratia.DocumentModel.Objects.Connector>(LJz.DiagramObjectExtensions.Placed(LJz.DiagramObjectExtensions.d0mF(objects, false))).GetEnumerator();
+        var connectorEnumerator = LJz.DiagramObjectExtensions.WhereType<Quaratia.DocumentModel.Objects.Connector>(LJz.DiagramObjectExtensions.Placed(LJz.DiagramObjectExtensions.FlattenLayers(objects, false))).GetEnumerator();
         try {
           while (connectorEnumerator.MoveNext()) {
             var current = connectorEnumerator.Current;
@@ -545,7 +545,7 @@ namespace PM6 {
       else {
         // Without a pinned highlight, only objects passing nMra are drawn, and none use a nested
         // offset.
-        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
+        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenLayers(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
         try {
           while (objectEnumerator.MoveNext()) {
             this.qMcA(context, objectEnumerator.Current, highlight);

@@ -155,8 +155,8 @@ namespace PM6
       {
         // With an empty selection, the layer comes from mMLF and the diagram from QML3 instead of
         // from the selection.
-        Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.H0mf(Selection) : mMLF();
-        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.g0m5(Selection) : QML3();
+        Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.CommonLayer(Selection) : mMLF();
+        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.CommonDiagram(Selection) : QML3();
         eM6m(d, selectedLayer);
 
         if (!QytN && jSk.DiagramModeExtMethods.Shape(cMjt()))
@@ -320,7 +320,7 @@ namespace PM6
 
     private IEnumerable<DiagramObject> WMXM()
     {
-      return QML3() != null ? LJz.DiagramObjectExtensions.o0m2(QML3().DiagramObjects, mMLF(), false) : LJz.DiagramObjectExtensions.o0m2(DiagramObjects, mMLF(), false);
+      return QML3() != null ? LJz.DiagramObjectExtensions.TopLevelObjects(QML3().DiagramObjects, mMLF(), false) : LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, mMLF(), false);
     }
 
     public bool fMXv() { return fytW; }

@@ -160,7 +160,7 @@ namespace PM6 {
 				RMZ.su filter = new RMZ.su();
 				filter.visible = this.aMjO() + 10d;
 				
-				this.UywL = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects), new YgM.igb<YJv.oJ2, bool>(filter.ffi)));
+				this.UywL = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects), new YgM.igb<YJv.oJ2, bool>(filter.ffi)));
 			}
 			
 			return this.UywL;
@@ -242,7 +242,7 @@ namespace PM6 {
 							Quaratia.DocumentModel.Objects.DiagramObjectContainer container = found as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
 							
 							while (container != null) {
-								YJv.oJ2 inner = LJz.DiagramObjectExtensions.H0mg(container.DiagramObjects, point, this.yML5());
+								YJv.oJ2 inner = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(container.DiagramObjects, point, this.yML5());
 								
 								if (inner == null) {
 									break;

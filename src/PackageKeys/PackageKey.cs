@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 
 namespace PackageKeys
 {
@@ -75,7 +75,7 @@ namespace PackageKeys
             return hash;
         }
         
-        public string Join(char separator ) => uUy.rTmW( Path, separator );
+        public string Join(char separator ) => uUy.JoinWith( Path, separator );
 
         public override string ToString()
         {

@@ -300,7 +300,7 @@ default:
 return null;
 case Quaratia.Platform.Drawing.PathDataType.Ellipse:
 Kxq3.kxqV ellipse=(Kxq3.kxqV)(object)this;
-var controlPoints=rxAc.PathData.emcG(Start,End,ellipse.IW07.X,ellipse.IW07.Y,ellipse.yW09);
+var controlPoints=rxAc.PathData.GetArcControlPoints(Start,End,ellipse.IW07.X,ellipse.IW07.Y,ellipse.yW09);
 return new LxAn.xxAf(controlPoints[0],controlPoints[1],controlPoints[2],controlPoints[3],-1){MmUw=false};
 }
 }

@@ -1,6 +1,36 @@
+using System;
+
 namespace Ppf
 {
+    /// <summary>
+    /// A desktop client as the rest of the program sees it: its main window, document, project,
+    /// editors, commands and controller. hdw.Xdn implements it.
+    /// </summary>
     public interface opO
     {
+        WXG.XX8 RCAD();
+        qoX.Dop PCAU();
+        VJc.ProjectDocument rCA5();
+        pxsC.gxsT cCAx();
+        pxsC.gxsT lCAh();
+        uxCs.jxTz DCA6();
+        FXl.YXr VCAy();
+        kXC.dXT DCAW();
+        AXa.EXu nCA0();
+        eXO.XXt<AXa.EXu> hCAt();
+        eXO.XXt<AXq.IX7> aCAn();
+        pJE.tJh ICAd();
+        object DiagramEditor { get; }
+        doj.UoC DocumentSettings { get; }
+        eXO.XXt<Ipz.apm> Components { get; }
+        kxTi.KxTy Controller { get; }
+        string RCAc();
+        void CommitOuterObject(bool clearEditors = true);
+        void ECA2();
+        void OpenDocument(String filename, Boolean skipUpgradeWarning = false);
+        void eCQ0(string keys);
+        bool NCQo();
+        void NCQB();
+        void DCAH(Guid packageId, Guid itemId = default(Guid), Boolean skipCommit = false);
     }
 }

@@ -29,15 +29,15 @@ namespace Prk1
       : base(CommandType.Check)
     {
       this.Value = value;
-      this.Shortcut = new crkW(KeyExtensions.s2Uq(shortcut), KeyExtensions.b2Ug(shortcut));
+      this.Shortcut = new crkW(KeyExtensions.GetModifiers(shortcut), KeyExtensions.GetKeyCode(shortcut));
     }
 
     public Srkc(bool value, AxKeys shortcut, AxKeys secondShortcut = AxKeys.None)
       : base(CommandType.Check)
     {
       this.Value = value;
-      this.Shortcut = new crkW(KeyExtensions.s2Uq(shortcut), KeyExtensions.b2Ug(shortcut));
-      this.XcoJ(new crkW(KeyExtensions.s2Uq(secondShortcut), KeyExtensions.b2Ug(secondShortcut)));
+      this.Shortcut = new crkW(KeyExtensions.GetModifiers(shortcut), KeyExtensions.GetKeyCode(shortcut));
+      this.XcoJ(new crkW(KeyExtensions.GetModifiers(secondShortcut), KeyExtensions.GetKeyCode(secondShortcut)));
     }
 
     /// <summary>

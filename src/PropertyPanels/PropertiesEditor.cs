@@ -1674,9 +1674,9 @@ namespace PropertyPanels {
 			/// written again.
 			/// </summary>
 			private void Picker_CheckChanged(object sender, EventArgs args) {
-				if (Value == BmV.ImageAsset.isLd)
+				if (Value == BmV.ImageAsset.Empty)
 					return;
-				Value = BmV.ImageAsset.isLd;
+				Value = BmV.ImageAsset.Empty;
 				ApplyValue(this, EventArgs.Empty);
 			}
 

@@ -187,7 +187,7 @@ namespace PublishGeneration
                 // Print options are reset only when the print setting allows it.
                 if (printOptions != null && KOa.jOl.nO6().Print.FLvt())
                 {
-                    printOptions.YNOy();
+                    printOptions.Cancel();
                     printOptions.hNOs(ELQe.ULf1(29300), false);
                 }
 

@@ -286,7 +286,7 @@ namespace Publishing
             // One-unit border-box border with a 2-unit corner radius on all sides, drawn over the
             // row's bounds in the theme's primary border colour.
             AAfl.ShapePath border = new AAfl.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
-            border.rAvT((NA5v.GA5f)layout.wO9U(), 2.0, Quaratia.Platform.Position.All);
+            border.AddRoundedRectangle((NA5v.GA5f)layout.wO9U(), 2.0, Quaratia.Platform.Position.All);
             KABK.fABu borderColor = gUig.yUir.zUBD().PrimaryBorderColor;
             graphics.nFgu(borderColor.VABz(1.0), border);
         }

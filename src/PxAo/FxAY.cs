@@ -422,16 +422,16 @@ namespace PxAo
                             double height = ReadDouble();
                             double startAngle = ReadDouble();
                             double sweepAngle = ReadDouble();
-                            path.cmcE(x, y, width, height, startAngle, sweepAngle);
+                            path.AddArc(x, y, width, height, startAngle, sweepAngle);
                             break;
                         }
                     case Types.PathDataTypeClose:
-                        path.gmcH();
+                        path.ClosePath();
                         break;
                     case Types.PathDataTypeBezier:
                         // Bezier segments carry their own point count, so a segment of any length
                         // takes a two-byte count plus sixteen bytes per point.
-                        path.bmc2(ReadPoints(), true);
+                        path.AddCurve(ReadPoints(), true);
                         break;
                     case Types.PathDataTypeEllipse:
                         {
@@ -439,7 +439,7 @@ namespace PxAo
                             double y = ReadDouble();
                             double width = ReadDouble();
                             double height = ReadDouble();
-                            path.Cmcl(x, y, width, height);
+                            path.AddEllipse(x, y, width, height);
                             break;
                         }
                     case Types.PathDataTypeLine:
@@ -448,7 +448,7 @@ namespace PxAo
                             double y1 = ReadDouble();
                             double x2 = ReadDouble();
                             double y2 = ReadDouble();
-                            path.bmcC(x1, y1, x2, y2);
+                            path.AddLine(x1, y1, x2, y2);
                             break;
                         }
                     default:

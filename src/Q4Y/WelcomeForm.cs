@@ -132,6 +132,24 @@ namespace Q4Y
             set { this.m_client = value; }
         }
 
+        /// <summary>
+        /// Builds the screen for the given client. The recent files are read before the layout,
+        /// which lists them, and the licence state is applied after it, since that swaps panels the
+        /// layout creates. The host's close handler exits the application while a licence is still
+        /// required, and the timer refreshes the licences once a minute until the host closes.
+        /// </summary>
+        public WelcomeForm(Ppf.opO client)
+        {
+            VxDz.txDm.oWct5B();
+            this.Client = client;
+            this.LinksToDisplay = new List<string>(ets.AppSettings.KvF2(10));
+            InitializeLayout();
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(MainWindow_Closed));
+            UpdateTitle();
+            UpdateLicenseMessage();
+            this.m_timer = AppRuntime.AppHost.TimeoutInvoke(60000.0, true, new EventHandler(RefreshLicenses), string.Empty, true);
+        }
+
         private void InitializeLayout()
         {
             d01.H05 grid = new d01.H05();
@@ -606,7 +624,7 @@ namespace Q4Y
                 GnV.JnP icon = CreateFileIcon(IVT.HVG.Extension(fileName).ToLower());
                 // The label is not clickable. Clicks are handled by the row, and names are cut to
                 // 45 characters.
-                V0H.TextLabel label = CreateLinkLabel(PUi.uUy.DTs5(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
+                V0H.TextLabel label = CreateLinkLabel(MelsaVan.StringExtensions.Truncate(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
                 row.ks7M(new GnV.JnP[] { icon, label });
 
                 list.Hsqt(row);

@@ -63,7 +63,7 @@ namespace QFz
 			// A group holding only the hyphen is replaced in the parent by its run.
 			if (Inlines.Count == 1 && last.Text == "­")
 			{
-				Rf4.Logger.c23G(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", TqES()));
+				Rf4.Logger.Error(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", TqES()));
 				int index = TqES().Inlines.K21J(this);
 				TqES().Inlines.RemoveAt(index);
 				TqES().Inlines.Insert(index, last);

@@ -255,7 +255,7 @@ namespace QJL
                         // The page is fetched on every variable; each variable's value is resolved
                         // against that page.
                         var page = d.aTjw();
-                        writer.NTac(varName, hrc.U058(page.fsLx(), varName), false, false);
+                        writer.NTac(varName, hrc.U058(page.GetHash(), varName), false, false);
                      }
                   }
                   break;

@@ -374,7 +374,7 @@ public partial class oMVg
         state.oct = this;
         // The pen width is widened by KMIQ for the fill shapes, and is built before the width is
         // changed below.
-        List<AAfl.ShapePath> a2 = AAfl.ShapePath.RAvh(d, LMIe.Width + KMIQ, HMIn);
+        List<AAfl.ShapePath> a2 = AAfl.ShapePath.FromCurves(d, LMIe.Width + KMIQ, HMIn);
         double width = LMIe.Width;
         // The restore action returned for the current state runs when the block ends, undoing
         // surface changes made inside it.

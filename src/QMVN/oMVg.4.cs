@@ -91,11 +91,11 @@ namespace QMVN
             // The path width is the shape width plus the extra width KMIQ taken from the canvas.
             path.XAvW(new BAW8.BoundingBox(LMIe.Width + KMIQ));
             path.BoxModel = HMIn;
-            path.wAvd(eVaz.mVap.lVD1(eVaz.mVap.Select(elements, (iA8Z.nA8X element) => element.XAfE())), false);
+            path.AddSegments(eVaz.mVap.lVD1(eVaz.mVap.Select(elements, (iA8Z.nA8X element) => element.XAfE())), false);
             if (finish)
             {
                 // Set finish to false to keep adding to the path before sAvI is called.
-                path.sAvI();
+                path.Close();
             }
             return path;
         }

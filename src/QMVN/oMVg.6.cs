@@ -258,14 +258,14 @@ namespace QMVN
                             // the same snapped X. Y is handled the same way below.
                             if (tVuE.XVuG.bVuf(thisX, prevX, 0.1))
                             {
-                                double v = AAfl.ShapePath.DAvQ(prevX, origin.X, offset, stroke);
+                                double v = AAfl.ShapePath.RoundToPixel(prevX, origin.X, offset, stroke);
                                 prevX = thisX = v;
                                 posChanged = true;
                             }
 
                             if (tVuE.XVuG.bVuf(thisY, prevY, 0.1))
                             {
-                                double v = AAfl.ShapePath.DAvQ(prevY, origin.Y, offset, stroke);
+                                double v = AAfl.ShapePath.RoundToPixel(prevY, origin.Y, offset, stroke);
                                 prevY = thisY = v;
                                 posChanged = true;
                             }

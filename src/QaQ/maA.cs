@@ -43,7 +43,7 @@ namespace QaQ
 		/// </summary>
 		protected override void KCRo(string name)
 		{
-			bool isEmpty = PUi.uUy.hTsc(name);
+			bool isEmpty = MelsaVan.StringExtensions.IsEmpty(name);
 
 			this.cC2p(this.gV9);
 

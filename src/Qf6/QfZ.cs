@@ -856,7 +856,7 @@ namespace Qf6
 			if (os8R() && !ReadOnly)
 			{
 				((JOT.cOG)editor).wC1b(Ds8Z().Color);
-				if (!PUi.uUy.hTsc(Ns1x()))
+				if (!MelsaVan.StringExtensions.IsEmpty(Ns1x()))
 				{
 					((VOA.JOH)editor).OC1q(norratra.HtN.avcn().CvQn(Ns1x()));
 				}
@@ -1415,7 +1415,7 @@ namespace Qf6
 			// entry.
 			if (text.StartsWith(wxDc.FxDB.bJku(54606)))
 			{
-				string caption = PUi.uUy.zTsj(text, wxDc.FxDB.bJku(54606), "", 0);
+				string caption = MelsaVan.StringExtensions.ReplaceFirst(text, wxDc.FxDB.bJku(54606), "", 0);
 				xskC().DsWX(VsPN(caption));
 				return;
 			}
@@ -1934,7 +1934,7 @@ namespace Qf6
 			}
 			gxqi.Qxqy bounds = textBounds;
 			GxQJ.NxQk color = Ds8Z();
-			string text = PUi.uUy.hTse(Text, as3v());
+			string text = MelsaVan.StringExtensions.WithSuffix(Text, as3v());
 			pxAF.gxAJ font = Font;
 			bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
 			format.Trimming = Trimming;

@@ -266,8 +266,8 @@ namespace QrKw
       pUC.Polynomial b = this.pnV6(offset, out this.signPolynomial);
       // An end counts as folded back only when b is positive there and the sign of signPolynomial
       // agrees with the sign of the offset. This is checked at t = 0.
-      bool flag2 = b.M2Ik(0.0) > 0.0 && this.signPolynomial.M2Ik(0.0) > 0.0 == offset > 0.0;
-      bool flag = b.M2Ik(1.0) > 0.0 && this.signPolynomial.M2Ik(1.0) > 0.0 == offset > 0.0;
+      bool flag2 = b.Evaluate(0.0) > 0.0 && this.signPolynomial.Evaluate(0.0) > 0.0 == offset > 0.0;
+      bool flag = b.Evaluate(1.0) > 0.0 && this.signPolynomial.Evaluate(1.0) > 0.0 == offset > 0.0;
       // The roots of both polynomials on [0,1], found to a tolerance of 1E-05, are merged and
       // sorted. They split the curve into spans where neither sign changes, so a single midpoint
       // sample stands for a whole span.
@@ -344,7 +344,7 @@ namespace QrKw
     /// </summary>
     private bool IsInvertedAt(double limit, double t)
     {
-      if (this.signPolynomial.M2Ik(t) * this.gnDZ < 0.0)
+      if (this.signPolynomial.Evaluate(t) * this.gnDZ < 0.0)
         return this.BnVw(t) < limit;
       return false;
     }
@@ -387,8 +387,8 @@ namespace QrKw
       int index = 0;
       foreach (mrKl.LineInterval crKj in crKjList)
       {
-        double cnpJ = crKj.CnpJ;
-        double xnpy = crKj.xnpy;
+        double cnpJ = crKj.EndT;
+        double xnpy = crKj.StartT;
         // first and last are the pieces from wnV5 whose parameter range contains t, ends included
         // within 1E-05. first stays -1 when no piece does.
         if (oUF.KU1.h2c7(t, xnpy, 1E-05) || oUF.KU1.h2c7(t, cnpJ, 1E-05) || xnpy < t && cnpJ > t)
@@ -404,14 +404,14 @@ namespace QrKw
       // skipped when the first piece already contains t.
       if (first != 0)
       {
-        this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, 0.0, crKjList[first].xnpy);
+        this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, 0.0, crKjList[first].StartT);
         if (distance < num1 && !oUF.KU1.h2c7(distance, num1, 1E-05))
           return true;
       }
       if (last == crKjList.Count - 1)
         return false;
       // This compares the curve after the containing pieces, over [end of first piece, 1].
-      this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, crKjList[first].CnpJ, 1.0);
+      this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, crKjList[first].EndT, 1.0);
       return distance < num1 && !oUF.KU1.h2c7(distance, num1, 1E-05);
     }
 
@@ -427,8 +427,8 @@ namespace QrKw
         for (int index2 = 0; index2 < index1; ++index2)
         {
           mrKl.LineInterval crKj2 = crKjList[index2];
-          double xnpy = crKj1.xnpy;
-          double cnpJ = crKj2.CnpJ;
+          double xnpy = crKj1.StartT;
+          double cnpJ = crKj2.EndT;
           // Neighbouring pieces share an endpoint. Pulling their facing ends in by 0.001 stops
           // that shared point from being reported as a crossing.
           if (index1 == index2 + 1)
@@ -440,11 +440,11 @@ namespace QrKw
           {
             JnHz = this.znVi(),
             inVr = this.znVi(),
-            snVn = new Kdn.rdV<double, double>(xnpy, crKj1.CnpJ),
-            RnVc = new Kdn.rdV<double, double>(crKj2.xnpy, cnpJ),
+            snVn = new Kdn.rdV<double, double>(xnpy, crKj1.EndT),
+            RnVc = new Kdn.rdV<double, double>(crKj2.StartT, cnpJ),
             znVq = offset,
             EnVY = offset
-          }.SnHN(0.0001, crKj1.FnDz(crKj2));
+          }.SnHN(0.0001, crKj1.HasSameOrientation(crKj2));
           // Results for which jcjQ is true are dropped.
           List<irxv.srxh> srxhList2 = FHt.jHD.c2ed<irxv.srxh>(FHt.jHD.G2Em<irxv.srxh>((IEnumerable<irxv.srxh>) collection, new kHp.VHP<irxv.srxh, bool>(pair => !pair.jcjQ())));
           srxhList1.AddRange((IEnumerable<irxv.srxh>) srxhList2);
@@ -466,8 +466,8 @@ namespace QrKw
       double num1 = offset * offset;
       for (int index = 0; index < count; ++index)
       {
-        double xnpy = crKjList[index].xnpy;
-        double cnpJ = crKjList[index].CnpJ;
+        double xnpy = crKjList[index].StartT;
+        double cnpJ = crKjList[index].EndT;
         double middle = (xnpy + cnpJ) * 0.5;
         irxv.srxh awIz = this.RnVu(middle, offset);
         bool flag1 = true;

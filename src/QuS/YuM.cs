@@ -59,7 +59,7 @@ namespace QuS
         {
             Ix7j.jx7C graphics = args.uvkq();
             gxqi.Qxqy bounds = ms8t().WWyQ();
-            rxAc.PathData clip = rxAc.PathData.ymcP(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            rxAc.PathData clip = rxAc.PathData.FromRoundedCorners(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             graphics.UCx7(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
             graphics.tCym(norratra.HtN.avcn().ACeL().Pm7S(), new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(13, bounds.Height)));
             graphics.oCyy(norratra.HtN.avcn().wCep().lm7n(1), 13, 0, 13, bounds.Height);

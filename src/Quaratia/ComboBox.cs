@@ -113,14 +113,14 @@ namespace Quaratia
                 ItemList.VURL(OnItemListSelectionChanged);
                 ItemList.wUR1(OnItemListItemActivated);
                 var popup = new JU8a.Popup(false);
-                popup.mUJ6(this);
+                popup.Owner = this;
                 popup.RU8z(false);
                 popup.cUJB(true);
                 popup.MUJa(false);
                 ItemList.uURY = popup;
                 Popup.HU2n(OnPopupVisibleChanged);
                 textPanel.vOFS(editorHost, true);
-                Popup.SUJ4(listScroller);
+                Popup.Content = listScroller;
                 contentPanel.vOFS(textPanel, true);
                 contentPanel.vOFS(dropButton, true);
                 vOFS(contentPanel, true);
@@ -361,7 +361,7 @@ namespace Quaratia
                 set
                 {
                     dropDownWidthSet = true;
-                    Popup.vUJ5().Width = value;
+                    Popup.Content.Width = value;
                 }
             }
 
@@ -390,7 +390,7 @@ namespace Quaratia
                     isEditable = value;
                     if (isEditable) { return; }
                     editorHost.Size = ZeroSize;
-                    Popup.TUJj(true);
+                    Popup.CloseOnClickOutside = true;
                 }
             }
 
@@ -1139,9 +1139,9 @@ namespace Quaratia
                 {
                     location.X = kOFE(Location, true).X;
                 }
-                Popup.XUJh(location);
+                Popup.Position = location;
                 double margin = gUig.yUir.Current.gUYf();
-                Popup.JUJD(IsNotEditable ? new BAW8.BoundingBox(margin) : new BAW8.BoundingBox(margin, margin, margin, margin));
+                Popup.Opacity = IsNotEditable ? new BAW8.BoundingBox(margin) : new BAW8.BoundingBox(margin, margin, margin, margin);
             }
 
             public void ShowDropDown()
@@ -1150,9 +1150,9 @@ namespace Quaratia
                 dropDownOpening?.Raise(this, new B148.r144(ItemList));
                 double itemTop = HighlightedItem?.vO9I()?.Top ?? 0d;
                 PositionDropDown(itemTop);
-                Popup.wUJe(MeasureDropDown());
-                if (!Popup.CUJn().HasValue) { return; }
-                if (Popup.CUJn().Value.IsEmpty()) { return; }
+                Popup.Size = MeasureDropDown();
+                if (!Popup.Size.HasValue) { return; }
+                if (Popup.Size.Value.IsEmpty()) { return; }
                 XOF4(Popup);
                 var scroll = new global::Quaratia.Geometry.Vector2D(0d, Math.Floor(itemTop - 100d));
                 if (SelectedIndex < 0)
@@ -1239,7 +1239,7 @@ namespace Quaratia
             protected global::Geometry.Size2D LimitDropDownSize(global::Geometry.Size2D size)
             {
                 int minHeight = 200;
-                var origin = uOFt(Popup.VUJm());
+                var origin = uOFt(Popup.Position);
                 double maxHeight = Math.Max(B12G.C123.O127().YLpB(origin, origin.Y, Host) - 10d, minHeight);
                 if (size.Height > maxHeight)
                 {

@@ -56,12 +56,12 @@ namespace Quaratia
             Yl3.ImageAsset image = ((TextRectObject)obj).Image;
             // A loaded, drawable image is painted into the rect; otherwise the generic image icon
             // is drawn centred.
-            if (image.PYCR() && !image.mYC8())
+            if (image.HasSource() && !image.IsMissing())
             {
                 // When mYCH holds, the image fills the whole rect; otherwise it is scaled from the
                 // object's size and centred.
-                prxs imageRect = image.mYCH() ? rect : Center(obj, rect);
-                image.KYCJ((FrbA)graphics, imageRect, 1d, false);
+                prxs imageRect = image.KeepsAspectRatio() ? rect : Center(obj, rect);
+                image.Draw((FrbA)graphics, imageRect, 1d, false);
                 return;
             }
 
@@ -135,7 +135,7 @@ namespace Quaratia
                 erxY.zrxi target = new erxY.zrxi((FrbA)graphics);
                 // A fresh pen is fetched again rather than reusing the one above.
                 pen = TOf.Uqam().dqkP();
-                shapeRenderer.zcgJ(target, pen.cnQc(1d), Yl3.ImageAsset.YYCz, null, false);
+                shapeRenderer.zcgJ(target, pen.cnQc(1d), Yl3.ImageAsset.Default, null, false);
                 return;
             }
 

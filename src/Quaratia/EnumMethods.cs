@@ -1311,6 +1311,55 @@ namespace Quaratia {
             return a.HasBottom();
         }
 
+        /// <summary>
+        /// Side tests for edges and alignments: true when the position includes that side, so a
+        /// corner such as BottomRight is both IsBottom and IsRight.
+        /// </summary>
+        public static bool IsLeft(this Position a) {
+            return a.HasLeft();
+        }
+
+        public static bool IsTop(this Position a) {
+            return a.HasTop();
+        }
+
+        public static bool IsRight(this Position a) {
+            return a.HasRight();
+        }
+
+        public static bool IsBottom(this Position a) {
+            return a.HasBottom();
+        }
+
+        /// <summary>
+        /// The lower side is the bottom one (y grows downwards).
+        /// </summary>
+        public static bool IsLower(this Position a) {
+            return a.HasBottom();
+        }
+
+        /// <summary>
+        /// Centred across the width: the CenterHorizontal flag is set.
+        /// </summary>
+        public static bool IsCentreH(this Position a) {
+            return a.HasCenterHorizontal();
+        }
+
+        /// <summary>
+        /// Centred along the height: the CenterVertical flag is set.
+        /// </summary>
+        public static bool IsCentreV(this Position a) {
+            return a.HasCenterVertical();
+        }
+
+        public static bool IsCentreX(this Position a) {
+            return a.HasCenterHorizontal();
+        }
+
+        public static bool IsCentreY(this Position a) {
+            return a.HasCenterVertical();
+        }
+
         public static Position LeftPosition => Position.Left;
 
         public static Position TopPosition => Position.Top;

@@ -285,7 +285,7 @@ namespace Quaratia
         {
             // This runs on the parent menu before the dialog opens.
             WcQS().HcM2(_ParentMenu(), false, true);
-            List<MenuObject> allMenus = eVaz.mVap.lVD1<MenuObject>(eIpl.DiagramObjectExtensions.IIzi<MenuObject>(Ecm7(true), a));
+            List<MenuObject> allMenus = eVaz.mVap.lVD1<MenuObject>(eIpl.DiagramObjectExtensions.SelectionFilter<MenuObject>(Ecm7(true), a));
             double indent = 3.0;
             var paddingDialog = new bNnq.RNnM(YgcR.XgcC.sgVM<double, MenuObject>(indent, allMenus, _x => _x.MenuPadding)
                 , true);

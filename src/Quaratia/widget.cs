@@ -12,6 +12,7 @@ using Quaratia.Platform.Communication.XmlGenerator;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.ExternalProcess;
 using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.AxDM.StyleInternal;
 using Quaratia.Platform.ObjectPersistanceContext.ArtboardComponent;
 using Quaratia.Platform.ObjectPersistanceContext.ArtboardPage;
 using Quaratia.Platform.ObjectPersistanceContext.Capability;

@@ -197,7 +197,7 @@ namespace QuaratiaRP
         public override void Dispose()
         {
             AATQ.QATo.gAbj(new EventHandler(OnAuthenticationChanged));
-            TNUd().ONAo(new EventHandler(OnDialogShown));
+            TNUd().Shown += new EventHandler(OnDialogShown);
             TNUd().JNAd(new EventHandler<O155.J15P>(OnDialogClosing));
             TNUd().SNAX(new EventHandler(OnDialogActivated));
             yUsD.YUs7.WUTY(new wUsS.MUsZ(UpdatedLicenseInfoCallback));
@@ -423,7 +423,7 @@ namespace QuaratiaRP
             // A successful key entry made before sign-in ends the dialog directly.
             if (!isAuthenticated && AATQ.QATo.cAbI())
             {
-                TNUd().YNOy();
+                TNUd().Cancel();
             }
         }
 
@@ -513,7 +513,7 @@ namespace QuaratiaRP
         private void OnContinueLinkClicked(object sender, b14t.c14w e)
         {
             continueRequested = true;
-            TNUd().xNO1();
+            TNUd().Accept();
         }
 
         private void OnHelpLinkClicked(object sender, b14t.c14w e)
@@ -547,9 +547,9 @@ namespace QuaratiaRP
                 border.Content = stack;
 
                 JU8a.Popup popup = new JU8a.Popup(true);
-                popup.SUJ4(border);
-                popup.mUJ6(helpLink);
-                popup.XUJh(new global::Quaratia.Geometry.Vector2D(helpLink.Width - border.Width, -border.Height - 5d));
+                popup.Content = border;
+                popup.Owner = helpLink;
+                popup.Position = new global::Quaratia.Geometry.Vector2D(helpLink.Width - border.Width, -border.Height - 5d);
                 helpPopup = popup;
             }
 
@@ -568,7 +568,7 @@ namespace QuaratiaRP
             if (!isAuthenticated)
             {
                 SignInRequested = true;
-                TNUd().YNOy();
+                TNUd().Cancel();
                 return;
             }
             helpPopup.Hide();
@@ -621,7 +621,7 @@ namespace QuaratiaRP
 
             if (Trial)
             {
-                TNUd().YNOy();
+                TNUd().Cancel();
                 return;
             }
 
@@ -674,7 +674,7 @@ namespace QuaratiaRP
         private void OnDialogClosing(object sender, O155.J15P e)
         {
             bool handled = false;
-            if (TNUd().TNML() == AxDialogResult.OK)
+            if (TNUd().GLln() == AxDialogResult.OK)
             {
                 if (!isAuthenticated)
                 {
@@ -1344,7 +1344,7 @@ namespace QuaratiaRP
                 // once instead of showing the licensed page.
                 if (!owner.isAuthenticated && AATQ.QATo.cAbI())
                 {
-                    owner.TNUd().YNOy();
+                    owner.TNUd().Cancel();
                     return;
                 }
                 owner.isAuthenticated = true;

@@ -23,8 +23,8 @@ namespace QuaratiaRP
         {
             dLvA.DLvO.MTTr();
             TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(142872));
-            TNUd().wNOB(new global::Geometry.Size2D(500d, 520d));
-            TNUd().SNOt(new global::Geometry.Size2D(600d, 520d));
+            TNUd().MinimumSize = new global::Geometry.Size2D(500d, 520d);
+            TNUd().InitialSize = new global::Geometry.Size2D(600d, 520d);
             _project = project;
             _diagramEditor = diagramEditor;
             // The tracker and capabilities must exist before InitializeComponent, which passes

@@ -85,7 +85,7 @@ namespace Qv5
     				var h = new global::Geometry.Rect(0.0, 0.0, d);
     				// Rounded-rectangle clip with the current CornerRadius, so CornerRadius must
     				// already be 2 here before the image is drawn inside it.
-    				var q = AAfl.ShapePath.JAf7(h, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+    				var q = AAfl.ShapePath.CreateRoundedCornersRectangle(h, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
     				using (eAZd.PAZt.iAZm(gg, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN)) {
     					gg.YFNV(q, Quaratia.Platform.Drawing.CombineMode.Replace);
     					// Centres the item's image within the key size; anything outside the

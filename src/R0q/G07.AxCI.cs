@@ -69,9 +69,9 @@ public partial class G07
     public void Draw(jx7C graphics)
     {
       graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + 1.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.ms8t().X + 3.0, this.ms8t().Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
       graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + this.ms8t().Height / 2.0 + 2.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.FromTriangle(new Qxqy(this.ms8t().X + 3.0, this.ms8t().fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
     }
 
     private bool IsInUpperHalf(vxqL point)

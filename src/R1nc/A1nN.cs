@@ -44,9 +44,9 @@ namespace R1nc
                 c1nA = (g1nq ? W1nU : j1n1.First()).eI4e();
                 if (!g1nq)
                 {
-                    // Multi-shape case reorders the shapes through GIpK.GIz1 against the page
+                    // Multi-shape case reorders the shapes through GIpK.IntersectFrom against the page
                     // objects before they are stored.
-                    j1n1 = DiagramObjectExtensions.GIz1(j1n1, DiagramObjects).ToList();
+                    j1n1 = DiagramObjectExtensions.IntersectFrom(j1n1, DiagramObjects).ToList();
                 }
             }
         }

@@ -231,7 +231,7 @@ namespace ReK
                     if (HotIndex == index)
                     {
                         object cell = new global::Geometry.Rect((double)x, (double)y, 35d, 35d);
-                        AAfl.ShapePath highlight = AAfl.ShapePath.OAfa(cell, default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d);
+                        AAfl.ShapePath highlight = AAfl.ShapePath.CreateRoundedRectangle(cell, default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d);
                         a.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), highlight);
                     }
                     DrawShapeIcon(a, shapes[index], new global::Geometry.Rect(origin, iconSize));

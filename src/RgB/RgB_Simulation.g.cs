@@ -83,7 +83,7 @@ namespace RgB
             m_File = file;
             try
             {
-                Rf4.Logger.R23e(fraD.xraI.qESJ(74904), new object[] { Gfg.FileHelper.FileName(file, false) });
+                Rf4.Logger.WriteFormat(fraD.xraI.qESJ(74904), new object[] { Gfg.FileHelper.FileName(file, false) });
                 RUm.PUp.b2Yf(fraD.xraI.qESJ(74948), () => m_Document.OpenDocument(file, false));
 
                 int total = 1;
@@ -219,8 +219,8 @@ namespace RgB
                 qjDR(DfF.nf1.K2JI(fraD.xraI.qESJ(74792), new object[] { widget.jnjj() }));
                 B7o.O78.jq5V().NFIW();
 
-                string message = fraD.xraI.qESJ(75736) + widget.jnjj() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
-                Rf4.Logger.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(75736) + widget.jnjj() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
+                Rf4.Logger.WriteFormat(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
 
                 using (B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
@@ -336,8 +336,8 @@ namespace RgB
             if (instance != null)
             {
                 instance.qjDR(DfF.nf1.K2JI(fraD.xraI.qESJ(75782), new object[] { lastOpened.J2oE() }));
-                string message = fraD.xraI.qESJ(75822) + lastOpened.J2oE() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
-                Rf4.Logger.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(75822) + lastOpened.J2oE() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
+                Rf4.Logger.WriteFormat(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
                 GC();
             }
@@ -350,8 +350,8 @@ namespace RgB
             if (instance != null)
             {
                 instance.qjDR(progressMessage.tFZE());
-                string message = fraD.xraI.qESJ(76050) + currentProgress.g2ZU() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
-                Rf4.Logger.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(76050) + currentProgress.g2ZU() + fraD.xraI.qESJ(75768) + Rf4.Logger.MemoryUsage(false);
+                Rf4.Logger.WriteFormat(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
             }
         }

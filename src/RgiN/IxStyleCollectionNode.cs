@@ -169,7 +169,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
     List<eI6b.FI6j> widgets = this.Widgets;
     if (widgets == null)
       widgets = eVaz.mVap.lVD1<eI6b.FI6j>(this.nCS().Client.Editor.Selection);
-    if (eIpl.DiagramObjectExtensions.jIpC(widgets, this.State))
+    if (eIpl.DiagramObjectExtensions.StyleStateOverridesNormal(widgets, this.State))
       return null;
     return jg2L.Gg2q.yg2B(widgets, this.State);
   }
@@ -398,7 +398,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
       if (source == null)
         source = this.TgjY().Editor.Selection;
       List<eI6b.FI6j> widgets = eVaz.mVap.lVD1<eI6b.FI6j>(source);
-      if (eIpl.DiagramObjectExtensions.jIpC(widgets, this.NodeState()))
+      if (eIpl.DiagramObjectExtensions.StyleStateOverridesNormal(widgets, this.NodeState()))
         return null;
       return jg2L.Gg2q.yg2B(widgets, this.NodeState());
     }

@@ -8,7 +8,7 @@ using vxqL = global::Geometry.Vector2D;
 using UxuM = global::Quaratia.SizeD;
 using CxA6;
 using FxQy;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 
 namespace RxQK
 {
@@ -137,10 +137,10 @@ namespace RxQK
             // Shared style attributes are collected first, so the position and size written after
             // them replace any key of the same name.
             Dictionary<string, string> attributes = this.Nmps(out definitions);
-            attributes[wxDc.FxDB.bJku(80828)] = uUy.GTmq(this.rmpw.X);
-            attributes[wxDc.FxDB.bJku(80834)] = uUy.GTmq(this.rmpw.Y);
-            attributes[wxDc.FxDB.bJku(80840)] = uUy.GTmq(this.rmpw.Width);
-            attributes[wxDc.FxDB.bJku(80854)] = uUy.GTmq(this.rmpw.Height);
+            attributes[wxDc.FxDB.bJku(80828)] = uUy.ToCultureString(this.rmpw.X);
+            attributes[wxDc.FxDB.bJku(80834)] = uUy.ToCultureString(this.rmpw.Y);
+            attributes[wxDc.FxDB.bJku(80840)] = uUy.ToCultureString(this.rmpw.Width);
+            attributes[wxDc.FxDB.bJku(80854)] = uUy.ToCultureString(this.rmpw.Height);
             this.impm(attributes);
 
             CPathDataCommon.dmpW(attributes, element);

@@ -295,7 +295,7 @@ namespace S4S
                 {
                     // Text that fails the check leaves the value unchanged. The setter still
                     // returns true, so the entry is not treated as rejected.
-                    if (PUi.uUy.cTsN(text))
+                    if (MelsaVan.StringExtensions.IsNotEmpty(text))
                         prop.Value = pxAF.gxAJ.Jm5F(text);
                     return true;
                 },

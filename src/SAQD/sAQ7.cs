@@ -346,28 +346,28 @@ namespace SAQD
             double arcHeight = ReadDouble();
             double arcFirst = ReadDouble();
             double arcSecond = ReadDouble();
-            path.XAf4(arcX, arcY, arcWidth, arcHeight, arcFirst, arcSecond);
+            path.AddArc(arcX, arcY, arcWidth, arcHeight, arcFirst, arcSecond);
             break;
           case Types.PathDataTypeClose:
-            path.sAvI();
+            path.Close();
             break;
           case Types.PathDataTypeBezier:
             dAPE[] controlPoints = ReadPoints();
-            path.VAvU(controlPoints, true);
+            path.AddBezier(controlPoints, true);
             break;
           case Types.PathDataTypeEllipse:
             double ellipseX = ReadDouble();
             double ellipseY = ReadDouble();
             double ellipseWidth = ReadDouble();
             double ellipseHeight = ReadDouble();
-            path.hAfJ(ellipseX, ellipseY, ellipseWidth, ellipseHeight);
+            path.AddEllipse(ellipseX, ellipseY, ellipseWidth, ellipseHeight);
             break;
           case Types.PathDataTypeLine:
             double startX = ReadDouble();
             double startY = ReadDouble();
             double endX = ReadDouble();
             double endY = ReadDouble();
-            path.MAfp(startX, startY, endX, endY);
+            path.AddLine(startX, startY, endX, endY);
             break;
           default:
             throw new ArgumentOutOfRangeException(ELQe.ULf1(427826));

@@ -287,7 +287,7 @@ for (int f = 0; f < 6 && b < d; f++)
 global::Geometry.Vector2D g = new global::Geometry.Vector2D(e + 7, n + 7);
 if (HoverIndex == b)
 {
-rxAc.PathData i = rxAc.PathData.cmci(new gxqi.Qxqy((double)e, (double)n, 35d, 35d), default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox, 0d);
+rxAc.PathData i = rxAc.PathData.FromRoundedRectangle(new gxqi.Qxqy((double)e, (double)n, 35d, 35d), default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox, 0d);
 nxAg.NxAU k = norratra.HtN.avcn().HighlightColor;
 a.gCy3(k.Pm7S(), i);
 }

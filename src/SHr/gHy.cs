@@ -12,10 +12,10 @@ namespace SHr
 		public gHy(Polynomial equation) : base(equation)
 		{
 			// Index 3 holds the cubic coefficient, down to index 0 for the constant.
-			this.a2Ip = equation.o2Ih()[3];
-			this.z2Iv = equation.o2Ih()[2];
-			this.t2IX = equation.o2Ih()[1];
-			this.g2IB = equation.o2Ih()[0];
+			this.a2Ip = equation.GetCoefficients()[3];
+			this.z2Iv = equation.GetCoefficients()[2];
+			this.t2IX = equation.GetCoefficients()[1];
+			this.g2IB = equation.GetCoefficients()[0];
 		}
 
 		public void b2EE()
@@ -25,10 +25,10 @@ namespace SHr
 			{
 				// delta0 = b² − 3ac and delta1 = 2b³ − 9abc + 27a²d; for example, x³ − 1 gives
 				// delta0 = 0 and delta1 = 27.
-				double delta0 = Polynomial.f2Im(this.z2Iv) - 3.0 * this.a2Ip * this.t2IX;
-				double delta1 = 2.0 * Polynomial.e2IU(this.z2Iv) - 9.0 * this.a2Ip * this.z2Iv * this.t2IX + 27.0 * Polynomial.f2Im(this.a2Ip) * this.g2IB;
+				double delta0 = Polynomial.Square(this.z2Iv) - 3.0 * this.a2Ip * this.t2IX;
+				double delta1 = 2.0 * Polynomial.Cube(this.z2Iv) - 9.0 * this.a2Ip * this.z2Iv * this.t2IX + 27.0 * Polynomial.Square(this.a2Ip) * this.g2IB;
 				List<double> candidates = new List<double>();
-				double discriminant = Polynomial.f2Im(delta1) - 4.0 * Polynomial.e2IU(delta0);
+				double discriminant = Polynomial.Square(delta1) - 4.0 * Polynomial.Cube(delta0);
 				// A zero discriminant means repeated roots; the branches below report them with
 				// multiplicities 3, or 2 and 1, and do no cube-root work.
 				bool isDiscriminantZero = oUF.KU1.h2c7(discriminant, 0.0, 1E-06);
@@ -42,7 +42,7 @@ namespace SHr
 					else
 					{
 						this.pF6E((9.0 * this.a2Ip * this.g2IB - this.z2Iv * this.t2IX) / (2.0 * delta0), 2);
-						this.pF6E((4.0 * this.a2Ip * this.z2Iv * this.t2IX - 9.0 * Polynomial.f2Im(this.a2Ip) * this.g2IB - Polynomial.e2IU(this.z2Iv)) / (this.a2Ip * delta0), 1);
+						this.pF6E((4.0 * this.a2Ip * this.z2Iv * this.t2IX - 9.0 * Polynomial.Square(this.a2Ip) * this.g2IB - Polynomial.Cube(this.z2Iv)) / (this.a2Ip * delta0), 1);
 					}
 					this.a2I8 = true;
 					return;

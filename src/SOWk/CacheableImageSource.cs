@@ -519,7 +519,7 @@ namespace SOWk
                 var imageSize = Size;
                 // With aspect ratio preserved, the image is fitted inside the bounds and then
                 // shifted back to the original location.
-                bounds = imageSize.MMcL(bounds.Size, GetAlignment()) + bounds.Location;
+                bounds = imageSize.SourceAspectMovement(bounds.Size, GetAlignment()) + bounds.Location;
             }
 
             // An opacity of exactly 1 uses the plain draw call.
@@ -612,7 +612,7 @@ namespace SOWk
 
             internal xAkT GetImage(Size2D size, bool reuseAny = false)
             {
-                var renderSize = size.EMcN(MaxRenderSize);
+                var renderSize = size.Min(MaxRenderSize);
                 if (!GetDocument().qM1r())
                 {
                     renderSize = Size2D.Zero;
@@ -620,11 +620,11 @@ namespace SOWk
                 else if (GetDocument().AMyz())
                 {
                     var documentSize = GetDocument().cMyu();
-                    var fitted = documentSize.MMcL(renderSize, Position.TopLeft);
+                    var fitted = documentSize.SourceAspectMovement(renderSize, Position.TopLeft);
                     documentSize = fitted.Size;
                     // Rounding away from zero, e.g. 99.5 to 100, makes near-equal requests hit the
                     // same cache key.
-                    renderSize = documentSize.AMcV(0, MidpointRounding.AwayFromZero);
+                    renderSize = documentSize.Round(0, MidpointRounding.AwayFromZero);
                 }
 
                 var cachedImage = renderedImages[renderSize];

@@ -285,7 +285,7 @@ namespace SZF
                     {
                         var currentBox = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                         currentBox.XAvW(new BAW8.BoundingBox(0d));
-                        currentBox.qAvM((NA5v.GA5f) current.GO90());
+                        currentBox.AddRectangle((NA5v.GA5f) current.GO90());
                         painter.QFgk(QuC(), currentBox);
                     }
 
@@ -293,7 +293,7 @@ namespace SZF
                     {
                         var markedBox = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                         markedBox.XAvW(new BAW8.BoundingBox(0d));
-                        markedBox.qAvM((NA5v.GA5f) current.GO90());
+                        markedBox.AddRectangle((NA5v.GA5f) current.GO90());
                         painter.QFgk(Wu6(), markedBox);
                     }
                 }

@@ -97,7 +97,7 @@ namespace SZF
             frame.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             frame.Content = preview;
             JU8a.Popup popup = new JU8a.Popup(false);
-            popup.SUJ4(frame);
+            popup.Content = frame;
             global::Geometry.Rect hostBounds;
             double left;
             // The popup goes to the left of the host when xLXo is true, offset by the frame's
@@ -114,7 +114,7 @@ namespace SZF
                 left = hostBounds.Right;
             }
             // The vertical position starts at 0 here; vSY then adds the node's row offset.
-            popup.XUJh(new global::Quaratia.Geometry.Vector2D(left, 0.0));
+            popup.Position = new global::Quaratia.Geometry.Vector2D(left, 0.0);
             popup.RU8z(true);
             popup.AU2B(false);
             this.mlB = popup;
@@ -123,10 +123,10 @@ namespace SZF
 
         private void vSY(fD0.rDe node, JU8a.Popup popup)
         {
-            global::Quaratia.Geometry.Vector2D location = popup.VUJm();
+            global::Quaratia.Geometry.Vector2D location = popup.Position;
             location.Y += (double)this.UZu(this.JZH(node));
-            popup.XUJh(location);
-            popup.mUJ6(this);
+            popup.Position = location;
+            popup.Owner = this;
             this.Host.DOiv(popup);
         }
 

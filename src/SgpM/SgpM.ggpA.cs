@@ -197,7 +197,7 @@ namespace SgpM
 				return;
 			}
 			// The merged style gathers the properties of every styled object in the selection.
-			zO8b mergedStyle = DiagramObjectExtensions.oIp7(selection, lLQ0.ELQe.ULf1(132312), null);
+			zO8b mergedStyle = DiagramObjectExtensions.MakeStyle(selection, lLQ0.ELQe.ULf1(132312), null);
 			mergedStyle.Overrides = false;
 			// The chain is walked after skipping two entries; a property counts as overridden if
 			// the style or its base style overrides it.

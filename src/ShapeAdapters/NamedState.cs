@@ -15,12 +15,12 @@ namespace ShapeAdapters
         public NamedState(string name)
         {
             Name = name;
-            State = ImageAsset.isLd;
+            State = ImageAsset.Empty;
         }
 
         public NamedState(ImageAsset state)
         {
-            Name = state.fsLx();
+            Name = state.GetHash();
             State = state;
         }
     }

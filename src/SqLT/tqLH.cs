@@ -36,7 +36,7 @@ namespace SqLT
 
 		public xAkT HFN7(xAkT image, Size2D size, bool flag = true)
 		{
-			size = size.GMcI();
+			size = size.Ceiling();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;
@@ -56,7 +56,7 @@ namespace SqLT
 
 		public xAkT YqLj(xAkT image, Size2D size)
 		{
-			size = size.GMcI();
+			size = size.Ceiling();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;
@@ -124,7 +124,7 @@ namespace SqLT
 
 		public xAkT uFNP(CacheableImageSource shape, pA5n bounds)
 		{
-			Size2D size = bounds.Size.GMcI();
+			Size2D size = bounds.Size.Ceiling();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;
@@ -144,7 +144,7 @@ namespace SqLT
 
 		public xAkT QFN5(CacheableImageSource shape, double angle)
 		{
-			Size2D size = shape.Size.GMcI();
+			Size2D size = shape.Size.Ceiling();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;

@@ -180,7 +180,7 @@ namespace T63
             eventComboBox.BsPj();
             string name = eventComboBox.bskG();
             // An empty selection, such as the one produced by the clearing call above, is a no-op.
-            if (PUi.uUy.hTsc(name))
+            if (MelsaVan.StringExtensions.IsEmpty(name))
             {
                 return;
             }

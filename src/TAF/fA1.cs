@@ -231,7 +231,7 @@ namespace TAF
         /// </summary>
         public void cjtj(IEnumerable<sR1> allItems)
         {
-            this.items = jHD.c2ed<sR1>(LogicExtensions.NgYy(allItems, this.Qj8Z()));
+            this.items = jHD.c2ed<sR1>(LogicExtensions.OfTypeNames(allItems, this.Qj8Z()));
             using (List<fA1>.Enumerator child = this.children.GetEnumerator())
             {
                 while (child.MoveNext())

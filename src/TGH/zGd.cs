@@ -91,7 +91,7 @@ namespace TGH
         {
             // Categories with an empty path are always shown expanded and never looked up in the
             // collapsed set.
-            if (PUi.uUy.hTsc(a.Path))
+            if (MelsaVan.StringExtensions.IsEmpty(a.Path))
             {
                 return true;
             }
@@ -208,7 +208,7 @@ namespace TGH
                 Name = System.IO.Path.GetFileName(At6m() ?? wt6v());
                 // GetFileName yields an empty name for a drive root, so the full path is used
                 // instead.
-                if (PUi.uUy.hTsc(Name))
+                if (MelsaVan.StringExtensions.IsEmpty(Name))
                 {
                     Name = At6m() ?? wt6v();
                 }

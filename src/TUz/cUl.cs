@@ -8,9 +8,9 @@ namespace TUz
         {
 			// Coefficients are read from highest degree down: index 2 is the squared term, 1 the
 			// linear term, 0 the constant.
-			this.a2Ip = equation.o2Ih()[2];
-			this.z2Iv = equation.o2Ih()[1];
-			this.t2IX = equation.o2Ih()[0];
+			this.a2Ip = equation.GetCoefficients()[2];
+			this.z2Iv = equation.GetCoefficients()[1];
+			this.t2IX = equation.GetCoefficients()[0];
 		}
 
 		public void y2EI()

@@ -86,11 +86,11 @@ namespace TdI
             // Must come before the other steps, since ActiveView and GetDocWithLocation read
             // MainWindow.
             MainWindow = (MainForm)mainWindow;
-            AppHost.GetServices().Start();
+            AppHost.Storage.Start();
             StartupTasks.Run();
             // Preload runs in the background and is not awaited, so Start returns before it
             // finishes.
-            Task.Run(() => AppHost.GetServices().Preload());
+            Task.Run(() => AppHost.Storage.Preload());
         }
 
         private static mZd.INodeTree dialogService;

@@ -196,7 +196,7 @@ namespace TeR
             catch (Exception h)
             {
                 ScriptDataUpdater.ScriptData = fraD.xraI.qESJ(7614);
-                Rf4.Logger.e23g(h);
+                Rf4.Logger.LogException(h);
                 return false;
             }
         }

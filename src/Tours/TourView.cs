@@ -77,7 +77,7 @@ namespace Tours
         {
             Popup.bU2U(Client.KLnS());
 
-            Popup.mUJ6(target);
+            Popup.Owner = target;
 
             // A step whose pane or toolbar could not be found returns here with the popup left
             // hidden rather than placed against a missing target.
@@ -366,7 +366,7 @@ namespace Tours
                 // targets the popup itself.
                 default:
                     Popup.bU2U(Client.KLnS());
-                    Popup.AUJf(StartupLocationMode.CenterOwner);
+                    Popup.StartupLocation = StartupLocationMode.CenterOwner;
                     target = Popup.zUJR();
                     break;
             }
@@ -474,11 +474,11 @@ namespace Tours
             {
                 if (i == currentStep)
                 {
-                    painter.QFgk(new oABs.ColorBrush(activeColor), AAfl.ShapePath.PAfR(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
+                    painter.QFgk(new oABs.ColorBrush(activeColor), AAfl.ShapePath.CreateEllipse(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
                 }
                 else
                 {
-                    painter.QFgk(new oABs.ColorBrush(inactiveColor), AAfl.ShapePath.PAfR(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
+                    painter.QFgk(new oABs.ColorBrush(inactiveColor), AAfl.ShapePath.CreateEllipse(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
                 }
 
                 num += spacing;
@@ -560,7 +560,7 @@ namespace Tours
 
             try
             {
-                painter.nFgu(KABK.fABu.jAt1().VABz(1.0), AAfl.ShapePath.JAf7(new global::Geometry.Rect(num, num2, width, height), 3.0, new BAW8.BoundingBox(0.0), BoxModel.BorderBox, Position.All));
+                painter.nFgu(KABK.fABu.jAt1().VABz(1.0), AAfl.ShapePath.CreateRoundedCornersRectangle(new global::Geometry.Rect(num, num2, width, height), 3.0, new BAW8.BoundingBox(0.0), BoxModel.BorderBox, Position.All));
             }
             finally
             {
@@ -648,7 +648,7 @@ namespace Tours
             XOFN.YOFg control = (XOFN.YOFg)a;
             global::Quaratia.Geometry.Vector2D location = control.uOFt(control.Location);
             global::Geometry.Size2D size = control.Size;
-            return location + size.hMcA() * 0.5;
+            return location + size.ToPoint() * 0.5;
         }
 
         private readonly qsM.MsA client;

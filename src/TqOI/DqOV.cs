@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Quaratia;
 using Quaratia.Platform;
 using Quaratia.Win32Wrapper;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace TqOI {
     /// <summary>

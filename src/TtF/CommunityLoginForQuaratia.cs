@@ -12,7 +12,7 @@ using Hvl;
 using mw7;
 using AppRuntime;
 using ox7b;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using sPO;
 using umj;
 using wxDc;
@@ -166,7 +166,7 @@ namespace TtF
 							}
 
 							// only set it if we got a good name
-							if (!uUy.hTsc(response.nickname))
+							if (!uUy.IsEmpty(response.nickname))
 							{
 								loginResponse.evKP(null, null, null, null, null, null, response.nickname, null);
 							}
@@ -204,14 +204,14 @@ namespace TtF
 			var ssoResponse = (SsoResponse)response;
 			var cacheItem = new CommunityLoginForQuaratia
 			{
-				name = uUy.cTsN(ssoResponse.nickname) ? Uri.UnescapeDataString(ssoResponse.nickname) : "",
+				name = uUy.IsNotEmpty(ssoResponse.nickname) ? Uri.UnescapeDataString(ssoResponse.nickname) : "",
 				email = ssoResponse.userEmail,
 				lastCheckedDate = ssoResponse.modifiedOn,
 				cachedDate = DateTime.UtcNow,
 			};
 
 			// fill in the image or nothing
-			if (uUy.cTsN(ssoResponse.profileImageUrl))
+			if (uUy.IsNotEmpty(ssoResponse.profileImageUrl))
 			{
 				// cache busting
 				string imgUrl = string.Format(FxDB.bJku(392598), ssoResponse.profileImageUrl, DateTime.UtcNow.Ticks);

@@ -323,10 +323,10 @@ namespace TxAj
     {
       PathData shape = new PathData((SxQx?) null, BoxModel.BorderBox);
       shape.BoxModel = this.imDn;
-      shape.qmNh(segments.Select(x => x.HCxc()).ToList());
+      shape.AppendItems(segments.Select(x => x.HCxc()).ToList());
       // The stroke is set to the line width, so the section is drawn at the same thickness as the
       // line.
-      shape.gmcH();
+      shape.ClosePath();
       shape.VmNu(new SxQx(this.vmDc));
       return shape;
     }

@@ -100,7 +100,7 @@ namespace U75
         bool outputToEvents = true)
         {
             // A null image yields the shared empty output instead of throwing.
-            if (image == null) return Yl3.ImageAsset.YYCz;
+            if (image == null) return Yl3.ImageAsset.Default;
 
             AxImageFormat format = ((BrbP.Jrb4)image).AFQ3();
 
@@ -136,7 +136,7 @@ namespace U75
                 ((BrbP.Jrb4)image).Size, (string)null, outputToEvents);
 
             // -1 means "use the image's own dpi"; any other value, including 0, overrides it.
-            pathInfo.DYCP((dpi != -1) ? dpi : ((BrbP.Jrb4)image).EFQd());
+            pathInfo.SetScale((dpi != -1) ? dpi : ((BrbP.Jrb4)image).EFQd());
             return pathInfo;
         }
 
@@ -152,7 +152,7 @@ namespace U75
             switch (image)
             {
                 case null:
-                    return Yl3.ImageAsset.YYCz;
+                    return Yl3.ImageAsset.Default;
                 default:
 
                     var stream = default(Stream);
@@ -187,7 +187,7 @@ namespace U75
                     var result = new Yl3.ImageAsset(stream, name, format,
                         ((BrbP.Jrb4)image).Size, (string)null, true);
 
-                    result.DYCP(((BrbP.Jrb4)image).EFQd());
+                    result.SetScale(((BrbP.Jrb4)image).EFQd());
                     return result;
             }
         }

@@ -202,14 +202,14 @@ namespace U7j
 			// moves to 3.
 			if (caret > maxLength)
 			{
-				field.Text = PUi.uUy.ITmt(text, caret - maxLength, maxLength);
+				field.Text = MelsaVan.StringExtensions.SubstringRange(text, caret - maxLength, maxLength);
 				caret = maxLength;
 			}
 			else
 			{
 				// Otherwise the characters just after the caret are dropped. For "12345" with
 				// limit 3 and caret 1, excess is 2 and the result is "1" + "45".
-				field.Text = PUi.uUy.ITmt(text, 0L, caret) + PUi.uUy.STmw(text, caret + excess);
+				field.Text = MelsaVan.StringExtensions.SubstringRange(text, 0L, caret) + MelsaVan.StringExtensions.SubstringFrom(text, caret + excess);
 			}
 			field.Select(caret, 0L);
 		}

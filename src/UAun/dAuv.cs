@@ -55,7 +55,7 @@ namespace UAun
 					{
 						size = new global::Geometry.Size2D(this.xAu4.Width * scaleTransform.EMAS.Height, this.xAu4.Height * scaleTransform.EMAS.Width);
 					}
-					pA5n bounds = new pA5n(scaledCenter - size.hMcA() * 0.5, size);
+					pA5n bounds = new pA5n(scaledCenter - size.ToPoint() * 0.5, size);
 					if (!unrotated)
 					{
 						return new dAuv(new FA45.EA4P(bounds, this.xAu4.jFcO(), this.xAu4.DFcU()));

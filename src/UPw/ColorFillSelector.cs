@@ -54,8 +54,8 @@ namespace UPw
 			Fill = fill;
 			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.RU2N(true);
-			popup.mUJ6(Button);
-			popup.XUJh(new global::Quaratia.Geometry.Vector2D(0d, Button.Height));
+			popup.Owner = Button;
+			popup.Position = new global::Quaratia.Geometry.Vector2D(0d, Button.Height);
 			popup.RU8z(true);
 			popup.sUpf = true;
 			popup.MUJa(false);
@@ -152,13 +152,13 @@ namespace UPw
 
 		public gAlY.qAlB PopupFill
 		{
-			get { return ((I2T.D2H)Popup.vUJ5()).hpU(); }
-			private set { ((I2T.D2H)Popup.vUJ5()).WpO(value); }
+			get { return ((I2T.D2H)Popup.Content).hpU(); }
+			private set { ((I2T.D2H)Popup.Content).WpO(value); }
 		}
 
 		private int PopupOpacity
 		{
-			set { ((I2T.D2H)Popup.vUJ5()).Apq(value); }
+			set { ((I2T.D2H)Popup.Content).Apq(value); }
 		}
 
 		public gAlY.qAlB Fill
@@ -367,7 +367,7 @@ namespace UPw
 			// _forwardingPopupEvent is true while this selector is raising a preview that came
 			// from its own panel. Skipping the update then stops an echo back into the panel that
 			// raised it.
-			if (Popup.vUJ5() != null && !_forwardingPopupEvent && Popup.Visible)
+			if (Popup.Content != null && !_forwardingPopupEvent && Popup.Visible)
 			{
 				PopupFill = e.Value;
 			}
@@ -375,7 +375,7 @@ namespace UPw
 
 		public void OnExternalGradientStopAdded(object sender, V15o.N15m<mAlW.zAl0> e)
 		{
-			I2T.D2H panel = Popup.vUJ5() as I2T.D2H;
+			I2T.D2H panel = Popup.Content as I2T.D2H;
 			if (panel != null && !_forwardingPopupEvent && Popup.Visible)
 			{
 				panel.o2l(e.Value);
@@ -384,7 +384,7 @@ namespace UPw
 
 		public void OnExternalGradientStopRemoved(object sender, V15o.N15m<mAlW.zAl0> e)
 		{
-			I2T.D2H panel = Popup.vUJ5() as I2T.D2H;
+			I2T.D2H panel = Popup.Content as I2T.D2H;
 			if (panel != null && !_forwardingPopupEvent && Popup.Visible)
 			{
 				panel.j2a(e.Value);
@@ -393,7 +393,7 @@ namespace UPw
 
 		public void OnExternalOpacityChanged(object sender, V15o.N15m<int> e)
 		{
-			if (Popup.vUJ5() != null && !_forwardingPopupEvent && Popup.Visible)
+			if (Popup.Content != null && !_forwardingPopupEvent && Popup.Visible)
 			{
 				PopupOpacity = e.Value;
 			}
@@ -403,7 +403,7 @@ namespace UPw
 		{
 			// This is a direct cast, unlike the stop handlers, so a popup content of a different
 			// type throws here instead of being ignored.
-			I2T.D2H panel = (I2T.D2H)Popup.vUJ5();
+			I2T.D2H panel = (I2T.D2H)Popup.Content;
 			if (panel == null)
 			{
 				return;
@@ -417,7 +417,7 @@ namespace UPw
 			// vAlm.FAld. CommitPopupFill treats that wrapper type as "nothing picked" and raises
 			// Cancelled instead of committing.
 			gAlY.qAlB fill = value.Indeterminate ? new vAlm.FAld(value.Value) : value.Value;
-			((I2T.D2H)Popup.vUJ5()).y2J(fill);
+			((I2T.D2H)Popup.Content).y2J(fill);
 			Fill = fill;
 			// The popup editor is given an opaque copy of a transparent fill, so its picker shows
 			// a visible color. The button swatch keeps the real, transparent fill.
@@ -461,14 +461,14 @@ namespace UPw
 			panel.cpr(AllowOpacity);
 			panel.Hpy(AllowGradients);
 			panel.DLlo(lLQ0.ELQe.ULf1(30244));
-			Popup.SUJ4(panel);
+			Popup.Content = panel;
 			// Only the full panel sets its own popup size; the compact panel keeps the size the
 			// popup already has.
 			if (!_compactPanel)
 			{
 				Popup.XU2x(panel.H2P());
 			}
-			Popup.TUJj(true);
+			Popup.CloseOnClickOutside = true;
 			panel.WpO(Fill);
 			// Handlers are attached to each new panel after it is set as the popup content.
 			// DetachPopupHandlers removes them when the popup hides, unless gUJc() holds.
@@ -479,7 +479,7 @@ namespace UPw
 
 		private void AttachPopupHandlers(JU8a.Popup popup)
 		{
-			I2T.D2H panel = (I2T.D2H)popup.vUJ5();
+			I2T.D2H panel = (I2T.D2H)popup.Content;
 			panel.yOjF(new EventHandler<S18i.p18b>(OnPanelKeyDown));
 			panel.Npt(new EventHandler(OnPanelModeChanged));
 			panel.npf(new EventHandler<V15o.N15m<gAlY.qAlB>>(OnPanelFillPreviewing));
@@ -491,14 +491,14 @@ namespace UPw
 
 		private void DetachPopupHandlers(JU8a.Popup popup)
 		{
-			I2T.D2H panel = (I2T.D2H)popup.vUJ5();
+			I2T.D2H panel = (I2T.D2H)popup.Content;
 			panel.lOjs(new EventHandler<S18i.p18b>(OnPanelKeyDown));
 			panel.Npd(new EventHandler(OnPanelModeChanged));
 			panel.Ypv(new EventHandler<V15o.N15m<gAlY.qAlB>>(OnPanelFillPreviewing));
 			panel.Op0(new EventHandler<V15o.N15m<int>>(OnPanelOpacityPreviewing));
 			panel.ppZ(new EventHandler<V15o.N15m<gAlY.qAlB>>(OnPanelFillPicked));
 			panel.lpo(new EventHandler<b14t.c14w>(OnPanelClosed));
-			popup.EU2e(new EventHandler(OnPopupVisibleChanged));
+			popup.VisibleChanged += new EventHandler(OnPopupVisibleChanged);
 		}
 
 		public void AttachTo(ucEy.wcEI source)
@@ -550,7 +550,7 @@ namespace UPw
 			// every other mode both are set to true.
 			bool value = ((I2T.D2H)sender).ApG() ? _compactPanel : true;
 			sizedPopup.bU2I(value);
-			popup.TUJj(value);
+			popup.CloseOnClickOutside = value;
 		}
 
 		private void OnPanelClosed(object sender, b14t.c14w e)
@@ -580,7 +580,7 @@ namespace UPw
 			Quaratia.Constants.AxKeys key = e.Q18m();
 			if (key == Quaratia.Constants.AxKeys.Back || key == Quaratia.Constants.AxKeys.Delete)
 			{
-				((I2T.D2H)Popup.vUJ5()).F2C();
+				((I2T.D2H)Popup.Content).F2C();
 			}
 			else if (key == Quaratia.Constants.AxKeys.Enter)
 			{
@@ -596,7 +596,7 @@ namespace UPw
 
 		public void OnExternalKeyDown(object sender, S18i.p18b e)
 		{
-			if (Popup.vUJ5() == null || !Popup.Visible)
+			if (Popup.Content == null || !Popup.Visible)
 			{
 				return;
 			}
@@ -699,7 +699,7 @@ namespace UPw
 			using (EAkj.xAkT image = B12G.C123.D1px().QFND(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out graphics, false, true))
 			{
 				global::Geometry.Rect bounds = new global::Geometry.Rect(0d, 0d, size.Width, size.Height);
-				AAfl.ShapePath path = AAfl.ShapePath.JAf7(bounds, Button.CornerRadius, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+				AAfl.ShapePath path = AAfl.ShapePath.CreateRoundedCornersRectangle(bounds, Button.CornerRadius, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
 				using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN))
 				{
 					graphics.YFNV(path, Quaratia.Platform.Drawing.CombineMode.Replace);

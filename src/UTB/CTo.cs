@@ -141,7 +141,7 @@ namespace UTB
             // With no widgets on the row, the editor's current selection is used.
             List<YJv.oJ2> items = this.Widgets ?? Wgh.zgc.ITqD<YJv.oJ2>(this.RNO().Client.Editor.Selection);
             // Returns null when j0mm holds for these items and this state.
-            if (LJz.DiagramObjectExtensions.j0mm(items, this.KhBv))
+            if (LJz.DiagramObjectExtensions.HasMixedStyles(items, this.KhBv))
             {
                 return null;
             }

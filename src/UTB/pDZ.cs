@@ -198,7 +198,7 @@ namespace UTB
                 if (source == null)
                     source = this.EhmQ().Editor.Selection;
                 List<YJv.oJ2> items = Wgh.zgc.ITqD<YJv.oJ2>(source);
-                if (LJz.DiagramObjectExtensions.j0mm(items, this.State()))
+                if (LJz.DiagramObjectExtensions.HasMixedStyles(items, this.State()))
                     return null;
                 return ELP.JLl.MhfN(items, this.State());
             }
@@ -329,12 +329,12 @@ namespace UTB
                     // Values of this kind are scaled by 100 after rounding to two places, so 0.255
                     // becomes 0.26 and then 26.
                     if (KNC.iNT.ET73(prop.Name))
-                        return PUi.uUy.GTmq(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
+                        return MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
                     // These values are converted using the document's base DPI, which is why a
                     // context is required.
                     if (KNC.iNT.TTD5(prop.Name))
                         return norratra.HtN.bvex(numberValue, ((hdw.Xdn)context).DocumentBaseDpi);
-                    return PUi.uUy.GTmq(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero));
+                    return MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero));
                 }
 
                 yxda.Cxdq<Guid> idValue = property as yxda.Cxdq<Guid>;

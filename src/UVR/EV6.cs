@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using Wintellect.PowerCollections;
 using System.Threading;
-using PUi;
+using static MelsaVan.StringExtensions;
 using wxDc;
 using iNq;
 
@@ -222,7 +222,7 @@ namespace UVR
                     var sr = File.OpenText(GetDebugLogFile());
                     var s = sr.ReadToEnd();
                     sr.Close();
-                    return (s.cTsN() ? "Log: " + s : "") + errorToSend;
+                    return (s.IsNotEmpty() ? "Log: " + s : "") + errorToSend;
                 }
             }
             catch
@@ -241,7 +241,7 @@ namespace UVR
                 var currentProcess = System.Diagnostics.Process.GetCurrentProcess();
                 // One marker per process ID. Opening without append means each call replaces the
                 // previous details.
-                var file = Path.Combine(tTif(), currentProcess.Id.ATm4());
+                var file = Path.Combine(tTif(), currentProcess.Id.ToCultureString());
                 // The same details are also kept in the in-memory collection, along with time and
                 // tick count.
                 pTiX.Add(string.Format(wxDc.FxDB.bJku(221906), a, DateTime.Now, Environment.TickCount));
@@ -314,7 +314,7 @@ namespace UVR
                     return;
                 // A clean shutdown deletes this process's own marker, so a later start does not
                 // report it as crashed.
-                var file = Path.Combine(tTif(), System.Diagnostics.Process.GetCurrentProcess().Id.ATm4());
+                var file = Path.Combine(tTif(), System.Diagnostics.Process.GetCurrentProcess().Id.ToCultureString());
                 if (File.Exists(file))
                     File.Delete(file);
                 // After the own marker is removed, the folder is handed to jTxj with the value 1.
@@ -343,7 +343,7 @@ namespace UVR
 
         public static string dTiZ(object a, string b = null)
         {
-            var stackStr = new StringBuilder(b.cTsN() ? "Trace(Count=" + b + "):" : wxDc.FxDB.bJku(221940));
+            var stackStr = new StringBuilder(b.IsNotEmpty() ? "Trace(Count=" + b + "):" : wxDc.FxDB.bJku(221940));
             stackStr.AppendLine();
 
             int depth = 0;
@@ -351,7 +351,7 @@ namespace UVR
             for (int i = 0; i < stackFrames.Length; i++)
             {
                 StackFrame frame = stackFrames[i];
-                stackStr.AppendFormat(wxDc.FxDB.bJku(222118), ++depth, frame.GetMethod().DeclaringType, frame.ToString().zTsj(wxDc.FxDB.bJku(3272), wxDc.FxDB.bJku(222150), 0));
+                stackStr.AppendFormat(wxDc.FxDB.bJku(222118), ++depth, frame.GetMethod().DeclaringType, frame.ToString().ReplaceFirst(wxDc.FxDB.bJku(3272), wxDc.FxDB.bJku(222150), 0));
                 // The output stops at 1000 frames, which bounds the size of very deep traces.
                 if (depth == 1000)
                 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Quaratia.Win32Wrapper;
 using Quaratia.Win32Wrapper.Windows;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace UVmF;
 

@@ -6,7 +6,7 @@ using Quaratia.Platform.Drawing;
 using bgW;
 using FxQy;
 using pxAF;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using uxaH;
 using Wgh;
 using wxDc;
@@ -92,7 +92,7 @@ namespace UxQp
                     // The part after the last comma becomes the family, and the text after the
                     // first hyphen in the first part picks a face by style name.
                     var parts = family.Split(',');
-                    font.Family = uUy.RTsF(zgc.Last(parts));
+                    font.Family = uUy.RemovePattern(zgc.Last(parts));
                     var names = zgc.First(parts).Split('-');
                     // A face is looked up only when a style suffix exists and the typeface lists
                     // faces.

@@ -82,7 +82,7 @@ namespace V6f
             global::Geometry.Size2D size = XOFN.YOFg.bOFb(this.text, this.Font, 10000d, true);
             if (this.type == SelectedType.AltText)
             {
-                size = size.GMcg(XOFN.YOFg.bOFb(this.altText, this.Font, 10000d, true));
+                size = size.Max(XOFN.YOFg.bOFb(this.altText, this.Font, 10000d, true));
             }
             return size + new global::Geometry.Size2D(35d, 10d);
         }
@@ -99,7 +99,7 @@ namespace V6f
             string label = this.text;
             if (this.YOs7())
             {
-                graphics.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), AAfl.ShapePath.OAfa(this.wO9U(), default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d));
+                graphics.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), AAfl.ShapePath.CreateRoundedRectangle(this.wO9U(), default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d));
             }
             if (this.Selected)
             {
@@ -121,7 +121,7 @@ namespace V6f
                         // further right than the check mark.
                         global::Geometry.Rect dotBounds = eAZd.PAZt.Center(new global::Geometry.Rect(0d, 0d, 5d, 5d), new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(8d, 5d), new global::Geometry.Size2D(15d, bounds.Height - 10d)));
                         AAfl.ShapePath dot = new AAfl.ShapePath(default(BAW8.BoundingBox?), BoxModel.BorderBox);
-                        dot.KAf2((NA5v.GA5f)dotBounds.lA5l(0));
+                        dot.AddEllipse((NA5v.GA5f)dotBounds.lA5l(0));
                         graphics.QFgk(gUig.yUir.zUBD().IconSelectedColor.pABp(), dot);
                         break;
                     }

@@ -150,8 +150,8 @@ namespace VMcZ
             // The rectangle becomes a closed figure with no thickness, so it is filled through
             // QFgk and goes through the same saturation skip.
             AAfl.ShapePath figure = new AAfl.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
-            figure.qAvM((NA5v.GA5f)rect);
-            figure.sAvI();
+            figure.AddRectangle((NA5v.GA5f)rect);
+            figure.Close();
 
             QFgk(geometry, figure);
         }
@@ -362,7 +362,7 @@ namespace VMcZ
             // The line's pen width is taken from the layer's Width.
             figure.XAvW(new BAW8.BoundingBox(layer.Width));
 
-            figure.MAfp(x1, y1, x2, y2);
+            figure.AddLine(x1, y1, x2, y2);
 
             nFgu(layer, figure);
         }
@@ -375,10 +375,10 @@ namespace VMcZ
             global::Geometry.Rect rect = new global::Geometry.Rect(x, y, width, height);
 
             // Only three sides are added (top, right, bottom) before sAvI is called on the figure.
-            figure.MAfp(rect.Left, rect.Top, rect.Right, rect.Top);
-            figure.MAfp(rect.Right, rect.Top, rect.Right, rect.Bottom);
-            figure.MAfp(rect.Right, rect.Bottom, rect.Left, rect.Bottom);
-            figure.sAvI();
+            figure.AddLine(rect.Left, rect.Top, rect.Right, rect.Top);
+            figure.AddLine(rect.Right, rect.Top, rect.Right, rect.Bottom);
+            figure.AddLine(rect.Right, rect.Bottom, rect.Left, rect.Bottom);
+            figure.Close();
 
             nFgu(layer, figure);
         }

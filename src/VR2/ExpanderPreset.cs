@@ -213,7 +213,7 @@ namespace VR2
 		{
 			// Reset stores BmV.ImageAsset.isLd through the same box, so the property is updated by
 			// CollapsedIconChanged like any other choice.
-			collapsedIconBox.csmg(BmV.ImageAsset.isLd);
+			collapsedIconBox.csmg(BmV.ImageAsset.Empty);
 		}
 
 		private void SelectExpandedIconClicked(object a, a2t b)
@@ -227,7 +227,7 @@ namespace VR2
 
 		private void ResetExpandedIconClicked(object a, a2t b)
 		{
-			expandedIconBox.csmg(BmV.ImageAsset.isLd);
+			expandedIconBox.csmg(BmV.ImageAsset.Empty);
 		}
 
 		/// <summary>

@@ -68,7 +68,7 @@ namespace Views
             scale = 1d;
             zoomedHandlers = new lIy9.WeakEvent<ZoomEventArgs>();
             this.name = name;
-            context = document.qMNz();
+            context = document.ToRect();
             this.eventHandler = eventHandler;
             isInteractive = interactive;
             // Registration comes last, so the registry sees a view whose fields are all set.

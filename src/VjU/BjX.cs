@@ -268,7 +268,7 @@ namespace VjU
                 }
                 // Visibility follows step.Detail even when the alternate detail is the text being
                 // shown.
-                bool flag2 = !PUi.uUy.hTsc(step.Detail);
+                bool flag2 = !MelsaVan.StringExtensions.IsEmpty(step.Detail);
                 this.detailLabel.Visible = flag2;
             }
             // Positioning runs after the update scope closes, so the arrow shape and offset use
@@ -502,11 +502,11 @@ namespace VjU
             {
                 if (step == this.currentStep)
                 {
-                    jx7C.gCy3(new bxAi.MxAy(activeColor), rxAc.PathData.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
+                    jx7C.gCy3(new bxAi.MxAy(activeColor), rxAc.PathData.FromEllipse(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
                 else
                 {
-                    jx7C.gCy3(new bxAi.MxAy(inactiveColor), rxAc.PathData.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
+                    jx7C.gCy3(new bxAi.MxAy(inactiveColor), rxAc.PathData.FromEllipse(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
                 x += spacing;
             }
@@ -547,7 +547,7 @@ namespace VjU
                     jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), arrow);
                 }
             }
-            rxAc.PathData frame = rxAc.PathData.ymcP(new gxqi.Qxqy((double)left, (double)top, width, height), 3.0, new global::Quaratia.RectD(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            rxAc.PathData frame = rxAc.PathData.FromRoundedCorners(new gxqi.Qxqy((double)left, (double)top, width, height), 3.0, new global::Quaratia.RectD(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
             {
                 jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), frame);
@@ -569,7 +569,7 @@ namespace VjU
             base.OnPaint(a);
             if (this.plainFrame)
             {
-                rxAc.PathData border = rxAc.PathData.cmci(this.contentPanel.ms8t(), new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
+                rxAc.PathData border = rxAc.PathData.FromRoundedRectangle(this.contentPanel.ms8t(), new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
                 jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA()), border);
             }
             if (this.currentStep != this.steps.Count - 1)

@@ -23,7 +23,7 @@ namespace VnZ
             var graphics = args.uvkq();
             var box = new PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             box.VmNu(new global::Quaratia.RectD(2));
-            box.AmcZ(new gxqi.Qxqy(new vxqL(0, 0), Size));
+            box.AddEllipse(new gxqi.Qxqy(new vxqL(0, 0), Size));
             graphics.gCy3(new bxAi.MxAy(os8R() ? nxAg.NxAU.gmHA() : norratra.HtN.avcn().MediumUiColor), box);
             graphics.tCyd(new TxA2.zxA9(os8R() ? (csoO() ? norratra.HtN.avcn().PrimaryUiAccentColor : norratra.HtN.avcn().SoftContrastUiColor) : norratra.HtN.avcn().uCiP() , 2), box);
         }

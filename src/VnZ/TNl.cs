@@ -54,14 +54,14 @@ namespace vNz
 		public void NQ8()
 		{
 			ImageAsset current = jLr();
-			bool hasImage = current.IYCk() != null;
+			bool hasImage = current.GetImage() != null;
 			// Without a picture the button drops to Mini and shows its default image at that
 			// image's own size.
 			fYdw(hasImage ? ControlSize.Regular : ControlSize.Mini);
 			ToolTip = ((!hasImage) ? DfF.nf1.i2JE(fraD.xraI.qESJ(31894)) : DfF.nf1.i2JE(fraD.xraI.qESJ(31916)));
 			wrnp size = hasImage ? WYdq() : GetDefaultImage().Size;
 			CacheKey key = default(CacheKey);
-			key.Hash = jLr().UYCf();
+			key.Hash = jLr().GetKey();
 			key.Size = size;
 			Jrb4 image = imageCache[key];
 			if (image == null)
@@ -88,11 +88,11 @@ namespace vNz
 					using (lrVk.hrVA.vnvb(graphics, default(srxh), double.NaN, double.NaN))
 					{
 						graphics.gFQB(clip, CombineMode.Replace);
-						wrnp imageSize = jLr().IYCk().Size;
+						wrnp imageSize = jLr().GetImage().Size;
 						// The picture is centered in the button bounds at its own size, so any
 						// overflow is cut by the clip.
 						prxs imageBounds = imageSize.ocI5(bounds, Position.Center);
-						graphics.YFQM(jLr().IYCk(), imageBounds);
+						graphics.YFQM(jLr().GetImage(), imageBounds);
 					}
 					graphics.Dispose();
 					// The cached value comes from Hq9J applied to the scratch bitmap, which the

@@ -1,6 +1,861 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using HgT;
+using YgM;
+
 namespace Wgh
 {
+    /// <summary>
+    /// Build C's own sequence helpers, a small LINQ of its own that callers invoke as static
+    /// methods (zgc.Select(source, f) and so on). The delegates are build C's igb (a function of
+    /// one argument) and ag8 (a test on one value).
+    /// </summary>
     public static class zgc
     {
+        /// <summary>A new list holding the items (ToList).</summary>
+        public static List<T> ITqD<T>(IEnumerable<T> source)
+        {
+            return new List<T>(source);
+        }
+
+        /// <summary>The items as a list: the same list where the source is one, else a new one.</summary>
+        public static List<T> WTqS<T>(IEnumerable<T> source)
+        {
+            return source as List<T> ?? new List<T>(source);
+        }
+
+        /// <summary>A new list holding the items.</summary>
+        public static List<T> mTq7<T>(IEnumerable<T> source)
+        {
+            return new List<T>(source);
+        }
+
+        /// <summary>A new array holding the items (ToArray).</summary>
+        public static T[] vTqL<T>(IEnumerable<T> source)
+        {
+            return new List<T>(source).ToArray();
+        }
+
+        /// <summary>An array holding the one item.</summary>
+        public static T[] OTqY<T>(T item)
+        {
+            return new T[] { item };
+        }
+
+        /// <summary>Whether the sequence has any item (Any).</summary>
+        public static bool PTqx<T>(IEnumerable<T> source)
+        {
+            using (IEnumerator<T> enumerator = source.GetEnumerator())
+            {
+                return enumerator.MoveNext();
+            }
+        }
+
+        /// <summary>Whether any item passes the test (Any with a predicate).</summary>
+        public static bool WTqi<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Whether any item passes the test, which also gets the item's index.</summary>
+        public static bool ITqg<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item, index++))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Whether every item passes the test; true for an empty sequence.</summary>
+        public static bool All<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (!predicate(item))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        public static IEnumerable<TResult> Select<T, TResult>(IEnumerable<T> source, igb<T, TResult> selector)
+        {
+            foreach (T item in source)
+            {
+                yield return selector(item);
+            }
+        }
+
+        /// <summary>The items that pass the test (Where).</summary>
+        public static IEnumerable<T> bTuF<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The items that pass the test, which also gets the item's index.</summary>
+        public static IEnumerable<T> ITuV<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item, index++))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The items of type T; others and nulls are left out (OfType).</summary>
+        public static IEnumerable<T> ATu5<T>(IEnumerable source)
+        {
+            foreach (object item in source)
+            {
+                if (item is T typed)
+                {
+                    yield return typed;
+                }
+            }
+        }
+
+        /// <summary>Every item cast to T (Cast); an item of another type throws.</summary>
+        public static IEnumerable<T> dTqw<T>(IEnumerable source)
+        {
+            foreach (object item in source)
+            {
+                yield return (T)item;
+            }
+        }
+
+        /// <summary>The items whose runtime type is the given type or derives from it.</summary>
+        public static IEnumerable<T> STue<T>(IEnumerable<T> source, Type type)
+        {
+            foreach (T item in source)
+            {
+                if (item != null && type.IsInstanceOfType(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>Whether the value is of type T.</summary>
+        public static bool MTuN<T>(object value)
+        {
+            return value is T;
+        }
+
+        public static T First<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                return item;
+            }
+            throw new InvalidOperationException("The sequence contains no elements.");
+        }
+
+        public static T First<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return item;
+                }
+            }
+            throw new InvalidOperationException("No element satisfies the condition.");
+        }
+
+        /// <summary>The first item, or the default value where there is none (FirstOrDefault).</summary>
+        public static T RTqu<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                return item;
+            }
+            return default(T);
+        }
+
+        /// <summary>The first item that passes the test, or the default value (FirstOrDefault).</summary>
+        public static T dTqq<T>(IEnumerable<T> source, ag8<T> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return item;
+                }
+            }
+            return default(T);
+        }
+
+        public static T Last<T>(IEnumerable<T> source)
+        {
+            if (source is IList<T> list)
+            {
+                if (list.Count > 0)
+                {
+                    return list[list.Count - 1];
+                }
+            }
+            else
+            {
+                bool found = false;
+                T last = default(T);
+                foreach (T item in source)
+                {
+                    found = true;
+                    last = item;
+                }
+                if (found)
+                {
+                    return last;
+                }
+            }
+            throw new InvalidOperationException("The sequence contains no elements.");
+        }
+
+        /// <summary>The item at the index (ElementAt); an index out of range throws.</summary>
+        public static T uT4I<T>(IEnumerable<T> source, int index)
+        {
+            if (source is IList<T> list)
+            {
+                return list[index];
+            }
+            if (index >= 0)
+            {
+                foreach (T item in source)
+                {
+                    if (index-- == 0)
+                    {
+                        return item;
+                    }
+                }
+            }
+            throw new ArgumentOutOfRangeException(nameof(index));
+        }
+
+        /// <summary>The item at the index, or the default value where the index is out of range.</summary>
+        public static T OT4l<T>(IEnumerable<T> source, int index)
+        {
+            if (index < 0)
+            {
+                return default(T);
+            }
+            if (source is IList<T> list)
+            {
+                return index < list.Count ? list[index] : default(T);
+            }
+            foreach (T item in source)
+            {
+                if (index-- == 0)
+                {
+                    return item;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>Whether the index lies inside the list.</summary>
+        public static bool VT4j<T>(ICollection<T> source, int index)
+        {
+            return index >= 0 && index < source.Count;
+        }
+
+        /// <summary>The index of the last item, Count - 1 (-1 for an empty list).</summary>
+        public static int GT4L<T>(ICollection<T> source)
+        {
+            return source.Count - 1;
+        }
+
+        /// <summary>The number of items of a sequence; 0 for null or for a value that is none.</summary>
+        public static int Count(object source)
+        {
+            if (source is ICollection collection)
+            {
+                return collection.Count;
+            }
+            int count = 0;
+            if (source is IEnumerable enumerable)
+            {
+                foreach (object item in enumerable)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>The number of items that pass the test.</summary>
+        public static int Count<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            int count = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>How many items of the sequence are among the given values.</summary>
+        public static int TTqV<T>(IEnumerable<T> source, IEnumerable<T> values)
+        {
+            HashSet<T> set = new HashSet<T>(values);
+            int count = 0;
+            foreach (T item in source)
+            {
+                if (set.Contains(item))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>Whether the sequence has no items.</summary>
+        public static bool IsEmpty(IEnumerable source)
+        {
+            IEnumerator enumerator = source.GetEnumerator();
+            try
+            {
+                return !enumerator.MoveNext();
+            }
+            finally
+            {
+                (enumerator as IDisposable)?.Dispose();
+            }
+        }
+
+        /// <summary>Whether the value is null or a sequence without items.</summary>
+        public static bool prs(object source)
+        {
+            if (source == null)
+            {
+                return true;
+            }
+            if (source is IEnumerable enumerable)
+            {
+                return IsEmpty(enumerable);
+            }
+            return false;
+        }
+
+        /// <summary>Whether the sequence holds the value, by the default equality (Contains).</summary>
+        public static bool zT4Q<T>(IEnumerable<T> source, T value)
+        {
+            if (source is ICollection<T> collection)
+            {
+                return collection.Contains(value);
+            }
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            foreach (T item in source)
+            {
+                if (comparer.Equals(item, value))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>The index of the first item equal to the value, or -1.</summary>
+        public static int GT4Z<T>(IEnumerable<T> source, T value)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (comparer.Equals(item, value))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        /// <summary>The index of the first item that passes the test, or -1.</summary>
+        public static int fTq4<T>(IEnumerable<T> source, ag8<T> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        /// <summary>The index of the last item that passes the test, or -1.</summary>
+        public static int BT4z<T>(IEnumerable<T> source, ag8<T> predicate)
+        {
+            int found = -1;
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    found = index;
+                }
+                index++;
+            }
+            return found;
+        }
+
+        /// <summary>
+        /// The value stored under the key, or the given default where the dictionary lacks it.
+        /// </summary>
+        public static TValue jT4N<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
+        {
+            TValue value;
+            if (dictionary.TryGetValue(key, out value))
+            {
+                return value;
+            }
+            return defaultValue;
+        }
+
+        /// <summary>
+        /// True, with the item, when the sequence holds exactly one item and it is of type T.
+        /// </summary>
+        public static bool rTqR<T>(IEnumerable source, out T item)
+        {
+            item = default(T);
+            IEnumerator enumerator = source.GetEnumerator();
+            try
+            {
+                if (!enumerator.MoveNext())
+                {
+                    return false;
+                }
+                object first = enumerator.Current;
+                if (enumerator.MoveNext() || !(first is T typed))
+                {
+                    return false;
+                }
+                item = typed;
+                return true;
+            }
+            finally
+            {
+                (enumerator as IDisposable)?.Dispose();
+            }
+        }
+
+        /// <summary>Runs the action on every item in turn.</summary>
+        public static void IT4E<T>(IEnumerable<T> source, Action<T> action)
+        {
+            foreach (T item in source)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>The items after the first count (Skip).</summary>
+        public static IEnumerable<T> fTqz<T>(IEnumerable<T> source, int count)
+        {
+            foreach (T item in source)
+            {
+                if (count > 0)
+                {
+                    count--;
+                    continue;
+                }
+                yield return item;
+            }
+        }
+
+        /// <summary>The first count items (Take).</summary>
+        public static IEnumerable<T> YT4w<T>(IEnumerable<T> source, int count)
+        {
+            if (count <= 0)
+            {
+                yield break;
+            }
+            foreach (T item in source)
+            {
+                yield return item;
+                if (--count == 0)
+                {
+                    yield break;
+                }
+            }
+        }
+
+        /// <summary>The items in reverse order (Reverse).</summary>
+        public static IEnumerable<T> JT4o<T>(IEnumerable<T> source)
+        {
+            List<T> items = new List<T>(source);
+            for (int i = items.Count - 1; i >= 0; i--)
+            {
+                yield return items[i];
+            }
+        }
+
+        /// <summary>The items of the first sequence followed by those of the second (Concat).</summary>
+        public static IEnumerable<T> vTql<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            foreach (T item in first)
+            {
+                yield return item;
+            }
+            foreach (T item in second)
+            {
+                yield return item;
+            }
+        }
+
+        /// <summary>The items of the first sequence that are not among the second (Except).</summary>
+        public static IEnumerable<T> FTuY<T>(IEnumerable<T> source, IEnumerable<T> excluded)
+        {
+            HashSet<T> set = new HashSet<T>(excluded);
+            foreach (T item in source)
+            {
+                if (!set.Contains(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The distinct items of both sequences, first sequence first (Union).</summary>
+        public static IEnumerable<T> iTuS<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            HashSet<T> seen = new HashSet<T>();
+            foreach (T item in first)
+            {
+                if (seen.Add(item))
+                {
+                    yield return item;
+                }
+            }
+            foreach (T item in second)
+            {
+                if (seen.Add(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The distinct items of the first sequence that the second also holds.</summary>
+        public static IEnumerable<T> Intersect<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            HashSet<T> set = new HashSet<T>(second);
+            foreach (T item in first)
+            {
+                if (set.Remove(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>Each item once, in first-seen order (Distinct).</summary>
+        public static IEnumerable<T> KTqA<T>(IEnumerable<T> source)
+        {
+            HashSet<T> seen = new HashSet<T>();
+            foreach (T item in source)
+            {
+                if (seen.Add(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The first item for each key, in first-seen order (DistinctBy).</summary>
+        public static IEnumerable<T> TTqj<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            HashSet<TKey> seen = new HashSet<TKey>();
+            foreach (T item in source)
+            {
+                if (seen.Add(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>The items of all the inner sequences, one after the other (flatten).</summary>
+        public static IEnumerable<T> VTqh<T>(IEnumerable<IEnumerable<T>> source)
+        {
+            foreach (IEnumerable<T> inner in source)
+            {
+                foreach (T item in inner)
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>Whether both sequences hold equal items in the same order (SequenceEqual).</summary>
+        public static bool lTqC<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            using (IEnumerator<T> a = first.GetEnumerator())
+            using (IEnumerator<T> b = second.GetEnumerator())
+            {
+                while (a.MoveNext())
+                {
+                    if (!b.MoveNext() || !comparer.Equals(a.Current, b.Current))
+                    {
+                        return false;
+                    }
+                }
+                return !b.MoveNext();
+            }
+        }
+
+        /// <summary>
+        /// The items ordered by the key, largest first; items with equal keys keep their order.
+        /// </summary>
+        public static IEnumerable<T> HTqs<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            List<KeyValuePair<TKey, T>> keyed = new List<KeyValuePair<TKey, T>>();
+            foreach (T item in source)
+            {
+                keyed.Add(new KeyValuePair<TKey, T>(keySelector(item), item));
+            }
+            Comparer<TKey> comparer = Comparer<TKey>.Default;
+            KeyValuePair<TKey, T>[] ordered = keyed.ToArray();
+            int[] positions = new int[ordered.Length];
+            for (int i = 0; i < positions.Length; i++)
+            {
+                positions[i] = i;
+            }
+            Array.Sort(positions, (a, b) =>
+            {
+                int result = comparer.Compare(ordered[b].Key, ordered[a].Key);
+                return result != 0 ? result : a.CompareTo(b);
+            });
+            foreach (int position in positions)
+            {
+                yield return ordered[position].Value;
+            }
+        }
+
+        /// <summary>The item with the smallest key; the first of equal ones (MinBy).</summary>
+        public static T qT4K<T, TKey>(IEnumerable<T> source, igb<T, TKey> keySelector)
+        {
+            Comparer<TKey> comparer = Comparer<TKey>.Default;
+            bool found = false;
+            T best = default(T);
+            TKey bestKey = default(TKey);
+            foreach (T item in source)
+            {
+                TKey key = keySelector(item);
+                if (!found || comparer.Compare(key, bestKey) < 0)
+                {
+                    found = true;
+                    best = item;
+                    bestKey = key;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>The smallest value; an empty sequence throws.</summary>
+        public static double qT4q(IEnumerable<double> source)
+        {
+            bool found = false;
+            double min = 0d;
+            foreach (double value in source)
+            {
+                if (!found || value < min || double.IsNaN(value))
+                {
+                    min = value;
+                }
+                found = true;
+            }
+            if (!found)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return min;
+        }
+
+        /// <summary>The largest value; an empty sequence throws.</summary>
+        public static double lT4i(IEnumerable<double> source)
+        {
+            bool found = false;
+            double max = 0d;
+            foreach (double value in source)
+            {
+                if (!found || value > max || double.IsNaN(max))
+                {
+                    max = value;
+                }
+                found = true;
+            }
+            if (!found)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return max;
+        }
+
+        /// <summary>The largest item by the default order; an empty sequence throws.</summary>
+        public static T rT4k<T>(IEnumerable<T> source)
+        {
+            Comparer<T> comparer = Comparer<T>.Default;
+            bool found = false;
+            T max = default(T);
+            foreach (T item in source)
+            {
+                if (!found || comparer.Compare(item, max) > 0)
+                {
+                    max = item;
+                }
+                found = true;
+            }
+            if (!found)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return max;
+        }
+
+        public static double Average(IEnumerable<double> source)
+        {
+            double sum = 0d;
+            long count = 0;
+            foreach (double value in source)
+            {
+                sum += value;
+                count++;
+            }
+            if (count == 0)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return sum / count;
+        }
+
+        /// <summary>The sum of the values.</summary>
+        public static int dT4s(IEnumerable<int> source)
+        {
+            int sum = 0;
+            foreach (int value in source)
+            {
+                sum += value;
+            }
+            return sum;
+        }
+
+        /// <summary>The sum of the key of every item.</summary>
+        public static int cT4J<T>(IEnumerable<T> source, igb<T, int> selector)
+        {
+            int sum = 0;
+            foreach (T item in source)
+            {
+                sum += selector(item);
+            }
+            return sum;
+        }
+
+        /// <summary>The sum of the value of every item.</summary>
+        public static double yT4B<T>(IEnumerable<T> source, igb<T, double> selector)
+        {
+            double sum = 0d;
+            foreach (T item in source)
+            {
+                sum += selector(item);
+            }
+            return sum;
+        }
+
+        /// <summary>The texts of all items joined with nothing between them.</summary>
+        public static string iT4y<T>(IEnumerable<T> source, igb<T, string> selector)
+        {
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            foreach (T item in source)
+            {
+                builder.Append(selector(item));
+            }
+            return builder.ToString();
+        }
+
+        /// <summary>Folds the items into one value, starting from the default of TAccumulate.</summary>
+        public static TAccumulate BT40<T, TAccumulate>(IEnumerable<T> source, Func<TAccumulate, T, TAccumulate> func)
+        {
+            TAccumulate result = default(TAccumulate);
+            foreach (T item in source)
+            {
+                result = func(result, item);
+            }
+            return result;
+        }
+
+        /// <summary>Removes from the list every item that passes the test.</summary>
+        public static void pTqe<T>(IList<T> list, igb<T, bool> predicate)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (predicate(list[i]))
+                {
+                    list.RemoveAt(i);
+                }
+            }
+        }
+
+        /// <summary>Puts newItem in the place of every occurrence of oldItem in the list.</summary>
+        public static void Replace<T>(IList<T> list, T oldItem, T newItem)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (comparer.Equals(list[i], oldItem))
+                {
+                    list[i] = newItem;
+                }
+            }
+        }
+
+        /// <summary>Adds the item at the end of the list, used as a stack (Push).</summary>
+        public static void bTq6<T>(IList<T> list, T item)
+        {
+            list.Add(item);
+        }
+
+        /// <summary>Removes and returns the last item of the list, used as a stack (Pop).</summary>
+        public static T dTqr<T>(IList<T> list)
+        {
+            int last = list.Count - 1;
+            T item = list[last];
+            list.RemoveAt(last);
+            return item;
+        }
+
+        /// <summary>The last item of the list, used as a stack, left in place (Peek).</summary>
+        public static T QTqp<T>(IList<T> list)
+        {
+            return list[list.Count - 1];
+        }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Quaratia.Win32Wrapper.User32.Experimental;
+using static Quaratia.Win32Wrapper.User32.Experimental;
 
 namespace WindowEffects;
 

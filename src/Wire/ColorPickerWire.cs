@@ -497,7 +497,7 @@ namespace Wire
             using (a = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
             {
                 gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size.Width, size.Height);
-                rxAc.PathData shape = rxAc.PathData.ymcP(bounds, this.Editor.CornerRadius, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(bounds, this.Editor.CornerRadius, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                 using (exQj.dxQC.km68(jx7C, default(global::Geometry.Vector2D), double.NaN, double.NaN))
                 {
                     jx7C.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);

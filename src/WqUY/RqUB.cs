@@ -98,7 +98,7 @@ namespace WqUY
             }
             else
             {
-                var f = new RqUB(popupInfo.NU2g(), popupInfo.zUpQ);
+                var f = new RqUB(popupInfo.AllowFocus, popupInfo.zUpQ);
                 f.FormBorderStyle = FormBorderStyle.None;
                 f.ShowInTaskbar = popupInfo.nUJl();
                 form = f;
@@ -111,7 +111,7 @@ namespace WqUY
             form.ContainerInfo = popupInfo;
             // The content size is scaled by the form's ContentScale, and the scaled value is used
             // both for the window size and for Init.
-            var contentSize = popupInfo.bUJW() * form.ContentScale;
+            var contentSize = popupInfo.ActualSize * form.ContentScale;
             form.Size = oqVl.KqVK.cqVk(contentSize);
             form.Init(popupInfo.OU2s(), contentSize);
             // Going through the property attaches the Move handler; assigning the field would not.
@@ -160,7 +160,7 @@ namespace WqUY
             }
         }
 
-        protected override bool ShowWithoutActivation => !this.ContainerInfo.NU2g();
+        protected override bool ShowWithoutActivation => !this.ContainerInfo.AllowFocus;
 
         public void AddWindow(Window a)
         {
@@ -184,7 +184,7 @@ namespace WqUY
 
         }
 
-        public bool CloseOnOuterMouseClick { get => ContainerInfo.gUJT(); set => ContainerInfo.TUJj(value); }
+        public bool CloseOnOuterMouseClick { get => ContainerInfo.CloseOnClickOutside; set => ContainerInfo.CloseOnClickOutside = value; }
 
         private void OnGlobalMouseDown(object a, CLgV.qLgc b)
         {
@@ -208,7 +208,7 @@ namespace WqUY
 
         private bool IsInsideWindows(global::Quaratia.Geometry.Vector2D a) => ROir.COix.dOi9(windows, a, false);
 
-        private bool IsInsideAnchor(global::Quaratia.Geometry.Vector2D a) => ContainerInfo.vUJ5() != null && ROir.COix.dOi9(ContainerInfo.vUJ5().aLSr(), a, false);
+        private bool IsInsideAnchor(global::Quaratia.Geometry.Vector2D a) => ContainerInfo.Content != null && ROir.COix.dOi9(ContainerInfo.Content.aLSr(), a, false);
 
         public void ClosePopup()
         {
@@ -226,7 +226,7 @@ namespace WqUY
             if (IsDisposed)
                 return;
 
-            WindowlessControlHost.HOiu(ContainerInfo.vUJ5(), ContainerInfo.sU8p());
+            WindowlessControlHost.HOiu(ContainerInfo.Content, ContainerInfo.sU8p());
             Dispose();
             // Raising VisibleChanged after Dispose lets listeners through the interface see that
             // the popup closed.
@@ -276,7 +276,7 @@ namespace WqUY
         {
             // Focus goes to the first Window in the host only when activation is allowed and
             // nothing already holds focus there.
-            if (ContainerInfo.NU2g() && Host.jOYb() == null && eVaz.mVap.WV7Y<Window>(Host.rOB2()) is Window window)
+            if (ContainerInfo.AllowFocus && Host.jOYb() == null && eVaz.mVap.WV7Y<Window>(Host.rOB2()) is Window window)
             {
                 window.Focus();
             }

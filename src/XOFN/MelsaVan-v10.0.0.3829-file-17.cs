@@ -286,7 +286,7 @@ namespace XOFN
             // assigned only when it differs, so no needless resize follows.
             if (this.EO9Z())
             {
-                Size2D size = this.Size.GMcg(control.GO90().WFNp().ToSize());
+                Size2D size = this.Size.Max(control.GO90().WFNp().ToSize());
                 if (this.Size != size)
                 {
                     this.Size = size;

@@ -215,7 +215,7 @@ namespace XOFN
                 var oldSize = Size;
                 // The incoming size passes through GMcg with XMN2.OMcQ before it is stored, so
                 // RObd never holds the raw value if GMcg adjusts it.
-                RObd = value.GMcg(global::Geometry.Size2D.Zero);
+                RObd = value.Max(global::Geometry.Size2D.Zero);
                 if (!(RObd != oldSize))
                 {
                     return;
@@ -237,7 +237,7 @@ namespace XOFN
                     // The area passed to uOFP is built from the old size combined with the new one
                     // by GMcg, anchored at the slot origin, so a shrink still covers what the old
                     // size showed.
-                    uOFP(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, oldSize.GMcg(RObd)));
+                    uOFP(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, oldSize.Max(RObd)));
                 }
             }
         }

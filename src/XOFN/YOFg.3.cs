@@ -76,11 +76,11 @@ namespace XOFN
 				// so fill and outline share one border-box shape with the same corner radius.
 				if (IOs9() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
-					frame = AAfl.ShapePath.OAfa(wO9U(), new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+					frame = AAfl.ShapePath.CreateRoundedRectangle(wO9U(), new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 				}
 				else
 				{
-					frame = AAfl.ShapePath.OAfa(wO9U(), new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+					frame = AAfl.ShapePath.CreateRoundedRectangle(wO9U(), new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 				}
 				// Background is filled before the outline so the outline stays visible on top.
 				if (background != null)
@@ -402,7 +402,7 @@ namespace XOFN
 		{
 			// The item is bound to this element before it is handed to the host. Host must be
 			// non-null.
-			item.mUJ6(this);
+			item.Owner = this;
 			Host.DOiv(item);
 		}
 

@@ -124,7 +124,7 @@ namespace XVoj
 			closeButton.Click += new EventHandler(CloseButtonClick);
 			closeButton.MouseEnter += new EventHandler(BoxMouseEnter);
 			closeButton.MouseLeave += new EventHandler(BoxMouseLeave);
-			dialogInfo.FNAn(new EventHandler(OnDialogTitleChanged));
+			dialogInfo.TitleChanged += new EventHandler(OnDialogTitleChanged);
 			closeButtonPanel.Controls.Add(closeButton);
 			Controls.Add(closeButtonPanel);
 			CreateBrushes();
@@ -328,7 +328,7 @@ namespace XVoj
 		{
 			global::Geometry.Size2D scaledSize = logo.Size * ContentScale;
 			// The logo is scaled to the current DPI and limited to 16 by 16 logical pixels.
-			global::Geometry.Size2D imageSize = scaledSize.nMcc(new global::Geometry.Size2D(0.0, 0.0), new global::Geometry.Size2D(16.0 * ContentScale, 16.0 * ContentScale));
+			global::Geometry.Size2D imageSize = scaledSize.Clamp(new global::Geometry.Size2D(0.0, 0.0), new global::Geometry.Size2D(16.0 * ContentScale, 16.0 * ContentScale));
 			xAkU.PAk1 canvas = RAkg.TAkr.fAkN(B12G.C123.D1px(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, imageSize + 1.0, true);
 			if (logo is SAQD.sAQ7 vectorLogo)
 			{

@@ -3,7 +3,7 @@ namespace XmlOutput
     using System;
     using System.Collections.Generic;
     using System.Text;
-    using PUi;
+    using uUy = MelsaVan.StringExtensions;
     using System.Xml;
     using wxDc;
     
@@ -260,7 +260,7 @@ namespace XmlOutput
         public void WriteText(string text)
         {
             text = this.EscapeCharacters(text);
-            string encoded = uUy.UTs8(text);
+            string encoded = uUy.ConvertChars(text);
             encoded = encoded.Replace(FxDB.bJku(2700), FxDB.bJku(281492));
             this.WriteRaw(encoded);
         }

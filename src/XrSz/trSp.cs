@@ -577,10 +577,10 @@ namespace XrSz
 
                 if (first)
                 {
-                    mode = master.LOSY();
+                    mode = master.GetMasterMode();
                     first = false;
                 }
-                else if (mode != master.LOSY())
+                else if (mode != master.GetMasterMode())
                 {
                     sameMode = false;
                     break;
@@ -783,7 +783,7 @@ namespace XrSz
             XOFN.YOFg item = (XOFN.YOFg)control;
             global::Quaratia.Geometry.Vector2D location = item.uOFt(item.Location);
             global::Geometry.Size2D size = item.Size;
-            return location + size.hMcA() * 0.5;
+            return location + size.ToPoint() * 0.5;
         }
     }
 }

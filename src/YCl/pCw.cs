@@ -86,7 +86,7 @@ namespace B2y {
         
         // When PYCR is true the outline is solid and the icon is hidden; otherwise the outline is
         // dashed and the icon is shown.
-        if (value_m.PYCR())
+        if (value_m.HasSource())
             dash_m = false;
         else
             dash_m = true;

@@ -249,7 +249,7 @@ namespace YJv
                 painter.JCyH(new TxA2.zxA9(nxAg.NxAU.ImHq(), 3d), BoundingRect);
                 foreach (var rect in GetEnclosingRects(true, true, true, true, true))
                 {
-                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.PathData.emcg(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
+                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.PathData.FromRectangle(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace YJv
     {
         public void i0hX(Ix7j.jx7C context, bxAi.MxAy brush, gxqi.Qxqy bounds)
         {
-            context.gCy3(brush, rxAc.PathData.cmci(new SxqS.SxqM(bounds, Rotation), global::Quaratia.RectD.Zero, BoxModel, 0d));
+            context.gCy3(brush, rxAc.PathData.FromRoundedRectangle(new SxqS.SxqM(bounds, Rotation), global::Quaratia.RectD.Zero, BoxModel, 0d));
         }
 
         public ox7b.IImage y0hA(gxqi.Qxqy bounds, IxxO.hxx0 text, gxqi.Qxqy clip = default, double angle = double.NaN,

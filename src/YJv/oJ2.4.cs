@@ -240,7 +240,7 @@ namespace YJv
 		public virtual string GetCsv()
 		{
 			string text = Text;
-			if (PUi.uUy.cTsN(text))
+			if (MelsaVan.StringExtensions.IsNotEmpty(text))
 			{
 				return string.Format("\"{0}\"{1}", text, '\n');
 			}
@@ -505,7 +505,7 @@ namespace YJv
 				Capabilities = Capabilities
 			};
 			// The "Diagram" base style also registers the new style with the style sheet.
-			if (PUi.uUy.cTsN(baseStyleName))
+			if (MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
 			{
 				myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
 				if (baseStyleName == "Diagram")

@@ -182,7 +182,7 @@ namespace YJv
 			// its limit.
 			if (repeaterLimit != -1)
 			{
-				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.e0mn(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
+				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObject(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
 			}
 			IDisposable trap = TrapOverrides((IDisposable)traps);
 			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
@@ -301,7 +301,7 @@ namespace YJv
 			try
 			{
 				Y2a.I2u attributedString = AttributedString;
-				string shortText = attributedString == null ? null : PUi.uUy.DTs5(attributedString.Text, 10, false);
+				string shortText = attributedString == null ? null : MelsaVan.StringExtensions.Truncate(attributedString.Text, 10, false);
 				text = shortText ?? "";
 			}
 			catch

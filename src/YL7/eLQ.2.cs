@@ -166,7 +166,7 @@ namespace YL7 {
 		private void OnWidgetTextChanged(object _, S2p.ValueEventArgs<object> args) {
 			// Reacts only when the widget name passes hTsc and args is null; any other text change
 			// is ignored.
-			if (!PUi.uUy.hTsc(this.widget.Name) || args != null) {
+			if (!MelsaVan.StringExtensions.IsEmpty(this.widget.Name) || args != null) {
 				return;
 			}
 			this.linkHelper.DMZc();

@@ -72,7 +72,7 @@ namespace YNIs
         private void OnCloseClick(object sender, b14t.c14w e)
         {
             this.vNIY(OpenLibraryOptions.None);
-            this.TNUd().YNOy();
+            this.TNUd().Cancel();
         }
 
         private void OnOpenClick(object sender, b14t.c14w e)
@@ -80,13 +80,13 @@ namespace YNIs
             // When the dialog opens without editing, Open reports None, which also skips the move
             // in the file result handler.
             this.vNIY(this.openWithoutEditing ? OpenLibraryOptions.None : OpenLibraryOptions.Edit);
-            this.TNUd().xNO1();
+            this.TNUd().Accept();
         }
 
         private void OnEditClick(object sender, b14t.c14w e)
         {
             this.vNIY(OpenLibraryOptions.Edit);
-            this.TNUd().xNO1();
+            this.TNUd().Accept();
         }
     }
 }

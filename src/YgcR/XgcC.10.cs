@@ -45,7 +45,7 @@ namespace YgcR
 				(int, int) alignment = gVUA().WNVd.Bcxd();
 				// Only widgets that are vector shapes among this section's widget ids are changed;
 				// other widget types are skipped.
-				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
+				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.SelectionFilter<VectorShape>(Editor.Widgets, mV1Z()));
 				// The edit is built over the same shape list before any property is written; keep
 				// it ahead of the loop so it is created from the shapes as they were before the
 				// change.
@@ -73,7 +73,7 @@ namespace YgcR
 				// The selected index of the repeat control looks up the repeat value, so the list
 				// and the control's items must stay in the same order and length.
 				ImageRepeat value = gVUA().sNVt[gVUA().aNVw.hOrQ()];
-				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
+				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.SelectionFilter<VectorShape>(Editor.Widgets, mV1Z()));
 				K1oZ.c1oX edit = new K1oZ.c1oX(shapes, false);
 				List<VectorShape>.Enumerator enumerator = shapes.GetEnumerator();
 				try

@@ -234,10 +234,10 @@ namespace YgcR
         {
             if (!items.Contains(lLQ0.ELQe.ULf1(17240)))
             {
-                return eIpl.DiagramObjectExtensions.DIzb(Widgets, items);
+                return eIpl.DiagramObjectExtensions.SelectionFilter(Widgets, items);
             }
 
-            return eIpl.DiagramObjectExtensions.DIzb(rgyp, items);
+            return eIpl.DiagramObjectExtensions.SelectionFilter(rgyp, items);
         }
 
         /// <summary>

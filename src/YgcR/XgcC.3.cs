@@ -35,7 +35,7 @@ namespace YgcR
                     // Readonly and FitToHtmlContent use the generic kgVi helper with a getter and
                     // a setter instead of a dedicated Ocmk.Hcma call, and narrow the widgets to
                     // plain text objects or repeaters before passing them in.
-                    this.kgVi<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.PlainTextObject>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.PlainTextObject o) => o.cgNb, (Quaratia.DocumentModel.Objects.PlainTextObject o1, bool p) => o1.vgN6 = p, true);
+                    this.kgVi<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(eIpl.DiagramObjectExtensions.SelectionFilter<Quaratia.DocumentModel.Objects.PlainTextObject>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.PlainTextObject o) => o.cgNb, (Quaratia.DocumentModel.Objects.PlainTextObject o1, bool p) => o1.vgN6 = p, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.ShowTreeNodeIcon:
                     // ShowTreeNodeIcon is the only case that builds its work from the state
@@ -44,13 +44,13 @@ namespace YgcR
                     this.fgIw(widgetIds, new LVaf.gVah<Quaratia.DocumentModel.Objects.TreeNodeObject, R1w1.D1wy>(state.egh));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsolateRadioButtons:
-                    Ocmk.Hcma.Gchd(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Gchd(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.SelectionFilter(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsPercentWidth:
-                    Ocmk.Hcma.Dch9(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Dch9(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.SelectionFilter<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsolateSelectionButtons:
-                    Ocmk.Hcma.Vchm(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Vchm(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.SelectionFilter(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.AutoFitWidth:
                     Ocmk.Hcma.QcQV(widgetIds, state.button.Selected);
@@ -62,12 +62,12 @@ namespace YgcR
                     Ocmk.Hcma.QchA(widgetIds, state.button.Selected);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.FitToHtmlContent:
-                    this.kgVi<bool, Quaratia.DocumentModel.Objects.Repeater>(eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.Repeater>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.Repeater r) => r.wg4Y, (Quaratia.DocumentModel.Objects.Repeater r1, bool a1) => r1.zh4H = a1, true);
+                    this.kgVi<bool, Quaratia.DocumentModel.Objects.Repeater>(eIpl.DiagramObjectExtensions.SelectionFilter<Quaratia.DocumentModel.Objects.Repeater>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.Repeater r) => r.wg4Y, (Quaratia.DocumentModel.Objects.Repeater r1, bool a1) => r1.zh4H = a1, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.AutoUpdate:
                     // AutoUpdate narrows the widgets with DIzb rather than IIzi, so its element
                     // type eI6b.FI6j is produced differently from the typed filters used above.
-                    this.kgVi<bool, eI6b.FI6j>(eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds), state.button.Selected, (eI6b.FI6j o) => o.cgaD, (eI6b.FI6j o1, bool p) => o1.vgaI = p, true);
+                    this.kgVi<bool, eI6b.FI6j>(eIpl.DiagramObjectExtensions.SelectionFilter(this.Widgets, widgetIds), state.button.Selected, (eI6b.FI6j o) => o.cgaD, (eI6b.FI6j o1, bool p) => o1.vgaI = p, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.ErrorStyle:
                     Ocmk.Hcma.LcQm(widgetIds, state.button.Selected, this.egVO(widgetIds));
@@ -188,7 +188,7 @@ namespace YgcR
                 case Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars:
                     // The selected index is cast straight to the scroll bar enum, so the order of
                     // ScrollBarNames has to match that enum's values.
-                    Ocmk.Hcma.MchY(widgetIds, (Quaratia.Platform.PanelScrollbars)combo.cOrm(), eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
+                    Ocmk.Hcma.MchY(widgetIds, (Quaratia.Platform.PanelScrollbars)combo.cOrm(), eIpl.DiagramObjectExtensions.SelectionFilter<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.InputType:
                     // The selected index picks an entry from the same vy6O sequence that filled

@@ -56,14 +56,14 @@ namespace YgcR
             var scrollLocation = Host.ScrollLocation;
             // The scroll position is restored after the editor call because ncMp may move the
             // view.
-            new Igua.ngul(eIpl.DiagramObjectExtensions.IIzi<ListObject>(Widgets, Jg1O[((oOIL.zOIq)sender).vO9I()]), DiagramEditor).cNUw();
+            new Igua.ngul(eIpl.DiagramObjectExtensions.SelectionFilter<ListObject>(Widgets, Jg1O[((oOIL.zOIq)sender).vO9I()]), DiagramEditor).cNUw();
             DiagramEditor.ncMp(widgets, false, true);
             Host.ScrollLocation = scrollLocation;
         }
 
         private void egV4(nUd5.yUdP a, ICollection<string> b)
         {
-            List<ListObject> lists = eIpl.DiagramObjectExtensions.IIzi<ListObject>(Widgets, b).ToList();
+            List<ListObject> lists = eIpl.DiagramObjectExtensions.SelectionFilter<ListObject>(Widgets, b).ToList();
             if (!lists.Any())
             {
                 a.Text = "";
@@ -119,7 +119,7 @@ namespace YgcR
             // Every selected shape's Height is passed to sgVM with 0 as the fallback, and the
             // result is used as the shape key for the icon cache. For example, two shapes with
             // different values give whatever sgVM returns for a mixed set.
-            int shapeType = sgVM<int, VectorShape>(0, eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Widgets, b), r => r.Height);
+            int shapeType = sgVM<int, VectorShape>(0, eIpl.DiagramObjectExtensions.SelectionFilter<VectorShape>(Widgets, b), r => r.Height);
             // The value 300 marks a custom shape. A custom shape has no fixed glyph, so its icon
             // is drawn from the widget's own paths.
             bool isCustom = shapeType == 300;
@@ -303,7 +303,7 @@ namespace YgcR
             // The label sits at index 1 of the row because HgVz adds the button first and the
             // label second. Changing that order breaks this lookup.
             XOFN.YOFg label = ((oOIL.zOIq)sender).vO9I().mOFa(1);
-            IEnumerable<VectorShape> widgets = eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Widgets, Jg1O[label]);
+            IEnumerable<VectorShape> widgets = eIpl.DiagramObjectExtensions.SelectionFilter<VectorShape>(Widgets, Jg1O[label]);
             // The scroll position is saved before the dialog and restored after it, so opening the
             // dialog does not leave the panel scrolled elsewhere.
             var scrollLocation = Host.ScrollLocation;

@@ -72,7 +72,7 @@ namespace YgcR
 
     IEnumerable<TableCell> MgIy(ICollection<string> widgetIds)
     {
-      return eIpl.DiagramObjectExtensions.IIzi<TableCell>(Widgets, widgetIds);
+      return eIpl.DiagramObjectExtensions.SelectionFilter<TableCell>(Widgets, widgetIds);
     }
 
     TableCell jgI1(ICollection<string> widgetIds)
@@ -258,7 +258,7 @@ namespace YgcR
       TNS2 dialog;
       TreeNodeObjectEdit edit;
       nodes=eVaz.mVap.lVD1<TreeNodeObject>(nodes);
-      dialog=new TNS2(eIpl.DiagramObjectExtensions.GIpD(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.Icon), ELQe.ULf1(86590), ObjectPersistanceContext.IxStyleState.Normal).IO2r());
+      dialog=new TNS2(eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(eVaz.mVap.Select<TreeNodeObject, ImageBox>(nodes, node=>node.Icon), ELQe.ULf1(86590), ObjectPersistanceContext.IxStyleState.Normal).IO2r());
       dialog.DNuA(nodes);
       // The icon edit is applied only when the dialog returns OK and KNuy() is true. Cancelling
       // leaves the nodes unchanged and adds nothing to undo.
@@ -329,7 +329,7 @@ namespace YgcR
 
     IEnumerable<TreeNodeObject> sgIh(ICollection<string> widgetIds)
     {
-      return eIpl.DiagramObjectExtensions.IIzi<TreeNodeObject>(Widgets, widgetIds);
+      return eIpl.DiagramObjectExtensions.SelectionFilter<TreeNodeObject>(Widgets, widgetIds);
     }
 
     FI6j PgIo(ICollection<string> widgetIds)

@@ -121,7 +121,7 @@ namespace YgcR
 			{
 				return;
 			}
-			IEnumerable<DynamicPanel> panels = eIpl.DiagramObjectExtensions.IIzi<DynamicPanel>(Widgets, Jg1O[label]);
+			IEnumerable<DynamicPanel> panels = eIpl.DiagramObjectExtensions.SelectionFilter<DynamicPanel>(Widgets, Jg1O[label]);
 			xNls dialog = new xNls(panels);
 			if (dialog.cNUw() == AxDialogResult.OK)
 			{

@@ -88,54 +88,54 @@ namespace YgcR {
                             uwm.Selected = sgVM(false, egVO(collection), (FI6j q) => q.ErrorStyle);
                             break;
                         case WidgetSpecificProps.PreserveCorners:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<ImageBox>(Widgets, collection), (ImageBox q) => q.PreserveCorners);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<ImageBox>(Widgets, collection), (ImageBox q) => q.PreserveCorners);
                             // PreserveCorners also forwards to nO94 the result of AV7e over every
                             // ImageBox in the selection, not only those of the matching type
                             // names.
                             entry.Key.nO94(Widgets.qVk1<ImageBox>().AV7e((ImageBox q) => q.PreserveCorners));
                             break;
                         case WidgetSpecificProps.FitToImage:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<ImageBox>(Widgets, collection), (ImageBox q) => q.FitToImage);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<ImageBox>(Widgets, collection), (ImageBox q) => q.FitToImage);
                             break;
                         case WidgetSpecificProps.FitToContent:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<DynamicPanel>(Widgets, collection), (DynamicPanel q) => q.FitToContent);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => q.FitToContent);
                             break;
                         case WidgetSpecificProps.FitToHtmlContent:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<Repeater>(Widgets, collection), (Repeater q) => q.FitToHtmlContent);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.FitToHtmlContent);
                             break;
                         case WidgetSpecificProps.Propagate:
                             uwm.Selected = sgVM(false, egVO(collection), (FI6j q) => q.Propagate);
                             break;
                         case WidgetSpecificProps.IsPercentWidth:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<DynamicPanel>(Widgets, collection), (DynamicPanel q) => q.IsPercentWidth);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => q.IsPercentWidth);
                             break;
                         case WidgetSpecificProps.Readonly:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<PlainTextObject>(Widgets, collection), (PlainTextObject q) => q.Readonly);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<PlainTextObject>(Widgets, collection), (PlainTextObject q) => q.Readonly);
                             break;
                         case WidgetSpecificProps.ShowTreeNodeIcon:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.ShowIcon);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.ShowIcon);
                             break;
                         case WidgetSpecificProps.IsolateRadioButtons:
                             // Repeater and ReferenceDiagramObject both expose HasIxIsolateGroup;
                             // which of the two is read depends on whether the type name from
                             // ULf1(15480) appears among this editor's types.
                             uwm.Selected = collection.Contains(lLQ0.ELQe.ULf1(15480))
-                                ? sgVM(false, GIpK.IIzi<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateGroup)
-                                : sgVM(false, GIpK.IIzi<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateGroup);
+                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateGroup)
+                                : sgVM(false, GIpK.SelectionFilter<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateGroup);
                             break;
                         case WidgetSpecificProps.IsolateSelectionButtons:
                             uwm.Selected = collection.Contains(lLQ0.ELQe.ULf1(15480))
-                                ? sgVM(false, GIpK.IIzi<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateSelection)
-                                : sgVM(false, GIpK.IIzi<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateSelection);
+                                ? sgVM(false, GIpK.SelectionFilter<Repeater>(Widgets, collection), (Repeater q) => q.HasIxIsolateSelection)
+                                : sgVM(false, GIpK.SelectionFilter<ReferenceDiagramObject>(Widgets, collection), (ReferenceDiagramObject q) => q.HasIxIsolateSelection);
                             break;
                         case WidgetSpecificProps.AutoFitWidth:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<VectorShape>(Widgets, collection), (VectorShape q) => q.AutoFitWidth);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<VectorShape>(Widgets, collection), (VectorShape q) => q.AutoFitWidth);
                             break;
                         case WidgetSpecificProps.AutoFitHeight:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<VectorShape>(Widgets, collection), (VectorShape q) => q.AutoFitHeight);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<VectorShape>(Widgets, collection), (VectorShape q) => q.AutoFitHeight);
                             break;
                         case WidgetSpecificProps.AutoUpdate:
-                            uwm.Selected = sgVM(false, GIpK.IIzi<Screenshot>(Widgets, collection), (Screenshot q) => q.AutoUpdate);
+                            uwm.Selected = sgVM(false, GIpK.SelectionFilter<Screenshot>(Widgets, collection), (Screenshot q) => q.AutoUpdate);
                             break;
                         }
                         continue;
@@ -155,14 +155,14 @@ namespace YgcR {
                     case WidgetSpecificProps.AssignRadio:
                         if (Widgets.yV7Q()) {
                             tOxm.jOxd box = (tOxm.jOxd)entry.Key;
-                            box.Text = sgVM("", GIpK.IIzi<RadioButton>(Widgets, collection), (RadioButton q) => q.IxAssignRadioButtonFsmState);
+                            box.Text = sgVM("", GIpK.SelectionFilter<RadioButton>(Widgets, collection), (RadioButton q) => q.IxAssignRadioButtonFsmState);
                         }
                         break;
                     case WidgetSpecificProps.DPScrollBars:
-                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.IIzi<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.ScrollBars));
+                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.ScrollBars));
                         break;
                     case WidgetSpecificProps.InputType:
-                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.IIzi<TextBox>(Widgets, collection), (TextBox q) => (int)q.InputType));
+                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<TextBox>(Widgets, collection), (TextBox q) => (int)q.InputType));
                         break;
                     case WidgetSpecificProps.Tooltip: {
                             KUQl.PUQK textField = (KUQl.PUQK)entry.Key;
@@ -173,19 +173,19 @@ namespace YgcR {
                             KUQl.PUQK textField = (KUQl.PUQK)entry.Key;
                             // int.MaxValue is the fallback for MaxLength and is displayed as an
                             // empty field, so a real MaxLength of int.MaxValue also appears empty.
-                            int num = sgVM(int.MaxValue, GIpK.IIzi<TextBox>(Widgets, collection), (TextBox q) => q.MaxLength);
+                            int num = sgVM(int.MaxValue, GIpK.SelectionFilter<TextBox>(Widgets, collection), (TextBox q) => q.MaxLength);
                             textField.Text = ((num != int.MaxValue) ? num.ToString() : "");
                             break;
                         }
                     case WidgetSpecificProps.PinToBrowser:
-                        kgI8((nUd5.yUdP)entry.Key, GIpK.IIzi<DynamicPanel>(Widgets, collection));
+                        kgI8((nUd5.yUdP)entry.Key, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection));
                         break;
                     case WidgetSpecificProps.AssignSubmit: {
                             // The submit editor receives a widget only when exactly one matches
                             // the editor's types; a selection of zero or two or more passes null.
                             wNRh.VNRm submitEditor = ROir.COix.tOiI<wNRh.VNRm>((oOIL.zOIq)entry.Key, wNRh.VNRm.mN6j);
                             // This reads from Cgy2 rather than Widgets, unlike the other cases.
-                            List<FI6j> list2 = GIpK.DIzb(Cgy2, collection).lVD1();
+                            List<FI6j> list2 = GIpK.SelectionFilter(Cgy2, collection).lVD1();
                             submitEditor.XNRu((list2.Count != 1) ? null : list2.First(), DiagramEditor.kc9V());
                             submitEditor.mNRe(h1fO.X1fM(list2, (FI6j p) => p.IxAssignSubmitButton));
                             break;
@@ -195,13 +195,13 @@ namespace YgcR {
                             // When the ULf1(16894) type name is absent, the image comes from each
                             // VectorShape's rendered object image; otherwise it comes from the
                             // ImageBox file bytes.
-                            imageEditor.aUk9(!collection.Contains(lLQ0.ELQe.ULf1(16894)) ? sgVM(FOWa.oOXu, GIpK.IIzi<VectorShape>(Widgets, collection), (VectorShape q) => fYxh.vYJf.bYBF(q.GetObjectImage())) : sgVM(FOWa.oOXu, GIpK.IIzi<ImageBox>(Widgets, collection), (ImageBox q) => fYxh.vYJf.bYBF(q.FileBytes)));
+                            imageEditor.aUk9(!collection.Contains(lLQ0.ELQe.ULf1(16894)) ? sgVM(FOWa.oOXu, GIpK.SelectionFilter<VectorShape>(Widgets, collection), (VectorShape q) => fYxh.vYJf.bYBF(q.GetObjectImage())) : sgVM(FOWa.oOXu, GIpK.SelectionFilter<ImageBox>(Widgets, collection), (ImageBox q) => fYxh.vYJf.bYBF(q.FileBytes)));
                             break;
                         }
                     case WidgetSpecificProps.SvgToShapes:
                         // The SVG conversion control is visible only if yV7Q holds for the
                         // ImageBoxes whose image source is file data or a widget image source.
-                        entry.Key.Visible = GIpK.IIzi<ImageBox>(Widgets, collection).CVkx(delegate (ImageBox q) {
+                        entry.Key.Visible = GIpK.SelectionFilter<ImageBox>(Widgets, collection).CVkx(delegate (ImageBox q) {
                             KindOfImageSource kindOfImageSource = q.GetKindOfImageSource();
                             return kindOfImageSource == KindOfImageSource.FileData || kindOfImageSource == KindOfImageSource.WidgetImageSource;
                         }).yV7Q();
@@ -211,13 +211,13 @@ namespace YgcR {
                             IUwm selected = expandCollapse.IVUY();
                             // The expanded state is also passed on to the control returned by
                             // tVUi, so both stay in step.
-                            selected.Selected = sgVM(false, GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.Expanded);
+                            selected.Selected = sgVM(false, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.Expanded);
                             expandCollapse.tVUi().nO94(selected.Selected);
                             // The two icon pickers show the collapsed and expanded icons
                             // respectively, and each falls back to the matching built-in tree
                             // icon.
-                            SOWk.CacheableImageSource nO = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_collapsed), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_expanded)));
-                            SOWk.CacheableImageSource nO2 = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_expanded), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_collapsed)));
+                            SOWk.CacheableImageSource nO = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_collapsed), GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_expanded)));
+                            SOWk.CacheableImageSource nO2 = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_expanded), GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_collapsed)));
                             expandCollapse.AVUj().xVUr().aUk9(nO);
                             expandCollapse.vVUH().xVUr().aUk9(nO2);
                             break;
@@ -227,12 +227,12 @@ namespace YgcR {
                         egV4((nUd5.yUdP)entry.Key.mOFa(1), collection);
                         break;
                     case WidgetSpecificProps.MenuPadding:
-                        ((oOIL.zOIq)entry.Key).Text = sgVM(3.0, GIpK.IIzi<MenuObject>(Widgets, collection), (MenuObject q) => q.MenuPadding).ToString();
+                        ((oOIL.zOIq)entry.Key).Text = sgVM(3.0, GIpK.SelectionFilter<MenuObject>(Widgets, collection), (MenuObject q) => q.MenuPadding).ToString();
                         break;
                     case WidgetSpecificProps.TreeNodeIcon: {
                             BUaS.PUaZ imageEditor = (BUaS.PUaZ)entry.Key;
                             SOWk.CacheableImageSource fOWa = SOWk.CacheableImageSource.oOXu;
-                            imageEditor.aUk9(sgVM(fOWa, GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.IconImage));
+                            imageEditor.aUk9(sgVM(fOWa, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.IconImage));
                             break;
                         }
                     case WidgetSpecificProps.TreeNodeGrid: {
@@ -253,17 +253,17 @@ namespace YgcR {
                     case WidgetSpecificProps.HasIxStyle:
                         // The interaction style editor is refreshed only on a forced update.
                         if (forceUpdate) {
-                            ((IgNh.InteractiveBrushTextBox)entry.Key).igN0(GIpK.DIzb(Widgets, collection));
+                            ((IgNh.InteractiveBrushTextBox)entry.Key).igN0(GIpK.SelectionFilter(Widgets, collection));
                         }
                         break;
                     case WidgetSpecificProps.VectorOps:
                         rgyO(Client, Widgets);
                         break;
                     case WidgetSpecificProps.Hint:
-                        ((KUQl.PUQK)entry.Key).Text = sgVM("", GIpK.IIzi<PlainTextObject>(Widgets, collection), (PlainTextObject q) => q.Hint);
+                        ((KUQl.PUQK)entry.Key).Text = sgVM("", GIpK.SelectionFilter<PlainTextObject>(Widgets, collection), (PlainTextObject q) => q.Hint);
                         break;
                     case WidgetSpecificProps.ShapeReferencePage: {
-                            List<VectorShape> shapes = GIpK.IIzi<VectorShape>(Widgets, collection).lVD1();
+                            List<VectorShape> shapes = GIpK.SelectionFilter<VectorShape>(Widgets, collection).lVD1();
                             Guid referenceId = sgVM(Guid.Empty, shapes, ugyM);
                             nUd5.yUdP pageField = (nUd5.yUdP)entry.Key;
                             // A non-empty reference Guid shows the first shape's page or folder

@@ -24,7 +24,7 @@ namespace YgcR
 			bool anyMatch = false;
 			bool multipleMatch = false;
 			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(widgets));
-			bool hasShapes = !DiagramObjectExtensions.pIzf(shapes);
+			bool hasShapes = !DiagramObjectExtensions.SpansMultipleDiagrams(shapes);
 			// Counting stops at the second passing shape, because only "none", "one" or "two or
 			// more" matters below.
 			foreach (VectorShape shape in mVap.CVkx<VectorShape>(shapes, new gVah<VectorShape, bool>(mt.ebf.egf)))
@@ -62,7 +62,7 @@ namespace YgcR
 					new gVah<KeyValuePair<XOFN.YOFg, Quaratia.Platform.Controls.WidgetSpecificProps>, bool>(mt.ebf.egg));
 			Dg9N.Dg9g previewEditor = (Dg9N.Dg9g)entry.Key;
 			XOFN.YOFg header = mVap.First<XOFN.YOFg>(previewEditor.vO9I().mOsB());
-			Screenshot screenshot = mVap.WV7Y<Screenshot>(DiagramObjectExtensions.IIzi<Screenshot>(Widgets, new string[] { ELQe.ULf1(15278) }));
+			Screenshot screenshot = mVap.WV7Y<Screenshot>(DiagramObjectExtensions.SelectionFilter<Screenshot>(Widgets, new string[] { ELQe.ULf1(15278) }));
 			// With no screenshot or no preview map, the editor is cleared and the header is left
 			// as it is.
 			if (screenshot == null || screenshot.PreviewMap == null)
@@ -172,7 +172,7 @@ namespace YgcR
 				{
 					return;
 				}
-				List<FI6j> widgets = mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(editor.Widgets, path));
+				List<FI6j> widgets = mVap.lVD1<FI6j>(DiagramObjectExtensions.SelectionFilter(editor.Widgets, path));
 				if (!mVap.yV7Q<FI6j>(widgets))
 				{
 					return;
@@ -191,7 +191,7 @@ namespace YgcR
 
 			private void OnSelectionChanged(object sender, B148.r144 e)
 			{
-				editor.kgVi<bool, FI6j>(DiagramObjectExtensions.DIzb(editor.Widgets, path), cOrm() == 1, new gVah<FI6j, bool>(GetHideHintOnFocus), new kVa7<FI6j, bool>(SetHideHintOnFocus), true);
+				editor.kgVi<bool, FI6j>(DiagramObjectExtensions.SelectionFilter(editor.Widgets, path), cOrm() == 1, new gVah<FI6j, bool>(GetHideHintOnFocus), new kVa7<FI6j, bool>(SetHideHintOnFocus), true);
 			}
 
 			private void SetHideHintOnFocus(FI6j widget, bool value)
@@ -303,7 +303,7 @@ namespace YgcR
 
 			private void OnApplyClick(object sender, EventArgs e)
 			{
-				XgcC.GgId(Editor.DiagramEditor, DiagramObjectExtensions.IIzi<TreeNodeObject>(Editor.Widgets, Path));
+				XgcC.GgId(Editor.DiagramEditor, DiagramObjectExtensions.SelectionFilter<TreeNodeObject>(Editor.Widgets, Path));
 			}
 		}
 
@@ -383,7 +383,7 @@ namespace YgcR
 					SOWk.CacheableImageSource imageRef = ImageControl.jUks();
 					if (Path.Contains(ELQe.ULf1(16894)))
 					{
-						List<ImageBox> imageBoxes = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Editor.Widgets, Path));
+						List<ImageBox> imageBoxes = mVap.lVD1<ImageBox>(DiagramObjectExtensions.SelectionFilter<ImageBox>(Editor.Widgets, Path));
 						// Skips the edit when every box already holds this image, so an unchanged
 						// pick adds no edit. The same holds for an empty list.
 						if (mVap.All<ImageBox>(imageBoxes, new gVah<ImageBox, bool>(box => box.Image == imageRef)))
@@ -394,7 +394,7 @@ namespace YgcR
 					}
 					else if (Path.Contains(ELQe.ULf1(16710)))
 					{
-						List<VectorShape> shapes = mVap.lVD1<VectorShape>(DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, Path));
+						List<VectorShape> shapes = mVap.lVD1<VectorShape>(DiagramObjectExtensions.SelectionFilter<VectorShape>(Editor.Widgets, Path));
 						// Same no-op check as for image boxes, applied to shapes.
 						if (mVap.All<VectorShape>(shapes, new gVah<VectorShape, bool>(shape => shape.Image == imageRef)))
 						{

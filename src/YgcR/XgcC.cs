@@ -433,7 +433,7 @@ namespace YgcR
                 }
                 else
                 {
-                    foreach (FI6j widget in DiagramObjectExtensions.OIzd(value, true))
+                    foreach (FI6j widget in DiagramObjectExtensions.FlattenLayers(value, true))
                     {
                         Cgy2.Add(widget);
                     }

@@ -99,7 +99,7 @@ namespace Yl3
                 }
                 catch (Exception exception)
                 {
-                    Rf4.Logger.e23g(exception);
+                    Rf4.Logger.LogException(exception);
                     // The substitute bitmap falls through to the caching below, so a source that
                     // failed to decode stays replaced by it until the entry is removed or
                     // ClearCache runs.

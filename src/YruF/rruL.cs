@@ -41,7 +41,7 @@ namespace YruF
         {
             if (package != null) {
                 package .COa9 (new EventHandler (OnPackageChanged));
-                GetPanel ().EU2e (new EventHandler (OnPanelVisibleChanged));
+                GetPanel ().VisibleChanged += new EventHandler (OnPanelVisibleChanged);
             }
             package = value;
             if (package != null) {
@@ -124,7 +124,7 @@ namespace YruF
                 return;
             }
             (bUEH info, Guid id, IEnumerable<FMoK> items) = GetPanelData ();
-            ((GNVK) GetPanel ().vUJ5 ()).xNVa (nCS ().yKE, lrub (), info, id, items);
+            ((GNVK) GetPanel ().Content).xNVa (nCS ().yKE, lrub (), info, id, items);
         }
 
         private Popup GetPanel()
@@ -143,7 +143,7 @@ namespace YruF
             }
             nCS ().Cu9 (this);
             YOFg content = CreatePanelContent ();
-            GetPanel ().SUJ4 (content);
+            GetPanel ().Content = content;
             i7G layout = nCS ().LZs (this);
             C123.O127 ().dL2S (GetPanel (), layout.uOFt (args.SFN2 ()), null);
         }

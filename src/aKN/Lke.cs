@@ -913,7 +913,7 @@ namespace AkN
         private static string DescribeKeys(global::Quaratia.Constants.AxKeys keys)
         {
             string text = "";
-            if (global::Dix.KeyExtensions.d2mD(keys) || global::Dix.KeyExtensions.r2Ur(keys))
+            if (global::Dix.KeyExtensions.HasControl(keys) || global::Dix.KeyExtensions.HasMacControl(keys))
             {
                 text = text + global::fraD.xraI.qESJ(90100);
             }
@@ -925,7 +925,7 @@ namespace AkN
             {
                 text = AppendKeyPart(text, global::fraD.xraI.qESJ(90122));
             }
-            global::Quaratia.Constants.AxKeys key = global::Dix.KeyExtensions.b2Ug(keys);
+            global::Quaratia.Constants.AxKeys key = global::Dix.KeyExtensions.GetKeyCode(keys);
             if (!IsModifierKey(key))
             {
                 text = AppendKeyPart(text, global::hUM.aUs.Description(key));
@@ -958,7 +958,7 @@ namespace AkN
             // Records the key code with an empty character; the character is filled in only when a
             // non-modifier key is pressed.
             global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char> keys = new global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char>(e.sqFb(), '\0');
-            if (e.zqSY() || global::Dix.KeyExtensions.r2Ur(e.MqSj()))
+            if (e.zqSY() || global::Dix.KeyExtensions.HasMacControl(e.MqSj()))
             {
                 text = text + global::fraD.xraI.qESJ(90100);
             }
@@ -1016,8 +1016,8 @@ namespace AkN
 
         private bool AddsModifier(global::Quaratia.Constants.AxKeys previous, global::Quaratia.Constants.AxKeys current)
         {
-            bool previousHasCtrl = global::Dix.KeyExtensions.d2mD(previous) || global::Dix.KeyExtensions.r2Ur(previous);
-            if (!previousHasCtrl && (global::Dix.KeyExtensions.d2mD(current) || global::Dix.KeyExtensions.r2Ur(current)))
+            bool previousHasCtrl = global::Dix.KeyExtensions.HasControl(previous) || global::Dix.KeyExtensions.HasMacControl(previous);
+            if (!previousHasCtrl && (global::Dix.KeyExtensions.HasControl(current) || global::Dix.KeyExtensions.HasMacControl(current)))
             {
                 return true;
             }
@@ -1482,7 +1482,7 @@ namespace AkN
             editor.hjpF((global::CRD.DesignDocument)(object)diagram.pFVH());
             dialogHost.qFEm(false);
             // The scope and text are taken only on OK; the editor is released either way.
-            if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
+            if (dialogHost.ShowDialog() == global::Quaratia.Platform.AxDialogResult.OK)
             {
                 G7Oq(editor.Ajp4());
                 textBox.Text = editor.ijp5();
@@ -1533,7 +1533,7 @@ namespace AkN
             editor.m7bD((global::P5x.t5b)A7Gb());
             editor.G7ba((global::CRD.DesignDocument)(object)diagram.pFVH());
             dialogHost.qFEm(false);
-            if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
+            if (dialogHost.ShowDialog() == global::Quaratia.Platform.AxDialogResult.OK)
             {
                 G7Oq(editor.Y7bv());
                 SetValue(editor.k7bV());

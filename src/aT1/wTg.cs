@@ -346,7 +346,7 @@ namespace aT1
 		{
 			Ix7j.jx7C graphics = e.uvkq();
 			gxqi.Qxqy bounds = _headerTag.asoC();
-			graphics.gCy3(new bxAi.MxAy(norratra.HtN.avcn().PrimaryUiAccentColor), rxAc.PathData.ymcP(bounds, 3.0, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.TopLeft));
+			graphics.gCy3(new bxAi.MxAy(norratra.HtN.avcn().PrimaryUiAccentColor), rxAc.PathData.FromRoundedCorners(bounds, 3.0, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.TopLeft));
 			// A 6×3 chevron drawn 6 from the tag's left edge.
 			gxqi.Qxqy arrow = new gxqi.Qxqy(bounds.X + 6.0, bounds.fWya() - 1.0, 6.0, 3.0);
 			nxAg.NxAU color = nxAg.NxAU.gmHA();

@@ -1229,7 +1229,7 @@ namespace arKb
                 }
                 catch (ArgumentOutOfRangeException ex)
                 {
-                    Rf4.Logger.e23g(ex);
+                    Rf4.Logger.LogException(ex);
                     continue;
                 }
                 byte[] version = new byte[2];

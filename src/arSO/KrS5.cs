@@ -484,8 +484,8 @@ namespace arSO
       List<irxv.srxh> chopIntoPoints = new List<irxv.srxh>();
       foreach (mrKl.LineInterval be in d.Skip(1))
       {
-       chopPoints.Add(be.xnpy);
-       chopIntoPoints.Add(be.wnp3);
+       chopPoints.Add(be.StartT);
+       chopIntoPoints.Add(be.Start);
       }
       splitSegments[seg.TcO2] = c.EnVv(chopIntoPoints, chopPoints, 0.5).ToList<vrx0.CrxQ>();
       splitPart.AddRange(splitSegments[seg.TcO2]);
@@ -761,7 +761,7 @@ namespace arSO
      var transformed = (LrK2.ErKC)checkSeg;
      // For beziers, one x is added per piece, from the parameter where the piece reaches y.
      double yRatio = transformed.vnVf(y, 0.0001, 0, 1);
-     c.Add(transformed.fnDY.M2Ik(yRatio));
+     c.Add(transformed.fnDY.Evaluate(yRatio));
 
      continue;
     }
@@ -897,7 +897,7 @@ namespace arSO
     int pieceIndex = 0;
     // splitPoints[id] must be ordered by xnpy. This selects the last piece whose split parameter
     // is below t, and piece 0 when t is before every split.
-    while (pieceIndex < points.Count - 1 && points[pieceIndex + 1].xnpy < t)
+    while (pieceIndex < points.Count - 1 && points[pieceIndex + 1].StartT < t)
     {
      pieceIndex++;
     }
@@ -1050,7 +1050,7 @@ namespace arSO
     foreach (int id in overlaps.Keys)
     {
      LrK2.ErKC bezier = (LrK2.ErKC)segments[id];
-     var solv = new nUj.BUw(bezier.fnDY.w2Is(point.X), 0.00001);
+     var solv = new nUj.BUw(bezier.fnDY.Minus(point.X), 0.00001);
      // Roots are sought slightly beyond [0,1] so that end points are found. With no root, the
      // nearer end in x is used, and only the first root counts.
      solv.C2IZ(-0.0001, 1.0001);
@@ -1417,7 +1417,7 @@ namespace arSO
      var ratio = bezier.YnVK(point.X, 0.0001, 0, 1);
      if (ratio > 0 && ratio < 1)
      {
-      var y = bezier.FnDn.M2Ik(ratio);
+      var y = bezier.FnDn.Evaluate(ratio);
       edges.Add(new Kdn.rdV<int, double>(id, y));
      }
     }

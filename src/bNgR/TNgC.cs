@@ -1799,14 +1799,14 @@ namespace bNgR {
 
             private void OnPickClicked(object sender, b14t.c14w e) {
                 if (Info != null) {
-                    Info.TUJj(false);
+                    Info.CloseOnClickOutside = false;
                 }
 
                 // Info is turned off during the pick and back on after it; a cancelled pick
                 // changes nothing.
                 System.Nullable<SOWk.CacheableImageSource> picked = FcC7.kcCk.pcRM(true);
                 if (Info != null) {
-                    Info.TUJj(true);
+                    Info.CloseOnClickOutside = true;
                 }
 
                 if (!picked.HasValue) {

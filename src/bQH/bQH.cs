@@ -134,7 +134,7 @@ return;
 // The wanted ids are the union of annotation owner ids and the ids of visible objects on the
 // current page.
 var ownerIds=FHt.jHD.Select<KRZ.XRB, System.Guid>(Diagram.OFbe(), ann => ann.OwnerId);
-var visibleObjects=FHt.jHD.f2eV<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.QgYf(current.DiagramObjects), obj => obj.Bg7V()));
+var visibleObjects=FHt.jHD.f2eV<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.TopLevel(current.DiagramObjects), obj => obj.Bg7V()));
 var ids=FHt.jHD.I2eH<System.Guid>(FHt.jHD.b2e3<System.Guid>(ownerIds, FHt.jHD.Select<FRF.sR1, System.Guid>(visibleObjects, obj => obj.vngU())));
 foreach(var shown in FHt.jHD.c2ed<FRF.sR1>(overlays.Keys)){
 // An overlay survives only if its object is still wanted and still belongs to the current page.

@@ -114,7 +114,7 @@ namespace bcF
         {
             // Connectors that are already tracked are skipped, so each one records its ConnState
             // only once. The first snapshot taken is the one an undo restores.
-            foreach (var conn in CRj.LogicExtensions.ggYi<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.pgYl<Quaratia.DocumentModel.Objects.Connector>(conns, _trackedConns), cqrx))
+            foreach (var conn in CRj.LogicExtensions.Without<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.ExceptObjects<Quaratia.DocumentModel.Objects.Connector>(conns, _trackedConns), cqrx))
             {
                 _trackedConns.Add(conn);
                 Nqrd(conn, new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));

@@ -58,7 +58,7 @@ namespace bxal
             {
                 foreach (var num in array)
                 {
-                    builder.Append(PUi.uUy.GTmq(num));
+                    builder.Append(MelsaVan.StringExtensions.ToCultureString(num));
                     builder.Append(" ");
                 }
 

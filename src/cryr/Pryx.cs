@@ -60,7 +60,7 @@ namespace cryr
             if (overflowPopup == null)
             {
                 JU8a.Popup popup = new JU8a.Popup(false);
-                popup.SUJ4(overflowPanel);
+                popup.Content = overflowPanel;
                 popup.sUpf = true;
                 popup.RU2N(true);
                 overflowPopup = popup;
@@ -74,7 +74,7 @@ namespace cryr
                 return;
             }
 
-            overflowPopup.mUJ6(moreButton);
+            overflowPopup.Owner = moreButton;
             // Keeps the popup rows the same height as the toolbar so the moved groups look as they
             // do on the bar.
             overflowPanel.Height = Height;
@@ -82,7 +82,7 @@ namespace cryr
             lUbR.LUbC placement = B12G.C123.O127();
             // Right-aligns the popup's edge with the more button, allowing for the button's right
             // margin.
-            double x = moreButton.Width - overflowPopup.vUJ5().Width - moreButton.WO9s().Right;
+            double x = moreButton.Width - overflowPopup.Content.Width - moreButton.WO9s().Right;
             // Places the popup just under the toolbar's bottom edge rather than under the button,
             // using the difference between the two bottom margins.
             double y = moreButton.Height + WO9s().Bottom - moreButton.WO9s().Bottom;

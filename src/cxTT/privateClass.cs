@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace cxTT
 {
     /// <summary>
@@ -10,7 +8,7 @@ namespace cxTT
     {
         public static string Field_0(int id)
         {
-            return "s" + id.ToString(CultureInfo.InvariantCulture);
+            return wxDc.FxDB.bJku(id);
         }
     }
 }

@@ -231,7 +231,7 @@ namespace d8c
         {
             PAk1 graphics = e.a1Jl();
             AAfl.ShapePath pointer = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
-            pointer.rAvT((NA5v.GA5f)this.wO9U(), 4.0, Quaratia.Platform.Position.All);
+            pointer.AddRoundedRectangle((NA5v.GA5f)this.wO9U(), 4.0, Quaratia.Platform.Position.All);
             using (eAZd.PAZt.iAZm(graphics, default(dAPE), double.NaN, double.NaN))
             {
                 graphics.YFNV(pointer, Quaratia.Platform.Drawing.CombineMode.Replace);
@@ -246,7 +246,7 @@ namespace d8c
         public void i8M(PAk1 graphics, global::Geometry.Rect clipRect)
         {
             AAfl.ShapePath pointer = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
-            pointer.rAvT((NA5v.GA5f)clipRect, 4.0, Quaratia.Platform.Position.All);
+            pointer.AddRoundedRectangle((NA5v.GA5f)clipRect, 4.0, Quaratia.Platform.Position.All);
             graphics.YFNV(pointer, Quaratia.Platform.Drawing.CombineMode.Replace);
             graphics.aFg7((uABq.BrushBase)new oABs.ColorBrush(fABu.qAY3(this.HueValue, 1.0, 1.0, 1.0)), clipRect);
             // Only the top-left 0.6 of the image is drawn, scaled into the given clip rectangle.

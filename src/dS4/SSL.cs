@@ -911,7 +911,7 @@ namespace dS4
                         double height = heights[row];
                         // Rows after the first are shifted down by a one-pixel gap, and inner rows
                         // also shrunk by it, so adjacent header pills are visibly separated.
-                        rxAc.PathData shape = rxAc.PathData.ymcP(new gxqi.Qxqy(bounds.X, y + (row != 0 ? gap : 0.0), bounds.Width, height - (row != 0 && row != typH.Rows - 1 ? gap : 0.0)), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
+                        rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(new gxqi.Qxqy(bounds.X, y + (row != 0 ? gap : 0.0), bounds.Width, height - (row != 0 && row != typH.Rows - 1 ? gap : 0.0)), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                         context.gCy3(selectedRows.Contains(row) ? selectedBrush : normalBrush, shape);
                         y += height;
                     }
@@ -923,7 +923,7 @@ namespace dS4
                 for (int column = 0; column < typH.Columns; column++)
                 {
                     double width = widths[column];
-                    rxAc.PathData shape = rxAc.PathData.ymcP(new gxqi.Qxqy(x + (column != 0 ? gap : 0.0), bounds.Y, width - (column != 0 && column != typH.Columns - 1 ? gap : 0.0), bounds.Height), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
+                    rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(new gxqi.Qxqy(x + (column != 0 ? gap : 0.0), bounds.Y, width - (column != 0 && column != typH.Columns - 1 ? gap : 0.0), bounds.Height), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                     context.gCy3(selectedColumns.Contains(column) ? selectedBrush : normalBrush, shape);
                     x += width;
                 }
@@ -1142,7 +1142,7 @@ namespace dS4
                 double width = radiusBox.Width;
                 gxqi.Qxqy offsetBox = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 10.0, 10.0));
                 global::Quaratia.SizeD size = offsetBox.Size;
-                rxAc.PathData shape = rxAc.PathData.ymcP(GyPd().pWTJ() - size, width, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
+                rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(GyPd().pWTJ() - size, width, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                 context.gCy3(brush, shape);
             }
         }

@@ -20,7 +20,7 @@ using ELP;
 using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Ix7j;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using TxA2;
 using YGy;
 using YJv;
@@ -111,7 +111,7 @@ namespace dTh
             }
 
             // Removes the separator after the joining. With no widgets the result stays empty.
-            return uUy.MTsL(text2, text, "");
+            return uUy.ReplaceLast(text2, text, "");
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace dTh
         /// the value MhfN derives for them.
         /// </summary>
         public IEnumerable<(IxStyleState, lxxp)> dhBJ() => from state in OhBR()
-                                                           where !DiagramObjectExtensions.j0mm(Widgets, state)
+                                                           where !DiagramObjectExtensions.HasMixedStyles(Widgets, state)
                                                            select (state, JLl.MhfN(Widgets, state));
 
         /// <summary>

@@ -345,7 +345,7 @@ namespace dqhE
             var defaults = ((e1af.C1aQ)content).oL56();
             int position = 0;
             // The requested size is combined with XMN2.OMcQ before use.
-            size = size.GMcg(global::Geometry.Size2D.Zero);
+            size = size.Max(global::Geometry.Size2D.Zero);
 
             TextLayout1 result;
             using (var format = CreateTextFormat((e1af.C1aQ)content, defaults))

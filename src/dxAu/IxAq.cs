@@ -176,11 +176,11 @@ namespace dxAu {
             else if (status == (Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning)) {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415370), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration(), yV0.hVt.BT1Y);
                 string edition = GetEditionNotice();
-                if (!PUi.uUy.hTsc(edition)) {
+                if (!MelsaVan.StringExtensions.IsEmpty(edition)) {
                     message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(415568), edition));
                 }
             }
-            if (!PUi.uUy.hTsc(message)) {
+            if (!MelsaVan.StringExtensions.IsEmpty(message)) {
                 AppRuntime.AppHost.ShowErrorMessage(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
             }
             return true;
@@ -324,7 +324,7 @@ namespace dxAu {
                 case Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning:
                     message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417490), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration());
                     string edition = GetEditionNotice();
-                    if (!PUi.uUy.hTsc(edition)) {
+                    if (!MelsaVan.StringExtensions.IsEmpty(edition)) {
                         message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(417606), edition));
                     }
                     showNotice = true;
@@ -996,11 +996,11 @@ namespace dxAu {
         private static void ReadStoredKey(out string licensee, out string key) {
             RestoreSharedKeyFile();
             string localKey = ReadFileText(System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(439462)));
-            if (PUi.uUy.hTsc(localKey)) {
+            if (MelsaVan.StringExtensions.IsEmpty(localKey)) {
                 localKey = ets.AppSettings.SvVw();
             }
             string sharedKey = ReadFileText(SharedKeyFilePath());
-            if (PUi.uUy.hTsc(sharedKey)) {
+            if (MelsaVan.StringExtensions.IsEmpty(sharedKey)) {
                 sharedKey = ets.AppSettings.SvVw();
             }
             IxAq.LicenseCandidate localLicense = new IxAq.LicenseCandidate(SplitKey(localKey));
@@ -1023,7 +1023,7 @@ namespace dxAu {
             return text;
         }
         private static bool IsMissingText(object value) {
-            if (PUi.uUy.hTsc((string)value)) {
+            if (MelsaVan.StringExtensions.IsEmpty((string)value)) {
                 return true;
             }
             if (Quaratia.Platform.Configuration.Configurations.IsBeta) {
@@ -1359,7 +1359,7 @@ namespace dxAu {
                 VxDz.txDm.oWct5B();
                 this.licensee = a;
                 this.key = b;
-                if (!PUi.uUy.cTsN(a) || !PUi.uUy.cTsN(b)) {
+                if (!MelsaVan.StringExtensions.IsNotEmpty(a) || !MelsaVan.StringExtensions.IsNotEmpty(b)) {
                     return;
                 }
                 this.info = IxAq.DecodeLicense(a, b, false);

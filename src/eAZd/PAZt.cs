@@ -578,7 +578,7 @@ namespace eAZd
 			var e = new[]
 			        {
 				        dAPE.Zero,
-				        a.hMcA()
+				        a.ToPoint()
 			        };
 
 			((PAk1) d).nFg4(c, b, e);
@@ -650,7 +650,7 @@ namespace eAZd
 		public static void tASA(object a, pA5n b)
 		{
 			b = b.lA5l(0);
-			var f = EASg(global::Geometry.Size2D.One, a).AMcV(0, MidpointRounding.AwayFromZero);
+			var f = EASg(global::Geometry.Size2D.One, a).Round(0, MidpointRounding.AwayFromZero);
 			var g = new KAvz.MAvp(KABK.fABu.iABR(120, 120, 120), f.Width);
 			var h = new KAvz.MAvp(KABK.fABu.iABR(190, 190, 190), f.Width);
 			var i = new KAvz.MAvp(KABK.fABu.iABR(220, 220, 220), f.Width);
@@ -736,7 +736,7 @@ namespace eAZd
 				a.Width  = g;
 			}
 
-			return a.GMcI();
+			return a.Ceiling();
 		}
 
 		/// <summary>
@@ -787,7 +787,7 @@ namespace eAZd
 		{
 			if (a == null)
 			{
-				return b.qMNz();
+				return b.ToRect();
 			}
 
 			var c = b.Width;
@@ -820,7 +820,7 @@ namespace eAZd
 
 			if (!c)
 			{
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.ShapePath.OAfa(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 		}
 		
@@ -845,7 +845,7 @@ namespace eAZd
 				b.Width = 10;
 			}
 
-			var d = AAfl.ShapePath.JAf7( b, 10, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All );
+			var d = AAfl.ShapePath.CreateRoundedCornersRectangle( b, 10, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All );
 			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR( 150, 150, 150 ) ), d );
 			((PAk1) a).nFgu( new KAvz.MAvp( KABK.fABu.jAt1() ), d );
 		}
@@ -873,11 +873,11 @@ namespace eAZd
 				        }
 				);
 
-				((PAk1) a).QFgk(e, ShapePath.OAfa(b, new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero), Quaratia.Platform.BoxModel.BorderBox, 0));
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230) ), AAfl.ShapePath.OAfa(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).QFgk(e, ShapePath.CreateRoundedRectangle(b, new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230) ), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 
-			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR(120, 120, 120) ), AAfl.ShapePath.DAfD( new global::Geometry.Size2D(9, 5).Center( b ), c.H1RW( Direction.Up ), new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero)));
+			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR(120, 120, 120) ), AAfl.ShapePath.CreateTriangle( new global::Geometry.Size2D(9, 5).Center( b ), c.H1RW( Direction.Up ), new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero)));
 		}
         
 		public static void MASH(
@@ -926,7 +926,7 @@ namespace eAZd
 
             h = new ShapePath( new System.Nullable<BoundingBox>( new BoundingBox( f ) ), Quaratia.Platform.BoxModel.Pre7 );
 			var i = new pA5n(-6, -6, 12, 12) + c;
-			h.fAvn( new FA45.EA4P( i, e.H1RW( Direction.Down ) + g ), d );
+			h.AddArrowIcon( new FA45.EA4P( i, e.H1RW( Direction.Down ) + g ), d );
 
 			var l = new KAvz.MAvp( (uABq.BrushBase) b );
 			l.Width = f;
@@ -935,7 +935,7 @@ namespace eAZd
 
 			if ( d == ArrowStyle.SkinnyTriangle || d == ArrowStyle.FilledTriangle || d == ArrowStyle.Diamond )
 			{
-				h.sAvI();
+				h.Close();
 				( (PAk1) a ).QFgk( (uABq.BrushBase) b, h );
 			}
 
@@ -1055,16 +1055,16 @@ namespace eAZd
 
 				switch ( e ) {
 					case 1:
-						f = ShapePath.mAfk(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.CreateRectangle(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 2:
-						f = ShapePath.xAfC(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.CreateDiamond(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 3:
-						f = ShapePath.PAfR(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.CreateEllipse(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 4:
-						f = ShapePath.DAfD(b, 1, default(System.Nullable<BoundingBox>));
+						f = ShapePath.CreateTriangle(b, 1, default(System.Nullable<BoundingBox>));
 						break;
 					default:
 						throw new Exception(string.Format( lLQ0.ELQe.ULf1( 428600 ), e));
@@ -1157,7 +1157,7 @@ namespace eAZd
 			// mode places the natural size b inside a.
 			if ( e == Quaratia.Platform.ImageRepeat.StretchCover )
 			{
-				return b.NMcF( a, g );
+				return b.TargetAspectMovement( a, g );
 			}
 
 			if ( e == Quaratia.Platform.ImageRepeat.Stretch )
@@ -1165,7 +1165,7 @@ namespace eAZd
 				return a;
 			}
 
-			return b.MMcL( a.Size, g ) + a.Location;
+			return b.SourceAspectMovement( a.Size, g ) + a.Location;
         }
 
         /// <summary>
@@ -1582,8 +1582,8 @@ namespace eAZd
             e = default(System.Nullable<BoundingBox>);
 	        d = new ShapePath( e, Quaratia.Platform.BoxModel.BorderBox );
             d.XAvW( new BoundingBox( ( (KAvz.MAvp) c ).Width ) );
-            d.qAvM( (GA5f) a );
-	        d.sAvI();
+            d.AddRectangle( (GA5f) a );
+	        d.Close();
             ( (PAk1) b ).nFgu( (KAvz.MAvp) c, d );
         }
 
@@ -1595,7 +1595,7 @@ namespace eAZd
             f = default(System.Nullable<BoundingBox>);
             e = new ShapePath( f, Quaratia.Platform.BoxModel.BorderBox );
             e.XAvW( new BoundingBox( d ) );
-            e.qAvM((GA5f) a);
+            e.AddRectangle((GA5f) a);
             ( (PAk1) b ).QFgk( (uABq.BrushBase) c, e );
         }
 
@@ -1651,7 +1651,7 @@ namespace eAZd
                                            h.SFN2(),
                                            h.rFN8()
                                    } );
-                o.sAvI();
+                o.Close();
                 ( (PAk1) a ).nFgu( p, o );
             }
         }

@@ -404,7 +404,7 @@ namespace eI6b
 
                 foreach (NA5v.GA5f selection in this.IIPy(true, true, true, true, true))
                 {
-                    ctx.nFgu(new KAvz.MAvp(KABK.fABu.JAYd(), 2.0), AAfl.ShapePath.mAfk(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
+                    ctx.nFgu(new KAvz.MAvp(KABK.fABu.JAYd(), 2.0), AAfl.ShapePath.CreateRectangle(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }
@@ -446,7 +446,7 @@ namespace eI6b
 
         public void HIPb(PAk1 ctx, ColorBrush pen, global::Geometry.Rect r)
         {
-            ctx.QFgk(pen, AAfl.ShapePath.OAfa(new FA45.EA4P(r, Rotation), BAW8.BoundingBox.Zero, BoxModel, 0.0));
+            ctx.QFgk(pen, AAfl.ShapePath.CreateRoundedRectangle(new FA45.EA4P(r, Rotation), BAW8.BoundingBox.Zero, BoxModel, 0.0));
         }
     }
 }

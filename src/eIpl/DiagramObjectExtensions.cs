@@ -517,7 +517,7 @@ namespace eIpl
                         break;
                     global::Geometry.Rect bounds = layer.BoundingRect;
                     var box = new AAfl.ShapePath(new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox);
-                    box.qAvM((NA5v.GA5f)bounds);
+                    box.AddRectangle((NA5v.GA5f)bounds);
                     List<AAfl.ShapePath.LineSegment> edges = eVaz.mVap.lVD1<AAfl.ShapePath.LineSegment>(eVaz.mVap.qVkl<AAfl.ShapePath.LineSegment>(box.tAvu()));
                     // Top strip is 10 units tall and the other three are 1 unit thick, so the top
                     // edge of a layer outline is easier to hit than its sides. This needs
@@ -549,7 +549,7 @@ namespace eIpl
             {
                 global::Geometry.Rect bounds = layer.BoundingRect;
                 var box = new AAfl.ShapePath(new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox);
-                box.qAvM((NA5v.GA5f)bounds);
+                box.AddRectangle((NA5v.GA5f)bounds);
                 List<AAfl.ShapePath.LineSegment> edges = eVaz.mVap.lVD1<AAfl.ShapePath.LineSegment>(eVaz.mVap.qVkl<AAfl.ShapePath.LineSegment>(box.tAvu()));
                 // Same four strips as LayerOutlineRects: a 10-unit top band and 1-unit side and
                 // bottom edges.

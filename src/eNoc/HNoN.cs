@@ -165,7 +165,7 @@ namespace eNoc
                     State = (SaveProjectFile() ? CreateDialogState.Finished : CreateDialogState.Save);
                     break;
                 case CreateDialogState.Finished:
-                    TNUd().xNO1();
+                    TNUd().Accept();
                     break;
             }
         }

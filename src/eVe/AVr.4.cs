@@ -404,7 +404,7 @@ namespace eVe
 			}
 			if (this.gFri() && !singleSelect)
 			{
-				if (KeyExtensions.d2mD(O78.jq5V().TFR2()))
+				if (KeyExtensions.HasControl(O78.jq5V().TFR2()))
 				{
 					this.LFd1(item);
 					return;

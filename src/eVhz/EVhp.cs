@@ -12,9 +12,9 @@ namespace eVhz
 
         private static T FindOpenDialog<T>() where T : CNUY.lNUB
         {
-            var existingDialog = eVaz.mVap.vV7G<KNMq.DialogBase>(OpenDialogs, new pVaY.jVai<KNMq.DialogBase>(i => i is TNOc.DialogControl && (i as TNOc.DialogControl).pNOl() is T)) as TNOc.DialogControl;
+            var existingDialog = eVaz.mVap.vV7G<KNMq.DialogBase>(OpenDialogs, new pVaY.jVai<KNMq.DialogBase>(i => i is TNOc.DialogControl && (i as TNOc.DialogControl).View is T)) as TNOc.DialogControl;
             if (existingDialog != null)
-                return existingDialog.pNOl() as T;
+                return existingDialog.View as T;
             return null;
         }
 
@@ -30,7 +30,7 @@ namespace eVhz
             // unscaled units. The result is multiplied back by the scale when the dialog is shown.
             var scale = (parentWindow.KLnS() as lU6r.wU6x).ContentScale;
             var dialog = new lgfC.sgfD();
-            var host = dialog.mgfR.vUJ5().Host;
+            var host = dialog.mgfR.Content.Host;
             var ownerRect = (parentWindow.KLnS() as lU6r.wU6x).Rect;
             var screen = oqVl.KqVK.qqVJ(Screen.FromPoint(oqVl.KqVK.GqVa(ownerRect.Center)).WorkingArea) / scale;
             var location = screen.Center + new global::Quaratia.Geometry.Vector2D(-dialog.Width / 2d, -dialog.Height / 2d);

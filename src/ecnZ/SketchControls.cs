@@ -226,7 +226,7 @@ namespace nceo
 			global::Geometry.Size2D size = icew.Size;
 			// Ceiling of the current width over the captured maximum. Example: width 250 against
 			// 100 gives 3.
-			int pVal = (int)Math.Ceiling(size.rMci() / maxTextblockWidth);
+			int pVal = (int)Math.Ceiling(size.Area / maxTextblockWidth);
 			Vector.pyJD(pVal);
 		}
 

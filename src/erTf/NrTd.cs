@@ -95,7 +95,7 @@ namespace erTf
             var result = dFWL(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out lrbk.FrbA context, false, true);
             try
             {
-                ((FrTc.prTL)context).lI1H(geometry.IYCk(), bounds);
+                ((FrTc.prTL)context).lI1H(geometry.GetImage(), bounds);
             }
             finally
             {
@@ -114,7 +114,7 @@ namespace erTf
             var result = dFWL(bounds.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out lrbk.FrbA context, false, true);
             try
             {
-                ((FrTc.prTL)context).eI1D(geometry.IYCk(), ratio);
+                ((FrTc.prTL)context).eI1D(geometry.GetImage(), ratio);
             }
             finally
             {

@@ -490,7 +490,7 @@ namespace ets
     /// </summary>
     public static Hvl.kvr GetServerfromHost(string host, bool isOcWorkspaceUrl = false)
     {
-      if (PUi.uUy.hTsc(host))
+      if (MelsaVan.StringExtensions.IsEmpty(host))
         return null;
       var url = new vvV.MvP(host);
       string hostnameToUse;

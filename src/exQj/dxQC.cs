@@ -1,6 +1,182 @@
+using System;
+using System.Collections.Generic;
+using gxqi;
+
 namespace exQj
 {
+    /// <summary>
+    /// Build C's geometry helpers for points and rects (build A's twin is eAZd.PAZt): blending,
+    /// distances, unions and bounds, centring and turning.
+    /// </summary>
     public static class dxQC
     {
+        /// <summary>
+        /// Linear interpolation: t = 0 gives a, t = 1 gives b, and 0.5 gives the midpoint.
+        /// </summary>
+        public static global::Geometry.Vector2D hmr4(global::Geometry.Vector2D a, global::Geometry.Vector2D b, double t = 0.5)
+        {
+            return new global::Geometry.Vector2D(a.X + (b.X - a.X) * t, a.Y + (b.Y - a.Y) * t);
+        }
+
+        /// <summary>The distance between the two points.</summary>
+        public static double xmrq(global::Geometry.Vector2D a, global::Geometry.Vector2D b)
+        {
+            global::Geometry.Vector2D difference = a - b;
+            return difference.Length();
+        }
+
+        /// <summary>
+        /// True when the two points are closer than tolerance, measured as the Manhattan length of
+        /// their difference and compared strictly.
+        /// </summary>
+        public static bool Im6z(global::Geometry.Vector2D a, global::Geometry.Vector2D b, double tolerance)
+        {
+            global::Geometry.Vector2D difference = a - b;
+            return difference.ManhattanLength() < tolerance;
+        }
+
+        /// <summary>True when a is shorter than b, by Manhattan length.</summary>
+        public static bool Qmrw(global::Geometry.Vector2D a, global::Geometry.Vector2D b)
+        {
+            return a.ManhattanLength() < b.ManhattanLength();
+        }
+
+        /// <summary>
+        /// Point-in-triangle test for point against the triangle a, b, c. A point on an edge counts
+        /// as inside; it is outside only when the orientation signs disagree.
+        /// </summary>
+        public static bool WmrO(global::Geometry.Vector2D point, global::Geometry.Vector2D a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
+        {
+            double first = Orientation(point, a, b);
+            double second = Orientation(point, b, c);
+            double third = Orientation(point, c, a);
+            bool negative = first < 0 || second < 0 || third < 0;
+            bool positive = first > 0 || second > 0 || third > 0;
+            return !(negative && positive);
+        }
+
+        private static double Orientation(global::Geometry.Vector2D a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
+        {
+            return Math.Sign((a.X - c.X) * (b.Y - c.Y) - (b.X - c.X) * (a.Y - c.Y));
+        }
+
+        /// <summary>
+        /// Turns the vector about the origin by the angle in degrees. Angles near zero leave it as
+        /// it is.
+        /// </summary>
+        public static global::Geometry.Vector2D Rotate(global::Geometry.Vector2D point, double angle)
+        {
+            if (YUv.eU2.lTBJ(angle, 1e-05))
+            {
+                return point;
+            }
+            double radians = YUv.eU2.yTBy(angle);
+            double sine = Math.Sin(radians);
+            double cosine = Math.Cos(radians);
+            return new global::Geometry.Vector2D(point.X * cosine - point.Y * sine, point.X * sine + point.Y * cosine);
+        }
+
+        /// <summary>
+        /// Keeps rect's size and moves it so its centre matches outsideRect's centre.
+        /// </summary>
+        public static Qxqy Center(Qxqy rect, Qxqy outsideRect)
+        {
+            return Center(rect.Size, outsideRect);
+        }
+
+        /// <summary>
+        /// A rect of the size centred in rect. The offsets go negative when the size is larger, so
+        /// the result overhangs evenly: size 20x10 in (0,0,10,10) gives location (-5,0).
+        /// </summary>
+        public static Qxqy Center(global::Quaratia.SizeD size, Qxqy rect)
+        {
+            return new Qxqy(new global::Geometry.Vector2D(rect.X + (rect.Width - size.Width) / 2d, rect.Y + (rect.Height - size.Height) / 2d), size);
+        }
+
+        /// <summary>
+        /// Union of two rects. An empty or NaN side is ignored and the other is returned unchanged;
+        /// ignoreEmpty also treats zero-area rects as empty.
+        /// </summary>
+        public static Qxqy Em6r(Qxqy a, Qxqy b, bool ignoreEmpty = true)
+        {
+            if (a == Qxqy.rWyH || a.jWyl())
+            {
+                return b;
+            }
+            if (ignoreEmpty && a.IsEmpty(false))
+            {
+                return b;
+            }
+            if (b == Qxqy.rWyH || b.jWyl())
+            {
+                return a;
+            }
+            if (ignoreEmpty && b.IsEmpty(false))
+            {
+                return a;
+            }
+            double left = Math.Min(a.Left, b.Left);
+            double top = Math.Min(a.Top, b.Top);
+            return new Qxqy(left, top, Math.Max(a.Right, b.Right) - left, Math.Max(a.Bottom, b.Bottom) - top);
+        }
+
+        /// <summary>
+        /// Union of all the rects (see Em6r); an empty sequence gives the empty rect.
+        /// </summary>
+        public static Qxqy sm6X(IEnumerable<Qxqy> rects, bool ignoreEmpty = true)
+        {
+            bool first = true;
+            Qxqy union = Qxqy.rWyH;
+            foreach (Qxqy rect in rects)
+            {
+                union = first ? rect : Em6r(union, rect, ignoreEmpty);
+                first = false;
+            }
+            return union;
+        }
+
+        /// <summary>
+        /// Axis-aligned bounds of the points; no points give the NaN rect.
+        /// </summary>
+        public static Qxqy Nm6A(IEnumerable<global::Geometry.Vector2D> points)
+        {
+            double left = double.NaN;
+            double top = double.NaN;
+            double right = double.NaN;
+            double bottom = double.NaN;
+            bool any = false;
+            foreach (global::Geometry.Vector2D point in points)
+            {
+                if (!any)
+                {
+                    left = right = point.X;
+                    top = bottom = point.Y;
+                    any = true;
+                    continue;
+                }
+                left = Math.Min(left, point.X);
+                right = Math.Max(right, point.X);
+                top = Math.Min(top, point.Y);
+                bottom = Math.Max(bottom, point.Y);
+            }
+            return new Qxqy(left, top, right - left, bottom - top);
+        }
+
+        /// <summary>
+        /// Bilinear point inside the rect: u runs along the top and bottom edges, then v blends
+        /// between those two points. With 0.5 and 0.5 it gives the centre.
+        /// </summary>
+        public static global::Geometry.Vector2D Imrt(Qxqy rect, double u, double v)
+        {
+            global::Geometry.Vector2D top = hmr4(rect.wChI(), rect.dCh9(), u);
+            global::Geometry.Vector2D bottom = hmr4(rect.LChf(), rect.QChL(), u);
+            return hmr4(top, bottom, v);
+        }
+
+        /// <summary>The point of the rect at the unit location (0,0 top-left, 1,1 bottom-right).</summary>
+        public static global::Geometry.Vector2D Jmrh(Qxqy rect, global::Geometry.Vector2D unit)
+        {
+            return Imrt(rect, unit.X, unit.Y);
+        }
     }
 }

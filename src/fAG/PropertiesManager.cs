@@ -50,7 +50,7 @@ namespace fAG {
 			var scrollPosition = Host.yFxh ();
 			// The widget set is captured before the editor runs, so the same widgets are
 			// reselected afterwards. The scroll position is restored so the panel does not jump.
-			new rvi.zvX (CRj.LogicExtensions.igYJ<ListObject> (Widgets, sj8k[((sWC.MWO)sender).xYQN ()]), DiagramEditor).J7Nn ();
+			new rvi.zvX (CRj.LogicExtensions.OfTypeNames<ListObject> (Widgets, sj8k[((sWC.MWO)sender).xYQN ()]), DiagramEditor).J7Nn ();
 			DiagramEditor.TGvF (widgets, false, true);
 			Host.XFxe (scrollPosition);
 		}
@@ -76,7 +76,7 @@ namespace fAG {
 		private void HandleSelectReferencePage (object sender, EventArgs e) {
 			// Child 1 of the button's parent is the label, because the button is added first.
 			var itemLabel = ((sWC.MWO)sender).xYQN ().YYUQ (1);
-			var shapes = CRj.LogicExtensions.igYJ<VectorShape> (Widgets, sj8k[itemLabel]);
+			var shapes = CRj.LogicExtensions.OfTypeNames<VectorShape> (Widgets, sj8k[itemLabel]);
 			var scrollPosition = Host.yFxh ();
 			SelectVectorShapeReferencePage (DiagramEditor, shapes);
 			Host.XFxe (scrollPosition);
@@ -91,7 +91,7 @@ namespace fAG {
 		/// at all, leaves the caption empty.
 		/// </summary>
 		private void UpdateListItemsCaption (eCr.MCy itemLabel, ICollection<string> shapeIds) {
-			var listObjects = CRj.LogicExtensions.igYJ<ListObject> (Widgets, shapeIds).ToList ();
+			var listObjects = CRj.LogicExtensions.OfTypeNames<ListObject> (Widgets, shapeIds).ToList ();
 			if (!listObjects.Any ()) {
 				itemLabel.Text = "";
 				return;
@@ -135,7 +135,7 @@ namespace fAG {
 		/// drawn once per kind and cached under that kind's key, at 16x16 and again at 32x32.
 		/// </summary>
 		private void UpdateVectorShapeImage (sWC.MWO shapeButton, ICollection<string> shapeIds) {
-			var shapes = CRj.LogicExtensions.igYJ<VectorShape> (Widgets, shapeIds);
+			var shapes = CRj.LogicExtensions.OfTypeNames<VectorShape> (Widgets, shapeIds);
 			// Gives the key shared by all the selected shapes, with 0 as the fallback when they
 			// differ.
 			int key = ajNK<int, VectorShape> (0, shapes, shape => (int)shape.Shape);
@@ -260,7 +260,7 @@ namespace fAG {
 
 			var renderer = yrx9.wrxR.Gc2k (null, shape, bounds, 1d, BoxModel.BorderBox, null, 0d, false);
 			renderer.PFWk ();
-			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().dqkP ().cnQc (1d), Yl3.ImageAsset.YYCz, null, false);
+			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().dqkP ().cnQc (1d), Yl3.ImageAsset.Default, null, false);
 		}
 
 		/// <summary>

@@ -239,11 +239,11 @@ namespace fAG
             // Widgets.
             if (possibleKeysAssignedToControl.Contains(fraD.xraI.qESJ(18186)))
             {
-                return CRj.LogicExtensions.NgYy(Gj8u, possibleKeysAssignedToControl);
+                return CRj.LogicExtensions.OfTypeNames(Gj8u, possibleKeysAssignedToControl);
             }
             else
             {
-                return CRj.LogicExtensions.NgYy(Widgets, possibleKeysAssignedToControl);
+                return CRj.LogicExtensions.OfTypeNames(Widgets, possibleKeysAssignedToControl);
             }
         }
 

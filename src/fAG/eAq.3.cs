@@ -76,7 +76,7 @@ namespace fAG
 
         private IEnumerable<TableCell> oj0J(ICollection<string> widgetIds)
         {
-            return LogicExtensions.igYJ<TableCell>(Widgets, widgetIds);
+            return LogicExtensions.OfTypeNames<TableCell>(Widgets, widgetIds);
         }
 
         private TableCell Mj04(ICollection<string> widgetIds)
@@ -269,7 +269,7 @@ namespace fAG
             }
             // The per-node edits are gathered into one composite edit, so a single undo reverts
             // every selected node together.
-            PjNP(new CompositeEdit(jHD.O2EL<EditBase>(jHD.Select<TreeNodeObject, EditBase>(LogicExtensions.igYJ<TreeNodeObject>(Widgets, widgetIds), createEdit))), true);
+            PjNP(new CompositeEdit(jHD.O2EL<EditBase>(jHD.Select<TreeNodeObject, EditBase>(LogicExtensions.OfTypeNames<TreeNodeObject>(Widgets, widgetIds), createEdit))), true);
         }
 
         private kwG Tj0M(ICollection<string> widgetIds)
@@ -293,7 +293,7 @@ namespace fAG
                 selectIcon = new VHP<TreeNodeObject, ImageBox>(eAq.nb.ecc.efo);
                 eAq.nb.ecy = selectIcon;
             }
-            Ws7 dialog = new Ws7(LogicExtensions.kgqC(jHD.Select<TreeNodeObject, ImageBox>(treeNodeObjects, selectIcon), xraI.qESJ(87118), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).vnIo());
+            Ws7 dialog = new Ws7(LogicExtensions.StyleForState(jHD.Select<TreeNodeObject, ImageBox>(treeNodeObjects, selectIcon), xraI.qESJ(87118), Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal).vnIo());
             dialog.HGJC(b);
             // The edit is made only when the dialog returns OK and its own check also passes.
             // Cancelling leaves the document unchanged.
@@ -367,7 +367,7 @@ namespace fAG
 
         private IEnumerable<TreeNodeObject> Aj0V(ICollection<string> widgetIds)
         {
-            return LogicExtensions.igYJ<TreeNodeObject>(Widgets, widgetIds);
+            return LogicExtensions.OfTypeNames<TreeNodeObject>(Widgets, widgetIds);
         }
 
         private sR1 ij0D(ICollection<string> widgetIds)

@@ -75,7 +75,7 @@ namespace fAG
             Qw3.kwG valueLabel = ((sWC.MWO)sender).xYQN().YYUQ(1);
             if (gj8A[valueLabel] != Quaratia.Platform.Controls.WidgetSpecificProps.PinToBrowser)
                 return;
-            IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> panels = CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, sj8k[valueLabel]);
+            IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> panels = CRj.LogicExtensions.OfTypeNames<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, sj8k[valueLabel]);
             pMn.hMx dialog = new pMn.hMx(panels);
             if (dialog.J7Nn() == Quaratia.Platform.AxDialogResult.OK)
             {

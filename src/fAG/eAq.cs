@@ -238,7 +238,7 @@ namespace fAG
                 if (value.Count() == 1)
                     tj81.Add(value);
                 else
-                    foreach (var item in CRj.LogicExtensions.jgYs(value, true))
+                    foreach (var item in CRj.LogicExtensions.ExpandLayers(value, true))
                         tj81.Add(item);
 
                 Gj8u = new BGc.IGt<sR1>();

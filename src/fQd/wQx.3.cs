@@ -371,7 +371,7 @@ namespace fQd
             {
                 // An empty input returns without touching L2i or RVb.
                 if (Wgh.zgc.prs(nodes)) return;
-                if (PUi.uUy.hTsc(I2a))
+                if (MelsaVan.StringExtensions.IsEmpty(I2a))
                 {
                     HCRp(nodes);
                 }

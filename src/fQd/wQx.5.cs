@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using tQX;
 using Wgh;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using wQA;
 using wxDc;
 using Gnl;
@@ -389,7 +389,7 @@ namespace fQd
                     }
                     catch (ArgumentOutOfRangeException ex)
                     {
-                        throw new Exception(uUy.TTmJ(FxDB.bJku(203032), new object[] { i, allNodes.Count, visibleNodes.Count }), ex);
+                        throw new Exception(uUy.FormatWith(FxDB.bJku(203032), new object[] { i, allNodes.Count, visibleNodes.Count }), ex);
                     }
 
                     int visibleIndex = visibleNodes.IndexOf(previous);

@@ -346,14 +346,14 @@ namespace fQd
                 {
                     rxAc.PathData selection = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
                     selection.VmNu(new global::Quaratia.RectD(0d));
-                    selection.Amce((nxqb.IPointQuad)row.ms8t());
+                    selection.AddRectangle((nxqb.IPointQuad)row.ms8t());
                     context.gCy3(lFr(), selection);
                 }
                 if (row.RsoB())
                 {
                     rxAc.PathData hover = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
                     hover.VmNu(new global::Quaratia.RectD(0d));
-                    hover.Amce((nxqb.IPointQuad)row.ms8t());
+                    hover.AddRectangle((nxqb.IPointQuad)row.ms8t());
                     context.gCy3(TFX(), hover);
                 }
             }

@@ -358,13 +358,13 @@ namespace fcZD
 				AAfl.ShapePath path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
 				path.XAvW(new BAW8.BoundingBox(1.0));
 				path.BoxModel = Quaratia.Platform.BoxModel.Pre7;
-				path.VAvU(new global::Quaratia.Geometry.Vector2D[] { previewPoints[0], firstControlPoint, secondControlPoint, previewPoints[1] }, true);
+				path.AddBezier(new global::Quaratia.Geometry.Vector2D[] { previewPoints[0], firstControlPoint, secondControlPoint, previewPoints[1] }, true);
 				canvas.nFgu(pen, path);
 				return;
 			}
 			// The routed path is stored back into previewPoints, so each repaint reprocesses the
 			// previous result.
-			previewPoints = eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(AAfl.ShapePath.OAvg(previewPoints.ToArray(), 1.0));
+			previewPoints = eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(AAfl.ShapePath.GetAlignedPoints(previewPoints.ToArray(), 1.0));
 			canvas.DFgZ(pen, eVaz.mVap.eVCO<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(previewPoints, point => point)));
 		}
 		internal static bool vFKc()

@@ -32,7 +32,7 @@ namespace fg5u
         {
             // Handlers are detached before Client is cleared, since every handler reaches through
             // Client.
-            TNUd().ONAo(OnShown);
+            TNUd().Shown += OnShown;
             TNUd().JNAd(OnDialogClosing);
             Client.QLna().Eyo3(new EventHandler<V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
             Client = null;
@@ -47,7 +47,7 @@ namespace fg5u
             isClosing = true;
             // Accepting with OK cancels the close and opens the selected package instead;
             // isClosing is set first so that OpenPackage knows the request came from closing.
-            if (TNUd().TNML() == Quaratia.Platform.AxDialogResult.OK)
+            if (TNUd().GLln() == Quaratia.Platform.AxDialogResult.OK)
             {
                 e.d158(true);
                 OnEditClick(this, EventArgs.Empty);
@@ -347,11 +347,11 @@ namespace fg5u
             {
                 return;
             }
-            if (!TNUd().MNO9("8B7585FBFC580116D5EAE27E20BFC5BB"))
+            if (!TNUd().HasValue("8B7585FBFC580116D5EAE27E20BFC5BB"))
             {
                 return;
             }
-            if (TNUd().DNOL<bool>("8B7585FBFC580116D5EAE27E20BFC5BB"))
+            if (TNUd().GetValue<bool>("8B7585FBFC580116D5EAE27E20BFC5BB"))
             {
                 return;
             }

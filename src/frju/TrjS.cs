@@ -43,7 +43,7 @@ namespace frju
 		{
 			using (client.n9F(true, null))
 			{
-				foreach (FI6j item in DiagramObjectExtensions.CIzA<FI6j>(a, previewStyles.Keys))
+				foreach (FI6j item in DiagramObjectExtensions.ExceptObjects<FI6j>(a, previewStyles.Keys))
 				{
 					previewStyles.Add(item, item.TrapPreviewStyle(-1));
 					item.qI6E(Array.Empty<pA5n>());

@@ -210,7 +210,7 @@ namespace frvO
             drdx = repeatOptions.ScaleControl;
             hOM0.wOMe panel = crnM(preview, drdx, repeatOptions.RepeatComboBox);
             JU8a.Popup popup = new JU8a.Popup(true);
-            popup.SUJ4(panel);
+            popup.Content = panel;
             popup.RU2N(true);
             // The preview stores the popup in Info, linking the two.
             jrdr.Info = popup;

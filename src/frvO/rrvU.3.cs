@@ -156,11 +156,11 @@ namespace frvO
             popupContent.vOFS(grid, true);
             var popup = new JU8a.Popup(true);
             popup.RU2N(true);
-            popup.mUJ6(optionsButton);
+            popup.Owner = optionsButton;
             // Offsetting by the button's height places the popup just below the button rather than
             // on top of it. The height is read here, so the button size must already be set.
-            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, optionsButton.Height));
-            popup.SUJ4(popupContent);
+            popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, optionsButton.Height);
+            popup.Content = popupContent;
             Are8 = popup;
             return urnH(fill.e5y(), fill.X5j(), widthEditor, optionsButton, null, null);
         }
@@ -226,9 +226,9 @@ namespace frvO
             popupContent.vOFS(popupPanel, true);
             var popup = new JU8a.Popup(true);
             popup.RU2N(true);
-            popup.mUJ6(menuButton);
-            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, menuButton.Height));
-            popup.SUJ4(popupContent);
+            popup.Owner = menuButton;
+            popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, menuButton.Height);
+            popup.Content = popupContent;
             // The shadow popup is kept in qre4, just as the border popup is kept in Are8.
             qre4 = popup;
             return UrnF(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62996)), lLQ0.ELQe.ULf1(36044), wrwr(PName.OUTER_SHADOW, true, menuButton).mfU, null);

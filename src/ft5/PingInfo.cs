@@ -13,7 +13,7 @@ using hVv;
 using iNq;
 using mw7;
 using AppRuntime;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using rnw;
 using UVR;
 using Wgh;
@@ -94,7 +94,7 @@ public class PingInfo
 		info.ClientVersion = lN7.PTbY.ToString();
 		RpEdition edition = Configurations.Active.Edition;
 		info.ClientEdition = edition.ToString();
-		info.ClientOS = uUy.DTsd(AppHost.Options.BCnS(), FxDB.bJku(51748));
+		info.ClientOS = uUy.OrIfEmpty(AppHost.Options.BCnS(), FxDB.bJku(51748));
 		info.ClientLangFile = VV2.iT1E;
 		int dotNetRelease = AppHost.Options.DotNetRelease;
 		info.DotNetRelease = dotNetRelease.ToString();
@@ -242,7 +242,7 @@ public class PingInfo
 	}
 
 	/// <summary>
-	/// Tick values go through uUy.fTmO, ints through uUy.ATm4 and bools through uUy.QTmu, so each
+	/// Tick values go through uUy.ToCultureString, ints through uUy.ToCultureString and bools through uUy.ToCultureString, so each
 	/// field reaches Hnn.osfI as a string.
 	/// </summary>
 	public string Serialize()
@@ -286,12 +286,12 @@ public class PingInfo
 
 			{
 				FxDB.bJku(385652),
-				uUy.fTmO(this.FirstRunTicks)
+				uUy.ToCultureString(this.FirstRunTicks)
 			},
 
 			{
 				FxDB.bJku(385682),
-				uUy.fTmO(this.LastUpdateCheckTicks)
+				uUy.ToCultureString(this.LastUpdateCheckTicks)
 			},
 
 			{
@@ -306,67 +306,67 @@ public class PingInfo
 
 			{
 				FxDB.bJku(385754),
-				uUy.fTmO(this.TrialStartTicks)
+				uUy.ToCultureString(this.TrialStartTicks)
 			},
 
 			{
 				FxDB.bJku(385788),
-				uUy.fTmO(this.TrialExpirationTicks)
+				uUy.ToCultureString(this.TrialExpirationTicks)
 			},
 
 			{
 				FxDB.bJku(384960),
-				uUy.ATm4(this.LastUpdateShown)
+				uUy.ToCultureString(this.LastUpdateShown)
 			},
 
 			{
 				FxDB.bJku(385832),
-				uUy.fTmO(this.LastUpdateShownTicks)
+				uUy.ToCultureString(this.LastUpdateShownTicks)
 			},
 
 			{
 				FxDB.bJku(385036),
-				uUy.ATm4(this.LastUpdateSkipped)
+				uUy.ToCultureString(this.LastUpdateSkipped)
 			},
 
 			{
 				FxDB.bJku(385876),
-				uUy.fTmO(this.LastUpdateSkippedTicks)
+				uUy.ToCultureString(this.LastUpdateSkippedTicks)
 			},
 
 			{
 				FxDB.bJku(385924),
-				uUy.fTmO(this.LastUpdateDownloadTicks)
+				uUy.ToCultureString(this.LastUpdateDownloadTicks)
 			},
 
 			{
 				FxDB.bJku(385974),
-				uUy.QTmu(this.IncludeBeta)
+				uUy.ToCultureString(this.IncludeBeta)
 			},
 
 			{
 				FxDB.bJku(386000),
-				uUy.QTmu(this.ManualCheck)
+				uUy.ToCultureString(this.ManualCheck)
 			},
 
 			{
 				FxDB.bJku(386026),
-				uUy.QTmu(this.ForDebug)
+				uUy.ToCultureString(this.ForDebug)
 			},
 
 			{
 				FxDB.bJku(386046),
-				uUy.QTmu(this.DoSignInActivate)
+				uUy.ToCultureString(this.DoSignInActivate)
 			},
 
 			{
 				FxDB.bJku(386082),
-				uUy.QTmu(this.DoSignInCreate)
+				uUy.ToCultureString(this.DoSignInCreate)
 			},
 
 			{
 				FxDB.bJku(386114),
-				uUy.QTmu(this.IgnoreSignInTrial)
+				uUy.ToCultureString(this.IgnoreSignInTrial)
 			},
 
 			{
@@ -391,12 +391,12 @@ public class PingInfo
 
 			{
 				FxDB.bJku(386166),
-				uUy.QTmu(this.IsSubscription)
+				uUy.ToCultureString(this.IsSubscription)
 			},
 
 			{
 				FxDB.bJku(383304),
-				uUy.fTmO(this.AppliedKeyDate)
+				uUy.ToCultureString(this.AppliedKeyDate)
 			}
 		};
 		// Keys are copied out through zgc.ITqD before the loop, because assigning to a dictionary

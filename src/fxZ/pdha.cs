@@ -49,7 +49,7 @@ namespace fxZ
 			using IDisposable disposable = client.mRo(true);
 			// Only objects not already holding a preview style are trapped, so calling this again
 			// with an overlapping list never adds a duplicate key.
-			foreach (sR1 item in CRj.LogicExtensions.pgYl(objects, previewStyles.Keys))
+			foreach (sR1 item in CRj.LogicExtensions.ExceptObjects(objects, previewStyles.Keys))
 			{
 				previewStyles.Add(item, item.TrapPreviewStyle());
 				item.vgrD();

@@ -376,7 +376,7 @@ namespace g7n
             var infoFile = Path.Combine(gtm0, Path.GetFileName(downloadedFile) + Define.strFPCachedFileInfoExt);
             WriteCacheInfo(info, infoFile);
             isConverting = true;
-            TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ => isConverting = false);
+            TdI.AppEngine.MainWindow.TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ => isConverting = false);
         }
 
         public static (string, EeV) btvX(object sourceFile, bool convert, object cachedFile, object cachedInfo, out bool needsConversion, Action<string, EeV> onCached = null)
@@ -796,7 +796,7 @@ namespace g7n
 
             var customLibrary = new BGQ.CGA(editable, localizeName, (string)path, (string)sourcePath)
             {
-                Name = PUi.uUy.cTsN(name) ? name : FGa.TGu.Ht6w(path.ToString()),
+                Name = MelsaVan.StringExtensions.IsNotEmpty(name) ? name : FGa.TGu.Ht6w(path.ToString()),
                 yt67 = projectType,
                 Kt6o = shortcutId
             };
@@ -830,7 +830,7 @@ namespace g7n
             }
 
             string name = cachedProjectInfo.dy8m;
-            if (PUi.uUy.hTsc(name))
+            if (MelsaVan.StringExtensions.IsEmpty(name))
             {
                 name = Path.GetFileName(cachedProjectInfo.xy8v).Replace(Define.CustomLibExtensionName, "");
             }
@@ -1035,7 +1035,7 @@ namespace g7n
             WriteCacheInfo(newInfo, infoFile);
             // isConverting keeps pts5 false until the conversion task finishes.
             isConverting = true;
-            TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
+            TdI.AppEngine.MainWindow.TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
             {
                 isConverting = false;
             });
@@ -1271,7 +1271,7 @@ namespace g7n
             // ignored forever.
             if (library == null)
             {
-                if (PUi.uUy.cTsN(libraryName))
+                if (MelsaVan.StringExtensions.IsNotEmpty(libraryName))
                 {
                     pendingLibraries.TryRemove(libraryName, out var _);
                 }
@@ -1570,7 +1570,7 @@ namespace g7n
                 // converter, so pts5 stays false meanwhile.
                 if (found)
                 {
-                    TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
+                    TdI.AppEngine.MainWindow.TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
                     {
                         AppRuntime.AppHost.Services.AClZ(Owner.OnLoadFinished, true);
                     });

@@ -207,8 +207,8 @@ namespace gD8
                 }
                 catch (Exception ex)
                 {
-                    Logger.c23G(xraI.qESJ(362002));
-                    Logger.e23g(ex);
+                    Logger.Error(xraI.qESJ(362002));
+                    Logger.LogException(ex);
                 }
             }
 

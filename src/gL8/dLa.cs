@@ -139,7 +139,7 @@ namespace gL8
             // When LJz.DiagramObjectExtensions.j0mm rejects the current source and state, the panel only refreshes and
             // keeps its current Style. The placeholder style is assigned only when the check
             // passes.
-            if (!LJz.DiagramObjectExtensions.j0mm(Ehfp(), ih5T()))
+            if (!LJz.DiagramObjectExtensions.HasMixedStyles(Ehfp(), ih5T()))
             {
                 Qhfc();
                 return;

@@ -176,7 +176,7 @@ namespace gM2
 
         public static void aymY(ICollection<string> ids, int maxLength)
         {
-            List<TextBox> textBoxes = Wgh.zgc.ITqD<TextBox>(LJz.DiagramObjectExtensions.Y0m7<TextBox>(uymy(true), ids));
+            List<TextBox> textBoxes = Wgh.zgc.ITqD<TextBox>(LJz.DiagramObjectExtensions.OfTypeName<TextBox>(uymy(true), ids));
             // The edit is applied only when at least one text box differs from the new length. An
             // unchanged value produces no edit.
             if (Wgh.zgc.WTqi<TextBox>(textBoxes, t => t.MaxLength != maxLength))
@@ -188,7 +188,7 @@ namespace gM2
         public static void Jym6(ICollection<string> ids, object hint)
         {
             string hintText = (string)hint;
-            List<PlainTextObject> textObjects = Wgh.zgc.ITqD<PlainTextObject>(LJz.DiagramObjectExtensions.Y0m7<PlainTextObject>(uymy(true), ids));
+            List<PlainTextObject> textObjects = Wgh.zgc.ITqD<PlainTextObject>(LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(uymy(true), ids));
             // Same guard as for max length: nothing is applied unless some object's hint actually
             // changes.
             if (Wgh.zgc.WTqi<PlainTextObject>(textObjects, t => t.Hint != hintText))
@@ -206,7 +206,7 @@ namespace gM2
 
         public static void Nymp(ICollection<string> ids, InputType inputType)
         {
-            IEnumerable<TextBox> textBoxes = LJz.DiagramObjectExtensions.Y0m7<TextBox>(uymy(true), ids);
+            IEnumerable<TextBox> textBoxes = LJz.DiagramObjectExtensions.OfTypeName<TextBox>(uymy(true), ids);
             // Unlike max length and hint, input type is applied without first checking for a
             // difference.
             oymv<InputType, TextBox>(textBoxes, inputType, t => t.Type, (t, v) => t.Type = v);
@@ -329,7 +329,7 @@ namespace gM2
 
         public static void UyWy(ICollection<string> ids, FrameScrollBars scrollBars)
         {
-            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.Y0m7<InlineFrame>(uymy(true), ids);
+            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(uymy(true), ids);
             oymv<FrameScrollBars, InlineFrame>(frames, scrollBars, f => f.Scrollbars, (f, v) => f.Scrollbars = v);
         }
 
@@ -365,7 +365,7 @@ namespace gM2
 
         public static void VyW0(ICollection<string> ids, FramePreview preview)
         {
-            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.Y0m7<InlineFrame>(uymy(true), ids);
+            IEnumerable<InlineFrame> frames = LJz.DiagramObjectExtensions.OfTypeName<InlineFrame>(uymy(true), ids);
             oymv<FramePreview, InlineFrame>(frames, preview, f => f.FramePreview, (f, v) => f.FramePreview = v);
         }
     }

@@ -179,7 +179,7 @@ namespace gM2
             // The table cell menu is passed to ryBp().GMUr before the dialog opens, so the edit
             // starts from that menu.
             ryBp().GMUr(TableCellMenu, false, true);
-            List<MenuObject> menus = LJz.DiagramObjectExtensions.Y0m7<MenuObject>(uymy(true), commands).ToList();
+            List<MenuObject> menus = LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(uymy(true), commands).ToList();
             // The dialog starts from a value derived from the selected menus, with 3 as the
             // fallback.
             var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);

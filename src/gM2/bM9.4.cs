@@ -247,7 +247,7 @@ namespace gM2
             List<VectorShape> shapes;
             hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.Y0m7<VectorShape>(uymy(true), names));
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(uymy(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
             using (Bymm(state))
@@ -271,7 +271,7 @@ namespace gM2
             List<SelectionButton> buttons;
             hhY.AutoFitEdit state;
 
-            buttons = zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.Y0m7<SelectionButton>(uymy(true), names));
+            buttons = zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.OfTypeName<SelectionButton>(uymy(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)buttons);
 
             using (Bymm(state))
@@ -299,7 +299,7 @@ namespace gM2
             List<VectorShape> shapes;
             hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.Y0m7<VectorShape>(uymy(true), names));
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(uymy(true), names));
             state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
             using (Bymm(state))

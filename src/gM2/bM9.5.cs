@@ -184,7 +184,7 @@ namespace gM2
         	// A value of any other type throws InvalidCastException here, while null passes
         	// through.
         	var path = (CF6.oFZ)submitButtonPath;
-        	var objects = LJz.DiagramObjectExtensions.E0mD(uymy(true), ids).ITqD();
+        	var objects = LJz.DiagramObjectExtensions.OfTypeName(uymy(true), ids).ITqD();
         	// The write is skipped when every object already has this path.
         	if (objects.WTqi(obj => obj.SubmitButton != path))
         	{

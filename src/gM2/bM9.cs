@@ -144,10 +144,10 @@ namespace gM2
             // document, nested ones included.
             if (ids != null && !ids.Contains(wxDc.FxDB.bJku(18186)))
             {
-                return LJz.DiagramObjectExtensions.E0mD(GetAllObjects(true), ids);
+                return LJz.DiagramObjectExtensions.OfTypeName(GetAllObjects(true), ids);
             }
 
-            return LJz.DiagramObjectExtensions.E0mD(Selection, ids);
+            return LJz.DiagramObjectExtensions.OfTypeName(Selection, ids);
         }
 
         private static IEnumerable<YJv.oJ2> GetContextObjects()
@@ -298,7 +298,7 @@ namespace gM2
         {
             // Resolves the ids against all objects, deep included, and keeps only ImageBox
             // instances. The list is materialized before filtering.
-            List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(LJz.DiagramObjectExtensions.Y0m7<ImageBox>(GetAllObjects(true), ids));
+            List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(GetAllObjects(true), ids));
             // Images rejected by the filter predicate are skipped. All resulting per-image edits
             // are submitted together as one composite edit.
             SubmitEdit(new gcD.wce(Wgh.zgc.Select<ImageBox, PreserveCornersEdit>(Wgh.zgc.bTuF<ImageBox>(images, vd.fks.fow), i => CreatePreserveCornersEdit(i, value))));
@@ -345,7 +345,7 @@ namespace gM2
 
         public static void Xym3(ICollection<string> ids, bool value)
         {
-            List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(LJz.DiagramObjectExtensions.Y0m7<ImageBox>(GetAllObjects(true), ids));
+            List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(GetAllObjects(true), ids));
             // The batch is created over the same list that is then mutated. This way every
             // FitToImage assignment falls within one edit.
             using (BeginBatch(new hhY.AutoFitEdit(images)))
@@ -369,7 +369,7 @@ namespace gM2
         {
             // Explicit panels take precedence over the id list. When panels are given, ids are
             // ignored entirely.
-            IEnumerable<DynamicPanel> targets = panels ?? LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(GetAllObjects(true), ids);
+            IEnumerable<DynamicPanel> targets = panels ?? LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(GetAllObjects(true), ids);
             // The targets are not materialized here, so the sequence is enumerated once by the
             // batch constructor and again by the loop.
             using (BeginBatch(new hhY.AutoFitEdit(targets)))
@@ -385,7 +385,7 @@ namespace gM2
 
         public static void GymI(ICollection<string> ids, bool value, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> targets = panels ?? LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(GetAllObjects(true), ids);
+            IEnumerable<DynamicPanel> targets = panels ?? LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(GetAllObjects(true), ids);
 
             // When neither panels nor ids yield anything, the routine falls back to the panels of
             // the current editing context.
@@ -433,7 +433,7 @@ namespace gM2
         {
             // The targets are materialized into a list here, so the emptiness check and the edit
             // see the same objects.
-            IEnumerable<DynamicPanel> targets = panels ?? Wgh.zgc.ITqD<DynamicPanel>(LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(GetAllObjects(true), ids));
+            IEnumerable<DynamicPanel> targets = panels ?? Wgh.zgc.ITqD<DynamicPanel>(LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(GetAllObjects(true), ids));
 
             if (!Wgh.zgc.PTqx<DynamicPanel>(targets))
             {
@@ -482,7 +482,7 @@ namespace gM2
         {
             // Applies to any object type rather than only panels. When both objects and ids come
             // up empty, it falls back to context objects that pass the filter predicate.
-            IEnumerable<YJv.oJ2> targets = objects ?? Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.E0mD(GetAllObjects(true), ids));
+            IEnumerable<YJv.oJ2> targets = objects ?? Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.OfTypeName(GetAllObjects(true), ids));
 
             if (!Wgh.zgc.PTqx<YJv.oJ2>(targets))
             {
@@ -496,7 +496,7 @@ namespace gM2
         {
             // Mirrors jymV but uses a different filter and a different getter/setter pair. Both
             // routines fall back to the context in the same way.
-            IEnumerable<YJv.oJ2> targets = objects ?? Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.E0mD(GetAllObjects(true), ids));
+            IEnumerable<YJv.oJ2> targets = objects ?? Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.OfTypeName(GetAllObjects(true), ids));
 
             if (!Wgh.zgc.PTqx<YJv.oJ2>(targets))
             {

@@ -128,7 +128,7 @@ namespace gMW
                 a.oCyy(innerPen, point2, point);
                 if (designer.myMr())
                 {
-                    PathData outline = PathData.hmc1(box, 2.0, BoxModel.BorderBox);
+                    PathData outline = PathData.FromEllipse(box, 2.0, BoxModel.BorderBox);
                     a.tCyd(outerPen, outline);
                     a.tCyd(innerPen, outline);
                 }

@@ -458,7 +458,7 @@ namespace gNk7
             pA5n arrowBounds = new pA5n(16.0, 32.0, 7.0, 5.0);
             // A 7 by 5 arrow at (16, 32), rotated -90 degrees, with the hint text placed 5 units
             // to its right.
-            ShapePath arrow = ShapePath.DAfD(arrowBounds, -90.0, null);
+            ShapePath arrow = ShapePath.CreateTriangle(arrowBounds, -90.0, null);
             e.a1Jl().QFgk(yUir.zUBD().PrimaryTextColor.pABp(), arrow);
             pA5n textBounds = new pA5n(arrowBounds.Right + 5.0, 28.0, interactionTree.Width, 20.0);
             e.a1Jl().PFgp(sIVi.UIVh(ELQe.ULf1(183352)), C123.v128().TUYB(), yUir.zUBD().PrimaryTextColor.pABp(), textBounds);

@@ -80,7 +80,7 @@ namespace gUig
                     var m1 = new global::Geometry.Rect(r.Location + offsetPoint1, size1);
                     var s1 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth1) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth1);
                     var path1 = new AAfl.ShapePath(lineWidth1, Quaratia.Platform.BoxModel.BorderBox);
-                    path1.rAvT((NA5v.GA5f)m1, 2, Quaratia.Platform.Position.All);
+                    path1.AddRoundedRectangle((NA5v.GA5f)m1, 2, Quaratia.Platform.Position.All);
                     graphics.nFgu(s1, path1);
                     // These two strokes form the plus sign: a 5-pixel horizontal line starting 2
                     // pixels in from the left edge, and a 5-pixel vertical line starting 3 pixels
@@ -99,7 +99,7 @@ namespace gUig
                     var path = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // The outline starts and ends on the same corner point, so the folder shape is
                     // closed. The small step at +4 and +6 forms the tab.
-                    path.rAvN(new global::Quaratia.Geometry.Vector2D[]
+                    path.AddPolyline(new global::Quaratia.Geometry.Vector2D[]
                     {
                         m.rFN8(),
                         m.rFN8() + new global::Quaratia.Geometry.Vector2D(4, 0),
@@ -124,10 +124,10 @@ namespace gUig
                     // The colour depends only on the selected bit and ignores hover and enabled,
                     // unlike the other icons.
                     var searchColor = !c1Rc.l1RN.a1PP(cs) ? zUBD().BUgJ().VABz(1) : zUBD().IconSelectedColor.VABz(1);
-                    ringPath.hAfJ(x, y, searchWidth, searchWidth);
+                    ringPath.AddEllipse(x, y, searchWidth, searchWidth);
                     // The handle runs from the ring's edge at 45 degrees out to (x+11, y+11).
                     // Example: with width 5 the start is about (x+3.54, y+3.54).
-                    handlePath.MAfp(x + (searchWidth * Math.Cos(radians)), y + (searchWidth * Math.Sin(radians)), x + 11, y + 11);
+                    handlePath.AddLine(x + (searchWidth * Math.Cos(radians)), y + (searchWidth * Math.Sin(radians)), x + 11, y + 11);
                     // The handle is drawn first. The ring is then filled, which covers the handle
                     // where they overlap, and finally outlined.
                     graphics.nFgu(searchColor, handlePath);
@@ -268,7 +268,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OK:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt:
                     var path3 = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    path3.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
+                    path3.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     KABK.fABu bgColor3;
                     // OK, OKAlt and the tour button each use their own colour set for disabled,
                     // hovered and normal. The pressed and selected bits are not checked here.
@@ -324,7 +324,7 @@ namespace gUig
                     // chosen from disabled or hovered.
                     var buttonColor = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) ? zUBD().kUVA() : zUBD().uUVq());
                     var path2 = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
-                    path2.rAvT((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
+                    path2.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     var color2 = new KAvz.MAvp(buttonColor, 2);
                     graphics.nFgu(color2, path2);
                     var fo = new qAoa.nAol(lLQ0.ELQe.ULf1(400826), IUi1(sz));
@@ -337,7 +337,7 @@ namespace gUig
                     var buttonColor2 = !c1Rc.l1RN.n1P5(cs) ? (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().oUge() : zUBD().VUgd()) : zUBD().nUgv();
                     // A null pen width is used because this path is filled, never stroked.
                     var path4 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-                    path4.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
+                    path4.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     graphics.QFgk(new oABs.ColorBrush(buttonColor2), path4);
                     var sf4 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
@@ -348,7 +348,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime:
                     var buttonColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().kUVA() : zUBD().uUVq());
                     var path5 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-                    path5.rAvT((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
+                    path5.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     graphics.QFgk(new oABs.ColorBrush(buttonColor3), path5);
                     var sf5 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
@@ -368,14 +368,14 @@ namespace gUig
                         // rounded body 11.7 by 4.8 placed 1 pixel under it.
                         var icon2 = new global::Geometry.Rect(r.rFN8() + new global::Quaratia.Geometry.Vector2D(6, 5.3), 6.7d, 6.4d);
 
-                        icon1.KAf2((NA5v.GA5f)icon2);
+                        icon1.AddEllipse((NA5v.GA5f)icon2);
 
                         graphics.QFgk(iconColor, icon1);
 
                         var icon3 = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
                         var icon4 = new global::Geometry.Rect(icon2.Left - 2.5, icon2.Bottom + 1, 11.7, 4.8);
 
-                        icon3.YAvB((NA5v.GA5f)icon4, 3d, 0d);
+                        icon3.AddTopRoundedRectangle((NA5v.GA5f)icon4, 3d, 0d);
 
                         graphics.QFgk(iconColor, icon3);
                     }
@@ -398,8 +398,8 @@ namespace gUig
                         // 17 pixels normally or 7 pixels on the welcome screen.
                         var path6arrow = !isWelcomeScreen ? new global::Geometry.Rect(r.aFcr().Offset(17, 0), new global::Geometry.Size2D(10, 5)) : new global::Geometry.Rect(r.aFcr().Offset(7, 0), new global::Geometry.Size2D(10, 5));
                         // Two segments joined at the box's wFcg point form a V-shaped chevron.
-                        path6.CAfz(path6arrow.rFN8(), path6arrow.wFcg());
-                        path6.CAfz(path6arrow.wFcg(), path6arrow.lFNJ());
+                        path6.AddLine(path6arrow.rFN8(), path6arrow.wFcg());
+                        path6.AddLine(path6arrow.wFcg(), path6arrow.lFNJ());
                         graphics.nFgu(new KAvz.MAvp(iconColor), path6);
                     }
                     break;
@@ -412,7 +412,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Cancel:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts:
                     var path1z = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    path1z.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
+                    path1z.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     var m1z = new KAvz.MAvp(!c1Rc.l1RN.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
 
                     // The hover background RL4w is only used when enabled. Otherwise the
@@ -433,7 +433,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt:
                     var pathz = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    pathz.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
+                    pathz.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     KABK.fABu bgColorz;
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary)
                         bgColorz = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
@@ -528,7 +528,7 @@ namespace gUig
                     if (drawSelected || drawMouseOver)
                     {
                         var color7 = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
-                        color7.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
+                        color7.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                         graphics.QFgk(drawSelected ? zUBD().ExtTextColor.WithAlpha(85).pABp() : zUBD().ExtTextColor.WithAlpha(34).pABp(), color7);
                     }
                     var lineWidth7 = 2;
@@ -559,7 +559,7 @@ namespace gUig
                     var pathsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // A rounded rect with radius 2 at angle 270 is drawn for the left half. The
                     // right half uses 90 below.
-                    pathsp.YAvB((NA5v.GA5f)r, 2, 270);
+                    pathsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 270);
 
                     var bgColor2sp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var msp = new KAvz.MAvp(bgColor2sp, 1);
@@ -578,7 +578,7 @@ namespace gUig
 
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight:
                     var rsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    rsp.YAvB((NA5v.GA5f)r, 2, 90);
+                    rsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 90);
                     var bgColor2rsp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var mrsp = new KAvz.MAvp(bgColor2rsp, 1);
                     var rspBrushsp = new oABs.ColorBrush(bgColor2rsp);
@@ -590,7 +590,7 @@ namespace gUig
                     // pixels, so the edge stays sharp.
                     var locationrsp = new global::Quaratia.Geometry.Vector2D(Math.Round(r.Location.X + ((r.Width - rectSizersp.Width) / 2) - 1), Math.Round(r.Location.Y + ((r.Height - rectSizersp.Height) / 2) - 1));
                     var pathrsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    pathrsp.TAvq((NA5v.GA5f)new global::Geometry.Rect(locationrsp, rectSizersp), 180, Quaratia.Platform.Drawing.TurnDirection.None);
+                    pathrsp.AddTriangle((NA5v.GA5f)new global::Geometry.Rect(locationrsp, rectSizersp), 180, Quaratia.Platform.Drawing.TurnDirection.None);
 
                     var textColorrsp = c1Rc.l1RN.n1P5(cs) ? (zUBD().tUgQ()) : (zUBD().uUgh());
 

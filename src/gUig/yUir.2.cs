@@ -250,8 +250,8 @@ VUiK (
 		outline . XAvW ( new BAW8 . BoundingBox ( thickness ) ) ;
 		// Corner radius 1.5 on all corners, applied to the box before it is closed by sAvI and
 		// stroked.
-		outline . rAvT ( ( NA5v . GA5f ) bounds , 1.5 , Quaratia . Platform . Position . All ) ;
-		outline . sAvI ( ) ;
+		outline . AddRoundedRectangle ( ( NA5v . GA5f ) bounds , 1.5 , Quaratia . Platform . Position . All ) ;
+		outline . Close ( ) ;
 		(( PAk1 )(graphicsContext )). GFgX ( pen , left , top , right , top ) ;
 		(( PAk1 )(graphicsContext )). GFgX ( pen , left , top + lineSpacing , right , top + lineSpacing ) ;
 		(( PAk1 )(graphicsContext )). GFgX ( pen , left , top + lineSpacing * 2 , right , top + lineSpacing * 2 ) ;

@@ -14,7 +14,7 @@ namespace gUig
         {
             if (highlight)
             {
-                ((xAkU.PAk1)canvas).QFgk(zUBD().PrimaryBorderColor.pABp(), AAfl.ShapePath.JAf7(bounds, 2, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                ((xAkU.PAk1)canvas).QFgk(zUBD().PrimaryBorderColor.pABp(), AAfl.ShapePath.CreateRoundedCornersRectangle(bounds, 2, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
             var shape = new QMVN.oMVg();
             shape.wMIv = new FA45.EA4P(bounds, 0);
@@ -269,26 +269,26 @@ namespace gUig
                 if (n == Quaratia.Platform.ControlContext.Panel || (n == Quaratia.Platform.ControlContext.Toggle && c1Rc.l1RN.MouseOver(b) && !c1Rc.l1RN.Disabled(b)))
                 {
                     AAfl.ShapePath hoverFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-                    hoverFill.rAvT(l, s, Quaratia.Platform.Position.All);
+                    hoverFill.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
                     a.QFgk((v ?? zUBD().ButtonMouseoverColor).pABp(), hoverFill);
                 }
                 else if (n == Quaratia.Platform.ControlContext.PanelExt)
                 {
                     AAfl.ShapePath extFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-                    extFill.rAvT(l, s, Quaratia.Platform.Position.All);
+                    extFill.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
                     a.QFgk(zUBD().UUNh().pABp(), extFill);
                 }
             }
             else if (o && !c1Rc.l1RN.Disabled(b) && t != null)
             {
-                a.QFgk(t.Value.pABp(), AAfl.ShapePath.JAf7(l, s, new BAW8.BoundingBox(0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                a.QFgk(t.Value.pABp(), AAfl.ShapePath.CreateRoundedCornersRectangle(l, s, new BAW8.BoundingBox(0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
             // PanelExt selection is filled again regardless of hover, so a selected extended
             // button always shows its fill.
             if (n == Quaratia.Platform.ControlContext.PanelExt && c1Rc.l1RN.Selected(b))
             {
                 AAfl.ShapePath selectedFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
-                selectedFill.rAvT(l, s, Quaratia.Platform.Position.All);
+                selectedFill.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
                 a.QFgk(zUBD().UUNh().pABp(), selectedFill);
             }
             EAnD.cAn7 format;
@@ -371,7 +371,7 @@ namespace gUig
                 // colour. A missing colour falls back to the default border colour.
                 KABK.fABu? borderColor = ((!c1Rc.l1RN.Disabled(b)) ? (c1Rc.l1RN.MouseOver(b) ? x : w) : zUBD().VUgg());
                 AAfl.ShapePath border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
-                border.rAvT(l, s, Quaratia.Platform.Position.All);
+                border.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
                 a.nFgu((borderColor ?? zUBD().VUgp()).VABz(1), border);
             }
         }

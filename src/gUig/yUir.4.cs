@@ -37,7 +37,7 @@ namespace gUig
                 cell = new global::Geometry.Rect(offset, bounds.Top, widths[index] + 1, bounds.Height),
                 innerCell = cell + new global::Geometry.Rect(index == 0 ? 0 : 1, 0, -1, 0);
                 AAfl.ShapePath
-                cellBorder = AAfl.ShapePath.OAfa(innerCell, new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                cellBorder = AAfl.ShapePath.CreateRoundedRectangle(innerCell, new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, 0);
                 // A single tab is always painted as selected; alignment controls never get the
                 // marked fill.
                 if (enabled && ((isTab && widths.Count == 1) || (marked && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.AlignmentControl)) && !((OUIl.hUIK)control).SUyI())
@@ -77,7 +77,7 @@ namespace gUig
                         focusRects.Add(innerCell);
                     if (enabled && index == ((OUIl.hUIK)control).eUyx())
                     {
-                        selectedBorder = AAfl.ShapePath.OAfa(edgeCell, null, Quaratia.Platform.BoxModel.BorderBox, 0);
+                        selectedBorder = AAfl.ShapePath.CreateRoundedRectangle(edgeCell, null, Quaratia.Platform.BoxModel.BorderBox, 0);
                         selectedRect = edgeCell;
                     }
                     if (index != ((OUIl.hUIK)control).eUyx() && hovered)
@@ -97,7 +97,7 @@ namespace gUig
             if (!isTab && !((OUIl.hUIK)control).zUyN()) return;
             if (!((AUV7.yUVk)control).SUIF())
             {
-                var outline = AAfl.ShapePath.OAfa(bounds, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                var outline = AAfl.ShapePath.CreateRoundedRectangle(bounds, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
                 ((xAkU.PAk1)painter).nFgu(lineColor.VABz(1), outline);
             }
             // Focus, selection and hover are drawn after all fills and separators so no later cell
@@ -127,7 +127,7 @@ namespace gUig
                     ((xAkU.PAk1)painter).GFgX(zUBD().PrimaryUiAccentColor.VABz(2), hoverRect.NA49() + new global::Quaratia.Geometry.Vector2D(0, 1), hoverRect.LA4T() + new global::Quaratia.Geometry.Vector2D(0, 1));
                 else
                 {
-                    var hoverBorder = AAfl.ShapePath.OAfa(hoverRect, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                    var hoverBorder = AAfl.ShapePath.CreateRoundedRectangle(hoverRect, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
                     ((xAkU.PAk1)painter).nFgu(zUBD().ButtonMouseOverBorderColor.VABz(1), hoverBorder);
                 }
             }
@@ -149,9 +149,9 @@ namespace gUig
             global::Geometry.Rect
             arrowArea = new global::Geometry.Rect(splitX, bounds.Y, 14, bounds.Height);
             AAfl.ShapePath
-            arrowBorder = AAfl.ShapePath.OAfa(arrowArea, null, Quaratia.Platform.BoxModel.BorderBox, 0),
-            fullBorder = AAfl.ShapePath.OAfa(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0),
-            textBorder = AAfl.ShapePath.OAfa(new global::Geometry.Rect(bounds.X, bounds.Y, splitX + 1, bounds.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0);
+            arrowBorder = AAfl.ShapePath.CreateRoundedRectangle(arrowArea, null, Quaratia.Platform.BoxModel.BorderBox, 0),
+            fullBorder = AAfl.ShapePath.CreateRoundedRectangle(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0),
+            textBorder = AAfl.ShapePath.CreateRoundedRectangle(new global::Geometry.Rect(bounds.X, bounds.Y, splitX + 1, bounds.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0);
             KAvz.MAvp
             separatorColor = zUBD().PrimaryBorderColor.VABz(1);
             // The separator between the text and arrow parts only appears on hover and only when
@@ -211,7 +211,7 @@ namespace gUig
                 return;
             var
             border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
-            border.qAvM((NA5v.GA5f)bounds);
+            border.AddRectangle((NA5v.GA5f)bounds);
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AnnEditor)
             {
                 if (focused)
@@ -260,9 +260,9 @@ namespace gUig
             AAfl.ShapePath
             border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
             if (isToolbar)
-                border.rAvT((NA5v.GA5f)bounds, 2, Quaratia.Platform.Position.All);
+                border.AddRoundedRectangle((NA5v.GA5f)bounds, 2, Quaratia.Platform.Position.All);
             else
-                border.qAvM((NA5v.GA5f)bounds);
+                border.AddRectangle((NA5v.GA5f)bounds);
             KAvz.MAvp
             borderColor = (focused ? zUBD().LL4R() : hovered ? (isToolbar ? zUBD().BL8s() : zUBD().hL46()) : (isToolbar ? zUBD().SL8F() : zUBD().DL4k())).VABz(1);
             // Publish-dialog lists show a background only on hover and never a border; icon lists

@@ -15,7 +15,7 @@ namespace gUig {
       global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
       // The bounds grow by 2 in width and shift 1 left, so the fill reaches 1 unit past each side
       // edge and covers the neighbouring border lines.
-      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(bounds + new global::Geometry.Rect(-1.0, 0.0, 2.0, 0.0), new System.Nullable<BAW8.BoundingBox>(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+      AAfl.ShapePath borderPath = AAfl.ShapePath.CreateRoundedRectangle(bounds + new global::Geometry.Rect(-1.0, 0.0, 2.0, 0.0), new System.Nullable<BAW8.BoundingBox>(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
 
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
       bool isEnabled = !c1Rc.l1RN.n1P5(state);
@@ -101,7 +101,7 @@ namespace gUig {
       BAW8.BoundingBox f = default
       ) {
       global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
-      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(
+      AAfl.ShapePath borderPath = AAfl.ShapePath.CreateRoundedRectangle(
         bounds,
         new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero),
         Quaratia.Platform.BoxModel.BorderBox,
@@ -164,7 +164,7 @@ namespace gUig {
       }
 
     public static void IUB9(object a, object b) {
-      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(
+      AAfl.ShapePath borderPath = AAfl.ShapePath.CreateRoundedRectangle(
         ((AUV7.yUVk)b).AUIg(),
         new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero),
         Quaratia.Platform.BoxModel.BorderBox,
@@ -199,7 +199,7 @@ namespace gUig {
       // control.
       object bounds = ((AUV7.yUVk)b).AUIg()
                             + new global::Geometry.Rect(1.0, 1.0, -1.0, -1.0);
-      AAfl.ShapePath borderPath = AAfl.ShapePath.JAf7(bounds,
+      AAfl.ShapePath borderPath = AAfl.ShapePath.CreateRoundedCornersRectangle(bounds,
                   2.0,
                   default(System.Nullable<BAW8.BoundingBox>),
                   Quaratia.Platform.BoxModel.BorderBox,
@@ -275,7 +275,7 @@ namespace gUig {
             markBounds.lFNJ(),
             1.0);
 
-      markPath.rAvN(new global::Quaratia.Geometry.Vector2D[]{
+      markPath.AddPolyline(new global::Quaratia.Geometry.Vector2D[]{
                         startPoint,
                         middlePoint,
                         endPoint
@@ -353,7 +353,7 @@ namespace gUig {
             6.0),
             b);
       AAfl.ShapePath arrowPath = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
-      arrowPath.TAvq((NA5v.GA5f)arrowBounds,
+      arrowPath.AddTriangle((NA5v.GA5f)arrowBounds,
             angle,
             Quaratia.Platform.Drawing.TurnDirection.Clockwise);
 

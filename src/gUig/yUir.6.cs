@@ -43,7 +43,7 @@ namespace gUig
                 // at least as a 16 by 16 shape.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);
                 BAW8.BoundingBox? badgeRadius = null;
-                var badgeShape = AAfl.ShapePath.JAf7(badgeRect + new global::Quaratia.Geometry.Vector2D(0, 0), 0, badgeRadius, BoxModel.BorderBox, Position.All);
+                var badgeShape = AAfl.ShapePath.CreateRoundedCornersRectangle(badgeRect + new global::Quaratia.Geometry.Vector2D(0, 0), 0, badgeRadius, BoxModel.BorderBox, Position.All);
                 KABK.fABu badgeColor = zUBD().WarningColor;
                 p.QFgk(badgeColor.pABp(), badgeShape);
                 KABK.fABu badgeTextColor = zUBD().StrongContrastTextColor;
@@ -138,7 +138,7 @@ namespace gUig
         {
             var rcBorder = new AAfl.ShapePath(1d, BoxModel.BorderBox);
             // Corner radius is 3 plus inc, so callers can enlarge the rounding.
-            rcBorder.rAvT((NA5v.GA5f)rect, 3d + inc, Position.All);
+            rcBorder.AddRoundedRectangle((NA5v.GA5f)rect, 3d + inc, Position.All);
             KABK.fABu fillColor;
             if (!useWhiteBorder)
             {
@@ -175,7 +175,7 @@ namespace gUig
             global::Quaratia.Geometry.Vector2D g = center.Round(0, MidpointRounding.AwayFromZero);
             // The triangle box runs 6 left and 2 up from the centre. The shape is turned by angle
             // plus 180.
-            rcBorder.TAvq(new FA45.EA4P(new global::Geometry.Rect(-6 + g.X, -2 + g.Y, 9, 5), angle + 180), 0, TurnDirection.None);
+            rcBorder.AddTriangle(new FA45.EA4P(new global::Geometry.Rect(-6 + g.X, -2 + g.Y, 9, 5), angle + 180), 0, TurnDirection.None);
             // highlighted picks the colour only when useStateColor is true. Otherwise a fixed
             // brush is used.
             KABK.fABu actualColor = highlighted ? zUBD().nUNV() : zUBD().StrongContrastUiColor;
@@ -207,7 +207,7 @@ namespace gUig
             shape.XAvW(new BAW8.BoundingBox(0));
             // The background shape is made 1 smaller in each direction than the row, with zero
             // radius.
-            shape.YAvB((NA5v.GA5f)(backgroundRect - new global::Geometry.Size2D(1, 1)), 0, 0);
+            shape.AddTopRoundedRectangle((NA5v.GA5f)(backgroundRect - new global::Geometry.Size2D(1, 1)), 0, 0);
             // Only isExpanded picks the background; isSelected affects just the text colour.
             if (isExpanded)
             {

@@ -13,14 +13,14 @@ namespace gUig {
 			AAfl.ShapePath g = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
 			// The five points are offsets in pixels from b's two anchor points. The trailing 0 is
 			// passed through unchanged to rAvN.
-			g.rAvN(new global::Quaratia.Geometry.Vector2D[]{
+			g.AddPolyline(new global::Quaratia.Geometry.Vector2D[]{
 			b.lFNJ() + new global::Quaratia.Geometry.Vector2D(-3d, 0d),
 			b.SFN2() + new global::Quaratia.Geometry.Vector2D(2d, -5d),
 			b.SFN2() + new global::Quaratia.Geometry.Vector2D(1d, -1d),
 			b.SFN2() + new global::Quaratia.Geometry.Vector2D(6d, -3d),
 			b.lFNJ() + new global::Quaratia.Geometry.Vector2D(0d, 3d),
 		}, 0d);
-			g.sAvI();
+			g.Close();
 			a.nFgu(i, g);
 			a.XFg0(d);
 		}

@@ -195,7 +195,7 @@ namespace gUig
             // The box is filled before it is outlined so the outline stays visible on top of the
             // background.
             AAfl.ShapePath box = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-            box.KAf2((NA5v.GA5f)yUir.WUEO.EMcr(visualSize));
+            box.AddEllipse((NA5v.GA5f)yUir.WUEO.EMcr(visualSize));
             KABK.fABu background = yUir.zUBD().PrimaryBackgroundColor;
             ((xAkU.PAk1)renderContext).QFgk(background.pABp(), box);
             ((xAkU.PAk1)renderContext).nFgu(pen, box);
@@ -286,7 +286,7 @@ namespace gUig
                 // The bottom border is drawn around the size grown by oU37, and state is saved and
                 // restored so the border color does not leak into later drawing.
                 global::Geometry.Rect line = plainSize + this.oU37();
-                border.CAfz(
+                border.AddLine(
                     line.SFN2(),
                     line.WFNp());
 
@@ -481,7 +481,7 @@ namespace gUig
             if (leftHighlighted & leftEnabled)
             {
                 AAfl.ShapePath left = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
-                left.rAvT((NA5v.GA5f)(availableSize - new global::Geometry.Size2D(
+                left.AddRoundedRectangle((NA5v.GA5f)(availableSize - new global::Geometry.Size2D(
                             12d,
                             0d)),
                     cornerRadius,
@@ -501,7 +501,7 @@ namespace gUig
                     : default(Position);
                 // For width 80 the right strip starts at X + 68 and is 12 wide.
                 double offset = availableSize.Width - 12d;
-                right.rAvT(
+                right.AddRoundedRectangle(
                     (NA5v.GA5f)new global::Geometry.Rect(
                         availableSize.X + offset,
                         availableSize.Y,
@@ -517,7 +517,7 @@ namespace gUig
             if (border)
             {
                 AAfl.ShapePath outline = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-                outline.rAvT((NA5v.GA5f)availableSize, cornerRadius, corners);
+                outline.AddRoundedRectangle((NA5v.GA5f)availableSize, cornerRadius, corners);
                 ((xAkU.PAk1)renderContext).nFgu(
                     yUir.GetBorderPen(
                         leftHighlighted | rightHighlighted,
@@ -530,7 +530,7 @@ namespace gUig
         {
             AAfl.ShapePath box = new AAfl.ShapePath(1d,
                 Quaratia.Platform.BoxModel.BorderBox);
-            box.rAvT((NA5v.GA5f)availableSize, cornerRadius, corners);
+            box.AddRoundedRectangle((NA5v.GA5f)availableSize, cornerRadius, corners);
             // An explicit non-empty background takes priority over the focus fill; without opaque
             // no fill is drawn at all.
             if (opaque)

@@ -26,7 +26,7 @@ namespace ggJy
 
 		private void OnCancelClicked(object sender, b14t.c14w e)
 		{
-			TNUd().YNOy();
+			TNUd().Cancel();
 		}
 
 		private void OnCheckNow(object sender, EventArgs e)
@@ -67,7 +67,7 @@ namespace ggJy
 			// count passes 60, roughly ten minutes.
 			if (previousCount > 60)
 			{
-				TNUd().YNOy();
+				TNUd().Cancel();
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace ggJy
 				pollTimer.Dispose();
 				pollTimer = null;
 				user.KUx1(response.userEmail, HVW7.qVWk.yVWC(lLQ0.ELQe.ULf1(132068)), response.authToken, new Guid?(response.userId), new bool?(true), "", null, null);
-				TNUd().xNO1();
+				TNUd().Accept();
 			}
 			catch (Exception ex)
 			{

@@ -91,14 +91,14 @@ namespace gjp
                     BmV.ImageAsset optimized = hKg.eKU.OptimizeImage(keyValuePair.Value, wxDc.FxDB.bJku(198898), out string error);
                     // Results that fail this check are skipped, and the original image is left
                     // untouched.
-                    if (!optimized.wsjX())
+                    if (!optimized.HasStream())
                     {
                         continue;
                     }
                     this.OptimizedImages.Add(keyValuePair.Key, optimized);
                     BmV.ImageAsset original = keyValuePair.Value;
                     // The original is released only once its optimized copy has been stored.
-                    original.ssjc();
+                    original.RemoveFromCache();
                     UVw.iVn.VTK5();
                 }
             }, token);

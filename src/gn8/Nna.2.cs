@@ -12,7 +12,7 @@ namespace gn8
             if (this.OjsC)
             {
                 List<string> list = FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16486));
-                IEnumerable<DynamicPanel> source = CRj.LogicExtensions.igYJ<DynamicPanel>(widgets, list);
+                IEnumerable<DynamicPanel> source = CRj.LogicExtensions.OfTypeNames<DynamicPanel>(widgets, list);
                 this.njst.fYS0(fAG.eAq.ajNK<int, DynamicPanel>(0, source, delegate(DynamicPanel a)
                 {
                     // The -1 argument is passed through to wtZ5. When the returned package
@@ -25,19 +25,19 @@ namespace gn8
                     }
                     return a.PanelStateCount;
                 }));
-                this.zj6l(this.Ljx7, CRj.LogicExtensions.igYJ<DynamicPanel>(this.tjsp, list));
+                this.zj6l(this.Ljx7, CRj.LogicExtensions.OfTypeNames<DynamicPanel>(this.tjsp, list));
                 this.Hjsz.Selected = fAG.eAq.ajNK<bool, DynamicPanel>(false, source, (DynamicPanel o) => o.Repeat);
                 this.Mjxr.Selected = fAG.eAq.ajNK<bool, DynamicPanel>(false, source, (DynamicPanel o) => o.FitToContent);
             }
             else if (this.ijxG)
             {
                 List<string> list2 = FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16426));
-                IEnumerable<Repeater> source2 = CRj.LogicExtensions.igYJ<Repeater>(widgets, list2);
+                IEnumerable<Repeater> source2 = CRj.LogicExtensions.OfTypeNames<Repeater>(widgets, list2);
                 this.sjx2.Selected = fAG.eAq.ajNK<bool, Repeater>(false, source2, (Repeater o) => o.Globalad<RepeaterBehavior>(false) == RepeaterBehavior.Grid);
             }
             else if (this.Gjx4)
             {
-                IEnumerable<Screenshot> first = CRj.LogicExtensions.igYJ<Screenshot>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16224)));
+                IEnumerable<Screenshot> first = CRj.LogicExtensions.OfTypeNames<Screenshot>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16224)));
                 // A non-empty guid means the selected images share one embedded source. Empty
                 // covers no source, a mixed selection, or no images at all.
                 Guid guid = fAG.eAq.ajNK<Guid, Screenshot>(Guid.Empty, first, fAG.eAq.fjCs);
@@ -86,7 +86,7 @@ namespace gn8
                     this.mjxA.Text = text;
                     this.mjxA.Visible = true;
                 }
-                this.wjxk.jOKq().Selected = fAG.eAq.ajNK<bool, Screenshot>(false, CRj.LogicExtensions.igYJ<Screenshot>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16224))), (Screenshot o) => o.OpacityMaskTypeInheritanceMode == ImageInheritanceState.Literal);
+                this.wjxk.jOKq().Selected = fAG.eAq.ajNK<bool, Screenshot>(false, CRj.LogicExtensions.OfTypeNames<Screenshot>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16224))), (Screenshot o) => o.OpacityMaskTypeInheritanceMode == ImageInheritanceState.Literal);
                 // The control from tOK2 is enabled only while the literal mask mode from jOKq is
                 // not selected.
                 this.wjxk.tOK2().VYLW(!this.wjxk.jOKq().Selected);
@@ -106,7 +106,7 @@ namespace gn8
             }
             else if (this.DjxR)
             {
-                IEnumerable<InlineFrame> enumerable = CRj.LogicExtensions.igYJ<InlineFrame>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16360)));
+                IEnumerable<InlineFrame> enumerable = CRj.LogicExtensions.OfTypeNames<InlineFrame>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16360)));
                 string text2 = fAG.eAq.sjCe(enumerable);
                 if (hUM.aUs.D2qK(text2))
                 {
@@ -137,7 +137,7 @@ namespace gn8
             }
             else if (this.ejx1)
             {
-                IEnumerable<MenuObject> enumerable2 = CRj.LogicExtensions.igYJ<MenuObject>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(17962)));
+                IEnumerable<MenuObject> enumerable2 = CRj.LogicExtensions.OfTypeNames<MenuObject>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(17962)));
                 // When nothing selected is a menu, the first widget's related object is tried
                 // instead, so that picking a menu item still edits its menu.
                 if (FHt.jHD.IsEmpty(enumerable2))
@@ -157,7 +157,7 @@ namespace gn8
             // refresh alongside whichever single section branch ran above.
             if (this.ljsv)
             {
-                this.UpdateConnectorTypeButtons(FHt.jHD.c2ed<Connector>(CRj.LogicExtensions.igYJ<Connector>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(17778)))));
+                this.UpdateConnectorTypeButtons(FHt.jHD.c2ed<Connector>(CRj.LogicExtensions.OfTypeNames<Connector>(widgets, FHt.jHD.B2eT<string>(fraD.xraI.qESJ(17778)))));
             }
             // Aj6O runs after every branch, including when no section flag is set.
             this.Aj6O();
@@ -167,7 +167,7 @@ namespace gn8
         {
             // Both type names are collected together, so the radio and checkbox toggles reflect
             // one combined selection.
-            IEnumerable<SelectionButton> source = CRj.LogicExtensions.igYJ<SelectionButton>(widgets, new string[]
+            IEnumerable<SelectionButton> source = CRj.LogicExtensions.OfTypeNames<SelectionButton>(widgets, new string[]
             {
                 fraD.xraI.qESJ(16738),
                 fraD.xraI.qESJ(16672)
@@ -257,7 +257,7 @@ namespace gn8
                 return;
             }
             List<string> list = FHt.jHD.B2eT<string>(fraD.xraI.qESJ(16486));
-            LQ5.rQF.LOYM(list, this.Mjxr.Selected, CRj.LogicExtensions.igYJ<DynamicPanel>(this.tjsp, list));
+            LQ5.rQF.LOYM(list, this.Mjxr.Selected, CRj.LogicExtensions.OfTypeNames<DynamicPanel>(this.tjsp, list));
         }
 
         private void OnConnectorTypeClick(object sender, EventArgs e)

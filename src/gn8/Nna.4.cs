@@ -270,7 +270,7 @@ namespace gn8
 			{
 				// Clearing sets the swatch to the fixed YYCz colour, which raises Changed through
 				// the swatch's own change event.
-				Swatch.dYYG(Yl3.ImageAsset.YYCz);
+				Swatch.dYYG(Yl3.ImageAsset.Default);
 			}
 		}
 

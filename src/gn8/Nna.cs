@@ -397,7 +397,7 @@ public partial class Nna : zx7
 			// selection are not written back as edits.
 			QjsD = true;
 			qjsq().DiagramObjects = value;
-			List<FRF.sR1> objects = (tjsp = FHt.jHD.c2ed(CRj.LogicExtensions.jgYs(value, include_self: true)));
+			List<FRF.sR1> objects = (tjsp = FHt.jHD.c2ed(CRj.LogicExtensions.ExpandLayers(value, include_self: true)));
 			fAG.eAq.pjCk(Client, objects);
 			// An empty selection clears every kind flag, so every flag-dependent control is
 			// treated as not applicable.

@@ -27,12 +27,13 @@ namespace gxqi
         public static readonly Qxqy PWyV;
         private static readonly Qxqy Default;
 
-        public Qxqy(double x, double y, double width, double height)
+        // The parameters carry the property names, as callers name them (new Qxqy(X: 0, ...)).
+        public Qxqy(double X, double Y, double Width, double Height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
+            this.x = X;
+            this.y = Y;
+            this.width = Width;
+            this.height = Height;
         }
 
         public Qxqy(global::Geometry.Vector2D location, global::Quaratia.SizeD size)
@@ -351,6 +352,20 @@ namespace gxqi
         public static Qxqy operator -(Qxqy a, global::Quaratia.SizeD b)
         {
             return new Qxqy(a.Location, a.Size - b);
+        }
+
+        /// <summary>
+        /// Grows the rect by a margin: the location moves back by b.Left and b.Top and the size
+        /// grows by b.Width and b.Height. The - operator below reverses it exactly.
+        /// </summary>
+        public static Qxqy operator +(Qxqy a, global::Quaratia.RectD b)
+        {
+            return new Qxqy(a.Left - b.Left, a.Top - b.Top, a.Width + b.Width, a.Height + b.Height);
+        }
+
+        public static Qxqy operator -(Qxqy a, global::Quaratia.RectD b)
+        {
+            return new Qxqy(a.Left + b.Left, a.Top + b.Top, a.Width - b.Width, a.Height - b.Height);
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace h4P
             // icon by 4 on every side.
             nGraphics.tFgK(accentColor.VABz(1.0), selectedRect - new global::Quaratia.Geometry.Vector2D(4.0, 4.0) + new Size2D(8.0, 8.0));
             AAfl.ShapePath nPathData = new AAfl.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
-            nPathData.rAvT((NA5v.GA5f)backRect, 2.0, Quaratia.Platform.Position.All);
+            nPathData.AddRoundedRectangle((NA5v.GA5f)backRect, 2.0, Quaratia.Platform.Position.All);
             // The two branches differ only in gradient alpha: 250 and 200 in one theme, 150 and a
             // black end at 190 in the other.
             if (gUig.yUir.Current.vUBR())

@@ -2025,9 +2025,9 @@ namespace hEV
 			{
 				// Picking from the combo resets the colour to YYCz and commits at once; nothing
 				// happens if the colour already equals YYCz.
-				if (this.Value != Yl3.ImageAsset.YYCz)
+				if (this.Value != Yl3.ImageAsset.Default)
 				{
-					this.Value = Yl3.ImageAsset.YYCz;
+					this.Value = Yl3.ImageAsset.Default;
 					this.QOMZ(this, EventArgs.Empty);
 				}
 			}

@@ -88,7 +88,7 @@ namespace hGr {
             if (dtjN[valueLabel] != WidgetSpecificProps.PinToBrowser) {
                 return;
             }
-            var panels = LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets,
+            var panels = LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets,
                 Etjc[valueLabel]);
             var dialog = new qbu.Tbq(panels);
             if (dialog.Khp2() == AxDialogResult.OK) {
@@ -331,7 +331,7 @@ namespace hGr {
             textBox.rs97(ytA9);
             // When the label check passes, the bare text box is returned with no labelled row
             // around it.
-            if (PUi.uUy.hTsc(label)) {
+            if (MelsaVan.StringExtensions.IsEmpty(label)) {
                 return textBox;
             }
 
@@ -354,7 +354,7 @@ namespace hGr {
                 // The cast assumes the max-length box was created with numeric true. An empty box
                 // stores int.MaxValue instead of a length.
                 gM2.bM9.aymY(ids,
-                    !PUi.uUy.hTsc(textBox.Text)
+                    !MelsaVan.StringExtensions.IsEmpty(textBox.Text)
                         ? (int)((R0q.G07)textBox).Value
                         : int.MaxValue);
             } else if (prop == WidgetSpecificProps.Hint) {

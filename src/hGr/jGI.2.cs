@@ -181,7 +181,7 @@ namespace hGr
         private IEnumerable<oJ2> dtpj(ICollection<string> types)
         {
             // When the types include this one, widgets are drawn from Ptj7 instead of Widgets.
-            return types.Contains(FxDB.bJku(18186)) ? DiagramObjectExtensions.E0mD(Ptj7, types) : DiagramObjectExtensions.E0mD(Widgets, types);
+            return types.Contains(FxDB.bJku(18186)) ? DiagramObjectExtensions.OfTypeName(Ptj7, types) : DiagramObjectExtensions.OfTypeName(Widgets, types);
         }
         /// <summary>
         /// Returns the value shared by every item, or fallback when the items disagree or there are

@@ -20,7 +20,7 @@ namespace hGr
                 // AutoUpdate, Readonly and FitToHtmlContent go through rtXt with a typed widget
                 // list and a pair of accessors; the other options call a single gM2.bM9 method
                 // with the target names.
-                this.rtXt<bool, YJv.oJ2>(LJz.DiagramObjectExtensions.E0mD(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eey, mu.ecf.eez, true);
+                this.rtXt<bool, YJv.oJ2>(LJz.DiagramObjectExtensions.OfTypeName(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eey, mu.ecf.eez, true);
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.ShowTreeNodeIcon)
             {
@@ -32,15 +32,15 @@ namespace hGr
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.IsPercentWidth)
             {
-                gM2.bM9.GymI(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, targetedWidgets));
+                gM2.bM9.GymI(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, targetedWidgets));
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.IsolateRadioButtons)
             {
-                gM2.bM9.jymV(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.E0mD(Widgets, targetedWidgets));
+                gM2.bM9.jymV(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.OfTypeName(Widgets, targetedWidgets));
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.IsolateSelectionButtons)
             {
-                gM2.bM9.wym2(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.E0mD(Widgets, targetedWidgets));
+                gM2.bM9.wym2(targetedWidgets, state.button.Selected, LJz.DiagramObjectExtensions.OfTypeName(Widgets, targetedWidgets));
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.Selected)
             {
@@ -50,7 +50,7 @@ namespace hGr
             {
                 // Only PlainTextObject widgets among the targets are passed, so other widget types
                 // in the selection are skipped for Readonly.
-                this.rtXt<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.PlainTextObject>(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eew, mu.ecf.eex, true);
+                this.rtXt<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.PlainTextObject>(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eew, mu.ecf.eex, true);
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.Disable)
             {
@@ -72,7 +72,7 @@ namespace hGr
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.FitToHtmlContent)
             {
-                this.rtXt<bool, Quaratia.DocumentModel.Objects.Repeater>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.Repeater>(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eeu, mu.ecf.eev, true);
+                this.rtXt<bool, Quaratia.DocumentModel.Objects.Repeater>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.Repeater>(Widgets, targetedWidgets), state.button.Selected, mu.ecf.eeu, mu.ecf.eev, true);
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.AutoFitHeight)
             {
@@ -165,7 +165,7 @@ namespace hGr
                 if (ytj0()) {
                     // The selected index is cast straight to PanelScrollbars, so the order of
                     // ScrollBarNames must match the enum's numeric values.
-                    gM2.bM9.Bymo(targetedWidgets, (Quaratia.Platform.PanelScrollbars)control.sskJ(), LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, targetedWidgets));
+                    gM2.bM9.Bymo(targetedWidgets, (Quaratia.Platform.PanelScrollbars)control.sskJ(), LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, targetedWidgets));
                 }
             }
         }

@@ -117,7 +117,7 @@ namespace hGr
       vxqL scrollPosition = Host.GCG9();
       // The scroll position is saved before the editor dialog runs and restored after the widgets
       // are refreshed. This keeps the panel from jumping while it rebuilds.
-      new Tj3(DiagramObjectExtensions.Y0m7<ListObject>(Widgets, this.Etjc[((wfO) sender).LsoI()]), DiagramEditor).Khp2();
+      new Tj3(DiagramObjectExtensions.OfTypeName<ListObject>(Widgets, this.Etjc[((wfO) sender).LsoI()]), DiagramEditor).Khp2();
       DiagramEditor.fMUp(widgets, false, true);
       Host.NCGf(scrollPosition);
     }
@@ -128,7 +128,7 @@ namespace hGr
     /// </summary>
     private void ntXZ(TextLabel label, ICollection<string> widgetIds)
     {
-      List<ListObject> lists = zgc.ITqD<ListObject>(DiagramObjectExtensions.Y0m7<ListObject>(Widgets, widgetIds));
+      List<ListObject> lists = zgc.ITqD<ListObject>(DiagramObjectExtensions.OfTypeName<ListObject>(Widgets, widgetIds));
       if (!zgc.PTqx<ListObject>(lists))
       {
         label.Text = "";
@@ -185,7 +185,7 @@ namespace hGr
     /// </summary>
     private void MtXb(wfO button, ICollection<string> widgetIds)
     {
-      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, widgetIds);
+      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, widgetIds);
       int shapeKey = jtpL<int, VectorShape>(0, shapes, new igb<VectorShape, int>(jGI.mu.ecf.efd));
       bool isCustomShape = shapeKey == 300;
       // When exactly one widget is selected and it is a custom shape (key 300), its own control
@@ -288,7 +288,7 @@ namespace hGr
       renderer.iCh4();
       IxqF.nxqJ target = new IxqF.nxqJ(canvas);
       NxAU color = HtN.avcn().FvEt();
-      renderer.vWsv(target, color.lm7n(1.0), ImageAsset.isLd, null, false, false);
+      renderer.vWsv(target, color.lm7n(1.0), ImageAsset.Empty, null, false, false);
     }
 
     private JnP jtXo(ICollection<string> widgetIds, string text)
@@ -319,7 +319,7 @@ namespace hGr
       // The page label is the second child of the grid, index 1, after the button, as added in
       // jtXo. Its Etjc entry gives the shapes to edit.
       JnP pageLabel = ((wfO) sender).LsoI().Js7m(1);
-      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, this.Etjc[pageLabel]);
+      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, this.Etjc[pageLabel]);
       vxqL scrollPosition = Host.GCG9();
       jGI.ctXd(DiagramEditor, shapes);
       Host.NCGf(scrollPosition);

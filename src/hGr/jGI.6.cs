@@ -61,56 +61,56 @@ namespace hGr
                                 checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.HasErrorStyle);
                                 break;
                             case WidgetSpecificProps.PreserveCorners:
-                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.Y0m7<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.PreserveCorners);
+                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.PreserveCorners);
                                 // The enabled state comes from every ImageBox in Widgets, not only
                                 // those filtered by typeNames. The checked value above uses the
                                 // filtered set.
                                 cachedEditor.Key.ts8x(Wgh.zgc.WTqi<ImageBox>(Widgets.OfType<ImageBox>(), (ImageBox widget) => widget.CanPreserveCorners));
                                 break;
                             case WidgetSpecificProps.FitToContent:
-                                checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.FitToContent);
+                                checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.FitToContent);
                                 break;
                             case WidgetSpecificProps.FitToImage:
-                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.Y0m7<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.FitToImage);
+                                checkBox.Selected = jtpL<bool, ImageBox>(false, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.FitToImage);
                                 break;
                             case WidgetSpecificProps.FitToHtmlContent:
-                                checkBox.Selected = jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.Y0m7<Repeater>(Widgets, typeNames), (Repeater widget) => widget.FitToHtmlContent);
+                                checkBox.Selected = jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.FitToHtmlContent);
                                 break;
                             case WidgetSpecificProps.Propagate:
                                 checkBox.Selected = jtpL<bool, YJv.oJ2>(false, dtpj(typeNames), (YJv.oJ2 widget) => widget.Propagate);
                                 break;
                             case WidgetSpecificProps.IsPercentWidth:
-                                checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.IsPercentWidth);
+                                checkBox.Selected = jtpL<bool, DynamicPanel>(false, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => widget.IsPercentWidth);
                                 break;
                             case WidgetSpecificProps.Readonly:
-                                checkBox.Selected = jtpL<bool, PlainTextObject>(false, LJz.DiagramObjectExtensions.Y0m7<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Readonly);
+                                checkBox.Selected = jtpL<bool, PlainTextObject>(false, LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Readonly);
                                 break;
                             case WidgetSpecificProps.ShowTreeNodeIcon:
-                                checkBox.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.Y0m7<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ShowTreeNodeIcon);
+                                checkBox.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ShowTreeNodeIcon);
                                 break;
                             case WidgetSpecificProps.IsolateRadioButtons:
                                 // The source type is chosen by whether typeNames contains this
                                 // name. If it does, Repeater values are read; otherwise
                                 // ReferenceDiagramObject values are read.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
-                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.Y0m7<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateRadioButtons)
-                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.Y0m7<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateRadioButtons);
+                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateRadioButtons)
+                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateRadioButtons);
                                 break;
                             case WidgetSpecificProps.IsolateSelectionButtons:
                                 // The same type-based choice as for IsolateRadioButtons applies
                                 // here.
                                 checkBox.Selected = typeNames.Contains(wxDc.FxDB.bJku(16426))
-                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.Y0m7<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateSelectionButtons)
-                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.Y0m7<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateSelectionButtons);
+                                    ? jtpL<bool, Repeater>(false, LJz.DiagramObjectExtensions.OfTypeName<Repeater>(Widgets, typeNames), (Repeater widget) => widget.IsolateSelectionButtons)
+                                    : jtpL<bool, ReferenceDiagramObject>(false, LJz.DiagramObjectExtensions.OfTypeName<ReferenceDiagramObject>(Widgets, typeNames), (ReferenceDiagramObject widget) => widget.IsolateSelectionButtons);
                                 break;
                             case WidgetSpecificProps.AutoFitWidth:
-                                checkBox.Selected = jtpL<bool, VectorShape>(false, LJz.DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.AutoFitWidth);
+                                checkBox.Selected = jtpL<bool, VectorShape>(false, LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.AutoFitWidth);
                                 break;
                             case WidgetSpecificProps.AutoFitHeight:
-                                checkBox.Selected = jtpL<bool, VectorShape>(false, LJz.DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.AutoFitHeight);
+                                checkBox.Selected = jtpL<bool, VectorShape>(false, LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.AutoFitHeight);
                                 break;
                             case WidgetSpecificProps.AutoUpdate:
-                                checkBox.Selected = jtpL<bool, Screenshot>(false, LJz.DiagramObjectExtensions.Y0m7<Screenshot>(Widgets, typeNames), (Screenshot widget) => widget.AutoUpdate);
+                                checkBox.Selected = jtpL<bool, Screenshot>(false, LJz.DiagramObjectExtensions.OfTypeName<Screenshot>(Widgets, typeNames), (Screenshot widget) => widget.AutoUpdate);
                                 break;
                         }
                     }
@@ -124,7 +124,7 @@ namespace hGr
                                 if (Widgets.Any())
                                 {
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
-                                    obj.Text = jtpL<string, RadioButton>("", LJz.DiagramObjectExtensions.Y0m7<RadioButton>(Widgets, typeNames), (RadioButton radioButton) => radioButton.GroupName);
+                                    obj.Text = jtpL<string, RadioButton>("", LJz.DiagramObjectExtensions.OfTypeName<RadioButton>(Widgets, typeNames), (RadioButton radioButton) => radioButton.GroupName);
                                 }
                                 break;
                             case WidgetSpecificProps.MenuPadding:
@@ -133,7 +133,7 @@ namespace hGr
                                     // 3.0 is passed as the fallback padding. The result is shown
                                     // through double.ToString, so it follows the current culture's
                                     // number format.
-                                    double padding = jtpL<double, MenuObject>(3.0, LJz.DiagramObjectExtensions.Y0m7<MenuObject>(Widgets, typeNames), (MenuObject widget) => widget.MenuPadding);
+                                    double padding = jtpL<double, MenuObject>(3.0, LJz.DiagramObjectExtensions.OfTypeName<MenuObject>(Widgets, typeNames), (MenuObject widget) => widget.MenuPadding);
                                     obj.Text = padding.ToString();
                                     break;
                                 }
@@ -155,7 +155,7 @@ namespace hGr
                             case WidgetSpecificProps.Hint:
                                 {
                                     P0y.H0b obj = (P0y.H0b)(object)cachedEditor.Key;
-                                    obj.Text = jtpL<string, PlainTextObject>("", LJz.DiagramObjectExtensions.Y0m7<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Hint);
+                                    obj.Text = jtpL<string, PlainTextObject>("", LJz.DiagramObjectExtensions.OfTypeName<PlainTextObject>(Widgets, typeNames), (PlainTextObject widget) => widget.Hint);
                                     break;
                                 }
                             case WidgetSpecificProps.ListItems:
@@ -169,7 +169,7 @@ namespace hGr
                                 break;
                             case WidgetSpecificProps.SvgToShapes:
                                 {
-                                    IEnumerable<ImageBox> svgImages = LJz.DiagramObjectExtensions.Y0m7<ImageBox>(Widgets, typeNames).Where((ImageBox widget) => widget.IsSvg);
+                                    IEnumerable<ImageBox> svgImages = LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames).Where((ImageBox widget) => widget.IsSvg);
                                     // The editor is shown only while at least one matching
                                     // ImageBox is an SVG. It is hidden for an empty selection.
                                     cachedEditor.Key.Visible = svgImages.Any();
@@ -180,14 +180,14 @@ namespace hGr
                                 // refresh leaves this editor as it was.
                                 if (forceUpdate)
                                 {
-                                    ((YGy.wGb)(object)cachedEditor.Key).ytrF(LJz.DiagramObjectExtensions.E0mD(Widgets, typeNames));
+                                    ((YGy.wGb)(object)cachedEditor.Key).ytrF(LJz.DiagramObjectExtensions.OfTypeName(Widgets, typeNames));
                                 }
                                 break;
                             case WidgetSpecificProps.ExpandCollapse:
                                 {
                                     KDu kDu = (KDu)(object)cachedEditor.Key;
                                     Htz.utm utm = kDu.KyV2();
-                                    utm.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.Y0m7<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.IsTreeNodeFolder);
+                                    utm.Selected = jtpL<bool, TreeNodeObject>(false, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.IsTreeNodeFolder);
                                     // The dependent editor is enabled only while the folder
                                     // checkbox is selected. For that reason it must be set after
                                     // utm.Selected has been assigned.
@@ -195,9 +195,9 @@ namespace hGr
                                     // The built-in collapsed and expanded images are passed as the
                                     // fallbacks for the two image editors.
                                     BmV.ImageAsset p = lvt.gvv.LvCe(uvO.Hv0.tree0_collapsed, "", -1.0, true);
-                                    BmV.ImageAsset collapsedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p, LJz.DiagramObjectExtensions.Y0m7<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.CollapsedImage);
+                                    BmV.ImageAsset collapsedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.CollapsedImage);
                                     BmV.ImageAsset p2 = lvt.gvv.LvCe(uvO.Hv0.tree0_expanded, "", -1.0, true);
-                                    BmV.ImageAsset expandedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p2, LJz.DiagramObjectExtensions.Y0m7<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ExpandedImage);
+                                    BmV.ImageAsset expandedImage = jtpL<BmV.ImageAsset, TreeNodeObject>(p2, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.ExpandedImage);
                                     // The resolved collapsed image goes to the EyV9 sub-editor and
                                     // the expanded one to yyV8. Swapping these two calls swaps
                                     // what the editors show.
@@ -208,7 +208,7 @@ namespace hGr
                             case WidgetSpecificProps.TreeNodeIcon:
                                 {
                                     y0m.v0w obj = (y0m.v0w)(object)cachedEditor.Key;
-                                    obj.csmg(jtpL<BmV.ImageAsset, TreeNodeObject>(BmV.ImageAsset.isLd, LJz.DiagramObjectExtensions.Y0m7<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.Icon));
+                                    obj.csmg(jtpL<BmV.ImageAsset, TreeNodeObject>(BmV.ImageAsset.Empty, LJz.DiagramObjectExtensions.OfTypeName<TreeNodeObject>(Widgets, typeNames), (TreeNodeObject widget) => widget.Icon));
                                     break;
                                 }
                             case WidgetSpecificProps.TreeNodeGrid:
@@ -231,7 +231,7 @@ namespace hGr
                                     // Submit targets are gathered from ftjD, not from Widgets, so
                                     // this editor can differ from the others for the same
                                     // selection.
-                                    List<YJv.oJ2> targets = LJz.DiagramObjectExtensions.E0mD(ftjD, typeNames).ToList();
+                                    List<YJv.oJ2> targets = LJz.DiagramObjectExtensions.OfTypeName(ftjD, typeNames).ToList();
                                     // A single target is passed only when exactly one widget
                                     // qualifies. With none or with several, null is passed
                                     // instead.
@@ -246,7 +246,7 @@ namespace hGr
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
                                     // The enum value is passed as an int, and 0 is the fallback
                                     // index.
-                                    obj.Fsku(jtpL<int, TextBox>(0, LJz.DiagramObjectExtensions.Y0m7<TextBox>(Widgets, typeNames), (TextBox textBox) => (int)textBox.InputType));
+                                    obj.Fsku(jtpL<int, TextBox>(0, LJz.DiagramObjectExtensions.OfTypeName<TextBox>(Widgets, typeNames), (TextBox textBox) => (int)textBox.InputType));
                                     break;
                                 }
                             case WidgetSpecificProps.MaxLength:
@@ -255,7 +255,7 @@ namespace hGr
                                     // int.MaxValue is the fallback here and is shown as an empty
                                     // box. For example, a common MaxLength of 50 shows "50". Mixed
                                     // values, or a stored value of int.MaxValue, show "".
-                                    int num2 = jtpL<int, TextBox>(int.MaxValue, LJz.DiagramObjectExtensions.Y0m7<TextBox>(Widgets, typeNames), (TextBox textBox) => textBox.MaxLength);
+                                    int num2 = jtpL<int, TextBox>(int.MaxValue, LJz.DiagramObjectExtensions.OfTypeName<TextBox>(Widgets, typeNames), (TextBox textBox) => textBox.MaxLength);
                                     obj2.Text = ((num2 == int.MaxValue) ? "" : num2.ToString());
                                     break;
                                 }
@@ -264,11 +264,11 @@ namespace hGr
                                     Qf6.QfZ obj = (Qf6.QfZ)(object)cachedEditor.Key;
                                     // ScrollBars is passed as an int in the same way as InputType,
                                     // with 0 as the fallback.
-                                    obj.Fsku(jtpL<int, DynamicPanel>(0, LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => (int)widget.ScrollBars));
+                                    obj.Fsku(jtpL<int, DynamicPanel>(0, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames), (DynamicPanel widget) => (int)widget.ScrollBars));
                                     break;
                                 }
                             case WidgetSpecificProps.PinToBrowser:
-                                EtAC((V0H.TextLabel)(object)cachedEditor.Key, LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets, typeNames));
+                                EtAC((V0H.TextLabel)(object)cachedEditor.Key, LJz.DiagramObjectExtensions.OfTypeName<DynamicPanel>(Widgets, typeNames));
                                 break;
                             case WidgetSpecificProps.SelectShape:
                                 {
@@ -278,7 +278,7 @@ namespace hGr
                                 }
                             case WidgetSpecificProps.ShapeReferencePage:
                                 {
-                                    List<VectorShape> vectorShapes = LJz.DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, typeNames).ToList();
+                                    List<VectorShape> vectorShapes = LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, typeNames).ToList();
                                     // Guid.Empty is the fallback. In that case the text comes from
                                     // DT1g with an empty key; otherwise the first shape's
                                     // reference page or folder name is shown.
@@ -294,8 +294,8 @@ namespace hGr
                                     // otherwise VectorShape images are. Both use BmV.ImageAsset.isLd as
                                     // the fallback.
                                     BmV.ImageAsset image = typeNames.Contains(wxDc.FxDB.bJku(17840))
-                                        ? jtpL<BmV.ImageAsset, ImageBox>(BmV.ImageAsset.isLd, LJz.DiagramObjectExtensions.Y0m7<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.Image)
-                                        : jtpL<BmV.ImageAsset, VectorShape>(BmV.ImageAsset.isLd, LJz.DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.Image);
+                                        ? jtpL<BmV.ImageAsset, ImageBox>(BmV.ImageAsset.Empty, LJz.DiagramObjectExtensions.OfTypeName<ImageBox>(Widgets, typeNames), (ImageBox widget) => widget.Image)
+                                        : jtpL<BmV.ImageAsset, VectorShape>(BmV.ImageAsset.Empty, LJz.DiagramObjectExtensions.OfTypeName<VectorShape>(Widgets, typeNames), (VectorShape widget) => widget.Image);
                                     obj.csmg(image);
                                     break;
                                 }

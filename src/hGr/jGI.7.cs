@@ -114,7 +114,7 @@ namespace hGr
 			KeyValuePair<GnV.JnP, WidgetSpecificProps> entry = Wgh.zgc.First<KeyValuePair<GnV.JnP, WidgetSpecificProps>>(this.dtjN, (KeyValuePair<GnV.JnP, WidgetSpecificProps> pair) => pair.Value == WidgetSpecificProps.ReferencePageViewer || pair.Value == WidgetSpecificProps.FramePreview || pair.Value == WidgetSpecificProps.AnalyticsPromo);
 			uTC.ETT viewer = (uTC.ETT)entry.Key;
 			GnV.JnP header = Wgh.zgc.First<GnV.JnP>(viewer.LsoI().rs7e());
-			Screenshot screenshot = Wgh.zgc.RTqu<Screenshot>(this.Widgets.Y0m7<Screenshot>(new string[] { wxDc.FxDB.bJku(16224) }));
+			Screenshot screenshot = Wgh.zgc.RTqu<Screenshot>(this.Widgets.OfTypeName<Screenshot>(new string[] { wxDc.FxDB.bJku(16224) }));
 			// Without a screenshot that has a preview map, the viewer is only cleared and the
 			// header is left as it was.
 			if (screenshot != null && screenshot.PreviewMap != null)
@@ -226,7 +226,7 @@ namespace hGr
 				// With no widgets, or none matching the ids, the selector keeps its last index.
 				if (this.editor.Widgets != null)
 				{
-					List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.editor.Widgets.E0mD(this.widgetIds));
+					List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.editor.Widgets.OfTypeName(this.widgetIds));
 					if (Wgh.zgc.PTqx<YJv.oJ2>(list))
 					{
 						// Shows option 1 only when the helper reports true across the widgets,
@@ -244,7 +244,7 @@ namespace hGr
 			private void OnValueChanged(object sender, tvx.evs e)
 			{
 				// Widgets that are not plain text objects are passed through but left unchanged.
-				this.editor.rtXt<bool, YJv.oJ2>(this.editor.Widgets.E0mD(this.widgetIds), this.sskJ() == 1, new YgM.igb<YJv.oJ2, bool>(this.HidesHintOnFocus), delegate(YJv.oJ2 shape, bool value)
+				this.editor.rtXt<bool, YJv.oJ2>(this.editor.Widgets.OfTypeName(this.widgetIds), this.sskJ() == 1, new YgM.igb<YJv.oJ2, bool>(this.HidesHintOnFocus), delegate(YJv.oJ2 shape, bool value)
 				{
 					PlainTextObject plainTextObject = (object)shape as PlainTextObject;
 					if (plainTextObject != null)
@@ -344,7 +344,7 @@ namespace hGr
 			private void OnLinkClicked(object sender, EventArgs e)
 			{
 				// Applies the link action only to the tree nodes among the edited widgets.
-				JtA0(this.Editor.DiagramEditor, this.Editor.Widgets.Y0m7<TreeNodeObject>(this.RyVy()));
+				JtA0(this.Editor.DiagramEditor, this.Editor.Widgets.OfTypeName<TreeNodeObject>(this.RyVy()));
 			}
 
 			private readonly y0m.v0w icon;
@@ -418,7 +418,7 @@ namespace hGr
 					var imageRef = this.SyVk().tsmi();
 					if (this.RyVy().Contains(wxDc.FxDB.bJku(17840)))
 					{
-						List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(this.Editor.Widgets.Y0m7<ImageBox>(this.RyVy()));
+						List<ImageBox> images = Wgh.zgc.ITqD<ImageBox>(this.Editor.Widgets.OfTypeName<ImageBox>(this.RyVy()));
 						// Applies the image only when at least one shape fails this check. If
 						// every shape passes, nothing is changed.
 						if (!Wgh.zgc.All<ImageBox>(images, (ImageBox shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape is ShapeWithText))
@@ -428,7 +428,7 @@ namespace hGr
 					}
 					else if (this.RyVy().Contains(wxDc.FxDB.bJku(17656)))
 					{
-						List<VectorShape> shapes = Wgh.zgc.ITqD<VectorShape>(this.Editor.Widgets.Y0m7<VectorShape>(this.RyVy()));
+						List<VectorShape> shapes = Wgh.zgc.ITqD<VectorShape>(this.Editor.Widgets.OfTypeName<VectorShape>(this.RyVy()));
 						// Same rule as above, but plain text objects also pass the check.
 						if (!Wgh.zgc.All<VectorShape>(shapes, (VectorShape shape) => !this.RyVy().Contains(hVv.VV2.DT1g(wxDc.FxDB.bJku(17840))) || shape is PlainTextObject || shape is ShapeWithText))
 						{

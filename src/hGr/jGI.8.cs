@@ -23,7 +23,7 @@ namespace hGr
 
             private void syVR(object sender, EventArgs e)
             {
-                SyVk().csmg(BmV.ImageAsset.isLd);
+                SyVk().csmg(BmV.ImageAsset.Empty);
             }
         }
 
@@ -53,7 +53,7 @@ namespace hGr
                 Editor.TtXM(() =>
                 {
                     var alignment = oyVZ().FhYh.WMHo;
-                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
+                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     // The edit is created before the loop changes the shapes. Keep this order so
                     // it is built while the shapes still hold their previous values.
                     var edit = new eh0.dht(shapes, false, null);
@@ -69,7 +69,7 @@ namespace hGr
                     // Maps the selected index of shYw to its value in JhYt. The two must stay the
                     // same length and order.
                     var repeat = oyVZ().JhYt[oyVZ().shYw.isk4()];
-                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
+                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     var edit = new eh0.dht(shapes, false, null);
                     foreach (var shape in shapes)
                         shape.I0MJ(Quaratia.Constants.PName.IMAGE_REPEAT, repeat, true, true);

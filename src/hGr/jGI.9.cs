@@ -419,7 +419,7 @@ namespace hGr
 			internal bool egz(ImageBox obj)
 			{
 				ImageAsset image = obj.Image;
-				return image.rsjL();
+				return image.IsSvg();
 			}
 
 			internal bool eha(TreeNodeObject obj)

@@ -367,7 +367,7 @@ namespace hGr
                 }
                 else
                 {
-                    foreach (YJv.oJ2 widget in LJz.DiagramObjectExtensions.d0mF(value, true))
+                    foreach (YJv.oJ2 widget in LJz.DiagramObjectExtensions.FlattenLayers(value, true))
                     {
                         expandedWidgets.Add(widget);
                     }

@@ -250,7 +250,7 @@ namespace hRA
 				result = new JRX.CellData(new Guid(text));
 				break;
 			case DataType.Image:
-				ImageAsset image = ImageAsset.YYCz;
+				ImageAsset image = ImageAsset.Default;
 				// When no picture data is left, the cell gets BlG.YYCz and keeps its text.
 				if (imageIndex < imageCount) {
 					Stream stream = new yfN();

@@ -171,7 +171,7 @@ namespace hdw
 			{
 				this.axF(a);
 			}
-			this.xO5(new L2v.n22(L2v.n22.HandlingType.SkipControlledEditor));
+			this.RaiseNotification(new L2v.n22(L2v.n22.HandlingType.SkipControlledEditor));
 		}
 
 		
@@ -182,7 +182,7 @@ namespace hdw
 			// A null document falls back to the first editor's document, so this overload always
 			// leaves a document set.
 			this.axF((a == null) ? this.Ixc() : a);
-			this.xO5((b == null) ? new L2v.n22(L2v.n22.HandlingType.None) : b);
+			this.RaiseNotification((b == null) ? new L2v.n22(L2v.n22.HandlingType.None) : b);
 		}
 
 		
@@ -190,7 +190,7 @@ namespace hdw
 		{
 			
 			Xdn.lx9(this);
-			this.xO5(new L2v.n22(L2v.n22.HandlingType.None));
+			this.RaiseNotification(new L2v.n22(L2v.n22.HandlingType.None));
 		}
 
 		
@@ -418,7 +418,7 @@ namespace hdw
 		
 		public qoX.Dop PCAU()
 		{
-			return this.ViJ;
+			return this.dispatcher;
 		}
 
 		
@@ -463,7 +463,7 @@ namespace hdw
 		
 		public nxH2.NameManager fCAY()
 		{
-			return this.iab;
+			return this.refreshTimer;
 		}
 
 		
@@ -471,10 +471,10 @@ namespace hdw
 		{
 			
 			// Change event fires only on an actual reference change.
-			bool flag = this.iab != a;
+			bool flag = this.refreshTimer != a;
 			if (flag)
 			{
-				this.iab = a;
+				this.refreshTimer = a;
 				this.IO2(EventArgs.Empty);
 			}
 		}
@@ -492,14 +492,14 @@ namespace hdw
 		
 		public eXO.XXt<AXq.IX7> aCAn()
 		{
-			return this.niq;
+			return this.mouseHooks;
 		}
 
 		
 		
 		public eXO.XXt<AXa.EXu> hCAt()
 		{
-			return this.ji4;
+			return this.listeners;
 		}
 
 		
@@ -534,7 +534,7 @@ namespace hdw
 		{
 			get
 			{
-				return this.jiO;
+				return this.invocations;
 			}
 		}
 
@@ -543,15 +543,15 @@ namespace hdw
 		{
 			get
 			{
-				return this.SaC;
+				return this.capabilities;
 			}
 			set
 			{
 				
-				bool flag = this.SaC != value;
+				bool flag = this.capabilities != value;
 				if (flag)
 				{
-					this.SaC = value;
+					this.capabilities = value;
 					this.qOf(EventArgs.Empty);
 				}
 			}
@@ -561,7 +561,7 @@ namespace hdw
 		
 		public FXl.YXr VCAy()
 		{
-			return this.LiR;
+			return this.pluginLoader;
 		}
 
 		

@@ -116,7 +116,7 @@ namespace hdw
 
         private void Sx0(object a, h2J.VariableEventArgs b)
         {
-            this.XOd(b);
+            this.RaiseBeforeClose(b);
             EO3.kOV window = (EO3.kOV)this.RCAD();
             // Nothing is recorded when Svgh reports true or when OvxO matches the window state.
             if (b.Value || G2e.a2K.OvxO(window.AxWindowState))

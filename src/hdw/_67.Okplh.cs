@@ -72,7 +72,7 @@ namespace hdw
                 String message;
                 fXY.SXF archiveVersion;
                 le7.feQ.lylJ(filename, out message, out archiveVersion);
-                if (!PUi.uUy.hTsc(message))
+                if (!MelsaVan.StringExtensions.IsEmpty(message))
                 {
                     AppRuntime.AppHost.ShowWarningMessage(message, null);
                     return;

@@ -227,7 +227,7 @@ namespace hs5
         /// </summary>
         private void OnClearCollapsedImage(object sender, H55 e)
         {
-            collapsedImagePicker.dYYG(ImageAsset.YYCz);
+            collapsedImagePicker.dYYG(ImageAsset.Default);
         }
         
         /// <summary>
@@ -244,7 +244,7 @@ namespace hs5
         
         private void OnClearExpandedImage(object sender, H55 e)
         {
-            expandedImagePicker.dYYG(ImageAsset.YYCz);
+            expandedImagePicker.dYYG(ImageAsset.Default);
         }
         
         /// <summary>

@@ -31,7 +31,7 @@ using LJz;
 using AppRuntime;
 using pdN;
 using PM6;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using SxQx = global::Quaratia.RectD;
 using uv8;
 using Uuh;
@@ -128,7 +128,7 @@ namespace hus {
 		public void BtKu(string value) {
 			titleLabel.Text = value;
 			// The title is hidden when the value is null or empty.
-			titleLabel.Visible = !uUy.hTsc(value);
+			titleLabel.Visible = !uUy.IsEmpty(value);
 		}
 
 		public List<oJ2> Objects {
@@ -146,7 +146,7 @@ namespace hus {
 		}
 
 		protected IEnumerable<oJ2> atKR() {
-			return DiagramObjectExtensions.S0ml(Objects);
+			return DiagramObjectExtensions.Locked(Objects);
 		}
 
 		protected Xdn Client {
@@ -301,7 +301,7 @@ namespace hus {
 			if (EtQT) { return; }
 			// Connectors are filtered out before a move. An empty result returns without touching
 			// the editor or controller.
-			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.R0mo<Connector>(atKR()));
+			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.WhereType<Connector>(atKR()));
 			if (o2.Count == 0) { return; }
 			// ApplyGeometry returns true only when it started a new batch operation. Only in the
 			// false case, where rectangles were applied inside a batch that was already running,
@@ -314,7 +314,7 @@ namespace hus {
 
 		protected void tt1N(igb<oJ2, Qxqy> getRectangle, bool killAutoWidth = false, bool killAutoHeight = false) {
 			if (EtQT) { return; }
-			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.R0mo<Connector>(atKR()));
+			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.WhereType<Connector>(atKR()));
 			if (o2.Count == 0) { return; }
 			// Same rule as in Et1c, but this reports a Resize with a SIZE change.
 			if (!ApplyGeometry(o2, getRectangle, killAutoWidth, killAutoHeight)) {
@@ -338,7 +338,7 @@ namespace hus {
 					// wuQ panels build the PhF from the objects transformed by CJm.d0mF instead of
 					// from the raw selection.
 					if (this is wuQ)
-						NtQR = new AutoFitEdit(DiagramObjectExtensions.d0mF(objects, false));
+						NtQR = new AutoFitEdit(DiagramObjectExtensions.FlattenLayers(objects, false));
 					else
 						NtQR = new AutoFitEdit(objects);
 					connectorsEnabled = true;
@@ -682,7 +682,7 @@ namespace hus {
 		}
 
 		void OnRepeaterFitToContentClick(object sender, EventArgs e) {
-			ApplyToObjects<bool, Repeater>(DiagramObjectExtensions.Y0m7<Repeater>(Objects, zgc.WTqS<string>(FxDB.bJku(16426))), ((wfO)sender).VsE0(), (obj) => obj.FitToContent, (obj, val) => obj.FitToContent = val, true);
+			ApplyToObjects<bool, Repeater>(DiagramObjectExtensions.OfTypeName<Repeater>(Objects, zgc.WTqS<string>(FxDB.bJku(16426))), ((wfO)sender).VsE0(), (obj) => obj.FitToContent, (obj, val) => obj.FitToContent = val, true);
 		}
 
 		void ApplyToObjects<TVal, TObject>(IEnumerable<TObject> objects, TVal val, igb<TObject, TVal> getter, agl<TObject, TVal> setter, bool allObjects = true) where TObject : oJ2 {
@@ -738,9 +738,9 @@ namespace hus {
 			EtQT = true;
 			value = value.MWMV(0);
 			// X and Y are refreshed only when their boxes are not blank. A blank box stays blank.
-			if (!uUy.hTsc(btK1().BtbX().Text))
+			if (!uUy.IsEmpty(btK1().BtbX().Text))
 				btK1().ltbc(value.X, false);
-			if (!uUy.hTsc(otKG().BtbX().Text))
+			if (!uUy.IsEmpty(otKG().BtbX().Text))
 				otKG().ltbc(value.Y, false);
 			if (type == GeometryEditType.Resize) {
 				wuQ repeater;

@@ -14,7 +14,7 @@ using m7c;
 using nxAg;
 using nxqb;
 using ox7b;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using rvy;
 using rxAc;
 using v7S;
@@ -198,7 +198,7 @@ namespace i7i
             var TruncatedText = TruncatedLabel(level);
             // An empty label (OneLetter level, or an empty short name) takes only the icon's
             // width, with no gap.
-            if (!uUy.cTsN(TruncatedText))
+            if (!uUy.IsNotEmpty(TruncatedText))
             {
                 return Icon.Width;
             }
@@ -305,7 +305,7 @@ namespace i7i
             // starting at the origin.
             HtN.Cveo(Graphics, Icon, dxQC.Center(Icon.Size, new Qxqy(0d, 0d, Icon.Width, contentHeight)).MWMV(0), IsCursor ? ButtonRenderState.Highlight : ButtonRenderState.Normal);
 
-            if (uUy.cTsN(Text))
+            if (uUy.IsNotEmpty(Text))
             {
                 NxAU PaintColor = IsCursor ? HtN.avcn().dvGt() : HtN.avcn().PrimaryTextColor;
                 // The text starts at the icon width plus 4, matching the gap counted in
@@ -349,7 +349,7 @@ namespace i7i
             // A 5 by 5 square placed 2 units beyond the button's right edge and 5 units down from
             // the top.
             var Bounds = new Qxqy(Width + 2, 5d, IndicatorSize, IndicatorSize);
-            Box.AmcZ((IPointQuad)Bounds);
+            Box.AddEllipse((IPointQuad)Bounds);
             graphics.gCy3(HtN.avcn().dvGt().Pm7S(), Box);
         }
     }

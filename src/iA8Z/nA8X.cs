@@ -445,7 +445,7 @@ namespace iA8Z
 			case PathDataType.Arc:
 			{
 				oAJZ.dAJX arc = (oAJZ.dAJX)(object)this;
-				global::Quaratia.Geometry.Vector2D[] array = AAfl.ShapePath.cAf5(mAJg, SAJr, arc.XA2x.X, arc.XA2x.Y, arc.fA2c);
+				global::Quaratia.Geometry.Vector2D[] array = AAfl.ShapePath.GetArcControlPoints(mAJg, SAJr, arc.XA2x.X, arc.XA2x.Y, arc.fA2c);
 				return new CAed.aAet(array[0], array[1], array[2], array[3], -1)
 				{
 					KA0n = false

@@ -177,7 +177,7 @@ namespace iHx
                     oFv.s0xj(true, false, false, true);
                     string path = Path.Combine(
                         folderDialog.PMgi(),
-                        GetUniqueFileName(VB9.SBE.X0NF(PUi.uUy.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
+                        GetUniqueFileName(VB9.SBE.X0NF(MelsaVan.StringExtensions.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
                     );
                     using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,
@@ -298,7 +298,7 @@ namespace iHx
         {
             TxCT.pxCG info = (TxCT.pxCG)JCQv().YW7K(wxDc.FxDB.bJku(16138)).Info;
             IEnumerable<YJv.oJ2> list2 = Wgh.zgc.bTuF<YJv.oJ2>(
-                LJz.DiagramObjectExtensions.G0m3(Editor.jMp5(), null),
+                LJz.DiagramObjectExtensions.Objects(Editor.jMp5(), null),
                 new YgM.igb<YJv.oJ2, bool>(t3m)
             );
             List<KeyValuePair<object, string>> list = new();

@@ -148,11 +148,11 @@ namespace iHx
 
             var lockObjects = Client.DCA6().LockObjects;
 
-            lockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.F0mC(selection, true));
+            lockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.AllLocked(selection, true));
 
             var unlockObjects = Client.DCA6().UnlockObjects;
 
-            unlockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.W0mb(selection, true));
+            unlockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.NoneLocked(selection, true));
 
             Client.DCA6().InsertLink.eWdI(false);
 
@@ -271,8 +271,8 @@ namespace iHx
             
             if (Wgh.zgc.PTqx(objs))
             {
-                Layer layer = LJz.DiagramObjectExtensions.H0mf(objs);
-                Editor.eM6m(LJz.DiagramObjectExtensions.g0m5(objs), layer);
+                Layer layer = LJz.DiagramObjectExtensions.CommonLayer(objs);
+                Editor.eM6m(LJz.DiagramObjectExtensions.CommonDiagram(objs), layer);
             }
 
             Editor.fMUp(objs, false, false);

@@ -278,7 +278,7 @@ namespace iHx
 
 		public HxxX.lxxp cCQD()
 		{
-			return LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null);
+			return LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), null);
 		}
 
 		public bool jCQ6()
@@ -373,7 +373,7 @@ namespace iHx
 				Capabilities = Editor.wMXR()
 					? LJz.DiagramObjectExtensions.Capabilities(Editor.Selection)
 					: Quaratia.Platform.Controls.Capabilities.None;
-				Controller.xWD3(LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null).SmBq());
+				Controller.xWD3(LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), null).SmBq());
 			}
 		}
 
@@ -384,7 +384,7 @@ namespace iHx
 
 			using (RUk.lUN.kTWc(new ugr.Callback<bool>(l3B), b12))
 			{
-				Controller.xWD3(LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
+				Controller.xWD3(LJz.DiagramObjectExtensions.CombineStyles(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
 			}
 		}
 

@@ -68,8 +68,8 @@ namespace iHx
 			}
 			if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
 			{
-				Quaratia.DocumentModel.Objects.Layer layer = LJz.DiagramObjectExtensions.H0mf(objects);
-				Editor.eM6m(LJz.DiagramObjectExtensions.g0m5(objects), layer);
+				Quaratia.DocumentModel.Objects.Layer layer = LJz.DiagramObjectExtensions.CommonLayer(objects);
+				Editor.eM6m(LJz.DiagramObjectExtensions.CommonDiagram(objects), layer);
 			}
 			else if (state != null)
 			{

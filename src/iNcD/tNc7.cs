@@ -184,11 +184,11 @@ namespace iNcD
             popupContent.vOFS(optionsPanel, true);
             var popup = new Popup(true);
             popup.RU2N(true);
-            popup.mUJ6(overflowButton);
+            popup.Owner = overflowButton;
             // The popup's offset is the button's height at this moment, 20, so it opens just below
             // the button. The button's size must be set before this line.
-            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, overflowButton.Height));
-            popup.SUJ4(popupContent);
+            popup.Position = new global::Quaratia.Geometry.Vector2D(0.0, overflowButton.Height);
+            popup.Content = popupContent;
             borderOptionsPopup = popup;
             // The border fill property is assumed to be an EVFi; any other type throws an invalid
             // cast here.

@@ -43,7 +43,7 @@ namespace iOd
             ImageAsset state = JsmX.tsmi();
             // In that state the outline is solid and the centred child is hidden; otherwise the
             // outline is dashed and the child is shown.
-            if (state.wsjX())
+            if (state.HasStream())
             {
                 JsmX.Wsmy(AxDashStyle.Solid);
                 JsmX.Ass6(true);

@@ -151,7 +151,7 @@ namespace kQn
 			// becomes 24x24.
 			g.JCyH(norratra.HtN.avcn().PrimaryUiAccentColor.lm7n(1.0), selection - new global::Geometry.Vector2D(4.0, 4.0) + new global::Quaratia.SizeD(8.0, 8.0));
 			rxAc.PathData shape = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.IPointQuad)leftSwatch, 2.0, Quaratia.Platform.Position.All);
+			shape.AddRoundedRectangle((nxqb.IPointQuad)leftSwatch, 2.0, Quaratia.Platform.Position.All);
 			// The swatch fill uses different alpha pairs depending on the current theme condition.
 			if (norratra.HtN.Current.OvcY())
 			{
@@ -403,7 +403,7 @@ namespace qQm
 		{
 			Ix7j.jx7C g = a.uvkq();
 			rxAc.PathData shape = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.IPointQuad)asoC(), 4.0, Quaratia.Platform.Position.All);
+			shape.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 4.0, Quaratia.Platform.Position.All);
 			using (exQj.dxQC.km68(g, default(global::Geometry.Vector2D), double.NaN, double.NaN))
 			{
 				g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
@@ -418,7 +418,7 @@ namespace qQm
 		public void IYe(Ix7j.jx7C g, gxqi.Qxqy bounds)
 		{
 			rxAc.PathData shape = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.IPointQuad)bounds, 4.0, Quaratia.Platform.Position.All);
+			shape.AddRoundedRectangle((nxqb.IPointQuad)bounds, 4.0, Quaratia.Platform.Position.All);
 			g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 			g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), bounds);
 			g.yCxI(GetGradientImage(), bounds, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, GetGradientImage().Size * 0.6), (double[][])null);

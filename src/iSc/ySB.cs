@@ -114,7 +114,7 @@ namespace iSc
                     this.oygU = true;
                     return false;
                 }
-                oJ2 target = LJz.DiagramObjectExtensions.H0mg(this.Selection, this.UygC(), null);
+                oJ2 target = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.UygC(), null);
                 if (target != null)
                 {
                     // When every selected object is a layer, the context action goes to the first
@@ -139,7 +139,7 @@ namespace iSc
                     return true;
                 }
             }
-            else if (!commit && LJz.DiagramObjectExtensions.H0mg(this.Selection, this.UygC(), null) != null)
+            else if (!commit && LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(this.Selection, this.UygC(), null) != null)
             {
                 // Pressing on the existing selection keeps it so a drag can move it; with retain,
                 // the press point is recorded instead of deferring.
@@ -386,15 +386,15 @@ namespace iSc
             }
 
             bool additive = AppRuntime.AppHost.IsControlOrShiftKeyDown;
-            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.n0mR(LJz.DiagramObjectExtensions.R0mo<Layer>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
             // Only objects on the current diagram are candidates, so a drag inside a panel never
             // picks items outside it.
             items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnCurrentDiagram)));
             if (additive)
             {
-                qFa currentSelection = LJz.DiagramObjectExtensions.r0m6(this.Rygs());
-                this.KygN.jMUN(LJz.DiagramObjectExtensions.W0mQ(items, currentSelection), true);
-                this.KygN.BMUU(LJz.DiagramObjectExtensions.q0mE<oJ2>(items, currentSelection));
+                qFa currentSelection = LJz.DiagramObjectExtensions.ToObjectSet(this.Rygs());
+                this.KygN.jMUN(LJz.DiagramObjectExtensions.IntersectWithSet(items, currentSelection), true);
+                this.KygN.BMUU(LJz.DiagramObjectExtensions.ExceptSet<oJ2>(items, currentSelection));
             }
             else
             {
@@ -454,7 +454,7 @@ namespace iSc
                 InteractionState.Byg4(context, bounds);
                 // Same candidate query as the drag commit, so the highlight matches what the drag
                 // would select.
-                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.n0mR(LJz.DiagramObjectExtensions.R0mo<Layer>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.FilterInRect(LJz.DiagramObjectExtensions.WhereType<Layer>(LJz.DiagramObjectExtensions.FlattenContainers(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
                 items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnActiveDiagram)));
                 this.KygN.BMNK(context, items);
             }

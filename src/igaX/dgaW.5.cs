@@ -268,10 +268,10 @@ namespace igaX
       panel.nO94(CO95());
 
       JU8a.Popup popup = new JU8a.Popup(false);
-      popup.SUJ4(panel);
+      popup.Content = panel;
       // Places the popup at the control's right edge and shifts it up by the panel height plus 2,
       // so it sits above the thumbnail.
-      popup.XUJh(new global::Quaratia.Geometry.Vector2D(control.Width, -panel.Height - 2.0));
+      popup.Position = new global::Quaratia.Geometry.Vector2D(control.Width, -panel.Height - 2.0);
       popup.RU8z(true);
       popup.AU2B(false);
       control.XOF4(popup);

@@ -656,7 +656,7 @@ namespace ixjn
 
         public BmV.ImageAsset OptimizeImage(BmV.ImageAsset image)
         {
-            var format = image.SsLq();
+            var format = image.GetFormat();
             if (format != Quaratia.Platform.AxImageFormat.Png)
             {
                 return OptimizeRenderedImage(image);
@@ -686,7 +686,7 @@ namespace ixjn
             // quality 0.5 or, for other sources, as JPEG.
             if (originalSize != size)
             {
-                ox7b.IImage rendered = imageServices.EB4K(image.ysLT(), size);
+                ox7b.IImage rendered = imageServices.EB4K(image.GetImage(), size);
                 try
                 {
                     stream = ((txLz.OxLm)rendered).WBa1(0.5f);
@@ -701,18 +701,18 @@ namespace ixjn
             }
             else
             {
-                var oxLm = (image.ysLT() as txLz.OxLm);
+                var oxLm = (image.GetImage() as txLz.OxLm);
                 if (oxLm != null)
                     stream = oxLm.WBa1(0.5f);
                 else
-                    stream = image.ysLT().HCxg(Quaratia.Platform.AxImageFormat.Jpg, false);
+                    stream = image.GetImage().HCxg(Quaratia.Platform.AxImageFormat.Jpg, false);
             }
             //
             if (stream.Length < image.Length)
             {
                 return new BmV.ImageAsset(stream, wxDc.FxDB.bJku(72610), null, true);
             }
-            return BmV.ImageAsset.isLd;
+            return BmV.ImageAsset.Empty;
         }
 
         #endregion
@@ -777,7 +777,7 @@ namespace ixjn
         {
 			try
 			{
-				if ((PUi.uUy.cTsN(path)))
+				if ((MelsaVan.StringExtensions.IsNotEmpty(path)))
 					Process.Start(wxDc.FxDB.bJku(560180), wxDc.FxDB.bJku(560208) + path + wxDc.FxDB.bJku(38276));
 				else
 					Process.Start(wxDc.FxDB.bJku(560180));
@@ -966,7 +966,7 @@ namespace ixjn
                             browser = Quaratia.Platform.Browser.Chrome;
                         var registryKey3 = registryKey2.OpenSubKey(wxDc.FxDB.bJku(560764));
                         var text2 = (string)registryKey3?.GetValue(null);
-                        if ((PUi.uUy.cTsN(text2)))
+                        if ((MelsaVan.StringExtensions.IsNotEmpty(text2)))
                             dictionary[browser] = text2;
                     }
                 }

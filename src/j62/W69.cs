@@ -15,7 +15,7 @@ using ClickArgs = C20.a2t;
 using PaintArgs = rvy.pvb;
 using Icons = uvO.Hv0;
 using Localizer = hVv.VV2;
-using TextTools = PUi.uUy;
+using TextTools = MelsaVan.StringExtensions;
 using Border = rxAc.PathData;
 using Rect = nxqb.IPointQuad;
 using DrawingContext = Ix7j.jx7C;
@@ -191,7 +191,7 @@ namespace j62 {
 			box = (Element)sender;
 			e.uvkq();
 			border = new Border(1d, Quaratia.Platform.BoxModel.BorderBox);
-			border.Bmc6((Rect)box.asoC(), 2d, Quaratia.Platform.Position.All);
+			border.AddRoundedRectangle((Rect)box.asoC(), 2d, Quaratia.Platform.Position.All);
 			DrawingContext context = e.uvkq();
 			ThemeColor borderColor = Theme.avcn().PrimaryBorderColor;
 			context.tCyd(borderColor.lm7n(1d), border);
@@ -237,18 +237,18 @@ namespace j62 {
 		/// </summary>
 		private bool IsComplete() {
 			if (DM49()) {
-				if (TextTools.hTsc(AM4K())) {
+				if (TextTools.IsEmpty(AM4K())) {
 					return false;
 				}
 
-				return !TextTools.hTsc(HM4Z());
+				return !TextTools.IsEmpty(HM4Z());
 			}
 
-			if (TextTools.hTsc(AM4K())) {
+			if (TextTools.IsEmpty(AM4K())) {
 				return false;
 			}
 
-			return !TextTools.hTsc(HM4E());
+			return !TextTools.IsEmpty(HM4E());
 		}
 
 		/// <summary>

@@ -710,7 +710,7 @@ namespace jSW
                 TxA2.zxA9 dashedPen = new TxA2.zxA9(nxAg.NxAU.Black, 2d);
                 dashedPen.jmNj(Quaratia.Platform.AxDashStyle.Custom);
                 dashedPen.fmSM(ISD.DashPattern);
-                box.Amce(bounds.MWMV(0));
+                box.AddRectangle(bounds.MWMV(0));
                 using (IDisposable disposable = exQj.dxQC.fm6d(context, default(global::Geometry.Vector2D)))
                 {
                     context.tCyd(solidPen, box);

@@ -93,7 +93,7 @@ namespace jUoV
             PAk1 graphics = e.a1Jl();
             BAW8.BoundingBox? corner = null;
             ShapePath clip = new ShapePath(corner, Quaratia.Platform.BoxModel.BorderBox);
-            clip.rAvT(wO9U(), yUir.Current.iU3E() / 2.0, Quaratia.Platform.Position.All);
+            clip.AddRoundedRectangle(wO9U(), yUir.Current.iU3E() / 2.0, Quaratia.Platform.Position.All);
             // Clipping to the rounded outline keeps the track and bar fills inside the corners.
             graphics.YFNV(clip, CombineMode.Intersect);
             pA5n bar = GetBarBounds();

@@ -58,7 +58,7 @@ namespace jg2L
 				gg2s();
 				if (eg2P)
 				{
-					zg2F(eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.bIzU(Xg2d(), ng2o())));
+					zg2F(eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.IntersectObjects(Xg2d(), ng2o())));
 				}
 			}
 			else
@@ -113,7 +113,7 @@ namespace jg2L
 		{
 			if (pg2f() && e.Value)
 			{
-				zg2F(eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.bIzU(Xg2d(), ng2o())));
+				zg2F(eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.IntersectObjects(Xg2d(), ng2o())));
 			}
 			else
 			{
@@ -186,7 +186,7 @@ namespace jg2L
 			// xg2i.
 			if (VOPp.oOP2.bO5r(Ag28[editedState]))
 			{
-				if (eIpl.DiagramObjectExtensions.jIpC(Xg2d(), editedState))
+				if (eIpl.DiagramObjectExtensions.StyleStateOverridesNormal(Xg2d(), editedState))
 				{
 					UO8i.zO8b blankStyle = new UO8i.zO8b((cOam.GOad)null, lLQ0.ELQe.ULf1(117722), true);
 					blankStyle.Overrides = false;
@@ -216,8 +216,8 @@ namespace jg2L
 		/// </summary>
 		public static UO8i.zO8b yg2B(System.Collections.Generic.IEnumerable<eI6b.FI6j> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
 		{
-			UO8i.zO8b style = eIpl.DiagramObjectExtensions.GIpD(objects, lLQ0.ELQe.ULf1(132168), state);
-			vAUD.LAU7.SAOU(style, eIpl.DiagramObjectExtensions.oIp7(objects, lLQ0.ELQe.ULf1(132212), null));
+			UO8i.zO8b style = eIpl.DiagramObjectExtensions.GetNormalOrInstanceStyle(objects, lLQ0.ELQe.ULf1(132168), state);
+			vAUD.LAU7.SAOU(style, eIpl.DiagramObjectExtensions.MakeStyle(objects, lLQ0.ELQe.ULf1(132212), null));
 			return style;
 		}
 

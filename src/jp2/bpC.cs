@@ -739,7 +739,7 @@ namespace jp2
                 dialog.qFEm(false);
                 // The row's value changes only when the dialog returns OK. O7Nc is called on the
                 // editor either way.
-                if (dialog.mFEN() == AxDialogResult.OK)
+                if (dialog.ShowDialog() == AxDialogResult.OK)
                 {
                     this.valueScope = editor.Ajp4();
                     this.valueBox.Text = editor.ijp5();

@@ -42,7 +42,7 @@ namespace jqe
             using (client.OR8(true, null))
             {
                 // Only objects not already trapped are added, so Add never meets a duplicate key.
-                foreach (oJ2 item in DiagramObjectExtensions.Q0mG(a, trappedStyles.Keys))
+                foreach (oJ2 item in DiagramObjectExtensions.ExceptObjects(a, trappedStyles.Keys))
                 {
                     trappedStyles.Add(item, item.TrapPreviewStyle(-1));
                     item.D0ht();

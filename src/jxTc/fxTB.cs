@@ -93,7 +93,7 @@ namespace jxTc
         /// </summary>
         public string qWdg()
         {
-            if (PUi.uUy.hTsc(text))
+            if (MelsaVan.StringExtensions.IsEmpty(text))
             {
                 return EWdR();
             }

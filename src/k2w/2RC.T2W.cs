@@ -174,9 +174,9 @@ namespace k2w
             Quaratia.Constants.AxKeys keys = Quaratia.Constants.AxKeys.None;
             // Each line sets or clears one flag from the current modifier state, so the host
             // receives Control, Alt and Shift together with a null character and no key text.
-            keys = Dix.KeyExtensions.F2Un(keys, Quaratia.Constants.AxKeys.Control, Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()));
-            keys = Dix.KeyExtensions.F2Un(keys, Quaratia.Constants.AxKeys.Alt, Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()));
-            keys = Dix.KeyExtensions.F2Un(keys, Quaratia.Constants.AxKeys.Shift, Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()));
+            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Control, Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()));
+            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Alt, Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()));
+            keys = Dix.KeyExtensions.SetModifiers(keys, Quaratia.Constants.AxKeys.Shift, Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()));
             Host.zYZG(new P7V.y7K(keys, new char?('\0')), this);
         }
 

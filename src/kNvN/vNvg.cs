@@ -154,7 +154,7 @@ namespace kNvN
         private void OnOkClicked(object sender, b14t.c14w e)
         {
             B12G.C123.O127().TLpL(GIVS.SharedStrings.BIII);
-            this.TNUd().YNOy();
+            this.TNUd().Cancel();
         }
 
         private void OnLogoPaint(object sender, f1JK.i1Ju e)

@@ -123,7 +123,7 @@ namespace kQu
                 {
                     // The preview guide counts as global only while it is being dragged and the
                     // modifier is held. This matches how Moved creates a global guide.
-                    return GOvr() && Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2());
+                    return GOvr() && Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2());
                 }
                 return AOpf().Ug5D();
             }
@@ -413,7 +413,7 @@ namespace kQu
                 {
                     return;
                 }
-                if (Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
+                if (Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
                 {
                     owner.AddToSelection(new List<u8Q>
                     {
@@ -477,7 +477,7 @@ namespace kQu
                 {
                     // A guide dropped from the ruler becomes global when the same modifier test as
                     // IsGlobal passes during the drop.
-                    owner.CreateGuide(Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()), Orientation, Value);
+                    owner.CreateGuide(Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()), Orientation, Value);
                 }
                 else if (owner.IsRemovingGuide())
                 {

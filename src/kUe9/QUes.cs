@@ -24,11 +24,11 @@ namespace kUe9
 			this.VerticalAlignment = LayoutAlignment.Fit;
 			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.sUpf = true;
-			popup.TUJj(true);
+			popup.CloseOnClickOutside = true;
 			popup.RU8z(true);
 			popup.EU29(true);
-			popup.JUJD(BAW8.BoundingBox.Zero);
-			popup.SUJ4(this);
+			popup.Opacity = BAW8.BoundingBox.Zero;
+			popup.Content = this;
 			// fUpm is the inverse of isFlat. OnPaint draws the shadow and background only when the
 			// callout is not flat.
 			popup.fUpm = !this.isFlat;
@@ -113,7 +113,7 @@ namespace kUe9
 			{
 				using (eAZd.PAZt.bAZv(pak, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), this.panel.GO90()))
 				{
-					pak.nFgu(gUig.yUir.zUBD().PrimaryBackgroundColor.VABz(1), AAfl.ShapePath.JAf7(this.panel.GO90(), 3, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All));
+					pak.nFgu(gUig.yUir.zUBD().PrimaryBackgroundColor.VABz(1), AAfl.ShapePath.CreateRoundedCornersRectangle(this.panel.GO90(), 3, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All));
 				}
 			}
 			base.OnPaint(a);
@@ -212,9 +212,9 @@ namespace kUe9
 		/// </summary>
 		private void ShowPopup(XOFN.YOFg a)
 		{
-			this.BUeZ.mUJ6(a);
+			this.BUeZ.Owner = a;
 			this.BuildContent();
-			this.BUeZ.XUJh(this.qUeS);
+			this.BUeZ.Position = this.qUeS;
 			this.BUeZ.Show();
 		}
 		public global::Quaratia.Geometry.Vector2D qUeS;

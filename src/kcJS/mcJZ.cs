@@ -789,7 +789,7 @@ public class mcJZ : SZF.TZL
         global::Geometry.Size2D size = visual.Size;
         // The center is the location returned by uOFt plus half the size; for example, a location
         // of (100, 40) with a size of 200 by 60 gives a center of (200, 70).
-        return location + size.hMcA() * 0.5;
+        return location + size.ToPoint() * 0.5;
     }
 
     private void ResumeUpdates()

@@ -357,7 +357,7 @@ namespace kxuF
             {
                 if (item.LmUt)
                 {
-                    innerPath.AddRange(zgc.Select(item.qmUd, ToCurve));
+                    innerPath.AddRange(zgc.Select(item.subCurves, ToCurve));
                 }
                 else
                 {
@@ -413,9 +413,9 @@ namespace kxuF
                     xxAf[] nextLoop;
                     // qmUd sub-curves are used only when splitting is requested. Otherwise the
                     // whole segment is one curve.
-                    if (splitPolygonByPriorityIndex && loop2.qmUd != null)
+                    if (splitPolygonByPriorityIndex && loop2.subCurves != null)
                     {
-                        nextLoop = loop2.qmUd;
+                        nextLoop = loop2.subCurves;
                     }
                     else
                     {
@@ -501,13 +501,13 @@ namespace kxuF
             List<xxAf> innerPath = new List<xxAf>();
             foreach (XxAm.OffsetCurve item26 in loop)
             {
-                if (item26.qmUd == null)
+                if (item26.subCurves == null)
                 {
                     innerPath.Add(ToCurve(item26));
                 }
                 else
                 {
-                    innerPath.AddRange(zgc.Select(item26.qmUd, ToCurve));
+                    innerPath.AddRange(zgc.Select(item26.subCurves, ToCurve));
                 }
             }
             // Only the copy added to dW45 ends with a null. The list in XW4e has no null at the
@@ -565,7 +565,7 @@ namespace kxuF
             // The key holds every input that affects the rendered image, including the offset from
             // the shape location and context.iWvv. A change in any of them gives a cache miss.
             Lxuh.GridImageStyle axuc = new Lxuh.GridImageStyle();
-            axuc.iWB6(image.fsLx());
+            axuc.iWB6(image.GetHash());
             axuc.CornerRadius = this.XW48().CornerRadius;
             axuc.BorderWidth = this.XW48().BorderWidth;
             axuc.Size = this.QW4n.Size;
@@ -660,7 +660,7 @@ namespace kxuF
                         gfx.mCxC();
                     }
                 }
-                List<rxAc.PathData> list2 = rxAc.PathData.JmNT(this.cW4f, this.jW4Y.Width, this.TW4U);
+                List<rxAc.PathData> list2 = rxAc.PathData.FromCurves(this.cW4f, this.jW4Y.Width, this.TW4U);
                 if (zgc.PTqx(list2))
                 {
                     gfx.hCyh(this.jW4Y, list2);
@@ -682,7 +682,7 @@ namespace kxuF
             rxAc.PathData fxAB = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             // The rectangle is grown by the border width, so the clip includes the border outside
             // the shape.
-            fxAB.Amce((IPointQuad)(loopOffset + borderWidth));
+            fxAB.AddRectangle((IPointQuad)(loopOffset + borderWidth));
             return fxAB;
         }
 
@@ -699,7 +699,7 @@ namespace kxuF
             {
                 list = new List<rxAc.PathData>();
             }
-            differenceForLineStyleInWhite = rxAc.PathData.JmNT(this.dW45, borderWidth, this.TW4U);
+            differenceForLineStyleInWhite = rxAc.PathData.FromCurves(this.dW45, borderWidth, this.TW4U);
             list.AddRange(differenceForLineStyleInWhite);
             return list;
         }
@@ -738,10 +738,10 @@ namespace kxuF
             // whatever the caller's style is.
             fxAB.VmNu(new SxQx(nW47()));
             fxAB.BoxModel = TW4U;
-            fxAB.lmNM(zgc.ITqD(zgc.Select(enumerable, curve => curve.HCxc())), false);
+            fxAB.AddItems(zgc.ITqD(zgc.Select(enumerable, curve => curve.HCxc())), false);
             if (healLine)
             {
-                fxAB.gmcH();
+                fxAB.ClosePath();
             }
             return fxAB;
         }

@@ -8,7 +8,7 @@ namespace lgfC {
             BUaS.PUaZ footerIcon;
             dLvA.DLvO.MTTr();
             popup = new JU8a.Popup(true);
-            popup.TUJj(true);
+            popup.CloseOnClickOutside = true;
 
             mgfR = popup;
             // The fixed 340 by 340 size is what the logo and label positions below are laid out
@@ -58,7 +58,7 @@ namespace lgfC {
             // All labels must be positioned before they are added here. Each position above
             // depends on the bounds of the label placed before it.
             WOFX(new XOFN.YOFg[] { versionLabel, nameLabel, headlineLabel, bodyLabel, footerRow });
-            mgfR.SUJ4(this);
+            mgfR.Content = this;
         }
         public override void DL04(q1JU.P1J1 a) {
             mgfR.Hide();

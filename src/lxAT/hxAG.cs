@@ -146,11 +146,11 @@ namespace lxAT
         {
             double num = 0;
             // The circle starts at the path's cmUK point, with a radius of half the diameter.
-            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, path.cmUK, diameter / 2.0, out num);
+            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, path.baseNodes, diameter / 2.0, out num);
             // This overwrites the path's hmUI curves with the circle, so the path is changed as a
             // side effect. Only the first outline list produced from it is returned. An empty list
             // means nothing is added.
-            path.hmUI = new List<uxqq> { curves1 };
+            path.links = new List<uxqq> { curves1 };
             List<List<Axqg>> list = new List<List<Axqg>>();
             List<OffsetCurve> paths = new List<OffsetCurve> { path };
             uxqq.DWtQ(paths, list, true);
@@ -165,8 +165,8 @@ namespace lxAT
         private static List<Axqg> BuildEndCircle(object path, double diameter)
         {
             double num = 0;
-            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((OffsetCurve)path).gmUQ, diameter / 2.0, out num);
-            ((OffsetCurve)path).hmUI = new List<uxqq> { curves1.MWtO() };
+            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((OffsetCurve)path).marginNodes, diameter / 2.0, out num);
+            ((OffsetCurve)path).links = new List<uxqq> { curves1.MWtO() };
             List<List<Axqg>> list = new List<List<Axqg>>();
             List<OffsetCurve> paths = new List<OffsetCurve> { (OffsetCurve)path };
             uxqq.DWtQ(paths, list, true);
@@ -186,7 +186,7 @@ namespace lxAT
         {
             OffsetSegment curve = null;
             Axqg refPoint = null;
-            IEnumerable<OffsetSegment> curves = curvesIn.xmUy(0);
+            IEnumerable<OffsetSegment> curves = curvesIn.GetBaseNodesWithMargin(0);
             vxqL vector = FindPointFromStart(outerWidth, ref refPoint, ref curve, ref curves);
             // When the walk runs out of length before reaching outerWidth, every segment of the
             // walked sequence is reset, not split.
@@ -199,7 +199,7 @@ namespace lxAT
                 qxug.jxuU.PWq7(curves, 0, curve, vector, refPoint);
             }
 
-            List<OffsetSegment> backwardCurves = curvesIn.jmUT(0).ToList();
+            List<OffsetSegment> backwardCurves = curvesIn.GetMarginNodesWithMargin(0).ToList();
             vector = FindPointFromEnd(outerWidth, ref refPoint, ref curve, ref backwardCurves);
             if (vector.IsNaN())
             {
@@ -213,7 +213,7 @@ namespace lxAT
         {
             OffsetSegment curve = null;
             Axqg refPoint = null;
-            IEnumerable<OffsetSegment> curves = curvesIn.jmUT(0);
+            IEnumerable<OffsetSegment> curves = curvesIn.GetMarginNodesWithMargin(0);
             vxqL vector = FindPointFromStart(outerWidth, ref refPoint, ref curve, ref curves);
             if (vector.IsNaN())
             {
@@ -224,7 +224,7 @@ namespace lxAT
                 qxug.jxuU.PWq7(curves, 0, curve, vector, refPoint);
             }
 
-            List<OffsetSegment> backwardCurves = curvesIn.xmUy(0).ToList();
+            List<OffsetSegment> backwardCurves = curvesIn.GetBaseNodesWithMargin(0).ToList();
             vector = FindPointFromEnd(outerWidth, ref refPoint, ref curve, ref backwardCurves);
             if (vector.IsNaN())
             {

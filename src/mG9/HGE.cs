@@ -218,7 +218,7 @@ public class HGE
     {
         // Targets are filtered by this node's names, which include all descendants' names, so a
         // parent's count is at least each child's.
-        navTargets = zgc.ITqD<oJ2>(DiagramObjectExtensions.E0mD(navTargets1, EtLt()));
+        navTargets = zgc.ITqD<oJ2>(DiagramObjectExtensions.OfTypeName(navTargets1, EtLt()));
 
         foreach (var quaratiaTreeNode in children)
         {

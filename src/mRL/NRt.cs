@@ -524,21 +524,21 @@ namespace mRL {
         }
 
         public global::System.Collections.Generic.IEnumerable<global::FRF.sR1> u2tX() {
-            return global::CRj.LogicExtensions.pgY9(this.DiagramObjects, null, false);
+            return global::CRj.LogicExtensions.InLayer(this.DiagramObjects, null, false);
         }
 
         public global::DrxM.prxs Bounds {
             get {
-                return global::CRj.LogicExtensions.tgYr(this.i2z8());
+                return global::CRj.LogicExtensions.CombinedSizingRect(this.i2z8());
             }
         }
 
         public global::DrxM.prxs H2tB(bool includeHidden) {
-            return global::CRj.LogicExtensions.ogYj(this.i2z8(), true, true, includeHidden, false, true);
+            return global::CRj.LogicExtensions.VisualBounds(this.i2z8(), true, true, includeHidden, false, true);
         }
 
         public global::DrxM.prxs f2tb(bool includeHidden = false) {
-            return global::CRj.LogicExtensions.EgY7(this.i2z8(), includeHidden);
+            return global::CRj.LogicExtensions.PlainBounds(this.i2z8(), includeHidden);
         }
 
         public global::System.Collections.Generic.IEnumerable<hRc> t2tN<hRc>(bool includeMasters, bool includePanels, bool includeRepeaters) where hRc : global::FRF.sR1 {
@@ -571,7 +571,7 @@ namespace mRL {
             if (global::FHt.jHD.F2en<global::FRF.sR1>(objects)) {
                 bool renderImage = true;
                 if ((global::l50.i5Q.YqR6(global::B7o.O78.Information.MFAA()) == false)) {
-                    global::DrxM.prxs bounds = global::CRj.LogicExtensions.tgYr(objects);
+                    global::DrxM.prxs bounds = global::CRj.LogicExtensions.CombinedSizingRect(objects);
                     if (!(bounds.gc7Z() < 1000000D)) {
                         renderImage = false;
                     }
@@ -611,7 +611,7 @@ namespace mRL {
         public global::BrbP.Jrb4 l2tt(bool adaptive, global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects, global::System.Nullable<global::DrxM.prxs> bounds = default(global::System.Nullable<global::DrxM.prxs>)) {
             using (new global::OUX.PUf(new global::gHU.FHJ(this.ClearRenderSubset), null)) {
                 this.renderSubset = global::FHt.jHD.c2ed<global::FRF.sR1>(objects);
-                return this.f2zG(false, false, adaptive, false, (bounds.HasValue ? bounds.GetValueOrDefault() : global::CRj.LogicExtensions.tgYr(this.renderSubset)));
+                return this.f2zG(false, false, adaptive, false, (bounds.HasValue ? bounds.GetValueOrDefault() : global::CRj.LogicExtensions.CombinedSizingRect(this.renderSubset)));
             }
         }
 
@@ -822,7 +822,7 @@ namespace mRL {
                         global::xrVg.YrVS options = default(global::xrVg.YrVS);
                         options.Ynvv = style.VnS0().Value;
                         options.AnvB = style.CnS8().Value;
-                        global::lrVk.hrVA.YnXB(graphics, style.Image.wYC5(), bounds, imageBounds, options);
+                        global::lrVk.hrVA.YnXB(graphics, style.Image.GetNaturalImage(), bounds, imageBounds, options);
                     }
                 }
             }
@@ -858,9 +858,9 @@ namespace mRL {
             if (this.j2zw() && (this.Vgrq() == null) && (context.sgEV() == false) && (context.hgET() == false)) {
                 return;
             }
-            global::BGc.IGt<global::FRF.sR1> objects = global::FHt.jHD.I2eH<global::FRF.sR1>(global::CRj.LogicExtensions.ogYg(this.i2z8(), context.UgIt().gF5Z(), context));
+            global::BGc.IGt<global::FRF.sR1> objects = global::FHt.jHD.I2eH<global::FRF.sR1>(global::CRj.LogicExtensions.WhereHit(this.i2z8(), context.UgIt().gF5Z(), context));
             if (this.j2zw() && (this.Vgrq() != null) && (context.sgEV() == false)) {
-                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.pgY1(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().ObjectsDeep(true))));
+                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.Among(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().ObjectsDeep(true))));
                 objects.Remove(outsideLayer);
             }
             this.a2zY(objects, context, drawAnnotations);
@@ -1293,10 +1293,10 @@ namespace mRL {
             if (this.skipLayerOrderRepair) {
                 return;
             }
-            global::System.Collections.Generic.List<global::FRF.sR1> layered = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.jgYs(global::CRj.LogicExtensions.pgY9(this.DiagramObjects, null, false), true));
+            global::System.Collections.Generic.List<global::FRF.sR1> layered = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.ExpandLayers(global::CRj.LogicExtensions.InLayer(this.DiagramObjects, null, false), true));
             // The order matters: fgYR works out the new sequence from DiagramObjects while the
             // layered objects are still in it. EgnF then removes the layered list.
-            this.DiagramObjects.bgYX(global::CRj.LogicExtensions.fgYR<global::FRF.sR1>(layered, this.DiagramObjects));
+            this.DiagramObjects.bgYX(global::CRj.LogicExtensions.WhereNotIn<global::FRF.sR1>(layered, this.DiagramObjects));
             this.DiagramObjects.EgnF(layered);
         }
 
@@ -1313,7 +1313,7 @@ namespace mRL {
                 if ((layer != null)) {
                     if ((seenLayers.Contains(layer) == false)) {
                         global::System.Collections.Generic.List<global::FRF.sR1> members = global::FHt.jHD.c2ed<global::FRF.sR1>(layer.ObjectsDeep(false));
-                        if (global::CRj.LogicExtensions.lgY5(members, true)) {
+                        if (global::CRj.LogicExtensions.NoneLocked(members, true)) {
                             groups.Add(members);
                         }
                         seenLayers.Add(layer);

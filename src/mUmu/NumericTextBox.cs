@@ -649,7 +649,7 @@ namespace mUmu
 						GO90().Width - 1,
 						GO90().Height / 2 - 2));
 				graphics.QFgk(gUig.yUir.zUBD().LL4z().pABp(),
-					AAfl.ShapePath.DAfD(new global::Geometry.Rect(GO90().X + 3,
+					AAfl.ShapePath.CreateTriangle(new global::Geometry.Rect(GO90().X + 3,
 							GO90().Y + 3,
 							Width - 5,
 							Height / 2 - 7),
@@ -660,7 +660,7 @@ namespace mUmu
 						GO90().Width - 1,
 						GO90().Height / 2 - 2));
 				graphics.QFgk(gUig.yUir.zUBD().LL4z().pABp(),
-					AAfl.ShapePath.DAfD(new global::Geometry.Rect(GO90().X + 3,
+					AAfl.ShapePath.CreateTriangle(new global::Geometry.Rect(GO90().X + 3,
 							GO90().IA4B() + 5,
 							Width - 5,
 							Height / 2 - 7),

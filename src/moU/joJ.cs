@@ -148,7 +148,7 @@ namespace moU
             // before the close handlers run, so the value is stored even when the close is
             // cancelled.
             k.KFEE(F.Rect / F.ContentScale);
-            if (k.I70p() == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
+            if (k.DialogMode == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
             {
                 ((UVn.tVx)k.K70F()).OFd5().QWJ((f5i.F5X)e);
             }
@@ -259,7 +259,7 @@ namespace moU
             progDialog.M27l(progress.A781());
             // Placement is applied after Owner is set, because the owner-relative modes read
             // form.Owner and its size.
-            ApplyStartupLocation(progDialog, dialog.z70B());
+            ApplyStartupLocation(progDialog, dialog.StartupLocation);
 
             if (dialog.q704())
             {

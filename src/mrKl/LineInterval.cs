@@ -524,8 +524,8 @@ namespace mrKl
             double b = ((vrx0.CrxQ)p).UcOj.Y - ((vrx0.CrxQ)p).UcOj.X * tg;
             // Builds y(t) - (tg * x(t) + b), whose roots are the parameters where the piece
             // crosses the line.
-            pUC.Polynomial shifted = (o as LineInterval).Line.fnDY.r2I9(tg).Plus(b);
-            return (o as LineInterval).Line.FnDn.y2Ix(shifted);
+            pUC.Polynomial shifted = (o as LineInterval).Line.fnDY.Scale(tg).Plus(b);
+            return (o as LineInterval).Line.FnDn.Minus(shifted);
         }
 
         /// <summary>

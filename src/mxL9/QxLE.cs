@@ -707,7 +707,7 @@ namespace mxL9
 		{
 			vxqL a2;
 			vxqL b2;
-			PathData.KmcD(b, c, a.Width, out a2, out b2);
+			PathData.GetLineFromBorderWidth(b, c, a.Width, out a2, out b2);
 			this.XBO9().DrawLine(FxL2.wBR2(a2), FxL2.wBR2(b2), d, (float)a.Width, e);
 		}
 
@@ -819,8 +819,8 @@ namespace mxL9
 		{
 			PathData fxAB = new PathData((SxQx?)null, BoxModel.BorderBox);
 			fxAB.VmNu(new SxQx(a.Width));
-			fxAB.Amce((IPointQuad)FxL2.jBR7(b));
-			fxAB.gmcH();
+			fxAB.AddRectangle((IPointQuad)FxL2.jBR7(b));
+			fxAB.ClosePath();
 			this.tCyd(a, fxAB);
 		}
 
@@ -940,7 +940,7 @@ namespace mxL9
 			{
 				if (transform.HasValue)
 				{
-					PathData item = PathData.EmcK(new vxqL[]
+					PathData item = PathData.FromPoints(new vxqL[]
 					{
 						b.wChI(),
 						b.dCh9(),
@@ -1087,7 +1087,7 @@ namespace mxL9
 				using (BitmapBrush bitmapBrush = new BitmapBrush(this.XBO9(), bitmapRenderTarget.Bitmap))
 				{
 					PathData item = new PathData((IPointQuad)a);
-					item.gmcH();
+					item.ClosePath();
 					using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().zBuW()))
 					{
 						FxL2.kBRp(pathGeometry, zgc.WTqS<PathData>(item), null, true, null, FillMode.Winding);
@@ -1255,7 +1255,7 @@ namespace mxL9
 
 		public void YCxZ(IPointQuad a, IPointQuad b)
 		{
-			this.UCx7((IEnumerable<PathData>)PathData.vmcQ(a, b), CombineMode.Replace, false);
+			this.UCx7((IEnumerable<PathData>)PathData.FromTwoRectangles(a, b), CombineMode.Replace, false);
 		}
 
 		public void UCx7(IEnumerable<PathData> a, CombineMode b, bool c)
@@ -1376,7 +1376,7 @@ namespace mxL9
 
 		public void bCxf(ImageAsset a, Qxqy b, bool c)
 		{
-			a.OsLh(this, b, 1.0, c);
+			a.Draw(this, b, 1.0, c);
 		}
 
 		public void hBO7(IImage a, UxuM b)

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Quaratia.Win32Wrapper.ShCore;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using Quaratia.Win32Wrapper.Core;
 
 namespace mxea

@@ -56,7 +56,7 @@ namespace nF8
         [SpecialName]
         public Qxqy g0W5()
         {
-            return DiagramObjectExtensions.T0mJ(this);
+            return DiagramObjectExtensions.SizingBounds(this);
         }
         
         [SpecialName]
@@ -174,9 +174,9 @@ namespace nF8
         /// </summary>
         public void n0WT(IEnumerable<oJ2> newItems)
         {
-            qFa otherSet = DiagramObjectExtensions.r0m6(newItems);
-            List<oJ2> list = Wgh.zgc.ITqD(DiagramObjectExtensions.q0mE(this, otherSet));
-            List<oJ2> list2 = Wgh.zgc.ITqD(DiagramObjectExtensions.q0mE(otherSet, this));
+            qFa otherSet = DiagramObjectExtensions.ToObjectSet(newItems);
+            List<oJ2> list = Wgh.zgc.ITqD(DiagramObjectExtensions.ExceptSet(this, otherSet));
+            List<oJ2> list2 = Wgh.zgc.ITqD(DiagramObjectExtensions.ExceptSet(otherSet, this));
             // When both differences are empty, the method returns before opening a batch, so no
             // update-finished event is raised.
             if (list.Count <= 0)
@@ -511,7 +511,7 @@ namespace nF8
             }
             if (includingDescendants)
             {
-                return Wgh.zgc.zT4Q(DiagramObjectExtensions.S0mU(this), other2);
+                return Wgh.zgc.zT4Q(DiagramObjectExtensions.TopLevel(this), other2);
             }
             return false;
         }
@@ -803,13 +803,13 @@ namespace nF8
         
         public List<oJ2> j0WE(IEnumerable<oJ2> diagramObjects, int otherIndx)
         {
-            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.d0mF(LJz.DiagramObjectExtensions.U0m1(diagramObjects, this), true));
+            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.FlattenLayers(LJz.DiagramObjectExtensions.IntersectFrom(diagramObjects, this), true));
             // The selected objects will be taken out of the list, so the target index is reduced
             // by the number of them that lie before otherIndx. For example, with otherIndx 5 and
             // two selected objects among the first five items, they are inserted at index 3 of the
             // reduced list.
-            int layerIndx = otherIndx - Wgh.zgc.Count(DiagramObjectExtensions.W0mK(listSelectedObjs, Wgh.zgc.YT4w(this, otherIndx)));
-            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.Q0mG(this, listSelectedObjs));
+            int layerIndx = otherIndx - Wgh.zgc.Count(DiagramObjectExtensions.IntersectObjects(listSelectedObjs, Wgh.zgc.YT4w(this, otherIndx)));
+            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.ExceptObjects(this, listSelectedObjs));
             // The insert position is passed through HTBH with the bounds 0 and the length of the
             // reduced list.
             list.InsertRange(layerIndx.HTBH(0, list.Count), listSelectedObjs);
@@ -818,8 +818,8 @@ namespace nF8
         
         public List<oJ2> x0WI(IEnumerable<oJ2> diagramObjects)
         {
-            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.U0m1(diagramObjects, this));
-            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.Q0mG(this, LJz.DiagramObjectExtensions.d0mF(listSelectedObjs, true)));
+            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.IntersectFrom(diagramObjects, this));
+            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.ExceptObjects(this, LJz.DiagramObjectExtensions.FlattenLayers(listSelectedObjs, true)));
             Layer x0TH = Wgh.zgc.First(listSelectedObjs).X0TH();
             int previousIndx = ((x0TH != null) ? x0TH.FirstIndexIn(this) : 0);
             foreach (oJ2 diagramObject in listSelectedObjs)
@@ -852,8 +852,8 @@ namespace nF8
         
         public List<oJ2> c0Wl(IEnumerable<oJ2> diagramObjects)
         {
-            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.U0m1(diagramObjects, this));
-            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.Q0mG(this, LJz.DiagramObjectExtensions.d0mF(listSelectedObjs, true)));
+            List<oJ2> listSelectedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.IntersectFrom(diagramObjects, this));
+            List<oJ2> list = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.ExceptObjects(this, LJz.DiagramObjectExtensions.FlattenLayers(listSelectedObjs, true)));
             Layer x0TH = Wgh.zgc.First(listSelectedObjs).X0TH();
             // With no layer, the upper bound is int.MaxValue, so the limit comes from the list
             // length alone.
@@ -881,7 +881,7 @@ namespace nF8
         {
             // The order is filtered through CJm.W0mQ against this collection before it replaces
             // the list.
-            sortedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.W0mQ(sortedObjs, this));
+            sortedObjs = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.IntersectWithSet(sortedObjs, this));
             this.O0Wq(sortedObjs);
             this.RaiseChanged(new Tvu<oJ2>(sortedObjs));
         }

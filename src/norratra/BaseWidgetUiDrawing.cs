@@ -250,8 +250,8 @@ namespace norratra
             // as the lines.
             var outline = new rxAc.PathData(padding, Quaratia.Platform.BoxModel.BorderBox);
             outline.VmNu(new global::Quaratia.RectD(lineWidth));
-            outline.Bmc6((nxqb.IPointQuad)glyphBounds, 1.5, Quaratia.Platform.Position.All);
-            outline.gmcH();
+            outline.AddRoundedRectangle((nxqb.IPointQuad)glyphBounds, 1.5, Quaratia.Platform.Position.All);
+            outline.ClosePath();
 
             var device = (Ix7j.jx7C)graphics;
             device.oCyy(pen, lineStart, firstLineY, lineEnd, firstLineY);

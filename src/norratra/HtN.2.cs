@@ -15,7 +15,7 @@ namespace norratra {
     {
       // Input that fails this check is rejected before parsing; (false, -1.0) is the shared
       // failure result.
-      if (PUi.uUy.hTsc(input))
+      if (MelsaVan.StringExtensions.IsEmpty(input))
         return (parsedSuccessfully: false, value: -1.0);
       try
       {
@@ -49,7 +49,7 @@ namespace norratra {
       object input,
       double scale)
     {
-      if (PUi.uUy.hTsc(input))
+      if (MelsaVan.StringExtensions.IsEmpty(input))
         return (parsedSuccessfully: false, value: -1.0);
       try
       {
@@ -135,7 +135,7 @@ namespace norratra {
       rxAc.PathData marker = new rxAc.PathData(nullable, BoxModel.BorderBox);
       // The marker is placed at the start point only and is filled with the background colour
       // before it is stroked, so the guide line under it is covered.
-      marker.AmcZ((nxqb.IPointQuad) rvUB.CenteredAt(start));
+      marker.AddEllipse((nxqb.IPointQuad) rvUB.CenteredAt(start));
       ((Ix7j.jx7C) graphics).gCy3(avcn().PrimaryBackgroundColor.Pm7S(), marker);
       ((Ix7j.jx7C) graphics).tCyd(pen, marker);
     }
@@ -159,7 +159,7 @@ namespace norratra {
         // inset shortens a vertical separator at both the top and the bottom.
         graphics.oCyy(pen, x, inset, x, bounds.Bottom - inset);
       }
-      else if ((object) control is V0H.TextLabel label && PUi.uUy.cTsN(label.Text))
+      else if ((object) control is V0H.TextLabel label && MelsaVan.StringExtensions.IsNotEmpty(label.Text))
       {
         bxAt.VxAv textFormat = bxAt.VxAv.Default;
         textFormat.HorizontalAlignment = AxStringAlignment.Center;
@@ -204,7 +204,7 @@ namespace norratra {
         underline.VmNu(new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0));
         // cvSS() grows the bounds, and the underline is drawn from the rectangle it produces.
         gxqi.Qxqy lineBounds = bounds + cvSS();
-        underline.amcb(lineBounds.LChf(), lineBounds.QChL());
+        underline.AddLine(lineBounds.LChf(), lineBounds.QChL());
         // Save/restore keeps the pen state of the border stroke from reaching later drawing.
         Qx74.Nx7L state = graphics.Save();
         graphics.tCyd(avcn().PrimaryBorderColor.lm7n(1.0), underline);
@@ -326,7 +326,7 @@ namespace norratra {
             : Quaratia.Platform.Position.None;
         // The drop-down part is the rightmost 12 units. The main fill keeps only the left-hand
         // rounding, and only when the bottom-left corner is rounded.
-        mainShape.Bmc6((nxqb.IPointQuad) (bounds - new global::Quaratia.SizeD(12.0, 0.0)), radius, mainCorners);
+        mainShape.AddRoundedRectangle((nxqb.IPointQuad) (bounds - new global::Quaratia.SizeD(12.0, 0.0)), radius, mainCorners);
         ((Ix7j.jx7C) graphics).gCy3(avcn().ICeq().Pm7S(), mainShape);
       }
       else if (dropDownHighlighted & enabled)
@@ -339,7 +339,7 @@ namespace norratra {
         // offset is width minus 12. For a width of 80, the drop-down rect starts at X+68 and is 12
         // wide.
         double offset = bounds.Width - 12.0;
-        dropDownShape.Bmc6(
+        dropDownShape.AddRoundedRectangle(
           (nxqb.IPointQuad) new gxqi.Qxqy(bounds.X + offset, bounds.Y, bounds.Size - new global::Quaratia.SizeD(offset, 0.0)),
           radius, dropDownCorners);
         ((Ix7j.jx7C) graphics).gCy3(avcn().ICeq().Pm7S(), dropDownShape);
@@ -348,7 +348,7 @@ namespace norratra {
       if (!drawBorder)
         return;
       rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
-      border.Bmc6((nxqb.IPointQuad) bounds, radius, corners);
+      border.AddRoundedRectangle((nxqb.IPointQuad) bounds, radius, corners);
       ((Ix7j.jx7C) graphics).tCyd(GetBorderPen(mainHighlighted | dropDownHighlighted, enabled), border);
     }
 
@@ -364,7 +364,7 @@ namespace norratra {
       nxAg.NxAU? fillColor = null)
     {
       rxAc.PathData fxAb = new rxAc.PathData(1.0, BoxModel.BorderBox);
-      fxAb.Bmc6((nxqb.IPointQuad) bounds, radius, corners);
+      fxAb.AddRoundedRectangle((nxqb.IPointQuad) bounds, radius, corners);
       if (fill)
       {
         // An explicit fill colour that passes SmVc() is ignored, so the highlight fill applies

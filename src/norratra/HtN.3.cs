@@ -24,7 +24,7 @@ namespace norratra
             {
                 var border = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
                 border.VmNu(new global::Quaratia.RectD(1d));
-                border.Bmc6((nxqb.IPointQuad)bounds, 0d, Quaratia.Platform.Position.All);
+                border.AddRoundedRectangle((nxqb.IPointQuad)bounds, 0d, Quaratia.Platform.Position.All);
                 graphics.tCyd(avcn().avG7().lm7n(1d), border);
                 graphics.oCyy(avcn().avG7().lm7n(1d), bounds.dCh9() - new global::Geometry.Vector2D(arrowWidth, 0d), bounds.QChL() - new global::Geometry.Vector2D(arrowWidth, 0d));
             }
@@ -49,7 +49,7 @@ namespace norratra
             if (filled)
             {
                 gxqi.Qxqy bar = new gxqi.Qxqy(new global::Geometry.Vector2D(bounds.Left, bounds.Bottom - 3d), new global::Quaratia.SizeD(bounds.Width, 4d));
-                path.Emcc((nxqb.IPointQuad)bar, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                path.AddTriangle((nxqb.IPointQuad)bar, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
                 ((Ix7j.jx7C)graphics).gCy3(enabled ? highlighted ? new bxAi.MxAy(avcn().PrimaryUiAccentColor) : new bxAi.MxAy(avcn().ACeN()) : new bxAi.MxAy(avcn().MediumUiColor), path);
             }
             else
@@ -59,16 +59,16 @@ namespace norratra
                 global::Geometry.Vector2D right = new global::Geometry.Vector2D(bounds.Right, tip.Y - 3d);
                 // Stroke width is 1.5. A disabled arrow uses a separate colour.
                 TxA2.zxA9 pen = (enabled ? highlighted ? avcn().gCiH() : context == Quaratia.Platform.ControlContext.AnnEditor ? avcn().ACeN() : avcn().ACeN() : avcn().FvEm()).lm7n(1.5);
-                path.amcb(left, tip);
-                path.amcb(tip, right);
+                path.AddLine(left, tip);
+                path.AddLine(tip, right);
                 if (bothDirections)
                 {
                     rxAc.PathData upperPath = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
                     global::Geometry.Vector2D upperTip = new global::Geometry.Vector2D(tip.X, bounds.Top);
                     global::Geometry.Vector2D upperLeft = new global::Geometry.Vector2D(bounds.Left, upperTip.Y + 3d);
                     global::Geometry.Vector2D upperRight = new global::Geometry.Vector2D(bounds.Right, upperTip.Y + 3d);
-                    upperPath.amcb(upperLeft, upperTip);
-                    upperPath.amcb(upperTip, upperRight);
+                    upperPath.AddLine(upperLeft, upperTip);
+                    upperPath.AddLine(upperTip, upperRight);
                     ((Ix7j.jx7C)graphics).tCyd(pen, upperPath);
                 }
                 ((Ix7j.jx7C)graphics).tCyd(pen, path);

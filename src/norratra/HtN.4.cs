@@ -67,7 +67,7 @@ namespace norratra
                         // share this rule.
                         TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
                         rxAc.PathData path = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)iconRect, 2.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)iconRect, 2.0, Quaratia.Platform.Position.All);
                         graphics.tCyd(pen, path);
                         // Draws the horizontal stroke from 2 to 7 past the left edge, at the
                         // height given by fWya.
@@ -90,7 +90,7 @@ namespace norratra
                         // The outline starts and ends at the same corner so the stroke closes.
                         // Points after the tab are pulled in by 1 so the stroke stays inside
                         // iconRect.
-                        path.Mmc8(new[]
+                        path.AddLines(new[]
                         {
                             iconRect.wChI(),
                             iconRect.wChI() + new global::Geometry.Vector2D(4.0, 0.0),
@@ -116,10 +116,10 @@ namespace norratra
                         // This pen responds to selection only; hover does not change the search
                         // icon.
                         TxA2.zxA9 pen = !drawSelected ? avcn().FvEt().lm7n(penWidth) : avcn().QvET().lm7n(penWidth);
-                        lens.Cmcl(x, y, radius, radius);
+                        lens.AddEllipse(x, y, radius, radius);
                         // The handle starts at radius times cos and sin of 45 degrees from (x, y):
                         // about (3.54, 3.54) for radius 5. It ends at (x + 11, y + 11).
-                        handle.bmcC(x + radius * Math.Cos(angle), y + radius * Math.Sin(angle), x + 11.0, y + 11.0);
+                        handle.AddLine(x + radius * Math.Cos(angle), y + radius * Math.Sin(angle), x + 11.0, y + 11.0);
                         // The handle is stroked first. The lens is then filled and stroked over
                         // it, so the inner end of the handle is hidden behind the lens.
                         graphics.tCyd(pen, handle);
@@ -271,7 +271,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OK:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt: {
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         // There are three colour sets: one for OK, one for OKAlt, and one for
                         // TourNextButton. Each set picks normal, hover or disabled, and only the
                         // hovered flag matters here, not drawMouseOver.
@@ -325,7 +325,7 @@ namespace norratra
                         // This one colour is used for both the outline and the text.
                         nxAg.NxAU color = enabled ? (!hovered ? avcn().ivlu() : avcn().MvlB()) : avcn().zvlm();
                         rxAc.PathData path = new rxAc.PathData(2.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
                         TxA2.zxA9 pen = new TxA2.zxA9(color, 2.0);
                         graphics.tCyd(pen, path);
                         // The font size follows controlSize through Jvem.
@@ -343,7 +343,7 @@ namespace norratra
                         nxAg.NxAU fillColor = enabled ? (!hovered && !G2e.a2K.Rvig(state) ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         // The path is built with no stroke width because it is only filled.
                         rxAc.PathData path = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         graphics.gCy3(new bxAi.MxAy(fillColor), path);
                         bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                         format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -357,7 +357,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime: {
                         nxAg.NxAU fillColor = enabled ? (!hovered && !G2e.a2K.Rvig(state) ? avcn().ivlu() : avcn().MvlB()) : avcn().zvlm();
                         rxAc.PathData path = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
                         graphics.gCy3(new bxAi.MxAy(fillColor), path);
                         bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                         format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -379,12 +379,12 @@ namespace norratra
                             // other contexts the 17 pixel text indent is left empty.
                             rxAc.PathData headPath = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             gxqi.Qxqy headRect = new gxqi.Qxqy(bounds.wChI() + new global::Geometry.Vector2D(6.0, 5.3), 6.7, 6.4);
-                            headPath.AmcZ((nxqb.IPointQuad)headRect);
+                            headPath.AddEllipse((nxqb.IPointQuad)headRect);
                             graphics.gCy3(iconStyle, headPath);
                             rxAc.PathData bodyPath = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             // The body starts 2.5 left of the head and 1 below it, and is 11.7
                             // wide, so it is wider than the 6.7 head on both sides.
-                            bodyPath.NmcA((nxqb.IPointQuad)new gxqi.Qxqy(headRect.Left - 2.5, headRect.Bottom + 1.0, 11.7, 4.8), 3.0, 0.0);
+                            bodyPath.AddRoundedTop((nxqb.IPointQuad)new gxqi.Qxqy(headRect.Left - 2.5, headRect.Bottom + 1.0, 11.7, 4.8), 3.0, 0.0);
                             graphics.gCy3(iconStyle, bodyPath);
                         }
                         // The text is 9 on the welcome screen and 11 elsewhere.
@@ -404,8 +404,8 @@ namespace norratra
                             gxqi.Qxqy chevronRect = !onWelcomeScreen ? new gxqi.Qxqy(bounds.yChj().Offset(17.0, 0.0), new global::Quaratia.SizeD(10.0, 5.0)) : new gxqi.Qxqy(bounds.yChj().Offset(7.0, 0.0), new global::Quaratia.SizeD(10.0, 5.0));
                             // The two segments meet at the point given by kChp on chevronRect and
                             // form an open V; the path is not closed.
-                            chevronPath.amcb(chevronRect.wChI(), chevronRect.kChp());
-                            chevronPath.amcb(chevronRect.kChp(), chevronRect.dCh9());
+                            chevronPath.AddLine(chevronRect.wChI(), chevronRect.kChp());
+                            chevronPath.AddLine(chevronRect.kChp(), chevronRect.dCh9());
                             graphics.tCyd(new TxA2.zxA9(iconStyle), chevronPath);
                         }
                         break;
@@ -420,7 +420,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Cancel:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts: {
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         nxAg.NxAU borderColor = enabled ? avcn().uvGf() : avcn().MvGc();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(borderColor, 1.0);
                         // The hover fill appears only while enabled. Pressed and selected states
@@ -440,7 +440,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt: {
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
+                        path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         // WebAccountPrimary uses the same colour set as OK, and the Alt variant
                         // uses the OKAlt set.
                         nxAg.NxAU fillColor = drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary ? (enabled ? (!hovered ? avcn().dvGP() : avcn().UvGI()) : avcn().vvGG()) : (enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH());
@@ -535,7 +535,7 @@ namespace norratra
                         // neither, only the lines are drawn.
                         if (drawSelected || drawMouseOver) {
                             rxAc.PathData path = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
-                            path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
+                            path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                             graphics.gCy3(!drawSelected ? avcn().ExtTextColor.WithAlpha(34).Pm7S() : avcn().ExtTextColor.WithAlpha(85).Pm7S(), path);
                         }
                         double penWidth = 2.0;
@@ -580,7 +580,7 @@ namespace norratra
                         // The angle of 270 rounds only the left-hand corners, so the button joins
                         // its right half without a seam. The right half uses 90 for the opposite
                         // side.
-                        path.NmcA((nxqb.IPointQuad)bounds, 2.0, 270.0);
+                        path.AddRoundedTop((nxqb.IPointQuad)bounds, 2.0, 270.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
@@ -599,7 +599,7 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight: {
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.NmcA((nxqb.IPointQuad)bounds, 2.0, 90.0);
+                        path.AddRoundedTop((nxqb.IPointQuad)bounds, 2.0, 90.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
@@ -612,7 +612,7 @@ namespace norratra
                         global::Geometry.Vector2D triangleLocation = new global::Geometry.Vector2D(Math.Round(bounds.Location.X + (bounds.Width - triangleSize.Width) / 2.0 - 1.0), Math.Round(bounds.Location.Y + (bounds.Height - triangleSize.Height) / 2.0 - 1.0));
                         rxAc.PathData trianglePath = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The 180 turns the triangle to point down.
-                        trianglePath.Emcc((nxqb.IPointQuad)new gxqi.Qxqy(triangleLocation, triangleSize), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
+                        trianglePath.AddTriangle((nxqb.IPointQuad)new gxqi.Qxqy(triangleLocation, triangleSize), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
                         nxAg.NxAU triangleColor = enabled ? avcn().PrimaryButtonTextColor : avcn().NvGd();
                         // The triangle is stroked and then filled in the same colour, so the 1
                         // pixel outline makes it slightly larger.

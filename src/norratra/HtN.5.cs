@@ -13,7 +13,7 @@ namespace norratra
   using nxAg;
   using nxqb;
   using ox7b;
-  using PUi;
+  using uUy = MelsaVan.StringExtensions;
   using pxAF;
   using SxQx = global::Quaratia.RectD;
   using qxug;
@@ -32,7 +32,7 @@ namespace norratra
     {
       if (fillBackground)
       {
-        ((jx7C)graph).gCy3(avcn().PrimaryBorderColor.Pm7S(), PathData.ymcP(bounds, 2.0, default(SxQx?), BoxModel.BorderBox, Position.All));
+        ((jx7C)graph).gCy3(avcn().PrimaryBorderColor.Pm7S(), PathData.FromRoundedCorners(bounds, 2.0, default(SxQx?), BoxModel.BorderBox, Position.All));
       }
       jxuU arrow = new jxuU();
       arrow.dW4s = new SxqM(bounds, 0.0);
@@ -348,7 +348,7 @@ namespace norratra
         if (context == ControlContext.Panel || context == ControlContext.Toggle && a2K.MouseOver(state) && !a2K.Disabled(state))
         {
           PathData hoverShape = new PathData(default(SxQx?), BoxModel.BorderBox);
-          hoverShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
+          hoverShape.AddRoundedRectangle((IPointQuad)bounds, cornerRadius, Position.All);
           NxAU hoverColor;
           if (!hoverFillColor.HasValue)
           {
@@ -363,20 +363,20 @@ namespace norratra
         else if (context == ControlContext.PanelExt)
         {
           PathData panelShape = new PathData(default(SxQx?), BoxModel.BorderBox);
-          panelShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
+          panelShape.AddRoundedRectangle((IPointQuad)bounds, cornerRadius, Position.All);
           graph.gCy3(avcn().HvE8().Pm7S(), panelShape);
         }
       }
       else if (bordered && !a2K.Disabled(state) && fillColor.HasValue)
       {
-        graph.gCy3(fillColor.Value.Pm7S(), PathData.ymcP(bounds, cornerRadius, new SxQx?(new SxQx(0.0)), BoxModel.BorderBox, Position.All));
+        graph.gCy3(fillColor.Value.Pm7S(), PathData.FromRoundedCorners(bounds, cornerRadius, new SxQx?(new SxQx(0.0)), BoxModel.BorderBox, Position.All));
       }
       // This selected fill is drawn in addition to the PanelExt fill above, so a selected PanelExt
       // button that is also hovered gets the fill painted twice.
       if (context == ControlContext.PanelExt && a2K.Selected(state))
       {
         PathData selectedShape = new PathData(default(SxQx?), BoxModel.BorderBox);
-        selectedShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
+        selectedShape.AddRoundedRectangle((IPointQuad)bounds, cornerRadius, Position.All);
         graph.gCy3(avcn().HvE8().Pm7S(), selectedShape);
       }
       Qxqy iconRect;
@@ -439,7 +439,7 @@ namespace norratra
       iconDescriptor.HvZK(iconOption);
       // The icon is drawn before the label and the border, so both paint over it.
       Ive7(0.0, state, iconRect, graph, icon, iconOffset, iconDescriptor, iconColorTransform, iconStrokeTransform, iconSizeOverride);
-      if (uUy.cTsN(text))
+      if (uUy.IsNotEmpty(text))
       {
         if (isLink)
         {
@@ -476,7 +476,7 @@ namespace norratra
           outlineColor = avcn().YvGm();
         }
         PathData outline = new PathData(1.0, BoxModel.BorderBox);
-        outline.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
+        outline.AddRoundedRectangle((IPointQuad)bounds, cornerRadius, Position.All);
         graph.tCyd((!outlineColor.HasValue) ? avcn().lvEM().lm7n(1.0) : outlineColor.Value.lm7n(1.0), outline);
       }
     }

@@ -39,7 +39,7 @@ namespace norratra
                 // Every segment but the first drops the shared column from its fill, so fills
                 // never overlap. Cell x=20, w=31 becomes x=21, w=30.
                 gxqi.Qxqy inner = cell + new gxqi.Qxqy(index != 0 ? 1d : 0d, 0d, -1d, 0d);
-                rxAc.PathData shape = rxAc.PathData.cmci(inner, new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData shape = rxAc.PathData.FromRoundedRectangle(inner, new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
 
                 // A lone tab is filled even when not hot, alignment controls get no hot fill, and
                 // PvCh suppresses both fill branches.
@@ -114,7 +114,7 @@ namespace norratra
                     }
                     if (enabled && index == ((fvY.DvF)b).cvZA())
                     {
-                        activeShape = rxAc.PathData.cmci(outline, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+                        activeShape = rxAc.PathData.FromRoundedRectangle(outline, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
                         activeRect = outline;
                     }
                     // Only the last active segment other than the cvZA one is kept as the
@@ -142,7 +142,7 @@ namespace norratra
             }
             if (!((WvJ.yvk)b).vvZu())
             {
-                rxAc.PathData frame = rxAc.PathData.cmci(bounds, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData frame = rxAc.PathData.FromRoundedRectangle(bounds, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 ((Ix7j.jx7C)a).tCyd(lineColor.lm7n(1d), frame);
             }
             // Drawing order is frame, markers, active, highlight, so later items paint over
@@ -178,7 +178,7 @@ namespace norratra
             }
             else
             {
-                rxAc.PathData highlightShape = rxAc.PathData.cmci(highlightRect, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData highlightShape = rxAc.PathData.FromRoundedRectangle(highlightRect, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 nxAg.NxAU borderColor = avcn().ButtonMouseOverBorderColor;
                 ((Ix7j.jx7C)a).tCyd(borderColor.lm7n(1d), highlightShape);
             }
@@ -196,11 +196,11 @@ namespace norratra
             // 86..100.
             double buttonLeft = bounds.Width - 14d;
             gxqi.Qxqy buttonRect = new gxqi.Qxqy(buttonLeft, bounds.Y, 14d, bounds.Height);
-            rxAc.PathData buttonShape = rxAc.PathData.cmci(buttonRect, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
-            rxAc.PathData wholeShape = rxAc.PathData.cmci(bounds, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData buttonShape = rxAc.PathData.FromRoundedRectangle(buttonRect, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData wholeShape = rxAc.PathData.FromRoundedRectangle(bounds, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             // The field reaches one unit into the button (0..87 for width 100), so the divider
             // column belongs to both.
-            rxAc.PathData fieldShape = rxAc.PathData.cmci(new gxqi.Qxqy(bounds.X, bounds.Y, buttonLeft + 1d, bounds.Height), (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData fieldShape = rxAc.PathData.FromRoundedRectangle(new gxqi.Qxqy(bounds.X, bounds.Y, buttonLeft + 1d, bounds.Height), (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             nxAg.NxAU borderColor = avcn().PrimaryBorderColor;
             TxA2.zxA9 dividerPen = borderColor.lm7n(1d);
             if (!((xvE.kvh)b).WvC7() && enabled && G2e.a2K.GviO(state))

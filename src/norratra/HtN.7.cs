@@ -16,7 +16,7 @@ namespace norratra
             var saved = ((jx7C)a).Save();
             // The shape is inset by 1 on each side so the 1-unit border stays inside the control
             // bounds, with corner radius 2.
-            var shape = rxAc.PathData.ymcP(((yvk)b).tvZw() + new gxqi.Qxqy(1.0, 1.0, -1.0, -1.0), 2.0, null, BoxModel.BorderBox, Position.All);
+            var shape = rxAc.PathData.FromRoundedCorners(((yvk)b).tvZw() + new gxqi.Qxqy(1.0, 1.0, -1.0, -1.0), 2.0, null, BoxModel.BorderBox, Position.All);
             var state = ((yvk)b).State;
             var borderColor = state.Uvix()
                 ? avcn().AvER()
@@ -54,7 +54,7 @@ namespace norratra
             var first = exQj.dxQC.hmr4(checkRect.wChI(), checkRect.LChf(), 0.5);
             var second = exQj.dxQC.hmr4(checkRect.LChf(), checkRect.QChL(), 0.4);
             var third = exQj.dxQC.hmr4(checkRect.wChI(), checkRect.dCh9(), 1.0);
-            shape.Mmc8(new vxqL[] {first, second, third}, 0.0);
+            shape.AddLines(new vxqL[] {first, second, third}, 0.0);
             ((jx7C)a).tCyd(pen, shape);
         }
         public static void Evcg(object a, object b)
@@ -95,7 +95,7 @@ namespace norratra
             var angle = c ? 90 : 0;
             var center = exQj.dxQC.Center(new global::Quaratia.SizeD(4.0, 6.0), b);
             var shape = new rxAc.PathData(0.0, BoxModel.BorderBox);
-            shape.Emcc((nxqb.IPointQuad)center, angle, TurnDirection.Clockwise);
+            shape.AddTriangle((nxqb.IPointQuad)center, angle, TurnDirection.Clockwise);
             var highlighted = !d.Uvix() && (d.bvii() || d.GviO() || d.Rvig());
             var color = highlighted ? avcn().gCiH() : avcn().hvIA();
             ((jx7C)a).gCy3(color.Pm7S(), shape);
@@ -130,7 +130,7 @@ namespace norratra
                 // A badge is never narrower than it is tall, so short text such as one character
                 // still gets a round or square badge of 16 by 16.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);
-                var badgeShape = rxAc.PathData.ymcP(badgeRect + new vxqL(0.0, 0.0), 0.0, null, BoxModel.BorderBox, Position.All);
+                var badgeShape = rxAc.PathData.FromRoundedCorners(badgeRect + new vxqL(0.0, 0.0), 0.0, null, BoxModel.BorderBox, Position.All);
                 a.gCy3(avcn().WarningColor.Pm7S(), badgeShape);
                 a.fCxL(j, g, avcn().StrongContrastTextColor.Pm7S(), badgeRect + new vxqL(Math.Ceiling((badgeWidth - badgeTextWidth) / 2), 0.0), new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
             }
@@ -201,7 +201,7 @@ namespace norratra
             rxAc.PathData shape = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Corner radius is 3 plus c; when d is set the fill is a fixed colour with alpha 215
             // instead of the theme colour.
-            shape.Bmc6((nxqb.IPointQuad)b, 3 + c, Position.All);
+            shape.AddRoundedRectangle((nxqb.IPointQuad)b, 3 + c, Position.All);
             ((jx7C)a).gCy3(new bxAi.MxAy(d ? nxAg.NxAU.smFS().WithAlpha(215) : avcn().GvEZ()), shape);
             ((jx7C)a).tCyd((d ? nxAg.NxAU.gmHA() : avcn().PrimaryBackgroundColor).lm7n(1.0), shape);
         }

@@ -38,7 +38,7 @@ namespace norratra
             // The arrow body is a 9 by 5 box centred near the rounded centre, offset 6 left and 2
             // up; turning it by angle plus 180 makes an angle of 0 point the arrow the other way
             // from the base shape.
-            path.Emcc(new SxqS.SxqM(new gxqi.Qxqy(rounded.X - 6d, rounded.Y - 2d, 9d, 5d), angle + 180d), 0d, TurnDirection.None);
+            path.AddTriangle(new SxqS.SxqM(new gxqi.Qxqy(rounded.X - 6d, rounded.Y - 2d, 9d, 5d), angle + 180d), 0d, TurnDirection.None);
             if (!highlighted)
                 color = this.avcn().StrongContrastUiColor;
             else
@@ -88,7 +88,7 @@ namespace norratra
             path.VmNu(new global::Quaratia.RectD(0d));
             // The frame is shrunk by one unit in each dimension, so the fill stays inside the
             // bounds instead of touching the next row's edge.
-            path.NmcA((nxqb.IPointQuad)(frame - new global::Quaratia.SizeD(1d, 1d)), 0d, 0d);
+            path.AddRoundedTop((nxqb.IPointQuad)(frame - new global::Quaratia.SizeD(1d, 1d)), 0d, 0d);
             if (selected)
             {
                 selectedBrush = new bxAi.MxAy(this.avcn().aCiY());
@@ -271,9 +271,9 @@ namespace norratra
             path = new rxAc.PathData(2d, Quaratia.Platform.BoxModel.BorderBox);
             // The five points are offsets from two corners of bounds, so the shape keeps a fixed
             // size and does not scale with bounds.
-            path.Mmc8(new global::Geometry.Vector2D[] { bounds.dCh9() + new global::Geometry.Vector2D(-3, 0), bounds.LChf() + new global::Geometry.Vector2D(2, -5), bounds.LChf() + new global::Geometry.Vector2D(1, -1), bounds.LChf() + new global::Geometry.Vector2D(6, -3), bounds.dCh9() + new global::Geometry.Vector2D(0, 3) }, 0d);
+            path.AddLines(new global::Geometry.Vector2D[] { bounds.dCh9() + new global::Geometry.Vector2D(-3, 0), bounds.LChf() + new global::Geometry.Vector2D(2, -5), bounds.LChf() + new global::Geometry.Vector2D(1, -1), bounds.LChf() + new global::Geometry.Vector2D(6, -3), bounds.dCh9() + new global::Geometry.Vector2D(0, 3) }, 0d);
             // The path is closed so the last point joins back to the first before stroking.
-            path.gmcH();
+            path.ClosePath();
             saved = graphics.Save();
             graphics.tCyd(pen, path);
             graphics.kCyG(saved);

@@ -27,7 +27,7 @@ namespace norratra
             if (((yvk)control).qvlY() != ControlContext.PlainScrollableTextBox && !((yvk)control).vvZu() && ((yvk)control).qvlY() != ControlContext.Footnote) {  } else  
             { return; }
             PathData border = new PathData(1, BoxModel.BorderBox);
-            border.Amce((IPointQuad)bounds);
+            border.AddRectangle((IPointQuad)bounds);
             if (((yvk)control).qvlY() == ControlContext.AnnEditor) {
                 if (!focused) {
                     if (((yvk)control).YvZO()) {
@@ -81,9 +81,9 @@ namespace norratra
             bool pressed = enabled && G2e.a2K.bviR(state);
             PathData clipRect = new PathData(1, BoxModel.BorderBox);
             if (isMainToolbar) {
-                clipRect.Bmc6((IPointQuad)bounds, 2, Position.All);
+                clipRect.AddRoundedRectangle((IPointQuad)bounds, 2, Position.All);
             } else {
-                clipRect.Amce((IPointQuad)bounds);
+                clipRect.AddRectangle((IPointQuad)bounds);
             }
             NxAU borderColor;
             if (focused) {
@@ -117,7 +117,7 @@ namespace norratra
 
         public static void SvcO(object canvas, object control, bool suppressSelectedFill = false, bool reserved = false, bool drawSeparator = false, double padLeft = 3) {
             Qxqy bounds = ((yvk)control).tvZw();
-            PathData clipRect = PathData.cmci((object)(bounds + new Qxqy(-1, 0, 2, 0)), new System.Nullable<SxQx>(new SxQx(1)), BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.FromRoundedRectangle((object)(bounds + new Qxqy(-1, 0, 2, 0)), new System.Nullable<SxQx>(new SxQx(1)), BoxModel.BorderBox, 0);
             ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool plainState = enabled && !(G2e.a2K.GviO(state) && G2e.a2K.bvii(state));
@@ -151,7 +151,7 @@ namespace norratra
 
         public static void PvcR(object canvas, object control, object font, bool suppressSelectedFill = false, bool reserved = false, global::Quaratia.RectD padding = default) {
             Qxqy bounds = ((yvk)control).tvZw();
-            PathData clipRect = PathData.cmci((object)bounds, new System.Nullable<SxQx>(SxQx.Zero), BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.FromRoundedRectangle((object)bounds, new System.Nullable<SxQx>(SxQx.Zero), BoxModel.BorderBox, 0);
             ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool singleHighlight = enabled && ((G2e.a2K.GviO(state) && !G2e.a2K.bvii(state)) || (G2e.a2K.bvii(state) && !G2e.a2K.GviO(state)));
@@ -171,7 +171,7 @@ namespace norratra
         }
 
         public static void Yvcx(object canvas, object control) {
-            PathData clipRect = PathData.cmci((object)(((yvk)control).tvZw()), new System.Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero), Quaratia.Platform.BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.FromRoundedRectangle((object)(((yvk)control).tvZw()), new System.Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero), Quaratia.Platform.BoxModel.BorderBox, 0);
             Quaratia.Platform.ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool hovered = enabled && G2e.a2K.GviO(state);

@@ -40,7 +40,7 @@ namespace oEk
             // The objects are replaced by the result of this call against the diagram's objects
             // before being stored.
             if (!this.isMoveArtboard)
-                this.objects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.U0m1(this.objects, this.DiagramObjects));
+                this.objects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectFrom(this.objects, this.DiagramObjects));
         }
 
         public override void Commit()

@@ -295,7 +295,7 @@ namespace oyUQ
                 xAkT image = C123.D1px().QFND(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out renderer, false, flag);
                 fABu background = fABu.jAt1();
                 Size2D area = size + 1d;
-                renderer.aFg7(background.pABp(), area.qMNz());
+                renderer.aFg7(background.pABp(), area.ToRect());
                 renderer.Dispose();
                 return image;
             }

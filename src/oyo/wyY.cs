@@ -187,7 +187,7 @@ namespace oyo
             {
                 // An empty box is pre-filled with the default prefix and then fully selected, so
                 // typing replaces it in one step.
-                if (PUi.uUy.hTsc(this.urlTextBox.Text))
+                if (MelsaVan.StringExtensions.IsEmpty(this.urlTextBox.Text))
                     this.urlTextBox.Text = wxDc.FxDB.bJku(74764);
                 this.urlTextBox.Focus();
                 this.urlTextBox.SelectAll();

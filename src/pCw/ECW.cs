@@ -356,22 +356,22 @@ namespace pCw
         /// </summary>
         public void UpdateDisplayedImage()
         {
-            if (image.PYCR())
+            if (image.HasSource())
             {
                 // With no explicit size the control takes the image's natural size, both as its
                 // minimum and as its current size.
                 if (imageSize.IsEmpty())
                 {
-                    wrnp naturalSize = image.qYCl();
+                    wrnp naturalSize = image.GetSize();
                     LYL7(naturalSize);
                     Size = naturalSize;
                 }
-                else if (UseScaledImage && !image.LYCi() && image.IYCk() != null && image.IYCk().Size != ImageSize)
+                else if (UseScaledImage && !image.IsVectorOrMissing() && image.GetImage() != null && image.GetImage().Size != ImageSize)
                 {
                     // Cache entries are keyed by the image hash plus the target size, so one
                     // source image can keep several scaled copies, one per size.
                     CacheKey key = default(CacheKey);
-                    key.Hash = image.UYCf();
+                    key.Hash = image.GetKey();
                     key.Size = imageSize;
                     // The cache is static and shared by every tile, so a copy scaled once is
                     // reused by other tiles that show the same image at the same size.
@@ -380,7 +380,7 @@ namespace pCw
                     {
                         // The scaled bitmap is disposed right after conversion. Only the converted
                         // image is kept in the cache.
-                        using (Jrb4 bitmap = hrVA.XnXh(image.IYCk(), imageSize, HighQualityScaling))
+                        using (Jrb4 bitmap = hrVA.XnXh(image.GetImage(), imageSize, HighQualityScaling))
                         {
                             scaled = t7F.fq96(bitmap, "", -1d, true);
                             scaledImageCache[key] = scaled;
@@ -413,9 +413,9 @@ namespace pCw
                         e.OqSN().yF5q(BorderPen, clip);
                     }
                 }
-                if (displayedImage.PYCR())
+                if (displayedImage.HasSource())
                 {
-                    displayedImage.KYCJ(e.OqSN(), Content.CYQ8(), 1d, false);
+                    displayedImage.Draw(e.OqSN(), Content.CYQ8(), 1d, false);
                 }
                 else if (aUs.Y2qf(Text))
                 {

@@ -625,19 +625,19 @@ namespace pJE
 
         public IEnumerable<YJv.oJ2> L0wy()
         {
-            return LJz.DiagramObjectExtensions.o0m2(DiagramObjects, null, false);
+            return LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, null, false);
         }
 
-        public gxqi.Qxqy Bounds => LJz.DiagramObjectExtensions.T0mJ(p0tW());
+        public gxqi.Qxqy Bounds => LJz.DiagramObjectExtensions.SizingBounds(p0tW());
 
         public gxqi.Qxqy b0wT(bool includeAnnotations)
         {
-            return LJz.DiagramObjectExtensions.z0mu(p0tW(), true, true, includeAnnotations, false, true);
+            return LJz.DiagramObjectExtensions.BoundingRect(p0tW(), true, true, includeAnnotations, false, true);
         }
 
         public gxqi.Qxqy S0w0(bool includeHidden = false)
         {
-            return LJz.DiagramObjectExtensions.r0mq(p0tW(), includeHidden);
+            return LJz.DiagramObjectExtensions.PlainBoundingRect(p0tW(), includeHidden);
         }
 
         public IEnumerable<T> T0wv<T>(bool first, bool second, bool third) where T : YJv.oJ2
@@ -676,7 +676,7 @@ namespace pJE
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
             if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
             {
-                if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()) || LJz.DiagramObjectExtensions.T0mJ(objects).pWy1() < 1E+06)
+                if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()) || LJz.DiagramObjectExtensions.SizingBounds(objects).pWy1() < 1E+06)
                 {
                     using (ox7b.IImage image = J0wB(withPageStyle, objects, null))
                     {
@@ -711,7 +711,7 @@ namespace pJE
             using (new RUk.lUN(new Lg5.Ogg(ClearObjectsToRender), null))
             {
                 objectsToRender = Wgh.zgc.ITqD<YJv.oJ2>(objects);
-                return E0wO(false, false, withPageStyle, false, area.HasValue ? area.GetValueOrDefault() : LJz.DiagramObjectExtensions.T0mJ(objectsToRender));
+                return E0wO(false, false, withPageStyle, false, area.HasValue ? area.GetValueOrDefault() : LJz.DiagramObjectExtensions.SizingBounds(objectsToRender));
             }
         }
 
@@ -891,7 +891,7 @@ namespace pJE
         /// </summary>
         public void Q0wR(Ix7j.jx7C canvas, gxqi.Qxqy area, bool paintFill)
         {
-            rxAc.PathData box = rxAc.PathData.emcg(area, 0.0, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData box = rxAc.PathData.FromRectangle(area, 0.0, Quaratia.Platform.BoxModel.BorderBox);
             if (!paintFill)
             {
                 canvas.gCy3(nxAg.NxAU.gmHA().Pm7S(), box);
@@ -931,7 +931,7 @@ namespace pJE
                     XxQT.oxQG options = default(XxQT.oxQG);
                     options.zm6D = content.umk7().Value;
                     options.sm6o = content.Cmk8().Value;
-                    exQj.dxQC.rmro(canvas, image.vsLw(), area, target, options);
+                    exQj.dxQC.rmro(canvas, image.GetNativeImage(), area, target, options);
                 }
             }
         }
@@ -973,10 +973,10 @@ namespace pJE
             {
                 return;
             }
-            Jr9.brh<YJv.oJ2> objects = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.O0mx(p0tW(), context.z0uW().dCyR(), context));
+            Jr9.brh<YJv.oJ2> objects = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.FilterInRectClipToObject(p0tW(), context.z0uW().dCyR(), context));
             if (A0wA() && o0ti() != null && !context.T0uz())
             {
-                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.W0mK(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().ObjectsDeep(true))));
+                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.IntersectObjects(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().ObjectsDeep(true))));
                 objects.Remove((IEnumerable<YJv.oJ2>)layerObjects);
             }
             T0wg(objects, context, drawAnnotations);
@@ -1505,8 +1505,8 @@ namespace pJE
             }
             // The flattened, reordered objects are kept in a list first, so the collection is not
             // enumerated while it is being changed.
-            List<YJv.oJ2> ordered = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(LJz.DiagramObjectExtensions.o0m2(DiagramObjects, null, false), true));
-            DiagramObjects.f0WM(LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(ordered, DiagramObjects));
+            List<YJv.oJ2> ordered = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenLayers(LJz.DiagramObjectExtensions.TopLevelObjects(DiagramObjects, null, false), true));
+            DiagramObjects.f0WM(LJz.DiagramObjectExtensions.ExceptSet<YJv.oJ2>(ordered, DiagramObjects));
             DiagramObjects.e0WZ(ordered);
         }
 
@@ -1528,7 +1528,7 @@ namespace pJE
                         if (!list2.Contains(objectLayer))
                         {
                             List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(objectLayer.ObjectsDeep(false));
-                            if (LJz.DiagramObjectExtensions.W0mb(list3, true))
+                            if (LJz.DiagramObjectExtensions.NoneLocked(list3, true))
                             {
                                 list.Add(list3);
                             }

@@ -266,7 +266,7 @@ namespace pqj
 				ImageAsset value = file.Value;
 				// The loaded image is scaled to a square of the given size and disposed once the
 				// command has been issued, whether or not issuing it throws.
-				IImage jx7R = dxQC.omri(value.ysLT(), new UxuM(dim, dim), true);
+				IImage jx7R = dxQC.omri(value.GetImage(), new UxuM(dim, dim), true);
 				try
 				{
 					this.RunCommand(new icX(this.iconSettings, gvv.LvCe(jx7R, "", -1.0, true), retina));
@@ -291,7 +291,7 @@ namespace pqj
 
 		private void OnClearRetinaIcon(object a, global::System.EventArgs b)
 		{
-			this.RunCommand(new icX(this.iconSettings, ImageAsset.isLd, true));
+			this.RunCommand(new icX(this.iconSettings, ImageAsset.Empty, true));
 		}
 
 		/// <summary>
@@ -332,8 +332,8 @@ namespace pqj
 				}
 				// In default mode both icon views show the empty image, even if custom images are
 				// still stored.
-				this.iconView.csmg(custom ? this.iconSettings.b0zw() : ImageAsset.isLd);
-				this.retinaIconView.csmg(custom ? this.iconSettings.H0zM() : ImageAsset.isLd);
+				this.iconView.csmg(custom ? this.iconSettings.b0zw() : ImageAsset.Empty);
+				this.retinaIconView.csmg(custom ? this.iconSettings.H0zM() : ImageAsset.Empty);
 				this.nameBox.Text = this.iconSettings.P0zJ;
 				// Kept in step with the box so an unchanged name raises no command.
 				this.lastName = this.iconSettings.P0zJ;
@@ -359,13 +359,13 @@ namespace pqj
 				bool flag = this.client == null;
 				if (flag)
 				{
-					return ImageAsset.isLd;
+					return ImageAsset.Empty;
 				}
 				yFn.SFf sFf = this.client.cCAx() as yFn.SFf;
 				bool flag2 = sFf == null;
 				if (flag2)
 				{
-					return ImageAsset.isLd;
+					return ImageAsset.Empty;
 				}
 				// The preview is rendered at the normal icon size, 28 by 28, and the bitmap is
 				// disposed once it has been converted.

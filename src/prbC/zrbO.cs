@@ -915,8 +915,8 @@ namespace prbC
 					{
 						continue;
 					}
-					bounds = piece.dnDC();
-					if (!bounds.Yc7q(otherPiece.dnDC(), reach))
+					bounds = piece.GetBounds();
+					if (!bounds.Yc7q(otherPiece.GetBounds(), reach))
 					{
 						continue;
 					}
@@ -924,11 +924,11 @@ namespace prbC
 					{
 						JnHz = thisCurve.znVi(),
 						inVr = other.znVi(),
-						snVn = new rdV<double, double>(piece.xnpy, piece.CnpJ),
-						RnVc = new rdV<double, double>(otherPiece.xnpy, otherPiece.CnpJ),
+						snVn = new rdV<double, double>(piece.StartT, piece.EndT),
+						RnVc = new rdV<double, double>(otherPiece.StartT, otherPiece.EndT),
 						znVq = offset,
 						EnVY = offset
-					}.SnHN(0.0001, piece.FnDz(otherPiece)))
+					}.SnHN(0.0001, piece.HasSameOrientation(otherPiece)))
 					{
 						irxv.srxh point = thisCurve.RnVu(hit.X, offset);
 						// A hit counts only inside the region and within both curves' trimmed
@@ -1002,18 +1002,18 @@ namespace prbC
 					}
 					LineInterval piece = pieces[i];
 					LrK2.ErKC line = junction.Anth;
-					DrxM.prxs bounds = piece.dnDC();
+					DrxM.prxs bounds = piece.GetBounds();
 					if (bounds.Yc7q(line.XFQV(), Math.Abs(offset) + 0.5))
 					{
 						foreach (irxv.srxh hit in new YrK7
 						{
 							JnHz = curve.znVi(),
 							inVr = new LrK2.ErKC(line.ucO7, line.UcOj, 0),
-							snVn = new rdV<double, double>(piece.xnpy, piece.CnpJ),
+							snVn = new rdV<double, double>(piece.StartT, piece.EndT),
 							RnVc = new rdV<double, double>(0.0, 1.0),
 							znVq = offset,
 							EnVY = 0.0
-						}.SnHN(0.0001, piece.Vnpr(line)))
+						}.SnHN(0.0001, piece.HasSameOrientation(line)))
 						{
 							found.Add(new xrb2
 							{

@@ -204,7 +204,7 @@ namespace qAa1
 
             result.BoxModel = BoxModel.BorderBox;
 
-            result.wAvd(
+            result.AddSegments(
                 _curves
                 .Select(curve => curve.cFNd())
                 .ToList()
@@ -212,7 +212,7 @@ namespace qAa1
                 );
 
             if (fadeOut)
-                result.sAvI();
+                result.Close();
 
             return result;
         }

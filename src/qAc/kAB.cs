@@ -63,7 +63,7 @@ namespace qAc
             PathData rect = new PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             // The background shape always rounds all four corners with the button's radius, unlike
             // the grouped buttons whose corners depend on position.
-            rect.Bmc6(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
+            rect.AddRoundedRectangle(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
             // A disabled command gets one colour, and an enabled one gets a pressed or a normal
             // colour depending on the layout's state.
             context.gCy3((!os8R() ? norratra.HtN.avcn().LvGH() : (Layout().RsoB() ? norratra.HtN.avcn().gvGV() : norratra.HtN.avcn().avG7())).Pm7S(), rect);

@@ -494,7 +494,7 @@ namespace qcku
 					if (objects.IsEmpty())
 						continue;
 
-					global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.hIpp(objects).mFcV();
+					global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BoundingBox(objects).mFcV();
 					double current = horizontal ? bounds.Width : bounds.Height;
 					double delta = size - current;
 					// Proxies already within 1e-05 of the target size are skipped.
@@ -525,7 +525,7 @@ namespace qcku
 					return;
 				}
 
-				Client.l9T(eIpl.DiagramObjectExtensions.IIzZ(resizedObjects));
+				Client.l9T(eIpl.DiagramObjectExtensions.Diagrams(resizedObjects));
 				Editor.Controller.SMdf(new C18p.L18J<Quaratia.Constants.PName>((IEnumerable<Quaratia.Constants.PName>)new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION }));
 			}
 		}

@@ -104,7 +104,7 @@ namespace qoX
 
             private void BvsF()
             {
-                if (!PUi.uUy.hTsc(DvBg))
+                if (!MelsaVan.StringExtensions.IsEmpty(DvBg))
                 {
                     AppRuntime.AppHost.Services.gCtm(DvBg);
                 }

@@ -841,8 +841,8 @@ namespace qqFq
         {
             AAfl.ShapePath geometry = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             geometry.XAvW(new BAW8.BoundingBox(pen.Width));
-            geometry.qAvM((NA5v.GA5f)wqsY.aqsB.AqsZ(rawRect));
-            geometry.sAvI();
+            geometry.AddRectangle((NA5v.GA5f)wqsY.aqsB.AqsZ(rawRect));
+            geometry.Close();
             nFgu(pen, geometry);
         }
 
@@ -975,7 +975,7 @@ namespace qqFq
                 {
                     // A rectangle with a transformed brush is drawn as a four-corner polygon so it
                     // can go through FillWithBrushTransform.
-                    AAfl.ShapePath geometry = AAfl.ShapePath.UAf6(new global::Quaratia.Geometry.Vector2D[]
+                    AAfl.ShapePath geometry = AAfl.ShapePath.CreatePolygon(new global::Quaratia.Geometry.Vector2D[]
                     {
                         rectangle.rFN8(),
                         rectangle.lFNJ(),
@@ -1160,7 +1160,7 @@ namespace qqFq
                 try
                 {
                     AAfl.ShapePath geometry = new AAfl.ShapePath((NA5v.GA5f)rect);
-                    geometry.sAvI();
+                    geometry.Close();
                     PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                     try
                     {
@@ -1376,7 +1376,7 @@ namespace qqFq
 
         public void xFg5(NA5v.GA5f g1, NA5v.GA5f g2)
         {
-            YFNV((IEnumerable<AAfl.ShapePath>)AAfl.ShapePath.KAfP(g1, g2), Quaratia.Platform.Drawing.CombineMode.Replace, false);
+            YFNV((IEnumerable<AAfl.ShapePath>)AAfl.ShapePath.CreateContainerPaths(g1, g2), Quaratia.Platform.Drawing.CombineMode.Replace, false);
         }
 
         public void YFNV(IEnumerable<AAfl.ShapePath> geometries, Quaratia.Platform.Drawing.CombineMode mode, bool a)

@@ -395,7 +395,7 @@ namespace qsM
             global::Geometry.Size2D size = logo.Size;
             // Subtracting half the logo size from the centre gives the top-left corner. For
             // example, a 200x80 logo centred at (500,300) is drawn from (400,260).
-            graphics.bFg8(logo, center - size.hMcA() / 2d);
+            graphics.bFg8(logo, center - size.ToPoint() / 2d);
         }
 
         /// <summary>

@@ -46,10 +46,10 @@ namespace qxug {
                         // The join radius is read from this piece's displacement at
                         // displacementIndex; later pieces reuse it, so one radius applies to every
                         // join in the outline.
-                        displacement = previous.cmUK.First().XWts[displacementIndex];
+                        displacement = previous.baseNodes.First().XWts[displacementIndex];
                     }
                     else {
-                        displacement = previous.gmUQ.First().XWts[displacementIndex];
+                        displacement = previous.marginNodes.First().XWts[displacementIndex];
                     }
 
                     offset = displacement;
@@ -79,7 +79,7 @@ namespace qxug {
                     global::Geometry.Vector2D currentStart;
                     if (invert) {
                         if (previous.LmUt) {
-                            miterPoint = previous.nmUG[displacementIndex];
+                            miterPoint = previous.startOffsets[displacementIndex];
                         }
 
                         if (isMiter) {
@@ -106,7 +106,7 @@ namespace qxug {
                     }
                     else {
                         if (previous.LmUt) {
-                            miterPoint = previous.lmUE[displacementIndex];
+                            miterPoint = previous.endOffsets[displacementIndex];
                         }
 
                         if (isMiter) {
@@ -342,7 +342,7 @@ namespace qxug {
         private void DrawBorder(Ix7j.jx7C graphics, IEnumerable<List<Oxq5.Axqg>> paths, IEnumerable<List<Oxq5.Axqg>> arcs,
             IEnumerable<List<LxAn.xxAf>> segments, IEnumerable<List<LxAn.xxAf>> corners) {
             // Outlines are built at the stroke width plus xW40 before any width changes below.
-            var outlines = rxAc.PathData.JmNT(segments, qW4W.Width + xW40, rW4m);
+            var outlines = rxAc.PathData.FromCurves(segments, qW4W.Width + xW40, rW4m);
             var width = qW4W.Width;
             using (RUk.lUN.kTWc(() => LWqA().BorderVisibility == BorderVisibility.All, graphics.sCyU())) {
                 if (outlines.Any()) {
@@ -450,9 +450,9 @@ namespace qxug {
             var shape = new rxAc.PathData(default(global::Quaratia.RectD?), BoxModel.BorderBox);
             shape.VmNu(new global::Quaratia.RectD(qW4W.Width + xW40));
             shape.BoxModel = rW4m;
-            shape.lmNM(converted.Select(q => new rxAc.PathData.axj8(q)).ToList(), false);
+            shape.AddItems(converted.Select(q => new rxAc.PathData.axj8(q)).ToList(), false);
             if (finish) {
-                shape.gmcH();
+                shape.ClosePath();
             }
 
             return shape;

@@ -138,7 +138,7 @@ namespace qxug
 								List<LxAn.xxAf> segmentPoints;
 								if (segment.LmUt)
 								{
-									segmentPoints = Wgh.zgc.ITqD<LxAn.xxAf>(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.qmUd, outline.orv ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.orw)));
+									segmentPoints = Wgh.zgc.ITqD<LxAn.xxAf>(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.subCurves, outline.orv ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.orw)));
 								}
 								else
 								{
@@ -181,10 +181,10 @@ namespace qxug
 					outline.halfBorder = outline.orx.allBorderWidth * 0.5;
 					foreach (XxAm.OffsetCurve segment in group)
 					{
-						if (segment.qmUd != null)
+						if (segment.subCurves != null)
 						{
-							innerPoints.AddRange(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.qmUd, outline.ory ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.osa)));
-							outerPoints.AddRange(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.qmUd, outline.orz ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.osb)));
+							innerPoints.AddRange(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.subCurves, outline.ory ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.osa)));
+							outerPoints.AddRange(Wgh.zgc.Select<LxAn.xxAf, LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segment.subCurves, outline.orz ?? new YgM.igb<LxAn.xxAf, LxAn.xxAf>(outline.osb)));
 						}
 						else
 						{

@@ -41,7 +41,7 @@ namespace qxug
           foreach (OffsetCurve segment in segments)
           {
             if (segment.LmUt)
-              outline.AddRange((IEnumerable<xxAf>) segment.qmUd);
+              outline.AddRange((IEnumerable<xxAf>) segment.subCurves);
             else
               outline.Add((xxAf) segment);
           }
@@ -105,10 +105,10 @@ namespace qxug
               foreach (int index in run)
               {
                 OffsetCurve segment = segments[index];
-                xxAf[] parts = !expandSubSegments || segment.qmUd == null ? new xxAf[1]
+                xxAf[] parts = !expandSubSegments || segment.subCurves == null ? new xxAf[1]
                 {
                   (xxAf) segment
-                } : segment.qmUd;
+                } : segment.subCurves;
                 // The first segment of a run fills the start parts and the last fills the end
                 // parts; everything in between is kept in middle order.
                 if (isFirst)
@@ -262,9 +262,9 @@ namespace qxug
             List<Axqg> shapes = new List<Axqg>();
             foreach (OffsetCurve segment in path)
             {
-              segment.xmUa(segment, 1);
+              segment.AttachMarginNodes(segment, 1);
               List<Axqg> target = shapes;
-              OffsetSegment[] points = segment.cmUK;
+              OffsetSegment[] points = segment.baseNodes;
               igb<OffsetSegment, Axqg> selector = jxuU.bvr.osm ?? (jxuU.bvr.osm = new igb<OffsetSegment, Axqg>(jxuU.bvr.osc.oub));
               IEnumerable<Axqg> collection = ((IEnumerable<OffsetSegment>) points).Select<OffsetSegment, Axqg>(selector);
               target.AddRange(collection);
@@ -349,8 +349,8 @@ namespace qxug
               return;
             foreach (OffsetCurve segment in path)
             {
-              segment.CmUs();
-              segment.TmUm();
+              segment.AssignBaseNodeIndices();
+              segment.AssignMarginNodeIndices();
             }
             double[] offsets;
             List<List<Axqg>> sides = rWqK(path, side, outline, UW4B, out offsets);

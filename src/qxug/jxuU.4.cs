@@ -92,7 +92,7 @@ namespace qxug
             List<List<Axqg>> result;
             // If the flagged segments' umU1 values meet the lTBJ test against 1e-05, the contour
             // from MWqN is used directly and no boolean operation is done.
-            if (YUv.eU2.lTBJ(Wgh.zgc.RTqu<double>(lines.Where(a => a.LmUt).Select(a => (double)a.umU1)), 1e-05))
+            if (YUv.eU2.lTBJ(Wgh.zgc.RTqu<double>(lines.Where(a => a.LmUt).Select(a => (double)a.side)), 1e-05))
             {
                 result = new List<List<Axqg>>(contour);
             }
@@ -201,7 +201,7 @@ namespace qxug
         {
             var d = new vxq8.LineDashPattern();
             d.EWtS(qW4W, qW4W.Width + xW40);
-            foreach (var item in a) item.hmUI = kxqu.uxqq.TWtq(item, d);
+            foreach (var item in a) item.links = kxqu.uxqq.TWtq(item, d);
             kxqu.uxqq.DWtQ(a, c, isclose);
         }
 
@@ -251,8 +251,8 @@ namespace qxug
                 for (var k = 0; k < shapeIndex.Length; k++)
                 {
                     var shape = shapeIndex[k];
-                    shape.xmUa(shape, 2);
-                    contourSegmentOffsetValues[k] = shape.umU1;
+                    shape.AttachMarginNodes(shape, 2);
+                    contourSegmentOffsetValues[k] = shape.side;
                 }
 
                 if (isOpening) continue;
@@ -272,7 +272,7 @@ namespace qxug
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
                     Txq7.OffsetSegment.fWwS(shapeIndex, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
-                OffsetCurve.YmUv(shapeIndex);
+                OffsetCurve.NumberNodes(shapeIndex);
             }
         }
 
@@ -290,11 +290,11 @@ namespace qxug
                     var shape = copyContour[k];
                     // umU1 is read before SmUJ runs. The first segment's value then picks the
                     // direction flag passed below.
-                    contourSegmentOffsetValues[k] = shape.umU1;
+                    contourSegmentOffsetValues[k] = shape.side;
                     // Shifts each segment by -thickness*umU1. A value of 0 means no shift, and the
                     // sign of umU1 picks the side.
-                    shape.SmUJ(lineThickness * -1d * shape.umU1);
-                    shape.qmUi(shape, 2);
+                    shape.ComputeCriticalParameters(lineThickness * -1d * shape.side);
+                    shape.AttachMarginPoints(shape, 2);
                 }
 
                 if (isOpening) continue;
@@ -309,7 +309,7 @@ namespace qxug
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
                     Txq7.OffsetSegment.fWwS(copyContour, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
-                OffsetCurve.YmUv(copyContour);
+                OffsetCurve.NumberNodes(copyContour);
             }
         }
     }

@@ -35,10 +35,10 @@ namespace qxug
 				OffsetCurve segment = segments[index];
 				if (segment.LmUt)
 				{
-					pieces.AddRange(segment.xmUy(side));
-					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.gmUQ))
+					pieces.AddRange(segment.GetBaseNodesWithMargin(side));
+					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.marginNodes))
 					{
-						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.gmUQ).XWts;
+						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes).XWts;
 					}
 				}
 			}
@@ -191,7 +191,7 @@ namespace qxug
 			}
 			Manifold<Axqg> sourceIndex = new Manifold<Axqg>(sources, 0.5);
 			// This needs at least one segment whose first piece exists, otherwise indexing throws.
-			double[] widths = segments[0].gmUQ[0].XWts;
+			double[] widths = segments[0].marginNodes[0].XWts;
 			if (xWqG(source, widths[0]) && !xWqG(outline, widths[side]))
 			{
 				return new List<List<Axqg>>();
@@ -398,20 +398,20 @@ namespace qxug
 					previousPoint = vxqL.NaN;
 				}
 				previousEnd = segment.VWT5;
-				bool needsWedge = !previousPoint.IsNaN() && !segment.nmUG[side].IsNaN() && previousPoint != segment.nmUG[side];
+				bool needsWedge = !previousPoint.IsNaN() && !segment.startOffsets[side].IsNaN() && previousPoint != segment.startOffsets[side];
 				if (needsWedge)
 				{
 					List<vxqL> wedge = new List<vxqL>();
 					wedge.Add(segment.kWTe);
 					wedge.Add(previousPoint);
-					wedge.Add(segment.nmUG[side]);
+					wedge.Add(segment.startOffsets[side]);
 					sPq<Qxqy, List<Axqg>> entry = default(sPq<Qxqy, List<Axqg>>);
 					entry.First = dxQC.Nm6A(wedge);
 					entry.lTR7(Axqg.UWTX(wedge));
 					list.Add(entry);
-					previousPoint = segment.nmUG[side];
+					previousPoint = segment.startOffsets[side];
 				}
-				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.gmUQ);
+				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.marginNodes);
 				vxqL endPoint;
 				bool hasEndOffset = piece.PWtT[side] != null;
 				if (hasEndOffset)
@@ -422,7 +422,7 @@ namespace qxug
 				{
 					endPoint = piece.TWtv[side];
 				}
-				bool needsClosing = endPoint != previousPoint && !segment.nmUG[side].IsNaN();
+				bool needsClosing = endPoint != previousPoint && !segment.startOffsets[side].IsNaN();
 				if (needsClosing)
 				{
 					List<vxqL> closing = new List<vxqL>();
@@ -434,7 +434,7 @@ namespace qxug
 					entry.lTR7(Axqg.UWTX(closing));
 					list.Add(entry);
 				}
-				OffsetSegment[] pieces = segment.gmUQ;
+				OffsetSegment[] pieces = segment.marginNodes;
 				for (int i = 0; i < pieces.Length; i++)
 				{
 					Qxqy bounds;
@@ -446,7 +446,7 @@ namespace qxug
 				}
 				// The next segment's wedge starts from this segment's first piece start, not from
 				// its end.
-				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.gmUQ);
+				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes);
 				vxqL startPoint;
 				if (piece.PWtT[side] != null)
 				{
@@ -492,14 +492,14 @@ namespace qxug
 		{
 			OffsetCurve first = (OffsetCurve)a;
 			OffsetCurve second = (OffsetCurve)b;
-			bool linked = second.umU1 != -1;
+			bool linked = second.side != -1;
 			vxqL incoming = first.emUg().VWT5 - first.kWTe;
 			vxqL outgoing = second.VWT5 - second.imUk().kWTe;
 			// AmUZ and UmUl are always set to opposite values. When the link (umU1 != -1) and a
 			// positive ^ turn agree, AmUZ is true.
 			bool turnsLeft = (incoming ^ outgoing) > 0.0;
-			first.AmUZ = !linked ^ turnsLeft;
-			first.UmUl = linked ^ turnsLeft;
+			first.isVisited = !linked ^ turnsLeft;
+			first.isTruncated = linked ^ turnsLeft;
 		}
 
 		private static bool iWqD(vxqL start, vxqL end, List<vxqL> points)

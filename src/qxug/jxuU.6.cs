@@ -39,14 +39,14 @@ namespace qxug
             // forward, and AmUZ drives it going backward.
             if (forward == true)
             {
-                adjustJoin = lastOwner.UmUl;
-                checkOverlap = lastOwner.AmUZ;
+                adjustJoin = lastOwner.isTruncated;
+                checkOverlap = lastOwner.isVisited;
                 anchor = lastOwner.kWTe;
             }
             else
             {
-                adjustJoin = firstOwner.AmUZ;
-                checkOverlap = firstOwner.UmUl;
+                adjustJoin = firstOwner.isVisited;
+                checkOverlap = firstOwner.isTruncated;
                 anchor = firstOwner.kWTe;
             }
             // The spacing is always read from the first node of next, whatever the direction. It
@@ -75,22 +75,22 @@ namespace qxug
                 OffsetSegment outerLast;
                 if (forward == false)
                 {
-                    outerLast = lastOwner.cmUK.Last();
+                    outerLast = lastOwner.baseNodes.Last();
                 }
                 else
                 {
-                    outerLast = lastOwner.gmUQ.Last();
+                    outerLast = lastOwner.marginNodes.Last();
                 }
 
                 Axqg outerStart = outerLast.MWty[displacementIndex];
                 OffsetSegment outerFirst;
                 if (forward == false)
                 {
-                    outerFirst = firstOwner.cmUK.First();
+                    outerFirst = firstOwner.baseNodes.First();
                 }
                 else
                 {
-                    outerFirst = firstOwner.gmUQ.First();
+                    outerFirst = firstOwner.marginNodes.First();
                 }
                 Axqg outerEnd = outerFirst.MWty[displacementIndex];
                 // When an owner has no outer path at that end, its own displaced path stands in
@@ -136,7 +136,7 @@ namespace qxug
                 {
                     // The XOR flips the offset side when the direction changes. With umU1 == 1 and
                     // forward set, reversed is false, so both offsets are built on the same side.
-                    bool reversed = (lastOwner.umU1 == 1 ^ forward);
+                    bool reversed = (lastOwner.side == 1 ^ forward);
                     Axqg lastOffset;
                     if (forward == false)
                     {
@@ -188,11 +188,11 @@ namespace qxug
                     {
                         if (forward)
                         {
-                            lastOwner.nmUG[displacementIndex] = junction;
+                            lastOwner.startOffsets[displacementIndex] = junction;
                         }
                         else
                         {
-                            lastOwner.lmUE[displacementIndex] = junction;
+                            lastOwner.endOffsets[displacementIndex] = junction;
                         }
                     }
                     else
@@ -310,11 +310,11 @@ namespace qxug
                         // Gathers the gmUQ nodes of every owner from lastOwner's neighbour up to
                         // firstOwner. This walk assumes firstOwner can be reached by LWTd;
                         // otherwise owner becomes null and the loop throws.
-                        List<OffsetSegment> branches = lastOwner.gmUQ.ITqD();
+                        List<OffsetSegment> branches = lastOwner.marginNodes.ITqD();
                         OffsetCurve owner = (OffsetCurve)lastOwner.LWTd();
                         while (owner != firstOwner)
                         {
-                            branches.AddRange(owner.gmUQ.ITqD());
+                            branches.AddRange(owner.marginNodes.ITqD());
                             owner = owner.LWTd() as OffsetCurve;
                         }
                         Axqg path = null;
@@ -369,11 +369,11 @@ namespace qxug
 
                         // The same walk in reverse, from firstOwner back to lastOwner by nWTF, is
                         // used to trim the front of previous.
-                        branches = firstOwner.gmUQ.ITqD();
+                        branches = firstOwner.marginNodes.ITqD();
                         owner = (OffsetCurve)firstOwner.nWTF();
                         while (owner != lastOwner)
                         {
-                            branches.AddRange(owner.gmUQ.ITqD());
+                            branches.AddRange(owner.marginNodes.ITqD());
                             owner = owner.nWTF() as OffsetCurve;
                         }
                         path = null;
@@ -419,11 +419,11 @@ namespace qxug
                                 vWqo(previous, displacementIndex, matchedPrevious, point, path);
                             }
                         }
-                        lastOwner.nmUG[displacementIndex] = endJunction;
+                        lastOwner.startOffsets[displacementIndex] = endJunction;
                     }
                     else
                     {
-                        lastOwner.lmUE[displacementIndex] = firstPath.kWTe;
+                        lastOwner.endOffsets[displacementIndex] = firstPath.kWTe;
                     }
                 }
             }
@@ -438,10 +438,10 @@ namespace qxug
         internal static void zWqd(object owners, int endIndex, int startIndex, int displacementIndex)
         {
             int current = startIndex;
-            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
+            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).GetBaseNodesWithMargin(displacementIndex).ITqD();
             for (int other = endIndex; other >= startIndex; --other)
             {
-                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).xmUy(displacementIndex).ITqD();
+                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).GetBaseNodesWithMargin(displacementIndex).ITqD();
                 if (yWqC(currentNodes, otherNodes, displacementIndex))
                 {
                     xWqb(((object[])owners)[current], ((object[])owners)[other]);
@@ -455,7 +455,7 @@ namespace qxug
                 {
                     current = current == endIndex ? startIndex : current + 1;
                 }
-                currentNodes = ((OffsetCurve)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
+                currentNodes = ((OffsetCurve)((object[])owners)[current]).GetBaseNodesWithMargin(displacementIndex).ITqD();
             }
         }
 
@@ -466,10 +466,10 @@ namespace qxug
         internal static void eWq9(object owners, int endIndex, int startIndex, int displacementIndex)
         {
             int current = endIndex;
-            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
+            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).GetMarginNodesWithMargin(displacementIndex).ITqD();
             for (int other = startIndex; other <= endIndex; ++other)
             {
-                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).jmUT(displacementIndex).ITqD();
+                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).GetMarginNodesWithMargin(displacementIndex).ITqD();
                 if (yWqC(currentNodes, otherNodes, displacementIndex))
                 {
                     jWq8(currentNodes, otherNodes, displacementIndex, false);
@@ -482,7 +482,7 @@ namespace qxug
                 {
                     current = current == startIndex ? endIndex : current - 1;
                 }
-                currentNodes = ((OffsetCurve)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
+                currentNodes = ((OffsetCurve)((object[])owners)[current]).GetMarginNodesWithMargin(displacementIndex).ITqD();
             }
         }
 

@@ -85,12 +85,12 @@ namespace qxug
                         // a horizontal edge only in y.
                         if (previousX.MTBB(x, 0.1))
                         {
-                            x = (previousX = rxAc.PathData.DmNv(x, origin.X, snapOffset, isBorderBox));
+                            x = (previousX = rxAc.PathData.SnapRadius(x, origin.X, snapOffset, isBorderBox));
                             changed = true;
                         }
                         if (previousY.MTBB(y, 0.1))
                         {
-                            y = (previousY = rxAc.PathData.DmNv(y, origin.Y, snapOffset, isBorderBox));
+                            y = (previousY = rxAc.PathData.SnapRadius(y, origin.Y, snapOffset, isBorderBox));
                             changed = true;
                         }
                         if (changed)
@@ -139,7 +139,7 @@ namespace qxug
             for (int i = first; i <= last; i++)
             {
                 // A wrong element type throws InvalidCastException here.
-                list.AddRange(((OffsetCurve)((object[])items)[i]).cmUK.Select<OffsetSegment, Axqg>(jxuU.bvr.osc.ovh));
+                list.AddRange(((OffsetCurve)((object[])items)[i]).baseNodes.Select<OffsetSegment, Axqg>(jxuU.bvr.osc.ovh));
             }
             return list;
         }

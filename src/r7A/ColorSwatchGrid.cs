@@ -604,7 +604,7 @@ namespace r7A
                 base.OnPaint(a);
                 Ix7j.jx7C graphics = a.uvkq();
                 rxAc.PathData outline = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
-                outline.Bmc6((nxqb.IPointQuad)asoC(), 2d, Quaratia.Platform.Position.All);
+                outline.AddRoundedRectangle((nxqb.IPointQuad)asoC(), 2d, Quaratia.Platform.Position.All);
                 graphics.gCy3(Fill.MCx1((nxqb.IPointQuad)asoC(), true), outline);
                 // Transparent swatches get a diagonal line in the warning colour, drawn between
                 // two corners pulled in by one pixel, so they do not look empty.

@@ -118,14 +118,14 @@ namespace rvo
                     Yl3.ImageAsset optimized = uBJ.YBo.OptimizeImage(pair.Value, "Quaratia.Images.", out format);
                     // An image that fails this check is left out of the results, and its source is
                     // not released.
-                    if (!optimized.PYCR())
+                    if (!optimized.HasSource())
                     {
                         continue;
                     }
                     this.GetOptimizedImages().Add(pair.Key, optimized);
                     // The source is released only after its optimized copy is stored, so every
                     // stored key still has a usable image.
-                    pair.Value.WYCY();
+                    pair.Value.RemoveFromCache();
                     rfW.Sf2.o24h();
                 }
             }, token);

@@ -244,7 +244,7 @@ namespace rvp
                         }
                         catch (Exception e)
                         {
-                            Rf4.Logger.e23g(e);
+                            Rf4.Logger.LogException(e);
                             ShowInstallError();
                         }
                     }
@@ -567,8 +567,8 @@ namespace rvp
                 {
                     SetMessageVisible(false);
                     ShowDownloadError();
-                    Rf4.Logger.c23G(fraD.xraI.qESJ(102336));
-                    Rf4.Logger.e23g(downloadOperation.GetError());
+                    Rf4.Logger.Error(fraD.xraI.qESJ(102336));
+                    Rf4.Logger.LogException(downloadOperation.GetError());
                 }
                 else if (downloadOperation.IsCancelled())
                 {
@@ -784,13 +784,13 @@ namespace rvp
                         }
                         catch (Exception e)
                         {
-                            Rf4.Logger.e23g(e);
+                            Rf4.Logger.LogException(e);
                         }
                     }
                 }
                 catch (Exception e2)
                 {
-                    Rf4.Logger.e23g(e2);
+                    Rf4.Logger.LogException(e2);
                 }
             }
 

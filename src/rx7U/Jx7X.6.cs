@@ -386,7 +386,7 @@ namespace rx7U
                     // An exit with no shape records nothing, but the walk still moves through it.
                     if ( node.imz4[chosenDirection] != null )
                     {
-                        var rxAm = new OffsetCurve( (xxAf)node.imz4[chosenDirection] ) { umU1 = nextOrientation };
+                        var rxAm = new OffsetCurve( (xxAf)node.imz4[chosenDirection] ) { side = nextOrientation };
                         shapeStack.Add( new sPq<Jx7X, OffsetCurve>( node, rxAm ) );
                     }
 

@@ -370,6 +370,23 @@ namespace rxAc
         {
         }
 
+        /// <summary>
+        /// Sets the stroke size the following items are snapped with; paths built with a null
+        /// size get theirs this way.
+        /// </summary>
+        public void VmNu(SxQx standardSize)
+        {
+            StandardSize = standardSize;
+        }
+
+        /// <summary>
+        /// The items added so far, in order (a rectangle's edges come out top, right, bottom, left).
+        /// </summary>
+        public IEnumerable<PathData.PathDataItem> qmNR()
+        {
+            return paths;
+        }
+
         public void AddTransform(QxAE.GxAh matrix)
         {
             paths.Add(new PathData.TransformData(matrix));

@@ -164,7 +164,7 @@ namespace s1G4 {
 
 			OldRects.Clear();
 			NewRects.Clear();
-			OldRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.wIzn(Objects));
+			OldRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.LayerOutlineRects(Objects));
 			// The repeater's rectangle is recorded with the widget rectangles because adding or
 			// removing widgets inside a repeater can change its bounds.
 			if (TryGetRepeater(out repeater))
@@ -183,7 +183,7 @@ namespace s1G4 {
 			}
 
 			RecordNewStates();
-			NewRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.wIzn(Objects));
+			NewRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.LayerOutlineRects(Objects));
 			// This reuses the repeater found before the edit rather than looking it up again, so
 			// the old and new rectangle lists refer to the same repeater.
 			if (repeater != null)
@@ -234,7 +234,7 @@ namespace s1G4 {
 		public static R1w1.D1wy CreateDeleteAction(IEnumerable<eI6b.FI6j> objects, RetainAnn retainAnn) {
 			// Objects are grouped by diagram so that each diagram gets its own delete action; an
 			// empty grouping gives null rather than an empty combined action.
-			Dictionary<SIDp.xID2, List<eI6b.FI6j>> objectsByDiagram = eIpl.DiagramObjectExtensions.nIzC(objects, eIpl.DiagramObjectExtensions.IIzv(objects));
+			Dictionary<SIDp.xID2, List<eI6b.FI6j>> objectsByDiagram = eIpl.DiagramObjectExtensions.SortedByDiagram(objects, eIpl.DiagramObjectExtensions.FirstDiagram(objects));
 			if (eVaz.mVap.IsEmpty((object)objectsByDiagram))
 				return null;
 
@@ -325,7 +325,7 @@ namespace s1G4 {
 				ReleaseConnectors(movedConnectors);
 				zVPW.PVPe<Connector> diagramConnectors = eVaz.mVap.hVCN<Connector>(eVaz.mVap.qVk1<Connector>(Diagram.DiagramObjects));
 				foreach (var obj in Objects)
-					RecordConnectors(eVaz.mVap.hVCN<Connector>(eIpl.DiagramObjectExtensions.CIzA<Connector>(ConnEdit.yylB(diagramConnectors, obj), movedConnectors)));
+					RecordConnectors(eVaz.mVap.hVCN<Connector>(eIpl.DiagramObjectExtensions.ExceptObjects<Connector>(ConnEdit.yylB(diagramConnectors, obj), movedConnectors)));
 				// This releases every recorded connector, including ones attached to existing
 				// widgets, so they reroute against the new objects.
 				ReleaseConnectors(_connectors);
@@ -344,7 +344,7 @@ namespace s1G4 {
 		/// </summary>
 		private void UnAddObjects() {
 			if (ParentLayer != null) {
-				foreach (var obj in eIpl.DiagramObjectExtensions.bIzU(Objects, eVaz.mVap.hVCN<eI6b.FI6j>(ParentLayer.DiagramObjects)))
+				foreach (var obj in eIpl.DiagramObjectExtensions.IntersectObjects(Objects, eVaz.mVap.hVCN<eI6b.FI6j>(ParentLayer.DiagramObjects)))
 					ParentLayer.Remove(obj);
 			}
 			Diagram.DiagramObjects.wyx1(Objects);
@@ -469,7 +469,7 @@ namespace s1G4 {
 			Cache[lLQ0.ELQe.ULf1(367148)] = eVaz.mVap.lVD1<uOlo.mOlh>(
 					eVaz.mVap.Select<uOlo.mOlh, uOlo.mOlh>(
 							eVaz.mVap.DVkI<uOlo.mOlh>(
-									eVaz.mVap.Select<ReferenceDiagramObject, uOlo.mOlh>(eIpl.DiagramObjectExtensions.uIzK(Objects),
+									eVaz.mVap.Select<ReferenceDiagramObject, uOlo.mOlh>(eIpl.DiagramObjectExtensions.MasterInstances(Objects),
 											new LVaf.gVah<ReferenceDiagramObject, uOlo.mOlh>(GetReferredPackage))),
 							new LVaf.gVah<uOlo.mOlh, uOlo.mOlh>(CopyPackage)));
 		}
@@ -493,7 +493,7 @@ namespace s1G4 {
 		private void RestoreReferencedPackages() {
 			var site = (dIDy.DesignDocument)Diagram.rFrX();
 			var savedPackages = (List<uOlo.mOlh>)Cache[lLQ0.ELQe.ULf1(367148)];
-			foreach (var reference in eIpl.DiagramObjectExtensions.uIzK(Objects)) {
+			foreach (var reference in eIpl.DiagramObjectExtensions.MasterInstances(Objects)) {
 				var master = reference.ReferredMaster;
 				// Packages that are already loaded, and references without a master, are skipped.
 				if (master == null || site.nIDF(master.PackageId))
@@ -525,7 +525,7 @@ namespace s1G4 {
 		private void RecordConnectors(zVPW.PVPe<Connector> connectors) {
 			// Only connectors not recorded yet are added, so the first recorded state of each
 			// connector is kept across repeated calls.
-			foreach (var conn in eIpl.DiagramObjectExtensions.CIzA<Connector>(connectors, _connectors)) {
+			foreach (var conn in eIpl.DiagramObjectExtensions.ExceptObjects<Connector>(connectors, _connectors)) {
 				_connectors.Add(conn);
 				_oldConnectorStates.Add(new ConnEdit.ConnState(conn));
 			}

@@ -141,7 +141,7 @@ namespace sQP
 
         public void DGp1(IEnumerable<FRF.sR1> components, bool isCombine = false)
         {
-            var images = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(CRj.LogicExtensions.jgYs(components, true)));
+            var images = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(CRj.LogicExtensions.ExpandLayers(components, true)));
             if (FHt.jHD.F2en<ImageBox>(images))
             {
                 hGCx().ROSk.lOiQ(images);

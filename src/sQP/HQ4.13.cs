@@ -149,11 +149,11 @@ namespace sQP {
 			}
 			// When the set matches either check, the selection is cleared; otherwise the locked
 			// objects stay selected and only the rest are deleted.
-			if ( CRj.LogicExtensions.YgYS ( objects , false ) || CRj.LogicExtensions.lgY5 ( objects , false ) ) {
+			if ( CRj.LogicExtensions.AllLocked ( objects , false ) || CRj.LogicExtensions.NoneLocked ( objects , false ) ) {
 				DGv1 ( false , true );
 			} else {
 				TGvF ( CRj.LogicExtensions.Locked ( objects , false ) , false , true );
-				objects = CRj.LogicExtensions.QgYF ( objects , false );
+				objects = CRj.LogicExtensions.WhereNotLocked ( objects , false );
 			}
 			if ( Client.bF35 ( ).EditAllAdaptive || allAdaptiveViews ) {
 				SGpA ( dGpm ( objects , true ) );
@@ -164,7 +164,7 @@ namespace sQP {
 				if ( FHt.jHD.F2en ( shared ) ) {
 					SGpA ( dGpm ( shared , true ) );
 					using ( CL3.EditBase.EnableCombining ( ) ) {
-						Client.riH ( ).wyd ( CRj.LogicExtensions.pgYl ( objects , shared ) );
+						Client.riH ( ).wyd ( CRj.LogicExtensions.ExceptObjects ( objects , shared ) );
 					}
 				} else {
 					Client.riH ( ).wyd ( objects );
@@ -187,11 +187,11 @@ namespace sQP {
 			if ( FHt.jHD.pqo ( objects ) ) {
 				return false;
 			}
-			if ( CRj.LogicExtensions.YgYS ( objects , false ) || CRj.LogicExtensions.lgY5 ( objects , false ) ) {
+			if ( CRj.LogicExtensions.AllLocked ( objects , false ) || CRj.LogicExtensions.NoneLocked ( objects , false ) ) {
 				DGv1 ( false , true );
 			} else {
 				TGvF ( CRj.LogicExtensions.Locked ( objects , false ) , false , true );
-				objects = CRj.LogicExtensions.QgYF ( objects , false ).c2ed ( );
+				objects = CRj.LogicExtensions.WhereNotLocked ( objects , false ).c2ed ( );
 			}
 			( ( BNr.nNy ) Client.jF3w ( ) ).wyd ( objects );
 			return true;
@@ -202,7 +202,7 @@ namespace sQP {
 		}
 		
 		internal CL3.EditBase dGpm ( IEnumerable<FRF.sR1> objects , bool normalize = true , Quaratia.DocumentModel.RetainAnn retain = Quaratia.DocumentModel.RetainAnn.None ) {
-			return vGvQ ( normalize ? objects.jgYs ( true ) : objects , nGt7 ( ) , retain );
+			return vGvQ ( normalize ? objects.ExpandLayers ( true ) : objects , nGt7 ( ) , retain );
 		}
 		
 		public bool SelectSimilar ( ) { 

@@ -62,7 +62,7 @@ namespace sQP {
 			var state = new HQ4.tq();
 			state.ffk = this;
 			var selection = Selection;
-			var layer = CRj.LogicExtensions.zgYm(selection);
+			var layer = CRj.LogicExtensions.CommonLayer(selection);
 			// The z-order of the first selected object is reused so the new container takes the
 			// selection's place in the stacking order.
 			int order = selection[0].wgOr();
@@ -79,7 +79,7 @@ namespace sQP {
 				if (dn7.Un5.zjQJ(nameDialog.g7At()))
 					masterName = nameDialog.g7At();
 			}
-			state.boundingRect = CRj.LogicExtensions.tgYr(selection);
+			state.boundingRect = CRj.LogicExtensions.CombinedSizingRect(selection);
 			Guid masterId = Guid.NewGuid();
 			var masterNode = diagram.pFVH().YnO9(masterId, fraD.xraI.qESJ(2338), masterName);
 			state.newMaster = new P9J.f9o(diagram.pFVH(), diagram.TngZ().HF3S());
@@ -213,7 +213,7 @@ namespace sQP {
 
 		private void sGpM() {
 			var selection = Selection;
-			var layer = CRj.LogicExtensions.zgYm(selection);
+			var layer = CRj.LogicExtensions.CommonLayer(selection);
 			int num = selection[0].wgOr();
 			var vInterSequence = FHt.jHD.c2ed<FRF.sR1>(rGDT(true));
 			var diagram = CRj.LogicExtensions.Diagram(selection);
@@ -257,7 +257,7 @@ namespace sQP {
 				B7o.O78.fq5Z(DfF.nf1.i2JE(fraD.xraI.qESJ(188974)), DfF.nf1.i2JE(fraD.xraI.qESJ(165514)));
 				return;
 			}
-			var layer = CRj.LogicExtensions.zgYm(selection);
+			var layer = CRj.LogicExtensions.CommonLayer(selection);
 			int num = selection[0].wgOr();
 			var diagram = CRj.LogicExtensions.Diagram(selection);
 			var boundVar = selection.YgnU();

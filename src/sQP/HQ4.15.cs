@@ -252,7 +252,7 @@ namespace sQP
     private void dGpB(Func<List<List<frKT>>, List<List<frKT>>, List<List<frKT>>> editPoints)
     {
       UGVW();
-      IEnumerable<VectorShape> shapes = jHD.S2Eh<VectorShape>(LogicExtensions.jgYs(Selection, false));
+      IEnumerable<VectorShape> shapes = jHD.S2Eh<VectorShape>(LogicExtensions.ExpandLayers(Selection, false));
       VHP<VectorShape, int> order = sq.fao ?? (sq.fao = new VHP<VectorShape, int>(sq.ezj.fcu));
       List<VectorShape> ordered = jHD.c2ed(jHD.u2Et(shapes, order));
       // Every shape except the first is merged into the first one.

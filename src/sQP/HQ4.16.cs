@@ -39,7 +39,7 @@ namespace sQP
 
         public void XGvE(sR1 diagramObject, bool replaceSelection = false)
         {
-            this.JGve(CRj.LogicExtensions.QgYf(new i9x(diagramObject)), replaceSelection);
+            this.JGve(CRj.LogicExtensions.TopLevel(new i9x(diagramObject)), replaceSelection);
         }
 
         public void JGve(IEnumerable<sR1> diagramObjects, bool replaceSelection = false)
@@ -53,7 +53,7 @@ namespace sQP
             {
                 // With replaceSelection, the objects are first filtered by pgY9 against the
                 // current nGt7 value.
-                enumerable = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.pgY9(diagramObjects, this.nGt7(), false));
+                enumerable = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.InLayer(diagramObjects, this.nGt7(), false));
             }
             Selection.ugYB(enumerable);
             this.qGVy();
@@ -136,7 +136,7 @@ namespace sQP
             }
             imageBox = new ImageBox(this.Diagram.TngZ())
             {
-                Image = Yl3.ImageAsset.NY8r,
+                Image = Yl3.ImageAsset.Missing,
                 Text = DfF.nf1.i2JE("")
             };
             imageBox.SyncAttrStringToStyle();
@@ -166,7 +166,7 @@ namespace sQP
             // The view is only adjusted for a non-empty result when replaceSelection is set.
             if (replaceSelection && FHt.jHD.F2en<sR1>(diagramObjects))
             {
-                this.IGXE(CRj.LogicExtensions.tgYr(diagramObjects));
+                this.IGXE(CRj.LogicExtensions.CombinedSizingRect(diagramObjects));
             }
             Selection.VgYb(diagramObjects);
             this.qGVy();
@@ -205,7 +205,7 @@ namespace sQP
             }
             // The layer comes from the current state when states are added to the selection, and
             // from the new selection otherwise.
-            uc.layer = (!addStatesToSelection ? CRj.LogicExtensions.zgYm(uc.newSelection) : this.nGt7());
+            uc.layer = (!addStatesToSelection ? CRj.LogicExtensions.CommonLayer(uc.newSelection) : this.nGt7());
             List<sR1> enumerable2 = FHt.jHD.c2ed<sR1>(FHt.jHD.f2eV<sR1>(FHt.jHD.O2EL<sR1>(FHt.jHD.Select<sR1, sR1>((IEnumerable<sR1>)uc.newSelection, new VHP<sR1, sR1>(uc.fgh)))));
             IEnumerable<sR1> result;
             // The fgh mapping is preferred, and fgi is used only when it gives nothing.
@@ -242,7 +242,7 @@ namespace sQP
             {
                 this.PGv3(FHt.jHD.First<sR1>((IEnumerable<sR1>)Selection).CgOT(), false, true);
             }
-            List<sR1> enumerable = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.jgYs(Selection, false));
+            List<sR1> enumerable = FHt.jHD.c2ed<sR1>(CRj.LogicExtensions.ExpandLayers(Selection, false));
             if (HQ4.sq.fbg == null)
             {
                 HQ4.sq.fbg = new VHP<sR1, bool>(HQ4.sq.ezj.fdm);
@@ -254,7 +254,7 @@ namespace sQP
             }
             // In this case the view offset moves instead of the objects: 10 units per press, or
             // 100 with the large step.
-            if (CRj.LogicExtensions.YgYS(enumerable, true))
+            if (CRj.LogicExtensions.AllLocked(enumerable, true))
             {
                 double num = (double)((!flag) ? 10 : 100);
                 irxv.srxh sh = irxv.srxh.ycjP[direction] * num;
@@ -266,10 +266,10 @@ namespace sQP
             {
                 // A normal press moves by one unit in the given direction. The large step asks
                 // WGvk for a distance based on the objects' bounds.
-                irxv.srxh value = (!flag) ? irxv.srxh.ycjP[direction] : this.WGvk(CRj.LogicExtensions.tgYr(enumerable), direction, cookLock);
+                irxv.srxh value = (!flag) ? irxv.srxh.ycjP[direction] : this.WGvk(CRj.LogicExtensions.CombinedSizingRect(enumerable), direction, cookLock);
                 using (B76.u7H.Fqyb())
                 {
-                    this.MGXp(FHt.jHD.I2eH<sR1>(CRj.LogicExtensions.QgYF(enumerable, true)), value, true, true);
+                    this.MGXp(FHt.jHD.I2eH<sR1>(CRj.LogicExtensions.WhereNotLocked(enumerable, true)), value, true, true);
                 }
                 // The timer is created once. Each press restarts its 1000 ms interval, so UOjE
                 // stays true until a second passes with no press, and then PGvy clears it.
@@ -281,7 +281,7 @@ namespace sQP
                 this.COje.Stop();
                 this.COje.Start();
                 this.OGvv(true);
-                this.DGv9(CRj.LogicExtensions.tgYr(enumerable), Quaratia.Platform.Position.None, cookLock, true, true);
+                this.DGv9(CRj.LogicExtensions.CombinedSizingRect(enumerable), Quaratia.Platform.Position.None, cookLock, true, true);
                 this.zGB1();
             }
             finally
@@ -310,7 +310,7 @@ namespace sQP
             }
             // xGX5 runs before the item order is built, so the list reflects its effect.
             this.xGX5(true);
-            i9x orderedItems = CRj.LogicExtensions.agYZ(CRj.LogicExtensions.Pgqt(this.EGNs()));
+            i9x orderedItems = CRj.LogicExtensions.AsSet(CRj.LogicExtensions.ExpandContainers(this.EGNs()));
             if (orderedItems.IsEmpty())
             {
                 return true;

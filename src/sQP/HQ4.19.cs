@@ -16,7 +16,7 @@ namespace sQP
         {
             // The sequence is materialised once because it is walked several times below.
             objects = FHt.jHD.c2ed<FRF.sR1>(objects);
-            foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.VgYh(objects))
+            foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.ReferencedPages(objects))
             {
                 // References must get a cache service before the move, so their master content can
                 // be resolved on the target page.
@@ -480,7 +480,7 @@ namespace sQP
                 this.iGC0(false);
             }
             else if (this.QGty() && !this.UGCX()
-                && (hoveredPanel = CRj.LogicExtensions.OgYc(CRj.LogicExtensions.ggYi<FRF.sR1>(this.SGNI(), FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.b2e3<FRF.sR1>(this.Selection, this.vO7r))), this.mOj3, this.nGt7()) as Quaratia.DocumentModel.Objects.DynamicPanel) is not null
+                && (hoveredPanel = CRj.LogicExtensions.AtPoint(CRj.LogicExtensions.Without<FRF.sR1>(this.SGNI(), FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.b2e3<FRF.sR1>(this.Selection, this.vO7r))), this.mOj3, this.nGt7()) as Quaratia.DocumentModel.Objects.DynamicPanel) is not null
                 && MryA.pryg.op_Inequality(hoveredPanel, this.dG8D()))
             {
                 this.jGXQ(hoveredPanel.CurrentPanelDiagram, null);

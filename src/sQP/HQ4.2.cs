@@ -14,7 +14,7 @@ namespace sQP
             {
                 // Only Connector items are outlined on this path, after passing through jgYs,
                 // Placed and kgY4; other item types get no outline here.
-                foreach (var item in CRj.LogicExtensions.kgY4<Connector>(CRj.LogicExtensions.Placed(CRj.LogicExtensions.jgYs(items, false))))
+                foreach (var item in CRj.LogicExtensions.OfKind<Connector>(CRj.LogicExtensions.Placed(CRj.LogicExtensions.ExpandLayers(items, false))))
                 {
                     var delta = irxv.srxh.BcjK;
                     // When LGzm holds ids, each id names a ReferenceDiagramObject one level
@@ -41,7 +41,7 @@ namespace sQP
             }
             else
             {
-                foreach (var item in FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.jgYs(items, false), zGBW))
+                foreach (var item in FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.ExpandLayers(items, false), zGBW))
                     DrawItemOutline(context, item, nested);
             }
 
@@ -149,7 +149,7 @@ namespace sQP
             else if (EGb0())
             {
                 aGDg(context);
-                rect = CRj.LogicExtensions.ugYO(WGbh().sO5Z).BoundingRect;
+                rect = CRj.LogicExtensions.ControlRect(WGbh().sO5Z).BoundingRect;
             }
             else if (UOjE)
             {
@@ -209,7 +209,7 @@ namespace sQP
                 if (l50.i5Q.qqRn(background.CnS8().Value))
                 {
                     var area = lrVk.hrVA.wnXD<errH.zrrU>(GetBackgroundImageArea(background), background, image.Size);
-                    image.KYCJ(qGHP(context), area, 1.0, false);
+                    image.Draw(qGHP(context), area, 1.0, false);
                     return;
                 }
 

@@ -40,7 +40,7 @@ namespace sQP
             EIy.G9z diagram = CRj.LogicExtensions.Diagram(Selection) as EIy.G9z;
             if (diagram != null && !diagram.j2zw())
             {
-                uGVd(CRj.LogicExtensions.tgYr(Selection));
+                uGVd(CRj.LogicExtensions.CombinedSizingRect(Selection));
             }
             DGV9(vO7r, context);
         }

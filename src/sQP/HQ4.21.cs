@@ -161,7 +161,7 @@ namespace sQP
 				// A locked widget is kept only when it is already selected. Otherwise the lookup
 				// is redone with the extra set from EGtg(), which can yield null, and null is
 				// cached too.
-				result = ((!found.Locked(true) || this.Selection.HgY8(found)) ? found : CRj.LogicExtensions.lgYn(CRj.LogicExtensions.QgYF(this.SGNI(), true), location, this.EGtg()));
+				result = ((!found.Locked(true) || this.Selection.HgY8(found)) ? found : CRj.LogicExtensions.IncludedAtPoint(CRj.LogicExtensions.WhereNotLocked(this.SGNI(), true), location, this.EGtg()));
 				this.EOri[location] = result;
 			}
 			// When an EGtg() set exists, a hit outside it and outside the selection is resolved
@@ -170,7 +170,7 @@ namespace sQP
 			{
 				return result;
 			}
-			return CRj.LogicExtensions.OgYc(this.Selection, location, this.EGtg());
+			return CRj.LogicExtensions.AtPoint(this.Selection, location, this.EGtg());
 		}
 
 		[SpecialName]
@@ -421,7 +421,7 @@ namespace sQP
 			{
 				// Without forceEdit, the image box is edited in place only when the setting
 				// checked by d2mD allows it.
-				if (forceEdit || Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()))
+				if (forceEdit || Dix.KeyExtensions.HasControl(B7o.O78.jq5V().TFR2()))
 				{
 					this.wGXR(new oBf(this, imageBox));
 				}

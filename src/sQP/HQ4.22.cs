@@ -10,7 +10,7 @@ namespace sQP
     {
 		public void pGXW(IEnumerable<FRF.sR1> elements, GeometryEditType editType)
 		{
-			DrxM.prxs drawingReference = CRj.LogicExtensions.dgYG(elements).pFWB();
+			DrxM.prxs drawingReference = CRj.LogicExtensions.ContentRect(elements).pFWB();
 			GGVb(new C5a.j5B<ValueTuple<DrxM.prxs, GeometryEditType>>(new ValueTuple<DrxM.prxs, GeometryEditType>(drawingReference.wcj8(false), editType)));
 		}
 

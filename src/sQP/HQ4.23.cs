@@ -198,13 +198,13 @@ namespace sQP
 			}
 			else if (!this.Selection.HgY8(clicked))
 			{
-				FRF.sR1 hit = CRj.LogicExtensions.lgYn(this.Selection, this.EG8k(), null);
+				FRF.sR1 hit = CRj.LogicExtensions.IncludedAtPoint(this.Selection, this.EG8k(), null);
 				if (hit == null || hit.IsLocked || this.FHt.jHD.i2Ef<mRL.NRt>(this.FHt.jHD.First<FRF.sR1>(this.Selection).igOL()))
 				{
 					base.PGv3(clicked, false, true);
 				}
 			}
-			this.vO7r = this.FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.FgYe(CRj.LogicExtensions.QgYF(CRj.LogicExtensions.jgYs(this.Selection, false), true), this.DiagramObjects));
+			this.vO7r = this.FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.PickFrom(CRj.LogicExtensions.WhereNotLocked(CRj.LogicExtensions.ExpandLayers(this.Selection, false), true), this.DiagramObjects));
 			if (this.FHt.jHD.F2en<FRF.sR1>(this.vO7r))
 			{
 				this.NOjz = new Fcc.NcL(this.vO7r, this.FHt.jHD.I2eH<Connector>(this.FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
@@ -363,7 +363,7 @@ namespace sQP
 		private void MGXX(eIb.YIV edit)
 		{
 			E9l.U9j u9j = CRj.LogicExtensions.Diagram(this.Selection) as E9l.U9j;
-			CL3.EditBase snapshot = this.dGpm(CRj.LogicExtensions.QgYF(this.Selection, true), true, RetainAnn.All);
+			CL3.EditBase snapshot = this.dGpm(CRj.LogicExtensions.WhereNotLocked(this.Selection, true), true, RetainAnn.All);
 			// The snapshot is registered before Wgzn is set and before the edit is applied inside
 			// the bgzu scope.
 			this.SGpA(snapshot, true);

@@ -183,7 +183,7 @@ namespace sQP
             }
 
             //Calculate the union of all of the children's places
-            DrxM.prxs childBounds = LogicExtensions.ogYj(repeater.PlacedObjects, false, false, false, false, true);
+            DrxM.prxs childBounds = LogicExtensions.VisualBounds(repeater.PlacedObjects, false, false, false, false, true);
             // Children with a negative X or Y are placed left of or above the repeater's origin.
             // That is outside its area even when no padding is exceeded.
             bool outsideOrigin = childBounds.X < 0d || childBounds.Y < 0d;

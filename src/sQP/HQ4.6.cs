@@ -128,7 +128,7 @@ namespace sQP
 
         public void UGVQ(IEnumerable<FRF.sR1> objects, lrbk.FrbA scope = null)
         {
-            TGVL(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(objects)), scope);
+            TGVL(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.LayerOutlines(objects)), scope);
         }
 
         public void TGVL(IReadOnlyCollection<DrxM.prxs> rects, lrbk.FrbA scope = null)

@@ -275,7 +275,7 @@ namespace sQP
                 // The threshold is captured when the list is built, so a change in oGCf has no
                 // effect until FGDn resets cOru.
                 closure.visible = oGCf() + 10d;
-                cOru = FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.Pgqt(DiagramObjects), new kHp.VHP<FRF.sR1, bool>(closure.fel)));
+                cOru = FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.ExpandContainers(DiagramObjects), new kHp.VHP<FRF.sR1, bool>(closure.fel)));
             }
 
             return cOru;
@@ -347,7 +347,7 @@ namespace sQP
                 Quaratia.DocumentModel.Objects.DiagramObjectContainer container = hit as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
                 while (container != null)
                 {
-                    FRF.sR1 child = CRj.LogicExtensions.lgYn(container.DiagramObjects, point, EGtg());
+                    FRF.sR1 child = CRj.LogicExtensions.IncludedAtPoint(container.DiagramObjects, point, EGtg());
                     if (child == null)
                     {
                         break;

@@ -266,8 +266,8 @@ public partial class HQ4 : WCH.TCU
         {
             // With nothing selected, the current layer and page views are used. Otherwise both
             // come from the selection, unless tGtf() forces the page views.
-            Layer from = (Selection.IsEmpty() ? nGt7() : CRj.LogicExtensions.zgYm(Selection));
-            NRt pageViews = ((Selection.IsEmpty() || tGtf()) ? BG8H() : CRj.LogicExtensions.AgYU(Selection));
+            Layer from = (Selection.IsEmpty() ? nGt7() : CRj.LogicExtensions.CommonLayer(Selection));
+            NRt pageViews = ((Selection.IsEmpty() || tGtf()) ? BG8H() : CRj.LogicExtensions.CommonDiagram(Selection));
             jGXQ(pageViews, from);
             if (!qOjO && q0Y.U0i.Shape(dGCA()))
             {
@@ -394,9 +394,9 @@ public partial class HQ4 : WCH.TCU
     {
         if (BG8H() == null)
         {
-            return CRj.LogicExtensions.pgY9(DiagramObjects, nGt7(), false);
+            return CRj.LogicExtensions.InLayer(DiagramObjects, nGt7(), false);
         }
-        return CRj.LogicExtensions.pgY9(BG8H().DiagramObjects, nGt7(), false);
+        return CRj.LogicExtensions.InLayer(BG8H().DiagramObjects, nGt7(), false);
     }
     public NRt Diagram
     {

@@ -425,7 +425,7 @@ namespace sQP
               AGHX(surfacePoint, FHt.jHD.B2eT<FRF.sR1>(highlighted));
             // The selection-to-hover guide is drawn only when at least one widget is selected.
             if (B7o.O78.EqyY() && !B7o.O78.Yqyc() && dG0k() > 0)
-              FGHB(surfacePoint, CRj.LogicExtensions.tgYr(Selection), highlighted.BoundingRect + UGtO(), true, true);
+              FGHB(surfacePoint, CRj.LogicExtensions.CombinedSizingRect(Selection), highlighted.BoundingRect + UGtO(), true, true);
           }
         }
 

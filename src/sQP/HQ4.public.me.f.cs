@@ -65,21 +65,21 @@ namespace sQP
                     if (!annotationTuple.HasValue)
                         return false;
 
-                    var img1 = annotationTuple.Value.IYCk();
+                    var img1 = annotationTuple.Value.GetImage();
                     // Width and height starting value 200 pixels
                     var size = img1 == null ? new xrnm.wrnp(200, 200) : U75.t7F.Cq9K(img1);
                     var newBounds = zODm(size, location, offset);
 
-                    if (annotationTuple.Value.OYCF())
+                    if (annotationTuple.Value.IsVector())
                     {
                         try
                         {
-                            size = annotationTuple.Value.qYCl();
+                            size = annotationTuple.Value.GetSize();
                             newBounds = zODm(size, location, offset);
 
                             if (error == null)
                             {
-                                var emf = annotationTuple.Value.oYCu();
+                                var emf = annotationTuple.Value.GetVectorNotice();
                                 if (emf != null)
                                     error = new Tuple<string, string, Point>(emf.Item1, emf.Item2, Editor.HYUR(newBounds.Location + Point.EcjT));
                             }
@@ -455,7 +455,7 @@ namespace sQP
                         item.Update(lj5.pjF.pYXz(Editor.UGNy()));
 
                 // The view is scrolled to the bounds of the pasted items including the offset.
-                Editor.IGXE(CRj.LogicExtensions.tgYr(list) + offset);
+                Editor.IGXE(CRj.LogicExtensions.CombinedSizingRect(list) + offset);
 
                 Editor.QGvU(list, offset, session.DgSS(), session.AnnTreeFrag, cloneMap, nextIndex ? (session.QgSO() + 1) : (int?)null, false);
 

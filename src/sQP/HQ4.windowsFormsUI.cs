@@ -145,9 +145,9 @@ namespace sQP
             // When NGbj() is null, the selection is first passed through PGvS before it is
             // combined with Selection.
             if (NGbj() == null)
-                affected = CRj.LogicExtensions.fgYR<FRF.sR1>(PGvS(objects, true, false, false), Selection);
+                affected = CRj.LogicExtensions.WhereNotIn<FRF.sR1>(PGvS(objects, true, false, false), Selection);
             else
-                affected = CRj.LogicExtensions.fgYR<FRF.sR1>(objects, Selection);
+                affected = CRj.LogicExtensions.WhereNotIn<FRF.sR1>(objects, Selection);
             // Layers are drawn separately from the remaining objects, and each layer is drawn
             // before the non-layer objects.
             foreach (Quaratia.DocumentModel.Objects.Layer layer in FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Layer>(affected))
@@ -372,7 +372,7 @@ namespace sQP
                                  List<Quaratia.DocumentModel.Objects.IEditContainer> activeEditContainers,
                                  ICollection<FRF.sR1> extraObjects)
         {
-            BGc.IGt<FRF.sR1> all = FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.DgYq(renderableObjects,
+            BGc.IGt<FRF.sR1> all = FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.HitTest(renderableObjects,
                 clipRects,
                 activeEditContainers, 
                 null));

@@ -184,7 +184,7 @@ namespace sQP
         public void CombineShapes()
         {
             UGVW();
-            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes=CRj.LogicExtensions.jgYs(Selection, false).OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes=CRj.LogicExtensions.ExpandLayers(Selection, false).OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
             if(newShapes.Count > 1)
             {
                 List<Quaratia.DocumentModel.Objects.VectorShape> otherShapes=newShapes.Skip(1).ToList();
@@ -334,7 +334,7 @@ namespace sQP
         public void UnlockObjects()
         {
             // When the selection cannot be resolved, a message is reported and nothing is changed.
-            if (!CRj.LogicExtensions.xgY3(Selection).ToList().Any()) { B7o.O78.bq5P("Failed to find selection!"); return; }
+            if (!CRj.LogicExtensions.Locked(Selection).ToList().Any()) { B7o.O78.bq5P("Failed to find selection!"); return; }
             using (xGp6(new CcW.Vc2(Selection), true))
             {
                 foreach (FRF.sR1 selectable in Selection)

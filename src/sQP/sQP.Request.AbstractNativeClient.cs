@@ -102,7 +102,7 @@ namespace sQP
 					return copyDiagram;
 				rdm.ods<FRF.sR1, FRF.sR1> copyMap = new rdm.ods<FRF.sR1, FRF.sR1>();
 				q9n.i9x diagramObjectGroup =
-					CRj.LogicExtensions.agYZ(CRj.LogicExtensions.jgYs(
+					CRj.LogicExtensions.AsSet(CRj.LogicExtensions.ExpandLayers(
 						FHt.jHD.G2Em<FRF.sR1>(
 							CRj.LogicExtensions.Flattened(((mRL.NRt) diagram).DiagramObjects, false, true, false, true, false, false, null),
 							filter.eys), true));

@@ -85,7 +85,7 @@ namespace scKh {
                     return false;
                 }
 
-                FI6j target = eIpl.DiagramObjectExtensions.MIzc(Selection, ecKV(), null);
+                FI6j target = eIpl.DiagramObjectExtensions.GetAt(Selection, ecKV(), null);
                 if (target != null) {
                     // When every selected object is a layer, the first of them becomes the menu
                     // target instead of the object under the cursor.
@@ -104,7 +104,7 @@ namespace scKh {
                     jcKb.mcLB(target);
                     return true;
                 }
-            } else if (!released && eIpl.DiagramObjectExtensions.MIzc(Selection, ecKV(), null) != null) {
+            } else if (!released && eIpl.DiagramObjectExtensions.GetAt(Selection, ecKV(), null) != null) {
                 // While dragging over the selection, the press point is refreshed and the release
                 // is not deferred; a plain press defers so the release can act.
                 if (dragging) {
@@ -328,14 +328,14 @@ namespace scKh {
             bool extend = B12G.C123.t1pO();
             // Layers are filtered out first, then objects are kept by touching the band or lying
             // fully inside it, per Intersect.
-            List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.gIzx(eIpl.DiagramObjectExtensions.OIzY<Layer>(eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
+            List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.OnRegion(eIpl.DiagramObjectExtensions.SelectionTypeFilter<Layer>(eIpl.DiagramObjectExtensions.FlattenContainers(DiagramObjects)), area, Intersect, Ucu4()));
             list = eVaz.mVap.lVD1<FI6j>(eVaz.mVap.CVkx<FI6j>(list, IsOnCurrentDiagram));
             if (extend) {
-                tyxc existing = eIpl.DiagramObjectExtensions.KIzD(ucuZ());
+                tyxc existing = eIpl.DiagramObjectExtensions.ToObjectSet(ucuZ());
                 // With t1pO held, already selected objects in the band go through fcM5 and objects
                 // not yet selected are added.
-                jcKb.fcM5(eIpl.DiagramObjectExtensions.jIzO(list, existing), true);
-                jcKb.AddToSelection(eIpl.DiagramObjectExtensions.IIzq<FI6j>(list, existing));
+                jcKb.fcM5(eIpl.DiagramObjectExtensions.WhereIn(list, existing), true);
+                jcKb.AddToSelection(eIpl.DiagramObjectExtensions.WhereNotIn<FI6j>(list, existing));
             } else {
                 if (eVaz.mVap.owv(list)) {
                     using (jcKb.HcLb()) {
@@ -376,7 +376,7 @@ namespace scKh {
                 RcuD(args, area);
                 // Uses the same filtering as the band selection, so the preview matches what LLkY
                 // will select.
-                List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.gIzx(eIpl.DiagramObjectExtensions.OIzY<Layer>(eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
+                List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.OnRegion(eIpl.DiagramObjectExtensions.SelectionTypeFilter<Layer>(eIpl.DiagramObjectExtensions.FlattenContainers(DiagramObjects)), area, Intersect, Ucu4()));
                 list = eVaz.mVap.lVD1<FI6j>(eVaz.mVap.CVkx<FI6j>(list, IsOnActiveDiagram));
                 jcKb.bcUE(args, list);
             }

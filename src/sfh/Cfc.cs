@@ -46,7 +46,7 @@ VxDz.txDm.oWct5B();
 				var arrow = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
 				var arrowBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(arrowArea.Left, arrowArea.Bottom - 12), new global::Quaratia.SizeD(arrowArea.Width, 4));
 				// Rotates the arrow by 180 degrees.
-				arrow.Emcc((nxqb.IPointQuad)arrowBounds, 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
+				arrow.AddTriangle((nxqb.IPointQuad)arrowBounds, 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
 				g.gCy3(colorScheme, arrow);
 			}
 		}

@@ -1,5 +1,5 @@
 using Quaratia.Win32Wrapper.DwmApi;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -237,7 +237,7 @@ namespace tHQ
             string fileName = this.CurrentDocument.FileName;
             // Only a real file name that is not one of the client's two special documents becomes
             // the current file and a recent entry. Otherwise CurrentFile falls back to RCAc.
-            if (PUi.uUy.cTsN(fileName) && fileName != this.Client.RCAc() && fileName != this.Client.FCAa())
+            if (MelsaVan.StringExtensions.IsNotEmpty(fileName) && fileName != this.Client.RCAc() && fileName != this.Client.FCAa())
             {
                 this.AddRecentFile(fileName);
                 this.CurrentFile = new FileInfo(fileName);
@@ -301,7 +301,7 @@ namespace tHQ
                 }
                 // Caps the page or master name at 50 characters before it goes into the menu
                 // captions.
-                name = PUi.uUy.First(name, 50);
+                name = MelsaVan.StringExtensions.First(name, 50);
                 printItem.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22076), new object[] { name });
                 exportItem.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22104), new object[] { name });
             }
@@ -323,7 +323,7 @@ namespace tHQ
                 // in step.
                 SxTg.ExTU teamMenu = this.JCQv().uW77()[4];
                 vB3.EBV state = this.Team.BvsA(page.WCEd());
-                string pageName = PUi.uUy.DTs5(Client.rCA5().Wm04(page.WCEd()).rmhH(), 13, false);
+                string pageName = MelsaVan.StringExtensions.Truncate(Client.rCA5().Wm04(page.WCEd()).rmhH(), 13, false);
                 // The same page name is used for all five captions. It is cut to 13 characters by
                 // DTs5.
                 teamMenu.UWoc()[9].Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22212), new object[] { pageName });
@@ -1128,7 +1128,7 @@ namespace tHQ
         private void OnOpenPickedFile(object a, EventArgs b)
         {
             string path = rRe.RestoreBackupsForm.ShowRestoreDialog("");
-            if (PUi.uUy.cTsN(path) && this.CanCloseDocument())
+            if (MelsaVan.StringExtensions.IsNotEmpty(path) && this.CanCloseDocument())
             {
                 this.OpenDocument(path);
             }

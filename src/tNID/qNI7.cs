@@ -337,10 +337,10 @@ namespace tNID
 					Request?.Cancel();
 					return;
 				case DialogState.Success:
-					TNUd().xNO1();
+					TNUd().Accept();
 					return;
 				default:
-					TNUd().YNOy();
+					TNUd().Cancel();
 					return;
 			}
 		}
@@ -406,7 +406,7 @@ namespace tNID
 			// base handling, so it cannot close the dialog while the request runs.
 			if (globals.Q18m() == AxKeys.Escape && !globals.L18v() && _state == DialogState.Success)
 			{
-				TNUd().xNO1();
+				TNUd().Accept();
 				// Marks the key as handled so the base handling does not act on it a second time.
 				globals.J18n(true);
 			}
@@ -424,7 +424,7 @@ namespace tNID
 			// decides here that the dialog closes instead of showing success.
 			if (_cancelRequested)
 			{
-				TNUd().YNOy();
+				TNUd().Cancel();
 				return;
 			}
 			// The success view is queued and shown on a later turn, after the client call below

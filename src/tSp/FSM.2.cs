@@ -140,7 +140,7 @@ namespace tSp
 			// Clear tree
 			Njfz().Clear();
 
-			SjTr(CRj.LogicExtensions.agYZ(CjTG.t2tN<FRF.sR1>(true, false, true)));
+			SjTr(CRj.LogicExtensions.AsSet(CjTG.t2tN<FRF.sR1>(true, false, true)));
 			dFdO();
 
 			// ReadOnly is set before events are reattached; with no editor, or one whose vFYk() is

@@ -319,7 +319,7 @@ namespace tSp
             }
             else if (actualTypeName == fraD.xraI.qESJ(16426))
             {
-                foreach (sR1 current2 in CRj.LogicExtensions.pgY9(((Quaratia.DocumentModel.Objects.Repeater)obj).BaseDiagram.DiagramObjects, null, IsFrontToBack()))
+                foreach (sR1 current2 in CRj.LogicExtensions.InLayer(((Quaratia.DocumentModel.Objects.Repeater)obj).BaseDiagram.DiagramObjects, null, IsFrontToBack()))
                 {
                     LSn childItem2 = CreateItem(current2, parent);
                     lT7(childItem2);

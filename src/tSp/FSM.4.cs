@@ -23,7 +23,7 @@ namespace tSp
             // The closure object ky carries the source and destination diagrams into the
             // predicates used below.
             ky.srcDiagram = this.ujf5(selection);
-            q9n.i9x objects = CRj.LogicExtensions.agYZ(FHt.jHD.Select<jVJ.OVo, FRF.sR1>(selection, new kHp.VHP<jVJ.OVo, FRF.sR1>(this.RjfS)));
+            q9n.i9x objects = CRj.LogicExtensions.AsSet(FHt.jHD.Select<jVJ.OVo, FRF.sR1>(selection, new kHp.VHP<jVJ.OVo, FRF.sR1>(this.RjfS)));
             Mret.DreD destDiagram = null;
             // The destination diagram is resolved in order: from a state, then from a page, then
             // from the layer's parent diagram; the first non-null result wins.

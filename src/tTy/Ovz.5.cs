@@ -34,7 +34,7 @@ namespace tTy
 			editor.hjpF((CRD.DesignDocument)repeater.pFVH());
 			editor.NjpR(d7h1());
 			dialog.qFEm(false);
-			if (dialog.mFEN() == Quaratia.Platform.AxDialogResult.OK)
+			if (dialog.ShowDialog() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				Quaratia.DocumentModel.Expressions.StringLiteral value = new Quaratia.DocumentModel.Expressions.StringLiteral(stringLiteral.TngZ(), editor.ijp5(), editor.Ajp4(), P7LK(), v7LL());
 				yLB.CompositeEdit change = O7LR(value, position.First, position.D2ld());
@@ -73,7 +73,7 @@ namespace tTy
 			{
 				return;
 			}
-			if (image == Yl3.ImageAsset.YYCz)
+			if (image == Yl3.ImageAsset.Default)
 			{
 				return;
 			}
@@ -83,7 +83,7 @@ namespace tTy
 			preview.HYqw(false);
 			// Images larger than 256 in either direction are shown scaled into a 256 by 256 box,
 			// with scaling switched on only in that case; smaller images keep their own size.
-			if (image.qYCl().CcIl(256.0))
+			if (image.GetSize().CcIl(256.0))
 			{
 				preview.VYqC(new xrnm.wrnp(256.0, 256.0));
 				preview.mYqX(true);

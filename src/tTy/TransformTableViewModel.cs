@@ -448,7 +448,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                             case Quaratia.DocumentModel.DataType.Image:
                                 // An image cell whose u20V equals YYCz contributes empty text and
                                 // is not tracked.
-                                if (!(cell.u20V() != Yl3.ImageAsset.YYCz))
+                                if (!(cell.u20V() != Yl3.ImageAsset.Default))
                                 {
                                     break;
                                 }

@@ -96,7 +96,7 @@ namespace tUwF {
             }
 
             var path = new ShapePath(2, BoxModel.BorderBox);
-            path.vAf8(new dAJX(start, end, center, Radius, !shrinking));
+            path.AddCurve(new dAJX(start, end, center, Radius, !shrinking));
             // At zero while growing the arc is empty, so nothing is drawn.
             if (!shrinking && angle == 0) return;
             canvas.nFgu(new KAvz.MAvp(Colors[colorIndex], 2), path);

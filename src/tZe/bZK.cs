@@ -183,7 +183,7 @@ namespace tZe
         {
             // Hover styling only applies once a URL has been set and passes this check, so the
             // placeholder text never looks like a link.
-            if (PUi.uUy.cTsN(this.prototypeUrl))
+            if (MelsaVan.StringExtensions.IsNotEmpty(this.prototypeUrl))
             {
                 TextLabel label = (TextLabel) sender;
                 bool flag = label.RsoB();
@@ -197,7 +197,7 @@ namespace tZe
         {
             // Clicking the placeholder before publishing does nothing; only a URL that passes the
             // check is opened.
-            if (PUi.uUy.cTsN(this.PrototypeUrl))
+            if (MelsaVan.StringExtensions.IsNotEmpty(this.PrototypeUrl))
             {
                 AppHost.Services.dClV(this.prototypeUrl);
             }
@@ -252,7 +252,7 @@ namespace tZe
             rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Draws a one-unit border with radius 2 around the panel bounds, in the theme's
             // primary border color.
-            border.Bmc6(panel.asoC(), 2.0, Position.All);
+            border.AddRoundedRectangle(panel.asoC(), 2.0, Position.All);
             nxAg.NxAU primaryBorderColor = HtN.avcn().PrimaryBorderColor;
             graphics.tCyd(primaryBorderColor.lm7n(1.0), border);
         }

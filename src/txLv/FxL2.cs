@@ -818,7 +818,7 @@ namespace txLv
 		private static void AddTransformedArc(rxAc.PathData.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			var bezier = new rxAc.PathData.BxjZ();
-			bezier.ControlPoints = rxAc.PathData.emcG(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);
+			bezier.ControlPoints = rxAc.PathData.GetArcControlPoints(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);
 			AddTransformedBezier(bezier, sink, transform);
 		}
 
@@ -884,7 +884,7 @@ namespace txLv
 			global::Geometry.Vector2D s = new global::Geometry.Vector2D(pathData.WByf(), pathData.XBye());
 			global::Geometry.Vector2D e = new global::Geometry.Vector2D(pathData.yByN(), pathData.LByn());
 			var seg = new rxAc.PathData.BxjZ();
-			seg.ControlPoints = rxAc.PathData.emcG(s, e, pathData.SBTh(), pathData.kBTT(), pathData.EByr());
+			seg.ControlPoints = rxAc.PathData.GetArcControlPoints(s, e, pathData.SBTh(), pathData.kBTT(), pathData.EByr());
 			AddTransformedBezier(seg, sink, transform);
 		}
 
@@ -1119,7 +1119,7 @@ namespace txLv
 				// that range.
 				return OxLM.RxLi.FBJz().DB49(source.Family, source.Style, source.Weight, source.Stretch, source.Am5q);
 			}
-			throw new System.Exception(string.Format("Bad weight with Font.Family: {0}, Font.FamilySecondary: {1}, Font.FallbackFamilyName: {2}, Font.FontNames: {3}", font, source.nmfu(), PUi.uUy.TTm0(source.emfO()), PUi.uUy.TTm0(!source.rmfa())));
+			throw new System.Exception(string.Format("Bad weight with Font.Family: {0}, Font.FamilySecondary: {1}, Font.FallbackFamilyName: {2}, Font.FontNames: {3}", font, source.nmfu(), MelsaVan.StringExtensions.ToText(source.emfO()), MelsaVan.StringExtensions.ToText(!source.rmfa())));
 		}
 
 		/// <summary>

@@ -185,7 +185,7 @@ namespace uOlo
         {
             foreach (var dep in package.hOa1())
             {
-                var depId = dep.eOlL();
+                var depId = dep.PackageId;
                 // The non-short-circuit & means both flags are always evaluated. Strong links
                 // count only when includeRdos is set, and weak links only when includeScreenshot
                 // is set.
@@ -212,11 +212,11 @@ namespace uOlo
         {
             foreach (var i in hOa1())
             {
-                if (i.gOl1() != ObjectDependencyType.StrongPackage)
+                if (i.Kind != ObjectDependencyType.StrongPackage)
                 {
                     continue;
                 }
-                var pkg = rFrX().gODS(i.eOlL());
+                var pkg = rFrX().gODS(i.PackageId);
                 if (!(pkg is MasterBlobLink))
                 {
                     continue;
@@ -249,9 +249,9 @@ namespace uOlo
         {
             foreach (var d in dependencies)
             {
-                if (idMap.ContainsKey(d.eOlL()))
+                if (idMap.ContainsKey(d.PackageId))
                 {
-                    d.gOlF(idMap[d.eOlL()]);
+                    d.PackageId = idMap[d.PackageId];
                 }
             }
         }
@@ -321,7 +321,7 @@ namespace uOlo
             {
                 return false;
             }
-            return Dependency.fOly(hOa1(), other.hOa1());
+            return Dependency.EqualsExactForPackageConversion(hOa1(), other.hOa1());
         }
 
         public bool kOlK(mOlh other) => !oFrZ(other);

@@ -181,7 +181,7 @@ namespace uSF
                 bool flag4 = Wgh.zgc.rTqR<Layer>(this.Selection, out layer);
                 if (flag4)
                 {
-                    oJ2 hit = this.GetObjectAtPoint(LJz.DiagramObjectExtensions.N0mW(layer.ObjectsDeep(false)), this.GetMousePoint());
+                    oJ2 hit = this.GetObjectAtPoint(LJz.DiagramObjectExtensions.FlattenContainers(layer.ObjectsDeep(false)), this.GetMousePoint());
                     bool flag5 = hit != null;
                     if (flag5)
                     {
@@ -229,7 +229,7 @@ namespace uSF
         }
         internal oJ2 GetObjectAtPoint(IEnumerable<oJ2> objects, vxqL point)
         {
-            oJ2 firstAtPoint = LJz.DiagramObjectExtensions.P0mP(objects, point, this.GetEditContainer());
+            oJ2 firstAtPoint = LJz.DiagramObjectExtensions.ObjectAtPoint(objects, point, this.GetEditContainer());
             return ResolveDeepest(point, firstAtPoint, firstAtPoint);
         }
         private IEnumerable<oJ2> GetVisiblePanelObjects(DynamicPanel panel)
@@ -254,7 +254,7 @@ namespace uSF
                 bool flag2 = dynamicPanel != null;
                 if (flag2)
                 {
-                    oJ2 oJ = LJz.DiagramObjectExtensions.P0mP(this.GetVisiblePanelObjects(dynamicPanel), point, null);
+                    oJ2 oJ = LJz.DiagramObjectExtensions.ObjectAtPoint(this.GetVisiblePanelObjects(dynamicPanel), point, null);
                     bool flag3 = oJ != null;
                     if (flag3)
                     {
@@ -265,7 +265,7 @@ namespace uSF
                     return ResolveDeepest(point, oJ, oJ);
                 }
             }
-            oJ2 oJ3 = LJz.DiagramObjectExtensions.G0mk(this.GetHitTestObjects(), point, current);
+            oJ2 oJ3 = LJz.DiagramObjectExtensions.NextObjectAtPoint(this.GetHitTestObjects(), point, current);
             return ResolveDeepest(point, oJ3, oJ3);
         }
         /// <summary>
@@ -287,7 +287,7 @@ namespace uSF
             }
             else
             {
-                oJ2 oJ = LJz.DiagramObjectExtensions.H0mg(diagramObjectContainer.DiagramObjects, point, null);
+                oJ2 oJ = LJz.DiagramObjectExtensions.GetSingleObjectAtPoint(diagramObjectContainer.DiagramObjects, point, null);
                 bool flag3 = oJ == null;
                 bool flag4 = flag3;
                 if (flag4)

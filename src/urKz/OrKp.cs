@@ -588,7 +588,7 @@ namespace urKz
             Size2D size = view.Size;
             // The centre is the transformed location plus half the size, so a view at (10, 20)
             // sized 100 by 60 has its centre at (60, 50).
-            return location + size.hMcA() * 0.5;
+            return location + size.ToPoint() * 0.5;
         }
     }
 }

@@ -389,12 +389,12 @@ namespace uryR
             {
                 {
                     JU8a.Popup menu = new JU8a.Popup(true);
-                    menu.mUJ6(filterButton);
-                    menu.SUJ4(filterOptions);
+                    menu.Owner = filterButton;
+                    menu.Content = filterOptions;
                     filterMenu = menu;
                 }
             }
-            filterMenu.XUJh(new global::Quaratia.Geometry.Vector2D(0, filterButton.Height));
+            filterMenu.Position = new global::Quaratia.Geometry.Vector2D(0, filterButton.Height);
             filterButton.Host.DOiv(filterMenu);
         }
         private void UpdateFilterButton()

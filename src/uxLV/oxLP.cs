@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using SharpDX.Direct2D1;
 
 namespace uxLV

@@ -24,7 +24,7 @@ using tn0;
 using gXH;
 using uXQ;
 using Ppf;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using wxDc;
 
 namespace v7S
@@ -216,7 +216,7 @@ namespace v7S
 
 		public string Yz7()
 		{
-			if (uUy.cTsN(aCDu()))
+			if (uUy.IsNotEmpty(aCDu()))
 			{
 				return aCDu();
 			}
@@ -227,7 +227,7 @@ namespace v7S
 
 		public string az8()
 		{
-			if (uUy.cTsN(OCD9()))
+			if (uUy.IsNotEmpty(OCD9()))
 			{
 				return OCD9();
 			}

@@ -526,12 +526,12 @@ namespace vNwJ {
 
 		private void OnCancelClick(object sender, b14t.c14w e)
 		{
-			this.TNUd().xNO1();
+			this.TNUd().Accept();
 		}
 
 		private void OnOkClick(object sender, b14t.c14w e)
 		{
-			this.TNUd().YNOy();
+			this.TNUd().Cancel();
 		}
 	}
 }

@@ -59,7 +59,7 @@ namespace vrTi
             eOsH(BorderStyle.None);
             // The popup hosts this control itself, so Show and Hide act on the popup, not on a
             // parent layout.
-            brTB().SUJ4(this);
+            brTB().Content = this;
         }
 
         public void Hide()

@@ -11,7 +11,7 @@ namespace wI0
 			global::Geometry.Rect bounds = ((eI6b.FI6j)widget).BoundingRect;
 			global::Geometry.Size2D size = bounds.Size;
 			// Rounds half away from zero, then adds one. A width of 10.5 becomes 11 and then 12.
-			global::Geometry.Size2D layoutSize = size.AMcV(0, MidpointRounding.AwayFromZero) + 1.0;
+			global::Geometry.Size2D layoutSize = size.Round(0, MidpointRounding.AwayFromZero) + 1.0;
 			EAkj.xAkT layout = B12G.C123.D1px().QFND(layoutSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out xAkU.PAk1 geometry, false, true);
 			// Shifts the geometry by minus the widget's location, moving it into widget-local
 			// coordinates before it is applied.

@@ -607,7 +607,7 @@ namespace hOVJ
 
                 AAfl.ShapePath geo = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
                 global::Geometry.Rect iconGeo = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(iconContainerRect.Left, iconContainerRect.Bottom - 12d), new global::Geometry.Size2D(iconContainerRect.Width, 4d));
-                geo.TAvq((NA5v.GA5f)iconGeo, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                geo.AddTriangle((NA5v.GA5f)iconGeo, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
 
                 brush.QFgk(internalBrush, geo);
             }

@@ -349,7 +349,7 @@ namespace wuW
             private void OnResetClick(object sender, System.EventArgs e)
             {
                 // Reset always writes BmV.ImageAsset.isLd, whatever the target held before.
-                Target.csmg(BmV.ImageAsset.isLd);
+                Target.csmg(BmV.ImageAsset.Empty);
             }
         }
 

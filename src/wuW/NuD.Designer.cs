@@ -382,7 +382,7 @@ namespace wuW
             {
                 isUpdating = true;
                 gtIG().DiagramObjects = value;
-                System.Collections.Generic.List<YJv.oJ2> selection = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(value, true));
+                System.Collections.Generic.List<YJv.oJ2> selection = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenLayers(value, true));
                 diagramObjects = selection;
                 hGr.jGI.gtAc(Client, selection);
                 if ((selection.Count == 0))

@@ -25,23 +25,23 @@ namespace wuW
             if (ytlR)
             {
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
-                IEnumerable<DynamicPanel> panels = DiagramObjectExtensions.Y0m7<DynamicPanel>(widgets, panelTypes);
+                IEnumerable<DynamicPanel> panels = DiagramObjectExtensions.OfTypeName<DynamicPanel>(widgets, panelTypes);
                 // The default given to jtpL (0 here, false or 1 elsewhere) is what the control
                 // shows when the selection gives no value of its own.
                 ktla.Fsku(jGI.jtpL<int, DynamicPanel>(0, panels, jn.dok ??= new igb<DynamicPanel, int>(jn.dnw.dqb)));
-                StEo(Rtlk, DiagramObjectExtensions.Y0m7<DynamicPanel>(TtlW, panelTypes));
+                StEo(Rtlk, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
                 gtli.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dol ??= new igb<DynamicPanel, bool>(jn.dnw.dqe));
                 mtlg.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dom ??= new igb<DynamicPanel, bool>(jn.dnw.dqf));
             }
             else if (Htl3)
             {
                 List<string> repeaterTypes = zgc.WTqS<string>(FxDB.bJku(16426));
-                IEnumerable<Repeater> repeaters = DiagramObjectExtensions.Y0m7<Repeater>(widgets, repeaterTypes);
+                IEnumerable<Repeater> repeaters = DiagramObjectExtensions.OfTypeName<Repeater>(widgets, repeaterTypes);
                 dtlK.Selected = jGI.jtpL<bool, Repeater>(false, repeaters, jn.doo ??= new igb<Repeater, bool>(jn.dnw.dqg));
             }
             else if (Gtl5)
             {
-                IEnumerable<Screenshot> screenshots = DiagramObjectExtensions.Y0m7<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224)));
+                IEnumerable<Screenshot> screenshots = DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224)));
                 Guid packageId = jGI.jtpL<Guid, Screenshot>(Guid.Empty, screenshots, new igb<Screenshot, Guid>(jGI.dtAn));
                 btlr.pClk();
                 string packageName = null;
@@ -90,7 +90,7 @@ namespace wuW
                     htlN.Text = packageName;
                     htlN.Visible = true;
                 }
-                stlc.sy9u().Selected = jGI.jtpL<bool, Screenshot>(false, DiagramObjectExtensions.Y0m7<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
+                stlc.sy9u().Selected = jGI.jtpL<bool, Screenshot>(false, DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
                 // The second control of the editor is enabled only while the first is cleared, so
                 // this must run after the line above has set Selected.
                 stlc.cy9B().ts8x(!stlc.sy9u().Selected);
@@ -109,9 +109,9 @@ namespace wuW
             }
             else if (Ptl8)
             {
-                IEnumerable<InlineFrame> frames = DiagramObjectExtensions.Y0m7<InlineFrame>(widgets, zgc.WTqS<string>(FxDB.bJku(16360)));
+                IEnumerable<InlineFrame> frames = DiagramObjectExtensions.OfTypeName<InlineFrame>(widgets, zgc.WTqS<string>(FxDB.bJku(16360)));
                 string target = jGI.mtAb(frames);
-                if (PUi.uUy.hTsc(target))
+                if (MelsaVan.StringExtensions.IsEmpty(target))
                 {
                     FtlF.Visible = false;
                     rtlV.Visible = true;
@@ -131,7 +131,7 @@ namespace wuW
                 wtlf.Visible = preview == FramePreview.Custom;
                 if (preview == FramePreview.Custom)
                 {
-                    jGI.jtpL<BmV.ImageAsset, InlineFrame>(BmV.ImageAsset.isLd, frames, jn.dpc ??= new igb<InlineFrame, BmV.ImageAsset>(jn.dnw.dqt));
+                    jGI.jtpL<BmV.ImageAsset, InlineFrame>(BmV.ImageAsset.Empty, frames, jn.dpc ??= new igb<InlineFrame, BmV.ImageAsset>(jn.dnw.dqt));
                 }
             }
             else if (gtlQ)
@@ -140,7 +140,7 @@ namespace wuW
             }
             else if (ctlD)
             {
-                IEnumerable<MenuObject> menus = DiagramObjectExtensions.Y0m7<MenuObject>(widgets, zgc.WTqS<string>(FxDB.bJku(17962)));
+                IEnumerable<MenuObject> menus = DiagramObjectExtensions.OfTypeName<MenuObject>(widgets, zgc.WTqS<string>(FxDB.bJku(17962)));
                 // When no menu is selected directly, the parent of the first widget is used, so
                 // selecting a child of a menu still shows that menu's padding.
                 if (zgc.IsEmpty(menus))
@@ -159,7 +159,7 @@ namespace wuW
             // together with whichever section was filled in.
             if (XtlB)
             {
-                RtEE(zgc.ITqD<Connector>(DiagramObjectExtensions.Y0m7<Connector>(widgets, zgc.WTqS<string>(FxDB.bJku(17778)))));
+                RtEE(zgc.ITqD<Connector>(DiagramObjectExtensions.OfTypeName<Connector>(widgets, zgc.WTqS<string>(FxDB.bJku(17778)))));
             }
             // Runs after every branch, whichever section matched.
             KtE1();
@@ -172,7 +172,7 @@ namespace wuW
         private void stEQ(IEnumerable<oJ2> widgets)
         {
             string[] buttonTypes = { FxDB.bJku(16738), FxDB.bJku(16672) };
-            IEnumerable<SelectionButton> buttons = DiagramObjectExtensions.Y0m7<SelectionButton>(widgets, buttonTypes);
+            IEnumerable<SelectionButton> buttons = DiagramObjectExtensions.OfTypeName<SelectionButton>(widgets, buttonTypes);
             bool selected = jGI.jtpL<bool, SelectionButton>(false, buttons, jn.dpe ??= new igb<SelectionButton, bool>(jn.dnw.dqv));
             ktlE.KsEv(!selected);
             ptlI.KsEv(selected);
@@ -366,7 +366,7 @@ namespace wuW
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
                 // The new value applies to the selected panels, and TtlW is filtered by the same
                 // type list.
-                gM2.bM9.GymI(panelTypes, mtlg.Selected, DiagramObjectExtensions.Y0m7<DynamicPanel>(TtlW, panelTypes));
+                gM2.bM9.GymI(panelTypes, mtlg.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
             }
         }
 
@@ -377,7 +377,7 @@ namespace wuW
                 List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
                 // Same as the handler above, for the first option; the type list is built a second
                 // time for the call and holds the same entries.
-                gM2.bM9.bymG(zgc.WTqS<string>(FxDB.bJku(16486)), gtli.Selected, DiagramObjectExtensions.Y0m7<DynamicPanel>(TtlW, panelTypes));
+                gM2.bM9.bymG(zgc.WTqS<string>(FxDB.bJku(16486)), gtli.Selected, DiagramObjectExtensions.OfTypeName<DynamicPanel>(TtlW, panelTypes));
             }
         }
     }

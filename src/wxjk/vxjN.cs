@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using ets;
 using hVv;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using wxDc;
 
 namespace wxjk
@@ -27,12 +27,12 @@ namespace wxjk
 
         protected override string YCYy()
         {
-            return uUy.ETsn(AppSettings.AppTemporaryPath, Path.GetTempPath());
+            return uUy.IfEmptyUse(AppSettings.AppTemporaryPath, Path.GetTempPath());
         }
 
         protected override string pCYx()
         {
-            return uUy.ETsn(AppSettings.AppTemporaryPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + FxDB.bJku(558946));
+            return uUy.IfEmptyUse(AppSettings.AppTemporaryPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + FxDB.bJku(558946));
         }
 
         public override void uCMR()

@@ -148,10 +148,10 @@ namespace xWJ
 				return;
 			}
 			ec1r menuContent = new ec1r(accountMenu);
-			accountMenu.SUJ4(menuContent);
+			accountMenu.Content = menuContent;
 			// This right-aligns the menu with the control and places it at the control's bottom
 			// edge. For example, a 200-wide menu under a 138-wide control gets X = -62.
-			accountMenu.XUJh(new dAPE(-menuContent.Width + Width, Bottom));
+			accountMenu.Position = new dAPE(-menuContent.Width + Width, Bottom);
 			XOF4(accountMenu);
 		}
 

@@ -133,7 +133,7 @@ namespace xou
             closeButton.MouseEnter += new EventHandler(OnButtonMouseEnter);
             closeButton.MouseLeave += new EventHandler(OnButtonMouseLeave);
 
-            dialogInfo.C7CI(new EventHandler(OnInfoTitleChanged));
+            dialogInfo.TitleChanged += new EventHandler(OnInfoTitleChanged);
 
             closeButtonPanel.Controls.Add(closeButton);
 

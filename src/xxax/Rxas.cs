@@ -114,7 +114,7 @@ namespace xxax
 								{
 									List<rxAc.PathData.axj8> points = jxqo.yxqY.qWvG(intersection);
 									rxAc.PathData region = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
-									region.lmNM(points, true);
+									region.AddItems(points, true);
 									regions.Add(region);
 								}
 							}

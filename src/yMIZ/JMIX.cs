@@ -453,7 +453,7 @@ namespace yMIZ
                     else if (!keepClip)
                         graphics.TFNN();
                 }
-                List<AAfl> strokePaths = AAfl.RAvh(this.MMyL, this.iMyi.Width, this.vMyb);
+                List<AAfl> strokePaths = AAfl.FromCurves(this.MMyL, this.iMyi.Width, this.vMyb);
                 if (eVaz.mVap.yV7Q(strokePaths))
                     graphics.CFgS(this.iMyi, strokePaths);
                 double width = this.iMyi.Width;
@@ -469,7 +469,7 @@ namespace yMIZ
         private static AAfl CreateBoundsPath(QA5e bounds, double width)
         {
             AAfl path = new AAfl(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-            path.qAvM((NA5v.GA5f)(bounds + width));
+            path.AddRectangle((NA5v.GA5f)(bounds + width));
             return path;
         }
 
@@ -477,7 +477,7 @@ namespace yMIZ
         {
             // The Outside box model also clips to the shape bounds grown by the border width.
             List<AAfl> list = ((this.vMyb == Quaratia.Platform.BoxModel.Outside) ? eVaz.mVap.yVDZ(JMIX.CreateBoundsPath(this.cMyj, width)) : new List<AAfl>());
-            borderPaths = AAfl.RAvh(this.VMyF, width, this.vMyb);
+            borderPaths = AAfl.FromCurves(this.VMyF, width, this.vMyb);
             list.AddRange(borderPaths);
             return list;
         }
@@ -503,9 +503,9 @@ namespace yMIZ
             AAfl path = new AAfl(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             path.XAvW(new BAW8.BoundingBox(this.SMyV()));
             path.BoxModel = this.vMyb;
-            path.wAvd(eVaz.mVap.lVD1(eVaz.mVap.Select(points, (iA8Z point) => point.cFNd())), false);
+            path.AddSegments(eVaz.mVap.lVD1(eVaz.mVap.Select(points, (iA8Z point) => point.cFNd())), false);
             if (close)
-                path.sAvI();
+                path.Close();
             return path;
         }
 

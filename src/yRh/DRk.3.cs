@@ -295,7 +295,7 @@ namespace yRh
                     foreach (string key in ((NtI.rt9)context).uga1)
                     {
                         Yl3.ImageAsset staticImage = stateInfo.StaticImage;
-                        ((ufv.Qfh)writer).f2iK(key, ((NtI.rt9)context).Sgwi(staticImage.UYCf(), key), false, false);
+                        ((ufv.Qfh)writer).f2iK(key, ((NtI.rt9)context).Sgwi(staticImage.GetKey(), key), false, false);
                     }
                 }
                 else

@@ -153,13 +153,13 @@ public static partial class DRk {
                 keyCode = 0;
             }
             else {
-                keyCode = Dix.KeyExtensions.H2UI(expr.Keys);
+                keyCode = Dix.KeyExtensions.ToVirtualKey(expr.Keys);
             }
             
             writer.o2if(fraD.xraI.qESJ(289064), keyCode, false);
             // Either of the two checks sets the first modifier flag, so both key variants produce
             // the same output.
-            writer.w2iP(fraD.xraI.qESJ(90100), Dix.KeyExtensions.d2mD(expr.Keys) || Dix.KeyExtensions.r2Ur(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90100), Dix.KeyExtensions.HasControl(expr.Keys) || Dix.KeyExtensions.HasMacControl(expr.Keys), false);
             writer.w2iP(fraD.xraI.qESJ(90112), Dix.KeyExtensions.l2mv(expr.Keys), false);
             writer.w2iP(fraD.xraI.qESJ(90122), Dix.KeyExtensions.a2mH(expr.Keys), false);
         }
@@ -424,7 +424,7 @@ public static partial class DRk {
                             while (enumerator.MoveNext()) {
                                 string key = enumerator.Current;
                                 Yl3.ImageAsset source = d.u20V();
-                                writer.f2iK(key, hrc.Sgwi(source.UYCf(), key), false, false);
+                                writer.f2iK(key, hrc.Sgwi(source.GetKey(), key), false, false);
                             }
                         }
                         finally {

@@ -286,7 +286,7 @@ namespace yq7
 			bounds.Height += 5d;
 			bounds.X += inset;
 			bounds.Y += 4d;
-			box.Bmc6((nxqb.IPointQuad)bounds, 5d, Quaratia.Platform.Position.All);
+			box.AddRoundedRectangle((nxqb.IPointQuad)bounds, 5d, Quaratia.Platform.Position.All);
 
 			if (IsDiagramObject && (ntBC() == null || ntBC().DCPw() != null || ntBC().pNI() != 0))
 			{

@@ -501,7 +501,7 @@ namespace yrEC
         /// </summary>
         private IEnumerable<eI6b.FI6j> GetPreviewTargets(Quaratia.Constants.PName property)
         {
-            foreach (eI6b.FI6j obj in eIpl.DiagramObjectExtensions.iIpk(eIpl.DiagramObjectExtensions.OIzd(SelectedObjects(), false), property))
+            foreach (eI6b.FI6j obj in eIpl.DiagramObjectExtensions.MatchCapability(eIpl.DiagramObjectExtensions.FlattenLayers(SelectedObjects(), false), property))
             {
                 if (obj is Quaratia.DocumentModel.Objects.TreeNodeObject treeNode && treeNode.IsTreeRoot)
                 {
@@ -1474,12 +1474,12 @@ namespace yrEC
         {
             if (jrdr.Info != null)
             {
-                jrdr.Info.TUJj(false);
+                jrdr.Info.CloseOnClickOutside = false;
             }
             SOWk.CacheableImageSource? image = FcC7.kcCk.pcRM(true);
             if (jrdr.Info != null)
             {
-                jrdr.Info.TUJj(true);
+                jrdr.Info.CloseOnClickOutside = true;
             }
             if (image.HasValue)
             {
@@ -2272,7 +2272,7 @@ namespace yrEC
             }
 
             JU8a.Popup menu = new JU8a.Popup(true);
-            menu.SUJ4(menuContent);
+            menu.Content = menuContent;
             menu.RU2N(true);
 
             jv7.avk button = new jv7.avk(pU1q.HU1M.overflow_icon, menu, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56028)), false);

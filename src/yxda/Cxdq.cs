@@ -5,7 +5,7 @@ using DalvoBex;
 using CmB;
 using fXY;
 using KNC;
-using PUi;
+using uUy = MelsaVan.StringExtensions;
 using QxsL;
 using wxDc;
 using Wzu;
@@ -143,6 +143,6 @@ namespace yxda
 
         public override bool NCyX(Capabilities capabilities) => cxTT.QxTG.aWbr(capabilities, this.Name, (object) this.Value);
 
-        public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.TTm0(this.Overridden), (object) uUy.TTm0(!this.Indeterminate));
+        public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.ToText(this.Overridden), (object) uUy.ToText(!this.Indeterminate));
     }
 }

@@ -213,7 +213,7 @@ namespace zNwr
 
         void OnCloseClicked(object a, b14t.c14w b)
         {
-            TNUd().YNOy();
+            TNUd().Cancel();
         }
 
         void OnPrintLinkClicked(object a, b14t.c14w b)

@@ -73,7 +73,7 @@ namespace zQ6
 
                 // The help button cursor depends on whether a link is set, so it is updated here
                 // on each assignment.
-                hintButton.Cursor = PUi.uUy.cTsN(link) ? bxT8.rxTa.OWCp() : bxT8.rxTa.Default;
+                hintButton.Cursor = MelsaVan.StringExtensions.IsNotEmpty(link) ? bxT8.rxTa.OWCp() : bxT8.rxTa.Default;
             }
         }
 
@@ -320,13 +320,13 @@ namespace zQ6
 
             if (RsoB())
             {
-                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.PathData.ymcP(asoC(), 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.PathData.FromRoundedCorners(asoC(), 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
 
             // The backdrop is drawn 3 pixels larger than the icon on every side, so it still
             // paints when Icon is null.
             var button = iconBounds + new gxqi.Qxqy(-3, -3, 6, 6);
-            parent.gCy3(norratra.HtN.avcn().ICi1().Pm7S(), rxAc.PathData.ymcP(button, 5, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+            parent.gCy3(norratra.HtN.avcn().ICi1().Pm7S(), rxAc.PathData.FromRoundedCorners(button, 5, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
 
             if (icon != null)
             {

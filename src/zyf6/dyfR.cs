@@ -124,7 +124,7 @@ namespace zyf6
                 size.Height = 1d;
             }
 
-            return size.GMcg(Size2D.One);
+            return size.Max(Size2D.One);
         }
 
         /// <summary>

@@ -164,7 +164,7 @@ namespace zyup
 							// The fitted size is state-specific, measured for this index, and the
 							// panel padding is then added to it.
 							global::Geometry.Size2D size = panel.by7R(index, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
-							stateBounds = size.qMNz();
+							stateBounds = size.ToRect();
 							Dictionary<string, string> stateAttributes = new Dictionary<string, string>();
 							YyK7(platformObject, state.nyOu(), false, stateId, stateAttributes);
 							// Hy7p decides per state whether one extra style is set on top of the

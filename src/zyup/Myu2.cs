@@ -240,7 +240,7 @@ namespace zyup
                     // the panel padding, so each state can differ in size; only state 0 is flagged
                     // as the initially shown one.
                     global::Geometry.Size2D stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
-                    global::Geometry.Rect stateRect = stateBounds.qMNz();
+                    global::Geometry.Rect stateRect = stateBounds.ToRect();
                     ((kyWe.nyWn)context).tyXX().ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((kyWe.nyWn)context).CyZi()), stateRect, stateIndex == 0, styles);
                 }
                 else

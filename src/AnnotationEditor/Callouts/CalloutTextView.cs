@@ -59,7 +59,7 @@ namespace AnnotationEditor.Callouts
             xAkU.PAk1 graphics = e.a1Jl();
             global::Geometry.Rect bounds = this.GO90();
             global::Geometry.Rect innerBounds = bounds.mA4m();
-            AAfl.ShapePath clip = AAfl.ShapePath.JAf7(innerBounds, 5.0, new BAW8.BoundingBox?(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            AAfl.ShapePath clip = AAfl.ShapePath.CreateRoundedCornersRectangle(innerBounds, 5.0, new BAW8.BoundingBox?(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             // The clip must be set first so the strip and border stay inside the rounded corners.
             graphics.YFNV(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
             graphics.aFg7(gUig.yUir.zUBD().eL8V().pABp(), new global::Geometry.Rect(innerBounds.Location, new global::Geometry.Size2D(13.0, innerBounds.Height)));

@@ -24,7 +24,7 @@ namespace ControlImplementation.Popups
         public void ProcessCommandKey(S18i.p18b args)
         {
             // Escape and Enter each close only when the popup enables that key.
-            bool close = (popup.mUJw() && args.Q18m() == AxKeys.Escape)
+            bool close = (popup.CloseOnEscape && args.Q18m() == AxKeys.Escape)
                 || (popup.dUJ3() && args.Q18m() == AxKeys.Enter);
 
             if (!close) {

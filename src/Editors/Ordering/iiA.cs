@@ -310,12 +310,12 @@ namespace Editors.Positioning
                 // thin border drawn below.
                 if (IsSelected && os8R())
                 {
-                    var fillBox = rxAc.PathData.ymcP((object)asoC(), 1d, new global::Quaratia.RectD(0d), BoxModel.BorderBox, Position.All);
+                    var fillBox = rxAc.PathData.FromRoundedCorners((object)asoC(), 1d, new global::Quaratia.RectD(0d), BoxModel.BorderBox, Position.All);
                     graphics.gCy3(new bxAi.MxAy(os8R() ? theme.PrimaryUiAccentColor : theme.YvGm()), fillBox);
                     return;
                 }
 
-                var borderBox = rxAc.PathData.ymcP((object)asoC(), 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
+                var borderBox = rxAc.PathData.FromRoundedCorners((object)asoC(), 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
                 graphics.tCyd(new TxA2.zxA9(os8R() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
             }
 

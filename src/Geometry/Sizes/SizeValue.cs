@@ -41,7 +41,7 @@ namespace Geometry.Sizes
         {
             get
             {
-                return size.XMcY();
+                return size.IsEmpty();
             }
         }
 

@@ -891,7 +891,7 @@ namespace Interactions.UIComponents
             public override void OnPaint(rvy.pvb args)
             {
                 base.OnPaint(args);
-                rxAc.PathData bounds = rxAc.PathData.ymcP(asoC(), 3d, new global::Quaratia.RectD(1d), BoxModel.BorderBox, Position.All);
+                rxAc.PathData bounds = rxAc.PathData.FromRoundedCorners(asoC(), 3d, new global::Quaratia.RectD(1d), BoxModel.BorderBox, Position.All);
 
                 if (RsoB() && os8R())
                 {

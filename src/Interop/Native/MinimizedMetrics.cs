@@ -1,5 +1,5 @@
 using System.Runtime.InteropServices;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace Interop.Native
 {

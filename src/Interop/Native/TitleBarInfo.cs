@@ -1,4 +1,4 @@
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using gLh9;
 
 namespace Interop.Native

@@ -1,6 +1,6 @@
 namespace NativeUI.Input
 {
-    using Quaratia.Win32Wrapper.User32;
+    using static Quaratia.Win32Wrapper.User32;
     using NativeUI.Interop;
     using NativeUI.Runtime;
     using System;

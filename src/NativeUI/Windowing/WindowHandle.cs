@@ -1,6 +1,6 @@
 namespace NativeUI.Windowing
 {
-    using Quaratia.Win32Wrapper.User32;
+    using static Quaratia.Win32Wrapper.User32;
     using NativeUI.Abstractions;
     using NativeUI.Geometry;
     using NativeUI.Interop;

@@ -1,7 +1,7 @@
 using System;
 
 using Quaratia.Win32Wrapper;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace Prototyping.Native
 {

@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 
 using Quaratia.Win32Wrapper.Core;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 using NxDD;
 

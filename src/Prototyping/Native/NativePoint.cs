@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace Prototyping.Native
 {

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
 using Quaratia.Win32Wrapper.Core;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 using NxDD;
 

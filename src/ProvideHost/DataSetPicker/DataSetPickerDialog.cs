@@ -116,7 +116,7 @@ namespace ProvideHost.DataSetPicker
             while (true)
             {
                 // Choosing an item closes the dialog straight away.
-                this.TNUd().xNO1();
+                this.TNUd().Accept();
                 break;
             }
         }

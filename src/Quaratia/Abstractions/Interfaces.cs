@@ -11,8 +11,8 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Win32Wrapper.Core;
-using Quaratia.Win32Wrapper.User32;
-using Quaratia.Win32Wrapper.User32.Experimental;
+using static Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32.Experimental;
 
 namespace Quaratia.Abstractions
 {

@@ -291,7 +291,7 @@ namespace Quaratia.Editing
                     return;
                 }
                 // Editors are refreshed before the swap, while the old panel is still current.
-                if (eIpl.DiagramObjectExtensions.pIzf(Selection))
+                if (eIpl.DiagramObjectExtensions.SpansMultipleDiagrams(Selection))
                 {
                     WcM4(false, false);
                 }

@@ -16,7 +16,7 @@ using Quaratia.Resources;
 using Quaratia.UI;
 using Quaratia.Utility;
 using Quaratia.Win32Wrapper;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
 

@@ -31,7 +31,7 @@ namespace Quaratia.Interfaces
             {
                 if (PGX4(null))
                 {
-                    Rf4.Logger.c23G(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
+                    Rf4.Logger.Error(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
                 }
                 mOjP = value;
             }
@@ -85,9 +85,9 @@ namespace Quaratia.Interfaces
             if (HOjJ)
             {
                 IEnumerable<FRF.sR1> placed = CRj.LogicExtensions.Placed(vO7r);
-                return CRj.LogicExtensions.tgYr(FHt.jHD.b2e3<FRF.sR1>(placed, FHt.jHD.G2Em<FRF.sR1>(vO7r, sq.ezj.fdv)));
+                return CRj.LogicExtensions.CombinedSizingRect(FHt.jHD.b2e3<FRF.sR1>(placed, FHt.jHD.G2Em<FRF.sR1>(vO7r, sq.ezj.fdv)));
             }
-            return CRj.LogicExtensions.tgYr(CRj.LogicExtensions.Placed(vO7r));
+            return CRj.LogicExtensions.CombinedSizingRect(CRj.LogicExtensions.Placed(vO7r));
         }
 
         private void SetDraggedObjectsFlag(bool value)
@@ -266,7 +266,7 @@ namespace Quaratia.Interfaces
             }
             catch (Exception ex)
             {
-                Rf4.Logger.e23g(ex);
+                Rf4.Logger.LogException(ex);
             }
         }
 

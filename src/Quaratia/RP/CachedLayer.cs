@@ -106,12 +106,12 @@ namespace Quaratia.RP
 			}
 			SizeD oldSize = BitmapSize;
 			RectD rect = Host.Rect;
-			SizeD newSize = rect.Size.GMcI();
+			SizeD newSize = rect.Size.Ceiling();
 			// An unchanged size on the same parent context with a live bitmap, or a non-positive
 			// measure, leaves nothing to reallocate here.
-			if ((BitmapSize == newSize && Host.tFVn().zqMU() == ParentContext && Bitmap != null) || newSize.rMci() <= 0d)
+			if ((BitmapSize == newSize && Host.tFVn().zqMU() == ParentContext && Bitmap != null) || newSize.Area <= 0d)
 			{
-				BitmapSize = newSize.GMcg((SizeD)(0d, 0d));
+				BitmapSize = newSize.Max((SizeD)(0d, 0d));
 			}
 			SharpDX.Size2F? bitmapSize = Bitmap?.Size;
 			SizeD capacity = bitmapSize.HasValue ? wqsY.aqsB.lqsh(bitmapSize.Value) : SizeD.Zero;
@@ -124,7 +124,7 @@ namespace Quaratia.RP
 			}
 			else
 			{
-				BitmapSize = newSize.GMcI();
+				BitmapSize = newSize.Ceiling();
 			}
 			// Only growth is marked dirty. Growing from 100x50 to 120x50 adds a strip at x=100, 20
 			// wide and 50 high.
@@ -141,7 +141,7 @@ namespace Quaratia.RP
 		private void CreateBitmap()
 		{
 			RectD rect = Host.Rect;
-			SizeD size = rect.Size.GMcI();
+			SizeD size = rect.Size.Ceiling();
 			// A zero width or height (within 1e-05) allocates nothing, so IsEmpty stays true.
 			if (tVuE.XVuG.bVuf(size.Width, 0d, 1e-05))
 			{
@@ -158,8 +158,8 @@ namespace Quaratia.RP
 			// 10% headroom lets small growth reuse the bitmap. A 200x100 element allocates
 			// 220x110, clamped to the device's maximum bitmap size.
 			SizeD allocated = size * 1.1;
-			allocated = allocated.GMcI();
-			SizeD clamped = allocated.nMcc(SizeD.Zero, new SizeD(ParentContext.MaximumBitmapSize, ParentContext.MaximumBitmapSize));
+			allocated = allocated.Ceiling();
+			SizeD clamped = allocated.Clamp(SizeD.Zero, new SizeD(ParentContext.MaximumBitmapSize, ParentContext.MaximumBitmapSize));
 			BitmapSize = size;
 			Bitmap = new Bitmap1(ParentContext, wqsY.aqsB.Yqsf(clamped), properties);
 			Context = new DeviceContext(Host.tFVn().OqMc(), DeviceContextOptions.None);
@@ -264,7 +264,7 @@ namespace Quaratia.RP
 			List<RectD> clipRects = rects.Select(r => r).ToList();
 			using (wqsY.aqsB.Mq9h(Context))
 			{
-				using (Painter painter = new Painter(Context, LineHeight, clipRects, BitmapSize.qMNz(), false, false))
+				using (Painter painter = new Painter(Context, LineHeight, clipRects, BitmapSize.ToRect(), false, false))
 				{
 					using (eAZd.PAZt.iAZm(painter, default(PointD), double.NaN, double.NaN))
 					{

@@ -351,7 +351,7 @@ namespace Quaratia.Writer
             // other branch uses a direct conversion.
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => PUi.uUy.fTmO(value),
+                false => MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }
@@ -361,7 +361,7 @@ namespace Quaratia.Writer
             string text;
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => PUi.uUy.ATm4(value),
+                false => MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }
@@ -371,7 +371,7 @@ namespace Quaratia.Writer
             string text;
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => PUi.uUy.TTmR(value),
+                false => MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }

@@ -13,7 +13,7 @@ namespace RP.Text
 		public static void Arrange<TItem>(global::Geometry.Size2D fullArea, IEnumerable<TItem> items, Func<TItem, global::Geometry.Rect> getBounds, Func<TItem, Quaratia.Platform.DockStyle> getDockStyle, Action<TItem, global::Geometry.Rect> saveBounds)
 		{
 			// r is the remaining free area, shrunk after each side-docked item.
-			var r = fullArea.qMNz();
+			var r = fullArea.ToRect();
 			foreach (var component in items)
 			{
 				var b = getBounds(component);

@@ -19,7 +19,7 @@ namespace RP.Text {
 			xAkT text;
 			PAk1 result;
 			// Throws if the source is not the expected rich-text type.
-			text = ((SAkI)source).QFND(size.GMcI(), lineHeight, out result, true, option);
+			text = ((SAkI)source).QFND(size.Ceiling(), lineHeight, out result, true, option);
 			RenderedTexts[result] = text;
 			return result;
 		}

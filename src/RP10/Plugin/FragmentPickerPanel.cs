@@ -121,7 +121,7 @@ public class FragmentPickerPanel : lNUB
 
     private void DetachEvents()
     {
-        TNUd().ONAo(OnHostActivated);
+        TNUd().Shown += OnHostActivated;
     }
 
     private void OnHostActivated(object sender, EventArgs e)
@@ -233,7 +233,7 @@ public class FragmentPickerPanel : lNUB
         {
             return;
         }
-        TNUd().xNO1();
+        TNUd().Accept();
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ namespace Quaratia.Actions.Direct
         {
             var items = new List<R1w1.D1wy>();
             items.Add((R1w1.D1wy)reference);
-            foreach (var item in eIpl.DiagramObjectExtensions.uIzK(objects))
+            foreach (var item in eIpl.DiagramObjectExtensions.MasterInstances(objects))
                 item.CacheService = Client.GLnl();
             var diag = reference.Diagram;
             // The context is copied with the source-to-copy mapping so its entries point at the
@@ -122,7 +122,7 @@ namespace Quaratia.Actions.Direct
             }
             else
             {
-                ycM1(O1GB.CompositeEditExtensions.Combine(eVaz.mVap.mVkR<sVPy.lVPc<SIDp.xID2, eI6b.FI6j>, R1w1.D1wy>(eIpl.DiagramObjectExtensions.HIz0(Selection), ucFu, false)), true);
+                ycM1(O1GB.CompositeEditExtensions.Combine(eVaz.mVap.mVkR<sVPy.lVPc<SIDp.xID2, eI6b.FI6j>, R1w1.D1wy>(eIpl.DiagramObjectExtensions.GroupByDiagram(Selection), ucFu, false)), true);
             }
             return true;
         }
@@ -293,7 +293,7 @@ namespace Quaratia.Actions.Direct
             }
             // A custom widget master is expanded into its own objects instead of being placed as a
             // reference.
-            if (package.LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
+            if (package.GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
             {
                 MyI3.fyIY localMaster = (MyI3.fyIY)Client.QLna().jyh9(master.PackageId, master.TypeName);
                 SIDp.xID2 masterDiagram = localMaster.Diagram;
@@ -316,8 +316,8 @@ namespace Quaratia.Actions.Direct
             reference.CacheService = Client.GLnl();
             // A background master is pinned at (0, 0) and dragged from there rather than from the
             // cursor.
-            reference.IsBackground = package.LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background;
-            if (package.LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
+            reference.IsBackground = package.GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background;
+            if (package.GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
             {
                 kcL2();
                 JcYL = new global::Quaratia.Geometry.Vector2D(0d, 0d);
@@ -374,13 +374,13 @@ namespace Quaratia.Actions.Direct
                     gcqo(true);
                     // When the hit area is empty the feedback flag is always set; otherwise only
                     // when the hit diagram differs from the current one.
-                    if (eIpl.DiagramObjectExtensions.pIzf(ScY5))
+                    if (eIpl.DiagramObjectExtensions.SpansMultipleDiagrams(ScY5))
                     {
                         gcsR(true);
                     }
                     else
                     {
-                        SIDp.xID2 hitDiagram = eIpl.DiagramObjectExtensions.fIzu(ScY5);
+                        SIDp.xID2 hitDiagram = eIpl.DiagramObjectExtensions.CommonDiagram(ScY5);
                         gcsR(hitDiagram != null && hitDiagram != Ccjf());
                     }
                 }

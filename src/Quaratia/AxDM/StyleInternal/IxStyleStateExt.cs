@@ -71,6 +71,22 @@ namespace Quaratia.AxDM.StyleInternal{
 			return false;
 		}
 
+		/// <summary>
+		/// Whether a widget with these capabilities can carry its own style for this state: the
+		/// five custom states need CustomStyleStates, every other state is the SupportsState test.
+		/// </summary>
+		public static bool SupportsCustomStyle(this IxStyleState a, Capabilities b){
+			switch (a){
+				case IxStyleState.Custom1:
+				case IxStyleState.Custom2:
+				case IxStyleState.Custom3:
+				case IxStyleState.Custom4:
+				case IxStyleState.Custom5:
+				return b.CustomStyleStates();
+			}
+			return a.SupportsState(b);
+		}
+
 		public static string GetName(this IxStyleState a){
 			switch (a){
 				case IxStyleState.Normal:

@@ -25,7 +25,7 @@ namespace Quaratia.Commands.Shortcuts {
 			// Cib.s2Uq returns zero.
 			if (modifiers == AxKeys.Shift)
 				throw new InvalidOperationException(fraD.xraI.qESJ(546406));
-			if (modifiers != AxKeys.None && KeyExtensions.s2Uq(modifiers) == 0)
+			if (modifiers != AxKeys.None && KeyExtensions.GetModifiers(modifiers) == 0)
 				throw new InvalidOperationException(fraD.xraI.qESJ(546406));
 			O78.tqy7().QFAn(modifiers, key, out this.modifiers, out this.key);
 		}

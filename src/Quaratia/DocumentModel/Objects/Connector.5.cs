@@ -335,9 +335,9 @@ namespace Quaratia.DocumentModel.Objects
             var state = new aqq();
             state.redoIntersections = redoIntersections;
 
-            if (eIpl.DiagramObjectExtensions.pIzf(connectors))
+            if (eIpl.DiagramObjectExtensions.SpansMultipleDiagrams(connectors))
             {
-                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.DiagramObjectExtensions.HIz0(connectors),
+                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.DiagramObjectExtensions.GroupByDiagram(connectors),
                     new Action<sVPy.lVPc<xID2, eI6b.FI6j>>(state.jhd));
                 return;
             }

@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Objects
                 I1uw = c.StartObj,
                 n1ut = c.EndObj
             }));
-            var grid = DiagramObjectExtensions.fIzu(connectorList);
+            var grid = DiagramObjectExtensions.CommonDiagram(connectorList);
 
             var routedPaths = ConnectorGrid.MykO(grid, queries, default(Point));
             // Direct paths are merged into the router's result so the loop below can look up every
@@ -275,11 +275,11 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     if (element.OFcH() == PathDataType.Line)
                     {
-                        outline.CAfz(element.mAJg, element.SAJr);
+                        outline.AddLine(element.mAJg, element.SAJr);
                     }
                     else
                     {
-                        outline.vAf8(element as CornerArc);
+                        outline.AddCurve(element as CornerArc);
                     }
                 }
                 outline.XAvW(new StrokeThickness(BorderWidth));
@@ -619,7 +619,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 Point lineStart;
                 Point lineEnd;
-                ShapeOutline.wAvx(startPoint, EndPoint, BorderWidth, out lineStart, out lineEnd);
+                ShapeOutline.AlignLine(startPoint, EndPoint, BorderWidth, out lineStart, out lineEnd);
                 list.Add(new StraightSegment(lineStart, lineEnd));
             }
             return list;

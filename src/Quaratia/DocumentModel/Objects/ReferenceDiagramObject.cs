@@ -609,7 +609,7 @@ namespace Quaratia.DocumentModel.Objects {
 	public override IEnumerable<YAA2.NAAJ> SubObjects {
 		get {
 			if (this.Diagram != null) {
-				return eIpl.DiagramObjectExtensions.wIzh(this.Diagram.DiagramObjects, null, false);
+				return eIpl.DiagramObjectExtensions.ProjectToLayer(this.Diagram.DiagramObjects, null, false);
 			} else {
 				return new YAA2.NAAJ[0];
 			}
@@ -807,7 +807,7 @@ namespace Quaratia.DocumentModel.Objects {
 		if (renderer.MaskHiddenObjects) {
 			using (eAZd.PAZt.iAZm(renderer.EyNG(), LocationInDiagram, double.NaN, double.NaN))
 			{
-				foreach (eI6b.FI6j diagramObject in eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)) {
+				foreach (eI6b.FI6j diagramObject in eIpl.DiagramObjectExtensions.FlattenContainers(DiagramObjects)) {
 					diagramObject.RLRf(renderer);
 				}
 			}

@@ -680,7 +680,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 global::Geometry.Rect rect = screeshotrect.mFcV();
                 global::Geometry.Size2D size = rect.Size;
-                global::Quaratia.Geometry.Vector2D halfSize = size.hMcA() / 2.0;
+                global::Quaratia.Geometry.Vector2D halfSize = size.ToPoint() / 2.0;
                 global::Quaratia.Geometry.Vector2D center = halfSize.Truncate();
                 renderContext.jFgP(screeshotrect.mFcV().rFN8() + center);
                 renderContext.SetOpacity(Opacity);
@@ -767,7 +767,7 @@ namespace Quaratia.DocumentModel.Objects
             IDisposable outerState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
             try
             {
-                var brdrFillAttrs = AAfl.ShapePath.JAf7(pA5n4, c, new BAW8.BoundingBox(num), BoxModel, quaratiaCornerVisibility);
+                var brdrFillAttrs = AAfl.ShapePath.CreateRoundedCornersRectangle(pA5n4, c, new BAW8.BoundingBox(num), BoxModel, quaratiaCornerVisibility);
 
                 var hideBorder = wI8D().TAgu(renderForCanvas);
                 IDisposable clipState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
@@ -777,7 +777,7 @@ namespace Quaratia.DocumentModel.Objects
                         new BAW8.BoundingBox(hideBorder ? 0 : 1),
                         Quaratia.Platform.BoxModel.BorderBox);
 
-                    cliptofittedrectattr.rAvT((NA5v.GA5f)r, c, quaratiaCornerVisibility);
+                    cliptofittedrectattr.AddRoundedRectangle((NA5v.GA5f)r, c, quaratiaCornerVisibility);
                     C.YFNV(cliptofittedrectattr, Quaratia.Platform.Drawing.CombineMode.Replace);
 
                     // The grey fill and error icon appear only on the direct path when there is no
@@ -847,14 +847,14 @@ namespace Quaratia.DocumentModel.Objects
 
             AAfl.ShapePath frameAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
             frameAttrs.XAvW(new BAW8.BoundingBox(1.0));
-            FA45.EA4P frame = frameAttrs.PAv9((NA5v.GA5f)imageRect, size);
-            frameAttrs.sAvI();
+            FA45.EA4P frame = frameAttrs.AddCutCornerRectangle((NA5v.GA5f)imageRect, size);
+            frameAttrs.Close();
 
             AAfl.ShapePath strokeAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
             strokeAttrs.XAvW(new BAW8.BoundingBox(1.0));
             var widthRatio = size / frame.Width;
             var heightRatio = size / frame.Height;
-            strokeAttrs.rAvN(new[]
+            strokeAttrs.AddPolyline(new[]
                 {
                     eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).Round(0, MidpointRounding.AwayFromZero),
                     eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).Round(0, MidpointRounding.AwayFromZero),
@@ -1047,7 +1047,7 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     fill = Diagram.pLCv();
                 gAlY.qAlB backgroundFill = fill;
-                context.QFgk(backgroundFill.gFN0(size), AAfl.ShapePath.mAfk(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
+                context.QFgk(backgroundFill.gFN0(size), AAfl.ShapePath.CreateRectangle(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
                 Diagram.NICv(context, size);
                 context.DFg6(zoom, zoom);
                 if (scale)

@@ -145,7 +145,7 @@ namespace Quaratia.DocumentModel.Objects
     internal virtual global::Geometry.Rect OriginalRect()
     {
       global::Geometry.Size2D size = Size;
-      return size.qMNz();
+      return size.ToRect();
     }
 
     protected override global::Geometry.Size2D XLRH(global::Geometry.Size2D a)

@@ -301,7 +301,7 @@ namespace Quaratia.DocumentModel.Objects
                             {
                                 BoxModel = this.BoxModel
                             };
-                            outline.wAvd(geometry.YAzB, true);
+                            outline.AddSegments(geometry.YAzB, true);
                             graphics.QFgk(brush, outline);
                             if (hasFirstPaths)
                             {
@@ -331,7 +331,7 @@ namespace Quaratia.DocumentModel.Objects
                                 graphics.YFga(eI6b.FI6j.sI22, fills);
                             }
 
-                            List<AAfl.ShapePath> list = AAfl.ShapePath.RAvh(qyzp.MMyL, BorderWidth + outset, BoxModel);
+                            List<AAfl.ShapePath> list = AAfl.ShapePath.FromCurves(qyzp.MMyL, BorderWidth + outset, BoxModel);
                             if (eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
                             {
                                 graphics.CFgS(new KAvz.MAvp((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);

@@ -189,7 +189,7 @@ namespace Quaratia.DocumentModel.Objects
             var layout = new AAfl.ShapePath(noMargin, BoxModel.BorderBox);
             layout.XAvW(new BAW8.BoundingBox(padding));
             layout.BoxModel = boxModel;
-            layout.hAvE(layoutRect, lines, maxWidth);
+            layout.AddCurvePath(layoutRect, lines, maxWidth);
             return layout;
         }
 

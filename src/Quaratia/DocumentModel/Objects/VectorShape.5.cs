@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(x0, x1, 0.1) && !tVuE.XVuG.bVuf(y0, y1, 10.0))
                                 if (!contain || isOpen || (x0 > leftest && x0 < rightest))
                                 {
-                                    var snappedX = AAfl.ShapePath.DAvQ(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedX = AAfl.ShapePath.RoundToPixel(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(x1, snappedX, tol))
                                     {
                                         double value = snappedX;
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(y0, y1, 0.1) && !tVuE.XVuG.bVuf(x0, x1, 10.0))
                                 if (!contain || isOpen || (y0 > upest && y0 < downest))
                                 {
-                                    var snappedY = AAfl.ShapePath.DAvQ(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedY = AAfl.ShapePath.RoundToPixel(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(y1, snappedY, tol2))
                                     {
                                         double value = snappedY;

@@ -207,7 +207,7 @@ namespace Quaratia.Editing.VectorShape
 				global::Geometry.Rect bounds = transform.UA8i();
 				// The area is recentred on the transformed centre so it stays upright while
 				// keeping the handle's size.
-				AAfl.ShapePath globalArea = AAfl.ShapePath.PAfR(new global::Geometry.Rect(new FA45.EA4P(bounds, transform.PFcc(), transform.Rotation).Center - bounds.Size / 2d, bounds.Size), 1d, Quaratia.Platform.BoxModel.BorderBox);
+				AAfl.ShapePath globalArea = AAfl.ShapePath.CreateEllipse(new global::Geometry.Rect(new FA45.EA4P(bounds, transform.PFcc(), transform.Rotation).Center - bounds.Size / 2d, bounds.Size), 1d, Quaratia.Platform.BoxModel.BorderBox);
 				KABK.fABu color = hovered ? gUig.yUir.zUBD().PrimaryBackgroundColor : gUig.yUir.zUBD().SoftContrastUiColor;
 				g.QFgk(color.pABp(), globalArea);
 				KAvz.MAvp stroke = new KAvz.MAvp(KABK.fABu.Black, 1d / Editor.BcTy());

@@ -42,7 +42,7 @@ namespace Quaratia.Pages.Import
                 // empty image is returned.
                 if (this.client == null || !(this.client.sFYo() is E92.f9C canvas))
                 {
-                    return Yl3.ImageAsset.YYCz;
+                    return Yl3.ImageAsset.Default;
                 }
                 using (BrbP.Jrb4 imageRetriever = canvas.TgRQ(new xrnm.wrnp(28.0, 28.0), true))
                 {
@@ -219,7 +219,7 @@ namespace Quaratia.Pages.Import
             {
                 return;
             }
-            using (BrbP.Jrb4 imageResource = lrVk.hrVA.XnXh(image.Value.IYCk(), new xrnm.wrnp(dim, dim), true))
+            using (BrbP.Jrb4 imageResource = lrVk.hrVA.XnXh(image.Value.GetImage(), new xrnm.wrnp(dim, dim), true))
             {
                 this.Execute(new ILo.LL8(this.settings, U75.t7F.fq96(imageResource, "", -1.0, true), retina));
             }
@@ -235,7 +235,7 @@ namespace Quaratia.Pages.Import
         {
             // Double-clicking the retina icon clears it to the empty image instead of taking the
             // preview.
-            this.Execute(new ILo.LL8(this.settings, Yl3.ImageAsset.YYCz, true));
+            this.Execute(new ILo.LL8(this.settings, Yl3.ImageAsset.Default, true));
         }
 
         /// <summary>
@@ -271,8 +271,8 @@ namespace Quaratia.Pages.Import
                 }
                 // In default mode the buttons show the empty image even when custom images are
                 // stored.
-                this.iconButton.dYYG(custom ? this.settings.zg8Z() : Yl3.ImageAsset.YYCz);
-                this.retinaIconButton.dYYG(custom ? this.settings.Bg8w() : Yl3.ImageAsset.YYCz);
+                this.iconButton.dYYG(custom ? this.settings.zg8Z() : Yl3.ImageAsset.Default);
+                this.retinaIconButton.dYYG(custom ? this.settings.Bg8w() : Yl3.ImageAsset.Default);
                 this.textBox.Text = this.settings.jg8B;
                 // Keeps lastText in step with the loaded text so the TextChanged raised by the
                 // line above is not read as an edit.

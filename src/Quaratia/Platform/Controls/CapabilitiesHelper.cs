@@ -1,6 +1,7 @@
 using Quaratia.Constants;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.AxDM.StyleInternal;
 
 namespace Quaratia.Platform.Controls
 {

@@ -583,7 +583,7 @@ namespace Quaratia.Platform.Tools
             AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
             // Under a matrix, the arc is replaced by a cubic Bezier whose control points are
             // transformed one by one. An ArcSegment's radii cannot take an arbitrary transform.
-            val.ControlPoints = AAfl.ShapePath.cAf5(((AAfl.ShapePath.PathSegment)a).HFc5(), ((AAfl.ShapePath.ArcSegment)a).sqr0(), ((AAfl.ShapePath.ArcSegment)a).X + ((AAfl.ShapePath.ArcSegment)a).Width * 0.5, ((AAfl.ShapePath.ArcSegment)a).Y + ((AAfl.ShapePath.ArcSegment)a).Height * 0.5, ((AAfl.ShapePath.ArcSegment)a).cqra() < 0.0);
+            val.ControlPoints = AAfl.ShapePath.GetArcControlPoints(((AAfl.ShapePath.PathSegment)a).HFc5(), ((AAfl.ShapePath.ArcSegment)a).sqr0(), ((AAfl.ShapePath.ArcSegment)a).X + ((AAfl.ShapePath.ArcSegment)a).Width * 0.5, ((AAfl.ShapePath.ArcSegment)a).Y + ((AAfl.ShapePath.ArcSegment)a).Height * 0.5, ((AAfl.ShapePath.ArcSegment)a).cqra() < 0.0);
             AddBezier(val, sink, ctm);
         }
 
@@ -627,7 +627,7 @@ namespace Quaratia.Platform.Tools
             global::Quaratia.Geometry.Vector2D b = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).uqrJ(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqrp());
             global::Quaratia.Geometry.Vector2D point = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), ((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
             AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
-            val.ControlPoints = AAfl.ShapePath.cAf5(b, point, ((AAfl.ShapePath.EllipticalArcSegment)a).RqgF(), ((AAfl.ShapePath.EllipticalArcSegment)a).RqgH(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI());
+            val.ControlPoints = AAfl.ShapePath.GetArcControlPoints(b, point, ((AAfl.ShapePath.EllipticalArcSegment)a).RqgF(), ((AAfl.ShapePath.EllipticalArcSegment)a).RqgH(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI());
             AddBezier(val, sink, ctm);
         }
 

@@ -225,16 +225,16 @@ namespace Quaratia.RP.Publish
             if (a.IsEmpty())
             {
                 ElI.PersistMap c = new ElI.PersistMap();
-                c.Add(fraD.xraI.qESJ(412510), (dryh.Vryk)a.UYCf());
+                c.Add(fraD.xraI.qESJ(412510), (dryh.Vryk)a.GetKey());
                 return c;
             }
 
             ElI.PersistMap b = new ElI.PersistMap();
-            b.Add(fraD.xraI.qESJ(412494), (dryh.Vryk)new ulk.elA(a.pYC6()));
+            b.Add(fraD.xraI.qESJ(412494), (dryh.Vryk)new ulk.elA(a.GetSource()));
 
-            b.Add(fraD.xraI.qESJ(269458), (dryh.Vryk)a.lYCx());
+            b.Add(fraD.xraI.qESJ(269458), (dryh.Vryk)a.GetExtension());
 
-            b.Add(fraD.xraI.qESJ(412510), (dryh.Vryk)a.UYCf());
+            b.Add(fraD.xraI.qESJ(412510), (dryh.Vryk)a.GetKey());
 
             return b;
         }

@@ -283,7 +283,7 @@ namespace Quaratia.Reusable.Packaging
         #region Style Name Generating/Fetching
         public void GenerateStyleNames(nxde.UxdK styles)
         {
-            CreateStyleName(styles.DefaultStyle, PUi.uUy.UTmm(wxDc.FxDB.bJku(223226)));
+            CreateStyleName(styles.DefaultStyle, MelsaVan.StringExtensions.WithPrefix(wxDc.FxDB.bJku(223226)));
             foreach (HxxX.lxxp style in styles.omK0())
             {
                 CreateStyleName(style, null);
@@ -303,12 +303,12 @@ namespace Quaratia.Reusable.Packaging
             string styleName = baseName;
             while (ReservedStyleNames.Contains(styleName))
             {
-                styleName = PUi.uUy.TTmJ(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
+                styleName = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
             }
 
             while (PageIdToNameMapping.ContainsValue(styleName))
             {
-                styleName = PUi.uUy.TTmJ(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
+                styleName = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
             }
 
             // The chosen name is stored against the style id, so later lookups through
@@ -684,7 +684,7 @@ namespace Quaratia.Reusable.Packaging
             }
             catch (ArgumentException e)
             {
-                throw new Exception(wxDc.FxDB.bJku(318822) + outputFolder + wxDc.FxDB.bJku(2700) + PUi.uUy.jTmi(outputFolder), e);
+                throw new Exception(wxDc.FxDB.bJku(318822) + outputFolder + wxDc.FxDB.bJku(2700) + MelsaVan.StringExtensions.DumpChars(outputFolder), e);
             }
 
             OutputFolder = outputFolder;
@@ -712,12 +712,12 @@ namespace Quaratia.Reusable.Packaging
         /// </summary>
         public string PrefixFileName(string fileName, string prefix)
         {
-            if (!PUi.uUy.cTsN(prefix))
+            if (!MelsaVan.StringExtensions.IsNotEmpty(prefix))
             {
                 return fileName;
             }
 
-            return string.Concat(VB9.SBE.X0NF(PUi.uUy.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
+            return string.Concat(VB9.SBE.X0NF(MelsaVan.StringExtensions.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace Quaratia.Reusable.Packaging
             string path = IVT.HVG.tTxS(new string[] { _imagesFolder, fileName })
                 .Replace(wxDc.FxDB.bJku(45918), wxDc.FxDB.bJku(318860))
                 .Replace(wxDc.FxDB.bJku(46718), wxDc.FxDB.bJku(318868));
-            if (!image.wsjX())
+            if (!image.HasStream())
             {
                 return path;
             }

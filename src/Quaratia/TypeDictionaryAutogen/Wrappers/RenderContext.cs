@@ -10,7 +10,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
     using IxqF;
     using Lg5;
     using Nxuv;
-    using PUi;
+    using uUy = MelsaVan.StringExtensions;
     using RUk;
     using Wgh;
     using System;
@@ -99,7 +99,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
                     {
                         // Text counts as set only when the helper rejects it, so later references
                         // can still fill a text that an outer override left unset.
-                        if ((text == null) && !uUy.hTsc(overrides.Text))
+                        if ((text == null) && !uUy.IsEmpty(overrides.Text))
                         {
                             text = overrides.Text;
                         }

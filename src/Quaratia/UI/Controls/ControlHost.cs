@@ -211,7 +211,7 @@ namespace Quaratia.UI.Controls
 
 		public void BeginDrag(JU8a.Popup drag)
 		{
-			B12G.C123.O127().dL2S(drag, drag.zUJR().uOFt(drag.VUJm()), this);
+			B12G.C123.O127().dL2S(drag, drag.zUJR().uOFt(drag.Position), this);
 		}
 
 		public void EndDrag()
@@ -883,7 +883,7 @@ namespace Quaratia.UI.Controls
 			}
 			global::Quaratia.Geometry.Vector2D location = this.PointToClient(this.MousePosition);
 			global::Geometry.Size2D size = this.ViewportSize;
-			if (size.XMcY())
+			if (size.IsEmpty())
 			{
 				return;
 			}

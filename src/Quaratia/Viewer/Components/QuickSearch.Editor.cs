@@ -245,9 +245,9 @@ namespace Quaratia.Viewer.Components {
 
         JU8a.Popup host = new JU8a.Popup(true);
         host.RU2N(true);
-        host.XUJh(new global::Quaratia.Geometry.Vector2D(0d, anchor.Height));
-        host.mUJ6(anchor);
-        host.SUJ4(this);
+        host.Position = new global::Quaratia.Geometry.Vector2D(0d, anchor.Height);
+        host.Owner = anchor;
+        host.Content = this;
         PopupHost = host;
         PopupHost.HU2n(OnPopupVisibleChanged);
         OOsG(true);

@@ -49,7 +49,7 @@ keepOriginal = true;
                 inflatedBounds.Size +=1;
             }
 
-            var columnImageSize = inflatedBounds.Size.GMcg(global::Geometry.Size2D.One).GMcI();
+            var columnImageSize = inflatedBounds.Size.Max(global::Geometry.Size2D.One).Ceiling();
             var bmp = TAkr.fAkN(B12G.C123.D1px(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, columnImageSize, true);
 
             using (var gr = new oABs.ColorBrush(fABu.jAt1()))

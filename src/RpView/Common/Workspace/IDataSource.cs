@@ -5,7 +5,7 @@ using System.ServiceModel;
 using System.Xml.Serialization;
 using Quaratia.Platform;
 using Quaratia.Platform.Extensibility.Core;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 using Newtonsoft.Json;
 using SharpDX;
 using Utility;

@@ -31,7 +31,7 @@ namespace MelsaVan.Drawing.Editor.Connectors
         /// </summary>
         protected ConnectorCodeBehindManager(IEnumerable<eI6b.FI6j> objs, bool isEditor = false) : base(objs, isEditor)
         {
-            Connectors = objs == null ? null : eIpl.DiagramObjectExtensions.BIzS(objs);
+            Connectors = objs == null ? null : eIpl.DiagramObjectExtensions.Connectors(objs);
         }
 
         protected ConnectorCodeBehindManager(bool isEditor, zVPW.PVPe<Connector> connectors) : base(null, isEditor)
@@ -136,7 +136,7 @@ namespace MelsaVan.Drawing.Editor.Connectors
         {
             // Skips connectors already tracked and, via x1t7, filters against the considered
             // objects, so each connector's state is recorded at most once.
-            foreach (var conn in eIpl.DiagramObjectExtensions.cIzF<Connector>(eIpl.DiagramObjectExtensions.CIzA<Connector>(conns, _trackedConnectors), x1t7))
+            foreach (var conn in eIpl.DiagramObjectExtensions.ExceptIn<Connector>(eIpl.DiagramObjectExtensions.ExceptObjects<Connector>(conns, _trackedConnectors), x1t7))
             {
                 _trackedConnectors.Add(conn);
                 L1tu(conn, new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));

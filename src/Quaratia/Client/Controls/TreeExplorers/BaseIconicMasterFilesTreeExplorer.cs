@@ -342,12 +342,12 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
             // The package name comes from the file name alone, passed through i2RQ.
             E92.f9C package = AFIO(Gfg.FileHelper.i2RQ(Path.GetFileName(path)));
-            BrbP.Jrb4 source = image.Value.IYCk();
+            BrbP.Jrb4 source = image.Value.GetImage();
             // The size is 200 by 200 when the image has no source. qYCl overrides it whenever OYCF
             // holds.
             xrnm.wrnp imageSize = source != null ? U75.t7F.Cq9K(source) : new xrnm.wrnp(200d, 200d);
-            if (image.Value.OYCF()) {
-                imageSize = image.Value.qYCl();
+            if (image.Value.IsVector()) {
+                imageSize = image.Value.GetSize();
             }
             Quaratia.DocumentModel.Objects.ImageBox imageBox = new Quaratia.DocumentModel.Objects.ImageBox(package);
             // The image box sits at the origin and takes the full image size. A 640 by 480 image
@@ -1160,7 +1160,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
             catch (System.Exception e) {
                 // Errors while building the preview are logged and the node gets null instead.
-                Rf4.Logger.P23l(e);
+                Rf4.Logger.ErrorException(e);
             }
             return null;
         }

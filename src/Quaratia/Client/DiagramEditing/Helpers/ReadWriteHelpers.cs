@@ -1013,7 +1013,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         {
             string message = "";
             var selection = ((Lc1K.Mc1u)editor).Selection;
-            var command = new K1oZ.c1oX(false, eIpl.DiagramObjectExtensions.BIzS(selection));
+            var command = new K1oZ.c1oX(false, eIpl.DiagramObjectExtensions.Connectors(selection));
             foreach (var obj in selection)
             {
                 var props = new UO8i.zO8b((cOam.GOad)null, "Image", false);

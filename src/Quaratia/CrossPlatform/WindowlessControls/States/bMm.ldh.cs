@@ -427,7 +427,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 nxAg.NxAU color = norratra.HtN.avcn().PopupBorderColor;
                 TxA2.zxA9 pen = color.lm7n(norratra.HtN.Current.MvN7());
                 var bounds = dropDownFrame.ms8t();
-                graphics.tCyd(pen, rxAc.PathData.cmci(bounds, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, 0d));
+                graphics.tCyd(pen, rxAc.PathData.FromRoundedRectangle(bounds, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
 
             private void TreeLoaded(object sender, tvx.evs e)
@@ -827,7 +827,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     // The arrow rectangle is 4 high and placed by subtracting arrowWidth / 2,
                     // which is integer division (7 / 2 = 3), from the area's vertical reference.
                     var arrowBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(arrowArea.Left, arrowArea.fWya() - arrowWidth / 2), new global::Quaratia.SizeD(arrowArea.Width, 4d));
-                    arrow.Emcc((nxqb.IPointQuad)arrowBounds, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                    arrow.AddTriangle((nxqb.IPointQuad)arrowBounds, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
                     graphics.gCy3(brush, arrow);
                 }
 
@@ -861,7 +861,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                         truncated = true;
                         text = text.Remove(text.Length - 1).Trim();
                         textWidth = GnV.JnP.AsDf(string.Concat(text, wxDc.FxDB.bJku(32214)), Font, 10000d, true).Width + 15d;
-                        if (PUi.uUy.hTsc(text))
+                        if (MelsaVan.StringExtensions.IsEmpty(text))
                         {
                             break;
                         }

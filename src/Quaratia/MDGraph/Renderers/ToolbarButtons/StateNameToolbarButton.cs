@@ -35,7 +35,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             var bounds = XyPE(context);
             using (var _ = dxQC.fm6d(context, default(vxqL)))
             {
-                var box = rxAc.PathData.ymcP(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                var box = rxAc.PathData.FromRoundedCorners(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                 // The fill goes from 0.5 alpha when enabled to 0.2 when disabled, and there is no
                 // hover variant.
                 context.gCy3(NxAU.gmHA().WithAlpha(DCSr() ? 0.5 : 0.2).Pm7S(), box);

@@ -654,8 +654,8 @@ namespace Quaratia.Platform.Design.Design
             {
                 KEF.BlazorUCDialog dialog = new KEF.BlazorUCDialog();
                 dialog.Title = DfF.nf1.i2JE(fraD.xraI.qESJ(84676));
-                dialog.i70G(new xrnm.wrnp(700d, 350d));
-                dialog.d7N8(new xrnm.wrnp(700d, 300d));
+                dialog.Size = new xrnm.wrnp(700d, 350d);
+                dialog.MinimumSize = new xrnm.wrnp(700d, 300d);
                 dialog.N70g(this);
                 E92.f9C diagram = (E92.f9C)Diagram;
                 StringLiteral literal = Value.S20D() ?? new StringLiteral(diagram, "", null, Scope, TargetRepeater);
@@ -663,7 +663,7 @@ namespace Quaratia.Platform.Design.Design
                 editor.hjpF((CRD.DesignDocument)diagram.pFVH());
                 editor.NjpR(true);
                 dialog.qFEm(false);
-                if (dialog.mFEN() == AxDialogResult.OK)
+                if (dialog.ShowDialog() == AxDialogResult.OK)
                 {
                     StringLiteral edited = new StringLiteral(literal.TngZ(), editor.ijp5(), editor.Ajp4(), Scope, TargetRepeater);
                     updatingText = true;
@@ -691,7 +691,7 @@ namespace Quaratia.Platform.Design.Design
                 }
                 else
                 {
-                    imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.YYCz, "");
+                    imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.Default, "");
                 }
                 imagePicker.nYYE(new EventHandler(OnImageChanged));
                 imageBox.xYYU.eYmH(new EventHandler<P57.H55>(OnImageBrowseClick));
@@ -719,12 +719,12 @@ namespace Quaratia.Platform.Design.Design
 
             private void OnImageChanged(object sender, EventArgs e)
             {
-                if (imagePicker.oYY7() == Yl3.ImageAsset.YYCz)
+                if (imagePicker.oYY7() == Yl3.ImageAsset.Default)
                 {
                     return;
                 }
-                imagePicker.dYYG(Yl3.ImageAsset.YYCz);
-                imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.YYCz, "");
+                imagePicker.dYYG(Yl3.ImageAsset.Default);
+                imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.Default, "");
                 Value = imageValue;
             }
 

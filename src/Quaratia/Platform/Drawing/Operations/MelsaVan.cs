@@ -222,7 +222,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 						{
 							List<ShapePath.PathSegment> segments = YA2W.MA2p(contour);
 							ShapePath item = new ShapePath(null, BoxModel.BorderBox);
-							item.wAvd(segments, true);
+							item.AddSegments(segments, true);
 							shapes.Add(item);
 						}
 					}

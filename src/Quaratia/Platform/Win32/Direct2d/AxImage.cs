@@ -92,7 +92,7 @@ namespace Quaratia.Platform.Win32.Direct2d
         {
             // The result is at most 1, so images within the limit report 1.0. Example:
             // MaxAssetDimension 2048 and a 4096-pixel longest side give 0.5.
-            get { return Math.Min(MaxAssetDimension / _Size.GetMaxDimension(), 1.0); }
+            get { return Math.Min(MaxAssetDimension / _Size.LongestSide, 1.0); }
         }
 
         public object NativeObject
@@ -189,7 +189,7 @@ namespace Quaratia.Platform.Win32.Direct2d
             // MaxAssetDimension 2048, a 4096x2048 image at 192 dpi (DensityScale 2) and maxSize
             // 1000x1000 give a factor of 2048/(4096*2) = 0.25 and an effective box of 250x250.
             if (maxSize.Fits(MaxAssetDimension))
-                effectiveMaxSize = (maxSize * (MaxAssetDimension / (originalImageSize.GetMaxDimension() * DensityScale))).GMcI();
+                effectiveMaxSize = (maxSize * (MaxAssetDimension / (originalImageSize.LongestSide * DensityScale))).Ceiling();
             else
                 effectiveMaxSize = maxSize;
 

@@ -789,7 +789,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       // Modifier-only and empty keys add nothing beyond the modifier names, so holding Ctrl alone
       // shows only the modifier text.
       if (key != AxKeys.LeftCtrl && key != AxKeys.RightCtrl && key != AxKeys.LeftAlt && key != AxKeys.RightAlt && key != AxKeys.LeftShift && key != AxKeys.RightShift && key != AxKeys.System && key != AxKeys.None)
-        text = text + (Wgh.zgc.IsEmpty((object) text) ? "" : wxDc.FxDB.bJku(81880)) + PUi.uUy.Description((Enum) key);
+        text = text + (Wgh.zgc.IsEmpty((object) text) ? "" : wxDc.FxDB.bJku(81880)) + MelsaVan.StringExtensions.Description((Enum) key);
       return wxDc.FxDB.bJku(90524) + text;
     }
 

@@ -56,7 +56,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
             {
                 // Only the DynamicPanel widgets among the selected ids are passed on, while the
                 // full id collection goes in as well.
-                var widgets = LogicExtensions.igYJ<DynamicPanel>(Widgets, widgetObjects);
+                var widgets = LogicExtensions.OfTypeNames<DynamicPanel>(Widgets, widgetObjects);
                 rQF.LOYM(widgetObjects, selected, widgets);
             }
             else if (prop == WidgetSpecificProps.ShowTreeNodeIcon)
@@ -92,7 +92,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
                 rQF.uOYt(
                     widgetObjects,
                     selected,
-                    LogicExtensions.NgYy(Widgets, widgetObjects)
+                    LogicExtensions.OfTypeNames(Widgets, widgetObjects)
                 );
             }
             else if (prop == WidgetSpecificProps.IsolateRadioButtons)
@@ -100,7 +100,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
                 rQF.cOY8(
                     widgetObjects,
                     selected,
-                    LogicExtensions.NgYy(Widgets, widgetObjects)
+                    LogicExtensions.OfTypeNames(Widgets, widgetObjects)
                 );
             }
             else if (prop == WidgetSpecificProps.PreserveCorners)
@@ -113,7 +113,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
             }
             else if (prop == WidgetSpecificProps.FitToHtmlContent)
             {
-                var widgets = LogicExtensions.igYJ<Repeater>(Widgets, widgetObjects);
+                var widgets = LogicExtensions.OfTypeNames<Repeater>(Widgets, widgetObjects);
                 // The getter and setter let cjNZ read and write FitToHtmlContent on each Repeater
                 // in the selection.
                 this.cjNZ<bool, Repeater>(
@@ -126,7 +126,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
             }
             else if (prop == WidgetSpecificProps.Readonly)
             {
-                var inputWidgets = LogicExtensions.igYJ<PlainTextObject>(Widgets, widgetObjects);
+                var inputWidgets = LogicExtensions.OfTypeNames<PlainTextObject>(Widgets, widgetObjects);
                 this.cjNZ<bool, PlainTextObject>(
                     inputWidgets,
                     selected,
@@ -137,7 +137,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
             }
             else if (prop == WidgetSpecificProps.AutoUpdate)
             {
-                var widgets = LogicExtensions.NgYy(Widgets, widgetObjects);
+                var widgets = LogicExtensions.OfTypeNames(Widgets, widgetObjects);
                 this.cjNZ<bool, sR1>(
                     widgets,
                     selected,
@@ -268,7 +268,7 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
                 rQF.EOYX(
                     pageIds,
                     (PanelScrollbars)textbox.sYSN(),
-                    LogicExtensions.igYJ<DynamicPanel>(Widgets, pageIds)
+                    LogicExtensions.OfTypeNames<DynamicPanel>(Widgets, pageIds)
                 );
             }
             else if (prop == WidgetSpecificProps.InputType)

@@ -12,7 +12,7 @@ using Quaratia.PortableFoundation.Components.Implementations.Interactions.Intera
 using Quaratia.PortableFoundation.Components.Implementations.Ui;
 using Quaratia.PortableFoundation.Components.Implementations.UserInput;
 using Quaratia.Win32Wrapper.Windows;
-using Quaratia.Win32Wrapper.User32;
+using static Quaratia.Win32Wrapper.User32;
 
 namespace Quaratia.RP.SiteIntegration.Site.QuaratiaRpSite
 {

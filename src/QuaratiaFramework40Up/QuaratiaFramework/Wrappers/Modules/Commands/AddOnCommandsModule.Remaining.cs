@@ -12,7 +12,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // The same panel sequence is read again after the dialog closes, both to build one
             // edit per panel and to refresh the summary, so it must stay the set the dialog was
             // opened with.
-            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels = LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(TtlW, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16486)));
+            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels = LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.DynamicPanel>(TtlW, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16486)));
             qbu.Tbq panelPropertiesWindow = new qbu.Tbq(dynamicPanels);
             // Edits are built and applied only when the dialog returns OK. The summary below is
             // refreshed on every exit, including cancel.
@@ -119,7 +119,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // The selected list value is cast straight to PanelScrollbars, so the list's values
             // have to line up with that enum. The same type-name list is used both to filter the
             // panels and as the call's first argument.
-            gM2.bM9.Bymo(typeNames, (Quaratia.Platform.PanelScrollbars)scrollbarsList.sskJ(), LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(DiagramObjects, typeNames));
+            gM2.bM9.Bymo(typeNames, (Quaratia.Platform.PanelScrollbars)scrollbarsList.sskJ(), LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.DynamicPanel>(DiagramObjects, typeNames));
         }
 
         protected System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Repeater> Repeaters
@@ -287,7 +287,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
         {
             // Only objects whose type names come from the given list are passed, cast to
             // TreeNodeObject.
-            hGr.jGI.JtA0(DiagramEditor, LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.TreeNodeObject>(DiagramObjects, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(18114))));
+            hGr.jGI.JtA0(DiagramEditor, LJz.DiagramObjectExtensions.OfTypeName<Quaratia.DocumentModel.Objects.TreeNodeObject>(DiagramObjects, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(18114))));
         }
 
         private GnV.JnP BuildBottomLinkGroup()

@@ -1,0 +1,22 @@
+namespace FrKM
+{
+    /// <summary>
+    /// Build B's solid brush: one colour.
+    /// </summary>
+    public class ErKs : PrKP.xrK4
+    {
+        private readonly XrKJ.WrKo color;
+
+        public ErKs(XrKJ.WrKo color)
+        {
+            this.color = color;
+        }
+
+        public override XrKJ.WrKo Color => color;
+
+        protected override PrKP.xrK4 mF56(double saturation)
+        {
+            return new ErKs(color.hnQI(saturation));
+        }
+    }
+}

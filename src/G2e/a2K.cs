@@ -1,6 +1,0 @@
-namespace G2e
-{
-    public static class a2K
-    {
-    }
-}

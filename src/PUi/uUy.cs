@@ -1,6 +1,0 @@
-namespace PUi
-{
-    public static class uUy
-    {
-    }
-}

@@ -1,0 +1,24 @@
+namespace PrKP
+{
+    /// <summary>
+    /// Build B's brush: a solid colour (FrKM.ErKs) or a gradient. jnUh gives the brush with its
+    /// colours' saturation changed by an amount; a near-zero amount gives the brush itself.
+    /// </summary>
+    public abstract class xrK4
+    {
+        /// <summary>The brush's colour; for a gradient, its first stop's colour.</summary>
+        public abstract XrKJ.WrKo Color { get; }
+
+        public xrK4 jnUh(double amount)
+        {
+            if (oUF.KU1.c2cO(amount, 1E-05))
+            {
+                return this;
+            }
+            return mF56(amount);
+        }
+
+        /// <summary>A new brush of the same kind with each colour adjusted by saturation.</summary>
+        protected abstract xrK4 mF56(double saturation);
+    }
+}

@@ -1,0 +1,7 @@
+namespace gHU
+{
+    /// <summary>
+    /// An action without arguments (build B).
+    /// </summary>
+    public delegate void FHJ();
+}

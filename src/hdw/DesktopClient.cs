@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Quaratia.Platform;
+
+namespace hdw
+{
+    /// <summary>
+    /// The concrete desktop client shown in the main window: build C's port of build A's
+    /// VVdl.IVdK. It binds itself to the window, and once the window has loaded it shows the
+    /// welcome screen, which applies the licence checks.
+    /// </summary>
+    public class DesktopClient : Xdn
+    {
+        private string documentPath;
+
+        /// <summary>
+        /// Starts with no document path, so a load with no startup file opens nothing and shows
+        /// the welcome screen.
+        /// </summary>
+        public DesktopClient(WXG.XX8 window)
+            : base(window, null, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard)
+        {
+            VxDz.txDm.oWct5B();
+            window.Load += new EventHandler(OnWindowLoad);
+            vHC.rHT bridge = new vHC.rHT();
+            bridge.Client = this;
+            Bridge = bridge;
+            documentPath = null;
+        }
+
+        public WXG.XX8 Window
+        {
+            get { return RCAD(); }
+        }
+
+        public override double GetScaleFactor()
+        {
+            return Window.ContentScale;
+        }
+
+        protected override void InitializeComponents()
+        {
+        }
+
+        protected override void InitializeMenus()
+        {
+        }
+
+        protected override void InitializeToolbars()
+        {
+        }
+
+        /// <summary>
+        /// The window is made visible first; the welcome screen follows only when no document
+        /// path was set by startup.
+        /// </summary>
+        private void OnWindowLoad(object sender, EventArgs e)
+        {
+            ((Control)Window).Visible = true;
+            if (documentPath == null)
+            {
+                TdI.AppEngine.esm().tCsR(this);
+            }
+        }
+
+        /// <summary>
+        /// The active editor of the main window, or null when the active host holds none.
+        /// </summary>
+        public override gXH.XXd GetReporter()
+        {
+            return CCAr();
+        }
+
+        // The members below have no build C counterpart of the build A client's behaviour in the
+        // tree yet (its editor view, toolbox child windows, stored session and test runner use
+        // build A types), so they do nothing for now.
+        protected override void BeforeStartup()
+        {
+        }
+
+        protected override void LoadContent()
+        {
+        }
+
+        public override Task ShutdownAsync()
+        {
+            return Task.CompletedTask;
+        }
+
+        public override void DebugRunTestingSuite(string file)
+        {
+        }
+
+        public override void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default)
+        {
+        }
+
+        public override void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor)
+        {
+        }
+
+        public override void RunOnUiThread(qoX.Dop action)
+        {
+        }
+
+        public override Jr9.brh<Guid> GetOpenDocumentIds()
+        {
+            return new Jr9.brh<Guid>();
+        }
+
+        public override void HandleMessage(object message)
+        {
+        }
+
+        protected override void ShowMessage(string title, string text)
+        {
+            AppRuntime.AppHost.Services.dCth(text, title, AxMessageBoxButtons.OK, AxMessageBoxIcon.None);
+        }
+
+        /// <summary>
+        /// Downloads the remote document to a temporary file and returns its path, or an empty
+        /// string if anything in the download fails. Each download gets its own GUID-named folder,
+        /// so two documents with the same file name never overwrite each other.
+        /// </summary>
+        protected override string ResolvePath(string path)
+        {
+            string folder = Path.Combine(AppRuntime.AppHost.Storage.AppTemporaryPath, Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            string name = Path.Combine(folder, Path.GetFileName(path));
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    client.Credentials = CredentialCache.DefaultCredentials;
+                    client.DownloadFile(documentPath, name);
+                }
+            }
+            catch
+            {
+                name = "";
+            }
+            return name;
+        }
+    }
+}

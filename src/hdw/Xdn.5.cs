@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+
+namespace hdw
+{
+    public abstract partial class Xdn : Ppf.opO
+    {
+        static Xdn()
+        {
+            VxDz.txDm.oWct5B();
+            instanceReference = new WeakReference<Xdn>(null);
+        }
+
+        /// <summary>
+        /// Binds the client to its main window and makes it the current client. The startup timer
+        /// is created running, but a Windows Forms timer only ticks once the message loop runs, so
+        /// Start follows Application.Run; until then the splash logo is shown.
+        /// </summary>
+        protected Xdn(WXG.XX8 window, d01.H05 host, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType)
+        {
+            VxDz.txDm.oWct5B();
+            shownHandlers = new rVz.qVm();
+            loadHandlers = new rVz.qVm();
+            activatedHandlers = new rVz.qVm();
+            deactivatedHandlers = new rVz.qVm();
+            resizedHandlers = new rVz.qVm();
+            movedHandlers = new rVz.qVm();
+            minimizedHandlers = new rVz.qVm();
+            restoredHandlers = new rVz.qVm();
+            beforeCloseHandlers = new M3A.G3d<h2J.VariableEventArgs>();
+            closedHandlers = new rVz.qVm();
+            notificationHandlers = new M3A.G3d<L2v.n22>();
+            refreshedHandlers = new rVz.qVm();
+            maximizedHandlers = new rVz.qVm();
+            themeChangedHandlers = new rVz.qVm();
+            settingsChangedHandlers = new rVz.qVm();
+            auxiliaryHandlers = new rVz.qVm();
+            pendingMessages = new fzY.AzF();
+            commandLabels = new Dictionary<gzw.qzn, string>();
+            commandAliases = new Dictionary<gzw.qzn, IEnumerable<gzw.qzn>>();
+            listenersByName = new Dictionary<string, AXa.EXu>();
+            startupTracker = new KxTS.IxTM();
+            syncLock = new uxCs.jxTz();
+            keyStates = new eXO.XXt<Ipz.apm>();
+            mouseHooks = new eXO.XXt<AXq.IX7>();
+            listeners = new eXO.XXt<AXa.EXu>();
+            pluginLoader = new FXl.YXr(this);
+            uiTimer = window;
+            this.host = host;
+            this.documentType = documentType;
+            window.Client = this;
+            lx9(this);
+            startupTimer = AppRuntime.AppHost.TimeoutInvoke(1.0, false, new EventHandler(OnStartupTimerTick), string.Empty, true);
+        }
+    }
+}
