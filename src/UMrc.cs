@@ -8,7 +8,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 		private IEnumerable<dAPE>shapePoints;private List<PathAdjuster>wedgeCorners;private List<PathAdjuster>arcCorners;private bool borderCollapsed;private static readonly dAPE[]quadrantPoints=new dAPE[]{new dAPE(1,0.5),new dAPE(0.5,1),new dAPE(0,0.5),new dAPE(0.5,0),new dAPE(1,0.5),};protected override void Init(SVST.kVS9<gAg0.QAge> fragment,Shape shape,pA5n size,double borderWidth,
 			BoxModel boxModel,double borderRadius,bool ignoreInteraction,NMgO.IMgU state)
 		{base.Init(fragment,shape,size,borderWidth,boxModel,borderRadius,ignoreInteraction,state);shapePoints=eMrM(XAzM());
-			var corners=eVaz.mVap.lVD1(PathAdjuster.IAi4(eVaz.mVap.Select(shapePoints,ScaleToSize)));bool foundOuterPoint=false,foundInnerPoint=false,upward=false,downward=false;
+			var corners=eVaz.mVap.lVD1(PathAdjuster.CreateForStartingList(eVaz.mVap.Select(shapePoints,ScaleToSize)));bool foundOuterPoint=false,foundInnerPoint=false,upward=false,downward=false;
 			int index=0;wedgeCorners=new List<PathAdjuster>();arcCorners=new List<PathAdjuster>();
 			// This walks the corners cyclically, wrapping the index, until both the arc run and
 			// the wedge run have been collected. It assumes the outline contains both kinds of
@@ -25,7 +25,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 				if(upward&&hasFoundInnerPoint)
 				{upward=false;downward=true;}
 				index++;if(index==corners.Count)index=0;
-				if(c1Rc.l1RN.y1RF(sAzW))
+				if(global::Quaratia.Platform.PlatformEnumExtensions.y1RF(sAzW))
 				{
 					// The border eats its width on both sides, so twice the width must fit within
 					// both the height and the width.
@@ -64,14 +64,14 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			{borderCollapsed=arcCorners.Count>3^eAzo>0&&IsWedgeTooNarrow(eAzo);}
 		}
 		private IEnumerable<iA8Z.nA8X>BuildPath(double inset=0)
-		{if(tVuE.XVuG.cVuv(inset,0.00001))return pA27(eVaz.mVap.lVD1(PathAdjuster.IAi4(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
+		{if(tVuE.XVuG.cVuv(inset,0.00001))return pA27(eVaz.mVap.lVD1(PathAdjuster.CreateForStartingList(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
 		private IEnumerable<iA8Z.nA8X>BuildInsetPath(double displacement)
 		{var inwardDisplacement=displacement;var wedge=wedgeCorners;if(displacement>0&&IsWedgeTooNarrow(displacement))
 			{if(arcCorners.Count<=3)return GetWedgeTriangle();}
 			bool positive=inwardDisplacement>0;
-			var vec1Lina=new hAJm.XAJd(wedge[0].zABy,wedge[1].zABy);
+			var vec1Lina=new hAJm.XAJd(wedge[0].Start,wedge[1].Start);
 			var halfPlane1=vec1Lina.rFcb(inwardDisplacement,true);
-			var vec1Linb=new hAJm.XAJd(wedge[1].zABy,wedge[2].zABy);
+			var vec1Linb=new hAJm.XAJd(wedge[1].Start,wedge[2].Start);
 			var halfPlane2=vec1Linb.rFcb(inwardDisplacement,true);
 			var curves=QMVN.oMVg.LMIA(eVaz.mVap.lVD1(eVaz.mVap.Select(arcCorners,p=>CA2X.YA2W.BApN(p,inwardDisplacement,yAzV()))));
 			var intersected1=eVaz.mVap.lVD1(eVaz.mVap.CVkx(curves,curve=>!curve.vAJI));
@@ -140,16 +140,16 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			// This compares the squared distance between the two outer wedge corners with
 			// (2*displacement)^2, avoiding a square root. A chord of 6 with displacement 4 gives
 			// 36 < 64, which is too narrow.
-			dAPE l2_1=wedgeCorners[0].zABy-wedgeCorners[2].zABy;
+			dAPE l2_1=wedgeCorners[0].Start-wedgeCorners[2].Start;
 
 			return l2_1.LengthSquared()<(displacement*displacement*4);
 		}
 		private IEnumerable<iA8Z.nA8X>GetWedgeTriangle()
 		{
 			var rv=new List<iA8Z.nA8X>();
-			rv.Add(new XAJd(wedgeCorners[0].zABy,wedgeCorners[1].zABy));
-			rv.Add(new XAJd(wedgeCorners[1].zABy,wedgeCorners[2].zABy));
-			rv.Add(new XAJd(wedgeCorners[2].zABy,wedgeCorners[0].zABy));
+			rv.Add(new XAJd(wedgeCorners[0].Start,wedgeCorners[1].Start));
+			rv.Add(new XAJd(wedgeCorners[1].Start,wedgeCorners[2].Start));
+			rv.Add(new XAJd(wedgeCorners[2].Start,wedgeCorners[0].Start));
 			return rv;
 		}
 		private void CloseWedge(double displacement,bool sameDirection,cAJU firstEdge,cAJU secondEdge,List<iA8Z.nA8X>path,dAPE start,dAPE end)
@@ -158,7 +158,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			// offset edges are joined at their intersection or trimmed.
 			if(!(sameDirection^positive))
 			{
-				var cUt=new oAJZ.dAJX(firstEdge.SAJr,secondEdge.mAJg,wedgeCorners[1].zABy,displacement,positive);
+				var cUt=new oAJZ.dAJX(firstEdge.SAJr,secondEdge.mAJg,wedgeCorners[1].Start,displacement,positive);
 				path.Add(new XAJd(start,firstEdge.SAJr));path.Add(cUt);path.Add(new XAJd(secondEdge.mAJg,end));
 			}
 			else

@@ -46,7 +46,7 @@ namespace AAbz
             if (arrowPoint.HasNaN || direction.HasNaN) return;
 
             direction = direction / direction.Length();
-            var firstFigure = c1Rc.l1RN.l1RA(startArrow);
+            var firstFigure = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(startArrow);
             // The start figure takes the reversed direction so it points away from the line,
             // toward the start point.
             CAiu.AddRange(PAiB(-direction, arrowPoint, firstFigure));
@@ -67,7 +67,7 @@ namespace AAbz
                 shortenedSegments = TrimStart(changedSegments, shortening);
             }
 
-            var secondFigure = c1Rc.l1RN.P1RM(startArrow);
+            var secondFigure = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(startArrow);
             if (secondFigure != None)
             {
                 var secondOffset = SAii(startArrow, RAiZ);
@@ -111,7 +111,7 @@ namespace AAbz
             if (arrowPoint.HasNaN || direction.HasNaN) return;
 
             direction = direction / direction.Length();
-            var firstFigure = c1Rc.l1RN.l1RA(endArrow);
+            var firstFigure = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(endArrow);
             CAiu.AddRange(PAiB(direction, arrowPoint, firstFigure));
 
             if (endArrow == CrowHollowCircle || endArrow == CrossBarHollowCircle)
@@ -126,7 +126,7 @@ namespace AAbz
                 shortenedSegments = TrimEnd(changedSegments, shortening, false);
             }
 
-            var secondFigure = c1Rc.l1RN.P1RM(endArrow);
+            var secondFigure = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(endArrow);
             if (secondFigure != None)
             {
                 var secondOffset = SAii(endArrow, RAiZ);
@@ -164,10 +164,10 @@ namespace AAbz
 
             var directionLength = direction.Length();
             direction = direction / directionLength;
-            var firstFigure = c1Rc.l1RN.l1RA(arrow);
+            var firstFigure = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(arrow);
             points.Add(direction * nAiT(firstFigure, lineWidth) + arrowPoint);
 
-            var secondFigure = c1Rc.l1RN.P1RM(arrow);
+            var secondFigure = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(arrow);
             if (secondFigure == None)
             {
                 // With no second figure, a second point is added one unit further along the
@@ -191,14 +191,14 @@ namespace AAbz
                 points.Add(secondDirection * (nAiT(secondFigure, lineWidth) / directionLength) + secondPoint);
             }
 
-            return UAiH(points, c1Rc.l1RN.t1Rq(arrow), lineWidth);
+            return UAiH(points, global::Quaratia.Platform.PlatformEnumExtensions.t1Rq(arrow), lineWidth);
         }
 
         public static global::Geometry.Rect GetArrowHeadRectangle(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end, ArrowStyle arrow, double lineWidth)
         {
-            var padding = AAis(lineWidth, c1Rc.l1RN.t1Rq(arrow));
-            var firstLength = vAib(arrow, lineWidth) + nAiT(c1Rc.l1RN.l1RA(arrow), lineWidth);
-            var secondFigure = c1Rc.l1RN.P1RM(arrow);
+            var padding = AAis(lineWidth, global::Quaratia.Platform.PlatformEnumExtensions.t1Rq(arrow));
+            var firstLength = vAib(arrow, lineWidth) + nAiT(global::Quaratia.Platform.PlatformEnumExtensions.l1RA(arrow), lineWidth);
+            var secondFigure = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(arrow);
             var totalLength = secondFigure == None
                 ? firstLength
                 : SAii(arrow, lineWidth) + nAiT(secondFigure, lineWidth);

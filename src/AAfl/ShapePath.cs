@@ -523,7 +523,7 @@ namespace AAfl
 			SizeD logicalGrowth = new SizeD(1.0, 1.0);
 			PointD logicalLocation = source.Location + logicalOffset - (double)halfTurn;
 			logicalLocation = new PointD(logicalLocation.X, logicalLocation.Y + verticalShift);
-			if (c1Rc.l1RN.y1RF(BoxModel))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel))
 			{
 				if (thickness <= 0.0)
 				{
@@ -733,7 +733,7 @@ namespace AAfl
 				return 0.0;
 			}
 			double adjustment;
-			if (c1Rc.l1RN.u1RL(BoxModel))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.u1RL(BoxModel))
 			{
 				adjustment = Math.Max(2.25 - Thickness.Left / 2.0, 0.0);
 			}
@@ -963,20 +963,20 @@ namespace AAfl
 		{
 			// points must not be empty, because First throws on an empty list. The loop wraps to
 			// points[0] to handle the segment back to the start.
-			zAia.PathAdjuster.KABx(points);
+			zAia.PathAdjuster.MoveFirstWithHigherExisting(points);
 			zAia.PathAdjuster current = points.First();
 			bool closed = true;
 			// The one pixel offset is applied only under the box model tested here.
-			double offset = c1Rc.l1RN.u1RL(BoxModel) ? 1.0 : 0.0;
+			double offset = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(BoxModel) ? 1.0 : 0.0;
 			for (int i = 1; i <= points.Count; i++)
 			{
 				zAia.PathAdjuster next = i >= points.Count ? points[0] : points[i];
-				if (!zAia.PathAdjuster.yAi5(current, next))
+				if (!zAia.PathAdjuster.HasConnectionInSegmentsExceptIgnoring(current, next))
 				{
-					PointD start = Geometry.HAZ8(box, current.zABy) + offset;
-					PointD end = Geometry.HAZ8(box, next.zABy) + offset;
-					PointD startControl = current.PABU.IsZero ? start : Geometry.HAZ8(box, current.PABU) + offset;
-					PointD endControl = next.HAB1.IsZero ? end : Geometry.HAZ8(box, next.HAB1) + offset;
+					PointD start = Geometry.HAZ8(box, current.Start) + offset;
+					PointD end = Geometry.HAZ8(box, next.Start) + offset;
+					PointD startControl = current.ConnectorStart.IsZero ? start : Geometry.HAZ8(box, current.ConnectorStart) + offset;
+					PointD endControl = next.End.IsZero ? end : Geometry.HAZ8(box, next.End) + offset;
 					// Runs of bezier segments are kept open with EndsRun false. A gap ends the run
 					// that came before and marks the whole path as not closed.
 					if (current.HigherSegmentExists)

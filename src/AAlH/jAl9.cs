@@ -1,6 +1,6 @@
 using dAS7;
 using EVXj;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 using System.Collections.Generic;
 using System.Globalization;

@@ -9,8 +9,8 @@ namespace AEU
     /// </summary>
     public class nEJ : mEc.hEL
     {
-        private dCV.WCK rowsInput;
-        private dCV.WCK columnsInput;
+        private Quaratia.NumericSpinBox rowsInput;
+        private Quaratia.NumericSpinBox columnsInput;
         private int columns;
         private int rows;
 
@@ -25,7 +25,7 @@ namespace AEU
 
             // Moves focus to the row count whenever the content is activated, so the user can type
             // a number right away.
-            content.Activated += OnActivated;
+            content.H7Cg(OnActivated);
         }
 
         /// <summary>
@@ -54,9 +54,9 @@ namespace AEU
 
         private void InitializeLayout()
         {
-            var vertical = new WCH.TCU();
-            vertical.qYrN(new[] { HCJ.lCo.KYrF });
-            vertical.CYrC(new[] { HCJ.lCo.xYr3 });
+            var vertical = new GridDefinitions.GridDefinition();
+            vertical.qYrN(new[] { GridSizing.GridSize.Fit });
+            vertical.CYrC(new[] { GridSizing.GridSize.Star });
 
             var horizontal = new cwp.AwM(true, ((double)0), true, (IEnumerable<Qw3.kwG>)null)
             {
@@ -67,15 +67,15 @@ namespace AEU
             horizontal.lYUx(new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(139720)), null, AxStringAlignment.Near, AxStringAlignment.Center,
                 ControlSize.Regular, true), true);
 
-            rowsInput = new dCV.WCK(true)
+            rowsInput = new Quaratia.NumericSpinBox(true)
             {
                 Width = ((double)30)
             };
             // Rows can be from 1 to 25, while columns below can be from 1 to 20.
-            rowsInput.hqbE(1d);
-            rowsInput.hqbu(25d);
+            rowsInput.SetMinimum(1d);
+            rowsInput.SetMaximum(25d);
 
-            rowsInput.zqbp(OnRowsChanged);
+            rowsInput.AddTextChangedHandler(OnRowsChanged);
 
             horizontal.lYUx(rowsInput, true);
 
@@ -84,14 +84,14 @@ namespace AEU
             middleLabel.PYL2(new NrVy.prKz(((double)5), 0d, 0d, 0d));
             horizontal.lYUx(middleLabel, true);
 
-            columnsInput = new dCV.WCK(true)
+            columnsInput = new Quaratia.NumericSpinBox(true)
             {
                 Width = ((double)30)
             };
-            columnsInput.hqbE(1d);
-            columnsInput.hqbu(20d);
+            columnsInput.SetMinimum(1d);
+            columnsInput.SetMaximum(20d);
 
-            columnsInput.zqbp(OnColumnsChanged);
+            columnsInput.AddTextChangedHandler(OnColumnsChanged);
 
             horizontal.lYUx(columnsInput, true);
 

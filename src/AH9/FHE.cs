@@ -88,7 +88,7 @@ namespace AH9
 				bottomSelected = !bottomSelected;
 				break;
 			}
-			hbn.QTKX(this, EventArgs.Empty);
+			hbn.Raise(this, EventArgs.Empty);
 			Ts74(false, false);
 		}
 
@@ -167,7 +167,7 @@ namespace AH9
 				bottomSelected = G2e.a2K.HvxA(position);
 				leftSelected = G2e.a2K.HvxU(position);
 				rightSelected = G2e.a2K.ivxp(position);
-				hbn.QTKX(this, EventArgs.Empty);
+				hbn.Raise(this, EventArgs.Empty);
 			}
 		}
 

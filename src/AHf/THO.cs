@@ -107,7 +107,7 @@ namespace AHf
 				contrastSlider.ts8x(selected);
 				brightnessSlider.ts8x(selected);
 				saturationSlider.ts8x(selected);
-				Vbd.QTKX(this, EventArgs.Empty);
+				Vbd.Raise(this, EventArgs.Empty);
 			}
 			finally
 			{
@@ -133,7 +133,7 @@ namespace AHf
 			saturationSlider.ts8x(selected);
 			// Any user edit replaces a mixed multi-selection state with one concrete value.
 			Indeterminate = false;
-			Vbd.QTKX(this, EventArgs.Empty);
+			Vbd.Raise(this, EventArgs.Empty);
 			gsxS().Ts74(false, false);
 		}
 
@@ -150,7 +150,7 @@ namespace AHf
 			contrastSlider.Value = 1.0;
 			hueSlider.Value = 0.0;
 			Indeterminate = false;
-			Vbd.QTKX(this, EventArgs.Empty);
+			Vbd.Raise(this, EventArgs.Empty);
 			gsxS().Ts74(false, false);
 		}
 

@@ -33,8 +33,8 @@ namespace ANq
 
 		protected override void WFvV()
 		{
-			qYrN(new HCJ.lCo[1] { HCJ.lCo.KYrF });
-			CYrC(new HCJ.lCo[2] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			qYrN(new GridSizing.GridSize[1] { GridSizing.GridSize.Fit });
+			CYrC(new GridSizing.GridSize[2] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		}
 
 		private void OnDropDownOpened(object sender, B5z.g5l e)

@@ -34,10 +34,10 @@ namespace Abw
 		public static readonly string HjY0;
 		public static readonly List<string> vjYC;
 		private static readonly string defaultNamePattern;
-		private readonly dXe.GXy<wb2.ItemEventArgs> libraryLoaded;
-		private readonly dXe.GXy<EventArgs> loadCompleted;
+		private readonly WeakEvents.WeakEvent<wb2.ItemEventArgs> libraryLoaded;
+		private readonly WeakEvents.WeakEvent<EventArgs> loadCompleted;
 		private readonly Dictionary<string, OAr.PAy> fileWatchers;
-		private readonly dXe.GXy<EventArgs> librariesChanged;
+		private readonly WeakEvents.WeakEvent<EventArgs> librariesChanged;
 
 		static NbW()
 		{
@@ -92,10 +92,10 @@ namespace Abw
 			libraryList = new Nnt.PnD();
 			libraries = new ConcurrentDictionary<string, (CZ3, FAn)>();
 			pendingNames = new ConcurrentDictionary<string, object>();
-			libraryLoaded = new dXe.GXy<wb2.ItemEventArgs>();
-			loadCompleted = new dXe.GXy<EventArgs>();
+			libraryLoaded = new WeakEvents.WeakEvent<wb2.ItemEventArgs>();
+			loadCompleted = new WeakEvents.WeakEvent<EventArgs>();
 			fileWatchers = new Dictionary<string, OAr.PAy>();
-			librariesChanged = new dXe.GXy<EventArgs>();
+			librariesChanged = new WeakEvents.WeakEvent<EventArgs>();
 			if (!Directory.Exists(hjYp))
 			{
 				Directory.CreateDirectory(hjYp);
@@ -630,7 +630,7 @@ namespace Abw
 			// loadTask is cleared before the event is raised, so handlers already see JjYs report
 			// ready.
 			loadTask = null;
-			loadCompleted.C24H(this, EventArgs.Empty);
+			loadCompleted.Raise(this, EventArgs.Empty);
 		}
 
 		private static void LogException(object error)
@@ -1158,7 +1158,7 @@ namespace Abw
 			pendingNames.TryRemove(library.Name, out object _);
 			// Listeners run on the UI thread, because this is called from the load task's worker
 			// thread.
-			B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.ItemEventArgs(library))), false);
+			B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.Raise(this, new wb2.ItemEventArgs(library))), false);
 		}
 
 		private void StartCacheWatcher()
@@ -1216,7 +1216,7 @@ namespace Abw
 					}
 					string toLoad = cache.IOh7 ? cache.qOhj : cachePath;
 					LoadAndRegister(toLoad, cache);
-					B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.ItemEventArgs(fjqU(toLoad, out bool _)))), true);
+					B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.Raise(this, new wb2.ItemEventArgs(fjqU(toLoad, out bool _)))), true);
 				}), 3, 1000);
 			}
 			catch (Exception ex)
@@ -1356,7 +1356,7 @@ namespace Abw
 
 		private void RaiseLibrariesChanged()
 		{
-			librariesChanged.C24H(this, EventArgs.Empty);
+			librariesChanged.Raise(this, EventArgs.Empty);
 		}
 
 		public class CZ3

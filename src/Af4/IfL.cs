@@ -92,7 +92,7 @@ namespace Af4
                 hCGx();
                 // Completion runs only when there is a non-empty entry and the current item's text
                 // starts with it.
-                if (!Xs3N() && gsk6() && NskK() != null && MelsaVan.StringExtensions.IsNotEmpty(Csgz()) && NskK().Text.StartsWith(Csgz()))
+                if (!Xs3N() && gsk6() && NskK() != null && global::MelsaVan.StringExtensions.IsNotEmpty(Csgz()) && NskK().Text.StartsWith(Csgz()))
                 {
                     int value = e.Value;
                     csP4(true);
@@ -153,7 +153,7 @@ namespace Af4
             AskD().ssxQ(new global::Geometry.Vector2D(0d, 0d));
             // Unless the restore is turned off, the stored text is shown again once the list
             // opens.
-            if (!YsPv() && MelsaVan.StringExtensions.IsNotEmpty(Ds1j))
+            if (!YsPv() && global::MelsaVan.StringExtensions.IsNotEmpty(Ds1j))
             {
                 SsPZ(Ds1j, true, false);
             }
@@ -189,7 +189,7 @@ namespace Af4
 
         private void OnEditorCommitted(object sender, EventArgs e)
         {
-            if (MelsaVan.StringExtensions.IsNotEmpty(bskG()) && Ds1j != bskG())
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(bskG()) && Ds1j != bskG())
             {
                 // A negative index means no item matched, and the previous text is restored
                 // instead.

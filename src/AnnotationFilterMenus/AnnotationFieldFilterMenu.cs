@@ -7,7 +7,7 @@ using V6f;
 using XOFN;
 using xV8K;
 using b14t;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 
 namespace AnnotationFilterMenus
 {

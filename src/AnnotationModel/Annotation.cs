@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using dfj;
+using EventHelpers;
 using FHt;
 using fraD;
 using frrZ;
@@ -34,9 +34,9 @@ namespace AnnotationModel
 
         private AnnotationFieldFilter staticFields;
 
-        private Ffw valueChanged;
+        private WeakEvent valueChanged;
 
-        private Ffw ownerChanged;
+        private WeakEvent ownerChanged;
 
         public Annotation(rz2 owner)
             : base(owner)
@@ -77,10 +77,10 @@ namespace AnnotationModel
                 }
 
                 ownerId = value;
-                Ffw ffw = ownerChanged;
+                WeakEvent ffw = ownerChanged;
                 if (ffw != null)
                 {
-                    ffw.C24H(this, EventArgs.Empty);
+                    ffw.Raise(this, EventArgs.Empty);
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace AnnotationModel
         {
             if (valueChanged == null)
             {
-                valueChanged = new Ffw();
+                valueChanged = new WeakEvent();
             }
 
             // The handler list is created lazily, so notes that nobody listens to allocate no
@@ -204,7 +204,7 @@ namespace AnnotationModel
 
         public void RemoveValueChangedHandler(EventHandler handler)
         {
-            Ffw ffw = valueChanged;
+            WeakEvent ffw = valueChanged;
             if (ffw != null)
             {
                 ffw.Remove(handler);
@@ -215,7 +215,7 @@ namespace AnnotationModel
         {
             if (ownerChanged == null)
             {
-                ownerChanged = new Ffw();
+                ownerChanged = new WeakEvent();
             }
 
             ownerChanged.Add(handler, true);
@@ -223,7 +223,7 @@ namespace AnnotationModel
 
         public void RemoveOwnerChangedHandler(EventHandler handler)
         {
-            Ffw ffw = ownerChanged;
+            WeakEvent ffw = ownerChanged;
             if (ffw != null)
             {
                 ffw.Remove(handler);
@@ -252,10 +252,10 @@ namespace AnnotationModel
             }
 
             // The change event is raised on every call, even when the stored value did not change.
-            Ffw ffw = valueChanged;
+            WeakEvent ffw = valueChanged;
             if (ffw != null)
             {
-                ffw.C24H(this, EventArgs.Empty);
+                ffw.Raise(this, EventArgs.Empty);
             }
         }
 

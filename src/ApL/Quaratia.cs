@@ -46,7 +46,7 @@ namespace bp5
 {
 	public partial class epF
 	{
-		public partial class T8k : WCH.TCU
+		public partial class T8k : GridDefinitions.GridDefinition
 		{
 			public readonly nWe.TWr SOHS;
 
@@ -242,7 +242,7 @@ namespace bp5
 
 		private bool _extraTargetsVisible;
 
-		private readonly dfj.Ffw _changedHandlers;
+		private readonly EventHelpers.WeakEvent _changedHandlers;
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public nWe.TWr tGhd()
@@ -304,7 +304,7 @@ namespace bp5
 			_defaultText = DfF.nf1.i2JE(fraD.xraI.qESJ(181310));
 			_targetType = Quaratia.DocumentModel.Interaction.IxTargetType.Page;
 			_extraTargetsVisible = true;
-			_changedHandlers = new dfj.Ffw();
+			_changedHandlers = new EventHelpers.WeakEvent();
 			_project = project;
 			sWC.MWO dropDown = new sWC.MWO(_defaultText, Quaratia.Platform.ControlSize.Regular, false, true, Quaratia.Platform.ControlContext.Panel);
 			dropDown.OYdK(Quaratia.Platform.WindowlessControls.CustomDrawType.WidgetDropDown);
@@ -448,7 +448,7 @@ namespace bp5
 
 		public void BGhy(System.EventArgs e)
 		{
-			_changedHandlers.C24H(this, e);
+			_changedHandlers.Raise(this, e);
 		}
 
 		private void SetUpdating(bool value)

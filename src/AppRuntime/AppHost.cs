@@ -140,7 +140,7 @@ namespace AppRuntime
         /// The interval is truncated to whole units by the int cast, e.g. 250.9 becomes 250; the
         /// timer is started only when onStart is true, otherwise the caller starts it.
         /// </summary>
-        public static LO1.jO5 TimeoutInvoke(double amt, bool opacity, object f, object fm, bool onStart = false)
+        public static LO1.jO5 TimeoutInvoke(double amt, bool opacity, EventHandler f, object fm, bool onStart = false)
         {
             LO1.jO5 timer = Services.BCl9((string)fm);
             timer.hCG7((int)amt);

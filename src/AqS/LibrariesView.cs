@@ -215,7 +215,7 @@ namespace AqS
             else
             {
                 string str;
-                if (!MelsaVan.StringExtensions.IsEmpty(error))
+                if (!global::MelsaVan.StringExtensions.IsEmpty(error))
                 {
                     str = string.Concat(loginObj.Host, wxDc.FxDB.bJku(36058), error);
                 }
@@ -328,7 +328,7 @@ namespace AqS
                     row.Jtq5(true);
                     row.utq2(login);
                     row.ktqS = lib.Text;
-                    row.ToolTip = MelsaVan.StringExtensions.IsNotEmpty(login.Host)
+                    row.ToolTip = global::MelsaVan.StringExtensions.IsNotEmpty(login.Host)
                         ? string.Concat(login.Host, wxDc.FxDB.bJku(29808), lib.wy5l())
                         : lib.wy5l();
                     row.gtqV(uvO.Hv0.cloud_download);
@@ -386,7 +386,7 @@ namespace AqS
             {
                 return;
             }
-            if (MelsaVan.StringExtensions.IsNotEmpty(this.Csgz()))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(this.Csgz()))
             {
                 this.xskC().LsW7(this.Csgz(), false);
             }
@@ -418,7 +418,7 @@ namespace AqS
             string text = str3;
             ShortcutFileType result;
             // A missing, empty or unparsable type value falls back to ShortcutFileType.Unknown.
-            if (MelsaVan.StringExtensions.IsNotEmpty(text) && Enum.TryParse<ShortcutFileType>(text, out result))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(text) && Enum.TryParse<ShortcutFileType>(text, out result))
             {
                 node2.ty5E(result);
             }

@@ -29,11 +29,11 @@ namespace As1
         private sO9.UIBase adaptiveGuideColorHost;
         private sO9.UIBase printGuideColorHost;
         private LOj.XOw snapToObjectsCheckBox;
-        private WCH.TCU objectSnapPanel;
+        private GridDefinitions.GridDefinition objectSnapPanel;
         private LOj.XOw snapLinesCheckBox;
-        private WCH.TCU snapDistancePanel;
-        private dCV.WCK snapDistanceNumeric;
-        private dCV.WCK snapMarginNumeric;
+        private GridDefinitions.GridDefinition snapDistancePanel;
+        private Quaratia.NumericSpinBox snapDistanceNumeric;
+        private Quaratia.NumericSpinBox snapMarginNumeric;
         private sO9.UIBase snapLineColorHost;
         /// <summary>
         /// Tab titles. They are used in this order and must match the order in which the pages are
@@ -126,9 +126,9 @@ namespace As1
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(130860)),
 			    Selected = true
 		    };
-		    var gridColorGrid = new WCH.TCU();
-		    gridColorGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-		    gridColorGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+		    var gridColorGrid = new GridDefinitions.GridDefinition();
+		    gridColorGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+		    gridColorGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		    gridColorGrid.eYjO(10d);
 		    var gridColorLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 		    {
@@ -181,9 +181,9 @@ namespace As1
 		    };
 		    var guidesOptionsPanel = new cwp.AwM(true, 0d, true, (System.Collections.Generic.IEnumerable<Qw3.kwG>)null);
 		    guidesOptionsPanel.NYxC(5d);
-		    var guideColorsGrid = new WCH.TCU();
-		    guideColorsGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-		    guideColorsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+		    var guideColorsGrid = new GridDefinitions.GridDefinition();
+		    guideColorsGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+		    guideColorsGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		    guideColorsGrid.eYjO(10d);
 		    var globalGuideColorLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 		    {
@@ -222,18 +222,18 @@ namespace As1
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
 		    };
 
-		    var snapPage = new WCH.TCU();
-		    snapPage.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-		    snapPage.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+		    var snapPage = new GridDefinitions.GridDefinition();
+		    snapPage.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+		    snapPage.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 		    snapPage.PYL2(new NrVy.prKz(10d, 10d, 10d, 0d));
 		    snapPage.eYjO(10d);
 		    snapToObjectsCheckBox = new LOj.XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true)
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131236))
 		    };
-		    objectSnapPanel = new WCH.TCU();
-		    objectSnapPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-		    objectSnapPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+		    objectSnapPanel = new GridDefinitions.GridDefinition();
+		    objectSnapPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+		    objectSnapPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 		    // The 13-unit left padding indents this panel under its checkbox, so it reads as a
 		    // child option. snapDistancePanel uses the same padding.
 		    objectSnapPanel.PYL2(new NrVy.prKz(13d, 0d, 0d, 0d));
@@ -242,17 +242,17 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131270))
 		    };
-		    snapDistancePanel = new WCH.TCU();
-		    snapDistancePanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+		    snapDistancePanel = new GridDefinitions.GridDefinition();
+		    snapDistancePanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		    // The middle column is 30 wide, the same width as the two numeric fields placed in it.
-		    snapDistancePanel.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.tYrE(30d, double.MinValue), HCJ.lCo.KYrF });
+		    snapDistancePanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(30d, double.MinValue), GridSizing.GridSize.Fit });
 		    snapDistancePanel.PYL2(new NrVy.prKz(13d, 0d, 0d, 0d));
 		    snapDistancePanel.eYjO(10d);
 		    var snapDistanceLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(54752))
 		    };
-		    snapDistanceNumeric = new dCV.WCK(true)
+		    snapDistanceNumeric = new Quaratia.NumericSpinBox(true)
 		    {
 			    Width = 30d
 		    };
@@ -264,7 +264,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(54772))
 		    };
-		    snapMarginNumeric = new dCV.WCK(true)
+		    snapMarginNumeric = new Quaratia.NumericSpinBox(true)
 		    {
 			    Width = 30d
 		    };
@@ -272,9 +272,9 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100310))
 		    };
-		    var snapLineColorGrid = new WCH.TCU();
-		    snapLineColorGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-		    snapLineColorGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+		    var snapLineColorGrid = new GridDefinitions.GridDefinition();
+		    snapLineColorGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+		    snapLineColorGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		    snapLineColorGrid.eYjO(10d);
 		    var snapLineColorLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 		    {

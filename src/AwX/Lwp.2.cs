@@ -85,7 +85,7 @@ namespace AwX
                     {
                         var mstr = response.Payload[wxDc.FxDB.bJku(400118)];
                         // An empty manifest string in the payload keeps the current manifest.
-                        isS2().Usnj(MelsaVan.StringExtensions.IsNotEmpty(mstr) ? JsonConvert.DeserializeObject<KxC2>(mstr) : manifest);
+                        isS2().Usnj(global::MelsaVan.StringExtensions.IsNotEmpty(mstr) ? JsonConvert.DeserializeObject<KxC2>(mstr) : manifest);
                         isS2().PsUw(JsonConvert.DeserializeObject<Dictionary<Guid, ExCv>>(response.Payload[wxDc.FxDB.bJku(400540)]));
                         if (DateTime.TryParse(response.Payload[wxDc.FxDB.bJku(400562)], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out DateTime nextUpdateTime))
                         {
@@ -539,7 +539,7 @@ namespace AwX
                 return false;
             }
             // A cancelled dialog, or a sign-in that leaves no token, counts as failure.
-            return !MelsaVan.StringExtensions.IsEmpty(account.Token);
+            return !global::MelsaVan.StringExtensions.IsEmpty(account.Token);
         }
 
         private string BuildRepositoryPath(string path)
@@ -550,7 +550,7 @@ namespace AwX
         private static string EscapeDataStringInChunks(string from)
         {
             // Null or empty input yields an empty string and not an exception.
-            if (MelsaVan.StringExtensions.IsEmpty(from))
+            if (global::MelsaVan.StringExtensions.IsEmpty(from))
             {
                 return "";
             }

@@ -238,7 +238,7 @@ namespace AwX
             // A missing payload is treated as a failure even when success is set.
             if (!result.success || result.Payload == null)
                 throw new sUL(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
-            if (MelsaVan.StringExtensions.IsEmpty(result.Payload))
+            if (global::MelsaVan.StringExtensions.IsEmpty(result.Payload))
                 return SXF.kTvc();
             return new SXF(result.Payload);
         }
@@ -509,7 +509,7 @@ namespace AwX
                         //check lock information
                         var str = ScreamingRelativePath(path);
                         string lockToken;
-                        var b = !MelsaVan.StringExtensions.IsEmpty(lockToken = _repository.Lsnp().NsYj(str));
+                        var b = !global::MelsaVan.StringExtensions.IsEmpty(lockToken = _repository.Lsnp().NsYj(str));
 
                         ExCv lockInfo = null;
                         if (_repository.rsnz() != null)

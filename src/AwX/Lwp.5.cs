@@ -58,7 +58,7 @@ namespace AwX
 
                 // The server's generated address only replaces the stored one when the check
                 // passes, so a missing or rejected value keeps the local one.
-                if (MelsaVan.StringExtensions.IsNotEmpty(share.AutoGenUrl))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(share.AutoGenUrl))
                 {
                     this.esSe().AutoGenUrl = share.AutoGenUrl;
                 }

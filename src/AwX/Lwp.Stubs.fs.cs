@@ -18,7 +18,7 @@ namespace AwX
             state.zsUG(path);
             xwk.AwN lockInfo = new xwk.AwN();
             string checksum = this.isS2().Lsnp().XsYL(id);
-            bool hasChecksum = !MelsaVan.StringExtensions.IsEmpty(checksum);
+            bool hasChecksum = !global::MelsaVan.StringExtensions.IsEmpty(checksum);
             Lwp.ExCv repoLock = null;
             Dictionary<Guid, Lwp.ExCv> locks = this.isS2().rsnz();
             if (locks != null)

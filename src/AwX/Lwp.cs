@@ -12,14 +12,14 @@ namespace AwX
     private static readonly object SyncRoot = new object();
     private jwP.uwl currentAccount;
     private Hvl.kvr overrideAccount;
-    private readonly M3A.G3d<IwS.MwM> messageHandlers;
+    private readonly global::Events.WeakEvent<IwS.MwM> messageHandlers;
     private bool suppressMessages;
     public static readonly string[] RootFolders;
     private bool isSyncing;
     private Task<bool> pendingTask;
     private static readonly object CacheLock;
     private static Task<bool> UpdateTask;
-    private readonly M3A.G3d<S2p.ValueEventArgs<int>> intervalChangedHandlers;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<int>> intervalChangedHandlers;
     private int updateInterval;
     private bool? fullSyncRequested;
     private static readonly sPO.LPv<string, oP8.sPq<byte[], DateTime>?> DownloadCache;
@@ -29,8 +29,8 @@ namespace AwX
     public Lwp()
     {
       VxDz.txDm.oWct5B();
-      this.messageHandlers = new M3A.G3d<IwS.MwM>();
-      this.intervalChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<int>>();
+      this.messageHandlers = new global::Events.WeakEvent<IwS.MwM>();
+      this.intervalChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<int>>();
       this.updateInterval = 30000;
     }
 
@@ -83,7 +83,7 @@ namespace AwX
     /// <summary>
     /// Joins segments with '/', e.g. {"a","b"} gives "a/b"; SplitPath reverses it.
     /// </summary>
-    public static string JoinPath(object paths) => MelsaVan.StringExtensions.JoinWith((IEnumerable<string>) paths, '/');
+    public static string JoinPath(object paths) => global::MelsaVan.StringExtensions.JoinWith((IEnumerable<string>) paths, '/');
 
     public static string[] SplitPath(object path) => ((string) path).Split('/');
 
@@ -98,7 +98,7 @@ namespace AwX
       // While messages are suppressed, progress and other messages are dropped, not queued.
       if (this.suppressMessages)
         return;
-      this.messageHandlers.QTKX(this, message);
+      this.messageHandlers.Raise(this, message);
     }
 
     public RUk.lUN CreateProgressTask() => RUk.lUN.kTWc(new ugr.Callback<bool>(this.esSH), this.suppressMessages);
@@ -119,7 +119,7 @@ namespace AwX
     {
       // Returns a null task rather than a completed one, so callers must check for null before
       // awaiting.
-      if (this.GreetingResponse == null || !this.HasLogin(false) || !MelsaVan.StringExtensions.IsNotEmpty(this.GreetingResponse.Shortcut))
+      if (this.GreetingResponse == null || !this.HasLogin(false) || !global::MelsaVan.StringExtensions.IsNotEmpty(this.GreetingResponse.Shortcut))
         return (Task<iw1.bw5>) null;
       return Task.Factory.StartNew<iw1.bw5>(new Func<iw1.bw5>(this.WsSF));
     }
@@ -257,7 +257,7 @@ namespace AwX
         // back to the inner exception of an AggregateException.
         if (ex is OU4.sUL suL)
           msg = suL.Message;
-        else if (MelsaVan.StringExtensions.IsEmpty(msg))
+        else if (global::MelsaVan.StringExtensions.IsEmpty(msg))
           msg = (ex is AggregateException ? ex.InnerException?.Message : (string) null) ?? ex.Message;
         return false;
       }
@@ -368,7 +368,7 @@ namespace AwX
       remove => this.intervalChangedHandlers.Remove(value);
     }
 
-    private void OnUpdateIntervalChanged(S2p.ValueEventArgs<int> a) => this.intervalChangedHandlers.QTKX(this, a);
+    private void OnUpdateIntervalChanged(S2p.ValueEventArgs<int> a) => this.intervalChangedHandlers.Raise(this, a);
 
     public int UpdateInterval
     {

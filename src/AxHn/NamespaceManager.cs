@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Quaratia.Platform;
 using gzw;
-using M3A;
+using global::Events;
 using MxHm;
 using pxsC;
 using rVz;
@@ -23,7 +23,7 @@ namespace AxHn
     {
         private readonly Dictionary<string, int> nameIndexMap = new Dictionary<string, int>();
         private List<ItemType> types = new List<ItemType>();
-        private readonly G3d<ItemTypeEventArgs> typeMapChangedSafe = new G3d<ItemTypeEventArgs>();
+        private readonly global::Events.WeakEvent<ItemTypeEventArgs> typeMapChangedSafe = new global::Events.WeakEvent<ItemTypeEventArgs>();
         private readonly WeakEvent namesChanged = new WeakEvent();
 
 
@@ -66,7 +66,7 @@ namespace AxHn
             types.Add(superType);
             // The new type sits at the end, so only its own map entry is needed.
             nameIndexMap[name] = types.Count - 1;
-            namesChanged.QTKX(this, EventArgs.Empty);
+            namesChanged.Raise(this, EventArgs.Empty);
         }
         /// <summary>
         /// Throws KeyNotFoundException for an unknown name; returns false only when the target is
@@ -83,7 +83,7 @@ namespace AxHn
                 // Only positions from the lower of the two indices shift, e.g. moving 3 to 1
                 // reindexes from 1.
                 ReindexFrom(Math.Min(index, index + moveToStep));
-                namesChanged.QTKX(this, EventArgs.Empty);
+                namesChanged.Raise(this, EventArgs.Empty);
             }
             else
             {
@@ -123,8 +123,8 @@ namespace AxHn
             ReindexFrom(index);
             // The type-map event fires first so names drop the type before listeners of
             // namesChanged react.
-            typeMapChangedSafe.QTKX(this, new ItemTypeEventArgs(target));
-            namesChanged.QTKX(this, EventArgs.Empty);
+            typeMapChangedSafe.Raise(this, new ItemTypeEventArgs(target));
+            namesChanged.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace AxHn
         public void amll(string name, string superName)
         {
             types[nameIndexMap[name]].gmZt(superName);
-            namesChanged.QTKX(this, EventArgs.Empty);
+            namesChanged.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace AxHn
         {
             types[nameIndexMap[name]].BmlX().Name = newName;
             ReindexFrom(0);
-            namesChanged.QTKX(this, EventArgs.Empty);
+            namesChanged.Raise(this, EventArgs.Empty);
         }
     }
 }

@@ -254,7 +254,7 @@ namespace AxShape
             }
 
             // MiterLimit is not copied and stays at 16 in the rotated pen.
-            AxLinePen b = new AxLinePen(Brush().sABL(a), Width);
+            AxLinePen b = new AxLinePen(Brush().WithAlpha(a), Width);
             b.SetDashCap(GetDashCap());
             // The style is set after the pattern so a Custom pen keeps its own intervals.
             b.SetDash(GetDashPattern());
@@ -382,11 +382,11 @@ namespace AxShape
                 a = new Dictionary<Quaratia.Platform.LineStyle, Tuple<double, double, double, double>>();
                 a[Quaratia.Platform.LineStyle.ShortDash] = Statistics(DashPattern());
                 a[Quaratia.Platform.LineStyle.Dot] = Statistics(DotPattern());
-                a[Quaratia.Platform.LineStyle.LongDash] = Statistics((double[])c1Rc.l1RN.O15B[Quaratia.Platform.LineStyle.LongDash]);
-                a[Quaratia.Platform.LineStyle.MediumDash] = Statistics((double[])c1Rc.l1RN.O15B[Quaratia.Platform.LineStyle.MediumDash]);
-                a[Quaratia.Platform.LineStyle.DashDot] = Statistics((double[])c1Rc.l1RN.O15B[Quaratia.Platform.LineStyle.DashDot]);
-                a[Quaratia.Platform.LineStyle.DashDotDot] = Statistics((double[])c1Rc.l1RN.O15B[Quaratia.Platform.LineStyle.DashDotDot]);
-                a[Quaratia.Platform.LineStyle.LongDashShortDash] = Statistics((double[])c1Rc.l1RN.O15B[Quaratia.Platform.LineStyle.LongDashShortDash]);
+                a[Quaratia.Platform.LineStyle.LongDash] = Statistics((double[])global::Quaratia.Platform.PlatformEnumExtensions.O15B[Quaratia.Platform.LineStyle.LongDash]);
+                a[Quaratia.Platform.LineStyle.MediumDash] = Statistics((double[])global::Quaratia.Platform.PlatformEnumExtensions.O15B[Quaratia.Platform.LineStyle.MediumDash]);
+                a[Quaratia.Platform.LineStyle.DashDot] = Statistics((double[])global::Quaratia.Platform.PlatformEnumExtensions.O15B[Quaratia.Platform.LineStyle.DashDot]);
+                a[Quaratia.Platform.LineStyle.DashDotDot] = Statistics((double[])global::Quaratia.Platform.PlatformEnumExtensions.O15B[Quaratia.Platform.LineStyle.DashDotDot]);
+                a[Quaratia.Platform.LineStyle.LongDashShortDash] = Statistics((double[])global::Quaratia.Platform.PlatformEnumExtensions.O15B[Quaratia.Platform.LineStyle.LongDashShortDash]);
                 styleStatistics = a;
             }
 

@@ -14,7 +14,7 @@ namespace AyE
 
 		private readonly hdw.Xdn client;
 
-		private readonly UJo.SearchResultEventArgs data;
+		private readonly UJo.BJY data;
 
 		private Fy2.cy9 targetSelector;
 
@@ -26,7 +26,7 @@ namespace AyE
 
 		public hdw.Xdn Client => client;
 
-		public UJo.SearchResultEventArgs Data => data;
+		public UJo.BJY Data => data;
 
 		private QaQ.maA GetPageTree()
 		{
@@ -43,7 +43,7 @@ namespace AyE
 			targetSelector.lM8v(targetType);
 		}
 
-		public Myh(hdw.Xdn client, Quaratia.DocumentModel.Interaction.IxTarget target, bool allowPageActions, UJo.SearchResultEventArgs data, uJ0.ILifeCycleItem context)
+		public Myh(hdw.Xdn client, Quaratia.DocumentModel.Interaction.IxTarget target, bool allowPageActions, UJo.BJY data, uJ0.ILifeCycleItem context)
 			: base(true, 0d, true, null)
 		{
 			this.client = client;
@@ -260,7 +260,7 @@ namespace AyE
 			{
 				// An empty WebUrl box gets the placeholder, which SelectAll then marks so typing
 				// replaces it.
-				if (MelsaVan.StringExtensions.IsEmpty(linkTextBox.Text))
+				if (global::MelsaVan.StringExtensions.IsEmpty(linkTextBox.Text))
 				{
 					linkTextBox.Text = "Target:";
 				}

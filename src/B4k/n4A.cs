@@ -4,11 +4,11 @@ using System.Collections.Generic;
 
 using XLx;
 using HCN;
-using WCH;
+using GridDefinitions;
 using cwp;
 using sWC;
 using P57;
-using HCJ;
+using GridSizing;
 using aWF;
 using sO9;
 using B4v;
@@ -44,11 +44,11 @@ public class n4A : hEL
 
     private void BuildLayout()
     {
-        TCU layout; 
-        layout = new TCU();
+        GridDefinitions.GridDefinition layout; 
+        layout = new GridDefinitions.GridDefinition();
         // One column as wide as the available width minus the horizontal padding.
-        layout.CYrC(new lCo[1] { lCo.tYrE(D7NI().w70I().Width - s7Ns.Width, double.MinValue) });
-        layout.qYrN(new lCo[3] { lCo.KYrF, lCo.KYrF, lCo.KYrF });
+        layout.CYrC(new GridSizing.GridSize[1] { GridSizing.GridSize.Fixed(D7NI().w70I().Width - s7Ns.Width, double.MinValue) });
+        layout.qYrN(new GridSizing.GridSize[3] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
         layout.PYL2(s7Ns + new prKz(0.0, -5.0, 0.0, 0.0));
         layout.eYjO(mEc.hEL.L7Nx);
 

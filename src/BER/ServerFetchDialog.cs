@@ -13,7 +13,7 @@ public partial class ServerFetchDialog : mEc.hEL
     }
 
     private ServerFetchDialog.DialogState state; // The current state of 'this'.
-    private WCH.TCU contentPanel; // The content panel.
+    private GridDefinitions.GridDefinition contentPanel; // The content panel.
     private readonly xrnm.wrnp defaultContentSize = new(200d, 200d); // The default size of the dialog contents.
     private eCr.MCy mainTextLabel; // The main text of the dialog.
     private eCr.MCy subTextLabel; // The sub text below the main text.
@@ -117,15 +117,15 @@ public partial class ServerFetchDialog : mEc.hEL
 
     private void InitializeLayout()
     {
-        contentPanel = new WCH.TCU();
-        contentPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-        contentPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+        contentPanel = new GridDefinitions.GridDefinition();
+        contentPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+        contentPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
         contentPanel.eYjO(5d);
         contentPanel.PYL2(new NrVy.prKz(0d, 20d, 0d, 0d));
 
         // The header with the logo and the texts.
-        var headerPanel = new WCH.TCU();
-        headerPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+        var headerPanel = new GridDefinitions.GridDefinition();
+        headerPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
         headerPanel.tYj7(15d);
 
         // Description of the process
@@ -134,9 +134,9 @@ public partial class ServerFetchDialog : mEc.hEL
             Font = new orKY.DrKi(B7o.O78.cq50().kqah(), 18d),
         };
 
-        var subTextPanel = new WCH.TCU();
-        subTextPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-        subTextPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+        var subTextPanel = new GridDefinitions.GridDefinition();
+        subTextPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+        subTextPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
         subTextPanel.tYj7(6d);
 
         subTextLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
@@ -162,7 +162,7 @@ public partial class ServerFetchDialog : mEc.hEL
         logoPanel.LYL7(new xrnm.wrnp(55d, 55d));
         logoPanel.SYhT(LogoPanel_Paint);
 
-        headerPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+        headerPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
         headerPanel.LYU6(new Qw3.kwG[] { logoPanel, textPanel });
 
         // Label that displays what is currently being fetched.
@@ -188,10 +188,10 @@ public partial class ServerFetchDialog : mEc.hEL
         retryButton.bYLx(true);
 
         // The buttons
-        var buttonPanel = new WCH.TCU();
+        var buttonPanel = new GridDefinitions.GridDefinition();
         buttonPanel.eYjO(10d);
-        buttonPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-        buttonPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+        buttonPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+        buttonPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
         buttonPanel.LYU6(new Qw3.kwG[] { new Qw3.kwG(), actionButton, retryButton });
 
         contentPanel.LYU6(new Qw3.kwG[] { headerPanel, progressLabel, progressBar, new Qw3.kwG(), buttonPanel });

@@ -81,7 +81,7 @@ namespace BGQ
 				string name = folder.Name;
 				// A folder only recurses into its first child; its remaining children are reached
 				// by the sibling walk at the end.
-				if (a.t0OU() > 0)
+				if (a.GetChildrenCount() > 0)
 				{
 					AddSitemapNode(a.Children[0], b, name, folder.FolderId);
 				}
@@ -104,14 +104,14 @@ namespace BGQ
 				zuJ.Duk category = new zuJ.Duk(new Guid(categoryBytes), GetCategoryName(c, b), StYL(c, b), null);
 				qt6C.Add(category);
 				Ht60(new oGq.PG7(pageId, pageName, category));
-				if (a.t0OU() > 0)
+				if (a.GetChildrenCount() > 0)
 				{
 					AddSitemapNode(a.Children[0], b, c, d);
 				}
 			}
 			// Siblings are visited by recursion, so stack depth grows with the number of sibling
 			// nodes.
-			if (a.ParentNode.t0OU() > a.IndexInParent + 1)
+			if (a.ParentNode.GetChildrenCount() > a.IndexInParent + 1)
 			{
 				iFk.TreeMapNode t = a.ParentNode.Children[a.IndexInParent + 1];
 				AddSitemapNode(t, b, c, d);

@@ -211,7 +211,7 @@ namespace BM8
             hasInitializedEmail = true;
             // With a known e-mail the address is pre-filled and focus jumps to the password; an
             // empty one leaves focus on the e-mail box.
-            if (!MelsaVan.StringExtensions.IsEmpty(accountService.Email))
+            if (!global::MelsaVan.StringExtensions.IsEmpty(accountService.Email))
             {
                 emailBox.Text = accountService.Email;
                 passwordBox.Focus();
@@ -318,7 +318,7 @@ namespace BM8
         {
             // Clears only when the label holds text, avoiding a redundant assignment on each
             // change.
-            if (!MelsaVan.StringExtensions.IsEmpty(generalErrorLabel.Text))
+            if (!global::MelsaVan.StringExtensions.IsEmpty(generalErrorLabel.Text))
             {
             generalErrorLabel.Text = string.Empty;
             }

@@ -8,7 +8,7 @@ using KABK;
 using LVaf;
 using pA5n = global::Geometry.Rect;
 using TMAi;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 using tVuE;
 using NA5v;

@@ -28,7 +28,7 @@ namespace BNmL
             }
             // An empty or missing message falls back to a resource text, so the error box is never
             // blank.
-            if (EVXj.StringExtensions.IsNullOrEmpty(message) || EVXj.StringExtensions.zVXX(message))
+            if (EVXj.StringExtensions.IsNullOrEmpty(message) || EVXj.StringExtensions.IsWhiteSpace(message))
             {
                message = lLQ0.ELQe.ULf1(158532);
             }

@@ -3,7 +3,7 @@ using E92;
 
 namespace BNr
 {
-	public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+	public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 	{
 		private sealed partial class cq
 		{

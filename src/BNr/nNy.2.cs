@@ -7,7 +7,7 @@ using Quaratia;
 using Wrkl;
                         
 namespace BNr {						
-	public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+	public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 	{			
 		/// <summary>
 		/// These accessors return the command objects through KF3R(), so the hook code can use the

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BNr
 {
-	public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+	public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 	{
 		private void QSz(object sender, EventArgs e)
 		{

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace BNr
 {
-	public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+	public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 	{
 		private void OnGenerate(object sender, EventArgs args)
 		{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 
 namespace BNr{
-    public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe{
+    public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe{
 
         private void D5h(){
             // When the editor check fails, D5Q runs instead and none of the selection-based states

@@ -6,7 +6,7 @@ using Quaratia.Platform.Configuration;
 
 namespace BNr;
 
-public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 {
 	[SpecialName]
 	public Guid NFYf()
@@ -20,7 +20,7 @@ public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJ
 
 	private void OnEditActivated(object a, t5F.d51 b)
 	{
-		if (b.uq30() || Editor.SG89() is dCV.WCK)
+		if (b.uq30() || Editor.SG89() is Quaratia.NumericSpinBox)
 		{
 			Editor.xGX5(true);
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BNr
 {
-	public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+	public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
 	{
 		private iej.eew hJN;
 		private readonly SrkZ.prkB jJ0;
@@ -263,14 +263,14 @@ namespace BNr
 			rOR.Content = h4l;
 			// These row kinds are matched by position to the children passed to LYU6: the first
 			// two get KYrF, the last two get xYr3.
-			List<HCJ.lCo> list = new List<HCJ.lCo>();
-			list.Add(HCJ.lCo.KYrF);
-			list.Add(HCJ.lCo.KYrF);
-			list.Add(HCJ.lCo.xYr3);
-			list.Add(HCJ.lCo.xYr3);
+			List<GridSizing.GridSize> list = new List<GridSizing.GridSize>();
+			list.Add(GridSizing.GridSize.Fit);
+			list.Add(GridSizing.GridSize.Fit);
+			list.Add(GridSizing.GridSize.Star);
+			list.Add(GridSizing.GridSize.Star);
 			qYrN(list);
-			list = new List<HCJ.lCo>();
-			list.Add(HCJ.lCo.xYr3);
+			list = new List<GridSizing.GridSize>();
+			list.Add(GridSizing.GridSize.Star);
 			CYrC(list);
 			// Child order fixes the row indexes that mYrs uses elsewhere: 0 tab strip, 1
 			// navigation bar, 2 editor, 3 notice banner.

@@ -8,7 +8,7 @@ namespace BNr
     using System.Collections.Generic;
     using System.Threading;
 
-    public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
+    public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJe
     {
         /// <summary>
         /// Bottom alignment needs at least two shapes to align against each other.

@@ -4,13 +4,13 @@ using Quaratia.Platform;
 using DfF;
 using eCr;
 using f5i;
-using HCJ;
+using GridSizing;
 using mCA;
 using MzC;
 using Otu;
 using Qw3;
 using rCi;
-using WCH;
+using GridDefinitions;
 
 namespace BP1
 {
@@ -39,7 +39,7 @@ namespace BP1
 
       private readonly bool _hasOption;
 
-      private TCU _layout;
+      private GridDefinitions.GridDefinition _layout;
 
       private MCy _introLabel;
 
@@ -190,9 +190,9 @@ namespace BP1
 
       private void InitializeComponent()
       {
-        _layout = new TCU();
-        _layout.CYrC(new lCo[] { lCo.xYr3 });
-        _layout.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3, lCo.KYrF, lCo.xYr3, lCo.KYrF });
+        _layout = new GridDefinitions.GridDefinition();
+        _layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+        _layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
         _layout.eYjO(5.0);
 
         _introLabel = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

@@ -16,9 +16,9 @@ using doC;
 using eCr;
 using f5i;
 using FHt;
-using fwf;
+using Quaratia.Platform.Controls;
 using gD8;
-using HCJ;
+using GridSizing;
 using hOX;
 using JLV;
 using kHp;
@@ -34,7 +34,7 @@ using sO9;
 using sWC;
 using SzW;
 using t7O;
-using WCH;
+using GridDefinitions;
 using wWE;
 using yN4;
 
@@ -135,16 +135,16 @@ namespace BTm
 
 		private void BuildLayout()
 		{
-			TCU layout = new TCU();
-			layout.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-			layout.CYrC(new lCo[] { lCo.xYr3 });
+			GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
+			layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+			layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			layout.PYL2(new prKz(0d, 0d, 0d, 5d));
 			layout.vYrz(5d);
 			layout.tYj7(10d);
-			TCU toolbar = new TCU();
+			GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
 			toolbar.tYj7(10d);
-			toolbar.qYrN(new lCo[] { lCo.KYrF });
-			toolbar.CYrC(new lCo[] { lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.xYr3 });
+			toolbar.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+			toolbar.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 			vNu addMenu = null;
 			// The same flag is read again when the toolbar is filled and in AddRow, so the add
 			// control and the listed rows always agree with it.
@@ -332,7 +332,7 @@ namespace BTm
 
 		private IEnumerable<string> GetPackageNames()
 		{
-			return jHD.Select<Guid, string>(this.G7ZR().U2tg(), new VHP<Guid, string>(this.GetPackageName));
+			return jHD.Select<Guid, string>(this.G7ZR().GetPackageIds(), new VHP<Guid, string>(this.GetPackageName));
 		}
 
 		private void OnSelectedItemChanged(object sender, EventArgs e)
@@ -349,7 +349,7 @@ namespace BTm
 				// package out of step.
 				throw new Exception(string.Format(fraD.xraI.qESJ(130036), this.rowPackages[(kwG)this.documentList.bYO9()], this.G7ZR().UnOh(this.rowPackages[(kwG)this.documentList.bYO9()])));
 			}
-			string name = Gwd.LYfp<string>(mcy, kwG.AYfM);
+			string name = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(mcy, kwG.AYfM);
 			Guid guid = this.rowPackages[(kwG)this.documentList.bYO9()];
 			xzO mdoc = this.G7ZR().UnOh(guid);
 			if (mdoc == null)
@@ -422,7 +422,7 @@ namespace BTm
 			// The map is rebuilt from scratch because every row object is recreated; stale rows
 			// would otherwise keep their ids.
 			this.rowPackages = new Dictionary<kwG, Guid>();
-			foreach (Guid packageId in this.G7ZR().U2tg())
+			foreach (Guid packageId in this.G7ZR().GetPackageIds())
 			{
 				this.AddRow(packageId);
 			}
@@ -478,7 +478,7 @@ namespace BTm
 			AwM row = this.documentList.mYj0(new string[] { this.GetDisplayName(packageId), text });
 			// The raw name is kept on the first cell so renaming starts from it and not from the
 			// decorated display text.
-			Gwd.DYfD<string>(row.YYUQ(0), kwG.AYfM, mdoc.jnjj());
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(row.YYUQ(0), kwG.AYfM, mdoc.jnjj());
 			this.rowPackages[(kwG)row] = packageId;
 		}
 

@@ -248,20 +248,20 @@ namespace BUaS
 
 		public void bUaK()
 		{
-			if (this.currentValue.COXx())
+			if (this.currentValue.HasValue())
 			{
 				// With no content size set, the control takes its size from the value itself
 				// instead of fitting the value into a box.
 				if (this.contentSize.IsEmpty())
 				{
-					global::Geometry.Size2D size = this.currentValue.SOWz();
+					global::Geometry.Size2D size = this.currentValue.GetSize();
 					this.BO9L(size);
 					this.Size = size;
 				}
-				else if (this.EUkc() && !this.currentValue.jOXr() && this.currentValue.VOXO() != null && this.currentValue.VOXO().Size != this.XUkU())
+				else if (this.EUkc() && !this.currentValue.IsMissingOrVector() && this.currentValue.GetImage() != null && this.currentValue.GetImage().Size != this.XUkU())
 				{
 					PUaZ.LayoutCacheKey key = default;
-					key.Hash = this.currentValue.nOXB();
+					key.Hash = this.currentValue.GetHash();
 					key.Size = this.contentSize;
 					// Results are cached per pair of value hash and content size, so the same
 					// value fitted to two different sizes is laid out twice and stored under two
@@ -271,7 +271,7 @@ namespace BUaS
 					{
 						// The layout is built only when a fitted result is missing; it is disposed
 						// in the finally block whether or not the conversion to a value succeeds.
-						EAkj.xAkT layout = eAZd.PAZt.kASq(this.currentValue.VOXO(), this.contentSize, this.hUkL());
+						EAkj.xAkT layout = eAZd.PAZt.kASq(this.currentValue.GetImage(), this.contentSize, this.hUkL());
 						try
 						{
 							cached = (PUaZ.layoutCache[key] = VUyP.qUy6.YUyp(layout, "", -1.0, true));
@@ -319,9 +319,9 @@ namespace BUaS
 						e.a1Jl().nFgu(this.CreateOutlinePen(), clip);
 					}
 				}
-				if (this.displayValue.COXx())
+				if (this.displayValue.HasValue())
 				{
-					this.displayValue.COXy(e.a1Jl(), this.Content.wO9U(), 1.0, false);
+					this.displayValue.Draw(e.a1Jl(), this.Content.wO9U(), 1.0, false);
 				}
 				else if (EVXj.StringExtensions.IsNotNullOrEmpty(this.Text))
 				{
@@ -438,9 +438,9 @@ namespace BUaS
 
 		private static readonly IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource> layoutCache = new IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource>(50, null, false);
 
-		private SOWk.CacheableImageSource currentValue = SOWk.CacheableImageSource.wOXh;
+		private SOWk.CacheableImageSource currentValue = SOWk.CacheableImageSource.Empty;
 
-		private SOWk.CacheableImageSource displayValue = SOWk.CacheableImageSource.wOXh;
+		private SOWk.CacheableImageSource displayValue = SOWk.CacheableImageSource.Empty;
 
 		private struct LayoutCacheKey
 		{

@@ -28,9 +28,9 @@ namespace BYW {
 
 		private readonly List<TYi.RulerGuide> _JustAddedGuides = new List<TYi.RulerGuide>();
 
-		private M3A.G3d<kYe.RulerGuidesEventArgs> _rulerGuidesAddedHandlers;
+		private global::Events.WeakEvent<kYe.RulerGuidesEventArgs> _rulerGuidesAddedHandlers;
 
-		private M3A.G3d<kYe.RulerGuidesEventArgs> _rulerGuidesRemovedHandlers;
+		private global::Events.WeakEvent<kYe.RulerGuidesEventArgs> _rulerGuidesRemovedHandlers;
 
 
 		public IEnumerable<TYi.RulerGuide> RulerGuides {
@@ -65,7 +65,7 @@ namespace BYW {
         public event EventHandler<kYe.RulerGuidesEventArgs> RulerGuidesAdded {
             add {
                 if (_rulerGuidesAddedHandlers == null)
-                    _rulerGuidesAddedHandlers = new M3A.G3d<kYe.RulerGuidesEventArgs>();
+                    _rulerGuidesAddedHandlers = new global::Events.WeakEvent<kYe.RulerGuidesEventArgs>();
                 _rulerGuidesAddedHandlers.Add(value, true);
             }
             remove {
@@ -73,13 +73,13 @@ namespace BYW {
             }
         }
         protected void OnRulerGuidesAdded(kYe.RulerGuidesEventArgs e) {
-            _rulerGuidesAddedHandlers?.QTKX(this, e);
+            _rulerGuidesAddedHandlers?.Raise(this, e);
         }
 
         public event EventHandler<kYe.RulerGuidesEventArgs> RulerGuidesRemoved {
             add {
                 if (_rulerGuidesRemovedHandlers == null)
-                    _rulerGuidesRemovedHandlers = new M3A.G3d<kYe.RulerGuidesEventArgs>();
+                    _rulerGuidesRemovedHandlers = new global::Events.WeakEvent<kYe.RulerGuidesEventArgs>();
                 _rulerGuidesRemovedHandlers.Add(value, true);
             }
             remove {
@@ -87,7 +87,7 @@ namespace BYW {
             }
         }
         protected void OnRulerGuidesRemoved(kYe.RulerGuidesEventArgs e) {
-            _rulerGuidesRemovedHandlers?.QTKX(this, e);
+            _rulerGuidesRemovedHandlers?.Raise(this, e);
         }
 
 
@@ -201,7 +201,7 @@ namespace BYW {
 			// This enumerates a snapshot, because duplicates are removed from the live list inside
 			// the loop. The check is quadratic in the number of guides.
 			foreach (var guide in _RulerGuides.ToList()) {
-				if (uniqueRulerGuides.Any(g => guide.H03h(g)))
+				if (uniqueRulerGuides.Any(g => guide.IsSameAs(g)))
 					_RulerGuides.Remove(guide);
 				else
 					uniqueRulerGuides.Add(guide);

@@ -379,7 +379,7 @@ namespace Bay
 		)
 	{
 		var isEmptyName
-			= MelsaVan.StringExtensions
+			= global::MelsaVan.StringExtensions
                 .IsEmpty(stateName);
   
 		// The label is only built for the state at position 1; every other state returns after

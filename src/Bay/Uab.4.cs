@@ -467,7 +467,7 @@ namespace Bay
                 YJv.oJ2 lastLayer = Wgh.zgc.Last<YJv.oJ2>(item.RecurseLayers(true));
                 return lastLayer.U0TJ();
             }
-            if (node.fN7() <= 0) return -1;
+            if (node.GetChildCount() <= 0) return -1;
             tQX.ElementBase child = Ht9Z() ? Wgh.zgc.First<tQX.ElementBase>(node.GetChildren()) : Wgh.zgc.Last<tQX.ElementBase>(node.GetChildren());
             var index = Ct92(child);
             return index;

@@ -32,7 +32,7 @@ namespace Bay
                 if (!ReferenceEquals(node.GetParent(), UHp()))
                 {
                     tQX.ElementBase parent = node.GetParent();
-                    parent.hcI(true);
+                    parent.SetSelected(true);
                     dtH7.Add(parent);
                     Ctdc(parent);
                 }
@@ -43,18 +43,18 @@ namespace Bay
             toBeDeselected.ExceptWith(dtH7);
             foreach (var deselect in toBeDeselected)
             {
-                deselect.hcI(false);
+                deselect.SetSelected(false);
             }
         }
 
         private void Ctdc(tQX.ElementBase node)
         {
-            foreach (tQX.ElementBase child in node.INq())
+            foreach (tQX.ElementBase child in node.GetChildren())
             {
                 // The current child is left out, so only the other children are marked selected.
                 if (child.Current) continue;
                 dtH7.Add(child);
-                child.hcI(true);
+                child.SetSelected(true);
             }
         }
 

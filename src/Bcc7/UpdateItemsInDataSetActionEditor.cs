@@ -585,7 +585,7 @@ namespace Bcc7
                     imageValue = Value;
                 }
                 else
-                    imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.oOXu, "");
+                    imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.Empty, "");
 
                 imagePicker.sUkG(new EventHandler(ImagePicker_Cleared));
                 imageSelector.xUkD.GOLJ(new EventHandler<b14t.c14w>(ImportImage_Clicked));
@@ -612,11 +612,11 @@ namespace Bcc7
             void ImagePicker_Cleared(object sender, EventArgs e)
             {
                 // Clearing an already-empty picker does not raise ValueChanged again.
-                if (imagePicker.jUks() == SOWk.CacheableImageSource.oOXu)
+                if (imagePicker.jUks() == SOWk.CacheableImageSource.Empty)
                     return;
 
-                imagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
-                imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.oOXu, "");
+                imagePicker.aUk9(SOWk.CacheableImageSource.Empty);
+                imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.Empty, "");
                 Value = imageValue;
             }
 

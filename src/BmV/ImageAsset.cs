@@ -105,8 +105,8 @@ namespace BmV
 				{
 					return zgc.qT4K<IImage, double>(renderedImages.cTRa(), cachedImage => cachedImage.Size.Area);
 				}
-				Stream pngStream = AppRuntime.AppHost.Services.RCtD(SvgStream, AxImageFormat.Svg, resizedSize, AxImageFormat.Png);
-				resizedImage = AppRuntime.AppHost.ev3i().rCxk(pngStream, true, true);
+				Stream pngStream = AppRuntime.AppHost.Services.PrepareStreamForImage(SvgStream, AxImageFormat.Svg, resizedSize, AxImageFormat.Png);
+				resizedImage = AppRuntime.AppHost.DebugConsole.rCxk(pngStream, true, true);
 				renderedImages[resizedSize] = resizedImage;
 				pngStream.Close();
 				return resizedImage;
@@ -184,7 +184,7 @@ namespace BmV
 			largeImageCache.Clear();
 			smallSvgCache.Clear();
 			largeSvgCache.Clear();
-			AppRuntime.AppHost.ev3i().ICxs();
+			AppRuntime.AppHost.DebugConsole.ICxs();
 		}
 
 		public IImage GetImage()
@@ -206,7 +206,7 @@ namespace BmV
 			// hash.
 			if (!IsSilhouette)
 			{
-				return AppRuntime.AppHost.ev3i().rCxk(GetStream(), false, true);
+				return AppRuntime.AppHost.DebugConsole.rCxk(GetStream(), false, true);
 			}
 			// The bucket depends on the decoded size, which is not known until decoding, so all
 			// three caches are searched.
@@ -215,7 +215,7 @@ namespace BmV
 			{
 				try
 				{
-					result = AppRuntime.AppHost.ev3i().rCxk(GetStream(), false, true);
+					result = AppRuntime.AppHost.DebugConsole.rCxk(GetStream(), false, true);
 				}
 				catch (Exception ex)
 				{
@@ -223,7 +223,7 @@ namespace BmV
 					// is cached under the hash, so the same stream is not decoded again until the
 					// caches are cleared.
 					EV6.RTi4(ex);
-					result = AppRuntime.AppHost.ev3i().iCx8(UxuM.One, LineHeightOptions.Browser, out jx7C graphics, false, true);
+					result = AppRuntime.AppHost.DebugConsole.iCx8(UxuM.One, LineHeightOptions.Browser, out jx7C graphics, false, true);
 					graphics.Clear(NxAU.Lmoe());
 					graphics.Dispose();
 				}
@@ -349,7 +349,7 @@ namespace BmV
 		{
 			// An extension that passes hTsc is kept as is. Otherwise the prefix is added once, and
 			// never doubled.
-			extension = (MelsaVan.StringExtensions.IsEmpty(value) ? value : (value.StartsWith(FxDB.bJku(1512)) ? value : (FxDB.bJku(1512) + value)));
+			extension = (global::MelsaVan.StringExtensions.IsEmpty(value) ? value : (value.StartsWith(FxDB.bJku(1512)) ? value : (FxDB.bJku(1512) + value)));
 		}
 
 		public String GetEffectiveExtension()
@@ -358,7 +358,7 @@ namespace BmV
 			{
 				return FxDB.bJku(2594);
 			}
-			if (!MelsaVan.StringExtensions.IsEmpty(GetExtension()))
+			if (!global::MelsaVan.StringExtensions.IsEmpty(GetExtension()))
 			{
 				return GetExtension();
 			}

@@ -208,7 +208,7 @@ namespace Br86
 
 		private void OpenAllPages(rVnT.aVnH provider, IymE project)
 		{
-			foreach (mOlh item in eVaz.mVap.lVD1<mOlh>(eVaz.mVap.CVkx<mOlh>(project.gyor().zODK(), (mOlh file) => file.fOl5() == lLQ0.ELQe.ULf1(2338) || file.fOl5() == lLQ0.ELQe.ULf1(12554))))
+			foreach (mOlh item in eVaz.mVap.lVD1<mOlh>(eVaz.mVap.CVkx<mOlh>(project.gyor().GetPackageInfos(), (mOlh file) => file.fOl5() == lLQ0.ELQe.ULf1(2338) || file.fOl5() == lLQ0.ELQe.ULf1(12554))))
 			{
 				try
 				{
@@ -223,7 +223,7 @@ namespace Br86
 
 		private void OpenRandomPages(rVnT.aVnH provider, IymE project, int count)
 		{
-			List<mOlh> list = eVaz.mVap.lVD1<mOlh>(eVaz.mVap.CVkx<mOlh>(project.gyor().zODK(), (mOlh file) => file.fOl5() == lLQ0.ELQe.ULf1(2338) || file.fOl5() == lLQ0.ELQe.ULf1(12554)));
+			List<mOlh> list = eVaz.mVap.lVD1<mOlh>(eVaz.mVap.CVkx<mOlh>(project.gyor().GetPackageInfos(), (mOlh file) => file.fOl5() == lLQ0.ELQe.ULf1(2338) || file.fOl5() == lLQ0.ELQe.ULf1(12554)));
 			Random random = new Random();
 			int num = 0;
 			// Pages are picked with replacement, so the same page may open more than once; an
@@ -265,7 +265,7 @@ namespace Br86
 
 		private void ResavePackages(IymE project)
 		{
-			foreach (mOlh item in eVaz.mVap.lVD1<mOlh>(project.gyor().zODK()))
+			foreach (mOlh item in eVaz.mVap.lVD1<mOlh>(project.gyor().GetPackageInfos()))
 			{
 				vr27(sIVi.CIVm(lLQ0.ELQe.ULf1(74224), item.SOlJ()));
 				C123.O127().TLu8();
@@ -333,7 +333,7 @@ namespace Br86
 				{
 					// The shape set is cycled as many times as needed until the total is reached;
 					// the inner break stops mid-cycle.
-					foreach (Quaratia.Platform.Shape shape in c1Rc.l1RN.g15E)
+					foreach (Quaratia.Platform.Shape shape in global::Quaratia.Platform.PlatformEnumExtensions.g15E)
 					{
 						Quaratia.DocumentModel.Objects.VectorShape vectorShape = new Quaratia.DocumentModel.Objects.VectorShape(diagramEditor.Diagram.FORD(), Quaratia.Platform.Shape.Rectangle, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 						dAPE location = new dAPE(column * spacingX, row * spacingY);

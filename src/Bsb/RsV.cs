@@ -151,9 +151,9 @@ public abstract class RsV : mEc.hEL
     /// </summary>
     private void InitializeLayout()
     {
-        WCH.TCU content = new WCH.TCU();
-        content.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-        content.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF });
+        GridDefinitions.GridDefinition content = new GridDefinitions.GridDefinition();
+        content.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+        content.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
         Content = content;
     }
 

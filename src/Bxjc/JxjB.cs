@@ -126,7 +126,7 @@ namespace Bxjc
 
             // Only the key without its modifiers is described, so it is not repeated after the
             // prefixes.
-            return text + MelsaVan.StringExtensions.Description(DNa.wNu.pTDa(keys));
+            return text + global::MelsaVan.StringExtensions.Description(DNa.wNu.pTDa(keys));
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -1315,7 +1315,7 @@ namespace CAed
 			double length = chord.Length();
 			double sine = -chord.Y / length;
 			double cosine = chord.X / length;
-			JVKG.kVK3 rotation = dAPE.CreateRotation(center, sine, cosine);
+			global::Geometry.Matrix rotation = dAPE.CreateRotation(center, sine, cosine);
 			dAPE rotatedStart = rotation * mAJg;
 			dAPE rotatedEnd = rotation * SAJr;
 			if (vAJI)

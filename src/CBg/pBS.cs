@@ -9,7 +9,7 @@ namespace CBg
     {
         private bool dismissed;
         
-        private readonly dfj.Ffw activatedHandlers;
+        private readonly EventHelpers.WeakEvent activatedHandlers;
         
         private readonly CBn.XBx overlay;
         
@@ -25,7 +25,7 @@ namespace CBg
         
         private void OnOverlayActivated(object sender, P57.H55 e)
         {
-            this.activatedHandlers.C24H(this, System.EventArgs.Empty);
+            this.activatedHandlers.Raise(this, System.EventArgs.Empty);
             // The event is marked as handled so that the click is not passed on to the canvas
             // beneath.
             e.kqFe(true);

@@ -20,7 +20,7 @@ namespace CGx
 
 		protected YGs(string path)
 		{
-			this.handlers = new M3A.G3d<S2p.ValueEventArgs<string>>();
+			this.handlers = new global::Events.WeakEvent<S2p.ValueEventArgs<string>>();
 			this.UtYC = path;
 		}
 
@@ -43,7 +43,7 @@ namespace CGx
 		protected void ftYE()
 		{
 			// Listeners receive the watched path itself, not the path of the item that changed.
-			this.handlers.QTKX(this, new S2p.ValueEventArgs<string>(this.UtYC));
+			this.handlers.Raise(this, new S2p.ValueEventArgs<string>(this.UtYC));
 		}
 
 		public void Dispose()
@@ -62,6 +62,6 @@ namespace CGx
 
 		protected readonly string UtYC;
 
-		private readonly M3A.G3d<S2p.ValueEventArgs<string>> handlers;
+		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<string>> handlers;
 	}
 }

@@ -123,7 +123,7 @@ namespace CHz
 			ox7b.IImage image = renderCache[key];
 			if (image == null)
 			{
-				ox7b.IImage surface = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out Ix7j.jx7C graphics, false, true);
+				ox7b.IImage surface = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out Ix7j.jx7C graphics, false, true);
 				try
 				{
 					esGr(!hasImage);

@@ -6,8 +6,8 @@ namespace CL3
 	using OUX;
 	using SzW;
 	using WLq;
-	using dfj;
-	using dXe;
+	using EventHelpers;
+	using WeakEvents;
 	using sHu;
 	using yLB;
 
@@ -37,19 +37,19 @@ namespace CL3
 
 		private EditorClientState clientState;
 
-		private Ffw changedHandlers;
+		private WeakEvent changedHandlers;
 
-		private Ffw committingHandlers;
+		private WeakEvent committingHandlers;
 
-		private Ffw committedHandlers;
+		private WeakEvent committedHandlers;
 
-		private Ffw rollingBackHandlers;
+		private WeakEvent rollingBackHandlers;
 
-		private Ffw rolledBackHandlers;
+		private WeakEvent rolledBackHandlers;
 
-		private Ffw finishedHandlers;
+		private WeakEvent finishedHandlers;
 
-		private GXy<EditErrorEventArgs> errorHandlers;
+		private WeakEvent<EditErrorEventArgs> errorHandlers;
 
 		private bool committed;
 
@@ -137,7 +137,7 @@ namespace CL3
 			{
 				if (changedHandlers == null)
 				{
-					changedHandlers = new Ffw();
+					changedHandlers = new WeakEvent();
 				}
 				changedHandlers.Add(value, true);
 			}
@@ -149,7 +149,7 @@ namespace CL3
 
 		private void OnChanged(EventArgs e)
 		{
-			changedHandlers?.C24H(this, e);
+			changedHandlers?.Raise(this, e);
 		}
 
 		public event EventHandler Committing
@@ -158,7 +158,7 @@ namespace CL3
 			{
 				if (committingHandlers == null)
 				{
-					committingHandlers = new Ffw();
+					committingHandlers = new WeakEvent();
 				}
 				committingHandlers.Add(value, true);
 			}
@@ -173,7 +173,7 @@ namespace CL3
 		/// </summary>
 		public virtual bool BeforeCommit()
 		{
-			committingHandlers?.C24H(this, EventArgs.Empty);
+			committingHandlers?.Raise(this, EventArgs.Empty);
 			return true;
 		}
 
@@ -183,7 +183,7 @@ namespace CL3
 			{
 				if (committedHandlers == null)
 				{
-					committedHandlers = new Ffw();
+					committedHandlers = new WeakEvent();
 				}
 				committedHandlers.Add(value, true);
 			}
@@ -199,7 +199,7 @@ namespace CL3
 		/// </summary>
 		public virtual void Commit()
 		{
-			committedHandlers?.C24H(this, EventArgs.Empty);
+			committedHandlers?.Raise(this, EventArgs.Empty);
 			OnChanged(EventArgs.Empty);
 			IsCommitted = true;
 		}
@@ -210,7 +210,7 @@ namespace CL3
 			{
 				if (rollingBackHandlers == null)
 				{
-					rollingBackHandlers = new Ffw();
+					rollingBackHandlers = new WeakEvent();
 				}
 				rollingBackHandlers.Add(value, true);
 			}
@@ -222,7 +222,7 @@ namespace CL3
 
 		public virtual bool BeforeRollBack()
 		{
-			rollingBackHandlers?.C24H(this, EventArgs.Empty);
+			rollingBackHandlers?.Raise(this, EventArgs.Empty);
 			return true;
 		}
 
@@ -232,7 +232,7 @@ namespace CL3
 			{
 				if (rolledBackHandlers == null)
 				{
-					rolledBackHandlers = new Ffw();
+					rolledBackHandlers = new WeakEvent();
 				}
 				rolledBackHandlers.Add(value, true);
 			}
@@ -248,7 +248,7 @@ namespace CL3
 		/// </summary>
 		public virtual void RollBack()
 		{
-			rolledBackHandlers?.C24H(this, EventArgs.Empty);
+			rolledBackHandlers?.Raise(this, EventArgs.Empty);
 			IsRolledBack = true;
 			OnChanged(EventArgs.Empty);
 		}
@@ -259,7 +259,7 @@ namespace CL3
 			{
 				if (finishedHandlers == null)
 				{
-					finishedHandlers = new Ffw();
+					finishedHandlers = new WeakEvent();
 				}
 				finishedHandlers.Add(value, true);
 			}
@@ -271,7 +271,7 @@ namespace CL3
 
 		public virtual void Finish()
 		{
-			finishedHandlers?.C24H(this, EventArgs.Empty);
+			finishedHandlers?.Raise(this, EventArgs.Empty);
 		}
 
 		public event EventHandler<EditErrorEventArgs> ErrorOccurred
@@ -280,7 +280,7 @@ namespace CL3
 			{
 				if (errorHandlers == null)
 				{
-					errorHandlers = new GXy<EditErrorEventArgs>();
+					errorHandlers = new WeakEvent<EditErrorEventArgs>();
 				}
 				errorHandlers.Add(value, true);
 			}
@@ -293,7 +293,7 @@ namespace CL3
 		protected void RaiseError(string message)
 		{
 			EditErrorEventArgs e = new EditErrorEventArgs(message);
-			errorHandlers?.C24H(this, e);
+			errorHandlers?.Raise(this, e);
 		}
 
 		/// <summary>

@@ -24,9 +24,9 @@ namespace CNI
 
 		public Qw3.kwG ContentGroup;
 		protected bool isUpdating;
-		protected readonly dfj.Ffw valueChangedHandlers;
-		protected readonly dfj.Ffw appliedHandlers;
-		protected readonly dfj.Ffw hiddenHandlers;
+		protected readonly EventHelpers.WeakEvent valueChangedHandlers;
+		protected readonly EventHelpers.WeakEvent appliedHandlers;
+		protected readonly EventHelpers.WeakEvent hiddenHandlers;
 
 		public abstract object CFrD();
 
@@ -75,9 +75,9 @@ namespace CNI
 		protected PopupPropertyEditor(PName a)
 		: base(true)
 		{
-			valueChangedHandlers = new dfj.Ffw();
-			appliedHandlers = new dfj.Ffw();
-			hiddenHandlers = new dfj.Ffw();
+			valueChangedHandlers = new EventHelpers.WeakEvent();
+			appliedHandlers = new EventHelpers.WeakEvent();
+			hiddenHandlers = new EventHelpers.WeakEvent();
 			SetName(a);
 			WYRZ(true);
 			LYRm(ContentGroup);
@@ -109,7 +109,7 @@ namespace CNI
 
 		public void RaiseApplied(System.EventArgs a)
 		{
-			appliedHandlers.C24H(this, a);
+			appliedHandlers.Raise(this, a);
 		}
 
 
@@ -158,7 +158,7 @@ namespace CNI
 			// shown.
 			if (Visible)
 			return;
-			hiddenHandlers.C24H(this, System.EventArgs.Empty);
+			hiddenHandlers.Raise(this, System.EventArgs.Empty);
 		}
 
 		public override string ToString()

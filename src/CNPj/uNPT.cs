@@ -81,7 +81,7 @@ namespace CNPj
                 // The rich text is shown only when the item is selected and the call has at least
                 // two arguments, with argument 1 rendered as the value; otherwise the plain name
                 // is restored.
-                if (c1Rc.l1RN.Selected(kCH()) && hasArguments)
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Selected(kCH()) && hasArguments)
                 {
                     AttributedString = c17M.P17A.N17j(new J1aX.q1aW[]
                     {

@@ -258,11 +258,11 @@ namespace CTn
 
 		private void BuildLayout()
 		{
-			WCH.TCU grid = new WCH.TCU();
-			grid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-			grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+			GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+			grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 			grid.eYjO(10.0);
-			WCH.TCU layout = grid;
+			GridDefinitions.GridDefinition layout = grid;
 
 			B4D.E4I bar = new B4D.E4I();
 			bar.PYL2(new NrVy.prKz(5.0, 0.0, 5.0, 0.0));
@@ -274,21 +274,21 @@ namespace CTn
 			groupBox.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(117362));
 			hC1.YCc group = groupBox;
 
-			grid = new WCH.TCU();
-			grid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-			grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			grid = new GridDefinitions.GridDefinition();
+			grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			grid.eYjO(5.0);
-			WCH.TCU groupContent = grid;
+			GridDefinitions.GridDefinition groupContent = grid;
 
 			s49.b4R selector = new s49.b4R();
 			selector.PYL2(new NrVy.prKz(5.0, 5.0, 5.0, 0.0));
 			serverSelector = selector;
 
-			grid = new WCH.TCU();
-			grid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-			grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+			grid = new GridDefinitions.GridDefinition();
+			grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+			grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			grid.PYL2(new NrVy.prKz(5.0, 0.0, 5.0, 0.0));
-			WCH.TCU pathRow = grid;
+			GridDefinitions.GridDefinition pathRow = grid;
 
 			nCs.HCP textBox = new nCs.HCP();
 			textBox.PYL2(new NrVy.prKz(0.0, 0.0, 5.0, 0.0));

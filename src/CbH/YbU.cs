@@ -19,13 +19,13 @@ namespace CbH
       if (nextContainer != null) {
         // Index of the next pane minus one is the child just before it, which is cast to a
         // splitter.
-        splitter = (UK4.DockMarker)FHt.jHD.S21S<Qw3.kwG>(FYQI(), fwf.Gwd.LYfp<int>(nextContainer, TLC()) - 1);
+        splitter = (UK4.DockMarker)FHt.jHD.S21S<Qw3.kwG>(FYQI(), Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(nextContainer, TLC()) - 1);
       }
       else {
         // With no later row, the pane is placed at the last child, which is cast to a splitter.
         splitter = (UK4.DockMarker)FHt.jHD.Last<Qw3.kwG>(FYQI());
       } // if
-      int insertIndex = fwf.Gwd.LYfp<int>(splitter, TLC());
+      int insertIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(splitter, TLC());
       gLa(insertIndex, container.hjrP(), container, DockStyle.None);
     } // qjrz
 
@@ -51,7 +51,7 @@ namespace CbH
       } // if
     } // djj7
 
-    public HCJ.lCo NjjO()
+    public GridSizing.GridSize NjjO()
     {
       double? width = null;
       IEnumerable<Qw3.kwG> children = nhr();
@@ -62,7 +62,7 @@ namespace CbH
         } // if
       } // if
       // Width falls back to 260 when there is no pane.
-      return HCJ.lCo.tYrE(width.GetValueOrDefault(260), hOX.TOf.Current.VqVt());
+      return GridSizing.GridSize.Fixed(width.GetValueOrDefault(260), hOX.TOf.Current.VqVt());
     } // NjjO
 
     public DockStyle vjjg()
@@ -120,7 +120,7 @@ namespace CbH
         rbJ.jbo requestedContainer = draggedItem as rbJ.jbo;
         if (requestedContainer != null) {
           requestedContainer.GzX(false);
-          int containerIndex = fwf.Gwd.LYfp<int>(kFvS(), TLC());
+          int containerIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(kFvS(), TLC());
           // Dock side and column are read before insertion, while the first pane is still an
           // existing one.
           DockStyle dockStyle = vjjg();

@@ -44,19 +44,19 @@ namespace CeA {
 		private void RaiseActionRequested(h2J.VariableEventArgs e) {
 			// Raised before any team call so that every listener gets a chance to cancel the
 			// action.
-			this.actionRequestedHandlers.QTKX(this, e);
+			this.actionRequestedHandlers.Raise(this, e);
 		}
 
 		private void RaiseChangesReceived(EventArgs e) {
-			this.changesReceivedHandlers.QTKX(this, e);
+			this.changesReceivedHandlers.Raise(this, e);
 		}
 
 		private void RaiseReleased(EventArgs e) {
-			this.releasedHandlers.QTKX(this, e);
+			this.releasedHandlers.Raise(this, e);
 		}
 
 		private void RaiseCheckedOut(EventArgs e) {
-			this.checkedOutHandlers.QTKX(this, e);
+			this.checkedOutHandlers.Raise(this, e);
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace CeA {
 		private V0H.TextLabel changedByLabel;
 		private Ppf.opO client;
 		private readonly bool showBorder;
-		private readonly M3A.G3d<h2J.VariableEventArgs> actionRequestedHandlers;
+		private readonly global::Events.WeakEvent<h2J.VariableEventArgs> actionRequestedHandlers;
 		private readonly rVz.qVm releasedHandlers;
 		private readonly rVz.qVm checkedOutHandlers;
 		private readonly rVz.qVm changesReceivedHandlers;
@@ -24,7 +24,7 @@ namespace CeA {
 
 		public eeH() {
 			VxDz.txDm.oWct5B();
-			this.actionRequestedHandlers = new M3A.G3d<h2J.VariableEventArgs>();
+			this.actionRequestedHandlers = new global::Events.WeakEvent<h2J.VariableEventArgs>();
 			this.releasedHandlers = new rVz.qVm();
 			this.checkedOutHandlers = new rVz.qVm();
 			this.changesReceivedHandlers = new rVz.qVm();

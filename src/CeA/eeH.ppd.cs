@@ -35,7 +35,7 @@ namespace CeA {
 			}
 
 			private void RaiseVisibleChanged(EventArgs a) {
-				this.visibleChangedHandlers.QTKX(this, a);
+				this.visibleChangedHandlers.Raise(this, a);
 			}
 
 			public bool Visible {

@@ -5,7 +5,7 @@ using Eff;
 using gmu;
 using gwn;
 using Jm8;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 
 namespace Cmd
 {

@@ -28,7 +28,7 @@ namespace ContextMenuActions
         private Quaratia.Platform.OrderSort _orderSort;
         private bool _orderActionSelected;
 
-        private readonly dfj.Ffw _orderFilterSelected = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent _orderFilterSelected = new EventHelpers.WeakEvent();
 
         /// <summary>
         /// Builds the full menu: four widget filters, icon and duplicate checkboxes, three
@@ -327,7 +327,7 @@ namespace ContextMenuActions
 
         private void OnOrderFilterSelected()
         {
-            _orderFilterSelected.C24H(this, System.EventArgs.Empty);
+            _orderFilterSelected.Raise(this, System.EventArgs.Empty);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace ContextMenuItems
         /// <summary>
         /// event triggered when the checkbox state changes
         /// </summary>
-        private readonly dfj.Ffw _selectedChanged = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent _selectedChanged = new EventHelpers.WeakEvent();
 
         /// <summary>
         /// Selected is set before _type is assigned, so anything reacting to the change event sees
@@ -77,7 +77,7 @@ namespace ContextMenuItems
 
         private void OnSelectedChanged()
         {
-            _selectedChanged.C24H(this, System.EventArgs.Empty);
+            _selectedChanged.Raise(this, System.EventArgs.Empty);
         }
 
         /// <summary>

@@ -138,7 +138,7 @@ namespace ControlImplementation
         private void OnPopupMouseMove(object sender, q1JU.P1J1 args)
         {
             // Releasing the left button cancels any pending drag.
-            if (!c1Rc.l1RN.Left(args.J1JM())) {
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(args.J1JM())) {
                 dragStartLocation = global::Quaratia.Geometry.Vector2D.NaN;
                 return;
             }
@@ -334,7 +334,7 @@ namespace ControlImplementation
                 // returned rather than the larger result; equal sizes count as not smaller.
                 return state.optimizedImageRef.Length < state.originalImageRef.Length
                     ? state.optimizedImageRef
-                    : SOWk.CacheableImageSource.oOXu;
+                    : SOWk.CacheableImageSource.Empty;
             }
         }
 

@@ -11,7 +11,7 @@ namespace CopyKeys
         public CopyKey(string a)
         {
             Name=a;
-            Kind=SOWk.CacheableImageSource.oOXu;
+            Kind=SOWk.CacheableImageSource.Empty;
         }
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace CopyKeys
         /// </summary>
         public CopyKey(SOWk.CacheableImageSource a)
         {
-            Name=a.nOXB();
+            Name=a.GetHash();
             Kind=a;
         }
     }

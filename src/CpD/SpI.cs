@@ -5,16 +5,16 @@ using Quaratia.Platform;
 using B5z;
 using CRD;
 using DfF;
-using dfj;
+using EventHelpers;
 using E92;
 using eCr;
 using fraD;
 using Fgc;
-using fwf;
+using Quaratia.Platform.Controls;
 using gR7;
 using GSV;
 using GWa;
-using HCJ;
+using GridSizing;
 using hUM;
 using iej;
 using inz;
@@ -32,7 +32,7 @@ using Qw3;
 using rMT;
 using sO9;
 using sWC;
-using WCH;
+using GridDefinitions;
 using wOW;
 using zCu;
 
@@ -40,16 +40,16 @@ namespace CpD
 {
 	public class SpI : uMv
 	{
-		protected TCU mainLayout;
+		protected GridDefinitions.GridDefinition mainLayout;
 		private RadioButtonSet targetOptions;
-		protected TCU optionsLayout;
+		protected GridDefinitions.GridDefinition optionsLayout;
 		private UIBase optionalLinkPanel;
-		protected TCU linkLayout;
+		protected GridDefinitions.GridDefinition linkLayout;
 		private HO2 pageRadio;
 		private QTU searchBox;
 		private ESK pageTree;
 		private HO2 urlRadio;
-		private TCU urlLayout;
+		private GridDefinitions.GridDefinition urlLayout;
 		private HCP urlTextBox;
 		private DWZ editValueButton;
 		private HO2 reloadRadio;
@@ -57,13 +57,13 @@ namespace CpD
 		private readonly TR5 pageData;
 		private readonly eew client;
 		private readonly TRR data;
-		private readonly Ffw changedHandlers;
+		private readonly WeakEvent changedHandlers;
 		private IxTarget target;
 
 		public SpI(eew client, IxTarget target, bool showReloadOptions, TRR data, TR5 pageData, bool showOptionalLink = false)
 		{
 			eraw.uYtZJ6();
-			changedHandlers = new Ffw();
+			changedHandlers = new WeakEvent();
 			this.client = client;
 			this.data = data;
 			this.pageData = pageData;
@@ -80,18 +80,18 @@ namespace CpD
 
 		private void BuildLayout()
 		{
-			mainLayout = new TCU();
-			mainLayout.CYrC(new lCo[] { lCo.xYr3 });
-			mainLayout.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
+			mainLayout = new GridDefinitions.GridDefinition();
+			mainLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			mainLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 			mainLayout.eYjO(5);
 
 			targetOptions = new RadioButtonSet();
-			Gwd.DYfD<int>(targetOptions, CC6.kYr4, 1);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(targetOptions, CC6.kYr4, 1);
 			targetOptions.aqNP(OnTargetOptionChanged);
 
-			optionsLayout = new TCU();
-			optionsLayout.CYrC(new lCo[] { lCo.xYr3 });
-			optionsLayout.qYrN(new lCo[] { lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.xYr3, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF });
+			optionsLayout = new GridDefinitions.GridDefinition();
+			optionsLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			optionsLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			optionsLayout.eYjO(2);
 
 			optionalLinkPanel = new UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz));
@@ -106,9 +106,9 @@ namespace CpD
 			optionalLink.PYL2(new prKz(0, 5, 0, 5));
 			optionalLink.eYmH(OnOptionalLinkClicked);
 
-			linkLayout = new TCU();
-			linkLayout.CYrC(new lCo[] { lCo.KYrF, lCo.xYr3 });
-			linkLayout.qYrN(new lCo[] { lCo.KYrF });
+			linkLayout = new GridDefinitions.GridDefinition();
+			linkLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+			linkLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			linkLayout.eYjO(5);
 			linkLayout.PYL2(new prKz(0, 0, 0, 5));
 
@@ -138,9 +138,9 @@ namespace CpD
 			urlRadio.Text = nf1.i2JE(xraI.qESJ(180960));
 			urlRadio.PYL2(new prKz(0, 10, 0, 0));
 
-			urlLayout = new TCU();
-			urlLayout.CYrC(new lCo[] { lCo.xYr3, lCo.KYrF });
-			urlLayout.qYrN(new lCo[] { lCo.KYrF });
+			urlLayout = new GridDefinitions.GridDefinition();
+			urlLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+			urlLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			urlLayout.eYjO(5);
 			urlLayout.PYL2(new prKz(20, 5, 0, 0));
 			urlLayout.HYhM(OnUrlLayoutClick);
@@ -346,7 +346,7 @@ namespace CpD
 
 		public void QGLn(EventArgs e)
 		{
-			changedHandlers.C24H(this, e);
+			changedHandlers.Raise(this, e);
 		}
 
 		private void OnEditValueClick(object sender, H55 e)

@@ -20,7 +20,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
     private Q98.Q9a offsetXScope;
     private readonly nCs.HCP offsetYTextBox;
     private Q98.Q9a offsetYScope;
-    private readonly dCV.WCK durationTextBox;
+    private readonly Quaratia.NumericSpinBox durationTextBox;
     private readonly wWE.mWT easingCombo;
     /// <summary>
     /// Order matters: the move behavior combo is filled from this array, so its selected index maps
@@ -48,20 +48,20 @@ public class Tps : xAo.HAa<BkF.Rk1>
         cwp.AwM awM = new cwp.AwM(true, 0d, true, null);
         awM.NYxC(14d);
         Content = awM;
-        WCH.TCU tCU = new WCH.TCU();
+        GridDefinitions.GridDefinition tCU = new GridDefinitions.GridDefinition();
         // Two columns, the first fixed at 120 and the second taking the rest; the direction combo
         // goes left and the behavior grid right.
-        tCU.CYrC(new HCJ.lCo[]
+        tCU.CYrC(new GridSizing.GridSize[]
         {
-            HCJ.lCo.tYrE(120d, double.MinValue),
-            HCJ.lCo.xYr3
+            GridSizing.GridSize.Fixed(120d, double.MinValue),
+            GridSizing.GridSize.Star
         });
-        tCU.qYrN(new HCJ.lCo[]
+        tCU.qYrN(new GridSizing.GridSize[]
         {
-            HCJ.lCo.KYrF
+            GridSizing.GridSize.Fit
         });
         tCU.eYjO(10d);
-        WCH.TCU targetGrid = tCU;
+        GridDefinitions.GridDefinition targetGrid = tCU;
         wWE.mWT mWT = new wWE.mWT();
         mWT.iY5f(false);
         mWT.tYy7(true);
@@ -86,11 +86,11 @@ public class Tps : xAo.HAa<BkF.Rk1>
         });
         directionCombo = mWT2;
         directionCombo.WYJE(new EventHandler<B5z.g5l>(OnDirectionChanged));
-        WCH.TCU tCU3 = new WCH.TCU(
-            new HCJ.lCo[] { HCJ.lCo.KYrF },
-            new HCJ.lCo[] { HCJ.lCo.tYrE(40d, double.MinValue), HCJ.lCo.xYr3 });
+        GridDefinitions.GridDefinition tCU3 = new GridDefinitions.GridDefinition(
+            new GridSizing.GridSize[] { GridSizing.GridSize.Fit },
+            new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(40d, double.MinValue), GridSizing.GridSize.Star });
         tCU3.eYjO(10d);
-        WCH.TCU behaviorGrid = tCU3;
+        GridDefinitions.GridDefinition behaviorGrid = tCU3;
         GWa.DWZ targetEditButton;
         behaviorGrid.LYU6(new Qw3.kwG[]
         {
@@ -114,16 +114,16 @@ public class Tps : xAo.HAa<BkF.Rk1>
         durationTextBox.uq8N(new EventHandler(OnDurationChanged));
         Content.lYUx(easingPanel, true);
         GWa.DWZ offsetXEditButton;
-        WCH.TCU left = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80440)), out offsetXTextBox, out offsetXEditButton, double.MaxValue);
+        GridDefinitions.GridDefinition left = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80440)), out offsetXTextBox, out offsetXEditButton, double.MaxValue);
         offsetXTextBox.uq8N(new EventHandler(OnOffsetXTextChanged));
         offsetXEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetXClick));
         GWa.DWZ offsetYEditButton;
-        WCH.TCU right = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80446)), out offsetYTextBox, out offsetYEditButton, double.MaxValue);
+        GridDefinitions.GridDefinition right = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80446)), out offsetYTextBox, out offsetYEditButton, double.MaxValue);
         offsetYTextBox.uq8N(new EventHandler(OnOffsetYTextChanged));
         offsetYEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetYClick));
         // The anchor picker sits between the X and Y offset rows, and the result is added inside
         // anchorPanel, so anchorPanel is both changed here and placed in this panel's content.
-        WCH.TCU panelParent = rMT.uMv.YGkb(left, right, out anchorPicker);
+        GridDefinitions.GridDefinition panelParent = rMT.uMv.YGkb(left, right, out anchorPicker);
         anchorPicker.bGTg(new EventHandler<EventArgs>(OnAnchorChanged));
         anchorPanel.a69().lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(180394)), panelParent, true), true);
         Content.lYUx(anchorPanel, true);

@@ -2,7 +2,7 @@ namespace CredentialPrompts
 {
     using System;
     using System.Runtime.CompilerServices;
-    using M3A;
+    using global::Events;
     using CredentialRequests;
 
     /// <summary>
@@ -11,7 +11,7 @@ namespace CredentialPrompts
     /// </summary>
     public abstract class CredentialRequestBroker
     {
-        private static readonly G3d<CredentialRequestEventArgs> credentialRequestedHandlers = new G3d<CredentialRequestEventArgs>();
+        private static readonly global::Events.WeakEvent<CredentialRequestEventArgs> credentialRequestedHandlers = new global::Events.WeakEvent<CredentialRequestEventArgs>();
 
         [SpecialName]
         public static void AddCredentialRequested(EventHandler<CredentialRequestEventArgs> handler)
@@ -32,7 +32,7 @@ namespace CredentialPrompts
         public static void RaiseCredentialRequested(object args)
         {
             // Handlers are invoked with a null sender.
-            credentialRequestedHandlers.QTKX(null, (CredentialRequestEventArgs)args);
+            credentialRequestedHandlers.Raise(null, (CredentialRequestEventArgs)args);
         }
     }
 }

@@ -222,7 +222,7 @@ namespace CurveGeometry
             {
                 var first_tangent = FirstCurve.TAeQ(retVal.X, FirstParameter, firstDerivative);
                 var second_tangent = SecondCurve.TAeQ(retVal.Y, SecondParameter, secondDerivative);
-                var jacobian = default(JVKG.kVK3);
+                var jacobian = default(global::Geometry.Matrix);
                 jacobian.lVKv(first_tangent.X);
                 jacobian.OVK0(-second_tangent.X);
                 jacobian.jVKZ(first_tangent.Y);

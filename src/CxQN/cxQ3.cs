@@ -48,10 +48,10 @@ namespace CxQN
             // any same-named keys.
             Dictionary<string, string> attributes = this.Ompv(out definitions);
             // Coordinates are the untransformed points; the transform is not applied here.
-            attributes["x1"] = MelsaVan.StringExtensions.ToCultureString(this.Start.X);
-            attributes["y1"] = MelsaVan.StringExtensions.ToCultureString(this.Start.Y);
-            attributes["x2"] = MelsaVan.StringExtensions.ToCultureString(this.End.X);
-            attributes["y2"] = MelsaVan.StringExtensions.ToCultureString(this.End.Y);
+            attributes["x1"] = global::MelsaVan.StringExtensions.ToCultureString(this.Start.X);
+            attributes["y1"] = global::MelsaVan.StringExtensions.ToCultureString(this.Start.Y);
+            attributes["x2"] = global::MelsaVan.StringExtensions.ToCultureString(this.End.X);
+            attributes["y2"] = global::MelsaVan.StringExtensions.ToCultureString(this.End.Y);
 
             // The extra step is skipped only when WmpP is within 1E-05 of one, the tolerance
             // guarding against rounding noise.

@@ -251,7 +251,7 @@ namespace DAqb
 				{
 					{
 						lLQ0.ELQe.ULf1(423408),
-						(jO6I.xO6V)(object)text.nOXB()
+						(jO6I.xO6V)(object)text.GetHash()
 					}
 				};
 			}
@@ -263,11 +263,11 @@ namespace DAqb
 				},
 				{
 					lLQ0.ELQe.ULf1(276268),
-					(jO6I.xO6V)(object)text.NOXL()
+					(jO6I.xO6V)(object)text.GetContentType()
 				},
 				{
 					lLQ0.ELQe.ULf1(423408),
-					(jO6I.xO6V)(object)text.nOXB()
+					(jO6I.xO6V)(object)text.GetHash()
 				}
 			};
 		}

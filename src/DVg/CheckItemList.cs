@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Constants;
 using H29;
 using jryD;
-using dfj;
+using EventHelpers;
 using Qw3;
 using LOj;
 using eCr;
@@ -20,7 +20,7 @@ namespace DVg
 	{
 		private List<SelectableObject> entries;
 
-		private readonly Ffw selectionChangedHandlers;
+		private readonly WeakEvent selectionChangedHandlers;
 
 		private bool checkable;
 
@@ -42,12 +42,12 @@ namespace DVg
 
 		private void OnSelectionChanged(EventArgs e)
 		{
-			this.selectionChangedHandlers.C24H(this, e);
+			this.selectionChangedHandlers.Raise(this, e);
 		}
 
 		public CheckItemList()
 		{
-			this.selectionChangedHandlers = new Ffw();
+			this.selectionChangedHandlers = new WeakEvent();
 			this.Checkable = true;
 			this.AllowMultipleSelection = true;
 			this.qY1P.kYKG(new EventHandler<y7K>(this.HandleKeyDown));

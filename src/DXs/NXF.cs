@@ -134,7 +134,7 @@ public partial class NXF : M08.w04
 
     private void OnDropDownMouseDown(object? sender, b14t.c14w e)
     {
-        if (c1Rc.l1RN.Left(e.r14Q()))
+        if (global::Quaratia.Platform.PlatformEnumExtensions.Left(e.r14Q()))
             ShowPopup();
     }
 
@@ -144,7 +144,7 @@ public partial class NXF : M08.w04
     /// </summary>
     private void OnAnchorMouseDown(object? sender, b14t.c14w e)
     {
-        if (c1Rc.l1RN.Left(e.r14Q()))
+        if (global::Quaratia.Platform.PlatformEnumExtensions.Left(e.r14Q()))
             eXm()!.Fire();
     }
 

@@ -37,7 +37,7 @@ namespace DataSetItemsActionViewModels
       /// </summary>
       public IEnumerable<string> GetUnaddedColumns() => this.ntp7().GetUnaddedColumns(this.VylF());
       public List<Guid> GetUnaddedColumnIds() => this.ntp7().GetUnaddedColumnIds(this.VylF());
-      public UJo.SearchResultEventArgs GetDataSet() => this.ntp7().GetDataSet(this.VylF());
+      public UJo.BJY GetDataSet() => this.ntp7().GetDataSet(this.VylF());
 
       public void SelectThis() => this.ntp7().SetSelectionType(this.VylF(), Quaratia.DocumentModel.Interaction.ItemSelectionType.This);
       public void SelectByRule() => this.ntp7().SetSelectionType(this.VylF(), Quaratia.DocumentModel.Interaction.ItemSelectionType.Rule);

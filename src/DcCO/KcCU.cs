@@ -46,9 +46,9 @@ namespace DcCO
 		    	    EcCA
 		    	    , bounds) 
 			- new global::Quaratia.Geometry.Vector2D(0d, 2d)
-		    , c1Rc.l1RN.MouseOver(renderState)
+		    , global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(renderState)
 		    , global::Quaratia.Geometry.Vector2D.Zero
-		    , c1Rc.l1RN.Disabled(renderState)
+		    , global::Quaratia.Platform.PlatformEnumExtensions.Disabled(renderState)
 		    , true);
 	    }
 	}

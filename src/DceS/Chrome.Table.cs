@@ -288,7 +288,7 @@ namespace DceS
 			// reaches the text editor.
 			if (Editor.Fcjj() != null)
 			{
-				if (c1Rc.l1RN.Horizontal(direction))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(direction))
 					return false;
 				if (Editor.OcjB().AttributedString.Paragraphs.Count > 1)
 					return false;
@@ -594,7 +594,7 @@ namespace DceS
 			void UpdateBounds()
 			{
 				var location = GetTableLocation();
-				if (c1Rc.l1RN.Horizontal(_Orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(_Orientation))
 				{
 					qLaz(BMwZ.mMwX.tMtg());
 
@@ -629,7 +629,7 @@ namespace DceS
 			{
 				wcdA();
 
-				if (c1Rc.l1RN.Horizontal(_Orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(_Orientation))
 					SVYy.Cy8u(_Index + 1, point - GetTableLocation());
 				else
 					SVYy.iy8Z(_Index + 1, point - GetTableLocation(), B12G.C123.B1pc());
@@ -646,7 +646,7 @@ namespace DceS
 
 			public override bool JLke()
 			{
-				if (!c1Rc.l1RN.Horizontal(_Orientation))
+				if (!global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(_Orientation))
 					return base.JLke();
 
 				// When the measured height equals the stored height within 0.00001, the base
@@ -754,7 +754,7 @@ namespace DceS
 
 			public override bool sLkx(AxMouseButtons button = AxMouseButtons.Left)
 			{
-				if (c1Rc.l1RN.Right(button))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Right(button))
 				{
 					Editor.rcOR(SVYy, true);
 					Editor.mcLB(SVYy);
@@ -847,7 +847,7 @@ namespace DceS
 				global::Geometry.Rect size = Editor.YcMg(new global::Geometry.Rect(0, 0, 28, 28));
 				double thickness = size.Width;
 
-				jclM(c1Rc.l1RN.Horizontal(orientation)
+				jclM(global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation)
 					? new global::Geometry.Rect(bounds.X - thickness, bounds.Y, thickness, bounds.Height)
 					: new global::Geometry.Rect(bounds.X, bounds.Y - thickness, bounds.Width, thickness));
 			}
@@ -855,7 +855,7 @@ namespace DceS
 			void SetOrientation(Orientation value)
 			{
 				orientation = value;
-				if (c1Rc.l1RN.Horizontal(value))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(value))
 				{
 					dLkf(MovementFreedom.Vertical);
 					NLkg(Ocmk.Hcma.vcvE);
@@ -871,7 +871,7 @@ namespace DceS
 			{
 				if (IsSelectionMovable())
 					return BMwZ.mMwX.BMtx();
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 					return rceZ.rowHeaderCursor;
 				return rceZ.columnHeaderCursor;
 			}
@@ -879,7 +879,7 @@ namespace DceS
 			IEnumerable<TableCell> GetHeaderCells(int? index = null)
 			{
 				int value = index ?? GetIndexAtMouseDown();
-				if (!c1Rc.l1RN.Horizontal(orientation))
+				if (!global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 					return SVYy.zy8t(value);
 				return SVYy.xy8w(value);
 			}
@@ -891,11 +891,11 @@ namespace DceS
 
 			public override bool sLkx(AxMouseButtons button = AxMouseButtons.Left)
 			{
-				if (c1Rc.l1RN.Right(button))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Right(button))
 				{
 					var selection = Editor.Selection;
 					bool allSelected = true;
-					if (c1Rc.l1RN.Horizontal(orientation))
+					if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 					{
 						for (int column = 0; column < SVYy.Columns; column++)
 						{
@@ -979,7 +979,7 @@ namespace DceS
 				if (index == -1)
 					return false;
 
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 				{
 					List<int> rows = GetSelectedRows();
 
@@ -1063,7 +1063,7 @@ namespace DceS
 					return;
 				}
 
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 				{
 					// Targets within firstRow..lastRow+1 would leave the rows in place, so the
 					// preview is cleared, matching MoveRows.
@@ -1076,7 +1076,7 @@ namespace DceS
 				}
 				else
 				{
-					if (!c1Rc.l1RN.Vertical(orientation) || (target >= firstColumn && target <= lastColumn + 1))
+					if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(orientation) || (target >= firstColumn && target <= lastColumn + 1))
 					{
 						pendingEdit = null;
 						return;
@@ -1101,7 +1101,7 @@ namespace DceS
 
 					if (target >= 0)
 					{
-						if (c1Rc.l1RN.Horizontal(orientation))
+						if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 							wVYI.MoveRows(target);
 						else
 							wVYI.MoveColumns(target);
@@ -1119,7 +1119,7 @@ namespace DceS
 
 				double position = 0;
 
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 				{
 					offset = point.Y - SVYy.nI4W().Y;
 					var heights = SVYy.RowHeights.ToList();
@@ -1191,7 +1191,7 @@ namespace DceS
 				global::Geometry.Rect area = Editor.YcMg(new global::Geometry.Rect(0, 0, 10, 10));
 				double thickness = area.Width;
 
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 					bounds = bounds - new global::Geometry.Size2D(thickness, 0);
 				else
 					bounds = bounds - new global::Geometry.Size2D(0, thickness);
@@ -1204,7 +1204,7 @@ namespace DceS
 				double pixel = area.Width;
 				double strokeWidth = 3 * pixel;
 
-				if (c1Rc.l1RN.Horizontal(orientation))
+				if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
 				{
 					var heights = SVYy.RowHeights.ToList();
 					var selectedRows = GetSelectedRows();

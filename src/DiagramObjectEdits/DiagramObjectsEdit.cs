@@ -164,13 +164,13 @@ namespace DiagramObjectEdits
             // Free space starts as the gap between the outer groups and then loses the size of
             // each inner group. Example: outer edges at 100 and 400 with inner sizes 50 and 70
             // leave 180; with 4 groups the gap is 180 / 3 = 60.
-            double space = !c1Rc.l1RN.Horizontal(orientation)
+            double space = !global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation)
                 ? lastBounds.Top - firstBounds.Bottom
                 : lastBounds.Left - firstBounds.Right;
             for (int i = 1; i <= groups.Count - 2; i += 1)
             {
                 global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.OutlineBounds(groups[i]);
-                double remaining = !c1Rc.l1RN.Horizontal(orientation) ? space - bounds.Height : space - bounds.Width;
+                double remaining = !global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation) ? space - bounds.Height : space - bounds.Width;
                 space = remaining;
             }
 
@@ -183,7 +183,7 @@ namespace DiagramObjectEdits
             {
                 global::Geometry.Rect groupBounds = eIpl.DiagramObjectExtensions.OutlineBounds(group);
                 global::Quaratia.Geometry.Vector2D offset;
-                if (c1Rc.l1RN.Horizontal(orientation))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
                 {
                     // A position of 0.0 marks the first group: it stays put and its far edge
                     // becomes the running position. A first group whose far edge is exactly 0
@@ -243,7 +243,7 @@ namespace DiagramObjectEdits
                 foreach (List<eI6b.FI6j> sorted in list)
                 {
                     global::Quaratia.Geometry.Vector2D sortedCenter = eIpl.DiagramObjectExtensions.OutlineBounds(sorted).Center;
-                    if (!c1Rc.l1RN.Horizontal(orientation))
+                    if (!global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(orientation))
                     {
                         if (center.Y >= sortedCenter.Y)
                         {

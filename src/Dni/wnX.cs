@@ -64,11 +64,11 @@ namespace Dni
                 row.PYL2(new NrVy.prKz(2d, 2d, 0d, 2d));
                 row.LYU6(new Qw3.kwG[]{_fontNameBox, _fontStyleBox, styles, textColor, _bulletsButton});
 
-                var layout  = new WCH.TCU();
-                layout.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+                var layout  = new GridDefinitions.GridDefinition();
+                layout.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
                 // The row height is fixed at 30 by a single row definition; the second argument is
                 // double.MinValue.
-                layout.qYrN(new HCJ.lCo[]{HCJ.lCo.tYrE(30d, double.MinValue)});
+                layout.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fixed(30d, double.MinValue)});
                 layout.eYjO(17d);
                 layout.lYUx(row, true);
 

@@ -19,7 +19,7 @@ namespace Dni
         public     Exb.AnnotationFieldPanel                                 SjmQ;
         public     hxk.bxA                                 LjmL;
         private    VrN2.OrNC                               _pageFieldsSubscription,      _widgetFieldsSubscription;
-        private readonly dfj.Ffw                           _changedHandlers;
+        private readonly EventHelpers.WeakEvent                           _changedHandlers;
 
         public     E92.f9C                                 jjmI()                          { return _annotated; }
 
@@ -77,7 +77,7 @@ namespace Dni
         public wnX(iej.eew client, string title)
         : base(true, 0d, true, (IEnumerable<Qw3.kwG>)null)
         {
-            _changedHandlers = new dfj.Ffw();
+            _changedHandlers = new EventHelpers.WeakEvent();
             _client = client;
             Client.KF3R().SyncOuterObject.Info.ncof(OnSelectionChanged);
             Client.MF3x().VgKy(OnDocumentChanged);
@@ -408,7 +408,7 @@ namespace Dni
         public void hjm4(EventHandler handler) =>
             _changedHandlers.Remove(handler);
 
-        private void RaiseChanged(EventArgs e) { _changedHandlers.C24H(this, e); }
+        private void RaiseChanged(EventArgs e) { _changedHandlers.Raise(this, e); }
 
         void OnDiagramChanged(object sender, EventArgs e)
         {

@@ -89,7 +89,7 @@ namespace Documents
         /// <returns>An ienumerable of the documents pages</returns>
         public IEnumerable<string> GetPages()
         {
-            return this.GetXml().Split(new[] { '\r', '\n' }).Where(MelsaVan.StringExtensions.IsNotEmpty);
+            return this.GetXml().Split(new[] { '\r', '\n' }).Where(global::MelsaVan.StringExtensions.IsNotEmpty);
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using System;
 using BrbP;
 using hUM;
 using fraD;
-using dfj;
+using EventHelpers;
 
 namespace DrkD
 {
@@ -23,9 +23,9 @@ namespace DrkD
     private string text;
     private Jrb4 image;
     private bool visible;
-    private Ffw visibleChanged;
+    private WeakEvent visibleChanged;
     private bool enabled;
-    private Ffw enabledChanged;
+    private WeakEvent enabledChanged;
 
     public irkI(
       string name,
@@ -93,10 +93,10 @@ namespace DrkD
         if (this.visible == value)
           return;
         this.visible = value;
-        Ffw handlers = this.visibleChanged;
+        WeakEvent handlers = this.visibleChanged;
         if (handlers == null)
           return;
-        handlers.C24H(this, EventArgs.Empty);
+        handlers.Raise(this, EventArgs.Empty);
       }
     }
 
@@ -106,13 +106,13 @@ namespace DrkD
     public void fchw(EventHandler handler)
     {
       if (this.visibleChanged == null)
-        this.visibleChanged = new Ffw();
+        this.visibleChanged = new WeakEvent();
       this.visibleChanged.Add(handler, true);
     }
 
     public void AchM(EventHandler handler)
     {
-      Ffw handlers = this.visibleChanged;
+      WeakEvent handlers = this.visibleChanged;
       if (handlers == null)
         return;
       handlers.Remove(handler);
@@ -128,16 +128,16 @@ namespace DrkD
       if (this.enabled == value)
         return;
       this.enabled = value;
-      Ffw handlers = this.enabledChanged;
+      WeakEvent handlers = this.enabledChanged;
       if (handlers == null)
         return;
-      handlers.C24H(this, EventArgs.Empty);
+      handlers.Raise(this, EventArgs.Empty);
     }
 
     public void qchH(EventHandler handler)
     {
       if (this.enabledChanged == null)
-        this.enabledChanged = new Ffw();
+        this.enabledChanged = new WeakEvent();
       this.enabledChanged.Add(handler, true);
     }
 

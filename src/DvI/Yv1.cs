@@ -89,7 +89,7 @@ namespace DvI
 				{
 					page.UvUQ(DateTime.UtcNow);
 				} return page;
-			} static readonly M3A.G3d<LxCD> pageCachedHandlers = new M3A.G3d<LxCD>(); public static void Vv1p(EventHandler<LxCD> handler) { pageCachedHandlers.Add(handler, true); } public static void fv1X(EventHandler<LxCD> handler) { pageCachedHandlers.Remove(handler); } static void RaisePageCached(LxCD e) { pageCachedHandlers.QTKX(null, e); }
+			} static readonly global::Events.WeakEvent<LxCD> pageCachedHandlers = new global::Events.WeakEvent<LxCD>(); public static void Vv1p(EventHandler<LxCD> handler) { pageCachedHandlers.Add(handler, true); } public static void fv1X(EventHandler<LxCD> handler) { pageCachedHandlers.Remove(handler); } static void RaisePageCached(LxCD e) { pageCachedHandlers.Raise(null, e); }
 
         public enum RememberedStyle { None = 0, Vector = 1, Rect = 2, Text = 3, Misc = 4 }
     }

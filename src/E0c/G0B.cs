@@ -36,7 +36,7 @@ namespace E0c
 
         private readonly rVz.qVm resizeCompletedHandlers = new rVz.qVm();
 
-        protected readonly M3A.G3d<rvy.pvb> lssw = new M3A.G3d<rvy.pvb>();
+        protected readonly global::Events.WeakEvent<rvy.pvb> lssw = new global::Events.WeakEvent<rvy.pvb>();
 
         private double textOffset;
 
@@ -206,7 +206,7 @@ namespace E0c
 
         private void RaiseResizeCompleted()
         {
-            resizeCompletedHandlers.QTKX(this, EventArgs.Empty);
+            resizeCompletedHandlers.Raise(this, EventArgs.Empty);
         }
 
         protected override void UCMD(a2t a)
@@ -273,7 +273,7 @@ namespace E0c
             // being above zero.
             HtN.SvcO(graphics, options, false, false, gC1I() > 0, Nsvc());
             // Paint handlers run after the header background and text, so they draw on top of it.
-            lssw.QTKX(this, a);
+            lssw.Raise(this, a);
             xn3.OsFb(rs7e(), a.uvkq(), a.HvkO());
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Quaratia.DocumentModel.Objects;
 using CR0;
-using dfj;
+using EventHelpers;
 using FRF;
 using GrVi;
 using irxv;
@@ -21,7 +21,7 @@ namespace E9l
 {
     public abstract class U9j : NRt, Pz1, Glf.old
     {
-        private readonly Ffw nameChangedHandlers = new();
+        private readonly WeakEvent nameChangedHandlers = new();
         private String? name;
         private List<XRB>? pendingLabels = new();
         private List<cRQ>? pendingItems = new();
@@ -90,7 +90,7 @@ namespace E9l
 
                 name = value;
 
-                nameChangedHandlers.C24H(this, System.EventArgs.Empty);
+                nameChangedHandlers.Raise(this, System.EventArgs.Empty);
             }
         }
 

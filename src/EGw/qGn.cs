@@ -6,7 +6,7 @@ using dG0;
 using uJ0;
 using Gxd9;
 using pJE;
-using M3A;
+using global::Events;
 using PGv;
 using vxqL = global::Geometry.Vector2D;
 using CF6;
@@ -24,7 +24,7 @@ namespace EGw
         private tn0.Vnt popup;
         private GnV.JnP parentControl;
 
-        private readonly G3d<RG2> widgetSelectedHandlers;
+        private readonly global::Events.WeakEvent<RG2> widgetSelectedHandlers;
 
         #region lifecycle
 
@@ -32,7 +32,7 @@ namespace EGw
         {
             widgetsByOperation = new System.Collections.Generic.Dictionary<Quaratia.Client.Interaction.ReadValueOperation, iGt>();
 
-            widgetSelectedHandlers = new M3A.G3d<PGv.RG2>();
+            widgetSelectedHandlers = new global::Events.WeakEvent<PGv.RG2>();
 
             context = iContext;
         }
@@ -222,7 +222,7 @@ namespace EGw
         /// </summary>
         private void OnWidgetSelected(object iAutomation, RG2 iWidgetSelectedEvent)
         {
-            widgetSelectedHandlers.QTKX(this, new RG2(iWidgetSelectedEvent.Path));
+            widgetSelectedHandlers.Raise(this, new RG2(iWidgetSelectedEvent.Path));
             NhwS().GsFf();
         }
 

@@ -28,7 +28,7 @@ namespace EMj
     using StackPanel = VnM.jni;
     using StringTable = wxDc.FxDB;
     using TextLabel = V0H.TextLabel;
-    using TextUtil = MelsaVan.StringExtensions;
+    using TextUtil = global::MelsaVan.StringExtensions;
     using Thickness = global::Quaratia.RectD;
     using UiAction = Lg5.Ogg;
     using UiSize = global::Quaratia.SizeD;

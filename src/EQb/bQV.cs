@@ -2,14 +2,14 @@ using System;
 using System.Linq;
 using mEc;
 using nCs;
-using WCH;
+using GridDefinitions;
 using kWb;
 using eCr;
 using GSV;
 using Quaratia.Platform;
 using jVJ;
 using Qw3;
-using HCJ;
+using GridSizing;
 using NrVy;
 using B5z;
 using FHt;
@@ -41,21 +41,21 @@ namespace EQb
             panel.PYL2(new prKz(20, 5, 10, 0));
             panel.xFEv(xraI.qESJ(31478));
 
-            var dPanel = new WCH.TCU();
+            var dPanel = new GridDefinitions.GridDefinition();
 
             // Three row entries, one for each child added below: label, search box, panel.
             dPanel.qYrN(
-                new lCo[]
+                new GridSizing.GridSize[]
                 {
-                    lCo.KYrF,
-                    lCo.KYrF,
-                    lCo.xYr3,
+                    GridSizing.GridSize.Fit,
+                    GridSizing.GridSize.Fit,
+                    GridSizing.GridSize.Star,
                 }
             );
             dPanel.CYrC(
-                new lCo[]
+                new GridSizing.GridSize[]
                 {
-                    lCo.xYr3,
+                    GridSizing.GridSize.Star,
                 }
             );
             dPanel.eYjO(5);

@@ -121,7 +121,7 @@ namespace ETa
 
         void OnChanged(EventArgs args)
         {
-            changedHandlers.QTKX(this, args);
+            changedHandlers.Raise(this, args);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace ETb {
 
         private double? textWidth = null;
 
-        private dXe.GXy<uTK.aTN> selectionChangedHandlers  = null;
+        private WeakEvents.WeakEvent<uTK.aTN> selectionChangedHandlers  = null;
 
         private bool iconShifted;
 
@@ -197,7 +197,7 @@ namespace ETb {
         }
 
         public void j7KY(System.EventHandler<uTK.aTN> handler) {
-            (this.selectionChangedHandlers ?? (this.selectionChangedHandlers = new dXe.GXy<uTK.aTN>())).Add(handler, true);
+            (this.selectionChangedHandlers ?? (this.selectionChangedHandlers = new WeakEvents.WeakEvent<uTK.aTN>())).Add(handler, true);
         }
 
         public void a7Kn(System.EventHandler<uTK.aTN> handler) {
@@ -223,10 +223,10 @@ namespace ETb {
         /// several pickers fired. A null selection means unlink.
         /// </summary>
         private void RaiseSelectionChanged(J9E.k9T selection) {
-            dXe.GXy<uTK.aTN> handlers = this.selectionChangedHandlers;
+            WeakEvents.WeakEvent<uTK.aTN> handlers = this.selectionChangedHandlers;
 
             if (handlers != null) {
-                handlers.C24H(this, new uTK.aTN(this.L7o8(), selection));
+                handlers.Raise(this, new uTK.aTN(this.L7o8(), selection));
             }
         }
 
@@ -350,7 +350,7 @@ namespace ETb {
             Quaratia.Platform.ControlState state;
             DrxM.prxs bounds;
             g7i.Q7X background;
-            UrK5.frKF format;
+            TextFormatting.TextFormat format;
             DrxM.prxs textBounds;
             bool highlighted;
 
@@ -379,7 +379,7 @@ namespace ETb {
             background.hqsH(fill);
             hOX.TOf.rqaj(graphics, background);
 
-            format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
@@ -411,7 +411,7 @@ namespace ETb {
                 graphics.FFQe(this.Text, font, color.mnQn(), textBounds, format);
             }
 
-            fwf.Gwd.UYft(this.FYQI(), a.OqSN(), a.SqSC());
+            Quaratia.Platform.Controls.ControlExtensions.PaintChildren(this.FYQI(), a.OqSN(), a.SqSC());
         }
 
         public bool b7KO() {

@@ -392,7 +392,7 @@ namespace Ebc
             // parent.t0OU() instead of pNI() + 1.
             if (((Ou9.euE)selectedNode).ltDO() == parent)
             {
-                index = parent.t0OU();
+                index = parent.GetChildrenCount();
             }
             // The node returned by A01L is used for both tree calls below, so the new action is
             // the node the user sees and works with next.

@@ -233,7 +233,7 @@ namespace Ecx
             var textStyles = new Dictionary < string, string > 
             {
                 [wxDc.FxDB.bJku(316150)] = G2e.a2K.Center(shape.VerticalAlignment) ? wxDc.FxDB.bJku(180778) : G2e.a2K.Far(shape.VerticalAlignment) ? wxDc.FxDB.bJku(316198) : wxDc.FxDB.bJku(316174),
-                [wxDc.FxDB.bJku(316218)] = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), new object[] { textDomPadding.Top, textDomPadding.Right, textDomPadding.Bottom, textDomPadding.Left }),
+                [wxDc.FxDB.bJku(316218)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), new object[] { textDomPadding.Top, textDomPadding.Right, textDomPadding.Bottom, textDomPadding.Left }),
             };
             c.k0es().D02d(styleId, false, c.r0en(), textStyles);
         }

@@ -83,8 +83,8 @@ namespace Ecx
 						celd = new Dictionary<string, string>();
 						// Height and width are stored crosswise here, so width holds celpr.Height
 						// and height holds celpr.Width.
-						celd["width"] = MelsaVan.StringExtensions.ToCultureString(celpr.Height);
-						celd["height"] = MelsaVan.StringExtensions.ToCultureString(celpr.Width);
+						celd["width"] = global::MelsaVan.StringExtensions.ToCultureString(celpr.Height);
+						celd["height"] = global::MelsaVan.StringExtensions.ToCultureString(celpr.Width);
 						celd["z-index"] = "4";
 						int i1 = 0;
 						List<gxqi.Qxqy> cbouts;
@@ -215,14 +215,14 @@ namespace Ecx
 								var s2 = ToCompoundLocal(vo.SizingRect.dCh9(), ster);
 								var s3 = ToCompoundLocal(vo.SizingRect.LChf(), ster);
 								var s4 = ToCompoundLocal(vo.SizingRect.QChL(), ster);
-								terN["csp-sn1-x"] = MelsaVan.StringExtensions.ToCultureString(s1.X);
-								terN["csp-sn1-y"] = MelsaVan.StringExtensions.ToCultureString(s1.Y);
-								terN["csp-sn2-x"] = MelsaVan.StringExtensions.ToCultureString(s2.X);
-								terN["csp-sn2-y"] = MelsaVan.StringExtensions.ToCultureString(s2.Y);
-								terN["csp-sn3-x"] = MelsaVan.StringExtensions.ToCultureString(s3.X);
-								terN["csp-sn3-y"] = MelsaVan.StringExtensions.ToCultureString(s3.Y);
-								terN["csp-sn4-x"] = MelsaVan.StringExtensions.ToCultureString(s4.X);
-								terN["csp-sn4-y"] = MelsaVan.StringExtensions.ToCultureString(s4.Y);
+								terN["csp-sn1-x"] = global::MelsaVan.StringExtensions.ToCultureString(s1.X);
+								terN["csp-sn1-y"] = global::MelsaVan.StringExtensions.ToCultureString(s1.Y);
+								terN["csp-sn2-x"] = global::MelsaVan.StringExtensions.ToCultureString(s2.X);
+								terN["csp-sn2-y"] = global::MelsaVan.StringExtensions.ToCultureString(s2.Y);
+								terN["csp-sn3-x"] = global::MelsaVan.StringExtensions.ToCultureString(s3.X);
+								terN["csp-sn3-y"] = global::MelsaVan.StringExtensions.ToCultureString(s3.Y);
+								terN["csp-sn4-x"] = global::MelsaVan.StringExtensions.ToCultureString(s4.X);
+								terN["csp-sn4-y"] = global::MelsaVan.StringExtensions.ToCultureString(s4.Y);
 							}
 							((cBB.QBo)context).k0eT().p0cz(celrs[i1], "animation_suppress" + (((cBB.QBo)context).k0es().E0fI() ? " " + celrs[i1] : ""), shape.Name, shape.ToolTip, true, w0S2(context, shape.SelectedStyleGroup), false, terN);
 							((cBB.QBo)context).k0eT().D0Ns(celrs[i1] + "_text", celrK[i1], hasToolTip, "image_overlay " + (((cBB.QBo)context).k0es().E0fI() ? celrs[i1] + "_text" : ""));

@@ -85,7 +85,7 @@ namespace Ecx{
                     global::Geometry.Vector2D offset = bounds.Center - ((Quaratia.DocumentModel.Objects.TextPanel)panel).Location;
                     // The same origin string is written under four property names, one per name
                     // the output may read.
-                    string origin = MelsaVan.StringExtensions.ToUnitString(offset.X) + wxDc.FxDB.bJku(3272) + MelsaVan.StringExtensions.ToUnitString(offset.Y);
+                    string origin = global::MelsaVan.StringExtensions.ToUnitString(offset.X) + wxDc.FxDB.bJku(3272) + global::MelsaVan.StringExtensions.ToUnitString(offset.Y);
                     properties[wxDc.FxDB.bJku(322972)] = origin;
                     properties[wxDc.FxDB.bJku(322928)] = origin;
                     properties[wxDc.FxDB.bJku(322882)] = origin;

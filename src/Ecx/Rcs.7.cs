@@ -59,10 +59,10 @@ namespace Ecx
                 bounds = scope.layer.GetFitBounds() + borderPadding + scope.layer.Q0Ti();
             }
             Dictionary<string, string> layerStyle = new Dictionary<string, string>();
-            layerStyle[wxDc.FxDB.bJku(323294)] = MelsaVan.StringExtensions.ToCultureString(bounds.Left);
-            layerStyle[wxDc.FxDB.bJku(323316)] = MelsaVan.StringExtensions.ToCultureString(bounds.Top);
-            layerStyle[wxDc.FxDB.bJku(322164)] = MelsaVan.StringExtensions.ToCultureString(bounds.Width);
-            layerStyle[wxDc.FxDB.bJku(322138)] = MelsaVan.StringExtensions.ToCultureString(bounds.Height);
+            layerStyle[wxDc.FxDB.bJku(323294)] = global::MelsaVan.StringExtensions.ToCultureString(bounds.Left);
+            layerStyle[wxDc.FxDB.bJku(323316)] = global::MelsaVan.StringExtensions.ToCultureString(bounds.Top);
+            layerStyle[wxDc.FxDB.bJku(322164)] = global::MelsaVan.StringExtensions.ToCultureString(bounds.Width);
+            layerStyle[wxDc.FxDB.bJku(322138)] = global::MelsaVan.StringExtensions.ToCultureString(bounds.Height);
             // The disabled and selected flags are only written when E0fQ is true.
             if (writer.k0es().E0fQ() && scope.layer.Disabled)
             {

@@ -209,7 +209,7 @@ namespace Ecx
 				{
 					// Other widget kinds are rasterised to a bitmap under a GC lease held for the
 					// duration of the draw.
-					using (GcLease gcLease = Services.Nv3v().pClX(GCLevel.Normal))
+					using (GcLease gcLease = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
 					{
 						using (RenderedBitmap bitmap = ((Widget)widget).y0hA(rect, context.h0eV(), default(RectD), width, default(CoordD), false))
 						{
@@ -251,7 +251,7 @@ namespace Ecx
 				return context.S0cc[key];
 			}
 			DrawingSurface surface;
-			using (RenderedBitmap bitmap = Services.ev3i().iCx8(image.Vsjp(), LineHeightOptions.Browser, out surface, false, true))
+			using (RenderedBitmap bitmap = AppRuntime.AppHost.DebugConsole.iCx8(image.Vsjp(), LineHeightOptions.Browser, out surface, false, true))
 			{
 				surface.tCym((IBrush)new SolidColorBrush(ColorHelper.Lmoe()), 0.0, 0.0, (double)bitmap.Width, (double)bitmap.Height);
 				using (DrawingSurface layer = GraphicsFactory.LWuE(surface, context.h0eV(), true))

@@ -13,7 +13,7 @@ using WvJ;
 using yxAb;
 using yxda;
 using GnV;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 
 using Quaratia;
 using Quaratia.Constants;
@@ -29,7 +29,7 @@ using Quaratia.Platform.WindowlessControls;
         private bool drawOverlay;
         private Func<yxAb.GxAR, yxAb.GxAR> colorMapping;
         private Func<TxA2.zxA9, TxA2.zxA9> effectMapping;
-        private M3A.G3d<QvZ.Sv4> splitClickHandlers;
+        private global::Events.WeakEvent<QvZ.Sv4> splitClickHandlers;
         private ox7b.IImage image;
         private global::Quaratia.SizeD? imageSize;
         private ox7b.IImage selectedImage;
@@ -204,7 +204,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             if (splitClickHandlers == null)
             {
-                splitClickHandlers = new M3A.G3d<QvZ.Sv4>();
+                splitClickHandlers = new global::Events.WeakEvent<QvZ.Sv4>();
             }
             splitClickHandlers.Add(value, true);
         }
@@ -213,7 +213,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // The field is copied to a local so that a concurrent removal that clears it cannot
             // cause a null dereference between the check and the call.
-            M3A.G3d<QvZ.Sv4> handlers = splitClickHandlers;
+            global::Events.WeakEvent<QvZ.Sv4> handlers = splitClickHandlers;
             if (handlers == null)
             {
                 return;
@@ -223,10 +223,10 @@ using Quaratia.Platform.WindowlessControls;
 
         protected virtual void MCMt(QvZ.Sv4 e)
         {
-            M3A.G3d<QvZ.Sv4> handlers = splitClickHandlers;
+            global::Events.WeakEvent<QvZ.Sv4> handlers = splitClickHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -539,7 +539,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // When cTsN reports no usable text, the text contributes gWu3 in place of a measured
             // size. This method reads Image.Size, so it runs only with Image assigned.
-            global::Quaratia.SizeD textSize = MelsaVan.StringExtensions.IsNotEmpty(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : global::Quaratia.SizeD.Zero;
+            global::Quaratia.SizeD textSize = global::MelsaVan.StringExtensions.IsNotEmpty(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : global::Quaratia.SizeD.Zero;
             global::Quaratia.SizeD pictureSize = Image.Size;
             double height = 0d;
             double width = 0d;
@@ -621,7 +621,7 @@ using Quaratia.Platform.WindowlessControls;
         /// </summary>
         public bool fsGK()
         {
-            if (!MelsaVan.StringExtensions.IsNotEmpty(Text))
+            if (!global::MelsaVan.StringExtensions.IsNotEmpty(Text))
             {
                 return false;
             }
@@ -831,7 +831,7 @@ using Quaratia.Platform.WindowlessControls;
             rVz.qVm handlers = checkedChangedHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -1092,7 +1092,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 // A color key that hTsc reports yields null, and null is what reaches the
                 // renderer.
-                return (MelsaVan.StringExtensions.IsEmpty(GsEE()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(GsEE())));
+                return (global::MelsaVan.StringExtensions.IsEmpty(GsEE()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(GsEE())));
             }
         }
 
@@ -1108,7 +1108,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> HoverColor()
         {
-            return (MelsaVan.StringExtensions.IsEmpty(JsEC()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(JsEC())));
+            return (global::MelsaVan.StringExtensions.IsEmpty(JsEC()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(JsEC())));
         }
 
         public string esE8()
@@ -1123,7 +1123,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> PressedColor()
         {
-            return (MelsaVan.StringExtensions.IsEmpty(esE8()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(esE8())));
+            return (global::MelsaVan.StringExtensions.IsEmpty(esE8()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(esE8())));
         }
 
         public string bsEV()
@@ -1138,7 +1138,7 @@ using Quaratia.Platform.WindowlessControls;
 
         private System.Nullable<nxAg.NxAU> BorderColor()
         {
-            return (MelsaVan.StringExtensions.IsEmpty(bsEV()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(bsEV())));
+            return (global::MelsaVan.StringExtensions.IsEmpty(bsEV()) ? default(System.Nullable<nxAg.NxAU>) : new System.Nullable<nxAg.NxAU>(norratra.HtN.avcn().CvQn(bsEV())));
         }
 
         public override void OnPaint(rvy.pvb e)

@@ -2,11 +2,11 @@ using Ahc;
 using Quaratia.Client.Import;
 using DfF;
 using fraD;
-using HCJ;
+using GridSizing;
 using ihC;
 using NrVy;
 using uVy;
-using WCH;
+using GridDefinitions;
 using ySr;
 
 namespace Ehz
@@ -15,7 +15,7 @@ namespace Ehz
     /// Shared page for importing pages or masters. ImportType picks the view, the lists shown and
     /// where OnNext sends the selection.
     /// </summary>
-    public class Ihl : TCU, IhL
+    public class Ihl : GridDefinitions.GridDefinition, IhL
     {
         #region Backing fields
 
@@ -32,8 +32,8 @@ namespace Ehz
         /// </summary>
         protected Ihl(rhO imc)
         {
-            qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-            CYrC(new lCo[] { lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             // Calls the virtual ImportType before any subclass constructor body runs, so overrides
             // must return a constant.
             if (ImportType == ImportType.Masters)

@@ -4,7 +4,7 @@ using Quaratia.Platform.WindowlessControls;
 
 namespace Esn
 {
-    public class Dsx : WCH.TCU
+    public class Dsx : GridDefinitions.GridDefinition
     {
         private readonly pOC.COO teamIndicator;
 
@@ -12,8 +12,8 @@ namespace Esn
 
         public Dsx()
         {
-            qYrN(new HCJ.lCo[]{HCJ.lCo.xYr3});
-            CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3, HCJ.lCo.KYrF});
+            qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
+            CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star, GridSizing.GridSize.Fit});
             teamIndicator = new pOC.COO{Radius = 9};
             // The indicator sits in a fitted container with 9 points of right padding, matching
             // the indicator radius.

@@ -12,7 +12,7 @@ namespace Esw
     public class DsW : mEc.hEL
     {
         private eCr.MCy titleLabel;
-        private WCH.TCU listTable;
+        private GridDefinitions.GridDefinition listTable;
         private rCi.QCX multiListView;
         private static readonly string notSelected = DfF.nf1.i2JE(fraD.xraI.qESJ(174614));
         private static readonly string selected = DfF.nf1.i2JE(fraD.xraI.qESJ(174640));
@@ -27,9 +27,9 @@ namespace Esw
 
         private void InitializeComponent()
         {
-            WCH.TCU rootTable = new WCH.TCU();
-            rootTable.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            rootTable.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition rootTable = new GridDefinitions.GridDefinition();
+            rootTable.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            rootTable.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             rootTable.eYjO(5d);
 
             titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -40,9 +40,9 @@ namespace Esw
             hintLabel.bYLx(true);
             hintLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(174182));
 
-            listTable = new WCH.TCU();
-            listTable.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.tYrE(180d, double.MinValue) });
-            listTable.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            listTable = new GridDefinitions.GridDefinition();
+            listTable.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(180d, double.MinValue) });
+            listTable.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             listTable.eYjO(5d);
 
             multiListView = new rCi.QCX();

@@ -18,9 +18,9 @@ namespace Ev1
 		
 		private void InitializeComponent()
 		{
-			WCH.TCU all_panel = new WCH.TCU();
-			all_panel.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3});
-			all_panel.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+			GridDefinitions.GridDefinition all_panel = new GridDefinitions.GridDefinition();
+			all_panel.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
+			all_panel.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
 			all_panel.vYrz(5d);
 			
 			var labelRef = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -28,10 +28,10 @@ namespace Ev1
 			labelRef.Font = hOX.TOf.Current.YqaX();
 			labelRef.PYL2(new NrVy.prKz(0d, 0d, 0d, 10d));
 			
-			var panel1 = new WCH.TCU();
+			var panel1 = new GridDefinitions.GridDefinition();
 			panel1.tYj7(10d);
-			panel1.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF});
-			panel1.CYrC(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3});
+			panel1.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit});
+			panel1.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
 			
 			var addButton = new ANq.vNu(t7O.c77.@add, DfF.nf1.i2JE(fraD.xraI.qESJ(37520)), new string[]{DfF.nf1.i2JE(fraD.xraI.qESJ(114006)), DfF.nf1.i2JE(fraD.xraI.qESJ(114046))}, 44d);
 			AddTypeList = addButton.SelectList;

@@ -27,9 +27,9 @@ namespace Ev3 {
         /// </summary>
         public static string E7sX(object a) { return InvalidCharsRegex.Replace((string)a, ""); }
         private void BuildContent() {
-            WCH.TCU root = new WCH.TCU();
-            root.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            root.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition root = new GridDefinitions.GridDefinition();
+            root.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            root.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             root.eYjO(5d);
 
             eCr.MCy title = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -37,16 +37,16 @@ namespace Ev3 {
             eCr.MCy note = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             note.Text = StringsResource.Page_Site_Pages_Note;
 
-            WCH.TCU listPanel = new WCH.TCU();
-            listPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            listPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition listPanel = new GridDefinitions.GridDefinition();
+            listPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            listPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             listPanel.PYL2(new NrVy.prKz(0d, 5d, 0d, 0d));
 
-            WCH.TCU toolbar = new WCH.TCU();
+            GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
             toolbar.PYL2(hOX.TOf.Current.rqVU());
             toolbar.tYj7(10d);
-            toolbar.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            toolbar.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            toolbar.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            toolbar.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 
             aWF.aW1 addButton = new aWF.aW1(t7O.c77.@add, StringsResource.Add, 5d);
             addButton.eYmH(new EventHandler<P57.H55>(OnAddPage));
@@ -195,7 +195,7 @@ namespace Ev3 {
         private void OnPageEdited(object a, B5z.g5l b) {
             // newValue comes from the edited cell and oldValue from its current text, read before
             // either is written back.
-            string newValue = fwf.Gwd.LYfp<string>(b.GqF3(), Qw3.kwG.AYfM);
+            string newValue = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(b.GqF3(), Qw3.kwG.AYfM);
             string oldValue = ((eCr.MCy)b.GqF3()).Text;
             Kdn.rdV<int, int> cell = _pageList.AY7S(b.GqF3());
             int row, column;
@@ -214,7 +214,7 @@ namespace Ev3 {
                     if (B7o.O78.Eq5T(error))
                         b.IqF5(false);
                     else
-                        fwf.Gwd.DYfD<string>(b.GqF3(), Qw3.kwG.AYfM, oldValue);
+                        Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(b.GqF3(), Qw3.kwG.AYfM, oldValue);
                     return;
                 }
                 GetSelectedPage().Name = newValue;

@@ -96,13 +96,13 @@ namespace Ewx
         /// </summary>
         public static void LoadToken()
         {
-            if (!MelsaVan.StringExtensions.IsEmpty(a3j.f3C.UTEx))
+            if (!global::MelsaVan.StringExtensions.IsEmpty(a3j.f3C.UTEx))
             {
-                rpToken = MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.UTEx, wxDc.FxDB.bJku(40752));
+                rpToken = global::MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.UTEx, wxDc.FxDB.bJku(40752));
                 return;
             }
 
-            if (MelsaVan.StringExtensions.IsEmpty(rpToken))
+            if (global::MelsaVan.StringExtensions.IsEmpty(rpToken))
             {
                 rpToken = wxDc.FxDB.bJku(40752);
             }
@@ -114,7 +114,7 @@ namespace Ewx
             {
                 // The token is loaded lazily, so the first read after startup, or after the token
                 // is cleared, fills it in.
-                if (MelsaVan.StringExtensions.IsEmpty(rpToken))
+                if (global::MelsaVan.StringExtensions.IsEmpty(rpToken))
                 {
                     LoadToken();
                 }
@@ -132,7 +132,7 @@ namespace Ewx
 
                 // The token is persisted only when the configured file path is set and the file
                 // already exists. This setter never creates the file.
-                if (MelsaVan.StringExtensions.IsEmpty(a3j.f3C.kTEQ) || !File.Exists(a3j.f3C.kTEQ)) return;
+                if (global::MelsaVan.StringExtensions.IsEmpty(a3j.f3C.kTEQ) || !File.Exists(a3j.f3C.kTEQ)) return;
 
                 a3j.f3C.UTEx = rpToken;
 
@@ -251,7 +251,7 @@ namespace Ewx
         {
             get
             {
-                return MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.RTEg,
+                return global::MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.RTEg,
                     ServerUrl + (Configurations.IsBeta ? wxDc.FxDB.bJku(395698) : wxDc.FxDB.bJku(395668)));
             }
         }
@@ -263,12 +263,12 @@ namespace Ewx
 
         public static string IdeUrl
         {
-            get { return MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.LTEa, wxDc.FxDB.bJku(395802)); }
+            get { return global::MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.LTEa, wxDc.FxDB.bJku(395802)); }
         }
 
         public static string ShareUrl
         {
-            get { return MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.bTEi, wxDc.FxDB.bJku(395390)); }
+            get { return global::MelsaVan.StringExtensions.IfEmptyUse(a3j.f3C.bTEi, wxDc.FxDB.bJku(395390)); }
         }
 
         /// <summary>
@@ -1134,7 +1134,7 @@ namespace Ewx
                 string token = response.AuthToken;
                 // A refresh is tried only when the server sent no new token, this is the first
                 // attempt, and the check on the login passes.
-                if (MelsaVan.StringExtensions.IsEmpty(token) && !isRetry && login.nvKl())
+                if (global::MelsaVan.StringExtensions.IsEmpty(token) && !isRetry && login.nvKl())
                 {
                     LPv<string, object> refreshed = Hvl.kvr.IvKG(login);
                     if ((bool)refreshed[wxDc.FxDB.bJku(69180)])

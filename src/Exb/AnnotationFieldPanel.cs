@@ -16,7 +16,7 @@ namespace Exb
         private vxn.oxx layoutInfo;
         public static readonly string DefaultCaption;
         private cwp.AwM rootPanel;
-        private WCH.TCU headerGrid;
+        private GridDefinitions.GridDefinition headerGrid;
         private zWR.xWY footnoteBox;
         private Qw3.kwG headerSpacer;
         private sWC.MWO overflowButton;
@@ -27,7 +27,7 @@ namespace Exb
         private mRL.NRt diagram;
         private readonly gD8.eDa context;
         private string itemType;
-        private readonly dfj.Ffw editingStartedHandlers;
+        private readonly EventHelpers.WeakEvent editingStartedHandlers;
         private bool suspended;
         private urkE.KrkT activeElement;
         private Qw3.kwG focusedControl;
@@ -36,16 +36,16 @@ namespace Exb
         private bool updating;
         private bool frozen;
         private y90.h9Q linkedSource;
-        private readonly dXe.GXy<c7p.z7M> footnoteChangedHandlers;
-        private readonly dfj.Ffw valueUnchangedHandlers;
-        private readonly dfj.Ffw fieldsChangedHandlers;
-        private readonly dfj.Ffw layoutChangingHandlers;
-        private readonly dfj.Ffw objectInsertedHandlers;
+        private readonly WeakEvents.WeakEvent<c7p.z7M> footnoteChangedHandlers;
+        private readonly EventHelpers.WeakEvent valueUnchangedHandlers;
+        private readonly EventHelpers.WeakEvent fieldsChangedHandlers;
+        private readonly EventHelpers.WeakEvent layoutChangingHandlers;
+        private readonly EventHelpers.WeakEvent objectInsertedHandlers;
         private static readonly string[] ignoredFieldNames;
         private FRF.sR1 linkedDocument;
         private nWe.TWr staticFieldsPopup;
         private vVu.nV6 staticFieldsEditor;
-        private readonly dfj.Ffw contentChangedHandlers;
+        private readonly EventHelpers.WeakEvent contentChangedHandlers;
 
         static AnnotationFieldPanel()
         {
@@ -70,9 +70,9 @@ namespace Exb
             root.NYxC(0d);
             rootPanel = root;
 
-            WCH.TCU grid = new WCH.TCU();
-            grid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-            grid.qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(24d, double.MinValue) });
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+            grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+            grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(24d, double.MinValue) });
             grid.eYjO(10d);
             grid.PYL2(new NrVy.prKz(14d, 13d, 14d, 0d));
             headerGrid = grid;
@@ -365,7 +365,7 @@ namespace Exb
 
         private void OnFieldEditingStarted(EventArgs e)
         {
-            editingStartedHandlers.C24H(this, e);
+            editingStartedHandlers.Raise(this, e);
         }
 
         public bool IsFieldFocused => focusedControl != null;
@@ -380,7 +380,7 @@ namespace Exb
             nCs.HCP editor = field.Yjk3() as nCs.HCP;
             // Only editors that report support and expose an element get the shared controller,
             // the focus spacer and client editing mode; other fields just get the editing state.
-            if (editor != null && editor.KqCZ() && !(editor is dCV.WCK) && editor.Pq8B() != null)
+            if (editor != null && editor.KqCZ() && !(editor is Quaratia.NumericSpinBox) && editor.Pq8B() != null)
             {
                 editor.KqCM(true);
                 activeField = field;
@@ -801,7 +801,7 @@ namespace Exb
 
         private void OnFootnoteChanged(c7p.z7M e)
         {
-            footnoteChangedHandlers.C24H(this, e);
+            footnoteChangedHandlers.Raise(this, e);
         }
 
         public event EventHandler ValueUnchanged
@@ -812,7 +812,7 @@ namespace Exb
 
         private void OnValueUnchanged(EventArgs e)
         {
-            valueUnchangedHandlers.C24H(this, e);
+            valueUnchangedHandlers.Raise(this, e);
         }
 
         public event EventHandler FieldsChanged
@@ -823,7 +823,7 @@ namespace Exb
 
         private void OnFieldsChanged(EventArgs e)
         {
-            fieldsChangedHandlers.C24H(this, e);
+            fieldsChangedHandlers.Raise(this, e);
         }
 
         public event EventHandler LayoutChanging
@@ -834,7 +834,7 @@ namespace Exb
 
         private void OnLayoutChanging(EventArgs e)
         {
-            layoutChangingHandlers.C24H(this, e);
+            layoutChangingHandlers.Raise(this, e);
         }
 
         public event EventHandler ObjectInserted
@@ -845,7 +845,7 @@ namespace Exb
 
         private void OnObjectInserted(EventArgs e)
         {
-            objectInsertedHandlers.C24H(this, e);
+            objectInsertedHandlers.Raise(this, e);
         }
 
         private void RefreshValues()
@@ -1009,7 +1009,7 @@ namespace Exb
 
         private void OnContentChanged(EventArgs e)
         {
-            contentChangedHandlers.C24H(this, e);
+            contentChangedHandlers.Raise(this, e);
         }
 
         public event EventHandler ContentChanged

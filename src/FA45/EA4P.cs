@@ -203,7 +203,7 @@ namespace FA45 {
 				global::Quaratia.Geometry.Vector2D w;
 				double o;
 				global::Geometry.Rect r;
-				JVKG.kVK3 m;
+				global::Geometry.Matrix m;
 
 				w = PFcc();
 				o = tVuE.XVuG.wVuw(Rotation);
@@ -220,7 +220,7 @@ namespace FA45 {
 
 			// Resets the cached basis matrix to qVKz so that VFcL rebuilds it from the new corners
 			// when JVKE reports it.
-			matrix = JVKG.kVK3.qVKz;
+			matrix = global::Geometry.Matrix.qVKz;
 		}
 
 		private void SetCornersUnrotated() {
@@ -302,7 +302,7 @@ namespace FA45 {
 		public EA4P(global::Geometry.Rect rect, double cos, double sin, global::Quaratia.Geometry.Vector2D pivot) {
 			dLvA.DLvO.MTTr();
 
-			matrix = JVKG.kVK3.qVKz;
+			matrix = global::Geometry.Matrix.qVKz;
 
 			SetRect(rect);
 			SetPivot(pivot);
@@ -350,7 +350,7 @@ namespace FA45 {
 			// cosine.
 			Rotation = (tVuE.XVuG.fVut(Math.Atan2(sin, cos)));
 
-			JVKG.kVK3 zup;
+			global::Geometry.Matrix zup;
 			zup = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, DFcU(), jFcO());
 
 			SetOrigin(zup * UA8i().rFN8());
@@ -364,7 +364,7 @@ namespace FA45 {
 			// Copies every cached corner rather than recomputing them, so the copy matches the
 			// source exactly.
 			dLvA.DLvO.MTTr();
-			matrix = JVKG.kVK3.qVKz;
+			matrix = global::Geometry.Matrix.qVKz;
 			SetRect(a.UA8i());
 			Rotation = a.Rotation;
 			SetPivot(a.PFcc());
@@ -670,8 +670,8 @@ namespace FA45 {
 				segment.Point = point;
 				return new global::Quaratia.Geometry.Vector2D(segment.IAmt(), 0.5);
 			}
-			JVKG.kVK3 basis;
-			basis = default(JVKG.kVK3);
+			global::Geometry.Matrix basis;
+			basis = default(global::Geometry.Matrix);
 			basis.lVKv(basisX0.X);
 			basis.jVKZ(basisX0.Y);
 			basis.OVK0(basisY0.X);
@@ -683,10 +683,10 @@ namespace FA45 {
 
 		private global::Geometry.Rect inverseRect;
 		private double inverseRotation;
-		private JVKG.kVK3 inverseMatrix;
+		private global::Geometry.Matrix inverseMatrix;
 
 		
-		public JVKG.kVK3 xFcq() {
+		public global::Geometry.Matrix xFcq() {
 			// The inverse is cached and rebuilt only when the rectangle changes, the rotation
 			// moves by more than 1e-05, or JVKE reports the cached matrix.
 			if (UA8i() != inverseRect || !tVuE.XVuG.bVuf(Rotation, inverseRotation, 1e-05) || inverseMatrix.JVKE()) {
@@ -701,12 +701,12 @@ namespace FA45 {
 		/// The columns are the edge vectors from the origin to the x-corner and to the y-corner, so
 		/// unit coordinates (1,0) and (0,1) land on those corners.
 		/// </summary>
-		private JVKG.kVK3 CreateBasisMatrix() {
+		private global::Geometry.Matrix CreateBasisMatrix() {
 			global::Quaratia.Geometry.Vector2D x, y;
 			x = lFNJ() - rFN8();
 			y = SFN2() - rFN8();
-			JVKG.kVK3 order3;
-			order3 = default(JVKG.kVK3);
+			global::Geometry.Matrix order3;
+			order3 = default(global::Geometry.Matrix);
 			order3.lVKv(x.X);
 			order3.OVK0(y.X);
 			order3.jVKZ(x.Y);
@@ -714,10 +714,10 @@ namespace FA45 {
 			return order3;
 		}
 
-		private JVKG.kVK3 matrix;
+		private global::Geometry.Matrix matrix;
 
 		
-		public JVKG.kVK3 VFcL() {
+		public global::Geometry.Matrix VFcL() {
 			if (matrix.JVKE()) {
 				matrix = CreateBasisMatrix();
 				// The origin supplies the translation, so VFcL maps unit coordinates onto the
@@ -755,7 +755,7 @@ namespace FA45 {
 			floor = rFN8() + x0x * a.X + y0y * a.Y;
 			ceiling = WFNp() + x0x * b.X + y0y * b.Y;
 
-			JVKG.kVK3 ceiltex;
+			global::Geometry.Matrix ceiltex;
 			// The two points are turned back about their midpoint by the inverse rotation, giving
 			// the unrotated rectangle between them.
 			ceiltex = global::Quaratia.Geometry.Vector2D.CreateRotation((floor + ceiling) * 0.5, -DFcU(), jFcO());

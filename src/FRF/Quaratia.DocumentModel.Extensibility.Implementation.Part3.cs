@@ -80,14 +80,14 @@ namespace FRF {
 
         public void AddNameChanged(EventHandler value) {
             if (this.fgqy == null) {
-                this.fgqy = new dfj.Ffw();
+                this.fgqy = new EventHelpers.WeakEvent();
             }
             // The handler list is created lazily on the first subscription so objects without
             // listeners carry no list.
             this.fgqy.Add(value, true);
         }
         public void RemoveNameChanged(EventHandler value) {
-            dfj.Ffw eventHandlerInvokeList = this.fgqy;
+            EventHelpers.WeakEvent eventHandlerInvokeList = this.fgqy;
             if (eventHandlerInvokeList != null) {
                 eventHandlerInvokeList.Remove(value);
             }
@@ -95,7 +95,7 @@ namespace FRF {
 
         protected virtual void OnNameChanged(System.EventArgs e) {
             var nameChanged = this.fgqy;
-            if (nameChanged != null) nameChanged.C24H(this, e);
+            if (nameChanged != null) nameChanged.Raise(this, e);
         }
 
 

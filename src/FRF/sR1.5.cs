@@ -44,7 +44,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 					// Only properties still holding the default style's own instance, by
 					// reference, are replaced. Ones the element overrode, or that already equal
 					// the named style's value, are left alone.
-					if (!ReferenceEquals(property, defaultStyle[name]) || namedStyle[name] == null || property.fn5U(namedStyle[name]))
+					if (!ReferenceEquals(property, defaultStyle[name]) || namedStyle[name] == null || property.HasSameValue(namedStyle[name]))
 					{
 						continue;
 					}
@@ -217,7 +217,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 	{
 		if (Igqa != null)
 		{
-			Igqa.C24H(this, System.EventArgs.Empty);
+			Igqa.Raise(this, System.EventArgs.Empty);
 		}
 	}
 
@@ -227,7 +227,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 		// The handler list is created on first subscription; removal tolerates none existing.
 		if (Igqa == null)
 		{
-			Igqa = new dfj.Ffw();
+			Igqa = new EventHelpers.WeakEvent();
 		}
 		Igqa.Add(handler, true);
 	}

@@ -11,12 +11,12 @@ namespace FRF
     [DebuggerDisplay("{ToString()}")]
     public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
     {
-        private dfj.Ffw moveOrSizeHandlers;
-        private dfj.Ffw rotationHandlers;
+        private EventHelpers.WeakEvent moveOrSizeHandlers;
+        private EventHelpers.WeakEvent rotationHandlers;
         private BGc.IGt<PName> pendingPropChanges;
         private bool hasPendingPropChanges;
-        private dXe.GXy<C5a.j5B<object>> dataChangedHandlers;
-        private dXe.GXy<u7n.R7b<DrxM.prxs>> dataRectsChangedHandlers;
+        private WeakEvents.WeakEvent<C5a.j5B<object>> dataChangedHandlers;
+        private WeakEvents.WeakEvent<u7n.R7b<DrxM.prxs>> dataRectsChangedHandlers;
         public bool cggV;
         private string toolTip;
         private string selectedStyleGroup;
@@ -28,16 +28,16 @@ namespace FRF
         private readonly yUU.DUo<bool> RggB = new yUU.DUo<bool>(false, false);
         private readonly yUU.DUo<bool> aggb = new yUU.DUo<bool>(false, false);
         private readonly yUU.DUo<bool> pggN = new yUU.DUo<bool>(false, false);
-        private dfj.Ffw Igg0;
+        private EventHelpers.WeakEvent Igg0;
         private readonly yUU.DUo<bool> pggC = new yUU.DUo<bool>(true, true);
         private bool? Dgg8;
         private bool Pggt;
         private bool aggz;
         private readonly yUU.DUo<bool> ngqr = new yUU.DUo<bool>(true, true);
-        private dfj.Ffw Tgqj;
+        private EventHelpers.WeakEvent Tgqj;
         private readonly yUU.DUo<irxv.srxh> Egq7 = new yUU.DUo<irxv.srxh>(irxv.srxh.BcjK, true);
-        private dfj.Ffw sgqG;
-        private dfj.Ffw vgqO;
+        private EventHelpers.WeakEvent sgqG;
+        private EventHelpers.WeakEvent vgqO;
         private readonly yUU.DUo<xrnm.wrnp> Ygq2 = new yUU.DUo<xrnm.wrnp>(xrnm.wrnp.ncIT, true);
         protected double Ygqg = -3.702276e+07;
         private Dictionary<Guid, DrxM.prxs> Mgqq = new Dictionary<Guid, DrxM.prxs>();
@@ -56,7 +56,7 @@ namespace FRF
         protected static bool ugqF;
         private Quaratia.DocumentModel.Objects.Layer GgqS;
         private Quaratia.DocumentModel.Objects.IDiagramObjectContainer igq5;
-        private dfj.Ffw fgqy;
+        private EventHelpers.WeakEvent fgqy;
         private string jgqJ;
         private bool fgq4;
         private bool zgqd;
@@ -80,7 +80,7 @@ namespace FRF
         private static readonly IxEventType[] GgqW;
         private readonly BGc.IGt<IxEventType> egqw = new BGc.IGt<IxEventType>();
         private y90.h9Q GgqM;
-        private dfj.Ffw Igqa;
+        private EventHelpers.WeakEvent Igqa;
         internal static sR1 mtrr;
 
         #region events for model
@@ -91,14 +91,14 @@ namespace FRF
             {
                 if (moveOrSizeHandlers == null)
                 {
-                    moveOrSizeHandlers = new dfj.Ffw();
+                    moveOrSizeHandlers = new EventHelpers.WeakEvent();
                 }
 
                 moveOrSizeHandlers.Add(value, true);
             }
             remove
             {
-                dfj.Ffw handlers = moveOrSizeHandlers;
+                EventHelpers.WeakEvent handlers = moveOrSizeHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -110,13 +110,13 @@ namespace FRF
 
         public void OnMoveOrSize(EventArgs e)
         {
-            dfj.Ffw handlers = moveOrSizeHandlers;
+            EventHelpers.WeakEvent handlers = moveOrSizeHandlers;
 
             if (handlers == null)
             {
                 return;
             }
-            handlers.C24H(this, e);
+            handlers.Raise(this, e);
         }
 
         public event EventHandler Rotated
@@ -125,14 +125,14 @@ namespace FRF
             {
                 if (rotationHandlers == null)
                 {
-                    rotationHandlers = new dfj.Ffw();
+                    rotationHandlers = new EventHelpers.WeakEvent();
                 }
 
                 rotationHandlers.Add(value, true);
             }
             remove
             {
-                dfj.Ffw handlers = rotationHandlers;
+                EventHelpers.WeakEvent handlers = rotationHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -243,7 +243,7 @@ namespace FRF
             // Rotation handlers fire only when ROTATION is among the changed properties.
             if (a.FqSF(PName.ROTATION))
             {
-                rotationHandlers?.C24H(this, EventArgs.Empty);
+                rotationHandlers?.Raise(this, EventArgs.Empty);
             }
 
             // A change to PLACED is reported as a visibility change.
@@ -259,13 +259,13 @@ namespace FRF
             add
             {
                 if (dataChangedHandlers == null)
-                    dataChangedHandlers = new dXe.GXy<C5a.j5B<object>>();
+                    dataChangedHandlers = new WeakEvents.WeakEvent<C5a.j5B<object>>();
 
                 dataChangedHandlers.Add(value, true);
             }
             remove
             {
-                dXe.GXy<C5a.j5B<object>> handlers = dataChangedHandlers;
+                WeakEvents.WeakEvent<C5a.j5B<object>> handlers = dataChangedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -300,7 +300,7 @@ namespace FRF
 
             Pgjs(styleChanged, true);
 
-            dataChangedHandlers?.C24H(this, data);
+            dataChangedHandlers?.Raise(this, data);
 
             // Data rects are pushed only when EgOy() returns a sizing object for which t2zp() is
             // false. Data that is not a List of rects yields an empty rect set rather than null.
@@ -318,13 +318,13 @@ namespace FRF
             add
             {
                 if (dataRectsChangedHandlers == null)
-                    dataRectsChangedHandlers = new dXe.GXy<u7n.R7b<DrxM.prxs>>();
+                    dataRectsChangedHandlers = new WeakEvents.WeakEvent<u7n.R7b<DrxM.prxs>>();
 
                 dataRectsChangedHandlers.Add(value, true);
             }
             remove
             {
-                dXe.GXy<u7n.R7b<DrxM.prxs>> handlers = dataRectsChangedHandlers;
+                WeakEvents.WeakEvent<u7n.R7b<DrxM.prxs>> handlers = dataRectsChangedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -347,7 +347,7 @@ namespace FRF
                 return;
             }
 
-            dataRectsChangedHandlers?.C24H(this, a);
+            dataRectsChangedHandlers?.Raise(this, a);
         }
 
         #endregion

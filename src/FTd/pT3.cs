@@ -18,14 +18,14 @@ using CRj;
 using fraD;
 using sQP;
 using lEp;
-using WCH;
+using GridDefinitions;
 using System.Collections.Generic;
 using System.Linq;
 using System;
 
 namespace FTd
 {
-    public abstract partial class pT3 : TCU
+    public abstract partial class pT3 : GridDefinitions.GridDefinition
     {
         protected readonly HQ4 H7wh;
         private xEM styleEditor;

@@ -14,8 +14,8 @@ namespace FXl
         private readonly aXM.UXi _searcher;
 
         #region Events
-        private readonly M3A.G3d<gXp.JXW> _resultFoundEvent;
-        private readonly M3A.G3d<NXU.cXX> _replaceEvent;
+        private readonly global::Events.WeakEvent<gXp.JXW> _resultFoundEvent;
+        private readonly global::Events.WeakEvent<NXU.cXX> _replaceEvent;
         private readonly rVz.qVm _changedEvent;
 
         public void WTvR(eX5.VXg handler)
@@ -50,17 +50,17 @@ namespace FXl
 
         public void nT0X(EventArgs e)
         {
-            _changedEvent.QTKX(this, e);
+            _changedEvent.Raise(this, e);
         }
 
         private void RaiseResultFound(gXp.JXW args)
         {
-            _resultFoundEvent.QTKX(this, args);
+            _resultFoundEvent.Raise(this, args);
         }
 
         private void RaiseReplace(NXU.cXX command)
         {
-            _replaceEvent.QTKX(this, command);
+            _replaceEvent.Raise(this, command);
         }
         #endregion
 
@@ -70,8 +70,8 @@ namespace FXl
         public YXr(Ppf.opO editor)
         {
             _searcher = new aXM.UXi();
-            _resultFoundEvent = new M3A.G3d<gXp.JXW>();
-            _replaceEvent = new M3A.G3d<NXU.cXX>();
+            _resultFoundEvent = new global::Events.WeakEvent<gXp.JXW>();
+            _replaceEvent = new global::Events.WeakEvent<NXU.cXX>();
             _changedEvent = new rVz.qVm();
             _userClient = editor;
             _userClient.yCvh(new EventHandler(OnOpenedFileChanged));

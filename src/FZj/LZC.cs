@@ -204,7 +204,7 @@ namespace FZj
         {
             // The row does not remove itself. The owner handles the event, detaches it and updates
             // the model.
-            this.removeRequestedHandlers.QTKX(this, e);
+            this.removeRequestedHandlers.Raise(this, e);
         }
     }
 }

@@ -52,9 +52,9 @@ public partial class FeedbackDialog : mEc.hEL
 		m_dialogPanel = new hC1.YCc();
 		m_dialogPanel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102648));
 
-		WCH.TCU mainGrid = new WCH.TCU();
-		mainGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-		mainGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+		GridDefinitions.GridDefinition mainGrid = new GridDefinitions.GridDefinition();
+		mainGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+		mainGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 		mainGrid.eYjO(mEc.hEL.L7Nx);
 
 		m_introLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -64,9 +64,9 @@ public partial class FeedbackDialog : mEc.hEL
 		m_errorLabel.Visible = false;
 		m_errorLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102904));
 
-		WCH.TCU emailGrid = new WCH.TCU();
-		emailGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-		emailGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+		GridDefinitions.GridDefinition emailGrid = new GridDefinitions.GridDefinition();
+		emailGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+		emailGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 		emailGrid.eYjO(5d);
 
 		m_emailLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -213,7 +213,7 @@ public class ImportWizardDialog : mEc.hEL
 
 	private Qw3.kwG m_currentPage;
 
-	private WCH.TCU m_layoutGrid;
+	private GridDefinitions.GridDefinition m_layoutGrid;
 
 	private eCr.MCy m_titleLabel;
 
@@ -268,7 +268,7 @@ public class ImportWizardDialog : mEc.hEL
 			m_layoutGrid.nFrK(m_currentPage);
 		}
 		m_currentPage = m_wizard.j73e();
-		fwf.Gwd.DYfD<int>(m_currentPage, zCu.CC6.kYr4, 1);
+		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(m_currentPage, zCu.CC6.kYr4, 1);
 		m_layoutGrid.lYUx(m_currentPage, true);
 		m_optionsButton.Visible = m_wizard.t7SG();
 		m_optionCheck.Visible = false;
@@ -315,9 +315,9 @@ public class ImportWizardDialog : mEc.hEL
 
 	private void InitializeComponent()
 	{
-		m_layoutGrid = new WCH.TCU();
-		m_layoutGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(50d, double.MinValue), HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-		m_layoutGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+		m_layoutGrid = new GridDefinitions.GridDefinition();
+		m_layoutGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(50d, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+		m_layoutGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 		m_layoutGrid.eYjO(15d);
 
 		sO9.UIBase headerPanel = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
@@ -331,10 +331,10 @@ public class ImportWizardDialog : mEc.hEL
 
 		m_descriptionLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
-		WCH.TCU buttonGrid = new WCH.TCU();
-		buttonGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-		buttonGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-		fwf.Gwd.DYfD<int>(buttonGrid, zCu.CC6.kYr4, 2);
+		GridDefinitions.GridDefinition buttonGrid = new GridDefinitions.GridDefinition();
+		buttonGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+		buttonGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(buttonGrid, zCu.CC6.kYr4, 2);
 
 		m_optionsButton = new sWC.MWO();
 		m_optionsButton.bYLx(true);

@@ -1,20 +1,20 @@
 using Ahc;
 using DfF;
-using HCJ;
+using GridSizing;
 using ihC;
 using KHE;
 using llg;
 using nhW;
 using uon;
 using Wrh;
-using WCH;
+using GridDefinitions;
 using LOj;
 using Quaratia.Platform;
 using Quaratia.Client.Import;
 
 namespace FhR
 {
-    public class ohY : TCU, IhL
+    public class ohY : GridDefinitions.GridDefinition, IhL
     {
         private XOw prototypeLinksCheckBox;
         private XOw characterSetCheckBox;
@@ -24,8 +24,8 @@ namespace FhR
         {
             // Two KYrF rows, one per checkbox added in InitializeControls. Adding another control
             // here means adding another row.
-            qYrN(new lCo[] { lCo.KYrF, lCo.KYrF });
-            CYrC(new lCo[] { lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             eYjO(5.0);
             this.settings = settings;
             InitializeControls();

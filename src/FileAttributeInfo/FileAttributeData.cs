@@ -1,4 +1,4 @@
-using Quaratia.Win32Wrapper.Kernel32;
+using static Quaratia.Win32Wrapper.Kernel32;
 using System.Runtime.InteropServices;
 
 namespace FileAttributeInfo;

@@ -110,13 +110,13 @@ namespace FileHelpers
         {
             // The search starts at the last segment, so a marker inside a folder name is never
             // taken as the extension.
-            int startIndex = EVXj.StringExtensions.OVXC(path, lLQ0.ELQe.ULf1(1512), GetSegmentStart(path, PathSeparator), StringComparison.Ordinal);
+            int startIndex = EVXj.StringExtensions.LastIndexOfAfter(path, lLQ0.ELQe.ULf1(1512), GetSegmentStart(path, PathSeparator), StringComparison.Ordinal);
             return startIndex < 0 ? "" : ((string) path).Substring(startIndex);
         }
 
         public static string WithoutExtension(this object path)
         {
-            int length = EVXj.StringExtensions.OVXC(path, lLQ0.ELQe.ULf1(1512), GetSegmentStart(path, PathSeparator), StringComparison.Ordinal);
+            int length = EVXj.StringExtensions.LastIndexOfAfter(path, lLQ0.ELQe.ULf1(1512), GetSegmentStart(path, PathSeparator), StringComparison.Ordinal);
             // When the marker is not found, or is at index 0, the path is returned unchanged.
             return length <= 0 ? (string) path : ((string) path).Remove(length);
         }

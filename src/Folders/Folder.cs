@@ -67,7 +67,7 @@ namespace Folders
         void OnPropertyChanged(System.EventArgs e)
         {
             qVm qvm = changedHandlers;
-            qvm?.QTKX(this, e);
+            qvm?.Raise(this, e);
         }
     }
 }

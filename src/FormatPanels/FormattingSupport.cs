@@ -2,12 +2,12 @@ namespace FormatPanels
 {
     using Quaratia.Platform;
     using cwp;
-    using dCV;
+    using Quaratia;
     using DfF;
     using eCr;
     using fraD;
     using GWa;
-    using HCJ;
+    using GridSizing;
     using hNx;
     using hOX;
     using hUM;
@@ -21,7 +21,7 @@ namespace FormatPanels
     using sWC;
     using System;
     using System.Linq;
-    using WCH;
+    using GridDefinitions;
     using wWE;
     using xrnm;
 
@@ -95,20 +95,20 @@ namespace FormatPanels
             return header;
         }
 
-        public static TCU CreateStepperRow(object title, object unit, out WCK stepper)
+        public static GridDefinitions.GridDefinition CreateStepperRow(object title, object unit, out NumericSpinBox stepper)
         {
             // One row and three columns: the title column starts at 35, the stepper column runs
             // from 35 to 150, and the unit caption takes the rest.
-            TCU constraints = new TCU(
-                new lCo[1]
+            GridDefinitions.GridDefinition constraints = new GridDefinitions.GridDefinition(
+                new GridSizing.GridSize[1]
                 {
-                    lCo.KYrF
+                    GridSizing.GridSize.Fit
                 },
-                new lCo[3]
+                new GridSizing.GridSize[3]
                 {
-                    lCo.tYrE(35.0, double.MinValue),
-                    lCo.lYrI(35.0, 35.0, 150.0),
-                    lCo.KYrF
+                    GridSizing.GridSize.Fixed(35.0, double.MinValue),
+                    GridSizing.GridSize.Proportional(35.0, 35.0, 150.0),
+                    GridSizing.GridSize.Fit
                 });
             MCy text = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             text.Text = (string)title;
@@ -116,14 +116,14 @@ namespace FormatPanels
             text.VerticalAlignment = AxStringAlignment.Far;
             text.Font = HeaderFont;
             MCy unitLabel = CreateCaption(unit);
-            stepper = new WCK(true)
+            stepper = new NumericSpinBox(true)
             {
                 Value = 0.0
             };
             // The stepper is set to zero twice, once through Value in the initializer and once
             // through this call.
-            stepper.hqbE(0.0);
-            stepper.cqbA(true);
+            stepper.SetMinimum(0.0);
+            stepper.SetIntegerOnly(true);
             constraints.LYU6(new kwG[3]
             {
                 text,
@@ -133,16 +133,16 @@ namespace FormatPanels
             return constraints;
         }
 
-        public static TCU CreateCheckBoxRow(
+        public static GridDefinitions.GridDefinition CreateCheckBoxRow(
           object label,
           out HCP checkBox,
           out DWZ textBox,
           double maxWidth = double.MaxValue)
         {
-            TCU row = new TCU();
-            row.qYrN(new lCo[1]
+            GridDefinitions.GridDefinition row = new GridDefinitions.GridDefinition();
+            row.qYrN(new GridSizing.GridSize[1]
             {
-                lCo.KYrF
+                GridSizing.GridSize.Fit
             });
             checkBox = CreateCheckBox();
             UIBase textBoxPanel = CreateTextBoxPanel(out textBox);
@@ -155,11 +155,11 @@ namespace FormatPanels
             {
                 // The first column holds the check box and is kept between 20 and maxWidth; the
                 // caption and text box columns share the rest.
-                row.CYrC(new lCo[3]
+                row.CYrC(new GridSizing.GridSize[3]
                 {
-                    lCo.lYrI(1.0, 20.0, maxWidth),
-                    lCo.KYrF,
-                    lCo.KYrF
+                    GridSizing.GridSize.Proportional(1.0, 20.0, maxWidth),
+                    GridSizing.GridSize.Fit,
+                    GridSizing.GridSize.Fit
                 });
                 row.LYU6(new kwG[3]
                 {
@@ -169,10 +169,10 @@ namespace FormatPanels
                 });
                 return row;
             }
-            row.CYrC(new lCo[2]
+            row.CYrC(new GridSizing.GridSize[2]
             {
-                lCo.lYrI(1.0, 20.0, maxWidth),
-                lCo.KYrF
+                GridSizing.GridSize.Proportional(1.0, 20.0, maxWidth),
+                GridSizing.GridSize.Fit
             });
             row.LYU6(new kwG[2]
             {
@@ -220,45 +220,45 @@ namespace FormatPanels
 
         public static AwM CreateValueSection(
           out mWT textBlock,
-          out WCK stepper,
+          out NumericSpinBox stepper,
           string title = null,
           double spacing = 18.0)
         {
-            TCU grid = CreateValueGrid(out textBlock, out stepper, spacing);
+            GridDefinitions.GridDefinition grid = CreateValueGrid(out textBlock, out stepper, spacing);
             // A null title falls back to a looked-up default title; an empty string is not null,
             // so it is kept.
             return CreateTitledSection(title ?? nf1.i2JE(xraI.qESJ(178164)), grid, true);
         }
 
-        public static TCU CreateValueGrid(out mWT textBlock, out WCK stepper, double spacing)
+        public static GridDefinitions.GridDefinition CreateValueGrid(out mWT textBlock, out NumericSpinBox stepper, double spacing)
         {
-            TCU grid = new TCU();
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
             // The text column has a starting size of 120, and the stepper row sits in the second
             // column.
-            grid.CYrC(new lCo[2]
+            grid.CYrC(new GridSizing.GridSize[2]
             {
-                lCo.tYrE(120.0, double.MinValue),
-                lCo.xYr3
+                GridSizing.GridSize.Fixed(120.0, double.MinValue),
+                GridSizing.GridSize.Star
             });
-            grid.qYrN(new lCo[1]
+            grid.qYrN(new GridSizing.GridSize[1]
             {
-                lCo.KYrF
+                GridSizing.GridSize.Fit
             });
             grid.eYjO(spacing);
             textBlock = CreateTextBlock();
-            stepper = new WCK(true);
+            stepper = new NumericSpinBox(true);
             stepper.Xq8y(ControlSize.Regular);
             stepper.VYLW(false);
             MCy caption = CreateCaption(nf1.i2JE(xraI.qESJ(178182)));
-            TCU stepperRow = new TCU(
-                new lCo[1]
+            GridDefinitions.GridDefinition stepperRow = new GridDefinitions.GridDefinition(
+                new GridSizing.GridSize[1]
                 {
-                    lCo.xYr3
+                    GridSizing.GridSize.Star
                 },
-                new lCo[2]
+                new GridSizing.GridSize[2]
                 {
-                    lCo.xYr3,
-                    lCo.KYrF
+                    GridSizing.GridSize.Star,
+                    GridSizing.GridSize.Fit
                 });
             stepperRow.LYU6(new kwG[2]
             {
@@ -276,7 +276,7 @@ namespace FormatPanels
         public static AwM CreateValueSectionWithNote(
           out mWT textBlock,
           out mWT note,
-          out WCK stepper,
+          out NumericSpinBox stepper,
           string title = null)
         {
             // The spacing of 18 is passed explicitly and matches the default used by
@@ -300,10 +300,10 @@ namespace FormatPanels
             return CreateTitledSection(xraI.qESJ(178190), textBlock, true);
         }
 
-        public static AwM CreateValueStack(out mWT textBlock, out WCK stepper)
+        public static AwM CreateValueStack(out mWT textBlock, out NumericSpinBox stepper)
         {
             AwM stack = new AwM(true, 4.0, true, null);
-            TCU grid = CreateValueGrid(out textBlock, out stepper, 18.0);
+            GridDefinitions.GridDefinition grid = CreateValueGrid(out textBlock, out stepper, 18.0);
             AwM section = CreateTitledSection(nf1.i2JE(xraI.qESJ(178226)), grid, true);
             stack.lYUx(section, true);
             return stack;
@@ -405,33 +405,33 @@ namespace FormatPanels
             return CreateTabBar(source.Select(CreateButton).ToArray());
         }
 
-        public static TCU CreateSpinnerGrid(
+        public static GridDefinitions.GridDefinition CreateSpinnerGrid(
           object first,
           object second,
           out PmV spinner)
         {
             // The stacked pair takes the first column and the spinner panel the second, with a gap
             // of 18 between them.
-            TCU grid = new TCU(
-                new lCo[1]
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition(
+                new GridSizing.GridSize[1]
                 {
-                    lCo.KYrF
+                    GridSizing.GridSize.Fit
                 },
-                new lCo[2]
+                new GridSizing.GridSize[2]
                 {
-                    lCo.xYr3,
-                    lCo.KYrF
+                    GridSizing.GridSize.Star,
+                    GridSizing.GridSize.Fit
                 });
             grid.eYjO(18.0);
-            TCU stack = new TCU(
-                new lCo[2]
+            GridDefinitions.GridDefinition stack = new GridDefinitions.GridDefinition(
+                new GridSizing.GridSize[2]
                 {
-                    lCo.KYrF,
-                    lCo.KYrF
+                    GridSizing.GridSize.Fit,
+                    GridSizing.GridSize.Fit
                 },
-                new lCo[1]
+                new GridSizing.GridSize[1]
                 {
-                    lCo.xYr3
+                    GridSizing.GridSize.Star
                 });
             stack.eYjO(4.0);
             stack.LYU6(new kwG[2]
@@ -457,42 +457,42 @@ namespace FormatPanels
             return grid;
         }
 
-        public static TCU CreateHiddenCheckBoxGrid(out HCP checkBox, out DWZ textBox)
+        public static GridDefinitions.GridDefinition CreateHiddenCheckBoxGrid(out HCP checkBox, out DWZ textBox)
         {
-            TCU outer = new TCU();
-            outer.qYrN(new lCo[2]
+            GridDefinitions.GridDefinition outer = new GridDefinitions.GridDefinition();
+            outer.qYrN(new GridSizing.GridSize[2]
             {
-                lCo.KYrF,
-                lCo.KYrF
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Fit
             });
-            outer.CYrC(new lCo[1]
+            outer.CYrC(new GridSizing.GridSize[1]
             {
-                lCo.xYr3
+                GridSizing.GridSize.Star
             });
             // The whole grid starts hidden, and callers decide when to show it.
             outer.Visible = false;
-            TCU labelRow = new TCU();
-            labelRow.qYrN(new lCo[1]
+            GridDefinitions.GridDefinition labelRow = new GridDefinitions.GridDefinition();
+            labelRow.qYrN(new GridSizing.GridSize[1]
             {
-                lCo.KYrF
+                GridSizing.GridSize.Fit
             });
-            labelRow.CYrC(new lCo[2]
+            labelRow.CYrC(new GridSizing.GridSize[2]
             {
-                lCo.KYrF,
-                lCo.xYr3
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Star
             });
             labelRow.tYj7(5.0);
             MCy label = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = nf1.i2JE(xraI.qESJ(178428));
-            TCU inputRow = new TCU();
-            inputRow.qYrN(new lCo[1]
+            GridDefinitions.GridDefinition inputRow = new GridDefinitions.GridDefinition();
+            inputRow.qYrN(new GridSizing.GridSize[1]
             {
-                lCo.KYrF
+                GridSizing.GridSize.Fit
             });
-            inputRow.CYrC(new lCo[2]
+            inputRow.CYrC(new GridSizing.GridSize[2]
             {
-                lCo.xYr3,
-                lCo.KYrF
+                GridSizing.GridSize.Star,
+                GridSizing.GridSize.Fit
             });
             // The check box and text box are placed with no gap between them.
             inputRow.eYjO(0.0);
@@ -542,7 +542,7 @@ namespace FormatEditors
     using KOt;
     using nWe;
     using P57;
-    using WCH;
+    using GridDefinitions;
     using Ywq;
 
     /// <summary>
@@ -589,7 +589,7 @@ namespace FormatEditors
 
         public void SetSpacingOverride(double? value) => this.spacingOverride = value;
 
-        protected readonly GOI<TCU> rows;
+        protected readonly GOI<GridDefinitions.GridDefinition> rows;
 
         protected abstract void BuildLayout();
     }

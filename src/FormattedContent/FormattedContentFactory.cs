@@ -249,7 +249,7 @@ namespace FormattedContent {
         {
             rkQ paragraph = new rkQ();
             paragraph.aT9p(new JkR());
-            if (MelsaVan.StringExtensions.IsNotEmpty(text))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(text))
             {
                 Uka t = new Uka((string) text);
                 paragraph.aT9p(t);
@@ -305,7 +305,7 @@ namespace FormattedContent {
         public static IEnumerable<rkQ> SplitIntoParagraphs(object s)
         {
             List<rkQ> ret = new List<rkQ>();
-            string[] lines = MelsaVan.StringExtensions.ConvertChars(s).Split('\n');
+            string[] lines = global::MelsaVan.StringExtensions.ConvertChars(s).Split('\n');
             for (int i = 0; i < lines.Length; i = i + 1)
             {
                 var l = lines[i];

@@ -773,10 +773,10 @@ namespace FrTc
 
 		public void FFQe(string t, orKY.DrKi font, PrKP.xrK4 c, DrxM.prxs p)
 		{
-			FFQe(t, font, c, p, UrK5.frKF.Default);
+			FFQe(t, font, c, p, TextFormatting.TextFormat.Default);
 		}
 
-		public void FFQe(string t, orKY.DrKi font, PrKP.xrK4 c, DrxM.prxs p, UrK5.frKF stringFormat)
+		public void FFQe(string t, orKY.DrKi font, PrKP.xrK4 c, DrxM.prxs p, TextFormatting.TextFormat stringFormat)
 		{
 			// Unbounded or non-wrapping, left-aligned text gets an effectively unlimited width of
 			// 10000, so layout never clips or wraps it.

@@ -45,7 +45,7 @@ namespace FrameHosts
         private void OnFrameClicked(object sender, EventArgs e)
         {
             CacheableImageSource state = FramePanel.jUks();
-            if (state.COXx())
+            if (state.HasValue())
             {
                 FramePanel.oUkx(AxDashStyle.Solid);
                 FramePanel.tUaD(true);

@@ -49,12 +49,12 @@ namespace FramedShapes
         {
             if (this.wWmy)
             {
-                this.BWvZ(jxqo.yxqY.xWvx(this.hitSegments, this.outerBounds.RChr(), false));
+                this.BWvZ(jxqo.yxqY.xWvx(this.hitSegments, this.outerBounds.GetToWindow(), false));
             }
             lWsr.Add(jxqo.yxqY.GWvQ(PWmM, outlineSegments));
             if (this.WCh6())
             {
-                lWsr.Add(jxqo.yxqY.GWvQ(innerBounds.RChr(), innerSegments));
+                lWsr.Add(jxqo.yxqY.GWvQ(innerBounds.GetToWindow(), innerSegments));
             }
             CWsX.Add(Wgh.zgc.ITqD<mxqK>(jxqo.yxqY.xWvx(outlineSegments, PWmM, false)));
             iWsA = Wgh.zgc.ITqD<List<mxqK>>(Wgh.zgc.Select<List<CxA6.lxAZ>, List<mxqK>>(strokeRuns, ToStrokeRun));

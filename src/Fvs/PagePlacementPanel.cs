@@ -13,7 +13,7 @@ namespace Fvs {
         private bool sendToBack;
         private double locationX;
         private double locationY;
-        private WCH.TCU selectionGrid;
+        private GridDefinitions.GridDefinition selectionGrid;
         private GSV.ESK itemTree;
         private sWC.MWO selectAllButton;
         private sWC.MWO selectNoneButton;
@@ -22,8 +22,8 @@ namespace Fvs {
         private wOW.HO2 placeInBackgroundCheckBox;
         private wOW.HO2 customLocationCheckBox;
         private cwp.AwM locationPanel;
-        private dCV.WCK locationXBox;
-        private dCV.WCK locationYBox;
+        private Quaratia.NumericSpinBox locationXBox;
+        private Quaratia.NumericSpinBox locationYBox;
         private LOj.XOw sendToBackCheckBox;
         private LOj.XOw extraOptionCheckBox;
 
@@ -132,30 +132,30 @@ namespace Fvs {
         }
 
         private void BuildLayout() {
-            WCH.TCU root = new WCH.TCU();
+            GridDefinitions.GridDefinition root = new GridDefinitions.GridDefinition();
             // Five row sizes, one for each child added to root at the end: header, selection grid,
             // placement group, extra group and footer. Adding a child means adding a size here as
             // well.
-            root.qYrN(new HCJ.lCo[] {
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.xYr3,
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF});
-            root.CYrC(new HCJ.lCo[] {
-                        HCJ.lCo.xYr3});
+            root.qYrN(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Star,
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit});
+            root.CYrC(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Star});
             root.eYjO(mEc.hEL.L7Nx);
             // The header text is assigned right after construction, so the empty string passed to
             // the constructor is never what is shown.
             eCr.MCy headerLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             headerLabel.Text = this.GetHeaderText();
-            this.selectionGrid = new WCH.TCU();
+            this.selectionGrid = new GridDefinitions.GridDefinition();
             // Two rows, one for each child added later: the button grid, then the tree host.
-            this.selectionGrid.qYrN(new HCJ.lCo[] {
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.xYr3});
-            this.selectionGrid.CYrC(new HCJ.lCo[] {
-                        HCJ.lCo.xYr3});
+            this.selectionGrid.qYrN(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Star});
+            this.selectionGrid.CYrC(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Star});
             kWb.uWV treeHost = new kWb.uWV();
             treeHost.YY3C(false);
             treeHost.xFEv(fraD.xraI.qESJ(31478));
@@ -166,18 +166,18 @@ namespace Fvs {
             this.itemTree.Jjhv(((CRD.DesignDocument)(((object)(this.GetDocument().pFVH())))));
             this.itemTree.PPr(new System.EventHandler<eVe.AVr.NZ0>(this.OnTreeNodeChanged));
             this.itemTree.NZN(new System.EventHandler(this.OnTreeChanged));
-            WCH.TCU buttonGrid = new WCH.TCU();
+            GridDefinitions.GridDefinition buttonGrid = new GridDefinitions.GridDefinition();
             buttonGrid.PYL2(hOX.TOf.Current.rqVU());
             buttonGrid.tYj7(5);
-            buttonGrid.qYrN(new HCJ.lCo[] {
-                        HCJ.lCo.KYrF});
+            buttonGrid.qYrN(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Fit});
             // Four column sizes, one per selection button, in the order the buttons are added to
             // buttonGrid.
-            buttonGrid.CYrC(new HCJ.lCo[] {
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF});
+            buttonGrid.CYrC(new GridSizing.GridSize[] {
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit});
             this.selectAllButton = new aWF.aW1(t7O.c77.select_all, DfF.nf1.i2JE(fraD.xraI.qESJ(100128)), 5);
             this.selectAllButton.eYmH(new System.EventHandler<P57.H55>(this.OnSelectAllClicked));
             this.selectNoneButton = new aWF.aW1(t7O.c77.select_none, DfF.nf1.i2JE(fraD.xraI.qESJ(100152)), 5);
@@ -208,20 +208,20 @@ namespace Fvs {
             eCr.MCy locationXLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             locationXLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100296));
             locationXLabel.PYL2(new NrVy.prKz(23, 0, 0, 0));
-            this.locationXBox = new dCV.WCK(true);
+            this.locationXBox = new Quaratia.NumericSpinBox(true);
             // Both coordinate boxes share the same range, -1000 to 10000, so a value typed outside
             // it is limited by the box before it reaches locationX or locationY.
-            this.locationXBox.hqbu(((double)(10000)));
-            this.locationXBox.hqbE(((double)(-1000)));
+            this.locationXBox.SetMaximum(((double)(10000)));
+            this.locationXBox.SetMinimum(((double)(-1000)));
             this.locationXBox.eYL5(((double)(40)));
             eCr.MCy locationXUnitLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             locationXUnitLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100310));
             eCr.MCy locationYLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             locationYLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100318));
             locationYLabel.PYL2(new NrVy.prKz(5, 0, 0, 0));
-            this.locationYBox = new dCV.WCK(true);
-            this.locationYBox.hqbu(((double)(10000)));
-            this.locationYBox.hqbE(((double)(-1000)));
+            this.locationYBox = new Quaratia.NumericSpinBox(true);
+            this.locationYBox.SetMaximum(((double)(10000)));
+            this.locationYBox.SetMinimum(((double)(-1000)));
             this.locationYBox.eYL5(((double)(40)));
             eCr.MCy locationYUnitLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             locationYUnitLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100310));
@@ -261,8 +261,8 @@ namespace Fvs {
             // these lines above the seeding would make the initial assignments fire them.
             this.placeInBackgroundCheckBox.eqvX(new System.EventHandler(this.OnPlaceInBackgroundChanged));
             this.customLocationCheckBox.eqvX(new System.EventHandler(this.OnCustomLocationChanged));
-            this.locationXBox.zqbp(new System.EventHandler(this.OnLocationXChanged));
-            this.locationYBox.zqbp(new System.EventHandler(this.OnLocationYChanged));
+            this.locationXBox.AddTextChangedHandler(new System.EventHandler(this.OnLocationXChanged));
+            this.locationYBox.AddTextChangedHandler(new System.EventHandler(this.OnLocationYChanged));
             this.sendToBackCheckBox.eqvX(new System.EventHandler(this.OnSendToBackChanged));
             this.extraOptionCheckBox.eqvX(new System.EventHandler(this.OnExtraOptionChanged));
             footer.lYUx(footerLabel, true);

@@ -99,7 +99,7 @@ namespace G0o
 
         private void Content_Shown(object sender, QvZ.Sv4 e)
         {
-            qsvl.QTKX(this, e);
+            qsvl.Raise(this, e);
         }
 
         private void Content_Loaded(object sender, EventArgs e)
@@ -136,7 +136,7 @@ namespace G0o
 
         private void RaiseLoaded(EventArgs e)
         {
-            JsvZ.QTKX(this, e);
+            JsvZ.Raise(this, e);
         }
 
         public event EventHandler ActiveChanged
@@ -153,7 +153,7 @@ namespace G0o
 
         private void RaiseActiveChanged(EventArgs e)
         {
-            TsvC.QTKX(this, e);
+            TsvC.Raise(this, e);
         }
 
         public event EventHandler Showing
@@ -170,7 +170,7 @@ namespace G0o
 
         private void RaiseShowing(EventArgs e)
         {
-            lsvb.QTKX(this, e);
+            lsvb.Raise(this, e);
         }
 
         public event EventHandler NotShowing
@@ -187,7 +187,7 @@ namespace G0o
 
         private void RaiseNotShowing(EventArgs e)
         {
-            wsvD.QTKX(this, e);
+            wsvD.Raise(this, e);
         }
 
         public bool ConditionBehaviorEnabled

@@ -223,7 +223,7 @@ namespace G0o
 		}
 		private void AsMZ()
 		{
-			gsvk.QTKX(this, System.EventArgs.Empty);
+			gsvk.Raise(this, System.EventArgs.Empty);
 		}
 		public string GsTE()
 		{
@@ -339,7 +339,7 @@ namespace G0o
 		}
 		private void tsMo()
 		{
-			Jsv3.QTKX(this, System.EventArgs.Empty);
+			Jsv3.Raise(this, System.EventArgs.Empty);
 		}
 		protected void NsM8(oP8.sPq<int, int> position)
 		{

@@ -241,7 +241,7 @@ namespace G0o
         {
             // Outside handlers are raised before any check, so they see every press, even handled
             // or right-button ones.
-            fsvu.QTKX(O, L);
+            fsvu.Raise(O, L);
             // Handled presses and right-button presses do nothing more. Items are also ignored
             // when msyD is false.
             if (L.Mvkh() || L.HvP5() == Quaratia.Platform.AxMouseButtons.Right || (!msyD() && O is j0Y)) return;
@@ -292,7 +292,7 @@ namespace G0o
 
         private void CsMK(object sender, C20.a2t e)
         {
-            Jsvq.QTKX(sender, e);
+            Jsvq.Raise(sender, e);
             // The rename is only committed when nothing handled the event, an item is current, the
             // press did not toggle it, and the current column is not listed in Lsvi.
             if (e.gvgZ() || !os8R() || rsTK() == null || asT0() || Lsvi.Contains(csTk()))

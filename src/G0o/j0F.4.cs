@@ -408,12 +408,12 @@ namespace G0o
 
 		private void jsMr(EventArgs args)
 		{
-			asvE.QTKX(this, args);
+			asvE.Raise(this, args);
 		}
 
 		private void wsMp(k2n.VariableEventArgs<JnP> args)
 		{
-			osvI.QTKX(this, args);
+			osvI.Raise(this, args);
 		}
 
 		private void nsMX(object sender, EventArgs e)

@@ -98,7 +98,7 @@ namespace G0o
 
             private void RaiseSelectionChanged()
             {
-                selectionChanged.QTKX(this, EventArgs.Empty);
+                selectionChanged.Raise(this, EventArgs.Empty);
             }
 
             /// <summary>

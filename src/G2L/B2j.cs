@@ -146,9 +146,9 @@ namespace G2L
         internal B2j(string text, gxAJ font, NxAU color)
         {
             VxDz.txDm.oWct5B();
-            // Text goes through MelsaVan.StringExtensions.ConvertChars before storage, and Length counts the converted
+            // Text goes through global::MelsaVan.StringExtensions.ConvertChars before storage, and Length counts the converted
             // string.
-            this.text = MelsaVan.StringExtensions.ConvertChars(text);
+            this.text = global::MelsaVan.StringExtensions.ConvertChars(text);
             this.length = this.Text.Length;
             this.Family = font.Family;
             this.size = font.nm5U();
@@ -216,13 +216,13 @@ namespace G2L
             string format = StringTable.bJku(366708);
             object[] values = new object[9];
             values[0] = this.GetType().Name;
-            values[1] = MelsaVan.StringExtensions.Escape(this.Text);
+            values[1] = global::MelsaVan.StringExtensions.Escape(this.Text);
             values[2] = this.Family;
             values[3] = this.Size;
             values[4] = this.Weight;
             values[5] = this.Style;
             values[6] = this.Stretch;
-            values[7] = MelsaVan.StringExtensions.ToText(this.Underline);
+            values[7] = global::MelsaVan.StringExtensions.ToText(this.Underline);
             NxAU currentColor = this.Color;
             values[8] = currentColor.Am7z();
             return string.Format(format, values);

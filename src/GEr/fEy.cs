@@ -21,9 +21,9 @@ namespace GEr
 
         private void BuildContent()
         {
-            var result = new WCH.TCU();
-            result.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            result.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            var result = new GridDefinitions.GridDefinition();
+            result.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            result.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             result.PYL2(new NrVy.prKz(0, 0, 0, 0));
             result.SYhT(new EventHandler<N7s.v7P>(OnContainerPaint));
 
@@ -160,7 +160,7 @@ namespace GEr
                 ? DfF.nf1.i2JE(fraD.xraI.qESJ(136400))
                 : DfF.nf1.i2JE(fraD.xraI.qESJ(136392));
             a.FFQe(caption, new orKY.DrKi(hOX.TOf.Current.kqah(), 24), textColor.mnQn(), textRect,
-                UrK5.frKF.enHL());
+                TextFormatting.TextFormat.TopCenter());
 
             var checkMarkRect = new DrxM.prxs(b.X, b.Y + 46, b.Width, 128);
             // The image is centred in the 128-high area at its own size, so it is not scaled to
@@ -170,7 +170,7 @@ namespace GEr
 
             var passCheckMark = new DrxM.prxs(b.X, b.Y + 183, b.Width, 100);
             a.FFQe(e, new orKY.DrKi(hOX.TOf.Current.kqah(), 9), hOX.TOf.Uqam().PrimaryTextColor.mnQn(),
-                passCheckMark, UrK5.frKF.enHL());
+                passCheckMark, TextFormatting.TextFormat.TopCenter());
         }
 
         private void OnConfirmClick(object a, P57.H55 b)

@@ -312,7 +312,7 @@ namespace GISr
                     {
                         // An image cell that has no remaining bytes falls back to this default
                         // image instead of failing.
-                        var image = SOWk.CacheableImageSource.oOXu;
+                        var image = SOWk.CacheableImageSource.Empty;
                         if (imageIndex < imageCount)
                         {
                             var stream = new VVJv.HVJf();

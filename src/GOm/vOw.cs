@@ -3,7 +3,7 @@ using Quaratia.Constants;
 using UxuM = global::Quaratia.SizeD;
 using GnV;
 using h2J;
-using M3A;
+using global::Events;
 using nxqb;
 using rvy;
 using ugr;
@@ -20,9 +20,9 @@ namespace GOm
 
 		private bool isAttached;
 
-		private M3A.G3d<h2J.VariableEventArgs> firstHandlers;
+		private global::Events.WeakEvent<h2J.VariableEventArgs> firstHandlers;
 
-		private M3A.G3d<h2J.VariableEventArgs> secondHandlers;
+		private global::Events.WeakEvent<h2J.VariableEventArgs> secondHandlers;
 
 		private bool suppressEvents;
 
@@ -113,14 +113,14 @@ namespace GOm
 		{
 			if (this.firstHandlers == null)
 			{
-				this.firstHandlers = new G3d<VariableEventArgs>();
+				this.firstHandlers = new global::Events.WeakEvent<VariableEventArgs>();
 			}
 			this.firstHandlers.Add(a, true);
 		}
 
 		public void bsO2(EventHandler<VariableEventArgs> a)
 		{
-			G3d<VariableEventArgs> g3d = this.firstHandlers;
+			global::Events.WeakEvent<VariableEventArgs> g3d = this.firstHandlers;
 			if (g3d == null)
 			{
 				return;
@@ -132,12 +132,12 @@ namespace GOm
 		{
 			if (this.CanRaiseEvents())
 			{
-				G3d<VariableEventArgs> g3d = this.firstHandlers;
+				global::Events.WeakEvent<VariableEventArgs> g3d = this.firstHandlers;
 				if (g3d == null)
 				{
 					return;
 				}
-				g3d.QTKX(this, a);
+				g3d.Raise(this, a);
 			}
 		}
 
@@ -145,14 +145,14 @@ namespace GOm
 		{
 			if (this.secondHandlers == null)
 			{
-				this.secondHandlers = new G3d<VariableEventArgs>();
+				this.secondHandlers = new global::Events.WeakEvent<VariableEventArgs>();
 			}
 			this.secondHandlers.Add(a, true);
 		}
 
 		public void DsOe(EventHandler<VariableEventArgs> a)
 		{
-			G3d<VariableEventArgs> g3d = this.secondHandlers;
+			global::Events.WeakEvent<VariableEventArgs> g3d = this.secondHandlers;
 			if (g3d == null)
 			{
 				return;
@@ -164,12 +164,12 @@ namespace GOm
 		{
 			if (this.CanRaiseEvents())
 			{
-				G3d<VariableEventArgs> g3d = this.secondHandlers;
+				global::Events.WeakEvent<VariableEventArgs> g3d = this.secondHandlers;
 				if (g3d == null)
 				{
 					return;
 				}
-				g3d.QTKX(this, a);
+				g3d.Raise(this, a);
 			}
 		}
 

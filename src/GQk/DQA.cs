@@ -232,11 +232,11 @@ namespace GQk
 
 		private void BuildLayout()
 		{
-			var root = new WCH.TCU();
+			var root = new GridDefinitions.GridDefinition();
 			// The first column is fixed at 256 for the banner; the second column takes the
 			// remaining width.
-			root.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(256d, double.MinValue), HCJ.lCo.xYr3 });
-			root.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			root.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(256d, double.MinValue), GridSizing.GridSize.Star });
+			root.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			Content = root;
 
 			bannerPanel = new Qw3.kwG();
@@ -261,14 +261,14 @@ namespace GQk
 			emailLabel.VerticalAlignment = AxStringAlignment.Near;
 			emailLabel.Font = B7o.O78.cq50().uqHr().UnWP();
 
-			var headerColumn = new WCH.TCU();
-			headerColumn.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-			headerColumn.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			var headerColumn = new GridDefinitions.GridDefinition();
+			headerColumn.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			headerColumn.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			headerColumn.LYU6(new Qw3.kwG[] { logoPanel, titleLabel, descriptionLabel, emailLabel });
 
-			var buttonColumn = new WCH.TCU();
-			buttonColumn.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-			buttonColumn.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.tYrE(50d, double.MinValue), HCJ.lCo.tYrE(70d, double.MinValue) });
+			var buttonColumn = new GridDefinitions.GridDefinition();
+			buttonColumn.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			buttonColumn.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(50d, double.MinValue), GridSizing.GridSize.Fixed(70d, double.MinValue) });
 			buttonColumn.PYL2(new NrVy.prKz(0d, 70d, 0d, 0d));
 			buttonColumn.eYjO(0d);
 
@@ -308,9 +308,9 @@ namespace GQk
 			moreInfoLink.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(186338));
 			moreInfoLink.eYmH(new EventHandler<P57.H55>(OnMoreInfoLinkClick));
 
-			var linksRow = new WCH.TCU();
-			linksRow.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-			linksRow.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+			var linksRow = new GridDefinitions.GridDefinition();
+			linksRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+			linksRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			linksRow.PYL2(new NrVy.prKz(0d, 24d, 0d, 0d));
 
 			linksPanel = new cwp.AwM(false, 6d, true, (IEnumerable<Qw3.kwG>)null);
@@ -318,9 +318,9 @@ namespace GQk
 
 			linksRow.LYU6(new Qw3.kwG[] { linksPanel, new Qw3.kwG(), moreInfoLink });
 
-			var mainColumn = new WCH.TCU();
-			mainColumn.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-			mainColumn.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+			var mainColumn = new GridDefinitions.GridDefinition();
+			mainColumn.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+			mainColumn.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
 			mainColumn.PYL2(new NrVy.prKz(56d, 26d, 26d, 26d));
 			mainColumn.LYU6(new Qw3.kwG[] { headerColumn, buttonColumn, linksRow });
 

@@ -122,7 +122,7 @@ namespace GS7
 		}
 		private static void FillSampleCells(object repeater)
 		{
-			SearchResultEventArgs data = ((oJ2)repeater).Data;
+			BJY data = ((oJ2)repeater).Data;
 			int rowCount = data.lTjr();
 			int columnCount = data.dTj8();
 			for (int column = 0; column < columnCount; column++)

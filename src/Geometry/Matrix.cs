@@ -6,7 +6,7 @@ namespace Geometry;
 /// Affine 2D transform storing only the top two rows; the bottom row is implied as 0 0 1, so every
 /// product stays affine.
 /// </summary>
-public struct Matrix {
+public partial struct Matrix {
     // 矩阵的前两行
     // 一行 3 列，表示一个矩阵，两行两个矩阵就是有 6 列
 

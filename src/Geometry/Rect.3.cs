@@ -260,13 +260,13 @@ namespace Geometry
         }
 
         /// <summary>InverseScale: the matrix that takes points into unit coordinates.</summary>
-        public JVKG.kVK3 xFcq()
+        public global::Geometry.Matrix xFcq()
         {
             return InverseScale;
         }
 
         /// <summary>Transform: the matrix that takes unit coordinates onto the rect.</summary>
-        public JVKG.kVK3 VFcL()
+        public global::Geometry.Matrix VFcL()
         {
             return Transform;
         }

@@ -348,11 +348,11 @@ namespace Geometry
         /// The scale factors are 1 over width and 1 over height, so a zero width or height gives
         /// infinity rather than an exception.
         /// </summary>
-        public JVKG.kVK3 InverseScale
+        public global::Geometry.Matrix InverseScale
         {
             get
             {
-                JVKG.kVK3 matrix = default(JVKG.kVK3);
+                global::Geometry.Matrix matrix = default(global::Geometry.Matrix);
                 matrix.lVKv(1d / Size.Width);
                 matrix.XVKK(1d / Size.Height);
                 return matrix;
@@ -362,11 +362,11 @@ namespace Geometry
         /// The scale comes from the size and the translation from the location. MapUnitRect uses
         /// this matrix to turn unit coordinates into this rect's space.
         /// </summary>
-        public JVKG.kVK3 Transform
+        public global::Geometry.Matrix Transform
         {
             get
             {
-                JVKG.kVK3 matrix = default(JVKG.kVK3);
+                global::Geometry.Matrix matrix = default(global::Geometry.Matrix);
                 matrix.lVKv(Size.Width);
                 matrix.XVKK(Size.Height);
                 matrix.vVKk(X);
@@ -869,7 +869,7 @@ namespace Geometry
         }
         public Rect MapUnitRect(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D extent)
         {
-            JVKG.kVK3 transform = Transform;
+            global::Geometry.Matrix transform = Transform;
             global::Quaratia.Geometry.Vector2D start = transform * origin;
             global::Quaratia.Geometry.Vector2D end = transform * (global::Quaratia.Geometry.Vector2D.One + extent);
             return new Rect(start, new global::Geometry.Size2D(end.X - start.X, end.Y - start.Y));

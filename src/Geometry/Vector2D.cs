@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using UxuM = global::Quaratia.SizeD;
 using G2e;
 using gxqi;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using xxq6;
 using YUv;
 

@@ -27,7 +27,7 @@ namespace GlobalVariableSelection
 					this.selectedVariable = value;
 					this.UpdateText(this.selectedVariable);
 					this.iMGV().NFg(this.iMGV().zMbs(this.selectedVariable));
-					this.selectedVariableChangedHandlers.QTKX(this, EventArgs.Empty);
+					this.selectedVariableChangedHandlers.Raise(this, EventArgs.Empty);
 				}
 			}
 		}

@@ -109,10 +109,10 @@ namespace GnV
 
 			// Handlers run after the background and before rs7e() is painted, so that painting
 			// goes over theirs.
-			M3A.G3d<rvy.pvb> paintHandlers = LsHK;
+			global::Events.WeakEvent<rvy.pvb> paintHandlers = LsHK;
 			if (paintHandlers != null)
 			{
-				paintHandlers.QTKX(this, e);
+				paintHandlers.Raise(this, e);
 			}
 
 			fnN.xn3.OsFb(this.rs7e(), e.uvkq(), e.HvkO());
@@ -173,7 +173,7 @@ namespace GnV
 			rVz.qVm handlers = fsFu;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -202,7 +202,7 @@ namespace GnV
 			rVz.qVm handlers = EsFq;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace GnV
 					// the field changes.
 					if (this.Hsoq())
 					{
-						AppRuntime.AppHost.Services.VCtP(QsF4);
+						AppRuntime.AppHost.Services.ActivateForm(QsF4);
 					}
 				}
 			}
@@ -350,13 +350,13 @@ namespace GnV
 			{
 				if (YsFO == null)
 				{
-					YsFO = new M3A.G3d<Cvq.gv7>();
+					YsFO = new global::Events.WeakEvent<Cvq.gv7>();
 				}
 				YsFO.Add(value, true);
 			}
 			remove
 			{
-				M3A.G3d<Cvq.gv7> handlers = YsFO;
+				global::Events.WeakEvent<Cvq.gv7> handlers = YsFO;
 				if (handlers == null)
 				{
 					return;
@@ -368,10 +368,10 @@ namespace GnV
 		protected internal virtual void OnMouseDown(Cvq.gv7 e)
 		{
 			// Read into a local so the null check and the call use the same store.
-			M3A.G3d<Cvq.gv7> handlers = YsFO;
+			global::Events.WeakEvent<Cvq.gv7> handlers = YsFO;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -381,13 +381,13 @@ namespace GnV
 			{
 				if (isFR == null)
 				{
-					isFR = new M3A.G3d<Cvq.gv7>();
+					isFR = new global::Events.WeakEvent<Cvq.gv7>();
 				}
 				isFR.Add(value, true);
 			}
 			remove
 			{
-				M3A.G3d<Cvq.gv7> handlers = isFR;
+				global::Events.WeakEvent<Cvq.gv7> handlers = isFR;
 				if (handlers == null)
 				{
 					return;
@@ -398,10 +398,10 @@ namespace GnV
 
 		protected internal virtual void OnMouseUp(Cvq.gv7 e)
 		{
-			M3A.G3d<Cvq.gv7> handlers = isFR;
+			global::Events.WeakEvent<Cvq.gv7> handlers = isFR;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -411,13 +411,13 @@ namespace GnV
 			{
 				if (PsFx == null)
 				{
-					PsFx = new M3A.G3d<UvM.vvi>();
+					PsFx = new global::Events.WeakEvent<UvM.vvi>();
 				}
 				PsFx.Add(value, true);
 			}
 			remove
 			{
-				M3A.G3d<UvM.vvi> handlers = PsFx;
+				global::Events.WeakEvent<UvM.vvi> handlers = PsFx;
 				if (handlers == null)
 				{
 					return;
@@ -428,10 +428,10 @@ namespace GnV
 
 		protected internal virtual void OnMouseWheel(UvM.vvi e)
 		{
-			M3A.G3d<UvM.vvi> handlers = PsFx;
+			global::Events.WeakEvent<UvM.vvi> handlers = PsFx;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -441,13 +441,13 @@ namespace GnV
 			{
 				if (rsFa == null)
 				{
-					rsFa = new M3A.G3d<Cvq.gv7>();
+					rsFa = new global::Events.WeakEvent<Cvq.gv7>();
 				}
 				rsFa.Add(value, true);
 			}
 			remove
 			{
-				M3A.G3d<Cvq.gv7> handlers = rsFa;
+				global::Events.WeakEvent<Cvq.gv7> handlers = rsFa;
 				if (handlers == null)
 				{
 					return;
@@ -458,10 +458,10 @@ namespace GnV
 
 		protected internal virtual void OnMouseMove(Cvq.gv7 e)
 		{
-			M3A.G3d<Cvq.gv7> handlers = rsFa;
+			global::Events.WeakEvent<Cvq.gv7> handlers = rsFa;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 

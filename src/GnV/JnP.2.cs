@@ -197,7 +197,7 @@ namespace GnV
 			{
 				if (BsHa == null)
 				{
-					BsHa = new M3A.G3d<Uvp.DvW>();
+					BsHa = new global::Events.WeakEvent<Uvp.DvW>();
 				}
 				BsHa.Add(value, true);
 			}
@@ -302,7 +302,7 @@ namespace GnV
 			{
 				if (tsH3 == null)
 				{
-					tsH3 = new M3A.G3d<tvx.evs>();
+					tsH3 = new global::Events.WeakEvent<tvx.evs>();
 				}
 				tsH3.Add(value, true);
 			}
@@ -323,7 +323,7 @@ namespace GnV
 			{
 				if (XsH1 == null)
 				{
-					XsH1 = new M3A.G3d<tvx.evs>();
+					XsH1 = new global::Events.WeakEvent<tvx.evs>();
 				}
 				XsH1.Add(value, true);
 			}
@@ -344,7 +344,7 @@ namespace GnV
 			{
 				if (LsHK == null)
 				{
-					LsHK = new M3A.G3d<rvy.pvb>();
+					LsHK = new global::Events.WeakEvent<rvy.pvb>();
 				}
 				LsHK.Add(value, true);
 			}
@@ -365,7 +365,7 @@ namespace GnV
 			{
 				if (qsHQ == null)
 				{
-					qsHQ = new M3A.G3d<QvZ.Sv4>();
+					qsHQ = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				qsHQ.Add(value, true);
 			}
@@ -386,7 +386,7 @@ namespace GnV
 			{
 				if (fsHG == null)
 				{
-					fsHG = new M3A.G3d<QvZ.Sv4>();
+					fsHG = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				fsHG.Add(value, true);
 			}
@@ -407,7 +407,7 @@ namespace GnV
 			{
 				if (ysHE == null)
 				{
-					ysHE = new M3A.G3d<QvZ.Sv4>();
+					ysHE = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				ysHE.Add(value, true);
 			}
@@ -428,7 +428,7 @@ namespace GnV
 			{
 				if (EsHI == null)
 				{
-					EsHI = new M3A.G3d<QvZ.Sv4>();
+					EsHI = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				EsHI.Add(value, true);
 			}
@@ -449,7 +449,7 @@ namespace GnV
 			{
 				if (jsHl == null)
 				{
-					jsHl = new M3A.G3d<QvZ.Sv4>();
+					jsHl = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				jsHl.Add(value, true);
 			}
@@ -470,7 +470,7 @@ namespace GnV
 			{
 				if (CsHZ == null)
 				{
-					CsHZ = new M3A.G3d<QvZ.Sv4>();
+					CsHZ = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				CsHZ.Add(value, true);
 			}
@@ -491,7 +491,7 @@ namespace GnV
 			{
 				if (GsHC == null)
 				{
-					GsHC = new M3A.G3d<QvZ.Sv4>();
+					GsHC = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				GsHC.Add(value, true);
 			}
@@ -533,7 +533,7 @@ namespace GnV
 			{
 				if (rsHD == null)
 				{
-					rsHD = new M3A.G3d<QvZ.Sv4>();
+					rsHD = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				rsHD.Add(value, true);
 			}
@@ -554,7 +554,7 @@ namespace GnV
 			{
 				if (FsH7 == null)
 				{
-					FsH7 = new M3A.G3d<QvZ.Sv4>();
+					FsH7 = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				FsH7.Add(value, true);
 			}
@@ -575,7 +575,7 @@ namespace GnV
 			{
 				if (jsHo == null)
 				{
-					jsHo = new M3A.G3d<QvZ.Sv4>();
+					jsHo = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				jsHo.Add(value, true);
 			}
@@ -596,7 +596,7 @@ namespace GnV
 			{
 				if (UsH8 == null)
 				{
-					UsH8 = new M3A.G3d<QvZ.Sv4>();
+					UsH8 = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				UsH8.Add(value, true);
 			}
@@ -617,7 +617,7 @@ namespace GnV
 			{
 				if (zsHd == null)
 				{
-					zsHd = new M3A.G3d<QvZ.Sv4>();
+					zsHd = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				zsHd.Add(value, true);
 			}
@@ -638,7 +638,7 @@ namespace GnV
 			{
 				if (rsH9 == null)
 				{
-					rsH9 = new M3A.G3d<QvZ.Sv4>();
+					rsH9 = new global::Events.WeakEvent<QvZ.Sv4>();
 				}
 				rsH9.Add(value, true);
 			}
@@ -660,7 +660,7 @@ namespace GnV
 			var list = gsHR;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -669,7 +669,7 @@ namespace GnV
 			var list = NsHx;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -678,7 +678,7 @@ namespace GnV
 			var list = BsHa;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -687,7 +687,7 @@ namespace GnV
 			var list = WsHi;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -696,7 +696,7 @@ namespace GnV
 			var list = RsHk;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace GnV
 			var list = tsH3;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -714,7 +714,7 @@ namespace GnV
 			var list = XsH1;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 
@@ -723,7 +723,7 @@ namespace GnV
 			var list = qsHQ;
 			if (list != null)
 			{
-				list.QTKX(this, e);
+				list.Raise(this, e);
 			}
 		}
 	}

@@ -25,11 +25,11 @@ namespace GnV
 			this.bsoR(false);
 			// The handler list is read into a local once, so a handler removed while this runs
 			// does not affect the null check and the call.
-			M3A.G3d<Sv4> handlers = this.fsHG;
+			global::Events.WeakEvent<Sv4> handlers = this.fsHG;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -38,11 +38,11 @@ namespace GnV
 		/// </summary>
 		public virtual void QCMc(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.ysHE;
+			global::Events.WeakEvent<Sv4> handlers = this.ysHE;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Gets a value indicating if the mouse is over the control</summary>
@@ -110,7 +110,7 @@ namespace GnV
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Occurs when the mouse pointer first over the control.</summary>
@@ -121,9 +121,9 @@ namespace GnV
 			// Subscribers to the enter event run before the mouse-over flag is set, so during
 			// their call RsoB still returns false; the change notification follows once the flag
 			// is true.
-			M3A.G3d<Sv4> handlers = this.GsHC;
+			global::Events.WeakEvent<Sv4> handlers = this.GsHC;
 			if (handlers != null) {
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 			this.HsoJ(true);
 			this.mC2Q(EventArgs.Empty);
@@ -138,7 +138,7 @@ namespace GnV
 			// notification comes after the flag is cleared.
 			qVm handlers = this.XsHb;
 			if (handlers != null) {
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 			this.HsoJ(false);
 			this.mC2Q(EventArgs.Empty);
@@ -148,11 +148,11 @@ namespace GnV
 		/// <param name="e">An object that contains the event data.</param>
 		public virtual void yC2m(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.EsHI;
+			global::Events.WeakEvent<Sv4> handlers = this.EsHI;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -164,9 +164,9 @@ namespace GnV
 			// Any exception thrown by a key-press handler is swallowed, and the remaining handlers
 			// in the list may not be called.
 			try {
-				M3A.G3d<Sv4> handlers = this.jsHl;
+				global::Events.WeakEvent<Sv4> handlers = this.jsHl;
 				if (handlers != null) {
-					handlers.QTKX(this, e);
+					handlers.Raise(this, e);
 				}
 			}
 			catch (Exception) {
@@ -177,65 +177,65 @@ namespace GnV
 		/// <param name="e">An object that contains the event data.</param>
 		public virtual void SCEp(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.rsH9;
+			global::Events.WeakEvent<Sv4> handlers = this.rsH9;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <param name="e">An object that contains the event data.</param>
 		public virtual void eCEC(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.CsHZ;
+			global::Events.WeakEvent<Sv4> handlers = this.CsHZ;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Occurs when a mouse button is clicked down while the mouse is over the control</summary>
 		/// <param name="e">A MouseEventArgs object that contains the event data.</param>
 		public virtual void uC2K(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.rsHD;
+			global::Events.WeakEvent<Sv4> handlers = this.rsHD;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Occurs when a mouse button is clicked, even if the control is disabled.</summary>
 		/// <param name="e">A MouseEventArgs object that contains the event data.</param>
 		public virtual void kCEV(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.FsH7;
+			global::Events.WeakEvent<Sv4> handlers = this.FsH7;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Occurs when a mouse button is released</summary>
 		/// <param name="e">A MouseEventArgs object that contains the event data.</param>
 		public virtual void SCE7(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.jsHo;
+			global::Events.WeakEvent<Sv4> handlers = this.jsHo;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>Occurs when the control is clicked</summary>
 		/// <param name="e">A MouseEventArgs object that contains the event data.</param>
 		public virtual void nCEw(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.UsH8;
+			global::Events.WeakEvent<Sv4> handlers = this.UsH8;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -244,11 +244,11 @@ namespace GnV
 		/// <param name="e">A MouseEventArgs object that contains the event data.</param>
 		public virtual void zCEX(Sv4 e)
 		{
-			M3A.G3d<Sv4> handlers = this.zsHd;
+			global::Events.WeakEvent<Sv4> handlers = this.zsHd;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		protected virtual void BC23(EventArgs e)
@@ -257,7 +257,7 @@ namespace GnV
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		protected virtual void XC2O(EventArgs e)
@@ -266,7 +266,7 @@ namespace GnV
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -277,7 +277,7 @@ namespace GnV
 		public void zs9w(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.psHV == null) {
-				this.psHV = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.psHV = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.psHV.Add(handler, true);
 		}
@@ -289,7 +289,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void Ws9t(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.psHV;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.psHV;
 			if (handlers == null) {
 				return;
 			}
@@ -304,7 +304,7 @@ namespace GnV
 		public void Qs9M(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.YsH2 == null) {
-				this.YsH2 = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.YsH2 = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.YsH2.Add(handler, true);
 		}
@@ -316,7 +316,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void Ws9y(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.YsH2;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.YsH2;
 			if (handlers == null) {
 				return;
 			}
@@ -331,7 +331,7 @@ namespace GnV
 		public void Bs90(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.vsHf == null) {
-				this.vsHf = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.vsHf = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.vsHf.Add(handler, true);
 		}
@@ -343,7 +343,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void Ws9v(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.vsHf;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.vsHf;
 			if (handlers == null) {
 				return;
 			}
@@ -385,7 +385,7 @@ namespace GnV
 		public void Os9J(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.ssHe == null) {
-				this.ssHe = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.ssHe = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.ssHe.Add(handler, true);
 		}
@@ -397,7 +397,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void gs9u(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.ssHe;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.ssHe;
 			if (handlers == null) {
 				return;
 			}
@@ -412,7 +412,7 @@ namespace GnV
 		public void Ks94(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.SsHc == null) {
-				this.SsHc = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.SsHc = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.SsHc.Add(handler, true);
 		}
@@ -424,7 +424,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void es9O(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.SsHc;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.SsHc;
 			if (handlers == null) {
 				return;
 			}
@@ -439,7 +439,7 @@ namespace GnV
 		public void As9x(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.dsHN == null) {
-				this.dsHN = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.dsHN = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.dsHN.Add(handler, true);
 		}
@@ -451,7 +451,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void Os9a(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.dsHN;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.dsHN;
 			if (handlers == null) {
 				return;
 			}
@@ -466,7 +466,7 @@ namespace GnV
 		public void Ts9g(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.rsHS == null) {
-				this.rsHS = new M3A.G3d<pvQ.DragDropEventArgs>();
+				this.rsHS = new global::Events.WeakEvent<pvQ.DragDropEventArgs>();
 			}
 			this.rsHS.Add(handler, true);
 		}
@@ -478,7 +478,7 @@ namespace GnV
 		[System.Runtime.CompilerServices.SpecialName]
 		public void Vs9P(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.rsHS;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.rsHS;
 			if (handlers == null) {
 				return;
 			}
@@ -490,11 +490,11 @@ namespace GnV
 		/// </summary>
 		protected internal virtual void mCR4(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.rsHS;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.rsHS;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -508,7 +508,7 @@ namespace GnV
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -516,11 +516,11 @@ namespace GnV
 		/// </summary>
 		protected internal virtual void yCRA(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.dsHN;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.dsHN;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -528,11 +528,11 @@ namespace GnV
 		/// </summary>
 		protected internal void tsDH(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.vsHf;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.vsHf;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -540,11 +540,11 @@ namespace GnV
 		/// </summary>
 		protected internal virtual void VCRD(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.ssHe;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.ssHe;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -552,11 +552,11 @@ namespace GnV
 		/// </summary>
 		protected internal void zsDF(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.YsH2;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.YsH2;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -564,11 +564,11 @@ namespace GnV
 		/// </summary>
 		protected internal void EsDV(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.psHV;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.psHV;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -576,11 +576,11 @@ namespace GnV
 		/// </summary>
 		protected internal virtual void NCRP(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.SsHc;
+			global::Events.WeakEvent<pvQ.DragDropEventArgs> handlers = this.SsHc;
 			if (handlers == null) {
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -637,7 +637,7 @@ namespace GnV
 			if (this.Host != null) {
 				return this.Host.ACE4(LineHeightOptions.Default);
 			}
-			return AppHost.ev3i().QChJ(LineHeightOptions.Default);
+			return AppHost.DebugConsole.QChJ(LineHeightOptions.Default);
 		}
 
 		/// <summary>

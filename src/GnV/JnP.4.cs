@@ -499,7 +499,7 @@ namespace GnV
             rVz.qVm handlers = hsHj;
             if (handlers != null)
             {
-                handlers.QTKX(this, e);
+                handlers.Raise(this, e);
             }
             if (nsF0)
             {
@@ -569,7 +569,7 @@ namespace GnV
                 rVz.qVm handlers = MsHL;
                 if (handlers != null)
                 {
-                    handlers.QTKX(this, EventArgs.Empty);
+                    handlers.Raise(this, EventArgs.Empty);
                 }
                 if (Parent == null || Parent.IsChildVisible(this))
                 {

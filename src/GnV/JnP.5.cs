@@ -46,7 +46,7 @@ namespace GnV
 			{
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 
 		public bool IsShown()

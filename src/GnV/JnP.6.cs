@@ -58,7 +58,7 @@ namespace GnV
             {
                 // The handler list is created on first subscription; until then raising and
                 // removing do nothing.
-                if (jsFP == null) jsFP = new M3A.G3d<tvx.evs>();
+                if (jsFP == null) jsFP = new global::Events.WeakEvent<tvx.evs>();
                 jsFP.Add(value, true);
             }
             remove
@@ -73,7 +73,7 @@ namespace GnV
         {
             var temp = jsFP;
             if (temp == null) return;
-            temp.QTKX(this, validator);
+            temp.Raise(this, validator);
         }
         #endregion
 

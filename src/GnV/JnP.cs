@@ -6,7 +6,7 @@ using Quaratia.Platform;
 
 using UxuM = global::Quaratia.SizeD;
 
-using M3A;
+using global::Events;
 
 using QvZ;
 
@@ -457,7 +457,7 @@ namespace GnV
 
         private rVz.qVm NsHx;
 
-        private G3d<Uvp.DvW> BsHa;
+        private global::Events.WeakEvent<Uvp.DvW> BsHa;
 
         private rVz.qVm WsHi;
 
@@ -467,59 +467,59 @@ namespace GnV
 
         private rVz.qVm RsHk;
 
-        private G3d<tvx.evs> tsH3;
+        private global::Events.WeakEvent<tvx.evs> tsH3;
 
-        private G3d<tvx.evs> XsH1;
+        private global::Events.WeakEvent<tvx.evs> XsH1;
 
-        private G3d<rvy.pvb> LsHK;
+        private global::Events.WeakEvent<rvy.pvb> LsHK;
 
-        private G3d<Sv4> qsHQ;
+        private global::Events.WeakEvent<Sv4> qsHQ;
 
-        private G3d<Sv4> fsHG;
+        private global::Events.WeakEvent<Sv4> fsHG;
 
-        private G3d<Sv4> ysHE;
+        private global::Events.WeakEvent<Sv4> ysHE;
 
-        private G3d<Sv4> EsHI;
+        private global::Events.WeakEvent<Sv4> EsHI;
 
-        private G3d<Sv4> jsHl;
+        private global::Events.WeakEvent<Sv4> jsHl;
 
-        private G3d<Sv4> CsHZ;
+        private global::Events.WeakEvent<Sv4> CsHZ;
 
-        private G3d<Sv4> GsHC;
+        private global::Events.WeakEvent<Sv4> GsHC;
 
         private rVz.qVm XsHb;
 
-        private G3d<Sv4> rsHD;
+        private global::Events.WeakEvent<Sv4> rsHD;
 
-        private G3d<Sv4> FsH7;
+        private global::Events.WeakEvent<Sv4> FsH7;
 
-        private G3d<Sv4> jsHo;
+        private global::Events.WeakEvent<Sv4> jsHo;
 
-        private G3d<Sv4> UsH8;
+        private global::Events.WeakEvent<Sv4> UsH8;
 
-        private G3d<Sv4> zsHd;
+        private global::Events.WeakEvent<Sv4> zsHd;
 
-        private G3d<Sv4> rsH9;
+        private global::Events.WeakEvent<Sv4> rsH9;
 
         private bool jsHH;
 
         private rVz.qVm msHF;
 
-        private G3d<pvQ.DragDropEventArgs> psHV;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> psHV;
 
-        private G3d<pvQ.DragDropEventArgs> YsH2;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> YsH2;
 
-        private G3d<pvQ.DragDropEventArgs> vsHf;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> vsHf;
 
         private rVz.qVm BsH5;
 
-        private G3d<pvQ.DragDropEventArgs> ssHe;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> ssHe;
 
-        private G3d<pvQ.DragDropEventArgs> SsHc;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> SsHc;
 
-        private G3d<pvQ.DragDropEventArgs> dsHN;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> dsHN;
 
-        private G3d<pvQ.DragDropEventArgs> rsHS;
+        private global::Events.WeakEvent<pvQ.DragDropEventArgs> rsHS;
 
         protected Vnt TsHn;
 
@@ -575,19 +575,19 @@ namespace GnV
 
         private bxT8.rxTa QsF4;
 
-        private G3d<Cvq.gv7> YsFO;
+        private global::Events.WeakEvent<Cvq.gv7> YsFO;
 
-        private G3d<Cvq.gv7> isFR;
+        private global::Events.WeakEvent<Cvq.gv7> isFR;
 
-        private G3d<UvM.vvi> PsFx;
+        private global::Events.WeakEvent<UvM.vvi> PsFx;
 
-        private G3d<Cvq.gv7> rsFa;
+        private global::Events.WeakEvent<Cvq.gv7> rsFa;
 
         public static readonly pnc.hno<string> ksFi;
 
         private bool nsFg;
 
-        private G3d<tvx.evs> jsFP;
+        private global::Events.WeakEvent<tvx.evs> jsFP;
 
         internal readonly LPv<object, object> DsFk;
 

@@ -5,7 +5,7 @@ using exQj;
 using G2e;
 using GnV;
 using I2Z;
-using M3A;
+using global::Events;
 using QvZ;
 using vxqL = global::Geometry.Vector2D;
 using wxDc;
@@ -18,7 +18,7 @@ namespace Gnl
 
 		protected bool pressed;
 
-		private G3d<a2t> clickHandlers;
+		private global::Events.WeakEvent<a2t> clickHandlers;
 
 		public Unr()
 		{
@@ -31,13 +31,13 @@ namespace Gnl
 			{
 				if (clickHandlers == null)
 				{
-					clickHandlers = new G3d<a2t>();
+					clickHandlers = new global::Events.WeakEvent<a2t>();
 				}
 				clickHandlers.Add(value, true);
 			}
 			remove
 			{
-				G3d<a2t> handlers = clickHandlers;
+				global::Events.WeakEvent<a2t> handlers = clickHandlers;
 				if (handlers != null)
 				{
 					handlers.Remove(value);
@@ -47,10 +47,10 @@ namespace Gnl
 
 		protected virtual void OnClick(a2t e)
 		{
-			G3d<a2t> handlers = clickHandlers;
+			global::Events.WeakEvent<a2t> handlers = clickHandlers;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 

@@ -16,7 +16,7 @@ namespace Gpm
 
         private readonly wWE.mWT easingCombo;
 
-        private readonly dCV.WCK durationTextBox;
+        private readonly Quaratia.NumericSpinBox durationTextBox;
 
         private cwp.AwM optionsPanel;
 
@@ -62,7 +62,7 @@ namespace Gpm
             easingCombo.fYS0((int)this.ScrollAction.Easing);
             easingCombo.TYJG(new EventHandler(OnEasingChanged));
             durationTextBox.Text = this.ScrollAction.Duration.ToString();
-            durationTextBox.zqbp(new EventHandler(OnDurationChanged));
+            durationTextBox.AddTextChangedHandler(new EventHandler(OnDurationChanged));
             this.UpdateDurationEnabled();
             optionsPanel.lYUx(easingPanel, true);
             oGs2.lYUx(optionsPanel, true);

@@ -201,7 +201,7 @@ namespace GradientEditing {
             // the TargetBounds space and does not move any point; it reads points[2], so points
             // must already hold three points.
             if (measureRatio) {
-                global::Geometry.AffineTransform matrix = TargetBounds.RChr();
+                global::Geometry.AffineTransform matrix = TargetBounds.GetToWindow();
                 global::Geometry.Vector2D[] transformed = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => matrix * point));
                 global::Geometry.Vector2D radius = transformed[2] - transformed[0];
                 double radiusLength = radius.Length();
@@ -217,7 +217,7 @@ namespace GradientEditing {
             if (YUv.eU2.YTBk(radiusRatio) || YUv.eU2.lTBJ(radiusRatio, 1e-05)) {
                 radiusRatio = 1d;
             }
-            global::Geometry.AffineTransform transform = TargetBounds.RChr();
+            global::Geometry.AffineTransform transform = TargetBounds.GetToWindow();
             global::Geometry.Vector2D[] mapped = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => transform * point));
             global::Geometry.Vector2D mappedAxis = mapped[1] - mapped[0];
             // The focus lies on the perpendicular to the axis, measured from points[0] and scaled
@@ -237,7 +237,7 @@ namespace GradientEditing {
                 if (points == null
                     || (Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 2
                         && Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 3)) {
-                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Gx7D.LinearGradient.kmjE);
+                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Gx7D.LinearGradient.DefaultPoints);
                 }
                 Gx7D.LinearGradient gradient = new Gx7D.LinearGradient(new global::Geometry.Vector2D[] { points[0], points[1] });
                 gradient.cmAO(new List<QxQ9.WxQE>(Stops));

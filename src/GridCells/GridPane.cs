@@ -10,7 +10,7 @@ namespace GridCells {
     public abstract class GridPane : Qw3.kwG, fKQ.yKm {
         private bool locked;
 
-        public abstract HCJ.lCo GridSize {
+        public abstract GridSizing.GridSize GridSize {
             get;
         }
 

@@ -33,10 +33,10 @@ grlm(DiagramObject, graphics, bounds, dLZ3());
 /// </summary>
 private static void DrawImage(object graphics, pA5n bounds, object widget) {
 SOWk.CacheableImageSource image = ((TextRectObject)widget).Image;
-if (image.COXx() && !image.WOXZ()) {
+if (image.HasValue() && !image.IsMissing()) {
   // When the flag from qOXm is set the image fills the whole bounds, otherwise it is fitted and
   // centred.
-  image.COXy((PAk1)graphics, image.qOXm() ? bounds : FitToBounds(widget, bounds), 1.0, false);
+  image.Draw((PAk1)graphics, image.PreservesAspectRatio() ? bounds : FitToBounds(widget, bounds), 1.0, false);
   return;
 }
 xAkT image_icon = pU1q.HU1M.image_icon;
@@ -101,7 +101,7 @@ if (vs != null)
   KABK.fABu theme = gUig.yUir.zUBD().BUgJ();
   CA2X.YA2W outline = CA2X.YA2W.YA2Z(null, vs.Shape, fitted, theme.VABz(1.0).Width, Quaratia.Platform.BoxModel.BorderBox, null, 0.0, false);
   outline.KFcY();
-  outline.xAp0(new rA2Q.vA2o((PAk1)graphics), gUig.yUir.zUBD().BUgJ().VABz(1.0), SOWk.CacheableImageSource.oOXu, null, false, false);
+  outline.xAp0(new rA2Q.vA2o((PAk1)graphics), gUig.yUir.zUBD().BUgJ().VABz(1.0), SOWk.CacheableImageSource.Empty, null, false, false);
   return;
 }
 

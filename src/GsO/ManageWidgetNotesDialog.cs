@@ -18,9 +18,9 @@ namespace GsO
 
 		private void InitializeComponent()
 		{
-			var layout = new WCH.TCU();
-			layout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-			layout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			var layout = new GridDefinitions.GridDefinition();
+			layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+			layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			layout.eYjO(5d);
 
 			var headerLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -16,7 +16,7 @@ namespace Guides
 		{
 			var viewSet = (Cmq)viewSetObject;
 			var view = (Pma)viewObject;
-			return guides.Where((guide) => guide.n0kz(viewSet, view));
+			return guides.Where((guide) => guide.AppliesTo(viewSet, view));
 		}
 
 		public static IEnumerable<RulerGuide> ByOrientation(this IEnumerable<RulerGuide> guides, bool vertical)

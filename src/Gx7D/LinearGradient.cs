@@ -53,7 +53,7 @@ namespace Gx7D
         {
             // Unless raw is set, the frame is passed through eChA before it becomes the shader's
             // bounds.
-            IPointQuad bounds = raw ? frame : frame.eChA();
+            IPointQuad bounds = raw ? frame : frame.GetClone();
 
             return new VxAD(bounds, DmA4(), SmA3);
         }
@@ -114,8 +114,8 @@ namespace Gx7D
 
         public List<WxQE> ProjectStops(IPointQuad frame, out double angle)
         {
-            vxqL center = frame.RChr() * Center;
-            vxqL end = frame.RChr() * ImAi();
+            vxqL center = frame.GetToWindow() * Center;
+            vxqL end = frame.GetToWindow() * ImAi();
             return ProjectOnAxis(frame, center, end, DmA4(), out angle);
         }
 
@@ -128,7 +128,7 @@ namespace Gx7D
             // mapped back through the inverse frame transform.
             vxqL center, end;
             dxQC.tm6f(frame, Length, out center, out end);
-            global::Geometry.AffineTransform transform = frame.RChr();
+            global::Geometry.AffineTransform transform = frame.GetToWindow();
             global::Geometry.AffineTransform inverse = transform.Invert();
             Center = inverse * center;
             GmAg(inverse * end);
@@ -166,8 +166,8 @@ namespace Gx7D
             // Dot products with the unnormalized axis measure the start and both corners along the
             // axis, relative to the frame center.
             double startOffset = (start - ((nxqb.IPointQuad)frame).Center) * axis;
-            double firstCorner = (((nxqb.IPointQuad)frame).wChI() - ((nxqb.IPointQuad)frame).Center) * axis;
-            double secondCorner = (((nxqb.IPointQuad)frame).dCh9() - ((nxqb.IPointQuad)frame).Center) * axis;
+            double firstCorner = (((nxqb.IPointQuad)frame).GetTopLeft() - ((nxqb.IPointQuad)frame).Center) * axis;
+            double secondCorner = (((nxqb.IPointQuad)frame).GetTopRight() - ((nxqb.IPointQuad)frame).Center) * axis;
             // Half-width of the frame along the axis. If both corners project to zero, the
             // division below gives non-finite positions.
             double extent = Math.Max(Math.Abs(firstCorner), Math.Abs(secondCorner));

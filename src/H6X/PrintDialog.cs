@@ -459,7 +459,7 @@ namespace H6X
 
         private void OnNameTextChanged(object sender, EventArgs e)
         {
-            _addConfigurationButton.ts8x(MelsaVan.StringExtensions.IsNotEmpty(_newConfigurationName.Text));
+            _addConfigurationButton.ts8x(global::MelsaVan.StringExtensions.IsNotEmpty(_newConfigurationName.Text));
         }
 
         private void OnCancelNewConfigurationClicked(object sender, EventArgs e)

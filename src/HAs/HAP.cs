@@ -124,7 +124,7 @@ namespace HAs
 
 		private static readonly System.Collections.Generic.Dictionary<string, string> insertTexts;
 
-		private readonly dXe.GXy<SZj> itemSelectedHandlers;
+		private readonly WeakEvents.WeakEvent<SZj> itemSelectedHandlers;
 
 		private static readonly string[] hiddenCategories;
 
@@ -149,7 +149,7 @@ namespace HAs
 
 		private void OnItemSelected(SZj args)
 		{
-			itemSelectedHandlers.C24H(this, args);
+			itemSelectedHandlers.Raise(this, args);
 		}
 
 		private System.Collections.Generic.List<string> GetCollapsedKeys()
@@ -641,7 +641,7 @@ namespace HAs
 		public HAP()
 		{
 			Lraj.eraw.uYtZJ6();
-			itemSelectedHandlers = new dXe.GXy<SZj>();
+			itemSelectedHandlers = new WeakEvents.WeakEvent<SZj>();
 		}
 	}
 }

@@ -25,12 +25,12 @@ private bool lastSelectableOnly;
 public int KsuB = -1;
 public bool psuJ = true;
 public bool psuu;
-private M3A.G3d<QvZ.Sv4> clickHandlers;
+private global::Events.WeakEvent<QvZ.Sv4> clickHandlers;
 protected internal bool Asu4 = false;
 protected internal bool xsuO = false;
-private M3A.G3d<k2n.VariableEventArgs<TItem>> commitHandlers;
-private M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemAddedHandlers;
-private M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemRemovedHandlers;
+private global::Events.WeakEvent<k2n.VariableEventArgs<TItem>> commitHandlers;
+private global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemAddedHandlers;
+private global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemRemovedHandlers;
 private double Usui = ((double)1);
 private System.Nullable<global::Quaratia.RectD> separatorPadding = null;
 private yO2.qOE<TItem> GetHost ()
@@ -202,7 +202,7 @@ private void RaiseSelectionChanged ()
 {
 GetHost()?.NsuL();
 usW8();
-selectionChangedHandlers?.QTKX(this, System.EventArgs.Empty);
+selectionChangedHandlers?.Raise(this, System.EventArgs.Empty);
 }
 
 public TItem vsBz ()
@@ -326,7 +326,7 @@ if (!fnN.xn3.AsF1<bool>((object) item, Qf6.QfZ.Rs1f))
   continue;
 bool visible;
 // When the filter counts as empty by hTsc, every item is shown.
-if (MelsaVan.StringExtensions.IsEmpty(filter))
+if (global::MelsaVan.StringExtensions.IsEmpty(filter))
   visible = true;
 else
 {
@@ -453,13 +453,13 @@ public void rsW9 (bool selectFirstIfNone = false, bool collapseMultiple = false)
 public void LsJH (System.EventHandler<QvZ.Sv4> handler)
 {
 if (clickHandlers == null) {
-clickHandlers = new M3A.G3d<QvZ.Sv4>();
+clickHandlers = new global::Events.WeakEvent<QvZ.Sv4>();
 }
 clickHandlers.Add(handler, true);
 }
 public void NsJF (System.EventHandler<QvZ.Sv4> handler)
 {
-M3A.G3d<QvZ.Sv4> handlers = clickHandlers;
+global::Events.WeakEvent<QvZ.Sv4> handlers = clickHandlers;
 if (handlers == null) {
 return;
 }
@@ -498,7 +498,7 @@ if (this.os8R() && !this.mCRX())
   else
     this.SelectOnly(index);
 }
-clickHandlers?.QTKX(sender, e);
+clickHandlers?.Raise(sender, e);
 }
 
 private void SelectOnly (int index)
@@ -609,13 +609,13 @@ if (row.RsoB() && OOS<TItem>.IsSelectable(row))
 public void HsJ2 (System.EventHandler<k2n.VariableEventArgs<TItem>> handler)
 {
 if (commitHandlers == null) {
-commitHandlers = new M3A.G3d<k2n.VariableEventArgs<TItem>>();
+commitHandlers = new global::Events.WeakEvent<k2n.VariableEventArgs<TItem>>();
 }
 commitHandlers.Add(handler, true);
 }
 public void lsJf (System.EventHandler<k2n.VariableEventArgs<TItem>> handler)
 {
-M3A.G3d<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
+global::Events.WeakEvent<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
 if (handlers == null) {
 return;
 }
@@ -624,8 +624,8 @@ handlers.Remove(handler);
 
 internal void usWS (k2n.VariableEventArgs<TItem> args)
 {
-M3A.G3d<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
-handlers?.QTKX(this, args);
+global::Events.WeakEvent<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
+handlers?.Raise(this, args);
 // The selection is cleared only after every commit handler has run, so handlers still see the
 // committed item.
 if (ssBU())
@@ -647,13 +647,13 @@ TItem selected = this.vsBz();
 public void OsJe (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
 if (itemAddedHandlers == null) {
-itemAddedHandlers = new M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
+itemAddedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
 }
 itemAddedHandlers.Add(handler, true);
 }
 public void nsJc (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
-M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemAddedHandlers;
+global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemAddedHandlers;
 if (handlers == null) {
 return;
 }
@@ -663,13 +663,13 @@ handlers.Remove(handler);
 public void msJS (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
 if (itemRemovedHandlers == null) {
-itemRemovedHandlers = new M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
+itemRemovedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
 }
 itemRemovedHandlers.Add(handler, true);
 }
 public void WsJn (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
-M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemRemovedHandlers;
+global::Events.WeakEvent<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemRemovedHandlers;
 if (handlers == null) {
 return;
 }
@@ -767,7 +767,7 @@ fnN.xn3.TsF3<string>((object) item, GnV.JnP.ksFi, "");
 }
 }
 }
-this.itemAddedHandlers?.QTKX((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
+this.itemAddedHandlers?.Raise((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
 }
 
 private void OnItemSizeChanged (object sender, System.EventArgs e)
@@ -818,7 +818,7 @@ foreach (wOM.BOy<TItem> row in Wgh.zgc.ATu5<wOM.BOy<TItem>>(rs7e()))
 SsJ1(System.Math.Max(gsJ3(), row.PsWQ()));
 }
 }
-this.itemRemovedHandlers?.QTKX((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
+this.itemRemovedHandlers?.Raise((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
 }
 
 public void DsWz (System.Collections.Generic.IEnumerable<TItem> items)

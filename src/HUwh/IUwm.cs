@@ -135,7 +135,7 @@ namespace HUwh
             allowIndeterminate = value;
             // Turning indeterminate off while the control shows it moves the state to Unselected,
             // so the state never holds a value that is no longer allowed.
-            if (allowIndeterminate == false && c1Rc.l1RN.Indeterminate(State))
+            if (allowIndeterminate == false && global::Quaratia.Platform.PlatformEnumExtensions.Indeterminate(State))
                 State = ButtonState.Unselected;
         }
 
@@ -171,7 +171,7 @@ namespace HUwh
 
                 // Indeterminate is accepted only when oUwz() allows it. Otherwise it is stored as
                 // Unselected, and the change event is still raised.
-                if (c1Rc.l1RN.Indeterminate(buttonState))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Indeterminate(buttonState))
                 {
                     if (oUwz() == false)
                     {
@@ -186,7 +186,7 @@ namespace HUwh
 
         public bool Selected
         {
-            get { return c1Rc.l1RN.Selected(State); }
+            get { return global::Quaratia.Platform.PlatformEnumExtensions.Selected(State); }
             set { 
                 State = value ? ButtonState.Selected : ButtonState.Unselected;
             }
@@ -194,7 +194,7 @@ namespace HUwh
 
         public bool Indeterminate
         {
-            get { return c1Rc.l1RN.Indeterminate(State); }
+            get { return global::Quaratia.Platform.PlatformEnumExtensions.Indeterminate(State); }
         }
 
         public void iUwo(cAUL.WAUM<bool> o)

@@ -378,7 +378,7 @@ namespace HVP
             {
                 lrbk.FrbA g = a.OqSN();
                 DrxM.prxs r = base.CYQ8();
-                UrK5.frKF format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+                TextFormatting.TextFormat format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
                 format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;

@@ -11,14 +11,14 @@ namespace Hg4
     {
         int CjH3;
 
-        readonly dfj.Ffw HjHF;
-        readonly dfj.Ffw UjHS;
+        readonly EventHelpers.WeakEvent HjHF;
+        readonly EventHelpers.WeakEvent UjHS;
 
         public JgE()
         {
             Lraj.eraw.uYtZJ6();
-            this.HjHF = new dfj.Ffw();
-            this.UjHS = new dfj.Ffw();
+            this.HjHF = new EventHelpers.WeakEvent();
+            this.UjHS = new EventHelpers.WeakEvent();
             // Default pause of 100 ms per step, so a full run takes about ten seconds.
             CjH3 = 100;
         }
@@ -26,8 +26,8 @@ namespace Hg4
         public JgE(int waitInterval)
         {
             Lraj.eraw.uYtZJ6();
-            this.HjHF = new dfj.Ffw();
-            this.UjHS = new dfj.Ffw();
+            this.HjHF = new EventHelpers.WeakEvent();
+            this.UjHS = new EventHelpers.WeakEvent();
             CjH3 = waitInterval;
         }
 
@@ -47,7 +47,7 @@ namespace Hg4
         {
             // Start fires before the first step and Stop only after all hundred, even though the
             // loop never checks for cancellation.
-            HjHF.C24H(this, EventArgs.Empty);
+            HjHF.Raise(this, EventArgs.Empty);
             for(int i = 0; i < 100; i ++)
             {
                 qjDR(string.Format(fraD.xraI.qESJ(74712), i));
@@ -60,7 +60,7 @@ namespace Hg4
                 System.Threading.Thread.Sleep(CjH3);
             }
 
-            UjHS.C24H(this, EventArgs.Empty);
+            UjHS.Raise(this, EventArgs.Empty);
         }
     }
 }

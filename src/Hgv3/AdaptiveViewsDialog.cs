@@ -182,7 +182,7 @@ namespace Hgv3 {
                 // id and falls back to the default view when it no longer exists.
                 global::System.Guid currentViewId = ((rVnT.aVnH)(editor)).hLn7().CurrentAdaptiveView.Id;
                 dIDy.DesignDocument document = ((rVnT.aVnH)(editor)).hLn7();
-                COnD.eOn7 view = ((iOnT.AdaptiveViewSet)(viewSet)).oOnY(currentViewId, null);
+                COnD.eOn7 view = ((iOnT.AdaptiveViewSet)(viewSet)).FindView(currentViewId, null);
                 if ((view == null)) {
                     view = ((iOnT.AdaptiveViewSet)(viewSet)).DefaultAdaptiveView;
                 }

@@ -761,11 +761,11 @@ namespace HrFi
                 {
                     // The two static fields are added only for annotations that report OIlb. Each
                     // of them mirrors something on the owner widget.
-                    if (c1Rc.l1RN.Text(srsH().StaticFields))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.Text(srsH().StaticFields))
                     {
                         AddField(OrQk.hrQa.wrQ6, Quaratia.Platform.DocumentDataType.Static);
                     }
-                    if (c1Rc.l1RN.Ix(srsH().StaticFields))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(srsH().StaticFields))
                     {
                         AddField(OrQk.hrQa.JrQP, Quaratia.Platform.DocumentDataType.Static);
                     }
@@ -883,11 +883,11 @@ namespace HrFi
             // Owner events are subscribed only for the static fields that are enabled.
             // UnsubscribeOwner must therefore run before StaticFields changes, or handlers added
             // for the old set would remain.
-            if (c1Rc.l1RN.Text(srsH().StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Text(srsH().StaticFields))
             {
                 GetOwnerWidget().MI2y(new System.EventHandler<V15o.N15m<object>>(OnOwnerTextChanged));
             }
-            if (c1Rc.l1RN.Ix(srsH().StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(srsH().StaticFields))
             {
                 GetOwnerWidget().AL6q(new System.EventHandler(OnOwnerStatusChanged));
                 SetLinkedStatus(GetOwnerWidget().QL6A());
@@ -906,11 +906,11 @@ namespace HrFi
             {
                 return;
             }
-            if (c1Rc.l1RN.Text(srsH().StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Text(srsH().StaticFields))
             {
                 GetOwnerWidget().UI21(new System.EventHandler<V15o.N15m<object>>(OnOwnerTextChanged));
             }
-            if (c1Rc.l1RN.Ix(srsH().StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(srsH().StaticFields))
             {
                 GetOwnerWidget().FL6L(new System.EventHandler(OnOwnerStatusChanged));
                 SetLinkedStatus(null);
@@ -937,7 +937,7 @@ namespace HrFi
             eI6b.FI6j owner = (eI6b.FI6j)sender;
             // The text field is updated only while text mirroring is enabled. A null owner text is
             // shown as an empty string.
-            if (!c1Rc.l1RN.Text(srsH().StaticFields))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Text(srsH().StaticFields))
             {
                 return;
             }
@@ -957,7 +957,7 @@ namespace HrFi
 
         private void UpdateStatusField()
         {
-            if (c1Rc.l1RN.Ix(srsH().StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(srsH().StaticFields))
             {
                 GetStatusStaticField().prQC(GetLinkedStatus().JyV3());
             }

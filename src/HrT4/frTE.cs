@@ -8,10 +8,10 @@ using System.Windows.Forms;
 using Quaratia.Platform;
 using B7o;
 using DraN;
-using dfj;
+using EventHelpers;
 using drv9;
 using DrxM;
-using dXe;
+using WeakEvents;
 using ErZi;
 using f5i;
 using fraD;
@@ -56,9 +56,9 @@ namespace HrT4
     private static System.Version perMonitorDpiVersion = new System.Version(10, 0, 14393, 0);
     private static System.Version osVersion = Environment.OSVersion.Version;
     private bool dpiChanging;
-    private readonly Ffw beforeClosedHandlers = new Ffw();
-    private readonly GXy<F5X> beforeCloseHandlers = new GXy<F5X>();
-    private GXy<y7K> commandKeyHandlers = new GXy<y7K>();
+    private readonly WeakEvent beforeClosedHandlers = new WeakEvent();
+    private readonly WeakEvent<F5X> beforeCloseHandlers = new WeakEvent<F5X>();
+    private WeakEvent<y7K> commandKeyHandlers = new WeakEvent<y7K>();
     private uint color = CrZ5.iEl4(100U, 0U, 100U);
     private KrT3.krTG content;
     private bool settingRect;
@@ -407,7 +407,7 @@ namespace HrT4
 
     protected virtual void nFHk(EventArgs e)
     {
-      this.beforeClosedHandlers.C24H(this, e);
+      this.beforeClosedHandlers.Raise(this, e);
     }
 
     public event EventHandler BeforeClosed
@@ -448,7 +448,7 @@ namespace HrT4
 
     private void OnCommandKeyPressed(y7K e)
     {
-      this.commandKeyHandlers.C24H(this, e);
+      this.commandKeyHandlers.Raise(this, e);
     }
 
     public event EventHandler DisplayPropertiesChanged;
@@ -609,7 +609,7 @@ namespace HrT4
       // Closing is cancelled exactly when a handler set cancel on the shared args; the value from
       // earlier handlers in e is overwritten.
       F5X closeArgs = new F5X(false);
-      this.beforeCloseHandlers.C24H(this, closeArgs);
+      this.beforeCloseHandlers.Raise(this, closeArgs);
       e.Cancel = closeArgs.Xq3W();
       base.OnClosing(e);
     }

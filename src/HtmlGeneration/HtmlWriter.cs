@@ -745,7 +745,7 @@ namespace HtmlGeneration
             }
             // The expanded block replaces the marker in the finished markup. Only text already in
             // the builder is affected, so call this after all writing is done.
-            return EVXj.StringExtensions.SVXl(builder.ToString(), marker, expanded.ToString(), 0);
+            return EVXj.StringExtensions.ReplaceFirst(builder.ToString(), marker, expanded.ToString(), 0);
         }
 
         public static string IndexSuffix(int index)

@@ -47,7 +47,7 @@ namespace IAb7 {
                 // Nothing is drawn or trimmed when EA5q holds for the located point.
                 if (!startPoint.IsZero)
                 {
-                    ArrowStyle startHead = c1Rc.l1RN.l1RA(rAiS.rMdT);
+                    ArrowStyle startHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.rMdT);
                     // The start direction is negated so the head faces away from the line. The end
                     // side passes its direction unchanged.
                     CAiu.AddRange(PAiB(-startDirection, startPoint, startHead));
@@ -76,7 +76,7 @@ namespace IAb7 {
 
                 // The extra mark has its own offset along the path and is drawn even when the main
                 // head was not.
-                ArrowStyle startExtra = c1Rc.l1RN.P1RM(rAiS.rMdT);
+                ArrowStyle startExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.rMdT);
                 if (startExtra != ArrowStyle.None)
                 {
                     double startExtraOffset = SAii(rAiS.rMdT, RAiZ);
@@ -109,7 +109,7 @@ namespace IAb7 {
 
             if (!endPoint.IsZero)
             {
-                ArrowStyle endHead = c1Rc.l1RN.l1RA(rAiS.nMdj);
+                ArrowStyle endHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.nMdj);
                 CAiu.AddRange(PAiB(endDirection, endPoint, endHead));
 
                 if (rAiS.nMdj == ArrowStyle.CrowHollowCircle || rAiS.nMdj == ArrowStyle.CrossBarHollowCircle)
@@ -128,7 +128,7 @@ namespace IAb7 {
                 }
             }
 
-            ArrowStyle endExtra = c1Rc.l1RN.P1RM(rAiS.nMdj);
+            ArrowStyle endExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.nMdj);
             if (endExtra == ArrowStyle.None)
             {
                 return;

@@ -7,7 +7,7 @@ namespace IFe
     //############################################################
     public class lFK : wYP.wYl
     {
-        M3A.G3d<S2p.ValueEventArgs<uJ0.ILifeCycleItem>> referenceChangedHandlers     = null;
+        global::Events.WeakEvent<S2p.ValueEventArgs<uJ0.ILifeCycleItem>> referenceChangedHandlers     = null;
         uJ0.ILifeCycleItem                   memberDiagramObjectReference = null;
         bool                      packageMode                  = false;
         readonly Quaratia.Constants.IxEventType[] packageModeEventTypes = { Quaratia.Constants.IxEventType.OnLoad };
@@ -26,7 +26,7 @@ namespace IFe
           {
             // The handler list is created lazily on the first subscription. Until then the field
             // stays null, which N04o and remove both check for.
-            if ( referenceChangedHandlers == null ) { referenceChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<uJ0.ILifeCycleItem>>(); }
+            if ( referenceChangedHandlers == null ) { referenceChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<uJ0.ILifeCycleItem>>(); }
             referenceChangedHandlers.Add(value, true);
           }
           remove
@@ -51,7 +51,7 @@ namespace IFe
 
           var handlers = referenceChangedHandlers;
           if ( handlers != null ) {
-              handlers.QTKX(this, new S2p.ValueEventArgs<uJ0.ILifeCycleItem>(MemberDiagramObjectReference));
+              handlers.Raise(this, new S2p.ValueEventArgs<uJ0.ILifeCycleItem>(MemberDiagramObjectReference));
           }
 
           // This runs after notification. Before OnLoadComplete has set loadCompleted it does
@@ -268,7 +268,7 @@ namespace IFe
         {
           // A null node and a node without children both give an empty sequence, never null.
           // OfType skips children that are not cases.
-          if (n != null && !n.v0Of())
+          if (n != null && !n.IsLeafNode())
           { 
             return n.Children.Select(child => J01S(child))
                     .OfType<Quaratia.DocumentModel.Interaction.IxCase>();
@@ -430,7 +430,7 @@ namespace IFe
           Jr9.brh<System.String> cells = new ();
 
           // One cell per child, in child order. A node without children yields an empty list.
-          if ( !n.v0Of() )
+          if ( !n.IsLeafNode() )
           {
             foreach(var child in n.Children)
             {  
@@ -470,13 +470,13 @@ namespace IFe
           // invalid or empty are effectively equivalent
           if ( n == null ) {  return true; }
           // A null node and a node without children both count as empty.
-          if ( n.v0Of()  ) {  return true; }
+          if ( n.IsLeafNode()  ) {  return true; }
 
           // An event whose only case is empty and has no actions counts as empty. An event with a
           // non-empty single case, or with several cases, counts as empty only when it has no
           // cases at all.
           IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> cases = default;
-          if ( L04w(n, out cases) && n.Children.First().v0Of() ) { return true; }
+          if ( L04w(n, out cases) && n.Children.First().IsLeafNode() ) { return true; }
           return !cases.Any();
         }
         //################################################################
@@ -488,7 +488,7 @@ namespace IFe
           var result = z04M(c, includeConditionText, usesSameCaseFormatting);
           // When there is no condition text, only the description is shown. Otherwise the text is
           // appended in parentheses, for example "Case 1 (If x > 1)".
-          if ( MelsaVan.StringExtensions.IsEmpty(result) )
+          if ( global::MelsaVan.StringExtensions.IsEmpty(result) )
           {
             return c.Description;
           }
@@ -534,7 +534,7 @@ namespace IFe
                                       {
                                         // line for case description if it exists
                                         var descriptionIfExists = W04h(kase, true, false);
-                                        if ( !(MelsaVan.StringExtensions.IsEmpty(descriptionIfExists))) 
+                                        if ( !(global::MelsaVan.StringExtensions.IsEmpty(descriptionIfExists))) 
                                         { 
                                           // Newlines inside a case description are replaced, so
                                           // each case stays on one line of the summary.
@@ -892,7 +892,7 @@ namespace IFe
               id = kase.EmsJ();
               // Pasting onto a case appends its actions after the case's existing actions. Pasting
               // onto an action inserts them right after that action.
-              ind = n.t0OU();
+              ind = n.GetChildrenCount();
             }
             else // pasting on top of action
             {
@@ -955,7 +955,7 @@ namespace IFe
           if (g.L04w(emptyEvent, out var cases))
           {
             kase = cases.First();
-            i = emptyEvent.Children.First().t0OU();
+            i = emptyEvent.Children.First().GetChildrenCount();
           }
           else
           {
@@ -963,7 +963,7 @@ namespace IFe
             // When the event already has cases, the new case gets a generated name from their
             // descriptions, so it does not clash with them.
             if (cases.Any()) { kase.Description = DCaE(null, kase, new Jr9.brh<string>(cases.Select(c => c.Description))); }
-            InsertChild(g, kase, e, emptyEvent.t0OU());
+            InsertChild(g, kase, e, emptyEvent.GetChildrenCount());
           }
 
           foreach (var action in a)

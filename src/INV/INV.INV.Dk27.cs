@@ -82,17 +82,17 @@ namespace INV
 
 		private urkG.hrkq aboutMenuItem;
 
-		private readonly dXe.GXy<f5i.F5X> newDocumentHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> newDocumentHandlers;
 
-		private readonly dXe.GXy<f5i.F5X> newTeamDocumentHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> newTeamDocumentHandlers;
 
-		private readonly dXe.GXy<f5i.F5X> getTeamProjectHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> getTeamProjectHandlers;
 
-		private readonly dXe.GXy<f5i.F5X> openDocumentHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> openDocumentHandlers;
 
-		private readonly dXe.GXy<f5i.F5X> openRecentHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> openRecentHandlers;
 
-		private readonly dXe.GXy<f5i.F5X> exitHandlers;
+		private readonly WeakEvents.WeakEvent<f5i.F5X> exitHandlers;
 
 		public static mTv.YTh DAH;
 
@@ -889,7 +889,7 @@ namespace INV
 		/// </summary>
 		private void RaiseNewDocument(f5i.F5X e)
 		{
-			newDocumentHandlers.C24H(this, e);
+			newDocumentHandlers.Raise(this, e);
 		}
 
 		private void OnFileNew(object sender, EventArgs e)
@@ -932,7 +932,7 @@ namespace INV
 
 		private void RaiseNewTeamDocument(f5i.F5X e)
 		{
-			newTeamDocumentHandlers.C24H(this, e);
+			newTeamDocumentHandlers.Raise(this, e);
 		}
 
 		private void OnFileNewTeamProject(object sender, EventArgs e)
@@ -983,7 +983,7 @@ namespace INV
 
 		private void RaiseGetTeamProject(f5i.F5X e)
 		{
-			getTeamProjectHandlers.C24H(this, e);
+			getTeamProjectHandlers.Raise(this, e);
 		}
 
 		private void OnFileGetTeamProject(object sender, EventArgs e)
@@ -1037,7 +1037,7 @@ namespace INV
 
 		private void RaiseOpenDocument(f5i.F5X e)
 		{
-			openDocumentHandlers.C24H(this, e);
+			openDocumentHandlers.Raise(this, e);
 		}
 
 		private void OnFileOpen(object sender, EventArgs e)
@@ -1423,7 +1423,7 @@ namespace INV
 
 		private void RaiseOpenRecent(f5i.F5X e)
 		{
-			openRecentHandlers.C24H(this, e);
+			openRecentHandlers.Raise(this, e);
 		}
 
 		private void OnOpenRecentFile(object sender, EventArgs e)
@@ -1457,7 +1457,7 @@ namespace INV
 
 		private void RaiseExit(f5i.F5X e)
 		{
-			exitHandlers.C24H(this, e);
+			exitHandlers.Raise(this, e);
 		}
 
 		private void OnFileExit(object sender, EventArgs e)
@@ -2277,12 +2277,12 @@ namespace INV
 		{
 			Lraj.eraw.uYtZJ6();
 			autoSaveFiles = new List<string>();
-			newDocumentHandlers = new dXe.GXy<f5i.F5X>();
-			newTeamDocumentHandlers = new dXe.GXy<f5i.F5X>();
-			getTeamProjectHandlers = new dXe.GXy<f5i.F5X>();
-			openDocumentHandlers = new dXe.GXy<f5i.F5X>();
-			openRecentHandlers = new dXe.GXy<f5i.F5X>();
-			exitHandlers = new dXe.GXy<f5i.F5X>();
+			newDocumentHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
+			newTeamDocumentHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
+			getTeamProjectHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
+			openDocumentHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
+			openRecentHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
+			exitHandlers = new WeakEvents.WeakEvent<f5i.F5X>();
 		}
 
 		private bool IsSaveAsItem(urkG.hrkq item)

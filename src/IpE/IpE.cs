@@ -226,10 +226,10 @@ namespace Cpk
     using Qw3;
     using cwp;
     using E92;
-    using HCJ;
+    using GridSizing;
     using jVJ;
     using ql6;
-    using WCH;
+    using GridDefinitions;
     using aAz;
     using mM0;
     using uAj;
@@ -254,7 +254,7 @@ namespace Cpk
         private readonly lAw keyModel;
 
         private bool updating;
-        protected TCU QGm9;
+        protected GridDefinitions.GridDefinition QGm9;
 
         readonly eew client;
 
@@ -273,9 +273,9 @@ namespace Cpk
 
         private void InitializeLayout()
         {
-            TCU layout = new TCU();
-            layout.CYrC(new lCo[] { lCo.xYr3 });
-            layout.qYrN(new lCo[] { lCo.KYrF, lCo.KYrF });
+            GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
+            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             layout.eYjO(14);
             QGm9 = layout;
 

@@ -58,10 +58,10 @@ namespace JAzC
 
 			sideVisible = new[]
 			{
-				c1Rc.l1RN.A16E(BorderVisibility),
-				c1Rc.l1RN.w16t(BorderVisibility),
-				c1Rc.l1RN.K16m(BorderVisibility),
-				c1Rc.l1RN.M163(BorderVisibility),
+				global::Quaratia.Platform.PlatformEnumExtensions.A16E(BorderVisibility),
+				global::Quaratia.Platform.PlatformEnumExtensions.w16t(BorderVisibility),
+				global::Quaratia.Platform.PlatformEnumExtensions.K16m(BorderVisibility),
+				global::Quaratia.Platform.PlatformEnumExtensions.M163(BorderVisibility),
 			};
 
 			var radiusCoversBorder = PAz9() >= iAzm;
@@ -79,10 +79,10 @@ namespace JAzC
 				// radius must also reach the fill inset, unless those sides are hidden.
 				fillCorners = new List<bool>
 				{
-					c1Rc.l1RN.s16X(c) && sideVisible[3] == sideVisible[0] && (radiusCoversFill || !sideVisible[3]),
-					c1Rc.l1RN.q16Z(c) && sideVisible[0] == sideVisible[1] && (radiusCoversFill || !sideVisible[0]),
-					c1Rc.l1RN.m16S(c) && sideVisible[1] == sideVisible[2] && (radiusCoversFill || !sideVisible[1]),
-					c1Rc.l1RN.r16u(c) && sideVisible[2] == sideVisible[3] && (radiusCoversFill || !sideVisible[2]),
+					global::Quaratia.Platform.PlatformEnumExtensions.s16X(c) && sideVisible[3] == sideVisible[0] && (radiusCoversFill || !sideVisible[3]),
+					global::Quaratia.Platform.PlatformEnumExtensions.q16Z(c) && sideVisible[0] == sideVisible[1] && (radiusCoversFill || !sideVisible[0]),
+					global::Quaratia.Platform.PlatformEnumExtensions.m16S(c) && sideVisible[1] == sideVisible[2] && (radiusCoversFill || !sideVisible[1]),
+					global::Quaratia.Platform.PlatformEnumExtensions.r16u(c) && sideVisible[2] == sideVisible[3] && (radiusCoversFill || !sideVisible[2]),
 				};
 			}
 
@@ -92,10 +92,10 @@ namespace JAzC
 			{
 				borderCorners = new List<bool>
 				{
-					c1Rc.l1RN.s16X(c) && sideVisible[3] && sideVisible[0],
-					c1Rc.l1RN.q16Z(c) && sideVisible[0] && sideVisible[1],
-					c1Rc.l1RN.m16S(c) && sideVisible[1] && sideVisible[2],
-					c1Rc.l1RN.r16u(c) && sideVisible[2] && sideVisible[3],
+					global::Quaratia.Platform.PlatformEnumExtensions.s16X(c) && sideVisible[3] && sideVisible[0],
+					global::Quaratia.Platform.PlatformEnumExtensions.q16Z(c) && sideVisible[0] && sideVisible[1],
+					global::Quaratia.Platform.PlatformEnumExtensions.m16S(c) && sideVisible[1] && sideVisible[2],
+					global::Quaratia.Platform.PlatformEnumExtensions.r16u(c) && sideVisible[2] && sideVisible[3],
 				};
 			}
 			else
@@ -155,7 +155,7 @@ namespace JAzC
 			object bounds = yAzV();
 			// Shrinking each end by the inset along the diagonal keeps a half-width stroke inside
 			// the box.
-			var inset = c1Rc.l1RN.y1RF(sAzW) ? BorderWidth * 0.5 : 0.0;
+			var inset = global::Quaratia.Platform.PlatformEnumExtensions.y1RF(sAzW) ? BorderWidth * 0.5 : 0.0;
 			var near = jAz4(bounds, inset);
 			var far = 1.0 - near;
 

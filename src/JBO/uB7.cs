@@ -10,7 +10,7 @@ public class uB7 : H29.T2R
 {
     private static readonly NrVy.prKz ItemMargin;
 
-    private dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? panelSelectedHandlers;
+    private WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? panelSelectedHandlers;
 
     private List<Quaratia.DocumentModel.Objects.DynamicPanel> panels;
 
@@ -29,13 +29,13 @@ public class uB7 : H29.T2R
     /// </summary>
     private void RaisePanelSelected(C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel> a)
     {
-        dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? b = panelSelectedHandlers;
+        WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? b = panelSelectedHandlers;
         if (b == null)
         {
             return;
         }
 
-        b.C24H(this, a);
+        b.Raise(this, a);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
@@ -45,7 +45,7 @@ public class uB7 : H29.T2R
         // unsubscribing return without doing anything.
         if (panelSelectedHandlers == null)
         {
-            panelSelectedHandlers = new dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>();
+            panelSelectedHandlers = new WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>();
         }
 
         panelSelectedHandlers.Add(a, true);
@@ -54,7 +54,7 @@ public class uB7 : H29.T2R
     [System.Runtime.CompilerServices.SpecialName]
     public void iOkd(EventHandler<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>> a)
     {
-        dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? b = panelSelectedHandlers;
+        WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.DynamicPanel>>? b = panelSelectedHandlers;
         if (b == null)
         {
             return;

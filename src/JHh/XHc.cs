@@ -47,7 +47,7 @@ namespace JHh
             }
 
             Indeterminate = false;
-            Vbd.QTKX(this, EventArgs.Empty);
+            Vbd.Raise(this, EventArgs.Empty);
         }
 
         private static void MarkItemSelected(object sender, object e)
@@ -71,7 +71,7 @@ namespace JHh
             }
 
             Indeterminate = false;
-            Vbd.QTKX(this, EventArgs.Empty);
+            Vbd.Raise(this, EventArgs.Empty);
         }
 
         private static CustomDrawType GetCustomDrawType(ArrowStyle style, bool isEnd = false)
@@ -98,7 +98,7 @@ namespace JHh
                 ((Eff.wfO) _styleToControl[arrows.fWDR].Js7m(0)).KsEv(true);
                 ((Eff.wfO) _styleToControl[arrows.fWDx].Js7m(2)).KsEv(true);
 
-                Vbd.QTKX(this, EventArgs.Empty);
+                Vbd.Raise(this, EventArgs.Empty);
             }
         }
 

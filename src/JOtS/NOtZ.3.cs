@@ -113,7 +113,7 @@ namespace JOtS
                 nIg6 key = info.Key;
                 // Joins the transformed path segments with '/' and pairs the result with the raw
                 // path.
-                string joined = EVXj.StringExtensions.CVX2(qOdc(key.Path), '/');
+                string joined = EVXj.StringExtensions.JoinWith(qOdc(key.Path), '/');
                 key = info.Key;
                 return (joined, key.Path);
             }

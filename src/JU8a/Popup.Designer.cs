@@ -8,7 +8,7 @@ namespace JU8a
     using BAW8;
     using B12G;
     using B148;
-    using c1Rc;
+    using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
     using DUR8;
     using eVaz;
     using gUig;

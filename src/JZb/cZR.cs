@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using H4h;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using SxQx = global::Quaratia.RectD;
 using tvx;
 
@@ -574,7 +574,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		SetSideContent(a);
 		// Row 2 is the stretching row reserved for side content in BuildToggleLayout.
 		toggleLayout.Fs70(2, SMwg(), true);
-		contentChanged.QTKX(this, EventArgs.Empty);
+		contentChanged.Raise(this, EventArgs.Empty);
 	}
 
 	protected virtual void ACsY(object a, EventArgs b)

@@ -232,7 +232,7 @@ namespace Jb5
 			Ejg4.Visible = true;
 		}
 
-		private WCH.TCU CreateSearchBar()
+		private GridDefinitions.GridDefinition CreateSearchBar()
 		{
 			searchTextBox = new RC4.UCE(false, true);
 			searchTextBox.Xq8y(Quaratia.Platform.ControlSize.Regular);
@@ -1288,7 +1288,7 @@ namespace Jb5
 				List<Repeater> repeaters = FHt.jHD.c2ed<Repeater>(FHt.jHD.S2Eh<Repeater>(objects));
 				foreach (OR9.TRR data in FHt.jHD.Select<Repeater, OR9.TRR>(repeaters, rep => rep.Data))
 				{
-					repeaterImageBytes += FHt.jHD.M21O<Yl3.ImageAsset>(FHt.jHD.G2Em<Yl3.ImageAsset>(data.i2Cc(), imgRef => imgRef.PYCR()), imgRef => imgRef.DYCB());
+					repeaterImageBytes += FHt.jHD.M21O<Yl3.ImageAsset>(FHt.jHD.G2Em<Yl3.ImageAsset>(data.i2Cc(), imgRef => imgRef.PYCR()), imgRef => imgRef.GetDataSize());
 					repeaterRowTotal += data.K2C4();
 					repeaterColumnTotal += data.I2CZ();
 				}
@@ -1380,12 +1380,12 @@ namespace Jb5
 			OXk.DebugSettings.N2AA = false;
 			new a4b.g4V(string.Format(fraD.xraI.qESJ(44392), new object[]
 			{
-				qreK.PropertyValue.wn5C,
-				qreK.PropertyValue.pn5b,
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.gn58))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.On5t))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.Sn5N))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.Hn50)))
+				qreK.PropertyValue.CopyCount,
+				qreK.PropertyValue.CreateCount,
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.CopyCountByName))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.CopyCountBySource))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.CreateCountByName))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.CreateCountBySource)))
 			}), fraD.xraI.qESJ(44758)).J7Nn();
 			OXk.DebugSettings.N2AA = true;
 		}
@@ -1395,12 +1395,12 @@ namespace Jb5
 		/// </summary>
 		private static void ResetProfilingResults(object sender, object e)
 		{
-			qreK.PropertyValue.wn5C = 0L;
-			qreK.PropertyValue.pn5b = 0L;
-			qreK.PropertyValue.gn58.Clear();
-			qreK.PropertyValue.On5t.Clear();
-			qreK.PropertyValue.Sn5N.Clear();
-			qreK.PropertyValue.Hn50.Clear();
+			qreK.PropertyValue.CopyCount = 0L;
+			qreK.PropertyValue.CreateCount = 0L;
+			qreK.PropertyValue.CopyCountByName.Clear();
+			qreK.PropertyValue.CopyCountBySource.Clear();
+			qreK.PropertyValue.CreateCountByName.Clear();
+			qreK.PropertyValue.CreateCountBySource.Clear();
 		}
 
 		private void OnTimedPageLookup(object sender, EventArgs e)

@@ -91,7 +91,7 @@ namespace Jm8 {
 			// one.
 			set {
 				size = value;
-				sizeChanged.QTKX(this, EventArgs.Empty);
+				sizeChanged.Raise(this, EventArgs.Empty);
 			}
 		}
 		public double Width {
@@ -111,7 +111,7 @@ namespace Jm8 {
 		    => FormatDimension(Size.Width);
 		
 		public string DisplayName()
-		    => MelsaVan.StringExtensions.IfEmptyUse(Name, DefaultViewName);
+		    => global::MelsaVan.StringExtensions.IfEmptyUse(Name, DefaultViewName);
 		
 		public double Height {
 			get {
@@ -140,7 +140,7 @@ namespace Jm8 {
 		public string Description() {
 			if (Default)
 				return DisplayName() + wxDc.FxDB.bJku(22062) + WidthText() + wxDc.FxDB.bJku(404138) + HeightText() + wxDc.FxDB.bJku(22070);
-			if (MelsaVan.StringExtensions.IsEmpty(Name))
+			if (global::MelsaVan.StringExtensions.IsEmpty(Name))
 				return WidthText() + wxDc.FxDB.bJku(404138) + HeightText();
 			return Name + wxDc.FxDB.bJku(22062) + WidthText() + wxDc.FxDB.bJku(404138) + HeightText() + wxDc.FxDB.bJku(22070);
 		}
@@ -238,7 +238,7 @@ namespace Jm8 {
 				sizeText = wxDc.FxDB.bJku(53636) + WidthText() + wxDc.FxDB.bJku(404138) + HeightText() + wxDc.FxDB.bJku(22070);
 			}
 			string viewName = Default ? DisplayName() : Name;
-			if (!MelsaVan.StringExtensions.IsNotEmpty(viewName))
+			if (!global::MelsaVan.StringExtensions.IsNotEmpty(viewName))
 				return sizeText;
 			return viewName + wxDc.FxDB.bJku(3272) + sizeText;
 		}

@@ -748,7 +748,7 @@ namespace Jqt
             foreach (dxd7.PropertyValue styleValue in Xxsz.fxsm.kmWw(StyleSheet.dm1t(GetCurrentStyle()).Omxv(nxde.UxdK.Ym1E()), Capabilities))
             {
                 dxd7.PropertyValue current = Controller.fWDG(styleValue.Name);
-                if (Jxxn.nxxf.Fm3h(current) && !current.Gm3u(styleValue))
+                if (Jxxn.nxxf.Fm3h(current) && !current.SameValue(styleValue))
                 {
                     overrides.Add(current);
                 }
@@ -1193,7 +1193,7 @@ namespace Jqt
         {
             R0q.G07 box = (R0q.G07)sender;
             // Text that fails cTsN is ignored and the model is left unchanged.
-            if (!MelsaVan.StringExtensions.IsNotEmpty(box.Text))
+            if (!global::MelsaVan.StringExtensions.IsNotEmpty(box.Text))
             {
                 return;
             }

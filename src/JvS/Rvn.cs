@@ -2,7 +2,7 @@ namespace JvS
 {
     using System;
 
-    public class Rvn : WCH.TCU, Ahc.IhL
+    public class Rvn : GridDefinitions.GridDefinition, Ahc.IhL
     {
         private LOj.XOw copySummaryToClipboard;
         private DVg.CheckItemList contentControl;
@@ -11,8 +11,8 @@ namespace JvS
 
         public Rvn(ihC.rhO m)
         {
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             eYjO(mEc.hEL.L7Nx);
 
             step = m;
@@ -38,9 +38,9 @@ namespace JvS
             copySummaryToClipboard.eqvX(new EventHandler(CheckBoxValueChanged));
             contentControl.bwn(new EventHandler(ContentControlValueChanged));
 
-            var main = new WCH.TCU();
-            main.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            main.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            var main = new GridDefinitions.GridDefinition();
+            main.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            main.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             main.tYj7(10d);
             main.vYrz(5d);
             main.PYL2(new NrVy.prKz(1d, 0d, 1d, 0d));

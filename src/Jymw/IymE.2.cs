@@ -556,7 +556,7 @@ namespace Jymw
 			// the document is marked as current format.
 			if (version < xIFS.gIsG)
 			{
-				foreach (mOlh item in this.EyhI(mVap.lVD1<mOlh>(this.gyor().zODK()), new List<Guid>()))
+				foreach (mOlh item in this.EyhI(mVap.lVD1<mOlh>(this.gyor().GetPackageInfos()), new List<Guid>()))
 				{
 					this.vyhy(this, item);
 				}

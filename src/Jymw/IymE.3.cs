@@ -316,7 +316,7 @@ private static void SyhB(object source, object destination) {
 /// </summary>
 public void UyhY() {
 	IEnumerable<Guid> excluded = Vyh3();
-	foreach(Guid id in eVaz.mVap.lVD1(eVaz.mVap.wVks(eVaz.mVap.Select(gyor().zODK(), apb.iyq ?? (apb.iyq = new LVaf.gVah<mOlh, Guid>(apb.iyn.iza))), excluded)))
+	foreach(Guid id in eVaz.mVap.lVD1(eVaz.mVap.wVks(eVaz.mVap.Select(gyor().GetPackageInfos(), apb.iyq ?? (apb.iyq = new LVaf.gVah<mOlh, Guid>(apb.iyn.iza))), excluded)))
 	{
 		gyor().WODl(id);
 	}

@@ -40,8 +40,8 @@ namespace Jymw {
 
           // Widgets present in the new document but absent from the reference are the online ones;
           // the next line takes the reverse difference, widgets present only in the reference.
-          IEnumerable<uOlo.mOlh> onlineWidgets = dDocNew.zODK().Where(w => dDocRef.gODS(w.PackageId) == null);
-          IEnumerable<uOlo.mOlh> onlineWidgetsFromDefinitions = dDocRef.zODK().Where(w => dDocNew.gODS(w.PackageId) == null);
+          IEnumerable<uOlo.mOlh> onlineWidgets = dDocNew.GetPackageInfos().Where(w => dDocRef.gODS(w.PackageId) == null);
+          IEnumerable<uOlo.mOlh> onlineWidgetsFromDefinitions = dDocRef.GetPackageInfos().Where(w => dDocNew.gODS(w.PackageId) == null);
           A10A(lLQ0.ELQe.ULf1(370382));
           return (enumerable, onlineWidgets, onlineWidgetsFromDefinitions, dDocNew, dDocRef);
         }

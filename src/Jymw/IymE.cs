@@ -371,7 +371,7 @@ namespace Jymw
         {
             this.bymC(
                 this.gyor()
-                    .zODK().Select((mOlh package) => package.PackageId));
+                    .GetPackageInfos().Select((mOlh package) => package.PackageId));
         }
 
         [SpecialName]

@@ -7,7 +7,7 @@ using Quaratia.Platform;
 using B5z;
 using cwp;
 using DfF;
-using dfj;
+using EventHelpers;
 using eCr;
 using HCN;
 using kWb;
@@ -21,7 +21,7 @@ using P57;
 using Qw3;
 using sO9;
 using sWC;
-using WCH;
+using GridDefinitions;
 using wOW;
 using XLx;
 
@@ -60,7 +60,7 @@ namespace K4u
 		/// <summary>
 		/// Fires when the user asks for this legend item to be removed.
 		/// </summary>
-		private readonly Ffw removeRequestedHandlers;
+		private readonly WeakEvent removeRequestedHandlers;
 
 		/// <summary>
 		/// Adjust the visibility of the separator.
@@ -121,7 +121,7 @@ namespace K4u
 		{
 			// The item itself is passed as the sender, so the legend can find the note and drop
 			// the item.
-			removeRequestedHandlers.C24H(this, e);
+			removeRequestedHandlers.Raise(this, e);
 		}
 
 		private void OnModeChanged(object sender, EventArgs e)
@@ -168,7 +168,7 @@ namespace y4G
 		/// <summary>
 		/// Shows either the item list or the placeholder.
 		/// </summary>
-		private TCU contentHost;
+		private GridDefinitions.GridDefinition contentHost;
 
 		/// <summary>
 		/// The backing settings for the editor.

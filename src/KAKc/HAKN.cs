@@ -352,7 +352,7 @@ namespace KAKc
             }
         }
 
-        public void SAKi(IEnumerable<AAfl.ShapePath> paths, JVKG.kVK3 transform)
+        public void SAKi(IEnumerable<AAfl.ShapePath> paths, global::Geometry.Matrix transform)
         {
             foreach (AAfl.ShapePath path in paths)
             {
@@ -468,7 +468,7 @@ namespace KAKc
             }
         }
 
-        public void mAKE(NA5v.GA5f rect, JVKG.kVK3 transform)
+        public void mAKE(NA5v.GA5f rect, global::Geometry.Matrix transform)
         {
             // When transform passes the UVKw check, the corners are written unchanged; otherwise
             // each corner is transformed first. Either way the result is one closed four-corner
@@ -507,7 +507,7 @@ namespace KAKc
                             AAfl.ShapePath.ArcSegment arc = (AAfl.ShapePath.ArcSegment)current;
                             global::Geometry.Size2D size = new global::Geometry.Size2D(arc.Width, arc.Height);
                             global::Geometry.Rect bounds = new global::Geometry.Rect(arc.X, arc.Y, size);
-                            JVKG.kVK3 boundsTransform = bounds.VFcL();
+                            global::Geometry.Matrix boundsTransform = bounds.VFcL();
                             if (!started)
                             {
                                 MAKV(PointOnEllipse(arc.fqrK(), boundsTransform));
@@ -601,7 +601,7 @@ namespace KAKc
         /// Maps an angle in degrees onto the unit square from 0 to 1, then into the arc's bounds.
         /// An angle of 0 gives (1, 0.5), the right middle of the box.
         /// </summary>
-        private static global::Quaratia.Geometry.Vector2D PointOnEllipse(double angle, JVKG.kVK3 boundsTransform)
+        private static global::Quaratia.Geometry.Vector2D PointOnEllipse(double angle, global::Geometry.Matrix boundsTransform)
         {
             global::Quaratia.Geometry.Vector2D pos;
             double radians = tVuE.XVuG.wVuw(angle);
@@ -627,7 +627,7 @@ namespace KAKc
         {
             if (this.DAS6() != null)
             {
-                JVKG.kVK3 combined = transform.WMAt() * this.DAS6().WMAt();
+                global::Geometry.Matrix combined = transform.WMAt() * this.DAS6().WMAt();
                 if (combined.UVKw())
                 {
                     this.DASP(null);

@@ -60,7 +60,7 @@ namespace KB8 {
             using ( Editor.eGVt( graphics, false ) )
             {
                 graphics.FFQe( this.StateName, StateNameLabel.Font, textColor.mnQn(), bounds,
-                    new UrK5.frKF( AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.EllipsisCharacter, Quaratia.Platform.Drawing.AxStringFormatFlags.None ) );
+                    new TextFormatting.TextFormat( AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.EllipsisCharacter, Quaratia.Platform.Drawing.AxStringFormatFlags.None ) );
             }
         }
 

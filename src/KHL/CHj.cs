@@ -186,14 +186,14 @@ namespace KHL
 			string widgetText = clw(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.WidgetText, !onlyWidgetsWithFootnotes);
 			foreach (GnV.JnP item in ((yO2.qOE<GnV.JnP>)list).Items)
 			{
-				if (MelsaVan.StringExtensions.IsNotEmpty(interactionsText) && item.Text == interactionsText)
+				if (global::MelsaVan.StringExtensions.IsNotEmpty(interactionsText) && item.Text == interactionsText)
 				{
 					item.Text = clw(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.Interactions, onlyWidgetsWithFootnotes);
 					// Clearing the search text marks this field as done so a later item with the
 					// same caption is left alone.
 					interactionsText = "";
 				}
-				if (MelsaVan.StringExtensions.IsNotEmpty(widgetText) && item.Text == widgetText)
+				if (global::MelsaVan.StringExtensions.IsNotEmpty(widgetText) && item.Text == widgetText)
 				{
 					item.Text = clw(Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField.WidgetText, onlyWidgetsWithFootnotes);
 					widgetText = "";

@@ -306,8 +306,8 @@ namespace KLs
 
         public void VhbA(int a) => this.fh8T.Add(a);
 
-        private SearchResultEventArgs Jhbj(int a) => !this.fh8T.Contains(a) ? (SearchResultEventArgs)null : this.Vhoh();
+        private BJY Jhbj(int a) => !this.fh8T.Contains(a) ? (BJY)null : this.Vhoh();
 
-        private SearchResultEventArgs jhbL(int a) => !this.fh8T.Contains(a) ? (SearchResultEventArgs)null : this.Jh7z();
+        private BJY jhbL(int a) => !this.fh8T.Contains(a) ? (BJY)null : this.Jh7z();
     }
 }

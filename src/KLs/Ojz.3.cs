@@ -9,7 +9,7 @@ namespace KLs
             if (YsTi() != -1)
                 return true;
             string message;
-            return UJo.SearchResultEventArgs.ColumnName(ref columnName, System.Array.Empty<string>(), out message);
+            return UJo.BJY.ColumnName(ref columnName, System.Array.Empty<string>(), out message);
         }
 
         public void ahDw() {
@@ -32,14 +32,14 @@ namespace KLs
                         if (cell.Type == Quaratia.DocumentModel.DataType.Image)
                         {
                             // 画像である場合、Cellの値を更新
-                            cell = UJo.SearchResultEventArgs.KTLh(cell.aTjw(), cell.PTAL());
+                            cell = UJo.BJY.KTLh(cell.aTjw(), cell.PTAL());
                         }
                         cells[i][j] = cell;
                     }
                     else
                     {
                         // 空で埋める
-                        cells[i][j] = UJo.SearchResultEventArgs.uTL2;
+                        cells[i][j] = UJo.BJY.uTL2;
                     }
                 }
             }

@@ -35,7 +35,7 @@ namespace KLs
                 batch.Add(remove);
             }
             dhb1(batch);
-            qhdM.QTKX(this, new uv8.Tvu<int>(rows));
+            qhdM.Raise(this, new uv8.Tvu<int>(rows));
         }
         void RhDp(int index, int count)
         {
@@ -152,7 +152,7 @@ namespace KLs
                     // Only the last path segment is kept as the stored image name.
                     var name = System.Linq.Enumerable.Last(path.Split(Path.DirectorySeparatorChar));
                     var stored = qhoT().VTj3(format.Value, name);
-                    var action = ah7V(UJo.SearchResultEventArgs.KTLh(stored.First, stored.OTRD()), row, column, false, false, true);
+                    var action = ah7V(UJo.BJY.KTLh(stored.First, stored.OTRD()), row, column, false, false, true);
                     dhb1(action);
                 }
             }
@@ -317,7 +317,7 @@ namespace KLs
                 ? Client.rCA5().Wm04(value.cTAz()).rmhH()
                 : value.PTAL();
             vsMe(change.Row, change.Column, text);
-            xhdw.QTKX(this, new Mjn.ljf(change.Row, change.Column, value));
+            xhdw.Raise(this, new Mjn.ljf(change.Row, change.Column, value));
         }
     }
 }

@@ -363,7 +363,7 @@ namespace KLs
                 // of plain text.
                 if (fh8T.Contains(i))
                 {
-                    qhoT().yTLW(target.Row, i, UJo.SearchResultEventArgs.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(qhoT().Vmsi(), string.Empty, default(lFX.aFp), Vhoh(), Jh7z())), notify, saveUndo);
+                    qhoT().yTLW(target.Row, i, UJo.BJY.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(qhoT().Vmsi(), string.Empty, default(lFX.aFp), Vhoh(), Jh7z())), notify, saveUndo);
                     Oh7x(target.Row, i);
                 }
             }

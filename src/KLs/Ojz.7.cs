@@ -233,7 +233,7 @@ namespace KLs
 		{
 			if (!this.fh8T.Contains(column))
 			{
-				return this.ah7V(UJo.SearchResultEventArgs.mTLw(text), row, column, false, false, true);
+				return this.ah7V(UJo.BJY.mTLw(text), row, column, false, false, true);
 			}
 			NJk.BJN current = this.Vhoh().eTLs(row, column);
 			Quaratia.DocumentModel.Expressions.StringLiteral stringLiteral = current.gTjt();
@@ -246,17 +246,17 @@ namespace KLs
 			{
 				scope = stringLiteral.Scope;
 			}
-			return this.ah7V(UJo.SearchResultEventArgs.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vhoh().Vmsi(), text, scope, this.Vhoh(), this.Jh7z())), row, column, false, false, true);
+			return this.ah7V(UJo.BJY.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vhoh().Vmsi(), text, scope, this.Vhoh(), this.Jh7z())), row, column, false, false, true);
 		}
 
 		private gcD.wce Oh7H(Guid pageId, int row, int column)
 		{
-			return this.ah7V(UJo.SearchResultEventArgs.uTLt(pageId), row, column, false, false, true);
+			return this.ah7V(UJo.BJY.uTLt(pageId), row, column, false, false, true);
 		}
 
 		private gcD.wce rh7F(Quaratia.DocumentModel.Expressions.StringLiteral literal, int row, int column)
 		{
-			return this.ah7V(UJo.SearchResultEventArgs.OTLM(literal), row, column, false, false, true);
+			return this.ah7V(UJo.BJY.OTLM(literal), row, column, false, false, true);
 		}
 
 		/// <summary>
@@ -319,7 +319,7 @@ namespace KLs
 					string message;
 					// The name is passed by ref and may come back adjusted; the adjusted text is
 					// what gets stored.
-					if (!UJo.SearchResultEventArgs.ColumnName(ref text, names, out message))
+					if (!UJo.BJY.ColumnName(ref text, names, out message))
 					{
 						if (AppRuntime.AppHost.WarnResourceMissingQuestion(message))
 						{

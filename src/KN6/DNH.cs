@@ -11,8 +11,8 @@ namespace KN6
 		{
 			// Subclasses declare their style sets here; this runs from the base constructor before
 			// any subclass fields are set.
-			qYrN(new HCJ.lCo[1] { HCJ.lCo.KYrF });
-			CYrC(new HCJ.lCo[2] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+			qYrN(new GridSizing.GridSize[1] { GridSizing.GridSize.Fit });
+			CYrC(new GridSizing.GridSize[2] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 		}
 
 		private static sWC.MWO CreateLink(object text)

@@ -580,7 +580,7 @@ namespace KNk
         {
             // A single non-blank value anywhere in the collected rows clears the flag; once
             // cleared it stays cleared for the rest of the call.
-            allEmpty = (allEmpty && MelsaVan.StringExtensions.IsEmpty(value));
+            allEmpty = (allEmpty && global::MelsaVan.StringExtensions.IsEmpty(value));
             text += this.EscapeCsv((value != null) ? value : "");
         }
 
@@ -685,7 +685,7 @@ namespace KNk
 
             private string GetPanelName(DynamicPanel panel)
             {
-                if (MelsaVan.StringExtensions.IsNotEmpty(panel.Name))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(panel.Name))
                 {
                     return panel.Name;
                 }

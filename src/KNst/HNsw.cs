@@ -259,7 +259,7 @@ namespace KNst
                     return;
                 }
 
-                text = text.Substring(StringExtensions.OVXC(text, ELQe.ULf1(28650), 0, StringComparison.Ordinal));
+                text = text.Substring(StringExtensions.LastIndexOfAfter(text, ELQe.ULf1(28650), 0, StringComparison.Ordinal));
 
                 // The width is measured with the prefix included, because that is the string that
                 // will actually be shown.

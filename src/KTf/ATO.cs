@@ -22,12 +22,12 @@ namespace KTf
             }
         }
 
-        public void UpdateDataSet(SearchResultEventArgs val)
+        public void UpdateDataSet(BJY val)
         {
             ntp7().UpdateDataSet(VylF(), val);
         }
 
-        public SearchResultEventArgs GetDataSet()
+        public BJY GetDataSet()
         {
             return ntp7().GetDataSet(VylF());
         }

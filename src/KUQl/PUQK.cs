@@ -481,7 +481,7 @@ namespace KUQl
                 // Checks the whole text as it would look after typing: the part before the
                 // selection, the typed input, then the part after the selection. The pattern must
                 // therefore match full values, including partial ones in the middle of typing.
-                return pUfR().IsMatch(EVXj.StringExtensions.hVXD(Text, 0L, UUvg()) + a + EVXj.StringExtensions.oVX7(Text, System.Math.Min(UUvg() + dUvc(), Text.Length)));
+                return pUfR().IsMatch(EVXj.StringExtensions.SubstringRange(Text, 0L, UUvg()) + a + EVXj.StringExtensions.SubstringFrom(Text, System.Math.Min(UUvg() + dUvc(), Text.Length)));
             }
             return true;
         }
@@ -505,11 +505,11 @@ namespace KUQl
             {
                 // For example, with text "abcdef", a=4 and the caret at 2, two characters after
                 // the caret go and the result is "abef".
-                Text = EVXj.StringExtensions.hVXD(text, 0L, num) + EVXj.StringExtensions.oVX7(text, num + num2);
+                Text = EVXj.StringExtensions.SubstringRange(text, 0L, num) + EVXj.StringExtensions.SubstringFrom(text, num + num2);
             }
             else
             {
-                Text = EVXj.StringExtensions.hVXD(text, num - a, a);
+                Text = EVXj.StringExtensions.SubstringRange(text, num - a, a);
                 num = a;
             }
             Select(num);
@@ -1142,7 +1142,7 @@ namespace KUQl
             // When the test on the information object passes and the rich text is empty, a fixed
             // 16-unit line height is used instead of measuring. Subtracting one cancels the +1
             // added below, so the applied text height comes out as 16.
-            if (!c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()) || !richText.IsEmpty())
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()) || !richText.IsEmpty())
             {
                 textSize = richText.w176(cUnc.Width, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Size;
             }

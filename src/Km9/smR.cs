@@ -26,7 +26,7 @@ namespace Km9
 
 		private HO2 customOption;
 
-		private WCH.TCU valueEditor;
+		private GridDefinitions.GridDefinition valueEditor;
 
 		private nCs.HCP valueTextBox;
 

@@ -110,7 +110,7 @@ namespace Kq8
 			// Clamps the typed 1-based position to a 0-based index. When moving within the same
 			// parent the node itself is not counted, so the upper bound is one lower. For example,
 			// typing 9 under a parent with 4 children and the same parent gives Min(8, 3) = 3.
-			position = System.Math.Max(0, System.Math.Min(position - 1, parentNode.t0OU() - (sameParent ? 1 : 0)));
+			position = System.Math.Max(0, System.Math.Min(position - 1, parentNode.GetChildrenCount() - (sameParent ? 1 : 0)));
 			// The node is already at the requested index, so only the label is refreshed and no
 			// tree edit is issued.
 			bool flag5 = sameParent && nodeParts.IndexInParent == position;

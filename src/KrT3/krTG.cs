@@ -55,13 +55,13 @@ namespace KrT3
         IrTB.qrT0 renderer;
         public IrTB.qrT0 yFHW() => renderer;
         void SetRenderer(IrTB.qrT0 a) => renderer = a;
-        private dXe.GXy<EventArgs> simpleEvent;
+        private WeakEvents.WeakEvent<EventArgs> simpleEvent;
         public void bIE8(EventHandler a) => simpleEvent.Add(a, true);
         public void qIEt(EventHandler a) => simpleEvent.Remove(a);
-        private dXe.GXy<P7V.y7K> unhandledKeyEvent;
+        private WeakEvents.WeakEvent<P7V.y7K> unhandledKeyEvent;
         public void aIer(EventHandler<P7V.y7K> a) => unhandledKeyEvent.Add(a, true);
         public void RIej(EventHandler<P7V.y7K> a) => unhandledKeyEvent.Remove(a);
-        private void RaiseUnhandledKey(P7V.y7K a) => unhandledKeyEvent.C24H(this, a);
+        private void RaiseUnhandledKey(P7V.y7K a) => unhandledKeyEvent.Raise(this, a);
 
         static Random random = new Random();
         arTW.YrT2 elementHost;
@@ -908,8 +908,8 @@ namespace KrT3
             backgroundColor = hOX.TOf.Uqam().PrimaryBackgroundColor;
             paintNodes = new List<ArEx.rrEb>();
             children = new List<QrEs.KrEP>();
-            simpleEvent = new dXe.GXy<EventArgs>();
-            unhandledKeyEvent = new dXe.GXy<P7V.y7K>();
+            simpleEvent = new WeakEvents.WeakEvent<EventArgs>();
+            unhandledKeyEvent = new WeakEvents.WeakEvent<P7V.y7K>();
         }
 
         IntPtr orTC.yrTO.bFXF() => EI8h();

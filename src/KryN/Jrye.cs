@@ -5,7 +5,7 @@ using System.Linq;
 using Qlo;
 using SzW;
 using FHt;
-using dfj;
+using EventHelpers;
 using dryV;
 using MryA;
 using Glf;
@@ -26,7 +26,7 @@ namespace KryN
         private List<Guid> loadedRdoPackages;
         private string name;
         private List<Ml8> entries;
-        private Ffw nameChangedHandlers;
+        private WeakEvent nameChangedHandlers;
 
         public Ml8 Entry
         {
@@ -73,13 +73,13 @@ namespace KryN
             {
                 // The handler store is created on first subscription only; with no subscribers,
                 // raising and removing are no-ops via the null checks.
-                if (this.nameChangedHandlers == null) { this.nameChangedHandlers = new Ffw(); }
+                if (this.nameChangedHandlers == null) { this.nameChangedHandlers = new WeakEvent(); }
                 this.nameChangedHandlers.Add(value, true);
             }
             remove { this.nameChangedHandlers?.Remove(value); }
         }
 
-        private void OnNameChanged(EventArgs e) { this.nameChangedHandlers?.C24H(this, e); }
+        private void OnNameChanged(EventArgs e) { this.nameChangedHandlers?.Raise(this, e); }
 
         public string Name
         {

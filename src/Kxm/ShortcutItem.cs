@@ -5,7 +5,7 @@ namespace Kxm
     using System;
     using Quaratia.Platform;
 
-    public class ShortcutItem : WCH.TCU, PxP.Px4
+    public class ShortcutItem : GridDefinitions.GridDefinition, PxP.Px4
     {
 
         public string FilePath;
@@ -106,8 +106,8 @@ namespace Kxm
         public ShortcutItem(string text)
         {
             Lraj.eraw.uYtZJ6();
-            this.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            this.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            this.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            this.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             this.Caption = text;
             this.label = new eCr.MCy(this.Caption, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             // The size is the label's own size padded by 20 horizontally, so it must run after the

@@ -30,19 +30,19 @@ namespace L8Z
         /// </summary>
         protected override void fC6F()
         {
-            startHandlers.QTKX(this, System.EventArgs.Empty);
+            startHandlers.Raise(this, System.EventArgs.Empty);
             for (int step = 0; step < 100; step++)
             {
                 ftS8("Step " + step);
                 WtSo(step);
                 // Called on each step between reporting progress and sleeping, so the steps stay
                 // in order with it.
-                AppRuntime.AppHost.UvkS();
+                AppRuntime.AppHost.Flush();
                 // Total run time is about 100 times stepDelay, which is 10 seconds with the
                 // default of 100 ms.
                 Thread.Sleep(stepDelay);
             }
-            stopHandlers.QTKX(this, System.EventArgs.Empty);
+            stopHandlers.Raise(this, System.EventArgs.Empty);
         }
     }
 }

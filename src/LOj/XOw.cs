@@ -19,7 +19,7 @@ namespace LOj
         private readonly bool contentClickable;
         private readonly bool toggleOnSpace;
         private Quaratia.Platform.ControlContext controlContext;
-        private readonly dfj.Ffw stateChangedHandlers;
+        private readonly EventHelpers.WeakEvent stateChangedHandlers;
         private xrnm.wrnp boxSize;
         private bool boxHovered;
         private Quaratia.Platform.ControlSize controlSize;
@@ -124,7 +124,7 @@ namespace LOj
         public XOw(string text = "", Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, bool autoSize = true, bool selected = false, bool contentOverBox = false, bool toggleOnSpace = true)
         {
             this.contentHost = new Ywq.Gwu();
-            this.stateChangedHandlers = new dfj.Ffw();
+            this.stateChangedHandlers = new EventHelpers.WeakEvent();
             this.boxSize = hOX.TOf.sqDL;
 
             // Layout steps below call fqvr(), so boxSize and the content host must already be set.
@@ -221,7 +221,7 @@ namespace LOj
                 {
                     state = Quaratia.Platform.ButtonState.Unselected;
                 }
-                stateChangedHandlers.C24H(this, EventArgs.Empty);
+                stateChangedHandlers.Raise(this, EventArgs.Empty);
                 WYUT(false, false);
             }
         }

@@ -292,7 +292,7 @@ namespace LPX
             return s_instance;
         }
 
-        private class EventItem : WCH.TCU {
+        private class EventItem : GridDefinitions.GridDefinition {
             public LWQ.TWm LinkIndicator;
             public Guid RaisedEventId;
             internal static EventItem s_instance;
@@ -303,8 +303,8 @@ namespace LPX
             public EventItem(string text, Guid raisedEventId = default) {
                 Text = text;
                 RaisedEventId = raisedEventId;
-                qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-                CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+                qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+                CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
                 tYj7(18d);
 
                 LinkIndicator = new LWQ.TWm();

@@ -123,7 +123,7 @@ namespace LSO
         }
         public virtual void OnChanged()
         {
-            changedHandlers.QTKX(this, EventArgs.Empty);
+            changedHandlers.Raise(this, EventArgs.Empty);
         }
         /// <summary>
         /// Stored bounds are in diagram units. This returns them after any zoom compensation.

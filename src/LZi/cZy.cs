@@ -155,7 +155,7 @@ namespace LZi
         // wider than the label, and the ellipsis trimming set on the label handles the rest.
         while (GnV.JnP.AsDf(wxDc.FxDB.bJku(147424) + endStr, locationLabel.Font, 10000, true).Width > numWidth
                && endStr.LastIndexOf(wxDc.FxDB.bJku(29814), StringComparison.Ordinal) > 0) {
-          endStr = endStr.Substring(MelsaVan.StringExtensions.LastIndexOfFrom(endStr, wxDc.FxDB.bJku(29814), 0, StringComparison.Ordinal));
+          endStr = endStr.Substring(global::MelsaVan.StringExtensions.LastIndexOfFrom(endStr, wxDc.FxDB.bJku(29814), 0, StringComparison.Ordinal));
         }
         // The leading marker shows that the start of the location was cut off.
         locationLabel.Text = wxDc.FxDB.bJku(147424) + endStr;
@@ -189,7 +189,7 @@ namespace LZi
     /// every handler added through SMtQ.
     /// </summary>
     private void OnLocationLabelClicked(object a, C20.a2t b) {
-      locationClickHandlers.QTKX(a, b);
+      locationClickHandlers.Raise(a, b);
     }
 
     [System.Runtime.CompilerServices.SpecialName]

@@ -23,7 +23,7 @@ namespace Lc1K
 
             selectedObject = new ImageBox(Diagram.FORD())
             {
-                Image = SOWk.CacheableImageSource.wOXK,
+                Image = SOWk.CacheableImageSource.Missing,
                 Text = AIVB.sIVi.UIVh("")
             };
 
@@ -261,7 +261,7 @@ namespace Lc1K
                 }
             }
 
-            if (activeReference != null && c1Rc.l1RN.Horizontal(activeReference.nViO().Direction) && !seenSnapY)
+            if (activeReference != null && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(activeReference.nViO().Direction) && !seenSnapY)
             {
                 var targets = activeReference.RVbz().pya1(activeReference.nViO().Direction);
                 var deltay = Rcq1(targets, delta.Y, "") - delta.Y;
@@ -314,7 +314,7 @@ namespace Lc1K
                 }
             }
 
-            if (activeReference != null && c1Rc.l1RN.Vertical(activeReference.nViO().Direction) && !seenSnapX)
+            if (activeReference != null && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(activeReference.nViO().Direction) && !seenSnapX)
             {
                 var targets = activeReference.RVbz().pya1(activeReference.nViO().Direction);
                 var deltax = Rcq1(targets, delta.X, "") - delta.X;

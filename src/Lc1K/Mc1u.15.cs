@@ -334,7 +334,7 @@ return new System.Collections.Generic.List<R1w1.D1wy> ();
 }
 System.Collections.Generic.List<R1w1.D1wy> edits = new System.Collections.Generic.List<R1w1.D1wy> ();
 System.Collections.Generic.List<Quaratia.DocumentModel.Objects.VectorShape> pieces = new System.Collections.Generic.List<Quaratia.DocumentModel.Objects.VectorShape> ();
-if (!c1Rc.l1RN.d1PB (shape.Shape)) {
+if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB (shape.Shape)) {
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.hypV (shape, Quaratia.Platform.Shape.Vector, false));
 }
 shape.hI6p (0d, 0d);
@@ -377,7 +377,7 @@ System.Collections.Generic.List<R1w1.D1wy> edits = eVaz.mVap.yVDZ<R1w1.D1wy> (th
 if (removeTarget) {
 edits.Add (tcMM (target, Quaratia.DocumentModel.RetainAnn.None));
 } else {
-if (!c1Rc.l1RN.d1PB (target.Shape)) {
+if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB (target.Shape)) {
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.hypV (target, Quaratia.Platform.Shape.Vector, false));
 }
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.ryp1 (target, paths));

@@ -22,7 +22,7 @@ namespace Lc1K
             double pageHeight = VcTv();
             double pageWidth = pcTQ();
 
-            if (c1Rc.l1RN.q1Re(dir))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.q1Re(dir))
             {   // bottom moves down
                 double bottom;
                 if (SnapToGrid)
@@ -74,7 +74,7 @@ namespace Lc1K
                 }
             }
 
-            if (c1Rc.l1RN.o1Rv(dir))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.o1Rv(dir))
             {   // top moves up
                 double top;
                 if (SnapToGrid)
@@ -117,7 +117,7 @@ namespace Lc1K
                 }
             }
 
-            if (c1Rc.l1RN.n1Rf(dir))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.n1Rf(dir))
             {   // left moves left
                 double left;
                 if (SnapToGrid)
@@ -158,7 +158,7 @@ namespace Lc1K
                 }
             }
 
-            if (c1Rc.l1RN.q1Rn(dir))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.q1Rn(dir))
             {   // right moves right
                 double right;
                 if (SnapToGrid)
@@ -267,40 +267,40 @@ namespace Lc1K
             var shape = (Mcac.YcaN.bVGD)dcjU();
             // The handle is rotated by the shape's rotation, so that later edge tests match the
             // edge the user sees.
-            Quaratia.Platform.Position handle = c1Rc.l1RN.Rotate(c1Rc.l1RN.m160(shape.Position), shape.Rotation);
+            Quaratia.Platform.Position handle = global::Quaratia.Platform.PlatformEnumExtensions.Rotate(global::Quaratia.Platform.PlatformEnumExtensions.m160(shape.Position), shape.Rotation);
             bool widthCollapsed = false;
 
             if (PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D())
                 && (handle == Quaratia.Platform.Position.TopLeft || handle == Quaratia.Platform.Position.TopRight
                     || handle == Quaratia.Platform.Position.BottomRight || handle == Quaratia.Platform.Position.BottomLeft))
             {   // Keep the aspect ratio while a corner is dragged.
-                double newWidth = c1Rc.l1RN.M163(handle) ? point.X - newBounds.X : newBounds.Right - point.X;
-                double newHeight = c1Rc.l1RN.A16E(handle) ? point.Y - newBounds.Y : newBounds.Bottom - point.Y;
+                double newWidth = global::Quaratia.Platform.PlatformEnumExtensions.M163(handle) ? point.X - newBounds.X : newBounds.Right - point.X;
+                double newHeight = global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle) ? point.Y - newBounds.Y : newBounds.Bottom - point.Y;
                 // Whichever axis overshoots the ratio is pulled back to match the other. For
                 // example, with ratio 0.5 and a drag to 200 wide by 150 high, the height becomes
                 // 100.
                 if (newWidth * aspectRatio > newHeight)
                 {
-                    point = new global::Quaratia.Geometry.Vector2D(point.X, c1Rc.l1RN.A16E(handle)
+                    point = new global::Quaratia.Geometry.Vector2D(point.X, global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle)
                         ? newBounds.Y + newWidth * aspectRatio
                         : newBounds.Bottom - newWidth * aspectRatio);
                 }
                 else if (newHeight > newWidth * aspectRatio)
                 {
-                    point = new global::Quaratia.Geometry.Vector2D(c1Rc.l1RN.M163(handle)
+                    point = new global::Quaratia.Geometry.Vector2D(global::Quaratia.Platform.PlatformEnumExtensions.M163(handle)
                         ? newBounds.X + newHeight / aspectRatio
                         : newBounds.Right - newHeight / aspectRatio, point.Y);
                 }
             }
 
-            if (c1Rc.l1RN.M163(handle))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
             {   // Set the right edge to the cursor location.
                 // Dragging the right edge past the left one is refused unless the shape's KLkQ
                 // value passes Vertical. In that case the width collapses to zero at the left edge
                 // and the position is not flipped.
                 if (point.X <= newBounds.Left)
                 {
-                    if (!c1Rc.l1RN.Vertical(shape.KLkQ()))
+                    if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(shape.KLkQ()))
                     {
                         return wyy6.eyyR.cy1n;
                     }
@@ -312,13 +312,13 @@ namespace Lc1K
                     newBounds = new global::Geometry.Rect(newBounds.X, newBounds.Y, point.X - newBounds.X, newBounds.Height);
                 }
             }
-            else if (c1Rc.l1RN.w16t(handle))
+            else if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
             {   // Set the left edge to the cursor location.
                 // Mirror of the right-edge case. A collapsed width is anchored at the old right
                 // edge.
                 if (point.X >= newBounds.Right)
                 {
-                    if (!c1Rc.l1RN.Vertical(shape.KLkQ()))
+                    if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(shape.KLkQ()))
                     {
                         return wyy6.eyyR.cy1n;
                     }
@@ -331,13 +331,13 @@ namespace Lc1K
                 }
             }
 
-            if (c1Rc.l1RN.A16E(handle))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
             {   // Set the bottom edge to the cursor location.
                 if (point.Y <= newBounds.Top)
                 {
                     // A zero height is allowed only if the width did not also collapse to zero in
                     // this call and the shape passes Horizontal. Otherwise cy1n is returned.
-                    if (widthCollapsed || !c1Rc.l1RN.Horizontal(shape.KLkQ()))
+                    if (widthCollapsed || !global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(shape.KLkQ()))
                     {
                         return wyy6.eyyR.cy1n;
                     }
@@ -346,11 +346,11 @@ namespace Lc1K
                 return new global::Geometry.Rect(newBounds.X, newBounds.Y, newBounds.Width, point.Y - newBounds.Y);
             }
 
-            if (c1Rc.l1RN.K16m(handle))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
             {   // Set the top edge to the cursor location.
                 if (point.Y >= newBounds.Bottom)
                 {
-                    if (widthCollapsed || !c1Rc.l1RN.Horizontal(shape.KLkQ()))
+                    if (widthCollapsed || !global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(shape.KLkQ()))
                     {
                         return wyy6.eyyR.cy1n;
                     }

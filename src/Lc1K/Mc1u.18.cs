@@ -33,7 +33,7 @@ namespace Lc1K
                     // A handle passing the first check forces the bottom edge and one passing the
                     // second forces the top, so only the edge under that handle is aligned;
                     // otherwise the nearer edge wins, with ties going to bottom.
-                    bool useBottom = (c1Rc.l1RN.A16E(handle) || Math.Abs(bottomDelta) <= Math.Abs(topDelta)) && !c1Rc.l1RN.K16m(handle);
+                    bool useBottom = (global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle) || Math.Abs(bottomDelta) <= Math.Abs(topDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle);
                     double delta = useBottom ? bottomDelta : topDelta;
                     if (Math.Abs(delta) <= tolerance)
                     {
@@ -51,7 +51,7 @@ namespace Lc1K
                     if (eVaz.mVap.yV7Q<KeyValuePair<wyy6.eyyR.SnappingLocation, wyy6.eyyR.h1n8>>(horizontalLines))
                     {
                         snappedY = true;
-                        bool bothEdges = (c1Rc.l1RN.A16E(handle) || c1Rc.l1RN.K16m(handle))
+                        bool bothEdges = (global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle) || global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                             && eVaz.mVap.AV7e<KeyValuePair<wyy6.eyyR.SnappingLocation, wyy6.eyyR.h1n8>>(horizontalLines, sh.eyr.fcx);
                         // For the handles tested here, when the result passes the check against
                         // sh.eyr.fcx the returned delta is doubled, so the moved edge covers twice
@@ -67,7 +67,7 @@ namespace Lc1K
                     double gridTop = tVuE.XVuG.CVuK(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                     double bottomDelta = gridBottom - bounds.Bottom;
                     double topDelta = gridTop - bounds.Top;
-                    bool useBottom = (c1Rc.l1RN.A16E(handle) || Math.Abs(bottomDelta) <= Math.Abs(topDelta)) && !c1Rc.l1RN.K16m(handle);
+                    bool useBottom = (global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle) || Math.Abs(bottomDelta) <= Math.Abs(topDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle);
                     double delta = useBottom ? bottomDelta : topDelta;
                     // Grid snapping uses the same tolerance as guides, so an edge farther than
                     // that from a grid line leaves the offset at zero on this axis.
@@ -91,7 +91,7 @@ namespace Lc1K
                     // Same edge rule as the vertical case: the first handle check forces the right
                     // edge, the second forces the left, else the nearer wins with ties to the
                     // right.
-                    bool useRight = (c1Rc.l1RN.M163(handle) || Math.Abs(rightDelta) <= Math.Abs(leftDelta)) && !c1Rc.l1RN.w16t(handle);
+                    bool useRight = (global::Quaratia.Platform.PlatformEnumExtensions.M163(handle) || Math.Abs(rightDelta) <= Math.Abs(leftDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle);
                     double delta = useRight ? rightDelta : leftDelta;
                     if (Math.Abs(delta) <= tolerance)
                     {
@@ -108,7 +108,7 @@ namespace Lc1K
                         snappedX = true;
                         // As on the Y axis, the check against sh.eyr.fcy can double the object
                         // delta for these handles.
-                        bool bothEdges = (c1Rc.l1RN.M163(handle) || c1Rc.l1RN.w16t(handle))
+                        bool bothEdges = (global::Quaratia.Platform.PlatformEnumExtensions.M163(handle) || global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                             && eVaz.mVap.AV7e<KeyValuePair<wyy6.eyyR.SnappingLocation, wyy6.eyyR.f1er>>(verticalLines, sh.eyr.fcy);
                         offset.X = objectDelta * (bothEdges ? 2 : 1);
                     }
@@ -119,7 +119,7 @@ namespace Lc1K
                     double gridLeft = tVuE.XVuG.CVuK(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                     double rightDelta = gridRight - bounds.Right;
                     double leftDelta = gridLeft - bounds.Left;
-                    bool useRight = (c1Rc.l1RN.M163(handle) || Math.Abs(rightDelta) <= Math.Abs(leftDelta)) && !c1Rc.l1RN.w16t(handle);
+                    bool useRight = (global::Quaratia.Platform.PlatformEnumExtensions.M163(handle) || Math.Abs(rightDelta) <= Math.Abs(leftDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle);
                     double delta = useRight ? rightDelta : leftDelta;
                     if (Math.Abs(delta) <= tolerance)
                     {
@@ -188,7 +188,7 @@ namespace Lc1K
             double lineShift = 0d;
             // With this box model setting, lines at the End location are shifted by half of
             // BcTy(), passed through XVu7.
-            if (c1Rc.l1RN.u1RL(Diagram.rFrX().BoxModel))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.u1RL(Diagram.rFrX().BoxModel))
             {
                 lineShift = tVuE.XVuG.XVu7(0.5 * BcTy());
             }
@@ -204,12 +204,12 @@ namespace Lc1K
                     // Line ends that touched the shape's old left or right edge are moved by the X
                     // offset so the drawn line follows the shape, except for the edge pinned by
                     // the handle.
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !c1Rc.l1RN.M163(handle))
+                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !c1Rc.l1RN.w16t(handle))
+                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -220,12 +220,12 @@ namespace Lc1K
                 {
                     wyy6.eyyR.h1n8 line = horizontalLines[wyy6.eyyR.SnappingLocation.Center];
                     double start = line.a1n2;
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !c1Rc.l1RN.M163(handle))
+                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !c1Rc.l1RN.w16t(handle))
+                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -236,12 +236,12 @@ namespace Lc1K
                 {
                     wyy6.eyyR.h1n8 line = horizontalLines[wyy6.eyyR.SnappingLocation.End];
                     double start = line.a1n2;
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !c1Rc.l1RN.M163(handle))
+                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !c1Rc.l1RN.w16t(handle))
+                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -265,12 +265,12 @@ namespace Lc1K
                 double top = line.H1eN;
                 // The vertical line's ends follow the shape's Y offset when they lay on its old
                 // top or bottom, except the edge fixed by the handle.
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !c1Rc.l1RN.A16E(handle))
+                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !c1Rc.l1RN.K16m(handle))
+                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }
@@ -281,12 +281,12 @@ namespace Lc1K
             {
                 wyy6.eyyR.f1er line = verticalLines[wyy6.eyyR.SnappingLocation.Center];
                 double top = line.H1eN;
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !c1Rc.l1RN.A16E(handle))
+                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !c1Rc.l1RN.K16m(handle))
+                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }
@@ -297,12 +297,12 @@ namespace Lc1K
             {
                 wyy6.eyyR.f1er line = verticalLines[wyy6.eyyR.SnappingLocation.End];
                 double top = line.H1eN;
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !c1Rc.l1RN.A16E(handle))
+                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !c1Rc.l1RN.K16m(handle))
+                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }

@@ -191,7 +191,7 @@ namespace Lc1K
                 var widget = dcjU() as Mcac.YcaN.bVGD;
                 var position = widget == null
                     ? default(Position)
-                    : (Position)c1Rc.l1RN.m160(widget.Position);
+                    : (Position)global::Quaratia.Platform.PlatformEnumExtensions.m160(widget.Position);
 
                 // Snapping is asked only for the free axis under axis lock; without the lock both
                 // axes are snapped. The result is rounded to whole units, halves away from zero,
@@ -334,7 +334,7 @@ namespace Lc1K
             // When WcL1 reports it, the change of hovered widget is logged before it is replaced.
             if (WcL1(null))
             {
-                dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.StringExtensions.LVX6(value)));
+                dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.StringExtensions.ToStringOrDefault(value)));
             }
             pcYn = value;
         }
@@ -408,13 +408,13 @@ namespace Lc1K
             bool handled;
             // A left press is handled if the widget takes it or KLkQ is non-zero; a right press is
             // only offered to ILa0 when the left path did not handle it.
-            if (c1Rc.l1RN.Left(args.J1JM()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Left(args.J1JM()))
                 handled = widget.FLae(ScjF()) || widget.KLkQ() != 0;
             else
                 handled = false;
 
             if (!handled)
-                handled = c1Rc.l1RN.Right(args.J1JM()) && widget.ILa0(ScjF());
+                handled = global::Quaratia.Platform.PlatformEnumExtensions.Right(args.J1JM()) && widget.ILa0(ScjF());
 
             // The widget is stored even when unhandled so the next press can find it by reference.
             IcYW = widget;

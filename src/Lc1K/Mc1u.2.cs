@@ -200,7 +200,7 @@ namespace Lc1K
             SOWk.CacheableImageSource image = style.Image;
             using (vcOf(graphics, true))
             {
-                if (!c1Rc.l1RN.G16g(style.EAyC().Value))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.G16g(style.EAyC().Value))
                 {
                     // fcim is built on first use and reused by later paints.
                     if (fcim == null)
@@ -231,7 +231,7 @@ namespace Lc1K
                 {
                     global::Geometry.Rect area = eAZd.PAZt.WASG<OOzw.gOzE>(wcUr(style),
                         style, image.Size);
-                    image.COXy(ucU9(graphics), area, 1d, false);
+                    image.Draw(ucU9(graphics), area, 1d, false);
                 }
             }
         }
@@ -294,7 +294,7 @@ namespace Lc1K
                 return;
             }
             // In this mode no origin is kept: Icid and Gcih are reset and kcOr(null) is called.
-            if (c1Rc.l1RN.G16g(style.EAyC().Value))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.G16g(style.EAyC().Value))
             {
                 Icid = global::Quaratia.Geometry.Vector2D.Zero;
                 Gcih = global::Quaratia.Geometry.Vector2D.Zero;
@@ -368,7 +368,7 @@ namespace Lc1K
             {
                 return;
             }
-            if (c1Rc.l1RN.G16g(style.EAyC().Value))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.G16g(style.EAyC().Value))
             {
                 kcOr(null);
             }
@@ -382,7 +382,7 @@ namespace Lc1K
                 return;
             }
             SOWk.CacheableImageSource image = Diagram.VIRW().rAya().Value;
-            if (!image.COXx())
+            if (!image.HasValue())
             {
                 // When the page image fails COXx, only a master diagram falls back to its TLCn()
                 // style image.
@@ -391,12 +391,12 @@ namespace Lc1K
                     return;
                 }
                 image = Diagram.TLCn().rAya().Value;
-                if (!image.COXx())
+                if (!image.HasValue())
                 {
                     return;
                 }
                 // The fallback is skipped when both of its offsets are near zero.
-                if (c1Rc.l1RN.Near(Diagram.TLCn().wAy7().Value.aMdA) && c1Rc.l1RN.Near(Diagram.TLCn().wAy7().Value.UMdM))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.aMdA) && global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.UMdM))
                 {
                     return;
                 }

@@ -8,7 +8,7 @@ namespace Lc1K
 	{
 		private bool dcqR(q1JU.P1J1 a, xAkU.PAk1 b)
 		{
-			if (!c1Rc.l1RN.Left(a.J1JM()))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(a.J1JM()))
 			{
 				return false;
 			}
@@ -88,7 +88,7 @@ namespace Lc1K
 			{
 				return false;
 			}
-			if (!c1Rc.l1RN.Left(a.J1JM()))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(a.J1JM()))
 			{
 				return false;
 			}
@@ -126,7 +126,7 @@ namespace Lc1K
 			// A second left press counts as a double click only when it comes within the system
 			// double-click time of the last press and lies within half the system double-click
 			// width of it.
-			if (!McjN() && c1Rc.l1RN.Left(b.J1JM()) && b.T1JY() - bcYu < B12G.C123.Information.lLJm())
+			if (!McjN() && global::Quaratia.Platform.PlatformEnumExtensions.Left(b.J1JM()) && b.T1JY() - bcYu < B12G.C123.Information.lLJm())
 			{
 				global::Quaratia.Geometry.Vector2D location = b.Location;
 				global::Quaratia.Geometry.Vector2D lastLocation = pcYQ;
@@ -166,7 +166,7 @@ namespace Lc1K
 					handled = bcqD(b, view);
 					if (!handled)
 					{
-						if (c1Rc.l1RN.Left(b.J1JM()))
+						if (global::Quaratia.Platform.PlatformEnumExtensions.Left(b.J1JM()))
 						{
 							// A left press that no earlier handler took clears this state before
 							// the widget and tool handlers run.

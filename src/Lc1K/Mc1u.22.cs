@@ -71,7 +71,7 @@ namespace Lc1K
 							{
 								num = eVaz.mVap.First<eI6b.FI6j>(Selection).Rotation;
 							}
-							CcY0 = fcbH() + ycqO(ecqU(fcbH()), c1Rc.l1RN.Rotate(c1Rc.l1RN.m160(bvGD.Position), num), args, true, true);
+							CcY0 = fcbH() + ycqO(ecqU(fcbH()), global::Quaratia.Platform.PlatformEnumExtensions.Rotate(global::Quaratia.Platform.PlatformEnumExtensions.m160(bvGD.Position), num), args, true, true);
 						}
 						else
 						{
@@ -136,7 +136,7 @@ namespace Lc1K
 			{
 				return false;
 			}
-			if (!c1Rc.l1RN.Left(e.J1JM()))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(e.J1JM()))
 			{
 				return false;
 			}

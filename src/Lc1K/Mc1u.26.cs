@@ -125,7 +125,7 @@ namespace Lc1K
                 // The preview image is skipped only when both tests fail: the platform check
                 // returns false and the size measure of the diagram objects is 2.5e+07 or more.
                 // For example, 3e+07 skips the image unless the platform check passes.
-                bool tooLarge = !c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ())
+                bool tooLarge = !global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ())
                     && !(bundle.DiagramObjects.yyxD().IA4t() < 2.5e+07);
                 if (!tooLarge)
                 {

@@ -8,7 +8,7 @@ namespace Lc1K
     using Quaratia.Client;
     using Quaratia.Platform;
     using B12G;
-    using c1Rc;
+    using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
     using eAZd;
     using ecly;
     using eI6b;

@@ -251,7 +251,7 @@ namespace Lc1K
                     bool useTarget = false;
                     if (target is Quaratia.DocumentModel.Objects.VectorShape shape && shape.UI8W()?.Name == bOe7.NOek.fOeR(lLQ0.ELQe.ULf1(213488)))
                     {
-                        useTarget = attributedText != null ? attributedText.R17n(shape.AttributedString, true) : shape.Text == EVXj.StringExtensions.IVX3(text);
+                        useTarget = attributedText != null ? attributedText.R17n(shape.AttributedString, true) : shape.Text == EVXj.StringExtensions.NormalizeNewLines(text);
                     }
                     else if (target is Quaratia.DocumentModel.Objects.InlineLink link && attributedText != null)
                     {
@@ -275,7 +275,7 @@ namespace Lc1K
 
                     // Text longer than 25 characters, or containing the given substring, gets a
                     // fixed 300 width and wraps. Shorter text grows to fit on one line.
-                    if (eVaz.mVap.Count((object)text) > 25 || EVXj.StringExtensions.IVX3(text).Contains(lLQ0.ELQe.ULf1(2700)))
+                    if (eVaz.mVap.Count((object)text) > 25 || EVXj.StringExtensions.NormalizeNewLines(text).Contains(lLQ0.ELQe.ULf1(2700)))
                         vector.jI6P(new global::Geometry.Size2D(300, 10), true, true);
                     else
                         vector.AutoFitWidth = true;

@@ -342,7 +342,7 @@ namespace Lc1K
             options.MaskHyperlinks = MaskHyperlinks;
             options.MaskImageMaps = MaskImageMaps;
             options.MyN6(dcsK());
-            options.hyN4(applyPreference && c1Rc.l1RN.U16i(B12G.C123.G1pF()));
+            options.hyN4(applyPreference && global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.G1pF()));
             options.vyN2(ycT3());
             // The client is cast to this type without a check, so this call expects the client to
             // always be of that type.
@@ -402,7 +402,7 @@ namespace Lc1K
             xAkA.tAkO savedState = graphics.Save();
             graphics.hFgC();
             KAvz.MAvp pen = new KAvz.MAvp(KABK.fABu.PAEJ(), 1d);
-            c1Rc.l1RN.e16L(pen, LineStyle.MediumDash);
+            global::Quaratia.Platform.PlatformEnumExtensions.e16L(pen, LineStyle.MediumDash);
             // The vertical and horizontal lines span the whole viewport, so they reach past any
             // drawn content.
             graphics.GFgX(pen, origin.X, viewport.Y, origin.X, viewport.Bottom);

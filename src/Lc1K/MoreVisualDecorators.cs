@@ -30,55 +30,55 @@ namespace Lc1K {
                     output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.rFN8(), rectangle.lFNJ() }));
                     output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.SFN2(), rectangle.WFNp() }));
                 }
-                else if (!c1Rc.l1RN.M163(position))
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-                    if (c1Rc.l1RN.A16E(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
                         path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
 
-                    if (c1Rc.l1RN.w16t(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
                         path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
 
-                    if (c1Rc.l1RN.K16m(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
                         path.AddLine(rectangle.WFNp(), rectangle.SFN2());
                     output.nFgu(pen, path);
                 }
-                else if (!c1Rc.l1RN.A16E(position))
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-                    if (c1Rc.l1RN.w16t(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
                         path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
 
-                    if (c1Rc.l1RN.K16m(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
                         path.AddLine(rectangle.WFNp(), rectangle.SFN2());
 
-                    if (c1Rc.l1RN.M163(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
                         path.AddLine(rectangle.SFN2(), rectangle.rFN8());
                     output.nFgu(pen, path);
                 }
-                else if (!c1Rc.l1RN.w16t(position))
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-                    if (c1Rc.l1RN.K16m(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
                         path.AddLine(rectangle.WFNp(), rectangle.SFN2());
 
-                    if (c1Rc.l1RN.M163(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
                         path.AddLine(rectangle.SFN2(), rectangle.rFN8());
 
-                    if (c1Rc.l1RN.A16E(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
                         path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
                     output.nFgu(pen, path);
                 }
-                else if (!c1Rc.l1RN.K16m(position))
+                else if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
                 {
                     var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-                    if (c1Rc.l1RN.M163(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
                         path.AddLine(rectangle.SFN2(), rectangle.rFN8());
 
-                    if (c1Rc.l1RN.A16E(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
                         path.AddLine(rectangle.rFN8(), rectangle.lFNJ());
 
-                    if (c1Rc.l1RN.w16t(position))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
                         path.AddLine(rectangle.lFNJ(), rectangle.WFNp());
                     output.nFgu(pen, path);
                 }

@@ -290,7 +290,7 @@ namespace LcZV
             var point = this.Editor.ccjH();
             var handle = this.cropFrame.xVGq();
 
-            if (!c1Rc.l1RN.None(handle))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.None(handle))
             {
                 this.cropFrame.oV38(handle, point);
             }
@@ -345,7 +345,7 @@ namespace LcZV
             {
                 this.cropFrame.Move(point);
             }
-            else if (!c1Rc.l1RN.None(this.cropFrame.xVGq()))
+            else if (!global::Quaratia.Platform.PlatformEnumExtensions.None(this.cropFrame.xVGq()))
             {
                 this.SizeLabel.Visible = true;
             }
@@ -445,7 +445,7 @@ namespace LcZV
 
                 using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {
-                    if (c1Rc.l1RN.Vertical(this.Orientation))
+                    if (global::Quaratia.Platform.PlatformEnumExtensions.Vertical(this.Orientation))
                     {
                         context.GFgX(solidPen, bounds.X, bounds.Y, bounds.X, bounds.Bottom);
                         context.GFgX(dashedPen, bounds.X, bounds.Y, bounds.X, bounds.Bottom);
@@ -465,7 +465,7 @@ namespace LcZV
             public void qV3D()
             {
                 global::Geometry.Rect line;
-                if (!c1Rc.l1RN.Vertical(this.Orientation))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(this.Orientation))
                 {
                     line = new global::Geometry.Rect(Lc1K.Mc1u.vcsg().X, this.owner.Editor.gcbb().Y, Lc1K.Mc1u.dcsL().Width, 1.0);
                 }
@@ -538,12 +538,12 @@ namespace LcZV
 
             public override BMwZ.mMwX VLaW()
             {
-                if (c1Rc.l1RN.None(this.xVGq()))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.None(this.xVGq()))
                 {
                     return BMwZ.mMwX.BMtx();
                 }
 
-                return c1Rc.l1RN.Cursor(this.xVGq());
+                return global::Quaratia.Platform.PlatformEnumExtensions.Cursor(this.xVGq());
             }
 
             public void sV35(global::Quaratia.Geometry.Vector2D point)
@@ -659,7 +659,7 @@ namespace LcZV
                 }
 
                 var bounds = this.IVGy();
-                var resized = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
+                var resized = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), global::Quaratia.Platform.PlatformEnumExtensions.m160(this.dragHandle));
                 // The crop area never drops below 1 unit wide or high; the delta is reduced so
                 // that the result is exactly 1, e.g. width 40 dragged by -60 gives delta -39.
                 if (resized.Width < 1d)
@@ -673,7 +673,7 @@ namespace LcZV
                 }
 
                 // Recomputed with the clamped delta so the frame and the returned delta agree.
-                var result = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
+                var result = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), global::Quaratia.Platform.PlatformEnumExtensions.m160(this.dragHandle));
                 this.SetBounds(result.lA5l(0));
                 return delta;
             }
@@ -749,7 +749,7 @@ namespace LcZV
 
                 // Hovered when the pointer is inside the frame or over any handle, since handles
                 // extend past the frame edge.
-                this.SetHovered(inside || !c1Rc.l1RN.None(this.xVGq()));
+                this.SetHovered(inside || !global::Quaratia.Platform.PlatformEnumExtensions.None(this.xVGq()));
 
                 if (this.HVGO())
                 {

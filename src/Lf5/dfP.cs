@@ -100,10 +100,10 @@ public class dfP : QuaratiaValueControl {
     /// </summary>
     public override object vLWc() {
         Quaratia.Platform.Position result = Quaratia.Platform.Position.None;
-        if (topLeft.dOyz()) result |= c1Rc.l1RN.n15L();
-        if (bottomLeft.dOyz()) result |= c1Rc.l1RN.z15H();
-        if (topRight.dOyz()) result |= c1Rc.l1RN.M15s();
-        if (bottomRight.dOyz()) result |= c1Rc.l1RN.i15j();
+        if (topLeft.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.n15L();
+        if (bottomLeft.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.z15H();
+        if (topRight.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.M15s();
+        if (bottomRight.dOyz()) result |= global::Quaratia.Platform.PlatformEnumExtensions.i15j();
         return result;
     }
 
@@ -117,19 +117,19 @@ public class dfP : QuaratiaValueControl {
             this.Indeterminate = a.Indeterminate;
             Quaratia.Platform.Position v = ((cAUL.WAUM<Quaratia.Platform.Position>)a).Value;
             if (topLeft != null) {
-                topLeft.NO1x(c1Rc.l1RN.s16X(v));
+                topLeft.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.s16X(v));
                 topLeft.ToolTip = topLeft.dOyz() ? hiddenTooltip : tooltip;
             }
             if (bottomLeft != null) {
-                bottomLeft.NO1x(c1Rc.l1RN.r16u(v));
+                bottomLeft.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.r16u(v));
                 bottomLeft.ToolTip = bottomLeft.dOyz() ? hiddenTooltip : tooltip;
             }
             if (topRight != null) {
-                topRight.NO1x(c1Rc.l1RN.q16Z(v));
+                topRight.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.q16Z(v));
                 topRight.ToolTip = topRight.dOyz() ? hiddenTooltip : tooltip;
             }
             if (bottomRight != null) {
-                bottomRight.NO1x(c1Rc.l1RN.m16S(v));
+                bottomRight.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.m16S(v));
                 bottomRight.ToolTip = bottomRight.dOyz() ? hiddenTooltip : tooltip;
             }
             if3.vIyi(this, EventArgs.Empty);

@@ -102,7 +102,7 @@ namespace Lir
       nameCombo.qsPC();
       nameCombo.Text = string.Empty;
       
-      if (!MelsaVan.StringExtensions.IsEmpty(EditedAction.EhuU()))
+      if (!global::MelsaVan.StringExtensions.IsEmpty(EditedAction.EhuU()))
       {
         for (int index = 0; index < Wgh.zgc.Count(Choices); index++)
         {

@@ -172,7 +172,7 @@ namespace ListControls {
 		/// The arguments
 		protected void OnChanged(
 		System.EventArgs e) {
-            changeHandlers.QTKX(this, e);
+            changeHandlers.Raise(this, e);
         }
     }
 }

@@ -265,10 +265,10 @@ namespace Logging
             Process currentProcess = Process.GetCurrentProcess();
             if (detailed)
             {
-                return string.Concat(lLQ0.ELQe.ULf1(226528), EVXj.StringExtensions.cVX4(currentProcess.WorkingSet64, v: true), lLQ0.ELQe.ULf1(226558), EVXj.StringExtensions.cVX4(currentProcess.PeakWorkingSet64, v: true), lLQ0.ELQe.ULf1(226600), EVXj.StringExtensions.cVX4(currentProcess.PrivateMemorySize64, v: true), lLQ0.ELQe.ULf1(226626), EVXj.StringExtensions.cVX4(currentProcess.VirtualMemorySize64, v: true), lLQ0.ELQe.ULf1(226652), EVXj.StringExtensions.cVX4(currentProcess.PeakVirtualMemorySize64, v: true), lLQ0.ELQe.ULf1(226686), EVXj.StringExtensions.cVX4(currentProcess.PagedMemorySize64, v: true), lLQ0.ELQe.ULf1(226708), EVXj.StringExtensions.cVX4(currentProcess.PeakPagedMemorySize64, v: true), lLQ0.ELQe.ULf1(226738), EVXj.StringExtensions.cVX4(currentProcess.PagedSystemMemorySize64, v: true), lLQ0.ELQe.ULf1(226774), EVXj.StringExtensions.cVX4(currentProcess.NonpagedSystemMemorySize64, v: true), lLQ0.ELQe.ULf1(2700));
+                return string.Concat(lLQ0.ELQe.ULf1(226528), EVXj.StringExtensions.FormatMegabytes(currentProcess.WorkingSet64, withUnit: true), lLQ0.ELQe.ULf1(226558), EVXj.StringExtensions.FormatMegabytes(currentProcess.PeakWorkingSet64, withUnit: true), lLQ0.ELQe.ULf1(226600), EVXj.StringExtensions.FormatMegabytes(currentProcess.PrivateMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226626), EVXj.StringExtensions.FormatMegabytes(currentProcess.VirtualMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226652), EVXj.StringExtensions.FormatMegabytes(currentProcess.PeakVirtualMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226686), EVXj.StringExtensions.FormatMegabytes(currentProcess.PagedMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226708), EVXj.StringExtensions.FormatMegabytes(currentProcess.PeakPagedMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226738), EVXj.StringExtensions.FormatMegabytes(currentProcess.PagedSystemMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226774), EVXj.StringExtensions.FormatMegabytes(currentProcess.NonpagedSystemMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(2700));
             }
 
-            return string.Concat(lLQ0.ELQe.ULf1(226814), EVXj.StringExtensions.cVX4(currentProcess.WorkingSet64, v: true), lLQ0.ELQe.ULf1(226828), EVXj.StringExtensions.cVX4(currentProcess.PrivateMemorySize64, v: true), lLQ0.ELQe.ULf1(226846), EVXj.StringExtensions.cVX4(currentProcess.VirtualMemorySize64, v: true));
+            return string.Concat(lLQ0.ELQe.ULf1(226814), EVXj.StringExtensions.FormatMegabytes(currentProcess.WorkingSet64, withUnit: true), lLQ0.ELQe.ULf1(226828), EVXj.StringExtensions.FormatMegabytes(currentProcess.PrivateMemorySize64, withUnit: true), lLQ0.ELQe.ULf1(226846), EVXj.StringExtensions.FormatMegabytes(currentProcess.VirtualMemorySize64, withUnit: true));
         }
 
         private static string FormatEntry(object message, Logger.LogType type, bool raw = false)
@@ -331,7 +331,7 @@ namespace Logging
                 try
                 {
                     string text;
-                    if (EVXj.StringExtensions.aVXn(collectedErrors))
+                    if (EVXj.StringExtensions.HasContent(collectedErrors))
                     {
                         text = string.Format(lLQ0.ELQe.ULf1(227026), collectedErrors);
                     }
@@ -384,7 +384,7 @@ namespace Logging
                 Process currentProcess = Process.GetCurrentProcess();
                 // Each process owns exactly one status file named after its id, and it is
                 // overwritten on every call.
-                string d = Path.Combine(ProcessStatusDirectory, EVXj.StringExtensions.rVZg(currentProcess.Id));
+                string d = Path.Combine(ProcessStatusDirectory, EVXj.StringExtensions.ToInvariantString(currentProcess.Id));
                 // RecentStatuses is constructed with 20, so it holds recent status strings in
                 // memory independently of the file.
                 RecentStatuses.Add(string.Format(lLQ0.ELQe.ULf1(227202), status, DateTime.Now, Environment.TickCount));
@@ -488,7 +488,7 @@ namespace Logging
                     // The file for this process is deleted first, then any remaining status files
                     // older than the age of 1 are purged, so leftovers from ended sessions do not
                     // pile up.
-                    string path = Path.Combine(ProcessStatusDirectory, EVXj.StringExtensions.rVZg(Process.GetCurrentProcess().Id));
+                    string path = Path.Combine(ProcessStatusDirectory, EVXj.StringExtensions.ToInvariantString(Process.GetCurrentProcess().Id));
                     if (File.Exists(path))
                     {
                         File.Delete(path);
@@ -549,7 +549,7 @@ namespace Logging
                     break;
                 }
 
-                stringBuilder.AppendFormat(lLQ0.ELQe.ULf1(227414), count, stackFrame.GetMethod().DeclaringType, EVXj.StringExtensions.SVXl(stackFrame.ToString(), lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(227446), 0));
+                stringBuilder.AppendFormat(lLQ0.ELQe.ULf1(227414), count, stackFrame.GetMethod().DeclaringType, EVXj.StringExtensions.ReplaceFirst(stackFrame.ToString(), lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(227446), 0));
             }
 
             return stringBuilder.ToString();

@@ -85,7 +85,7 @@ namespace Lx7f
                 {
                     byIndex[extensionCurve.wWTS] = extensionCurve;
                 }
-                foreach (oP8.sPq<int, int> pair in YxaO.Manifold<LxAn.xxAf>.pWgg(byIndex))
+                foreach (oP8.sPq<int, int> pair in YxaO.Manifold<LxAn.xxAf>.findCandidatePairs(byIndex))
                 {
                     LxAn.xxAf lower = byIndex[pair.First];
                     LxAn.xxAf upper = byIndex[pair.OTRD()];
@@ -414,7 +414,7 @@ namespace Lx7f
         {
             MakeArcIntervals();
             var corners = new List<List<Oxq5.Axqg>>();
-            arcIndex.WWgG(arc[0], 0.5, out int windingA, out int windingB);
+            arcIndex.sideCoverage(arc[0], 0.5, out int windingA, out int windingB);
             // inside decides which side of arcIndex counts as the loop, from the winding numbers
             // at the middle of arc[0] and from the sign of umU1.
             bool inside = Math.Abs(windingA) < Math.Abs(windingB) ^ arc[0].side > 0;
@@ -452,7 +452,7 @@ namespace Lx7f
                 // stroke offset.
                 double offset = interval.kWwC ? 0d : halfLineWidth;
                 global::Geometry.Vector2D point = interval.lWwG.FmSL(middle, offset);
-                if (inside ^ arcIndex.oWgl(point))
+                if (inside ^ arcIndex.isInside(point))
                 {
                     interval.dWwb = Quaratia.Platform.Drawing.CurveIntervalStatus.OutsideLoop;
                 }
@@ -493,7 +493,7 @@ namespace Lx7f
                     // Points inside a corner polygon also count as InsideStrip.
                     if (cornerIndex != null
                         && interval.dWwb != Quaratia.Platform.Drawing.CurveIntervalStatus.InsideStrip
-                        && cornerIndex.oWgl(point))
+                        && cornerIndex.isInside(point))
                     {
                         interval.dWwb = Quaratia.Platform.Drawing.CurveIntervalStatus.InsideStrip;
                     }
@@ -818,7 +818,7 @@ namespace Lx7f
                         global::Geometry.Vector2D endPoint = thisCurve.FmSL(t.X, halfLineWidth);
                         // A solution is kept only if its point lies inside arcIndex and both
                         // parameters lie within their curve's SmUD to UmU7 range.
-                        if (!arcIndex.oWgl(endPoint)) continue;
+                        if (!arcIndex.isInside(endPoint)) continue;
                         if (t.X < thisCurve.StartParameter || t.X > thisCurve.EndParameter) continue;
                         if (t.Y < other.StartParameter || t.Y > other.EndParameter) continue;
                         result.Add(
@@ -1135,7 +1135,7 @@ namespace Lx7f
                     global::Geometry.Vector2D endNode = item.vWwZ == null ? global::Geometry.Vector2D.NaN : item.vWwZ.oWwW;
                     // A node point is used only when it lies inside arcIndex. Otherwise the strip
                     // starts at the curve's own point.
-                    global::Geometry.Vector2D begin = !startNode.HasNaN() && arcIndex.oWgl(startNode) ? startNode : stripBegin;
+                    global::Geometry.Vector2D begin = !startNode.HasNaN() && arcIndex.isInside(startNode) ? startNode : stripBegin;
                     if (previousEnd.HasNaN())
                     {
                         firstPoint = begin;
@@ -1151,7 +1151,7 @@ namespace Lx7f
                     LxAn.xxAf centerCurve = item.RWw1(0d);
                     key.AddRange(centerCurve.Kmnd(0.1));
                     previousEnd = stripEnd;
-                    if (!endNode.HasNaN() && endNode != stripEnd && arcIndex.oWgl(endNode))
+                    if (!endNode.HasNaN() && endNode != stripEnd && arcIndex.isInside(endNode))
                     {
                         key.Add(new NxqP.txql(stripEnd, endNode));
                         previousEnd = endNode;

@@ -25,7 +25,7 @@ namespace MC3
 			///
 			///Where handlers for visible change live
 			///</summary>
-			private readonly dfj.Ffw _VisibleChanged;
+			private readonly EventHelpers.WeakEvent _VisibleChanged;
 			///<summary>
 			///
 			///If this is a row.
@@ -35,7 +35,7 @@ namespace MC3
 			///
 			///Internal value of GridSize.
 			///</summary>
-			private HCJ.lCo _GridSize;
+			private GridSizing.GridSize _GridSize;
 			///<summary>
 			///
 			///Inner position value.
@@ -45,7 +45,7 @@ namespace MC3
 			///
 			///Where handlers for size change live
 			///</summary>
-			private readonly dfj.Ffw _SizeChanged;
+			private readonly EventHelpers.WeakEvent _SizeChanged;
 			///<summary>
 			///
 			///inner value of Size
@@ -91,7 +91,7 @@ namespace MC3
 						_Visible = value;
 						// Handlers run only on a real change, so setting the same value does not
 						// trigger a layout.
-						_VisibleChanged.C24H(this, System.EventArgs.Empty);
+						_VisibleChanged.Raise(this, System.EventArgs.Empty);
 					}
 				}
 			}
@@ -126,7 +126,7 @@ namespace MC3
 			///
 			///A size.
 			///</summary>
-			public HCJ.lCo GridSize
+			public GridSizing.GridSize GridSize
 			{
 				get
 				{
@@ -216,7 +216,7 @@ namespace MC3
 			[System.Runtime.CompilerServices.SpecialName]
 			public double yc0b()
 			{
-				return GridSize.SYrR();
+				return GridSize.GetMax();
 			}
 			///<summary>
 			///
@@ -225,7 +225,7 @@ namespace MC3
 			[System.Runtime.CompilerServices.SpecialName]
 			public double Kc00()
 			{
-				return GridSize.yYru();
+				return GridSize.GetMin();
 			}
 			///<summary>
 			///
@@ -270,7 +270,7 @@ namespace MC3
 						_Size = value;
 						// Listeners hear of the change before the controls are resized to the new
 						// size less their padding.
-						_SizeChanged.C24H(this, System.EventArgs.Empty);
+						_SizeChanged.Raise(this, System.EventArgs.Empty);
 						if (IsRow())
 						{
 							foreach (Qw3.kwG control in zcCe)
@@ -303,7 +303,7 @@ namespace MC3
 				{
 					return;
 				}
-				Size = ((!IsRow()) ? FHt.jHD.v21l<Qw3.kwG, double>(fwf.Gwd.Visible(zcCe), (Qw3.kwG control) => control.OYLS() + control.dYLO().Width, 0.0) : FHt.jHD.v21l<Qw3.kwG, double>(fwf.Gwd.Visible(zcCe), (Qw3.kwG control) => control.fYLJ() + control.dYLO().Height, 0.0));
+				Size = ((!IsRow()) ? FHt.jHD.v21l<Qw3.kwG, double>(Quaratia.Platform.Controls.ControlExtensions.Visible(zcCe), (Qw3.kwG control) => control.OYLS() + control.dYLO().Width, 0.0) : FHt.jHD.v21l<Qw3.kwG, double>(Quaratia.Platform.Controls.ControlExtensions.Visible(zcCe), (Qw3.kwG control) => control.fYLJ() + control.dYLO().Height, 0.0));
 			}
 			///<summary>
 			///
@@ -315,11 +315,11 @@ namespace MC3
 				xrnm.wrnp preferred = control.tYLj();
 				if (IsRow())
 				{
-					int column = fwf.Gwd.LYfp<int>(control, zCu.CC6.CYrd);
+					int column = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
 					int index = 0;
 					// Inserts after every control with an equal or lower column index, keeping the
 					// list ordered and putting ties in order of arrival.
-					while (index < zcCe.Count && fwf.Gwd.LYfp<int>(zcCe[index], zCu.CC6.CYrd) <= column)
+					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], zCu.CC6.CYrd) <= column)
 					{
 						index++;
 					}
@@ -338,9 +338,9 @@ namespace MC3
 				}
 				else
 				{
-					int row = fwf.Gwd.LYfp<int>(control, zCu.CC6.kYr4);
+					int row = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
 					int index = 0;
-					while (index < zcCe.Count && fwf.Gwd.LYfp<int>(zcCe[index], zCu.CC6.kYr4) <= row)
+					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], zCu.CC6.kYr4) <= row)
 					{
 						index++;
 					}
@@ -363,11 +363,11 @@ namespace MC3
 				// Sizes are not refitted here; the caller runs zc0Q after removal.
 				zcCe.Remove(control);
 			}
-			public Trhu(HCJ.lCo gridSize, bool row)
+			public Trhu(GridSizing.GridSize gridSize, bool row)
 			{
 				_Visible = true;
-				_SizeChanged = new dfj.Ffw();
-				_VisibleChanged = new dfj.Ffw();
+				_SizeChanged = new EventHelpers.WeakEvent();
+				_VisibleChanged = new EventHelpers.WeakEvent();
 				zcCe = new List<Qw3.kwG>();
 				// GridSize is set before _Row. Only a fixed size writes Size, and no controls
 				// exist yet to be resized.

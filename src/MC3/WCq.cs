@@ -108,7 +108,7 @@ namespace MC3
 		///</summary>
 		public WCq<OCG>.Trhu hYrk(Qw3.kwG control)
 		{
-			int index = fwf.Gwd.LYfp<int>(control, zCu.CC6.kYr4);
+			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
 			WCq<OCG>.Trhu result;
 			// An index outside the rows, including the negative value of a control not yet placed,
 			// gives null rather than throwing.
@@ -128,7 +128,7 @@ namespace MC3
 		///</summary>
 		public WCq<OCG>.Trhu CYrA(Qw3.kwG control)
 		{
-			int index = fwf.Gwd.LYfp<int>(control, zCu.CC6.CYrd);
+			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
 			WCq<OCG>.Trhu result;
 			// An index outside the columns gives null, as for rows.
 			if (!oUF.KU1.a2cs(index, 0, FHt.jHD.R21p(Columns), true))
@@ -189,11 +189,11 @@ namespace MC3
 		///Sets rows' sizes.
 		///</summary>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void qYrN(IEnumerable<HCJ.lCo> sizes)
+		public void qYrN(IEnumerable<GridSizing.GridSize> sizes)
 		{
 			using (cYUy(true))
 			{
-				foreach (HCJ.lCo size in sizes)
+				foreach (GridSizing.GridSize size in sizes)
 				{
 					LYrm(size);
 				}
@@ -204,11 +204,11 @@ namespace MC3
 		///Sets columns' sizes.
 		///</summary>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void CYrC(IEnumerable<HCJ.lCo> sizes)
+		public void CYrC(IEnumerable<GridSizing.GridSize> sizes)
 		{
 			using (cYUy(true))
 			{
-				foreach (HCJ.lCo size in sizes)
+				foreach (GridSizing.GridSize size in sizes)
 				{
 					zYrU(size);
 				}
@@ -218,7 +218,7 @@ namespace MC3
 		///
 		///Adds a number of rows with the same size.
 		///</summary>
-		protected void jYrx(HCJ.lCo size, double count)
+		protected void jYrx(GridSizing.GridSize size, double count)
 		{
 			// Count is a double, so a fraction adds one more row. For example, 2.5 adds three
 			// rows.
@@ -231,7 +231,7 @@ namespace MC3
 		///
 		///Adds a number of columns with the same size.
 		///</summary>
-		protected void KYr9(HCJ.lCo size, double count)
+		protected void KYr9(GridSizing.GridSize size, double count)
 		{
 			for (int i = 0; i < count; i++)
 			{
@@ -242,7 +242,7 @@ namespace MC3
 		///
 		///Adds a row.
 		///</summary>
-		protected void LYrm(HCJ.lCo size)
+		protected void LYrm(GridSizing.GridSize size)
 		{
 			WCq<OCG>.Trhu row = new WCq<OCG>.Trhu(size, true);
 			IYjl.Add(row);
@@ -256,7 +256,7 @@ namespace MC3
 		///
 		///Adds a column.
 		///</summary>
-		protected void zYrU(HCJ.lCo size)
+		protected void zYrU(GridSizing.GridSize size)
 		{
 			WCq<OCG>.Trhu col = new WCq<OCG>.Trhu(size, false);
 			Columns.Add(col);
@@ -539,8 +539,8 @@ namespace MC3
 		protected override void HF75(B5z.g5l item)
 		{
 			Qw3.kwG control = item.GqF3();
-			int rowIndex = fwf.Gwd.LYfp<int>(control, zCu.CC6.kYr4);
-			int columnIndex = fwf.Gwd.LYfp<int>(control, zCu.CC6.CYrd);
+			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
+			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
 			int lastColumn = Columns.Count - 1;
 			int lastRow = IYjl.Count - 1;
 			WCq<OCG>.Trhu row;
@@ -552,9 +552,9 @@ namespace MC3
 				row = IYjl[VYjS];
 				col = Columns[DYj5];
 				rowIndex = VYjS;
-				fwf.Gwd.DYfD<int>(control, zCu.CC6.kYr4, VYjS);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.kYr4, VYjS);
 				columnIndex = DYj5;
-				fwf.Gwd.DYfD<int>(control, zCu.CC6.CYrd, DYj5);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.CYrd, DYj5);
 				row.uc0K(DYj5);
 				// Row and column keep the next index to use when a control gives only one
 				// coordinate.
@@ -565,7 +565,7 @@ namespace MC3
 				col = Columns[columnIndex];
 				rowIndex = col.Mc0o();
 				row = IYjl[rowIndex];
-				fwf.Gwd.DYfD<int>(control, zCu.CC6.kYr4, rowIndex);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.kYr4, rowIndex);
 				col.uc0K(Math.Min(rowIndex + 1, lastRow));
 			}
 			else if (columnIndex < 0)
@@ -573,7 +573,7 @@ namespace MC3
 				row = IYjl[rowIndex];
 				columnIndex = row.Mc0o();
 				col = Columns[columnIndex];
-				fwf.Gwd.DYfD<int>(control, zCu.CC6.CYrd, columnIndex);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.CYrd, columnIndex);
 				row.uc0K(Math.Min(columnIndex + 1, lastColumn));
 			}
 			else
@@ -600,7 +600,7 @@ namespace MC3
 			// row's list is copied first because removal changes it.
 			foreach (Qw3.kwG other in FHt.jHD.c2ed<Qw3.kwG>(row.zcCe))
 			{
-				if (fwf.Gwd.LYfp<int>(other, zCu.CC6.CYrd) == columnIndex)
+				if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(other, zCu.CC6.CYrd) == columnIndex)
 				{
 					nFrK(other);
 				}
@@ -653,8 +653,8 @@ namespace MC3
 		{
 			Qw3.kwG control = item.GqF3();
 			DetachHandlers(control);
-			int rowIndex = fwf.Gwd.LYfp<int>(control, zCu.CC6.kYr4);
-			int columnIndex = fwf.Gwd.LYfp<int>(control, zCu.CC6.CYrd);
+			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
+			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
 			// Both indices must still point at existing rows and columns, or indexing throws.
 			WCq<OCG>.Trhu row = IYjl[rowIndex];
 			WCq<OCG>.Trhu col = Columns[columnIndex];

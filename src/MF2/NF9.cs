@@ -249,7 +249,7 @@ namespace MF2
             // Starts at the parent, so the node's own name never appears in its path; page nodes
             // in between add nothing.
             TreeMapNode transformer = a.ParentNode;
-            while (!transformer.f0OV())
+            while (!transformer.IsRoot())
             {
                 if ((abMyFolder = J01S(transformer) as MF5) != null)
                 {
@@ -312,7 +312,7 @@ namespace MF2
                     // folder is created under the current node and the walk continues, so the
                     // whole path gets built.
                     if (isFolder == false) return null;
-                    targetNode = transformer.C0OD();
+                    targetNode = transformer.CreateChild();
                     WCa1(targetNode, new MF5(Vmsi(), name));
                 }
 

@@ -520,7 +520,7 @@ namespace MHD
 		}
 
 		/// <summary>
-		/// With no signed-in user, or when MelsaVan.StringExtensions.IsEmpty reports the user's email, and more than one
+		/// With no signed-in user, or when global::MelsaVan.StringExtensions.IsEmpty reports the user's email, and more than one
 		/// entry in the list, the entry at index 1 becomes the current user. The button shows the
 		/// account option when the user passes HvQv or the list does not hold exactly one entry;
 		/// otherwise it shows sign-in.
@@ -528,7 +528,7 @@ namespace MHD
 		public void UpdateAccountButton()
 		{
 			Hvl.kvr user = ets.AppSettings.Tv2m();
-			if (user == null || MelsaVan.StringExtensions.IsEmpty(user.Email))
+			if (user == null || global::MelsaVan.StringExtensions.IsEmpty(user.Email))
 			{
 				if (Wgh.zgc.Count((object)ets.AppSettings.Jv2h()) > 1)
 				{

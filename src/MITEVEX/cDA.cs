@@ -281,7 +281,7 @@ namespace MITEVEX
             // Wrapping text is measured within the width left after the text start and the HLZK
             // margin. The width is floored at 0 so a narrow control cannot yield a negative
             // measure.
-            var rectangle2D = c1Rc.l1RN.Wrap(c7X().TuO()) || c1Rc.l1RN.s15q(c7X().TuO())
+            var rectangle2D = global::Quaratia.Platform.PlatformEnumExtensions.Wrap(c7X().TuO()) || global::Quaratia.Platform.PlatformEnumExtensions.s15q(c7X().TuO())
                         // limited to the available width
                         ? B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).RLk4(
                             Math.Max(0d, c7X().Width - v - h7t().HLZK()), true).Size
@@ -341,7 +341,7 @@ namespace MITEVEX
 
             // Wrapping text narrower than the host viewport ends the buttons at the control's
             // width. Otherwise they end at the viewport edge less the uO9r X offset.
-            if ((c1Rc.l1RN.Wrap(c7X().TuO()) || c1Rc.l1RN.s15q(c7X().TuO()))
+            if ((global::Quaratia.Platform.PlatformEnumExtensions.Wrap(c7X().TuO()) || global::Quaratia.Platform.PlatformEnumExtensions.s15q(c7X().TuO()))
                 && c7X().Width < c7X().Host.BFxx().Width)
             {
                 width = c7X().Width;

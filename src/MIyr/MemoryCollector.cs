@@ -101,7 +101,7 @@ namespace MIyr
       bool elapsed = XVuG.eVKA(lastCollection, 60d);
       if (PIyp.KIy2.RunDebug)
       {
-        string header = String.Format(ELQe.ULf1(257114), PendingEvents, StringExtensions.cVX4(PendingBytes, false));
+        string header = String.Format(ELQe.ULf1(257114), PendingEvents, StringExtensions.FormatMegabytes(PendingBytes, false));
         var dur = XVuG.aVKM(lastCollection);
         string suffix;
 

@@ -341,7 +341,7 @@ namespace MWv
         {
             // An item matches only if its DYJs value is false, its text equals the typed text
             // exactly (case-sensitive) and KCm.WqzG rejects it.
-            return !fwf.Gwd.LYfp<bool>(item, wWE.mWT.DYJs) && item.Text == this.XY5c() && !sCQ.KCm.WqzG(item);
+            return !Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, wWE.mWT.DYJs) && item.Text == this.XY5c() && !sCQ.KCm.WqzG(item);
         }
 
         private void SetFocusing(bool value)

@@ -174,13 +174,13 @@ namespace MZ6 {
 
 		void OnPrototypeLinkClick(object sender, C20.a2t e) {
 			// An empty or blank URL is not opened.
-			if (!MelsaVan.StringExtensions.IsEmpty(ProjectUrl)) {
+			if (!global::MelsaVan.StringExtensions.IsEmpty(ProjectUrl)) {
 				AppRuntime.AppHost.Services.dClV(ProjectUrl);
 			}
 		}
 
 		void OnUrlLinkClick(object sender, C20.a2t e) {
-			if (!MelsaVan.StringExtensions.IsEmpty(PrototypeUrl)) {
+			if (!global::MelsaVan.StringExtensions.IsEmpty(PrototypeUrl)) {
 				AppRuntime.AppHost.Services.dClV(PrototypeUrl);
 			}
 		}
@@ -193,14 +193,14 @@ namespace MZ6 {
 			get {
 				// The name from the publish state comes first, then the document's prototype name,
 				// then the two ids; "" is the final fallback so the result is never null.
-				if (MelsaVan.StringExtensions.IsNotEmpty(FhZi().OtcO())) return FhZi().OtcO();
+				if (global::MelsaVan.StringExtensions.IsNotEmpty(FhZi().OtcO())) return FhZi().OtcO();
 				return editor.PCAU().DocumentSettings.PrototypeName ?? FhZi().PrototypeId ?? editor.PCAU().DocumentSettings.PrototypeId ?? "";
 			}
 		}
 
 		string WorkspaceName {
 			get {
-				if (MelsaVan.StringExtensions.IsNotEmpty(FhZi().WorkspaceName)) return FhZi().WorkspaceName;
+				if (global::MelsaVan.StringExtensions.IsNotEmpty(FhZi().WorkspaceName)) return FhZi().WorkspaceName;
 				return editor.PCAU().DocumentSettings.WorkspaceName ?? "";
 			}
 		}

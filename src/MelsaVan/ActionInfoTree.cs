@@ -53,7 +53,7 @@ namespace MelsaVan
         {
             zTO(Guid.Empty);
             Focus();
-            JjLG.C24H(this, new C5a.j5B<CL3.EditBase>(null));
+            JjLG.Raise(this, new C5a.j5B<CL3.EditBase>(null));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace MelsaVan
             }
             zTO(Guid.Empty);
             Focus();
-            JjLG.C24H(this, new C5a.j5B<CL3.EditBase>(null));
+            JjLG.Raise(this, new C5a.j5B<CL3.EditBase>(null));
         }
 
         public override bool qFNi()

@@ -158,7 +158,7 @@ namespace MelsaVan
 
             foreach (iOnT.AdaptiveViewSet view in mViewModel.AdaptiveViewSets)
             {
-                mList.CUXJ(new string[] { view.KOnd() });
+                mList.CUXJ(new string[] { view.GetViewNames() });
             }
         }
 

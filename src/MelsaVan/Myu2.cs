@@ -115,7 +115,7 @@ namespace MelsaVan
             }
 
             if (cacheKey != null)
-                writer.jyS9[cacheKey] = image.nOXB();
+                writer.jyS9[cacheKey] = image.GetHash();
             return new iyuh.Dyum(image);
         }
 
@@ -133,17 +133,17 @@ namespace MelsaVan
             if (!writer.GyZr())
                 return QylI(new iyuh.Dyum(source), name, writer);
 
-            var key = writer.wyXy(source.nOXB());
+            var key = writer.wyXy(source.GetHash());
             if (writer.QySs.ContainsKey(key))
                 return writer.QySs[key];
 
             xAkU.PAk1 context;
-            using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.SOWz(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
+            using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.GetSize(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
             {
                 context.aFg7((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
                 using (var renderer = VMcZ.XMcX.zMcS(context, writer.pyZL(), true))
                 {
-                    renderer.bFg8(source.iOXV(), global::Quaratia.Geometry.Vector2D.Zero);
+                    renderer.bFg8(source.GetRenderedImage(), global::Quaratia.Geometry.Vector2D.Zero);
                 }
                 // The drawing context is disposed here, before the text is turned into an image.
                 context.Dispose();
@@ -152,7 +152,7 @@ namespace MelsaVan
                 name = QylI(image, name, writer);
                 // The rendered image is recorded under the source's nOXB() so the next call with
                 // the same source hits QySs.
-                writer.zyXI(source.nOXB(), image.pyuo);
+                writer.zyXI(source.GetHash(), image.pyuo);
                 return name;
             }
         }
@@ -171,7 +171,7 @@ namespace MelsaVan
 
             var source = image.IyuQ;
             // A null or oOXu source yields fylL and is not recorded in QySs.
-            if (source == SOWk.CacheableImageSource.oOXu || source == default(SOWk.CacheableImageSource))
+            if (source == SOWk.CacheableImageSource.Empty || source == default(SOWk.CacheableImageSource))
                 return fylL;
 
             var extension = source.WOX9();
@@ -205,7 +205,7 @@ namespace MelsaVan
                         {
                             if (!string.IsNullOrEmpty(extension))
                             {
-                                fileName = EVXj.StringExtensions.BVXa(fileName, extension, lLQ0.ELQe.ULf1(2594));
+                                fileName = EVXj.StringExtensions.ReplaceLast(fileName, extension, lLQ0.ELQe.ULf1(2594));
                                 source.BOW5(resolvePath(fileName), Quaratia.Platform.AxImageFormat.Png);
                             }
                         }

@@ -168,10 +168,10 @@ public class qfW : QuaratiaValueControl {
         try {
             Indeterminate = a.Indeterminate;
             var v = ((cAUL.WAUM<Quaratia.Platform.Position>)a).Value;
-            topOn = c1Rc.l1RN.A16E(v);
-            bottomOn = c1Rc.l1RN.K16m(v);
-            leftOn = c1Rc.l1RN.M163(v);
-            rightOn = c1Rc.l1RN.w16t(v);
+            topOn = global::Quaratia.Platform.PlatformEnumExtensions.A16E(v);
+            bottomOn = global::Quaratia.Platform.PlatformEnumExtensions.K16m(v);
+            leftOn = global::Quaratia.Platform.PlatformEnumExtensions.M163(v);
+            rightOn = global::Quaratia.Platform.PlatformEnumExtensions.w16t(v);
             if3.vIyi(this, EventArgs.Empty);
         } finally {
             if (dis != null) ((IDisposable)dis).Dispose();
@@ -213,32 +213,32 @@ public class qfW : QuaratiaValueControl {
         var bottomEdge = new global::Geometry.Rect(wO9U().SFN2() + new global::Quaratia.Geometry.Vector2D(inset, -inset), new global::Geometry.Size2D(70, ext));
 
         // edges
-        g.aFg7(gfS(leftOn, CO95(), c1Rc.l1RN.M163(hoverPosition)), leftEdge);
-        g.aFg7(gfS(rightOn, CO95(), c1Rc.l1RN.w16t(hoverPosition)), rightEdge);
-        g.aFg7(gfS(topOn, CO95(), c1Rc.l1RN.A16E(hoverPosition)), topEdge);
-        g.aFg7(gfS(bottomOn, CO95(), c1Rc.l1RN.K16m(hoverPosition)), bottomEdge);
+        g.aFg7(gfS(leftOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.M163(hoverPosition)), leftEdge);
+        g.aFg7(gfS(rightOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.w16t(hoverPosition)), rightEdge);
+        g.aFg7(gfS(topOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.A16E(hoverPosition)), topEdge);
+        g.aFg7(gfS(bottomOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.K16m(hoverPosition)), bottomEdge);
 
         // highlight the hovered side and draw its edge again on top
         if (CO95()) {
             switch (hoverPosition) {
                 case Quaratia.Platform.Position.Left: {
                     g.aFg7(YfK(), new global::Geometry.Rect(wO9U().rFN8(), new global::Geometry.Size2D(11, Size.Height)));
-                    g.aFg7(gfS(leftOn, CO95(), c1Rc.l1RN.M163(hoverPosition)), leftEdge);
+                    g.aFg7(gfS(leftOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.M163(hoverPosition)), leftEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Top: {
                     g.aFg7(YfK(), new global::Geometry.Rect(wO9U().rFN8() + new global::Quaratia.Geometry.Vector2D(inset, 0), new global::Geometry.Size2D(70, 11)));
-                    g.aFg7(gfS(topOn, CO95(), c1Rc.l1RN.A16E(hoverPosition)), topEdge);
+                    g.aFg7(gfS(topOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.A16E(hoverPosition)), topEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Right: {
                     g.aFg7(YfK(), new global::Geometry.Rect(wO9U().lFNJ() - new global::Quaratia.Geometry.Vector2D(11, 0), new global::Geometry.Size2D(11, Size.Height)));
-                    g.aFg7(gfS(rightOn, CO95(), c1Rc.l1RN.w16t(hoverPosition)), rightEdge);
+                    g.aFg7(gfS(rightOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.w16t(hoverPosition)), rightEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Bottom: {
                     g.aFg7(YfK(), new global::Geometry.Rect(wO9U().SFN2() + new global::Quaratia.Geometry.Vector2D(inset, -11), new global::Geometry.Size2D(70, 11)));
-                    g.aFg7(gfS(bottomOn, CO95(), c1Rc.l1RN.K16m(hoverPosition)), bottomEdge);
+                    g.aFg7(gfS(bottomOn, CO95(), global::Quaratia.Platform.PlatformEnumExtensions.K16m(hoverPosition)), bottomEdge);
                     break;
                 }
             }

@@ -8,14 +8,14 @@ using Sf7;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WCH;
+using GridDefinitions;
 
 namespace Mhf
 {
   /// <summary>
   /// Lists the adaptive view sets with check marks and passes the checked ones on
   /// </summary>
-  public class Ihd : TCU, IhL
+  public class Ihd : GridDefinitions.GridDefinition, IhL
   {
     private rCi.QCX viewSetList;
 
@@ -30,8 +30,8 @@ namespace Mhf
     {
       viewSetIds = new Dictionary<AwM, Guid>();
 
-      qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-      CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+      qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+      CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
       eYjO(15.0);
       this.generator = generator;
       BuildList();

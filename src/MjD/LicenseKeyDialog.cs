@@ -173,7 +173,7 @@ namespace MjD
             // Validation is scheduled only when both fields are filled and the key is exactly 64
             // characters long. Otherwise any earlier messages are cleared so stale results never
             // stay on screen.
-            if (MelsaVan.StringExtensions.IsNotEmpty(this.Licensee) && MelsaVan.StringExtensions.IsNotEmpty(this.Key) && this.Key.Length == 64)
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(this.Licensee) && global::MelsaVan.StringExtensions.IsNotEmpty(this.Key) && this.Key.Length == 64)
             {
                 this.validationTimer.Start();
             }
@@ -210,7 +210,7 @@ namespace MjD
             }
             if (TryApplyLicense(this.Licensee, key, out var error, save))
             {
-                if (MelsaVan.StringExtensions.IsNotEmpty(this.Licensee) & showLicensee)
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(this.Licensee) & showLicensee)
                 {
                     this.zhkc.bClt(wxDc.FxDB.bJku(106034));
                     this.zhkc.Text = hVv.VV2.DT1g(this.Licensee.ToLowerInvariant().Equals(wxDc.FxDB.bJku(105920)) ? wxDc.FxDB.bJku(106114) : wxDc.FxDB.bJku(106062));

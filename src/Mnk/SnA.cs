@@ -2,16 +2,16 @@ using System;
 namespace Mnk
 {
 	[System.Diagnostics.DebuggerDisplayAttribute("{Name} {GetType().Name} {Location}, {Size}")]
-	public abstract class SnA:WCH.TCU
+	public abstract class SnA:GridDefinitions.GridDefinition
 	{
 		public static readonly frrZ.JrrB Pjkh;
 		public static readonly frrZ.JrrB njko;
 		readonly eCr.MCy nameLabel;
 		readonly Qw3.kwG editor;
 		readonly wCT.FCv textEditor;
-		readonly WCH.TCU labelExtras;
-		readonly WCH.TCU sidePanel;
-		readonly dfj.Ffw valueChangedHandlers=new dfj.Ffw();
+		readonly GridDefinitions.GridDefinition labelExtras;
+		readonly GridDefinitions.GridDefinition sidePanel;
+		readonly EventHelpers.WeakEvent valueChangedHandlers=new EventHelpers.WeakEvent();
 	static SnA s_current;
 		protected abstract Qw3.kwG PFNq();
 	/// <summary>
@@ -26,8 +26,8 @@ namespace Mnk
 		public eCr.MCy ujkR()=>nameLabel;
 		public Qw3.kwG Yjk3()=>editor;
 		protected wCT.FCv ljkS()=>textEditor;
-		public WCH.TCU kjky()=>labelExtras;
-		public WCH.TCU wjk4()=>sidePanel;
+		public GridDefinitions.GridDefinition kjky()=>labelExtras;
+		public GridDefinitions.GridDefinition wjk4()=>sidePanel;
 		public override Qw3.kwG LFYZ()=>Yjk3().LFYZ();
 		public virtual bool EFNt()=>false;
 		public virtual void NFNG(bool value){
@@ -86,11 +86,11 @@ namespace Mnk
 			valueChangedHandlers.Remove(handler);
 		}
 		protected void pjkl(object sender,EventArgs e){
-			valueChangedHandlers.C24H(this,e);
+			valueChangedHandlers.Raise(this,e);
 		}
 		protected SnA(string name){
-			qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF,HCJ.lCo.KYrF,HCJ.lCo.KYrF});
-			CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+			qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit,GridSizing.GridSize.Fit,GridSizing.GridSize.Fit});
+			CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
 			PYL2(new NrVy.prKz(0,0,0,8));
 			Name=name;
 			// PFNq is a virtual call made from the base constructor, so overrides run before the
@@ -98,17 +98,17 @@ namespace Mnk
 			// implement wCT.FCv, or the cast on the next line throws.
 			editor=PFNq();
 			textEditor=(wCT.FCv)Yjk3();
-			WCH.TCU panel=new WCH.TCU();
-			panel.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF});
-			panel.CYrC(new HCJ.lCo[]{HCJ.lCo.KYrF});
+			GridDefinitions.GridDefinition panel=new GridDefinitions.GridDefinition();
+			panel.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit});
+			panel.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Fit});
 			labelExtras=panel;
-			panel=new WCH.TCU();
-			panel.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF});
-			panel.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+			panel=new GridDefinitions.GridDefinition();
+			panel.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit});
+			panel.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
 			sidePanel=panel;
-			WCH.TCU labelColumn=new WCH.TCU();
-			labelColumn.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3,HCJ.lCo.KYrF});
-			labelColumn.qYrN(new HCJ.lCo[]{HCJ.lCo.tYrE(26,double.MinValue)});
+			GridDefinitions.GridDefinition labelColumn=new GridDefinitions.GridDefinition();
+			labelColumn.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star,GridSizing.GridSize.Fit});
+			labelColumn.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fixed(26,double.MinValue)});
 			labelColumn.eYjO(10);
 			labelColumn.PYL2(new NrVy.prKz(0,0,0,hOX.TOf.Current.XqH5()));
 			nameLabel=new eCr.MCy(name,hOX.TOf.Current.VqHn(),Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);

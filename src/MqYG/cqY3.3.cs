@@ -140,7 +140,7 @@ namespace MqYG
 							{
 								// Line breaks are collapsed when OqwV is false, so pasted text
 								// stays on one line.
-								content = EVXj.StringExtensions.cVXG(content, "\n");
+								content = EVXj.StringExtensions.ReplaceNewLines(content, "\n");
 							}
 							UqYu(content);
 						}
@@ -167,7 +167,7 @@ namespace MqYG
 			else
 			{
 				// When gqwA holds, all the text is flattened into one paragraph.
-				lines = new string[1] { EVXj.StringExtensions.cVXG(text, "\n") };
+				lines = new string[1] { EVXj.StringExtensions.ReplaceNewLines(text, "\n") };
 			}
 			var style = GetSelectionStyle();
 			c17M.P17A fragment = new c17M.P17A(eVaz.mVap.lVD1(lines.Select((string line) => new M1kH.V1k9(line, style))));

@@ -725,7 +725,7 @@ namespace MrnF {
 			rF5z(pen, rect.X, rect.Y, rect.Width, rect.Height);
 		}
 
-		public void FFQe(string text, orKY.DrKi font, PrKP.xrK4 brush, DrxM.prxs rect, UrK5.frKF format)
+		public void FFQe(string text, orKY.DrKi font, PrKP.xrK4 brush, DrxM.prxs rect, TextFormatting.TextFormat format)
 		{
 			t5S.a5n textStyle = new t5S.a5n(text, font, brush.Color, format.HorizontalAlignment, AxWordWrapping.Wrap, AxStringTrimming.None);
 			fjL.fjt layout = B7o.O78.jq5V().IFRf(textStyle, WcuT());
@@ -752,7 +752,7 @@ namespace MrnF {
 
 		public void FFQe(string text, orKY.DrKi font, PrKP.xrK4 brush, DrxM.prxs rect)
 		{
-			FFQe(text, font, brush, rect, UrK5.frKF.Default);
+			FFQe(text, font, brush, rect, TextFormatting.TextFormat.Default);
 		}
 
 		public void WFQC(zrxP.Erx4 first, zrxP.Erx4 second)

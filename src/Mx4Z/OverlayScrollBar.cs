@@ -180,7 +180,7 @@ namespace Mx4Z
 
 		private void OnValueChanged(EventArgs e)
 		{
-			valueChangedHandlers.QTKX(this, e);
+			valueChangedHandlers.Raise(this, e);
 		}
 
 		private Qxqy ThumbBounds

@@ -29,7 +29,7 @@ namespace MxLZ
 			{
 				Stop();
 			}
-			tickHandlers.QTKX(this, System.EventArgs.Empty);
+			tickHandlers.Raise(this, System.EventArgs.Empty);
 		}
 
 		int LO1.jO5.JCGV()

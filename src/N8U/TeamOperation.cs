@@ -47,7 +47,7 @@ namespace N8U
         {
             // Explicit status text set through SetStatusText takes priority over the default text
             // for the operation type.
-            if (MelsaVan.StringExtensions.IsNotEmpty(this.statusText))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(this.statusText))
             {
                 return this.statusText;
             }
@@ -125,7 +125,7 @@ namespace N8U
 
         protected void OnWork(EventArgs a)
         {
-            workHandlers.QTKX(this, a);
+            workHandlers.Raise(this, a);
         }
 
         public opO Client
@@ -240,7 +240,7 @@ namespace N8U
 
         protected virtual void DoEvents()
         {
-            AppRuntime.AppHost.UvkS();
+            AppRuntime.AppHost.Flush();
         }
 
         private void OnTeamMessage(object _, aoK __)
@@ -253,7 +253,7 @@ namespace N8U
             // When the message is empty and the team reports the value checked here, the message
             // is replaced with an empty string so the status text has no stray content after the
             // separator.
-            if (MelsaVan.StringExtensions.IsEmpty(message) && File.Team.JvWY() != null)
+            if (global::MelsaVan.StringExtensions.IsEmpty(message) && File.Team.JvWY() != null)
             {
                 message = "";
             }

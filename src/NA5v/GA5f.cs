@@ -94,10 +94,10 @@ namespace NA5v
         global::Quaratia.Geometry.Vector2D tFc1(global::Quaratia.Geometry.Vector2D a);
 
         /// <summary>The matrix that takes points into unit coordinates of the box.</summary>
-        JVKG.kVK3 xFcq();
+        global::Geometry.Matrix xFcq();
 
         /// <summary>The matrix that takes unit coordinates onto the box.</summary>
-        JVKG.kVK3 VFcL();
+        global::Geometry.Matrix VFcL();
 
         /// <summary>Whether the rotation is a whole number of quarter turns.</summary>
         bool YFcA();

@@ -10,7 +10,7 @@ namespace NAW {
 
 	public partial class InteractionCaseEditor2 : mEc.hEL {
 
-		private WCH.TCU _mainTable;
+		private GridDefinitions.GridDefinition _mainTable;
 
 		private readonly uAj.lAw _targetProvider;
 
@@ -24,9 +24,9 @@ namespace NAW {
 
 		private eCr.MCy _summaryLabel;
 
-		private WCH.TCU _summarySection;
+		private GridDefinitions.GridDefinition _summarySection;
 
-		private WCH.TCU _hintSection;
+		private GridDefinitions.GridDefinition _hintSection;
 
 		private iej.eew _client;
 
@@ -115,9 +115,9 @@ namespace NAW {
 
 			_conditionEditor = new ConditionEditor(this);
 
-			WCH.TCU mainTable = new WCH.TCU();
-			mainTable.qYrN(new HCJ.lCo[] { HCJ.lCo.lYrI(3d, double.MinValue, double.MaxValue), HCJ.lCo.lYrI(1d, double.MinValue, double.MaxValue) });
-			mainTable.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			GridDefinitions.GridDefinition mainTable = new GridDefinitions.GridDefinition();
+			mainTable.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Proportional(3d, double.MinValue, double.MaxValue), GridSizing.GridSize.Proportional(1d, double.MinValue, double.MaxValue) });
+			mainTable.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			_mainTable = mainTable;
 
 			y90.h9Q map = Case.IxMap;
@@ -130,7 +130,7 @@ namespace NAW {
 			}
 			D7NI().Title = string.Concat(DfF.nf1.i2JE(fraD.xraI.qESJ(87646)), fraD.xraI.qESJ(87684), title);
 
-			WCH.TCU hintSection = new WCH.TCU((IEnumerable<HCJ.lCo>)new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 }, (IEnumerable<HCJ.lCo>)new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			GridDefinitions.GridDefinition hintSection = new GridDefinitions.GridDefinition((IEnumerable<GridSizing.GridSize>)new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star }, (IEnumerable<GridSizing.GridSize>)new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			hintSection.PYL2(new NrVy.prKz(25d, 0d));
 			_hintSection = hintSection;
 
@@ -145,7 +145,7 @@ namespace NAW {
 			hintContent.LYU6(new Qw3.kwG[] { hintArt, hintText });
 			_hintSection.LYU6(new Qw3.kwG[] { hintTitle, hintContent });
 
-			WCH.TCU summarySection = new WCH.TCU((IEnumerable<HCJ.lCo>)new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 }, (IEnumerable<HCJ.lCo>)new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			GridDefinitions.GridDefinition summarySection = new GridDefinitions.GridDefinition((IEnumerable<GridSizing.GridSize>)new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star }, (IEnumerable<GridSizing.GridSize>)new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			summarySection.PYL2(new NrVy.prKz(25d, 0d));
 			_summarySection = summarySection;
 
@@ -221,7 +221,7 @@ namespace NAW {
 
 			// The separator is drawn at the top of whichever section follows the editor, either
 			// the hint or the summary.
-			WCH.TCU section = FHt.jHD.D21i<Qw3.kwG>(_conditionEditor, _hintSection) ? _hintSection : _summarySection;
+			GridDefinitions.GridDefinition section = FHt.jHD.D21i<Qw3.kwG>(_conditionEditor, _hintSection) ? _hintSection : _summarySection;
 			lrbk.FrbA graphics = args.OqSN();
 			graphics.dF52(hOX.TOf.Uqam().MediumUiColor.cnQc(1d), new irxv.srxh(0d, section.xYLk().Top), new irxv.srxh(Width, section.xYLk().Top));
 
@@ -346,12 +346,12 @@ namespace NAW {
 			return LogicalComparison.And;
 		}
 
-		public partial class ConditionEditor : WCH.TCU {
+		public partial class ConditionEditor : GridDefinitions.GridDefinition {
 			public readonly IxEvent Event;
 
 			public readonly sWC.MWO NameLabel;
 
-			private WCH.TCU _quickConditionsTable;
+			private GridDefinitions.GridDefinition _quickConditionsTable;
 
 			private eCr.MCy _quickConditionsLabel;
 
@@ -367,7 +367,7 @@ namespace NAW {
 
 			private readonly ConditionRowsTable _rowsTable;
 
-			private readonly WCH.TCU _headerTable;
+			private readonly GridDefinitions.GridDefinition _headerTable;
 
 			private Dictionary<string, Expr> _quickConditions;
 
@@ -495,8 +495,8 @@ namespace NAW {
 				}
 
 				int remainder = buttons.Count % buttonsPerRow;
-				HCJ.lCo[] columns = new HCJ.lCo[buttons.Count / buttonsPerRow + remainder > 0 ? 1 : 0];
-				for (int i = 0; i < columns.Length; i++) columns[i] = HCJ.lCo.KYrF;
+				GridSizing.GridSize[] columns = new GridSizing.GridSize[buttons.Count / buttonsPerRow + remainder > 0 ? 1 : 0];
+				for (int i = 0; i < columns.Length; i++) columns[i] = GridSizing.GridSize.Fit;
 				_quickConditionsTable.qYrN(columns);
 				_quickConditionsTable.jYUs(buttons);
 
@@ -848,7 +848,7 @@ namespace NAW {
 				}
 			}
 
-			public class ConditionRow : WCH.TCU
+			public class ConditionRow : GridDefinitions.GridDefinition
 			{
 				private readonly aAz.rAl _editor;
 
@@ -869,8 +869,8 @@ namespace NAW {
 					Lraj.eraw.uYtZJ6();
 					// A row is 46 high. A 25-wide column holds the move handle, and the rest
 					// stretches for the editor.
-					qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(46d, double.MinValue) });
-					CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(25d, double.MinValue), HCJ.lCo.xYr3 });
+					qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(46d, double.MinValue) });
+					CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(25d, double.MinValue), GridSizing.GridSize.Star });
 					_editor = editor;
 					uC2.ImagePanel moveHandle = new uC2.ImagePanel(t7O.c77.move_handler);
 					moveHandle.Visible = false;

@@ -7,14 +7,14 @@ using cwp;
 using Dix;
 using eCr;
 using FHt;
-using fwf;
+using Quaratia.Platform.Controls;
 using gHU;
 using K7T;
 using OUX;
 using P57;
 using Qw3;
 using sO9;
-using WCH;
+using GridDefinitions;
 using Ywq;
 using zCf;
 using NrVy;
@@ -22,7 +22,7 @@ using wrnp = xrnm.wrnp;
 
 namespace NC9
 {
-    public abstract partial class ACY<SCR> : TCU where SCR : Gwu, kCd
+    public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Gwu, kCd
     {
         /// <summary>
         /// Inserts a row built from the given texts at the specified index.
@@ -71,7 +71,7 @@ namespace NC9
  FYG6() : FYG6().AnWW();
             cell.Trimming = AxStringTrimming.EllipsisCharacter;
             if (columnInfo.ucCS())
-                Gwd.DYfD<string>(cell, kwG.AYfM, text);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(cell, kwG.AYfM, text);
             if (UYGI())
                 return oY7r(cell);
             // In plain mode the first column gets a 10-unit left indent in place of a frame.
@@ -209,7 +209,7 @@ namespace NC9
                     HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));
                 }
             }
-            Gwd.DYfD<string>(row, kwG.AYfM, row.Text);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(row, kwG.AYfM, row.Text);
             KYgj = false;
             RY7V();
         }
@@ -264,7 +264,7 @@ namespace NC9
 
         void gY7g(object sender, C7v e)
         {
-            VY20.C24H(sender, e);
+            VY20.Raise(sender, e);
             if (e.BqSW())
             {
                 return;
@@ -329,7 +329,7 @@ namespace NC9
         /// </summary>
         private void sY7Y(object sender, H55 e)
         {
-            PY2C.C24H(sender, e);
+            PY2C.Raise(sender, e);
             if (e.rqFE())
             {
                 return;
@@ -356,7 +356,7 @@ namespace NC9
             // committed.
             if (position.First == -1)
                 return;
-            Gwd.DYfD<string>(YYOY(), kwG.AYfM, sYOI());
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(YYOY(), kwG.AYfM, sYOI());
             KYgj = false;
             RY7V();
         }
@@ -413,8 +413,8 @@ namespace NC9
                     cell.eYL5(width - (!UYGI() ? 0 : uY2V.Width));
                     // Cells in columns where ucCS() holds keep their full text in the AYfM
                     // property, filled here if it is still missing.
-                    if (vYGx()[i].ucCS() && Gwd.LYfp<string>(cell, kwG.AYfM) == null)
-                        Gwd.DYfD<string>(cell, kwG.AYfM, ((MCy)cell).Text);
+                    if (vYGx()[i].ucCS() && Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(cell, kwG.AYfM) == null)
+                        Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(cell, kwG.AYfM, ((MCy)cell).Text);
                 }
                 row.cYU4();
             }

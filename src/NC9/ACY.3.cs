@@ -11,13 +11,13 @@ using b2b;
 using R2e;
 using irxv;
 using Kdn;
-using WCH;
+using GridDefinitions;
 using Ywq;
 using zCf;
 
 namespace NC9
 {
-    public abstract partial class ACY<SCR> : TCU where SCR : Gwu, kCd
+    public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Gwu, kCd
     {
         /// <summary>
         /// Renders the editor for a widget with the editing font applied; a container is also taken
@@ -152,7 +152,7 @@ namespace NC9
                 {
                     throw new NullReferenceException(fraD.xraI.qESJ(393086));
                 }
-                ((k2S)textBox).Text = fwf.Gwd.LYfp<string>(widget, kwG.AYfM);
+                ((k2S)textBox).Text = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(widget, kwG.AYfM);
             }
             // The second call keeps the earlier result through sqFt(), so the two flags combine as
             // an OR.
@@ -164,7 +164,7 @@ namespace NC9
                 return;
             }
             // Committing text equal to the stored name counts as unchanged.
-            if (text == fwf.Gwd.LYfp<string>(widget, kwG.AYfM))
+            if (text == Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(widget, kwG.AYfM))
             {
                 QYG8(true);
             }
@@ -185,7 +185,7 @@ namespace NC9
             if (zYGz())
             {
                 RY7V();
-                fwf.Gwd.DYfD<string>(widget, kwG.AYfM, sYOI());
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(widget, kwG.AYfM, sYOI());
                 OYOr(false);
                 return;
             }
@@ -210,7 +210,7 @@ namespace NC9
                 return;
             }
             kwG widget = editor.xYQN();
-            QYG8(textBox.Text == fwf.Gwd.LYfp<string>(widget, kwG.AYfM));
+            QYG8(textBox.Text == Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(widget, kwG.AYfM));
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace NC9
 
         private void NY71()
         {
-            BYg2.C24H(this, EventArgs.Empty);
+            BYg2.Raise(this, EventArgs.Empty);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -13,11 +13,11 @@ using sO9;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using WCH;
+using GridDefinitions;
 
 namespace NC9
 {
-    public abstract partial class ACY<SCR> : TCU where SCR : Ywq.Gwu, zCf.kCd
+    public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Ywq.Gwu, zCf.kCd
     {
         [SpecialName]
         public void CYO3(kwG value)
@@ -44,7 +44,7 @@ namespace NC9
 
         private void sY73()
         {
-            this.nYgg.C24H(this, EventArgs.Empty);
+            this.nYgg.Raise(this, EventArgs.Empty);
         }
 
         protected void HY7F(rdV<int, int> range)
@@ -607,12 +607,12 @@ namespace NC9
 
         private void lY7h(EventArgs e)
         {
-            this.pYgI.C24H(this, e);
+            this.pYgI.Raise(this, e);
         }
 
         private void tY7o(L5O<kwG> e)
         {
-            this.kYgE.C24H(this, e);
+            this.kYgE.Raise(this, e);
         }
     }
 }

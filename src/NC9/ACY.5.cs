@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace NC9
 {
-    public abstract partial class ACY<SCR> : WCH.TCU where SCR : Ywq.Gwu, zCf.kCd
+    public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Ywq.Gwu, zCf.kCd
     {
 		private void XY7K(object sender, EventArgs e)
 		{
@@ -150,7 +150,7 @@ namespace NC9
 			// Copies the root's AYfM value onto the root's first FYQI() entry, once DYUD(root,
 			// null) has run. First() on an empty sequence throws, so the root must yield at least
 			// one entry by then.
-			fwf.Gwd.DYfD<string>(FHt.jHD.First<Qw3.kwG>(root.FYQI()), Qw3.kwG.AYfM, fwf.Gwd.LYfp<string>(root, Qw3.kwG.AYfM));
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(FHt.jHD.First<Qw3.kwG>(root.FYQI()), Qw3.kwG.AYfM, Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(root, Qw3.kwG.AYfM));
 		}
 
 		public IEnumerable<Quaratia.Constants.AxKeys> PYOh()
@@ -209,7 +209,7 @@ namespace NC9
 		{
 			while (true)
 			{
-				MYge.C24H(this, e);
+				MYge.Raise(this, e);
 				break;
 			}
 		}
@@ -268,7 +268,7 @@ namespace NC9
 		{
 			while (true)
 			{
-				NYg1.C24H(this, e);
+				NYg1.Raise(this, e);
 				break;
 			}
 		}
@@ -293,7 +293,7 @@ namespace NC9
 
 		private void eY7C(EventArgs e)
 		{
-			HYgu.C24H(this, e);
+			HYgu.Raise(this, e);
 		}
 
 		public void kY2k(EventHandler handler)
@@ -308,7 +308,7 @@ namespace NC9
 
 		private void bY78(EventArgs e)
 		{
-			uYgl.C24H(this, e);
+			uYgl.Raise(this, e);
 		}
 
 		public void fY2s(EventHandler handler)
@@ -329,7 +329,7 @@ namespace NC9
 		{
 			while (true)
 			{
-				lYgR.C24H(this, e);
+				lYgR.Raise(this, e);
 				break;
 			}
 		}

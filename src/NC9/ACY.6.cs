@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using l50;
 using Quaratia.Platform;
-using dfj;
+using EventHelpers;
 using Kdn;
-using WCH;
+using GridDefinitions;
 
 namespace NC9
 {
-	public abstract partial class ACY<SCR> : TCU where SCR : Ywq.Gwu, zCf.kCd
+	public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Ywq.Gwu, zCf.kCd
 	{
 		public partial class frhG
 		{
@@ -102,7 +102,7 @@ namespace NC9
 
 			private rdV<int, int> selected;
 
-			private readonly Ffw changedHandlers;
+			private readonly WeakEvent changedHandlers;
 
 			public rdV<int, int> Selected
 			{
@@ -118,7 +118,7 @@ namespace NC9
 
 			public arh9()
 			{
-				changedHandlers = new Ffw();
+				changedHandlers = new WeakEvent();
 				ranges = new List<ACY<SCR>.CellRange>();
 			}
 
@@ -134,7 +134,7 @@ namespace NC9
 
 			private void RaiseChanged()
 			{
-				changedHandlers.C24H(this, EventArgs.Empty);
+				changedHandlers.Raise(this, EventArgs.Empty);
 			}
 
 			/// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 namespace NC9 {
-    public abstract partial class ACY<SCR> : WCH.TCU where SCR : Ywq.Gwu, zCf.kCd {
+    public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Ywq.Gwu, zCf.kCd {
         /// <summary>
         /// Iterator over the widths of the list returned by vYGx(), in list order. The state field
         /// holds -2 while it is only an enumerable, 0 once it is ready to start, 1 after a value

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace NC9
 {
-	public abstract partial class ACY<SCR> : WCH.TCU where SCR : Ywq.Gwu, zCf.kCd
+	public abstract partial class ACY<SCR> : GridDefinitions.GridDefinition where SCR : Ywq.Gwu, zCf.kCd
 	{
 		public static readonly string PrimaryCaption;
 		public static readonly string SecondaryCaption;
@@ -33,8 +33,8 @@ namespace NC9
 		private bool _layoutPending;
 		private bool _scrollPending;
 		private bool _refreshPending;
-		private readonly dXe.GXy<K7T.C7v> _rowEvent = new dXe.GXy<K7T.C7v>();
-		private readonly dXe.GXy<P57.H55> _cellEvent = new dXe.GXy<P57.H55>();
+		private readonly WeakEvents.WeakEvent<K7T.C7v> _rowEvent = new WeakEvents.WeakEvent<K7T.C7v>();
+		private readonly WeakEvents.WeakEvent<P57.H55> _cellEvent = new WeakEvents.WeakEvent<P57.H55>();
 		private bool _isMeasuring;
 		private bool _isArranging;
 		private bool _isSorting;
@@ -43,18 +43,18 @@ namespace NC9
 		private readonly List<int> _selectedIndices = new List<int>();
 		private int _focusedIndex;
 		private bool _isRefreshing;
-		private readonly dfj.Ffw _columnsChanged = new dfj.Ffw();
-		private readonly dfj.Ffw _selectionChanged = new dfj.Ffw();
+		private readonly EventHelpers.WeakEvent _columnsChanged = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent _selectionChanged = new EventHelpers.WeakEvent();
 		private bool _isEditing;
 		private bool _isDragging;
 		private ACY<SCR>.arh9 _auxiliaryTrigger = new ACY<SCR>.arh9();
-		private readonly dfj.Ffw _scrollChanged = new dfj.Ffw();
-		private readonly dXe.GXy<M52.L5O<Qw3.kwG>> _elementEvent = new dXe.GXy<M52.L5O<Qw3.kwG>>();
-		private readonly dXe.GXy<K7T.C7v> _rowActivated = new dXe.GXy<K7T.C7v>();
-		private readonly dfj.Ffw _sortChanged = new dfj.Ffw();
-		private readonly dfj.Ffw _layoutChanged = new dfj.Ffw();
-		private readonly dfj.Ffw _contentChanged = new dfj.Ffw();
-		private readonly dfj.Ffw _focusChanged = new dfj.Ffw();
+		private readonly EventHelpers.WeakEvent _scrollChanged = new EventHelpers.WeakEvent();
+		private readonly WeakEvents.WeakEvent<M52.L5O<Qw3.kwG>> _elementEvent = new WeakEvents.WeakEvent<M52.L5O<Qw3.kwG>>();
+		private readonly WeakEvents.WeakEvent<K7T.C7v> _rowActivated = new WeakEvents.WeakEvent<K7T.C7v>();
+		private readonly EventHelpers.WeakEvent _sortChanged = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent _layoutChanged = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent _contentChanged = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent _focusChanged = new EventHelpers.WeakEvent();
 
 		protected abstract Qw3.kwG CreateHeaderElement(double width, int index);
 		protected abstract void OnElementClicked(object sender, N7s.v7P e);
@@ -81,8 +81,8 @@ namespace NC9
 			}
 			dY7Z();
 			// The first column's 30 matches the gutter stack width set below.
-			CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(30d, double.MinValue), HCJ.lCo.xYr3 });
-			qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+			CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(30d, double.MinValue), GridSizing.GridSize.Star });
+			qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 			Qw3.kwG gutter = new Qw3.kwG();
 			gutter.zYQj(true);
 			gutter.PYL2(NrVy.prKz.Enpm());
@@ -95,11 +95,11 @@ namespace NC9
 			_gutterStack.SYhT(new EventHandler<N7s.v7P>(kYjf));
 			GutterHost.lYUx(_gutterStack, true);
 			// The gutter gets 0 and the grid 1 for CYrd. Both get 2 for kYr4.
-			fwf.Gwd.DYfD<int>(GutterHost, zCu.CC6.CYrd, 0);
-			fwf.Gwd.DYfD<int>(GutterHost, zCu.CC6.kYr4, 2);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, zCu.CC6.CYrd, 0);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, zCu.CC6.kYr4, 2);
 			lYUx(GutterHost, true);
-			fwf.Gwd.DYfD<int>(GridList, zCu.CC6.CYrd, 1);
-			fwf.Gwd.DYfD<int>(GridList, zCu.CC6.kYr4, 2);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, zCu.CC6.CYrd, 1);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, zCu.CC6.kYr4, 2);
 			lYUx(GridList, true);
 			GridList.tYhy(new EventHandler(OnGridHeightChanged));
 			GridList.Content.SYhT(new EventHandler<N7s.v7P>(kYjf));

@@ -47,7 +47,7 @@ namespace NJk
 			empty.Value = null;
 			CTjm = empty;
 
-			UJo.SearchResultEventArgs.uTL2 = new BJN("");
+			UJo.BJY.uTL2 = new BJN("");
 		}
 
 		public BJN(string text)

@@ -54,7 +54,7 @@ namespace NMAR
                     int blue;
                     // Non-short-circuit '&' runs all three parses so every channel gets assigned,
                     // even if an earlier one fails.
-                    bool parsed = EVXj.StringExtensions.fVZO(text.Substring(1, 2), out red) & EVXj.StringExtensions.fVZO(text.Substring(3, 2), out green) & EVXj.StringExtensions.fVZO(text.Substring(5, 2), out blue);
+                    bool parsed = EVXj.StringExtensions.TryParseHex(text.Substring(1, 2), out red) & EVXj.StringExtensions.TryParseHex(text.Substring(3, 2), out green) & EVXj.StringExtensions.TryParseHex(text.Substring(5, 2), out blue);
                     color = fABu.jABk(255, red, green, blue);
                     if (parsed)
                     {
@@ -66,7 +66,7 @@ namespace NMAR
                     int red;
                     int green;
                     int blue;
-                    bool parsed = EVXj.StringExtensions.fVZO(text.Substring(1, 1), out red) & EVXj.StringExtensions.fVZO(text.Substring(2, 1), out green) & EVXj.StringExtensions.fVZO(text.Substring(3, 1), out blue);
+                    bool parsed = EVXj.StringExtensions.TryParseHex(text.Substring(1, 1), out red) & EVXj.StringExtensions.TryParseHex(text.Substring(2, 1), out green) & EVXj.StringExtensions.TryParseHex(text.Substring(3, 1), out blue);
                     // Short hex expands each digit to its full range by dividing by 15, so "#F80"
                     // gives red 1.0, green 8/15 ≈ 0.53 and blue 0.
                     color = fABu.MAB7(1d, red / 15d, green / 15d, blue / 15d);
@@ -160,7 +160,7 @@ namespace NMAR
             if (text.EndsWith(ELQe.ULf1(18342)))
             {
                 double percent;
-                result = EVXj.StringExtensions.zVZU(text.Substring(0, text.Length - 1), out percent);
+                result = EVXj.StringExtensions.TryParseDouble(text.Substring(0, text.Length - 1), out percent);
                 // Percent scales by 2.56, so "100%" gives 256, which the clamp below reduces to
                 // 255. "50%" gives 128.
                 channel = (int)(percent * 2.56);
@@ -168,14 +168,14 @@ namespace NMAR
             else if (text.Contains(ELQe.ULf1(1512)))
             {
                 double fraction;
-                result = EVXj.StringExtensions.zVZU(text, out fraction);
+                result = EVXj.StringExtensions.TryParseDouble(text, out fraction);
                 // A fraction scales by 256, so "0.5" gives 128 and "1.0" gives 256, clamped to
                 // 255.
                 channel = (int)(fraction * 256.0);
             }
             else
             {
-                result = EVXj.StringExtensions.gVZA(text, out channel);
+                result = EVXj.StringExtensions.TryParseInt(text, out channel);
             }
 
             // Every path is clamped to 0..255, so out-of-range or negative input never escapes.

@@ -3,7 +3,7 @@ using pA5n = global::Geometry.Rect;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using dAPE = global::Quaratia.Geometry.Vector2D;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using NA5v;
 using qOZB;
 using eVaz;

@@ -114,7 +114,7 @@ namespace NNv9
             // listed one per line.
             if (packageNames.Count > 7)
             {
-                detailBuilder.Append(EVXj.StringExtensions.dVXp(packageNames, lLQ0.ELQe.ULf1(12766))).Append('.');
+                detailBuilder.Append(EVXj.StringExtensions.JoinWith(packageNames, lLQ0.ELQe.ULf1(12766))).Append('.');
             }
             else
             {

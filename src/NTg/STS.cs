@@ -16,15 +16,15 @@ namespace NTg
     {
         public eCr.MCy w7fJ;
 
-        private readonly dXe.GXy<C5a.j5B<bool>> primaryHandlers;
-        private readonly dXe.GXy<C5a.j5B<bool>> secondaryHandlers;
+        private readonly WeakEvents.WeakEvent<C5a.j5B<bool>> primaryHandlers;
+        private readonly WeakEvents.WeakEvent<C5a.j5B<bool>> secondaryHandlers;
         public bool p7fk;
 
         public STS(sQP.HQ4 style, IxStyleState state, IEnumerable<FRF.sR1> ignoreList = null)
             : base(style, ignoreList)
         {
-            primaryHandlers = new dXe.GXy<C5a.j5B<bool>>();
-            secondaryHandlers = new dXe.GXy<C5a.j5B<bool>>();
+            primaryHandlers = new WeakEvents.WeakEvent<C5a.j5B<bool>>();
+            secondaryHandlers = new WeakEvents.WeakEvent<C5a.j5B<bool>>();
             InitializeControls();
             o7w5(y7wi());
             // Each state key in m7wa gets its own new style instance, so states do not share one.
@@ -39,8 +39,8 @@ namespace NTg
         {
             X7wI();
             eYjO(10d);
-            CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 
             StyleEditorPanel editorPanel = new StyleEditorPanel(this, n7wK.pFVH().gnOp());
             // The panel gets five units per element counted in I7wJ.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using fQd;
 using gxqi;
 using Ix7j;
-using M3A;
+using global::Events;
 using sPO;
 using tQX;
 using VTQ;
@@ -116,7 +116,7 @@ namespace NTq
 
             public override string Key => Ey2H();
         }
-        readonly G3d<mDT> itemSelectedHandlers;
+        readonly global::Events.WeakEvent<mDT> itemSelectedHandlers;
         bool alternateMode;
         static readonly string text1;
         static readonly string text2;
@@ -132,7 +132,7 @@ namespace NTq
 
         public VT7()
         {
-            itemSelectedHandlers = new G3d<mDT>();
+            itemSelectedHandlers = new global::Events.WeakEvent<mDT>();
         }
 
         public void zhTd(EventHandler<mDT> handler)
@@ -147,7 +147,7 @@ namespace NTq
 
         void RaiseItemSelected(mDT args)
         {
-            itemSelectedHandlers.QTKX(this, args);
+            itemSelectedHandlers.Raise(this, args);
         }
 
         List<string> GetCollapsedKeys()

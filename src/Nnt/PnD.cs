@@ -1,5 +1,5 @@
 using AnR;
-using dfj;
+using EventHelpers;
 using GAS;
 using GAx;
 using HVP;
@@ -12,7 +12,7 @@ namespace Nnt
 {
     public class PnD
     {
-        private readonly Ffw _changedHandlers = new();
+        private readonly WeakEvent _changedHandlers = new();
 
         private List<FAn> _libraries = new();
         private List<mn9> _categories = new();
@@ -41,7 +41,7 @@ namespace Nnt
             _libraries = value.ToList();
             RebuildCategories();
             ApplySearch();
-            _changedHandlers.C24H(this, EventArgs.Empty);
+            _changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public void djUj()
@@ -93,7 +93,7 @@ namespace Nnt
             {
                 _searchQuery = q;
                 ApplySearch();
-                _changedHandlers.C24H(this, EventArgs.Empty);
+                _changedHandlers.Raise(this, EventArgs.Empty);
             }
         }
 

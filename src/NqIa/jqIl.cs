@@ -646,7 +646,7 @@ namespace NqIa
 
     public SOWk.CacheableImageSource OptimizeImage(SOWk.CacheableImageSource image)
     {
-      if (image.cOXT() != AxImageFormat.Png)
+      if (image.GetFormat() != AxImageFormat.Png)
         return OptimizeAsJpeg(image);
       return OptimizePng(image);
     }
@@ -671,21 +671,21 @@ namespace NqIa
       Stream jpegStream;
       if (originalSize != targetSize)
       {
-        using (xAkT resized = imageProcessor.YqLj(image.VOXO(), targetSize))
+        using (xAkT resized = imageProcessor.YqLj(image.GetImage(), targetSize))
           jpegStream = ((dqHE.aqHG)resized).kqHZ(0.5f);
       }
       else
       {
-        dqHE.aqHG bitmap = image.VOXO() as dqHE.aqHG;
+        dqHE.aqHG bitmap = image.GetImage() as dqHE.aqHG;
         if (bitmap != null)
           jpegStream = bitmap.kqHZ(0.5f);
         else
-          jpegStream = image.VOXO().bFNq(AxImageFormat.Jpg, false);
+          jpegStream = image.GetImage().bFNq(AxImageFormat.Jpg, false);
       }
       // Returns the oOXu sentinel when the JPEG is no smaller than the original, so the caller
       // keeps the source.
       if (jpegStream.Length >= image.Length)
-        return SOWk.CacheableImageSource.oOXu;
+        return SOWk.CacheableImageSource.Empty;
       return new SOWk.CacheableImageSource(jpegStream, ELQe.ULf1(71526), null, true);
     }
 

@@ -100,7 +100,7 @@ namespace NxZH
                     return copy;
                 }
                 try {
-                    ox7b.IImage texture = AppRuntime.AppHost.ev3i().rCxk(stream, false, true);
+                    ox7b.IImage texture = AppRuntime.AppHost.DebugConsole.rCxk(stream, false, true);
                     texture.Name = fileName;
                     return texture;
                 } catch (System.ArgumentException) {
@@ -166,7 +166,7 @@ namespace NxZH
             }
             // This key's string is passed through a conversion before it is stored.
             if (key == wxDc.FxDB.bJku(80194))
-                this.values.GCn3(key, MelsaVan.StringExtensions.OTso((string)value));
+                this.values.GCn3(key, global::MelsaVan.StringExtensions.OTso((string)value));
             else if (key == wxDc.FxDB.bJku(116922))
                 this.StoreImage(value as NJk.BJN[][]);
             else if (key != wxDc.FxDB.bJku(66654))

@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using eAZd;
 using eI6b;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using KABK;
 using KAvz;
 using Size2D = global::Geometry.Size2D;
@@ -524,19 +524,19 @@ namespace NyLI
 				double x = tVuE.XVuG.CVuK(VerticalGuide.Coordinate, 0, MidpointRounding.AwayFromZero) + guideOffset.X;
 				canvas.GFgX(pen, new dAPE(x, VerticalGuide.Start(inverseMag) + guideOffset.Y), new dAPE(x, VerticalGuide.End(inverseMag) + guideOffset.Y));
 			}
-			if (c1Rc.l1RN.A16E(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
 			{
 				canvas.GFgX(pen, rect.rFN8() - edgeOffset, rect.lFNJ() - edgeOffset);
 			}
-			if (c1Rc.l1RN.K16m(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
 			{
 				canvas.GFgX(pen, rect.SFN2() - edgeOffset, rect.WFNp() - edgeOffset);
 			}
-			if (c1Rc.l1RN.M163(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
 			{
 				canvas.GFgX(pen, rect.rFN8() - edgeOffset, rect.SFN2() - edgeOffset);
 			}
-			if (c1Rc.l1RN.w16t(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
 			{
 				canvas.GFgX(pen, rect.lFNJ() - edgeOffset, rect.WFNp() - edgeOffset);
 			}

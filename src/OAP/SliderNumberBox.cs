@@ -63,7 +63,7 @@ namespace OAP
 			{
 				return;
 			}
-			if (!MelsaVan.StringExtensions.IsEmpty(Slider.Text))
+			if (!global::MelsaVan.StringExtensions.IsEmpty(Slider.Text))
 			{
 				NumberBox.Value = Slider.Value;
 			}

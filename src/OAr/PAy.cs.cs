@@ -7,7 +7,7 @@ namespace OAr
 	public abstract class PAy : System.IDisposable
 	{
 		protected readonly string BjXE;
-		private readonly dXe.GXy<C5a.j5B<string>> changedHandlers;
+		private readonly WeakEvents.WeakEvent<C5a.j5B<string>> changedHandlers;
 		public abstract void Start(bool checkForUpdate);
 		public abstract void IFIX();
 		public static PAy HjXq(object source)
@@ -23,7 +23,7 @@ namespace OAr
 		protected PAy(string source)
 		{
 			Lraj.eraw.uYtZJ6();
-			changedHandlers = new dXe.GXy<C5a.j5B<string>>();
+			changedHandlers = new WeakEvents.WeakEvent<C5a.j5B<string>>();
 			BjXE = source;
 		}
 		[System.Runtime.CompilerServices.SpecialName]
@@ -39,7 +39,7 @@ namespace OAr
 		protected void HjXY()
 		{
 			// Raises the change event carrying the same source string the updater was built with.
-			changedHandlers.C24H(this, new C5a.j5B<string>(BjXE));
+			changedHandlers.Raise(this, new C5a.j5B<string>(BjXE));
 		}
 		public void Dispose()
 		{

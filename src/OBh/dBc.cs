@@ -702,7 +702,7 @@ namespace OBh
             // Null owner or annotation yields a null title, which is passed to the check rather
             // than throwing.
             string title = owner?.Annotation?.TTXJ("Title");
-            if (MelsaVan.StringExtensions.IsNotEmpty(title))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(title))
             {
                 WriteListItem(VB9.SBE.F0N2(title, true), "caption", null);
             }
@@ -870,7 +870,7 @@ namespace OBh
                 expanded.AppendFormat("{0}<!--_set({1}) --> <!--_eval()-->", "\t", variable);
             }
 
-            return MelsaVan.StringExtensions.ReplaceFirst(Builder.ToString(), marker, expanded.ToString(), 0);
+            return global::MelsaVan.StringExtensions.ReplaceFirst(Builder.ToString(), marker, expanded.ToString(), 0);
         }
 
         /// <summary>

@@ -110,8 +110,8 @@ namespace OBk
             Qxqy rounded = ((!bounds.LWyC()) ? bounds.MWMV(0) : bounds);
             // A state counts only if it has a name and is not Normal. A Normal state keys and
             // compares like the plain selector.
-            bool hasState = MelsaVan.StringExtensions.IsNotEmpty(stateName) && !kmJ.Amk.Normal(state);
-            bool hasSuffix = MelsaVan.StringExtensions.IsNotEmpty(suffix);
+            bool hasState = global::MelsaVan.StringExtensions.IsNotEmpty(stateName) && !kmJ.Amk.Normal(state);
+            bool hasSuffix = global::MelsaVan.StringExtensions.IsNotEmpty(suffix);
             RuleGeometry previous = null;
             // The base rule is searched from most specific to least specific. A MouseDown variant
             // first compares against its MouseOver sibling, then the suffixed rule, then the state
@@ -211,7 +211,7 @@ namespace OBk
         {
             string textSelector = wxDc.FxDB.bJku(316008);
             string suffixPart;
-            if (!MelsaVan.StringExtensions.IsNotEmpty(suffix))
+            if (!global::MelsaVan.StringExtensions.IsNotEmpty(suffix))
             {
                 suffixPart = "";
             }
@@ -241,10 +241,10 @@ namespace OBk
             WriteDeclaration(wxDc.FxDB.bJku(314316), wxDc.FxDB.bJku(316040));
             WriteDeclaration(wxDc.FxDB.bJku(316050), wxDc.FxDB.bJku(316070));
             WriteDeclaration(wxDc.FxDB.bJku(316090), wxDc.FxDB.bJku(316108));
-            WriteDeclaration(wxDc.FxDB.bJku(80928), MelsaVan.StringExtensions.ToUnitString(bounds.X));
-            WriteDeclaration(wxDc.FxDB.bJku(80918), MelsaVan.StringExtensions.ToUnitString(bounds.Y));
-            WriteDeclaration(wxDc.FxDB.bJku(80840), MelsaVan.StringExtensions.ToUnitString(bounds.Width));
-            WriteDeclaration(wxDc.FxDB.bJku(80854), MelsaVan.StringExtensions.ToUnitString(bounds.Height));
+            WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(bounds.X));
+            WriteDeclaration(wxDc.FxDB.bJku(80918), global::MelsaVan.StringExtensions.ToUnitString(bounds.Y));
+            WriteDeclaration(wxDc.FxDB.bJku(80840), global::MelsaVan.StringExtensions.ToUnitString(bounds.Width));
+            WriteDeclaration(wxDc.FxDB.bJku(80854), global::MelsaVan.StringExtensions.ToUnitString(bounds.Height));
             WriteElementStyle(text);
             EndRule();
         }
@@ -360,7 +360,7 @@ namespace OBk
             Dictionary<string, string> dictionary = new Dictionary<string, string>();
             dictionary[wxDc.FxDB.bJku(316050)] = wxDc.FxDB.bJku(316070);
             dictionary[wxDc.FxDB.bJku(316150)] = (G2e.a2K.Center(element.VerticalAlignment) ? wxDc.FxDB.bJku(180778) : ((!G2e.a2K.Far(element.VerticalAlignment)) ? wxDc.FxDB.bJku(316174) : wxDc.FxDB.bJku(316198)));
-            dictionary[wxDc.FxDB.bJku(316218)] = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), padding.Top, padding.Right, padding.Bottom, padding.Left);
+            dictionary[wxDc.FxDB.bJku(316218)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), padding.Top, padding.Right, padding.Bottom, padding.Left);
             dictionary[wxDc.FxDB.bJku(316286)] = wxDc.FxDB.bJku(316310);
             if (!(element is SelectionButton))
             {
@@ -450,11 +450,11 @@ namespace OBk
         {
             if (alignment == LayoutAlignment.Center)
             {
-                return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316334), 0.5 * (available - size));
+                return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316334), 0.5 * (available - size));
             }
             if (alignment == LayoutAlignment.Far)
             {
-                return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316334), available - size);
+                return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316334), available - size);
             }
             return wxDc.FxDB.bJku(316356);
         }
@@ -474,7 +474,7 @@ namespace OBk
             {
                 shadow = ((!(shadow != wxDc.FxDB.bJku(271380))) ? inner : (shadow + wxDc.FxDB.bJku(13712) + inner));
             }
-            if (MelsaVan.StringExtensions.IsNotEmpty(shadow))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(shadow))
             {
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316368), shadow));
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316402), shadow));
@@ -504,14 +504,14 @@ namespace OBk
             else if (gradientFill != null)
             {
                 double angle;
-                List<WxQE> stops = gradientFill.ymjP((IPointQuad)bounds, out angle);
+                List<WxQE> stops = gradientFill.ProjectStops((IPointQuad)bounds, out angle);
                 // The gradient angle is shifted by 90 degrees, for example 30 becomes 120 and 300
                 // becomes 30. The prefixed forms instead use 360 minus the angle, for example 30
                 // becomes 330.
                 double cssAngle = (angle + 90.0) % 360.0;
                 string stopList = Wgh.zgc.OT4v<WxQE, string>(stops, "", new igS<string, WxQE, string>(formatter.Format));
-                string gradient = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), cssAngle, stopList);
-                string legacyGradient = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), (360.0 - angle) % 360.0, stopList);
+                string gradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), cssAngle, stopList);
+                string legacyGradient = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316544), (360.0 - angle) % 360.0, stopList);
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316600) + legacyGradient));
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), wxDc.FxDB.bJku(316620) + gradient));
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316466), gradient));
@@ -528,7 +528,7 @@ namespace OBk
         {
             List<sPq<string, string>> declarations = new List<sPq<string, string>>
             {
-                new sPq<string, string>(wxDc.FxDB.bJku(316634), MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath))
+                new sPq<string, string>(wxDc.FxDB.bJku(316634), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath))
             };
             LayoutAlignment horizontal = shape.r00O().ImageAlignment.wWDB;
             LayoutAlignment vertical = shape.r00O().ImageAlignment.eWDJ;
@@ -558,7 +558,7 @@ namespace OBk
                     break;
             }
             declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316784), repeat));
-            declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316822), MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316856), width, height)));
+            declarations.Add(new sPq<string, string>(wxDc.FxDB.bJku(316822), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316856), width, height)));
             string left;
             string top;
             // If either axis is centred, both offsets are computed numerically. Otherwise keyword
@@ -594,7 +594,7 @@ namespace OBk
                 {
                     list.Add(new sPq<string, string>(wxDc.FxDB.bJku(316286), wxDc.FxDB.bJku(316310)));
                 }
-                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314316), MelsaVan.StringExtensions.ToUnitString(borderWidth)));
+                list.Add(new sPq<string, string>(wxDc.FxDB.bJku(314316), global::MelsaVan.StringExtensions.ToUnitString(borderWidth)));
                 string value = wxDc.FxDB.bJku(41370);
                 // Dotted styles and dashed styles collapse into two keywords. Any other style
                 // keeps the default value.
@@ -640,7 +640,7 @@ namespace OBk
             {
                 list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317106), wxDc.FxDB.bJku(316040)));
             }
-            list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317136), MelsaVan.StringExtensions.ToUnitString(cornerRadius)));
+            list.Add(new sPq<string, string>(wxDc.FxDB.bJku(317136), global::MelsaVan.StringExtensions.ToUnitString(cornerRadius)));
             // A corner radius is reset on a corner when that corner is hidden. It is also reset
             // when the two sides meeting at the corner differ in visibility, so a rounded corner
             // never joins a visible side to a hidden one.
@@ -681,8 +681,8 @@ namespace OBk
             }
             Position edges = group.Vmk6().Value;
             BeginRule(selector);
-            WriteDeclaration(wxDc.FxDB.bJku(80928), MelsaVan.StringExtensions.ToUnitString(a2K.HvxU(edges) ? -offset : 0.0));
-            WriteDeclaration(wxDc.FxDB.bJku(80918), MelsaVan.StringExtensions.ToUnitString(a2K.Rvx6(edges) ? -offset : 0.0));
+            WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(a2K.HvxU(edges) ? -offset : 0.0));
+            WriteDeclaration(wxDc.FxDB.bJku(80918), global::MelsaVan.StringExtensions.ToUnitString(a2K.Rvx6(edges) ? -offset : 0.0));
             EndRule();
         }
 
@@ -776,11 +776,11 @@ namespace OBk
             // Padding is written only when some side is not zero within 1E-05.
             if (!(YUv.eU2.lTBJ(textPadding.Top, 1E-05) && YUv.eU2.lTBJ(textPadding.Right, 1E-05) && YUv.eU2.lTBJ(textPadding.Bottom, 1E-05) && YUv.eU2.lTBJ(textPadding.Left, 1E-05)))
             {
-                WriteDeclaration(wxDc.FxDB.bJku(316218), MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), textPadding.Top, textPadding.Right, textPadding.Bottom, textPadding.Left));
+                WriteDeclaration(wxDc.FxDB.bJku(316218), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), textPadding.Top, textPadding.Right, textPadding.Bottom, textPadding.Left));
             }
             if (adjusted)
             {
-                WriteDeclaration(wxDc.FxDB.bJku(314316), MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), borderOffset.Top, borderOffset.Right, borderOffset.Bottom, borderOffset.Left));
+                WriteDeclaration(wxDc.FxDB.bJku(314316), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), borderOffset.Top, borderOffset.Right, borderOffset.Bottom, borderOffset.Left));
             }
             Dictionary<string, string> style = NBF.s0fp(textObject.r00O(), context, false, null, false);
             // This key is kept only when the capabilities allow it. The other key is always
@@ -802,7 +802,7 @@ namespace OBk
                 hxx0 group = context.h0eV();
                 if (style.ContainsKey(wxDc.FxDB.bJku(285344)) && !pxAF.gxAJ.fm59(style[wxDc.FxDB.bJku(285344)]))
                 {
-                    WriteDeclaration(wxDc.FxDB.bJku(285344), MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317510), group.umk5().Value));
+                    WriteDeclaration(wxDc.FxDB.bJku(285344), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317510), group.umk5().Value));
                 }
                 NxAU color = textObject.ForeGroundFill.Color;
                 WriteDeclaration(wxDc.FxDB.bJku(271228), NBF.o0fH(color.nm7U(Xxsz.fxsm.ColorSaturation(group))));
@@ -1002,8 +1002,8 @@ namespace OBk
             if (group.qmkI().Value == LayoutAlignment.Center && size.Height <= 0.0)
             {
                 WriteDeclaration(wxDc.FxDB.bJku(316050), wxDc.FxDB.bJku(317374));
-                WriteDeclaration(wxDc.FxDB.bJku(80928), MelsaVan.StringExtensions.ToUnitString(-bounds.Left));
-                WriteDeclaration(wxDc.FxDB.bJku(80840), MelsaVan.StringExtensions.ToUnitString(bounds.Width));
+                WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(-bounds.Left));
+                WriteDeclaration(wxDc.FxDB.bJku(80840), global::MelsaVan.StringExtensions.ToUnitString(bounds.Width));
                 WriteDeclaration(wxDc.FxDB.bJku(313164), wxDc.FxDB.bJku(207838));
                 WriteDeclaration(wxDc.FxDB.bJku(313190), wxDc.FxDB.bJku(207838));
                 WriteDeclaration(wxDc.FxDB.bJku(317434), wxDc.FxDB.bJku(80928));
@@ -1012,7 +1012,7 @@ namespace OBk
             {
                 WriteDeclaration(wxDc.FxDB.bJku(316050), wxDc.FxDB.bJku(223424));
                 WriteDeclaration(wxDc.FxDB.bJku(80928), wxDc.FxDB.bJku(207838));
-                WriteDeclaration(wxDc.FxDB.bJku(80840), MelsaVan.StringExtensions.ToUnitString(bounds.Left + bounds.Width));
+                WriteDeclaration(wxDc.FxDB.bJku(80840), global::MelsaVan.StringExtensions.ToUnitString(bounds.Left + bounds.Width));
                 WriteDeclaration(wxDc.FxDB.bJku(313164), wxDc.FxDB.bJku(32346));
                 WriteDeclaration(wxDc.FxDB.bJku(313190), wxDc.FxDB.bJku(32346));
                 WriteDeclaration(wxDc.FxDB.bJku(317434), wxDc.FxDB.bJku(80928));
@@ -1048,8 +1048,8 @@ namespace OBk
             }
             ImageAsset image = style.Rmkb().Value;
             imagePath = Ecx.Rcs.r0na(image, imageKey, context);
-            declarations[wxDc.FxDB.bJku(316634)] = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath);
-            declarations[wxDc.FxDB.bJku(316942)] = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(141674), NBF.u0fn(style.umk7().Value.wWDB), NBF.V0fU(style.umk7().Value.eWDJ));
+            declarations[wxDc.FxDB.bJku(316634)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316670), imagePath);
+            declarations[wxDc.FxDB.bJku(316942)] = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(141674), NBF.u0fn(style.umk7().Value.wWDB), NBF.V0fU(style.umk7().Value.eWDJ));
             declarations[wxDc.FxDB.bJku(316784)] = NBF.o0f5(style.Cmk8().Value);
             bool stretched = a2K.jvxE(style.Cmk8().Value);
             // When anchoring is off, or the image is not stretched and sits at the near vertical
@@ -1078,11 +1078,11 @@ namespace OBk
             Qxqy rounded = bounds.MWMV(0);
             if (bounds.Width != -1.0)
             {
-                dictionary[wxDc.FxDB.bJku(80840)] = MelsaVan.StringExtensions.ToUnitString(rounded.Width);
+                dictionary[wxDc.FxDB.bJku(80840)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Width);
             }
             if (bounds.Height != -1.0)
             {
-                dictionary[wxDc.FxDB.bJku(80854)] = MelsaVan.StringExtensions.ToUnitString(rounded.Height);
+                dictionary[wxDc.FxDB.bJku(80854)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Height);
             }
             return dictionary;
         }
@@ -1107,19 +1107,19 @@ namespace OBk
             }
             if (previous == null || !(previous.Bounds.Left == rounded.Left))
             {
-                dictionary[wxDc.FxDB.bJku(80928)] = MelsaVan.StringExtensions.ToUnitString(rounded.Left);
+                dictionary[wxDc.FxDB.bJku(80928)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Left);
             }
             if (previous == null || !(previous.Bounds.Top == rounded.Top))
             {
-                dictionary[wxDc.FxDB.bJku(80918)] = MelsaVan.StringExtensions.ToUnitString(rounded.Top);
+                dictionary[wxDc.FxDB.bJku(80918)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Top);
             }
             if (bounds.Width != -1.0 && (previous == null || previous.Bounds.Width != rounded.Width))
             {
-                dictionary[wxDc.FxDB.bJku(80840)] = MelsaVan.StringExtensions.ToUnitString(rounded.Width);
+                dictionary[wxDc.FxDB.bJku(80840)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Width);
             }
             if (bounds.Height != -1.0 && (previous == null || previous.Bounds.Height != rounded.Height))
             {
-                dictionary[wxDc.FxDB.bJku(80854)] = MelsaVan.StringExtensions.ToUnitString(rounded.Height);
+                dictionary[wxDc.FxDB.bJku(80854)] = global::MelsaVan.StringExtensions.ToUnitString(rounded.Height);
             }
             return dictionary;
         }
@@ -1133,8 +1133,8 @@ namespace OBk
         {
             WriteDeclaration(wxDc.FxDB.bJku(316050), wxDc.FxDB.bJku(316070));
             // Point coordinates are rounded to whole units, with halves going away from zero.
-            WriteDeclaration(wxDc.FxDB.bJku(80928), MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.X, 0, MidpointRounding.AwayFromZero)));
-            WriteDeclaration(wxDc.FxDB.bJku(80918), MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.Y, 0, MidpointRounding.AwayFromZero)));
+            WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.X, 0, MidpointRounding.AwayFromZero)));
+            WriteDeclaration(wxDc.FxDB.bJku(80918), global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.Y, 0, MidpointRounding.AwayFromZero)));
         }
 
         /// <summary>
@@ -1155,7 +1155,7 @@ namespace OBk
             {
                 return;
             }
-            string transform = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317816), rotation);
+            string transform = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317816), rotation);
             WriteDeclaration(wxDc.FxDB.bJku(317848), transform);
             WriteDeclaration(wxDc.FxDB.bJku(317886), transform);
             WriteDeclaration(wxDc.FxDB.bJku(317918), transform);
@@ -1179,7 +1179,7 @@ namespace OBk
             {
                 return;
             }
-            WriteDeclaration(wxDc.FxDB.bJku(80970), MelsaVan.StringExtensions.ToCultureString(opacity));
+            WriteDeclaration(wxDc.FxDB.bJku(80970), global::MelsaVan.StringExtensions.ToCultureString(opacity));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -1340,7 +1340,7 @@ namespace OBk
             /// </summary>
             internal string Format(string str, WxQE stop)
             {
-                return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(364660), str, NBF.Q0fF(stop.Color.nm7U(this.saturation)), stop.umAQ() * 100.0);
+                return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(364660), str, NBF.Q0fF(stop.Color.nm7U(this.saturation)), stop.umAQ() * 100.0);
             }
         }
     }

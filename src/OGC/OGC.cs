@@ -34,7 +34,7 @@ namespace OGC
         /// </summary>
         protected override string EC6h()
         {
-            if (MelsaVan.StringExtensions.IsEmpty(Pt65()))
+            if (global::MelsaVan.StringExtensions.IsEmpty(Pt65()))
             {
                 return hVv.VV2.DT1g(wxDc.FxDB.bJku(80398));
             }

@@ -17,12 +17,12 @@ namespace OR9
         private FRF.sR1 owner;
         private TRR sourceTable;
         private readonly System.Collections.Generic.Dictionary<Guid, System.Collections.Generic.List<Guid>> copiedIds;
-        private readonly dXe.GXy<aRY.CellChangedEventArgs> cellChangingHandlers;
-        private readonly dXe.GXy<aRY.CellChangedEventArgs> cellChangedHandlers;
-        private readonly dfj.Ffw changingHandlers;
+        private readonly WeakEvents.WeakEvent<aRY.CellChangedEventArgs> cellChangingHandlers;
+        private readonly WeakEvents.WeakEvent<aRY.CellChangedEventArgs> cellChangedHandlers;
+        private readonly EventHelpers.WeakEvent changingHandlers;
         private readonly yUU.DUo<System.Collections.Generic.List<pRH.CRU>> columnList;
         private readonly yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>> rowList;
-        private readonly dfj.Ffw updatedHandlers;
+        private readonly EventHelpers.WeakEvent updatedHandlers;
 
         public System.Collections.Generic.IEnumerable<string> w2Cn()
         {
@@ -245,7 +245,7 @@ namespace OR9
 
         private void OnCellChanging(aRY.CellChangedEventArgs a)
         {
-            this.cellChangingHandlers.C24H(this, a);
+            this.cellChangingHandlers.Raise(this, a);
         }
 
         public void j285(System.EventHandler<aRY.CellChangedEventArgs> a)
@@ -260,7 +260,7 @@ namespace OR9
 
         private void OnCellChanged(aRY.CellChangedEventArgs a)
         {
-            this.cellChangedHandlers.C24H(this, a);
+            this.cellChangedHandlers.Raise(this, a);
         }
 
         public void n284(System.EventHandler a)
@@ -275,7 +275,7 @@ namespace OR9
 
         private void OnChanging()
         {
-            this.changingHandlers.C24H(this, EventArgs.Empty);
+            this.changingHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -288,12 +288,12 @@ namespace OR9
             this.imageByName = new System.Collections.Generic.Dictionary<string, Yl3.ImageAsset>();
             this.referenceCounts = new System.Collections.Generic.Dictionary<string, int>();
             this.copiedIds = new System.Collections.Generic.Dictionary<Guid, System.Collections.Generic.List<Guid>>();
-            this.cellChangingHandlers = new dXe.GXy<aRY.CellChangedEventArgs>();
-            this.cellChangedHandlers = new dXe.GXy<aRY.CellChangedEventArgs>();
-            this.changingHandlers = new dfj.Ffw();
+            this.cellChangingHandlers = new WeakEvents.WeakEvent<aRY.CellChangedEventArgs>();
+            this.cellChangedHandlers = new WeakEvents.WeakEvent<aRY.CellChangedEventArgs>();
+            this.changingHandlers = new EventHelpers.WeakEvent();
             this.columnList = new yUU.DUo<System.Collections.Generic.List<pRH.CRU>>(null, true);
             this.rowList = new yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>>(null, true);
-            this.updatedHandlers = new dfj.Ffw();
+            this.updatedHandlers = new EventHelpers.WeakEvent();
             this.Reset();
             this.w2C9();
         }
@@ -879,7 +879,7 @@ namespace OR9
 
         public void Q28j()
         {
-            this.updatedHandlers.C24H(this, EventArgs.Empty);
+            this.updatedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public override string TypeName

@@ -75,7 +75,7 @@ namespace OYs {
 
           name = value;
 
-          nameChangedHandlers.QTKX(this, EventArgs.Empty);
+          nameChangedHandlers.Raise(this, EventArgs.Empty);
         }
       }
     }

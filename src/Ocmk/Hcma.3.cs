@@ -1,7 +1,7 @@
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eI6b;
 using fMol;
 using gygy;

@@ -12,16 +12,16 @@ namespace OldDocumentDatas
     {
         private readonly Dictionary<string, int> indexByName;
         private List<DocumentDataItems.DocumentDataEntry> entries;
-        private readonly dXe.GXy<qrN5.ErNF> entryRemovedHandlers;
-        private readonly dfj.Ffw changedHandlers;
+        private readonly WeakEvents.WeakEvent<qrN5.ErNF> entryRemovedHandlers;
+        private readonly EventHelpers.WeakEvent changedHandlers;
 
         public DocumentDataList(SzW.rz2 document) :
             base(document)
         {
             this.indexByName = new Dictionary<string, int>();
             this.entries = new List<DocumentDataItems.DocumentDataEntry>();
-            entryRemovedHandlers = new dXe.GXy<qrN5.ErNF>();
-            changedHandlers = new dfj.Ffw();
+            entryRemovedHandlers = new WeakEvents.WeakEvent<qrN5.ErNF>();
+            changedHandlers = new EventHelpers.WeakEvent();
 
         }
 
@@ -29,8 +29,8 @@ namespace OldDocumentDatas
         {
             this.indexByName = new Dictionary<string, int>();
             this.entries = new List<DocumentDataItems.DocumentDataEntry>();
-            entryRemovedHandlers = new dXe.GXy<qrN5.ErNF>();
-            this.changedHandlers = new dfj.Ffw();
+            entryRemovedHandlers = new WeakEvents.WeakEvent<qrN5.ErNF>();
+            this.changedHandlers = new EventHelpers.WeakEvent();
         }
 
         public override string TypeName
@@ -103,7 +103,7 @@ namespace OldDocumentDatas
             var item = newEntry;
             this.entries.Add(item);
             this.indexByName[name] = this.entries.Count - 1;
-            this.changedHandlers.C24H(this, EventArgs.Empty);
+            this.changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace OldDocumentDatas
             // Only positions from the lower of the old and new index onward shift, e.g. moving
             // from 4 to 1 renumbers from 1; entries before that keep their index.
             this.ReindexFrom(Math.Min(index, index + offset));
-            this.changedHandlers.C24H(this, EventArgs.Empty);
+            this.changedHandlers.Raise(this, EventArgs.Empty);
             return true;
         }
 
@@ -151,8 +151,8 @@ namespace OldDocumentDatas
             if (this.indexByName.ContainsKey(item.Name))
                 this.indexByName.Remove(item.Name);
             this.ReindexFrom(index);
-            this.entryRemovedHandlers.C24H(this, new qrN5.ErNF(item));
-            this.changedHandlers.C24H(this, EventArgs.Empty);
+            this.entryRemovedHandlers.Raise(this, new qrN5.ErNF(item));
+            this.changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace OldDocumentDatas
         public void SetValue(string name, string value)
         {
             this.entries[this.indexByName[name]].SetValue(value);
-            this.changedHandlers.C24H(this, EventArgs.Empty);
+            this.changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -246,7 +246,7 @@ namespace OldDocumentDatas
             this.entries[this.indexByName[name]].GetPropertyName().Name = newName;
             this.indexByName.Remove(name);
             this.ReindexFrom(0);
-            this.changedHandlers.C24H(this, EventArgs.Empty);
+            this.changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         private bool ContainsEntry(DocumentDataItems.DocumentDataEntry entry)

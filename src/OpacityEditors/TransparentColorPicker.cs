@@ -118,7 +118,7 @@ namespace OpacityEditors
 
 		private void OnChanged(EventArgs e)
 		{
-			changedHandlers.QTKX(this, e);
+			changedHandlers.Raise(this, e);
 		}
 
 		private void OnPercentChanged(object sender, EventArgs e)

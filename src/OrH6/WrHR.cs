@@ -80,12 +80,12 @@ namespace OrH6
             {
                 if (client == null)
                 {
-                    return SOWk.CacheableImageSource.oOXu;
+                    return SOWk.CacheableImageSource.Empty;
                 }
                 gyUo library = client.fLer() as gyUo;
                 if (library == null)
                 {
-                    return SOWk.CacheableImageSource.oOXu;
+                    return SOWk.CacheableImageSource.Empty;
                 }
                 // The rendered image is disposed after conversion, so only the converted value
                 // leaves this block.
@@ -272,7 +272,7 @@ namespace OrH6
             {
                 return;
             }
-            using (xAkT image = PAZt.kASq(picked.Value.VOXO(), new Size2D(dim, dim), true))
+            using (xAkT image = PAZt.kASq(picked.Value.GetImage(), new Size2D(dim, dim), true))
             {
                 ApplyCommand(new d1GZ(settings, qUy6.YUyp(image, "", -1.0, true), retina));
             }
@@ -289,7 +289,7 @@ namespace OrH6
 
         private void OnResetRetina(object a, EventArgs b)
         {
-            ApplyCommand(new d1GZ(settings, SOWk.CacheableImageSource.oOXu, true));
+            ApplyCommand(new d1GZ(settings, SOWk.CacheableImageSource.Empty, true));
         }
 
         /// <summary>
@@ -327,8 +327,8 @@ namespace OrH6
                 }
                 // Icons are only shown in custom mode; in default mode both buttons show the empty
                 // image whatever the settings hold.
-                normalImageButton.aUk9(custom ? settings.d1Gw() : SOWk.CacheableImageSource.oOXu);
-                retinaImageButton.aUk9(custom ? settings.p1Gm() : SOWk.CacheableImageSource.oOXu);
+                normalImageButton.aUk9(custom ? settings.d1Gw() : SOWk.CacheableImageSource.Empty);
+                retinaImageButton.aUk9(custom ? settings.p1Gm() : SOWk.CacheableImageSource.Empty);
                 textBox.Text = settings.s1GW;
                 // Keeps lastText equal to the stored text so the next edit is compared against the
                 // saved value.

@@ -14,7 +14,7 @@ using B12G;
 using B1hG;
 using BAW8;
 using C18p;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eI6b;
 using eIpl;
 using EVXj;

@@ -138,10 +138,10 @@ namespace OutputFiles {
                 // An empty stored path is replaced by a default in DefaultReportPath, named after
                 // the project through a format string. Because the text-changed handler runs, that
                 // default is then written into the configuration.
-                primaryPathBox.Text = !MelsaVan.StringExtensions.IsEmpty(Configuration.m0n5())
+                primaryPathBox.Text = !global::MelsaVan.StringExtensions.IsEmpty(Configuration.m0n5())
                     ? Configuration.m0n5()
                     : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157936), new object[] { Configuration.M0Yw() }));
-                secondaryPathBox.Text = !MelsaVan.StringExtensions.IsEmpty(Configuration.a0Uk())
+                secondaryPathBox.Text = !global::MelsaVan.StringExtensions.IsEmpty(Configuration.a0Uk())
                     ? Configuration.a0Uk()
                     : System.IO.Path.Combine(DvI.Yv1.DefaultReportPath, hVv.VV2.IT1i(wxDc.FxDB.bJku(157992), new object[] { Configuration.M0Yw() }));
             }

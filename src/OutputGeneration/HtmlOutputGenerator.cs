@@ -344,7 +344,7 @@ namespace OutputGeneration
         public IDisposable EnterAdaptiveView(Guid viewId)
         {
             var viewSet = Page.AdaptiveViewSet;
-            var view = viewSet != null ? viewSet.oOnY(viewId, null) : null;
+            var view = viewSet != null ? viewSet.FindView(viewId, null) : null;
             return new AdaptiveViewScope(this, view);
         }
 
@@ -615,7 +615,7 @@ namespace OutputGeneration
             {
                 // An ArgumentException from an invalid folder path is wrapped with the path in the
                 // message; other IO errors pass through as they are.
-                throw new Exception(lLQ0.ELQe.ULf1(326594) + folder + lLQ0.ELQe.ULf1(2700) + EVXj.StringExtensions.PVZy(folder), e);
+                throw new Exception(lLQ0.ELQe.ULf1(326594) + folder + lLQ0.ELQe.ULf1(2700) + EVXj.StringExtensions.DescribeCharacters(folder), e);
             }
 
             OutputFolder = folder;
@@ -659,7 +659,7 @@ namespace OutputGeneration
                 .Replace(lLQ0.ELQe.ULf1(44670), lLQ0.ELQe.ULf1(326632))
                 .Replace(lLQ0.ELQe.ULf1(45470), lLQ0.ELQe.ULf1(326640));
             // Without data the id is returned unchanged, even if another resource already uses it.
-            if (!data.COXx())
+            if (!data.HasValue())
             {
                 return id;
             }

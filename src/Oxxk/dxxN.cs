@@ -175,7 +175,7 @@ namespace Oxxk
             var ctx = (ezq)context;
             kmo d = new kmo();
             d.Add(FxDB.bJku(408502), (kxsj)info);
-            d.Add(FxDB.bJku(408514), new Azg(zgc.Select<PropertyValue, kmo>(styleProps, (prop) => prop.sCyB(ctx))));
+            d.Add(FxDB.bJku(408514), new Azg(zgc.Select<PropertyValue, kmo>(styleProps, (prop) => prop.Build(ctx))));
             return d;
         }
     }

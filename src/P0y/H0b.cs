@@ -334,9 +334,9 @@ namespace P0y
 		{
 			if (FvLv() == null) return true;
 			return FvLv().IsMatch(
-				MelsaVan.StringExtensions.SubstringRange(Text, 0, vvLa())
+				global::MelsaVan.StringExtensions.SubstringRange(Text, 0, vvLa())
 				+ a+ 
-				MelsaVan.StringExtensions.SubstringFrom(Text, Math.Min(vvLa()+evLg(), Text.Length)));
+				global::MelsaVan.StringExtensions.SubstringFrom(Text, Math.Min(vvLa()+evLg(), Text.Length)));
 		}
 
 		string prefix;
@@ -358,12 +358,12 @@ namespace P0y
 			{
 				using (DvI.Yv1.Nv1u())
 				{
-					if (this.textChanged != null) this.textChanged.QTKX(this,a);
+					if (this.textChanged != null) this.textChanged.Raise(this,a);
 				}
 			}
 			else
 			{
-				if (this.textChanged != null) this.textChanged.QTKX(this,a); 
+				if (this.textChanged != null) this.textChanged.Raise(this,a); 
 			}
 			Ts74(false, false);
 		}
@@ -417,11 +417,11 @@ namespace P0y
 			}
 		}
 
-		M3A.G3d<h2J.VariableEventArgs> enterPressed;
+		global::Events.WeakEvent<h2J.VariableEventArgs> enterPressed;
 
 		public void zvz4(System.EventHandler<h2J.VariableEventArgs> a)
 		{
-			if (this.enterPressed == null) this.enterPressed = new M3A.G3d<h2J.VariableEventArgs>();
+			if (this.enterPressed == null) this.enterPressed = new global::Events.WeakEvent<h2J.VariableEventArgs>();
 			this.enterPressed.Add(a, true);
 		}
 
@@ -440,7 +440,7 @@ namespace P0y
 		{
 			var e = new h2J.VariableEventArgs(false);
 			var v = this.enterPressed;		
-			if (v!=null) v.QTKX(this,e);
+			if (v!=null) v.Raise(this,e);
 			if (!e.Value&&xvLO()) e.Value = ConvertToNumber();
 			return e.Value;
 		}
@@ -990,7 +990,7 @@ namespace P0y
 		private void OnEditorChanged(object a, System.EventArgs b)
 		{
 			Ts74(false, false);
-			if (contentChanged != null) contentChanged.QTKX(this,System.EventArgs.Empty);
+			if (contentChanged != null) contentChanged.Raise(this,System.EventArgs.Empty);
 		}
 
 		public gxqi.Qxqy Jvzs() { return ((JOT.cOG)FvzP).KC1l(); }

@@ -3,11 +3,11 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using B7o;
 using DfF;
-using dfj;
+using EventHelpers;
 using eCr;
 using f4J;
 using fraD;
-using HCJ;
+using GridSizing;
 using hOX;
 using hUM;
 using HWo;
@@ -23,14 +23,14 @@ using sO9;
 using srkn;
 using sWC;
 using urKD;
-using WCH;
+using GridDefinitions;
 using XrKJ;
 using y41;
 using zrxP;
 
 namespace P4Z
 {
-    public class OverwritePublishPanel : TCU, U4t, R4c
+    public class OverwritePublishPanel : GridDefinitions.GridDefinition, U4t, R4c
     {
         private MWO _copyButton;
         private MCy _urlLabel;
@@ -39,19 +39,19 @@ namespace P4Z
         private jCg _noteTextBox;
         private string _workspaceName;
         private string _prototypeUrl;
-        private Ffw _prototypeUrlChanged;
+        private WeakEvent _prototypeUrlChanged;
         private string _prototypeName;
         private string _prototypeId;
         /// <summary>
         /// Created in the constructor and never replaced, so CopyClicked can add and remove without
         /// a null check.
         /// </summary>
-        private readonly Ffw _copyClicked;
+        private readonly WeakEvent _copyClicked;
         internal static OverwritePublishPanel _instance;
 
         public OverwritePublishPanel()
         {
-            _copyClicked = new Ffw();
+            _copyClicked = new WeakEvent();
             // Runs before InitializeUI, so child layout sees the panel's own padding from the
             // start.
             this.PYL2(hEL.s7Ns);
@@ -70,8 +70,8 @@ namespace P4Z
         {
             // Four rows: title, URL grid and note label share the first three; the last row takes
             // the note text box.
-            this.qYrN(new lCo[] { lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.xYr3 });
-            this.CYrC(new lCo[] { lCo.xYr3 });
+            this.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            this.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
             MCy titleLabel = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.HorizontalAlignment = AxStringAlignment.Center;
@@ -79,11 +79,11 @@ namespace P4Z
             this._titleLabel = titleLabel;
             this.lYUx(this._titleLabel, true);
 
-            TCU urlGrid = new TCU();
+            GridDefinitions.GridDefinition urlGrid = new GridDefinitions.GridDefinition();
             // A single 36-unit row for the URL box, with the copy button column fixed at 31 units
             // beside a flexible URL column.
-            urlGrid.qYrN(new lCo[] { lCo.tYrE(36.0, double.MinValue) });
-            urlGrid.CYrC(new lCo[] { lCo.xYr3, lCo.tYrE(31.0, double.MinValue) });
+            urlGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(36.0, double.MinValue) });
+            urlGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(31.0, double.MinValue) });
 
             this._urlContainer = new UIBase(LayoutAlignment.Center, LayoutAlignment.Fill, default(prKz));
 
@@ -163,12 +163,12 @@ namespace P4Z
                 // The handler list is created lazily on first subscription, so raising the event
                 // must tolerate a null list.
                 if (this._prototypeUrlChanged == null)
-                    this._prototypeUrlChanged = new Ffw();
+                    this._prototypeUrlChanged = new WeakEvent();
                 this._prototypeUrlChanged.Add(value, true);
             }
             remove
             {
-                Ffw handlers = this._prototypeUrlChanged;
+                WeakEvent handlers = this._prototypeUrlChanged;
                 if (handlers != null)
                     handlers.Remove(value);
             }
@@ -176,9 +176,9 @@ namespace P4Z
 
         private void OnPrototypeUrlChanged(EventArgs e)
         {
-            Ffw handlers = this._prototypeUrlChanged;
+            WeakEvent handlers = this._prototypeUrlChanged;
             if (handlers != null)
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
         }
 
         public string PublishNote
@@ -250,12 +250,12 @@ namespace P4Z
         {
             // The original sender is forwarded, so handlers see the copy button rather than this
             // panel.
-            this._copyClicked.C24H(sender, e);
+            this._copyClicked.Raise(sender, e);
         }
 
         private void UrlGrid_Paint(object sender, v7P e)
         {
-            TCU grid = (TCU) sender;
+            GridDefinitions.GridDefinition grid = (GridDefinitions.GridDefinition) sender;
             FrbA graphics = e.OqSN();
             rrKI border = new rrKI(1.0, BoxModel.BorderBox);
             // The border is drawn 2 units in on every side of the grid's bounds, framing the URL

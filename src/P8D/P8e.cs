@@ -107,7 +107,7 @@ namespace P8D
                     foreach (var text in Wgh.zgc.ATqM<DiagramObject, string>(package.Diagram.DiagramObjects,
                                  diagramObject => diagramObject.GetTranslationStrings(), false))
                     {
-                        if (!MelsaVan.StringExtensions.IsEmpty(text))
+                        if (!global::MelsaVan.StringExtensions.IsEmpty(text))
                         {
                             helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), text);
                         }
@@ -115,22 +115,22 @@ namespace P8D
                 }
 
                 var libraryName = dFt.oFv.p0xP(app.PCAU(), view.PackageId);
-                if (MelsaVan.StringExtensions.IsNotEmpty(libraryName))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(libraryName))
                 {
-                    helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), MelsaVan.StringExtensions.Escape(libraryName));
+                    helpFileContent.AppendFormat(wxDc.FxDB.bJku(77272), wxDc.FxDB.bJku(77220), global::MelsaVan.StringExtensions.Escape(libraryName));
                 }
             }
 
             // Depth first: a node's children are written before its next sibling, so output
             // follows the sitemap order.
-            if (node.t0OU() > 0)
+            if (node.GetChildrenCount() > 0)
             {
                 AppendNodeHelp(node.Children[0], helpFileContent);
             }
 
             // Siblings are reached by recursion, one level deeper per sibling, so a folder with
             // many pages gives a deep call stack.
-            if (node.ParentNode.t0OU() > node.IndexInParent + 1)
+            if (node.ParentNode.GetChildrenCount() > node.IndexInParent + 1)
             {
                 AppendNodeHelp(node.ParentNode.Children[node.IndexInParent + 1], helpFileContent);
             }

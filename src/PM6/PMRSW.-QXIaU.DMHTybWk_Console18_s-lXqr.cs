@@ -406,7 +406,7 @@ namespace PM6
                     {
                         rtPasteMatch = richText != null
                             ? richText.Fv4P(vs.AttributedString)
-                            : vs.Text == MelsaVan.StringExtensions.ConvertChars(data);
+                            : vs.Text == global::MelsaVan.StringExtensions.ConvertChars(data);
                     }
                     else if (item is Quaratia.DocumentModel.Objects.InlineLink il && richText != null)
                     {
@@ -430,7 +430,7 @@ namespace PM6
                         data = richText.Text;
 
                     // Longer text gets a fixed width of 300px, shorter text fits its width.
-                    if (Wgh.zgc.Count(data) > 25 || MelsaVan.StringExtensions.ConvertChars(data).Contains("{{"))
+                    if (Wgh.zgc.Count(data) > 25 || global::MelsaVan.StringExtensions.ConvertChars(data).Contains("{{"))
                         vectorLabel.G0hG(new global::Quaratia.SizeD(300, 10), true, true);
                     else
                         vectorLabel.AutoFitWidth = true;
@@ -443,7 +443,7 @@ namespace PM6
                     {
                         // Plain text is converted through XTs9 before assignment. The match check
                         // above compares against UTs8 of the same data.
-                        vectorLabel.Text = MelsaVan.StringExtensions.NormalizeLineBreaks(data);
+                        vectorLabel.Text = global::MelsaVan.StringExtensions.NormalizeLineBreaks(data);
                     }
                     vectorLabel.SyncAttrStringToStyle();
 

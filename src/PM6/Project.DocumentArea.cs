@@ -14,7 +14,7 @@ using AppRuntime;
 using ox7b;
 using PFE;
 using pJE;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using pvQ;
 using RFO;
 using System;

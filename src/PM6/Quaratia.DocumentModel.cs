@@ -301,7 +301,7 @@ namespace PM6
             public YJW.mJD ann;
 
             internal bool fhf(string key) =>
-            MelsaVan.StringExtensions.IsNotEmpty
+            global::MelsaVan.StringExtensions.IsNotEmpty
             (this.ann.TTXJ(key));
         }
 

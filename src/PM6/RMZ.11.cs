@@ -235,7 +235,7 @@ namespace PM6
         }
 
         internal void sMnH() {
-            FytS.QTKX(this, System.EventArgs.Empty);
+            FytS.Raise(this, System.EventArgs.Empty);
         }
 
         public uSF.InteractionState cMjt() {

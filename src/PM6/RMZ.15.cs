@@ -73,7 +73,7 @@ namespace PM6
 						YJv.oJ2 pobj = oldToNewDeep[current3];
 						// An empty override text means the text was not overridden, so the
 						// master's text stays.
-						if (!MelsaVan.StringExtensions.IsEmpty(value2.Text))
+						if (!global::MelsaVan.StringExtensions.IsEmpty(value2.Text))
 						{
 							pobj.Text = value2.Text;
 						}

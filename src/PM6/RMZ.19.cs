@@ -35,7 +35,7 @@ namespace PM6
 		{
 			if (this.uMYz(null))
 			{
-				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), MelsaVan.StringExtensions.ToDisplayString(bNewValue)));
+				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), global::MelsaVan.StringExtensions.ToDisplayString(bNewValue)));
 			}
 			this.DyhK = bNewValue;
 		}

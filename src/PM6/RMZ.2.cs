@@ -84,7 +84,7 @@ namespace PM6
                     style = norratra.HtN.avcn().EvE9();
                 }
             }
-            gxqi.Qxqy bounds = exQj.dxQC.Cmr0(outline.RCh7(), context);
+            gxqi.Qxqy bounds = exQj.dxQC.Cmr0(outline.GetRect(), context);
             // The offset is subtracted after the outline is mapped through Cmr0, so it is applied
             // in the units of the drawing context rather than in document units.
             gxqi.Qxqy adjustedBounds = bounds.lWMF(false) - halfPixelOffset;
@@ -104,11 +104,11 @@ namespace PM6
                 // its start.
                 rxAc.PathData fillPath = new rxAc.PathData(new global::Geometry.Vector2D[]
                 {
-                    shape.wChI(),
-                    shape.dCh9(),
-                    shape.QChL(),
-                    shape.LChf(),
-                    shape.wChI()
+                    shape.GetTopLeft(),
+                    shape.GetTopRight(),
+                    shape.GetBottomRight(),
+                    shape.GetBottomLeft(),
+                    shape.GetTopLeft()
                 });
                 fillPath.ClosePath();
                 context.tCyd(editorOutline, fillPath);

@@ -176,7 +176,7 @@ namespace PM6
 
         private void mM6W(EventArgs e)
         {
-            Qyhd.QTKX(this, e);
+            Qyhd.Raise(this, e);
         }
 
         private void PM6B(pJE.tJh diagram, Layer layer)

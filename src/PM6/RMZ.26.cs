@@ -279,7 +279,7 @@ namespace PM6
     /// <summary>
     /// Fired with this editor as sender after the chosen value has been stored.
     /// </summary>
-    void RaiseValueChosen(acV.LcP a) => xyM0.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(a));
+    void RaiseValueChosen(acV.LcP a) => xyM0.Raise(this, new S2p.ValueEventArgs<acV.LcP>(a));
 
     /// <summary>
     /// The sender must be an acV.LcP. Any other object makes the cast throw InvalidCastException

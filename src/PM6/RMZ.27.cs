@@ -262,7 +262,7 @@ namespace PM6
 			qVm handlers = uyMv;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, args);
+				handlers.Raise(this, args);
 			}
 		}
 

@@ -217,7 +217,7 @@ namespace PM6
                 // The masterIds entry is written even when it is null.
                 dataObject.gvR4(wxDc.FxDB.bJku(208286), masterIds);
 
-                if (MelsaVan.StringExtensions.IsNotEmpty(text))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(text))
                 {
                     MemoryStream textStream = new MemoryStream();
                     StreamWriter stream = new StreamWriter(textStream);

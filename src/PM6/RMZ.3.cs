@@ -252,7 +252,7 @@ namespace PM6 {
             global::Quaratia.SizeD cells = gridSize.Max(tileSize);
             var side = YUv.eU2.CTBl(YUv.eU2.STBC(cells.Width, cells.Height), 700.0);
             var bitmapSize = new global::Quaratia.SizeD(side, side);
-            using (ox7b.IImage bitmap = AppRuntime.AppHost.ev3i().iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
+            using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
                 using (IDisposable disabled = cMSb(graphics, true)) {
                     JMNg(graphics, new gxqi.Qxqy(0.0, 0.0, bitmapSize.Width, bitmapSize.Height), squareWidth, spacing);
                 }
@@ -297,7 +297,7 @@ namespace PM6 {
             global::Quaratia.SizeD gridSize = visibleRect.Size / (2.0 * BMAA());
             gridSize = gridSize.Snap(GridSize);
             global::Quaratia.SizeD cells = gridSize.Max(GridSize);
-            using (ox7b.IImage bitmap = AppRuntime.AppHost.ev3i().iCx8(cells * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
+            using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(cells * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
                 using (IDisposable disabled = cMSb(graphics, true)) {
                     fMNk(graphics, new gxqi.Qxqy(0.0, 0.0, cells.Width, cells.Height));
                 }

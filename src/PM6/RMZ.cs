@@ -39,13 +39,13 @@ namespace PM6 {
     public readonly GOm.vOw SywV;
     internal readonly System.Collections.Generic.List<cSr.DiagramMode> oyw2;
     private LSO.Zone Yywf;
-    private readonly M3A.G3d<mS1.DiagramObjectEventArgs> Ryw5;
+    private readonly global::Events.WeakEvent<mS1.DiagramObjectEventArgs> Ryw5;
     private readonly rVz.qVm qywe;
-    private readonly M3A.G3d<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> oywc;
-    private readonly M3A.G3d<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>> jywN;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> oywc;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>> jywN;
     private readonly rVz.qVm rywS;
     private readonly rVz.qVm Eywn;
-    private readonly M3A.G3d<S2p.ValueEventArgs<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>> TywU;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>> TywU;
     private readonly rVz.qVm OywY;
     private readonly rVz.qVm ryw6;
     private bool Eywr;
@@ -185,7 +185,7 @@ namespace PM6 {
     private System.Collections.Generic.List<PFE.SFh.K9x> eyMM;
     private System.Collections.Generic.List<PFE.SFh.a9s> XyMy;
     private bool ayMT;
-    private readonly M3A.G3d<S2p.ValueEventArgs<acV.LcP>> xyM0;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<acV.LcP>> xyM0;
     private rVz.qVm uyMv;
     private Quaratia.DocumentModel.Objects.DynamicPanel RyMs;
     private static RMZ ATM;
@@ -502,7 +502,7 @@ namespace PM6 {
         }
         TxA2.zxA9 pen = new TxA2.zxA9(color, emphasized ? 1.5 : 1.0);
         // The first corner is repeated at the end so the outline closes.
-        rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
+        rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.GetTopLeft(), outline.GetTopRight(), outline.GetBottomRight(), outline.GetBottomLeft(), outline.GetTopLeft() });
         path.ClosePath();
         context.tCyd(pen, path);
       }

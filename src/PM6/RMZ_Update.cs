@@ -166,7 +166,7 @@ namespace PM6
 
         pMSf(false);
 
-        rywS.QTKX(this, a);
+        rywS.Raise(this, a);
       }
     }
 

@@ -44,15 +44,15 @@ namespace PPL
 
 		private void BuildContent(int selectedIndex)
 		{
-			WCH.TCU layout = new WCH.TCU();
-			layout.CYrC(new HCJ.lCo[]
+			GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
+			layout.CYrC(new GridSizing.GridSize[]
 			{
-				HCJ.lCo.xYr3
+				GridSizing.GridSize.Star
 			});
-			layout.qYrN(new HCJ.lCo[]
+			layout.qYrN(new GridSizing.GridSize[]
 			{
-				HCJ.lCo.KYrF,
-				HCJ.lCo.KYrF
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit
 			});
 			layout.PYL2(new NrVy.prKz(10.0, 0.0, 10.0, 5.0));
 			layout.eYjO(5.0);

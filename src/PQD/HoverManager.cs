@@ -9,7 +9,7 @@ namespace PQD
     public partial class HoverManager : E0G.Q0q
     {
         private readonly Dictionary<Guid, List<BQY.HQi>> _anchorToDrawable;
-        private readonly dfj.Ffw _changedHandlers;
+        private readonly EventHelpers.WeakEvent _changedHandlers;
         private n8Z _state;
         private FRF.sR1 _mouseOver;
         internal FRF.sR1 SelectedTarget;
@@ -30,7 +30,7 @@ namespace PQD
         public HoverManager(sQP.HQ4 owner) : base(owner, true)
         {
             _anchorToDrawable = new Dictionary<Guid, List<BQY.HQi>>();
-            _changedHandlers = new dfj.Ffw();
+            _changedHandlers = new EventHelpers.WeakEvent();
             _pendingSelection = new BGc.IGt<d8H>();
             _vectorShapeHotZones = new Dictionary<VectorShape, Q0M.v0s>();
             _tableHotZones = new Dictionary<Table, H0E.Q0T>();
@@ -118,7 +118,7 @@ namespace PQD
 
         internal void OnChanged()
         {
-            _changedHandlers.C24H(this, EventArgs.Empty);
+            _changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public void UpdateScreenshot(Screenshot screenshot)

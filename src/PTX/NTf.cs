@@ -10,7 +10,7 @@ namespace PTX
     using CwZ;
     using Qw3;
     using System.Collections.Generic;
-    using HCJ;
+    using GridSizing;
     using Quaratia.Constants;
     using lEp;
     using CRj;
@@ -67,8 +67,8 @@ namespace PTX
         {
             X7wI();
             eYjO(10d);
-            CYrC(new lCo[] { lCo.xYr3 });
-            qYrN(new lCo[] { lCo.tYrE(30d, double.MinValue), lCo.xYr3 });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(30d, double.MinValue), GridSizing.GridSize.Star });
             OwB comboBox = new OwB(double.MinValue, true, LayoutAlignment.Near);
             comboBox.fY9P(m7wa.Values);
             stateComboBox = comboBox;

@@ -109,7 +109,7 @@ namespace PackageErrors
             // short; seven or fewer get a line each.
             if (packageNames.Count > 7)
             {
-                builder.Append(MelsaVan.StringExtensions.JoinWith(packageNames, wxDc.FxDB.bJku(13712))).Append('.');
+                builder.Append(global::MelsaVan.StringExtensions.JoinWith(packageNames, wxDc.FxDB.bJku(13712))).Append('.');
             }
             else
             {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 
 namespace PackageKeys
 {

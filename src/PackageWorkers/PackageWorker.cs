@@ -80,7 +80,7 @@ namespace PackageWorkers
 
 		private void ProcessPackages()
 		{
-			List<mOlh> list = mVap.lVD1<mOlh>(model.gyor().zODK());
+			List<mOlh> list = mVap.lVD1<mOlh>(model.gyor().GetPackageInfos());
 			// With 4 packages each step adds 25, so the last step reaches 100; with no packages
 			// this is infinity, but the loop never runs.
 			progressStep = 100d / list.Count;

@@ -56,7 +56,7 @@ namespace Pb1
         {
             SHR(Guid.Empty);
             Focus();
-            Et73.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(null));
+            Et73.Raise(this, new S2p.ValueEventArgs<acV.LcP>(null));
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Pb1
 
             SHR(Guid.Empty);
             Focus();
-            Et73.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(null));
+            Et73.Raise(this, new S2p.ValueEventArgs<acV.LcP>(null));
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Pbk
 	/// each end, at -0.1 and 1.1. The user's real stops lie between them, and each real stop has
 	/// one StopButton.
 	/// </summary>
-	public class GradientStopEditor : WCH.TCU
+	public class GradientStopEditor : GridDefinitions.GridDefinition
 	{
 		/// <summary>
 		/// The list is kept sorted by position. Index 0 and the last index are the sentinels, so
@@ -34,8 +34,8 @@ namespace Pbk
 		private void InitializeComponent()
 		{
 			this.Size = new xrnm.wrnp(199, 14);
-			this.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-			this.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+			this.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+			this.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
 			this.tYj7(6);
 
 			this.stripPanel = new Ywq.Gwu();

@@ -32,5 +32,7 @@ namespace Ppf
         bool NCQo();
         void NCQB();
         void DCAH(Guid packageId, Guid itemId = default(Guid), Boolean skipCommit = false);
+        void dCAI(EventHandler<L2v.n22> handler);
+        void vCA9(EventHandler<L2v.n22> handler);
     }
 }

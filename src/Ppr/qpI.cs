@@ -309,12 +309,12 @@ namespace Ppr
             // 32 by 32.
             global::Quaratia.SizeD size = scaledSize.Clamp(new global::Quaratia.SizeD(0.0, 0.0),
                 new global::Quaratia.SizeD(16.0 * ContentScale, 16.0 * ContentScale));
-            Ix7j.jx7C canvas = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), LineHeightOptions.Default, size + 1.0, true);
+            Ix7j.jx7C canvas = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, LineHeightOptions.Default, size + 1.0, true);
             var drawable = (PxAo.FxAY) (object) source;
             if (themed)
                 drawable.tmej(color => norratra.HtN.Current.OvcY() ? nxAg.NxAU.vm72(4293717228u).Pm7S() : color);
             drawable.FmeY(canvas, size);
-            return Image.FromStream(Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), canvas).HCxg(AxImageFormat.Png, false));
+            return Image.FromStream(Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, canvas).HCxg(AxImageFormat.Png, false));
         }
 
         private void LayoutLogo()

@@ -295,9 +295,9 @@ namespace Guides
 			// False keeps only horizontal guides and true keeps only vertical ones.
 			if (!vertical)
 			{
-				return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => c1Rc.l1RN.Horizontal(guide.Orientation)));
+				return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(guide.Orientation)));
 			}
-			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => c1Rc.l1RN.Vertical(guide.Orientation)));
+			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => global::Quaratia.Platform.PlatformEnumExtensions.Vertical(guide.Orientation)));
 		}
 
 		public static IEnumerable<CyFj> Regular(this IEnumerable<CyFj> guides)

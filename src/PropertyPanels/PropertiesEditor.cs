@@ -179,7 +179,7 @@ namespace PropertyPanels {
 
 		public override void qC2J(QvZ.Sv4 args) {
 			if (TitleOnly)
-				clickAction.QTKX(this, EventArgs.Empty);
+				clickAction.Raise(this, EventArgs.Empty);
 			base.qC2J(args);
 		}
 
@@ -688,7 +688,7 @@ namespace PropertyPanels {
 			private LayoutAlignment contentAlignment;
 			protected static readonly LO1.jO5 CommitTimer;
 			protected static GridItem pendingItem;
-			protected readonly M3A.G3d<S2p.ValueEventArgs<bool>> editingChanged;
+			protected readonly global::Events.WeakEvent<S2p.ValueEventArgs<bool>> editingChanged;
 
 			protected abstract void OnOverrideCheckChanged(object sender, EventArgs args);
 			protected abstract dxd7.PropertyValue EvaluatedProp { get; }
@@ -759,7 +759,7 @@ namespace PropertyPanels {
 			}
 
 			protected GridItem(PName prop, string title, LayoutAlignment alignment = LayoutAlignment.Near) {
-				editingChanged = new M3A.G3d<S2p.ValueEventArgs<bool>>();
+				editingChanged = new global::Events.WeakEvent<S2p.ValueEventArgs<bool>>();
 				ContentAlignment = alignment;
 				propName = prop;
 				nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
@@ -970,7 +970,7 @@ namespace PropertyPanels {
 					else
 						CommitValue();
 					isEditing = value;
-					editingChanged.QTKX(this, new S2p.ValueEventArgs<bool>(value));
+					editingChanged.Raise(this, new S2p.ValueEventArgs<bool>(value));
 					// OldValue is captured only after the flag is set, so RevertValue has the
 					// value from the moment editing began.
 					if (isEditing)
@@ -1231,7 +1231,7 @@ namespace PropertyPanels {
 					// model's style, ManageStylesClicked is raised, and the value does not change.
 					if (Xxsz.fxsm.Vmm5(selected)) {
 						Combo.UskO(Xxsz.fxsm.imme<T>(styleItems, ModelProp.Value));
-						manageStylesClick.QTKX(this, new EventArgs());
+						manageStylesClick.Raise(this, new EventArgs());
 						return ModelProp.Value;
 					}
 					Combo.csP4(false);

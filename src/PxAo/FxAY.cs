@@ -1032,9 +1032,9 @@ namespace PxAo
 
             // PNG export draws this recording at its own Size onto a new surface, then encodes it.
             // The intermediate image is always disposed, even if encoding throws.
-            Ix7j.jx7C graphics = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, Size, true);
+            Ix7j.jx7C graphics = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, Size, true);
             graphics.yCxI(this, new global::Geometry.Vector2D(0.0, 0.0));
-            ox7b.IImage image = Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), graphics);
+            ox7b.IImage image = Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, graphics);
             try
             {
                 return image.GetStream(Quaratia.Platform.AxImageFormat.Png, false);

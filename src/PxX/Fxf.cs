@@ -101,7 +101,7 @@ namespace PxX {
       }
     }
 
-    public class pZf : WCH.TCU {
+    public class pZf : GridDefinitions.GridDefinition {
       string shortcut;
       eCr.MCy sizeLabel;
 
@@ -123,8 +123,8 @@ namespace PxX {
 
       public pZf(string shortcut, int width, int height) {
         // Row for one size preset: the shortcut on the left and the size text aligned far.
-        CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-        qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+        CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+        qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
         this.SetShortcut(shortcut);
         lYUx(new eCr.MCy(shortcut, hOX.TOf.Current.EqHg(), Quaratia.Platform.AxStringAlignment.Near,
                          Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);

@@ -624,7 +624,7 @@ namespace Q4Y
                 GnV.JnP icon = CreateFileIcon(IVT.HVG.Extension(fileName).ToLower());
                 // The label is not clickable. Clicks are handled by the row, and names are cut to
                 // 45 characters.
-                V0H.TextLabel label = CreateLinkLabel(MelsaVan.StringExtensions.Truncate(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
+                V0H.TextLabel label = CreateLinkLabel(global::MelsaVan.StringExtensions.Truncate(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
                 row.ks7M(new GnV.JnP[] { icon, label });
 
                 list.Hsqt(row);

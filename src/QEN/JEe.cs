@@ -46,14 +46,14 @@ namespace QEN
 
         private void BuildLayout()
         {
-            WCH.TCU rootGrid = new WCH.TCU();
-            rootGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            rootGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition rootGrid = new GridDefinitions.GridDefinition();
+            rootGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            rootGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             rootGrid.eYjO(10d);
 
-            WCH.TCU headerGrid = new WCH.TCU();
-            headerGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            headerGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition headerGrid = new GridDefinitions.GridDefinition();
+            headerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            headerGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             headerGrid.eYjO(5d);
 
             eCr.MCy nameLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -65,15 +65,15 @@ namespace QEN
             statesLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(136510)).ToUpper();
             statesLabel.FF7y(fraD.xraI.qESJ(32452));
 
-            WCH.TCU bodyGrid = new WCH.TCU();
-            bodyGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            bodyGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition bodyGrid = new GridDefinitions.GridDefinition();
+            bodyGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            bodyGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
-            WCH.TCU toolbarGrid = new WCH.TCU();
+            GridDefinitions.GridDefinition toolbarGrid = new GridDefinitions.GridDefinition();
             toolbarGrid.PYL2(hOX.TOf.Current.rqVU());
             toolbarGrid.tYj7(10d);
-            toolbarGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            toolbarGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            toolbarGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            toolbarGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 
             aWF.aW1 add = new aWF.aW1(t7O.c77.add, DfF.nf1.i2JE(fraD.xraI.qESJ(37520)), 5d);
             add.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(37520));
@@ -328,7 +328,7 @@ namespace QEN
 
         private void OnItemRenamed(object sender, B5z.g5l e)
         {
-            string newName = fwf.Gwd.LYfp<string>(e.GqF3(), Qw3.kwG.AYfM);
+            string newName = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(e.GqF3(), Qw3.kwG.AYfM);
             eCr.MCy label = (eCr.MCy)(object)e.GqF3();
             string oldName = label.Text;
             // An unchanged name returns early, so no entry is rebuilt.
@@ -355,7 +355,7 @@ namespace QEN
                 return;
             }
 
-            fwf.Gwd.DYfD<string>(e.GqF3(), Qw3.kwG.AYfM, oldName);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(e.GqF3(), Qw3.kwG.AYfM, oldName);
         }
 
         private void OnItemsChanged(object sender, System.EventArgs e)

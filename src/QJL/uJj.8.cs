@@ -179,7 +179,7 @@ namespace QJL
 
       public static void dTp1(this object a, object b, object c)
       {
-         var codeModel = (UJo.SearchResultEventArgs) a;
+         var codeModel = (UJo.BJY) a;
          var writer = (hV4.oVL) b;
          // Names are lowercased once here and indexed by column position in vTpK, so this list
          // must keep the column order of the code model.
@@ -200,7 +200,7 @@ namespace QJL
       private static void vTpK(object a, object b, object c, int d, System.Collections.Generic.List<string> e)
       {
          var writer = (hV4.oVL) a;
-         var codeModel = (UJo.SearchResultEventArgs) b;
+         var codeModel = (UJo.BJY) b;
 
          using (writer.zTa9())
          {

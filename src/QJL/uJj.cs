@@ -158,7 +158,7 @@ namespace QJL
           string propertyName = !WwO.Gw0.Psrj(property.Item2) ? ((QBo) context).N05O(property.Item2.Id) : "";
           string str1 = property.Item4;
           // The prefix and its separator appear only when the fourth tuple value is non-empty.
-          string str2 = !MelsaVan.StringExtensions.IsEmpty(str1) ? str1 + wxDc.FxDB.bJku(105956) : "";
+          string str2 = !global::MelsaVan.StringExtensions.IsEmpty(str1) ? str1 + wxDc.FxDB.bJku(105956) : "";
           string key = str2 + xT6S(property.Item1) + wxDc.FxDB.bJku(105956) + propertyName;
           ((hV4.oVL) writer).NTac(key, property.Item3, false, false);
         }
@@ -183,7 +183,7 @@ namespace QJL
           return;
         // The placeholder is written when it passes the text check or when a hint style is
         // present.
-        if (MelsaVan.StringExtensions.IsNotEmpty(((PlainTextObject) element).PlaceholderText) || Xxsz.fxsm.immU(hintStyle))
+        if (global::MelsaVan.StringExtensions.IsNotEmpty(((PlainTextObject) element).PlaceholderText) || Xxsz.fxsm.immU(hintStyle))
           ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(285292), ((PlainTextObject) element).PlaceholderText, false, false);
       }
 

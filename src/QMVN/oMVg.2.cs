@@ -397,7 +397,7 @@ namespace QMVN
          List<List<int>> runs = EMVE<nA0X.BA0W>(segments);
          hMdF.IMdL lineEnds = lMIY().LineEnds; //Arrow type
          // Arrows are drawn when either line end has a type other than None.
-         bool hasArrows = !c1Rc.l1RN.None(lineEnds.rMdT) || !c1Rc.l1RN.None(lineEnds.nMdj);
+         bool hasArrows = !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj);
          List<List<fAJO.cAJU>> lineOutlines;
          List<List<fAJO.cAJU>> strokes;
          List<List<int>>.Enumerator runEnumerator = runs.GetEnumerator();

@@ -197,7 +197,7 @@ namespace QMVN
                 return pieces;
             }
             var pieceIndex = new UMq8.Polygon<fAJO.cAJU>(pieces, 0.5);
-            var pairs = fAkD.HAk7.TA7L(pieceIndex.uML9, clipIndex.uML9);
+            var pairs = fAkD.HAk7.TA7L(pieceIndex.original, clipIndex.original);
             var touching = false;
             var hitsByPiece = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>();
             foreach (var pair in pairs)
@@ -213,7 +213,7 @@ namespace QMVN
             }
             foreach (var entry in hitsByPiece)
             {
-                var slicedSegment = pieceIndex.uML9[entry.Key];
+                var slicedSegment = pieceIndex.original[entry.Key];
                 // Pieces are matched to the indexed segment by reference on their first segment,
                 // so this assumes every indexed segment of pieceIndex starts some piece; otherwise
                 // First throws.
@@ -225,7 +225,7 @@ namespace QMVN
                 System.Collections.Generic.List<IAJY.aAJB[]> hits = new System.Collections.Generic.List<IAJY.aAJB[]> { };
                 foreach (var clipSegmentIndex in entry.Value)
                 {
-                    fAJO.cAJU clipSegment = clipIndex.uML9[clipSegmentIndex];
+                    fAJO.cAJU clipSegment = clipIndex.original[clipSegmentIndex];
                     System.Collections.Generic.List<IAJY.aAJB[]> crossings = slicedSegment.rFcj(clipSegment, no_hits_is_failure: false, only_start: false, only_end: false);
                     // Crossings are kept only when the two segments do not also overlap within
                     // 0.0001, so collinear runs along the clip do not count as crossings.
@@ -238,7 +238,7 @@ namespace QMVN
                 {
                     // inside starts true if either end lies inside the clip; outsideStart is false
                     // only when both ends are inside.
-                    System.Boolean endInside = clipIndex.nMLM(slicedSegment.mAJg), startInside = clipIndex.nMLM(slicedSegment.SAJr), inside = endInside || startInside, outsideStart;
+                    System.Boolean endInside = clipIndex.ContainsPoint(slicedSegment.mAJg), startInside = clipIndex.ContainsPoint(slicedSegment.SAJr), inside = endInside || startInside, outsideStart;
                     if (endInside)
                     {
                         outsideStart = !startInside;
@@ -257,7 +257,7 @@ namespace QMVN
                         foreach (double position in eVaz.mVap.qVCM(positions, 1))
                         {
                             double middle = (position + previous) / 2.0;
-                            System.Boolean middleInside = clipIndex.nMLM(slicedSegment.hFNj(middle));
+                            System.Boolean middleInside = clipIndex.ContainsPoint(slicedSegment.hFNj(middle));
                             inside = inside || middleInside;
                             outside = outside || !middleInside;
                             if (inside && outside)
@@ -327,7 +327,7 @@ namespace QMVN
                 }
                 region.mAXe.RemoveAll(candidate => candidate.XAJy);
             }
-            var pairs = fAkD.HAk7.TA7L(segments, clipIndex.uML9);
+            var pairs = fAkD.HAk7.TA7L(segments, clipIndex.original);
             var hitsBySegment = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>();
             foreach (var pair in pairs)
             {
@@ -351,7 +351,7 @@ namespace QMVN
                             // One real crossing is enough to mark the whole region; the inner
                             // break stops the clip loop and the outer break stops scanning that
                             // region.
-                            if (eVaz.mVap.yV7Q(segments[segment.YAJV].rFcj(clipIndex.uML9[clipSegmentIndex], no_hits_is_failure: false, only_start: false, only_end: false)))
+                            if (eVaz.mVap.yV7Q(segments[segment.YAJV].rFcj(clipIndex.original[clipSegmentIndex], no_hits_is_failure: false, only_start: false, only_end: false)))
                             {
                                 region.IAX0 = true;
                                 break;

@@ -236,21 +236,21 @@ namespace QMVN
                 {
                     prev_seg = segments[segIndex];
 
-                    if (prev_seg.PABU.IsZero)
+                    if (prev_seg.ConnectorStart.IsZero)
                     {
                         prev_seg = segments[i];
 
-                        if (prev_seg.HAB1.IsZero)
+                        if (prev_seg.End.IsZero)
                         {
                             prev_seg = segments[i];
-                            double prevX = prev_seg.zABy.X;
+                            double prevX = prev_seg.Start.X;
                             prev_seg = segments[segIndex];
-                            double thisX = prev_seg.zABy.X;
+                            double thisX = prev_seg.Start.X;
 
                             prev_seg = segments[i];
-                            double prevY = prev_seg.zABy.Y;
+                            double prevY = prev_seg.Start.Y;
                             prev_seg = segments[segIndex];
-                            double thisY = prev_seg.zABy.Y;
+                            double thisY = prev_seg.Start.Y;
 
                             bool posChanged = false;
 
@@ -272,11 +272,11 @@ namespace QMVN
 
                             if (posChanged)
                             {
-                                segments[i] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(prevX, prevY), segments[i].HAB1, segments[i].PABU, segments[i].HigherSegmentExists);
+                                segments[i] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(prevX, prevY), segments[i].End, segments[i].ConnectorStart, segments[i].HigherSegmentExists);
                                 // The partner segment is always rebuilt with its flag set to true,
                                 // while segments[i] keeps its own flag; both get the same snapped
                                 // coordinate on any axis where they matched.
-                                segments[segIndex] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(thisX, thisY), segments[segIndex].HAB1, segments[segIndex].PABU, true);
+                                segments[segIndex] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(thisX, thisY), segments[segIndex].End, segments[segIndex].ConnectorStart, true);
                             }
                         }
                     }

@@ -48,7 +48,7 @@ namespace QMVN
             // Width is the border width plus the KMIQ extra, matching the value used in hMVI and
             // for line-end caps.
             double borderWidth = LMIe.Width + KMIQ;
-            bool cornerRound = c1Rc.l1RN.u1RL(HMIn);
+            bool cornerRound = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(HMIn);
             UMIg(ref BMIf);
             EMII(BMIf);
             double alignment;
@@ -99,7 +99,7 @@ namespace QMVN
             }
 
             borderState.allBorderWidth = LMIe.Width + KMIQ;
-            bool cornerRound = c1Rc.l1RN.u1RL(HMIn);
+            bool cornerRound = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(HMIn);
             bool flag = jMVj(borderState.allBorderWidth);
             UMIg(ref BMIf);
             EMII(BMIf);
@@ -525,7 +525,7 @@ namespace QMVN
                     // Caps are built only when a line end is set and the matching side has pieces;
                     // the builder may return trimmed start and end lists, which replace the
                     // originals.
-                    if ((!c1Rc.l1RN.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(startPieces)) || (!c1Rc.l1RN.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(endPieces)))
+                    if ((!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(startPieces)) || (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(endPieces)))
                     {
                         eAbX.wAbW lineEndBuilder = new eAbX.wAbW();
                         // Cap width uses the same width-plus-KMIQ sum as the stroke.

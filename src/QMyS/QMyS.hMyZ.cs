@@ -1,7 +1,7 @@
 using Size2D = global::Geometry.Size2D;
 using NMOr;
 using pA5n = global::Geometry.Rect;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using Quaratia.Platform;
 using System;
 using System.Collections.Generic;

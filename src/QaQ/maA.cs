@@ -43,7 +43,7 @@ namespace QaQ
 		/// </summary>
 		protected override void KCRo(string name)
 		{
-			bool isEmpty = MelsaVan.StringExtensions.IsEmpty(name);
+			bool isEmpty = global::MelsaVan.StringExtensions.IsEmpty(name);
 
 			this.cC2p(this.gV9);
 
@@ -473,7 +473,7 @@ namespace QaQ
 			if (this.OCUj())
 			{
 				List<iFk.TreeMapNode> selectedNodes = this.Kt7M();
-				if (Wgh.zgc.WTqi<iFk.TreeMapNode>(selectedNodes, node => !node.v0Of()) && !p_Silent)
+				if (Wgh.zgc.WTqi<iFk.TreeMapNode>(selectedNodes, node => !node.IsLeafNode()) && !p_Silent)
 				{
 					if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(67514)), null))
 					{

@@ -82,12 +82,12 @@ namespace Qf6
 		private bool deleting;
 		private rVz.qVm textChangedHandlers = null;
 		private rVz.qVm listChangedHandlers = null;
-		private M3A.G3d<tvx.evs> itemActivatedHandlers = null;
-		private M3A.G3d<h2J.VariableEventArgs> enterPressedHandlers = null;
+		private global::Events.WeakEvent<tvx.evs> itemActivatedHandlers = null;
+		private global::Events.WeakEvent<h2J.VariableEventArgs> enterPressedHandlers = null;
 		private bool alignToSelf = false;
 		private bool alignToOwner = false;
-		private M3A.G3d<tvx.evs> popupShownHandlers = null;
-		private M3A.G3d<tvx.evs> popupOpeningHandlers = null;
+		private global::Events.WeakEvent<tvx.evs> popupShownHandlers = null;
+		private global::Events.WeakEvent<tvx.evs> popupOpeningHandlers = null;
 		private rVz.qVm popupClosedHandlers = null;
 		private bool autoWidth = false;
 		private string placeholder = null;
@@ -257,7 +257,7 @@ namespace Qf6
 			{
 				return;
 			}
-			handlers.QTKX(this, EventArgs.Empty);
+			handlers.Raise(this, EventArgs.Empty);
 		}
 		public void dskW(int index)
 		{
@@ -856,7 +856,7 @@ namespace Qf6
 			if (os8R() && !ReadOnly)
 			{
 				((JOT.cOG)editor).wC1b(Ds8Z().Color);
-				if (!MelsaVan.StringExtensions.IsEmpty(Ns1x()))
+				if (!global::MelsaVan.StringExtensions.IsEmpty(Ns1x()))
 				{
 					((VOA.JOH)editor).OC1q(norratra.HtN.avcn().CvQn(Ns1x()));
 				}
@@ -1026,7 +1026,7 @@ namespace Qf6
 			{
 				return;
 			}
-			handlers.QTKX(this, EventArgs.Empty);
+			handlers.Raise(this, EventArgs.Empty);
 		}
 		public void Ds1Q(EventHandler handler)
 		{
@@ -1052,7 +1052,7 @@ namespace Qf6
 			{
 				return;
 			}
-			handlers.QTKX(this, e);
+			handlers.Raise(this, e);
 		}
 		protected internal override void JCQx(Cvq.gv7 a)
 		{
@@ -1415,7 +1415,7 @@ namespace Qf6
 			// entry.
 			if (text.StartsWith(wxDc.FxDB.bJku(54606)))
 			{
-				string caption = MelsaVan.StringExtensions.ReplaceFirst(text, wxDc.FxDB.bJku(54606), "", 0);
+				string caption = global::MelsaVan.StringExtensions.ReplaceFirst(text, wxDc.FxDB.bJku(54606), "", 0);
 				xskC().DsWX(VsPN(caption));
 				return;
 			}
@@ -1466,24 +1466,24 @@ namespace Qf6
 		}
 		private void RaiseItemActivated(GnV.JnP item)
 		{
-			M3A.G3d<tvx.evs> handlers = itemActivatedHandlers;
+			global::Events.WeakEvent<tvx.evs> handlers = itemActivatedHandlers;
 			if (handlers == null)
 			{
 				return;
 			}
-			handlers.QTKX(this, new tvx.evs(item));
+			handlers.Raise(this, new tvx.evs(item));
 		}
 		public void Bs1I(EventHandler<tvx.evs> handler)
 		{
 			if (itemActivatedHandlers == null)
 			{
-				itemActivatedHandlers = new M3A.G3d<tvx.evs>();
+				itemActivatedHandlers = new global::Events.WeakEvent<tvx.evs>();
 			}
 			itemActivatedHandlers.Add(handler, true);
 		}
 		public void Is1l(EventHandler<tvx.evs> handler)
 		{
-			M3A.G3d<tvx.evs> handlers = itemActivatedHandlers;
+			global::Events.WeakEvent<tvx.evs> handlers = itemActivatedHandlers;
 			if (handlers == null)
 			{
 				return;
@@ -1494,13 +1494,13 @@ namespace Qf6
 		{
 			if (enterPressedHandlers == null)
 			{
-				enterPressedHandlers = new M3A.G3d<h2J.VariableEventArgs>();
+				enterPressedHandlers = new global::Events.WeakEvent<h2J.VariableEventArgs>();
 			}
 			enterPressedHandlers.Add(handler, true);
 		}
 		public void xs1b(EventHandler<h2J.VariableEventArgs> handler)
 		{
-			M3A.G3d<h2J.VariableEventArgs> handlers = enterPressedHandlers;
+			global::Events.WeakEvent<h2J.VariableEventArgs> handlers = enterPressedHandlers;
 			if (handlers == null)
 			{
 				return;
@@ -1510,10 +1510,10 @@ namespace Qf6
 		private bool RaiseEnterPressed()
 		{
 			h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
-			M3A.G3d<h2J.VariableEventArgs> handlers = enterPressedHandlers;
+			global::Events.WeakEvent<h2J.VariableEventArgs> handlers = enterPressedHandlers;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, args);
+				handlers.Raise(this, args);
 			}
 			return args.Value;
 		}
@@ -1578,10 +1578,10 @@ namespace Qf6
 			{
 				return;
 			}
-			M3A.G3d<tvx.evs> opening = popupOpeningHandlers;
+			global::Events.WeakEvent<tvx.evs> opening = popupOpeningHandlers;
 			if (opening != null)
 			{
-				opening.QTKX(this, new tvx.evs(xskC()));
+				opening.Raise(this, new tvx.evs(xskC()));
 			}
 			double? itemTop = null;
 			GnV.JnP highlighted = xskC().vsBz();
@@ -1620,24 +1620,24 @@ namespace Qf6
 			{
 				xskC().Host.NCGf(scrollPosition);
 			}
-			M3A.G3d<tvx.evs> shown = popupShownHandlers;
+			global::Events.WeakEvent<tvx.evs> shown = popupShownHandlers;
 			if (shown == null)
 			{
 				return;
 			}
-			shown.QTKX(this, new tvx.evs(xskC()));
+			shown.Raise(this, new tvx.evs(xskC()));
 		}
 		public void ws17(EventHandler<tvx.evs> handler)
 		{
 			if (popupShownHandlers == null)
 			{
-				popupShownHandlers = new M3A.G3d<tvx.evs>();
+				popupShownHandlers = new global::Events.WeakEvent<tvx.evs>();
 			}
 			popupShownHandlers.Add(handler, true);
 		}
 		public void vs1o(EventHandler<tvx.evs> handler)
 		{
-			M3A.G3d<tvx.evs> handlers = popupShownHandlers;
+			global::Events.WeakEvent<tvx.evs> handlers = popupShownHandlers;
 			if (handlers == null)
 			{
 				return;
@@ -1648,13 +1648,13 @@ namespace Qf6
 		{
 			if (popupOpeningHandlers == null)
 			{
-				popupOpeningHandlers = new M3A.G3d<tvx.evs>();
+				popupOpeningHandlers = new global::Events.WeakEvent<tvx.evs>();
 			}
 			popupOpeningHandlers.Add(handler, true);
 		}
 		public void ss19(EventHandler<tvx.evs> handler)
 		{
-			M3A.G3d<tvx.evs> handlers = popupOpeningHandlers;
+			global::Events.WeakEvent<tvx.evs> handlers = popupOpeningHandlers;
 			if (handlers == null)
 			{
 				return;
@@ -1698,7 +1698,7 @@ namespace Qf6
 			rVz.qVm handlers = popupClosedHandlers;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, EventArgs.Empty);
+				handlers.Raise(this, EventArgs.Empty);
 			}
 			if (Gs3u())
 			{
@@ -1934,7 +1934,7 @@ namespace Qf6
 			}
 			gxqi.Qxqy bounds = textBounds;
 			GxQJ.NxQk color = Ds8Z();
-			string text = MelsaVan.StringExtensions.WithSuffix(Text, as3v());
+			string text = global::MelsaVan.StringExtensions.WithSuffix(Text, as3v());
 			pxAF.gxAJ font = Font;
 			bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
 			format.Trimming = Trimming;

@@ -1,7 +1,7 @@
 using Ahc;
 using DfF;
 using eCr;
-using HCJ;
+using GridSizing;
 using ihC;
 using KHE;
 using llg;
@@ -11,7 +11,7 @@ using NrVy;
 using System;
 using uon;
 using Wrh;
-using WCH;
+using GridDefinitions;
 using DVg;
 using LOj;
 using Quaratia.Platform;
@@ -19,7 +19,7 @@ using Quaratia.Client.Import;
 
 namespace Qht
 {
-    public class UhD : TCU, IhL
+    public class UhD : GridDefinitions.GridDefinition, IhL
     {
         private CheckItemList sharedStylesSelector;
         private CheckItemList pageStylesSelector;
@@ -33,8 +33,8 @@ namespace Qht
 
         public UhD(rhO settings)
         {
-            qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-            CYrC(new lCo[] { lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             eYjO(hEL.L7Nx);
             this.settings = settings;
             InitializeControls();
@@ -64,9 +64,9 @@ namespace Qht
             this.preserveModificationsCheckBox = new XOw("", ControlSize.Regular, true, false, false, true);
             this.preserveModificationsCheckBox.Text = nf1.i2JE("Preserve local modifications");
             this.preserveModificationsCheckBox.eqvX(new EventHandler(OnPreserveModificationsChanged));
-            TCU stylesPanel = new TCU();
-            stylesPanel.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-            stylesPanel.CYrC(new lCo[] { lCo.xYr3, lCo.xYr3 });
+            GridDefinitions.GridDefinition stylesPanel = new GridDefinitions.GridDefinition();
+            stylesPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            stylesPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Star });
             stylesPanel.tYj7(15.0);
             stylesPanel.vYrz(5.0);
             stylesPanel.PYL2(new prKz(1.0, 0.0, 1.0, 0.0));

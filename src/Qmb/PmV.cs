@@ -24,7 +24,7 @@ using Qw3;
 using lrbk;
 using s7f;
 using urKD;
-using WCH;
+using GridDefinitions;
 
 namespace Qmb
 {
@@ -41,7 +41,7 @@ namespace Qmb
 	   public static readonly string[] AGTn;
        private PmV.k8v selectedCell;
        private (int, int) focusedCell;
-       private readonly dXe.GXy<System.EventArgs> selectionChanged;
+       private readonly WeakEvents.WeakEvent<System.EventArgs> selectionChanged;
        internal static PmV V4d;
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -74,13 +74,13 @@ namespace Qmb
 	        if (k8v1 == null)
 	          num1 = -1;
 	        else
-	          num1 = fwf.Gwd.LYfp<int>(k8v1, zCu.CC6.CYrd);
+	          num1 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v1, zCu.CC6.CYrd);
 	        PmV.k8v k8v2 = this.selectedCell;
 	        int num2;
 	        if (k8v2 == null)
 	          num2 = -1;
 	        else
-	          num2 = fwf.Gwd.LYfp<int>(k8v2, zCu.CC6.kYr4);
+	          num2 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v2, zCu.CC6.kYr4);
 	        return (num1, num2);
 	      }
 	      set
@@ -100,7 +100,7 @@ namespace Qmb
         {
             foreach (PmV.k8v candidate in FHt.jHD.S2Eh<PmV.k8v>(this.FYQI()))
             {
-                if (fwf.Gwd.LYfp<int>(candidate, zCu.CC6.CYrd) == cell.column && fwf.Gwd.LYfp<int>(candidate, zCu.CC6.kYr4) == cell.row)
+                if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, zCu.CC6.CYrd) == cell.column && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, zCu.CC6.kYr4) == cell.row)
                     return candidate;
             }
             return (PmV.k8v) null;
@@ -142,15 +142,15 @@ namespace Qmb
 	     Lraj.eraw.uYtZJ6();
 	     // (-1, -1) matches no cell, so no focus outline is drawn until focus is set.
 	     this.focusedCell = (-1, -1);
-	     this.selectionChanged = new dXe.GXy<System.EventArgs>();
+	     this.selectionChanged = new WeakEvents.WeakEvent<System.EventArgs>();
 	     // Three rows and three columns, giving nine slots for the nine anchors.
-	     this.qYrN(new HCJ.lCo[] {
+	     this.qYrN(new GridSizing.GridSize[] {
 	     
-	     HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3}
+	     GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star}
 	     );
-	     this.CYrC(new HCJ.lCo[] {
+	     this.CYrC(new GridSizing.GridSize[] {
 	     
-	     HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3}
+	     GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star}
 	     );
 	     string[] anchors = PmV.AGTn;
 	     for (int index = 0; index < anchors.Length; index++)
@@ -240,7 +240,7 @@ namespace Qmb
                 this.selectedCell.qOV2(false);
             this.selectedCell = clicked;
 			this.selectedCell.qOV2(true);
-            this.selectionChanged.C24H((object)this, System.EventArgs.Empty);
+            this.selectionChanged.Raise((object)this, System.EventArgs.Empty);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

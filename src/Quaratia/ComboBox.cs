@@ -652,7 +652,7 @@ namespace Quaratia
             protected virtual void LayoutText()
             {
                 double height = LineHeight;
-                textTop = c1Rc.l1RN.N1R3(ControlSize)
+                textTop = global::Quaratia.Platform.PlatformEnumExtensions.N1R3(ControlSize)
                     ? (textPanel.Height - height) / 2d
                     : textPanel.Height - height - textBottomMargin;
                 var location = new global::Quaratia.Geometry.Vector2D(TextPadding, textTop);
@@ -1037,7 +1037,7 @@ namespace Quaratia
             {
                 if (text.StartsWith(lLQ0.ELQe.ULf1(53624)))
                 {
-                    string label = EVXj.StringExtensions.SVXl(text, lLQ0.ELQe.ULf1(53624), "", 0);
+                    string label = EVXj.StringExtensions.ReplaceFirst(text, lLQ0.ELQe.ULf1(53624), "", 0);
                     ItemList.xUDB(CreateItemLabel(label));
                     return;
                 }
@@ -1371,7 +1371,7 @@ namespace Quaratia
                 if ((editor != null || IsDropDownList) && CanEdit) { return; }
                 var bounds = textBounds;
                 var color = oOH1();
-                string text = EVXj.StringExtensions.zVXQ(Text, MaskText);
+                string text = EVXj.StringExtensions.IfEmpty(Text, MaskText);
                 var font = Font;
                 var format = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.Trimming = Trimming;

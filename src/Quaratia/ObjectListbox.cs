@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using d01;
 using GnV;
 using N0R;
-using M3A;
+using global::Events;
 using S2p;
 using HOe;
 using x0g;
@@ -35,7 +35,7 @@ namespace Quaratia
     private readonly ObjectListboxScrollView<TItem> scrollView;
 
     public readonly W06 FilterBox;
-    private G3d<ValueEventArgs<int>> filterTextChangedHandlers;
+    private global::Events.WeakEvent<ValueEventArgs<int>> filterTextChangedHandlers;
     private string filterText;
     private bool updatingFilter;
     private bool drawBorder;
@@ -101,14 +101,14 @@ namespace Quaratia
         // raised.
         if (filterTextChangedHandlers == null)
         {
-          filterTextChangedHandlers = new G3d<ValueEventArgs<int>>();
+          filterTextChangedHandlers = new global::Events.WeakEvent<ValueEventArgs<int>>();
         }
 
         filterTextChangedHandlers.Add(value, true);
       }
       remove
       {
-        G3d<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
+        global::Events.WeakEvent<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
 
         // Removing before any add does nothing.
         if (dtr == null) { return; }
@@ -143,10 +143,10 @@ namespace Quaratia
 
         InnerList.LsW7(FilterText, true);
 
-        G3d<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
+        global::Events.WeakEvent<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
         if (dtr != null)
         {
-          dtr.QTKX(this, new ValueEventArgs<int>(newLength));
+          dtr.Raise(this, new ValueEventArgs<int>(newLength));
         }
       }
     }

@@ -8,7 +8,7 @@ namespace Quaratia
     using B7o;
     using c7p;
     using CiA;
-    using dfj;
+    using EventHelpers;
     using DrxM;
     using e7a;
     using f5i;
@@ -43,8 +43,8 @@ namespace Quaratia
         private String specialText = fraD.xraI.qESJ(19750);
         private double specialValue;
         private String specialTextResult = fraD.xraI.qESJ(92882);
-        private Ffw textChangedHandlers;
-        private Ffw valueSteppedHandlers;
+        private WeakEvent textChangedHandlers;
+        private WeakEvent valueSteppedHandlers;
         private double minimum;
         private double maximum;
         private readonly System.Int32 pageFactor;
@@ -227,7 +227,7 @@ namespace Quaratia
         {
             if (this.textChangedHandlers == null)
             {
-                this.textChangedHandlers = new Ffw();
+                this.textChangedHandlers = new WeakEvent();
             }
             
             this.textChangedHandlers.Add(value, true);
@@ -245,7 +245,7 @@ namespace Quaratia
         {
             if (this.textChangedHandlers != null)
             {
-                this.textChangedHandlers.C24H(this, EventArgs.Empty);
+                this.textChangedHandlers.Raise(this, EventArgs.Empty);
             }
         }
         
@@ -253,7 +253,7 @@ namespace Quaratia
         {
             if (this.valueSteppedHandlers == null)
             {
-                this.valueSteppedHandlers = new Ffw();
+                this.valueSteppedHandlers = new WeakEvent();
             }
             
             this.valueSteppedHandlers.Add(value, true);
@@ -271,7 +271,7 @@ namespace Quaratia
         {
             if (this.valueSteppedHandlers != null)
             {
-                this.valueSteppedHandlers.C24H(this, EventArgs.Empty);
+                this.valueSteppedHandlers.Raise(this, EventArgs.Empty);
             }
         }
         

@@ -249,10 +249,10 @@ namespace QuaratiaRP
                 return false;
             long selectionStart = _textbox.jUo7();
             long selectionLength = _textbox.IUoC();
-            string before = EVXj.StringExtensions.hVXD(text, 0L, selectionStart);
+            string before = EVXj.StringExtensions.SubstringRange(text, 0L, selectionStart);
             // The end is clamped to the text length so a selection reaching past the end cannot
             // overflow. The scan starts after the selection, so selected text is ignored.
-            string after = EVXj.StringExtensions.oVX7(text, Math.Min((long) text.Length, selectionStart + selectionLength));
+            string after = EVXj.StringExtensions.SubstringFrom(text, Math.Min((long) text.Length, selectionStart + selectionLength));
             // The last ULf1(1982) must come after the last ULf1(1990). When neither token occurs,
             // both indexes are -1, so this returns false.
             if (before.LastIndexOf(lLQ0.ELQe.ULf1(1982), StringComparison.Ordinal) <= before.LastIndexOf(lLQ0.ELQe.ULf1(1990), StringComparison.Ordinal))

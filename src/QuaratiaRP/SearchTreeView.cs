@@ -18,7 +18,7 @@ namespace QuaratiaRP
         private bool _namedOnly;
         public bool handleKeysInPanel;
         private fQd.wQx _treeView;
-        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> _filterTextChanged;
+        private readonly global::Events.WeakEvent<S2p.ValueEventArgs<bool>> _filterTextChanged;
         private string _filterText;
         private YgM.igb<tQX.ElementBase, string> _nameProvider;
         private readonly rVz.qVm _filterCollapsedChanged;
@@ -40,7 +40,7 @@ namespace QuaratiaRP
             // Default used when there is no filter button. With a filter button, the saved option
             // replaces it.
             _widgetFilter = Quaratia.Platform.WidgetFilter.DynamicPanel;
-            _filterTextChanged = new M3A.G3d<S2p.ValueEventArgs<bool>>();
+            _filterTextChanged = new global::Events.WeakEvent<S2p.ValueEventArgs<bool>>();
             _filterCollapsedChanged = new rVz.qVm();
 
             if (onFilterTextChanged != null)
@@ -253,7 +253,7 @@ namespace QuaratiaRP
 
         private void RaiseFilterTextChanged(bool value = false)
         {
-            _filterTextChanged.QTKX(this, new S2p.ValueEventArgs<bool>(value));
+            _filterTextChanged.Raise(this, new S2p.ValueEventArgs<bool>(value));
         }
 
         public fQd.wQx TreeView
@@ -430,7 +430,7 @@ namespace QuaratiaRP
 
         private void RaiseFilterCollapsedChanged()
         {
-            _filterCollapsedChanged.QTKX(this, EventArgs.Empty);
+            _filterCollapsedChanged.Raise(this, EventArgs.Empty);
         }
 
         public bool FilterCollapsed

@@ -171,7 +171,7 @@ namespace Quaratia_Global_Scripts
 
         public void DrawHeader(lrbk.FrbA a, string text, DrxM.prxs rec, bool isCollapsed, Quaratia.Platform.HeaderControlIndicatorType indicatorType, double offset, orKY.DrKi font, PrKP.xrK4 foreground, string badgeText = null, Quaratia.Platform.ControlState state = Quaratia.Platform.ControlState.Normal, P5x.t5b icon = null)
         {
-            UrK5.frKF textFormat = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            TextFormatting.TextFormat textFormat = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             textFormat.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             double textOffset = 0d;
             double badgeSpacing = 0d;
@@ -195,7 +195,7 @@ namespace Quaratia_Global_Scripts
                 a.kFQ9(Uqam().WarningColor.mnQn(), badgePath);
                 // The text is moved right by half the padding, rounded up; with a width of 11 the
                 // badge is 20 wide and the text starts 5 units in.
-                a.FFQe(badgeText, font, Uqam().StrongContrastTextColor.mnQn(), badge + new irxv.srxh(System.Math.Ceiling((textOffset - badgeTextWidth) / 2d), 0d), new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None));
+                a.FFQe(badgeText, font, Uqam().StrongContrastTextColor.mnQn(), badge + new irxv.srxh(System.Math.Ceiling((textOffset - badgeTextWidth) / 2d), 0d), new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None));
             }
 
             // Spacing is added after the badge block so the text position includes it.
@@ -420,7 +420,7 @@ namespace Quaratia_Global_Scripts
                 textColor = Uqam().vFky();
             }
 
-            UrK5.frKF format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            TextFormatting.TextFormat format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
             format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             // Text width is the button width minus 5 indent and 30 trailing space; a 50-wide

@@ -10,7 +10,7 @@ namespace Qv2
   /// Drop-down panel of style-state checkboxes grouped under labelled headers in columns;
   /// checkBoxStates maps each box to the state it mirrors.
   /// </summary>
-  public class YvC : WCH.TCU
+  public class YvC : GridDefinitions.GridDefinition
   {
     private readonly lNa.sNZ stateModel;
     private readonly nWe.TWr flyout;
@@ -20,8 +20,8 @@ namespace Qv2
     void InitializeLayout()
     {
       xFEv(fraD.xraI.qESJ(31478));
-      qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-      CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+      qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+      CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
       eCr.MCy titleLabel = new eCr.MCy(fraD.xraI.qESJ(115866), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       sWC.MWO resetLink = new sWC.MWO(fraD.xraI.qESJ(115954), ControlSize.Regular, false, true, ControlContext.Panel)
       {
@@ -29,15 +29,15 @@ namespace Qv2
       };
       resetLink.eYmH(new EventHandler<P57.H55>(OnResetClicked));
 
-      WCH.TCU headerPanel = new WCH.TCU();
-      headerPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-      headerPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+      GridDefinitions.GridDefinition headerPanel = new GridDefinitions.GridDefinition();
+      headerPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+      headerPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
       headerPanel.PYL2(new NrVy.prKz(25d, 28d, 25d, 0d));
       headerPanel.LYU6(new Qw3.kwG[] { titleLabel, resetLink });
 
-      WCH.TCU columnsPanel = new WCH.TCU();
-      columnsPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-      columnsPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3 });
+      GridDefinitions.GridDefinition columnsPanel = new GridDefinitions.GridDefinition();
+      columnsPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+      columnsPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
       columnsPanel.PYL2(new NrVy.prKz(25d, 20d, 25d, 0d));
       columnsPanel.tYj7(30d);
 

@@ -29,7 +29,7 @@ namespace Qv5
     	{
     		// The label layout applies only when the label is requested, the item has no image and
     		// the label flag is on; every other case falls through to the icon-only layout.
-    		if (showLabel && nvp().VOXO() == null && hnr()) {
+    		if (showLabel && nvp().GetImage() == null && hnr()) {
     			Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30818));
     			JOyk(true);
     			JO1E(lLQ0.ELQe.ULf1(30840));
@@ -46,7 +46,7 @@ namespace Qv5
     			return;
     		}
     		Text = "";
-    		var hasImage = nvp().VOXO() != null;
+    		var hasImage = nvp().GetImage() != null;
     		JOyk(!hasImage);
     		nOIp(hasImage ? Quaratia.Platform.ControlSize.Micro : Quaratia.Platform.ControlSize.Small);
     		CornerRadius = hasImage ? 2 : 4;
@@ -58,12 +58,12 @@ namespace Qv5
     	}
     	public void Xv8()
     	{
-    		var a = nvp().VOXO() != null;
+    		var a = nvp().GetImage() != null;
     		nOIp(!a ? Quaratia.Platform.ControlSize.Small : Quaratia.Platform.ControlSize.Micro);
     		CornerRadius = !a ? 4 : 2;
     		ToolTip = !a ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30934)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30956));
     		var d = !a ? DefaultImage.Size : sOIH();
-    		var e = new ImageKey { Hash = nvp().nOXB(), Size = d };
+    		var e = new ImageKey { Hash = nvp().GetHash(), Size = d };
     		// Cache miss renders once and stores the result; later calls with the same hash and
     		// size reuse the shared static entry.
     		var f = imageCache[e];
@@ -90,8 +90,8 @@ namespace Qv5
     					gg.YFNV(q, Quaratia.Platform.Drawing.CombineMode.Replace);
     					// Centres the item's image within the key size; anything outside the
     					// rounded clip is cut off.
-    					var s = nvp().VOXO().Size.NMcF(h, Quaratia.Platform.Position.Center);
-    					gg.bFg8(nvp().VOXO(), s);
+    					var s = nvp().GetImage().Size.NMcF(h, Quaratia.Platform.Position.Center);
+    					gg.bFg8(nvp().GetImage(), s);
     				}
     				gg.Dispose();
     				imageCache[e] = f = VUyP.qUy6.NUy5(picture);

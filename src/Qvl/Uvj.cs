@@ -115,8 +115,8 @@ namespace Qvl
 			}
 			paintInfo.hqsH(parentBackgroundColor);
 			hOX.TOf.Pqar(graphics, paintInfo, Font, false, false, n7m8());
-			NYgW.C24H(this, e);
-			fwf.Gwd.UYft(FYQI(), e.OqSN(), e.SqSC());
+			NYgW.Raise(this, e);
+			Quaratia.Platform.Controls.ControlExtensions.PaintChildren(FYQI(), e.OqSN(), e.SqSC());
 		}
 
 		protected override void OnResize(e7a.X7Z e)

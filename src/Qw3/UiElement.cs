@@ -5,8 +5,8 @@ using Quaratia.Platform;
 using B5z;
 using B7o;
 using c7p;
-using dfj;
-using dXe;
+using EventHelpers;
+using WeakEvents;
 using e7a;
 using fraD;
 using G7N;
@@ -482,73 +482,73 @@ namespace Qw3 {
 
 		private static bool iYKZ;
 
-		private Ffw uYKP;
+		private WeakEvent uYKP;
 
-		private Ffw dYKW;
+		private WeakEvent dYKW;
 
-		private GXy<X7Z> EYKw;
+		private WeakEvent<X7Z> EYKw;
 
-		private Ffw KYKM;
+		private WeakEvent KYKM;
 
-		private Ffw GYKa;
+		private WeakEvent GYKa;
 
-		private Ffw cYKH;
+		private WeakEvent cYKH;
 
-		private Ffw XYKV;
+		private WeakEvent XYKV;
 
-		private GXy<g5l> CYKD;
+		private WeakEvent<g5l> CYKD;
 
-		private GXy<g5l> oYKp;
+		private WeakEvent<g5l> oYKp;
 
-		private GXy<v7P> KYKv;
+		private WeakEvent<v7P> KYKv;
 
-		private GXy<C7v> wYKX;
+		private WeakEvent<C7v> wYKX;
 
-		private GXy<C7v> SYKB;
+		private WeakEvent<C7v> SYKB;
 
-		private GXy<C7v> qYKb;
+		private WeakEvent<C7v> qYKb;
 
-		private GXy<C7v> HYKN;
+		private WeakEvent<C7v> HYKN;
 
-		private GXy<C7v> qYK0;
+		private WeakEvent<C7v> qYK0;
 
-		private GXy<C7v> yYKC;
+		private WeakEvent<C7v> yYKC;
 
-		private GXy<C7v> pYK8;
+		private WeakEvent<C7v> pYK8;
 
-		private Ffw VYKt;
+		private WeakEvent VYKt;
 
-		private GXy<C7v> NYKz;
+		private WeakEvent<C7v> NYKz;
 
-		private GXy<C7v> FYfr;
+		private WeakEvent<C7v> FYfr;
 
-		private GXy<C7v> lYfj;
+		private WeakEvent<C7v> lYfj;
 
-		private GXy<C7v> QYf7;
+		private WeakEvent<C7v> QYf7;
 
-		private GXy<C7v> BYfG;
+		private WeakEvent<C7v> BYfG;
 
-		private GXy<C7v> lYfO;
+		private WeakEvent<C7v> lYfO;
 
 		private bool gYf2;
 
-		private Ffw iYfg;
+		private WeakEvent iYfg;
 
-		private GXy<I7e> NYfq;
+		private WeakEvent<I7e> NYfq;
 
-		private GXy<I7e> LYfY;
+		private WeakEvent<I7e> LYfY;
 
-		private GXy<I7e> CYfn;
+		private WeakEvent<I7e> CYfn;
 
-		private Ffw JYfc;
+		private WeakEvent JYfc;
 
-		private GXy<I7e> HYfI;
+		private WeakEvent<I7e> HYfI;
 
-		private GXy<I7e> bYfE;
+		private WeakEvent<I7e> bYfE;
 
-		private GXy<I7e> CYfe;
+		private WeakEvent<I7e> CYfe;
 
-		private GXy<I7e> RYf1;
+		private WeakEvent<I7e> RYf1;
 
 		protected tw5 uYfu;
 
@@ -566,13 +566,13 @@ namespace Qw3 {
 
 		private bool lYf5;
 
-		private Ffw CYfy;
+		private WeakEvent CYfy;
 
-		private Ffw yYfJ;
+		private WeakEvent yYfJ;
 
 		private bool yYf4;
 
-		private Ffw OYfd;
+		private WeakEvent OYfd;
 
 		private bool GYfk;
 
@@ -598,25 +598,25 @@ namespace Qw3 {
 
 		private bool GYfo;
 
-		private Ffw rYfK;
+		private WeakEvent rYfK;
 
-		private Ffw hYff;
+		private WeakEvent hYff;
 
 		private frkx rYfT;
 
-		private GXy<y7K> tYfZ;
+		private WeakEvent<y7K> tYfZ;
 
-		private GXy<y7K> xYfP;
+		private WeakEvent<y7K> xYfP;
 
-		private GXy<z7M> lYfW;
+		private WeakEvent<z7M> lYfW;
 
-		private GXy<y7K> JYfw;
+		private WeakEvent<y7K> JYfw;
 
 		public static readonly Pair<string> AYfM;
 
 		private bool FYfa;
 
-		private GXy<g5l> CYfH;
+		private WeakEvent<g5l> CYfH;
 
 		internal readonly ydF<object, object> dYfV;
 

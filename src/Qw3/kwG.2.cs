@@ -6,8 +6,8 @@ namespace Qw3
     using FHt;
     using G7N;
     using K7T;
-    using dXe;
-    using dfj;
+    using WeakEvents;
+    using EventHelpers;
     using fjL;
     using fraD;
     using irxv;
@@ -28,7 +28,7 @@ namespace Qw3
         {
             if (pYK8 != null)
             {
-                pYK8.C24H(this, args);
+                pYK8.Raise(this, args);
             }
             TYQo(true);
             NFd4(EventArgs.Empty);
@@ -40,10 +40,10 @@ namespace Qw3
         /// </summary>
         public virtual void zFvX(EventArgs args)
         {
-            Ffw handlers = VYKt;
+            WeakEvent handlers = VYKt;
             if (handlers != null)
             {
-                handlers.C24H(this, args);
+                handlers.Raise(this, args);
             }
             TYQo(false);
             NFd4(EventArgs.Empty);
@@ -53,7 +53,7 @@ namespace Qw3
         {
             if (HYKN != null)
             {
-                HYKN.C24H(this, args);
+                HYKN.Raise(this, args);
             }
         }
 
@@ -67,7 +67,7 @@ namespace Qw3
             {
                 if (qYK0 != null)
                 {
-                    qYK0.C24H(this, args);
+                    qYK0.Raise(this, args);
                 }
             }
             catch (Exception)
@@ -79,7 +79,7 @@ namespace Qw3
         {
             if (lYfO != null)
             {
-                lYfO.C24H(this, args);
+                lYfO.Raise(this, args);
             }
         }
 
@@ -87,7 +87,7 @@ namespace Qw3
         {
             if (yYKC != null)
             {
-                yYKC.C24H(this, args);
+                yYKC.Raise(this, args);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Qw3
         {
             if (NYKz != null)
             {
-                NYKz.C24H(this, args);
+                NYKz.Raise(this, args);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Qw3
         {
             if (FYfr != null)
             {
-                FYfr.C24H(this, args);
+                FYfr.Raise(this, args);
             }
         }
 
@@ -111,7 +111,7 @@ namespace Qw3
         {
             if (lYfj != null)
             {
-                lYfj.C24H(this, args);
+                lYfj.Raise(this, args);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Qw3
         {
             if (QYf7 != null)
             {
-                QYf7.C24H(this, args);
+                QYf7.Raise(this, args);
             }
         }
 
@@ -127,7 +127,7 @@ namespace Qw3
         {
             if (BYfG != null)
             {
-                BYfG.C24H(this, args);
+                BYfG.Raise(this, args);
             }
         }
 
@@ -346,7 +346,7 @@ namespace Qw3
         {
             if (JYfc == null)
             {
-                JYfc = new Ffw();
+                JYfc = new WeakEvent();
             }
             JYfc.Add(handler, true);
         }
@@ -362,7 +362,7 @@ namespace Qw3
         {
             if (HYfI == null)
             {
-                HYfI = new GXy<I7e>();
+                HYfI = new WeakEvent<I7e>();
             }
             HYfI.Add(handler, true);
         }
@@ -378,7 +378,7 @@ namespace Qw3
         {
             if (bYfE == null)
             {
-                bYfE = new GXy<I7e>();
+                bYfE = new WeakEvent<I7e>();
             }
             bYfE.Add(handler, true);
         }
@@ -394,7 +394,7 @@ namespace Qw3
         {
             if (CYfe == null)
             {
-                CYfe = new GXy<I7e>();
+                CYfe = new WeakEvent<I7e>();
             }
             CYfe.Add(handler, true);
         }
@@ -410,7 +410,7 @@ namespace Qw3
         {
             if (RYf1 == null)
             {
-                RYf1 = new GXy<I7e>();
+                RYf1 = new WeakEvent<I7e>();
             }
             RYf1.Add(handler, true);
         }
@@ -425,7 +425,7 @@ namespace Qw3
         {
             if (cYKH != null)
             {
-                cYKH.C24H(this, args);
+                cYKH.Raise(this, args);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Qw3
         {
             if (GYKa != null)
             {
-                GYKa.C24H(this, args);
+                GYKa.Raise(this, args);
             }
         }
 
@@ -442,7 +442,7 @@ namespace Qw3
         {
             if (NYfq == null)
             {
-                NYfq = new GXy<I7e>();
+                NYfq = new WeakEvent<I7e>();
             }
             NYfq.Add(handler, true);
         }
@@ -458,7 +458,7 @@ namespace Qw3
         {
             if (LYfY == null)
             {
-                LYfY = new GXy<I7e>();
+                LYfY = new WeakEvent<I7e>();
             }
             LYfY.Add(handler, true);
         }
@@ -474,7 +474,7 @@ namespace Qw3
         {
             if (CYfn == null)
             {
-                CYfn = new GXy<I7e>();
+                CYfn = new WeakEvent<I7e>();
             }
             CYfn.Add(handler, true);
         }
@@ -489,7 +489,7 @@ namespace Qw3
         {
             if (RYf1 != null)
             {
-                RYf1.C24H(this, args);
+                RYf1.Raise(this, args);
             }
         }
 
@@ -497,7 +497,7 @@ namespace Qw3
         {
             if (JYfc != null)
             {
-                JYfc.C24H(this, args);
+                JYfc.Raise(this, args);
             }
         }
 
@@ -505,7 +505,7 @@ namespace Qw3
         {
             if (CYfe != null)
             {
-                CYfe.C24H(this, args);
+                CYfe.Raise(this, args);
             }
         }
 
@@ -513,7 +513,7 @@ namespace Qw3
         {
             if (CYfn != null)
             {
-                CYfn.C24H(this, args);
+                CYfn.Raise(this, args);
             }
         }
 
@@ -521,7 +521,7 @@ namespace Qw3
         {
             if (HYfI != null)
             {
-                HYfI.C24H(this, args);
+                HYfI.Raise(this, args);
             }
         }
 
@@ -529,7 +529,7 @@ namespace Qw3
         {
             if (LYfY != null)
             {
-                LYfY.C24H(this, args);
+                LYfY.Raise(this, args);
             }
         }
 
@@ -537,7 +537,7 @@ namespace Qw3
         {
             if (NYfq != null)
             {
-                NYfq.C24H(this, args);
+                NYfq.Raise(this, args);
             }
         }
 
@@ -545,7 +545,7 @@ namespace Qw3
         {
             if (bYfE != null)
             {
-                bYfE.C24H(this, args);
+                bYfE.Raise(this, args);
             }
         }
     }

@@ -1,5 +1,5 @@
 using System;
-using dfj;
+using EventHelpers;
 using e7a;
 using FHt;
 using irxv;
@@ -314,11 +314,11 @@ namespace Qw3
 			OF7H(EventArgs.Empty);
 		}
 
-		public Ffw mYLm()
+		public WeakEvent mYLm()
 		{
 			if (CYfy == null)
 			{
-				CYfy = new Ffw();
+				CYfy = new WeakEvent();
 			}
 			return CYfy;
 		}
@@ -335,7 +335,7 @@ namespace Qw3
 
 		protected virtual void OnVisibleChanged(EventArgs e)
 		{
-			CYfy?.C24H(this, e);
+			CYfy?.Raise(this, e);
 			if (pYf9)
 			{
 				JYUA();
@@ -346,7 +346,7 @@ namespace Qw3
 		{
 			if (yYfJ == null)
 			{
-				yYfJ = new Ffw();
+				yYfJ = new WeakEvent();
 			}
 			yYfJ.Add(handler, true);
 		}
@@ -389,7 +389,7 @@ namespace Qw3
 					return;
 				}
 				SetVisibleFlag(value);
-				yYfJ?.C24H(this, EventArgs.Empty);
+				yYfJ?.Raise(this, EventArgs.Empty);
 				// Visibility handlers registered through cYoX always fire on a flag change, but
 				// the cascade runs only when the parent lets this child show.
 				if (xYQN() == null || xYQN().GFS1(this))
@@ -420,7 +420,7 @@ namespace Qw3
 		{
 			if (OYfd == null)
 			{
-				OYfd = new Ffw();
+				OYfd = new WeakEvent();
 			}
 			OYfd.Add(handler, true);
 		}
@@ -432,7 +432,7 @@ namespace Qw3
 
 		protected virtual void FFdF(EventArgs e)
 		{
-			OYfd?.C24H(this, e);
+			OYfd?.Raise(this, e);
 		}
 
 		public bool LYLf()

@@ -1,8 +1,8 @@
 using System;
 using B5z;
 using c7p;
-using dfj;
-using dXe;
+using EventHelpers;
+using WeakEvents;
 using k2w;
 using N7s;
 using nWe;
@@ -58,8 +58,8 @@ namespace Qw3
                 }
             }
 
-            KYKv?.C24H(this, e);
-            fwf.Gwd.UYft(FYQI(), e.OqSN(), e.SqSC());
+            KYKv?.Raise(this, e);
+            Quaratia.Platform.Controls.ControlExtensions.PaintChildren(FYQI(), e.OqSN(), e.SqSC());
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Qw3
             add
             {
                 if (rYfK == null)
-                    rYfK = new Ffw();
+                    rYfK = new WeakEvent();
                 rYfK.Add(value, true);
             }
             remove { rYfK?.Remove(value); }
@@ -98,7 +98,7 @@ namespace Qw3
 
         public virtual void OnGotFocus(EventArgs e)
         {
-            rYfK?.C24H(this, e);
+            rYfK?.Raise(this, e);
         }
 
         public event EventHandler LostFocus
@@ -106,7 +106,7 @@ namespace Qw3
             add
             {
                 if (hYff == null)
-                    hYff = new Ffw();
+                    hYff = new WeakEvent();
                 hYff.Add(value, true);
             }
             remove { hYff?.Remove(value); }
@@ -114,7 +114,7 @@ namespace Qw3
 
         public virtual void cFNk(EventArgs e)
         {
-            hYff?.C24H(this, e);
+            hYff?.Raise(this, e);
         }
 
         protected virtual bool hFdA()
@@ -224,7 +224,7 @@ namespace Qw3
             add
             {
                 if (tYfZ == null)
-                    tYfZ = new GXy<y7K>();
+                    tYfZ = new WeakEvent<y7K>();
                 tYfZ.Add(value, true);
             }
             remove { tYfZ?.Remove(value); }
@@ -232,7 +232,7 @@ namespace Qw3
 
         protected internal virtual void YFvo(y7K e)
         {
-            tYfZ?.C24H(this, e);
+            tYfZ?.Raise(this, e);
         }
 
         public event EventHandler<y7K> KeyUp
@@ -240,7 +240,7 @@ namespace Qw3
             add
             {
                 if (xYfP == null)
-                    xYfP = new GXy<y7K>();
+                    xYfP = new WeakEvent<y7K>();
                 xYfP.Add(value, true);
             }
             remove { xYfP?.Remove(value); }
@@ -248,7 +248,7 @@ namespace Qw3
 
         protected internal virtual void hFw7(y7K e)
         {
-            xYfP?.C24H(this, e);
+            xYfP?.Raise(this, e);
         }
 
         public event EventHandler<z7M> KeyPress
@@ -256,7 +256,7 @@ namespace Qw3
             add
             {
                 if (lYfW == null)
-                    lYfW = new GXy<z7M>();
+                    lYfW = new WeakEvent<z7M>();
                 lYfW.Add(value, true);
             }
             remove { lYfW?.Remove(value); }
@@ -264,7 +264,7 @@ namespace Qw3
 
         protected internal virtual void lFje(z7M e)
         {
-            lYfW?.C24H(this, e);
+            lYfW?.Raise(this, e);
         }
 
         public event EventHandler<y7K> PreviewKeyDown
@@ -272,7 +272,7 @@ namespace Qw3
             add
             {
                 if (JYfw == null)
-                    JYfw = new GXy<y7K>();
+                    JYfw = new WeakEvent<y7K>();
                 JYfw.Add(value, true);
             }
             remove { JYfw?.Remove(value); }
@@ -280,7 +280,7 @@ namespace Qw3
 
         protected internal virtual void eFVY(y7K e)
         {
-            JYfw?.C24H(this, e);
+            JYfw?.Raise(this, e);
         }
 
         public void eYUW(TWr target)
@@ -389,7 +389,7 @@ namespace Qw3
             add
             {
                 if (CYfH == null)
-                    CYfH = new GXy<g5l>();
+                    CYfH = new WeakEvent<g5l>();
                 CYfH.Add(value, true);
             }
             remove { CYfH?.Remove(value); }

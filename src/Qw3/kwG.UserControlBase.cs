@@ -1,6 +1,6 @@
 namespace Qw3
 {
-	using fwf;
+	using Quaratia.Platform.Controls;
 	using irxv;
 	using B5z;
 	using System;
@@ -22,8 +22,8 @@ namespace Qw3
 			T2W context = (T2W)sender;
 			T2V item = (T2V)(object)context.qYul();
 			kwG control = context.xYQN();
-			string previousText = Gwd.LYfp<string>(control, AYfM);
-			Gwd.DYfD<string>(control, AYfM, ((k2S)item).Text);
+			string previousText = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(control, AYfM);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(control, AYfM, ((k2S)item).Text);
 			g5l editDialog = new g5l(control);
 			editDialog.IqF5(true);
 			YYUH(editDialog);
@@ -32,7 +32,7 @@ namespace Qw3
 			{
 				return;
 			}
-			Gwd.DYfD<string>(control, AYfM, previousText);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(control, AYfM, previousText);
 			e.nq3w(true);
 		}
 
@@ -53,7 +53,7 @@ namespace Qw3
 
 		private void YYUH(g5l dialog)
 		{
-			CYfH?.C24H(this, dialog);
+			CYfH?.Raise(this, dialog);
 		}
 
 		/// <summary>
@@ -62,7 +62,7 @@ namespace Qw3
 		/// </summary>
 		protected bool DYUD(kwG control, string text)
 		{
-			string currentText = Gwd.LYfp<string>(control, AYfM);
+			string currentText = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(control, AYfM);
 			if (currentText != null)
 			{
 				string newText = text;
@@ -90,7 +90,7 @@ namespace Qw3
 
 		public virtual kwG vFxH(ref srxh a)
 		{
-			return Gwd.OYfv(qYKA, a);
+			return Quaratia.Platform.Controls.ControlExtensions.ChildAt(qYKA, a);
 		}
 	}
 }

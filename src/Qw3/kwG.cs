@@ -18,7 +18,7 @@ namespace Qw3
         {
             if (uYKP == null)
             {
-                uYKP = new dfj.Ffw();
+                uYKP = new EventHelpers.WeakEvent();
             }
             uYKP.Add(handler, true);
         }
@@ -29,7 +29,7 @@ namespace Qw3
         /// </summary>
         public void pYhu(EventHandler handler)
         {
-            dfj.Ffw handlers = uYKP;
+            EventHelpers.WeakEvent handlers = uYKP;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -40,14 +40,14 @@ namespace Qw3
         {
             if (dYKW == null)
             {
-                dYKW = new dfj.Ffw();
+                dYKW = new EventHelpers.WeakEvent();
             }
             dYKW.Add(handler, true);
         }
 
         public void lYhi(EventHandler handler)
         {
-            dfj.Ffw handlers = dYKW;
+            EventHelpers.WeakEvent handlers = dYKW;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -58,14 +58,14 @@ namespace Qw3
         {
             if (EYKw == null)
             {
-                EYKw = new dXe.GXy<e7a.X7Z>();
+                EYKw = new WeakEvents.WeakEvent<e7a.X7Z>();
             }
             EYKw.Add(handler, true);
         }
 
         public void GYhS(EventHandler<e7a.X7Z> handler)
         {
-            dXe.GXy<e7a.X7Z> handlers = EYKw;
+            WeakEvents.WeakEvent<e7a.X7Z> handlers = EYKw;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -76,14 +76,14 @@ namespace Qw3
         {
             if (KYKM == null)
             {
-                KYKM = new dfj.Ffw();
+                KYKM = new EventHelpers.WeakEvent();
             }
             KYKM.Add(handler, true);
         }
 
         public void lYhJ(EventHandler handler)
         {
-            dfj.Ffw handlers = KYKM;
+            EventHelpers.WeakEvent handlers = KYKM;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -94,14 +94,14 @@ namespace Qw3
         {
             if (GYKa == null)
             {
-                GYKa = new dfj.Ffw();
+                GYKa = new EventHelpers.WeakEvent();
             }
             GYKa.Add(handler, true);
         }
 
         public void QYhk(EventHandler handler)
         {
-            dfj.Ffw handlers = GYKa;
+            EventHelpers.WeakEvent handlers = GYKa;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -112,14 +112,14 @@ namespace Qw3
         {
             if (cYKH == null)
             {
-                cYKH = new dfj.Ffw();
+                cYKH = new EventHelpers.WeakEvent();
             }
             cYKH.Add(handler, true);
         }
 
         public void GYhs(EventHandler handler)
         {
-            dfj.Ffw handlers = cYKH;
+            EventHelpers.WeakEvent handlers = cYKH;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -130,14 +130,14 @@ namespace Qw3
         {
             if (XYKV == null)
             {
-                XYKV = new dfj.Ffw();
+                XYKV = new EventHelpers.WeakEvent();
             }
             XYKV.Add(handler, true);
         }
 
         public void LYhm(EventHandler handler)
         {
-            dfj.Ffw handlers = XYKV;
+            EventHelpers.WeakEvent handlers = XYKV;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -148,14 +148,14 @@ namespace Qw3
         {
             if (CYKD == null)
             {
-                CYKD = new dXe.GXy<B5z.g5l>();
+                CYKD = new WeakEvents.WeakEvent<B5z.g5l>();
             }
             CYKD.Add(handler, true);
         }
 
         public void zYhL(EventHandler<B5z.g5l> handler)
         {
-            dXe.GXy<B5z.g5l> handlers = CYKD;
+            WeakEvents.WeakEvent<B5z.g5l> handlers = CYKD;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -166,14 +166,14 @@ namespace Qw3
         {
             if (oYKp == null)
             {
-                oYKp = new dXe.GXy<B5z.g5l>();
+                oYKp = new WeakEvents.WeakEvent<B5z.g5l>();
             }
             oYKp.Add(handler, true);
         }
 
         public void uYhK(EventHandler<B5z.g5l> handler)
         {
-            dXe.GXy<B5z.g5l> handlers = oYKp;
+            WeakEvents.WeakEvent<B5z.g5l> handlers = oYKp;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -184,14 +184,14 @@ namespace Qw3
         {
             if (KYKv == null)
             {
-                KYKv = new dXe.GXy<N7s.v7P>();
+                KYKv = new WeakEvents.WeakEvent<N7s.v7P>();
             }
             KYKv.Add(handler, true);
         }
 
         public void QYhZ(EventHandler<N7s.v7P> handler)
         {
-            dXe.GXy<N7s.v7P> handlers = KYKv;
+            WeakEvents.WeakEvent<N7s.v7P> handlers = KYKv;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -208,13 +208,13 @@ namespace Qw3
             {
                 if (wYKX == null)
                 {
-                    wYKX = new dXe.GXy<K7T.C7v>();
+                    wYKX = new WeakEvents.WeakEvent<K7T.C7v>();
                 }
                 wYKX.Add(value, true);
             }
             remove
             {
-                dXe.GXy<K7T.C7v> handlers = wYKX;
+                WeakEvents.WeakEvent<K7T.C7v> handlers = wYKX;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -226,14 +226,14 @@ namespace Qw3
         {
             if (SYKB == null)
             {
-                SYKB = new dXe.GXy<K7T.C7v>();
+                SYKB = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             SYKB.Add(handler, true);
         }
 
         public void zYha(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = SYKB;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = SYKB;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -244,14 +244,14 @@ namespace Qw3
         {
             if (qYKb == null)
             {
-                qYKb = new dXe.GXy<K7T.C7v>();
+                qYKb = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             qYKb.Add(handler, true);
         }
 
         public void EYhD(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = qYKb;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = qYKb;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -262,14 +262,14 @@ namespace Qw3
         {
             if (HYKN == null)
             {
-                HYKN = new dXe.GXy<K7T.C7v>();
+                HYKN = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             HYKN.Add(handler, true);
         }
 
         public void oYhX(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = HYKN;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = HYKN;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -280,14 +280,14 @@ namespace Qw3
         {
             if (qYK0 == null)
             {
-                qYK0 = new dXe.GXy<K7T.C7v>();
+                qYK0 = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             qYK0.Add(handler, true);
         }
 
         public void iYhN(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = qYK0;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = qYK0;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -298,14 +298,14 @@ namespace Qw3
         {
             if (yYKC == null)
             {
-                yYKC = new dXe.GXy<K7T.C7v>();
+                yYKC = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             yYKC.Add(handler, true);
         }
 
         public void TYh8(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = yYKC;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = yYKC;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -316,14 +316,14 @@ namespace Qw3
         {
             if (pYK8 == null)
             {
-                pYK8 = new dXe.GXy<K7T.C7v>();
+                pYK8 = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             pYK8.Add(handler, true);
         }
 
         public void uYor(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = pYK8;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = pYK8;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -334,14 +334,14 @@ namespace Qw3
         {
             if (VYKt == null)
             {
-                VYKt = new dfj.Ffw();
+                VYKt = new EventHelpers.WeakEvent();
             }
             VYKt.Add(handler, true);
         }
 
         public void lYoG(EventHandler handler)
         {
-            dfj.Ffw handlers = VYKt;
+            EventHelpers.WeakEvent handlers = VYKt;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -352,14 +352,14 @@ namespace Qw3
         {
             if (NYKz == null)
             {
-                NYKz = new dXe.GXy<K7T.C7v>();
+                NYKz = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             NYKz.Add(handler, true);
         }
 
         public void YYog(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = NYKz;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = NYKz;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -370,14 +370,14 @@ namespace Qw3
         {
             if (FYfr == null)
             {
-                FYfr = new dXe.GXy<K7T.C7v>();
+                FYfr = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             FYfr.Add(handler, true);
         }
 
         public void EYon(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = FYfr;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = FYfr;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -388,14 +388,14 @@ namespace Qw3
         {
             if (lYfj == null)
             {
-                lYfj = new dXe.GXy<K7T.C7v>();
+                lYfj = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             lYfj.Add(handler, true);
         }
 
         public void OYoE(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = lYfj;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = lYfj;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -406,14 +406,14 @@ namespace Qw3
         {
             if (QYf7 == null)
             {
-                QYf7 = new dXe.GXy<K7T.C7v>();
+                QYf7 = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             QYf7.Add(handler, true);
         }
 
         public void YYou(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = QYf7;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = QYf7;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -424,14 +424,14 @@ namespace Qw3
         {
             if (BYfG == null)
             {
-                BYfG = new dXe.GXy<K7T.C7v>();
+                BYfG = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             BYfG.Add(handler, true);
         }
 
         public void OYoi(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = BYfG;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = BYfG;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -442,14 +442,14 @@ namespace Qw3
         {
             if (lYfO == null)
             {
-                lYfO = new dXe.GXy<K7T.C7v>();
+                lYfO = new WeakEvents.WeakEvent<K7T.C7v>();
             }
             lYfO.Add(handler, true);
         }
 
         public void TYoS(EventHandler<K7T.C7v> handler)
         {
-            dXe.GXy<K7T.C7v> handlers = lYfO;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = lYfO;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -462,19 +462,19 @@ namespace Qw3
         /// </summary>
         protected internal virtual void FF7X(EventArgs e)
         {
-            dfj.Ffw handlers = uYKP;
+            EventHelpers.WeakEvent handlers = uYKP;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         protected virtual void OnLocationChanged(EventArgs e)
         {
-            dfj.Ffw handlers = dYKW;
+            EventHelpers.WeakEvent handlers = dYKW;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -484,46 +484,46 @@ namespace Qw3
         /// </summary>
         protected virtual void OnResize(e7a.X7Z e)
         {
-            dXe.GXy<e7a.X7Z> handlers = EYKw;
+            WeakEvents.WeakEvent<e7a.X7Z> handlers = EYKw;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         protected virtual void jFxX(EventArgs e)
         {
-            dfj.Ffw handlers = KYKM;
+            EventHelpers.WeakEvent handlers = KYKM;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         protected virtual void IFEa(EventArgs e)
         {
-            dfj.Ffw handlers = XYKV;
+            EventHelpers.WeakEvent handlers = XYKV;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         protected virtual void HF75(B5z.g5l e)
         {
-            dXe.GXy<B5z.g5l> handlers = CYKD;
+            WeakEvents.WeakEvent<B5z.g5l> handlers = CYKD;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         protected virtual void wF7Q(B5z.g5l e)
         {
-            dXe.GXy<B5z.g5l> handlers = oYKp;
+            WeakEvents.WeakEvent<B5z.g5l> handlers = oYKp;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -533,10 +533,10 @@ namespace Qw3
         /// </summary>
         public virtual void GFvf(K7T.C7v e)
         {
-            dXe.GXy<K7T.C7v> handlers = wYKX;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = wYKX;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -549,19 +549,19 @@ namespace Qw3
             // Kept ahead of the handler call; moving it after would let handlers observe the
             // earlier state.
             jYQP(false);
-            dXe.GXy<K7T.C7v> handlers = SYKB;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = SYKB;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
         public virtual void PFvW(K7T.C7v e)
         {
-            dXe.GXy<K7T.C7v> handlers = qYKb;
+            WeakEvents.WeakEvent<K7T.C7v> handlers = qYKb;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -599,14 +599,14 @@ namespace Qw3
         {
             if (iYfg == null)
             {
-                iYfg = new dfj.Ffw();
+                iYfg = new EventHelpers.WeakEvent();
             }
             iYfg.Add(handler, true);
         }
 
         public void sYoJ(EventHandler handler)
         {
-            dfj.Ffw handlers = iYfg;
+            EventHelpers.WeakEvent handlers = iYfg;
             if (handlers != null)
             {
                 handlers.Remove(handler);
@@ -618,10 +618,10 @@ namespace Qw3
         /// </summary>
         protected virtual void NFd4(EventArgs e)
         {
-            dfj.Ffw handlers = iYfg;
+            EventHelpers.WeakEvent handlers = iYfg;
             if (handlers != null)
             {
-                handlers.C24H(this, e);
+                handlers.Raise(this, e);
             }
         }
 

@@ -142,7 +142,7 @@ public partial class G07 : H0b
     // Text that matches no rule below and isn't picked up by the fallback parser keeps this
     // minimum, before the final clamp.
     double result = WvpE();
-    if (MelsaVan.StringExtensions.IsEmpty(text) || (RvpY() && text == blankText))
+    if (global::MelsaVan.StringExtensions.IsEmpty(text) || (RvpY() && text == blankText))
     {
       // Empty or blank text also resets the stored numeric value to zero, so a later fallback that
       // reads it sees 0.
@@ -190,7 +190,7 @@ public partial class G07 : H0b
 
   protected void mvpR()
   {
-    valueChangedHandlers?.QTKX(this, EventArgs.Empty);
+    valueChangedHandlers?.Raise(this, EventArgs.Empty);
   }
 
   public void avXW(EventHandler handler)
@@ -201,7 +201,7 @@ public partial class G07 : H0b
 
   public void QvXB(EventHandler handler) => steppedHandlers?.Remove(handler);
 
-  protected void Nvpx() => steppedHandlers?.QTKX(this, EventArgs.Empty);
+  protected void Nvpx() => steppedHandlers?.Raise(this, EventArgs.Empty);
 
   public double WvpE() => minimum;
 
@@ -258,7 +258,7 @@ public partial class G07 : H0b
     {
       // Builds the candidate text as everything before the selection, then the input, then
       // everything after the selection.
-      var newText = string.Concat(MelsaVan.StringExtensions.SubstringRange(Text, 0L, vvLa()), input, MelsaVan.StringExtensions.SubstringFrom(Text, Math.Min(vvLa() + evLg(), Text.Length)));
+      var newText = string.Concat(global::MelsaVan.StringExtensions.SubstringRange(Text, 0L, vvLa()), input, global::MelsaVan.StringExtensions.SubstringFrom(Text, Math.Min(vvLa() + evLg(), Text.Length)));
       if (newText != wxDc.FxDB.bJku(19750))
       {
         if (Base == 16)
@@ -390,7 +390,7 @@ public partial class G07 : H0b
   public void CvpP()
   {
     // When checking is on, the commit runs only if the text passes the cTsN check.
-    if (Qvpn() && !MelsaVan.StringExtensions.IsNotEmpty(Text))
+    if (Qvpn() && !global::MelsaVan.StringExtensions.IsNotEmpty(Text))
       return;
     using (RUk.lUN.kTWc(new Callback<bool>(SetSuppressTextChanged), suppressTextChanged))
     {

@@ -35,20 +35,20 @@ namespace RIkh {
  /// the extension, counting from 0, until a free name appears. A new entry starts with a use count
  /// of zero.
  /// </summary>
- public MV8j.aV89<CacheableImageSource,string> SIkf(CacheableImageSource image,string name){if(nameByImageKey.ContainsKey(image.nOXB())){name=nameByImageKey[image.nOXB()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
- nameByImageKey[image.nOXB()]=name;imageByName[name]=image;imageUseCounts[name]=0;}
+ public MV8j.aV89<CacheableImageSource,string> SIkf(CacheableImageSource image,string name){if(nameByImageKey.ContainsKey(image.GetHash())){name=nameByImageKey[image.GetHash()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
+ nameByImageKey[image.GetHash()]=name;imageByName[name]=image;imageUseCounts[name]=0;}
  return new MV8j.aV89<CacheableImageSource,string>(image,name);}
  /// <summary>
  /// Drops every image whose use count is exactly zero from all three maps. Names are gathered first
  /// because the dictionary cannot be changed while it is being enumerated.
  /// </summary>
- public void MIkv(){var unused=new List<string>();foreach (var name in imageUseCounts.Keys){if (imageUseCounts[name] == 0){unused.Add(name);}}foreach(var name in unused){CacheableImageSource image=imageByName[name];var key=image.nOXB();nameByImageKey.Remove(key);imageByName.Remove(name);imageUseCounts.Remove(name);}}
- public CacheableImageSource cIkn(string key){return nIke(nameByImageKey[key]);}public CacheableImageSource nIke(string name){if(!imageByName.ContainsKey(name))return CacheableImageSource.oOXu;return imageByName[name];}
+ public void MIkv(){var unused=new List<string>();foreach (var name in imageUseCounts.Keys){if (imageUseCounts[name] == 0){unused.Add(name);}}foreach(var name in unused){CacheableImageSource image=imageByName[name];var key=image.GetHash();nameByImageKey.Remove(key);imageByName.Remove(name);imageUseCounts.Remove(name);}}
+ public CacheableImageSource cIkn(string key){return nIke(nameByImageKey[key]);}public CacheableImageSource nIke(string name){if(!imageByName.ContainsKey(name))return CacheableImageSource.Empty;return imageByName[name];}
  /// <summary>
  /// Both methods throw KeyNotFoundException if the image was never added with SIkf. The decrement
  /// has no floor, so a count can go below zero, and MIkv only removes counts equal to zero.
  /// </summary>
- public void kIk0(CacheableImageSource image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count+1;} public void OIkW(CacheableImageSource image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count-1;}
+ public void kIk0(CacheableImageSource image){var name=nameByImageKey[image.GetHash()];var count=imageUseCounts[name];imageUseCounts[name]=count+1;} public void OIkW(CacheableImageSource image){var name=nameByImageKey[image.GetHash()];var count=imageUseCounts[name];imageUseCounts[name]=count-1;}
  public WIkm yI7d(){return sourceData;}public void KI7m(WIkm data){sourceData=data;iIkX();}
  public Dictionary<Guid, List<Guid>> dI7o(){return copiedIds;}
  public void iIkX(){dI7o().Clear();}
@@ -234,7 +234,7 @@ namespace RIkh {
  /// </summary>
  protected override void yLCi(){foreach(var cell in AllCells()){var value=cell.XIaX();var image=value.AIkI();
  if(value.Type!=DataType.Image){continue;}
- if(image==CacheableImageSource.oOXu){continue;}
+ if(image==CacheableImageSource.Empty){continue;}
  SIkf(image,value.xIkc());kIk0(image);}
  base.yLCi();}
  private XIaQ CreateEmptyCell(wIaH column){return new XIaQ(column.bLCT(),"",FORD());}}

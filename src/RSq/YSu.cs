@@ -564,25 +564,25 @@ namespace RSq
             this.addToDictionaryButton.eYmH(new EventHandler<P57.H55>(this.OnAddToDictionaryClick));
             this.D7NI().W70E(new xrnm.wrnp(450d, 363d));
 
-            WCH.TCU rootGrid = new WCH.TCU();
-            rootGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            rootGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition rootGrid = new GridDefinitions.GridDefinition();
+            rootGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            rootGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             rootGrid.tYj7(15d);
 
-            WCH.TCU leftGrid = new WCH.TCU();
-            leftGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            leftGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition leftGrid = new GridDefinitions.GridDefinition();
+            leftGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            leftGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             leftGrid.PYL2(new NrVy.prKz(0d, 0d, 0d, 0d));
             leftGrid.vYrz(mEc.hEL.L7Nx);
 
-            WCH.TCU contextGrid = new WCH.TCU();
-            contextGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            contextGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition contextGrid = new GridDefinitions.GridDefinition();
+            contextGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            contextGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             contextGrid.eYjO(mEc.hEL.L7Nx);
 
-            WCH.TCU buttonsGrid = new WCH.TCU();
-            buttonsGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-            buttonsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition buttonsGrid = new GridDefinitions.GridDefinition();
+            buttonsGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+            buttonsGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             buttonsGrid.eYjO(mEc.hEL.L7Nx);
             buttonsGrid.PYL2(new NrVy.prKz(0d, 25d, 0d, 0d));
 
@@ -590,9 +590,9 @@ namespace RSq
             changeToPanel.Vertical = true;
             changeToPanel.NYxC(mEc.hEL.L7Nx);
 
-            WCH.TCU suggestionsGrid = new WCH.TCU();
-            suggestionsGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            suggestionsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition suggestionsGrid = new GridDefinitions.GridDefinition();
+            suggestionsGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            suggestionsGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             suggestionsGrid.eYjO(mEc.hEL.L7Nx);
 
             contextGrid.LYU6(new Qw3.kwG[] { this.notInDictionaryLabel, this.contextTextBox });

@@ -24,7 +24,7 @@ namespace ReK
             toolMode = b;
             // Tool mode leaves out Rectangle, Ellipse and the two line shapes. Other modes show
             // the full list.
-            shapes = !toolMode ? c1Rc.l1RN.g15E : eVaz.mVap.lVD1<Shape>(eVaz.mVap.QVkB<Shape>(c1Rc.l1RN.g15E, new[] { Shape.Rectangle, Shape.Ellipse, Shape.HorizontalLine, Shape.VerticalLine }));
+            shapes = !toolMode ? global::Quaratia.Platform.PlatformEnumExtensions.g15E : eVaz.mVap.lVD1<Shape>(eVaz.mVap.QVkB<Shape>(global::Quaratia.Platform.PlatformEnumExtensions.g15E, new[] { Shape.Rectangle, Shape.Ellipse, Shape.HorizontalLine, Shape.VerticalLine }));
             int c = shapes.Count;
             // The grid is at most 6 columns of 35-pixel cells. With 14 shapes that gives 6 * 35 =
             // 210 wide and ceil(14 / 6) * 35 = 105 high.
@@ -75,7 +75,7 @@ namespace ReK
                     iconCache = new Dictionary<Shape, QMVN.oMVg>();
                     iconSize = new global::Geometry.Size2D(21d, 21d);
                     var d = new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, iconSize);
-                    foreach (var item in c1Rc.l1RN.g15E)
+                    foreach (var item in global::Quaratia.Platform.PlatformEnumExtensions.g15E)
                     {
                         var t = BuildIcon(item, FitIconBounds(item, d), BorderPen, BoxModel.BorderBox);
                         iconCache[item] = t;
@@ -96,7 +96,7 @@ namespace ReK
             HotIndex = HitTest(a.Location, HotIndex);
             if (HotIndex < shapes.Count)
             {
-                ToolTip = c1Rc.l1RN.A162(shapes[HotIndex]);
+                ToolTip = global::Quaratia.Platform.PlatformEnumExtensions.A162(shapes[HotIndex]);
                 return;
             }
             HotIndex = -1;
@@ -144,7 +144,7 @@ namespace ReK
             // This indexes the full shape list, while the caller passes an index into this
             // picker's own list. The two lists are the same only when toolMode is false, which is
             // the only case in which this method is called.
-            Shape shape = c1Rc.l1RN.g15E[a];
+            Shape shape = global::Quaratia.Platform.PlatformEnumExtensions.g15E[a];
             List<Quaratia.DocumentModel.Objects.VectorShape> list = eVaz.mVap.lVD1<Quaratia.DocumentModel.Objects.VectorShape>(eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.VectorShape>(context.Editor.rcAT(true)));
             // All changes to the selected shapes happen inside one wrapped edit. Disposing it runs
             // CommitEdit, so the whole batch is committed as a single undoable step.

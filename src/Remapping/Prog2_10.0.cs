@@ -49,7 +49,7 @@ namespace Pages {
     public sealed class Page : MryA.pryg, Glf.old {
         private string name;
         private List<KryN.Jrye> children;
-        private dfj.Ffw nameChangedHandlers;
+        private EventHelpers.WeakEvent nameChangedHandlers;
 
         private System.Guid guid;
         private string label;
@@ -70,12 +70,12 @@ namespace Pages {
         public event EventHandler NameChanged {
             add {
                 if (this.nameChangedHandlers == null) {
-                    this.nameChangedHandlers = new dfj.Ffw();
+                    this.nameChangedHandlers = new EventHelpers.WeakEvent();
                 }
                 this.nameChangedHandlers.Add(value, true);
             }
             remove {
-                dfj.Ffw handlers = this.nameChangedHandlers;
+                EventHelpers.WeakEvent handlers = this.nameChangedHandlers;
                 if (handlers == null) {
                     return;
                 }
@@ -96,11 +96,11 @@ namespace Pages {
         }
 
         private void OnNameChanged(EventArgs a) {
-            dfj.Ffw handlers = this.nameChangedHandlers;
+            EventHelpers.WeakEvent handlers = this.nameChangedHandlers;
             if (handlers == null) {
                 return;
             }
-            handlers.C24H(this, a);
+            handlers.Raise(this, a);
         }
 
         /// <summary>

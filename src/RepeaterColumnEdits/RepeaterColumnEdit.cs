@@ -16,7 +16,7 @@ namespace RepeaterColumnEdits
 				return column;
 			}
 		}
-		protected RepeaterColumnEdit(SearchResultEventArgs data, int column, bool major = true)
+		protected RepeaterColumnEdit(BJY data, int column, bool major = true)
 			: base(data, major)
 		{
 			this.column = column;

@@ -17,10 +17,10 @@ namespace RepeaterDataEdits
 	/// </summary>
 	public abstract class RepeaterDataEdit : LcP, ph8
 	{
-		private readonly SearchResultEventArgs data;
+		private readonly BJY data;
 		protected readonly bool isMajor;
 		private bool isMarked;
-		public SearchResultEventArgs Data
+		public BJY Data
 		{
 			get
 			{
@@ -37,7 +37,7 @@ namespace RepeaterDataEdits
 		{
 			isMarked = value;
 		}
-		protected RepeaterDataEdit(SearchResultEventArgs data, bool major = true)
+		protected RepeaterDataEdit(BJY data, bool major = true)
 			: base(true)
 		{
 			this.data = data;

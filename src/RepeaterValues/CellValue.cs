@@ -187,7 +187,7 @@ namespace RepeaterValues
 				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).First;
 			}
 			// Cells that are not images return SOWk.CacheableImageSource.oOXu.
-			return SOWk.CacheableImageSource.oOXu;
+			return SOWk.CacheableImageSource.Empty;
 		}
 
 		public StringLiteral GetLiteral()

@@ -72,7 +72,7 @@ namespace Resizing
 		{
 			sizingRect = rect;
 			bool checkEdges = SxqM.KWTt(sizingRect.Rotation);
-			pUt inverse = rect.RChr().Invert();
+			pUt inverse = rect.GetToWindow().Invert();
 			int index = 0;
 			foreach (vxqL point in points)
 			{
@@ -255,7 +255,7 @@ namespace Resizing
 				// The moving point is mapped into the rectangle's unit space, where 0 is the top
 				// or left edge and 1 the bottom or right one; multiplying by Height or Width turns
 				// that fraction back into a distance.
-				vxqL unit = rect.PChB(point.OTRD() + delta - rect.wChI());
+				vxqL unit = rect.MapPoint(point.OTRD() + delta - rect.GetTopLeft());
 				double toTop = -unit.Y * rect.Height;
 				// An edge that already holds a stationary point is never offered as a snap target.
 				// The bottom or right edge is only checked when the top or left check fails.
@@ -317,13 +317,13 @@ namespace Resizing
 				// The vertical distance is turned into a fraction of Height and applied along the
 				// rectangle's left side, so the offset follows the rectangle's rotation rather
 				// than the screen axes.
-				offset = offset + (rect.LChf() - rect.wChI()) * (offsetY / rect.Height);
+				offset = offset + (rect.GetBottomLeft() - rect.GetTopLeft()) * (offsetY / rect.Height);
 				score = bestYScore;
 			}
 			if (bestXScore > 0d)
 			{
 				edges |= right ? Position.Right : Position.Left;
-				offset = offset + (rect.dCh9() - rect.wChI()) * (offsetX / rect.Width);
+				offset = offset + (rect.GetTopRight() - rect.GetTopLeft()) * (offsetX / rect.Width);
 				if (bestXScore > score)
 				{
 					score = bestXScore;
@@ -460,19 +460,19 @@ namespace Resizing
 			}
 			if (a2K.Rvx6(edges))
 			{
-				graphics.oCyy(pen, rect.wChI() - edgeOffset, rect.dCh9() - edgeOffset);
+				graphics.oCyy(pen, rect.GetTopLeft() - edgeOffset, rect.GetTopRight() - edgeOffset);
 			}
 			if (a2K.HvxA(edges))
 			{
-				graphics.oCyy(pen, rect.LChf() - edgeOffset, rect.QChL() - edgeOffset);
+				graphics.oCyy(pen, rect.GetBottomLeft() - edgeOffset, rect.GetBottomRight() - edgeOffset);
 			}
 			if (a2K.HvxU(edges))
 			{
-				graphics.oCyy(pen, rect.wChI() - edgeOffset, rect.LChf() - edgeOffset);
+				graphics.oCyy(pen, rect.GetTopLeft() - edgeOffset, rect.GetBottomLeft() - edgeOffset);
 			}
 			if (a2K.ivxp(edges))
 			{
-				graphics.oCyy(pen, rect.dCh9() - edgeOffset, rect.QChL() - edgeOffset);
+				graphics.oCyy(pen, rect.GetTopRight() - edgeOffset, rect.GetBottomRight() - edgeOffset);
 			}
 		}
 

@@ -8,7 +8,7 @@ using vxqL = global::Geometry.Vector2D;
 using UxuM = global::Quaratia.SizeD;
 using CxA6;
 using FxQy;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 
 namespace RxQK
 {

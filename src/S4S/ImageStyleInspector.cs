@@ -295,7 +295,7 @@ namespace S4S
                 {
                     // Text that fails the check leaves the value unchanged. The setter still
                     // returns true, so the entry is not treated as rejected.
-                    if (MelsaVan.StringExtensions.IsNotEmpty(text))
+                    if (global::MelsaVan.StringExtensions.IsNotEmpty(text))
                         prop.Value = pxAF.gxAJ.Jm5F(text);
                     return true;
                 },
@@ -328,7 +328,7 @@ namespace S4S
 
         private void OnBaseStyleChanged(object sender, EventArgs e)
         {
-            baseStyleChangedHandlers.QTKX(sender, e);
+            baseStyleChangedHandlers.Raise(sender, e);
         }
 
         private h4Q.M4A.gDp CreateItem(PName name)

@@ -2,7 +2,7 @@ using System;
 
 namespace SA4
 {
-    public class cAE : KOt.GOI<WCH.TCU>
+    public class cAE : KOt.GOI<GridDefinitions.GridDefinition>
     {
         public class nZW : EventArgs
         {
@@ -23,7 +23,7 @@ namespace SA4
 
         private readonly HAs.HAP _results;
 
-        private readonly dXe.GXy<nZW> _itemChosenHandlers;
+        private readonly WeakEvents.WeakEvent<nZW> _itemChosenHandlers;
 
         public event EventHandler<nZW> FjBP
         {
@@ -40,7 +40,7 @@ namespace SA4
 
         private void OnItemChosen(nZW args)
         {
-            _itemChosenHandlers.C24H(this, args);
+            _itemChosenHandlers.Raise(this, args);
         }
 
         private void OnPopupStateChanged(object sender, EventArgs e)

@@ -250,7 +250,7 @@ private void OnShapeChosen(System.EventArgs a)
 rVz.qVm c = _shapeChosenHandlers;
 if (c != null)
 {
-c.QTKX(this, a);
+c.Raise(this, a);
 }
 }
 

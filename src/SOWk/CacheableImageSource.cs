@@ -5,7 +5,7 @@ using System.Xml;
 using Quaratia.Platform;
 using AIVB;
 using B12G;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using dVzA;
 using EAkj;
 using eVaz;
@@ -239,6 +239,14 @@ namespace SOWk
         }
 
         public Stream SourceStream => sourceStream;
+
+        /// <summary>
+        /// The stream the image was made from (null for Empty); callers rewind and read it.
+        /// </summary>
+        public Stream SOXM()
+        {
+            return sourceStream;
+        }
 
         public string GetContentType()
         {

@@ -152,7 +152,7 @@ namespace SZF
         protected virtual int hLXc(fD0.rDe row)
         {
             // In wrap mode, hidden rows (XLZD) take no height, and visible rows are at least 26.
-            if (c1Rc.l1RN.Wrap(TuO()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Wrap(TuO()))
             {
                 if (!row.XLZD())
                 {
@@ -361,7 +361,7 @@ namespace SZF
                 }
             }
         
-            if (c1Rc.l1RN.Left(args.J1JM()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Left(args.J1JM()))
             {
                 if (bOLz != args.Location)
                 {

@@ -27,7 +27,7 @@ namespace SZF
 			// Non-last rows take exactly the minimum height, so only the last row absorbs spare
 			// host height.
 			Height = minimumHeight;
-			if (c1Rc.l1RN.Wrap(TuO()))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.Wrap(TuO()))
 			{
 				hostSize = Host.BFxx();
 				Width = hostSize.Width;

@@ -52,7 +52,7 @@ namespace Searching {
 	
 		private System.Collections.Generic.IEnumerable<Matching.TextMatch> FindMatches(string text) {
             // Nothing is yielded when hTsc accepts the text.
-            if (MelsaVan.StringExtensions.IsEmpty(text)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(text)) {
                 yield break;
             }
 

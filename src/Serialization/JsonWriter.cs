@@ -285,21 +285,21 @@ namespace Serialization {
                 // The quoted form formats the number through a fixed pattern; the unquoted form
                 // goes through a separate helper.
                 text = string.Format(lLQ0.ELQe.ULf1(226138), (object)value);
-            } else { text = EVXj.StringExtensions.LVZN(value); }
+            } else { text = EVXj.StringExtensions.ToInvariantString(value); }
             Output.FV2H(text);
         }
 
         protected void WriteInt32(int value, bool quoted) {
             string text;
             if (quoted) text = string.Format(lLQ0.ELQe.ULf1(226138), (object)value);
-            else text = EVXj.StringExtensions.rVZg(value);
+            else text = EVXj.StringExtensions.ToInvariantString(value);
             Output.FV2H(text);
         }
 
         protected void WriteUInt64(ulong value, bool quoted) {
             string text;
             if (quoted) text = string.Format(lLQ0.ELQe.ULf1(226138), (object)value);
-            else text = EVXj.StringExtensions.WVZc(value);
+            else text = EVXj.StringExtensions.ToInvariantString(value);
             Output.FV2H(text);
         }
 

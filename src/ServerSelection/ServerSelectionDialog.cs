@@ -33,7 +33,7 @@ namespace ServerSelection
 
             // An empty or whitespace message from the validator is replaced by a fixed fallback so
             // the user always sees some text.
-            if (MelsaVan.StringExtensions.IsEmpty(message) || MelsaVan.StringExtensions.IsAllWhiteSpace(message))
+            if (global::MelsaVan.StringExtensions.IsEmpty(message) || global::MelsaVan.StringExtensions.IsAllWhiteSpace(message))
             {
                 message = wxDc.FxDB.bJku(161474);
             }

@@ -284,10 +284,10 @@ namespace SpecGeneration
                 int weight = resolved.jAhU((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.BOLD));
                 if (!eAhI.tAhV.VAhF(weight))
                 {
-                    dictionary["font-weight"] = EVXj.StringExtensions.rVZg(weight).ToCssKeyword();
+                    dictionary["font-weight"] = EVXj.StringExtensions.ToInvariantString(weight).ToCssKeyword();
                 }
                 AxFontStyle axFontStyle = resolved.QAhA((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.ITALIC));
-                if (!c1Rc.l1RN.None(axFontStyle))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.None(axFontStyle))
                 {
                     dictionary["font-style"] = axFontStyle.ToString().ToCssKeyword();
                 }
@@ -420,12 +420,12 @@ namespace SpecGeneration
             // Without a base style every weight is written, the default included.
             if (baseStyle == null || weight != ((S1C1.u1Cy)baseStyle).Weight)
             {
-                dictionary["font-weight"] = EVXj.StringExtensions.rVZg(((S1C1.u1Cy)runStyle).Weight);
+                dictionary["font-weight"] = EVXj.StringExtensions.ToInvariantString(((S1C1.u1Cy)runStyle).Weight);
             }
             AxFontStyle style = ((S1C1.u1Cy)runStyle).Style;
             if (baseStyle == null || style != ((S1C1.u1Cy)baseStyle).Style)
             {
-                dictionary["font-style"] = c1Rc.l1RN.g1RD(((S1C1.u1Cy)runStyle).Style);
+                dictionary["font-style"] = global::Quaratia.Platform.PlatformEnumExtensions.g1RD(((S1C1.u1Cy)runStyle).Style);
             }
             double size = ((S1C1.u1Cy)runStyle).Size;
             // Size is compared with defaultSize, not with the base style's size, even when a base

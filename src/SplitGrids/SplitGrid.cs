@@ -8,7 +8,7 @@ namespace SplitGrids {
     /// Cells alternate with dividers; the grid is always framed by a leading and a trailing divider
     /// created in InitializeSplitters.
     /// </summary>
-    public abstract class SplitGrid<TSplitter> : WCH.TCU where TSplitter : fKQ.yKm {
+    public abstract class SplitGrid<TSplitter> : GridDefinitions.GridDefinition where TSplitter : fKQ.yKm {
         private readonly bool vertical;
         private readonly QwD.Pair<int> indexProperty;
         private readonly List<Cell> cells;
@@ -47,11 +47,11 @@ namespace SplitGrids {
         public SplitGrid(bool vertical) {
             this.vertical = vertical;
             if (Vertical) {
-                CYrC(new List<HCJ.lCo> { HCJ.lCo.xYr3 });
+                CYrC(new List<GridSizing.GridSize> { GridSizing.GridSize.Star });
                 indexProperty = zCu.CC6.kYr4;
                 cells = IYjl;
             } else {
-                qYrN(new List<HCJ.lCo> { HCJ.lCo.xYr3 });
+                qYrN(new List<GridSizing.GridSize> { GridSizing.GridSize.Star });
                 indexProperty = zCu.CC6.CYrd;
                 cells = Columns;
             }
@@ -64,16 +64,16 @@ namespace SplitGrids {
             fKQ.yKm leading = CreateLeadingSplitter();
             fKQ.yKm trailing = CreateTrailingSplitter();
             if (Vertical) {
-                qYrN(new List<HCJ.lCo> { leading.GridSize, trailing.GridSize });
+                qYrN(new List<GridSizing.GridSize> { leading.GridSize, trailing.GridSize });
             } else {
-                CYrC(new List<HCJ.lCo> { leading.GridSize, trailing.GridSize });
+                CYrC(new List<GridSizing.GridSize> { leading.GridSize, trailing.GridSize });
             }
             LYU6(new Qw3.kwG[] { leading.XFrB(), trailing.XFrB() });
         }
 
-        public void SetCellSize(Qw3.kwG control, HCJ.lCo size, bool suspendLayout = true) {
+        public void SetCellSize(Qw3.kwG control, GridSizing.GridSize size, bool suspendLayout = true) {
             using (cYUy(suspendLayout)) {
-                int index = fwf.Gwd.LYfp<int>(control, IndexProperty);
+                int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, IndexProperty);
                 Cells[index].GridSize = size;
             }
         }
@@ -85,10 +85,10 @@ namespace SplitGrids {
         public void SwapCells(int first, int second, bool relayout = true) {
             FHt.jHD.U2ef<Cell>(Cells, first, second);
             foreach (Qw3.kwG control in Cells[second].zcCe) {
-                fwf.Gwd.DYfD<int>(control, IndexProperty, second);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, IndexProperty, second);
             }
             foreach (Qw3.kwG control in Cells[first].zcCe) {
-                fwf.Gwd.DYfD<int>(control, IndexProperty, first);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, IndexProperty, first);
             }
             FHt.jHD.U2ef<Qw3.kwG>(qYKA, first, second);
             if (relayout) {
@@ -96,11 +96,11 @@ namespace SplitGrids {
             }
         }
 
-        protected void AppendCell(Qw3.kwG content, TSplitter splitter, bool suspendLayout = true, HCJ.lCo size = null) {
-            InsertCellAt(FHt.jHD.Count(FYQI()), size ?? HCJ.lCo.KYrF, content, splitter, suspendLayout);
+        protected void AppendCell(Qw3.kwG content, TSplitter splitter, bool suspendLayout = true, GridSizing.GridSize size = null) {
+            InsertCellAt(FHt.jHD.Count(FYQI()), size ?? GridSizing.GridSize.Fit, content, splitter, suspendLayout);
         }
 
-        protected void InsertCellAt(int index, HCJ.lCo size, Qw3.kwG content, TSplitter splitter, bool suspendLayout = true) {
+        protected void InsertCellAt(int index, GridSizing.GridSize size, Qw3.kwG content, TSplitter splitter, bool suspendLayout = true) {
             using (cYUy(suspendLayout)) {
                 // Index 0 and the end are occupied by the framing dividers, so the new cell is
                 // moved inside them.
@@ -143,7 +143,7 @@ namespace SplitGrids {
             }
 
             using (cYUy(true)) {
-                int index = fwf.Gwd.LYfp<int>(control, IndexProperty);
+                int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, IndexProperty);
                 rYrZ(index, IndexProperty);
                 if (control is TSplitter) {
                     return;

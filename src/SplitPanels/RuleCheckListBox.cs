@@ -27,12 +27,12 @@ namespace SplitPanels {
             return new UK4.DockMarker(!this.Vertical, false, DockStyle.None);
         }
 
-        public void AddCell(HCJ.lCo size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
+        public void AddCell(GridSizing.GridSize size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
             // Inserts before the last child so the trailing divider stays at the end.
             InsertCell(FHt.jHD.Count(this) - 1, size, content, dock);
         }
 
-        public void InsertCell(int index, HCJ.lCo size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
+        public void InsertCell(int index, GridSizing.GridSize size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
             InsertCellAt(index, size, content, new UK4.DockMarker(!this.Vertical, true, dock), true);
         }
 
@@ -85,7 +85,7 @@ namespace SplitPanels {
             var pointer = splitter.JYU1(e.Location, true);
             var origin = JYU1(splitter.Location, true);
             double delta = this.Vertical ? pointer.Y - origin.Y : pointer.X - origin.X;
-            int index = fwf.Gwd.LYfp<int>(splitter, IndexProperty);
+            int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(splitter, IndexProperty);
 
             Cell before;
             Cell after;
@@ -140,8 +140,8 @@ namespace SplitPanels {
                     double afterGridSize = after.GridSize.Size;
                     double scaledBefore = newBeforeSize / beforeSize * beforeGridSize;
                     double scaledAfter = newAfterSize / afterSize * afterGridSize;
-                    before.GridSize = HCJ.lCo.lYrI(scaledBefore, before.Kc00(), before.yc0b());
-                    after.GridSize = HCJ.lCo.lYrI(scaledAfter, after.Kc00(), after.yc0b());
+                    before.GridSize = GridSizing.GridSize.Proportional(scaledBefore, before.Kc00(), before.yc0b());
+                    after.GridSize = GridSizing.GridSize.Proportional(scaledAfter, after.Kc00(), after.yc0b());
                 }
             } else if (before.Fc0p()) {
                 double newSize = before.Size + delta;
@@ -160,7 +160,7 @@ namespace SplitPanels {
                 }
 
                 using (cYUy(true)) {
-                    before.GridSize = HCJ.lCo.tYrE(newSize, before.Kc00());
+                    before.GridSize = GridSizing.GridSize.Fixed(newSize, before.Kc00());
                 }
             } else if (after.Fc0p()) {
                 // Mirror of the case above: a positive delta shrinks the after pane.
@@ -177,7 +177,7 @@ namespace SplitPanels {
                 }
 
                 using (cYUy(true)) {
-                    after.GridSize = HCJ.lCo.tYrE(newSize, after.Kc00());
+                    after.GridSize = GridSizing.GridSize.Fixed(newSize, after.Kc00());
                 }
             }
 

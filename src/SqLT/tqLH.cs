@@ -133,7 +133,7 @@ namespace SqLT
 			xAkT target = QFND(size, LineHeightOptions.Default, out graphics, false, true);
 			try
 			{
-				((CqFM)graphics).vqFX(shape.VOXO(), bounds);
+				((CqFM)graphics).vqFX(shape.GetImage(), bounds);
 			}
 			finally
 			{
@@ -156,7 +156,7 @@ namespace SqLT
 			xAkT target = QFND(bounds.Size, LineHeightOptions.Default, out graphics, false, true);
 			try
 			{
-				((CqFM)graphics).WqFS(shape.VOXO(), angle);
+				((CqFM)graphics).WqFS(shape.GetImage(), angle);
 			}
 			finally
 			{

@@ -38,7 +38,7 @@ namespace StyleWorkers
 		protected override void WLuP()
 		{
 			// Only packages whose fOl5 matches one of the two kinds are collected.
-			List<mOlh> list = mVap.lVD1<mOlh>(mVap.CVkx<mOlh>(fileModel.gyor().zODK(),
+			List<mOlh> list = mVap.lVD1<mOlh>(mVap.CVkx<mOlh>(fileModel.gyor().GetPackageInfos(),
 				p => p.fOl5() == lLQ0.ELQe.ULf1(2338) || p.fOl5() == lLQ0.ELQe.ULf1(12554)));
 			progressStep = 100d / list.Count;
 			// Earlier results are dropped, so each run reports only this pass.

@@ -218,7 +218,7 @@ namespace SvgShapes
 				ScaledStrokeWidth = StrokeWidth;
 				return;
 			}
-			JVKG.kVK3 matrix = Transform.WMAt();
+			global::Geometry.Matrix matrix = Transform.WMAt();
 			double determinant = matrix.RVKo();
 			// Non-centered strokes are halved only when validating; the field itself is changed,
 			// so each validated Prepare call halves it again.
@@ -267,7 +267,7 @@ namespace SvgShapes
 			{
 				return;
 			}
-			JVKG.kVK3 matrix = Transform.WMAt();
+			global::Geometry.Matrix matrix = Transform.WMAt();
 			// The transform attribute is left out when the matrix check passes, so untransformed
 			// shapes carry no attribute.
 			if (!matrix.UVKw())

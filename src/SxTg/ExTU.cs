@@ -2,7 +2,7 @@
 
 namespace SxTg
 {
-    using M3A;
+    using global::Events;
     using mxTP;
     using ox7b;
     using System.Collections.Generic;

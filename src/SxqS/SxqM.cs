@@ -688,10 +688,10 @@ namespace SxqS
 		{
 			// Expresses both corner shifts in first's unit frame, where 1 equals one full edge of
 			// first.
-			vxqL bottomRightDelta = ((IPointQuad)second).QChL() - ((IPointQuad)first).QChL();
-			vxqL topLeftDelta = ((IPointQuad)second).wChI() - ((IPointQuad)first).wChI();
-			topLeftOffset = ((IPointQuad)first).PChB(topLeftDelta);
-			bottomRightOffset = ((IPointQuad)first).PChB(bottomRightDelta);
+			vxqL bottomRightDelta = ((IPointQuad)second).GetBottomRight() - ((IPointQuad)first).GetBottomRight();
+			vxqL topLeftDelta = ((IPointQuad)second).GetTopLeft() - ((IPointQuad)first).GetTopLeft();
+			topLeftOffset = ((IPointQuad)first).MapPoint(topLeftDelta);
+			bottomRightOffset = ((IPointQuad)first).MapPoint(bottomRightDelta);
 		}
 
 		public vxqL PChB(vxqL point)
@@ -814,6 +814,30 @@ namespace SxqS
 			double bottom = System.Math.Max(System.Math.Max(0.0, topLeftOffset.Y - 1.0), bottomRightOffset.Y);
 			return firstShape.LChv(new vxqL(left, top), new vxqL(right, bottom));
 		}
+
+		// The IPointQuad members under the interface's own names, as gxqi.Qxqy has them.
+		vxqL IPointQuad.GetTopLeft() => wChI();
+		vxqL IPointQuad.GetTopRight() => dCh9();
+		vxqL IPointQuad.GetBottomRight() => QChL();
+		vxqL IPointQuad.GetBottomLeft() => LChf();
+		vxqL IPointQuad.GetTopHalf() => hCho();
+		vxqL IPointQuad.GetRight() => yChj();
+		vxqL IPointQuad.GetRightHalf() => eChK();
+		vxqL IPointQuad.GetBottom() => kChp();
+		vxqL IPointQuad.GetBottomHalf() => Center;
+		Qxqy IPointQuad.GetRect() => RCh7();
+		bool IPointQuad.IntersectsWith(Qxqy rect) => MChw(rect);
+		IPointQuad IPointQuad.Resize(UxuM size, Position anchor) => gChX(size, anchor);
+		vxqL IPointQuad.MapPoint(vxqL point) => PChB(point);
+		double IPointQuad.GetRotationAngle() => Rotation;
+		double IPointQuad.GetArea() => pWTJ().pWy1();
+		bool IPointQuad.GetIsDegenerate() => UCh0();
+		SxqM IPointQuad.ToRotatedRect(double inflate) => new SxqM(pWTJ() + inflate, pChV(), Rotation);
+		pUt IPointQuad.GetToClient() => aChg();
+		pUt IPointQuad.GetToWindow() => RChr();
+		Qxqy IPointQuad.GetCursorRect(vxqL start, vxqL end) => LChv(start, end);
+		IPointQuad IPointQuad.GetClone() => eChA();
+		IPointQuad IPointQuad.Minus(double delta) => qChQ(delta);
 
 		static SxqM()
 		{

@@ -295,8 +295,8 @@ namespace Sy0I {
 			dictionary[lLQ0.ELQe.ULf1(323822)] = lLQ0.ELQe.ULf1(323842);
 			// Vertical alignment maps to three values: centre, far, and a default that covers
 			// everything else.
-			dictionary[lLQ0.ELQe.ULf1(323922)] = c1Rc.l1RN.Center(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(184886) :
-				(c1Rc.l1RN.Far(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(323970) : lLQ0.ELQe.ULf1(323946));
+			dictionary[lLQ0.ELQe.ULf1(323922)] = global::Quaratia.Platform.PlatformEnumExtensions.Center(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(184886) :
+				(global::Quaratia.Platform.PlatformEnumExtensions.Far(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(323970) : lLQ0.ELQe.ULf1(323946));
 			dictionary[lLQ0.ELQe.ULf1(323990)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] {
 				padding.Top,
 				padding.Right,
@@ -338,7 +338,7 @@ namespace Sy0I {
 				if (!image.IsEmpty()) {
 					// Some images are first redrawn with the shape's repeat mode before export.
 					// The exported path is also registered with the context for this state.
-					SOWk.CacheableImageSource source = image.qOXN() ? image.wOWJ(vectorShape.wI8D().ImageRepeat, true) : image;
+					SOWk.CacheableImageSource source = image.IsVector() ? image.BestEffortResample(vectorShape.wI8D().ImageRepeat, true) : image;
 					string imagePath = zyup.Myu2.Sylc(source, id, this.Ey0J());
 					this.Ey0J().nyXO(widget, imagePath, state, null, null);
 					list.AddRange(this.ImageProperties(id, bounds, vectorShape, imagePath));
@@ -522,31 +522,31 @@ namespace Sy0I {
 			} else {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840)));
 			}
-			if (!c1Rc.l1RN.M163(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324800), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.A16E(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324826), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.w16t(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324850), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.K16m(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324878), lLQ0.ELQe.ULf1(323812)));
 			}
 			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324908), EVXj.StringExtensions.ToInvariantStringWithUnit(cornerRadius)));
 			// A corner is squared off when it is hidden, or when exactly one of its two adjoining
 			// sides shows a border. A rounded corner there would not meet a matching edge.
-			if (!c1Rc.l1RN.M163(cornerVisibility) || c1Rc.l1RN.M163(borderVisibility) != c1Rc.l1RN.A16E(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324938), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.A16E(cornerVisibility) || c1Rc.l1RN.w16t(borderVisibility) != c1Rc.l1RN.A16E(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.A16E(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324986), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.w16t(cornerVisibility) || c1Rc.l1RN.w16t(borderVisibility) != c1Rc.l1RN.K16m(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.w16t(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(325036), lLQ0.ELQe.ULf1(323812)));
 			}
-			if (!c1Rc.l1RN.K16m(cornerVisibility) || c1Rc.l1RN.M163(borderVisibility) != c1Rc.l1RN.K16m(borderVisibility)) {
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.K16m(cornerVisibility) || global::Quaratia.Platform.PlatformEnumExtensions.M163(borderVisibility) != global::Quaratia.Platform.PlatformEnumExtensions.K16m(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(325092), lLQ0.ELQe.ULf1(323812)));
 			}
 			return list;
@@ -562,8 +562,8 @@ namespace Sy0I {
 			if (offset > 0d) {
 				Quaratia.Platform.Position position = style.nA1V().Value;
 				this.OpenRule(id, false);
-				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(c1Rc.l1RN.M163(position) ? -offset : 0d));
-				this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(c1Rc.l1RN.A16E(position) ? -offset : 0d));
+				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(global::Quaratia.Platform.PlatformEnumExtensions.M163(position) ? -offset : 0d));
+				this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(global::Quaratia.Platform.PlatformEnumExtensions.A16E(position) ? -offset : 0d));
 				this.CloseRule();
 			}
 		}
@@ -869,7 +869,7 @@ namespace Sy0I {
 			SOWk.CacheableImageSource image = style.rAya().Value;
 			if (image.IsEmpty()) {
 				properties[lLQ0.ELQe.ULf1(324406)] = lLQ0.ELQe.ULf1(277840);
-				return SOWk.CacheableImageSource.oOXu;
+				return SOWk.CacheableImageSource.Empty;
 			}
 			SOWk.CacheableImageSource result = style.rAya().Value;
 			imagePath = zyup.Myu2.Sylc(result, imageName, exportContext);
@@ -881,12 +881,12 @@ namespace Sy0I {
 				PyWO.gyWU.kyW3(style.wAy7().Value.UMdM)
 			});
 			properties[lLQ0.ELQe.ULf1(324556)] = PyWO.gyWU.fyWT(style.EAyC().Value);
-			bool scaled = c1Rc.l1RN.G16g(style.EAyC().Value);
+			bool scaled = global::Quaratia.Platform.PlatformEnumExtensions.G16g(style.EAyC().Value);
 			// The attachment is set by fixedAttachment, and only when the image is scaled or not
 			// aligned near vertically.
 			properties[lLQ0.ELQe.ULf1(325474)] = ((fixedAttachment && (scaled || style.wAy7().Value.UMdM != Quaratia.Platform.LayoutAlignment.Near)) ? lLQ0.ELQe.ULf1(325536) : lLQ0.ELQe.ULf1(325520));
 			image = style.rAya().Value;
-			global::Geometry.Size2D size = image.SOWz();
+			global::Geometry.Size2D size = image.GetSize();
 			properties[lLQ0.ELQe.ULf1(324594)] = ((!scaled) ? string.Format(lLQ0.ELQe.ULf1(324628), size.Width, size.Height) : PyWO.gyWU.byWj(style.EAyC().Value));
 			properties[lLQ0.ELQe.ULf1(325550)] = lLQ0.ELQe.ULf1(324082);
 			return result;

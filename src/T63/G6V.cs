@@ -180,7 +180,7 @@ namespace T63
             eventComboBox.BsPj();
             string name = eventComboBox.bskG();
             // An empty selection, such as the one produced by the clearing call above, is a no-op.
-            if (MelsaVan.StringExtensions.IsEmpty(name))
+            if (global::MelsaVan.StringExtensions.IsEmpty(name))
             {
                 return;
             }

@@ -2,7 +2,7 @@ using Quaratia.Platform.Controls;
 using CRj;
 using cwp;
 using DfF;
-using dfj;
+using EventHelpers;
 using FHt;
 using fraD;
 using FRF;
@@ -38,9 +38,9 @@ namespace TAF
 
         private MWO toggleButton;
 
-        private readonly Ffw headerClickHandlers;
+        private readonly WeakEvent headerClickHandlers;
 
-        private readonly Ffw toggleHandlers;
+        private readonly WeakEvent toggleHandlers;
 
         private readonly List<kwG> labels;
 
@@ -65,8 +65,8 @@ namespace TAF
         public fA1(fA1 parent, string keys, string title, string key, IEnumerable<WidgetSpecificProps> props)
         {
             this.Hjtl = new Dictionary<WidgetSpecificProps, kwG>();
-            this.headerClickHandlers = new Ffw();
-            this.toggleHandlers = new Ffw();
+            this.headerClickHandlers = new WeakEvent();
+            this.toggleHandlers = new WeakEvent();
             this.labels = new List<kwG>();
             this.key = key;
             // If no title is given, the key is used as the display title.
@@ -152,7 +152,7 @@ namespace TAF
 
         private void RaiseHeaderClicked(EventArgs e)
         {
-            this.headerClickHandlers.C24H(this, e);
+            this.headerClickHandlers.Raise(this, e);
         }
 
         public void mjtI(EventHandler handler)
@@ -167,7 +167,7 @@ namespace TAF
 
         private void RaiseToggled(EventArgs e)
         {
-            this.toggleHandlers.C24H(this, e);
+            this.toggleHandlers.Raise(this, e);
         }
 
         /// <summary>

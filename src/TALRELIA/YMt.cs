@@ -11,7 +11,7 @@ namespace TALRELIA
         private nCs.HCP _descriptionTextBox;
         private sWC.MWO _ifOption;
         private sWC.MWO _elseOption;
-        private WCH.TCU _actionPickerGrid;
+        private GridDefinitions.GridDefinition _actionPickerGrid;
         private eCr.MCy _actionPickerLabel;
         private kWb.uWV _actionPickerScroller;
         private bkx.ykb _actionPicker;
@@ -36,9 +36,9 @@ namespace TALRELIA
         /// </summary>
         private void BuildLayout()
         {
-            WCH.TCU rootGrid = new WCH.TCU();
-            rootGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            rootGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition rootGrid = new GridDefinitions.GridDefinition();
+            rootGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            rootGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             rootGrid.eYjO(5d);
 
             _headerPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -67,18 +67,18 @@ namespace TALRELIA
             _elseOption.bYLx(true);
             _elseOption.eYmH(new EventHandler<P57.H55>(OnElseOptionChanged));
 
-            WCH.TCU bodyGrid = new WCH.TCU();
+            GridDefinitions.GridDefinition bodyGrid = new GridDefinitions.GridDefinition();
             // Body columns: the picker column takes the size from KYrF, and the tree and settings
             // columns split the rest 4 to 5.
-            bodyGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.lYrI(4d, double.MinValue, double.MaxValue), HCJ.lCo.lYrI(5d, double.MinValue, double.MaxValue) });
-            bodyGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            bodyGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Proportional(4d, double.MinValue, double.MaxValue), GridSizing.GridSize.Proportional(5d, double.MinValue, double.MaxValue) });
+            bodyGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             bodyGrid.PYL2(new NrVy.prKz(10d, 0d, 10d, 5d));
             bodyGrid.eYjO(10d);
 
-            _actionPickerGrid = new WCH.TCU();
+            _actionPickerGrid = new GridDefinitions.GridDefinition();
             // The picker column is 220 wide, so a long action name does not widen it.
-            _actionPickerGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(220d, double.MinValue) });
-            _actionPickerGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            _actionPickerGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(220d, double.MinValue) });
+            _actionPickerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             _actionPickerGrid.eYjO(5d);
 
             _actionPickerLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -93,9 +93,9 @@ namespace TALRELIA
             _actionPicker.xFEv(fraD.xraI.qESJ(31478));
             _actionPicker.K72i(new EventHandler<bkx.ykb.Jag>(OnActionPicked));
 
-            WCH.TCU treeGrid = new WCH.TCU();
-            treeGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            treeGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition treeGrid = new GridDefinitions.GridDefinition();
+            treeGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            treeGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             treeGrid.eYjO(5d);
             treeGrid.PYL2(new NrVy.prKz(0d, 0d, 0d, 0d));
 
@@ -116,9 +116,9 @@ namespace TALRELIA
             _actionTree.h7qc(new EventHandler(OnTreeSelectionChanged));
             _actionTree.zjQb(new EventHandler<C5a.j5B<CL3.EditBase>>(OnAcceptSelection));
 
-            WCH.TCU settingsGrid = new WCH.TCU();
-            settingsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            settingsGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition settingsGrid = new GridDefinitions.GridDefinition();
+            settingsGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            settingsGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             settingsGrid.eYjO(5d);
             settingsGrid.PYL2(new NrVy.prKz(0d, 0d, 0d, 0d));
 

@@ -1,4 +1,4 @@
-using WCH;
+using GridDefinitions;
 
 namespace TCh {
     [System.Diagnostics.DebuggerDisplay("{GetType().Name} - {Text}, {Location}, {Size}")]
@@ -108,12 +108,12 @@ namespace TCh {
         public override void OnPaint(N7s.v7P a) {
             lrbk.FrbA graphics = a.OqSN();
 
-            UrK5.frKF axStringFormat = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            TextFormatting.TextFormat axStringFormat = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             axStringFormat.Trimming = Quaratia.Platform.AxStringTrimming.Word;
             axStringFormat.HorizontalAlignment = HorizontalAlignment;
             axStringFormat.VerticalAlignment = VerticalAlignment;
 
-            UrK5.frKF axStringFormat2 = axStringFormat;
+            TextFormatting.TextFormat axStringFormat2 = axStringFormat;
 
             XrKJ.WrKo drawingBrush;
             // A disabled label draws in the theme's disabled text color and ignores its own color.

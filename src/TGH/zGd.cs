@@ -42,10 +42,10 @@ namespace TGH
                     // 50x50 matches the thumbnail size passed to PCx3 in dC6l, so placeholders and
                     // thumbnails line up in the grid.
                     global::Quaratia.SizeD b = new global::Quaratia.SizeD(50, 50);
-                    Ix7j.jx7C d = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), LineHeightOptions.Default, b, true);
+                    Ix7j.jx7C d = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, LineHeightOptions.Default, b, true);
                     d.JCyH(new TxA2.zxA9(nxAg.NxAU.smFS(), 1), new gxqi.Qxqy(5, 5, 40, 40));
                     d.fCxL(wxDc.FxDB.bJku(80106), new pxAF.gxAJ(wxDc.FxDB.bJku(80116), 9), new bxAi.MxAy(nxAg.NxAU.smFS()), new gxqi.Qxqy(0, 0, 50, 50), new bxAt.VxAv(AxStringAlignment.Center, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
-                    placeholderImage = Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), d);
+                    placeholderImage = Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, d);
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace TGH
                 {
                     return placeholderImage;
                 }
-                ox7b.IImage image = AppRuntime.AppHost.ev3i().PCx3(imagePath, new global::Quaratia.SizeD(50, 50));
+                ox7b.IImage image = AppRuntime.AppHost.DebugConsole.PCx3(imagePath, new global::Quaratia.SizeD(50, 50));
                 // Only thumbnail-path images are cached, so a full request with b set never evicts
                 // or replaces a cached thumbnail.
                 if (!b)
@@ -91,7 +91,7 @@ namespace TGH
         {
             // Categories with an empty path are always shown expanded and never looked up in the
             // collapsed set.
-            if (MelsaVan.StringExtensions.IsEmpty(a.Path))
+            if (global::MelsaVan.StringExtensions.IsEmpty(a.Path))
             {
                 return true;
             }
@@ -208,7 +208,7 @@ namespace TGH
                 Name = System.IO.Path.GetFileName(At6m() ?? wt6v());
                 // GetFileName yields an empty name for a drive root, so the full path is used
                 // instead.
-                if (MelsaVan.StringExtensions.IsEmpty(Name))
+                if (global::MelsaVan.StringExtensions.IsEmpty(Name))
                 {
                     Name = At6m() ?? wt6v();
                 }

@@ -11,8 +11,8 @@ namespace TJO
     {
         private readonly List<T> items;
         private readonly Dictionary<T, int> indices;
-        private dXe.GXy<KJL.UJD<T>> itemAddedHandlers;
-        private dXe.GXy<KJL.UJD<T>> itemRemovedHandlers;
+        private WeakEvents.WeakEvent<KJL.UJD<T>> itemAddedHandlers;
+        private WeakEvents.WeakEvent<KJL.UJD<T>> itemRemovedHandlers;
 
         public IndexedList()
         {
@@ -40,7 +40,7 @@ namespace TJO
                 // it while it is null.
                 if (itemAddedHandlers == null)
                 {
-                    itemAddedHandlers = new dXe.GXy<KJL.UJD<T>>();
+                    itemAddedHandlers = new WeakEvents.WeakEvent<KJL.UJD<T>>();
                 }
                 itemAddedHandlers.Add(value, true);
             }
@@ -56,7 +56,7 @@ namespace TJO
             {
                 if (itemRemovedHandlers == null)
                 {
-                    itemRemovedHandlers = new dXe.GXy<KJL.UJD<T>>();
+                    itemRemovedHandlers = new WeakEvents.WeakEvent<KJL.UJD<T>>();
                 }
                 itemRemovedHandlers.Add(value, true);
             }
@@ -68,12 +68,12 @@ namespace TJO
 
         private void OnItemAdded(int index, T item)
         {
-            itemAddedHandlers?.C24H(this, new KJL.UJD<T>(index, item));
+            itemAddedHandlers?.Raise(this, new KJL.UJD<T>(index, item));
         }
 
         private void OnItemRemoved(int index, T item)
         {
-            itemRemovedHandlers?.C24H(this, new KJL.UJD<T>(index, item));
+            itemRemovedHandlers?.Raise(this, new KJL.UJD<T>(index, item));
         }
 
         public virtual void Dispose()

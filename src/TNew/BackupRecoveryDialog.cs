@@ -99,7 +99,7 @@ namespace TNew
             dialog.cNUw();
             // Any result other than OK gives an empty string, so callers treat "" as nothing
             // restored.
-            if (!c1Rc.l1RN.OK(dialog.TNUd().GLln()))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(dialog.TNUd().GLln()))
             {
                 return "";
             }
@@ -123,7 +123,7 @@ namespace TNew
             // The copy only runs when the dialog closes with OK; the close is then held back when
             // the saved path comes back empty or fails the path check, such as after a cancelled
             // save dialog or a write error.
-            if (c1Rc.l1RN.OK(base.TNUd().GLln()))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.OK(base.TNUd().GLln()))
             {
                 this.SelectedFile = this.SaveSelectedBackup();
                 e.d158(EVXj.StringExtensions.IsNullOrEmpty(this.SelectedFile));

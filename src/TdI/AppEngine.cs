@@ -6,7 +6,7 @@ using fFo;
 using HMu;
 using Lg5;
 using mZd;
-using nvU;
+using AppRuntime;
 using nxAg;
 using pdN;
 using PM6;

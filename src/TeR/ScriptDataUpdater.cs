@@ -224,8 +224,8 @@ namespace ieI
     {
         private static nCs.HCP pathBox;
         
-        private static dCV.WCK widthBox;
-        private static dCV.WCK heightBox;
+        private static Quaratia.NumericSpinBox widthBox;
+        private static Quaratia.NumericSpinBox heightBox;
         private static Qw3.kwG canvas;
         private static rbg.abS view;
         

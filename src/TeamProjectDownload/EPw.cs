@@ -151,7 +151,7 @@ namespace TeamProjectDownload {
 namespace TeamProjectSelection {
     public class TeamProjectSelector : DialogPages.DialogPage {
         #region Fields
-        readonly dfj.Ffw projectSelected=new dfj.Ffw();
+        readonly EventHelpers.WeakEvent projectSelected=new EventHelpers.WeakEvent();
         readonly eCr.MCy projectLabel; eCr.MCy descriptionLabel;
         string projectId; string projectName; string workspaceName; Quaratia.Platform.ShortcutFileType shortcutType;
         #endregion
@@ -160,9 +160,9 @@ namespace TeamProjectSelection {
             descriptionLabel=new eCr.MCy("",null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);
             descriptionLabel.Text=DfF.nf1.i2JE("BrowseForProjectDescription");
             descriptionLabel.fqBU(Quaratia.Platform.ControlSize.Small);
-            var panel=new WCH.TCU();
-            panel.qYrN(new HCJ.lCo[]{HCJ.lCo.tYrE(30d,double.MinValue)});
-            panel.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3,HCJ.lCo.KYrF});
+            var panel=new GridDefinitions.GridDefinition();
+            panel.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fixed(30d,double.MinValue)});
+            panel.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star,GridSizing.GridSize.Fit});
             panel.SYhT(new EventHandler<N7s.v7P>(OnPanelPaint));
             projectLabel=new eCr.MCy("",null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);
             projectLabel.Text=DfF.nf1.i2JE("SelectTeamProject");
@@ -203,7 +203,7 @@ namespace TeamProjectSelection {
             SetProjectName(c.eOwA());
             SetShortcutType(c.EOw5());
         }
-        private void OnBrowserProjectSelected(object a,P57.H55 b)=>projectSelected.C24H(a,b);
+        private void OnBrowserProjectSelected(object a,P57.H55 b)=>projectSelected.Raise(a,b);
         public void AddProjectSelectedHandler(EventHandler a)=>projectSelected.Add(a,true);
         public void RemoveProjectSelectedHandler(EventHandler a)=>projectSelected.Remove(a);
         public void Clear() {
@@ -252,8 +252,8 @@ namespace DownloadFinished {
 namespace DialogPages {
     /// <summary>Base class</summary>
     public abstract class DialogPage:cwp.AwM {
-        readonly dXe.GXy<C5a.j5B<bool>> validityChanged=new dXe.GXy<C5a.j5B<bool>>();
-        protected void RaiseValidityChanged(bool a)=>validityChanged.C24H(this,new C5a.j5B<bool>(a));
+        readonly WeakEvents.WeakEvent<C5a.j5B<bool>> validityChanged=new WeakEvents.WeakEvent<C5a.j5B<bool>>();
+        protected void RaiseValidityChanged(bool a)=>validityChanged.Raise(this,new C5a.j5B<bool>(a));
         public void AddValidityChangedHandler(EventHandler<C5a.j5B<bool>> a)=>validityChanged.Add(a,true);
         public void RemoveValidityChangedHandler(EventHandler<C5a.j5B<bool>> a)=>validityChanged.Remove(a);
         /// <summary>

@@ -31,7 +31,7 @@ namespace TextEditCommands
             Y2a.I2u newText = (Y2a.I2u)text;
             // Any run matching this check aborts with an exception that lists the offending runs.
             if (Wgh.zgc.WTqi<D2x.C2s>(newText.lv4F(), run => run.FvuX()))
-                throw new Exception(string.Format(wxDc.FxDB.bJku(199370), ((YJv.oJ2)target).K00w(), text, MelsaVan.StringExtensions.ToDisplayString(Wgh.zgc.dTqq<D2x.C2s>(newText.lv4F(), run => run.FvuX()))));
+                throw new Exception(string.Format(wxDc.FxDB.bJku(199370), ((YJv.oJ2)target).K00w(), text, global::MelsaVan.StringExtensions.ToDisplayString(Wgh.zgc.dTqq<D2x.C2s>(newText.lv4F(), run => run.FvuX()))));
 
             // Text inside a table cell is committed through the table's paste edit instead of a
             // plain text command.

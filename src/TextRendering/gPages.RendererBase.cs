@@ -338,7 +338,7 @@ namespace TextRendering
             {
                 return;
             }
-            oM1j.fM1T.eM1l(element, lLQ0.ELQe.ULf1(144062), c1Rc.l1RN.g1RD(style));
+            oM1j.fM1T.eM1l(element, lLQ0.ELQe.ULf1(144062), global::Quaratia.Platform.PlatformEnumExtensions.g1RD(style));
         }
 
         private static void SetFontStretch(int stretch, object element)
@@ -556,7 +556,7 @@ namespace TextRendering
                 }
                 else
                 {
-                    shownText = EVXj.StringExtensions.vVXo(text, 20, false);
+                    shownText = EVXj.StringExtensions.Ellipsize(text, 20, false);
                 }
                 return string.Format(format, shownText, _Width, SpecialWidth);
             }

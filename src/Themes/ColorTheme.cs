@@ -282,7 +282,7 @@ namespace Themes
 
         public nxAg.NxAU GetColorByName(string name)
         {
-            if (MelsaVan.StringExtensions.IsEmpty(name))
+            if (global::MelsaVan.StringExtensions.IsEmpty(name))
             {
                 return nxAg.NxAU.Lmoe();
             }

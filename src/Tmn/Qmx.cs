@@ -7,7 +7,7 @@ using P57;
 using rMT;
 using System;
 using System.Windows.Forms;
-using WCH;
+using GridDefinitions;
 
 using Qmb;
 using Tmn;
@@ -37,7 +37,7 @@ namespace Tmn
         private Qmb.PmV  anchorPicker;
 		
 		private wWE.mWT 	  easingList;
-		private dCV.WCK		  durationBox;
+		private Quaratia.NumericSpinBox		  durationBox;
 		private static Qmx sentinel;
 
 		
@@ -54,19 +54,19 @@ namespace Tmn
             cwp.AwM panel = new cwp.AwM(true, 0.0, true, (sysCol.IEnumerable<Qw3.kwG>)null);
             panel.NYxC(14.0);
             this.Content = panel;
-            WCH.TCU firstRow = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(182556)), out this.firstValueBox, out this.firstValueButton, 54.0);
+            GridDefinitions.GridDefinition firstRow = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(182556)), out this.firstValueBox, out this.firstValueButton, 54.0);
             this.firstValueBox.uq8N(new EventHandler(this.OnFirstValueChanged));
             this.firstValueButton.eYmH(new EventHandler<P57.H55>(this.OnFirstValueEditClick));
-            WCH.TCU secondRow = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(182562)), out this.secondValueBox, out this.secondValueButton, 54.0);
+            GridDefinitions.GridDefinition secondRow = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(182562)), out this.secondValueBox, out this.secondValueButton, 54.0);
             this.secondValueBox.uq8N(new EventHandler(this.OnSecondValueChanged));
             this.secondValueButton.eYmH(new EventHandler<P57.H55>(this.OnSecondValueEditClick));
-            WCH.TCU valuesRow = rMT.uMv.YGkb(firstRow, secondRow, out this.anchorPicker);
+            GridDefinitions.GridDefinition valuesRow = rMT.uMv.YGkb(firstRow, secondRow, out this.anchorPicker);
             this.anchorPicker.bGTg(new EventHandler<sys.EventArgs>(this.OnAnchorChanged));
             this.Content.lYUx(rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(182568)), valuesRow, true), true);
             cwp.AwM animationRow = rMT.uMv.hGkP(out this.easingList, out this.durationBox, null, 18.0);
             this.easingList.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
             this.easingList.WYJE(new EventHandler<B5z.g5l>(this.OnEasingChanged));
-            this.durationBox.zqbp(new EventHandler(this.OnDurationChanged));
+            this.durationBox.AddTextChangedHandler(new EventHandler(this.OnDurationChanged));
             this.Content.lYUx(animationRow, true);
         }
 

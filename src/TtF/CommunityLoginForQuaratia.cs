@@ -12,7 +12,7 @@ using Hvl;
 using mw7;
 using AppRuntime;
 using ox7b;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using sPO;
 using umj;
 using wxDc;
@@ -268,10 +268,10 @@ namespace TtF
 
 					} while (count > 0);
 
-					using (var rawImage = AppHost.ev3i().rCxk(memory, false, true))
+					using (var rawImage = AppHost.DebugConsole.rCxk(memory, false, true))
 					{
 						// keep it within a reasonable size
-						return AppHost.ev3i().qCxm(rawImage, MaxSize, true);
+						return AppHost.DebugConsole.qCxm(rawImage, MaxSize, true);
 					}
 				}
 			}

@@ -50,7 +50,7 @@ namespace Txaa
 
 		public static string YWaH(global::Geometry.AffineTransform matrix)
 		{
-			return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(534182), new object[]
+			return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(534182), new object[]
 			{
 				matrix.M11(),
 				matrix.M21(),

@@ -599,7 +599,7 @@ namespace Txq7
 					id++;
 				}
 			}
-			List<oP8.sPq<int, int>> crossings = YxaO.Manifold<Axqg>.pWgg(segments.ToArray());
+			List<oP8.sPq<int, int>> crossings = YxaO.Manifold<Axqg>.findCandidatePairs(segments.ToArray());
 
 			Bxqr.AxqI[] Crossing(Axqg segment1, Axqg segment2)
 			{

@@ -118,7 +118,7 @@ namespace U7j
 				return;
 			}
 			isActive = value;
-			activeChangedHandlers.QTKX(this, EventArgs.Empty);
+			activeChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		public void Ojw(EventHandler handler)
@@ -133,7 +133,7 @@ namespace U7j
 
 		private void OnColorChanged(EventArgs e)
 		{
-			colorChangedHandlers.QTKX(this, e);
+			colorChangedHandlers.Raise(this, e);
 		}
 
 		public NxAU tCPc()
@@ -202,14 +202,14 @@ namespace U7j
 			// moves to 3.
 			if (caret > maxLength)
 			{
-				field.Text = MelsaVan.StringExtensions.SubstringRange(text, caret - maxLength, maxLength);
+				field.Text = global::MelsaVan.StringExtensions.SubstringRange(text, caret - maxLength, maxLength);
 				caret = maxLength;
 			}
 			else
 			{
 				// Otherwise the characters just after the caret are dropped. For "12345" with
 				// limit 3 and caret 1, excess is 2 and the result is "1" + "45".
-				field.Text = MelsaVan.StringExtensions.SubstringRange(text, 0L, caret) + MelsaVan.StringExtensions.SubstringFrom(text, caret + excess);
+				field.Text = global::MelsaVan.StringExtensions.SubstringRange(text, 0L, caret) + global::MelsaVan.StringExtensions.SubstringFrom(text, caret + excess);
 			}
 			field.Select(caret, 0L);
 		}

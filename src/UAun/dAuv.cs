@@ -110,7 +110,7 @@ namespace UAun
 			{
 				return false;
 			}
-			JVKG.kVK3 toLocal = this.transform.bVKh();
+			global::Geometry.Matrix toLocal = this.transform.bVKh();
 			pA5n unitRect = pA5n.Unit;
 			dAPE first = toLocal * other.FirstCorner();
 			if (unitRect.Contains(first))
@@ -285,7 +285,7 @@ namespace UAun
 
 		public GA5f xAu4;
 
-		private JVKG.kVK3 transform;
+		private global::Geometry.Matrix transform;
 
 		private readonly dAPE[] corners;
 	}

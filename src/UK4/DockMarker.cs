@@ -4,7 +4,7 @@ using AKs;
 using B7o;
 using DrxM;
 using fraD;
-using HCJ;
+using GridSizing;
 using irxv;
 using jrK1;
 using K7T;
@@ -24,7 +24,7 @@ namespace UK4
     {
         private readonly bool landscape;
 
-        public override lCo GridSize => lCo.tYrE(NFre() ? 0 : 1, double.MinValue);
+        public override GridSizing.GridSize GridSize => GridSizing.GridSize.Fixed(NFre() ? 0 : 1, double.MinValue);
 
         public override ValueTuple<prxs, DockStyle> kFrh()
         {

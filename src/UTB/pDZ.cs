@@ -329,12 +329,12 @@ namespace UTB
                     // Values of this kind are scaled by 100 after rounding to two places, so 0.255
                     // becomes 0.26 and then 26.
                     if (KNC.iNT.ET73(prop.Name))
-                        return MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
+                        return global::MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
                     // These values are converted using the document's base DPI, which is why a
                     // context is required.
                     if (KNC.iNT.TTD5(prop.Name))
                         return norratra.HtN.bvex(numberValue, ((hdw.Xdn)context).DocumentBaseDpi);
-                    return MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero));
+                    return global::MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero));
                 }
 
                 yxda.Cxdq<Guid> idValue = property as yxda.Cxdq<Guid>;

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using Wintellect.PowerCollections;
 using System.Threading;
-using static MelsaVan.StringExtensions;
+using static global::MelsaVan.StringExtensions;
 using wxDc;
 using iNq;
 

@@ -12,7 +12,7 @@ namespace Ubu
 
 	using fKQ;
 
-	using fwf;
+	using Quaratia.Platform.Controls;
 
 	using iNo;
 
@@ -74,7 +74,7 @@ namespace Ubu
 		public void ojje(jbo item, kwG target, bool shiftRight)
 		{
 			//Find the index of the column and its sibling.
-			int index = Gwd.LYfp<int>(target, TLC());
+			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(target, TLC());
 			DockMarker sibling = (DockMarker)FHt.jHD.S21S(FYQI(), shiftRight ? index - 1 : index + 1);
 
 			//Create a new container and add the widget to it.
@@ -114,7 +114,7 @@ namespace Ubu
 				toolboxColumn.ELM(item.hjrP(), item, DockStyle.None);
 				item.qjro().Row = 0;
 
-				int siblingcolumn = Gwd.LYfp<int>(data, TLC());
+				int siblingcolumn = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(data, TLC());
 				int column = 0;
 				// A left-docked target gets the new container after it in the collection, so the
 				// sibling index is incremented. Its column number follows the previous neighbour's

@@ -74,7 +74,7 @@ namespace UmU
 		{
 			if (this.nameChanged != null)
 			{
-				this.nameChanged.QTKX(this, eventArgs);
+				this.nameChanged.Raise(this, eventArgs);
 			}
 		}
 

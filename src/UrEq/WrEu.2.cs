@@ -311,7 +311,7 @@ namespace UrEq
             }
 
             P7V.y7K eventArgs = LrTF.GrT1.hIlb(message, false);
-            TIkH.C24H(this, eventArgs);
+            TIkH.Raise(this, eventArgs);
             if (lIkV)
             {
                 return true;

@@ -345,10 +345,10 @@ namespace UrEq {
             wI5p();
             iIJR().Root.gF8K(MIyH());
             var args = new f5i.F5X(false);
-            FIAe.C24H(this, args);
+            FIAe.Raise(this, args);
             // The second notification is raised only when no listener of the first one set the
             // flag that Xq3W() reads.
-            if (!args.Xq3W()) YIA1.C24H(this, System.EventArgs.Empty);
+            if (!args.Xq3W()) YIA1.Raise(this, System.EventArgs.Empty);
         }
         #endregion Render and Export
     }

@@ -140,12 +140,12 @@ namespace UrEq
             using (OUX.PUf id = OUX.PUf.Q2nK(value => qIAy = value, false))
             {
                 f5i.F5X visualparentChangedArgs = new f5i.F5X(false);
-                this.xIAl.C24H(this, visualparentChangedArgs);
+                this.xIAl.Raise(this, visualparentChangedArgs);
                 // When a handler refuses the commit, DIAu is not raised and the timer is restarted
                 // so the commit is tried again later.
                 if (!visualparentChangedArgs.Xq3W())
                 {
-                    this.DIAu.C24H(this, EventArgs.Empty);
+                    this.DIAu.Raise(this, EventArgs.Empty);
                     return true;
                 }
                 if (yIkE != null) yIkE.Start();

@@ -31,21 +31,21 @@ namespace UrEq {
         private double uIkx;
         private WrEu.Wr4E LIk9;
         private bool uIkm;
-        private readonly dXe.GXy<f5i.F5X> qIkU;
-        private readonly dXe.GXy<c7p.z7M> UIkQ;
-        private readonly dfj.Ffw SIkL;
-        private readonly dfj.Ffw UIkh;
+        private readonly WeakEvents.WeakEvent<f5i.F5X> qIkU;
+        private readonly WeakEvents.WeakEvent<c7p.z7M> UIkQ;
+        private readonly EventHelpers.WeakEvent SIkL;
+        private readonly EventHelpers.WeakEvent UIkh;
         private bool vIko;
         private bool UIkK;
-        private readonly dfj.Ffw UIkf;
-        private readonly dfj.Ffw FIkT;
-        private readonly dXe.GXy<P7V.y7K> HIkZ;
+        private readonly EventHelpers.WeakEvent UIkf;
+        private readonly EventHelpers.WeakEvent FIkT;
+        private readonly WeakEvents.WeakEvent<P7V.y7K> HIkZ;
         private readonly int XIkP;
         private bool rIkW;
         private bool NIkw;
         private List<WrEu.Wr4E> iIkM;
         private List<WrEu.Wr4E> JIka;
-        private readonly dXe.GXy<P7V.y7K> TIkH;
+        private readonly WeakEvents.WeakEvent<P7V.y7K> TIkH;
         private bool lIkV;
         public readonly static AxKeys[] jIkD;
         private bool IIkp;
@@ -72,10 +72,10 @@ namespace UrEq {
         private LrEU.TextPosition FIAc;
         private int mIAI;
         private float? aIAE;
-        private readonly dXe.GXy<f5i.F5X> FIAe;
-        private readonly dXe.GXy<EventArgs> YIA1;
-        private readonly dXe.GXy<EventArgs> DIAu;
-        private readonly dXe.GXy<f5i.F5X> xIAl;
+        private readonly WeakEvents.WeakEvent<f5i.F5X> FIAe;
+        private readonly WeakEvents.WeakEvent<EventArgs> YIA1;
+        private readonly WeakEvents.WeakEvent<EventArgs> DIAu;
+        private readonly WeakEvents.WeakEvent<f5i.F5X> xIAl;
         private bool fIAR;
         private Quaratia.Platform.Controls.Capabilities EIAi;
         private bool FIA3;
@@ -309,7 +309,7 @@ namespace UrEq {
 
         public virtual void iFXJ(f5i.F5X a) {
             // Handlers run first. iIyu is called afterwards, and only while aIk0 is set.
-            qIkU.C24H(this, a);
+            qIkU.Raise(this, a);
             if ((aIk0 != false)) {
                 this.iIyu();
             }
@@ -324,7 +324,7 @@ namespace UrEq {
         }
 
         public virtual void lFje(c7p.z7M a) {
-            UIkQ.C24H(this, a);
+            UIkQ.Raise(this, a);
         }
 
         public void bIdf(System.EventHandler a) {
@@ -336,7 +336,7 @@ namespace UrEq {
         }
 
         public virtual void HF72(System.EventArgs a) {
-            SIkL.C24H(this, a);
+            SIkL.Raise(this, a);
         }
 
         public void qIdP(System.EventHandler a) {
@@ -348,7 +348,7 @@ namespace UrEq {
         }
 
         public virtual void GFrQ(System.EventArgs a) {
-            UIkh.C24H(this, a);
+            UIkh.Raise(this, a);
         }
 
         private void RI5w() {
@@ -380,7 +380,7 @@ namespace UrEq {
         }
 
         public virtual void yFXB(System.EventArgs a) {
-            UIkf.C24H(this, a);
+            UIkf.Raise(this, a);
         }
 
         public void XIdV(System.EventHandler<f5c.f5L> a) {
@@ -392,7 +392,7 @@ namespace UrEq {
         }
 
         public virtual void TFXK(f5c.f5L a) {
-            FIkT.C24H(this, a);
+            FIkT.Raise(this, a);
         }
 
         /// <summary>
@@ -434,7 +434,7 @@ namespace UrEq {
         public virtual void YFvo(P7V.y7K a) {
             // The argument is marked through uqFV(true) before any handler sees it.
             a.uqFV(true);
-            HIkZ.C24H(this, a);
+            HIkZ.Raise(this, a);
         }
 
         private double kIJN() {

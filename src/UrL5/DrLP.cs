@@ -108,9 +108,9 @@ namespace UrL5
     /// </summary>
     public virtual void Reset() { Selected = false; }
 
-    protected static bool IsVerticalPlacement(Quaratia.Platform.Position a) { return c1Rc.l1RN.Top(a) || c1Rc.l1RN.Bottom(a) || c1Rc.l1RN.h16n(a); }
+    protected static bool IsVerticalPlacement(Quaratia.Platform.Position a) { return global::Quaratia.Platform.PlatformEnumExtensions.Top(a) || global::Quaratia.Platform.PlatformEnumExtensions.Bottom(a) || global::Quaratia.Platform.PlatformEnumExtensions.h16n(a); }
 
-    protected static bool IsHorizontalPlacement(Quaratia.Platform.Position a) { return c1Rc.l1RN.Left(a) || c1Rc.l1RN.Right(a) || c1Rc.l1RN.k16v(a); }
+    protected static bool IsHorizontalPlacement(Quaratia.Platform.Position a) { return global::Quaratia.Platform.PlatformEnumExtensions.Left(a) || global::Quaratia.Platform.PlatformEnumExtensions.Right(a) || global::Quaratia.Platform.PlatformEnumExtensions.k16v(a); }
 
     public override void OnPaint(i1Ju a)
     {
@@ -143,10 +143,10 @@ namespace UrL5
       // The highlight is drawn before the main line so the main line paints over it.
       if (YOs7() && CO95())
       {
-        Quaratia.Platform.Orientation c = c1Rc.l1RN.q16a(ToolPosition);
+        Quaratia.Platform.Orientation c = global::Quaratia.Platform.PlatformEnumExtensions.q16a(ToolPosition);
         // d is one unit along the line's own orientation, (0,1) when vertical and (1,0) otherwise,
         // so the highlight overhangs the line by one unit at each end.
-        global::Quaratia.Geometry.Vector2D d = new global::Quaratia.Geometry.Vector2D(c1Rc.l1RN.Vertical(c) ? 0 : 1, c1Rc.l1RN.Vertical(c) ? 1 : 0);
+        global::Quaratia.Geometry.Vector2D d = new global::Quaratia.Geometry.Vector2D(global::Quaratia.Platform.PlatformEnumExtensions.Vertical(c) ? 0 : 1, global::Quaratia.Platform.PlatformEnumExtensions.Vertical(c) ? 1 : 0);
         a.a1Jl().GFgX(
                        HighlightPen,
           start - d,

@@ -10,7 +10,7 @@ namespace Usg
 
         private yw0.gwm<a8b> nGR8;
 
-        private dCV.WCK FGRt;
+        private Quaratia.NumericSpinBox FGRt;
 
         public override void Dispose()
         {
@@ -33,9 +33,9 @@ namespace Usg
 
         private void KGRp()
         {
-            var combine = new WCH.TCU();
-            combine.qYrN(new HCJ.lCo[]{HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF});
-            combine.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+            var combine = new GridDefinitions.GridDefinition();
+            combine.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit});
+            combine.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
             var combine2 = combine;
             combine2.LYU6(new Qw3.kwG[]{QGRX(), new ow6.mwH(), WGRv()});
             Content = combine2;
@@ -47,15 +47,15 @@ namespace Usg
         private Qw3.kwG WGRv()
         {
             var stackPanel = new cwp.AwM(false, 5, true, (IEnumerable<Qw3.kwG>)null);
-            var widthBox = new dCV.WCK(true);
+            var widthBox = new Quaratia.NumericSpinBox(true);
             // The width is limited to 1 through 999 points and starts at 3; the 30 point box fits
             // three digits.
-            widthBox.hqbE(1);
-            widthBox.hqbu(999);
+            widthBox.SetMinimum(1);
+            widthBox.SetMaximum(999);
             widthBox.Width = 30;
             widthBox.IqCU(false);
             widthBox.FqC6(false);
-            widthBox.tqbq(3);
+            widthBox.SetLastValue(3);
             widthBox.Value = 3;
             FGRt = widthBox;
             stackPanel.LYU6(new Qw3.kwG[]{new eCr.MCy(DfF.nf1.i2JE("Width:"), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.RegularDoubleTall, true), FGRt, new eCr.MCy(DfF.nf1.i2JE("pt"), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.RegularDoubleTall, true)});
@@ -67,9 +67,9 @@ namespace Usg
 
         private Qw3.kwG QGRX()
         {
-            var combine = new WCH.TCU();
-            combine.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3});
-            combine.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+            var combine = new GridDefinitions.GridDefinition();
+            combine.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
+            combine.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
             combine.vYrz(10);
             var combine2 = combine;
             var stackPanel = new cwp.AwM(false, 5, true, (IEnumerable<Qw3.kwG>)null);

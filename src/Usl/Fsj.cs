@@ -10,7 +10,7 @@ namespace Usl
     /// </summary>
     public class Fsj : mEc.hEL
     {
-        private WCH.TCU listTable;
+        private GridDefinitions.GridDefinition listTable;
         private rCi.QCX multiListView;
         private static readonly string selected = DfF.nf1.i2JE(fraD.xraI.qESJ(175820));
         private static readonly string notSelected = DfF.nf1.i2JE(fraD.xraI.qESJ(175840));
@@ -26,18 +26,18 @@ namespace Usl
 
         private void InitializeComponent()
         {
-            WCH.TCU rootTable = new WCH.TCU();
-            rootTable.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            rootTable.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition rootTable = new GridDefinitions.GridDefinition();
+            rootTable.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            rootTable.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             rootTable.eYjO(5d);
 
             eCr.MCy titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.bYLx(true);
             titleLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(174956));
 
-            listTable = new WCH.TCU();
-            listTable.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.tYrE(180d, double.MinValue) });
-            listTable.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            listTable = new GridDefinitions.GridDefinition();
+            listTable.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(180d, double.MinValue) });
+            listTable.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             listTable.eYjO(5d);
 
             multiListView = new rCi.QCX();

@@ -16,10 +16,10 @@ namespace UvL
     }
 
     private void InitializeLayout(){
-      WCH.TCU panel=new WCH.TCU();
+      GridDefinitions.GridDefinition panel=new GridDefinitions.GridDefinition();
       panel.PYL2(new NrVy.prKz(10d, 10d, 10d, 10d));
-      panel.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF});
-      panel.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+      panel.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit});
+      panel.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
       panel.eYjO(10d);
 
       eCr.MCy titleLabel=new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(113320)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -12,7 +12,7 @@ namespace UxQM
         private global::Geometry.Vector2D GetFirstCorner()
         {
             if (jmpn)
-                return DmpU.wChI();
+                return DmpU.GetTopLeft();
             return corners[0];
         }
 
@@ -24,7 +24,7 @@ namespace UxQM
         private global::Geometry.Vector2D GetSecondCorner()
         {
             if (jmpn)
-                return DmpU.dCh9();
+                return DmpU.GetTopRight();
             return corners[1];
         }
 
@@ -36,7 +36,7 @@ namespace UxQM
         public global::Geometry.Vector2D pmpf()
         {
             if (jmpn)
-                return DmpU.QChL();
+                return DmpU.GetBottomRight();
             return corners[2];
         }
 
@@ -48,7 +48,7 @@ namespace UxQM
         public global::Geometry.Vector2D zmpc()
         {
             if (jmpn)
-                return DmpU.LChf();
+                return DmpU.GetBottomLeft();
             return corners[3];
         }
 
@@ -118,7 +118,7 @@ namespace UxQM
                 global::Geometry.Vector2D rotatedCenter = rotation.TWa8 * DmpU.Center;
                 // The bounds are shifted by how far the center moved, so the box keeps its size
                 // and only its angle and position change.
-                gxqi.Qxqy rotatedBounds = DmpU.RCh7() + (rotatedCenter - DmpU.Center);
+                gxqi.Qxqy rotatedBounds = DmpU.GetRect() + (rotatedCenter - DmpU.Center);
                 double angle = DmpU.Rotation + rotation.IWaf;
                 return new xxQi(SxqS.SxqM.YWyU(rotatedBounds, angle));
             }
@@ -126,7 +126,7 @@ namespace UxQM
             hxaC.uxaT scale = step as hxaC.uxaT;
             // Scaling is handled here only when the box passes the check on it; otherwise it falls
             // through to the general corner mapping below.
-            if (scale != null && DmpU.UCh0())
+            if (scale != null && DmpU.GetIsDegenerate())
             {
                 global::Geometry.Vector2D scaledCenter = new global::Geometry.Vector2D(DmpU.Center.X * scale.sWa2.Width, DmpU.Center.Y * scale.sWa2.Height);
                 bool upright = YUv.eU2.gTBv(DmpU.Rotation);
@@ -144,9 +144,9 @@ namespace UxQM
                 return new xxQi((nxqb.IPointQuad)new SxqS.SxqM(scaledBounds, DmpU.aChq(), DmpU.kChT()));
             }
 
-            global::Geometry.Vector2D first = step.XCh5(DmpU.wChI());
-            global::Geometry.Vector2D second = step.XCh5(DmpU.dCh9());
-            global::Geometry.Vector2D fourth = step.XCh5(DmpU.LChf());
+            global::Geometry.Vector2D first = step.XCh5(DmpU.GetTopLeft());
+            global::Geometry.Vector2D second = step.XCh5(DmpU.GetTopRight());
+            global::Geometry.Vector2D fourth = step.XCh5(DmpU.GetBottomLeft());
             global::Geometry.Vector2D firstEdge = second - first;
             global::Geometry.Vector2D secondEdge = fourth - first;
             // The mapped edges must be perpendicular within 1e-05, both nonzero, and keep a
@@ -166,7 +166,7 @@ namespace UxQM
             xxQi.jmpn = false;
             xxQi.SetFirstCorner(first);
             xxQi.SetSecondCorner(second);
-            xxQi.imp5(step.XCh5(DmpU.QChL()));
+            xxQi.imp5(step.XCh5(DmpU.GetBottomRight()));
             xxQi.hmpN(fourth);
             xxQi.transform = step.TWa8 * transform;
             return xxQi;
@@ -178,8 +178,8 @@ namespace UxQM
             // skipping the inverse transform.
             if (jmpn && other.jmpn && YUv.eU2.gTBv(DmpU.Rotation) && YUv.eU2.gTBv(other.DmpU.Rotation))
             {
-                gxqi.Qxqy bounds = DmpU.RCh7();
-                return bounds.MChw(other.DmpU.RCh7());
+                gxqi.Qxqy bounds = DmpU.GetRect();
+                return bounds.MChw(other.DmpU.GetRect());
             }
 
             // A transform flagged by the NaN check cannot be inverted, so no overlap is reported.

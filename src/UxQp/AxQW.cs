@@ -6,7 +6,7 @@ using Quaratia.Platform.Drawing;
 using bgW;
 using FxQy;
 using pxAF;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using uxaH;
 using Wgh;
 using wxDc;

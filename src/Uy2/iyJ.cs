@@ -64,12 +64,12 @@ namespace Uy2
 
 		public bool e1r()
 		{
-			return c1Rc.l1RN.Text(f1D<mIKp.QIK2>().StaticFields);
+			return global::Quaratia.Platform.PlatformEnumExtensions.Text(f1D<mIKp.QIK2>().StaticFields);
 		}
 
 		public bool g1g()
 		{
-			return c1Rc.l1RN.Ix(f1D<mIKp.QIK2>().StaticFields);
+			return global::Quaratia.Platform.PlatformEnumExtensions.Ix(f1D<mIKp.QIK2>().StaticFields);
 		}
 
 		public static iyJ M1N(object proxy)

@@ -13,7 +13,7 @@ namespace VABn {
         }
         private void ComputeHandles(double alpha) {
             dAPE m, a;
-            JVKG.kVK3 t, b;
+            global::Geometry.Matrix t, b;
 
             tABf = new dAPE[2];
             eAZd.PAZt.CAZe(zABE(), alpha, out m, out a);

@@ -43,8 +43,8 @@ namespace VAlq
         /// </summary>
         protected override IEnumerable<PathAdjuster> jFNo(pA5n bounds)
         {
-            JVKG.kVK3 matrix = bounds.VFcL();
-            return eVaz.mVap.Select<PathAdjuster, PathAdjuster>(PathAdjuster.IAi4(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
+            global::Geometry.Matrix matrix = bounds.VFcL();
+            return eVaz.mVap.Select<PathAdjuster, PathAdjuster>(PathAdjuster.CreateForStartingList(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
         }
     }
 }

@@ -162,7 +162,7 @@ namespace VJX
 				{
 					// Kept notes are re-placed at consecutive positions, which closes the gaps
 					// left by removed siblings.
-					kfn.G0O9(parent, position++);
+					kfn.MoveTo(parent, position++);
 					int childPosition = 0;
 					num += this.RemoveOwned(ownerIds, kfn.Children, kfn, ref childPosition);
 				}
@@ -197,7 +197,7 @@ namespace VJX
 				annotation.OwnerId = ownerId.Value;
 			}
 			// Each note is appended as the last child, so the fragment keeps its sibling order.
-			TreeMapNode kfn = this.A01L(null, parent, parent.t0OU(), annotation);
+			TreeMapNode kfn = this.A01L(null, parent, parent.GetChildrenCount(), annotation);
 			foreach (mJD child in fragment.mTpn(annotation))
 			{
 				this.InsertFragmentNode(fragment, ownerId, kfn, child);
@@ -307,7 +307,7 @@ namespace VJX
 			List<int> list = new List<int>();
 			for (TreeMapNode kfn = (TreeMapNode)node; kfn != null; kfn = kfn.ParentNode)
 			{
-				if (kfn.f0OV())
+				if (kfn.IsRoot())
 				{
 					break;
 				}

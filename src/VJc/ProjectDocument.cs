@@ -161,7 +161,7 @@ namespace VJc
 
     protected void OnChanged(EventArgs e)
     {
-      __events.QTKX(this, e);
+      __events.Raise(this, e);
     }
     #endregion
 
@@ -390,7 +390,7 @@ namespace VJc
         // to the chosen view set's Id.
         if (current.ViewId == Jm8.Pma.IsA0)
         {
-          list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.IsA0, current.V03s()));
+          list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.IsA0, current.IsGlobal()));
         }
       }
       // o010 is not called when nothing matched.

@@ -111,7 +111,7 @@ namespace VMcZ
                 return;
             }
 
-            uABq.BrushBase finalGeometry = geometry.sABL(Saturation);
+            uABq.BrushBase finalGeometry = geometry.WithAlpha(Saturation);
 
             pFgw().QFgk(finalGeometry, figure);
         }
@@ -124,7 +124,7 @@ namespace VMcZ
             // on the negated saturation holds.
             if (!tVuE.XVuG.yVun(-Saturation, 1e-05))
             {
-                uABq.BrushBase finalGeometry = geometry.sABL(Saturation);
+                uABq.BrushBase finalGeometry = geometry.WithAlpha(Saturation);
 
                 pFgw().YFga(finalGeometry, figures);
             }
@@ -163,7 +163,7 @@ namespace VMcZ
         {
             qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out global::Geometry.Rect transformedLayoutRect);
 
-            uABq.BrushBase transformedTextOrigin = textOrigin.sABL(Saturation);
+            uABq.BrushBase transformedTextOrigin = textOrigin.WithAlpha(Saturation);
 
             // The original layoutRect is passed on; the height measured with the style font goes
             // only into transformedLayoutRect, which is not used afterwards.
@@ -176,7 +176,7 @@ namespace VMcZ
         {
             qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out _);
 
-            uABq.BrushBase transformedTextOrigin = textOrigin.sABL(Saturation);
+            uABq.BrushBase transformedTextOrigin = textOrigin.WithAlpha(Saturation);
 
             pFgw().PFgp(text, transformedFont, transformedTextOrigin, layoutRect, shadow);
         }

@@ -12,8 +12,8 @@ namespace VTk
     /// </summary>
     public class iTA : dvh.hvk
     {
-        private WCH.TCU beLabel1;
-        private WCH.TCU beLabel2;
+        private GridDefinitions.GridDefinition beLabel1;
+        private GridDefinitions.GridDefinition beLabel2;
         private nCs.HCP EmailTextBox;
         private eCr.MCy EmailErrorLabel;
         private nCs.HCP EditSerial;

@@ -66,7 +66,7 @@ namespace VUyP
     public static CacheableImageSource YUyp(this object image, string name = "", double dpi = -1.0, bool flag = true)
     {
       if (image == null)
-        return CacheableImageSource.oOXu;
+        return CacheableImageSource.Empty;
       CacheableImageSource result;
       AxImageFormat format = ((xAkT) image).RFNy();
       Stream stream;
@@ -99,14 +99,14 @@ namespace VUyP
         resolution = dpi;
       else
         resolution = ((xAkT) image).lFNA();
-      result.FOXG(resolution);
+      result.SetDpi(resolution);
       return result;
     }
 
     public static CacheableImageSource uUyz(this object image, AxImageFormat format)
     {
       if (image == null)
-        return CacheableImageSource.oOXu;
+        return CacheableImageSource.Empty;
       string str = "";
       if (format == AxImageFormat.Jpg)
         str = ELQe.ULf1(71526);
@@ -125,7 +125,7 @@ namespace VUyP
         str = ELQe.ULf1(2594);
       }
       CacheableImageSource result = new CacheableImageSource(stream, str, format, ((xAkT) image).Size, (string) null, true);
-      result.FOXG(((xAkT) image).lFNA());
+      result.SetDpi(((xAkT) image).lFNA());
       return result;
     }
 

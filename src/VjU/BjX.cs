@@ -268,7 +268,7 @@ namespace VjU
                 }
                 // Visibility follows step.Detail even when the alternate detail is the text being
                 // shown.
-                bool flag2 = !MelsaVan.StringExtensions.IsEmpty(step.Detail);
+                bool flag2 = !global::MelsaVan.StringExtensions.IsEmpty(step.Detail);
                 this.detailLabel.Visible = flag2;
             }
             // Positioning runs after the update scope closes, so the arrow shape and offset use

@@ -21,8 +21,8 @@ namespace VrEh {
 		private xrnm.wrnp placement;
 		private bool isActive;
 		private brkM.Lrks controller;
-		private readonly dfj.Ffw clickHandlers;
-		private readonly dfj.Ffw interactionHandlers;
+		private readonly EventHelpers.WeakEvent clickHandlers;
+		private readonly EventHelpers.WeakEvent interactionHandlers;
 		private bool disposed;
 
 #region Editor
@@ -118,8 +118,8 @@ namespace VrEh {
 			FIFY.Add(fraD.xraI.qESJ(563146), new DrkD.irkI(fraD.xraI.qESJ(563146), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
 			FIFY.Add(fraD.xraI.qESJ(563186), new DrkD.irkI(fraD.xraI.qESJ(563186), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
 			FIFY.Add(fraD.xraI.qESJ(563224), new DrkD.irkI(fraD.xraI.qESJ(563224), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.H), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			clickHandlers = new dfj.Ffw();
-			interactionHandlers = new dfj.Ffw();
+			clickHandlers = new EventHelpers.WeakEvent();
+			interactionHandlers = new EventHelpers.WeakEvent();
 			this.Editor = editor;
 		}
 #endregion
@@ -419,7 +419,7 @@ namespace VrEh {
 			Host.PYZE().ShowContextMenu(Menu, (DrxM.prxs)(Editor.RI5W(b.Point), xrnm.wrnp.ncIT));
 		}
 		private void OnEditorMouseDown(object a, EventArgs b) {
-			clickHandlers.C24H(this, b);
+			clickHandlers.Raise(this, b);
 			RaiseInteraction();
 		}
 		private void OnEditorDoubleClick(object a, EventArgs b) {
@@ -431,7 +431,7 @@ namespace VrEh {
 
 			// Subscribers are notified first, then the host, which is reached only when both the
 			// environment and its host exist.
-			interactionHandlers.C24H(this, EventArgs.Empty);
+			interactionHandlers.Raise(this, EventArgs.Empty);
 			if((controlEnvironment = WFSY()) != null && (host = controlEnvironment.Host) != null) {
 				host.UYTg();
 			}

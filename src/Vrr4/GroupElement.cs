@@ -99,8 +99,8 @@ namespace Vrr4
 
         private Quaratia.Platform.Controls.Capabilities capabilities;
         protected IDictionary<PName, qreK.PropertyValue> props;
-        private dXe.GXy<u7n.R7b<PName>> propChangedListeners;
-        private dXe.GXy<C5a.j5B<qreK.PropertyValue>> propObjectChangedListeners;
+        private WeakEvents.WeakEvent<u7n.R7b<PName>> propChangedListeners;
+        private WeakEvents.WeakEvent<C5a.j5B<qreK.PropertyValue>> propObjectChangedListeners;
         private BGc.IGt<PName> pendingChanges;
         #endregion
 
@@ -326,7 +326,7 @@ namespace Vrr4
                 // are raised once, on dispose, as one batch.
                 using (SuspendPropChanged())
                 {
-                    prop.in5L(value, true, markIndeterminate, false);
+                    prop.SetValue(value, true, markIndeterminate, false);
                 }
                 return;
             }
@@ -390,7 +390,7 @@ namespace Vrr4
             add
             {
                 if (propChangedListeners == null)
-                    propChangedListeners = new dXe.GXy<u7n.R7b<PName>>();
+                    propChangedListeners = new WeakEvents.WeakEvent<u7n.R7b<PName>>();
                 propChangedListeners.Add(value, true);
             }
             remove
@@ -401,7 +401,7 @@ namespace Vrr4
 
         protected void OnPropChanged(u7n.R7b<PName> args)
         {
-            propChangedListeners?.C24H(this, args);
+            propChangedListeners?.Raise(this, args);
         }
 
         public event EventHandler<C5a.j5B<qreK.PropertyValue>> PropObjectChanged
@@ -409,7 +409,7 @@ namespace Vrr4
             add
             {
                 if (propObjectChangedListeners == null)
-                    propObjectChangedListeners = new dXe.GXy<C5a.j5B<qreK.PropertyValue>>();
+                    propObjectChangedListeners = new WeakEvents.WeakEvent<C5a.j5B<qreK.PropertyValue>>();
                 propObjectChangedListeners.Add(value, true);
             }
             remove
@@ -420,7 +420,7 @@ namespace Vrr4
 
         private void Prop_ObjectChanged(object sender, C5a.j5B<qreK.PropertyValue> args)
         {
-            propObjectChangedListeners?.C24H(this, args);
+            propObjectChangedListeners?.Raise(this, args);
         }
 
         /// Hold off on calling prop changed events until
@@ -527,7 +527,7 @@ namespace Vrr4
 
             using (SuspendPropChanged())
             {
-                prop.dn5h(source, true, true, doc);
+                prop.CopyFrom(source, true, true, doc);
             }
         }
 
@@ -537,7 +537,7 @@ namespace Vrr4
             {
                 qreK.PropertyValue source = other[prop.Name];
                 if (IsApplied(source))
-                    prop.dn5h(source, false, false, TngZ());
+                    prop.CopyFrom(source, false, false, TngZ());
             }
         }
 
@@ -580,7 +580,7 @@ namespace Vrr4
                     qreK.PropertyValue otherProp = other[pn];
                     // Equal values keep the other's indeterminate flag; any difference makes the
                     // merged prop indeterminate, and once indeterminate it is not compared again.
-                    prop.Indeterminate = prop.fn5U(otherProp) ? otherProp.Indeterminate : true;
+                    prop.Indeterminate = prop.HasSameValue(otherProp) ? otherProp.Indeterminate : true;
                 }
             }
         }

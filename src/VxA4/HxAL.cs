@@ -613,7 +613,7 @@ namespace VxA4
             // The tangent is normalised by its own length; a zero-length tangent, as returned when
             // the distance runs past the path, divides by zero.
             vxqL result = gmDf(from x in ((OffsetCurve)path).GetMarginNodesWithMargin(0)
-                               select x.KWtu, distance, out tangent, out _);
+                               select x.Reference, distance, out tangent, out _);
             double length = tangent.Length();
             tangent = tangent / length;
             return result;
@@ -679,7 +679,7 @@ namespace VxA4
 
         protected static vxqL cmD5(object path, double distance, out vxqL tangent) {
             vxqL result = gmDf(from x in ((OffsetCurve)path).GetBaseNodesWithMargin(0)
-                               select x.KWtu, distance, out tangent, out _);
+                               select x.Reference, distance, out tangent, out _);
             double length = tangent.Length();
             // Negated so the tangent points back along the path, matching the direction convention
             // of VmDe.

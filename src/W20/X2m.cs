@@ -5,12 +5,12 @@ using Quaratia.Platform;
 using B7o;
 using BGc;
 using C5a;
-using dfj;
-using dXe;
+using EventHelpers;
+using WeakEvents;
 using eCr;
 using f21;
 using FHt;
-using fwf;
+using Quaratia.Platform.Controls;
 using H29;
 using hOX;
 using hUM;
@@ -245,13 +245,13 @@ namespace W20
             {
                 if (this.selectionChangedHandlers == null)
                 {
-                    this.selectionChangedHandlers = new Ffw();
+                    this.selectionChangedHandlers = new WeakEvent();
                 }
                 this.selectionChangedHandlers.Add(value, true);
             }
             remove
             {
-                Ffw ffw = this.selectionChangedHandlers;
+                WeakEvent ffw = this.selectionChangedHandlers;
                 if (ffw == null)
                 {
                     return;
@@ -270,10 +270,10 @@ namespace W20
             // The highlight is reapplied before listeners run, so handlers see the panes already
             // marked as selected.
             this.RefreshSelection();
-            Ffw ffw = this.selectionChangedHandlers;
+            WeakEvent ffw = this.selectionChangedHandlers;
             if (ffw != null)
             {
-                ffw.C24H(this, EventArgs.Empty);
+                ffw.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -466,7 +466,7 @@ namespace W20
                 IEnumerable<TItem> separators = jHD.G2Em<TItem>(this.Items, new VHP<TItem, bool>(item => KCm.WqzG(item)));
                 foreach (TItem item in jHD.i2ET<TItem>(this.Items, separators))
                 {
-                    if (Gwd.LYfp<bool>(item, mWT.lYJk))
+                    if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, mWT.lYJk))
                     {
                         string itemText = item.Text;
                         // An empty filter text shows every enabled item again; matching is ordinal
@@ -501,7 +501,7 @@ namespace W20
             int firstMatch = -1;
             foreach (TItem item in this.Items)
             {
-                if (!KCm.WqzG(item) && Gwd.LYfp<bool>(item, mWT.lYJk))
+                if (!KCm.WqzG(item) && Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(item, mWT.lYJk))
                 {
                     string itemText = item.Text;
                     // An exact, case-sensitive match returns at once; otherwise the first prefix
@@ -632,13 +632,13 @@ namespace W20
             {
                 if (this.itemMouseDownHandlers == null)
                 {
-                    this.itemMouseDownHandlers = new GXy<C7v>();
+                    this.itemMouseDownHandlers = new WeakEvent<C7v>();
                 }
                 this.itemMouseDownHandlers.Add(value, true);
             }
             remove
             {
-                GXy<C7v> gxy = this.itemMouseDownHandlers;
+                WeakEvent<C7v> gxy = this.itemMouseDownHandlers;
                 if (gxy == null)
                 {
                     return;
@@ -705,10 +705,10 @@ namespace W20
                     this.SelectSingle(index);
                 }
             }
-            GXy<C7v> gxy = this.itemMouseDownHandlers;
+            WeakEvent<C7v> gxy = this.itemMouseDownHandlers;
             if (gxy != null)
             {
-                gxy.C24H(a, b);
+                gxy.Raise(a, b);
             }
         }
 
@@ -745,7 +745,7 @@ namespace W20
             {
                 foreach (kwG child in ((Gwu)a).OYUf(b.GqFY()))
                 {
-                    if (Gwd.LYfp<string>(child, kwG.AYfM) != null)
+                    if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(child, kwG.AYfM) != null)
                     {
                         this.GetHost().kYET(child);
                         break;
@@ -843,13 +843,13 @@ namespace W20
             {
                 if (this.commitHandlers == null)
                 {
-                    this.commitHandlers = new GXy<L5O<TItem>>();
+                    this.commitHandlers = new WeakEvent<L5O<TItem>>();
                 }
                 this.commitHandlers.Add(value, true);
             }
             remove
             {
-                GXy<L5O<TItem>> gxy = this.commitHandlers;
+                WeakEvent<L5O<TItem>> gxy = this.commitHandlers;
                 if (gxy == null)
                 {
                     return;
@@ -860,10 +860,10 @@ namespace W20
 
         internal void RaiseSelectionCommitted(L5O<TItem> args)
         {
-            GXy<L5O<TItem>> gxy = this.commitHandlers;
+            WeakEvent<L5O<TItem>> gxy = this.commitHandlers;
             if (gxy != null)
             {
-                gxy.C24H(this, args);
+                gxy.Raise(this, args);
             }
             // Listeners run before the selection is cleared, so they can still read SelectedItem.
             if (this.ClearSelectionOnCommit)
@@ -892,13 +892,13 @@ namespace W20
             {
                 if (this.itemAddedHandlers == null)
                 {
-                    this.itemAddedHandlers = new GXy<j5B<X2s<TItem>>>();
+                    this.itemAddedHandlers = new WeakEvent<j5B<X2s<TItem>>>();
                 }
                 this.itemAddedHandlers.Add(value, true);
             }
             remove
             {
-                GXy<j5B<X2s<TItem>>> gxy = this.itemAddedHandlers;
+                WeakEvent<j5B<X2s<TItem>>> gxy = this.itemAddedHandlers;
                 if (gxy == null)
                 {
                     return;
@@ -913,13 +913,13 @@ namespace W20
             {
                 if (this.itemRemovedHandlers == null)
                 {
-                    this.itemRemovedHandlers = new GXy<j5B<X2s<TItem>>>();
+                    this.itemRemovedHandlers = new WeakEvent<j5B<X2s<TItem>>>();
                 }
                 this.itemRemovedHandlers.Add(value, true);
             }
             remove
             {
-                GXy<j5B<X2s<TItem>>> gxy = this.itemRemovedHandlers;
+                WeakEvent<j5B<X2s<TItem>>> gxy = this.itemRemovedHandlers;
                 if (gxy == null)
                 {
                     return;
@@ -979,13 +979,13 @@ namespace W20
             // the horizontal padding with the indent stored in mWT.kYJx.
             if (KCm.WqzG(item))
             {
-                Gwd.DYfD<bool>(item, mWT.lYJk, false);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(item, mWT.lYJk, false);
                 item.Width = this.Width;
                 padding = this.EffectiveSeparatorPadding;
             }
             else
             {
-                double indent = Gwd.LYfp<double>(item, mWT.kYJx);
+                double indent = Quaratia.Platform.Controls.ControlExtensions.GetProperty<double>(item, mWT.kYJx);
                 if (indent > 0.0)
                 {
                     padding = new prKz(indent, this.ItemPadding.Top, indent, this.ItemPadding.Bottom);
@@ -1012,7 +1012,7 @@ namespace W20
                 {
                     // With Checkboxes on, each item's text is stored in kwG.AYfM; mouse-up looks
                     // up that value when the click reaches the host.
-                    Gwd.DYfD<string>(label, kwG.AYfM, label.Text);
+                    Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(label, kwG.AYfM, label.Text);
                 }
                 else
                 {
@@ -1021,20 +1021,20 @@ namespace W20
                     {
                         kwG content = wrapper.Content;
                         MCy innerLabel = content as MCy;
-                        Gwd.DYfD<string>(content, kwG.AYfM, (innerLabel != null) ? innerLabel.Text : "");
+                        Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(content, kwG.AYfM, (innerLabel != null) ? innerLabel.Text : "");
                     }
                     else
                     {
-                        Gwd.DYfD<string>(item, kwG.AYfM, "");
+                        Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(item, kwG.AYfM, "");
                     }
                 }
             }
-            GXy<j5B<X2s<TItem>>> gxy = this.itemAddedHandlers;
+            WeakEvent<j5B<X2s<TItem>>> gxy = this.itemAddedHandlers;
             if (gxy == null)
             {
                 return;
             }
-            gxy.C24H(this, new j5B<X2s<TItem>>(pane));
+            gxy.Raise(this, new j5B<X2s<TItem>>(pane));
         }
 
         private void OnPaneSizeChanged(object a, EventArgs b)
@@ -1047,7 +1047,7 @@ namespace W20
             }
             else if (content is MCy)
             {
-                double indent = Gwd.LYfp<double>(content, mWT.kYJx);
+                double indent = Quaratia.Platform.Controls.ControlExtensions.GetProperty<double>(content, mWT.kYJx);
                 // Indented labels shrink by the indent on both sides; for example a 200-wide pane
                 // with indent 10 gets a 180-wide label.
                 content.Width = pane.Width - 2.0 * indent;
@@ -1088,12 +1088,12 @@ namespace W20
                     this.WidestItemWidth = Math.Max(this.WidestItemWidth, other.oYnn());
                 }
             }
-            GXy<j5B<X2s<TItem>>> gxy = this.itemRemovedHandlers;
+            WeakEvent<j5B<X2s<TItem>>> gxy = this.itemRemovedHandlers;
             if (gxy == null)
             {
                 return;
             }
-            gxy.C24H(this, new j5B<X2s<TItem>>(pane));
+            gxy.Raise(this, new j5B<X2s<TItem>>(pane));
         }
 
         public void AddRange(IEnumerable<TItem> items)
@@ -1353,7 +1353,7 @@ namespace W20
         private static bool IsSelectable(X2s<TItem> pane)
         {
             kwG content = X2m<TItem>.GetContent(pane);
-            if (pane.Visible && Gwd.LYfp<bool>(content, mWT.lYJk))
+            if (pane.Visible && Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(content, mWT.lYJk))
             {
                 return !KCm.WqzG(content);
             }
@@ -1470,7 +1470,7 @@ namespace W20
 
         private bool allowMultipleSelection;
 
-        private Ffw selectionChangedHandlers;
+        private WeakEvent selectionChangedHandlers;
 
         public readonly IGt<int> selectedIndices = new IGt<int>();
 
@@ -1482,17 +1482,17 @@ namespace W20
 
         public bool multiSelectEnabled;
 
-        private GXy<C7v> itemMouseDownHandlers;
+        private WeakEvent<C7v> itemMouseDownHandlers;
 
         protected internal bool pointerSelecting;
 
         protected internal bool ignorePointerSelect;
 
-        private GXy<L5O<TItem>> commitHandlers;
+        private WeakEvent<L5O<TItem>> commitHandlers;
 
-        private GXy<j5B<X2s<TItem>>> itemAddedHandlers;
+        private WeakEvent<j5B<X2s<TItem>>> itemAddedHandlers;
 
-        private GXy<j5B<X2s<TItem>>> itemRemovedHandlers;
+        private WeakEvent<j5B<X2s<TItem>>> itemRemovedHandlers;
 
         private double widestItemWidth = 1.0;
 

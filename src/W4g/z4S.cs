@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using B7o;
 using P57;
-using WCH;
+using GridDefinitions;
 using eCr;
 using cwp;
 using QAe;

@@ -8,7 +8,7 @@ using NrVy;
 using P57;
 using Shq;
 using srxh = irxv.srxh;
-using UrK5;
+using TextFormatting;
 using xrnm;
 using XrKJ;
 using System;
@@ -55,13 +55,13 @@ namespace WAA
             graphics.FFQD(hOX.TOf.Uqam().cFkx().mnQn(), frame);
 
             prxs title = new prxs(frame.Location + new srxh(0, 10), frame.Width, 20);
-            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79848)), B7o.O78.cq50().EqHg(), hOX.TOf.Uqam().MediumTextColor.mnQn(), title, frKF.dnHf());
+            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79848)), B7o.O78.cq50().EqHg(), hOX.TOf.Uqam().MediumTextColor.mnQn(), title, TextFormatting.TextFormat.Centered());
 
             // The hint starts 75 px before the frame's centre (half of 150) and is 96 px wide,
             // leaving room for the icon and suffix after it.
             prxs hintArea = new prxs(frame.X + (frame.Width - 150) / 2, title.Bottom, 96, 20);
             prxs hint = hintArea.bc7r();
-            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79904)), B7o.O78.cq50().EqHg(), hOX.TOf.Uqam().MediumTextColor.mnQn(), hint, frKF.wnHo());
+            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79904)), B7o.O78.cq50().EqHg(), hOX.TOf.Uqam().MediumTextColor.mnQn(), hint, TextFormatting.TextFormat.MiddleLeft());
 
             wrnp iconSize = new wrnp(9, 9);
             prxs iconArea = new prxs(hint.Right, hint.Y, 11, 20);
@@ -69,7 +69,7 @@ namespace WAA
             yjBF(graphics, icon.bc7r(), hOX.TOf.Uqam().MediumTextColor, new prKz(2), 1);
 
             prxs suffix = new prxs(iconArea.Right + 2, iconArea.Y, 60, 20);
-            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79942)), B7o.O78.cq50().EqHg().gnWw(), hOX.TOf.Uqam().MediumTextColor.mnQn(), suffix, frKF.wnHo());
+            graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(79942)), B7o.O78.cq50().EqHg().gnWw(), hOX.TOf.Uqam().MediumTextColor.mnQn(), suffix, TextFormatting.TextFormat.MiddleLeft());
         }
 
         /// <summary>

@@ -219,7 +219,7 @@ namespace WIxj
 
 						if (u11 != EpilogueTag.EndLocation)
 						{
-							var x3 = lLQ0.ELQe.ULf1(267660) + EVXj.StringExtensions.CVX2(Info.Key.Path, '/');
+							var x3 = lLQ0.ELQe.ULf1(267660) + EVXj.StringExtensions.JoinWith(Info.Key.Path, '/');
 							throw new Exception(x3);
 						}
 						pageDataEnd = u8;

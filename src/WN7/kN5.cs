@@ -120,7 +120,7 @@ namespace WN7 {
       if (this.VUH)
         return;
       this.Indeterminate = false;
-      uUV.C24H(this, System.EventArgs.Empty);
+      uUV.Raise(this, System.EventArgs.Empty);
       this.dUa.WYUT(false, false);
     }
 
@@ -175,7 +175,7 @@ namespace WN7 {
         if (this.bottomRightCorner != null)
           this.bottomRightCorner.lYka(i5Q.CqRD(position));
         // One change notice per applied state, raised while still updating.
-        uUV.C24H(this, System.EventArgs.Empty);
+        uUV.Raise(this, System.EventArgs.Empty);
       } finally {
         if (scope != null)
           ((IDisposable) scope).Dispose();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using cwp;
-using HCJ;
+using GridSizing;
 using kKX;
 using LOj;
 using NrVy;
@@ -15,7 +15,7 @@ using Qw3;
 using sHu;
 using sWC;
 using Trex;
-using WCH;
+using GridDefinitions;
 
 namespace WNW
 {
@@ -54,9 +54,9 @@ namespace WNW
 			enabledToggle = toggle;
 			enabledToggle.eqvX(new EventHandler(OnSettingChanged));
 
-			TCU headerGrid = new TCU();
-			headerGrid.CYrC(new lCo[] { lCo.KYrF, lCo.tYrE(108.0, double.MinValue), lCo.KYrF });
-			headerGrid.qYrN(new lCo[] { lCo.KYrF });
+			GridDefinitions.GridDefinition headerGrid = new GridDefinitions.GridDefinition();
+			headerGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(108.0, double.MinValue), GridSizing.GridSize.Fit });
+			headerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			headerGrid.PYL2(new prKz(15.0, 15.0, 15.0, 5.0));
 			headerGrid.LYU6(new kwG[] { enabledToggle, new kwG(), resetLink });
 			resetLink.eYmH(new EventHandler<H55>(OnResetClicked));
@@ -74,10 +74,10 @@ namespace WNW
 			contrastSlider.PYL2(new prKz(15.0, 0.0, 15.0, 15.0));
 			Value = Xre0.zreQ.KnJI;
 
-			saturationSlider.Bhw.phf.zqbp(new EventHandler(OnSettingChanged));
-			brightnessSlider.Bhw.phf.zqbp(new EventHandler(OnSettingChanged));
-			contrastSlider.Bhw.phf.zqbp(new EventHandler(OnSettingChanged));
-			hueSlider.Bhw.phf.zqbp(new EventHandler(OnSettingChanged));
+			saturationSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
+			brightnessSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
+			contrastSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
+			hueSlider.Bhw.phf.AddTextChangedHandler(new EventHandler(OnSettingChanged));
 			// Fires on the event registered through OYi2 and clears the panel's hover look without
 			// checking the mouse.
 			OYi2(new EventHandler(ClearHoverState));
@@ -112,7 +112,7 @@ namespace WNW
 				contrastSlider.VYLW(enabled);
 				brightnessSlider.VYLW(enabled);
 				saturationSlider.VYLW(enabled);
-				DUL.C24H(this, EventArgs.Empty);
+				DUL.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -130,7 +130,7 @@ namespace WNW
 			brightnessSlider.VYLW(enabled);
 			saturationSlider.VYLW(enabled);
 			Indeterminate = false;
-			DUL.C24H(this, EventArgs.Empty);
+			DUL.Raise(this, EventArgs.Empty);
 			cYR9().WYUT(hovered: false, checkMouse: false);
 		}
 
@@ -148,7 +148,7 @@ namespace WNW
 			contrastSlider.Value = 1.0;
 			hueSlider.Value = 0.0;
 			Indeterminate = false;
-			DUL.C24H(this, EventArgs.Empty);
+			DUL.Raise(this, EventArgs.Empty);
 			cYR9().WYUT(hovered: false, checkMouse: false);
 		}
 

@@ -85,7 +85,7 @@ namespace WTr
 
         public void vhmA()
         {
-            _changedListeners.QTKX(this, EventArgs.Empty);
+            _changedListeners.Raise(this, EventArgs.Empty);
         }
 
         public void mhmj<TNode>(fQd.wQx element, bool notify = true) where TNode : fQd.wQx

@@ -3,13 +3,13 @@ namespace WTz
     using sQP;
     using eCr;
     using fgy;
-    using HCJ;
+    using GridSizing;
     using JW3;
     using sO9;
     using LOj;
     using Err8;
     using lEp;
-    using WCH;
+    using GridDefinitions;
     using doC;
     using kWb;
     using sWC;
@@ -117,14 +117,14 @@ namespace WTz
 
         private void BuildLayout(double editorSize)
         {
-            TCU container = new TCU();
+            GridDefinitions.GridDefinition container = new GridDefinitions.GridDefinition();
             container.eYjO(hEL.L7Nx);
-            container.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            container.qYrN(new HCJ.lCo[]
+            container.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            container.qYrN(new GridSizing.GridSize[]
             {
-            HCJ.lCo.KYrF,
-            HCJ.lCo.xYr3,
-            HCJ.lCo.KYrF
+            GridSizing.GridSize.Fit,
+            GridSizing.GridSize.Star,
+            GridSizing.GridSize.Fit
             });
             XOw w = new(string.Empty, ControlSize.Regular, true, false, false, true);
             w.bYLx(true);
@@ -141,17 +141,17 @@ namespace WTz
             uWV.UY3p(new prKz(1d));
             uWV.UY3z(true);
             uWV.xFEv(fraD.xraI.qESJ(31478));
-            TCU buttons = new TCU();
+            GridDefinitions.GridDefinition buttons = new GridDefinitions.GridDefinition();
             buttons.tYj7(5d);
             buttons.vYrz(hEL.L7Nx);
             buttons.PYL2(new prKz(0d, 5d, 0d, 0d));
             // The first column is 80 wide, matching the widths given to the two buttons.
-            buttons.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(80d, double.MinValue), HCJ.lCo.xYr3 });
-            buttons.qYrN(new HCJ.lCo[]
+            buttons.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(80d, double.MinValue), GridSizing.GridSize.Star });
+            buttons.qYrN(new GridSizing.GridSize[]
             {
-            HCJ.lCo.KYrF,
-            HCJ.lCo.KYrF,
-            HCJ.lCo.KYrF
+            GridSizing.GridSize.Fit,
+            GridSizing.GridSize.Fit,
+            GridSizing.GridSize.Fit
             });
             MWO mwo = new(DfF.nf1.i2JE(fraD.xraI.qESJ(20982)), ControlSize.Regular, true, true, ControlContext.Panel);
             mwo.eYL5(80d);

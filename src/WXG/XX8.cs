@@ -20,7 +20,7 @@ namespace WXG
         {
             VxDz.txDm.oWct5B();
             this.DoubleBuffered = true;
-            this.BackColor = Color.White;
+            this.BackColor = System.Drawing.Color.White;
         }
 
         /// <summary>

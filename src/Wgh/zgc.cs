@@ -491,7 +491,7 @@ namespace Wgh
         }
 
         /// <summary>The first count items (Take).</summary>
-        public static IEnumerable<T> YT4w<T>(IEnumerable<T> source, int count)
+        public static IEnumerable<T> YT4w<T>(IEnumerable<T> source, long count)
         {
             if (count <= 0)
             {
@@ -856,6 +856,172 @@ namespace Wgh
         public static T QTqp<T>(IList<T> list)
         {
             return list[list.Count - 1];
+        }
+
+        /// <summary>Whether the sequence is there and has any item.</summary>
+        public static bool tTqa<T>(IEnumerable<T> source)
+        {
+            return source != null && PTqx(source);
+        }
+
+        /// <summary>Whether the sequence is null or has no items.</summary>
+        public static bool qTOt<T>(IEnumerable<T> source)
+        {
+            return source == null || !PTqx(source);
+        }
+
+        /// <summary>A new set of the distinct items.</summary>
+        public static Jr9.brh<T> jTqX<T>(IEnumerable<T> source)
+        {
+            return new Jr9.brh<T>(source);
+        }
+
+        /// <summary>The items that are not null.</summary>
+        public static IEnumerable<T> ATuf<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                if (item != null)
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The items of the sequences the selector gives for each item, one after the other
+        /// (SelectMany); with distinct, each item only once.
+        /// </summary>
+        public static IEnumerable<TResult> ATqM<T, TResult>(IEnumerable<T> source, igb<T, IEnumerable<TResult>> selector, bool distinct)
+        {
+            HashSet<TResult> seen = distinct ? new HashSet<TResult>() : null;
+            foreach (T item in source)
+            {
+                IEnumerable<TResult> inner = selector(item);
+                if (inner == null)
+                {
+                    continue;
+                }
+                foreach (TResult result in inner)
+                {
+                    if (seen == null || seen.Add(result))
+                    {
+                        yield return result;
+                    }
+                }
+            }
+        }
+
+        /// <summary>The distinct items of both sequences, first sequence first (Union).</summary>
+        public static IEnumerable<T> vTqG<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return iTuS(first, second);
+        }
+
+        /// <summary>A new list of the items that pass the test (FindAll).</summary>
+        public static List<T> aTu2<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            List<T> result = new List<T>();
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    result.Add(item);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>The items from last to first.</summary>
+        public static IEnumerable<T> eT4D<T>(IEnumerable<T> source)
+        {
+            return JT4o(source);
+        }
+
+        /// <summary>
+        /// Whether both sequences hold the same items: in the same order when ordered is set,
+        /// otherwise in any order, with repeats counted.
+        /// </summary>
+        public static bool LTqb<T>(IEnumerable<T> first, IEnumerable<T> second, bool ordered)
+        {
+            if (ordered)
+            {
+                return lTqC(first, second);
+            }
+            Dictionary<T, int> counts = new Dictionary<T, int>();
+            int nulls = 0;
+            foreach (T item in first)
+            {
+                if (item == null)
+                {
+                    nulls++;
+                    continue;
+                }
+                int count;
+                counts.TryGetValue(item, out count);
+                counts[item] = count + 1;
+            }
+            foreach (T item in second)
+            {
+                if (item == null)
+                {
+                    if (--nulls < 0)
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                int count;
+                if (!counts.TryGetValue(item, out count) || count == 0)
+                {
+                    return false;
+                }
+                counts[item] = count - 1;
+            }
+            if (nulls != 0)
+            {
+                return false;
+            }
+            foreach (int count in counts.Values)
+            {
+                if (count != 0)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>A new list of the items in ascending order.</summary>
+        public static List<T> OTqo<T>(IEnumerable<T> source)
+        {
+            List<T> result = new List<T>(source);
+            result.Sort();
+            return result;
+        }
+
+        /// <summary>Copies every entry of the source into the dictionary, replacing equal keys.</summary>
+        public static void kT45<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> source)
+        {
+            foreach (KeyValuePair<TKey, TValue> entry in source)
+            {
+                dictionary[entry.Key] = entry.Value;
+            }
+        }
+
+        /// <summary>The keys of the dictionary.</summary>
+        public static IEnumerable<TKey> uTuL<TKey, TValue>(IDictionary<TKey, TValue> dictionary)
+        {
+            return dictionary.Keys;
+        }
+
+        /// <summary>Every item as text, in the invariant culture (null items give null).</summary>
+        public static IEnumerable<string> UTqt<T>(IEnumerable<T> source)
+        {
+            foreach (T item in source)
+            {
+                yield return item == null ? null : Convert.ToString(item, System.Globalization.CultureInfo.InvariantCulture);
+            }
         }
     }
 }

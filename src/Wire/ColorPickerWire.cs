@@ -176,7 +176,7 @@ namespace Wire
         public void NotifyChanged()
         {
             if (!this.Popup.xsxs())
-                this.changed.QTKX(this, System.EventArgs.Empty);
+                this.changed.Raise(this, System.EventArgs.Empty);
         }
 
         private void OnEditorActivated(object sender, QvZ.Sv4 e)
@@ -295,7 +295,7 @@ namespace Wire
             this.AttachPicker(this.Popup);
 
             // PopupOpening fires after the picker is wired up and before the host shows the popup.
-            this.popupOpening.QTKX(this, System.EventArgs.Empty);
+            this.popupOpening.Raise(this, System.EventArgs.Empty);
             this.Editor.Host.vsF2(this.Popup);
         }
 
@@ -351,16 +351,16 @@ namespace Wire
             // internalMode is held for the duration of the forwarded event, so listeners that
             // update the editor do not echo the value back into the popup.
             using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
-                this.fillPreview.QTKX((object)this, e);
+                this.fillPreview.Raise((object)this, e);
         }
 
         private void OnPickerOpacityPreview(object sender, S2p.ValueEventArgs<int> e)
         {
             using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
-                this.opacityPreview.QTKX((object)this, e);
+                this.opacityPreview.Raise((object)this, e);
         }
 
-        private void OnPickerFillSelected(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e) => this.fillSelected.QTKX((object)this, e);
+        private void OnPickerFillSelected(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e) => this.fillSelected.Raise((object)this, e);
 
         private void OnPickerModeChanged(object sender, System.EventArgs e)
         {
@@ -442,7 +442,7 @@ namespace Wire
             // would otherwise commit the previewed fill. Cancelled is raised after that commit.
             this.PopupFill = this.Fill;
             this.Popup.Visible = false;
-            this.cancelled.QTKX((object)this, System.EventArgs.Empty);
+            this.cancelled.Raise((object)this, System.EventArgs.Empty);
         }
 
         private void CommitFill()
@@ -452,7 +452,7 @@ namespace Wire
             // It is neither stored nor added to the recents.
             if (nxQk is uxQY.ExQF)
             {
-                this.cancelled.QTKX((object)this, System.EventArgs.Empty);
+                this.cancelled.Raise((object)this, System.EventArgs.Empty);
                 return;
             }
 
@@ -463,7 +463,7 @@ namespace Wire
             if (sequence != null && !nxQk.uCxl())
                 sequence.Add(nxQk);
 
-            this.changed.QTKX((object)this, System.EventArgs.Empty);
+            this.changed.Raise((object)this, System.EventArgs.Empty);
         }
 
         private alF.Rlk<GxQJ.NxQk> RecentFills => GxQJ.NxQk.JmAt;
@@ -494,7 +494,7 @@ namespace Wire
             global::Quaratia.SizeD size = this.Editor.nsQ1();
             ox7b.IImage a;
             Ix7j.jx7C jx7C;
-            using (a = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
+            using (a = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
             {
                 gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size.Width, size.Height);
                 rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(bounds, this.Editor.CornerRadius, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
@@ -533,7 +533,7 @@ namespace Wire
             ox7b.IImage hiDpiImage = this.ImageSource.Source.GetHiDpiImage(this.ImageSource.Name, 2);
             ox7b.IImage a;
             Ix7j.jx7C jx7C;
-            using (a = AppRuntime.AppHost.ev3i().iCx8(hiDpiImage.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
+            using (a = AppRuntime.AppHost.DebugConsole.iCx8(hiDpiImage.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
             {
                 jx7C.yCxI(hiDpiImage, new global::Geometry.Vector2D(0.0, 0.0));
                 // A foreground fill is drawn as a 24x6 strip along the bottom at y=18. Any other

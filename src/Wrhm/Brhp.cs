@@ -31,7 +31,7 @@ namespace Wrhm
             set => fileName = value;
         }
 
-        private readonly dXe.GXy<f5i.F5X> progressChanged = new dXe.GXy<f5i.F5X>();
+        private readonly WeakEvents.WeakEvent<f5i.F5X> progressChanged = new WeakEvents.WeakEvent<f5i.F5X>();
 
         public event EventHandler<f5i.F5X> ProgressChanged
         {
@@ -46,7 +46,7 @@ namespace Wrhm
         /// </summary>
         public void OnProgressChanged(f5i.F5X e)
         {
-            progressChanged.C24H(this, e);
+            progressChanged.Raise(this, e);
         }
     }
 }

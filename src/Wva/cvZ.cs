@@ -5,9 +5,9 @@ namespace Wva
 {
 	public class cvZ : dvh.hvk
 	{
-		private WCH.TCU extraLayout;
+		private GridDefinitions.GridDefinition extraLayout;
 
-		private WCH.TCU contentLayout;
+		private GridDefinitions.GridDefinition contentLayout;
 
 		private nCs.HCP licenseeBox;
 
@@ -53,17 +53,17 @@ namespace Wva
 			{
 				Message = DfF.nf1.i2JE(fraD.xraI.qESJ(105208));
 			}
-			contentLayout = new WCH.TCU();
-			contentLayout.qYrN(new HCJ.lCo[4]
+			contentLayout = new GridDefinitions.GridDefinition();
+			contentLayout.qYrN(new GridSizing.GridSize[4]
 			{
-				HCJ.lCo.KYrF,
-				HCJ.lCo.KYrF,
-				HCJ.lCo.KYrF,
-				HCJ.lCo.KYrF
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit
 			});
-			contentLayout.CYrC(new HCJ.lCo[1]
+			contentLayout.CYrC(new GridSizing.GridSize[1]
 			{
-				HCJ.lCo.xYr3
+				GridSizing.GridSize.Star
 			});
 			contentLayout.PYL2(new NrVy.prKz(0.0, 60.0, 0.0, 0.0));
 			contentLayout.vYrz(0.0);

@@ -52,7 +52,7 @@ namespace WwO
             var text = (string)name;
             // With isA0 set, a name that uUy.hTsc accepts returns null before the search; name
             // must be a string or the cast throws.
-            if (isA0 && MelsaVan.StringExtensions.IsEmpty(text)) return null;
+            if (isA0 && global::MelsaVan.StringExtensions.IsEmpty(text)) return null;
             return a.FirstOrDefault(view => view.Name == text);
         }
 

@@ -9,7 +9,7 @@ using C5a;
 using CRD;
 using cwp;
 using DfF;
-using dfj;
+using EventHelpers;
 using Exb;
 using fraD;
 using FRF;
@@ -32,14 +32,14 @@ namespace Wx5
     public class cxF : AwM
     {
         readonly mWT fieldViewSelector;
-        readonly Ffw changed;
+        readonly WeakEvent changed;
 
         #region  == CONSTRUCTION
         
         public cxF(eew a): 
             base(true, 0d, true, (IEnumerable<kwG>)null)
         {
-            changed = new Ffw();
+            changed = new WeakEvent();
             client = a;
 
             Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(OnAccessChanged));
@@ -357,7 +357,7 @@ namespace Wx5
 
         void OnChanged(EventArgs a)
         {
-            changed.C24H(this, a);
+            changed.Raise(this, a);
         }
 
         void OnNodeChanged(object a, EventArgs b)

@@ -145,7 +145,7 @@ namespace X4N
                     continue;
 
                 var group = FxAY.Load(kv.Value);
-                group.FmeY(AppHost.ev3i().QChJ(LineHeightOptions.Default), null);
+                group.FmeY(AppHost.DebugConsole.QChJ(LineHeightOptions.Default), null);
 
                 // The row label is the key with ".png" removed, so "icons.png" shows as "icons";
                 // Replace removes every occurrence, not only the suffix.

@@ -56,7 +56,7 @@ namespace XBw
     using kui.tzCM;
     using Lraj;
     using hOX;
-    using WCH;
+    using GridDefinitions;
     using g3Z;
 
     /// <summary>
@@ -64,9 +64,9 @@ namespace XBw
     /// forwarding, and restoring the pane when the window closes. The frame holds two children in
     /// order, the header and the pane's editor.
     /// </summary>
-    public class FloatingEditorFrame : WCH.TCU
+    public class FloatingEditorFrame : GridDefinitions.GridDefinition
     {
-        private readonly WCH.TCU headerPanel;
+        private readonly GridDefinitions.GridDefinition headerPanel;
 
         private readonly sWC.MWO collapseButton;
 
@@ -82,11 +82,11 @@ namespace XBw
             EditorPane = pane;
             // The first entry is sized from the pane's own header control's height, so the frame's
             // header matches the header shape the pane normally shows.
-            qYrN(new HCJ.lCo[2]{HCJ.lCo.tYrE(pane.yOkw().Height, double.MinValue), HCJ.lCo.xYr3});
-            CYrC(new HCJ.lCo[1]{HCJ.lCo.xYr3});
-            WCH.TCU header = new WCH.TCU();
-            header.qYrN(new HCJ.lCo[1]{HCJ.lCo.xYr3});
-            header.CYrC(new HCJ.lCo[2]{HCJ.lCo.KYrF, HCJ.lCo.xYr3});
+            qYrN(new GridSizing.GridSize[2]{GridSizing.GridSize.Fixed(pane.yOkw().Height, double.MinValue), GridSizing.GridSize.Star});
+            CYrC(new GridSizing.GridSize[1]{GridSizing.GridSize.Star});
+            GridDefinitions.GridDefinition header = new GridDefinitions.GridDefinition();
+            header.qYrN(new GridSizing.GridSize[1]{GridSizing.GridSize.Star});
+            header.CYrC(new GridSizing.GridSize[2]{GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
             headerPanel = header;
             // The pane's header control is placed inside this header, with the collapse button
             // added after it.

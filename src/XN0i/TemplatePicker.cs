@@ -68,7 +68,7 @@ namespace XN0i
 			Jc8D.kc87 node = (Jc8D.kc87)args.MVxe();
 			// Only a check, not an uncheck, clears the other nodes, and only in single selection
 			// mode. The checked node itself is skipped by reference.
-			if (c1Rc.l1RN.Selected(node.kCH()) && this.singleSelection)
+			if (global::Quaratia.Platform.PlatformEnumExtensions.Selected(node.kCH()) && this.singleSelection)
 			{
 				foreach (rDe other in this.templateTree.num().Where(n => !ReferenceEquals(n, node)))
 					other.YCT(ButtonState.Unselected);

@@ -26,8 +26,8 @@ namespace XNt
 		public abstract void sFr9(qreK.PropertyValue a);
 
 		public Qw3.kwG ContentGroup;
-		protected readonly dfj.Ffw valueChangedHandlers;
-		protected readonly dfj.Ffw appliedHandlers;
+		protected readonly EventHelpers.WeakEvent valueChangedHandlers;
+		protected readonly EventHelpers.WeakEvent appliedHandlers;
 
 		public abstract object CFrD();
 
@@ -75,8 +75,8 @@ namespace XNt
 		/// </summary>
 		protected PropertyEditorControl(PName a)
 		{
-			valueChangedHandlers = new dfj.Ffw();
-			appliedHandlers = new dfj.Ffw();
+			valueChangedHandlers = new EventHelpers.WeakEvent();
+			appliedHandlers = new EventHelpers.WeakEvent();
 			SetName(a);
 		}
 
@@ -110,7 +110,7 @@ namespace XNt
 		/// </summary>
 		public void RaiseApplied(System.EventArgs a)
 		{
-			appliedHandlers.C24H(this, a);
+			appliedHandlers.Raise(this, a);
 		}
 
 

@@ -5,7 +5,7 @@ namespace XcGo
 	public abstract class mcGh : IcuF.lcuL
 	{
 		public AAl4.DAl5 Model;
-		internal JVKG.kVK3 Session;
+		internal global::Geometry.Matrix Session;
 		protected bool flag;
 		private bool active;
 

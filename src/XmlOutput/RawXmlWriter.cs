@@ -3,7 +3,7 @@ namespace XmlOutput
     using System;
     using System.Collections.Generic;
     using System.Text;
-    using uUy = MelsaVan.StringExtensions;
+    using uUy = global::MelsaVan.StringExtensions;
     using System.Xml;
     using wxDc;
     

@@ -24,23 +24,23 @@ namespace Xv4
 
         private void InitContainerControls()
         {
-            var main = new WCH.TCU();
-            main.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            main.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            var main = new GridDefinitions.GridDefinition();
+            main.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            main.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             main.eYjO(5d);
 
-            var window = new WCH.TCU();
-            window.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            window.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            var window = new GridDefinitions.GridDefinition();
+            window.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            window.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             window.PYL2(new NrVy.prKz(0d, 5d, 0d, 0d));
 
-            var toolbar = new WCH.TCU();
+            var toolbar = new GridDefinitions.GridDefinition();
             toolbar.PYL2(hOX.TOf.Current.rqVU());
             toolbar.tYj7(10d);
-            toolbar.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            toolbar.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             // Five column definitions, one per toolbar item in the LYU6 call below. The last one,
             // xYr3, belongs to deleteHolder.
-            toolbar.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            toolbar.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 
             var addButton = new aWF.aW1(t7O.c77.@add, DfF.nf1.i2JE(fraD.xraI.qESJ(37520)), 5d);
             addButton.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(37520));

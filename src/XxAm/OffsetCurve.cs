@@ -18,7 +18,7 @@ namespace XxAm
 			NxqP.txql result;
 			if (flag)
 			{
-				double margin = this.baseNodes[0].XWts[0];
+				double margin = this.baseNodes[0].Distances[0];
 				double num = 0.1;
 				global::Geometry.Vector2D startTangent = xCxM(0.0);
 				while (exQj.dxQC.Im6z(this.kWTe, XCxR(num), margin) && num < 1.0 && startTangent * xCxM(num) > 0.0)
@@ -45,7 +45,7 @@ namespace XxAm
 			NxqP.txql result;
 			if (flag)
 			{
-				double margin = this.baseNodes[0].XWts[0];
+				double margin = this.baseNodes[0].Distances[0];
 				double num = 0.9;
 				global::Geometry.Vector2D endTangent = xCxM(1.0);
 				while (exQj.dxQC.Im6z(this.VWT5, XCxR(num), margin) && num > 0.0 && endTangent * xCxM(num) > 0.0)
@@ -75,7 +75,7 @@ namespace XxAm
 				for (int i = 0; i < array.Length; i++)
 				{
 					Txq7.OffsetSegment uxqQ = array[i];
-					for (int j = 0; j < uxqQ.NWtJ; j++)
+					for (int j = 0; j < uxqQ.PointCount; j++)
 					{
 						Oxq5.Axqg axqg = uxqQ.PWtT[j];
 						bool flag2 = axqg != null;
@@ -93,7 +93,7 @@ namespace XxAm
 				for (int i = 0; i < array.Length; i++)
 				{
 					Txq7.OffsetSegment uxqQ2 = array[i];
-					for (int j = 0; j < uxqQ2.NWtJ; j++)
+					for (int j = 0; j < uxqQ2.PointCount; j++)
 					{
 						Oxq5.Axqg axqg2 = uxqQ2.PWtT[j];
 						bool flag4 = axqg2 != null;
@@ -185,7 +185,7 @@ namespace XxAm
 				while (enumerator.MoveNext())
 				{
 					Txq7.OffsetSegment uxqQ = enumerator.Current;
-					uxqQ.vWtW = num;
+					uxqQ.Order = num;
 					num++;
 				}
 			}
@@ -218,14 +218,14 @@ namespace XxAm
 			Txq7.OffsetSegment[] array = this.marginNodes;
 			for (int i = 0; i < array.Length; i++)
 			{
-				array[i].KWtu.mW0t = num;
+				array[i].Reference.mW0t = num;
 				num++;
 			}
 		}
 
 		private static void AssignIndex(object node, int index)
 		{
-			((Txq7.OffsetSegment)node).vWtW = index;
+			((Txq7.OffsetSegment)node).Order = index;
 			bool flag = ((Txq7.OffsetSegment)node).PWtT[0] != null;
 			if (flag)
 			{

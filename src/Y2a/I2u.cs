@@ -172,7 +172,7 @@ namespace Y2a
         {
             // Each newline-separated piece becomes a paragraph, and hv4Q then puts the separators
             // back on all paragraphs except the last.
-            var result = new I2u(MelsaVan.StringExtensions.ConvertChars(a).Split('\n').Select(text => new M2A(text, b)));
+            var result = new I2u(global::MelsaVan.StringExtensions.ConvertChars(a).Split('\n').Select(text => new M2A(text, b)));
             result.hv4Q(false);
 
             return result;
@@ -233,7 +233,7 @@ namespace Y2a
                         text = text.Substring(1, text.Length - 2);
                     }
 
-                    a = MelsaVan.StringExtensions.ReplaceFirst(a, text, string.Concat(wxDc.FxDB.bJku(144790), text, wxDc.FxDB.bJku(144800)), match.Index);
+                    a = global::MelsaVan.StringExtensions.ReplaceFirst(a, text, string.Concat(wxDc.FxDB.bJku(144790), text, wxDc.FxDB.bJku(144800)), match.Index);
                 }
             }
 
@@ -559,7 +559,7 @@ namespace Y2a
 
             text = text.TrimEnd(' ', '[', '\n');
 
-            return wxDc.FxDB.bJku(38276) + MelsaVan.StringExtensions.Escape(Text) + wxDc.FxDB.bJku(366910) + text;
+            return wxDc.FxDB.bJku(38276) + global::MelsaVan.StringExtensions.Escape(Text) + wxDc.FxDB.bJku(366910) + text;
         }
 
         public IEnumerable<x2q.j27> cCYH()
@@ -606,7 +606,7 @@ namespace Y2a
                 // paragraph takes that formatting.
                 var firstRun = eCYb();
 
-                var array = MelsaVan.StringExtensions.ConvertChars(value).Split('\n');
+                var array = global::MelsaVan.StringExtensions.ConvertChars(value).Split('\n');
 
                 Paragraphs = array.Select(text => new M2A(text, firstRun)).ToList();
 
@@ -616,7 +616,7 @@ namespace Y2a
 
         public I2u Pv4K(bool a = true)
         {
-            return gv4y(a ? MelsaVan.StringExtensions.OrIfEmpty(Text, wxDc.FxDB.bJku(3272)) : Text, eCYb());
+            return gv4y(a ? global::MelsaVan.StringExtensions.OrIfEmpty(Text, wxDc.FxDB.bJku(3272)) : Text, eCYb());
         }
 
         public void hv4Q(bool a = false)
@@ -652,7 +652,7 @@ namespace Y2a
             {
                 var x2Run = current.jCiC();
 
-                x2Run.Text = MelsaVan.StringExtensions.ConvertChars(x2Run.Text).TrimEnd('\n');
+                x2Run.Text = global::MelsaVan.StringExtensions.ConvertChars(x2Run.Text).TrimEnd('\n');
             }
         }
 

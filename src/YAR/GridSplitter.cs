@@ -67,7 +67,7 @@ namespace YAR
             {
                 if (item.HitTest(e.Location) && !item.IC2u())
                 {
-                    AppRuntime.AppHost.Services.VCtP(item.Cursor);
+                    AppRuntime.AppHost.Services.ActivateForm(item.Cursor);
                     // Tracked so the host cursor is put back only once, after the pointer leaves
                     // every divider.
                     cursorOverridden = true;

@@ -8,7 +8,7 @@ namespace YG1
         public TAction ntp7() => (TAction)Action;
 
         [SpecialName]
-        public UJo.SearchResultEventArgs Htp8() => ntp7().GetTargetDataSet(VylF());
+        public UJo.BJY Htp8() => ntp7().GetTargetDataSet(VylF());
 
         protected override void wC63()
         {

@@ -118,7 +118,7 @@ namespace YJv
                     {
                         dxd7.PropertyValue property = propertyEnumerator.Current;
                         dxd7.PropertyValue value = owner.r00O()[property.Name];
-                        if (!value.om3J(property))
+                        if (!value.Matches(property))
                         {
                             current = value;
                             state = 1;

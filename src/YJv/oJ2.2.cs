@@ -333,7 +333,7 @@ namespace YJv
             // scale applied below. For example, 100x50 bounds with scale 1 give a 400x200 bitmap.
             var bitmapSize = bounds.Size * 4d * scale;
 
-            using (var bitmap = AppRuntime.AppHost.ev3i().iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
+            using (var bitmap = AppRuntime.AppHost.DebugConsole.iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
             {
                 graphics.tCym((yxAb.GxAR)new Color(nxAg.NxAU.Lmoe()), 0d, 0d, bitmap.Width, bitmap.Height);
                 graphics.LCxJ(4d, 4d);

@@ -20,7 +20,7 @@ namespace YJv
             global::Quaratia.SizeD targetSize = default, bool option = false)
         {
             global::Quaratia.SizeD size = targetSize.IsEmpty() ? bounds.Size : targetSize;
-            ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C context, true, true);
+            ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C context, true, true);
             context.tCyc(true);
             // Clear the whole bitmap before drawing so the returned image starts from a uniform
             // background rather than leftover content.
@@ -187,7 +187,7 @@ namespace YJv
         public virtual double MinWidth { get; } = 1.0;
 
         public virtual double MinHeight { get; } = 1.0;
-        public virtual UJo.SearchResultEventArgs Data
+        public virtual UJo.BJY Data
         {
             get
             {

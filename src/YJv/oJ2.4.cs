@@ -32,7 +32,7 @@ namespace YJv
 			rVz.qVm handlers = v0sD;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -240,7 +240,7 @@ namespace YJv
 		public virtual string GetCsv()
 		{
 			string text = Text;
-			if (MelsaVan.StringExtensions.IsNotEmpty(text))
+			if (global::MelsaVan.StringExtensions.IsNotEmpty(text))
 			{
 				return string.Format("\"{0}\"{1}", text, '\n');
 			}
@@ -505,7 +505,7 @@ namespace YJv
 				Capabilities = Capabilities
 			};
 			// The "Diagram" base style also registers the new style with the style sheet.
-			if (MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
+			if (global::MelsaVan.StringExtensions.IsNotEmpty(baseStyleName))
 			{
 				myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
 				if (baseStyleName == "Diagram")

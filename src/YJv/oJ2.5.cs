@@ -301,7 +301,7 @@ namespace YJv
 			try
 			{
 				Y2a.I2u attributedString = AttributedString;
-				string shortText = attributedString == null ? null : MelsaVan.StringExtensions.Truncate(attributedString.Text, 10, false);
+				string shortText = attributedString == null ? null : global::MelsaVan.StringExtensions.Truncate(attributedString.Text, 10, false);
 				text = shortText ?? "";
 			}
 			catch

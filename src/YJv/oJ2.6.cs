@@ -39,7 +39,7 @@ namespace YJv
                         // The reference comparison, not value equality, is what tells an inherited
                         // default apart from an override. Properties the new style leaves null, or
                         // that already equal it by Gm3u, are skipped.
-                        if (object.ReferenceEquals(property, defaultStyle[name]) && newStyle[name] != null && !property.Gm3u(newStyle[name]))
+                        if (object.ReferenceEquals(property, defaultStyle[name]) && newStyle[name] != null && !property.SameValue(newStyle[name]))
                         {
                             // A copy from LCyV is stored, so the state style does not share the
                             // instance held by the style sheet.
@@ -241,7 +241,7 @@ namespace YJv
             {
                 return;
             }
-            handlers.QTKX(this, EventArgs.Empty);
+            handlers.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler IxMapChanged

@@ -46,7 +46,7 @@ namespace YJv
             {
                 return;
             }
-            handlers.QTKX(this, e);
+            handlers.Raise(this, e);
         }
 
         public event System.EventHandler RotationChanged
@@ -169,7 +169,7 @@ namespace YJv
                 rVz.qVm handlers = rotationChangedHandlers;
                 if (handlers != null)
                 {
-                    handlers.QTKX(this, System.EventArgs.Empty);
+                    handlers.Raise(this, System.EventArgs.Empty);
                 }
             }
             // A change to PLACED counts as a visibility change.
@@ -179,7 +179,7 @@ namespace YJv
             }
         }
 
-        private M3A.G3d<S2p.ValueEventArgs<object>> dataChangedHandlers;
+        private global::Events.WeakEvent<S2p.ValueEventArgs<object>> dataChangedHandlers;
 
         public event System.EventHandler<S2p.ValueEventArgs<object>> DataChanged
         {
@@ -187,13 +187,13 @@ namespace YJv
             {
                 if (dataChangedHandlers == null)
                 {
-                    dataChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<object>>();
+                    dataChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<object>>();
                 }
                 dataChangedHandlers.Add(value, true);
             }
             remove
             {
-                M3A.G3d<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
+                global::Events.WeakEvent<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -227,10 +227,10 @@ namespace YJv
                 return;
             }
             u0hF(fullUpdate, true);
-            M3A.G3d<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
+            global::Events.WeakEvent<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, change);
+                handlers.Raise(this, change);
             }
             // Redraw is requested only when a host exists and its E0th() returns false. With no
             // host, handlers still run but nothing is invalidated.
@@ -274,7 +274,7 @@ namespace YJv
             RaiseInvalidate(new uv8.Tvu<gxqi.Qxqy>((System.Collections.Generic.IEnumerable<gxqi.Qxqy>)rects));
         }
 
-        private M3A.G3d<uv8.Tvu<gxqi.Qxqy>> invalidateRequestedHandlers;
+        private global::Events.WeakEvent<uv8.Tvu<gxqi.Qxqy>> invalidateRequestedHandlers;
 
         public event System.EventHandler<uv8.Tvu<gxqi.Qxqy>> InvalidateRequested
         {
@@ -282,13 +282,13 @@ namespace YJv
             {
                 if (invalidateRequestedHandlers == null)
                 {
-                    invalidateRequestedHandlers = new M3A.G3d<uv8.Tvu<gxqi.Qxqy>>();
+                    invalidateRequestedHandlers = new global::Events.WeakEvent<uv8.Tvu<gxqi.Qxqy>>();
                 }
                 invalidateRequestedHandlers.Add(value, true);
             }
             remove
             {
-                M3A.G3d<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
+                global::Events.WeakEvent<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -315,12 +315,12 @@ namespace YJv
                 collectedInvalidRect = exQj.dxQC.Em6r(collectedInvalidRect, exQj.dxQC.sm6X(rects.TvPH(), true), true);
                 return;
             }
-            M3A.G3d<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
+            global::Events.WeakEvent<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.QTKX(this, rects);
+            handlers.Raise(this, rects);
         }
 
         /// <summary>
@@ -716,7 +716,7 @@ namespace YJv
         {
             nxqb.IPointQuad rect = SizingRect;
             // Converts the absolute offset into unit-relative terms using the sizing rectangle.
-            global::Geometry.Vector2D unitOffset = rect.PChB(offset);
+            global::Geometry.Vector2D unitOffset = rect.MapPoint(offset);
             foreach (System.Guid id in ids)
             {
                 Quaratia.DocumentModel.Objects.ConnectorPoint point = ConnectorPoints[id];
@@ -763,7 +763,7 @@ namespace YJv
         {
             id = System.Guid.NewGuid();
             nxqb.IPointQuad rect = SizingRect;
-            global::Geometry.Vector2D unitLocation = rect.PChB(location - rect.wChI());
+            global::Geometry.Vector2D unitLocation = rect.MapPoint(location - rect.GetTopLeft());
             ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(unitLocation));
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }

@@ -16,7 +16,7 @@ namespace YL7 {
 		private global::Quaratia.RectD padding;
 		private double offset;
 		private Nullable<double> cachedTextWidth;
-		private M3A.G3d<DLA.KLH> instanceChangedHandlers;
+		private global::Events.WeakEvent<DLA.KLH> instanceChangedHandlers;
 		private bool linkClipped;
 		private Nullable<gxqi.Qxqy> cachedLinkBounds;
 		private static eLQ defaultInstance;
@@ -166,23 +166,23 @@ namespace YL7 {
 		private void OnWidgetTextChanged(object _, S2p.ValueEventArgs<object> args) {
 			// Reacts only when the widget name passes hTsc and args is null; any other text change
 			// is ignored.
-			if (!MelsaVan.StringExtensions.IsEmpty(this.widget.Name) || args != null) {
+			if (!global::MelsaVan.StringExtensions.IsEmpty(this.widget.Name) || args != null) {
 				return;
 			}
 			this.linkHelper.DMZc();
 		}
 
 		public void vhdV(EventHandler<DLA.KLH> handler) {
-			M3A.G3d<DLA.KLH> handlers = this.instanceChangedHandlers;
+			global::Events.WeakEvent<DLA.KLH> handlers = this.instanceChangedHandlers;
 			if (handlers == null) {
-				handlers = new M3A.G3d<DLA.KLH>();
+				handlers = new global::Events.WeakEvent<DLA.KLH>();
 				this.instanceChangedHandlers = handlers;
 			}
 			handlers.Add(handler, true);
 		}
 
 		public void ghd2(EventHandler<DLA.KLH> handler) {
-			M3A.G3d<DLA.KLH> handlers = this.instanceChangedHandlers;
+			global::Events.WeakEvent<DLA.KLH> handlers = this.instanceChangedHandlers;
 			if (handlers == null) {
 				return;
 			}
@@ -201,11 +201,11 @@ namespace YL7 {
 		}
 
 		private void RaiseInstanceChanged(CF6.oFZ instance) {
-			M3A.G3d<DLA.KLH> handlers = this.instanceChangedHandlers;
+			global::Events.WeakEvent<DLA.KLH> handlers = this.instanceChangedHandlers;
 			if (handlers != null) {
 				// Listeners receive this label's index in its parent together with the new
 				// instance, or null for unlink.
-				handlers.QTKX(this, new DLA.KLH(this.khdZ(), instance));
+				handlers.Raise(this, new DLA.KLH(this.khdZ(), instance));
 			}
 		}
 

@@ -61,7 +61,7 @@ namespace YNc
 			if (!isUpdating)
 			{
 				Indeterminate = false;
-				valueChangedHandlers.C24H(this, EventArgs.Empty);
+				valueChangedHandlers.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -83,7 +83,7 @@ namespace YNc
 				SetArrows(new Rrkv.frkh(arrowStyle, arrowStyle));
 			}
 			Indeterminate = false;
-			valueChangedHandlers.C24H(this, EventArgs.Empty);
+			valueChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		static Quaratia.Platform.WindowlessControls.CustomDrawType GetDrawType(ArrowStyle a, bool b = false)
@@ -111,7 +111,7 @@ namespace YNc
 				Rrkv.frkh arrows = ((GreV<Rrkv.frkh>)(object)a).Value;
 				((sWC.MWO)(object)groupsByStyle[arrows.Icms].YYUQ(0)).lYka(true);
 				((sWC.MWO)(object)groupsByStyle[arrows.dcmx].YYUQ(2)).lYka(true);
-				valueChangedHandlers.C24H(this, EventArgs.Empty);
+				valueChangedHandlers.Raise(this, EventArgs.Empty);
 			}
 		}
 

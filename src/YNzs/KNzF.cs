@@ -7,7 +7,7 @@ using Quaratia.Platform;
 using B12G;
 using B148;
 using b14t;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using CNaS;
 using eVaz;
 using EOVT;

@@ -3,7 +3,7 @@
 using System;
 using Quaratia.Platform;
 using b14t;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using G1Ch;
 using lIy9;
 using q1JU;

@@ -326,7 +326,7 @@ namespace YgcR
 					// Calls qOXN on the image with no null check, so a null Image throws
 					// NullReferenceException.
 					CacheableImageSource fowa = obj.Image;
-					return fowa.qOXN();
+					return fowa.IsVector();
 				}
 
 				internal bool efz(Quaratia.DocumentModel.Objects.TreeNodeObject obj)

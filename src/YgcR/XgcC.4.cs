@@ -235,7 +235,7 @@ namespace YgcR
         private void EgVp(xAkU.PAk1 painter, int shapeValue, global::Geometry.Rect bounds)
         {
             Shape shape = (Shape)shapeValue;
-            string text = c1Rc.l1RN.x15w[shape];
+            string text = global::Quaratia.Platform.PlatformEnumExtensions.x15w[shape];
             switch (shape)
             {
                 case Shape.H1:
@@ -273,7 +273,7 @@ namespace YgcR
             icon.KFcY();
             rA2Q.vA2o imageSource = new rA2Q.vA2o(painter);
             KABK.fABu color = gUig.yUir.zUBD().BUgJ();
-            icon.xAp0(imageSource, color.VABz(1d), SOWk.CacheableImageSource.oOXu, null, false, false);
+            icon.xAp0(imageSource, color.VABz(1d), SOWk.CacheableImageSource.Empty, null, false, false);
         }
 
         private XOFN.YOFg HgVz(ICollection<string> a, string b)

@@ -195,7 +195,7 @@ namespace YgcR {
                             // When the ULf1(16894) type name is absent, the image comes from each
                             // VectorShape's rendered object image; otherwise it comes from the
                             // ImageBox file bytes.
-                            imageEditor.aUk9(!collection.Contains(lLQ0.ELQe.ULf1(16894)) ? sgVM(FOWa.oOXu, GIpK.SelectionFilter<VectorShape>(Widgets, collection), (VectorShape q) => fYxh.vYJf.bYBF(q.GetObjectImage())) : sgVM(FOWa.oOXu, GIpK.SelectionFilter<ImageBox>(Widgets, collection), (ImageBox q) => fYxh.vYJf.bYBF(q.FileBytes)));
+                            imageEditor.aUk9(!collection.Contains(lLQ0.ELQe.ULf1(16894)) ? sgVM(FOWa.Empty, GIpK.SelectionFilter<VectorShape>(Widgets, collection), (VectorShape q) => fYxh.vYJf.bYBF(q.GetObjectImage())) : sgVM(FOWa.Empty, GIpK.SelectionFilter<ImageBox>(Widgets, collection), (ImageBox q) => fYxh.vYJf.bYBF(q.FileBytes)));
                             break;
                         }
                     case WidgetSpecificProps.SvgToShapes:
@@ -231,7 +231,7 @@ namespace YgcR {
                         break;
                     case WidgetSpecificProps.TreeNodeIcon: {
                             BUaS.PUaZ imageEditor = (BUaS.PUaZ)entry.Key;
-                            SOWk.CacheableImageSource fOWa = SOWk.CacheableImageSource.oOXu;
+                            SOWk.CacheableImageSource fOWa = SOWk.CacheableImageSource.Empty;
                             imageEditor.aUk9(sgVM(fOWa, GIpK.SelectionFilter<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.IconImage));
                             break;
                         }

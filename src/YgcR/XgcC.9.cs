@@ -433,7 +433,7 @@ namespace YgcR
 
 			private void OnClearClick(object sender, EventArgs e)
 			{
-				ImageControl.aUk9(SOWk.CacheableImageSource.oOXu);
+				ImageControl.aUk9(SOWk.CacheableImageSource.Empty);
 			}
 
 			/// <summary>

@@ -419,7 +419,7 @@ namespace YuN {
 
 		private void OnChanged(System.EventArgs a)
 		{
-			changedHandlers.QTKX(this, a);
+			changedHandlers.Raise(this, a);
 		}
 
 		/// <summary>

@@ -18,10 +18,10 @@ namespace Yv6
 		
 		private void InitializeLayout()
 		{
-			WCH.TCU layout = new WCH.TCU();
-			layout.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF,
-				HCJ.lCo.KYrF});
-			layout.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+			GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
+			layout.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit});
+			layout.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Star});
 			layout.vYrz(10d);
 			
 			eCr.MCy header = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

@@ -1,7 +1,7 @@
 using Quaratia.Platform;
 using b5T;
 using DfF;
-using dXe;
+using WeakEvents;
 using irxv;
 using K7T;
 using l50;
@@ -22,7 +22,7 @@ namespace Ywq
     {
         protected srxh DPoint;
         protected bool DragSet;
-        private GXy<H55> dragStartHandlers;
+        private WeakEvent<H55> dragStartHandlers;
 
         public Gwu()
         {
@@ -33,7 +33,7 @@ namespace Ywq
         {
             // Handler list is created lazily; remove and raise do nothing until a handler is
             // added.
-            if (null == dragStartHandlers) dragStartHandlers = new GXy<H55>();
+            if (null == dragStartHandlers) dragStartHandlers = new WeakEvent<H55>();
             dragStartHandlers.Add(handler, true);
         }
 
@@ -46,7 +46,7 @@ namespace Ywq
         protected virtual void OnDragStart(H55 e)
         {
             if (null == dragStartHandlers) return;
-            dragStartHandlers.C24H(this, e);
+            dragStartHandlers.Raise(this, e);
         }
 
         /// <summary>

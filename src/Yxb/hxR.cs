@@ -12,7 +12,7 @@ namespace Yxb
             // becomes 12.
             var size = ((YJv.oJ2)textObj).BoundingRect.Size.Round(0, MidpointRounding.AwayFromZero) + 1d;
 
-            ox7b.IImage provider = AppRuntime.AppHost.ev3i().iCx8(size, Vx8R.LineHeightOptions.Browser, out var characterMeasurer, false, true);
+            ox7b.IImage provider = AppRuntime.AppHost.DebugConsole.iCx8(size, Vx8R.LineHeightOptions.Browser, out var characterMeasurer, false, true);
 
             // Shifts drawing by minus the object's location so the object renders at the origin of
             // the measuring surface.

@@ -447,12 +447,12 @@ namespace a3j
                 firstFileSetting = FxDB.bJku(253294);
             }
 
-            if (MelsaVan.StringExtensions.IsNotEmpty(firstFileSetting))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(firstFileSetting))
             {
                 SetFirstFilePath(ResolveFile(firstFileSetting));
             }
 
-            if (MelsaVan.StringExtensions.IsNotEmpty(secondFileSetting))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(secondFileSetting))
             {
                 SetSecondFilePath(ResolveFile(secondFileSetting));
             }
@@ -723,7 +723,7 @@ namespace a3j
         private static string ResolveDirectory()
         {
             // An unset folder setting resolves to null, and no search is made.
-            if (MelsaVan.StringExtensions.IsEmpty(directorySetting))
+            if (global::MelsaVan.StringExtensions.IsEmpty(directorySetting))
             {
                 return null;
             }

@@ -36,7 +36,7 @@ namespace aKN
 				graphics.YFQo(background, bounds);
 				DrKi font = new DrKi(B7o.O78.cq50().kqah(), GLR);
 				font.Bold = true;
-				graphics.FFQe(ULl, font, new ErKs(WrKo.WnfR()), bounds, UrK5.frKF.dnHf());
+				graphics.FFQe(ULl, font, new ErKs(WrKo.WnfR()), bounds, TextFormatting.TextFormat.Centered());
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace AkN
 
         private readonly global::nCs.HCP widgetTextBox;
 
-        private readonly global::WCH.TCU widgetRow;
+        private readonly global::GridDefinitions.GridDefinition widgetRow;
 
         private readonly global::wWE.mWT variableDropDown;
 
@@ -51,7 +51,7 @@ namespace AkN
 
         private readonly global::eCr.MCy keyLabel;
 
-        private readonly global::WCH.TCU textRow;
+        private readonly global::GridDefinitions.GridDefinition textRow;
 
         private readonly global::sWC.MWO expressionButton;
 
@@ -75,9 +75,9 @@ namespace AkN
 
         private readonly global::rdm.ods<int, Guid> adaptiveViewIdByIndex;
 
-        private readonly global::dfj.Ffw settingsChanged;
+        private readonly global::EventHelpers.WeakEvent settingsChanged;
 
-        private readonly global::dfj.Ffw valueChanged;
+        private readonly global::EventHelpers.WeakEvent valueChanged;
 
         private bool notificationsSuspended;
 
@@ -133,7 +133,7 @@ namespace AkN
 
         protected void M77Z(EventArgs e)
         {
-            settingsChanged.C24H(this, e);
+            settingsChanged.Raise(this, e);
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace AkN
                 valueChangePending = true;
                 return;
             }
-            valueChanged.C24H(this, EventArgs.Empty);
+            valueChanged.Raise(this, EventArgs.Empty);
         }
 
         [global::System.Runtime.CompilerServices.SpecialName()]
@@ -248,8 +248,8 @@ namespace AkN
             variableIndexById = new global::hdO.ydF<Guid, int>();
             variableIdByIndex = new global::hdO.ydF<int, Guid>();
             adaptiveViewIdByIndex = new global::rdm.ods<int, Guid>();
-            settingsChanged = new global::dfj.Ffw();
-            valueChanged = new global::dfj.Ffw();
+            settingsChanged = new global::EventHelpers.WeakEvent();
+            valueChanged = new global::EventHelpers.WeakEvent();
             SetSelectedOperation(global::Quaratia.Client.Interaction.ReadValueOperation.None);
             Vertical = vertical;
             NYxC(Vertical ? 14 : 18);
@@ -359,14 +359,14 @@ namespace AkN
             keyLabel.oYo8(OnKeyLabelActivated);
             keyLabel.SYKr(OnKeyLabelDeactivated);
 
-            textRow = new global::WCH.TCU();
-            textRow.qYrN(new global::HCJ.lCo[] { Vertical ? global::HCJ.lCo.KYrF : global::HCJ.lCo.xYr3 });
-            textRow.CYrC(new global::HCJ.lCo[] { global::HCJ.lCo.xYr3, global::HCJ.lCo.KYrF });
+            textRow = new global::GridDefinitions.GridDefinition();
+            textRow.qYrN(new global::GridSizing.GridSize[] { Vertical ? global::GridSizing.GridSize.Fit : global::GridSizing.GridSize.Star });
+            textRow.CYrC(new global::GridSizing.GridSize[] { global::GridSizing.GridSize.Star, global::GridSizing.GridSize.Fit });
             textRow.LYU6(new global::Qw3.kwG[] { textBox, expressionButton });
 
-            widgetRow = new global::WCH.TCU();
-            widgetRow.qYrN(new global::HCJ.lCo[] { Vertical ? global::HCJ.lCo.KYrF : global::HCJ.lCo.xYr3 });
-            widgetRow.CYrC(new global::HCJ.lCo[] { global::HCJ.lCo.xYr3, global::HCJ.lCo.KYrF });
+            widgetRow = new global::GridDefinitions.GridDefinition();
+            widgetRow.qYrN(new global::GridSizing.GridSize[] { Vertical ? global::GridSizing.GridSize.Fit : global::GridSizing.GridSize.Star });
+            widgetRow.CYrC(new global::GridSizing.GridSize[] { global::GridSizing.GridSize.Star, global::GridSizing.GridSize.Fit });
             widgetRow.LYU6(new global::Qw3.kwG[] { widgetTextBox, pickWidgetButton });
 
             HideValueEditors();

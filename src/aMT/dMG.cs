@@ -893,7 +893,7 @@ namespace aMT
 			if (this.IsLicensedKey)
 			{
 				oP8.sPq<string, string> license = dxAu.IxAq.umbK();
-				this.licenseKeyLabel.Text = string.Concat(license.First, wxDc.FxDB.bJku(2700), MelsaVan.StringExtensions.First(license.OTRD(), 52), wxDc.FxDB.bJku(32214));
+				this.licenseKeyLabel.Text = string.Concat(license.First, wxDc.FxDB.bJku(2700), global::MelsaVan.StringExtensions.First(license.OTRD(), 52), wxDc.FxDB.bJku(32214));
 				this.licenseKeyLabel.HorizontalAlignment = AxStringAlignment.Near;
 				this.licenseKeyLabel.Visible = true;
 			}

@@ -145,9 +145,9 @@ namespace arKb
 
         private static readonly object SyncRoot;
 
-        private static readonly dfj.Ffw licenseChangedHandlers;
+        private static readonly EventHelpers.WeakEvent licenseChangedHandlers;
 
-        private static readonly dfj.Ffw licenseActivatedHandlers;
+        private static readonly EventHelpers.WeakEvent licenseActivatedHandlers;
 
         private static readonly string[] BlockedKeys;
 
@@ -580,8 +580,8 @@ namespace arKb
             BetaWarningDate = BetaEndDate.AddDays(-5.0);
             SyncRoot = new object();
             LastErrorMessage = "";
-            licenseChangedHandlers = new dfj.Ffw();
-            licenseActivatedHandlers = new dfj.Ffw();
+            licenseChangedHandlers = new EventHelpers.WeakEvent();
+            licenseActivatedHandlers = new EventHelpers.WeakEvent();
             BlockedKeys = new string[]
             {
                 fraD.xraI.qESJ(417934), fraD.xraI.qESJ(418066), fraD.xraI.qESJ(418198), fraD.xraI.qESJ(418330), fraD.xraI.qESJ(418462), fraD.xraI.qESJ(418594), fraD.xraI.qESJ(418726), fraD.xraI.qESJ(418858), fraD.xraI.qESJ(418990), fraD.xraI.qESJ(419122),
@@ -1051,7 +1051,7 @@ namespace arKb
 
         private static void RaiseLicenseChanged(EventArgs args)
         {
-            licenseChangedHandlers.C24H(typeof(wrKV), args);
+            licenseChangedHandlers.Raise(typeof(wrKV), args);
         }
 
         public static event EventHandler<f5i.F5X> LicenseActivated
@@ -1068,7 +1068,7 @@ namespace arKb
 
         private static void RaiseLicenseActivated(EventArgs args)
         {
-            licenseActivatedHandlers.C24H(typeof(wrKV), args);
+            licenseActivatedHandlers.Raise(typeof(wrKV), args);
         }
 
         public static void StartTrialWithKey(string key)

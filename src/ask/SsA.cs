@@ -13,9 +13,9 @@ namespace ask
 
         private void BuildContent()
         {
-            var combine = new WCH.TCU();
-            combine.CYrC(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.xYr3});
-            combine.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF});
+            var combine = new GridDefinitions.GridDefinition();
+            combine.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
+            combine.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit});
             combine.eYjO(5);
             var combine2 = combine;
             var label1 = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true){Text = DfF.nf1.i2JE("Status: ")};

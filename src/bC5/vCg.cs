@@ -92,7 +92,7 @@ namespace bC5
 			base.PC4M();
 			// The mark menu shows only when the condition text meets hTsc, iCP0 is false and peW
 			// holds; CC42 hides it again.
-			MhRY.Visible = (MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text) && !WhRV().iCP0() && peW());
+			MhRY.Visible = (global::MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text) && !WhRV().iCP0() && peW());
 		}
 
 		protected override void CC42()
@@ -160,7 +160,7 @@ namespace bC5
 			// The expander is a 20 by 20 box at x 8, placed 2 units below bhW1 of the node from
 			// jhWd.
 			expander.Is8h(new gxqi.Qxqy(8.0, jhWd().bhW1() + 2, a, a));
-			if (MelsaVan.StringExtensions.IsNotEmpty(conditionLabel.Text))
+			if (global::MelsaVan.StringExtensions.IsNotEmpty(conditionLabel.Text))
 			{
 				MhRY.Visible = false;
 			}
@@ -175,7 +175,7 @@ namespace bC5
 			ShWn(WhRV().cC4u());
 			// The condition label is measured and placed only while it has text; it goes 2 units
 			// below whichever label is the current header.
-			if (MelsaVan.StringExtensions.IsNotEmpty(conditionLabel.Text))
+			if (global::MelsaVan.StringExtensions.IsNotEmpty(conditionLabel.Text))
 			{
 				PhRF();
 				conditionLabel.X = headerLabel.X;
@@ -193,7 +193,7 @@ namespace bC5
 		{
 			// Both title and condition are empty, so the placeholder case-text label stands in as
 			// the header; otherwise the title label is the header even when it is empty.
-			if (MelsaVan.StringExtensions.IsEmpty(XhRN.Text) && MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text))
+			if (global::MelsaVan.StringExtensions.IsEmpty(XhRN.Text) && global::MelsaVan.StringExtensions.IsEmpty(conditionLabel.Text))
 			{
 				caseTextLabel.Visible = true;
 				XhRN.Visible = false;

@@ -27,7 +27,7 @@ namespace bHv
 			}
 			// Any button click resolves an indeterminate value before the change is raised.
 			Indeterminate = false;
-			hbn.QTKX(this, EventArgs.Empty);
+			hbn.Raise(this, EventArgs.Empty);
 		}
 
 		public override void pCMd(dxd7.PropertyValue a)
@@ -60,7 +60,7 @@ namespace bHv
 					moveVerticalRadioButton.KsEv(G2e.a2K.Wvas(position));
 					moveVerticalRadioButton.ToolTip = (moveVerticalRadioButton.VsE0() ? checkedTooltip : uncheckedTooltip);
 				}
-				hbn.QTKX(this, EventArgs.Empty);
+				hbn.Raise(this, EventArgs.Empty);
 			}
 		}
 

@@ -1819,11 +1819,11 @@ namespace bNgR {
 
             private void OnCleared(object sender, System.EventArgs e) {
                 // Clearing an already cleared color does nothing, so no write happens.
-                if (Value == SOWk.CacheableImageSource.oOXu) {
+                if (Value == SOWk.CacheableImageSource.Empty) {
                     return;
                 }
 
-                Value = SOWk.CacheableImageSource.oOXu;
+                Value = SOWk.CacheableImageSource.Empty;
                 BVqz(this, System.EventArgs.Empty);
             }
 

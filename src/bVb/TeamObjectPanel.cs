@@ -7,12 +7,12 @@ using DfF;
 using doC;
 using f5i;
 using fraD;
-using HCJ;
+using GridSizing;
 using KEF;
 using Qw3;
 using rfW;
 using UVn;
-using WCH;
+using GridDefinitions;
 using Quaratia.Platform;
 
 namespace bVb

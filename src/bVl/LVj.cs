@@ -12,7 +12,7 @@ namespace bVl
         public readonly Wby.DoubleHandleSnapPoint Pointer;
         private BrbP.Jrb4 _Image;
         private bool _updating;
-        private readonly dfj.Ffw _hsvColorChangedHandlers;
+        private readonly EventHelpers.WeakEvent _hsvColorChangedHandlers;
 
         /// <summary>
         /// Replacing the image disposes the previous one, so assigning null releases it.
@@ -32,7 +32,7 @@ namespace bVl
         }
         public LVj(rV2.OVC owner, xrnm.wrnp size)
         {
-            _hsvColorChangedHandlers = new dfj.Ffw();
+            _hsvColorChangedHandlers = new EventHelpers.WeakEvent();
             _owner = owner;
             Pointer = new Wby.DoubleHandleSnapPoint(this);
             lYUx(Pointer, true);
@@ -173,7 +173,7 @@ namespace bVl
         }
         private void OnHsvColorChanged(EventArgs args)
         {
-            _hsvColorChangedHandlers.C24H(this, args);
+            _hsvColorChangedHandlers.Raise(this, args);
         }
         public override void OnPaint(N7s.v7P e)
         {

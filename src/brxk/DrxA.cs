@@ -37,7 +37,7 @@ namespace brxk
         {
             Lraj.eraw.uYtZJ6();
             this.scale = 1.0;
-            this.zoomHandlers = new dXe.GXy<wrxg.BrxS>();
+            this.zoomHandlers = new WeakEvents.WeakEvent<wrxg.BrxS>();
             this.name = name;
             this.kind = kind.CcIg();
             this.creationFactory = creationFact;
@@ -71,7 +71,7 @@ namespace brxk
             args.Kcre(newOrgin);
             args.Anchor = anchorPoint;
             args.Gcri(finish);
-            this.zoomHandlers.C24H(this, args);
+            this.zoomHandlers.Raise(this, args);
         }
 
         public void XcrJ(lrbk.FrbA source)
@@ -141,7 +141,7 @@ namespace brxk
 
         double scale;
 
-        readonly dXe.GXy<wrxg.BrxS> zoomHandlers;
+        readonly WeakEvents.WeakEvent<wrxg.BrxS> zoomHandlers;
         
         readonly PHd.dHq<object, N7s.v7P> creationFactory;
 

@@ -7,12 +7,12 @@ using Quaratia.Platform;
 using B5z;
 using cwp;
 using CwZ;
-using dXe;
+using WeakEvents;
 using DfF;
 using eCr;
 using fraD;
 using H29;
-using HCJ;
+using GridSizing;
 using hrN1;
 using hrNL;
 using mCA;
@@ -29,7 +29,7 @@ using sWC;
 using t7O;
 using U75;
 using VrN2;
-using WCH;
+using GridDefinitions;
 using wWE;
 using xrnm;
 
@@ -91,7 +91,7 @@ namespace bvq
 
 		private T2R viewList;
 
-		private TCU viewFieldsPanel;
+		private GridDefinitions.GridDefinition viewFieldsPanel;
 
 		private mWT addViewFieldList;
 
@@ -103,7 +103,7 @@ namespace bvq
 
 		private QCX viewFieldGrid;
 
-		private readonly GXy<EventArgs> changedHandlers;
+		private readonly WeakEvent<EventArgs> changedHandlers;
 
 		private bool isLocked;
 
@@ -164,38 +164,38 @@ namespace bvq
 			base.Content = this.tabView;
 		}
 
-		private TCU CreateFieldsPage()
+		private GridDefinitions.GridDefinition CreateFieldsPage()
 		{
-			TCU page = this.CreatePageGrid(0.5, 0.5);
+			GridDefinitions.GridDefinition page = this.CreatePageGrid(0.5, 0.5);
 			eCr.MCy titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.fqBU(ControlSize.RegularDoubleTall);
 			titleLabel.Text = nf1.i2JE(xraI.qESJ(108438));
 			titleLabel.PYL2(new prKz(0.0, 0.0, 0.0, 10.0));
-			TCU toolbar = new TCU();
+			GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
 			toolbar.PYL2(hOX.TOf.Current.rqVU());
 			toolbar.tYj7(10.0);
-			toolbar.qYrN(new lCo[]
+			toolbar.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF
+				GridSizing.GridSize.Fit
 			});
-			toolbar.CYrC(new lCo[]
+			toolbar.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
-			TCU fieldsPanel = new TCU();
+			GridDefinitions.GridDefinition fieldsPanel = new GridDefinitions.GridDefinition();
 			fieldsPanel.PYL2(Ivu.PanelMargin);
-			fieldsPanel.qYrN(new lCo[]
+			fieldsPanel.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
-			fieldsPanel.CYrC(new lCo[]
+			fieldsPanel.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.xYr3
+				GridSizing.GridSize.Star
 			});
 			vNu addFieldButton = new vNu(c77.add, nf1.i2JE(xraI.qESJ(37520)), new string[]
 			{
@@ -385,7 +385,7 @@ namespace bvq
 			// The value stored under AYfM is the edited text, while cell.Text still holds the
 			// committed name. Equal values mean nothing changed.
 			eCr.MCy cell = (eCr.MCy)args.GqF3();
-			string newName = fwf.Gwd.LYfp<string>(cell, kwG.AYfM);
+			string newName = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(cell, kwG.AYfM);
 			string oldName = cell.Text;
 			if (newName == oldName)
 			{
@@ -406,7 +406,7 @@ namespace bvq
 			}
 			else
 			{
-				fwf.Gwd.DYfD<string>(cell, kwG.AYfM, oldName);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(cell, kwG.AYfM, oldName);
 			}
 		}
 
@@ -551,21 +551,21 @@ namespace bvq
 			this.cYU4();
 		}
 
-		private TCU CreateColumnsPage()
+		private GridDefinitions.GridDefinition CreateColumnsPage()
 		{
-			TCU page = this.CreatePageGrid(1.0, 0.0);
-			TCU columnsPanel = new TCU();
+			GridDefinitions.GridDefinition page = this.CreatePageGrid(1.0, 0.0);
+			GridDefinitions.GridDefinition columnsPanel = new GridDefinitions.GridDefinition();
 			columnsPanel.PYL2(new prKz(15.0));
-			columnsPanel.qYrN(new lCo[]
+			columnsPanel.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
-			columnsPanel.CYrC(new lCo[]
+			columnsPanel.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.xYr3
+				GridSizing.GridSize.Star
 			});
 			eCr.MCy titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.fqBU(ControlSize.RegularDoubleTall);
@@ -575,19 +575,19 @@ namespace bvq
 			hintLabel.Text = nf1.i2JE(xraI.qESJ(109730));
 			hintLabel.FF7y(xraI.qESJ(32452));
 			hintLabel.PYL2(new prKz(0.0, 5.0, 0.0, 10.0));
-			TCU toolbar = new TCU();
+			GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
 			toolbar.PYL2(hOX.TOf.Current.rqVU());
 			toolbar.tYj7(10.0);
-			toolbar.qYrN(new lCo[]
+			toolbar.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF
+				GridSizing.GridSize.Fit
 			});
-			toolbar.CYrC(new lCo[]
+			toolbar.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
 			aWF.aW1 addColumnButton = new aWF.aW1(c77.add, nf1.i2JE(xraI.qESJ(37520)), 5.0);
 			addColumnButton.eYmH(new EventHandler<H55>(this.OnAddColumn));
@@ -715,7 +715,7 @@ namespace bvq
 		private void OnColumnRenamed(object sender, g5l args)
 		{
 			eCr.MCy cell = (eCr.MCy)args.GqF3();
-			string newName = fwf.Gwd.LYfp<string>(cell, kwG.AYfM);
+			string newName = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(cell, kwG.AYfM);
 			string oldName = cell.Text;
 			if (newName == oldName)
 			{
@@ -733,7 +733,7 @@ namespace bvq
 			}
 			else
 			{
-				fwf.Gwd.DYfD<string>(cell, kwG.AYfM, oldName);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(cell, kwG.AYfM, oldName);
 			}
 		}
 
@@ -766,21 +766,21 @@ namespace bvq
 			this.UpdateDeleteColumnToolTip();
 		}
 
-		private TCU CreateViewsPage()
+		private GridDefinitions.GridDefinition CreateViewsPage()
 		{
-			TCU page = this.CreatePageGrid(0.5, 0.5);
-			TCU viewsPanel = new TCU();
+			GridDefinitions.GridDefinition page = this.CreatePageGrid(0.5, 0.5);
+			GridDefinitions.GridDefinition viewsPanel = new GridDefinitions.GridDefinition();
 			viewsPanel.PYL2(Ivu.PanelMargin);
-			viewsPanel.qYrN(new lCo[]
+			viewsPanel.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
-			viewsPanel.CYrC(new lCo[]
+			viewsPanel.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.xYr3
+				GridSizing.GridSize.Star
 			});
 			eCr.MCy titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.fqBU(ControlSize.RegularDoubleTall);
@@ -790,19 +790,19 @@ namespace bvq
 			hintLabel.Text = nf1.i2JE(xraI.qESJ(110484));
 			hintLabel.FF7y(xraI.qESJ(32452));
 			hintLabel.PYL2(new prKz(0.0, 5.0, 0.0, 10.0));
-			TCU toolbar = new TCU();
+			GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
 			toolbar.PYL2(hOX.TOf.Current.rqVU());
 			toolbar.tYj7(10.0);
-			toolbar.qYrN(new lCo[]
+			toolbar.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF
+				GridSizing.GridSize.Fit
 			});
-			toolbar.CYrC(new lCo[]
+			toolbar.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
 			this.addViewButton = new aWF.aW1(c77.add, nf1.i2JE(xraI.qESJ(37520)), 5.0);
 			this.addViewButton.eYmH(new EventHandler<H55>(this.OnAddView));
@@ -849,38 +849,38 @@ namespace bvq
 			return page;
 		}
 
-		private TCU CreateViewFieldsPanel()
+		private GridDefinitions.GridDefinition CreateViewFieldsPanel()
 		{
-			TCU panel = new TCU();
+			GridDefinitions.GridDefinition panel = new GridDefinitions.GridDefinition();
 			panel.PYL2(new prKz(15.0, 15.0, 15.0, 0.0));
-			panel.CYrC(new lCo[]
+			panel.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.xYr3
+				GridSizing.GridSize.Star
 			});
-			panel.qYrN(new lCo[]
+			panel.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
 			panel.VYLW(false);
 			eCr.MCy titleLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.fqBU(ControlSize.RegularDoubleTall);
 			titleLabel.Text = nf1.i2JE(xraI.qESJ(110604));
 			titleLabel.PYL2(new prKz(0.0, 0.0, 0.0, 10.0));
-			TCU toolbar = new TCU();
+			GridDefinitions.GridDefinition toolbar = new GridDefinitions.GridDefinition();
 			toolbar.PYL2(hOX.TOf.Current.rqVU());
 			toolbar.tYj7(10.0);
-			toolbar.qYrN(new lCo[]
+			toolbar.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.KYrF
+				GridSizing.GridSize.Fit
 			});
-			toolbar.CYrC(new lCo[]
+			toolbar.CYrC(new GridSizing.GridSize[]
 			{
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.KYrF,
-				lCo.xYr3
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star
 			});
 			vNu addViewFieldButton = new vNu(c77.add, nf1.i2JE(xraI.qESJ(37520)), (IEnumerable<string>)null, 44.0);
 			this.addViewFieldList = addViewFieldButton.SelectList;
@@ -1005,7 +1005,7 @@ namespace bvq
 		private void OnViewRenamed(object sender, g5l args)
 		{
 			eCr.MCy cell = (eCr.MCy)args.GqF3();
-			string newName = fwf.Gwd.LYfp<string>(cell, kwG.AYfM);
+			string newName = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(cell, kwG.AYfM);
 			string oldName = cell.Text;
 			if (newName == oldName)
 			{
@@ -1024,7 +1024,7 @@ namespace bvq
 			}
 			else
 			{
-				fwf.Gwd.DYfD<string>(cell, kwG.AYfM, oldName);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(cell, kwG.AYfM, oldName);
 			}
 		}
 
@@ -1202,27 +1202,27 @@ namespace bvq
 		/// With a secondColumn of 0 the page has a single column. For example, (0.5, 0.5) splits
 		/// the width equally, while (1.0, 0.0) gives one full-width column.
 		/// </summary>
-		private TCU CreatePageGrid(double firstColumn, double secondColumn)
+		private GridDefinitions.GridDefinition CreatePageGrid(double firstColumn, double secondColumn)
 		{
-			TCU grid = new TCU();
-			grid.qYrN(new lCo[]
+			GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+			grid.qYrN(new GridSizing.GridSize[]
 			{
-				lCo.xYr3
+				GridSizing.GridSize.Star
 			});
 			grid.tYj7(20.0);
 			if (secondColumn > 0.0)
 			{
-				grid.CYrC(new lCo[]
+				grid.CYrC(new GridSizing.GridSize[]
 				{
-					lCo.lYrI(firstColumn, double.MinValue, double.MaxValue),
-					lCo.lYrI(secondColumn, double.MinValue, double.MaxValue)
+					GridSizing.GridSize.Proportional(firstColumn, double.MinValue, double.MaxValue),
+					GridSizing.GridSize.Proportional(secondColumn, double.MinValue, double.MaxValue)
 				});
 			}
 			else
 			{
-				grid.CYrC(new lCo[]
+				grid.CYrC(new GridSizing.GridSize[]
 				{
-					lCo.lYrI(firstColumn, double.MinValue, double.MaxValue)
+					GridSizing.GridSize.Proportional(firstColumn, double.MinValue, double.MaxValue)
 				});
 			}
 			return grid;
@@ -1250,7 +1250,7 @@ namespace bvq
 
 		private void RaiseChanged(EventArgs args)
 		{
-			this.changedHandlers.C24H(this, args);
+			this.changedHandlers.Raise(this, args);
 		}
 
 		public bool e7sE()

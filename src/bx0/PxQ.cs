@@ -317,7 +317,7 @@ namespace bx0
 
         var newItem = item;
         newItem.qj15(t7O.c77.cloud_download);
-        fwf.Gwd.DYfD<bool>(newItem, wWE.mWT.DYJs, true);
+        Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(newItem, wWE.mWT.DYJs, true);
         this.VY5u().UYnQ(pos++, newItem);
       }
 

@@ -58,7 +58,7 @@ namespace bxal
             {
                 foreach (var num in array)
                 {
-                    builder.Append(MelsaVan.StringExtensions.ToCultureString(num));
+                    builder.Append(global::MelsaVan.StringExtensions.ToCultureString(num));
                     builder.Append(" ");
                 }
 

@@ -179,7 +179,7 @@ namespace c17M
 		{
 			// Splitting on '\n' yields one paragraph per line; an empty string still yields one
 			// empty paragraph.
-			P17A result = new P17A(EVXj.StringExtensions.IVX3(text).Split('\n').Select((string line) => new V1k9(line, style)));
+			P17A result = new P17A(EVXj.StringExtensions.NormalizeNewLines(text).Split('\n').Select((string line) => new V1k9(line, style)));
 			result.b17Z(false);
 			return result;
 		}
@@ -248,7 +248,7 @@ namespace c17M
 				{
 					value = value.Substring(1, value.Length - 2);
 				}
-				text = EVXj.StringExtensions.SVXl(text, value, lLQ0.ELQe.ULf1(142850) + value + lLQ0.ELQe.ULf1(142860), item.Index);
+				text = EVXj.StringExtensions.ReplaceFirst(text, value, lLQ0.ELQe.ULf1(142850) + value + lLQ0.ELQe.ULf1(142860), item.Index);
 			}
 			return K17G(text, links, textStyle, linkStyle);
 		}
@@ -533,7 +533,7 @@ namespace c17M
 				g1kh firstRun = oL56();
 				// Every new paragraph takes its style from the old first run, so other run styles
 				// are lost when Text is set.
-				Paragraphs = EVXj.StringExtensions.IVX3(value).Split('\n').Select((string line) => new V1k9(line, firstRun)).ToList();
+				Paragraphs = EVXj.StringExtensions.NormalizeNewLines(value).Split('\n').Select((string line) => new V1k9(line, firstRun)).ToList();
 				b17Z(false);
 			}
 		}
@@ -547,7 +547,7 @@ namespace c17M
 			}
 			else
 			{
-				text = EVXj.StringExtensions.cVXG(Text, lLQ0.ELQe.ULf1(3272));
+				text = EVXj.StringExtensions.ReplaceNewLines(Text, lLQ0.ELQe.ULf1(3272));
 			}
 			return g17T(text, oL56());
 		}
@@ -583,7 +583,7 @@ namespace c17M
 			// but the first.
 			foreach (V1k9 item in eVaz.mVap.vVRd(Paragraphs).Skip(1))
 			{
-				item.QL4O().Text = EVXj.StringExtensions.IVX3(item.QL4O().Text).TrimEnd('\n');
+				item.QL4O().Text = EVXj.StringExtensions.NormalizeNewLines(item.QL4O().Text).TrimEnd('\n');
 			}
 		}
 

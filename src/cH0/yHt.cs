@@ -275,7 +275,7 @@ namespace cH0
         }
         void OnColorPicked(object a, EventArgs b) {
             previewColor = JDD().dUx();
-            Vbd.QTKX(this, EventArgs.Empty);
+            Vbd.Raise(this, EventArgs.Empty);
         }
         /// <summary>
         /// Live preview: the hovered color is stored and a change is signalled; nCMH uses it only
@@ -283,7 +283,7 @@ namespace cH0
         /// </summary>
         void OnColorPreview(object a, ValueEventArgs<GxQJ.NxQk> b) {
             previewColor = b.Value;
-            Vbd.QTKX(this, EventArgs.Empty);
+            Vbd.Raise(this, EventArgs.Empty);
         }
         void OnPopupVisibleChanged(object a, EventArgs b) {
             // When the popup closes, focus returns to the host so keyboard input goes back to the
@@ -299,7 +299,7 @@ namespace cH0
             // track whether the shadow is on.
             layoutGrid.ts8x(enabledToggle.Selected);
             Indeterminate = false;
-            Vbd.QTKX(this, EventArgs.Empty);
+            Vbd.Raise(this, EventArgs.Empty);
         }
         void OnSpinnerCommitted(object a, EventArgs b) {
             if (vb8) { return; }
@@ -345,7 +345,7 @@ namespace cH0
                 }
                 // Raised once after every control is filled, rather than once for each control set
                 // while updating.
-                Vbd.QTKX(this, EventArgs.Empty);
+                Vbd.Raise(this, EventArgs.Empty);
             }
         }
         /// <summary>

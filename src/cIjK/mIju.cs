@@ -1083,7 +1083,7 @@ namespace cIjK
 
         private void AddInteractions(QIK2 item, List<aV89<string, string>> values)
         {
-            if (c1Rc.l1RN.Ix(item.StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Ix(item.StaticFields))
             {
                 FI6j state = item.QIlL()?.fygi(null);
                 if (state != null)
@@ -1099,7 +1099,7 @@ namespace cIjK
 
         private void AddWidgetText(QIK2 item, List<aV89<string, string>> values)
         {
-            if (c1Rc.l1RN.Text(item.StaticFields))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Text(item.StaticFields))
             {
                 FI6j state = item.QIlL()?.fygi(null);
                 if (state != null)
@@ -1351,7 +1351,7 @@ namespace cIjK
                 using (StreamReader streamReader = fileInfo.OpenText())
                 {
                     streamWriter.Write(lLQ0.ELQe.ULf1(272942), fileInfo.Name);
-                    streamWriter.Write(EVXj.StringExtensions.IVX3(streamReader.ReadToEnd()));
+                    streamWriter.Write(EVXj.StringExtensions.NormalizeNewLines(streamReader.ReadToEnd()));
                 }
             }
             streamWriter.Flush();

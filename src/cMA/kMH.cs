@@ -6,7 +6,7 @@ namespace cMA
     {
         private readonly KLs.Ojz dataSource;
 
-        public UJo.SearchResultEventArgs Data
+        public UJo.BJY Data
         {
             get { return dataSource.qhoT(); }
         }

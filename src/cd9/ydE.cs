@@ -32,7 +32,7 @@ namespace cd9
         public ydE(d01.H05 initMainForm, hdw.Xdn initClient)
         {
             this.toolboxes = new Dictionary<string, v7S.s7M>();
-            this.commandKeyPressedHandlers = new M3A.G3d<Cvq.gv7>();
+            this.commandKeyPressedHandlers = new global::Events.WeakEvent<Cvq.gv7>();
             this.Client = initClient;
             iHx.QHs clientExtension = new iHx.QHs();
             clientExtension.NgB(initClient);
@@ -468,7 +468,7 @@ namespace cd9
 
         private void RaiseCommandKeyPressed(Cvq.gv7 e)
         {
-            this.commandKeyPressedHandlers.QTKX(this, e);
+            this.commandKeyPressedHandlers.Raise(this, e);
         }
 
         /// <summary>
@@ -771,7 +771,7 @@ namespace cd9
         private bool suspended;
         private bool saveRequested;
         private readonly q71.J75 dockPanel;
-        private readonly M3A.G3d<Cvq.gv7> commandKeyPressedHandlers;
+        private readonly global::Events.WeakEvent<Cvq.gv7> commandKeyPressedHandlers;
         private hdw.Xdn client;
         private fHp.KHW dropTarget;
         public readonly sHK.ReferencePlus d4j;

@@ -45,7 +45,7 @@ namespace czA
 
         protected void zszn(EventArgs a)
         {
-            this.masterModeChangedHandlers.QTKX((object)this, a);
+            this.masterModeChangedHandlers.Raise((object)this, a);
         }
 
         public MasterMode qszY()

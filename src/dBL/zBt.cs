@@ -9,7 +9,7 @@ namespace dBL;
 /// Overview bar docked above the edited panel; it lists the enclosing panels and drags the panel
 /// through kOdz.
 /// </summary>
-public class zBt : WCH.TCU
+public class zBt : GridDefinitions.GridDefinition
 {
     internal readonly d0w.o0W kOdz;
     wQl.lQj.R8d panelView;
@@ -72,8 +72,8 @@ public class zBt : WCH.TCU
 
     void InitializeComponents()
     {
-        this.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-        this.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+        this.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+        this.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
         this.xFEv(fraD.xraI.qESJ(199230));
         this.CornerRadius = 2.0;
 

@@ -87,7 +87,7 @@ namespace dFt
                 // Library and mockup sitemaps go through the same reader with the same flags; both
                 // return null when the stream is missing.
                 if (libSiteMapStream != null)
-                    return AppHost.ev3i().rCxk(libSiteMapStream, false, true);
+                    return AppHost.DebugConsole.rCxk(libSiteMapStream, false, true);
             }
             return null;
         }
@@ -97,7 +97,7 @@ namespace dFt
             using (Stream sitemapStream = rwa.Rs58(((Dop)mockup).g09R(), id, Guid.Empty, FxDB.bJku(223802)))
             {
                 if (sitemapStream != null)
-                    return AppHost.ev3i().rCxk(sitemapStream, false, true);
+                    return AppHost.DebugConsole.rCxk(sitemapStream, false, true);
             }
             return null;
         }

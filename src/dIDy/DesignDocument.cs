@@ -221,7 +221,7 @@ namespace dIDy {
         public void ReloadMastersAndPrototypes() {
             // The package infos are copied into a new list first because WODl and yODa below
             // change the collection being looped over, which would break a live enumeration.
-            foreach (uOlo.mOlh info in new List<uOlo.mOlh>(this.zODK())) {
+            foreach (uOlo.mOlh info in new List<uOlo.mOlh>(this.GetPackageInfos())) {
                 // Only packages whose name equals the masters or prototypes package name are
                 // reloaded; every other package is skipped untouched.
                 if (!info.fOl5().Equals(Resources.AppMessages.PackageNameMasters)

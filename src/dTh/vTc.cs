@@ -20,7 +20,7 @@ using ELP;
 using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Ix7j;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using TxA2;
 using YGy;
 using YJv;

@@ -120,7 +120,7 @@ namespace dUED {
             // for which a16V holds force a relayout.
             if (zOHg()) return;
             if (!Visible) return;
-            if (c1Rc.l1RN.a16V(VerticalAlignment) || c1Rc.l1RN.a16V(HorizontalAlignment)) Relayout(true);
+            if (global::Quaratia.Platform.PlatformEnumExtensions.a16V(VerticalAlignment) || global::Quaratia.Platform.PlatformEnumExtensions.a16V(HorizontalAlignment)) Relayout(true);
         }
 
         void OnContentChanged(object sender, EventArgs e) {
@@ -134,8 +134,8 @@ namespace dUED {
             var width = size.Width;
             // A dimension counts as fixed only when the preferred size is positive and that axis
             // is not Fill.
-            var fixHeight = height > 0 && !c1Rc.l1RN.Fill(VerticalAlignment);
-            var fixWidth = width > 0 && !c1Rc.l1RN.Fill(HorizontalAlignment);
+            var fixHeight = height > 0 && !global::Quaratia.Platform.PlatformEnumExtensions.Fill(VerticalAlignment);
+            var fixWidth = width > 0 && !global::Quaratia.Platform.PlatformEnumExtensions.Fill(HorizontalAlignment);
             // If neither axis is fixed the content keeps its current size.
             if (!(fixHeight | fixWidth)) return;
 
@@ -162,14 +162,14 @@ namespace dUED {
             if (content == null) return;
             FitContentSize();
 
-            if (c1Rc.l1RN.d16N(HorizontalAlignment) || c1Rc.l1RN.H16c(HorizontalAlignment)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.d16N(HorizontalAlignment) || global::Quaratia.Platform.PlatformEnumExtensions.H16c(HorizontalAlignment)) {
                 // A positive value from AO9o wins over the content's current width. Example: 80
                 // wide, padding width 10, WO9s width 4 gives a container width of 94.
                 var contentWidth = content.AO9o() > 0 ? content.AO9o() : content.Width;
                 var width = contentWidth + Padding.Width + content.WO9s().Width;
                 // Outside a forced pass, H16c alignments pass both values through jVu5, so
                 // ordinary layout and forced relayout can size differently.
-                if (!force && c1Rc.l1RN.H16c(HorizontalAlignment)) {
+                if (!force && global::Quaratia.Platform.PlatformEnumExtensions.H16c(HorizontalAlignment)) {
                     Width = tVuE.XVuG.jVu5(width, Width);
                     RO9Q(tVuE.XVuG.jVu5(width, AO9o()));
                 } else {
@@ -178,12 +178,12 @@ namespace dUED {
                 }
             }
 
-            if (c1Rc.l1RN.d16N(VerticalAlignment) || c1Rc.l1RN.H16c(VerticalAlignment)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.d16N(VerticalAlignment) || global::Quaratia.Platform.PlatformEnumExtensions.H16c(VerticalAlignment)) {
                 // Same rule as the width step: a positive yO9v wins over the current height, then
                 // padding and WO9s height are added.
                 var contentHeight = content.yO9v() > 0 ? content.yO9v() : content.Height;
                 var height = contentHeight + Padding.Height + content.WO9s().Height;
-                if (!force && c1Rc.l1RN.H16c(VerticalAlignment)) {
+                if (!force && global::Quaratia.Platform.PlatformEnumExtensions.H16c(VerticalAlignment)) {
                     Height = tVuE.XVuG.jVu5(height, Height);
                     EO9n(tVuE.XVuG.jVu5(height, yO9v()));
                 } else {
@@ -195,8 +195,8 @@ namespace dUED {
             // The placement area is the client rectangle minus padding and the content's WO9s
             // inset, and is computed after the container may have been resized above.
             var area = wO9U() - Padding - content.WO9s();
-            var fillWidth = c1Rc.l1RN.Fill(HorizontalAlignment) || c1Rc.l1RN.d16N(HorizontalAlignment);
-            var fillHeight = c1Rc.l1RN.Fill(VerticalAlignment) || c1Rc.l1RN.d16N(VerticalAlignment);
+            var fillWidth = global::Quaratia.Platform.PlatformEnumExtensions.Fill(HorizontalAlignment) || global::Quaratia.Platform.PlatformEnumExtensions.d16N(HorizontalAlignment);
+            var fillHeight = global::Quaratia.Platform.PlatformEnumExtensions.Fill(VerticalAlignment) || global::Quaratia.Platform.PlatformEnumExtensions.d16N(VerticalAlignment);
             // Fill and d16N alignments stretch the content to the area on that axis; both axes
             // together are set in one Size assignment.
             if (fillWidth && fillHeight) content.Size = new Size2D(area.Width, area.Height);

@@ -6,7 +6,7 @@ namespace dVH
 	{
 	    // Fields
 	    private readonly System.Collections.Generic.List<Qw3.kwG> items;
-	    private readonly dfj.Ffw changedHandlers;
+	    private readonly EventHelpers.WeakEvent changedHandlers;
 
 	    // Methods
 	    protected abstract void OnItemChanged(object sender, P57.H55 e);
@@ -49,14 +49,14 @@ namespace dVH
 
 	    protected void RaiseChanged()
 	    {
-	        this.changedHandlers.C24H(this, System.EventArgs.Empty);
+	        this.changedHandlers.Raise(this, System.EventArgs.Empty);
 	    }
 
 	    protected OVU(): base(true, 0, true, null)
 	    {
 	        Lraj.eraw.uYtZJ6();
 	        this.items = new System.Collections.Generic.List<Qw3.kwG>();
-	        this.changedHandlers = new dfj.Ffw();
+	        this.changedHandlers = new EventHelpers.WeakEvent();
 	    }
 	}
 }

@@ -17,7 +17,7 @@ using MouseEventModificationInfo = K7T.C7v;
 using ModifierKeyInfo = irxv.srxh;
 using DragEventInfo = G7N.I7e;
 using Folder = u9d.B93;
-using HandlerList = dfj.Ffw;
+using HandlerList = EventHelpers.WeakEvent;
 using Sequence = FHt.jHD;
 
 namespace dn7
@@ -25,8 +25,8 @@ namespace dn7
     public class Un5 : TreeViewBase
     {
         private readonly HandlerList _TreeUpdated;
-        protected readonly dXe.GXy<CommandEventArgs> _CommandExecuting;
-        private readonly dXe.GXy<CommandEventArgs> _CommandFinished;
+        protected readonly WeakEvents.WeakEvent<CommandEventArgs> _CommandExecuting;
+        private readonly WeakEvents.WeakEvent<CommandEventArgs> _CommandFinished;
         public int IndentLevel;
         private TreeNode _FocusNode;
         private bool _RightClickEditing;
@@ -62,7 +62,7 @@ namespace dn7
 
         public void OnTreeUpdated(EventArgs e)
         {
-            _TreeUpdated.C24H(this, e);
+            _TreeUpdated.Raise(this, e);
         }
 
         public event EventHandler<CommandEventArgs> CommandExecuting
@@ -84,7 +84,7 @@ namespace dn7
             e.Value.Ngzm(new EventHandler(lFNZ));
             using (sfo())
             {
-                _CommandExecuting.C24H(this, e);
+                _CommandExecuting.Raise(this, e);
             }
         }
 
@@ -106,7 +106,7 @@ namespace dn7
         /// </summary>
         protected virtual void lFNZ(object sender, EventArgs e)
         {
-            _CommandFinished.C24H(this, new CommandEventArgs((Command)sender));
+            _CommandFinished.Raise(this, new CommandEventArgs((Command)sender));
             var multiple = sender as MultipleCommand;
             object last;
             if (multiple != null)
@@ -156,8 +156,8 @@ namespace dn7
         public Un5()
         {
             _TreeUpdated = new HandlerList();
-            _CommandExecuting = new dXe.GXy<CommandEventArgs>();
-            _CommandFinished = new dXe.GXy<CommandEventArgs>();
+            _CommandExecuting = new WeakEvents.WeakEvent<CommandEventArgs>();
+            _CommandFinished = new WeakEvents.WeakEvent<CommandEventArgs>();
             _TreeRefreshing = new HandlerList();
             _MouseNodes = new List<Guid>();
 
@@ -631,7 +631,7 @@ namespace dn7
 
         public virtual void uFIC(EventArgs e)
         {
-            _TreeRefreshing.C24H(this, e);
+            _TreeRefreshing.Raise(this, e);
         }
 
         public override void dFdO()

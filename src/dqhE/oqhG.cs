@@ -287,7 +287,7 @@ namespace dqhE
             {
                 // The baseline shift is computed from the font that was just set on this range, so
                 // it has to come after SetFontSize and SetFontFamilyName.
-                float baselineOffset = c1Rc.l1RN.S16I(run.TextBaseline) * GetBaselineOffset(layout, range.StartPosition);
+                float baselineOffset = global::Quaratia.Platform.PlatformEnumExtensions.S16I(run.TextBaseline) * GetBaselineOffset(layout, range.StartPosition);
                 effect.qqhT = baselineOffset;
                 effect.Color = run.Color;
                 effect.Hyperlink = hyperlink;
@@ -771,7 +771,7 @@ namespace dqhE
                     }
                     if (rqd1.DxTextPropsExtensions.TextBaseline(change.AqmG()))
                     {
-                        var baselineFactor = c1Rc.l1RN.S16I(change.Format.TextBaseline);
+                        var baselineFactor = global::Quaratia.Platform.PlatformEnumExtensions.S16I(change.Format.TextBaseline);
 
                         // The shift is a signed factor times the font's strikethrough height at
                         // this position. It must be computed after any font size change above,

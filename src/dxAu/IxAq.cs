@@ -176,11 +176,11 @@ namespace dxAu {
             else if (status == (Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning)) {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415370), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration(), yV0.hVt.BT1Y);
                 string edition = GetEditionNotice();
-                if (!MelsaVan.StringExtensions.IsEmpty(edition)) {
+                if (!global::MelsaVan.StringExtensions.IsEmpty(edition)) {
                     message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(415568), edition));
                 }
             }
-            if (!MelsaVan.StringExtensions.IsEmpty(message)) {
+            if (!global::MelsaVan.StringExtensions.IsEmpty(message)) {
                 AppRuntime.AppHost.ShowErrorMessage(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
             }
             return true;
@@ -324,7 +324,7 @@ namespace dxAu {
                 case Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning:
                     message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417490), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), DaysPastExpiration());
                     string edition = GetEditionNotice();
-                    if (!MelsaVan.StringExtensions.IsEmpty(edition)) {
+                    if (!global::MelsaVan.StringExtensions.IsEmpty(edition)) {
                         message = string.Concat(message, hVv.VV2.IT1i(wxDc.FxDB.bJku(417606), edition));
                     }
                     showNotice = true;
@@ -942,7 +942,7 @@ namespace dxAu {
             LicenseChangedHandlers.Remove((System.Delegate)a);
         }
         private static void RaiseLicenseChanged(object args) {
-            LicenseChangedHandlers.QTKX(typeof(IxAq), (System.EventArgs)args);
+            LicenseChangedHandlers.Raise(typeof(IxAq), (System.EventArgs)args);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static void Mmbo(System.EventHandler<h2J.VariableEventArgs> a) {
@@ -953,7 +953,7 @@ namespace dxAu {
             LicenseActivatedHandlers.Remove(a);
         }
         private static void RaiseLicenseActivated(object args) {
-            LicenseActivatedHandlers.QTKX(typeof(IxAq), (System.EventArgs)args);
+            LicenseActivatedHandlers.Raise(typeof(IxAq), (System.EventArgs)args);
         }
         public static void WmCu(object key) {
             XxA7.txAQ info = DecodeLicense(wxDc.FxDB.bJku(105920), key, false);
@@ -996,11 +996,11 @@ namespace dxAu {
         private static void ReadStoredKey(out string licensee, out string key) {
             RestoreSharedKeyFile();
             string localKey = ReadFileText(System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(439462)));
-            if (MelsaVan.StringExtensions.IsEmpty(localKey)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(localKey)) {
                 localKey = ets.AppSettings.SvVw();
             }
             string sharedKey = ReadFileText(SharedKeyFilePath());
-            if (MelsaVan.StringExtensions.IsEmpty(sharedKey)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(sharedKey)) {
                 sharedKey = ets.AppSettings.SvVw();
             }
             IxAq.LicenseCandidate localLicense = new IxAq.LicenseCandidate(SplitKey(localKey));
@@ -1023,7 +1023,7 @@ namespace dxAu {
             return text;
         }
         private static bool IsMissingText(object value) {
-            if (MelsaVan.StringExtensions.IsEmpty((string)value)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty((string)value)) {
                 return true;
             }
             if (Quaratia.Platform.Configuration.Configurations.IsBeta) {
@@ -1359,7 +1359,7 @@ namespace dxAu {
                 VxDz.txDm.oWct5B();
                 this.licensee = a;
                 this.key = b;
-                if (!MelsaVan.StringExtensions.IsNotEmpty(a) || !MelsaVan.StringExtensions.IsNotEmpty(b)) {
+                if (!global::MelsaVan.StringExtensions.IsNotEmpty(a) || !global::MelsaVan.StringExtensions.IsNotEmpty(b)) {
                     return;
                 }
                 this.info = IxAq.DecodeLicense(a, b, false);

@@ -10,8 +10,8 @@ namespace dxd7 {
 		public static long CreateCount;
 		public static readonly Dictionary<PName, long> CreateCountsByName;
 		public static readonly Dictionary<string, long> CreateCountsBySource;
-		private M3A.G3d<S2p.ValueEventArgs<PName>> changedHandlers;
-		private M3A.G3d<S2p.ValueEventArgs<PropertyValue>> editRequestedHandlers;
+		private global::Events.WeakEvent<S2p.ValueEventArgs<PName>> changedHandlers;
+		private global::Events.WeakEvent<S2p.ValueEventArgs<PropertyValue>> editRequestedHandlers;
 		protected bool busy;
 		private PName name;
 		private int order;
@@ -195,7 +195,7 @@ namespace dxd7 {
 		public event EventHandler<S2p.ValueEventArgs<PName>> Changed {
 			add {
 				if (changedHandlers == null) {
-					changedHandlers = new M3A.G3d<S2p.ValueEventArgs<PName>>();
+					changedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<PName>>();
 				}
 				changedHandlers.Add(value, true);
 			}
@@ -207,7 +207,7 @@ namespace dxd7 {
 		public event EventHandler<S2p.ValueEventArgs<PropertyValue>> EditRequested {
 			add {
 				if (editRequestedHandlers == null) {
-					editRequestedHandlers = new M3A.G3d<S2p.ValueEventArgs<PropertyValue>>();
+					editRequestedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<PropertyValue>>();
 				}
 				editRequestedHandlers.Add(value, true);
 			}
@@ -217,14 +217,14 @@ namespace dxd7 {
 		}
 
 		protected void OnChanged() {
-			changedHandlers?.QTKX(this, new S2p.ValueEventArgs<PName>(Name));
+			changedHandlers?.Raise(this, new S2p.ValueEventArgs<PName>(Name));
 		}
 
 		public void RequestEdit(object a) {
 			// Busy stays set while handlers run and is cleared when the scope is disposed, even
 			// when a handler throws.
 			using (RUk.lUN b = RUk.lUN.kTWc(new ugr.Callback<bool>(SetBusy), false)) {
-				editRequestedHandlers?.QTKX(this, new S2p.ValueEventArgs<PropertyValue>(Create(Name, a, wxDc.FxDB.bJku(408820))));
+				editRequestedHandlers?.Raise(this, new S2p.ValueEventArgs<PropertyValue>(Create(Name, a, wxDc.FxDB.bJku(408820))));
 			}
 		}
 
@@ -294,6 +294,8 @@ namespace dxd7 {
 		}
 		public bool SameValue(PropertyValue a) => object.Equals(Value, a.Value);
 		public bool IsValue(object a) => object.Equals(Value, a);
+		/// <summary>The current value, as writers and renderers read it.</summary>
+		public object xCyo() => Value;
 
 		/// <summary>
 		/// The flags are assigned after the value, and each setter raises Changed only when its

@@ -7,7 +7,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using Direction = Quaratia.Platform.Direction;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using EAkj;
 using eVaz;
 using FA45;
@@ -1190,7 +1190,7 @@ namespace eAZd
                 return null;
             }
 
-            e = d.iOXV();
+            e = d.GetRenderedImage();
             f = e.Width;
             g = e.Height;
 

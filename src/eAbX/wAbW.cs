@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using fAJO;
 using tVuE;
 using dAPE = global::Quaratia.Geometry.Vector2D;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using Quaratia;
 using Quaratia.Constants;
 using Quaratia.Platform;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using cAUL;
 using eVaz;
 using pVaY;

@@ -378,14 +378,14 @@ namespace eCr
             {
                 // Border color is the background color when the SYJA value is set, else the theme
                 // popup border color.
-                var borderColor = fwf.Gwd.LYfp<bool>(this, wWE.mWT.SYJA) ? this.BackgroundColor : hOX.TOf.Uqam().PopupBorderColor;
+                var borderColor = Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(this, wWE.mWT.SYJA) ? this.BackgroundColor : hOX.TOf.Uqam().PopupBorderColor;
                 hOX.TOf.Current.vqMq(graphics, this, borderColor, false, 0, default(System.Nullable<double>));
                 return;
             }
 
             if (!this.isRichText)
             {
-                var format = UrK5.frKF.Default;
+                var format = TextFormatting.TextFormat.Default;
                 format.HorizontalAlignment = this.HorizontalAlignment;
                 format.VerticalAlignment = this.VerticalAlignment;
                 format.Trimming = this.Trimming;

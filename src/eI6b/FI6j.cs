@@ -13,7 +13,7 @@ using USOJ;
 using cOam;
 using mIKp;
 using TycJ;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eVaz;
 using gAg0;
 using C18p;

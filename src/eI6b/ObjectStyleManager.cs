@@ -5,6 +5,7 @@ using Quaratia.Model.Organization;
 using Quaratia.Model.Page;
 using Quaratia.Model.View;
 using Quaratia.Platform;
+using Quaratia.AxDM.StyleInternal;
 using Quaratia.Platform.UI.Trees;
 using Quaratia.Platform.Utility.Typescript;
 using Quaratia.Reflection.Serialization;
@@ -73,7 +74,7 @@ namespace eI6b
             oIps.Value = state;
             // Any non-normal state turns off the use-default flag; only
             // UpdateSelectedStateFromStyleState turns it back on.
-            if (!state.IsNormal() && iIpT.UseDefault())
+            if (!state.Normal() && iIpT.UseDefault())
             {
                 iIpT.SetUseDefault(false);
             }
@@ -139,7 +140,7 @@ namespace eI6b
         public bool IsInStyleState(IxStyleState state, IThing level = null)
         {
             // Normal always matches, whatever the selected state or the adaptive views hold.
-            if (state.IsNormal())
+            if (state.Normal())
             {
                 return true;
             }
@@ -161,7 +162,7 @@ namespace eI6b
 
         public StyleData GetStyleForState(IxStyleState state, bool topLevel = false)
         {
-            if (state.IsNormal())
+            if (state.Normal())
             {
                 // At top level the object's own style is returned rather than the entry looked up
                 // in the style stack.

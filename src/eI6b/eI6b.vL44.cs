@@ -79,19 +79,19 @@ namespace eI6b {
             // delta; a centred one moves by half the delta; a far-anchored one moves by the full
             // delta. For example, a width change from 100 to 140 moves a centred item by 20 and a
             // right-anchored item by 40.
-            if (c1Rc.l1RN.c16o(horizontal)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.c16o(horizontal)) {
                 bounds.Width = bounds.Width + (newSize.Width - oldSize.Width);
-            } else if (c1Rc.l1RN.k16v(horizontal)) {
+            } else if (global::Quaratia.Platform.PlatformEnumExtensions.k16v(horizontal)) {
                 bounds.X = bounds.X + (newSize.Width - oldSize.Width) / 2d;
-            } else if (c1Rc.l1RN.w16t(horizontal)) {
+            } else if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(horizontal)) {
                 bounds.X = bounds.X + (newSize.Width - oldSize.Width);
             }
             Quaratia.Platform.Position vertical = wI8D().VAcQ();
-            if (c1Rc.l1RN.i16Q(vertical)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.i16Q(vertical)) {
                 bounds.Height = bounds.Height + (newSize.Height - oldSize.Height);
-            } else if (c1Rc.l1RN.h16n(vertical)) {
+            } else if (global::Quaratia.Platform.PlatformEnumExtensions.h16n(vertical)) {
                 bounds.Y = bounds.Y + (newSize.Height - oldSize.Height) / 2d;
-            } else if (c1Rc.l1RN.K16m(vertical)) {
+            } else if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(vertical)) {
                 bounds.Y = bounds.Y + (newSize.Height - oldSize.Height);
             }
             // Any other anchoring leaves the bounds unchanged on that axis; the adjusted bounds
@@ -320,7 +320,7 @@ namespace eI6b {
                 foreach (System.Guid key in eVaz.mVap.gVkc<System.Guid>(xIpA.Keys, closure.iai)) {
                     UO8i.zO8b style = xIpA[key];
                     iOnT.AdaptiveViewSet viewSet = lyUF.QyUL.jyU9(this).AdaptiveViewSet;
-                    COnD.eOn7 keyView = viewSet?.oOnY(key, null);
+                    COnD.eOn7 keyView = viewSet?.FindView(key, null);
                     // Views outside the given set, or unknown to the view set, have only Placed
                     // removed; views in the set that satisfy the id check get Placed set to false.
                     if (wORE.RORG.op_Inequality((object)keyView, (object)null) && !keyView.IOn6(closure.id) && eVaz.mVap.IVRU<System.Guid>(viewIds, keyView.Id)) {

@@ -543,7 +543,7 @@ namespace eMb
         /// </summary>
         private void NormalizeRadialAxes()
         {
-            global::Geometry.AffineTransform transform = this.xyyB.RChr();
+            global::Geometry.AffineTransform transform = this.xyyB.GetToWindow();
             Jx7p.ThreePointGradient fill = this.Fill as Jx7p.ThreePointGradient;
             global::Geometry.Vector2D center = (transform * fill.Center);
             global::Geometry.Vector2D axis1 = (transform * fill.ImAi());
@@ -563,7 +563,7 @@ namespace eMb
 
         public void NyM8(out global::Geometry.Vector2D center, out global::Geometry.Vector2D axis1)
         {
-            global::Geometry.AffineTransform transform = this.xyyB.RChr();
+            global::Geometry.AffineTransform transform = this.xyyB.GetToWindow();
             center = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Center));
             axis1 = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis1));
         }

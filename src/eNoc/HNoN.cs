@@ -196,7 +196,7 @@ namespace eNoc
             operation.File = projectFile;
             // The progress total is two steps per item plus four fixed steps. For example, 10
             // items give 24.
-            operation.frJQ(projectFile.gyor().zODK().Count() * 2 + 4);
+            operation.frJQ(projectFile.gyor().GetPackageInfos().Count() * 2 + 4);
             JNf9(operation);
             DNfr();
         }
@@ -285,7 +285,7 @@ namespace eNoc
             string error;
             bool result = NOtZ.OOd5(QNfV(), createPanel.YNhv(), folderId, shortcutFileType, null, out item, out error);
             // The error is shown whenever it is non-empty, even if the call still reports success.
-            if (StringExtensions.bVX0(error))
+            if (StringExtensions.IsNotNullOrEmpty(error))
             {
                 MNfN(error, true, null);
             }

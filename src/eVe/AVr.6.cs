@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using BGc;
 using bV0;
 using B5z;
-using dfj;
-using dXe;
+using EventHelpers;
+using WeakEvents;
 using eCr;
 using iej;
 using irxv;
@@ -280,7 +280,7 @@ namespace eVe
 
         public void JTg()
         {
-            fWO.C24H(this, EventArgs.Empty);
+            fWO.Raise(this, EventArgs.Empty);
         }
 
         #endregion  // Events Methods
@@ -446,18 +446,18 @@ namespace eVe
             lPk.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             mPA = new lZQ();
             DPo = new List<Guid>();
-            zPK = new Ffw();
-            dPf = new Ffw();
-            CPT = new GXy<NZ0>();
-            UPZ = new GXy<g5l>();
-            XPP = new GXy<NkK>();
-            tPW = new GXy<g5l>();
-            GPw = new Ffw();
+            zPK = new WeakEvent();
+            dPf = new WeakEvent();
+            CPT = new WeakEvent<NZ0>();
+            UPZ = new WeakEvent<g5l>();
+            XPP = new WeakEvent<NkK>();
+            tPW = new WeakEvent<g5l>();
+            GPw = new WeakEvent();
             hP0 = fraD.xraI.qESJ(32486);
             rWr = srxh.TcjZ;
             WW7 = new IGt<OVo>();
             mWG = new IGt<OVo>();
-            fWO = new Ffw();
+            fWO = new WeakEvent();
             CW2 = _ => true;
             NWY = new IGt<Guid>();
 

@@ -39,19 +39,19 @@ namespace eVe
 
         private readonly List<Guid> DPo;
 
-        private readonly dfj.Ffw zPK;
+        private readonly EventHelpers.WeakEvent zPK;
 
-        private readonly dfj.Ffw dPf;
+        private readonly EventHelpers.WeakEvent dPf;
 
-        private readonly dXe.GXy<AVr.NZ0> CPT;
+        private readonly WeakEvents.WeakEvent<AVr.NZ0> CPT;
 
-        private readonly dXe.GXy<B5z.g5l> UPZ;
+        private readonly WeakEvents.WeakEvent<B5z.g5l> UPZ;
 
-        private readonly dXe.GXy<ykV.NkK> XPP;
+        private readonly WeakEvents.WeakEvent<ykV.NkK> XPP;
 
-        private readonly dXe.GXy<B5z.g5l> tPW;
+        private readonly WeakEvents.WeakEvent<B5z.g5l> tPW;
 
-        private readonly dfj.Ffw GPw;
+        private readonly EventHelpers.WeakEvent GPw;
 
         private int ePM;
 
@@ -93,7 +93,7 @@ namespace eVe
 
         internal readonly BGc.IGt<OVo> mWG;
 
-        private readonly dfj.Ffw fWO;
+        private readonly EventHelpers.WeakEvent fWO;
 
         protected Predicate<OVo> CW2;
 
@@ -547,7 +547,7 @@ namespace eVe
 
         protected void df3(EventArgs e)
         {
-            zPK.C24H(this, e);
+            zPK.Raise(this, e);
         }
 
         public void xZ8(EventHandler handler)
@@ -565,7 +565,7 @@ namespace eVe
         /// </summary>
         protected virtual void GFrQ(AVr.SelectionType type)
         {
-            dPf.C24H(this, EventArgs.Empty);
+            dPf.Raise(this, EventArgs.Empty);
         }
 
         public void PPr(EventHandler<AVr.NZ0> handler)
@@ -580,7 +580,7 @@ namespace eVe
 
         public virtual void CFrW(AVr.NZ0 e)
         {
-            CPT.C24H(this, e);
+            CPT.Raise(this, e);
         }
 
         public void QPG(EventHandler<B5z.g5l> handler)
@@ -595,7 +595,7 @@ namespace eVe
 
         public virtual void uFrH(B5z.g5l e)
         {
-            UPZ.C24H(this, e);
+            UPZ.Raise(this, e);
         }
 
         public void cPg(EventHandler<ykV.NkK> handler)
@@ -610,7 +610,7 @@ namespace eVe
 
         public virtual void DFrX(ykV.NkK e)
         {
-            XPP.C24H(this, e);
+            XPP.Raise(this, e);
         }
 
         public void UPn(EventHandler<B5z.g5l> handler)
@@ -625,7 +625,7 @@ namespace eVe
 
         public void YfF(B5z.g5l e)
         {
-            tPW.C24H(this, e);
+            tPW.Raise(this, e);
         }
 
         public void tPE(EventHandler handler)
@@ -640,7 +640,7 @@ namespace eVe
 
         protected void efS(EventArgs e)
         {
-            GPw.C24H(this, e);
+            GPw.Raise(this, e);
         }
     }
 }

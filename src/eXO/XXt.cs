@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using M3A;
+using global::Events;
 using mXE;
 
 namespace eXO
@@ -10,8 +10,8 @@ namespace eXO
         readonly List<T> items;
         readonly Dictionary<T, int> indexMap;
 
-        G3d<dXc<T>> itemAddedHandlers;
-        G3d<dXc<T>> itemRemovedHandlers;
+        global::Events.WeakEvent<dXc<T>> itemAddedHandlers;
+        global::Events.WeakEvent<dXc<T>> itemRemovedHandlers;
 
         public XXt ()
         {
@@ -31,7 +31,7 @@ namespace eXO
                 // Handler lists are created on first subscription. Raising with no subscribers
                 // returns early.
                 if (itemAddedHandlers == null)
-                    itemAddedHandlers = new G3d<dXc<T>> ();
+                    itemAddedHandlers = new global::Events.WeakEvent<dXc<T>> ();
                 itemAddedHandlers.Add (value, true);
             }
             remove {
@@ -44,7 +44,7 @@ namespace eXO
         public event EventHandler<dXc<T>> ItemRemoved {
             add {
                 if (itemRemovedHandlers == null)
-                    itemRemovedHandlers = new G3d<dXc<T>> ();
+                    itemRemovedHandlers = new global::Events.WeakEvent<dXc<T>> ();
                 itemRemovedHandlers.Add (value, true);
             }
             remove {
@@ -57,13 +57,13 @@ namespace eXO
         void OnItemAdded (int index, T item) {
             if (itemAddedHandlers == null)
                 return;
-            itemAddedHandlers.QTKX (this, new dXc<T> (index, item));
+            itemAddedHandlers.Raise (this, new dXc<T> (index, item));
         }
 
         void OnItemRemoved (int index, T item) {
             if (itemRemovedHandlers == null)
                 return;
-            itemRemovedHandlers.QTKX (this, new dXc<T> (index, item));
+            itemRemovedHandlers.Raise (this, new dXc<T> (index, item));
         }
 
         public virtual void Dispose () {

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Quaratia.Platform;
 using BcuX;
 using BMwZ;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eAZd;
 using FA45;
 using Size2D = global::Geometry.Size2D;

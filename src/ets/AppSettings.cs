@@ -24,7 +24,7 @@ namespace ets
 
     private static bool _needsLoginMigration = true;
     private static bool _isUpdating;
-    private static readonly M3A.G3d<Qvm.Rvw> _loginChangedListeners = new M3A.G3d<Qvm.Rvw>();
+    private static readonly global::Events.WeakEvent<Qvm.Rvw> _loginChangedListeners = new global::Events.WeakEvent<Qvm.Rvw>();
     private static bool _isFirstRun;
     private static long? _firstRunDate;
 
@@ -490,7 +490,7 @@ namespace ets
     /// </summary>
     public static Hvl.kvr GetServerfromHost(string host, bool isOcWorkspaceUrl = false)
     {
-      if (MelsaVan.StringExtensions.IsEmpty(host))
+      if (global::MelsaVan.StringExtensions.IsEmpty(host))
         return null;
       var url = new vvV.MvP(host);
       string hostnameToUse;
@@ -615,7 +615,7 @@ namespace ets
     {
       // Listeners are not called directly here. The call is wrapped and handed to the application
       // object for dispatch.
-      AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => _loginChangedListeners.QTKX(null, change)), true);
+      AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => _loginChangedListeners.Raise(null, change)), true);
     }
 
     /// <summary>

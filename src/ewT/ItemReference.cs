@@ -54,7 +54,7 @@ namespace ewT
 			{
 				reference.SubPackageId = subPackageId;
 			}
-			if (!MelsaVan.StringExtensions.IsEmpty(name))
+			if (!global::MelsaVan.StringExtensions.IsEmpty(name))
 			{
 				reference.Name = name;
 			}
@@ -91,7 +91,7 @@ namespace ewT
 		{
 			bool hasPackage = this.PackageId != Guid.Empty;
 			bool hasSubPackage = this.SubPackageId != Guid.Empty;
-			bool hasName = !MelsaVan.StringExtensions.IsEmpty(this.Name);
+			bool hasName = !global::MelsaVan.StringExtensions.IsEmpty(this.Name);
 			// Empty parts are left out, so a path has one to three segments, in package,
 			// sub-package, name order.
 			string[] array = new string[(hasPackage ? 1 : 0) + (hasSubPackage ? 1 : 0) + (hasName ? 1 : 0)];

@@ -163,20 +163,21 @@ namespace exQj
         }
 
         /// <summary>
-        /// Bilinear point inside the rect: u runs along the top and bottom edges, then v blends
-        /// between those two points. With 0.5 and 0.5 it gives the centre.
+        /// Bilinear point inside the shape: u runs along the top and bottom edges, then v blends
+        /// between those two points. With 0.5 and 0.5 it gives the centre; a rotated shape gives
+        /// the point turned with it.
         /// </summary>
-        public static global::Geometry.Vector2D Imrt(Qxqy rect, double u, double v)
+        public static global::Geometry.Vector2D Imrt(nxqb.IPointQuad shape, double u, double v)
         {
-            global::Geometry.Vector2D top = hmr4(rect.wChI(), rect.dCh9(), u);
-            global::Geometry.Vector2D bottom = hmr4(rect.LChf(), rect.QChL(), u);
+            global::Geometry.Vector2D top = hmr4(shape.GetTopLeft(), shape.GetTopRight(), u);
+            global::Geometry.Vector2D bottom = hmr4(shape.GetBottomLeft(), shape.GetBottomRight(), u);
             return hmr4(top, bottom, v);
         }
 
-        /// <summary>The point of the rect at the unit location (0,0 top-left, 1,1 bottom-right).</summary>
-        public static global::Geometry.Vector2D Jmrh(Qxqy rect, global::Geometry.Vector2D unit)
+        /// <summary>The point of the shape at the unit location (0,0 top-left, 1,1 bottom-right).</summary>
+        public static global::Geometry.Vector2D Jmrh(nxqb.IPointQuad shape, global::Geometry.Vector2D unit)
         {
-            return Imrt(rect, unit.X, unit.Y);
+            return Imrt(shape, unit.X, unit.Y);
         }
     }
 }

@@ -17,18 +17,18 @@ namespace f21
         static private readonly I2H.M2U slowClickTimer;
         static ListWidget<T> slowClickWidget;
 
-        readonly dfj.Ffw selectionChangedEventHandlers = new dfj.Ffw();
-        readonly dfj.Ffw itemsMovedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent selectionChangedEventHandlers = new EventHelpers.WeakEvent();
+        readonly EventHelpers.WeakEvent itemsMovedEventHandlers = new EventHelpers.WeakEvent();
         int minimumItemCount;
-        readonly dfj.Ffw canMoveUpChangedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent canMoveUpChangedEventHandlers = new EventHelpers.WeakEvent();
         bool canMoveUp;
-        readonly dfj.Ffw canMoveDownChangedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent canMoveDownChangedEventHandlers = new EventHelpers.WeakEvent();
         bool canMoveDown;
-        readonly dfj.Ffw canRemoveSelectionChangedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent canRemoveSelectionChangedEventHandlers = new EventHelpers.WeakEvent();
         bool canRemoveSelection;
-        readonly dfj.Ffw hasSingleSelectionChangedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent hasSingleSelectionChangedEventHandlers = new EventHelpers.WeakEvent();
         bool hasSingleSelection;
-        readonly dfj.Ffw canEditSelectionChangedEventHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent canEditSelectionChangedEventHandlers = new EventHelpers.WeakEvent();
         bool canEditSelection;
         bool isDragOver;
         int dropIndex;
@@ -271,7 +271,7 @@ namespace f21
         {
             Qw3.kwG item = slowClickWidget.clickedItem;
             // Starts editing the clicked item, using its current text as the initial value.
-            slowClickWidget.JFSh(item, fwf.Gwd.LYfp<string>(item, Qw3.kwG.AYfM));
+            slowClickWidget.JFSh(item, Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(item, Qw3.kwG.AYfM));
             slowClickWidget = null;
         }
 
@@ -335,7 +335,7 @@ namespace f21
 
             if (keyEvent.sqFb() == AxKeys.Escape)
             {
-                ((v2g.k2S)(b2b.T2V)(object)editor.qYul()).Text = fwf.Gwd.LYfp<string>(editor.xYQN(), Qw3.kwG.AYfM);
+                ((v2g.k2S)(b2b.T2V)(object)editor.qYul()).Text = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(editor.xYQN(), Qw3.kwG.AYfM);
             }
 
             // Enter and Escape count as handled, and focus returns to the list.
@@ -415,7 +415,7 @@ namespace f21
         private void ListData_SelectionChanged(object sender, EventArgs e)
         {
             UpdateSelectionState();
-            selectionChangedEventHandlers.C24H(this, e);
+            selectionChangedEventHandlers.Raise(this, e);
         }
 
         public event EventHandler<K7T.C7v> ItemClick
@@ -432,7 +432,7 @@ namespace f21
 
         protected internal void OnItemsMoved(EventArgs e)
         {
-            itemsMovedEventHandlers.C24H(this, e);
+            itemsMovedEventHandlers.Raise(this, e);
         }
 
         public event EventHandler<M52.L5O<T>> ItemChanged
@@ -614,7 +614,7 @@ namespace f21
 
         private void OnCanMoveUpChanged(EventArgs e)
         {
-            canMoveUpChangedEventHandlers.C24H(this, e);
+            canMoveUpChangedEventHandlers.Raise(this, e);
         }
 
         public bool CanMoveUp
@@ -638,7 +638,7 @@ namespace f21
 
         private void OnCanMoveDownChanged(EventArgs e)
         {
-            canMoveDownChangedEventHandlers.C24H(this, e);
+            canMoveDownChangedEventHandlers.Raise(this, e);
         }
 
         public bool CanMoveDown
@@ -662,7 +662,7 @@ namespace f21
 
         private void OnCanRemoveSelectionChanged(EventArgs e)
         {
-            canRemoveSelectionChangedEventHandlers.C24H(this, e);
+            canRemoveSelectionChangedEventHandlers.Raise(this, e);
         }
 
         public bool CanRemoveSelection
@@ -686,7 +686,7 @@ namespace f21
 
         private void OnHasSingleSelectionChanged(EventArgs e)
         {
-            hasSingleSelectionChangedEventHandlers.C24H(this, e);
+            hasSingleSelectionChangedEventHandlers.Raise(this, e);
         }
 
         public bool HasSingleSelection
@@ -710,7 +710,7 @@ namespace f21
 
         private void OnCanEditSelectionChanged(EventArgs e)
         {
-            canEditSelectionChangedEventHandlers.C24H(this, e);
+            canEditSelectionChangedEventHandlers.Raise(this, e);
         }
 
         public bool CanEditSelection
@@ -769,16 +769,16 @@ namespace f21
                 // -1 means no marker.
                 if (dropIndex != -1)
                 {
-                    fwf.Gwd.yYfC(ListData.kYnM(dropIndex), false, false);
-                    fwf.Gwd.yYfC(ListData.kYnM(dropIndex - 1), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex - 1), false, false);
                 }
 
                 dropIndex = value;
 
                 if (dropIndex != -1)
                 {
-                    fwf.Gwd.yYfC(ListData.kYnM(dropIndex), false, false);
-                    fwf.Gwd.yYfC(ListData.kYnM(dropIndex - 1), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex), false, false);
+                    Quaratia.Platform.Controls.ControlExtensions.RemoveFromHost(ListData.kYnM(dropIndex - 1), false, false);
                 }
             }
         }
@@ -828,7 +828,7 @@ namespace f21
             dragEvent.aqFQ(true);
             dragEvent.UqFf(AxDragDropEffects.Move);
             irxv.srxh location = dragEvent.Location + uYFg();
-            var itemView = fwf.Gwd.OYfv(ListData, location) as y2p.X2s<T>;
+            var itemView = Quaratia.Platform.Controls.ControlExtensions.ChildAt(ListData, location) as y2p.X2s<T>;
             if (itemView != null)
             {
                 // A pointer below the vertical midpoint of an item targets the gap after it;

@@ -7,7 +7,7 @@ namespace fAG {
 	using Quaratia.Platform.Controls;
 	using Quaratia.Platform.RichTextServices;
 
-	public partial class PropertiesManager : WCH.TCU, RrbM.drbs, No7.co5 {
+	public partial class PropertiesManager : GridDefinitions.GridDefinition, RrbM.drbs, No7.co5 {
 		#region ItemGroup
 		private void HandleEditListItems (object sender, EventArgs e) {
 			Client.KF3R().YcaO().Info.Value = true;
@@ -56,9 +56,9 @@ namespace fAG {
 		}
 
 		private Qw3.kwG CreateReferencePageCombiner (ICollection<string> shapeIds, string caption) {
-			var combineKind = new WCH.TCU ();
-			combineKind.qYrN (new HCJ.lCo[] {HCJ.lCo.KYrF});
-			combineKind.CYrC (new HCJ.lCo[] {HCJ.lCo.KYrF, HCJ.lCo.xYr3});
+			var combineKind = new GridDefinitions.GridDefinition ();
+			combineKind.qYrN (new GridSizing.GridSize[] {GridSizing.GridSize.Fit});
+			combineKind.CYrC (new GridSizing.GridSize[] {GridSizing.GridSize.Fit, GridSizing.GridSize.Star});
 			combineKind.eYjO (5d);
 			var horizontalStack = combineKind;
 

@@ -9,7 +9,7 @@ using sHu;
 
 namespace fAG
 {
-    public partial class eAq : WCH.TCU, drbs, No7.co5
+    public partial class eAq : GridDefinitions.GridDefinition, drbs, No7.co5
     {
         #region PossibleKeySpecificProps event and trigger
 
@@ -27,7 +27,7 @@ namespace fAG
             // VjCd is held for the whole call, so every handler runs inside that scope.
             using (VjCd())
             {
-                this.pj8R.C24H(this, EventArgs.Empty);
+                this.pj8R.Raise(this, EventArgs.Empty);
             }
         }
 

@@ -21,12 +21,12 @@ using Qw3;
 using RrbM;
 using sWC;
 using t7O;
-using WCH;
+using GridDefinitions;
 using yLB;
 
 namespace fAG
 {
-    public partial class eAq : TCU, drbs, co5
+    public partial class eAq : GridDefinitions.GridDefinition, drbs, co5
     {
         private kwG cj0y(ICollection<string> widgetIds)
         {

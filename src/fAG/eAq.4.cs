@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace fAG
 {
-    public partial class eAq : WCH.TCU, RrbM.drbs, No7.co5
+    public partial class eAq : GridDefinitions.GridDefinition, RrbM.drbs, No7.co5
     {
         private void OnOutdentClick(object sender, EventArgs e)
         {
@@ -49,9 +49,9 @@ namespace fAG
 
         private Qw3.kwG CreateLinkRow(ICollection<string> ids, Quaratia.Platform.Controls.WidgetSpecificProps property, string linkText)
         {
-            WCH.TCU grid = new WCH.TCU();
-            grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            grid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+            grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             grid.eYjO(5.0);
             eCr.MCy valueLabel = new eCr.MCy("", gj84, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
@@ -201,9 +201,9 @@ namespace fAG
 
         private Qw3.kwG CreateHintSection(ICollection<string> ids, string title)
         {
-            WCH.TCU grid = new WCH.TCU();
-            grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            grid.CYrC(new HCJ.lCo[] { HCJ.lCo.lYrI(2.0, double.MinValue, double.MaxValue), HCJ.lCo.lYrI(1.0, double.MinValue, double.MaxValue) });
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+            grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Proportional(2.0, double.MinValue, double.MaxValue), GridSizing.GridSize.Proportional(1.0, double.MinValue, double.MaxValue) });
             grid.vYrz(4.0);
             grid.tYj7(18.0);
             grid.LYU6(new Qw3.kwG[] {
@@ -221,7 +221,7 @@ namespace fAG
             if (!numeric)
                 field = new nCs.HCP();
             else
-                field = new dCV.WCK(true);
+                field = new Quaratia.NumericSpinBox(true);
 
             field.Xq8y(Quaratia.Platform.ControlSize.Regular);
             if (placeholder != null)
@@ -255,7 +255,7 @@ namespace fAG
             {
                 // An empty max-length field is stored as int.MaxValue; otherwise the field must be
                 // the numeric variant created by CreateTextField, or the cast throws.
-                LQ5.rQF.xOnq(ids, hUM.aUs.D2qK(field.Text) ? int.MaxValue : (int)((dCV.WCK)field).Value);
+                LQ5.rQF.xOnq(ids, hUM.aUs.D2qK(field.Text) ? int.MaxValue : (int)((Quaratia.NumericSpinBox)field).Value);
             }
             else if (property == Quaratia.Platform.Controls.WidgetSpecificProps.Hint)
             {

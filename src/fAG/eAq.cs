@@ -9,12 +9,12 @@ using FRF;
 namespace fAG
 {
 
-    public partial class eAq : WCH.TCU, RrbM.drbs, No7.co5
+    public partial class eAq : GridDefinitions.GridDefinition, RrbM.drbs, No7.co5
     {
-        readonly private dfj.Ffw YjCz = new dfj.Ffw();
+        readonly private EventHelpers.WeakEvent YjCz = new EventHelpers.WeakEvent();
         public void yjCp(EventHandler handler) { YjCz.Add(handler, true); }
         public void AjCv(EventHandler handler) { YjCz.Remove(handler); }
-        private void gjN3(EventArgs e) { YjCz.C24H(this, e); }
+        private void gjN3(EventArgs e) { YjCz.Raise(this, e); }
 
         public readonly static string rjCt;
         public readonly static string ij8j;
@@ -42,8 +42,8 @@ namespace fAG
 
             // Registers KYrF, tYrE index 1 and xYr3, but not tYrE index 0. CYrC is then given xYr3
             // alone.
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.tYrE(1, double.MinValue), HCJ.lCo.xYr3 });
-            CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(1, double.MinValue), GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
             // The panels must exist before LYU6 lays them out with a 1.0-high separator between
             // them. kjN6 must run before ujkB is handed bj8I, which kjN6 creates.
@@ -101,10 +101,10 @@ namespace fAG
             // Yields the four containers that selection and refresh walk, in this order: KYrF,
             // tYrE index 0, tYrE index 1, then xYr3. Both pjNy and QjNJ stop at the first match,
             // so if a container can match more than one test, this order decides which one wins.
-            yield return Client.Aih().PjA0(HCJ.lCo.KYrF);
-            yield return Client.Aih().PjA0(HCJ.lCo.tYrE(0, double.MinValue));
-            yield return Client.Aih().PjA0(HCJ.lCo.tYrE(1, double.MinValue));
-            yield return Client.Aih().PjA0(HCJ.lCo.xYr3);
+            yield return Client.Aih().PjA0(GridSizing.GridSize.Fit);
+            yield return Client.Aih().PjA0(GridSizing.GridSize.Fixed(0, double.MinValue));
+            yield return Client.Aih().PjA0(GridSizing.GridSize.Fixed(1, double.MinValue));
+            yield return Client.Aih().PjA0(GridSizing.GridSize.Star);
         }
 
         /// <summary>
@@ -278,13 +278,13 @@ namespace fAG
         private BGc.IGt<sR1> tj81 = new BGc.IGt<sR1>();
         private BGc.IGt<sR1> Gj8u = new BGc.IGt<sR1>();
 
-        readonly private dfj.Ffw Tj8l = new dfj.Ffw();
+        readonly private EventHelpers.WeakEvent Tj8l = new EventHelpers.WeakEvent();
         public void XjCB(EventHandler handler) { Tj8l.Add(handler, true); }
         public void jjCb(EventHandler handler) { Tj8l.Remove(handler); }
         private void AjNs(List<sR1> widgets)
         {
             njCF(widgets);
-            Tj8l.C24H(this, EventArgs.Empty);
+            Tj8l.Raise(this, EventArgs.Empty);
         }
 
         private List<TAF.fA1> Rj8i;
@@ -400,7 +400,7 @@ namespace fAG
         public readonly Dictionary<Qw3.kwG, ICollection<string>> sj8k = new Dictionary<Qw3.kwG, ICollection<string>>();
 
         public readonly Dictionary<Qw3.kwG, Quaratia.Platform.Controls.WidgetSpecificProps> gj8A = new Dictionary<Qw3.kwG, Quaratia.Platform.Controls.WidgetSpecificProps>();
-        readonly private dfj.Ffw pj8R = new dfj.Ffw();
+        readonly private EventHelpers.WeakEvent pj8R = new EventHelpers.WeakEvent();
         Quaratia.Platform.Controls.WidgetSpecificProps? cj86 = null;
 
         sWC.MWO Hj8S, tj85,

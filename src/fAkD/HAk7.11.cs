@@ -471,8 +471,8 @@ namespace fAkD
         {
             // These arrays map a segment index to the index of its loop. Segments in no loop stay
             // at -1.
-            var array = new int[a.uML9.Length];
-            var array2 = new int[b.uML9.Length];
+            var array = new int[a.original.Length];
+            var array2 = new int[b.original.Length];
             for (var i = 0; i < array.Length; i++)
             {
                 array[i] = -1;
@@ -482,7 +482,7 @@ namespace fAkD
                 array2[j] = -1;
             }
             var num3 = 0;
-            foreach (var list in a.KMLB)
+            foreach (var list in a.inputSegments)
             {
                 foreach (var segment in list)
                 {
@@ -491,7 +491,7 @@ namespace fAkD
                 num3++;
             }
             num3 = 0;
-            foreach (var list2 in b.KMLB)
+            foreach (var list2 in b.inputSegments)
             {
                 foreach (var segment2 in list2)
                 {
@@ -502,7 +502,7 @@ namespace fAkD
             // Candidate segment pairs are only possible overlaps. Each loop pair is confirmed
             // once, by a real crossing or by contact within a tolerance of 0.001. Later pairs of
             // an already confirmed loop pair are not retested.
-            var overlaps = TA7L(a.uML9, b.uML9).ToList<aV89<int, int>>();
+            var overlaps = TA7L(a.original, b.original).ToList<aV89<int, int>>();
             var list3 = new List<aV89<int, int>>();
             var flag = false;
             foreach (var overlap in overlaps)
@@ -511,8 +511,8 @@ namespace fAkD
                 var otherLoop = array2[overlap.BV8v()];
                 if (!mVap.AV7e(list3, pair => pair.First == thisLoop && pair.BV8v() == otherLoop))
                 {
-                    if (((nA8X)a.uML9[overlap.First]).bA8S(b.uML9[overlap.BV8v()], false, false, false).Any<aAJB[]>()
-                        || ((nA8X)a.uML9[overlap.First]).tFNG(b.uML9[overlap.BV8v()], 0.001, ref flag).Any<aAJB>())
+                    if (((nA8X)a.original[overlap.First]).bA8S(b.original[overlap.BV8v()], false, false, false).Any<aAJB[]>()
+                        || ((nA8X)a.original[overlap.First]).tFNG(b.original[overlap.BV8v()], 0.001, ref flag).Any<aAJB>())
                     {
                         list3.Add(new aV89<int, int>(thisLoop, otherLoop));
                     }
@@ -528,8 +528,8 @@ namespace fAkD
                     e.Add(overlap2);
                 }
             }
-            c = mVap.VVCV(list3.Select(pair => pair.First)).Select(loopIndex => a.KMLB[loopIndex]).ToList<List<TSegment>>();
-            d = mVap.VVCV(list3.Select(pair => pair.BV8v())).Select(loopIndex => b.KMLB[loopIndex]).ToList<List<TSegment>>();
+            c = mVap.VVCV(list3.Select(pair => pair.First)).Select(loopIndex => a.inputSegments[loopIndex]).ToList<List<TSegment>>();
+            d = mVap.VVCV(list3.Select(pair => pair.BV8v())).Select(loopIndex => b.inputSegments[loopIndex]).ToList<List<TSegment>>();
         }
         /// <summary>
         /// Picks the exit to leave a node by, given the exit used to arrive and the current
@@ -630,7 +630,7 @@ namespace fAkD
             var list3 = new List<List<PathAdjuster>>();
             foreach (var list4 in a)
             {
-                if (PathAdjuster.xAiC(list4))
+                if (PathAdjuster.OnlyTwoPartsWithHigherExist(list4))
                 {
                     list3.Add(list4);
                 }
@@ -641,7 +641,7 @@ namespace fAkD
             }
             foreach (var list5 in b)
             {
-                if (PathAdjuster.xAiC(list5))
+                if (PathAdjuster.OnlyTwoPartsWithHigherExist(list5))
                 {
                     list3.Add(list5);
                 }

@@ -142,14 +142,14 @@ namespace fAkD
 				return list;
 			}
 			Polygon<TCurve> crossings = new Polygon<TCurve>(a, closenessThreshold);
-			crossings.zMLr();
+			crossings.CollectOverlaps();
 			yAkR<TCurve>(a, list);
 			Dictionary<int, double> minPositions = new Dictionary<int, double>();
 			Dictionary<int, double> maxPositions = new Dictionary<int, double>();
 			// For each curve id this keeps the lowest and highest positions covered by overlaps.
 			// In each crossing, entries 0 and 1 bound the first curve and entries 2 and 3 bound
 			// the second.
-			foreach (aAJB[] crossing in crossings.cMLG)
+			foreach (aAJB[] crossing in crossings.TE_intersections)
 			{
 				int firstId = crossing[0].zAJE.YAJV;
 				if (minPositions.ContainsKey(firstId))
@@ -368,7 +368,7 @@ namespace fAkD
 								{
 									current.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
 								}
-								if (vA7N(current, point, crossings.cMLG))
+								if (vA7N(current, point, crossings.TE_intersections))
 								{
 									current.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
 								}
@@ -399,7 +399,7 @@ namespace fAkD
 						{
 							current.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
 						}
-						if (vA7N(current, endPoint, crossings.cMLG))
+						if (vA7N(current, endPoint, crossings.TE_intersections))
 						{
 							current.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
 						}

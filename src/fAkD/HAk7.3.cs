@@ -83,13 +83,13 @@ namespace fAkD
             // sample farthest from an end wins, so the test stays clear of the ends.
             if (firstDistance > 1.0 && secondDistance > 1.0)
             {
-              segments.JMLU(curve, midParameter, out intersections, out side);
+              segments.PredictWindingNumbers(curve, midParameter, out intersections, out side);
               break;
             }
             double distance = Math.Min(firstDistance, secondDistance);
             if (bestDistance < distance)
             {
-              segments.JMLU(curve, midParameter, out intersections, out side);
+              segments.PredictWindingNumbers(curve, midParameter, out intersections, out side);
               bestDistance = distance;
             }
           }
@@ -289,7 +289,7 @@ namespace fAkD
       HAk7.bqq<TSegment> closure = new HAk7.bqq<TSegment>();
       List<HAk7> result = new List<HAk7>();
       List<HAk7> overlapResult = new List<HAk7>();
-      closure.segmentArray = segments.uML9;
+      closure.segmentArray = segments.original;
       foreach (TSegment segment in closure.segmentArray)
       {
         // Only Bezier segments can cross themselves, so other types skip the self test.
@@ -300,12 +300,12 @@ namespace fAkD
             gA7q(selfIntersections, result);
         }
       }
-      foreach (aV89<int, int> pair in segments.vMLE)
+      foreach (aV89<int, int> pair in segments.IP_Segments)
       {
         HAk7.bqr<TSegment> pairClosure = new HAk7.bqr<TSegment>();
         pairClosure.nem = closure;
         pairClosure.pair1 = pair;
-        IEnumerable<IAJY.aAJB[]> source = mVap.CVkx<IAJY.aAJB[]>(segments.cMLG, new gVah<IAJY.aAJB[], bool>(pairClosure.nen));
+        IEnumerable<IAJY.aAJB[]> source = mVap.CVkx<IAJY.aAJB[]>(segments.TE_intersections, new gVah<IAJY.aAJB[], bool>(pairClosure.nen));
         List<IAJY.aAJB[]> points;
         if (mVap.yV7Q<IAJY.aAJB[]>(source))
         {

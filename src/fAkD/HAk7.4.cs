@@ -121,10 +121,10 @@ namespace fAkD
 		internal static IEnumerable<MV8j.aV89<int, int>> TA7L<dA7F>(object a, object b) where dA7F : iA8Z.nA8X
 		{
 			List<MV8j.aV89<double, int>> list;
-			List<UMq8.Polygon<dA7F>.Fqcp> list2 = UMq8.Polygon<dA7F>.jMLI(a, false, out list);
+			List<UMq8.Polygon<dA7F>.SweepEvent> list2 = UMq8.Polygon<dA7F>.CreateSweepEvents(a, false, out list);
 			List<MV8j.aV89<double, int>> list3;
-			List<UMq8.Polygon<dA7F>.Fqcp> list4 = UMq8.Polygon<dA7F>.jMLI(b, true, out list3);
-			List<MV8j.aV89<int, int>> list5 = UMq8.Polygon<dA7F>.bMLV(list2, list4);
+			List<UMq8.Polygon<dA7F>.SweepEvent> list4 = UMq8.Polygon<dA7F>.CreateSweepEvents(b, true, out list3);
+			List<MV8j.aV89<int, int>> list5 = UMq8.Polygon<dA7F>.FindCrossingPairs(list2, list4);
 			foreach (MV8j.aV89<double, int> v in list)
 			{
 				foreach (MV8j.aV89<double, int> v2 in list3)
@@ -239,7 +239,7 @@ namespace fAkD
 				// Each contour is measured alone against a sample on its first curve. A count of
 				// -1 marks it as running one way (true) and 1 the other (false); any other result
 				// leaves the default false.
-				new UMq8.Polygon<kA7T>(list2, 0.5).JMLU(con1[0], 0.5, out num, out num2);
+				new UMq8.Polygon<kA7T>(list2, 0.5).PredictWindingNumbers(con1[0], 0.5, out num, out num2);
 				if (Math.Min(num, num2) == -1)
 				{
 					array2[i] = true;
@@ -318,10 +318,10 @@ namespace fAkD
 				hA7b ha7b = mVap.yV7Q<hA7b>(enumerable2) ? mVap.First<hA7b>(enumerable2) : mVap.First<hA7b>(con1);
 				int num5;
 				int num6;
-				wMq.JMLU(ha7b, 0.5, out num5, out num6);
+				wMq.PredictWindingNumbers(ha7b, 0.5, out num5, out num6);
 				int num7;
 				int num8;
-				wMq2.JMLU(ha7b, 0.5, out num7, out num8);
+				wMq2.PredictWindingNumbers(ha7b, 0.5, out num7, out num8);
 				// The winding count against all contours minus the count against this contour
 				// alone gives the winding contributed by the others around this contour's sample
 				// point.

@@ -129,14 +129,14 @@ namespace fAkD
 				// Finds where a path-1 segment overlaps its paired path-2 segment, using a
 				// tolerance of 0.1. The flag is passed by reference and its value afterwards is
 				// not used.
-				IAJY.aAJB[] overlap = path1.uML9[pair.First].tFNG(path2.uML9[pair.BV8v()], 0.1, ref flag);
+				IAJY.aAJB[] overlap = path1.original[pair.First].tFNG(path2.original[pair.BV8v()], 0.1, ref flag);
 				// 过滤掉和路径长度相比过短的线段
-				if (overlap.Any() && overlap[0].zAJE.Length() * (overlap[1].AAJw - overlap[0].AAJw) > path1.xML3)
+				if (overlap.Any() && overlap[0].zAJE.Length() * (overlap[1].AAJw - overlap[0].AAJw) > path1.tolerance)
 					overlaps.Add(overlap);
 			}
 			// 分类用列表
 			List<List<IAJY.aAJB[]>> groups = new List<List<aAJB[]>>();
-			VA7D<TSegment>(segmentPairs, path1.uML9, path2.uML9, nodes, overlaps, path1.xML3, groups);
+			VA7D<TSegment>(segmentPairs, path1.original, path2.original, nodes, overlaps, path1.tolerance, groups);
 			// 交点节点仅保留其中一条路径的信息，两条路径都没有上值线段时移除
 			foreach (HAk7 node in nodes.Where(n => n.jADK).ToList())
 				if (node.HAD4 != null)
@@ -298,15 +298,15 @@ namespace fAkD
 							// farthest from its nearer end is chosen.
 							if (startDistance > 1.0D && endDistance > 1.0D)
 							{
-								contained = path2.nMLM(node.DADC[ExitDirection.Shape1Higher].hFNj(0.5));
-								path1.JMLU(nodeSegment, midParam, out firstIndex, out secondIndex);
+								contained = path2.ContainsPoint(node.DADC[ExitDirection.Shape1Higher].hFNj(0.5));
+								path1.PredictWindingNumbers(nodeSegment, midParam, out firstIndex, out secondIndex);
 								break;
 							}
 							double distance = Math.Min(startDistance, endDistance);
 							if (bestDistance < distance)
 							{
-								contained = path2.nMLM(node.DADC[ExitDirection.Shape1Higher].hFNj(0.5));
-								path1.JMLU(nodeSegment, midParam, out firstIndex, out secondIndex);
+								contained = path2.ContainsPoint(node.DADC[ExitDirection.Shape1Higher].hFNj(0.5));
+								path1.PredictWindingNumbers(nodeSegment, midParam, out firstIndex, out secondIndex);
 								bestDistance = distance;
 							}
 
@@ -397,15 +397,15 @@ namespace fAkD
 							double endDistance = offset.ManhattanLength();
 							if (startDistance > 1.0D && endDistance > 1.0D)
 							{
-								contained = path1.nMLM(node.DADC[ExitDirection.Shape2Higher].hFNj(0.5));
-								path2.JMLU(nodeSegment, midParam, out firstIndex, out secondIndex);
+								contained = path1.ContainsPoint(node.DADC[ExitDirection.Shape2Higher].hFNj(0.5));
+								path2.PredictWindingNumbers(nodeSegment, midParam, out firstIndex, out secondIndex);
 								break;
 							}
 							double distance = Math.Min(startDistance, endDistance);
 							if (bestDistance < distance)
 							{
-								contained = path1.nMLM(node.DADC[ExitDirection.Shape2Higher].hFNj(0.5));
-								path2.JMLU(nodeSegment, midParam, out firstIndex, out secondIndex);
+								contained = path1.ContainsPoint(node.DADC[ExitDirection.Shape2Higher].hFNj(0.5));
+								path2.PredictWindingNumbers(nodeSegment, midParam, out firstIndex, out secondIndex);
 								bestDistance = distance;
 							}
 						}

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Interaction;
 using BGc;
 using DfF;
-using dfj;
+using EventHelpers;
 using dryh;
-using dXe;
+using WeakEvents;
 using FHt;
 using fraD;
 using kHp;
@@ -21,11 +21,11 @@ using u9d;
 namespace fIG {
 	public abstract class OIq : pryg {
 		private Dictionary<g9f, object> nodeItems;
-		private GXy<HI6> nodeAddedHandlers;
-		private GXy<HI6> nodeRemovedHandlers;
-		private GXy<HI6> nodeRelocatedHandlers;
-		private Ffw refreshHandlers;
-		private Ffw changedHandlers;
+		private WeakEvent<HI6> nodeAddedHandlers;
+		private WeakEvent<HI6> nodeRemovedHandlers;
+		private WeakEvent<HI6> nodeRelocatedHandlers;
+		private WeakEvent refreshHandlers;
+		private WeakEvent changedHandlers;
 		private bool isDisposed;
 		private B93 tree;
 		private bool isUpdating;
@@ -41,13 +41,13 @@ namespace fIG {
 		public event EventHandler<HI6> KPSX {
 			add {
 				if (nodeAddedHandlers == null) {
-					nodeAddedHandlers = new GXy<HI6>();
+					nodeAddedHandlers = new WeakEvent<HI6>();
 				}
 
 				nodeAddedHandlers.Add(value, true);
 			}
 			remove {
-				GXy<HI6> handlers = nodeAddedHandlers;
+				WeakEvent<HI6> handlers = nodeAddedHandlers;
 				if (handlers != null) {
 					handlers.Remove(value);
 				}
@@ -57,13 +57,13 @@ namespace fIG {
 		public event EventHandler<HI6> KPdY {
 			add {
 				if (nodeRemovedHandlers == null) {
-					nodeRemovedHandlers = new GXy<HI6>();
+					nodeRemovedHandlers = new WeakEvent<HI6>();
 				}
 
 				nodeRemovedHandlers.Add(value, true);
 			}
 			remove {
-				GXy<HI6> handlers = nodeRemovedHandlers;
+				WeakEvent<HI6> handlers = nodeRemovedHandlers;
 				if (handlers != null) {
 					handlers.Remove(value);
 				}
@@ -73,13 +73,13 @@ namespace fIG {
 		public event EventHandler<HI6> LrBc {
 			add {
 				if (nodeRelocatedHandlers == null) {
-					nodeRelocatedHandlers = new GXy<HI6>();
+					nodeRelocatedHandlers = new WeakEvent<HI6>();
 				}
 
 				nodeRelocatedHandlers.Add(value, true);
 			}
 			remove {
-				GXy<HI6> handlers = nodeRelocatedHandlers;
+				WeakEvent<HI6> handlers = nodeRelocatedHandlers;
 				if (handlers != null) {
 					handlers.Remove(value);
 				}
@@ -89,13 +89,13 @@ namespace fIG {
 		public event EventHandler UGOf {
 			add {
 				if (refreshHandlers == null) {
-					refreshHandlers = new Ffw();
+					refreshHandlers = new WeakEvent();
 				}
 
 				refreshHandlers.Add(value, true);
 			}
 			remove {
-				Ffw handlers = refreshHandlers;
+				WeakEvent handlers = refreshHandlers;
 				if (handlers != null) {
 					handlers.Remove(value);
 				}
@@ -105,13 +105,13 @@ namespace fIG {
 		public event EventHandler UFOS {
 			add {
 				if (changedHandlers == null) {
-					changedHandlers = new Ffw();
+					changedHandlers = new WeakEvent();
 				}
 
 				changedHandlers.Add(value, true);
 			}
 			remove {
-				Ffw handlers = changedHandlers;
+				WeakEvent handlers = changedHandlers;
 				if (handlers != null) {
 					handlers.Remove(value);
 				}
@@ -121,31 +121,31 @@ namespace fIG {
 		/// Every node event is followed by the general changed event.
 		/// </summary>
 		protected void jgJ4(HI6 args) {
-			GXy<HI6> handlers = nodeRemovedHandlers;
-			handlers?.C24H(this, args);
+			WeakEvent<HI6> handlers = nodeRemovedHandlers;
+			handlers?.Raise(this, args);
 			cgJ6();
 		}
 
 		protected void TgJd(HI6 args) {
-			GXy<HI6> handlers = nodeAddedHandlers;
-			handlers?.C24H(this, args);
+			WeakEvent<HI6> handlers = nodeAddedHandlers;
+			handlers?.Raise(this, args);
 			cgJ6();
 		}
 
 		protected void tgJk(HI6 args) {
-			GXy<HI6> handlers = nodeRelocatedHandlers;
-			handlers?.C24H(this, args);
+			WeakEvent<HI6> handlers = nodeRelocatedHandlers;
+			handlers?.Raise(this, args);
 			cgJ6();
 		}
 
 		public void LgJA(EventArgs args) {
-			Ffw handlers = refreshHandlers;
-			handlers?.C24H(this, args);
+			WeakEvent handlers = refreshHandlers;
+			handlers?.Raise(this, args);
 		}
 
 		public void cgJ6() {
-			Ffw handlers = changedHandlers;
-			handlers?.C24H(this, EventArgs.Empty);
+			WeakEvent handlers = changedHandlers;
+			handlers?.Raise(this, EventArgs.Empty);
 		}
 		protected OIq(rz2 owner): base(owner) {
 			nodeItems = new Dictionary<g9f, object>();
@@ -303,8 +303,8 @@ namespace fIG {
 		/// </summary>
 		public void TgJh() {
 			SetUpdating(false);
-			Ffw handlers = refreshHandlers;
-			handlers?.C24H(this, EventArgs.Empty);
+			WeakEvent handlers = refreshHandlers;
+			handlers?.Raise(this, EventArgs.Empty);
 			cgJ6();
 		}
 

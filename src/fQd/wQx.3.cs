@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using tQX;
 using jeL=Jr9.brh<tQX.ElementBase>;
 using mvd=VTQ.WTA;
-using ggI=M3A.G3d<VTQ.WTA>;
+using ggI=global::Events.WeakEvent<VTQ.WTA>;
 using tvl=global::Geometry.Vector2D;
 
 namespace fQd
@@ -52,7 +52,7 @@ namespace fQd
             foreach (var n in nodes)
             {
                 collapsedCollection.Add(hVH.ByDK(n));
-                n.kCPK(false);
+                n.SetExpanded(false);
             }
 
             hVH.FyD1(collapsedCollection);
@@ -73,7 +73,7 @@ namespace fQd
             if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))
             {
                 hVH.FyD1(hVH.ByDK(node));
-                node.kCPK(false);
+                node.SetExpanded(false);
             }
             else
             {
@@ -90,10 +90,10 @@ namespace fQd
         {
             if (node == null || node.Eca()) return;
             //If this node is already expanded, then don't do anything
-            if (node.BCRt()) return;
+            if (node.IsExpanded()) return;
             if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))
             {
-                node.kCPK(true);
+                node.SetExpanded(true);
                 jeL nodesToInsertIntoFlowTree = hVH.ByDK(node);
                 foreach (var child in nodesToInsertIntoFlowTree) hVH.TyDG(child);
                 if (saveExpanded) xCRC(node);
@@ -132,7 +132,7 @@ namespace fQd
 
         public void oHu(tQX.ElementBase node, int index)
         {
-            node.cNR(this);
+            node.SetController(this);
             hVH.Insert(index, node);
         }
 
@@ -303,7 +303,7 @@ namespace fQd
 
         public void YVE(EventHandler handler) => x2R.Remove(handler);
 
-        public void lHa() => x2R.QTKX(this, System.EventArgs.Empty);
+        public void lHa() => x2R.Raise(this, System.EventArgs.Empty);
 
         public void Search(Predicate<tQX.ElementBase> filter, string searchTerm = "", bool selectFirstFilteredNode = false)
         {
@@ -371,7 +371,7 @@ namespace fQd
             {
                 // An empty input returns without touching L2i or RVb.
                 if (Wgh.zgc.prs(nodes)) return;
-                if (MelsaVan.StringExtensions.IsEmpty(I2a))
+                if (global::MelsaVan.StringExtensions.IsEmpty(I2a))
                 {
                     HCRp(nodes);
                 }
@@ -427,10 +427,10 @@ namespace fQd
             oVn = new List<Guid>();
             XVU = new rVz.qVm();
             YVY = new rVz.qVm();
-            wV6 = new M3A.G3d<Pee>();
-            yVr = new M3A.G3d<tvx.evs>();
-            UVp = new M3A.G3d<mvd>();
-            GVX = new M3A.G3d<tvx.evs>();
+            wV6 = new global::Events.WeakEvent<Pee>();
+            yVr = new global::Events.WeakEvent<tvx.evs>();
+            UVp = new global::Events.WeakEvent<mvd>();
+            GVX = new global::Events.WeakEvent<tvx.evs>();
             RVA = new rVz.qVm();
             T2s = wxDc.FxDB.bJku(32850);
             P2u = tvl.NaN;

@@ -82,7 +82,7 @@ namespace fQd
       if (list != null)
       {
         // An empty list, or rows owned by another panel, can never be moved here.
-        if (list.Count < 1 || list[0].RNO() != this)
+        if (list.Count < 1 || list[0].GetController() != this)
         {
           args.DropEffect = AxDragDropEffects.None;
           this.IH7(previousTarget, previousRow, args.DropEffect);
@@ -154,7 +154,7 @@ namespace fQd
           }
           if (row.Indent < minIndent)
           {
-            row = row.ANs() ? row.GetChild(0) : null;
+            row = row.HasChildren() ? row.GetChild(0) : null;
             if (row != null)
             {
               this.RVb = this.m9P(row);
@@ -239,7 +239,7 @@ namespace fQd
         }
         // A row that is its parent's last child ends the scan when the next row is not deeper than
         // one level below the parent.
-        if (row.GetIndex() == row.GetParent().fN7() - 1)
+        if (row.GetIndex() == row.GetParent().GetChildCount() - 1)
         {
           ElementBase next;
           if (i < this.GH6() - 1)

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using tQX;
 using Wgh;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using wQA;
 using wxDc;
 using Gnl;

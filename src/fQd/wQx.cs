@@ -53,13 +53,13 @@ public partial class wQx : Gnl.Unr
 
 	private readonly rVz.qVm selectionChangedHandlers = new rVz.qVm();
 
-	private readonly M3A.G3d<Pee> itemEventHandlers = new M3A.G3d<Pee>();
+	private readonly global::Events.WeakEvent<Pee> itemEventHandlers = new global::Events.WeakEvent<Pee>();
 
-	private readonly M3A.G3d<tvx.evs> modelEventHandlers = new M3A.G3d<tvx.evs>();
+	private readonly global::Events.WeakEvent<tvx.evs> modelEventHandlers = new global::Events.WeakEvent<tvx.evs>();
 
-	private readonly M3A.G3d<VTQ.WTA> changeHandlers = new M3A.G3d<VTQ.WTA>();
+	private readonly global::Events.WeakEvent<VTQ.WTA> changeHandlers = new global::Events.WeakEvent<VTQ.WTA>();
 
-	private readonly M3A.G3d<tvx.evs> childModelEventHandlers = new M3A.G3d<tvx.evs>();
+	private readonly global::Events.WeakEvent<tvx.evs> childModelEventHandlers = new global::Events.WeakEvent<tvx.evs>();
 
 	private readonly rVz.qVm updatedHandlers = new rVz.qVm();
 
@@ -572,7 +572,7 @@ public partial class wQx : Gnl.Unr
 
 		protected void OnSelected(EventArgs args)
 		{
-			selectedHandlers.QTKX(this, args);
+			selectedHandlers.Raise(this, args);
 		}
 
 		public void AddSelectionChangedHandler(EventHandler handler)
@@ -587,7 +587,7 @@ public partial class wQx : Gnl.Unr
 
 		protected virtual void OnSelectionChanged(SelectionType type)
 		{
-			selectionChangedHandlers.QTKX(this, EventArgs.Empty);
+			selectionChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		public void AddItemEventHandler(EventHandler<Pee> handler)
@@ -602,7 +602,7 @@ public partial class wQx : Gnl.Unr
 
 		public virtual void RaiseItemEvent(Pee args)
 		{
-			itemEventHandlers.QTKX(this, args);
+			itemEventHandlers.Raise(this, args);
 		}
 
 		public void AddModelEventHandler(EventHandler<tvx.evs> handler)
@@ -617,7 +617,7 @@ public partial class wQx : Gnl.Unr
 
 		public virtual void RaiseModelEvent(tvx.evs args)
 		{
-			modelEventHandlers.QTKX(this, args);
+			modelEventHandlers.Raise(this, args);
 		}
 
 		public void AddChangeHandler(EventHandler<VTQ.WTA> handler)
@@ -632,7 +632,7 @@ public partial class wQx : Gnl.Unr
 
 		public virtual void RaiseChange(VTQ.WTA args)
 		{
-			changeHandlers.QTKX(this, args);
+			changeHandlers.Raise(this, args);
 		}
 
 		public void AddChildModelEventHandler(EventHandler<tvx.evs> handler)
@@ -647,7 +647,7 @@ public partial class wQx : Gnl.Unr
 
 		public void RaiseChildModelEvent(tvx.evs args)
 		{
-			childModelEventHandlers.QTKX(this, args);
+			childModelEventHandlers.Raise(this, args);
 		}
 
 		public void AddUpdatedHandler(EventHandler handler)
@@ -662,7 +662,7 @@ public partial class wQx : Gnl.Unr
 
 		protected void OnUpdated(EventArgs args)
 		{
-			updatedHandlers.QTKX(this, args);
+			updatedHandlers.Raise(this, args);
 		}
 
 		public IEnumerable<VQp> GetFilteredChildren()

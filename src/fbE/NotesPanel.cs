@@ -13,7 +13,7 @@ namespace fbE {
     using FRF;
     using Gei;
     using gJQ;
-    using HCJ;
+    using GridSizing;
     using hOX;
     using hrN1;
     using iw7;
@@ -63,12 +63,12 @@ namespace fbE {
 
 
         public override void iFvk() {
-            qYrN(new List<lCo> {
-                lCo.KYrF,
-                lCo.tYrE(1.0, double.MinValue),
-                lCo.xYr3
+            qYrN(new List<GridSizing.GridSize> {
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Fixed(1.0, double.MinValue),
+                GridSizing.GridSize.Star
             });
-            CYrC(new List<lCo> { lCo.xYr3 });
+            CYrC(new List<GridSizing.GridSize> { GridSizing.GridSize.Star });
         }
 
         protected bool pageNotesMode;

@@ -236,7 +236,7 @@ namespace fcZD
 			query.n1ut = BcSL();
 			// Straight and curved types preview from just the two endpoints; every other type
 			// takes a routed path from the connector grid.
-			if (c1Rc.l1RN.Line(Y1pD.T1p7.ConnectorType) || c1Rc.l1RN.p1Rb(Y1pD.T1p7.ConnectorType))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.Line(Y1pD.T1p7.ConnectorType) || global::Quaratia.Platform.PlatformEnumExtensions.p1Rb(Y1pD.T1p7.ConnectorType))
 			{
 				previewPoints = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>
 				{
@@ -293,7 +293,7 @@ namespace fcZD
 					}
 					newConnector.StartPoint = start;
 					newConnector.StartPivot = start;
-					if (c1Rc.l1RN.p1Rb(newConnector.ConnType))
+					if (global::Quaratia.Platform.PlatformEnumExtensions.p1Rb(newConnector.ConnType))
 					{
 						newConnector.fylo();
 					}
@@ -341,13 +341,13 @@ namespace fcZD
 			color.A = 180;
 			KAvz.MAvp pen = new KAvz.MAvp(color, 1.0);
 			pen.qAnw(Quaratia.Platform.AxDashStyle.Dash);
-			if (c1Rc.l1RN.Line(Y1pD.T1p7.ConnectorType))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.Line(Y1pD.T1p7.ConnectorType))
 			{
 				// The straight type always has exactly two preview points, start and end.
 				canvas.GFgX(pen, previewPoints[0], previewPoints[1]);
 				return;
 			}
-			if (c1Rc.l1RN.p1Rb(Y1pD.T1p7.ConnectorType))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.p1Rb(Y1pD.T1p7.ConnectorType))
 			{
 				// The curve is drawn as one cubic Bezier from start through two control points,
 				// both derived from the pivot, to end.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using HCJ;
+using GridSizing;
 using iej;
 
 namespace fn3
@@ -8,7 +8,7 @@ namespace fn3
     /// <summary>
     /// Shows the name of the selected item and lets the user rename it.
     /// </summary>
-    public class rnG : WCH.TCU
+    public class rnG : GridDefinitions.GridDefinition
     {
         private readonly eew _client;
         private readonly nCs.HCP _nameBox;
@@ -86,8 +86,8 @@ namespace fn3
             Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(OnSyncOuterObject));
             Client.KF3R().UpdateEditors.Info.ncof(new EventHandler(OnUpdateEditors));
             vYjI(true);
-            qYrN(new lCo[] { lCo.KYrF });
-            CYrC(new lCo[] { lCo.xYr3, lCo.KYrF });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
 
             nCs.HCP nameBox = new nCs.HCP();
             nameBox.Xq8F(true);

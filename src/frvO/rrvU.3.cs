@@ -85,7 +85,7 @@ namespace frvO
             {
                 // Clearing always resets the swatch to the same fixed SOWk.CacheableImageSource.oOXu value rather
                 // than leaving it empty.
-                Swatch.aUk9(SOWk.CacheableImageSource.oOXu);
+                Swatch.aUk9(SOWk.CacheableImageSource.Empty);
             }
         }
 

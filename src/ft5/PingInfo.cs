@@ -13,7 +13,7 @@ using hVv;
 using iNq;
 using mw7;
 using AppRuntime;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using rnw;
 using UVR;
 using Wgh;

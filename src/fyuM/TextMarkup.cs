@@ -123,7 +123,7 @@ namespace fyuM
         {
             // The Replace calls run in order on the converted value. Reordering them can change
             // which sequences get escaped twice.
-            return EVXj.StringExtensions.IVX3(value)
+            return EVXj.StringExtensions.NormalizeNewLines(value)
                 .Replace(lLQ0.ELQe.ULf1(31118), lLQ0.ELQe.ULf1(328250))
                 .Replace(lLQ0.ELQe.ULf1(82650), lLQ0.ELQe.ULf1(328264))
                 .Replace(lLQ0.ELQe.ULf1(82664), lLQ0.ELQe.ULf1(328276))
@@ -146,7 +146,7 @@ namespace fyuM
             string text = (string)value;
             if (isFirst && text.StartsWith(lLQ0.ELQe.ULf1(3272)))
             {
-                text = EVXj.StringExtensions.SVXl(text, lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(328326), 0);
+                text = EVXj.StringExtensions.ReplaceFirst(text, lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(328326), 0);
             }
             return text
                 .Replace(lLQ0.ELQe.ULf1(89608), lLQ0.ELQe.ULf1(328342))

@@ -23,10 +23,10 @@ namespace g7n
     {
         #region Object Model
 
-        private readonly M3A.G3d<W7O.Q70> libraryLoaded;
-        private readonly M3A.G3d<EventArgs> loadFinished;
+        private readonly global::Events.WeakEvent<W7O.Q70> libraryLoaded;
+        private readonly global::Events.WeakEvent<EventArgs> loadFinished;
         private readonly Dictionary<string, CGx.YGs> fileWatchers;
-        private readonly M3A.G3d<EventArgs> librariesChanged;
+        private readonly global::Events.WeakEvent<EventArgs> librariesChanged;
 
         public void ztsS(Hg3.agl<object, W7O.Q70> value)
         {
@@ -663,7 +663,7 @@ namespace g7n
         void OnLoadFinished()
         {
             loader = null;
-            loadFinished.QTKX(this, EventArgs.Empty);
+            loadFinished.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -796,7 +796,7 @@ namespace g7n
 
             var customLibrary = new BGQ.CGA(editable, localizeName, (string)path, (string)sourcePath)
             {
-                Name = MelsaVan.StringExtensions.IsNotEmpty(name) ? name : FGa.TGu.Ht6w(path.ToString()),
+                Name = global::MelsaVan.StringExtensions.IsNotEmpty(name) ? name : FGa.TGu.Ht6w(path.ToString()),
                 yt67 = projectType,
                 Kt6o = shortcutId
             };
@@ -830,7 +830,7 @@ namespace g7n
             }
 
             string name = cachedProjectInfo.dy8m;
-            if (MelsaVan.StringExtensions.IsEmpty(name))
+            if (global::MelsaVan.StringExtensions.IsEmpty(name))
             {
                 name = Path.GetFileName(cachedProjectInfo.xy8v).Replace(Define.CustomLibExtensionName, "");
             }
@@ -1271,7 +1271,7 @@ namespace g7n
             // ignored forever.
             if (library == null)
             {
-                if (MelsaVan.StringExtensions.IsNotEmpty(libraryName))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(libraryName))
                 {
                     pendingLibraries.TryRemove(libraryName, out var _);
                 }
@@ -1287,7 +1287,7 @@ namespace g7n
             pendingLibraries.TryRemove(library.Name, out _);
 
             // The loaded event is raised on the UI thread.
-            AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(library)), false);
+            AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.Raise(this, new W7O.Q70(library)), false);
         }
 
         private void StartCacheWatcher()
@@ -1343,7 +1343,7 @@ namespace g7n
 
                     var toLoad = cacheInfo.uy8s ? cacheInfo.xy8v : filePath;
                     LoadCachedLibrary(toLoad, cacheInfo);
-                    AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(PtvS(toLoad, out bool _))), true);
+                    AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.Raise(this, new W7O.Q70(PtvS(toLoad, out bool _))), true);
                 }, 3, 1000);
             }
             catch (Exception ex)
@@ -1470,7 +1470,7 @@ namespace g7n
         }
         private void RaiseLibrariesChanged()
         {
-            librariesChanged.QTKX(this, EventArgs.Empty);
+            librariesChanged.Raise(this, EventArgs.Empty);
         }
 
         public class EeV

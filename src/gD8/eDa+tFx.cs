@@ -583,9 +583,9 @@ using (Stream axinput = HfI.sf9.F2yx(input))
 
                     fordel.AddRange(shRdel);
                     fordel.AddRange(WRdel);
-                var removedRes     =new  BGc.IGt<Guid>(before2.U2tg());
+                var removedRes     =new  BGc.IGt<Guid>(before2.GetPackageIds());
                 var addedRes       =new  BGc.IGt<Guid>(before1.U2tg()) ;
-                var modifyRes      =new  BGc.IGt<Guid>(m1.U2tg());
+                var modifyRes      =new  BGc.IGt<Guid>(m1.GetPackageIds());
 
                 var ResDel      = removedRes.V2uc(addedRes);
                 var forsiteres=new BGc.IGt<Guid>();

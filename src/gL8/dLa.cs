@@ -18,9 +18,9 @@ namespace gL8
     {
         public V0H.TextLabel zh9j;
 
-        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> firstToggleHandlers;
+        private readonly global::Events.WeakEvent<S2p.ValueEventArgs<bool>> firstToggleHandlers;
 
-        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> secondToggleHandlers;
+        private readonly global::Events.WeakEvent<S2p.ValueEventArgs<bool>> secondToggleHandlers;
 				
         public bool bhHw;
 
@@ -32,8 +32,8 @@ namespace gL8
         :
             base(model, sources)
         {
-            firstToggleHandlers = new M3A.G3d<S2p.ValueEventArgs<bool>>();
-            secondToggleHandlers = new M3A.G3d<S2p.ValueEventArgs<bool>>();
+            firstToggleHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<bool>>();
+            secondToggleHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<bool>>();
             InitializeLayout();
             AhfX(lhfY());
             foreach (var styleState in Ah5i.Keys) {

@@ -274,7 +274,7 @@ namespace gM2
             // Repeater data is offered to the dialog only when the frames resolve to a repeater
             // item. Otherwise null is passed.
             zYA.yYH repeaterItem = pEW.uED.JvTV<zYA.yYH, InlineFrame>(frameList, f => f.Parent as zYA.yYH);
-            UJo.SearchResultEventArgs repeaterData = repeaterItem != null ? repeaterItem.Repeater.Data : null;
+            UJo.BJY repeaterData = repeaterItem != null ? repeaterItem.Repeater.Data : null;
 
             // The dialog edits target in place, so the same instance is then written to every
             // frame.

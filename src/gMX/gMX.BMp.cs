@@ -163,7 +163,7 @@ namespace gMX
 
             // Handlers receive the stored field, not the argument, so they see whatever value is
             // current at this point.
-            b.QTKX(this, new ValueEventArgs<JxQc>(current));
+            b.Raise(this, new ValueEventArgs<JxQc>(current));
         }
 
         public void uyyn(int a)
@@ -221,7 +221,7 @@ namespace gMX
 
         internal void SyyU(int a)
         {
-            indexHandlers.QTKX(this, new ValueEventArgs<int>(a));
+            indexHandlers.Raise(this, new ValueEventArgs<int>(a));
         }
 
         [SpecialName]
@@ -259,7 +259,7 @@ namespace gMX
             a.JMS7(true);
             a.AMXJ(false);
             a.fMUp(Oyyp(), false, false);
-            boundsHandlers.QTKX(this, new ValueEventArgs<IPointQuad>(Syyj().SizingRect));
+            boundsHandlers.Raise(this, new ValueEventArgs<IPointQuad>(Syyj().SizingRect));
             a.WMSu(Oyyp());
             controller.Editor = a;
             a.JMnL(controller);
@@ -280,7 +280,7 @@ namespace gMX
 
         internal void Pyy6(object a, gv7 b)
         {
-            keyHandlers.QTKX(a, b);
+            keyHandlers.Raise(a, b);
         }
 
         public override bool FCU2(RMZ a, AxKeys b)

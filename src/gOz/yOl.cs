@@ -7,7 +7,7 @@ using nCs;
 using K7T;
 using N7s;
 using hOX;
-using dXe;
+using WeakEvents;
 using orKY;
 using e7a;
 using irxv;
@@ -42,7 +42,7 @@ namespace gOz {
 		private readonly HCP textBox;
 		private Boolean alternateStyle;
 		private double bottomPadding;
-		private readonly GXy<g5l> dropDownOpenedHandlers;
+		private readonly WeakEvent<g5l> dropDownOpenedHandlers;
 
 		public ControlContext UqXZ() {
 			return controlContext;
@@ -229,12 +229,12 @@ namespace gOz {
 		}
 
 		private void RaiseDropDownOpened(g5l a) {
-			dropDownOpenedHandlers.C24H(this,a);
+			dropDownOpenedHandlers.Raise(this,a);
 		}
 
 		public yOl() {
 			eraw.uYtZJ6();
-			dropDownOpenedHandlers = new GXy<g5l>();
+			dropDownOpenedHandlers = new WeakEvent<g5l>();
 			iYUt(true);
 			yFVP(true);
 			controlContext = ControlContext.Panel;

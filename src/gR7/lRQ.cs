@@ -370,7 +370,7 @@ namespace gR7
 		{
 			string title = whileCreating ? wxDc.FxDB.bJku(165628) : wxDc.FxDB.bJku(165584);
 			// A null or empty message is replaced with a fallback text before the form is built.
-			if (MelsaVan.StringExtensions.IsEmpty(errorMessage))
+			if (global::MelsaVan.StringExtensions.IsEmpty(errorMessage))
 				errorMessage = wxDc.FxDB.bJku(3272);
 			BRd.fRx form = new BRd.fRx(title, errorMessage, e, true);
 			form.ph2l(false);

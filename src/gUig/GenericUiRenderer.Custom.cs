@@ -30,17 +30,17 @@ namespace gUig
         public void BUiW(xAkU.PAk1 graphics, Quaratia.Platform.ButtonRenderState state, bool drawState, Quaratia.Platform.WindowlessControls.CustomDrawType dt, global::Geometry.Rect r, Quaratia.Platform.ControlSize sz, global::Geometry.Size2D stroke, string drawText, Quaratia.Platform.ControlContext controlContext, int windowedButtonOpacity, global::Geometry.Size2D offset)
         {
             
-          var  cs = c1Rc.l1RN.L15r(state);
-            var enabled = !c1Rc.l1RN.n1P5(cs);
+          var  cs = global::Quaratia.Platform.PlatformEnumExtensions.L15r(state);
+            var enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs);
                 // Hover is the XOR of the two state bits, so a control that has both bits set
                 // draws as not hovered. A disabled control never draws hover.
-                var drawMouseOver = enabled && (c1Rc.l1RN.O1P6(cs) ^ c1Rc.l1RN.w1P8(cs));
+                var drawMouseOver = enabled && (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ^ global::Quaratia.Platform.PlatformEnumExtensions.w1P8(cs));
             // Pressed is only drawn when hover is not, so the two looks never stack. Disabled
             // controls draw neither.
-            var drawPressed = enabled && !drawMouseOver && c1Rc.l1RN.w1P8(cs);
+            var drawPressed = enabled && !drawMouseOver && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(cs);
             // Selected does not depend on enabled, so a disabled control can still draw as
             // selected.
-            var drawSelected = c1Rc.l1RN.a1PP(cs);
+            var drawSelected = global::Quaratia.Platform.PlatformEnumExtensions.a1PP(cs);
             // When drawState is set, a plain form button with no text is painted first as the
             // background, and the custom drawing goes on top of it.
             if (drawState)
@@ -99,7 +99,7 @@ namespace gUig
                     var path = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // The outline starts and ends on the same corner point, so the folder shape is
                     // closed. The small step at +4 and +6 forms the tab.
-                    path.AddPolyline(new global::Quaratia.Geometry.Vector2D[]
+                    path.AddOrthogonalLines(new global::Quaratia.Geometry.Vector2D[]
                     {
                         m.rFN8(),
                         m.rFN8() + new global::Quaratia.Geometry.Vector2D(4, 0),
@@ -123,7 +123,7 @@ namespace gUig
                     var handlePath = new AAfl.ShapePath(lineWidth8, Quaratia.Platform.BoxModel.BorderBox);
                     // The colour depends only on the selected bit and ignores hover and enabled,
                     // unlike the other icons.
-                    var searchColor = !c1Rc.l1RN.a1PP(cs) ? zUBD().BUgJ().VABz(1) : zUBD().IconSelectedColor.VABz(1);
+                    var searchColor = !global::Quaratia.Platform.PlatformEnumExtensions.a1PP(cs) ? zUBD().BUgJ().VABz(1) : zUBD().IconSelectedColor.VABz(1);
                     ringPath.AddEllipse(x, y, searchWidth, searchWidth);
                     // The handle runs from the ring's edge at 45 degrees out to (x+11, y+11).
                     // Example: with width 5 the start is about (x+3.54, y+3.54).
@@ -273,11 +273,11 @@ namespace gUig
                     // OK, OKAlt and the tour button each use their own colour set for disabled,
                     // hovered and normal. The pressed and selected bits are not checked here.
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.OK)
-                        bgColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd();
+                        bgColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd();
                     else if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt)
-                        bgColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().eUgb() : c1Rc.l1RN.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
+                        bgColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().eUgb() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
                     else
-                        bgColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().qL4B() : c1Rc.l1RN.O1P6(cs) ? zUBD().hUgE() : zUBD().aUg3();
+                        bgColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().qL4B() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().hUgE() : zUBD().aUg3();
                     var m3 = new KAvz.MAvp(bgColor3, 1);
                     var path3Brush = new oABs.ColorBrush(bgColor3);
                     // Fill first, then stroke with the same colour, so the border matches the
@@ -286,7 +286,7 @@ namespace gUig
                     graphics.nFgu(m3, path3);
                     var sf3 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
-                    var color3 = c1Rc.l1RN.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
+                    var color3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
                     graphics.PFgp(drawText, iUY9(), color3.pABp(), r, sf3);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ReverseCrowRight:
@@ -322,7 +322,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRect:
                     // This is an outline-only button. The border and the text share one colour
                     // chosen from disabled or hovered.
-                    var buttonColor = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) ? zUBD().kUVA() : zUBD().uUVq());
+                    var buttonColor = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().MUVU() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().kUVA() : zUBD().uUVq());
                     var path2 = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
                     path2.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     var color2 = new KAvz.MAvp(buttonColor, 2);
@@ -334,19 +334,19 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.PrimaryButton:
                     // The primary button's hover colour is also used when the Y1PJ bit is set.
-                    var buttonColor2 = !c1Rc.l1RN.n1P5(cs) ? (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().oUge() : zUBD().VUgd()) : zUBD().nUgv();
+                    var buttonColor2 = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) || global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(cs) ? zUBD().oUge() : zUBD().VUgd()) : zUBD().nUgv();
                     // A null pen width is used because this path is filled, never stroked.
                     var path4 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     path4.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     graphics.QFgk(new oABs.ColorBrush(buttonColor2), path4);
                     var sf4 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
-                    var color4 = c1Rc.l1RN.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
+                    var color4 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
                     // The Micro size uses the iUY9 font and every other size uses wUYA.
                     graphics.PFgp(drawText, sz != Quaratia.Platform.ControlSize.Micro ? wUYA() : iUY9(), color4.pABp(), r, sf4);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime:
-                    var buttonColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().kUVA() : zUBD().uUVq());
+                    var buttonColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().MUVU() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) || global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(cs) ? zUBD().kUVA() : zUBD().uUVq());
                     var path5 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     path5.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     graphics.QFgk(new oABs.ColorBrush(buttonColor3), path5);
@@ -413,11 +413,11 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts:
                     var path1z = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     path1z.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
-                    var m1z = new KAvz.MAvp(!c1Rc.l1RN.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
+                    var m1z = new KAvz.MAvp(!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
 
                     // The hover background RL4w is only used when enabled. Otherwise the
                     // background stays PrimaryBackgroundColor.
-                    var bgColor1z = !c1Rc.l1RN.O1P6(cs) ? zUBD().PrimaryBackgroundColor : (!c1Rc.l1RN.n1P5(cs) ? zUBD().RL4w() : zUBD().PrimaryBackgroundColor);
+                    var bgColor1z = !global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().PrimaryBackgroundColor : (!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().RL4w() : zUBD().PrimaryBackgroundColor);
                     var path1zBrush = new oABs.ColorBrush(bgColor1z);
 
                     graphics.QFgk(path1zBrush, path1z);
@@ -426,7 +426,7 @@ namespace gUig
 
                     var sf1z = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
-                    var color1z = !c1Rc.l1RN.n1P5(cs) ? zUBD().SecondaryButtonTextColor : zUBD().HUgS();
+                    var color1z = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().SecondaryButtonTextColor : zUBD().HUgS();
                     // ManageAccounts uses the TUYB font and Cancel uses iUY9.
                     graphics.PFgp(drawText, dt != Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts ? iUY9() : TUYB(), new oABs.ColorBrush(color1z), r, sf1z);
                     return;
@@ -436,9 +436,9 @@ namespace gUig
                     pathz.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     KABK.fABu bgColorz;
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary)
-                        bgColorz = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
+                        bgColorz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     else
-                        bgColorz = c1Rc.l1RN.n1P5(cs) ? zUBD().eUgb() : c1Rc.l1RN.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
+                        bgColorz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().eUgb() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
                     var mz = new KAvz.MAvp(bgColorz, 1);
                     var patzhBrush = new oABs.ColorBrush(bgColorz);
                     graphics.QFgk(patzhBrush, pathz);
@@ -446,7 +446,7 @@ namespace gUig
 
                     var sfz = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
-                    var colorz = !c1Rc.l1RN.n1P5(cs) ? zUBD().uUgh() : zUBD().tUgQ();
+                    var colorz = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().uUgh() : zUBD().tUgQ();
                     graphics.PFgp(drawText, wUYA(), colorz.pABp(), r, sfz);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary:
@@ -455,12 +455,12 @@ namespace gUig
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     KABK.fABu colorzz;
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary)
-                        colorzz = c1Rc.l1RN.n1P5(cs) ? zUBD().DisabledTextColor : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
+                        colorzz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().DisabledTextColor : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     else
-                        colorzz = c1Rc.l1RN.n1P5(cs) ? zUBD().DisabledTextColor : (c1Rc.l1RN.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF());
+                        colorzz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().DisabledTextColor : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF());
                     // This is text only, with no box. A hover underline is added when enabled.
                     graphics.PFgp(drawText, wUYA(), colorzz.pABp(), r, sfzz);
-                    if (!c1Rc.l1RN.n1P5(cs) && c1Rc.l1RN.O1P6(cs))
+                    if (!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs))
                     {
                         // The text is measured with a 65000 width limit, which is effectively
                         // unlimited, so its width is the single-line width.
@@ -561,7 +561,7 @@ namespace gUig
                     // right half uses 90 below.
                     pathsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 270);
 
-                    var bgColor2sp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
+                    var bgColor2sp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var msp = new KAvz.MAvp(bgColor2sp, 1);
                     var pathspBrush = new oABs.ColorBrush(bgColor2sp);
 
@@ -572,14 +572,14 @@ namespace gUig
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     // The label box is shifted by the caller's offset.
                     var textRectsp = new global::Geometry.Rect(r.Location + offset, r.Size);
-                    var colorsp = c1Rc.l1RN.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
+                    var colorsp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
                     graphics.PFgp(drawText, iUY9(), colorsp.pABp(), textRectsp, sfsp);
                     return;
 
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight:
                     var rsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     rsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 90);
-                    var bgColor2rsp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
+                    var bgColor2rsp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var mrsp = new KAvz.MAvp(bgColor2rsp, 1);
                     var rspBrushsp = new oABs.ColorBrush(bgColor2rsp);
 
@@ -592,7 +592,7 @@ namespace gUig
                     var pathrsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     pathrsp.AddTriangle((NA5v.GA5f)new global::Geometry.Rect(locationrsp, rectSizersp), 180, Quaratia.Platform.Drawing.TurnDirection.None);
 
-                    var textColorrsp = c1Rc.l1RN.n1P5(cs) ? (zUBD().tUgQ()) : (zUBD().uUgh());
+                    var textColorrsp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? (zUBD().tUgQ()) : (zUBD().uUgh());
 
                     var mrsptri = textColorrsp.VABz(1);
 

@@ -20,7 +20,7 @@ namespace gUig
             shape.wMIv = new FA45.EA4P(bounds, 0);
             shape.HMIn = Quaratia.Platform.BoxModel.BorderBox;
             shape.lMIY().LineEnds = new hMdF.IMdL(style, Quaratia.Platform.ArrowStyle.None);
-            bool pointsRight = c1Rc.l1RN.Right(direction);
+            bool pointsRight = global::Quaratia.Platform.PlatformEnumExtensions.Right(direction);
             // A right-pointing arrow starts 6 units beyond one edge of the box, a left-pointing
             // one 5 units before the other, so the glyph sits just outside the box.
             global::Quaratia.Geometry.Vector2D start = pointsRight ? bounds.NFNz() + new global::Quaratia.Geometry.Vector2D(6, 0) : bounds.aFcr() + new global::Quaratia.Geometry.Vector2D(-5, 0);
@@ -28,7 +28,7 @@ namespace gUig
             // becomes 10.5.
             start.Y = Math.Floor(start.Y) + 0.5;
             // One arrow style gets a 16-unit line; every other style gets 12.
-            double length = c1Rc.l1RN.t1Rq(style) ? 16 : 12;
+            double length = global::Quaratia.Platform.PlatformEnumExtensions.t1Rq(style) ? 16 : 12;
             // The end point runs away from the box in the arrow's direction, so a left arrow
             // starting at X 95 with length 12 ends at X 83.
             global::Quaratia.Geometry.Vector2D end = start + new global::Quaratia.Geometry.Vector2D(pointsRight ? length : -length, 0);
@@ -243,7 +243,7 @@ namespace gUig
         /// </summary>
         public void xUi2(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, global::Geometry.Rect c, Quaratia.Platform.ControlContext d)
         {
-            bool selected = c1Rc.l1RN.Selected(b);
+            bool selected = global::Quaratia.Platform.PlatformEnumExtensions.Selected(b);
             KABK.fABu textColor = ((d == Quaratia.Platform.ControlContext.Tab && selected) ? zUBD().StrongContrastTextColor : zUBD().PrimaryTextColor);
             a.PFgp(lLQ0.ELQe.ULf1(80970), Current.TUYB(), textColor.pABp(), c.YA50(c.lFNJ() - OUGr()));
         }
@@ -263,10 +263,10 @@ namespace gUig
             // The hover or selected background appears only when background or border drawing is
             // requested and the button is not disabled. Otherwise a custom idle background is used
             // if one was given.
-            if ((o || p) && (c1Rc.l1RN.MouseOver(b) || c1Rc.l1RN.Selected(b)) && !c1Rc.l1RN.Disabled(b))
+            if ((o || p) && (global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(b) || global::Quaratia.Platform.PlatformEnumExtensions.Selected(b)) && !global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b))
             {
                 // Toggles are filled only on hover, not when merely selected.
-                if (n == Quaratia.Platform.ControlContext.Panel || (n == Quaratia.Platform.ControlContext.Toggle && c1Rc.l1RN.MouseOver(b) && !c1Rc.l1RN.Disabled(b)))
+                if (n == Quaratia.Platform.ControlContext.Panel || (n == Quaratia.Platform.ControlContext.Toggle && global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(b) && !global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b)))
                 {
                     AAfl.ShapePath hoverFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     hoverFill.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
@@ -279,13 +279,13 @@ namespace gUig
                     a.QFgk(zUBD().UUNh().pABp(), extFill);
                 }
             }
-            else if (o && !c1Rc.l1RN.Disabled(b) && t != null)
+            else if (o && !global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b) && t != null)
             {
                 a.QFgk(t.Value.pABp(), AAfl.ShapePath.CreateRoundedCornersRectangle(l, s, new BAW8.BoundingBox(0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
             // PanelExt selection is filled again regardless of hover, so a selected extended
             // button always shows its fill.
-            if (n == Quaratia.Platform.ControlContext.PanelExt && c1Rc.l1RN.Selected(b))
+            if (n == Quaratia.Platform.ControlContext.PanelExt && global::Quaratia.Platform.PlatformEnumExtensions.Selected(b))
             {
                 AAfl.ShapePath selectedFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                 selectedFill.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
@@ -334,7 +334,7 @@ namespace gUig
             settings.sUV4(n);
             settings.UUV2(m);
             settings.oUVC(Quaratia.Platform.ControlType.Button);
-            settings.State = c1Rc.l1RN.L15r(b);
+            settings.State = global::Quaratia.Platform.PlatformEnumExtensions.L15r(b);
             settings.FUIq(true);
             settings.CUIN(l);
             // The label is drawn separately below, so the icon pass gets empty text.
@@ -355,21 +355,21 @@ namespace gUig
                     }
                     else
                     {
-                        a.PFgp(c, e.iAoC(), c1Rc.l1RN.t1Pp(b, zUBD().LinkMouseoverColor, zUBD().LinkMouseoverColor, zUBD().DisabledTextColor), textBounds, textFormat);
+                        a.PFgp(c, e.iAoC(), global::Quaratia.Platform.PlatformEnumExtensions.t1Pp(b, zUBD().LinkMouseoverColor, zUBD().LinkMouseoverColor, zUBD().DisabledTextColor), textBounds, textFormat);
                     }
                 }
                 else
                 {
                     // Disabled state overrides both the PanelExt colour and the caller's colour.
                     uABq.BrushBase textColor = (n == Quaratia.Platform.ControlContext.PanelExt ? zUBD().ExtTextColor.pABp() : r.pABp());
-                    a.PFgp(c, e, (c1Rc.l1RN.Disabled(b) ? zUBD().DisabledTextColor.pABp() : textColor), textBounds, textFormat);
+                    a.PFgp(c, e, (global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b) ? zUBD().DisabledTextColor.pABp() : textColor), textBounds, textFormat);
                 }
             }
             if (o)
             {
                 // Border colour: when enabled, x on hover and w otherwise; when disabled, a fixed
                 // colour. A missing colour falls back to the default border colour.
-                KABK.fABu? borderColor = ((!c1Rc.l1RN.Disabled(b)) ? (c1Rc.l1RN.MouseOver(b) ? x : w) : zUBD().VUgg());
+                KABK.fABu? borderColor = ((!global::Quaratia.Platform.PlatformEnumExtensions.Disabled(b)) ? (global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(b) ? x : w) : zUBD().VUgg());
                 AAfl.ShapePath border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
                 border.AddRoundedRectangle(l, s, Quaratia.Platform.Position.All);
                 a.nFgu((borderColor ?? zUBD().VUgp()).VABz(1), border);

@@ -11,7 +11,7 @@ namespace gUig
             global::Geometry.Rect bounds = ((AUV7.yUVk)control).AUIg();
             bool isTab = ((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.Tab;
             KABK.fABu selectionColor = KABK.fABu.Selection;
-            KABK.fABu lineColor = !c1Rc.l1RN.n1P5(((AUV7.yUVk)control).State) ? zUBD().MediumUiColor : zUBD().VUgg();
+            KABK.fABu lineColor = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(((AUV7.yUVk)control).State) ? zUBD().MediumUiColor : zUBD().VUgg();
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AdaptiveBar && ((OUIl.hUIK)control).EditAllAdaptive) lineColor = KABK.fABu.Selection;
             var widths = eVaz.mVap.lVD1<double>(((OUIl.hUIK)control).QUIa());
             var states = eVaz.mVap.lVD1<Quaratia.Platform.ControlState>(((OUIl.hUIK)control).UUID());
@@ -28,11 +28,11 @@ namespace gUig
                 Quaratia.Platform.ControlState
                 itemState = states[index];
                 bool
-                enabled = !c1Rc.l1RN.n1P5(itemState);
+                enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(itemState);
                 bool
-                marked = c1Rc.l1RN.a1PP(itemState);
+                marked = global::Quaratia.Platform.PlatformEnumExtensions.a1PP(itemState);
                 bool
-                hovered = enabled && c1Rc.l1RN.O1P6(itemState);
+                hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(itemState);
                 global::Geometry.Rect
                 cell = new global::Geometry.Rect(offset, bounds.Top, widths[index] + 1, bounds.Height),
                 innerCell = cell + new global::Geometry.Rect(index == 0 ? 0 : 1, 0, -1, 0);
@@ -73,7 +73,7 @@ namespace gUig
                         cell.X--;
                         cell.Width++;
                     }
-                    if (enabled && c1Rc.l1RN.Y1PJ(((AUV7.yUVk)control).State) && index == ((OUIl.hUIK)control).VUI2())
+                    if (enabled && global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(((AUV7.yUVk)control).State) && index == ((OUIl.hUIK)control).VUI2())
                         focusRects.Add(innerCell);
                     if (enabled && index == ((OUIl.hUIK)control).eUyx())
                     {
@@ -142,7 +142,7 @@ namespace gUig
             bounds = ((AUV7.yUVk)control).AUIg();
             oUB1(painter, control, false, 2, null, null, null, null);
             Quaratia.Platform.ControlState state = ((AUV7.yUVk)control).State;
-            bool enabled = !c1Rc.l1RN.n1P5(state), hovered = enabled && c1Rc.l1RN.O1P6(state) && !c1Rc.l1RN.w1P8(state);
+            bool enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state), hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state) && !global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state);
             // The drop-down arrow occupies a fixed 14-unit strip at the right edge; for a control
             // 100 wide the split falls at x = 86.
             double splitX = bounds.Width - 14;
@@ -156,7 +156,7 @@ namespace gUig
             separatorColor = zUBD().PrimaryBorderColor.VABz(1);
             // The separator between the text and arrow parts only appears on hover and only when
             // the two parts act separately.
-            if (!((JUye.hUyn)control).NUyK() && enabled && c1Rc.l1RN.O1P6(state))
+            if (!((JUye.hUyn)control).NUyK() && enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state))
                 ((xAkU.PAk1)painter).GFgX(separatorColor, new global::Quaratia.Geometry.Vector2D(splitX, arrowArea.Top), new global::Quaratia.Geometry.Vector2D(splitX, arrowArea.Bottom));
             if (((JUye.hUyn)control).RUyZ())
             {
@@ -201,11 +201,11 @@ namespace gUig
             bounds = ((AUV7.yUVk)control).AUIg();
             Quaratia.Platform.ControlState state = ((AUV7.yUVk)control).State;
             bool
-            enabled = !c1Rc.l1RN.n1P5(state);
-            c1Rc.l1RN.f1P4(state);
+            enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
+            global::Quaratia.Platform.PlatformEnumExtensions.f1P4(state);
             bool
-            hovered = enabled && c1Rc.l1RN.O1P6(state),
-            focused = c1Rc.l1RN.Y1PJ(state);
+            hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state),
+            focused = global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(state);
             // These contexts own their own appearance, so no background or border is painted here.
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.PlainScrollableTextBox || ((AUV7.yUVk)control).SUIF() || ((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.Footnote)
                 return;
@@ -253,10 +253,10 @@ namespace gUig
             bounds = ((AUV7.yUVk)control).AUIg();
             Quaratia.Platform.ControlState state = ((AUV7.yUVk)control).State;
             bool
-            enabled = !c1Rc.l1RN.n1P5(state),
-            focused = c1Rc.l1RN.Y1PJ(state),
-            hovered = enabled && c1Rc.l1RN.O1P6(state),
-            marked = enabled && c1Rc.l1RN.a1PP(state);
+            enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state),
+            focused = global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(state),
+            hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state),
+            marked = enabled && global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state);
             AAfl.ShapePath
             border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
             if (isToolbar)
@@ -284,7 +284,7 @@ namespace gUig
             // The glyph is pushed further left, 15 instead of 8 units, when the extra condition
             // holds, leaving room at the right edge, except in the publish dialog.
             double glyphLeft = bounds.Width - glyphSize.Width - 1
-                - (c1Rc.l1RN.N1R3(((AUV7.yUVk)control).TUVJ()) && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.PublishDialog ? 15 : 8);
+                - (global::Quaratia.Platform.PlatformEnumExtensions.N1R3(((AUV7.yUVk)control).TUVJ()) && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.PublishDialog ? 15 : 8);
             global::Geometry.Rect
             glyphRect = new global::Geometry.Rect(glyphLeft, glyphTop, glyphSize);
             sUio(painter, glyphRect, ((AUV7.yUVk)control).sUV5(), enabled, false, marked && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.IconSelectList, isIconList);

@@ -18,16 +18,16 @@ namespace gUig {
       AAfl.ShapePath borderPath = AAfl.ShapePath.CreateRoundedRectangle(bounds + new global::Geometry.Rect(-1.0, 0.0, 2.0, 0.0), new System.Nullable<BAW8.BoundingBox>(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
 
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
-      bool isEnabled = !c1Rc.l1RN.n1P5(state);
+      bool isEnabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
       // Exactly one of the two state flags, when enabled; both flags together is counted
       // separately as fullHighlight.
-      var singleHighlight = isEnabled && c1Rc.l1RN.O1P6(state) && c1Rc.l1RN.w1P8(state) is false
-                || isEnabled && c1Rc.l1RN.w1P8(state) && c1Rc.l1RN.O1P6(state) is false;
+      var singleHighlight = isEnabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state) && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state) is false
+                || isEnabled && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state) && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state) is false;
       // With c true, both flags together do not count as a full highlight, so an item flagged both
       // ways is filled only through singleHighlight, which excludes that case.
       var fullHighlight = isEnabled
-                && c1Rc.l1RN.O1P6(state)
-                && c1Rc.l1RN.w1P8(state)
+                && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state)
+                && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state)
                 && c is false;
       uABq.BrushBase fill = isEnabled is false
                 ? zUBD().DUrS(zUBD().EL8O()).pABp()
@@ -108,17 +108,17 @@ namespace gUig {
         0.0
         );
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
-      bool isEnabled = !c1Rc.l1RN.n1P5(state);
+      bool isEnabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
       // Same highlight rule as cUBF, with d taking the place of c for the full-highlight case.
       bool singleHighlight = isEnabled
-        && c1Rc.l1RN.O1P6(state)
-        && !c1Rc.l1RN.w1P8(state)
+        && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state)
+        && !global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state)
           || isEnabled
-          && c1Rc.l1RN.w1P8(state)
-          && !c1Rc.l1RN.O1P6(state);
+          && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state)
+          && !global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state);
       bool fullHighlight = isEnabled
-        && c1Rc.l1RN.O1P6(state)
-        && c1Rc.l1RN.w1P8(state)
+        && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state)
+        && global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state)
         && d is false;
 
       uABq.BrushBase fill;
@@ -172,11 +172,11 @@ namespace gUig {
         );
 
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
-      bool isEnabled = !c1Rc.l1RN.n1P5(state);
+      bool isEnabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
       // Only the O1P6 flag counts here; w1P8 does not fill this item.
       bool isHighlighted =
         isEnabled
-        && c1Rc.l1RN.O1P6(state);
+        && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state);
       uABq.BrushBase fill = isEnabled
         ? ((AUV7.yUVk)b).XUIV() ?? zUBD().ML8G().pABp()
         : zUBD().qL4B().pABp();
@@ -210,9 +210,9 @@ namespace gUig {
       // Disabled takes priority over every other state; a1PP or Y1PJ, or showing on the start
       // screen, switch to the stronger stroke.
       KABK.fABu strokeColor =
-        c1Rc.l1RN.n1P5(state)
+        global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state)
           ? zUBD().DUNA()
-          : c1Rc.l1RN.a1PP(state) || c1Rc.l1RN.Y1PJ(state) || ((AUV7.yUVk)b).sUV5() == Quaratia.Platform.ControlContext.WelcomeScreen
+          : global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state) || global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(state) || ((AUV7.yUVk)b).sUV5() == Quaratia.Platform.ControlContext.WelcomeScreen
               ? zUBD().eUNy()
               : zUBD().yUNU();
 
@@ -221,11 +221,11 @@ namespace gUig {
       // Without a1PP the background shows through (or matches the start screen); with a1PP it is
       // filled, greyed if disabled.
       KABK.fABu fillColor =
-        !c1Rc.l1RN.a1PP(state)
+        !global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state)
           ? (((AUV7.yUVk)b).sUV5() == Quaratia.Platform.ControlContext.WelcomeScreen
               ? zUBD().WelcomeScreenBackgroundColor
               : zUBD().TRANSPARENT_COLOR)
-          : c1Rc.l1RN.n1P5(state)
+          : global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state)
               ? zUBD().DUNA()
               : zUBD().eUNy();
 
@@ -233,7 +233,7 @@ namespace gUig {
 
       ((xAkU.PAk1)a).QFgk(fill, borderPath);
       ((xAkU.PAk1)a).nFgu(pen, borderPath);
-      if (c1Rc.l1RN.a1PP(state))
+      if (global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state))
         DrawCheckMark(a, b);
 
       ((xAkU.PAk1)a).XFg0(savedState);
@@ -275,7 +275,7 @@ namespace gUig {
             markBounds.lFNJ(),
             1.0);
 
-      markPath.AddPolyline(new global::Quaratia.Geometry.Vector2D[]{
+      markPath.AddOrthogonalLines(new global::Quaratia.Geometry.Vector2D[]{
                         startPoint,
                         middlePoint,
                         endPoint
@@ -295,9 +295,9 @@ namespace gUig {
       xAkA.tAkO savedState = ((xAkU.PAk1)a).Save();
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
       KABK.fABu strokeColor =
-          !c1Rc.l1RN.n1P5(state)
-            && (c1Rc.l1RN.a1PP(state)
-            || c1Rc.l1RN.Y1PJ(state))
+          !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state)
+            && (global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state)
+            || global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(state))
             ? zUBD().eUNy()
             : zUBD().yUNU();
 
@@ -309,8 +309,8 @@ namespace gUig {
       global::Geometry.Rect frame = new global::Geometry.Rect(bounds.Location + 1.0, sUGP - 2.0);
 
       ((xAkU.PAk1)a).aFgW(pen, frame);
-      if (c1Rc.l1RN.a1PP(state))
-        DrawSelectionBackground(a, b, c1Rc.l1RN.n1P5(state));
+      if (global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state))
+        DrawSelectionBackground(a, b, global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state));
 
       ((xAkU.PAk1)a).XFg0(savedState);
       }
@@ -319,9 +319,9 @@ namespace gUig {
       uABq.BrushBase fill;
 
       // c is the disabled flag from wUBj; it only changes the fill when a1PP is also set.
-      if (c && c1Rc.l1RN.a1PP(((AUV7.yUVk)b).State))
+      if (c && global::Quaratia.Platform.PlatformEnumExtensions.a1PP(((AUV7.yUVk)b).State))
         fill = new oABs.ColorBrush(zUBD().qL4B());
-      else if (c1Rc.l1RN.a1PP(((AUV7.yUVk)b).State))
+      else if (global::Quaratia.Platform.PlatformEnumExtensions.a1PP(((AUV7.yUVk)b).State))
         fill = zUBD().eUNy().pABp();
       else
         fill = zUBD().RL4w().pABp();
@@ -334,10 +334,10 @@ namespace gUig {
       }
 
     public static void tUBi(object a, global::Geometry.Rect b, bool c, Quaratia.Platform.ControlState d = Quaratia.Platform.ControlState.Normal) {
-      bool isHighlighted = !c1Rc.l1RN.n1P5(d)
-                && (c1Rc.l1RN.w1P8(d)
-                || c1Rc.l1RN.O1P6(d)
-                || c1Rc.l1RN.Y1PJ(d));
+      bool isHighlighted = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(d)
+                && (global::Quaratia.Platform.PlatformEnumExtensions.w1P8(d)
+                || global::Quaratia.Platform.PlatformEnumExtensions.O1P6(d)
+                || global::Quaratia.Platform.PlatformEnumExtensions.Y1PJ(d));
 
       KABK.fABu arrowColor = isHighlighted
         ? zUBD().LL4R()

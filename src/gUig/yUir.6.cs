@@ -291,8 +291,8 @@ namespace gUig
             var context = g.Save();
             g.hFgC();
             var textBlock = controlContext.RenderString;
-            bool isDisabled = !c1Rc.l1RN.n1P5(controlContext.State);
-            if (c1Rc.l1RN.a1P2(controlContext.State))
+            bool isDisabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(controlContext.State);
+            if (global::Quaratia.Platform.PlatformEnumExtensions.a1P2(controlContext.State))
                 textBlock.Color = isDisabled ? zUBD().JUg1() : zUBD().yUgO();
             else if (!isDisabled)
                 textBlock.Color = zUBD().HUgI();

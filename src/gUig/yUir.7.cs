@@ -13,7 +13,7 @@ namespace gUig {
 			AAfl.ShapePath g = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
 			// The five points are offsets in pixels from b's two anchor points. The trailing 0 is
 			// passed through unchanged to rAvN.
-			g.AddPolyline(new global::Quaratia.Geometry.Vector2D[]{
+			g.AddOrthogonalLines(new global::Quaratia.Geometry.Vector2D[]{
 			b.lFNJ() + new global::Quaratia.Geometry.Vector2D(-3d, 0d),
 			b.SFN2() + new global::Quaratia.Geometry.Vector2D(2d, -5d),
 			b.SFN2() + new global::Quaratia.Geometry.Vector2D(1d, -1d),
@@ -62,7 +62,7 @@ namespace gUig {
 
 
 		public KABK.fABu oUBu(Quaratia.Platform.ButtonRenderState a) {
-			return tUBK(c1Rc.l1RN.MouseOver(a), c1Rc.l1RN.Disabled(a), c1Rc.l1RN.Selected(a));
+			return tUBK(global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(a), global::Quaratia.Platform.PlatformEnumExtensions.Disabled(a), global::Quaratia.Platform.PlatformEnumExtensions.Selected(a));
 		}
 
 

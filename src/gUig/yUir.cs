@@ -363,7 +363,7 @@ namespace gUig
                     yUir.QUBA(renderContext, (OUIl.hUIK)(object)control);
                     break;
                 case ControlType.PlusMinusButton:
-                    yUir.tUBi(renderContext, control.AUIg(), c1Rc.l1RN.a1PP(control.State), ControlState.Normal);
+                    yUir.tUBi(renderContext, control.AUIg(), global::Quaratia.Platform.PlatformEnumExtensions.a1PP(control.State), ControlState.Normal);
                     break;
                 case ControlType.SplitButton:
                 case ControlType.DropDownButton:

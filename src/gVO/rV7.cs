@@ -9,12 +9,12 @@ namespace gVO
 	public class rV7: RrbM.drbs, IEquatable<rV7>
 	{
 		private readonly bool isReadOnly;
-		private readonly dfj.Ffw committed = new dfj.Ffw();
-		private readonly dfj.Ffw shown = new dfj.Ffw();
-		private readonly dfj.Ffw fillChanging = new dfj.Ffw();
-		private readonly dfj.Ffw valueChanging = new dfj.Ffw();
-		private readonly dfj.Ffw fillPicked = new dfj.Ffw();
-		private readonly dfj.Ffw cancelled = new dfj.Ffw();
+		private readonly EventHelpers.WeakEvent committed = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent shown = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent fillChanging = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent valueChanging = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent fillPicked = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent cancelled = new EventHelpers.WeakEvent();
 		private readonly sWC.MWO button;
 		private GrVi.drVX fill;
 		private bool allowGradients;
@@ -191,7 +191,7 @@ namespace gVO
 				return;
 			}
 
-			this.committed.C24H(this, EventArgs.Empty);
+			this.committed.Raise(this, EventArgs.Empty);
 		}
 
 		private void OnButtonStateChanged(object sender, K7T.C7v e) {
@@ -333,7 +333,7 @@ namespace gVO
 			// the handlers do not see the opening as a change.
 			picker.lNF(this.rv2());
 			this.AttachPicker(this.zvR());
-			this.shown.C24H(this, EventArgs.Empty);
+			this.shown.Raise(this, EventArgs.Empty);
 			this.ept().Host.vYTY(this.zvR());
 		}
 
@@ -386,18 +386,18 @@ namespace gVO
 			// previous value when the using block ends. This breaks the loop picker to listeners
 			// to ipx and back to the picker.
 			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
-				this.fillChanging.C24H(this, e);
+				this.fillChanging.Raise(this, e);
 			}
 		}
 
 		private void OnPickerValueChanging(object sender, C5a.j5B<int> e) {
 			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(value => this.suppressUpdates = value), this.suppressUpdates)) {
-				this.valueChanging.C24H(this, e);
+				this.valueChanging.Raise(this, e);
 			}
 		}
 		
 		private void OnPickerFillPicked(object sender, C5a.j5B<GrVi.drVX> e) {
-			this.fillPicked.C24H(this, e);
+			this.fillPicked.Raise(this, e);
 		}
 
 		private void OnPickerStateChanged(object sender, EventArgs e) {
@@ -495,14 +495,14 @@ namespace gVO
 			// cancelled edit would be committed.
 			this.SetPickerFill(this.rv2());
 			this.zvR().Visible = false;
-			this.cancelled.C24H(this, EventArgs.Empty);
+			this.cancelled.Raise(this, EventArgs.Empty);
 		}
 
 		private void CommitPickerFill() {
 			var pickedFill = this.Uvr();
 
 			if (pickedFill is jrVR.IndeterminateFill) {
-				this.cancelled.C24H(this, EventArgs.Empty);
+				this.cancelled.Raise(this, EventArgs.Empty);
 				return;
 			}
 
@@ -514,7 +514,7 @@ namespace gVO
 				recents.Add(pickedFill);
 			}
 
-			this.committed.C24H(this, EventArgs.Empty);
+			this.committed.Raise(this, EventArgs.Empty);
 		}
 
 		private U3Y.U3X<GrVi.drVX> RecentFills {

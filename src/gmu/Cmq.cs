@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using u2I;
 using gzw;
 using Quaratia.Platform;
-using M3A;
+using global::Events;
 using am7;
 using WwO;
 using Jm8;
@@ -20,7 +20,7 @@ namespace gmu
     /// </summary>
     public class Cmq : gxsT, IEnumerable<Pma>
     {
-        private readonly G3d<d25<int>> countChangedHandlers = new G3d<d25<int>>();
+        private readonly global::Events.WeakEvent<d25<int>> countChangedHandlers = new global::Events.WeakEvent<d25<int>>();
 
         public void vsXT(EventHandler<d25<int>> a)
         {
@@ -111,7 +111,7 @@ namespace gmu
                 int num2 = -1;
                 if (this != null)
                     num2 = Count();
-                countChangedHandlers.QTKX(this, new d25<int>(num, num2));
+                countChangedHandlers.Raise(this, new d25<int>(num, num2));
             }
         }
 

@@ -214,15 +214,15 @@ namespace gn8
             this.vjxj.eYmH(new EventHandler<P57.H55>(this.xj6u));
             this.Ljx7 = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             this.Ljx7.fqBU(Quaratia.Platform.ControlSize.Small);
-            WCH.TCU stateRow = new WCH.TCU();
-            stateRow.qYrN(new HCJ.lCo[]
+            GridDefinitions.GridDefinition stateRow = new GridDefinitions.GridDefinition();
+            stateRow.qYrN(new GridSizing.GridSize[]
             {
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Fit
             });
-            stateRow.CYrC(new HCJ.lCo[]
+            stateRow.CYrC(new GridSizing.GridSize[]
             {
-                HCJ.lCo.KYrF,
-                HCJ.lCo.xYr3
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Star
             });
             stateRow.eYjO(5.0);
             stateRow.LYU6(new Qw3.kwG[]

@@ -13,16 +13,16 @@ namespace gn8
 		public static Qw3.kwG kj6t(object fill, object thickness, object trailing, Qw3.kwG spare1 = null, Qw3.kwG spare2 = null)
 		{
 			var section = new hNx.oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(63606)), fraD.xraI.qESJ(36966), false, false, -1d, false);
-			var outerGrid = new WCH.TCU();
+			var outerGrid = new GridDefinitions.GridDefinition();
 			outerGrid.Width = 230d;
-			outerGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-			outerGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			outerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+			outerGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			outerGrid.PYL2(new NrVy.prKz(15d, 0d, 15d, 17d));
-			var thicknessGrid = new WCH.TCU();
-			thicknessGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+			var thicknessGrid = new GridDefinitions.GridDefinition();
+			thicknessGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 			// Two fixed columns, 9 and 30 units wide, for the thickness icon and its numeric
 			// field.
-			thicknessGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(9d, double.MinValue), HCJ.lCo.tYrE(30d, double.MinValue) });
+			thicknessGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(9d, double.MinValue), GridSizing.GridSize.Fixed(30d, double.MinValue) });
 			thicknessGrid.tYj7(3d);
 			var thicknessIcon = new sWC.MWO(t7O.c77.border_thickness, xrnm.wrnp.ncIT, false, false, (Func<PrKP.xrK4, PrKP.xrK4>)null);
 			thicknessIcon.uYkm(false);
@@ -42,7 +42,7 @@ namespace gn8
 		private Qw3.kwG nj6z()
 		{
 			// The thickness field accepts 0 to 10000; corner radius in njsO uses the same range.
-			dCV.WCK thickness = bj5S(0L, 10000L, 32d, Quaratia.Constants.PName.BORDER_WIDTH, null, Quaratia.Platform.ControlSize.Regular, false, null);
+			Quaratia.NumericSpinBox thickness = bj5S(0L, 10000L, 32d, Quaratia.Constants.PName.BORDER_WIDTH, null, Quaratia.Platform.ControlSize.Regular, false, null);
 			var patternLabel = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(63622)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
 			// The selector starts at None with an initial index of 0, and each entry pairs a line
 			// style with its preview image; the field is kept so the popup can resync it.
@@ -80,10 +80,10 @@ namespace gn8
 			var popupContent = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(NrVy.prKz));
 			popupContent.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			popupContent.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-			var grid = new WCH.TCU();
+			var grid = new GridDefinitions.GridDefinition();
 			grid.Width = 255d;
-			grid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-			grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+			grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			grid.PYL2(new NrVy.prKz(16d, 12d, 20d, 22d));
 			grid.vYrz(16d);
 			var title = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(63726)).ToUpper(), hOX.TOf.Current.IqHu(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -209,7 +209,7 @@ namespace gn8
 		/// </summary>
 		private class bZD : cwp.AwM
 		{
-			private readonly dXe.GXy<EventArgs> changedHandlers;
+			private readonly WeakEvents.WeakEvent<EventArgs> changedHandlers;
 			private readonly pCw.ECW swatch;
 
 			public event EventHandler<EventArgs> Changed
@@ -222,14 +222,14 @@ namespace gn8
 
 			protected virtual void OnChanged(EventArgs e)
 			{
-				changedHandlers.C24H(this, e);
+				changedHandlers.Raise(this, e);
 			}
 
 			public pCw.ECW Swatch => swatch;
 
 			public bZD(Nna owner, xrnm.wrnp swatchSize) : base(true, 0d, true, (IEnumerable<Qw3.kwG>)null)
 			{
-				changedHandlers = new dXe.GXy<EventArgs>();
+				changedHandlers = new WeakEvents.WeakEvent<EventArgs>();
 				Vertical = false;
 				NYxC(5d);
 				var picker = new YCl.NCj(false);
@@ -278,9 +278,9 @@ namespace gn8
 		{
 			private readonly cwp.AwM dOKE;
 			private readonly LOj.XOw UOKe;
-			private readonly dCV.WCK XOK1;
-			private readonly dCV.WCK nOKu;
-			private readonly dCV.WCK LOKl;
+			private readonly Quaratia.NumericSpinBox XOK1;
+			private readonly Quaratia.NumericSpinBox nOKu;
+			private readonly Quaratia.NumericSpinBox LOKl;
 			private Nna oOKR;
 
 			internal cwp.AwM Coordinates => dOKE;
@@ -315,25 +315,25 @@ namespace gn8
 				coordinates.Vertical = false;
 				coordinates.NYxC(11d);
 				dOKE = coordinates;
-				var panX = new dCV.WCK(true);
+				var panX = new Quaratia.NumericSpinBox(true);
 				panX.Xq8y(Quaratia.Platform.ControlSize.Regular);
-				panX.cqbA(true);
+				panX.SetIntegerOnly(true);
 				panX.Width = 29d;
 				panX.oqCu(false);
 				XOK1 = panX;
 				XOK1.SYKr(new EventHandler(COoz));
 				XOK1.Dq88(new EventHandler<f5i.F5X>(COoz));
-				var panY = new dCV.WCK(true);
+				var panY = new Quaratia.NumericSpinBox(true);
 				panY.Xq8y(Quaratia.Platform.ControlSize.Regular);
-				panY.cqbA(true);
+				panY.SetIntegerOnly(true);
 				panY.Width = 29d;
 				panY.oqCu(false);
 				nOKu = panY;
 				nOKu.SYKr(new EventHandler(BOKj));
 				nOKu.Dq88(new EventHandler<f5i.F5X>(BOKj));
-				var zoom = new dCV.WCK(true);
+				var zoom = new Quaratia.NumericSpinBox(true);
 				zoom.Xq8y(Quaratia.Platform.ControlSize.Regular);
-				zoom.cqbA(true);
+				zoom.SetIntegerOnly(true);
 				zoom.Width = 40d;
 				zoom.oqCu(false);
 				zoom.PqCC(fraD.xraI.qESJ(19288));

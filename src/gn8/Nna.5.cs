@@ -22,8 +22,8 @@ namespace gn8
 
             private void OnPanXValueChanged(object sender, System.EventArgs e) {
                 // The value is applied to the screenshots before the event is passed on.
-                ApplyPanX(((dCV.WCK)sender).Value);
-                fAG.eAq.Qj0S(e, (dCV.WCK)sender);
+                ApplyPanX(((Quaratia.NumericSpinBox)sender).Value);
+                fAG.eAq.Qj0S(e, (Quaratia.NumericSpinBox)sender);
             }
 
             private void ApplyPanX(double value) {
@@ -43,8 +43,8 @@ namespace gn8
             }
 
             private void OnPanYValueChanged(object sender, System.EventArgs e) {
-                ApplyPanY(((dCV.WCK)sender).Value);
-                fAG.eAq.Qj0S(e, (dCV.WCK)sender);
+                ApplyPanY(((Quaratia.NumericSpinBox)sender).Value);
+                fAG.eAq.Qj0S(e, (Quaratia.NumericSpinBox)sender);
             }
 
             private void ApplyPanY(double value) {
@@ -61,8 +61,8 @@ namespace gn8
             }
 
             private void OnZoomValueChanged(object sender, System.EventArgs e) {
-                ApplyZoom(((dCV.WCK)sender).Value);
-                fAG.eAq.Qj0S(e, (dCV.WCK)sender);
+                ApplyZoom(((Quaratia.NumericSpinBox)sender).Value);
+                fAG.eAq.Qj0S(e, (Quaratia.NumericSpinBox)sender);
             }
 
             private void ApplyZoom(double value) {

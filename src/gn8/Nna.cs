@@ -4,7 +4,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using cwp;
-using dCV;
+using Quaratia;
 using eCr;
 using FRF;
 using hNx;
@@ -130,13 +130,13 @@ public partial class Nna : zx7
 
 	private MWO Xjx6;
 
-	private WCK qjxs;
+	private NumericSpinBox qjxs;
 
-	private WCK Cjxx;
+	private NumericSpinBox Cjxx;
 
-	private WCK Njx9;
+	private NumericSpinBox Njx9;
 
-	private WCK sjxm;
+	private NumericSpinBox sjxm;
 
 	private AwM gjxU;
 
@@ -304,7 +304,7 @@ public partial class Nna : zx7
 		// The disabled toggle is attached to the image filter section.
 		qjsq().bjuF = toggle;
 		// Corner radius is limited to the range 0 to 10000.
-		WCK cornerRadius = bj5S(0L, 10000L, 29.0, PName.CORNER_RADIUS);
+		NumericSpinBox cornerRadius = bj5S(0L, 10000L, 29.0, PName.CORNER_RADIUS);
 		qjsq().HjuI(cornerRadius);
 		ojsI(cornerRadius);
 		PropertyEditorControl cornerVisibility = rjSf(PName.CORNER_VISIBILITY, "");

@@ -422,7 +422,7 @@ namespace grNJ
 
             if (IsFloating)
                 return;
-            if (!c1Rc.l1RN.Left(e.J1JM()))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Left(e.J1JM()))
                 return;
 
             using (EnterUpdate())

@@ -4,7 +4,7 @@ namespace grTT
 	using System.Windows.Forms;
 	using I2H;
 	using oUF;
-	using dfj;
+	using EventHelpers;
 
 	public class xrTv : M2U, IDisposable
 	{
@@ -14,14 +14,14 @@ namespace grTT
 
 		public string hInX;
 
-		private readonly Ffw tickHandlers;
+		private readonly WeakEvent tickHandlers;
 
 		private bool repeat;
 
 		public xrTv(string value)
 		{
 			Lraj.eraw.uYtZJ6();
-			this.tickHandlers = new Ffw();
+			this.tickHandlers = new WeakEvent();
 			this.hInX = value;
 			this.timer = new Timer();
 			this.timer.Tick += new EventHandler(this.OnTimerTick);
@@ -37,7 +37,7 @@ namespace grTT
 			{
 				this.Stop();
 			}
-			this.tickHandlers.C24H(this, EventArgs.Empty);
+			this.tickHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		int M2U.EFxB()

@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Edit;
 using BGc;
 using CL3;
 using CRD;
-using dXe;
+using WeakEvents;
 using FHt;
 using fIG;
 using FRF;
@@ -32,7 +32,7 @@ namespace h1u
         private List<xzO> deletedPackages;//For Delete Node
         private int targetIndex;
         private bool flag;
-        private readonly GXy<L1o> nodesRemovingHandlers = new GXy<L1o>();
+        private readonly WeakEvent<L1o> nodesRemovingHandlers = new WeakEvent<L1o>();
 
 
         private IEnumerable<object> addedData;
@@ -382,7 +382,7 @@ namespace h1u
             {
                 var a = new L1o(Dq2O());
 
-                nodesRemovingHandlers.C24H(this, a);
+                nodesRemovingHandlers.Raise(this, a);
                 // If any listener sets Cancel, undoing the addition is refused and the base check
                 // never runs. Other edit types skip the listeners.
                 if (a.Cancel)

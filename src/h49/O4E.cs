@@ -24,7 +24,7 @@ namespace h49
         private bool _showInTaskbar;
         private readonly rVz.qVm _cancelled = new rVz.qVm();
         private readonly rVz.qVm _accepted = new rVz.qVm();
-        private readonly M3A.G3d<h2J.VariableEventArgs> _opened = new M3A.G3d<h2J.VariableEventArgs>();
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> _opened = new global::Events.WeakEvent<h2J.VariableEventArgs>();
         private readonly rVz.qVm _dialogClosed = new rVz.qVm();
         private readonly rVz.qVm _shown = new rVz.qVm();
         private rVz.qVm _titleChanged;
@@ -173,7 +173,7 @@ namespace h49
         /// </summary>
         public void Cancel() {
             ghji(Quaratia.Platform.AxDialogResult.Cancel);
-            _cancelled.QTKX(this, EventArgs.Empty);
+            _cancelled.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler Accepted {
@@ -186,7 +186,7 @@ namespace h49
         /// </summary>
         public void Accept() {
             ghji(Quaratia.Platform.AxDialogResult.OK);
-            _accepted.QTKX(this, EventArgs.Empty);
+            _accepted.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler<h2J.VariableEventArgs> Opened {
@@ -199,7 +199,7 @@ namespace h49
         /// through the args; with no InitialFocus nothing is focused.
         /// </summary>
         public virtual void OnOpened(h2J.VariableEventArgs args) {
-            _opened.QTKX(this, args);
+            _opened.Raise(this, args);
             if (args.Value) return;
             GnV.JnP focus = InitialFocus;
             if (focus == null) return;
@@ -211,14 +211,14 @@ namespace h49
             remove { _dialogClosed.Remove(value); }
         }
 
-        public void OnDialogClosed(EventArgs args) { _dialogClosed.QTKX(this, args); }
+        public void OnDialogClosed(EventArgs args) { _dialogClosed.Raise(this, args); }
 
         public event EventHandler Shown {
             add { _shown.Add(value, true); }
             remove { _shown.Remove(value); }
         }
 
-        public void OnShown(EventArgs args) { _shown.QTKX(this, args); }
+        public void OnShown(EventArgs args) { _shown.Raise(this, args); }
 
         public event EventHandler TitleChanged {
             // The handler list for TitleChanged is created on the first subscription, so a dialog
@@ -227,14 +227,14 @@ namespace h49
             remove { var handlers = _titleChanged; if (handlers != null) handlers.Remove(value); }
         }
 
-        private void OnTitleChanged(EventArgs args) { var handlers = _titleChanged; if (handlers == null) return; handlers.QTKX(this, args); }
+        private void OnTitleChanged(EventArgs args) { var handlers = _titleChanged; if (handlers == null) return; handlers.Raise(this, args); }
 
         public event EventHandler DialogActivated {
             add { _dialogActivated.Add(value, true); }
             remove { _dialogActivated.Remove(value); }
         }
 
-        public void OnDialogActivated(EventArgs args) { _dialogActivated.QTKX(this, args); }
+        public void OnDialogActivated(EventArgs args) { _dialogActivated.Raise(this, args); }
 
         public Quaratia.Client.Dialogs.DialogMode Mode { get { return _mode; } set { _mode = value; } }
 

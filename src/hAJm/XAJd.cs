@@ -7,7 +7,7 @@ using fAJO;
 using FMqW;
 using iA8Z;
 using IAJY;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using oAJZ;
 using oAmG;
 using pA5n = global::Geometry.Rect;

@@ -38,7 +38,7 @@ namespace hAx
             row.ksCD(false);
 
             VnM.jni textColumn = new VnM.jni(true, 2.0, true, (IEnumerable<GnV.JnP>)null);
-            if (MelsaVan.StringExtensions.IsNotEmpty(title))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(title))
             {
                 V0H.TextLabel titleLabel = new V0H.TextLabel(title, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 textColumn.Es7T(titleLabel, true);
@@ -51,7 +51,7 @@ namespace hAx
             if (entry != null)
             {
                 string name = entry.XvUk();
-                if (MelsaVan.StringExtensions.IsNotEmpty(name))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(name))
                 {
                     V0H.TextLabel nameLabel = new V0H.TextLabel(name, AppRuntime.AppHost.Assets.yvN3().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     if (nameLabel.Width > availableWidth)
@@ -63,14 +63,14 @@ namespace hAx
                         // e.g. 200 wide, 20 chars (10 each), 150 available gives 20 - ceil(5) = 15
                         // chars if DTBK rounds up.
                         int visibleLength = name.Length - (int)YUv.eU2.DTBK((nameLabel.Width - availableWidth) / charWidth);
-                        nameLabel.Text = MelsaVan.StringExtensions.Truncate(name, visibleLength, false);
+                        nameLabel.Text = global::MelsaVan.StringExtensions.Truncate(name, visibleLength, false);
                     }
 
                     textColumn.Es7T(nameLabel, true);
                 }
 
                 string description = entry.vvUD();
-                if (MelsaVan.StringExtensions.IsNotEmpty(description))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(description))
                 {
                     V0H.TextLabel descriptionLabel = new V0H.TextLabel(description, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     if (descriptionLabel.Width > availableWidth)

@@ -19,7 +19,7 @@ namespace hEV
 			placeholder.PYL2(new NrVy.prKz(5.0, 0.0, 0.0, 0.0));
 			placeholder.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(136992));
 			this.q7p9 = placeholder;
-			this.placeholderClickHandlers = new dfj.Ffw();
+			this.placeholderClickHandlers = new EventHelpers.WeakEvent();
 			// The label size, control size and label width are static, so each new panel changes
 			// the layout used by every row created after it.
 			TEK.S7Dt(size);
@@ -181,7 +181,7 @@ namespace hEV
 		{
 			if (this.l7pY())
 			{
-				this.placeholderClickHandlers.C24H(this, EventArgs.Empty);
+				this.placeholderClickHandlers.Raise(this, EventArgs.Empty);
 			}
 			base.bFrM(e);
 		}
@@ -221,7 +221,7 @@ namespace hEV
 
 		protected IEnumerable<TEK.Waa> Q7pI()
 		{
-			return FHt.jHD.S2Eh<TEK.Waa>(fwf.Gwd.bYfb(this));
+			return FHt.jHD.S2Eh<TEK.Waa>(Quaratia.Platform.Controls.ControlExtensions.Descendants(this));
 		}
 
 		public Vrr4.GroupElement Style
@@ -318,10 +318,10 @@ namespace hEV
 			// group.
 			using (this.Style.PnnI())
 			{
-				this.Style[PName.FONT_NAME].in5L(value.Family, value.rnWi, value.anW3, false);
-				this.Style[PName.FONT_WEIGHT].in5L(value.Weight, value.cnPm(), value.rnPL(), true);
-				this.Style[PName.FONT_STYLE].in5L(value.Style, value.znW4, value.vnWd, true);
-				this.Style[PName.FONT_STRETCH].in5L(value.Stretch, value.pnWA, value.mnW6, true);
+				this.Style[PName.FONT_NAME].SetValue(value.Family, value.rnWi, value.anW3, false);
+				this.Style[PName.FONT_WEIGHT].SetValue(value.Weight, value.cnPm(), value.rnPL(), true);
+				this.Style[PName.FONT_STYLE].SetValue(value.Style, value.znW4, value.vnWd, true);
+				this.Style[PName.FONT_STRETCH].SetValue(value.Stretch, value.pnWA, value.mnW6, true);
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace hEV
 					text = DfF.nf1.i2JE(fraD.xraI.qESJ(56728));
 				}
 				Uryc.xryt<TStyle> noneItem = new Uryc.xryt<TStyle>(noneStyle, text, default(TStyle));
-				fwf.Gwd.DYfD<double>(noneItem, wWE.mWT.kYJx, 10.0);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<double>(noneItem, wWE.mWT.kYJx, 10.0);
 				items.Insert(0, noneItem);
 				// Index 1 is the separator; the "none" item sits above it at index 0.
 				items.Insert(1, sCQ.KCm.CqzO<Uryc.xryt<TStyle>>(new Uryc.xryt<TStyle>(Gryj.sryw.TnY2<TStyle>(), "", default(TStyle))));
@@ -766,7 +766,7 @@ namespace hEV
 
 		protected readonly eCr.MCy q7p9;
 
-		private readonly dfj.Ffw placeholderClickHandlers;
+		private readonly EventHelpers.WeakEvent placeholderClickHandlers;
 
 		private bool placeholderMode;
 
@@ -795,7 +795,7 @@ namespace hEV
 			LineStyle.Dot
 		};
 
-		public abstract partial class Waa : WCH.TCU
+		public abstract partial class Waa : GridDefinitions.GridDefinition
 		{
 			public TEK Editor
 			{
@@ -813,14 +813,14 @@ namespace hEV
 			{
 				this.rOMR(alignment);
 				this.propName = name;
-				base.qYrN(new HCJ.lCo[]
+				base.qYrN(new GridSizing.GridSize[]
 				{
-					HCJ.lCo.KYrF
+					GridSizing.GridSize.Fit
 				});
-				base.CYrC(new HCJ.lCo[]
+				base.CYrC(new GridSizing.GridSize[]
 				{
-					HCJ.lCo.tYrE(TEK.F7p4, double.MinValue),
-					HCJ.lCo.xYr3
+					GridSizing.GridSize.Fixed(TEK.F7p4, double.MinValue),
+					GridSizing.GridSize.Star
 				});
 				this.UOMk = new LOj.XOw(label, TEK.X7D8(), true, true, TEK.k7DD(), true);
 				this.lYUx(this.UOMk, true);
@@ -967,7 +967,7 @@ namespace hEV
 
 			private readonly PName propName;
 
-			protected readonly dXe.GXy<C5a.j5B<bool>> iOMU = new dXe.GXy<C5a.j5B<bool>>();
+			protected readonly WeakEvents.WeakEvent<C5a.j5B<bool>> iOMU = new WeakEvents.WeakEvent<C5a.j5B<bool>>();
 
 			protected static readonly I2H.M2U MOM9;
 
@@ -1121,7 +1121,7 @@ namespace hEV
 					this.SF69();
 				}
 				this.editing = editing;
-				this.iOMU.C24H(this, new C5a.j5B<bool>(editing));
+				this.iOMU.Raise(this, new C5a.j5B<bool>(editing));
 				if (this.editing)
 				{
 					// The value captured at the start of a session is what jOMh restores when the
@@ -1446,7 +1446,7 @@ namespace hEV
 					if (Gryj.sryw.DnYg(selected))
 					{
 						this.qOad.DYSt(Gryj.sryw.bnYq<TStyle>(this.items, this.eOMP().Value));
-						this.selectionResetHandlers.C24H(this, new EventArgs());
+						this.selectionResetHandlers.Raise(this, new EventArgs());
 						return this.eOMP().Value;
 					}
 					this.qOad.NYF8(false);
@@ -1468,7 +1468,7 @@ namespace hEV
 				this.selectionResetHandlers.Remove(handler);
 			}
 
-			private readonly dfj.Ffw selectionResetHandlers = new dfj.Ffw();
+			private readonly EventHelpers.WeakEvent selectionResetHandlers = new EventHelpers.WeakEvent();
 
 			private readonly bool isLink;
 
@@ -1629,7 +1629,7 @@ namespace hEV
 			public Ba7(PName a, string b, bool isSpecial = false, double defaultUnits = 72.0) : base(a, b)
 			{
 				this.units = defaultUnits;
-				dCV.WCK spinBox = new dCV.WCK(true)
+				Quaratia.NumericSpinBox spinBox = new Quaratia.NumericSpinBox(true)
 				{
 					Width = 40.0
 				};
@@ -1638,8 +1638,8 @@ namespace hEV
 				if (isSpecial)
 				{
 					this.scale = 100.0;
-					this.spinner.hqbE(0.0);
-					this.spinner.hqbu(100.0);
+					this.spinner.SetMinimum(0.0);
+					this.spinner.SetMaximum(100.0);
 				}
 				else
 				{
@@ -1647,31 +1647,31 @@ namespace hEV
 					switch (a)
 					{
 					case PName.FONT_SIZE:
-						this.spinner.hqbE(hOX.TOf.hqDU);
-						this.spinner.hqbu(hOX.TOf.TqDQ);
-						this.spinner.cqbA(false);
+						this.spinner.SetMinimum(hOX.TOf.hqDU);
+						this.spinner.SetMaximum(hOX.TOf.TqDQ);
+						this.spinner.SetIntegerOnly(false);
 						break;
 					case PName.LINE_SPACING:
-						this.spinner.hqbE(0.0);
-						this.spinner.hqbu(1000.0);
-						this.spinner.Cqbn(DfF.nf1.i2JE(fraD.xraI.qESJ(207482)));
-						this.spinner.cqbA(false);
+						this.spinner.SetMinimum(0.0);
+						this.spinner.SetMaximum(1000.0);
+						this.spinner.SetSpecialText(DfF.nf1.i2JE(fraD.xraI.qESJ(207482)));
+						this.spinner.SetIntegerOnly(false);
 						break;
 					case PName.CHARACTER_SPACING:
-						this.spinner.hqbE(-100.0);
-						this.spinner.hqbu(1000.0);
-						this.spinner.Cqbn(DfF.nf1.i2JE(fraD.xraI.qESJ(32072)));
-						this.spinner.cqbA(false);
-						this.spinner.AqbZ(0.1);
+						this.spinner.SetMinimum(-100.0);
+						this.spinner.SetMaximum(1000.0);
+						this.spinner.SetSpecialText(DfF.nf1.i2JE(fraD.xraI.qESJ(32072)));
+						this.spinner.SetIntegerOnly(false);
+						this.spinner.SetStep(0.1);
 						break;
 					default:
-						this.spinner.hqbE(0.0);
-						this.spinner.hqbu(10000.0);
+						this.spinner.SetMinimum(0.0);
+						this.spinner.SetMaximum(10000.0);
 						break;
 					}
 				}
 				this.spinner.oYo8(new EventHandler(this.HOMo));
-				this.spinner.zqbp(new EventHandler(this.OnSpinnerValueChanged));
+				this.spinner.AddTextChangedHandler(new EventHandler(this.OnSpinnerValueChanged));
 				this.spinner.SYKr(new EventHandler(this.OnSpinnerLeave));
 			}
 
@@ -1767,7 +1767,7 @@ namespace hEV
 				}
 			}
 
-			private readonly dCV.WCK spinner;
+			private readonly Quaratia.NumericSpinBox spinner;
 
 			private readonly double scale;
 

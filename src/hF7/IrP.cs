@@ -4,7 +4,7 @@ using System.Collections;
 using Quaratia.DocumentModel.Objects;
 using FPRPC;
 using hF7;
-using M3A;
+using global::Events;
 using nF8;
 using uiS;
 using uv8;
@@ -31,7 +31,7 @@ namespace hF7
     {
         #region Members and Constructor
 
-        private G3d<Tvu<oJ2>> collectionChangedHandlers = null;
+        private global::Events.WeakEvent<Tvu<oJ2>> collectionChangedHandlers = null;
         internal static SameContainerObjectList instance = null;
         public SameContainerObjectList()
         {
@@ -88,10 +88,10 @@ namespace hF7
         {
             // The handler list is created lazily on first subscription; raising with no
             // subscribers does nothing.
-            add { if (collectionChangedHandlers == null)collectionChangedHandlers = new G3d<Tvu<oJ2>>(); collectionChangedHandlers.Add(value, true);}
+            add { if (collectionChangedHandlers == null)collectionChangedHandlers = new global::Events.WeakEvent<Tvu<oJ2>>(); collectionChangedHandlers.Add(value, true);}
             remove { collectionChangedHandlers?.Remove(value); }
         }
-        private void RaiseCollectionChanged(Tvu<oJ2> e) { collectionChangedHandlers?.QTKX(this, e); }
+        private void RaiseCollectionChanged(Tvu<oJ2> e) { collectionChangedHandlers?.Raise(this, e); }
 
         public override void Clear()
         {

@@ -331,7 +331,7 @@ namespace hGr {
             textBox.rs97(ytA9);
             // When the label check passes, the bare text box is returned with no labelled row
             // around it.
-            if (MelsaVan.StringExtensions.IsEmpty(label)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(label)) {
                 return textBox;
             }
 
@@ -354,7 +354,7 @@ namespace hGr {
                 // The cast assumes the max-length box was created with numeric true. An empty box
                 // stores int.MaxValue instead of a length.
                 gM2.bM9.aymY(ids,
-                    !MelsaVan.StringExtensions.IsEmpty(textBox.Text)
+                    !global::MelsaVan.StringExtensions.IsEmpty(textBox.Text)
                         ? (int)((R0q.G07)textBox).Value
                         : int.MaxValue);
             } else if (prop == WidgetSpecificProps.Hint) {

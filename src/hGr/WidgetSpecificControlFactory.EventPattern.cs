@@ -5,7 +5,7 @@ using uvO;
 using hVv;
 using wxDc;
 using GnV;
-using nvU;
+using AppRuntime;
 using hGr;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Controls;

@@ -196,7 +196,7 @@ namespace hGr
       if (icon == null | drawSingleShape)
       {
         jx7C canvas;
-        IImage bitmap = AppHost.ev3i().iCx8(new UxuM(16.0, 16.0), LineHeightOptions.Browser, out canvas, false, true);
+        IImage bitmap = AppHost.DebugConsole.iCx8(new UxuM(16.0, 16.0), LineHeightOptions.Browser, out canvas, false, true);
         try
         {
           if (!drawSingleShape)
@@ -220,7 +220,7 @@ namespace hGr
         jx7C largeCanvas;
         // Second pass at 32x32 with a 32x30 drawing rectangle. Its result is kept only for
         // cacheable keys, and only in Jtjf under icon.Name.
-        IImage largeBitmap = AppHost.ev3i().iCx8(new UxuM(32.0, 32.0), LineHeightOptions.Browser, out largeCanvas, false, true);
+        IImage largeBitmap = AppHost.DebugConsole.iCx8(new UxuM(32.0, 32.0), LineHeightOptions.Browser, out largeCanvas, false, true);
         try
         {
           if (!drawSingleShape)

@@ -26,7 +26,7 @@ namespace hGr
             if (b == WidgetSpecificProps.ShapeReferencePage)
             {
                 // Only relevant when the element at index 1 carries non-blank text.
-                return !MelsaVan.StringExtensions.IsEmpty(((V0H.TextLabel)a.Js7m(1)).Text);
+                return !global::MelsaVan.StringExtensions.IsEmpty(((V0H.TextLabel)a.Js7m(1)).Text);
             }
 
             if (b == WidgetSpecificProps.AssignSubmit)
@@ -65,7 +65,7 @@ namespace hGr
             }
 
             P0y.H0b textElement = a as P0y.H0b;
-            if (textElement != null && !MelsaVan.StringExtensions.IsEmpty(textElement.Text))
+            if (textElement != null && !global::MelsaVan.StringExtensions.IsEmpty(textElement.Text))
             {
                 return true;
             }
@@ -78,7 +78,7 @@ namespace hGr
 
             Qf6.QfZ valueElement = a as Qf6.QfZ;
             // Needs both non-blank text and a non-zero value; either alone is not enough.
-            if (valueElement != null && !MelsaVan.StringExtensions.IsEmpty(valueElement.Text) && valueElement.sskJ() != 0)
+            if (valueElement != null && !global::MelsaVan.StringExtensions.IsEmpty(valueElement.Text) && valueElement.sskJ() != 0)
             {
                 return true;
             }

@@ -60,7 +60,7 @@ namespace hGr
 
         private void OnWidgetsChanged(EventArgs a)
         {
-            widgetsChangedHandlers.QTKX(this, a);
+            widgetsChangedHandlers.Raise(this, a);
         }
 
         public wue.IuK qtA6()
@@ -430,7 +430,7 @@ namespace hGr
         private void SetSelection(List<YJv.oJ2> a)
         {
             KtAH(a);
-            selectionChangedHandlers.QTKX(this, EventArgs.Empty);
+            selectionChangedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler DataChanged
@@ -453,7 +453,7 @@ namespace hGr
         {
             using (ItAe())
             {
-                dataChangedHandlers.QTKX(this, EventArgs.Empty);
+                dataChangedHandlers.Raise(this, EventArgs.Empty);
             }
         }
     }

@@ -210,7 +210,7 @@ namespace hKA
 		/// </summary>
 		protected virtual void LCSg(Ix7j.jx7C g1, pM1.mM5.UWK zone)
 		{
-			string text = MelsaVan.StringExtensions.ToCultureString(zone.Value);
+			string text = global::MelsaVan.StringExtensions.ToCultureString(zone.Value);
 			global::Quaratia.SizeD uxuM = g1.XCxp(text, my3w, 65000.0, true);
 			gxqi.Qxqy a = new gxqi.Qxqy(4.0, 1.0, uxuM.Width + 4.0, uxuM.Height);
 			nxAg.NxAU n = zone.Color.imoM(norratra.HtN.avcn().PCer(), 0.5);

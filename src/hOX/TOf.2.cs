@@ -164,7 +164,7 @@ namespace hOX
 			// 30.
 			if (element is eCr.MCy mCy && hUM.aUs.Y2qf(mCy.Text))
 			{
-				UrK5.frKF frKF = UrK5.frKF.Default;
+				TextFormatting.TextFormat frKF = TextFormatting.TextFormat.Default;
 				frKF.HorizontalAlignment = AxStringAlignment.Center;
 				frKF.VerticalAlignment = mCy.VerticalAlignment;
 				frKF.Trimming = mCy.Trimming;
@@ -205,7 +205,7 @@ namespace hOX
 			canvas.FFQe(label, font, Uqam().PrimaryTextColor.mnQn(), r);
 		}
 
-		public void uqMn(lrbk.FrbA canvas, string text, orKY.DrKi font, GrVi.drVX fill, UrK5.frKF format, bool enabled, DrxM.prxs bounds, bool useMaxWidth = false)
+		public void uqMn(lrbk.FrbA canvas, string text, orKY.DrKi font, GrVi.drVX fill, TextFormatting.TextFormat format, bool enabled, DrxM.prxs bounds, bool useMaxWidth = false)
 		{
 			Brbv.Jrbh jrbh = canvas.Save();
 			// Text is clipped to bounds; the saved state is restored afterwards so the clip does

@@ -323,7 +323,7 @@ namespace hOX {
                         // the fill edge.
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -375,7 +375,7 @@ namespace hOX {
                         var strokePaint = new jrK1.zrKc(buttonColor, 2.0);
                         renderer.yF5q(strokePaint, boxModel);
                         var font = new orKY.DrKi(fraD.xraI.qESJ(392318), sqwB(controlSize));
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -390,7 +390,7 @@ namespace hOX {
                         var boxModel = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -406,7 +406,7 @@ namespace hOX {
                         var boxModel = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.onan(rect, 3.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -437,7 +437,7 @@ namespace hOX {
                         var font = new orKY.DrKi(Current.kqah(), isWelcomeScreen ? 9.0 : 11.0);
                         PrKP.xrK4 textPaint = isWelcomeScreen ? new FrKM.ErKs(XrKJ.WrKo.WnfR()) : Uqam().PrimaryTextColor.mnQn();
 
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -477,7 +477,7 @@ namespace hOX {
                         var fillPaint = new FrKM.ErKs(((l50.i5Q.Gqit(state) || !l50.i5Q.VqiC(state)) ? Uqam().PrimaryBackgroundColor : Uqam().eFks()));
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -496,7 +496,7 @@ namespace hOX {
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -507,7 +507,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondaryAlt: {
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word
@@ -561,7 +561,7 @@ namespace hOX {
                         // 6 px horizontally and 5 px vertically.
                         DrxM.prxs textRect = new DrxM.prxs(rect.Location, rect.Size - new xrnm.wrnp(sqDz, 0.0));
                         textRect += new DrxM.prxs(6.0, 5.0, -6.0, -5.0);
-                        UrK5.frKF format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        TextFormatting.TextFormat format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near
                         };
@@ -638,7 +638,7 @@ namespace hOX {
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
-                        var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
+                        var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
                             VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
                             Trimming = Quaratia.Platform.AxStringTrimming.Word

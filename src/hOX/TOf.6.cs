@@ -373,7 +373,7 @@ namespace hOX {
 
             DrxM.prxs imageRect;
             DrxM.prxs textRect;
-            UrK5.frKF textFormat;
+            TextFormatting.TextFormat textFormat;
             // Position sets where the image sits and how the remaining text rectangle is aligned.
             // Any other Position value throws.
             switch (i)
@@ -383,14 +383,14 @@ namespace hOX {
                     // Text begins j units after the image's right edge and takes the rest of the
                     // width.
                     textRect = new DrxM.prxs(imageRect.Right + j, l.Y, l.Width - imageRect.Right - j, l.Height);
-                    textFormat = UrK5.frKF.wnHo();
+                    textFormat = TextFormatting.TextFormat.MiddleLeft();
                     break;
 
                 case Position.Top:
                     imageRect = new DrxM.prxs(l.Location, new xrnm.wrnp(l.Width, total_size.Height));
                     var textLeft = new irxv.srxh(l.X, imageRect.Bottom + j);
                     textRect = new DrxM.prxs(textLeft, l.Width, l.Height - textLeft.Y);
-                    textFormat = UrK5.frKF.enHL();
+                    textFormat = TextFormatting.TextFormat.TopCenter();
                     break;
 
                 case Position.Right:
@@ -399,7 +399,7 @@ namespace hOX {
                     // The text rectangle starts at the origin rather than at l. Its width is
                     // whatever is left after the image and the gap j.
                     textRect = new DrxM.prxs(0, 0, l.Width - imageRect.Width - j, l.Height);
-                    textFormat = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near,
+                    textFormat = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near,
                         Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None,
                         Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     {
@@ -413,7 +413,7 @@ namespace hOX {
                     imageRect = new DrxM.prxs(new irxv.srxh(l.X, l.Height - total_size.Height),
                         new xrnm.wrnp(l.Width, total_size.Height));
                     textRect = new DrxM.prxs(l.Location, l.Width, l.Height - imageRect.Top - j);
-                    textFormat = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near,
+                    textFormat = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near,
                         Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None,
                         Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     {
@@ -488,7 +488,7 @@ namespace hOX {
         public void mqMw(lrbk.FrbA a, ButtonRenderState b, string c, orKY.DrKi d, DrxM.prxs e, ControlContext f,
             Quaratia.Platform.WindowlessControls.LinkUnderlineMode g, Quaratia.Platform.AxStringAlignment i)
         {
-            var q = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near,
+            var q = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near,
                 Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
             {
                 VerticalAlignment = i

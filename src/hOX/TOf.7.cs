@@ -313,7 +313,7 @@ namespace hOX
                 var font = new orKY.DrKi(Current.kqah(), Current.dqaa());
                 font.Italic = control.iqsT().Italic;
 
-                var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+                var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
                 format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
@@ -371,7 +371,7 @@ namespace hOX
 
             if (!string.IsNullOrEmpty(control.Text))
             {
-                var format = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+                var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;

@@ -120,7 +120,7 @@ namespace hOX {
 
     public readonly U71.P7c rqDP;
 
-    private readonly dfj.Ffw colorModeChangedHandlers;
+    private readonly EventHelpers.WeakEvent colorModeChangedHandlers;
 
     private XrKJ.WrKo primaryStyle;
 
@@ -134,7 +134,7 @@ namespace hOX {
     /// Subscribes a handler to color mode changes.
     /// </summary>
     public void WqDA(EventHandler handler) {
-      // The second argument is passed as true; its meaning lies in dfj.Ffw.
+      // The second argument is passed as true; its meaning lies in EventHelpers.WeakEvent.
       colorModeChangedHandlers.Add(handler, true);
     }
 
@@ -156,7 +156,7 @@ namespace hOX {
       }
       B76.u7H.JqJc(mode);
       // Unlike kqwp, the cached theme and detected mode are not dropped here before listeners run.
-      colorModeChangedHandlers.C24H(this, EventArgs.Empty);
+      colorModeChangedHandlers.Raise(this, EventArgs.Empty);
     }
     /// <summary>
     /// Handles a platform color mode change: drops cached colors and notifies
@@ -171,7 +171,7 @@ namespace hOX {
       if (B76.u7H.HqJn() != UiColorMode.Auto) {
         return;
       }
-      colorModeChangedHandlers.C24H(this, EventArgs.Empty);
+      colorModeChangedHandlers.Raise(this, EventArgs.Empty);
     }
     /// <summary>
     /// Drops cached color state so it is recomputed on next use.
@@ -411,7 +411,7 @@ namespace hOX {
       Lraj.eraw.uYtZJ6();
       kqDZ = new nOG.EOq();
       rqDP = new U71.P7c();
-      colorModeChangedHandlers = new dfj.Ffw();
+      colorModeChangedHandlers = new EventHelpers.WeakEvent();
       primaryStyle = XrKJ.WrKo.NnTn();
       secondaryStyle = XrKJ.WrKo.InTI();
       VqD8 = new List<string> {

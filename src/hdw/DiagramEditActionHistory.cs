@@ -438,7 +438,7 @@ namespace hdw
 		public void NotifyHistoryChanged()
 		{
 			this.Editor.YMSX();
-			this.aiP.QTKX(this, EventArgs.Empty);
+			this.aiP.Raise(this, EventArgs.Empty);
 			this.Editor.SMns();
 		}
 

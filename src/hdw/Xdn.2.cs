@@ -256,7 +256,7 @@ namespace hdw
 				this.watcher = a;
 				// Refresh runs before subscribers are told, so handlers see the updated state.
 				this.tRn();
-				this.VaY.QTKX(this, EventArgs.Empty);
+				this.VaY.Raise(this, EventArgs.Empty);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace hdw
                 Xdn client = tHQ.iHA.OGN.Client;
                 // OGN is released only when its client equals this window, so closing one window
                 // leaves another window's client intact.
-                if (this.kxd().Equals(client))
+                if (Xdn.kxd().Equals(client))
                 {
                     tHQ.iHA.OGN.HhGN();
                 }
@@ -185,11 +185,11 @@ namespace hdw
                 // other actions the using block receives null, which is allowed.
                 using (b.Value == DocumentChangeAction.Refresh ? this.Ixc().TabManager.yt39() : null)
                 {
-                    base.DCAH(Guid.Empty, Guid.Empty, true);
+                    this.DCAH(Guid.Empty, Guid.Empty, true);
                 }
             }
             this.dCAb();
-            this.TiK.Clear();
+            this.pendingCommands.Clear();
             this.wRC();
             // When FvBh is true, iaD is refilled from wvWO. Otherwise iaD is emptied.
             if (this.PCAU().Team.FvBh())
@@ -231,7 +231,7 @@ namespace hdw
                 {
                     Guid firstPageId = this.activeDocumentId;
                     Guid guid = default(Guid);
-                    base.DCAH(firstPageId, guid, false);
+                    this.DCAH(firstPageId, guid, false);
                 }
                 this.JxG(true);
             }
@@ -247,7 +247,7 @@ namespace hdw
             {
                 if (this.rCA5().Wm04(sPq.First) != null)
                 {
-                    base.DCAH(sPq.First, sPq.OTRD(), false);
+                    this.DCAH(sPq.First, sPq.OTRD(), false);
                 }
             }
             catch (Exception ex)
@@ -380,12 +380,12 @@ namespace hdw
 
         internal static bool t7G()
         {
-            return Xdn.a7a == null;
+            return Xdn.current == null;
         }
 
         internal static Xdn y7e()
         {
-            return Xdn.a7a;
+            return Xdn.current;
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace hdw
 
             internal void cnc()
             {
-                Xdn.Xia = false;
+                Xdn.isSessionActive = false;
             }
 
             internal pJE.tJh cnd(Screenshot screenshot)

@@ -27,9 +27,9 @@ namespace hdw
             movedHandlers = new rVz.qVm();
             minimizedHandlers = new rVz.qVm();
             restoredHandlers = new rVz.qVm();
-            beforeCloseHandlers = new M3A.G3d<h2J.VariableEventArgs>();
+            beforeCloseHandlers = new global::Events.WeakEvent<h2J.VariableEventArgs>();
             closedHandlers = new rVz.qVm();
-            notificationHandlers = new M3A.G3d<L2v.n22>();
+            notificationHandlers = new global::Events.WeakEvent<L2v.n22>();
             refreshedHandlers = new rVz.qVm();
             maximizedHandlers = new rVz.qVm();
             themeChangedHandlers = new rVz.qVm();
@@ -45,12 +45,27 @@ namespace hdw
             mouseHooks = new eXO.XXt<AXq.IX7>();
             listeners = new eXO.XXt<AXa.EXu>();
             pluginLoader = new FXl.YXr(this);
+            pendingCommands = new Jr9.brh<gzw.qzn>();
             uiTimer = window;
             this.host = host;
             this.documentType = documentType;
             window.Client = this;
             lx9(this);
             startupTimer = AppRuntime.AppHost.TimeoutInvoke(1.0, false, new EventHandler(OnStartupTimerTick), string.Empty, true);
+        }
+
+        /// <summary>
+        /// Subscribes to WindowNotification; other code attaches its notification handlers
+        /// through this method.
+        /// </summary>
+        public void dCAI(EventHandler<L2v.n22> handler)
+        {
+            WindowNotification += handler;
+        }
+
+        public void vCA9(EventHandler<L2v.n22> handler)
+        {
+            WindowNotification -= handler;
         }
     }
 }

@@ -240,7 +240,7 @@ namespace hdw
 				System.Guid b = Editor.tMLP();
 				using (RUk.lUN tabLock = Ixc().TabManager.yt39())
 				{
-					base.DCAH(System.Guid.Empty, default(System.Guid), false);
+					this.DCAH(System.Guid.Empty, default(System.Guid), false);
 				}
 				iaD.Clear();
 				Vxp(null);
@@ -269,11 +269,11 @@ namespace hdw
 				return;
 			}
 			wRi();
-			foreach (DrW.grK<gzw.qzn, gzw.qzn> group in Wgh.zgc.STqm<gzw.qzn, gzw.qzn>(TiK, new YgM.igb<gzw.qzn, gzw.qzn>(cc.cmi.cnm)))
+			foreach (DrW.grK<gzw.qzn, gzw.qzn> group in Wgh.zgc.STqm<gzw.qzn, gzw.qzn>(pendingCommands, new YgM.igb<gzw.qzn, gzw.qzn>(cc.cmi.cnm)))
 			{
 				lRP(group.Group);
 			}
-			TiK.Clear();
+			pendingCommands.Clear();
 		}
 
 		private void bRU()

@@ -29,9 +29,9 @@ namespace hdw
         private readonly rVz.qVm movedHandlers;
         private readonly rVz.qVm minimizedHandlers;
         private readonly rVz.qVm restoredHandlers;
-        private readonly M3A.G3d<h2J.VariableEventArgs> beforeCloseHandlers;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> beforeCloseHandlers;
         private readonly rVz.qVm closedHandlers;
-        private readonly M3A.G3d<L2v.n22> notificationHandlers;
+        private readonly global::Events.WeakEvent<L2v.n22> notificationHandlers;
         private readonly rVz.qVm refreshedHandlers;
         private readonly rVz.qVm maximizedHandlers;
         private readonly rVz.qVm themeChangedHandlers;
@@ -211,67 +211,67 @@ namespace hdw
         {
             // Handlers get a fresh EventArgs rather than the one passed in, so the incoming
             // arguments never reach subscribers of WindowShown.
-            shownHandlers.QTKX(this, new EventArgs());
+            shownHandlers.Raise(this, new EventArgs());
         }
 
         private void RaiseLoad(EventArgs e)
         {
-            loadHandlers.QTKX(this, e);
+            loadHandlers.Raise(this, e);
         }
 
         private void RaiseBeforeClose(h2J.VariableEventArgs e)
         {
-            beforeCloseHandlers.QTKX(this, e);
+            beforeCloseHandlers.Raise(this, e);
         }
 
         private void RaiseClosed(EventArgs e)
         {
-            closedHandlers.QTKX(this, e);
+            closedHandlers.Raise(this, e);
         }
 
         private void RaiseActivated(EventArgs e)
         {
-            activatedHandlers.QTKX(this, e);
+            activatedHandlers.Raise(this, e);
         }
 
         private void RaiseResized(EventArgs e)
         {
-            resizedHandlers.QTKX(this, e);
+            resizedHandlers.Raise(this, e);
         }
 
         private void RaiseMoved(EventArgs e)
         {
-            movedHandlers.QTKX(this, e);
+            movedHandlers.Raise(this, e);
         }
 
         private void RaiseMinimized(EventArgs e)
         {
-            minimizedHandlers.QTKX(this, e);
+            minimizedHandlers.Raise(this, e);
         }
 
         private void RaiseRestored(EventArgs e)
         {
-            restoredHandlers.QTKX(this, e);
+            restoredHandlers.Raise(this, e);
         }
 
         private void RaiseNotification(L2v.n22 e)
         {
-            notificationHandlers.QTKX(this, e);
+            notificationHandlers.Raise(this, e);
         }
 
         private void RaiseMaximized(EventArgs e)
         {
-            maximizedHandlers.QTKX(this, e);
+            maximizedHandlers.Raise(this, e);
         }
 
         private void RaiseThemeChanged(EventArgs e)
         {
-            themeChangedHandlers.QTKX(this, e);
+            themeChangedHandlers.Raise(this, e);
         }
 
         private void RaiseSettingsChanged(EventArgs e)
         {
-            settingsChangedHandlers.QTKX(this, e);
+            settingsChangedHandlers.Raise(this, e);
         }
 
         protected virtual void OnInitialized()
@@ -347,7 +347,7 @@ namespace hdw
             dxAu.IxAq.JmCt(true, true);
             // Load handlers, content loading and opening the startup file all run inside this
             // scope and finish before it is disposed.
-            using (new RUk.lUN(new Lg5.Ogg(cmy), null))
+            using (new RUk.lUN(new Lg5.Ogg(Xdn.cc.cmi.cmy), null))
             {
                 // Load is raised before LoadContent, so Load handlers run before any content
                 // exists.

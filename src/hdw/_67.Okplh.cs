@@ -72,7 +72,7 @@ namespace hdw
                 String message;
                 fXY.SXF archiveVersion;
                 le7.feQ.lylJ(filename, out message, out archiveVersion);
-                if (!MelsaVan.StringExtensions.IsEmpty(message))
+                if (!global::MelsaVan.StringExtensions.IsEmpty(message))
                 {
                     AppRuntime.AppHost.ShowWarningMessage(message, null);
                     return;
@@ -212,7 +212,7 @@ namespace hdw
         /// </summary>
         public static IDisposable dRu()
         {
-            Xia = true;
+            isSessionActive = true;
             var callback = new Lg5.Ogg(Xdn.cc.cmi.cnc);
             return new RUk.lUN(callback, null);
         }
@@ -231,7 +231,7 @@ namespace hdw
                 return;
 
             var message = hVv.VV2.IT1i(wxDc.FxDB.bJku(13200), new object[] { PCAU().Q09Q().iTvd(difference), iNq.lN7.TTb0().iTvd(difference) });
-            if (!Xia)
+            if (!isSessionActive)
                 AppRuntime.AppHost.ShowInformationMessage(message);
         }
 
@@ -254,7 +254,7 @@ namespace hdw
             var disposable = OR8(true, null);
             try
             {
-                yaf.QTKX(this, EventArgs.Empty);
+                yaf.Raise(this, EventArgs.Empty);
                 DCA6().SyncOuterObject.Info.Value = true;
             }
             finally

@@ -79,15 +79,15 @@ namespace hnq
         }
         private void RaiseUserValueChanged(System.EventArgs args)
         {
-            userValueChangedHandlers.QTKX(this, args);
+            userValueChangedHandlers.Raise(this, args);
         }
         internal void hslo(System.EventArgs args)
         {
-            internalValueChangedHandlers.QTKX(this, args);
+            internalValueChangedHandlers.Raise(this, args);
         }
         internal void Hsl8(System.EventArgs args)
         {
-            secondaryEventHandlers.QTKX(this, args);
+            secondaryEventHandlers.Raise(this, args);
         }
         /// <summary>
         /// Only acts when os8R() holds; if the thumb's RsoB() check holds the click stops after

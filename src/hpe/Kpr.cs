@@ -20,8 +20,8 @@ namespace hpe
         private iej.eew client;
         private bool showAll;
         protected int? dropDownHeight;
-        private readonly dfj.Ffw popupVisibleChangedHandlers;
-        private readonly dfj.Ffw selectionChangedHandlers;
+        private readonly EventHelpers.WeakEvent popupVisibleChangedHandlers;
+        private readonly EventHelpers.WeakEvent selectionChangedHandlers;
         private Predicate<Nrec.ereL> filter;
         protected FRF.sR1 currentWidget;
         private SpecialWidgets specialWidgets;
@@ -84,10 +84,10 @@ namespace hpe
             : base(control)
         {
             this.toolTipText = DfF.nf1.i2JE(fraD.xraI.qESJ(179998));
-            this.popupVisibleChangedHandlers = new dfj.Ffw();
-            this.selectionChangedHandlers = new dfj.Ffw();
+            this.popupVisibleChangedHandlers = new EventHelpers.WeakEvent();
+            this.selectionChangedHandlers = new EventHelpers.WeakEvent();
             // Links the button back to this owner through the attached property.
-            fwf.Gwd.DYfD<Kpr>(this.pGAI(), Kpr.AttachedOwner, this);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<Kpr>(this.pGAI(), Kpr.AttachedOwner, this);
             this.zGAe().bYi1(new EventHandler(this.OnPopupVisibleChanged));
             if (!deferContent)
                 this.BuildContent();
@@ -117,9 +117,9 @@ namespace hpe
 
         protected void BuildContent()
         {
-            WCH.TCU grid = new WCH.TCU();
-            grid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            grid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition grid = new GridDefinitions.GridDefinition();
+            grid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            grid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
 
             yTJ.GTo search = new yTJ.GTo(null, true, true, false, ControlSize.RegularTall, true);
             search.V7Wz = true;
@@ -264,7 +264,7 @@ namespace hpe
                 height = this.dropDownHeight.GetValueOrDefault();
             else
                 height = Math.Min(this.nGAY().cZk() + extra, 400);
-            WCH.TCU content = this.rGA4.Content;
+            GridDefinitions.GridDefinition content = this.rGA4.Content;
             double? preferredWidth = this.FGAi();
             // Without a preferred width the popup is at least 210 wide and grows to match a wider
             // owner button.
@@ -290,7 +290,7 @@ namespace hpe
 
         protected virtual void OnPopupVisibleChanged(object sender, EventArgs e)
         {
-            this.popupVisibleChangedHandlers.C24H(sender, e);
+            this.popupVisibleChangedHandlers.Raise(sender, e);
             if (this.zGAe().Visible)
             {
                 this.searchBox.E7Wd();
@@ -338,7 +338,7 @@ namespace hpe
             {
                 this.selectedWidget = value;
                 this.UpdateButtonText(this.GetSelectedWidget());
-                this.selectionChangedHandlers.C24H(this, EventArgs.Empty);
+                this.selectionChangedHandlers.Raise(this, EventArgs.Empty);
             }
         }
 

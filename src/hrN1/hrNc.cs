@@ -16,16 +16,16 @@ namespace hrN1
 
         private string name;
 
-        private readonly dfj.Ffw itemsChanged;
+        private readonly EventHelpers.WeakEvent itemsChanged;
 
-        private readonly dfj.Ffw nameChanged;
+        private readonly EventHelpers.WeakEvent nameChanged;
 
         public hrNc(SzW.rz2 owner, string name, VrN2.OrNC source)
             : base(owner)
         {
             this.items = new List<prNw.QrNW>();
-            this.nameChanged = new dfj.Ffw();
-            this.itemsChanged = new dfj.Ffw();
+            this.nameChanged = new EventHelpers.WeakEvent();
+            this.itemsChanged = new EventHelpers.WeakEvent();
             // Subscribing here is what removes an entry on its own when its item is deleted; the
             // Guid constructor does not subscribe.
             source.Kns7(new EventHandler<qrN5.ErNF>(this.Pn6F));
@@ -40,8 +40,8 @@ namespace hrN1
             : base(owner, id)
         {
             this.items = new List<prNw.QrNW>();
-            this.nameChanged = new dfj.Ffw();
-            this.itemsChanged = new dfj.Ffw();
+            this.nameChanged = new EventHelpers.WeakEvent();
+            this.itemsChanged = new EventHelpers.WeakEvent();
         }
 
         public event EventHandler pn6z
@@ -58,7 +58,7 @@ namespace hrN1
 
         private void OnNameChanged(EventArgs e)
         {
-            this.nameChanged.C24H(this, e);
+            this.nameChanged.Raise(this, e);
         }
 
         public event EventHandler hn6d
@@ -75,7 +75,7 @@ namespace hrN1
 
         private void OnItemsChanged(EventArgs e)
         {
-            this.itemsChanged.C24H(this, e);
+            this.itemsChanged.Raise(this, e);
         }
 
         public override string TypeName

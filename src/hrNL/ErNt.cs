@@ -21,20 +21,20 @@ using yEgg;
 using FHt;
 using Lraj;
 using SzW;
-using dfj;
+using EventHelpers;
 namespace hrNL {
     public class erNt : pryg {
         List<hrNc> views;
         OrNC data;
-        private readonly Ffw dataChangedHandlers;
-        private readonly Ffw viewsChangedHandlers;
+        private readonly WeakEvent dataChangedHandlers;
+        private readonly WeakEvent viewsChangedHandlers;
         public erNt(bryn a)
             : base(a)
         {
             global::Lraj.eraw.uYtZJ6();
             views = new List<hrNc>();
-            dataChangedHandlers = new Ffw();
-            viewsChangedHandlers = new Ffw();
+            dataChangedHandlers = new WeakEvent();
+            viewsChangedHandlers = new WeakEvent();
             data = new OrNC(TngZ());
         }
         /// <summary>
@@ -45,8 +45,8 @@ namespace hrNL {
         {
             global::Lraj.eraw.uYtZJ6();
             views = new List<hrNc>();
-            dataChangedHandlers = new Ffw();
-            viewsChangedHandlers = new Ffw();
+            dataChangedHandlers = new WeakEvent();
+            viewsChangedHandlers = new WeakEvent();
         }
         public List<hrNc> BnA0() {
             return views;
@@ -85,7 +85,7 @@ namespace hrNL {
             dataChangedHandlers.Remove(a);
         }
         void OnDataChanged(EventArgs a) {
-            dataChangedHandlers.C24H(this, a);
+            dataChangedHandlers.Raise(this, a);
         }
         public void nn6g(EventHandler a) {
             viewsChangedHandlers.Add(a, true);
@@ -94,7 +94,7 @@ namespace hrNL {
             viewsChangedHandlers.Remove(a);
         }
         protected void hnAW(EventArgs a) {
-            viewsChangedHandlers.C24H(this, a);
+            viewsChangedHandlers.Raise(this, a);
         }
         public override void Dispose() {
             foreach (hrNc item in views) {

@@ -46,31 +46,31 @@ namespace hs5
         
         private void InitializeControls()
         {
-            WCH.TCU layout;
+            GridDefinitions.GridDefinition layout;
             cwp.AwM presetsRow;
             cwp.AwM collapsedRow;
             cwp.AwM expandedRow;
             eCr.MCy caption;
-            layout = new WCH.TCU();
-            layout.qYrN(new HCJ.lCo[]
+            layout = new GridDefinitions.GridDefinition();
+            layout.qYrN(new GridSizing.GridSize[]
             {
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF});
-            layout.CYrC(new HCJ.lCo[]
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit});
+            layout.CYrC(new GridSizing.GridSize[]
             {
-                        HCJ.lCo.xYr3});
+                        GridSizing.GridSize.Star});
             layout.eYjO(10d);
             showIconsCheckBox = new LOj.XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             showIconsCheckBox.Text = nf1.i2JE(xraI.qESJ(172794));
-            iconsGrid = new WCH.TCU();
-            iconsGrid.qYrN(new HCJ.lCo[]
+            iconsGrid = new GridDefinitions.GridDefinition();
+            iconsGrid.qYrN(new GridSizing.GridSize[]
             {
-                        HCJ.lCo.KYrF,
-                        HCJ.lCo.KYrF});
-            iconsGrid.CYrC(new HCJ.lCo[]
+                        GridSizing.GridSize.Fit,
+                        GridSizing.GridSize.Fit});
+            iconsGrid.CYrC(new GridSizing.GridSize[]
             {
-                        HCJ.lCo.xYr3});
+                        GridSizing.GridSize.Star});
             iconsGrid.eYjO(10d);
             iconsGrid.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
             presetsRow = new cwp.AwM(true, 0d, true, (System.Collections.Generic.IEnumerable<Qw3.kwG>)null);

@@ -8,7 +8,7 @@ namespace hs5
     {
         LOj.XOw showIconsCheckBox;
         
-        WCH.TCU iconsGrid;
+        GridDefinitions.GridDefinition iconsGrid;
         
         sWC.MWO firstPresetLink;
         

@@ -31,7 +31,7 @@ using LJz;
 using AppRuntime;
 using pdN;
 using PM6;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using SxQx = global::Quaratia.RectD;
 using uv8;
 using Uuh;

@@ -4,7 +4,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using B5z;
 using FHt;
-using HCJ;
+using GridSizing;
 using hOX;
 using K7T;
 using MC3;
@@ -29,7 +29,7 @@ namespace hwr
             this.maxWidth = maxWidth;
             this.sizeToContent = sizeToContent;
             // One default column spec; RY6I replaces it with one spec per button.
-            qYrN(new lCo[] { lCo.KYrF });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             tYj7(gap);
             pY6k(ControlContext.Panel);
             FY6J(size);
@@ -57,7 +57,7 @@ namespace hwr
             return allButtons;
         }
 
-        private readonly dfj.Ffw selectionChangedHandlers = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent selectionChangedHandlers = new EventHelpers.WeakEvent();
 
         public void EY6r(params mwy[] buttons)
         {
@@ -76,12 +76,12 @@ namespace hwr
                 if (!jHD.g21B(buttons))
                 {
                     List<mwy> list = jHD.c2ed<mwy>(buttons);
-                    List<lCo> list2 = new List<lCo>();
+                    List<GridSizing.GridSize> list2 = new List<GridSizing.GridSize>();
                     for (int i = 0; i < jHD.Count<mwy>((ICollection<mwy>)list); i++)
                     {
                         // One spec per button, in button order; the list must match the child
                         // count.
-                        list2.Add(sizeToContent ? lCo.KYrF : lCo.lYrI(1.0, TY6Y(), double.MaxValue));
+                        list2.Add(sizeToContent ? GridSizing.GridSize.Fit : GridSizing.GridSize.Proportional(1.0, TY6Y(), double.MaxValue));
                     }
                     CYrC(list2);
                     jYUs(list);
@@ -125,7 +125,7 @@ namespace hwr
 
         private void RaiseSelectionChanged(EventArgs e)
         {
-            selectionChangedHandlers.C24H(this, e);
+            selectionChangedHandlers.Raise(this, e);
         }
 
         public bool KY6v;

@@ -611,7 +611,7 @@ namespace hx4L
 
 		private void OnEditorSelectionChanged(object A_0, EventArgs A_1)
 		{
-			selectionChanged.QTKX(this, A_1);
+			selectionChanged.Raise(this, A_1);
 			RaiseStateChanged();
 		}
 
@@ -623,7 +623,7 @@ namespace hx4L
 		private void RaiseStateChanged()
 		{
 			// Subscribers of this wrapper are told first, then the toolbar host, if any.
-			stateChanged.QTKX(this, EventArgs.Empty);
+			stateChanged.Raise(this, EventArgs.Empty);
 			GOm.vOw handler = BC1X();
 			if (handler == null)
 			{

@@ -70,7 +70,7 @@ namespace Hxap
 			// keeps the output short.
 			if (!YUv.eU2.xTBu(this.DWiO.cmok(), 1E-05))
 			{
-				dictionary[key] = MelsaVan.StringExtensions.ToCultureString(this.DWiO.cmok());
+				dictionary[key] = global::MelsaVan.StringExtensions.ToCultureString(this.DWiO.cmok());
 			}
 			// Solid fills need no extra XML element, so it is always null.
 			element = null;

@@ -156,7 +156,7 @@ namespace hxG
       }).Inl6(Nryr.kryy.LnGP))
       {
         qreK.PropertyValue oreN2 = (qreK.PropertyValue) this.GetDocumentStyle()[oreN1.Name];
-        if (vrr2.wrrC.Kn5y(oreN2) && !oreN2.fn5U(oreN1))
+        if (vrr2.wrrC.Kn5y(oreN2) && !oreN2.HasSameValue(oreN1))
           list.Add(oreN2);
       }
       return list;

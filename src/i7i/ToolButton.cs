@@ -14,7 +14,7 @@ using m7c;
 using nxAg;
 using nxqb;
 using ox7b;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using rvy;
 using rxAc;
 using v7S;

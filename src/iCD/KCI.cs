@@ -19,9 +19,9 @@ namespace iCD
 
 		private bool applyingResize;
 
-		private readonly dfj.Ffw resizeFinishedHandlers;
+		private readonly EventHelpers.WeakEvent resizeFinishedHandlers;
 
-		protected readonly dXe.GXy<N7s.v7P> NYgW;
+		protected readonly WeakEvents.WeakEvent<N7s.v7P> NYgW;
 
 		private double headerOffset;
 
@@ -84,8 +84,8 @@ namespace iCD
 		public KCI()
 		{
 			Lraj.eraw.uYtZJ6();
-			this.resizeFinishedHandlers = new dfj.Ffw();
-			this.NYgW = new dXe.GXy<N7s.v7P>();
+			this.resizeFinishedHandlers = new EventHelpers.WeakEvent();
+			this.NYgW = new WeakEvents.WeakEvent<N7s.v7P>();
 			this.xFSC(true);
 			this.hFSp(false);
 			this.lYgA(0.0);
@@ -184,7 +184,7 @@ namespace iCD
 
 		private void RaiseResizeFinished()
 		{
-			this.resizeFinishedHandlers.C24H(this, EventArgs.Empty);
+			this.resizeFinishedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		protected override void JFvA(P57.H55 args)
@@ -250,8 +250,8 @@ namespace iCD
 			// Headers after the first column pass true, the first passes false.
 			hOX.TOf.fqMz(graphics, formControlProperties, false, false, this.IFSF() > 0, this.WYgs());
 			// Paint listeners run after the native header is drawn, so they paint over it.
-			this.NYgW.C24H(this, args);
-			fwf.Gwd.UYft(this.FYQI(), args.OqSN(), args.SqSC());
+			this.NYgW.Raise(this, args);
+			Quaratia.Platform.Controls.ControlExtensions.PaintChildren(this.FYQI(), args.OqSN(), args.SqSC());
 		}
 
 		static KCI()

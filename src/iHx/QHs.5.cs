@@ -177,7 +177,7 @@ namespace iHx
                     oFv.s0xj(true, false, false, true);
                     string path = Path.Combine(
                         folderDialog.PMgi(),
-                        GetUniqueFileName(VB9.SBE.X0NF(MelsaVan.StringExtensions.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
+                        GetUniqueFileName(VB9.SBE.X0NF(global::MelsaVan.StringExtensions.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
                     );
                     using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,

@@ -104,13 +104,13 @@ namespace iNB
                 urkG.hrkq.ycLs,
                 new urkG.hrkq(Client.KF3R().ycf4(), DfF.nf1.i2JE(fraD.xraI.qESJ(30996)), null)
             });
-            qYrN(new List<HCJ.lCo>
+            qYrN(new List<GridSizing.GridSize>
             {
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Fit
             });
-            CYrC(new List<HCJ.lCo>
+            CYrC(new List<GridSizing.GridSize>
             {
-                HCJ.lCo.xYr3
+                GridSizing.GridSize.Star
             });
             // The panel content is registered only after dxP has been set up above.
             lYUx(this.dxP, true);

@@ -55,7 +55,7 @@ namespace iNCe
 
                 // The rich text with the value is shown only for a selected node holding a value;
                 // otherwise the plain variable name is restored.
-                if (c1Rc.l1RN.Selected(this.kCH()) & hasValue)
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Selected(this.kCH()) & hasValue)
                 {
                     this.AttributedString = c17M.P17A.N17j(new J1aX.q1aW[]
                     {

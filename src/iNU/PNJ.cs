@@ -7,7 +7,7 @@ namespace iNU
 	/// Base for toolbar buttons: wraps the content control emX over a background element sized to
 	/// the shape, both hosted so the background paints behind the content.
 	/// </summary>
-	public abstract class PNJ : WCH.TCU
+	public abstract class PNJ : GridDefinitions.GridDefinition
 	{
 		protected Qw3.kwG emX;
 

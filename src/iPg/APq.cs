@@ -10,30 +10,30 @@ namespace iPG
         private readonly FDk.BDA printSettings;
         private readonly doC.coO editorContext;
         private wWE.mWT paperSizeCombo;
-        private dCV.WCK widthBox;
+        private Quaratia.NumericSpinBox widthBox;
         private wWE.mWT unitsCombo;
-        private dCV.WCK heightBox;
+        private Quaratia.NumericSpinBox heightBox;
         private lCS.RadioButtonSet orientationGroup;
         private wOW.HO2 portraitRadio;
         private wOW.HO2 landscapeRadio;
-        private dCV.WCK marginTopBox;
-        private dCV.WCK marginBottomBox;
-        private dCV.WCK marginLeftBox;
-        private dCV.WCK marginRightBox;
-        private dCV.WCK pixelWidthBox;
-        private dCV.WCK pixelHeightBox;
+        private Quaratia.NumericSpinBox marginTopBox;
+        private Quaratia.NumericSpinBox marginBottomBox;
+        private Quaratia.NumericSpinBox marginLeftBox;
+        private Quaratia.NumericSpinBox marginRightBox;
+        private Quaratia.NumericSpinBox pixelWidthBox;
+        private Quaratia.NumericSpinBox pixelHeightBox;
 
         private void BuildLayout()
         {
-            WCH.TCU rootGrid = new WCH.TCU();
+            GridDefinitions.GridDefinition rootGrid = new GridDefinitions.GridDefinition();
             // One stretching column and four rows. The second row stretches so the footer stays at
             // the bottom.
-            rootGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            rootGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            rootGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            rootGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 
-            WCH.TCU settingsGrid = new WCH.TCU();
-            settingsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            settingsGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition settingsGrid = new GridDefinitions.GridDefinition();
+            settingsGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            settingsGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             settingsGrid.tYj7(25d);
             settingsGrid.vYrz(mEc.hEL.L7Nx);
             settingsGrid.PYL2(this.J7N6);
@@ -112,8 +112,8 @@ namespace iPG
             eCr.MCy widthLabel = new eCr.MCy(string.Empty, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             widthLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(99270));
 
-            this.widthBox = new dCV.WCK(true);
-            this.widthBox.cqbA(false);
+            this.widthBox = new Quaratia.NumericSpinBox(true);
+            this.widthBox.SetIntegerOnly(false);
             this.widthBox.eYL5(50d);
             this.widthBox.SYKr(new EventHandler(this.OnWidthChanged));
 
@@ -121,8 +121,8 @@ namespace iPG
             heightLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(99284));
             heightLabel.PYL2(new NrVy.prKz(13d, 0d, 0d, 0d));
 
-            this.heightBox = new dCV.WCK(true);
-            this.heightBox.cqbA(false);
+            this.heightBox = new Quaratia.NumericSpinBox(true);
+            this.heightBox.SetIntegerOnly(false);
             this.heightBox.eYL5(50d);
             this.heightBox.SYKr(new EventHandler(this.OnHeightChanged));
 
@@ -140,18 +140,18 @@ namespace iPG
             eCr.MCy pixelWidthLabel = new eCr.MCy(string.Empty, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             pixelWidthLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(99270));
 
-            this.pixelWidthBox = new dCV.WCK(true);
+            this.pixelWidthBox = new Quaratia.NumericSpinBox(true);
             this.pixelWidthBox.eYL5(50d);
-            this.pixelWidthBox.cqbA(false);
+            this.pixelWidthBox.SetIntegerOnly(false);
             this.pixelWidthBox.SYKr(new EventHandler(this.OnPixelWidthChanged));
 
             eCr.MCy pixelHeightLabel = new eCr.MCy(string.Empty, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             pixelHeightLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(99284));
             pixelHeightLabel.PYL2(new NrVy.prKz(13d, 0d, 0d, 0d));
 
-            this.pixelHeightBox = new dCV.WCK(true);
+            this.pixelHeightBox = new Quaratia.NumericSpinBox(true);
             this.pixelHeightBox.eYL5(50d);
-            this.pixelHeightBox.cqbA(false);
+            this.pixelHeightBox.SetIntegerOnly(false);
             this.pixelHeightBox.SYKr(new EventHandler(this.OnPixelHeightChanged));
 
             pixelsPanel.LYU6(new Qw3.kwG[] { pixelWidthLabel, this.pixelWidthBox, pixelHeightLabel, this.pixelHeightBox });
@@ -172,9 +172,9 @@ namespace iPG
             topMarginLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158738));
             topMarginLabel.PYL2(new NrVy.prKz(0d, 0d, 5d, 0d));
 
-            this.marginTopBox = new dCV.WCK(true);
+            this.marginTopBox = new Quaratia.NumericSpinBox(true);
             this.marginTopBox.eYL5(35d);
-            this.marginTopBox.cqbA(false);
+            this.marginTopBox.SetIntegerOnly(false);
             this.marginTopBox.SYKr(new EventHandler(this.OnTopMarginChanged));
 
             cwp.AwM bottomMarginPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -184,9 +184,9 @@ namespace iPG
             bottomMarginLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158744));
             bottomMarginLabel.PYL2(new NrVy.prKz(0d, 0d, 5d, 0d));
 
-            this.marginBottomBox = new dCV.WCK(true);
+            this.marginBottomBox = new Quaratia.NumericSpinBox(true);
             this.marginBottomBox.eYL5(35d);
-            this.marginBottomBox.cqbA(false);
+            this.marginBottomBox.SetIntegerOnly(false);
             this.marginBottomBox.SYKr(new EventHandler(this.OnBottomMarginChanged));
 
             cwp.AwM leftMarginPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -196,9 +196,9 @@ namespace iPG
             leftMarginLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158750));
             leftMarginLabel.PYL2(new NrVy.prKz(0d, 0d, 5d, 0d));
 
-            this.marginLeftBox = new dCV.WCK(true);
+            this.marginLeftBox = new Quaratia.NumericSpinBox(true);
             this.marginLeftBox.eYL5(35d);
-            this.marginLeftBox.cqbA(false);
+            this.marginLeftBox.SetIntegerOnly(false);
             this.marginLeftBox.SYKr(new EventHandler(this.OnLeftMarginChanged));
 
             cwp.AwM rightMarginPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -208,9 +208,9 @@ namespace iPG
             rightMarginLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(57328));
             rightMarginLabel.PYL2(new NrVy.prKz(0d, 0d, 5d, 0d));
 
-            this.marginRightBox = new dCV.WCK(true);
+            this.marginRightBox = new Quaratia.NumericSpinBox(true);
             this.marginRightBox.eYL5(35d);
-            this.marginRightBox.cqbA(false);
+            this.marginRightBox.SetIntegerOnly(false);
             this.marginRightBox.SYKr(new EventHandler(this.OnRightMarginChanged));
 
             rightMarginPanel.LYU6(new Qw3.kwG[] { rightMarginLabel, this.marginRightBox });
@@ -223,9 +223,9 @@ namespace iPG
             settingsGrid.LYU6(new Qw3.kwG[] { marginsLabel, marginsPanel });
 
             // Footer
-            WCH.TCU footerGrid = new WCH.TCU();
-            footerGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-            footerGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition footerGrid = new GridDefinitions.GridDefinition();
+            footerGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            footerGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             footerGrid.PYL2(new NrVy.prKz(15d));
 
             qWs.DWP saveDefaultsButton = new qWs.DWP(DfF.nf1.i2JE(fraD.xraI.qESJ(158756)));

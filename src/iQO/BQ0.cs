@@ -98,7 +98,7 @@ namespace iQO
 
 		private void OnChanged(EventArgs args)
 		{
-			changedHandlers.QTKX(this, args);
+			changedHandlers.Raise(this, args);
 		}
 
 		public void aY4(Ix7j.jx7C g, gxqi.Qxqy bounds)
@@ -198,7 +198,7 @@ namespace kQn
 
 		private void OnSelectedChanged(EventArgs a)
 		{
-			changedHandlers.QTKX(this, a);
+			changedHandlers.Raise(this, a);
 		}
 
 		public void VYb(EventHandler value)
@@ -303,7 +303,7 @@ namespace qQm
 				return;
 			}
 			Ix7j.jx7C g;
-			SetGradientImage(AppRuntime.AppHost.ev3i().iCx8(Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out g, false, true));
+			SetGradientImage(AppRuntime.AppHost.DebugConsole.iCx8(Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out g, false, true));
 			for (int x = 0; x < Width; x++)
 			{
 				// This is a white overlay whose alpha fades from left to right. With Width 178, x
@@ -396,7 +396,7 @@ namespace qQm
 
 		private void OnChanged(EventArgs args)
 		{
-			changedHandlers.QTKX(this, args);
+			changedHandlers.Raise(this, args);
 		}
 
 		public override void OnPaint(rvy.pvb a)

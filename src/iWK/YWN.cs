@@ -9,14 +9,14 @@ namespace iWK
 
         private readonly orKY.DrKi itemStyle;
 
-        private dXe.GXy<K7Q.X7m> itemChosenHandlers;
+        private WeakEvents.WeakEvent<K7Q.X7m> itemChosenHandlers;
 
         [System.Runtime.CompilerServices.SpecialName]
         public void yY3k(EventHandler<K7Q.X7m> handler) 
         {
             if (itemChosenHandlers == null) 
             {
-                itemChosenHandlers = new dXe.GXy<K7Q.X7m>();
+                itemChosenHandlers = new WeakEvents.WeakEvent<K7Q.X7m>();
             }
             itemChosenHandlers.Add(handler, true);
         }
@@ -100,7 +100,7 @@ namespace iWK
         /// </summary>
         private void OnItemClicked(object sender, M52.L5O<eCr.MCy> e) {
             Hide();
-            itemChosenHandlers?.C24H(sender, new K7Q.X7m(e.GqF3().Text, FHt.jHD.O21y<eCr.MCy>(itemList, e.GqF3())));
+            itemChosenHandlers?.Raise(sender, new K7Q.X7m(e.GqF3().Text, FHt.jHD.O21y<eCr.MCy>(itemList, e.GqF3())));
         }
 
         public void KY3F(string oldText, string newText) 

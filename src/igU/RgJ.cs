@@ -20,7 +20,7 @@ namespace igU
 		public IEnumerable<MzC.xzO> bjVm;
 		public IEnumerable<Guid> BjVU;
 		private double progressStep;
-		private readonly dfj.Ffw completedHandlers;
+		private readonly EventHelpers.WeakEvent completedHandlers;
 		private doC.coO client;
 		private gD8.eDa file;
 
@@ -118,7 +118,7 @@ namespace igU
 
 		protected void fjVg(EventArgs a)
 		{
-			this.completedHandlers.C24H(this, a);
+			this.completedHandlers.Raise(this, a);
 		}
 		public doC.coO Client
 		{
@@ -274,7 +274,7 @@ namespace igU
 			// step from the count.
 			this.stepCount = 10.0;
 			this.progressStep = 1.0;
-			this.completedHandlers = new dfj.Ffw();
+			this.completedHandlers = new EventHelpers.WeakEvent();
 		}
 	}
 }

@@ -132,7 +132,7 @@ namespace igaX
 
             var dialog = new oM5h.rM5m();
             dialog.mM5x(new string[] { lLQ0.ELQe.ULf1(116044), lLQ0.ELQe.ULf1(116092) });
-            if (!c1Rc.l1RN.OK(B12G.C123.O127().KL2P(dialog)))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(B12G.C123.O127().KL2P(dialog)))
                 return;
 
             string fileName = dialog.FileName;
@@ -175,7 +175,7 @@ namespace igaX
                     // prompt never appears if every target cell is free.
                     if (!existing.IsEmpty() && !existing.cIkU())
                     {
-                        if (!c1Rc.l1RN.OK(Xg5Y.og5B.ShowMessage(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(116206)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67902)), new global::Geometry.Size2D(400.0, 80.0))))
+                        if (!global::Quaratia.Platform.PlatformEnumExtensions.OK(Xg5Y.og5B.ShowMessage(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(116206)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67902)), new global::Geometry.Size2D(400.0, 80.0))))
                         {
                             return false;
                         }

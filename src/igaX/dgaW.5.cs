@@ -67,7 +67,7 @@ namespace igaX
       bool hasImage;
       if (value.Type == Quaratia.DocumentModel.DataType.Image)
       {
-        hasImage = image != SOWk.CacheableImageSource.oOXu;
+        hasImage = image != SOWk.CacheableImageSource.Empty;
       }
       else
       {
@@ -238,7 +238,7 @@ namespace igaX
         return;
       }
 
-      if (image == SOWk.CacheableImageSource.oOXu)
+      if (image == SOWk.CacheableImageSource.Empty)
       {
         return;
       }
@@ -248,12 +248,12 @@ namespace igaX
       preview.dUaa(true);
       preview.SUa2(false);
 
-      global::Geometry.Size2D imageSize = image.SOWz();
+      global::Geometry.Size2D imageSize = image.GetSize();
       // Images larger than 140 are shrunk to fit a 140 by 140 box; smaller images keep their own
       // size.
       if (imageSize.JMcU(140.0))
       {
-        global::Geometry.Rect scaled = eAZd.PAZt.YASL(image.VOXO(), new global::Geometry.Size2D(140.0, 140.0));
+        global::Geometry.Rect scaled = eAZd.PAZt.YASL(image.GetImage(), new global::Geometry.Size2D(140.0, 140.0));
         preview.MUkO(scaled.Size);
         preview.XUkV(true);
       }

@@ -391,7 +391,7 @@ namespace igaX
 								}
 								break;
 							case DataType.Image:
-								if(cell.AIkI() != SOWk.CacheableImageSource.oOXu)
+								if(cell.AIkI() != SOWk.CacheableImageSource.Empty)
 								{
 									value = cell.xIkc();
 									imageCells.Add(new MV8j.aV89<int, int>(row, column));

@@ -31,9 +31,9 @@ namespace ihC
 			}
 		}
 
-		private readonly dfj.Ffw currentStepChangedHandlers = new dfj.Ffw();
-		private readonly dfj.Ffw stateChangedHandlers = new dfj.Ffw();
-		private readonly dfj.Ffw finishedHandlers = new dfj.Ffw();
+		private readonly EventHelpers.WeakEvent currentStepChangedHandlers = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent stateChangedHandlers = new EventHelpers.WeakEvent();
+		private readonly EventHelpers.WeakEvent finishedHandlers = new EventHelpers.WeakEvent();
 
 		public void F7S2(EventHandler handler)
 		{
@@ -49,7 +49,7 @@ namespace ihC
 
 		private void OnCurrentStepChanged(EventArgs e)
 		{
-			currentStepChangedHandlers.C24H(this, e);
+			currentStepChangedHandlers.Raise(this, e);
 			return;
 		}
 
@@ -67,13 +67,13 @@ namespace ihC
 
 		private void OnStateChanged(EventArgs e)
 		{
-			stateChangedHandlers.C24H(this, e);
+			stateChangedHandlers.Raise(this, e);
 			return;
 		}
 
 		private void OnFinished(EventArgs e)
 		{
-			finishedHandlers.C24H(this, e);
+			finishedHandlers.Raise(this, e);
 			return;
 		}
 

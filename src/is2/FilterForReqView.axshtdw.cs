@@ -11,7 +11,7 @@ namespace is2
     public class FilterForReqView : mEc.hEL
     {
         private eCr.MCy lblTitle;
-        private WCH.TCU contentLayout;
+        private GridDefinitions.GridDefinition contentLayout;
         private H29.T2R itemsList;
         private cwp.AwM buttonsLayout;
         private readonly bool _useSelection;
@@ -20,17 +20,17 @@ namespace is2
 
         private void InitializeComponent()
         {
-            var layout = new WCH.TCU();
-            layout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            layout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            var layout = new GridDefinitions.GridDefinition();
+            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             layout.eYjO(10d);
 
             lblTitle = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             lblTitle.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(173656));
 
-            contentLayout = new WCH.TCU();
-            contentLayout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-            contentLayout.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            contentLayout = new GridDefinitions.GridDefinition();
+            contentLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+            contentLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             contentLayout.eYjO(5d);
 
             itemsList = new H29.T2R();

@@ -212,7 +212,7 @@ namespace ixjn
 
         #region Component Host
 
-        protected override RtD.Dte bCtA(nfA.afH info, global::Geometry.Vector2D location)
+        protected override RtD.Dte CreatePopupController(nfA.afH info, global::Geometry.Vector2D location)
         {
 			VxLC.SxLT sxLT = VxLC.SxLT.Create(info);
 			_ = sxLT.Size;
@@ -225,7 +225,7 @@ namespace ixjn
 			return sxLT;
         }
 
-        protected override void WCtQ(RtD.Dte host)
+        protected override void InitPopupController(RtD.Dte host)
         {
         }
 
@@ -233,7 +233,7 @@ namespace ixjn
         /// The host is sized to the content size times its scale, e.g. 200 wide at scale 1.5 gives
         /// 300.
         /// </summary>
-        protected override void ECtM(RtD.Dte host)
+        protected override void BringDependantWindow(RtD.Dte host)
         {
             var sxLT = (VxLC.SxLT)host;
             var subtract = host.ContainerInfo.gsxS().Size * sxLT.ContentScale;
@@ -242,7 +242,7 @@ namespace ixjn
             sxLT.Size = mxjo.VxjY.bBst(subtract);
         }
 
-        protected override void oCt2(RtD.Dte host)
+        protected override void RefreshWindow(RtD.Dte host)
         {
             if (!((host is VxLC.SxLT sxLT)))
             {
@@ -503,6 +503,21 @@ namespace ixjn
         public void MClJ(IntPtr handle)
         {
             gxeU.xxeX.NJO4(handle);
+        }
+
+        /// <summary>
+        /// Releases the lock that mCt3 or uClN took on the path: the stored handle is forgotten
+        /// and closed. A path with no stored handle is left alone.
+        /// </summary>
+        public void gCtm(string path)
+        {
+            if (!fileHandles.ContainsKey(path))
+            {
+                return;
+            }
+            IntPtr handle = fileHandles[path];
+            fileHandles.Remove(path);
+            MClJ(handle);
         }
 
         #endregion
@@ -777,7 +792,7 @@ namespace ixjn
         {
 			try
 			{
-				if ((MelsaVan.StringExtensions.IsNotEmpty(path)))
+				if ((global::MelsaVan.StringExtensions.IsNotEmpty(path)))
 					Process.Start(wxDc.FxDB.bJku(560180), wxDc.FxDB.bJku(560208) + path + wxDc.FxDB.bJku(38276));
 				else
 					Process.Start(wxDc.FxDB.bJku(560180));
@@ -825,9 +840,9 @@ namespace ixjn
         /// Custom cursor types look up cursors loaded from embedded resources by name; a missing
         /// key throws KeyNotFoundException.
         /// </summary>
-        public override void VCtP(bxT8.rxTa info)
+        public override void ActivateForm(bxT8.rxTa info)
         {
-            if (Yvf1)
+            if (isProcessCommandKey)
                 return;
             if (info == null)
             {
@@ -966,7 +981,7 @@ namespace ixjn
                             browser = Quaratia.Platform.Browser.Chrome;
                         var registryKey3 = registryKey2.OpenSubKey(wxDc.FxDB.bJku(560764));
                         var text2 = (string)registryKey3?.GetValue(null);
-                        if ((MelsaVan.StringExtensions.IsNotEmpty(text2)))
+                        if ((global::MelsaVan.StringExtensions.IsNotEmpty(text2)))
                             dictionary[browser] = text2;
                     }
                 }
@@ -983,7 +998,7 @@ namespace ixjn
             return dictionary;
         }
 
-        public override void YCtR(string url, Quaratia.Platform.Browser browser)
+        public override void OpenInBrowser(string url, Quaratia.Platform.Browser browser)
         {
 			if (browser == Quaratia.Platform.Browser.None)
 			{
@@ -996,7 +1011,7 @@ namespace ixjn
 			}
 			if (((browser != Quaratia.Platform.Browser.Edge)))
 			{
-				base.YCtR(url, browser);
+				base.OpenInBrowser(url, browser);
 				return;
 			}
 			// URLs without the expected prefix are opened through the shell; others go to Edge by
@@ -1127,7 +1142,7 @@ namespace ixjn
             return result;
         }
 
-        public override System.IO.Stream RCtD(System.IO.Stream source, AxImageFormat sourceFormat, global::Quaratia.SizeD size, AxImageFormat targetFormat)
+        public override System.IO.Stream PrepareStreamForImage(System.IO.Stream source, AxImageFormat sourceFormat, global::Quaratia.SizeD size, AxImageFormat targetFormat)
         {
             // Only SVG to PNG is supported; every other pair throws.
             if (sourceFormat != Quaratia.Platform.AxImageFormat.Svg || targetFormat != Quaratia.Platform.AxImageFormat.Png)
@@ -1194,32 +1209,32 @@ namespace ixjn
 
         GnV.JnP PtI.Ft1.UCtY(tn0.Vnt view)
         {
-            return KvfT(view);
+            return GetPopupParentFromControlHost(view);
         }
 
         void PtI.Ft1.xCti(nfA.afH info, global::Geometry.Vector2D location, tn0.Vnt view)
         {
-            Evf0(info, location, view);
+            AddPopup(info, location, view);
         }
 
         void PtI.Ft1.zCte(tn0.Vnt view)
         {
-            yvfB(view);
+            RemovePopup(view);
         }
 
         global::Geometry.Vector2D PtI.Ft1.tCtn(nfA.afH info)
         {
-            return tvfm(info);
+            return GetPopupWindowLocation(info);
         }
 
         void PtI.Ft1.pCtH(bxT8.rxTa info, bool value)
         {
-            hvfa(info, value);
+            ActivatePopupForm(info, value);
         }
 
         void PtI.Ft1.MCtb(bxT8.rxTa info)
         {
-            Wvfi(info);
+            ActivateFormUnflagged(info);
         }
 
         #endregion

@@ -15,7 +15,7 @@ using ClickArgs = C20.a2t;
 using PaintArgs = rvy.pvb;
 using Icons = uvO.Hv0;
 using Localizer = hVv.VV2;
-using TextTools = MelsaVan.StringExtensions;
+using TextTools = global::MelsaVan.StringExtensions;
 using Border = rxAc.PathData;
 using Rect = nxqb.IPointQuad;
 using DrawingContext = Ix7j.jx7C;
@@ -219,7 +219,7 @@ namespace j62 {
 		/// receives back through ACs1.
 		/// </summary>
 		private void OnPickClick(object sender, ClickArgs e) {
-			pickRequested.QTKX(sender, e);
+			pickRequested.Raise(sender, e);
 		}
 
 		public void GM4F(EventHandler handler) {

@@ -253,7 +253,7 @@ namespace j6t
             prototypePath = null;
             Quaratia.Platform.Configuration.RpResponseObject<string> rpResponseObject = AwX.Lwp.PsS7(dMRH(), createPanel.AM4K(), bizType, fileType, null);
             // An empty payload counts as failure, whatever else the response holds.
-            if (MelsaVan.StringExtensions.IsEmpty(rpResponseObject.Payload))
+            if (global::MelsaVan.StringExtensions.IsEmpty(rpResponseObject.Payload))
             {
                 dMRd(rpResponseObject.LocalMessage, true, null);
                 return false;
@@ -266,7 +266,7 @@ namespace j6t
         {
             tempFilePath = file.Team.Fvm0(createPanel.AM4K(), createPanel.qM4D(), tempFolder, fileType, dMRH(), prototypePath);
             // An empty path from Fvm0 means the local file was not created.
-            return !MelsaVan.StringExtensions.IsEmpty(tempFilePath);
+            return !global::MelsaVan.StringExtensions.IsEmpty(tempFilePath);
         }
 
         private bool CopyTempFile(string path)
@@ -337,7 +337,7 @@ namespace j6t
         {
             try
             {
-                if (!MelsaVan.StringExtensions.IsEmpty(tempFilePath) && System.IO.File.Exists(tempFilePath))
+                if (!global::MelsaVan.StringExtensions.IsEmpty(tempFilePath) && System.IO.File.Exists(tempFilePath))
                 {
                     System.IO.File.Delete(tempFilePath);
                 }

@@ -173,7 +173,7 @@ namespace m9H
 	using System;
 	using System.Runtime.CompilerServices;
 
-	using dfj;
+	using EventHelpers;
 
 	using fraD;
 
@@ -187,7 +187,7 @@ namespace m9H
 
 		private string name;
 
-		private Ffw nameChanged;
+		private WeakEvent nameChanged;
 
 		public C9U(rz2 context, string name)
 			: base(context)
@@ -242,7 +242,7 @@ namespace m9H
 			// The handler list is created lazily, so a folder nobody listens to allocates none.
 			if (nameChanged == null)
 			{
-				nameChanged = new Ffw();
+				nameChanged = new WeakEvent();
 			}
 			nameChanged.Add(handler, true);
 		}
@@ -250,7 +250,7 @@ namespace m9H
 		[SpecialName]
 		public void nguY(EventHandler handler)
 		{
-			Ffw handlers = nameChanged;
+			WeakEvent handlers = nameChanged;
 			if (handlers != null)
 			{
 				handlers.Remove(handler);
@@ -259,10 +259,10 @@ namespace m9H
 
 		private void Lgu7(EventArgs e)
 		{
-			Ffw handlers = nameChanged;
+			WeakEvent handlers = nameChanged;
 			if (handlers != null)
 			{
-				handlers.C24H(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 	}

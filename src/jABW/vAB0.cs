@@ -41,12 +41,12 @@ namespace jABW {
             }
             else
             {
-                JVKG.kVK3 m = default(JVKG.kVK3);
+                global::Geometry.Matrix m = default(global::Geometry.Matrix);
                 m.lVKv(a.X);
                 m.jVKZ(a.Y);
                 m.OVK0(b.X);
                 m.XVKK(b.Y);
-                JVKG.kVK3 M = m;
+                global::Geometry.Matrix M = m;
                 // Half the angle whose tangent is 2(a·b)/(a.LengthSquared() - b.LengthSquared()) rotates the two
                 // input vectors so their images become perpendicular. With a·b = 0 the angle is 0
                 // or π/2.

@@ -17,7 +17,7 @@ namespace jPJ
         private doC.coO _client;
         private wWE.mWT _configurationChooser;
         private CwZ.OwB _settingsTabs;
-        private WCH.TCU _configurationRow;
+        private GridDefinitions.GridDefinition _configurationRow;
         private cwp.AwM _configurationNamePanel;
         private nCs.HCP _configurationNameField;
         private sWC.MWO _createConfigurationButton;
@@ -38,17 +38,17 @@ namespace jPJ
 
         private void BuildLayout()
         {
-            var layout = new WCH.TCU();
-            layout.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(400d, double.MinValue) });
-            layout.qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            var layout = new GridDefinitions.GridDefinition();
+            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(400d, double.MinValue) });
+            layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 
             var settingsContent = CreateSettingsContent();
 
-            var buttonLayout = new WCH.TCU();
+            var buttonLayout = new GridDefinitions.GridDefinition();
             buttonLayout.tYj7(10d);
             buttonLayout.PYL2(new NrVy.prKz(15d));
-            buttonLayout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            buttonLayout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            buttonLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            buttonLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 
             _printButton = new pWq.oWu();
             _printButton.bY4K(true);
@@ -99,11 +99,11 @@ namespace jPJ
             return _scalingSettings;
         }
 
-        private WCH.TCU CreateConfigurationSettings()
+        private GridDefinitions.GridDefinition CreateConfigurationSettings()
         {
-            var layout = new WCH.TCU();
-            layout.CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(400d, double.MinValue) });
-            layout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            var layout = new GridDefinitions.GridDefinition();
+            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(400d, double.MinValue) });
+            layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
 
             _configurationNamePanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
             _configurationNamePanel.Vertical = false;
@@ -141,11 +141,11 @@ namespace jPJ
             _configurationChooser.Trimming = AxStringTrimming.EllipsisCharacter;
             _configurationChooser.PYL2(new NrVy.prKz(0d, 5d, 0d, 5d));
 
-            _configurationRow = new WCH.TCU();
+            _configurationRow = new GridDefinitions.GridDefinition();
             _configurationRow.PYL2(new NrVy.prKz(5d, 0d, 0d, 0d));
-            _configurationRow.qYrN(new HCJ.lCo[]
-                { HCJ.lCo.tYrE(hOX.TOf.Current.tqHZ() + 10d, double.MinValue) });
-            _configurationRow.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            _configurationRow.qYrN(new GridSizing.GridSize[]
+                { GridSizing.GridSize.Fixed(hOX.TOf.Current.tqHZ() + 10d, double.MinValue) });
+            _configurationRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             _configurationRow.lYUx(_configurationChooser, true);
 
             _configurationChooser.WYJE(new EventHandler<B5z.g5l>(ConfigurationChooser_ItemSelected));

@@ -13,7 +13,7 @@ namespace jPd
 		private doC.coO document;
 		private wOW.HO2 fullSizeRadio;
 		private wOW.HO2 scaleRadio;
-		private dCV.WCK scaleSpinner;
+		private Quaratia.NumericSpinBox scaleSpinner;
 		private cwp.AwM scaleRow;
 		private lCS.RadioButtonSet scaleTypeGroup;
 		private wOW.HO2 fitWidthRadio;
@@ -54,15 +54,15 @@ namespace jPd
 			scaleRow = new cwp.AwM(false, 6d, true, (IEnumerable<Qw3.kwG>)null);
 			scaleRadio = new wOW.HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			scaleRadio.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158858));
-			scaleSpinner = new dCV.WCK(true);
+			scaleSpinner = new Quaratia.NumericSpinBox(true);
 			// The spinner accepts 10 to 800 and starts disabled, since it is only enabled while
 			// the scale radio is selected.
-			scaleSpinner.hqbE(10d);
-			scaleSpinner.hqbu(800d);
+			scaleSpinner.SetMinimum(10d);
+			scaleSpinner.SetMaximum(800d);
 			scaleSpinner.eYL5(50d);
 			scaleSpinner.PqCC(fraD.xraI.qESJ(19288));
 			scaleSpinner.VYLW(false);
-			scaleSpinner.zqbp(new System.EventHandler(OnScaleChanged));
+			scaleSpinner.AddTextChangedHandler(new System.EventHandler(OnScaleChanged));
 			scaleRow.LYU6(new Qw3.kwG[]{scaleRadio, scaleSpinner});
 			
 			fitWidthRadio = new wOW.HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -107,9 +107,9 @@ namespace jPd
 			pageSetupLink.eYmH(new System.EventHandler<P57.H55>(OnPageSetupClicked));
 			pageHeaderRow.LYU6(new Qw3.kwG[]{pageHeader, pageSetupLink});
 			
-			WCH.TCU pageInfoGrid = new WCH.TCU();
-			pageInfoGrid.CYrC(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF});
-			pageInfoGrid.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF});
+			GridDefinitions.GridDefinition pageInfoGrid = new GridDefinitions.GridDefinition();
+			pageInfoGrid.CYrC(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit});
+			pageInfoGrid.qYrN(new GridSizing.GridSize[]{GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit});
 			pageInfoGrid.tYj7(10d);
 			pageInfoGrid.vYrz(mEc.hEL.L7Nx);
 			

@@ -1,7 +1,7 @@
 using Ahc;
 using DfF;
 using FHt;
-using HCJ;
+using GridSizing;
 using ihC;
 using KHE;
 using kHp;
@@ -13,7 +13,7 @@ using P57;
 using System;
 using System.Collections.Generic;
 using uon;
-using WCH;
+using GridDefinitions;
 using WWr;
 using Quaratia.Client.Import;
 using AWp;
@@ -26,7 +26,7 @@ using rCi;
 
 namespace jh7
 {
-    public class Sh5 : TCU, IhL
+    public class Sh5 : GridDefinitions.GridDefinition, IhL
     {
         private QCX libraryGrid;
         private readonly rhO settings;
@@ -38,8 +38,8 @@ namespace jh7
 
         public Sh5(rhO settings)
         {
-            qYrN(new lCo[] { lCo.xYr3 });
-            CYrC(new lCo[] { lCo.xYr3, lCo.KYrF });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             eYjO(15.0);
             this.settings = settings;
             InitializeControls();
@@ -119,7 +119,7 @@ namespace jh7
 
             // Rows are added in the order U2tg yields the ids. An empty library set leaves the
             // grid empty and makes CFwU pass an empty sequence.
-            foreach (Guid libraryId in libraries.U2tg())
+            foreach (Guid libraryId in libraries.GetPackageIds())
             {
                 xzO library = libraries.UnOh(libraryId);
                 this.libraryGrid.mYj0(new string[]

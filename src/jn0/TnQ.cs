@@ -1,5 +1,5 @@
 namespace jn0 {
-	public class TnQ:WCH.TCU,wCT.FCv { 
+	public class TnQ:GridDefinitions.GridDefinition,wCT.FCv { 
 	public P5x.t5b AttributedString{get=>label.AttributedString;set=>label.AttributedString=value;}
 		readonly bool flag;
 		readonly kWb.uWV owner;

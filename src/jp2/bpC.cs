@@ -9,9 +9,9 @@ namespace jp2
     using B7o;
     using CRD;
     using cwp;
-    using dCV;
+    using Quaratia;
     using DfF;
-    using dfj;
+    using EventHelpers;
     using E92;
     using eCr;
     using Fgc;
@@ -19,7 +19,7 @@ namespace jp2
     using fraD;
     using GWa;
     using H5N;
-    using HCJ;
+    using GridSizing;
     using hNx;
     using hOX;
     using iej;
@@ -35,7 +35,7 @@ namespace jp2
     using sO9;
     using SzW;
     using U5V;
-    using WCH;
+    using GridDefinitions;
     using wWE;
     using xAo;
     using xrnm;
@@ -45,7 +45,7 @@ namespace jp2
     public class bpC : HAa<Eh0>
     {
         private readonly mWT moveTypeBox;
-        private readonly TCU moveTypeGrid;
+        private readonly GridDefinitions.GridDefinition moveTypeGrid;
         private readonly MCy moveTypeLabel;
         private readonly AwM sizeModeRow;
         private readonly mWT sizeModeBox;
@@ -55,7 +55,7 @@ namespace jp2
         private readonly HCP yBox;
         private readonly DWZ yExpressionButton;
         private readonly mWT easingBox;
-        private readonly WCK durationBox;
+        private readonly NumericSpinBox durationBox;
         private readonly mWT trajectoryBox;
         private readonly AwM boundaryList;
         private readonly eew editorContext;
@@ -81,9 +81,9 @@ namespace jp2
             this.sizeModeBox.WYJE(new EventHandler<g5l>(this.OnSizeModeChanged));
             this.sizeModeRow = uMv.OGkU(nf1.i2JE(xraI.qESJ(181676)), this.sizeModeBox, true);
             layout.lYUx(this.sizeModeRow, true);
-            var grid = new TCU();
-            grid.CYrC(new[] { lCo.KYrF, lCo.xYr3, lCo.xYr3 });
-            grid.qYrN(new[] { lCo.KYrF });
+            var grid = new GridDefinitions.GridDefinition();
+            grid.CYrC(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
+            grid.qYrN(new[] { GridSizing.GridSize.Fit });
             grid.eYjO(18.0);
             this.moveTypeGrid = grid;
             var label = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center);
@@ -98,10 +98,10 @@ namespace jp2
             moveType.Width = 40.0;
             this.moveTypeBox = moveType;
             this.moveTypeBox.WYJE(new EventHandler<g5l>(this.OnMoveTypeChanged));
-            TCU xRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80440)), out this.xBox, out this.xExpressionButton, double.MaxValue);
+            GridDefinitions.GridDefinition xRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80440)), out this.xBox, out this.xExpressionButton, double.MaxValue);
             this.xBox.uq8N(new EventHandler(this.OnXChanged));
             this.xExpressionButton.eYmH(new EventHandler<H55>(this.OnEditXClicked));
-            TCU yRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80446)), out this.yBox, out this.yExpressionButton, double.MaxValue);
+            GridDefinitions.GridDefinition yRow = uMv.pGko(nf1.i2JE(xraI.qESJ(80446)), out this.yBox, out this.yExpressionButton, double.MaxValue);
             this.yBox.uq8N(new EventHandler(this.OnYChanged));
             this.yExpressionButton.eYmH(new EventHandler<H55>(this.OnEditYClicked));
             this.moveTypeGrid.LYU6(new kwG[] { this.moveTypeBox, xRow, yRow });
@@ -109,7 +109,7 @@ namespace jp2
             layout.lYUx(this.moveRow, true);
             AwM animationRow = uMv.hGkP(out this.easingBox, out this.durationBox, null, 18.0);
             this.easingBox.WYJE(new EventHandler<g5l>(this.OnEasingChanged));
-            this.durationBox.zqbp(new EventHandler(this.OnDurationChanged));
+            this.durationBox.AddTextChangedHandler(new EventHandler(this.OnDurationChanged));
             this.easingBox.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
             layout.lYUx(animationRow, true);
             var trajectory = new mWT();
@@ -548,7 +548,7 @@ namespace jp2
             };
         }
 
-        private class BoundaryRow : TCU
+        private class BoundaryRow : GridDefinitions.GridDefinition
         {
             private readonly eew context;
             private readonly Eh0 action;
@@ -559,8 +559,8 @@ namespace jp2
             private static readonly string[] operators;
             private static readonly string[] directions;
             private readonly bool initializing;
-            private readonly Ffw removeRequested;
-            private readonly Ffw changed;
+            private readonly WeakEvent removeRequested;
+            private readonly WeakEvent changed;
 
             private rz2 Scope => this.action.njNu().TngZ();
 
@@ -584,8 +584,8 @@ namespace jp2
               string value = null,
               Q9a valueScope = null)
             {
-                this.removeRequested = new Ffw();
-                this.changed = new Ffw();
+                this.removeRequested = new WeakEvent();
+                this.changed = new WeakEvent();
                 this.context = context;
                 this.action = action;
                 // OnEdited ignores events while this is true, so filling the boxes below does not
@@ -632,17 +632,17 @@ namespace jp2
                 var removeCell = new UIBase(LayoutAlignment.Far, LayoutAlignment.Center, new prKz());
                 removeCell.Content = removeButton;
                 removeCell.PYL2(new prKz(0.0, 0.0, 0.0, 3.0));
-                this.qYrN(new[] { lCo.KYrF });
+                this.qYrN(new[] { GridSizing.GridSize.Fit });
                 // Direction and remove columns are fixed to their controls' widths. The operator
                 // column can grow between 6 and 100, and the value column takes the remaining
                 // space.
                 this.CYrC(new[]
                 {
-                  lCo.tYrE(this.directionBox.Width),
-                  lCo.lYrI(6.0, 100.0, this.operatorBox.Width),
-                  lCo.lYrI(1.0, 10.0),
-                  lCo.KYrF,
-                  lCo.tYrE(removeButton.Width)
+                  GridSizing.GridSize.Fixed(this.directionBox.Width),
+                  GridSizing.GridSize.Proportional(6.0, 100.0, this.operatorBox.Width),
+                  GridSizing.GridSize.Proportional(1.0, 10.0),
+                  GridSizing.GridSize.Fit,
+                  GridSizing.GridSize.Fixed(removeButton.Width)
                 });
                 this.LYU6(new kwG[] { this.directionBox, this.operatorBox, this.valueBox, expressionCell, removeCell });
                 this.initializing = false;
@@ -756,7 +756,7 @@ namespace jp2
 
             private void RaiseRemoveRequested()
             {
-                this.removeRequested.C24H(this, EventArgs.Empty);
+                this.removeRequested.Raise(this, EventArgs.Empty);
             }
 
             public event EventHandler Changed
@@ -767,7 +767,7 @@ namespace jp2
 
             private void RaiseChanged()
             {
-                this.changed.C24H(this, EventArgs.Empty);
+                this.changed.Raise(this, EventArgs.Empty);
             }
 
             static BoundaryRow()

@@ -93,7 +93,7 @@ namespace jxTc
         /// </summary>
         public string qWdg()
         {
-            if (MelsaVan.StringExtensions.IsEmpty(text))
+            if (global::MelsaVan.StringExtensions.IsEmpty(text))
             {
                 return EWdR();
             }
@@ -135,7 +135,7 @@ namespace jxTc
                     rVz.qVm handlers = visibleChangedHandlers;
                     if (handlers != null)
                     {
-                        handlers.QTKX(this, EventArgs.Empty);
+                        handlers.Raise(this, EventArgs.Empty);
                     }
                 }
             }
@@ -181,7 +181,7 @@ namespace jxTc
                 rVz.qVm handlers = enabledChangedHandlers;
                 if (handlers != null)
                 {
-                    handlers.QTKX(this, EventArgs.Empty);
+                    handlers.Raise(this, EventArgs.Empty);
                 }
             }
         }

@@ -6,8 +6,8 @@ namespace k2w
     {
         private R2e.t2r target;
         private bool isRegistered;
-        private dXe.GXy<f5i.F5X> firstInputEvent;
-        private dXe.GXy<f5i.F5X> secondInputEvent;
+        private WeakEvents.WeakEvent<f5i.F5X> firstInputEvent;
+        private WeakEvents.WeakEvent<f5i.F5X> secondInputEvent;
         private bool suppressInput;
 
         public override void Dispose()
@@ -102,14 +102,14 @@ namespace k2w
         {
             if (firstInputEvent == null)
             {
-                firstInputEvent = new dXe.GXy<f5i.F5X>();
+                firstInputEvent = new WeakEvents.WeakEvent<f5i.F5X>();
             }
             firstInputEvent.Add(handler, true);
         }
 
         public void VYud(EventHandler<f5i.F5X> handler)
         {
-            dXe.GXy<f5i.F5X> handlers = firstInputEvent;
+            WeakEvents.WeakEvent<f5i.F5X> handlers = firstInputEvent;
             if (handlers == null)
             {
                 return;
@@ -123,10 +123,10 @@ namespace k2w
             {
                 return;
             }
-            dXe.GXy<f5i.F5X> handlers = firstInputEvent;
+            WeakEvents.WeakEvent<f5i.F5X> handlers = firstInputEvent;
             if (handlers != null)
             {
-                handlers.C24H(this, args);
+                handlers.Raise(this, args);
             }
         }
 
@@ -134,14 +134,14 @@ namespace k2w
         {
             if (secondInputEvent == null)
             {
-                secondInputEvent = new dXe.GXy<f5i.F5X>();
+                secondInputEvent = new WeakEvents.WeakEvent<f5i.F5X>();
             }
             secondInputEvent.Add(handler, true);
         }
 
         public void VYu6(EventHandler<f5i.F5X> handler)
         {
-            dXe.GXy<f5i.F5X> handlers = secondInputEvent;
+            WeakEvents.WeakEvent<f5i.F5X> handlers = secondInputEvent;
             if (handlers == null)
             {
                 return;
@@ -155,10 +155,10 @@ namespace k2w
             {
                 return;
             }
-            dXe.GXy<f5i.F5X> handlers = secondInputEvent;
+            WeakEvents.WeakEvent<f5i.F5X> handlers = secondInputEvent;
             if (handlers != null)
             {
-                handlers.C24H(this, args);
+                handlers.Raise(this, args);
             }
         }
 

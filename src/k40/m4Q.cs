@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 
 namespace k40 {
-	public class m4Q : WCH.TCU, k4L.U4t {
+	public class m4Q : GridDefinitions.GridDefinition, k4L.U4t {
 
 		private sWC.MWO localBrowseButton;
 		private HWo.DW8 alternateBrowseButton;
@@ -49,8 +49,8 @@ namespace k40 {
 		}
 
 		private void BuildLayout() {
-			qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-			CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+			qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+			CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
 			var folderSection = new cwp.AwM(true, 0d, true);
 			folderLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -14,7 +14,7 @@ namespace kKX
       // Label and number box sit side by side, with the label a fixed 65 units wide so that rows
       // line up.
       this.Vertical = false;
-      this.Bhw.phf.cqbA(false);
+      this.Bhw.phf.SetIntegerOnly(false);
       eCr.MCy label = new eCr.MCy(DfF.nf1.i2JE(labelText), (string) null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
       label.fqBU(Quaratia.Platform.ControlSize.Micro);
       label.Width = 65.0;
@@ -29,7 +29,7 @@ namespace kKX
       {
         // The box is set first, then the slider, so both show the new value even while the slider
         // is being dragged.
-        this.Bhw.phf.tqbq(value);
+        this.Bhw.phf.SetLastValue(value);
         this.Bhw.ghT.Value = value;
       }
     }

@@ -21,7 +21,7 @@ namespace kQu
         private XrKJ.WrKo globalGuideColor;
         private XrKJ.WrKo adaptiveGuideColor;
         private XrKJ.WrKo printGuideColor;
-        private readonly dfj.Ffw selectionChanged;
+        private readonly EventHelpers.WeakEvent selectionChanged;
         private Guid pageWidthGuideId;
         private Guid pageHeightGuideId;
         private mRL.NRt currentDiagram;
@@ -561,7 +561,7 @@ namespace kQu
                 graphics.kFQ9(new FrKM.ErKs(XrKJ.WrKo.fnUz(230, hOX.TOf.Uqam().FqAO())), box);
                 graphics.yF5q(hOX.TOf.Uqam().dqkP().cnQc(1), box);
                 var textBounds = new DrxM.prxs(bounds.X + 2, bounds.Y + 3, bounds.Width - 4, bounds.Height - 4);
-                var format = UrK5.frKF.Default;
+                var format = TextFormatting.TextFormat.Default;
                 format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                 graphics.FFQe(Text, new orKY.DrKi(B7o.O78.cq50().kqah(), 9), hOX.TOf.Uqam().VqA7().mnQn(), textBounds, format);
             }
@@ -650,7 +650,7 @@ namespace kQu
         private void OnSelectionChanged(EventArgs e)
         {
             UpdateGuideLocations(false);
-            selectionChanged.C24H(this, e);
+            selectionChanged.Raise(this, e);
         }
         public YQ6(sQP.HQ4 editor, Wrkl.irkj menuSource)
           : base(editor, true)
@@ -663,7 +663,7 @@ namespace kQu
             globalGuideColor = Gei.deX.GlobalGuideColor;
             adaptiveGuideColor = Gei.deX.AdaptiveGuideColor;
             printGuideColor = Gei.deX.PrintGuideColor;
-            selectionChanged = new dfj.Ffw();
+            selectionChanged = new EventHelpers.WeakEvent();
             pageWidthGuideId = Guid.Empty;
             pageHeightGuideId = Guid.Empty;
             deleteItem.Info.ncof(new EventHandler(OnDeleteClicked));

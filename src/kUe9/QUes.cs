@@ -15,7 +15,7 @@ namespace kUe9
 		}
 		private void Initialize()
 		{
-			this.isFlat = c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ());
+			this.isFlat = global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ());
 			this.Width = QUes.AUev;
 			this.RO9Q(QUes.AUev);
 			this.CornerRadius = 3;

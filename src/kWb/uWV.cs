@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using dfj;
+using EventHelpers;
 using DrxM;
 using e7a;
-using fwf;
+using Quaratia.Platform.Controls;
 using iw7;
 using K7T;
 using m2k;
@@ -31,11 +31,11 @@ namespace kWb {
 		bool sharedHost;
 		prKz border;
 
-		Ffw hostChangedHandlers;
+		WeakEvent hostChangedHandlers;
 		bool resizeToContent;
 		bool fitContentWidth;
 
-		Ffw scrolledHandlers;
+		WeakEvent scrolledHandlers;
 
 		public prKz OY3D() { return border; }
 		public void UY3p(prKz a) { border = a; }
@@ -140,7 +140,7 @@ namespace kWb {
 			// the surface offset, add the scroll position. If no element is hit there, the
 			// original point is restored so the base search sees unmapped coordinates.
 			a = (a - XYF4.Location) + uYFg();
-			kwG found = Gwd.OYfv(gY3X().gYZ6(), a);
+			kwG found = Quaratia.Platform.Controls.ControlExtensions.ChildAt(gY3X().gYZ6(), a);
 			if (found != null)
 				return found;
 
@@ -160,9 +160,9 @@ namespace kWb {
 			rfW.Sf2.l24o(this);
 		}
 
-		public void LYF3(EventHandler a) { if (hostChangedHandlers == null) hostChangedHandlers = new Ffw(); hostChangedHandlers.Add(a, true); }
+		public void LYF3(EventHandler a) { if (hostChangedHandlers == null) hostChangedHandlers = new WeakEvent(); hostChangedHandlers.Add(a, true); }
 		public void cYFF(EventHandler a) {
-			Ffw c = hostChangedHandlers;
+			WeakEvent c = hostChangedHandlers;
 			if (c == null)
 				return;
 
@@ -170,11 +170,11 @@ namespace kWb {
 		}
 
 		private void RaiseHostChanged(EventArgs a) {
-			Ffw c = hostChangedHandlers;
+			WeakEvent c = hostChangedHandlers;
 			if (c == null)
 				return;
 
-			c.C24H(this, a);
+			c.Raise(this, a);
 		}
 		private void OnHostChanged(object a, EventArgs b) {
 			RaiseHostChanged(EventArgs.Empty);
@@ -368,11 +368,11 @@ namespace kWb {
 		public event EventHandler Scrolled {
 			add {
 				if (scrolledHandlers == null)
-					scrolledHandlers = new Ffw();
+					scrolledHandlers = new WeakEvent();
 				scrolledHandlers.Add(value, true);
 			}
 			remove {
-				Ffw c = scrolledHandlers;
+				WeakEvent c = scrolledHandlers;
 				if (c == null)
 					return;
 
@@ -381,11 +381,11 @@ namespace kWb {
 		}
 
 		private void RaiseScrolled(EventArgs a) {
-			Ffw c = scrolledHandlers;
+			WeakEvent c = scrolledHandlers;
 			if (c == null)
 				return;
 
-			c.C24H(this, a);
+			c.Raise(this, a);
 		}
 
 		private void OnHostScrolled(object a, EventArgs b) {

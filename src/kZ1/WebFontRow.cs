@@ -80,7 +80,7 @@ namespace kZ1
 
         private void OnRemoveClicked(object sender, C20.a2t e)
         {
-            this.removeRequestedHandlers.QTKX(this, e);
+            this.removeRequestedHandlers.Raise(this, e);
         }
 
         /// <summary>

@@ -294,7 +294,7 @@ namespace bZF
 				serverComboBox.Fsku(index);
 			}
 			// Subscribers are notified on every call, even when the index was already correct.
-			changedHandlers.QTKX(this, EventArgs.Empty);
+			changedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		private void OnServerUpdated(object A_0, Qvm.Rvw A_1)
@@ -304,7 +304,7 @@ namespace bZF
 			// update with no current server assigned throws.
 			if (A_1 == null || A_1.cvFP() == XMyH().SvKd())
 			{
-				changedHandlers.QTKX(this, EventArgs.Empty);
+				changedHandlers.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -397,7 +397,7 @@ namespace bZF
 			}
 			// The list is reloaded before notifying, so handlers see the edited servers.
 			RefreshServerList();
-			changedHandlers.QTKX(this, EventArgs.Empty);
+			changedHandlers.Raise(this, EventArgs.Empty);
 		}
 	}
 }

@@ -64,46 +64,46 @@ public class mcJZ : SZF.TZL
 
     public bool AlwaysShowMasters
     {
-        get { return c1Rc.l1RN.i15V(AlwaysShownContainers); }
-        set { AlwaysShownContainers = c1Rc.l1RN.V151(AlwaysShownContainers, value); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.i15V(AlwaysShownContainers); }
+        set { AlwaysShownContainers = global::Quaratia.Platform.PlatformEnumExtensions.V151(AlwaysShownContainers, value); }
     }
 
     public bool AlwaysShowDynamicPanels
     {
-        get { return c1Rc.l1RN.H15I(AlwaysShownContainers); }
-        set { AlwaysShownContainers = c1Rc.l1RN.g15U(AlwaysShownContainers, value); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.H15I(AlwaysShownContainers); }
+        set { AlwaysShownContainers = global::Quaratia.Platform.PlatformEnumExtensions.g15U(AlwaysShownContainers, value); }
     }
 
     public bool AlwaysShowRepeaters
     {
-        get { return c1Rc.l1RN.Repeater(AlwaysShownContainers); }
-        set { AlwaysShownContainers = c1Rc.l1RN.D15O(AlwaysShownContainers, value); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.Repeater(AlwaysShownContainers); }
+        set { AlwaysShownContainers = global::Quaratia.Platform.PlatformEnumExtensions.D15O(AlwaysShownContainers, value); }
     }
 
     public bool AlwaysShowLayers
     {
-        get { return c1Rc.l1RN.z15y(AlwaysShownContainers); }
-        set { AlwaysShownContainers = c1Rc.l1RN.f15A(AlwaysShownContainers, value); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.z15y(AlwaysShownContainers); }
+        set { AlwaysShownContainers = global::Quaratia.Platform.PlatformEnumExtensions.f15A(AlwaysShownContainers, value); }
     }
 
     public bool ExpandMasters
     {
-        get { return c1Rc.l1RN.i15V(ExpandedContainers); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.i15V(ExpandedContainers); }
     }
 
     public bool ExpandDynamicPanels
     {
-        get { return c1Rc.l1RN.H15I(ExpandedContainers); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.H15I(ExpandedContainers); }
     }
 
     public bool ExpandRepeaters
     {
-        get { return c1Rc.l1RN.Repeater(ExpandedContainers); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.Repeater(ExpandedContainers); }
     }
 
     public bool ExpandLayers
     {
-        get { return c1Rc.l1RN.z15y(ExpandedContainers); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.z15y(ExpandedContainers); }
     }
 
     public IEnumerable<eI6b.FI6j> DiagramObjects
@@ -247,32 +247,32 @@ public class mcJZ : SZF.TZL
 
     public bool IncludeFocused
     {
-        get { return c1Rc.l1RN.Focused(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.Focused(SpecialWidgetTypes); }
     }
 
     public bool IncludePageNameLink
     {
-        get { return c1Rc.l1RN.e15N(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.e15N(SpecialWidgetTypes); }
     }
 
     public bool IncludePage
     {
-        get { return c1Rc.l1RN.Page(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.Page(SpecialWidgetTypes); }
     }
 
     public bool IncludeMasterName
     {
-        get { return c1Rc.l1RN.p15g(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.p15g(SpecialWidgetTypes); }
     }
 
     public bool IncludeWidgetsBelow
     {
-        get { return c1Rc.l1RN.WidgetsBelow(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.WidgetsBelow(SpecialWidgetTypes); }
     }
 
     public bool IncludeWidgetsRight
     {
-        get { return c1Rc.l1RN.WidgetsRight(SpecialWidgetTypes); }
+        get { return global::Quaratia.Platform.PlatformEnumExtensions.WidgetsRight(SpecialWidgetTypes); }
     }
 
     public YAA2.NAAJ FocusedWidgetObject

@@ -29,7 +29,7 @@ namespace kvU
 
 		private readonly eCr.MCy titleLabel;
 
-		private readonly WCH.TCU buttonBar;
+		private readonly GridDefinitions.GridDefinition buttonBar;
 
 		private readonly eCr.MCy backButton;
 
@@ -41,7 +41,7 @@ namespace kvU
 
 		private readonly Qw3.kwG nextButton;
 
-		private readonly WCH.TCU headerPanel;
+		private readonly GridDefinitions.GridDefinition headerPanel;
 
 		private bool restoreDropdownAutoShow;
 

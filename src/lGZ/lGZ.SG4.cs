@@ -30,7 +30,7 @@ namespace lGZ
 
 		private readonly lGR.nG6 linkList;
 
-		private readonly M3A.G3d<Yew> openLinkHandlers;
+		private readonly global::Events.WeakEvent<Yew> openLinkHandlers;
 
 		public event EventHandler<Yew> OpenLinkEvent
 		{
@@ -46,7 +46,7 @@ namespace lGZ
 
 		private void RaiseOpenLink(Yew args)
 		{
-			openLinkHandlers.QTKX(this, args);
+			openLinkHandlers.Raise(this, args);
 		}
 
 		private void OnPopupChanged(object sender, EventArgs e)
@@ -95,7 +95,7 @@ namespace lGZ
 			RaiseOpenLink(new Yew(e.vyFN()));
 		}
 
-		public void jtrt(dml.smr source, lFX.aFp page, UJo.SearchResultEventArgs first, UJo.SearchResultEventArgs second, bool flag = false)
+		public void jtrt(dml.smr source, lFX.aFp page, UJo.BJY first, UJo.BJY second, bool flag = false)
 		{
 			linkList.qtrW(source, page, first, second, flag);
 		}

@@ -111,7 +111,7 @@ namespace lMo{
 		}
 		
 		internal void RaiseHotZonesChanged(){
-			changedHandlers.QTKX(this,EventArgs.Empty);
+			changedHandlers.Raise(this,EventArgs.Empty);
 		}
 		
 		public void ShowScreenshotHotZone(Screenshot screenshot){

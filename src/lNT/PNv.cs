@@ -39,10 +39,10 @@ namespace lNT
             iYQg(BorderStyle.None);
             NYxC(mEc.hEL.L7Nx);
 
-            WCH.TCU headerRow = new WCH.TCU();
-            headerRow.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition headerRow = new GridDefinitions.GridDefinition();
+            headerRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             // The second column has a 120 minimum width.
-            headerRow.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.tYrE(120d, double.MinValue) });
+            headerRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fixed(120d, double.MinValue) });
             headerRow.tYj7(6d);
 
             nCs.HCP headerTextBox = new nCs.HCP();
@@ -97,9 +97,9 @@ namespace lNT
             includeCheckBox.Selected = settings.rgdB();
             includeCheckBox.eqvX(new EventHandler(OnIncludeOptionChanged));
 
-            WCH.TCU filterRow = new WCH.TCU();
-            filterRow.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            filterRow.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition filterRow = new GridDefinitions.GridDefinition();
+            filterRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            filterRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
             filterRow.eYjO(5d);
 
             filterCheckBox = new LOj.XOw("", ControlSize.Regular, true, false, false, true);

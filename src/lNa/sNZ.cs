@@ -12,7 +12,7 @@ using FHt;
 
 namespace lNa
 {
-    public class sNZ : WCH.TCU
+    public class sNZ : GridDefinitions.GridDefinition
     {
         private AwM commandPanel;
         private AwM accountPanel;
@@ -83,10 +83,10 @@ namespace lNa
             // and subscribes on client.
             Client = a;
             Anchor = Position.All;
-            qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(60, double.MinValue) });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(60, double.MinValue) });
             // There are five columns, one per child passed to LYU6 in BuildLayout: clipboard,
             // command panel, overflow button, zoom host and account panel.
-            CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.lYrI(1, 14, double.MaxValue), HCJ.lCo.KYrF });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Proportional(1, 14, double.MaxValue), GridSizing.GridSize.Fit });
             BuildLayout();
             // The handler is attached before the stored value is assigned, so the assignment can
             // reach VisibilityOptionChanged.

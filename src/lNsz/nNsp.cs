@@ -15,9 +15,9 @@ namespace lNsz
 
         private readonly xV8K.BV8Z<Browser, string> browserNames = new xV8K.BV8Z<Browser, string>();
         private readonly xV8K.BV8Z<PrototypeViewOptions, string> viewOptionNames = new xV8K.BV8Z<PrototypeViewOptions, string>{
-            { PrototypeViewOptions.Default, c1Rc.l1RN.k167(PrototypeViewOptions.Default) },
-            { PrototypeViewOptions.PagesOpen, c1Rc.l1RN.k167(PrototypeViewOptions.PagesOpen) },
-            { PrototypeViewOptions.PlayerMinimized, c1Rc.l1RN.k167(PrototypeViewOptions.PlayerMinimized) }
+            { PrototypeViewOptions.Default, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.Default) },
+            { PrototypeViewOptions.PagesOpen, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.PagesOpen) },
+            { PrototypeViewOptions.PlayerMinimized, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.PlayerMinimized) }
         };
 
         private bool hasSecondaryPath = false;
@@ -111,11 +111,11 @@ namespace lNsz
             Dictionary<Browser, string> browsers = B12G.C123.O127().vLpj();
             // Default is added first and None last, with installed browsers between them; that is
             // the order the list shows.
-            browserNames.Add(Browser.Default, c1Rc.l1RN.V1R9(Browser.Default));
+            browserNames.Add(Browser.Default, global::Quaratia.Platform.PlatformEnumExtensions.V1R9(Browser.Default));
             foreach(Browser browser in browsers.Keys) {
-                browserNames.Add(browser, c1Rc.l1RN.V1R9(browser));
+                browserNames.Add(browser, global::Quaratia.Platform.PlatformEnumExtensions.V1R9(browser));
             }
-            browserNames.Add(Browser.None, c1Rc.l1RN.V1R9(Browser.None));
+            browserNames.Add(Browser.None, global::Quaratia.Platform.PlatformEnumExtensions.V1R9(Browser.None));
 
             tOxm.jOxd browserSelector = new tOxm.jOxd();
             browserSelector.HONE(true);
@@ -126,7 +126,7 @@ namespace lNsz
             browserSelector.RO9Q(115);
             // The stored browser is found by its display name. IndexOf gives -1 when that name is
             // not in the list.
-            browserSelector.MOrh(eVaz.mVap.lVD1<string>(browserSelector.JONL()).IndexOf(c1Rc.l1RN.V1R9(yUsD.YUs7.VUH9())));
+            browserSelector.MOrh(eVaz.mVap.lVD1<string>(browserSelector.JONL()).IndexOf(global::Quaratia.Platform.PlatformEnumExtensions.V1R9(yUsD.YUs7.VUH9())));
             browserSelector.fONW(new EventHandler(OnBrowserSelectionChanged));
             return browserSelector;
         }

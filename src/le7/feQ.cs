@@ -974,7 +974,7 @@ namespace le7
                 {
                     Quaratia.Platform.Configuration.Configurations.ProductName(false, false),
                     requiredVersion,
-                    (MelsaVan.StringExtensions.IsNotEmpty(item2) ? item2 : item),
+                    (global::MelsaVan.StringExtensions.IsNotEmpty(item2) ? item2 : item),
                     currentVersion
                 });
                 if (AppRuntime.AppHost.AskYesQuestion(text, null))
@@ -1139,7 +1139,7 @@ namespace le7
                 ValueTuple<string, string, bool> valueTuple = teamController.dvsV();
                 string item = valueTuple.Item1;
                 string item2 = valueTuple.Item2;
-                if (!feQ.cylB(ex, MelsaVan.StringExtensions.IsNotEmpty(item2) ? item2 : item))
+                if (!feQ.cylB(ex, global::MelsaVan.StringExtensions.IsNotEmpty(item2) ? item2 : item))
                 {
                     // Exceptions that cylB cannot turn into a message are rethrown as they are.
                     throw;

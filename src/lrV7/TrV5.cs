@@ -3,6 +3,7 @@ namespace lrV7
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
+    using oUF;
 
     /// <summary>
     /// A selection of design shapes that draws itself by flattening groups, batching shapes of

@@ -156,7 +156,7 @@ namespace luT
 
         protected void itQo(object sender, EventArgs e)
         {
-            changedHandlers.QTKX(this, e);
+            changedHandlers.Raise(this, e);
         }
 
         /// <summary>

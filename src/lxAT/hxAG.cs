@@ -248,7 +248,7 @@ namespace lxAT
                     OffsetSegment current = enumerator.Current;
                     current.mWt0[0] = null;
                     current.PWtT[0] = null;
-                    current.TWtv[0] = vxqL.NaN;
+                    current.Points[0] = vxqL.NaN;
                 }
             }
             finally

@@ -3,7 +3,7 @@ using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using Hg3;
 using Ix7j;
-using M3A;
+using global::Events;
 using QxqT;
 using rvy;
 using tn0;
@@ -13,7 +13,7 @@ namespace lxqj
 {
     public abstract class DiagramBase
     {
-        private readonly G3d<缩放事件数据> ZoomEvent = new G3d<缩放事件数据>();
+        private readonly global::Events.WeakEvent<缩放事件数据> ZoomEvent = new global::Events.WeakEvent<缩放事件数据>();
 
         /// <summary>
         /// 是否可显示
@@ -102,7 +102,7 @@ namespace lxqj
         public void Zoom(double scale, vxqL newOrgin, vxqL anchorPoint, bool finish = false)
         {
             //触发放缩事件
-            ZoomEvent.QTKX
+            ZoomEvent.Raise
                      (this, new 缩放事件数据
                      {
                          Scale = scale,

@@ -134,7 +134,7 @@ namespace lyUF
             var set = ((wORE.RORG)a).AdaptiveViewSet();
             if (set != null)
             {
-                foreach (var view in set.COnn())
+                foreach (var view in set.GetAllViews())
                 {
                     yield return view;
                 }
@@ -266,7 +266,7 @@ namespace lyUF
 
                 // Centered layouts use the content width alone; otherwise the right edge is used,
                 // which includes the left offset.
-                xMN.Width = ((!c1Rc.l1RN.Center(((oyUQ.gyUo)page).nyOu().AAyS().Value)) ? result.Right : result.Width);
+                xMN.Width = ((!global::Quaratia.Platform.PlatformEnumExtensions.Center(((oyUQ.gyUo)page).nyOu().AAyS().Value)) ? result.Right : result.Width);
             }
 
             return xMN;

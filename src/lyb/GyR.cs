@@ -158,7 +158,7 @@ offsetXScope=Itpl (  ).OffsetX.Scope;
 offsetYTextBox.Text=Itpl (  ).OffsetY.LiteralTextValue;
 offsetYScope=Itpl (  ).OffsetY.Scope;
 // An empty anchor falls back to a fixed default so the picker always shows a selection.
-anchorPicker.uMHC ( MelsaVan.StringExtensions.IsEmpty ( Itpl (  ).Anchor )?wxDc.FxDB.bJku ( 180778 ):Itpl (  ).Anchor );
+anchorPicker.uMHC ( global::MelsaVan.StringExtensions.IsEmpty ( Itpl (  ).Anchor )?wxDc.FxDB.bJku ( 180778 ):Itpl (  ).Anchor );
 behaviorComboBox.SskE ( Itpl (  ).EhBD (  ) );
 durationInput.Text=Itpl (  ).UhBl (  );
 // Easing is set before the duration enable state is recomputed, which reads the easing from the

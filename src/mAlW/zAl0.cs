@@ -5,7 +5,7 @@ using AAl4;
 using eAZd;
 using eVaz;
 using gAlY;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using KABK;
 using LVaf;
 using pVaY;

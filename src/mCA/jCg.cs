@@ -7,14 +7,14 @@ namespace mCA {
     /// A text field hosted in a scroll view. While clipping is on it works as plain text; while off
     /// it holds attributed text styled with Iq0i.
     /// </summary>
-    public class jCg : WCH.TCU {
+    public class jCg : GridDefinitions.GridDefinition {
         private readonly nCs.HCP textBox;
         private readonly kWb.uWV scrollView;
 
         public static readonly frrZ.JrrB Iq0i;
 
         private bool clipping;
-        private readonly dfj.Ffw changed;
+        private readonly EventHelpers.WeakEvent changed;
 
         /// <summary>
         /// Default style for text set while clipping is off: 9.75 pt, near-aligned, with only
@@ -34,10 +34,10 @@ namespace mCA {
             // Starts in plain-text mode, so Text and Font go to the plain members until
             // KqNN(false) is called.
             clipping = true;
-            changed = new dfj.Ffw();
+            changed = new EventHelpers.WeakEvent();
 
-            qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             {
                 nCs.HCP b = new nCs.HCP();
                 b.dqCi(true);
@@ -171,7 +171,7 @@ namespace mCA {
         }
 
         private void RaiseChanged(System.EventArgs a) {
-            changed.C24H(this, a);
+            changed.Raise(this, a);
         }
 
         public override bool ReadOnly {

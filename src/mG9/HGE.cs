@@ -161,7 +161,7 @@ public class HGE
 
     public void MtLI(EventHandler handler) => headerClickHandlers.Remove(handler);
 
-    void RaiseHeaderClicked(EventArgs args) => headerClickHandlers.QTKX(this, args);
+    void RaiseHeaderClicked(EventArgs args) => headerClickHandlers.Raise(this, args);
 
 
     public void qtLZ(EventHandler handler) => expandedChangedHandlers.Add(handler, true);
@@ -169,7 +169,7 @@ public class HGE
 
     public void XtLC(EventHandler handler) => expandedChangedHandlers.Remove(handler);
 
-    void RaiseExpandedChanged(EventArgs args) => expandedChangedHandlers.QTKX(this, args);
+    void RaiseExpandedChanged(EventArgs args) => expandedChangedHandlers.Raise(this, args);
 
 
     void ResetShowHideButton()

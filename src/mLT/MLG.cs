@@ -133,7 +133,7 @@ namespace mLT
                 return;
             }
 
-            if (MelsaVan.StringExtensions.IsEmpty(serial))
+            if (global::MelsaVan.StringExtensions.IsEmpty(serial))
             {
                 ShowPopup(hVv.VV2.DT1g(wxDc.FxDB.bJku(118774)), hVv.VV2.DT1g(wxDc.FxDB.bJku(118796)), 350d);
                 return;
@@ -227,7 +227,7 @@ namespace mLT
             checkTimer.Stop();
             // A check is only scheduled once both fields are filled and the trimmed key is exactly
             // 64 characters. Any other edit just clears stale errors.
-            if (MelsaVan.StringExtensions.IsNotEmpty(Licensee) && MelsaVan.StringExtensions.IsNotEmpty(Key) && Key.Length == 64)
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(Licensee) && global::MelsaVan.StringExtensions.IsNotEmpty(Key) && Key.Length == 64)
             {
                 checkTimer.Start();
                 return;
@@ -270,7 +270,7 @@ namespace mLT
             {
                 // Success is only reported when a licensee is entered, so an empty name never
                 // shows a positive status.
-                if (MelsaVan.StringExtensions.IsNotEmpty(Licensee) && showStatus)
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(Licensee) && showStatus)
                 {
                     zhkc.bClt(wxDc.FxDB.bJku(106034));
                     zhkc.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(106062));

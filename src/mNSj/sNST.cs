@@ -173,7 +173,7 @@ namespace mNSj
     {
       // Clearing goes through the picker rather than the property, so the change handler still
       // runs and CollapsedImage follows.
-      collapsedImagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
+      collapsedImagePicker.aUk9(SOWk.CacheableImageSource.Empty);
     }
     void OnImportExpandedClick(object sender, b14t.c14w args)
     {
@@ -186,7 +186,7 @@ namespace mNSj
     }
     void OnClearExpandedClick(object sender, b14t.c14w args)
     {
-      expandedImagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
+      expandedImagePicker.aUk9(SOWk.CacheableImageSource.Empty);
     }
     void OnDefaultIconsClick(object sender, b14t.c14w args)
     {

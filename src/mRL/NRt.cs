@@ -4,21 +4,21 @@ namespace mRL {
         public static readonly global::xrnm.wrnp ygr4;
         private readonly global::yUU.DUo<global::q9n.i9x> diagramObjectsHolder;
         private double scale;
-        private global::dfj.Ffw disposingHandlers;
+        private global::EventHelpers.WeakEvent disposingHandlers;
         private bool isOpen;
         private bool isolateActiveLayer;
         private bool isMarked;
         private bool isFrozen;
-        private global::dXe.GXy<global::KJL.UJD<global::FRF.sR1>> objectsModifiedHandlers;
-        private global::dfj.Ffw propagateHandlers;
+        private global::WeakEvents.WeakEvent<global::KJL.UJD<global::FRF.sR1>> objectsModifiedHandlers;
+        private global::EventHelpers.WeakEvent propagateHandlers;
         public bool mgrQ;
         public global::irxv.srxh kgrL;
         private global::FIZ.BIB auxiliaryState;
         private global::System.Collections.Generic.List<global::FRF.sR1> renderSubset;
         private global::System.Collections.Generic.Dictionary<global::System.Guid, global::System.Collections.Generic.List<global::FRF.sR1>> pendingLayerGroups;
         private global::rR8.URa annotations;
-        private global::dfj.Ffw structureUpdatedHandlers;
-        private global::dfj.Ffw activeLayerChangedHandlers;
+        private global::EventHelpers.WeakEvent structureUpdatedHandlers;
+        private global::EventHelpers.WeakEvent activeLayerChangedHandlers;
         private global::Quaratia.DocumentModel.Objects.Layer activeLayer;
         private bool skipLayerOrderRepair;
 
@@ -150,13 +150,13 @@ namespace mRL {
 
         public void Wgrc(global::System.EventHandler handler) {
             if ((this.disposingHandlers == null)) {
-                this.disposingHandlers = new global::dfj.Ffw();
+                this.disposingHandlers = new global::EventHelpers.WeakEvent();
             }
             this.disposingHandlers.Add(handler, true);
         }
 
         public void KgrI(global::System.EventHandler handler) {
-            global::dfj.Ffw handlers = this.disposingHandlers;
+            global::EventHelpers.WeakEvent handlers = this.disposingHandlers;
             if ((handlers != null)) {
                 handlers.Remove(handler);
             }
@@ -231,9 +231,9 @@ namespace mRL {
             this.d2zP(false);
             this.n2zM(false);
             this.A2zV(false);
-            global::dfj.Ffw handlers = this.disposingHandlers;
+            global::EventHelpers.WeakEvent handlers = this.disposingHandlers;
             if ((handlers != null)) {
-                handlers.C24H(this, global::System.EventArgs.Empty);
+                handlers.Raise(this, global::System.EventArgs.Empty);
             }
             this.DetachObjects(this.DiagramObjects);
             this.DiagramObjects.Dispose();
@@ -246,13 +246,13 @@ namespace mRL {
 
         public void tgre(global::System.EventHandler<global::KJL.UJD<global::FRF.sR1>> handler) {
             if ((this.objectsModifiedHandlers == null)) {
-                this.objectsModifiedHandlers = new global::dXe.GXy<global::KJL.UJD<global::FRF.sR1>>();
+                this.objectsModifiedHandlers = new global::WeakEvents.WeakEvent<global::KJL.UJD<global::FRF.sR1>>();
             }
             this.objectsModifiedHandlers.Add(handler, true);
         }
 
         public void sgr1(global::System.EventHandler<global::KJL.UJD<global::FRF.sR1>> handler) {
-            global::dXe.GXy<global::KJL.UJD<global::FRF.sR1>> handlers = this.objectsModifiedHandlers;
+            global::WeakEvents.WeakEvent<global::KJL.UJD<global::FRF.sR1>> handlers = this.objectsModifiedHandlers;
             if ((handlers == null)) {
                 return;
             }
@@ -260,22 +260,22 @@ namespace mRL {
         }
 
         private void RaiseObjectsModified(global::KJL.UJD<global::FRF.sR1> args) {
-            global::dXe.GXy<global::KJL.UJD<global::FRF.sR1>> handlers = this.objectsModifiedHandlers;
+            global::WeakEvents.WeakEvent<global::KJL.UJD<global::FRF.sR1>> handlers = this.objectsModifiedHandlers;
             if ((handlers == null)) {
                 return;
             }
-            handlers.C24H(this, args);
+            handlers.Raise(this, args);
         }
 
         public void dgrl(global::System.EventHandler handler) {
             if ((this.propagateHandlers == null)) {
-                this.propagateHandlers = new global::dfj.Ffw();
+                this.propagateHandlers = new global::EventHelpers.WeakEvent();
             }
             this.propagateHandlers.Add(handler, true);
         }
 
         public void ygrR(global::System.EventHandler handler) {
-            global::dfj.Ffw handlers = this.propagateHandlers;
+            global::EventHelpers.WeakEvent handlers = this.propagateHandlers;
             if ((handlers == null)) {
                 return;
             }
@@ -287,9 +287,9 @@ namespace mRL {
             if ((baseDiagram == null)) {
                 return;
             }
-            global::dfj.Ffw handlers = baseDiagram.propagateHandlers;
+            global::EventHelpers.WeakEvent handlers = baseDiagram.propagateHandlers;
             if ((handlers != null)) {
-                handlers.C24H(sender, args);
+                handlers.Raise(sender, args);
             }
         }
 
@@ -1102,13 +1102,13 @@ namespace mRL {
 
         public void Bgr3(global::System.EventHandler handler) {
             if ((this.structureUpdatedHandlers == null)) {
-                this.structureUpdatedHandlers = new global::dfj.Ffw();
+                this.structureUpdatedHandlers = new global::EventHelpers.WeakEvent();
             }
             this.structureUpdatedHandlers.Add(handler, true);
         }
 
         public void dgrF(global::System.EventHandler handler) {
-            global::dfj.Ffw handlers = this.structureUpdatedHandlers;
+            global::EventHelpers.WeakEvent handlers = this.structureUpdatedHandlers;
             if ((handlers == null)) {
                 return;
             }
@@ -1116,9 +1116,9 @@ namespace mRL {
         }
 
         private void RaiseStructureUpdated(object sender, global::System.EventArgs args) {
-            global::dfj.Ffw handlers = this.structureUpdatedHandlers;
+            global::EventHelpers.WeakEvent handlers = this.structureUpdatedHandlers;
             if ((handlers != null)) {
-                handlers.C24H(sender, args);
+                handlers.Raise(sender, args);
             }
         }
 
@@ -1237,22 +1237,22 @@ namespace mRL {
 
         public void kgr5(global::System.EventHandler handler) {
             if ((this.activeLayerChangedHandlers == null)) {
-                this.activeLayerChangedHandlers = new global::dfj.Ffw();
+                this.activeLayerChangedHandlers = new global::EventHelpers.WeakEvent();
             }
             this.activeLayerChangedHandlers.Add(handler, true);
         }
 
         public void fgry(global::System.EventHandler handler) {
-            global::dfj.Ffw handlers = this.activeLayerChangedHandlers;
+            global::EventHelpers.WeakEvent handlers = this.activeLayerChangedHandlers;
             if ((handlers != null)) {
                 handlers.Remove(handler);
             }
         }
 
         public void P2zs() {
-            global::dfj.Ffw handlers = this.activeLayerChangedHandlers;
+            global::EventHelpers.WeakEvent handlers = this.activeLayerChangedHandlers;
             if ((handlers != null)) {
-                handlers.C24H(this, global::System.EventArgs.Empty);
+                handlers.Raise(this, global::System.EventArgs.Empty);
             }
         }
 

@@ -279,9 +279,9 @@ namespace mUmu
 				// Builds the text as it would be after the insertion replaces the current
 				// selection, so the check runs on the resulting value and not just on the typed
 				// characters.
-				String candidate = String.Concat(EVXj.StringExtensions.hVXD(Text, 0L, UUvg()),
+				String candidate = String.Concat(EVXj.StringExtensions.SubstringRange(Text, 0L, UUvg()),
 					input,
-					EVXj.StringExtensions.oVX7(Text, Math.Min( UUvg() + dUvc(), Text.Length )));
+					EVXj.StringExtensions.SubstringFrom(Text, Math.Min( UUvg() + dUvc(), Text.Length )));
 				if(candidate == "") { }
 				else if(Base == 16)
 				{

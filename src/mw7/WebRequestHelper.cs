@@ -70,7 +70,7 @@ namespace mw7
 
 			string GetDefaultRealm()
 			{
-				if (MelsaVan.StringExtensions.IsNotEmpty(server))
+				if (global::MelsaVan.StringExtensions.IsNotEmpty(server))
 				{
 					return hVv.VV2.IT1i(wxDc.FxDB.bJku(557956), new object[] { server });
 				}

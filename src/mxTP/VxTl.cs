@@ -7,9 +7,9 @@ namespace mxTP;
 [DebuggerDisplay("{ToString()}")]
 public class VxTl
 {
-    private M3A.G3d<PxTr.JxTI> itemAddedHandlers;
+    private global::Events.WeakEvent<PxTr.JxTI> itemAddedHandlers;
 
-    private M3A.G3d<PxTr.JxTI> itemRemovedHandlers;
+    private global::Events.WeakEvent<PxTr.JxTI> itemRemovedHandlers;
 
     private rVz.qVm visibleChangedHandlers;
 
@@ -56,7 +56,7 @@ public class VxTl
     {
         if (itemAddedHandlers == null)
         {
-            itemAddedHandlers = new M3A.G3d<PxTr.JxTI>();
+            itemAddedHandlers = new global::Events.WeakEvent<PxTr.JxTI>();
         }
 
         itemAddedHandlers.Add(handler, true);
@@ -71,7 +71,7 @@ public class VxTl
     {
         if (itemRemovedHandlers == null)
         {
-            itemRemovedHandlers = new M3A.G3d<PxTr.JxTI>();
+            itemRemovedHandlers = new global::Events.WeakEvent<PxTr.JxTI>();
         }
 
         itemRemovedHandlers.Add(handler, true);
@@ -114,22 +114,22 @@ public class VxTl
 
     private void OnItemAdded(PxTr.JxTI e)
     {
-        itemAddedHandlers?.QTKX(this, e);
+        itemAddedHandlers?.Raise(this, e);
     }
 
     private void OnItemRemoved(PxTr.JxTI e)
     {
-        itemRemovedHandlers?.QTKX(this, e);
+        itemRemovedHandlers?.Raise(this, e);
     }
 
     protected void NWoq(EventArgs e)
     {
-        visibleChangedHandlers?.QTKX(this, e);
+        visibleChangedHandlers?.Raise(this, e);
     }
 
     protected void AWo4(EventArgs e)
     {
-        textChangedHandlers?.QTKX(this, e);
+        textChangedHandlers?.Raise(this, e);
     }
 
     public VxTl(jxTc.fxTB command = null, string text = null, ox7b.IImage icon = null)

@@ -120,7 +120,7 @@ namespace nACI
             var arr = new aAet[arrLen];
             foreach (var extCurve in extCurv)//placement to idxed
               arr[extCurve.YAJV] = extCurve;
-            var res = Polygon<aAet>.XMLg(arr);
+            var res = Polygon<aAet>.FindCandidatePairs(arr);
             foreach (var p in res)
             {
               var c1 = arr[p.First];
@@ -399,7 +399,7 @@ namespace nACI
             List<List<cAJU>> corners = new List<List<cAJU>>();
             // Winding counts around the first curve, combined with the sign of yAWg, decide
             // whether the region test below must be inverted.
-            curveRegion.JMLU(curves[0], 0.5, out int inner, out int outer);
+            curveRegion.PredictWindingNumbers(curves[0], 0.5, out int inner, out int outer);
             bool flipped = (Math.Abs(inner) < Math.Abs(outer)) ^ (curves[0].yAWg > 0);
             foreach (cARg interval in curveIntervals)
             {
@@ -429,7 +429,7 @@ namespace nACI
                 // their offset position at the middle of the parameter range.
                 double distance = interval.oARs ? 0 : offset;
                 dAPE probe = interval.zARA.HAef(mid, distance);
-                if (flipped ^ curveRegion.nMLM(probe))
+                if (flipped ^ curveRegion.ContainsPoint(probe))
                 {
                     interval.AAR9 = CurveIntervalStatus.OutsideLoop;
                 }
@@ -474,7 +474,7 @@ namespace nACI
                             }
                         }
                     }
-                    if (cornerRegion != null && interval.AAR9 != CurveIntervalStatus.InsideStrip && cornerRegion.nMLM(probe))
+                    if (cornerRegion != null && interval.AAR9 != CurveIntervalStatus.InsideStrip && cornerRegion.ContainsPoint(probe))
                         interval.AAR9 = CurveIntervalStatus.InsideStrip;
                 }
                 // A single interval has no other curve to compare against, so its status comes
@@ -742,7 +742,7 @@ namespace nACI
                     dAPE point = thisCurve.HAef(item2.X, this.offset);
                     // A crossing is kept only inside curveRegion and within both curves' trimmed
                     // parameter ranges.
-                    if (curveRegion.nMLM(point) && !(item2.X < thisCurve.cAWM) && !(item2.X > thisCurve.tAWq) && !(item2.Y < other.cAWM) && !(item2.Y > other.tAWq))
+                    if (curveRegion.ContainsPoint(point) && !(item2.X < thisCurve.cAWM) && !(item2.X > thisCurve.tAWq) && !(item2.Y < other.cAWM) && !(item2.Y > other.tAWq))
                       list.Add(new iACZ { mAC7 = thisCurve, dACD = other, XACC = thisCurve.HAef(item2.X, this.offset), DACR = item2.X, YAC6 = item2.Y, AACP = false, gAC5 = false, sACJ = OffsetNodeType.Junction });
                   }
                 }
@@ -1056,7 +1056,7 @@ namespace nACI
               dAPE end = oke.zARA.hFNj(oke.QARq);
               dAPE lowNode = (oke.PARL != null) ? oke.PARL.XACC : dAPE.NaN;
               dAPE highNode = (oke.zARF != null) ? oke.zARF.XACC : dAPE.NaN;
-              dAPE entry = (!lowNode.HasNaN && this.curveRegion.nMLM(lowNode)) ? lowNode : start;
+              dAPE entry = (!lowNode.HasNaN && this.curveRegion.ContainsPoint(lowNode)) ? lowNode : start;
               if (cursor.HasNaN)
               {
                 firstPoint = entry;
@@ -1072,7 +1072,7 @@ namespace nACI
               aAet member = oke.SAR1(0);
               list2.AddRange(eVaz.mVap.lVD1<cAJU>(member.XA0L(0.1)));
               cursor = end;
-              if (!highNode.HasNaN && highNode != end && this.curveRegion.nMLM(highNode))
+              if (!highNode.HasNaN && highNode != end && this.curveRegion.ContainsPoint(highNode))
               {
                 list2.Add(new XAJd(end, highNode));
                 cursor = highNode;

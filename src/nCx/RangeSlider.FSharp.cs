@@ -137,7 +137,7 @@ namespace lCS
 {
     public class RadioButtonSet : sO9.UIBase, IEnumerable<wOW.HO2>
     {
-        private readonly dXe.GXy<B5z.g5l> changed = bXep.Pmeb<B5z.g5l>();
+        private readonly WeakEvents.WeakEvent<B5z.g5l> changed = bXep.Pmeb<B5z.g5l>();
         private wOW.HO2 selectedButton;
 
         public readonly List<wOW.HO2> Buttons = new List<wOW.HO2>();
@@ -150,7 +150,7 @@ namespace lCS
 
         private void OnSelectedButtonChanged(B5z.g5l e)
         {
-            changed.C24H(this, e);
+            changed.Raise(this, e);
         }
 
         public wOW.HO2 SelectedButton

@@ -7,7 +7,7 @@ using gxqi;
 using gzw;
 using LJz;
 using Lg5;
-using M3A;
+using global::Events;
 using MmN;
 using mXE;
 using oP8;
@@ -45,11 +45,11 @@ namespace nF8
         
         private readonly List<oJ2> items;
         
-        private G3d<dXc<oJ2>> insertedHandlers;
+        private global::Events.WeakEvent<dXc<oJ2>> insertedHandlers;
         
-        private G3d<dXc<oJ2>> removedHandlers;
+        private global::Events.WeakEvent<dXc<oJ2>> removedHandlers;
         
-        private G3d<Tvu<oJ2>> changedHandlers;
+        private global::Events.WeakEvent<Tvu<oJ2>> changedHandlers;
         
         private readonly Dictionary<Guid, oJ2> indexedObjects;
         
@@ -226,7 +226,7 @@ namespace nF8
         {
             if (insertedHandlers == null)
             {
-                insertedHandlers = new G3d<dXc<oJ2>>();
+                insertedHandlers = new global::Events.WeakEvent<dXc<oJ2>>();
             }
             insertedHandlers.Add(value, true);
         }
@@ -234,7 +234,7 @@ namespace nF8
         [SpecialName]
         public void Y0WX(EventHandler<dXc<oJ2>> value)
         {
-            G3d<dXc<oJ2>> eventClr = insertedHandlers;
+            global::Events.WeakEvent<dXc<oJ2>> eventClr = insertedHandlers;
             if (eventClr == null)
             {
                 return;
@@ -247,7 +247,7 @@ namespace nF8
         {
             if (removedHandlers == null)
             {
-                removedHandlers = new G3d<dXc<oJ2>>();
+                removedHandlers = new global::Events.WeakEvent<dXc<oJ2>>();
             }
             removedHandlers.Add(value, true);
         }
@@ -255,7 +255,7 @@ namespace nF8
         [SpecialName]
         public void a0WL(EventHandler<dXc<oJ2>> value)
         {
-            G3d<dXc<oJ2>> eventClr = removedHandlers;
+            global::Events.WeakEvent<dXc<oJ2>> eventClr = removedHandlers;
             if (eventClr == null)
             {
                 return;
@@ -265,22 +265,22 @@ namespace nF8
         
         private void RaiseInserted(int index, oJ2 obj)
         {
-            G3d<dXc<oJ2>> eventClr = this.insertedHandlers;
+            global::Events.WeakEvent<dXc<oJ2>> eventClr = this.insertedHandlers;
             if (eventClr == null)
             {
                 return;
             }
-            eventClr.QTKX(this, new dXc<oJ2>(index, obj));
+            eventClr.Raise(this, new dXc<oJ2>(index, obj));
         }
         
         private void RaiseRemoved(int index, oJ2 obj)
         {
-            G3d<dXc<oJ2>> eventClr = this.removedHandlers;
+            global::Events.WeakEvent<dXc<oJ2>> eventClr = this.removedHandlers;
             if (eventClr == null)
             {
                 return;
             }
-            eventClr.QTKX(this, new dXc<oJ2>(index, obj));
+            eventClr.Raise(this, new dXc<oJ2>(index, obj));
         }
 
         public virtual void Dispose()
@@ -476,7 +476,7 @@ namespace nF8
         {
             if (this.changedHandlers == null)
             {
-                this.changedHandlers = new G3d<Tvu<oJ2>>();
+                this.changedHandlers = new global::Events.WeakEvent<Tvu<oJ2>>();
             }
             this.changedHandlers.Add(value, true);
         }
@@ -484,7 +484,7 @@ namespace nF8
         [SpecialName]
         public void h0Bt(EventHandler<Tvu<oJ2>> value)
         {
-            G3d<Tvu<oJ2>> eventClr = this.changedHandlers;
+            global::Events.WeakEvent<Tvu<oJ2>> eventClr = this.changedHandlers;
             if (eventClr == null)
             {
                 return;
@@ -494,12 +494,12 @@ namespace nF8
         
         private void RaiseChanged(Tvu<oJ2> e)
         {
-            G3d<Tvu<oJ2>> eventClr = this.changedHandlers;
+            global::Events.WeakEvent<Tvu<oJ2>> eventClr = this.changedHandlers;
             if (eventClr == null)
             {
                 return;
             }
-            eventClr.QTKX(this, e);
+            eventClr.Raise(this, e);
         }
         
         public bool K0WR(MxdE other, bool includingDescendants = false)
@@ -1311,7 +1311,7 @@ namespace nF8
             {
                 return;
             }
-            eventFSharp.QTKX(this, EventArgs.Empty);
+            eventFSharp.Raise(this, EventArgs.Empty);
         }
     }
 }

@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using CL3;
-using dfj;
+using EventHelpers;
 using drnJ;
 using DrxM;
 using FHt;
@@ -45,7 +45,7 @@ public class OKq : Gwu
 	private readonly List<Shape> shapes;
 	private static wrnp iconSize;
 	private static Dictionary<Shape, trno> previewCache;
-	private Ffw shapeChangedHandlers;
+	private WeakEvent shapeChangedHandlers;
 
 	private int HoverIndex
 	{
@@ -213,7 +213,7 @@ public class OKq : Gwu
 	{
 		if (shapeChangedHandlers == null)
 		{
-			shapeChangedHandlers = new Ffw();
+			shapeChangedHandlers = new WeakEvent();
 		}
 		shapeChangedHandlers.Add(a, true);
 	}
@@ -225,7 +225,7 @@ public class OKq : Gwu
 
 	private void OnShapeChanged(EventArgs a)
 	{
-		shapeChangedHandlers?.C24H(this, a);
+		shapeChangedHandlers?.Raise(this, a);
 	}
 
 	private void CommitEdit(EditBase a)

@@ -129,7 +129,7 @@ namespace nNF {
       if (this.VUH)
         return;
       this.Indeterminate = false;
-      uUV.C24H(this, System.EventArgs.Empty);
+      uUV.Raise(this, System.EventArgs.Empty);
       this.dUa.WYUT(false, false);
     }
 
@@ -196,7 +196,7 @@ namespace nNF {
         if (this.rightLine != null)
           this.rightLine.lYka(i5Q.YqRL(position));
         // Raised once per applied state, while VUH is still set.
-        uUV.C24H(this, System.EventArgs.Empty);
+        uUV.Raise(this, System.EventArgs.Empty);
       } finally {
         if (scope != null)
           ((IDisposable) scope).Dispose();

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using l50;
 using Quaratia.Platform;  
 using Quaratia.BL.Shapes;
-using fwf;
+using Quaratia.Platform.Controls;
 using SG6;
 using sga;
 using rs5;
@@ -34,7 +34,7 @@ using DrxM;
 using oUF;
 using vmI;
 using hba;
-using dXe;
+using WeakEvents;
 using Qvf;
 using ST1;
 using De2;
@@ -89,7 +89,7 @@ using orl;
 using j0x;
 using Zbr;
 using Geop;
-using dfj;
+using EventHelpers;
   
 namespace nWe
 {
@@ -109,17 +109,17 @@ namespace nWe
 
         private readonly double shownGracePeriod;
 
-        private Ffw primaryHandlers;
+        private WeakEvent primaryHandlers;
 
-        private Ffw secondaryHandlers;
+        private WeakEvent secondaryHandlers;
 
-        private GXy<B5z.g5l> shapeHandlers;
+        private WeakEvent<B5z.g5l> shapeHandlers;
 
-        private Ffw visibleChangedHandlers;
+        private WeakEvent visibleChangedHandlers;
 
         private bool visible;
 
-        private Ffw activeChangedHandlers;
+        private WeakEvent activeChangedHandlers;
 
         private bool isActive;
 
@@ -145,13 +145,13 @@ namespace nWe
 
         private kwG contentView;
 
-        private Ffw areaChangedHandlers;
+        private WeakEvent areaChangedHandlers;
 
-        private Ffw mouseLeaveHandlers;
+        private WeakEvent mouseLeaveHandlers;
 
-        private Ffw mouseEnterHandlers;
+        private WeakEvent mouseEnterHandlers;
 
-        private Ffw mouseDownHandlers;
+        private WeakEvent mouseDownHandlers;
 
         private bool extraFlag;
 
@@ -261,7 +261,7 @@ namespace nWe
         {
             if(primaryHandlers == null)
             {
-                primaryHandlers = new Ffw();
+                primaryHandlers = new WeakEvent();
             }
             primaryHandlers.Add(handler, b: true);
         }
@@ -278,7 +278,7 @@ namespace nWe
         {
             if( null != primaryHandlers)
             {
-                primaryHandlers.C24H(this, args);
+                primaryHandlers.Raise(this, args);
             }
         }
 
@@ -286,7 +286,7 @@ namespace nWe
         {
             if(secondaryHandlers == null)
             {
-                secondaryHandlers = new Ffw();
+                secondaryHandlers = new WeakEvent();
             }
             secondaryHandlers.Add(handler, b: true);
         }
@@ -303,7 +303,7 @@ namespace nWe
         {
             if( null != secondaryHandlers)
             {
-                secondaryHandlers.C24H(this, args);
+                secondaryHandlers.Raise(this, args);
             }
         }
 
@@ -311,7 +311,7 @@ namespace nWe
         {
             if(shapeHandlers == null)
             {
-                shapeHandlers = new GXy<g5l>();
+                shapeHandlers = new WeakEvent<g5l>();
             }
             shapeHandlers.Add(handler, b: true);
         }
@@ -328,7 +328,7 @@ namespace nWe
         {
             if( null != shapeHandlers)
             {
-                shapeHandlers.C24H(this, args);
+                shapeHandlers.Raise(this, args);
             }
         }
 
@@ -373,7 +373,7 @@ namespace nWe
         {
             if(visibleChangedHandlers == null)
             {
-                visibleChangedHandlers = new Ffw();
+                visibleChangedHandlers = new WeakEvent();
             }
             visibleChangedHandlers.Add(handler, b: true);
         }
@@ -410,10 +410,10 @@ namespace nWe
                     visible = value;
                     // The handler list is read into a local once, and the event is raised on that
                     // copy.
-                    Ffw h = visibleChangedHandlers;
+                    WeakEvent h = visibleChangedHandlers;
                     if(h != null)
                     {
-                        h.C24H(this, System.EventArgs.Empty);
+                        h.Raise(this, System.EventArgs.Empty);
                     }
                 }
             }
@@ -423,7 +423,7 @@ namespace nWe
         {
             if(activeChangedHandlers == null)
             {
-                activeChangedHandlers = new Ffw();
+                activeChangedHandlers = new WeakEvent();
             }
             activeChangedHandlers.Add(handler, b: true);
         }
@@ -440,7 +440,7 @@ namespace nWe
         {
             if( null != activeChangedHandlers)
             {
-                activeChangedHandlers.C24H(this, args);
+                activeChangedHandlers.Raise(this, args);
             }
         }
 
@@ -504,10 +504,10 @@ namespace nWe
             if(area != value)
             {
                 area = value;
-                Ffw r = areaChangedHandlers;
+                WeakEvent r = areaChangedHandlers;
                 if(r != null)
                 {
-                    r.C24H(this, System.EventArgs.Empty);
+                    r.Raise(this, System.EventArgs.Empty);
                 }
             }
         }
@@ -659,7 +659,7 @@ namespace nWe
         {
             if(areaChangedHandlers == null)
             {
-                areaChangedHandlers = new Ffw();
+                areaChangedHandlers = new WeakEvent();
             }
             areaChangedHandlers.Add(handler, b: true);
         }
@@ -676,7 +676,7 @@ namespace nWe
         {
             if(mouseLeaveHandlers == null)
             {
-                mouseLeaveHandlers = new Ffw();
+                mouseLeaveHandlers = new WeakEvent();
             }
             mouseLeaveHandlers.Add(handler, b: true);
         }
@@ -693,7 +693,7 @@ namespace nWe
         {
             if( null != mouseLeaveHandlers)
             {
-                mouseLeaveHandlers.C24H(this, args);
+                mouseLeaveHandlers.Raise(this, args);
             }
         }
 
@@ -701,7 +701,7 @@ namespace nWe
         {
             if(mouseEnterHandlers == null)
             {
-                mouseEnterHandlers = new Ffw();
+                mouseEnterHandlers = new WeakEvent();
             }
             mouseEnterHandlers.Add(handler, b: true);
         }
@@ -718,7 +718,7 @@ namespace nWe
         {
             if( null != mouseEnterHandlers)
             {
-                mouseEnterHandlers.C24H(this, args);
+                mouseEnterHandlers.Raise(this, args);
             }
         }
 
@@ -726,7 +726,7 @@ namespace nWe
         {
             if(mouseDownHandlers == null)
             {
-                mouseDownHandlers = new Ffw();
+                mouseDownHandlers = new WeakEvent();
             }
             mouseDownHandlers.Add(handler, b: true);
         }
@@ -748,7 +748,7 @@ namespace nWe
             {
                 if( null != mouseDownHandlers)
                 {
-                    mouseDownHandlers.C24H(this, args);
+                    mouseDownHandlers.Raise(this, args);
                 }
             }
         }
@@ -879,7 +879,7 @@ namespace nWe
         /// </summary>
         public bool eYlU(irxv.srxh rect, bool considerSplit)
         {
-            bool intersects = zYR6() != null && iYlz() && fwf.Gwd.sYfz(FHt.jHD.B2eT<kwG>(zYR6()), rect, considerSplit);
+            bool intersects = zYR6() != null && iYlz() && Quaratia.Platform.Controls.ControlExtensions.AnyBoundsContain(FHt.jHD.B2eT<kwG>(zYR6()), rect, considerSplit);
             return intersects;
         }
 

@@ -15,7 +15,7 @@ namespace nfA
         private readonly double shownInterval;
         private rVz.qVm firstHandlers;
         private rVz.qVm secondHandlers;
-        private M3A.G3d<tvx.evs> argsHandlers;
+        private global::Events.WeakEvent<tvx.evs> argsHandlers;
         private rVz.qVm visibleChangedHandlers;
         private bool visible;
         private rVz.qVm trackingChangedHandlers;
@@ -147,7 +147,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, a);
+            handlers.Raise(this, a);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void usaK(System.EventHandler a)
@@ -175,21 +175,21 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, a);
+            handlers.Raise(this, a);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void OsaE(System.EventHandler<tvx.evs> a)
         {
             if (argsHandlers == null)
             {
-                argsHandlers = new M3A.G3d<tvx.evs>();
+                argsHandlers = new global::Events.WeakEvent<tvx.evs>();
             }
             argsHandlers.Add(a, true);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void jsaI(System.EventHandler<tvx.evs> a)
         {
-            M3A.G3d<tvx.evs> handlers = argsHandlers;
+            global::Events.WeakEvent<tvx.evs> handlers = argsHandlers;
             if (handlers == null)
             {
                 return;
@@ -198,12 +198,12 @@ namespace nfA
         }
         public void bsRf(tvx.evs a)
         {
-            M3A.G3d<tvx.evs> handlers = argsHandlers;
+            global::Events.WeakEvent<tvx.evs> handlers = argsHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.QTKX(this, a);
+            handlers.Raise(this, a);
         }
         public void Show()
         {
@@ -288,7 +288,7 @@ namespace nfA
                 {
                     return;
                 }
-                handlers.QTKX(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             }
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -317,7 +317,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, a);
+            handlers.Raise(this, a);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public bool lsxq()
@@ -385,7 +385,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, System.EventArgs.Empty);
+            handlers.Raise(this, System.EventArgs.Empty);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public Quaratia.Platform.StartupLocationMode FsxE()
@@ -566,7 +566,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, b);
+            handlers.Raise(this, b);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void Usa2(System.EventHandler<QvZ.Sv4> a)
@@ -594,7 +594,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, b);
+            handlers.Raise(this, b);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void Gsae(System.EventHandler<QvZ.Sv4> a)
@@ -628,7 +628,7 @@ namespace nfA
             {
                 return;
             }
-            handlers.QTKX(this, b);
+            handlers.Raise(this, b);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public bool fsxY()

@@ -15,7 +15,7 @@ namespace norratra {
     {
       // Input that fails this check is rejected before parsing; (false, -1.0) is the shared
       // failure result.
-      if (MelsaVan.StringExtensions.IsEmpty(input))
+      if (global::MelsaVan.StringExtensions.IsEmpty(input))
         return (parsedSuccessfully: false, value: -1.0);
       try
       {
@@ -49,7 +49,7 @@ namespace norratra {
       object input,
       double scale)
     {
-      if (MelsaVan.StringExtensions.IsEmpty(input))
+      if (global::MelsaVan.StringExtensions.IsEmpty(input))
         return (parsedSuccessfully: false, value: -1.0);
       try
       {
@@ -159,7 +159,7 @@ namespace norratra {
         // inset shortens a vertical separator at both the top and the bottom.
         graphics.oCyy(pen, x, inset, x, bounds.Bottom - inset);
       }
-      else if ((object) control is V0H.TextLabel label && MelsaVan.StringExtensions.IsNotEmpty(label.Text))
+      else if ((object) control is V0H.TextLabel label && global::MelsaVan.StringExtensions.IsNotEmpty(label.Text))
       {
         bxAt.VxAv textFormat = bxAt.VxAv.Default;
         textFormat.HorizontalAlignment = AxStringAlignment.Center;

@@ -13,7 +13,7 @@ namespace norratra
   using nxAg;
   using nxqb;
   using ox7b;
-  using uUy = MelsaVan.StringExtensions;
+  using uUy = global::MelsaVan.StringExtensions;
   using pxAF;
   using SxQx = global::Quaratia.RectD;
   using qxug;

@@ -188,7 +188,7 @@ namespace norratra
             if (DvI.Yv1.xv1E() != mode)
             {
                 DvI.Yv1.Fv1I(mode);
-                mvUw.QTKX(this, EventArgs.Empty);
+                mvUw.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -201,7 +201,7 @@ namespace norratra
             mvev();
             if (DvI.Yv1.xv1E() == UiColorMode.Auto)
             {
-                mvUw.QTKX(this, EventArgs.Empty);
+                mvUw.Raise(this, EventArgs.Empty);
             }
         }
 

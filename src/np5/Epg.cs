@@ -341,7 +341,7 @@ namespace np5
 		{
 			string value;
 			// When the given text fails this check, the dialog falls back to its default text.
-			if (MelsaVan.StringExtensions.IsEmpty(text))
+			if (global::MelsaVan.StringExtensions.IsEmpty(text))
 			{
 				value = mLS.RLM.ghVj;
 			}

@@ -44,7 +44,7 @@ namespace nxH2
         [SpecialName] public void uCa3(EventHandler a) { nameChanged.Add(a, true); }
         [SpecialName] public void rCam(EventHandler a) { nameChanged.Remove(a); }
 
-        private void OnNameChanged(EventArgs a) { nameChanged.QTKX(this, a); }
+        private void OnNameChanged(EventArgs a) { nameChanged.Raise(this, a); }
 
         [SpecialName] public void mmlT(EventHandler a) { attributesChanged.Add(a, true); }
         [SpecialName] public void fml0(EventHandler a) { attributesChanged.Remove(a); }
@@ -74,7 +74,7 @@ namespace nxH2
             return attributes.Any(item => item.BmlX() == name);
         }
 
-        private void OnAttributesChanged(EventArgs a) { attributesChanged.QTKX(this, a); }
+        private void OnAttributesChanged(EventArgs a) { attributesChanged.Raise(this, a); }
 
         public void cmIX(ItemType name) {
             attributes.Add(name);

@@ -9,7 +9,7 @@ using gzw;
 using Jr9;
 using Jxxn;
 using Lg5;
-using M3A;
+using global::Events;
 using nxde;
 using pxsC;
 using Rxx1;
@@ -28,7 +28,7 @@ namespace nxxY
   public class StyleStack<TStyle> : List<TStyle>, SxxM where TStyle : jxx6
   {
     private int headIndex;
-    private G3d<Tvu<PName>> propsChangedHandlers;
+    private global::Events.WeakEvent<Tvu<PName>> propsChangedHandlers;
     private brh<PName> pendingChanges;
     public readonly Dictionary<PName, PropertyValue> resolvedProps = new Dictionary<PName, PropertyValue>();
     private bool inheritFromBase = true;
@@ -69,13 +69,13 @@ namespace nxxY
     public void AddPropsChangedHandler(EventHandler<Tvu<PName>> handler)
     {
       if (this.propsChangedHandlers == null)
-        this.propsChangedHandlers = new G3d<Tvu<PName>>();
+        this.propsChangedHandlers = new global::Events.WeakEvent<Tvu<PName>>();
       this.propsChangedHandlers.Add(handler, true);
     }
 
     public void RemovePropsChangedHandler(EventHandler<Tvu<PName>> handler)
     {
-      G3d<Tvu<PName>> handlers = this.propsChangedHandlers;
+      global::Events.WeakEvent<Tvu<PName>> handlers = this.propsChangedHandlers;
       if (handlers == null)
         return;
       handlers.Remove((EventHandler<Tvu<PName>>) handler);
@@ -83,10 +83,10 @@ namespace nxxY
 
     private void RaisePropsChanged(Tvu<PName> args)
     {
-      G3d<Tvu<PName>> handlers = this.propsChangedHandlers;
+      global::Events.WeakEvent<Tvu<PName>> handlers = this.propsChangedHandlers;
       if (handlers == null)
         return;
-      handlers.QTKX((object) this, args);
+      handlers.Raise((object) this, args);
     }
 
     /// <summary>
@@ -134,7 +134,7 @@ namespace nxxY
         PropertyValue current = this.GetProp(name);
         // An equal value is ignored unless the current one is indeterminate, so no event fires for
         // a no-op set, but a mixed value can still be replaced by a definite one.
-        if (!current.Indeterminate && current.Pm3q(value))
+        if (!current.Indeterminate && current.IsValue(value))
           return;
         ((jxx6) this.Head).JmWf(name, value, false);
         this.UpdateResolved(name, true);
@@ -178,13 +178,13 @@ namespace nxxY
       foreach (TStyle style in this)
       {
         PropertyValue value = ((jxx6) style)[name];
-        if (PropertyValue.op_Inequality((object) value, (object) null) && value.Overridden && !(skipIndeterminate && value.Indeterminate) && value.NCyX(this.Capabilities))
+        if (PropertyValue.op_Inequality((object) value, (object) null) && value.Overridden && !(skipIndeterminate && value.Indeterminate) && value.IsSupported(this.Capabilities))
           return value;
         jxx6 baseStyle = ((jxx6) style).BaseStyle;
         if (!gxsT.op_Inequality((object) baseStyle, (object) null))
           continue;
         PropertyValue baseValue = baseStyle[name];
-        if (PropertyValue.op_Inequality((object) baseValue, (object) null) && baseValue.Overridden && !(skipIndeterminate && baseValue.Indeterminate) && baseValue.NCyX(this.Capabilities))
+        if (PropertyValue.op_Inequality((object) baseValue, (object) null) && baseValue.Overridden && !(skipIndeterminate && baseValue.Indeterminate) && baseValue.IsSupported(this.Capabilities))
           return baseValue;
       }
       PropertyValue defaultValue = ((jxx6) this.DefaultStyle)[name];
@@ -238,7 +238,7 @@ namespace nxxY
 
     private void ApplyProp(PropertyValue prop, qzn options = null)
     {
-      if (this.GetProp(prop.Name).om3J(prop))
+      if (this.GetProp(prop.Name).Matches(prop))
         return;
       ((jxx6) this.Head).OmWp(prop, true, options);
       this.UpdateResolved(prop.Name, true);
@@ -265,7 +265,7 @@ namespace nxxY
       }
       PropertyValue inherited = this.GetBaseStack()[key];
       Jxxn.nxxf.Dm3s(prop, inherited, b);
-      if (!prop.NCyX(this.Capabilities))
+      if (!prop.IsSupported(this.Capabilities))
         this.resolvedProps.Remove(key);
       else
         this.resolvedProps[key] = !prop.Overridden ? inherited : prop;
@@ -328,7 +328,7 @@ namespace nxxY
       this.resolvedProps[name] = b;
       // The change is reported only when the visible value really differs: one side indeterminate
       // and the other not, or two definite values that are not equal.
-      if (b.Indeterminate ? !yxdQ.Indeterminate : (yxdQ.Indeterminate || !yxdQ.Gm3u(b)))
+      if (b.Indeterminate ? !yxdQ.Indeterminate : (yxdQ.Indeterminate || !yxdQ.SameValue(b)))
         this.RecordChange(name);
     }
 

@@ -104,17 +104,17 @@ namespace o4E
 
         private void BuildLayout()
         {
-            var rootGrid = new WCH.TCU();
+            var rootGrid = new GridDefinitions.GridDefinition();
             // The two row entries match the two children added at the end, configPanel and then
             // optionsGroup.
-            rootGrid.qYrN(new HCJ.lCo[]
+            rootGrid.qYrN(new GridSizing.GridSize[]
             {
-                HCJ.lCo.KYrF,
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Fit
             });
-            rootGrid.CYrC(new HCJ.lCo[]
+            rootGrid.CYrC(new GridSizing.GridSize[]
             {
-                HCJ.lCo.xYr3
+                GridSizing.GridSize.Star
             });
             rootGrid.eYjO(2.0);
             configPanel = new cwp.AwM(true, 0.0, true, null);
@@ -122,18 +122,18 @@ namespace o4E
             {
                 Text = DfF.nf1.i2JE(fraD.xraI.qESJ(145734))
             };
-            var configRow = new WCH.TCU();
+            var configRow = new GridDefinitions.GridDefinition();
             configRow.PYL2(new NrVy.prKz(10.0, 5.0, 0.0, 10.0));
             configRow.eYjO(10.0);
             // The two column entries match configSelector followed by configLink.
-            configRow.CYrC(new HCJ.lCo[]
+            configRow.CYrC(new GridSizing.GridSize[]
             {
-                HCJ.lCo.xYr3,
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Star,
+                GridSizing.GridSize.Fit
             });
-            configRow.qYrN(new HCJ.lCo[]
+            configRow.qYrN(new GridSizing.GridSize[]
             {
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Fit
             });
             configSelector = new wWE.mWT();
             configSelector.iY5f(false);
@@ -147,17 +147,17 @@ namespace o4E
             optionsGroup = new hC1.YCc();
             optionsGroup.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(145840));
             optionsGroup.hYLT(true);
-            var optionsGrid = new WCH.TCU();
-            optionsGrid.qYrN(new HCJ.lCo[]
+            var optionsGrid = new GridDefinitions.GridDefinition();
+            optionsGrid.qYrN(new GridSizing.GridSize[]
             {
-                HCJ.lCo.KYrF
+                GridSizing.GridSize.Fit
             });
             // The two column entries put the browser box and the view box side by side, in the
             // order they are added below.
-            optionsGrid.CYrC(new HCJ.lCo[]
+            optionsGrid.CYrC(new GridSizing.GridSize[]
             {
-                HCJ.lCo.xYr3,
-                HCJ.lCo.xYr3
+                GridSizing.GridSize.Star,
+                GridSizing.GridSize.Star
             });
             optionsGrid.eYjO(10.0);
             var browserBorder = new lCS.RadioButtonSet();

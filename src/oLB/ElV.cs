@@ -13,7 +13,7 @@ using MryA;
 using SzW;
 using bj2;
 using dln;
-using dXe;
+using WeakEvents;
 using kHp;
 using Lraj;
 
@@ -102,7 +102,7 @@ namespace olb
 		public ElV(rz2 parent, Guid id) : base(parent, id)
 		{
 			eraw.uYtZJ6();
-			this.countChangedHandlers = new GXy<i5U<int>>();
+			this.countChangedHandlers = new WeakEvent<i5U<int>>();
 			this.adaptiveViews = new List<ulx>();
 		}
 
@@ -144,7 +144,7 @@ namespace olb
 				{
 					count = this.Count();
 				}
-				this.countChangedHandlers.C24H(this, new i5U<int>(num, count));
+				this.countChangedHandlers.Raise(this, new i5U<int>(num, count));
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace olb
 			return result;
 		}
 
-		private readonly GXy<i5U<int>> countChangedHandlers;
+		private readonly WeakEvent<i5U<int>> countChangedHandlers;
 
 		private Guid id;
 

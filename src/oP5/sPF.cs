@@ -14,7 +14,7 @@ namespace oP5 {
 		readonly Qw3.kwG mCenterLayout;
 		nCs.HCP mManualTextBox;
 		eCr.MCy mSelectionLabel;
-		readonly dfj.Ffw mSelectionClicked=new dfj.Ffw();
+		readonly EventHelpers.WeakEvent mSelectionClicked=new EventHelpers.WeakEvent();
 		public sPF() {
 			{
 				var tMpDescription=new eCr.MCy ( "" );
@@ -144,11 +144,11 @@ namespace oP5 {
 			UpdateValidity ();
 		}
 		cwp.AwM CreateBrowseRootPanel() {
-			WCH.TCU tMrpButtons;
+			GridDefinitions.GridDefinition tMrpButtons;
 			HWo.DW8 tMtpSeparator;
 			KN6.DNH tMdpAddButton;
 			{
-				WCH.TCU tpButtons;
+				GridDefinitions.GridDefinition tpButtons;
 				HWo.DW8 tpSeparator;
 				KN6.DNH tpAddButton;
 
@@ -160,12 +160,12 @@ namespace oP5 {
 				tpTitle.fqBU(ControlSize.Small);
 
 				{
-					tMrpButtons=new WCH.TCU();
+					tMrpButtons=new GridDefinitions.GridDefinition();
 
 					// One row at 30, and two column definitions holding the selection label and
 					// the clickable separator.
-					tMrpButtons.qYrN ( new HCJ.lCo[1] {HCJ.lCo.tYrE ( 30, double.MinValue)});
-					tMrpButtons.CYrC ( new HCJ.lCo[2] {HCJ.lCo.xYr3, HCJ.lCo.KYrF});
+					tMrpButtons.qYrN ( new GridSizing.GridSize[1] {GridSizing.GridSize.Fixed ( 30, double.MinValue)});
+					tMrpButtons.CYrC ( new GridSizing.GridSize[2] {GridSizing.GridSize.Star, GridSizing.GridSize.Fit});
 				}
 				tpButtons =tMrpButtons;
 				tpButtons.SYhT(OnSelectionPaint);
@@ -227,7 +227,7 @@ namespace oP5 {
 			UpdateValidity ();
 		}
 		void OnSelectionClicked(object sender, P57.H55 tV6) {
-			mSelectionClicked.C24H(sender, tV6);
+			mSelectionClicked.Raise(sender, tV6);
 		}
 		/// <summary>
 		/// Handlers added here receive the separator clicks.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using FHt;
-using HCJ;
+using GridSizing;
 using hwr;
 using P57;
 using Q7D;

@@ -378,7 +378,7 @@ namespace oeu
         protected void Ryl4(string name, string action)
         {
             // When the action is rejected by hTsc, plain text is shown and no action run is added.
-            if (MelsaVan.StringExtensions.IsEmpty(action))
+            if (global::MelsaVan.StringExtensions.IsEmpty(action))
             {
                 Text = name;
                 return;

@@ -154,7 +154,7 @@ namespace ojl
 
 		private bool IsValidName(string a, out string b)
 		{
-			if (MelsaVan.StringExtensions.IsEmpty(a))
+			if (global::MelsaVan.StringExtensions.IsEmpty(a))
 			{
 				b = hVv.VV2.DT1g(wxDc.FxDB.bJku(112036));
 				return false;
@@ -305,7 +305,7 @@ namespace ojl
 		{
 			// Disallowed characters are stripped first and the result is passed through VTsV, so
 			// the length limit applies to the cleaned text.
-			if ((a = MelsaVan.StringExtensions.Collapse(ojl.Mjr.RhlJ(a))).Length > b)
+			if ((a = global::MelsaVan.StringExtensions.Collapse(ojl.Mjr.RhlJ(a))).Length > b)
 			{
 				a = a.Substring(0, b);
 			}

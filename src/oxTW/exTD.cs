@@ -8,7 +8,7 @@ namespace oxTW
   using System.Linq;
   using VxDz;
   using jxTc;
-  using M3A;
+  using global::Events;
   using mxTP;
   using nxTk;
   using PxT3;
@@ -21,8 +21,8 @@ namespace oxTW
   /// </summary>
   public class exTD
   {
-    private readonly G3d<ValueEventArgs<fxTB>> commandAddedHandlers;
-    private readonly G3d<ValueEventArgs<fxTB>> commandRemovedHandlers;
+    private readonly global::Events.WeakEvent<ValueEventArgs<fxTB>> commandAddedHandlers;
+    private readonly global::Events.WeakEvent<ValueEventArgs<fxTB>> commandRemovedHandlers;
     private readonly List<AxTV> items;
     private readonly Dictionary<string, fxTB> commands;
     private readonly List<GxTp> namedMenus;
@@ -55,12 +55,12 @@ namespace oxTW
 
     private void OnCommandAdded(ValueEventArgs<fxTB> args)
     {
-      this.commandAddedHandlers.QTKX(this, args);
+      this.commandAddedHandlers.Raise(this, args);
     }
 
     private void OnCommandRemoved(ValueEventArgs<fxTB> args)
     {
-      this.commandRemovedHandlers.QTKX(this, args);
+      this.commandRemovedHandlers.Raise(this, args);
     }
 
     /// <summary>
@@ -204,8 +204,8 @@ namespace oxTW
     public exTD()
     {
       txDm.oWct5B();
-      this.commandAddedHandlers = new G3d<ValueEventArgs<fxTB>>();
-      this.commandRemovedHandlers = new G3d<ValueEventArgs<fxTB>>();
+      this.commandAddedHandlers = new global::Events.WeakEvent<ValueEventArgs<fxTB>>();
+      this.commandRemovedHandlers = new global::Events.WeakEvent<ValueEventArgs<fxTB>>();
       this.items = new List<AxTV>();
       this.commands = new Dictionary<string, fxTB>();
       this.namedMenus = new List<GxTp>();

@@ -112,7 +112,7 @@ internal class MxZJ : pxZk.ICloudApi
         lock (_buildLock)
         {
             // The state set before the build is restored after it, but not when the build throws.
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.lWCU());
             if (pageOutput == null)
             {
                 HNo.hNY.jT88(settings, _context.PCAU());
@@ -122,7 +122,7 @@ internal class MxZJ : pxZk.ICloudApi
                 HNo.hNY.fT89(settings, _context.PCAU(), pageOutput, false, MxQB.SxQo.vmAm, Nxue.HxuK.VWuG);
             }
 
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.Default);
         }
         return _outputPath;
     }

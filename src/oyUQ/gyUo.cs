@@ -1041,7 +1041,7 @@ namespace oyUQ
             }
             foreach (AOnA mapping in viewMappings)
             {
-                eOn7 view = viewSet.LOn3(mapping);
+                eOn7 view = viewSet.GetAppliedView(mapping);
                 if (view != null && mapping.ROnF != view.Id)
                 {
                     changed = true;

@@ -20,14 +20,14 @@ namespace oyo
         private ctw.ltn backOption;
         private readonly uJ0.ILifeCycleItem linkContext;
         private readonly hdw.Xdn client;
-        private readonly UJo.SearchResultEventArgs data;
+        private readonly UJo.BJY data;
         private readonly rVz.qVm changedHandlers;
         private Quaratia.DocumentModel.Interaction.IxTarget target;
 
         public hdw.Xdn Client { get { return this.client; } }
-        public UJo.SearchResultEventArgs Data { get { return this.data; } }
+        public UJo.BJY Data { get { return this.data; } }
 
-        public wyY(hdw.Xdn a, Quaratia.DocumentModel.Interaction.IxTarget b, bool c, UJo.SearchResultEventArgs d, uJ0.ILifeCycleItem e, bool f = false)
+        public wyY(hdw.Xdn a, Quaratia.DocumentModel.Interaction.IxTarget b, bool c, UJo.BJY d, uJ0.ILifeCycleItem e, bool f = false)
         {
             VxDz.txDm.oWct5B();
             this.changedHandlers = new rVz.qVm();
@@ -187,7 +187,7 @@ namespace oyo
             {
                 // An empty box is pre-filled with the default prefix and then fully selected, so
                 // typing replaces it in one step.
-                if (MelsaVan.StringExtensions.IsEmpty(this.urlTextBox.Text))
+                if (global::MelsaVan.StringExtensions.IsEmpty(this.urlTextBox.Text))
                     this.urlTextBox.Text = wxDc.FxDB.bJku(74764);
                 this.urlTextBox.Focus();
                 this.urlTextBox.SelectAll();
@@ -319,7 +319,7 @@ namespace oyo
 
         [System.Runtime.CompilerServices.SpecialName] public void TM7r(System.EventHandler a) { this.changedHandlers.Add(a, true); }
         [System.Runtime.CompilerServices.SpecialName] public void GM7p(System.EventHandler a) { this.changedHandlers.Remove(a); }
-        public void CM72(System.EventArgs a) { this.changedHandlers.QTKX(this, a); }
+        public void CM72(System.EventArgs a) { this.changedHandlers.Raise(this, a); }
 
         private void OnEditExpression(object a, C20.a2t b)
         {

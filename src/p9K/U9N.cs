@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using FRF;
 using fraD;
 using u7n;
-using dXe;
+using WeakEvents;
 using FHt;
 using q9n;
 namespace p9K
@@ -16,7 +16,7 @@ namespace p9K
 	public class U9N : i9x
 	{
 
-		private GXy<R7b<sR1>> clearedHandlers;
+		private WeakEvent<R7b<sR1>> clearedHandlers;
 
 
 		public U9N()
@@ -106,13 +106,13 @@ namespace p9K
 			{
 				if (clearedHandlers == null)
 				{
-					clearedHandlers = new GXy<R7b<sR1>>();
+					clearedHandlers = new WeakEvent<R7b<sR1>>();
 				}
 				clearedHandlers.Add(value, true);
 			}
 			remove
 			{
-				GXy<R7b<sR1>> handlers = clearedHandlers;
+				WeakEvent<R7b<sR1>> handlers = clearedHandlers;
 				if (handlers == null)
 				{
 					return;
@@ -123,12 +123,12 @@ namespace p9K
 
 		private void OnItemsCleared(R7b<sR1> args)
 		{
-			GXy<R7b<sR1>> handlers = clearedHandlers;
+			WeakEvent<R7b<sR1>> handlers = clearedHandlers;
 			if (handlers == null)
 			{
 				return;
 			}
-			handlers.C24H(this, args);
+			handlers.Raise(this, args);
 		}
 
 		public override void Clear()

@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using B7o;
 using BrbP;
-using dfj;
+using EventHelpers;
 using DrxM;
 using FrKM;
 using hOX;
@@ -19,7 +19,7 @@ using PrKP;
 using sO9;
 using System;
 using U75;
-using UrK5;
+using TextFormatting;
 using urKD;
 using XrKJ;
 using xrnm;
@@ -72,8 +72,8 @@ namespace pCw
         private wrnp imageSize;
         private double? cornerRadius;
         private readonly bool highQualityScaling;
-        private readonly Ffw imageChanged;
-        private readonly Ffw deleteClicked;
+        private readonly WeakEvent imageChanged;
+        private readonly WeakEvent deleteClicked;
         private static D37<CacheKey, ImageAsset> scaledImageCache;
         private ImageAsset image;
         private ImageAsset displayedImage;
@@ -313,7 +313,7 @@ namespace pCw
 
         private void OnImageChanged(EventArgs e)
         {
-            imageChanged.C24H(this, e);
+            imageChanged.Raise(this, e);
         }
 
         public event EventHandler DeleteClicked
@@ -419,7 +419,7 @@ namespace pCw
                 }
                 else if (aUs.Y2qf(Text))
                 {
-                    e.OqSN().FFQe(NCj.XYYQ, O78.cq50().EqHg(), (xrK4)new ErKs(TOf.Uqam().TextBoxHintColor), xYLk(), frKF.dnHf());
+                    e.OqSN().FFQe(NCj.XYYQ, O78.cq50().EqHg(), (xrK4)new ErKs(TOf.Uqam().TextBoxHintColor), xYLk(), TextFormatting.TextFormat.Centered());
                 }
             }
         }
@@ -506,7 +506,7 @@ namespace pCw
                 prxs button = DeleteButtonBounds;
                 if (button.Contains(e.GqFY()))
                 {
-                    deleteClicked.C24H(this, EventArgs.Empty);
+                    deleteClicked.Raise(this, EventArgs.Empty);
                     // The event is marked handled before the base handler runs, so the base can
                     // see that the click was consumed.
                     e.kqFe(true);

@@ -15,7 +15,7 @@ namespace pJE
         private bool layerFilterEnabled;
         private bool secondaryFlag;
         private bool scopedFlag;
-        private M3A.G3d<mXE.dXc<YJv.oJ2>> objectsChangedHandlers;
+        private global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> objectsChangedHandlers;
         private rVz.qVm contentChangedHandlers;
 
         public bool v0tc;
@@ -265,7 +265,7 @@ namespace pJE
             rVz.qVm handlers = disposedHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, EventArgs.Empty);
+                handlers.Raise(this, EventArgs.Empty);
             }
             DetachCollection(DiagramObjects);
             DiagramObjects.Dispose();
@@ -281,14 +281,14 @@ namespace pJE
         {
             if (objectsChangedHandlers == null)
             {
-                objectsChangedHandlers = new M3A.G3d<mXE.dXc<YJv.oJ2>>();
+                objectsChangedHandlers = new global::Events.WeakEvent<mXE.dXc<YJv.oJ2>>();
             }
             objectsChangedHandlers.Add(handler, true);
         }
 
         public void j0tQ(System.EventHandler<mXE.dXc<YJv.oJ2>> handler)
         {
-            M3A.G3d<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
+            global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
             if (handlers == null)
             {
                 return;
@@ -298,12 +298,12 @@ namespace pJE
 
         private void RaiseObjectsChanged(mXE.dXc<YJv.oJ2> change)
         {
-            M3A.G3d<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
+            global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.QTKX(this, change);
+            handlers.Raise(this, change);
         }
 
         public void o0tE(System.EventHandler handler)
@@ -338,7 +338,7 @@ namespace pJE
             rVz.qVm handlers = baseDiagram.contentChangedHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(sender, args);
+                handlers.Raise(sender, args);
             }
         }
 
@@ -685,7 +685,7 @@ namespace pJE
                 }
                 else
                 {
-                    data.gvR4("DiagramImageCanvasTag", AppRuntime.AppHost.ev3i().iCx8(new global::Quaratia.SizeD(1d, 1d), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true));
+                    data.gvR4("DiagramImageCanvasTag", AppRuntime.AppHost.DebugConsole.iCx8(new global::Quaratia.SizeD(1d, 1d), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true));
                     canvas.Dispose();
                 }
             }
@@ -776,7 +776,7 @@ namespace pJE
             {
                 global::Quaratia.SizeD size = Bounds.Size * zoom;
                 size = size.Max(global::Quaratia.SizeD.One);
-                ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true);
+                ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true);
                 canvas.LCxJ(zoom, zoom);
                 canvas.BCxN(-Bounds.Location);
                 mFb.bFR context = new mFb.bFR(canvas, false, false, null);
@@ -805,7 +805,7 @@ namespace pJE
                 {
                     area = Bounds;
                 }
-                using (Ix7j.jx7C measure = AppRuntime.AppHost.ev3i().QChJ(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser))
+                using (Ix7j.jx7C measure = AppRuntime.AppHost.DebugConsole.QChJ(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser))
                 {
                     ApplyCurrentTransform(measure);
                     gxqi.Qxqy rect = exQj.dxQC.Cmr0(area, measure);
@@ -820,7 +820,7 @@ namespace pJE
                     // the area, and it is moved by minus the area's location.
                     global::Quaratia.SizeD size = (includeOrigin ? rect.QChL().ToSize() : rect.Size);
                     size = size.Floor().Max(global::Quaratia.SizeD.One);
-                    Ix7j.jx7C target = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, size, true);
+                    Ix7j.jx7C target = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, size, true);
                     Ix7j.jx7C canvas = target;
                     if (withPageStyle)
                     {
@@ -842,7 +842,7 @@ namespace pJE
                     {
                         this.T0wg(DiagramObjects, new mFb.bFR(canvas, false, false, null), drawAnnotations);
                     }
-                    return Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), target);
+                    return Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, target);
                 }
             }
         }
@@ -945,7 +945,7 @@ namespace pJE
         {
             Ix7j.jx7C canvas;
 
-            ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out canvas, false, option);
+            ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out canvas, false, option);
 
             gxqi.Qxqy bounds = b0wT(false);
             double scaleX = size.Width / bounds.Width;
@@ -1245,7 +1245,7 @@ namespace pJE
                 while (enumerator.MoveNext())
                 {
                     YJW.mJD item = enumerator.Current;
-                    AddItems(duplicates, duplicates.mTpn(item), itemTree.A01L(null, parent, parent.t0OU(), item));
+                    AddItems(duplicates, duplicates.mTpn(item), itemTree.A01L(null, parent, parent.GetChildrenCount(), item));
                 }
         }
 
@@ -1296,7 +1296,7 @@ namespace pJE
             {
                 return;
             }
-            handlers.QTKX(sender, args);
+            handlers.Raise(sender, args);
         }
 
         public NJe.DJK G0wD(IDictionary<YJv.oJ2, YJv.oJ2> mapping, gzw.qzn target = null)
@@ -1350,7 +1350,7 @@ namespace pJE
             {
                 parent = parent.Children[targetPath[i]];
             }
-            parent.G0Oo(node, Wgh.zgc.Last<int>((IList<int>)targetPath));
+            parent.AddChildAtIndex(node, Wgh.zgc.Last<int>((IList<int>)targetPath));
         }
 
         /// <summary>
@@ -1459,7 +1459,7 @@ namespace pJE
             {
                 return;
             }
-            handlers.QTKX(this, EventArgs.Empty);
+            handlers.Raise(this, EventArgs.Empty);
         }
 
         public Quaratia.DocumentModel.Objects.Layer o0ti()

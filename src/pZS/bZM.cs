@@ -323,7 +323,7 @@ namespace pZS {
             string text;
             // When the stored folder is empty, the box falls back to the same default used by the
             // reset link.
-            if (MelsaVan.StringExtensions.IsEmpty(this.publishSettings.i0Yg())) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(this.publishSettings.i0Yg())) {
                 text = this.publishSettings.Y0YM();
             } else {
                 text = this.publishSettings.i0Yg();

@@ -164,7 +164,7 @@ namespace qAa1
                 }
                 else
                 {
-                    curve = new aAet(last.zABy, p.zABy)
+                    curve = new aAet(last.Start, p.Start)
                     {
                         UA0e = false
                     };

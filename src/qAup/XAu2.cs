@@ -76,7 +76,7 @@ namespace qAup
 					new dAPE(rect.Left, topControl),
 					new dAPE(leftControl, rect.Top)
 				};
-				return PathAdjuster.IAi4(vertices);
+				return PathAdjuster.CreateForStartingList(vertices);
 			}
 			PathAdjuster topLeft = new PathAdjuster(new dAPE(rect.Left, rect.Top), true);
 			PathAdjuster topRight = new PathAdjuster(new dAPE(rect.Right, rect.Top), true);

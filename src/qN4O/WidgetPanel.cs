@@ -294,7 +294,7 @@ namespace CN57
 			if (modeDropdown.cOrm() == 0)
 			{
 				// Switching to swatch mode resets the swatch to the default value.
-				swatchButton.aUk9(SOWk.CacheableImageSource.oOXu);
+				swatchButton.aUk9(SOWk.CacheableImageSource.Empty);
 				contentGrid.ALWB(eVaz.mVap.Last<XOFN.YOFg>((IEnumerable<XOFN.YOFg>)contentGrid));
 				contentGrid.vOFS(swatchPanel, true);
 			}
@@ -320,7 +320,7 @@ namespace CN57
 
 		private void OnSwatchCleared(object sender, EventArgs e)
 		{
-			swatchButton.aUk9(SOWk.CacheableImageSource.oOXu);
+			swatchButton.aUk9(SOWk.CacheableImageSource.Empty);
 		}
 
 		private void OnSwatchChanged(object sender, EventArgs e)

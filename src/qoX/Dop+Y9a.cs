@@ -40,7 +40,7 @@ public partial class Dop
 
         public void Cvsf(Ooe.aoK message)
         {
-            hvBo.QTKX(this, message);
+            hvBo.Raise(this, message);
         }
         protected void Vvs5(string message)
         {
@@ -59,7 +59,7 @@ public partial class Dop
         }
         private void mvsc(EventArgs args)
         {
-            GvB8.QTKX(this, args);
+            GvB8.Raise(this, args);
         }
         public void GvBJ(EventHandler<qoW.soD> handler)
         {
@@ -80,7 +80,7 @@ public partial class Dop
                 return;
             }
 
-            gvBd.QTKX(this, args);
+            gvBd.Raise(this, args);
             mvsc(EventArgs.Empty);
         }
         public void UvB4(EventHandler handler)
@@ -93,7 +93,7 @@ public partial class Dop
         }
         public void NvsS()
         {
-            QvB9.QTKX(this, EventArgs.Empty);
+            QvB9.Raise(this, EventArgs.Empty);
         }
         /// <summary>
         /// Only a FileLoad action tears down the sync timers and marks the state; other actions are

@@ -22,7 +22,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 {
 	public static global::System.String GetFileTitle(object path)
 	{
-		if (MelsaVan.StringExtensions.IsEmpty(path))
+		if (global::MelsaVan.StringExtensions.IsEmpty(path))
 		{
 			return (string)path;
 		}
@@ -425,7 +425,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			g09R().fseB(fileName, out errorMessage);
 			ApplyDocumentChange(Quaratia.DocumentModel.Saving.DocumentChangeAction.FileLoad, false, false);
 			// Reload succeeds only when fseB leaves the error message null or empty.
-			succeeded = MelsaVan.StringExtensions.IsEmpty(errorMessage);
+			succeeded = global::MelsaVan.StringExtensions.IsEmpty(errorMessage);
 		}
 		finally
 		{

@@ -24,7 +24,7 @@ namespace qoX
 
             private static readonly ConcurrentQueue<(IReadOnlyList<string[]>, GVD.dVe)> XvB5;
 
-            private readonly M3A.G3d<Ooe.aoK> hvBo;
+            private readonly global::Events.WeakEvent<Ooe.aoK> hvBo;
 
             private static bool tvBx;
 
@@ -34,9 +34,9 @@ namespace qoX
 
             private readonly List<oP8.sPq<Guid, TeamPackageAction>> vvBI;
 
-            private readonly M3A.G3d<EventArgs> GvB8;
+            private readonly global::Events.WeakEvent<EventArgs> GvB8;
 
-            private readonly M3A.G3d<qoW.soD> gvBd;
+            private readonly global::Events.WeakEvent<qoW.soD> gvBd;
 
             private readonly rVz.qVm QvB9;
 
@@ -104,7 +104,7 @@ namespace qoX
 
             private void BvsF()
             {
-                if (!MelsaVan.StringExtensions.IsEmpty(DvBg))
+                if (!global::MelsaVan.StringExtensions.IsEmpty(DvBg))
                 {
                     AppRuntime.AppHost.Services.gCtm(DvBg);
                 }
@@ -125,9 +125,9 @@ namespace qoX
                 VxDz.txDm.oWct5B();
                 OvBE = new Dictionary<Guid, vB3.EBV>();
                 vvBI = new List<oP8.sPq<Guid, TeamPackageAction>>();
-                hvBo = new M3A.G3d<Ooe.aoK>();
-                GvB8 = new M3A.G3d<EventArgs>();
-                gvBd = new M3A.G3d<qoW.soD>();
+                hvBo = new global::Events.WeakEvent<Ooe.aoK>();
+                GvB8 = new global::Events.WeakEvent<EventArgs>();
+                gvBd = new global::Events.WeakEvent<qoW.soD>();
                 QvB9 = new rVz.qVm();
                 HvBV = new Dictionary<Guid, vB3.EBV>();
                 PvBn = true;

@@ -297,7 +297,7 @@ namespace qoX
 
                         // Walks up the parent chain; it stops early at a parent already in result,
                         // since its ancestors were already handled.
-                        while (!parent.f0OV())
+                        while (!parent.IsRoot())
                         {
                             // Every parent below the root must have an entry in nodeIds, or the
                             // indexer throws KeyNotFoundException.
@@ -349,7 +349,7 @@ namespace qoX
                 while (QvBc)
                 {
                     Thread.Sleep(250);
-                    AppRuntime.AppHost.UvkS();
+                    AppRuntime.AppHost.Flush();
                 }
             }
 

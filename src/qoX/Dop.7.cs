@@ -20,7 +20,7 @@ namespace qoX
 
                 // The reason is written first and followed by a separator only when cTsN accepts
                 // it.
-                if (MelsaVan.StringExtensions.IsNotEmpty(reason))
+                if (global::MelsaVan.StringExtensions.IsNotEmpty(reason))
                 {
                     builder.Append(reason);
                     builder.Append(wxDc.FxDB.bJku(102986));
@@ -259,7 +259,7 @@ namespace qoX
                 List<XVU.lVX> children = Wgh.zgc.ITqD(((GVD.dVe)repository).Items);
                 // The prefix filter is skipped when hTsc(prefix) is true. Items whose Item is null
                 // are always dropped.
-                if (!MelsaVan.StringExtensions.IsEmpty(prefix))
+                if (!global::MelsaVan.StringExtensions.IsEmpty(prefix))
                 {
                     Wgh.zgc.pTqe(children, delegate (XVU.lVX item)
                     {

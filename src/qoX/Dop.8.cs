@@ -652,7 +652,7 @@ namespace qoX
                 {
                     int myNewIndex;
 
-                    for (myNewIndex = 0; myNewIndex < lparent.t0OU(); myNewIndex++)
+                    for (myNewIndex = 0; myNewIndex < lparent.GetChildrenCount(); myNewIndex++)
                     {
                         var myTargetId = idMapping[lparent.Children[myNewIndex]];
                         if (tempSitemap.Contains(myTargetId))
@@ -661,9 +661,9 @@ namespace qoX
                         }
                     }
 
-                    if (myNewIndex == lparent.t0OU())
+                    if (myNewIndex == lparent.GetChildrenCount())
                     {
-                        lElement.G0O9(lparent, myNewIndex);
+                        lElement.MoveTo(lparent, myNewIndex);
                     }
                 }
                 else
@@ -694,7 +694,7 @@ namespace qoX
                             if (lIndex < sibIndex)
                             {
                                 // we found that we actually are before our original index after a move, Set index to index after the sibling
-                                lElement.G0O9(lparent, sibIndex + 1);
+                                lElement.MoveTo(lparent, sibIndex + 1);
 
                                 return Wgh.zgc.WTqS(id);
                             }
@@ -724,7 +724,7 @@ namespace qoX
                 TreeMapNode nextParentNode;
                 // The target parent is the one EvWl resolves, or the server tree root when the
                 // local parent is the root.
-                if (!tparent.f0OV())
+                if (!tparent.IsRoot())
                 {
                     nextParentNode = Y9a.EvWl(tempDoc, latestDoc, tElement);
                 }
@@ -734,17 +734,17 @@ namespace qoX
                 }
 
                 // When the target parent has no children, index 0 is the only position.
-                if (nextParentNode.t0OU() == 0)
+                if (nextParentNode.GetChildrenCount() == 0)
                 {
-                    lElement.G0O9(nextParentNode, 0);
+                    lElement.MoveTo(nextParentNode, 0);
                     return;
                 }
 
                 if (tIndex == 0)
                 {
-                    if (nextParentNode.t0OU() == 0)
+                    if (nextParentNode.GetChildrenCount() == 0)
                     {
-                        lElement.G0O9(nextParentNode, 0);
+                        lElement.MoveTo(nextParentNode, 0);
                         return;
                     }
 
@@ -752,7 +752,7 @@ namespace qoX
 
                     // A local first child goes before the first server child that also exists
                     // locally, or at the end when there is none.
-                    for (myNewIndex = 0; myNewIndex < nextParentNode.t0OU(); myNewIndex++)
+                    for (myNewIndex = 0; myNewIndex < nextParentNode.GetChildrenCount(); myNewIndex++)
                     {
                         var myTargetId = idMapping[nextParentNode.Children[myNewIndex]];
                         if (tempSitemap.Contains(myTargetId))
@@ -761,7 +761,7 @@ namespace qoX
                         }
                     }
 
-                    lElement.G0O9(nextParentNode, myNewIndex);
+                    lElement.MoveTo(nextParentNode, myNewIndex);
 
                     return;
                 }
@@ -783,7 +783,7 @@ namespace qoX
                 {
                     int myNewIndex;
 
-                    for (myNewIndex = 0; myNewIndex < nextParentNode.t0OU(); myNewIndex++)
+                    for (myNewIndex = 0; myNewIndex < nextParentNode.GetChildrenCount(); myNewIndex++)
                     {
                         var myTargetId = idMapping[nextParentNode.Children[myNewIndex]];
                         if (tempSitemap.Contains(myTargetId))
@@ -792,7 +792,7 @@ namespace qoX
                         }
                     }
 
-                    lElement.G0O9(nextParentNode, myNewIndex);
+                    lElement.MoveTo(nextParentNode, myNewIndex);
 
                     return;
                 }
@@ -800,7 +800,7 @@ namespace qoX
                 if (siblingElement != null)
                 {
                     // The node goes right after the sibling found above.
-                    lElement.G0O9(nextParentNode, siblingElement.IndexInParent + 1);
+                    lElement.MoveTo(nextParentNode, siblingElement.IndexInParent + 1);
                 }
             }
 
@@ -838,7 +838,7 @@ namespace qoX
                     }
 
                     var element = elements[id];
-                    var myObjectElements = element.A0O6();
+                    var myObjectElements = element.GetAllNodesInSubTree();
                     foreach (var myChildElement in myObjectElements)
                     {
                         siblingNodesWithSubItems.Add(latestParents[myChildElement]);
@@ -866,7 +866,7 @@ namespace qoX
                             newParentParentElement2 = ((wYl)latestDoc).Tree;
                         }
 
-                        myElement.G0O9(newParentParentElement2, 0);
+                        myElement.MoveTo(newParentParentElement2, 0);
 
                         restoredPackageIds.Add(position);
                     }

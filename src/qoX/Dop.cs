@@ -14,7 +14,7 @@ using IVT;
 using Jr9;
 using KVB;
 using Lg5;
-using M3A;
+using global::Events;
 using AppRuntime;
 using pxsa;
 using Qoi;
@@ -43,10 +43,10 @@ namespace qoX
     private string textValue = "";
     private readonly brh<Guid> changedIds = new brh<Guid>();
     private EwC packageFile;
-    private readonly G3d<ValueEventArgs<DocumentChangeAction>> documentChangedHandlers = new G3d<ValueEventArgs<DocumentChangeAction>>();
-    private readonly G3d<ValueEventArgs<DocumentChangeAction>> documentChangingHandlers = new G3d<ValueEventArgs<DocumentChangeAction>>();
+    private readonly global::Events.WeakEvent<ValueEventArgs<DocumentChangeAction>> documentChangedHandlers = new global::Events.WeakEvent<ValueEventArgs<DocumentChangeAction>>();
+    private readonly global::Events.WeakEvent<ValueEventArgs<DocumentChangeAction>> documentChangingHandlers = new global::Events.WeakEvent<ValueEventArgs<DocumentChangeAction>>();
     private readonly qVm firstEventHandlers = new qVm();
-    private readonly G3d<coy> itemEventHandlers = new G3d<coy>();
+    private readonly global::Events.WeakEvent<coy> itemEventHandlers = new global::Events.WeakEvent<coy>();
     private readonly qVm secondEventHandlers = new qVm();
     private readonly qVm thirdEventHandlers = new qVm();
     private UoC documentSettings;
@@ -182,7 +182,7 @@ namespace qoX
 
     public void y08X(DocumentChangeAction action)
     {
-      this.documentChangedHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(action));
+      this.documentChangedHandlers.Raise((object) this, new ValueEventArgs<DocumentChangeAction>(action));
     }
 
     public void o095(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangingHandlers.Add(handler, true);
@@ -201,7 +201,7 @@ namespace qoX
 
     private void RaiseFirstEvent(EventArgs e)
     {
-      this.firstEventHandlers.QTKX((object) this, e);
+      this.firstEventHandlers.Raise((object) this, e);
     }
 
     public void V09U(poR handler)
@@ -216,7 +216,7 @@ namespace qoX
 
     public void G08j(coy e)
     {
-      this.itemEventHandlers.QTKX((object) this, e);
+      this.itemEventHandlers.Raise((object) this, e);
     }
 
     public void U09r(EventHandler handler)
@@ -231,7 +231,7 @@ namespace qoX
 
     private void RaiseSecondEvent(EventArgs e)
     {
-      this.secondEventHandlers.QTKX((object) this, e);
+      this.secondEventHandlers.Raise((object) this, e);
     }
 
     public void C09A(EventHandler handler)
@@ -246,7 +246,7 @@ namespace qoX
 
     private void RaiseThirdEvent(EventArgs e)
     {
-      this.thirdEventHandlers.QTKX((object) this, e);
+      this.thirdEventHandlers.Raise((object) this, e);
     }
 
     /// <summary>
@@ -382,7 +382,7 @@ namespace qoX
         // one refresh.
         this.refreshPending = !notify;
         if (notify)
-          this.documentChangingHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(action));
+          this.documentChangingHandlers.Raise((object) this, new ValueEventArgs<DocumentChangeAction>(action));
         // The changing event fires before the document is swapped, and the changed event after.
         // Handlers therefore see the old document first and the new one second.
         this.SetDocument(newDocument);
@@ -412,7 +412,7 @@ namespace qoX
       {
         if (!this.refreshPending)
           return;
-        this.documentChangingHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(DocumentChangeAction.Refresh));
+        this.documentChangingHandlers.Raise((object) this, new ValueEventArgs<DocumentChangeAction>(DocumentChangeAction.Refresh));
         this.y08X(DocumentChangeAction.Refresh);
         this.refreshPending = false;
       }

@@ -83,11 +83,11 @@ namespace qoX {
                 iFk.TreeMapNode firstParent = firstNode.ParentNode;
                 iFk.TreeMapNode secondParent = secondNode.ParentNode;
                 // A root parent on one side and a non-root parent on the other counts as a move.
-                if ((firstParent.f0OV() != secondParent.f0OV()))
+                if ((firstParent.IsRoot() != secondParent.IsRoot()))
                     return true;
                 // Parents are compared by id only when neither is the root, because the root has
                 // no entry in the id maps.
-                if (((firstParent.f0OV() == false) 
+                if (((firstParent.IsRoot() == false) 
                             && (firstIds[firstParent] != secondIds[secondParent])))
                     return true;
                 int firstIndex = firstNode.IndexInParent;
@@ -176,7 +176,7 @@ namespace qoX {
                 iFk.TreeMapNode match = null;
                 iFk.TreeMapNode ancestor = ((iFk.TreeMapNode)(node)).ParentNode;
                 while ((match == null)) {
-                    if (ancestor.f0OV())
+                    if (ancestor.IsRoot())
                         return ((wYP.wYl)(target)).Tree;
                     // Only the direct children returned by A0O6 on the target root are searched,
                     // not the whole tree.
@@ -184,7 +184,7 @@ namespace qoX {
                     iFk.TreeMapNode[] candidates = ((wYP.wYl)(target)).Tree.A0O6();
                     for (int index = 0; (index < candidates.Length); index = (index + 1)) {
                         iFk.TreeMapNode candidate = candidates[index];
-                        if (((candidate.f0OV() == false) 
+                        if (((candidate.IsRoot() == false) 
                                     && (((wYP.wYl)(target)).SCay(candidate) == ancestorId))) {
                             match = candidate;
                             break;

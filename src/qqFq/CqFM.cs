@@ -316,7 +316,7 @@ namespace qqFq
 
         public void aFgW(KAvz.MAvp pen, global::Geometry.Rect rectangle)
         {
-            Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out JVKG.kVK3? brushTransform);
+            Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
                 StrokeStyle strokeStyle = wqsY.aqsB.iqsp(pen);
@@ -710,12 +710,12 @@ namespace qqFq
                 PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                 try
                 {
-                    Brush brush = wqsY.aqsB.qqsa(solidColorBrush, copyDeviceContext, out JVKG.kVK3? brushTransform);
+                    Brush brush = wqsY.aqsB.qqsa(solidColorBrush, copyDeviceContext, out global::Geometry.Matrix? brushTransform);
                     try
                     {
                         if (!brushTransform.HasValue)
                         {
-                            wqsY.aqsB.eq9x(path, geometries, null, true, default(JVKG.kVK3?), FillMode.Alternate);
+                            wqsY.aqsB.eq9x(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Alternate);
                             copyDeviceContext.FillGeometry(path, brush);
                         }
                         else
@@ -766,14 +766,14 @@ namespace qqFq
         /// put on the context, and geometry is passed through the returned inverse so shapes keep
         /// their page position while the brush follows the transform.
         /// </summary>
-        private RawMatrix3x2 ApplyBrushTransform(JVKG.kVK3 transform, out JVKG.kVK3 inverse)
+        private RawMatrix3x2 ApplyBrushTransform(global::Geometry.Matrix transform, out global::Geometry.Matrix inverse)
         {
             RawMatrix3x2 originalTransform = JqFu().Transform;
             JqFu().Transform = (RawMatrix3x2)(wqsY.aqsB.pqsJ(transform) * (Matrix3x2)JqFu().Transform);
-            JVKG.kVK3 toInverse = transform;
+            global::Geometry.Matrix toInverse = transform;
             toInverse.vVKk(0d);
             toInverse.HVKC(0d);
-            JVKG.kVK3 scaling = JVKG.kVK3.eVKd(transform.DVKa(), transform.mVKD());
+            global::Geometry.Matrix scaling = global::Geometry.Matrix.eVKd(transform.DVKa(), transform.mVKD());
             inverse = toInverse * scaling.bVKh();
             return originalTransform;
         }
@@ -783,7 +783,7 @@ namespace qqFq
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out JVKG.kVK3? brushTransform);
+                Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
                 try
                 {
                     StrokeStyle strokeStyle = wqsY.aqsB.iqsp(pen);
@@ -791,14 +791,14 @@ namespace qqFq
                     {
                         if (!brushTransform.HasValue)
                         {
-                            wqsY.aqsB.eq9x(path, geometries, null, false, default(JVKG.kVK3?), FillMode.Winding);
+                            wqsY.aqsB.eq9x(path, geometries, null, false, default(global::Geometry.Matrix?), FillMode.Winding);
                             JqFu().DrawGeometry(path, brush, (float)pen.Width, strokeStyle);
                             return;
                         }
                         // Restoring the transform here covers only the transformed-brush path; the
                         // plain path returns before any transform change.
-                        RawMatrix3x2 originalTransform = ApplyBrushTransform(brushTransform.Value, out JVKG.kVK3 inverse);
-                        wqsY.aqsB.eq9x(path, geometries, null, false, new JVKG.kVK3?(inverse), FillMode.Winding);
+                        RawMatrix3x2 originalTransform = ApplyBrushTransform(brushTransform.Value, out global::Geometry.Matrix inverse);
+                        wqsY.aqsB.eq9x(path, geometries, null, false, new global::Geometry.Matrix?(inverse), FillMode.Winding);
                         JqFu().DrawGeometry(path, brush, (float)pen.Width, strokeStyle);
                         JqFu().Transform = originalTransform;
                     }
@@ -910,7 +910,7 @@ namespace qqFq
 
         public void LFgl(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
-            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out JVKG.kVK3? brushTransform);
+            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
                 if (brushTransform.HasValue)
@@ -933,12 +933,12 @@ namespace qqFq
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out JVKG.kVK3? brushTransform);
+                Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
                 try
                 {
                     if (!brushTransform.HasValue)
                     {
-                        wqsY.aqsB.eq9x(path, geometries, null, true, default(JVKG.kVK3?), FillMode.Winding);
+                        wqsY.aqsB.eq9x(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Winding);
                         JqFu().FillGeometry(path, sqFP);
                         return;
                     }
@@ -968,7 +968,7 @@ namespace qqFq
 
         public void aFg7(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
-            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out JVKG.kVK3? brushTransform);
+            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
                 if (brushTransform.HasValue)
@@ -1004,13 +1004,13 @@ namespace qqFq
             }
         }
 
-        private void FillWithBrushTransform(JVKG.kVK3 transform, IEnumerable<AAfl.ShapePath> geometries, Brush brush)
+        private void FillWithBrushTransform(global::Geometry.Matrix transform, IEnumerable<AAfl.ShapePath> geometries, Brush brush)
         {
-            RawMatrix3x2 originalTransform = ApplyBrushTransform(transform, out JVKG.kVK3 inverse);
+            RawMatrix3x2 originalTransform = ApplyBrushTransform(transform, out global::Geometry.Matrix inverse);
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                wqsY.aqsB.eq9x(path, geometries, null, true, new JVKG.kVK3?(inverse), FillMode.Winding);
+                wqsY.aqsB.eq9x(path, geometries, null, true, new global::Geometry.Matrix?(inverse), FillMode.Winding);
                 JqFu().FillGeometry(path, brush);
             }
             finally
@@ -1164,7 +1164,7 @@ namespace qqFq
                     PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                     try
                     {
-                        wqsY.aqsB.eq9x(path, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), null, true, default(JVKG.kVK3?), FillMode.Winding);
+                        wqsY.aqsB.eq9x(path, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), null, true, default(global::Geometry.Matrix?), FillMode.Winding);
                         JqFu().FillGeometry(path, image);
                     }
                     finally
@@ -1507,7 +1507,7 @@ namespace qqFq
 
         public void lFg2(SOWk.CacheableImageSource vector, global::Geometry.Rect rect, bool m)
         {
-            vector.COXy(this, rect, 1.0, m);
+            vector.Draw(this, rect, 1.0, m);
         }
 
         /// <summary>
@@ -1891,7 +1891,7 @@ namespace qqFq
                 Geometry mask;
                 try
                 {
-                    wqsY.aqsB.eq9x(path, Uqfa(), QqfD(), true, default(JVKG.kVK3?), fillMode);
+                    wqsY.aqsB.eq9x(path, Uqfa(), QqfD(), true, default(global::Geometry.Matrix?), fillMode);
                     TransformedGeometry transformed = new TransformedGeometry(cqAG.NqA3.wqAm().OqAD(), path, (RawMatrix3x2)Matrix3x2.Identity);
                     SetBounds(wqsY.aqsB.AqsZ(transformed.GetBounds()));
                     SetTransform((Matrix3x2)context.JqFu().Transform);

@@ -223,13 +223,13 @@ namespace qrTA
 
         private bool IsInChildWindow(irxv.srxh point)
         {
-            return fwf.Gwd.sYfz(childWindows, point, false);
+            return Quaratia.Platform.Controls.ControlExtensions.AnyBoundsContain(childWindows, point, false);
         }
 
         private bool IsInContainerWindow(irxv.srxh point)
         {
             if (ContainerInfo.cYR9() != null)
-                return fwf.Gwd.sYfz(ContainerInfo.cYR9().XFm4(), point, false);
+                return Quaratia.Platform.Controls.ControlExtensions.AnyBoundsContain(ContainerInfo.cYR9().XFm4(), point, false);
             return false;
         }
 

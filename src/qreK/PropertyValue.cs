@@ -6,7 +6,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 using C5a;
 using dryh;
-using dXe;
+using WeakEvents;
 using ElI;
 using GrVi;
 using hrem;
@@ -191,13 +191,13 @@ namespace qreK
             {
                 if (changedHandlers == null)
                 {
-                    changedHandlers = new GXy<j5B<PName>>();
+                    changedHandlers = new WeakEvent<j5B<PName>>();
                 }
                 changedHandlers.Add(value, true);
             }
             remove
             {
-                GXy<j5B<PName>> handlers;
+                WeakEvent<j5B<PName>> handlers;
                 handlers = changedHandlers;
                 if (handlers == null)
                 {
@@ -209,11 +209,11 @@ namespace qreK
 
         protected void OnChanged()
         {
-            GXy<j5B<PName>> handlers;
+            WeakEvent<j5B<PName>> handlers;
             handlers = changedHandlers;
             if (handlers != null)
             {
-                handlers.C24H(this, new j5B<PName>(Name));
+                handlers.Raise(this, new j5B<PName>(Name));
             }
         }
 
@@ -223,13 +223,13 @@ namespace qreK
             {
                 if (valueChangeRequestedHandlers == null)
                 {
-                    valueChangeRequestedHandlers = new GXy<j5B<PropertyValue>>();
+                    valueChangeRequestedHandlers = new WeakEvent<j5B<PropertyValue>>();
                 }
                 valueChangeRequestedHandlers.Add(value, true);
             }
             remove
             {
-                GXy<j5B<PropertyValue>> handlers;
+                WeakEvent<j5B<PropertyValue>> handlers;
                 handlers = valueChangeRequestedHandlers;
                 if (handlers == null)
                 {
@@ -249,7 +249,7 @@ namespace qreK
             // handler throws.
             using (PUf.Q2nK(new JHH<Boolean>(SetRequestingChange), false))
             {
-                valueChangeRequestedHandlers?.C24H(this, new j5B<PropertyValue>(Create(Name, value, fraD.xraI.qESJ(408742))));
+                valueChangeRequestedHandlers?.Raise(this, new j5B<PropertyValue>(Create(Name, value, fraD.xraI.qESJ(408742))));
             }
         }
 
@@ -379,6 +379,14 @@ namespace qreK
         public bool HasValue(Object value)
         {
             return object.Equals(Value, value);
+        }
+
+        /// <summary>
+        /// The current value, as writers and previews read it.
+        /// </summary>
+        public Object fF50()
+        {
+            return Value;
         }
 
         /// <summary>
@@ -522,9 +530,9 @@ namespace qreK
 
         public static readonly Dictionary<string, long> CreateCountBySource;
 
-        private GXy<j5B<PName>> changedHandlers;
+        private WeakEvent<j5B<PName>> changedHandlers;
 
-        private GXy<j5B<PropertyValue>> valueChangeRequestedHandlers;
+        private WeakEvent<j5B<PropertyValue>> valueChangeRequestedHandlers;
 
         protected bool requestingChange;
 

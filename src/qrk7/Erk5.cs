@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using fraD;
 using prkC;
-using dfj;
+using EventHelpers;
 using DfF;
 
 namespace qrk7
@@ -18,7 +18,7 @@ namespace qrk7
     /// Never assigned in the shown code, so subscribing or setting Image as shown would dereference
     /// null.
     /// </summary>
-    private readonly Ffw imageChanged;
+    private readonly WeakEvent imageChanged;
     private Jrb4 image;
 
     public srxh kcoq() => this.item;
@@ -39,7 +39,7 @@ namespace qrk7
       {
         // Notifies on every set, even when the image is unchanged.
         this.image = value;
-        this.imageChanged.C24H(this, new EventArgs());
+        this.imageChanged.Raise(this, new EventArgs());
       }
     }
 

@@ -97,7 +97,7 @@ namespace qrnZ {
             adjustedBrush = brush.jnUh(Saturation);
             pF57().FFQe(text, font, adjustedBrush, bounds);
         }
-        public void FFQe(string text, orKY.DrKi baseFont, PrKP.xrK4 brush, DrxM.prxs bounds, UrK5.frKF options) {
+        public void FFQe(string text, orKY.DrKi baseFont, PrKP.xrK4 brush, DrxM.prxs bounds, TextFormatting.TextFormat options) {
             DrxM.prxs dimension;
             orKY.DrKi font;
             font = ResolveFont(baseFont, bounds, text, out dimension);

@@ -101,7 +101,7 @@ namespace qsM
 
 			// The cast runs only when the command is neither oVno.pVnh nor IcPJ.ccP8; any other
 			// type that does not derive from HVnm.dVnd throws here.
-			if (command is oVno.pVnh || command is IcPJ.ccP8 || c1Rc.l1RN.v1PZ(((HVnm.dVnd)command).wL0e()))
+			if (command is oVno.pVnh || command is IcPJ.ccP8 || global::Quaratia.Platform.PlatformEnumExtensions.v1PZ(((HVnm.dVnd)command).wL0e()))
 			{
 				QjI.Add(eVaz.mVap.QVDO<cOam.GOad>(entry.EditedOuterObjects));
 				QjI.Add(Editor.Ccjf().FORD());

@@ -11,7 +11,7 @@ namespace qsM
 	{
 		public void pLeV()
 		{
-			if (c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()) && !eVaz.mVap.IsEmpty(this.aTs))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()) && !eVaz.mVap.IsEmpty(this.aTs))
 			{
 				string text = "";
 				var e = this.aTs.GetEnumerator();
@@ -192,7 +192,7 @@ namespace qsM
 			// An empty sitemap gives Guid.Empty, which no page id is expected to match, so all
 			// matching pages are removed.
 			Guid firstPageId = firstNode != null ? document.Sitemap.EL6G(firstNode) : Guid.Empty;
-			foreach (uOlo.mOlh page in eVaz.mVap.lVD1<uOlo.mOlh>(document.zODK()))
+			foreach (uOlo.mOlh page in eVaz.mVap.lVD1<uOlo.mOlh>(document.GetPackageInfos()))
 			{
 				// Only pages with one particular name are touched: the one that is the first
 				// sitemap node is renamed, every other copy is removed along with its sitemap

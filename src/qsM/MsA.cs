@@ -461,7 +461,7 @@ namespace qsM
                 tAU.EA1.HAL();
                 // The tour prompt is offered only when all three conditions hold. The third
                 // condition is negated.
-                if (c1Rc.l1RN.U16i(B12G.C123.G1pF()) && yUsD.YUs7.mUHS() && !yUsD.YUs7.bUHX())
+                if (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.G1pF()) && yUsD.YUs7.mUHS() && !yUsD.YUs7.bUHX())
                 {
                     psh(this);
                 }

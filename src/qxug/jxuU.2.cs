@@ -233,7 +233,7 @@ namespace qxug
 			result.RB0l(iW4y);
 			result.OB0b(OW4T);
 			result.mB0a(UW4w);
-			gxqi.Qxqy state = dW4s.RCh7();
+			gxqi.Qxqy state = dW4s.GetRect();
 			result.mB0o(state.WWyQ());
 			if (b)
 			{
@@ -244,7 +244,7 @@ namespace qxug
 
 			state = result.MB07();
 			// EWuY is skipped when the result's state already equals the current one from dW4s.
-			if (!state.Equals((object)dW4s.eChA()))
+			if (!state.Equals((object)dW4s.GetClone()))
 			{
 				EWuY(result);
 			}

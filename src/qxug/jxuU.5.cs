@@ -38,7 +38,7 @@ namespace qxug
 					pieces.AddRange(segment.GetBaseNodesWithMargin(side));
 					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.marginNodes))
 					{
-						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes).XWts;
+						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.marginNodes).Distances;
 					}
 				}
 			}
@@ -90,7 +90,7 @@ namespace qxug
 				return candidates;
 			}
 			Manifold<Axqg> candidateIndex = new Manifold<Axqg>(candidates, 0.5);
-			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(candidateIndex.VWg7, sourceIndex.VWg7);
+			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(candidateIndex.Segments, sourceIndex.Segments);
 			bool overlapping = false;
 			Dictionary<int, List<int>> matches = new Dictionary<int, List<int>>();
 			foreach (sPq<int, int> pair in overlaps)
@@ -110,7 +110,7 @@ namespace qxug
 			foreach (KeyValuePair<int, List<int>> match in matches)
 			{
 				jxuU.bwc scope = new jxuU.bwc();
-				scope.slicedSegment = candidateIndex.VWg7[match.Key];
+				scope.slicedSegment = candidateIndex.Segments[match.Key];
 				List<Axqg> owner = Wgh.zgc.First<List<Axqg>>((IEnumerable<List<Axqg>>)candidates, new igb<List<Axqg>, bool>(scope.owp));
 				if (filter.rejected.Contains(owner))
 				{
@@ -119,7 +119,7 @@ namespace qxug
 				List<AxqI[]> crossings = new List<AxqI[]>();
 				foreach (int sourcePosition in match.Value)
 				{
-					Axqg other = sourceIndex.VWg7[sourcePosition];
+					Axqg other = sourceIndex.Segments[sourcePosition];
 					List<AxqI[]> hits = scope.slicedSegment.zChR(other, false, false, false);
 					// Hits are kept only when FCxU finds nothing at tolerance 0.0001. The
 					// overlapping flag is passed by ref and carries over from one source segment
@@ -133,8 +133,8 @@ namespace qxug
 				{
 					continue;
 				}
-				bool startInside = sourceIndex.oWgl(scope.slicedSegment.kWTe);
-				bool endInside = sourceIndex.oWgl(scope.slicedSegment.VWT5);
+				bool startInside = sourceIndex.isInside(scope.slicedSegment.kWTe);
+				bool endInside = sourceIndex.isInside(scope.slicedSegment.VWT5);
 				bool anyInside = startInside | endInside;
 				bool anyOutside = !startInside || !endInside;
 				// When both ends lie on the same side of the source, the crossings alone cannot
@@ -149,7 +149,7 @@ namespace qxug
 					foreach (double position in Wgh.zgc.fTqz<double>(sorted, 1))
 					{
 						double middle = (position + previous) / 2.0;
-						bool inside = sourceIndex.oWgl(scope.slicedSegment.XCxR(middle));
+						bool inside = sourceIndex.isInside(scope.slicedSegment.XCxR(middle));
 						anyInside |= inside;
 						anyOutside |= !inside;
 						if (anyInside & anyOutside)
@@ -191,7 +191,7 @@ namespace qxug
 			}
 			Manifold<Axqg> sourceIndex = new Manifold<Axqg>(sources, 0.5);
 			// This needs at least one segment whose first piece exists, otherwise indexing throws.
-			double[] widths = segments[0].marginNodes[0].XWts;
+			double[] widths = segments[0].marginNodes[0].Distances;
 			if (xWqG(source, widths[0]) && !xWqG(outline, widths[side]))
 			{
 				return new List<List<Axqg>>();
@@ -218,7 +218,7 @@ namespace qxug
 				}
 				region.mmYY.RemoveAll(jxuU.bvr.otd ?? (jxuU.bvr.otd = new Predicate<Axqg>(jxuU.bvr.osc.ouu)));
 			}
-			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(edges, sourceIndex.VWg7);
+			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(edges, sourceIndex.Segments);
 			Dictionary<int, List<int>> matches = new Dictionary<int, List<int>>();
 			foreach (sPq<int, int> pair in overlaps)
 			{
@@ -244,7 +244,7 @@ namespace qxug
 					{
 						foreach (int sourcePosition in matches[edge.wWTS])
 						{
-							if (Wgh.zgc.PTqx<AxqI[]>(edges[edge.wWTS].zChR(sourceIndex.VWg7[sourcePosition], false, false, false)))
+							if (Wgh.zgc.PTqx<AxqI[]>(edges[edge.wWTS].zChR(sourceIndex.Segments[sourcePosition], false, false, false)))
 							{
 								region.mmY6 = true;
 								break;
@@ -375,7 +375,7 @@ namespace qxug
 		internal static List<sPq<Qxqy, List<Axqg>>> zWqZ(List<OffsetCurve> segments, int side)
 		{
 			List<sPq<Qxqy, List<Axqg>>> list = new List<sPq<Qxqy, List<Axqg>>>();
-			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).gmUQ);
+			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).marginNodes);
 			vxqL lastPoint;
 			bool hasOffset = piece.PWtT[side] != null;
 			if (hasOffset)
@@ -384,7 +384,7 @@ namespace qxug
 			}
 			else
 			{
-				lastPoint = piece.TWtv[side];
+				lastPoint = piece.Points[side];
 			}
 			vxqL previousPoint = lastPoint;
 			vxqL previousEnd = Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).VWT5;
@@ -420,7 +420,7 @@ namespace qxug
 				}
 				else
 				{
-					endPoint = piece.TWtv[side];
+					endPoint = piece.Points[side];
 				}
 				bool needsClosing = endPoint != previousPoint && !segment.startOffsets[side].IsNaN();
 				if (needsClosing)
@@ -438,7 +438,7 @@ namespace qxug
 				for (int i = 0; i < pieces.Length; i++)
 				{
 					Qxqy bounds;
-					List<Axqg> outline = pieces[i].AWwc(out bounds, side);
+					List<Axqg> outline = pieces[i].GetOutline(out bounds, side);
 					sPq<Qxqy, List<Axqg>> entry = default(sPq<Qxqy, List<Axqg>>);
 					entry.First = bounds;
 					entry.lTR7(outline);
@@ -454,7 +454,7 @@ namespace qxug
 				}
 				else
 				{
-					startPoint = piece.TWtv[side];
+					startPoint = piece.Points[side];
 				}
 				previousPoint = startPoint;
 			}
@@ -552,7 +552,7 @@ namespace qxug
 					{
 						piece.mWt0[side] = null;
 						piece.PWtT[side] = null;
-						piece.TWtv[side] = vxqL.NaN;
+						piece.Points[side] = vxqL.NaN;
 					}
 				}
 				Axqg part = Wgh.zgc.Last<Axqg>(segment.bWTp(d));
@@ -588,7 +588,7 @@ namespace qxug
 					{
 						piece.mWt0[side] = null;
 						piece.PWtT[side] = null;
-						piece.TWtv[side] = vxqL.NaN;
+						piece.Points[side] = vxqL.NaN;
 					}
 					bool isTarget = c == piece;
 					if (isTarget)

@@ -30,7 +30,7 @@ namespace qxug
             Axqg firstPath = first.PWtT[displacementIndex];
             // bothUnset is true only when neither end node holds a value for this displacement.
             // The overlap pass below runs only in that case.
-            bool bothUnset = last.TWtv[displacementIndex].IsNaN() && first.TWtv[displacementIndex].IsNaN();
+            bool bothUnset = last.Points[displacementIndex].IsNaN() && first.Points[displacementIndex].IsNaN();
             OffsetCurve lastOwner = lastPath.aWTY;
             OffsetCurve firstOwner = firstPath.aWTY;
             bool adjustJoin, checkOverlap;
@@ -276,7 +276,7 @@ namespace qxug
                     {
                         for (int index = previous.Count - 1; index >= 0; --index)
                         {
-                            List<AxqI[]> hits = previous[index].wWtw(candidate, displacementIndex);
+                            List<AxqI[]> hits = previous[index].GetIntersections(candidate, displacementIndex);
                             if (hits.PTqx())
                             {
                                 match = AxqI.gW0M(hits);

@@ -31,7 +31,7 @@ namespace r7A
             nxAg.NxAU.vm72(0xFF8400FFu)
         };
 
-        private M3A.G3d<u2I.d25<int>> swatchMovedHandlers;
+        private global::Events.WeakEvent<u2I.d25<int>> swatchMovedHandlers;
 
         private GxQJ.NxQk selectedFill = new hxuX.Dxup(nxAg.NxAU.gmHA());
 
@@ -96,7 +96,7 @@ namespace r7A
             {
                 if (swatchMovedHandlers == null)
                 {
-                    swatchMovedHandlers = new M3A.G3d<u2I.d25<int>>();
+                    swatchMovedHandlers = new global::Events.WeakEvent<u2I.d25<int>>();
                 }
 
                 swatchMovedHandlers.Add(value, true);
@@ -104,7 +104,7 @@ namespace r7A
 
             remove
             {
-                M3A.G3d<u2I.d25<int>> handlers = swatchMovedHandlers;
+                global::Events.WeakEvent<u2I.d25<int>> handlers = swatchMovedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -163,7 +163,7 @@ namespace r7A
                 return;
             }
 
-            M3A.G3d<u2I.d25<int>> handlers = swatchMovedHandlers;
+            global::Events.WeakEvent<u2I.d25<int>> handlers = swatchMovedHandlers;
             if (handlers == null)
             {
                 return;
@@ -171,7 +171,7 @@ namespace r7A
 
             // Only the indices are reported; the grid does not reorder fills itself, so handlers
             // are expected to move the fill and rebuild.
-            handlers.QTKX(this, new u2I.d25<int>(sourceIndex, targetIndex));
+            handlers.Raise(this, new u2I.d25<int>(sourceIndex, targetIndex));
         }
 
         private void OnDragOver(object sender, pvQ.DragDropEventArgs e)
@@ -293,12 +293,12 @@ namespace r7A
 
         private void RaiseSelectedFillChanged(EventArgs e)
         {
-            selectedFillChangedHandlers.QTKX(this, e);
+            selectedFillChangedHandlers.Raise(this, e);
         }
 
         private void OnAddButtonClick(object sender, C20.a2t e)
         {
-            addClickedHandlers.QTKX(this, e);
+            addClickedHandlers.Raise(this, e);
         }
 
         protected void PositionAddButton()
@@ -642,7 +642,7 @@ namespace r7A
 
             private Swatch contextSwatch;
 
-            private readonly M3A.G3d<S2p.ValueEventArgs<GxQJ.NxQk>> fillInvokedHandlers;
+            private readonly global::Events.WeakEvent<S2p.ValueEventArgs<GxQJ.NxQk>> fillInvokedHandlers;
 
             private yxTX.GxTp MenuContext
             {
@@ -704,7 +704,7 @@ namespace r7A
                 // fill at most once.
                 GxQJ.NxQk fill = contextSwatch.Fill;
                 contextSwatch = null;
-                fillInvokedHandlers.QTKX(this, new S2p.ValueEventArgs<GxQJ.NxQk>(fill));
+                fillInvokedHandlers.Raise(this, new S2p.ValueEventArgs<GxQJ.NxQk>(fill));
             }
 
             protected override void OnSwatchClick(object sender, C20.a2t e)

@@ -17,10 +17,10 @@ namespace rV2
         /// ValueChanged.
         /// </summary>
         private bool _updating;
-        private readonly dfj.Ffw _valueChangedHandlers;
+        private readonly EventHelpers.WeakEvent _valueChangedHandlers;
         public OVC(Lbn.rbx context) : base(true, 0d, true, (IEnumerable<Qw3.kwG>)null)
         {
-            _valueChangedHandlers = new dfj.Ffw();
+            _valueChangedHandlers = new EventHelpers.WeakEvent();
             Vertical = false;
             NYxC(9d);
             bYLx(true);
@@ -83,7 +83,7 @@ namespace rV2
         }
         private void OnValueChanged(EventArgs args)
         {
-            _valueChangedHandlers.C24H(this, args);
+            _valueChangedHandlers.Raise(this, args);
         }
         public void Draw(lrbk.FrbA graphics, DrxM.prxs bounds)
         {

@@ -5,16 +5,16 @@ using B5z;
 using C5a;
 using cwp;
 using DfF;
-using dfj;
+using EventHelpers;
 using DrxM;
-using dXe;
+using WeakEvents;
 using eCr;
 using FHt;
 using fraD;
 using FrKM;
 using GrVi;
 using GrVt;
-using HCJ;
+using GridSizing;
 using Irba;
 using irxv;
 using jrVc;
@@ -39,7 +39,7 @@ using sWC;
 using t7O;
 using UrbB;
 using V56;
-using WCH;
+using GridDefinitions;
 using wWE;
 using XrKJ;
 using zrxP;
@@ -82,9 +82,9 @@ namespace rbg
 
         private static readonly string radialLabel;
 
-        private readonly Ffw pickerChangedHandlers;
+        private readonly WeakEvent pickerChangedHandlers;
 
-        private GXy<H55> closeHandlers;
+        private WeakEvent<H55> closeHandlers;
 
         private bool allowAlpha;
 
@@ -98,9 +98,9 @@ namespace rbg
 
         private drVX pendingFill;
 
-        private readonly GXy<j5B<drVX>> fillChangedHandlers;
+        private readonly WeakEvent<j5B<drVX>> fillChangedHandlers;
 
-        private readonly GXy<j5B<int>> stopChangedHandlers;
+        private readonly WeakEvent<j5B<int>> stopChangedHandlers;
 
         private bool isSolid;
 
@@ -110,7 +110,7 @@ namespace rbg
 
         private bool isGradient;
 
-        private readonly Ffw fillTypeChangedHandlers;
+        private readonly WeakEvent fillTypeChangedHandlers;
 
         internal readonly HQ4 Q0J;
 
@@ -150,7 +150,7 @@ namespace rbg
         {
             if (closeHandlers == null)
             {
-                closeHandlers = new GXy<H55>();
+                closeHandlers = new WeakEvent<H55>();
             }
             closeHandlers.Add(handler, true);
         }
@@ -170,11 +170,11 @@ namespace rbg
             // Every handler collection and Q0J must be set before InitializeComponents runs. It
             // wires events to these handlers, and the color picker's diagram editor is read from
             // Q0J.
-            pickerChangedHandlers = new Ffw();
+            pickerChangedHandlers = new WeakEvent();
             swatchPadding = new prKz(0.0, 5.0, 0.0, 5.0);
-            fillChangedHandlers = new GXy<j5B<drVX>>();
-            stopChangedHandlers = new GXy<j5B<int>>();
-            fillTypeChangedHandlers = new Ffw();
+            fillChangedHandlers = new WeakEvent<j5B<drVX>>();
+            stopChangedHandlers = new WeakEvent<j5B<int>>();
+            fillTypeChangedHandlers = new WeakEvent();
             p04 = new prxs[0];
             Q0J = diagramEditor;
             isEmbedded = embedded;
@@ -193,12 +193,12 @@ namespace rbg
 
         private void RaisePickerChanged(EventArgs e)
         {
-            pickerChangedHandlers.C24H(this, e);
+            pickerChangedHandlers.Raise(this, e);
         }
 
         private void OnCloseClicked(object sender, H55 e)
         {
-            closeHandlers?.C24H(this, e);
+            closeHandlers?.Raise(this, e);
         }
 
         public bool gNc()
@@ -336,16 +336,16 @@ namespace rbg
             ENn documentSection;
             ENn recentSection;
             AwM sectionsPanel;
-            TCU headerBar = new TCU();
+            GridDefinitions.GridDefinition headerBar = new GridDefinitions.GridDefinition();
             headerBar.Width = 236.0;
             headerBar.Height = 46.0;
-            headerBar.qYrN(new lCo[1] { lCo.xYr3 });
-            headerBar.CYrC(new lCo[4]
+            headerBar.qYrN(new GridSizing.GridSize[1] { GridSizing.GridSize.Star });
+            headerBar.CYrC(new GridSizing.GridSize[4]
             {
-                lCo.KYrF,
-                lCo.KYrF,
-                lCo.KYrF,
-                lCo.xYr3
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Fit,
+                GridSizing.GridSize.Star
             });
             headerBar.eYjO(8.0);
             headerBar.PYL2(new prKz(16.0, 6.0, 11.0, 0.0));
@@ -655,7 +655,7 @@ namespace rbg
 
         internal void Sbv()
         {
-            stopChangedHandlers?.C24H(this, new j5B<int>(QN5()));
+            stopChangedHandlers?.Raise(this, new j5B<int>(QN5()));
         }
 
         /// <summary>
@@ -726,7 +726,7 @@ namespace rbg
 
         internal void SbN(drVX fill)
         {
-            fillChangedHandlers?.C24H(this, new j5B<drVX>(fill));
+            fillChangedHandlers?.Raise(this, new j5B<drVX>(fill));
         }
 
         /// <summary>
@@ -788,7 +788,7 @@ namespace rbg
         /// </summary>
         public void Close()
         {
-            closeHandlers?.C24H(this, null);
+            closeHandlers?.Raise(this, null);
         }
 
         private void OnFillTypeChanged(object sender, EventArgs e)
@@ -797,7 +797,7 @@ namespace rbg
             // choose which gradient to build.
             UpdateFillTypeFlags();
             drVX fill = BN3();
-            fillTypeChangedHandlers.C24H(this, new j5B<drVX>(fill));
+            fillTypeChangedHandlers.Raise(this, new j5B<drVX>(fill));
             jbB(fill);
             QYUJ(true);
             // The gradient editor is shown only for linear and radial. Its radial mode is set from

@@ -126,9 +126,9 @@ namespace reF
         /// Order matters here. Layouts must be loaded before CreateToolboxes, because each
         /// toolbox's initial Visible comes from xu1.
         /// </summary>
-        public Je1(WCH.TCU host, iej.eew client) {
+        public Je1(GridDefinitions.GridDefinition host, iej.eew client) {
             this.toolboxes = new Dictionary<string, yb0.pbQ>();
-            this.commandKeyPressedHandlers = new dXe.GXy<P7V.y7K>();
+            this.commandKeyPressedHandlers = new WeakEvents.WeakEvent<P7V.y7K>();
             this.Client = client;
             BNr.nNy clientExtension = new BNr.nNy();
             clientExtension.ASI(client);
@@ -146,13 +146,13 @@ namespace reF
             // the edge.
             System.IDisposable layoutScope = this.dockContainer.cYUy(true);
             try {
-                foreach (KeyValuePair<int, ValueTuple<CbH.YbU, HCJ.lCo>> column in this.Nuy(jHD.G2Em(this.yuX, l => l.Oj77 == Quaratia.Platform.DockStyle.Left && l.cjjB()))) {
+                foreach (KeyValuePair<int, ValueTuple<CbH.YbU, GridSizing.GridSize>> column in this.Nuy(jHD.G2Em(this.yuX, l => l.Oj77 == Quaratia.Platform.DockStyle.Left && l.cjjB()))) {
                     this.dockContainer.ELM(column.Value.Item2, column.Value.Item1, Quaratia.Platform.DockStyle.Left);
                 }
                 // The central panel has a weight of 1 and a minimum size of 100 with no upper
                 // limit, so it takes up the space the side columns leave.
-                this.dockContainer.ELM(HCJ.lCo.lYrI(1, 100, double.MaxValue), this.client.riH(), Quaratia.Platform.DockStyle.Left);
-                foreach (KeyValuePair<int, ValueTuple<CbH.YbU, HCJ.lCo>> column in jHD.B21A(this.Nuy(jHD.G2Em(this.yuX, l => l.Oj77 == Quaratia.Platform.DockStyle.Right && l.cjjB())))) {
+                this.dockContainer.ELM(GridSizing.GridSize.Proportional(1, 100, double.MaxValue), this.client.riH(), Quaratia.Platform.DockStyle.Left);
+                foreach (KeyValuePair<int, ValueTuple<CbH.YbU, GridSizing.GridSize>> column in jHD.B21A(this.Nuy(jHD.G2Em(this.yuX, l => l.Oj77 == Quaratia.Platform.DockStyle.Right && l.cjjB())))) {
                     this.dockContainer.ELM(column.Value.Item2, column.Value.Item1, Quaratia.Platform.DockStyle.Right);
                 }
             }
@@ -322,13 +322,13 @@ namespace reF
         /// Groups layouts into columns keyed by column index. The SortedDictionary yields them from
         /// the lowest index up. Each column's size comes from the first layout seen for that index.
         /// </summary>
-        public SortedDictionary<int, ValueTuple<CbH.YbU, HCJ.lCo>> Nuy(IEnumerable<QbG.Wbq> layouts) {
-            SortedDictionary<int, ValueTuple<CbH.YbU, HCJ.lCo>> columns = new SortedDictionary<int, ValueTuple<CbH.YbU, HCJ.lCo>>();
+        public SortedDictionary<int, ValueTuple<CbH.YbU, GridSizing.GridSize>> Nuy(IEnumerable<QbG.Wbq> layouts) {
+            SortedDictionary<int, ValueTuple<CbH.YbU, GridSizing.GridSize>> columns = new SortedDictionary<int, ValueTuple<CbH.YbU, GridSizing.GridSize>>();
             foreach (QbG.Wbq layout in layouts) {
                 int columnIndex = layout.Column;
-                ValueTuple<CbH.YbU, HCJ.lCo> column;
+                ValueTuple<CbH.YbU, GridSizing.GridSize> column;
                 if ((columns.TryGetValue(columnIndex, out column) == false)) {
-                    column = new ValueTuple<CbH.YbU, HCJ.lCo>(new CbH.YbU(), HCJ.lCo.tYrE(layout.sjjh(), hOX.TOf.Current.VqVt()));
+                    column = new ValueTuple<CbH.YbU, GridSizing.GridSize>(new CbH.YbU(), GridSizing.GridSize.Fixed(layout.sjjh(), hOX.TOf.Current.VqVt()));
                     columns[columnIndex] = column;
                 }
                 // Inserts before the first child with a greater row, keeping rows in ascending
@@ -337,7 +337,7 @@ namespace reF
                 int row = layout.Row;
                 int insertIndex = 1;
                 foreach (Qw3.kwG child in column.Item1.nhr()) {
-                    int childIndex = fwf.Gwd.LYfp<int>(child, column.Item1.TLC());
+                    int childIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(child, column.Item1.TLC());
                     if ((row < ((rbJ.jbo)(child)).qjro().Row)) {
                         insertIndex = childIndex;
                         break;
@@ -452,7 +452,7 @@ namespace reF
             this.client.riH().Dispose();
         }
         
-        private readonly dXe.GXy<P7V.y7K> commandKeyPressedHandlers;
+        private readonly WeakEvents.WeakEvent<P7V.y7K> commandKeyPressedHandlers;
         
         public event EventHandler<P7V.y7K> CommandKeyPressed {
             add {
@@ -464,7 +464,7 @@ namespace reF
         }
         
         private void OnCommandKeyPressed(P7V.y7K args) {
-            this.commandKeyPressedHandlers.C24H(this, args);
+            this.commandKeyPressedHandlers.Raise(this, args);
         }
         
         public Quaratia.Platform.ToolBoxLayoutState zFK8(qJV.qJK toolbox) {

@@ -24,11 +24,11 @@ namespace rvi
 
         private void InitializeControls()
         {
-            WCH.TCU lytAll;
+            GridDefinitions.GridDefinition lytAll;
             {
-                WCH.TCU lyt = new();
-                lyt.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-                lyt.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+                GridDefinitions.GridDefinition lyt = new();
+                lyt.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+                lyt.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
                 lyt.eYjO(mEc.hEL.L7Nx);
                 lytAll = lyt;
             }
@@ -40,13 +40,13 @@ namespace rvi
                 text = obj;
             }
 
-            WCH.TCU btnsLyt;
+            GridDefinitions.GridDefinition btnsLyt;
             {
-                WCH.TCU lyt = new();
+                GridDefinitions.GridDefinition lyt = new();
                 lyt.PYL2(hOX.TOf.Current.rqVU());
                 lyt.tYj7(10d);
-                lyt.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-                lyt.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+                lyt.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+                lyt.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
                 btnsLyt = lyt;
             }
 
@@ -130,11 +130,11 @@ namespace rvi
 
             btnsLyt.LYU6(new Qw3.kwG[] { addItemBtn, editItemsButton, moveUpButton, moveDownButton, deleteButtonHolder });
 
-            WCH.TCU listOptionsLyt;
+            GridDefinitions.GridDefinition listOptionsLyt;
             {
-                WCH.TCU lyt = new();
-                lyt.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
-                lyt.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+                GridDefinitions.GridDefinition lyt = new();
+                lyt.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+                lyt.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
                 listOptionsLyt = lyt;
             }
             listOptionsLyt.LYU6(new Qw3.kwG[] { btnsLyt, optionsEditor });
@@ -357,7 +357,7 @@ namespace rvi
             eCr.MCy textControl = (eCr.MCy)(object)e.GqF3();
             // The pending value is read before the control's Text is changed, so it can be
             // compared with the old value.
-            string newText = fwf.Gwd.LYfp<string>(textControl, Qw3.kwG.AYfM);
+            string newText = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(textControl, Qw3.kwG.AYfM);
             string oldText = textControl.Text;
             if (newText == oldText)
                 return;
@@ -373,7 +373,7 @@ namespace rvi
             {
                 // An invalid (empty) entry is rolled back by restoring the old text as the pending
                 // value, so the option is left unchanged.
-                fwf.Gwd.DYfD<string>(textControl, Qw3.kwG.AYfM, oldText);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(textControl, Qw3.kwG.AYfM, oldText);
             }
         }
 

@@ -15,7 +15,7 @@ namespace rvp
         private int updateVersion;
         private DialogState dialogState;
         private readonly Qw3.kwG updateMessageContent;
-        private readonly WCH.TCU statusContent;
+        private readonly GridDefinitions.GridDefinition statusContent;
         private readonly xrnm.wrnp statusContentSize;
         private readonly eCr.MCy statusTitleLabel;
         private readonly eCr.MCy statusDetailLabel;
@@ -39,7 +39,7 @@ namespace rvp
         private mCA.jCg messageBox;
         private LOj.XOw checkForUpdatesCheckBox;
         private LOj.XOw betaUpdatesCheckBox;
-        private WCH.TCU buttonPanel;
+        private GridDefinitions.GridDefinition buttonPanel;
         private JW3.mWG skipButton;
         private JW3.mWG laterButton;
         private pWq.oWu updateButton;
@@ -596,9 +596,9 @@ namespace rvp
 
         private void BuildUpdateMessageContent()
         {
-            WCH.TCU layout = new WCH.TCU();
-            layout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-            layout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
+            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             layout.eYjO(mEc.hEL.L7Nx);
             currentVersionLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             currentVersionLabel.fqBU(Quaratia.Platform.ControlSize.Micro);
@@ -622,9 +622,9 @@ namespace rvp
                 betaUpdatesCheckBox.Visible = false;
             }
             betaUpdatesCheckBox.eqvX(new EventHandler(OnBetaUpdatesChangedRecheck));
-            buttonPanel = new WCH.TCU();
-            buttonPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            buttonPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            buttonPanel = new GridDefinitions.GridDefinition();
+            buttonPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            buttonPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             buttonPanel.PYL2(new NrVy.prKz(0.0, 5.0, 0.0, 0.0));
             skipButton = new JW3.mWG();
             skipButton.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(102556));

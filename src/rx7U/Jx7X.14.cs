@@ -94,12 +94,12 @@ namespace rx7U
 			internal bool StartsInsideThisShape(List<T> path)
 			{
 				// Only the first element's kWTe is tested, not the rest of the path.
-				return this.thisWindingShape.oWgl(zgc.First<T>(path).kWTe);
+				return this.thisWindingShape.isInside(zgc.First<T>(path).kWTe);
 			}
 
 			internal bool StartsOutsideOtherShape(List<T> path)
 			{
-				return !this.otherWindingShape.oWgl(zgc.First<T>(path).kWTe);
+				return !this.otherWindingShape.isInside(zgc.First<T>(path).kWTe);
 			}
 
 			public List<List<T>> thisIntersectingPaths;

@@ -120,13 +120,13 @@ namespace rx7U
                 return result;
             }
             var layout = new YxaO.Manifold<Tx71>(a, closenessThreshold);
-            layout.dWgi();
+            layout.simpleStackIntern();
             Hmj9(a, result);
             var minima = new Dictionary<int, double>();
             var maxima = new Dictionary<int, double>();
             // Each crossing holds four entries, two per curve. Entries 0 and 2 feed the minimum
             // for their curve's wWTS, and entries 1 and 3 feed the maximum.
-            foreach (var crossing in layout.WWgf)
+            foreach (var crossing in layout.needsCleanIntersection)
             {
                 int firstId = crossing[0].aW0T.wWTS;
                 if (minima.ContainsKey(firstId))
@@ -364,7 +364,7 @@ namespace rx7U
                             {
                                 current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
                             }
-                            if (qmjN(current, node, layout.WWgf))
+                            if (qmjN(current, node, layout.needsCleanIntersection))
                             {
                                 current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
                             }
@@ -393,7 +393,7 @@ namespace rx7U
                         {
                             current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
                         }
-                        if (qmjN(current, last, layout.WWgf))
+                        if (qmjN(current, last, layout.needsCleanIntersection))
                         {
                             current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
                         }

@@ -91,14 +91,14 @@ namespace rx7U
                         // otherwise the node whose nearer end is farthest away wins.
                         if (dis1 > 1 && dis2 > 1)
                         {
-                            segmentArray.WWgG(seg2, middle, out selectExitDirection, out adjacentExitDirection);
+                            segmentArray.sideCoverage(seg2, middle, out selectExitDirection, out adjacentExitDirection);
                             break;
                         }
 
                         var min = Math.Min(dis1, dis2);
                         if (minDistance < min)
                         {
-                            segmentArray.WWgG(seg2, middle, out selectExitDirection, out adjacentExitDirection);
+                            segmentArray.sideCoverage(seg2, middle, out selectExitDirection, out adjacentExitDirection);
                             minDistance = min;
                         }
                     }
@@ -292,7 +292,7 @@ namespace rx7U
             var collection = new Jx7X.brg<TSegment>();
             var shapeNodeList = new List<Jx7X>();
             var listN = new List<Jx7X>();
-            collection.segmentArray = shape.VWg7;
+            collection.segmentArray = shape.Segments;
             foreach (var segment in collection.segmentArray)
             {
                 if (segment == null)
@@ -308,12 +308,12 @@ namespace rx7U
                     AmjA(result, shapeNodeList);
             }
 
-            foreach (var pair1 in shape.rWg5)
+            foreach (var pair1 in shape.needsCleanEndpoints)
             {
                 var collection1 = new Jx7X.bri<TSegment>();
                 collection1.nxj = collection;
                 collection1.pair1 = pair1;
-                var list1 = shape.WWgf.Where(collection1.nxk);
+                var list1 = shape.needsCleanIntersection.Where(collection1.nxk);
                 if (list1.Any())
                 {
                     var first1 = list1.First();

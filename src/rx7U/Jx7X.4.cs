@@ -141,10 +141,10 @@ namespace rx7U {
 		/// </summary>
 		internal static System.Collections.Generic.IEnumerable<oP8.sPq<int, int>> omjj<T>(object firstCurves, object secondCurves) where T : lxqe.mxqK {
 			System.Collections.Generic.List<oP8.sPq<double, int>> firstVerticals;
-			var firstSegments = YxaO.Manifold<T>.gWg1(firstCurves, false, out firstVerticals);
+			var firstSegments = YxaO.Manifold<T>.sweepPoints(firstCurves, false, out firstVerticals);
 			System.Collections.Generic.List<oP8.sPq<double, int>> secondVerticals;
-			var secondSegments = YxaO.Manifold<T>.gWg1(secondCurves, true, out secondVerticals);
-			var pairs = YxaO.Manifold<T>.DWg3(firstSegments, secondSegments);
+			var secondSegments = YxaO.Manifold<T>.sweepPoints(secondCurves, true, out secondVerticals);
+			var pairs = YxaO.Manifold<T>.crossPairs(firstSegments, secondSegments);
 			foreach(var vertical3 in firstVerticals) {
 				foreach(var vertical4 in secondVerticals) {
 					var closure = new Jx7X.bro<T>();
@@ -252,7 +252,7 @@ namespace rx7U {
 				var single = new System.Collections.Generic.List<System.Collections.Generic.List<T>>();
 				single.Add(contour);
 				int first, second;
-				new YxaO.Manifold<T>(single, 0.5).WWgG((lxqe.mxqK)contour[0], 0.5, out first, out second);
+				new YxaO.Manifold<T>(single, 0.5).sideCoverage((lxqe.mxqK)contour[0], 0.5, out first, out second);
 				// Orientation is true when the smaller WWgG output is -1, and false when the
 				// larger is 1 or neither holds.
 				if(System.Math.Min(first, second) == -1) {
@@ -351,8 +351,8 @@ namespace rx7U {
 					sample = Wgh.zgc.First<T>(contour);
 				}
 				int allFirst; int allSecond; int singleFirst; int singleSecond;
-				allContours.WWgG((lxqe.mxqK)sample, 0.5, out allFirst, out allSecond);
-				singleContour.WWgG((lxqe.mxqK)sample, 0.5, out singleFirst, out singleSecond);
+				allContours.sideCoverage((lxqe.mxqK)sample, 0.5, out allFirst, out allSecond);
+				singleContour.sideCoverage((lxqe.mxqK)sample, 0.5, out singleFirst, out singleSecond);
 				// This is the winding from all other contours at the sample, because the contour's
 				// own contribution is subtracted.
 				windings[l] = allFirst - singleFirst;

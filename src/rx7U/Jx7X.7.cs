@@ -29,12 +29,12 @@ namespace rx7U
             foreach (oP8.sPq<int, int> pair in segmentPairs)
             {
                 bool flag = true;
-                Bxqr.AxqI[] overlap = ((lxqe.mxqK)shape1.VWg7[pair.First]).FCxU((lxqe.mxqK)shape2.VWg7[pair.OTRD()], 0.1, ref flag);
+                Bxqr.AxqI[] overlap = ((lxqe.mxqK)shape1.Segments[pair.First]).FCxU((lxqe.mxqK)shape2.Segments[pair.OTRD()], 0.1, ref flag);
                 // An overlap is kept only when overlap[0].aW0T.Length() times the BW00 span
                 // exceeds shape1.TWg2. With a length of 40 and BW00 running from 0.2 to 0.45, the
                 // value is 10. A span running backwards gives a negative value and is never kept.
                 // At least two entries are read.
-                if (Wgh.zgc.PTqx(overlap) && overlap[0].aW0T.Length() * (overlap[1].BW00 - overlap[0].BW00) > shape1.TWg2)
+                if (Wgh.zgc.PTqx(overlap) && overlap[0].aW0T.Length() * (overlap[1].BW00 - overlap[0].BW00) > shape1.Accuracy)
                 {
                     overlaps.Add(overlap);
                 }
@@ -42,7 +42,7 @@ namespace rx7U
             List<List<Bxqr.AxqI[]>> overlapRuns = new List<List<Bxqr.AxqI[]>>();
             // overlapRuns starts empty here; the Parallel marks below read only what imLK puts in
             // it.
-            imLK<TSegment>(segmentPairs, shape1.VWg7, shape2.VWg7, nodes, overlaps, shape1.TWg2, overlapRuns);
+            imLK<TSegment>(segmentPairs, shape1.Segments, shape2.Segments, nodes, overlaps, shape1.Accuracy, overlapRuns);
             // Nodes flagged Tmzm are cut down to one side. The shape1 side wins when Umzi is set,
             // otherwise the shape2 side when Jmzg is set; a node with neither is dropped.
             foreach (var node in Wgh.zgc.ITqD(Wgh.zgc.bTuF(nodes, candidate => candidate.Tmzm)))
@@ -215,15 +215,15 @@ namespace rx7U
                         if (startDistance > 1 && endDistance > 1)
                         {
                             // The inside test samples the stored piece at 0.5, not midPoint.
-                            inside = shape2.oWgl(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape1Higher].XCxR(0.5));
-                            shape1.WWgG(curve, midParam, out first, out second);
+                            inside = shape2.isInside(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape1Higher].XCxR(0.5));
+                            shape1.sideCoverage(curve, midParam, out first, out second);
                             break;
                         }
                         double distance = Math.Min(startDistance, endDistance);
                         if (bestDistance < distance)
                         {
-                            inside = shape2.oWgl(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape1Higher].XCxR(0.5));
-                            shape1.WWgG(curve, midParam, out first, out second);
+                            inside = shape2.isInside(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape1Higher].XCxR(0.5));
+                            shape1.sideCoverage(curve, midParam, out first, out second);
                             bestDistance = distance;
                         }
                     }
@@ -308,15 +308,15 @@ namespace rx7U
                         var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).Length();
                         if (startDistance > 1 && endDistance > 1)
                         {
-                            inside = shape1.oWgl(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));
-                            shape2.WWgG(curve, midParam, out first, out second);
+                            inside = shape1.isInside(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));
+                            shape2.sideCoverage(curve, midParam, out first, out second);
                             break;
                         }
                         double distance = Math.Min(startDistance, endDistance);
                         if (bestDistance < distance)
                         {
-                            inside = shape1.oWgl(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));
-                            shape2.WWgG(curve, midParam, out first, out second);
+                            inside = shape1.isInside(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));
+                            shape2.sideCoverage(curve, midParam, out first, out second);
                             bestDistance = distance;
                         }
                     }

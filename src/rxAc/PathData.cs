@@ -625,24 +625,24 @@ namespace rxAc
             IPointQuad bounds = (IPointQuad)rect;
             if (direction == TurnDirection.Clockwise)
             {
-                leftTop = bounds.dCh9();
-                rightTop = bounds.QChL();
-                rightBottom = bounds.LChf();
-                leftBottom = bounds.wChI();
+                leftTop = bounds.GetTopRight();
+                rightTop = bounds.GetBottomRight();
+                rightBottom = bounds.GetBottomLeft();
+                leftBottom = bounds.GetTopLeft();
             }
             else if (direction == TurnDirection.CounterClockwise)
             {
-                leftTop = bounds.LChf();
-                rightTop = bounds.wChI();
-                rightBottom = bounds.dCh9();
-                leftBottom = bounds.QChL();
+                leftTop = bounds.GetBottomLeft();
+                rightTop = bounds.GetTopLeft();
+                rightBottom = bounds.GetTopRight();
+                leftBottom = bounds.GetBottomRight();
             }
             else
             {
-                leftTop = bounds.wChI();
-                rightTop = bounds.dCh9();
-                rightBottom = bounds.QChL();
-                leftBottom = bounds.LChf();
+                leftTop = bounds.GetTopLeft();
+                rightTop = bounds.GetTopRight();
+                rightBottom = bounds.GetBottomRight();
+                leftBottom = bounds.GetBottomLeft();
             }
         }
 

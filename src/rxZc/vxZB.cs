@@ -78,7 +78,7 @@ public class vxZB : PxZo.VxZY, IDisposable
             var url = _builder.xCHF(address);
             try
             {
-                AppRuntime.AppHost.Services.YCtR(url, ets.AppSettings.PvVA());
+                AppRuntime.AppHost.Services.OpenInBrowser(url, ets.AppSettings.PvVA());
             }
             catch (Exception ex)
             {

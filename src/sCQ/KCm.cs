@@ -17,14 +17,14 @@ namespace sCQ
             {
                 return true;
             }
-            return fwf.Gwd.LYfp<bool>(target, MarkerProperty);
+            return Quaratia.Platform.Controls.ControlExtensions.GetProperty<bool>(target, MarkerProperty);
         }
 
         public static T WithMarker<T>(this T control) where T : Qw3.kwG
         {
             // Stores true on the control and then calls bYLx(false); the control itself is
             // returned so calls can chain.
-            fwf.Gwd.DYfD<bool>((object)control, MarkerProperty, true);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>((object)control, MarkerProperty, true);
             control.bYLx(false);
             return control;
         }

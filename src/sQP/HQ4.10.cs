@@ -6,7 +6,7 @@ using f7 = Quaratia.DocumentModel.Objects;
 
 namespace sQP
 {
-	public partial class HQ4 : WCH.TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		private void SGD6()
 		{
@@ -178,7 +178,7 @@ namespace sQP
 		}
 	}
 
-	public partial class HQ4 : WCH.TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		public bool MaskHiddenObjects
 		{

@@ -2,7 +2,7 @@ using System;
 
 namespace sQP;
 
-public partial class HQ4 : WCH.TCU
+public partial class HQ4 : GridDefinitions.GridDefinition
 {
     public bool RenderGuidesInBack
     {
@@ -481,7 +481,7 @@ public partial class HQ4 : WCH.TCU
 
     internal void oGp2()
     {
-        this.yOj2.C24H(this, System.EventArgs.Empty);
+        this.yOj2.Raise(this, System.EventArgs.Empty);
     }
 
     [System.Runtime.CompilerServices.SpecialName]

@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         #region 方法
 

@@ -5,7 +5,7 @@ using FHt;
 using kHp;
 namespace sQP {
 
-	public partial class HQ4 : WCH.TCU {
+	public partial class HQ4 : GridDefinitions.GridDefinition {
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public void JGCo ( r9L.u9t value ) { 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace sQP {
-	public partial class HQ4 : WCH.TCU {
+	public partial class HQ4 : GridDefinitions.GridDefinition {
 		/// <summary>
 		/// Locks the selected unlocked master instances as background, all under a single undoable
 		/// scope so one undo reverts the whole batch.

@@ -35,7 +35,7 @@ using Yl3;
 
 namespace sQP
 {
-  public partial class HQ4 : WCH.TCU
+  public partial class HQ4 : GridDefinitions.GridDefinition
   {
     public void ConvertToImage(bool svg)
     {

@@ -16,7 +16,7 @@ using uc7;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         public void RGvc(Orientation orientation)
         {

@@ -7,7 +7,7 @@ using irxv;
 #pragma warning disable CS1591
 
 namespace sQP {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         /// <summary>
         /// Returns the offset that moves bounds one step in the given direction; a direction may

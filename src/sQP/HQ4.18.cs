@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         internal irxv.srxh DGv9(DrxM.prxs initialRectangle, Quaratia.Platform.Position position, lrbk.FrbA matrix, bool snapVertically = true, bool snapHorizontally = true)
         {

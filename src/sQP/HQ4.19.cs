@@ -5,7 +5,7 @@ namespace sQP
     using System;
     using System.Collections.Generic;
 
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         public CL3.EditBase fGvm(FRF.sR1 obj)
         {

@@ -6,7 +6,7 @@ using Quaratia.Platform;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private void DrawItemOutlines(lrbk.FrbA context, IReadOnlyCollection<FRF.sR1> items, bool nested = false)
         {
@@ -185,7 +185,7 @@ namespace sQP
             using (lrVk.hrVA.vnvb(e.OqSN(), sGb1() * xGCy(), double.NaN, double.NaN))
             {
                 var items = FHt.jHD.n2EQ<Qw3.kwG>(aGzN.FYQI(), axElement => !axElement.Type.Fhsh());
-                fwf.Gwd.UYft(items, e.OqSN(), aGzN.xYLk().Jc7W());
+                Quaratia.Platform.Controls.ControlExtensions.PaintChildren(items, e.OqSN(), aGzN.xYLk().Jc7W());
             }
         }
 

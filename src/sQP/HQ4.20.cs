@@ -4,7 +4,7 @@ using Quaratia.Platform;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         /// <summary>
         /// Returns early when the state is unchanged, so the selection callbacks and redraw run

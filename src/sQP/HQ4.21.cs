@@ -11,11 +11,11 @@ using nCs;
 using P5x;
 using Qw3;
 using v2g;
-using WCH;
+using GridDefinitions;
 using XrKJ;
 namespace sQP
 {
-	public partial class HQ4 : TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		/// <summary>
 		/// Handles a press on the canvas. Steps before the transform block reset state and detect a

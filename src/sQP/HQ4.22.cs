@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using WCH;
+using GridDefinitions;
 
 namespace sQP
 {
-    public partial class HQ4 : TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
 		public void pGXW(IEnumerable<FRF.sR1> elements, GeometryEditType editType)
 		{
@@ -153,7 +153,7 @@ namespace sQP
 
 		private void NGXL(EventArgs args)
 		{
-			tOjN.C24H(this, args);
+			tOjN.Raise(this, args);
 		}
 
 		private void zGXh(mRL.NRt container, Layer layer)

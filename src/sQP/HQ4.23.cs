@@ -33,7 +33,7 @@ using Quaratia.DocumentModel.States;
 
 namespace sQP
 {
-	public partial class HQ4 : WCH.TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		private void TGtR(s02.u0C hovered)
 		{

@@ -2,7 +2,7 @@ namespace sQP
 {
     using System;
 
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private void UpdateCursor()
         {

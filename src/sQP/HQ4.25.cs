@@ -3,7 +3,7 @@ namespace sQP
 	using System;
 	using Quaratia.Constants;
 
-	public partial class HQ4 : WCH.TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		/// <summary>
 		/// Routes a key press on the canvas; the first consumer that marks the event handled stops

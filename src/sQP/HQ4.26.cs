@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         /// <summary>
         /// Dispatches one document edit to the panes and selection it affects. When fireEvent is
@@ -236,7 +236,7 @@ namespace sQP
                 // The handler list is created lazily on the first subscription; raising with no
                 // subscribers does nothing.
                 if (gO7y == null)
-                    gO7y = new dfj.Ffw();
+                    gO7y = new EventHelpers.WeakEvent();
                 gO7y.Add(value, true);
             }
             remove
@@ -247,7 +247,7 @@ namespace sQP
 
         private void OnDynamicPanelInEditorChanged(EventArgs e)
         {
-            gO7y?.C24H(this, e);
+            gO7y?.Raise(this, e);
         }
 
         public bool IsDynamicPanelInEditorSelected

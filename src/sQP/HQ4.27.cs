@@ -3,7 +3,7 @@ namespace sQP
     using System;
     using System.Collections.Generic;
 
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private partial class X8P : HQ4.n84
         {

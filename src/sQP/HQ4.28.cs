@@ -8,10 +8,10 @@ using DrxM;
 using FRF;
 using irxv;
 using oUF;
-using WCH;
+using GridDefinitions;
 namespace sQP
 {
-	public partial class HQ4 : TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		[StructLayout(LayoutKind.Auto)]
 		private struct uk

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private bool CanPaintStripes
         {

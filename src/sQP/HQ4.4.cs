@@ -20,7 +20,7 @@ using zrxP;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         /// <summary>
         /// Renders an element offset into the editor diagram

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         public void vGVs()
         {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private void zGVM()
         {
@@ -49,15 +49,15 @@ namespace sQP
             PGzb = new nBk.DBA();
             aGzN = new Qw3.kwG();
             TGzz = new List<E0G.Q0q>();
-            OOrj = new dXe.GXy<q0u.k06>();
-            KOr7 = new dfj.Ffw();
-            UOrG = new dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>();
-            sOrO = new dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.Repeater>>();
-            uOr2 = new dfj.Ffw();
-            AOrg = new dfj.Ffw();
-            wOrq = new dXe.GXy<C5a.j5B<System.ValueTuple<DrxM.prxs, Quaratia.Platform.GeometryEditType>>>();
-            KOrY = new dfj.Ffw();
-            iOrn = new dfj.Ffw();
+            OOrj = new WeakEvents.WeakEvent<q0u.k06>();
+            KOr7 = new EventHelpers.WeakEvent();
+            UOrG = new WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>();
+            sOrO = new WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.Repeater>>();
+            uOr2 = new EventHelpers.WeakEvent();
+            AOrg = new EventHelpers.WeakEvent();
+            wOrq = new WeakEvents.WeakEvent<C5a.j5B<System.ValueTuple<DrxM.prxs, Quaratia.Platform.GeometryEditType>>>();
+            KOrY = new EventHelpers.WeakEvent();
+            iOrn = new EventHelpers.WeakEvent();
             // The three caches are keyed by point, each with a capacity of 1000.
             zOrR = new M32.D37<irxv.srxh, object>(1000, null, false);
             EOri = new M32.D37<irxv.srxh, FRF.sR1>(1000, null, false);
@@ -94,9 +94,9 @@ namespace sQP
             nOr8 = Gei.deX.GlobalGuideColor;
             HOrt = Gei.deX.PageGuideColor;
             jOjj = DrxM.prxs.tc7z;
-            yOj2 = new dfj.Ffw();
+            yOj2 = new EventHelpers.WeakEvent();
             aOjb = irxv.srxh.TcjZ;
-            tOjN = new dfj.Ffw();
+            tOjN = new EventHelpers.WeakEvent();
             sOjt = irxv.srxh.BcjK;
             vO7r = new BGc.IGt<FRF.sR1>();
             // Zoom factors in ascending order, from 0.1 to 8.0 with 1.0 in the middle. Code that
@@ -147,13 +147,13 @@ namespace sQP
             // Scroll changes are handled in pGVP, which keeps the rulers and view in step.
             WGb9().Scrolled += pGVP;
             WGb9().qYPr(AGVZ);
-            List<HCJ.lCo> modes = new List<HCJ.lCo>();
-            modes.Add(HCJ.lCo.KYrF);
-            modes.Add(HCJ.lCo.xYr3);
+            List<GridSizing.GridSize> modes = new List<GridSizing.GridSize>();
+            modes.Add(GridSizing.GridSize.Fit);
+            modes.Add(GridSizing.GridSize.Star);
             qYrN(modes);
-            List<HCJ.lCo> list = new List<HCJ.lCo>();
-            list.Add(HCJ.lCo.KYrF);
-            list.Add(HCJ.lCo.xYr3);
+            List<GridSizing.GridSize> list = new List<GridSizing.GridSize>();
+            list.Add(GridSizing.GridSize.Fit);
+            list.Add(GridSizing.GridSize.Star);
             CYrC(list);
             // The child controls are registered in this order: the origin button, the two rulers,
             // then the result of hGbU().
@@ -184,15 +184,15 @@ namespace sQP
         }
         private void kGVD(q0u.k06 args)
         {
-            OOrj.C24H(this, args);
+            OOrj.Raise(this, args);
         }
         private void sGVp(EventArgs args)
         {
-            KOr7.C24H(this, args);
+            KOr7.Raise(this, args);
         }
         public void aGVv(ReferenceDiagramObject referenceObject)
         {
-            UOrG.C24H(this, new C5a.j5B<ReferenceDiagramObject>(referenceObject));
+            UOrG.Raise(this, new C5a.j5B<ReferenceDiagramObject>(referenceObject));
         }
         public void VGVX(Repeater repeater)
         {
@@ -209,22 +209,22 @@ namespace sQP
         }
         private void NGVB(EventArgs args)
         {
-            AOrg.C24H(this, args);
+            AOrg.Raise(this, args);
         }
         private void GGVb(C5a.j5B<System.ValueTuple<DrxM.prxs, Quaratia.Platform.GeometryEditType>> args)
         {
-            wOrq.C24H(this, args);
+            wOrq.Raise(this, args);
         }
         private void sGVN(EventArgs args)
         {
             // FGDn(true) runs before the event is raised, so handlers see its effect.
             FGDn(true);
-            KOrY.C24H(this, args);
+            KOrY.Raise(this, args);
         }
         private void RGV0(EventArgs args)
         {
             FGDn(true);
-            iOrn.C24H(this, args);
+            iOrn.Raise(this, args);
         }
         /// <summary>
         /// The paired methods below add and remove handlers on the editor's event sources. Each Add

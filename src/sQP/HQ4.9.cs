@@ -10,7 +10,7 @@ using mRL;
 
 namespace sQP
 {
-public partial class HQ4 : WCH.TCU
+public partial class HQ4 : GridDefinitions.GridDefinition
 {
     public bool Copy(bool copyText = false)
     {
@@ -275,7 +275,7 @@ public partial class HQ4 : WCH.TCU
             }
             KGbb().jOSq = null;
             FGDn(false);
-            uOr2.C24H(this, a);
+            uOr2.Raise(this, a);
         }
     }
     private void NGDJ(object a, EventArgs b)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace sQP
 {
-  public partial class HQ4 : WCH.TCU
+  public partial class HQ4 : GridDefinitions.GridDefinition
   {
     private E8s VGzk;
     private E8s cGzA;
@@ -41,15 +41,15 @@ namespace sQP
     public readonly k2w.T2W tGzt;
     internal readonly List<E0G.Q0q> TGzz;
     private s02.u0C eOrr;
-    private readonly dXe.GXy<q0u.k06> OOrj;
-    private readonly dfj.Ffw KOr7;
-    private readonly dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> UOrG;
-    private readonly dXe.GXy<C5a.j5B<Quaratia.DocumentModel.Objects.Repeater>> sOrO;
-    private readonly dfj.Ffw uOr2;
-    private readonly dfj.Ffw AOrg;
-    private readonly dXe.GXy<C5a.j5B<ValueTuple<DrxM.prxs, Quaratia.Platform.GeometryEditType>>> wOrq;
-    private readonly dfj.Ffw KOrY;
-    private readonly dfj.Ffw iOrn;
+    private readonly WeakEvents.WeakEvent<q0u.k06> OOrj;
+    private readonly EventHelpers.WeakEvent KOr7;
+    private readonly WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> UOrG;
+    private readonly WeakEvents.WeakEvent<C5a.j5B<Quaratia.DocumentModel.Objects.Repeater>> sOrO;
+    private readonly EventHelpers.WeakEvent uOr2;
+    private readonly EventHelpers.WeakEvent AOrg;
+    private readonly WeakEvents.WeakEvent<C5a.j5B<ValueTuple<DrxM.prxs, Quaratia.Platform.GeometryEditType>>> wOrq;
+    private readonly EventHelpers.WeakEvent KOrY;
+    private readonly EventHelpers.WeakEvent iOrn;
     private bool gOrc;
     private bool mOrI;
     private bool tOrE;
@@ -107,7 +107,7 @@ namespace sQP
     private static double JOj7;
     private bool BOjG;
     private bool qOjO;
-    private readonly dfj.Ffw yOj2;
+    private readonly EventHelpers.WeakEvent yOj2;
     private P09.T0R NOjg;
     private bool UOjq;
     private bool sOjY;
@@ -158,7 +158,7 @@ namespace sQP
     private aBX.oBf nOjX;
     private mRL.NRt EOjB;
     private irxv.srxh aOjb;
-    private dfj.Ffw tOjN;
+    private EventHelpers.WeakEvent tOjN;
     private bool NOj0;
     private irxv.srxh sOjC;
     private s02.u0C OOj8;
@@ -187,7 +187,7 @@ namespace sQP
     private List<r9L.u9t.E1z> iO7F;
     private List<r9L.u9t.u1l> xO7S;
     private bool sO75;
-    private dfj.Ffw gO7y;
+    private EventHelpers.WeakEvent gO7y;
     private Quaratia.DocumentModel.Objects.DynamicPanel RO7J;
     private static HQ4 rPg;
 

@@ -6,7 +6,7 @@ using Quaratia.Platform.Drawing;
 
 namespace sQP
 {
-    public partial class HQ4 : WCH.TCU
+    public partial class HQ4 : GridDefinitions.GridDefinition
     {
         private void CreateGridBackground()
         {

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace sQP
 {
-    public partial class HQ4: WCH.TCU
+    public partial class HQ4: GridDefinitions.GridDefinition
     {
         public void XGpb()
         {

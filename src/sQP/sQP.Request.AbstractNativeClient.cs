@@ -9,7 +9,7 @@ using Quaratia.Platform.Controls;
 
 namespace sQP
 {
-	public partial class HQ4 : WCH.TCU
+	public partial class HQ4 : GridDefinitions.GridDefinition
 	{
 		internal partial class r8E : HQ4.n84
 		{

@@ -143,14 +143,14 @@ namespace sWC
 			return false;
 		}
 
-		private dXe.GXy<K7T.C7v> clickHandlers;
+		private WeakEvents.WeakEvent<K7T.C7v> clickHandlers;
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void UYAu(System.EventHandler<K7T.C7v> handler)
 		{
 			if (clickHandlers == null)
 			{
-				clickHandlers = new dXe.GXy<K7T.C7v>();
+				clickHandlers = new WeakEvents.WeakEvent<K7T.C7v>();
 			}
 			clickHandlers.Add(handler, true);
 		}
@@ -158,7 +158,7 @@ namespace sWC
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void SYAl(System.EventHandler<K7T.C7v> handler)
 		{
-			dXe.GXy<K7T.C7v> binder = clickHandlers;
+			WeakEvents.WeakEvent<K7T.C7v> binder = clickHandlers;
 			if (binder == null)
 			{
 				return;
@@ -168,10 +168,10 @@ namespace sWC
 
 		protected virtual void AFv4(K7T.C7v args)
 		{
-			dXe.GXy<K7T.C7v> handlers = clickHandlers;
+			WeakEvents.WeakEvent<K7T.C7v> handlers = clickHandlers;
 			if (handlers != null)
 			{
-				handlers.C24H(this, args);
+				handlers.Raise(this, args);
 			}
 		}
 
@@ -811,14 +811,14 @@ namespace sWC
 			}
 		}
 
-		private dfj.Ffw checkedChangedHandlers;
+		private EventHelpers.WeakEvent checkedChangedHandlers;
 
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void gYAi(System.EventHandler handler)
 		{
 			if (checkedChangedHandlers == null)
 			{
-				checkedChangedHandlers = new dfj.Ffw();
+				checkedChangedHandlers = new EventHelpers.WeakEvent();
 			}
 			checkedChangedHandlers.Add(handler, true);
 		}
@@ -826,7 +826,7 @@ namespace sWC
 		[global::System.Runtime.CompilerServices.SpecialName]
 		public void RYA3(System.EventHandler handler)
 		{
-			dfj.Ffw binder = checkedChangedHandlers;
+			EventHelpers.WeakEvent binder = checkedChangedHandlers;
 			if (binder == null)
 			{
 				return;
@@ -836,10 +836,10 @@ namespace sWC
 
 		protected virtual void tFNJ(System.EventArgs args)
 		{
-			dfj.Ffw handlers = checkedChangedHandlers;
+			EventHelpers.WeakEvent handlers = checkedChangedHandlers;
 			if (handlers != null)
 			{
-				handlers.C24H(this, args);
+				handlers.Raise(this, args);
 			}
 		}
 
@@ -1272,7 +1272,7 @@ namespace sWC
 						{
 							textColor = normalColor;
 						}
-						graphics.FFQe(Text, Font, new FrKM.ErKs(textColor), textBounds, UrK5.frKF.dnHf());
+						graphics.FFQe(Text, Font, new FrKM.ErKs(textColor), textBounds, TextFormatting.TextFormat.Centered());
 					}
 				}
 			}

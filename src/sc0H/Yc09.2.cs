@@ -26,7 +26,7 @@ namespace sc0H
                 return;
             }
 
-            JVKG.kVK3 sizing = QcWJ.SizingRect.VFcL();
+            global::Geometry.Matrix sizing = QcWJ.SizingRect.VFcL();
             int segmentIndex = 0;
             int usedHandles = 0;
             // Handles sit in one flat list, segment after segment. usedHandles is the offset where
@@ -335,7 +335,7 @@ namespace sc0H
             }
 
             OcWd(false);
-            dcWn(zAia.PathAdjuster.YABA);
+            dcWn(zAia.PathAdjuster.Empty);
             LastPointOfSegment(SelectedSegmentIndex).dV3G.HigherSegmentExists = false;
             DeleteSelectedPoints(false);
             LastPointOfSegment(SelectedSegmentIndex).Selected = true;

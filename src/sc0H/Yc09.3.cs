@@ -84,9 +84,9 @@ public partial class Yc09 : dctP.uct6
         /// </summary>
         private global::Quaratia.Geometry.Vector2D jVYu(global::Quaratia.Geometry.Vector2D a)
         {
-            bool snapHorizontally = c1Rc.l1RN.n1Rf(vVYC) || c1Rc.l1RN.q1Rn(vVYC);
-            double edgeX = c1Rc.l1RN.n1Rf(vVYC) ? iVYD.Left : iVYD.Right;
-            double edgeY = c1Rc.l1RN.o1Rv(vVYC) ? iVYD.Top : iVYD.Bottom;
+            bool snapHorizontally = global::Quaratia.Platform.PlatformEnumExtensions.n1Rf(vVYC) || global::Quaratia.Platform.PlatformEnumExtensions.q1Rn(vVYC);
+            double edgeX = global::Quaratia.Platform.PlatformEnumExtensions.n1Rf(vVYC) ? iVYD.Left : iVYD.Right;
+            double edgeY = global::Quaratia.Platform.PlatformEnumExtensions.o1Rv(vVYC) ? iVYD.Top : iVYD.Bottom;
             if (snapHorizontally)
             {
                 // Distances are scaled by the shape size so the choice compares real lengths
@@ -102,22 +102,22 @@ public partial class Yc09 : dctP.uct6
             a = a.Clamp(iVYD);
             if (snapHorizontally)
             {
-                if (c1Rc.l1RN.n1Rf(vVYC))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.n1Rf(vVYC))
                 {
                     a.X = iVYD.Left;
                 }
-                else if (c1Rc.l1RN.q1Rn(vVYC))
+                else if (global::Quaratia.Platform.PlatformEnumExtensions.q1Rn(vVYC))
                 {
                     a.X = iVYD.Right;
                 }
             }
             else
             {
-                if (c1Rc.l1RN.o1Rv(vVYC))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.o1Rv(vVYC))
                 {
                     a.Y = iVYD.Top;
                 }
-                else if (c1Rc.l1RN.q1Re(vVYC))
+                else if (global::Quaratia.Platform.PlatformEnumExtensions.q1Re(vVYC))
                 {
                     a.Y = iVYD.Bottom;
                 }
@@ -443,14 +443,14 @@ public partial class Yc09 : dctP.uct6
         [System.Runtime.CompilerServices.SpecialName]
         internal global::Quaratia.Geometry.Vector2D LV3s()
         {
-            return dV3G.zABy;
+            return dV3G.Start;
         }
 
         public global::Quaratia.Geometry.Vector2D Location
         {
             get
             {
-                return dV3G.zABy + Ncdj();
+                return dV3G.Start + Ncdj();
             }
         }
 

@@ -108,14 +108,14 @@ namespace sc0H
             }
             tc0p(true);
             WcWF(FcW4());
-            dcWn(zAia.PathAdjuster.YABA);
+            dcWn(zAia.PathAdjuster.Empty);
             ec00(value);
             vc0h(point);
         }
 
         private void Xc0l(global::Quaratia.Geometry.Vector2D point)
         {
-            scXy = zAia.PathAdjuster.YABA;
+            scXy = zAia.PathAdjuster.Empty;
             global::Quaratia.Geometry.Vector2D lastPoint = global::Quaratia.Geometry.Vector2D.NaN;
             foreach (Yc09.PV3x vertex in kcWl())
             {
@@ -127,7 +127,7 @@ namespace sc0H
                     {
                         scXy = vertex.dV3G;
                     }
-                    lastPoint = vertex.dV3G.zABy;
+                    lastPoint = vertex.dV3G.Start;
                     vertex.dV3G.HigherSegmentExists = true;
                 }
             }
@@ -138,7 +138,7 @@ namespace sc0H
             if (ecX1)
             {
                 // While closing, the pending point is cleared and nothing more is recorded.
-                dcWn(zAia.PathAdjuster.YABA);
+                dcWn(zAia.PathAdjuster.Empty);
                 return;
             }
             dcWn(new zAia.PathAdjuster(point, false));
@@ -372,7 +372,7 @@ namespace sc0H
             Rc0R(false);
             // The cleanup transform runs only for a committed shape that has at least two vertices
             // and passes all the listed checks. It is recorded as one combined undoable action.
-            if (QcWJ.wI8j() != null && !nc0D() && QcWJ.oypz() && c1Rc.l1RN.d1PB(QcWJ.Shape) && kcXx)
+            if (QcWJ.wI8j() != null && !nc0D() && QcWJ.oypz() && global::Quaratia.Platform.PlatformEnumExtensions.d1PB(QcWJ.Shape) && kcXx)
             {
                 B1hG.Y1h3 shapeAction = new B1hG.Y1h3(eVaz.mVap.yVDZ<Quaratia.DocumentModel.Objects.VectorShape>(QcWJ));
                 FA45.EA4P transform = QcWJ.uyzx();
@@ -383,7 +383,7 @@ namespace sc0H
             }
             // The edit is always detached, whether or not the cleanup ran.
             Fct4().Dcuq = null;
-            scXy = zAia.PathAdjuster.YABA;
+            scXy = zAia.PathAdjuster.Empty;
             if (xcWp != null)
             {
                 xcWp.qLaz(null);
@@ -392,7 +392,7 @@ namespace sc0H
 
         private void bc0J(bool closePath, int segmentIndex)
         {
-            dcWn(zAia.PathAdjuster.YABA);
+            dcWn(zAia.PathAdjuster.Empty);
             ycWN(segmentIndex).dV3G.HigherSegmentExists = !closePath;
             CcWt(false);
             tc0p(true);

@@ -74,12 +74,12 @@ namespace scKh {
                 return true;
             }
 
-            if (XcK9() || c1Rc.l1RN.Middle(button)) {
+            if (XcK9() || global::Quaratia.Platform.PlatformEnumExtensions.Middle(button)) {
                 return false;
             }
 
             // A right press only arms the flag; the context-menu target is picked on release.
-            if (c1Rc.l1RN.Right(button)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Right(button)) {
                 if (!released) {
                     tcK3 = true;
                     return false;
@@ -151,14 +151,14 @@ namespace scKh {
                 }
             }
 
-            hit = McKv(hit, c1Rc.l1RN.Right(button));
+            hit = McKv(hit, global::Quaratia.Platform.PlatformEnumExtensions.Right(button));
             acKG = preferred ?? hit;
             // A layer is never kept in acKG.
             if (acKG is Layer) {
                 acKG = null;
             }
 
-            if (c1Rc.l1RN.Right(button)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Right(button)) {
                 jcKb.mcLB(Selection.Count != 1 ? hit : Selection[0]);
             }
 

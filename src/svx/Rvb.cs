@@ -1,26 +1,26 @@
 using Ahc;
 using Quaratia.Client.Import;
-using HCJ;
+using GridSizing;
 using ihC;
 using Lraj;
 using mCA;
 using System;
 using System.Text;
-using WCH;
+using GridDefinitions;
 using xhj;
 using NYp = FHt.jHD;
 
 namespace svx
 {
-    public class Rvb : TCU, IhL
+    public class Rvb : GridDefinitions.GridDefinition, IhL
     {
         private readonly rhO model;
         private static Rvb instance;
         public Rvb(rhO model)
         {
             eraw.uYtZJ6();
-            qYrN(new[] { lCo.xYr3 });
-            CYrC(new[] { lCo.xYr3 });
+            qYrN(new[] { GridSizing.GridSize.Star });
+            CYrC(new[] { GridSizing.GridSize.Star });
             this.model = model;
             I75Z();
             fFwi().V7FA(ImportSteps.Finish);

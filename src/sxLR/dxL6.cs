@@ -1,4 +1,4 @@
-using Quaratia.Win32Wrapper.DwmApi;
+using static Quaratia.Win32Wrapper.DwmApi;
 using static Quaratia.Win32Wrapper.User32;
 using System;
 using System.Collections.Generic;
@@ -39,9 +39,9 @@ namespace sxLR
 
 		private readonly rVz.qVm beforeClosedHandlers;
 
-		private readonly M3A.G3d<h2J.VariableEventArgs> beforeCloseHandlers;
+		private readonly global::Events.WeakEvent<h2J.VariableEventArgs> beforeCloseHandlers;
 
-		private M3A.G3d<Cvq.gv7> commandKeyHandlers;
+		private global::Events.WeakEvent<Cvq.gv7> commandKeyHandlers;
 
 		private bool handlingDpiChange;
 
@@ -71,8 +71,8 @@ namespace sxLR
 			VxDz.txDm.oWct5B();
 			UserFlag = true;
 			beforeClosedHandlers = new rVz.qVm();
-			beforeCloseHandlers = new M3A.G3d<h2J.VariableEventArgs>();
-			commandKeyHandlers = new M3A.G3d<Cvq.gv7>();
+			beforeCloseHandlers = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+			commandKeyHandlers = new global::Events.WeakEvent<Cvq.gv7>();
 			Color = Sxe0.sxet.jJxq(100u, 0u, 100u);
 			// Reading Handle here creates the native window inside the constructor, so
 			// CreateParams already runs during construction.
@@ -332,7 +332,7 @@ namespace sxLR
 
 		protected virtual void OnBeforeClosed(EventArgs e)
 		{
-			beforeClosedHandlers.QTKX(this, e);
+			beforeClosedHandlers.Raise(this, e);
 		}
 
 		public event EventHandler BeforeClosed
@@ -373,7 +373,7 @@ namespace sxLR
 
 		private void RaiseCommandKeyPressed(Cvq.gv7 arg)
 		{
-			commandKeyHandlers.QTKX(this, arg);
+			commandKeyHandlers.Raise(this, arg);
 		}
 
 		public event EventHandler? DisplayPropertiesChanged;
@@ -512,7 +512,7 @@ namespace sxLR
 		protected override void OnClosing(CancelEventArgs e)
 		{
 			h2J.VariableEventArgs closeArgs = new h2J.VariableEventArgs(false);
-			beforeCloseHandlers.QTKX(this, closeArgs);
+			beforeCloseHandlers.Raise(this, closeArgs);
 			// Any BeforeClose handler can veto the close through its argument; the result replaces
 			// any Cancel value set earlier.
 			e.Cancel = closeArgs.Value;

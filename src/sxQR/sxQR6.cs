@@ -332,7 +332,7 @@ namespace FxQy
         {
             // Dash lengths are stored relative to the stroke width. Example: an entry of 3 with a
             // width of 2 is written as 6.
-            return MelsaVan.StringExtensions.ToCultureString(length * this.StrokeWidth);
+            return global::MelsaVan.StringExtensions.ToCultureString(length * this.StrokeWidth);
         }
     }
 }

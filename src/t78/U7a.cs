@@ -12,7 +12,7 @@ using yHa;
 using GnV;
 using GxQJ;
 using rVz;
-using M3A;
+using global::Events;
 using SxQx = global::Quaratia.RectD;
 using VxDz;
 using wxDc;
@@ -65,7 +65,7 @@ namespace t78
 
 		private readonly qVm changedHandlers;
 
-		private G3d<C20.a2t> closeHandlers;
+		private global::Events.WeakEvent<C20.a2t> closeHandlers;
 
 		private bool alphaEnabled;
 
@@ -110,7 +110,7 @@ namespace t78
 		{
 			if (closeHandlers == null)
 			{
-				closeHandlers = new G3d<C20.a2t>();
+				closeHandlers = new global::Events.WeakEvent<C20.a2t>();
 			}
 			closeHandlers.Add(handler, true);
 		}
@@ -126,8 +126,8 @@ namespace t78
 			txDm.oWct5B();
 			changedHandlers = new qVm();
 			listPadding = new SxQx(0.0, 5.0, 0.0, 5.0);
-			fillChangedHandlers = new G3d<S2p.ValueEventArgs<NxQk>>();
-			stopIndexChangedHandlers = new G3d<S2p.ValueEventArgs<int>>();
+			fillChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<NxQk>>();
+			stopIndexChangedHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<int>>();
 			modeChangedHandlers = new qVm();
 			IX8 = new gxqi.Qxqy[0];
 			mXo = diagramEditor;
@@ -147,12 +147,12 @@ namespace t78
 
 		private void RaiseChanged(EventArgs e)
 		{
-			changedHandlers.QTKX(this, e);
+			changedHandlers.Raise(this, e);
 		}
 
 		private void OnCloseClicked(object sender, C20.a2t e)
 		{
-			closeHandlers?.QTKX(this, e);
+			closeHandlers?.Raise(this, e);
 		}
 
 		public bool Vpk()
@@ -179,9 +179,9 @@ namespace t78
 
 		private bool isRefreshing;
 
-		private readonly G3d<S2p.ValueEventArgs<NxQk>> fillChangedHandlers;
+		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<NxQk>> fillChangedHandlers;
 
-		private readonly G3d<S2p.ValueEventArgs<int>> stopIndexChangedHandlers;
+		private readonly global::Events.WeakEvent<S2p.ValueEventArgs<int>> stopIndexChangedHandlers;
 
 		public void BpQ(int value)
 		{
@@ -586,7 +586,7 @@ namespace t78
 
 		internal void EpM()
 		{
-			stopIndexChangedHandlers.QTKX(this, new S2p.ValueEventArgs<int>(opD()));
+			stopIndexChangedHandlers.Raise(this, new S2p.ValueEventArgs<int>(opD()));
 		}
 
 		/// <summary>
@@ -661,7 +661,7 @@ namespace t78
 
 		internal void Ppv(NxQk fill)
 		{
-			fillChangedHandlers.QTKX(this, new S2p.ValueEventArgs<NxQk>(fill));
+			fillChangedHandlers.Raise(this, new S2p.ValueEventArgs<NxQk>(fill));
 		}
 
 		/// <summary>
@@ -738,7 +738,7 @@ namespace t78
 
 		public void Close()
 		{
-			closeHandlers?.QTKX(this, null);
+			closeHandlers?.Raise(this, null);
 		}
 
 		/// <summary>
@@ -749,7 +749,7 @@ namespace t78
 		{
 			UpdateModeFlags();
 			NxQk fill = JpZ();
-			modeChangedHandlers.QTKX(this, new S2p.ValueEventArgs<NxQk>(fill));
+			modeChangedHandlers.Raise(this, new S2p.ValueEventArgs<NxQk>(fill));
 			tpT(fill);
 			FsDL(true);
 			stopEditor.Visible = vpN();

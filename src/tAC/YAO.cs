@@ -13,8 +13,8 @@ namespace tAC
     private OZk.tZA list;
     private FRF.sR1 thisItem;
     private Nrec.ereL targetItem;
-    private readonly dXe.GXy<tA7.fA5> selectionChangedHandlers;
-    private readonly dXe.GXy<tA7.fA5> itemActivatedHandlers;
+    private readonly WeakEvents.WeakEvent<tA7.fA5> selectionChangedHandlers;
+    private readonly WeakEvents.WeakEvent<tA7.fA5> itemActivatedHandlers;
 
     #region Properties
     public QTG.zTq Search
@@ -281,7 +281,7 @@ namespace tAC
         return;
       }
 
-      selectionChangedHandlers.C24H(this, new tA7.fA5(selected.aOsL()));
+      selectionChangedHandlers.Raise(this, new tA7.fA5(selected.aOsL()));
     }
 
     private void OnListItemActivated(object sender, B5z.g5l e)
@@ -334,7 +334,7 @@ namespace tAC
         return;
       }
 
-      itemActivatedHandlers.C24H(this, new tA7.fA5(selected.aOsL()));
+      itemActivatedHandlers.Raise(this, new tA7.fA5(selected.aOsL()));
     }
 
     [SpecialName]

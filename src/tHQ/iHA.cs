@@ -23,12 +23,12 @@ namespace tHQ
         private yxTX.GxTp toolboxContextMenu;
 
         private mxTP.VxTl aboutMenuItem;
-        private readonly M3A.G3d<h2J.VariableEventArgs> newDocumentQueue;
-        private readonly M3A.G3d<h2J.VariableEventArgs> newTeamDocumentQueue;
-        private readonly M3A.G3d<h2J.VariableEventArgs> getTeamProjectQueue;
-        private readonly M3A.G3d<h2J.VariableEventArgs> openDocumentQueue;
-        private readonly M3A.G3d<h2J.VariableEventArgs> openRecentQueue;
-        private readonly M3A.G3d<h2J.VariableEventArgs> exitQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> newDocumentQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> newTeamDocumentQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> getTeamProjectQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> openDocumentQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> openRecentQueue;
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> exitQueue;
 
         public static vLj.KLC PGc;
         public static VjU.BjX OGN;
@@ -88,12 +88,12 @@ namespace tHQ
         {
             VxDz.txDm.oWct5B();
             this.backupFiles = new List<string>();
-            this.newDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
-            this.newTeamDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
-            this.getTeamProjectQueue = new M3A.G3d<h2J.VariableEventArgs>();
-            this.openDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
-            this.openRecentQueue = new M3A.G3d<h2J.VariableEventArgs>();
-            this.exitQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.newDocumentQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+            this.newTeamDocumentQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+            this.getTeamProjectQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+            this.openDocumentQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+            this.openRecentQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
+            this.exitQueue = new global::Events.WeakEvent<h2J.VariableEventArgs>();
         }
 
         private void BuildToolbars()
@@ -237,7 +237,7 @@ namespace tHQ
             string fileName = this.CurrentDocument.FileName;
             // Only a real file name that is not one of the client's two special documents becomes
             // the current file and a recent entry. Otherwise CurrentFile falls back to RCAc.
-            if (MelsaVan.StringExtensions.IsNotEmpty(fileName) && fileName != this.Client.RCAc() && fileName != this.Client.FCAa())
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(fileName) && fileName != this.Client.RCAc() && fileName != this.Client.FCAa())
             {
                 this.AddRecentFile(fileName);
                 this.CurrentFile = new FileInfo(fileName);
@@ -301,7 +301,7 @@ namespace tHQ
                 }
                 // Caps the page or master name at 50 characters before it goes into the menu
                 // captions.
-                name = MelsaVan.StringExtensions.First(name, 50);
+                name = global::MelsaVan.StringExtensions.First(name, 50);
                 printItem.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22076), new object[] { name });
                 exportItem.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22104), new object[] { name });
             }
@@ -323,7 +323,7 @@ namespace tHQ
                 // in step.
                 SxTg.ExTU teamMenu = this.JCQv().uW77()[4];
                 vB3.EBV state = this.Team.BvsA(page.WCEd());
-                string pageName = MelsaVan.StringExtensions.Truncate(Client.rCA5().Wm04(page.WCEd()).rmhH(), 13, false);
+                string pageName = global::MelsaVan.StringExtensions.Truncate(Client.rCA5().Wm04(page.WCEd()).rmhH(), 13, false);
                 // The same page name is used for all five captions. It is cut to 13 characters by
                 // DTs5.
                 teamMenu.UWoc()[9].Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(22212), new object[] { pageName });
@@ -670,7 +670,7 @@ namespace tHQ
 
         private void RaiseNewDocumentRequested(h2J.VariableEventArgs a)
         {
-            newDocumentQueue.QTKX(this, a);
+            newDocumentQueue.Raise(this, a);
         }
 
         private void OnNewDocument(object a, EventArgs b)
@@ -717,7 +717,7 @@ namespace tHQ
 
         private void RaiseNewTeamDocumentRequested(h2J.VariableEventArgs a)
         {
-            newTeamDocumentQueue.QTKX(this, a);
+            newTeamDocumentQueue.Raise(this, a);
         }
 
         private void OnNewTeamProject(object a, EventArgs b)
@@ -770,7 +770,7 @@ namespace tHQ
 
         private void RaiseGetTeamProjectRequested(h2J.VariableEventArgs a)
         {
-            getTeamProjectQueue.QTKX(this, a);
+            getTeamProjectQueue.Raise(this, a);
         }
 
         private void OnGetTeamProject(object a, EventArgs b)
@@ -823,7 +823,7 @@ namespace tHQ
 
         private void RaiseOpenDocumentRequested(h2J.VariableEventArgs a)
         {
-            openDocumentQueue.QTKX(this, a);
+            openDocumentQueue.Raise(this, a);
         }
 
         private void OnOpenDocument(object a, EventArgs b)
@@ -915,7 +915,7 @@ namespace tHQ
                 return this.SaveDocumentAs(true);
             }
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(23752)));
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.lWCU());
             // A missing file and the kv1y case both fall back to Save As. Their result is ignored,
             // and this method still returns true.
             if (!file.Exists)
@@ -933,7 +933,7 @@ namespace tHQ
                 Client.PCAU().Save();
             }
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(24016)));
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.Default);
             return true;
         }
 
@@ -1128,7 +1128,7 @@ namespace tHQ
         private void OnOpenPickedFile(object a, EventArgs b)
         {
             string path = rRe.RestoreBackupsForm.ShowRestoreDialog("");
-            if (MelsaVan.StringExtensions.IsNotEmpty(path) && this.CanCloseDocument())
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(path) && this.CanCloseDocument())
             {
                 this.OpenDocument(path);
             }
@@ -1146,7 +1146,7 @@ namespace tHQ
 
         private void RaiseOpenRecentRequested(h2J.VariableEventArgs a)
         {
-            openRecentQueue.QTKX(this, a);
+            openRecentQueue.Raise(this, a);
         }
 
         private void OnOpenRecent(object a, EventArgs b)
@@ -1182,7 +1182,7 @@ namespace tHQ
 
         private void RaiseExitRequested(h2J.VariableEventArgs a)
         {
-            exitQueue.QTKX(this, a);
+            exitQueue.Raise(this, a);
         }
 
         private void OnExit(object a, EventArgs b)
@@ -1412,11 +1412,11 @@ namespace tHQ
                 author = team.JvWY().H0VK();
             }
             settings.T0Yt(author);
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.lWCU());
             HNo.hNY.fT89(settings, Client.PCAU(), package, true, null, null);
             package.g0x2();
             package.Dispose();
-            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.ActivateForm(bxT8.rxTa.Default);
         }
 
         private void OnOpenEditionLink(object a, EventArgs b)

@@ -12,7 +12,7 @@ using xcU;
 using Okr;
 using CBW;
 using Ndh;
-using fwf;
+using Quaratia.Platform.Controls;
 using IIB;
 using Ydi;
 using LSu;
@@ -208,7 +208,7 @@ namespace tTy
                 }
             }
 
-            fwf.Gwd.DYfD<string>(C7hR(),
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(C7hR(),
                         kwG.AYfM,
                         C7hR().Text);
 
@@ -332,7 +332,7 @@ namespace tTy
 
             if (!wY7e(JYO2()))
             {
-                fwf.Gwd.DYfD<string>(w,
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(w,
                              kwG.AYfM,
                              sYOI());
 

@@ -221,7 +221,7 @@ namespace tTy
 				return;
 			}
 			this.QYG8(true);
-			string text = fwf.Gwd.LYfp<string>(b.GqF3(), Qw3.kwG.AYfM);
+			string text = Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(b.GqF3(), Qw3.kwG.AYfM);
 			Kdn.rdV<int, int> position = this.AY7S(b.GqF3());
 			pw.row = position.First;
 			pw.column = position.D2ld();

@@ -120,13 +120,13 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
 
     private DrkD.irkI _RemoveMultiLineMenu;
 
-    private readonly dXe.GXy<rvw.AvW> _DeferredRepeaterRefresh;
+    private readonly WeakEvents.WeakEvent<rvw.AvW> _DeferredRepeaterRefresh;
 
     private readonly List<Wa0> _RepeaterPageReferences;
 
     private bool _ArePageReferenceDraggablesOutOfSync;
 
-    private readonly dXe.GXy<u7n.R7b<int>> _DeferredPageReferenceDraggableRefresh;
+    private readonly WeakEvents.WeakEvent<u7n.R7b<int>> _DeferredPageReferenceDraggableRefresh;
 
     private IDictionary<Guid, Guid> _ImportedPageIdMapping;
 

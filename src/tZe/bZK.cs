@@ -131,7 +131,7 @@ namespace tZe
                 // Listeners are told on every assignment, even when the value has not changed.
                 if (this.prototypeUrlChangedHandlers != null)
                 {
-                    this.prototypeUrlChangedHandlers.QTKX(this, EventArgs.Empty);
+                    this.prototypeUrlChangedHandlers.Raise(this, EventArgs.Empty);
                 }
                 this.urlContainer.Ts74(false, false);
             }
@@ -164,7 +164,7 @@ namespace tZe
             qVm handlers = this.prototypeUrlChangedHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -183,7 +183,7 @@ namespace tZe
         {
             // Hover styling only applies once a URL has been set and passes this check, so the
             // placeholder text never looks like a link.
-            if (MelsaVan.StringExtensions.IsNotEmpty(this.prototypeUrl))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(this.prototypeUrl))
             {
                 TextLabel label = (TextLabel) sender;
                 bool flag = label.RsoB();
@@ -197,7 +197,7 @@ namespace tZe
         {
             // Clicking the placeholder before publishing does nothing; only a URL that passes the
             // check is opened.
-            if (MelsaVan.StringExtensions.IsNotEmpty(this.PrototypeUrl))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(this.PrototypeUrl))
             {
                 AppHost.Services.dClV(this.prototypeUrl);
             }
@@ -242,7 +242,7 @@ namespace tZe
         private void ActionButton_Click(object sender, a2t e)
         {
             // Subscribers receive the button as sender, not this panel.
-            this.actionClickHandlers.QTKX(sender, e);
+            this.actionClickHandlers.Raise(sender, e);
         }
 
         private void UrlPanel_Paint(object sender, pvb e)

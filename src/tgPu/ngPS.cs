@@ -62,7 +62,7 @@ namespace tgPu {
 			buttonsGrid.WOFX(backButton, new XOFN.YOFg(), nextButton);
 			WUWq.GridDefinition headerGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy).DLlo(lLQ0.ELQe.ULf1(29872)).KO99(new BAW8.BoundingBox(0, 0, 12, 9));
 			WUWq.GridDefinition stepNumberGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy).KO99(new BAW8.BoundingBox(0, 8, 0, 0));
-			BAW8.BoundingBox stepNumberMargin = (c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()) ? new BAW8.BoundingBox(25, 2, 12, 2) : new BAW8.BoundingBox(25, 3, 12, 1));
+			BAW8.BoundingBox stepNumberMargin = (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()) ? new BAW8.BoundingBox(25, 2, 12, 2) : new BAW8.BoundingBox(25, 3, 12, 1));
 			stepNumberLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117882), new qAoa.nAol(B12G.C123.v128().XUBP(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(stepNumberMargin);
 			stepNumberGrid.vOFS(stepNumberLabel, shrinkage: true);
 			oOIL.zOIq closeButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Close).fOI8(3).BO9L(new global::Geometry.Size2D(22.0, 22.0)).KO99(new BAW8.BoundingBox(0, 6, 0, 4)).gOIs(BMwZ.mMwX.wMwR());

@@ -26,7 +26,7 @@ namespace trea {
         public System.Collections.Generic.Dictionary<System.Guid, System.Guid> wnJQ = new System.Collections.Generic.Dictionary<System.Guid, System.Guid>();
         readonly System.Collections.Generic.Dictionary<System.Guid, TStyle> withRemovedCache = new System.Collections.Generic.Dictionary<System.Guid, TStyle>();
         readonly System.Collections.Generic.Dictionary<System.Guid, TStyle> activeOnlyCache = new System.Collections.Generic.Dictionary<System.Guid, TStyle>();
-        readonly dfj.Ffw changedHandlers = new dfj.Ffw();
+        readonly EventHelpers.WeakEvent changedHandlers = new EventHelpers.WeakEvent();
         string tag = "";
 
         public TStyle DefaultStyle
@@ -157,7 +157,7 @@ namespace trea {
         }
 
         /// <summary>
-        /// The second argument true is passed on to dfj.Ffw.Add together with the handler.
+        /// The second argument true is passed on to EventHelpers.WeakEvent.Add together with the handler.
         /// </summary>
         public void unJ6(System.EventHandler handler)
         {
@@ -176,7 +176,7 @@ namespace trea {
         public void knJS(System.EventArgs e)
         {
             onJl();
-            changedHandlers.C24H(this, e);
+            changedHandlers.Raise(this, e);
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using B12G;
 using B148;
 using b14t;
 using bVak;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using E4m;
 using f8u;
 using hOM0;

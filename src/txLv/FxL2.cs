@@ -1119,7 +1119,7 @@ namespace txLv
 				// that range.
 				return OxLM.RxLi.FBJz().DB49(source.Family, source.Style, source.Weight, source.Stretch, source.Am5q);
 			}
-			throw new System.Exception(string.Format("Bad weight with Font.Family: {0}, Font.FamilySecondary: {1}, Font.FallbackFamilyName: {2}, Font.FontNames: {3}", font, source.nmfu(), MelsaVan.StringExtensions.ToText(source.emfO()), MelsaVan.StringExtensions.ToText(!source.rmfa())));
+			throw new System.Exception(string.Format("Bad weight with Font.Family: {0}, Font.FamilySecondary: {1}, Font.FallbackFamilyName: {2}, Font.FontNames: {3}", font, source.nmfu(), global::MelsaVan.StringExtensions.ToText(source.emfO()), global::MelsaVan.StringExtensions.ToText(!source.rmfa())));
 		}
 
 		/// <summary>

@@ -19,8 +19,8 @@ namespace uMH {
 		sO9.UIBase propertiesPanel;
 		BrbP.Jrb4 emptyIndicator;
 		kWb.uWV propertiesSection;
-		WCH.TCU rootGrid;
-		WCH.TCU treeGrid;
+		GridDefinitions.GridDefinition rootGrid;
+		GridDefinitions.GridDefinition treeGrid;
 
 		/////////////////////////////////////////////////////////////////
 
@@ -40,18 +40,18 @@ namespace uMH {
 		static readonly PrKP.xrK4 PlaceholderFill;
 
 		void BuildLayout(y90.h9Q model) {
-			rootGrid = new WCH.TCU();
+			rootGrid = new GridDefinitions.GridDefinition();
 			rootGrid.CYrC(new[] {
-				HCJ.lCo.tYrE(1, double.MinValue),
-				HCJ.lCo.tYrE(235, double.MinValue),
-				HCJ.lCo.tYrE(1, double.MinValue),
-				HCJ.lCo.lYrI(1, double.MinValue, double.MaxValue),
-				HCJ.lCo.tYrE(1, double.MinValue),
-				HCJ.lCo.lYrI(1, hOX.TOf.Current.VqVt(), double.MaxValue),
-				HCJ.lCo.tYrE(1, double.MinValue)
+				GridSizing.GridSize.Fixed(1, double.MinValue),
+				GridSizing.GridSize.Fixed(235, double.MinValue),
+				GridSizing.GridSize.Fixed(1, double.MinValue),
+				GridSizing.GridSize.Proportional(1, double.MinValue, double.MaxValue),
+				GridSizing.GridSize.Fixed(1, double.MinValue),
+				GridSizing.GridSize.Proportional(1, hOX.TOf.Current.VqVt(), double.MaxValue),
+				GridSizing.GridSize.Fixed(1, double.MinValue)
 			});
 			rootGrid.qYrN(new[] {
-				HCJ.lCo.xYr3,
+				GridSizing.GridSize.Star,
 			});
 
 			interactionTree = new RMu.MM6();
@@ -132,7 +132,7 @@ namespace uMH {
 
 			addTabs.Pages = new Qw3.kwG[] { eventList, actionList };
 
-			treeGrid = new WCH.TCU(new[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 }, new[] { HCJ.lCo.xYr3 });
+			treeGrid = new GridDefinitions.GridDefinition(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star }, new[] { GridSizing.GridSize.Star });
 			UpdateTreeText();
 
 			var treeSection = new kWb.uWV(fraD.xraI.qESJ(178734), true, false, (s2d.o23)null);
@@ -159,7 +159,7 @@ namespace uMH {
 			propertiesSection.iYQg(Quaratia.Platform.BorderStyle.None);
 			propertiesSection.SYhT((System.EventHandler<N7s.v7P>)OnPaintEmptyProperties);
 
-			var propertiesGrid = new WCH.TCU(new[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 }, new[] { HCJ.lCo.xYr3 });
+			var propertiesGrid = new GridDefinitions.GridDefinition(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star }, new[] { GridSizing.GridSize.Star });
 			propertiesGrid.vYrz(15);
 			var propertiesHeader = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(178856)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;

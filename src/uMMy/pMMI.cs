@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using AAl4;
 using BMMT;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using NA5v;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using lLQ0;

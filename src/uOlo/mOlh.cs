@@ -5,7 +5,7 @@ using System.IO;
 using AOld;
 using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eVaz;
 using kOSb;
 using lLQ0;

@@ -133,7 +133,7 @@ namespace uTC
                 }
                 iFk.TreeMapNode eventNode = Wgh.zgc.First<iFk.TreeMapNode>(
                     Wgh.zgc.Select<IxEvent, iFk.TreeMapNode>(Dhvx().T0qF(), FindEvent),
-                    node => node.EmsJ() == root.kCP7());
+                    node => node.EmsJ() == root.GetId());
                 eventType = ((IxEvent)Dhvx().J01S(eventNode)).EventType;
             }
             // Nodes under an event whose type nTDC accepts are never selectable.
@@ -606,7 +606,7 @@ namespace uTC
             {
                 // If the event already exists, it is only selected, and a case is added only when
                 // it has no children; an existing event is never added twice.
-                if (eventNode.t0OU() == 0)
+                if (eventNode.GetChildrenCount() == 0)
                 {
                     NFg(btDV(eventNode));
                     gCD2();
@@ -632,7 +632,7 @@ namespace uTC
             iFk.TreeMapNode eventNode = Dhvx().x0qr(fixedContainer.PackageId, a);
             if (eventNode != null)
             {
-                if (eventNode.t0OU() == 0)
+                if (eventNode.GetChildrenCount() == 0)
                 {
                     NFg(btDV(eventNode));
                     gCD2();
@@ -728,7 +728,7 @@ namespace uTC
             {
                 ixCase.Description = wYP.wYl.D0KM(IxCase.CASE_TEXT, names);
             }
-            return ((wYP.wYl)a).m01A(null, (iFk.TreeMapNode)b, ((iFk.TreeMapNode)b).t0OU(), ixCase, names, null);
+            return ((wYP.wYl)a).m01A(null, (iFk.TreeMapNode)b, ((iFk.TreeMapNode)b).GetChildrenCount(), ixCase, names, null);
         }
 
         public override bool yCDR()
@@ -742,7 +742,7 @@ namespace uTC
             if (QFi() is aTy.HTb)
             {
                 lCp.WCW actionNode = (lCp.WCW)QFi().DCPw();
-                Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.kCP7()));
+                Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.GetId()));
                 List<tQX.ElementBase> range = new List<tQX.ElementBase>();
                 range.Add(QFi().cNZ());
                 range.Add(QFi().hNb());
@@ -834,7 +834,7 @@ namespace uTC
             IxCase ixCase = new IxCase(copy.Vmsi());
             // A new empty case is appended to the copy before the editor opens, so cancelling
             // discards it together with the copy.
-            copy.m01A(null, eventNode, eventNode.t0OU(), ixCase, new Jr9.brh<string>(), null);
+            copy.m01A(null, eventNode, eventNode.GetChildrenCount(), ixCase, new Jr9.brh<string>(), null);
             ShowCaseEditor(ixCase, copy, false);
         }
 
@@ -919,7 +919,7 @@ namespace uTC
             else
             {
                 IxCase ixCase = new IxCase(copy.Vmsi());
-                caseNode = copy.A01L(null, clickEvent, clickEvent.t0OU(), ixCase);
+                caseNode = copy.A01L(null, clickEvent, clickEvent.GetChildrenCount(), ixCase);
             }
             c = new IxLinkWindowAction(((pxsC.gxsT)a).Vmsi());
             copy.A01L(null, caseNode, 0, c);
@@ -1420,7 +1420,7 @@ namespace uTC
                 if (b.L04w(ixEvent, out cases))
                 {
                     parent = b.H01Y(Wgh.zgc.First<IxCase>(cases));
-                    index = parent.t0OU();
+                    index = parent.GetChildrenCount();
                 }
                 else if (Wgh.zgc.qTOt(cases))
                 {
@@ -1430,7 +1430,7 @@ namespace uTC
                 else
                 {
                     parent = b.H01Y(Wgh.zgc.Last<IxCase>(cases));
-                    index = parent.t0OU();
+                    index = parent.GetChildrenCount();
                 }
             }
             else

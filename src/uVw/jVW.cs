@@ -8,7 +8,7 @@ namespace uVw
     /// </summary>
     public class jVW : Ywq.Gwu
     {
-        private readonly dfj.Ffw _selectChangedHandlers;
+        private readonly EventHelpers.WeakEvent _selectChangedHandlers;
         private bool _ItemSelected;
         private rV2.OVC _colorPicker;
         public event EventHandler SelectChanged
@@ -18,7 +18,7 @@ namespace uVw
         }
         private void OnSelectChanged(EventArgs args)
         {
-            _selectChangedHandlers.C24H(this, args);
+            _selectChangedHandlers.Raise(this, args);
         }
 
         public bool ItemSelected
@@ -38,7 +38,7 @@ namespace uVw
 
         public jVW(rV2.OVC colorPicker)
         {
-            _selectChangedHandlers = new dfj.Ffw();
+            _selectChangedHandlers = new EventHelpers.WeakEvent();
             Width = 50;
             Height = 22;
             LYL7(new xrnm.wrnp(Width, Height));

@@ -1,9 +1,9 @@
-using WCH;
+using GridDefinitions;
 using System;
 
 namespace uVy
 {
-  public class DKz : TCU
+  public class DKz : GridDefinitions.GridDefinition
   {
     private readonly ySr.oSy model;
     private readonly aWF.aW1 firstButton;

@@ -3,19 +3,19 @@ using Quaratia.Platform;
 
 namespace ubl
 {
-	public class Cbj : WCH.TCU
+	public class Cbj : GridDefinitions.GridDefinition
 	{
 		private readonly Kxy.nbz positionSelector;
 		private readonly sWC.MWO fixWidthButton;
 		private readonly sWC.MWO fixHeightButton;
 		private readonly sWC.MWO resetButton;
 		private bool isUpdating;
-		private dfj.Ffw changedHandlers;
+		private EventHelpers.WeakEvent changedHandlers;
 
 		public Cbj()
 		{
-			qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(68d, double.MinValue) });
-			CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(68d, double.MinValue), HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(68d, double.MinValue) });
+			CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(68d, double.MinValue), GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			tYj7(17d);
 
 			positionSelector = new Kxy.nbz();
@@ -31,9 +31,9 @@ namespace ubl
 			fixHeightButton.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(51492));
 			fixHeightButton.gYAi(new EventHandler(OnFixButtonChanged));
 
-			WCH.TCU fixPanel = new WCH.TCU();
-			fixPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-			fixPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+			GridDefinitions.GridDefinition fixPanel = new GridDefinitions.GridDefinition();
+			fixPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+			fixPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 			fixPanel.vYrz(4d);
 			fixPanel.tYj7(8d);
 
@@ -130,7 +130,7 @@ namespace ubl
 			{
 				// true means the selector changed, so the selector's value is kept in a conflict.
 				UpdateStates(true);
-				if (changedHandlers != null) changedHandlers.C24H(this, EventArgs.Empty);
+				if (changedHandlers != null) changedHandlers.Raise(this, EventArgs.Empty);
 			}
 			finally
 			{
@@ -151,7 +151,7 @@ namespace ubl
 			{
 				// false means a toggle changed, so the toggle's value is kept in a conflict.
 				UpdateStates(false);
-				if (changedHandlers != null) changedHandlers.C24H(this, EventArgs.Empty);
+				if (changedHandlers != null) changedHandlers.Raise(this, EventArgs.Empty);
 			}
 			finally
 			{
@@ -211,7 +211,7 @@ namespace ubl
 			// The handler list is created only when the first listener subscribes. Removing a
 			// listener before that does nothing.
 			if (changedHandlers == null)
-				changedHandlers = new global::dfj.Ffw();
+				changedHandlers = new global::EventHelpers.WeakEvent();
 			changedHandlers.Add(value, true);
 		}
 

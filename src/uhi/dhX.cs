@@ -3,7 +3,7 @@ using AWp;
 using cwp;
 using eCr;
 using fraD;
-using fwf;
+using Quaratia.Platform.Controls;
 using P57;
 using P7V;
 using qWs;
@@ -12,7 +12,7 @@ using mEc;
 using Qw3;
 using sO9;
 using sWC;
-using WCH;
+using GridDefinitions;
 using NrVy;
 using LOj;
 using Quaratia.Client.Import;
@@ -34,7 +34,7 @@ namespace uhi
 
     private kwG currentStep;
 
-    private TCU contentGrid;
+    private GridDefinitions.GridDefinition contentGrid;
 
     private MCy titleLabel;
 
@@ -50,21 +50,21 @@ namespace uhi
 
     private void BuildLayout()
     {
-      TCU tCU = contentGrid = new TCU();
-      tCU.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-      tCU.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+      GridDefinitions.GridDefinition tCU = contentGrid = new GridDefinitions.GridDefinition();
+      tCU.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+      tCU.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
       tCU.eYjO(15.0);
       AwM headerPanel = new AwM(true, 0.0, true, (IEnumerable<kwG>)null);
       headerPanel.NYxC(hEL.L7Nx);
       titleLabel = new MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
       MCy mCy2 = descriptionLabel = new MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
       mCy2.fqBU(Quaratia.Platform.ControlSize.Small);
-      TCU bodyGrid = new TCU();
-      bodyGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-      bodyGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+      GridDefinitions.GridDefinition bodyGrid = new GridDefinitions.GridDefinition();
+      bodyGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+      bodyGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
       // Puts the body grid in the last row, below the header and below the row that the step
       // takes.
-      Gwd.DYfD<int>(bodyGrid, CC6.kYr4, 2);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(bodyGrid, CC6.kYr4, 2);
       backButton = new WWM(DfF.nf1.i2JE(xraI.qESJ(93624)));
       backButton.eYmH(OnBackClick);
       XOw xOw = textBox = new XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -96,10 +96,10 @@ namespace uhi
         padding2 = M7Nm;
       }
       sOR.PYL2(padding2);
-      TCU buttonGrid = new TCU();
+      GridDefinitions.GridDefinition buttonGrid = new GridDefinitions.GridDefinition();
       buttonGrid.eYjO(10.0);
-      buttonGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-      buttonGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+      buttonGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+      buttonGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
       buttonGrid.LYU6(new kwG[] { dWP, skipButton, nextButton });
       sOR.lYUx(buttonGrid, true);
       bodyGrid.LYU6(new kwG[] { backButton, textBox, sOR });
@@ -155,7 +155,7 @@ namespace uhi
       currentStep = generator.j73e();
       // Puts the step in the middle row of the content grid, between the header and the body that
       // holds the buttons.
-      Gwd.DYfD<int>(currentStep, CC6.kYr4, 1);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(currentStep, CC6.kYr4, 1);
       contentGrid.lYUx(currentStep, true);
       backButton.Visible = generator.t7SG();
       textBox.Visible = false;

@@ -54,7 +54,7 @@ namespace uqop
                 fontNames = new cVJj<string, string>();
             }
             richTextBox.Rtf = (string)a;
-            string text = StringExtensions.IVX3(richTextBox.Text);
+            string text = StringExtensions.NormalizeNewLines(richTextBox.Text);
             string[] array = text.Split(new[] { '\n' }, StringSplitOptions.None);
             // Empty text gives a single empty result without querying the control.
             if (text.Length == 0)

@@ -234,7 +234,7 @@ namespace uqr
             foreach (dxd7.PropertyValue item in StyleSheet.mmTO(new Rxx1.cxx5[] { GetBaseStyle() }).Omxv(exsH.dxsd.cmTg))
             {
                 dxd7.PropertyValue pageProperty = GetPageStyle()[item.Name];
-                if (Jxxn.nxxf.Fm3h(pageProperty) && !pageProperty.Gm3u(item))
+                if (Jxxn.nxxf.Fm3h(pageProperty) && !pageProperty.SameValue(item))
                     list.Add(pageProperty);
             }
             return list;

@@ -27,8 +27,8 @@ namespace uxLV
         private bool _supportTransparency;
         private nxLB.mxLo _device;
         private sxLD.CxLe _surface;
-        private M3A.G3d<EventArgs> _changedHandlers;
-        private M3A.G3d<Cvq.gv7> _keyHandlers;
+        private global::Events.WeakEvent<EventArgs> _changedHandlers;
+        private global::Events.WeakEvent<Cvq.gv7> _keyHandlers;
         private static Random rand;
         private cxLw.cxLn _host;
         private int _repaintFailed;
@@ -115,7 +115,7 @@ namespace uxLV
 
         private void RaiseKeyEvent(Cvq.gv7 args)
         {
-            _keyHandlers.QTKX(this, args);
+            _keyHandlers.Raise(this, args);
         }
 
         private static double ScrollBarSize => AppRuntime.AppHost.Options.kCnR();
@@ -1235,8 +1235,8 @@ namespace uxLV
             _backgroundColor = norratra.HtN.avcn().PrimaryBackgroundColor;
             _artboards = new List<Px4a.Qx4u>();
             _children = new List<ox4y.jx4b>();
-            _changedHandlers = new M3A.G3d<EventArgs>();
-            _keyHandlers = new M3A.G3d<Cvq.gv7>();
+            _changedHandlers = new global::Events.WeakEvent<EventArgs>();
+            _keyHandlers = new global::Events.WeakEvent<Cvq.gv7>();
         }
 
         static oxLP()

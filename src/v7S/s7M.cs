@@ -24,7 +24,7 @@ using tn0;
 using gXH;
 using uXQ;
 using Ppf;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using wxDc;
 
 namespace v7S
@@ -156,7 +156,7 @@ namespace v7S
 
 		protected void eza(EventArgs e)
 		{
-			changedHandlers.QTKX(this, e);
+			changedHandlers.Raise(this, e);
 		}
 
 		public virtual N7I jCPz()

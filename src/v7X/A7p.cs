@@ -62,7 +62,7 @@ namespace v7X
 
 		public class uer : fAW.TAe<Tel>
 		{
-			private readonly M3A.G3d<S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)>> selectionChanged;
+			private readonly global::Events.WeakEvent<S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)>> selectionChanged;
 
 			private i7i.ToolButton selected;
 
@@ -91,7 +91,7 @@ namespace v7X
 			public uer()
 				: base(false)
 			{
-				selectionChanged = new M3A.G3d<S2p.ValueEventArgs<(i7i.ToolButton, i7i.ToolButton)>>();
+				selectionChanged = new global::Events.WeakEvent<S2p.ValueEventArgs<(i7i.ToolButton, i7i.ToolButton)>>();
 			}
 
 			public void hyo4(string a)
@@ -142,7 +142,7 @@ namespace v7X
 					}
 					// The event is raised after the suspend scope is disposed, so handlers see the
 					// laid-out strip.
-					selectionChanged.QTKX(this, args);
+					selectionChanged.Raise(this, args);
 				}
 			}
 

@@ -82,7 +82,7 @@ namespace vAK8
         {
             // Splits the text on literal "<br>" and drops empty pieces, so "a<br><br>b" yields two
             // runs.
-            string[] array = Regex.Split(EVXj.StringExtensions.IVX3(TAlr), "<br>");
+            string[] array = Regex.Split(EVXj.StringExtensions.NormalizeNewLines(TAlr), "<br>");
             return eVaz.mVap.Select<string, g1kh>(eVaz.mVap.CVkx<string>(array, line => line.Length > 0), line => CreateRun(magnification, line));
         }
 

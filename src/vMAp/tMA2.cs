@@ -2,7 +2,7 @@ using kMAn;
 using gAlY;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using iAkX;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using KMPHD;
 using oMPPO;
 using oMPPS;

@@ -4,12 +4,12 @@ using Quaratia.Platform;
 using C5a;
 using CNI;
 using cwp;
-using dCV;
+using Quaratia;
 using DfF;
 using fraD;
 using GrVi;
 using gVO;
-using HCJ;
+using GridSizing;
 using jrVR;
 using KOt;
 using Mrn8;
@@ -23,7 +23,7 @@ using sWC;
 using t7O;
 using Trex;
 using VrxX;
-using WCH;
+using GridDefinitions;
 using yxO;
 
 namespace vNC
@@ -32,13 +32,13 @@ public class INO : PopupPropertyEditor
 {
 	private LOj.XOw _enabledCheckBox;
 
-	private WCK _offsetXSpinner;
+	private NumericSpinBox _offsetXSpinner;
 
-	private WCK _offsetYSpinner;
+	private NumericSpinBox _offsetYSpinner;
 
-	private WCK _blurSpinner;
+	private NumericSpinBox _blurSpinner;
 
-	private WCK _spreadSpinner;
+	private NumericSpinBox _spreadSpinner;
 
 	private MWO _colorButton;
 
@@ -48,7 +48,7 @@ public class INO : PopupPropertyEditor
 
 	private MWO _extraControl;
 
-	private TCU _grid;
+	private GridDefinitions.GridDefinition _grid;
 
 	private rV7 _colorPicker;
 
@@ -123,19 +123,19 @@ public class INO : PopupPropertyEditor
 		}
 		_enabledCheckBox = new LOj.XOw(nf1.i2JE(xraI.qESJ(31668)), ControlSize.Regular, true, false, false, true);
 		_enabledCheckBox.eqvX(OnValueChanged);
-		_offsetXSpinner = new WCK(true)
+		_offsetXSpinner = new NumericSpinBox(true)
 		{
 			Width = 28.0
 		};
 		_offsetXSpinner.WF7G(false);
-		_offsetXSpinner.zqbp(OnValueChanged);
+		_offsetXSpinner.AddTextChangedHandler(OnValueChanged);
 		_offsetXSpinner.SYKr(OnSpinnerEditEnded);
-		_offsetYSpinner = new WCK(true)
+		_offsetYSpinner = new NumericSpinBox(true)
 		{
 			Width = 28.0
 		};
 		_offsetYSpinner.WF7G(false);
-		_offsetYSpinner.zqbp(OnValueChanged);
+		_offsetYSpinner.AddTextChangedHandler(OnValueChanged);
 		_offsetYSpinner.SYKr(OnSpinnerEditEnded);
 		rV7 colorPicker = new rV7(new Xrna(XrKJ.WrKo.qnL4()), c77.fill_color_12, ControlSize.RegularWide, false);
 		colorPicker.Fvu(true);
@@ -148,22 +148,22 @@ public class INO : PopupPropertyEditor
 		uQk().BvZ(OnColorCommitted);
 		uQk().zvR().bYi1(OnColorPopupVisibleChanged);
 		uQk().zvR().RYiR(OnColorPopupLayoutChanged);
-		_blurSpinner = new WCK(true)
+		_blurSpinner = new NumericSpinBox(true)
 		{
 			Width = 28.0
 		};
 		// Blur is kept within 0 to 200; the offsets and spread get no range here.
-		_blurSpinner.hqbE(0.0);
-		_blurSpinner.hqbu(200.0);
+		_blurSpinner.SetMinimum(0.0);
+		_blurSpinner.SetMaximum(200.0);
 		_blurSpinner.WF7G(false);
-		_blurSpinner.zqbp(OnValueChanged);
+		_blurSpinner.AddTextChangedHandler(OnValueChanged);
 		_blurSpinner.SYKr(OnSpinnerEditEnded);
-		_spreadSpinner = new WCK(true)
+		_spreadSpinner = new NumericSpinBox(true)
 		{
 			Width = 28.0
 		};
 		_spreadSpinner.WF7G(false);
-		_spreadSpinner.zqbp(OnValueChanged);
+		_spreadSpinner.AddTextChangedHandler(OnValueChanged);
 		_spreadSpinner.SYKr(OnSpinnerEditEnded);
 	}
 
@@ -174,22 +174,22 @@ public class INO : PopupPropertyEditor
 		{
 			Content = _enabledCheckBox
 		};
-		_grid = new TCU();
+		_grid = new GridDefinitions.GridDefinition();
 		_grid.eYL5(210.0);
-		_grid.CYrC(new lCo[3]
+		_grid.CYrC(new GridSizing.GridSize[3]
 		{
-			lCo.xYr3,
-			lCo.tYrE(64.0, double.MinValue),
-			lCo.KYrF
+			GridSizing.GridSize.Star,
+			GridSizing.GridSize.Fixed(64.0, double.MinValue),
+			GridSizing.GridSize.Fit
 		});
-		_grid.qYrN(new lCo[2]
+		_grid.qYrN(new GridSizing.GridSize[2]
 		{
-			lCo.KYrF,
-			lCo.KYrF
+			GridSizing.GridSize.Fit,
+			GridSizing.GridSize.Fit
 		});
 		_grid.tYj7(10.0);
 		_grid.vYrz(15.0);
-		TCU spreadField = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31684)), _spreadSpinner, 2, ControlSize.Micro);
+		GridDefinitions.GridDefinition spreadField = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31684)), _spreadSpinner, 2, ControlSize.Micro);
 		_grid.LYU6(new kwG[6]
 		{
 			new UIBase(LayoutAlignment.Start, LayoutAlignment.Center)
@@ -229,17 +229,17 @@ public class INO : PopupPropertyEditor
 		GOI<LOj.XOw> checkBoxCell = new GOI<LOj.XOw>(LayoutAlignment.Start, LayoutAlignment.Center);
 		checkBoxCell.eYL5(10.0);
 		checkBoxCell.Content = _enabledCheckBox;
-		_grid = new TCU();
+		_grid = new GridDefinitions.GridDefinition();
 		_grid.eYL5(140.0);
-		_grid.CYrC(new lCo[2]
+		_grid.CYrC(new GridSizing.GridSize[2]
 		{
-			lCo.lYrI(1.0, double.MinValue, double.MaxValue),
-			lCo.lYrI(1.0, double.MinValue, double.MaxValue)
+			GridSizing.GridSize.Proportional(1.0, double.MinValue, double.MaxValue),
+			GridSizing.GridSize.Proportional(1.0, double.MinValue, double.MaxValue)
 		});
-		_grid.qYrN(new lCo[2]
+		_grid.qYrN(new GridSizing.GridSize[2]
 		{
-			lCo.KYrF,
-			lCo.KYrF
+			GridSizing.GridSize.Fit,
+			GridSizing.GridSize.Fit
 		});
 		_grid.tYj7(10.0);
 		_grid.vYrz(15.0);
@@ -280,18 +280,18 @@ public class INO : PopupPropertyEditor
 		{
 			Content = _enabledCheckBox
 		};
-		_grid = new TCU();
+		_grid = new GridDefinitions.GridDefinition();
 		_grid.eYL5(230.0);
-		_grid.CYrC(new lCo[3]
+		_grid.CYrC(new GridSizing.GridSize[3]
 		{
-			lCo.xYr3,
-			lCo.tYrE(64.0, double.MinValue),
-			lCo.tYrE(64.0, double.MinValue)
+			GridSizing.GridSize.Star,
+			GridSizing.GridSize.Fixed(64.0, double.MinValue),
+			GridSizing.GridSize.Fixed(64.0, double.MinValue)
 		});
-		_grid.qYrN(new lCo[2]
+		_grid.qYrN(new GridSizing.GridSize[2]
 		{
-			lCo.KYrF,
-			lCo.KYrF
+			GridSizing.GridSize.Fit,
+			GridSizing.GridSize.Fit
 		});
 		_grid.tYj7(10.0);
 		_grid.vYrz(15.0);
@@ -350,13 +350,13 @@ public class INO : PopupPropertyEditor
 		// On commit the picker's own value becomes the selection, replacing any colour recorded
 		// while selecting.
 		_selectedColor = uQk().rv2();
-		DUL.C24H(this, EventArgs.Empty);
+		DUL.Raise(this, EventArgs.Empty);
 	}
 
 	private void OnColorSelected(object sender, j5B<drVX> e)
 	{
 		_selectedColor = e.Value;
-		DUL.C24H(this, EventArgs.Empty);
+		DUL.Raise(this, EventArgs.Empty);
 	}
 
 	private void OnColorPopupVisibleChanged(object sender, EventArgs e)
@@ -380,7 +380,7 @@ public class INO : PopupPropertyEditor
 		// Any edit by the user replaces a mixed value with one concrete shadow, so the
 		// indeterminate state is cleared.
 		Indeterminate = false;
-		DUL.C24H(this, EventArgs.Empty);
+		DUL.Raise(this, EventArgs.Empty);
 	}
 
 	private void OnSpinnerEditEnded(object sender, EventArgs e)
@@ -389,7 +389,7 @@ public class INO : PopupPropertyEditor
 		{
 			return;
 		}
-		WCK spinner = (WCK)sender;
+		NumericSpinBox spinner = (NumericSpinBox)sender;
 		// Writing the value back to itself applies it when the spinner does not report CYhI, so
 		// text left in the box ends up as the committed value.
 		if (!spinner.CYhI())
@@ -445,7 +445,7 @@ public class INO : PopupPropertyEditor
 				_spreadSpinner.Value = shadow.Spread;
 			}
 			// Raised once after the whole shadow is loaded rather than once per field.
-			DUL.C24H(this, EventArgs.Empty);
+			DUL.Raise(this, EventArgs.Empty);
 		}
 	}
 

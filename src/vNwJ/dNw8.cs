@@ -344,7 +344,7 @@ namespace vNwJ {
 
 		private static string GetPaperSizeName(object width, object height, bool isMetric)
 		{
-			return c1Rc.l1RN.p16B(FindPaperSize(width, height, isMetric));
+			return global::Quaratia.Platform.PlatformEnumExtensions.p16B(FindPaperSize(width, height, isMetric));
 		}
 
 		public static Quaratia.Platform.PaperSize YNtV(double width, double height, bool isMetric)
@@ -481,8 +481,8 @@ namespace vNwJ {
 		{
 			// Paper sizes carry their own native units; the shown text is converted only when
 			// those differ from the dialog's units.
-			bool sizeIsMetric = c1Rc.l1RN.b16Y(paperSize);
-			global::Geometry.Size2D size = c1Rc.l1RN.Size(paperSize);
+			bool sizeIsMetric = global::Quaratia.Platform.PlatformEnumExtensions.b16Y(paperSize);
+			global::Geometry.Size2D size = global::Quaratia.Platform.PlatformEnumExtensions.Size(paperSize);
 			if (isMetric && !sizeIsMetric) {
 				return new MV8j.aV89<string, string>(bNEa.kNEl.qNE7(size.Width, false), bNEa.kNEl.qNE7(size.Height, false));
 			}
@@ -510,7 +510,7 @@ namespace vNwJ {
 		private static IEnumerable<string> GetPaperSizeNames()
 		{
 			IEnumerable<Quaratia.Platform.PaperSize> paperSizes = GetPaperSizes();
-			return eVaz.mVap.Select<Quaratia.Platform.PaperSize, string>(paperSizes, new LVaf.gVah<Quaratia.Platform.PaperSize, string>(size => c1Rc.l1RN.p16B(size)));
+			return eVaz.mVap.Select<Quaratia.Platform.PaperSize, string>(paperSizes, new LVaf.gVah<Quaratia.Platform.PaperSize, string>(size => global::Quaratia.Platform.PlatformEnumExtensions.p16B(size)));
 		}
 
 		private void OnSaveDefaultsClick(object sender, b14t.c14w e)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using B76;
 using cwp;
-using dfj;
+using EventHelpers;
 using LOj;
 using nCs;
 using oLN;
@@ -32,7 +32,7 @@ namespace vPE
 
 		private HCP secondFilePathBox;
 
-		private readonly Ffw changedHandlers = new Ffw();
+		private readonly WeakEvent changedHandlers = new WeakEvent();
 
 		internal static JPT instance;
 
@@ -140,7 +140,7 @@ namespace vPE
 
 		private void OnSettingsChanged(object sender, P57.H55 e)
 		{
-			changedHandlers.C24H(this, EventArgs.Empty);
+			changedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace vmE
         uAj.lAw repeaterHandler;
         aAz.rAl conditionControl;
         wWE.mWT repeaterDataGrid;
-        WCH.TCU caseFilterControl;
+        GridDefinitions.GridDefinition caseFilterControl;
         nCs.HCP caseNameControl;
         GWa.DWZ caseNameButton;
         LOj.XOw removeOtherFiltersControl;
@@ -51,14 +51,14 @@ namespace vmE
 
         void Initialize()
         {
-            WCH.TCU mainLayout = new WCH.TCU();
-            mainLayout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            mainLayout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition mainLayout = new GridDefinitions.GridDefinition();
+            mainLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            mainLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             mainLayout.eYjO(18d);
 
-            WCH.TCU casesLayout = new WCH.TCU();
-            casesLayout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            casesLayout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition casesLayout = new GridDefinitions.GridDefinition();
+            casesLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            casesLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             casesLayout.eYjO(18d);
 
             this.repeaterDataGrid = new wWE.mWT();
@@ -75,9 +75,9 @@ namespace vmE
             this.conditionControl.U7rC(ReadValueOperation.TextLiteral, null);
             this.conditionControl.h7jt(ConditionControlChanged);
 
-            this.caseFilterControl = new WCH.TCU();
-            this.caseFilterControl.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            this.caseFilterControl.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            this.caseFilterControl = new GridDefinitions.GridDefinition();
+            this.caseFilterControl.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            this.caseFilterControl.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             this.caseFilterControl.eYjO(18d);
             // Hidden until the final "no condition" row is selected.
             this.caseFilterControl.Visible = false;
@@ -102,9 +102,9 @@ namespace vmE
             casesLayout.LYU6(new Qw3.kwG[] { this.repeaterDataGrid, this.conditionControl, this.caseFilterControl, this.removeOtherFiltersControl });
             cwp.AwM casesSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(183364)), casesLayout, true);
 
-            WCH.TCU filterTypeLayout = new WCH.TCU();
-            filterTypeLayout.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            filterTypeLayout.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            GridDefinitions.GridDefinition filterTypeLayout = new GridDefinitions.GridDefinition();
+            filterTypeLayout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            filterTypeLayout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             filterTypeLayout.eYjO(18d);
 
             // One radio option for each of indexes 0 to 2, which must line up with the filter

@@ -9,8 +9,8 @@ namespace vnE {
 	/// starting AttributedString, are not applied here.
 	/// </summary>
 	protected override Qw3.kwG PFNq(){
-		dCV.WCK textBox =new dCV.WCK(true);
-		textBox.cqbA(false);
+		Quaratia.NumericSpinBox textBox =new Quaratia.NumericSpinBox(true);
+		textBox.SetIntegerOnly(false);
 		textBox.Xq8y(Quaratia.Platform.ControlSize.Regular);
 		textBox.AqCP(true);
 		textBox.nqCh(Name);

@@ -158,7 +158,7 @@ namespace vrr2
       else
       {
         // Otherwise a is overridden if mixed or its value differs from b.
-        overridden=((PropertyValue)a).Indeterminate || !((PropertyValue)a).fn5U((PropertyValue)b);
+        overridden=((PropertyValue)a).Indeterminate || !((PropertyValue)a).HasSameValue((PropertyValue)b);
       }
 
       ((PropertyValue)a).Overridden=overridden;

@@ -200,7 +200,7 @@ namespace vuV
 
         private void RaiseChanged(EventArgs a)
         {
-            this.changedHandlers.QTKX(this, a);
+            this.changedHandlers.Raise(this, a);
         }
 
         public void itZE()

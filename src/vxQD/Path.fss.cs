@@ -477,17 +477,17 @@ namespace vxQD
 			// skipped; both branches add the same four corners and close.
 			if (matrix.IsIdentity())
 			{
-				this.MoveTo(rectangle.wChI());
-				this.LineTo(rectangle.dCh9());
-				this.LineTo(rectangle.QChL());
-				this.LineTo(rectangle.LChf());
+				this.MoveTo(rectangle.GetTopLeft());
+				this.LineTo(rectangle.GetTopRight());
+				this.LineTo(rectangle.GetBottomRight());
+				this.LineTo(rectangle.GetBottomLeft());
 			}
 			else
 			{
-				this.MoveTo(matrix * rectangle.wChI());
-				this.LineTo(matrix * rectangle.dCh9());
-				this.LineTo(matrix * rectangle.QChL());
-				this.LineTo(matrix * rectangle.LChf());
+				this.MoveTo(matrix * rectangle.GetTopLeft());
+				this.LineTo(matrix * rectangle.GetTopRight());
+				this.LineTo(matrix * rectangle.GetBottomRight());
+				this.LineTo(matrix * rectangle.GetBottomLeft());
 			}
 
 			this.Close();

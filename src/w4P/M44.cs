@@ -121,14 +121,14 @@ namespace w4P
 			this.Padding = new NrVy.prKz(10, 7, 5, 0);
 			this.HorizontalAlignment = LayoutAlignment.Fill;
 
-			WCH.TCU TopLayout = new WCH.TCU();
-			TopLayout.qYrN(new HCJ.lCo[]{
-				HCJ.lCo.KYrF
+			GridDefinitions.GridDefinition TopLayout = new GridDefinitions.GridDefinition();
+			TopLayout.qYrN(new GridSizing.GridSize[]{
+				GridSizing.GridSize.Fit
 			});
-			TopLayout.CYrC(new HCJ.lCo[]{
-				HCJ.lCo.KYrF,
-				HCJ.lCo.xYr3,
-				HCJ.lCo.KYrF
+			TopLayout.CYrC(new GridSizing.GridSize[]{
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star,
+				GridSizing.GridSize.Fit
 			});
 			TopLayout.tYj7(10.0);
 			TopLayout.PYL2(new NrVy.prKz(0, 0, 0, 9));
@@ -226,14 +226,14 @@ namespace w4P
 				mUrlLabel
 			});
 
-			WCH.TCU FooterLayout = new WCH.TCU();
-			FooterLayout.qYrN(new HCJ.lCo[]{
-				HCJ.lCo.KYrF,
-				HCJ.lCo.xYr3,
-				HCJ.lCo.KYrF
+			GridDefinitions.GridDefinition FooterLayout = new GridDefinitions.GridDefinition();
+			FooterLayout.qYrN(new GridSizing.GridSize[]{
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Star,
+				GridSizing.GridSize.Fit
 			});
-			FooterLayout.CYrC(new HCJ.lCo[]{
-				HCJ.lCo.tYrE(85, double.MinValue)
+			FooterLayout.CYrC(new GridSizing.GridSize[]{
+				GridSizing.GridSize.Fixed(85, double.MinValue)
 			});
 			FooterLayout.PYL2(new NrVy.prKz(0, 0, 0, 0));
 

@@ -4,7 +4,7 @@ namespace wKd
 {
   public class sK3 : cwp.AwM
   {
-    public readonly dCV.WCK phf;
+    public readonly Quaratia.NumericSpinBox phf;
     public readonly kwV.XwK ghT;
     private bool updatingInput;
 

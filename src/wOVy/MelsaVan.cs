@@ -547,10 +547,10 @@ namespace QOV6
                 passiveColor = gUig.yUir.zUBD().PrimaryTextColor;
             }
 
-            uABq.BrushBase brush = c1Rc.l1RN.t1Pp(state, passiveColor, gUig.yUir.zUBD().LinkMouseoverColor, gUig.yUir.zUBD().SoftContrastUiColor);
+            uABq.BrushBase brush = global::Quaratia.Platform.PlatformEnumExtensions.t1Pp(state, passiveColor, gUig.yUir.zUBD().LinkMouseoverColor, gUig.yUir.zUBD().SoftContrastUiColor);
 
             qAoa.nAol drawingFont = font;
-            if (!c1Rc.l1RN.Disabled(state) && (pOVP() || c1Rc.l1RN.MouseOver(state)))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Disabled(state) && (pOVP() || global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(state)))
             {
                 drawingFont = font.iAoC();
             }
@@ -589,9 +589,9 @@ namespace hOVJ
             qAoa.nAol font = Font;
             Quaratia.Platform.ButtonRenderState state = JOIE();
             KABK.fABu textColor = gUig.yUir.zUBD().DefaultTextColor;
-            uABq.BrushBase internalBrush = c1Rc.l1RN.t1Pp(state, textColor, textColor, gUig.yUir.zUBD().DisabledTextColor);
+            uABq.BrushBase internalBrush = global::Quaratia.Platform.PlatformEnumExtensions.t1Pp(state, textColor, textColor, gUig.yUir.zUBD().DisabledTextColor);
 
-            if (!c1Rc.l1RN.Disabled(state) && c1Rc.l1RN.MouseOver(state))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.Disabled(state) && global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(state))
             {
                 brush.aFg7(gUig.yUir.zUBD().XUcN().pABp(), wO9U());
             }

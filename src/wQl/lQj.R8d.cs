@@ -10,12 +10,12 @@ using bV0;
 using BrbP;
 using cwp;
 using DfF;
-using dfj;
+using EventHelpers;
 using DrxM;
 using FHt;
 using FRF;
-using fwf;
-using HCJ;
+using Quaratia.Platform.Controls;
+using GridSizing;
 using HV8;
 using iej;
 using irxv;
@@ -43,7 +43,7 @@ using t7O;
 using tSp;
 using urKD;
 using vSs;
-using WCH;
+using GridDefinitions;
 using Wrkl;
 using xrnm;
 using Ywq;
@@ -52,7 +52,7 @@ namespace wQl
 {
 	public partial class lQj
 	{
-		public class R8d : TCU
+		public class R8d : GridDefinitions.GridDefinition
 		{
 			private readonly MWO addStateButton;
 
@@ -74,7 +74,7 @@ namespace wQl
 
 			private readonly uWV treeHost;
 
-			private readonly GOI<TCU> popupView;
+			private readonly GOI<GridDefinitions.GridDefinition> popupView;
 
 			private DynamicPanel panel;
 
@@ -92,9 +92,9 @@ namespace wQl
 
 			private bool isRefreshing;
 
-			private readonly Ffw visibilityChangedHandlers;
+			private readonly WeakEvent visibilityChangedHandlers;
 
-			private readonly Ffw secondaryHandlers;
+			private readonly WeakEvent secondaryHandlers;
 
 			public xoT fOBR()
 			{
@@ -158,22 +158,22 @@ namespace wQl
 			public R8d(HQ4 host, irkj commands, lQj owner)
 			{
 				toolTipText = nf1.i2JE("");
-				visibilityChangedHandlers = new Ffw();
-				secondaryHandlers = new Ffw();
+				visibilityChangedHandlers = new WeakEvent();
+				secondaryHandlers = new WeakEvent();
 				this.host = host;
 				this.owner = owner;
 				this.commands = commands;
 				// Fixed 26-unit row height; GetPopupHeight uses the same 26 per tree row.
 				Height = 26.0;
-				qYrN(new lCo[] { lCo.tYrE(Height, double.MinValue) });
-				CYrC(new lCo[] { lCo.KYrF, lCo.xYr3, lCo.KYrF, lCo.KYrF });
+				qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(Height, double.MinValue) });
+				CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
 				stateLabel = new xoT("", true)
 				{
 					ToolTip = ""
 				};
 				// Tags the state label with this instance under InstanceKey so the owning R8d can
 				// be found from the label.
-				Gwd.DYfD(fOBR(), InstanceKey, this);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty(fOBR(), InstanceKey, this);
 				fOBR().ToolTip = GetToolTipText();
 				fOBR().eYmH(OnStateLabelClick);
 				MWO next = new MWO();
@@ -194,7 +194,7 @@ namespace wQl
 				previous.ToolTip = nf1.i2JE("Previous Panel State");
 				SetPreviousButton(previous);
 				lOBS().eYmH(OnPreviousClick);
-				popupView = new GOI<TCU>(LayoutAlignment.Fit, LayoutAlignment.Fit, default)
+				popupView = new GOI<GridDefinitions.GridDefinition>(LayoutAlignment.Fit, LayoutAlignment.Fit, default)
 				{
 					HorizontalAlignment = LayoutAlignment.Fit,
 					VerticalAlignment = LayoutAlignment.Fit
@@ -211,9 +211,9 @@ namespace wQl
 				separator.Height = 1.0;
 				separator.xFEv("LineGeometryColor");
 				actionsLayout.LYU6(new kwG[] { separator, addRow, allStatesRow });
-				TCU container = new TCU();
-				container.CYrC(new lCo[] { lCo.xYr3 });
-				container.qYrN(new lCo[] { lCo.xYr3, lCo.tYrE(ActionsHeight, double.MinValue) });
+				GridDefinitions.GridDefinition container = new GridDefinitions.GridDefinition();
+				container.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+				container.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(ActionsHeight, double.MinValue) });
 				container.xFEv("PopupPanel");
 				uWV treeContainer = new uWV();
 				treeContainer.YY3C(false);
@@ -543,7 +543,7 @@ namespace wQl
 					// tell whether the tree is loaded.
 					GetStatesTree().Client = null;
 				}
-				visibilityChangedHandlers.C24H(sender, e);
+				visibilityChangedHandlers.Raise(sender, e);
 			}
 
 			private void LoadStatesTree()
@@ -694,7 +694,7 @@ namespace wQl
 				public override void OnPaint(v7P args)
 				{
 					FrbA graphics = args.OqSN();
-					UrK5.frKF format = new UrK5.frKF(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, AxStringFormatFlags.None)
+					TextFormatting.TextFormat format = new TextFormatting.TextFormat(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, AxStringFormatFlags.None)
 					{
 						VerticalAlignment = AxStringAlignment.Center,
 						Trimming = AxStringTrimming.EllipsisCharacter

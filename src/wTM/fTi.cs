@@ -522,7 +522,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         this._showsDetails = true;
         // An empty summary shows either a short placeholder or, when not in mCRX mode, the warning
         // icon followed by a label.
-        if (MelsaVan.StringExtensions.IsEmpty(item))
+        if (global::MelsaVan.StringExtensions.IsEmpty(item))
         {
             if (this.mCRX())
             {

@@ -253,7 +253,7 @@ namespace wfu
         }
         void OnExpanded(EventArgs e)
         {
-            expandedHandlers?.QTKX(this, e);
+            expandedHandlers?.Raise(this, e);
         }
         void OnHostExpanded(object sender, EventArgs e)
         {
@@ -504,7 +504,7 @@ namespace wfu
         }
         void OnScrolled(EventArgs e)
         {
-            scrolledHandlers?.QTKX(this, e);
+            scrolledHandlers?.Raise(this, e);
         }
         void OnHostScrolled(object sender, EventArgs e)
         {

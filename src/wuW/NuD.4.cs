@@ -304,7 +304,7 @@ namespace wuW
 
         private class ColorEditorRow : VnM.jni
         {
-            private readonly M3A.G3d<System.EventArgs> changedHandlers;
+            private readonly global::Events.WeakEvent<System.EventArgs> changedHandlers;
             private readonly y0m.v0w target;
 
             public event System.EventHandler<System.EventArgs> Changed
@@ -321,7 +321,7 @@ namespace wuW
 
             protected virtual void OnChanged(System.EventArgs e)
             {
-                changedHandlers.QTKX(this, e);
+                changedHandlers.Raise(this, e);
             }
 
             public y0m.v0w Target => target;

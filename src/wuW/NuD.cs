@@ -111,7 +111,7 @@ namespace wuW
             {
                 IEnumerable<InlineFrame> frames = DiagramObjectExtensions.OfTypeName<InlineFrame>(widgets, zgc.WTqS<string>(FxDB.bJku(16360)));
                 string target = jGI.mtAb(frames);
-                if (MelsaVan.StringExtensions.IsEmpty(target))
+                if (global::MelsaVan.StringExtensions.IsEmpty(target))
                 {
                     FtlF.Visible = false;
                     rtlV.Visible = true;

@@ -37,7 +37,7 @@ namespace wxHE
 
 		private void OnActionsChanged(EventArgs e)
 		{
-			actionsChanged.QTKX(this, e);
+			actionsChanged.Raise(this, e);
 		}
 
 		public void fmIe(EventHandler handler)
@@ -52,7 +52,7 @@ namespace wxHE
 
 		protected void XmIk(EventArgs e)
 		{
-			viewsChanged.QTKX(this, e);
+			viewsChanged.Raise(this, e);
 		}
 
 		public VxHh(wxsG.ixs8 owner)

@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using ets;
 using hVv;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using wxDc;
 
 namespace wxjk

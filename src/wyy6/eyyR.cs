@@ -1046,7 +1046,7 @@ namespace wyy6
             List<h1n8> topMetrics = new List<h1n8>();
             // When the handle is A16E, the top is not scored. Instead, AddYAnchorMatch only
             // reports a guide for rectangles already sharing that exact top.
-            if (!c1Rc.l1RN.A16E(position))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))
             {
                 SnapToLocation[] locations = new SnapToLocation[] { SnapToLocation.Begin, SnapToLocation.PaddedEnd, SnapToLocation.End };
                 foreach (SnapLine snap in ActiveYSnaps)
@@ -1076,7 +1076,7 @@ namespace wyy6
             List<h1n8> centerMetrics = new List<h1n8>();
             double centerThreshold;
             // Center matching uses half the threshold while dragging A16E or K16m handles.
-            if (!c1Rc.l1RN.A16E(position) && !c1Rc.l1RN.K16m(position))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
             {
                 centerThreshold = threshold;
             }
@@ -1094,7 +1094,7 @@ namespace wyy6
             ScoreYCenter(source, proposed, position, centerThreshold, centerMetrics, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, null);
 
             List<h1n8> bottomMetrics = new List<h1n8>();
-            if (c1Rc.l1RN.K16m(position))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
             {
                 AddYAnchorMatch(proposed, false, bottomMetrics, snapPositions, bestScore, ref bestOffset, ref offset, ref metrics);
             }
@@ -1203,7 +1203,7 @@ namespace wyy6
                 double factor;
                 // When dragging the handles A16E or K16m, center matches count only a fifth as
                 // much and use half the threshold, so edge matches win.
-                if (!c1Rc.l1RN.A16E(position) && !c1Rc.l1RN.K16m(position))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.A16E(position) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
                 {
                     factor = 1.0;
                 }
@@ -1430,7 +1430,7 @@ namespace wyy6
             List<f1er> leftMetrics = new List<f1er>();
             // M163 and w16t play the role for left and right edges that A16E and K16m play for top
             // and bottom.
-            if (!c1Rc.l1RN.M163(position))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position))
             {
                 SnapToLocation[] locations = new SnapToLocation[] { SnapToLocation.Begin, SnapToLocation.PaddedEnd, SnapToLocation.End };
                 foreach (SnapLine snap in ActiveXSnaps)
@@ -1457,7 +1457,7 @@ namespace wyy6
 
             List<f1er> centerMetrics = new List<f1er>();
             double centerThreshold;
-            if (!c1Rc.l1RN.M163(position) && !c1Rc.l1RN.w16t(position))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
             {
                 centerThreshold = threshold;
             }
@@ -1475,7 +1475,7 @@ namespace wyy6
             ScoreXCenter(source, proposed, position, centerThreshold, centerMetrics, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, null);
 
             List<f1er> rightMetrics = new List<f1er>();
-            if (!c1Rc.l1RN.w16t(position))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
             {
                 SnapToLocation[] locations = new SnapToLocation[] { SnapToLocation.End, SnapToLocation.PaddedBegin, SnapToLocation.Begin };
                 foreach (SnapLine snap in ActiveXSnaps)
@@ -1572,7 +1572,7 @@ namespace wyy6
             if (snapRect.Width != proposed.Width)
             {
                 double factor;
-                if (!c1Rc.l1RN.M163(position) && !c1Rc.l1RN.w16t(position))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.M163(position) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
                 {
                     factor = 1.0;
                 }

@@ -376,7 +376,7 @@ namespace x3P
 			NMoE.tMoG teamMenu = hLev().VMhz()[4];
 			CyeG.Rye3 rye = Client.QLna().Team.J10B(gyUo.kFra());
 			// The object name is shortened to 13 characters so it fits in the menu labels.
-			string text = EVXj.StringExtensions.vVXo(Client.hLn7().gODS(gyUo.kFra()).SOlJ(), 13, false);
+			string text = EVXj.StringExtensions.Ellipsize(Client.hLn7().gODS(gyUo.kFra()).SOlJ(), 13, false);
 			teamMenu.OMQb()[9].Text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(21266), new object[]
 			{
 				text
@@ -1664,7 +1664,7 @@ namespace x3P
 
 		private void OnOpenEditionPage(object sender, EventArgs e)
 		{
-			B12G.C123.O127().TLpL(B12G.C123.O127().ILpG(lLQ0.ELQe.ULf1(24104) + c1Rc.l1RN.V1PD(Configurations.Active.Edition)));
+			B12G.C123.O127().TLpL(B12G.C123.O127().ILpG(lLQ0.ELQe.ULf1(24104) + global::Quaratia.Platform.PlatformEnumExtensions.V1PD(Configurations.Active.Edition)));
 		}
 
 		private void OnOpenHelpPage(object sender, EventArgs e)
@@ -1932,7 +1932,7 @@ namespace x3P
 				fMol.FMoK.YMQR,
 				new fMol.FMoK(Client.qLnu().FileExit, exitText, null)
 			});
-			if (c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()))
 			{
 				fileMenu.tMo5(lLQ0.ELQe.ULf1(25130)).Visible = false;
 			}

@@ -19,7 +19,7 @@ namespace xEr
     private List<vzf.wzO> packagesToRestore;
     private int insertIndex;
     private bool flag;
-    private readonly M3A.G3d<tEg.XEU> rollingBackHandlers;
+    private readonly global::Events.WeakEvent<tEg.XEU> rollingBackHandlers;
     private IEnumerable<object> nodeData;
 
     /// <summary>
@@ -29,7 +29,7 @@ namespace xEr
     public TreeEdit(TreeEditType type, wYP.wYl document, IEnumerable<iFk.TreeMapNode> nodes)
       : base(true)
     {
-      this.rollingBackHandlers = new M3A.G3d<tEg.XEU>();
+      this.rollingBackHandlers = new global::Events.WeakEvent<tEg.XEU>();
       this.undoState = new Hashtable();
       this.document = document;
       this.type = type;
@@ -250,7 +250,7 @@ namespace xEr
     {
       // Collects the names of the existing children and passes them to s01j together with NewName.
       Jr9.brh<string> childNames = new Jr9.brh<string>();
-      if (!this.EditNode.v0Of())
+      if (!this.EditNode.IsLeafNode())
       {
         foreach (iFk.TreeMapNode child in this.EditNode.Children)
           childNames.Add(this.Document.xCFa(child));
@@ -289,7 +289,7 @@ namespace xEr
     private void CollectDeletedPackages()
     {
       List<vzf.wzO> packages = new List<vzf.wzO>();
-      foreach (iFk.TreeMapNode node in Wgh.zgc.ITqD<iFk.TreeMapNode>(this.EditNode.A0O6()))
+      foreach (iFk.TreeMapNode node in Wgh.zgc.ITqD<iFk.TreeMapNode>(this.EditNode.GetAllNodesInSubTree()))
       {
         object value = this.Document.J01S(node);
         if (this.Type != TreeEditType.DeleteNode || !(value is Guid))
@@ -310,7 +310,7 @@ namespace xEr
     private void CommitDelete()
     {
       List<vzf.wzO> packages = new List<vzf.wzO>();
-      foreach (Guid packageId in Wgh.zgc.ITqD<Guid>(Wgh.zgc.ATu5<Guid>(Wgh.zgc.Select<iFk.TreeMapNode, object>((IEnumerable<iFk.TreeMapNode>) this.EditNode.A0O6(), new YgM.igb<iFk.TreeMapNode, object>(this.Document.J01S)))))
+      foreach (Guid packageId in Wgh.zgc.ITqD<Guid>(Wgh.zgc.ATu5<Guid>(Wgh.zgc.Select<iFk.TreeMapNode, object>((IEnumerable<iFk.TreeMapNode>) this.EditNode.GetAllNodesInSubTree(), new YgM.igb<iFk.TreeMapNode, object>(this.Document.J01S)))))
       {
         IEnumerable<vzf.wzO> related = Wgh.zgc.Select<Guid, vzf.wzO>((IEnumerable<Guid>) this.EditNode.uCEn().Wm04(packageId).qmhq(true, false), new YgM.igb<Guid, vzf.wzO>(this.GetPackage));
         foreach (vzf.wzO package in Wgh.zgc.bTuF<vzf.wzO>(related, new YgM.igb<vzf.wzO, bool>(TreeEdit.MatchesPackageType)))
@@ -380,7 +380,7 @@ namespace xEr
       if (this.Type == TreeEditType.AddNode)
       {
         tEg.XEU e = new tEg.XEU(this.AddedNodes);
-        this.rollingBackHandlers.QTKX(this, e);
+        this.rollingBackHandlers.Raise(this, e);
         if (e.Cancel)
           return false;
       }

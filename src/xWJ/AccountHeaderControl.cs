@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using b14t;
 using BAW8;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using EAkj;
 using f1JK;
 using gUig;

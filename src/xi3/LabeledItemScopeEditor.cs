@@ -103,7 +103,7 @@ namespace xi3
       labelCombo.qsPC();
       labelCombo.Text = string.Empty;
       
-      if (!MelsaVan.StringExtensions.IsEmpty(EditedAction.Label))
+      if (!global::MelsaVan.StringExtensions.IsEmpty(EditedAction.Label))
       {
         for (int index = 0; index < Wgh.zgc.Count(Labels); index++)
         {

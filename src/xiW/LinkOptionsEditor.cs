@@ -10,7 +10,7 @@ namespace xiW
   public class LinkOptionsEditor : jGp.oGD<BTL.XTj>
   {
     private readonly hdw.Xdn context;
-    private readonly UJo.SearchResultEventArgs owner;
+    private readonly UJo.BJY owner;
     
     private lFX.aFp linkTarget;
     
@@ -22,7 +22,7 @@ namespace xiW
     private P0y.H0b urlTextBox;
     private Kfp.bfW browseButton;
     
-    public LinkOptionsEditor(hdw.Xdn context, UJo.SearchResultEventArgs owner)
+    public LinkOptionsEditor(hdw.Xdn context, UJo.BJY owner)
     {
       VxDz.txDm.oWct5B();
       this.context = context;

@@ -441,7 +441,7 @@ namespace xxAk {
 			} else {
 				string fullName = this.Vmfr();
 				IEnumerable<string> fonts = Wgh.zgc.bTuF<string>(pxAF.gxAJ.cm57(true), this.MatchesFamily);
-				if (!MelsaVan.StringExtensions.IsEmpty(fullName) && !Wgh.zgc.IsEmpty(fonts)) {
+				if (!global::MelsaVan.StringExtensions.IsEmpty(fullName) && !Wgh.zgc.IsEmpty(fonts)) {
 					dxAN match = Wgh.zgc.dTqq<dxAN>(Wgh.zgc.ATqM<string, dxAN>(fonts, (string font) => vmfT(font), false), (dxAN typeface) => typeface.Vmfr() == fullName);
 					if (match != null) {
 						value = match;
@@ -454,7 +454,7 @@ namespace xxAk {
 		}
 
 		public void cm2j(string webName, string webFallback = "") {
-			if (MelsaVan.StringExtensions.IsNotEmpty(webName)) {
+			if (global::MelsaVan.StringExtensions.IsNotEmpty(webName)) {
 				string current = this.Vmfr();
 				if (current == null) {
 					Cm5i[this] = webName;
@@ -478,7 +478,7 @@ namespace xxAk {
 				}
 			}
 
-			if (MelsaVan.StringExtensions.IsEmpty(webFallback)) {
+			if (global::MelsaVan.StringExtensions.IsEmpty(webFallback)) {
 				this.BuildWebFallback(webName);
 			} else {
 				webFallbacks[this] = webFallback;
@@ -497,12 +497,12 @@ namespace xxAk {
 		/// entries are dropped before joining.
 		/// </summary>
 		private void BuildWebFallback(string webName) {
-			if (MelsaVan.StringExtensions.IsEmpty(webName)) {
+			if (global::MelsaVan.StringExtensions.IsEmpty(webName)) {
 				webName = AppRuntime.AppHost.Options.zCne(this);
 			}
 
 			List<string> fonts = new List<string> { webName };
-			if (!MelsaVan.StringExtensions.IsEmpty(webName) && webName.EndsWith(wxDc.FxDB.bJku(264716))) {
+			if (!global::MelsaVan.StringExtensions.IsEmpty(webName) && webName.EndsWith(wxDc.FxDB.bJku(264716))) {
 				int index = webName.IndexOf(wxDc.FxDB.bJku(440058));
 				if (index > 0) {
 					string baseName = webName.Substring(0, index);
@@ -520,7 +520,7 @@ namespace xxAk {
 			}
 
 			AppRuntime.AppHost.Options.aCnt(fonts, this);
-			webFallbacks[this] = string.Concat(wxDc.FxDB.bJku(93046), string.Join(wxDc.FxDB.bJku(440078), Wgh.zgc.KTqA<string>(Wgh.zgc.bTuF<string>(fonts, (string font) => MelsaVan.StringExtensions.IsNotEmpty(font)))), wxDc.FxDB.bJku(93046));
+			webFallbacks[this] = string.Concat(wxDc.FxDB.bJku(93046), string.Join(wxDc.FxDB.bJku(440078), Wgh.zgc.KTqA<string>(Wgh.zgc.bTuF<string>(fonts, (string font) => global::MelsaVan.StringExtensions.IsNotEmpty(font)))), wxDc.FxDB.bJku(93046));
 		}
 
 		public static void sm2z(Dictionary<dxAN, string> webNames, Dictionary<dxAN, string> fallbacks) {
@@ -568,11 +568,11 @@ namespace xxAk {
 		/// </summary>
 		public static string RmfM(object fontList) {
 			if (!(((string)fontList).IndexOf(',') >= 0)) {
-				return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317510), new object[] { ((string)fontList).Trim(' ', '\t', '\'') });
+				return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(317510), new object[] { ((string)fontList).Trim(' ', '\t', '\'') });
 			}
 
 			string[] families = ((string)fontList).Split(',');
-			return Wgh.zgc.iT4y<string>(families, (string family) => MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(558864), new object[] { family.Trim(' ', '\t', '\'') })).TrimEnd(',', ' ');
+			return Wgh.zgc.iT4y<string>(families, (string family) => global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(558864), new object[] { family.Trim(' ', '\t', '\'') })).TrimEnd(',', ' ');
 		}
 
 		/// <summary>

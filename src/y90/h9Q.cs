@@ -12,7 +12,7 @@ using BGc;
 using C5a;
 using CL3;
 using dryh;
-using dXe;
+using WeakEvents;
 using fIG;
 using gD8;
 using gR7;
@@ -28,7 +28,7 @@ namespace y90
     public class h9Q : OIq
     {
 
-        private GXy<j5B<TR5>> selectedNodeChangedHandlers;
+        private WeakEvent<j5B<TR5>> selectedNodeChangedHandlers;
         private TR5 selectedNode;
         private bool isPackageMode = false;
         private readonly IxEventType[] packageModeEventTypes = new IxEventType[1]
@@ -47,7 +47,7 @@ namespace y90
             add
             {
                 if (this.selectedNodeChangedHandlers == null)
-                    this.selectedNodeChangedHandlers = new GXy<j5B<TR5>>();
+                    this.selectedNodeChangedHandlers = new WeakEvent<j5B<TR5>>();
                 this.selectedNodeChangedHandlers.Add(value, true);
             }
             remove
@@ -70,7 +70,7 @@ namespace y90
                 this.selectedNode = value;
                 // Handlers run before conditional cases refresh, so they still see the data sets
                 // that belonged to the previous selection.
-                this.selectedNodeChangedHandlers?.C24H(this, new j5B<TR5>(this.SelectedNode));
+                this.selectedNodeChangedHandlers?.Raise(this, new j5B<TR5>(this.SelectedNode));
                 this.UpdateConditionalCases();
             }
         }

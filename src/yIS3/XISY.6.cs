@@ -94,7 +94,7 @@ namespace yIS3
                     foreach (string key in context.oySV)
                     {
                         SOWk.CacheableImageSource staticImage = stateInfo.StaticImage;
-                        writer.DVp7(key, context.iyXU(staticImage.nOXB(), key), false, false);
+                        writer.DVp7(key, context.iyXU(staticImage.GetHash(), key), false, false);
                     }
                 }
                 else

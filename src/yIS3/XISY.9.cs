@@ -275,7 +275,7 @@ namespace yIS3
                             foreach (string key in map.oySV)
                             {
                                 SOWk.CacheableImageSource reference = cell.AIkI();
-                                output.DVp7(key, map.iyXU(reference.nOXB(), key), false, false);
+                                output.DVp7(key, map.iyXU(reference.GetHash(), key), false, false);
                             }
                         }
                         finally

@@ -18,7 +18,7 @@ using Sequences = eVaz.mVap;
 using StyleFunctions = VOPp.oOP2;
 using StringFunctions = EVXj.StringExtensions;
 using EventFunctions = cOvH.nOv9;
-using ShapeFunctions = c1Rc.l1RN;
+using ShapeFunctions = global::Quaratia.Platform.PlatformEnumExtensions;
 using Tolerance = tVuE.XVuG;
 
 namespace yIS3

@@ -67,7 +67,7 @@ namespace yMIZ
 
         private JMIX.GeometryKey CreateCacheKey(double sketchAmount)
         {
-            bool strokeClosedLoops = c1Rc.l1RN.u1RL(this.vMyb);
+            bool strokeClosedLoops = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(this.vMyb);
             QMVN.oMVg.UMIg<CAed>(ref this.fMyT);
             QMVN.oMVg.EMII<CAed>(this.fMyT);
             // Offset is always zero here, so it never tells two keys apart.
@@ -92,7 +92,7 @@ namespace yMIZ
                     return;
                 }
             }
-            bool strokeClosedLoops = c1Rc.l1RN.u1RL(this.vMyb);
+            bool strokeClosedLoops = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(this.vMyb);
             // A zero-width border turns every loop into a plain fill with no stroke.
             bool isBorderless = QMVN.oMVg.jMVj(this.SMyV());
             QMVN.oMVg.UMIg<CAed>(ref this.fMyT);
@@ -288,8 +288,8 @@ namespace yMIZ
 
                 // The builder runs only when a start or end marker is set and that end still has
                 // curves after trimming.
-                if (!c1Rc.l1RN.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(first)
-                 || !c1Rc.l1RN.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(last))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(first)
+                 || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(last))
                 {
                     eAbX.wAbW lineEndBuilder = new()
                     {
@@ -377,7 +377,7 @@ namespace yMIZ
             // The key must list every input that changes the rendered pixels, or a stale image
             // would be reused.
             OMyv.ImageGridStyle key = new OMyv.ImageGridStyle();
-            key.pMgJ(image.nOXB());
+            key.pMgJ(image.GetHash());
             key.CornerRadius = this.sMyy().CornerRadius;
             key.BorderWidth = this.sMyy().BorderWidth;
             key.Size = this.cMyj.Size;

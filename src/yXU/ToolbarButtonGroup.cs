@@ -4,7 +4,7 @@ using Quaratia.Client;
 using Quaratia.Platform;
 using b14t;
 using BAW8;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eVaz;
 using f1JK;
 using gUig;

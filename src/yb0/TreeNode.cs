@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace yb0
 {
-    public abstract class pbQ : WCH.TCU, qJV.qJK, yoj.Kow, RJr.VJy, System.IDisposable, pJN.kJe
+    public abstract class pbQ : GridDefinitions.GridDefinition, qJV.qJK, yoj.Kow, RJr.VJy, System.IDisposable, pJN.kJe
     {
         public bool kzL;
 
@@ -96,7 +96,7 @@ namespace yb0
 
         public static readonly NrVy.prKz Pz9;
 
-        private readonly dfj.Ffw changeHandlers = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent changeHandlers = new EventHelpers.WeakEvent();
 
         [System.Runtime.CompilerServices.SpecialName]
         protected Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType RzR()
@@ -127,7 +127,7 @@ namespace yb0
 
         protected void ozg(System.EventArgs args)
         {
-            changeHandlers.C24H(this, args);
+            changeHandlers.Raise(this, args);
         }
 
         /// <summary>
@@ -152,15 +152,15 @@ namespace yb0
         /// Header cell with an icon column and a stretched content column. The content is
         /// vertically centred and spaced 2 units from the icon.
         /// </summary>
-        public class SZ6 : WCH.TCU
+        public class SZ6 : GridDefinitions.GridDefinition
         {
             public readonly sWC.MWO bOLq;
             public readonly Qw3.kwG WOLY;
 
             public SZ6(Qw3.kwG content, DrkD.irkI icon)
             {
-                qYrN(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-                CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+                qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+                CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
                 tYj7(2d);
                 bOLq = new Cb8.qba(icon);
                 bOLq.MouseDown += OnBackgroundMouseDown;
@@ -555,12 +555,12 @@ namespace yb0
         /// Builds the pane header: a 32-unit row holding the content and a button bar, with spacing
         /// 15 between them. The content must be a Qw3.kwG, or the cast throws InvalidCastException.
         /// </summary>
-        public static WCH.TCU Gze(object content, params Qw3.kwG[] buttons)
+        public static GridDefinitions.GridDefinition Gze(object content, params Qw3.kwG[] buttons)
         {
-            WCH.TCU panel, result;
-            panel = new WCH.TCU();
-            panel.qYrN(new[] { HCJ.lCo.tYrE(32, double.MinValue) });
-            panel.CYrC(new[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition panel, result;
+            panel = new GridDefinitions.GridDefinition();
+            panel.qYrN(new[] { GridSizing.GridSize.Fixed(32, double.MinValue) });
+            panel.CYrC(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             panel.tYj7(15);
             panel.PYL2(rzx);
             result = panel;

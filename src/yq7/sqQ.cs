@@ -18,7 +18,7 @@ namespace yq7
 		private readonly Fyd.hyx _ownerPicker;
 		private readonly qoX.Dop _options;
 		private readonly rVz.qVm _editStarted;
-		private readonly M3A.G3d<UvM.vvi> _footnoteChanged;
+		private readonly global::Events.WeakEvent<UvM.vvi> _footnoteChanged;
 		private readonly rVz.qVm _valueUnchanged;
 		private readonly rVz.qVm _fieldsEdited;
 		private readonly rVz.qVm _treeChanging;
@@ -1075,7 +1075,7 @@ namespace yq7
 
 		private void OnEditStarted(EventArgs e)
 		{
-			_editStarted.QTKX(this, e);
+			_editStarted.Raise(this, e);
 		}
 
 		public void stJJ(EventHandler<UvM.vvi> handler)
@@ -1090,7 +1090,7 @@ namespace yq7
 
 		private void OnFootnoteChanged(UvM.vvi e)
 		{
-			_footnoteChanged.QTKX(this, e);
+			_footnoteChanged.Raise(this, e);
 		}
 
 		public void dtJ4(EventHandler handler)
@@ -1105,7 +1105,7 @@ namespace yq7
 
 		private void OnValueUnchanged(EventArgs e)
 		{
-			_valueUnchanged.QTKX(this, e);
+			_valueUnchanged.Raise(this, e);
 		}
 
 		public void gtJx(EventHandler handler)
@@ -1120,7 +1120,7 @@ namespace yq7
 
 		private void OnFieldsEdited(EventArgs e)
 		{
-			_fieldsEdited.QTKX(this, e);
+			_fieldsEdited.Raise(this, e);
 		}
 
 		public void HtJg(EventHandler handler)
@@ -1135,7 +1135,7 @@ namespace yq7
 
 		private void OnTreeChanging(EventArgs e)
 		{
-			_treeChanging.QTKX(this, e);
+			_treeChanging.Raise(this, e);
 		}
 
 		public void QtJ3(EventHandler handler)
@@ -1150,7 +1150,7 @@ namespace yq7
 
 		private void OnTreeChanged(EventArgs e)
 		{
-			_treeChanged.QTKX(this, e);
+			_treeChanged.Raise(this, e);
 		}
 
 		public void JtJQ(EventHandler handler)
@@ -1165,7 +1165,7 @@ namespace yq7
 
 		private void OnLayoutChanged(EventArgs e)
 		{
-			_layoutChanged.QTKX(this, e);
+			_layoutChanged.Raise(this, e);
 		}
 
 		#endregion

@@ -1489,7 +1489,7 @@ namespace yrEC
 
         protected void Artr(object sender, System.EventArgs e)
         {
-            Controller[PName.IMAGE] = SOWk.CacheableImageSource.oOXu;
+            Controller[PName.IMAGE] = SOWk.CacheableImageSource.Empty;
         }
 
         private void ApplyDropDownValue(tOxm.jOxd dropDown)

@@ -6,7 +6,7 @@ using c7p;
 using DrxM;
 using e7a;
 using fraD;
-using HCJ;
+using GridSizing;
 using hOX;
 using iej;
 using jrK1;
@@ -21,7 +21,7 @@ using Qw3;
 using sHu;
 using sWC;
 using tTy;
-using WCH;
+using GridDefinitions;
 using XrKJ;
 using xrnm;
 
@@ -31,12 +31,12 @@ namespace yxD
 	/// Table control for a repeater: the grid plus add-column and add-row buttons in a panel that
 	/// reserves 32 units on the right and 28 at the bottom for those buttons and the borders.
 	/// </summary>
-	public class axI : TCU
+	public class axI : GridDefinitions.GridDefinition
 	{
 		private readonly MWO addColumnButton;
 		private readonly MWO addRowButton;
 		private readonly Ovz grid;
-		private readonly TCU layoutPanel;
+		private readonly GridDefinitions.GridDefinition layoutPanel;
 		private Repeater repeater;
 		private bool isResizeEnabled;
 
@@ -88,8 +88,8 @@ namespace yxD
 		{
 			eraw.uYtZJ6();
 			isResizeEnabled = true;
-			qYrN(new lCo[1] { lCo.KYrF });
-			CYrC(new lCo[1] { lCo.KYrF });
+			qYrN(new GridSizing.GridSize[1] { GridSizing.GridSize.Fit });
+			CYrC(new GridSizing.GridSize[1] { GridSizing.GridSize.Fit });
 
 			Ovz newGrid = new Ovz(true, true, false);
 			newGrid.Client = a;
@@ -100,16 +100,16 @@ namespace yxD
 			grid.iYhF(new EventHandler<X7Z>(OnGridResized));
 			xFEv(xraI.qESJ(54582));
 
-			TCU panel = new TCU();
-			panel.qYrN(new lCo[2]
+			GridDefinitions.GridDefinition panel = new GridDefinitions.GridDefinition();
+			panel.qYrN(new GridSizing.GridSize[2]
 			{
-				lCo.KYrF,
-				lCo.tYrE(28.0, double.MinValue)
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fixed(28.0, double.MinValue)
 			});
-			panel.CYrC(new lCo[2]
+			panel.CYrC(new GridSizing.GridSize[2]
 			{
-				lCo.KYrF,
-				lCo.tYrE(32.0, double.MinValue)
+				GridSizing.GridSize.Fit,
+				GridSizing.GridSize.Fixed(32.0, double.MinValue)
 			});
 			panel.xFEv(xraI.qESJ(31478));
 			layoutPanel = panel;

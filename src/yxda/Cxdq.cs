@@ -5,7 +5,7 @@ using DalvoBex;
 using CmB;
 using fXY;
 using KNC;
-using uUy = MelsaVan.StringExtensions;
+using uUy = global::MelsaVan.StringExtensions;
 using QxsL;
 using wxDc;
 using Wzu;

@@ -102,7 +102,7 @@ namespace zL1
                 {
                     return false;
                 }
-                SetUpdateInfo(EVXj.StringExtensions.IVX3(responseStr));
+                SetUpdateInfo(EVXj.StringExtensions.NormalizeNewLines(responseStr));
                 return true;
             }
             catch (Exception err)

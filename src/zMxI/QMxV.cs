@@ -29,13 +29,13 @@ namespace zMxI
             }
         }
 
-        private void BuildGeometry(JVKG.kVK3 matrix, Func<double, IEnumerable<global::Quaratia.Geometry.Vector2D>> func)
+        private void BuildGeometry(global::Geometry.Matrix matrix, Func<double, IEnumerable<global::Quaratia.Geometry.Vector2D>> func)
         {
             List<zAia.PathAdjuster> outlinePaths;
             List<iA8Z.nA8X> renderPaths;
             // A shape whose bounds width is within 1e-5 of eAzo is marked collapsed and gets no
             // paths.
-            if (c1Rc.l1RN.y1RF(this.sAzW))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.sAzW))
             {
                 global::Geometry.Rect bounds = this.yAzV();
                 if (tVuE.XVuG.bVuf(bounds.Width, this.eAzo, 1e-5))
@@ -54,7 +54,7 @@ namespace zMxI
             // Adds one more wA5i pair at the end, as inside the point list.
             temp.Add(global::Quaratia.Geometry.Vector2D.NaN);
             temp.Add(global::Quaratia.Geometry.Vector2D.NaN);
-            renderPaths = eVaz.mVap.lVD1(CA2X.YA2W.pA27(eVaz.mVap.lVD1(zAia.PathAdjuster.IAi4(temp)), false));
+            renderPaths = eVaz.mVap.lVD1(CA2X.YA2W.pA27(eVaz.mVap.lVD1(zAia.PathAdjuster.CreateForStartingList(temp)), false));
             if (this.XAzv)
             {
                 this.dApg(renderPaths);

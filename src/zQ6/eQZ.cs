@@ -73,7 +73,7 @@ namespace zQ6
 
                 // The help button cursor depends on whether a link is set, so it is updated here
                 // on each assignment.
-                hintButton.Cursor = MelsaVan.StringExtensions.IsNotEmpty(link) ? bxT8.rxTa.OWCp() : bxT8.rxTa.Default;
+                hintButton.Cursor = global::MelsaVan.StringExtensions.IsNotEmpty(link) ? bxT8.rxTa.OWCp() : bxT8.rxTa.Default;
             }
         }
 

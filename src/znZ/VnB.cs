@@ -423,7 +423,7 @@ namespace znZ
 
 		private void OnEditorChanged(object a, C5a.j5B<CL3.EditBase> b)
 		{
-			this.changedHandlers.C24H(this, EventArgs.Empty);
+			this.changedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		private void OnIgnoredEvent(object a, EventArgs b)
@@ -800,7 +800,7 @@ namespace znZ
 
 		protected readonly cwp.AwM fjAT;
 
-		private readonly dfj.Ffw changedHandlers;
+		private readonly EventHelpers.WeakEvent changedHandlers;
 
 		private readonly iej.eew client;
 
@@ -896,7 +896,7 @@ namespace znZ
 				}
 				XrKJ.WrKo borderColor = this.yYLP() ? hOX.TOf.Uqam().MediumUiColor : hOX.TOf.Uqam().iqdp();
 				a.OqSN().yF5q(borderColor.cnQc(1.0), pen);
-				UrK5.frKF sf = new UrK5.frKF(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
+				TextFormatting.TextFormat sf = new TextFormatting.TextFormat(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
 				{
 					HorizontalAlignment = AxStringAlignment.Center,
 					VerticalAlignment = AxStringAlignment.Center,
@@ -936,7 +936,7 @@ namespace znZ
 		/// type, or section header (MOoT). The header kind uses the protected constructor, which
 		/// marks itself unavailable.
 		/// </summary>
-		public class VZ9 : WCH.TCU
+		public class VZ9 : GridDefinitions.GridDefinition
 		{
 			public override string Text
 			{
@@ -958,7 +958,7 @@ namespace znZ
 			public void kOos(bool a)
 			{
 				this.available = a;
-				fwf.Gwd.DYfD<bool>(this, wWE.mWT.lYJk, this.available);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(this, wWE.mWT.lYJk, this.available);
 				this.label.FF7y(this.available ? fraD.xraI.qESJ(53154) : fraD.xraI.qESJ(53190));
 			}
 
@@ -1038,25 +1038,25 @@ namespace znZ
 			{
 				if (this.MOoT)
 				{
-					this.qYrN(new HCJ.lCo[]
+					this.qYrN(new GridSizing.GridSize[]
 					{
-						HCJ.lCo.xYr3
+						GridSizing.GridSize.Star
 					});
-					this.CYrC(new HCJ.lCo[]
+					this.CYrC(new GridSizing.GridSize[]
 					{
-						HCJ.lCo.xYr3
+						GridSizing.GridSize.Star
 					});
 				}
 				else
 				{
-					this.qYrN(new HCJ.lCo[]
+					this.qYrN(new GridSizing.GridSize[]
 					{
-						HCJ.lCo.KYrF
+						GridSizing.GridSize.Fit
 					});
-					this.CYrC(new HCJ.lCo[]
+					this.CYrC(new GridSizing.GridSize[]
 					{
-						HCJ.lCo.xYr3,
-						HCJ.lCo.KYrF
+						GridSizing.GridSize.Star,
+						GridSizing.GridSize.Fit
 					});
 				}
 				this.PYL2(new NrVy.prKz(0.0, 1.0));
@@ -1094,7 +1094,7 @@ namespace znZ
 			/// </summary>
 			private void OnHelpLinkClick(object a, P57.H55 b)
 			{
-				this.clicked.C24H(this, new M52.L5O<VnB.VZ9>(this));
+				this.clicked.Raise(this, new M52.L5O<VnB.VZ9>(this));
 			}
 
 			public readonly IxEventType GOoQ;
@@ -1117,7 +1117,7 @@ namespace znZ
 
 			private bool available;
 
-			private readonly dXe.GXy<M52.L5O<VnB.VZ9>> clicked = new dXe.GXy<M52.L5O<VnB.VZ9>>();
+			private readonly WeakEvents.WeakEvent<M52.L5O<VnB.VZ9>> clicked = new WeakEvents.WeakEvent<M52.L5O<VnB.VZ9>>();
 		}
 
 		private class HelpLinkLabel : eCr.MCy

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using y1l8;
 using aLGi;
-using Quaratia.Win32Wrapper.Kernel32;
+using static Quaratia.Win32Wrapper.Kernel32;
 using tLGm;
 using dLvA;
 using EVXj;
@@ -61,7 +61,7 @@ namespace zqVb
 				// blocks other openers while the handle stays open.
 				fileHandle = gLGd.JLEb(
 					hL5v(),
-					FileAccess.GENERIC_ALL,
+					Quaratia.Win32Wrapper.Kernel32.FileAccess.GENERIC_ALL,
 					FileShareMode.FILE_SHARE_NONE,
 					IntPtr.Zero,
 					FileCreationDisposition.OPEN_EXISTING,

@@ -5,13 +5,13 @@ using DfF;
 using DVg;
 using eCr;
 using fraD;
-using HCJ;
+using GridSizing;
 using ihC;
 using LOj;
 using mEc;
 using NrVy;
 using System;
-using WCH;
+using GridDefinitions;
 
 namespace zvV
 {
@@ -19,12 +19,12 @@ namespace zvV
     /// Variables page: the project's and the imported file's variables side by side, with one
     /// checkbox that selects or clears both lists.
     /// </summary>
-    public class lvK : TCU, IhL
+    public class lvK : GridDefinitions.GridDefinition, IhL
     {
         public lvK(rhO importState)
         {
-            qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-            CYrC(new lCo[] { lCo.xYr3 });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             eYjO(hEL.L7Nx);
             _importState = importState;
 
@@ -53,9 +53,9 @@ namespace zvV
             _cbOverride.Text = nf1.i2JE(xraI.qESJ(94778)); 
             _cbOverride.eqvX(override_CheckedChanged);
 
-            TCU mainSecondaryLayoutItem = new TCU();
-            mainSecondaryLayoutItem.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
-            mainSecondaryLayoutItem.CYrC(new lCo[] { lCo.xYr3, lCo.xYr3 });
+            GridDefinitions.GridDefinition mainSecondaryLayoutItem = new GridDefinitions.GridDefinition();
+            mainSecondaryLayoutItem.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
+            mainSecondaryLayoutItem.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Star });
             mainSecondaryLayoutItem.tYj7(15d);
             mainSecondaryLayoutItem.vYrz(5d);
             mainSecondaryLayoutItem.PYL2(new prKz(1d, 0d, 1d, 0d));

@@ -146,8 +146,8 @@ namespace zyup
         	// This applies only to vector shapes whose Shape passes J1Po and whose rotation is
         	// non-zero per jVum. Only these need their label placements re-expressed through
         	// labelTransform.
-        	bool isRotatedPath = labelPlacementOwnerShape != null && c1Rc.l1RN.J1Po(labelPlacementOwnerShape.Shape) && !tVuE.XVuG.jVum(rotation);
-        	JVKG.kVK3 labelTransform = JVKG.kVK3.BVK6();
+        	bool isRotatedPath = labelPlacementOwnerShape != null && global::Quaratia.Platform.PlatformEnumExtensions.J1Po(labelPlacementOwnerShape.Shape) && !tVuE.XVuG.jVum(rotation);
+        	global::Geometry.Matrix labelTransform = global::Geometry.Matrix.BVK6();
         	List<FA45.EA4P> labelPlacements = new List<FA45.EA4P>();
         	double opacityFactor = 1.0;
         	if (!showField) {
@@ -225,8 +225,8 @@ namespace zyup
         	Dictionary<string, string> textStyles = new Dictionary<string, string>();
         	// The three-way branch writes one value for Center, one for Far, and the third for any
         	// other alignment.
-        	if (!c1Rc.l1RN.Center(shape.VerticalAlignment))
-        	 if (!c1Rc.l1RN.Far(shape.VerticalAlignment))
+        	if (!global::Quaratia.Platform.PlatformEnumExtensions.Center(shape.VerticalAlignment))
+        	 if (!global::Quaratia.Platform.PlatformEnumExtensions.Far(shape.VerticalAlignment))
         	  textStyles[lLQ0.ELQe.ULf1(323922)] = lLQ0.ELQe.ULf1(323946);
         	 else
         	  textStyles[lLQ0.ELQe.ULf1(323922)] = lLQ0.ELQe.ULf1(323970);

@@ -23,10 +23,10 @@ bool wasDisabled=closure.shape.Disabled;
 closure.shape.Disabled=false;
 vectorShape=(object)closure.shape as Quaratia.DocumentModel.Objects.VectorShape;
 double rotation=closure.shape.Rotation;
-JVKG.kVK3 rotationMatrix=JVKG.kVK3.BVK6();
+global::Geometry.Matrix rotationMatrix=global::Geometry.Matrix.BVK6();
 isSplitPath=vectorShape!=null&&vectorShape.rypD(!context.VyZo())&&string.IsNullOrEmpty(vectorShape.Text);
 needsStateStyles=isSplitPath||closure.shape.ULPs(!context.VyZo(),context);
-rotatePaths=vectorShape!=null&&c1Rc.l1RN.J1Po(vectorShape.Shape)&&!tVuE.XVuG.jVum(rotation);
+rotatePaths=vectorShape!=null&&global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape)&&!tVuE.XVuG.jVum(rotation);
 string elementId=context.HyWR(closure.shape);
 string textSuffix=lLQ0.ELQe.ULf1(323768);
 Quaratia.DocumentModel.Objects.TextRectObject scopeShape=closure.shape;
@@ -89,7 +89,7 @@ context.tyXX().ey0M(partIds[partIndex],path.UA8i()-vectorShape.Location,path.Rot
 context.tyXX().ey0M(partIds[partIndex]+textSuffix,textPath.UA8i().YA50(textOffset),0,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 partIndex++;
 }
-if(!c1Rc.l1RN.J1Po(vectorShape.Shape))context.tyXX().Cy01(elementId+"_clip",new Dictionary<string,string>(){{"overflow",lLQ0.ELQe.ULf1(323812)},{"background-color",lLQ0.ELQe.ULf1(323812)}});
+if(!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape))context.tyXX().Cy01(elementId+"_clip",new Dictionary<string,string>(){{"overflow",lLQ0.ELQe.ULf1(323812)},{"background-color",lLQ0.ELQe.ULf1(323812)}});
 context.tyXX().ey0M(elementId,bounds,rotation,closure.shape.Opacity*borderOpacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
 // Undo the fill swap made by lyKm.
 vectorShape.BorderFill=borderFill;
@@ -192,7 +192,7 @@ if(closure.shape.Error)classNames.Add("error");
 // reduced by the same amount, so the shape can then be drawn unrotated. Example: shape rotation 90
 // and path rotation 90 give a path rotation of 0. The caller's list is replaced, not changed in
 // place.
-context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref JVKG.kVK3 matrix,ref List<FA45.EA4P> paths){
+context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
 double radians=tVuE.XVuG.wVuw(rotation);
 matrix=global::Quaratia.Geometry.Vector2D.CreateRotation(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
 List<FA45.EA4P> originalPaths=paths;
@@ -216,7 +216,7 @@ if(includePosition)style+=$"left: {bounds.Left}px; top: {bounds.Top}px;";
 // caller must not pass a part with zero width or height.
 attributes["style"]=style;}return attributes;}private static global::Quaratia.Geometry.Vector2D nyKv(global::Quaratia.Geometry.Vector2D point,object pathObject){
 global::Quaratia.Geometry.Vector2D offset,rotated;
-JVKG.kVK3 matrix=new JVKG.kVK3();
+global::Geometry.Matrix matrix=new global::Geometry.Matrix();
 matrix.OVK0(((FA45.EA4P)pathObject).DFcU());
 matrix.XVKK(((FA45.EA4P)pathObject).jFcO());
 matrix.lVKv(((FA45.EA4P)pathObject).jFcO());

@@ -42,7 +42,7 @@ namespace zyup
 			global::Geometry.Size2D offset;
 			// Only when u1RL accepts the layer's box model is the bounds shifted by one unit on
 			// each axis; otherwise the OMcQ offset is used.
-			if (!c1Rc.l1RN.u1RL(closure.layer.rFrX().BoxModel))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.u1RL(closure.layer.rFrX().BoxModel))
 			{
 				offset = global::Geometry.Size2D.Zero;
 			}
@@ -296,19 +296,19 @@ namespace zyup
 			var visibility = ((eI6b.FI6j)repeaterObject).BorderVisibility;
 			// Each visible side adds the border width once. For example, a width of 2 on the two
 			// sides checked by M163 and w16t adds 4 to the width.
-			if (c1Rc.l1RN.M163(visibility))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.M163(visibility))
 			{
 				size.Width = size.Width + repeater.BorderWidth;
 			}
-			if (c1Rc.l1RN.w16t(visibility))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(visibility))
 			{
 				size.Width = size.Width + repeater.BorderWidth;
 			}
-			if (c1Rc.l1RN.A16E(visibility))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(visibility))
 			{
 				size.Height = size.Height + repeater.BorderWidth;
 			}
-			if (c1Rc.l1RN.K16m(visibility))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(visibility))
 			{
 				size.Height = size.Height + repeater.BorderWidth;
 			}

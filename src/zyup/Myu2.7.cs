@@ -55,9 +55,9 @@ namespace zyup
                     {
                         // Each axis is shifted only if the border is visible on that side, so a
                         // hidden left border leaves X at zero.
-                        if (c1Rc.l1RN.M163(re.BorderVisibility))
+                        if (global::Quaratia.Platform.PlatformEnumExtensions.M163(re.BorderVisibility))
                             offset.X = -re.BorderWidth;
-                        if (c1Rc.l1RN.A16E(re.BorderVisibility))
+                        if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(re.BorderVisibility))
                             offset.Y = -re.BorderWidth;
                     }
 

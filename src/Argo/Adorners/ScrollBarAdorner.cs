@@ -28,7 +28,7 @@ namespace Argo.Adorners {
 
         private double _Value;
 
-        private readonly dfj.Ffw _ChangedHandlers;
+        private readonly EventHelpers.WeakEvent _ChangedHandlers;
 
         private bool _IsDragging;
 
@@ -40,7 +40,7 @@ namespace Argo.Adorners {
 
         public ScrollBarAdorner(QrEs.KrEP target) {
             Lraj.eraw.uYtZJ6();
-            _ChangedHandlers = new dfj.Ffw();
+            _ChangedHandlers = new EventHelpers.WeakEvent();
             Target = target;
         }
 
@@ -174,7 +174,7 @@ namespace Argo.Adorners {
         }
 
         private void OnChanged(EventArgs e) {
-            _ChangedHandlers.C24H(this, e);
+            _ChangedHandlers.Raise(this, e);
         }
 
         private prxs ThumbBounds {

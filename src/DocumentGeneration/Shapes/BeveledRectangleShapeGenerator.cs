@@ -79,7 +79,7 @@ namespace DocumentGeneration.Shapes
             double strokeX, strokeY, halfStrokeX, halfStrokeY;
             // The stroke inset applies only when y1RF accepts the box model. Otherwise the guides
             // lie on the bare geometry.
-            if (c1Rc.l1RN.y1RF(boxModel))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
             {
                 strokeX = borderWidth / rect.Width;
                 strokeY = borderWidth / rect.Height;

@@ -146,7 +146,7 @@ namespace DocumentGeneration.Shapes
                     points.AddRange(segment);
                     points.AddRange(separator);
                 }
-                return PathAdjuster.IAi4(points).ToList();
+                return PathAdjuster.CreateForStartingList(points).ToList();
             }
 
             // With a radius above the offset, adjacent step arcs overlap. Each pair is intersected
@@ -219,7 +219,7 @@ namespace DocumentGeneration.Shapes
                 dAPE.NaN,
                 dAPE.NaN
             };
-            return PathAdjuster.IAi4(outline).ToList();
+            return PathAdjuster.CreateForStartingList(outline).ToList();
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace DocumentGeneration.Shapes
                 double strokeX, strokeY, halfStrokeX, halfStrokeY;
                 // The stroke inset applies only when y1RF accepts the box model. Otherwise the
                 // lines run on the raw step geometry.
-                if (c1Rc.l1RN.y1RF(boxModel))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
                 {
                     strokeX = borderWidth / rect.Width;
                     strokeY = borderWidth / rect.Height;
@@ -297,7 +297,7 @@ namespace DocumentGeneration.Shapes
                 var secondCorner = Corner(new dAPE(secondStart.X, secondEnd.Y), -radiusX, -radiusY, false).ToArray();
                 var second = new dAPE[] { secondStart, dAPE.NaN, dAPE.NaN, secondCorner[0], secondCorner[1], secondCorner[2], secondCorner[3], dAPE.NaN, dAPE.NaN, secondEnd };
 
-                return new List<List<PathAdjuster>> { PathAdjuster.MAi8(first).ToList(), PathAdjuster.MAi8(second).ToList() };
+                return new List<List<PathAdjuster>> { PathAdjuster.CreateForSimplePath(first).ToList(), PathAdjuster.CreateForSimplePath(second).ToList() };
             }
 
             var topRightOuterCurve = ToBezier(topRightOuter.ToList());
@@ -315,7 +315,7 @@ namespace DocumentGeneration.Shapes
             var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
 
             double lineStrokeX, lineStrokeY;
-            if (c1Rc.l1RN.y1RF(boxModel))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
             {
                 lineStrokeX = borderWidth / rect.Width;
                 lineStrokeY = borderWidth / rect.Height;
@@ -361,7 +361,7 @@ namespace DocumentGeneration.Shapes
                 bottomOuterOffset[3], bottomOuterOffset[2], bottomOuterOffset[1], bottomOuterOffset[0]
             };
 
-            return new List<List<PathAdjuster>> { PathAdjuster.MAi8(firstLine).ToList(), PathAdjuster.MAi8(secondLine).ToList() };
+            return new List<List<PathAdjuster>> { PathAdjuster.CreateForSimplePath(firstLine).ToList(), PathAdjuster.CreateForSimplePath(secondLine).ToList() };
         }
 
         /// <summary>

@@ -231,7 +231,7 @@ namespace DocumentModel.Markup
 			// Escaping runs before the conversion and replacement below, so characters they
 			// introduce are not escaped a second time.
 			text = EscapeText(text);
-			string converted = EVXj.StringExtensions.IVX3(text);
+			string converted = EVXj.StringExtensions.NormalizeNewLines(text);
 			converted = converted.Replace(lLQ0.ELQe.ULf1(2700), lLQ0.ELQe.ULf1(287952));
 			WriteRaw(converted);
 		}

@@ -19,7 +19,7 @@ namespace EditorControls.TabStrips
     public class DynamicPanelTabStrip : QOo.LOY
     {
         private static readonly global::Quaratia.RectD TabPadding;
-        private M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanelHandlers;
+        private global::Events.WeakEvent<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanelHandlers;
         private List<DynamicPanel> dynamicPanels;
         private bool hasOverflow;
         private static readonly double MinimumTruncationWidth;
@@ -55,12 +55,12 @@ namespace EditorControls.TabStrips
         /// </summary>
         private void RaiseClickedDynamicPanel(S2p.ValueEventArgs<DynamicPanel> args)
         {
-            M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
+            global::Events.WeakEvent<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
             if (clickedDynamicPanel == null)
             {
                 return;
             }
-            clickedDynamicPanel.QTKX(this, args);
+            clickedDynamicPanel.Raise(this, args);
         }
 
         public event EventHandler<S2p.ValueEventArgs<DynamicPanel>> ClickedDynamicPanel
@@ -69,7 +69,7 @@ namespace EditorControls.TabStrips
             {
                 if (clickedDynamicPanelHandlers == null)
                 {
-                    clickedDynamicPanelHandlers = new M3A.G3d<S2p.ValueEventArgs<DynamicPanel>>();
+                    clickedDynamicPanelHandlers = new global::Events.WeakEvent<S2p.ValueEventArgs<DynamicPanel>>();
                 }
                 // The list is created lazily on the first subscription. Removing a handler when no
                 // list exists does nothing.
@@ -77,7 +77,7 @@ namespace EditorControls.TabStrips
             }
             remove
             {
-                M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
+                global::Events.WeakEvent<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
                 if (clickedDynamicPanel != null)
                 {
                     clickedDynamicPanel.Remove(value);

@@ -75,7 +75,7 @@ namespace Editors.Positioning
         public static readonly string[] PositionNames;
         private PositionCell selectedCell;
         private ValueTuple<int, int> focusedCell;
-        private readonly M3A.G3d<EventArgs> selectionChanged;
+        private readonly global::Events.WeakEvent<EventArgs> selectionChanged;
 
         static PositionPicker()
         {
@@ -99,7 +99,7 @@ namespace Editors.Positioning
             VxDz.txDm.oWct5B();
             // (-1, -1) is the value for "no cell focused" and matches no cell in FindCell.
             focusedCell = new ValueTuple<int, int>(-1, -1);
-            selectionChanged = new M3A.G3d<EventArgs>();
+            selectionChanged = new global::Events.WeakEvent<EventArgs>();
             nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto, x0g.Y0U.usto });
             Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto, x0g.Y0U.usto });
             // One cell per name, in array order, fills the three-by-three grid. The names array
@@ -268,7 +268,7 @@ namespace Editors.Positioning
                 selectedCell.IsSelected = false;
             selectedCell = cell;
             selectedCell.IsSelected = true;
-            selectionChanged.QTKX(this, EventArgs.Empty);
+            selectionChanged.Raise(this, EventArgs.Empty);
         }
 
         public class PositionCell : Gnl.Unr

@@ -451,7 +451,7 @@ namespace Interactions.UIComponents
         /// </summary>
         private void HandleTreeSelectionChanged(object sender, S2p.ValueEventArgs<acV.LcP> e)
         {
-            _selectionChanged.QTKX(this, EventArgs.Empty);
+            _selectionChanged.Raise(this, EventArgs.Empty);
         }
 
         private void HandleIgnoredEvent(object sender, EventArgs e)
@@ -929,7 +929,7 @@ namespace Interactions.UIComponents
             private readonly V0H.TextLabel _label;
             private RaisedEventControlItemLabel _addButton;
             private bool _isSelectable;
-            private readonly M3A.G3d<k2n.VariableEventArgs<IxRaisedEventControl>> _addRequested = new M3A.G3d<k2n.VariableEventArgs<IxRaisedEventControl>>();
+            private readonly global::Events.WeakEvent<k2n.VariableEventArgs<IxRaisedEventControl>> _addRequested = new global::Events.WeakEvent<k2n.VariableEventArgs<IxRaisedEventControl>>();
 
             public override string Text
             {
@@ -1067,7 +1067,7 @@ namespace Interactions.UIComponents
 
             private void HandleAddButtonClick(object sender, C20.a2t e)
             {
-                _addRequested.QTKX(this, new k2n.VariableEventArgs<IxRaisedEventControl>(this));
+                _addRequested.Raise(this, new k2n.VariableEventArgs<IxRaisedEventControl>(this));
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.InteropServices;
-using Quaratia.Win32Wrapper.Gdi32;
+using static Quaratia.Win32Wrapper.Gdi32;
 using static Quaratia.Win32Wrapper.User32;
 using JLdP;
 using LLNE;

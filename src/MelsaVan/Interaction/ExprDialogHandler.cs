@@ -12,7 +12,7 @@ namespace MelsaVan.Interaction
     /// that compares two values. Loading an expression back goes through the Load* methods, which
     /// undo what BuildCondition and BuildReadValueCall produce.
     /// </summary>
-    public class ExprDialogHandler : WCH.TCU
+    public class ExprDialogHandler : GridDefinitions.GridDefinition
     {
         /// <summary>
         /// These are the operators offered when the left value is text or a number. Its order sets
@@ -114,10 +114,10 @@ namespace MelsaVan.Interaction
         private uAj.lAw context;
         private qkS.Xkn validationEditor;
         private AkN.Lke rightValue;
-        private readonly dfj.Ffw expressionChanged = new dfj.Ffw();
-        private readonly dfj.Ffw addClicked = new dfj.Ffw();
-        private readonly dfj.Ffw removeClicked = new dfj.Ffw();
-        private readonly dfj.Ffw valueChanged = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent expressionChanged = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent addClicked = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent removeClicked = new EventHelpers.WeakEvent();
+        private readonly EventHelpers.WeakEvent valueChanged = new EventHelpers.WeakEvent();
         private cwp.AwM buttonPanel;
         private bool rightValueIsDefault;
         private bool ignoreCase;
@@ -171,22 +171,22 @@ namespace MelsaVan.Interaction
 
         private void RaiseExpressionChanged()
         {
-            expressionChanged.C24H(this, EventArgs.Empty);
+            expressionChanged.Raise(this, EventArgs.Empty);
         }
 
         private void RaiseRemoveClicked()
         {
-            removeClicked.C24H(this, EventArgs.Empty);
+            removeClicked.Raise(this, EventArgs.Empty);
         }
 
         private void RaiseAddClicked()
         {
-            addClicked.C24H(this, EventArgs.Empty);
+            addClicked.Raise(this, EventArgs.Empty);
         }
 
         protected void OnValueChanged(EventArgs e)
         {
-            valueChanged.C24H(this, e);
+            valueChanged.Raise(this, e);
         }
 
         /// <summary>
@@ -205,40 +205,40 @@ namespace MelsaVan.Interaction
             this.inlineOperator = horizontal & inlineOperator;
             if (this.horizontal)
             {
-                CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
-                HCJ.lCo[] columns;
+                CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+                GridSizing.GridSize[] columns;
                 if (!this.fullRow)
                 {
                     if (!this.inlineOperator)
                     {
-                        columns = new HCJ.lCo[] { HCJ.lCo.KYrF };
+                        columns = new GridSizing.GridSize[] { GridSizing.GridSize.Fit };
                     }
                     else
                     {
-                        columns = new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF };
+                        columns = new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit };
                     }
                 }
                 else
                 {
                     // Four columns in a full row: left value, a 130-wide operator or label track,
                     // right value, and a 50-wide track for the add and remove buttons.
-                    columns = new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.tYrE(130d, double.MinValue), HCJ.lCo.xYr3, HCJ.lCo.tYrE(50d, double.MinValue) };
+                    columns = new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(130d, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(50d, double.MinValue) };
                 }
                 qYrN(columns);
             }
             else
             {
-                qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-                HCJ.lCo[] rows;
+                qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+                GridSizing.GridSize[] rows;
                 if (!this.fullRow)
                 {
-                    rows = new HCJ.lCo[] { HCJ.lCo.xYr3 };
+                    rows = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
                 }
                 else
                 {
                     // The vertical layout uses the same four tracks as rows. The last one is 76
                     // high instead of 50.
-                    rows = new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.tYrE(130d, double.MinValue), HCJ.lCo.xYr3, HCJ.lCo.tYrE(76d, double.MinValue) };
+                    rows = new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(130d, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(76d, double.MinValue) };
                 }
                 CYrC(rows);
             }
@@ -437,8 +437,8 @@ namespace MelsaVan.Interaction
                 // The handler is attached before validationEditor and rightValue exist.
                 // OperatorCombo_Changed null-checks both for that reason.
                 operatorCombo.WYJE(new EventHandler<B5z.g5l>(OperatorCombo_Changed));
-                fwf.Gwd.DYfD<int>(operatorCombo, zCu.CC6.kYr4, 0);
-                fwf.Gwd.DYfD<int>(operatorCombo, zCu.CC6.CYrd, horizontal ? 0 : 1);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, zCu.CC6.kYr4, 0);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, zCu.CC6.CYrd, horizontal ? 0 : 1);
                 oYmb(operatorCombo);
 
                 eCr.MCy label = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -446,8 +446,8 @@ namespace MelsaVan.Interaction
                 label.eYL5(40d);
                 label.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(88214));
                 modeLabel = label;
-                fwf.Gwd.DYfD<int>(modeLabel, zCu.CC6.kYr4, 0);
-                fwf.Gwd.DYfD<int>(modeLabel, zCu.CC6.CYrd, horizontal ? 0 : 1);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, zCu.CC6.kYr4, 0);
+                Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, zCu.CC6.CYrd, horizontal ? 0 : 1);
                 oYmb(modeLabel);
 
                 // The right editor's second flag is false only for inline-operator rows. The left

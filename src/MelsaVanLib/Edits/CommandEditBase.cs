@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using fcl;
 using gcD;
 using gzw;
-using M3A;
+using global::Events;
 using RUk;
 using rVz;
 using ugr;
@@ -48,7 +48,7 @@ namespace MelsaVanLib.Edits
 
     private qVm doneHandlers;
 
-    private G3d<MessageEventArgs> messageHandlers;
+    private global::Events.WeakEvent<MessageEventArgs> messageHandlers;
 
     private bool isCurrentState;
 
@@ -183,7 +183,7 @@ namespace MelsaVanLib.Edits
 
     private void OnChanged(EventArgs e)
     {
-      changedHandlers?.QTKX(this, e);
+      changedHandlers?.Raise(this, e);
     }
 
     /// <summary>
@@ -207,7 +207,7 @@ namespace MelsaVanLib.Edits
     {
       // Always returns true here; overrides can return false to report that the commit should not
       // go ahead.
-      commitStartingHandlers?.QTKX(this, EventArgs.Empty);
+      commitStartingHandlers?.Raise(this, EventArgs.Empty);
       return true;
     }
 
@@ -232,7 +232,7 @@ namespace MelsaVanLib.Edits
     {
       // Committed handlers run before Changed, and IsCurrentState is set only after both, so
       // handlers still see the old state.
-      committedHandlers?.QTKX(this, EventArgs.Empty);
+      committedHandlers?.Raise(this, EventArgs.Empty);
       OnChanged(EventArgs.Empty);
       IsCurrentState = true;
     }
@@ -258,7 +258,7 @@ namespace MelsaVanLib.Edits
     {
       // Always returns true here; overrides can return false to report that the rollback should
       // not go ahead.
-      rollBackStartingHandlers?.QTKX(this, EventArgs.Empty);
+      rollBackStartingHandlers?.Raise(this, EventArgs.Empty);
       return true;
     }
 
@@ -281,7 +281,7 @@ namespace MelsaVanLib.Edits
 
     public virtual void RollBack()
     {
-      rolledBackHandlers?.QTKX(this, EventArgs.Empty);
+      rolledBackHandlers?.Raise(this, EventArgs.Empty);
       // Set before Changed fires, so Changed handlers already see CanRollBack as true.
       CanRollBack = true;
       OnChanged(EventArgs.Empty);
@@ -306,7 +306,7 @@ namespace MelsaVanLib.Edits
 
     public virtual void OnDone()
     {
-      doneHandlers?.QTKX(this, EventArgs.Empty);
+      doneHandlers?.Raise(this, EventArgs.Empty);
     }
 
     public event EventHandler<MessageEventArgs> MessageReported
@@ -314,7 +314,7 @@ namespace MelsaVanLib.Edits
       add
       {
         if (messageHandlers == null)
-          messageHandlers = new G3d<MessageEventArgs>();
+          messageHandlers = new global::Events.WeakEvent<MessageEventArgs>();
         messageHandlers.Add(value, true);
       }
       remove
@@ -326,7 +326,7 @@ namespace MelsaVanLib.Edits
     protected void ReportMessage(string message)
     {
       MessageEventArgs e = new MessageEventArgs(message);
-      messageHandlers?.QTKX(this, e);
+      messageHandlers?.Raise(this, e);
     }
 
     public static IDisposable CreateCombineScope()

@@ -77,7 +77,7 @@ namespace PackageStore.Keys
 
         public string ToString(char separator)
         {
-            return EVXj.StringExtensions.CVX2(Path, separator);
+            return EVXj.StringExtensions.JoinWith(Path, separator);
         }
 
         public override string ToString()

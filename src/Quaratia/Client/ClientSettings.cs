@@ -1378,7 +1378,7 @@ namespace Quaratia.Client {
             // Paper size follows the measurement system: A4 when metric, Letter otherwise. Margins
             // follow the same choice, 10.0 when metric and 0.5 when not, so PrintSize and
             // PrintMargins must be set before the resolution below.
-            PrintSize = IsMetric ? c1Rc.l1RN.Size(Quaratia.Platform.PaperSize.A4) : c1Rc.l1RN.Size(Quaratia.Platform.PaperSize.Letter);
+            PrintSize = IsMetric ? global::Quaratia.Platform.PlatformEnumExtensions.Size(Quaratia.Platform.PaperSize.A4) : global::Quaratia.Platform.PlatformEnumExtensions.Size(Quaratia.Platform.PaperSize.Letter);
             PrintMargins = new BoundingBox(IsMetric ? 10.0 : 0.5);
             // Resolution is 1000 divided by the printable height. For example, a printable height
             // of 250 gives 4.0. If the margins equal the page height, the result is infinity
@@ -1408,7 +1408,7 @@ namespace Quaratia.Client {
             ShowStyleLibrary = false;
             PublishDialogExpanded = false;
             AutoNameMasters = false;
-            HideScrollbarsOnCanvas = c1Rc.l1RN.U16i(B12G.C123.G1pF());
+            HideScrollbarsOnCanvas = global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.G1pF());
         }
         
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Commands.Shortcuts;
 using Quaratia.Platform.Component.Commands;
 using BGc;
-using dfj;
+using EventHelpers;
 using DrkD;
 using fraD;
 using Trex;
@@ -132,11 +132,11 @@ namespace Quaratia.Commands {
 			if (handler == null) {
 				return;
 			}
-			handler.C24H(this, EventArgs.Empty);
+			handler.Raise(this, EventArgs.Empty);
 		}
 		public void AddFiredHandler(EventHandler a) {
 			if (firedHandlers == null) {
-				firedHandlers = new Ffw();
+				firedHandlers = new WeakEvent();
 			}
 			// New handlers go in front, so the most recently added fired handler is listed first.
 			firedHandlers.Add(a, putInFront: true);
@@ -147,11 +147,11 @@ namespace Quaratia.Commands {
 			}
 			firedHandlers.Remove(a);
 		}
-		Ffw? firedHandlers;
+		WeakEvent? firedHandlers;
 
 		public void AddValueChangedHandler(EventHandler? a) {
 			if (valueChangedHandlers == null) {
-				valueChangedHandlers = new Ffw();
+				valueChangedHandlers = new WeakEvent();
 			}
 			valueChangedHandlers.Add(a, putInFront: true);
 		}
@@ -162,13 +162,13 @@ namespace Quaratia.Commands {
 			}
 			handlers.Remove(a);
 		}
-		Ffw? valueChangedHandlers;
+		WeakEvent? valueChangedHandlers;
 		protected void OnValueChanged(EventArgs a) {
 			var handlers = valueChangedHandlers;
 			if (handlers == null) {
 				return;
 			}
-			handlers.C24H(this, a);
+			handlers.Raise(this, a);
 		}
 		
 

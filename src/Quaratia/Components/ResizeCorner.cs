@@ -131,7 +131,7 @@ namespace Quaratia.Components
             // normal line sits on top of it.
             if (MouseIn && Enabled)
             {
-                var orientation = m_Position.GetOrientation();
+                var orientation = m_Position.DirectionOrPointOrientation();
                 var direction = new Vector(orientation.Vertical() ? 0d : 1d, orientation.Vertical() ? 1d : 0d);
                 context.Canvas.DrawLine(HighlightStroke, start - direction, end + direction);
             }

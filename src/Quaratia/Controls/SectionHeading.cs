@@ -29,12 +29,12 @@ namespace Quaratia.Controls {
     private double indent;
     private double contentIndent;
     private bool collapsed;
-    private readonly dfj.Ffw collapsedChangedHandlers;
+    private readonly EventHelpers.WeakEvent collapsedChangedHandlers;
     private bool alwaysExpanded;
 
     public SectionHeading(string text, string settingName = null, bool collapsedByDefault = false, bool fitHeightToText = false, double headerHeight = -1.0, bool showCount = false) {
       Lraj.eraw.uYtZJ6();
-      this.collapsedChangedHandlers = new dfj.Ffw();
+      this.collapsedChangedHandlers = new EventHelpers.WeakEvent();
       Ywq.Gwu item = new Ywq.Gwu();
       item.yFVP(showCount);
       this.headerButton = item;
@@ -125,7 +125,7 @@ namespace Quaratia.Controls {
         e.OqSN().dF52(hOX.TOf.Uqam().PrimaryBorderColor.cnQc(1.0), this.headerButton.X + hOX.TOf.qqVN(), this.headerButton.Y, this.Right - hOX.TOf.qqVN(), this.headerButton.Y);
       // With AlwaysExpanded no indicator is drawn, since the section cannot collapse.
       Quaratia.Platform.HeaderControlIndicatorType controlIndicatorType = this.AlwaysExpanded ? Quaratia.Platform.HeaderControlIndicatorType.None : this.IndicatorType;
-      Quaratia.Platform.ControlState controlState = fwf.Gwd.iYTr(this.headerButton);
+      Quaratia.Platform.ControlState controlState = Quaratia.Platform.Controls.ControlExtensions.GetControlState(this.headerButton);
       hOX.TOf current = hOX.TOf.Current;
       lrbk.FrbA graphics = e.OqSN();
       // Null Text and Foreground fall back to an empty string and the theme contrast colour.
@@ -395,7 +395,7 @@ namespace Quaratia.Controls {
             if (this.Content == null)
               this.Height = this.collapsed ? this.headerButton.Bottom : Math.Max(this.headerButton.Bottom, this.headerControl.Bottom + this.headerControl.dYLO().Bottom);
           }
-          this.collapsedChangedHandlers.C24H(this, System.EventArgs.Empty);
+          this.collapsedChangedHandlers.Raise(this, System.EventArgs.Empty);
           // The state is stored only when a setting name was given, and only after a real change.
           if (hUM.aUs.Y2qf(this.settingName))
             Gei.deX.fY6(this.settingName, this.collapsed);

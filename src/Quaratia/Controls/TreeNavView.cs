@@ -40,16 +40,16 @@ namespace Quaratia.Controls
 
 		public void BeginEditNode(tQX.ElementBase node)
 		{
-			if (!node.JNT())
+			if (!node.CanEdit())
 				return;
 			if (ReadOnly)
 				return;
 			nQS.jQM row = q9i(node);
 			if (row == null || !row.os8R())
 				return;
-			node.GCPW(true);
+			node.SetEditing(true);
 			EHm(node, -1);
-			InvokeNodeEditCell(node, node.HCPg(), row.tCRO());
+			InvokeNodeEditCell(node, node.GetEditText(), row.tCRO());
 		}
 
 		private void InvokeNodeEditCell(tQX.ElementBase node, string initialVal, gxqi.Qxqy bounds)
@@ -74,7 +74,7 @@ namespace Quaratia.Controls
 		{
 			tQX.ElementBase node = o2P;
 			if (node != null)
-				node.kCPr(o23.Text);
+				node.CommitEdit(o23.Text);
 			UpdateEditingPosition();
 		}
 
@@ -279,7 +279,7 @@ namespace Quaratia.Controls
 			if (data == null)
 				return;
 			// Nodes dragged from another tree are ignored.
-			if (data.Count > 0 && data[0].RNO() != this)
+			if (data.Count > 0 && data[0].GetController() != this)
 				return;
 			if (!BCR6(data, target))
 			{
@@ -363,7 +363,7 @@ namespace Quaratia.Controls
 				List<tQX.ElementBase> data = e.Data.wvRJ<List<tQX.ElementBase>>(wxDc.FxDB.bJku(32882));
 				if (data != null)
 				{
-					if (data.Count > 0 && data[0].RNO() != this)
+					if (data.Count > 0 && data[0].GetController() != this)
 					{
 						e.DropEffect = AxDragDropEffects.None;
 						return;

@@ -176,7 +176,7 @@ namespace Quaratia.Custom
             // A text editor is shown only for text rectangles whose text passes this check; an
             // image editor is shown for image-capable objects that either have an image or are an
             // ImageBox.
-            if (diagramObject is TextRectObject && !MelsaVan.StringExtensions.IsEmpty(diagramObject.Text))
+            if (diagramObject is TextRectObject && !global::MelsaVan.StringExtensions.IsEmpty(diagramObject.Text))
             {
                 textEditor = CreateTextOverrideEditor(diagramObject);
                 hasOverride = true;
@@ -293,7 +293,7 @@ namespace Quaratia.Custom
             textBox.hvLN(1);
             // The value given here is the object's text cut to its first 20 characters; the full
             // override text, when one exists, replaces it just below.
-            textBox.tvjr(MelsaVan.StringExtensions.First(diagramObject.Text, 20));
+            textBox.tvjr(global::MelsaVan.StringExtensions.First(diagramObject.Text, 20));
 
             CF6.oFZ key = new CF6.oFZ(ReferenceDiagramObjectInstance.ReferredMaster, Wgh.zgc.ITqD<Guid>(_idChain), null, diagramObject.EmsJ());
             string textOverride = ReferenceDiagramObjectInstance.GetTextOverride(key);
@@ -353,7 +353,7 @@ namespace Quaratia.Custom
 
             private void OnImageChanged(EventArgs e)
             {
-                _imageChangedHandlers.QTKX(this, e);
+                _imageChangedHandlers.Raise(this, e);
             }
 
             internal y0m.v0w ImagePicker

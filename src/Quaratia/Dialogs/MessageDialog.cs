@@ -50,7 +50,7 @@ namespace Quaratia.Dialogs {
         void BuildContent() {
             // This branch returns early, so the dialog built here has a message panel but none of
             // the extra, cancel or OK buttons created below.
-            if (MelsaVan.StringExtensions.IsEmpty(ExtraButtonText)) {
+            if (global::MelsaVan.StringExtensions.IsEmpty(ExtraButtonText)) {
                 d01.H05 messagePanel = new d01.H05();
                 messagePanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
                 messagePanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
@@ -153,7 +153,7 @@ namespace Quaratia.Dialogs {
         {
             // The dialog itself is passed as the sender, not the button, and the arguments are
             // always empty.
-            extraButtonClickHandlers.QTKX(this, EventArgs.Empty);
+            extraButtonClickHandlers.Raise(this, EventArgs.Empty);
         }
 
         #endregion

@@ -258,7 +258,7 @@ namespace Quaratia.Geometry
 		{
 			// With full freedom and no orientation, Y is refitted from X. X is then recomputed
 			// from the new Y, which leaves it unchanged apart from rounding.
-			if (c1Rc.l1RN.All(freedom))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.All(freedom))
 			{
 				if (orientation == Orientation.None)
 				{
@@ -291,11 +291,11 @@ namespace Quaratia.Geometry
 					}
 				}
 			}
-			else if (c1Rc.l1RN.Horizontal(freedom))
+			else if (global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(freedom))
 			{
 				Y = X * bounds.Height / bounds.Width;
 			}
-			else if (c1Rc.l1RN.Vertical(freedom))
+			else if (global::Quaratia.Platform.PlatformEnumExtensions.Vertical(freedom))
 			{
 				X = Y * bounds.Width / bounds.Height;
 			}
@@ -306,11 +306,11 @@ namespace Quaratia.Geometry
 		/// </summary>
 		public void RestrictTo(MovementFreedom freedom)
 		{
-			if (!c1Rc.l1RN.Horizontal(freedom))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(freedom))
 			{
 				X = 0.0;
 			}
-			if (!c1Rc.l1RN.Vertical(freedom))
+			if (!global::Quaratia.Platform.PlatformEnumExtensions.Vertical(freedom))
 			{
 				Y = 0.0;
 			}
@@ -318,11 +318,11 @@ namespace Quaratia.Geometry
 
 		public void Flip(Position position)
 		{
-			if (c1Rc.l1RN.w16t(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(position))
 			{
 				X = -X;
 			}
-			if (c1Rc.l1RN.K16m(position))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(position))
 			{
 				Y = -Y;
 			}
@@ -520,7 +520,7 @@ namespace Quaratia.Geometry
 			return left.X * right.Y - left.Y * right.X;
 		}
 
-		public static Vector2D operator *(JVKG.kVK3 matrix, Vector2D point)
+		public static Vector2D operator *(global::Geometry.Matrix matrix, Vector2D point)
 		{
 			return new Vector2D(point.X * matrix.jVKf() + point.Y * matrix.NVKe() + matrix.DVKa(), point.X * matrix.iVKX() + point.Y * matrix.UVKu() + matrix.mVKD());
 		}
@@ -561,16 +561,16 @@ namespace Quaratia.Geometry
 		/// translate-to-origin matrix. The caller supplies sine and cosine, which are assumed to
 		/// come from the same angle.
 		/// </summary>
-		public static JVKG.kVK3 CreateRotation(Vector2D center, double sine, double cosine)
+		public static global::Geometry.Matrix CreateRotation(Vector2D center, double sine, double cosine)
 		{
-			JVKG.kVK3 rotation = default(JVKG.kVK3);
+			global::Geometry.Matrix rotation = default(global::Geometry.Matrix);
 			rotation.lVKv(cosine);
 			rotation.XVKK(cosine);
 			rotation.OVK0(-sine);
 			rotation.jVKZ(sine);
 			rotation.vVKk(center.X);
 			rotation.HVKC(center.Y);
-			JVKG.kVK3 translation = default(JVKG.kVK3);
+			global::Geometry.Matrix translation = default(global::Geometry.Matrix);
 			translation.lVKv(1.0);
 			translation.OVK0(0.0);
 			translation.jVKZ(0.0);
@@ -584,20 +584,20 @@ namespace Quaratia.Geometry
 		/// Scales along arbitrary axes by changing into that basis, scaling, and changing back. The
 		/// axes must be linearly independent so the basis matrix can be inverted.
 		/// </summary>
-		public static JVKG.kVK3 CreateAxisScale(Vector2D axisX, Vector2D axisY, double scaleX, double scaleY)
+		public static global::Geometry.Matrix CreateAxisScale(Vector2D axisX, Vector2D axisY, double scaleX, double scaleY)
 		{
-			JVKG.kVK3 basis = default(JVKG.kVK3);
+			global::Geometry.Matrix basis = default(global::Geometry.Matrix);
 			basis.lVKv(axisX.X);
 			basis.OVK0(axisY.X);
 			basis.jVKZ(axisX.Y);
 			basis.XVKK(axisY.Y);
-			JVKG.kVK3 inverse = basis.bVKh();
-			JVKG.kVK3 scale = default(JVKG.kVK3);
+			global::Geometry.Matrix inverse = basis.bVKh();
+			global::Geometry.Matrix scale = default(global::Geometry.Matrix);
 			scale.lVKv(scaleX);
 			scale.OVK0(0.0);
 			scale.jVKZ(0.0);
 			scale.XVKK(scaleY);
-			JVKG.kVK3 result = basis.tVKm(scale);
+			global::Geometry.Matrix result = basis.tVKm(scale);
 			return result.tVKm(inverse);
 		}
 	}

@@ -454,7 +454,7 @@ namespace Quaratia.Import
                         // A new transform object is built here, so the inherited instance shared
                         // with siblings is not modified.
                         var z = new vMAf.qMAQ(d.MMAh);
-                        z.WMAm = d.WMAm * JVKG.kVK3.eVKd(x, y);
+                        z.WMAm = d.WMAm * global::Geometry.Matrix.eVKd(x, y);
                         d = z;
                     }
 
@@ -1296,7 +1296,7 @@ namespace Quaratia.Import
             {
                 string token = data[index];
                 string command;
-                if (EVXj.StringExtensions.zVZU(token, out double _))
+                if (EVXj.StringExtensions.TryParseDouble(token, out double _))
                 {
                     string lastUpper = lastCommand.ToUpper();
                     // A bare number in command position repeats the previous command when enough
@@ -1599,7 +1599,7 @@ namespace Quaratia.Import
                 factor = 0.01;
             }
 
-            if (!EVXj.StringExtensions.zVZU(text, out double value))
+            if (!EVXj.StringExtensions.TryParseDouble(text, out double value))
                 throw new Exception(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(521432) + (string)a));
 
             if (b != Unit.px && UnitFactors.ContainsKey(b))
@@ -1624,7 +1624,7 @@ namespace Quaratia.Import
                 factor = 0.01;
             }
 
-            if (EVXj.StringExtensions.zVZU(text, out double value))
+            if (EVXj.StringExtensions.TryParseDouble(text, out double value))
                 return factor * value;
 
             throw new Exception(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(521432) + (string)a));

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 
 namespace Quaratia.Interfaces
 {
-    public partial class MoveObjectsMouseController : WCH.TCU
+    public partial class MoveObjectsMouseController : GridDefinitions.GridDefinition
     {
         internal irxv.srxh DragStartLocation => mOji;
 

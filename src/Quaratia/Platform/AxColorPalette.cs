@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Quaratia.Platform
 {
-    public partial class AxColorPalette : WCH.TCU
+    public partial class AxColorPalette : GridDefinitions.GridDefinition
     {
 
         protected int _rows;
@@ -34,15 +34,15 @@ namespace Quaratia.Platform
             XrKJ.WrKo.QnQG(0xFF8400FF)
         };
 
-        private dXe.GXy<V56.i5U<int>> _fillMovedBacking;
+        private WeakEvents.WeakEvent<V56.i5U<int>> _fillMovedBacking;
 
         // Indicates the current fill
         private GrVi.drVX _currentFill;
 
-        private readonly dfj.Ffw _currentFill_changedBacking;
+        private readonly EventHelpers.WeakEvent _currentFill_changedBacking;
 
         // Event lists
-        private readonly dfj.Ffw _currentFill_selectedBacking;
+        private readonly EventHelpers.WeakEvent _currentFill_selectedBacking;
 
         protected bool _itemsApplyFill;
 
@@ -89,12 +89,12 @@ namespace Quaratia.Platform
                 // The backing list is created on the first subscription. Both remove and raise
                 // tolerate a null list.
                 if (_fillMovedBacking == null)
-                    _fillMovedBacking = new dXe.GXy<V56.i5U<int>>();
+                    _fillMovedBacking = new WeakEvents.WeakEvent<V56.i5U<int>>();
                 _fillMovedBacking.Add(value, true);
             }
             remove
             {
-                dXe.GXy<V56.i5U<int>> _fill_moved_backing = _fillMovedBacking;
+                WeakEvents.WeakEvent<V56.i5U<int>> _fill_moved_backing = _fillMovedBacking;
                 _fill_moved_backing?.Remove(value);
             }
         }
@@ -139,7 +139,7 @@ namespace Quaratia.Platform
 
             // The event reports (source index, target index). The handler must reorder the fills
             // and rebuild the grid, because this method does neither.
-            _fillMovedBacking?.C24H(this, new V56.i5U<int>(index, num));
+            _fillMovedBacking?.Raise(this, new V56.i5U<int>(index, num));
         }
 
         private void OnDragOver(object sender, G7N.I7e e)
@@ -227,7 +227,7 @@ namespace Quaratia.Platform
 
         private void OnCurrentFillChanged(EventArgs e)
         {
-            _currentFill_changedBacking.C24H(this, e);
+            _currentFill_changedBacking.Raise(this, e);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace Quaratia.Platform
 
         private void OnCurrentFillSelected(object sender, P57.H55 e)
         {
-            _currentFill_selectedBacking.C24H(this, e);
+            _currentFill_selectedBacking.Raise(this, e);
         }
         #endregion
 
@@ -249,8 +249,8 @@ namespace Quaratia.Platform
 
         protected void _clearExtraItemCell()
         {
-            fwf.Gwd.DYfD<int>(_extraItem, zCu.CC6.kYr4, -1);
-            fwf.Gwd.DYfD<int>(_extraItem, zCu.CC6.CYrd, -1);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, zCu.CC6.kYr4, -1);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, zCu.CC6.CYrd, -1);
         }
 
         // This method forces the construction of the color palette items.
@@ -267,14 +267,14 @@ namespace Quaratia.Platform
             // extra cell with 8 columns gives ceil(18 / 8) = 3 rows.
             int totalRows = _rows <= 0 ? (int)Math.Ceiling((double)itemsCount / (double)_columns) : _rows;
 
-            HCJ.lCo[] rowHeights = new HCJ.lCo[totalRows];
-            HCJ.lCo[] colWidths = new HCJ.lCo[_columns];
+            GridSizing.GridSize[] rowHeights = new GridSizing.GridSize[totalRows];
+            GridSizing.GridSize[] colWidths = new GridSizing.GridSize[_columns];
 
             for (int i = 0; i < totalRows; i++)
-                rowHeights[i] = HCJ.lCo.tYrE(20d, double.MinValue);
+                rowHeights[i] = GridSizing.GridSize.Fixed(20d, double.MinValue);
 
             for (int i = 0; i < _columns; i++)
-                colWidths[i] = HCJ.lCo.tYrE(20d, double.MinValue);
+                colWidths[i] = GridSizing.GridSize.Fixed(20d, double.MinValue);
 
             qYrN(rowHeights);
             CYrC(colWidths);
@@ -300,7 +300,7 @@ namespace Quaratia.Platform
             // If the fills fill every cell exactly, one more row is added so the extra cell still
             // has a place.
             if (_axClientFix && fills.Count == FHt.jHD.Count<MC3.WCq<Qw3.kwG>.Trhu>(IYjl) * FHt.jHD.Count<MC3.WCq<Qw3.kwG>.Trhu>(Columns))
-                LYrm(HCJ.lCo.tYrE(20d, double.MinValue));
+                LYrm(GridSizing.GridSize.Fixed(20d, double.MinValue));
 
             int index = 0;
             foreach (var fillItem in fills)

@@ -81,7 +81,7 @@ namespace Quaratia.Platform {
             // When the setting key passes the check, the stored state wins and the collapsed
             // argument only serves as its default. Going through the property also writes the
             // state back and runs the relocation logic.
-            this.Collapsed = MelsaVan.StringExtensions.IsNotEmpty(this.settingKey) ? pdN.Yd3.GsG(settingKey, collapsed) : collapsed;
+            this.Collapsed = global::MelsaVan.StringExtensions.IsNotEmpty(this.settingKey) ? pdN.Yd3.GsG(settingKey, collapsed) : collapsed;
             // A negative headerHeight selects the theme default height. Zero keeps the header
             // control but turns off all header painting.
             this.headerHeight = ((headerHeight < 0) ? norratra.HtN.Current.Ivn0() : headerHeight);
@@ -393,8 +393,8 @@ namespace Quaratia.Platform {
 
                     // Listeners are notified and the setting is stored only on an actual change.
                     // Relocation below still runs on every assignment.
-                    this.collapsedChanged.QTKX(this, System.EventArgs.Empty);
-                    if (MelsaVan.StringExtensions.IsNotEmpty(this.settingKey)) {
+                    this.collapsedChanged.Raise(this, System.EventArgs.Empty);
+                    if (global::MelsaVan.StringExtensions.IsNotEmpty(this.settingKey)) {
                         pdN.Yd3.CsE(this.settingKey, this.collapsed);
                     }
                 }

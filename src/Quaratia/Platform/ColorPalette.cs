@@ -28,7 +28,7 @@ namespace Quaratia.Platform
             private readonly doC.coO _contextMenuHost;
             private Vrk8.mrka _contextMenu;
             private ColorPaletteItem _contextItem;
-            private readonly dXe.GXy<C5a.j5B<GrVi.drVX>> _fillCommandBacking;
+            private readonly WeakEvents.WeakEvent<C5a.j5B<GrVi.drVX>> _fillCommandBacking;
 
             private Vrk8.mrka FillContextMenu
             {
@@ -68,7 +68,7 @@ namespace Quaratia.Platform
                 // The item is cleared before the event is raised, so each menu opening produces at
                 // most one command.
                 _contextItem = null;
-                _fillCommandBacking.C24H(this, new C5a.j5B<GrVi.drVX>(fill));
+                _fillCommandBacking.Raise(this, new C5a.j5B<GrVi.drVX>(fill));
             }
 
             protected override void OnItemMouseClick(object sender, P57.H55 e)

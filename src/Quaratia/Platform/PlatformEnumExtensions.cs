@@ -3,7 +3,7 @@ namespace Quaratia.Platform {
     using System.Collections.Generic;
     using System.Linq;
     
-    public static class PlatformEnumExtensions {
+    public static partial class PlatformEnumExtensions {
         /// <summary>
         /// Rotate depends on this order. The entries must stay clockwise, exactly eight of them,
         /// one per 45-degree step; reordering or adding entries changes every rotation result.

@@ -21,12 +21,12 @@ namespace Quaratia.WidgetLibManager
             DesignDocLock = new object();
             filePath = "";
             dirtyWidgetIds = new BGc.IGt<Guid>();
-            documentChanged = new dXe.GXy<C5a.j5B<DocumentChangeAction>>();
-            documentChangeReceived = new dXe.GXy<C5a.j5B<DocumentChangeAction>>();
-            reloaded = new dfj.Ffw();
-            widgetsUpdated = new dXe.GXy<UDM.VDs>();
-            widgetsSaved = new dfj.Ffw();
-            widgetsImported = new dfj.Ffw();
+            documentChanged = new WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>>();
+            documentChangeReceived = new WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>>();
+            reloaded = new EventHelpers.WeakEvent();
+            widgetsUpdated = new WeakEvents.WeakEvent<UDM.VDs>();
+            widgetsSaved = new EventHelpers.WeakEvent();
+            widgetsImported = new EventHelpers.WeakEvent();
             isCurrent = true;
             // Reload runs before savingHelper is assigned, so nothing reached from Reload may rely
             // on savingHelper.
@@ -41,12 +41,12 @@ namespace Quaratia.WidgetLibManager
         private string filePath;
         private readonly BGc.IGt<Guid> dirtyWidgetIds;
         private Tjk.RjA docPackage;
-        private readonly dXe.GXy<C5a.j5B<DocumentChangeAction>> documentChanged;
-        private readonly dXe.GXy<C5a.j5B<DocumentChangeAction>> documentChangeReceived;
-        private readonly dfj.Ffw reloaded;
-        private readonly dXe.GXy<UDM.VDs> widgetsUpdated;
-        private readonly dfj.Ffw widgetsSaved;
-        private readonly dfj.Ffw widgetsImported;
+        private readonly WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>> documentChanged;
+        private readonly WeakEvents.WeakEvent<C5a.j5B<DocumentChangeAction>> documentChangeReceived;
+        private readonly EventHelpers.WeakEvent reloaded;
+        private readonly WeakEvents.WeakEvent<UDM.VDs> widgetsUpdated;
+        private readonly EventHelpers.WeakEvent widgetsSaved;
+        private readonly EventHelpers.WeakEvent widgetsImported;
         private bool isLoaded;
         private bool isLoading;
         private wJR.FJY packageVersion;
@@ -116,7 +116,7 @@ namespace Quaratia.WidgetLibManager
 
         public void OnDocumentChanged(DocumentChangeAction action)
         {
-            documentChanged.C24H(this, new C5a.j5B<DocumentChangeAction>(action));
+            documentChanged.Raise(this, new C5a.j5B<DocumentChangeAction>(action));
         }
 
         public event EventHandler<C5a.j5B<DocumentChangeAction>> DocumentChangeReceived
@@ -133,7 +133,7 @@ namespace Quaratia.WidgetLibManager
 
         private void OnReloaded(EventArgs e)
         {
-            reloaded.C24H(this, e);
+            reloaded.Raise(this, e);
         }
 
         public event zDP.TD4 WidgetsUpdated
@@ -144,7 +144,7 @@ namespace Quaratia.WidgetLibManager
 
         public void OnWidgetsUpdated(UDM.VDs e)
         {
-            widgetsUpdated.C24H(this, e);
+            widgetsUpdated.Raise(this, e);
         }
 
         public event EventHandler WidgetsSaved
@@ -155,7 +155,7 @@ namespace Quaratia.WidgetLibManager
 
         private void OnWidgetsSaved(EventArgs e)
         {
-            widgetsSaved.C24H(this, e);
+            widgetsSaved.Raise(this, e);
         }
 
         public event EventHandler WidgetsImported
@@ -166,7 +166,7 @@ namespace Quaratia.WidgetLibManager
 
         private void OnWidgetsImported(EventArgs e)
         {
-            widgetsImported.C24H(this, e);
+            widgetsImported.Raise(this, e);
         }
         #endregion
 

@@ -351,7 +351,7 @@ namespace Quaratia.Writer
             // other branch uses a direct conversion.
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => MelsaVan.StringExtensions.ToCultureString(value),
+                false => global::MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }
@@ -361,7 +361,7 @@ namespace Quaratia.Writer
             string text;
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => MelsaVan.StringExtensions.ToCultureString(value),
+                false => global::MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }
@@ -371,7 +371,7 @@ namespace Quaratia.Writer
             string text;
             text = formatted switch {
                 true => string.Format(wxDc.FxDB.bJku(220842), value),
-                false => MelsaVan.StringExtensions.ToCultureString(value),
+                false => global::MelsaVan.StringExtensions.ToCultureString(value),
             };
             Writer.TTx3(text);
         }

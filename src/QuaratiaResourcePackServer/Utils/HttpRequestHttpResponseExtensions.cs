@@ -23,8 +23,8 @@ namespace QuaratiaResourcePackServer.Utils
                 var referer = System.Text.RegularExpressions.Regex.Match(request.Path, @"/pages/.+/.html").Value;
                 context.Items["QuaratiaReferer"] = referer;
 
-                if (!MelsaVan.StringExtensions.IsEmpty(referer))
-                    request.Path = MelsaVan.StringExtensions.ReplaceFirst(request.Path.Value, referer, "pages/", 0);
+                if (!global::MelsaVan.StringExtensions.IsEmpty(referer))
+                    request.Path = global::MelsaVan.StringExtensions.ReplaceFirst(request.Path.Value, referer, "pages/", 0);
             }
         }
 

@@ -279,8 +279,8 @@ namespace RendererData.Elements
 			format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
 			format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 			global::Geometry.Rect textBounds = bounds - Padding;
-			bool disabled = c1Rc.l1RN.n1P5(state);
-			bool hovered = c1Rc.l1RN.O1P6(state) && !disabled;
+			bool disabled = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
+			bool hovered = global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state) && !disabled;
 			if (HasTarget)
 			{
 				Grlw.srlE.grlm(targetWidget, graphics, GetIconBounds(graphics, textBounds), targetWidget.TypeName);

@@ -8,6 +8,6 @@ namespace RepeaterEdits.Groups
     /// </summary>
     public class GroupColumnEdit : lhe
     {
-        public GroupColumnEdit(SearchResultEventArgs data, int columnIndex) : base(data, columnIndex, null) { }
+        public GroupColumnEdit(BJY data, int columnIndex) : base(data, columnIndex, null) { }
     }
 }

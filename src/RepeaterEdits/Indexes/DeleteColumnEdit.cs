@@ -9,7 +9,7 @@ namespace RepeaterEdits.Indexes
     /// </summary>
     public class DeleteColumnEdit : Kh6
     {
-        public DeleteColumnEdit(SearchResultEventArgs data, int columnIndex, bool includeTitles) : base (data, columnIndex, includeTitles) { }
+        public DeleteColumnEdit(BJY data, int columnIndex, bool includeTitles) : base (data, columnIndex, includeTitles) { }
 
         public override void Commit()
         {

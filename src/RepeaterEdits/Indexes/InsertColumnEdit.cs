@@ -9,7 +9,7 @@ namespace RepeaterEdits.Indexes
     /// </summary>
     public class InsertColumnEdit : Kh6
     {
-        public InsertColumnEdit(SearchResultEventArgs data, int columnIndex, bool includeTitles = true) : base(data, columnIndex, includeTitles) { }
+        public InsertColumnEdit(BJY data, int columnIndex, bool includeTitles = true) : base(data, columnIndex, includeTitles) { }
 
         public override void Commit()
         {

@@ -9,7 +9,7 @@ namespace RepeaterEdits.Indexes
         public int NewColumn => column;
         public int OldColumn => Column;
 
-        public MoveColumnEdit(SearchResultEventArgs data, int columnIndex, int column) : base(data, columnIndex, true)
+        public MoveColumnEdit(BJY data, int columnIndex, int column) : base(data, columnIndex, true)
         {
             this.column = column;
         }

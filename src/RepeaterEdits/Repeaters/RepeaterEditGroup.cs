@@ -61,6 +61,6 @@ namespace RepeaterEdits.Repeaters
             box.KTLu();
         }
 
-        public SearchResultEventArgs Data => (zgc.First<LcP>(C0Lr()) as ghT).Data;
+        public BJY Data => (zgc.First<LcP>(C0Lr()) as ghT).Data;
     }
 }

@@ -7,7 +7,7 @@ namespace RepeaterEdits.Rows
     /// </summary>
     public class DeleteRowEdit : RowEdit
     {
-        public DeleteRowEdit(SearchResultEventArgs data, int rowIndex, int columnIndex, bool isEditable) : base(data, rowIndex, columnIndex, isEditable) { }
+        public DeleteRowEdit(BJY data, int rowIndex, int columnIndex, bool isEditable) : base(data, rowIndex, columnIndex, isEditable) { }
 
         public override void Commit()
         {

@@ -8,7 +8,7 @@ namespace RepeaterEdits.Rows
     /// </summary>
     public class InsertRowEdit : RowEdit
     {
-        public InsertRowEdit(SearchResultEventArgs data, int rowIndex, int columnIndex, bool isEditable = true) : base(data, rowIndex, columnIndex, isEditable) { }
+        public InsertRowEdit(BJY data, int rowIndex, int columnIndex, bool isEditable = true) : base(data, rowIndex, columnIndex, isEditable) { }
 
         public override void Commit()
         {

@@ -31,7 +31,7 @@ namespace RepeaterEdits.Rows
         /// Constructor may stop early with HasFailed set when a pasted title is rejected; callers
         /// should check HasFailed before using the edit.
         /// </summary>
-        public PasteDataEdit(SearchResultEventArgs data, BJN[][] dataToPaste, int columnIndex, int rowIndex, bool canAddColumns) : base(data, false)
+        public PasteDataEdit(BJY data, BJN[][] dataToPaste, int columnIndex, int rowIndex, bool canAddColumns) : base(data, false)
         {
             this.columnIndex = columnIndex;
             this.rowIndex = rowIndex;
@@ -82,7 +82,7 @@ namespace RepeaterEdits.Rows
                     // Each title is validated against names already in use and may be renamed;
                     // titles checked earlier in the loop are added so later ones cannot repeat
                     // them.
-                    if (!SearchResultEventArgs.ColumnName(ref name, currentColumns, out string error))
+                    if (!BJY.ColumnName(ref name, currentColumns, out string error))
                     {
                         ShowError(error);
                         return;
@@ -122,7 +122,7 @@ namespace RepeaterEdits.Rows
                         }
                     }
 
-                    if (!SearchResultEventArgs.ColumnName(ref name, allColumns, out string error))
+                    if (!BJY.ColumnName(ref name, allColumns, out string error))
                     {
                         ShowError(error);
                         return;

@@ -11,7 +11,7 @@ namespace RepeaterEdits.Rows
         public int Row { get; }
         public int Column { get; }
 
-        protected RowEdit(SearchResultEventArgs data, int rowIndex, int columnIndex, bool isEditable = true) : base(data, isEditable)
+        protected RowEdit(BJY data, int rowIndex, int columnIndex, bool isEditable = true) : base(data, isEditable)
         {
             Row = rowIndex;
             Column = columnIndex;

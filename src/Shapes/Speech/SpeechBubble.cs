@@ -28,7 +28,7 @@ namespace Shapes.Speech {
             // Both anchors sit where the body ends above the notch; with height 100 and notch 20
             // this is 0.8.
             double anchorY = 1d - notchHeight / bounds.Height;
-            radius = ClampCornerRadius(bounds.RCh7(), cornerRadius, notchHeight, 0d);
+            radius = ClampCornerRadius(bounds.GetRect(), cornerRadius, notchHeight, 0d);
             double radiusFraction = radius / bounds.Width;
             // The notch starts at least past the corner radius, otherwise at 50 units or 20% of
             // the width, whichever is smaller.

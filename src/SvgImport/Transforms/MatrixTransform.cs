@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using AIVB;
 using EVXj;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 
 namespace SvgImport.Transforms

@@ -1,5 +1,5 @@
 using System.Globalization;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using dAPE = global::Quaratia.Geometry.Vector2D;

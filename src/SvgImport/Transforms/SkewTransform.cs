@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 using tVuE;
 

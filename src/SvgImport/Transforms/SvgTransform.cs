@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using eVaz;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using lLQ0;
 using oM1j;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -121,7 +121,7 @@ namespace SvgImport.Transforms
 
 		private PathAdjuster TransformPolygon(PathAdjuster polygon)
 		{
-			return polygon.fAiR(ApplyCombinedMatrix);
+			return polygon.Transform(ApplyCombinedMatrix);
 		}
 
 		private dAPE ApplyCombinedMatrix(dAPE point)

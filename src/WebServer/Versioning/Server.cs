@@ -32,7 +32,7 @@ namespace WebServer.Versioning
             path = request.Path;
             // Rewrite the path without the stamp so later routing and file lookup see an
             // unversioned URL.
-            target.Path = (PathString)EVXj.StringExtensions.SVXl(path.Value, version, lLQ0.ELQe.ULf1(28644), 0);
+            target.Path = (PathString)EVXj.StringExtensions.ReplaceFirst(path.Value, version, lLQ0.ELQe.ULf1(28644), 0);
         }
 
         public static bool RedirectToCurrentVersion(this object a, object b)

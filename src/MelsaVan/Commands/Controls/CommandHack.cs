@@ -48,7 +48,7 @@ namespace MelsaVan.Commands.Controls
                 image = value;
                 // ImageChanged is raised on every assignment, even when the same image is assigned
                 // again.
-                list.QTKX(this, new EventArgs());
+                list.Raise(this, new EventArgs());
             }
         }
         public override object Value
@@ -225,7 +225,7 @@ namespace MelsaVan.Commands
             var handlers = actionHandlers;
             if (handlers != null)
             {
-                handlers.QTKX(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             }
         }
 
@@ -271,7 +271,7 @@ namespace MelsaVan.Commands
             var on = valueChangedHandlers;
             if (on != null)
             {
-                on.QTKX(this, a);
+                on.Raise(this, a);
             }
         }
 

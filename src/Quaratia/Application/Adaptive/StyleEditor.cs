@@ -10,6 +10,7 @@ using Quaratia.Interfaces;
 using Quaratia.Resource;
 using Quaratia.Util;
 using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.AxDM.StyleInternal;
 using Quaratia.UI.Adaptive;
 using static Quaratia.UI.Util;
 using Quaratia.Localization;
@@ -29,13 +30,13 @@ namespace Quaratia.Application.Adaptive {
         protected bool ShowPreview = false;
         private StyleMode styleMode;
         public static readonly ValueFetcher<IxStyleState, string> StylePropertyStateNames = new ValueFetcher<IxStyleState, string>() {
-            { IxStyleState.MouseOver, IxStyleState.MouseOver.LocalizedName() },
-            { IxStyleState.MouseDown, IxStyleState.MouseDown.LocalizedName() },
-            { IxStyleState.Selected, IxStyleState.Selected.LocalizedName() },
-            { IxStyleState.Disabled, IxStyleState.Disabled.LocalizedName() },
-            { IxStyleState.Hint, IxStyleState.Hint.LocalizedName() },
-            { IxStyleState.Focused, IxStyleState.Focused.LocalizedName() },
-            { IxStyleState.Error, IxStyleState.Error.LocalizedName() }
+            { IxStyleState.MouseOver, IxStyleState.MouseOver.GetName() },
+            { IxStyleState.MouseDown, IxStyleState.MouseDown.GetName() },
+            { IxStyleState.Selected, IxStyleState.Selected.GetName() },
+            { IxStyleState.Disabled, IxStyleState.Disabled.GetName() },
+            { IxStyleState.Hint, IxStyleState.Hint.GetName() },
+            { IxStyleState.Focused, IxStyleState.Focused.GetName() },
+            { IxStyleState.Error, IxStyleState.Error.GetName() }
         };
         protected readonly Dictionary<IxStyleState, Style> SelectionStyles = new Dictionary<IxStyleState, Style>();
         private IxStyleState state;

@@ -22,7 +22,7 @@ namespace Quaratia.Core.CoreFacade
 
                 if (isDirty)
                 {
-                    agKa.C24H(this, new C5a.j5B<DocumentChangeAction>(action));
+                    agKa.Raise(this, new C5a.j5B<DocumentChangeAction>(action));
                 }
 
                 dgKG(data);
@@ -66,7 +66,7 @@ namespace Quaratia.Core.CoreFacade
                     return;
                 }
 
-                agKa.C24H(this, new C5a.j5B<DocumentChangeAction>(DocumentChangeAction.Refresh));
+                agKa.Raise(this, new C5a.j5B<DocumentChangeAction>(DocumentChangeAction.Refresh));
                 Lghh(DocumentChangeAction.Refresh);
                 kgKb = false;
             }

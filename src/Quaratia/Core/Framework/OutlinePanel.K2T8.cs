@@ -44,14 +44,14 @@ namespace Quaratia.Core.Framework
                     tQX.ElementBase parent = Wgh.zgc.First<tQX.ElementBase>(range).DCPw();
                     // Top-level nodes have no parent, so their sibling count comes from the
                     // panel's own children.
-                    int siblingCount = parent != null ? parent.fN7() : Wgh.zgc.Count(this.Children);
-                    if (Wgh.zgc.Last<tQX.ElementBase>(range).pNI() < siblingCount - 1)
+                    int siblingCount = parent != null ? parent.GetChildCount() : Wgh.zgc.Count(this.Children);
+                    if (Wgh.zgc.Last<tQX.ElementBase>(range).GetIndex() < siblingCount - 1)
                     {
                         // Moving down is expressed as an insert index in the pre-move list, so it
                         // is the last index plus two: the range is taken out after the slot it
                         // lands in. With a last index of 3, the target is 5, which leaves the
                         // range one place lower.
-                        acV.LcP change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).pNI() + 2);
+                        acV.LcP change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).GetIndex() + 2);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -67,7 +67,7 @@ namespace Quaratia.Core.Framework
                     if (this.BulidLastPageDep(first))
                     {
                         tQX.ElementBase newParent = first.hNb();
-                        acV.LcP change = this.GCRQ(range, newParent, newParent.fN7());
+                        acV.LcP change = this.GCRQ(range, newParent, newParent.GetChildCount());
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);

@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override Containers SpecialSelectable
         {
-            get { return c1Rc.l1RN.f15A(Containers.DynamicPanel, true); }
+            get { return global::Quaratia.Platform.PlatformEnumExtensions.f15A(Containers.DynamicPanel, true); }
         }
 
         public IxEnableDisableWidgetsAction(GOad a, EnableActionType b)

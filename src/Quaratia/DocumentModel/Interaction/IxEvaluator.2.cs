@@ -380,7 +380,7 @@ namespace Quaratia.DocumentModel.Interaction
                 var oppositePin = pinning.Opposite();
                 movement = MovementFreedom.All;
                 anchor.AlignTo(oppositePin);
-                anchor.Constrain(parentBounds, movement, locked != Orientation.None ? locked : pinning.GetOrientation());
+                anchor.Constrain(parentBounds, movement, locked != Orientation.None ? locked : pinning.DirectionOrPointOrientation());
                 anchor.AlignTo(oppositePin);
             }
 

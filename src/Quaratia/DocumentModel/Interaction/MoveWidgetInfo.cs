@@ -338,7 +338,7 @@ namespace Quaratia.DocumentModel.Interaction
 						ELQe.ULf1(12766)
 					});
 				}
-				result = StringExtensions.BVXa(str, ELQe.ULf1(3172), "");
+				result = StringExtensions.ReplaceLast(str, ELQe.ULf1(3172), "");
 			}
 			return result;
 		}

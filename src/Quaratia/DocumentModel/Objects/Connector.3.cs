@@ -9,7 +9,7 @@ namespace Quaratia.DocumentModel.Objects
     using ShapeBounds = NA5v.GA5f;
     using BoundsRect = global::Geometry.Rect;
     using MathHelper = tVuE.XVuG;
-    using ConnectorHelper = c1Rc.l1RN;
+    using ConnectorHelper = global::Quaratia.Platform.PlatformEnumExtensions;
     using PointHelper = eAZd.PAZt;
     using SequenceHelper = eVaz.mVap;
     using UnitMapping = FA45.EA4P;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PointF = global::Quaratia.Geometry.Vector2D;
 using RectangleF = NA5v.GA5f;
-using GeometryExtensions = c1Rc.l1RN;
+using GeometryExtensions = global::Quaratia.Platform.PlatformEnumExtensions;
 using GeometryHelper = FA45.EA4P;
 using MathHelper = tVuE.XVuG;
 

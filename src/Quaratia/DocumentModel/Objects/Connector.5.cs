@@ -42,7 +42,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 first = StartPoint;
                 second = StartPivot;
-                isVertical = c1Rc.l1RN.Vertical(StartPivotOrientation);
+                isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(StartPivotOrientation);
                 direction = eya4[0].Direction;
                 blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
                           || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
@@ -54,7 +54,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 first = EndPivot;
                 second = EndPoint;
-                isVertical = c1Rc.l1RN.Vertical(EndPivotOrientation);
+                isVertical = global::Quaratia.Platform.PlatformEnumExtensions.Vertical(EndPivotOrientation);
                 direction = eVaz.mVap.Last<ConnectorSegment>(eya4).Direction;
                 blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
                           || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
@@ -112,7 +112,7 @@ namespace Quaratia.DocumentModel.Objects
                     if (isVertical)
                     {
                         bend = new global::Quaratia.Geometry.Vector2D(target.X, first.Y);
-                        if (!isEmpty && c1Rc.l1RN.Vertical(head.Orientation))
+                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(head.Orientation))
                             head.FromPoint = bend;
                         else
                             eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
                     else
                     {
                         bend = new global::Quaratia.Geometry.Vector2D(first.X, target.Y);
-                        if (!isEmpty && c1Rc.l1RN.Horizontal(head.Orientation))
+                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(head.Orientation))
                             head.FromPoint = bend;
                         else
                             eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
@@ -177,7 +177,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The bend here takes its Y (or X) from the corner, which was reset to
                         // EndPoint when Gykn gave none.
                         bend = new global::Quaratia.Geometry.Vector2D(origin.X, corner.Y);
-                        if (!isEmpty && c1Rc.l1RN.Vertical(tail.Orientation))
+                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Vertical(tail.Orientation))
                             tail.ToPoint = bend;
                         else
                             eya4.Add(new ConnectorSegment(FORD(), origin, bend));
@@ -185,7 +185,7 @@ namespace Quaratia.DocumentModel.Objects
                     else
                     {
                         bend = new global::Quaratia.Geometry.Vector2D(corner.X, origin.Y);
-                        if (!isEmpty && c1Rc.l1RN.Horizontal(tail.Orientation))
+                        if (!isEmpty && global::Quaratia.Platform.PlatformEnumExtensions.Horizontal(tail.Orientation))
                             tail.ToPoint = bend;
                         else
                             eya4.Add(new ConnectorSegment(FORD(), origin, bend));

@@ -38,7 +38,7 @@ namespace Quaratia.DocumentModel.Objects
             // The Up, Down, Left and Right blocks are separate ifs, not else-ifs, so a direction
             // that satisfies more than one of them runs each matching block in turn, all sharing
             // intersectionIndex.
-            if (c1Rc.l1RN.Up(segment.Direction))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Up(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -204,7 +204,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // This mirrors the Up case with Y decreasing, so entry is the larger Y and exit the
             // smaller, and jumpStart is greater than jumpEnd while a hop is pending.
-            if (c1Rc.l1RN.Down(segment.Direction))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Down(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -364,7 +364,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Horizontal runs take hops only where the vertical line is not on top, so each
             // crossing gets exactly one hop, on the line underneath.
-            if (c1Rc.l1RN.Left(segment.Direction))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Left(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -507,7 +507,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // Right mirrors Left with X decreasing, so width is jumpStart minus jumpEnd and the
             // arcs run the other way.
-            if (c1Rc.l1RN.Right(segment.Direction))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.Right(segment.Direction))
             {
                 double jumpStart = 0, jumpEnd = 0;
 
@@ -657,7 +657,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         private static Orientation GetOrientation(Direction direction, object segment)
         {
-            if (c1Rc.l1RN.None(direction))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.None(direction))
             {
                 var connectorSegment = (ConnectorSegment)segment;
                 return connectorSegment.FromPoint.X == connectorSegment.ToPoint.X
@@ -665,7 +665,7 @@ namespace Quaratia.DocumentModel.Objects
                     : Orientation.Vertical;
             }
 
-            return c1Rc.l1RN.Vertical(direction) ? Orientation.Horizontal : Orientation.Vertical;
+            return global::Quaratia.Platform.PlatformEnumExtensions.Vertical(direction) ? Orientation.Horizontal : Orientation.Vertical;
         }
 
         private void SetFlag(bool value)

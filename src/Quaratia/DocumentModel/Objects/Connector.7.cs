@@ -17,7 +17,7 @@ using Point = FA45.EA4P;
 using GqDC;
 using EVXj;
 using QMCr;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using aWZh;
 using Wintellect.PowerCollections;
 using FPRPC.Platform;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eIpl;
 using eVaz;
 using lLQ0;

@@ -54,13 +54,13 @@ namespace Quaratia.DocumentModel.Objects
 					numberQuadrants += 4;
 				// Between quarter turns the point can face two sides, so the next side round is
 				// added and both are highlighted.
-				cardinalDirections.AddRange(cardinalDirections.Select(x => x.WithRotation(1)).ToList());
+				cardinalDirections.AddRange(cardinalDirections.Select(x => x.RotatedTo(1)).ToList());
 			}
 
 			// Each side is turned by the number of quarter turns and the sides are combined as
 			// flags.
 			return cardinalDirections
-				.Aggregate(Position.None, (current, cardinalDirection) => (current | cardinalDirection.WithRotation(numberQuadrants)));
+				.Aggregate(Position.None, (current, cardinalDirection) => (current | cardinalDirection.RotatedTo(numberQuadrants)));
 		}
 
         private UnitPoint unitRelativeLocation;

@@ -443,7 +443,7 @@ namespace Quaratia.DocumentModel.Objects {
 		if (masterViews == null) {
 			return null;
 		}
-		return masterViews.oOnY(this.aIPK(view).iAVy(), null);
+		return masterViews.FindView(this.aIPK(view).iAVy(), null);
 	}
 
 	/// <summary>Gets the current view, which may be overridden, subclasses should check 'Overridden' from the OverridableValue to know if 
@@ -456,7 +456,7 @@ namespace Quaratia.DocumentModel.Objects {
 			}
 			if (this.MasterViews != null)
 			{
-				return this.MasterViews.oOnY(this.WIJa(), null);
+				return this.MasterViews.FindView(this.WIJa(), null);
 			}
 			return uODH.DOD9.cOC4;
 		}

@@ -662,7 +662,7 @@ namespace Quaratia.DocumentModel.Objects
             NA5v.GA5f screeshotrect = SizingRect;
             VMcZ.XMcX wrapper = renderContext as VMcZ.XMcX;
             oM1j.fM1T rc = renderContext.pFgw() as oM1j.fM1T;
-            JVKG.kVK3 baseRenderEnv = JVKG.kVK3.BVK6();
+            global::Geometry.Matrix baseRenderEnv = global::Geometry.Matrix.BVK6();
             if (a.rycA())
                 baseRenderEnv = rc.WMUx();
 
@@ -854,7 +854,7 @@ namespace Quaratia.DocumentModel.Objects
             strokeAttrs.XAvW(new BAW8.BoundingBox(1.0));
             var widthRatio = size / frame.Width;
             var heightRatio = size / frame.Height;
-            strokeAttrs.AddPolyline(new[]
+            strokeAttrs.AddOrthogonalLines(new[]
                 {
                     eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).Round(0, MidpointRounding.AwayFromZero),
                     eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).Round(0, MidpointRounding.AwayFromZero),
@@ -949,7 +949,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return Image.VOXO();
+                return Image.GetImage();
             }
         }
 

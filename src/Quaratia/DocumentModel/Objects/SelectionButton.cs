@@ -248,7 +248,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The mark is drawn only when there is no state image, or when the state
                         // image is the same as the normal one. A distinct state image is assumed
                         // to show the selection itself.
-                        if (image.IsEmpty() || !normalImage.IsEmpty() && normalImage.aOXc(image))
+                        if (image.IsEmpty() || !normalImage.IsEmpty() && normalImage.Equals(image))
                         {
                             PaintSelectionMark(graphics, buttonRect);
                         }

@@ -611,7 +611,7 @@ namespace Quaratia.DocumentModel.Objects
             global::Geometry.Rect fillRect = rect.mA4m();
             // When the check on BoxModel fails, all offsets stay zero and the fill covers the
             // whole rect.
-            if (c1Rc.l1RN.y1RF(this.BoxModel))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel))
             {
                 // Negative widths are clamped to zero here for the geometry. The draw calls below
                 // still skip any side whose width is not above zero.

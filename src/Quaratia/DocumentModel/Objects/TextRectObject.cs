@@ -680,7 +680,7 @@ namespace Quaratia.DocumentModel.Objects
       // the scope is disposed.
       using (this.tI62(0d))
       {
-        result = this.NIPi(this.Rect + (c1Rc.l1RN.y1RF(this.BoxModel) ? global::Geometry.Size2D.Zero : global::Geometry.Size2D.One),
+        result = this.NIPi(this.Rect + (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.BoxModel) ? global::Geometry.Size2D.Zero : global::Geometry.Size2D.One),
                            null,
                            default(global::Geometry.Rect),
                            double.NaN,

@@ -16,11 +16,11 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         toLine = toLine
                     };
-            if (!c1Rc.l1RN.J1Po(shape))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(shape))
             {
                 return;
             }
-            if (!state.toLine && c1Rc.l1RN.d1PB(Shape))
+            if (!state.toLine && global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
             {
                 return;
             }
@@ -33,7 +33,7 @@ namespace Quaratia.DocumentModel.Objects
             // the stored value.
             if (state.toLine && !silent && !skipCapture)
             {
-                if (c1Rc.l1RN.O1PF(shape))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
                 {
                     X1xO.Height = Height;
                 }
@@ -54,7 +54,7 @@ namespace Quaratia.DocumentModel.Objects
                     continue;
                 }
                 var size = info.Size;
-                if (c1Rc.l1RN.O1PF(shape))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(shape))
                 {
                     size.Height = IyzC(X1xO.Height, info, ref state);
                 }

@@ -178,7 +178,7 @@ namespace Quaratia.DocumentModel.Objects
             global::Quaratia.Geometry.Vector2D size;
             // For this box model the size is derived from two corners, with 1 subtracted from the
             // far corner, using 0.5 in jAS1.
-            if (c1Rc.l1RN.y1RF(boxModel))
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))
                 size = eAZd.PAZt.jAS1(rect.rFN8(), rect.WFNp() - 1d, 0.5);
             else
                 size = rect.PFcc();
@@ -244,11 +244,11 @@ namespace Quaratia.DocumentModel.Objects
             if (textWidth < textRect.Width)
             {
                 AxStringAlignment alignment = AttributedString.F1Dr().HorizontalAlignment;
-                if (c1Rc.l1RN.Near(alignment))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Near(alignment))
                 {
                     right = left + textWidth;
                 }
-                else if (c1Rc.l1RN.Far(alignment))
+                else if (global::Quaratia.Platform.PlatformEnumExtensions.Far(alignment))
                 {
                     left = right - textWidth;
                 }

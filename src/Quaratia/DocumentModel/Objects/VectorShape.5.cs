@@ -81,13 +81,13 @@ namespace Quaratia.DocumentModel.Objects
 
         private zAia.PathAdjuster TransformSegment(zAia.PathAdjuster segment)
         {
-            return segment.fAiR(HI6n);
+            return segment.Transform(HI6n);
         }
 
         private static zAia.PathAdjuster TransformSegmentToSizing(zAia.PathAdjuster segment, object sizing)
         {
             var sizingToUse = (NA5v.GA5f)sizing;
-            return segment.fAiR(pt => BR9e.tjXHK70(pt, sizingToUse));
+            return segment.Transform(pt => BR9e.tjXHK70(pt, sizingToUse));
         }
 
         private static IEnumerable<zAia.PathAdjuster> TransformSegmentsToSizing(IEnumerable<zAia.PathAdjuster> segments, object sizing)
@@ -244,17 +244,17 @@ namespace Quaratia.DocumentModel.Objects
                 int previous = segments.Count - 1;
                 if (flipH || flipV)
                 {
-                    bool isOpen = c1Rc.l1RN.u1RL(BoxModel) || iypM(path);
+                    bool isOpen = global::Quaratia.Platform.PlatformEnumExtensions.u1RL(BoxModel) || iypM(path);
                     double offset = isOpen ? pixelOffset : 0.0;
                     for (int index = 0; index < segments.Count; index = index + 1)
                     {
                         var segment = segments[previous];
                         // Only edges whose end handles test true under EA5q are snapped, so curved
                         // joins keep their control geometry.
-                        if (segment.HigherSegmentExists && scaled[previous].PABU.IsZero && scaled[index].HAB1.IsZero)
+                        if (segment.HigherSegmentExists && scaled[previous].ConnectorStart.IsZero && scaled[index].End.IsZero)
                         {
-                            double x1 = scaled[index].zABy.X, x0 = scaled[previous].zABy.X;
-                            double y1 = scaled[index].zABy.Y, y0 = scaled[previous].zABy.Y;
+                            double x1 = scaled[index].Start.X, x0 = scaled[previous].Start.X;
+                            double y1 = scaled[index].Start.Y, y0 = scaled[previous].Start.Y;
                             bool changed = false;
                             // An edge counts as vertical when its x values agree within 0.1 and
                             // its y values differ by more than 10; very short edges are left
@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(x0, x1, 0.1) && !tVuE.XVuG.bVuf(y0, y1, 10.0))
                                 if (!contain || isOpen || (x0 > leftest && x0 < rightest))
                                 {
-                                    var snappedX = AAfl.ShapePath.RoundToPixel(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedX = AAfl.ShapePath.RoundToPixel(x1, centerX, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(x1, snappedX, tol))
                                     {
                                         double value = snappedX;
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(y0, y1, 0.1) && !tVuE.XVuG.bVuf(x0, x1, 10.0))
                                 if (!contain || isOpen || (y0 > upest && y0 < downest))
                                 {
-                                    var snappedY = AAfl.ShapePath.RoundToPixel(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedY = AAfl.ShapePath.RoundToPixel(y1, centerY, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(y1, snappedY, tol2))
                                     {
                                         double value = snappedY;
@@ -290,11 +290,11 @@ namespace Quaratia.DocumentModel.Objects
                             if (changed)
                             {
                                 var updated = scaled[index];
-                                updated.zABy = new global::Quaratia.Geometry.Vector2D(x1, y1);
+                                updated.Start = new global::Quaratia.Geometry.Vector2D(x1, y1);
                                 scaled[index] = updated;
 
                                 updated = scaled[previous];
-                                updated.zABy = new global::Quaratia.Geometry.Vector2D(x0, y0);
+                                updated.Start = new global::Quaratia.Geometry.Vector2D(x0, y0);
                                 scaled[previous] = updated;
                             }
                         }

@@ -11,7 +11,7 @@ using dAPE = global::Quaratia.Geometry.Vector2D;
 using BAW8;
 using COnD;
 using tA1v;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using iOnT;
 using Quaratia.Constants;
 using VOPp;
@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Objects
             // and iyzT uses them for every view.
             EA4P.EA81(bounds.mFcV().mA4m(), LLPd(), out var oldCorner, out var oldVersor);
 
-            if (!c1Rc.l1RN.d1PB(Shape))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
                 zyzu(Quaratia.Platform.Shape.Vector, UypO(0d));
 
             var paths = CypE().ToList();

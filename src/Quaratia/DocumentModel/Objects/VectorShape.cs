@@ -63,9 +63,9 @@ namespace Quaratia.DocumentModel.Objects
                 var base_prop = base.SizingFreedoms;
                 // A line-like shape can only be resized along its length; the auto-fit flags are
                 // then added on top.
-                if (c1Rc.l1RN.O1PF(Shape) || IsHorizontalLine)
+                if (global::Quaratia.Platform.PlatformEnumExtensions.O1PF(Shape) || IsHorizontalLine)
                     base_prop = MovementFreedom.Horizontal;
-                else if (c1Rc.l1RN.a1Ps(Shape) || IsVerticalLine)
+                else if (global::Quaratia.Platform.PlatformEnumExtensions.a1Ps(Shape) || IsVerticalLine)
                     base_prop = MovementFreedom.Vertical;
 
                 if (AutoFitWidth)
@@ -101,7 +101,7 @@ namespace Quaratia.DocumentModel.Objects
                         capabilities = SMtk.XMta.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
                         // only when pyp2 holds.
-                        if (!c1Rc.l1RN.d1PB(Shape) || pyp2())
+                        if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape) || pyp2())
                             capabilities |= Capabilities.LineEnds;
                         break;
                 }
@@ -116,7 +116,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 if (!base.AllowCornerRadius)
                     return false;
-                return c1Rc.l1RN.i1P3(Shape);
+                return global::Quaratia.Platform.PlatformEnumExtensions.i1P3(Shape);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             // Only shapes for which d1PB is false regenerate their points from the shape geometry
             // on every call; the others keep their stored vector points.
-            if (!c1Rc.l1RN.d1PB(Shape))
+            if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape))
                 SetVectorPoints(GenerateVectorPoints(null, increaseBorderSizeTemporaryBy));
             return vectorPoints;
         }
@@ -329,7 +329,7 @@ namespace Quaratia.DocumentModel.Objects
                     // Projects the offset onto each rotated edge and divides by that edge's
                     // squared length, giving a 0..1 fraction along it. Example: edge (10,0),
                     // offset (5,3) gives 50/100 = 0.5.
-                    var offset = p.zABy - rotatedYetAgainTopLeft;
+                    var offset = p.Start - rotatedYetAgainTopLeft;
                     var horizontalLengthSquared = quoteUnquoteHorizontal.X * quoteUnquoteHorizontal.X + quoteUnquoteHorizontal.Y * quoteUnquoteHorizontal.Y;
                     var verticalLengthSquared = quoteUnquoteVertical.X * quoteUnquoteVertical.X + quoteUnquoteVertical.Y * quoteUnquoteVertical.Y;
                     // A degenerate edge would divide by zero, so that axis puts every point at the
@@ -366,7 +366,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!polyLines.Any() && corners.Any() && corners.First().Any())
             {
                 // This is also the only case where pointsRect and boundsRect are the same object.
-                pointsRect = new global::Geometry.Rect(corners[0][0].zABy, global::Geometry.Size2D.Zero);
+                pointsRect = new global::Geometry.Rect(corners[0][0].Start, global::Geometry.Size2D.Zero);
                 boundsRect = pointsRect;
             }
             else
@@ -380,7 +380,7 @@ namespace Quaratia.DocumentModel.Objects
             var scaledPointSizingRect = suppressUpdates ? pointsRect : minimumSized;
             points = corners
                 .Select(ring => ring
-                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.zABy, scaledPointSizingRect)))
+                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.Start, scaledPointSizingRect)))
                     .ToList())
                 .ToList();
             UpdatePointExtents(boundsRect, minimumSized);

@@ -52,7 +52,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
         // Created before any path change so each state captures the unflipped outline and text.
         IMqliteUnitOfWork result = new VectorShapeEdit((IEnumerable<ModelObject>)(object)a);
         LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>> flipLoop = new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(
-            loop => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, zAia.PathAdjuster>(x => x.fAiR(flip)))));
+            loop => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, zAia.PathAdjuster>(x => x.Transform(flip)))));
         List<List<zAia.PathAdjuster>> list = eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(((VectorShape)a).UypO(0.0), flipLoop));
         // Only loops in which every pair has a higher segment are written back; the rest are
         // dropped.

@@ -17,7 +17,7 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Builds a new point from zABy and HigherSegmentExists only, then passes it through eyzc.
         /// </summary>
-        private zAia.PathAdjuster CopyControlPoint(zAia.PathAdjuster a) => eyzc(new zAia.PathAdjuster(a.zABy, a.HigherSegmentExists));
+        private zAia.PathAdjuster CopyControlPoint(zAia.PathAdjuster a) => eyzc(new zAia.PathAdjuster(a.Start, a.HigherSegmentExists));
         internal static bool IsCurrentInstanceNull() => (object)lsJK == null;
         internal static VectorShape GetCurrentInstance() => lsJK;
     }

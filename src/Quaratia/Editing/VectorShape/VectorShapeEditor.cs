@@ -114,7 +114,7 @@ namespace Quaratia.Editing.VectorShape
 		internal void ResizePresenter(PV3x presenter, global::Quaratia.Geometry.Vector2D delta, bool constrain, bool horizontal, bool vertical)
 		{
 			zAia.PathAdjuster boundingElement = Quaratia.DocumentModel.Objects.VectorShape.KyzU(delta, constrain, horizontal, vertical, presenter.dV3G);
-			presenter.KV3q(boundingElement.HAB1, boundingElement.PABU);
+			presenter.KV3q(boundingElement.End, boundingElement.ConnectorStart);
 		}
 
 		/// <summary>
@@ -147,7 +147,7 @@ namespace Quaratia.Editing.VectorShape
 			}
 			else
 			{
-				zAia.PathAdjuster.GAiz(dictionary[FcW4()]);
+				zAia.PathAdjuster.MoveLastWithHigherExistingAsFirst(dictionary[FcW4()]);
 			}
 			
 			QcWJ.Vyps(eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(dictionary.Values), false);
@@ -290,7 +290,7 @@ namespace Quaratia.Editing.VectorShape
 					case Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2:
 						// Speech anchors get the cursor that matches the orientation of the side
 						// they sit on.
-						if (c1Rc.l1RN.Vertical(((kMgE.bMgG)Info).CMgh(Id == Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1)))
+						if (global::Quaratia.Platform.PlatformEnumExtensions.Vertical(((kMgE.bMgG)Info).CMgh(Id == Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1)))
 							return BMwZ.mMwX.JMtc();
 						return BMwZ.mMwX.tMtg();
 					case Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint:
@@ -315,7 +315,7 @@ namespace Quaratia.Editing.VectorShape
 					{
 						// Anchor positions are stored through the sizing transform so they can be
 						// mapped back after the notch reshapes the bounds.
-						JVKG.kVK3 transform = shape.SizingRect.VFcL();
+						global::Geometry.Matrix transform = shape.SizingRect.VFcL();
 						anchor1Offset = transform * Info.hMgY[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1];
 						anchor2Offset = transform * Info.hMgY[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2];
 					}
@@ -333,7 +333,7 @@ namespace Quaratia.Editing.VectorShape
 				if (Id == Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint)
 				{
 					startBounds = Info.tMgj(Id, direction, shape.Rect, shape.CornerRadius);
-					JVKG.kVK3 inverse = shape.SizingRect.VFcL().bVKh();
+					global::Geometry.Matrix inverse = shape.SizingRect.VFcL().bVKh();
 					Info.hMgY[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1] = inverse * anchor1Offset;
 					Info.hMgY[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2] = inverse * anchor2Offset;
 				}

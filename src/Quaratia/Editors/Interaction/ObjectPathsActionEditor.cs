@@ -18,7 +18,7 @@ using XOFN;
 using fgJB;
 using fD0;
 using kcJS;
-using c1Rc;
+using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using AIVB;
 using YAA2;
 using lLQ0;

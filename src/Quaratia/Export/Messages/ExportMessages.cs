@@ -93,12 +93,12 @@ namespace Quaratia.Export.Messages {
 		{
 			switch ((int)errorType - 1)
 			{
-			// When MelsaVan.StringExtensions.IsEmpty(message) holds, a translated default replaces message as the
+			// When global::MelsaVan.StringExtensions.IsEmpty(message) holds, a translated default replaces message as the
 			// format argument.
 			case 6:
 				return Localizer.TranslateFormat(wxDc.FxDB.bJku(230536), new object[]
 				{
-					MelsaVan.StringExtensions.IsEmpty(message) ? Localizer.Translate(wxDc.FxDB.bJku(230778)) : message
+					global::MelsaVan.StringExtensions.IsEmpty(message) ? Localizer.Translate(wxDc.FxDB.bJku(230778)) : message
 				});
 			case 7:
 				return Localizer.TranslateFormat(wxDc.FxDB.bJku(226416), detail);
@@ -130,7 +130,7 @@ namespace Quaratia.Export.Messages {
 			case 25:
 				return Localizer.Translate(wxDc.FxDB.bJku(226970));
 			case 26:
-				return MelsaVan.StringExtensions.IsEmpty(message) ? Localizer.Translate(wxDc.FxDB.bJku(227294)) : Localizer.TranslateFormat(wxDc.FxDB.bJku(227138), message);
+				return global::MelsaVan.StringExtensions.IsEmpty(message) ? Localizer.Translate(wxDc.FxDB.bJku(227294)) : Localizer.TranslateFormat(wxDc.FxDB.bJku(227138), message);
 			case 27:
 				return Localizer.TranslateFormat(wxDc.FxDB.bJku(227458), message);
 			case 29:

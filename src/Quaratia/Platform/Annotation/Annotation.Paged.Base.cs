@@ -82,7 +82,7 @@ namespace Quaratia.Platform.Annotation
 			rVz.qVm handlers = this.selectionChangedHandlers;
 			if (handlers != null)
 			{
-				handlers.QTKX(this, EventArgs.Empty);
+				handlers.Raise(this, EventArgs.Empty);
 			}
 		}
 

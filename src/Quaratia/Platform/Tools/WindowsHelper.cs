@@ -168,7 +168,7 @@ namespace Quaratia.Platform.Tools
         /// Only the radial type gets special handling. Any other brush goes to the two-argument
         /// overload, and the matrix comes back null for it.
         /// </summary>
-        public static SharpDX.Direct2D1.Brush Brush(this object value, object resource, out JVKG.kVK3? matrix)
+        public static SharpDX.Direct2D1.Brush Brush(this object value, object resource, out global::Geometry.Matrix? matrix)
         {
             matrix = null;
             jABW.vAB0 radialGradient = value as jABW.vAB0;
@@ -190,14 +190,14 @@ namespace Quaratia.Platform.Tools
             // returned matrix.
             double cos = major.X / radiusX;
             double sin = major.Y / radiusX;
-            JVKG.kVK3 rotation = default(JVKG.kVK3);
+            global::Geometry.Matrix rotation = default(global::Geometry.Matrix);
             rotation.lVKv(cos);
             rotation.jVKZ(-sin);
             rotation.OVK0(sin);
             rotation.XVKK(cos);
             // The caller applies this matrix, which is translation to the centre times rotation.
             // That is why the brush properties below use a centre of (0, 0).
-            matrix = JVKG.kVK3.eVKd(center.X, center.Y) * rotation;
+            matrix = global::Geometry.Matrix.eVKd(center.X, center.Y) * rotation;
 
             SharpDX.Direct2D1.RadialGradientBrushProperties properties = default(SharpDX.Direct2D1.RadialGradientBrushProperties);
             properties.Center = Vector(0.0, 0.0);
@@ -255,7 +255,7 @@ namespace Quaratia.Platform.Tools
             return new SharpDX.Mathematics.Interop.RawVector2((float)a.X, (float)a.Y);
         }
 
-        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this global::Quaratia.Geometry.Vector2D a, JVKG.kVK3 m)
+        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this global::Quaratia.Geometry.Vector2D a, global::Geometry.Matrix m)
         {
             global::Quaratia.Geometry.Vector2D vector = m * a;
             return new SharpDX.Mathematics.Interop.RawVector2((float)vector.X, (float)vector.Y);
@@ -325,7 +325,7 @@ namespace Quaratia.Platform.Tools
 
 
 
-        public static Matrix3x2 Matrix(this JVKG.kVK3 a)
+        public static Matrix3x2 Matrix(this global::Geometry.Matrix a)
         {
             return new Matrix3x2((float)a.jVKf(), (float)a.NVKe(), (float)a.iVKX(), (float)a.UVKu(), (float)a.DVKa(), (float)a.mVKD());
         }
@@ -397,13 +397,13 @@ namespace Quaratia.Platform.Tools
             }
         }
 
-        public static void FillGeometry(this object a, IEnumerable<AAfl.ShapePath> vals, IEnumerable<global::Geometry.Rect> rs = null, bool filled = true, JVKG.kVK3? ctm = default(JVKG.kVK3?), SharpDX.Direct2D1.FillMode mode = SharpDX.Direct2D1.FillMode.Winding)
+        public static void FillGeometry(this object a, IEnumerable<AAfl.ShapePath> vals, IEnumerable<global::Geometry.Rect> rs = null, bool filled = true, global::Geometry.Matrix? ctm = default(global::Geometry.Matrix?), SharpDX.Direct2D1.FillMode mode = SharpDX.Direct2D1.FillMode.Winding)
         {
             // The fill mode is set before any figure begins. The sink is closed, then disposed,
             // after all figures are added.
             SharpDX.Direct2D1.FigureBegin figureBegin = (filled ? SharpDX.Direct2D1.FigureBegin.Filled : SharpDX.Direct2D1.FigureBegin.Hollow);
             bool flag = ctm.HasValue;
-            JVKG.kVK3 matrix = JVKG.kVK3.BVK6();
+            global::Geometry.Matrix matrix = global::Geometry.Matrix.BVK6();
             if (flag)
             {
                 matrix = ctm.Value;
@@ -526,7 +526,7 @@ namespace Quaratia.Platform.Tools
             }
         }
 
-        private static void AddSegment(object a, object sink, ref bool closed, JVKG.kVK3 ctm)
+        private static void AddSegment(object a, object sink, ref bool closed, global::Geometry.Matrix ctm)
         {
             switch (((AAfl.ShapePath.PathSegment)a).PathType)
             {
@@ -559,7 +559,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.ShapePath.LineSegment)a).End));
         }
 
-        private static void AddLine(object a, object sink, JVKG.kVK3 ctm)
+        private static void AddLine(object a, object sink, global::Geometry.Matrix ctm)
         {
             ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.ShapePath.LineSegment)a).End, ctm));
         }
@@ -578,7 +578,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.GeometrySink)sink).AddArc(arc);
         }
 
-        private static void AddArc(object a, object sink, JVKG.kVK3 ctm)
+        private static void AddArc(object a, object sink, global::Geometry.Matrix ctm)
         {
             AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
             // Under a matrix, the arc is replaced by a cubic Bezier whose control points are
@@ -622,7 +622,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.GeometrySink)sink).AddArc(arc);
         }
 
-        private static void AddTrueArc(object a, object sink, JVKG.kVK3 ctm)
+        private static void AddTrueArc(object a, object sink, global::Geometry.Matrix ctm)
         {
             global::Quaratia.Geometry.Vector2D b = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).uqrJ(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqrp());
             global::Quaratia.Geometry.Vector2D point = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), ((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
@@ -652,7 +652,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.SimplifiedGeometrySink)sink).AddBeziers(array);
         }
 
-        private static void AddPolyBezier(object a, object sink, JVKG.kVK3 ctm)
+        private static void AddPolyBezier(object a, object sink, global::Geometry.Matrix ctm)
         {
             int num = ((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints.Length / 3;
             SharpDX.Direct2D1.BezierSegment[] array = new SharpDX.Direct2D1.BezierSegment[num];
@@ -681,7 +681,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.GeometrySink)sink).AddBezier(bezier);
         }
 
-        private static void AddBezier(object a, object sink, JVKG.kVK3 ctm)
+        private static void AddBezier(object a, object sink, global::Geometry.Matrix ctm)
         {
             SharpDX.Direct2D1.BezierSegment bezier = default(SharpDX.Direct2D1.BezierSegment);
             bezier.Point1 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[1], ctm);

@@ -39,7 +39,7 @@ namespace Quaratia.Platform.WF
 				source.Read(row, 0, stride);
 				pixels.Write(row, 0, stride);
 			}
-			return AppHost.ev3i().rCxk(pixels, false, true);
+			return AppHost.DebugConsole.rCxk(pixels, false, true);
 		}
 		protected override void GCdF(string format, IImage image)
 		{
@@ -81,14 +81,14 @@ namespace Quaratia.Platform.WF
 				MemoryStream memoryStream = data as MemoryStream;
 				if (memoryStream != null)
 				{
-					return AppHost.ev3i().rCxk(memoryStream, false, true);
+					return AppHost.DebugConsole.rCxk(memoryStream, false, true);
 				}
 				return null;
 			}
 			using (MemoryStream pngStream = new MemoryStream())
 			{
 				bitmap.Save(pngStream, ImageFormat.Png);
-				return AppHost.ev3i().rCxk(pngStream, false, true);
+				return AppHost.DebugConsole.rCxk(pngStream, false, true);
 			}
 		}
 	}

@@ -25,39 +25,39 @@ namespace Quaratia.Rapid.Exporting
       switch (((DynamicPanel) a).HorizontalPinAlignment)
       {
         case PinAlignment.Far:
-          dictionary1["right"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
+          dictionary1["right"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
           break;
         case PinAlignment.Center:
           dictionary1["left"] = "auto";
           // Centred pin: the element's left edge goes to the centre, so the margin shifts it back
           // by half its width. For example, a margin of 10 and a width of 200 give a margin-left
           // of -90.
-          dictionary1["margin-left"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin - rect1.Width / 2.0, 4, MidpointRounding.AwayFromZero));
+          dictionary1["margin-left"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin - rect1.Width / 2.0, 4, MidpointRounding.AwayFromZero));
           break;
         default:
-          dictionary1["left"] = MelsaVan.StringExtensions.ToUnitString(rect1.Left);
+          dictionary1["left"] = global::MelsaVan.StringExtensions.ToUnitString(rect1.Left);
           break;
       }
       switch (((DynamicPanel) a).VerticalPinAlignment)
       {
         case PinAlignment.Far:
-          dictionary1["bottom"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
+          dictionary1["bottom"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
           break;
         case PinAlignment.Center:
           dictionary1["top"] = "auto";
           // Same centring as the horizontal case, using half the height.
-          dictionary1["margin-top"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin - rect1.Height / 2.0, 4, MidpointRounding.AwayFromZero));
+          dictionary1["margin-top"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin - rect1.Height / 2.0, 4, MidpointRounding.AwayFromZero));
           break;
         default:
-          dictionary1["top"] = MelsaVan.StringExtensions.ToUnitString(rect1.Top);
+          dictionary1["top"] = global::MelsaVan.StringExtensions.ToUnitString(rect1.Top);
           break;
       }
       // When b is set, the panel's measured size becomes a CSS minimum so that content can grow
       // it.
       if (b)
       {
-        dictionary1["min-width"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Width, 4, MidpointRounding.AwayFromZero));
-        dictionary1["min-height"] = MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Height, 4, MidpointRounding.AwayFromZero));
+        dictionary1["min-width"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Width, 4, MidpointRounding.AwayFromZero));
+        dictionary1["min-height"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Height, 4, MidpointRounding.AwayFromZero));
       }
       return dictionary1;
     }
@@ -66,23 +66,23 @@ namespace Quaratia.Rapid.Exporting
     {
       if (KNC.iNT.TTD5(b) || KNC.iNT.aT7t(b))
         return ToCssPoints(a, c);
-      return MelsaVan.StringExtensions.ToCultureString(a);
+      return global::MelsaVan.StringExtensions.ToCultureString(a);
     }
 
     public static string ToCssPoints(double a, object b)
     {
       // Converts the value in inches to points, 72 per inch; for example 0.5 becomes 36pt.
-      return MelsaVan.StringExtensions.FormatWith("{0}pt", new object[] { (object) pxAF.gxAJ.qm5b(a, 72.0) });
+      return global::MelsaVan.StringExtensions.FormatWith("{0}pt", new object[] { (object) pxAF.gxAJ.qm5b(a, 72.0) });
     }
 
     public static string ToCssHex(this nxAg.NxAU a)
     {
-      return MelsaVan.StringExtensions.FormatWith("#{0}{1}{2}", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B });
+      return global::MelsaVan.StringExtensions.FormatWith("#{0}{1}{2}", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B });
     }
 
     public static string ToCssRgba(this nxAg.NxAU a)
     {
-      return MelsaVan.StringExtensions.FormatWith("rgba({0},{1},{2},{3})", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B, (object) a.cmok() });
+      return global::MelsaVan.StringExtensions.FormatWith("rgba({0},{1},{2},{3})", new object[] { (object) a.R, (object) a.OmoQ(), (object) a.B, (object) a.cmok() });
     }
 
     public static string ToCssColor(this object a)
@@ -115,7 +115,7 @@ namespace Quaratia.Rapid.Exporting
       else
         str = "";
       objArray[4] = str;
-      return MelsaVan.StringExtensions.FormatWith(format, objArray);
+      return global::MelsaVan.StringExtensions.FormatWith(format, objArray);
     }
 
     public static string ToCssBoxShadow(this object a, bool b, double c)
@@ -136,7 +136,7 @@ namespace Quaratia.Rapid.Exporting
       else
         str = " inset";
       objArray[5] = str;
-      return MelsaVan.StringExtensions.FormatWith(format, objArray);
+      return global::MelsaVan.StringExtensions.FormatWith(format, objArray);
     }
 
     public static string ToCssRepeat(this ImageRepeat a)
@@ -252,7 +252,7 @@ namespace Quaratia.Rapid.Exporting
         typeface1 = typeface1.emfh();
         int a1 = typeface1.Xm2S((BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.BOLD));
         if (!xxAk.dxAN.jm2p(a1))
-          dictionary["font-weight"] = ToCssIdentifier(MelsaVan.StringExtensions.ToCultureString(a1));
+          dictionary["font-weight"] = ToCssIdentifier(global::MelsaVan.StringExtensions.ToCultureString(a1));
         AxFontStyle fontStyle = typeface1.Am2U((BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.ITALIC));
         if (!G2e.a2K.None(fontStyle))
           dictionary["font-style"] = ToCssIdentifier(fontStyle.ToString());
@@ -378,7 +378,7 @@ namespace Quaratia.Rapid.Exporting
       }
       int weight = ((G2L.B2j) a).Weight;
       if (b == null || weight != ((G2L.B2j) b).Weight)
-        dictionary["font-weight"] = MelsaVan.StringExtensions.ToCultureString(((G2L.B2j) a).Weight);
+        dictionary["font-weight"] = global::MelsaVan.StringExtensions.ToCultureString(((G2L.B2j) a).Weight);
       AxFontStyle fontStyle = ((G2L.B2j) a).Style;
       if (b == null || fontStyle != ((G2L.B2j) b).Style)
         dictionary["font-style"] = G2e.a2K.Gvx4(((G2L.B2j) a).Style);
@@ -397,7 +397,7 @@ namespace Quaratia.Rapid.Exporting
             // Spacing counts as changed only beyond 1e-05, so float noise between runs emits no
             // redundant letter-spacing.
             if (b == null || !YUv.eU2.MTBB(characterSpacing, ((G2L.B2j)b).CharacterSpacing, 1.0E-05))
-                dictionary["letter-spacing"] = MelsaVan.StringExtensions.ToCultureString(((G2L.B2j) a).CharacterSpacing);
+                dictionary["letter-spacing"] = global::MelsaVan.StringExtensions.ToCultureString(((G2L.B2j) a).CharacterSpacing);
       nxAg.NxAU color = ((G2L.B2j) a).Color;
       // With no previous run the baseline for comparison is black, so a first run in black emits
       // no color; later runs compare with the previous run's colour.
@@ -462,7 +462,7 @@ namespace Quaratia.Rapid.Exporting
       // of 0.0 never emits "0pt".
       if (a.Equals((object) 0.0))
         return "normal";
-      return MelsaVan.StringExtensions.FormatWith("{0}pt", new object[] { (object) pxAF.gxAJ.qm5b((double) a, 72.0) });
+      return global::MelsaVan.StringExtensions.FormatWith("{0}pt", new object[] { (object) pxAF.gxAJ.qm5b((double) a, 72.0) });
     }
 
     public static string ToCssIdentifier(this object a)

@@ -283,7 +283,7 @@ namespace Quaratia.Reusable.Packaging
         #region Style Name Generating/Fetching
         public void GenerateStyleNames(nxde.UxdK styles)
         {
-            CreateStyleName(styles.DefaultStyle, MelsaVan.StringExtensions.WithPrefix(wxDc.FxDB.bJku(223226)));
+            CreateStyleName(styles.DefaultStyle, global::MelsaVan.StringExtensions.WithPrefix(wxDc.FxDB.bJku(223226)));
             foreach (HxxX.lxxp style in styles.omK0())
             {
                 CreateStyleName(style, null);
@@ -303,12 +303,12 @@ namespace Quaratia.Reusable.Packaging
             string styleName = baseName;
             while (ReservedStyleNames.Contains(styleName))
             {
-                styleName = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
+                styleName = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
             }
 
             while (PageIdToNameMapping.ContainsValue(styleName))
             {
-                styleName = MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
+                styleName = global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(97752), new object[] { baseName, index++ });
             }
 
             // The chosen name is stored against the style id, so later lookups through
@@ -684,7 +684,7 @@ namespace Quaratia.Reusable.Packaging
             }
             catch (ArgumentException e)
             {
-                throw new Exception(wxDc.FxDB.bJku(318822) + outputFolder + wxDc.FxDB.bJku(2700) + MelsaVan.StringExtensions.DumpChars(outputFolder), e);
+                throw new Exception(wxDc.FxDB.bJku(318822) + outputFolder + wxDc.FxDB.bJku(2700) + global::MelsaVan.StringExtensions.DumpChars(outputFolder), e);
             }
 
             OutputFolder = outputFolder;
@@ -712,12 +712,12 @@ namespace Quaratia.Reusable.Packaging
         /// </summary>
         public string PrefixFileName(string fileName, string prefix)
         {
-            if (!MelsaVan.StringExtensions.IsNotEmpty(prefix))
+            if (!global::MelsaVan.StringExtensions.IsNotEmpty(prefix))
             {
                 return fileName;
             }
 
-            return string.Concat(VB9.SBE.X0NF(MelsaVan.StringExtensions.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
+            return string.Concat(VB9.SBE.X0NF(global::MelsaVan.StringExtensions.First(prefix, 50)), wxDc.FxDB.bJku(68758), fileName);
         }
 
         /// <summary>
@@ -889,7 +889,7 @@ namespace Quaratia.Reusable.Packaging
             CollectDataImages(repeater.Data);
         }
 
-        public void CollectDataImages(UJo.SearchResultEventArgs data)
+        public void CollectDataImages(UJo.BJY data)
         {
             foreach (BmV.ImageAsset image in Wgh.zgc.Select<string, BmV.ImageAsset>(data.VTjP(), new YgM.igb<string, BmV.ImageAsset>(data.VTjK)))
             {

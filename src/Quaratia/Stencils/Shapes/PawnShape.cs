@@ -14,7 +14,7 @@ namespace Quaratia.Stencils.Shapes
             // A zero border width takes the first branch so border bounds fall back to the full
             // size.
             bool flag = tVuE.XVuG.bVuf(this.eAzo, 0.0, 1E-05);
-            if (c1Rc.l1RN.y1RF(defaultBoxColors) || flag)
+            if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(defaultBoxColors) || flag)
             {
                 this.fillBounds = this.yAzV().oFc9(this.EAzh);
                 NA5v.GA5f bounds;
@@ -28,7 +28,7 @@ namespace Quaratia.Stencils.Shapes
                 }
                 this.borderBounds = bounds;
             }
-            else if (c1Rc.l1RN.c1Rs(defaultBoxColors))
+            else if (global::Quaratia.Platform.PlatformEnumExtensions.c1Rs(defaultBoxColors))
             {
                 this.fillBounds = (NA5v.GA5f)this.yAzV();
                 // In this branch the size grows by half a border width, so a border of 4 adds 2.

@@ -10,7 +10,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
     using IxqF;
     using Lg5;
     using Nxuv;
-    using uUy = MelsaVan.StringExtensions;
+    using uUy = global::MelsaVan.StringExtensions;
     using RUk;
     using Wgh;
     using System;

@@ -177,7 +177,7 @@ namespace Quaratia.Types.Repositorydef
         public void OnStyleChange(EventArgs e)
         {
             ClearCachedStyles();
-            _eventHandlerList.QTKX(this, e);
+            _eventHandlerList.Raise(this, e);
         }
 
         /// <summary>

@@ -962,19 +962,19 @@ namespace Quaratia.UI.Controls
 			XOFN.YOFg item = (XOFN.YOFg)control;
 			global::Geometry.Rect rect = item.GO90();
 			Quaratia.Platform.Position anchor = item.Anchor;
-			if (c1Rc.l1RN.c16o(anchor))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.c16o(anchor))
 			{
 				rect.Width = bounds.Width;
 			}
-			else if (c1Rc.l1RN.w16t(anchor))
+			else if (global::Quaratia.Platform.PlatformEnumExtensions.w16t(anchor))
 			{
 				rect.X = bounds.Right - rect.Width - item.WO9s().Right;
 			}
-			if (c1Rc.l1RN.i16Q(anchor))
+			if (global::Quaratia.Platform.PlatformEnumExtensions.i16Q(anchor))
 			{
 				rect.Height = bounds.Height;
 			}
-			else if (c1Rc.l1RN.K16m(anchor))
+			else if (global::Quaratia.Platform.PlatformEnumExtensions.K16m(anchor))
 			{
 				rect.Y = bounds.Bottom - rect.Height - item.WO9s().Bottom;
 			}
@@ -1646,7 +1646,7 @@ namespace Quaratia.UI.Controls
 				string detail;
 				if (!all)
 				{
-					detail = string.Concat(lLQ0.ELQe.ULf1(406104), EVXj.StringExtensions.LVX6(bounds));
+					detail = string.Concat(lLQ0.ELQe.ULf1(406104), EVXj.StringExtensions.ToStringOrDefault(bounds));
 				}
 				else
 				{

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 
 namespace Quaratia.Widgets.Chrome
 {
-    public class OutlineControlWithSearch : WCH.TCU
+    public class OutlineControlWithSearch : GridDefinitions.GridDefinition
     {
         public readonly RC4.UCE SearchBox;
         private readonly sWC.MWO searchButton;
@@ -16,10 +16,10 @@ namespace Quaratia.Widgets.Chrome
         private bool hideUnnamed;
         public bool IsSearching;
         private eVe.AVr treeView;
-        private readonly dXe.GXy<C5a.j5B<bool>> searchStateChangedHandlers = new dXe.GXy<C5a.j5B<bool>>();
+        private readonly WeakEvents.WeakEvent<C5a.j5B<bool>> searchStateChangedHandlers = new WeakEvents.WeakEvent<C5a.j5B<bool>>();
         private string cachedText;
         private kHp.VHP<jVJ.OVo, string> nodeTextSelector;
-        private readonly dfj.Ffw keepFocusInTreeChangedHandlers = new dfj.Ffw();
+        private readonly EventHelpers.WeakEvent keepFocusInTreeChangedHandlers = new EventHelpers.WeakEvent();
         private bool keepFocusInTree;
 
         private bool HasFilter
@@ -51,7 +51,7 @@ namespace Quaratia.Widgets.Chrome
                 SearchBox.PYL2(new NrVy.prKz(showSearch ? 0 : 1, 1, showFilter ? 0 : 1, 0));
             SearchBox.uq8N(OnSearchTextChanged);
             SearchBox.kYKG(OnSearchBoxKeyDown);
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
             var column = 0;
 
             if (showSearch)
@@ -63,10 +63,10 @@ namespace Quaratia.Widgets.Chrome
                 searchButton = button;
                 if (useMargins)
                     searchButton.PYL2(new NrVy.prKz(1, 1, 0, 0));
-                tYrP(column, HCJ.lCo.KYrF, zCu.CC6.CYrd, new Qw3.kwG[] { searchButton });
+                tYrP(column, GridSizing.GridSize.Fit, zCu.CC6.CYrd, new Qw3.kwG[] { searchButton });
                 column++;
             }
-            tYrP(column, HCJ.lCo.xYr3, zCu.CC6.CYrd, new Qw3.kwG[] { SearchBox });
+            tYrP(column, GridSizing.GridSize.Star, zCu.CC6.CYrd, new Qw3.kwG[] { SearchBox });
             column++;
             if (showFilter)
             {
@@ -83,7 +83,7 @@ namespace Quaratia.Widgets.Chrome
                 hideUnnamed = Gei.deX.Fc5;
                 filterOptions = new qVd.lV3(widgetFilter, visibilityFilter, hideUnnamed);
                 filterOptions.SVt(OnFilterOptionsChanged);
-                tYrP(column, HCJ.lCo.KYrF, zCu.CC6.CYrd, new Qw3.kwG[] { filterButton });
+                tYrP(column, GridSizing.GridSize.Fit, zCu.CC6.CYrd, new Qw3.kwG[] { filterButton });
             }
         }
 
@@ -245,7 +245,7 @@ namespace Quaratia.Widgets.Chrome
 
         private void RaiseSearchStateChanged(bool a = false)
         {
-            searchStateChangedHandlers.C24H(this, new C5a.j5B<bool>(a));
+            searchStateChangedHandlers.Raise(this, new C5a.j5B<bool>(a));
         }
 
         public eVe.AVr TreeView
@@ -419,7 +419,7 @@ namespace Quaratia.Widgets.Chrome
 
         private void RaiseKeepFocusInTreeChanged()
         {
-            keepFocusInTreeChangedHandlers.C24H(this, EventArgs.Empty);
+            keepFocusInTreeChangedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public bool KeepFocusInTree

@@ -16,7 +16,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
         public override void OnPaint(N7s.v7P arg)
         {
             lrbk.FrbA graphics = arg.OqSN();
-            UrK5.frKF stringFormat = new UrK5.frKF(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
+            TextFormatting.TextFormat stringFormat = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             stringFormat.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             string text = Text;
             orKY.DrKi font = Font;

@@ -1,6 +1,6 @@
 namespace QuaratiaRPHelper.RPComponents.Views
 {
-    public class SettingsToggleBar : WCH.TCU
+    public class SettingsToggleBar : GridDefinitions.GridDefinition
     {
         private sWC.MWO settingsButton;
         private uC2.ImagePanel lessSettingsIcon;
@@ -25,12 +25,12 @@ namespace QuaratiaRPHelper.RPComponents.Views
         public SettingsToggleBar()
         {
             Lraj.eraw.uYtZJ6();
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            CYrC(new HCJ.lCo[]
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            CYrC(new GridSizing.GridSize[]
             {
-                HCJ.lCo.tYrE(8d, double.MinValue),
-                HCJ.lCo.xYr3,
-                HCJ.lCo.tYrE(8d, double.MinValue)
+                GridSizing.GridSize.Fixed(8d, double.MinValue),
+                GridSizing.GridSize.Star,
+                GridSizing.GridSize.Fixed(8d, double.MinValue)
             });
             sWC.MWO button = new sWC.MWO();
             button.Image = t7O.c77.gear_outline;

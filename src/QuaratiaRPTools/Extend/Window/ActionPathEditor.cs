@@ -5,13 +5,13 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using cMl;
 using FRF;
-using HCJ;
+using GridSizing;
 using iej;
 using J9E;
 using mRL;
 using OZk;
 using rMT;
-using WCH;
+using GridDefinitions;
 #endregion
 
 namespace QuaratiaRPTools.Extend.Window
@@ -22,7 +22,7 @@ namespace QuaratiaRPTools.Extend.Window
     public class ActionPathEditor : uMv, wMS<k9T>
     {
         public EMj mEditorHelper;
-        protected TCU mContent;
+        protected GridDefinitions.GridDefinition mContent;
         public readonly IxAction mAction;
         private Guid nClickMoveInfoId;
         protected bool pIsAction;
@@ -84,9 +84,9 @@ namespace QuaratiaRPTools.Extend.Window
         {
             this.HorizontalAlignment = LayoutAlignment.Fill;
             this.VerticalAlignment = LayoutAlignment.Fit;
-            mContent = new TCU();
-            mContent.CYrC(new lCo[] { lCo.xYr3 });
-            mContent.qYrN(new lCo[] { lCo.KYrF, lCo.KYrF });
+            mContent = new GridDefinitions.GridDefinition();
+            mContent.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            mContent.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
             mContent.eYjO(14d);
             mEditorHelper = new EMj(DfF.nf1.i2JE(fraD.xraI.qESJ(17460)));
             mEditorHelper.yG9w(new EventHandler(OpenActionChanged));

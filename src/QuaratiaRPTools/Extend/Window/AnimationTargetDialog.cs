@@ -3,14 +3,14 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
 using cwp;
-using dCV;
+using Quaratia;
 using GWa;
 using iej;
 using Mk7;
 using nCs;
 using Q98;
 using rMT;
-using WCH;
+using GridDefinitions;
 using wWE;
 using xAo;
 #endregion
@@ -27,7 +27,7 @@ namespace QuaratiaRPTools.Extend.Window
         private HCP mTargetText;
         private DWZ mTargetPicker;
         private mWT mEasing;
-        private WCK mDuration;
+        private NumericSpinBox mDuration;
 
         public AnimationTargetDialog(eew context)
         {
@@ -42,7 +42,7 @@ namespace QuaratiaRPTools.Extend.Window
             panel.NYxC(14d);
             Content = panel;
 
-            TCU targetRow = uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(19288)), out mTargetText, out mTargetPicker, double.MaxValue);
+            GridDefinitions.GridDefinition targetRow = uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(19288)), out mTargetText, out mTargetPicker, double.MaxValue);
             mTargetText.uq8N(new EventHandler(TargetText_Changed));
             mTargetPicker.eYmH(new EventHandler<P57.H55>(TargetPicker_Click));
             AwM targetSection = uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(56222)), targetRow, true);
@@ -51,7 +51,7 @@ namespace QuaratiaRPTools.Extend.Window
             AwM animationSection = uMv.hGkP(out mEasing, out mDuration, null, 18d);
             mEasing.bYyf(IxConstants.GetAnimationEasingDisplayStrings());
             mEasing.WYJE(new EventHandler<B5z.g5l>(Easing_SelectionChanged));
-            mDuration.zqbp(new EventHandler(Duration_ValueChanged));
+            mDuration.AddTextChangedHandler(new EventHandler(Duration_ValueChanged));
             Content.lYUx(animationSection, true);
         }
 

@@ -1,7 +1,7 @@
 #region Packages
 using System;
 using Quaratia.DocumentModel.Interaction;
-using dCV;
+using Quaratia;
 using rMT;
 #endregion
 
@@ -13,7 +13,7 @@ namespace QuaratiaRPTools.Extend.Window
     public class WaitActionEditor : uMv
     {
         private readonly IxWaitAction mAction;
-        private readonly WCK mValue;
+        private readonly NumericSpinBox mValue;
 
         private void Value_ValueChanged(object sender, EventArgs e)
         {

@@ -189,7 +189,7 @@ namespace Rp.Core.Elements
             // Flags are written as 1 and 0, not as true or false.
             int largeArcFlag = isLargeArc ? 1 : 0;
             int clockwiseFlag = isClockwise ? 1 : 0;
-            return MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(526498), new object[]
+            return global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(526498), new object[]
             {
                 size.Width,
                 size.Height,

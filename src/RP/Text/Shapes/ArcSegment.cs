@@ -64,12 +64,12 @@ namespace RP.Text.Shapes
 
 		public IEnumerable<CAed.aAet> ToCurves(ref global::Quaratia.Geometry.Vector2D startPoint)
 		{
-			JVKG.kVK3 matrix;
+			global::Geometry.Matrix matrix;
 			// Unrotated case uses a pure scale; otherwise the matrix rotates by the angle and then
 			// scales, mapping the ellipse onto a unit circle.
 			if (tVuE.XVuG.cVuv(rotation, 1e-05))
 			{
-				matrix = new JVKG.kVK3();
+				matrix = new global::Geometry.Matrix();
 				matrix.lVKv(1.0 / radius.Width);
 				matrix.XVKK(1.0 / radius.Height);
 			}

@@ -30,7 +30,7 @@ keepOriginal = true;
             // The padding is 0.14 inches on each axis, converted into the column render's own
             // measurement units before it is added to the bounds.
             var padding =
-                c1Rc.l1RN.q1Ro(Quaratia.Platform.DiagramUnits.Inches,
+                global::Quaratia.Platform.PlatformEnumExtensions.q1Ro(Quaratia.Platform.DiagramUnits.Inches,
                     columnRender.rFrX().MeasurementUnits, new global::Geometry.Size2D(.14,.14));
             var columnBounds = GetColumnBounds(sourceRendersInline);
             columnBounds = InflateBounds(columnBounds, padding);
@@ -45,7 +45,7 @@ keepOriginal = true;
             var inflatedBounds = PAZt.WAZz(columnBounds,tmpBmp);
             // Under this box model the image is grown by one unit, so that an edge on the far
             // boundary is not clipped.
-            if (c1Rc.l1RN.u1RL(columnRender.rFrX().BoxModel)) {
+            if (global::Quaratia.Platform.PlatformEnumExtensions.u1RL(columnRender.rFrX().BoxModel)) {
                 inflatedBounds.Size +=1;
             }
 

@@ -481,7 +481,7 @@ namespace DesktopRP.Prototype.UI.Views
             this.propertiesGrid.qUZS();
             this.propertiesGrid.eUZK();
             foreach (string name in this.properties.PA9J())
-                this.propertiesGrid.CUXJ(new string[] { name, c1Rc.l1RN.U1RS(this.properties.IA97(name)) });
+                this.propertiesGrid.CUXJ(new string[] { name, global::Quaratia.Platform.PlatformEnumExtensions.U1RS(this.properties.IA97(name)) });
             this.propertiesGrid.LUZu();
             // Views show property names and types, so any change to properties also rebuilds the
             // view grid.
@@ -1101,7 +1101,7 @@ namespace DesktopRP.Prototype.UI.Views
                 foreach (aAHd.DAHt property in this.selectedView.fA99())
                 {
                     string name = property.Name;
-                    this.viewPropertiesGrid.CUXJ(new string[] { name, c1Rc.l1RN.U1RS(this.properties.IA97(name)) });
+                    this.viewPropertiesGrid.CUXJ(new string[] { name, global::Quaratia.Platform.PlatformEnumExtensions.U1RS(this.properties.IA97(name)) });
                 }
                 this.addViewPropertyList.PONF(this.GetAvailableViewPropertyNames());
             }

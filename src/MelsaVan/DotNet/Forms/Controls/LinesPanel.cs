@@ -774,12 +774,12 @@ namespace MelsaVan.DotNet.Forms.Controls
         private void OnListSelectionChanged(object sender, EventArgs e)
         {
             this.UpdateMoveState();
-            this.selectionChangedHandlers.QTKX(this, e);
+            this.selectionChangedHandlers.Raise(this, e);
         }
 
         protected internal void OnContentsChanged(EventArgs e)
         {
-            this.contentsChangedHandlers.QTKX(this, e);
+            this.contentsChangedHandlers.Raise(this, e);
         }
 
         protected virtual void MoveSelectedItemsTo(int targetIndex)
@@ -942,27 +942,27 @@ namespace MelsaVan.DotNet.Forms.Controls
 
         private void OnCanMoveUpChanged(EventArgs e)
         {
-            this.canMoveUpChangedHandlers.QTKX(this, e);
+            this.canMoveUpChangedHandlers.Raise(this, e);
         }
 
         private void OnCanMoveDownChanged(EventArgs e)
         {
-            this.canMoveDownChangedHandlers.QTKX(this, e);
+            this.canMoveDownChangedHandlers.Raise(this, e);
         }
 
         private void OnCanRemoveChanged(EventArgs e)
         {
-            this.canRemoveChangedHandlers.QTKX(this, e);
+            this.canRemoveChangedHandlers.Raise(this, e);
         }
 
         private void OnCanEditChanged(EventArgs e)
         {
-            this.canEditChangedHandlers.QTKX(this, e);
+            this.canEditChangedHandlers.Raise(this, e);
         }
 
         private void OnCanDuplicateChanged(EventArgs e)
         {
-            this.canDuplicateChangedHandlers.QTKX(this, e);
+            this.canDuplicateChangedHandlers.Raise(this, e);
         }
 
         protected override I2Z.b24 lCRg()

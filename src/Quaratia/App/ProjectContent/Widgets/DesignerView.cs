@@ -2,7 +2,7 @@ using System;
 
 namespace Quaratia.App.ProjectContent.Widgets
 {
-    public partial class DesignerView : WCH.TCU
+    public partial class DesignerView : GridDefinitions.GridDefinition
     {
         #region --- Zoom methods ---
 

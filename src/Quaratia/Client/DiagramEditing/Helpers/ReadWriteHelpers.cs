@@ -23,7 +23,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             foreach (var box in imageBoxes)
             {
                 var boxRect = box.SizingRect;
-                JVKG.kVK3 sizing = global::Quaratia.Geometry.Vector2D.CreateRotation(boxRect.Center, boxRect.DFcU(), boxRect.jFcO());
+                global::Geometry.Matrix sizing = global::Quaratia.Geometry.Vector2D.CreateRotation(boxRect.Center, boxRect.DFcU(), boxRect.jFcO());
 
                 try
                 {
@@ -60,7 +60,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// <summary>
         /// Creates one object for each run of graphics that share a style and adds a single create command for them.
         /// </summary>
-        public static void AddFlattenedObjects(object tree, object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, List<R1w1.D1wy> commands)
+        public static void AddFlattenedObjects(object tree, object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, List<R1w1.D1wy> commands)
         {
             var imageBox2 = (eI6b.FI6j)imageBox;
             var imageBoxSizing2 = (NA5v.GA5f)imageBoxSizing;
@@ -76,7 +76,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             commands.Add(s1G4.ObjectsEditAction.CreateAddAction(objects, imageBox2.OI4z(), imageBox2.yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
         }
 
-        public static void AddLayeredObjects(object tree, object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, List<R1w1.D1wy> commands)
+        public static void AddLayeredObjects(object tree, object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, List<R1w1.D1wy> commands)
         {
             var result = Layers(tree, imageBox, imageBoxSizing, rotationMatrix, ref commands);
 
@@ -104,14 +104,14 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             CollectGraphics(group, targetPage, ref textBoxes);
 
             return GroupByStyle(textBoxes)
-                .Select(sameStyleGroup => CreateObject(targetPage, sameStyleGroup, group.dAat, JVKG.kVK3.BVK6()))
+                .Select(sameStyleGroup => CreateObject(targetPage, sameStyleGroup, group.dAat, global::Geometry.Matrix.BVK6()))
                 .ToList();
         }
 
         /// <summary>
         /// Turns lists and groups into layers, single graphics into objects and texts into one object per line.
         /// </summary>
-        private static eI6b.FI6j Layers(object tree, object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, ref List<R1w1.D1wy> edits)
+        private static eI6b.FI6j Layers(object tree, object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, ref List<R1w1.D1wy> edits)
         {
             // Lists and groups become layers, and plain graphics become objects. Anything else
             // yields null and is skipped.
@@ -146,7 +146,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return layer;
         }
 
-        private static TextRectObject CreateGraphicObject(object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, List<R1w1.D1wy> edits, object graphic)
+        private static TextRectObject CreateGraphicObject(object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, List<R1w1.D1wy> edits, object graphic)
         {
             ((dAS7.rASk)graphic).eFNh(true);
             var result = CreateObject(((wORE.RORG)imageBox).FORD(), new List<dAS7.rASk>() { (dAS7.rASk)graphic }, imageBoxSizing, rotationMatrix);
@@ -155,7 +155,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return result;
         }
 
-        private static eI6b.FI6j CreatePathListLayer(object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, ref List<R1w1.D1wy> edits, List<dAS7.rASk> children, object name)
+        private static eI6b.FI6j CreatePathListLayer(object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, ref List<R1w1.D1wy> edits, List<dAS7.rASk> children, object name)
         {
             // An empty list gives null. A single child is handled directly and never wrapped in a
             // layer.
@@ -210,7 +210,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// <summary>
         /// Create the vector, text or image object for the first graphic of the group.
         /// </summary>
-        private static TextRectObject CreateObject(object page, List<dAS7.rASk> graphics, object imageBoxSizing, JVKG.kVK3 rotationMatrix)
+        private static TextRectObject CreateObject(object page, List<dAS7.rASk> graphics, object imageBoxSizing, global::Geometry.Matrix rotationMatrix)
         {
             var graphic = graphics.First();
 
@@ -291,7 +291,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return new ImageBox((cOam.GOad)page);
         }
 
-        private static void PlaceObject(object imageBoxSizing, JVKG.kVK3 rotationMatrix, object shapePath, object graphic)
+        private static void PlaceObject(object imageBoxSizing, global::Geometry.Matrix rotationMatrix, object shapePath, object graphic)
         {
             var obj = (eI6b.FI6j)shapePath;
             obj.BI6D(GetLocation(obj.Rect, imageBoxSizing, rotationMatrix), false, true);
@@ -390,7 +390,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             imageBoxSizing = FA45.EA4P.JA8x(bounds, rotation);
         }
 
-        private static global::Quaratia.Geometry.Vector2D GetLocation(object rect, object imageBoxSizing, JVKG.kVK3 sizing)
+        private static global::Quaratia.Geometry.Vector2D GetLocation(object rect, object imageBoxSizing, global::Geometry.Matrix sizing)
         {
             var vector = (NA5v.GA5f)rect;
             var boxSizing = (NA5v.GA5f)imageBoxSizing;
@@ -898,7 +898,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // there is at least one object.
             if (objects.Any())
             {
-                var message = image.oOWp();
+                var message = image.GetConversionWarning();
                 if (message != null)
                     KUeR.rUeC.RUe4(message.Item1, message.Item2, ((XOFN.YOFg)editor).uOFt(objects.First().Location + global::Quaratia.Geometry.Vector2D.Ten), true);
             }
@@ -909,7 +909,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         public static K1oZ.c1oX CreateImageCommand<T>(T imageBox, SOWk.CacheableImageSource image) where T : eI6b.FI6j
         {
             var command = new K1oZ.c1oX(new List<eI6b.FI6j> { imageBox }, false);
-            ((eI6b.FI6j)imageBox).wIPe(Quaratia.Constants.PName.IMAGE, image.TOXW() ? SOWk.CacheableImageSource.wOXK : image, true, true);
+            ((eI6b.FI6j)imageBox).wIPe(Quaratia.Constants.PName.IMAGE, image.HasNoStream() ? SOWk.CacheableImageSource.Missing : image, true, true);
             return command;
         }
 
@@ -1055,15 +1055,15 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 imageName = "image";
             }
 
-            var finalImage = SOWk.CacheableImageSource.oOXu;
+            var finalImage = SOWk.CacheableImageSource.Empty;
             // -1 skips the size check entirely. 0 and 1 are passed on to OptimizeIfTooLarge.
             if (forceOptimize != -1)
             {
                 finalImage = OptimizeIfTooLarge(VUyP.qUy6.YUyp(image, "", -1, true), forceOptimize);
                 // When optimization produced data, later steps work on the optimized image rather
                 // than the original.
-                if (finalImage.COXx())
-                    image = finalImage.VOXO();
+                if (finalImage.HasValue())
+                    image = finalImage.GetImage();
             }
 
             // Images with 48 or 64 bits per pixel are redrawn onto a new image before encoding.
@@ -1084,7 +1084,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
             // The optimized data is returned as is. Otherwise the image is encoded with an empty
             // name and the -1 resolution passed everywhere else here.
-            if (finalImage.COXx())
+            if (finalImage.HasValue())
                 return finalImage;
 
             return VUyP.qUy6.YUyp(image, "", -1, true);
@@ -1096,7 +1096,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // one of them counts as too large. The same limits are repeated in FindLargeImages and
             // FilterLargeImages and must stay in step.
             if (!(image.Length > 500000 || image.Width > 2000 || image.Height > 4000))
-                return SOWk.CacheableImageSource.oOXu;
+                return SOWk.CacheableImageSource.Empty;
 
             // forceOptimize 0 asks the user, 1 optimizes without asking, and any other value
             // skips. A refusal turns into -1.
@@ -1104,7 +1104,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 forceOptimize = B12G.C123.S12e(AIVB.sIVi.UIVh("The image is too large. Do you wish to optimize it? This may degrade the quality of the image."), null) ? 1 : -1;
 
             if (forceOptimize != 1)
-                return SOWk.CacheableImageSource.oOXu;
+                return SOWk.CacheableImageSource.Empty;
 
             var result = OptimizeImage(image, AIVB.sIVi.UIVh("image"), out string message);
             ReportOptimization(message);
@@ -1119,7 +1119,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var sendImageBoxes = new Dictionary<eI6b.FI6j, SOWk.CacheableImageSource>();
             foreach (var obj in ((SIDp.xID2)page).DiagramObjects)
             {
-                var image = SOWk.CacheableImageSource.oOXu;
+                var image = SOWk.CacheableImageSource.Empty;
                 if (obj is VectorShape vectorShape)
                     image = vectorShape.wI8D().BackImage;
                 else if (obj is ImageBox imageBox)
@@ -1242,7 +1242,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 var imageProperty = style.IO2r();
                 // A null crop result clears the image of this state instead of keeping the old
                 // one.
-                imageProperty.Value = image == null ? SOWk.CacheableImageSource.oOXu : VUyP.qUy6.uUyz(image, oldImage.cOXT());
+                imageProperty.Value = image == null ? SOWk.CacheableImageSource.Empty : VUyP.qUy6.uUyz(image, oldImage.cOXT());
             }
         }
 
@@ -1293,7 +1293,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         private static EAkj.xAkT CropRight(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
-            var original = imageData.VOXO().Size;
+            var original = imageData.GetImage().Size;
             // The kept width is the share of the sizing width that remains, mapped to pixels and
             // never below 1. Sizing width 200, amount 50 and image width 400 give 300, cut from X
             // 100.
@@ -1304,7 +1304,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         public static EAkj.xAkT CropLeft(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
-            var original = imageData.VOXO().Size;
+            var original = imageData.GetImage().Size;
             // Amount maps from sizing units to pixels. Sizing width 200, amount 50 and image width
             // 400 keep 100 pixels from the left edge. A result of 0 is raised to 1.
             double width = tVuE.XVuG.CVuK(amount / sizingRect.Width * original.Width, 0, MidpointRounding.AwayFromZero);
@@ -1319,7 +1319,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         public static EAkj.xAkT CropTop(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
-            var original = imageData.VOXO().Size;
+            var original = imageData.GetImage().Size;
             double height = tVuE.XVuG.CVuK(amount / sizingRect.Height * original.Height, 0, MidpointRounding.AwayFromZero);
             if (height == 0)
             {
@@ -1332,7 +1332,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         public static EAkj.xAkT CropBottom(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
-            var original = imageData.VOXO().Size;
+            var original = imageData.GetImage().Size;
             // Same scaling as CropRight, but vertical. The kept rows are taken from the bottom of
             // the image.
             double height = tVuE.XVuG.CVuK((1 - amount / sizingRect.Height) * original.Height, 0, MidpointRounding.AwayFromZero);

@@ -639,7 +639,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     StateTree.Client = null;
                 }
                 // Subscribers are notified after the tree has been populated or torn down.
-                dropDownVisibleChangedHandlers.QTKX(sender, e);
+                dropDownVisibleChangedHandlers.Raise(sender, e);
             }
 
             private void PopulateTree()
@@ -861,7 +861,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                         truncated = true;
                         text = text.Remove(text.Length - 1).Trim();
                         textWidth = GnV.JnP.AsDf(string.Concat(text, wxDc.FxDB.bJku(32214)), Font, 10000d, true).Width + 15d;
-                        if (MelsaVan.StringExtensions.IsEmpty(text))
+                        if (global::MelsaVan.StringExtensions.IsEmpty(text))
                         {
                             break;
                         }

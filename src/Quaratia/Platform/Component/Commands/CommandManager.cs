@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using C5a;
 using DrkD;
-using dXe;
+using WeakEvents;
 
 namespace Quaratia.Platform.Component.Commands
 {
 	public class CommandManager
 	{
-		private readonly GXy<j5B<irkI>> OnCommandRegistered;
-		private readonly GXy<j5B<irkI>> OnCommandUnregistered;
+		private readonly WeakEvent<j5B<irkI>> OnCommandRegistered;
+		private readonly WeakEvent<j5B<irkI>> OnCommandUnregistered;
 		private readonly List<zrkd.Separator> _separators;
 		private readonly Dictionary<string, irkI> _commands;
 		private readonly List<Vrk8.mrka> _menus;
@@ -43,12 +43,12 @@ namespace Quaratia.Platform.Component.Commands
 
 		private void OnOnCommandRegistered(j5B<irkI> a)
 		{
-			OnCommandRegistered.C24H(this, a);
+			OnCommandRegistered.Raise(this, a);
 		}
 
 		private void OnOnCommandUnregistered(j5B<irkI> a)
 		{
-			OnCommandUnregistered.C24H(this, a);
+			OnCommandUnregistered.Raise(this, a);
 		}
 
 		/// <summary>
@@ -191,8 +191,8 @@ namespace Quaratia.Platform.Component.Commands
 
 		public CommandManager()
 		{
-			OnCommandRegistered = new GXy<j5B<irkI>>();
-			OnCommandUnregistered = new GXy<j5B<irkI>>();
+			OnCommandRegistered = new WeakEvent<j5B<irkI>>();
+			OnCommandUnregistered = new WeakEvent<j5B<irkI>>();
 			_separators = new List<zrkd.Separator>();
 			_commands = new Dictionary<string, irkI>();
 			_menus = new List<Vrk8.mrka>();

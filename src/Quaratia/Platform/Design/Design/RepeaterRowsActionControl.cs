@@ -15,15 +15,15 @@ namespace Quaratia.Platform.Design.Design
         private List<Guid> sortedLinks;
 
         private lCS.RadioButtonSet targetGroup;
-        private WCH.TCU targetGrid;
+        private GridDefinitions.GridDefinition targetGrid;
         private wOW.HO2 thisOption;
         private wOW.HO2 rowsOption;
         private wOW.HO2 ruleOption;
         private wOW.HO2 markedOption;
-        private WCH.TCU rowsPanel;
+        private GridDefinitions.GridDefinition rowsPanel;
         private eCr.MCy rowsHint;
         private nCs.HCP rowsTextbox;
-        private WCH.TCU rulePanel;
+        private GridDefinitions.GridDefinition rulePanel;
         private nCs.HCP ruleTextbox;
         private GWa.DWZ ruleButton;
         private OR9.TRR valuesTable;
@@ -46,9 +46,9 @@ namespace Quaratia.Platform.Design.Design
             targetGroup = new lCS.RadioButtonSet();
             targetGroup.aqNP(new EventHandler<B5z.g5l>(OnTargetChanged));
 
-            targetGrid = new WCH.TCU();
-            targetGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            targetGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3, HCJ.lCo.xYr3 });
+            targetGrid = new GridDefinitions.GridDefinition();
+            targetGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            targetGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
 
             thisOption = new wOW.HO2("", ControlSize.Regular, true, false, false, true);
             thisOption.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(80412));
@@ -66,9 +66,9 @@ namespace Quaratia.Platform.Design.Design
             targetGrid.LYU6(new Qw3.kwG[] { thisOption, rowsOption, ruleOption, markedOption });
             targetGroup.lYUx(targetGrid, true);
 
-            rowsPanel = new WCH.TCU();
-            rowsPanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            rowsPanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            rowsPanel = new GridDefinitions.GridDefinition();
+            rowsPanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            rowsPanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             rowsPanel.vYrz(5d);
             rowsPanel.Visible = false;
 
@@ -83,14 +83,14 @@ namespace Quaratia.Platform.Design.Design
 
             rowsPanel.LYU6(new Qw3.kwG[] { rowsTextbox, rowsHint });
 
-            rulePanel = new WCH.TCU();
-            rulePanel.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            rulePanel.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+            rulePanel = new GridDefinitions.GridDefinition();
+            rulePanel.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            rulePanel.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             rulePanel.Visible = false;
 
-            WCH.TCU ruleRow = new WCH.TCU();
-            ruleRow.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
-            ruleRow.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+            GridDefinitions.GridDefinition ruleRow = new GridDefinitions.GridDefinition();
+            ruleRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
+            ruleRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
             ruleRow.eYjO(0d);
 
             ruleTextbox = rMT.uMv.mGkT();
@@ -403,10 +403,10 @@ namespace Quaratia.Platform.Design.Design
             BjNc().E71Z(ruleTextbox.Text, ruleScope);
         }
 
-        private class ColumnValueRow : WCH.TCU
+        private class ColumnValueRow : GridDefinitions.GridDefinition
         {
-            private readonly WCH.TCU valueGrid;
-            private WCH.TCU textEditor;
+            private readonly GridDefinitions.GridDefinition valueGrid;
+            private GridDefinitions.GridDefinition textEditor;
             private nCs.HCP valueTextbox;
             private GWa.DWZ expressionButton;
             private cwp.AwM imageEditor;
@@ -416,8 +416,8 @@ namespace Quaratia.Platform.Design.Design
             private JRX.CellData imageValue;
             private JRX.CellData currentValue;
             private MzC.xzO page;
-            private readonly dfj.Ffw valueChangedHandlers = new dfj.Ffw();
-            private readonly dfj.Ffw removeRequestedHandlers = new dfj.Ffw();
+            private readonly EventHelpers.WeakEvent valueChangedHandlers = new EventHelpers.WeakEvent();
+            private readonly EventHelpers.WeakEvent removeRequestedHandlers = new EventHelpers.WeakEvent();
             public readonly string ColumnName;
             private int typeIndex;
             private bool updatingText;
@@ -456,7 +456,7 @@ namespace Quaratia.Platform.Design.Design
                 private set
                 {
                     currentValue = value;
-                    valueChangedHandlers.C24H(this, EventArgs.Empty);
+                    valueChangedHandlers.Raise(this, EventArgs.Empty);
                 }
             }
 
@@ -476,12 +476,12 @@ namespace Quaratia.Platform.Design.Design
             {
                 this.owner = owner;
                 currentValue = value;
-                qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-                CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+                qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+                CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
                 vYrz(4d);
                 tYj7(18d);
 
-                WCH.TCU header = new WCH.TCU(new HCJ.lCo[] { HCJ.lCo.KYrF }, new HCJ.lCo[] { HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+                GridDefinitions.GridDefinition header = new GridDefinitions.GridDefinition(new GridSizing.GridSize[] { GridSizing.GridSize.Fit }, new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
                 ColumnName = columnName;
                 eCr.MCy nameLabel = new eCr.MCy(columnName, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 sWC.MWO removeIcon = new LWQ.TWm();
@@ -493,7 +493,7 @@ namespace Quaratia.Platform.Design.Design
                 removeIconHolder.PYL2(new NrVy.prKz(0d, 0d, 0d, 3d));
                 header.LYU6(new Qw3.kwG[] { nameLabel, removeIconHolder });
 
-                valueGrid = new WCH.TCU(new HCJ.lCo[] { HCJ.lCo.KYrF }, new HCJ.lCo[] { HCJ.lCo.tYrE(60d, double.MinValue), HCJ.lCo.xYr3 });
+                valueGrid = new GridDefinitions.GridDefinition(new GridSizing.GridSize[] { GridSizing.GridSize.Fit }, new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(60d, double.MinValue), GridSizing.GridSize.Star });
                 valueGrid.eYjO(18d);
 
                 wWE.mWT typeCombobox = new wWE.mWT();
@@ -541,7 +541,7 @@ namespace Quaratia.Platform.Design.Design
 
             private void OnRemoveClick(object sender, P57.H55 e)
             {
-                removeRequestedHandlers.C24H(this, EventArgs.Empty);
+                removeRequestedHandlers.Raise(this, EventArgs.Empty);
             }
 
             public override void Dispose()

@@ -10,7 +10,7 @@ using CA2X;
 using dLvA;
 using eVaz;
 using fAkD;
-using JVKG;
+using kVK3 = global::Geometry.Matrix;
 using KAKc;
 using oMML;
 using TMAi;

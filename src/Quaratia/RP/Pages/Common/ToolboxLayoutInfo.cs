@@ -168,7 +168,7 @@ namespace Quaratia.RP.Pages.Common
             int index = 0;
             // When the helper rejects the anchor key, the new tab goes to the front; an anchor
             // that is not found also gives index -1 + 1 = 0, the front.
-            if (MelsaVan.StringExtensions.IsNotEmpty(afterKey))
+            if (global::MelsaVan.StringExtensions.IsNotEmpty(afterKey))
             {
                 index = GetIndex(afterKey) + 1;
             }

@@ -274,7 +274,7 @@ namespace Quaratia.RP.Types.Envelopes
             info.ClientVersion = xIFu.xIFS.cIsQ.ToString();
             var edition = Quaratia.Platform.Configuration.Configurations.Active.Edition;
             info.ClientEdition = edition.ToString();
-            info.ClientOS = EVXj.StringExtensions.cVXG(global::B12G.C123.Information.hLJv(),lLQ0.ELQe.ULf1(50154));
+            info.ClientOS = EVXj.StringExtensions.ReplaceNewLines(global::B12G.C123.Information.hLJv(),lLQ0.ELQe.ULf1(50154));
             info.ClientLangFile = AIVB.sIVi.IIVW;
             info.DotNetRelease = global::B12G.C123.Information.DotNetRelease.ToString();
             info.FirstRunTicks = yUsD.YUs7.FirstRunDate;
@@ -449,27 +449,27 @@ namespace Quaratia.RP.Types.Envelopes
                 [lLQ0.ELQe.ULf1(394018)] = this.ClientOS,
                 [lLQ0.ELQe.ULf1(394038)] = this.ClientLangFile,
                 [lLQ0.ELQe.ULf1(394070)] = this.DotNetRelease,
-                [lLQ0.ELQe.ULf1(394100)] = EVXj.StringExtensions.LVZN(this.FirstRunTicks),
-                [lLQ0.ELQe.ULf1(394130)] = EVXj.StringExtensions.LVZN(this.LastUpdateCheckTicks),
+                [lLQ0.ELQe.ULf1(394100)] = EVXj.StringExtensions.ToInvariantString(this.FirstRunTicks),
+                [lLQ0.ELQe.ULf1(394130)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateCheckTicks),
                 [lLQ0.ELQe.ULf1(393046)] = this.VersionAtLastPing,
                 [lLQ0.ELQe.ULf1(394174)] = this.LicenseState,
-                [lLQ0.ELQe.ULf1(394202)] = EVXj.StringExtensions.LVZN(this.TrialStartTicks),
-                [lLQ0.ELQe.ULf1(394236)] = EVXj.StringExtensions.LVZN(this.TrialExpirationTicks),
-                [lLQ0.ELQe.ULf1(393316)] = EVXj.StringExtensions.rVZg(this.LastUpdateShown),
-                [lLQ0.ELQe.ULf1(394280)] = EVXj.StringExtensions.LVZN(this.LastUpdateShownTicks),
-                [lLQ0.ELQe.ULf1(393392)] = EVXj.StringExtensions.rVZg(this.LastUpdateSkipped),
-                [lLQ0.ELQe.ULf1(394324)] = EVXj.StringExtensions.LVZN(this.LastUpdateSkippedTicks),
-                [lLQ0.ELQe.ULf1(394372)] = EVXj.StringExtensions.LVZN(this.LastUpdateDownloadTicks),
-                [lLQ0.ELQe.ULf1(394422)] = EVXj.StringExtensions.kVZx(this.IncludeBeta),
-                [lLQ0.ELQe.ULf1(394448)] = EVXj.StringExtensions.kVZx(this.ManualCheck),
-                [lLQ0.ELQe.ULf1(394474)] = EVXj.StringExtensions.kVZx(this.ForDebug),
-                [lLQ0.ELQe.ULf1(394494)] = EVXj.StringExtensions.kVZx(this.DoSignInActivate),
-                [lLQ0.ELQe.ULf1(394530)] = EVXj.StringExtensions.kVZx(this.DoSignInCreate),
+                [lLQ0.ELQe.ULf1(394202)] = EVXj.StringExtensions.ToInvariantString(this.TrialStartTicks),
+                [lLQ0.ELQe.ULf1(394236)] = EVXj.StringExtensions.ToInvariantString(this.TrialExpirationTicks),
+                [lLQ0.ELQe.ULf1(393316)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateShown),
+                [lLQ0.ELQe.ULf1(394280)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateShownTicks),
+                [lLQ0.ELQe.ULf1(393392)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateSkipped),
+                [lLQ0.ELQe.ULf1(394324)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateSkippedTicks),
+                [lLQ0.ELQe.ULf1(394372)] = EVXj.StringExtensions.ToInvariantString(this.LastUpdateDownloadTicks),
+                [lLQ0.ELQe.ULf1(394422)] = EVXj.StringExtensions.ToInvariantString(this.IncludeBeta),
+                [lLQ0.ELQe.ULf1(394448)] = EVXj.StringExtensions.ToInvariantString(this.ManualCheck),
+                [lLQ0.ELQe.ULf1(394474)] = EVXj.StringExtensions.ToInvariantString(this.ForDebug),
+                [lLQ0.ELQe.ULf1(394494)] = EVXj.StringExtensions.ToInvariantString(this.DoSignInActivate),
+                [lLQ0.ELQe.ULf1(394530)] = EVXj.StringExtensions.ToInvariantString(this.DoSignInCreate),
                 [lLQ0.ELQe.ULf1(394562)] = this.Licensee,
                 [lLQ0.ELQe.ULf1(229482)] = this.Key,
                 [lLQ0.ELQe.ULf1(394582)] = this.Token,
                 [lLQ0.ELQe.ULf1(73434)] = this.Email,
-                [lLQ0.ELQe.ULf1(394596)] = EVXj.StringExtensions.LVZN(this.AppliedKeyDate)
+                [lLQ0.ELQe.ULf1(394596)] = EVXj.StringExtensions.ToInvariantString(this.AppliedKeyDate)
             };
             // The keys are copied into a separate sequence first, so the dictionary can be written
             // to inside the loop without changing the collection being enumerated.

@@ -46,7 +46,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private bool suspendValueChanged;
     private bool valueChangedPending;
     private WidgetStyleComboBox.DataSource dataProvider;
-    private UJo.SearchResultEventArgs data;
+    private UJo.BJY data;
     private Gxd9.MxdE targetObject;
     private EGw.qGn widgetPicker;
     private ReadValueOperation operation;
@@ -68,7 +68,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
     protected void OnVariableAdded(EventArgs a)
     {
-      this.variableAddedHandlers.QTKX((object) this, a);
+      this.variableAddedHandlers.Raise((object) this, a);
     }
 
     public bool SuspendValueChanged
@@ -109,7 +109,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         this.valueChangedPending = true;
         return;
       }
-      this.valueChangedHandlers.QTKX((object) this, EventArgs.Empty);
+      this.valueChangedHandlers.Raise((object) this, EventArgs.Empty);
     }
 
     public WidgetStyleComboBox.DataSource DataProvider
@@ -118,19 +118,19 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       set { this.dataProvider = value; }
     }
 
-    public UJo.SearchResultEventArgs Data
+    public UJo.BJY Data
     {
       get
       {
         // An explicitly assigned value wins; the provider delegate is consulted only when nothing
         // was assigned, and its result is not cached.
-        UJo.SearchResultEventArgs result = this.data;
+        UJo.BJY result = this.data;
         if (result != null)
           return result;
         WidgetStyleComboBox.DataSource provider = this.DataProvider;
         if (provider != null)
           return provider();
-        return (UJo.SearchResultEventArgs) null;
+        return (UJo.BJY) null;
       }
       set
       {
@@ -789,7 +789,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       // Modifier-only and empty keys add nothing beyond the modifier names, so holding Ctrl alone
       // shows only the modifier text.
       if (key != AxKeys.LeftCtrl && key != AxKeys.RightCtrl && key != AxKeys.LeftAlt && key != AxKeys.RightAlt && key != AxKeys.LeftShift && key != AxKeys.RightShift && key != AxKeys.System && key != AxKeys.None)
-        text = text + (Wgh.zgc.IsEmpty((object) text) ? "" : wxDc.FxDB.bJku(81880)) + MelsaVan.StringExtensions.Description((Enum) key);
+        text = text + (Wgh.zgc.IsEmpty((object) text) ? "" : wxDc.FxDB.bJku(81880)) + global::MelsaVan.StringExtensions.Description((Enum) key);
       return wxDc.FxDB.bJku(90524) + text;
     }
 
@@ -1120,23 +1120,23 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       set { this.scope = value; }
     }
 
-    public UJo.SearchResultEventArgs PickerOwnerRepeaterData
+    public UJo.BJY PickerOwnerRepeaterData
     {
       get
       {
         if (this.PickerOwnerRepeater != null)
           return this.PickerOwnerRepeater.Data;
-        return (UJo.SearchResultEventArgs) null;
+        return (UJo.BJY) null;
       }
     }
 
-    public UJo.SearchResultEventArgs TargetRepeaterScope
+    public UJo.BJY TargetRepeaterScope
     {
       get
       {
         if (this.TargetRepeater != null)
           return this.TargetRepeater.Data;
-        return (UJo.SearchResultEventArgs) null;
+        return (UJo.BJY) null;
       }
     }
 
@@ -1307,7 +1307,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           return (Expr) errorStateCall;
         case ReadValueOperation.BooleanLiteral:
           if (this.AllowToggle)
-            return (Expr) new StringLiteral(context, (string) this.Value, (lFX.aFp) null, (UJo.SearchResultEventArgs) null, (UJo.SearchResultEventArgs) null);
+            return (Expr) new StringLiteral(context, (string) this.Value, (lFX.aFp) null, (UJo.BJY) null, (UJo.BJY) null);
           // Without toggle the stored text must parse as a bool, since Value comes from
           // unlocalized combo text.
           return (Expr) new BooleanLiteral(context, bool.Parse((string) this.Value));
@@ -1536,6 +1536,6 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       return XTx.YTs.lhMw(valueOperation, this.EditorContext is xFg.gFU);
     }
 
-    public delegate UJo.SearchResultEventArgs DataSource();
+    public delegate UJo.BJY DataSource();
   }
 }

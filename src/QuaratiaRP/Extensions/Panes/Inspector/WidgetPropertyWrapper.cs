@@ -18,13 +18,13 @@ using rMT;
 using RrbM;
 using sWC;
 using t7O;
-using WCH;
+using GridDefinitions;
 using wWE;
 using xrnm;
 
 namespace QuaratiaRP.Extensions.Panes.Inspector
 {
-    public partial class WidgetPropertyWrapper : TCU, drbs, co5
+    public partial class WidgetPropertyWrapper : GridDefinitions.GridDefinition, drbs, co5
     {
         private void HandleBooleanControlChanged(object arg1, EventArgs arg2)
         {
@@ -160,9 +160,9 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
         ) {
             // This is a two-column, one-row grid with spacing 4. The label is added first and the
             // textbox second.
-            var stack = new TCU();
-            stack.qYrN(new[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF });
-            stack.CYrC(new[] { HCJ.lCo.xYr3 });
+            var stack = new GridDefinitions.GridDefinition();
+            stack.qYrN(new[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
+            stack.CYrC(new[] { GridSizing.GridSize.Star });
             stack.eYjO(4);
             stack.lYUx(uMv.RGkL(text, false), true);
 
@@ -369,11 +369,11 @@ namespace QuaratiaRP.Extensions.Panes.Inspector
 
         private kwG AddSvgButtonsControl(ICollection<string> ids)
         {
-            TCU wrapper;
+            GridDefinitions.GridDefinition wrapper;
             MWO button;
-            wrapper = new TCU();
-            wrapper.qYrN(new[] { HCJ.lCo.KYrF });
-            wrapper.CYrC(new[] { HCJ.lCo.KYrF });
+            wrapper = new GridDefinitions.GridDefinition();
+            wrapper.qYrN(new[] { GridSizing.GridSize.Fit });
+            wrapper.CYrC(new[] { GridSizing.GridSize.Fit });
             wrapper.eYjO(5);
 
             button = new MWO(

@@ -4,7 +4,7 @@ using System.IO;
 using Der;
 using oYK;
 using B7o;
-using dfj;
+using EventHelpers;
 using dYG;
 using YDK;
 using ze4;
@@ -71,7 +71,7 @@ namespace Trike.RP10.Generators.Converted
 
 		private sic specification;
 
-		private readonly Ffw onChangeEventHandler;
+		private readonly WeakEvent onChangeEventHandler;
 
 		private bool generationDone;
 
@@ -100,7 +100,7 @@ namespace Trike.RP10.Generators.Converted
 			currentFolder = new gYS();
 			gCounter = 1;
 			masters = new IGt<eey>();
-			onChangeEventHandler = new Ffw();
+			onChangeEventHandler = new WeakEvent();
 			MasterGenerator = new bYq();
 			outputFolderDirInfo = Directory.CreateDirectory(kiq.E2Lw() + xraI.qESJ(269130));
 		}
@@ -220,12 +220,12 @@ namespace Trike.RP10.Generators.Converted
 			if (Options.CgAP())
 			{
 				PrepareSitemapPages();
-				onChangeEventHandler.C24H(this, EventArgs.Empty);
+				onChangeEventHandler.Raise(this, EventArgs.Empty);
 			}
 			if (Options.Hg62())
 			{
 				PrepareAllPages();
-				onChangeEventHandler.C24H(this, EventArgs.Empty);
+				onChangeEventHandler.Raise(this, EventArgs.Empty);
 			}
 			return true;
 		}
@@ -239,7 +239,7 @@ namespace Trike.RP10.Generators.Converted
 				if (Cancelling)
 				{
 					GenerationDone = true;
-					onChangeEventHandler.C24H(this, EventArgs.Empty);
+					onChangeEventHandler.Raise(this, EventArgs.Empty);
 					Specification.n2KG(sitemapRoot);
 					return false;
 				}
@@ -264,7 +264,7 @@ namespace Trike.RP10.Generators.Converted
 				}
 				completedPages++;
 				NextItem = Sitemap.vjc(pagesEnumerator.Current).RgB();
-				onChangeEventHandler.C24H(this, EventArgs.Empty);
+				onChangeEventHandler.Raise(this, EventArgs.Empty);
 				// Return while pages remain; once the sitemap pages run out, the all-pages section
 				// heading and list are written before the enumerator is cleared.
 				if (pagesEnumerator.MoveNext())
@@ -301,7 +301,7 @@ namespace Trike.RP10.Generators.Converted
 				}
 				completedPages++;
 				NextItem = Sitemap.vjc(allPages.Current).RgB();
-				onChangeEventHandler.C24H(this, EventArgs.Empty);
+				onChangeEventHandler.Raise(this, EventArgs.Empty);
 			}
 			else
 			{
@@ -314,7 +314,7 @@ namespace Trike.RP10.Generators.Converted
 					// root is handed to the specification.
 					sitemapRoot.Add(CurrentFolder);
 					Specification.n2KG(sitemapRoot);
-					onChangeEventHandler.C24H(this, EventArgs.Empty);
+					onChangeEventHandler.Raise(this, EventArgs.Empty);
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 using System;
 
 namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Account {
-  public class EditorJsPlaceholder : WCH.TCU {
+  public class EditorJsPlaceholder : GridDefinitions.GridDefinition {
     sWC.MWO _feature;
     sWC.MWO _serverLink;
 
@@ -26,13 +26,13 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Account {
     public EditorJsPlaceholder() {
       Lraj.eraw.uYtZJ6();
 
-      CYrC(new HCJ.lCo[] {
-        HCJ.lCo.xYr3,
-        HCJ.lCo.xYr3
+      CYrC(new GridSizing.GridSize[] {
+        GridSizing.GridSize.Star,
+        GridSizing.GridSize.Star
       });
 
-      qYrN(new HCJ.lCo[] {
-        HCJ.lCo.KYrF
+      qYrN(new GridSizing.GridSize[] {
+        GridSizing.GridSize.Fit
       });
 
       eYjO(5d);

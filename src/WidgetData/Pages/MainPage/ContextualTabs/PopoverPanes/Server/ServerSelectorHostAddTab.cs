@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
 {
-    public class ServerSelectorHostAddTab : WCH.TCU
+    public class ServerSelectorHostAddTab : GridDefinitions.GridDefinition
     {
         private readonly wWE.mWT _serverList;
-        private readonly dfj.Ffw _serverChanged;
+        private readonly EventHelpers.WeakEvent _serverChanged;
         private G7q.N7u _server;
         private readonly sO9.UIBase _serverLabelItem;
         private readonly sWC.MWO _addHostUrlLabel;
@@ -44,7 +44,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
                 }
 
                 // Listeners are told on every assignment, even when the same server is set again.
-                _serverChanged.C24H(this, EventArgs.Empty);
+                _serverChanged.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -52,11 +52,11 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
         {
             Lraj.eraw.uYtZJ6();
 
-            _serverChanged = new dfj.Ffw();
+            _serverChanged = new EventHelpers.WeakEvent();
             eYjO(5d);
             PYL2(new NrVy.prKz(0d, 10d, 0d, 0d));
-            CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
-            qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+            CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
+            qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 
             var serverLabel = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(114328)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
@@ -91,7 +91,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
         /// Takes the first and last column widths of another panel so the label and link line up
         /// with it.
         /// </summary>
-        public void MatchColumnWidths(WCH.TCU other)
+        public void MatchColumnWidths(GridDefinitions.GridDefinition other)
         {
             var firstItem = other.YYUQ(0);
             var lastItem = other.YYUQ(other.SYUU() - 1);
@@ -106,7 +106,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
             // current server is passed on. Server must not be null here.
             if (e == null || e.NqT2() == Server.yq43())
             {
-                _serverChanged.C24H(this, EventArgs.Empty);
+                _serverChanged.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -159,7 +159,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
 
             RefreshControl();
             // Listeners are told after the list is rebuilt, so they see the added server.
-            _serverChanged.C24H(this, EventArgs.Empty);
+            _serverChanged.Raise(this, EventArgs.Empty);
         }
     }
 }

@@ -1,0 +1,13 @@
+namespace Quaratia.Client.WindowlessControls
+{
+    /// <summary>
+    /// What a selectable menu item shows when it is on: a check mark, a radio dot, or its
+    /// alternative text.
+    /// </summary>
+    public enum SelectedType
+    {
+        CheckBox,
+        Radio,
+        AltText
+    }
+}

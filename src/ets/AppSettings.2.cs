@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+
+namespace ets
+{
+    /// <summary>
+    /// The accessors of AppSettings under the names build C's callers use; each one reads or
+    /// writes the setting of the same meaning in AppSettings.cs.
+    /// </summary>
+    public abstract partial class AppSettings
+    {
+        /// <summary>The auto-save interval in minutes (AutoSaveInterval).</summary>
+        public static int UvFj()
+        {
+            return AutoSaveInterval;
+        }
+
+        /// <summary>The stored list entries, at most count of them (GetLoginsRaw).</summary>
+        public static IEnumerable<string> KvF2(int count)
+        {
+            return GetLoginsRaw(count);
+        }
+
+        /// <summary>Stores the list entries in slots 1 to count (SetLoginsRaw).</summary>
+        public static void SvFf(IEnumerable<string> values, int count)
+        {
+            SetLoginsRaw(values, count);
+        }
+
+        /// <summary>Every stored login, in index order (Logins).</summary>
+        public static IEnumerable<Hvl.kvr> Jv2h()
+        {
+            return Logins;
+        }
+
+        /// <summary>The selected login, or the default one (SelectedLogin).</summary>
+        public static Hvl.kvr Tv2m()
+        {
+            return SelectedLogin;
+        }
+
+        /// <summary>Selects the login; null selects the default login (SelectedLogin).</summary>
+        public static void ov2W(Hvl.kvr login)
+        {
+            SelectedLogin = login;
+        }
+
+        /// <summary>The index of the selected login (SelectedLoginIndex).</summary>
+        public static int Rv2J()
+        {
+            return SelectedLoginIndex;
+        }
+
+        /// <summary>The login at the index, created and saved if the index has none (GetLogin).</summary>
+        public static Hvl.kvr wvF9(int index)
+        {
+            return GetLogin(index);
+        }
+
+        /// <summary>The login of the user, or null (FindLoginByUserId).</summary>
+        public static Hvl.kvr BvFC(Guid userId)
+        {
+            return FindLoginByUserId(userId);
+        }
+
+        /// <summary>The login whose host matches the host of the address, or null (GetServerfromHost).</summary>
+        public static Hvl.kvr YvFD(object host, bool isOcWorkspaceUrl = false)
+        {
+            return GetServerfromHost((string)host, isOcWorkspaceUrl);
+        }
+    }
+}
