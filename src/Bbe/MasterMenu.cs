@@ -55,14 +55,14 @@ namespace Bbe {
                 g.kFQ9(new FrKM.ErKs(hOX.TOf.Uqam().PrimaryBackgroundColor), border);
                 // The line runs from the bottom-left corner to the top-right corner, starting one
                 // pixel left so the stroke reaches the edge.
-                g.dF52(new jrK1.zrKc(hOX.TOf.Uqam().WarningColor, 1), new irxv.srxh(-1, CYQ8().Height), new irxv.srxh(CYQ8().Width - 1, 0));
+                g.dF52(new Rendering.Stroke(hOX.TOf.Uqam().WarningColor, 1), new irxv.srxh(-1, CYQ8().Height), new irxv.srxh(CYQ8().Width - 1, 0));
             }
             else
             {
                 g.kFQ9(Color.mnQn(), border);
             }
 
-            g.yF5q(new jrK1.zrKc(hOX.TOf.Uqam().SoftContrastUiColor), border);
+            g.yF5q(new Rendering.Stroke(hOX.TOf.Uqam().SoftContrastUiColor), border);
         }
     }
 }

@@ -442,7 +442,7 @@ public abstract class RsV : mEc.hEL
         double y = bounds.Top + 29.0;
         lrbk.FrbA path = g.OqSN();
         XrKJ.WrKo strokeColor = hOX.TOf.Uqam().PrimaryBorderColor;
-        jrK1.zrKc pen = strokeColor.cnQc(1.0);
+        Rendering.Stroke pen = strokeColor.cnQc(1.0);
         irxv.srxh a = new irxv.srxh(0.0, y);
         bounds = CYQ8();
         irxv.srxh b = new irxv.srxh(bounds.Right, y);

@@ -43,7 +43,7 @@ namespace BxQA {
 
         public IEnumerable<gxqi.Qxqy> FCyP() { return Wgh.zgc.WTqS<gxqi.Qxqy>(dCyR()); }
 
-        public void oCyy(TxA2.zxA9 pen, double x1, double y1, double x2, double y2) {
+        public void oCyy(global::Strokes.StrokePen pen, double x1, double y1, double x2, double y2) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             _script.Append(wxDc.FxDB.bJku(441560));
@@ -53,11 +53,11 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void oCyy(TxA2.zxA9 pen, global::Geometry.Vector2D start, global::Geometry.Vector2D end) {
+        public void oCyy(global::Strokes.StrokePen pen, global::Geometry.Vector2D start, global::Geometry.Vector2D end) {
             oCyy(pen, start.X, start.Y, end.X, end.Y);
         }
 
-        public void ICyx(TxA2.zxA9 pen, global::Geometry.Vector2D[] points) {
+        public void ICyx(global::Strokes.StrokePen pen, global::Geometry.Vector2D[] points) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             _script.Append(wxDc.FxDB.bJku(441560));
@@ -72,7 +72,7 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void tCyd(TxA2.zxA9 pen, rxAc.PathData path) {
+        public void tCyd(global::Strokes.StrokePen pen, rxAc.PathData path) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             // Path data is written only when this path differs from the last one drawn. Filling
@@ -86,20 +86,20 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void hCyh(TxA2.zxA9 pen, List<rxAc.PathData> paths) { }
+        public void hCyh(global::Strokes.StrokePen pen, List<rxAc.PathData> paths) { }
 
-        public void JCyH(TxA2.zxA9 pen, int x, int y, int width, int height) {
+        public void JCyH(global::Strokes.StrokePen pen, int x, int y, int width, int height) {
             JCyH(pen, (double)x, (double)y, (double)width, (double)height);
         }
 
-        public void JCyH(TxA2.zxA9 pen, double x, double y, double width, double height) {
+        public void JCyH(global::Strokes.StrokePen pen, double x, double y, double width, double height) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             _script.Append(wxDc.FxDB.bJku(441622) + x.ToString() + wxDc.FxDB.bJku(3172) + y.ToString() + wxDc.FxDB.bJku(3172) + width.ToString() + wxDc.FxDB.bJku(3172) + height.ToString() + wxDc.FxDB.bJku(22070));
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void JCyH(TxA2.zxA9 pen, gxqi.Qxqy rect) {
+        public void JCyH(global::Strokes.StrokePen pen, gxqi.Qxqy rect) {
             JCyH(pen, rect.X, rect.Y, rect.Width, rect.Height);
         }
 
@@ -187,7 +187,7 @@ namespace BxQA {
         /// </summary>
         private bool IsCurrentPath(rxAc.PathData path) { return _currentPath != null && path.Equals(_currentPath); }
 
-        private void AppendStroke(TxA2.zxA9 pen) {
+        private void AppendStroke(global::Strokes.StrokePen pen) {
             // Colour channels are written as 0–255, but alpha is scaled to 0–1. For example, 128
             // becomes about 0.502.
             if (pen.GmNH() is bxAi.MxAy)

@@ -47,7 +47,7 @@ namespace CBn
             graphics.kFQ9(new FrKM.ErKs(this.FYQh() ? hOX.TOf.Uqam().FloatingToolboxHeaderColor : hOX.TOf.Uqam().PublishPopupBackgroundColor), pen);
             // The border is stroked after the fill so that it stays visible on top of the
             // background.
-            graphics.yF5q(new jrK1.zrKc(hOX.TOf.Uqam().CoachMarkBackgroundColor, 1d), pen);
+            graphics.yF5q(new Rendering.Stroke(hOX.TOf.Uqam().CoachMarkBackgroundColor, 1d), pen);
             base.OnPaint(args);
         }
         

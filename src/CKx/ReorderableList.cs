@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using hOX;
 using irxv;
-using jrK1;
+using Rendering;
 using K7T;
 using N7s;
 using Qw3;
@@ -195,7 +195,7 @@ namespace CKx
             base.OnPaint(painter);
 
             var canvas = painter.OqSN();
-            canvas.rF5z(new zrKc(WrKo.QnQG(0xFF979797u)), CYQ8());
+            canvas.rF5z(new Rendering.Stroke(WrKo.QnQG(0xFF979797u)), CYQ8());
             var sortedItemAreas = GetSortedKeys(_lastMouseLocation);
             // The border is always painted. The drop marker is painted only while the drag state
             // is set.
@@ -210,7 +210,7 @@ namespace CKx
                                         ? sortedItemAreas.CYQ8().GFWh() : sortedItemAreas.CYQ8().OFWM();
                 var endHighlight = IsBelowMiddle(sortedItemAreas, _lastMouseLocation)
                                         ? sortedItemAreas.CYQ8().YFWe() : sortedItemAreas.CYQ8().lFWF();
-                canvas.dF52(new zrKc(TOf.Uqam().PrimaryUiAccentColor, 2), startHighlight + sortedItemAreas.Location, endHighlight + sortedItemAreas.Location);
+                canvas.dF52(new Rendering.Stroke(TOf.Uqam().PrimaryUiAccentColor, 2), startHighlight + sortedItemAreas.Location, endHighlight + sortedItemAreas.Location);
             }
         }
     }

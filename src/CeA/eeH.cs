@@ -209,7 +209,7 @@ namespace CeA {
 			if (!this.FyIu()) {
 				return;
 			}
-			graphics.oCyy(new TxA2.zxA9(norratra.HtN.avcn().PrimaryBorderColor), 0.0, this.Height - 1.0, this.Width - 1.0, this.Height - 1.0);
+			graphics.oCyy(new global::Strokes.StrokePen(norratra.HtN.avcn().PrimaryBorderColor), 0.0, this.Height - 1.0, this.Width - 1.0, this.Height - 1.0);
 		}
 
 		protected override void OnResize(Uvp.DvW a) {

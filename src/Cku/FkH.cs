@@ -224,12 +224,12 @@ namespace Cku
 		public override void OnPaint(v7P e){
 			base.OnPaint(e);
 			if (R7ni()) {
-				e.OqSN().dF52(new jrK1.zrKc(hOX.TOf.Uqam().aFUq(), 1d), new srxh(0d, uFwO()), new srxh(Width, uFwO()));
+				e.OqSN().dF52(new Rendering.Stroke(hOX.TOf.Uqam().aFUq(), 1d), new srxh(0d, uFwO()), new srxh(Width, uFwO()));
 			}
 			if (T7nO().A7YD()) {
-				e.OqSN().rF5z(new jrK1.zrKc(hOX.TOf.Uqam().PrimaryUiAccentColor, 2d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
+				e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().PrimaryUiAccentColor, 2d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
 			} else if (T7nO().HFdY()) {
-				e.OqSN().rF5z(new jrK1.zrKc(hOX.TOf.Uqam().aFUq(), 1d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
+				e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().aFUq(), 1d), new prxs(0d, (double)a7ci().v7cO(), Width, Height - a7ci().l7cY()));
 			}
 		}
 		
@@ -310,7 +310,7 @@ namespace Cku
 			lrbk.FrbA graphics = e.OqSN();
 			prxs bounds = H7n6.CYQ8();
 			graphics.kFQ9(new ErKs(hOX.TOf.Uqam().PrimaryUiAccentColor), urKD.rrKI.OnMK((object)bounds, 3d, new System.Nullable<prKz>(new prKz(0d)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.TopLeft));
-			jrK1.zrKc pen = new jrK1.zrKc(XrKJ.WrKo.WnfR(), 1.5);
+			Rendering.Stroke pen = new Rendering.Stroke(XrKJ.WrKo.WnfR(), 1.5);
 			prxs arrow = new prxs(bounds.X + 6d, (bounds.Cc7L() - 1d), 6d, 3d);
 			graphics.dF52(pen, KU1.E2cl(arrow.wc7U()), arrow.Y, arrow.Left, arrow.Bottom);
 			graphics.dF52(pen, KU1.E2cl(arrow.wc7U()), arrow.Y, arrow.Right, arrow.Bottom);

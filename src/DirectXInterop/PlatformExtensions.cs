@@ -22,7 +22,7 @@ using AxMatrix = NU7.LU5;
 using AxMouseButtons = Quaratia.Platform.AxMouseButtons;
 using AxMouseEvent = K7T.C7v;
 using AxPath = urKD.rrKI;
-using AxPen = jrK1.zrKc;
+using AxPen = Rendering.Stroke;
 using AxPoint = irxv.srxh;
 using AxRadialGradient = FrK8.RadialGradient;
 using AxRect = DrxM.prxs;
@@ -309,16 +309,16 @@ namespace DirectXInterop
       bool solid = pen.UnHe() == Quaratia.Platform.AxDashStyle.Solid;
       // When o2c1 holds for the miter limit, MiterOrBevel is used whatever line join the pen asks
       // for.
-      LineJoin lineJoin = NumberHelper.o2c1(pen.xnHd) ? LineJoin.MiterOrBevel : ToD2DLineJoin(pen.jnH5());
+      LineJoin lineJoin = NumberHelper.o2c1(pen.MiterLimit) ? LineJoin.MiterOrBevel : ToD2DLineJoin(pen.jnH5());
       StrokeStyleProperties properties = new StrokeStyleProperties()
       {
         StartCap = CapStyle.Flat,
         EndCap = CapStyle.Flat,
         DashCap = CapStyle.Flat,
         LineJoin = lineJoin,
-        MiterLimit = (float) pen.xnHd,
+        MiterLimit = (float) pen.MiterLimit,
         DashStyle = solid ? DashStyle.Solid : DashStyle.Custom,
-        DashOffset = (float) pen.jnHU
+        DashOffset = (float) pen.DashOffset
       };
       if (solid)
         return new StrokeStyle(GraphicsFactories.tIIO().vIIS(), properties);

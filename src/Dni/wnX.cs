@@ -91,7 +91,7 @@ namespace Dni
                 image.tnMR(pen =>
                 {
                     if (!hOX.TOf.Current.zqaQ()) return pen;
-                    return new jrK1.zrKc(pen.Color.unQJ(XrKJ.WrKo.Black, 0.2));
+                    return new Rendering.Stroke(pen.Color.unQJ(XrKJ.WrKo.Black, 0.2));
                 });
                 return icon;
             }

@@ -14,7 +14,7 @@ namespace Drxn
         /// Every interval length scales with width, so a zero width gives a pattern whose lengths
         /// are all zero.
         /// </summary>
-        internal void lcr2(jrK1.zrKc stroke, double width)
+        internal void lcr2(Rendering.Stroke stroke, double width)
         {
             switch (stroke.UnHe())
             {

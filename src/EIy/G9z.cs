@@ -21,7 +21,7 @@ using DrxM;
 using lrVk;
 using urKD;
 using XrKJ;
-using jrK1;
+using Rendering;
 
 namespace EIy
 {
@@ -299,7 +299,7 @@ namespace EIy
 				wrxR renderer = wrxR.Oc2s(style, backgroundRect, 0.0, tint);
 				renderer.PFWk();
 				zrxi target = a.LgIN();
-				zrKc outline = new zrKc(WrKo.znLg(), 0.0);
+				Rendering.Stroke outline = new Rendering.Stroke(WrKo.znLg(), 0.0);
 				renderer.zcgJ(target, outline, style.qnSb().Value, null, false);
 				// Only all-states mode draws a shadow, because only then are states drawn as
 				// separate boxes.

@@ -20,6 +20,13 @@ namespace ELT
 			this.Link = new JDx((rz2)this);
 		}
 
+		public WikiLinkInstanceDefinition(System.Guid objectId, System.Guid parentId) : base(objectId, parentId)
+		{
+			eraw.uYtZJ6();
+			this.StaticTitle = "";
+			this.Link = new JDx((rz2)this);
+		}
+
 		public JDx Link
 		{
 			get

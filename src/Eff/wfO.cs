@@ -28,7 +28,7 @@ using Quaratia.Platform.WindowlessControls;
         private global::Geometry.Vector2D placement;
         private bool drawOverlay;
         private Func<yxAb.GxAR, yxAb.GxAR> colorMapping;
-        private Func<TxA2.zxA9, TxA2.zxA9> effectMapping;
+        private Func<global::Strokes.StrokePen, global::Strokes.StrokePen> effectMapping;
         private global::Events.WeakEvent<QvZ.Sv4> splitClickHandlers;
         private ox7b.IImage image;
         private global::Quaratia.SizeD? imageSize;
@@ -170,12 +170,12 @@ using Quaratia.Platform.WindowlessControls;
             colorMapping = value;
         }
 
-        public Func<TxA2.zxA9, TxA2.zxA9> xsQN()
+        public Func<global::Strokes.StrokePen, global::Strokes.StrokePen> xsQN()
         {
             return effectMapping;
         }
 
-        public void YsQS(Func<TxA2.zxA9, TxA2.zxA9> value)
+        public void YsQS(Func<global::Strokes.StrokePen, global::Strokes.StrokePen> value)
         {
             effectMapping = value;
         }

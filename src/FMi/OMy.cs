@@ -9,7 +9,7 @@ using QxQ9;
 using pUt = global::Geometry.AffineTransform;
 using SxqS;
 using rxAc;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Ix7j;
 using bxT8;

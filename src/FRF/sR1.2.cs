@@ -6,7 +6,7 @@ using EIy;
 using E9l;
 using DrxM;
 using irxv;
-using jrK1;
+using Rendering;
 using Lrrt;
 using kHp;
 using Kdn;
@@ -337,10 +337,10 @@ namespace FRF
                 return;
             }
 
-            graphics.rF5z(new zrKc(WrKo.GnKQ(), 3.0), BoundingRect);
+            graphics.rF5z(new Rendering.Stroke(WrKo.GnKQ(), 3.0), BoundingRect);
             foreach (Erx4 erx in Ggjx(true, true, true, true, true))
             {
-                graphics.yF5q(new zrKc(WrKo.hnQT(), 2.0), rrKI.CnMo(erx, 2.0, BoxModel.BorderBox));
+                graphics.yF5q(new Rendering.Stroke(WrKo.hnQT(), 2.0), rrKI.CnMo(erx, 2.0, BoxModel.BorderBox));
             }
         }
 

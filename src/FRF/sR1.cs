@@ -47,7 +47,7 @@ namespace FRF
         public static readonly xrnm.wrnp vgqI;
         private static readonly XrKJ.WrKo zgqE;
         public static readonly FrKM.ErKs ggqe;
-        public static readonly jrK1.zrKc Bgq1;
+        public static readonly Rendering.Stroke Bgq1;
         public static readonly FrKM.ErKs agqu;
         public static readonly FrKM.ErKs dgql;
         public static readonly FrKM.ErKs mgqR;

@@ -272,7 +272,7 @@ namespace Fkc
               return;
             }
 
-            jrK1.zrKc pen = new jrK1.zrKc(hOX.TOf.Uqam().PrimaryBorderColor, 2.0);
+            Rendering.Stroke pen = new Rendering.Stroke(hOX.TOf.Uqam().PrimaryBorderColor, 2.0);
             pen.jnH1(Quaratia.Platform.AxDashStyle.Custom);
             pen.hnHF(new double[] { 2.0, 1.0 });
 
@@ -283,7 +283,7 @@ namespace Fkc
             rtG.dF52(pen, start, bounds.yc79());
           }
 
-          protected override void PFwJ(lrbk.FrbA a, jrK1.zrKc b, rHg.wHn<NkX.Ykd<tAp.uAM>> c)
+          protected override void PFwJ(lrbk.FrbA a, Rendering.Stroke b, rHg.wHn<NkX.Ykd<tAp.uAM>> c)
           {
             bool hw8 = !this.BM8();
             this.T7cu(a, b, this.xYLk(), true, hw8, true, true);

@@ -52,7 +52,7 @@ namespace Footnotes {
             frame = frame.MWMV(0);
             rxAc.PathData background = rxAc.PathData.FromRectangle(frame, 1.0, Quaratia.Platform.BoxModel.BorderBox);
             graphics.gCy3(norratra.HtN.avcn().NvIz().Pm7S(), background);
-            graphics.tCyd(new TxA2.zxA9(NxAU.smFS()), background);
+            graphics.tCyd(new global::Strokes.StrokePen(NxAU.smFS()), background);
             bxAt.VxAv format = new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near,
                 AxStringTrimming.None, AxStringFormatFlags.None) {
                 HorizontalAlignment = AxStringAlignment.Center, VerticalAlignment = AxStringAlignment.Center,

@@ -347,7 +347,7 @@ namespace FrTc
 			}
 		}
 
-		public void uF54(jrK1.zrKc pen, DrxM.prxs bounds)
+		public void uF54(Rendering.Stroke pen, DrxM.prxs bounds)
 		{
 			using (Brush brush = LrTF.GrT1.VIuv(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
@@ -630,7 +630,7 @@ namespace FrTc
 			outlineShadow.Dispose();
 		}
 
-		public void dF52(jrK1.zrKc prs, irxv.srxh from, irxv.srxh to)
+		public void dF52(Rendering.Stroke prs, irxv.srxh from, irxv.srxh to)
 		{
 			using (Brush brush = LrTF.GrT1.VIuv(prs.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
@@ -645,18 +645,18 @@ namespace FrTc
 			}
 		}
 
-		private void DrawLineSegment(jrK1.zrKc pen, irxv.srxh from, irxv.srxh to, Brush brush, StrokeStyle style)
+		private void DrawLineSegment(Rendering.Stroke pen, irxv.srxh from, irxv.srxh to, Brush brush, StrokeStyle style)
 		{
 			urKD.rrKI.AnMv(from, to, pen.Width, out irxv.srxh start, out irxv.srxh end);
 			JI1p().DrawLine(LrTF.GrT1.kIub(start), LrTF.GrT1.kIub(end), brush, (float)pen.Width, style);
 		}
 
-		public void dF52(jrK1.zrKc prs, double X1, double Y1, double X2, double Y2)
+		public void dF52(Rendering.Stroke prs, double X1, double Y1, double X2, double Y2)
 		{
 			dF52(prs, new irxv.srxh(X1, Y1), new irxv.srxh(X2, Y2));
 		}
 
-		public void qF5t(jrK1.zrKc prs, irxv.srxh[] points)
+		public void qF5t(Rendering.Stroke prs, irxv.srxh[] points)
 		{
 			if (points.Length < 2)
 			{
@@ -672,11 +672,11 @@ namespace FrTc
 			}
 		}
 
-		public void GI1U(jrK1.zrKc p, XrKJ.WrKo d, List<urKD.rrKI> shapes)
+		public void GI1U(Rendering.Stroke p, XrKJ.WrKo d, List<urKD.rrKI> shapes)
 		{
 		}
 
-		private void DrawPolyline(jrK1.zrKc pen, IEnumerable<RawVector2> points, Brush brush)
+		private void DrawPolyline(Rendering.Stroke pen, IEnumerable<RawVector2> points, Brush brush)
 		{
 			List<RawVector2> list = FHt.jHD.c2ed<RawVector2>(points);
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
@@ -714,7 +714,7 @@ namespace FrTc
 			return result;
 		}
 
-		public void aF5G(jrK1.zrKc pen, List<urKD.rrKI> shapes)
+		public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> shapes)
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
@@ -741,17 +741,17 @@ namespace FrTc
 			}
 		}
 
-		public void yF5q(jrK1.zrKc pen, urKD.rrKI shape)
+		public void yF5q(Rendering.Stroke pen, urKD.rrKI shape)
 		{
 			aF5G(pen, FHt.jHD.B2eT<urKD.rrKI>(shape));
 		}
 
-		public void rF5z(jrK1.zrKc pen, DrxM.prxs p)
+		public void rF5z(Rendering.Stroke pen, DrxM.prxs p)
 		{
 			DrawRectangleOutline(pen, LrTF.GrT1.QIuP(p));
 		}
 
-		private void DrawRectangleOutline(jrK1.zrKc pen, RawRectangleF rect)
+		private void DrawRectangleOutline(Rendering.Stroke pen, RawRectangleF rect)
 		{
 			NrVy.prKz? a = null;
 			urKD.rrKI shape = new urKD.rrKI(a, Quaratia.Platform.BoxModel.BorderBox);
@@ -761,12 +761,12 @@ namespace FrTc
 			yF5q(pen, shape);
 		}
 
-		public void rF5z(jrK1.zrKc pen, double X, double Y, double Width, double Height)
+		public void rF5z(Rendering.Stroke pen, double X, double Y, double Width, double Height)
 		{
 			DrawRectangleOutline(pen, new RawRectangleF((float)X, (float)Y, (float)(X + Width), (float)(Y + Height)));
 		}
 
-		public void rF5z(jrK1.zrKc pen, int X, int Y, int Width, int Height)
+		public void rF5z(Rendering.Stroke pen, int X, int Y, int Width, int Height)
 		{
 			DrawRectangleOutline(pen, new RawRectangleF(X, Y, X + Width, Y + Height));
 		}
@@ -1014,7 +1014,7 @@ namespace FrTc
 			// Fills a border 50 units inside x with a fixed shadow, offset (3,4), blur 5, and
 			// composites it at once with nFQ0.
 			DrxM.prxs object_rect = x.Jc7W() - 50.0;
-			jrK1.zrKc p2 = new jrK1.zrKc((PrKP.xrK4)new FrKM.ErKs(XrKJ.WrKo.InhV()));
+			Rendering.Stroke p2 = new Rendering.Stroke((PrKP.xrK4)new FrKM.ErKs(XrKJ.WrKo.InhV()));
 			using (Brush brush = LrTF.GrT1.VIuv(p2.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
 				using (StrokeStyle strokeStyle = LrTF.GrT1.qIlG(p2))

@@ -146,8 +146,8 @@ namespace GEr
             a.MF5f(state);
 
             var border = selected
-                ? new jrK1.zrKc(XrKJ.WrKo.QnQG(0xFF179AD7u), 3)
-                : new jrK1.zrKc(XrKJ.WrKo.QnQG(0xFFDEDEDEu), 1);
+                ? new Rendering.Stroke(XrKJ.WrKo.QnQG(0xFF179AD7u), 3)
+                : new Rendering.Stroke(XrKJ.WrKo.QnQG(0xFFDEDEDEu), 1);
             a.yF5q(border, shape);
 
             // Card layout from the top edge: caption at +12 (50 high), image area at +46 (128

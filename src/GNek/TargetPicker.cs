@@ -17,6 +17,24 @@ namespace GNek
 	/// </summary>
 	public class TargetPicker : CNUY.lNUB
 	{
+		/// <summary>
+		/// Starts on the first list with the initial id selected. The choice between the two
+		/// lists is offered only when allowSecondList is set (screenshots may point at either
+		/// kind; page links only at the first). The chosen id is read when the dialog closes.
+		/// </summary>
+		public TargetPicker(dIDy.DesignDocument document, Guid initialId, bool allowSecondList)
+		{
+			dLvA.DLvO.MTTr();
+			this.initialId = initialId;
+			this.selectedId = initialId;
+			this.InitializeLayout();
+			this.optionPanel.Visible = allowSecondList;
+			this.firstOption.Selected = true;
+			this.OnOptionChanged(this, null);
+			base.TNUd().CNAt(new EventHandler<O155.J15P>(this.OnTreeSelectionChanged));
+			this.AttachFocusHandler();
+		}
+
 		#region Layout
 
 		private void InitializeLayout()

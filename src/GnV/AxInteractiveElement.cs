@@ -54,7 +54,7 @@ namespace GnV
 			get { return this.BorderFillColor.Cm7N(); }
 		}
 
-		public TxA2.zxA9 BorderBrush
+		public global::Strokes.StrokePen BorderBrush
 		{
 			get { return this.BorderFillColor.lm7n(1d); }
 		}
@@ -98,7 +98,7 @@ namespace GnV
 				// The border is drawn after the fill so it stays on top.
 				if (this.is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
-					graphics.tCyd(new TxA2.zxA9(this.BorderFill.aCxG(this.asoC())), rect);
+					graphics.tCyd(new global::Strokes.StrokePen(this.BorderFill.aCxG(this.asoC())), rect);
 				}
 				else if (this.PopupTypeSet)
 				{

@@ -590,7 +590,7 @@ namespace GradientEditing {
                 border.AddEllipse((nxqb.IPointQuad)bounds);
                 using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN)) {
                     graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);
-                    graphics.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), Selected ? 2.9 : 2.5), border);
+                    graphics.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), Selected ? 2.9 : 2.5), border);
                 }
             }
         }

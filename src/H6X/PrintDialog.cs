@@ -33,6 +33,29 @@ namespace H6X
             set { _client = value; }
         }
 
+        /// <summary>
+        /// Builds the dialog for the given client; with printCurrentOnly only the scaling page is
+        /// shown, otherwise the stored print configurations are listed.
+        /// </summary>
+        public PrintDialog(Ppf.opO client, bool printCurrentOnly)
+        {
+            VxDz.txDm.oWct5B();
+            _configurationIds = new sPO.LPv<int, Guid>();
+            _newConfigurationIndex = -2;
+            _manageConfigurationsIndex = -2;
+            _selectedIndex = -1;
+            _client = client;
+            _printCurrentOnly = printCurrentOnly;
+            XsoH(H4h.k4c.ehXM);
+            CreateLayout();
+            if (!printCurrentOnly)
+            {
+                LoadConfigurations();
+            }
+            // The chosen settings are written back when the dialog closes.
+            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnSaving));
+        }
+
         private void CreateLayout()
         {
             var layout = new d01.H05();

@@ -74,7 +74,7 @@ namespace JGG
         /// </summary>
         public static void Et6H(object g, gxqi.Qxqy rectangle, nxAg.NxAU color, global::Quaratia.RectD padding, int lineHeight = 1)
         {
-            TxA2.zxA9 blackPen = new TxA2.zxA9(norratra.HtN.avcn().StrongContrastTextColor, 1.0);
+            global::Strokes.StrokePen blackPen = new global::Strokes.StrokePen(norratra.HtN.avcn().StrongContrastTextColor, 1.0);
             ((Ix7j.jx7C)g).uCyb(new bxAi.MxAy(color), rectangle);
             ((Ix7j.jx7C)g).oCyy(blackPen, rectangle.Left + padding.Left, YUv.eU2.ETB1(rectangle.fWya()), rectangle.Right - padding.Right, YUv.eU2.ETB1(rectangle.fWya()));
             ((Ix7j.jx7C)g).oCyy(blackPen, YUv.eU2.ETB1(rectangle.fWyR()), rectangle.Top + padding.Top, YUv.eU2.ETB1(rectangle.fWyR()), rectangle.Bottom - padding.Bottom);

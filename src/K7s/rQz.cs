@@ -4,7 +4,7 @@ using nxAg;
 using QvZ;
 using rvy;
 using rxAc;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 
 namespace K7s

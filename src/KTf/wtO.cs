@@ -89,7 +89,7 @@ public class wtO : JnP
         if (!secondPhase && angle == 0.0)
             return;
 
-        a.tCyd(new TxA2.zxA9(Colors[colorIndex], 2.0), path);
+        a.tCyd(new global::Strokes.StrokePen(Colors[colorIndex], 2.0), path);
     }
 
     private static global::Geometry.Vector2D PointOnCircle(global::Geometry.Vector2D a, double b, double c)

@@ -38,7 +38,7 @@ namespace LQ5
 						TreeNodeObject selected_node_tno = (object)selected_item_flcg as TreeNodeObject;
 						if (selected_node_tno == null)
 							continue;
-						CL3.EditBase edit = RootTreeNodeEdit.GetEdit(selected_node_tno.RootNode, dialog.GGJJ(), dialog.qGJk(), dialog.CollapsedImage, dialog.ExpandedImage);
+						CL3.EditBase edit = RootTreeNodeEdit.GetEdit(selected_node_tno.RootNode, dialog.GetShowIcons(), dialog.GetExtraOption(), dialog.CollapsedImage, dialog.ExpandedImage);
 						if (edit != null)
 							edits.Add(edit);
 					}

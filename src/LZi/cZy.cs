@@ -92,7 +92,7 @@ namespace LZi
       var toggle = new mf0.xft(uvO.Hv0.comment, hVv.VV2.DT1g(wxDc.FxDB.bJku(147300)), 5d, 1d);
       toggle.KsEv(true);
       toggle.KsQe(new Func<yxAb.GxAR, yxAb.GxAR>(ResolveBrush));
-      toggle.YsQS(new Func<TxA2.zxA9, TxA2.zxA9>(ResolvePen));
+      toggle.YsQS(new Func<global::Strokes.StrokePen, global::Strokes.StrokePen>(ResolvePen));
       publishOptionToggle = toggle;
       publishOptionToggle.osDP(new EventHandler<C20.a2t>(OnPublishOptionToggled));
       toggleHost = new Tto.JnPProvider(
@@ -226,7 +226,7 @@ namespace LZi
     /// This follows the same rule as the brush, using a theme pen 1 unit wide when the toggle is
     /// off.
     /// </summary>
-    private TxA2.zxA9 ResolvePen(TxA2.zxA9 a) {
+    private global::Strokes.StrokePen ResolvePen(global::Strokes.StrokePen a) {
       return (publishOptionToggle.VsE0() ? a : norratra.HtN.avcn().HCiA().lm7n(1d));
     }
   }

@@ -12,7 +12,7 @@ using QvZ;
 using SxQx = global::Quaratia.RectD;
 using rvy;
 using Tto;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using VxDz;
 using yxAb;
 namespace MHU;

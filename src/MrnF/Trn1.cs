@@ -592,12 +592,12 @@ namespace MrnF {
 		/// Zero-width pens still widen the bounds by half the pen width, which is zero, but draw
 		/// nothing.
 		/// </summary>
-		public void dF52(jrK1.zrKc pen, double x1, double y1, double x2, double y2)
+		public void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2)
 		{
 			dF52(pen, new irxv.srxh(x1, y1), new irxv.srxh(x2, y2));
 		}
 
-		public void dF52(jrK1.zrKc pen, irxv.srxh from, irxv.srxh to)
+		public void dF52(Rendering.Stroke pen, irxv.srxh from, irxv.srxh to)
 		{
 			NU7.LU5 transform = acuf();
 			irxv.srxh start;
@@ -623,7 +623,7 @@ namespace MrnF {
 			AddStroke(pen, definition, element);
 		}
 
-		public void qF5t(jrK1.zrKc pen, irxv.srxh[] points)
+		public void qF5t(Rendering.Stroke pen, irxv.srxh[] points)
 		{
 			NU7.LU5 transform = acuf();
 			irxv.srxh[] transformed;
@@ -652,12 +652,12 @@ namespace MrnF {
 			AddStroke(pen, definition, element);
 		}
 
-		public void yF5q(jrK1.zrKc pen, urKD.rrKI figure)
+		public void yF5q(Rendering.Stroke pen, urKD.rrKI figure)
 		{
 			aF5G(pen, FHt.jHD.B2eT<urKD.rrKI>(figure));
 		}
 
-		public void aF5G(jrK1.zrKc pen, List<urKD.rrKI> figures)
+		public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> figures)
 		{
 			NU7.LU5 transform = acuf();
 			prVB.NrV0 path = new prVB.NrV0(pen);
@@ -673,14 +673,14 @@ namespace MrnF {
 			ApplyClip(element);
 		}
 
-		private void AddStroke(jrK1.zrKc pen, XElement definition, XElement element)
+		private void AddStroke(Rendering.Stroke pen, XElement definition, XElement element)
 		{
 			AddDefinition(definition);
 			// The extra attribute is written only when the element already carries the checked
 			// attribute and the pen value is not zero.
-			if (element.Attribute(xraI.qESJ(442342)) != null && !oUF.KU1.g2cG(pen.jnHU, 1e-05))
+			if (element.Attribute(xraI.qESJ(442342)) != null && !oUF.KU1.g2cG(pen.DashOffset, 1e-05))
 			{
-				CcuS(element, xraI.qESJ(530354), pen.jnHU);
+				CcuS(element, xraI.qESJ(530354), pen.DashOffset);
 			}
 			AddElement(element);
 		}
@@ -711,16 +711,16 @@ namespace MrnF {
 			LcuJ(element, xraI.qESJ(530392), GetUrlReference(clipPathCache.Current));
 		}
 
-		public void rF5z(jrK1.zrKc pen, int x, int y, int width, int height)
+		public void rF5z(Rendering.Stroke pen, int x, int y, int width, int height)
 		{
 			rF5z(pen, (double)x, (double)y, (double)width, (double)height);
 		}
 
-		public void rF5z(jrK1.zrKc pen, double x, double y, double width, double height)
+		public void rF5z(Rendering.Stroke pen, double x, double y, double width, double height)
 		{
 		}
 
-		public void rF5z(jrK1.zrKc pen, DrxM.prxs rect)
+		public void rF5z(Rendering.Stroke pen, DrxM.prxs rect)
 		{
 			rF5z(pen, rect.X, rect.Y, rect.Width, rect.Height);
 		}

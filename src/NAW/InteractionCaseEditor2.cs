@@ -660,7 +660,7 @@ namespace NAW {
 				// bottom of the header.
 				graphics.FFQD(Case.MyColor.mnQn(), new DrxM.prxs(bounds.OFWM(), 10d, headerBottom));
 
-				jrK1.zrKc pen = new jrK1.zrKc(hOX.TOf.Uqam().PrimaryBorderColor, 1d);
+				Rendering.Stroke pen = new Rendering.Stroke(hOX.TOf.Uqam().PrimaryBorderColor, 1d);
 				graphics.dF52(pen, new irxv.srxh(0d, headerBottom), new irxv.srxh(Width, headerBottom));
 			}
 
@@ -887,7 +887,7 @@ namespace NAW {
 
 				public override void OnPaint(N7s.v7P args) {
 					base.OnPaint(args);
-					jrK1.zrKc pen = new jrK1.zrKc(hOX.TOf.Uqam().PrimaryBorderColor, 1d);
+					Rendering.Stroke pen = new Rendering.Stroke(hOX.TOf.Uqam().PrimaryBorderColor, 1d);
 					lrbk.FrbA graphics = args.OqSN();
 					graphics.dF52(pen, new irxv.srxh(0d, CYQ8().sc7d()), new irxv.srxh(Width, CYQ8().sc7d()));
 				}

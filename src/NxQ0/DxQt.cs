@@ -22,7 +22,7 @@ using SxQx = global::Quaratia.RectD;
 using qxug;
 using rxAc;
 using sxQR;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using Uxqk;
 using UxQp;
 using vxQD;

@@ -76,7 +76,7 @@ namespace OGC
             else
             {
                 nxAg.NxAU borderColor = nxAg.NxAU.vm72(4289769648u);
-                TxA2.zxA9 pen = borderColor.lm7n(1.0);
+                global::Strokes.StrokePen pen = borderColor.lm7n(1.0);
                 norratra.HtN.CveV(graphics, marker, pen, global::Quaratia.RectD.Zero);
             }
         }

@@ -156,7 +156,7 @@ namespace OSb
                 graphics.gCy3(fill.Pm7S(), box);
                 // Divides the stroke width by the editor scale so the border stays one pixel wide
                 // at any zoom.
-                TxA2.zxA9 pen = new TxA2.zxA9(nxAg.NxAU.Black, 1d / Editor.BMAA());
+                global::Strokes.StrokePen pen = new global::Strokes.StrokePen(nxAg.NxAU.Black, 1d / Editor.BMAA());
                 graphics.tCyd(pen, box);
             }
         }

@@ -14,7 +14,7 @@ using Qc5;
 using SxQx = global::Quaratia.RectD;
 using rxAc;
 using SxqS;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YJv;

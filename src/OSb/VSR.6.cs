@@ -19,7 +19,7 @@ using UYE;
 using YJv;
 using Ix7j;
 using xD9g;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using P1lo;
 using fM3;
 using vxqL = global::Geometry.Vector2D;

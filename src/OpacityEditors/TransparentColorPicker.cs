@@ -232,7 +232,7 @@ namespace HueSliders
 				for (int i = 0; i < Height; i++)
 				{
 					// i / Height goes from 0 toward 1, and the top row starts at hue 0.
-					graphics.oCyy(new TxA2.zxA9(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new global::Geometry.Vector2D(asoC().Right, i), new global::Geometry.Vector2D(asoC().Left, i));
+					graphics.oCyy(new global::Strokes.StrokePen(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new global::Geometry.Vector2D(asoC().Right, i), new global::Geometry.Vector2D(asoC().Left, i));
 				}
 			}
 			finally
@@ -281,7 +281,7 @@ namespace OpacityThumbs
 			{
 				graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);
 
-				graphics.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 2.5), outline);
+				graphics.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2.5), outline);
 			}
 			finally
 			{
@@ -332,7 +332,7 @@ namespace HueThumbs
 			{
 				graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);
 
-				graphics.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 2.5), outline);
+				graphics.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2.5), outline);
 			}
 			finally
 			{

@@ -34,7 +34,7 @@ namespace P7k
             return hVv.VV2.DT1g(wxDc.FxDB.bJku(37426));
         }
 
-        public override tn0.Vnt FCQQ()
+        public override tn0.Vnt GetCache()
         {
             return this.Host;
         }

@@ -1,5 +1,5 @@
 using DrxM;
-using jrK1;
+using Rendering;
 using lrbk;
 using Mkh;
 using N7s;
@@ -68,7 +68,7 @@ namespace PAh
             }
 
             WrKo markerColor = WrKo.QnQG(4289769648u);
-            zrKc pen = markerColor.cnQc(1);
+            Rendering.Stroke pen = markerColor.cnQc(1);
 
             hOX.TOf.NqMd(graphics, marker, pen, prKz.Enpm());
         }

@@ -356,11 +356,11 @@ namespace PM6
                 if (vectorImages.Count > 0)
                 {
                     var converter = new gjp.ImageOptimizationDialog(Client);
-                    converter.HhGi(vectorImages);
+                    converter.SourceImages = vectorImages;
                     converter.Khp2();
-                    if (converter.KhG1() != null)
-                        g0X.r0p.VswQ(converter.KhG1().Item1, converter.KhG1().Item2, converter.KhG1().Item3);
-                    converted = converter.khGP();
+                    if (converter.FailedDocument != null)
+                        g0X.r0p.VswQ(converter.FailedDocument.Item1, converter.FailedDocument.Item2, converter.FailedDocument.Item3);
+                    converted = converter.OptimizedImages;
                 }
                 if (Wgh.zgc.tTqa(converted))
                     foreach (var i in converted)

@@ -99,7 +99,7 @@ namespace PM6
             using (cMSb(context, false))
             {
                 // Highlighted outlines are drawn 1.5 wide, others 1.0.
-                TxA2.zxA9 editorOutline = new TxA2.zxA9(style, isHighlighted ? 1.5 : 1.0);
+                global::Strokes.StrokePen editorOutline = new global::Strokes.StrokePen(style, isHighlighted ? 1.5 : 1.0);
                 // The first corner is repeated at the end so the four-corner path closes back on
                 // its start.
                 rxAc.PathData fillPath = new rxAc.PathData(new global::Geometry.Vector2D[]

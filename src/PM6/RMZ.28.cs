@@ -564,11 +564,11 @@ namespace PM6
                 if (images.Count > 0)
                 {
                     gjp.ImageOptimizationDialog importer = new gjp.ImageOptimizationDialog(Client);
-                    importer.HhGi(images);
+                    importer.SourceImages = images;
                     importer.Khp2();
-                    if (importer.KhG1() != null)
-                        g0X.r0p.VswQ(importer.KhG1().Item1, importer.KhG1().Item2, importer.KhG1().Item3, false);
-                    importedImages = importer.khGP();
+                    if (importer.FailedDocument != null)
+                        g0X.r0p.VswQ(importer.FailedDocument.Item1, importer.FailedDocument.Item2, importer.FailedDocument.Item3, false);
+                    importedImages = importer.OptimizedImages;
                 }
                 if (Wgh.zgc.tTqa(importedImages))
                 {

@@ -372,7 +372,7 @@ namespace PM6 {
             graphics.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
             using (IDisposable disabled = cMSb(graphics, false)) {
                 for (var i = 0; i < pagePoints.Length; i += 2) {
-                    var pen = new TxA2.zxA9(color, 1.0);
+                    var pen = new global::Strokes.StrokePen(color, 1.0);
                     var start = pagePoints[i];
                     var end = pagePoints[i + 1];
                     // Endpoints are rounded away from zero to whole units after the page-to-world

@@ -16,7 +16,7 @@ using pdN;
 using PFE.SFh;
 using rxAc;
 using S2p;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
@@ -245,7 +245,7 @@ namespace PM6
 			{
 				if (this.IsSelected() || this.LMLz() || this.IsHighlighted() || this.sMjZ())
 				{
-					zxA9 pen = zxA9.gmNZ(HtN.avcn().pvE2(), 1.0);
+					zxA9 pen = zxA9.CreateDashed(HtN.avcn().pvE2(), 1.0);
 					PathData outline = PathData.FromRectangle(area.MWMV(0), 1.0, BoxModel.BorderBox);
 					context.tCyd(pen, outline);
 				}

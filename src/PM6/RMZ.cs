@@ -317,7 +317,7 @@ namespace PM6 {
       // to later drawing.
       Qx74.Nx7L state = context.Save();
       context.jCyk();
-      TxA2.zxA9 pen = new TxA2.zxA9(nxAg.NxAU.Nm9c(), 1.0);
+      global::Strokes.StrokePen pen = new global::Strokes.StrokePen(nxAg.NxAU.Nm9c(), 1.0);
       G2e.a2K.bvxH(pen, Quaratia.Platform.LineStyle.MediumDash);
       // The vertical guide spans the full visible height, and the horizontal guide below spans the
       // full width.
@@ -500,7 +500,7 @@ namespace PM6 {
         } else {
           color = norratra.HtN.avcn().EvE9();
         }
-        TxA2.zxA9 pen = new TxA2.zxA9(color, emphasized ? 1.5 : 1.0);
+        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(color, emphasized ? 1.5 : 1.0);
         // The first corner is repeated at the end so the outline closes.
         rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.GetTopLeft(), outline.GetTopRight(), outline.GetBottomRight(), outline.GetBottomLeft(), outline.GetTopLeft() });
         path.ClosePath();

@@ -32,7 +32,7 @@ namespace PM6 {
 			scope = cMSb(state.gfx, false);
 			
 			try {
-				TxA2.zxA9 pen = new TxA2.zxA9(pdN.Yd3.ObjectSnapLineColor);
+				global::Strokes.StrokePen pen = new global::Strokes.StrokePen(pdN.Yd3.ObjectSnapLineColor);
 				
 				pen.jmNj(Quaratia.Platform.AxDashStyle.Dash);
 				

@@ -16,7 +16,7 @@ namespace PQD
                 public override void Render(lrbk.FrbA graphics)
                 {
                     qrxm.Irxp bounds = this.fOSb();
-                    jrK1.zrKc pen = new jrK1.zrKc(XrKJ.WrKo.GnKQ(), 1.0);
+                    Rendering.Stroke pen = new Rendering.Stroke(XrKJ.WrKo.GnKQ(), 1.0);
                     pen.jnH1(Quaratia.Platform.AxDashStyle.Dash);
                     if (l50.i5Q.Vertical(this.Orientation))
                     {

@@ -645,7 +645,7 @@ namespace Pbk
 				using (lrVk.hrVA.vnvb(graphics, default(irxv.srxh), double.NaN, double.NaN))
 				{
 					graphics.gFQJ(0.0, 0.0, 4.0, XrKJ.WrKo.Black, true);
-					graphics.yF5q(new jrK1.zrKc(XrKJ.WrKo.WnfR(), this.Selected ? 2.9 : 2.5), shape);
+					graphics.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR(), this.Selected ? 2.9 : 2.5), shape);
 				}
 			}
 		}

@@ -155,7 +155,7 @@ namespace PxAo
 
         private Func<yxAb.GxAR, yxAb.GxAR> _brushTransform;
 
-        private Func<TxA2.zxA9, TxA2.zxA9> _penTransform;
+        private Func<global::Strokes.StrokePen, global::Strokes.StrokePen> _penTransform;
 
         private readonly long _length;
 
@@ -177,12 +177,12 @@ namespace PxAo
             _brushTransform = a;
         }
 
-        public Func<TxA2.zxA9, TxA2.zxA9> Imez()
+        public Func<global::Strokes.StrokePen, global::Strokes.StrokePen> Imez()
         {
             return _penTransform ?? (pen => pen);
         }
 
-        public void dmcw(Func<TxA2.zxA9, TxA2.zxA9> a)
+        public void dmcw(Func<global::Strokes.StrokePen, global::Strokes.StrokePen> a)
         {
             _penTransform = a;
         }
@@ -341,16 +341,16 @@ namespace PxAo
             return new gxAW.VxAD(new SxqS.SxqM(bounds, center, rotation), stops, points);
         }
 
-        private void WritePen(TxA2.zxA9 a)
+        private void WritePen(global::Strokes.StrokePen a)
         {
             WriteDouble(a.Width);
             WriteColor(a.Color);
         }
 
-        private TxA2.zxA9 ReadPen()
+        private global::Strokes.StrokePen ReadPen()
         {
             double width = ReadDouble();
-            return new TxA2.zxA9(ReadColor(), width);
+            return new global::Strokes.StrokePen(ReadColor(), width);
         }
 
         private void WritePath(rxAc.PathData a)
@@ -559,7 +559,7 @@ namespace PxAo
                     }
                 case Instructions.GfxDrawEllipse:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         gxqi.Qxqy rect = ReadRect();
                         // The pen transform is looked up when the command runs, not when it is
                         // parsed, so changing it between replays changes later output without
@@ -569,7 +569,7 @@ namespace PxAo
                     }
                 case Instructions.GfxDrawLine:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         global::Geometry.Vector2D pt1 = ReadPoint();
                         global::Geometry.Vector2D pt2 = ReadPoint();
                         command = g => g.oCyy(Imez().Invoke(pen), pt1, pt2);
@@ -577,7 +577,7 @@ namespace PxAo
                     }
                 case Instructions.GfxDrawLine1:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         double x1 = ReadDouble();
                         double y1 = ReadDouble();
                         double x2 = ReadDouble();
@@ -587,35 +587,35 @@ namespace PxAo
                     }
                 case Instructions.GfxDrawLines:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         global::Geometry.Vector2D[] points = ReadPoints();
                         command = g => g.ICyx(Imez().Invoke(pen), points);
                         break;
                     }
                 case Instructions.GfxDrawMultiplePath:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         List<rxAc.PathData> paths = ReadPaths();
                         command = g => g.hCyh(Imez().Invoke(pen), paths);
                         break;
                     }
                 case Instructions.GfxDrawPath:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         rxAc.PathData path = ReadPath();
                         command = g => g.tCyd(Imez().Invoke(pen), path);
                         break;
                     }
                 case Instructions.GfxDrawRect:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         gxqi.Qxqy rect = ReadRect();
                         command = g => g.JCyH(Imez().Invoke(pen), rect);
                         break;
                     }
                 case Instructions.GfxDrawRect1:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         double x = ReadDouble();
                         double y = ReadDouble();
                         double width = ReadDouble();
@@ -625,7 +625,7 @@ namespace PxAo
                     }
                 case Instructions.GfxDrawRect2:
                     {
-                        TxA2.zxA9 pen = ReadPen();
+                        global::Strokes.StrokePen pen = ReadPen();
                         int x = ReadInt32();
                         int y = ReadInt32();
                         int width = ReadInt32();
@@ -781,14 +781,14 @@ namespace PxAo
             WriteColor(color);
         }
 
-        public void BCyE(TxA2.zxA9 a, gxqi.Qxqy b)
+        public void BCyE(global::Strokes.StrokePen a, gxqi.Qxqy b)
         {
             WriteInstruction(Instructions.GfxDrawEllipse);
             WritePen(a);
             WriteRect(b);
         }
 
-        public void oCyy(TxA2.zxA9 a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
+        public void oCyy(global::Strokes.StrokePen a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
         {
             WriteInstruction(Instructions.GfxDrawLine);
             WritePen(a);
@@ -796,7 +796,7 @@ namespace PxAo
             WritePoint(c);
         }
 
-        public void oCyy(TxA2.zxA9 a, double b, double c, double d, double e)
+        public void oCyy(global::Strokes.StrokePen a, double b, double c, double d, double e)
         {
             WriteInstruction(Instructions.GfxDrawLine1);
             WritePen(a);
@@ -806,35 +806,35 @@ namespace PxAo
             WriteDouble(e);
         }
 
-        public void ICyx(TxA2.zxA9 a, global::Geometry.Vector2D[] b)
+        public void ICyx(global::Strokes.StrokePen a, global::Geometry.Vector2D[] b)
         {
             WriteInstruction(Instructions.GfxDrawLines);
             WritePen(a);
             WritePoints(b);
         }
 
-        public void hCyh(TxA2.zxA9 a, List<rxAc.PathData> b)
+        public void hCyh(global::Strokes.StrokePen a, List<rxAc.PathData> b)
         {
             WriteInstruction(Instructions.GfxDrawMultiplePath);
             WritePen(a);
             WritePaths(b);
         }
 
-        public void tCyd(TxA2.zxA9 a, rxAc.PathData b)
+        public void tCyd(global::Strokes.StrokePen a, rxAc.PathData b)
         {
             WriteInstruction(Instructions.GfxDrawPath);
             WritePen(a);
             WritePath(b);
         }
 
-        public void JCyH(TxA2.zxA9 a, gxqi.Qxqy b)
+        public void JCyH(global::Strokes.StrokePen a, gxqi.Qxqy b)
         {
             WriteInstruction(Instructions.GfxDrawRect);
             WritePen(a);
             WriteRect(b);
         }
 
-        public void JCyH(TxA2.zxA9 a, double b, double c, double d, double e)
+        public void JCyH(global::Strokes.StrokePen a, double b, double c, double d, double e)
         {
             WriteInstruction(Instructions.GfxDrawRect1);
             WritePen(a);
@@ -844,7 +844,7 @@ namespace PxAo
             WriteDouble(e);
         }
 
-        public void JCyH(TxA2.zxA9 a, int b, int c, int d, int e)
+        public void JCyH(global::Strokes.StrokePen a, int b, int c, int d, int e)
         {
             WriteInstruction(Instructions.GfxDrawRect2);
             WritePen(a);

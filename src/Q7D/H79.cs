@@ -4,7 +4,7 @@ using System.Linq;
 using T7L;
 using sWC;
 using NrVy;
-using jrK1;
+using Rendering;
 using Qw3;
 using PrKP;
 using hwr;
@@ -80,4 +80,4 @@ namespace Q7D {
 
 				yield return state; } }
 		IEnumerable<xrK4> GetTexts() { return VisibleButtons().Select(button => button.NYhj()); }
-		IEnumerable<zrKc> GetImages() { return VisibleButtons().Select(button => button.DYhg()); }}}
+		IEnumerable<Rendering.Stroke> GetImages() { return VisibleButtons().Select(button => button.DYhg()); }}}

@@ -81,23 +81,23 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   GnV.JnP secondaryEditor;
 
   [SpecialName]
-  public tn0.Vnt FCQQ() => Editor.Host;
+  public tn0.Vnt GetCache() => Editor.Host;
 
   private void OnEditorHostAttached(object a, EventArgs b)
   {
-    if (FCQQ() != null)
+    if (GetCache() != null)
     {
-      FCQQ().Cs2b(new EventHandler(OnHostActivity));
-      FCQQ().Bs2S(new EventHandler<QvZ.Sv4>(OnHostNotification));
+      GetCache().Cs2b(new EventHandler(OnHostActivity));
+      GetCache().Bs2S(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }
 
   private void OnEditorHostDetaching(object a, EventArgs b)
   {
-    if (FCQQ() != null)
+    if (GetCache() != null)
     {
-      FCQQ().ts2D(new EventHandler(OnHostActivity));
-      FCQQ().es2n(new EventHandler<QvZ.Sv4>(OnHostNotification));
+      GetCache().ts2D(new EventHandler(OnHostActivity));
+      GetCache().es2n(new EventHandler<QvZ.Sv4>(OnHostNotification));
     }
   }
 
@@ -106,9 +106,9 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
     Client.bCAM(this, null);
   }
 
-  private void OnHostActivity(object a, EventArgs b) => ICQM();
+  private void OnHostActivity(object a, EventArgs b) => Clear();
 
-  public void ICQM()
+  public void Clear()
   {
     (Client as hdw.Xdn).cRS(this);
   }

@@ -19,7 +19,7 @@ using zCu;
 using DfF;
 
 using Qmb;
-using jrK1;
+using Rendering;
 using Qw3;
 using lrbk;
 using s7f;
@@ -208,7 +208,7 @@ namespace Qmb
                 return;
             PmV.k8v focused = this.FindCell(this.zGT2);
             if (focused != null)
-                e.OqSN().rF5z(new jrK1.zrKc(hOX.TOf.Uqam().mqk9(), 1.0), focused.xYLk());
+                e.OqSN().rF5z(new Rendering.Stroke(hOX.TOf.Uqam().mqk9(), 1.0), focused.xYLk());
         }
 
 		/// <summary>
@@ -343,7 +343,7 @@ namespace Qmb
                 {
                     outlineColor = theme.SoftContrastUiColor;
                 }
-                graphics.yF5q(new jrK1.zrKc(outlineColor), outlineBox);
+                graphics.yF5q(new Rendering.Stroke(outlineColor), outlineBox);
             }
 
             /// <summary>

@@ -16,7 +16,7 @@ using RUk;
 using ugr;
 using rvy;
 using Ix7j;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using gxqi;
 using rxAc;
 using nxAg;

@@ -21,7 +21,7 @@ namespace Quaratia_Global_Scripts
                 color = Uqam().eFks();
             }
 
-            jrK1.zrKc lineStyle = color.cnQc(1d);
+            Rendering.Stroke lineStyle = color.cnQc(1d);
             // Centres the fixed 9x7 arrow box in the inset bounds; with a 21x21 control the inset
             // is 20x20, giving offsets of 5.5 and 6.5.
             double offsetX = (bounds.Width - size.Width) / 2d;
@@ -46,7 +46,7 @@ namespace Quaratia_Global_Scripts
             // drawing the box or mark leaks to later drawing.
             Brbv.Jrbh save = ((lrbk.FrbA)a).Save();
             Quaratia.Platform.ControlState state = ((g7i.Q7X)control).State;
-            jrK1.zrKc lineStyle;
+            Rendering.Stroke lineStyle;
             // The strong outline is used only for an enabled control that is checked or in the
             // Mq3j state; a disabled control always gets the plain outline.
             if (!l50.i5Q.Gqit(state) && (l50.i5Q.Fqi8(state) || l50.i5Q.Mq3j(state)))
@@ -280,7 +280,7 @@ namespace Quaratia_Global_Scripts
         public void DrawPanel(lrbk.FrbA a, DrxM.prxs rec)
         {
             a.FFQD(Uqam().PrimaryBackgroundColor.mnQn(), rec);
-            jrK1.zrKc color = new jrK1.zrKc(Uqam().PrimaryBorderColor, 1d);
+            Rendering.Stroke color = new Rendering.Stroke(Uqam().PrimaryBorderColor, 1d);
             // Bottom, left and right edges are drawn; the top is left open. The minus one keeps
             // each one-unit line inside the rectangle.
             a.dF52(color, rec.X, rec.Bottom - 1d, rec.Right - 1d, rec.Bottom - 1d);
@@ -349,7 +349,7 @@ namespace Quaratia_Global_Scripts
 
             a.kFQ9(new FrKM.ErKs(fill), dropshadow);
 
-            jrK1.zrKc border;
+            Rendering.Stroke border;
             if (!isDynamic)
             {
                 border = Uqam().PrimaryBackgroundColor.cnQc(1d);
@@ -459,14 +459,14 @@ namespace Quaratia_Global_Scripts
                 color = Uqam().vFky();
             }
 
-            jrK1.zrKc lineStyle = new jrK1.zrKc(color.mnQn(), 1d);
+            Rendering.Stroke lineStyle = new Rendering.Stroke(color.mnQn(), 1d);
             // The two diagonals are inset by 4 on every side, so the cross needs a rectangle
             // larger than 8 each way to show.
             a.dF52(lineStyle, rec.X + 4d, rec.Y + 4d, rec.Right - 4d, rec.Bottom - 4d);
             a.dF52(lineStyle, rec.Right - 4d, rec.Y + 4d, rec.X + 4d, rec.Bottom - 4d);
             // gnaH is called on the line style after both lines are drawn and it is not used
             // again.
-            lineStyle.gnaH();
+            lineStyle.Dispose();
         }
     }
 }

@@ -374,7 +374,7 @@ namespace Qw3 {
 			}
 		}
 
-		public jrK1.zrKc GetBorderPen() {
+		public Rendering.Stroke GetBorderPen() {
 			return GetBorderColor().cnQc(1d);
 		}
 

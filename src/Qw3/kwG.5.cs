@@ -47,7 +47,7 @@ namespace Qw3
 
                 if (zYQ2() == Quaratia.Platform.BorderStyle.FixedSingle) {
 
-                    graphics.yF5q(new jrK1.zrKc(BorderFill.YFQf(CYQ8())), borderModel);
+                    graphics.yF5q(new Rendering.Stroke(BorderFill.YFQf(CYQ8())), borderModel);
 
                 }
                 else if (xYhY()) {

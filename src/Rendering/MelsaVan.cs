@@ -231,6 +231,37 @@ public class Stroke
         }
     }
 
+    /// <summary>The brush the stroke is drawn with.</summary>
+    public PrKP.xrK4 SnaC() {
+        return Brush;
+    }
+
+    public Quaratia.Platform.AxDashStyle UnHe() {
+        return DashStyle;
+    }
+
+    public void jnH1(Quaratia.Platform.AxDashStyle value) {
+        DashStyle = value;
+    }
+
+    /// <summary>The dash pattern; see DashPattern.</summary>
+    public double[] qnH3() {
+        return DashPattern;
+    }
+
+    /// <summary>Stores a copy of the pattern; DashStyle is left as it is.</summary>
+    public void hnHF(double[] value) {
+        DashPattern = value;
+    }
+
+    public void ynHR(Quaratia.Platform.AxDashCap value) {
+        DashCap = value;
+    }
+
+    public Quaratia.Platform.Drawing.LineJoin jnH5() {
+        return LineJoin;
+    }
+
     public Stroke WithOpacity(double opacity) {
         // Returns the same instance unchanged when the opacity test on this tolerance passes.
         // Otherwise it returns a copy with a new brush.

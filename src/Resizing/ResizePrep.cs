@@ -12,7 +12,7 @@ using nxqb;
 using oP8;
 using pUt = global::Geometry.AffineTransform;
 using SxqS;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YJv;

@@ -24,12 +24,12 @@ _hoverIndex = value;
 }
 }
 
-private TxA2.zxA9 PreviewBorder
+private global::Strokes.StrokePen PreviewBorder
 {
 get
 {
 nxAg.NxAU color = norratra.HtN.avcn().lvEM();
-TxA2.zxA9 border = new TxA2.zxA9(color.lm7n(1d).Color, 1d);
+global::Strokes.StrokePen border = new global::Strokes.StrokePen(color.lm7n(1d).Color, 1d);
 border.MmSw(Quaratia.Platform.AxDashCap.Round);
 border.jmNj(Quaratia.Platform.AxDashStyle.Solid);
 return border;
@@ -400,7 +400,7 @@ throw;
 
 
 
-private static qxug.jxuU CreatePreview(Quaratia.Platform.Shape a, gxqi.Qxqy rect, TxA2.zxA9 c, Quaratia.Platform.BoxModel d)
+private static qxug.jxuU CreatePreview(Quaratia.Platform.Shape a, gxqi.Qxqy rect, global::Strokes.StrokePen c, Quaratia.Platform.BoxModel d)
 {
 System.Collections.Generic.List<System.Collections.Generic.List<CxA6.lxAZ>> o = jxqo.yxqY.TWsT(rect, a, 0d, c.Width, d, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All);
 qxug.jxuU p = new qxug.jxuU();

@@ -108,8 +108,8 @@ namespace SQ8
 			{
 				// A black 4-unit stroke goes under a 2-unit stroke in another colour so the line
 				// shows on both light and dark fills.
-				jrK1.zrKc f = new jrK1.zrKc(XrKJ.WrKo.Black, 4d);
-				jrK1.zrKc g = new jrK1.zrKc(XrKJ.WrKo.WnfR(), 2d);
+				Rendering.Stroke f = new Rendering.Stroke(XrKJ.WrKo.Black, 4d);
+				Rendering.Stroke g = new Rendering.Stroke(XrKJ.WrKo.WnfR(), 2d);
 				a.dF52(f, c, b);
 				a.dF52(g, c, b);
 				if(editor.wOGn())

@@ -36,7 +36,7 @@ namespace TBK
         
         private readonly List<r8j> rows;
 
-        public jrK1.zrKc bO5p() => new jrK1.zrKc(hOX.TOf.Uqam().bFUE(), 1d);
+        public Rendering.Stroke bO5p() => new Rendering.Stroke(hOX.TOf.Uqam().bFUE(), 1d);
 
         /// <summary>
         /// Determines if the widget is a dynamic panel.

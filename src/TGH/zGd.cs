@@ -43,7 +43,7 @@ namespace TGH
                     // thumbnails line up in the grid.
                     global::Quaratia.SizeD b = new global::Quaratia.SizeD(50, 50);
                     Ix7j.jx7C d = Jx78.rx7a.xmjJ(AppRuntime.AppHost.DebugConsole, LineHeightOptions.Default, b, true);
-                    d.JCyH(new TxA2.zxA9(nxAg.NxAU.smFS(), 1), new gxqi.Qxqy(5, 5, 40, 40));
+                    d.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.smFS(), 1), new gxqi.Qxqy(5, 5, 40, 40));
                     d.fCxL(wxDc.FxDB.bJku(80106), new pxAF.gxAJ(wxDc.FxDB.bJku(80116), 9), new bxAi.MxAy(nxAg.NxAU.smFS()), new gxqi.Qxqy(0, 0, 50, 50), new bxAt.VxAv(AxStringAlignment.Center, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
                     placeholderImage = Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, d);
                 }

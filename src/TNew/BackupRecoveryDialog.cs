@@ -13,6 +13,21 @@ namespace TNew
         private string selectedFile;
         private readonly xV8K.BV8Z<hOM0.wOMe, string> backupFiles;
 
+        /// <summary>
+        /// Lists the recent backups at once; column widths are fitted when the dialog is shown,
+        /// and closing with OK saves the chosen copy. currentFile is the pending-restore text the
+        /// caller read; the list itself is not filtered by it.
+        /// </summary>
+        public BackupRecoveryDialog(string currentFile)
+        {
+            dLvA.DLvO.MTTr();
+            this.backupFiles = new xV8K.BV8Z<hOM0.wOMe, string>();
+            this.BuildLayout();
+            base.TNUd().Shown += new EventHandler(this.OnListCommand);
+            base.TNUd().CNAt(new EventHandler<O155.J15P>(this.OnClosing));
+            this.ReloadBackups();
+        }
+
         private void BuildLayout()
         {
             WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();

@@ -10,7 +10,7 @@ using SxqS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using VxA4;
 using vxqL = global::Geometry.Vector2D;
 

@@ -6,7 +6,7 @@ using DrxM;
 using fraD;
 using GridSizing;
 using irxv;
-using jrK1;
+using Rendering;
 using K7T;
 using N7s;
 using oUF;
@@ -114,7 +114,7 @@ namespace UK4
         {
             double centerX, centerY;
             if (NFre()) return;
-            var color = new zrKc(BackgroundColor, 1);
+            var color = new Rendering.Stroke(BackgroundColor, 1);
             var canvas = painter.OqSN();
             if (Vertical)
             {

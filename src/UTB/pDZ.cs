@@ -149,7 +149,7 @@ namespace UTB
                 this.Rev(location);
             }
 
-            protected override void FC4p(Ix7j.jx7C target, TxA2.zxA9 area, HgT.ag8<gT3.VTP<YGy.wGb>> predicate)
+            protected override void FC4p(Ix7j.jx7C target, global::Strokes.StrokePen area, HgT.ag8<gT3.VTP<YGy.wGb>> predicate)
             {
                 // Rows matching the predicate draw in full; others pass the row's own flag for the
                 // fourth drawing option.

@@ -50,6 +50,19 @@ namespace VR2
 		private BmV.ImageAsset expandedImage;
 		#endregion
 
+		/// <summary>
+		/// The values are stored before SetupControls runs, so the controls start from them.
+		/// </summary>
+		public ExpanderPreset(BmV.ImageAsset collapsedImage, BmV.ImageAsset expandedImage, bool showExpanders, bool secondaryOption)
+		{
+			VxDz.txDm.oWct5B();
+			this.collapsedImage = collapsedImage;
+			this.expandedImage = expandedImage;
+			this.showExpanders = showExpanders;
+			this.secondaryOption = secondaryOption;
+			SetupControls();
+		}
+
 		#region Setup
 		/// <summary>
 		/// Builds the control tree bottom-up: rows are filled first, then stacked into the options

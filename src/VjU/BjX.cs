@@ -570,7 +570,7 @@ namespace VjU
             if (this.plainFrame)
             {
                 rxAc.PathData border = rxAc.PathData.FromRoundedRectangle(this.contentPanel.ms8t(), new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
-                jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA()), border);
+                jx7C.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA()), border);
             }
             if (this.currentStep != this.steps.Count - 1)
             {
@@ -584,14 +584,14 @@ namespace VjU
                 // arrow and the frame. The arrow outline is then redrawn on top at 1 pixel.
                 jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(35.0, y - 16.666666666666668), new global::Geometry.Vector2D(35.0, y + 16.666666666666668) }));
                 rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(25.0, y + 10.0), new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(25.0, y - 10.0) });
-                jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 1.0), arrow);
+                jx7C.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 1.0), arrow);
             }
             else if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
             {
                 double y = contentPanel.Js7m(2).Y - 10.0;
                 jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 25.0, y - 16.666666666666668), new global::Geometry.Vector2D(right - 25.0, y + 16.666666666666668) }));
                 rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right - 15.0, y + 10.0), new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 15.0, y - 10.0) });
-                jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 1.0), arrow);
+                jx7C.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 1.0), arrow);
             }
         }
 

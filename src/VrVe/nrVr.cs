@@ -56,7 +56,7 @@ namespace VrVe
 
         public IEnumerable<Zrs> GF5b() => FHt.jHD.B2eT<Zrs>(gF5Z());
 
-        public void dF52(jrK1.zrKc pen, double x1, double y1, double x2, double y2)
+        public void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendStroke(pen);
@@ -67,12 +67,12 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void dF52(jrK1.zrKc pen, irxv.srxh start, irxv.srxh end)
+        public void dF52(Rendering.Stroke pen, irxv.srxh start, irxv.srxh end)
         {
             dF52(pen, start.X, start.Y, end.X, end.Y);
         }
 
-        public void qF5t(jrK1.zrKc pen, irxv.srxh[] points)
+        public void qF5t(Rendering.Stroke pen, irxv.srxh[] points)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendStroke(pen);
@@ -87,7 +87,7 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void yF5q(jrK1.zrKc pen, urKD.rrKI path)
+        public void yF5q(Rendering.Stroke pen, urKD.rrKI path)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendStroke(pen);
@@ -103,16 +103,16 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void aF5G(jrK1.zrKc pen, List<urKD.rrKI> paths)
+        public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> paths)
         {
         }
 
-        public void rF5z(jrK1.zrKc pen, int x, int y, int width, int height)
+        public void rF5z(Rendering.Stroke pen, int x, int y, int width, int height)
         {
             rF5z(pen, (double) x, (double) y, (double) width, (double) height);
         }
 
-        public void rF5z(jrK1.zrKc pen, double x, double y, double width, double height)
+        public void rF5z(Rendering.Stroke pen, double x, double y, double width, double height)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendStroke(pen);
@@ -121,7 +121,7 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void rF5z(jrK1.zrKc pen, Zrs rect)
+        public void rF5z(Rendering.Stroke pen, Zrs rect)
         {
             rF5z(pen, rect.X, rect.Y, rect.Width, rect.Height);
         }
@@ -253,7 +253,7 @@ namespace VrVe
         /// </summary>
         private bool IsLastPath(urKD.rrKI path) => lastPath != null && path.Equals(lastPath);
 
-        private void AppendStroke(jrK1.zrKc pen)
+        private void AppendStroke(Rendering.Stroke pen)
         {
             if (pen.SnaC() is FrKM.ErKs)
             {

@@ -1,6 +1,6 @@
 using DrxM;
 using FrKM;
-using jrK1;
+using Rendering;
 using lrbk;
 using Mkh;
 using N7s;
@@ -81,7 +81,7 @@ namespace WAA
             FrbA target = (FrbA)graphics;
             target.YFQo(new ErKs(color), bounds);
 
-            zrKc pen = new zrKc(hOX.TOf.Uqam().StrongContrastTextColor, 1);
+            Rendering.Stroke pen = new Rendering.Stroke(hOX.TOf.Uqam().StrongContrastTextColor, 1);
             target.dF52(pen, bounds.Left + padding.Left, oUF.KU1.E2cl(bounds.Cc7L()), bounds.Right - padding.Right, oUF.KU1.E2cl(bounds.Cc7L()));
             target.dF52(pen, oUF.KU1.E2cl(bounds.wc7U()), bounds.Top + padding.Top, oUF.KU1.E2cl(bounds.wc7U()), bounds.Bottom - padding.Bottom);
         }

@@ -344,7 +344,7 @@ namespace OTJ
         private bool _showingControl;
         public kGL.FGj ShW6;
 
-        protected abstract void FC4p(Ix7j.jx7C canvas, TxA2.zxA9 pen, HgT.ag8<gT3.VTP<TElement>> filter);
+        protected abstract void FC4p(Ix7j.jx7C canvas, global::Strokes.StrokePen pen, HgT.ag8<gT3.VTP<TElement>> filter);
 
         public gT3.VTP<TElement> jhWd()
         {
@@ -361,12 +361,12 @@ namespace OTJ
             VxDz.txDm.oWct5B();
         }
 
-        public TxA2.zxA9 ShWV()
+        public global::Strokes.StrokePen ShWV()
         {
             return norratra.HtN.avcn().MvIp().lm7n(1d);
         }
 
-        public TxA2.zxA9 shWf()
+        public global::Strokes.StrokePen shWf()
         {
             return norratra.HtN.avcn().VvI6().lm7n(2d);
         }
@@ -466,7 +466,7 @@ namespace OTJ
             canvas.tCym(norratra.HtN.avcn().aCen().Pm7S(), isActive(jhWd()) ? qC4o() + Location : ms8t());
         }
 
-        protected void XhW7(Ix7j.jx7C canvas, TxA2.zxA9 pen, gxqi.Qxqy bounds, bool top, bool middle, bool left = true, bool right = true)
+        protected void XhW7(Ix7j.jx7C canvas, global::Strokes.StrokePen pen, gxqi.Qxqy bounds, bool top, bool middle, bool left = true, bool right = true)
         {
             // Half the pen width, rounded by ETB1, is used so the top and left lines fall fully
             // inside the bounds instead of being cut in half at the edge. A pen 2 wide shifts them

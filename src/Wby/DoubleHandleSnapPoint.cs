@@ -11,6 +11,16 @@ namespace Wby
         private readonly bVl.LVj surface;
 
         /// <summary>
+        /// The marker is 10 by 10, the size ClampBounds describes, and samples the given surface.
+        /// </summary>
+        public DoubleHandleSnapPoint(bVl.LVj surface)
+        {
+            Lraj.eraw.uYtZJ6();
+            this.surface = surface;
+            Size = new xrnm.wrnp(10d, 10d);
+        }
+
+        /// <summary>
         /// Centre is Location plus half the size, so setting it shifts Location back by half width
         /// and height.
         /// </summary>
@@ -96,7 +106,7 @@ namespace Wby
                 XrKJ.WrKo color = surface.tXx(Center);
                 g.YFQo(color.mnQn(), CYQ8());
                 g.gFQJ(0d, 0d, 4d, XrKJ.WrKo.Black, true);
-                g.yF5q(new jrK1.zrKc(XrKJ.WrKo.WnfR(), 2.5), border);
+                g.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR(), 2.5), border);
             }
         }
 

@@ -1170,7 +1170,7 @@ namespace Wej
             if (b != null)
             {
                 yChildNode.Indent = b.Indent + 1;
-                yChildNode.CCPX(b);
+                yChildNode.SetParent(b);
             }
             // The kcn flag is set only when jFs is on. It comes from RyZR, which returns false for
             // containers whose kind is switched off.

@@ -305,6 +305,24 @@ namespace Wgh
             return count;
         }
 
+        /// <summary>The number of items.</summary>
+        public static int Count<T>(IEnumerable<T> source)
+        {
+            if (source is ICollection<T> collection)
+            {
+                return collection.Count;
+            }
+            int count = 0;
+            using (IEnumerator<T> enumerator = source.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
         /// <summary>The number of items that pass the test.</summary>
         public static int Count<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {

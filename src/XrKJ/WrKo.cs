@@ -289,9 +289,9 @@ namespace XrKJ
 			return new FrKM.ErKs(this);
 		}
 
-		public jrK1.zrKc cnQc(double opacity = 1.0)
+		public Rendering.Stroke cnQc(double opacity = 1.0)
 		{
-			return new jrK1.zrKc(this, opacity);
+			return new Rendering.Stroke(this, opacity);
 		}
 
 		public static bool operator ==(WrKo left, WrKo right)

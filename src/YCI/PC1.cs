@@ -12,7 +12,7 @@ namespace YCI
     using wfO = Eff.wfO;
     using gxAJ = pxAF.gxAJ;
     using jx7C = Ix7j.jx7C;
-    using zxA9 = TxA2.zxA9;
+    using zxA9 = global::Strokes.StrokePen;
     using FGj = kGL.FGj;
     using tTF = LTY.tTF;
     using H0d = V0H.TextLabel;

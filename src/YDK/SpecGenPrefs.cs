@@ -253,6 +253,81 @@ namespace YDK
 			ApplyDefaults();
 		}
 
+		/// <summary>
+		/// Used when a stored document is read: the same defaults are set first, and the values
+		/// read from the file replace them afterwards.
+		/// </summary>
+		public SpecGenPrefs(SzW.rz2 owner, Guid id) : base(owner, id)
+		{
+			Lraj.eraw.uYtZJ6();
+
+			columnWidthRatio = 0.5;
+			deleteImagesOnClose = true;
+			respectAdvancedProperties = true;
+			logoName = DfF.nf1.i2JE("SpecGenLogo");
+			includeLinkedPagesToLeft = true;
+			imageFolder = DfF.nf1.i2JE("images/");
+			pageDisplayNameUseBasePageDir = true;
+			modifiedCanvasPageIds = new List<Guid>(0);
+			useParagraphs = true;
+			pageListUseBasePageDir = true;
+			filterColumns = true;
+			annotationLabel = DfF.nf1.i2JE("annotation");
+			useFormatting = true;
+			pageNoteMergeMode = DfF.nf1.i2JE("PageFragNamesWithMergedPageNote");
+			includeModifiedPagesWithoutChanges = true;
+			generatePngs = true;
+			modifiedPageIds = new List<Guid>(0);
+			sortWidgets = true;
+			addImages = true;
+			generatePageNotes = true;
+			pageNoteSelection = new List<jryD.SelectableObject>(0);
+			generatePageInteractions = true;
+			customNoteLabel = DfF.nf1.i2JE("Notes");
+			generateScreenshot = true;
+			screenshotHeading = DfF.nf1.i2JE("Screenshot");
+			includeActionInstructions = true;
+			includeLinksLocally = true;
+			includeInteractionPrintLink = true;
+			imageScaleFactor = 0.8;
+			imageZoom = 1;
+			includeRelationLinks = true;
+			useGeneratedPageNameAsDisplayName = true;
+			generateWidgetTables = true;
+			widgetTables = new List<GIl.YIj>(0);
+			legacyNameColumn = true;
+			objectIdFieldHeading = DfF.nf1.i2JE("Headings");
+			adaptiveViewChangesHeading = DfF.nf1.i2JE("Adaptive states");
+			nameHeading = DfF.nf1.i2JE("Action");
+			eventHeading = DfF.nf1.i2JE("Event");
+			adaptiveStateHeading = DfF.nf1.i2JE("Adaptive State");
+			actionHeading = DfF.nf1.i2JE("Action");
+			caseHeading = DfF.nf1.i2JE("Action");
+			descriptionHeading = DfF.nf1.i2JE("Description");
+			includeFlowShapeNames = true;
+			widgetInteractionsHeading = DfF.nf1.i2JE("Interaction logic on widgets");
+			showHideHeading = DfF.nf1.i2JE("Widgets conditionally show/hide widgets");
+			moveHeading = DfF.nf1.i2JE("Widgets conditionally move widgets");
+			conditionalChangesHeading = DfF.nf1.i2JE("Widget conditional changes");
+			adaptiveHeaderPrefix = DfF.nf1.i2JE("<td class=\"condition\" colspan=\"4\"> <b>");
+			adaptiveHeaderSuffix = DfF.nf1.i2JE("</b></td>");
+			includeScreenshotFootnotes = true;
+			includeWidgetTableHeader = true;
+			masterUsagePrefix = DfF.nf1.i2JE("Master usage - ");
+			masterUsageSuffix = DfF.nf1.i2JE("child pages include this master");
+			windowPositionParam = DfF.nf1.i2JE("windowMinMinimum");
+			mergeFragmentAndPageNote = true;
+			adjustForOverlappingDynamicPanels = true;
+			showLogo = true;
+			contents = new List<Kdn.rdV<ContentType, object>>();
+			legacyPageNoteIds = new Wintellect.PowerCollections.OrderedDictionary<int, string>();
+
+			GIl.YIj defaultTable = new GIl.YIj(TngZ());
+			defaultTable.Header = DfF.nf1.i2JE("Documentation Properties");
+			WidgetTables = FHt.jHD.B2eT<GIl.YIj>(defaultTable);
+			ApplyDefaults();
+		}
+
 		private void ApplyDefaults()
 		{
 			GenerateAllAdaptiveViews = true;

@@ -246,10 +246,10 @@ namespace YJv
         {
             if (a3j.f3C.kTEF)
             {
-                painter.JCyH(new TxA2.zxA9(nxAg.NxAU.ImHq(), 3d), BoundingRect);
+                painter.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.ImHq(), 3d), BoundingRect);
                 foreach (var rect in GetEnclosingRects(true, true, true, true, true))
                 {
-                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.PathData.FromRectangle(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
+                    painter.tCyd(new global::Strokes.StrokePen(nxAg.NxAU.Emoi(), 2d), rxAc.PathData.FromRectangle(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }

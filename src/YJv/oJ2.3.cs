@@ -154,7 +154,7 @@ namespace YJv
             return viewBox.TWOe();
         }
 
-        protected TxA2.zxA9 w0hz(nxqb.IPointQuad shape, Sxxh.ixxc style = null)
+        protected global::Strokes.StrokePen w0hz(nxqb.IPointQuad shape, Sxxh.ixxc style = null)
         {
             if (style != null)
                 return y0Mw(shape, style.BorderWidth, BoxModel, style.BorderFill, style.LinePattern);
@@ -162,10 +162,10 @@ namespace YJv
                 return y0Mw(shape, BorderWidth, BoxModel, BorderFill, LinePattern);
         }
 
-        protected static TxA2.zxA9 y0Mw(object shape, double borderWidth, BoxModel boxModel, object borderFill, LineStyle linePattern)
+        protected static global::Strokes.StrokePen y0Mw(object shape, double borderWidth, BoxModel boxModel, object borderFill, LineStyle linePattern)
         {
             if (linePattern == LineStyle.None)
-                return new TxA2.zxA9(norratra.HtN.avcn().TRANSPARENT_COLOR, borderWidth);
+                return new global::Strokes.StrokePen(norratra.HtN.avcn().TRANSPARENT_COLOR, borderWidth);
 
             var rect = new gxqi.Qxqy(((nxqb.IPointQuad)shape).Location, ((nxqb.IPointQuad)shape).Size);
             // This box model grows the fill rect by the border width on every side, so gradients
@@ -173,7 +173,7 @@ namespace YJv
             if (G2e.a2K.wvRH(boxModel))
                 rect += new gxqi.Qxqy(-borderWidth, -borderWidth, 2 * borderWidth, 2 * borderWidth);
 
-            var pen = new TxA2.zxA9(((GxQJ.NxQk)borderFill).MCx1(new SxqS.SxqM(rect, ((nxqb.IPointQuad)shape).Rotation), true), borderWidth);
+            var pen = new global::Strokes.StrokePen(((GxQJ.NxQk)borderFill).MCx1(new SxqS.SxqM(rect, ((nxqb.IPointQuad)shape).Rotation), true), borderWidth);
             G2e.a2K.bvxH(pen, linePattern);
             return pen;
         }

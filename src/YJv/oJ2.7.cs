@@ -82,7 +82,7 @@ namespace YJv {
             nxAg.NxAU color = norratra.HtN.avcn().uvEc();
             A0s3 = color.WithAlpha(25);
             J0s1 = new bxAi.MxAy(A0s3);
-            H0sK = new TxA2.zxA9(A0s3);
+            H0sK = new global::Strokes.StrokePen(A0s3);
             color = nxAg.NxAU.vm72(4291277048u);
             c0sQ = new bxAi.MxAy(color.WithAlpha(48));
             color = nxAg.NxAU.emd2();

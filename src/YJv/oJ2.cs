@@ -415,7 +415,7 @@ namespace YJv
 
         public static readonly bxAi.MxAy DescriptorA;
 
-        public static readonly TxA2.zxA9 AnchorDescriptor;
+        public static readonly global::Strokes.StrokePen AnchorDescriptor;
 
         public static readonly bxAi.MxAy DescriptorB;
 

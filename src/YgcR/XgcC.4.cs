@@ -325,7 +325,7 @@ namespace YgcR
             GNek.TargetPicker dialog = new GNek.TargetPicker((dIDy.DesignDocument)shapes[0].rFrX(), current, false);
             if (dialog.cNUw() == AxDialogResult.OK)
             {
-                Guid pageId = dialog.oNez();
+                Guid pageId = dialog.SelectedId;
                 ngVw(a, new i1fV.x1fc(shapes, pageId, r => r.ReferencePageId, (r, id) => r.ReferencePageId = id), true);
             }
         }
@@ -338,7 +338,7 @@ namespace YgcR
             GNek.TargetPicker dialog = new GNek.TargetPicker(document, current, true);
             if (dialog.cNUw() == AxDialogResult.OK)
             {
-                Guid pageId = dialog.oNez();
+                Guid pageId = dialog.SelectedId;
                 var info = document.gODS(pageId);
                 if (info != null)
                 {

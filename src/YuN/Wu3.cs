@@ -726,11 +726,11 @@ namespace YuN {
 					}
 					return cur;
 				});
-				dest.dmcw(delegate (TxA2.zxA9 p)
+				dest.dmcw(delegate (global::Strokes.StrokePen p)
 				{
 					if (norratra.HtN.Current.OvcY())
 					{
-						return new TxA2.zxA9((p.Color).imoM(nxAg.NxAU.Black, 0.2));
+						return new global::Strokes.StrokePen((p.Color).imoM(nxAg.NxAU.Black, 0.2));
 					}
 					return p;
 				});

@@ -231,16 +231,16 @@ namespace aT1
 			base.OnPaint(a);
 			if (chmd())
 			{
-				a.uvkq().oCyy(new TxA2.zxA9(norratra.HtN.avcn().ACeh(), 1.0), new global::Geometry.Vector2D(0.0, GetHeaderHeight()), new global::Geometry.Vector2D(Width, GetHeaderHeight()));
+				a.uvkq().oCyy(new global::Strokes.StrokePen(norratra.HtN.avcn().ACeh(), 1.0), new global::Geometry.Vector2D(0.0, GetHeaderHeight()), new global::Geometry.Vector2D(Width, GetHeaderHeight()));
 			}
 			// The accent border for Ohmm takes precedence over the thinner mCRX border.
 			if (GetModel().Ohmm())
 			{
-				a.uvkq().JCyH(new TxA2.zxA9(norratra.HtN.avcn().PrimaryUiAccentColor, 2.0), new gxqi.Qxqy(0.0, jhWd().bhW1(), Width, Height - jhWd().mhWE()));
+				a.uvkq().JCyH(new global::Strokes.StrokePen(norratra.HtN.avcn().PrimaryUiAccentColor, 2.0), new gxqi.Qxqy(0.0, jhWd().bhW1(), Width, Height - jhWd().mhWE()));
 			}
 			else if (GetModel().mCRX())
 			{
-				a.uvkq().JCyH(new TxA2.zxA9(norratra.HtN.avcn().ACeh(), 1.0), new gxqi.Qxqy(0.0, jhWd().bhW1(), Width, Height - jhWd().mhWE()));
+				a.uvkq().JCyH(new global::Strokes.StrokePen(norratra.HtN.avcn().ACeh(), 1.0), new gxqi.Qxqy(0.0, jhWd().bhW1(), Width, Height - jhWd().mhWE()));
 			}
 		}
 	
@@ -350,7 +350,7 @@ namespace aT1
 			// A 6×3 chevron drawn 6 from the tag's left edge.
 			gxqi.Qxqy arrow = new gxqi.Qxqy(bounds.X + 6.0, bounds.fWya() - 1.0, 6.0, 3.0);
 			nxAg.NxAU color = nxAg.NxAU.gmHA();
-			TxA2.zxA9 pen = new TxA2.zxA9(color, 1.5);
+			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(color, 1.5);
 			graphics.oCyy(pen, YUv.eU2.ETB1(arrow.fWyR()), arrow.Y, arrow.Left, arrow.Bottom);
 			graphics.oCyy(pen, YUv.eU2.ETB1(arrow.fWyR()), arrow.Y, arrow.Right, arrow.Bottom);
 			// The text is inset by 12 to clear the chevron.

@@ -268,7 +268,7 @@ namespace bC5
 		public override void cC4j(Ix7j.jx7C a)
 		{
 			qC4o();
-			TxA2.zxA9 zxA = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
+			global::Strokes.StrokePen zxA = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
 			// The vertical guide at x 4 is always drawn; the second line at x 12 starts 15 units
 			// down and is drawn only when peW holds.
 			a.oCyy(zxA, new global::Geometry.Vector2D(4.0, ms8t().Y), new global::Geometry.Vector2D(4.0, ms8t().Bottom));
@@ -280,7 +280,7 @@ namespace bC5
 			a.oCyy(zxA, new global::Geometry.Vector2D(12.0, ms8t().Y + 15.0), new global::Geometry.Vector2D(12.0, ms8t().Bottom));
 		}
 
-		protected override void FC4p(Ix7j.jx7C a, TxA2.zxA9 b, HgT.ag8<gT3.VTP<uTC.ETT>> c)
+		protected override void FC4p(Ix7j.jx7C a, global::Strokes.StrokePen b, HgT.ag8<gT3.VTP<uTC.ETT>> c)
 		{
 			if (c(jhWd()))
 			{

@@ -108,12 +108,12 @@ namespace bVl
             for (int indexX = 0; indexX < Width; indexX += 1)
             {
                 color = XrKJ.WrKo.DnUt(1d - indexX / Width, 255d, 255d, 255d);
-                graphics.dF52(new jrK1.zrKc(color), indexX, 0d, indexX, Height); //vertical
+                graphics.dF52(new Rendering.Stroke(color), indexX, 0d, indexX, Height); //vertical
             }
             for (int index = 0; index < Height; index += 1)
             {
                 color = XrKJ.WrKo.DnUt(index / Height, 0d, 0d, 0d);
-                graphics.dF52(new jrK1.zrKc(color), 0d, index, Width, index); // horizontal
+                graphics.dF52(new Rendering.Stroke(color), 0d, index, Width, index); // horizontal
             }
             graphics.Dispose();
         }

@@ -13,7 +13,7 @@ using PM6;
 using SxQx = global::Quaratia.RectD;
 using S2p;
 using sSn;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using uvO;
 using vxqL = global::Geometry.Vector2D;
 using VxDz;

@@ -90,7 +90,7 @@ public class zBt : GridDefinitions.GridDefinition
         button.fYdw(ControlSize.Small);
         button.uYkm(false);
         button.NYkL(false);
-        button.CYdx(new Func<jrK1.zrKc, jrK1.zrKc>(this.GetButtonStyle));
+        button.CYdx(new Func<Rendering.Stroke, Rendering.Stroke>(this.GetButtonStyle));
         button.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(199268));
         this.LOd8(button);
         this.aOdC().eYmH(new EventHandler<P57.H55>(this.OnStateButtonClicked));
@@ -192,7 +192,7 @@ public class zBt : GridDefinitions.GridDefinition
         this.panelView.mOBu();
     }
 
-    jrK1.zrKc GetButtonStyle(jrK1.zrKc A_0)
+    Rendering.Stroke GetButtonStyle(Rendering.Stroke A_0)
     {
         bool flag = this.aOdC().FYQh();
         if (flag)

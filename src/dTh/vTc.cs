@@ -21,7 +21,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Ix7j;
 using uUy = global::MelsaVan.StringExtensions;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using YGy;
 using YJv;
 

@@ -17,6 +17,35 @@ namespace eKO
 		/// </summary>
 		private static nWe.TWr accountMenu;
 
+		/// <summary>
+		/// The login variant shows a single button with the given text that fires the command;
+		/// the account variant shows the avatar beside the caption label, with room on the right
+		/// for the caret drawn in OnPaint. context and the flag are not used here.
+		/// </summary>
+		public AccountToolbarButton(string text, DrkD.irkI command, Quaratia.Platform.WindowlessControls.CustomDrawType drawType, ControlContext context, bool flag, aKN.HKe avatar)
+			: base(command.Name, command.echU())
+		{
+			Lraj.eraw.uYtZJ6();
+			this.command = command;
+			this.drawType = drawType;
+			if (IsLoginButton)
+			{
+				sWC.MWO button = new sWC.MWO(text, ControlSize.Regular, false, true, ControlContext.Panel);
+				button.vYdR(ControlContext.MainToolbar);
+				button.eYmH(new System.EventHandler<P57.H55>(OnLabelMouseDown));
+				this.dialog = button;
+				Content = button;
+			}
+			else
+			{
+				this.accountLabel = avatar;
+				NrVy.prKz margin = new NrVy.prKz(0, 0, t7O.c77.toolbar_account_button_caret.Width + 4, 0);
+				uol().PYL2(margin);
+				this.accountLabel.PYL2(margin);
+				Content = bou(new Qw3.kwG[] { this.accountLabel, uol() });
+			}
+		}
+
 		private void OnLabelMouseDown(object a, P57.H55 b)
 		{
 		{

@@ -85,7 +85,7 @@ namespace eVe {
         // the list.
         if (rowNode.JHU() && Efn(rowNode) != mPA.Count - 1) {
           XrKJ.WrKo borderColor = hOX.TOf.Uqam().PopupBorderColor;
-          jrK1.zrKc borderBrush = borderColor.cnQc(1d);
+          Rendering.Stroke borderBrush = borderColor.cnQc(1d);
           irxv.srxh lineStart = row.xYLk().qc7s();
           canvas.dF52(borderBrush, lineStart, row.xYLk().yc79() + new irxv.srxh(1d, 0d));
         }
@@ -121,9 +121,9 @@ namespace eVe {
             // 55; otherwise it spans the full row.
             int highlightLeft = LFrZ() ? (targetNode.Indent + 1) * 15 + 10 : 0;
             XrKJ.WrKo highlightColor = hOX.TOf.Uqam().eqAJ();
-            jrK1.zrKc highlightBrush = highlightColor.cnQc(1d);
+            Rendering.Stroke highlightBrush = highlightColor.cnQc(1d);
             canvas.rF5z(highlightBrush, new DrxM.prxs(highlightLeft, highlightTop, targetRow.Width - highlightLeft, targetRow.Height));
-            highlightBrush.gnaH();
+            highlightBrush.Dispose();
           }
         }
       }

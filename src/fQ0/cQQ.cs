@@ -5,7 +5,7 @@ using lrbk;
 using lrVk;
 using DrxM;
 using XrKJ;
-using jrK1;
+using Rendering;
 using oUF;
 using qrxm;
 namespace fQ0

@@ -279,7 +279,7 @@ namespace fQd
                 if (rowItem.Lce() && m9P(rowItem) != hVH.Count - 1)
                 {
                     nxAg.NxAU borderColor = norratra.HtN.avcn().PopupBorderColor;
-                    TxA2.zxA9 borderBrush = borderColor.lm7n(1d);
+                    global::Strokes.StrokePen borderBrush = borderColor.lm7n(1d);
                     gxqi.Qxqy bounds = row.ms8t();
                     context.oCyy(borderBrush, bounds.mWyu(), row.ms8t().rWy4() + new global::Geometry.Vector2D(1d, 0d));
                 }
@@ -316,7 +316,7 @@ namespace fQd
                         // gives 2 * 15 + 10 = 40; otherwise it fills the full row width.
                         int left = mC22() ? (target.Indent + 1) * 15 + 10 : 0;
                         nxAg.NxAU highlightColor = norratra.HtN.avcn().pvE2();
-                        TxA2.zxA9 highlightBrush = highlightColor.lm7n(1d);
+                        global::Strokes.StrokePen highlightBrush = highlightColor.lm7n(1d);
                         context.JCyH(highlightBrush, new gxqi.Qxqy(left, top, targetRow.Width - left, targetRow.Height));
                         highlightBrush.HmNl();
                     }

@@ -79,7 +79,7 @@ namespace gM2
                     {
                         // Every tree node in the selection gets the dialog's values, not just the
                         // first one.
-                        edit = RootTreeNodeEdit.GetEdit(treeNode.RootNode, dialog.sM3j(), dialog.HM1w(), dialog.CollapsedImage, dialog.ExpandedImage);
+                        edit = RootTreeNodeEdit.GetEdit(treeNode.RootNode, dialog.ShowExpanders, dialog.SecondaryOption, dialog.CollapsedImage, dialog.ExpandedImage);
                         // A null edit is skipped, so the batch holds only real edits. It may end
                         // up empty.
                         if (edit != null)

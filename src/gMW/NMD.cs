@@ -5,7 +5,7 @@ using Ix7j;
 using ISP;
 using eMb;
 using SxqS;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using exQj;
 using UxuM = global::Quaratia.SizeD;

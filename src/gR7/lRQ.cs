@@ -259,7 +259,7 @@ namespace gR7
 			double y = rectangle.Top + 29d;
 			Ix7j.jx7C context = ea.uvkq();
 			nxAg.NxAU borderColor = norratra.HtN.avcn().PrimaryBorderColor;
-			TxA2.zxA9 pen = borderColor.lm7n(1d);
+			global::Strokes.StrokePen pen = borderColor.lm7n(1d);
 			global::Geometry.Vector2D point = new global::Geometry.Vector2D(0d, y);
 			rectangle = asoC();
 			context.oCyy(pen, point, new global::Geometry.Vector2D(rectangle.Right, y));

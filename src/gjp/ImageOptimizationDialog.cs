@@ -15,6 +15,21 @@ namespace gjp
         public bool RanOutOfMemory;
         private readonly ktf.wtO busyIndicator;
 
+        /// <summary>
+        /// The dialog shows only a busy indicator; the run starts when the dialog is shown, and a
+        /// close requested during a run cancels it first (see OnClosing).
+        /// </summary>
+        public ImageOptimizationDialog(Ppf.opO client)
+        {
+            VxDz.txDm.oWct5B();
+            this.client = client;
+            this.OptimizedImages = new Dictionary<YJv.oJ2, BmV.ImageAsset>();
+            this.busyIndicator = new ktf.wtO();
+            this.Content = this.busyIndicator;
+            this.qhp5().ehAF(new EventHandler(this.OnOptimizeClicked));
+            this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
+        }
+
         public Ppf.opO Client
         {
             get

@@ -84,9 +84,9 @@ namespace hKA
 		private readonly List<YWz> rows;
 
 		[SpecialName]
-		public TxA2.zxA9 Dyko()
+		public global::Strokes.StrokePen Dyko()
 		{
-			return new TxA2.zxA9(norratra.HtN.avcn().PCer(), 1.0);
+			return new global::Strokes.StrokePen(norratra.HtN.avcn().PCer(), 1.0);
 		}
 
 		[SpecialName]

@@ -135,7 +135,7 @@ namespace hOX
 		private static void WqMg(object canvas, irxv.srxh start, irxv.srxh end, bool useAccentColor)
 		{
 			XrKJ.WrKo color = useAccentColor ? Uqam().PrimaryUiAccentColor : Uqam().WarningColor;
-			jrK1.zrKc pen = new jrK1.zrKc(color, 2.0);
+			Rendering.Stroke pen = new Rendering.Stroke(color, 2.0);
 			((lrbk.FrbA)canvas).dF52(pen, start, end);
 			urKD.rrKI marker = new urKD.rrKI(default(NrVy.prKz?), BoxModel.BorderBox);
 			marker.LnMV((zrxP.Erx4)EqDb.BcIY(start));
@@ -150,7 +150,7 @@ namespace hOX
 
 		public void vqMq(lrbk.FrbA canvas, Qw3.kwG element, XrKJ.WrKo color, bool vertical = false, int inset = 0, double? thickness = null)
 		{
-			jrK1.zrKc zrKc = new jrK1.zrKc(color, thickness ?? rqHJ());
+			Rendering.Stroke zrKc = new Rendering.Stroke(color, thickness ?? rqHJ());
 			if (vertical)
 			{
 				// The vertical line sits at the rounded horizontal centre, spanning from inset to
@@ -319,7 +319,7 @@ namespace hOX
 				{
 					continue;
 				}
-				jrK1.zrKc zrKc = xqM1(flag3, flag4);
+				Rendering.Stroke zrKc = xqM1(flag3, flag4);
 				if (flag3)
 				{
 					((lrbk.FrbA)canvas).rF5z(zrKc, prxs);
@@ -384,7 +384,7 @@ namespace hOX
 			}
 		}
 
-		private static jrK1.zrKc xqM1(bool isSelected, bool isEnabled)
+		private static Rendering.Stroke xqM1(bool isSelected, bool isEnabled)
 		{
 			XrKJ.WrKo wrKo = (isSelected & isEnabled) ? Uqam().AFUd() : Uqam().MFUr();
 			if (!isEnabled)

@@ -23,7 +23,7 @@ namespace hOX
 			irxv.srxh topLeft = new irxv.srxh(r.wc7U(), r.Bottom);
 			irxv.srxh topRight = new irxv.srxh(r.Left, topLeft.Y - 3);
 			irxv.srxh topleft2 = new irxv.srxh(r.Right, topLeft.Y - 3);
-			jrK1.zrKc clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().cFUg().cnQc(1.5) : Uqam().EFUl().cnQc(1.5);
+			Rendering.Stroke clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().cFUg().cnQc(1.5) : Uqam().EFUl().cnQc(1.5);
 			borderPen.PnMp(topRight, topLeft);
 			borderPen.PnMp(topLeft, topleft2);
 			if (brushBorder)
@@ -40,7 +40,7 @@ namespace hOX
 			target.yF5q(clr, borderPen);
 		}
 
-		public void FqMi(lrbk.FrbA renderTarget, ButtonRenderState renderState, bool borderVisible, bool paintBorderFirst, BrbP.Jrb4 image, irxv.srxh offset, DrxM.prxs r, ControlSize controlSize, ControlContext controlContext, double gapSpace, bool pressed, Func<PrKP.xrK4, PrKP.xrK4> transformColor = null, Func<jrK1.zrKc, jrK1.zrKc> transformUiColor = null, bool disabledCompoundButton = false, XrKJ.WrKo? tabBackgroundColor = null, double radius = 2)
+		public void FqMi(lrbk.FrbA renderTarget, ButtonRenderState renderState, bool borderVisible, bool paintBorderFirst, BrbP.Jrb4 image, irxv.srxh offset, DrxM.prxs r, ControlSize controlSize, ControlContext controlContext, double gapSpace, bool pressed, Func<PrKP.xrK4, PrKP.xrK4> transformColor = null, Func<Rendering.Stroke, Rendering.Stroke> transformUiColor = null, bool disabledCompoundButton = false, XrKJ.WrKo? tabBackgroundColor = null, double radius = 2)
 		{
 			// A positive gap is read as a check box, and the image is centred in the width left
 			// after the gap is removed.
@@ -61,7 +61,7 @@ namespace hOX
 			OqM3(gapSpace, renderState, r, renderTarget, image, offset, controlOptions, transformColor, transformUiColor);
 		}
 
-		void OqM3(double gapSpace, ButtonRenderState renderState, DrxM.prxs r, lrbk.FrbA renderTarget, BrbP.Jrb4 image, irxv.srxh offset, g7i.Q7X controlOptions, Func<PrKP.xrK4, PrKP.xrK4> transformColor, Func<jrK1.zrKc, jrK1.zrKc> transformUiColor)
+		void OqM3(double gapSpace, ButtonRenderState renderState, DrxM.prxs r, lrbk.FrbA renderTarget, BrbP.Jrb4 image, irxv.srxh offset, g7i.Q7X controlOptions, Func<PrKP.xrK4, PrKP.xrK4> transformColor, Func<Rendering.Stroke, Rendering.Stroke> transformUiColor)
 		{
 			if (image == null)
 				return;
@@ -112,13 +112,13 @@ namespace hOX
 			double opacity,
 			ButtonRenderState renderState,
 			Func<PrKP.xrK4, PrKP.xrK4> transformColor,
-			Func<jrK1.zrKc, jrK1.zrKc> transformUiColor)
+			Func<Rendering.Stroke, Rendering.Stroke> transformUiColor)
 		{
 			// Transforms are swapped onto the icon only for this draw; the previous pair is read
 			// first so it can be put back afterwards, leaving the shared icon as it was.
 			bool hasTransforms = transformColor != null || transformUiColor != null;
 			Func<PrKP.xrK4, PrKP.xrK4> previousColor = (icon as orK9.drKR).lnMe();
-			Func<jrK1.zrKc, jrK1.zrKc> previousUiColor = (icon as orK9.drKR).mnMl();
+			Func<Rendering.Stroke, Rendering.Stroke> previousUiColor = (icon as orK9.drKR).mnMl();
 			if (hasTransforms)
 			{
 				(icon as orK9.drKR).HnM1(transformColor);
@@ -149,13 +149,13 @@ namespace hOX
 			return Uqam().SqdA(((PrKP.xrK4)color).Color).mnQn();
 		}
 
-		static jrK1.zrKc IqMy(object color, ButtonRenderState renderState, Func<jrK1.zrKc, jrK1.zrKc> transform)
+		static Rendering.Stroke IqMy(object color, ButtonRenderState renderState, Func<Rendering.Stroke, Rendering.Stroke> transform)
 		{
-			if ((color as jrK1.zrKc).SnaC() is FrKM.ErKs solid && l50.i5Q.Selected(renderState) && !l50.i5Q.Disabled(renderState) && YqDd().ContainsKey(solid.Color))
+			if ((color as Rendering.Stroke).SnaC() is FrKM.ErKs solid && l50.i5Q.Selected(renderState) && !l50.i5Q.Disabled(renderState) && YqDd().ContainsKey(solid.Color))
 				return YqDd()[solid.Color].cnQc(1);
 			if (transform != null)
-				return transform(color as jrK1.zrKc);
-			return Uqam().SqdA((color as jrK1.zrKc).Color).cnQc(1);
+				return transform(color as Rendering.Stroke);
+			return Uqam().SqdA((color as Rendering.Stroke).Color).cnQc(1);
 		}
 	}
 }

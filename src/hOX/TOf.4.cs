@@ -60,7 +60,7 @@ namespace hOX {
                         // a 24x24 rect centres the 12x14 icon at offset (6,5).
                         var offset = new irxv.srxh(oUF.KU1.E2cl((rect.Width / 2.0) - (iconSize.Width / 2.0)), oUF.KU1.E2cl((rect.Height / 2.0) - (iconSize.Height / 2.0)));
                         var iconRect = new DrxM.prxs(rect.Location + offset, iconSize);
-                        var color = (drawMouseOver | drawSelected) ? new jrK1.zrKc(Uqam().tqka(), thickness) : new jrK1.zrKc(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         var box = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         box.onan(iconRect, 2.0, Quaratia.Platform.Position.All);
                         renderer.yF5q(color, box);
@@ -73,7 +73,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
                         var thickness = 1.0;
-                        var color = (drawMouseOver | drawSelected) ? new jrK1.zrKc(Uqam().tqka(), thickness) : new jrK1.zrKc(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         xrnm.wrnp size = new xrnm.wrnp(13.0, 11.0);
                         // The same centring as the page icon. A 25x21 rect gives an offset of
                         // (6,5) for the 13x11 folder.
@@ -111,7 +111,7 @@ namespace hOX {
                         var thickness = 3.0;
                         var gap = 2;
                         var left = 7;
-                        var color = (drawMouseOver | drawSelected) ? new jrK1.zrKc(Uqam().tqka()) : new jrK1.zrKc(Uqam().StrongContrastUiColor);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka()) : new Rendering.Stroke(Uqam().StrongContrastUiColor);
                         // The three squares use a fixed x of 7 and a top of 0, not the rect
                         // location. With thickness 3 and gap 2, the rows start at y = 0, 5 and 10.
                         renderer.uF54(color, new DrxM.prxs(left, 0.0, thickness, thickness));
@@ -125,7 +125,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.VerticalLine: {
                         var thickness = 2.0;
-                        var color = new jrK1.zrKc(Uqam().PrimaryBorderColor, thickness);
+                        var color = new Rendering.Stroke(Uqam().PrimaryBorderColor, thickness);
                         // The vertical line always uses the border colour and ignores hover,
                         // selection and the enabled state.
                         renderer.dF52(color, rect.TFW0(), rect.YFWT());
@@ -134,7 +134,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.HorizontalLine: {
                         var thickness = 2.0;
                         // Hover changes this line's colour; selection does not.
-                        var color = new jrK1.zrKc(((!drawMouseOver) ? Uqam().StrongContrastUiColor : Uqam().tqka()), thickness);
+                        var color = new Rendering.Stroke(((!drawMouseOver) ? Uqam().StrongContrastUiColor : Uqam().tqka()), thickness);
                         renderer.dF52(color, rect.vFWO(), rect.mFWP());
                         return;
                     }
@@ -180,7 +180,7 @@ namespace hOX {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
                         }
 
-                        var color = new jrK1.zrKc(borderOverlayColor, thickness);
+                        var color = new Rendering.Stroke(borderOverlayColor, thickness);
                         renderer.yF5q(color, boxModel);
                         return;
                     }
@@ -198,7 +198,7 @@ namespace hOX {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
                         }
 
-                        var color = new jrK1.zrKc(borderOverlayColor, thickness);
+                        var color = new Rendering.Stroke(borderOverlayColor, thickness);
                         renderer.yF5q(color, boxModel);
                         return;
                     }
@@ -216,7 +216,7 @@ namespace hOX {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
                         }
 
-                        var color = new jrK1.zrKc(borderOverlayColor, thickness);
+                        var color = new Rendering.Stroke(borderOverlayColor, thickness);
                         renderer.yF5q(color, boxModel);
                         return;
                     }
@@ -234,7 +234,7 @@ namespace hOX {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
                         }
 
-                        var color = new jrK1.zrKc(borderOverlayColor, thickness);
+                        var color = new Rendering.Stroke(borderOverlayColor, thickness);
                         renderer.yF5q(color, boxModel);
                         return;
                     }
@@ -278,7 +278,7 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlus: {
                         var thickness = 1.0;
-                        var color = (drawMouseOver | drawSelected) ? new jrK1.zrKc(Uqam().tqka(), thickness) : new jrK1.zrKc(Uqam().StrongContrastUiColor, thickness);
+                        var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         // The circle is forced to 12x12 at the rect's top-left, whatever rect size
                         // is passed in.
                         rect = new DrxM.prxs(rect.X, rect.Y, 12.0, 12.0);
@@ -299,7 +299,7 @@ namespace hOX {
                         var fill = new FrKM.ErKs(outerColor);
                         renderer.YFQo(fill, rect);
 
-                        var color = new jrK1.zrKc(Uqam().StrongContrastTextColor, 1.0);
+                        var color = new Rendering.Stroke(Uqam().StrongContrastTextColor, 1.0);
                         var quad = 3;
                         // The far ends are pulled in by the stroke width, so the diagonals stay
                         // symmetric inside the 3 px inset. The second line reverses the first
@@ -317,7 +317,7 @@ namespace hOX {
                         // Within each set, disabled beats hover, and the final fallback set
                         // belongs to TourNextButton.
                         var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK) ? ((drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt) ? (l50.i5Q.Gqit(state) ? Uqam().MFk8() : ((!l50.i5Q.VqiC(state)) ? Uqam().eqkE() : Uqam().Hqk1())) : (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc()))) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
-                        var strokePaint = new jrK1.zrKc(color, 1.0);
+                        var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         // The fill is painted before the stroke, so the outline stays visible over
                         // the fill edge.
@@ -372,7 +372,7 @@ namespace hOX {
                         var buttonColor = l50.i5Q.Gqit(state) ? Uqam().Pq6X() : (l50.i5Q.VqiC(state) ? Uqam().Eq6b() : Uqam().rq60());
                         var boxModel = new urKD.rrKI(2.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.onan(rect, 3.0, Quaratia.Platform.Position.All);
-                        var strokePaint = new jrK1.zrKc(buttonColor, 2.0);
+                        var strokePaint = new Rendering.Stroke(buttonColor, 2.0);
                         renderer.yF5q(strokePaint, boxModel);
                         var font = new orKY.DrKi(fraD.xraI.qESJ(392318), sqwB(controlSize));
                         var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
@@ -455,7 +455,7 @@ namespace hOX {
                             DrxM.prxs colorChip = new DrxM.prxs(isWelcomeScreen ? (rect.mFWP().ocrV(7.0, 0.0)) : (rect.mFWP().ocrV(17.0, 0.0)), new xrnm.wrnp(10.0, 5.0));
                             boxModel.PnMp(colorChip.OFWM(), colorChip.YFWT());
                             boxModel.PnMp(colorChip.YFWT(), colorChip.lFWF());
-                            renderer.yF5q(new jrK1.zrKc(iconPaint), boxModel);
+                            renderer.yF5q(new Rendering.Stroke(iconPaint), boxModel);
                         }
 
                         return;
@@ -471,7 +471,7 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts: {
                         var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
-                        var strokePaint = new jrK1.zrKc((l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().gqk4()), 1.0);
+                        var strokePaint = new Rendering.Stroke((l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().gqk4()), 1.0);
                         // The background is filled only on hover of an enabled control. Disabled
                         // and idle states use the primary background.
                         var fillPaint = new FrKM.ErKs(((l50.i5Q.Gqit(state) || !l50.i5Q.VqiC(state)) ? Uqam().PrimaryBackgroundColor : Uqam().eFks()));
@@ -492,7 +492,7 @@ namespace hOX {
                         var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
                         var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary) ? (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc())) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
-                        var strokePaint = new jrK1.zrKc(color, 1.0);
+                        var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
@@ -535,7 +535,7 @@ namespace hOX {
                         renderer.FFQe(fraD.xraI.qESJ(392336), font, new FrKM.ErKs(filterColor), rect);
                         if (drawSelected) {
                             var markRect = new DrxM.prxs(new irxv.srxh((rect.Width / 2.0) - 9.0, (rect.Height / 2.0) - 9.0), new xrnm.wrnp(18.0, 18.0));
-                            renderer.dF52(new jrK1.zrKc(filterColor, focusedWidth), markRect.OFWM() + new irxv.srxh(2.0, 0.0), markRect.YFWe() + new irxv.srxh(-2.0, 0.0));
+                            renderer.dF52(new Rendering.Stroke(filterColor, focusedWidth), markRect.OFWM() + new irxv.srxh(2.0, 0.0), markRect.YFWe() + new irxv.srxh(-2.0, 0.0));
                         }
 
                         return;
@@ -597,7 +597,7 @@ namespace hOX {
                         // The lines are inset 5 px on each side. SliceBoth draws both lines, while
                         // each single variant draws one.
                         var lineRect = rect + new DrxM.prxs(5.0, 5.0, -10.0, -10.0);
-                        var color = new jrK1.zrKc(Uqam().ExtTextColor, thickness);
+                        var color = new Rendering.Stroke(Uqam().ExtTextColor, thickness);
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth || drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceHorizontal) {
                             renderer.dF52(color, lineRect.vFWO(), lineRect.mFWP());
                         }
@@ -616,7 +616,7 @@ namespace hOX {
                         // Disabled beats everything else. An enabled arrow gets the highlight
                         // colour on either hover or the callout state.
                         var color = !enabled ? Uqam().QqAw() : (!(drawSelectedCallout | drawMouseOver) ? Uqam().MqAQ() : Uqam().bqAT());
-                        var strokePaint = new jrK1.zrKc(color, 1.0);
+                        var strokePaint = new Rendering.Stroke(color, 1.0);
 
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow) {
                             renderer.qF5t(strokePaint, new irxv.srxh[] { arrowRect.dc7A(), arrowRect.vFWO(), arrowRect.yc79().ocrV(0.0, 1.0) });
@@ -634,7 +634,7 @@ namespace hOX {
                         // below uses 90, so the two halves join as one pill.
                         boxModel.Bnae(rect, 2.0, 270.0);
                         var color = l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky());
-                        var strokePaint = new jrK1.zrKc(color, 1.0);
+                        var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);
@@ -654,7 +654,7 @@ namespace hOX {
                         var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         boxModel.Bnae(rect, 2.0, 90.0);
                         var color = (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
-                        var strokePaint = new jrK1.zrKc(color, 1.0);
+                        var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
                         renderer.kFQ9(fillPaint, boxModel);
                         renderer.yF5q(strokePaint, boxModel);

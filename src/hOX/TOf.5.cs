@@ -10,31 +10,31 @@ namespace hOX
             {
                 FrKM.ErKs background = new FrKM.ErKs(backgroundColor);
                 ((lrbk.FrbA)canvas).YFQo(background, bounds);
-                jrK1.zrKc pen = new jrK1.zrKc(lineColor, lineWidth);
+                Rendering.Stroke pen = new Rendering.Stroke(lineColor, lineWidth);
                 TOf.NqMd(canvas, bounds, pen, inset);
             }
 
             /// <summary>
             /// Draws a horizontal and a vertical line through the middle of bounds, each shortened
-            /// at its ends by the inset. The pen argument must be a jrK1.zrKc, because it is cast
+            /// at its ends by the inset. The pen argument must be a Rendering.Stroke, because it is cast
             /// to one without a check.
             /// </summary>
             public static void NqMd(object canvas, DrxM.prxs bounds, object pen, NrVy.prKz inset)
             {
-                double width = ((jrK1.zrKc)pen).Width;
+                double width = ((Rendering.Stroke)pen).Width;
                 // With a 1-unit pen, each line is shifted back by half its width. Any other width
                 // gets one extra unit on top of that shift. For example, a 2-unit pen lands on the
                 // centre line itself: minus 1, then plus 1.
                 if (width == 1d)
                 {
-                    ((lrbk.FrbA)canvas).dF52((jrK1.zrKc)pen, bounds.Left + (double)inset.Left, bounds.Cc7L() - width / 2d, bounds.Right - (double)inset.Right, bounds.Cc7L() - width / 2d);
-                    ((lrbk.FrbA)canvas).dF52((jrK1.zrKc)pen, bounds.wc7U() - width / 2d, bounds.Top + (double)inset.Top, bounds.wc7U() - width / 2d, bounds.Bottom - (double)inset.Bottom);
+                    ((lrbk.FrbA)canvas).dF52((Rendering.Stroke)pen, bounds.Left + (double)inset.Left, bounds.Cc7L() - width / 2d, bounds.Right - (double)inset.Right, bounds.Cc7L() - width / 2d);
+                    ((lrbk.FrbA)canvas).dF52((Rendering.Stroke)pen, bounds.wc7U() - width / 2d, bounds.Top + (double)inset.Top, bounds.wc7U() - width / 2d, bounds.Bottom - (double)inset.Bottom);
                     // Return here so that the 1-unit lines are not drawn a second time with the
                     // wider offset.
                     return;
                 }
-                ((lrbk.FrbA)canvas).dF52((jrK1.zrKc)pen, bounds.Left + (double)inset.Left, bounds.Cc7L() - width / 2d + 1d, bounds.Right - (double)inset.Right, bounds.Cc7L() - width / 2d + 1d);
-                ((lrbk.FrbA)canvas).dF52((jrK1.zrKc)pen, bounds.wc7U() - width / 2d + 1d, bounds.Top + (double)inset.Top, bounds.wc7U() - width / 2d + 1d, bounds.Bottom - (double)inset.Bottom);
+                ((lrbk.FrbA)canvas).dF52((Rendering.Stroke)pen, bounds.Left + (double)inset.Left, bounds.Cc7L() - width / 2d + 1d, bounds.Right - (double)inset.Right, bounds.Cc7L() - width / 2d + 1d);
+                ((lrbk.FrbA)canvas).dF52((Rendering.Stroke)pen, bounds.wc7U() - width / 2d + 1d, bounds.Top + (double)inset.Top, bounds.wc7U() - width / 2d + 1d, bounds.Bottom - (double)inset.Bottom);
             }
 
             /// <summary>
@@ -193,9 +193,9 @@ namespace hOX
             {
                 // When the glyph is hot or pressed, it uses the tqka colour instead of the
                 // strong-contrast colour.
-                jrK1.zrKc pen = (isHot | isPressed)
-                    ? new jrK1.zrKc(Uqam().tqka(), lineWidth)
-                    : new jrK1.zrKc(Uqam().StrongContrastUiColor, lineWidth);
+                Rendering.Stroke pen = (isHot | isPressed)
+                    ? new Rendering.Stroke(Uqam().tqka(), lineWidth)
+                    : new Rendering.Stroke(Uqam().StrongContrastUiColor, lineWidth);
                 xrnm.wrnp glyphSize = size == Quaratia.Platform.ControlSize.Small
                     ? new xrnm.wrnp(9d, 11d)
                     : new xrnm.wrnp(12d, 14d);
@@ -238,7 +238,7 @@ namespace hOX
             private static void AqMs(object canvas, irxv.srxh center)
             {
                 XrKJ.WrKo color = Uqam().tqka();
-                jrK1.zrKc pen = color.cnQc(1d);
+                Rendering.Stroke pen = color.cnQc(1d);
                 double x = center.X;
                 double y = center.Y;
                 ((lrbk.FrbA)canvas).dF52(pen, x, y - 3d, x, y + 4d);

@@ -56,7 +56,7 @@ namespace hOX {
 
             stroke.bceJ = new List<List<LrK2.ErKC>> { path };
 
-            stroke.ycek = new jrK1.zrKc(f ? Uqam().PrimaryUiAccentColor : Uqam().StrongContrastUiColor, 1);
+            stroke.ycek = new Rendering.Stroke(f ? Uqam().PrimaryUiAccentColor : Uqam().StrongContrastUiColor, 1);
 
             // Drawing failures are swallowed so one bad arrow does not stop the rest of the frame.
             // In debug runs they are rethrown.
@@ -332,7 +332,7 @@ namespace hOX {
         public void CqMW(lrbk.FrbA a, ButtonRenderState b, string c, bool d, orKY.DrKi e, BrbP.Jrb4 f,
             xrnm.wrnp g, Position i, double j, irxv.srxh k, DrxM.prxs l, ControlSize m, ControlContext n, bool o,
             bool p, XrKJ.WrKo r, double s = 0, bool t = false, Func<PrKP.xrK4, PrKP.xrK4> v = null,
-            Func<jrK1.zrKc, jrK1.zrKc> w = null)
+            Func<Rendering.Stroke, Rendering.Stroke> w = null)
         {
 
             // Image area size is the image size f.Size enlarged by g.
@@ -563,7 +563,7 @@ namespace hOX {
             var dotLocation = dotSize * 3;
 
             var color = d == null ? (c ? jqD0 : BqDC) : d.Color;
-            var dotStroke = new jrK1.zrKc(color, dotLocation);
+            var dotStroke = new Rendering.Stroke(color, dotLocation);
 
             // Uses a square with side b.Width, centered in b, so the mark keeps its proportions in
             // a non-square rectangle.

@@ -31,7 +31,7 @@ namespace hOX
             // The text path runs one unit past the divider (dividerX + 1). This keeps the hot fill
             // of the text part touching the arrow part with no gap.
             urKD.rrKI textPath = urKD.rrKI.YnMh(new DrxM.prxs(rect.X, rect.Y, dividerX + 1d, rect.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0d);
-            jrK1.zrKc dividerPen = Uqam().PrimaryBorderColor.cnQc(1d);
+            Rendering.Stroke dividerPen = Uqam().PrimaryBorderColor.cnQc(1d);
 
             var item = (T7L.E7t)b;
             var canvas = (lrbk.FrbA)a;
@@ -209,7 +209,7 @@ namespace hOX
             {
                 borderColor = isMainToolbar ? Uqam().MFUr() : Uqam().FFkG();
             }
-            jrK1.zrKc borderPen = borderColor.cnQc(1d);
+            Rendering.Stroke borderPen = borderColor.cnQc(1d);
 
             // The icon select list and controls where Oqs0 holds skip the frame entirely. In the
             // publish dialog the frame is drawn only while hovered, and even then only the fill is
@@ -441,7 +441,7 @@ namespace hOX
             {
                 borderColor = Uqam().Yqk0();
             }
-            jrK1.zrKc borderPen = new jrK1.zrKc(borderColor, 1d);
+            Rendering.Stroke borderPen = new Rendering.Stroke(borderColor, 1d);
 
             XrKJ.WrKo fillColor;
             if (l50.i5Q.Fqi8(state))

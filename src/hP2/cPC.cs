@@ -125,7 +125,7 @@ public class cPC : KsK.gsN
         DrxM.prxs frame = ((Qw3.kwG)a).CYQ8();
         lrbk.FrbA context = v7P2.OqSN();
         XrKJ.WrKo prototypeUrlBorderColor = hOX.TOf.Uqam().PrimaryBorderColor;
-        jrK1.zrKc outlineColor = prototypeUrlBorderColor.cnQc(1.0);
+        Rendering.Stroke outlineColor = prototypeUrlBorderColor.cnQc(1.0);
         context.dF52(outlineColor, frame.OFWM() + new irxv.srxh(0.0, 10.0), frame.lFWF() - new irxv.srxh(4.0, -10.0));
         context.dF52(outlineColor, frame.GFWh() - new irxv.srxh(0.0, 10.0), frame.YFWe() - new irxv.srxh(4.0, 10.0));
         context.dF52(outlineColor, frame.lFWF() - new irxv.srxh(4.0, -11.0), frame.YFWe() - new irxv.srxh(4.0, 10.0));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
@@ -74,12 +75,20 @@ namespace hdw
             return CCAr();
         }
 
-        // The members below have no build C counterpart of the build A client's behaviour in the
-        // tree yet (its editor view, toolbox child windows, stored session and test runner use
-        // build A types), so they do nothing for now.
+        /// <summary>
+        /// Runs first in Start: builds the client's layout grid (two rows sized to their content
+        /// above one row that fills the rest, in one filling column) and the main-form controller
+        /// on it, which the rest of startup reaches through fxV.
+        /// </summary>
         protected override void BeforeStartup()
         {
+            Host = new d01.H05((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+            kRs(new cd9.ydE(Host, this));
         }
+
+        // The members below have no build C counterpart of the build A client's behaviour in the
+        // tree yet (its toolbox child windows, stored session and test runner use build A types),
+        // so they do nothing for now.
 
         protected override void LoadContent()
         {

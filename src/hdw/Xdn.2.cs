@@ -140,7 +140,7 @@ namespace hdw
 			}
 			catch (NullReferenceException ex)
 			{
-				GnV.JnP jnP = this.nCAP().FCQQ().Js2G();
+				GnV.JnP jnP = this.nCAP().GetCache().Js2G();
 				GOm.vOw vOw = jnP as GOm.vOw;
 				string text;
 				if (vOw == null)
@@ -155,7 +155,7 @@ namespace hdw
 					text = ((obj != null) ? obj.ToString() : null) ?? wxDc.FxDB.bJku(8198);
 				}
 				string text2 = text;
-				throw new Exception(string.Format(wxDc.FxDB.bJku(8264), this.nCAP().FCQQ(), jnP, text2), ex);
+				throw new Exception(string.Format(wxDc.FxDB.bJku(8264), this.nCAP().GetCache(), jnP, text2), ex);
 			}
 			return controlFromActiveHost;
 		}
@@ -205,7 +205,7 @@ namespace hdw
 		
 		public GnV.JnP bxo()
 		{
-			return this.nCAP().FCQQ().Js2G();
+			return this.nCAP().GetCache().Js2G();
 		}
 
 		

@@ -42,6 +42,20 @@ namespace hs5
         /// </summary>
         private bool showIcons = false;
         private bool extraOption = false;
+
+        /// <summary>
+        /// The values are stored before the controls are built, so the pickers and checkboxes
+        /// start from them.
+        /// </summary>
+        public TreeControlPrefs(ImageAsset collapsedImage, ImageAsset expandedImage, bool showIcons, bool extraOption)
+        {
+            Lraj.eraw.uYtZJ6();
+            this.collapsedImage = collapsedImage;
+            this.expandedImage = expandedImage;
+            this.showIcons = showIcons;
+            this.extraOption = extraOption;
+            InitializeControls();
+        }
         
         [SpecialName]
         public bool GetShowIcons()

@@ -84,7 +84,7 @@ namespace iHx
             }
         }
         public override GnV.JnP XCQA() { return Editor.XCQA(); } 
-        public tn0.Vnt FCQQ() { return Editor.OMpT(); } 
+        public tn0.Vnt GetCache() { return Editor.OMpT(); } 
         public HSE.EditorTools N3a() { return Editor.xMjy(); } 
         private iqm.Gqw tabManager;
         public iqm.Gqw TabManager
@@ -251,7 +251,7 @@ namespace iHx
         /// On an appearance change the page refreshes itself and then notifies the client.
         /// </summary>
         private void OnAppearanceChanged(object sender, System.EventArgs e) { Ts74(true, false); Client.lRm(); }
-        private void OnEditorStateChanged(object sender, System.EventArgs e) { ICQM(); }        
+        private void OnEditorStateChanged(object sender, System.EventArgs e) { Clear(); }        
         
         private readonly System.Collections.Generic.Dictionary<string, SxTg.ExTU> entriesByKey;
         private readonly System.Collections.Generic.Dictionary<QHs.ItemType, System.Collections.Generic.List<mxTP.VxTl>> itemsByType;
@@ -268,7 +268,7 @@ namespace iHx
         /// <summary>
         /// Reports this page to the client as changed; editor state events arrive here.
         /// </summary>
-        public void ICQM() { Client.cRS(this); }
+        public void Clear() { Client.cRS(this); }
         
         private bool flagD;
         
@@ -277,15 +277,15 @@ namespace iHx
         /// <summary>
         /// Entry point for a new client. The order matters: the client is stored first, the layout
         /// and extensions are built next, and only then are events subscribed, because
-        /// SubscribeClientEvents and FCQQ() both need the editor and tab manager to exist.
+        /// SubscribeClientEvents and GetCache() both need the editor and tab manager to exist.
         /// </summary>
         public void NgB(hdw.Xdn a)
         {            
             Client = a;
             InitializeLayout();
             SubscribeClientEvents();
-            FCQQ().fs2p(new System.EventHandler(OnEditorStateChanged));
-            FCQQ().Cs2b(new System.EventHandler(OnEditorStateChanged));
+            GetCache().fs2p(new System.EventHandler(OnEditorStateChanged));
+            GetCache().Cs2b(new System.EventHandler(OnEditorStateChanged));
             // This subscription to the shared appearance source is removed in OnClientClosed;
             // without that, the page would stay reachable after its client closes.
             norratra.HtN.Current.Svn5(new System.EventHandler(OnAppearanceChanged));

@@ -17,7 +17,7 @@ namespace iNU
 
 		private readonly BrbP.Jrb4 shape;
 
-		private Func<jrK1.zrKc, jrK1.zrKc> primaryTransform;
+		private Func<Rendering.Stroke, Rendering.Stroke> primaryTransform;
 
 		private Func<PrKP.xrK4, PrKP.xrK4> secondaryTransform;
 
@@ -160,12 +160,12 @@ namespace iNU
 			return shape as orK9.drKR;
 		}
 
-		public Func<jrK1.zrKc, jrK1.zrKc> Uma()
+		public Func<Rendering.Stroke, Rendering.Stroke> Uma()
 		{
 			return primaryTransform;
 		}
 
-		public void AmH(Func<jrK1.zrKc, jrK1.zrKc> transform)
+		public void AmH(Func<Rendering.Stroke, Rendering.Stroke> transform)
 		{
 			primaryTransform = transform;
 		}

@@ -309,14 +309,14 @@ namespace qQm
 				// This is a white overlay whose alpha fades from left to right. With Width 178, x
 				// = 0 gives 1.0 and x = 89 gives 0.5, which matches saturation = X / Width in XY6.
 				nxAg.NxAU color = nxAg.NxAU.Am7d(1.0 - x / Width, 255.0, 255.0, 255.0);
-				g.oCyy(new TxA2.zxA9(color), x, 0.0, x, Height);
+				g.oCyy(new global::Strokes.StrokePen(color), x, 0.0, x, Height);
 			}
 			for (int y = 0; y < Height; y++)
 			{
 				// This is a black overlay whose alpha grows from top to bottom. With Height 122, y
 				// = 61 gives 0.5, which matches Value = 1 - Y / Height.
 				nxAg.NxAU color2 = nxAg.NxAU.Am7d(y / Height, 0.0, 0.0, 0.0);
-				g.oCyy(new TxA2.zxA9(color2), 0.0, y, Width, y);
+				g.oCyy(new global::Strokes.StrokePen(color2), 0.0, y, Width, y);
 			}
 			// The image keeps ownership of the rendered pixels. The drawing context is released
 			// here, and the image is released through SetGradientImage.

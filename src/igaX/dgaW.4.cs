@@ -326,7 +326,7 @@ namespace igaX
 			{
 				return;
 			}
-			Guid selectedPage = dialog.oNez();
+			Guid selectedPage = dialog.SelectedId;
 			// Choosing no page in the dialog clears the link instead of leaving the old one in
 			// place.
 			if (selectedPage != Guid.Empty)

@@ -6,7 +6,7 @@ namespace irKk
     using DrxM;
     using GrxU;
     using irxv;
-    using jrK1;
+    using Rendering;
     using l50;
     using lrbk;
     using NrVy;
@@ -419,7 +419,7 @@ namespace irKk
             return result;
         }
 
-        public void Xnmo(FrbA field, IEnumerable<List<urxJ>> urximal, zrKc rdoc)
+        public void Xnmo(FrbA field, IEnumerable<List<urxJ>> urximal, Rendering.Stroke rdoc)
         {
             var urxJs = urximal.Select(this.ToPath).ToList();
             // GFQl is called only when there is at least one path to draw.

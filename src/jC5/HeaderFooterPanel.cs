@@ -165,7 +165,7 @@ namespace jC5
       base.OnPaint(a);
       if (ShowBounds)
       {
-        var a2 = new jrK1.zrKc(XrKJ.WrKo.hnQT(), 2d);
+        var a2 = new Rendering.Stroke(XrKJ.WrKo.hnQT(), 2d);
 
         a.OqSN().rF5z(a2, header.xYLk());
         a.OqSN().rF5z(a2, footer.xYLk());

@@ -10,6 +10,17 @@ namespace jK5
 		private readonly WKu.JK6 popup;
 
 		/// <summary>
+		/// The client is kept for the copies made in GFrm and to build the drop-down popup.
+		/// </summary>
+		public ToolbarDropDownButton(iej.eew client, DrkD.irkI command, bool compact, bool showCaption, bool standalone)
+			: base(command, compact, showCaption, standalone, null, 4d)
+		{
+			Lraj.eraw.uYtZJ6();
+			Client = client;
+			popup = new WKu.JK6(client, false, true);
+		}
+
+		/// <summary>
 		/// Reports a drop-down, so callers can tell this variant from the plain button.
 		/// </summary>
 		public override bool HasDropDown

@@ -13,6 +13,25 @@ namespace jKL
 		private readonly sWC.MWO face;
 		private readonly sO9.UIBase hostControl;
 
+		/// <summary>
+		/// The face shows the command's text inside a host control that paints the rounded
+		/// background; a press on the face fires the command, and the button follows the
+		/// command's enabled state.
+		/// </summary>
+		public RoundedCommandButton(DrkD.irkI command) : base(command.Name, command.echU(), false, false)
+		{
+			Lraj.eraw.uYtZJ6();
+			this.command = command;
+			this.face = new sWC.MWO(command.echU(), ControlSize.Regular, false, true, ControlContext.MainToolbar);
+			this.face.eYmH(new EventHandler<P57.H55>(OnMouseDown));
+			this.hostControl = new sO9.UIBase();
+			this.hostControl.SYhT(new EventHandler<N7s.v7P>(OnPaintBackground));
+			this.hostControl.Content = this.face;
+			Content = this.hostControl;
+			command.qchH(new EventHandler(OnCommandChanged));
+			VYLW(command.echZ());
+		}
+
 		private void OnReset(object a, EventArgs b)
 		{
 		{

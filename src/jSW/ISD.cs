@@ -421,9 +421,9 @@ namespace jSW
             public override void Render(Ix7j.jx7C context)
             {
                 gxqi.Qxqy bounds = this.XyPE(context);
-                TxA2.zxA9 solidPen = new TxA2.zxA9(nxAg.NxAU.gmHA(), 2d);
+                global::Strokes.StrokePen solidPen = new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2d);
                 solidPen.jmNj(Quaratia.Platform.AxDashStyle.Solid);
-                TxA2.zxA9 dashedPen = new TxA2.zxA9(nxAg.NxAU.Black, 2d);
+                global::Strokes.StrokePen dashedPen = new global::Strokes.StrokePen(nxAg.NxAU.Black, 2d);
                 dashedPen.fmSM(ISD.DashPattern);
                 dashedPen.jmNj(Quaratia.Platform.AxDashStyle.Custom);
                 using (IDisposable disposable = exQj.dxQC.fm6d(context, default(global::Geometry.Vector2D)))
@@ -705,9 +705,9 @@ namespace jSW
                 System.Nullable<global::Quaratia.RectD> noRadius = null;
                 rxAc.PathData box = new rxAc.PathData(noRadius, Quaratia.Platform.BoxModel.BorderBox);
                 box.VmNu(new global::Quaratia.RectD(2d));
-                TxA2.zxA9 solidPen = new TxA2.zxA9(nxAg.NxAU.gmHA(), 2d);
+                global::Strokes.StrokePen solidPen = new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2d);
                 solidPen.jmNj(Quaratia.Platform.AxDashStyle.Solid);
-                TxA2.zxA9 dashedPen = new TxA2.zxA9(nxAg.NxAU.Black, 2d);
+                global::Strokes.StrokePen dashedPen = new global::Strokes.StrokePen(nxAg.NxAU.Black, 2d);
                 dashedPen.jmNj(Quaratia.Platform.AxDashStyle.Custom);
                 dashedPen.fmSM(ISD.DashPattern);
                 box.AddRectangle(bounds.MWMV(0));

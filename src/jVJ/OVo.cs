@@ -412,7 +412,7 @@ namespace jVJ
 
         public virtual void DrawIcon(lrbk.FrbA graphics, int x, bool selected, int y)
         {
-            graphics.rF5z(new jrK1.zrKc(XrKJ.WrKo.GnKQ()), 0, 0, 13, 13);
+            graphics.rF5z(new Rendering.Stroke(XrKJ.WrKo.GnKQ()), 0, 0, 13, 13);
         }
 
         public virtual void OnItemEvent(int action, DrxM.prxs args) { }

@@ -12,7 +12,7 @@ using nxAg;
 using pM1.mM5;
 using pxsC;
 using rvy;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using hKA;
 
 namespace kKT

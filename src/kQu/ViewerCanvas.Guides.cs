@@ -195,7 +195,7 @@ namespace kQu
                 DrxM.prxs bounds = oOSw(graphics);
                 using (lrVk.hrVA.vnvN(graphics, default(irxv.srxh)))
                 {
-                    var pen = new jrK1.zrKc(Color, 1);
+                    var pen = new Rendering.Stroke(Color, 1);
                     if (IsAdaptive())
                     {
                         l50.i5Q.NqRS(pen, Quaratia.Platform.LineStyle.MediumDash);

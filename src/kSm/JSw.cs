@@ -121,7 +121,7 @@ namespace kSm {
 		private void DrawZoneLine(Ix7j.jx7C g, UWK zone) { 
 			gxqi.Qxqy bounds = zone.GyPd().pWTJ();
 			double x = bounds.Location.X * this.EykX() - this.rykN().X;
-			TxA2.zxA9 pen = new TxA2.zxA9(zone.Color, 1.0);
+			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(zone.Color, 1.0);
 			g.oCyy(pen, x, 0.0, x, this.Height);
 		}
 

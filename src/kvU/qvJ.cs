@@ -498,7 +498,7 @@ namespace kvU
 			if (this.useSimpleBorder)
 			{
 				urKD.rrKI border = urKD.rrKI.YnMh(this.bodyStack.xYLk(), new prKz?(new prKz(1.0)), BoxModel.BorderBox, this.bodyStack.CornerRadius);
-				frbA.yF5q(new jrK1.zrKc(XrKJ.WrKo.WnfR()), border);
+				frbA.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR()), border);
 			}
 			// The final step has no dots and always uses the Normal shape, so it stops here.
 			if (this.currentStep != this.steps.Count - 1)
@@ -523,7 +523,7 @@ namespace kvU
 					new srxh(10.0, arrowY),
 					new srxh(25.0, arrowY - 10.0)
 				});
-				frbA.yF5q(new jrK1.zrKc(XrKJ.WrKo.WnfR(), 1.0), arrow);
+				frbA.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR(), 1.0), arrow);
 				return;
 			}
 			if (shape == PopupShape.ArrowRight)
@@ -541,7 +541,7 @@ namespace kvU
 					new srxh(arrowX, arrowY),
 					new srxh(arrowX - 15.0, arrowY - 10.0)
 				});
-				frbA.yF5q(new jrK1.zrKc(XrKJ.WrKo.WnfR(), 1.0), arrow);
+				frbA.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR(), 1.0), arrow);
 			}
 		}
 

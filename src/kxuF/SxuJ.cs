@@ -13,7 +13,7 @@ namespace kxuF
     using rx7U;
     using Ix7j;
     using Sxxh;
-    using TxA2;
+    using zxA9 = global::Strokes.StrokePen;
     using TxA8;
     using Uxqk;
     using XxAm;

@@ -906,7 +906,7 @@ namespace l50
 		}
 
 		/// <summary>
-		/// The target must be a jrK1.zrKc, or the casts throw. None and Solid leave the target as
+		/// The target must be a Rendering.Stroke, or the casts throw. None and Solid leave the target as
 		/// it is.
 		/// </summary>
 		public static void NqRS(this object target, Quaratia.Platform.LineStyle lineStyle)
@@ -915,16 +915,16 @@ namespace l50
 			{
 				return;
 			}
-			((jrK1.zrKc)target).ynHR(Quaratia.Platform.AxDashCap.Round);
+			((Rendering.Stroke)target).ynHR(Quaratia.Platform.AxDashCap.Round);
 			// The indexer throws for any style that is not a key in Wq3A.
 			object dash = Wq3A[lineStyle];
 			if (dash is AxDashStyle)
 			{
-				((jrK1.zrKc)target).jnH1((AxDashStyle)dash);
+				((Rendering.Stroke)target).jnH1((AxDashStyle)dash);
 				return;
 			}
-			((jrK1.zrKc)target).jnH1(Quaratia.Platform.AxDashStyle.Custom);
-			((jrK1.zrKc)target).hnHF((double[])dash);
+			((Rendering.Stroke)target).jnH1(Quaratia.Platform.AxDashStyle.Custom);
+			((Rendering.Stroke)target).hnHF((double[])dash);
 		}
 
 		public static LogicalComparison zqR5(this object expression)

@@ -830,11 +830,11 @@ namespace lNa
             if (B7o.O78.yqy3())
             {
                 lrbk.FrbA topRenderer = a.OqSN();
-                jrK1.zrKc topBrush = NYhG().cnQc(1);
+                Rendering.Stroke topBrush = NYhG().cnQc(1);
                 topRenderer.dF52(topBrush, xYLk().OFWM(), xYLk().lFWF());
             }
             lrbk.FrbA renderer = a.OqSN();
-            jrK1.zrKc brush = NYhG().cnQc(1);
+            Rendering.Stroke brush = NYhG().cnQc(1);
             // Both end points of the bottom line are moved up by one unit; a point at Y 60 draws
             // at 59.
             irxv.srxh start = xYLk().GFWh() - new irxv.srxh(0, 1);

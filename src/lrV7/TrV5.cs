@@ -83,7 +83,7 @@ namespace lrV7
                         break;
                     }
 
-                    ((lrbk.FrbA) gfx).aF5G(new jrK1.zrKc(strokeBrush.CFQa(vector.HnBR, false), strokeWeight), convert);
+                    ((lrbk.FrbA) gfx).aF5G(new Rendering.Stroke(strokeBrush.CFQa(vector.HnBR, false), strokeWeight), convert);
                     break;
                 default:
                     // Only vector shapes that are not krVZ are expected here. Anything else stops

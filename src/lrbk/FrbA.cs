@@ -7,13 +7,13 @@ namespace lrbk
     /// </summary>
     public interface FrbA : System.IDisposable
     {
-        void dF52(jrK1.zrKc pen, double x1, double y1, double x2, double y2);
+        void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2);
 
-        void dF52(jrK1.zrKc pen, irxv.srxh start, irxv.srxh end);
+        void dF52(Rendering.Stroke pen, irxv.srxh start, irxv.srxh end);
 
         void kFQ9(PrKP.xrK4 brush, urKD.rrKI path);
 
-        void yF5q(jrK1.zrKc pen, urKD.rrKI path);
+        void yF5q(Rendering.Stroke pen, urKD.rrKI path);
 
         void FFQe(string text, orKY.DrKi baseFont, PrKP.xrK4 brush, DrxM.prxs bounds);
 
@@ -41,11 +41,11 @@ namespace lrbk
 
         void jFQu(double x, double y);
 
-        void rF5z(jrK1.zrKc pen, double x, double y, double width, double height);
+        void rF5z(Rendering.Stroke pen, double x, double y, double width, double height);
 
-        void rF5z(jrK1.zrKc pen, DrxM.prxs rect);
+        void rF5z(Rendering.Stroke pen, DrxM.prxs rect);
 
-        void rF5z(jrK1.zrKc pen, int x, int y, int width, int height);
+        void rF5z(Rendering.Stroke pen, int x, int y, int width, int height);
 
         Brbv.Jrbh Save();
 
@@ -65,9 +65,9 @@ namespace lrbk
 
         void MFQ1();
 
-        void uF54(jrK1.zrKc pen, DrxM.prxs rect);
+        void uF54(Rendering.Stroke pen, DrxM.prxs rect);
 
-        void qF5t(jrK1.zrKc pen, irxv.srxh[] points);
+        void qF5t(Rendering.Stroke pen, irxv.srxh[] points);
 
         void vFQc(double angle);
 
@@ -79,7 +79,7 @@ namespace lrbk
 
         void WFQC(zrxP.Erx4 first, zrxP.Erx4 second);
 
-        void aF5G(jrK1.zrKc pen, System.Collections.Generic.List<urKD.rrKI> paths);
+        void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<urKD.rrKI> paths);
 
         void Clear(XrKJ.WrKo color);
 

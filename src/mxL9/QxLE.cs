@@ -28,7 +28,7 @@ using SharpDX.Direct2D1;
 using SharpDX.Mathematics.Interop;
 using SxqS;
 using ttR;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using txLv;
 using txLz;
 using Uxqk;

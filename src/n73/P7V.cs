@@ -542,7 +542,7 @@ namespace n73
             base.OnPaint(a);
             Ix7j.jx7C graphics = a.uvkq();
             nxAg.NxAU theme = ls8d();
-            TxA2.zxA9 pen = theme.lm7n(1.0);
+            global::Strokes.StrokePen pen = theme.lm7n(1.0);
             gxqi.Qxqy bounds = ms8t();
             global::Geometry.Vector2D start = bounds.LChf() - new global::Geometry.Vector2D(0.0, 1.0);
             bounds = ms8t();

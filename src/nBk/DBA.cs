@@ -153,7 +153,7 @@ namespace nBk
         
         private void DrawGuideLine(lrbk.FrbA graphics, kQu.YQ6.u8Q guide)
         {
-            jrK1.zrKc pen = new jrK1.zrKc(guide.Color, 1);
+            Rendering.Stroke pen = new Rendering.Stroke(guide.Color, 1);
             irxv.srxh scroll = this.oOyj();
             double lineY = guide.fOSb().pcG6().Location.Y * this.SOyn() - scroll.Y;
             graphics.dF52(pen, 0d, lineY, base.Width, lineY);

@@ -12,7 +12,7 @@ using GrxU;
 using hOX;
 using iej;
 using irxv;
-using jrK1;
+using Rendering;
 using K7T;
 using kHp;
 using lrbk;
@@ -59,12 +59,12 @@ public class OKq : Gwu
 		}
 	}
 
-	private zrKc OutlineStroke
+	private Rendering.Stroke OutlineStroke
 	{
 		get
 		{
 			WrKo argb = TOf.Uqam().hqkw();
-			zrKc stroke = new zrKc(argb.cnQc(1.0).Color, 1.0);
+			Rendering.Stroke stroke = new Rendering.Stroke(argb.cnQc(1.0).Color, 1.0);
 			stroke.ynHR(AxDashCap.Round);
 			stroke.jnH1(AxDashStyle.Solid);
 			return stroke;
@@ -344,7 +344,7 @@ public class OKq : Gwu
 	private static trno BuildPreview(Shape a, prxs b, object c, BoxModel d)
 	{
 		prxs rect = b;
-		List<List<frKT>> outlines = wrxR.Kcg5(rect, a, 0.0, ((zrKc)c).Width, d, null, Position.All, Position.All);
+		List<List<frKT>> outlines = wrxR.Kcg5(rect, a, 0.0, ((Rendering.Stroke)c).Width, d, null, Position.All, Position.All);
 		trno preview = new trno();
 		preview.kce4 = rect;
 		preview.Uced = BoxModel.BorderBox;
@@ -365,7 +365,7 @@ public class OKq : Gwu
 		}
 		preview.bceJ = segments;
 		preview.Icee().Fill = new Xrna(TOf.Uqam().SoftContrastUiColor);
-		preview.ycek = (zrKc)c;
+		preview.ycek = (Rendering.Stroke)c;
 		preview.jcE2(0.0, true);
 		return preview;
 	}

@@ -10,18 +10,18 @@ namespace norratra
         {
             var brush = new bxAi.MxAy(backgroundColor);
             ((Ix7j.jx7C)graphics).uCyb(brush, bounds);
-            var pen = new TxA2.zxA9(lineColor, lineWidth);
+            var pen = new global::Strokes.StrokePen(lineColor, lineWidth);
             DrawCenterLines(graphics, bounds, pen, inset);
         }
 
         /// <summary>
-        /// Expects graphics to be an Ix7j.jx7C and pen a TxA2.zxA9; other types throw an
+        /// Expects graphics to be an Ix7j.jx7C and pen a global::Strokes.StrokePen; other types throw an
         /// InvalidCastException.
         /// </summary>
         public static void DrawCenterLines(object graphics, gxqi.Qxqy bounds, object pen, global::Quaratia.RectD inset)
         {
             var device = (Ix7j.jx7C)graphics;
-            var linePen = (TxA2.zxA9)pen;
+            var linePen = (global::Strokes.StrokePen)pen;
             double penWidth = linePen.Width;
 
             // A 1-pixel pen is centred on the midline as is; any other width is shifted down and
@@ -199,16 +199,16 @@ namespace norratra
         /// </summary>
         private static void DrawMenuGlyph(object graphics, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, double lineWidth, bool highlighted, bool selected, bool showPlus)
         {
-            TxA2.zxA9 pen;
+            global::Strokes.StrokePen pen;
             // Both flags use the same colour, so the non-short-circuit operator gives the same
             // result here as ||.
             if (highlighted | selected)
             {
-                pen = new TxA2.zxA9(avcn().QvET(), lineWidth);
+                pen = new global::Strokes.StrokePen(avcn().QvET(), lineWidth);
             }
             else
             {
-                pen = new TxA2.zxA9(avcn().StrongContrastUiColor, lineWidth);
+                pen = new global::Strokes.StrokePen(avcn().StrongContrastUiColor, lineWidth);
             }
 
             global::Quaratia.SizeD glyphSize;
@@ -270,7 +270,7 @@ namespace norratra
         private static void DrawPlusSign(object graphics, global::Geometry.Vector2D center)
         {
             nxAg.NxAU color = avcn().QvET();
-            TxA2.zxA9 pen = color.lm7n(1d);
+            global::Strokes.StrokePen pen = color.lm7n(1d);
             double x = center.X;
             double y = center.Y;
 

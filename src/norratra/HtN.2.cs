@@ -126,7 +126,7 @@ namespace norratra {
     {
       // Guides are 2 units thick: the primary accent colour when highlighted, the warning colour
       // otherwise.
-      TxA2.zxA9 pen = new TxA2.zxA9(
+      global::Strokes.StrokePen pen = new global::Strokes.StrokePen(
         highlighted ? avcn().PrimaryUiAccentColor : avcn().WarningColor, 2.0);
       ((Ix7j.jx7C) graphics).oCyy(pen, start, end);
       if (!drawMarker)
@@ -148,8 +148,8 @@ namespace norratra {
       int inset = 0,
       double? thickness = null)
     {
-      TxA2.zxA9 pen =
-        new TxA2.zxA9(color, thickness.HasValue ? thickness.GetValueOrDefault() : DefaultLineThickness);
+      global::Strokes.StrokePen pen =
+        new global::Strokes.StrokePen(color, thickness.HasValue ? thickness.GetValueOrDefault() : DefaultLineThickness);
       if (vertical)
       {
         // The centre coordinate goes through YUv.eU2.ETB1 before the line is drawn, so a 1-unit
@@ -286,7 +286,7 @@ namespace norratra {
         }
         else if (!isLast)
         {
-          TxA2.zxA9 pen = GetBorderPen(selected, segmentEnabled);
+          global::Strokes.StrokePen pen = GetBorderPen(selected, segmentEnabled);
           if (selected)
             ((Ix7j.jx7C) graphics).JCyH(pen, segmentBounds);
           else
@@ -295,7 +295,7 @@ namespace norratra {
       }
     }
 
-    private static TxA2.zxA9 GetBorderPen(bool highlighted, bool enabled)
+    private static global::Strokes.StrokePen GetBorderPen(bool highlighted, bool enabled)
     {
       nxAg.NxAU color = highlighted & enabled ? avcn().UCeT() : avcn().pCeB();
       // Disabled colours stay at 0.2 alpha through Dim, whichever base colour was chosen.

@@ -58,7 +58,7 @@ namespace norratra
                 global::Geometry.Vector2D left = new global::Geometry.Vector2D(bounds.Left, tip.Y - 3d);
                 global::Geometry.Vector2D right = new global::Geometry.Vector2D(bounds.Right, tip.Y - 3d);
                 // Stroke width is 1.5. A disabled arrow uses a separate colour.
-                TxA2.zxA9 pen = (enabled ? highlighted ? avcn().gCiH() : context == Quaratia.Platform.ControlContext.AnnEditor ? avcn().ACeN() : avcn().ACeN() : avcn().FvEm()).lm7n(1.5);
+                global::Strokes.StrokePen pen = (enabled ? highlighted ? avcn().gCiH() : context == Quaratia.Platform.ControlContext.AnnEditor ? avcn().ACeN() : avcn().ACeN() : avcn().FvEm()).lm7n(1.5);
                 path.AddLine(left, tip);
                 path.AddLine(tip, right);
                 if (bothDirections)
@@ -80,7 +80,7 @@ namespace norratra
         /// narrowed by that width. Bvcm paints the background before the icon, so the icon stays on
         /// top.
         /// </summary>
-        public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, global::Quaratia.SizeD? imageSize = default)
+        public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, global::Quaratia.SizeD? imageSize = default)
         {
             // Zero or negative arrowWidth renders the control as a split button.
             Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.SegmentedControl : Quaratia.Platform.ControlType.SplitButton;
@@ -100,7 +100,7 @@ namespace norratra
             Ive7(arrowWidth, state, bounds, graphics, image, imageOffset, model, brushTransform, penTransform, imageSize);
         }
 
-        private void Ive7(double arrowWidth, Quaratia.Platform.ButtonRenderState state, gxqi.Qxqy bounds, Ix7j.jx7C graphics, ox7b.IImage image, global::Geometry.Vector2D imageOffset, WvJ.yvk model, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform, global::Quaratia.SizeD? imageSize = default)
+        private void Ive7(double arrowWidth, Quaratia.Platform.ButtonRenderState state, gxqi.Qxqy bounds, Ix7j.jx7C graphics, ox7b.IImage image, global::Geometry.Vector2D imageOffset, WvJ.yvk model, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> penTransform, global::Quaratia.SizeD? imageSize = default)
         {
             if (image == null)
             {
@@ -185,7 +185,7 @@ namespace norratra
         /// previous transforms are put back afterwards, so a shared icon is not left recoloured. If
         /// both transforms are null, the icon's own transforms are used.
         /// </summary>
-        public static void hve8(object graphics, object image, gxqi.Qxqy bounds, double opacity, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform)
+        public static void hve8(object graphics, object image, gxqi.Qxqy bounds, double opacity, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> penTransform)
         {
             var vectorImage = (PxAo.FxAY)image;
             var previousBrushTransform = vectorImage.kmeA();
@@ -238,9 +238,9 @@ namespace norratra
         /// Pen counterpart of Cved. Every pen it returns is 1.0 wide, whatever width the source pen
         /// had.
         /// </summary>
-        private static TxA2.zxA9 Mve9(object pen, Quaratia.Platform.ButtonRenderState state, System.Func<TxA2.zxA9, TxA2.zxA9> transform)
+        private static global::Strokes.StrokePen Mve9(object pen, Quaratia.Platform.ButtonRenderState state, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> transform)
         {
-            var solidBrush = ((TxA2.zxA9)pen).GmNH() as bxAi.MxAy;
+            var solidBrush = ((global::Strokes.StrokePen)pen).GmNH() as bxAi.MxAy;
             if (solidBrush != null)
             {
                 var color = solidBrush.Color;
@@ -251,9 +251,9 @@ namespace norratra
             }
             if (transform == null)
             {
-                return avcn().kvQc(((TxA2.zxA9)pen).Color).lm7n(1.0);
+                return avcn().kvQc(((global::Strokes.StrokePen)pen).Color).lm7n(1.0);
             }
-            return transform((TxA2.zxA9)pen);
+            return transform((global::Strokes.StrokePen)pen);
         }
     }
 }

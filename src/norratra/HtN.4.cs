@@ -65,7 +65,7 @@ namespace norratra
                         // The normal colour is used only when neither hover nor selection is
                         // drawn; either one switches to the QvET colour. Several icon cases below
                         // share this rule.
-                        TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
+                        global::Strokes.StrokePen pen = !drawMouseOver && !drawSelected ? new global::Strokes.StrokePen(avcn().StrongContrastUiColor, penWidth) : new global::Strokes.StrokePen(avcn().QvET(), penWidth);
                         rxAc.PathData path = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
                         path.AddRoundedRectangle((nxqb.IPointQuad)iconRect, 2.0, Quaratia.Platform.Position.All);
                         graphics.tCyd(pen, path);
@@ -80,7 +80,7 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
                         double penWidth = 1.0;
-                        TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
+                        global::Strokes.StrokePen pen = !drawMouseOver && !drawSelected ? new global::Strokes.StrokePen(avcn().StrongContrastUiColor, penWidth) : new global::Strokes.StrokePen(avcn().QvET(), penWidth);
                         global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(13.0, 11.0);
                         // Centres the 13x11 folder outline in bounds, in the same way as the page
                         // icon.
@@ -115,7 +115,7 @@ namespace norratra
                         rxAc.PathData handle = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
                         // This pen responds to selection only; hover does not change the search
                         // icon.
-                        TxA2.zxA9 pen = !drawSelected ? avcn().FvEt().lm7n(penWidth) : avcn().QvET().lm7n(penWidth);
+                        global::Strokes.StrokePen pen = !drawSelected ? avcn().FvEt().lm7n(penWidth) : avcn().QvET().lm7n(penWidth);
                         lens.AddEllipse(x, y, radius, radius);
                         // The handle starts at radius times cos and sin of 45 degrees from (x, y):
                         // about (3.54, 3.54) for radius 5. It ends at (x + 11, y + 11).
@@ -132,7 +132,7 @@ namespace norratra
                         double dotSize = 3.0;
                         int gap = 2;
                         int left = 7;
-                        TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor) : new TxA2.zxA9(avcn().QvET());
+                        global::Strokes.StrokePen pen = !drawMouseOver && !drawSelected ? new global::Strokes.StrokePen(avcn().StrongContrastUiColor) : new global::Strokes.StrokePen(avcn().QvET());
                         // The dots use fixed coordinates and ignore bounds. The three dots start
                         // at y 0, 5 and 10, because each one steps by the dot size of 3 plus the
                         // gap of 2.
@@ -147,7 +147,7 @@ namespace norratra
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.VerticalLine: {
                         double penWidth = 2.0;
-                        TxA2.zxA9 pen = new TxA2.zxA9(avcn().PrimaryBorderColor, penWidth);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(avcn().PrimaryBorderColor, penWidth);
                         // The vertical line uses the border colour in every state.
                         graphics.oCyy(pen, bounds.hCho(), bounds.kChp());
                         break;
@@ -155,7 +155,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.HorizontalLine: {
                         double penWidth = 2.0;
                         // Only hover changes this line's colour; selection does not.
-                        TxA2.zxA9 pen = new TxA2.zxA9(!drawMouseOver ? avcn().StrongContrastUiColor : avcn().QvET(), penWidth);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(!drawMouseOver ? avcn().StrongContrastUiColor : avcn().QvET(), penWidth);
                         graphics.oCyy(pen, bounds.eChK(), bounds.yChj());
                         break;
                     }
@@ -239,7 +239,7 @@ namespace norratra
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlus: {
                         double penWidth = 1.0;
-                        TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
+                        global::Strokes.StrokePen pen = !drawMouseOver && !drawSelected ? new global::Strokes.StrokePen(avcn().StrongContrastUiColor, penWidth) : new global::Strokes.StrokePen(avcn().QvET(), penWidth);
                         // The circle is always 12x12 at the padded top-left, whatever size bounds
                         // has.
                         bounds = new gxqi.Qxqy(bounds.X, bounds.Y, 12.0, 12.0);
@@ -258,7 +258,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CircleCross: {
                         bxAi.MxAy fillStyle = new bxAi.MxAy(!drawMouseOver && !drawSelected ? avcn().StrongContrastUiColor : avcn().QvET());
                         graphics.uCyb(fillStyle, bounds);
-                        TxA2.zxA9 pen = new TxA2.zxA9(avcn().StrongContrastTextColor, 1.0);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(avcn().StrongContrastTextColor, 1.0);
                         int inset = 3;
                         // Subtracting the pen width keeps the far ends of the cross inside the
                         // inset box. Without it they would reach one pixel further than the near
@@ -278,7 +278,7 @@ namespace norratra
                         nxAg.NxAU fillColor = drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OK ? (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt ? (enabled ? (!hovered ? avcn().ovGZ() : avcn().AvGb()) : avcn().HCiA()) : (enabled ? (!hovered ? avcn().dvGP() : avcn().UvGI()) : avcn().vvGG())) : (enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH());
                         // The border uses the fill colour, so the stroke only smooths the rounded
                         // edge and adds no visible outline.
-                        TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
+                        global::Strokes.StrokePen borderPen = new global::Strokes.StrokePen(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
                         graphics.gCy3(fillStyle, path);
                         graphics.tCyd(borderPen, path);
@@ -326,7 +326,7 @@ namespace norratra
                         nxAg.NxAU color = enabled ? (!hovered ? avcn().ivlu() : avcn().MvlB()) : avcn().zvlm();
                         rxAc.PathData path = new rxAc.PathData(2.0, Quaratia.Platform.BoxModel.BorderBox);
                         path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
-                        TxA2.zxA9 pen = new TxA2.zxA9(color, 2.0);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(color, 2.0);
                         graphics.tCyd(pen, path);
                         // The font size follows controlSize through Jvem.
                         pxAF.gxAJ font = new pxAF.gxAJ(wxDc.FxDB.bJku(392396), Jvem(controlSize));
@@ -406,7 +406,7 @@ namespace norratra
                             // form an open V; the path is not closed.
                             chevronPath.AddLine(chevronRect.wChI(), chevronRect.kChp());
                             chevronPath.AddLine(chevronRect.kChp(), chevronRect.dCh9());
-                            graphics.tCyd(new TxA2.zxA9(iconStyle), chevronPath);
+                            graphics.tCyd(new global::Strokes.StrokePen(iconStyle), chevronPath);
                         }
                         break;
                     }
@@ -422,7 +422,7 @@ namespace norratra
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         path.AddRoundedRectangle((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         nxAg.NxAU borderColor = enabled ? avcn().uvGf() : avcn().MvGc();
-                        TxA2.zxA9 borderPen = new TxA2.zxA9(borderColor, 1.0);
+                        global::Strokes.StrokePen borderPen = new global::Strokes.StrokePen(borderColor, 1.0);
                         // The hover fill appears only while enabled. Pressed and selected states
                         // keep the normal background.
                         bxAi.MxAy fillStyle = new bxAi.MxAy(hovered && enabled ? avcn().uCiP() : avcn().PrimaryBackgroundColor);
@@ -444,7 +444,7 @@ namespace norratra
                         // WebAccountPrimary uses the same colour set as OK, and the Alt variant
                         // uses the OKAlt set.
                         nxAg.NxAU fillColor = drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary ? (enabled ? (!hovered ? avcn().dvGP() : avcn().UvGI()) : avcn().vvGG()) : (enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH());
-                        TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
+                        global::Strokes.StrokePen borderPen = new global::Strokes.StrokePen(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
                         graphics.gCy3(fillStyle, path);
                         graphics.tCyd(borderPen, path);
@@ -485,7 +485,7 @@ namespace norratra
                             gxqi.Qxqy markRect = new gxqi.Qxqy(new global::Geometry.Vector2D(bounds.Width / 2.0 - 9.0, bounds.Height / 2.0 - 9.0), new global::Quaratia.SizeD(18.0, 18.0));
                             // When selected, a line in the same colour is drawn across the glyph,
                             // inset 2 at each end, with the lineWidth passed in.
-                            graphics.oCyy(new TxA2.zxA9(color, lineWidth), markRect.wChI() + new global::Geometry.Vector2D(2.0, 0.0), markRect.QChL() + new global::Geometry.Vector2D(-2.0, 0.0));
+                            graphics.oCyy(new global::Strokes.StrokePen(color, lineWidth), markRect.wChI() + new global::Geometry.Vector2D(2.0, 0.0), markRect.QChL() + new global::Geometry.Vector2D(-2.0, 0.0));
                         }
                         break;
                     }
@@ -517,7 +517,7 @@ namespace norratra
                         PxAo.FxAY browseIcon = uvO.Hv0.browse as PxAo.FxAY;
                         // The icon's stroke colour is changed before drawing. The icon is taken
                         // from a shared resource, so the change may last beyond this call.
-                        browseIcon.dmcw(p => new TxA2.zxA9(avcn().PrimaryTextColor));
+                        browseIcon.dmcw(p => new global::Strokes.StrokePen(avcn().PrimaryTextColor));
                         graphics.yCxI((ox7b.IImage)browseIcon, bounds);
                         break;
                     }
@@ -542,7 +542,7 @@ namespace norratra
                         // The lines are inset 5 on every side: a 30x30 box gives a 20x20 line
                         // area.
                         gxqi.Qxqy lineRect = bounds + new gxqi.Qxqy(5.0, 5.0, -10.0, -10.0);
-                        TxA2.zxA9 pen = new TxA2.zxA9(avcn().ExtTextColor, penWidth);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(avcn().ExtTextColor, penWidth);
                         // SliceBoth draws both lines, and each single-direction type draws one.
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth ||
                             drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceHorizontal)
@@ -563,7 +563,7 @@ namespace norratra
                         gxqi.Qxqy arrowRect = new gxqi.Qxqy((bounds.Width - arrowWidth) / 2.0, (bounds.Height - arrowHeight) / 2.0, arrowWidth, arrowHeight);
                         // Disabled, normal, and hovered or pressed each get their own colour.
                         nxAg.NxAU arrowColor = !enabled ? avcn().yvIM() : (!drawMouseOver && !pressed ? avcn().evEr() : avcn().GvEz());
-                        TxA2.zxA9 pen = new TxA2.zxA9(arrowColor, 1.0);
+                        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(arrowColor, 1.0);
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow)
                             graphics.ICyx(pen, new global::Geometry.Vector2D[] { arrowRect.bWyB(), arrowRect.eChK(), arrowRect.rWy4().Offset(0.0, 1.0) });
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.NextArrow) {
@@ -582,7 +582,7 @@ namespace norratra
                         // side.
                         path.AddRoundedTop((nxqb.IPointQuad)bounds, 2.0, 270.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
-                        TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
+                        global::Strokes.StrokePen borderPen = new global::Strokes.StrokePen(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
                         graphics.gCy3(fillStyle, path);
                         graphics.tCyd(borderPen, path);
@@ -601,7 +601,7 @@ namespace norratra
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         path.AddRoundedTop((nxqb.IPointQuad)bounds, 2.0, 90.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
-                        TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
+                        global::Strokes.StrokePen borderPen = new global::Strokes.StrokePen(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
                         graphics.gCy3(fillStyle, path);
                         graphics.tCyd(borderPen, path);
@@ -630,7 +630,7 @@ namespace norratra
                         // The header strip is twice Vvnp tall. The add icon is centred in this
                         // strip, not in the whole column.
                         gxqi.Qxqy headerRect = new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(bounds.Width, 2.0 * Vvnp));
-                        TxA2.zxA9 pen = avcn().zCe6().lm7n(1.0);
+                        global::Strokes.StrokePen pen = avcn().zCe6().lm7n(1.0);
                         ox7b.IImage addIcon = uvO.Hv0.datagrid_add;
                         Cveo(graphics, addIcon, new gxqi.Qxqy(headerRect.Center.Offset((-addIcon.Width / 2), (-addIcon.Height / 2)), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
                         // Edges are drawn on two sides only, from the points given by wChI to LChf
@@ -647,7 +647,7 @@ namespace norratra
                         // The add icon sits 7 in from the point given by eChK and is vertically
                         // centred on it.
                         Cveo(graphics, addIcon, new gxqi.Qxqy(bounds.eChK().Offset(7.0, -addIcon.Height / 2), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
-                        TxA2.zxA9 pen = avcn().zCe6().lm7n(1.0);
+                        global::Strokes.StrokePen pen = avcn().zCe6().lm7n(1.0);
                         graphics.oCyy(pen, bounds.wChI(), bounds.dCh9());
                         graphics.oCyy(pen, bounds.dCh9(), bounds.QChL());
                         break;

@@ -19,7 +19,7 @@ namespace norratra
   using qxug;
   using rxAc;
   using SxqS;
-  using TxA2;
+  using zxA9 = global::Strokes.StrokePen;
   using vxqL = global::Geometry.Vector2D;
   using VxT4;
   using WvJ;

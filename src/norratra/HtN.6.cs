@@ -202,7 +202,7 @@ namespace norratra
             // column belongs to both.
             rxAc.PathData fieldShape = rxAc.PathData.FromRoundedRectangle(new gxqi.Qxqy(bounds.X, bounds.Y, buttonLeft + 1d, bounds.Height), (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             nxAg.NxAU borderColor = avcn().PrimaryBorderColor;
-            TxA2.zxA9 dividerPen = borderColor.lm7n(1d);
+            global::Strokes.StrokePen dividerPen = borderColor.lm7n(1d);
             if (!((xvE.kvh)b).WvC7() && enabled && G2e.a2K.GviO(state))
             {
                 ((Ix7j.jx7C)a).oCyy(dividerPen, new global::Geometry.Vector2D(buttonLeft, buttonRect.Top), new global::Geometry.Vector2D(buttonLeft, buttonRect.Bottom));

@@ -21,7 +21,7 @@ namespace norratra
             var borderColor = state.Uvix()
                 ? avcn().AvER()
                 : (state.bviR() || state.Rvig() || ((yvk)b).qvlY() == ControlContext.WelcomeScreen ? avcn().LvEu() : avcn().TvE4());
-            var pen = new TxA2.zxA9(borderColor, 1.0);
+            var pen = new global::Strokes.StrokePen(borderColor, 1.0);
             nxAg.NxAU fillColor;
             if(state.bviR())
                 fillColor = state.Uvix() ? avcn().AvER() : avcn().LvEu();
@@ -182,7 +182,7 @@ namespace norratra
         public void IvcQ(Ix7j.jx7C a, gxqi.Qxqy b)
         {
             ((Ix7j.jx7C)a).tCym(avcn().PrimaryBackgroundColor.Pm7S(), b);
-            var pen = new TxA2.zxA9(avcn().PrimaryBorderColor, 1);
+            var pen = new global::Strokes.StrokePen(avcn().PrimaryBorderColor, 1);
 
             ((jx7C)a).oCyy(pen, b.X, b.Bottom - 1, b.Right - 1, b.Bottom - 1);
             ((jx7C)a).oCyy(pen, b.X, b.Top, b.X, b.Bottom - 1);

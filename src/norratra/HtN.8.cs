@@ -107,12 +107,12 @@ namespace norratra
         public void ovcZ(Ix7j.jx7C graphics, bool highlighted, gxqi.Qxqy bounds)
         {
             nxAg.NxAU color;
-            TxA2.zxA9 pen;
+            global::Strokes.StrokePen pen;
             if (highlighted)
                 color = this.avcn().ECie();
             else
                 color = this.avcn().nCin();
-            pen = new TxA2.zxA9(color.Pm7S(), 1d);
+            pen = new global::Strokes.StrokePen(color.Pm7S(), 1d);
             // The two diagonals are inset by 4 on every side, so a 16 by 16 box gives a cross 8
             // units across.
             graphics.oCyy(pen, bounds.X + 4d, bounds.Y + 4d, bounds.Right - 4d, bounds.Bottom - 4d);
@@ -128,7 +128,7 @@ namespace norratra
                 graphics.tCym(brush, bounds);
             // This pen is created and released at once and never draws anything; only the fill
             // above affects the output.
-            new TxA2.zxA9(this.avcn().PrimaryBorderColor).HmNl();
+            new global::Strokes.StrokePen(this.avcn().PrimaryBorderColor).HmNl();
         }
         public void Mvcb(Ix7j.jx7C graphics, gxqi.Qxqy bounds)
         {
@@ -262,12 +262,12 @@ namespace norratra
         public void ovcF(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool highlighted)
         {
             Qx74.Nx7L saved;
-            TxA2.zxA9 pen;
+            global::Strokes.StrokePen pen;
             rxAc.PathData path;
             if (highlighted)
-                pen = new TxA2.zxA9(this.avcn().pvE2(), 2d);
+                pen = new global::Strokes.StrokePen(this.avcn().pvE2(), 2d);
             else
-                pen = new TxA2.zxA9(this.avcn().StrongContrastUiColor, 2d);
+                pen = new global::Strokes.StrokePen(this.avcn().StrongContrastUiColor, 2d);
             path = new rxAc.PathData(2d, Quaratia.Platform.BoxModel.BorderBox);
             // The five points are offsets from two corners of bounds, so the shape keeps a fixed
             // size and does not scale with bounds.
@@ -296,7 +296,7 @@ namespace norratra
             {
                 return;
             }
-            vectorIcon.dmcw(new Func<TxA2.zxA9, TxA2.zxA9>(state.mfg));
+            vectorIcon.dmcw(new Func<global::Strokes.StrokePen, global::Strokes.StrokePen>(state.mfg));
             // NaN width and height are passed to the helper, and the icon is drawn at its own size
             // one unit in from the corner.
             using (exQj.dxQC.km68(graphics, bounds.Location + new global::Geometry.Vector2D(1, 1), double.NaN, double.NaN))

@@ -93,7 +93,7 @@ namespace norratra
             } else {
                 borderColor = isMainToolbar ? avcn().pCeB() : avcn().qCiy();
             }
-            TxA2.zxA9 borderPen = borderColor.lm7n(1);
+            global::Strokes.StrokePen borderPen = borderColor.lm7n(1);
             if (!isIconSelectList && !((yvk)control).vvZu() && (((yvk)control).qvlY() != ControlContext.PublishDialog || hovered)) {
                 if (focused) {
                     (canvas as jx7C).tCym(avcn().TextBoxActiveBackgroundColor.Pm7S(), bounds);

@@ -313,9 +313,9 @@ namespace nxAg
             return new bxAi.MxAy(this);
         }
 
-        public TxA2.zxA9 lm7n(double opacity = 1.0)
+        public global::Strokes.StrokePen lm7n(double opacity = 1.0)
         {
-            return new TxA2.zxA9(this, opacity);
+            return new global::Strokes.StrokePen(this, opacity);
         }
 
         /// <summary>

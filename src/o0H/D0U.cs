@@ -343,7 +343,7 @@ namespace o0H
 			// Alpha 180 out of 255 leaves the dashed preview partly transparent so shapes under it
 			// stay visible.
 			color.A = 180;
-			jrK1.zrKc pen = new jrK1.zrKc(color, 1.0);
+			Rendering.Stroke pen = new Rendering.Stroke(color, 1.0);
 			pen.jnH1(Quaratia.Platform.AxDashStyle.Dash);
 			if (l50.i5Q.Line(B76.u7H.ConnectorType))
 			{

@@ -18,7 +18,7 @@ using u8Q = kQu.YQ6.u8Q;
 using v7P = N7s.v7P;
 using WrKo = XrKJ.WrKo;
 using xBN = TBK.xBN;
-using zrKc = jrK1.zrKc;
+using zrKc = Rendering.Stroke;
 
 #nullable enable
 

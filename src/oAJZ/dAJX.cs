@@ -1,6 +1,6 @@
 namespace oAJZ
 {
-    using AAfl.ShapePath;
+    using static AAfl.ShapePath;
     using Quaratia.Platform.Drawing;
     using eAZd;
     using fAJO;

@@ -49,14 +49,14 @@ namespace orK9
             SerializeColor(color);
         }
 
-        public void uF54(jrK1.zrKc pen, DrxM.prxs rectangle)
+        public void uF54(Rendering.Stroke pen, DrxM.prxs rectangle)
         {
             WriteInstruction(Instructions.GfxDrawEllipse);
             SerializePen(pen);
             SerializeToRectangle(rectangle);
         }
 
-        public void dF52(jrK1.zrKc pen, irxv.srxh start, irxv.srxh end)
+        public void dF52(Rendering.Stroke pen, irxv.srxh start, irxv.srxh end)
         {
             WriteInstruction(Instructions.GfxDrawLine);
             SerializePen(pen);
@@ -64,7 +64,7 @@ namespace orK9
             SerializeToPoint(end);
         }
 
-        public void dF52(jrK1.zrKc pen, double x1, double y1, double x2, double y2)
+        public void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2)
         {
             WriteInstruction(Instructions.GfxDrawLine1);
             SerializePen(pen);
@@ -74,35 +74,35 @@ namespace orK9
             SerializeToDouble(y2);
         }
 
-        public void qF5t(jrK1.zrKc pen, irxv.srxh[] points)
+        public void qF5t(Rendering.Stroke pen, irxv.srxh[] points)
         {
             WriteInstruction(Instructions.GfxDrawLines);
             SerializePen(pen);
             SerializePoints(points);
         }
 
-        public void aF5G(jrK1.zrKc pen, List<urKD.rrKI> paths)
+        public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> paths)
         {
             WriteInstruction(Instructions.GfxDrawMultiplePath);
             SerializePen(pen);
             SerializePaths(paths);
         }
 
-        public void yF5q(jrK1.zrKc pen, urKD.rrKI path)
+        public void yF5q(Rendering.Stroke pen, urKD.rrKI path)
         {
             WriteInstruction(Instructions.GfxDrawPath);
             SerializePen(pen);
             SerializePath(path);
         }
 
-        public void rF5z(jrK1.zrKc pen, DrxM.prxs rectangle)
+        public void rF5z(Rendering.Stroke pen, DrxM.prxs rectangle)
         {
             WriteInstruction(Instructions.GfxDrawRect);
             SerializePen(pen);
             SerializeToRectangle(rectangle);
         }
 
-        public void rF5z(jrK1.zrKc pen, double x, double y, double width, double height)
+        public void rF5z(Rendering.Stroke pen, double x, double y, double width, double height)
         {
             WriteInstruction(Instructions.GfxDrawRect1);
             SerializePen(pen);
@@ -112,7 +112,7 @@ namespace orK9
             SerializeToDouble(height);
         }
 
-        public void rF5z(jrK1.zrKc pen, int x, int y, int width, int height)
+        public void rF5z(Rendering.Stroke pen, int x, int y, int width, int height)
         {
             WriteInstruction(Instructions.GfxDrawRect2);
             SerializePen(pen);

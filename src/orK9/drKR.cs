@@ -44,7 +44,7 @@ namespace orK9
         /// </summary>
         private readonly BGc.IGt<XrKJ.WrKo> usedColors = new BGc.IGt<XrKJ.WrKo>();
         private Func<PrKP.xrK4, PrKP.xrK4> brushTransform;
-        private Func<jrK1.zrKc, jrK1.zrKc> penTransform;
+        private Func<Rendering.Stroke, Rendering.Stroke> penTransform;
         private readonly long _reservedLength;
         private readonly xrnm.wrnp _size;
         private readonly double _xheight;
@@ -142,12 +142,12 @@ namespace orK9
         /// <summary>
         /// When no pen transform is set, pens pass through unchanged.
         /// </summary>
-        public Func<jrK1.zrKc, jrK1.zrKc> mnMl()
+        public Func<Rendering.Stroke, Rendering.Stroke> mnMl()
         {
             return penTransform ?? (pen => pen);
         }
 
-        public void tnMR(Func<jrK1.zrKc, jrK1.zrKc> value)
+        public void tnMR(Func<Rendering.Stroke, Rendering.Stroke> value)
         {
             penTransform = value;
         }
@@ -335,17 +335,17 @@ namespace orK9
         /// Width comes before color on the wire, the reverse of the pen constructor's argument
         /// order.
         /// </summary>
-        private void SerializePen(jrK1.zrKc pen)
+        private void SerializePen(Rendering.Stroke pen)
         {
             SerializeToDouble(pen.Width);
             SerializeColor(pen.Color);
         }
 
-        private jrK1.zrKc DeserializePen()
+        private Rendering.Stroke DeserializePen()
         {
             var width = DeserializeFromDouble();
             // Width is read into a local first so the stream order stays width then color.
-            return new jrK1.zrKc(DeserializeColor(), width);
+            return new Rendering.Stroke(DeserializeColor(), width);
         }
 
         private void SerializePaths(List<urKD.rrKI> paths)

@@ -7,7 +7,7 @@ using N7s;
 using NrVy;
 using Qw3;
 using XrKJ;
-using jrK1;
+using Rendering;
 using System.Drawing;
 
 namespace ow6
@@ -77,10 +77,10 @@ namespace ow6
             }
         }
 
-        private zrKc Pen
+        private Rendering.Stroke Pen
         {
             // A new pen is built per access, picking up current Color and Thickness.
-            get => new zrKc(Color, Thickness);
+            get => new Rendering.Stroke(Color, Thickness);
         }
 
         public override void OnPaint(v7P g)

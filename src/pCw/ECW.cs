@@ -8,7 +8,7 @@ using FrKM;
 using hOX;
 using hUM;
 using irxv;
-using jrK1;
+using Rendering;
 using lrbk;
 using lrVk;
 using M32;
@@ -178,11 +178,11 @@ namespace pCw
             }
         }
 
-        private zrKc BorderPen
+        private Rendering.Stroke BorderPen
         {
             get
             {
-                zrKc pen = new zrKc(TOf.Uqam().SoftContrastUiColor);
+                Rendering.Stroke pen = new Rendering.Stroke(TOf.Uqam().SoftContrastUiColor);
                 pen.jnH1(BorderDashStyle);
                 return pen;
             }
@@ -471,7 +471,7 @@ namespace pCw
                 using (hrVA.vnvb(graphics, default(srxh), yYLP() ? 1d : 0.6, double.NaN))
                 {
                     graphics.FFQD((xrK4)new ErKs(TOf.Uqam().Mq6H()), DeleteButtonBounds);
-                    zrKc pen = new zrKc(WrKo.WnfR());
+                    Rendering.Stroke pen = new Rendering.Stroke(WrKo.WnfR());
                     prxs button = DeleteButtonBounds;
                     // Glyph bounds are relative to the button's top-left corner. The two diagonals
                     // form an X.

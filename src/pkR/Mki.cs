@@ -3,7 +3,7 @@ using eVe;
 using fAT;
 using hOX;
 using irxv;
-using jrK1;
+using Rendering;
 using jVJ;
 using lrbk;
 using NkX;
@@ -31,7 +31,7 @@ namespace pkR
         {
         }
 
-        protected abstract void PFwJ(FrbA context, zrKc pen, wHn<Ykd<vkY>> predicate);
+        protected abstract void PFwJ(FrbA context, Rendering.Stroke pen, wHn<Ykd<vkY>> predicate);
 
         public Ykd<vkY> a7ci()
         {
@@ -43,13 +43,13 @@ namespace pkR
             return a7ci().T7np();
         }
 
-        public zrKc f7c5()
+        public Rendering.Stroke f7c5()
         {
             WrKo color = TOf.Uqam().qq6o();
             return color.cnQc(1.0);
         }
 
-        public zrKc d7cJ()
+        public Rendering.Stroke d7cJ()
         {
             WrKo color = TOf.Uqam().Lq6L();
             return color.cnQc(2.0);
@@ -170,7 +170,7 @@ namespace pkR
             context.FFQD(brush, area);
         }
 
-        protected void T7cu(FrbA context, zrKc pen, prxs bounds, bool drawTop, bool drawHorizontalCenter, bool drawLeft = true, bool drawVerticalCenter = true)
+        protected void T7cu(FrbA context, Rendering.Stroke pen, prxs bounds, bool drawTop, bool drawHorizontalCenter, bool drawLeft = true, bool drawVerticalCenter = true)
         {
             // Offset is half the pen width, rounded by E2cl, so top and left lines sit inside the
             // bounds instead of straddling the edge.

@@ -127,7 +127,7 @@ namespace qAZ
             {
                 return;
             }
-            TxA2.zxA9 color = new TxA2.zxA9(BackgroundColor, 1.0);
+            global::Strokes.StrokePen color = new global::Strokes.StrokePen(BackgroundColor, 1.0);
             Ix7j.jx7C g = e.uvkq();
             if (Vertical)
             {

@@ -41,11 +41,11 @@ namespace qrnZ {
         /// </summary>
         public void Dispose() {
         }
-        public void yF5q(jrK1.zrKc pen, urKD.rrKI path) => aF5G(pen, new System.Collections.Generic.List<urKD.rrKI>{
+        public void yF5q(Rendering.Stroke pen, urKD.rrKI path) => aF5G(pen, new System.Collections.Generic.List<urKD.rrKI>{
             path
         });
-        public void aF5G(jrK1.zrKc pen, System.Collections.Generic.List<urKD.rrKI> paths) {
-            jrK1.zrKc adjustedRect = pen.AnaD(Saturation);
+        public void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<urKD.rrKI> paths) {
+            Rendering.Stroke adjustedRect = pen.WithOpacity(Saturation);
             pF57().aF5G(adjustedRect, paths);
         }
         /// <summary>
@@ -130,7 +130,7 @@ namespace qrnZ {
         /// Outlining and filling an ellipse are not supported through this wrapper and always
         /// throw.
         /// </summary>
-        public void uF54(jrK1.zrKc pen, DrxM.prxs rect) {
+        public void uF54(Rendering.Stroke pen, DrxM.prxs rect) {
             throw new System.NotSupportedException();
         }
         public void YFQo(PrKP.xrK4 brush, DrxM.prxs rect) {
@@ -234,7 +234,7 @@ namespace qrnZ {
         /// The line is built as a path, sized to the pen width via Snas, so that it is drawn
         /// through aF5G with the saturated pen.
         /// </summary>
-        public void dF52(jrK1.zrKc pen, double x1, double y1, double x2, double y2) {
+        public void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2) {
             urKD.rrKI rectPath;
             urKD.rrKI linePath;
             linePath = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
@@ -247,7 +247,7 @@ namespace qrnZ {
         /// Only three sides are added explicitly. RnMC is then called to finish the outline back to
         /// the starting corner.
         /// </summary>
-        public void rF5z(jrK1.zrKc pen, double x, double y, double width, double height) {
+        public void rF5z(Rendering.Stroke pen, double x, double y, double width, double height) {
             var path = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             var rect = new DrxM.prxs(x, y, width, height);
             path.hnMD(rect.Left, rect.Top, rect.Right, rect.Top);
@@ -325,15 +325,15 @@ namespace qrnZ {
         public void SetOpacity(double opacity) => pF57().SetOpacity(opacity);
         public bool EF5S() => pF57().EF5S();
         public void bF5x(bool value) => pF57().bF5x(value);
-        public void dF52(jrK1.zrKc pen, irxv.srxh start, irxv.srxh end) => dF52(pen, start.X, start.Y, end.X, end.Y);
-        public void qF5t(jrK1.zrKc pen, irxv.srxh[] points) {
+        public void dF52(Rendering.Stroke pen, irxv.srxh start, irxv.srxh end) => dF52(pen, start.X, start.Y, end.X, end.Y);
+        public void qF5t(Rendering.Stroke pen, irxv.srxh[] points) {
             // Draws n-1 segments for n points. Fewer than two points draw nothing.
             for (int i = 0; i < points.Length - 1; i++) {
                 dF52(pen, points[i], points[i + 1]);
             }
         }
-        public void rF5z(jrK1.zrKc pen, DrxM.prxs rect) => rF5z(pen, rect.X, rect.Y, rect.Width, rect.Height);
-        public void rF5z(jrK1.zrKc pen, int x, int y, int width, int height) => rF5z(pen, (double)x, (double)y, (double)width, (double)height);
+        public void rF5z(Rendering.Stroke pen, DrxM.prxs rect) => rF5z(pen, rect.X, rect.Y, rect.Width, rect.Height);
+        public void rF5z(Rendering.Stroke pen, int x, int y, int width, int height) => rF5z(pen, (double)x, (double)y, (double)width, (double)height);
         public void FFQD(PrKP.xrK4 brush, DrxM.prxs rect) => FFQD(brush, rect.X, rect.Y, rect.Width, rect.Height);
         public void FFQD(PrKP.xrK4 brush, int x, int y, int width, int height) => FFQD(brush, (double)x, (double)y, (double)width, (double)height);
         public void WFQC(zrxP.Erx4 first, zrxP.Erx4 second) => pF57().WFQC(first, second);

@@ -409,7 +409,7 @@ namespace qxug {
         /// border with the given stroke, which replaces qW4W. Exceptions are swallowed unless
         /// RunDebug is set.
         /// </summary>
-        public void JWqP(TxA2.zxA9 stroke, Ix7j.jx7C graphics, LxAn.xxAf segment) {
+        public void JWqP(global::Strokes.StrokePen stroke, Ix7j.jx7C graphics, LxAn.xxAf segment) {
             var segments = new List<LxAn.xxAf> {
                 segment,
                 new LxAn.xxAf(segment.VWT5, segment.kWTe, 2) {

@@ -16,7 +16,7 @@ namespace qxug
         public List<List<LxAn.xxAf>> IW4v;
         public nxqb.IPointQuad dW4s;
         public Quaratia.Platform.BoxModel rW4m;
-        public TxA2.zxA9 qW4W;
+        public global::Strokes.StrokePen qW4W;
         public Quaratia.Platform.Drawing.LineJoin UW4B;
         private eU5.MUU<Sxxh.ixxc> LW4J;
         private static jxuU tdEB;

@@ -612,10 +612,10 @@ namespace r7A
                 {
                     global::Geometry.Vector2D start = asoC().LChf() - new global::Geometry.Vector2D(0d, 1d);
                     global::Geometry.Vector2D end = asoC().dCh9() - new global::Geometry.Vector2D(1d, 0d);
-                    graphics.oCyy(new TxA2.zxA9(norratra.HtN.avcn().WarningColor, 2d), start, end);
+                    graphics.oCyy(new global::Strokes.StrokePen(norratra.HtN.avcn().WarningColor, 2d), start, end);
                 }
 
-                graphics.tCyd(new TxA2.zxA9(norratra.HtN.avcn().MediumUiColor, 1d), outline);
+                graphics.tCyd(new global::Strokes.StrokePen(norratra.HtN.avcn().MediumUiColor, 1d), outline);
             }
         }
 

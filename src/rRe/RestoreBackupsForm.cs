@@ -16,6 +16,20 @@ namespace rRe
 
         private readonly SafeDictionary<BoxContainer, string> rowPaths;
 
+        /// <summary>
+        /// Lists the recent backups at once; column widths are fitted when the window is shown,
+        /// and closing with OK saves the chosen copy. message is the pending-restore text the
+        /// caller read; the list itself is not filtered by it.
+        /// </summary>
+        public RestoreBackupsForm(string message)
+        {
+            rowPaths = new SafeDictionary<BoxContainer, string>();
+            InitializeComponent();
+            GetWindow().Shown += OnGridSizeChanged;
+            GetWindow().Closing += OnClosing;
+            RefreshBackups();
+        }
+
         #region Component Define
 
         private void InitializeComponent()

@@ -19,6 +19,12 @@ namespace rrTx
         /// </summary>
         private wrTn context;
 
+        public ThemeMenuRenderer(wrTn context)
+        {
+            Lraj.eraw.uYtZJ6();
+            this.context = context;
+        }
+
         private static D7d Theme()
         {
             return hOX.TOf.Uqam();

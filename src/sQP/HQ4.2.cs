@@ -122,7 +122,7 @@ namespace sQP
             {
                 // Nested outlines use a 1.5 stroke and top-level outlines 1.0, so nested items
                 // stand out.
-                var shapeStyle = new jrK1.zrKc(color, nested ? 1.5 : 1.0);
+                var shapeStyle = new Rendering.Stroke(color, nested ? 1.5 : 1.0);
                 // The first corner is repeated at the end so the polyline closes the rectangle.
                 var rectangleGeometry = new urKD.rrKI(new irxv.srxh[] { rect.OFWM(), rect.lFWF(), rect.YFWe(), rect.GFWh(), rect.OFWM() });
                 rectangleGeometry.RnMC();

@@ -6,7 +6,7 @@ using EIy;
 using FRF;
 using hOX;
 using irxv;
-using jrK1;
+using Rendering;
 using l50;
 using lrbk;
 using lrVk;
@@ -66,7 +66,7 @@ namespace sQP
         /// <param name="stroke"></param>
         /// <param name="inset"></param>
         /// <param name="sides"></param>
-        private void HGVj(FrbA canvas, Erx4 frame, zrKc stroke, double inset, Position sides = Position.All)
+        private void HGVj(FrbA canvas, Erx4 frame, Rendering.Stroke stroke, double inset, Position sides = Position.All)
         {
             //Make sure the frame has a size
             var size = frame.Size;
@@ -160,7 +160,7 @@ namespace sQP
         /// <param name="frame"></param>
         private void nGV7(FrbA canvas, Erx4 frame)
         {
-            HGVj((canvas), (frame), new zrKc(TOf.Uqam().Xq6I(), 1.0), -0.5, Position.All);
+            HGVj((canvas), (frame), new Rendering.Stroke(TOf.Uqam().Xq6I(), 1.0), -0.5, Position.All);
         }
 
 
@@ -217,10 +217,10 @@ namespace sQP
                 frame = (paddedBounds);
             }
 
-            var stroke = new zrKc(TOf.Uqam().Tq6r(), 1.0, AxDashStyle.Custom);
+            var stroke = new Rendering.Stroke(TOf.Uqam().Tq6r(), 1.0, AxDashStyle.Custom);
             // Dash pattern of 2 units drawn and 5 units skipped.
             stroke.hnHF(new double[] { 2.0, 5.0 });
-            stroke.jnHU = 0.5;
+            stroke.DashOffset = 0.5;
 
             Position sides = Position.None;
             // Each side gets a marker either from a child at a negative coordinate or from the
@@ -257,7 +257,7 @@ namespace sQP
             {
                 // The first container drawn gets a different colour from the ones after it.
                 var color = isFirst ? TOf.Uqam().MqAh() : TOf.Uqam().DqAK();
-                var containerStroke = new zrKc(color, 1.0);
+                var containerStroke = new Rendering.Stroke(color, 1.0);
                 HGVj(canvas, (Erx4)hrVA.YnXc(rGVg(container, true), objectBounds, true), containerStroke, -0.5, Position.All);
             }
 
@@ -290,9 +290,9 @@ namespace sQP
                 frame = paddedBounds;
             }
 
-            var stroke = new zrKc(TOf.Uqam().MqAQ(), 1.0, AxDashStyle.Custom);
+            var stroke = new Rendering.Stroke(TOf.Uqam().MqAQ(), 1.0, AxDashStyle.Custom);
             stroke.hnHF(new double[] { 2.0, 5.0 });
-            stroke.jnHU = 0.5;
+            stroke.DashOffset = 0.5;
 
             Position sides = Position.None;
             if (clippedSides.Item1 || (exceedsPadding && objectBounds.Left < frame.Left)) { sides = sides | Position.Left; }

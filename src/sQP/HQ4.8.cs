@@ -42,14 +42,14 @@ namespace sQP
             {
                 if (TGNO() || IGtS() || LGNj() || tGCN())
                 {
-                    jrK1.zrKc pen = jrK1.zrKc.WnaV(hOX.TOf.Uqam().eqAJ(), 1d);
+                    Rendering.Stroke pen = Rendering.Stroke.CreateDashed(hOX.TOf.Uqam().eqAJ(), 1d);
                     urKD.rrKI brush = urKD.rrKI.CnMo(area.Vcjt(0), 1d, Quaratia.Platform.BoxModel.BorderBox);
                     gfx.yF5q(pen, brush);
                 }
 
                 foreach (BrxG.Trxq line in snapLines)
                 {
-                    gfx.dF52(new jrK1.zrKc(Gei.deX.ObjectSnapLineColor, 1d, Quaratia.Platform.AxDashStyle.Dash), line.ucO7, line.UcOj);
+                    gfx.dF52(new Rendering.Stroke(Gei.deX.ObjectSnapLineColor, 1d, Quaratia.Platform.AxDashStyle.Dash), line.ucO7, line.UcOj);
                 }
 
                 pGDq();
@@ -181,7 +181,7 @@ namespace sQP
 
             using (eGVt(closure.gfx, false))
             {
-                jrK1.zrKc pen = new jrK1.zrKc(Gei.deX.ObjectSnapLineColor);
+                Rendering.Stroke pen = new Rendering.Stroke(Gei.deX.ObjectSnapLineColor);
                 pen.jnH1(Quaratia.Platform.AxDashStyle.Dash);
                 foreach (DrxM.prxs rect in rects)
                 {

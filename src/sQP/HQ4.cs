@@ -333,7 +333,7 @@ namespace sQP
       // keeps its own transform.
       var savedState = graphics.Save();
       graphics.MFQ1();
-      var pen = new jrK1.zrKc(XrKJ.WrKo.cnKq(), 1);
+      var pen = new Rendering.Stroke(XrKJ.WrKo.cnKq(), 1);
       l50.i5Q.NqRS(pen, Quaratia.Platform.LineStyle.MediumDash);
       graphics.dF52(pen, geom.X, diag.Y, geom.X, diag.Bottom);
       graphics.dF52(pen, diag.X, geom.Y, diag.Right, geom.Y);
@@ -518,7 +518,7 @@ namespace sQP
         {
           color = hOX.TOf.Uqam().FqAF();
         }
-        var pen = new jrK1.zrKc(color, highlighted ? 1.5 : 1);
+        var pen = new Rendering.Stroke(color, highlighted ? 1.5 : 1);
         // The first corner is repeated to close the outline.
         var surface = new urKD.rrKI(new irxv.srxh[]
         {

@@ -112,7 +112,7 @@ namespace sQP
                 // an odd trailing point is never drawn.
                 for (int i = 0; i < sData.Length - 1; i += 2)
                 {
-                    jrK1.zrKc pen = new jrK1.zrKc(lineColor, 1d);
+                    Rendering.Stroke pen = new Rendering.Stroke(lineColor, 1d);
                     irxv.srxh p1 = sData[i];
                     irxv.srxh pt2 = sData[i + 1];
                     // Endpoints are rounded to whole units, with halves rounded away from zero,
@@ -253,9 +253,9 @@ namespace sQP
             }
         }
 
-        private jrK1.zrKc MeasurementPen
+        private Rendering.Stroke MeasurementPen
         {
-            get { return new jrK1.zrKc(Gei.deX.ObjectSnapLineColor); }
+            get { return new Rendering.Stroke(Gei.deX.ObjectSnapLineColor); }
         }
 
         private PrKP.xrK4 MeasurementTextBrush
@@ -324,7 +324,7 @@ namespace sQP
             // Pages that fit their content have no fixed size, so no bounds are drawn for them.
             if (page == null || page.PgFn().FitToContent)
                 return;
-            jrK1.zrKc pen = jrK1.zrKc.WnaV(XrKJ.WrKo.qnL4(), 1d);
+            Rendering.Stroke pen = Rendering.Stroke.CreateDashed(XrKJ.WrKo.qnL4(), 1d);
             xrnm.wrnp size = page.PgFn().Size;
             DrxM.prxs bounds = size.CcIg();
             gfx.yF5q(pen, urKD.rrKI.CnMo(bounds.wcj8(false), 1d, Diagram.pFVH().BoxModel));

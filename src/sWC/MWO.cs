@@ -107,16 +107,16 @@ namespace sWC
 			brushFilter = value;
 		}
 
-		private System.Func<jrK1.zrKc, jrK1.zrKc> penFilter;
+		private System.Func<Rendering.Stroke, Rendering.Stroke> penFilter;
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public System.Func<jrK1.zrKc, jrK1.zrKc> kYds()
+		public System.Func<Rendering.Stroke, Rendering.Stroke> kYds()
 		{
 			return penFilter;
 		}
 
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public void CYdx(System.Func<jrK1.zrKc, jrK1.zrKc> value)
+		public void CYdx(System.Func<Rendering.Stroke, Rendering.Stroke> value)
 		{
 			penFilter = value;
 		}

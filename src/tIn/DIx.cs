@@ -12,7 +12,7 @@ using oUF;
 using qrxm;
 using XrKJ;
 using zrxP;
-using jrK1;
+using Rendering;
 
 namespace tIn
 {
@@ -414,7 +414,7 @@ namespace tIn
 		public void JgSW(FrbA g, Erx4 rect, XrKJ.WrKo color, bool offsetEdges, double zoom)
 		{
 			var inverseZoom = 1 / zoom;
-			var pen = new zrKc(color, inverseZoom);
+			var pen = new Rendering.Stroke(color, inverseZoom);
 			pen.jnH1(AxDashStyle.Dash);
 
 			// A null rect draws interval guides without offset and suppresses the edge guides.

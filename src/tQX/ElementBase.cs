@@ -533,7 +533,7 @@ namespace tQX {
         }
 
         public virtual void DrawIcon(Ix7j.jx7C canvas, int iconIndex, bool selected, int state) {
-            canvas.JCyH(new TxA2.zxA9(nxAg.NxAU.ImHq()), 0, 0, 13, 13);
+            canvas.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.ImHq()), 0, 0, 13, 13);
         }
 
         public virtual void HandleInput(int code, gxqi.Qxqy args) {

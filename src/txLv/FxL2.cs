@@ -554,7 +554,7 @@ namespace txLv
 		internal static SharpDX.Direct2D1.StrokeStyle RBR6(this object stroke)
 		{
 			// Define.
-			var source = (TxA2.zxA9)stroke;
+			var source = (global::Strokes.StrokePen)stroke;
 			// Dash lengths are always computed, even for a solid line, where they are then
 			// ignored.
 			float[] dashes = source.VmSh().Select(length => (float)length).ToArray();

@@ -358,7 +358,7 @@ namespace v7S
 		/// An explicitly set host wins; otherwise the pane reports Host only when Host's manager
 		/// claims this pane.
 		/// </summary>
-		public virtual Vnt FCQQ()
+		public virtual Vnt GetCache()
 		{
 			if (otww != null)
 			{
@@ -396,15 +396,15 @@ namespace v7S
 				otww.fs2p(OnHostStateChanged);
 			}
 			// Runs even when the new host is null, so the client learns the pane lost its host.
-			ICQM();
+			Clear();
 		}
 
 		private void OnHostStateChanged(object sender, EventArgs e)
 		{
-			ICQM();
+			Clear();
 		}
 
-		public void ICQM()
+		public void Clear()
 		{
 			Client.cRS(this);
 		}

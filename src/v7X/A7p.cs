@@ -27,7 +27,7 @@ namespace v7X
 					return;
 				}
 				Ix7j.jx7C graphics = a.uvkq();
-				TxA2.zxA9 stroke = norratra.HtN.avcn().ToolboxBorderColor.lm7n(1.0);
+				global::Strokes.StrokePen stroke = norratra.HtN.avcn().ToolboxBorderColor.lm7n(1.0);
 				global::Geometry.Vector2D start = new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), 16.0);
 				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), Height - 10.0));
 			}

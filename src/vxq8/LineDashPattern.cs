@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using System.Collections.Generic;
 using oP8;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 
 namespace vxq8
 {

@@ -132,7 +132,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         // The result of this call is unused; the guide lines below are placed from ms8t, not from
         // this rectangle.
         this.qC4o();
-        TxA2.zxA9 pen = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
+        global::Strokes.StrokePen pen = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
         // The first guide line sits at x = 4 and runs one pixel past the bottom so it joins the
         // next row's line.
         outputContext.oCyy(pen, new global::Geometry.Vector2D(4.0, this.ms8t().Y), new global::Geometry.Vector2D(4.0, this.ms8t().Bottom + 1.0));
@@ -146,7 +146,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         }
     }
 
-    protected override void FC4p(Ix7j.jx7C graphics, TxA2.zxA9 pen, HgT.ag8<gT3.VTP<uTC.ETT>> childPredicate)
+    protected override void FC4p(Ix7j.jx7C graphics, global::Strokes.StrokePen pen, HgT.ag8<gT3.VTP<uTC.ETT>> childPredicate)
     {
         // When jhWd is the child being tested, the full outline area is stroked, shifted to this
         // row's location.

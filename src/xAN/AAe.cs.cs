@@ -33,7 +33,7 @@ namespace xAN
 			{
 				size = new xrnm.wrnp(50.0, 50.0);
 				textLayout = yrbn.Trbx.nn06(B7o.O78.oqyr(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, size, wordWrap: true);
-				textLayout.rF5z(new jrK1.zrKc(XrKJ.WrKo.NnTn(), 1.0), new DrxM.prxs(5.0, 5.0, 40.0, 40.0));
+				textLayout.rF5z(new Rendering.Stroke(XrKJ.WrKo.NnTn(), 1.0), new DrxM.prxs(5.0, 5.0, 40.0, 40.0));
 				textLayout.FFQe(fraD.xraI.qESJ(79718), new orKY.DrKi(fraD.xraI.qESJ(79728), 9.0), new FrKM.ErKs(XrKJ.WrKo.NnTn()), new DrxM.prxs(0.0, 0.0, 50.0, 50.0), new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None));
 				textThumbnail = yrbn.Trbx.Fn0s(B7o.O78.oqyr(), textLayout);
 			}

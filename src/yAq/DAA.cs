@@ -180,7 +180,7 @@ namespace yAq
         {
             base.OnPaint(paintEvent);
             Ix7j.jx7C graphics = paintEvent.uvkq();
-            graphics.JCyH(new TxA2.zxA9(nxAg.NxAU.vm72(4288124823u)), asoC());
+            graphics.JCyH(new global::Strokes.StrokePen(nxAg.NxAU.vm72(4288124823u)), asoC());
             wOM.BOy<TControl> target = FindControlAt(mouseLocation);
             // The drop line is drawn only while dragging among two or more entries.
             if (!csDK || itemStack.SsBM() <= 1)
@@ -204,7 +204,7 @@ namespace yAq
                 lineEnd = bounds.dCh9();
             }
 
-            graphics.oCyy(new TxA2.zxA9(norratra.HtN.avcn().PrimaryUiAccentColor, 2.0), lineStart + target.Location, lineEnd + target.Location);
+            graphics.oCyy(new global::Strokes.StrokePen(norratra.HtN.avcn().PrimaryUiAccentColor, 2.0), lineStart + target.Location, lineEnd + target.Location);
         }
     }
 }

@@ -304,7 +304,7 @@ namespace ySu {
 		}
 
 		public override void sCSN(PM6.RMZ area, Ix7j.jx7C graphics) {
-			TxA2.zxA9 pen = new TxA2.zxA9(pdN.Yd3.ObjectSnapLineColor, 1.0);
+			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(pdN.Yd3.ObjectSnapLineColor, 1.0);
 			pen.jmNj(Quaratia.Platform.AxDashStyle.Dash);
 			foreach (NxqP.txql item in area.rMSd(null)) {
 				graphics.oCyy(pen, item.kWTe, item.VWT5);

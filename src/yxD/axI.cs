@@ -9,7 +9,7 @@ using fraD;
 using GridSizing;
 using hOX;
 using iej;
-using jrK1;
+using Rendering;
 using K7T;
 using Lraj;
 using lrbk;
@@ -140,7 +140,7 @@ namespace yxD
 			FrbA value = a.OqSN();
 			prxs value2 = layoutPanel.CYQ8();
 			WrKo wrKo = TOf.Uqam().XFUU();
-			zrKc pen = wrKo.cnQc(1.0);
+			Rendering.Stroke pen = wrKo.cnQc(1.0);
 			// Both lines end at the same point of the layout panel's bounds, so the right and
 			// bottom borders meet at one corner.
 			value.dF52(pen, value2.GFWh(), value2.YFWe());

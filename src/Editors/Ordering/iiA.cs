@@ -240,7 +240,7 @@ namespace Editors.Positioning
 
             PositionCell focused = FindCell(FocusedCell);
             if (focused != null)
-                e.uvkq().JCyH(new TxA2.zxA9(norratra.HtN.avcn().JvGU(), 1d), focused.ms8t());
+                e.uvkq().JCyH(new global::Strokes.StrokePen(norratra.HtN.avcn().JvGU(), 1d), focused.ms8t());
         }
 
         private void AddCell(string name)
@@ -316,7 +316,7 @@ namespace Editors.Positioning
                 }
 
                 var borderBox = rxAc.PathData.FromRoundedCorners((object)asoC(), 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
-                graphics.tCyd(new TxA2.zxA9(os8R() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
+                graphics.tCyd(new global::Strokes.StrokePen(os8R() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
             }
 
             /// <summary>

@@ -7,7 +7,7 @@ using ttR;
 using gxqi;
 using ox7b;
 using vxqL = global::Geometry.Vector2D;
-using TxA2;
+using zxA9 = global::Strokes.StrokePen;
 using pxAF;
 using yxAb;
 using bxAt;

@@ -1,10 +1,14 @@
 namespace Quaratia.DocumentModel
 {
     /// <summary>
-    /// Kinds of edit to a master in the masters tree; Normal is the plain edit.
+    /// Kinds of edit to a master in the masters tree: a plain edit, setting or updating its master
+    /// mode, or converting it.
     /// </summary>
     public enum MasterTreeMapEditType
     {
-        Normal
+        Normal,
+        SetMode,
+        UpdateMasterMode,
+        Convert
     }
 }

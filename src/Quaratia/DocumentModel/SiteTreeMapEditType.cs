@@ -6,6 +6,8 @@ namespace Quaratia.DocumentModel
     public enum SiteTreeMapEditType
     {
         SetDiagramType,
-        ChangeTemplate
+        ChangeTemplate,
+        ChangeDiagramType,
+        Change
     }
 }

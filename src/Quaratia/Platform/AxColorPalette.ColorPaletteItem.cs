@@ -88,10 +88,10 @@ namespace Quaratia.Platform
                 {
                     irxv.srxh p0 = CYQ8().GFWh() - new irxv.srxh(0, 1);
                     irxv.srxh p1 = CYQ8().lFWF() - new irxv.srxh(1, 0);
-                    g.dF52(new jrK1.zrKc(hOX.TOf.Uqam().WarningColor, 2), p0, p1);
+                    g.dF52(new Rendering.Stroke(hOX.TOf.Uqam().WarningColor, 2), p0, p1);
                 }
 
-                g.yF5q(new jrK1.zrKc(hOX.TOf.Uqam().MediumUiColor, 1d), stroke);
+                g.yF5q(new Rendering.Stroke(hOX.TOf.Uqam().MediumUiColor, 1d), stroke);
             }
         }
     }

@@ -335,5 +335,10 @@ namespace Quaratia.Platform {
             return fit.IsTrim();
         }
 
+        /// <summary>Perpendicular: the other orientation.</summary>
+        public static Quaratia.Platform.Orientation Y16j(this Quaratia.Platform.Orientation orientation) {
+            return orientation.Perpendicular();
+        }
+
     }
 }

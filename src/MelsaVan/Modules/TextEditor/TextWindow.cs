@@ -203,7 +203,7 @@ namespace MelsaVan.Modules.TextEditor
                         color = AccentColor;
                         // Link underlines are 2 pixels wide at alpha 204 of 255, inset one pixel
                         // at each end.
-                        ctxt.dF52(new jrK1.zrKc(color.WithAlpha(204), 2), r.Left + 1, r.Bottom, r.Right - 1, r.Bottom);
+                        ctxt.dF52(new Rendering.Stroke(color.WithAlpha(204), 2), r.Left + 1, r.Bottom, r.Right - 1, r.Bottom);
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace MelsaVan.Modules.TextEditor
                         var r = (rect + loc - new irxv.srxh(JIk1 * scale, 0))
                             .Intersection(cxt);
                         color = AccentColor;
-                        ctxt.dF52(new jrK1.zrKc(color.WithAlpha(204), 1), r.Left + 1, r.Bottom - 1, r.Right - 1,
+                        ctxt.dF52(new Rendering.Stroke(color.WithAlpha(204), 1), r.Left + 1, r.Bottom - 1, r.Right - 1,
                             r.Bottom - 1);
                     }
                 }

@@ -221,9 +221,9 @@ namespace Quaratia.DocumentModel.Objects
             return writer.bcu7();
         }
 
-        protected jrK1.zrKc CreateStroke(zrxP.Erx4 position, Lrrt.srrD style = null)
+        protected Rendering.Stroke CreateStroke(zrxP.Erx4 position, Lrrt.srrD style = null)
         {
-            jrK1.zrKc result;
+            Rendering.Stroke result;
             if (style != null)
             {
                 result = Object.CreateStroke(position, style.BorderWidth, this.BoxModel, style.BorderFill, style.LinePattern);
@@ -238,13 +238,13 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// position must be a zrxP.Erx4 and fill a GrVi.drVX. Other types throw on the casts.
         /// </summary>
-        protected static jrK1.zrKc CreateStroke(object position, double width, Quaratia.Platform.BoxModel boxModel, object fill, Quaratia.Platform.LineStyle lineStyle)
+        protected static Rendering.Stroke CreateStroke(object position, double width, Quaratia.Platform.BoxModel boxModel, object fill, Quaratia.Platform.LineStyle lineStyle)
         {
             if (lineStyle == Quaratia.Platform.LineStyle.None)
             {
                 // A hidden line still returns a stroke with its width, so any layout based on the
                 // width stays the same.
-                return new jrK1.zrKc(hOX.TOf.Uqam().TRANSPARENT_COLOR, width);
+                return new Rendering.Stroke(hOX.TOf.Uqam().TRANSPARENT_COLOR, width);
             }
             DrxM.prxs rect = new DrxM.prxs(((zrxP.Erx4)position).Location, ((zrxP.Erx4)position).Size);
             if (l50.i5Q.zqlS(boxModel))
@@ -253,7 +253,7 @@ namespace Quaratia.DocumentModel.Objects
                 // with width 2 becomes 14x14 starting at (-2,-2).
                 rect = rect + new DrxM.prxs(-width, -width, 2.0 * width, 2.0 * width);
             }
-            jrK1.zrKc stroke = new jrK1.zrKc(((GrVi.drVX)fill).CFQa(new qrxm.Irxp(rect, ((zrxP.Erx4)position).Rotation), true), width);
+            Rendering.Stroke stroke = new Rendering.Stroke(((GrVi.drVX)fill).CFQa(new qrxm.Irxp(rect, ((zrxP.Erx4)position).Rotation), true), width);
             l50.i5Q.NqRS(stroke, lineStyle);
             return stroke;
         }

@@ -139,7 +139,7 @@ namespace Quaratia.Platform.Annotation
 		public override void OnPaint(rvy.pvb graphics)
 		{
 			// The pen is thick and in the accent color only while this handle is selected.
-			TxA2.zxA9 pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.os8R());
+			global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.os8R());
 			global::Geometry.Vector2D start = global::Geometry.Vector2D.Zero;
 			global::Geometry.Vector2D end = global::Geometry.Vector2D.Zero;
 			switch (this.handlePosition)
@@ -177,7 +177,7 @@ namespace Quaratia.Platform.Annotation
 			base.OnPaint(graphics);
 		}
 
-		protected static TxA2.zxA9 CreateAxisPen(bool active, bool enabled)
+		protected static global::Strokes.StrokePen CreateAxisPen(bool active, bool enabled)
 		{
 			nxAg.NxAU color = active ? norratra.HtN.avcn().PrimaryUiAccentColor : norratra.HtN.avcn().SoftContrastUiColor;
 			if (!enabled)
@@ -185,14 +185,14 @@ namespace Quaratia.Platform.Annotation
 				color = norratra.HtN.avcn().KvQS(color);
 			}
 			// Active pens are 4 wide, others 2.
-			return new TxA2.zxA9(color, active ? 4d : 2d);
+			return new global::Strokes.StrokePen(color, active ? 4d : 2d);
 		}
 
-		protected TxA2.zxA9 HoverPen
+		protected global::Strokes.StrokePen HoverPen
 		{
 			get
 			{
-				return new TxA2.zxA9(norratra.HtN.avcn().HighlightColor.Um77(0.02), 10d);
+				return new global::Strokes.StrokePen(norratra.HtN.avcn().HighlightColor.Um77(0.02), 10d);
 			}
 		}
 

@@ -154,13 +154,13 @@ namespace Quaratia.Platform.Annotation
 
 			void DrawHorizontalAxis()
 			{
-				TxA2.zxA9 pen = PinHandle.CreateAxisPen(PinHandle.AffectsHorizontalAxis(this.SelectedPosition), this.os8R());
+				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsHorizontalAxis(this.SelectedPosition), this.os8R());
 				graphics.uvkq().oCyy(pen, this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d), this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d));
 			}
 
 			void DrawVerticalAxis()
 			{
-				TxA2.zxA9 pen = PinHandle.CreateAxisPen(PinHandle.AffectsVerticalAxis(this.SelectedPosition), this.os8R());
+				global::Strokes.StrokePen pen = PinHandle.CreateAxisPen(PinHandle.AffectsVerticalAxis(this.SelectedPosition), this.os8R());
 				graphics.uvkq().oCyy(pen, this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d), this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d));
 			}
 		}

@@ -456,7 +456,7 @@ namespace Quaratia.UserInterface.Diagram {
 				base.OnPaint(a);
 			}
 			public override void cC4j(Ix7j.jx7C a) {
-				var linePen = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1d, Quaratia.Platform.AxDashStyle.Solid);
+				var linePen = new global::Strokes.StrokePen(norratra.HtN.avcn().nCet(), 1d, Quaratia.Platform.AxDashStyle.Solid);
 				a.oCyy(linePen, new global::Geometry.Vector2D(4d, ms8t().Y), new global::Geometry.Vector2D(4d, ms8t().Bottom + 1d));
 				if (Owner.IsLinkedControlIdle()) {
 					linePen.Color = Owner.LinkedControlColor();
@@ -464,7 +464,7 @@ namespace Quaratia.UserInterface.Diagram {
 				}
 			}
 
-			protected override void FC4p(Ix7j.jx7C a, TxA2.zxA9 b, HgT.ag8<gT3.VTP<uTC.ETT>> c)
+			protected override void FC4p(Ix7j.jx7C a, global::Strokes.StrokePen b, HgT.ag8<gT3.VTP<uTC.ETT>> c)
             {
                 if (c(jhWd()))
                 {

@@ -425,7 +425,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             {
                 Ix7j.jx7C graphics = e.uvkq();
                 nxAg.NxAU color = norratra.HtN.avcn().PopupBorderColor;
-                TxA2.zxA9 pen = color.lm7n(norratra.HtN.Current.MvN7());
+                global::Strokes.StrokePen pen = color.lm7n(norratra.HtN.Current.MvN7());
                 var bounds = dropDownFrame.ms8t();
                 graphics.tCyd(pen, rxAc.PathData.FromRoundedRectangle(bounds, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
