@@ -479,7 +479,7 @@ namespace Abw
 			try
 			{
 				files = Directory.Exists(B76.u7H.DefaultLibraryPath)
-					? FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B76.u7H.DefaultLibraryPath, fraD.xraI.qESJ(10384), false))
+					? FHt.jHD.c2ed<string>(Gfg.FileHelper.GetFilesByExtension(B76.u7H.DefaultLibraryPath, fraD.xraI.qESJ(10384), false))
 					: new List<string>();
 			}
 			catch (UnauthorizedAccessException ex)
@@ -517,7 +517,7 @@ namespace Abw
 			}
 			if (Directory.Exists(kjYv))
 			{
-				foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(kjYv, fraD.xraI.qESJ(10384), false)))
+				foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.GetFilesByExtension(kjYv, fraD.xraI.qESJ(10384), false)))
 				{
 					string infoPath = file + fraD.xraI.qESJ(3522);
 					// A pending file without its info cannot be attributed to a source, so it is
@@ -584,7 +584,7 @@ namespace Abw
 
 		public void rjqw(string lprPath = null)
 		{
-			foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false)))
+			foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.GetFilesByExtension(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false)))
 			{
 				libraries.TryAdd(file, (null, null));
 			}
@@ -1396,7 +1396,7 @@ namespace Abw
 
 			protected override void bFIV()
 			{
-				List<string> libraryFiles = FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false));
+				List<string> libraryFiles = FHt.jHD.c2ed<string>(Gfg.FileHelper.GetFilesByExtension(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false));
 				List<(string, CZ3)> cached = CjqP(false, out bool needsConversion);
 				foreach ((string, CZ3) item in cached)
 				{

@@ -332,7 +332,7 @@ namespace BTm
 
 		private IEnumerable<string> GetPackageNames()
 		{
-			return jHD.Select<Guid, string>(this.G7ZR().GetPackageIds(), new VHP<Guid, string>(this.GetPackageName));
+			return jHD.Select<Guid, string>(this.G7ZR().Libraries, new VHP<Guid, string>(this.GetPackageName));
 		}
 
 		private void OnSelectedItemChanged(object sender, EventArgs e)
@@ -422,7 +422,7 @@ namespace BTm
 			// The map is rebuilt from scratch because every row object is recreated; stale rows
 			// would otherwise keep their ids.
 			this.rowPackages = new Dictionary<kwG, Guid>();
-			foreach (Guid packageId in this.G7ZR().GetPackageIds())
+			foreach (Guid packageId in this.G7ZR().Libraries)
 			{
 				this.AddRow(packageId);
 			}

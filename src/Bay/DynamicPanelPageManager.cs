@@ -849,7 +849,7 @@ namespace Bay
 				if( item is daG.la8 )
 				{
 					highlightedGroups.Add( item );
-					item.TcC( true );
+					item.SetHighlighted( true );
 				}
 
 				item
@@ -869,7 +869,7 @@ namespace Bay
 				in previous
 		)
 		{
-          item.TcC(false);
+          item.SetHighlighted(false);
 		}
 	}
 	

@@ -33,14 +33,14 @@ namespace Bbe {
  
 
             
-            urKD.rrKI border;
+            ShapeGeometry.ShapePath border;
             var g = a.OqSN();
-            border = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
+            border = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
            
 
 
             
-            border.onan((zrxP.Erx4)CYQ8(), 3, Quaratia.Platform.Position.All);
+            border.RoundedRectangle((zrxP.Erx4)CYQ8(), 3, Quaratia.Platform.Position.All);
             // The clip is set to the rounded border, so the checkerboard and fill keep its 3-unit
             // corner radius.
             g.gFQB(border, Quaratia.Platform.Drawing.CombineMode.Replace);

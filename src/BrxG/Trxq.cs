@@ -507,9 +507,9 @@ namespace BrxG
             return new vrSc.FrSL(ucO7 - stroke, UcOj - stroke, true, true);
         }
 
-        public override urKD.rrKI.srvn xFQx()
+        public override ShapeGeometry.ShapePath.PathSegment xFQx()
         {
-            return new urKD.rrKI.Grvh(ucO7, UcOj);
+            return new ShapeGeometry.ShapePath.LineSegment(ucO7, UcOj);
         }
 
         /// <summary>

@@ -40,8 +40,8 @@ namespace CBn
         public override void OnPaint(N7s.v7P args)
         {
             lrbk.FrbA graphics = args.OqSN();
-            urKD.rrKI pen = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
-            pen.onan(this.xYLk().Jc7W(), 2d, Quaratia.Platform.Position.All);
+            ShapeGeometry.ShapePath pen = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
+            pen.RoundedRectangle(this.xYLk().Jc7W(), 2d, Quaratia.Platform.Position.All);
             // The fill colour depends on FYQh, so the panel switches between the toolbox header
             // colour and the publish popup background.
             graphics.kFQ9(new FrKM.ErKs(this.FYQh() ? hOX.TOf.Uqam().FloatingToolboxHeaderColor : hOX.TOf.Uqam().PublishPopupBackgroundColor), pen);

@@ -723,7 +723,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     private void ApplySizeToFills()
     {
         Size2D size = ((WAUM<Size2D>)this.lO8I[PName.SIZE]).Value;
-        if (size.YMcw())
+        if (size.IsUnset)
             return;
 
         this.ApplySizeToFill(size, PName.FILL);

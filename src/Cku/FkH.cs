@@ -309,7 +309,7 @@ namespace Cku
 		private void Badge_Paint(object sender, v7P e){
 			lrbk.FrbA graphics = e.OqSN();
 			prxs bounds = H7n6.CYQ8();
-			graphics.kFQ9(new ErKs(hOX.TOf.Uqam().PrimaryUiAccentColor), urKD.rrKI.OnMK((object)bounds, 3d, new System.Nullable<prKz>(new prKz(0d)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.TopLeft));
+			graphics.kFQ9(new ErKs(hOX.TOf.Uqam().PrimaryUiAccentColor), ShapeGeometry.ShapePath.Rectangle((object)bounds, 3d, new System.Nullable<prKz>(new prKz(0d)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.TopLeft));
 			Rendering.Stroke pen = new Rendering.Stroke(XrKJ.WrKo.WnfR(), 1.5);
 			prxs arrow = new prxs(bounds.X + 6d, (bounds.Cc7L() - 1d), 6d, 3d);
 			graphics.dF52(pen, KU1.E2cl(arrow.wc7U()), arrow.Y, arrow.Left, arrow.Bottom);

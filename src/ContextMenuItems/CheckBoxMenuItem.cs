@@ -121,7 +121,7 @@ namespace ContextMenuItems
             if (FYQh())
             {
                 renderTarget.kFQ9(hOX.TOf.Uqam().HighlightColor.mnQn(),
-                    urKD.rrKI.YnMh(CYQ8(), default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox, 0d));
+                    ShapeGeometry.ShapePath.Rectangle(CYQ8(), default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
 
             if (Selected)
@@ -151,8 +151,8 @@ namespace ContextMenuItems
                         box = CYQ8();
                         box = lrVk.hrVA.Center(checkbox2, new DrxM.prxs(position2, new xrnm.wrnp(widthSizer2, box.Height - 10d)));
                         DrxM.prxs dotBounds = box.Vcjt(0);
-                        urKD.rrKI dot = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                        dot.LnMV((zrxP.Erx4)dotBounds);
+                        ShapeGeometry.ShapePath dot = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                        dot.Ellipse((zrxP.Erx4)dotBounds);
                         renderTarget.kFQ9(hOX.TOf.Uqam().tqka().mnQn(), dot);
                         break;
 

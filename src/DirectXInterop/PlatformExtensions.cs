@@ -21,7 +21,7 @@ using AxLinearGradient = crKZ.LinearGradient;
 using AxMatrix = NU7.LU5;
 using AxMouseButtons = Quaratia.Platform.AxMouseButtons;
 using AxMouseEvent = K7T.C7v;
-using AxPath = urKD.rrKI;
+using AxPath = ShapeGeometry.ShapePath;
 using AxPen = Rendering.Stroke;
 using AxPoint = irxv.srxh;
 using AxRadialGradient = FrK8.RadialGradient;
@@ -53,15 +53,15 @@ using MouseInputKeyStateFlags = Quaratia.Win32Wrapper.User32.MouseInputKeyStateF
 using MouseMoveArgs = crQP.DrQ4;
 using MouseWheelArgs = UrQ0.LrQQ;
 using NumberHelper = oUF.KU1;
-using PathArc = urKD.rrKI.brvS;
-using PathBezier = urKD.rrKI.WrvT;
-using PathClose = urKD.rrKI.ArvA;
+using PathArc = ShapeGeometry.ShapePath.ArcSegment;
+using PathBezier = ShapeGeometry.ShapePath.BezierSegment;
+using PathClose = ShapeGeometry.ShapePath.CloseSegment;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PathEllipse = urKD.rrKI.Trvk;
-using PathLine = urKD.rrKI.Grvh;
-using PathPolyBezier = urKD.rrKI.prvE;
-using PathSegment = urKD.rrKI.srvn;
-using PathTrueArc = urKD.rrKI.Yrvg;
+using PathEllipse = ShapeGeometry.ShapePath.EllipseSegment;
+using PathLine = ShapeGeometry.ShapePath.LineSegment;
+using PathPolyBezier = ShapeGeometry.ShapePath.PolyBezierSegment;
+using PathSegment = ShapeGeometry.ShapePath.PathSegment;
+using PathTrueArc = ShapeGeometry.ShapePath.TrueArcSegment;
 using PointerPacket = MrQO.frQ7;
 using RawKeyArgs = QrmN.mrme;
 using TextInputEvent = c7p.z7M;
@@ -139,8 +139,8 @@ namespace DirectXInterop
       // Both axes are taken relative to the centre, so the ellipse can be built around the origin
       // and moved into place by brushTransform.
       AxPoint firstAxis = axRadialGradient.fnUP() - center;
-      AxPoint secondAxis = axRadialGradient.pnUb() - center;
-      AxRadialGradient.HnUB(firstAxis, secondAxis, out AxPoint majorAxis, out AxPoint minorAxis);
+      AxPoint secondAxis = axRadialGradient.GetThirdHandle() - center;
+      AxRadialGradient.GetPrincipalAxes(firstAxis, secondAxis, out AxPoint majorAxis, out AxPoint minorAxis);
       float radiusX = (float) majorAxis.VcjF();
       float radiusY = (float) minorAxis.VcjF();
       // Cos and sin are both divided by the major axis length. This turns the major axis into a
@@ -519,7 +519,7 @@ namespace DirectXInterop
     {
       PathArc arc = (PathArc) arcSegment;
       PathBezier bezier = new PathBezier();
-      bezier.ControlPoints = AxPath.unMw(((PathSegment) arcSegment).GFHC(), arc.HI7f(), arc.X + arc.Width * 0.5, arc.Y + arc.Height * 0.5, arc.jI7H() < 0.0);
+      bezier.ControlPoints = AxPath.ArcToBezier(((PathSegment) arcSegment).GFHC(), arc.HI7f(), arc.X + arc.Width * 0.5, arc.Y + arc.Height * 0.5, arc.jI7H() < 0.0);
       AddTransformedBezier(bezier, sink, transform);
     }
 
@@ -569,7 +569,7 @@ namespace DirectXInterop
       AxPoint start = new AxPoint(arc.vI7C(), arc.XI7t());
       AxPoint end = new AxPoint(arc.PIGr(), arc.IIG7());
       PathBezier bezier = new PathBezier();
-      bezier.ControlPoints = AxPath.unMw(start, end, arc.zIGu(), arc.bIGi(), arc.LIGg());
+      bezier.ControlPoints = AxPath.ArcToBezier(start, end, arc.zIGu(), arc.bIGi(), arc.LIGg());
       AddTransformedBezier(bezier, sink, transform);
     }
 

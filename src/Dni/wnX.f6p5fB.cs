@@ -115,7 +115,7 @@ namespace Dni
         void BuildLayout()
         {
             SjmQ = new Exb.AnnotationFieldPanel(this.Client, fraD.xraI.qESJ(35156), this.Client.SFY9()?.BaseDiagram);
-            SjmQ.JjI8(OnEditorContentChanged);
+            SjmQ.ContentChanged += OnEditorContentChanged;
 
             this._editorPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
             this._editorPanel.PYL2(new NrVy.prKz(0d, 1d, 0d, 0d));
@@ -374,7 +374,7 @@ namespace Dni
 
         void OnStyleChanged(object sender, t5F.d51 e)
         {
-            SjmQ.jjcf();
+            SjmQ.EndEditing();
             LjmL.Lje6();
         }
 
@@ -460,7 +460,7 @@ namespace Dni
         {
             Exb.AnnotationFieldPanel editor = this.SjmQ;
             if (editor == null) return null;
-            return editor.Ejcw(field);
+            return editor.FindField(field);
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace Dni
         {
             if (SjmQ.Visible)
             {
-                SjmQ.NjcM();
+                SjmQ.FocusFirstField();
                 return;
             }
 
@@ -507,18 +507,18 @@ namespace Dni
                 // The editor is held in the LjIL state while its diagram and annotation are
                 // swapped, and everything runs inside LjmL.sfo() so the list is handled as one
                 // batch.
-                SjmQ.LjIL(true);
+                SjmQ.Frozen = true;
 
                 if (forcePageReset)
                 {
                     // Setting the annotation to null first makes the next XjIi load the annotation
                     // afresh even when it is the same object.
-                    SjmQ.XjIi(null);
+                    SjmQ.Target = null;
                 }
 
                 SjmQ.Diagram = od;
-                SjmQ.XjIi(GetAnnotation());
-                SjmQ.LjIL(false);
+                SjmQ.Target = GetAnnotation();
+                SjmQ.Frozen = false;
 
                 SjmQ.ResetView((hrN1.hrNc)null);
             }

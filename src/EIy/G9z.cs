@@ -19,7 +19,7 @@ using erxY;
 using KrrO;
 using DrxM;
 using lrVk;
-using urKD;
+using ShapeGeometry;
 using XrKJ;
 using Rendering;
 
@@ -306,7 +306,7 @@ namespace EIy
 				bool flag = NgF3();
 				if (flag)
 				{
-					Quaratia.DocumentModel.Objects.DynamicPanel.RenderShadow(frbA, EgFJ, rrKI.YnMh(b, default(prKz?), BoxModel.BorderBox, 0.0), b);
+					Quaratia.DocumentModel.Objects.DynamicPanel.RenderShadow(frbA, EgFJ, ShapeGeometry.ShapePath.Rectangle(b, default(prKz?), BoxModel.BorderBox, 0.0), b);
 				}
 			}
 			// Recorded after painting so a later redraw can compare against the area actually
@@ -318,22 +318,22 @@ namespace EIy
 		/// A positive radius builds a rounded box with no explicit thickness. Otherwise the
 		/// thickness is 0 when pnSW is true and 1 when it is false.
 		/// </summary>
-		public rrKI LgFj(prxs rect)
+		public ShapeGeometry.ShapePath LgFj(prxs rect)
 		{
 			Orr7 style = mgFe();
 			bool borderFlag = style.pnSW();
 			double radius = style.bn5I().Value;
 			Position position = style.Gn5u().Value;
 			prKz thickness = new prKz(borderFlag ? 0.0 : 1.0);
-			rrKI box;
+			ShapeGeometry.ShapePath box;
 			bool flag = radius > 0.0;
 			if (flag)
 			{
-				box = new rrKI(default(prKz?), BoxModel.BorderBox);
-				box.onan((Erx4)rect, radius, position);
+				box = new ShapeGeometry.ShapePath(default(prKz?), BoxModel.BorderBox);
+				box.RoundedRectangle((Erx4)rect, radius, position);
 			} else
 			{
-				box = rrKI.YnMh(rect, new prKz?(thickness), BoxModel.BorderBox, 0.0);
+				box = ShapeGeometry.ShapePath.Rectangle(rect, new prKz?(thickness), BoxModel.BorderBox, 0.0);
 			}
 			return box;
 		}

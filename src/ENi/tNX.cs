@@ -43,7 +43,7 @@ namespace ENi
 			{
 				DrxM.prxs bounds = new DrxM.prxs(0.0, 0.0, size.Width, size.Height);
 				// Wide buttons use corner value 2 instead of 4 for a flatter swatch.
-				urKD.rrKI border = urKD.rrKI.OnMK(bounds, isWide ? 2 : 4, new NrVy.prKz(2.0), BoxModel.BorderBox, Position.All);
+				ShapeGeometry.ShapePath border = ShapeGeometry.ShapePath.Rectangle(bounds, isWide ? 2 : 4, new NrVy.prKz(2.0), BoxModel.BorderBox, Position.All);
 				VrxX.brxf state = GetColorState();
 				// A transparent color is drawn like the off state, so it never shows as an
 				// invisible swatch.

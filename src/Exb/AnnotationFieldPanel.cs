@@ -107,7 +107,7 @@ namespace Exb
 
         public override void OnPaint(N7s.v7P e)
         {
-            urKD.rrKI shadow = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath shadow = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
             DrxM.prxs bounds = CYQ8();
             // The shadow is drawn 9 points in from each side, shifted 4 points down and made 5
             // points taller than the panel.
@@ -116,7 +116,7 @@ namespace Exb
             bounds.Height = bounds.Height + 5d;
             bounds.X = bounds.X + inset;
             bounds.Y = bounds.Y + 4d;
-            shadow.onan((zrxP.Erx4)bounds, 5d, Quaratia.Platform.Position.All);
+            shadow.RoundedRectangle((zrxP.Erx4)bounds, 5d, Quaratia.Platform.Position.All);
 
             // The border line is drawn only for diagram objects, and only when there is no layout
             // info or it reports a set reference or a nonzero value.

@@ -38,6 +38,39 @@ namespace FNCF
         private bool suppressUpdate;
         private readonly qsM.MsA client;
 
+        /// <summary>
+        /// Built like the generic set-function editor: the value editor reads expressions in the
+        /// owner's context, and the tree lists every global variable with the value this action
+        /// sets for it.
+        /// </summary>
+        public SetVariableValueEditor(qsM.MsA client, SIDp.xID2 owner, IxActionSetFunction function)
+        {
+            dLvA.DLvO.MTTr();
+            this.client = client;
+            this.Owner = owner;
+            this.Function = function;
+
+            pgAN context = new pgAN(client);
+            context.sgAi(owner);
+            this.mapContext = context;
+
+            this.InitializeLayout();
+
+            TgAX editor = new TgAX((oyUQ.gyUo)owner.FORD(), client, false, true, false, null);
+            editor.nO94(false);
+            editor.NgMe(this.mapContext);
+            this.valueEditor = editor;
+            this.valueEditor.IgM8(new EventHandler(this.ValueEditor_ValueChanged));
+            this.valueEditor.Jgqc(new EventHandler(this.ValueEditor_VariablesChanged));
+            this.valuePanel.vOFS(this.valueEditor, true);
+
+            this.variableTree = new VariableTree(this);
+            this.variableTree.LKI(new EventHandler(this.VariableTree_SelectionChanged));
+            this.variableTree.RKb(new EventHandler(this.VariableTree_ItemChanged));
+            this.variableListHost.Content = this.variableTree;
+            this.variableTree.Variables = client.hLn7().GlobalVariableSet.mOWe();
+        }
+
         #region Initialization
 
         private void InitializeLayout()

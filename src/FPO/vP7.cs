@@ -347,7 +347,7 @@ public class vP7 : Bsb.RsV
                 File.Delete(_exportedFile);
             }
 
-            Gfg.FileHelper.I2RH(_tempFolder);
+            Gfg.FileHelper.DeleteDirectory(_tempFolder);
         }
         catch (Exception)
         {

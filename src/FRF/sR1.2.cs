@@ -18,7 +18,7 @@ using p9P;
 using uRC;
 using VrxX;
 using zrxP;
-using urKD;
+using ShapeGeometry;
 using OUX;
 using HU8;
 using sHu;
@@ -340,7 +340,7 @@ namespace FRF
             graphics.rF5z(new Rendering.Stroke(WrKo.GnKQ(), 3.0), BoundingRect);
             foreach (Erx4 erx in Ggjx(true, true, true, true, true))
             {
-                graphics.yF5q(new Rendering.Stroke(WrKo.hnQT(), 2.0), rrKI.CnMo(erx, 2.0, BoxModel.BorderBox));
+                graphics.yF5q(new Rendering.Stroke(WrKo.hnQT(), 2.0), ShapeGeometry.ShapePath.PlainRectangle(erx, 2.0, BoxModel.BorderBox));
             }
         }
 

@@ -97,11 +97,11 @@ namespace FilterLists
         }
 
         public BoundingBox GetListPadding() {
-            return GetList().nUDC();
+            return GetList().GetItemPadding();
         }
 
         public void SetListPadding(BoundingBox a) {
-            GetList().zUDR(a);
+            GetList().SetItemPadding(a);
         }
 
         public void AddFilterChanged(EventHandler<N15m<int>> a) {
@@ -139,7 +139,7 @@ namespace FilterLists
                 // emptied.
                 int c = FilterBox.Text.Length;
                 SetFilterText(FilterBox.Text);
-                GetList().bU7z(GetFilterText(), true);
+                GetList().Filter(GetFilterText(), true);
                 filterChanged?.Raise(this, new N15m<int>(c));
             }
         }
@@ -192,7 +192,7 @@ namespace FilterLists
                 if (v == AxKeys.Enter) {
                     // Enter is marked handled only when the list reports a result, otherwise it
                     // passes on.
-                    a.J18n(GetList().LUDL());
+                    a.J18n(GetList().ActivateSelectedItem());
                 } else if (v == AxKeys.Escape) {
                     // Escape clears the search only when the box reports the checked state;
                     // otherwise the key stays unhandled.
@@ -205,27 +205,27 @@ namespace FilterLists
                 } else {
                     switch (v) {
                         case AxKeys.Up:
-                            GetList().UUDK();
+                            GetList().PageUp();
                             a.J18n(true);
                             break;
                         case AxKeys.PageUp:
-                            GetList().aUDl();
+                            GetList().PageDown();
                             a.J18n(true);
                             break;
                         case AxKeys.Down:
-                            GetList().GUDk();
+                            GetList().SelectToLast();
                             a.J18n(true);
                             break;
                         case AxKeys.Left:
-                            GetList().LUDa();
+                            GetList().SelectToFirst();
                             a.J18n(true);
                             break;
                         case AxKeys.Right:
-                            GetList().MUDZ();
+                            GetList().SelectPrevious();
                             a.J18n(true);
                             break;
                         case AxKeys.PageDown:
-                            GetList().YUDS();
+                            GetList().SelectNext();
                             a.J18n(true);
                             break;
                         default:

@@ -597,7 +597,7 @@ namespace FrTc
 			return effect;
 		}
 
-		public void KFQF(DrxM.prxs bounds, List<urKD.rrKI> shapes, double spread, VrxX.brxf shadow)
+		public void KFQF(DrxM.prxs bounds, List<ShapeGeometry.ShapePath> shapes, double spread, VrxX.brxf shadow)
 		{
 			FrKM.ErKs fill = new FrKM.ErKs(shadow.Color);
 			OutlineShadow outlineShadow = new OutlineShadow();
@@ -647,7 +647,7 @@ namespace FrTc
 
 		private void DrawLineSegment(Rendering.Stroke pen, irxv.srxh from, irxv.srxh to, Brush brush, StrokeStyle style)
 		{
-			urKD.rrKI.AnMv(from, to, pen.Width, out irxv.srxh start, out irxv.srxh end);
+			ShapeGeometry.ShapePath.AdaptLinePoints(from, to, pen.Width, out irxv.srxh start, out irxv.srxh end);
 			JI1p().DrawLine(LrTF.GrT1.kIub(start), LrTF.GrT1.kIub(end), brush, (float)pen.Width, style);
 		}
 
@@ -672,7 +672,7 @@ namespace FrTc
 			}
 		}
 
-		public void GI1U(Rendering.Stroke p, XrKJ.WrKo d, List<urKD.rrKI> shapes)
+		public void GI1U(Rendering.Stroke p, XrKJ.WrKo d, List<ShapeGeometry.ShapePath> shapes)
 		{
 		}
 
@@ -714,7 +714,7 @@ namespace FrTc
 			return result;
 		}
 
-		public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> shapes)
+		public void aF5G(Rendering.Stroke pen, List<ShapeGeometry.ShapePath> shapes)
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
@@ -741,9 +741,9 @@ namespace FrTc
 			}
 		}
 
-		public void yF5q(Rendering.Stroke pen, urKD.rrKI shape)
+		public void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath shape)
 		{
-			aF5G(pen, FHt.jHD.B2eT<urKD.rrKI>(shape));
+			aF5G(pen, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(shape));
 		}
 
 		public void rF5z(Rendering.Stroke pen, DrxM.prxs p)
@@ -754,10 +754,10 @@ namespace FrTc
 		private void DrawRectangleOutline(Rendering.Stroke pen, RawRectangleF rect)
 		{
 			NrVy.prKz? a = null;
-			urKD.rrKI shape = new urKD.rrKI(a, Quaratia.Platform.BoxModel.BorderBox);
+			ShapeGeometry.ShapePath shape = new ShapeGeometry.ShapePath(a, Quaratia.Platform.BoxModel.BorderBox);
 			shape.Snas(new NrVy.prKz(pen.Width));
-			shape.Tna7((zrxP.Erx4)LrTF.GrT1.tIua(rect));
-			shape.RnMC();
+			shape.PlainRectangle((zrxP.Erx4)LrTF.GrT1.tIua(rect));
+			shape.ClosePath();
 			yF5q(pen, shape);
 		}
 
@@ -831,7 +831,7 @@ namespace FrTc
 			}
 		}
 
-		public void GFQl(PrKP.xrK4 fill, List<urKD.rrKI> shapes)
+		public void GFQl(PrKP.xrK4 fill, List<ShapeGeometry.ShapePath> shapes)
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
@@ -850,9 +850,9 @@ namespace FrTc
 			}
 		}
 
-		public void kFQ9(PrKP.xrK4 fill, urKD.rrKI shape)
+		public void kFQ9(PrKP.xrK4 fill, ShapeGeometry.ShapePath shape)
 		{
-			GFQl(fill, FHt.jHD.B2eT<urKD.rrKI>(shape));
+			GFQl(fill, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(shape));
 		}
 
 		public void FFQD(PrKP.xrK4 fill, DrxM.prxs rect)
@@ -861,8 +861,8 @@ namespace FrTc
 			{
 				if (brushTransform.HasValue)
 				{
-					urKD.rrKI shape = urKD.rrKI.wnMP(new irxv.srxh[4] { rect.OFWM(), rect.lFWF(), rect.YFWe(), rect.GFWh() });
-					FillTransformed(brushTransform.Value, FHt.jHD.B2eT<urKD.rrKI>(shape), brush);
+					ShapeGeometry.ShapePath shape = ShapeGeometry.ShapePath.Polygon(new irxv.srxh[4] { rect.OFWM(), rect.lFWF(), rect.YFWe(), rect.GFWh() });
+					FillTransformed(brushTransform.Value, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(shape), brush);
 				}
 				else
 				{
@@ -881,7 +881,7 @@ namespace FrTc
 			}
 		}
 
-		private void FillTransformed(NU7.LU5 brushTransform, IEnumerable<urKD.rrKI> shapes, Brush brush)
+		private void FillTransformed(NU7.LU5 brushTransform, IEnumerable<ShapeGeometry.ShapePath> shapes, Brush brush)
 		{
 			RawMatrix3x2 result = ApplyBrushTransform(brushTransform, out NU7.LU5 shapeTransform);
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
@@ -996,11 +996,11 @@ namespace FrTc
 				}
 				using (BitmapBrush bitmapBrush = new BitmapBrush(JI1p(), bitmapRenderTarget.Bitmap))
 				{
-					urKD.rrKI item = new urKD.rrKI((zrxP.Erx4)k);
-					item.RnMC();
+					ShapeGeometry.ShapePath item = new ShapeGeometry.ShapePath((zrxP.Erx4)k);
+					item.ClosePath();
 					using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 					{
-						LrTF.GrT1.MIl2(pathGeometry, FHt.jHD.B2eT<urKD.rrKI>(item), null, true, null, FillMode.Winding);
+						LrTF.GrT1.MIl2(pathGeometry, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(item), null, true, null, FillMode.Winding);
 						JI1p().FillGeometry(pathGeometry, bitmapBrush);
 					}
 				}
@@ -1172,13 +1172,13 @@ namespace FrTc
 
 		public void WFQC(zrxP.Erx4 path, zrxP.Erx4 eraseMask)
 		{
-			gFQB((IEnumerable<urKD.rrKI>)urKD.rrKI.inMW(path, eraseMask), Quaratia.Platform.Drawing.CombineMode.Replace, false);
+			gFQB((IEnumerable<ShapeGeometry.ShapePath>)ShapeGeometry.ShapePath.Connectors(path, eraseMask), Quaratia.Platform.Drawing.CombineMode.Replace, false);
 		}
 
-		public void gFQB(IEnumerable<urKD.rrKI> path, Quaratia.Platform.Drawing.CombineMode combineMode, bool antialias)
+		public void gFQB(IEnumerable<ShapeGeometry.ShapePath> path, Quaratia.Platform.Drawing.CombineMode combineMode, bool antialias)
 		{
 			Tr4g b = new Tr4g();
-			b.QImA(FHt.jHD.T2ep<urKD.rrKI>(path));
+			b.QImA(FHt.jHD.T2ep<ShapeGeometry.ShapePath>(path));
 			b.Combine = combineMode;
 			PushLayer(b, antialias);
 		}
@@ -1234,10 +1234,10 @@ namespace FrTc
 			}
 		}
 
-		public void gFQB(urKD.rrKI region, Quaratia.Platform.Drawing.CombineMode combineMode)
+		public void gFQB(ShapeGeometry.ShapePath region, Quaratia.Platform.Drawing.CombineMode combineMode)
 		{
 			Tr4g b = new Tr4g();
-			b.QImA(new urKD.rrKI[1] { region });
+			b.QImA(new ShapeGeometry.ShapePath[1] { region });
 			b.Combine = combineMode;
 			PushLayer(b, true);
 		}
@@ -1526,11 +1526,11 @@ namespace FrTc
 
 		public class Tr4g : IDisposable
 		{
-			private static readonly urKD.rrKI[] NoShapes = new urKD.rrKI[0];
+			private static readonly ShapeGeometry.ShapePath[] NoShapes = new ShapeGeometry.ShapePath[0];
 
 			private static readonly DrxM.prxs[] NoRects = new DrxM.prxs[0];
 
-			private urKD.rrKI[] shapes;
+			private ShapeGeometry.ShapePath[] shapes;
 
 			private DrxM.prxs[] rects;
 
@@ -1544,12 +1544,12 @@ namespace FrTc
 
 			private Matrix3x2 transform;
 
-			public urKD.rrKI[] nImk()
+			public ShapeGeometry.ShapePath[] nImk()
 			{
 				return shapes;
 			}
 
-			public void QImA(urKD.rrKI[] value)
+			public void QImA(ShapeGeometry.ShapePath[] value)
 			{
 				shapes = value;
 			}

@@ -114,7 +114,7 @@ namespace GEr
             // A card is highlighted when its own value equals Gei.deX.Bcf, so only the matching
             // card gets the blue border and caption.
             var selected = c == Gei.deX.Bcf;
-            var shape = urKD.rrKI.OnMK(b, width, default(NrVy.prKz?), BoxModel.BorderBox, Position.All);
+            var shape = ShapeGeometry.ShapePath.Rectangle(b, width, default(NrVy.prKz?), BoxModel.BorderBox, Position.All);
 
             XrKJ.WrKo shadowColor;
             if (selected)

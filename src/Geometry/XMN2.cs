@@ -84,15 +84,15 @@ namespace Geometry
         ///</summary>
         public Rect ToRect()
         {
-            return new Rect(Point2.Zero, this);
+            return new Rect(global::Quaratia.Geometry.Vector2D.Zero, this);
         }
 
-        public Rect SizeMove(Point2 pos)
+        public Rect SizeMove(global::Quaratia.Geometry.Vector2D pos)
         {
             return new Rect(pos, this);
         }
 
-        public Rect RepositionTo(Point2 pos)
+        public Rect RepositionTo(global::Quaratia.Geometry.Vector2D pos)
         {
             // Half the size is subtracted from the point so the rectangle is centred on it.
             return new Rect(pos - this / 2d, this);
@@ -207,6 +207,24 @@ namespace Geometry
             return new Size2D(Misc.Floor(Width, a.Width), Misc.Floor(Height, a.Height));
         }
 
+        /// <summary>
+        /// Each side rounded down to a whole number (the twin SizeD.Floor()).
+        /// </summary>
+        public Size2D Floor()
+        {
+            return new Size2D(Math.Floor(Width), Math.Floor(Height));
+        }
+
+        /// <summary>
+        /// True when neither side exceeds the value, so the size fits in a square of that side;
+        /// a NaN side does not fit.
+        /// </summary>
+        public bool Fits(double a)
+        {
+            if (!(Width <= a)) return false;
+            return Height <= a;
+        }
+
         public Size2D Abs()
         {
             return new Size2D(Misc.Abs(Width), Misc.Abs(Height));
@@ -242,9 +260,9 @@ namespace Geometry
             return false;
         }
 
-        public Point2 ToPoint()
+        public global::Quaratia.Geometry.Vector2D ToPoint()
         {
-            return new Point2(Width, Height);
+            return new global::Quaratia.Geometry.Vector2D(Width, Height);
         }
 
         public static bool operator ==(Size2D a, Size2D b)

@@ -133,7 +133,7 @@ namespace Gpm
             AZb.TargetNode widget = (AZb.TargetNode)gG6N().fZq();
             // The selected widget becomes the scroll target, and an empty selection clears it,
             // which disables the options through UpdateDirection().
-            this.ScrollAction.TargetWidgetPath = (widget != null) ? widget.aOsL() : null;
+            this.ScrollAction.TargetWidgetPath = (widget != null) ? widget.GetTargetInfo() : null;
             this.UpdateDirection();
             base.UpdateEditors();
         }

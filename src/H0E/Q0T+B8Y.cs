@@ -609,7 +609,7 @@ namespace H0E
                         // between neighbours.
                         double startGap = row != 0 ? gap : 0d;
                         double endGap = row == 0 || row == this.fObQ.Rows - 1 ? 0d : gap;
-                        urKD.rrKI shape = urKD.rrKI.OnMK(new DrxM.prxs(bounds.X, top + startGap, bounds.Width, height - endGap), radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
+                        ShapeGeometry.ShapePath shape = ShapeGeometry.ShapePath.Rectangle(new DrxM.prxs(bounds.X, top + startGap, bounds.Width, height - endGap), radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
                         a.kFQ9(selectedRows.Contains(row) ? selectedBrush : normalBrush, shape);
                         top += height;
                     }
@@ -625,7 +625,7 @@ namespace H0E
                     double width = widths[column];
                     double startGap = column != 0 ? gap : 0d;
                     double endGap = column == 0 || column == this.fObQ.Columns - 1 ? 0d : gap;
-                    urKD.rrKI shape = urKD.rrKI.OnMK(new DrxM.prxs(left + startGap, bounds.Y, width - endGap, bounds.Height), radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
+                    ShapeGeometry.ShapePath shape = ShapeGeometry.ShapePath.Rectangle(new DrxM.prxs(left + startGap, bounds.Y, width - endGap, bounds.Height), radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
                     a.kFQ9(selectedColumns.Contains(column) ? selectedBrush : normalBrush, shape);
                     left += width;
                 }
@@ -863,7 +863,7 @@ namespace H0E
                 xrnm.wrnp offset = scaled.Size;
                 scaled = Editor.hGp5(new DrxM.prxs(0d, 0d, 3d, 3d));
                 double radius = scaled.Width;
-                urKD.rrKI shape = urKD.rrKI.OnMK(this.fOSb().pcG6() - offset, radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
+                ShapeGeometry.ShapePath shape = ShapeGeometry.ShapePath.Rectangle(this.fOSb().pcG6() - offset, radius, new NrVy.prKz(0d), BoxModel.BorderBox, Position.All);
                 a.kFQ9(brush, shape);
             }
         }

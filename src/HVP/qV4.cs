@@ -312,13 +312,13 @@ namespace HVP
             lrbk.FrbA graph = a.OqSN();
             if (FYQh())
             {
-                graph.kFQ9(hOX.TOf.Uqam().HighlightColor.mnQn(), urKD.rrKI.OnMK(CYQ8(), 3f));
+                graph.kFQ9(hOX.TOf.Uqam().HighlightColor.mnQn(), ShapeGeometry.ShapePath.Rectangle(CYQ8(), 3f));
             }
 
             DrxM.prxs r = iconBounds;
             // The frame behind the icon extends 3 pixels beyond the icon on every side.
             r += new DrxM.prxs(-3, -3, 6, 6);
-            graph.kFQ9(hOX.TOf.Uqam().aFk4().mnQn(), urKD.rrKI.OnMK(r, 5f));
+            graph.kFQ9(hOX.TOf.Uqam().aFk4().mnQn(), ShapeGeometry.ShapePath.Rectangle(r, 5f));
             if (icon != null)
             {
                 graph.YFQM(Icon, iconBounds);

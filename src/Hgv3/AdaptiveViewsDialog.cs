@@ -20,6 +20,25 @@ namespace Hgv3 {
         private CU60.GU6n<NOvD.wOv7> viewList;
         
         private readonly COnD.eOn7 defaultView;
+
+        /// <summary>
+        /// The dialog edits copies of the set's default view and views; the callers write them
+        /// back to the set only when the dialog closes with OK. The given view, when there is
+        /// one, starts selected (matched by id).
+        /// </summary>
+        public AdaptiveViewsDialog(iOnT.AdaptiveViewSet viewSet, COnD.eOn7 selectedView, bool pageMode) {
+            dLvA.DLvO.MTTr();
+            this.viewSet = viewSet;
+            this.pageMode = pageMode;
+            this.defaultView = ((COnD.eOn7)(((object)(viewSet.DefaultAdaptiveView.Copy()))));
+            this.views = eVaz.mVap.lVD1<COnD.eOn7>(eVaz.mVap.Select<COnD.eOn7, COnD.eOn7>(viewSet.AdaptiveViews, new LVaf.gVah<COnD.eOn7, COnD.eOn7>(view => ((COnD.eOn7)(((object)(view.Copy())))))));
+            this.BuildLayout();
+            this.TNUd().CNAt(new global::System.EventHandler<O155.J15P>(this.OnAccepting));
+            this.RefreshViewList(null);
+            if ((selectedView != null)) {
+                this.SelectedView = selectedView;
+            }
+        }
         
         private global::System.Collections.Generic.List<COnD.eOn7> views;
         

@@ -2023,7 +2023,7 @@ namespace INV
 				new urkG.hrkq(Client.KF3R().TeamInviteUsers, DfF.nf1.i2JE(fraD.xraI.qESJ(27648)), null),
 				new urkG.hrkq(Client.KF3R().TeamRepointProject, DfF.nf1.i2JE(fraD.xraI.qESJ(27684)), null)
 			});
-			teamMenu.OcQi(menuIndex++);
+			teamMenu.ZIndex = menuIndex++;
 			EFY6().VcUT(teamMenu);
 			EFY6().VcUT(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(27736)), extraMenuCommands, menuIndex++));
 			aboutMenuItem = new urkG.hrkq(Client.KF3R().AboutUbiquity, Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.ProductName(false, false)), null);
@@ -2044,7 +2044,7 @@ namespace INV
 				aboutMenuItem,
 				new urkG.hrkq(Client.KF3R().ThanksDialog, DfF.nf1.i2JE(fraD.xraI.qESJ(28126)), null)
 			});
-			helpMenu.OcQi(menuIndex);
+			helpMenu.ZIndex = menuIndex;
 			EFY6().VcUT(helpMenu);
 			// Without the tFAF flag, both named commands are disabled and their menu items are
 			// hidden.

@@ -648,7 +648,7 @@ namespace Jb5
 				// nothing.
 				if (item.FileType == Quaratia.Platform.ShortcutFileType.Unknown)
 				{
-					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.ShortcutDownloader.LookupShortcutExchange(nN, item.Hj1x, out string error);
+					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.ShortcutDownloader.LookupShortcutExchange(nN, item.Url, out string error);
 					string item2 = tuple.Item1;
 					Quaratia.Platform.ShortcutFileType item3 = tuple.Item2;
 					if (hUM.aUs.Y2qf(error))
@@ -658,16 +658,16 @@ namespace Jb5
 					}
 					if (item3 != Quaratia.Platform.ShortcutFileType.Lib && item3 != Quaratia.Platform.ShortcutFileType.TeamLib)
 					{
-						B7o.O78.bq5P(rfc.RfL.C2yT(item.Hj1x));
+						B7o.O78.bq5P(rfc.RfL.C2yT(item.Url));
 						return;
 					}
 					item.FileType = item3;
-					item.Kj16 = item2;
+					item.FilePath = item2;
 				}
 				// The library is registered first, then the list is rebuilt, and only then is it
 				// selected. Selecting before the refresh would look up a name that is not yet in
 				// libraryIdsByName.
-				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Hj1x, item.Caption, item.FileType, item.Hj1x, item.UserId, false, false, false);
+				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Url, item.Caption, item.FileType, item.Url, item.UserId, false, false, false);
 				RefreshLibraryList();
 				SelectLibrary(item.Caption);
 			}

@@ -670,7 +670,7 @@ namespace Jymw
 				props = (PackageContext)YO0r.Load(stream, 96.0, false);
 			}
 			props.GOkA(this.gyor());
-			PackageContext.DOkL(props, false);
+			PackageContext.ResolveReferences(props, false);
 			props.xOkM();
 			props.kOkq();
 			this.DocumentSettings = (aywj)props.jOk6();

@@ -325,9 +325,9 @@ public void UyhY() {
 private IEnumerable<Guid> Vyh3() {
 	if(gyor() != null) {
 		PVPe<Guid> ids = new PVPe<Guid>();
-		ids.Add(gyor().NIDX());
+		ids.Add(gyor().GetPageIds());
 		ids.Add(gyor().FIDS());
-		ids.Add(gyor().fIDh());
+		ids.Add(gyor().GetPackageIds());
 		return ids;
 	}
 	return new PVPe<Guid>();

@@ -224,7 +224,7 @@ namespace Jymw
             {
                 document.GOkA(owner);
             }
-            else if (document.NOkW() == lLQ0.ELQe.ULf1(304890) || document.NOkW() == lLQ0.ELQe.ULf1(309236))
+            else if (document.RootObjectTypeName == lLQ0.ELQe.ULf1(304890) || document.RootObjectTypeName == lLQ0.ELQe.ULf1(309236))
             {
                 document.GOkA(gyor());
             }
@@ -242,7 +242,7 @@ namespace Jymw
                 package.SOa6 = parent;
             }
 
-            OOa2.PackageContext.DOkL(document, keepState);
+            OOa2.PackageContext.ResolveReferences(document, keepState);
 
             if (document.jOk6() is cOam.GOad loaded)
             {
@@ -334,7 +334,7 @@ namespace Jymw
             // Loads at a fixed 96 for the value gyor().sOD2() supplies elsewhere.
             OOa2.PackageContext document = (OOa2.PackageContext)fO0g.YO0r.Load(source, 96d, false);
 
-            if (document.NOkW() == lLQ0.ELQe.ULf1(299776))
+            if (document.RootObjectTypeName == lLQ0.ELQe.ULf1(299776))
             {
                 document.gOkU();
             }
@@ -343,9 +343,9 @@ namespace Jymw
                 document.GOkA((cOam.GOad)owner);
             }
 
-            OOa2.PackageContext.DOkL(document, keepState);
+            OOa2.PackageContext.ResolveReferences(document, keepState);
             Guid id = document.dOku();
-            string typeName = document.NOkW();
+            string typeName = document.RootObjectTypeName;
 
             if (typeName == lLQ0.ELQe.ULf1(299776))
             {

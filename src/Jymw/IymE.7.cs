@@ -231,7 +231,7 @@ namespace Jymw
                         {
                             PackageContext foaJ = (PackageContext)YO0r.Load(stream3, 72.0, false);
                             foaJ.GOkA(this.i1Xp.gyor());
-                            PackageContext.DOkL(foaJ, false);
+                            PackageContext.ResolveReferences(foaJ, false);
                             foaJ.xOkM();
                             foaJ.kOkq();
                             this.y1Xd(foaJ.jOk6());
@@ -249,7 +249,7 @@ namespace Jymw
                         {
                             PackageContext foaJ2 = (PackageContext)YO0r.Load(stream4, 72.0, false);
                             foaJ2.GOkA(this.i1Xp.gyor());
-                            PackageContext.DOkL(foaJ2, false);
+                            PackageContext.ResolveReferences(foaJ2, false);
                             foaJ2.xOkM();
                             foaJ2.kOkq();
                             this.y1Xd(foaJ2.jOk6());

@@ -177,7 +177,7 @@ namespace Jymw
                 // compares against the local tree as it was, not as it becomes partway through the
                 // merge.
                 ay9O.Ry9U sitemapCopy = (ay9O.Ry9U)currentDoc.Sitemap.Copy();
-                IyyN.Byyg mastersCopy = (IyyN.Byyg)currentDoc.cIDe().Copy();
+                IyyN.Byyg mastersCopy = (IyyN.Byyg)currentDoc.GetPackageTree().Copy();
                 // Documents passed in by the caller are disposed at the end exactly like loaded
                 // ones, so a caller must not use them after this call.
                 dIDy.DesignDocument working = workingDoc ?? LoadDesignDocFromPath(m1ZN.Path, M1XG());
@@ -189,10 +189,10 @@ namespace Jymw
                 List<Guid> movedPages = GetMovedPackages(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, closure.checkedOutPagesMasters, false);
                 List<Guid> removedPages = new List<Guid>((IEnumerable<Guid>)X1Xg(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, closure.checkedOutPagesMasters));
                 IEnumerable<Guid> renamedPages = X1Xc(working.Sitemap, currentDoc.Sitemap, reference.Sitemap);
-                List<Guid> addedMasters = GetAddedPackages(working.cIDe(), currentDoc.cIDe(), reference.cIDe());
-                List<Guid> movedMasters = GetMovedPackages(working.cIDe(), currentDoc.cIDe(), mastersCopy, reference.cIDe(), closure.checkedOutPagesMasters, false);
-                List<Guid> removedMasters = new List<Guid>((IEnumerable<Guid>)X1Xg(working.cIDe(), currentDoc.cIDe(), mastersCopy, reference.cIDe(), closure.checkedOutPagesMasters));
-                IEnumerable<Guid> renamedMasters = X1Xc(working.cIDe(), currentDoc.cIDe(), reference.cIDe());
+                List<Guid> addedMasters = GetAddedPackages(working.GetPackageTree(), currentDoc.GetPackageTree(), reference.GetPackageTree());
+                List<Guid> movedMasters = GetMovedPackages(working.GetPackageTree(), currentDoc.GetPackageTree(), mastersCopy, reference.GetPackageTree(), closure.checkedOutPagesMasters, false);
+                List<Guid> removedMasters = new List<Guid>((IEnumerable<Guid>)X1Xg(working.GetPackageTree(), currentDoc.GetPackageTree(), mastersCopy, reference.GetPackageTree(), closure.checkedOutPagesMasters));
+                IEnumerable<Guid> renamedMasters = X1Xc(working.GetPackageTree(), currentDoc.GetPackageTree(), reference.GetPackageTree());
 
                 // A StatusChanged notification is raised with an empty list ahead of the others,
                 // so listeners see it first.
@@ -206,9 +206,9 @@ namespace Jymw
                 a1WI(removedMasters, TeamPackageAction.Removed);
                 a1WI(renamedMasters, TeamPackageAction.Rename);
 
-                zVPW.PVPe<Guid> workingPackages = new zVPW.PVPe<Guid>(working.fIDh());
-                zVPW.PVPe<Guid> currentPackages = new zVPW.PVPe<Guid>(currentDoc.fIDh());
-                zVPW.PVPe<Guid> referencePackages = new zVPW.PVPe<Guid>(reference.fIDh());
+                zVPW.PVPe<Guid> workingPackages = new zVPW.PVPe<Guid>(working.GetPackageIds());
+                zVPW.PVPe<Guid> currentPackages = new zVPW.PVPe<Guid>(currentDoc.GetPackageIds());
+                zVPW.PVPe<Guid> referencePackages = new zVPW.PVPe<Guid>(reference.GetPackageIds());
                 // Holds the ids from NIDB, iIDG and nIDt that differ from the base on either side.
                 // These ids bypass the normal keep/remove rules below.
                 zVPW.PVPe<Guid> changedPackages = new zVPW.PVPe<Guid>();
@@ -244,7 +244,7 @@ namespace Jymw
                 {
                     if (!currentPackages.Contains(id) && !referencePackages.Contains(id))
                     {
-                        currentDoc.JIDO(id);
+                        currentDoc.AddPackageId(id);
                         // JIDO runs before yODa so the copy is inserted under an id the current
                         // document has been told about.
                         uOlo.mOlh copy = (uOlo.mOlh)working.gODS(id).Copy((cOam.GOad)currentDoc);
@@ -257,12 +257,12 @@ namespace Jymw
                         uOlo.mOlh copy = (uOlo.mOlh)working.gODS(id).Copy((cOam.GOad)currentDoc);
                         if (changedPackages.Contains(id))
                         {
-                            currentDoc.JIDO(id);
+                            currentDoc.AddPackageId(id);
                             currentDoc.yODa(copy);
                         }
                         else if (J10B(id).Syev())
                         {
-                            currentDoc.JIDO(id);
+                            currentDoc.AddPackageId(id);
                             currentDoc.yODa(copy);
                         }
                     }
@@ -273,7 +273,7 @@ namespace Jymw
                     // the changed ids collected above. Those are kept.
                     if (!workingPackages.Contains(id) && referencePackages.Contains(id) && !closure.checkedOutPagesMasters.Contains(id) && !changedPackages.Contains(id))
                     {
-                        currentDoc.cIDA(id);
+                        currentDoc.RemovePackage(id);
                     }
                 }
 
@@ -319,9 +319,9 @@ namespace Jymw
             /// </summary>
             private void SyncRulerGuides(dIDy.DesignDocument sourceDoc, dIDy.DesignDocument targetDoc, dIDy.DesignDocument referenceDoc)
             {
-                IysG.pys3 sourceGuides = sourceDoc.sIDj();
-                IysG.pys3 targetGuides = targetDoc.sIDj();
-                IysG.pys3 referenceGuides = referenceDoc.sIDj();
+                IysG.pys3 sourceGuides = sourceDoc.GetSettings();
+                IysG.pys3 targetGuides = targetDoc.GetSettings();
+                IysG.pys3 referenceGuides = referenceDoc.GetSettings();
 
                 List<VysV.Fysc> addedGuides = new List<VysV.Fysc>();
                 foreach (zyFb.CyFj guide in sourceGuides.RysK())
@@ -440,7 +440,7 @@ namespace Jymw
                         packageIds.Add(id);
                     }
                 }
-                foreach (Guid id in designDoc.cIDe().ly1J())
+                foreach (Guid id in designDoc.GetPackageTree().ly1J())
                 {
                     CyeG.Rye3 status = J10B(id);
                     if (status.iyeZ() || status.LyeQ())
@@ -448,7 +448,7 @@ namespace Jymw
                         packageIds.Add(id);
                     }
                 }
-                foreach (Guid id in designDoc.fIDh())
+                foreach (Guid id in designDoc.GetPackageIds())
                 {
                     CyeG.Rye3 status = J10B(id);
                     if (status.iyeZ() || status.LyeQ())

@@ -187,9 +187,9 @@ namespace Jymw
             /// </summary>
             private static void MergeRulerGuides(object changes, object target, object reference, object source)
             {
-                IysG.pys3 referenceGuides = ((dIDy.DesignDocument)reference).sIDj();
-                IysG.pys3 sourceGuides = ((dIDy.DesignDocument)source).sIDj();
-                IysG.pys3 targetGuides = ((dIDy.DesignDocument)target).sIDj();
+                IysG.pys3 referenceGuides = ((dIDy.DesignDocument)reference).GetSettings();
+                IysG.pys3 sourceGuides = ((dIDy.DesignDocument)source).GetSettings();
+                IysG.pys3 targetGuides = ((dIDy.DesignDocument)target).GetSettings();
                 List<VysV.Fysc> addedGuides = new List<VysV.Fysc>();
                 foreach (zyFb.CyFj guide in oyFs.kyFF.Regular(sourceGuides.RysK()))
                 {

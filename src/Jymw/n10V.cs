@@ -459,10 +459,10 @@ namespace Jymw
 						list6.Add(current);
 					}
 				}
-				List<Guid> list7 = O1W2(val2.cIDe(), val4.cIDe(), val4.cIDe(), enumerable);
-				List<Guid> list8 = p1Wp(val2.cIDe(), val4.cIDe(), val4.cIDe(), val4.cIDe(), new PVPe<Guid>(), true);
-				List<Guid> list9 = X1Xg(val2.cIDe(), val4.cIDe(), val4.cIDe(), val4.cIDe(), new PVPe<Guid>());
-				List<Guid> list10 = X1Xc(val2.cIDe(), val4.cIDe(), val4.cIDe());
+				List<Guid> list7 = O1W2(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), enumerable);
+				List<Guid> list8 = p1Wp(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), new PVPe<Guid>(), true);
+				List<Guid> list9 = X1Xg(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree(), new PVPe<Guid>());
+				List<Guid> list10 = X1Xc(val2.GetPackageTree(), val4.GetPackageTree(), val4.GetPackageTree());
 				List<Guid> list11 = new List<Guid>();
 				foreach (Guid current2 in list7)
 				{
@@ -475,9 +475,9 @@ namespace Jymw
 				val.yyni(list7.Count > 0 || list8.Count > 0 || list9.Count > 0 || list10.Count > 0);
 				list.AddRange(list6);
 				list.AddRange(list11);
-				PVPe<Guid> pVPe = new PVPe<Guid>(val3.fIDh());
-				PVPe<Guid> pVPe2 = new PVPe<Guid>(val2.fIDh());
-				PVPe<Guid> pVPe3 = new PVPe<Guid>(val4.fIDh());
+				PVPe<Guid> pVPe = new PVPe<Guid>(val3.GetPackageIds());
+				PVPe<Guid> pVPe2 = new PVPe<Guid>(val2.GetPackageIds());
+				PVPe<Guid> pVPe3 = new PVPe<Guid>(val4.GetPackageIds());
 				IEnumerable<Guid> enumerable2 = pVPe.JVPu(pVPe2);
 				PVPe<Guid> pVPe4 = new PVPe<Guid>();
 				// Ids whose settings changed locally are recorded so the copy loop below re-adds
@@ -494,7 +494,7 @@ namespace Jymw
 				{
 					pVPe4.Add(val2.nIDt());
 				}
-				foreach (Guid current3 in val2.fIDh())
+				foreach (Guid current3 in val2.GetPackageIds())
 				{
 					if (pVPe3.Contains(current3))
 					{
@@ -509,7 +509,7 @@ namespace Jymw
 					val.tyn3(true);
 					mOlh copy = (mOlh)(object)val2.gODS(current3).Copy((GOad)val4);
 					val4.yODa(copy);
-					val4.JIDO(current3);
+					val4.AddPackageId(current3);
 					list.Add(current3);
 				}
 				foreach (Guid current4 in eVaz.mVap.Intersect<Guid>(pVPe.Intersection(pVPe2), pVPe3))
@@ -529,7 +529,7 @@ namespace Jymw
 					if (pVPe3.Contains(current5))
 					{
 						val.tyn3(true);
-						val4.cIDA(current5);
+						val4.RemovePackage(current5);
 					}
 				}
 				if (val2.NIDB() != val3.NIDB())

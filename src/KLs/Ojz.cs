@@ -22,7 +22,7 @@ namespace KLs {
             Hsyk().qsgy();
 
             if (nh84 == null) {
-                nh84 = Host.TimeoutInvoke(100d, true, OnAutoScrollTick, Properties.bJku(116876), false);
+                nh84 = AppRuntime.AppHost.TimeoutInvoke(100d, true, OnAutoScrollTick, Properties.bJku(116876), false);
             }
 
             nh84.Start();

@@ -70,7 +70,7 @@ namespace KrTS
 				return;
 			}
 			ToolStripMenuItem formsItem = CreateMainMenuItem(menu);
-			InsertMainMenuItem(formsItem, menu.YcQR());
+			InsertMainMenuItem(formsItem, menu.ZIndex);
 			if (menu.BcLI())
 			{
 				AddChildMenuItems(menu.WcQz(), formsItem);
@@ -184,7 +184,7 @@ namespace KrTS
 			// order 3 goes after both 3s.
 			for (int index = 0; index < MainMenu.Items.Count; index++)
 			{
-				if (((erkJ.MenuItem)MainMenu.Items[index].Tag).YcQR() > order)
+				if (((erkJ.MenuItem)MainMenu.Items[index].Tag).ZIndex > order)
 				{
 					MainMenu.Items.Insert(index, formsItem);
 					return;

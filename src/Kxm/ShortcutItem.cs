@@ -31,6 +31,12 @@ namespace Kxm
         public bool IsFavorite;
 
         /// <summary>
+        /// Set only while the item is being selected from code; that selection then skips the
+        /// library update check.
+        /// </summary>
+        public bool hj1K;
+
+        /// <summary>
         /// Returns Guid.Empty when no user has been set, so a missing owner looks the same as an
         /// empty id.
         /// </summary>

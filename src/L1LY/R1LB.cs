@@ -319,7 +319,7 @@ namespace L1LY
 
 		private void RemoveMissingPageIds()
 		{
-			Guid[] existingIds = GetSpecDocument().NIDX();
+			Guid[] existingIds = GetSpecDocument().GetPageIds();
 			ArrayList arrayList = new ArrayList();
 			foreach (Guid id in selectedPageIds)
 			{

@@ -199,7 +199,7 @@ namespace Lc1K
             Hcsj().aOYN(vcsg() * zoom);
             Hcsj().LOYA(lciS * zoom);
             SizeD size = dcsL();
-            HciR.JO9W(size.PMcx(vcsg()) * zoom);
+            HciR.JO9W(size.SizeMove(vcsg()) * zoom);
             // The ratio of new to old ruler zoom rescales the stored ruler range. Example: going
             // from 1 to 2 doubles its size; this must be read before the rulers get the new zoom.
             double ratio = zoom / RciD.Lca8();

@@ -96,7 +96,7 @@ namespace Lc1K
 
             // Objects with a style id get it recorded in dict and then cleared, so the id is held
             // in state while the style sheet is swapped.
-            foreach (var item in eIpl.DiagramObjectExtensions.sIzG(objects))
+            foreach (var item in eIpl.DiagramObjectExtensions.Visible(objects))
             {
                 var styleId = item.MyStyle.cO8X();
                 if (XA19.eA1s.eA1T(styleId))
@@ -111,7 +111,7 @@ namespace Lc1K
             // change notification has gone out.
             if (sourceDiagram.rFrX().kOCv())
             {
-                foreach (var item in eIpl.DiagramObjectExtensions.sIzG(objects))
+                foreach (var item in eIpl.DiagramObjectExtensions.Visible(objects))
                 {
                     item.HLRc();
                 }

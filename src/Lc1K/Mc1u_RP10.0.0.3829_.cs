@@ -192,7 +192,7 @@ namespace Lc1K
 						material.xyqL()
 					);
 				}
-				foreach (eI6b.FI6j pasteDataObject in eIpl.DiagramObjectExtensions.sIzG(eIpl.DiagramObjectExtensions.Descendants(topLevelPasteObjects, true, true, true, true, false, false, null)))
+				foreach (eI6b.FI6j pasteDataObject in eIpl.DiagramObjectExtensions.Visible(eIpl.DiagramObjectExtensions.Descendants(topLevelPasteObjects, true, true, true, true, false, false, null)))
 				{
 					if (pasteDataObject.UIPf(material.StyleCache))
 					{
@@ -264,18 +264,18 @@ namespace Lc1K
 						// and closed after the loop only if something was copied.
 						if (!modified)
 						{
-							widgetNoteServer.cIDe().Iy9o();
+							widgetNoteServer.GetPackageTree().Iy9o();
 							modified = true;
 						}
 						dup = (uOlo.mOlh)widgetNote2.Copy((cOam.GOad)widgetNoteServer);
 						widgetNoteServer.yODa(dup);
-						byyy.NyyI widgetNoteNode = widgetNoteServer.cIDe().Tree.JyyO();
-						widgetNoteServer.cIDe().KL6B(widgetNoteNode, dup.PackageId);
+						byyy.NyyI widgetNoteNode = widgetNoteServer.GetPackageTree().Tree.JyyO();
+						widgetNoteServer.GetPackageTree().KL6B(widgetNoteNode, dup.PackageId);
 					}
 				}
 				if (modified)
 				{
-					widgetNoteServer.cIDe().vy9Q();
+					widgetNoteServer.GetPackageTree().vy9Q();
 				}
 			}
 

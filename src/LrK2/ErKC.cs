@@ -1586,13 +1586,13 @@ namespace LrK2
 			splitPath = marked;
 		}
 
-		public override urKD.rrKI.srvn xFQx()
+		public override ShapeGeometry.ShapePath.PathSegment xFQx()
 		{
 			if (FcOg)
 			{
-				return new urKD.rrKI.Grvh(ucO7, UcOj);
+				return new ShapeGeometry.ShapePath.LineSegment(ucO7, UcOj);
 			}
-			urKD.rrKI.WrvT data = new urKD.rrKI.WrvT();
+			ShapeGeometry.ShapePath.BezierSegment data = new ShapeGeometry.ShapePath.BezierSegment();
 			data.ControlPoints = new srxh[4] { ucO7, QnDq, AnDg, UcOj };
 			data.qIG0 = BnDR;
 			return data;

@@ -777,7 +777,7 @@ namespace MHD
 				HAk.ToolbarItem hiddenButton = control as HAk.ToolbarItem;
 				if (hiddenButton != null && hiddenButton.v8W())
 				{
-					hiddenButton.koj(true, false);
+					hiddenButton.UpdateVisibility(true, false);
 					return true;
 				}
 				return false;
@@ -825,7 +825,7 @@ namespace MHD
 				HAk.ToolbarItem button = control as HAk.ToolbarItem;
 				if (button != null)
 				{
-					button.koj(false, true);
+					button.UpdateVisibility(false, true);
 					overflowButton.Visible = true;
 				}
 				else

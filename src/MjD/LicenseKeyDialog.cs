@@ -14,6 +14,20 @@ namespace MjD
         private bool challengeMode;
         private readonly LO1.jO5 validationTimer;
 
+        /// <summary>
+        /// In challenge mode only the key is asked for. Entries are checked (and the licence
+        /// saved) when the dialog closes with OK; a failed check keeps the dialog open.
+        /// </summary>
+        public LicenseKeyDialog(bool challengeMode)
+        {
+            VxDz.txDm.oWct5B();
+            this.challengeMode = challengeMode;
+            this.validationTimer = new LO1.jO5();
+            this.InitializeLayout();
+            this.qhp5().ehAF(new EventHandler(this.OnShown));
+            this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
+        }
+
         private void OnShown(object sender, EventArgs e)
         {
             // Focus goes to whichever field the user must fill, which is the key alone in

@@ -602,7 +602,7 @@ namespace MrnF {
 			NU7.LU5 transform = acuf();
 			irxv.srxh start;
 			irxv.srxh end;
-			urKD.rrKI.AnMv(from, to, pen.Width, out start, out end);
+			ShapeGeometry.ShapePath.AdaptLinePoints(from, to, pen.Width, out start, out end);
 			prVf.wrVd line = new prVf.wrVd(start, end, pen);
 			if (!transform.G2cb())
 			{
@@ -642,22 +642,22 @@ namespace MrnF {
 			}
 			prVB.NrV0 path = new prVB.NrV0(pen);
 			NrVy.prKz? style = null;
-			urKD.rrKI figure = new urKD.rrKI(style, BoxModel.BorderBox);
+			ShapeGeometry.ShapePath figure = new ShapeGeometry.ShapePath(style, BoxModel.BorderBox);
 			// The figure gets the untransformed points; the transform is applied once by Enbx,
 			// while the transformed copy is used only for bounds.
-			figure.FnMX(points);
-			path.Enbx(FHt.jHD.B2eT<urKD.rrKI>(figure), transform);
+			figure.Polyline(points);
+			path.Enbx(FHt.jHD.B2eT<ShapeGeometry.ShapePath>(figure), transform);
 			XElement definition;
 			XElement element = path.tnb9(true, out definition);
 			AddStroke(pen, definition, element);
 		}
 
-		public void yF5q(Rendering.Stroke pen, urKD.rrKI figure)
+		public void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath figure)
 		{
-			aF5G(pen, FHt.jHD.B2eT<urKD.rrKI>(figure));
+			aF5G(pen, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(figure));
 		}
 
-		public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> figures)
+		public void aF5G(Rendering.Stroke pen, List<ShapeGeometry.ShapePath> figures)
 		{
 			NU7.LU5 transform = acuf();
 			prVB.NrV0 path = new prVB.NrV0(pen);
@@ -932,7 +932,7 @@ namespace MrnF {
 		/// Both the clip and the glow stroke use the same figures under the current transform; the
 		/// filter is added only if no equal definition is already present.
 		/// </summary>
-		public void KFQF(DrxM.prxs rect, List<urKD.rrKI> figures, double width, VrxX.brxf glow)
+		public void KFQF(DrxM.prxs rect, List<ShapeGeometry.ShapePath> figures, double width, VrxX.brxf glow)
 		{
 			XElement filter = NrSo.FilterDefinition.dciW(glow).kcia();
 			NU7.LU5 transform = acuf();
@@ -1008,12 +1008,12 @@ namespace MrnF {
 			secondarySettingFlag = value;
 		}
 
-		public void kFQ9(PrKP.xrK4 brush, urKD.rrKI figure)
+		public void kFQ9(PrKP.xrK4 brush, ShapeGeometry.ShapePath figure)
 		{
-			GFQl(brush, FHt.jHD.B2eT<urKD.rrKI>(figure));
+			GFQl(brush, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(figure));
 		}
 
-		public void GFQl(PrKP.xrK4 brush, List<urKD.rrKI> figures)
+		public void GFQl(PrKP.xrK4 brush, List<ShapeGeometry.ShapePath> figures)
 		{
 			NU7.LU5 transform = acuf();
 			prVB.NrV0 path = new prVB.NrV0(double.NaN, (MrSQ.brSm)null, (double[])null, MrSQ.brSm.iciy(brush), FillRuleSvg.NonZero);
@@ -1155,12 +1155,12 @@ namespace MrnF {
 			AddClip(mode, false, clipPath);
 		}
 
-		public void gFQB(urKD.rrKI figure, CombineMode mode)
+		public void gFQB(ShapeGeometry.ShapePath figure, CombineMode mode)
 		{
-			gFQB(FHt.jHD.B2eT<urKD.rrKI>(figure), mode, false);
+			gFQB(FHt.jHD.B2eT<ShapeGeometry.ShapePath>(figure), mode, false);
 		}
 
-		public void gFQB(IEnumerable<urKD.rrKI> figures, CombineMode mode, bool option)
+		public void gFQB(IEnumerable<ShapeGeometry.ShapePath> figures, CombineMode mode, bool option)
 		{
 			prVB.NrV0 clipPath = new prVB.NrV0(double.NaN, (MrSQ.brSm)null, (double[])null, (MrSQ.brSm)null, FillRuleSvg.EvenOdd);
 			clipPath.Enbx(figures, NU7.LU5.s2Ii());

@@ -285,7 +285,7 @@ namespace Mx4Z
 			// Without a root there is nothing to repaint.
 			if (root != null)
 			{
-				root.HCSw(ThumbBounds);
+				root.Invalidate(ThumbBounds);
 			}
 		}
 

@@ -21,7 +21,7 @@ using sO9;
 using srkn;
 using sWC;
 using t7O;
-using urKD;
+using ShapeGeometry;
 using xrnm;
 using XrKJ;
 using zrxP;
@@ -165,10 +165,10 @@ namespace N4H
         {
             AwM box = (AwM) sender;
             FrbA graphics = e.OqSN();
-            rrKI border = new rrKI(1.0, BoxModel.BorderBox);
+            ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(1.0, BoxModel.BorderBox);
             // Same 2-unit inset border as the overwrite panel, drawn around the box holding the
             // link and copy button.
-            border.onan((Erx4) box.CYQ8(), 2.0, Position.All);
+            border.RoundedRectangle((Erx4) box.CYQ8(), 2.0, Position.All);
             WrKo borderColor = TOf.Uqam().PrimaryBorderColor;
             graphics.yF5q(borderColor.cnQc(1.0), border);
         }

@@ -116,7 +116,7 @@ namespace N9O
         public static void HgRJ
             (this object a, IEnumerable<sR1> objss, object shimObj, bool svgFontIcons = false)
         {
-            var collapsed = CRj.LogicExtensions.YgYd(CRj.LogicExtensions.Flattened(objss, true, svgFontIcons, false, true, false, false, null));
+            var collapsed = CRj.LogicExtensions.Included(CRj.LogicExtensions.Flattened(objss, true, svgFontIcons, false, true, false, false, null));
 
             ((HrrX.Brrf)a).Enu0
                 (FHt.jHD.f2eV<Err8.rrra>

@@ -26,6 +26,9 @@ namespace NrVy
         /// <summary>The same width on every side.</summary>
         public prKz(double uniform) : this(uniform, uniform, uniform, uniform) { }
 
+        /// <summary>The same thickness on all four sides.</summary>
+        public static implicit operator prKz(double uniform) => new prKz(uniform);
+
         /// <summary>The zero thickness.</summary>
         public static prKz Enpm() => new prKz(0d, 0d, 0d, 0d);
 

@@ -39,7 +39,7 @@ if (document != null) OwnerPackageId = document.PackageId;
 }
 }
 public bool IsIsolated { get => isIsolated; set => isIsolated = value; }
-public string RootObjectTypeName => rootPackage.rOS8();
+public string RootObjectTypeName => rootPackage.GetTypeName();
 public tV0a.TV0l Services => services;
 public Guid OwnerPackageId { get => ownerPackageId; set => ownerPackageId = value; }
 public Guid RootObjectPackageId { get => rootObjectPackageId; set => rootObjectPackageId = value; }
@@ -183,32 +183,32 @@ throw new Exception(lLQ0.ELQe.ULf1(417278)); }
 public void SetDocumentFromRoot() { SetDocument((cOam.GOad)RootObject); }
 public cOam.GOad[] GetDocuments() {
 var result = new ArrayList();
-foreach (var package in Packages) if (package.hOSP() is cOam.GOad) result.Add(package.hOSP()); return (cOam.GOad[])result.ToArray(typeof(cOam.GOad)); }
+foreach (var package in Packages) if (package.GetBlob() is cOam.GOad) result.Add(package.GetBlob()); return (cOam.GOad[])result.ToArray(typeof(cOam.GOad)); }
 public void SetDocument(cOam.GOad document) {
 if (rootPackage == null) throw new Exception(lLQ0.ELQe.ULf1(417540));
-rootPackage.gOSX(document);
-var root = rootPackage.hOSP();
+rootPackage.SetConnectedBlob(document);
+var root = rootPackage.GetBlob();
 // When null is passed, the document taken from the root package is handed on to the other
 // packages.
 if (document == null) document = root as cOam.GOad;
 SetRootObject(root);
 // The lookup maps are updated for each package so that they follow the object the package now
 // holds.
-foreach (var package in OtherPackages) { package.gOSX(document); packagesByObject[package.hOSP()] = package; objectsByPackage[package] = package.hOSP(); } }
+foreach (var package in OtherPackages) { package.SetConnectedBlob(document); packagesByObject[package.GetBlob()] = package; objectsByPackage[package] = package.GetBlob(); } }
 public void Attach() {
-rootPackage.hOSP().OORn(rootPackage);
-rootPackage.hOSP().sLCA();
-foreach (var package in OtherPackages) { package.hOSP().OORn(package); package.hOSP().sLCA(); } }
+rootPackage.GetBlob().OORn(rootPackage);
+rootPackage.GetBlob().sLCA();
+foreach (var package in OtherPackages) { package.GetBlob().OORn(package); package.GetBlob().sLCA(); } }
 /// <summary>
 /// Resets the other packages before the root in both phases. The root comes last each time, after
 /// everything that depends on it.
 /// </summary>
 public void ResetObjects() {
-foreach (var package in OtherPackages) package.hOSP().QLCB();
-rootPackage.hOSP().QLCB();
-foreach (var package in OtherPackages) { package.hOSP().iOR0(); package.hOSP().VORe(); }
-rootPackage.hOSP().iOR0();
-rootPackage.hOSP().VORe(); }
+foreach (var package in OtherPackages) package.GetBlob().QLCB();
+rootPackage.GetBlob().QLCB();
+foreach (var package in OtherPackages) { package.GetBlob().iOR0(); package.GetBlob().VORe(); }
+rootPackage.GetBlob().iOR0();
+rootPackage.GetBlob().VORe(); }
 public static void ResolveReferences(object context, bool renewIds) => ResolveReferences(context, renewIds, out _);
 /// <summary>
 /// Two passes: first every package gets a new id and the old-to-new pairs are recorded, then
@@ -220,10 +220,10 @@ var map = new Dictionary<Guid, Guid>();
 idMap = map;
 var packageContext = (PackageContext)context;
 foreach (var package in packageContext.Packages) {
-var oldId = package.jOSR();
+var oldId = package.GetId();
 var newId = Guid.NewGuid();
 map[oldId] = newId;
-package.gOSW(newId);
+package.SetPkgId(newId);
 }
 foreach (var package in packageContext.Packages)
 RemapReference(package, map);
@@ -243,13 +243,13 @@ var packageContext = (PackageContext)context;
 var objectsById = new VVJB.cVJj<Guid, wORE.RORG>();
 foreach (var package in packageContext.Packages) {
 if (renewIds) {
-var oldId = package.hOSP().bORZ();
-package.hOSP().UORt();
-var newId = package.hOSP().bORZ();
+var oldId = package.GetBlob().bORZ();
+package.GetBlob().UORt();
+var newId = package.GetBlob().bORZ();
 map[oldId] = newId;
-package.gOSW(newId);
+package.SetPkgId(newId);
 }
-objectsById.Add(package.jOSR(), package.hOSP());
+objectsById.Add(package.GetId(), package.GetBlob());
 }
 if (renewIds)
 foreach (var package in packageContext.Packages)

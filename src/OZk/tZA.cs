@@ -167,7 +167,7 @@ namespace OZk
 			AZb.TargetNode eZV = (AZb.TargetNode)item;
 			string result;
 			// The label is LF8S, unless AgIm holds on the node's id, in which case it is tOsY.
-			if (!eZV.aOsL().AgIm())
+			if (!eZV.GetTargetInfo().AgIm())
 			{
 				result = eZV.LF8S();
 			}
@@ -194,7 +194,7 @@ namespace OZk
 			// from that diagram instead of from the widget.
 			if (eZV.AOsF())
 			{
-				E92.f9C f9C = eZV.aOsL().TngZ() as E92.f9C;
+				E92.f9C f9C = eZV.GetTargetInfo().TngZ() as E92.f9C;
 				if (f9C != null)
 				{
 					return tSp.FSM.qjK5(f9C.Diagram);
@@ -296,7 +296,7 @@ namespace OZk
 					this.DiagramEditor.eGb7(selected);
 					// The editor gets its own list of the node's ids, so later changes to the
 					// node's id collection do not reach it.
-					this.DiagramEditor.LGzm = new List<Guid>(eZV.aOsL().BgIq());
+					this.DiagramEditor.LGzm = new List<Guid>(eZV.GetTargetInfo().BgIq());
 				}
 			}
 			base.WFdN(node);
@@ -915,7 +915,7 @@ namespace OZk
 			if (this.DOx0() == null)
 			{
 				AZb.TargetNode eZV = new AZb.TargetNode();
-				eZV.qOsU(this.KOxR());
+				eZV.SetScope(this.KOxR());
 				((ySx.KSb)eZV).DiagramObject = diagramObject;
 				eZV.rVO(this);
 				eZV.OH6(true);
@@ -988,7 +988,7 @@ namespace OZk
 			foreach (jVJ.OVo ovo in this.YTh())
 			{
 				AZb.TargetNode eZV = (AZb.TargetNode)ovo;
-				bool flag = l9v.B9h.PgcH(eZV.aOsL(), id);
+				bool flag = l9v.B9h.PgcH(eZV.GetTargetInfo(), id);
 				if (flag)
 				{
 					return eZV;
@@ -1021,7 +1021,7 @@ namespace OZk
 			foreach (jVJ.OVo element in nodes)
 			{
 				AZb.TargetNode eZV = (AZb.TargetNode)element;
-				bool flag = list.Contains(eZV.aOsL());
+				bool flag = list.Contains(eZV.GetTargetInfo());
 				if (flag)
 				{
 					this.Collapse(eZV, false, false);

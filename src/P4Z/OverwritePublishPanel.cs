@@ -22,7 +22,7 @@ using Qw3;
 using sO9;
 using srkn;
 using sWC;
-using urKD;
+using ShapeGeometry;
 using GridDefinitions;
 using XrKJ;
 using y41;
@@ -257,10 +257,10 @@ namespace P4Z
         {
             GridDefinitions.GridDefinition grid = (GridDefinitions.GridDefinition) sender;
             FrbA graphics = e.OqSN();
-            rrKI border = new rrKI(1.0, BoxModel.BorderBox);
+            ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(1.0, BoxModel.BorderBox);
             // The border is drawn 2 units in on every side of the grid's bounds, framing the URL
             // and copy button together.
-            border.onan((Erx4) grid.CYQ8(), 2.0, Position.All);
+            border.RoundedRectangle((Erx4) grid.CYQ8(), 2.0, Position.All);
             WrKo borderColor = TOf.Uqam().PrimaryBorderColor;
             graphics.yF5q(borderColor.cnQc(1.0), border);
         }

@@ -171,7 +171,7 @@ namespace PM6
                     CascadePastedObjects(pasted, data.X0PQ(), data.J0PI(), data.U0PT());
                 }
                 // Only objects whose style cache entry changed are refreshed.
-                foreach (YJv.oJ2 current in LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(pasted, true, true, true, true, false, false, null)))
+                foreach (YJv.oJ2 current in LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(pasted, true, true, true, true, false, false, null)))
                 {
                     if (current.I0Mm(data.StyleCache))
                     {

@@ -456,7 +456,7 @@ namespace PM6
 			sourceSheet.WmKq = targetSheet.WmKq;
 			sourceSheet.Qm1X();
 			Dictionary<YJv.oJ2, Guid> dict = new Dictionary<YJv.oJ2, Guid>();
-			foreach (YJv.oJ2 item in LJz.DiagramObjectExtensions.Y0m8(placedSheetItems))
+			foreach (YJv.oJ2 item in LJz.DiagramObjectExtensions.Visible(placedSheetItems))
 			{
 				// Items whose own style is set have it cleared for the drop, and the id is kept in
 				// dict.
@@ -470,7 +470,7 @@ namespace PM6
 			sourceDiagram.ATzz(new axx3.dxxV(true));
 			if (sourceDiagram.uCEn().smvs())
 			{
-				foreach (YJv.oJ2 item2 in LJz.DiagramObjectExtensions.Y0m8(placedSheetItems))
+				foreach (YJv.oJ2 item2 in LJz.DiagramObjectExtensions.Visible(placedSheetItems))
 				{
 					item2.Translate();
 				}

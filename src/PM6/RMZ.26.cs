@@ -32,7 +32,7 @@ namespace PM6
         // handlers are still called, even after one has taken the key.
         foreach (cSr.DiagramMode d in Wgh.zgc.ITqD<cSr.DiagramMode>(oyw2))
         {
-          a.RvPa(a.rvPx() | d.FCU2(f.key));
+          a.RvPa(a.rvPx() | d.KeyDown(f.key));
         }
         if (a.rvPx())
         {

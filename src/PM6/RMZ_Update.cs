@@ -251,7 +251,7 @@ namespace PM6
             oMno();
             // Screenshot image state is invalidated so that cached images are not reused for the
             // newly set diagram.
-            foreach (var sc in LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(jytm.DiagramObjects, false, true, true, true, false, false, null)).OfType<Screenshot>())
+            foreach (var sc in LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(jytm.DiagramObjects, false, true, true, true, false, false, null)).OfType<Screenshot>())
               sc.InvalidateImageState();
           }
           sMcc();

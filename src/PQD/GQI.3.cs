@@ -23,7 +23,7 @@ namespace PQD
                 // Draw the annotation
                 using (lrVk.hrVA.vnvN(a, default(irxv.srxh)))
                 {
-                    var shape = urKD.rrKI.YnMh(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+                    var shape = ShapeGeometry.ShapePath.Rectangle(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
                     a.kFQ9(hOX.TOf.Uqam().FqAO().mnQn(), shape);
                     a.yF5q(hOX.TOf.Uqam().dqkP().cnQc(1d), shape);
 
@@ -294,7 +294,7 @@ namespace PQD
                     double scale;
                     qrxm.Irxp handleRect;
                     qrxm.Irxp centeredRect;
-                    urKD.rrKI path;
+                    ShapeGeometry.ShapePath path;
 
                     // Handles keep a constant screen size by undoing the editor zoom.
                     scale = 1d / Editor.xGCy();
@@ -314,10 +314,10 @@ namespace PQD
                         handleRect = new qrxm.Irxp(new DrxM.prxs(handleRect.GFWh(), new xrnm.wrnp(handleRect.Height, handleRect.Width)), rotation + 90d);
                     }
 
-                    path = new urKD.rrKI(null, Quaratia.Platform.BoxModel.BorderBox);
+                    path = new ShapeGeometry.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     path.Snas(new NrVy.prKz(scale));
-                    path.RnaG(handleRect, 0d, Quaratia.Platform.Drawing.TurnDirection.None);
-                    path.RnMC();
+                    path.Triangle(handleRect, 0d, Quaratia.Platform.Drawing.TurnDirection.None);
+                    path.ClosePath();
 
                     a.kFQ9(new FrKM.ErKs(XrKJ.WrKo.inQj(255, 102, 0)), path);
                     a.yF5q(XrKJ.WrKo.Black.cnQc(1d), path);

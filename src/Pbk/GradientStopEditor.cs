@@ -460,8 +460,8 @@ namespace Pbk
 		{
 			var graphics = e.OqSN();
 			var bounds = this.stripPanel.CYQ8();
-			var shape = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.onan(bounds, 2.0, Quaratia.Platform.Position.All);
+			var shape = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.RoundedRectangle(bounds, 2.0, Quaratia.Platform.Position.All);
 			var background = XrKJ.WrKo.unfx().mnQn();
 			var gradient = new crKZ.LinearGradient(bounds, 0.0, this.Stops.ToArray());
 			graphics.kFQ9(background, shape);
@@ -640,8 +640,8 @@ namespace Pbk
 				var graphics = e.OqSN();
 				var bounds = this.Selected ? this.CYQ8() : this.CYQ8() - 2.0;
 				bounds = bounds - new irxv.srxh(0.0, 1.0);
-				var shape = new urKD.rrKI(0.0, Quaratia.Platform.BoxModel.BorderBox);
-				shape.LnMV(bounds);
+				var shape = new ShapeGeometry.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
+				shape.Ellipse(bounds);
 				using (lrVk.hrVA.vnvb(graphics, default(irxv.srxh), double.NaN, double.NaN))
 				{
 					graphics.gFQJ(0.0, 0.0, 4.0, XrKJ.WrKo.Black, true);

@@ -188,7 +188,7 @@ namespace PublishGeneration
                 if (printOptions != null && KOa.jOl.nO6().Print.FLvt())
                 {
                     printOptions.Cancel();
-                    printOptions.hNOs(ELQe.ULf1(29300), false);
+                    printOptions.SetValue(ELQe.ULf1(29300), false);
                 }
 
                 zNwr.bNwx printDialog = new zNwr.bNwx(client1, false);

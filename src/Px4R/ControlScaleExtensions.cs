@@ -15,7 +15,7 @@ namespace Px4R
 			{
 				return 1f;
 			}
-			return ((IPanelRenderer)control).iCx0() / 96f;
+			return ((IPanelRenderer)control).GetDpi() / 96f;
 		}
 
 		/// <summary>
@@ -26,9 +26,9 @@ namespace Px4R
 			IPanelRenderer element = (IPanelRenderer)control;
 			Qxqy rect = element.Rect;
 			vxqL result = rect.Location;
-			if (element.PCYZ() != null)
+			if (element.GetParent() != null)
 			{
-				result += AbsoluteLocation(element.PCYZ());
+				result += AbsoluteLocation(element.GetParent());
 			}
 			return result;
 		}
@@ -40,9 +40,9 @@ namespace Px4R
 		{
 			IPanelRenderer element = (IPanelRenderer)control;
 			Qxqy result = element.Rect;
-			if (element.PCYZ() != null)
+			if (element.GetParent() != null)
 			{
-				result += AbsoluteLocation(element.PCYZ());
+				result += AbsoluteLocation(element.GetParent());
 			}
 			return result;
 		}

@@ -220,7 +220,7 @@ namespace QMyS
             }
             // The root gets a fixed pixel style with overflow hidden, unless YMcw holds for the
             // size.
-            if (!destSize.YMcw())
+            if (!destSize.IsUnset)
             {
                 XmlAttribute styleAttribute = xmlDocument.CreateAttribute("style");
                 styleAttribute.Value = string.Format("width:{0}px;height:{1}px;overflow:hidden;", destSize.Width, destSize.Height);

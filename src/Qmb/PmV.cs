@@ -23,7 +23,7 @@ using Rendering;
 using Qw3;
 using lrbk;
 using s7f;
-using urKD;
+using ShapeGeometry;
 using GridDefinitions;
 
 namespace Qmb
@@ -320,7 +320,7 @@ namespace Qmb
                 // drawn, in the muted colour when yYLP() is false.
                 if (this.EOVO() && this.yYLP())
                 {
-                    urKD.rrKI fillBox = urKD.rrKI.OnMK((object)this.CYQ8(), 1.0, new System.Nullable<NrVy.prKz>(new NrVy.prKz(0.0)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                    ShapeGeometry.ShapePath fillBox = ShapeGeometry.ShapePath.Rectangle((object)this.CYQ8(), 1.0, new System.Nullable<NrVy.prKz>(new NrVy.prKz(0.0)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                     XrKJ.WrKo fillColor;
                     if (!this.yYLP())
                     {
@@ -333,7 +333,7 @@ namespace Qmb
                     graphics.kFQ9(new FrKM.ErKs(fillColor), fillBox);
                     return;
                 }
-                urKD.rrKI outlineBox = urKD.rrKI.OnMK((object)this.CYQ8(), 1.0, new System.Nullable<NrVy.prKz>(new NrVy.prKz(0.5)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                ShapeGeometry.ShapePath outlineBox = ShapeGeometry.ShapePath.Rectangle((object)this.CYQ8(), 1.0, new System.Nullable<NrVy.prKz>(new NrVy.prKz(0.5)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                 XrKJ.WrKo outlineColor;
                 if (!this.yYLP())
                 {

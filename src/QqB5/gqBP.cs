@@ -945,7 +945,7 @@
   multiLine = multiLine || paragraph.Layout.GetLineMetrics().Length > 1;
   }
   
-  return new VOfy.LMpd(new global::Geometry.Size2D(width, height).KMc1(), rects, multiLine);
+  return new VOfy.LMpd(new global::Geometry.Size2D(width, height).Ceiling(), rects, multiLine);
   
   }
   

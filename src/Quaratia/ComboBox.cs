@@ -117,7 +117,7 @@ namespace Quaratia
                 popup.RU8z(false);
                 popup.cUJB(true);
                 popup.MUJa(false);
-                ItemList.uURY = popup;
+                ItemList.Popup = popup;
                 Popup.HU2n(OnPopupVisibleChanged);
                 textPanel.vOFS(editorHost, true);
                 Popup.Content = listScroller;
@@ -251,7 +251,7 @@ namespace Quaratia
                     if (selectedIndex == value) { return; }
                     selectedIndex = value;
                     RaiseSelectedIndexChanged();
-                    if (!suppressListUpdate) { ItemList.LUDL(); }
+                    if (!suppressListUpdate) { ItemList.ActivateSelectedItem(); }
                     if (IsDropDownList && !HideSelectedItem)
                     {
                         COF6(false, false);
@@ -261,7 +261,7 @@ namespace Quaratia
 
             public XOFN.YOFg SelectedItem
             {
-                get => ItemList.zUDh(SelectedIndex);
+                get => ItemList.GetItemAt(SelectedIndex);
                 set
                 {
                     int index = -1;
@@ -271,7 +271,7 @@ namespace Quaratia
                         {
                             if (ReferenceEquals(item, value))
                             {
-                                index = ItemList.CUDf(item);
+                                index = ItemList.IndexOfItem(item);
                                 break;
                             }
                         }
@@ -296,11 +296,11 @@ namespace Quaratia
                 }
             }
 
-            public int ListSelectedIndex { get => ItemList.zUCW(); set => ItemList.pUCX(value); }
+            public int ListSelectedIndex { get => ItemList.GetSelectedIndex(); set => ItemList.SetSelectedIndex(value); }
 
-            public BAW8.BoundingBox? ItemMargin { get => ItemList.rUC2(); set => ItemList.bUCp(value); }
+            public BAW8.BoundingBox? ItemMargin { get => ItemList.GetSeparatorPadding(); set => ItemList.SetSeparatorPadding(value); }
 
-            public XOFN.YOFg HighlightedItem => ItemList.pUCd();
+            public XOFN.YOFg HighlightedItem => ItemList.GetSelectedItem();
 
             public string SelectedText
             {
@@ -324,7 +324,7 @@ namespace Quaratia
 
             protected NU76.ItemList<XOFN.YOFg> ItemList => listScroller.KU7Z;
 
-            protected JU8a.Popup Popup => ItemList.uURY;
+            protected JU8a.Popup Popup => ItemList.Popup;
 
             public Quaratia.Platform.ControlSize ControlSize
             {
@@ -337,7 +337,7 @@ namespace Quaratia
                 }
             }
 
-            public virtual BAW8.BoundingBox ItemPadding { get => ItemList.nUDC(); set => ItemList.zUDR(value); }
+            public virtual BAW8.BoundingBox ItemPadding { get => ItemList.GetItemPadding(); set => ItemList.SetItemPadding(value); }
 
             public double DropButtonWidth
             {
@@ -549,7 +549,7 @@ namespace Quaratia
 
             protected virtual void RevertSelection()
             {
-                if (tVuE.XVuG.TVKr(savedIndex, 0, ItemList.GUCD(), true))
+                if (tVuE.XVuG.TVKr(savedIndex, 0, ItemList.GetLastIndex(), true))
                 {
                     SetSelectedIndexSilently(savedIndex);
                     RefreshText();
@@ -694,7 +694,7 @@ namespace Quaratia
 
             protected void SelectByText(string text, bool fullMatch = false, bool ignoreCase = false)
             {
-                int index = ItemList.pUDx(text, fullMatch, ignoreCase);
+                int index = ItemList.FindItemIndex(text, fullMatch, ignoreCase);
                 if (index < 0)
                 {
                     SetSelectedIndexSilently(DefaultIndex);
@@ -754,7 +754,7 @@ namespace Quaratia
                 if (key == Quaratia.Constants.AxKeys.Enter)
                 {
                     bool wasOpen = IsDropDownOpen;
-                    bool handled = (wasOpen && ItemList.LUDL()) || RaiseEnterPressed();
+                    bool handled = (wasOpen && ItemList.ActivateSelectedItem()) || RaiseEnterPressed();
                     bool closed = (wasOpen && !IsDropDownOpen) || CloseDropDown();
                     e.J18n(handled | closed);
                 }
@@ -840,51 +840,51 @@ namespace Quaratia
 
             public void SelectPrevious()
             {
-                ItemList.MUDZ();
+                ItemList.SelectPrevious();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
             public void SelectNext()
             {
-                ItemList.YUDS();
+                ItemList.SelectNext();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
             public void SelectPreviousPage()
             {
-                ItemList.UUDK();
+                ItemList.PageUp();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
             public void SelectNextPage()
             {
-                ItemList.aUDl();
+                ItemList.PageDown();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
             public void SelectFirst()
             {
-                ItemList.LUDa();
+                ItemList.SelectToFirst();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
             public void SelectLast()
             {
-                ItemList.GUDk();
+                ItemList.SelectToLast();
                 if (MatchTextOnNavigate) { SelectByCurrentText(); }
                 ApplyHighlightedItem();
             }
 
-            public bool CyclicNavigation { get => ItemList.mUDP(); set => ItemList.sUD5(value); }
+            public bool CyclicNavigation { get => ItemList.GetWrapNavigation(); set => ItemList.SetWrapNavigation(value); }
 
             public void AddItem(XOFN.YOFg item)
             {
-                ItemList.xUDB(item);
+                ItemList.AddItem(item);
             }
 
             public void FitDropDownWidth()
@@ -901,7 +901,7 @@ namespace Quaratia
                         width = Math.Max(width, item.AO9o() + ItemPadding.Width);
                     }
                     DropDownWidth = Math.Max(Width, width);
-                    ItemList.RUC8(width);
+                    ItemList.SetMaxItemWidth(width);
                 }
             }
 
@@ -913,7 +913,7 @@ namespace Quaratia
 
             public void ClearItems()
             {
-                ItemList.UUDn();
+                ItemList.ClearItems();
             }
 
             public bool HasSelectableItems()
@@ -1009,7 +1009,7 @@ namespace Quaratia
                     }
                     if (AutoSizeDropDownWidth)
                     {
-                        DropDownWidth = Math.Max(ItemList.AUC4(), Width);
+                        DropDownWidth = Math.Max(ItemList.GetMaxItemWidth(), Width);
                     }
                     SetSelectedIndexSilently(DefaultIndex);
                     RefreshText();
@@ -1038,7 +1038,7 @@ namespace Quaratia
                 if (text.StartsWith(lLQ0.ELQe.ULf1(53624)))
                 {
                     string label = EVXj.StringExtensions.ReplaceFirst(text, lLQ0.ELQe.ULf1(53624), "", 0);
-                    ItemList.xUDB(CreateItemLabel(label));
+                    ItemList.AddItem(CreateItemLabel(label));
                     return;
                 }
                 var size = new global::Geometry.Size2D(ItemList.Width - 20d, itemHeight);
@@ -1058,12 +1058,12 @@ namespace Quaratia
                 {
                     item.Size = size;
                 }
-                ItemList.xUDB(item);
+                ItemList.AddItem(item);
             }
 
             private void OnItemListSelectionChanged(object sender, P14K.o14S<XOFN.YOFg> e)
             {
-                SetSelectedIndexSilently(ItemList.zUCW());
+                SetSelectedIndexSilently(ItemList.GetSelectedIndex());
                 bool keepsText = e.o147() != null && ROir.COix.tOiI<bool>(e.o147(), KeepsTextProperty);
                 if (!keepsText)
                 {
@@ -1198,7 +1198,7 @@ namespace Quaratia
 
             public bool CloseDropDown()
             {
-                return ItemList.VUDO();
+                return ItemList.ClosePopup();
             }
 
             private void OnPopupVisibleChanged(object sender, EventArgs e)
@@ -1225,11 +1225,11 @@ namespace Quaratia
             protected virtual global::Geometry.Size2D MeasureDropDown()
             {
                 int maxItems = MaxDropDownItems;
-                double width = dropDownWidthSet ? ItemList.uURY.vUJ5().Width : Width;
+                double width = dropDownWidthSet ? ItemList.Popup.vUJ5().Width : Width;
                 var size = new global::Geometry.Size2D(width, Math.Ceiling(ItemList.Size.Height) + listScroller.SUzF().Height);
-                if (maxItems > 0 && ItemList.UUDQ() > maxItems)
+                if (maxItems > 0 && ItemList.GetCount() > maxItems)
                 {
-                    size.Height = ItemList.eUDo(maxItems - 1).Bottom;
+                    size.Height = ItemList.GetContainerAt(maxItems - 1).Bottom;
                 }
                 size = LimitDropDownSize(size);
                 listScroller.Height = size.Height - listScroller.Top;
@@ -1263,7 +1263,7 @@ namespace Quaratia
                 {
                     if (AutoSizeDropDownWidth)
                     {
-                        DropDownWidth = Math.Max(ItemList.AUC4(), Width);
+                        DropDownWidth = Math.Max(ItemList.GetMaxItemWidth(), Width);
                     }
                 }
                 else

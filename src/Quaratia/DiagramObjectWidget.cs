@@ -9,7 +9,7 @@ using lrbk;
 using lrVk;
 using Nrec;
 using t7O;
-using urKD;
+using ShapeGeometry;
 using xrnm;
 using XrKJ;
 
@@ -191,7 +191,7 @@ namespace Quaratia
             {
                 // Shadow outline is the rect moved down 3 and shortened by 6, so it stays inset by
                 // 3 at top and bottom; corner radius 2.
-                rrKI shadow = rrKI.OnMK(rect + new srxh(0d, 3d) - new wrnp(0d, 6d), 2d, null, BoxModel.BorderBox, Position.All);
+                ShapeGeometry.ShapePath shadow = ShapeGeometry.ShapePath.Rectangle(rect + new srxh(0d, 3d) - new wrnp(0d, 6d), 2d, null, BoxModel.BorderBox, Position.All);
                 pen = TOf.Uqam().dqkP();
                 ((FrbA)graphics).yF5q(pen.cnQc(1d), shadow);
                 return;
@@ -204,8 +204,8 @@ namespace Quaratia
                 // Inner box is inset 4 horizontally and 3 vertically on each side; for a 40x30
                 // rect it becomes 32x24 at offset (4,3).
                 prxs innerRect = rect + new srxh(4d, 3d) - new wrnp(8d, 6d);
-                rrKI border = new rrKI(1d, BoxModel.BorderBox);
-                border.gnaq((zrxP.Erx4)innerRect, 2d);
+                ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(1d, BoxModel.BorderBox);
+                border.CutCornerRectangle((zrxP.Erx4)innerRect, 2d);
                 pen = TOf.Uqam().dqkP();
                 ((FrbA)graphics).yF5q(pen.cnQc(1d), border);
                 return;

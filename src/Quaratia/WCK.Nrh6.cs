@@ -31,7 +31,7 @@ namespace Quaratia
     using PrKP;
     using Qw3;
     using Trex;
-    using urKD;
+    using ShapeGeometry;
     using v2g;
     using xrnm;
     using XrKJ;
@@ -904,14 +904,14 @@ namespace Quaratia
                 a.FFQD(hOX.TOf.Uqam().fFU9().mnQn(),
                        new prxs(xYLk().X + 1, xYLk().Y + 1, xYLk().Width - 1, xYLk().Height / 2d - 2));
                 a.kFQ9(hOX.TOf.Uqam().cFUg().mnQn(),
-                       rrKI.CnMf(
+                       ShapeGeometry.ShapePath.Triangle(
                            new prxs((xYLk().X + 3), (xYLk().Y + 3), (this.Width - 5), (this.Height / 2d - 7)), 0,
                            null));
                 a.FFQD(hOX.TOf.Uqam().fFU9().mnQn(),
                        new prxs(xYLk().X + 1, ((xYLk().Y + xYLk().Height / 2d) + 2), xYLk().Width - 1,
                                 (xYLk().Height / 2d - 2)));
                 a.kFQ9(hOX.TOf.Uqam().cFUg().mnQn(),
-                       rrKI.CnMf(
+                       ShapeGeometry.ShapePath.Triangle(
                            new prxs((xYLk().X + 3), ((xYLk().Cc7L() + 5)), (this.Width - 5), (this.Height / 2d - 7)),
                            -180, null));
             }

@@ -27,7 +27,7 @@ namespace Quaratia_Global_Scripts
             double offsetX = (bounds.Width - size.Width) / 2d;
             double offsetY = (bounds.Height - size.Height) / 2d;
             DrxM.prxs arrow = new DrxM.prxs(bounds.X + offsetX, bounds.Y + offsetY, size);
-            urKD.rrKI path = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath path = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             path.Snas(new NrVy.prKz(0d));
             // Each point is interpolated between two corners of the arrow box, so the three points
             // together form the arrow shape and scale with its size.
@@ -36,7 +36,7 @@ namespace Quaratia_Global_Scripts
             irxv.srxh third = lrVk.hrVA.HnX9(arrow.OFWM(), arrow.lFWF(), 1d);
             // The three points are added as one polyline and stroked below, so the order first,
             // second, third sets the drawn shape.
-            path.pnMb(new irxv.srxh[] { first, second, third }, 0d);
+            path.SmoothCurveTo(new irxv.srxh[] { first, second, third }, 0d);
             ((lrbk.FrbA)a).yF5q(lineStyle, path);
         }
 
@@ -112,8 +112,8 @@ namespace Quaratia_Global_Scripts
             // The 4x6 caret is centred in the given rectangle, then turned 90 degrees clockwise
             // when expanded.
             DrxM.prxs rectangle = lrVk.hrVA.Center(new xrnm.wrnp(4d, 6d), rec);
-            urKD.rrKI petal = new urKD.rrKI(0d, Quaratia.Platform.BoxModel.BorderBox);
-            petal.RnaG((zrxP.Erx4)rectangle, angle, Quaratia.Platform.Drawing.TurnDirection.Clockwise);
+            ShapeGeometry.ShapePath petal = new ShapeGeometry.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+            petal.Triangle((zrxP.Erx4)rectangle, angle, Quaratia.Platform.Drawing.TurnDirection.Clockwise);
             bool isHighlighted;
             // A disabled state never highlights, even if it is also hovered or pressed.
             if (l50.i5Q.Gqit(state))
@@ -191,7 +191,7 @@ namespace Quaratia_Global_Scripts
                 // The badge is never narrower than it is tall, so short text such as one digit
                 // gives a round or square badge.
                 badge.Width = System.Math.Max(badge.Width, badge.Height);
-                urKD.rrKI badgePath = urKD.rrKI.OnMK(badge + new irxv.srxh(0d, 0d), 0d, default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                ShapeGeometry.ShapePath badgePath = ShapeGeometry.ShapePath.Rectangle(badge + new irxv.srxh(0d, 0d), 0d, default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                 a.kFQ9(Uqam().WarningColor.mnQn(), badgePath);
                 // The text is moved right by half the padding, rounded up; with a width of 11 the
                 // badge is 20 wide and the text starts 5 units in.
@@ -330,10 +330,10 @@ namespace Quaratia_Global_Scripts
 
         public void DrawDropShadow(lrbk.FrbA a, DrxM.prxs rec, double above = 0d, bool isDynamic = false)
         {
-            urKD.rrKI dropshadow = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath dropshadow = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
             // The shape grows by 3 plus above in every direction, so a caller can enlarge the
             // shadow with the above parameter.
-            dropshadow.onan((zrxP.Erx4)rec, 3d + above, Quaratia.Platform.Position.All);
+            dropshadow.RoundedRectangle((zrxP.Erx4)rec, 3d + above, Quaratia.Platform.Position.All);
 
             XrKJ.WrKo fill;
             if (!isDynamic)
@@ -364,14 +364,14 @@ namespace Quaratia_Global_Scripts
 
         private void DrawArrow(lrbk.FrbA a, bool isEnabled, bool isHighlighted, DrxM.prxs rec, double angle)
         {
-            urKD.rrKI check = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath check = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             irxv.srxh center = rec.Center;
             // The centre is rounded away from zero before building the arrow, keeping its edges on
             // whole units.
             irxv.srxh rounded = center.kcrv(0, System.MidpointRounding.AwayFromZero);
             // The 9x5 box starts 6 left and 2 up from the rounded centre and is turned by angle
             // plus 180 degrees, so an angle of 0 points the other way from the raw shape.
-            check.RnaG(new qrxm.Irxp(new DrxM.prxs(-6d + rounded.X, -2d + rounded.Y, 9d, 5d), angle + 180d), 0d, Quaratia.Platform.Drawing.TurnDirection.None);
+            check.Triangle(new qrxm.Irxp(new DrxM.prxs(-6d + rounded.X, -2d + rounded.Y, 9d, 5d), angle + 180d), 0d, Quaratia.Platform.Drawing.TurnDirection.None);
 
             XrKJ.WrKo foreground;
             if (isHighlighted)
@@ -427,11 +427,11 @@ namespace Quaratia_Global_Scripts
             // button leaves 15 units for text.
             DrxM.prxs textBounds = new DrxM.prxs(rec.X + ButtonTextIndent(), rec.Y, rec.Width - ButtonTextIndent() - ButtonTrailingSpace(), rec.Height);
             DrxM.prxs background = new DrxM.prxs(rec.X, rec.Y, rec.Width, rec.Height);
-            urKD.rrKI path = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath path = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             path.Snas(new NrVy.prKz(0d));
             // One unit is taken off the background size so the fill stays inside the button
             // rectangle.
-            path.Bnae((zrxP.Erx4)(background - new xrnm.wrnp(1d, 1d)), 0d, 0d);
+            path.RoundedTopRectangle((zrxP.Erx4)(background - new xrnm.wrnp(1d, 1d)), 0d, 0d);
 
             if (isActive)
             {

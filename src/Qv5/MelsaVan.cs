@@ -90,7 +90,7 @@ namespace Qv5
     					gg.YFNV(q, Quaratia.Platform.Drawing.CombineMode.Replace);
     					// Centres the item's image within the key size; anything outside the
     					// rounded clip is cut off.
-    					var s = nvp().GetImage().Size.NMcF(h, Quaratia.Platform.Position.Center);
+    					var s = nvp().GetImage().Size.TargetAspectMovement(h, Quaratia.Platform.Position.Center);
     					gg.bFg8(nvp().GetImage(), s);
     				}
     				gg.Dispose();
@@ -171,7 +171,7 @@ namespace rnt
     		items = a;
     		foreach (var b in items) {
     			var c = JLWO(b);
-    			panel.xUDB(c);
+    			panel.AddItem(c);
     			inD.Add(c, b);
     		}
     	}
@@ -193,14 +193,14 @@ namespace rnt
     	}
     	public override void DL04(q1JU.P1J1 a)
     	{
-    		draggedControl = panel.pUCd();
+    		draggedControl = panel.GetSelectedItem();
     		base.DL04(a);
     	}
     	public override void zLWM(q1JU.P1J1 a)
     	{
     		// Reordering needs at least two entries; a drop in a single-entry list only resets the
     		// drag state.
-    		if (xOFx && panel.UUDQ() > 1) {
+    		if (xOFx && panel.GetCount() > 1) {
     			MoveDraggedItem(a);
     			COF6(true, false);
     		}
@@ -213,19 +213,19 @@ namespace rnt
     		var c = GetDropIndex(location);
     		// Dropping onto the current slot changes nothing, so the list and panel are left as
     		// they are.
-    		if (panel.CUDf(draggedControl) == c) {
+    		if (panel.IndexOfItem(draggedControl) == c) {
     			return;
     		}
     		// Removal comes before insertion, so the index from GetDropIndex must already account
     		// for the removed entry.
     		RemoveItem(draggedControl);
     		InsertItem(c, draggedControl);
-    		panel.UUCm(draggedControl);
+    		panel.SetSelectedItem(draggedControl);
     	}
     	public override void TL0C(q1JU.P1J1 a)
     	{
     		pointerLocation = a.Location;
-    		if (xOFx && panel.UUDQ() > 1) {
+    		if (xOFx && panel.GetCount() > 1) {
     			COF6(false, false);
     		}
     		base.TL0C(a);
@@ -245,7 +245,7 @@ namespace rnt
     	}
     	private int GetDropIndex(global::Quaratia.Geometry.Vector2D a)
     	{
-    		var originalIndex = panel.CUDf(draggedControl);
+    		var originalIndex = panel.IndexOfItem(draggedControl);
     		var dropTarget = FindDropTarget(a);
     		var targetIndex = eVaz.mVap.eVRb(panel, dropTarget);
     		// Worked example: dragging from index 4 onto index 1 gives 2 below its centre or 1
@@ -271,13 +271,13 @@ namespace rnt
     	{
     		var item = inD[control];
     		items.Remove(item);
-    		panel.lUDE(control);
+    		panel.RemoveItem(control);
     	}
     	private void InsertItem(int a, OnE control)
     	{
     		var item = inD[control];
     		items.Insert(a, item);
-    		panel.aUD9(a, control);
+    		panel.InsertItem(a, control);
     	}
     	private void OnContentSizeChanged(object a, EventArgs b)
     	{
@@ -295,7 +295,7 @@ namespace rnt
     		f.tFgK(new KAvz.MAvp(KABK.fABu.OABP(0xFF979797u)), wO9U());
 
     		var b = FindDropTarget(pointerLocation);
-    		if (xOFx && panel.UUDQ() > 1) {
+    		if (xOFx && panel.GetCount() > 1) {
     			// The drop line is drawn on the bottom edge when the pointer is below the target's
     			// centre, otherwise on the top edge.
     			var s = IsBelowCenter(b, pointerLocation)

@@ -22,18 +22,18 @@ namespace Qw3
 
                 lrbk.FrbA graphics = e.OqSN();
                 PrKP.xrK4 backgroundImage = NYhj();
-                urKD.rrKI borderModel;
+                ShapeGeometry.ShapePath borderModel;
 
                 // A FixedSingle border gets a width of 1 in the box model; any other style uses 0,
                 // so the background fills the whole bounds with CornerRadius.
                 if (zYQ2() == Quaratia.Platform.BorderStyle.FixedSingle) {
 
-                    borderModel = urKD.rrKI.YnMh(CYQ8(), new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+                    borderModel = ShapeGeometry.ShapePath.Rectangle(CYQ8(), new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 
                 }
                 else {
 
-                    borderModel = urKD.rrKI.YnMh(CYQ8(), new NrVy.prKz(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+                    borderModel = ShapeGeometry.ShapePath.Rectangle(CYQ8(), new NrVy.prKz(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 
                 }
 

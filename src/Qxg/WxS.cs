@@ -48,27 +48,27 @@ namespace Qxg
             annotation = treeNode.Annotation;
             editor = new Exb.AnnotationFieldPanel(Client, fraD.xraI.qESJ(52584),
                 Client.SFY9()?.BaseDiagram);
-            editor.XjIe(treeNode);
+            editor.LayoutInfo = treeNode;
             editor.iYhF(txtEditor_TextChanged);
-            editor.IjIX(txtEditor_TextHyperlinked);
+            editor.FootnoteChanged += txtEditor_TextHyperlinked;
             // Editing is switched on only while the editor is configured and filled, then switched
             // off again at the end of construction.
-            editor.LjIL(true);
+            editor.Frozen = true;
             // Focus and mouse handlers are attached only when TjUB holds; they are detached in
             // MouseDown and Dispose.
             if (treeNode.TjUB())
             {
-                editor.gjEg(txtEditor_ReceivedFocus);
-                editor.yjIN(txtEditor_LostFocus);
-                editor.AjEr(OnTxtEditor_MouseUp);
-                editor.djEG(OnTxtEditor_MouseDown);
-                editor.qjcd(true);
+                editor.FieldEditingStarted += txtEditor_ReceivedFocus;
+                editor.ValueUnchanged += txtEditor_LostFocus;
+                editor.LayoutChanging += OnTxtEditor_MouseUp;
+                editor.ObjectInserted += OnTxtEditor_MouseDown;
+                editor.SetImmediateMode(true);
             }
 
             lYUx(editor, true);
-            editor.XjIi(annotation);
+            editor.Target = annotation;
             qje7();
-            editor.LjIL(false);
+            editor.Frozen = false;
             editor.ResetView(Client.UF3X());
         }
 
@@ -148,15 +148,15 @@ namespace Qxg
             GetNode().WjUC(GetDocument().SgJm(annotation));
             GetNode().wjUb(false);
             GetView().njeT(false);
-            editor.qjcd(false);
+            editor.SetImmediateMode(false);
             WYUT(false, false);
             qje7();
 
             // Handlers are detached so this conversion runs once per editor.
-            editor.wjEq(txtEditor_ReceivedFocus);
-            editor.OjI0(txtEditor_LostFocus);
-            editor.LjEj(OnTxtEditor_MouseUp);
-            editor.NjEO(OnTxtEditor_MouseDown);
+            editor.FieldEditingStarted -= txtEditor_ReceivedFocus;
+            editor.ValueUnchanged -= txtEditor_LostFocus;
+            editor.LayoutChanging -= OnTxtEditor_MouseUp;
+            editor.ObjectInserted -= OnTxtEditor_MouseDown;
             GetView().OTG(tijHG);
             focusedItem = null;
         }
@@ -168,17 +168,17 @@ namespace Qxg
 
         public bool qjei()
         {
-            return editor.cjIm();
+            return editor.HasFocusedField();
         }
 
         public void yjEt(FRF.sR1 serverContext)
         {
             if (GetNode().TjUB())
             {
-                editor.bjIj(serverContext);
+                editor.SetOwner(serverContext);
             }
 
-            editor.SjcA();
+            editor.RefreshOwnerSelector();
         }
 
         private void txtEditor_LostFocus(object sender, EventArgs e)
@@ -244,7 +244,7 @@ namespace Qxg
 
         internal override void kFm1()
         {
-            editor?.jjcf();
+            editor?.EndEditing();
         }
 
         public override void Dispose()
@@ -253,12 +253,12 @@ namespace Qxg
             // into a disposed panel.
             if (editor != null)
             {
-                editor.OjI0(txtEditor_LostFocus);
-                editor.wjEq(txtEditor_ReceivedFocus);
+                editor.ValueUnchanged -= txtEditor_LostFocus;
+                editor.FieldEditingStarted -= txtEditor_ReceivedFocus;
                 editor.GYhS(txtEditor_TextChanged);
-                editor.IjIB(txtEditor_TextHyperlinked);
-                editor.LjEj(OnTxtEditor_MouseUp);
-                editor.NjEO(OnTxtEditor_MouseDown);
+                editor.FootnoteChanged -= txtEditor_TextHyperlinked;
+                editor.LayoutChanging -= OnTxtEditor_MouseUp;
+                editor.ObjectInserted -= OnTxtEditor_MouseDown;
             }
 
             base.Dispose();
@@ -272,17 +272,17 @@ namespace Qxg
 
         internal void Rjeg()
         {
-            editor.ijc9();
+            editor.FocusFootnote();
         }
 
         internal void Sjeq()
         {
-            editor.NjcM();
+            editor.FocusFirstField();
         }
 
         internal bool ojeY()
         {
-            return editor.Kjco();
+            return editor.IsFieldFocused;
         }
 
         public override void oFml()
@@ -298,14 +298,14 @@ namespace Qxg
         {
             if (editor is null)
                 return;
-            editor.jjcf();
+            editor.EndEditing();
         }
 
         public Mnk.SnA Ejec(orNl.qrNj node)
         {
             if (editor != null)
             {
-                return editor.Ejcw(node);
+                return editor.FindField(node);
             }
 
             return null;

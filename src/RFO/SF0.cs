@@ -130,7 +130,7 @@ namespace RFO
         {
             // The flattened items are mapped through p00y, given c as an extra entry, and passed
             // to kmRD as one batch.
-            var items = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(b, true, d, false, true, false, false, null));
+            var items = LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(b, true, d, false, true, false, false, null));
             ((Oxxk.dxxN)a).kmRD(
                 Wgh.zgc.KTqA<HxxX.lxxp>(
                     Wgh.zgc.STqI<HxxX.lxxp>(

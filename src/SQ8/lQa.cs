@@ -114,7 +114,7 @@ namespace SQ8
 				a.dF52(g, c, b);
 				if(editor.wOGn())
 				{
-					urKD.rrKI k = urKD.rrKI.dnMZ(d, 2d, Quaratia.Platform.BoxModel.BorderBox);
+					ShapeGeometry.ShapePath k = ShapeGeometry.ShapePath.Ellipse(d, 2d, Quaratia.Platform.BoxModel.BorderBox);
 					a.yF5q(f, k);
 					a.yF5q(g, k);
 				}

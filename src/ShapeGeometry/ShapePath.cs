@@ -64,6 +64,21 @@ namespace ShapeGeometry
             BoxModel = boxModel;
         }
 
+        /// <summary>
+        /// A path of straight lines through the points, in order, with the size left unset;
+        /// Polygon closes it afterwards.
+        /// </summary>
+        public ShapePath(irxv.srxh[] points) : this((NrVy.prKz?)null, BoxModel.BorderBox)
+        {
+            Polyline(points);
+        }
+
+        /// <summary>The segments of the path (the internal list itself).</summary>
+        public IEnumerable<PathSegment> TnaU() => Path;
+
+        /// <summary>Sets the border thickness.</summary>
+        public void Snas(NrVy.prKz value) => Size = value;
+
         public static ShapePath Rectangle(object rect, NrVy.prKz? size = null, BoxModel boxModel = BoxModel.BorderBox, double cornerRadius = 0)
         {
             var shape = new ShapePath(size ?? DefaultSize, boxModel);

@@ -42,7 +42,7 @@ namespace SplitPanels {
         /// </summary>
         public override void VFrn(K7T.C7v e) {
             foreach (UK4.DockMarker splitter in FHt.jHD.S2Eh<UK4.DockMarker>(FYQI())) {
-                if (splitter.JLh(e.Location) && !splitter.NFre()) {
+                if (splitter.IsNearMarker(e.Location) && !splitter.NFre()) {
                     splitter.jYQP(true);
                     B7o.O78.jq5V().dF7o(splitter.Cursor, false);
                     e.fqSw(true);
@@ -58,7 +58,7 @@ namespace SplitPanels {
         /// </summary>
         public override void PFvW(K7T.C7v e) {
             foreach (UK4.DockMarker splitter in FHt.jHD.S2Eh<UK4.DockMarker>(FYQI())) {
-                if (splitter.JLh(e.Location) && !splitter.NFre()) {
+                if (splitter.IsNearMarker(e.Location) && !splitter.NFre()) {
                     B7o.O78.jq5V().AFRi(splitter.Cursor);
                     cursorOverridden = true;
                     e.fqSw(true);
@@ -91,7 +91,7 @@ namespace SplitPanels {
             Cell after;
             // A docked divider always resizes its immediate neighbour on the docked side;
             // otherwise the nearest matching cell is searched outward in each direction.
-            switch (splitter.TLK()) {
+            switch (splitter.DockSide) {
             case DockStyle.Left:
                 before = Cells[index - 1];
                 after = FHt.jHD.i2e2<Cell>(FHt.jHD.b2ev<Cell>(Cells, index + 1), cell => cell.Hc0a());

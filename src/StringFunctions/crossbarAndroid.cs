@@ -34,31 +34,31 @@ namespace StringFunctions {
 			case txRG.Syntax.VxRT.JxRS caseNode:
 				return QxbM.axbi.rBp9(ConvertNode(caseNode.xBnA), Fxb0.rxbt.HBXt);
 			case txRG.Syntax.VxRT.rxRK caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.HBUM), ConvertNode(caseNode.iBUy), fxbD.DataType.mBpe);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.HBUM), ConvertNode(caseNode.iBUy), fxbD.Fxbe.mBpe);
 			case txRG.Syntax.VxRT.lxRe caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.KBUB), ConvertNode(caseNode.JBUJ), fxbD.DataType.aBpc);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.KBUB), ConvertNode(caseNode.JBUJ), fxbD.Fxbe.aBpc);
 			case txRG.Syntax.VxRT.RxRD caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.oBUa), ConvertNode(caseNode.VBUi), fxbD.DataType.WBpN);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.oBUa), ConvertNode(caseNode.VBUi), fxbD.Fxbe.WBpN);
 			case txRG.Syntax.VxRT.lxRW caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.LBUQ), ConvertNode(caseNode.fBUG), fxbD.DataType.DBpS);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.LBUQ), ConvertNode(caseNode.fBUG), fxbD.Fxbe.DBpS);
 			case txRG.Syntax.VxRT.xxRp caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.pBUD), ConvertNode(caseNode.iBU7), fxbD.DataType.pBpn);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.pBUD), ConvertNode(caseNode.iBU7), fxbD.Fxbe.pBpn);
 			case txRG.Syntax.VxRT.DxRX caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.SBUV), ConvertNode(caseNode.SBU2), fxbD.DataType.EBpU);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.SBUV), ConvertNode(caseNode.SBU2), fxbD.Fxbe.EBpU);
 			case txRG.Syntax.VxRT.NxRU caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.cBUn), ConvertNode(caseNode.PBUU), fxbD.DataType.rBpY);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.cBUn), ConvertNode(caseNode.PBUU), fxbD.Fxbe.rBpY);
 			case txRG.Syntax.VxRT.AxRg caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.QBUj), ConvertNode(caseNode.NBUL), fxbD.DataType.ABp6);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.QBUj), ConvertNode(caseNode.NBUL), fxbD.Fxbe.ABp6);
 			case txRG.Syntax.VxRT.PxR5 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.iBYT), ConvertNode(caseNode.sBY0), fxbD.DataType.VBpr);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.iBYT), ConvertNode(caseNode.sBY0), fxbD.Fxbe.VBpr);
 			case txRG.Syntax.VxRT.gxR1 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.RBYu), ConvertNode(caseNode.rBYq), fxbD.DataType.pBpp);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.RBYu), ConvertNode(caseNode.rBYq), fxbD.Fxbe.pBpp);
 			case txRG.Syntax.VxRT.rxRI caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.NBYg), ConvertNode(caseNode.yBYP), fxbD.DataType.rBpX);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.NBYg), ConvertNode(caseNode.yBYP), fxbD.Fxbe.rBpX);
 			case txRG.Syntax.VxRT.RxRr caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.gBYE), ConvertNode(caseNode.YBYI), fxbD.DataType.mBpA);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.gBYE), ConvertNode(caseNode.YBYI), fxbD.Fxbe.mBpA);
 			case txRG.Syntax.VxRT.FxRl caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.MBYo), ConvertNode(caseNode.CBY8), fxbD.DataType.KBpj);
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.MBYo), ConvertNode(caseNode.CBY8), fxbD.Fxbe.KBpj);
 			case txRG.Syntax.VxRT.VxRP caseNode:
 				return QxbM.axbi.sBp8(ConvertNode(caseNode.hBYc), QxbM.axbi.BBpb(caseNode.sBYN), ConvertNodeList(caseNode.aBYS));
 			case txRG.Syntax.VxRT.fxRV caseNode:

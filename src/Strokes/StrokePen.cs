@@ -451,5 +451,75 @@ namespace Strokes
 			}
 			return false;
 		}
+
+		// The accessors below carry the names build C's callers use for the members above.
+
+		/// <summary>The brush the pen strokes with (Brush).</summary>
+		public yxAb.GxAR GmNH()
+		{
+			return Brush;
+		}
+
+		/// <summary>The dash style (DashStyle).</summary>
+		public AxDashStyle LmNA()
+		{
+			return DashStyle;
+		}
+
+		/// <summary>Sets the dash style (DashStyle).</summary>
+		public void jmNj(AxDashStyle value)
+		{
+			DashStyle = value;
+		}
+
+		/// <summary>Sets the cap at the ends of the dashes (DashCap).</summary>
+		public void MmSw(AxDashCap value)
+		{
+			DashCap = value;
+		}
+
+		/// <summary>The dash pattern (DashPattern).</summary>
+		public double[] VmSh()
+		{
+			return DashPattern;
+		}
+
+		/// <summary>Sets the dash pattern (DashPattern).</summary>
+		public void fmSM(double[] value)
+		{
+			DashPattern = value;
+		}
+
+		/// <summary>How line segments are joined (LineJoin).</summary>
+		public LineJoin PmST()
+		{
+			return LineJoin;
+		}
+
+		/// <summary>The miter limit (MiterLimit).</summary>
+		public double lmSm
+		{
+			get { return MiterLimit; }
+			set { MiterLimit = value; }
+		}
+
+		/// <summary>The offset of the dash pattern (DashOffset).</summary>
+		public double GmSR
+		{
+			get { return DashOffset; }
+			set { DashOffset = value; }
+		}
+
+		/// <summary>Whether the pen draws nothing (IsInvisible).</summary>
+		public bool xmN9()
+		{
+			return IsInvisible();
+		}
+
+		/// <summary>Rebuilds the pen's cached state (Refresh).</summary>
+		public void HmNl()
+		{
+			Refresh();
+		}
 	}
 }

@@ -34,8 +34,8 @@ namespace Styles
 					if (stream != null) ((System.IDisposable) stream).Dispose();
 				}
 
-				loaded.GOkA(document.hOSP().FORD().rFrX());
-				OOa2.PackageContext.DOkL(loaded, false);
+				loaded.GOkA(document.GetBlob().FORD().rFrX());
+				OOa2.PackageContext.ResolveReferences(loaded, false);
 				loaded.xOkM();
 				loaded.kOkq();
 				vAUD.LAU7 sheet = (vAUD.LAU7) loaded.jOk6();
@@ -68,7 +68,7 @@ namespace Styles
 			}
 			
 			// This sheet is the fallback for names that are not in the document's own named list.
-			styleSheet = document.hOSP().rFrX().StyleSheet;
+			styleSheet = document.GetBlob().rFrX().StyleSheet;
 		}
 
 		/// <summary>释放所有样式并清除对它们的引用。</summary>

@@ -43,7 +43,7 @@ namespace TdI
             {
                 // The browser sign-in dialog is shown on the UI thread, with the invoke's second
                 // argument set to true.
-                AppHost.GetUiThread().Invoke(new UiCallback(() =>
+                AppHost.Services.AClZ(new Ogg(() =>
                 {
                     bool cancel;
                     if (LoginDialogs.Show(args.GetLoginRequest(), false, false, false) != AxDialogResult.OK)

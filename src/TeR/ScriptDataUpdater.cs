@@ -120,7 +120,7 @@ namespace TeR
                 ScriptDataUpdater.ScriptData = null;
                 responseStr = null;
                 theirHash = null;
-                WebRequests.Request(FileHelper.p2RT(new string[] {
+                WebRequests.Request(FileHelper.JoinPath(new string[] {
                                     Dwz.fwl.hYW9(),
                                     "/script-data?t={0}"}), (HttpWebRequest webRequest) =>
                 {
@@ -271,7 +271,7 @@ namespace ieI
             List<string> l = new List<string>();
             if (d.Exists)
             {
-                l.AddRange(Gfg.FileHelper.m2RW(d, "*.cfp.zip", true).Select(x => x.FullName));
+                l.AddRange(Gfg.FileHelper.GetFileInfos(d, "*.cfp.zip", true).Select(x => x.FullName));
             }
             else if (System.IO.File.Exists(c))
             {

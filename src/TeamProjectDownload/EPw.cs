@@ -142,7 +142,7 @@ namespace TeamProjectDownload {
             // block the window from closing.
             try {
                 if(!hUM.aUs.D2qK(tempFilePath) && File.Exists(tempFilePath))File.Delete(tempFilePath);
-                Gfg.FileHelper.I2RH(tempDirectory);
+                Gfg.FileHelper.DeleteDirectory(tempDirectory);
             } catch(Exception) {
             }
         }
@@ -215,8 +215,8 @@ namespace TeamProjectSelection {
         private void OnPanelPaint(object a, N7s.v7P b) {
             var panel=(Qw3.kwG)a;
             b.OqSN();
-            var border=new urKD.rrKI(1d,Quaratia.Platform.BoxModel.BorderBox);
-            border.onan((zrxP.Erx4)panel.CYQ8(),2d,Quaratia.Platform.Position.All);
+            var border=new ShapeGeometry.ShapePath(1d,Quaratia.Platform.BoxModel.BorderBox);
+            border.RoundedRectangle((zrxP.Erx4)panel.CYQ8(),2d,Quaratia.Platform.Position.All);
             var graphics=b.OqSN();
             var borderColor=hOX.TOf.Uqam().PrimaryBorderColor;
             graphics.yF5q(borderColor.cnQc(1d),border);

@@ -184,7 +184,7 @@ namespace TextRendering
                 width = maxWidth;
             }
             global::Geometry.Size2D size = renderer.Layout(width, true).Size;
-            return size.KMc1();
+            return size.Ceiling();
         }
 
         public System.Xml.Linq.XElement ToXml(global::Geometry.Rect fragment)

@@ -198,7 +198,7 @@ namespace Tjk
       this.lYMu().Dispose();
       if (System.IO.File.Exists(this.DYME()))
         System.IO.File.Delete(this.DYME());
-      FileHelper.I2RH(this.GetProjectDir());
+      FileHelper.DeleteDirectory(this.GetProjectDir());
     }
 
     public bool kYwF(Guid pkgId, Guid subPkgId = default (Guid)) => this.lYMu().H2F4(ljS.eYwg(pkgId, subPkgId, xraI.qESJ(214878)).EYwY());
@@ -351,7 +351,7 @@ namespace Tjk
       {
         DirectoryInfo projectDirInfo = new DirectoryInfo(this.GetProjectDir());
         string markerFile = Path.Combine(this.GetProjectDir(), string.Format(xraI.qESJ(364010), (object) HiK.n2mw));
-        foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.m2RW(projectDirInfo, xraI.qESJ(202044), false)))
+        foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.GetFileInfos(projectDirInfo, xraI.qESJ(202044), false)))
         {
           if (((FileSystemInfo) file).FullName != markerFile)
           {
@@ -568,7 +568,7 @@ namespace Tjk
       }
       if (!flag)
       {
-        FileHelper.I2RH(projDir);
+        FileHelper.DeleteDirectory(projDir);
         return (FJY) null;
       }
       this.kYww();
@@ -873,7 +873,7 @@ namespace Tjk
         for (int index2 = 0; index2 < subDirectories.Length; ++index2)
         {
           DirectoryInfo directory = subDirectories[index2];
-          foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.m2RW(directory, xraI.qESJ(313426), false)))
+          foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.GetFileInfos(directory, xraI.qESJ(313426), false)))
           {
             // Removes a six-character suffix from the file name to get the folder name.
             string str = ((FileSystemInfo) file).Name.Substring(0, ((FileSystemInfo) file).Name.Length - 6);

@@ -19,7 +19,7 @@ namespace UVM
         {
             this.section = value;
             // Assigning a section always reloads its rows.
-            this.LoadContent(this.section.igAx());
+            this.LoadContent(this.section.Contents);
         }
 
         private void LoadContent(List<Kdn.rdV<ContentType, object>> items)
@@ -70,7 +70,7 @@ namespace UVM
                     case ContentType.Screenshot:
                         // Screenshot, master list and master usage rows take their name from the
                         // section, not from the entry's payload.
-                        this.UYEw(new eCr.MCy(string.Concat(this.GetSection().ggsu(), fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32844))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
+                        this.UYEw(new eCr.MCy(string.Concat(this.GetSection().ScreenshotHeading, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32844))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                         break;
                     case ContentType.WidgetTable:
                         {

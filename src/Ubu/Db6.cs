@@ -82,7 +82,7 @@ namespace Ubu
 			column.ELM(item.hjrP(), item, DockStyle.None);
 
 			// Shifting right inserts at the column's own index, shifting left inserts after it.
-			gLa(shiftRight ? index : index + 1, column.NjjO(), column, sibling.TLK());
+			gLa(shiftRight ? index : index + 1, column.NjjO(), column, sibling.DockSide);
 		}
 
 		/// <summary>
@@ -119,13 +119,13 @@ namespace Ubu
 				// A left-docked target gets the new container after it in the collection, so the
 				// sibling index is incremented. Its column number follows the previous neighbour's
 				// column.
-				if (data.TLK() == DockStyle.Left)
+				if (data.DockSide == DockStyle.Left)
 				{
 					if (siblingcolumn > 0)
 						column = ((YbU)FHt.jHD.S21S(FYQI(), siblingcolumn - 1)).kjjj() + 1;
 					siblingcolumn++;
 				}
-				else if (data.TLK() == DockStyle.Right)
+				else if (data.DockSide == DockStyle.Right)
 				{
 					// On the right the new column follows the next neighbour's column; at the last
 					// index it stays 0.
@@ -133,15 +133,15 @@ namespace Ubu
 						column = ((YbU)FHt.jHD.S21S(FYQI(), siblingcolumn + 1)).kjjj() + 1;
 				}
 
-				gLa(siblingcolumn, toolboxColumn.NjjO(), toolboxColumn, data.TLK());
+				gLa(siblingcolumn, toolboxColumn.NjjO(), toolboxColumn, data.DockSide);
 
 				//Make room for the new column among the existing ones.
-				ShiftColumnsFrom(item.jjrH, column, data.TLK());
+				ShiftColumnsFrom(item.jjrH, column, data.DockSide);
 				toolboxColumn.djj7(column);
 
 				//Set the toolbox item into the toolbox manager.
 				item.qjro().Tj7j = ToolBoxLayoutState.DockedExpanded;
-				item.qjro().Oj77 = data.TLK();
+				item.qjro().Oj77 = data.DockSide;
 
 				yFvx(null);
 				Xjjl(prxs.Pc7C);

@@ -19,8 +19,8 @@ namespace UyyK
         {
             // All four header values are read before any branch. Every type name therefore
             // consumes the same header from the source, whichever object it turns into.
-            string type = source.rOS8();
-            Guid id = source.jOSR();
+            string type = source.GetTypeName();
+            Guid id = source.GetId();
             // Only the constructors that take (id, contextId) use this value. They get no parent,
             // unlike the others.
             Guid contextId = source.mOSk().dOku();

@@ -71,7 +71,7 @@ namespace VUQq
 				// Measured with a 10000 width limit so the stored size is the text's natural
 				// extent, unaffected by the current width.
 				Size2D size = YOFg.bOFb(value, Font, 10000.0, true);
-				SetTextSize(size.KMc1());
+				SetTextSize(size.Ceiling());
 				UpdateTextOverflow();
 				UpdatePaintedText();
 			}

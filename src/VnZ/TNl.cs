@@ -7,7 +7,7 @@ using irxv;
 using lrbk;
 using M32;
 using nWe;
-using urKD;
+using ShapeGeometry;
 using xrnm;
 using Yl3;
 
@@ -84,7 +84,7 @@ namespace vNz
 					prxs bounds = new prxs(0.0, 0.0, size);
 					// Clips to a rectangle with rounded corners of radius 2 so the picture is
 					// drawn with rounded edges.
-					rrKI clip = rrKI.OnMK(bounds, 2.0, null, BoxModel.BorderBox, Position.All);
+					ShapeGeometry.ShapePath clip = ShapeGeometry.ShapePath.Rectangle(bounds, 2.0, null, BoxModel.BorderBox, Position.All);
 					using (lrVk.hrVA.vnvb(graphics, default(srxh), double.NaN, double.NaN))
 					{
 						graphics.gFQB(clip, CombineMode.Replace);

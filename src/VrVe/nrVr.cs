@@ -10,7 +10,7 @@ namespace VrVe
     public partial class nrVr : lrbk.FrbA, WO4.BOE, IDisposable
     {
         private readonly StringBuilder svg;
-        private urKD.rrKI lastPath;
+        private ShapeGeometry.ShapePath lastPath;
 
         private readonly double width;
         private readonly double height;
@@ -87,7 +87,7 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void yF5q(Rendering.Stroke pen, urKD.rrKI path)
+        public void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath path)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendStroke(pen);
@@ -103,7 +103,7 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> paths)
+        public void aF5G(Rendering.Stroke pen, List<ShapeGeometry.ShapePath> paths)
         {
         }
 
@@ -157,7 +157,7 @@ namespace VrVe
 
         public void NF5a(OrVn.SrVx value) => renderMode = value;
 
-        public void kFQ9(PrKP.xrK4 brush, urKD.rrKI path)
+        public void kFQ9(PrKP.xrK4 brush, ShapeGeometry.ShapePath path)
         {
             svg.Append(fraD.xraI.qESJ(441470));
             AppendFill(brush);
@@ -170,7 +170,7 @@ namespace VrVe
             svg.Append(fraD.xraI.qESJ(441526));
         }
 
-        public void GFQl(PrKP.xrK4 brush, List<urKD.rrKI> paths)
+        public void GFQl(PrKP.xrK4 brush, List<ShapeGeometry.ShapePath> paths)
         {
         }
 
@@ -251,7 +251,7 @@ namespace VrVe
         /// <summary>
         /// If lastPath is set, path is dereferenced, so a null path throws here.
         /// </summary>
-        private bool IsLastPath(urKD.rrKI path) => lastPath != null && path.Equals(lastPath);
+        private bool IsLastPath(ShapeGeometry.ShapePath path) => lastPath != null && path.Equals(lastPath);
 
         private void AppendStroke(Rendering.Stroke pen)
         {
@@ -318,7 +318,7 @@ namespace VrVe
             return result;
         }
 
-        private void AppendPathData(IEnumerable<urKD.rrKI.srvn> segments)
+        private void AppendPathData(IEnumerable<ShapeGeometry.ShapePath.PathSegment> segments)
         {
             svg.Append(fraD.xraI.qESJ(441482));
             var isFirst = true;
@@ -327,7 +327,7 @@ namespace VrVe
                 switch (segment.PathType)
                 {
                     case PathDataType.Arc:
-                        var arc = (urKD.rrKI.brvS) segment;
+                        var arc = (ShapeGeometry.ShapePath.ArcSegment) segment;
                         // The end angle is the start plus the sweep, so the sweep's sign sets the
                         // direction of the arc.
                         AppendArc(arc.X, arc.Y, arc.Width, arc.Height, arc.mI7M(), arc.mI7M() + arc.jI7H(), isFirst);
@@ -336,7 +336,7 @@ namespace VrVe
                         svg.Append(fraD.xraI.qESJ(441978));
                         break;
                     case PathDataType.Ellipse:
-                        var ellipse = (urKD.rrKI.Trvk) segment;
+                        var ellipse = (ShapeGeometry.ShapePath.EllipseSegment) segment;
                         svg.Append(fraD.xraI.qESJ(441470));
                         svg.Append(string.Concat(fraD.xraI.qESJ(441554), (ellipse.X + ellipse.Width / 2d).ToString(), fraD.xraI.qESJ(3172),
                             (ellipse.Y + ellipse.Height / 2d).ToString(), fraD.xraI.qESJ(22070)));
@@ -346,7 +346,7 @@ namespace VrVe
                         svg.Append(fraD.xraI.qESJ(441526));
                         break;
                     case PathDataType.Line:
-                        var line = (urKD.rrKI.Grvh) segment;
+                        var line = (ShapeGeometry.ShapePath.LineSegment) segment;
                         // Only the first segment of the path writes a start point. Later lines
                         // continue from the previous segment's end.
                         if (isFirst)

@@ -10,7 +10,7 @@ using lrVk;
 using oUF;
 using rrKG;
 using Trxu;
-using urKD.rrKI;
+using ShapeGeometry.ShapePath;
 using vrSc;
 using vrx0;
 

@@ -30,7 +30,7 @@ using Qw3;
 using rCi;
 using rHg;
 using sCQ;
-using urKD;
+using ShapeGeometry;
 using wWE;
 using XrKJ;
 using y2p;
@@ -1423,7 +1423,7 @@ namespace W20
             if (this.IFjh() && this.CYhI() && this.zYQ2() == BorderStyle.FixedSingle)
             {
                 WrKo borderColor = TOf.Uqam().PrimaryBorderColor;
-                graphics.yF5q(borderColor.cnQc(1.0), rrKI.YnMh(this.CYQ8(), new prKz?(new prKz(1.0)), BoxModel.BorderBox, 0.0));
+                graphics.yF5q(borderColor.cnQc(1.0), ShapeGeometry.ShapePath.Rectangle(this.CYQ8(), new prKz?(new prKz(1.0)), BoxModel.BorderBox, 0.0));
             }
         }
 

@@ -23,7 +23,7 @@ namespace WBm
             var bounds = this.oOSw( graphics );
             using ( lrVk.hrVA.vnvN( graphics, default( irxv.srxh ) ) )
             {
-                var outer = urKD.rrKI.OnMK( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
+                var outer = ShapeGeometry.ShapePath.Rectangle( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
                 // Half-transparent so the panel content behind the label stays visible.
                 XrKJ.WrKo backgroundColor = XrKJ.WrKo.WnfR().WithAlpha( 0.5 );
                 graphics.kFQ9( backgroundColor.mnQn(), outer );

@@ -98,8 +98,8 @@ namespace Wby
         public override void OnPaint(N7s.v7P a) {
             base.OnPaint(a);
             lrbk.FrbA g = a.OqSN();
-            urKD.rrKI border = new urKD.rrKI(0d, Quaratia.Platform.BoxModel.BorderBox);
-            border.LnMV((zrxP.Erx4)CYQ8());
+            ShapeGeometry.ShapePath border = new ShapeGeometry.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+            border.Ellipse((zrxP.Erx4)CYQ8());
             using (var _ = lrVk.hrVA.vnvb(g, default(irxv.srxh), double.NaN, double.NaN)) {
                 // Fills the marker with the surface colour under its centre, so it shows what it
                 // sits on.

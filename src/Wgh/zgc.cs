@@ -19,10 +19,10 @@ namespace Wgh
             return new List<T>(source);
         }
 
-        /// <summary>The items as a list: the same list where the source is one, else a new one.</summary>
-        public static List<T> WTqS<T>(IEnumerable<T> source)
+        /// <summary>A new list holding just the one item.</summary>
+        public static List<T> WTqS<T>(T item)
         {
-            return source as List<T> ?? new List<T>(source);
+            return new List<T> { item };
         }
 
         /// <summary>A new list holding the items.</summary>
@@ -52,17 +52,20 @@ namespace Wgh
             }
         }
 
-        /// <summary>Whether any item passes the test (Any with a predicate).</summary>
+        /// <summary>
+        /// Whether every item passes the test; true for an empty sequence. "A loop counts as
+        /// closed only when none of its segments has LmUt set" is WTqi(loop, s => !s.LmUt).
+        /// </summary>
         public static bool WTqi<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {
             foreach (T item in source)
             {
-                if (predicate(item))
+                if (!predicate(item))
                 {
-                    return true;
+                    return false;
                 }
             }
-            return false;
+            return true;
         }
 
         /// <summary>Whether any item passes the test, which also gets the item's index.</summary>
@@ -282,9 +285,9 @@ namespace Wgh
         }
 
         /// <summary>The index of the last item, Count - 1 (-1 for an empty list).</summary>
-        public static int GT4L<T>(ICollection<T> source)
+        public static int GT4L(object source)
         {
-            return source.Count - 1;
+            return Count(source) - 1;
         }
 
         /// <summary>The number of items of a sequence; 0 for null or for a value that is none.</summary>
@@ -352,10 +355,17 @@ namespace Wgh
             return count;
         }
 
-        /// <summary>Whether the sequence has no items.</summary>
-        public static bool IsEmpty(IEnumerable source)
+        /// <summary>
+        /// Whether the value, a sequence or a string, has no items; null counts as empty.
+        /// </summary>
+        public static bool IsEmpty(object source)
         {
-            IEnumerator enumerator = source.GetEnumerator();
+            IEnumerable enumerable = source as IEnumerable;
+            if (enumerable == null)
+            {
+                return source == null;
+            }
+            IEnumerator enumerator = enumerable.GetEnumerator();
             try
             {
                 return !enumerator.MoveNext();
@@ -373,9 +383,9 @@ namespace Wgh
             {
                 return true;
             }
-            if (source is IEnumerable enumerable)
+            if (source is IEnumerable)
             {
-                return IsEmpty(enumerable);
+                return IsEmpty(source);
             }
             return false;
         }
@@ -1040,6 +1050,69 @@ namespace Wgh
             {
                 yield return item == null ? null : Convert.ToString(item, System.Globalization.CultureInfo.InvariantCulture);
             }
+        }
+
+        /// <summary>The first item, or the default value where there is none.</summary>
+        public static T cTq1<T>(IEnumerable<T> source)
+        {
+            return RTqu(source);
+        }
+
+        /// <summary>The first item that passes the test, or the default value.</summary>
+        public static T STqQ<T>(IEnumerable<T> source, igb<T, bool> predicate)
+        {
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return item;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>The index of the first item equal to the value, or -1.</summary>
+        public static int RT4C<T>(IEnumerable<T> source, T value)
+        {
+            return GT4Z(source, value);
+        }
+
+        /// <summary>The items of the first sequence that are not among the second (Except).</summary>
+        public static IEnumerable<T> OTqZ<T>(IEnumerable<T> source, IEnumerable<T> excluded)
+        {
+            return FTuY(source, excluded);
+        }
+
+        /// <summary>The items of the first sequence that are not among the second (Except).</summary>
+        public static IEnumerable<T> jTun<T>(IEnumerable<T> source, IEnumerable<T> excluded)
+        {
+            return FTuY(source, excluded);
+        }
+
+        /// <summary>The items from last to first.</summary>
+        public static IEnumerable<T> qT4b<T>(IEnumerable<T> source)
+        {
+            return JT4o(source);
+        }
+
+        /// <summary>The smallest value; an empty sequence throws.</summary>
+        public static int ST44(IEnumerable<int> source)
+        {
+            bool found = false;
+            int min = 0;
+            foreach (int value in source)
+            {
+                if (!found || value < min)
+                {
+                    min = value;
+                }
+                found = true;
+            }
+            if (!found)
+            {
+                throw new InvalidOperationException("The sequence contains no elements.");
+            }
+            return min;
         }
     }
 }

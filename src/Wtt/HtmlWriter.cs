@@ -702,7 +702,7 @@ namespace Wtt
 			{
 				return this.Output.ToString();
 			}
-			string text = fraD.xraI.qESJ(320052) + Gfg.FileHelper.p2RT(new string[]
+			string text = fraD.xraI.qESJ(320052) + Gfg.FileHelper.JoinPath(new string[]
 			{
 				suffix,
 				fraD.xraI.qESJ(264554)
@@ -711,7 +711,7 @@ namespace Wtt
 			stringBuilder.AppendLine();
 			for (int level = 1; level < traversalLevel; level++)
 			{
-				stringBuilder.AppendFormat(fraD.xraI.qESJ(320156), fraD.xraI.qESJ(90136), Gfg.FileHelper.p2RT(new string[]
+				stringBuilder.AppendFormat(fraD.xraI.qESJ(320156), fraD.xraI.qESJ(90136), Gfg.FileHelper.JoinPath(new string[]
 				{
 					suffix,
 					HtmlWriter.GetLevelStyle(level)

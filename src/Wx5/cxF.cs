@@ -330,16 +330,16 @@ namespace Wx5
             {
                 return;
             }
-            ((AnnotationFieldPanel)((object)this.FYQI().First<kwG>())).NjcM();
+            ((AnnotationFieldPanel)((object)this.FYQI().First<kwG>())).FocusFirstField();
         }
 
         void CommitActiveNode()
         {
             // Only the first node in edit state is committed before a view setting changes.
-            AnnotationFieldPanel chunk = this.IconNodes.FirstOrDefault(elem => elem.cjIm());
+            AnnotationFieldPanel chunk = this.IconNodes.FirstOrDefault(elem => elem.HasFocusedField());
             if (chunk != null)
             {
-                chunk.jjcf();
+                chunk.EndEditing();
             }
         }
 
@@ -383,13 +383,13 @@ namespace Wx5
         SnA FindText(Guid a, qrNj b)
         {
             // Nodes are matched on the annotation id; with no match the result is null.
-            AnnotationFieldPanel chunk = Enumerable.FirstOrDefault<AnnotationFieldPanel>(IconNodes, elem => elem.hjIR().vngU() == a);
+            AnnotationFieldPanel chunk = Enumerable.FirstOrDefault<AnnotationFieldPanel>(IconNodes, elem => elem.Target.vngU() == a);
             if (chunk == null)
             {
                 return null;
             }
 
-            return chunk.Ejcw(b);
+            return chunk.FindField(b);
         } 
         
         public void Select(Guid annId, qrNj propName, int start, int length)

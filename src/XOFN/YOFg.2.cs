@@ -22,13 +22,13 @@ namespace XOFN
         public global::Geometry.Rect rOs2()
         {
             var size = Size;
-            return size.PMcx(uO9r());
+            return size.SizeMove(uO9r());
         }
 
         public global::Geometry.Rect UOsz()
         {
             var size = Size;
-            return size.PMcx(gOF3(global::Quaratia.Geometry.Vector2D.Zero, true));
+            return size.SizeMove(gOF3(global::Quaratia.Geometry.Vector2D.Zero, true));
         }
 
         /// <summary>

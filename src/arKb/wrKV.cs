@@ -992,7 +992,7 @@ namespace arKb
                         target.Directory.Create();
                     }
                     File.Copy(oldFile, SharedLicenseFilePath, true);
-                    Gfg.FileHelper.I2RH(string.Concat(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(215866)));
+                    Gfg.FileHelper.DeleteDirectory(string.Concat(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(215866)));
                 }
                 string versionFolderFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(68140), fraD.xraI.qESJ(68154), fraD.xraI.qESJ(439374), fraD.xraI.qESJ(439384));
                 if (!target.Exists && File.Exists(versionFolderFile))

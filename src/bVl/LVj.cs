@@ -179,8 +179,8 @@ namespace bVl
         {
             var graphics = e.OqSN(); // Get graphics device from the PaintingEventArgs
 
-            var clip = new urKD.rrKI(0d, Quaratia.Platform.BoxModel.BorderBox);
-            clip.onan((zrxP.Erx4)CYQ8(), 4d, Quaratia.Platform.Position.All);
+            var clip = new ShapeGeometry.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+            clip.RoundedRectangle((zrxP.Erx4)CYQ8(), 4d, Quaratia.Platform.Position.All);
 
             using (lrVk.hrVA.vnvb(graphics, default(irxv.srxh), double.NaN, double.NaN))
             {
@@ -198,8 +198,8 @@ namespace bVl
         {
             // Draws into the caller's bounds with the same 4-unit rounded clip as OnPaint,
             // replacing any clip on the graphics.
-            var clip = new urKD.rrKI(0d, Quaratia.Platform.BoxModel.BorderBox);
-            clip.onan((zrxP.Erx4)bounds, 4d, Quaratia.Platform.Position.All);
+            var clip = new ShapeGeometry.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+            clip.RoundedRectangle((zrxP.Erx4)bounds, 4d, Quaratia.Platform.Position.All);
 
             graphics.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Replace);
 

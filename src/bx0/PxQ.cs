@@ -258,9 +258,9 @@ namespace bx0
 
       var libItem = new ShortcutItem(name.Replace(fraD.xraI.qESJ(53272) + info.COh2 + fraD.xraI.qESJ(22070), ""))
       {
-        Hj1x = info.COh2,
+        Url = info.COh2,
         FileType = info.WOhO,
-        Kj16 = info.xOhG,
+        FilePath = info.xOhG,
         Fj1Q = info.IOh7,
         wj1o = key,
         ToolTip = info.qOhj
@@ -268,11 +268,11 @@ namespace bx0
 
       if (info.IOh7)
       {
-        libItem.qj15(t7O.c77.image_holder);
+        libItem.AddLink(t7O.c77.image_holder);
       }
       else if (info.zOL8())
       {
-        libItem.qj15(t7O.c77.cloud);
+        libItem.AddLink(t7O.c77.cloud);
       }
 
       this.zYS4(libItem);
@@ -285,7 +285,7 @@ namespace bx0
 
       // Only libraries not already listed under the same Hj1x value are added; when none are new
       // nothing is inserted.
-      var newLibs = rootNodeList.Where(lib => !this.Hj1w().Any(item => item.Hj1x == lib.LOw4())).ToList();
+      var newLibs = rootNodeList.Where(lib => !this.Hj1w().Any(item => item.Url == lib.LOw4())).ToList();
       if (!newLibs.Any())
         return;
 
@@ -305,18 +305,18 @@ namespace bx0
       {
         var item = new ShortcutItem(libNode.Text.Replace(string.Concat(fraD.xraI.qESJ(22062), libNode.LOw4(), fraD.xraI.qESJ(22070)), ""))
         {
-          Hj1x = libNode.LOw4(),
+          Url = libNode.LOw4(),
           FileType = libNode.EOw5(),
         };
         item.SetIsActive(true);
         item.SetUser(login);
-        item.Kj16 = libNode.Text;
+        item.FilePath = libNode.Text;
         item.ToolTip = hUM.aUs.Y2qf(login.Host)
           ? string.Concat(login.Host, fraD.xraI.qESJ(29808), libNode.LOw4())
           : libNode.LOw4();
 
         var newItem = item;
-        newItem.qj15(t7O.c77.cloud_download);
+        newItem.AddLink(t7O.c77.cloud_download);
         Quaratia.Platform.Controls.ControlExtensions.SetProperty<bool>(newItem, wWE.mWT.DYJs, true);
         this.VY5u().UYnQ(pos++, newItem);
       }

@@ -55,7 +55,7 @@ namespace c9M
             this.Ggee();
             this.styleSheet.cgPJ(this.elementId, richText, true);
             this.markup.HgaX(true);
-            this.markup.egaz(Gfg.FileHelper.p2RT(new string[]
+            this.markup.egaz(Gfg.FileHelper.JoinPath(new string[]
             {
                 fraD.xraI.qESJ(254112),
                 fraD.xraI.qESJ(254112),
@@ -63,7 +63,7 @@ namespace c9M
                 fraD.xraI.qESJ(264516)
             }));
             this.markup.egaz(fraD.xraI.qESJ(295650) + utl.dgDc);
-            this.markup.egaz(Gfg.FileHelper.p2RT(new string[]
+            this.markup.egaz(Gfg.FileHelper.JoinPath(new string[]
             {
                 fraD.xraI.qESJ(254112),
                 fraD.xraI.qESJ(254112),

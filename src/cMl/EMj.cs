@@ -71,7 +71,7 @@ namespace cMl
 			{
 				AZb.TargetNode eZV = nGAY().fZq() as AZb.TargetNode;
 				// A selection with no such item, or one matching GG9h(), is always accepted.
-				if (eZV == null || eZV.aOsL().PgcB(GG9h()))
+				if (eZV == null || eZV.GetTargetInfo().PgcB(GG9h()))
 				{
 					return true;
 				}

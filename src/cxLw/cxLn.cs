@@ -78,7 +78,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         this.elements.Add(a);
         var target=a.FsOb().bC1w();
         if (target is ox4y.jx4b child) {
-            this.wBah().zCdG(child);
+            this.wBah().AddChild(child);
         } else if (target is Bx4l.ex4r embedded) {
             // The root panel is captured when the first embedded element is added. ACEM relies on
             // it, so removing an embedded element that was never added finds no panel.
@@ -90,7 +90,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         }
     }
     public override Ix7j.jx7C ACE4(Quaratia.Platform.RichTextServices.LineHeightOptions a) {
-        return this.wBah().hCdn(a);
+        return this.wBah().MeasureText(a);
     }
 	public override void QCE2() {
     }
@@ -158,7 +158,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
 	public override void SCER(lxqj.DiagramBase a) {
         var overlay=new Px4a.Qx4u(this.wBah(),a);
         this.overlays.Add(a,overlay);
-        this.wBah().sCdt(overlay);
+        this.wBah().AddElement(overlay);
     }
     /// <summary>
     /// Converts the requested rectangle from logical units to scaled pixels, then subtracts the
@@ -180,7 +180,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
                 scaled=requested.GetValueOrDefault() * scale;
             }
             var scaledRect=scaled;
-            var offset=this.wBah().KCdx();
+            var offset=this.wBah().GetOffset();
             gxqi.Qxqy? shifted;
             if(!scaledRect.HasValue) {
                 gxqi.Qxqy? empty;
@@ -201,7 +201,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         var target=a.FsOb().bC1w();
         this.elements.Remove(a);
         if (target is ox4y.jx4b child) {
-            this.wBah().cC2p(child);
+            this.wBah().RemoveChild(child);
         } else if (target is Bx4l.ex4r embedded) {
             this.GetRootPanel().BBLD(embedded);
         } else {
@@ -266,9 +266,9 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         gxqi.Qxqy bounds;
         bounds=Px4R.ControlScaleExtensions.AbsoluteRect(this.wBah());
         var view = this.wBah();
-        while(view.PCYZ()!=null) {
-            bounds=bounds.Intersection(Px4R.ControlScaleExtensions.AbsoluteRect(view.PCYZ()));
-            view=view.PCYZ();
+        while(view.GetParent()!=null) {
+            bounds=bounds.Intersection(Px4R.ControlScaleExtensions.AbsoluteRect(view.GetParent()));
+            view=view.GetParent();
         }
         return bounds;
     }
@@ -317,7 +317,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
                 ((System.Windows.Forms.Control)root.Window).Focus();
             }
         }
-        this.wBah().XCHI();
+        this.wBah().Activate();
         tn0.Vnt.ysf3=this;
         return true;
     }
@@ -347,7 +347,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         return new gxqi.Qxqy(x,y,right - left,bottom - top);
     }
     public override global::Geometry.Vector2D GCG9() {
-        return this.wBah().KCdx() / Px4R.ControlScaleExtensions.Scale(this.wBah());
+        return this.wBah().GetOffset() / Px4R.ControlScaleExtensions.Scale(this.wBah());
     }
 	public override void NCGf(global::Geometry.Vector2D a) {
         this.rsFz(a);
@@ -365,7 +365,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         // The scroll delta is rounded in scaled pixels, so the view only scrolls by whole pixels.
         var delta = (a - b) * Px4R.ControlScaleExtensions.Scale(this.wBah());
         var rounded=delta.Round(0,System.MidpointRounding.AwayFromZero);
-        this.wBah().ACdE(rounded.X, rounded.Y, true);
+        this.wBah().Scroll(rounded.X, rounded.Y, true);
     }
 	public uint eCHL(int a,[System.Runtime.InteropServices.In][System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U4)] int b) {
         Quaratia.Win32Wrapper.User32.MouseInputKeyStateFlags keyState=(Quaratia.Win32Wrapper.User32.MouseInputKeyStateFlags)b;

@@ -143,15 +143,15 @@ namespace eVe {
         if (row.JM0().Current) {
           // The current box and the marked box are painted separately, so a row that is both gets
           // two boxes.
-          urKD.rrKI currentBox = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+          ShapeGeometry.ShapePath currentBox = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
           currentBox.Snas(new NrVy.prKz(0d));
-          currentBox.Tna7((zrxP.Erx4)row.xYLk());
+          currentBox.PlainRectangle((zrxP.Erx4)row.xYLk());
           canvas.kFQ9(bZZ(), currentBox);
         }
         if (row.FYQh()) {
-          urKD.rrKI markedBox = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+          ShapeGeometry.ShapePath markedBox = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
           markedBox.Snas(new NrVy.prKz(0d));
-          markedBox.Tna7((zrxP.Erx4)row.xYLk());
+          markedBox.PlainRectangle((zrxP.Erx4)row.xYLk());
           canvas.kFQ9(YZW(), markedBox);
         }
       }

@@ -236,7 +236,7 @@ namespace erSs
             MrSP mrSP = new MrSP();
             mrSP.yciE = ((brKQ)source).Center();
             mrSP.Ccie = ((brKQ)source).fnUP();
-            mrSP.Gci1 = ((RadialGradient)source).pnUb();
+            mrSP.Gci1 = ((RadialGradient)source).GetThirdHandle();
             mrSP.lcis = false;
             mrSP.Pci9.AddRange(((brKQ)source).OnUa());
             return mrSP;
@@ -255,7 +255,7 @@ namespace erSs
             srxh axisY;
             // HnUB turns the two edited axis vectors into axisX and axisY. Their lengths give the
             // ellipse radii.
-            RadialGradient.HnUB(horizontal, vertical, out axisX, out axisY);
+            RadialGradient.GetPrincipalAxes(horizontal, vertical, out axisX, out axisY);
             double lengthX = axisX.VcjF();
             double lengthY = axisY.VcjF();
             double scaleX;

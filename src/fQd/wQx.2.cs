@@ -386,7 +386,7 @@ namespace fQd
 
                     foreach( tQX.ElementBase item in addedItems )
                     {
-                        nQS.jQM node = item.zCPs();
+                        nQS.jQM node = item.CreateView();
                         node.ts8x( os8R() );
                         cVd.Add( node );
                         Es7T( node, true );

@@ -214,7 +214,7 @@ namespace fg5u
                 return;
             }
 
-            qg4O().cIDA(packageId);
+            qg4O().RemovePackage(packageId);
             LoadTree();
             // Runs after LoadTree so the rebuilt tree is refreshed once the deleted package is
             // gone.
@@ -237,7 +237,7 @@ namespace fg5u
             copy.PackageId = packageId;
 
             // add to model
-            qg4O().JIDO(packageId);
+            qg4O().AddPackageId(packageId);
             qg4O().yODa(copy);
             // add to tree
             AddTreeItem(packageId);
@@ -259,7 +259,7 @@ namespace fg5u
             // package is registered.
             qg4O().pODe(packageId, package.TypeName, gUig.yUir.lUiN(GetDefaultName(package.TypeName), GetPackageNames(), false, false));
             File.gymp(package, null);
-            qg4O().JIDO(packageId);
+            qg4O().AddPackageId(packageId);
             Client.DLnw();
 
             // add to tree
@@ -290,7 +290,7 @@ namespace fg5u
             return type == "DB9E770F6920616A2044255ED650C7EA" ? "BD479C6A3EDD06CA32193A8D8C373FD6" : "BC4A2DDF338966C1C2C0DE3E3B8A30A8";
         }
 
-        private IEnumerable<string> GetPackageNames() => qg4O().fIDh().Select(new Func<Guid, string>(GetPackageName));
+        private IEnumerable<string> GetPackageNames() => qg4O().GetPackageIds().Select(new Func<Guid, string>(GetPackageName));
 
         // events
         private void OnTreeSelectedItemChanged(object sender, EventArgs e) => UpdateButtons();
@@ -373,7 +373,7 @@ namespace fg5u
             // keys behind.
             packageIds = new Dictionary<XOFN.YOFg, Guid>();
             
-            foreach (var packageId in qg4O().fIDh())
+            foreach (var packageId in qg4O().GetPackageIds())
             {
                 AddTreeItem(packageId);
             }

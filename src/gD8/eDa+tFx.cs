@@ -583,9 +583,9 @@ using (Stream axinput = HfI.sf9.F2yx(input))
 
                     fordel.AddRange(shRdel);
                     fordel.AddRange(WRdel);
-                var removedRes     =new  BGc.IGt<Guid>(before2.GetPackageIds());
+                var removedRes     =new  BGc.IGt<Guid>(before2.Libraries);
                 var addedRes       =new  BGc.IGt<Guid>(before1.U2tg()) ;
-                var modifyRes      =new  BGc.IGt<Guid>(m1.GetPackageIds());
+                var modifyRes      =new  BGc.IGt<Guid>(m1.Libraries);
 
                 var ResDel      = removedRes.V2uc(addedRes);
                 var forsiteres=new BGc.IGt<Guid>();

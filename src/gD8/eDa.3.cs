@@ -93,7 +93,7 @@ namespace gD8
 					// the document folder itself must never be removed here.
 					if (!useDocumentFolder)
 					{
-						Gfg.FileHelper.I2RH(folder);
+						Gfg.FileHelper.DeleteDirectory(folder);
 					}
 					return targetPath;
 				}
@@ -278,9 +278,9 @@ namespace gD8
 				iqYS(movedMasters, TeamPackageAction.Moved);
 				iqYS(removedMasters, TeamPackageAction.Removed);
 				iqYS(renamedMasters, TeamPackageAction.Rename);
-				BGc.IGt<Guid> workingIds = new BGc.IGt<Guid>(working.GetPackageIds());
-				BGc.IGt<Guid> currentIds = new BGc.IGt<Guid>(currentDoc.GetPackageIds());
-				BGc.IGt<Guid> referenceIds = new BGc.IGt<Guid>(reference.GetPackageIds());
+				BGc.IGt<Guid> workingIds = new BGc.IGt<Guid>(working.Libraries);
+				BGc.IGt<Guid> currentIds = new BGc.IGt<Guid>(currentDoc.Libraries);
+				BGc.IGt<Guid> referenceIds = new BGc.IGt<Guid>(reference.Libraries);
 				BGc.IGt<Guid> changedIds = new BGc.IGt<Guid>();
 				// An id counts as changed when either the current or the working document differs
 				// from the reference. Changed ids are re-imported from working and protected from
@@ -476,7 +476,7 @@ namespace gD8
 						result.Add(id);
 					}
 				}
-				foreach (Guid id in doc.GetPackageIds())
+				foreach (Guid id in doc.Libraries)
 				{
 					otd.Pt3 state = pqqo(id);
 					if (state.MgZB() || state.PgZM())

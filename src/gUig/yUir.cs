@@ -195,7 +195,7 @@ namespace gUig
             // The box is filled before it is outlined so the outline stays visible on top of the
             // background.
             AAfl.ShapePath box = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
-            box.AddEllipse((NA5v.GA5f)yUir.WUEO.EMcr(visualSize));
+            box.AddEllipse((NA5v.GA5f)yUir.WUEO.RepositionTo(visualSize));
             KABK.fABu background = yUir.zUBD().PrimaryBackgroundColor;
             ((xAkU.PAk1)renderContext).QFgk(background.pABp(), box);
             ((xAkU.PAk1)renderContext).nFgu(pen, box);

@@ -562,7 +562,7 @@ namespace gVO
 			using (bitmap) {
 				var rectangle = new DrxM.prxs(0d, 0d, this.ept().Size.Width, this.ept().Size.Height);
 				// Corner radius is 2 for RegularWide buttons and 4 for all other sizes.
-				var clip = urKD.rrKI.OnMK(rectangle, flag ? 2 : 4, null, BoxModel.BorderBox, Position.All);
+				var clip = ShapeGeometry.ShapePath.Rectangle(rectangle, flag ? 2 : 4, null, BoxModel.BorderBox, Position.All);
 				
 				using (lrVk.hrVA.vnvb(graphicsContext, default(irxv.srxh), double.NaN, double.NaN)) {
 					graphicsContext.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Replace);

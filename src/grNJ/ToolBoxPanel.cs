@@ -94,7 +94,7 @@ namespace grNJ
 
             LoadDrawers();
 
-            Accordion.SelectDrawer(Definition.irIr());
+            Accordion.SelectDrawer(Definition.SelectedTabKey);
             ShowHeader(false);
             DLlo(lLQ0.ELQe.ULf1(30244));
         }
@@ -165,12 +165,12 @@ namespace grNJ
 
             // Finds the first drawer whose stored order comes after the page and inserts before
             // it; otherwise the page goes after the last drawer.
-            int order = Definition.HrVX(page.UL00());
+            int order = Definition.TabIndex(page.UL00());
             int index = 1;
             foreach (var existing in Accordion.Drawers)
             {
                 int existingIndex = ROir.COix.tOiI<int>(existing, eUWF.ConnectionSettings.bUW9);
-                if (order < Definition.HrVX(existing.Yrga()))
+                if (order < Definition.TabIndex(existing.Yrga()))
                 {
                     index = existingIndex;
                     break;
@@ -180,10 +180,10 @@ namespace grNJ
                 index = existingIndex + 1;
             }
 
-            Definition.VrV0(page, true);
+            Definition.SetTabVisibility(page, true);
             using (Accordion.DeferTruncation(true))
             {
-                Accordion.InsertDrawer(page, index, select || Definition.irIr() == page.UL00());
+                Accordion.InsertDrawer(page, index, select || Definition.SelectedTabKey == page.UL00());
             }
         }
 
@@ -241,7 +241,7 @@ namespace grNJ
                     }
                 }
                 Definition.FrIO = other.FrIO;
-                Accordion.TopDrawer = Accordion.FindDrawer(other.irIr());
+                Accordion.TopDrawer = Accordion.FindDrawer(other.SelectedTabKey);
             }
         }
 
@@ -262,7 +262,7 @@ namespace grNJ
                 // Hiding keeps the page in the definition as invisible; otherwise the page is
                 // removed from it.
                 if (hiding)
-                    Definition.VrV0(page, false);
+                    Definition.SetTabVisibility(page, false);
                 else
                     Definition.trVe(page.UL00());
 

@@ -137,8 +137,8 @@ namespace hOX
 			XrKJ.WrKo color = useAccentColor ? Uqam().PrimaryUiAccentColor : Uqam().WarningColor;
 			Rendering.Stroke pen = new Rendering.Stroke(color, 2.0);
 			((lrbk.FrbA)canvas).dF52(pen, start, end);
-			urKD.rrKI marker = new urKD.rrKI(default(NrVy.prKz?), BoxModel.BorderBox);
-			marker.LnMV((zrxP.Erx4)EqDb.BcIY(start));
+			ShapeGeometry.ShapePath marker = new ShapeGeometry.ShapePath(default(NrVy.prKz?), BoxModel.BorderBox);
+			marker.Ellipse((zrxP.Erx4)EqDb.BcIY(start));
 			((lrbk.FrbA)canvas).kFQ9(Uqam().PrimaryBackgroundColor.mnQn(), marker);
 			((lrbk.FrbA)canvas).yF5q(pen, marker);
 		}
@@ -185,10 +185,10 @@ namespace hOX
 		{
 			if (drawBottomBorder)
 			{
-				urKD.rrKI rrKI = new urKD.rrKI(default(NrVy.prKz?), BoxModel.BorderBox);
+				ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(default(NrVy.prKz?), BoxModel.BorderBox);
 				rrKI.Snas(new NrVy.prKz(0.0, 0.0, 0.0, 1.0));
 				DrxM.prxs prxs = bounds + bqV9();
-				rrKI.PnMp(prxs.GFWh(), prxs.YFWe());
+				rrKI.LineTo(prxs.GFWh(), prxs.YFWe());
 				Brbv.Jrbh jrbh = canvas.Save();
 				canvas.yF5q(Uqam().PrimaryBorderColor.cnQc(1.0), rrKI);
 				canvas.MF5f(jrbh);
@@ -335,35 +335,35 @@ namespace hOX
 		{
 			if (mainSelected & mainEnabled)
 			{
-				urKD.rrKI rrKI2 = new urKD.rrKI(0.0, BoxModel.BorderBox);
+				ShapeGeometry.ShapePath rrKI2 = new ShapeGeometry.ShapePath(0.0, BoxModel.BorderBox);
 				// The main part is rounded on the left only if the requested corners include
 				// BottomLeft; it spans the width minus the 12-unit arrow area.
 				Position mainCorners = ((corners & Position.BottomLeft) == Position.BottomLeft) ? (Position.TopLeft | Position.BottomLeft) : default(Position);
-				rrKI2.onan((zrxP.Erx4)(bounds - new xrnm.wrnp(12.0, 0.0)), cornerRadius, mainCorners);
+				rrKI2.RoundedRectangle((zrxP.Erx4)(bounds - new xrnm.wrnp(12.0, 0.0)), cornerRadius, mainCorners);
 				((lrbk.FrbA)canvas).kFQ9(Uqam().iFUm().mnQn(), rrKI2);
 			}
 			else if (arrowSelected & arrowEnabled)
 			{
-				urKD.rrKI rrKI3 = new urKD.rrKI(0.0, BoxModel.BorderBox);
+				ShapeGeometry.ShapePath rrKI3 = new ShapeGeometry.ShapePath(0.0, BoxModel.BorderBox);
 				Position arrowCorners = ((corners & Position.TopRight) == Position.TopRight) ? (Position.TopRight | Position.BottomRight) : default(Position);
 				// The arrow part is the rightmost 12 units, e.g. width 80 gives an offset of 68.
 				double num = bounds.Width - 12.0;
-				rrKI3.onan((zrxP.Erx4)new DrxM.prxs(bounds.X + num, bounds.Y, bounds.Size - new xrnm.wrnp(num, 0.0)), cornerRadius, arrowCorners);
+				rrKI3.RoundedRectangle((zrxP.Erx4)new DrxM.prxs(bounds.X + num, bounds.Y, bounds.Size - new xrnm.wrnp(num, 0.0)), cornerRadius, arrowCorners);
 				((lrbk.FrbA)canvas).kFQ9(Uqam().iFUm().mnQn(), rrKI3);
 			}
 			if (!drawBorder)
 			{
 				return;
 			}
-			urKD.rrKI rrKI = new urKD.rrKI(1.0, BoxModel.BorderBox);
-			rrKI.onan((zrxP.Erx4)bounds, cornerRadius, corners);
+			ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(1.0, BoxModel.BorderBox);
+			rrKI.RoundedRectangle((zrxP.Erx4)bounds, cornerRadius, corners);
 			((lrbk.FrbA)canvas).yF5q(xqM1(mainSelected | arrowSelected, arrowEnabled), rrKI);
 		}
 
 		public static void qqMe(object canvas, DrxM.prxs bounds, bool isSelected, bool isEnabled, bool drawBorder, bool fill, Position corners = Position.All, double cornerRadius = 4.0, XrKJ.WrKo? fillColor = null)
 		{
-			urKD.rrKI rrKI = new urKD.rrKI(1.0, BoxModel.BorderBox);
-			rrKI.onan((zrxP.Erx4)bounds, cornerRadius, corners);
+			ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(1.0, BoxModel.BorderBox);
+			rrKI.RoundedRectangle((zrxP.Erx4)bounds, cornerRadius, corners);
 			if (fill)
 			{
 				// An explicit fill colour, unless InZG holds for it, takes precedence over the
@@ -422,9 +422,9 @@ namespace hOX
 			}
 			else if ((state & ButtonRenderState.Pressed) != 0)
 			{
-				urKD.rrKI rrKI = new urKD.rrKI(default(NrVy.prKz?), BoxModel.BorderBox);
+				ShapeGeometry.ShapePath rrKI = new ShapeGeometry.ShapePath(default(NrVy.prKz?), BoxModel.BorderBox);
 				rrKI.Snas(new NrVy.prKz(1.0));
-				rrKI.onan((zrxP.Erx4)bounds, 0.0, Position.All);
+				rrKI.RoundedRectangle((zrxP.Erx4)bounds, 0.0, Position.All);
 				canvas.yF5q(Uqam().Fqkl().cnQc(1.0), rrKI);
 				// Without a background, a pressed button gets a 1-unit frame and a divider
 				// arrowWidth in from the right edge.

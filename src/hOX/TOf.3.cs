@@ -10,11 +10,11 @@ namespace hOX
 		{
 			// With outsideBorderOnly the pen is built with 0 instead of 1 and fills a 4-unit strip
 			// whose top edge sits 3 units above r.Bottom.
-			urKD.rrKI borderPen = new urKD.rrKI(outsideBorderOnly ? 0 : 1, BoxModel.BorderBox);
+			ShapeGeometry.ShapePath borderPen = new ShapeGeometry.ShapePath(outsideBorderOnly ? 0 : 1, BoxModel.BorderBox);
 			if (outsideBorderOnly)
 			{
 				DrxM.prxs border = new DrxM.prxs(new irxv.srxh(r.Left, r.Bottom - 3), new xrnm.wrnp(r.Width, 4));
-				borderPen.RnaG(border, 180, TurnDirection.None);
+				borderPen.Triangle(border, 180, TurnDirection.None);
 				(renderTarget as lrbk.FrbA).kFQ9(!brushFill ? new FrKM.ErKs(Uqam().MediumUiColor) : (!borderHighlight ? new FrKM.ErKs(Uqam().cFUg()) : new FrKM.ErKs(Uqam().PrimaryUiAccentColor)), borderPen);
 				return;
 			}
@@ -24,16 +24,16 @@ namespace hOX
 			irxv.srxh topRight = new irxv.srxh(r.Left, topLeft.Y - 3);
 			irxv.srxh topleft2 = new irxv.srxh(r.Right, topLeft.Y - 3);
 			Rendering.Stroke clr = (!brushFill) ? Uqam().fqkp().cnQc(1.5) : (!borderHighlight) ? Uqam().cFUg().cnQc(1.5) : Uqam().EFUl().cnQc(1.5);
-			borderPen.PnMp(topRight, topLeft);
-			borderPen.PnMp(topLeft, topleft2);
+			borderPen.LineTo(topRight, topLeft);
+			borderPen.LineTo(topLeft, topleft2);
 			if (brushBorder)
 			{
-				urKD.rrKI tabBorder = new urKD.rrKI(1, BoxModel.BorderBox);
+				ShapeGeometry.ShapePath tabBorder = new ShapeGeometry.ShapePath(1, BoxModel.BorderBox);
 				irxv.srxh tabTopLeft = new irxv.srxh(topLeft.X, r.Top);
 				irxv.srxh tabTopRight = new irxv.srxh(r.Left, tabTopLeft.Y + 3);
 				irxv.srxh tabTopLeft2 = new irxv.srxh(r.Right, tabTopLeft.Y + 3);
-				tabBorder.PnMp(tabTopRight, tabTopLeft);
-				tabBorder.PnMp(tabTopLeft, tabTopLeft2);
+				tabBorder.LineTo(tabTopRight, tabTopLeft);
+				tabBorder.LineTo(tabTopLeft, tabTopLeft2);
 				(renderTarget as lrbk.FrbA).yF5q(clr, tabBorder);
 			}
 			var target = renderTarget as lrbk.FrbA;

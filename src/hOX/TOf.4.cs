@@ -61,8 +61,8 @@ namespace hOX {
                         var offset = new irxv.srxh(oUF.KU1.E2cl((rect.Width / 2.0) - (iconSize.Width / 2.0)), oUF.KU1.E2cl((rect.Height / 2.0) - (iconSize.Height / 2.0)));
                         var iconRect = new DrxM.prxs(rect.Location + offset, iconSize);
                         var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
-                        var box = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        box.onan(iconRect, 2.0, Quaratia.Platform.Position.All);
+                        var box = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        box.RoundedRectangle(iconRect, 2.0, Quaratia.Platform.Position.All);
                         renderer.yF5q(color, box);
                         // The two strokes form the plus sign inside the page outline, one
                         // horizontal and one vertical. Each is placed through E2cl so it stays on
@@ -79,10 +79,10 @@ namespace hOX {
                         // (6,5) for the 13x11 folder.
                         var offset = new irxv.srxh(oUF.KU1.E2cl((rect.Width / 2.0) - (size.Width / 2.0)), oUF.KU1.E2cl((rect.Height / 2.0) - (size.Height / 2.0)));
                         var folderRect = new DrxM.prxs(rect.Location + offset, size);
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The outline starts and ends at the same corner, so the shape closes. It
                         // steps out 4 px for the tab and then down 2 px to the body.
-                        boxModel.pnMb(new irxv.srxh[] { folderRect.OFWM(), folderRect.OFWM() + new irxv.srxh(4.0, 0.0), folderRect.OFWM() + new irxv.srxh(6.0, 2.0), folderRect.lFWF() + new irxv.srxh(-1.0, 2.0), folderRect.YFWe() + new irxv.srxh(-1.0, -1.0), folderRect.GFWh() + new irxv.srxh(0.0, -1.0), folderRect.OFWM() }, 0.0);
+                        boxModel.SmoothCurveTo(new irxv.srxh[] { folderRect.OFWM(), folderRect.OFWM() + new irxv.srxh(4.0, 0.0), folderRect.OFWM() + new irxv.srxh(6.0, 2.0), folderRect.lFWF() + new irxv.srxh(-1.0, 2.0), folderRect.YFWe() + new irxv.srxh(-1.0, -1.0), folderRect.GFWh() + new irxv.srxh(0.0, -1.0), folderRect.OFWM() }, 0.0);
                         renderer.yF5q(color, boxModel);
                         return;
                     }
@@ -92,13 +92,13 @@ namespace hOX {
                         var x = rect.X;
                         var y = rect.Y;
                         var angle = 0.7853981633974483;
-                        var circle = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        var handle = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        var circle = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        var handle = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         var color = l50.i5Q.Fqi8(state) ? Uqam().tqka().cnQc(1.0) : Uqam().dqkP().cnQc(1.0);
-                        circle.TnMH(x, y, radius, radius);
+                        circle.EllipseBy(x, y, radius, radius);
                         // The handle starts on the circle edge at 45 degrees and ends at (x+11,
                         // y+11). With radius 5 it starts near (x+3.54, y+3.54).
-                        handle.hnMD(x + (radius * System.Math.Cos(angle)), y + (radius * System.Math.Sin(angle)), x + 11.0, y + 11.0);
+                        handle.LineTo(x + (radius * System.Math.Cos(angle)), y + (radius * System.Math.Sin(angle)), x + 11.0, y + 11.0);
                         // The handle is stroked before the circle is filled. The fill then hides
                         // any part of the handle inside the circle, and the ring is stroked last
                         // over both.
@@ -171,10 +171,10 @@ namespace hOX {
                         var corner = rect.Vcjt(0);
                         var thickness = 2.0;
                         var balance = 0.9;
-                        var boxModel = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
                         // The two middle points lie 90% of the way toward the corner, which rounds
                         // it slightly. The end points are pushed out 2 px along each edge.
-                        boxModel.gnMz(new irxv.srxh[] { corner.GFWh() + new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.OFWM(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.OFWM(), balance), corner.lFWF() + new irxv.srxh(2.0, 0.0) }, true);
+                        boxModel.Bezier(new irxv.srxh[] { corner.GFWh() + new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.OFWM(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.OFWM(), balance), corner.lFWF() + new irxv.srxh(2.0, 0.0) }, true);
                         var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
                         if (enabled) {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
@@ -191,8 +191,8 @@ namespace hOX {
                         var corner = rect.Vcjt(0);
                         var thickness = 2.0;
                         var balance = 0.9;
-                        var boxModel = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.gnMz(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.GFWh(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.GFWh(), balance), corner.YFWe() + new irxv.srxh(2.0, 0.0) }, true);
+                        var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.Bezier(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(0.0, 2.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.GFWh(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.GFWh(), balance), corner.YFWe() + new irxv.srxh(2.0, 0.0) }, true);
                         var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
                         if (enabled) {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
@@ -209,8 +209,8 @@ namespace hOX {
                         var corner = rect.Vcjt(0);
                         var thickness = 2.0;
                         var balance = 0.9;
-                        var boxModel = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.gnMz(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.lFWF(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.lFWF(), balance), corner.YFWe() + new irxv.srxh(0.0, 2.0) }, true);
+                        var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.Bezier(new irxv.srxh[] { corner.OFWM() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.OFWM(), corner.lFWF(), balance), lrVk.hrVA.HnX9(corner.YFWe(), corner.lFWF(), balance), corner.YFWe() + new irxv.srxh(0.0, 2.0) }, true);
                         var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
                         if (enabled) {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
@@ -227,8 +227,8 @@ namespace hOX {
                         var corner = rect.Vcjt(0);
                         var thickness = 2.0;
                         var balance = 0.9;
-                        var boxModel = new urKD.rrKI(thickness, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.gnMz(new irxv.srxh[] { corner.GFWh() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.YFWe(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.YFWe(), balance), corner.lFWF() - new irxv.srxh(0.0, 2.0) }, true);
+                        var boxModel = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.Bezier(new irxv.srxh[] { corner.GFWh() - new irxv.srxh(2.0, 0.0), lrVk.hrVA.HnX9(corner.GFWh(), corner.YFWe(), balance), lrVk.hrVA.HnX9(corner.lFWF(), corner.YFWe(), balance), corner.lFWF() - new irxv.srxh(0.0, 2.0) }, true);
                         var borderOverlayColor = Uqam().fqkp().WithAlpha(100);
                         if (enabled) {
                             borderOverlayColor = drawMouseOver ? Uqam().tqka() : (drawSelected ? Uqam().StrongContrastUiColor : Uqam().fqkp());
@@ -311,8 +311,8 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.TourNextButton:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OK:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt: {
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                         // OK, OKAlt and TourNextButton each choose from their own colour set.
                         // Within each set, disabled beats hover, and the final fallback set
                         // belongs to TourNextButton.
@@ -370,8 +370,8 @@ namespace hOX {
                         // colour and the rest a third. The same colour serves as both the outline
                         // and the text.
                         var buttonColor = l50.i5Q.Gqit(state) ? Uqam().Pq6X() : (l50.i5Q.VqiC(state) ? Uqam().Eq6b() : Uqam().rq60());
-                        var boxModel = new urKD.rrKI(2.0, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 3.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(2.0, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 3.0, Quaratia.Platform.Position.All);
                         var strokePaint = new Rendering.Stroke(buttonColor, 2.0);
                         renderer.yF5q(strokePaint, boxModel);
                         var font = new orKY.DrKi(fraD.xraI.qESJ(392318), sqwB(controlSize));
@@ -387,8 +387,8 @@ namespace hOX {
                         // Unlike the OK button, Mq3j counts as hover here, so both states get the
                         // hover colour.
                         var buttonColor = l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().Tqky() : Uqam().Fqkl());
-                        var boxModel = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
                         var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
@@ -403,8 +403,8 @@ namespace hOX {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime: {
                         // Mq3j counts as hover here too, as in the primary button.
                         var buttonColor = l50.i5Q.Gqit(state) ? Uqam().Pq6X() : ((l50.i5Q.VqiC(state) || l50.i5Q.Mq3j(state)) ? Uqam().Eq6b() : Uqam().rq60());
-                        var boxModel = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 3.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 3.0, Quaratia.Platform.Position.All);
                         renderer.kFQ9(new FrKM.ErKs(buttonColor), boxModel);
                         var format = new TextFormatting.TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) {
                             HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
@@ -421,16 +421,16 @@ namespace hOX {
                         // text; elsewhere the theme colours apply.
                         PrKP.xrK4 iconPaint = !isWelcomeScreen ? Uqam().dqkP().mnQn() : new FrKM.ErKs(XrKJ.WrKo.WnfR());
                         if (isWelcomeScreen) {
-                            var userBoxModel = new urKD.rrKI(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            var userBoxModel = new ShapeGeometry.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             // The head and body shapes are drawn only on the welcome screen, from
                             // fixed offsets. The body sits 1 px below the head and starts 2.5 px
                             // to its left.
                             var origUserRect = new DrxM.prxs(rect.OFWM() + new irxv.srxh(6.0, 5.3), 6.7, 6.4);
-                            userBoxModel.LnMV(origUserRect);
+                            userBoxModel.Ellipse(origUserRect);
                             renderer.kFQ9(iconPaint, userBoxModel);
-                            var bodyBoxModel = new urKD.rrKI(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            var bodyBoxModel = new ShapeGeometry.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             var origBodyRect = new DrxM.prxs(origUserRect.Left - 2.5, origUserRect.Bottom + 1.0, 11.7, 4.8);
-                            bodyBoxModel.Bnae(origBodyRect, 3.0, 0.0);
+                            bodyBoxModel.RoundedTopRectangle(origBodyRect, 3.0, 0.0);
                             renderer.kFQ9(iconPaint, bodyBoxModel);
                         }
 
@@ -448,13 +448,13 @@ namespace hOX {
                         renderer.FFQe(caption, font, textPaint, new DrxM.prxs(rect.Location + new irxv.srxh(17.0, 0.0), rect.Size), format);
 
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.AccountOption) {
-                            var boxModel = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                            var boxModel = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
                             // The chevron is anchored at the rect's right-centre point, 7 px in on
                             // the welcome screen and 17 px in elsewhere. It is drawn as two
                             // strokes over a 10x5 box.
                             DrxM.prxs colorChip = new DrxM.prxs(isWelcomeScreen ? (rect.mFWP().ocrV(7.0, 0.0)) : (rect.mFWP().ocrV(17.0, 0.0)), new xrnm.wrnp(10.0, 5.0));
-                            boxModel.PnMp(colorChip.OFWM(), colorChip.YFWT());
-                            boxModel.PnMp(colorChip.YFWT(), colorChip.lFWF());
+                            boxModel.LineTo(colorChip.OFWM(), colorChip.YFWT());
+                            boxModel.LineTo(colorChip.YFWT(), colorChip.lFWF());
                             renderer.yF5q(new Rendering.Stroke(iconPaint), boxModel);
                         }
 
@@ -469,8 +469,8 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Cancel:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts: {
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                         var strokePaint = new Rendering.Stroke((l50.i5Q.Gqit(state) ? Uqam().lqkA() : Uqam().gqk4()), 1.0);
                         // The background is filled only on hover of an enabled control. Disabled
                         // and idle states use the primary background.
@@ -489,8 +489,8 @@ namespace hOX {
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt: {
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                         var color = (drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary) ? (l50.i5Q.Gqit(state) ? Uqam().BqkY() : ((!l50.i5Q.VqiC(state)) ? Uqam().pqk7() : Uqam().Hqkc())) : (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
@@ -587,8 +587,8 @@ namespace hOX {
                         // Selection uses alpha 85 and hover alone uses alpha 34, so selection
                         // reads stronger.
                         if (drawSelected | drawMouseOver) {
-                            var boxModel = new urKD.rrKI(0.0, Quaratia.Platform.BoxModel.BorderBox);
-                            boxModel.onan(rect, 2.0, Quaratia.Platform.Position.All);
+                            var boxModel = new ShapeGeometry.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            boxModel.RoundedRectangle(rect, 2.0, Quaratia.Platform.Position.All);
                             var highlightPaint = (!drawSelected) ? Uqam().ExtTextColor.WithAlpha(34).mnQn() : Uqam().ExtTextColor.WithAlpha(85).mnQn();
                             renderer.kFQ9(highlightPaint, boxModel);
                         }
@@ -629,10 +629,10 @@ namespace hOX {
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonLeft: {
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The box is rounded on the left side only, with angle 270; the right half
                         // below uses 90, so the two halves join as one pill.
-                        boxModel.Bnae(rect, 2.0, 270.0);
+                        boxModel.RoundedTopRectangle(rect, 2.0, 270.0);
                         var color = l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky());
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
@@ -651,8 +651,8 @@ namespace hOX {
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight: {
-                        var boxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        boxModel.Bnae(rect, 2.0, 90.0);
+                        var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        boxModel.RoundedTopRectangle(rect, 2.0, 90.0);
                         var color = (l50.i5Q.Gqit(state) ? Uqam().mqkS() : ((!l50.i5Q.VqiC(state)) ? Uqam().Fqkl() : Uqam().Tqky()));
                         var strokePaint = new Rendering.Stroke(color, 1.0);
                         var fillPaint = new FrKM.ErKs(color);
@@ -665,8 +665,8 @@ namespace hOX {
                         var left = System.Math.Round(rect.Location.X + ((rect.Width - size.Width) / 2.0) - 1.0);
                         var top = System.Math.Round(rect.Location.Y + ((rect.Height - size.Height) / 2.0) - 1.0);
                         var arrowLocation = new irxv.srxh(left, top);
-                        var arrowBoxModel = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        arrowBoxModel.RnaG(new DrxM.prxs(arrowLocation, size), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
+                        var arrowBoxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        arrowBoxModel.Triangle(new DrxM.prxs(arrowLocation, size), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
                         var accentTextColor = l50.i5Q.Gqit(state) ? Uqam().Sqk3() : Uqam().PrimaryButtonTextColor;
                         // The triangle is stroked and then filled with the same colour, which
                         // keeps its edges from looking thin.

@@ -212,13 +212,13 @@ namespace hOX
                 // running from X+3 to X+9.
                 double right = left + (glyphSize.Width - 6d);
 
-                urKD.rrKI frame = new urKD.rrKI((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
+                ShapeGeometry.ShapePath frame = new ShapeGeometry.ShapePath((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
                 // The frame's border width equals lineWidth, and its corner radius is 1.5 on all
                 // corners.
                 frame.Snas(new NrVy.prKz(lineWidth));
-                frame.onan((zrxP.Erx4)glyphBounds, 1.5, Quaratia.Platform.Position.All);
+                frame.RoundedRectangle((zrxP.Erx4)glyphBounds, 1.5, Quaratia.Platform.Position.All);
                 // RnMC is called before the frame is stroked below.
-                frame.RnMC();
+                frame.ClosePath();
 
                 ((lrbk.FrbA)canvas).dF52(pen, left, top, right, top);
                 ((lrbk.FrbA)canvas).dF52(pen, left, top + spacing, right, top + spacing);

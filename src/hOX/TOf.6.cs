@@ -20,7 +20,7 @@ namespace hOX {
             {
                 ((lrbk.FrbA)a).kFQ9(
                     Uqam().PrimaryBorderColor.mnQn(),
-                    urKD.rrKI.OnMK(d, 2, null, Quaratia.Platform.BoxModel.BorderBox, Position.All)
+                    ShapeGeometry.ShapePath.Rectangle(d, 2, null, Quaratia.Platform.BoxModel.BorderBox, Position.All)
                 );
             }
 
@@ -349,14 +349,14 @@ namespace hOX {
                         if (n == ControlContext.Panel ||
                             (n == ControlContext.Toggle && i5Q.MouseOver(b) && !i5Q.Disabled(b)))
                         {
-                            var hoverBorder = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                            hoverBorder.onan((zrxP.Erx4)l, 2, Position.All);
+                            var hoverBorder = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                            hoverBorder.RoundedRectangle((zrxP.Erx4)l, 2, Position.All);
                             a.kFQ9(Uqam().ButtonMouseoverColor.mnQn(), hoverBorder);
                         }
                         else if (n == ControlContext.PanelExt)
                         {
-                            var extBorder = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                            extBorder.onan((zrxP.Erx4)l, 2, Position.All);
+                            var extBorder = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                            extBorder.RoundedRectangle((zrxP.Erx4)l, 2, Position.All);
                             a.kFQ9(Uqam().TqAi().mnQn(), extBorder);
                         }
                     }
@@ -366,8 +366,8 @@ namespace hOX {
             // A selected PanelExt always gets its border, whether or not o and p are set.
             if (n == ControlContext.PanelExt && i5Q.Selected(b))
             {
-                var selectedBorder = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-                selectedBorder.onan((zrxP.Erx4)l, 2, Position.All);
+                var selectedBorder = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+                selectedBorder.RoundedRectangle((zrxP.Erx4)l, 2, Position.All);
                 a.kFQ9(Uqam().TqAi().mnQn(), selectedBorder);
             }
 
@@ -475,8 +475,8 @@ namespace hOX {
             // The outline uses width s (0 by default) and is drawn last, over the image and text.
             if (o)
             {
-                var outline = new urKD.rrKI(1, Quaratia.Platform.BoxModel.BorderBox);
-                outline.onan((zrxP.Erx4)l, s, Position.All);
+                var outline = new ShapeGeometry.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
+                outline.RoundedRectangle((zrxP.Erx4)l, s, Position.All);
                 a.yF5q(Uqam().hqkw().cnQc(1), outline);
             }
         }

@@ -26,11 +26,11 @@ namespace hOX
 
             double dividerX = rect.Width - 14d;
             DrxM.prxs buttonRect = new DrxM.prxs(dividerX, rect.Y, 14d, rect.Height);
-            urKD.rrKI buttonPath = urKD.rrKI.YnMh(buttonRect, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
-            urKD.rrKI fullPath = urKD.rrKI.YnMh(rect, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath buttonPath = ShapeGeometry.ShapePath.Rectangle(buttonRect, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath fullPath = ShapeGeometry.ShapePath.Rectangle(rect, null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             // The text path runs one unit past the divider (dividerX + 1). This keeps the hot fill
             // of the text part touching the arrow part with no gap.
-            urKD.rrKI textPath = urKD.rrKI.YnMh(new DrxM.prxs(rect.X, rect.Y, dividerX + 1d, rect.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath textPath = ShapeGeometry.ShapePath.Rectangle(new DrxM.prxs(rect.X, rect.Y, dividerX + 1d, rect.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             Rendering.Stroke dividerPen = Uqam().PrimaryBorderColor.cnQc(1d);
 
             var item = (T7L.E7t)b;
@@ -46,7 +46,7 @@ namespace hOX
             {
                 // When Nq9i holds, the whole control reacts as one piece. Otherwise a press only
                 // marks the arrow part.
-                urKD.rrKI pressedPath = item.Nq9i() ? fullPath : buttonPath;
+                ShapeGeometry.ShapePath pressedPath = item.Nq9i() ? fullPath : buttonPath;
                 canvas.yF5q(Uqam().PrimaryBorderColor.cnQc(1d), pressedPath);
                 canvas.kFQ9(Uqam().cFkx().mnQn(), pressedPath);
             }
@@ -54,7 +54,7 @@ namespace hOX
             {
                 // A hot text part fills only the left side. When Nq9i holds, the fill covers the
                 // full rect instead.
-                urKD.rrKI hotPath = item.Nq9i() ? fullPath : textPath;
+                ShapeGeometry.ShapePath hotPath = item.Nq9i() ? fullPath : textPath;
                 canvas.yF5q(Uqam().SoftContrastUiColor.cnQc(1d), hotPath);
                 canvas.kFQ9(Uqam().cFkx().mnQn(), hotPath);
             }
@@ -95,8 +95,8 @@ namespace hOX
                 return;
             }
 
-            var borderPath = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
-            borderPath.Tna7((zrxP.Erx4)rect);
+            var borderPath = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
+            borderPath.PlainRectangle((zrxP.Erx4)rect);
 
             var canvas = (lrbk.FrbA)a;
 
@@ -186,14 +186,14 @@ namespace hOX
             bool isHovered = isEnabled && l50.i5Q.VqiC(state);
             bool isFocused = isEnabled && l50.i5Q.Fqi8(state);
 
-            var borderPath = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
+            var borderPath = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
             if (!isMainToolbar)
             {
-                borderPath.Tna7((zrxP.Erx4)rect);
+                borderPath.PlainRectangle((zrxP.Erx4)rect);
             }
             else
             {
-                borderPath.onan((zrxP.Erx4)rect, 2d, Quaratia.Platform.Position.All);
+                borderPath.RoundedRectangle((zrxP.Erx4)rect, 2d, Quaratia.Platform.Position.All);
             }
 
             XrKJ.WrKo borderColor;
@@ -265,7 +265,7 @@ namespace hOX
         {
             var control = (g7i.Q7X)b;
             DrxM.prxs rect = control.NqsW();
-            urKD.rrKI fillPath = urKD.rrKI.YnMh(rect + new DrxM.prxs(-1d, 0d, 2d, 0d), new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath fillPath = ShapeGeometry.ShapePath.Rectangle(rect + new DrxM.prxs(-1d, 0d, 2d, 0d), new NrVy.prKz(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
             Quaratia.Platform.ControlState state = control.State;
             bool isEnabled = !l50.i5Q.Gqit(state);
 
@@ -335,7 +335,7 @@ namespace hOX
         {
             var control = (g7i.Q7X)b;
             DrxM.prxs rect = control.NqsW();
-            urKD.rrKI fillPath = urKD.rrKI.YnMh(rect, NrVy.prKz.Enpm(), Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath fillPath = ShapeGeometry.ShapePath.Rectangle(rect, NrVy.prKz.Enpm(), Quaratia.Platform.BoxModel.BorderBox, 0d);
             Quaratia.Platform.ControlState state = control.State;
             bool isEnabled = !l50.i5Q.Gqit(state);
 
@@ -388,7 +388,7 @@ namespace hOX
         public static void rqaj(object a, object b)
         {
             var control = (g7i.Q7X)b;
-            urKD.rrKI fillPath = urKD.rrKI.YnMh(control.NqsW(), NrVy.prKz.Enpm(), Quaratia.Platform.BoxModel.BorderBox, 0d);
+            ShapeGeometry.ShapePath fillPath = ShapeGeometry.ShapePath.Rectangle(control.NqsW(), NrVy.prKz.Enpm(), Quaratia.Platform.BoxModel.BorderBox, 0d);
             Quaratia.Platform.ControlState state = control.State;
             bool isEnabled = !l50.i5Q.Gqit(state);
             bool isHovered = isEnabled && l50.i5Q.VqiC(state);
@@ -424,7 +424,7 @@ namespace hOX
             var canvas = (lrbk.FrbA)a;
             Brbv.Jrbh savedState = canvas.Save();
 
-            urKD.rrKI framePath = urKD.rrKI.OnMK(control.NqsW() + new DrxM.prxs(1d, 1d, -1d, -1d), 2d, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            ShapeGeometry.ShapePath framePath = ShapeGeometry.ShapePath.Rectangle(control.NqsW() + new DrxM.prxs(1d, 1d, -1d, -1d), 2d, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             Quaratia.Platform.ControlState state = control.State;
 
             XrKJ.WrKo borderColor;

@@ -400,7 +400,7 @@ namespace hUXG
 
             NOih.xOim view = cUSV().hUPM();
             // The 10-unit margin keeps the item clear of the view's edge after scrolling.
-            view.iOiC(item.Size.PMcx(location) + 10d, true);
+            view.iOiC(item.Size.SizeMove(location) + 10d, true);
         }
 
         protected void bUZT(int index, int subIndex)

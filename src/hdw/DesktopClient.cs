@@ -15,12 +15,6 @@ namespace hdw
     /// </summary>
     public class DesktopClient : Xdn
     {
-        private string documentPath;
-
-        /// <summary>
-        /// Starts with no document path, so a load with no startup file opens nothing and shows
-        /// the welcome screen.
-        /// </summary>
         public DesktopClient(WXG.XX8 window)
             : base(window, null, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard)
         {
@@ -29,7 +23,6 @@ namespace hdw
             vHC.rHT bridge = new vHC.rHT();
             bridge.Client = this;
             Bridge = bridge;
-            documentPath = null;
         }
 
         public WXG.XX8 Window
@@ -55,16 +48,13 @@ namespace hdw
         }
 
         /// <summary>
-        /// The window is made visible first; the welcome screen follows only when no document
-        /// path was set by startup.
+        /// The window is made visible first, then the welcome screen is shown; no stored document
+        /// is reopened at load.
         /// </summary>
         private void OnWindowLoad(object sender, EventArgs e)
         {
             ((Control)Window).Visible = true;
-            if (documentPath == null)
-            {
-                TdI.AppEngine.esm().tCsR(this);
-            }
+            TdI.AppEngine.esm().tCsR(this);
         }
 
         /// <summary>
@@ -144,7 +134,7 @@ namespace hdw
                 using (WebClient client = new WebClient())
                 {
                     client.Credentials = CredentialCache.DefaultCredentials;
-                    client.DownloadFile(documentPath, name);
+                    client.DownloadFile(path, name);
                 }
             }
             catch

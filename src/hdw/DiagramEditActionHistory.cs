@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace hdw
 {
-	public abstract partial class DiagramEditActionHistory : Ppf.opO
+	public abstract partial class Xdn : Ppf.opO
 	{
 		private void ClearAllHistory()
 		{
@@ -194,7 +194,7 @@ namespace hdw
 
 		public void RestoreState(fcl.Dcr info)
 		{
-			base.DCAH(info.hvwQ, default(Guid), false);
+			this.DCAH(info.hvwQ, default(Guid), false);
 			this.rCA5().om00(info.dvwI, null);
 			this.rCA5().EditAllAdaptive = info.Yvwl;
 			this.RestoreActiveDiagram(info);
@@ -213,7 +213,7 @@ namespace hdw
 				if (activeDiagram != null)
 				{
 					diagram = activeDiagram;
-					Quaratia.DocumentModel.Objects.DynamicPanel masterPanel = this.wxg(activeDiagram as OYs.oFz, info.WvwZ);
+					Quaratia.DocumentModel.Objects.DynamicPanel masterPanel = Xdn.wxg(activeDiagram as OYs.oFz, info.WvwZ);
 					if (masterPanel != null)
 					{
 						masterPanel.InAllStatesMode = true;

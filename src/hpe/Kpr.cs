@@ -232,7 +232,7 @@ namespace hpe
                     return;
             }
             AZb.TargetNode item = this.nGAY().fZq() as AZb.TargetNode;
-            this.SetSelectedWidget(item != null ? item.aOsL() : null);
+            this.SetSelectedWidget(item != null ? item.GetTargetInfo() : null);
         }
 
         protected virtual bool CanSelect()

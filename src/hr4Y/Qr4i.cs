@@ -160,7 +160,7 @@ namespace hr4Y
 
         public void fFXR()
         {
-            Gfg.FileHelper.I2RH(generatePath);
+            Gfg.FileHelper.DeleteDirectory(generatePath);
         }
 
         /// <summary>

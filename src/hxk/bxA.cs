@@ -332,7 +332,7 @@ namespace hxk
                 // item's box shifted up by 4 units (0, 4).
                 if (item.JM0().Current)
                 {
-                    new urKD.rrKI(2d, BoxModel.BorderBox).Tna7((zrxP.Erx4)item.xYLk());
+                    new ShapeGeometry.ShapePath(2d, BoxModel.BorderBox).PlainRectangle((zrxP.Erx4)item.xYLk());
                     XrKJ.WrKo brush = hOX.TOf.Uqam().Lq6L();
                     graphics.rF5z(brush.cnQc(2d), item.xYLk() - new xrnm.wrnp(0d, 4d));
                 }

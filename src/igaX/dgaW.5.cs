@@ -251,7 +251,7 @@ namespace igaX
       global::Geometry.Size2D imageSize = image.GetSize();
       // Images larger than 140 are shrunk to fit a 140 by 140 box; smaller images keep their own
       // size.
-      if (imageSize.JMcU(140.0))
+      if (imageSize.MoreThan(140.0))
       {
         global::Geometry.Rect scaled = eAZd.PAZt.YASL(image.GetImage(), new global::Geometry.Size2D(140.0, 140.0));
         preview.MUkO(scaled.Size);

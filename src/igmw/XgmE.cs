@@ -95,7 +95,7 @@ public class XgmE : WUWq.GridDefinition, Igmq.WgmM
         vOFS(buttonRow, true);
         IEnumerable<Guid> selectedIds = wLKK().pgos();
         dIDy.DesignDocument notes = wLKK().mghC().gyor();
-        foreach (Guid id in notes.fIDh())
+        foreach (Guid id in notes.GetPackageIds())
         {
             uOlo.mOlh note = notes.gODS(id);
             notesTable.CUXJ(new string[3]

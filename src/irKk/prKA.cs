@@ -12,7 +12,7 @@ namespace irKk
     using NrVy;
     using oUF;
     using qrxm;
-    using urKD;
+    using ShapeGeometry;
     using vrx0;
     using xrnm;
 
@@ -429,14 +429,14 @@ namespace irKk
             }
         }
 
-        private rrKI CreatePath(List<CrxQ> url7Pairs)
+        private ShapeGeometry.ShapePath CreatePath(List<CrxQ> url7Pairs)
         {
-            var result = new rrKI(null, BoxModel.BorderBox)
+            var result = new ShapeGeometry.ShapePath(null, BoxModel.BorderBox)
             {
                 BoxModel = this.ynUc
             };
-            result.dna3(url7Pairs.Select(x => x.xFQx()).ToList());
-            result.RnMC();
+            result.AddClosePath(url7Pairs.Select(x => x.xFQx()).ToList());
+            result.ClosePath();
             result.Snas(new prKz(this.cnUq));
             return result;
         }
@@ -445,7 +445,7 @@ namespace irKk
         {
         }
 
-        private rrKI ToPath(List<urxJ> link)
+        private ShapeGeometry.ShapePath ToPath(List<urxJ> link)
         {
             return this.CreatePath(link.Select(y => (CrxQ)y).ToList());
         }

@@ -74,7 +74,7 @@ namespace jK5
 			{
 		{
 					lrbk.FrbA c = a.OqSN();
-					urKD.rrKI d = new urKD.rrKI();
+					ShapeGeometry.ShapePath d = new ShapeGeometry.ShapePath();
 					xrnm.wrnp caretSize;
 					caretSize = new xrnm.wrnp(5, 4);
 					DrxM.prxs caretBounds;
@@ -83,7 +83,7 @@ namespace jK5
 					caretBounds = new DrxM.prxs(Width - caretSize.Width - 6, Height / 2 - caretSize.Height / 2 + 1, caretSize);
 					DrxM.prxs e;
 					e = caretBounds.Vcjt(0);
-					d.RnaG(e, 90, Quaratia.Platform.Drawing.TurnDirection.None);
+					d.Triangle(e, 90, Quaratia.Platform.Drawing.TurnDirection.None);
 					c.kFQ9(XrKJ.WrKo.InTI().mnQn(), d);
 				}
 			}

@@ -50,10 +50,10 @@ namespace jKL
 		private void OnPaintBackground(object a, N7s.v7P b)
 		{
 			lrbk.FrbA c = b.OqSN();
-			urKD.rrKI d = new urKD.rrKI();
+			ShapeGeometry.ShapePath d = new ShapeGeometry.ShapePath();
 			// The path is a fixed 127 by 32 rectangle at the origin, rounded on every corner by
 			// the face's radius.
-			d.onan(new DrxM.prxs(irxv.srxh.BcjK, new xrnm.wrnp(127, 32)), Face.CornerRadius, Quaratia.Platform.Position.All);
+			d.RoundedRectangle(new DrxM.prxs(irxv.srxh.BcjK, new xrnm.wrnp(127, 32)), Face.CornerRadius, Quaratia.Platform.Position.All);
 			// Fill colour is chosen in priority order: the first state test, then the host
 			// control's state, then the default.
 			c.kFQ9(((yYLP()) ? hOX.TOf.Uqam().mqkS() : ((HostControl.FYQh()) ? hOX.TOf.Uqam().Fqkl() : hOX.TOf.Uqam().Tqky())).mnQn(), d);

@@ -119,7 +119,7 @@ namespace jh7
 
             // Rows are added in the order U2tg yields the ids. An empty library set leaves the
             // grid empty and makes CFwU pass an empty sequence.
-            foreach (Guid libraryId in libraries.GetPackageIds())
+            foreach (Guid libraryId in libraries.Libraries)
             {
                 xzO library = libraries.UnOh(libraryId);
                 this.libraryGrid.mYj0(new string[]

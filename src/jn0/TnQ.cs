@@ -10,7 +10,7 @@ namespace jn0 {
 			DrxM.prxs bounds =xYLk().Jc7W();
 			// The rounded outline has a radius of 5 and clips the drawing that follows, which
 			// keeps the fill inside its corners.
-			urKD.rrKI outline =urKD.rrKI.OnMK(bounds,5,new NrVy.prKz(1),Quaratia.Platform.BoxModel.BorderBox,Quaratia.Platform.Position.All);
+			ShapeGeometry.ShapePath outline =ShapeGeometry.ShapePath.Rectangle(bounds,5,new NrVy.prKz(1),Quaratia.Platform.BoxModel.BorderBox,Quaratia.Platform.Position.All);
 			graphics.gFQB(outline,Quaratia.Platform.Drawing.CombineMode.Intersect);
 			XrKJ.WrKo themeColor =hOX.TOf.Uqam().BFU0();
 			// A 13-unit strip is filled along the left edge, and a divider line is drawn at x = 13

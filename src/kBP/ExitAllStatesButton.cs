@@ -16,7 +16,7 @@ namespace kBP
             var renderState = this.RenderState();
             using ( Editor.eGVt( graphics, false ) )
             {
-                var outer = urKD.rrKI.OnMK( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
+                var outer = ShapeGeometry.ShapePath.Rectangle( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
                 graphics.kFQ9( GetBackgroundColorFromButtonState( renderState ).mnQn(), outer );
                 hOX.TOf.XqMF( graphics, t7O.c77.exit_all_states, lrVk.hrVA.Center( t7O.c77.exit_all_states.Size, bounds ), renderState );
             }

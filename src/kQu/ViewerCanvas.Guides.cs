@@ -556,8 +556,8 @@ namespace kQu
             }
             protected override void Render(lrbk.FrbA graphics, DrxM.prxs bounds)
             {
-                var box = new urKD.rrKI(new NrVy.prKz(1), Quaratia.Platform.BoxModel.BorderBox);
-                box.Tna7((zrxP.Erx4)bounds);
+                var box = new ShapeGeometry.ShapePath(new NrVy.prKz(1), Quaratia.Platform.BoxModel.BorderBox);
+                box.PlainRectangle((zrxP.Erx4)bounds);
                 graphics.kFQ9(new FrKM.ErKs(XrKJ.WrKo.fnUz(230, hOX.TOf.Uqam().FqAO())), box);
                 graphics.yF5q(hOX.TOf.Uqam().dqkP().cnQc(1), box);
                 var textBounds = new DrxM.prxs(bounds.X + 2, bounds.Y + 3, bounds.Width - 4, bounds.Height - 4);

@@ -431,7 +431,7 @@ namespace kvU
 				{
 					color = activeColor;
 				}
-				frbA.kFQ9(new FrKM.ErKs(color), urKD.rrKI.dnMZ(new DrxM.prxs((double)x, 21.0, 10.0, 10.0), 0.0, BoxModel.BorderBox));
+				frbA.kFQ9(new FrKM.ErKs(color), ShapeGeometry.ShapePath.Ellipse(new DrxM.prxs((double)x, 21.0, 10.0, 10.0), 0.0, BoxModel.BorderBox));
 				x += spacing;
 				index++;
 			}
@@ -449,7 +449,7 @@ namespace kvU
 				// The arrow is vertically aligned with the third child of bodyStack, 10 units
 				// above its top.
 				double arrowY = this.bodyStack.YYUQ(2).Y - 10.0;
-				urKD.rrKI path = new urKD.rrKI(new srxh[]
+				ShapeGeometry.ShapePath path = new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(25.0, arrowY + 10.0),
 					new srxh(10.0, arrowY),
@@ -469,7 +469,7 @@ namespace kvU
 			{
 				double arrowX = this.Width - 10.0;
 				double arrowY = this.bodyStack.YYUQ(2).Y - 10.0;
-				urKD.rrKI path = new urKD.rrKI(new srxh[]
+				ShapeGeometry.ShapePath path = new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(arrowX - 15.0, arrowY + 10.0),
 					new srxh(arrowX, arrowY),
@@ -482,7 +482,7 @@ namespace kvU
 			}
 			using (lrVk.hrVA.xnvt(frbA, new VrxX.brxf(true, 0.0, 0.0, 10.0, 0.0, null), this.xYLk()))
 			{
-				frbA.yF5q(XrKJ.WrKo.WnfR().cnQc(3.0), urKD.rrKI.OnMK(new DrxM.prxs((double)left, (double)top, width, height), 3.0, new prKz?(new prKz(0.0)), BoxModel.BorderBox, Quaratia.Platform.Position.All));
+				frbA.yF5q(XrKJ.WrKo.WnfR().cnQc(3.0), ShapeGeometry.ShapePath.Rectangle(new DrxM.prxs((double)left, (double)top, width, height), 3.0, new prKz?(new prKz(0.0)), BoxModel.BorderBox, Quaratia.Platform.Position.All));
 			}
 		}
 
@@ -497,7 +497,7 @@ namespace kvU
 			base.OnPaint(c);
 			if (this.useSimpleBorder)
 			{
-				urKD.rrKI border = urKD.rrKI.YnMh(this.bodyStack.xYLk(), new prKz?(new prKz(1.0)), BoxModel.BorderBox, this.bodyStack.CornerRadius);
+				ShapeGeometry.ShapePath border = ShapeGeometry.ShapePath.Rectangle(this.bodyStack.xYLk(), new prKz?(new prKz(1.0)), BoxModel.BorderBox, this.bodyStack.CornerRadius);
 				frbA.yF5q(new Rendering.Stroke(XrKJ.WrKo.WnfR()), border);
 			}
 			// The final step has no dots and always uses the Normal shape, so it stops here.
@@ -511,13 +511,13 @@ namespace kvU
 				double arrowY = this.bodyStack.YYUQ(2).Y - 10.0;
 				// A filled triangle in the body colour covers the body's edge where the arrow
 				// joins it; then the outline is stroked over it.
-				frbA.kFQ9(new FrKM.ErKs(hOX.TOf.Uqam().TourPopUpBodyColor), new urKD.rrKI(new srxh[]
+				frbA.kFQ9(new FrKM.ErKs(hOX.TOf.Uqam().TourPopUpBodyColor), new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(10.0, arrowY),
 					new srxh(35.0, arrowY - 16.666666666666668),
 					new srxh(35.0, arrowY + 16.666666666666668)
 				}));
-				urKD.rrKI arrow = new urKD.rrKI(new srxh[]
+				ShapeGeometry.ShapePath arrow = new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(25.0, arrowY + 10.0),
 					new srxh(10.0, arrowY),
@@ -529,13 +529,13 @@ namespace kvU
 			if (shape == PopupShape.ArrowRight)
 			{
 				double arrowY = this.bodyStack.YYUQ(2).Y - 10.0;
-				frbA.kFQ9(new FrKM.ErKs(hOX.TOf.Uqam().TourPopUpBodyColor), new urKD.rrKI(new srxh[]
+				frbA.kFQ9(new FrKM.ErKs(hOX.TOf.Uqam().TourPopUpBodyColor), new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(arrowX, arrowY),
 					new srxh(arrowX - 25.0, arrowY - 16.666666666666668),
 					new srxh(arrowX - 25.0, arrowY + 16.666666666666668)
 				}));
-				urKD.rrKI arrow = new urKD.rrKI(new srxh[]
+				ShapeGeometry.ShapePath arrow = new ShapeGeometry.ShapePath(new srxh[]
 				{
 					new srxh(arrowX - 15.0, arrowY + 10.0),
 					new srxh(arrowX, arrowY),

@@ -99,7 +99,7 @@ namespace lMo
             if (Editor.cMjt() is OSi.xSy currentTool) currentTool.qyxs(false);
         }
 
-        public override bool FCU2(AxKeys key)
+        public override bool KeyDown(AxKeys key)
         {
             var selection = Selection;
 
@@ -133,43 +133,43 @@ namespace lMo
             {
                 case AxKeys.Back:
                 case AxKeys.Delete:
-                    return DeleteSelectedVectorPoints(false) ? true : base.FCU2(key);
+                    return DeleteSelectedVectorPoints(false) ? true : base.KeyDown(key);
                 case AxKeys.Tab:
                 case AxKeys.Shift | AxKeys.Tab:
-                    return bysI(DNa.wNu.aTbz(key)) ? true : base.FCU2(key);
+                    return bysI(DNa.wNu.aTbz(key)) ? true : base.KeyDown(key);
                 case AxKeys.Enter:
-                    return mysE() ? true : base.FCU2(key);
+                    return mysE() ? true : base.KeyDown(key);
                 // Escape, Enter and Tab act on the selection only while it is in point-editing
                 // mode; when a handler returns false the key falls through to the base handler so
                 // the normal tool behaviour still applies.
                 case AxKeys.Escape:
-                    return oysG() ? true : base.FCU2(key);
+                    return oysG() ? true : base.KeyDown(key);
                 case AxKeys.Left:
-                    return MoveVectorPoints(Direction.Left, false) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Left, false) ? true : base.KeyDown(key);
                 case AxKeys.Up:
-                    return MoveVectorPoints(Direction.Up, false) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Up, false) ? true : base.KeyDown(key);
                 case AxKeys.Right:
-                    return MoveVectorPoints(Direction.Right, false) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Right, false) ? true : base.KeyDown(key);
                 case AxKeys.Down:
-                    return MoveVectorPoints(Direction.Down, false) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Down, false) ? true : base.KeyDown(key);
                 case AxKeys.Shift | AxKeys.Left:
                 case AxKeys.Control | AxKeys.Left:
                 case AxKeys.Command | AxKeys.Left:
-                    return MoveVectorPoints(Direction.Left, true) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Left, true) ? true : base.KeyDown(key);
                 case AxKeys.Shift | AxKeys.Up:
                 case AxKeys.Control | AxKeys.Up:
                 case AxKeys.Command | AxKeys.Up:
-                    return MoveVectorPoints(Direction.Up, true) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Up, true) ? true : base.KeyDown(key);
                 case AxKeys.Shift | AxKeys.Right:
                 case AxKeys.Control | AxKeys.Right:
                 case AxKeys.Command | AxKeys.Right:
-                    return MoveVectorPoints(Direction.Right, true) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Right, true) ? true : base.KeyDown(key);
                 case AxKeys.Shift | AxKeys.Down:
                 case AxKeys.Control | AxKeys.Down:
                 case AxKeys.Command | AxKeys.Down:
-                    return MoveVectorPoints(Direction.Down, true) ? true : base.FCU2(key);
+                    return MoveVectorPoints(Direction.Down, true) ? true : base.KeyDown(key);
                 default:
-                    return base.FCU2(key);
+                    return base.KeyDown(key);
             }
         }
 

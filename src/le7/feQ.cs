@@ -118,7 +118,7 @@ namespace le7
                     {
                         OBr.ChangeSet changes;
                         teamController.DvmU(commitIds, out changes);
-                        IEnumerable<System.Guid> source = changes.D0Vy();
+                        IEnumerable<System.Guid> source = changes.ChangedIds;
                         // When changes are only being sent, packages marked by Q02s are kept as
                         // well as those passing q02J. In both cases they are added to the changed
                         // set below, so they go out with this commit.
@@ -194,7 +194,7 @@ namespace le7
             // allIds is the union of the commit, local and purge sets without duplicates. The
             // dialog uses it for the full file list.
             IEnumerable<System.Guid> allIds = Wgh.zgc.OTqZ<System.Guid>(new Jr9.brh<System.Guid>(packageIds).JTOa(new Jr9.brh<System.Guid>(localIds)), new Jr9.brh<System.Guid>(purgeIds));
-            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ChangeSet)changes).D0Vy(), (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s()));
+            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ChangeSet)changes).ChangedIds, (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s()));
             IEnumerable<vzf.wzO> fileInfo = GetFileInfos(allIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo2 = GetFileInfos(purgeIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo3 = GetFileInfos(localIds, ((Ppf.opO)client).rCA5());

@@ -93,9 +93,9 @@ namespace lrV7
             }
         }
 
-        private static List<urKD.rrKI> ToRenderNodes(List<drV4.QrVE> regions)
+        private static List<ShapeGeometry.ShapePath> ToRenderNodes(List<drV4.QrVE> regions)
         {
-            var convert = new List<urKD.rrKI>();
+            var convert = new List<ShapeGeometry.ShapePath>();
             foreach (var regionSelection in regions)
             {
                 switch (regionSelection)
@@ -168,7 +168,7 @@ namespace lrV7
             return FHt.jHD.c2ed(FHt.jHD.G2Em(rs, static curve => curve.KnDi));
         }
 
-        public static urKD.rrKI UnNN<TCurve>(List<TCurve> curves, bool asIs, bool refresh = true)
+        public static ShapeGeometry.ShapePath UnNN<TCurve>(List<TCurve> curves, bool asIs, bool refresh = true)
             where TCurve : vrx0.CrxQ
         {
             // A null or empty curve list gives no node rather than an empty one.
@@ -186,15 +186,15 @@ namespace lrV7
                 ? FHt.jHD.Select<TCurve, vrx0.CrxQ>(curves, static x => (vrx0.CrxQ) x)
                 : drnJ.trno.icEh(curves);
 
-            var  rootNode = new urKD.rrKI((NrVy.prKz?) null, Quaratia.Platform.BoxModel.BorderBox);
+            var  rootNode = new ShapeGeometry.ShapePath((NrVy.prKz?) null, Quaratia.Platform.BoxModel.BorderBox);
             rootNode.Snas(new NrVy.prKz(1.0));
             rootNode.BoxModel = Quaratia.Platform.BoxModel.BorderBox;
-            rootNode.LnaF(FHt.jHD.c2ed(FHt.jHD.Select(triggers, static x => x.xFQx())), false);
+            rootNode.CopyPaths(FHt.jHD.c2ed(FHt.jHD.Select(triggers, static x => x.xFQx())), false);
             if (refresh)
             {
                 // refresh is false for circles and paths, which leaves the RnMC call to the
                 // caller.
-                rootNode.RnMC();
+                rootNode.ClosePath();
             }
 
             return rootNode;

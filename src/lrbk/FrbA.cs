@@ -11,9 +11,9 @@ namespace lrbk
 
         void dF52(Rendering.Stroke pen, irxv.srxh start, irxv.srxh end);
 
-        void kFQ9(PrKP.xrK4 brush, urKD.rrKI path);
+        void kFQ9(PrKP.xrK4 brush, ShapeGeometry.ShapePath path);
 
-        void yF5q(Rendering.Stroke pen, urKD.rrKI path);
+        void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath path);
 
         void FFQe(string text, orKY.DrKi baseFont, PrKP.xrK4 brush, DrxM.prxs bounds);
 
@@ -57,9 +57,9 @@ namespace lrbk
 
         void gFQB(DrxM.prxs rect, Quaratia.Platform.Drawing.CombineMode mode);
 
-        void gFQB(urKD.rrKI path, Quaratia.Platform.Drawing.CombineMode mode);
+        void gFQB(ShapeGeometry.ShapePath path, Quaratia.Platform.Drawing.CombineMode mode);
 
-        void gFQB(System.Collections.Generic.IEnumerable<urKD.rrKI> paths, Quaratia.Platform.Drawing.CombineMode mode, bool flag);
+        void gFQB(System.Collections.Generic.IEnumerable<ShapeGeometry.ShapePath> paths, Quaratia.Platform.Drawing.CombineMode mode, bool flag);
 
         xrnm.wrnp YFQT(string text, orKY.DrKi font, double width, bool wrap = true);
 
@@ -73,13 +73,13 @@ namespace lrbk
 
         DrxM.prxs gF5Z();
 
-        void GFQl(PrKP.xrK4 brush, System.Collections.Generic.List<urKD.rrKI> paths);
+        void GFQl(PrKP.xrK4 brush, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths);
 
         System.Collections.Generic.IEnumerable<DrxM.prxs> GF5b();
 
         void WFQC(zrxP.Erx4 first, zrxP.Erx4 second);
 
-        void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<urKD.rrKI> paths);
+        void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths);
 
         void Clear(XrKJ.WrKo color);
 
@@ -105,7 +105,7 @@ namespace lrbk
 
         DrxM.prxs AFQP(DrxM.prxs rect, VrxX.brxf textStyle);
 
-        void KFQF(DrxM.prxs rect, System.Collections.Generic.List<urKD.rrKI> paths, double offset, VrxX.brxf style);
+        void KFQF(DrxM.prxs rect, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths, double offset, VrxX.brxf style);
 
         double gF5Q();
 

@@ -186,7 +186,7 @@ namespace lyUF
             object item,
             bool option = false)
         {
-            IEnumerable<eI6b.FI6j> selection = eIpl.DiagramObjectExtensions.sIzG(eIpl.DiagramObjectExtensions.Descendants(widgets, true, option, false, true, false, false, null));
+            IEnumerable<eI6b.FI6j> selection = eIpl.DiagramObjectExtensions.Visible(eIpl.DiagramObjectExtensions.Descendants(widgets, true, option, false, true, false, false, null));
             var related = eVaz.mVap.DVkI<UO8i.zO8b>(eVaz.mVap.mVkR<eI6b.FI6j, UO8i.zO8b>(selection, (eI6b.FI6j obj) => obj.UI8e(), false));
             ((dArd.nArt)editor).WArh(eVaz.mVap.VVCV<UO8i.zO8b>(eVaz.mVap.gV7p<UO8i.zO8b>(related, new UO8i.zO8b[] { (UO8i.zO8b)item })));
         }

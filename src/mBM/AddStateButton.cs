@@ -19,7 +19,7 @@ namespace mBM
 
             using ( Editor.eGVt( graphics, false ) )
             {
-                var outer = urKD.rrKI.OnMK( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
+                var outer = ShapeGeometry.ShapePath.Rectangle( bounds, 4.0, null, BoxModel.BorderBox, Position.All );
                 var backgroundColor = GetBackgroundColorFromButtonState( renderState );
                 graphics.kFQ9( backgroundColor.mnQn(), outer );
 

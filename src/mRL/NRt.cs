@@ -451,14 +451,14 @@ namespace mRL {
         }
 
         public void X2tV(global::HrrX.Brrf context) {
-            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.YgYd(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.Included(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
                 obj.Xgj8(context);
             }
         }
 
         public void j2tD() {
             this.PageFragment.LgRM();
-            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.YgYd(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.Included(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
                 obj.Ogjt();
             }
         }
@@ -788,7 +788,7 @@ namespace mRL {
         }
 
         public void M2zO(global::lrbk.FrbA graphics, global::DrxM.prxs bounds, bool fillBackground) {
-            global::urKD.rrKI region = global::urKD.rrKI.CnMo(bounds, 0D, global::Quaratia.Platform.BoxModel.BorderBox);
+            global::ShapeGeometry.ShapePath region = global::ShapeGeometry.ShapePath.PlainRectangle(bounds, 0D, global::Quaratia.Platform.BoxModel.BorderBox);
             if ((fillBackground == false)) {
                 graphics.kFQ9(global::XrKJ.WrKo.WnfR().mnQn(), region);
                 return;

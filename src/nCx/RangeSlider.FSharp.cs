@@ -79,8 +79,8 @@ namespace nCx
         public override void OnPaint(N7s.v7P painter)
         {
             var canvas = painter.OqSN();
-            var clip = new urKD.rrKI(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
-            clip.onan((zrxP.Erx4)CYQ8(), hOX.TOf.Current.XqVc() / 2d, Quaratia.Platform.Position.All);
+            var clip = new ShapeGeometry.ShapePath(default(NrVy.prKz?), Quaratia.Platform.BoxModel.BorderBox);
+            clip.RoundedRectangle((zrxP.Erx4)CYQ8(), hOX.TOf.Current.XqVc() / 2d, Quaratia.Platform.Position.All);
             // The rounded clip is set before either fill so the track and progress bar both take
             // the rounded corners.
             canvas.gFQB(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);

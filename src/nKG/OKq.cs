@@ -24,7 +24,7 @@ using OXk;
 using P57;
 using prKE;
 using Rrkv;
-using urKD;
+using ShapeGeometry;
 using vrx0;
 using xrnm;
 using XrKJ;
@@ -254,7 +254,7 @@ public class OKq : Gwu
 				srxh origin = new srxh(x + 7, y + 7);
 				if (HoverIndex == index)
 				{
-					rrKI highlight = rrKI.YnMh(new prxs(x, y, 35.0, 35.0), null, BoxModel.BorderBox, 0.0);
+					ShapeGeometry.ShapePath highlight = ShapeGeometry.ShapePath.Rectangle(new prxs(x, y, 35.0, 35.0), null, BoxModel.BorderBox, 0.0);
 					a.kFQ9(TOf.Uqam().HighlightColor.mnQn(), highlight);
 				}
 				PaintShape(a, shapes[index], new prxs(origin, iconSize));

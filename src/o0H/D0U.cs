@@ -356,17 +356,17 @@ namespace o0H
 				irxv.srxh firstHandle;
 				irxv.srxh secondHandle;
 				Quaratia.DocumentModel.Objects.Connector.GetCubicBezierHandlesFromMiddleControlPoint(this.previewPoints[0], this.previewPoints[1], middlePoint, out firstHandle, out secondHandle);
-				urKD.rrKI path = new urKD.rrKI((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
+				ShapeGeometry.ShapePath path = new ShapeGeometry.ShapePath((NrVy.prKz?)null, Quaratia.Platform.BoxModel.BorderBox);
 				path.Snas(new NrVy.prKz(1.0));
 				path.BoxModel = Quaratia.Platform.BoxModel.Pre7;
-				path.gnMz(new irxv.srxh[] { this.previewPoints[0], firstHandle, secondHandle, this.previewPoints[1] }, true);
+				path.Bezier(new irxv.srxh[] { this.previewPoints[0], firstHandle, secondHandle, this.previewPoints[1] }, true);
 				canvas.yF5q(pen, path);
 				return;
 			}
 			// The routed points are replaced by the result of xnMB with 1.0, so every repaint
 			// during the same drag works from the previous paint's output rather than from the
 			// grid route.
-			this.previewPoints = FHt.jHD.c2ed<irxv.srxh>(urKD.rrKI.xnMB(this.previewPoints.ToArray(), 1.0));
+			this.previewPoints = FHt.jHD.c2ed<irxv.srxh>(ShapeGeometry.ShapePath.AdaptedPoints(this.previewPoints.ToArray(), 1.0));
 			canvas.qF5t(pen, FHt.jHD.T2ep<irxv.srxh>(FHt.jHD.Select<irxv.srxh, irxv.srxh>(this.previewPoints, point => point)));
 		}
 

@@ -205,8 +205,8 @@ namespace oP5 {
 		/// </summary>
 		void OnSelectionPaint(object tpSender, N7s.v7P tEe) {
 			var tpInfoPanel=(Qw3.kwG) tpSender;
-			var bdgMasterColor=new urKD.rrKI(1, BoxModel.BorderBox);
-			bdgMasterColor.onan((zrxP.Erx4)tpInfoPanel.CYQ8(), 2, Position.All);
+			var bdgMasterColor=new ShapeGeometry.ShapePath(1, BoxModel.BorderBox);
+			bdgMasterColor.RoundedRectangle((zrxP.Erx4)tpInfoPanel.CYQ8(), 2, Position.All);
 			lrbk.FrbA tpGraphics=tEe.OqSN();
 			XrKJ.WrKo tWgpMasterColor = hOX.TOf.Uqam().PrimaryBorderColor;
 			tpGraphics.yF5q(tWgpMasterColor.cnQc(1), bdgMasterColor);

@@ -81,14 +81,14 @@ namespace orK9
             SerializePoints(points);
         }
 
-        public void aF5G(Rendering.Stroke pen, List<urKD.rrKI> paths)
+        public void aF5G(Rendering.Stroke pen, List<ShapeGeometry.ShapePath> paths)
         {
             WriteInstruction(Instructions.GfxDrawMultiplePath);
             SerializePen(pen);
             SerializePaths(paths);
         }
 
-        public void yF5q(Rendering.Stroke pen, urKD.rrKI path)
+        public void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath path)
         {
             WriteInstruction(Instructions.GfxDrawPath);
             SerializePen(pen);
@@ -135,14 +135,14 @@ namespace orK9
             SerializeToRectangle(rectangle);
         }
 
-        public void GFQl(PrKP.xrK4 brush, List<urKD.rrKI> paths)
+        public void GFQl(PrKP.xrK4 brush, List<ShapeGeometry.ShapePath> paths)
         {
             WriteInstruction(Instructions.GfxFillMultiplePath);
             SerializeBrush(brush);
             SerializePaths(paths);
         }
 
-        public void kFQ9(PrKP.xrK4 brush, urKD.rrKI path)
+        public void kFQ9(PrKP.xrK4 brush, ShapeGeometry.ShapePath path)
         {
             WriteInstruction(Instructions.GfxFillPath);
             SerializeBrush(brush);

@@ -348,7 +348,7 @@ namespace orK9
             return new Rendering.Stroke(DeserializeColor(), width);
         }
 
-        private void SerializePaths(List<urKD.rrKI> paths)
+        private void SerializePaths(List<ShapeGeometry.ShapePath> paths)
         {
             SerializeToUint16(paths.Count);
             foreach (var figure in paths)
@@ -357,10 +357,10 @@ namespace orK9
             }
         }
 
-        private List<urKD.rrKI> DeserializePaths()
+        private List<ShapeGeometry.ShapePath> DeserializePaths()
         {
             var count = DeserializeFromUint16();
-            var paths = new List<urKD.rrKI>();
+            var paths = new List<ShapeGeometry.ShapePath>();
             for (int i = 0; i < count; i++)
             {
                 var path = DeserializePath();
@@ -396,7 +396,7 @@ namespace orK9
         /// The segment count goes first, then per segment a type byte and its fields; an unknown
         /// segment type throws after the count and earlier segments are already written.
         /// </summary>
-        private void SerializePath(urKD.rrKI path)
+        private void SerializePath(ShapeGeometry.ShapePath path)
         {
             SerializeToUint16(FHt.jHD.Count(path.TnaU()));
             foreach (var segment in path.TnaU())
@@ -405,7 +405,7 @@ namespace orK9
                 {
                     case Quaratia.Platform.Drawing.PathDataType.Arc:
                         {
-                            var pathArc = (urKD.rrKI.brvS)segment;
+                            var pathArc = (ShapeGeometry.ShapePath.ArcSegment)segment;
                             SerializeToTypes(Types.PathDataTypeArc);
                             SerializeToDouble(pathArc.X);
                             SerializeToDouble(pathArc.Y);
@@ -421,7 +421,7 @@ namespace orK9
                     case Quaratia.Platform.Drawing.PathDataType.Ellipse:
                         {
                             SerializeToTypes(Types.PathDataTypeEllipse);
-                            var pathEllipse = (urKD.rrKI.Trvk)segment;
+                            var pathEllipse = (ShapeGeometry.ShapePath.EllipseSegment)segment;
                             SerializeToDouble(pathEllipse.X);
                             SerializeToDouble(pathEllipse.Y);
                             SerializeToDouble(pathEllipse.Width);
@@ -430,7 +430,7 @@ namespace orK9
                         }
                     case Quaratia.Platform.Drawing.PathDataType.Line:
                         {
-                            var pathLine = (urKD.rrKI.Grvh)segment;
+                            var pathLine = (ShapeGeometry.ShapePath.LineSegment)segment;
                             SerializeToTypes(Types.PathDataTypeLine);
                             SerializeToDouble(pathLine.Start.X);
                             SerializeToDouble(pathLine.Start.Y);
@@ -441,7 +441,7 @@ namespace orK9
                     case Quaratia.Platform.Drawing.PathDataType.Bezier:
                         {
                             SerializeToTypes(Types.PathDataTypeBezier);
-                            var pathBezier = (urKD.rrKI.WrvT)segment;
+                            var pathBezier = (ShapeGeometry.ShapePath.BezierSegment)segment;
                             SerializePoints(pathBezier.ControlPoints);
                             break;
                         }
@@ -451,12 +451,12 @@ namespace orK9
             }
         }
 
-        private urKD.rrKI DeserializePath()
+        private ShapeGeometry.ShapePath DeserializePath()
         {
             var count = DeserializeFromUint16();
             // The path has no bounds value and uses the border box; segments are appended in
             // stream order.
-            var path = new urKD.rrKI(default(Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            var path = new ShapeGeometry.ShapePath(default(Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             for (int i = 0; i < count; i++)
             {
                 var type = DeserializeToTypes();
@@ -470,18 +470,18 @@ namespace orK9
                             var height = DeserializeFromDouble();
                             var arcParameter1 = DeserializeFromDouble();
                             var arcParameter2 = DeserializeFromDouble();
-                            path.BnMM(x, y, width, height, arcParameter1, arcParameter2);
+                            path.ArcBy(x, y, width, height, arcParameter1, arcParameter2);
                             break;
                         }
                     case Types.PathDataTypeClose:
-                        path.RnMC();
+                        path.ClosePath();
                         break;
                     case Types.PathDataTypeBezier:
                         {
                             var points = DeserializePoints();
                             // The flag passed with the points is fixed for every Bezier segment
                             // read back.
-                            path.gnMz(points, true);
+                            path.Bezier(points, true);
                             break;
                         }
                     case Types.PathDataTypeEllipse:
@@ -490,7 +490,7 @@ namespace orK9
                             var y = DeserializeFromDouble();
                             var width = DeserializeFromDouble();
                             var height = DeserializeFromDouble();
-                            path.TnMH(x, y, width, height);
+                            path.EllipseBy(x, y, width, height);
                             break;
                         }
                     case Types.PathDataTypeLine:
@@ -499,7 +499,7 @@ namespace orK9
                             var y1 = DeserializeFromDouble();
                             var x2 = DeserializeFromDouble();
                             var y2 = DeserializeFromDouble();
-                            path.hnMD(x1, y1, x2, y2);
+                            path.LineTo(x1, y1, x2, y2);
                             break;
                         }
                     default:

@@ -20,7 +20,7 @@ using sO9;
 using System;
 using U75;
 using TextFormatting;
-using urKD;
+using ShapeGeometry;
 using XrKJ;
 using xrnm;
 using YCl;
@@ -401,8 +401,8 @@ namespace pCw
                 double? radius = CornerRadius;
                 if (radius.HasValue)
                 {
-                    rrKI clip = new rrKI(default(prKz?), BoxModel.BorderBox);
-                    clip.onan((Erx4)xYLk(), CornerRadius.Value, Position.All);
+                    ShapeGeometry.ShapePath clip = new ShapeGeometry.ShapePath(default(prKz?), BoxModel.BorderBox);
+                    clip.RoundedRectangle((Erx4)xYLk(), CornerRadius.Value, Position.All);
                     // The rounded clip replaces any clip already in effect, so the image and the
                     // hint are cut to the rounded shape.
                     e.OqSN().gFQB(clip, CombineMode.Replace);
@@ -455,7 +455,7 @@ namespace pCw
             // drawn on top of them. The delete button is drawn after, so it sits above everything.
             if (ShowFrame)
             {
-                rrKI frame = rrKI.YnMh((object)FrameBounds, new prKz?(new prKz(0d)), BoxModel.BorderBox, 0d);
+                ShapeGeometry.ShapePath frame = ShapeGeometry.ShapePath.Rectangle((object)FrameBounds, new prKz?(new prKz(0d)), BoxModel.BorderBox, 0d);
                 // In the faded state the background alpha is set to 51, about 20 percent, which
                 // matches the 0.2 content opacity.
                 WrKo background = yYLP() ? TOf.Uqam().PrimaryBackgroundColor : TOf.Uqam().PrimaryBackgroundColor.WithAlpha(51d);

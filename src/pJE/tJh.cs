@@ -538,7 +538,7 @@ namespace pJE
 
         public void E0ww(Oxxk.dxxN visitor)
         {
-            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
                 while (enumerator.MoveNext())
                 {
                     enumerator.Current.I0Mm(visitor);
@@ -548,7 +548,7 @@ namespace pJE
         public void f0wt()
         {
             PageFragment.s0xA();
-            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Visible(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
                 while (enumerator.MoveNext())
                 {
                     enumerator.Current.c0MW();

@@ -270,10 +270,10 @@ namespace pMw
                 if (view.PHP()) {
                     // 対象の未指定箇所削除。
                     InfoToAction();
-                    SetTargetPath(view.aOsL());
+                    SetTargetPath(view.GetTargetInfo());
                 }
                 else {
-                    RemoveTargetPath(view.aOsL());
+                    RemoveTargetPath(view.GetTargetInfo());
                 }
 
                 UpdateFrameState();

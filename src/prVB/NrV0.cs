@@ -336,9 +336,9 @@ namespace prVB
             }
         }
 
-        public void Enbx(IEnumerable<urKD.rrKI> a, LU5 b)
+        public void Enbx(IEnumerable<ShapeGeometry.ShapePath> a, LU5 b)
         {
-            foreach (urKD.rrKI item in a)
+            foreach (ShapeGeometry.ShapePath item in a)
             {
                 AddPathData(item.TnaU());
             }
@@ -463,17 +463,17 @@ namespace prVB
         /// Only the first item emits a move, and later items continue from wherever the previous
         /// item ended. rotation stays 0 for every item and is only added to TrueArc rotation.
         /// </summary>
-        private void AddPathData(IEnumerable<urKD.rrKI.srvn> pathData)
+        private void AddPathData(IEnumerable<ShapeGeometry.ShapePath.PathSegment> pathData)
         {
             bool started = false;
-            foreach (urKD.rrKI.srvn item in pathData)
+            foreach (ShapeGeometry.ShapePath.PathSegment item in pathData)
             {
                 double rotation = 0.0;
                 switch (item.PathType)
                 {
                     case PathDataType.Arc:
                         {
-                            urKD.rrKI.brvS arc = (urKD.rrKI.brvS)item;
+                            ShapeGeometry.ShapePath.ArcSegment arc = (ShapeGeometry.ShapePath.ArcSegment)item;
                             wrnp size = new wrnp(arc.Width, arc.Height);
                             prxs bounds = new prxs(arc.X, arc.Y, size);
                             LU5 transform = bounds.qFWI();
@@ -495,7 +495,7 @@ namespace prVB
                         break;
                     case PathDataType.Line:
                         {
-                            urKD.rrKI.Grvh line = (urKD.rrKI.Grvh)item;
+                            ShapeGeometry.ShapePath.LineSegment line = (ShapeGeometry.ShapePath.LineSegment)item;
                             if (!started)
                             {
                                 Knb1(line.Start);
@@ -506,7 +506,7 @@ namespace prVB
                         }
                     case PathDataType.Bezier:
                         {
-                            irxv.srxh[] controlPoints = ((urKD.rrKI.WrvT)item).ControlPoints;
+                            irxv.srxh[] controlPoints = ((ShapeGeometry.ShapePath.BezierSegment)item).ControlPoints;
                             if (!started)
                             {
                                 Knb1(controlPoints[0]);
@@ -517,7 +517,7 @@ namespace prVB
                         }
                     case PathDataType.PolyBezier:
                         {
-                            irxv.srxh[] controlPoints = ((urKD.rrKI.WrvT)item).ControlPoints;
+                            irxv.srxh[] controlPoints = ((ShapeGeometry.ShapePath.BezierSegment)item).ControlPoints;
                             if (!started)
                             {
                                 Knb1(controlPoints[0]);
@@ -534,7 +534,7 @@ namespace prVB
                         }
                     case PathDataType.TrueArc:
                         {
-                            urKD.rrKI.Yrvg trueArc = (urKD.rrKI.Yrvg)item;
+                            ShapeGeometry.ShapePath.TrueArcSegment trueArc = (ShapeGeometry.ShapePath.TrueArcSegment)item;
                             if (!started)
                             {
                                 irxv.srxh start = new irxv.srxh(trueArc.vI7C(), trueArc.XI7t());

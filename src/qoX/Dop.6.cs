@@ -390,7 +390,7 @@ namespace qoX
 				this.Vvs5(FxDB.bJku(363446) + ids.Count<Guid>().ToString());
 				List<Guid> collected = new List<Guid>();
 				result = this.IvWZ(ids);
-				collected.AddRange(result.D0Vy());
+				collected.AddRange(result.ChangedIds);
 				brh<Guid> remaining = new brh<Guid>(collected);
 				// What is left is only the ids the lookup added beyond those asked for. For
 				// example, asking for {A} and getting {A, B} leaves {B}.

@@ -41,10 +41,10 @@ namespace qrnZ {
         /// </summary>
         public void Dispose() {
         }
-        public void yF5q(Rendering.Stroke pen, urKD.rrKI path) => aF5G(pen, new System.Collections.Generic.List<urKD.rrKI>{
+        public void yF5q(Rendering.Stroke pen, ShapeGeometry.ShapePath path) => aF5G(pen, new System.Collections.Generic.List<ShapeGeometry.ShapePath>{
             path
         });
-        public void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<urKD.rrKI> paths) {
+        public void aF5G(Rendering.Stroke pen, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths) {
             Rendering.Stroke adjustedRect = pen.WithOpacity(Saturation);
             pF57().aF5G(adjustedRect, paths);
         }
@@ -54,7 +54,7 @@ namespace qrnZ {
         public bool nF5A() => flag;
         public void cF5R(bool value) => flag = value;
 
-        public void kFQ9(PrKP.xrK4 brush, urKD.rrKI path) {
+        public void kFQ9(PrKP.xrK4 brush, ShapeGeometry.ShapePath path) {
             // Calls c2cO with -Saturation and a 1e-05 tolerance, and a true result makes the fill
             // do nothing at all. The same test guards GFQl, while FFQe and the outline calls keep
             // drawing with the adjusted colours.
@@ -64,7 +64,7 @@ namespace qrnZ {
             PrKP.xrK4 adjustedBrush = brush.jnUh(Saturation);
             pF57().kFQ9(adjustedBrush, path);
         }
-        public void GFQl(PrKP.xrK4 brush, System.Collections.Generic.List<urKD.rrKI> paths) {
+        public void GFQl(PrKP.xrK4 brush, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths) {
             if (oUF.KU1.c2cO(-Saturation, 1e-05)) {
                 return;
             }
@@ -84,9 +84,9 @@ namespace qrnZ {
         public void FFQD(PrKP.xrK4 brush, double x, double y, double width, double height) {
             DrxM.prxs rect;
             rect = new DrxM.prxs(x, y, width, height);
-            var path = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
-            path.Tna7((zrxP.Erx4)rect);
-            path.RnMC();
+            var path = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            path.PlainRectangle((zrxP.Erx4)rect);
+            path.ClosePath();
             kFQ9(brush, path);
         }
         public void FFQe(string text, orKY.DrKi baseFont, PrKP.xrK4 brush, DrxM.prxs bounds) {
@@ -142,7 +142,7 @@ namespace qrnZ {
         public void CFQO(DrxM.prxs rect = default) => pF57().CFQO(rect);
         public void nFQ0() => pF57().nFQ0();
         public DrxM.prxs AFQP(DrxM.prxs rect, VrxX.brxf textStyle) => pF57().AFQP(rect, textStyle);
-        public void KFQF(DrxM.prxs rect, System.Collections.Generic.List<urKD.rrKI> paths, double offset, VrxX.brxf style) {
+        public void KFQF(DrxM.prxs rect, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths, double offset, VrxX.brxf style) {
             VrxX.brxf source;
             source = style;
             VrxX.brxf adjustedStyle;
@@ -235,12 +235,12 @@ namespace qrnZ {
         /// through aF5G with the saturated pen.
         /// </summary>
         public void dF52(Rendering.Stroke pen, double x1, double y1, double x2, double y2) {
-            urKD.rrKI rectPath;
-            urKD.rrKI linePath;
-            linePath = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath rectPath;
+            ShapeGeometry.ShapePath linePath;
+            linePath = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             linePath.Snas(new NrVy.prKz(pen.Width));
             rectPath = linePath;
-            rectPath.hnMD(x1, y1, x2, y2);
+            rectPath.LineTo(x1, y1, x2, y2);
             yF5q(pen, rectPath);
         }
         /// <summary>
@@ -248,12 +248,12 @@ namespace qrnZ {
         /// the starting corner.
         /// </summary>
         public void rF5z(Rendering.Stroke pen, double x, double y, double width, double height) {
-            var path = new urKD.rrKI(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
+            var path = new ShapeGeometry.ShapePath(default(System.Nullable<NrVy.prKz>), Quaratia.Platform.BoxModel.BorderBox);
             var rect = new DrxM.prxs(x, y, width, height);
-            path.hnMD(rect.Left, rect.Top, rect.Right, rect.Top);
-            path.hnMD(rect.Right, rect.Top, rect.Right, rect.Bottom);
-            path.hnMD(rect.Right, rect.Bottom, rect.Left, rect.Bottom);
-            path.RnMC();
+            path.LineTo(rect.Left, rect.Top, rect.Right, rect.Top);
+            path.LineTo(rect.Right, rect.Top, rect.Right, rect.Bottom);
+            path.LineTo(rect.Right, rect.Bottom, rect.Left, rect.Bottom);
+            path.ClosePath();
             yF5q(pen, path);
         }
         public object NativeObject => ((WO4.BOE)pF57()).NativeObject;
@@ -315,8 +315,8 @@ namespace qrnZ {
         public void MF5f(Brbv.Jrbh state) => pF57().MF5f(state);
         public void NFQp(double x, double y) => pF57().NFQp(x, y);
         public void gFQB(DrxM.prxs rect, Quaratia.Platform.Drawing.CombineMode mode) => pF57().gFQB(rect, mode);
-        public void gFQB(urKD.rrKI path, Quaratia.Platform.Drawing.CombineMode mode) => pF57().gFQB(path, mode);
-        public void gFQB(System.Collections.Generic.IEnumerable<urKD.rrKI> paths, Quaratia.Platform.Drawing.CombineMode mode, bool flag) => pF57().gFQB(paths, mode, flag);
+        public void gFQB(ShapeGeometry.ShapePath path, Quaratia.Platform.Drawing.CombineMode mode) => pF57().gFQB(path, mode);
+        public void gFQB(System.Collections.Generic.IEnumerable<ShapeGeometry.ShapePath> paths, Quaratia.Platform.Drawing.CombineMode mode, bool flag) => pF57().gFQB(paths, mode, flag);
         public void qFQn() => pF57().qFQn();
         public void MFQg(Quaratia.Platform.Drawing.AxCoordinateSpace destination, Quaratia.Platform.Drawing.AxCoordinateSpace source, irxv.srxh[] points) => pF57().MFQg(destination, source, points);
         public void jFQu(irxv.srxh point) => jFQu(point.X, point.Y);

@@ -779,7 +779,7 @@ namespace rvp
                             TimeSpan timeSpan = new TimeSpan(0, 5, 0);
                             if (DateTime.TryParseExact(directoryInfo.Name, fraD.xraI.qESJ(207088), null, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal, out DateTime created) && DateTime.UtcNow - created > timeSpan)
                             {
-                                Gfg.FileHelper.I2RH(directory);
+                                Gfg.FileHelper.DeleteDirectory(directory);
                             }
                         }
                         catch (Exception e)
@@ -828,7 +828,7 @@ namespace rvp
                         if (kjDJ())
                         {
                             SetCancelled(kjDJ());
-                            Gfg.FileHelper.I2RH(installerDir);
+                            Gfg.FileHelper.DeleteDirectory(installerDir);
                             return;
                         }
                         SetInstallerFile(targetFile);

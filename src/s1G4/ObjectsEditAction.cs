@@ -501,8 +501,8 @@ namespace s1G4 {
 
 				// An open update on the tree is reused; otherwise one is started here and ended at
 				// the close of this method.
-				if (!site.cIDe().Uy9R())
-					site.cIDe().Iy9o();
+				if (!site.GetPackageTree().Uy9R())
+					site.GetPackageTree().Iy9o();
 
 				uOlo.mOlh package = site.gODS(master.PackageId);
 				if (package == null) {
@@ -510,11 +510,11 @@ namespace s1G4 {
 							?? site.pODe(master.PackageId, lLQ0.ELQe.ULf1(2338), lLQ0.ELQe.ULf1(367174));
 					site.yODa(package);
 				}
-				site.cIDe().KL6B(site.cIDe().Tree.JyyO(), (object)package.PackageId);
+				site.GetPackageTree().KL6B(site.GetPackageTree().Tree.JyyO(), (object)package.PackageId);
 			}
 
-			if (site.cIDe().Uy9R())
-				site.cIDe().vy9Q();
+			if (site.GetPackageTree().Uy9R())
+				site.GetPackageTree().vy9Q();
 		}
 		#endregion
 

@@ -124,8 +124,8 @@ namespace sQP
                 // stand out.
                 var shapeStyle = new Rendering.Stroke(color, nested ? 1.5 : 1.0);
                 // The first corner is repeated at the end so the polyline closes the rectangle.
-                var rectangleGeometry = new urKD.rrKI(new irxv.srxh[] { rect.OFWM(), rect.lFWF(), rect.YFWe(), rect.GFWh(), rect.OFWM() });
-                rectangleGeometry.RnMC();
+                var rectangleGeometry = new ShapeGeometry.ShapePath(new irxv.srxh[] { rect.OFWM(), rect.lFWF(), rect.YFWe(), rect.GFWh(), rect.OFWM() });
+                rectangleGeometry.ClosePath();
                 context.yF5q(shapeStyle, rectangleGeometry);
             }
             finally

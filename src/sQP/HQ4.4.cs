@@ -14,7 +14,7 @@ using NrVy;
 using p9P;
 using s02;
 using u05;
-using urKD;
+using ShapeGeometry;
 using xrnm;
 using zrxP;
 
@@ -87,64 +87,64 @@ namespace sQP
                 if (sides == Position.FillHorizontal)
                 {
                     //Do the left and right
-                    var line = new rrKI(new srxh[] { outline.OFWM(), outline.GFWh() });
+                    var line = new ShapeGeometry.ShapePath(new srxh[] { outline.OFWM(), outline.GFWh() });
                     canvas.yF5q(stroke, line);
-                    line = new rrKI(new srxh[] { outline.lFWF(), outline.YFWe() });
+                    line = new ShapeGeometry.ShapePath(new srxh[] { outline.lFWF(), outline.YFWe() });
                     canvas.yF5q(stroke, line);
                 }
                 else if (sides == Position.FillVertical)
                 {
                     //Do the top and bottom
-                    var line = new rrKI(new srxh[] { outline.OFWM(), outline.lFWF() });
+                    var line = new ShapeGeometry.ShapePath(new srxh[] { outline.OFWM(), outline.lFWF() });
                     canvas.yF5q(stroke, line);
-                    line = new rrKI(new srxh[] { outline.GFWh(), outline.YFWe() });
+                    line = new ShapeGeometry.ShapePath(new srxh[] { outline.GFWh(), outline.YFWe() });
                     canvas.yF5q(stroke, line);
                 }
                 else if (!i5Q.wqR9(sides))//No left side
                 {
-                    rrKI rectangle;
+                    ShapeGeometry.ShapePath rectangle;
                     //Top Right Bottom
-                    rectangle = new rrKI((prKz?)null, BoxModel.BorderBox);
+                    rectangle = new ShapeGeometry.ShapePath((prKz?)null, BoxModel.BorderBox);
                     // Segments are added in clockwise order from the top left corner. Changing the
                     // order would break the joins between neighbouring sides.
-                    if (i5Q.VqRU(sides)) { rectangle.PnMp(outline.OFWM(), outline.lFWF()); }
-                    if (i5Q.YqRL(sides)) { rectangle.PnMp(outline.lFWF(), outline.YFWe()); }
-                    if (i5Q.JqRo(sides)) { rectangle.PnMp(outline.YFWe(), outline.GFWh()); }
+                    if (i5Q.VqRU(sides)) { rectangle.LineTo(outline.OFWM(), outline.lFWF()); }
+                    if (i5Q.YqRL(sides)) { rectangle.LineTo(outline.lFWF(), outline.YFWe()); }
+                    if (i5Q.JqRo(sides)) { rectangle.LineTo(outline.YFWe(), outline.GFWh()); }
 
                     canvas.yF5q(stroke, rectangle);
                 }
                 else if (!i5Q.VqRU(sides))//No top side
                 {
                     //Right Bottom Left
-                    rrKI rectangle = new rrKI((prKz?)null, BoxModel.BorderBox);
-                    if (i5Q.YqRL(sides)) { rectangle.PnMp(outline.lFWF(), outline.YFWe()); }
-                    if (i5Q.JqRo(sides)) { rectangle.PnMp(outline.YFWe(), outline.GFWh()); }
-                    if (i5Q.wqR9(sides)) { rectangle.PnMp(outline.GFWh(), outline.OFWM()); }
+                    ShapeGeometry.ShapePath rectangle = new ShapeGeometry.ShapePath((prKz?)null, BoxModel.BorderBox);
+                    if (i5Q.YqRL(sides)) { rectangle.LineTo(outline.lFWF(), outline.YFWe()); }
+                    if (i5Q.JqRo(sides)) { rectangle.LineTo(outline.YFWe(), outline.GFWh()); }
+                    if (i5Q.wqR9(sides)) { rectangle.LineTo(outline.GFWh(), outline.OFWM()); }
                     canvas.yF5q(stroke, rectangle);
                 }
                 else if (!i5Q.YqRL(sides))//No right side
                 {
                     //Bottom Left Top
-                    rrKI rectangle = new rrKI((prKz?)null, BoxModel.BorderBox);
-                    if (i5Q.JqRo(sides)) { rectangle.PnMp(outline.YFWe(), outline.GFWh()); }
-                    if (i5Q.wqR9(sides)) { rectangle.PnMp(outline.GFWh(), outline.OFWM()); }
-                    if (i5Q.VqRU(sides)) { rectangle.PnMp(outline.OFWM(), outline.lFWF()); }
+                    ShapeGeometry.ShapePath rectangle = new ShapeGeometry.ShapePath((prKz?)null, BoxModel.BorderBox);
+                    if (i5Q.JqRo(sides)) { rectangle.LineTo(outline.YFWe(), outline.GFWh()); }
+                    if (i5Q.wqR9(sides)) { rectangle.LineTo(outline.GFWh(), outline.OFWM()); }
+                    if (i5Q.VqRU(sides)) { rectangle.LineTo(outline.OFWM(), outline.lFWF()); }
                     canvas.yF5q(stroke, rectangle);
                 }
                 else if (!i5Q.JqRo(sides))//No bottom side
                 {
                     //Left Top Right
-                    rrKI rectangle = new rrKI((prKz?)null, BoxModel.BorderBox);
-                    if (i5Q.wqR9(sides)) { rectangle.PnMp(outline.GFWh(), outline.OFWM()); }
-                    if (i5Q.VqRU(sides)) { rectangle.PnMp(outline.OFWM(), outline.lFWF()); }
-                    if (i5Q.YqRL(sides)) { rectangle.PnMp(outline.lFWF(), outline.YFWe()); }
+                    ShapeGeometry.ShapePath rectangle = new ShapeGeometry.ShapePath((prKz?)null, BoxModel.BorderBox);
+                    if (i5Q.wqR9(sides)) { rectangle.LineTo(outline.GFWh(), outline.OFWM()); }
+                    if (i5Q.VqRU(sides)) { rectangle.LineTo(outline.OFWM(), outline.lFWF()); }
+                    if (i5Q.YqRL(sides)) { rectangle.LineTo(outline.lFWF(), outline.YFWe()); }
                     canvas.yF5q(stroke, rectangle);
                 }
                 else
                 {
                     //Do all the sides of the rectangle
-                    rrKI rectangle = new rrKI(new srxh[] { outline.OFWM(), outline.lFWF(), outline.YFWe(), outline.GFWh(), outline.OFWM() });
-                    rectangle.RnMC();
+                    ShapeGeometry.ShapePath rectangle = new ShapeGeometry.ShapePath(new srxh[] { outline.OFWM(), outline.lFWF(), outline.YFWe(), outline.GFWh(), outline.OFWM() });
+                    rectangle.ClosePath();
                     canvas.yF5q(stroke, rectangle);
                 }
             }

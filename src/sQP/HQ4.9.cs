@@ -430,7 +430,7 @@ public partial class HQ4 : GridDefinitions.GridDefinition
                     lGpj();
                     // Screenshots in the new diagram have their image state invalidated so they do
                     // not keep images from the diagram shown before.
-                    foreach (Screenshot screenshot in FHt.jHD.S2Eh<Screenshot>(CRj.LogicExtensions.YgYd(CRj.LogicExtensions.Flattened(uOrd.DiagramObjects, false, true, true, true, false, false, null))))
+                    foreach (Screenshot screenshot in FHt.jHD.S2Eh<Screenshot>(CRj.LogicExtensions.Included(CRj.LogicExtensions.Flattened(uOrd.DiagramObjects, false, true, true, true, false, false, null))))
                     {
                         screenshot.InvalidateImageState();
                     }

@@ -520,7 +520,7 @@ namespace sQP
         }
         var pen = new Rendering.Stroke(color, highlighted ? 1.5 : 1);
         // The first corner is repeated to close the outline.
-        var surface = new urKD.rrKI(new irxv.srxh[]
+        var surface = new ShapeGeometry.ShapePath(new irxv.srxh[]
         {
           outline.OFWM(),
           outline.lFWF(),
@@ -528,7 +528,7 @@ namespace sQP
           outline.GFWh(),
           outline.OFWM()
         });
-        surface.RnMC();
+        surface.ClosePath();
         graphics.yF5q(pen, surface);
       }
     }

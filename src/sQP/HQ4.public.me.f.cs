@@ -450,7 +450,7 @@ namespace sQP
                     iODs(list, session.EgSq(), session.pgSc(), session.QgFa());
                 }
 
-                foreach (FRF.sR1 item in CRj.LogicExtensions.YgYd(CRj.LogicExtensions.Flattened(list, true, true, true, true, false, false, null)))
+                foreach (FRF.sR1 item in CRj.LogicExtensions.Included(CRj.LogicExtensions.Flattened(list, true, true, true, true, false, false, null)))
                     if (item.Xgj8(session.StyleCache))
                         item.Update(lj5.pjF.pYXz(Editor.UGNy()));
 

@@ -327,7 +327,7 @@ namespace sQP
             Rendering.Stroke pen = Rendering.Stroke.CreateDashed(XrKJ.WrKo.qnL4(), 1d);
             xrnm.wrnp size = page.PgFn().Size;
             DrxM.prxs bounds = size.CcIg();
-            gfx.yF5q(pen, urKD.rrKI.CnMo(bounds.wcj8(false), 1d, Diagram.pFVH().BoxModel));
+            gfx.yF5q(pen, ShapeGeometry.ShapePath.PlainRectangle(bounds.wcj8(false), 1d, Diagram.pFVH().BoxModel));
         }
 
         private void RenderObjectBackgrounds(p9P.e94 renderer, ICollection<FRF.sR1> extraObjects, bool unused)

@@ -537,7 +537,7 @@ public partial class Yc09 : dctP.uct6
         {
             get
             {
-                return dV3G.vABN();
+                return dV3G.IsZero();
             }
         }
         #endregion

@@ -5,7 +5,7 @@ dV3G=point;xV3t=index;Update();}internal void ClearPoint(){SetPoint(zAia.PathAdj
 internal void ClearSelectedHandles(){var inSelected=jV3w.Selected;var outSelected=xV3E.Selected;if(!inSelected&&!outSelected){return;}var point=dV3G;if(inSelected){point.End=global::Quaratia.Geometry.Vector2D.NaN;jV3w.Selected=false;}if(outSelected){point.ConnectorStart=global::Quaratia.Geometry.Vector2D.NaN;xV3E.Selected=false;}
 // A point with no recorded start position is deselected instead of moved, which keeps points that
 // were not part of the drag from shifting.
-SetPoint(point,xV3t);FVY4().Fct4().ycdZ();}public override int tLaQ(){return 2;}public override bool wLaf(){return true;}protected override ScalingMode gLav(){return ScalingMode.FixedSize|ScalingMode.FixedCenter;}public VectorShapeEdit Edit{get{return(VectorShapeEdit)ycus().Dcuq;}}public override D1wy ALkN(){return new VectorShapeEdit((FI6j)Shape);}internal void MoveFromStart(global::Quaratia.Geometry.Vector2D offset){if(!zV3m.HasNaN){dV3G.WAi7(zV3m+offset);}else{Selected=false;}}
+SetPoint(point,xV3t);FVY4().Fct4().ycdZ();}public override int tLaQ(){return 2;}public override bool wLaf(){return true;}protected override ScalingMode gLav(){return ScalingMode.FixedSize|ScalingMode.FixedCenter;}public VectorShapeEdit Edit{get{return(VectorShapeEdit)ycus().Dcuq;}}public override D1wy ALkN(){return new VectorShapeEdit((FI6j)Shape);}internal void MoveFromStart(global::Quaratia.Geometry.Vector2D offset){if(!zV3m.HasNaN){dV3G.AccumulateManipulationRelative(zV3m+offset);}else{Selected=false;}}
 /// <summary>
 /// Start positions are captured once per drag so every later move is applied from them rather than
 /// stacked on the previous step.

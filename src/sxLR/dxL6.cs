@@ -182,7 +182,7 @@ namespace sxLR
 			ox4y.jx4b window = new ox4y.jx4b();
 			window.Host = host;
 			host.EBaM(window);
-			this.Content.zCdG(window);
+			this.Content.AddChild(window);
 			if (windowSize.HasValue)
 			{
 				window.Rect = ((gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(global::Geometry.Vector2D.Zero, windowSize.Value));
@@ -192,7 +192,7 @@ namespace sxLR
 
 		private void OnThemeChanged(object? sender, EventArgs e)
 		{
-			Content!.OC1q(norratra.HtN.avcn().PrimaryBackgroundColor);
+			Content!.SetContent(norratra.HtN.avcn().PrimaryBackgroundColor);
 			Content.tBzi(true);
 		}
 
@@ -246,7 +246,7 @@ namespace sxLR
 		{
 			var geo = node.Rect;
 			node.Rect = geo * ratio;
-			foreach (var p in node.HCdi())
+			foreach (var p in node.GetElements())
 			{
 				p.jBic(null);
 			}

@@ -212,13 +212,13 @@ namespace tAC
         }
         else
         {
-          yield return child.aOsL();
+          yield return child.GetTargetInfo();
           continue;
         }
 
         if (include)
         {
-          yield return child.aOsL();
+          yield return child.GetTargetInfo();
         }
 
         foreach (J9E.k9T descendant in CollectItems(FHt.jHD.j2EX<AZb.TargetNode>(child.LHz())))
@@ -281,7 +281,7 @@ namespace tAC
         return;
       }
 
-      selectionChangedHandlers.Raise(this, new tA7.fA5(selected.aOsL()));
+      selectionChangedHandlers.Raise(this, new tA7.fA5(selected.GetTargetInfo()));
     }
 
     private void OnListItemActivated(object sender, B5z.g5l e)
@@ -334,7 +334,7 @@ namespace tAC
         return;
       }
 
-      itemActivatedHandlers.Raise(this, new tA7.fA5(selected.aOsL()));
+      itemActivatedHandlers.Raise(this, new tA7.fA5(selected.GetTargetInfo()));
     }
 
     [SpecialName]

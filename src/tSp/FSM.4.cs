@@ -286,7 +286,7 @@ namespace tSp
             {
                 lrbk.FrbA frb = e.OqSN();
                 DrxM.prxs content = this.Content.CYQ8();
-                urKD.rrKI rrKI = urKD.rrKI.YnMh(lrVk.hrVA.Center(content.Size, this.CYQ8()), new NrVy.prKz?(new NrVy.prKz(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+                ShapeGeometry.ShapePath rrKI = ShapeGeometry.ShapePath.Rectangle(lrVk.hrVA.Center(content.Size, this.CYQ8()), new NrVy.prKz?(new NrVy.prKz(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
                 XrKJ.WrKo background;
                 // The background is drawn at full colour when yYLP is true, otherwise with alpha
                 // 51.

@@ -7,7 +7,7 @@ using XrKJ;
 using iCD;
 using K57O = DrxM.prxs;
 using OR9;
-using urKD;
+using ShapeGeometry;
 using crKZ;
 using JRX;
 using b5T;
@@ -52,7 +52,7 @@ namespace tTy
         {
             K57O area = getFrameOfOneDir(dir, frame);
             #region Draw Border and Shadow
-            a.kFQ9(new LinearGradient((Erx4)area, hOX.TOf.Uqam().EFUW(), hOX.TOf.Uqam().DFUH(), getDegree(dir)), rrKI.CnMo(area, 0, Quaratia.Platform.BoxModel.BorderBox));
+            a.kFQ9(new LinearGradient((Erx4)area, hOX.TOf.Uqam().EFUW(), hOX.TOf.Uqam().DFUH(), getDegree(dir)), ShapeGeometry.ShapePath.PlainRectangle(area, 0, Quaratia.Platform.BoxModel.BorderBox));
             #endregion
         }
         /// <summary>

@@ -399,7 +399,7 @@ namespace uMH {
 				return;
 			}
 			var arrowBounds = new DrxM.prxs(16, 32, 7, 5);
-			var arrow = urKD.rrKI.CnMf(arrowBounds, -90, null);
+			var arrow = ShapeGeometry.ShapePath.Triangle(arrowBounds, -90, null);
 			{
 				lrbk.FrbA g = e.OqSN();
 				g.kFQ9(hOX.TOf.Uqam().PrimaryTextColor.mnQn(), arrow);

@@ -411,7 +411,7 @@ namespace uTC
                         // The handler is removed from the old model before the base class switches
                         // documents and is attached again afterwards, so one model never holds it
                         // twice.
-                        GetModel().jCac(new EventHandler(OnModelChanged));
+                        GetModel().RemoveProcessingStateChanged(new EventHandler(OnModelChanged));
                     }
                     // The model is reloaded only when reloading is not suppressed, the model
                     // differs from the one of the previous document, and the model still points
@@ -419,7 +419,7 @@ namespace uTC
                     if (!suppressReload
                         && (a == null || !ReferenceEquals(GetModel(), ((IFe.lFK)a).y047()))
                         && GetModel() != null
-                        && GetModel().jCaS() == Dhvx())
+                        && GetModel().GetState() == Dhvx())
                     {
                         GetModel().zCas();
                     }
@@ -432,7 +432,7 @@ namespace uTC
                 {
                     if (GetModel() != null)
                     {
-                        GetModel().WCaF(new EventHandler(OnModelChanged));
+                        GetModel().AddProcessingStateChanged(new EventHandler(OnModelChanged));
                     }
                     ApplyDurations(pdN.Yd3.CB0());
                 }
@@ -490,7 +490,7 @@ namespace uTC
             {
                 return;
             }
-            QCDk(GetModel().jCaS());
+            QCDk(GetModel().GetState());
         }
 
         [SpecialName]
@@ -1271,7 +1271,7 @@ namespace uTC
 
         protected override int UC2H(tQX.ElementBase a)
         {
-            return (int)a.RCPU();
+            return (int)a.GetRowHeight();
         }
 
         public override List<tQX.ElementBase> XCDP()

@@ -60,10 +60,10 @@ namespace uVw
             var selectedRect = ItemSelected ? drawIconRect : swatchesIconRect;
             graphics.rF5z(hOX.TOf.Uqam().PrimaryUiAccentColor.cnQc(1d),
                 selectedRect - new irxv.srxh(4d, 4d) + new xrnm.wrnp(8d, 8d));
-            var clip = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
+            var clip = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
             // The swatch preview is clipped to a 2-unit rounded rectangle centred in the left
             // region.
-            clip.onan((zrxP.Erx4)swatchClipRect, 2d, Quaratia.Platform.Position.All);
+            clip.RoundedRectangle((zrxP.Erx4)swatchClipRect, 2d, Quaratia.Platform.Position.All);
             if (hOX.TOf.Current.zqaQ())
             {
                 graphics.kFQ9(new crKZ.LinearGradient((zrxP.Erx4)swatchRect, XrKJ.WrKo.fnfz().WithAlpha(250), XrKJ.WrKo.Hnf8().WithAlpha(200), 125d), clip);

@@ -51,7 +51,7 @@ namespace uxLV
 
         public oxLP Root => this;
 
-        public rxLf.IPanelRenderer PCYZ()
+        public rxLf.IPanelRenderer GetParent()
         {
             return null;
         }
@@ -68,17 +68,17 @@ namespace uxLV
             }
         }
 
-        public nxAg.NxAU GC1T()
+        public nxAg.NxAU GetContent()
         {
             return _backgroundColor;
         }
 
-        public void OC1q(nxAg.NxAU color)
+        public void SetContent(nxAg.NxAU color)
         {
             _backgroundColor = color;
         }
 
-        public IEnumerable<hx4G.Vx48> HCdi()
+        public IEnumerable<hx4G.Vx48> GetElements()
         {
             return _artboards;
         }
@@ -88,7 +88,7 @@ namespace uxLV
             return _device;
         }
 
-        public sxLD.CxLe dCde()
+        public sxLD.CxLe GetContext()
         {
             return _surface;
         }
@@ -215,7 +215,7 @@ namespace uxLV
             set => oxKq.CxK7.FJBl(VBzK(), value ? ShowWindowCommands.SW_SHOW : ShowWindowCommands.SW_HIDE);
         }
 
-        public Ix7j.jx7C hCdn(Quaratia.Platform.RichTextServices.LineHeightOptions options)
+        public Ix7j.jx7C MeasureText(Quaratia.Platform.RichTextServices.LineHeightOptions options)
         {
             return new mxL9.QxLE(_surface.zBuE(), options, null, null, false, false);
         }
@@ -257,25 +257,25 @@ namespace uxLV
             set => _host = value;
         }
 
-        public void sCdt(Px4a.Qx4u artboard)
+        public void AddElement(Px4a.Qx4u artboard)
         {
             _artboards.Add(artboard);
         }
 
-        public void hCdl(Px4a.Qx4u artboard)
+        public void RemoveElement(Px4a.Qx4u artboard)
         {
             _artboards.Remove(artboard);
         }
 
         public IEnumerable<ox4y.jx4b> Children => _children;
 
-        public void zCdG(ox4y.jx4b child)
+        public void AddChild(ox4y.jx4b child)
         {
             _children.Add(child);
             child.CBk1(this);
         }
 
-        public void cC2p(ox4y.jx4b child)
+        public void RemoveChild(ox4y.jx4b child)
         {
             _children.Remove(child);
             child.CBk1(null);
@@ -291,7 +291,7 @@ namespace uxLV
             _children.Clear();
         }
 
-        public void HCSw(gxqi.Qxqy? rect = null)
+        public void Invalidate(gxqi.Qxqy? rect = null)
         {
             if (rect.HasValue)
             {
@@ -332,11 +332,11 @@ namespace uxLV
         /// Adds to both the pending scroll delta and the scroll offset. The delta keeps growing
         /// until a frame is rendered and resets it, while the offset keeps the running total.
         /// </summary>
-        public void ACdE(double x, double y, bool render = true)
+        public void Scroll(double x, double y, bool render = true)
         {
             var delta = new global::Geometry.Vector2D(x, y);
             _ScrollDelta = _ScrollDelta + delta;
-            _ScrollOffset = KCdx() + delta;
+            _ScrollOffset = GetOffset() + delta;
             var rects = new List<gxqi.Qxqy>();
             if (render)
             {
@@ -377,7 +377,7 @@ namespace uxLV
             }
         }
 
-        public int iCx0()
+        public int GetDpi()
         {
             if (Window != null)
             {
@@ -507,7 +507,7 @@ namespace uxLV
 
         public void Reset()
         {
-            foreach (var artboard in HCdi())
+            foreach (var artboard in GetElements())
             {
                 artboard.Reset();
             }
@@ -539,7 +539,7 @@ namespace uxLV
 
                 using (Yx4Q.Mx4A.hBiI(Quaratia.Platform.Win32.Direct2d.DxEvent.DrawingControlBackground, null))
                 {
-                    context.Clear(GC1T());
+                    context.Clear(GetContent());
                 }
 
                 foreach (var artboard in _artboards)
@@ -586,7 +586,7 @@ namespace uxLV
             Render(new List<gxqi.Qxqy>());
         }
 
-        public global::Geometry.Vector2D KCdx()
+        public global::Geometry.Vector2D GetOffset()
         {
             return _ScrollOffset;
         }
@@ -1225,7 +1225,7 @@ namespace uxLV
             return true;
         }
 
-        void rxLf.IPanelRenderer.XCHI()
+        void rxLf.IPanelRenderer.Activate()
         {
             cBqm(this);
         }

@@ -4,7 +4,7 @@ using System.Linq;
 using irxv;
 using DrxM;
 using Kdn;
-using urKD;
+using ShapeGeometry;
 using Trxu;
 using vrSc;
 using lrVk;
@@ -56,7 +56,7 @@ namespace vrx0
             this.next = a;
         }
 
-        public virtual urKD.rrKI.srvn xFQx()
+        public virtual ShapeGeometry.ShapePath.PathSegment xFQx()
         {
             return null;
         }
@@ -448,7 +448,7 @@ namespace vrx0
                 case PathDataType.Arc:
                     {
                         Vrxd.Qrx3 arc = (Vrxd.Qrx3)this;
-                        srxh[] controlPoints = urKD.rrKI.unMw(this.ucO7, this.UcOj, arc.WcOX.X, arc.WcOX.Y, arc.ycO0);
+                        srxh[] controlPoints = ShapeGeometry.ShapePath.ArcToBezier(this.ucO7, this.UcOj, arc.WcOX.X, arc.WcOX.Y, arc.ycO0);
                         LrK2.ErKC curve = new LrK2.ErKC(controlPoints[0], controlPoints[1], controlPoints[2], controlPoints[3], -1)
                         {
                             BnDR = false

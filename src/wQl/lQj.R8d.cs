@@ -41,7 +41,7 @@ using sQP;
 using sWC;
 using t7O;
 using tSp;
-using urKD;
+using ShapeGeometry;
 using vSs;
 using GridDefinitions;
 using Wrkl;
@@ -341,7 +341,7 @@ namespace wQl
 			{
 				FrbA graphics = e.OqSN();
 				XrKJ.WrKo color = hOX.TOf.Uqam().PopupBorderColor;
-				graphics.yF5q(color.cnQc(hOX.TOf.Current.uqHi()), rrKI.YnMh(popupView.xYLk(), null, BoxModel.BorderBox, 0.0));
+				graphics.yF5q(color.cnQc(hOX.TOf.Current.uqHi()), ShapeGeometry.ShapePath.Rectangle(popupView.xYLk(), null, BoxModel.BorderBox, 0.0));
 			}
 
 			private void OnStatesTreeLoaded(object sender, g5l e)
@@ -714,9 +714,9 @@ namespace wQl
 					{
 						int arrowSize = 7;
 						prxs arrowArea = new prxs(textBounds.lFWF() + new srxh(4.0, 0.0), new wrnp(arrowSize, CYQ8().Height));
-						rrKI arrow = new rrKI(0.0, BoxModel.BorderBox);
+						ShapeGeometry.ShapePath arrow = new ShapeGeometry.ShapePath(0.0, BoxModel.BorderBox);
 						prxs arrowBounds = new prxs(new srxh(arrowArea.Left, arrowArea.Cc7L() - arrowSize / 2), new wrnp(arrowArea.Width, 4.0));
-						arrow.RnaG(arrowBounds, 180.0, TurnDirection.None);
+						arrow.Triangle(arrowBounds, 180.0, TurnDirection.None);
 						graphics.kFQ9(brush, arrow);
 					}
 				}

@@ -254,7 +254,7 @@ namespace zNwr
             // Keeps sitemap order and drops ids that no longer exist in the sitemap.
             var ids = new List<Guid>(pagesConfig.PrintAll ? pageIds : pageIds.Intersect(pagesConfig.IdsToPrint));
 
-            List<Guid> masterIds = Database.cIDe().ly1J();
+            List<Guid> masterIds = Database.GetPackageTree().ly1J();
 
             // Masters are printed after all pages.
             ids.AddRange(mastersConfig.PrintAll ? masterIds : masterIds.Intersect(mastersConfig.IdsToPrint));

@@ -888,7 +888,7 @@ namespace znZ
 			public override void OnPaint(N7s.v7P a)
 			{
 				base.OnPaint(a);
-				urKD.rrKI pen = urKD.rrKI.OnMK(this.CYQ8(), 3.0, new NrVy.prKz?(new NrVy.prKz(1.0)), BoxModel.BorderBox, Position.All);
+				ShapeGeometry.ShapePath pen = ShapeGeometry.ShapePath.Rectangle(this.CYQ8(), 3.0, new NrVy.prKz?(new NrVy.prKz(1.0)), BoxModel.BorderBox, Position.All);
 				if (this.FYQh() && this.yYLP())
 				{
 					XrKJ.WrKo hoverColor = hOX.TOf.Uqam().ButtonMouseoverColor;

@@ -248,7 +248,7 @@ namespace zyup
 			{
 				style = style + lLQ0.ELQe.ULf1(331434);
 			}
-			if (!size.YMcw())
+			if (!size.IsUnset)
 			{
 				// The width and height fill the format string in that order.
 				style = style + string.Format(lLQ0.ELQe.ULf1(331476), size.Width, size.Height);

@@ -231,7 +231,7 @@ namespace DocumentModel.Documents
 			WOc result;
 			if (masterTree == null)
 			{
-				WOc created = new WOc(DocumentFile.gyor().cIDe());
+				WOc created = new WOc(DocumentFile.gyor().GetPackageTree());
 				result = (masterTree = created);
 			}
 			else

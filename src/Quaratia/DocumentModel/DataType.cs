@@ -1,9 +1,11 @@
 namespace Quaratia.DocumentModel
 {
     /// <summary>
-    /// The kind of value a repeater data-set cell holds. Text, Page, Image and Literal are the
-    /// kinds written to the file by name (lower case); the others are the value kinds interaction
-    /// expressions read (a string, a widget, variables, a reference, HTML or an expression).
+    /// The kind of value a repeater data-set cell or a data binding holds. Text, Page, Image and
+    /// Literal are the kinds written to the file by name (lower case); the others are the value
+    /// kinds interaction expressions read (a string, a widget, variables, a reference, HTML, an
+    /// expression, rich text, an event) and the binding kinds (an instance, a collection, a
+    /// driven value). Unknown marks a cell whose kind was not read.
     /// </summary>
     public enum DataType
     {
@@ -16,6 +18,12 @@ namespace Quaratia.DocumentModel
         Variables,
         Reference,
         Html,
-        Expression
+        Expression,
+        RichText,
+        Event,
+        Instance,
+        Collection,
+        Driven,
+        Unknown
     }
 }

@@ -2,7 +2,7 @@ namespace Quaratia.DocumentModel
 {
     /// <summary>
     /// The kind of a ruler guide: global (on every page), page, adaptive-view or print guide, and
-    /// the generic and flow-layout guides.
+    /// the generic and flow-layout guides, and guides of the document or generated ones.
     /// </summary>
     public enum GuideType
     {
@@ -11,6 +11,8 @@ namespace Quaratia.DocumentModel
         Adaptive,
         Print,
         GenericGuide,
-        FlowFixedGuide
+        FlowFixedGuide,
+        Document,
+        Generated
     }
 }

@@ -172,7 +172,7 @@ namespace Quaratia.Import
 
             // Unless the YMcw check on the supplied page size holds, that page size replaces the
             // size from the attributes entirely.
-            if (!b.YMcw())
+            if (!b.IsUnset)
             {
                 size = b;
             }

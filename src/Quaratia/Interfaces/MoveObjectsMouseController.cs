@@ -118,7 +118,7 @@ namespace Quaratia.Interfaces
             state.dict = new Dictionary<FRF.sR1, Guid>();
             // Objects whose style id passes the check lose their style reference here; the id is
             // remembered per object so it can be put back when the styles are restored.
-            foreach (FRF.sR1 obj in CRj.LogicExtensions.YgYd(objects))
+            foreach (FRF.sR1 obj in CRj.LogicExtensions.Included(objects))
             {
                 Trex.GreV<Guid> styleId = obj.MyStyle.nncl();
                 if (vrr2.wrrC.Kn5y(styleId))
@@ -130,7 +130,7 @@ namespace Quaratia.Interfaces
             sourceDiagram.I2tH(new mrrd.brr3(true));
             if (sourceDiagram.pFVH().On2s())
             {
-                foreach (FRF.sR1 obj in CRj.LogicExtensions.YgYd(objects))
+                foreach (FRF.sR1 obj in CRj.LogicExtensions.Included(objects))
                 {
                     // Each object is translated again only when the source diagram reports it
                     // needs it after the style swap.

@@ -77,8 +77,8 @@ namespace Quaratia.Platform
 
                 var g = context.OqSN();
 
-                urKD.rrKI stroke = new urKD.rrKI(1d, Quaratia.Platform.BoxModel.BorderBox);
-                stroke.onan(CYQ8(), 2d, Quaratia.Platform.Position.All);
+                ShapeGeometry.ShapePath stroke = new ShapeGeometry.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
+                stroke.RoundedRectangle(CYQ8(), 2d, Quaratia.Platform.Position.All);
 
                 g.kFQ9(Fill.CFQa(CYQ8(), true), stroke);
 

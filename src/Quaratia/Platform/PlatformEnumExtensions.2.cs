@@ -340,5 +340,92 @@ namespace Quaratia.Platform {
             return orientation.Perpendicular();
         }
 
+        /// <summary>IsOutside: the border is drawn outside the bounds, so corner radii grow with it.</summary>
+        public static bool u1RL(this Quaratia.Platform.BoxModel model) {
+            return model.IsOutside();
+        }
+
+        /// <summary>
+        /// Whether a corner set holds the top-left corner. Corner sets keep each corner in one side bit,
+        /// clockwise from the top-left corner in the left bit, so this is HasLeft.
+        /// </summary>
+        public static bool s16X(this Quaratia.Platform.Position corners) {
+            return corners.HasLeft();
+        }
+
+        /// <summary>
+        /// Whether a corner set holds the top-right corner. Corner sets keep each corner in one side bit,
+        /// clockwise from the top-left corner in the left bit, so this is HasTop.
+        /// </summary>
+        public static bool q16Z(this Quaratia.Platform.Position corners) {
+            return corners.HasTop();
+        }
+
+        /// <summary>
+        /// Whether a corner set holds the bottom-right corner. Corner sets keep each corner in one side bit,
+        /// clockwise from the top-left corner in the left bit, so this is HasRight.
+        /// </summary>
+        public static bool m16S(this Quaratia.Platform.Position corners) {
+            return corners.HasRight();
+        }
+
+        /// <summary>
+        /// Whether a corner set holds the bottom-left corner. Corner sets keep each corner in one side bit,
+        /// clockwise from the top-left corner in the left bit, so this is HasBottom.
+        /// </summary>
+        public static bool r16u(this Quaratia.Platform.Position corners) {
+            return corners.HasBottom();
+        }
+
+        /// <summary>The top-left corner as a corner set bit (LeftPosition).</summary>
+        public static Quaratia.Platform.Position n15L() {
+            return LeftPosition;
+        }
+
+        /// <summary>The top-right corner as a corner set bit (TopPosition).</summary>
+        public static Quaratia.Platform.Position M15s() {
+            return TopPosition;
+        }
+
+        /// <summary>The bottom-right corner as a corner set bit (RightPosition).</summary>
+        public static Quaratia.Platform.Position i15j() {
+            return RightPosition;
+        }
+
+        /// <summary>The bottom-left corner as a corner set bit (BottomPosition).</summary>
+        public static Quaratia.Platform.Position z15H() {
+            return BottomPosition;
+        }
+
+        /// <summary>IsUnsupported: an image format that is stored as PNG instead.</summary>
+        public static bool t1Rp(this Quaratia.Platform.AxImageFormat format) {
+            return format.IsUnsupported();
+        }
+
+        /// <summary>IsMemoryBmp: an in-memory bitmap, which is stored as PNG.</summary>
+        public static bool V1RP(this Quaratia.Platform.AxImageFormat format) {
+            return format.IsMemoryBmp();
+        }
+
+        /// <summary>ToDisplayString of a document data type.</summary>
+        public static string U1RS(this Quaratia.Platform.DocumentDataType type) {
+            return type.ToDisplayString();
+        }
+
+        /// <summary>IsMac: the Mac platform, which hides the canvas scroll bars and some menu items.</summary>
+        public static bool U16i(this Quaratia.Platform.OS os) {
+            return os.IsMac();
+        }
+
+        /// <summary>IsPC.</summary>
+        public static bool X16b(this Quaratia.Platform.OS os) {
+            return os.IsPC();
+        }
+
+        /// <summary>IsPre7: the box model of files from before version 7.</summary>
+        public static bool c1Rs(this Quaratia.Platform.BoxModel model) {
+            return model.IsPre7();
+        }
+
     }
 }

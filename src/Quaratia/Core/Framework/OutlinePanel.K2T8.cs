@@ -323,7 +323,7 @@ namespace Quaratia.Core.Framework
                 // When wrapping is on, rows that report themselves as hidden take up no height.
                 return 0;
             }
-            return (int)Math.Max(26.0, node.RCPU());
+            return (int)Math.Max(26.0, node.GetRowHeight());
         }
 
         private int IndexAtY(double y, bool addingPage = false)

@@ -1,14 +1,15 @@
 namespace Quaratia.DocumentModel.Interaction
 {
     /// <summary>
-    /// How several filters of a repeater combine: all must match, any may match, an OR group,
-    /// or the smart combination.
+    /// How several filters of a repeater combine: any may match, all must match, the smart
+    /// combination, or an OR group. The first three keep the numbers the file uses for them
+    /// (Any 0, All 1, Smart 2).
     /// </summary>
     public enum FilterComboType
     {
-        All,
         Any,
-        ORGroup,
-        Smart
+        All,
+        Smart,
+        ORGroup
     }
 }

@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public void RenderRectangle(lrbk.FrbA graphics, FrKM.ErKs color, DrxM.prxs rect)
         {
-            graphics.kFQ9(color, urKD.rrKI.YnMh(new qrxm.Irxp(rect, this.Rotation), new NrVy.prKz?(NrVy.prKz.Enpm()), this.BoxModel, 0.0));
+            graphics.kFQ9(color, ShapeGeometry.ShapePath.Rectangle(new qrxm.Irxp(rect, this.Rotation), new NrVy.prKz?(NrVy.prKz.Enpm()), this.BoxModel, 0.0));
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace Quaratia.DocumentModel.Objects
                 string text = exportContext.fgwX()[screenshot.ReferredPackageId] as string;
                 if (text != null)
                 {
-                    rendering.ogec.kgeS = Gfg.FileHelper.p2RT(new string[]
+                    rendering.ogec.kgeS = Gfg.FileHelper.JoinPath(new string[]
                     {
                         fraD.xraI.qESJ(293100),
                         text

@@ -877,9 +877,9 @@ namespace Quaratia.DocumentModel.Objects {
 			// return null, which a using statement accepts.
 			using (eAZd.PAZt.iAZm(canvas, rect.Location, double.NaN, double.NaN))
 			using (this.ReferredPage.Diagram.iICj(this.OI4z().gIR3()))
-			using (renderer.ByNi().u1Vw(this, null))
+			using (renderer.GetEvaluator().u1Vw(this, null))
 			using (renderer.FyNT(this))
-			using (this.EnterRepeaterScope(renderer.ByNi()))
+			using (this.EnterRepeaterScope(renderer.GetEvaluator()))
 			{
 				this.ReferredPage.Diagram.iICe(renderer, false);
 			}

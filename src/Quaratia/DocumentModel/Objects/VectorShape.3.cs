@@ -83,7 +83,7 @@ namespace Quaratia.DocumentModel.Objects
                 shadowMargin = global::Geometry.Rect.Empty;
             }
 
-            rA2Q.vA2o clip = context.fyNj();
+            rA2Q.vA2o clip = context.CreateRenderOptions();
             // FLRY(null) is subtracted from the clip only when one is set, because an unset clip
             // must stay unset.
             if (clip.PA2e.HasValue)

@@ -39,9 +39,9 @@ namespace QuaratiaRPHelper.RPComponents.Views
             DrxM.prxs bounds = CYQ8();
             irxv.srxh location = bounds.dc7A() - new irxv.srxh(arrowWidth + 1, 0d);
             DrxM.prxs arrowArea = new DrxM.prxs(location, new xrnm.wrnp(arrowWidth, bounds.Height));
-            urKD.rrKI geometry = new urKD.rrKI(0d, Quaratia.Platform.BoxModel.BorderBox);
+            ShapeGeometry.ShapePath geometry = new ShapeGeometry.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
             DrxM.prxs arrowRect = new DrxM.prxs(new irxv.srxh(arrowArea.Left, arrowArea.Bottom - 12d), new xrnm.wrnp(arrowArea.Width, 4d));
-            geometry.RnaG((zrxP.Erx4)arrowRect, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+            geometry.Triangle((zrxP.Erx4)arrowRect, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
             graphics.kFQ9(color, geometry);
         }
     }

@@ -14,7 +14,7 @@ namespace RP.Text.Shapes
 
 		public ArcSegment(global::Geometry.Size2D radiusVector, bool largeArc, bool sweep, global::Quaratia.Geometry.Vector2D endPoint, double rotationOrAngle)
 		{
-			radius = radiusVector.gMcq();
+			radius = radiusVector.Abs();
 			isLargeArc = largeArc;
 			isSweep = sweep;
 			end = endPoint.ApplyPrecision();
