@@ -10,6 +10,7 @@ using Quaratia.Extensibility;
 using Quaratia.Platform;
 using Quaratia.Utils;
 using Quaratia.DocumentModel;
+using Quaratia.Localization;
 
 namespace AdaptiveEditors
 {
@@ -44,8 +45,8 @@ namespace AdaptiveEditors
         private void InitializeComponents()
         {
             _viewGrid = new Grid();
-            _viewGrid.SetColumns(new GridLength[] { GridLength.Weighted(2d, double.MinValue), GridLength.Fill });
-            _viewGrid.SetRows(new GridLength[] { GridLength.Auto });
+            _viewGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Weighted(2d, double.MinValue), GridSizing.GridSize.Fill });
+            _viewGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
 
             _viewSelect = new ComboBox();
             _viewSelect.SetStretch(true);
@@ -66,7 +67,7 @@ namespace AdaptiveEditors
             _overridesPanel.Width = 230;
             _overridesPanel.Padding = 15;
 
-            _overridesSection = new InspectorSection(Localization.Translate(StringTable.Get(54538)), StringTable.Get(54560), false, false, -1d, false);
+            _overridesSection = new InspectorSection(Localizer.Translate(StringTable.Get(54538)), StringTable.Get(54560), false, false, -1d, false);
             _overridesSection.SetExpanded(true);
 
             AlignmentPanel scrollableInspectorContent = new AlignmentPanel(LayoutAlignment.Fill, LayoutAlignment.Fill, default(Thickness));
@@ -347,8 +348,8 @@ namespace AdaptiveEditors
             {
                 _imageChangedHandlers = new HandlerList();
                 SetSpacing(10d);
-                SetColumns(new GridLength[] { GridLength.Fill });
-                SetRows(new GridLength[] { GridLength.Auto, GridLength.Fill });
+                SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
+                SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
 
                 ImageView imagePreview = new ImageView();
                 imagePreview.SetMinimumSize(new Dimension(16d, 16d));
@@ -365,7 +366,7 @@ namespace AdaptiveEditors
                 ImagePreview.ClearRequested += ImagePreview_ClearRequested;
 
                 Button importButton = new Button();
-                importButton.Text = Localization.Translate(StringTable.Get(202866));
+                importButton.Text = Localizer.Translate(StringTable.Get(202866));
                 importButton.Click += ImportButton_Click;
 
                 AlignmentPanel buttonPanel = new AlignmentPanel(LayoutAlignment.Fill, LayoutAlignment.Fill, default(Thickness));

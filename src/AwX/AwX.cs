@@ -341,6 +341,16 @@ namespace Dwr
         private readonly SortedDictionary<string, object> properties;
         private readonly Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType type;
 
+        /// <summary>
+        /// A message of the given type with no extra properties.
+        /// </summary>
+        public ProviderMessage(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType type, string text)
+        {
+            this.type = type;
+            this.text = text;
+            this.properties = new SortedDictionary<string, object>();
+        }
+
         public Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType Type
         {
             get { return type; }

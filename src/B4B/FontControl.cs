@@ -8,6 +8,7 @@ using Quaratia.Controls;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Utils.Collections;
+using V0H;
 
 namespace B4B
 {

@@ -129,7 +129,7 @@ namespace BVe4
 			}
 			this.SortByLocation(list);
 			// The top-left selected object is the one the search starts from.
-			return qIpQ.WidgetTreeExtensions.SIpf(list[0], false);
+			return qIpQ.WidgetTreeExtensions.GetSelectableWidget(list[0], false);
 		}
 
 		/// <summary>

@@ -208,14 +208,14 @@ namespace Brrl
 		public override void FL0X()
 		{
 			base.FL0X();
-			List<GridSize> list2 = new List<GridSize>();
-			list2.Add(GridSize.PUWI);
+			List<iU02.GridSize> list2 = new List<iU02.GridSize>();
+			list2.Add(iU02.GridSize.PUWI);
 			iUWR(list2);
-			List<GridSize> list = new List<GridSize>();
-			list.Add(GridSize.VUWy);
+			List<iU02.GridSize> list = new List<iU02.GridSize>();
+			list.Add(iU02.GridSize.VUWy);
 			// The second entry uses weight 1.0 and the lowest double as its other bound.
-			list.Add(GridSize.Fixed(1.0, -1.7976931348623157E+308));
-			list.Add(GridSize.PUWI);
+			list.Add(iU02.GridSize.Fixed(1.0, -1.7976931348623157E+308));
+			list.Add(iU02.GridSize.PUWI);
 			bUWD(list);
 		}
 

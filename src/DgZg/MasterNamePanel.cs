@@ -34,8 +34,8 @@ namespace DgZg
         private void InitializeComponent()
         {
             GridDefinition layout = new GridDefinition();
-            layout.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy });
-            layout.iUWR(new GridSize[] { GridSize.PUWI });
+            layout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            layout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             layout.EUW5(10.0);
 
             yUdP title = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -383,13 +383,13 @@ namespace DirectXInterop
           {
             // The first segment supplies the start point through GFHC, and the whole segment list,
             // the first segment included, is then fed to the sink.
-            sink.BeginFigure((matrix * first.GFHC()).ToRawVector2(), figureBegin);
+            sink.BeginFigure((matrix * first.GetStartPoint()).ToRawVector2(), figureBegin);
             foreach (PathSegment segment in path.TnaU())
               AddTransformedSegment(segment, sink, ref closed, matrix);
           }
           else
           {
-            sink.BeginFigure(first.GFHC().ToRawVector2(), figureBegin);
+            sink.BeginFigure(first.GetStartPoint().ToRawVector2(), figureBegin);
             foreach (PathSegment segment in path.TnaU())
               AddSegment(segment, sink, ref closed);
           }
@@ -502,7 +502,7 @@ namespace DirectXInterop
       PathArc arc = (PathArc) arcSegment;
       sink.AddArc(new ArcSegment()
       {
-        Point = arc.HI7f().ToRawVector2(),
+        Point = arc.GetEndPoint().ToRawVector2(),
         Size = new Size2F((float) Math.Abs(arc.Width) / 2f, (float) Math.Abs(arc.Height) / 2f),
         RotationAngle = 0.0f,
         SweepDirection = arc.jI7H() > 0.0 ? SweepDirection.Clockwise : SweepDirection.CounterClockwise,
@@ -519,7 +519,7 @@ namespace DirectXInterop
     {
       PathArc arc = (PathArc) arcSegment;
       PathBezier bezier = new PathBezier();
-      bezier.ControlPoints = AxPath.ArcToBezier(((PathSegment) arcSegment).GFHC(), arc.HI7f(), arc.X + arc.Width * 0.5, arc.Y + arc.Height * 0.5, arc.jI7H() < 0.0);
+      bezier.ControlPoints = AxPath.ArcToBezier(((PathSegment) arcSegment).GetStartPoint(), arc.GetEndPoint(), arc.X + arc.Width * 0.5, arc.Y + arc.Height * 0.5, arc.jI7H() < 0.0);
       AddTransformedBezier(bezier, sink, transform);
     }
 
@@ -530,7 +530,7 @@ namespace DirectXInterop
       // the width and height.
       sink.AddArc(new ArcSegment()
       {
-        Point = ((PathSegment) ellipseSegment).GFHC().ToRawVector2(),
+        Point = ((PathSegment) ellipseSegment).GetStartPoint().ToRawVector2(),
         Size = new Size2F((float) ellipse.Width / 2f, (float) ellipse.Height / 2f),
         RotationAngle = 0.0f,
         SweepDirection = SweepDirection.Clockwise,

@@ -247,8 +247,8 @@ namespace Fg6v
 		private void InitializeLayout()
 		{
 			WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();
-			rootGrid.iUWR(new GridSize[] { GridSize.PUWI });
-			rootGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
+			rootGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			rootGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			rootGrid.pUWp(10.0);
 			accountPanel = new VNjv.LinkBarView();
 			accountPanel.KO99(new BoundingBox(5.0, 0.0, 5.0, 0.0));
@@ -257,14 +257,14 @@ namespace Fg6v
 			hUl8.cUl4 groupBox = new hUl8.cUl4();
 			groupBox.Text = sIVi.UIVh(ELQe.ULf1(117644));
 			WUWq.GridDefinition formGrid = new WUWq.GridDefinition();
-			formGrid.iUWR(new GridSize[] { GridSize.PUWI });
-			formGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
+			formGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			formGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
 			formGrid.pUWp(5.0);
 			serverSelector = new jNjF();
 			serverSelector.KO99(new BoundingBox(5.0, 5.0, 5.0, 0.0));
 			WUWq.GridDefinition pathGrid = new WUWq.GridDefinition();
-			pathGrid.iUWR(new GridSize[] { GridSize.PUWI, GridSize.VUWy });
-			pathGrid.bUWD(new GridSize[] { GridSize.VUWy });
+			pathGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+			pathGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			pathGrid.KO99(new BoundingBox(5.0, 0.0, 5.0, 0.0));
 			pathTextBox = new PUQK();
 			pathTextBox.KO99(new BoundingBox(0.0, 0.0, 5.0, 0.0));

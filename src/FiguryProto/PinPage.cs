@@ -2,6 +2,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
+using Quaratia.Localization;
+using V0H;
 
 namespace FiguryProto
 {
@@ -40,17 +42,17 @@ namespace FiguryProto
         private void InitializeComponent()
         {
             GridLayout mainLayout = new GridLayout();
-            mainLayout.SetRows(new GridLength[]
+            mainLayout.SetRows(new GridSizing.GridSize[]
             {
-                GridLength.Auto,
-                GridLength.Auto,
-                GridLength.Auto,
-                GridLength.Auto,
-                GridLength.Auto
+                GridSizing.GridSize.Auto,
+                GridSizing.GridSize.Auto,
+                GridSizing.GridSize.Auto,
+                GridSizing.GridSize.Auto,
+                GridSizing.GridSize.Auto
             });
-            mainLayout.SetColumns(new GridLength[]
+            mainLayout.SetColumns(new GridSizing.GridSize[]
             {
-                GridLength.Star
+                GridSizing.GridSize.Star
             });
             mainLayout.SetSpacing(10.0);
 
@@ -71,15 +73,15 @@ namespace FiguryProto
             IndentPanel xRadioIndent = new IndentPanel();
 
             GridLayout xRadioLayout = new GridLayout();
-            xRadioLayout.SetRows(new GridLength[]
+            xRadioLayout.SetRows(new GridSizing.GridSize[]
             {
-                GridLength.Auto
+                GridSizing.GridSize.Auto
             });
-            xRadioLayout.SetColumns(new GridLength[]
+            xRadioLayout.SetColumns(new GridSizing.GridSize[]
             {
-                GridLength.Fixed(70.0, double.MinValue),
-                GridLength.Fixed(70.0, double.MinValue),
-                GridLength.Fixed(70.0, double.MinValue)
+                GridSizing.GridSize.Fixed(70.0, double.MinValue),
+                GridSizing.GridSize.Fixed(70.0, double.MinValue),
+                GridSizing.GridSize.Fixed(70.0, double.MinValue)
             });
             xRadioLayout.SetSpacing(10.0);
 
@@ -95,14 +97,14 @@ namespace FiguryProto
             this.XRadioRightWidget.Text = Localizer.Translate(StringTable.Get(62666));
 
             GridLayout xOffsetLayout = new GridLayout();
-            xOffsetLayout.SetRows(new GridLength[]
+            xOffsetLayout.SetRows(new GridSizing.GridSize[]
             {
-                GridLength.Auto
+                GridSizing.GridSize.Auto
             });
-            xOffsetLayout.SetColumns(new GridLength[]
+            xOffsetLayout.SetColumns(new GridSizing.GridSize[]
             {
-                GridLength.Fixed(50.0, double.MinValue),
-                GridLength.Fixed(50.0, double.MinValue)
+                GridSizing.GridSize.Fixed(50.0, double.MinValue),
+                GridSizing.GridSize.Fixed(50.0, double.MinValue)
             });
             xOffsetLayout.SetSpacing(5.0);
 
@@ -121,15 +123,15 @@ namespace FiguryProto
             IndentPanel yRadioIndent = new IndentPanel();
 
             GridLayout yRadioLayout = new GridLayout();
-            yRadioLayout.SetRows(new GridLength[]
+            yRadioLayout.SetRows(new GridSizing.GridSize[]
             {
-                GridLength.Auto
+                GridSizing.GridSize.Auto
             });
-            yRadioLayout.SetColumns(new GridLength[]
+            yRadioLayout.SetColumns(new GridSizing.GridSize[]
             {
-                GridLength.Fixed(70.0, double.MinValue),
-                GridLength.Fixed(70.0, double.MinValue),
-                GridLength.Fixed(70.0, double.MinValue)
+                GridSizing.GridSize.Fixed(70.0, double.MinValue),
+                GridSizing.GridSize.Fixed(70.0, double.MinValue),
+                GridSizing.GridSize.Fixed(70.0, double.MinValue)
             });
             yRadioLayout.SetSpacing(10.0);
 
@@ -145,14 +147,14 @@ namespace FiguryProto
             this.YRadioBottomWidget.Text = Localizer.Translate(StringTable.Get(63302));
 
             GridLayout yOffsetLayout = new GridLayout();
-            yOffsetLayout.SetRows(new GridLength[]
+            yOffsetLayout.SetRows(new GridSizing.GridSize[]
             {
-                GridLength.Auto
+                GridSizing.GridSize.Auto
             });
-            yOffsetLayout.SetColumns(new GridLength[]
+            yOffsetLayout.SetColumns(new GridSizing.GridSize[]
             {
-                GridLength.Fixed(50.0, double.MinValue),
-                GridLength.Fixed(50.0, double.MinValue)
+                GridSizing.GridSize.Fixed(50.0, double.MinValue),
+                GridSizing.GridSize.Fixed(50.0, double.MinValue)
             });
             yOffsetLayout.SetSpacing(5.0);
 

@@ -71,8 +71,8 @@ namespace FilterLists
         public FilterableListBox(ListScrollPanel<TItem> panel, bool framed = true) : base()
         {
             DLvO.MTTr();
-            bUWD(new GridSize[] { GridSize.VUWy, GridSize.Fixed(1d, double.MinValue), GridSize.PUWI });
-            iUWR(new GridSize[] { GridSize.PUWI });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(1d, double.MinValue), iU02.GridSize.PUWI });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             listPanel = panel;
             listPanel.ItemList.SUCu(true);
             DUQe d = new DUQe(true, false);

@@ -40,10 +40,10 @@ namespace GNek
 		private void InitializeLayout()
 		{
 			this.layoutGrid = new WUWq.GridDefinition();
-			this.layoutGrid.iUWR(new GridSize[] { GridSize.PUWI });
+			this.layoutGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			// Four rows: three sized rows for the clear link, the options and the search box, then
 			// one filling row shared by whichever tree scroller is shown.
-			this.layoutGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
+			this.layoutGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
 			oOIL.zOIq clearLink = new oOIL.zOIq();
 			clearLink.Link = true;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Quaratia.GarbageCollection;
+using Quaratia.Localization;
 
 namespace GeneratorLib
 {
@@ -150,10 +151,10 @@ namespace GeneratorLib
                 // The comparison with the total only shows completion when every planned item,
                 // including the sitemap and masters lists, has been counted.
                 if (_processedCount == 0)
-                    return Localization.Translate(EncodedStrings.Get(77376));
+                    return Localizer.Translate(EncodedStrings.Get(77376));
                 if (_processedCount == _totalCount)
-                    return Localization.Translate(EncodedStrings.Get(275958));
-                return Localization.Translate(EncodedStrings.Get(276032)) + PageName + Localization.Translate(EncodedStrings.Get(276058)) + _processedCount + Localization.Translate(EncodedStrings.Get(276070)) + _totalCount + Localization.Translate(EncodedStrings.Get(21124));
+                    return Localizer.Translate(EncodedStrings.Get(275958));
+                return Localizer.Translate(EncodedStrings.Get(276032)) + PageName + Localizer.Translate(EncodedStrings.Get(276058)) + _processedCount + Localizer.Translate(EncodedStrings.Get(276070)) + _totalCount + Localizer.Translate(EncodedStrings.Get(21124));
             }
         }
 
@@ -390,7 +391,7 @@ namespace GeneratorLib
             WriteSitemap(GeneratedInstance, sectionIndex);
             _processedCount++;
             _totalCount++;
-            PageName = Localization.Translate(EncodedStrings.Get(276082));
+            PageName = Localizer.Translate(EncodedStrings.Get(276082));
         }
 
         /// <summary>
@@ -436,7 +437,7 @@ namespace GeneratorLib
 
             WriteMasterList(GeneratedInstance, masterItems, sectionIndex);
             _processedCount++;
-            PageName = Localization.Translate(EncodedStrings.Get(276112));
+            PageName = Localizer.Translate(EncodedStrings.Get(276112));
         }
 
         protected virtual void WriteSitemap(Document document, int sectionIndex)

@@ -18,6 +18,10 @@ namespace GridSizing
         public static readonly GridSize Star = GridSize.Proportional(1);
         // Static gridsize that autofits the content of the grid.
         public static readonly GridSize Fit = new GridSize(GridSizeType.Fit, 0, double.MinValue, double.MaxValue);
+        // The readable callers name the same shared sizes Auto (fit to content) and Fill (one
+        // proportional share).
+        public static readonly GridSize Auto = Fit;
+        public static readonly GridSize Fill = Star;
 
         /// <summary>The type of size: Fixed, Proportional or Fit size.</summary>
         private readonly GridSizeType gridSizeType;
@@ -54,6 +58,38 @@ namespace GridSizing
             // A fixed size takes no maximum; it is always stored as double.MaxValue, so only the
             // minimum can limit it.
             return new GridSize(GridSizeType.Fixed, size, min, double.MaxValue);
+        }
+
+        // Other names the readable callers use for the same two builders: a proportional weight
+        // (Weighted, Percent) and a fixed length (Absolute, Pixels, Pixel, Create).
+        public static GridSize Weighted(double size, double min = double.MinValue, double max = double.MaxValue)
+        {
+            return Proportional(size, min, max);
+        }
+
+        public static GridSize Percent(double size, double min = double.MinValue, double max = double.MaxValue)
+        {
+            return Proportional(size, min, max);
+        }
+
+        public static GridSize Absolute(double size, double min = double.MinValue)
+        {
+            return Fixed(size, min);
+        }
+
+        public static GridSize Pixels(double size, double min = double.MinValue)
+        {
+            return Fixed(size, min);
+        }
+
+        public static GridSize Pixel(double size, double min = double.MinValue)
+        {
+            return Fixed(size, min);
+        }
+
+        public static GridSize Create(double size, double min = double.MinValue)
+        {
+            return Fixed(size, min);
         }
 
         /// <summary>

@@ -26,8 +26,8 @@ namespace Inclusion
         private void InitializeComponent()
         {
             var layout = new GridLayout();
-            layout.SetColumns(new[] { GridLength.Star });
-            layout.SetRows(new[] { GridLength.Auto, GridLength.Star });
+            layout.SetColumns(new[] { GridSizing.GridSize.Star });
+            layout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
             layout.SetSpacing(5d);
 
             var descriptionLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -35,8 +35,8 @@ namespace Inclusion
             descriptionLabel.Text = Strings.Get(StringTable.Get(180428));
 
             m_contentGrid = new GridLayout();
-            m_contentGrid.SetColumns(new[] { GridLength.Star, GridLength.Fixed(180d, double.MinValue) });
-            m_contentGrid.SetRows(new[] { GridLength.Star });
+            m_contentGrid.SetColumns(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(180d, double.MinValue) });
+            m_contentGrid.SetRows(new[] { GridSizing.GridSize.Star });
             m_contentGrid.SetSpacing(5d);
 
             m_table = new TableList();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Interactions
 {
@@ -27,7 +28,7 @@ namespace Interactions
             layoutPanel = layout;
 
             var search = new SearchBox("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            search.Text = Localization.Translate("Search");
+            search.Text = Localizer.Translate("Search");
             search.SetHasClearButton(true);
             searchBox = search;
 

@@ -562,17 +562,17 @@ namespace KAKc
                             AAfl.ShapePath.EllipticalArcSegment trueArc = (AAfl.ShapePath.EllipticalArcSegment)current;
                             if (!started)
                             {
-                                var pos = new global::Quaratia.Geometry.Vector2D(trueArc.uqrJ(), trueArc.uqrp());
+                                var pos = new global::Quaratia.Geometry.Vector2D(trueArc.StartX, trueArc.StartY);
                                 MAKV(pos);
                                 started = true;
                             }
                             // The large-arc flag is the sign test on the angle difference XORed
                             // with the negated direction flag. The same negated flag is passed as
                             // the sweep.
-                            bool largeArc = oAJZ.dAJX.wAJ5(trueArc.EqgM() - trueArc.RqgU()) > 0 ^ !trueArc.uqgI();
+                            bool largeArc = oAJZ.dAJX.wAJ5(trueArc.EndAngle - trueArc.StartAngle) > 0 ^ !trueArc.IsCounterClockwise;
                             global::Geometry.Size2D radii = new global::Geometry.Size2D(trueArc.Width, trueArc.Height);
-                            global::Quaratia.Geometry.Vector2D end = new global::Quaratia.Geometry.Vector2D(trueArc.lqgx(), trueArc.xqgg());
-                            OAKU(radii, largeArc, !trueArc.uqgI(), end, trueArc.Rotation + rotation);
+                            global::Quaratia.Geometry.Vector2D end = new global::Quaratia.Geometry.Vector2D(trueArc.EndX, trueArc.EndY);
+                            OAKU(radii, largeArc, !trueArc.IsCounterClockwise, end, trueArc.Rotation + rotation);
                             break;
                         }
                     case PathDataType.PolyBezier:

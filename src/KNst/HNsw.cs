@@ -60,8 +60,8 @@ namespace KNst
         void BuildLayout()
         {
             // One entry per row: the fourth row has a different sizing mode from the others.
-            bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
-            iUWR(new GridSize[] { GridSize.PUWI });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             var nameSection = new wOMe(true, 6.0, true, default(IEnumerable<YOFg>));
 

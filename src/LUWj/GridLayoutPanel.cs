@@ -34,7 +34,7 @@ namespace LUWj
 
 			private readonly bool _Row;
 
-			private GridSize gridSize;
+			private iU02.GridSize gridSize;
 
 			private double position;
 
@@ -77,7 +77,7 @@ namespace LUWj
 				get { return _Row; }
 			}
 
-			public GridSize GridSize
+			public iU02.GridSize GridSize
 			{
 				get
 				{
@@ -261,7 +261,7 @@ namespace LUWj
 			/// GridSize is assigned before _Row is set; at that point IsRow is still false, so any
 			/// Size set made by the GridSize setter sees a column.
 			/// </summary>
-			public Band(GridSize gridSize, bool row)
+			public Band(iU02.GridSize gridSize, bool row)
 			{
 				visible = true;
 				visibleChanged = new SimpleWeakEvent();
@@ -354,7 +354,7 @@ namespace LUWj
 			return column != null && column.Visible;
 		}
 
-		public IEnumerable<GridSize> RowSizes
+		public IEnumerable<iU02.GridSize> RowSizes
 		{
 			set
 			{
@@ -366,7 +366,7 @@ namespace LUWj
 			}
 		}
 
-		public IEnumerable<GridSize> ColumnSizes
+		public IEnumerable<iU02.GridSize> ColumnSizes
 		{
 			set
 			{
@@ -378,19 +378,19 @@ namespace LUWj
 			}
 		}
 
-		protected void AddRows(GridSize size, double count)
+		protected void AddRows(iU02.GridSize size, double count)
 		{
 			for (int index = 0; index < count; index++)
 				AddRow(size);
 		}
 
-		protected void AddColumns(GridSize size, double count)
+		protected void AddColumns(iU02.GridSize size, double count)
 		{
 			for (int index = 0; index < count; index++)
 				AddColumn(size);
 		}
 
-		protected void AddRow(GridSize size)
+		protected void AddRow(iU02.GridSize size)
 		{
 			var row = new Band(size, true);
 
@@ -403,7 +403,7 @@ namespace LUWj
 			row.VisibleChanged += OnBandVisibleChanged;
 		}
 
-		protected void AddColumn(GridSize size)
+		protected void AddColumn(iU02.GridSize size)
 		{
 			var column = new Band(size, false);
 

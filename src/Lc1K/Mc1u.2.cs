@@ -12,7 +12,7 @@ namespace Lc1K
             // clip stays null when the layer is not inside a dynamic panel; using(null) then
             // disposes nothing. Otherwise drawing is clipped to the panel's bounds by
             // intersection.
-            System.IDisposable clip = !qIpQ.WidgetTreeExtensions.EIpZ(layer, out panel) ? null :
+            System.IDisposable clip = !qIpQ.WidgetTreeExtensions.TryGetStatePanel(layer, out panel) ? null :
                 eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D));
             using (clip)
             {
@@ -108,7 +108,7 @@ namespace Lc1K
                 shape = new FA45.EA4P((global::Geometry.Rect)shape, item.Rotation);
             }
             Quaratia.DocumentModel.Objects.DynamicPanel panel;
-            using (System.IDisposable clip = !qIpQ.WidgetTreeExtensions.EIpZ(item, out panel) ? null :
+            using (System.IDisposable clip = !qIpQ.WidgetTreeExtensions.TryGetStatePanel(item, out panel) ? null :
                 eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D)))
             {
                 // The lock check is told whether the item is in the given selection; a null

@@ -226,7 +226,7 @@ namespace Lc1K
 
 		public void Ccq8(eI6b.FI6j a, int b, int c)
 		{
-			HcM2(qIpQ.WidgetTreeExtensions.SIpf(a, false), false, false);
+			HcM2(qIpQ.WidgetTreeExtensions.GetSelectableWidget(a, false), false, false);
 			Tcqp(true, true);
 			oU7I.AU7V editor = OcjB();
 			if (editor != null)
@@ -465,7 +465,7 @@ namespace Lc1K
 		{
 			// The edit target is selected first if needed, so the editor opens on a selected
 			// widget.
-			eI6b.FI6j target = qIpQ.WidgetTreeExtensions.SIpf(a.XcR4(), false);
+			eI6b.FI6j target = qIpQ.WidgetTreeExtensions.GetSelectableWidget(a.XcR4(), false);
 			if (!Selection.Yyxq(target))
 			{
 				HcM2(target, false, true);

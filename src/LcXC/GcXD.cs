@@ -112,10 +112,10 @@ namespace LcXC
       this.McXP.jLZp(ELQe.ULf1(203052));
       this.McXP.Font = yUir.Current.TUYB();
       this.layout = new GridDefinition();
-      this.layout.bUWD(new GridSize[] { GridSize.Fixed(20, double.MinValue) });
+      this.layout.bUWD(new iU02.GridSize[] { iU02.GridSize.Fixed(20, double.MinValue) });
       // Column order must match the children array below: the second column is the stretching one,
       // so the blank spacer pushes every button to the right after the caption.
-      this.layout.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
+      this.layout.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
       // The unnamed YOFg is only a spacer filling the stretching column.
       this.layout.WOFX(new YOFg[] { this.McXP, new YOFg(), this.ocX5, this.wcX4, this.YcX8, this.ycXJ, this.icX2, this.McXp, this.TcXz });
       this.vOFS(this.layout, true);

@@ -1661,7 +1661,7 @@ namespace LgAZ
 			{
 				return path;
 			}
-			eI6b.FI6j master = qIpQ.WidgetTreeExtensions.SIpf(widget, false);
+			eI6b.FI6j master = qIpQ.WidgetTreeExtensions.GetSelectableWidget(widget, false);
 			if (master == null || !(master != widget))
 			{
 				return path;

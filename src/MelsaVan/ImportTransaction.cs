@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Quaratia.Client.Import;
 using Quaratia.Platform;
+using Quaratia.International;
 
 namespace MelsaVan
 {

@@ -4,6 +4,8 @@ using Quaratia.Client.Interaction;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Quaratia.Localization;
+using V0H;
 
 namespace MelsaVan
 {
@@ -23,15 +25,15 @@ namespace MelsaVan
     private void BuildLayout()
     {
       GridPanel grid = new GridPanel();
-      grid.SetColumns(new GridLength[] { GridLength.Star });
-      grid.SetRows(new GridLength[] { GridLength.Auto, GridLength.Star, GridLength.Auto, GridLength.Auto });
+      grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+      grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
       grid.SetMargin(new Thickness(5d, 5d, 5d, 5d));
       grid.SetSpacing(5d);
       this.mainGrid = grid;
 
       GridPanel headerGrid = new GridPanel();
-      headerGrid.SetColumns(new GridLength[] { GridLength.Star, GridLength.Star });
-      headerGrid.SetRows(new GridLength[] { GridLength.Auto });
+      headerGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Star });
+      headerGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
       headerGrid.SetSpacing(5d);
 
       LayoutPanel titlePanel = new LayoutPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
@@ -40,7 +42,7 @@ namespace MelsaVan
       titlePanel.SetMargin(new Thickness(0d, 5d, 0d, 5d));
 
       TextLabel titleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-      titleLabel.Text = Localization.GetString(EncryptedStrings.Get(179800));
+      titleLabel.Text = Localizer.GetString(EncryptedStrings.Get(179800));
       titleLabel.SetAutoSize(true);
 
       LayoutPanel linkPanel = new LayoutPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
@@ -49,7 +51,7 @@ namespace MelsaVan
       linkPanel.SetMargin(new Thickness(0d, 5d, 0d, 5d));
 
       LinkButton manageVariablesLink = new LinkButton();
-      manageVariablesLink.Text = Localization.GetString(EncryptedStrings.Get(179858));
+      manageVariablesLink.Text = Localizer.GetString(EncryptedStrings.Get(179858));
       manageVariablesLink.Link = true;
       manageVariablesLink.SetAutoSize(true);
       manageVariablesLink.AddClickHandler(new EventHandler<ClickEventArgs>(this.manageVariablesLink_Click));
@@ -59,7 +61,7 @@ namespace MelsaVan
       this.variableTree = tree;
 
       TextLabel valueLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-      valueLabel.Text = Localization.GetString(EncryptedStrings.Get(179886));
+      valueLabel.Text = Localizer.GetString(EncryptedStrings.Get(179886));
       valueLabel.SetAutoSize(true);
 
       LayoutPanel editorPanel = new LayoutPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));

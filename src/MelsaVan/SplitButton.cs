@@ -24,9 +24,9 @@ namespace MelsaVan
             m_grid = new Grid();
             // Left column takes all remaining width; the right column is fixed at 26 units for the
             // arrow.
-            m_grid.Columns = new[] { GridLength.Star, GridLength.Fixed(26d, double.MinValue) };
+            m_grid.Columns = new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(26d, double.MinValue) };
             m_grid.Spacing = 1d;
-            m_grid.Rows = new[] { GridLength.Star };
+            m_grid.Rows = new[] { GridSizing.GridSize.Star };
 
             m_LeftButton = new Button();
             m_LeftButton.SetCustomDrawType(CustomDrawType.SplitButtonLeft);

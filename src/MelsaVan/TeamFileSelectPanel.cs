@@ -1,4 +1,6 @@
 using System;
+using Quaratia.Localization;
+using V0H;
 
 namespace MelsaVan
 {
@@ -31,8 +33,8 @@ namespace MelsaVan
             GridLayout fileBox = new GridLayout();
             // One fixed 30-unit row holds the file label in the star column and the browse link in
             // the auto column.
-            fileBox.SetRows(new GridLength[] { GridLength.Fixed(30d, double.MinValue) });
-            fileBox.SetColumns(new GridLength[] { GridLength.Star, GridLength.Auto });
+            fileBox.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(30d, double.MinValue) });
+            fileBox.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
             // The box border is painted by hand in OnFileBoxPaint rather than by the layout.
             fileBox.AddPaintHandler(new EventHandler<RenderEventArgs>(OnFileBoxPaint));
 

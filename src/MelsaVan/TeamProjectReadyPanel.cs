@@ -1,3 +1,5 @@
+using Quaratia.Localization;
+using V0H;
 namespace MelsaVan
 {
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Client.WindowlessControls;
 using Quaratia.DocumentModel.Expressions;
+using Quaratia.Localization;
 
 namespace MelsaVan
 {
@@ -47,7 +48,7 @@ namespace MelsaVan
         {
           this.AttributedString = AttributedText.Concat(new TextRun[]
           {
-            TreeItem.CreateRun(Localization.Format(EncryptedStrings.Get(92384), new object[] { this.Variable.Name }), TreeTextRunStyle.Regular),
+            TreeItem.CreateRun(Localizer.Format(EncryptedStrings.Get(92384), new object[] { this.Variable.Name }), TreeTextRunStyle.Regular),
             TreeItem.CreateRun(this.Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action)
           });
         }

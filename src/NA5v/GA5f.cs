@@ -84,9 +84,6 @@ namespace NA5v
         /// <summary>The box moved so that its location is the origin.</summary>
         GA5f tFcs();
 
-        /// <summary>The box grown by the amount on every side.</summary>
-        GA5f Plus(double delta);
-
         /// <summary>The box shrunk by the amount on every side.</summary>
         GA5f oFc9(double a);
 

@@ -47,7 +47,7 @@ hVsN(YAA2.NAAJ obj, fD0.rDe parentNode, uNRj editor);
             this.exportCallback = exportCallback;
             if (exportCallback != null)
                 uNa6().Lc2K((obj, parentNode) => (fD0.rDe)((Delegate)this.exportCallback).DynamicInvoke(obj, parentNode, this));
-            UNRZ((widgets ?? action.SpecialWidgets), action.SpecialSelectable, Quaratia.Platform.Containers.All, new Predicate<YAA2.NAAJ>(obj => action.F1xS(qIpQ.WidgetTreeExtensions.GIpe(obj))));
+            UNRZ((widgets ?? action.SpecialWidgets), action.SpecialSelectable, Quaratia.Platform.Containers.All, new Predicate<YAA2.NAAJ>(obj => action.F1xS(qIpQ.WidgetTreeExtensions.GetTypeName(obj))));
             if (uNa6() != null)
                 XNRu(anno, annotAttrib);
 

@@ -349,12 +349,12 @@ namespace OR9
                     JRX.CellData value = this.h2C0(row, column);
                     if (value.Type == Quaratia.DocumentModel.DataType.Page)
                     {
-                        MzC.xzO widget = this.TngZ().pFVH().UnOh(value.t20H());
+                        MzC.xzO widget = this.TngZ().pFVH().UnOh(value.GetPageId());
                         if (widget == null)
                         {
                             return;
                         }
-                        this.L2C8(row, column, new JRX.CellData(value.t20H(), widget.jnjj()), true, true);
+                        this.L2C8(row, column, new JRX.CellData(value.GetPageId(), widget.jnjj()), true, true);
                     }
                 }
             }
@@ -904,7 +904,7 @@ namespace OR9
             foreach (oRG.Column cell in this.EnumerateCells())
             {
                 JRX.CellData value = cell.GetData();
-                Yl3.ImageAsset image = value.u20V();
+                Yl3.ImageAsset image = value.GetImage();
                 if ((value.Type == Quaratia.DocumentModel.DataType.Image) && (image != Yl3.ImageAsset.Default))
                 {
                     this.M2CI(image, value.t20a());

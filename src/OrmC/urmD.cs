@@ -696,26 +696,26 @@ namespace OrmC
                 mainPanel.IOM4(10.0);
 
                 GridDefinition geometryGrid = new GridDefinition();
-                geometryGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy });
+                geometryGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
                 geometryGrid.EUW5(11.0);
                 geometryGrid.PUWJ(10.0);
-                geometryGrid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
+                geometryGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
                 GridDefinition rotationGrid = new GridDefinition();
-                rotationGrid.bUWD(new GridSize[] { GridSize.VUWy });
-                rotationGrid.iUWR(new GridSize[] { GridSize.PUWI, GridSize.Fixed(55.0, double.MinValue) });
+                rotationGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+                rotationGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.Fixed(55.0, double.MinValue) });
                 Yrox = rotationGrid;
                 Yrox.WOFX(new YOFg[] { new YOFg(), Hrh6() });
 
                 GridDefinition positionGrid = CreatePositionGrid(arhX(), prhu());
 
                 GridDefinition sizeGrid = new GridDefinition();
-                sizeGrid.bUWD(new GridSize[] { GridSize.VUWy });
+                sizeGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
                 sizeGrid.PUWJ(23.0);
-                sizeGrid.iUWR(new GridSize[]
+                sizeGrid.iUWR(new iU02.GridSize[]
                 {
-                    GridSize.Fixed(61.0, double.MinValue),
-                    GridSize.Fixed(61.0, double.MinValue)
+                    iU02.GridSize.Fixed(61.0, double.MinValue),
+                    iU02.GridSize.Fixed(61.0, double.MinValue)
                 });
                 sizeGrid.WOFX(new YOFg[] { srha(), erhD() });
 
@@ -801,8 +801,8 @@ namespace OrmC
             {
                 Width = 230.0
             };
-            fitRow.bUWD(new GridSize[] { GridSize.VUWy });
-            fitRow.iUWR(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
+            fitRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            fitRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             fitRow.pUWp(6.0);
             fitRow.Height = nrED.brtD;
             booleanOpsPanel = BuildBooleanOpsPanel();
@@ -961,12 +961,12 @@ namespace OrmC
         private static GridDefinition CreatePositionGrid(object first, YOFg second = null)
         {
             GridDefinition grid = new GridDefinition();
-            grid.bUWD(new GridSize[] { GridSize.VUWy });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             grid.PUWJ(23.0);
-            grid.iUWR(new GridSize[]
+            grid.iUWR(new iU02.GridSize[]
             {
-                GridSize.Fixed(61.0, double.MinValue),
-                GridSize.Fixed(61.0, double.MinValue)
+                iU02.GridSize.Fixed(61.0, double.MinValue),
+                iU02.GridSize.Fixed(61.0, double.MinValue)
             });
             grid.WOFX(new YOFg[] { (YOFg)first, second ?? new YOFg() });
             return grid;

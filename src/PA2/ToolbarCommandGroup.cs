@@ -43,8 +43,8 @@ namespace PA2
 
 			// There are three auto-sized columns and one star row, so the buttons flow across
 			// three columns.
-			Grid grid = new Grid(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto },
-			                     new[] { GridLength.Star });
+			Grid grid = new Grid(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto },
+			                     new[] { GridSizing.GridSize.Star });
 			grid.AddChildren(Buttons.Keys);
 			Content = grid;
 		}

@@ -35,8 +35,8 @@ namespace Picker
         private void InitializeComponent()
         {
             var layout = new GridLayout();
-            layout.SetRows(new[] { GridLength.Auto, GridLength.Star });
-            layout.SetColumns(new[] { GridLength.Star });
+            layout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+            layout.SetColumns(new[] { GridSizing.GridSize.Star });
             layout.SetSpacing(5d);
 
             m_hintLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

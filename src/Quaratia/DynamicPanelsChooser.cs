@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
+using Quaratia.Localization;
 
 namespace Quaratia
 {
@@ -115,7 +116,7 @@ namespace Quaratia
             button.SetShowBorder(false);
             button.SetShowBackground(false);
             button.SetIconColorTransform(GetButtonIconColor);
-            button.ToolTip = Localization.Translate(StringTable.Get(205494));
+            button.ToolTip = Localizer.Translate(StringTable.Get(205494));
             AllStatesButton = button;
             AllStatesButton.Click += OnAllStatesClick;
 

@@ -40,6 +40,7 @@ using QuaratiaGeometry.Poly2Tri;
 using QuaratiaXmlFileStreaming;
 using QuaratiaXmlFileStreaming.Cpp;
 using PlatformUndo;
+using Quaratia.Localization;
 
 namespace Quaratia {
     /// <summary>
@@ -182,13 +183,13 @@ namespace Quaratia {
         /// </summary>
         public static string GetReadableName(this Browser a) {
             switch (a) {
-                case Browser.Default: return Localization.Translate("Any");
-                case Browser.None: return Localization.Translate("None");
-                case Browser.InternetExplorer: return Localization.Translate("Internet Explorer");
-                case Browser.Firefox: return Localization.Translate("Firefox");
-                case Browser.Safari: return Localization.Translate("Safari");
-                case Browser.Chrome: return Localization.Translate("Chrome");
-                case Browser.Edge: return Localization.Translate("Edge");
+                case Browser.Default: return Localizer.Translate("Any");
+                case Browser.None: return Localizer.Translate("None");
+                case Browser.InternetExplorer: return Localizer.Translate("Internet Explorer");
+                case Browser.Firefox: return Localizer.Translate("Firefox");
+                case Browser.Safari: return Localizer.Translate("Safari");
+                case Browser.Chrome: return Localizer.Translate("Chrome");
+                case Browser.Edge: return Localizer.Translate("Edge");
                 default: throw new Exception(string.Format("Unknown {0}", a));
             }
         }
@@ -569,12 +570,12 @@ namespace Quaratia {
         /// </summary>
         public static string ToReadableString(this DocumentDataType a) {
             switch (a) {
-                case DocumentDataType.Text: return Localization.Translate("Text");
-                case DocumentDataType.Number: return Localization.Translate("Number");
-                case DocumentDataType.Date: return Localization.Translate("Date");
-                case DocumentDataType.SelectList: return Localization.Translate("SelectList");
-                case DocumentDataType.Hyperlink: return Localization.Translate("Hyperlink");
-                case DocumentDataType.Workflow: return Localization.Translate("Workflow");
+                case DocumentDataType.Text: return Localizer.Translate("Text");
+                case DocumentDataType.Number: return Localizer.Translate("Number");
+                case DocumentDataType.Date: return Localizer.Translate("Date");
+                case DocumentDataType.SelectList: return Localizer.Translate("SelectList");
+                case DocumentDataType.Hyperlink: return Localizer.Translate("Hyperlink");
+                case DocumentDataType.Workflow: return Localizer.Translate("Workflow");
                 default: throw new Exception("Unknown DocumentDataType");
             }
         }
@@ -1107,21 +1108,21 @@ namespace Quaratia {
         public static string ToReadableString(this PaperSize a) {
             switch (a) {
                 case PaperSize.Letter:
-                    return Localization.Translate("Letter");
+                    return Localizer.Translate("Letter");
                 case PaperSize.Legal:
-                    return Localization.Translate("Legal");
+                    return Localizer.Translate("Legal");
                 case PaperSize.Tabloid:
-                    return Localization.Translate("Tabloid");
+                    return Localizer.Translate("Tabloid");
                 case PaperSize.A4:
-                    return Localization.Translate("A4");
+                    return Localizer.Translate("A4");
                 case PaperSize.A3:
-                    return Localization.Translate("A3");
+                    return Localizer.Translate("A3");
                 case PaperSize.B4:
-                    return Localization.Translate("B5 ISO");
+                    return Localizer.Translate("B5 ISO");
                 case PaperSize.B3:
-                    return Localization.Translate("B4 ISO");
+                    return Localizer.Translate("B4 ISO");
                 case PaperSize.Custom:
-                    return Localization.Translate("Custom");
+                    return Localizer.Translate("Custom");
                 default:
                     return "";
             }
@@ -1472,11 +1473,11 @@ namespace Quaratia {
         public static string ToReadableString(this PrototypeViewOptions a) {
             switch (a) {
                 case PrototypeViewOptions.Default:
-                    return Localization.Translate("Default");
+                    return Localizer.Translate("Default");
                 case PrototypeViewOptions.PagesOpen:
-                    return Localization.Translate("Pages Open");
+                    return Localizer.Translate("Pages Open");
                 case PrototypeViewOptions.PlayerMinimized:
-                    return Localization.Translate("Player Minimized");
+                    return Localizer.Translate("Player Minimized");
                 default:
                     throw new Exception(string.Format("Unknown {0}", a));
             }
@@ -1585,62 +1586,62 @@ namespace Quaratia {
         /// is active at that moment.
         /// </summary>
         public static readonly LookupTable<Quaratia.Platform.Shape, string> ShapeNameDictionary = new LookupTable<Quaratia.Platform.Shape, string> {
-                {Quaratia.Platform.Shape.Paragraph, Localization.Translate("Text")},
-                {Quaratia.Platform.Shape.H1, Localization.Translate("Heading 1 - Title")},
-                {Quaratia.Platform.Shape.H2, Localization.Translate("Heading 2 - Subtitle")},
-                {Quaratia.Platform.Shape.H3, Localization.Translate("Heading 3 - Section Title")},
-                {Quaratia.Platform.Shape.H4, Localization.Translate("Heading 4 - Notes/Emphasis")},
-                {Quaratia.Platform.Shape.H5, Localization.Translate("Heading 5 - List Caption")},
-                {Quaratia.Platform.Shape.H6, Localization.Translate("Heading 6")},
+                {Quaratia.Platform.Shape.Paragraph, Localizer.Translate("Text")},
+                {Quaratia.Platform.Shape.H1, Localizer.Translate("Heading 1 - Title")},
+                {Quaratia.Platform.Shape.H2, Localizer.Translate("Heading 2 - Subtitle")},
+                {Quaratia.Platform.Shape.H3, Localizer.Translate("Heading 3 - Section Title")},
+                {Quaratia.Platform.Shape.H4, Localizer.Translate("Heading 4 - Notes/Emphasis")},
+                {Quaratia.Platform.Shape.H5, Localizer.Translate("Heading 5 - List Caption")},
+                {Quaratia.Platform.Shape.H6, Localizer.Translate("Heading 6")},
 
-                {Quaratia.Platform.Shape.Rectangle, Localization.Translate("Rectangle")},
-                {Quaratia.Platform.Shape.Top, Localization.Translate("Top Rectangle")},
-                {Quaratia.Platform.Shape.Bottom, Localization.Translate("Bottom Rectangle")},
-                {Quaratia.Platform.Shape.Left, Localization.Translate("Left Rectangle")},
-                {Quaratia.Platform.Shape.Right, Localization.Translate("Right Rectangle")},
+                {Quaratia.Platform.Shape.Rectangle, Localizer.Translate("Rectangle")},
+                {Quaratia.Platform.Shape.Top, Localizer.Translate("Top Rectangle")},
+                {Quaratia.Platform.Shape.Bottom, Localizer.Translate("Bottom Rectangle")},
+                {Quaratia.Platform.Shape.Left, Localizer.Translate("Left Rectangle")},
+                {Quaratia.Platform.Shape.Right, Localizer.Translate("Right Rectangle")},
 
-                {Quaratia.Platform.Shape.TabLeft, Localization.Translate("Tab Left")},
-                {Quaratia.Platform.Shape.TabRight, Localization.Translate("Tab Right")},
-                {Quaratia.Platform.Shape.TabBottomLeft, Localization.Translate("TabBottom Left")},
-                {Quaratia.Platform.Shape.TabBottomRight, Localization.Translate("TabBottom Right")},
+                {Quaratia.Platform.Shape.TabLeft, Localizer.Translate("Tab Left")},
+                {Quaratia.Platform.Shape.TabRight, Localizer.Translate("Tab Right")},
+                {Quaratia.Platform.Shape.TabBottomLeft, Localizer.Translate("TabBottom Left")},
+                {Quaratia.Platform.Shape.TabBottomRight, Localizer.Translate("TabBottom Right")},
 
-                {Quaratia.Platform.Shape.Placeholder, Localization.Translate("Image Placeholder")},
-                {Quaratia.Platform.Shape.TriangleUp, Localization.Translate("Triangle Up")},
-                {Quaratia.Platform.Shape.TriangleRight, Localization.Translate("Triangle Right")},
-                {Quaratia.Platform.Shape.TriangleDown, Localization.Translate("Triangle Down")},
-                {Quaratia.Platform.Shape.TriangleLeft, Localization.Translate("Triangle Left")},
-                {Quaratia.Platform.Shape.ArrowButtonRight, Localization.Translate("List Expand Arrow")},
-                {Quaratia.Platform.Shape.ArrowButtonLeft, Localization.Translate("List Collapse Arrow")},
-                {Quaratia.Platform.Shape.Ellipse, Localization.Translate("Ellipse")},
-                {Quaratia.Platform.Shape.Drop, Localization.Translate("Drop")},
-                {Quaratia.Platform.Shape.DropUpsideDown, Localization.Translate("Drop Upside Down")},
-                {Quaratia.Platform.Shape.SquareBracket, Localization.Translate("Square Bracket")},
-                {Quaratia.Platform.Shape.CurlyBracket, Localization.Translate("Curly Bracket")},
-                {Quaratia.Platform.Shape.Star, Localization.Translate("Star")},
-                {Quaratia.Platform.Shape.Heart, Localization.Translate("Heart")},
-                {Quaratia.Platform.Shape.Plus, Localization.Translate("Plus")},
-                {Quaratia.Platform.Shape.ArrowRight, Localization.Translate("Arrow Right")},
-                {Quaratia.Platform.Shape.ArrowLeft, Localization.Translate("Arrow Left")},
-                {Quaratia.Platform.Shape.ArrowDouble, Localization.Translate("Double Arrow")},
-                {Quaratia.Platform.Shape.SpeechBubbleRight, Localization.Translate("Speech Bubble Right")},
-                {Quaratia.Platform.Shape.HorizontalLine, Localization.Translate("Horizontal Line")},
-                {Quaratia.Platform.Shape.VerticalLine, Localization.Translate("Vertical Line")},
-                {Quaratia.Platform.Shape.StackedRect, Localization.Translate("Stacked Rect")},
-                {Quaratia.Platform.Shape.BeveledRectangle, Localization.Translate("Beveled Rectangle")},
-                {Quaratia.Platform.Shape.Diamond, Localization.Translate("Diamond")},
-                {Quaratia.Platform.Shape.File, Localization.Translate("File")},
-                {Quaratia.Platform.Shape.StackedFile, Localization.Translate("Stacked File")},
-                {Quaratia.Platform.Shape.Bracket, Localization.Translate("Bracket")},
-                {Quaratia.Platform.Shape.Semicircle, Localization.Translate("Semicircle")},
-                {Quaratia.Platform.Shape.Triangle, Localization.Translate("Triangle")},
-                {Quaratia.Platform.Shape.RightTriangle, Localization.Translate("Right Triangle")},
-                {Quaratia.Platform.Shape.Trapezoid, Localization.Translate("Trapezoid")},
-                {Quaratia.Platform.Shape.Hexagon, Localization.Translate("Hexagon")},
-                {Quaratia.Platform.Shape.Parallelogram, Localization.Translate("Parallelogram")},
-                {Quaratia.Platform.Shape.Actor, Localization.Translate("Actor")},
-                {Quaratia.Platform.Shape.Database, Localization.Translate("Database")},
-                {Quaratia.Platform.Shape.Pie, Localization.Translate("Pie")},
-                {Quaratia.Platform.Shape.Vector, Localization.Translate("Vector")}
+                {Quaratia.Platform.Shape.Placeholder, Localizer.Translate("Image Placeholder")},
+                {Quaratia.Platform.Shape.TriangleUp, Localizer.Translate("Triangle Up")},
+                {Quaratia.Platform.Shape.TriangleRight, Localizer.Translate("Triangle Right")},
+                {Quaratia.Platform.Shape.TriangleDown, Localizer.Translate("Triangle Down")},
+                {Quaratia.Platform.Shape.TriangleLeft, Localizer.Translate("Triangle Left")},
+                {Quaratia.Platform.Shape.ArrowButtonRight, Localizer.Translate("List Expand Arrow")},
+                {Quaratia.Platform.Shape.ArrowButtonLeft, Localizer.Translate("List Collapse Arrow")},
+                {Quaratia.Platform.Shape.Ellipse, Localizer.Translate("Ellipse")},
+                {Quaratia.Platform.Shape.Drop, Localizer.Translate("Drop")},
+                {Quaratia.Platform.Shape.DropUpsideDown, Localizer.Translate("Drop Upside Down")},
+                {Quaratia.Platform.Shape.SquareBracket, Localizer.Translate("Square Bracket")},
+                {Quaratia.Platform.Shape.CurlyBracket, Localizer.Translate("Curly Bracket")},
+                {Quaratia.Platform.Shape.Star, Localizer.Translate("Star")},
+                {Quaratia.Platform.Shape.Heart, Localizer.Translate("Heart")},
+                {Quaratia.Platform.Shape.Plus, Localizer.Translate("Plus")},
+                {Quaratia.Platform.Shape.ArrowRight, Localizer.Translate("Arrow Right")},
+                {Quaratia.Platform.Shape.ArrowLeft, Localizer.Translate("Arrow Left")},
+                {Quaratia.Platform.Shape.ArrowDouble, Localizer.Translate("Double Arrow")},
+                {Quaratia.Platform.Shape.SpeechBubbleRight, Localizer.Translate("Speech Bubble Right")},
+                {Quaratia.Platform.Shape.HorizontalLine, Localizer.Translate("Horizontal Line")},
+                {Quaratia.Platform.Shape.VerticalLine, Localizer.Translate("Vertical Line")},
+                {Quaratia.Platform.Shape.StackedRect, Localizer.Translate("Stacked Rect")},
+                {Quaratia.Platform.Shape.BeveledRectangle, Localizer.Translate("Beveled Rectangle")},
+                {Quaratia.Platform.Shape.Diamond, Localizer.Translate("Diamond")},
+                {Quaratia.Platform.Shape.File, Localizer.Translate("File")},
+                {Quaratia.Platform.Shape.StackedFile, Localizer.Translate("Stacked File")},
+                {Quaratia.Platform.Shape.Bracket, Localizer.Translate("Bracket")},
+                {Quaratia.Platform.Shape.Semicircle, Localizer.Translate("Semicircle")},
+                {Quaratia.Platform.Shape.Triangle, Localizer.Translate("Triangle")},
+                {Quaratia.Platform.Shape.RightTriangle, Localizer.Translate("Right Triangle")},
+                {Quaratia.Platform.Shape.Trapezoid, Localizer.Translate("Trapezoid")},
+                {Quaratia.Platform.Shape.Hexagon, Localizer.Translate("Hexagon")},
+                {Quaratia.Platform.Shape.Parallelogram, Localizer.Translate("Parallelogram")},
+                {Quaratia.Platform.Shape.Actor, Localizer.Translate("Actor")},
+                {Quaratia.Platform.Shape.Database, Localizer.Translate("Database")},
+                {Quaratia.Platform.Shape.Pie, Localizer.Translate("Pie")},
+                {Quaratia.Platform.Shape.Vector, Localizer.Translate("Vector")}
             };
 
         public static string GetName(this Quaratia.Platform.Shape a) {
@@ -2146,13 +2147,13 @@ namespace Quaratia {
             string ret = "";
             switch (a) {
                 case RpEdition.Pro:
-                    ret = Localization.Translate("Quaratia RP Pro");
+                    ret = Localizer.Translate("Quaratia RP Pro");
                     break;
                 case RpEdition.Team:
-                    ret = Localization.Translate("Quaratia RP Team");
+                    ret = Localizer.Translate("Quaratia RP Team");
                     break;
                 case RpEdition.Enterprise:
-                    ret = Localization.Translate("Quaratia RP Enterprise");
+                    ret = Localizer.Translate("Quaratia RP Enterprise");
                     break;
             }
             return ret;

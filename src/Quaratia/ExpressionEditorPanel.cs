@@ -2,6 +2,8 @@ namespace Quaratia
 {
 	using System;
 	using Quaratia.Platform;
+	using Quaratia.International;
+	using V0H;
 
 	/// <summary>
 	/// Edits an expression with a local variable grid beside it and an insert link that places
@@ -143,11 +145,11 @@ namespace Quaratia
 			GridPanel grid = new GridPanel();
 			// Four columns for the label, the insert link, the editor at 40% of the width, and the
 			// variable grid filling the rest.
-			grid.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Percent(0.4, double.MinValue, double.MaxValue), GridLength.Fill });
-			grid.SetRows(new GridLength[] { GridLength.Fill });
+			grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Percent(0.4, double.MinValue, double.MaxValue), GridSizing.GridSize.Fill });
+			grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
 			grid.SetPadding(BorderPanelBase.GridPadding);
 
-			TextLabel label = new TextLabel(Localization.Get(StringResources.Get(79018)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			TextLabel label = new TextLabel(Localizer.Get(StringResources.Get(79018)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
 			StackPanel linkPanel = new StackPanel(true, 0.0, true, null);
 			linkPanel.Vertical = false;
@@ -155,7 +157,7 @@ namespace Quaratia
 
 			LinkElement link = new LinkElement();
 			link.Link = true;
-			link.Text = Localization.Get(StringResources.Get(79510));
+			link.Text = Localizer.Get(StringResources.Get(79510));
 			link.SetUnderline(true);
 			link.Font = Theme.Current.DefaultFont;
 			this._insertLink = link;

@@ -1,6 +1,7 @@
 using Quaratia.Client.WindowlessControls;
 using Quaratia.DocumentModel.Expressions;
 using System;
+using Quaratia.Localization;
 
 namespace Quaratia
 {
@@ -34,7 +35,7 @@ namespace Quaratia
                 {
                     AttributedString = AttributedStrings.Create(new TextRun[]
                     {
-                        TreeTextRun.Create(Localization.Format("FUNCTION_CALL_TARGET", new object[] { GetTargetName() }), TreeTextRunStyle.Regular),
+                        TreeTextRun.Create(Localizer.Format("FUNCTION_CALL_TARGET", new object[] { GetTargetName() }), TreeTextRunStyle.Regular),
                         TreeTextRun.Create(Expr.GetArgumentDescription(1, false, false), TreeTextRunStyle.Action)
                     });
                 }

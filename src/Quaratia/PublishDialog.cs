@@ -74,7 +74,7 @@ namespace Quaratia
         {
             _forceExpanded = forceExpanded;
             Form.ShowInTaskbar = false;
-            Form.Title = Localization.GetText(StringPool.Get(149622));
+            Form.Title = Quaratia.Localization.Localizer.GetText(StringPool.Get(149622));
             _lastConfiguration = Configurations.Active;
             _originalPrototypeId = Client.GetDocument().DocumentSettings.PrototypeId;
             // An existing prototype id makes Update the starting type. Otherwise a new prototype
@@ -193,7 +193,7 @@ namespace Quaratia
             var items = new List<string>();
             var allowMultipleServers = Configurations.Active.AllowMultipleServers;
             var logins = LoginStore.GetLogins().ToList();
-            var defaultServerText = Localization.GetText(StringPool.Get(149728));
+            var defaultServerText = Quaratia.Localization.Localizer.GetText(StringPool.Get(149728));
             items.Add(defaultServerText);
             _loginsByIndex.Add(0, logins[0]);
             items.Add(StringPool.Get(149776));
@@ -481,7 +481,7 @@ namespace Quaratia
         {
             _localPublishButton = new FooterButton
             {
-                Text = Localization.GetText(StringPool.Get(149776)),
+                Text = Quaratia.Localization.Localizer.GetText(StringPool.Get(149776)),
                 Height = 26d,
                 Width = 228d
             };
@@ -597,13 +597,13 @@ namespace Quaratia
             _notesTab = new NotesOptionsTab();
             _advancedTab = new AdvancedOptionsTab();
             var tabs = new OrderedMap<string, AxControl>();
-            var generalTitle = Localization.GetText(StringPool.Get(37910));
+            var generalTitle = Quaratia.Localization.Localizer.GetText(StringPool.Get(37910));
             tabs[generalTitle] = _generalTab;
-            var pagesTitle = Localization.GetText(StringPool.Get(35506));
+            var pagesTitle = Quaratia.Localization.Localizer.GetText(StringPool.Get(35506));
             tabs[pagesTitle] = _pagesTab;
-            var notesTitle = Localization.GetText(StringPool.Get(36578));
+            var notesTitle = Quaratia.Localization.Localizer.GetText(StringPool.Get(36578));
             tabs[notesTitle] = _notesTab;
-            var advancedTitle = Localization.GetText(StringPool.Get(149868));
+            var advancedTitle = Quaratia.Localization.Localizer.GetText(StringPool.Get(149868));
             tabs[advancedTitle] = _advancedTab;
             SetOptionTabs(tabs);
         }
@@ -714,7 +714,7 @@ namespace Quaratia
                 var isOnPremises = login != null && login.LoginType == LoginType.Onprem;
                 if (isOnPremises)
                 {
-                    App.ShowMessage(Localization.GetText(StringPool.Get(149882)), Localization.GetText(StringPool.Get(150154)));
+                    App.ShowMessage(Quaratia.Localization.Localizer.GetText(StringPool.Get(149882)), Quaratia.Localization.Localizer.GetText(StringPool.Get(150154)));
                     return;
                 }
             }
@@ -839,7 +839,7 @@ namespace Quaratia
                 var ch = name[i];
                 if (InvalidNameChars.Contains(ch))
                 {
-                    error = Localization.Format(StringPool.Get(150268), new object[] { ch });
+                    error = Quaratia.Localization.Localizer.Format(StringPool.Get(150268), new object[] { ch });
                     return false;
                 }
             }
@@ -918,7 +918,7 @@ namespace Quaratia
 
             if (LocalFolder.Length == 0)
             {
-                error = Localization.GetText(StringPool.Get(150402));
+                error = Quaratia.Localization.Localizer.GetText(StringPool.Get(150402));
                 return false;
             }
 
@@ -931,11 +931,11 @@ namespace Quaratia
             if (parentFolder != PathDefaults.DefaultPrototypePath && !Directory.Exists(parentFolder))
             {
                 var confirmDialog = new ConfirmDialog(
-                    Localization.GetText(StringPool.Get(150538)),
-                    Localization.GetText(StringPool.Get(150600)),
-                    Localization.GetText(StringPool.Get(74444)),
-                    Localization.GetText(StringPool.Get(68986)),
-                    Localization.GetText(StringPool.Get(147436)),
+                    Quaratia.Localization.Localizer.GetText(StringPool.Get(150538)),
+                    Quaratia.Localization.Localizer.GetText(StringPool.Get(150600)),
+                    Quaratia.Localization.Localizer.GetText(StringPool.Get(74444)),
+                    Quaratia.Localization.Localizer.GetText(StringPool.Get(68986)),
+                    Quaratia.Localization.Localizer.GetText(StringPool.Get(147436)),
                     new AxSize(350d, 120d));
                 confirmDialog.AddAlternateHandler(OnUseLastFolder);
                 if (confirmDialog.ShowModal() != AxDialogResult.OK)
@@ -952,7 +952,7 @@ namespace Quaratia
                 }
                 catch (Exception)
                 {
-                    error = Localization.GetText(StringPool.Get(18856));
+                    error = Quaratia.Localization.Localizer.GetText(StringPool.Get(18856));
                     return false;
                 }
             }

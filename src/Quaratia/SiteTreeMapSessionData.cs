@@ -12,6 +12,7 @@ using Quaratia.Platform;
 using Quaratia.Shapes;
 using Quaratia.Utility;
 using Quaratia.Widgets;
+using Quaratia.Localization;
 
 namespace Quaratia
 {
@@ -40,9 +41,9 @@ namespace Quaratia
                 // Widget library documents get their own localized display name.
                 if (DocumentType == ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
                 {
-                    return Localization.GetString("SiteTreeMapLibraryName");
+                    return Localizer.GetString("SiteTreeMapLibraryName");
                 }
-                return Localization.GetString("SiteTreeMapName");
+                return Localizer.GetString("SiteTreeMapName");
             }
         }
 

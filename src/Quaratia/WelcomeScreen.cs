@@ -24,6 +24,7 @@ using System.Reflection.Emit;
 using Quaratia.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Ux8.Layouts;
+using Quaratia.Localization;
 
 
 namespace Quaratia
@@ -176,10 +177,10 @@ namespace Quaratia
         private void RebuildOnLoad()
         {
             GridLayout main = new GridLayout();
-            main.SetRows(new[] { GridLength.Auto });
+            main.SetRows(new[] { GridSizing.GridSize.Auto });
             // The first column is 348 wide, the same as LogoPanelSize.Width, so the side panel
             // gets exactly the logo's width.
-            main.SetColumns(new[] { GridLength.Fixed(348d, double.MinValue), GridLength.Auto });
+            main.SetColumns(new[] { GridSizing.GridSize.Fixed(348d, double.MinValue), GridSizing.GridSize.Auto });
             main.Margin = new Thickness(0d, 0d, 0d, 0d);
 
             m_openExampleButton = new Ux8.Controls.Button(Localizer.Translate(StringTable.Get(141282)), ControlSize.Regular, false, true, ControlContext.Panel);
@@ -209,8 +210,8 @@ namespace Quaratia
             if (m_isMac)
             {
                 GridLayout grid = new GridLayout();
-                grid.SetRows(new[] { GridLength.Auto, GridLength.Fill });
-                grid.SetColumns(new[] { GridLength.Auto });
+                grid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+                grid.SetColumns(new[] { GridSizing.GridSize.Auto });
                 stackPanelLinksLine = grid;
                 stackPanelLinksLine.AddControl(m_panel, true);
             }
@@ -219,8 +220,8 @@ namespace Quaratia
                 GridLayout grid = new GridLayout();
                 // The banner is a double-resolution image drawn at half size, so the row is half
                 // its pixel height. For example, a 400 px tall image gives a 200 unit row.
-                grid.SetRows(new[] { GridLength.Fixed(BannerImage.Size.Height / 2d, double.MinValue), GridLength.Auto, GridLength.Fill });
-                grid.SetColumns(new[] { GridLength.Auto });
+                grid.SetRows(new[] { GridSizing.GridSize.Fixed(BannerImage.Size.Height / 2d, double.MinValue), GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+                grid.SetColumns(new[] { GridSizing.GridSize.Auto });
                 stackPanelLinksLine = grid;
 
                 Ux8.Controls.HotSpot banner = new Ux8.Controls.HotSpot();
@@ -229,8 +230,8 @@ namespace Quaratia
                 stackPanelLinksLine.AddControl(banner, true);
 
                 GridLayout content = new GridLayout();
-                content.SetRows(new[] { GridLength.Fill, GridLength.Auto });
-                content.SetColumns(new[] { GridLength.Auto });
+                content.SetRows(new[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
+                content.SetColumns(new[] { GridSizing.GridSize.Auto });
                 content.Margin = new Thickness(20d, 20d);
                 content.Spacing = 20d;
 
@@ -241,10 +242,10 @@ namespace Quaratia
                 content.AddControl(title, true);
 
                 GridLayout example = new GridLayout();
-                example.SetRows(new[] { GridLength.Auto });
+                example.SetRows(new[] { GridSizing.GridSize.Auto });
                 // The same halving applies here: the image column is half the example image's
                 // pixel width, matching the size painted in ExampleImage_Paint.
-                example.SetColumns(new[] { GridLength.Fixed(Images.welcome_prototype_example_2x.Size.Width / 2d, double.MinValue), GridLength.Auto });
+                example.SetColumns(new[] { GridSizing.GridSize.Fixed(Images.welcome_prototype_example_2x.Size.Width / 2d, double.MinValue), GridSizing.GridSize.Auto });
                 example.Spacing = 23d;
                 example.Margin = new Thickness(0d, 0d, 15d, 0d);
 
@@ -416,16 +417,16 @@ namespace Quaratia
             links.AddControls(new Ux8.Controls.WindowlessControl[] { gettingStarted, firstSeparator, documentation, secondSeparator, forum });
 
             GridLayout body = new GridLayout();
-            body.SetRows(new[] { GridLength.Auto, GridLength.Fill, GridLength.Fill });
-            body.SetColumns(new[] { GridLength.Auto });
+            body.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Fill });
+            body.SetColumns(new[] { GridSizing.GridSize.Auto });
             body.Margin = new Thickness(26d, 10d, 23d, 23d);
             body.AddControls(new Ux8.Controls.WindowlessControl[] { m_learnMoreLinkinSorry, links, m_checkbox });
 
             GridLayout side = new GridLayout();
             // The first row is fixed to the logo panel height of 138, so the links body starts
             // just below the painted gradient.
-            side.SetRows(new[] { GridLength.Fixed(logoPanel.Height, double.MinValue), GridLength.Auto });
-            side.SetColumns(new[] { GridLength.Auto });
+            side.SetRows(new[] { GridSizing.GridSize.Fixed(logoPanel.Height, double.MinValue), GridSizing.GridSize.Auto });
+            side.SetColumns(new[] { GridSizing.GridSize.Auto });
             side.ProjectName = StringTable.Get(142250);
             side.AddControls(new Ux8.Controls.WindowlessControl[] { logoPanel, body });
             return side;
@@ -602,7 +603,7 @@ namespace Quaratia
         /// </summary>
         private void CreateRecentFiles()
         {
-            m_panel = new GridLayout(new[] { GridLength.Fill, GridLength.Auto }, new[] { GridLength.Auto });
+            m_panel = new GridLayout(new[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto }, new[] { GridSizing.GridSize.Auto });
 
             Ux8.Controls.RichText header = new Ux8.Controls.RichText(Localizer.Translate(StringTable.Get(142520)), Theme.Current.HeaderFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             header.Margin = new Thickness(14d, 10d);

@@ -7,6 +7,8 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia
 {
@@ -30,12 +32,12 @@ namespace Quaratia
                 OverflowHorizontal = true;
                 FitToContent = true;
                 List<string> items = new List<string>();
-                items.Add(Localization.Translate(StringTable.Get(203612)));
-                items.Add(Localization.Translate(StringTable.Get(91260)));
+                items.Add(Localizer.Translate(StringTable.Get(203612)));
+                items.Add(Localizer.Translate(StringTable.Get(91260)));
                 SetItems(items);
                 // The initial selection is the first item, which matches index 0, meaning hints
                 // are not hidden on focus.
-                SelectedItem = Localization.Translate(StringTable.Get(203612));
+                SelectedItem = Localizer.Translate(StringTable.Get(203612));
                 SelectionChanged += OnSelectionChanged;
                 // Registering here ties the selector's lifetime to the editor's update
                 // notifications; the selector stays subscribed for as long as the editor raises
@@ -151,7 +153,7 @@ namespace Quaratia
                 panel.Spacing = 5.0;
                 LinkButton linkButton = new LinkButton();
                 linkButton.AutoSize = true;
-                linkButton.Text = Localization.Translate(StringTable.Get(83564));
+                linkButton.Text = Localizer.Translate(StringTable.Get(83564));
                 linkButton.ControlSize = ControlSize.Regular;
                 editButton = linkButton;
                 EditButton.Click += OnEditButtonClick;
@@ -159,7 +161,7 @@ namespace Quaratia
                 stackPanelSetting.Add(panel, renderAsItem: true);
                 AddRange(new ViewControl[]
                 {
-                    new TextLabel(Localization.Translate(StringTable.Get(41096)), gj84, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
+                    new TextLabel(Localizer.Translate(StringTable.Get(41096)), gj84, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
                     IconProps,
                     stackPanelSetting
                 });
@@ -392,8 +394,8 @@ namespace Quaratia
 
         static WidgetGalleryEditor()
         {
-            rjCt = Localization.Translate(StringTable.Get(63986));
-            ij8j = Localization.Translate(StringTable.Get(87538));
+            rjCt = Localizer.Translate(StringTable.Get(63986));
+            ij8j = Localizer.Translate(StringTable.Get(87538));
             zj8g = new List<WidgetSpecificProps>
             {
                 WidgetSpecificProps.Disable,

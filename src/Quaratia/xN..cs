@@ -9,6 +9,7 @@ using System.IO;
 using System.Text;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using Quaratia.Localization;
 
 namespace Quaratia {
 	/// <summary>
@@ -91,7 +92,7 @@ namespace Quaratia {
 			AxDialogResult r;
 
 			if (t == EncodedStrings.Get(29440)) {
-				UiServices.ShowInfo(Localization.GetString(EncodedStrings.Get(29682)));
+				UiServices.ShowInfo(Localizer.GetString(EncodedStrings.Get(29682)));
 				configuration = null;
 			} else if (t == EncodedStrings.Get(29542)) {
 				// Committed before the dialog opens so it starts from the current outer object.
@@ -153,19 +154,19 @@ namespace Quaratia {
 							absolutePath = primaryPath.Substring(0, lastSeparator + 1);
 						}
 						if (absolutePath.Length <= 0) {
-							UiServices.ShowError(Localization.GetString(EncodedStrings.Get(30126)), null);
+							UiServices.ShowError(Localizer.GetString(EncodedStrings.Get(30126)), null);
 							return retval;
 						}
 						if (!Directory.Exists(absolutePath)) {
 							// The user must agree before a missing directory is created; declining
 							// returns false.
-							if (!UiServices.Confirm(Localization.Format(EncodedStrings.Get(29820), new object[] { absolutePath }), UiServices.YesNo)) {
+							if (!UiServices.Confirm(Localizer.Format(EncodedStrings.Get(29820), new object[] { absolutePath }), UiServices.YesNo)) {
 								return retval;
 							}
 							try {
 								Directory.CreateDirectory(absolutePath);
 							} catch {
-								UiServices.ShowError(Localization.Format(EncodedStrings.Get(29966), new object[] { absolutePath }), null);
+								UiServices.ShowError(Localizer.Format(EncodedStrings.Get(29966), new object[] { absolutePath }), null);
 								return retval;
 							}
 						}
@@ -181,17 +182,17 @@ namespace Quaratia {
 							absolutePath = secondaryPath.Substring(0, lastSeparator + 1);
 						}
 						if (absolutePath.Length <= 0) {
-							UiServices.ShowError(Localization.GetString(EncodedStrings.Get(30234)), null);
+							UiServices.ShowError(Localizer.GetString(EncodedStrings.Get(30234)), null);
 							return retval;
 						}
 						if (!Directory.Exists(absolutePath)) {
-							if (!UiServices.Confirm(Localization.Format(EncodedStrings.Get(29820), new object[] { absolutePath }), UiServices.YesNo)) {
+							if (!UiServices.Confirm(Localizer.Format(EncodedStrings.Get(29820), new object[] { absolutePath }), UiServices.YesNo)) {
 								return retval;
 							}
 							try {
 								Directory.CreateDirectory(absolutePath);
 							} catch {
-								UiServices.ShowError(Localization.Format(EncodedStrings.Get(29966), new object[] { absolutePath }), null);
+								UiServices.ShowError(Localizer.Format(EncodedStrings.Get(29966), new object[] { absolutePath }), null);
 								return retval;
 							}
 						}
@@ -199,7 +200,7 @@ namespace Quaratia {
 					retval = true;
 				} else {
 					configuration = null;
-					UiServices.ShowInfo(Localization.GetString(EncodedStrings.Get(30350)));
+					UiServices.ShowInfo(Localizer.GetString(EncodedStrings.Get(30350)));
 				}
 			} else if (t == EncodedStrings.Get(29644)) {
 				// The progress meter is paused while the modal dialog is up, but only when
@@ -280,8 +281,8 @@ namespace Quaratia {
 
 			Exception generationException = wtHandle == null ? null : wtHandle.Error;
 			if (generationException != null) {
-				var message = Localization.GetString(EncodedStrings.Get(30482));
-				new ErrorDialog(Localization.GetString(EncodedStrings.Get(13144)), message, wtHandle.Error).DisplayDialog();
+				var message = Localizer.GetString(EncodedStrings.Get(30482));
+				new ErrorDialog(Localizer.GetString(EncodedStrings.Get(13144)), message, wtHandle.Error).DisplayDialog();
 			}
 		}
 	}

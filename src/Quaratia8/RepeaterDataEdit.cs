@@ -69,11 +69,11 @@ namespace Quaratia8
             // with itself still leaves it registered.
             if (oldValue.Type == Quaratia.DocumentModel.DataType.Image)
             {
-                Data.L2Cl(oldValue.u20V());
+                Data.L2Cl(oldValue.GetImage());
             }
             if (newValue.Type == Quaratia.DocumentModel.DataType.Image)
             {
-                Yl3.ImageAsset image = newValue.u20V();
+                Yl3.ImageAsset image = newValue.GetImage();
                 Data.M2CI(image, newValue.t20a());
                 Data.V2Cu(image);
             }

@@ -7,6 +7,7 @@ using Quaratia.Platform;
 using Quaratia.Scripting;
 using Quaratia.Widgets;
 using Quaratia.Controls.Trees;
+using Quaratia.Localization;
 
 namespace QuaratiaMasterGenerator
 {
@@ -37,8 +38,8 @@ namespace QuaratiaMasterGenerator
         void InitializeComponent()
         {
             _layoutGrid = new GridPanel();
-            _layoutGrid.SetColumns(new[] { GridLength.Fill });
-            _layoutGrid.SetRows(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Fill });
+            _layoutGrid.SetColumns(new[] { GridSizing.GridSize.Fill });
+            _layoutGrid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
             _layoutGrid.RowSpacing = 2;
 
             RadioGroup sourceRadioGroup = new RadioGroup();

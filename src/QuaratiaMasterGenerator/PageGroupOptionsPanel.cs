@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Scripting;
 using Quaratia.Widgets;
+using Quaratia.Localization;
 
 namespace QuaratiaMasterGenerator
 {

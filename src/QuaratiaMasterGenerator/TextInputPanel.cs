@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel;
 using Quaratia.Platform;
 using Quaratia.Widgets;
+using Quaratia.Localization;
 
 namespace QuaratiaMasterGenerator
 {
@@ -19,8 +20,8 @@ namespace QuaratiaMasterGenerator
         void InitializeComponent()
         {
             _layoutGrid = new GridPanel();
-            _layoutGrid.SetRows(new[] { GridLength.Auto, GridLength.Fill });
-            _layoutGrid.SetColumns(new[] { GridLength.Fill });
+            _layoutGrid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            _layoutGrid.SetColumns(new[] { GridSizing.GridSize.Fill });
             _layoutGrid.Margin = new Thickness(10, 10, 10, 0);
             _layoutGrid.RowSpacing = 5;
 

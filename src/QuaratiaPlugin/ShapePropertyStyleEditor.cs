@@ -5,6 +5,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace QuaratiaPlugin
 {
@@ -46,7 +47,7 @@ namespace QuaratiaPlugin
 
         private Panel HeaderSeparator { get; set; }
 
-        public override string Title => Localization.Translate(StringTable.Get(35792));
+        public override string Title => Localizer.Translate(StringTable.Get(35792));
 
         public override string Key => StringTable.Get(7994);
 
@@ -336,7 +337,7 @@ namespace QuaratiaPlugin
         {
             if (this.currentPanel == this.WidgetStyleScrollPanel)
             {
-                Client.ShowStatusText(Localization.Translate(StringTable.Get(35870)));
+                Client.ShowStatusText(Localizer.Translate(StringTable.Get(35870)));
             }
             base.OnMouseEnter(e);
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace QuaratiaRP
 {
@@ -34,8 +35,8 @@ namespace QuaratiaRP
 		private void InitializeComponents()
 		{
 			_rootGrid = new Grid();
-			_rootGrid.SetColumns(new[] { GridLength.Create(2d, double.MinValue), GridLength.Auto });
-			_rootGrid.SetRows(new[] { GridLength.Star });
+			_rootGrid.SetColumns(new[] { GridSizing.GridSize.Create(2d, double.MinValue), GridSizing.GridSize.Auto });
+			_rootGrid.SetRows(new[] { GridSizing.GridSize.Star });
 			
 			MasterViews = new AdaptiveViewSwitcher();
 			MasterViews.StretchHorizontally = true;
@@ -287,8 +288,8 @@ namespace QuaratiaRP
 			{
 				_imageChangedHandlers = new WeakEventHandlerList();
 				ColumnSpacing = 10d;
-				SetColumns(new[] { GridLength.Auto });
-				SetRows(new[] { GridLength.Star, GridLength.Auto });
+				SetColumns(new[] { GridSizing.GridSize.Auto });
+				SetRows(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
 				var imageWell = new ImageWell();
 				imageWell.ThumbnailSize = new Size2(16d, 16d);
 				imageWell.AllowDrop = true;

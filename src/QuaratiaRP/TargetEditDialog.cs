@@ -9,6 +9,7 @@ namespace QuaratiaRp {
     using Quaratia.Event_System;
     using Quaratia.Platform;
     using QuaratiaQs=Quaratia.Qs;
+    using Quaratia.Localization;
 
 
     public class TargetEditDialog : AxDialog
@@ -87,7 +88,7 @@ namespace QuaratiaRp {
             linkLabel = new AxLinkLabel();
             linkLabel.AutoSize = true;
             linkLabel.Link = true;
-            linkLabel.Text = Localization.Translate(StringPool.Get(185320));
+            linkLabel.Text = Localizer.Translate(StringPool.Get(185320));
             linkLabel.Margin = new AxThickness(0d, 5d, 0d, 5d);
             linkLabel.Click += this.LinkLabel_Click;
 
@@ -98,10 +99,10 @@ namespace QuaratiaRp {
             this.m_pHeaderPanel.Margin = new AxThickness(0d, 0d, 0d, 5d);
 
             headerLabel = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            headerLabel.Text = Localization.Translate(StringPool.Get(185254));
+            headerLabel.Text = Localizer.Translate(StringPool.Get(185254));
 
             this.m_pPageRadioButton = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            this.m_pPageRadioButton.Text = Localization.Translate(StringPool.Get(185356));
+            this.m_pPageRadioButton.Text = Localizer.Translate(StringPool.Get(185356));
 
             this.m_pPageSearchControl = new AxSearchTextBox(null, false, false, true, ControlSize.Small, true);
             this.m_pPageSearchControl.Margin = new AxThickness(20d, 5d, 0d, 0d);
@@ -120,7 +121,7 @@ namespace QuaratiaRp {
             this.m_pHyperlinkFolderExplorer.ItemActivated += this.m_pHyperlinkFolderExplorer_ItemActivated;
 
             this.m_pUrlRadioButton = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            this.m_pUrlRadioButton.Text = Localization.Translate(StringPool.Get(185418));
+            this.m_pUrlRadioButton.Text = Localizer.Translate(StringPool.Get(185418));
             this.m_pUrlRadioButton.Margin = new AxThickness(0d, 10d, 0d, 0d);
 
             this.m_pUrlPanel = new AxPanel();
@@ -139,11 +140,11 @@ namespace QuaratiaRp {
             this.m_pExpressionButton.Click += this.m_pExpressionButton_Click;
 
             this.m_pReloadPageCheck_ = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            this.m_pReloadPageCheck_.Text = Localization.Translate(StringPool.Get(185484));
+            this.m_pReloadPageCheck_.Text = Localizer.Translate(StringPool.Get(185484));
             this.m_pReloadPageCheck_.Margin = new AxThickness(0d, 10d, 0d, 0d);
 
             this.m_pUseBackCheck_ = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            this.m_pUseBackCheck_.Text = Localization.Translate(StringPool.Get(185588));
+            this.m_pUseBackCheck_.Text = Localizer.Translate(StringPool.Get(185588));
             this.m_pUseBackCheck_.Margin = new AxThickness(0d, 10d, 0d, 0d);
 
             explorerBorder.Content = this.m_pHyperlinkFolderExplorer;
@@ -407,7 +408,7 @@ namespace QuaratiaRp {
         private void m_pExpressionButton_Click(object sender, AxClickEventArgs e)
         {
             AxModalDialog host = new AxModalDialog();
-            host.Title = Localization.Translate(StringPool.Get(84148));
+            host.Title = Localizer.Translate(StringPool.Get(84148));
             // This cast throws if the target's owner is not an IDiagramItem.
             IDiagramItem owner = (IDiagramItem) this.Target.GetOwner();
             LinkToScopeDialog dialog = new LinkToScopeDialog(host, this.Client, owner.Diagram, this.Literal.Scope, this.m_pHyperlinkText.Text, this.m_pStateManager, null);

@@ -34,6 +34,26 @@ namespace RRm
         /// </summary>
         public List<Guid> SelectedPanelIds { get; private set; }
 
+        /// <summary>
+        /// One row per package with its owner text, all starting included, so the local copies
+        /// are kept unless the user leaves rows out. Both id sets are published when the dialog
+        /// closes (see OnApply).
+        /// </summary>
+        public RSelectableAdaptivePanel(sPO.LPv<vzf.wzO, string> packages)
+        {
+            VxDz.txDm.oWct5B();
+            rowIds = new sPO.LPv<GnV.JnP, Guid>();
+            selectedIds = new List<Guid>();
+            BuildLayout();
+            foreach (var entry in packages)
+            {
+                panelList.MsMu(new string[] { SelectedText, entry.Key.rmhH(), entry.Value ?? "" });
+                rowIds[panelList.msyh(panelList.Tsyt() - 1)] = entry.Key.PackageId;
+                selectedIds.Add(entry.Key.PackageId);
+            }
+            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnApply));
+        }
+
         private void BuildLayout()
         {
             d01.H05 outerGrid = new d01.H05();

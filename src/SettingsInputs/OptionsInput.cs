@@ -6,6 +6,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Utility;
 using System;
 using System.Collections.Generic;
+using Quaratia.Localization;
 
 namespace SettingsInputs
 {

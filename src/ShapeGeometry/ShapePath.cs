@@ -73,6 +73,15 @@ namespace ShapeGeometry
             Polyline(points);
         }
 
+        /// <summary>
+        /// A path along the four edges of the shape (turned as the shape is), with the size left
+        /// unset; callers close it afterwards.
+        /// </summary>
+        public ShapePath(zrxP.Erx4 rect) : this((NrVy.prKz?)null, BoxModel.BorderBox)
+        {
+            PlainRectangle(rect);
+        }
+
         /// <summary>The segments of the path (the internal list itself).</summary>
         public IEnumerable<PathSegment> TnaU() => Path;
 
@@ -1152,6 +1161,10 @@ namespace ShapeGeometry
 
             public override irxv.srxh GetStartPoint() => CalculateCoordinates(StartAngle);
             public irxv.srxh GetEndPoint() => CalculateCoordinates(StartAngle + SweepAngle);
+            /// <summary>The start angle in degrees.</summary>
+            public double mI7M() => StartAngle;
+            /// <summary>The sweep angle in degrees; negative sweeps run the other way.</summary>
+            public double jI7H() => SweepAngle;
             public override IEnumerable<irxv.srxh> GetExtentPoints()
             {
                 // The box centre serves as arc centre and a negative sweep as reverse.

@@ -93,13 +93,13 @@ namespace TdI
             Task.Run(() => AppHost.Storage.Preload());
         }
 
-        private static mZd.INodeTree dialogService;
+        private static mZd.YZx dialogService;
 
         /// <summary>
         /// The shared dialog service (np5.Epg) that shows the welcome screen, find and replace,
         /// and the other dialogs; it is created on first use, so it is there even before Start.
         /// </summary>
-        public static mZd.INodeTree esm()
+        public static mZd.YZx esm()
         {
             if (dialogService == null)
             {

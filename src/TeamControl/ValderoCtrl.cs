@@ -464,7 +464,7 @@ namespace TeamControl
 							}
 						}
 						pendingIds.ExceptWith(needsMergeIds);
-						team.CommitDesigner(pendingIds, Localization.GetString(StringTable.Get(206342)), false);
+						team.CommitDesigner(pendingIds, Quaratia.Localization.Localizer.GetString(StringTable.Get(206342)), false);
 						team.ClearLocalHistoryFolder(pendingIds);
 						if (lockedNames.Any())
 						{
@@ -526,7 +526,7 @@ namespace TeamControl
 		{
 			// Nothing changes unless the user confirms. A refusal returns false, while any other
 			// outcome, including a handled failure, returns true.
-			if (!MessageBoxes.Confirm(Localization.GetString(StringTable.Get(206382)), null))
+			if (!MessageBoxes.Confirm(Quaratia.Localization.Localizer.GetString(StringTable.Get(206382)), null))
 			{
 				return false;
 			}
@@ -577,7 +577,7 @@ namespace TeamControl
 			}
 			if (any)
 			{
-				MessageBoxes.ShowWarning(ValderoErrorMessages.Get(ValderoErrorType.HaveConflicts, names, ""), Localization.GetString(StringTable.Get(206564)));
+				MessageBoxes.ShowWarning(ValderoErrorMessages.Get(ValderoErrorType.HaveConflicts, names, ""), Quaratia.Localization.Localizer.GetString(StringTable.Get(206564)));
 			}
 		}
 
@@ -704,7 +704,7 @@ namespace TeamControl
 			{
 				message = ValderoErrorMessages.Get(ValderoErrorType.WorkingCopyLocked, (string)operation, "");
 				exception = new GeneralException((Exception)exception);
-				new ValderoExceptionMetaData((string)operation + Localization.GetString(StringTable.Get(206870)), message, (Exception)exception).ShowDialog();
+				new ValderoExceptionMetaData((string)operation + Quaratia.Localization.Localizer.GetString(StringTable.Get(206870)), message, (Exception)exception).ShowDialog();
 				return;
 			}
 			ValderoException valderoError = exception as ValderoException;
@@ -719,8 +719,8 @@ namespace TeamControl
 				MessageBoxes.ShowWarning(valderoError.Message, StringTable.Get(206640));
 				return;
 			}
-			message = Localization.Format(StringTable.Get(206686), new object[] { operation });
-			new ValderoExceptionMetaData((string)operation + Localization.GetString(StringTable.Get(206870)), message, (Exception)exception).ShowDialog();
+			message = Quaratia.Localization.Localizer.Format(StringTable.Get(206686), new object[] { operation });
+			new ValderoExceptionMetaData((string)operation + Quaratia.Localization.Localizer.GetString(StringTable.Get(206870)), message, (Exception)exception).ShowDialog();
 		}
 
 		private static void ShowDeletedPackagesError(IEnumerable<ProjectPackageInformation> packages)
@@ -812,18 +812,18 @@ namespace TeamControl
 			FileMetaData saveDialog = new FileMetaData();
 			saveDialog.SetInitialDirectory(ClientSettings.GetLastFolder(DesignDocumentType.TeamProjectExport));
 			saveDialog.SetDefaultExtension(extension);
-			saveDialog.SetFilter(new string[] { Localization.Format(StringTable.Get(206912), new object[] { typeName }), StringTable.Get(206946) + extension });
+			saveDialog.SetFilter(new string[] { Quaratia.Localization.Localizer.Format(StringTable.Get(206912), new object[] { typeName }), StringTable.Get(206946) + extension });
 			// Exporting the current revision first commits and saves the open project so that the
 			// export includes unsaved edits.
 			if (revision == StringTable.Get(22132))
 			{
-				saveDialog.Title = Localization.Format(StringTable.Get(206954), new object[] { typeName });
+				saveDialog.Title = Quaratia.Localization.Localizer.Format(StringTable.Get(206954), new object[] { typeName });
 				axClient.CommitOuterObject(true);
 				axClient.GetProjectFile().Save();
 			}
 			else
 			{
-				saveDialog.Title = Localization.Format(StringTable.Get(207048), new object[] { revision, typeName });
+				saveDialog.Title = Quaratia.Localization.Localizer.Format(StringTable.Get(207048), new object[] { revision, typeName });
 			}
 			if (saveDialog.ShowDialog() != AxDialogResult.OK)
 			{
@@ -840,7 +840,7 @@ namespace TeamControl
 			TaskProgressForm task = new TaskProgressForm();
 			task.SetMergeMode(TaskProgressForm.CheckProviderMode.Skip);
 			task.File = axClient.GetProjectFile();
-			task.SetTitle(Localization.Format(StringTable.Get(207126), new object[] { typeName }));
+			task.SetTitle(Quaratia.Localization.Localizer.Format(StringTable.Get(207126), new object[] { typeName }));
 			// The path is assigned inside the task, so it stays null if the export throws or
 			// produces nothing.
 			task.AddWorkHandler((sender, args) =>

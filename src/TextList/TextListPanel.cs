@@ -26,8 +26,8 @@ namespace TextList
         private void InitializeComponent()
         {
             m_layout = new GridLayout();
-            m_layout.SetRows(new[] { GridLength.Auto, GridLength.Star });
-            m_layout.SetColumns(new[] { GridLength.Star });
+            m_layout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+            m_layout.SetColumns(new[] { GridSizing.GridSize.Star });
             m_layout.SetSpacing(5d);
 
             var labelStack = new StackLayout(true, 0d, true, null);

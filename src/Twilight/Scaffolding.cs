@@ -31,16 +31,16 @@ namespace Twilight
             layout.Padding = new Thickness(10d, 10d, 10d, 10d);
             layout.Spacing = 10d;
             // Sidebar column sizes to its content; the table column takes the rest.
-            layout.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Fill });
-            layout.SetRows(new GridLength[] { GridLength.Fill });
+            layout.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            layout.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
 
             var sidebar = new StackLayout(true, 0d, true, null);
 
             var table = new GridPanel();
             // Two equal rows, filled in the order HandleLoadSamples adds them: report page first,
             // then the sample grid.
-            table.SetRows(new GridLength[] { GridLength.Fill, GridLength.Fill });
-            table.SetColumns(new GridLength[] { GridLength.Fill });
+            table.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Fill });
+            table.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             _table = table;
 
             _primaryOption = new RadioButton("Option 1", ControlSize.Regular, true, true, false, true);
@@ -92,7 +92,7 @@ namespace Twilight
             _table.Clear();
 
             var grid = new GridPanel();
-            grid.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Fill, GridLength.Auto });
+            grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
             int row = 0;
             var report = new StringBuilder();
 
@@ -134,7 +134,7 @@ namespace Twilight
 
                 report.AppendLine();
                 // row++ gives each sample the next row in enumeration order, sized to its content.
-                grid.InsertRow(row++, GridLength.Auto, CellAlignment.Top, new Control[] { nameLabel, preview, colors });
+                grid.InsertRow(row++, GridSizing.GridSize.Auto, CellAlignment.Top, new Control[] { nameLabel, preview, colors });
             }
 
             var reportPage = new MenuPage();

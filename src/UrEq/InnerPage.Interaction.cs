@@ -51,7 +51,7 @@ namespace UrEq
             listInfo = paragraph.ListInfo;
             // The new level is the current level plus one for indent or minus one for outdent; for
             // example level 2 outdented becomes 1.
-            change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.TnJV(listInfo.IndentLevel + delta) };
+            change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.CreateBullet(listInfo.IndentLevel + delta) };
 
             IIyC(change, new (int, CiN.Kie)[] { (caret.NI5m(), CiN.Kie.J29p) });
 

@@ -505,7 +505,7 @@ namespace UrEq
                     zalrevo.TextIndent listInfo = ListInfo.Value;
                     // Enter at the start of an empty list paragraph ends the list instead of
                     // adding a new item.
-                    if (listInfo.bnJt() && GI49().yFXb() == 0)
+                    if (listInfo.HasIndent() && GI49().yFXb() == 0)
                     {
                         ListInfo = new zalrevo.TextIndent?(zalrevo.TextIndent.yn4j);
                         return;

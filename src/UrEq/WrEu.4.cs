@@ -553,7 +553,7 @@ namespace UrEq
             float paragraphOffset = qIy4(y, paragraph);
             zalrevo.TextIndent listInfo = paragraph.ListInfo;
             // Shifts x by the list offset from ListInfo.snJC().
-            x = x + listInfo.snJC();
+            x = x + listInfo.GetIndentWidth();
             if (qI4U())
             {
                 HitTestMetrics[] rangeMetrics = layout.HitTestTextRange(FIAc.Location, 0, 0f, 0f);

@@ -53,19 +53,18 @@ namespace Wgh
         }
 
         /// <summary>
-        /// Whether every item passes the test; true for an empty sequence. "A loop counts as
-        /// closed only when none of its segments has LmUt set" is WTqi(loop, s => !s.LmUt).
+        /// Whether any item passes the test (Any with a test); false for an empty sequence.
         /// </summary>
         public static bool WTqi<T>(IEnumerable<T> source, igb<T, bool> predicate)
         {
             foreach (T item in source)
             {
-                if (!predicate(item))
+                if (predicate(item))
                 {
-                    return false;
+                    return true;
                 }
             }
-            return true;
+            return false;
         }
 
         /// <summary>Whether any item passes the test, which also gets the item's index.</summary>

@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Widgets.Layout;
 using Quaratia.Widgets.Primitives;
+using Quaratia.Localization;
 
 namespace WidgetEditor
 {

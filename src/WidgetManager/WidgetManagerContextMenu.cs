@@ -4,6 +4,7 @@ using Quaratia.Client.Properties;
 using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
 using WindowlessMenus;
+using Quaratia.International;
 
 namespace WidgetManager
 {

@@ -108,6 +108,6 @@ namespace XN0i
 			KnownTypeNames = new string[] { ELQe.ULf1(16776), ELQe.ULf1(16710), ELQe.ULf1(15342), ELQe.ULf1(16894), ELQe.ULf1(15540) };
 		}
 
-		protected static bool IsKnownType(object value) => qIpQ.WidgetTreeExtensions.dIpX(value, KnownTypeNames);
+		protected static bool IsKnownType(object value) => qIpQ.WidgetTreeExtensions.IsOfAnyType(value, KnownTypeNames);
 	}
 }

@@ -101,14 +101,14 @@ namespace YNzs
 			valueButton.wOVj(value: true);
 			valueButton.GOLJ(ValueButton_Click);
 			valueGrid = new GridDefinition();
-			valueGrid.bUWD(new GridSize[1] { GridSize.VUWy });
+			valueGrid.bUWD(new iU02.GridSize[1] { iU02.GridSize.VUWy });
 			// Three columns: the label and the button keep their natural size, and the middle
 			// column holds the text box, with a width of at least 20.
-			valueGrid.iUWR(new GridSize[3]
+			valueGrid.iUWR(new iU02.GridSize[3]
 			{
-				GridSize.VUWy,
-				GridSize.Proportional(1.0, 20.0, double.MaxValue),
-				GridSize.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.Proportional(1.0, 20.0, double.MaxValue),
+				iU02.GridSize.VUWy
 			});
 			valueGrid.pUWp(5.0);
 			valueGrid.Visible = false;

@@ -152,7 +152,7 @@ namespace YgcR
 
 				internal bool eet(NAAJ obj)
 				{
-					return qIpQ.WidgetTreeExtensions.dIpX(obj, XN0i.TemplatePicker.KnownTypeNames);
+					return qIpQ.WidgetTreeExtensions.IsOfAnyType(obj, XN0i.TemplatePicker.KnownTypeNames);
 				}
 
 				/// <summary>

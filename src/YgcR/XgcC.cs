@@ -116,8 +116,8 @@ namespace YgcR
             Client.fLns(ggyI);
             Client.qLnu().TriggerIxStyleEdit.Info.sMnj(vgcP);
             // The same layout sizes are given to bUWD, and PUWI alone to iUWR.
-            bUWD(new GridSize[] { GridSize.VUWy, GridSize.Fixed(1.0d, double.MinValue), GridSize.PUWI });
-            iUWR(new GridSize[] { GridSize.PUWI });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(1.0d, double.MinValue), iU02.GridSize.PUWI });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             wrep headerPanel = new wrep(Client, false);
             headerPanel.DLlo(ELQe.ULf1(30244));
             fgya = headerPanel;

@@ -15,8 +15,8 @@ namespace aN0s
 		private void InitializeLayout()
 		{
 			this.layoutGrid = new WUWq.GridDefinition();
-			this.layoutGrid.bUWD(new GridSize[] { GridSize.PUWI });
-			this.layoutGrid.iUWR(new GridSize[] { GridSize.PUWI });
+			this.layoutGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			this.layoutGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
 			hOM0.wOMe headerStack = new hOM0.wOMe(true, 0.0, true, null);
 

@@ -114,8 +114,8 @@ namespace arzF
 			pgAN2.CgAT(options);
 			pgAN2.sgAi(GetVal);
 			_Controller = pgAN2;
-			bUWD(new GridSize[] { GridSize.PUWI });
-			iUWR(new GridSize[] { GridSize.PUWI });
+			bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			BuildLayout();
 		}
 
@@ -124,8 +124,8 @@ namespace arzF
 			_dataGridView1 = new GU6n<rrz7>(ELQe.ULf1(78732));
 			_dataGridView1.MUPD(false);
 			GridDefinition table = new GridDefinition();
-			table.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
-			table.iUWR(new GridSize[] { GridSize.PUWI });
+			table.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			table.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			table.pUWp(5d);
 			yUdP header = new yUdP(sIVi.UIVh(ELQe.ULf1(78752)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			oUEl toolbar = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BoundingBox));

@@ -14,6 +14,7 @@ using rfW;
 using UVn;
 using GridDefinitions;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace bVb
 {
@@ -36,9 +37,9 @@ namespace bVb
 			_StatusBar = statusBar;
 
 			SubscribeStatusBar();
-			SetColumns(new[] { GridLength.Fill });
+			SetColumns(new[] { GridSizing.GridSize.Fill });
 			// The single fixed row holds only the status bar at 36 units, matching its height.
-			SetRows(new[] { GridLength.Fixed(36d, double.MinValue) });
+			SetRows(new[] { GridSizing.GridSize.Fixed(36d, double.MinValue) });
 			AddChild(_StatusBar, true);
 		}
 
@@ -212,11 +213,11 @@ namespace bVb
 
 			var message = item.GetName();
 			if (status.IsOutOfDate() || status.IsNew())
-				message = message + Localization.GetString(StringTable.Get(32566));
+				message = message + Localizer.GetString(StringTable.Get(32566));
 			else if (status.IsCheckedOut())
-				message = message + Localization.GetString(StringTable.Get(32602));
+				message = message + Localizer.GetString(StringTable.Get(32602));
 
-			if (!MessageBoxes.Confirm(message + StringTable.Get(2700) + Localization.GetString(StringTable.Get(32656)), MessageBoxes.YesNo)) return;
+			if (!MessageBoxes.Confirm(message + StringTable.Get(2700) + Localizer.GetString(StringTable.Get(32656)), MessageBoxes.YesNo)) return;
 
 			_StatusBar.CheckOut();
 		}

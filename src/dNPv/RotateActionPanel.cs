@@ -50,14 +50,14 @@ namespace dNPv
       GridDefinition lay1 = new GridDefinition();
       // First column at least 120 wide for the direction dropdown; the second takes the remaining
       // width.
-      lay1.iUWR(new GridSize[2]
+      lay1.iUWR(new iU02.GridSize[2]
       {
-        GridSize.Fixed(120.0, double.MinValue),
-        GridSize.PUWI
+        iU02.GridSize.Fixed(120.0, double.MinValue),
+        iU02.GridSize.PUWI
       });
-      lay1.bUWD(new GridSize[1]
+      lay1.bUWD(new iU02.GridSize[1]
       {
-        GridSize.VUWy
+        iU02.GridSize.VUWy
       });
       lay1.pUWp(10.0);
 
@@ -82,13 +82,13 @@ namespace dNPv
         AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184816))
       });
       this.directionDropdown.nON7(new EventHandler<B148.r144>(this.OnDirectionChanged));
-      GridDefinition lay2 = new GridDefinition((IEnumerable<GridSize>) new GridSize[1]
+      GridDefinition lay2 = new GridDefinition((IEnumerable<iU02.GridSize>) new iU02.GridSize[1]
       {
-        GridSize.VUWy
-      }, (IEnumerable<GridSize>) new GridSize[2]
+        iU02.GridSize.VUWy
+      }, (IEnumerable<iU02.GridSize>) new iU02.GridSize[2]
       {
-        GridSize.Fixed(40.0, double.MinValue),
-        GridSize.PUWI
+        iU02.GridSize.Fixed(40.0, double.MinValue),
+        iU02.GridSize.PUWI
       });
       lay2.pUWp(10.0);
 

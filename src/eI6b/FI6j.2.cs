@@ -150,7 +150,7 @@ namespace eI6b
 
             // Inside a dynamic panel, a point the panel itself rejects is never a hit, even if
             // this widget's shapes contain it.
-            if (qIpQ.WidgetTreeExtensions.EIpZ(this, out dynamicPanel) && !dynamicPanel.cLRQ(state.point, false))
+            if (qIpQ.WidgetTreeExtensions.TryGetStatePanel(this, out dynamicPanel) && !dynamicPanel.cLRQ(state.point, false))
             {
                 return false;
             }

@@ -53,7 +53,7 @@ namespace eI6b
         public string GetComponentRootName()
         {
             // Falls back to this element when no component root is found.
-            FI6j root = qIpQ.WidgetTreeExtensions.SIpf(this, false);
+            FI6j root = qIpQ.WidgetTreeExtensions.GetSelectableWidget(this, false);
             if (root == null)
                 root = this;
             return root.Name;

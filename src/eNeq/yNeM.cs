@@ -33,9 +33,9 @@ namespace eNeq
         private void InitializeControls()
         {
             GridDefinition layout = new GridDefinition();
-            layout.iUWR(new GridSize[] { GridSize.PUWI });
+            layout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             // Five rows, one per item added to the layout below, in that order.
-            layout.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
+            layout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
             layout.pUWp(10d);
 
             IUwm useProxy = new IUwm("", ControlSize.Regular, true, false, false, true);
@@ -44,8 +44,8 @@ namespace eNeq
 
             GridDefinition grid = new GridDefinition();
             // Label column sized to content, text box column taking the rest.
-            grid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
-            grid.bUWD(new GridSize[] { GridSize.VUWy });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             grid.pUWp(5d);
             proxyGrid = grid;
 
@@ -73,8 +73,8 @@ namespace eNeq
             secondaryCheckBox = secondary;
 
             GridDefinition indentedGrid = new GridDefinition();
-            indentedGrid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
-            indentedGrid.bUWD(new GridSize[] { GridSize.VUWy });
+            indentedGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            indentedGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             indentedGrid.pUWp(5d);
             // The left margin of 25 indents the secondary row under its check box.
             indentedGrid.KO99(new BoundingBox(25d, 0d, 0d, 0d));

@@ -49,14 +49,14 @@ namespace fgQS
         {
             itemInfos = new Dictionary<wOMe, ygQF>();
 
-            bUWD(new GridSize[2]
+            bUWD(new iU02.GridSize[2]
             {
-                GridSize.VUWy,
-                GridSize.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            iUWR(new GridSize[1]
+            iUWR(new iU02.GridSize[1]
             {
-                GridSize.PUWI
+                iU02.GridSize.PUWI
             });
 
             model = a;
@@ -150,14 +150,14 @@ namespace fgQS
 			});
 
             GridDefinition listStack = new GridDefinition();
-            listStack.bUWD(new GridSize[1]
+            listStack.bUWD(new iU02.GridSize[1]
             {
-                GridSize.PUWI
+                iU02.GridSize.PUWI
             });
-            listStack.iUWR(new GridSize[2]
+            listStack.iUWR(new iU02.GridSize[2]
             {
-                GridSize.PUWI,
-                GridSize.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             listStack.KO99(new BoundingBox(0d, 10d, 0d, 0d));
             listStack.pUWp(15d);

@@ -146,7 +146,7 @@ namespace frvO
 
         private YOFg HrvD()
         {
-            GridDefinition grid = new GridDefinition((IEnumerable<GridSize>)new GridSize[] { GridSize.VUWy, GridSize.VUWy }, (IEnumerable<GridSize>)new GridSize[] { GridSize.Fixed(230.0, double.MinValue) });
+            GridDefinition grid = new GridDefinition((IEnumerable<iU02.GridSize>)new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy }, (IEnumerable<iU02.GridSize>)new iU02.GridSize[] { iU02.GridSize.Fixed(230.0, double.MinValue) });
             zOIq addButton = new zOIq(sIVi.UIVh("Add"), ControlSize.Regular, false, true, ControlContext.Panel);
             addButton.Image = HU1M.@add;
             addButton.JOyk(false);

@@ -158,8 +158,8 @@ namespace gNhx
 		private void BuildLayout()
 		{
 			GridDefinition fUWM = new GridDefinition();
-			fUWM.iUWR(new GridSize[] { GridSize.PUWI });
-			fUWM.bUWD(new GridSize[] { GridSize.VUWy, GridSize.PUWI, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
+			fUWM.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			fUWM.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 			fUWM.pUWp(5.0);
 			layout = fUWM;
 			headerLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -90,17 +90,17 @@ namespace gNk7
             // Seven columns, matching the seven children added at the end: divider, fixed 235-wide
             // add-selector, divider, stretching tree, divider, details with a minimum width,
             // divider.
-            grid.iUWR(new GridSize[]
+            grid.iUWR(new iU02.GridSize[]
             {
-                GridSize.Fixed(1.0, double.MinValue),
-                GridSize.Fixed(235.0, double.MinValue),
-                GridSize.Fixed(1.0, double.MinValue),
-                GridSize.Proportional(1.0, double.MinValue, double.MaxValue),
-                GridSize.Fixed(1.0, double.MinValue),
-                GridSize.Proportional(1.0, yUir.Current.QUGF(), double.MaxValue),
-                GridSize.Fixed(1.0, double.MinValue)
+                iU02.GridSize.Fixed(1.0, double.MinValue),
+                iU02.GridSize.Fixed(235.0, double.MinValue),
+                iU02.GridSize.Fixed(1.0, double.MinValue),
+                iU02.GridSize.Proportional(1.0, double.MinValue, double.MaxValue),
+                iU02.GridSize.Fixed(1.0, double.MinValue),
+                iU02.GridSize.Proportional(1.0, yUir.Current.QUGF(), double.MaxValue),
+                iU02.GridSize.Fixed(1.0, double.MinValue)
             });
-            grid.bUWD(new GridSize[] { GridSize.PUWI });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
             mainGrid = grid;
 
             lN7E.PN7G tree = new lN7E.PN7G();
@@ -184,7 +184,7 @@ namespace gNk7
             // 1.
             addSelector.Pages = new YOFg[] { eventList, actionList };
 
-            treeGrid = new GridDefinition(new GridSize[] { GridSize.VUWy, GridSize.PUWI }, new GridSize[] { GridSize.PUWI });
+            treeGrid = new GridDefinition(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI }, new iU02.GridSize[] { iU02.GridSize.PUWI });
             SyncTitle();
             JUpJ treeScroller = new JUpJ(ELQe.ULf1(183192), true, false, null);
             treeScroller.Content = interactionTree;
@@ -212,7 +212,7 @@ namespace gNk7
             detailsScroller.eOsH(BorderStyle.None);
             detailsScroller.OOH6(PaintDetailsPlaceholder);
 
-            GridDefinition detailsGrid = new GridDefinition(new GridSize[] { GridSize.VUWy, GridSize.PUWI }, new GridSize[] { GridSize.PUWI });
+            GridDefinition detailsGrid = new GridDefinition(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI }, new iU02.GridSize[] { iU02.GridSize.PUWI });
             detailsGrid.EUW5(15.0);
             yUdP detailsHeader = new yUdP(sIVi.UIVh(ELQe.ULf1(183314)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             detailsHeader.Font = headerFont;

@@ -104,19 +104,19 @@ namespace hNW5
 			columnsGroup.zUlz(new BoundingBox(0.0, 10.0, 0.0, 10.0));
 
 			GridDefinition columnsGrid = new GridDefinition();
-			columnsGrid.bUWD(new GridSize[4]
+			columnsGrid.bUWD(new iU02.GridSize[4]
 			{
-				GridSize.VUWy,
-				GridSize.VUWy,
-				GridSize.VUWy,
-				GridSize.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
 			});
 			// The second grid column, which holds the inputs, is set with 60 as its first
 			// argument, so each input column is sized alongside its labels.
-			columnsGrid.iUWR(new GridSize[2]
+			columnsGrid.iUWR(new iU02.GridSize[2]
 			{
-				GridSize.VUWy,
-				GridSize.Fixed(60.0, double.MinValue)
+				iU02.GridSize.VUWy,
+				iU02.GridSize.Fixed(60.0, double.MinValue)
 			});
 			columnsGrid.pUWp(5.0);
 
@@ -141,17 +141,17 @@ namespace hNW5
 			rowsGroup.zUlz(new BoundingBox(0.0, 10.0, 0.0, 10.0));
 
 			GridDefinition rowsGrid = new GridDefinition();
-			rowsGrid.bUWD(new GridSize[4]
+			rowsGrid.bUWD(new iU02.GridSize[4]
 			{
-				GridSize.VUWy,
-				GridSize.VUWy,
-				GridSize.VUWy,
-				GridSize.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
 			});
-			rowsGrid.iUWR(new GridSize[2]
+			rowsGrid.iUWR(new iU02.GridSize[2]
 			{
-				GridSize.VUWy,
-				GridSize.Fixed(60.0, double.MinValue)
+				iU02.GridSize.VUWy,
+				iU02.GridSize.Fixed(60.0, double.MinValue)
 			});
 			rowsGrid.pUWp(5.0);
 

@@ -25,7 +25,7 @@ namespace hdw
 			}
 		}
 
-		public bool IsSuspended
+		public bool IsHistorySuspended
 		{
 			get
 			{

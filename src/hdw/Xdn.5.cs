@@ -46,10 +46,18 @@ namespace hdw
             listeners = new eXO.XXt<AXa.EXu>();
             pluginLoader = new FXl.YXr(this);
             pendingCommands = new Jr9.brh<gzw.qzn>();
+            primaryRuntimes = new Rln.bl0<Guid, List<acV.LcP>>();
+            secondaryRuntimes = new Rln.bl0<Guid, List<acV.LcP>>();
+            dispatcher = new qoX.Dop();
+            // The document's change events drive the page bookkeeping: DxB runs before a load,
+            // refresh or close changes the document, rxu after it.
+            dispatcher.o095(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(DxB));
+            dispatcher.X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(rxu));
             uiTimer = window;
             this.host = host;
             this.documentType = documentType;
             window.Client = this;
+            bRU();
             lx9(this);
             startupTimer = AppRuntime.AppHost.TimeoutInvoke(1.0, false, new EventHandler(OnStartupTimerTick), string.Empty, true);
         }

@@ -166,6 +166,7 @@ namespace irxv
         public static srxh operator -(srxh a, srxh b) => new srxh(a.X - b.X, a.Y - b.Y);
         public static srxh operator -(srxh a) => new srxh(-a.X, -a.Y);
         public static srxh operator +(srxh a, double d) => new srxh(a.X + d, a.Y + d);
+        public static srxh operator -(srxh a, double d) => new srxh(a.X - d, a.Y - d);
         public static srxh operator *(srxh a, double d) => new srxh(a.X * d, a.Y * d);
         public static srxh operator *(double d, srxh a) => new srxh(a.X * d, a.Y * d);
         public static srxh operator /(srxh a, double d) => new srxh(a.X / d, a.Y / d);

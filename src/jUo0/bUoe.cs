@@ -51,8 +51,8 @@ namespace jUo0
 
 		public bUoe()
 		{
-			bUWD(new GridSize[] { GridSize.PUWI });
-			iUWR(new GridSize[] { GridSize.PUWI });
+			bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			textView = new PUQK();
 			textView.UUfT(true);
 			textView.iUfY(true);

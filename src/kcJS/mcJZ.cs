@@ -541,7 +541,7 @@ public class mcJZ : SZF.TZL
             yield break;
         // For the three listed types the direct sub-objects are flattened into the current level;
         // for a text object, inline links are flattened only when IncludeInlineLinks is set.
-        if (qIpQ.WidgetTreeExtensions.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17016), lLQ0.ELQe.ULf1(214416), lLQ0.ELQe.ULf1(214470) }))
+        if (qIpQ.WidgetTreeExtensions.IsOfAnyType(diagramObject, new string[] { lLQ0.ELQe.ULf1(17016), lLQ0.ELQe.ULf1(214416), lLQ0.ELQe.ULf1(214470) }))
         {
             foreach (YAA2.NAAJ subObject in diagramObject.SubObjects)
                 yield return subObject;
@@ -559,7 +559,7 @@ public class mcJZ : SZF.TZL
 
     private bool IsObjectIncluded(YAA2.NAAJ diagramObject)
     {
-        if (qIpQ.WidgetTreeExtensions.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17080), lLQ0.ELQe.ULf1(15540), lLQ0.ELQe.ULf1(15480), lLQ0.ELQe.ULf1(17240) }))
+        if (qIpQ.WidgetTreeExtensions.IsOfAnyType(diagramObject, new string[] { lLQ0.ELQe.ULf1(17080), lLQ0.ELQe.ULf1(15540), lLQ0.ELQe.ULf1(15480), lLQ0.ELQe.ULf1(17240) }))
             return true;
         return ObjectFilter.Invoke(diagramObject);
     }
@@ -610,7 +610,7 @@ public class mcJZ : SZF.TZL
         // and that check recurses through HasChildNodes.
         if (!eVaz.mVap.AV7e<YAA2.NAAJ>(GetObjectAndChildren(diagramObject), new LVaf.gVah<YAA2.NAAJ, bool>(IsObjectIncluded)))
             return false;
-        string typeName = qIpQ.WidgetTreeExtensions.GIpe(diagramObject);
+        string typeName = qIpQ.WidgetTreeExtensions.GetTypeName(diagramObject);
         if (typeName == lLQ0.ELQe.ULf1(17080))
             return AlwaysShowMasters || HasChildNodes(diagramObject);
         if (typeName == lLQ0.ELQe.ULf1(15540))

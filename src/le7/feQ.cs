@@ -653,8 +653,8 @@ namespace le7
                 RRm.RSelectableAdaptivePanel cRw = new RRm.RSelectableAdaptivePanel(optionals);
                 axDialogResult = cRw.Khp2();
                 // Null answers from the dialog become empty lists, so callers never get null.
-                c = (cRw.RMKk() ?? new List<System.Guid>());
-                d = (cRw.jMKi() ?? new List<System.Guid>());
+                c = (cRw.SelectedPanelIds ?? new List<System.Guid>());
+                d = (cRw.DeselectedPanelIds ?? new List<System.Guid>());
             }
             else
             {
@@ -698,7 +698,7 @@ namespace le7
                 nRn.RAdaptivePanel dialog = new nRn.RAdaptivePanel(!showOwners, optionals);
                 if (dialog.Khp2() == Quaratia.Platform.AxDialogResult.OK)
                 {
-                    enumerable = (dialog.jMKM() ?? new List<System.Guid>());
+                    enumerable = (dialog.SelectedPanelIds ?? new List<System.Guid>());
                 }
             }
             return Wgh.zgc.ITqD<System.Guid>(enumerable);

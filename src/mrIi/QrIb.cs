@@ -389,7 +389,7 @@ namespace mrIi
 
         private void SelectWidget(eI6b.FI6j widget)
         {
-            widget = qIpQ.WidgetTreeExtensions.SIpf(widget, false);
+            widget = qIpQ.WidgetTreeExtensions.GetSelectableWidget(widget, false);
             // Selects only when the widget differs from the current selection, so no redundant
             // selection change is raised.
             if (Client.nLeg() != widget)

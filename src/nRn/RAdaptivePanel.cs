@@ -43,6 +43,25 @@ namespace nRn
         /// </summary>
         public IEnumerable<Guid> SelectedPanelIds { get; private set; }
 
+        /// <summary>
+        /// One row per package, all starting unmarked, so nothing is chosen unless the user marks
+        /// it. The marked ids are published when the dialog closes (see OnApply). The flag and
+        /// the owner texts are not shown in this two-column list.
+        /// </summary>
+        public RAdaptivePanel(bool forceMode, sPO.LPv<vzf.wzO, string> packages)
+        {
+            VxDz.txDm.oWct5B();
+            rowIds = new sPO.LPv<GnV.JnP, System.Guid>();
+            selectedIds = new List<Guid>();
+            BuildLayout();
+            foreach (var entry in packages)
+            {
+                panelList.MsMu(new string[] { UnselectedText, entry.Key.rmhH() });
+                rowIds[panelList.msyh(panelList.Tsyt() - 1)] = entry.Key.PackageId;
+            }
+            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnApply));
+        }
+
         private void BuildLayout()
         {
             d01.H05 outerGrid = new d01.H05();

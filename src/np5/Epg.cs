@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace np5
 {
-	public partial class Epg : mZd.INodeTree
+	public partial class Epg : mZd.YZx
 	{
 		private static readonly List<Y4O.AxDialogBase> openDialogs;
 		private static readonly yPS.RPy<h49.O4E, Ppr.qpI> dialogForms;

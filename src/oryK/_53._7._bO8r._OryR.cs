@@ -45,8 +45,8 @@ namespace oryK
         {
             this.propertiesToolbar = new Pryx(Client);
             this.propertiesToolbar.DLlo("propertiesToolbar");
-            this.bUWD(new List<GridSize> { GridSize.VUWy });
-            this.iUWR(new List<GridSize> { GridSize.PUWI });
+            this.bUWD(new List<iU02.GridSize> { iU02.GridSize.VUWy });
+            this.iUWR(new List<iU02.GridSize> { iU02.GridSize.PUWI });
             this.vOFS(this.propertiesToolbar, true);
             Client.aLnI(new EventHandler(this.OnClientSelectionChanged));
             Client.qLnu().SyncOuterObject.Info.sMnj(new EventHandler(this.OnSyncOuterObject));

@@ -238,7 +238,7 @@ namespace tTy
                     CellData pic = s7LZ().h2C0(row + rowOffset, column + columnOffset);
                     if (pic.Type == DataType.Image)
                     {
-                        pic = OR9.TRR.O2Cp(pic.u20V(), pic.t20a());
+                        pic = OR9.TRR.O2Cp(pic.GetImage(), pic.t20a());
                     }
                     pics[row][column] = pic;
                 }

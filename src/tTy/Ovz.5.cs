@@ -28,7 +28,7 @@ namespace tTy
 			}
 			else
 			{
-				stringLiteral = column.GetData().S20D();
+				stringLiteral = column.GetData().GetStringLiteral();
 			}
 			Fgc.cgL editor = new Fgc.cgL(dialog, Client, repeater.Diagram, stringLiteral.Scope, stringLiteral.LiteralTextValue, this.T7Ls(), this.k7Lm());
 			editor.hjpF((CRD.DesignDocument)repeater.pFVH());
@@ -68,7 +68,7 @@ namespace tTy
 		{
 			Kdn.rdV<int, int> position = GetCellPosition(a);
 			JRX.CellData cellValue = s7LZ().h2C0(position.First, position.D2ld());
-			Yl3.ImageAsset image = cellValue.u20V();
+			Yl3.ImageAsset image = cellValue.GetImage();
 			if (cellValue.Type != Quaratia.DocumentModel.DataType.Image)
 			{
 				return;

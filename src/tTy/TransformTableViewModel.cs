@@ -374,7 +374,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
             {
                 CRD.DesignDocument pages = Client.bF35();
                 JRX.CellData cell = GetRepeater().h2C0(item.Row, item.Column);
-                MzC.xzO page = pages.UnOh(cell.t20H());
+                MzC.xzO page = pages.UnOh(cell.GetPageId());
                 if (page != null)
                 {
                     page.nnjS(item.xOwo());
@@ -436,7 +436,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                             case Quaratia.DocumentModel.DataType.Page:
                                 {
                                     CRD.DesignDocument pages = Client.bF35();
-                                    MzC.xzO page = pages.UnOh(GetRepeater().h2C0(i, j).t20H());
+                                    MzC.xzO page = pages.UnOh(GetRepeater().h2C0(i, j).GetPageId());
                                     if (page != null)
                                     {
                                         text = page.jnjj();
@@ -448,7 +448,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                             case Quaratia.DocumentModel.DataType.Image:
                                 // An image cell whose u20V equals YYCz contributes empty text and
                                 // is not tracked.
-                                if (!(cell.u20V() != Yl3.ImageAsset.Default))
+                                if (!(cell.GetImage() != Yl3.ImageAsset.Default))
                                 {
                                     break;
                                 }
@@ -458,7 +458,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                 break;
                             case Quaratia.DocumentModel.DataType.Literal:
                                 {
-                                    Quaratia.DocumentModel.Expressions.StringLiteral stringLiteral = cell.S20D();
+                                    Quaratia.DocumentModel.Expressions.StringLiteral stringLiteral = cell.GetStringLiteral();
                                     if (stringLiteral != null)
                                     {
                                         stringLiteral.RepeaterScope = GetRepeaterScope();

@@ -305,16 +305,16 @@ namespace trxU
                 Size = new Size2D(26.0, 26.0)
             };
             this.layoutGrid = new GridDefinition();
-            this.layoutGrid.bUWD(new GridSize[]
+            this.layoutGrid.bUWD(new iU02.GridSize[]
             {
-                GridSize.PUWI
+                iU02.GridSize.PUWI
             });
-            this.layoutGrid.iUWR(new GridSize[]
+            this.layoutGrid.iUWR(new iU02.GridSize[]
             {
-                GridSize.VUWy,
-                GridSize.VUWy,
-                GridSize.VUWy,
-                GridSize.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
             this.layoutGrid.PUWJ(8.0);
             this.layoutGrid.Size = new Size2D(205.0, 32.0);

@@ -54,15 +54,15 @@ namespace uNuZ
 		private void BuildLayout()
 		{
 			GridDefinition rootPanel = new GridDefinition();
-			rootPanel.iUWR(new GridSize[]
+			rootPanel.iUWR(new iU02.GridSize[]
 			{
-				GridSize.PUWI
+				iU02.GridSize.PUWI
 			});
-			rootPanel.bUWD(new GridSize[]
+			rootPanel.bUWD(new iU02.GridSize[]
 			{
-				GridSize.VUWy,
-				GridSize.VUWy,
-				GridSize.PUWI
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI
 			});
 			rootPanel.pUWp(5.0);
 
@@ -77,14 +77,14 @@ namespace uNuZ
 			hintLabel.Text = sIVi.UIVh(ELQe.ULf1(178640));
 
 			GridDefinition panel = new GridDefinition();
-			panel.iUWR(new GridSize[]
+			panel.iUWR(new iU02.GridSize[]
 			{
-				GridSize.PUWI,
-				GridSize.Fixed(180.0, double.MinValue)
+				iU02.GridSize.PUWI,
+				iU02.GridSize.Fixed(180.0, double.MinValue)
 			});
-			panel.bUWD(new GridSize[]
+			panel.bUWD(new iU02.GridSize[]
 			{
-				GridSize.PUWI
+				iU02.GridSize.PUWI
 			});
 			panel.pUWp(5.0);
 			this.listPanel = panel;

@@ -127,8 +127,8 @@ namespace v7X
 							// its own level is carried over to the new selection. This keeps the
 							// selected tab's label length stable while the selection moves.
 							selected.izW(false);
-							level = selected.Vz0();
-							selected.Vzv(truncateLevel);
+							level = selected.Level;
+							selected.Level = truncateLevel;
 						}
 						selected = a;
 						if (selected == null)
@@ -138,7 +138,7 @@ namespace v7X
 							return;
 						}
 						selected.izW(true);
-						selected.Vzv(level);
+						selected.Level = level;
 					}
 					// The event is raised after the suspend scope is disposed, so handlers see the
 					// laid-out strip.
@@ -217,9 +217,9 @@ namespace v7X
 				{
 					do
 					{
-						if (selected.Vz0() != TruncateLevels.None)
+						if (selected.Level != TruncateLevels.None)
 						{
-							double needed = selected.vLr();
+							double needed = selected.RequiredWidthDiff();
 							// Stop once the selected tab's restore width no longer fits, so a
 							// label is never widened past the space it has.
 							if (!(needed <= available))
@@ -296,13 +296,13 @@ namespace v7X
 				truncateLevel = a;
 				foreach (i7i.ToolButton tab in Wgh.zgc.aTu2(hyoF(), new YgM.igb<i7i.ToolButton, bool>(IsSelected)))
 				{
-					tab.Vzv(truncateLevel);
+					tab.Level = truncateLevel;
 				}
 			}
 
 			public i7i.ToolButton byog(string a)
 			{
-				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.WLL() == a);
+				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.ID == a);
 			}
 
 			public i7i.ToolButton YyoP(v7S.s7M a)
@@ -438,7 +438,7 @@ namespace v7X
 				{
 					return 0.0;
 				}
-				return a.vLr();
+				return a.RequiredWidthDiff();
 			}
 
 			private bool IsSelected(i7i.ToolButton a)
@@ -539,7 +539,7 @@ namespace v7X
 		private void OnSelectedTabChanged(object a, S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)> e)
 		{
 			i7i.ToolButton previous = e.Value.previous;
-			v7S.s7M content = previous?.yzJ;
+			v7S.s7M content = previous?.Tool;
 			if (content != null)
 			{
 				if ((object)content.Client.nCAP() == content)
@@ -550,7 +550,7 @@ namespace v7X
 			}
 			if (e.Value.current != null)
 			{
-				Es7T(e.Value.current.yzJ, true);
+				Es7T(e.Value.current.Tool, true);
 			}
 		}
 
@@ -599,7 +599,7 @@ namespace v7X
 			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
 				int tabIndex = fnN.xn3.AsF1<int>(tab, G0r.W0I.Ast2);
-				if (order < Ptwn().Vtt9(tab.WLL()))
+				if (order < Ptwn().Vtt9(tab.ID))
 				{
 					insertIndex = tabIndex;
 					break;
@@ -618,7 +618,7 @@ namespace v7X
 			int index = Wgh.zgc.GT4Z(ttwb().hyoF(), a);
 			// Saves the tab's name together with the name of the tab before it, or null when it is
 			// first, so the order can be rebuilt later.
-			Ptwn().yttb(a.WLL(), (index <= 0) ? null : Wgh.zgc.uT4I(ttwb().hyoF(), index - 1).WLL());
+			Ptwn().yttb(a.ID, (index <= 0) ? null : Wgh.zgc.uT4I(ttwb().hyoF(), index - 1).ID);
 		}
 
 		public void Htws(v7S.s7M a, bool select = false, bool savePosition = true)
@@ -905,12 +905,12 @@ namespace v7X
 				return;
 			}
 			ttwb().XoT(targetIndex, movedIndex, false);
-			Ptwn().lttC(a.WLL(), b.WLL());
+			Ptwn().lttC(a.ID, b.ID);
 		}
 
 		private void TearOffTab(global::Geometry.Vector2D a)
 		{
-			v7S.s7M content = draggedTab.yzJ;
+			v7S.s7M content = draggedTab.Tool;
 			VtwW(content, false, draggedTab);
 			EndTabDrag();
 			t7r.N7I newLayout = new t7r.N7I();
@@ -930,7 +930,7 @@ namespace v7X
 
 		private void OnTabsMouseUp(object a, QvZ.Sv4 b)
 		{
-			if (!dragMoved && GetPressedTab()?.yzJ != null)
+			if (!dragMoved && GetPressedTab()?.Tool != null)
 			{
 				ttwb().Byoo(GetPressedTab());
 			}
@@ -1088,7 +1088,7 @@ namespace v7X
 
 		private void RemoveSelectedContent()
 		{
-			v7S.s7M content = ttwb().ayo7()?.yzJ;
+			v7S.s7M content = ttwb().ayo7()?.Tool;
 			if (content == null)
 			{
 				return;

@@ -381,7 +381,7 @@ public static partial class DRk {
     private static void WriteTableCell(object a, object b, object c, JRX.CellData d) {
         // A cell with neither text nor a page id is skipped entirely, so its column field is never
         // written; a row object can therefore have fewer fields than the table has columns.
-        if (string.IsNullOrEmpty(d.t20a()) && d.t20H() == Guid.Empty) {
+        if (string.IsNullOrEmpty(d.t20a()) && d.GetPageId() == Guid.Empty) {
             return;
         }
         
@@ -399,7 +399,7 @@ public static partial class DRk {
             
             switch (d.Type) {
                 case DataType.Page: {
-                    Guid pageId = d.t20H();
+                    Guid pageId = d.GetPageId();
                     
                     // A page id that has no entry in the lookup writes no link field; the cell
                     // keeps only its type and text.
@@ -423,7 +423,7 @@ public static partial class DRk {
                         try {
                             while (enumerator.MoveNext()) {
                                 string key = enumerator.Current;
-                                Yl3.ImageAsset source = d.u20V();
+                                Yl3.ImageAsset source = d.GetImage();
                                 writer.f2iK(key, hrc.Sgwi(source.GetKey(), key), false, false);
                             }
                         }
@@ -444,7 +444,7 @@ public static partial class DRk {
                 // object that follows, using the same writer and context.
                 case DataType.Expression: {
                     writer.OF6y(fraD.xraI.qESJ(286658), false);
-                    P2bq(d.S20D(), a, b);
+                    P2bq(d.GetStringLiteral(), a, b);
                     break;
                 }
             }

@@ -43,12 +43,12 @@ namespace yXU
 				CommandButtons.Add(button, command);
 				button.GOLJ(new EventHandler<c14w>(OnCommandButtonClick));
 			}
-			GridDefinition layout = new GridDefinition(new GridSize[3]
+			GridDefinition layout = new GridDefinition(new iU02.GridSize[3]
 			{
-				GridSize.PUWI,
-				GridSize.PUWI,
-				GridSize.PUWI
-			}, new GridSize[1] { GridSize.VUWy });
+				iU02.GridSize.PUWI,
+				iU02.GridSize.PUWI,
+				iU02.GridSize.PUWI
+			}, new iU02.GridSize[1] { iU02.GridSize.VUWy });
 			layout.jOFZ(CommandButtons.Keys);
 			Content = layout;
 		}

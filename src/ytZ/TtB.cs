@@ -20,17 +20,17 @@ namespace ytZ
 			{
 				case Quaratia.DocumentModel.DataType.Text:
 				{
-					result.Add("text", data.t20H());
+					result.Add("text", data.GetPageId());
 					break;
 				}
 				case Quaratia.DocumentModel.DataType.Reference:
 				{
-					result.Add("id", arNh.erNk.Pndl(data.u20V()));
+					result.Add("id", arNh.erNk.Pndl(data.GetImage()));
 					break;
 				}
 				case Quaratia.DocumentModel.DataType.Html:
 				{
-					result.Add("html", new uzg.SzS((MryA.pryg)data.S20D()));
+					result.Add("html", new uzg.SzS((MryA.pryg)data.GetStringLiteral()));
 					break;
 				}
 			}

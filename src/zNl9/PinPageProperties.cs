@@ -43,8 +43,8 @@ namespace zNl9 {
         double _ySpinValue;
         private void InitializeLayout() {
             GridDefinition w0 = new GridDefinition();
-            w0.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
-            w0.iUWR(new GridSize[] { GridSize.PUWI });
+            w0.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            w0.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             w0.pUWp(10d);
             nUd5.yUdP p0 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p0.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182194));
@@ -60,8 +60,8 @@ namespace zNl9 {
             w1.IOM4(10d);
             WUo9 w2 = new WUo9();
             GridDefinition w3 = new GridDefinition();
-            w3.bUWD(new GridSize[] { GridSize.VUWy });
-            w3.iUWR(new GridSize[] { GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue) });
+            w3.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            w3.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(70d, double.MinValue), iU02.GridSize.Fixed(70d, double.MinValue), iU02.GridSize.Fixed(70d, double.MinValue) });
             w3.pUWp(10d);
             PinPageLeftRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageLeftRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62102));
@@ -75,8 +75,8 @@ namespace zNl9 {
             PinPageRightRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageRightRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62072));
             GridDefinition w4 = new GridDefinition();
-            w4.bUWD(new GridSize[] { GridSize.VUWy });
-            w4.iUWR(new GridSize[] { GridSize.Fixed(50d, double.MinValue), GridSize.Fixed(50d, double.MinValue) });
+            w4.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            w4.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(50d, double.MinValue), iU02.GridSize.Fixed(50d, double.MinValue) });
             w4.pUWp(5d);
             nUd5.yUdP p1 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p1.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
@@ -89,8 +89,8 @@ namespace zNl9 {
             w5.IOM4(10d);
             WUo9 w6 = new WUo9();
             GridDefinition w7 = new GridDefinition();
-            w7.bUWD(new GridSize[] { GridSize.VUWy });
-            w7.iUWR(new GridSize[] { GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue) });
+            w7.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            w7.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(70d, double.MinValue), iU02.GridSize.Fixed(70d, double.MinValue), iU02.GridSize.Fixed(70d, double.MinValue) });
             w7.pUWp(10d);
             PinPageTopRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageTopRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62690));
@@ -101,8 +101,8 @@ namespace zNl9 {
             PinPageBottomRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageBottomRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62708));
             GridDefinition w8 = new GridDefinition();
-            w8.bUWD(new GridSize[] { GridSize.VUWy });
-            w8.iUWR(new GridSize[] { GridSize.Fixed(50d, double.MinValue), GridSize.Fixed(50d, double.MinValue) });
+            w8.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            w8.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(50d, double.MinValue), iU02.GridSize.Fixed(50d, double.MinValue) });
             w8.pUWp(5d);
             nUd5.yUdP p2 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p2.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));

@@ -12,13 +12,13 @@ namespace AnnotationEditor.Callouts
         public CalloutTextView(bool isAlternate)
         {
             // Height is 60 units, matched by the container below.
-            this.bUWD(new GridSize[1]
+            this.bUWD(new iU02.GridSize[1]
             {
-                GridSize.Fixed(60.0, double.MinValue)
+                iU02.GridSize.Fixed(60.0, double.MinValue)
             });
-            this.iUWR(new GridSize[1]
+            this.iUWR(new iU02.GridSize[1]
             {
-                GridSize.PUWI
+                iU02.GridSize.PUWI
             });
             this.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             this.isAlternate = isAlternate;

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Localization;
 
 namespace Argus.StyleControls
 {
@@ -46,8 +47,8 @@ namespace Argus.StyleControls
         {
             InitializeLayout();
             SetSpacing( 10d );
-            SetRowDefinitions( new GridLength[] { GridLength.Auto } );
-            SetColumnDefinitions( new GridLength[] { GridLength.Create( 30d, double.MinValue ), GridLength.Auto } );
+            SetRowDefinitions( new GridSizing.GridSize[] { GridSizing.GridSize.Auto } );
+            SetColumnDefinitions( new GridSizing.GridSize[] { GridSizing.GridSize.Create( 30d, double.MinValue ), GridSizing.GridSize.Auto } );
 
             // States
             DropDownList stateDropDown = new DropDownList( double.MinValue, true, LayoutAlignment.Near );

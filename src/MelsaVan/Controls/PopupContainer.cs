@@ -200,8 +200,8 @@ namespace MelsaVan.Controls
                 if (_optionsPanel == null)
                 {
                     var panel = new Grid();
-                    panel.SetRows(new GridLength[] { GridLength.Auto });
-                    panel.SetColumns(new GridLength[] { GridLength.Star, GridLength.Auto });
+                    panel.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+                    panel.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
                     panel.SetName(ResourceStrings.Get(31036));
                     panel.Margin = new MarginSpec(0, 10, 0, 0);
                     _optionsPanel = panel;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace MelsaVan.Icons
 {
@@ -29,7 +30,7 @@ namespace MelsaVan.Icons
             Grid root = grid;
 
             Label iconLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            iconLabel.Text = Localization.Translate(StringTable.Get(173496));
+            iconLabel.Text = Localizer.Translate(StringTable.Get(173496));
 
             StackPanel iconRow = new StackPanel(true, 0d, true, (IEnumerable<UiElement>)null);
             iconRow.Vertical = false;
@@ -51,16 +52,16 @@ namespace MelsaVan.Icons
 
             Button chooseButton = new Button();
             chooseButton.SetAutoSize(true);
-            chooseButton.Text = Localization.Translate(StringTable.Get(93746));
+            chooseButton.Text = Localizer.Translate(StringTable.Get(93746));
             chooseButton.Click += OnChooseIconClicked;
 
             Button clearButton = new Button();
             clearButton.SetAutoSize(true);
-            clearButton.Text = Localization.Translate(StringTable.Get(113006));
+            clearButton.Text = Localizer.Translate(StringTable.Get(113006));
             clearButton.Click += OnClearIconClicked;
 
             GroupBox scopeGroup = new GroupBox();
-            scopeGroup.Text = Localization.Translate(StringTable.Get(166786));
+            scopeGroup.Text = Localizer.Translate(StringTable.Get(166786));
 
             BorderPanel scopeBorder = new BorderPanel();
 
@@ -68,22 +69,22 @@ namespace MelsaVan.Icons
             scopeOptions.SetSpacing(5d);
 
             RadioButton selectedRadio = new RadioButton("", ControlSize.Regular, true, false, false, true);
-            selectedRadio.Text = Localization.Translate(StringTable.Get(173670));
+            selectedRadio.Text = Localizer.Translate(StringTable.Get(173670));
             _selectedNodesRadio = selectedRadio;
 
             RadioButton siblingsRadio = new RadioButton("", ControlSize.Regular, true, false, false, true);
-            siblingsRadio.Text = Localization.Translate(StringTable.Get(173702));
+            siblingsRadio.Text = Localizer.Translate(StringTable.Get(173702));
             _siblingsRadio = siblingsRadio;
 
             RadioButton descendantsRadio = new RadioButton("", ControlSize.Regular, true, false, false, true);
-            descendantsRadio.Text = Localization.Translate(StringTable.Get(173750));
+            descendantsRadio.Text = Localizer.Translate(StringTable.Get(173750));
             // Siblings and descendants is the default scope, so GetTargetNodes returns a result
             // unless the user changes the choice.
             descendantsRadio.Selected = true;
             _siblingsAndDescendantsRadio = descendantsRadio;
 
             Label noteLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            noteLabel.Text = Localization.Translate(StringTable.Get(173834));
+            noteLabel.Text = Localizer.Translate(StringTable.Get(173834));
 
             // The picker starts from the current Image, and the handler is attached only
             // afterwards, so the initial SetImage does not pass through OnIconPickerImageChanged.

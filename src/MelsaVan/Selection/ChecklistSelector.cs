@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace MelsaVan.Selection
 {
@@ -36,7 +37,7 @@ namespace MelsaVan.Selection
             root.SetSpacing(10d);
 
             Label title = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            title.Text = Localization.Translate(StringTable.Get(174006));
+            title.Text = Localizer.Translate(StringTable.Get(174006));
             _titleLabel = title;
 
             Grid contentGrid = new Grid();
@@ -53,12 +54,12 @@ namespace MelsaVan.Selection
 
             Button clearAllButton = new Button();
             clearAllButton.SetAutoSize(true);
-            clearAllButton.Text = Localization.Translate(StringTable.Get(174164));
+            clearAllButton.Text = Localizer.Translate(StringTable.Get(174164));
             clearAllButton.Click += OnClearAllClicked;
 
             Button selectAllButton = new Button();
             selectAllButton.SetAutoSize(true);
-            selectAllButton.Text = Localization.Translate(StringTable.Get(100478));
+            selectAllButton.Text = Localizer.Translate(StringTable.Get(100478));
             selectAllButton.Click += OnSelectAllClicked;
 
             _buttonsPanel.AddChildren(new UiElement[] { clearAllButton, selectAllButton });

@@ -28,17 +28,17 @@ namespace MotionPrototypeX.Frames
         private void BuildLayout()
         {
             GridDefinition grid = new GridDefinition();
-            grid.iUWR(new GridSize[]
+            grid.iUWR(new iU02.GridSize[]
             {
-                GridSize.VUWy,
-                GridSize.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            grid.bUWD(new GridSize[]
+            grid.bUWD(new iU02.GridSize[]
             {
-                GridSize.VUWy,
-                GridSize.VUWy,
-                GridSize.VUWy,
-                GridSize.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
             grid.pUWp(5.0);
             // The title, user name and password labels each take their text from a separate

@@ -28,14 +28,14 @@ namespace MotionPrototypeX.Frames
         private void BuildLayout()
         {
             this.layoutGrid = new GridDefinition();
-            this.layoutGrid.bUWD(new GridSize[]
+            this.layoutGrid.bUWD(new iU02.GridSize[]
             {
-                GridSize.VUWy,
-                GridSize.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            this.layoutGrid.iUWR(new GridSize[]
+            this.layoutGrid.iUWR(new iU02.GridSize[]
             {
-                GridSize.PUWI
+                iU02.GridSize.PUWI
             });
             // The bottom margin is zero, so the grid leaves no bottom margin below the value box.
             this.layoutGrid.KO99(new BoundingBox(10.0, 10.0, 10.0, 0.0));

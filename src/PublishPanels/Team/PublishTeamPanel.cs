@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using Quaratia.Localization;
 
 namespace PublishPanels.Team
 {
@@ -63,7 +64,7 @@ namespace PublishPanels.Team
             Label title = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             title.ControlSize = ControlSize.RegularTall;
             title.HorizontalAlignment = AxStringAlignment.Center;
-            title.Text = Localization.Translate(StringPool.Get(143500));
+            title.Text = Localizer.Translate(StringPool.Get(143500));
 
             locationLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             locationLabel.ControlSize = ControlSize.RegularTall;
@@ -110,7 +111,7 @@ namespace PublishPanels.Team
             Label hintLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             hintLabel.ControlSize = ControlSize.RegularTall;
             hintLabel.Margin = new Thickness(13d, 20d, 0d, 0d);
-            hintLabel.Text = Localization.Translate(StringPool.Get(146112));
+            hintLabel.Text = Localizer.Translate(StringPool.Get(146112));
 
             AddChildren(title, locationLabel, urlBox, hintLabel);
         }

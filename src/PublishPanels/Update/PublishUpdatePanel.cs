@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using Quaratia.Localization;
 
 namespace PublishPanels.Update
 {
@@ -61,12 +62,12 @@ namespace PublishPanels.Update
         /// </summary>
         private void BuildLayout(string name, string path)
         {
-            SetRowDefinitions(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Star });
-            SetColumnDefinitions(new GridLength[] { GridLength.Star });
+            SetRowDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+            SetColumnDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
             Label locationTitle = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             locationTitle.HorizontalAlignment = AxStringAlignment.Center;
-            locationTitle.Text = Localization.Translate(StringPool.Get(146064));
+            locationTitle.Text = Localizer.Translate(StringPool.Get(146064));
 
             locationLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             locationLabel.HorizontalAlignment = AxStringAlignment.Center;
@@ -80,8 +81,8 @@ namespace PublishPanels.Update
             Grid urlRow = new Grid();
             // The URL row is 36 pixels high. Its second column, 31 pixels wide, holds the copy
             // button and the link takes the rest.
-            urlRow.SetRowDefinitions(new GridLength[] { GridLength.Pixels(36d, double.MinValue) });
-            urlRow.SetColumnDefinitions(new GridLength[] { GridLength.Star, GridLength.Pixels(31d, double.MinValue) });
+            urlRow.SetRowDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Pixels(36d, double.MinValue) });
+            urlRow.SetColumnDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Pixels(31d, double.MinValue) });
 
             urlContainer = new Container(LayoutAlignment.Start, LayoutAlignment.Fit, default(Thickness));
             urlLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -93,7 +94,7 @@ namespace PublishPanels.Update
             urlLabel.HoverChanged += UrlLabel_HoverChanged;
 
             IconButton copyButton = new IconButton(Icons.copy_link, Size.Empty, false, false, (Func<IconImage, IconImage>)null);
-            copyButton.ToolTip = Localization.Translate(StringPool.Get(144488));
+            copyButton.ToolTip = Localizer.Translate(StringPool.Get(144488));
             copyButton.Margin = new Thickness(0d, 5d, 5d, 5d);
             copyButton.Click += CopyButton_Click;
 
@@ -104,7 +105,7 @@ namespace PublishPanels.Update
             AddChild(urlRow, true);
 
             Label noteTitle = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            noteTitle.Text = Localization.Translate(StringPool.Get(145330));
+            noteTitle.Text = Localizer.Translate(StringPool.Get(145330));
             noteTitle.Margin = new Thickness(0d, 0d, 0d, 5d);
 
             noteTextBox = new TextBox();

@@ -33,8 +33,8 @@ namespace Quaratia.Api
             AxLinkButton selectAllLink;
 
             grid1 = new AxGrid();
-            grid1.ColumnDefinitions = new GridLength[] { GridLength.Star };
-            grid1.RowDefinitions = new GridLength[] { GridLength.Auto, GridLength.Star };
+            grid1.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
+            grid1.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star };
             grid1.Spacing = 10d;
 
             __titleLabel = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -42,8 +42,8 @@ namespace Quaratia.Api
 
             __contentGrid = new AxGrid();
             // The list takes the remaining width, and the link column is sized to its content.
-            __contentGrid.ColumnDefinitions = new GridLength[] { GridLength.Star, GridLength.Auto };
-            __contentGrid.RowDefinitions = new GridLength[] { GridLength.Star };
+            __contentGrid.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto };
+            __contentGrid.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
             __contentGrid.Spacing = 5d;
 
             __itemList = new AxListPanel();

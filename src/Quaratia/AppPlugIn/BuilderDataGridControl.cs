@@ -96,8 +96,8 @@ namespace Quaratia.AppPlugIn
         public BuilderDataGridControl(IGridClient a)
 		{
             layoutEnabled = true;
-            SetRowDefinitions(new GridLength[] { GridLength.Star });
-            SetColumnDefinitions(new GridLength[] { GridLength.Star });
+            SetRowDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            SetColumnDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
             BuilderDataGrid aGrid = new BuilderDataGrid(true, true, false);
             aGrid.Client = a;
@@ -111,8 +111,8 @@ namespace Quaratia.AppPlugIn
             DrawableControl outerPanel = new DrawableControl();
             // The fixed 28 row holds the add-row button and the fixed 32 column holds the
             // add-column button. The star cells hold the grid.
-            outerPanel.SetRowDefinitions(new GridLength[] { GridLength.Star, GridLength.Fixed(28d, double.MinValue) });
-            outerPanel.SetColumnDefinitions(new GridLength[] { GridLength.Star, GridLength.Fixed(32d, double.MinValue) });
+            outerPanel.SetRowDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(28d, double.MinValue) });
+            outerPanel.SetColumnDefinitions(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(32d, double.MinValue) });
             outerPanel.SetStyleName(StringTable.Get(31478));
             outerMarginPanel = outerPanel;
 

@@ -20,6 +20,7 @@ using Quaratia.Platform.Dialogs;
 using Quaratia.Platform.Licensing;
 using Quaratia.Platform.Plugins;
 using Quaratia.Platform.UserSettings;
+using Quaratia.Localization;
 
 namespace Quaratia.Client
 {
@@ -425,7 +426,7 @@ namespace Quaratia.Client
 		{
 			get
 			{
-				return Path.Combine(AppHost.Current.Paths.ConfigurationDirectory, Localization.GetString(EncodedStrings.Get(8550)) + EncodedStrings.Get(8570));
+				return Path.Combine(AppHost.Current.Paths.ConfigurationDirectory, Localizer.GetString(EncodedStrings.Get(8550)) + EncodedStrings.Get(8570));
 			}
 		}
 
@@ -546,7 +547,7 @@ namespace Quaratia.Client
 		private void SaveProjectCopy(string sourceFile)
 		{
 			// Nothing is copied unless the user answers Yes to the prompt.
-			if (AppHost.Current.ShowMessage(Localization.GetString(EncodedStrings.Get(8612)), Localization.GetString(EncodedStrings.Get(9086)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.Yes)
+			if (AppHost.Current.ShowMessage(Localizer.GetString(EncodedStrings.Get(8612)), Localizer.GetString(EncodedStrings.Get(9086)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.Yes)
 			{
 				return;
 			}
@@ -564,7 +565,7 @@ namespace Quaratia.Client
 			}
 			dialog.SetFilters(new string[]
 			{
-				Localization.GetString(EncodedStrings.Get(9116)),
+				Localizer.GetString(EncodedStrings.Get(9116)),
 				FileFilters.AllFiles
 			});
 			// The dialog reopens until the user picks a different file name or cancels. Choosing
@@ -577,7 +578,7 @@ namespace Quaratia.Client
 					mLv8(sourceFile, targetFile);
 					return;
 				}
-				AppHost.Current.ShowMessage(Localization.GetString(EncodedStrings.Get(9148)), Localization.GetString(EncodedStrings.Get(9272)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
+				AppHost.Current.ShowMessage(Localizer.GetString(EncodedStrings.Get(9148)), Localizer.GetString(EncodedStrings.Get(9272)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
 			}
 		}
 	}

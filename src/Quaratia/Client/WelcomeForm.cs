@@ -9,16 +9,17 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.ThreadSafeUICollections;
 using Quaratia.Utilities;
+using Quaratia.Localization;
 
 namespace Quaratia.Client
 {
     public class WelcomeForm : WindowlessForm
     {
 	public static readonly SizeD kBackgroundImageSize = new SizeD(740d, 524d);
-	private static readonly string LicenseRequiredMessage = Localization.GetString(EncryptedStrings.Get(144170));
-	private static readonly string UpdateAvailableMessage = Localization.GetString(EncryptedStrings.Get(144276));
-	private static readonly string ManageLicenseButtonText = Localization.GetString(EncryptedStrings.Get(144360));
-	private static readonly string CheckForUpdateButtonText = Localization.GetString(EncryptedStrings.Get(144414));
+	private static readonly string LicenseRequiredMessage = Localizer.GetString(EncryptedStrings.Get(144170));
+	private static readonly string UpdateAvailableMessage = Localizer.GetString(EncryptedStrings.Get(144276));
+	private static readonly string ManageLicenseButtonText = Localizer.GetString(EncryptedStrings.Get(144360));
+	private static readonly string CheckForUpdateButtonText = Localizer.GetString(EncryptedStrings.Get(144414));
 
 	private bool _requiresLicense;
 	private Label _licenseHelpLabel;
@@ -138,9 +139,9 @@ namespace Quaratia.Client
 	private void InitializeContent()
 	{
 	    Grid mainGrid = new Grid();
-	    mainGrid.Rows = new GridLength[] { GridLength.Star };
+	    mainGrid.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
 	    // The side panel has a fixed width of 348 and the content column takes the rest.
-	    mainGrid.Columns = new GridLength[] { GridLength.Fixed(348d, double.MinValue), GridLength.Star };
+	    mainGrid.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(348d, double.MinValue), GridSizing.GridSize.Star };
 	    mainGrid.Margin = new Thickness(0d, 0d, 0d, 0d);
 	    mainGrid.AddChild(CreateSidePanel(), true);
 	    // The recent files grid has to exist before CreateContentGrid, which places it when there
@@ -163,8 +164,8 @@ namespace Quaratia.Client
 		_contentGrid = new Grid();
 		// Row three (Auto) receives the document buttons panel or, later, the license panel in its
 		// place.
-		_contentGrid.Rows = new GridLength[] { GridLength.Fixed(BackgroundImage.Size.Height / 2d, double.MinValue), GridLength.Star, GridLength.Auto };
-		_contentGrid.Columns = new GridLength[] { GridLength.Star };
+		_contentGrid.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(BackgroundImage.Size.Height / 2d, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Auto };
+		_contentGrid.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
 
 		PaintWidget banner = new PaintWidget();
 		banner.Paint += Banner_Paint;
@@ -178,11 +179,11 @@ namespace Quaratia.Client
 
 		FontInfo headingFont = new FontInfo(Theme.Current.GetFontFamily(), 21d);
 		headingFont.Bold = true;
-		Label headingLabel = new Label(Localization.GetString(EncryptedStrings.Get(142244)), headingFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		Label headingLabel = new Label(Localizer.GetString(EncryptedStrings.Get(142244)), headingFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		headingLabel.StyleKey = EncryptedStrings.Get(142296);
 		welcomePanel.AddChild(headingLabel, true);
 
-		Label introLabel = new Label(Localization.GetString(EncryptedStrings.Get(142360)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		Label introLabel = new Label(Localizer.GetString(EncryptedStrings.Get(142360)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		introLabel.StyleKey = EncryptedStrings.Get(142296);
 		welcomePanel.AddChild(introLabel, true);
 
@@ -192,8 +193,8 @@ namespace Quaratia.Client
 	    {
 		_contentGrid = new Grid();
 		// The second (Auto) row is left for the buttons or license panel added below.
-		_contentGrid.Rows = new GridLength[] { GridLength.Star, GridLength.Auto };
-		_contentGrid.Columns = new GridLength[] { GridLength.Star };
+		_contentGrid.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto };
+		_contentGrid.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
 		_contentGrid.AddChild(_recentFilesGrid, true);
 	    }
 
@@ -213,7 +214,7 @@ namespace Quaratia.Client
 	    _openDocumentButton = new CustomButton();
 	    _openDocumentButton.AutoSize = false;
 	    _openDocumentButton.UsesMnemonic = false;
-	    _openDocumentButton.Text = Localization.GetString(EncryptedStrings.Get(142790));
+	    _openDocumentButton.Text = Localizer.GetString(EncryptedStrings.Get(142790));
 	    _openDocumentButton.CustomDrawType = CustomDrawType.Cancel;
 	    _openDocumentButton.ControlSize = ControlSize.Micro;
 	    _openDocumentButton.Size = new SizeD(170d, 26d);
@@ -223,7 +224,7 @@ namespace Quaratia.Client
 	    _newDocumentButton = new CustomButton();
 	    _newDocumentButton.AutoSize = false;
 	    _newDocumentButton.UsesMnemonic = false;
-	    _newDocumentButton.Text = EncryptedStrings.Get(117386) + Localization.GetString(EncryptedStrings.Get(142820));
+	    _newDocumentButton.Text = EncryptedStrings.Get(117386) + Localizer.GetString(EncryptedStrings.Get(142820));
 	    _newDocumentButton.CustomDrawType = CustomDrawType.PrimaryButton;
 	    _newDocumentButton.ControlSize = ControlSize.Micro;
 	    _newDocumentButton.Size = new SizeD(170d, 26d);
@@ -280,7 +281,7 @@ namespace Quaratia.Client
 
 	    _licenseHelpLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    _licenseHelpLabel.Margin = new Thickness(0d, 15d, 0d, 3d);
-	    _licenseHelpLabel.SetRichText(Localization.Format(EncryptedStrings.Get(142868), new object[] { EncryptedStrings.Get(143616) }), null, null);
+	    _licenseHelpLabel.SetRichText(Localizer.Format(EncryptedStrings.Get(142868), new object[] { EncryptedStrings.Get(143616) }), null, null);
 
 	    _licenseStatusPanel.SetChildren(new Widget[] { _licenseStatusLabel, _licenseHelpLabel });
 	    Persistence.Changed += Persistence_Changed;
@@ -299,23 +300,23 @@ namespace Quaratia.Client
 	    logo.Paint += Logo_Paint;
 
 	    StackPanel linksPanel = new StackPanel(false, 7d, true, null);
-	    Label documentationLink = CreateHyperlinkLabel(Localization.GetString(EncryptedStrings.Get(143766)), AppConstants.DocumentationUrl + EncryptedStrings.Get(143746));
-	    Label forumLink = CreateHyperlinkLabel(Localization.GetString(EncryptedStrings.Get(143780)), AppConstants.ForumUrl + EncryptedStrings.Get(143746));
+	    Label documentationLink = CreateHyperlinkLabel(Localizer.GetString(EncryptedStrings.Get(143766)), AppConstants.DocumentationUrl + EncryptedStrings.Get(143746));
+	    Label forumLink = CreateHyperlinkLabel(Localizer.GetString(EncryptedStrings.Get(143780)), AppConstants.ForumUrl + EncryptedStrings.Get(143746));
 	    SeparatorLine linkSeparator = new SeparatorLine(true);
 	    linkSeparator.StyleKey = EncryptedStrings.Get(53154);
 	    linkSeparator.Padding = 2;
 	    linksPanel.SetChildren(new Widget[] { documentationLink, linkSeparator, forumLink });
 
 	    Grid bodyGrid = new Grid();
-	    bodyGrid.Rows = new GridLength[] { GridLength.Star, GridLength.Auto, GridLength.Auto };
-	    bodyGrid.Columns = new GridLength[] { GridLength.Star };
+	    bodyGrid.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto };
+	    bodyGrid.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
 	    bodyGrid.Margin = new Thickness(26d, 10d, 23d, 23d);
 	    bodyGrid.SetChildren(new Widget[] { _licenseStatusPanel, linksPanel, _dontShowAgainCheckBox });
 
 	    Grid sideGrid = new Grid();
 	    // The top row is exactly the logo height, and the body grid takes the rest.
-	    sideGrid.Rows = new GridLength[] { GridLength.Fixed(logo.Height, double.MinValue), GridLength.Star };
-	    sideGrid.Columns = new GridLength[] { GridLength.Star };
+	    sideGrid.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(logo.Height, double.MinValue), GridSizing.GridSize.Star };
+	    sideGrid.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
 	    sideGrid.Name = EncryptedStrings.Get(143818);
 	    sideGrid.SetChildren(new Widget[] { logo, bodyGrid });
 	    return sideGrid;
@@ -386,7 +387,7 @@ namespace Quaratia.Client
 
 	private void UpdateTitle()
 	{
-	    GetHostWindow().Title = Localization.Format(EncryptedStrings.Get(143886), new object[] { Configurations.ProductName(true, false) });
+	    GetHostWindow().Title = Localizer.Format(EncryptedStrings.Get(143886), new object[] { Configurations.ProductName(true, false) });
 	}
 
 	private void Persistence_Changed(object sender, PersistenceChangedEventArgs e)
@@ -498,7 +499,7 @@ namespace Quaratia.Client
 	{
 	    if (Configurations.IsBeta)
 	    {
-		return Localization.GetString(EncryptedStrings.Get(143928)) + EncryptedStrings.Get(3272) + AppConstants.Version;
+		return Localizer.GetString(EncryptedStrings.Get(143928)) + EncryptedStrings.Get(3272) + AppConstants.Version;
 	    }
 
 	    return Configurations.EditionName() + EncryptedStrings.Get(3272) + AppConstants.Version;
@@ -545,9 +546,9 @@ namespace Quaratia.Client
 
 	private void CreateRecentFilesGrid()
 	{
-	    _recentFilesGrid = new Grid(new GridLength[] { GridLength.Auto, GridLength.Star }, new GridLength[] { GridLength.Star });
+	    _recentFilesGrid = new Grid(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star }, new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 
-	    Label headerLabel = new Label(Localization.GetString(EncryptedStrings.Get(144098)), Theme.Current.GetHeaderFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+	    Label headerLabel = new Label(Localizer.GetString(EncryptedStrings.Get(144098)), Theme.Current.GetHeaderFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 	    headerLabel.Margin = new Thickness(14d, 10d);
 
 	    ScrollListPanel recentList = new ScrollListPanel();
@@ -724,21 +725,21 @@ namespace Quaratia.Client
 	    {
 		dialog.SetFilters(new string[]
 		{
-		    Localization.GetString(EncryptedStrings.Get(23112)), FileHelper.AllDocumentsFilter,
-		    Localization.GetString(EncryptedStrings.Get(9026)), FileHelper.PrototypeFilter,
-		    Localization.GetString(EncryptedStrings.Get(23152)), FileHelper.TeamProjectFilter,
-		    Localization.GetString(EncryptedStrings.Get(23192)), FileHelper.LibraryFilter,
-		    Localization.GetString(EncryptedStrings.Get(23240)), FileHelper.AllFilesFilter
+		    Localizer.GetString(EncryptedStrings.Get(23112)), FileHelper.AllDocumentsFilter,
+		    Localizer.GetString(EncryptedStrings.Get(9026)), FileHelper.PrototypeFilter,
+		    Localizer.GetString(EncryptedStrings.Get(23152)), FileHelper.TeamProjectFilter,
+		    Localizer.GetString(EncryptedStrings.Get(23192)), FileHelper.LibraryFilter,
+		    Localizer.GetString(EncryptedStrings.Get(23240)), FileHelper.AllFilesFilter
 		});
 	    }
 	    else
 	    {
 		dialog.SetFilters(new string[]
 		{
-		    Localization.GetString(EncryptedStrings.Get(23112)), FileHelper.AllLocalDocumentsFilter,
-		    Localization.GetString(EncryptedStrings.Get(9026)), FileHelper.PrototypeFilter,
-		    Localization.GetString(EncryptedStrings.Get(23152)), FileHelper.LibraryFilter,
-		    Localization.GetString(EncryptedStrings.Get(23240)), FileHelper.AllFilesFilter
+		    Localizer.GetString(EncryptedStrings.Get(23112)), FileHelper.AllLocalDocumentsFilter,
+		    Localizer.GetString(EncryptedStrings.Get(9026)), FileHelper.PrototypeFilter,
+		    Localizer.GetString(EncryptedStrings.Get(23152)), FileHelper.LibraryFilter,
+		    Localizer.GetString(EncryptedStrings.Get(23240)), FileHelper.AllFilesFilter
 		});
 	    }
 

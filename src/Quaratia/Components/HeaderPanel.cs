@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Core;
 using Quaratia.Platform;
+using V0H;
 
 namespace Quaratia.Components
 {

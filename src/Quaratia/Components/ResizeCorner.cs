@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Core;
+using Quaratia.Localization;
 
 namespace Quaratia.Components
 {

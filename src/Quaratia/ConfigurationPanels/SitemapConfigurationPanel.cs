@@ -8,6 +8,7 @@ namespace Quaratia.ConfigurationPanels
     using Quaratia.Widgets;
     using SharpLayout;
     using SharpLayout.Controls;
+    using Quaratia.Localization;
 
     public class SitemapConfigurationPanel : PanelControl
     {
@@ -49,7 +50,7 @@ namespace Quaratia.ConfigurationPanels
             this.collapseOnSelectionCheckbox = checkbox2;
             this.collapseOnSelectionCheckbox.Changed += this.OnCollapseOnSelectionChanged;
             LabelledTextbox textbox1 = new LabelledTextbox();
-            textbox1.SetLabel(Localization.GetString(EncryptedStrings.Get(151492)));
+            textbox1.SetLabel(Localizer.GetString(EncryptedStrings.Get(151492)));
             textbox1.SetMaximumLabelWidth(120.0);
             this.hiddenNodeIndentTextbox = textbox1;
             this.hiddenNodeIndentTextbox.TextChanged += this.OnHiddenNodeIndentChanged;
@@ -73,7 +74,7 @@ namespace Quaratia.ConfigurationPanels
             this.rulesForIndentCheckbox = checkbox4;
             this.rulesForIndentCheckbox.Changed += this.OnRulesForIndentChanged;
             LabelledTextbox textbox2 = new LabelledTextbox();
-            textbox2.SetLabel(Localization.GetString(EncryptedStrings.Get(151666)));
+            textbox2.SetLabel(Localizer.GetString(EncryptedStrings.Get(151666)));
             textbox2.SetMaximumLabelWidth(120.0);
             this.indentTextbox = textbox2;
             this.indentTextbox.TextChanged += this.OnIndentChanged;

@@ -55,6 +55,7 @@ using Quaratia.Div2Html.Widgets;
 using Quaratia.DocumentModel.Data;
 using Quaratia.Environment.Common.Caching;
 using System.IO.Compression;
+using Quaratia.Localization;
 
 namespace Quaratia.Controller
 {
@@ -296,7 +297,7 @@ namespace Quaratia.Controller
                 }
                 else
                 {
-                    package.SetName(Localization.GetString("DefaultPageName"));
+                    package.SetName(Localizer.GetString("DefaultPageName"));
                 }
             }
 
@@ -326,7 +327,7 @@ namespace Quaratia.Controller
                 Project.Close();
                 ProjectDocument.Initialize(Project, DesignDocumentType.Standard, null);
                 Project.FileName = GetNewFileName();
-                Project.GetDocument().Name = Localization.GetString("UntitledDocument");
+                Project.GetDocument().Name = Localizer.GetString("UntitledDocument");
             }
 
             Project.GetDocument().RebuildIndex();
@@ -364,9 +365,9 @@ namespace Quaratia.Controller
                 product = product + " (Preview)";
 
             var file = new FileInfo(Project.FileName);
-            string title = Localization.Format("WindowTitleFormat", new object[]
+            string title = Localizer.Format("WindowTitleFormat", new object[]
             {
-                file.Exists && FileHelper.IsReadOnly(file) ? name + Localization.GetString("ReadOnlySuffix") : name,
+                file.Exists && FileHelper.IsReadOnly(file) ? name + Localizer.GetString("ReadOnlySuffix") : name,
                 product,
                 VersionInfo.GetVersionText()
             });

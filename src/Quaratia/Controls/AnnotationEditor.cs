@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Annotation;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
+using Quaratia.Localization;
 
 namespace Quaratia.Controls
 {
@@ -143,7 +144,7 @@ namespace Quaratia.Controls
             // instead of a view name.
             if (view == null)
             {
-                viewSelector.SetText(Localization.GetString(DefaultViewKey));
+                viewSelector.SetText(Localizer.GetString(DefaultViewKey));
                 return;
             }
 
@@ -188,7 +189,7 @@ namespace Quaratia.Controls
             // The item list is rebuilt first, and then the text is set back to the default entry.
             // After a document switch the selector therefore starts on the default view.
             UpdateViewSelector();
-            viewSelector.SetText(Localization.GetString(DefaultViewKey));
+            viewSelector.SetText(Localizer.GetString(DefaultViewKey));
             document = current;
         }
 
@@ -246,7 +247,7 @@ namespace Quaratia.Controls
         void UpdateViewSelector()
         {
             List<string> items = new List<string>();
-            items.Add(Localization.GetString(DefaultViewKey));
+            items.Add(Localizer.GetString(DefaultViewKey));
             items.AddRange(Client.GetDocument().DiagramObjectAnnotationFieldSet.GetViews().Select(view => view.Name));
 
             viewSelector.SetItems(items);
@@ -262,13 +263,13 @@ namespace Quaratia.Controls
 
             // Picking the special item only resets the text to the default entry. It leaves the
             // client's selected view unchanged.
-            if (text == Localization.GetString(SpecialViewItemKey))
+            if (text == Localizer.GetString(SpecialViewItemKey))
             {
-                viewSelector.SetText(Localization.GetString(DefaultViewKey));
+                viewSelector.SetText(Localizer.GetString(DefaultViewKey));
                 return;
             }
 
-            if (text == Localization.GetString(DefaultViewKey))
+            if (text == Localizer.GetString(DefaultViewKey))
             {
                 Client.SetSelectedView(null);
                 return;
@@ -677,7 +678,7 @@ namespace Quaratia.Controls
                 DisplayNames = new DisplayNameMap<string, string>();
                 // The document's default font name is shown in the drop-down under a localized
                 // display name instead of its raw value.
-                DisplayNames.Add(Annotation.DefaultFontName, Localization.GetString(DefaultFontNameKey));
+                DisplayNames.Add(Annotation.DefaultFontName, Localizer.GetString(DefaultFontNameKey));
                 PropertyNames[fontNameDropDown] = PName.FONT_NAME;
 
                 typefaceDropDown = ControlFactory.CreateTypefaceDropDown(90d, ToolbarControlSize, ToolbarContext);
@@ -690,19 +691,19 @@ namespace Quaratia.Controls
                 styleButtons.AddChildren(new Control[]
                 {
                     CreateToggleButton(PName.BOLD, PrepareIcon(Images.bold), true, false, NoSpacing,
-                        Localization.Format(BoldTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.B)) })),
+                        Localizer.Format(BoldTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.B)) })),
                     CreateToggleButton(PName.ITALIC, PrepareIcon(Images.italic), true, false, NoSpacing,
-                        Localization.Format(ItalicTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.I)) })),
+                        Localizer.Format(ItalicTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.I)) })),
                     CreateToggleButton(PName.UNDERLINE, PrepareIcon(Images.underline), true, false, NoSpacing,
-                        Localization.Format(UnderlineTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.U)) }))
+                        Localizer.Format(UnderlineTooltipKey, new object[] { ShortcutManager.GetInstance().FormatShortcut(new KeyCombination(AxKeys.Control, AxKeys.U)) }))
                 });
 
                 // The button image is set to the plain icon after creation, in place of the image
                 // prepared for the picker.
-                ToggleButton textColorButton = CreateColorPicker(PrepareIcon(Images.text_color), ThemeManager.GetTheme().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarContext, Localization.GetString(TextColorTooltipKey)).GetButton();
+                ToggleButton textColorButton = CreateColorPicker(PrepareIcon(Images.text_color), ThemeManager.GetTheme().PrimaryTextColor, PName.FORE_GROUND_FILL, ToolbarControlSize, ToolbarContext, Localizer.GetString(TextColorTooltipKey)).GetButton();
                 textColorButton.Image = Images.text_color;
 
-                bulletsButton = CreateToggleButton(PName.BULLETED_LIST, PrepareIcon(Images.bullets), true, false, NoSpacing, Localization.GetString(BulletedListTooltipKey));
+                bulletsButton = CreateToggleButton(PName.BULLETED_LIST, PrepareIcon(Images.bullets), true, false, NoSpacing, Localizer.GetString(BulletedListTooltipKey));
                 bulletsButton.SetControlSize(ToolbarControlSize);
                 bulletsButton.SetContext(ToolbarContext);
 
@@ -711,9 +712,9 @@ namespace Quaratia.Controls
                 row.AddChildren(new Control[] { fontNameDropDown, typefaceDropDown, styleButtons, textColorButton, bulletsButton });
 
                 GridPanel grid = new GridPanel();
-                grid.SetColumns(new GridLength[] { GridLength.Auto });
+                grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
                 // The row height is 30, and the grid never gets shorter than 17.
-                grid.SetRows(new GridLength[] { GridLength.Create(30d, double.MinValue) });
+                grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Create(30d, double.MinValue) });
                 grid.SetMinHeight(17d);
                 grid.AddChild(row, true);
                 return grid;

@@ -1,6 +1,8 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Controls
 {
@@ -34,20 +36,20 @@ namespace Quaratia.Controls
             RadioGroup.AddSelectionChanged(new EventHandler<SelectionChangedEventArgs>(OnCheckedChanged));
 
             var grid = new GridPanel();
-            grid.SetColumns(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto });
-            grid.SetRows(new[] { GridLength.Auto });
+            grid.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            grid.SetRows(new[] { GridSizing.GridSize.Auto });
             grid.SetColumnSpacing(10d);
             var panel = grid;
 
             var label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            label.Text = Localization.Translate(ResourceStrings.Get(181146));
+            label.Text = Localizer.Translate(ResourceStrings.Get(181146));
 
             var frameRadioButton = new RadioButtonElement("", ControlSize.Regular, true, false, false, true);
-            frameRadioButton.Text = Localization.Translate(ResourceStrings.Get(90898));
+            frameRadioButton.Text = Localizer.Translate(ResourceStrings.Get(90898));
             _frameRadioButton = frameRadioButton;
 
             var parentFrameRadioButton = new RadioButtonElement("", ControlSize.Regular, true, false, false, true);
-            parentFrameRadioButton.Text = Localization.Translate(ResourceStrings.Get(90926));
+            parentFrameRadioButton.Text = Localizer.Translate(ResourceStrings.Get(90926));
             _parentFrameRadioButton = parentFrameRadioButton;
 
             panel.AddRange(new ViewElement[] { label, _frameRadioButton, _parentFrameRadioButton });

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Quaratia.Controls
 {
@@ -28,7 +29,7 @@ namespace Quaratia.Controls
 
             var windowComboBox = new WindowLinkTypeComboBox(_action);
             var windowRow = InspectorSection.CreateLabeledRow(
-                Localization.Translate(ResourceStrings.Get(181164)), windowComboBox, true);
+                Localizer.Translate(ResourceStrings.Get(181164)), windowComboBox, true);
             Content.Add(windowRow, true);
 
             // Starts hidden or shown to match the action's current popup state.

@@ -1,4 +1,6 @@
 using Quaratia.Platform;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Controls
 {
@@ -10,7 +12,7 @@ namespace Quaratia.Controls
         public MessageSection()
         {
             var label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            label.Text = Localization.Translate(ResourceStrings.Get(181102));
+            label.Text = Localizer.Translate(ResourceStrings.Get(181102));
             Content = label;
         }
     }

@@ -12,6 +12,7 @@ using Quaratia.Graphics.RenderTree;
 using Quaratia.Utils;
 using Quaratia.Core;
 using System.Linq;
+using Quaratia.Localization;
 
 
 namespace Quaratia.Controls

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Quaratia.Platform;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Controls
 {
@@ -31,7 +33,7 @@ namespace Quaratia.Controls
             set
             {
                 _state = value;
-                _titleLabel.Text = Localization.Format(ResourceStrings.Get(181072),
+                _titleLabel.Text = Localizer.Format(ResourceStrings.Get(181072),
                                                        new object[] { StyleStates.GetName(State) }).ToUpper();
             }
         }
@@ -55,8 +57,8 @@ namespace Quaratia.Controls
             _titleLabel = title;
 
             var grid = new GridPanel();
-            grid.SetRows(new[] { GridLength.Auto });
-            grid.SetColumns(new[] { GridLength.Weighted(1d, 60d, 200d), GridLength.Fill });
+            grid.SetRows(new[] { GridSizing.GridSize.Auto });
+            grid.SetColumns(new[] { GridSizing.GridSize.Weighted(1d, 60d, 200d), GridSizing.GridSize.Fill });
             grid.SetColumnSpacing(18d);
             _fillGrid = grid;
 
@@ -65,8 +67,8 @@ namespace Quaratia.Controls
             comboBox.SetDropDownOnly(true);
             comboBox.SetItems(new[]
                                   {
-                                      Localization.Translate(ResourceStrings.Get(85148)),
-                                      Localization.Translate(ResourceStrings.Get(90226))
+                                      Localizer.Translate(ResourceStrings.Get(85148)),
+                                      Localizer.Translate(ResourceStrings.Get(90226))
                                   });
             _fillTypeComboBox = comboBox;
             _fillTypeComboBox.AddSelectionChanged(new EventHandler<SelectionChangedEventArgs>(FillTypeSelectionChanged));

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Quaratia.Controls
 {
@@ -17,10 +18,10 @@ namespace Quaratia.Controls
             SetFullWidth(true);
             SetItems(new[]
                          {
-                             Localization.Translate(ResourceStrings.Get(90708)),
-                             Localization.Translate(ResourceStrings.Get(90740)),
-                             Localization.Translate(ResourceStrings.Get(90772)),
-                             Localization.Translate(ResourceStrings.Get(90800))
+                             Localizer.Translate(ResourceStrings.Get(90708)),
+                             Localizer.Translate(ResourceStrings.Get(90740)),
+                             Localizer.Translate(ResourceStrings.Get(90772)),
+                             Localizer.Translate(ResourceStrings.Get(90800))
                          });
             SetEditable(false);
             SetDropDownOnly(true);

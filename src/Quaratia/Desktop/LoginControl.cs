@@ -15,6 +15,7 @@ using Quaratia.Platform.Windows.Swans.Commands;
 using Quaratia.App.Controls;
 using Quaratia.App.Dialogs;
 using Quaratia.App.Tasks;
+using Quaratia.Localization;
 
 namespace Quaratia.Desktop
 {
@@ -267,48 +268,48 @@ namespace Quaratia.Desktop
             {
                 // The dialog title, password placeholder and all other texts come from the string
                 // table by id, chosen by the current mode.
-                titleText = Localization.Translate(StringTable.Get(31248));
+                titleText = Localizer.Translate(StringTable.Get(31248));
             }
             else
             {
-                titleText = Localization.Translate(StringTable.Get(185568));
+                titleText = Localizer.Translate(StringTable.Get(185568));
             }
             this.FindDialog().Title = titleText;
 
             string placeholder;
             if (!_isCreateAccount)
             {
-                placeholder = Localization.Translate(StringTable.Get(185586));
+                placeholder = Localizer.Translate(StringTable.Get(185586));
             }
             else
             {
-                placeholder = Localization.Translate(StringTable.Get(185628));
+                placeholder = Localizer.Translate(StringTable.Get(185628));
             }
             _passwordInputBox.SetPlaceholder(placeholder);
 
             _termsPanel.Visible = _isCreateAccount;
 
             _titleLabel.Text = !_isCreateAccount
-                ? Localization.Translate(StringTable.Get(185666))
-                : Localization.Translate(StringTable.Get(185728));
+                ? Localizer.Translate(StringTable.Get(185666))
+                : Localizer.Translate(StringTable.Get(185728));
 
             _subtitleLabel.Text = _isCreateAccount
-                ? Localization.Translate(StringTable.Get(185888))
-                : Localization.Translate(StringTable.Get(185782));
+                ? Localizer.Translate(StringTable.Get(185888))
+                : Localizer.Translate(StringTable.Get(185782));
 
             this.GetDefaultButton().SetCustomDrawType(_isCreateAccount ? CustomDrawType.CreateAccountButton : CustomDrawType.SignInButton);
 
             this.GetDefaultButton().Text = _isCreateAccount
-                ? Localization.Translate(StringTable.Get(186028))
-                : Localization.Translate(StringTable.Get(186010));
+                ? Localizer.Translate(StringTable.Get(186028))
+                : Localizer.Translate(StringTable.Get(186010));
 
             _createLabel.Text = _isCreateAccount
-                ? Localization.Translate(StringTable.Get(186108))
-                : Localization.Translate(StringTable.Get(186060));
+                ? Localizer.Translate(StringTable.Get(186108))
+                : Localizer.Translate(StringTable.Get(186060));
 
             _createLink.Text = _isCreateAccount
-                ? Localization.Translate(StringTable.Get(186010))
-                : Localization.Translate(StringTable.Get(186160));
+                ? Localizer.Translate(StringTable.Get(186010))
+                : Localizer.Translate(StringTable.Get(186160));
 
             // The footer link is optional. Without one, the method stops here after everything
             // else is updated.
@@ -318,8 +319,8 @@ namespace Quaratia.Desktop
             }
 
             this.GetFooterLink().Text = _isCreateAccount
-                ? Localization.Translate(StringTable.Get(186236))
-                : Localization.Translate(StringTable.Get(186178));
+                ? Localizer.Translate(StringTable.Get(186236))
+                : Localizer.Translate(StringTable.Get(186178));
         }
 
         private void saveEmail()

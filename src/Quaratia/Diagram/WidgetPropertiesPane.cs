@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Controls;
 using Quaratia.Widgets;
+using Quaratia.Localization;
 
 namespace Quaratia.Diagram
 {

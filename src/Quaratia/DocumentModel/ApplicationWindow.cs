@@ -6,6 +6,7 @@ using Quaratia.Globalization;
 using Quaratia.Operations;
 using Quaratia.Platform;
 using Quaratia.Rp.UI.Dialogs;
+using Quaratia.International;
 
 namespace Quaratia.DocumentModel
 {

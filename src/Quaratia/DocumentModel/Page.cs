@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.SpecGen;
 using Quaratia.Shared;
 using Quaratia.TextHandling;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel
 {
@@ -82,15 +83,15 @@ namespace Quaratia.DocumentModel
 		/// The default header, footer and heading texts are translated once, when the object is
 		/// constructed. A stored value read by ReadRecord replaces them.
 		/// </summary>
-		private string m_headerText = Localization.Translate(StringTable.Get(36764));
-		private string m_footerText = Localization.Translate(StringTable.Get(313684));
+		private string m_headerText = Localizer.Translate(StringTable.Get(36764));
+		private string m_footerText = Localizer.Translate(StringTable.Get(313684));
 		private bool m_showFooter = true;
 		private bool m_showPageNumbers;
 		private bool m_showDate = true;
 		private bool m_includePages = true;
 		private bool m_includePageNotes = true;
-		private string m_pagesHeading = Localization.Translate(StringTable.Get(32758));
-		private string m_pageNotesHeading = Localization.Translate(StringTable.Get(149582));
+		private string m_pagesHeading = Localizer.Translate(StringTable.Get(32758));
+		private string m_pageNotesHeading = Localizer.Translate(StringTable.Get(149582));
 		private bool m_includeScreenshots = true;
 		private bool m_includeInteractions = true;
 		private bool m_includeMasters = true;
@@ -100,33 +101,33 @@ namespace Quaratia.DocumentModel
 		private bool m_includeMasterScreenshots = true;
 		private bool m_includeMasterInteractions;
 		private bool m_includeWidgetTables = true;
-		private string m_widgetTablesHeading = Localization.Translate(StringTable.Get(313706));
+		private string m_widgetTablesHeading = Localizer.Translate(StringTable.Get(313706));
 		private bool m_includeWidgetNotes = true;
 		private bool m_includeHiddenWidgets;
 		private bool m_includeMasterWidgets;
 		private bool m_includeFootnotes = true;
-		private string m_footnotesHeading = Localization.Translate(StringTable.Get(312970));
+		private string m_footnotesHeading = Localizer.Translate(StringTable.Get(312970));
 		private bool m_includeTableOfContents = true;
 		private bool m_includeCoverPage;
 		private bool m_includeSitemap;
-		private string m_sitemapHeading = Localization.Translate(StringTable.Get(35432));
+		private string m_sitemapHeading = Localizer.Translate(StringTable.Get(35432));
 		private bool m_includeVariables = true;
 		private bool m_includeDisabledItems;
 		/// <summary>
 		/// VariablesHeading takes its default from the same string-table entry as PagesHeading. It
 		/// is not written to the record and is not read back.
 		/// </summary>
-		private string m_variablesHeading = Localization.Translate(StringTable.Get(32758));
+		private string m_variablesHeading = Localizer.Translate(StringTable.Get(32758));
 		private bool m_includeImages;
-		private string m_imageHeading = Localization.Translate(StringTable.Get(361540));
-		private string m_imageCaption = Localization.Translate(StringTable.Get(361574));
-		private string m_imageFormat = Localization.Translate(StringTable.Get(361608));
+		private string m_imageHeading = Localizer.Translate(StringTable.Get(361540));
+		private string m_imageCaption = Localizer.Translate(StringTable.Get(361574));
+		private string m_imageFormat = Localizer.Translate(StringTable.Get(361608));
 		private bool m_includeLegend;
-		private string m_legendHeading = Localization.Translate(StringTable.Get(84584));
+		private string m_legendHeading = Localizer.Translate(StringTable.Get(84584));
 		private bool m_includeGlossary;
-		private string m_glossaryHeading = Localization.Translate(StringTable.Get(84626));
+		private string m_glossaryHeading = Localizer.Translate(StringTable.Get(84626));
 		private bool m_includeAppendix = true;
-		private string m_appendixHeading = Localization.Translate(StringTable.Get(32726));
+		private string m_appendixHeading = Localizer.Translate(StringTable.Get(32726));
 		private bool m_includeChangeLog = true;
 
 		public Page(RecordContext context) : base(context)

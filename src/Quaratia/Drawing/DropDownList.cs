@@ -23,9 +23,9 @@ namespace Quaratia.Drawing
             var buttonPanel = new GridPanel();
             // The arrow column is fixed at 26 units; the text button takes the rest, with 1 unit
             // of spacing between them.
-            buttonPanel.SetColumns(new GridLength[] { GridLength.Star, GridLength.Fixed(26d, double.MinValue) });
+            buttonPanel.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(26d, double.MinValue) });
             buttonPanel.SetSpacing(1d);
-            buttonPanel.SetRows(new GridLength[] { GridLength.Star });
+            buttonPanel.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
             _buttonPanel = buttonPanel;
 
             var textButton = new CustomDrawButton();

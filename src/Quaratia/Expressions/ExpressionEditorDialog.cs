@@ -2,6 +2,8 @@ using Quaratia.Translation;
 using Quaratia.Utilities;
 using System;
 using System.Collections.Generic;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Expressions
 {
@@ -166,16 +168,16 @@ namespace Quaratia.Expressions
 			GridPanel layout = new GridPanel();
 			// Rows are title, link bar, expression box and local variables panel, matching the
 			// order of the AddChild calls below.
-			layout.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Star(0.4, double.MinValue, double.MaxValue), GridLength.Fill });
-			layout.SetColumns(new GridLength[] { GridLength.Fill });
+			layout.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star(0.4, double.MinValue, double.MaxValue), GridSizing.GridSize.Fill });
+			layout.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
 			layout.SetPadding(DialogBase.DialogPadding);
-			TextLabel titleLabel = new TextLabel(Localization.Translate(StringTable.Get(78630)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			TextLabel titleLabel = new TextLabel(Localizer.Translate(StringTable.Get(78630)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			StackPanel linkPanel = new StackPanel(true, 0.0, true, (IEnumerable<IPanelChild>)null);
 			linkPanel.Vertical = false;
 			linkPanel.SetSpacing(5.0);
 			LinkLabelControl insertLink = new LinkLabelControl();
 			insertLink.Link = true;
-			insertLink.Text = Localization.Translate(StringTable.Get(79122));
+			insertLink.Text = Localizer.Translate(StringTable.Get(79122));
 			insertLink.SetAutoSize(true);
 			insertLink.Font = ApplicationServices.Instance.Fonts.LinkFont;
 			m_insertLink = insertLink;

@@ -5,6 +5,7 @@ using Quaratia.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Quaratia.Localization;
 
 namespace Quaratia.Generation
 {
@@ -59,7 +60,7 @@ namespace Quaratia.Generation
 				}, null);
 				try
 				{
-					SetCaption(Localization.Translate(StringTable.Get(77904)));
+					SetCaption(Localizer.Translate(StringTable.Get(77904)));
 					ApplicationServices.Instance.Runtime.ProcessEvents();
 					ScriptGenerator generator = m_project.CreateScriptGenerator();
 					PrepareGenerator(generator);
@@ -120,7 +121,7 @@ namespace Quaratia.Generation
 					}
 					catch
 					{
-						ApplicationServices.Instance.LogWarning(Localization.Format(StringTable.Get(77978), new object[] { m_project.BuildIdentifier }));
+						ApplicationServices.Instance.LogWarning(Localizer.Format(StringTable.Get(77978), new object[] { m_project.BuildIdentifier }));
 					}
 				}
 				finally
@@ -140,7 +141,7 @@ namespace Quaratia.Generation
 			{
 				return true;
 			}
-			ApplicationServices.Instance.ShowError(Localization.Translate(StringTable.Get(78266)), Localization.Translate(StringTable.Get(78604)));
+			ApplicationServices.Instance.ShowError(Localizer.Translate(StringTable.Get(78266)), Localizer.Translate(StringTable.Get(78604)));
 			return false;
 		}
 

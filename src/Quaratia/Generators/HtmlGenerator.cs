@@ -12,6 +12,7 @@ using Quaratia.DocumentModel.SpecGen;
 using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Utilities;
+using Quaratia.Localization;
 
 namespace Quaratia.Generators
 {
@@ -269,7 +270,7 @@ namespace Quaratia.Generators
                 catch (Exception ex)
                 {
                     Logger.Error(ex);
-                    AppHost.Current.ShowError(Localization.Format(StringPool.Get(262748), startPath));
+                    AppHost.Current.ShowError(Localizer.Format(StringPool.Get(262748), startPath));
                 }
 
                 return GenerationResult.Finish(CreateErrorReport());
@@ -451,7 +452,7 @@ namespace Quaratia.Generators
                 }
                 catch (IOException)
                 {
-                    if (AppHost.ShowMessage(Localization.Format(StringPool.Get(263756), path), null))
+                    if (AppHost.ShowMessage(Localizer.Format(StringPool.Get(263756), path), null))
                         throw;
                 }
             }

@@ -9,6 +9,7 @@ using Quaratia.MainWindow;
 using Quaratia.Messaging;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using Quaratia.Localization;
 
 
 namespace Quaratia.GettingStarted

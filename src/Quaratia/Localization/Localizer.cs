@@ -217,6 +217,23 @@ namespace Quaratia.Localization {
 			// Throws FormatException if a translation's placeholders do not match args.
 			return string.Format(Translate(text), args);
 		}
+		// The readable files call the same lookup under other names; these forward to it.
+		public static string Format(object text, params object[] args)
+		{
+			return TranslateFormat(text, args);
+		}
+		public static string Localize(object text)
+		{
+			return Translate(text);
+		}
+		public static string GetString(object text)
+		{
+			return Translate(text);
+		}
+		public static string GetText(object text)
+		{
+			return Translate(text);
+		}
 		public static string Translate(object text)
 		{
 			// A null text throws ArgumentNullException from the dictionary lookup.

@@ -5,6 +5,7 @@ using System.Text;
 using Quaratia.Platform;
 using Quaratia.ViennaUI;
 using ICSharpCode.SharpZipLib.GZip;
+using Quaratia.Localization;
 
 namespace Quaratia.Persistence {
     public abstract partial class SerializationHelper {

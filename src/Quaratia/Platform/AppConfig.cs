@@ -41,6 +41,7 @@ using
 Quaratia.Serialization;
 using Quaratia.DocumentModel.ProtoAccess.ExternalWrappers;
 using Quaratia.Platform.Rulers;
+using Quaratia.Localization;
 
 #pragma warning disable 1591 // To turn off missing XML comment warnings
 #pragma warning disable 1572 // To turn off error for XML comment has param tag for X but there is no parameter named X

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Net;
 using System.Text.RegularExpressions;
 using Quaratia.Constants;
+using Quaratia.Localization;
 
 namespace Quaratia.Platform
 {
@@ -271,7 +272,7 @@ namespace Quaratia.Platform
             // localized message.
             if (!response.TryGetValue(StringTable.Get(115772), out result))
             {
-                errorMessage = Localization.GetString(StringTable.Get(115796));
+                errorMessage = Localizer.GetString(StringTable.Get(115796));
                 data = null;
                 return false;
             }

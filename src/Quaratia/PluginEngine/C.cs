@@ -13,6 +13,7 @@ using Quaratia.Platform;
 using Quaratia.Support;
 using Quaratia.Support.Diagnostics;
 using Quaratia.Support.FontDesign;
+using Quaratia.Localization;
 
 namespace Quaratia.PluginEngine
 {
@@ -43,13 +44,13 @@ namespace Quaratia.PluginEngine
             // Tick count truncated to int as the seed; two type initializations within the same
             // tick would share a sequence.
             m_randomSeeed = new Random((int)DateTime.Now.Ticks);
-            StartupSrcName = Localization.Translate("StartupSrc.rpx");
-            StartupSrcPrefixOrSuffix0 = Localization.Translate("StartupSrc");
-            StartupSrcPrefixOrSuffix1 = Localization.Translate("_SrcFilesStartupSrc");
-            StartupSrcPrefixOrSuffix2 = Localization.Translate("_files");
-            HighFidelity = Localization.Translate("PLUGIN exception");
-            TempRp = Localization.Translate(".rpx");
-            RpTemp = Localization.Translate(".rp.temp");
+            StartupSrcName = Localizer.Translate("StartupSrc.rpx");
+            StartupSrcPrefixOrSuffix0 = Localizer.Translate("StartupSrc");
+            StartupSrcPrefixOrSuffix1 = Localizer.Translate("_SrcFilesStartupSrc");
+            StartupSrcPrefixOrSuffix2 = Localizer.Translate("_files");
+            HighFidelity = Localizer.Translate("PLUGIN exception");
+            TempRp = Localizer.Translate(".rpx");
+            RpTemp = Localizer.Translate(".rp.temp");
 
             // Registers the code-page provider so Encoding.GetEncoding can resolve OEM and legacy
             // code pages, which are not built into .NET 5; SetRpApi's probe depends on this

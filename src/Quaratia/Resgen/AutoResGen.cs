@@ -5,6 +5,7 @@ using System.IO;
 using System.Resources;
 using Quaratia.Platform;
 using Quaratia.Util.Infrastructure;
+using Quaratia.International;
 
 namespace Quaratia.Resgen
 {
@@ -126,7 +127,7 @@ namespace Quaratia.Resgen
 
             if (typeName == Constants.UserWidget)
             {
-                AppShell.InfoMsgBox(Localization.Get("resgen.auto_resource_generator.ditado5"));
+                AppShell.InfoMsgBox(Localizer.Get("resgen.auto_resource_generator.ditado5"));
                 resource = null;
             }
             else if (typeName == Constants.UserLibrary)
@@ -180,7 +181,7 @@ namespace Quaratia.Resgen
                 if (!AppShell.Instance().JavaCheck())
                 {
                     resource = null;
-                    AppShell.InfoMsgBox(Localization.Get("resgen.auto_resource_generator.ditado6"));
+                    AppShell.InfoMsgBox(Localizer.Get("resgen.auto_resource_generator.ditado6"));
                     return false;
                 }
 
@@ -228,7 +229,7 @@ namespace Quaratia.Resgen
                     // Directory.Exists never sees an empty path.
                     if (folderPath.Length <= 0)
                     {
-                        AppShell.ErrorMsgBox(Localization.Get("resgen.element_library_dialog.save_path_invalid"), null);
+                        AppShell.ErrorMsgBox(Localizer.Get("resgen.element_library_dialog.save_path_invalid"), null);
                         return false;
                     }
 
@@ -236,7 +237,7 @@ namespace Quaratia.Resgen
                     {
                         // The folder is created only after the user confirms; Cancel aborts the
                         // whole add with false, and the image path is not checked.
-                        if (AppShell.OkMsgBox(Localization.Format(
+                        if (AppShell.OkMsgBox(Localizer.Format(
                             "resgen.element_library_dialog.save_path_does_not_exist", folderPath), AppShell.OkCancel))
                         {
                             try
@@ -246,7 +247,7 @@ namespace Quaratia.Resgen
                             catch
                             {
                                 AppShell.ErrorMsgBox(
-                                    Localization.Format("resgen.element_library_dialog.save_path_create_failed",
+                                    Localizer.Format("resgen.element_library_dialog.save_path_create_failed",
                                         folderPath), null);
                                 return false;
                             }
@@ -278,13 +279,13 @@ namespace Quaratia.Resgen
 
                     if (folderPath.Length <= 0)
                     {
-                        AppShell.ErrorMsgBox(Localization.Get("resgen.element_library_dialog.status_path_invalidrg"), null);
+                        AppShell.ErrorMsgBox(Localizer.Get("resgen.element_library_dialog.status_path_invalidrg"), null);
                         return false;
                     }
 
                     if (!Directory.Exists(folderPath))
                     {
-                        if (AppShell.OkMsgBox(Localization.Format(
+                        if (AppShell.OkMsgBox(Localizer.Format(
                             "resgen.element_library_dialog.save_path_does_not_exist", folderPath), AppShell.OkCancel))
                         {
                             try
@@ -294,7 +295,7 @@ namespace Quaratia.Resgen
                             catch
                             {
                                 AppShell.ErrorMsgBox(
-                                    Localization.Format("resgen.element_library_dialog.save_path_create_failed",
+                                    Localizer.Format("resgen.element_library_dialog.save_path_create_failed",
                                         folderPath), null);
                                 return false;
                             }
@@ -400,8 +401,8 @@ namespace Quaratia.Resgen
             // this dialog.
             if (errorList != null && errorList.Error != null)
             {
-                var message = Localization.Get("resgen.auto_resource_generator.ditado2");
-                new ErrorDialog(Localization.Get("resgen.auto_resource_generator.ditado4"), message, errorList.Error)
+                var message = Localizer.Get("resgen.auto_resource_generator.ditado2");
+                new ErrorDialog(Localizer.Get("resgen.auto_resource_generator.ditado4"), message, errorList.Error)
                     .DialogResult();
             }
         }

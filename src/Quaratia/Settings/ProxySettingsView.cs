@@ -4,6 +4,7 @@ using Quaratia.Framework.Localize;
 using Quaratia.Platform;
 using Quaratia.UI;
 using Quaratia.UI.Controls;
+using Quaratia.Localization;
 
 namespace Quaratia.Settings
 {

@@ -147,8 +147,8 @@ namespace Quaratia.Styles
 
             Grid grid = new Grid();
             grid.Width = 120d;
-            grid.SetColumns(new[] { GridLength.Star });
-            grid.SetRows(new[] { GridLength.Auto, GridLength.Auto });
+            grid.SetColumns(new[] { GridSizing.GridSize.Star });
+            grid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             grid.SetPadding(new Thickness(16d, 12d, 16d, 22d));
             grid.SetRowSpacing(16d);
 

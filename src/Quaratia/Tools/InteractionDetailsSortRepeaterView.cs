@@ -43,8 +43,8 @@ namespace Quaratia.Tools
             SortCombo.ValueChanged += SortChanged;
             Content.Add(LabeledControl.Create(Messages.SortColumnLabel, SortCombo, true), true);
             GridPanel grid = new GridPanel(
-                new[] { GridLength.Auto },
-                new[] { GridLength.Star(1d, 40d, 200d), GridLength.Star(1d, 40d, 200d) })
+                new[] { GridSizing.GridSize.Auto },
+                new[] { GridSizing.GridSize.Star(1d, 40d, 200d), GridSizing.GridSize.Star(1d, 40d, 200d) })
             {
                 ColumnSpacing = 18d
             };

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.DocumentModel;
+using Quaratia.Localization;
 
 namespace Quaratia.UI
 {
@@ -52,7 +53,7 @@ namespace Quaratia.UI
             mainPanel.SetSpacing(LayoutUtils.ItemSpacing);
 
             var instructionsLabel = new AxLabel("");
-            instructionsLabel.Text = Localization.Translate(StringTable.Get(157168));
+            instructionsLabel.Text = Localizer.Translate(StringTable.Get(157168));
 
             var optionsPanel = new StackPanel(true, 0d, true, null);
             optionsPanel.SetSpacing(LayoutUtils.ItemSpacing);
@@ -60,12 +61,12 @@ namespace Quaratia.UI
             ScaleOptionsGroup = new RadioGroup();
 
             NoneRadioBtn = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            NoneRadioBtn.Text = Localization.Translate(StringTable.Get(157214));
+            NoneRadioBtn.Text = Localizer.Translate(StringTable.Get(157214));
 
             ScalePanel = new StackPanel(false, 6d, true, null);
 
             ScaleRadioBtn = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            ScaleRadioBtn.Text = Localization.Translate(StringTable.Get(157236));
+            ScaleRadioBtn.Text = Localizer.Translate(StringTable.Get(157236));
 
             // Allowed range is 10 to 800 percent, with steps of 50. The spinner stays disabled
             // until the percentage option is chosen.
@@ -79,10 +80,10 @@ namespace Quaratia.UI
             ScalePanel.AddChildren(new AxControl[] { ScaleRadioBtn, PercentSelect });
 
             FitWidthRadioBtn = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            FitWidthRadioBtn.Text = Localization.Translate(StringTable.Get(157250));
+            FitWidthRadioBtn.Text = Localizer.Translate(StringTable.Get(157250));
 
             DownOnlyCkBx = new AxCheckbox("", ControlSize.Regular, true, false, false, true);
-            DownOnlyCkBx.Text = Localization.Translate(StringTable.Get(157306));
+            DownOnlyCkBx.Text = Localizer.Translate(StringTable.Get(157306));
             // The 20-unit left inset visually places each shrink-only box under the fit option it
             // belongs to.
             DownOnlyCkBx.SetMargin(new Thickness(20d, 0d, 0d, 0d));
@@ -90,10 +91,10 @@ namespace Quaratia.UI
             DownOnlyCkBx.OnCheckedChanged(DownOnlyCheckBox_CheckChanged);
 
             FitPageRadioBtn = new AxRadioButton("", ControlSize.Regular, true, false, false, true);
-            FitPageRadioBtn.Text = Localization.Translate(StringTable.Get(157340));
+            FitPageRadioBtn.Text = Localizer.Translate(StringTable.Get(157340));
 
             DownOnlyCkBx2 = new AxCheckbox("", ControlSize.Regular, true, false, false, true);
-            DownOnlyCkBx2.Text = Localization.Translate(StringTable.Get(157306));
+            DownOnlyCkBx2.Text = Localizer.Translate(StringTable.Get(157306));
             DownOnlyCkBx2.SetMargin(new Thickness(20d, 0d, 0d, 0d));
             DownOnlyCkBx2.SetEnabled(false);
             DownOnlyCkBx2.OnCheckedChanged(DownOnlyCheckBox2_CheckChanged);
@@ -103,29 +104,29 @@ namespace Quaratia.UI
             ScaleOptionsGroup.OnSelectionChanged(OptionChanged_CheckChanged);
 
             var printerLabel = new AxLabel("");
-            printerLabel.Text = Localization.Translate(StringTable.Get(157398));
+            printerLabel.Text = Localizer.Translate(StringTable.Get(157398));
             printerLabel.SetMargin(new Thickness(0d, LayoutUtils.SectionSpacing, 0d, 0d));
 
             OptimizeForPrinter = new AxCheckbox("", ControlSize.Regular, true, false, false, true);
-            OptimizeForPrinter.Text = Localization.Translate(StringTable.Get(157466));
+            OptimizeForPrinter.Text = Localizer.Translate(StringTable.Get(157466));
             OptimizeForPrinter.OnCheckedChanged(OptimizeForPrinter_CheckChanged);
 
             var paperPanel = new StackPanel(false, 10d, true, null);
 
             var paperLabel = new AxLabel("");
-            paperLabel.Text = Localization.Translate(StringTable.Get(156854));
+            paperLabel.Text = Localizer.Translate(StringTable.Get(156854));
             paperLabel.SetMargin(new Thickness(0d, LayoutUtils.SectionSpacing, 0d, 0d));
 
             PageSettingsLink = new AxLinkLabel();
-            PageSettingsLink.Text = Localization.Translate(StringTable.Get(83036));
+            PageSettingsLink.Text = Localizer.Translate(StringTable.Get(83036));
             PageSettingsLink.Link = true;
             PageSettingsLink.SetUnderline(true);
             PageSettingsLink.OnHyperlinked(PageSettingsLink_Hyperlinked);
             paperPanel.AddChildren(new AxControl[] { paperLabel, PageSettingsLink });
 
             var summaryGrid = new GridPanel();
-            summaryGrid.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Auto });
-            summaryGrid.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto });
+            summaryGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            summaryGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             summaryGrid.SetColumnSpacing(10d);
             summaryGrid.SetRowSpacing(LayoutUtils.ItemSpacing);
 
@@ -140,11 +141,11 @@ namespace Quaratia.UI
 
             summaryGrid.AddChildren(new AxControl[]
             {
-                new AxTextLabel(Localization.Translate(StringTable.Get(156904)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
+                new AxTextLabel(Localizer.Translate(StringTable.Get(156904)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
                 PrintSizeLbl,
-                new AxTextLabel(Localization.Translate(StringTable.Get(156962)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
+                new AxTextLabel(Localizer.Translate(StringTable.Get(156962)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
                 PaperOrientationLbl,
-                new AxTextLabel(Localization.Translate(StringTable.Get(157096)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
+                new AxTextLabel(Localizer.Translate(StringTable.Get(157096)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
                 MarginsLbl
             });
 
@@ -309,11 +310,11 @@ namespace Quaratia.UI
             // name and orientation text. Those out values are used as later arguments in the same
             // call, and C# evaluates arguments left to right, so they are already set when they
             // are read.
-            PrintSizeLbl.Text = Localization.Format(StringTable.Get(157604), PageSettingsPopup.UnitFormatter(printSize, metric, out paperSize, out paperOrien), paperSize, paperOrien, unit);
+            PrintSizeLbl.Text = Localizer.Format(StringTable.Get(157604), PageSettingsPopup.UnitFormatter(printSize, metric, out paperSize, out paperOrien), paperSize, paperOrien, unit);
 
             PaperOrientationLbl.Text = settings.IsPrintPortrait
-                ? Localization.Translate(StringTable.Get(156990))
-                : Localization.Translate(StringTable.Get(157010));
+                ? Localizer.Translate(StringTable.Get(156990))
+                : Localizer.Translate(StringTable.Get(157010));
 
             // For imperial documents the margins use a different unit string from the one used for
             // paper size. For metric documents both use the same unit.
@@ -323,7 +324,7 @@ namespace Quaratia.UI
             }
 
             Thickness margins = settings.PrintMargins;
-            MarginsLbl.Text = Localization.Format(StringTable.Get(157638), margins.Top, unit, margins.Left, margins.Bottom, margins.Right);
+            MarginsLbl.Text = Localizer.Format(StringTable.Get(157638), margins.Top, unit, margins.Left, margins.Bottom, margins.Right);
         }
     }
 }

@@ -25,6 +25,7 @@ using ExtensionFramework;
 using QuaratiaRP.Client;
 using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
+using V0H;
 
 namespace QuaratiaRP.Views {
     /// <summary>
@@ -78,10 +79,10 @@ namespace QuaratiaRP.Views {
         public ExtensionInstanceControl(ExtensionClient client, EditorContext context, AxVariable variable = null) {
             nameChanged = new HandlerList<ValueChangedEventArgs<string>>();
             deleted = new HandlerList();
-            SetRows(new GridLength[] { GridLength.Auto });
+            SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             // Columns: the name fills the rest, the label is 30 wide, the picker is weighted 2,
             // and the delete button is 36 wide.
-            SetColumns(new GridLength[] { GridLength.Fill, GridLength.Fixed(30d, double.MinValue), GridLength.Weighted(2d, double.MinValue, double.MaxValue), GridLength.Fixed(36d, double.MinValue) });
+            SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Fixed(30d, double.MinValue), GridSizing.GridSize.Weighted(2d, double.MinValue, double.MaxValue), GridSizing.GridSize.Fixed(36d, double.MinValue) });
             BuildLayout();
             Client = client;
             ActionContext = (ActionContext)context.GetDocumentContext().CreateActionContext();

@@ -23,6 +23,7 @@ using Quaratia.DocumentModel;
 using QuaratiaRP.Client;
 using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
+using V0H;
 
 namespace QuaratiaRP.Views {
     /// <summary>
@@ -91,8 +92,8 @@ namespace QuaratiaRP.Views {
             context.SetLocalState(localState);
             context.SetExtensionHostData(hostData);
             editorContext = context;
-            SetRows(new GridLength[] { GridLength.Fill });
-            SetColumns(new GridLength[] { GridLength.Fill });
+            SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
+            SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             BuildLayout();
         }
 
@@ -102,8 +103,8 @@ namespace QuaratiaRP.Views {
             variableList = list;
 
             ExtensionContentView content = new ExtensionContentView();
-            content.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Fill });
-            content.SetColumns(new GridLength[] { GridLength.Fill });
+            content.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            content.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             content.SetSpacing(5d);
 
             TextLabel header = new TextLabel(Localizer.Instance.Localize(StringTable.Get(79280)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

@@ -20,6 +20,7 @@ namespace Studio.PropGrid
 	using StateStyles;
 	using Styling;
 	using Ui;
+	using V0H;
 
 	/// <summary>
 	/// A header for parties of widget props that belong to an ixstate

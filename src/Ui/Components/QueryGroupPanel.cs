@@ -56,8 +56,8 @@ namespace Ui.Components
 
             // Grid
             var grid = new GridDefinition();
-            grid.bUWD(new GridSize[] { GridSize.VUWy });
-            grid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             grid.pUWp(5d);
             var label2 = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label2.Text = AIVB.sIVi.UIVh("SampleComponents.QueryGroup.Add");

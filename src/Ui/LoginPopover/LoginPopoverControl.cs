@@ -3,6 +3,7 @@ namespace UI.LoginPopover
     using System;
     using Quaratia.Platform;
     using Quaratia.Platform.Widgets;
+    using V0H;
 
     /// <summary>
     /// An abstract control used for the popover display of the login or teams control.

@@ -24,8 +24,8 @@ namespace Valdero.Dialogs {
 
       var grid = new LayoutGrid();
       // One 30-unit column; the lower row fills whatever height remains after the label row.
-      grid.Columns = new[] { GridLength.Create(30d, double.MinValue) };
-      grid.Rows = new[] { GridLength.Auto, GridLength.Fill };
+      grid.Columns = new[] { GridSizing.GridSize.Create(30d, double.MinValue) };
+      grid.Rows = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill };
       grid.Paint += OnGridPaint;
 
       var projectNameLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -43,8 +43,8 @@ namespace Views.BelfastStylePublish
         /// </summary>
         private void InitializeComponent()
         {
-            SetRows(new GridLength[5] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Star, GridLength.Auto });
-            SetColumns(new GridLength[1] { GridLength.Star });
+            SetRows(new GridSizing.GridSize[5] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
+            SetColumns(new GridSizing.GridSize[1] { GridSizing.GridSize.Star });
 
             StackPanel stackPanel = new StackPanel(true, 6.0, true, null);
             AxLabel locationCaption = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Adaptive.ButtonShape.Config
 {
@@ -43,7 +44,7 @@ namespace Adaptive.ButtonShape.Config
             contentPanel.Spacing = 10d;
 
             Label titleLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            titleLabel.Text = Localization.Translate(StringTable.Get(113158));
+            titleLabel.Text = Localizer.Translate(StringTable.Get(113158));
 
             Grid groupPanel = new Grid();
             groupPanel.Rows = new GridSize[] { GridSize.Auto };
@@ -51,7 +52,7 @@ namespace Adaptive.ButtonShape.Config
             groupPanel.Spacing = 5d;
 
             Label groupLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            groupLabel.Text = Localization.Translate(StringTable.Get(86582));
+            groupLabel.Text = Localizer.Translate(StringTable.Get(86582));
 
             // Items and Text are read from Groups and CurrentGroup here, so both must be set
             // before InitializeLayout runs.

@@ -26,8 +26,8 @@ namespace Apps.Simple.SampleComponents
             // Grid
             var grid = new GridDefinition();
             grid.KO99(new BoundingBox(10d, 10d, 10d, 10d));
-            grid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
-            grid.iUWR(new GridSize[] { GridSize.PUWI });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             grid.pUWp(10d);
 
             // Labels

@@ -280,7 +280,7 @@ namespace MelsaVan.Modules.TextEditor
         {
             var rects = new List<DrxM.prxs>();
             var scale = Scale;
-            var indent = paragraphInfo.ListInfo.snJC() * scale;
+            var indent = paragraphInfo.ListInfo.GetIndentWidth() * scale;
 
             // In Browser line-height mode, rectangles are offset per line. This assumes one hit
             // per line, starting from the line that contains the range start.

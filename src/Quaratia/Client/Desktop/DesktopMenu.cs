@@ -9,6 +9,7 @@ using Quaratia.Platform.Common.Shortcuts;
 using Quaratia.Platform.Component;
 using Quaratia.Platform.Component.Commands;
 using Quaratia.Platform.Desktop.Render;
+using Quaratia.Localization;
 
 namespace Quaratia.Client.Desktop
 {

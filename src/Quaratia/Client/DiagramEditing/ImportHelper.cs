@@ -10,6 +10,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
+using Quaratia.Localization;
 
 namespace Quaratia.Client.DiagramEditing
 {

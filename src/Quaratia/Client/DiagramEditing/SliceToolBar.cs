@@ -8,6 +8,7 @@ using Quaratia.UI.Package.Boxed;
 using Quaratia.Rendering;
 using Quaratia.Serialization;
 using WinApis;
+using Quaratia.International;
 
 namespace Quaratia.Client.DiagramEditing
 {
@@ -124,11 +125,11 @@ namespace Quaratia.Client.DiagramEditing
 			// empty spacer that pushes the buttons to the right.
 			layout = new GridLayout
 			{
-				Rows = new[] { GridLength.Absolute(20, double.MinValue) },
+				Rows = new[] { GridSizing.GridSize.Absolute(20, double.MinValue) },
 				Columns = new[]
 				{
-					GridLength.Auto, GridLength.Fill, GridLength.Auto, GridLength.Auto, GridLength.Auto,
-					GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto
+					GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto,
+					GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto
 				}
 			};
 			layout.AddControls(new Control[]

@@ -6,6 +6,7 @@ namespace Quaratia.Client.Handlers
     using Quaratia.Platform.WindowlessControls;
     using Quaratia.Theme;
     using Platform;
+    using Quaratia.Localization;
 
     /// <summary>
     /// Toolbar across the top of the scroll view. Slice buttons and crop buttons are never shown

@@ -12,6 +12,7 @@ using Quaratia.Client.Utility;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
+using V0H;
 
 namespace Quaratia.Client.Interaction
 {
@@ -124,8 +125,8 @@ namespace Quaratia.Client.Interaction
             var grid = new Grid();
             // The middle row takes the remaining height and holds the hint label, with the search
             // box above and the renderer below, in the order the children are added.
-            grid.Rows = new[] { GridLength.Auto, GridLength.Star(1d, double.MinValue), GridLength.Auto };
-            grid.Columns = new[] { GridLength.Auto };
+            grid.Rows = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star(1d, double.MinValue), GridSizing.GridSize.Auto };
+            grid.Columns = new[] { GridSizing.GridSize.Auto };
             grid.Padding = new Thickness(1d);
 
             // The current size becomes the minimum so the popup layout cannot shrink the list

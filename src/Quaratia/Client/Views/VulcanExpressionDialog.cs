@@ -8,6 +8,8 @@ using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Client.Views
 {
@@ -188,54 +190,54 @@ namespace Quaratia.Client.Views
       // (130), the right value and the buttons (76 wide, or 50 high when stacked).
       if (this.fIsPlaceholderMode)
       {
-        this.SetColumnDefinitions(new GridLength[1]
+        this.SetColumnDefinitions(new GridSizing.GridSize[1]
         {
-          GridLength.Auto
+          GridSizing.GridSize.Auto
         });
-        GridLength[] rows;
+        GridSizing.GridSize[] rows;
         if (!this.fIsActionsMode)
         {
           if (!this.fIsPlaceholderInputConditionMode)
-            rows = new GridLength[1]
+            rows = new GridSizing.GridSize[1]
             {
-              GridLength.Star
+              GridSizing.GridSize.Star
             };
           else
-            rows = new GridLength[2]
+            rows = new GridSizing.GridSize[2]
             {
-              GridLength.Star,
-              GridLength.Star
+              GridSizing.GridSize.Star,
+              GridSizing.GridSize.Star
             };
         }
         else
-          rows = new GridLength[4]
+          rows = new GridSizing.GridSize[4]
           {
-            GridLength.Auto,
-            GridLength.Fixed(130d, double.MinValue),
-            GridLength.Auto,
-            GridLength.Fixed(50d, double.MinValue)
+            GridSizing.GridSize.Auto,
+            GridSizing.GridSize.Fixed(130d, double.MinValue),
+            GridSizing.GridSize.Auto,
+            GridSizing.GridSize.Fixed(50d, double.MinValue)
           };
         this.SetRowDefinitions(rows);
       }
       else
       {
-        this.SetRowDefinitions(new GridLength[1]
+        this.SetRowDefinitions(new GridSizing.GridSize[1]
         {
-          GridLength.Star
+          GridSizing.GridSize.Star
         });
-        GridLength[] columns;
+        GridSizing.GridSize[] columns;
         if (!this.fIsActionsMode)
-          columns = new GridLength[1]
+          columns = new GridSizing.GridSize[1]
           {
-            GridLength.Auto
+            GridSizing.GridSize.Auto
           };
         else
-          columns = new GridLength[4]
+          columns = new GridSizing.GridSize[4]
           {
-            GridLength.Auto,
-            GridLength.Fixed(130d, double.MinValue),
-            GridLength.Auto,
-            GridLength.Fixed(76d, double.MinValue)
+            GridSizing.GridSize.Auto,
+            GridSizing.GridSize.Fixed(130d, double.MinValue),
+            GridSizing.GridSize.Auto,
+            GridSizing.GridSize.Fixed(76d, double.MinValue)
           };
         this.SetColumnDefinitions(columns);
       }

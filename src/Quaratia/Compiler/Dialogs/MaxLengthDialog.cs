@@ -13,8 +13,8 @@ namespace Quaratia.Compiler.Dialogs
         {
             var layout = new GridPanel
             {
-                Columns = new[] { GridLength.Auto, GridLength.Fill },
-                Rows = new[] { GridLength.Auto },
+                Columns = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill },
+                Rows = new[] { GridSizing.GridSize.Auto },
                 ColumnSpacing = 5
             };
 

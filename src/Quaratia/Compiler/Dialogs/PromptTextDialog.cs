@@ -11,8 +11,8 @@ namespace Quaratia.Compiler.Dialogs
         private void InitUI() {
             GridPanel content = new GridPanel
             {
-                Columns = new[] { GridLength.Auto, GridLength.Fill },
-                Rows = new[] { GridLength.Auto },
+                Columns = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill },
+                Rows = new[] { GridSizing.GridSize.Auto },
                 ColumnSpacing = 5
             };
 

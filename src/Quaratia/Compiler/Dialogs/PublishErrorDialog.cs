@@ -16,8 +16,8 @@ namespace Quaratia.Compiler.Dialogs
         {
             _mainStack = new GridPanel
             {
-                Rows = new[] { GridLength.Fill },
-                Columns = new[] { GridLength.Fill }
+                Rows = new[] { GridSizing.GridSize.Fill },
+                Columns = new[] { GridSizing.GridSize.Fill }
             };
 
             var stack = new FlowPanel(true, 0, true, null);

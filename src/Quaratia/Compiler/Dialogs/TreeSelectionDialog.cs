@@ -21,8 +21,8 @@ namespace Quaratia.Compiler.Dialogs
             // tree panel on the Fill row, which takes the remaining height.
             _mainFlow = new GridPanel
             {
-                Columns = new[] { GridLength.Fill },
-                Rows = new[] { GridLength.Auto, GridLength.Auto, GridLength.Fill, GridLength.Auto }
+                Columns = new[] { GridSizing.GridSize.Fill },
+                Rows = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto }
             };
 
             _labelInstruction = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = Strings.Dialog_DestinationTreeViewLabel };

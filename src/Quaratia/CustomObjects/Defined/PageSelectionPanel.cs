@@ -1,5 +1,6 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Panels;
+using Quaratia.International;
 
 namespace Quaratia.CustomObjects.Defined
 {
@@ -26,15 +27,15 @@ namespace Quaratia.CustomObjects.Defined
 
             panel_options = new StackPanelModel(true, 0d, true, null) { Spacing = LayoutSize.ItemSpacing };
 
-            StaticTextModel label_title = new StaticTextModel("") { Text = Localization.Get("") };
+            StaticTextModel label_title = new StaticTextModel("") { Text = Localizer.Get("") };
 
-            checkbox_include = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localization.Get("") };
+            checkbox_include = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localizer.Get("") };
             checkbox_include.CheckedChanged += checkbox_include_CheckedChanged;
 
-            checkbox_heading = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localization.Get("") };
+            checkbox_heading = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localizer.Get("") };
             checkbox_heading.CheckedChanged += checkbox_heading_CheckedChanged;
 
-            textBox_heading = new TextBoxModel() { Placeholder = Localization.Get(""), Width = 120d };
+            textBox_heading = new TextBoxModel() { Placeholder = Localizer.Get(""), Width = 120d };
             textBox_heading.TextChanged += textBox_heading_TextChanged;
 
             // The 20-unit left margin indents each heading text box under its check box.
@@ -48,17 +49,17 @@ namespace Quaratia.CustomObjects.Defined
 
             StaticTextModel label_headingNote = new StaticTextModel("")
             {
-                Text = Localization.Get(""),
+                Text = Localizer.Get(""),
                 Margin = new Thickness(0d, LayoutSize.IndentWidth, 0d, 0d)
             };
 
-            checkbox_group = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localization.Get("") };
+            checkbox_group = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localizer.Get("") };
             checkbox_group.CheckedChanged += checkbox_group_CheckedChanged;
 
-            checkbox_groupHeading = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localization.Get("") };
+            checkbox_groupHeading = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localizer.Get("") };
             checkbox_groupHeading.CheckedChanged += checkbox_groupHeading_CheckedChanged;
 
-            textBox_groupHeading = new TextBoxModel() { Placeholder = Localization.Get(""), Width = 120d };
+            textBox_groupHeading = new TextBoxModel() { Placeholder = Localizer.Get(""), Width = 120d };
             textBox_groupHeading.TextChanged += textBox_groupHeading_TextChanged;
 
             AlignmentPanel panel_groupHeading = new AlignmentPanel(LayoutAlignment.Fill, LayoutAlignment.Fill, new Thickness())
@@ -71,7 +72,7 @@ namespace Quaratia.CustomObjects.Defined
 
             StaticTextModel label_groupHeadingNote = new StaticTextModel("")
             {
-                Text = Localization.Get(""),
+                Text = Localizer.Get(""),
                 Margin = new Thickness(0d, LayoutSize.IndentWidth, 0d, 0d)
             };
 
@@ -83,7 +84,7 @@ namespace Quaratia.CustomObjects.Defined
                 checkbox_group, checkbox_groupHeading, panel_groupHeading, label_groupHeadingNote
             });
 
-            checkbox_allPages = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localization.Get("") };
+            checkbox_allPages = new CheckBoxModel("", ControlSize.Regular, true, false, false, true) { Text = Localizer.Get("") };
             checkbox_allPages.CheckedChanged += checkbox_allPages_CheckedChanged;
 
             tree_pages = new SitemapTreeModel()

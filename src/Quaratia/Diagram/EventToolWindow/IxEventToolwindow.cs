@@ -72,15 +72,15 @@ namespace Quaratia.Diagram.EventToolWindow
             };
 
             _mainGrid = new Grid();
-            _mainGrid.SetColumns(new[] {GridLength.Star});
-            _mainGrid.SetRows(new[] {GridLength.Auto, GridLength.Star});
+            _mainGrid.SetColumns(new[] {GridSizing.GridSize.Star});
+            _mainGrid.SetRows(new[] {GridSizing.GridSize.Auto, GridSizing.GridSize.Star});
             _mainGrid.Margin = new Thickness(0, 5, 0, 0);
 
             _toolbarGrid = new Grid();
             _toolbarGrid.Margin = Reactor.Current.PanelMargin;
             _toolbarGrid.ColumnSpacing = 10;
-            _toolbarGrid.SetRows(new[] {GridLength.Auto});
-            _toolbarGrid.SetColumns(new[] {GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Star});
+            _toolbarGrid.SetRows(new[] {GridSizing.GridSize.Auto});
+            _toolbarGrid.SetColumns(new[] {GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star});
 
             var addButton = new IconButton(ToolbarIcon.add, LocalizationStatics.GetStringImmediate("IxEventToolDescriptor.addEvent"), 5);
             addButton.Clicked += OnAddCaseClicked;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Quaratia.DocumentModel.Expressions;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {

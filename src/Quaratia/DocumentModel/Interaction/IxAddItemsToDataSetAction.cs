@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Objects;
 
 using Quaratia.Platform;
 using Quaratia.Constants;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -18,8 +19,8 @@ namespace Quaratia.DocumentModel.Interaction
         private bool _bIsNewIfGroup;
         private IxOnChangeValueCondition _ixOnChangeValueCondition;
         private IxOnLoadVariableCondition _ixOnLoadVariableCondition;
-        public static readonly String s_OnLoadVariableConditionName = Localization.GetString(WidgetModelStrings.OnLoadVariableCondition);
-        public static readonly String s_onChangeValueConditionName = Localization.GetString(WidgetModelStrings.OnChangeValueCondition);
+        public static readonly String s_OnLoadVariableConditionName = Localizer.GetString(WidgetModelStrings.OnLoadVariableCondition);
+        public static readonly String s_onChangeValueConditionName = Localizer.GetString(WidgetModelStrings.OnChangeValueCondition);
 
         private IxMap _ixMap;
 
@@ -78,7 +79,7 @@ namespace Quaratia.DocumentModel.Interaction
             {
                 if (bUseExpressionDefault)
                 {
-                    return Localization.Format("CaseCondition", ExprFunctions.GetExprDescription(Condition, false, false, true));
+                    return Localizer.Format("CaseCondition", ExprFunctions.GetExprDescription(Condition, false, false, true));
                 }
                 else
                 {
@@ -93,7 +94,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
             else
             {
-                return Localization.GetString(WidgetModelStrings.EmptyCaseDescriptionFirst);
+                return Localizer.GetString(WidgetModelStrings.EmptyCaseDescriptionFirst);
             }
         }
 
@@ -109,15 +110,15 @@ namespace Quaratia.DocumentModel.Interaction
             }
             else if (IsNewIfGroup)
             {
-                return Localization.GetString(WidgetModelStrings.EmptyCaseDescriptionDefault);
+                return Localizer.GetString(WidgetModelStrings.EmptyCaseDescriptionDefault);
             }
             else if (IxMap.isLastElseInIfSequence(this))
             {
-                return Localization.GetString(WidgetModelStrings.EmptyCaseDescriptionDefault);
+                return Localizer.GetString(WidgetModelStrings.EmptyCaseDescriptionDefault);
             }
             else
             {
-                return Localization.GetString(WidgetModelStrings.EmptyCaseDescriptionElse);
+                return Localizer.GetString(WidgetModelStrings.EmptyCaseDescriptionElse);
             }
         }
 
@@ -231,7 +232,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         public string ToString(bool bUseExprDefault, bool bDevDescription = false)
         {
-            return Localization.Format("Case", ExprFunctions.GetExprDescription(_condition, bDevDescription, bUseExprDefault, false));
+            return Localizer.Format("Case", ExprFunctions.GetExprDescription(_condition, bDevDescription, bUseExprDefault, false));
         }
 
         public void Update()
@@ -384,7 +385,7 @@ namespace Quaratia.DocumentModel.Interaction
 
             if (_ixOnLoadVariableCondition != null)
             {
-                string variableName = Localization.GetString("OnLoadVariable");
+                string variableName = Localizer.GetString("OnLoadVariable");
                 GlobalVariable variable = page.Project.GlobalVariableSet.Find(variableName, false);
                 // The on-load variable is created with an empty value if the project does not
                 // already have it.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -17,7 +18,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             get
             {
-                return Localization.GetString("close_this_window");
+                return Localizer.GetString("close_this_window");
             }
         }
 

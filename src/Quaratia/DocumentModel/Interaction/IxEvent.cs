@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentModel.Interaction
 {
@@ -51,47 +52,47 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private static readonly Dictionary<IxEventType, string> LabelsByEventTypes = new()
         {
-            { IxEventType.OnTextChange, Localization.Translate("On Text Change") },
-            { IxEventType.OnSelectionChange, Localization.Translate("On Selection Change") },
-            { IxEventType.OnClick, Localization.Translate("On Click") },
-            { IxEventType.OnDoubleClick, Localization.Translate("On Double Click") },
-            { IxEventType.OnContextMenu, Localization.Translate("On Right Click") },
-            { IxEventType.OnMouseDown, Localization.Translate("On Mouse Down") },
-            { IxEventType.OnMouseUp, Localization.Translate("On Mouse Up") },
-            { IxEventType.OnMouseMove, Localization.Translate("On Mouse Move") },
-            { IxEventType.OnMouseOver, Localization.Translate("On Mouse Enter") },
-            { IxEventType.OnMouseOut, Localization.Translate("On Mouse Leave") },
-            { IxEventType.OnMouseHover, Localization.Translate("On Mouse Hover") },
-            { IxEventType.OnLongClick, Localization.Translate("On Long Click") },
-            { IxEventType.OnKeyDown, Localization.Translate("On Key Down") },
-            { IxEventType.OnKeyUp, Localization.Translate("On Key Up") },
-            { IxEventType.OnMove, Localization.Translate("On Move") },
-            { IxEventType.OnResize, Localization.Translate("On Resize") },
-            { IxEventType.OnRotate, Localization.Translate("On Rotate") },
-            { IxEventType.OnShow, Localization.Translate("On Show") },
-            { IxEventType.OnHide, Localization.Translate("On Hide") },
-            { IxEventType.OnFocus, Localization.Translate("On Focus") },
-            { IxEventType.OnLostFocus, Localization.Translate("On Lost Focus") },
-            { IxEventType.OnSelectedChange, Localization.Translate("On Selected Change") },
-            { IxEventType.OnSelect, Localization.Translate("On Select") },
-            { IxEventType.OnUnselect, Localization.Translate("On Un-Select") },
-            { IxEventType.OnErrorSet, Localization.Translate("On Error Set") },
-            { IxEventType.OnErrorRemoved, Localization.Translate("On Error Removed") },
-            { IxEventType.OnPanelStateChange, Localization.Translate("On Panel State Change") },
-            { IxEventType.OnDragStart, Localization.Translate("On Drag Start") },
-            { IxEventType.OnDrag, Localization.Translate("On Drag") },
-            { IxEventType.OnDragDrop, Localization.Translate("On Drag Drop") },
-            { IxEventType.OnSwipeLeft, Localization.Translate("On Swipe Left") },
-            { IxEventType.OnSwipeRight, Localization.Translate("On Swipe Right") },
-            { IxEventType.OnSwipeUp, Localization.Translate("On Swipe Up") },
-            { IxEventType.OnSwipeDown, Localization.Translate("On Swipe Down") },
-            { IxEventType.OnLoad, Localization.Translate("On Page Load") },
-            { IxEventType.OnItemLoad, Localization.Translate("On Item Load") },
-            { IxEventType.OnItemResize, Localization.Translate("On Item Resize") },
-            { IxEventType.OnScroll, Localization.Translate("On Scroll") },
-            { IxEventType.OnScrollUp, Localization.Translate("On Scroll Up") },
-            { IxEventType.OnScrollDown, Localization.Translate("On Scroll Down") },
-            { IxEventType.OnAdaptiveViewChange, Localization.Translate("On Adaptive View Change") }
+            { IxEventType.OnTextChange, Localizer.Translate("On Text Change") },
+            { IxEventType.OnSelectionChange, Localizer.Translate("On Selection Change") },
+            { IxEventType.OnClick, Localizer.Translate("On Click") },
+            { IxEventType.OnDoubleClick, Localizer.Translate("On Double Click") },
+            { IxEventType.OnContextMenu, Localizer.Translate("On Right Click") },
+            { IxEventType.OnMouseDown, Localizer.Translate("On Mouse Down") },
+            { IxEventType.OnMouseUp, Localizer.Translate("On Mouse Up") },
+            { IxEventType.OnMouseMove, Localizer.Translate("On Mouse Move") },
+            { IxEventType.OnMouseOver, Localizer.Translate("On Mouse Enter") },
+            { IxEventType.OnMouseOut, Localizer.Translate("On Mouse Leave") },
+            { IxEventType.OnMouseHover, Localizer.Translate("On Mouse Hover") },
+            { IxEventType.OnLongClick, Localizer.Translate("On Long Click") },
+            { IxEventType.OnKeyDown, Localizer.Translate("On Key Down") },
+            { IxEventType.OnKeyUp, Localizer.Translate("On Key Up") },
+            { IxEventType.OnMove, Localizer.Translate("On Move") },
+            { IxEventType.OnResize, Localizer.Translate("On Resize") },
+            { IxEventType.OnRotate, Localizer.Translate("On Rotate") },
+            { IxEventType.OnShow, Localizer.Translate("On Show") },
+            { IxEventType.OnHide, Localizer.Translate("On Hide") },
+            { IxEventType.OnFocus, Localizer.Translate("On Focus") },
+            { IxEventType.OnLostFocus, Localizer.Translate("On Lost Focus") },
+            { IxEventType.OnSelectedChange, Localizer.Translate("On Selected Change") },
+            { IxEventType.OnSelect, Localizer.Translate("On Select") },
+            { IxEventType.OnUnselect, Localizer.Translate("On Un-Select") },
+            { IxEventType.OnErrorSet, Localizer.Translate("On Error Set") },
+            { IxEventType.OnErrorRemoved, Localizer.Translate("On Error Removed") },
+            { IxEventType.OnPanelStateChange, Localizer.Translate("On Panel State Change") },
+            { IxEventType.OnDragStart, Localizer.Translate("On Drag Start") },
+            { IxEventType.OnDrag, Localizer.Translate("On Drag") },
+            { IxEventType.OnDragDrop, Localizer.Translate("On Drag Drop") },
+            { IxEventType.OnSwipeLeft, Localizer.Translate("On Swipe Left") },
+            { IxEventType.OnSwipeRight, Localizer.Translate("On Swipe Right") },
+            { IxEventType.OnSwipeUp, Localizer.Translate("On Swipe Up") },
+            { IxEventType.OnSwipeDown, Localizer.Translate("On Swipe Down") },
+            { IxEventType.OnLoad, Localizer.Translate("On Page Load") },
+            { IxEventType.OnItemLoad, Localizer.Translate("On Item Load") },
+            { IxEventType.OnItemResize, Localizer.Translate("On Item Resize") },
+            { IxEventType.OnScroll, Localizer.Translate("On Scroll") },
+            { IxEventType.OnScrollUp, Localizer.Translate("On Scroll Up") },
+            { IxEventType.OnScrollDown, Localizer.Translate("On Scroll Down") },
+            { IxEventType.OnAdaptiveViewChange, Localizer.Translate("On Adaptive View Change") }
         };
 
         /// <summary>
@@ -101,87 +102,87 @@ namespace Quaratia.DocumentModel.Interaction
         private static readonly Dictionary<IxEventType, string> NotesByEventTypes = new()
         {
             { IxEventType.OnTextChange,
-                Localization.Translate("Evaluated when text in one of the selected widgets on the page changes.")},
+                Localizer.Translate("Evaluated when text in one of the selected widgets on the page changes.")},
             { IxEventType.OnSelectionChange,
-                Localization.Translate("Evaluated when the selection changes on one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the selection changes on one of the selected widgets on the page.")},
             { IxEventType.OnClick,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is clicked.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is clicked.")},
             { IxEventType.OnDoubleClick,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is double-clicked.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is double-clicked.")},
             { IxEventType.OnContextMenu,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is right-clicked.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is right-clicked.")},
             { IxEventType.OnMouseDown,
-                Localization.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnMouseUp,
-                Localization.Translate("Evaluated when the mouse button is released while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse button is released while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnMouseMove,
-                Localization.Translate("Evaluated when the mouse moves while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse moves while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnMouseOver,
-                Localization.Translate("Evaluated when the mouse enters and is currently over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse enters and is currently over one of the selected widgets on the page.")},
             { IxEventType.OnMouseOut,
-                Localization.Translate("Evaluated when the mouse leaves or has just left one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse leaves or has just left one of the selected widgets on the page.")},
             { IxEventType.OnMouseHover,
-                Localization.Translate("Evaluated when the mouse hovers over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse hovers over one of the selected widgets on the page.")},
             { IxEventType.OnLongClick,
-                Localization.Translate("Evaluated when the mouse button is held down for at least a second while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse button is held down for at least a second while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnKeyDown,
-                Localization.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnKeyUp,
-                Localization.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the mouse button is pressed while hovering over one of the selected widgets on the page.")},
             { IxEventType.OnMove,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is moved.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is moved.")},
             { IxEventType.OnResize,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is resized.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is resized.")},
             { IxEventType.OnRotate,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is rotated.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is rotated.")},
             { IxEventType.OnShow,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is shown.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is shown.")},
             { IxEventType.OnHide,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is hidden.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is hidden.")},
             { IxEventType.OnFocus,
-                Localization.Translate("Evaluated when one of the selected widgets on the page gets focus.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page gets focus.")},
             { IxEventType.OnLostFocus,
-                Localization.Translate("Evaluated when one of the selected widgets on the page loses focus.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page loses focus.")},
             { IxEventType.OnSelectedChange,
-                Localization.Translate("Evaluated when the selected state changes for one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when the selected state changes for one of the selected widgets on the page.")},
             { IxEventType.OnSelect,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is selected.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is selected.")},
             { IxEventType.OnUnselect,
-                Localization.Translate("Evaluated when one of the selected widgets on the page is unselected.")},
+                Localizer.Translate("Evaluated when one of the selected widgets on the page is unselected.")},
             { IxEventType.OnErrorSet,
-                Localization.Translate("Evaluated when an error in set for one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when an error in set for one of the selected widgets on the page.")},
             { IxEventType.OnErrorRemoved,
-                Localization.Translate("Evaluated when an error is removed for one of the selected widgets on the page.")},
+                Localizer.Translate("Evaluated when an error is removed for one of the selected widgets on the page.")},
             { IxEventType.OnPanelStateChange,
-                Localization.Translate("Evaluated when the active state of a panel changes.")},
+                Localizer.Translate("Evaluated when the active state of a panel changes.")},
             { IxEventType.OnDragStart,
-                Localization.Translate("Evaluated when the status of one of the selected widgets switches to dragging.")},
+                Localizer.Translate("Evaluated when the status of one of the selected widgets switches to dragging.")},
             { IxEventType.OnDragDrop,
-                Localization.Translate("Evaluated when the mouse is released while one of the selected widgets is being dragged.")},
+                Localizer.Translate("Evaluated when the mouse is released while one of the selected widgets is being dragged.")},
             { IxEventType.OnDrag,
-                Localization.Translate("Evaluated when one of the selected widgets is being dragged.")},
+                Localizer.Translate("Evaluated when one of the selected widgets is being dragged.")},
             { IxEventType.OnScrollUp,
-                Localization.Translate("Evaluated when a scroll up action takes place inside a selected dynamic panel.")},
+                Localizer.Translate("Evaluated when a scroll up action takes place inside a selected dynamic panel.")},
             { IxEventType.OnScrollDown,
-                Localization.Translate("Evaluated when a scroll down action takes place inside a selected dynamic panel.")},
+                Localizer.Translate("Evaluated when a scroll down action takes place inside a selected dynamic panel.")},
             { IxEventType.OnSwipeLeft,
-                Localization.Translate("Evaluated when a one-finger swipe left occurs on one of the selected widgets.")},
+                Localizer.Translate("Evaluated when a one-finger swipe left occurs on one of the selected widgets.")},
             { IxEventType.OnSwipeRight,
-                Localization.Translate("Evaluated when a one-finger swipe right occurs on one of the selected widgets.")},
+                Localizer.Translate("Evaluated when a one-finger swipe right occurs on one of the selected widgets.")},
             { IxEventType.OnSwipeUp,
-                Localization.Translate("Evaluated when a one-finger swipe up occurs on one of the selected widgets.")},
+                Localizer.Translate("Evaluated when a one-finger swipe up occurs on one of the selected widgets.")},
             { IxEventType.OnSwipeDown,
-                Localization.Translate("Evaluated when a one-finger swipe down occurs on one of the selected widgets.")},
+                Localizer.Translate("Evaluated when a one-finger swipe down occurs on one of the selected widgets.")},
             { IxEventType.OnLoad,
-                Localization.Translate("Evaluated when a page finishes loading.")},
+                Localizer.Translate("Evaluated when a page finishes loading.")},
             { IxEventType.OnItemLoad,
-                Localization.Translate("evaluated when a repeater item finishes loading.")},
+                Localizer.Translate("evaluated when a repeater item finishes loading.")},
             { IxEventType.OnItemResize,
-                Localization.Translate("Evaluated when a repeater item is resized vertically.")},
+                Localizer.Translate("Evaluated when a repeater item is resized vertically.")},
             { IxEventType.OnScroll,
-                Localization.Translate("Evaluated when the current page is scrolled.")},
+                Localizer.Translate("Evaluated when the current page is scrolled.")},
             { IxEventType.OnAdaptiveViewChange,
-                Localization.Translate("Evaluated when the active adaptive view changes.")}
+                Localizer.Translate("Evaluated when the active adaptive view changes.")}
         };
 
         /// <summary>
@@ -255,10 +256,10 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         private static readonly Dictionary<IxEventType, string> PageTextsByEventTypes = new()
         {
-            { IxEventType.OnKeyDown, Localization.Translate("Evaluated when any key is pressed while hovering over one of the selected repeater item.") },
-            { IxEventType.OnKeyUp, Localization.Translate("Evaluated when any key is released while hovering over one of the selected repeater item.") },
-            { IxEventType.OnResize, Localization.Translate("Evaluated when one of the selected repeater item is resized.") },
-            { IxEventType.OnLoad, Localization.Translate("Evaluated when repeater item(s) are all loaded.") }
+            { IxEventType.OnKeyDown, Localizer.Translate("Evaluated when any key is pressed while hovering over one of the selected repeater item.") },
+            { IxEventType.OnKeyUp, Localizer.Translate("Evaluated when any key is released while hovering over one of the selected repeater item.") },
+            { IxEventType.OnResize, Localizer.Translate("Evaluated when one of the selected repeater item is resized.") },
+            { IxEventType.OnLoad, Localizer.Translate("Evaluated when repeater item(s) are all loaded.") }
         };
 
         /// <summary>
@@ -296,13 +297,13 @@ namespace Quaratia.DocumentModel.Interaction
                 case IxEventType.OnKeyDown:
                 case IxEventType.OnKeyUp:
                 case IxEventType.OnLoad:
-                    return Localization.Translate("Page");
+                    return Localizer.Translate("Page");
 
                 case IxEventType.OnResize:
                 case IxEventType.OnScroll:
                 case IxEventType.OnScrollUp:
                 case IxEventType.OnScrollDown:
-                    return Localization.Translate("Window");
+                    return Localizer.Translate("Window");
             }
 
             return "";
@@ -330,7 +331,7 @@ namespace Quaratia.DocumentModel.Interaction
             var label = isPage ? GetLabelFromEnum(eventType) : "";
             // For example, a page-owned OnClick gives "Page - On Click". Trim only strips
             // whitespace, not the separator.
-            return Localization.Format("{0} - {1}", new object[] { label, GetLabelByEventType(eventType) }).Trim();
+            return Localizer.Format("{0} - {1}", new object[] { label, GetLabelByEventType(eventType) }).Trim();
         }
 
         public string EventTypeString
@@ -363,7 +364,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
 
                 // For example, a page-owned OnScroll gives "Window, Scroll".
-                return Localization.Format("{0}, {1}", new object[] { label, typeString }).Trim();
+                return Localizer.Format("{0}, {1}", new object[] { label, typeString }).Trim();
             }
         }
 
@@ -379,7 +380,7 @@ namespace Quaratia.DocumentModel.Interaction
             // unnamed object yields "widget".
             var selectedTypeString = GetDocumentObjectTypeName(documentObject).ToLower();
 
-            return Localization.Format(GetCasePublishStringByEventType(ixEventType, documentObject is Page), new object[] { selectedTypeString });
+            return Localizer.Format(GetCasePublishStringByEventType(ixEventType, documentObject is Page), new object[] { selectedTypeString });
         }
 
         private static string GetCasePublishStringByEventType(IxEventType ixEventType, bool isPage)

@@ -70,18 +70,18 @@ namespace Quaratia.DocumentModel.Interaction
                 // RemoveAll takes precedence over a filter name. An empty name falls back to the
                 // localized text for the current filter.
                 if (RemoveAll)
-                    result += Localization.GetString(StringTable.Get(31266));
+                    result += Localizer.GetString(StringTable.Get(31266));
                 else if (FilterToRemove.Length > 0)
                     result += FilterToRemove;
                 else
-                    result += Localization.GetString(StringTable.Get(31276));
+                    result += Localizer.GetString(StringTable.Get(31276));
                 // With an empty repeater name only the filter part is returned.
                 // GetDescriptionForRemoveFilter relies on this and adds its own separator. For
                 // example, "List1" with RemoveAll gives "List1", a separator, a localized joiner,
                 // a separator, and then the localized all-filters text.
                 if (repeaterName.Length <= 0)
                     return result;
-                return repeaterName + StringTable.Get(3272) + Localization.GetString(StringTable.Get(373594)) + StringTable.Get(3272) + result;
+                return repeaterName + StringTable.Get(3272) + Localizer.GetString(StringTable.Get(373594)) + StringTable.Get(3272) + result;
             }
 
             /// <summary>
@@ -155,7 +155,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// Gets the text shown for this action in the action viewer.
         /// </summary>
-        public override string EditorText => TextFormat.Format(Localization.GetString("LW"), new string[] { RemoveFilterText });
+        public override string EditorText => TextFormat.Format(Localizer.GetString("LW"), new string[] { RemoveFilterText });
         /// <summary>
         /// Gets the name of the type to be displayed in the viewer.
         /// </summary>

@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Interaction {
             if (target == null) {
                 return path;
             }
-            eI6b.FI6j resolved = qIpQ.WidgetTreeExtensions.SIpf(target, false);
+            eI6b.FI6j resolved = qIpQ.WidgetTreeExtensions.GetSelectableWidget(target, false);
             if (resolved == null || resolved == target) {
                 return path;
             }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.DocumentModel.Objects
 {

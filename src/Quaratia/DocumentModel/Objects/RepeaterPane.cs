@@ -34,8 +34,8 @@ namespace Quaratia.DocumentModel.Objects
 			this._captionDetails = new ViewComposite(string.Empty, Theme.Current.DetailsText, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
 			var table = new TableView
 			{
-				ColumnDefinitions = new[] { GridLength.Auto, GridLength.Auto, GridLength.Star, GridLength.Auto },
-				RowDefinitions = new[] { GridLength.Star },
+				ColumnDefinitions = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto },
+				RowDefinitions = new[] { GridSizing.GridSize.Star },
 				Height = 40,
 				Children = new ViewElement[]
 				{

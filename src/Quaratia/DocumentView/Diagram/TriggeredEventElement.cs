@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Style;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Adaptive;
+using Quaratia.Localization;
 
 namespace Quaratia.DocumentView.Diagram
 {

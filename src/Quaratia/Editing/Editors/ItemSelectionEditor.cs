@@ -28,8 +28,8 @@ namespace Quaratia.Editing.Editors {
             this.UseDefaultCheckBox = useDefault;
 
             RowGridLayout selectionLayout = new RowGridLayout();
-            selectionLayout.RowDefinitions = new GridLength[] { GridLength.Auto, GridLength.Auto };
-            selectionLayout.ColumnDefinitions = new GridLength[] { GridLength.Pixel(200.0, double.MinValue) };
+            selectionLayout.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto };
+            selectionLayout.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Pixel(200.0, double.MinValue) };
             selectionLayout.Spacing = 10.0;
             this.SelectionLayout = selectionLayout;
 

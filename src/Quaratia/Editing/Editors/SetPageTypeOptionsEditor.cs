@@ -38,8 +38,8 @@ namespace Quaratia.Editing.Editors {
             PageTypeSelect.SelectionChanged += new EventHandler<IndexChangedEventArgs>(this.PageTypeSelect_SelectionChanged);
 
             RowGridLayout editLayout = new RowGridLayout();
-            editLayout.RowDefinitions = new GridLength[] { GridLength.Auto };
-            editLayout.ColumnDefinitions = new GridLength[] { GridLength.Auto, GridLength.Star };
+            editLayout.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto };
+            editLayout.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star };
             editLayout.Spacing = 5.0;
             this.EditLayout = editLayout;
 

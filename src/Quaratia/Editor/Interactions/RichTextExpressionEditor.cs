@@ -2,6 +2,8 @@ using System;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
+using Quaratia.Localization;
+using V0H;
 
 namespace Quaratia.Editor.Interactions
 {

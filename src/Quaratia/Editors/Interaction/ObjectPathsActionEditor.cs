@@ -45,8 +45,8 @@ namespace Quaratia.Editors.Interaction
     private void InitializeComponent()
     {
       GridDefinition panel = new GridDefinition();
-      panel.iUWR(new GridSize[1] { GridSize.PUWI });
-      panel.bUWD(new GridSize[4] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
+      panel.iUWR(new iU02.GridSize[1] { iU02.GridSize.PUWI });
+      panel.bUWD(new iU02.GridSize[4] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
       panel.KO99(new BoundingBox(5.0, 5.0, 5.0, 5.0));
       panel.pUWp(5.0);
       this.layout = panel;
@@ -123,7 +123,7 @@ namespace Quaratia.Editors.Interaction
 
     private bool IsPathsAction() => this.TargetAction is IxDiagramObjectPathsAction;
 
-    private bool IsSupported(NAAJ a) => this.typeFilter(WidgetTreeExtensions.GIpe(a));
+    private bool IsSupported(NAAJ a) => this.typeFilter(WidgetTreeExtensions.GetTypeName(a));
 
     private void OnSearchChanged(object a, EventArgs b)
     {

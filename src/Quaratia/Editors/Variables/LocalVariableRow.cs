@@ -9,6 +9,7 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Editors.Expressions;
     using Quaratia.Platform;
     using Quaratia.Platform.Controls;
+    using V0H;
 
     /// <summary>
     /// One row of the local variables editor: name field, equals sign, value expression and remove link.
@@ -29,11 +30,11 @@ namespace Quaratia.Editors.Variables
         {
             this.nameChangedHandlers = new HandlerList<ValueEventArgs<string>>();
             this.removeRequestedHandlers = new HandlerList();
-            this.SetRows(new GridLength[] { GridLength.Auto });
+            this.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             // There are four columns: the name fills, the equals sign gets 30, the expression is
             // proportional with weight 2, and the remove link gets 36. Children must be added in
             // this order.
-            this.SetColumns(new GridLength[] { GridLength.Fill, GridLength.Absolute(30d, double.MinValue), GridLength.Proportional(2d, double.MinValue, double.MaxValue), GridLength.Absolute(36d, double.MinValue) });
+            this.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Absolute(30d, double.MinValue), GridSizing.GridSize.Proportional(2d, double.MinValue, double.MaxValue), GridSizing.GridSize.Absolute(36d, double.MinValue) });
             this.InitializeControls();
             this.Client = client;
             // The expression editor resolves variables against the document's scope.

@@ -7,6 +7,8 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Editors.Expressions;
     using Quaratia.Platform;
     using Quaratia.Platform.Controls;
+    using Quaratia.Localization;
+    using V0H;
 
     /// <summary>
     /// Panel that lists local variables, one row per variable, with a link to add more.
@@ -40,8 +42,8 @@ namespace Quaratia.Editors.Variables
             context.SetSelection(selection);
             context.SetDocument(document);
             this.editorContext = context;
-            this.SetRows(new GridLength[] { GridLength.Fill });
-            this.SetColumns(new GridLength[] { GridLength.Fill });
+            this.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
+            this.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             this.InitializeControls();
         }
 
@@ -134,11 +136,11 @@ namespace Quaratia.Editors.Variables
             this.variableList = list;
 
             GridPanel grid = new GridPanel();
-            grid.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Fill });
-            grid.SetColumns(new GridLength[] { GridLength.Fill });
+            grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             grid.SetSpacing(5d);
 
-            TextLabel header = new TextLabel(Localization.Localize(ProtectedStrings.Get(79668)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel header = new TextLabel(Localizer.Localize(ProtectedStrings.Get(79668)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
             AlignmentPanel linkHolder = new AlignmentPanel(LayoutAlignment.Fit, LayoutAlignment.Fit, default(Thickness));
             linkHolder.HorizontalAlignment = LayoutAlignment.Near;
@@ -147,7 +149,7 @@ namespace Quaratia.Editors.Variables
 
             TextLink addLink = new TextLink();
             addLink.Link = true;
-            addLink.Text = Localization.Localize(ProtectedStrings.Get(79898));
+            addLink.Text = Localizer.Localize(ProtectedStrings.Get(79898));
             addLink.SetAutoSize(true);
             addLink.Font = ThemeFonts.Instance().DefaultFont();
             addLink.Clicked += this.OnAddClicked;
@@ -158,7 +160,7 @@ namespace Quaratia.Editors.Variables
             grid.AddChild(this.variableList, true);
 
             GroupSection group = new GroupSection();
-            group.Text = Localization.Localize(ProtectedStrings.Get(79938));
+            group.Text = Localizer.Localize(ProtectedStrings.Get(79938));
             group.Content = grid;
             this.AddChild(group, true);
         }

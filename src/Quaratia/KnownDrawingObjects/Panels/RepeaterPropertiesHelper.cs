@@ -236,8 +236,8 @@ namespace Quaratia.KnownDrawingObjects.Panels
             GridLayout buttonBar = new GridLayout();
             buttonBar.Margin = LayoutTheme.Current.PanelMargin();
             buttonBar.Padding = 10d;
-            buttonBar.SetRows(GridLength.Auto);
-            buttonBar.SetColumns(GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Star);
+            buttonBar.SetRows(GridSizing.GridSize.Auto);
+            buttonBar.SetColumns(GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star);
             buttonBar.AddChildren(addButton, DuplicateButton, MoveUpButton, MoveDownButton, deleteBox);
 
             masterTree = new TreeView<ListViewItem<T>>(null);
@@ -265,8 +265,8 @@ namespace Quaratia.KnownDrawingObjects.Panels
             GridLayout configureRow = new GridLayout();
             configureRow.Spacing = 5d;
             configureRow.Margin = new Thickness(0d, 5d, 0d, 0d);
-            configureRow.SetColumns(GridLength.Auto, GridLength.Star);
-            configureRow.SetRows(GridLength.Auto);
+            configureRow.SetColumns(GridSizing.GridSize.Auto, GridSizing.GridSize.Star);
+            configureRow.SetRows(GridSizing.GridSize.Auto);
             configureRow.Enabled = AddSeparatorButtons;
 
             string caption;
@@ -285,8 +285,8 @@ namespace Quaratia.KnownDrawingObjects.Panels
 
             GridLayout listLayout = new GridLayout();
             listLayout.Margin = new Thickness(0d, 0d, 0d, 0d);
-            listLayout.SetRows(GridLength.Auto, GridLength.Auto, GridLength.Star);
-            listLayout.SetColumns(GridLength.Star);
+            listLayout.SetRows(GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star);
+            listLayout.SetColumns(GridSizing.GridSize.Star);
             listLayout.AddChildren(buttonBar, masterTree, itemTree);
 
             GroupBox styleGroup = new GroupBox(nameof(Resources.PropertiesWindowRepeaterStyleGroupTitle), true, false, null);
@@ -298,15 +298,15 @@ namespace Quaratia.KnownDrawingObjects.Panels
 
             GridLayout propertiesLayout = new GridLayout();
             propertiesLayout.Spacing = 6d;
-            propertiesLayout.SetRows(GridLength.Auto, GridLength.Star, GridLength.Auto);
-            propertiesLayout.SetColumns(GridLength.Star);
+            propertiesLayout.SetRows(GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto);
+            propertiesLayout.SetColumns(GridSizing.GridSize.Star);
             propertiesLayout.Margin = new Thickness(0d, 6d, 0d, 0d);
             propertiesLayout.AddChildren(descriptionBox, styleGroup, configureRow);
 
             GridLayout mainLayout = new GridLayout();
             mainLayout.Spacing = 50d;
-            mainLayout.SetRows(GridLength.Star);
-            mainLayout.SetColumns(GridLength.Star, GridLength.Fixed(360d, double.MinValue));
+            mainLayout.SetRows(GridSizing.GridSize.Star);
+            mainLayout.SetColumns(GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(360d, double.MinValue));
             mainLayout.AddChildren(listLayout, propertiesLayout);
             SetContent(mainLayout, true);
         }

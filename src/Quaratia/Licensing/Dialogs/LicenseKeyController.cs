@@ -50,11 +50,11 @@ namespace Quaratia.Licensing.Dialogs
         private void BuildLayout()
         {
             Title = _isProductKey
-                ? Localization.Translate(StringPool.Get(104594))
-                : Localization.Translate(StringPool.Get(104546));
+                ? Quaratia.Localization.Localizer.Translate(StringPool.Get(104594))
+                : Quaratia.Localization.Localizer.Translate(StringPool.Get(104546));
             Message = _isProductKey
-                ? Localization.Translate(StringPool.Get(104752))
-                : Localization.Translate(StringPool.Get(104632));
+                ? Quaratia.Localization.Localizer.Translate(StringPool.Get(104752))
+                : Quaratia.Localization.Localizer.Translate(StringPool.Get(104632));
 
             _mainPanel = new AxGrid();
             _mainPanel.SetRowSizes(new[] { AxGridLength.Auto, AxGridLength.Auto, AxGridLength.Auto, AxGridLength.Auto });
@@ -65,11 +65,11 @@ namespace Quaratia.Licensing.Dialogs
             _licenseeTextBox = CreateTextBox("", 10.5);
             _keyTextBox = CreateTextBox("", 10.5);
 
-            AxHeaderRow licenseeHeader = CreateHeader(Localization.Translate(StringPool.Get(104934)), out _licenseeErrorLabel, default(Thickness));
+            AxHeaderRow licenseeHeader = CreateHeader(Quaratia.Localization.Localizer.Translate(StringPool.Get(104934)), out _licenseeErrorLabel, default(Thickness));
             AxHeaderRow keyHeader = CreateHeader(
                 _isProductKey
-                    ? Localization.Translate(StringPool.Get(104964))
-                    : Localization.Translate(StringPool.Get(104954)),
+                    ? Quaratia.Localization.Localizer.Translate(StringPool.Get(104964))
+                    : Quaratia.Localization.Localizer.Translate(StringPool.Get(104954)),
                 out _keyErrorLabel,
                 new Thickness(0d, 30d, 0d, 0d));
 
@@ -238,7 +238,7 @@ namespace Quaratia.Licensing.Dialogs
                 if (TextUtil.HasText(Licensee) & showSuccess)
                 {
                     StatusLabel.SetIcon(StringPool.Get(105102));
-                    StatusLabel.Text = Localization.Translate(StringPool.Get(105130));
+                    StatusLabel.Text = Quaratia.Localization.Localizer.Translate(StringPool.Get(105130));
                 }
 
                 return true;
@@ -255,7 +255,7 @@ namespace Quaratia.Licensing.Dialogs
                 if (_isProductKey)
                 {
                     StatusLabel.SetIcon(StringPool.Get(93398));
-                    StatusLabel.Text = Localization.Translate(StringPool.Get(105030));
+                    StatusLabel.Text = Quaratia.Localization.Localizer.Translate(StringPool.Get(105030));
                 }
             }
             else if (errorType == LicenseErrorType.LicenseKeyExpired || errorType == LicenseErrorType.SubscriptionExpired)
@@ -269,7 +269,7 @@ namespace Quaratia.Licensing.Dialogs
                 StatusLabel.SetIcon(StringPool.Get(93398));
                 // Product-key mode shows a generic message instead of the specific error text.
                 StatusLabel.Text = _isProductKey
-                    ? Localization.Translate(StringPool.Get(105030))
+                    ? Quaratia.Localization.Localizer.Translate(StringPool.Get(105030))
                     : message;
             }
 

@@ -1,4 +1,5 @@
 using System;
+using Quaratia.Localization;
 
 namespace Quaratia.Options.Sizing {
 /// <summary>
@@ -20,19 +21,19 @@ public class SizingOptionsPanel:
     root.SetSpacing(Theming.Metrics.SectionSpacing);
     rootStack=root;
     Controls.HeaderLabel header=new Controls.HeaderLabel("");
-    header.Text=Localization.Strings.Translate(Localization.StringTable.Get(150742));
+    header.Text=Localizer.Translate(StringTable.Get(150742));
     modeGroup=new Controls.RadioGroup();
     modeGroup.AddSelectionChanged(new EventHandler<Controls.SelectionChangedArgs>(OnModeChanged));
     Layout.StackPanel optionsRow=new Layout.StackPanel(false,10d,true,null);
     Controls.RadioButton fixedButton=new Controls.RadioButton("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
-    fixedButton.Text=Localization.Strings.Translate(Localization.StringTable.Get(150760));
+    fixedButton.Text=Localizer.Translate(StringTable.Get(150760));
     fixedOption=fixedButton;
     Controls.RadioButton percentButton=new Controls.RadioButton("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
-    percentButton.Text=Localization.Strings.Translate(Localization.StringTable.Get(150790));
+    percentButton.Text=Localizer.Translate(StringTable.Get(150790));
     percentOption=percentButton;
     percentRow=new Layout.StackPanel(false,4d,true,null);
     Controls.Label percentLabel=new Controls.Label("",null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);
-    percentLabel.Text=Localization.Strings.Translate(Localization.StringTable.Get(150814));
+    percentLabel.Text=Localizer.Translate(StringTable.Get(150814));
     Controls.NumberBox numberBox=new Controls.NumberBox(true);
     // These bounds match the 0 to 100 scale that OnPercentChanged divides by 100.
     numberBox.SetMinimum(0d);
@@ -44,7 +45,7 @@ public class SizingOptionsPanel:
     optionsRow.AddChildren(new Layout.Element[]{fixedOption,percentOption,percentRow});
     modeGroup.SetContent(optionsRow,true);
     Controls.Label previewLabel=new Controls.Label("",null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);
-    previewLabel.Text=Localization.Strings.Translate(Localization.StringTable.Get(150856));
+    previewLabel.Text=Localizer.Translate(StringTable.Get(150856));
     Controls.SizingPreview sizingPreview=new Controls.SizingPreview();
     sizingPreview.SetWidth(250d);
     sizingPreview.SetHeight(100d);

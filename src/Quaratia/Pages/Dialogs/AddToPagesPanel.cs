@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Utilities;
+using V0H;
 
 namespace Quaratia.Pages.Dialogs
 {

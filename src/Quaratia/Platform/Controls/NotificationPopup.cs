@@ -1,5 +1,7 @@
 using System;
 using Quaratia.Platform;
+using Quaratia.International;
+using V0H;
 
 namespace Quaratia.Platform.Controls
 {
@@ -74,10 +76,10 @@ namespace Quaratia.Platform.Controls
             {
                 // The single row takes the popup height minus vertical padding, so this must run
                 // after Size has been set in the constructor.
-                mainGrid.SetRows(new GridLength[] { GridLength.Pixels(GetHeight() - (Padding.Top + Padding.Bottom), double.MinValue) });
+                mainGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Pixels(GetHeight() - (Padding.Top + Padding.Bottom), double.MinValue) });
                 // The icon and button columns size to their content and the text column takes
                 // whatever width remains.
-                mainGrid.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Star, GridLength.Auto });
+                mainGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
                 mainGrid.SetColumnSpacing(10d);
             }
 
@@ -107,7 +109,7 @@ namespace Quaratia.Platform.Controls
             this.titleLabel        = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.SetControlSize(ControlSize.Small);
             titleLabel.Font        = ThemeManager.Current.GetDefaultFont().Smaller();
-            titleLabel.Text        = Localization.Get(title);
+            titleLabel.Text        = Localizer.Get(title);
             
             this.messageLabel      = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             messageLabel.SetControlSize(ControlSize.Small);
@@ -117,8 +119,8 @@ namespace Quaratia.Platform.Controls
 
             var buttonGrid = new GridPanel();
             {
-                buttonGrid.SetRows(new GridLength[] { GridLength.Auto, GridLength.Star });
-                buttonGrid.SetColumns(new GridLength[] { GridLength.Auto });
+                buttonGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+                buttonGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             }
 
             this.closeButton = new CloseButton();
@@ -143,7 +145,7 @@ namespace Quaratia.Platform.Controls
                 actionButton.SetPrimary(true);
                 actionButton.SetMinimumSize(new SizeD(85d, 20d));
                 actionButton.SetMargin(new Thickness(0d, 0d, 5d, 0d));
-                actionButton.Text = Localization.Get(actionText);
+                actionButton.Text = Localizer.Get(actionText);
                 actionButton.AddClickHandler(new EventHandler<ClickEventArgs>(OnActionClick));
             }
 

@@ -73,7 +73,7 @@ namespace Quaratia.Platform.Handles {
                 get { return circleValueText; }
                 set {
                     circleValueText = value;
-                    circleText = String.Concat(global::Quaratia.Localization.CoreStrings.GetString("TabStudio10CornerRadiusFormat"), ": ", circleValueText);
+                    circleText = String.Concat(global::Quaratia.Localization.Localizer.GetString("TabStudio10CornerRadiusFormat"), ": ", circleValueText);
                     // The width is measured once whenever the text changes, at the same 9-point
                     // default font used in Render. It is stored so that layout and drawing agree.
                     circleWidth = TextMeasurementService.MeasureString(circleText, new TextProperties(TextMeasurementService.GetDefaultFont().FamilyName, 9), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, 10000, true).Width;

@@ -603,31 +603,31 @@ namespace Quaratia.Platform.Tools
         {
             // The angular span is moved so that its sign matches the arc's direction. For example,
             // a span of -pi/2 on a clockwise arc becomes 3pi/2, so the arc is Large.
-            double num = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).RqgU());
-            double num2 = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).EqgM()) - num;
-            if (num2 < 0.0 && !((AAfl.ShapePath.EllipticalArcSegment)a).uqgI())
+            double num = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).StartAngle);
+            double num2 = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).EndAngle) - num;
+            if (num2 < 0.0 && !((AAfl.ShapePath.EllipticalArcSegment)a).IsCounterClockwise)
             {
                 num2 += Math.PI * 2.0;
             }
-            if (num2 > 0.0 && ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI())
+            if (num2 > 0.0 && ((AAfl.ShapePath.EllipticalArcSegment)a).IsCounterClockwise)
             {
                 num2 -= Math.PI * 2.0;
             }
             SharpDX.Direct2D1.ArcSegment arc = default(SharpDX.Direct2D1.ArcSegment);
-            arc.Point = new SharpDX.Mathematics.Interop.RawVector2((float)((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), (float)((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
+            arc.Point = new SharpDX.Mathematics.Interop.RawVector2((float)((AAfl.ShapePath.EllipticalArcSegment)a).EndX, (float)((AAfl.ShapePath.EllipticalArcSegment)a).EndY);
             arc.Size = new Size2F((float)((AAfl.ShapePath.EllipticalArcSegment)a).Width / 2f, (float)((AAfl.ShapePath.EllipticalArcSegment)a).Height / 2f);
             arc.RotationAngle = (float)((AAfl.ShapePath.EllipticalArcSegment)a).Rotation;
-            arc.SweepDirection = (((AAfl.ShapePath.EllipticalArcSegment)a).uqgI() ? SharpDX.Direct2D1.SweepDirection.CounterClockwise : SharpDX.Direct2D1.SweepDirection.Clockwise);
+            arc.SweepDirection = (((AAfl.ShapePath.EllipticalArcSegment)a).IsCounterClockwise ? SharpDX.Direct2D1.SweepDirection.CounterClockwise : SharpDX.Direct2D1.SweepDirection.Clockwise);
             arc.ArcSize = ((Math.Abs(num2) > Math.PI) ? SharpDX.Direct2D1.ArcSize.Large : SharpDX.Direct2D1.ArcSize.Small);
             ((SharpDX.Direct2D1.GeometrySink)sink).AddArc(arc);
         }
 
         private static void AddTrueArc(object a, object sink, global::Geometry.Matrix ctm)
         {
-            global::Quaratia.Geometry.Vector2D b = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).uqrJ(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqrp());
-            global::Quaratia.Geometry.Vector2D point = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), ((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
+            global::Quaratia.Geometry.Vector2D b = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).StartX, ((AAfl.ShapePath.EllipticalArcSegment)a).StartY);
+            global::Quaratia.Geometry.Vector2D point = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).EndX, ((AAfl.ShapePath.EllipticalArcSegment)a).EndY);
             AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
-            val.ControlPoints = AAfl.ShapePath.GetArcControlPoints(b, point, ((AAfl.ShapePath.EllipticalArcSegment)a).RqgF(), ((AAfl.ShapePath.EllipticalArcSegment)a).RqgH(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI());
+            val.ControlPoints = AAfl.ShapePath.GetArcControlPoints(b, point, ((AAfl.ShapePath.EllipticalArcSegment)a).CenterX, ((AAfl.ShapePath.EllipticalArcSegment)a).CenterY, ((AAfl.ShapePath.EllipticalArcSegment)a).IsCounterClockwise);
             AddBezier(val, sink, ctm);
         }
 

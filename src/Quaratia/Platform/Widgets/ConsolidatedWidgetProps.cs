@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Quaratia.Localization;
 
 namespace Quaratia.Platform.Widgets
 {
@@ -130,7 +131,7 @@ namespace Quaratia.Platform.Widgets
 
             if (type == WidgetSpecificProps.AssignSubmit)
             {
-                return ((Topia.Widgets.Control)widget.GetPart(1)).Text != Localization.Translate(StringTable.Get(87350));
+                return ((Topia.Widgets.Control)widget.GetPart(1)).Text != Localizer.Translate(StringTable.Get(87350));
             }
 
             if (type == WidgetSpecificProps.Selected)

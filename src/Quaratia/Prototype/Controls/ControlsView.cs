@@ -12,6 +12,7 @@ using Quaratia.Prototype.Models;
 using Quaratia.Win32Wrapper;
 using SharpDX.Direct2D1;
 using SharpDX.WIC;
+using Quaratia.Localization;
 
 namespace Quaratia.Prototype.Controls
 {

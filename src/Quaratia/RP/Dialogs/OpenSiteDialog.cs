@@ -8,6 +8,7 @@ using Quaratia.Platform.Configuration;
 using Quaratia.RP.Controls;
 using Quaratia.RP.Core;
 using Quaratia.RP.Core.Navigation;
+using Quaratia.Localization;
 
 namespace Quaratia.RP.Dialogs
 {

@@ -44,9 +44,9 @@ namespace Quaratia.RP.Panels
             _contextMenu.VisibleChanged += ContextMenuVisibleChanged;
             Title = Strings.TEAM_PANEL_TITLE;
             Margin = new Padding(0, 0, 0, 5);
-            Rows = new GridLength[]{GridLength.Fixed(34, double.MinValue)};
+            Rows = new GridSizing.GridSize[]{GridSizing.GridSize.Fixed(34, double.MinValue)};
             // columns = fill, fixed
-            Columns = new GridLength[]{GridLength.Fill, GridLength.Fixed(_checkInButton.Width, double.MinValue)};
+            Columns = new GridSizing.GridSize[]{GridSizing.GridSize.Fill, GridSizing.GridSize.Fixed(_checkInButton.Width, double.MinValue)};
         }
 
         private void ContextMenuVisibleChanged(object sender, EventArgs args)

@@ -4,6 +4,7 @@ using Quaratia.Constants;
 using Quaratia.Events;
 using Quaratia.Platform;
 using Quaratia.Widgets;
+using Quaratia.Localization;
 
 namespace Quaratia.Toolbox.Documentation
 {

@@ -36,8 +36,8 @@ namespace Quaratia.UI.Dialogs
 
             var headerGrid = new AxGrid
             {
-                Rows = new[] { GridLength.Auto },
-                Columns = new[] { GridLength.Auto, GridLength.Fixed(120d, double.MinValue) },
+                Rows = new[] { GridSizing.GridSize.Auto },
+                Columns = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fixed(120d, double.MinValue) },
                 Spacing = 6d
             };
 
@@ -111,8 +111,8 @@ namespace Quaratia.UI.Dialogs
 
             var filterGrid = new AxGrid
             {
-                Rows = new[] { GridLength.Auto },
-                Columns = new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Fill },
+                Rows = new[] { GridSizing.GridSize.Auto },
+                Columns = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill },
                 ColumnSpacing = 5d
             };
 

@@ -64,8 +64,8 @@ namespace Quaratia.UI.Panels
         {
             GridLayout grid = new GridLayout();
             grid.RowSpacing = UIControl.DefaultSpacing;
-            grid.SetColumnLengths(new GridLength[] { GridLength.Star });
-            grid.SetRowLengths(new GridLength[] { GridLength.Auto, GridLength.Star, GridLength.Auto });
+            grid.SetColumnLengths(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
+            grid.SetRowLengths(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
 
             zz_useSingleKey = new ToggleButton("", ControlSize.Regular, true, false, false, true);
             zz_useSingleKey.AutoSize = true;
@@ -88,8 +88,8 @@ namespace Quaratia.UI.Panels
             icon_panel.ColumnSpacing = 5;
             icon_panel.CellSpacing = UIControl.DefaultSpacing;
             icon_panel.Margin = new Margins(0, 5, 0, 0);
-            icon_panel.SetColumnLengths(new GridLength[] { GridLength.Fixed(80, double.MinValue), GridLength.Star });
-            icon_panel.SetRowLengths(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto });
+            icon_panel.SetColumnLengths(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(80, double.MinValue), GridSizing.GridSize.Star });
+            icon_panel.SetRowLengths(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
 
             var updateButton = new UIButton(Localize.G(LocalizationKeys.StylePanel_Update), ControlSize.Regular, true, true, ControlContext.Panel);
             updateButton.Width = 80;

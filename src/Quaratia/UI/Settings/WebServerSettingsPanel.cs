@@ -9,6 +9,7 @@ using Quaratia.Platform.Presentation;
 using Quaratia.Platform.UI;
 using Quaratia.Platform.UI.Layout;
 using Quaratia.Platform.UI.Questions;
+using Quaratia.Localization;
 
 namespace Quaratia.UI.Settings
 {
@@ -51,7 +52,7 @@ namespace Quaratia.UI.Settings
 
             SecondLink = new LinkButton
             {
-                Text = Localization.Translate(EncryptedStrings.Get(149590)),
+                Text = Localizer.Translate(EncryptedStrings.Get(149590)),
                 ControlSize = ControlSize.Small,
                 Link = true,
                 Plain = true

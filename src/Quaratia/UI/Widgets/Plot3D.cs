@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Quaratia.UI.Widgets
 {

@@ -16,6 +16,7 @@ using Quaratia.Model.ReferenceDiagram.Actions;
 using Quaratia.Validation;
 using ICSharpCode.SharpZipLib;
 using Newtonsoft.Json.Linq;
+using Quaratia.Localization;
 
 namespace Quaratia.Widgets.Interactive
 {

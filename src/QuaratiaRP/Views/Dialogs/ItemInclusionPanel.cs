@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using QuaratiaRP.Ui;
+using Quaratia.Localization;
+using V0H;
 
 namespace QuaratiaRP.Views.Dialogs
 {
@@ -11,8 +13,8 @@ namespace QuaratiaRP.Views.Dialogs
     /// </summary>
     public class ItemInclusionPanel : DialogContent
     {
-        private static readonly string IncludedText = Localization.Translate(EncodedStrings.Get(176688));
-        private static readonly string ExcludedText = Localization.Translate(EncodedStrings.Get(176722));
+        private static readonly string IncludedText = Localizer.Translate(EncodedStrings.Get(176688));
+        private static readonly string ExcludedText = Localizer.Translate(EncodedStrings.Get(176722));
 
         private GridPanel _contentGrid;
         private ColumnListView _itemList;
@@ -30,7 +32,7 @@ namespace QuaratiaRP.Views.Dialogs
 
             var headerLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             headerLabel.SetAutoSize(true);
-            headerLabel.Text = Localization.Translate(EncodedStrings.Get(175970));
+            headerLabel.Text = Localizer.Translate(EncodedStrings.Get(175970));
 
             _contentGrid = new GridPanel();
             _contentGrid.SetColumns(new[] { TrackSize.Fill, TrackSize.Fixed(180d, double.MinValue) });
@@ -40,9 +42,9 @@ namespace QuaratiaRP.Views.Dialogs
             _itemList = new ColumnListView();
             _itemList.Header = new[]
             {
-                Localization.Translate(EncodedStrings.Get(92402)),
-                Localization.Translate(EncodedStrings.Get(162976)),
-                Localization.Translate(EncodedStrings.Get(174804))
+                Localizer.Translate(EncodedStrings.Get(92402)),
+                Localizer.Translate(EncodedStrings.Get(162976)),
+                Localizer.Translate(EncodedStrings.Get(174804))
             };
 
             var buttonAlignPanel = new AlignPanel(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(Thickness));
@@ -53,22 +55,22 @@ namespace QuaratiaRP.Views.Dialogs
 
             var includeButton = new PushButton();
             includeButton.SetAutoSize(true);
-            includeButton.Text = Localization.Translate(EncodedStrings.Get(176688));
+            includeButton.Text = Localizer.Translate(EncodedStrings.Get(176688));
             includeButton.AddClickHandler(OnIncludeClicked);
 
             var excludeButton = new PushButton();
             excludeButton.SetAutoSize(true);
-            excludeButton.Text = Localization.Translate(EncodedStrings.Get(176722));
+            excludeButton.Text = Localizer.Translate(EncodedStrings.Get(176722));
             excludeButton.AddClickHandler(OnExcludeClicked);
 
             var includeAllButton = new PushButton();
             includeAllButton.SetAutoSize(true);
-            includeAllButton.Text = Localization.Translate(EncodedStrings.Get(176756));
+            includeAllButton.Text = Localizer.Translate(EncodedStrings.Get(176756));
             includeAllButton.AddClickHandler(OnIncludeAllClicked);
 
             var excludeAllButton = new PushButton();
             excludeAllButton.SetAutoSize(true);
-            excludeAllButton.Text = Localization.Translate(EncodedStrings.Get(176800));
+            excludeAllButton.Text = Localizer.Translate(EncodedStrings.Get(176800));
             excludeAllButton.AddClickHandler(OnExcludeAllClicked);
 
             buttonStack.AddRange(new UiControl[] { includeButton, excludeButton, includeAllButton, excludeAllButton });

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using QuaratiaRP.Ui;
+using Quaratia.Localization;
+using V0H;
 
 namespace QuaratiaRP.Views.Dialogs
 {
@@ -33,7 +35,7 @@ namespace QuaratiaRP.Views.Dialogs
             mainGrid.SetSpacing(5d);
 
             _messageLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            _messageLabel.Text = Localization.Translate(EncodedStrings.Get(176878));
+            _messageLabel.Text = Localizer.Translate(EncodedStrings.Get(176878));
             _messageLabel.Visible = false;
 
             _itemList = new ItemListControl();

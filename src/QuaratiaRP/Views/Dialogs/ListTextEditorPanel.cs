@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using Quaratia.Platform;
 using QuaratiaRP.Ui;
+using Quaratia.Localization;
+using V0H;
 
 namespace QuaratiaRP.Views.Dialogs
 {
@@ -28,7 +30,7 @@ namespace QuaratiaRP.Views.Dialogs
             promptStack.SetSpacing(5d);
 
             _promptLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            _promptLabel.Text = Localization.Translate(EncodedStrings.Get(91906));
+            _promptLabel.Text = Localizer.Translate(EncodedStrings.Get(91906));
             _promptLabel.SetAutoSize(true);
 
             _textEditor = new TextEditor();

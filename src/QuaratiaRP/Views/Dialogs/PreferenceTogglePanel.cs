@@ -1,6 +1,8 @@
 using System;
 using Quaratia.Platform;
 using QuaratiaRP.Ui;
+using Quaratia.Localization;
+using V0H;
 
 namespace QuaratiaRP.Views.Dialogs
 {
@@ -27,7 +29,7 @@ namespace QuaratiaRP.Views.Dialogs
             _spacerLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
             _optionCheckBox = new CheckBoxControl("", ControlSize.Regular, true, false, false, true);
-            _optionCheckBox.Text = Localization.Translate(EncodedStrings.Get(177034));
+            _optionCheckBox.Text = Localizer.Translate(EncodedStrings.Get(177034));
             _optionCheckBox.Selected = OptionEnabled;
             _optionCheckBox.AddSelectedChangedHandler(OnOptionChanged);
 

@@ -6,6 +6,7 @@ using Quaratia.Platform.Events;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Util;
+using Quaratia.Localization;
 
 namespace University.ControlTypes.Input_Controls
 {

@@ -6,6 +6,8 @@ namespace MelsaVan.Code.Pages.Binding_Editing
     using Quaratia.Client.Interaction;
     using Quaratia.DocumentModel.Interaction;
     using Quaratia.Platform;
+    using Quaratia.Localization;
+    using V0H;
 
     /// <summary>
     /// Edits a Filter_Action. The column picker lists the data columns followed by two extra items,
@@ -108,11 +110,11 @@ namespace MelsaVan.Code.Pages.Binding_Editing
             valuePanel.AddChildren(new UiElement[] { valueTextBox, fxButton, valueNoteLabel });
 
             removeOtherFiltersCheckBox = new OptionCheckBox("", ControlSize.Regular, true, false, false, true);
-            removeOtherFiltersCheckBox.Text = Localization.Translate(EncodedStrings.Get(183670));
+            removeOtherFiltersCheckBox.Text = Localizer.Translate(EncodedStrings.Get(183670));
             removeOtherFiltersCheckBox.SelectedChanged += OnRemoveOtherFiltersChanged;
 
             filterPanel.AddChildren(new UiElement[] { columnPicker, conditionEditor, valuePanel, removeOtherFiltersCheckBox });
-            Section filterSection = SectionBuilder.Create(Localization.Translate(EncodedStrings.Get(183714)), filterPanel, true);
+            Section filterSection = SectionBuilder.Create(Localizer.Translate(EncodedStrings.Get(183714)), filterPanel, true);
 
             GridPanel combinePanel = new GridPanel();
             combinePanel.SetColumns(new GridTrack[] { GridTrack.Auto, GridTrack.Auto });
@@ -125,7 +127,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
             combineDescriptionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             combinePanel.AddChildren(new UiElement[] { combineDropDown, combineDescriptionLabel });
 
-            combineSection = SectionBuilder.Create(Localization.Translate(EncodedStrings.Get(183740)), combinePanel, true);
+            combineSection = SectionBuilder.Create(Localizer.Translate(EncodedStrings.Get(183740)), combinePanel, true);
             // Shown only when other filters are kept, since combining only matters then.
             combineSection.Visible = false;
 
@@ -228,7 +230,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
             List<Pair<Guid, string>> columns = GetData().GetColumns().ToList();
             List<string> items = columns.Select(column => column.Second).ToList();
             items.Add(EncodedStrings.Get(54606));
-            items.Add(Localization.Translate(EncodedStrings.Get(183804)));
+            items.Add(Localizer.Translate(EncodedStrings.Get(183804)));
             columnPicker.SetItems(items);
 
             // An empty id means no column was chosen yet, so the lookups are skipped and the first

@@ -1,6 +1,7 @@
 namespace MelsaVan.Code.Pages.Binding_Editing
 {
     using Quaratia.Platform;
+    using Quaratia.Localization;
 
     /// <summary>
     /// Shows one link that opens a settings dialog for the layout action.
@@ -13,7 +14,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
         {
             this.context = context;
             LinkButton editButton = new LinkButton();
-            editButton.Text = Localization.Translate(EncodedStrings.Get(91960));
+            editButton.Text = Localizer.Translate(EncodedStrings.Get(91960));
             editButton.Underline = true;
             editButton.AutoSize = true;
             editButton.Click += OnEditClicked;
@@ -34,7 +35,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
 
         private void OnEditClicked(object sender, ClickEventArgs e)
         {
-            SettingsDialog dialog = new SettingsDialog(GetData().GetSite(), context, Localization.Translate(EncodedStrings.Get(183860)), GetData().GetSettings(), GetData().GetOwner().ThisObject, GetData().DiagramObject);
+            SettingsDialog dialog = new SettingsDialog(GetData().GetSite(), context, Localizer.Translate(EncodedStrings.Get(183860)), GetData().GetSettings(), GetData().GetOwner().ThisObject, GetData().DiagramObject);
             // The dialog's own footer is hidden.
             dialog.GetFooter().SetVisible(false);
             if (dialog.ShowDialog() == AxDialogResult.OK)

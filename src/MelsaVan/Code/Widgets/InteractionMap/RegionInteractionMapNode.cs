@@ -1,6 +1,7 @@
 namespace MelsaVan.Code.Widgets.InteractionMap
 {
     using Quaratia.DocumentModel.Interaction;
+    using Quaratia.Localization;
 
     /// <summary>
     /// Hosts a RegionActionEditor with a translated title.
@@ -9,7 +10,7 @@ namespace MelsaVan.Code.Widgets.InteractionMap
     {
         public RegionInteractionMapNode(ActionOwner owner, IxAction action, EditorContext context) : base(owner, action, context)
         {
-            SetTitle(Localization.Translate(EncodedStrings.Get(183904)));
+            SetTitle(Localizer.Translate(EncodedStrings.Get(183904)));
         }
 
         protected override ActionEditorBase<RegionActionData> CreateEditor(EditorContext context)

@@ -165,10 +165,10 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             var mainGrid = new GridContainer();
             mainGrid.SetRowDefinitions(new[]
             {
-                GridLength.Star(3d, double.MinValue, double.MaxValue),
-                GridLength.Star(1d, double.MinValue, double.MaxValue)
+                GridSizing.GridSize.Star(3d, double.MinValue, double.MaxValue),
+                GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue)
             });
-            mainGrid.SetColumnDefinitions(new[] { GridLength.Fill });
+            mainGrid.SetColumnDefinitions(new[] { GridSizing.GridSize.Fill });
             _mainGrid = mainGrid;
 
             string caption;
@@ -184,7 +184,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             }
             Window.Title = LocalizedStrings.Get(StringPool.Get(88034)) + StringPool.Get(88072) + caption;
 
-            var artGrid = new GridContainer(new[] { GridLength.Auto, GridLength.Fill }, new[] { GridLength.Fill });
+            var artGrid = new GridContainer(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill }, new[] { GridSizing.GridSize.Fill });
             artGrid.Margin = new Thickness(25d, 0d);
             _artGrid = artGrid;
 
@@ -199,7 +199,7 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
             artStack.AddRange(new WindowlessControl[] { art, artLabel });
             _artGrid.AddRange(new WindowlessControl[] { conditionCaption, artStack });
 
-            var summaryGrid = new GridContainer(new[] { GridLength.Auto, GridLength.Fill }, new[] { GridLength.Fill });
+            var summaryGrid = new GridContainer(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill }, new[] { GridSizing.GridSize.Fill });
             summaryGrid.Margin = new Thickness(25d, 0d);
             _summaryGrid = summaryGrid;
 
@@ -441,14 +441,14 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 _owner = owner;
                 ParentEvent = Case.GetParentEvent();
 
-                SetRowDefinitions(new[] { GridLength.Auto, GridLength.Fill });
-                SetColumnDefinitions(new[] { GridLength.Fill });
+                SetRowDefinitions(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+                SetColumnDefinitions(new[] { GridSizing.GridSize.Fill });
 
                 var header = new GridContainer();
-                header.SetRowDefinitions(new[] { GridLength.Auto, GridLength.Auto });
+                header.SetRowDefinitions(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
                 // Third column is fixed at 196 for the operator selector. The middle column fills
                 // the space between it and the description.
-                header.SetColumnDefinitions(new[] { GridLength.Auto, GridLength.Fill, GridLength.Absolute(196d, double.MinValue) });
+                header.SetColumnDefinitions(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Absolute(196d, double.MinValue) });
                 header.ColumnSpacing = 18d;
                 header.Margin = new Thickness(25d, 15d, 18d, 15d);
                 header.RowSpacing = 8d;
@@ -496,12 +496,12 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 var suggestionsGrid = new GridContainer();
                 suggestionsGrid.Width = 750d;
                 suggestionsGrid.MinimumWidth = 750d;
-                suggestionsGrid.SetRowDefinitions(new[] { GridLength.Auto });
+                suggestionsGrid.SetRowDefinitions(new[] { GridSizing.GridSize.Auto });
                 suggestionsGrid.SetColumnDefinitions(new[]
                 {
-                    GridLength.Star(1d, double.MinValue, double.MaxValue),
-                    GridLength.Star(1d, double.MinValue, double.MaxValue),
-                    GridLength.Star(1d, double.MinValue, double.MaxValue)
+                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue),
+                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue),
+                    GridSizing.GridSize.Star(1d, double.MinValue, double.MaxValue)
                 });
                 suggestionsGrid.RowSpacing = 13d;
                 suggestionsGrid.ColumnSpacing = 23d;
@@ -632,8 +632,8 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 }
 
                 int remainder = buttons.Count % columnCount;
-                var rows = new GridLength[buttons.Count / columnCount + (remainder > 0 ? 1 : 0)];
-                Array.Fill(rows, GridLength.Auto);
+                var rows = new GridSizing.GridSize[buttons.Count / columnCount + (remainder > 0 ? 1 : 0)];
+                Array.Fill(rows, GridSizing.GridSize.Auto);
                 _suggestionsGrid.SetRowDefinitions(rows);
                 _suggestionsGrid.AddRange(buttons);
 
@@ -1087,8 +1087,8 @@ namespace Quaratia.Client.DiagramManagers.CaseProperties
                 public ConditionRow(ExpressionRowEditor editor)
                 {
                     // Fixed 46 height per row. The first 25 wide column holds the move handle.
-                    SetRowDefinitions(new[] { GridLength.Absolute(46d, double.MinValue) });
-                    SetColumnDefinitions(new[] { GridLength.Absolute(25d, double.MinValue), GridLength.Fill });
+                    SetRowDefinitions(new[] { GridSizing.GridSize.Absolute(46d, double.MinValue) });
+                    SetColumnDefinitions(new[] { GridSizing.GridSize.Absolute(25d, double.MinValue), GridSizing.GridSize.Fill });
                     _editor = editor;
 
                     var moveHandle = new PictureBox2(Images.move_handler);

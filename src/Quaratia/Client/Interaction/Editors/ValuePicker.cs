@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Graphics;
 using Quaratia.Utility;
+using Quaratia.Localization;
 
 namespace Quaratia.Client.Interaction.Editors
 {
@@ -92,10 +93,10 @@ namespace Quaratia.Client.Interaction.Editors
             // _valueRow and both labels stay null, and every later use checks for that.
             if (Vertical & showLabels)
             {
-                _operationLabel = ControlFactory.CreateLabel(Localization.Translate(StringTable.Get(89294)), true);
+                _operationLabel = ControlFactory.CreateLabel(Localizer.Translate(StringTable.Get(89294)), true);
                 _operationRow = ControlFactory.CreateRow(_operationLabel, _operationComboBox, true);
                 AddChild(_operationRow, true);
-                _valueLabel = ControlFactory.CreateLabel(Localization.Translate(StringTable.Get(89310)), true);
+                _valueLabel = ControlFactory.CreateLabel(Localizer.Translate(StringTable.Get(89310)), true);
                 _valueRow = ControlFactory.CreateRow(_valueLabel, null, true);
             }
 
@@ -105,13 +106,13 @@ namespace Quaratia.Client.Interaction.Editors
             _booleanComboBox.SelectionCommitted += OnBooleanSelected;
 
             _radioButtonValues = new Dictionary<RadioButton, string>();
-            _trueRadioButton = ControlFactory.CreateRadioButton(Localization.Translate(StringTable.Get(89324)));
+            _trueRadioButton = ControlFactory.CreateRadioButton(Localizer.Translate(StringTable.Get(89324)));
             _trueRadioButton.Margin = new Thickness(0d, 6d, 0d, 9d);
             _radioButtonValues.Add(_trueRadioButton, StringTable.Get(1678));
-            _falseRadioButton = ControlFactory.CreateRadioButton(Localization.Translate(StringTable.Get(89358)));
+            _falseRadioButton = ControlFactory.CreateRadioButton(Localizer.Translate(StringTable.Get(89358)));
             _falseRadioButton.Margin = new Thickness(0d, 6d, 0d, 9d);
             _radioButtonValues.Add(_falseRadioButton, StringTable.Get(61196));
-            _toggleRadioButton = ControlFactory.CreateRadioButton(Localization.Translate(StringTable.Get(89398)));
+            _toggleRadioButton = ControlFactory.CreateRadioButton(Localizer.Translate(StringTable.Get(89398)));
             _toggleRadioButton.Margin = new Thickness(0d, 6d, 0d, 6d);
             _radioButtonValues.Add(_toggleRadioButton, StringTable.Get(1690));
             // Each radio button maps to the stored string value in _radioButtonValues. The boolean
@@ -138,7 +139,7 @@ namespace Quaratia.Client.Interaction.Editors
             _panelDiagramComboBox.SelectionCommitted += OnPanelDiagramSelected;
 
             _richTextButton = new RadioButton();
-            _richTextButton.Text = Localization.Translate(StringTable.Get(89414));
+            _richTextButton.Text = Localizer.Translate(StringTable.Get(89414));
             _richTextButton.ShowAsLink = true;
             _richTextButton.Click += OnRichTextClick;
 
@@ -175,7 +176,7 @@ namespace Quaratia.Client.Interaction.Editors
             _keyComboLabel = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             _keyComboLabel.MinWidth = 141d;
             _keyComboLabel.BorderStyle = Quaratia.Platform.BorderStyle.FixedSingle;
-            _keyComboLabel.ToolTip = Localization.Translate(StringTable.Get(89442));
+            _keyComboLabel.ToolTip = Localizer.Translate(StringTable.Get(89442));
             _keyComboLabel.Click += OnKeyComboClick;
             _keyComboLabel.KeyDown += OnKeyComboKeyDown;
             _keyComboLabel.KeyUp += OnKeyComboKeyUp;
@@ -529,7 +530,7 @@ namespace Quaratia.Client.Interaction.Editors
             // OnVariableChanged uses that missing id to open the variables dialog instead of
             // selecting a variable. With three variables, indexes 0 to 2 map to ids and index 3 is
             // this entry.
-            names.Add(Localization.Translate(StringTable.Get(89548)));
+            names.Add(Localizer.Translate(StringTable.Get(89548)));
             // The handler is detached while the items are replaced, so repopulating the list does
             // not look like a user choice. Otherwise it would fire OnVariableChanged and could
             // open the dialog.
@@ -602,7 +603,7 @@ namespace Quaratia.Client.Interaction.Editors
             int index = _operations.IndexOf(ReadValueOperation.TextLiteral);
             if (index >= 0)
             {
-                ((Label)_operationComboBox.Items.ElementAt(index)).Text = Localization.Translate(StringTable.Get(79990));
+                ((Label)_operationComboBox.Items.ElementAt(index)).Text = Localizer.Translate(StringTable.Get(79990));
                 _operationComboBox.Invalidate(false);
             }
         }
@@ -969,11 +970,11 @@ namespace Quaratia.Client.Interaction.Editors
                 string text;
                 if (path.IsThis)
                 {
-                    text = Localization.Translate(StringTable.Get(79884));
+                    text = Localizer.Translate(StringTable.Get(79884));
                 }
                 else if (path.IsTarget)
                 {
-                    text = Localization.Translate(StringTable.Get(79896));
+                    text = Localizer.Translate(StringTable.Get(79896));
                 }
                 else
                 {
@@ -1032,7 +1033,7 @@ namespace Quaratia.Client.Interaction.Editors
                 {
                     _valueLabel.Visible = true;
                 }
-                SetOperationLabel(Localization.Translate(StringTable.Get(89294)));
+                SetOperationLabel(Localizer.Translate(StringTable.Get(89294)));
 
                 switch (operation)
                 {
@@ -1041,7 +1042,7 @@ namespace Quaratia.Client.Interaction.Editors
                         _textBox.Enabled = false;
                         _expressionButton.Enabled = false;
                         _textPanel.Visible = false;
-                        SetValueLabel(Localization.Translate(StringTable.Get(89310)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89310)));
                         break;
                     case ReadValueOperation.ValueOfVariable:
                     case ReadValueOperation.LengthOfVariable:
@@ -1052,7 +1053,7 @@ namespace Quaratia.Client.Interaction.Editors
                         // index 0 is the appended extra entry and the map lookup returns whatever
                         // the SafeDictionary returns for a missing key.
                         Value = _variableIdByIndex[0];
-                        SetValueLabel(Localization.Translate(StringTable.Get(89616)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89616)));
                         break;
                     case ReadValueOperation.WidgetText:
                     case ReadValueOperation.SelectedOption:
@@ -1070,7 +1071,7 @@ namespace Quaratia.Client.Interaction.Editors
                         // variable. The result is the same because the selection was just
                         // committed.
                         SetWidgetPath(GetDefaultPath(_operations[_operationComboBox.SelectedIndex]));
-                        SetValueLabel(Localization.Translate(StringTable.Get(79646)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(79646)));
                         break;
                     case ReadValueOperation.BooleanLiteral:
                         HideEditors();
@@ -1087,8 +1088,8 @@ namespace Quaratia.Client.Interaction.Editors
                             _booleanComboBox.SelectedIndex = 0;
                             _booleanComboBox.Visible = true;
                         }
-                        SetOperationLabel(Localization.Translate(StringTable.Get(89636)));
-                        SetValueLabel(Localization.Translate(StringTable.Get(89646)));
+                        SetOperationLabel(Localizer.Translate(StringTable.Get(89636)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89646)));
                         break;
                     case ReadValueOperation.OptionLiteral:
                         HideEditors();
@@ -1103,7 +1104,7 @@ namespace Quaratia.Client.Interaction.Editors
                             Value = _options[0];
                         }
                         _optionComboBox.Visible = true;
-                        SetValueLabel(Localization.Translate(StringTable.Get(89654)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89654)));
                         break;
                     case ReadValueOperation.TextLiteral:
                     {
@@ -1116,7 +1117,7 @@ namespace Quaratia.Client.Interaction.Editors
                         var text = previousValue is RichTextValue ? ((RichTextValue)previousValue).Text : "";
                         Value = text;
                         _textBox.Text = text;
-                        SetValueLabel(Localization.Translate(StringTable.Get(89310)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89310)));
                         break;
                     }
                     case ReadValueOperation.RichTextLiteral:
@@ -1137,7 +1138,7 @@ namespace Quaratia.Client.Interaction.Editors
                             Value = RichTextValue.Create(plainText, textObject == null ? null : textObject.TextStyle);
                         }
                         _richTextButton.Visible = true;
-                        SetValueLabel(Localization.Translate(StringTable.Get(89310)));
+                        SetValueLabel(Localizer.Translate(StringTable.Get(89310)));
                         break;
                     }
                     case ReadValueOperation.DragCursor:
@@ -1378,7 +1379,7 @@ namespace Quaratia.Client.Interaction.Editors
         {
             var dialog = new DialogWindow();
             dialog.SetOwner(this);
-            dialog.Title = Localization.Translate(StringTable.Get(89670));
+            dialog.Title = Localizer.Translate(StringTable.Get(89670));
             var editor = new ExpressionEditor(dialog, Client, ((DocumentNode)_host.Parent).Diagram, Scope, Value, ContextObject, TargetObject);
             editor.SetDocument((IDocument)_host.Root);
             dialog.ShowModal(false);

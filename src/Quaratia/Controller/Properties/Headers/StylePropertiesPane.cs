@@ -4,6 +4,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Resources;
+using Quaratia.Localization;
 
 namespace Quaratia.Controller.Properties.Headers
 {
@@ -11,7 +12,7 @@ namespace Quaratia.Controller.Properties.Headers
   {
 	private PaneSection CreateAlignmentSection()
 	{
-		PaneSection section = new PaneSection(Localization.Translate(StringTable.Get(63400)), StringTable.Get(63422), false, false, -1d, false);
+		PaneSection section = new PaneSection(Localizer.Translate(StringTable.Get(63400)), StringTable.Get(63422), false, false, -1d, false);
 		StackPanel row = new StackPanel(true, 0d, true, (IEnumerable<Element>)null);
 		row.Vertical = false;
 		row.Height = PropertiesPaneBase.RowHeight;
@@ -47,19 +48,19 @@ namespace Quaratia.Controller.Properties.Headers
 
 	public static PaneSection BuildPaddingSection(object left, object top, object right, object bottom)
 	{
-		PaneSection section = new PaneSection(Localization.Translate(StringTable.Get(63444)), StringTable.Get(63318), false, false, -1d, false);
+		PaneSection section = new PaneSection(Localizer.Translate(StringTable.Get(63444)), StringTable.Get(63318), false, false, -1d, false);
 		StackPanel row = new StackPanel(true, 0d, true, (IEnumerable<Element>)null);
 		row.Vertical = false;
 		row.SetSpacing(22d);
 		row.SetMargin(new Thickness(0d, 5d, 15d, 20d));
 		Grid leftField = PropertiesPaneBase.CreateIconField(StringTable.Get(63260), left, 2, ControlSize.Micro);
-		leftField.ToolTip = Localization.Translate(StringTable.Get(62696));
+		leftField.ToolTip = Localizer.Translate(StringTable.Get(62696));
 		Grid rightField = PropertiesPaneBase.CreateIconField(StringTable.Get(63268), right, 2, ControlSize.Micro);
-		rightField.ToolTip = Localization.Translate(StringTable.Get(62666));
+		rightField.ToolTip = Localizer.Translate(StringTable.Get(62666));
 		Grid topField = PropertiesPaneBase.CreateIconField(StringTable.Get(63276), top, 2, ControlSize.Micro);
-		topField.ToolTip = Localization.Translate(StringTable.Get(63284));
+		topField.ToolTip = Localizer.Translate(StringTable.Get(63284));
 		Grid bottomField = PropertiesPaneBase.CreateIconField(StringTable.Get(63294), bottom, 2, ControlSize.Micro);
-		bottomField.ToolTip = Localization.Translate(StringTable.Get(63302));
+		bottomField.ToolTip = Localizer.Translate(StringTable.Get(63302));
 		// The display order is left, top, right, bottom. This differs from the order the fields
 		// are created in, so reordering here changes only the layout, not which tooltip belongs to
 		// which field.
@@ -86,11 +87,11 @@ namespace Quaratia.Controller.Properties.Headers
 
 	private Label CreateLabeledInput(string text, string tooltip, PName property, out NumericInput input)
 	{
-		Label label = new Label(Localization.Translate(text), ThemeFonts.Get().Regular(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		Label label = new Label(Localizer.Translate(text), ThemeFonts.Get().Regular(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		label.SetMargin(new Thickness(0d, 0d, 4d, 0d));
 		// The numeric input is passed back through input, while only the label is returned.
 		// Callers must add both to the layout themselves.
-		input = CreateNumericInput(0L, 10000L, 24d, property, Localization.Translate(tooltip), ControlSize.Regular, false, null);
+		input = CreateNumericInput(0L, 10000L, 24d, property, Localizer.Translate(tooltip), ControlSize.Regular, false, null);
 		input.SetMargin(new Thickness(0d, 0d, 8d, 0d));
 		return label;
 	}
@@ -105,9 +106,9 @@ namespace Quaratia.Controller.Properties.Headers
 		// The combo box is editable and filterable but is seeded only with the default style.
 		// Other entries must be added elsewhere before they can be picked.
 		styleComboBox.SetEditable(true);
-		styleComboBox.AddItems(new string[] { Localization.Translate(StyleNames.Default) });
+		styleComboBox.AddItems(new string[] { Localizer.Translate(StyleNames.Default) });
 		styleComboBox.SetFilterable(true);
-		styleComboBox.ToolTip = Localization.Translate(StringTable.Get(63462));
+		styleComboBox.ToolTip = Localizer.Translate(StringTable.Get(63462));
 		styleComboBox.Width = 164d;
 		// Registering the combo box under BASE_STYLE is what binds its value to the selected
 		// element's base style.
@@ -116,7 +117,7 @@ namespace Quaratia.Controller.Properties.Headers
 		// this same instance.
 		SetStyleToolbar(new StyleToolbar(new EventHandler<ClickEventArgs>(OnNewStyle), new EventHandler<ClickEventArgs>(OnUpdateStyle), new EventHandler<ClickEventArgs>(OnManageStyles), false, ControlSize.Regular));
 		row.AddChildren(new Element[] { styleComboBox, GetStyleToolbar() });
-		PaneSection section = new PaneSection(Localization.Translate(StringTable.Get(63490)), null, false, false, -1d, false);
+		PaneSection section = new PaneSection(Localizer.Translate(StringTable.Get(63490)), null, false, false, -1d, false);
 		AlignBox box = new AlignBox(LayoutAlignment.Stretch, LayoutAlignment.Start, default(Thickness));
 		box.Content = row;
 		section.SetBody(box);
@@ -140,10 +141,10 @@ namespace Quaratia.Controller.Properties.Headers
 		PaneSection section = new PaneSection((string)title, (string)key, false, false, -1d, false);
 		Grid grid = new Grid();
 		grid.Width = 230d;
-		grid.SetRows(new GridLength[] { GridLength.Star });
+		grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 		// Four columns: a fixed 37-wide first column, an auto column, then two star columns that
 		// share the rest of the 230 width.
-		grid.SetColumns(new GridLength[] { GridLength.Fixed(37d, double.MinValue), GridLength.Auto, GridLength.Star, GridLength.Star });
+		grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(37d, double.MinValue), GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
 		grid.SetMargin(new Thickness(0d, 0d, 15d, 14d));
 		grid.AddChild((Element)control, true);
 		// The blank Element fills a slot between the control and the optional extra and label, so
@@ -167,7 +168,7 @@ namespace Quaratia.Controller.Properties.Headers
 
 	private Element CreateFillSection()
 	{
-		return BuildGridSection(Localization.Translate(StringTable.Get(54674)), StringTable.Get(36786), CreateColorButton(Icons.fill_color_12, ColorPalettes.Default(), PName.FILL, ControlSize.RegularWide, ControlContext.Panel, ""), CreateImageFillButton(), null);
+		return BuildGridSection(Localizer.Translate(StringTable.Get(54674)), StringTable.Get(36786), CreateColorButton(Icons.fill_color_12, ColorPalettes.Default(), PName.FILL, ControlSize.RegularWide, ControlContext.Panel, ""), CreateImageFillButton(), null);
 	}
 
 	public static StackPanel BuildImageFillLayout(object header, object preview, object repeatSelector)
@@ -210,7 +211,7 @@ namespace Quaratia.Controller.Properties.Headers
 		{
 			((Element)control).Width = ((Element)control).GetMinWidth();
 		}
-		StackPanel labeledControl = PropertiesPaneBase.CreateLabeledControl(control, Localization.Translate(StringTable.Get(63422)));
+		StackPanel labeledControl = PropertiesPaneBase.CreateLabeledControl(control, Localizer.Translate(StringTable.Get(63422)));
 		labeledControl.SetMargin(new Thickness(15d, 3d, 0d, 0d));
 		controlRow.AddChild(labeledControl, true);
 		StackPanel column = new StackPanel(true, 0d, true, (IEnumerable<Element>)null);
@@ -286,11 +287,11 @@ namespace Quaratia.Controller.Properties.Headers
 		IconButton optionsButton = new IconButton(Icons.overflow_icon, Size.Default, false, false, (Func<AxColor, AxColor>)null);
 		optionsButton.SetToggleable(false);
 		optionsButton.SetMinSize(new Size(20d, 20d));
-		optionsButton.ToolTip = Localization.Translate(StringTable.Get(63518));
+		optionsButton.ToolTip = Localizer.Translate(StringTable.Get(63518));
 		optionsButton.AddClick(new EventHandler<ClickEventArgs>(OnShadowOptionsClicked));
 		StackPanel content = new StackPanel(true, 0d, true, (IEnumerable<Element>)null);
 		content.SetSpacing(5d);
-		Label innerShadowLabel = new Label(Localization.Translate(StringTable.Get(63562)).ToUpper(), Theme.Current.CaptionFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		Label innerShadowLabel = new Label(Localizer.Translate(StringTable.Get(63562)).ToUpper(), Theme.Current.CaptionFont(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		innerShadowLabel.SetMargin(new Thickness(10d, 12d, 0d, 0d));
 		// The inner shadow editor lives only inside the options popup. Its own header is hidden
 		// because the caption label above it already names it.
@@ -313,7 +314,7 @@ namespace Quaratia.Controller.Properties.Headers
 		this.fjxL = popup;
 		// The outer shadow editor gets the options button, so the popup that opens the inner
 		// shadow settings is reached from within the outer shadow row.
-		return BuildRowSection(Localization.Translate(StringTable.Get(63590)), StringTable.Get(36826), CreateShadowEditor(PName.OUTER_SHADOW, true, optionsButton).Editor, null);
+		return BuildRowSection(Localizer.Translate(StringTable.Get(63590)), StringTable.Get(36826), CreateShadowEditor(PName.OUTER_SHADOW, true, optionsButton).Editor, null);
 	}
   }
 }

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.SpecGen;
 using Quaratia.MasterDocumentModel;
 using Quaratia.MasterDocumentModel.SpecGen;
 using Quaratia.MasterDocumentModel.Exporter.Docx;
+using Quaratia.Localization;
 
 namespace Quaratia.MasterDocumentModel.Exporter.Reports {
     public partial class ExportReport : ReportExport {

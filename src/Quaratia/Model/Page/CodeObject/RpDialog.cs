@@ -128,13 +128,13 @@ namespace Quaratia.Model.Page.CodeObject
 
             AxGrid layout = new AxGrid();
             layout.SetSpacing(15);
-            layout.SetColumns(new[] { GridLength.Star });
-            layout.SetRows(new[] { GridLength.Star, GridLength.Auto });
+            layout.SetColumns(new[] { GridSizing.GridSize.Star });
+            layout.SetRows(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
 
             AxGrid buttonRow = new AxGrid();
             buttonRow.SetSpacing(10);
-            buttonRow.SetColumns(new[] { GridLength.Star, GridLength.Auto, GridLength.Auto });
-            buttonRow.SetRows(new[] { GridLength.Auto });
+            buttonRow.SetColumns(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            buttonRow.SetRows(new[] { GridSizing.GridSize.Auto });
             // When the dialog already has a right padding, the button row gets none, so the two
             // paddings are not added together.
             buttonRow.SetPadding(Padding.Right != 0 ? Padding.Empty : ButtonPadding);
@@ -159,7 +159,7 @@ namespace Quaratia.Model.Page.CodeObject
                 _separator = new AxWidget();
                 // Inserting at row 1 places a one-unit-high row between the content and the button
                 // row. That row only marks where OnPaint draws the line.
-                layout.InsertRow(1, GridLength.Fixed(1, double.MinValue), GridAlignment.Stretch, new AxWidget[] { _separator });
+                layout.InsertRow(1, GridSizing.GridSize.Fixed(1, double.MinValue), GridAlignment.Stretch, new AxWidget[] { _separator });
             }
 
             Content = layout;

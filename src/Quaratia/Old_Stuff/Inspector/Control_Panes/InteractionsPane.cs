@@ -22,6 +22,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
     using Quaratia.Widgets.Widgets.Option;
     using System;
     using System.Collections.Generic;
+    using Quaratia.Localization;
 
     public partial class InteractionsPane : InspectorPaneLayout
     {
@@ -367,7 +368,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
             contentPanel.SetIndent(17d);
             contentPanel.Width = 230d;
 
-            LabelControl scrollbarsHeading = new LabelControl(Localization.GetString(EncodedStrings.Get(61852)).ToUpper(), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            LabelControl scrollbarsHeading = new LabelControl(Localizer.GetString(EncodedStrings.Get(61852)).ToUpper(), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
 
             DropDownControl scrollbarsDropDown = new DropDownControl();
             scrollbarsDropDown.SetControlSize(ControlSize.Small);
@@ -384,17 +385,17 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
             // changes from then on raise it.
             this.greH.AddSelectionChanged(new EventHandler(this.OnScrollbarsChanged));
 
-            CheckBoxControl fitToContentCheckBox = new CheckBoxControl(Localization.GetString(EncodedStrings.Get(61872)), ControlSize.Regular, true, false, false, true);
+            CheckBoxControl fitToContentCheckBox = new CheckBoxControl(Localizer.GetString(EncodedStrings.Get(61872)), ControlSize.Regular, true, false, false, true);
             fitToContentCheckBox.SetControlSize(ControlSize.Small);
             this.lreT = fitToContentCheckBox;
             this.lreT.AddCheckedChanged(new EventHandler(this.OnFitToContentChanged));
 
-            CheckBoxControl fullWidthCheckBox = new CheckBoxControl(Localization.GetString(EncodedStrings.Get(61904)), ControlSize.Regular, true, false, false, true);
+            CheckBoxControl fullWidthCheckBox = new CheckBoxControl(Localizer.GetString(EncodedStrings.Get(61904)), ControlSize.Regular, true, false, false, true);
             fullWidthCheckBox.SetControlSize(ControlSize.Small);
             this.Crej = fullWidthCheckBox;
             this.Crej.AddCheckedChanged(new EventHandler(this.OnFullWidthChanged));
 
-            ButtonControl stateLink = new ButtonControl(Localization.GetString(EncodedStrings.Get(61956)), ControlSize.Regular, false, true, ControlContext.Panel);
+            ButtonControl stateLink = new ButtonControl(Localizer.GetString(EncodedStrings.Get(61956)), ControlSize.Regular, false, true, ControlContext.Panel);
             stateLink.SetControlSize(ControlSize.Small);
             stateLink.Link = true;
             stateLink.SetUnderline(true);
@@ -419,7 +420,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
             alignmentPanel.SetMargin(new Thickness(0d, 0d, 15d, 15d));
             alignmentPanel.Content = contentPanel;
 
-            InspectorSection section = new InspectorSection(Localization.GetString(EncodedStrings.Get(61988)), null, false, false, -1d, false);
+            InspectorSection section = new InspectorSection(Localizer.GetString(EncodedStrings.Get(61988)), null, false, false, -1d, false);
             section.SetContent(alignmentPanel);
             this.jre9 = section;
             return this.jre9;

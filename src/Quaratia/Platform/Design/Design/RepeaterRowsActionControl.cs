@@ -606,7 +606,7 @@ namespace Quaratia.Platform.Design.Design
                 // resolves against the current repeater and the target repeater.
                 if (Value.Type == DataType.Literal)
                 {
-                    StringLiteral literal = Value.S20D();
+                    StringLiteral literal = Value.GetStringLiteral();
                     if (literal != null)
                     {
                         literal.RepeaterScope = Scope;
@@ -645,7 +645,7 @@ namespace Quaratia.Platform.Design.Design
                 }
                 // The scope of the existing literal is carried over so that typing does not drop
                 // it. It is null when the value is not a literal.
-                Q98.Q9a scope = Value.S20D()?.Scope;
+                Q98.Q9a scope = Value.GetStringLiteral()?.Scope;
                 textValue = OR9.TRR.i2Cv(new StringLiteral(Scope.TngZ(), valueTextbox.Text, scope, Scope, TargetRepeater));
                 Value = textValue;
             }
@@ -658,7 +658,7 @@ namespace Quaratia.Platform.Design.Design
                 dialog.MinimumSize = new xrnm.wrnp(700d, 300d);
                 dialog.N70g(this);
                 E92.f9C diagram = (E92.f9C)Diagram;
-                StringLiteral literal = Value.S20D() ?? new StringLiteral(diagram, "", null, Scope, TargetRepeater);
+                StringLiteral literal = Value.GetStringLiteral() ?? new StringLiteral(diagram, "", null, Scope, TargetRepeater);
                 Fgc.cgL editor = new Fgc.cgL(dialog, Package, diagram.Diagram, literal.Scope, literal.LiteralTextValue, ThisObject, DiagramObject);
                 editor.hjpF((CRD.DesignDocument)diagram.pFVH());
                 editor.NjpR(true);
@@ -686,7 +686,7 @@ namespace Quaratia.Platform.Design.Design
                 imageEditor = hEV.TEK.F7Da(imageBox);
                 if (Value.Type == DataType.Image)
                 {
-                    imagePicker.dYYG(Value.u20V());
+                    imagePicker.dYYG(Value.GetImage());
                     imageValue = Value;
                 }
                 else
@@ -742,7 +742,7 @@ namespace Quaratia.Platform.Design.Design
                 else
                 {
                     CRD.DesignDocument pages = Package.bF35();
-                    selectedPage = pages.UnOh(Value.t20H());
+                    selectedPage = pages.UnOh(Value.GetPageId());
                 }
                 Page = selectedPage;
             }
@@ -793,7 +793,7 @@ namespace Quaratia.Platform.Design.Design
                 // value, so that the shown name is refreshed.
                 if (Page != null)
                 {
-                    Page = Package.bF35().UnOh(Value.t20H());
+                    Page = Package.bF35().UnOh(Value.GetPageId());
                 }
             }
         }

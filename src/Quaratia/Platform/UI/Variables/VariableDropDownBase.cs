@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Quaratia.Localization;
 
 namespace Quaratia.Platform.UI.Variables
 {
@@ -19,8 +20,8 @@ namespace Quaratia.Platform.UI.Variables
         protected void BuildContent()
         {
             var grid = new MsGrid();
-            grid.SetColumns(new[] { GridLength.Fill });
-            grid.SetRows(new[] { GridLength.Fill, GridLength.Auto });
+            grid.SetColumns(new[] { GridSizing.GridSize.Fill });
+            grid.SetRows(new[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
             grid.Spacing = 5d;
 
             var editLink = new MsLabel(Localizer.Translate(StringTable.Get(182898)), ControlSize.Small, false, true, ControlContext.Panel);

@@ -5,6 +5,7 @@ using Quaratia.Plugin;
 using QuaratiaRP.Common.Presentation.Controls;
 using QuaratiaRP.Common.Presentation.Controls.StackPanels;
 using QuaratiaRP.Plugin.Runtime.Adaptive;
+using Quaratia.Localization;
 
 namespace Quaratia.Plugin.Runtime.Adaptive
 {
@@ -67,8 +68,8 @@ namespace Quaratia.Plugin.Runtime.Adaptive
 
 			GridPanel grid = new GridPanel();
 			grid.RowSpacing = 10d;
-			grid.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Proportional(120d, double.MinValue) });
-			grid.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto });
+			grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Proportional(120d, double.MinValue) });
+			grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
 			grid.Margin = new Thickness(0d);
 
 			AlignedLabel objectIdHeadingLabel = new AlignedLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

@@ -47,7 +47,7 @@ namespace Quaratia.RP.Pages.Common
         {
             // An owner's derived name takes precedence; the stored value is returned only when
             // that chain yields null.
-            get { return Owner?.ttwb().ayo7()?.WLL() ?? pageName; }
+            get { return Owner?.ttwb().ayo7()?.ID ?? pageName; }
             set { pageName = value; }
         }
 

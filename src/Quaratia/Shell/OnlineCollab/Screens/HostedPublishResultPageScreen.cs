@@ -8,6 +8,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Shell.OnlineCollab.Helpers;
 using Drawing2d;
 using Resources.Strings;
+using Quaratia.Localization;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {
@@ -69,13 +70,13 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             // There are five rows for five children. The four Auto rows fit the title, address,
             // link row and note label, and the last Star row gives the note box the remaining
             // height.
-            SetRows(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Star });
-            SetColumns(new[] { GridLength.Star });
+            SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+            SetColumns(new[] { GridSizing.GridSize.Star });
 
             var label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
             {
                 HorizontalAlignment = AxStringAlignment.Center,
-                Text = Localization.Translate(EncodedStrings.Get(148004))
+                Text = Localizer.Translate(EncodedStrings.Get(148004))
             };
 
             //display of URL
@@ -97,8 +98,8 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             var viewPageRow = new GridLayout();
             // The row is fixed at 36 high. The copy button column is fixed at 31 wide, and the
             // link column takes the rest.
-            viewPageRow.SetRows(new[] { GridLength.Fixed(36d, double.MinValue) });
-            viewPageRow.SetColumns(new[] { GridLength.Star, GridLength.Fixed(31d, double.MinValue) });
+            viewPageRow.SetRows(new[] { GridSizing.GridSize.Fixed(36d, double.MinValue) });
+            viewPageRow.SetColumns(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(31d, double.MinValue) });
 
             // This must exist before PageUrl is set, because the setter subtracts this layout's
             // padding width.
@@ -115,7 +116,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
 
             var copyButton = new IconButton(Icons.copy_link, SizeD.Empty, false, false, null)
             {
-                ToolTip = Localization.Translate(EncodedStrings.Get(146428)),
+                ToolTip = Localizer.Translate(EncodedStrings.Get(146428)),
                 Margin = new Padding(0d, 5d, 5d, 5d)
             };
             copyButton.Click += CopyButton_Click;
@@ -128,7 +129,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
 
             var noteLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, autosize: true)
             {
-                Text = Localization.Translate(EncodedStrings.Get(147270)),
+                Text = Localizer.Translate(EncodedStrings.Get(147270)),
                 Margin = new Padding(0d, 0d, 0d, 5d)
             };
             _publishNoteTextField = new WindowlessTextField

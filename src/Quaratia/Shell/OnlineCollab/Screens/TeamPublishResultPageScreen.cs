@@ -6,6 +6,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Shell.OnlineCollab.Helpers;
 using Drawing2d;
 using Resources.Strings;
+using Quaratia.Localization;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {
@@ -54,7 +55,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             {
                 ControlSize = ControlSize.RegularTall,
                 HorizontalAlignment = AxStringAlignment.Center,
-                Text = Localization.Translate(EncodedStrings.Get(145440))
+                Text = Localizer.Translate(EncodedStrings.Get(145440))
             };
 
             // The link font is set during construction because UpdatePreviewLink measures the text
@@ -119,7 +120,7 @@ namespace Quaratia.Shell.OnlineCollab.Screens
             {
                 ControlSize = ControlSize.RegularTall,
                 Margin = new Padding(13d, 20d, 0d, 0d),
-                Text = Localization.Translate(EncodedStrings.Get(148052))
+                Text = Localizer.Translate(EncodedStrings.Get(148052))
             };
 
             // The order here is the top-to-bottom display order.

@@ -192,8 +192,8 @@ namespace QuaratiaRP.UI.Documents.Styles
             var toolbar = new Grid();
             toolbar.Margin = Theme.Current.GetPanelMargin();
             toolbar.ColumnSpacing = 10d;
-            toolbar.SetRows(new GridLength[] { GridLength.Auto });
-            toolbar.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Fill });
+            toolbar.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+            toolbar.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
             toolbar.SetChildren(new Control[] { btnAdd, _btnDupicate, _btnUp, _btnDown, deleteContainer });
 
             var defaultList = new StyleListBox<StyleListItem<StyleType>>(null);
@@ -223,8 +223,8 @@ namespace QuaratiaRP.UI.Documents.Styles
             var actionRow = new Grid();
             actionRow.Spacing = 5d;
             actionRow.Margin = new Thickness(0d, 5d, 0d, 0d);
-            actionRow.SetColumns(new GridLength[] { GridLength.Auto, GridLength.Fill });
-            actionRow.SetRows(new GridLength[] { GridLength.Auto });
+            actionRow.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            actionRow.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             actionRow.Enabled = IsStyleActionEnabled;
 
             var actionButton = new Button(_isFlyout ? Strings.ObjectStyleAction : Strings.BaseStyleAction, ControlSize.Regular, true, true, ControlContext.Panel);
@@ -234,8 +234,8 @@ namespace QuaratiaRP.UI.Documents.Styles
 
             var listPanel = new Grid();
             listPanel.Margin = new Thickness(0d, 0d, 0d, 0d);
-            listPanel.SetRows(new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Fill });
-            listPanel.SetColumns(new GridLength[] { GridLength.Fill });
+            listPanel.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            listPanel.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             listPanel.SetChildren(new Control[] { toolbar, _defaultList, _list });
 
             var editorPanel = new GroupPanel(StyleDesignerText.EditorPanelTitle, true, false, (IconSource)null);
@@ -247,16 +247,16 @@ namespace QuaratiaRP.UI.Documents.Styles
 
             var editorColumn = new Grid();
             editorColumn.Spacing = 6d;
-            editorColumn.SetRows(new GridLength[] { GridLength.Auto, GridLength.Fill, GridLength.Auto });
-            editorColumn.SetColumns(new GridLength[] { GridLength.Fill });
+            editorColumn.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
+            editorColumn.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             editorColumn.Margin = new Thickness(0d, 6d, 0d, 0d);
             editorColumn.SetChildren(new Control[] { _header, editorPanel, actionRow });
 
             var root = new Grid();
             root.Spacing = 50d;
-            root.SetRows(new GridLength[] { GridLength.Fill });
+            root.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             // The editor column is fixed at 360 units wide; the lists take the rest.
-            root.SetColumns(new GridLength[] { GridLength.Fill, GridLength.Fixed(360d, double.MinValue) });
+            root.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Fixed(360d, double.MinValue) });
             root.SetChildren(new Control[] { listPanel, editorColumn });
 
             SetContent(root, true);

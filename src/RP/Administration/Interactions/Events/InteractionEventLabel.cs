@@ -8,6 +8,8 @@ using RP.UI.Views.Layout;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quaratia.Localization;
+using V0H;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

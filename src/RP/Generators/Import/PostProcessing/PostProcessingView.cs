@@ -6,6 +6,8 @@ using RP.UI.Views;
 using RP.UI.Views.Inspectors;
 using RP.UI.Views.Layout;
 using System;
+using Quaratia.Localization;
+using V0H;
 
 namespace RP.Generators.Import.PostProcessing {
 	/// <summary>

@@ -48,8 +48,8 @@ namespace Quaratia.DocumentModel.Actions.Var.Env
             grid1 = new AxGrid();
             // There are four auto rows, one for each element added to the grid further down, in
             // this order: label1, linLayout1, group1, label2.
-            grid1.RowDefinitions = new GridLength[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto };
-            grid1.ColumnDefinitions = new GridLength[] { GridLength.Star };
+            grid1.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto };
+            grid1.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
             grid1.Spacing = 5d;
 
             label1 = new AxLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -133,8 +133,8 @@ namespace Quaratia.Main.Settings.Form.Tabs
             gridDotsRadio.Selected = true;
 
             var gridColorTable = new YTable();
-            gridColorTable.SetRows(new[] { GridLength.Auto });
-            gridColorTable.SetColumns(new[] { GridLength.Auto, GridLength.Auto });
+            gridColorTable.SetRows(new[] { GridSizing.GridSize.Auto });
+            gridColorTable.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             gridColorTable.SetSpacing(10d);
 
             var gridColorLabel = CreateLabel(LocalText(130888));
@@ -160,8 +160,8 @@ namespace Quaratia.Main.Settings.Form.Tabs
             var guideColorTable = new YTable();
             // There are four rows, each with a label and its colour host. The order of the
             // AddControls call below fills them row by row.
-            guideColorTable.SetRows(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto });
-            guideColorTable.SetColumns(new[] { GridLength.Auto, GridLength.Auto });
+            guideColorTable.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            guideColorTable.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             guideColorTable.SetSpacing(10d);
 
             var globalGuideLabel = CreateLabel(LocalText(131048));
@@ -174,8 +174,8 @@ namespace Quaratia.Main.Settings.Form.Tabs
             printGuideColorHost = CreateColorHost();
 
             objectSnapLayout = new YTable();
-            objectSnapLayout.SetRows(new[] { GridLength.Auto, GridLength.Auto, GridLength.Auto, GridLength.Auto });
-            objectSnapLayout.SetColumns(new[] { GridLength.Star });
+            objectSnapLayout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            objectSnapLayout.SetColumns(new[] { GridSizing.GridSize.Star });
             objectSnapLayout.SetSpacing(SectionSpacing);
             objectSnapLayout.SetMargin(SectionPadding);
 
@@ -185,10 +185,10 @@ namespace Quaratia.Main.Settings.Form.Tabs
             snapToMarginsCheckBox = CreateCheckBox(LocalText(131270));
 
             marginsLayout = new YTable();
-            marginsLayout.SetRows(new[] { GridLength.Auto, GridLength.Auto });
+            marginsLayout.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             // The middle column is fixed at 45 so that the two steppers line up. The six controls
             // are placed row by row, three to a row.
-            marginsLayout.SetColumns(new[] { GridLength.Auto, GridLength.Fixed(45d, double.MinValue), GridLength.Auto });
+            marginsLayout.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fixed(45d, double.MinValue), GridSizing.GridSize.Auto });
             marginsLayout.SetMargin(new Thickness(13d, 0d, 0d, 0d));
             marginsLayout.SetRowSpacing(SectionSpacing);
 
@@ -208,8 +208,8 @@ namespace Quaratia.Main.Settings.Form.Tabs
             var verticalMarginUnitLabel = CreateLabel(LocalText(100310));
 
             var snapLineColorTable = new YTable();
-            snapLineColorTable.SetRows(new[] { GridLength.Auto });
-            snapLineColorTable.SetColumns(new[] { GridLength.Auto, GridLength.Auto });
+            snapLineColorTable.SetRows(new[] { GridSizing.GridSize.Auto });
+            snapLineColorTable.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
             snapLineColorTable.SetSpacing(10d);
 
             var snapLineColorLabel = CreateLabel(LocalText(131302));

@@ -7,6 +7,7 @@ using Quaratia.Shared.Model2.Entities;
 using Quaratia.Shared.Model2.Geometry.Rendering;
 using Quaratia.Shared.Model2.Geometry.Rendering.IR;
 using UI.Forms.Main.Tabs.WindowlessControls;
+using Quaratia.Localization;
 
 namespace UI.Forms.Main.Tabs.WidgetContexts
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using Quaratia.Localization;
 
 namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
 {
@@ -176,7 +177,7 @@ namespace Quaratia.Core.MainApp.Helpers.Cursor.Select
                 return;
             }
 
-            var oSelectedText = Localization.Translate("Layers");
+            var oSelectedText = Localizer.Translate("Layers");
             var so = new SelectionParams
             {
                 Title = oSelectedText,

@@ -10,6 +10,7 @@ using Quaratia.Platform.Diagram;
 using Quaratia.Platform.GraphicsExtentions;
 using Quaratia.Platform.UserInterface.Controls;
 using Quaratia.Services;
+using V0H;
 
 namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 {

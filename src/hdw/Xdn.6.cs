@@ -1,0 +1,325 @@
+using System;
+using System.Collections.Generic;
+
+namespace hdw
+{
+    /// <summary>
+    /// The members the other parts of the client (and its callers) use under build C's names. Where
+    /// Xdn.cs already declares the state under a descriptive name, the build C name reads and writes
+    /// that field; the history members lead to the undo/redo part (DiagramEditActionHistory.cs), whose
+    /// build A twins are MsA's nLeF, fLes, gHZ, hLeL, U9L, g9O, T9G and N93.
+    /// </summary>
+    public abstract partial class Xdn : Ppf.opO
+    {
+        private readonly rVz.qVm VaY = new rVz.qVm();
+        private readonly rVz.qVm yaf = new rVz.qVm();
+        private readonly rVz.qVm beforeOpenHandlers = new rVz.qVm();
+        private readonly rVz.qVm capabilitiesChangedHandlers = new rVz.qVm();
+        private readonly rVz.qVm nameManagerChangedHandlers = new rVz.qVm();
+        private readonly rVz.qVm projectClosedHandlers = new rVz.qVm();
+        private readonly rVz.qVm messageChangedHandlers = new rVz.qVm();
+        private bool uiG;
+        private bool ViE;
+        private bool cil;
+        private bool Rix;
+        private bool vik;
+        private bool Ai3;
+        private bool Ci1;
+        private bool XiQ;
+
+        /// <summary>
+        /// The package cache of the open project (build A: zTF; readable: the project store).
+        /// </summary>
+        private fzY.AzF iaD
+        {
+            get { return pendingMessages; }
+        }
+
+        /// <summary>
+        /// Packages waiting for release, each with the thread marks of its release requests (build A:
+        /// aTs).
+        /// </summary>
+        private Dictionary<gzw.qzn, string> ha7
+        {
+            get { return commandLabels; }
+        }
+
+        /// <summary>
+        /// Packages edited since the last commit (build A: QjI).
+        /// </summary>
+        private Jr9.brh<gzw.qzn> TiK
+        {
+            get { return pendingCommands; }
+        }
+
+        private Rln.bl0<Guid, List<acV.LcP>> da8
+        {
+            get { return primaryRuntimes; }
+        }
+
+        private Rln.bl0<Guid, List<acV.LcP>> aad
+        {
+            get { return secondaryRuntimes; }
+        }
+
+        private rVz.qVm aiP
+        {
+            get { return auxiliaryHandlers; }
+        }
+
+        /// <summary>
+        /// The current project node (readable: CurrentNode).
+        /// </summary>
+        private pxsC.gxsT Dii
+        {
+            get { return primaryState; }
+            set { primaryState = value; }
+        }
+
+        /// <summary>
+        /// The previous project node (readable: PreviousNode).
+        /// </summary>
+        private pxsC.gxsT Iig
+        {
+            get { return secondaryState; }
+            set { secondaryState = value; }
+        }
+
+        private string ViI
+        {
+            get { return pendingFilePath; }
+            set { pendingFilePath = value; }
+        }
+
+        public IDisposable OR8(bool doClearPrevEdit = true, Lg5.Ogg edit = null)
+        {
+            return BeginHistoryChange(doClearPrevEdit, edit);
+        }
+
+        public IDisposable ARd(Lg5.Ogg edit)
+        {
+            return BeginHistoryChangeFor(edit);
+        }
+
+        /// <summary>
+        /// Same nesting rule as Freeze: a nested call gets null, which callers check before
+        /// disposing.
+        /// </summary>
+        private IDisposable yR9()
+        {
+            return Freeze();
+        }
+
+        public fcl.Dcr qCQ9()
+        {
+            return CaptureState();
+        }
+
+        public bool cCQu()
+        {
+            return IsUndoing;
+        }
+
+        public bool DCQI()
+        {
+            return IsFreezing;
+        }
+
+        public bool XCQZ()
+        {
+            return IsHistorySuspended;
+        }
+
+        private void dxL(bool value)
+        {
+            SetUndoing(value);
+        }
+
+        private void Tah(bool value)
+        {
+            SetFreezing(value);
+        }
+
+        private void nRo()
+        {
+            NotifyHistoryChanged();
+        }
+
+        private List<acV.LcP> fRN(Ipz.apm targetDesign)
+        {
+            return GetRedoStack(targetDesign);
+        }
+
+        private List<acV.LcP> VRc(Ipz.apm targetDesign)
+        {
+            return GetUndoStack(targetDesign);
+        }
+
+        private void wRC()
+        {
+            ClearAllHistory();
+        }
+
+        public void BCQf(Ipz.apm targetDesign, acV.LcP executedChanges)
+        {
+            RecordChanges(targetDesign, executedChanges);
+        }
+
+        /// <summary>
+        /// Drops the undo and redo history of the given designs, as before a replace that rewrites
+        /// them.
+        /// </summary>
+        public void sCAz(IEnumerable<Guid> designIds)
+        {
+            RemoveHistory(designIds);
+        }
+
+        public void UCAX()
+        {
+            MarkCompleted();
+        }
+
+        /// <summary>
+        /// Single-key shortcuts and digit zoom keys are on only when the setting allows them and no
+        /// text editor is active.
+        /// </summary>
+        private bool kaK()
+        {
+            return CanHandleOuterShortcut();
+        }
+
+        /// <summary>
+        /// The open child windows attached to this client (build A: NHN).
+        /// </summary>
+        public vHC.rHT sx1()
+        {
+            return Bridge;
+        }
+
+        /// <summary>
+        /// Shows a tool box container in its own child window at the bounds (build A: SLv5); the
+        /// flag keeps the container's stored location, the offset shifts the bounds back.
+        /// </summary>
+        public void iCve(v7X.A7p container, gxqi.Qxqy bounds, bool restoreLocation = false, global::Geometry.Vector2D offset = default)
+        {
+            ShowPopup(container, bounds, restoreLocation, offset);
+        }
+
+        public double TCvF()
+        {
+            return GetScaleFactor();
+        }
+
+        /// <summary>
+        /// The active reporter (build A: LLnv), null when none is shown.
+        /// </summary>
+        private object sCAv()
+        {
+            return GetReporter();
+        }
+
+        /// <summary>
+        /// Raised after the current project node changes (build A: the event behind ActivateNode).
+        /// </summary>
+        public void yCvh(EventHandler handler)
+        {
+            yaf.Add(handler, true);
+        }
+
+        public void mCvd(EventHandler handler)
+        {
+            yaf.Remove(handler);
+        }
+
+        /// <summary>
+        /// Raised when the active editor page changes (axF).
+        /// </summary>
+        public void gCvO(EventHandler handler)
+        {
+            VaY.Add(handler, true);
+        }
+
+        public void pCv3(EventHandler handler)
+        {
+            VaY.Remove(handler);
+        }
+
+        /// <summary>
+        /// Raised at the start of DCAH, before the outgoing project is released.
+        /// </summary>
+        public void YCvy(EventHandler handler)
+        {
+            beforeOpenHandlers.Add(handler, true);
+        }
+
+        private void XOH(EventArgs e)
+        {
+            beforeOpenHandlers.Raise(this, e);
+        }
+
+        public void UCvk(EventHandler handler)
+        {
+            capabilitiesChangedHandlers.Add(handler, true);
+        }
+
+        public void RCvz(EventHandler handler)
+        {
+            capabilitiesChangedHandlers.Remove(handler);
+        }
+
+        private void qOf(EventArgs e)
+        {
+            capabilitiesChangedHandlers.Raise(this, e);
+        }
+
+        private void IO2(EventArgs e)
+        {
+            nameManagerChangedHandlers.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Raised while the project is torn down (build A: tss).
+        /// </summary>
+        private void zO9(EventArgs e)
+        {
+            projectClosedHandlers.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Raised after every assignment of ViI, changed or not (build A: Cs3).
+        /// </summary>
+        private void uON(EventArgs e)
+        {
+            messageChangedHandlers.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Registers a package in the project's package cache (build A: lsz).
+        /// </summary>
+        private void vRk(gzw.qzn package)
+        {
+            iaD.Kmtb(package.WCEd(), package.PackageId, package);
+        }
+
+        /// <summary>
+        /// Adds to TiK every package reachable from the current project through its open child
+        /// packages (readable: CollectReleasedProjects).
+        /// </summary>
+        private void wRi()
+        {
+            foreach (gzw.qzn package in iaD.fmtH(ux6()))
+            {
+                AddWithChildren(package);
+            }
+        }
+
+        private void AddWithChildren(gzw.qzn package)
+        {
+            TiK.Add(package);
+            foreach (gzw.qzn child in cc.cmi.cnf(package))
+            {
+                AddWithChildren(child);
+            }
+        }
+    }
+}
