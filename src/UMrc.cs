@@ -59,12 +59,12 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 		}
 		private void UpdateBorderCollapsed()
 		{
-			if(tVuE.XVuG.cVuv(eAzo,0.00001))return;
+			if(global::Utilities.Numerics.NumericExtensions.IsZero(eAzo,0.00001))return;
 			if(kAzX==LineStyle.Solid)
 			{borderCollapsed=arcCorners.Count>3^eAzo>0&&IsWedgeTooNarrow(eAzo);}
 		}
 		private IEnumerable<iA8Z.nA8X>BuildPath(double inset=0)
-		{if(tVuE.XVuG.cVuv(inset,0.00001))return pA27(eVaz.mVap.lVD1(PathAdjuster.CreateForStartingList(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
+		{if(global::Utilities.Numerics.NumericExtensions.IsZero(inset,0.00001))return pA27(eVaz.mVap.lVD1(PathAdjuster.CreateForStartingList(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
 		private IEnumerable<iA8Z.nA8X>BuildInsetPath(double displacement)
 		{var inwardDisplacement=displacement;var wedge=wedgeCorners;if(displacement>0&&IsWedgeTooNarrow(displacement))
 			{if(arcCorners.Count<=3)return GetWedgeTriangle();}

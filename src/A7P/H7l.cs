@@ -273,7 +273,7 @@ namespace A7P
         }
 
         void OnTreeSelectionChanged(
-            object sender, S2p.ValueEventArgs<acV.LcP> e)
+            object sender, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e)
         {
             // The selected value is pushed to the client before the context is recomputed, so the
             // context reflects the new selection.

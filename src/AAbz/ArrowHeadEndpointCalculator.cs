@@ -62,7 +62,7 @@ namespace AAbz
             var shortening = iAij(startArrow);
             // Trimming is skipped when the shortening is zero within 1e-05, which avoids splitting
             // a segment at its own endpoint.
-            if (!tVuE.XVuG.cVuv(shortening, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(shortening, 1e-05))
             {
                 shortenedSegments = TrimStart(changedSegments, shortening);
             }
@@ -121,7 +121,7 @@ namespace AAbz
 
             var shortenedSegments = changedSegments;
             var shortening = iAij(endArrow);
-            if (!tVuE.XVuG.cVuv(shortening, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(shortening, 1e-05))
             {
                 shortenedSegments = TrimEnd(changedSegments, shortening, false);
             }
@@ -209,8 +209,8 @@ namespace AAbz
             // give near = 14 and far = 19.
             if (start.XEquals(end))
             {
-                left = tVuE.XVuG.XVu7(start.X) - padding;
-                right = tVuE.XVuG.AVuD(start.X) + padding;
+                left = global::Utilities.Numerics.NumericExtensions.Floor(start.X) - padding;
+                right = global::Utilities.Numerics.NumericExtensions.Ceiling(start.X) + padding;
 
                 var direction = start.Y < end.Y ? 1 : -1;
                 var near = start.Y + direction * firstLength;
@@ -230,13 +230,13 @@ namespace AAbz
                     low = far;
                 }
 
-                top = tVuE.XVuG.XVu7(low) - padding;
-                bottom = tVuE.XVuG.AVuD(high) + padding;
+                top = global::Utilities.Numerics.NumericExtensions.Floor(low) - padding;
+                bottom = global::Utilities.Numerics.NumericExtensions.Ceiling(high) + padding;
             }
             else
             {
-                top = tVuE.XVuG.XVu7(start.Y) - padding;
-                bottom = tVuE.XVuG.AVuD(start.Y) + padding;
+                top = global::Utilities.Numerics.NumericExtensions.Floor(start.Y) - padding;
+                bottom = global::Utilities.Numerics.NumericExtensions.Ceiling(start.Y) + padding;
 
                 var direction = start.X < end.X ? 1 : -1;
                 var near = start.X + direction * firstLength;
@@ -254,8 +254,8 @@ namespace AAbz
                     low = far;
                 }
 
-                left = tVuE.XVuG.XVu7(low) - padding;
-                right = tVuE.XVuG.AVuD(high) + padding;
+                left = global::Utilities.Numerics.NumericExtensions.Floor(low) - padding;
+                right = global::Utilities.Numerics.NumericExtensions.Ceiling(high) + padding;
             }
 
             return new global::Geometry.Rect(left, top, right - left, bottom - top);

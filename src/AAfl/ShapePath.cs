@@ -5,7 +5,7 @@ using ArrowStyle = Quaratia.Platform.ArrowStyle;
 using BoxModel = Quaratia.Platform.BoxModel;
 using Geometry = eAZd.PAZt;
 using IBox = NA5v.GA5f;
-using MathEx = tVuE.XVuG;
+using MathEx = global::Utilities.Numerics.NumericExtensions;
 using Matrix = VAvR.IAvC;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
 using PointD = global::Quaratia.Geometry.Vector2D;
@@ -161,7 +161,7 @@ namespace AAfl
 			// A cross product near zero leaves the general formula dividing by about zero, so that
 			// case takes the fixed-tangent branch instead. Identical points skip this branch and
 			// reach the division directly.
-			if (MathEx.cVuv(cross, 1E-05) && start != end)
+			if (MathEx.IsZero(cross, 1E-05) && start != end)
 			{
 				PointD startTangent = new PointD(startY * 0.56, -startX * 0.56);
 				PointD endTangent = new PointD(-endY * 0.56, endX * 0.56);
@@ -230,7 +230,7 @@ namespace AAfl
 		/// </summary>
 		public static void AlignLine(PointD from, PointD to, double borderWidth, out PointD start, out PointD end)
 		{
-			if (!MathEx.zVuS(borderWidth))
+			if (!MathEx.IsOdd(borderWidth))
 			{
 				start = from;
 				end = to;
@@ -282,8 +282,8 @@ namespace AAfl
 		public void AddOrthogonalLines(PointD[] points, double borderWidth = 0.0)
 		{
 			// Even stroke widths need no shift; odd widths are shifted by half a pixel.
-			double offset = MathEx.cVuv(Thickness.Left % 2.0, 1E-05) ? 0.0 : 0.5;
-			bool alwaysDown = MathEx.MVuh(borderWidth);
+			double offset = MathEx.IsZero(Thickness.Left % 2.0, 1E-05) ? 0.0 : 0.5;
+			bool alwaysDown = MathEx.Is180Degrees(borderWidth);
 			for (int i = 1; i < points.Length; i++)
 			{
 				PointD from = points[i - 1];
@@ -388,14 +388,14 @@ namespace AAfl
 			double rotation = source.Rotation % 360.0;
 			// A value counts as odd when its remainder mod 2 is not near zero. For example, a
 			// height of 3 gives a remainder of 1, so it is odd.
-			bool oddHeight = !MathEx.cVuv(source.Height % 2.0, 1E-05);
-			bool oddHeightA = oddHeight && MathEx.vVud(rotation);
-			bool oddHeightB = oddHeight && MathEx.fVuo(rotation);
-			bool oddWidth = !MathEx.cVuv(source.Width % 2.0, 1E-05);
-			bool oddWidthA = oddWidth && MathEx.vVud(rotation);
-			bool oddWidthB = oddWidth && MathEx.fVuo(rotation);
+			bool oddHeight = !MathEx.IsZero(source.Height % 2.0, 1E-05);
+			bool oddHeightA = oddHeight && MathEx.Is90Degrees(rotation);
+			bool oddHeightB = oddHeight && MathEx.Is270Degrees(rotation);
+			bool oddWidth = !MathEx.IsZero(source.Width % 2.0, 1E-05);
+			bool oddWidthA = oddWidth && MathEx.Is90Degrees(rotation);
+			bool oddWidthB = oddWidth && MathEx.Is270Degrees(rotation);
 			// A negative thickness is handled as an even stroke.
-			bool evenStroke = MathEx.cVuv(thickness % 2.0, 1E-05) || thickness < 0.0;
+			bool evenStroke = MathEx.IsZero(thickness % 2.0, 1E-05) || thickness < 0.0;
 
 			// Branch order matters here: odd width together with odd height is tested before
 			// either one alone. Reordering the branches changes the offset.
@@ -535,7 +535,7 @@ namespace AAfl
 				int mirrored = direction >= 0 ? 0 : 1;
 				// The inset is half of the extra stroke past one pixel. For example, thickness 3
 				// gives an inset of 1 and a shrink of 3.
-				double inset = MathEx.AVuD((thickness - 1.0) / 2.0);
+				double inset = MathEx.Ceiling((thickness - 1.0) / 2.0);
 				alignedLocation = alignedLocation + new PointD(inset * direction - mirrored, inset);
 				double shrink = thickness != 1.0 ? 2.0 * inset + 1.0 : 1.0;
 				alignedGrowth = alignedGrowth - new SizeD(shrink * direction, shrink);
@@ -552,7 +552,7 @@ namespace AAfl
 				}
 				if (thickness > 0.0 && Thickness.Bottom == 0.0)
 				{
-					double half = MathEx.XVu7(thickness / 2.0);
+					double half = MathEx.Floor(thickness / 2.0);
 					alignedGrowth = alignedGrowth + (sweep != TurnDirection.None ? new SizeD(half, 0.0) : new SizeD(0.0, half));
 					logicalGrowth = logicalGrowth + (sweep == TurnDirection.None ? new SizeD(0.0, thickness - 1.0) : new SizeD(thickness - 1.0, 0.0));
 					if (sweep == TurnDirection.Clockwise)
@@ -581,7 +581,7 @@ namespace AAfl
 		{
 			// A nonzero rotation is applied to the box before alignment, so the snapping uses the
 			// rotated box.
-			if (!MathEx.cVuv(rotation, 1E-05))
+			if (!MathEx.IsZero(rotation, 1E-05))
 			{
 				box = box.KFcM(rotation);
 			}
@@ -638,44 +638,44 @@ namespace AAfl
 			RotatedBox rect = (RotatedBox)box;
 			PointD origin;
 			PointD point;
-			if (MathEx.MVuh(rect.Rotation))
+			if (MathEx.Is180Degrees(rect.Rotation))
 			{
 				origin = rect.rFN8();
-				double fractionX = origin.X - MathEx.XVu7(origin.X);
-				double fractionY = origin.Y - MathEx.XVu7(origin.Y);
-				if (MathEx.jVum(rect.Rotation))
+				double fractionX = origin.X - MathEx.Floor(origin.X);
+				double fractionY = origin.Y - MathEx.Floor(origin.Y);
+				if (MathEx.Is0Degrees(rect.Rotation))
 				{
 					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
-					width = (MathEx.AVuD(point.X) - fractionX - rect.rFN8().X) / rect.Width;
+					width = (MathEx.Ceiling(point.X) - fractionX - rect.rFN8().X) / rect.Width;
 					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
-					height = (MathEx.AVuD(point.Y) - fractionY - rect.rFN8().Y) / rect.Height;
+					height = (MathEx.Ceiling(point.Y) - fractionY - rect.rFN8().Y) / rect.Height;
 				}
 				else
 				{
 					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
-					width = (MathEx.XVu7(point.X) + fractionX - rect.rFN8().X) / rect.Width;
+					width = (MathEx.Floor(point.X) + fractionX - rect.rFN8().X) / rect.Width;
 					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
-					height = (MathEx.XVu7(point.Y) + fractionY - rect.rFN8().Y) / rect.Height;
+					height = (MathEx.Floor(point.Y) + fractionY - rect.rFN8().Y) / rect.Height;
 				}
 			}
-			else if (MathEx.vVud(rect.Rotation))
+			else if (MathEx.Is90Degrees(rect.Rotation))
 			{
 				origin = rect.rFN8();
-				double fractionY = Math.Abs(origin.Y - MathEx.XVu7(origin.Y));
-				double fractionX = Math.Abs(origin.X - MathEx.XVu7(origin.X));
-				if (MathEx.fVuo(rect.Rotation))
+				double fractionY = Math.Abs(origin.Y - MathEx.Floor(origin.Y));
+				double fractionX = Math.Abs(origin.X - MathEx.Floor(origin.X));
+				if (MathEx.Is270Degrees(rect.Rotation))
 				{
 					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
-					width = (MathEx.XVu7(point.Y) + fractionY - rect.rFN8().Y) / rect.Width;
+					width = (MathEx.Floor(point.Y) + fractionY - rect.rFN8().Y) / rect.Width;
 					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
-					height = (MathEx.XVu7(point.X) - fractionX - rect.rFN8().X) / rect.Height;
+					height = (MathEx.Floor(point.X) - fractionX - rect.rFN8().X) / rect.Height;
 				}
 				else
 				{
 					point = Geometry.jAS1(rect.rFN8(), rect.lFNJ(), width);
-					width = (MathEx.AVuD(point.Y) - fractionY - rect.rFN8().Y) / rect.Width;
+					width = (MathEx.Ceiling(point.Y) - fractionY - rect.rFN8().Y) / rect.Width;
 					point = Geometry.jAS1(rect.rFN8(), rect.WFNp(), height);
-					height = (MathEx.AVuD(point.X) + fractionX - rect.rFN8().X) / rect.Height;
+					height = (MathEx.Ceiling(point.X) + fractionX - rect.rFN8().X) / rect.Height;
 				}
 			}
 			else
@@ -747,12 +747,12 @@ namespace AAfl
 		private static TurnDirection GetTurnDirection(double rotation)
 		{
 			// The rotation is normalized first, so that 450 matches 90.
-			rotation = MathEx.vVKc(rotation);
-			if (MathEx.bVuf(rotation, 90.0, 1E-05))
+			rotation = MathEx.NormalizeAngle(rotation);
+			if (MathEx.IsNear(rotation, 90.0, 1E-05))
 			{
 				return TurnDirection.Clockwise;
 			}
-			if (MathEx.bVuf(rotation, 270.0, 1E-05))
+			if (MathEx.IsNear(rotation, 270.0, 1E-05))
 			{
 				return TurnDirection.CounterClockwise;
 			}
@@ -764,7 +764,7 @@ namespace AAfl
 			TurnDirection sweep = GetTurnDirection(rotation);
 			// A quarter turn is handled by swapping corners, not by rotating the box. Any other
 			// angle rotates the box itself.
-			if (!MathEx.cVuv(rotation, 1E-05) && sweep == TurnDirection.None)
+			if (!MathEx.IsZero(rotation, 1E-05) && sweep == TurnDirection.None)
 			{
 				box = box.KFcM(rotation);
 			}
@@ -781,7 +781,7 @@ namespace AAfl
 		/// </summary>
 		private void AddCorner(List<PathSegment> target, PointD corner, PointD towardStart, PointD towardEnd, double startRatio, double endRatio)
 		{
-			if (MathEx.cVuv(startRatio, 1E-05) || MathEx.FVuk(startRatio))
+			if (MathEx.IsZero(startRatio, 1E-05) || MathEx.IsNaNOrInfinity(startRatio))
 			{
 				return;
 			}
@@ -798,8 +798,8 @@ namespace AAfl
 		{
 			// Ratios that fail the FVuk check become zero, so the edge then runs the full length
 			// from corner to corner.
-			startRatio = MathEx.FVuk(startRatio) ? 0.0 : startRatio;
-			endRatio = MathEx.FVuk(endRatio) ? 0.0 : endRatio;
+			startRatio = MathEx.IsNaNOrInfinity(startRatio) ? 0.0 : startRatio;
+			endRatio = MathEx.IsNaNOrInfinity(endRatio) ? 0.0 : endRatio;
 			AddLineSegment(target, Geometry.jAS1(from, to, startRatio), Geometry.jAS1(to, from, endRatio));
 		}
 
@@ -1013,7 +1013,7 @@ namespace AAfl
 		public static double RoundToPixel(double value, double limit, double origin, bool preferCeiling = true)
 		{
 			double offset = value - origin;
-			double floor = MathEx.XVu7(offset);
+			double floor = MathEx.Floor(offset);
 			double fraction = offset - floor;
 			if (fraction < 0.1)
 			{
@@ -1023,9 +1023,9 @@ namespace AAfl
 			{
 				return floor + origin + 1.0;
 			}
-			double limitFloor = MathEx.XVu7(limit - origin);
-			bool atOrAboveLimit = floor > limitFloor || MathEx.bVuf(floor, limitFloor, 1E-05);
-			if ((atOrAboveLimit ^ preferCeiling) && !MathEx.bVuf(offset, floor, 1E-05))
+			double limitFloor = MathEx.Floor(limit - origin);
+			bool atOrAboveLimit = floor > limitFloor || MathEx.IsNear(floor, limitFloor, 1E-05);
+			if ((atOrAboveLimit ^ preferCeiling) && !MathEx.IsNear(offset, floor, 1E-05))
 			{
 				return floor + origin + 1.0;
 			}
@@ -1072,7 +1072,7 @@ namespace AAfl
 				PointD end = Geometry.JAZ4(box, 11.0 / box.Width, 12.0 / box.Width);
 				// The bar is extended by half a pixel at each end, so a thin stroke covers its
 				// full length.
-				if (MathEx.zVuS(Thickness.Left))
+				if (MathEx.IsOdd(Thickness.Left))
 				{
 					if (start.XEquals(end))
 					{

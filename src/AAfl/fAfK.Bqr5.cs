@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MathEx = tVuE.XVuG;
+using MathEx = global::Utilities.Numerics.NumericExtensions;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using SizeD = global::Geometry.Size2D;
@@ -76,11 +76,11 @@ namespace AAfl
                         covered[quadrant] = true;
                         if (counterClockwise)
                         {
-                            MathEx.DVKY(4, ref quadrant);
+                            MathEx.DecrementWrap(4, ref quadrant);
                         }
                         else
                         {
-                            MathEx.OVKB(4, ref quadrant);
+                            MathEx.IncrementWrap(4, ref quadrant);
                         }
                     }
                 }

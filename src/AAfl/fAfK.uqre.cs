@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MathEx = tVuE.XVuG;
+using MathEx = global::Utilities.Numerics.NumericExtensions;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using SizeD = global::Geometry.Size2D;
@@ -33,7 +33,7 @@ namespace AAfl
             /// Uses the angles converted by wVuw, so bounds are computed the same way as for
             /// EllipticalArcSegment.
             /// </summary>
-            public override IEnumerable<PointD> GetBoundingPoints() => EllipticalArcSegment.GetArcBounds(MathEx.wVuw(StartAngle), MathEx.wVuw(StartAngle + SweepAngle), SweepAngle < 0.0, new PointD(X + Width * 0.5, Y + Height * 0.5), new SizeD(Width, Height));
+            public override IEnumerable<PointD> GetBoundingPoints() => EllipticalArcSegment.GetArcBounds(MathEx.ToRadians(StartAngle), MathEx.ToRadians(StartAngle + SweepAngle), SweepAngle < 0.0, new PointD(X + Width * 0.5, Y + Height * 0.5), new SizeD(Width, Height));
 
             private PointD GetPointAt(double angle)
             {
@@ -42,7 +42,7 @@ namespace AAfl
                 double radius = Width * 0.5;
                 double centerX = X + radius;
                 double centerY = Y + radius;
-                double radians = MathEx.wVuw(angle);
+                double radians = MathEx.ToRadians(angle);
                 return new PointD(radius * Math.Cos(radians) + centerX, radius * Math.Sin(radians) + centerY);
             }
 

@@ -1,6 +1,6 @@
 using System;
 using KABK;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace AAl4
@@ -22,7 +22,7 @@ namespace AAl4
 		{
 			// Offsets are rounded to two places, matching the 0.01 tolerances used for lookup and
 			// equality.
-			this.offset = XVuG.CVuK(value, 2, MidpointRounding.AwayFromZero);
+			this.offset = NumericExtensions.Round(value, 2, MidpointRounding.AwayFromZero);
 		}
 
 		public fABu Color
@@ -60,7 +60,7 @@ namespace AAl4
 		{
 			// Two stops are equal on the same colour and offsets within 0.01, yet the hash uses
 			// the exact offset, so near-equal stops can hash apart.
-			return DAl5.op_Inequality(other, null) && this.Color == other.Color && XVuG.bVuf(this.yAl2(), other.yAl2(), 0.01);
+			return DAl5.op_Inequality(other, null) && this.Color == other.Color && NumericExtensions.IsNear(this.yAl2(), other.yAl2(), 0.01);
 		}
 
 		public override int GetHashCode()

@@ -5,7 +5,7 @@ using lLQ0;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using YAuI;
 
@@ -51,7 +51,7 @@ namespace AAlH
             attributes[ELQe.ULf1(429358)] = StringExtensions.ToInvariantString(rAli.Y);
             // A value within 0.00001 of zero is treated as absent, so iAuq only runs when EAuY is
             // noticeably nonzero.
-            if (!XVuG.cVuv(EAuY, 0.00001))
+            if (!NumericExtensions.IsZero(EAuY, 0.00001))
             {
                 iAuq(element);
             }

@@ -42,7 +42,7 @@ namespace AHf
 			enabledSwitch = toggle;
 			enabledSwitch.Av6m(OnValueChanged);
 
-			d01.H05 header = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			header.Oshq(new x0g.Y0U[3]
 			{
 				x0g.Y0U.Gst8,

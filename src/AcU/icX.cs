@@ -1,4 +1,4 @@
-using acV;
+using global::MelsaVanLib.Edits;
 using BmV;
 
 namespace AcU;
@@ -6,7 +6,7 @@ namespace AcU;
 /// <summary>
 /// Undoable change to a link's custom flag, drag operations, drop effect and text.
 /// </summary>
-public class icX : LcP
+public class icX : CommandEditBase
 {
     private readonly Lcp.JcW m_link;
     private readonly bool m_oldCustom;

@@ -317,7 +317,7 @@ namespace AdaptiveEditors
         /// </summary>
         private class ImageInput : Grid
         {
-            private readonly HandlerList _imageChangedHandlers;
+            private readonly global::pIyO.SimpleWeakEvent _imageChangedHandlers;
             private readonly ImageView _imagePreview;
 
             public event EventHandler ImageChanged
@@ -346,7 +346,7 @@ namespace AdaptiveEditors
             /// </summary>
             public ImageInput(ImageData? image)
             {
-                _imageChangedHandlers = new HandlerList();
+                _imageChangedHandlers = new global::pIyO.SimpleWeakEvent();
                 SetSpacing(10d);
                 SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
                 SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });

@@ -102,7 +102,7 @@ namespace Af4
                     EditBox().Select(value, Text.Length);
                     // The stored text keeps only the typed prefix, with the caret position capped
                     // at the text length, so the completed tail is not taken as typed input.
-                    qsPw(Text.Substring(0, YUv.eU2.WTBb(value, Text.Length)));
+                    qsPw(Text.Substring(0, global::Shared.Numerics.NumberExtensions.Min(value, Text.Length)));
                 }
             }
             finally
@@ -176,7 +176,7 @@ namespace Af4
             if (Es3C() > 0 && xskC().SsBM() > Es3C())
             {
                 double bottom = xskC().xsBh(Es3C() - 1).Bottom;
-                result.Height = YUv.eU2.STBC(bottom, xskC().Height) + zsKT.Top;
+                result.Height = global::Shared.Numerics.NumberExtensions.Min(bottom, xskC().Height) + zsKT.Top;
             }
             result = FsPz(result);
             editor.Height = result.Height;

@@ -179,6 +179,6 @@ public class Polynomial {
     }
     public bool IsZero() {
         // Zero means every coefficient is within 1e-5 of zero; an empty polynomial counts as zero.
-        return Coeffs.All(coeff => tVuE.XVuG.cVuv(coeff, 1e-5));
+        return Coeffs.All(coeff => global::Utilities.Numerics.NumericExtensions.IsZero(coeff, 1e-5));
     }
 }

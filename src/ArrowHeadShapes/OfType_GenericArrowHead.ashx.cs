@@ -72,7 +72,7 @@ namespace ArrowHeadShapes
             txql tipEdge = new txql(new vxqL(1.0, tipHeight), new vxqL(1.0 - tipWidth, 0.0));
             // With an inset below 1e-05 the plain five-point outline is returned with no edge
             // shifting or intersection.
-            if (YUv.eU2.lTBJ(insetX, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(insetX, 1e-05))
             {
                 List<vxqL> list = new List<vxqL>();
                 list.Add(new vxqL(0.0, 1.0));

@@ -11,7 +11,7 @@ using rVz;
 using TxAs;
 using wxDc;
 using xxHt;
-using YUv;
+using Shared.Numerics;
 
 namespace AxHn
 {
@@ -75,7 +75,7 @@ namespace AxHn
         public bool NmlO(string name, int moveToStep)
         {
             var index = nameIndexMap[name];
-            if (eU2.vTBd(index + moveToStep, 0, types.Count - 1, true))
+            if (NumberExtensions.IsBetween(index + moveToStep, 0, types.Count - 1, true))
             {
                 var target = types[index];
                 types.RemoveAt(index);
@@ -130,7 +130,7 @@ namespace AxHn
         /// <summary>
         /// False for an unknown name, since tmlP gives -1, which is below the range.
         /// </summary>
-        public bool omli(string type) { return eU2.vTBd(tmlP(type), 0, types.Count - 1, true); }
+        public bool omli(string type) { return NumberExtensions.IsBetween(tmlP(type), 0, types.Count - 1, true); }
         public bool Mmlg(Guid propertyNameId) { return types.Any(item => item.BmlX().PropertyNameId == propertyNameId); }
 
         public int tmlP(string type) { return !nameIndexMap.ContainsKey(type) ? -1 : nameIndexMap[type]; }

@@ -7,7 +7,7 @@ using Hxap;
 using nxAg;
 using wxDc;
 using x2q;
-using YUv;
+using Shared.Numerics;
 
 namespace AxQ5
 {
@@ -46,8 +46,8 @@ namespace AxQ5
                 UxQp.AxQW.DmXI(node, FxDB.bJku(80834), ref y);
                 // The first line with a position supplies the owner's location where the owner
                 // left it unset.
-                if (eU2.YTBk(this.owner.rmpw.Location.X)) this.owner.rmpw.Location = new global::Geometry.Vector2D(x, this.owner.rmpw.Location.Y);
-                if (!eU2.YTBk(y) && eU2.YTBk(this.owner.rmpw.Location.Y)) this.owner.rmpw.Location = new global::Geometry.Vector2D(this.owner.rmpw.Location.X, y);
+                if (NumberExtensions.IsNaN(this.owner.rmpw.Location.X)) this.owner.rmpw.Location = new global::Geometry.Vector2D(x, this.owner.rmpw.Location.Y);
+                if (!NumberExtensions.IsNaN(y) && NumberExtensions.IsNaN(this.owner.rmpw.Location.Y)) this.owner.rmpw.Location = new global::Geometry.Vector2D(this.owner.rmpw.Location.X, y);
                 this.MmX6 = x;
                 this.GmXr = y;
                 pxAF.gxAJ parsedFont = null;

@@ -248,7 +248,7 @@ namespace AxShape
         /// </summary>
         public AxLinePen Rotate(double a)
         {
-            if (tVuE.XVuG.yVun(a, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(a, 1e-05))
             {
                 return this;
             }
@@ -280,12 +280,12 @@ namespace AxShape
                 return false;
             }
 
-            if (!tVuE.XVuG.bVuf(a.Width, Width, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(a.Width, Width, 1e-05))
             {
                 return false;
             }
 
-            if (!tVuE.XVuG.bVuf(a.MiterLimit, MiterLimit, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(a.MiterLimit, MiterLimit, 1e-05))
             {
                 return false;
             }
@@ -348,7 +348,7 @@ namespace AxShape
                 return false;
             }
 
-            return tVuE.XVuG.bVuf(((AxLinePen)a).Width, ((AxLinePen)b).Width, 1e-05);
+            return global::Utilities.Numerics.NumericExtensions.IsNear(((AxLinePen)a).Width, ((AxLinePen)b).Width, 1e-05);
         }
 
         /// <summary>
@@ -444,11 +444,11 @@ namespace AxShape
 
             var d = Statistics(a);
 
-            bool f = tVuE.XVuG.cVuv(d.Item1, 1e-05);
+            bool f = global::Utilities.Numerics.NumericExtensions.IsZero(d.Item1, 1e-05);
 
             // Checked before the dash length, so a zero gap gives Solid even when the dash is also
             // zero.
-            if (tVuE.XVuG.cVuv(d.Item2, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(d.Item2, 1e-05))
             {
                 return Quaratia.Platform.LineStyle.Solid;
             }
@@ -486,7 +486,7 @@ namespace AxShape
         public bool IsInvisible()
         {
             // A brush of type oABs.RABF is also invisible when its color satisfies VAd2.
-            if (tVuE.XVuG.cVuv(Width, 1e-05) || Width < 0 || !GetDashPattern().Any())
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(Width, 1e-05) || Width < 0 || !GetDashPattern().Any())
             {
                 return true;
             }

@@ -2,9 +2,9 @@ namespace AyE
 {
 	public class Myh : VnM.jni
 	{
-		protected d01.H05 kMoF;
+		protected global::MelsaVan.Models.Grid.GridTrackSizeList kMoF;
 
-		protected d01.H05 IMoV;
+		protected global::MelsaVan.Models.Grid.GridTrackSizeList IMoV;
 
 		protected VnM.jni uMo2;
 
@@ -106,7 +106,7 @@ namespace AyE
 			linkTextBox.Ls9C(new System.EventHandler(OnLinkTextEntered));
 			Tto.JnPProvider configureButtonView = JbL.sbj.uMGJ(out configureButton);
 			configureButton.osDP(new System.EventHandler<C20.a2t>(OnConfigureClicked));
-			d01.H05 urlRow = new d01.H05(new x0g.Y0U[1] { x0g.Y0U.Gst8 }, new x0g.Y0U[2]
+			global::MelsaVan.Models.Grid.GridTrackSizeList urlRow = new global::MelsaVan.Models.Grid.GridTrackSizeList(new x0g.Y0U[1] { x0g.Y0U.Gst8 }, new x0g.Y0U[2]
 			{
 				x0g.Y0U.usto,
 				x0g.Y0U.Gst8

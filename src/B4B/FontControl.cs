@@ -9,6 +9,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Utils.Collections;
 using V0H;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace B4B
 {

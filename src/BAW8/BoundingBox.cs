@@ -1,7 +1,7 @@
 using dLvA;
 using Size2D = global::Geometry.Size2D;
 using System.Diagnostics;
-using tVuE;
+using Utilities.Numerics;
 
 namespace BAW8
 {
@@ -70,7 +70,7 @@ namespace BAW8
         /// </summary>
         public static bool operator ==(BoundingBox a, BoundingBox b)
         {
-            return XVuG.bVuf(a.Left, b.Left, 1e-05) && XVuG.bVuf(a.Right, b.Right, 1e-05) && XVuG.bVuf(a.Top, b.Top, 1e-05) && XVuG.bVuf(a.Bottom, b.Bottom, 1e-05);
+            return NumericExtensions.IsNear(a.Left, b.Left, 1e-05) && NumericExtensions.IsNear(a.Right, b.Right, 1e-05) && NumericExtensions.IsNear(a.Top, b.Top, 1e-05) && NumericExtensions.IsNear(a.Bottom, b.Bottom, 1e-05);
         }
 
         public static bool operator !=(BoundingBox a, BoundingBox b)

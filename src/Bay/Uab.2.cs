@@ -47,7 +47,7 @@ using gcD;
 using fQd;
 using dxdh;
 using haR;
-using acV;
+using global::MelsaVanLib.Edits;
 
 namespace Bay
 {
@@ -289,15 +289,15 @@ namespace Bay
             bC25(list2);
         }
 
-        private void tt9q(DynamicPanel dynamicPanel, string name, List<sPq<string, WY7.xYQ>> states, List<LcP> extraEdits = null)
+        private void tt9q(DynamicPanel dynamicPanel, string name, List<sPq<string, WY7.xYQ>> states, List<CommandEditBase> extraEdits = null)
         {
             DynamicPanelStatesEdit dynamicPanelStatesEdit = new DynamicPanelStatesEdit(dynamicPanel, name, states, false);
             // Extra edits are grouped with the state edit into one composite, so a single undo
             // reverts both.
-            if (extraEdits != null && Wgh.zgc.PTqx<LcP>(extraEdits))
+            if (extraEdits != null && Wgh.zgc.PTqx<CommandEditBase>(extraEdits))
             {
-                wce compositeEdit = new wce(new LcP[] { dynamicPanelStatesEdit });
-                compositeEdit.Add((IEnumerable<LcP>)extraEdits);
+                wce compositeEdit = new wce(new CommandEditBase[] { dynamicPanelStatesEdit });
+                compositeEdit.Add((IEnumerable<CommandEditBase>)extraEdits);
                 RCQS(compositeEdit);
             }
             else
@@ -409,7 +409,7 @@ namespace Bay
             DynamicPanel dynamicPanel = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(nFk()))[0].gtHj().R0g6();
             List<sPq<string, WY7.xYQ>> list2 = new List<sPq<string, WY7.xYQ>>();
             brh<string> list4 = Wgh.zgc.jTqX<string>(Wgh.zgc.Select<cYx, string>(dynamicPanel.PanelDiagrams, (cYx diagram) => diagram.Name));
-            List<LcP> list3 = new List<LcP>();
+            List<CommandEditBase> list3 = new List<CommandEditBase>();
             foreach (WY7.xYQ item2 in dynamicPanel.PanelStates)
             {
                 list2.Add(new sPq<string, WY7.xYQ>(item2.Name, item2));
@@ -429,7 +429,7 @@ namespace Bay
                 // as the new states.
                 if (dIK != null && dIK.vTXh())
                 {
-                    list3.Add((LcP)lcK.ScS.u0Lf(item2.U0gX(), dIK, null));
+                    list3.Add((CommandEditBase)lcK.ScS.u0Lf(item2.U0gX(), dIK, null));
                 }
                 // Each new name is added to the taken set, so several duplicates made in one pass
                 // never receive the same name.

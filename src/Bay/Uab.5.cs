@@ -6,7 +6,7 @@ namespace Bay
 {
     public partial class Uab : fQd.wQx
     {
-        protected override acV.LcP GCRQ(List<tQX.ElementBase> a, tQX.ElementBase b, int c)
+        protected override global::MelsaVanLib.Edits.CommandEditBase GCRQ(List<tQX.ElementBase> a, tQX.ElementBase b, int c)
         {
             // In this mode the paste position is just the insertion index c, clamped to zero, with
             // no target or cycle checks.
@@ -251,7 +251,7 @@ namespace Bay
             return diagram as zYA.yYH;
         }
 
-        public override void BCRM(acV.LcP a)
+        public override void BCRM(global::MelsaVanLib.Edits.CommandEditBase a)
         {
             RCQS(a);
         }

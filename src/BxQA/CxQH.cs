@@ -217,7 +217,7 @@ namespace BxQA {
             double minY = gradient.mm7P().Y;
             // Coordinates are rounded to two decimals with halves going away from zero, so 0.125
             // becomes 0.13 and -0.125 becomes -0.13.
-            string result = string.Format(wxDc.FxDB.bJku(441944), YUv.eU2.sTBg(x, 2, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(y, 2, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(minX, 2, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(minY, 2, MidpointRounding.AwayFromZero));
+            string result = string.Format(wxDc.FxDB.bJku(441944), global::Shared.Numerics.NumberExtensions.Round(x, 2, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(y, 2, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(minX, 2, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(minY, 2, MidpointRounding.AwayFromZero));
             using (var enumerator = gradient.cm7K().GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     var stop = enumerator.Current;
@@ -259,8 +259,8 @@ namespace BxQA {
                             // Only the first segment writes its start point. Later lines continue
                             // from the previous end point.
                             if (isFirst)
-                                _script.Append(wxDc.FxDB.bJku(441572) + YUv.eU2.sTBg(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
-                            _script.Append(wxDc.FxDB.bJku(441582) + YUv.eU2.sTBg(line.End.X, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
+                                _script.Append(wxDc.FxDB.bJku(441572) + global::Shared.Numerics.NumberExtensions.Round(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
+                            _script.Append(wxDc.FxDB.bJku(441582) + global::Shared.Numerics.NumberExtensions.Round(line.End.X, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
                             break;
                     }
                     // The flag is cleared after any segment, including Close and Ellipse. A line
@@ -302,8 +302,8 @@ namespace BxQA {
                 double controlSin = controlDistance * Math.Sin(startRadians + halfSweep);
                 // Only the first piece of a path's first element starts a new subpath. Every later
                 // piece continues from where the previous one ended.
-                _script.Append(wxDc.FxDB.bJku(1512) + (isFirst && index == 0 ? wxDc.FxDB.bJku(441616) : wxDc.FxDB.bJku(272200)) + wxDc.FxDB.bJku(53636) + YUv.eU2.sTBg(startCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(startSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
-                _script.Append(wxDc.FxDB.bJku(442068) + YUv.eU2.sTBg(controlCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(controlSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(endCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + YUv.eU2.sTBg(endSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
+                _script.Append(wxDc.FxDB.bJku(1512) + (isFirst && index == 0 ? wxDc.FxDB.bJku(441616) : wxDc.FxDB.bJku(272200)) + wxDc.FxDB.bJku(53636) + global::Shared.Numerics.NumberExtensions.Round(startCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(startSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
+                _script.Append(wxDc.FxDB.bJku(442068) + global::Shared.Numerics.NumberExtensions.Round(controlCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(controlSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(endCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(3172) + global::Shared.Numerics.NumberExtensions.Round(endSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + wxDc.FxDB.bJku(22070));
             }
         }
     }

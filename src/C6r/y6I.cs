@@ -15,7 +15,7 @@ using T6e;
 using oP8;
 using UxuM = global::Quaratia.SizeD;
 using SxQx = global::Quaratia.RectD;
-using YUv;
+using Shared.Numerics;
 using Tto;
 using GnV;
 using Qf6;
@@ -24,7 +24,7 @@ using ctw;
 using V0H;
 using VnM;
 using tvx;
-using d01;
+using global::MelsaVan.Models.Grid;
 using nfy;
 using VnI;
 using YgM;
@@ -93,11 +93,11 @@ public class y6I : k4c {
         /// button bar sits at the bottom of the root grid.
         /// </summary>
         private void BuildLayout() {
-            H05 root = new H05();
+            GridTrackSizeList root = new GridTrackSizeList();
             root.Oshq(new Y0U[] {Y0U.usto});
             root.nshJ(new Y0U[] {Y0U.Gst8, Y0U.usto, Y0U.Gst8, Y0U.Gst8});
 
-            H05 sizer = new H05();
+            GridTrackSizeList sizer = new GridTrackSizeList();
             sizer.Oshq(new Y0U[] {Y0U.Gst8, Y0U.usto});
             sizer.nshJ(new Y0U[] {Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8});
             sizer.cshi(25d);
@@ -230,7 +230,7 @@ public class y6I : k4c {
                 sizer.ks7M(new JnP[] {label, slicer});
             }
 
-            H05 buttonBar = new H05();
+            GridTrackSizeList buttonBar = new GridTrackSizeList();
             buttonBar.Oshq(new Y0U[] {Y0U.Gst8, Y0U.usto});
             buttonBar.nshJ(new Y0U[] {Y0U.Gst8});
             buttonBar.XsoH(new SxQx(15d));
@@ -277,8 +277,8 @@ public class y6I : k4c {
             double scale = IsMetric ? 25.4 : 1d;
             double width = this.leftTextBox.Value + this.rightTextBox.Value + scale;
             double height = this.topTextBox.Value + this.bottomTextBox.Value + scale;
-            this.widthTextBox.Value = eU2.CTBl(this.widthTextBox.Value, width);
-            this.heightTextBox.Value = eU2.CTBl(this.heightTextBox.Value, height);
+            this.widthTextBox.Value = NumberExtensions.Max(this.widthTextBox.Value, width);
+            this.heightTextBox.Value = NumberExtensions.Max(this.heightTextBox.Value, height);
         }
         private bool IsMetric {
             get { return this.units.sskJ() == 1; }
@@ -403,7 +403,7 @@ public class y6I : k4c {
         /// Pixel counts are whole numbers, rounded with halves going away from zero.
         /// </summary>
         private void printCenterWidthTextBox_Validating(object sender, EventArgs e) {
-            this.printCenterWidthTextBox.Text = eU2.sTBg(printCenterWidthTextBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+            this.printCenterWidthTextBox.Text = NumberExtensions.Round(printCenterWidthTextBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
             this.PrintResolutionHeight(false);
         }
         /// <summary>
@@ -411,7 +411,7 @@ public class y6I : k4c {
         /// other edit derives the height from the width.
         /// </summary>
         private void printCenterHeight_Validating(object sender, EventArgs e) {
-            this.printCenterHeightTextBox.Text = eU2.sTBg(printCenterHeightTextBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+            this.printCenterHeightTextBox.Text = NumberExtensions.Round(printCenterHeightTextBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
             this.PrintResolutionHeight(true);
         }
         /// <summary>
@@ -470,10 +470,10 @@ public class y6I : k4c {
         /// </summary>
         private void PrintResolutionHeight(bool fromHeight = false) {
             if (fromHeight) {
-                this.printCenterWidthTextBox.Text = eU2.sTBg(this.printCenterHeightTextBox.Value/this.PrintAreaHeight*this.PrintAreaWidth, 0, MidpointRounding.AwayFromZero).ToString();
+                this.printCenterWidthTextBox.Text = NumberExtensions.Round(this.printCenterHeightTextBox.Value/this.PrintAreaHeight*this.PrintAreaWidth, 0, MidpointRounding.AwayFromZero).ToString();
                 return;
             }
-            this.printCenterHeightTextBox.Text = eU2.sTBg(this.printCenterWidthTextBox.Value/this.PrintAreaWidth*this.PrintAreaHeight, 0, MidpointRounding.AwayFromZero).ToString();
+            this.printCenterHeightTextBox.Text = NumberExtensions.Round(this.printCenterWidthTextBox.Value/this.PrintAreaWidth*this.PrintAreaHeight, 0, MidpointRounding.AwayFromZero).ToString();
         }
         /// <summary>
         /// Custom keeps whatever dimensions are already typed. Any other size overwrites both

@@ -160,7 +160,7 @@ namespace CAed
 		internal dAPE TAeQ(double param, double offset, PVlx orientation)
 		{
 			dAPE result = WAeo(param);
-			if (!tVuE.XVuG.cVuv(offset, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(offset, 1e-05))
 			{
 				result = result * tAeX(offset, param, orientation);
 			}
@@ -199,7 +199,7 @@ namespace CAed
 			EnsurePolynomials();
 			double x = LA0w.fVlg(param);
 			double y = WA0t.fVlg(param);
-			if (!tVuE.XVuG.cVuv(offset, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(offset, 1e-05))
 			{
 				dAPE tangent = iFNH(param);
 				// Normalises the tangent to the offset length, then turns it to the normal, so the
@@ -442,7 +442,7 @@ namespace CAed
 				parameters.AddRange(eVaz.mVap.lVD1<double>(tA0Y().zVlY()));
 			}
 
-			IEnumerable<sVPy.lVPc<double, double>> groups = eVaz.mVap.RV7y<double, double>(parameters, z => tVuE.XVuG.CVuK(z, 10, MidpointRounding.AwayFromZero));
+			IEnumerable<sVPy.lVPc<double, double>> groups = eVaz.mVap.RV7y<double, double>(parameters, z => global::Utilities.Numerics.NumericExtensions.Round(z, 10, MidpointRounding.AwayFromZero));
 			IEnumerable<double> distinct = eVaz.mVap.Select<sVPy.lVPc<double, double>, double>(groups, g => g.Key);
 			return eVaz.mVap.eVCO<double>(eVaz.mVap.vV7r<double, double>(distinct, x => x));
 		}
@@ -495,7 +495,7 @@ namespace CAed
 			sVle.qVln qVln = new sVle.qVln(squaredDistance.YVlN(), granularity / Math.Max(skewX, skewY));
 			qVln.aVlT(lowBound, highBound);
 			qVln.yVlW();
-			double result = tVuE.XVuG.cVuv(lowBound, 1e-05) ? squaredDistance.VVlM()[0] : squaredDistance.fVlg(lowBound);
+			double result = global::Utilities.Numerics.NumericExtensions.IsZero(lowBound, 1e-05) ? squaredDistance.VVlM()[0] : squaredDistance.fVlg(lowBound);
 			soln = lowBound;
 			foreach (double current in qVln.zVlY())
 			{
@@ -616,12 +616,12 @@ namespace CAed
 		/// </summary>
 		internal double eAeC(dAPE point, double suggestedParam, double epsilon = 0.5)
 		{
-			if (tVuE.XVuG.cVuv(suggestedParam, 1e-05) && point == mAJg)
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(suggestedParam, 1e-05) && point == mAJg)
 			{
 				return 0.0;
 			}
 
-			if (tVuE.XVuG.yVun(suggestedParam, 1e-05) && point == SAJr)
+			if (global::Utilities.Numerics.NumericExtensions.IsOne(suggestedParam, 1e-05) && point == SAJr)
 			{
 				return 1.0;
 			}
@@ -690,14 +690,14 @@ namespace CAed
 				{
 					double param = eAeC(p, candidate, 0.5);
 					double distance = (hFNj(param) - p).ManhattanLength();
-					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
+					if (global::Utilities.Numerics.NumericExtensions.IsNaN(result) || distance < bestDistance)
 					{
 						result = param;
 						bestDistance = distance;
 					}
 				}
 
-				if (!tVuE.XVuG.NVua(result))
+				if (!global::Utilities.Numerics.NumericExtensions.IsNaN(result))
 				{
 					return result;
 				}
@@ -706,7 +706,7 @@ namespace CAed
 				{
 					double param = eAeC(p, candidate, 0.5);
 					double distance = (hFNj(param) - p).ManhattanLength();
-					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
+					if (global::Utilities.Numerics.NumericExtensions.IsNaN(result) || distance < bestDistance)
 					{
 						result = param;
 						bestDistance = distance;
@@ -717,7 +717,7 @@ namespace CAed
 				{
 					double param = eAeC(p, candidate, 0.5);
 					double distance = (hFNj(param) - p).ManhattanLength();
-					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
+					if (global::Utilities.Numerics.NumericExtensions.IsNaN(result) || distance < bestDistance)
 					{
 						result = param;
 						bestDistance = distance;
@@ -729,7 +729,7 @@ namespace CAed
 
 			List<double> matching;
 			List<double> roots;
-			if (tVuE.XVuG.cVuv(hint.X, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(hint.X, 1e-05))
 			{
 				UVlR xRoots = new UVlR(xA0d);
 				xRoots.tVlP();
@@ -743,7 +743,7 @@ namespace CAed
 					}
 				}
 			}
-			else if (tVuE.XVuG.cVuv(hint.Y, 1e-05))
+			else if (global::Utilities.Numerics.NumericExtensions.IsZero(hint.Y, 1e-05))
 			{
 				UVlR yRoots = new UVlR(GA0m);
 				yRoots.tVlP();
@@ -811,9 +811,9 @@ namespace CAed
 			if (vAJI)
 			{
 				global::Geometry.Rect bounds = IFNm();
-				flatX = tVuE.XVuG.bVuf(bounds.Width, 0.0, 1e-05);
+				flatX = global::Utilities.Numerics.NumericExtensions.IsNear(bounds.Width, 0.0, 1e-05);
 				bounds = IFNm();
-				flatY = tVuE.XVuG.bVuf(bounds.Height, 0.0, 1e-05);
+				flatY = global::Utilities.Numerics.NumericExtensions.IsNear(bounds.Height, 0.0, 1e-05);
 			}
 
 			if (!flatX)
@@ -856,7 +856,7 @@ namespace CAed
 				return list;
 			}
 
-			if (!tVuE.XVuG.cVuv(num, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(num, 1e-05))
 			{
 				PVlx p = LA0w.aVlV(pickTrail.X);
 				AVl4.GVl5 gVl = new AVl4.GVl5(WA0t.aVlV(pickTrail.Y).KVlI(p.eVly(num2 / num)));
@@ -1127,12 +1127,12 @@ namespace CAed
 				return eVaz.mVap.First<double>(roots);
 			}
 
-			if (tVuE.XVuG.cVuv(q.fVlg(start), 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.fVlg(start), 1e-05))
 			{
 				return start;
 			}
 
-			if (tVuE.XVuG.cVuv(q.fVlg(end), 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(q.fVlg(end), 1e-05))
 			{
 				return end;
 			}
@@ -1326,7 +1326,7 @@ namespace CAed
 
 			aAet rotated = new aAet(rotatedStart, rotation * WA0E, rotation * yA0G, rotatedEnd, 0);
 			global::Geometry.Rect rotatedBounds;
-			if (!tVuE.XVuG.cVuv(sine, 1e-05) && !tVuE.XVuG.cVuv(cosine, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(sine, 1e-05) && !global::Utilities.Numerics.NumericExtensions.IsZero(cosine, 1e-05))
 			{
 				rotatedBounds = rotated.IFNm();
 			}
@@ -1338,7 +1338,7 @@ namespace CAed
 
 			global::Geometry.Rect bounds = IFNm();
 			global::Geometry.Rect axisBounds = bounds.WA5K(true);
-			if (axisBounds.IA4t() < rotatedBounds.IA4t() || tVuE.XVuG.cVuv(length, 1e-05))
+			if (axisBounds.IA4t() < rotatedBounds.IA4t() || global::Utilities.Numerics.NumericExtensions.IsZero(length, 1e-05))
 			{
 				return new FA45.EA4P(axisBounds, 0.0);
 			}
@@ -1457,8 +1457,8 @@ namespace CAed
 
 		internal aAet SA0A(double t0, double t1)
 		{
-			bool startsAtZero = tVuE.XVuG.cVuv(t0, 1e-05);
-			bool endsAtOne = tVuE.XVuG.yVun(t1, 1e-05);
+			bool startsAtZero = global::Utilities.Numerics.NumericExtensions.IsZero(t0, 1e-05);
+			bool endsAtOne = global::Utilities.Numerics.NumericExtensions.IsOne(t1, 1e-05);
 			if (startsAtZero)
 			{
 				if (!endsAtOne)
@@ -1493,7 +1493,7 @@ namespace CAed
 		/// </summary>
 		private double Reparameterize(double begin, double end, double soln)
 		{
-			if (tVuE.XVuG.bVuf(begin, end, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsNear(begin, end, 1e-05))
 			{
 				return begin;
 			}
@@ -1672,7 +1672,7 @@ namespace CAed
 			{
 				// Segments that meet exactly at maxParam are merged, so a single segment straddles
 				// the split.
-				if (tVuE.XVuG.bVuf(list[j].RAWk, maxParam, 1e-05))
+				if (global::Utilities.Numerics.NumericExtensions.IsNear(list[j].RAWk, maxParam, 1e-05))
 				{
 					splitIndex = j;
 					break;

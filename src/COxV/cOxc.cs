@@ -71,7 +71,7 @@ namespace COxV
 					// The typed prefix up to e.Value stays in place and the completed tail is
 					// selected, so further typing replaces only the suggestion.
 					this.InnerTextBox().Select(value, Text.Length);
-					QOxs(Text.Substring(0, tVuE.XVuG.BVuJ(value, Text.Length)));
+					QOxs(Text.Substring(0, global::Utilities.Numerics.NumericExtensions.Min(value, Text.Length)));
 				}
 			}
 		}
@@ -110,7 +110,7 @@ namespace COxV
 				// With more rows than uOgR, the height stops at the bottom edge of the last
 				// allowed row.
 				double bottom = this.sOrR().eUDo(this.uOgR() - 1).Bottom;
-				size.Height = tVuE.XVuG.vVu8(bottom, this.sOrR().Height) + this.VOcY.Top;
+				size.Height = global::Utilities.Numerics.NumericExtensions.Min(bottom, this.sOrR().Height) + this.VOcY.Top;
 			}
 			size = WOrH(size);
 			this.textBox.Height = size.Height;

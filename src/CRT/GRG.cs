@@ -20,7 +20,7 @@ namespace CRT
 		{
 			// Eight children fill a grid of four rows and two columns in order: heading and
 			// message, name label and field, password label and field, spacer and checkbox.
-			var stack = new d01.H05();
+			var stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			stack.Oshq(new[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			stack.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
 			stack.eshP(5);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace CeA {
-	public partial class eeH : d01.H05 {
+	public partial class eeH : global::MelsaVan.Models.Grid.GridTrackSizeList {
 		/// <summary>
 		/// Created once in the constructor and added to the client's components whenever a client
 		/// is set.

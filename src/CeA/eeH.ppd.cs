@@ -79,7 +79,7 @@ namespace CeA {
 					new EventHandler(this.OnSendChanges),
 					new EventHandler(this.OnCheckIn)
 				};
-				HxTf.nxTO[] commands = new HxTf.nxTO[]
+				MelsaVan.Commands.Command[] commands = new MelsaVan.Commands.Command[]
 				{
 					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),
 					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),

@@ -75,14 +75,14 @@ namespace ColorTransforms
       // Brightness is tested with a different helper than saturation and contrast, matching their
       // different neutral values: brightness defaults to 0, and saturation and contrast are set to
       // 1.0 by the constructor.
-      if (!YUv.eU2.lTBJ(this.ColorBrightness, 1E-05) || !YUv.eU2.xTBu(this.ColorSaturation, 1E-05))
+      if (!global::Shared.Numerics.NumberExtensions.IsZero(this.ColorBrightness, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsOne(this.ColorSaturation, 1E-05))
         return true;
-      return !YUv.eU2.xTBu(this.ColorContrast, 1E-05);
+      return !global::Shared.Numerics.NumberExtensions.IsOne(this.ColorContrast, 1E-05);
     }
 
     public bool HasHueRotation()
     {
-      return !YUv.eU2.lTBJ(this.HueRotation, 1E-05);
+      return !global::Shared.Numerics.NumberExtensions.IsZero(this.HueRotation, 1E-05);
     }
 
     public double[][] CreateMatrix()
@@ -115,10 +115,10 @@ namespace ColorTransforms
     public override bool Equals(object obj)
     {
       if (!(obj is ImageColorTransform other) 
-        || !YUv.eU2.MTBB(this.ColorSaturation, other.ColorSaturation, 1E-05) 
-        || (!YUv.eU2.MTBB(this.ColorBrightness, other.ColorBrightness, 1E-05) 
-            || !YUv.eU2.MTBB(this.ColorContrast, other.ColorContrast, 1E-05) 
-            || !YUv.eU2.MTBB(this.HueRotation, other.HueRotation, 1E-05))
+        || !global::Shared.Numerics.NumberExtensions.IsNear(this.ColorSaturation, other.ColorSaturation, 1E-05) 
+        || (!global::Shared.Numerics.NumberExtensions.IsNear(this.ColorBrightness, other.ColorBrightness, 1E-05) 
+            || !global::Shared.Numerics.NumberExtensions.IsNear(this.ColorContrast, other.ColorContrast, 1E-05) 
+            || !global::Shared.Numerics.NumberExtensions.IsNear(this.HueRotation, other.HueRotation, 1E-05))
         )
         return false;
       return this.On == other.On;

@@ -153,12 +153,12 @@ namespace Controls
                 {
                     // On a forced change the value is passed through a helper together with the
                     // text box's two limit getters before it is shown or stored.
-                    value = tVuE.XVuG.lVKg(value, TextBox.KUmJ(), TextBox.mUmz());
+                    value = global::Utilities.Numerics.NumericExtensions.Clamp(value, TextBox.KUmJ(), TextBox.mUmz());
                 }
                 TextBox.Text = EVXj.StringExtensions.ToInvariantString(value);
                 // Comparison is against lastValue, not Value, so a value set through ClearValue
                 // always counts as changed on the next commit.
-                if (tVuE.XVuG.bVuf(lastValue, value, 1e-05) == false)
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(lastValue, value, 1e-05) == false)
                 {
                     TextBox.kUmP(value);
                     lastValue = value;

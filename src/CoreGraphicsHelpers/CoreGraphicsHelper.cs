@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
+using AxColor = global::XrKJ.WrKo;
 using static System.Math;
 
 namespace CoreGraphicsHelpers

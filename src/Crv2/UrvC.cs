@@ -147,6 +147,21 @@ namespace Crv2
       return value != -1;
     }
 
+    /// <summary>
+    /// Closes the handle hF7D or YF7C stored for the path and forgets it. A path with no stored
+    /// handle is left alone; a stored handle that failed to open is only forgotten.
+    /// </summary>
+    public void BF7L(string path)
+    {
+      if (path == null || !this.fileHandles.ContainsKey(path))
+        return;
+      IntPtr handle = this.fileHandles[path];
+      this.fileHandles.Remove(path);
+      long value = handle.ToInt64();
+      if (value != 0L && value != -1L)
+        this.eF7u(handle);
+    }
+
     public bool JF71(string path)
     {
       try

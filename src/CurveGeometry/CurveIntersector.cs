@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using eVaz;
 using hAJm;
 using pA5n = global::Geometry.Rect;
-using tVuE;
+using Utilities.Numerics;
 
 namespace CurveGeometry
 {
@@ -120,10 +120,10 @@ namespace CurveGeometry
             secondStart = SecondCurve.HAef(SecondRange.First, SecondParameter);
             secondEnd = SecondCurve.HAef(SecondRange.BV8v(), SecondParameter);
 
-            XVuG.wVKj(firstStart.X, firstEnd.X, out var from_x_first, out var till_x_first);
-            XVuG.wVKj(firstStart.Y, firstEnd.Y, out var from_y_first, out var till_y_first);
-            XVuG.wVKj(secondStart.X, secondEnd.X, out var from_x_second, out var till_x_second);
-            XVuG.wVKj(secondStart.Y, secondEnd.Y, out var from_y_second, out var till_y_second);
+            NumericExtensions.Order(firstStart.X, firstEnd.X, out var from_x_first, out var till_x_first);
+            NumericExtensions.Order(firstStart.Y, firstEnd.Y, out var from_y_first, out var till_y_first);
+            NumericExtensions.Order(secondStart.X, secondEnd.X, out var from_x_second, out var till_x_second);
+            NumericExtensions.Order(secondStart.Y, secondEnd.Y, out var from_y_second, out var till_y_second);
 
             // If the endpoint extents do not overlap on either axis, no crossing is reported. The
             // test uses chord endpoints only, so a curve that bulges outside its chord's box can
@@ -170,10 +170,10 @@ namespace CurveGeometry
             // A close seed is accepted without refinement only when both of its coordinates pass
             // the 1e-05 checks.
             if (best_length < 0.01
-                && (XVuG.cVuv(start.X, 1e-05) || XVuG.yVun(start.X, 1e-05))
-                && (XVuG.cVuv(start.Y, 1e-05) || XVuG.yVun(start.Y, 1e-05)))
+                && (NumericExtensions.IsZero(start.X, 1e-05) || NumericExtensions.IsOne(start.X, 1e-05))
+                && (NumericExtensions.IsZero(start.Y, 1e-05) || NumericExtensions.IsOne(start.Y, 1e-05)))
                 return start;
-            if (XVuG.cVuv(best_length, 1e-05)) return start;
+            if (NumericExtensions.IsZero(best_length, 1e-05)) return start;
 
             var true_RESULT = Refine(start, best_distance, nEXT_STEP);
             // If the best seed diverges or leaves the ranges, the other eight seeds are tried in
@@ -198,13 +198,13 @@ namespace CurveGeometry
         bool IsInRange(global::Quaratia.Geometry.Vector2D p)
         {
             var inside_x = (p.X >= FirstRange.First && p.X <= FirstRange.BV8v())
-                || XVuG.bVuf(p.X, FirstRange.First, 1e-05)
-                || XVuG.bVuf(p.X, FirstRange.BV8v(), 1e-05);
+                || NumericExtensions.IsNear(p.X, FirstRange.First, 1e-05)
+                || NumericExtensions.IsNear(p.X, FirstRange.BV8v(), 1e-05);
             if (!inside_x) return false;
 
             return (p.Y >= SecondRange.First && p.Y <= SecondRange.BV8v())
-                || XVuG.bVuf(p.Y, SecondRange.First, 1e-05)
-                || XVuG.bVuf(p.Y, SecondRange.BV8v(), 1e-05);
+                || NumericExtensions.IsNear(p.Y, SecondRange.First, 1e-05)
+                || NumericExtensions.IsNear(p.Y, SecondRange.BV8v(), 1e-05);
         }
 
         /// <summary>
@@ -254,13 +254,13 @@ namespace CurveGeometry
         /// </summary>
         bool TrySnapToRange(double x, MV8j.aV89<double, double> range, out double ANS)
         {
-            if (XVuG.bVuf(x, range.First, 0.00001))
+            if (NumericExtensions.IsNear(x, range.First, 0.00001))
             {
                 ANS = range.First;
                 return true;
             }
 
-            if (XVuG.bVuf(x, range.BV8v(), 0.00001))
+            if (NumericExtensions.IsNear(x, range.BV8v(), 0.00001))
             {
                 ANS = range.BV8v();
                 return true;

@@ -85,7 +85,7 @@ namespace CurveIntervals {
                 return true;
             }
 
-            return !tVuE.XVuG.bVuf(Start, Previous.End, 1E-05);
+            return !global::Utilities.Numerics.NumericExtensions.IsNear(Start, Previous.End, 1E-05);
         }
 
         internal bool IsDetachedFromNext() {
@@ -97,7 +97,7 @@ namespace CurveIntervals {
                 return true;
             }
 
-            return !tVuE.XVuG.bVuf(End, Next.Start, 1E-05);
+            return !global::Utilities.Numerics.NumericExtensions.IsNear(End, Next.Start, 1E-05);
         }
 
         /// <summary>
@@ -106,12 +106,12 @@ namespace CurveIntervals {
         /// everything when margin is near zero.
         /// </summary>
         internal CAed.aAet GetExtendedCurve(double margin) {
-            var startFixed = tVuE.XVuG.cVuv(Start, 1E-05);
-            var endFixed = tVuE.XVuG.yVun(End, 1E-05);
+            var startFixed = global::Utilities.Numerics.NumericExtensions.IsZero(Start, 1E-05);
+            var endFixed = global::Utilities.Numerics.NumericExtensions.IsOne(End, 1E-05);
             var start = Start;
             var end = End;
 
-            if (!tVuE.XVuG.cVuv(margin, 1E-05)) {
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(margin, 1E-05)) {
                 if (!startFixed) {
                     start = System.Math.Max(0.0, start - (margin / Curve.iFNH(start).ManhattanLength()));
                 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using vxqL = global::Geometry.Vector2D;
 using YgM;
-using YUv;
+using Shared.Numerics;
 using Wgh;
 
 namespace CxA6
@@ -137,7 +137,7 @@ namespace CxA6
 			{
 				return false;
 			}
-			eU2.OTBz(nodes.Count, ref index);
+			NumberExtensions.IncrementWrap(nodes.Count, ref index);
 			node = nodes[index];
 			return node.dmDA();
 		}

@@ -5,7 +5,7 @@ using nxAg;
 using Wgh;
 using vxqL = global::Geometry.Vector2D;
 using SxqS;
-using YUv;
+using Shared.Numerics;
 
 using yxAb;
 
@@ -119,9 +119,9 @@ namespace CxAe
 
             // Width and height match within 1e-05 rather than exactly, so nearly equal sizes still
             // compare equal.
-            if (!eU2.MTBB(this.km7k().Width, shapeBase.km7k().Width, 1e-05))
+            if (!NumberExtensions.IsNear(this.km7k().Width, shapeBase.km7k().Width, 1e-05))
                 return false;
-            return eU2.MTBB(this.km7k().Height, shapeBase.km7k().Height, 1e-05);
+            return NumberExtensions.IsNear(this.km7k().Height, shapeBase.km7k().Height, 1e-05);
         }
 
         /// <summary>

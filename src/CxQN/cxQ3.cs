@@ -55,7 +55,7 @@ namespace CxQN
 
             // The extra step is skipped only when WmpP is within 1E-05 of one, the tolerance
             // guarding against rounding noise.
-            if (!YUv.eU2.lTBJ(base.WmpP, 1E-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(base.WmpP, 1E-05))
             {
                 this.ympB(element);
             }

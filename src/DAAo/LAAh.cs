@@ -35,7 +35,7 @@ namespace DAAo {
         /// </summary>
         public pA5n zAAf(double top, double offset, double height = 100) {
             if (IndentLevel != 0) {
-                return (pA5n)new System.ValueTuple<double, double, double, double>(-40, top, 40 + (float)XAAS() - tVuE.XVuG.CVuK(offset / 2d, 0, MidpointRounding.AwayFromZero), height);
+                return (pA5n)new System.ValueTuple<double, double, double, double>(-40, top, 40 + (float)XAAS() - global::Utilities.Numerics.NumericExtensions.Round(offset / 2d, 0, MidpointRounding.AwayFromZero), height);
             }
             return pA5n.Empty;
         }

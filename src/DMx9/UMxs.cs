@@ -238,7 +238,7 @@ internal class UMxs : CA2X.YA2W {
         // The check only applies when the inset is positive and not near zero. A point beyond the
         // box padded by one inset on each side means the inward offset overshot, for example on a
         // shape too small for the inset. In that case no segments are drawn.
-        if (tVuE.XVuG.cVuv(inset, 0.00001) == false && inset > 0) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001) == false && inset > 0) {
             foreach (global::Quaratia.Geometry.Vector2D _point in _pointList) {
                 if (_point.X < (-_insetX) || 1 + _insetX < _point.X || _point.Y < (-_insetY) || 1 + _insetY < _point.Y) {
                     return new List<iA8Z.nA8X>();
@@ -254,7 +254,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetTrianglePoints(object bounds, double inset, bool swapAxes) {
         // With a near-zero inset, the static template is returned without any arithmetic.
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             return GMxo;
         }
 
@@ -375,7 +375,7 @@ internal class UMxs : CA2X.YA2W {
 
         _starPoints = OMxj(5);
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             return _starPoints;
         }
 
@@ -400,12 +400,12 @@ internal class UMxs : CA2X.YA2W {
 
         // The defaults are replaced only when an arm value differs from 0.37 by more than the
         // tolerance.
-        if (tVuE.XVuG.bVuf(armX, 0.37, 0.00001) == false) {
+        if (global::Utilities.Numerics.NumericExtensions.IsNear(armX, 0.37, 0.00001) == false) {
             _left = armX;
             _right = 1 - armX;
         }
 
-        if (tVuE.XVuG.bVuf(armY, 0.37, 0.00001) == false) {
+        if (global::Utilities.Numerics.NumericExtensions.IsNear(armY, 0.37, 0.00001) == false) {
             _top = armY;
             _bottom = 1 - armY;
         }
@@ -427,7 +427,7 @@ internal class UMxs : CA2X.YA2W {
 
         List<global::Quaratia.Geometry.Vector2D> _crossPoints = _result;
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             return _crossPoints;
         }
 
@@ -483,7 +483,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetLeftArrowPoints(double arrowX, double stemY, double insetX = 0.0, double insetY = 0.0) {
         // Only insetX is tested for zero. insetY is then assumed to be zero as well.
-        if (tVuE.XVuG.cVuv(insetX, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(insetX, 0.00001)) {
             double _stemBottom = 1 - stemY;
 
             List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
@@ -562,7 +562,7 @@ internal class UMxs : CA2X.YA2W {
         }
 
         // As with the single arrow, a zero insetX returns the plain outline.
-        if (tVuE.XVuG.cVuv(insetX, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(insetX, 0.00001)) {
             double _stemBottom = 1 - _stemY;
 
             List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
@@ -674,7 +674,7 @@ internal class UMxs : CA2X.YA2W {
     // UMxs.GetRightTrianglePoints
     //------------------------------------------------------------------------------
     private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetRightTrianglePoints(object bounds, double inset = 0) {
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             return eMxQ;
         }
 
@@ -711,7 +711,7 @@ internal class UMxs : CA2X.YA2W {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
         double _cornerY = CA2X.YA2W.cApE(((NA5v.GA5f)bounds).mFcV(), ratio);
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             double _farX = 1 - _cornerX;
             double _farY = 1 - _cornerY;
 
@@ -768,7 +768,7 @@ internal class UMxs : CA2X.YA2W {
     // UMxs.GetDiamondPoints
     //------------------------------------------------------------------------------
     private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetDiamondPoints(object bounds, double inset = 0) {
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             return VMxf;
         }
 
@@ -801,7 +801,7 @@ internal class UMxs : CA2X.YA2W {
     internal static IEnumerable<global::Quaratia.Geometry.Vector2D> eMxd(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
             _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
@@ -841,7 +841,7 @@ internal class UMxs : CA2X.YA2W {
     internal static IEnumerable<global::Quaratia.Geometry.Vector2D> jMxm(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
             _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
@@ -886,7 +886,7 @@ internal class UMxs : CA2X.YA2W {
     internal static IEnumerable<global::Quaratia.Geometry.Vector2D> kMxh(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
-        if (tVuE.XVuG.cVuv(inset, 0.00001)) {
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(inset, 0.00001)) {
             List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
             _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));

@@ -652,7 +652,7 @@ namespace DceS
 				// When the measured height equals the stored height within 0.00001, the base
 				// behaviour runs. Otherwise the row height is written inside the acdM scope.
 				var height = SVYy.ky8m(_Index);
-				if (tVuE.XVuG.bVuf(height, SVYy.RowHeights.ElementAt(_Index), 0.00001))
+				if (global::Utilities.Numerics.NumericExtensions.IsNear(height, SVYy.RowHeights.ElementAt(_Index), 0.00001))
 					return base.JLke();
 				using (acdM(true))
 				{
@@ -1131,10 +1131,10 @@ namespace DceS
 						// The top half of a row maps to the gap above it and the bottom half to
 						// the gap below. Example: with heights 20 and 30, an offset of 5 gives 0,
 						// 15 gives 1, 40 gives 2, and anything past 50 gives -1.
-						if (tVuE.XVuG.WVKx(offset, position, position + (height / 2.0), true))
+						if (global::Utilities.Numerics.NumericExtensions.IsBetween(offset, position, position + (height / 2.0), true))
 							return row;
 
-						if (tVuE.XVuG.WVKx(offset, position + (height / 2.0), position + height, true))
+						if (global::Utilities.Numerics.NumericExtensions.IsBetween(offset, position + (height / 2.0), position + height, true))
 							return row + 1;
 
 						position += height;
@@ -1150,10 +1150,10 @@ namespace DceS
 				{
 					double width = widths[column];
 
-					if (tVuE.XVuG.WVKx(offset, position, position + (width / 2.0), true))
+					if (global::Utilities.Numerics.NumericExtensions.IsBetween(offset, position, position + (width / 2.0), true))
 						return column;
 
-					if (tVuE.XVuG.WVKx(offset, position + (width / 2.0), position + width, true))
+					if (global::Utilities.Numerics.NumericExtensions.IsBetween(offset, position + (width / 2.0), position + width, true))
 						return column + 1;
 
 					position += width;

@@ -4,6 +4,8 @@ using Quaratia.Platform;
 using Editor.Interface;
 using LinkView.OldLineSystem;
 using SharpDX;
+using RectD = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace DefaultViewTable
 {

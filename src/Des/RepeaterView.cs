@@ -2,7 +2,7 @@ using System;
 using wxDc;
 using hVv;
 using SxQx = global::Quaratia.RectD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using GnV;
 using y0m;
 using Tto;
@@ -102,13 +102,13 @@ namespace Des
             h0d.XsoH(new SxQx(9.0, 0.0, 0.0, 0.0));
             Caption = h0d;
             CollapsedLabel = new TextLabel(string.Empty, HtN.Current.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
-            H05 h052 = new H05();
+            GridTrackSizeList h052 = new GridTrackSizeList();
             h052.nshJ(new Y0U[] { Y0U.usto });
             // Margins use the same spacing kind on every side except the third, which differs from
             // the other three.
             h052.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
             h052.Height = 40.0;
-            H05 h2 = h052;
+            GridTrackSizeList h2 = h052;
             v0w icon = new v0w();
             icon.csmg(gvv.LvCe(Hv0.repeater_icon, "", -1.0, true));
             icon.Size = new UxuM(17.0, 13.0);

@@ -5,7 +5,7 @@ using Jm8;
 using RFO;
 using Wgh;
 using YJv;
-using acV;
+using global::MelsaVanLib.Edits;
 using gcD;
 using pJE;
 using ugr;
@@ -41,14 +41,14 @@ namespace DiagramEdits
 				action = value;
 			}
 		}
-		public DiagramActionEdit(tJh diagram, Callback<Pma> action, IEnumerable<LcP> edits)
+		public DiagramActionEdit(tJh diagram, Callback<Pma> action, IEnumerable<CommandEditBase> edits)
 			: base(edits)
 		{
 			Diagram = diagram;
 			Action = action;
 		}
-		public DiagramActionEdit(tJh diagram, Callback<Pma> action, params LcP[] edits)
-			: this(diagram, action, (IEnumerable<LcP>)edits)
+		public DiagramActionEdit(tJh diagram, Callback<Pma> action, params CommandEditBase[] edits)
+			: this(diagram, action, (IEnumerable<CommandEditBase>)edits)
 		{
 		}
 		/// <summary>
@@ -80,8 +80,8 @@ namespace DiagramEdits
 		{
 			if (!recursive)
 			{
-				IEnumerable<LcP> edits = zgc.STue<LcP>(C0Lr(), typeof(DynamicPanelStatesEdit));
-				return zgc.ATqM<LcP, oJ2>(edits, edit => edit.GetObjectsToSelect(false), true);
+				IEnumerable<CommandEditBase> edits = zgc.STue<CommandEditBase>(C0Lr(), typeof(DynamicPanelStatesEdit));
+				return zgc.ATqM<CommandEditBase, oJ2>(edits, edit => edit.GetObjectsToSelect(false), true);
 			}
 			return base.GetObjectsToSelect(true);
 		}

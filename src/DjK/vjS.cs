@@ -14,7 +14,7 @@ namespace DjK
 
         private GnV.JnP _currentPage;
 
-        private d01.H05 _layout;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList _layout;
 
         private V0H.TextLabel _titleLabel;
 
@@ -124,7 +124,7 @@ namespace DjK
         /// </summary>
         private void BuildLayout()
         {
-            _layout = new d01.H05();
+            _layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             _layout.nshJ(new x0g.Y0U[3]
             {
                 x0g.Y0U.bstI(50.0, double.MinValue),
@@ -144,7 +144,7 @@ namespace DjK
                 Font = norratra.HtN.Current.PvN4()
             };
             _descriptionLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            d01.H05 body = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList body = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             body.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
             body.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             fnN.xn3.TsF3<int>(body, G0r.W0I.YstV, 2);

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Jm8;
 using Wgh;
-using acV;
+using global::MelsaVanLib.Edits;
 using pJE;
 using ugr;
 using DiagramEdits;
@@ -16,7 +16,7 @@ namespace DynamicPanelEdits
 	public class DynamicPanelUpdateEdit : DiagramActionEdit
 	{
 		private readonly List<DynamicPanel> dynamicPanels;
-		public DynamicPanelUpdateEdit(IEnumerable<DynamicPanel> panels, tJh diagram, Callback<Pma> action, params LcP[] edits)
+		public DynamicPanelUpdateEdit(IEnumerable<DynamicPanel> panels, tJh diagram, Callback<Pma> action, params CommandEditBase[] edits)
 			: base(diagram, action, edits)
 		{
 			// The panels are stored when the edit is created, so panels added later are not

@@ -123,7 +123,7 @@ namespace EGw
             tbLa.nhfK.hs7F(Quaratia.Platform.BorderStyle.None);
             iWidget.Search = tbLa;
 
-            var searchPanel = new d01.H05();
+            var searchPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             searchPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(1, double.MinValue), x0g.Y0U.Gst8 });
             searchPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             searchPanel.XsoH(new global::Quaratia.RectD(1));

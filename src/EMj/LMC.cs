@@ -20,7 +20,7 @@ namespace EMj
     using LoginDialog = cjE.pjh;
     using LoginPageBase = hAx.QAs;
     using LoginPredicate = YgM.igb<Hvl.kvr, bool>;
-    using MathUtil = YUv.eU2;
+    using MathUtil = global::Shared.Numerics.NumberExtensions;
     using PopupManager = nfA.afH;
     using PushButton = Eff.wfO;
     using Separator = g0M.r0i;
@@ -204,7 +204,7 @@ namespace EMj
                 // Estimates an average width per character and drops as many as the overflow
                 // needs. Example: 250 px wide, 190 px limit, 25 chars gives 10 px per char, so 6
                 // are dropped and 19 are kept before the ellipsis is added.
-                double charWidth = nameLabel.Width / txt.Length; int length = txt.Length - (int)MathUtil.DTBK((nameLabel.Width - maxWidth) / charWidth);
+                double charWidth = nameLabel.Width / txt.Length; int length = txt.Length - (int)MathUtil.Ceiling((nameLabel.Width - maxWidth) / charWidth);
                 nameLabel.Text = TextUtil.Truncate(txt, length, false);
             }
             background.Es7T(nameLabel, true);
@@ -231,7 +231,7 @@ namespace EMj
                 // Same per-character estimate as the name label. The tooltip above is set only for
                 // active logins, so an inactive row shows the cut host with no way to read it in
                 // full.
-                double charWidth = hostLabel.Width / host.Length; int length = host.Length - (int)MathUtil.DTBK((hostLabel.Width - maxWidth) / charWidth);
+                double charWidth = hostLabel.Width / host.Length; int length = host.Length - (int)MathUtil.Ceiling((hostLabel.Width - maxWidth) / charWidth);
                 hostLabel.Text = TextUtil.Truncate(host, length, false);
             }
             if (login.HvQv()) {
@@ -258,7 +258,7 @@ namespace EMj
                 // appended suffix. Example: 300 px label, 200 px limit, 30 chars gives 10 px per
                 // char, so 30 - 10 - 3 = 17 chars are kept. A very long address can make the
                 // length negative, and Substring then throws.
-                emailLabel.Text = email.Substring(0, email.Length - (int)MathUtil.DTBK((emailLabel.Width - maxWidth) / charWidth) - 3) + StringTable.bJku(32214);
+                emailLabel.Text = email.Substring(0, email.Length - (int)MathUtil.Ceiling((emailLabel.Width - maxWidth) / charWidth) - 3) + StringTable.bJku(32214);
             }
             background.Es7T(emailLabel, true);
         }

@@ -5,12 +5,12 @@ namespace ERX
     /// </summary>
     public class pRp : H4h.k4c
 	{
-		private d01.H05 rootPanel;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList rootPanel;
 		private V0H.TextLabel messageLabel;
 
 		private void InitializeComponents()
 		{
-			rootPanel = new d01.H05();
+			rootPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
 			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			{

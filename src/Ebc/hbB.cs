@@ -13,7 +13,7 @@ namespace Ebc
         private P0y.H0b _descriptionBox;
         private Eff.wfO _conditionToggle;
         private Eff.wfO _clearConditionToggle;
-        private d01.H05 _actionPickerPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList _actionPickerPanel;
         private V0H.TextLabel _actionPickerLabel;
         private wfu.Ofq _actionPickerScroll;
         private NTq.VT7 _actionPicker;
@@ -35,13 +35,13 @@ namespace Ebc
         // Methods
         private void InitializeComponent()
         {
-            d01.H05 outerPanel;
-            d01.H05 bodyPanel;
-            d01.H05 treePanel;
-            d01.H05 editorPanel;
-            d01.H05 panel;
+            global::MelsaVan.Models.Grid.GridTrackSizeList outerPanel;
+            global::MelsaVan.Models.Grid.GridTrackSizeList bodyPanel;
+            global::MelsaVan.Models.Grid.GridTrackSizeList treePanel;
+            global::MelsaVan.Models.Grid.GridTrackSizeList editorPanel;
+            global::MelsaVan.Models.Grid.GridTrackSizeList panel;
 
-            panel = new d01.H05();
+            panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
@@ -78,14 +78,14 @@ namespace Ebc
             _clearConditionToggle = clearConditionToggle;
             _clearConditionToggle.osDP(new EventHandler<C20.a2t>(OnClearConditionToggled));
 
-            panel = new d01.H05();
+            panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.IstE(4d, double.MinValue, double.MaxValue), x0g.Y0U.IstE(5d, double.MinValue, double.MaxValue) });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
             panel.eshP(10d);
             bodyPanel = panel;
 
-            panel = new d01.H05();
+            panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(220d, double.MinValue) });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
@@ -106,7 +106,7 @@ namespace Ebc
             _actionPicker = actionPicker;
             _actionPicker.zhTd(new EventHandler<NTq.VT7.mDT>(OnActionPicked));
 
-            panel = new d01.H05();
+            panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
@@ -131,9 +131,9 @@ namespace Ebc
             _actionTree = actionTree;
             _actionTree.nVv(new EventHandler(OnSelectedActionChanged));
             _actionTree.Hhvl(new EventHandler(OnTreeItemsChanged));
-            _actionTree.Et7q(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnTreeEditCommitted));
+            _actionTree.Et7q(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnTreeEditCommitted));
 
-            panel = new d01.H05();
+            panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
@@ -216,7 +216,7 @@ namespace Ebc
             // no longer calls back into a disposed panel.
             _actionTree.SVs(new EventHandler(OnSelectedActionChanged));
             _actionTree.yhvZ(new EventHandler(OnTreeItemsChanged));
-            _actionTree.rt74(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnTreeEditCommitted));
+            _actionTree.rt74(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnTreeEditCommitted));
             base.Dispose();
         }
 
@@ -528,7 +528,7 @@ namespace Ebc
             _editorHost.Content = editor;
         }
 
-        private void OnTreeEditCommitted(object sender, S2p.ValueEventArgs<acV.LcP> e)
+        private void OnTreeEditCommitted(object sender, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e)
         {
             // Edits made in the tree are committed as soon as they are reported.
             e.Value.Commit();

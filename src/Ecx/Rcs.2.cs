@@ -130,7 +130,7 @@ namespace Ecx
 
             // Rotation is handled per compound rectangle only for shapes that pass this shape
             // check and have a rotation the check on rotval accepts.
-            var hackCompoundRotation = vecShape != null && G2e.a2K.IvaA(vecShape.Shape) && !YUv.eU2.gTBv(rotval);
+            var hackCompoundRotation = vecShape != null && G2e.a2K.IvaA(vecShape.Shape) && !global::Shared.Numerics.NumberExtensions.IsAngle0(rotval);
 
             global::Geometry.AffineTransform rotationData = global::Geometry.AffineTransform.Identity();
             List<SxqS.SxqM> allRects = new List<SxqS.SxqM>();

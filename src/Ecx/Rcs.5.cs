@@ -33,7 +33,7 @@ namespace Ecx
 			var useImage = useCompound || shape.NeedsImage(!((cBB.QBo)context).W0cw(), (cBB.QBo)context);
 			// True when the shape kind passes IvaA and the rotation does not pass gTBv. Compound
 			// pieces are then moved into the unrotated frame before their positions are written.
-			var unrotated = vectorShape != null && G2e.a2K.IvaA(vectorShape.Shape) && !YUv.eU2.gTBv(rotation);
+			var unrotated = vectorShape != null && G2e.a2K.IvaA(vectorShape.Shape) && !global::Shared.Numerics.NumberExtensions.IsAngle0(rotation);
 			var elementId = ((cBB.QBo)context).a054(shape);
 			((cBB.QBo)context).F05K(elementId, shape, disabled);
 			using (shape.O0MG(default(IxStyleState), viewToRender, !((cBB.QBo)context).Y0e9().HasValue, true))
@@ -252,7 +252,7 @@ namespace Ecx
 		{
 			GxQJ.NxQk border;
 			var opacity = ((YJv.oJ2)shape).BorderFill.HCxx(out border);
-			if (!YUv.eU2.xTBu(opacity, 0.00001)) ((YJv.oJ2)shape).BorderFill = border;
+			if (!global::Shared.Numerics.NumberExtensions.IsOne(opacity, 0.00001)) ((YJv.oJ2)shape).BorderFill = border;
 			return opacity;
 		}
 		/// <summary>
@@ -296,7 +296,7 @@ namespace Ecx
 		/// </summary>
 		private static void UnrotateCompoundRectangles(double angle, gxqi.Qxqy bounds, ref global::Geometry.AffineTransform matrix, ref List<SxqS.SxqM> rectangles)
 		{
-			var radians = YUv.eU2.yTBy(angle);
+			var radians = global::Shared.Numerics.NumberExtensions.ToRadians(angle);
 			matrix = global::Geometry.Vector2D.CreateRotation(bounds.Center, -Math.Sin(radians), Math.Cos(radians));
 			var sa = new List<SxqS.SxqM>(rectangles);
 			rectangles = new List<SxqS.SxqM>();

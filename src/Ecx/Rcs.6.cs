@@ -76,7 +76,7 @@ namespace Ecx{
             if(panel != null){
                 // Values within 0.00001 of zero count as unrotated, so rounding noise does not
                 // emit a transform origin.
-                if(!YUv.eU2.lTBJ(rotation, 0.00001)){
+                if(!global::Shared.Numerics.NumberExtensions.IsZero(rotation, 0.00001)){
                     gxqi.Qxqy bounds = shape.Rect;
                     bounds = bounds.WWyQ();
                     // The origin is the shape's center relative to the panel's location, so the

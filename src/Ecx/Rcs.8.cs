@@ -8,7 +8,7 @@ using wxDc;
 using wxsG;
 using YJv;
 using YJW;
-using YUv;
+using Shared.Numerics;
 using ugr;
 using Quaratia.Platform;
 using vxqL = global::Geometry.Vector2D;
@@ -105,8 +105,8 @@ namespace Ecx
                         {
                             // Sizes are rounded half away from zero before being written as
                             // integers. For example, 10.5 becomes 11 and 10.4 becomes 10.
-                            int height = (int)eU2.sTBg(itemRect.Height, 0, MidpointRounding.AwayFromZero);
-                            int width = (int)eU2.sTBg(itemRect.Width, 0, MidpointRounding.AwayFromZero);
+                            int height = (int)NumberExtensions.Round(itemRect.Height, 0, MidpointRounding.AwayFromZero);
+                            int width = (int)NumberExtensions.Round(itemRect.Width, 0, MidpointRounding.AwayFromZero);
                             Dictionary<string, string> itemStyle = new Dictionary<string, string>();
                             itemStyle[FxDB.bJku(265912)] = string.Format(FxDB.bJku(322614), width, height);
                             string itemElementId = dBc.N0c6(id, itemNumber);

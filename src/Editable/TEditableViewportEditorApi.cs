@@ -8,6 +8,7 @@ using Drawing;
 using Helper;
 using Utility;
 using ViewInterface;
+using RectD = global::Geometry.Rect;
 
 #endregion
 

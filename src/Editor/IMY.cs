@@ -52,7 +52,7 @@ namespace Editor
                         {
                             // The left edge stops one pixel before the right edge, and may go at
                             // most ten pixels beyond the image's left side.
-                            var left = YUv.eU2.CTBl(YUv.eU2.STBC(imageDrag.X, rect.Right - onePixelX), -tenPixelsX);
+                            var left = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(imageDrag.X, rect.Right - onePixelX), -tenPixelsX);
                             // The right edge stays fixed while the left edge moves, so the width
                             // absorbs the change.
                             var width = rect.Width - left + rect.X;
@@ -62,13 +62,13 @@ namespace Editor
                         // When the sizing rect is narrower than the image, the drag is shifted by
                         // the missing fraction, so that the right edge measures from the image's
                         // right side.
-                        var offsetX = YUv.eU2.MTBB(imageSize.Width, sizingRect.Width, 1e-05)
+                        var offsetX = global::Shared.Numerics.NumberExtensions.IsNear(imageSize.Width, sizingRect.Width, 1e-05)
                             ? 0d
                             : 1d - sizingRect.Width / imageSize.Width;
                         var right = imageDrag.X + offsetX;
                         // The right margin is clamped the same way: the edge stays at least one
                         // pixel right of the left edge and at most ten pixels past the image edge.
-                        var marginX = YUv.eU2.CTBl(YUv.eU2.STBC(1d - right, 1d - rect.X - onePixelX), -tenPixelsX);
+                        var marginX = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(1d - right, 1d - rect.X - onePixelX), -tenPixelsX);
                         rect.Width = 1d - marginX - rect.X;
                         return rect;
                     }
@@ -77,16 +77,16 @@ namespace Editor
                     var onePixelY = 1d / imageSize.Height;
                     if (edge == 0)
                     {
-                        var top = YUv.eU2.CTBl(YUv.eU2.STBC(imageDrag.Y, rect.Bottom - onePixelY), -tenPixelsY);
+                        var top = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(imageDrag.Y, rect.Bottom - onePixelY), -tenPixelsY);
                         var height = rect.Height - top + rect.Y;
                         return new Rect(rect.X, top, rect.Width, height);
                     }
 
-                    var offsetY = YUv.eU2.MTBB(imageSize.Height, sizingRect.Height, 1e-05)
+                    var offsetY = global::Shared.Numerics.NumberExtensions.IsNear(imageSize.Height, sizingRect.Height, 1e-05)
                         ? 0d
                         : 1d - sizingRect.Height / imageSize.Height;
                     var bottom = imageDrag.Y + offsetY;
-                    var marginY = YUv.eU2.CTBl(YUv.eU2.STBC(1d - bottom, 1d - rect.Y - onePixelY), -tenPixelsY);
+                    var marginY = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(1d - bottom, 1d - rect.Y - onePixelY), -tenPixelsY);
                     rect.Height = 1d - marginY - rect.Y;
                     return rect;
                 }
@@ -325,7 +325,7 @@ namespace Editor
                     // Round the zoom down to a multiple of the step, then go one step lower; for
                     // example 0.47 with step 0.1 gives (4 - 1) * 0.1 = 0.3, so zooming always
                     // lands on the step grid.
-                    var smaller = (YUv.eU2.ETB1(zoom / step) - 1.0) * step;
+                    var smaller = (global::Shared.Numerics.NumberExtensions.Floor(zoom / step) - 1.0) * step;
                     // A zoom-out result of 0.01 or less is rejected, and the zoom is left
                     // unchanged while the wheel is still reported as handled.
                     if (smaller <= 0.01)
@@ -338,7 +338,7 @@ namespace Editor
                 {
                     // Round up to the step grid, then go one step higher; for example 2.1 with
                     // step 0.25 gives (9 + 1) * 0.25 = 2.5.
-                    var larger = (YUv.eU2.DTBK(zoom / step) + 1.0) * step;
+                    var larger = (global::Shared.Numerics.NumberExtensions.Ceiling(zoom / step) + 1.0) * step;
                     // A zoom-in result of 100 or more is rejected in the same way, so the zoom
                     // never reaches 100.
                     if (larger >= 100.0)

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using GxQJ;
 using gxqi;
 using kxTj;
-using YUv;
+using Shared.Numerics;
 
 namespace ExuB {
   public class ImageStyle : XxuZ {
@@ -35,7 +35,7 @@ namespace ExuB {
         return false;
       }
 
-      if (!eU2.MTBB(other.Opacity, this.Opacity, 1E-05)) {
+      if (!NumberExtensions.IsNear(other.Opacity, this.Opacity, 1E-05)) {
         return false;
       }
 

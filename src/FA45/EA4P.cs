@@ -191,13 +191,13 @@ namespace FA45 {
 		private void UpdateCorners() {
 			// Exact quarter-turn angles get their own corner routines so the sine, cosine and
 			// corners are exact rather than carrying rounding from Math.Sin and Math.Cos.
-			if (tVuE.XVuG.jVum(Rotation)) {
+			if (global::Utilities.Numerics.NumericExtensions.Is0Degrees(Rotation)) {
 				SetCornersUnrotated();
-			} else if (tVuE.XVuG.vVud(Rotation)) {
+			} else if (global::Utilities.Numerics.NumericExtensions.Is90Degrees(Rotation)) {
 				SetCornersQuarterTurn();
-			} else if (tVuE.XVuG.MVuh(Rotation)) {
+			} else if (global::Utilities.Numerics.NumericExtensions.Is180Degrees(Rotation)) {
 				SetCornersHalfTurn();
-			} else if (tVuE.XVuG.fVuo(Rotation)) {
+			} else if (global::Utilities.Numerics.NumericExtensions.Is270Degrees(Rotation)) {
 				SetCornersThreeQuarterTurn();
 			} else {
 				global::Quaratia.Geometry.Vector2D w;
@@ -206,7 +206,7 @@ namespace FA45 {
 				global::Geometry.Matrix m;
 
 				w = PFcc();
-				o = tVuE.XVuG.wVuw(Rotation);
+				o = global::Utilities.Numerics.NumericExtensions.ToRadians(Rotation);
 				SetSine(Math.Sin(o));
 				SetCosine(Math.Cos(o));
 
@@ -309,7 +309,7 @@ namespace FA45 {
 			// When the cosine is near zero, the sign of the sine picks between 90 and 270. If both
 			// values are near zero, the sine is not positive, so this gives 270 and the
 			// normalization below is never reached.
-			if (tVuE.XVuG.cVuv(cos, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(cos, 1e-05)) {
 				if (sin > 0) {
 					SetCornersQuarterTurn();
 					Rotation = 90;
@@ -320,7 +320,7 @@ namespace FA45 {
 				return;
 			}
 			// When the sine is near zero, the sign of the cosine picks between 0 and 180.
-			if (tVuE.XVuG.cVuv(sin, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(sin, 1e-05)) {
 					if(cos>0) {
 						SetCornersUnrotated();
 						Rotation = 0;
@@ -335,10 +335,10 @@ namespace FA45 {
 			// For example, (3,4) gives d = 25 and m = 5, which yields (0.6, 0.8). A near-zero
 			// vector falls back to no rotation.
 			double d = cos * cos + sin * sin;
-			if (tVuE.XVuG.cVuv(d, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(d, 1e-05)) {
 				cos = 1;
 				sin = 0;
-			} else if (!tVuE.XVuG.yVun(d, 1e-05)) {
+			} else if (!global::Utilities.Numerics.NumericExtensions.IsOne(d, 1e-05)) {
 				double m = Math.Sqrt(d);
 				cos /= m;
 				sin /= m;
@@ -348,7 +348,7 @@ namespace FA45 {
 			SetCosine(cos);
 			// Rotation is derived from the normalized pair, so it agrees with the stored sine and
 			// cosine.
-			Rotation = (tVuE.XVuG.fVut(Math.Atan2(sin, cos)));
+			Rotation = (global::Utilities.Numerics.NumericExtensions.ToDegrees(Math.Atan2(sin, cos)));
 
 			global::Geometry.Matrix zup;
 			zup = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, DFcU(), jFcO());
@@ -379,7 +379,7 @@ namespace FA45 {
 		/// Returns the rectangle itself when the rotation is zero, otherwise a transform of it with that rotation.
 		public static NA5v.GA5f JA8x(global::Geometry.Rect box, double rotation) {
 			// An unrotated request returns the plain rectangle, not a transform.
-			if (tVuE.XVuG.cVuv(rotation, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(rotation, 1e-05))
 				return box;
 			return new EA4P(box, rotation);
 		}
@@ -423,7 +423,7 @@ namespace FA45 {
 			global::Geometry.Rect r;
 			r = UA8i();
 			global::Quaratia.Geometry.Vector2D point;
-			if (tVuE.XVuG.cVuv(Rotation, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(Rotation, 1e-05)) {
 				return r.Contains(a);
 			}
 			point = eAZd.PAZt.FASn(a, PFcc(), -Rotation);
@@ -432,7 +432,7 @@ namespace FA45 {
 
 		/// Returns whether the rectilinear bounding box passed is a subset of the domain rectangle.
 		public bool HFcI(global::Geometry.Rect a) {
-			if (tVuE.XVuG.cVuv(Rotation, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(Rotation, 1e-05)) {
 				return UA8i().HFcI(a);
 			}
 			// A rotated domain contains the box only if the first NAZu test fails and the reversed
@@ -465,7 +465,7 @@ namespace FA45 {
 			lengthSquared = difference.LengthSquared();
 			global::Geometry.Rect movedbounding;
 			// A near-zero segment yields an empty-size rectangle placed at start.
-			if (tVuE.XVuG.cVuv(lengthSquared, 1e-05)) {
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(lengthSquared, 1e-05)) {
 				movedbounding = new global::Geometry.Rect(start, global::Geometry.Size2D.Zero);
 			} else {
 				global::Quaratia.Geometry.Vector2D middle;
@@ -555,7 +555,7 @@ namespace FA45 {
 			get {
 				double[] resultX, resultY;
 				double minY, minX;
-				if (tVuE.XVuG.yVun(Rotation, 1e-05)) {
+				if (global::Utilities.Numerics.NumericExtensions.IsOne(Rotation, 1e-05)) {
 					return UA8i();
 				}
 				// The axis-aligned bounds are the min and max over the four rotated corners.
@@ -604,7 +604,7 @@ namespace FA45 {
 				return false;
 			if (PFcc() != a.PFcc())
 				return false;
-			if (!tVuE.XVuG.bVuf(Rotation, a.Rotation, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsNear(Rotation, a.Rotation, 1e-05))
 				return false;
 			return UA8i() == a.UA8i();
 		}
@@ -629,7 +629,7 @@ namespace FA45 {
 		public void Rotate(double angle) => Reset(UA8i(), Center, Rotation + angle);
 
 		public EA4P KFcM(double a = 0) {
-			if (!tVuE.XVuG.cVuv(a, 1e-05))
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(a, 1e-05))
 				Rotate(a);
 			return this;
 		}
@@ -689,7 +689,7 @@ namespace FA45 {
 		public global::Geometry.Matrix xFcq() {
 			// The inverse is cached and rebuilt only when the rectangle changes, the rotation
 			// moves by more than 1e-05, or JVKE reports the cached matrix.
-			if (UA8i() != inverseRect || !tVuE.XVuG.bVuf(Rotation, inverseRotation, 1e-05) || inverseMatrix.JVKE()) {
+			if (UA8i() != inverseRect || !global::Utilities.Numerics.NumericExtensions.IsNear(Rotation, inverseRotation, 1e-05) || inverseMatrix.JVKE()) {
 				inverseRect = UA8i();
 				inverseRotation = Rotation;
 				inverseMatrix = CreateBasisMatrix().bVKh();
@@ -740,7 +740,7 @@ namespace FA45 {
 		public NA5v.GA5f oFc9(double a) => new EA4P(mFcV() - a, jFcO(), DFcU(), PFcc());
 
 		
-		public static bool yA8A(double a) => tVuE.XVuG.vVud(a) || tVuE.XVuG.MVuh(a) || tVuE.XVuG.jVum(a) || tVuE.XVuG.fVuo(a);
+		public static bool yA8A(double a) => global::Utilities.Numerics.NumericExtensions.Is90Degrees(a) || global::Utilities.Numerics.NumericExtensions.Is180Degrees(a) || global::Utilities.Numerics.NumericExtensions.Is0Degrees(a) || global::Utilities.Numerics.NumericExtensions.Is270Degrees(a);
 
 		
 		public bool YFcA() => yA8A(Rotation);

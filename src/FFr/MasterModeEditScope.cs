@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Quaratia.DocumentModel;
 using Quaratia.Platform.ObjectPersistanceContext;
-using acV;
+using global::MelsaVanLib.Edits;
 using CFP;
 using czA;
 using iFk;
@@ -15,7 +15,7 @@ namespace FFr
 	/// Captures each resolved master's mode at construction, sets Mode on Commit and puts the
 	/// captured mode back on RollBack, but only for the UpdateMasterMode edit type.
 	/// </summary>
-	public class MasterModeEditScope : LcP
+	public class MasterModeEditScope : CommandEditBase
 	{
 		private readonly MasterTreeMapEditType _editType;
 

@@ -70,7 +70,7 @@ namespace FMi
             IyPo(4096);
             // Ayy1 is read once here; Center and cyyl rely on this same snapshot, so it must be
             // set before either runs.
-            Ayy1 = cyyP().xyyB.GetToWindow();
+            Ayy1 = cyyP().xyyB.RChr();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace FNaU
         /// <summary>
         /// Combines the current Height with MLaO(), so an override of MLaO changes this result too.
         /// </summary>
-        public double vNao() => tVuE.XVuG.jVu5(Height, MLaO());
+        public double vNao() => global::Utilities.Numerics.NumericExtensions.Max(Height, MLaO());
         public mtr.Jtx SNaf() => section;
         public void pNav(mtr.Jtx a)
         {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
 
 namespace FRF
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace FZj
 {
-    internal class LZC : d01.H05
+    internal class LZC : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         public readonly GYk.SYN Mapping;
 

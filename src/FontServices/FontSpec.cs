@@ -12,7 +12,7 @@ using eVaz;
 using GOf1;
 using gUig;
 using Size2D = global::Geometry.Size2D;
-using tVuE;
+using Utilities.Numerics;
 using xAlv;
 using xIFu;
 using xV8K;
@@ -166,11 +166,11 @@ namespace FontServices
 		{
 			get
 			{
-				return XVuG.HVKL(Size);
+				return NumericExtensions.PixelsToPoints(Size);
 			}
 			set
 			{
-				Size = XVuG.HVKL(value);
+				Size = NumericExtensions.PixelsToPoints(value);
 			}
 		}
 
@@ -302,7 +302,7 @@ namespace FontServices
 		/// </summary>
 		public static string ScaleTo96String(double value, double dpi)
 		{
-			return XVuG.CVuK(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero).ToString();
+			return NumericExtensions.Round(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero).ToString();
 		}
 
 		/// <summary>
@@ -311,12 +311,12 @@ namespace FontServices
 		/// </summary>
 		public static double ParseAndScaleFrom96(object value, double dpi)
 		{
-			return XVuG.CVuK(double.Parse((string)value) * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
+			return NumericExtensions.Round(double.Parse((string)value) * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
 		}
 
 		public static double ScaleFrom96(double value, double dpi)
 		{
-			return XVuG.CVuK(value * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
+			return NumericExtensions.Round(value * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
 		}
 
 		public static double ScaleSize(double value, double dpi)
@@ -329,7 +329,7 @@ namespace FontServices
 		/// </summary>
 		public static double ScaleTo96(double value, double dpi)
 		{
-			return XVuG.CVuK(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
+			return NumericExtensions.Round(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
 		}
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace FramedShapes
             base.Init(glyph, shape, parentInfo, parentObjectScale, boxModel, drawingOffset, isInteractive, identGenerator);
 
             // Treats rWmt as zero within 1e-05; the inner bounds then equal the full bounds.
-            bool isUnitHeight = YUv.eU2.MTBB(this.rWmt, 0.0, 1e-05);
+            bool isUnitHeight = global::Shared.Numerics.NumberExtensions.IsNear(this.rWmt, 0.0, 1e-05);
             // Non-short-circuit "|" evaluates both operands; either condition alone chooses the
             // inset bounds.
             if (G2e.a2K.TvRF(boxModel) | isUnitHeight)
@@ -49,12 +49,12 @@ namespace FramedShapes
         {
             if (this.wWmy)
             {
-                this.BWvZ(jxqo.yxqY.xWvx(this.hitSegments, this.outerBounds.GetToWindow(), false));
+                this.BWvZ(jxqo.yxqY.xWvx(this.hitSegments, this.outerBounds.RChr(), false));
             }
             lWsr.Add(jxqo.yxqY.GWvQ(PWmM, outlineSegments));
             if (this.WCh6())
             {
-                lWsr.Add(jxqo.yxqY.GWvQ(innerBounds.GetToWindow(), innerSegments));
+                lWsr.Add(jxqo.yxqY.GWvQ(innerBounds.RChr(), innerSegments));
             }
             CWsX.Add(Wgh.zgc.ITqD<mxqK>(jxqo.yxqY.xWvx(outlineSegments, PWmM, false)));
             iWsA = Wgh.zgc.ITqD<List<mxqK>>(Wgh.zgc.Select<List<CxA6.lxAZ>, List<mxqK>>(strokeRuns, ToStrokeRun));

@@ -49,7 +49,7 @@ namespace FxAX
         // angle that makes the axes orthogonal. For example, with a dot product of 0 and a
         // positive difference the angle is 0.
         var ac_2 = System.Math.Atan2(_o * _d * 2.0, _o.LengthSquared() - _d.LengthSquared()) * 0.5; //atan(2ac/(a² - c²))
-        if (YUv.eU2.lTBJ(_o * _d, 0.00001))
+        if (global::Shared.Numerics.NumberExtensions.IsZero(_o * _d, 0.00001))
         {
           return false;
         }

@@ -75,22 +75,22 @@ namespace FxaY
             // DWi6 must be set before serialising, since its TWiH result is added as the child
             // gradient map.
             ele.Add(DWi6.TWiH("ChildGradientMap"));
-            if (!YUv.eU2.YTBk(coefficients[0]))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(coefficients[0]))
             {
                 Nxuv.vxu2.JWRy(ele, "Matte", coefficients[0]);
             }
 
-            if (!YUv.eU2.YTBk(coefficients[1]))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(coefficients[1]))
             {
                 Nxuv.vxu2.JWRy(ele, "Multiply", coefficients[1]);
             }
 
-            if (!YUv.eU2.YTBk(coefficients[2]))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(coefficients[2]))
             {
                 Nxuv.vxu2.JWRy(ele, "Screen", coefficients[2]);
             }
 
-            if (!YUv.eU2.YTBk(coefficients[3]))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(coefficients[3]))
             {
                 Nxuv.vxu2.JWRy(ele, "SourceMatte", coefficients[3]);
             }

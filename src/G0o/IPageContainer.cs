@@ -4,7 +4,7 @@ using Quaratia.Constants;
 
 namespace G0o
 {
-    public abstract partial class IPageContainer<Page_T> : d01.H05 where Page_T : Gnl.Unr, Q0N.D03
+    public abstract partial class IPageContainer<Page_T> : global::MelsaVan.Models.Grid.GridTrackSizeList where Page_T : Gnl.Unr, Q0N.D03
     {
         public IEnumerable<VnM.jni> Children2
         {

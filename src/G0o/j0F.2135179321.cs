@@ -1,5 +1,5 @@
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using fnN;
 using GnV;
 using GOm;
@@ -18,7 +18,7 @@ using Q0N;
 
 namespace G0o
 {
-	public abstract partial class j0F<j0Y> : d01.H05
+	public abstract partial class j0F<j0Y> : global::MelsaVan.Models.Grid.GridTrackSizeList
 		where j0Y : Gnl.Unr, Q0N.D03
 	{
 		protected override void pC1L(GOm.vOw editor)

@@ -8,7 +8,7 @@ using tvx;
 
 namespace G0o
 {
-	public abstract partial class j0F<j0Y> : d01.H05 where j0Y : Gnl.Unr, Q0N.D03
+	public abstract partial class j0F<j0Y> : global::MelsaVan.Models.Grid.GridTrackSizeList where j0Y : Gnl.Unr, Q0N.D03
 	{
 		public System.IDisposable lsM9()
 		{

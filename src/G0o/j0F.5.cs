@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Gnl;
 using Q0N;
 using oP8;
 
 namespace G0o
 {
-    public abstract partial class j0F<j0Y> : H05 where j0Y : Unr, D03
+    public abstract partial class j0F<j0Y> : GridTrackSizeList where j0Y : Unr, D03
     {
         /// <summary>
         /// A cell plus one of its corners; outlines are lists of these, walked in order around a

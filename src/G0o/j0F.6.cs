@@ -1,4 +1,4 @@
-using d01;
+using global::MelsaVan.Models.Grid;
 using Gnl;
 using GnV;
 using oP8;
@@ -15,7 +15,7 @@ using Wgh;
 
 namespace G0o
 {
-	public abstract partial class j0F<j0Y> : H05 where j0Y : Unr, D03
+	public abstract partial class j0F<j0Y> : GridTrackSizeList where j0Y : Unr, D03
 	{
 		public partial class UxCo
 		{

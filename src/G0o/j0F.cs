@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 namespace G0o
 {
-    public abstract partial class j0F<j0Y> : d01.H05 where j0Y : Gnl.Unr, Q0N.D03
+    public abstract partial class j0F<j0Y> : global::MelsaVan.Models.Grid.GridTrackSizeList where j0Y : Gnl.Unr, Q0N.D03
     {
         /// <summary>
         /// Rebuilds the list in comparer order by removing every item and re-adding it sorted. The

@@ -189,7 +189,7 @@ namespace G2L
                 return false;
             // Text, family, weight, style and stretch must match exactly, but size only has to
             // agree within 1E-05, so 12.0 and 12.000005 count as equal.
-            if (!(this.Text == other.Text) || !(this.Family == other.Family) || !YUv.eU2.MTBB(this.Size, other.Size, 1E-05) || this.Weight != other.Weight || this.Style != other.Style || this.Stretch != other.Stretch)
+            if (!(this.Text == other.Text) || !(this.Family == other.Family) || !global::Shared.Numerics.NumberExtensions.IsNear(this.Size, other.Size, 1E-05) || this.Weight != other.Weight || this.Style != other.Style || this.Stretch != other.Stretch)
                 return false;
             // Underline and colour are compared only when compareDecorations is true; Equals
             // passes false, so two runs differing only in underline or colour are equal.

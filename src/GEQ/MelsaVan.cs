@@ -11,7 +11,7 @@ namespace GEQ
 		{
 			this._canMerge = DvI.Yv1.CvK0;
 		}
-		public override acV.LcP Combine(acV.LcP edit)
+		public override global::MelsaVanLib.Edits.CommandEditBase Combine(global::MelsaVanLib.Edits.CommandEditBase edit)
 		{
 			sEA other = edit as sEA;
 			// Absorbing a compatible edit returns this one unchanged, so the undo step keeps the
@@ -169,7 +169,7 @@ namespace wEq
 }
 namespace PEa
 {
-	public class vEu : acV.LcP
+	public class vEu : global::MelsaVanLib.Edits.CommandEditBase
 	{
 		readonly Rxx1.cxx5 _style;
 
@@ -250,7 +250,7 @@ namespace PEa
 }
 namespace MEG
 {
-	public class cE8 : acV.LcP
+	public class cE8 : global::MelsaVanLib.Edits.CommandEditBase
 	{
 		readonly string _oldName;
 
@@ -306,7 +306,7 @@ namespace MEG
 }
 namespace UEC
 {
-	public abstract class NET : acV.LcP
+	public abstract class NET : global::MelsaVanLib.Edits.CommandEditBase
 	{
 		bool _enabled;
 		[SpecialName]

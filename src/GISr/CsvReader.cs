@@ -350,7 +350,7 @@ namespace GISr
                         typedValues = typedValues + string.Format("TypeArg", yIam.VIad.jIah(cell.Type), cell.xIk1()) + "Literal";
                         if (cell.Type == DataType.Image)
                         {
-                            images.Add(lIcW.StreamExtensions.kIcZ(cell.AIkI().SOXM()));
+                            images.Add(lIcW.StreamExtensions.ToByteArray(cell.AIkI().SOXM()));
                             if (!hasFirstImage)
                             {
                                 firstImage = cell.AIkI().SOXM();

@@ -1,5 +1,5 @@
 using System;
-using YUv;
+using Shared.Numerics;
 
 namespace Geometry
 {
@@ -100,12 +100,12 @@ namespace Geometry
 
         public bool HasInvalidComponent()
         {
-            return eU2.vTB3(this.M11()) || eU2.vTB3(this.M12()) || eU2.vTB3(this.M21()) || eU2.vTB3(this.M22()) || eU2.vTB3(this.OffsetX()) || eU2.vTB3(this.OffsetY());
+            return NumberExtensions.IsNaNOrInfinity(this.M11()) || NumberExtensions.IsNaNOrInfinity(this.M12()) || NumberExtensions.IsNaNOrInfinity(this.M21()) || NumberExtensions.IsNaNOrInfinity(this.M22()) || NumberExtensions.IsNaNOrInfinity(this.OffsetX()) || NumberExtensions.IsNaNOrInfinity(this.OffsetY());
         }
 
         public bool IsIdentity()
         {
-            return eU2.xTBu(this.M11(), 1E-05) && eU2.lTBJ(this.M12(), 1E-05) && eU2.lTBJ(this.M21(), 1E-05) && eU2.xTBu(this.M22(), 1E-05) && eU2.lTBJ(this.OffsetX(), 1E-05) && eU2.lTBJ(this.OffsetY(), 1E-05);
+            return NumberExtensions.IsOne(this.M11(), 1E-05) && NumberExtensions.IsZero(this.M12(), 1E-05) && NumberExtensions.IsZero(this.M21(), 1E-05) && NumberExtensions.IsOne(this.M22(), 1E-05) && NumberExtensions.IsZero(this.OffsetX(), 1E-05) && NumberExtensions.IsZero(this.OffsetY(), 1E-05);
         }
 
         public AffineTransform(double a, double b, double c, double d, double e = 0.0, double f = 0.0) : this()
@@ -136,7 +136,7 @@ namespace Geometry
 
         public bool ApproximatelyEquals(AffineTransform other)
         {
-            return eU2.MTBB(this.M11(), other.M11(), 1E-05) && eU2.MTBB(this.M12(), other.M12(), 1E-05) && eU2.MTBB(this.M21(), other.M21(), 1E-05) && eU2.MTBB(this.M22(), other.M22(), 1E-05) && eU2.MTBB(this.OffsetX(), other.OffsetX(), 1E-05) && eU2.MTBB(this.OffsetY(), other.OffsetY(), 1E-05);
+            return NumberExtensions.IsNear(this.M11(), other.M11(), 1E-05) && NumberExtensions.IsNear(this.M12(), other.M12(), 1E-05) && NumberExtensions.IsNear(this.M21(), other.M21(), 1E-05) && NumberExtensions.IsNear(this.M22(), other.M22(), 1E-05) && NumberExtensions.IsNear(this.OffsetX(), other.OffsetX(), 1E-05) && NumberExtensions.IsNear(this.OffsetY(), other.OffsetY(), 1E-05);
         }
 
         public static AffineTransform Translation(double x, double y)
@@ -207,7 +207,7 @@ namespace Geometry
         /// </summary>
         public bool IsSingular(double determinant = double.NaN)
         {
-            if (eU2.YTBk(determinant))
+            if (NumberExtensions.IsNaN(determinant))
             {
                 determinant = this.Determinant();
             }
@@ -215,7 +215,7 @@ namespace Geometry
             // matrices are not flagged. For the identity it is (1+1+0+0)/1e5 = 2e-5.
             double tolerance = (this.M11() * this.M11() + this.M22() * this.M22() + this.M12() * this.M12() + this.M21() * this.M21()) / 100000.0;
             // Both tests must hold, so a determinant of 0.01 or more is never treated as singular.
-            return eU2.lTBJ(determinant, tolerance) && determinant < 0.01;
+            return NumberExtensions.IsZero(determinant, tolerance) && determinant < 0.01;
         }
     }
 }

@@ -63,21 +63,21 @@ public partial struct Matrix {
     /// 有无限大值
     /// </summary>
     public bool HasInfinity() {
-        return tVuE.XVuG.FVuk(M00) ||
-            tVuE.XVuG.FVuk(M01) ||
-            tVuE.XVuG.FVuk(M10) ||
-            tVuE.XVuG.FVuk(M11) ||
-            tVuE.XVuG.FVuk(Dx) ||
-            tVuE.XVuG.FVuk(Dy);
+        return global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(M00) ||
+            global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(M01) ||
+            global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(M10) ||
+            global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(M11) ||
+            global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(Dx) ||
+            global::Utilities.Numerics.NumericExtensions.IsNaNOrInfinity(Dy);
     }
     public bool IsIdentity() {
         return
-            tVuE.XVuG.yVun(M00, 1e-5) &&
-            tVuE.XVuG.cVuv(M01, 1e-5) &&
-            tVuE.XVuG.cVuv(M10, 1e-5) &&
-            tVuE.XVuG.yVun(M11, 1e-5) &&
-            tVuE.XVuG.cVuv(Dx, 1e-5) &&
-            tVuE.XVuG.cVuv(Dy, 1e-5);
+            global::Utilities.Numerics.NumericExtensions.IsOne(M00, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsZero(M01, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsZero(M10, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsOne(M11, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsZero(Dx, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsZero(Dy, 1e-5);
     }
     /// <summary>
     /// 逆时针旋转，theta 是弧度
@@ -95,12 +95,12 @@ public partial struct Matrix {
     }
     public bool NearlyEquals(Matrix a) {
         return
-            tVuE.XVuG.bVuf(M00, a.M00, 1e-5) &&
-            tVuE.XVuG.bVuf(M01, a.M01, 1e-5) &&
-            tVuE.XVuG.bVuf(M10, a.M10, 1e-5) &&
-            tVuE.XVuG.bVuf(M11, a.M11, 1e-5) &&
-            tVuE.XVuG.bVuf(Dx, a.Dx, 1e-5) &&
-            tVuE.XVuG.bVuf(Dy, a.Dy, 1e-5);
+            global::Utilities.Numerics.NumericExtensions.IsNear(M00, a.M00, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsNear(M01, a.M01, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsNear(M10, a.M10, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsNear(M11, a.M11, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsNear(Dx, a.Dx, 1e-5) &&
+            global::Utilities.Numerics.NumericExtensions.IsNear(Dy, a.Dy, 1e-5);
     }
     /// <summary>
     /// 平移矩阵
@@ -170,7 +170,7 @@ public partial struct Matrix {
     /// </summary>
     public bool IsSingular(double determinant = double.NaN) {
         // The NaN default means the caller passed no determinant, so it is computed here.
-        if (tVuE.XVuG.NVua(determinant))
+        if (global::Utilities.Numerics.NumericExtensions.IsNaN(determinant))
             determinant = Determinant();
         // The tolerance scales with the squared size of the linear part; for example a pure scale
         // by 100 gives (100²+100²)/100000 = 0.2.
@@ -182,7 +182,7 @@ public partial struct Matrix {
         // Both conditions must hold, so a determinant at or above 0.01 is never treated as
         // singular, however large the entries are.
         return
-            tVuE.XVuG.cVuv(determinant, cutoff) &&
+            global::Utilities.Numerics.NumericExtensions.IsZero(determinant, cutoff) &&
             determinant < 0.01;
     }
 }

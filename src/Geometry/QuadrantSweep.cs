@@ -86,7 +86,7 @@ namespace Geometry
 	        // Quadrant steps from this sweep's end to the next sweep's start, kept in 0..3. One
 	        // step forward gives a +1 bridge, three steps give a -1 bridge, and zero or two steps
 	        // give null.
-	        int b = tVuE.XVuG.TVKI(a.startQuadrant + 4 - this.endQuadrant, 4);
+	        int b = global::Utilities.Numerics.NumericExtensions.PositiveModulo(a.startQuadrant + 4 - this.endQuadrant, 4);
 	        
 	        if (b == 1)
 	        {

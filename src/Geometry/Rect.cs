@@ -304,9 +304,9 @@ namespace Geometry
         {
             if (both)
             {
-                return tVuE.XVuG.cVuv(Width, 1e-05) && tVuE.XVuG.cVuv(Height, 1e-05);
+                return global::Utilities.Numerics.NumericExtensions.IsZero(Width, 1e-05) && global::Utilities.Numerics.NumericExtensions.IsZero(Height, 1e-05);
             }
-            return tVuE.XVuG.cVuv(Width, 1e-05) || tVuE.XVuG.cVuv(Height, 1e-05);
+            return global::Utilities.Numerics.NumericExtensions.IsZero(Width, 1e-05) || global::Utilities.Numerics.NumericExtensions.IsZero(Height, 1e-05);
         }
         public bool IsZero
         {
@@ -337,7 +337,7 @@ namespace Geometry
         {
             get
             {
-                return tVuE.XVuG.FVuu(X) && tVuE.XVuG.FVuu(Y) && tVuE.XVuG.FVuu(Width) && tVuE.XVuG.FVuu(Height);
+                return global::Utilities.Numerics.NumericExtensions.IsWhole(X) && global::Utilities.Numerics.NumericExtensions.IsWhole(Y) && global::Utilities.Numerics.NumericExtensions.IsWhole(Width) && global::Utilities.Numerics.NumericExtensions.IsWhole(Height);
             }
         }
         public FA45.EA4P ToRotated(double rotation = 0d)
@@ -485,7 +485,7 @@ namespace Geometry
             {
                 // The second argument puts the right edge on bounds.Right. The first keeps the
                 // left edge from passing bounds.X when the rect is wider than bounds.
-                left = tVuE.XVuG.jVu5(bounds.X, bounds.Right - Width);
+                left = global::Utilities.Numerics.NumericExtensions.Max(bounds.X, bounds.Right - Width);
             }
             if (top < bounds.Y)
             {
@@ -493,7 +493,7 @@ namespace Geometry
             }
             else if (Bottom > bounds.Bottom)
             {
-                top = tVuE.XVuG.jVu5(bounds.Y, bounds.Bottom - Height);
+                top = global::Utilities.Numerics.NumericExtensions.Max(bounds.Y, bounds.Bottom - Height);
             }
             return new Rect(left, top, Width, Height);
         }
@@ -516,27 +516,27 @@ namespace Geometry
         /// </summary>
         public Rect ToPixelBounds(bool pad = false)
         {
-            double left = tVuE.XVuG.iVuC(X);
-            double top = tVuE.XVuG.iVuC(Y);
-            double right = tVuE.XVuG.eVuR(Right);
-            double bottom = tVuE.XVuG.eVuR(Bottom);
+            double left = global::Utilities.Numerics.NumericExtensions.TolerantFloor(X);
+            double top = global::Utilities.Numerics.NumericExtensions.TolerantFloor(Y);
+            double right = global::Utilities.Numerics.NumericExtensions.TolerantCeiling(Right);
+            double bottom = global::Utilities.Numerics.NumericExtensions.TolerantCeiling(Bottom);
             // Padding is checked separately for each of the four edges, after rounding. Only edges
             // that pass the zVuS test move one unit outward.
             if (pad)
             {
-                if (tVuE.XVuG.zVuS(left))
+                if (global::Utilities.Numerics.NumericExtensions.IsOdd(left))
                 {
                     left = left - 1d;
                 }
-                if (tVuE.XVuG.zVuS(top))
+                if (global::Utilities.Numerics.NumericExtensions.IsOdd(top))
                 {
                     top = top - 1d;
                 }
-                if (tVuE.XVuG.zVuS(right))
+                if (global::Utilities.Numerics.NumericExtensions.IsOdd(right))
                 {
                     right = right + 1d;
                 }
-                if (tVuE.XVuG.zVuS(bottom))
+                if (global::Utilities.Numerics.NumericExtensions.IsOdd(bottom))
                 {
                     bottom = bottom + 1d;
                 }
@@ -545,15 +545,15 @@ namespace Geometry
         }
         public Rect Round(int digits = 0)
         {
-            return new Rect(tVuE.XVuG.CVuK(X, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Y, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Width, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Height, digits, MidpointRounding.AwayFromZero));
+            return new Rect(global::Utilities.Numerics.NumericExtensions.Round(X, digits, MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(Y, digits, MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(Width, digits, MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(Height, digits, MidpointRounding.AwayFromZero));
         }
         public Rect Quantize(int digits = 0)
         {
-            return new Rect(tVuE.XVuG.rVul(X, digits), tVuE.XVuG.rVul(Y, digits), tVuE.XVuG.rVul(Width, digits), tVuE.XVuG.rVul(Height, digits));
+            return new Rect(global::Utilities.Numerics.NumericExtensions.RoundToDigits(X, digits), global::Utilities.Numerics.NumericExtensions.RoundToDigits(Y, digits), global::Utilities.Numerics.NumericExtensions.RoundToDigits(Width, digits), global::Utilities.Numerics.NumericExtensions.RoundToDigits(Height, digits));
         }
         public Rect Sanitize()
         {
-            return new Rect(tVuE.XVuG.XVu7(X), tVuE.XVuG.XVu7(Y), tVuE.XVuG.XVu7(Width), tVuE.XVuG.XVu7(Height));
+            return new Rect(global::Utilities.Numerics.NumericExtensions.Floor(X), global::Utilities.Numerics.NumericExtensions.Floor(Y), global::Utilities.Numerics.NumericExtensions.Floor(Width), global::Utilities.Numerics.NumericExtensions.Floor(Height));
         }
         public NA5v.GA5f Offset(global::Quaratia.Geometry.Vector2D offset)
         {
@@ -611,22 +611,22 @@ namespace Geometry
         {
             // A rotated shape matches only when its rotation is within 1e-05 of zero. Then its
             // unrotated rect is compared component by component.
-            if (!tVuE.XVuG.bVuf(other.Rotation, 0d, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(other.Rotation, 0d, 1e-05))
             {
                 return false;
             }
             Rect rect = other.mFcV();
-            return tVuE.XVuG.bVuf(X, rect.X, 1e-05)
-                && tVuE.XVuG.bVuf(Y, rect.Y, 1e-05)
-                && tVuE.XVuG.bVuf(Width, rect.Width, 1e-05)
-                && tVuE.XVuG.bVuf(Height, rect.Height, 1e-05);
+            return global::Utilities.Numerics.NumericExtensions.IsNear(X, rect.X, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Y, rect.Y, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Width, rect.Width, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Height, rect.Height, 1e-05);
         }
         public bool Equals(Rect other)
         {
-            return tVuE.XVuG.bVuf(X, other.X, 1e-05)
-                && tVuE.XVuG.bVuf(Y, other.Y, 1e-05)
-                && tVuE.XVuG.bVuf(Width, other.Width, 1e-05)
-                && tVuE.XVuG.bVuf(Height, other.Height, 1e-05);
+            return global::Utilities.Numerics.NumericExtensions.IsNear(X, other.X, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Y, other.Y, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Width, other.Width, 1e-05)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(Height, other.Height, 1e-05);
         }
         /// <summary>
         /// The hash is built from the exact bit values. Rects that are equal within the tolerance
@@ -646,7 +646,7 @@ namespace Geometry
         public bool Contains(global::Quaratia.Geometry.Vector2D point)
         {
             // The trailing true is passed for both axes, so X and Y follow the same boundary rule.
-            return tVuE.XVuG.WVKx(point.X, Left, Right, true) && tVuE.XVuG.WVKx(point.Y, Top, Bottom, true);
+            return global::Utilities.Numerics.NumericExtensions.IsBetween(point.X, Left, Right, true) && global::Utilities.Numerics.NumericExtensions.IsBetween(point.Y, Top, Bottom, true);
         }
         public global::Quaratia.Geometry.Vector2D ToUnit(global::Quaratia.Geometry.Vector2D point)
         {
@@ -709,10 +709,10 @@ namespace Geometry
         /// </summary>
         public Rect Intersection(Rect rect)
         {
-            double left = tVuE.XVuG.jVu5(Left, rect.Left);
-            double top = tVuE.XVuG.jVu5(Top, rect.Top);
-            double width = tVuE.XVuG.vVu8(Right, rect.Right) - left;
-            double height = tVuE.XVuG.vVu8(Bottom, rect.Bottom) - top;
+            double left = global::Utilities.Numerics.NumericExtensions.Max(Left, rect.Left);
+            double top = global::Utilities.Numerics.NumericExtensions.Max(Top, rect.Top);
+            double width = global::Utilities.Numerics.NumericExtensions.Min(Right, rect.Right) - left;
+            double height = global::Utilities.Numerics.NumericExtensions.Min(Bottom, rect.Bottom) - top;
             if (width >= 0d && height >= 0d)
             {
                 return new Rect(left, top, width, height);
@@ -761,24 +761,24 @@ namespace Geometry
             {
                 return true;
             }
-            if (tVuE.XVuG.bVuf(end1, start1, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(end1, start1, 1e-05))
             {
-                if (tVuE.XVuG.bVuf(end1, start2, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(end1, start2, 1e-05))
                 {
                     return true;
                 }
-                if (tVuE.XVuG.bVuf(end1, end2, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(end1, end2, 1e-05))
                 {
                     return true;
                 }
             }
-            if (tVuE.XVuG.bVuf(end2, start2, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(end2, start2, 1e-05))
             {
-                if (tVuE.XVuG.bVuf(end2, start1, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(end2, start1, 1e-05))
                 {
                     return true;
                 }
-                return tVuE.XVuG.bVuf(end2, end1, 1e-05);
+                return global::Utilities.Numerics.NumericExtensions.IsNear(end2, end1, 1e-05);
             }
             return false;
         }
@@ -832,7 +832,7 @@ namespace Geometry
             // A nearly vertical or horizontal segment would divide by about zero, so a fixed
             // parameter is used instead once the endpoint is known to be within range on that
             // axis.
-            if (tVuE.XVuG.cVuv(dx, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(dx, 1e-05))
             {
                 if (startLeft | startRight)
                 {
@@ -863,8 +863,8 @@ namespace Geometry
                 y1 = (Left - start.Y) / dy;
                 y2 = (Right - start.Y) / dy;
             }
-            tVuE.XVuG.wVKj(y1, y2, out double yMin, out double yMax);
-            tVuE.XVuG.wVKj(x1, x2, out double xMin, out double xMax);
+            global::Utilities.Numerics.NumericExtensions.Order(y1, y2, out double yMin, out double yMax);
+            global::Utilities.Numerics.NumericExtensions.Order(x1, x2, out double xMin, out double xMax);
             return RangesOverlap(yMax, yMin, xMax, xMin);
         }
         public Rect MapUnitRect(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D extent)
@@ -881,19 +881,19 @@ namespace Geometry
         public Position GetMatchingEdges(Rect other, double tolerance = 0.0001)
         {
             Position edges = Position.None;
-            if (tVuE.XVuG.bVuf(Left, other.Left, tolerance))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(Left, other.Left, tolerance))
             {
                 edges = edges | Position.Left;
             }
-            if (tVuE.XVuG.bVuf(Right, other.Right, tolerance))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(Right, other.Right, tolerance))
             {
                 edges = edges | Position.Right;
             }
-            if (tVuE.XVuG.bVuf(Top, other.Top, tolerance))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(Top, other.Top, tolerance))
             {
                 edges = edges | Position.Top;
             }
-            if (tVuE.XVuG.bVuf(Bottom, other.Bottom, tolerance))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(Bottom, other.Bottom, tolerance))
             {
                 edges = edges | Position.Bottom;
             }

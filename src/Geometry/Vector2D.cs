@@ -7,7 +7,7 @@ using G2e;
 using gxqi;
 using uUy = global::MelsaVan.StringExtensions;
 using xxq6;
-using YUv;
+using Shared.Numerics;
 
 namespace Geometry
 {
@@ -160,7 +160,7 @@ namespace Geometry
 
 		public qxqZ ToPolar()
 		{
-			if (eU2.lTBJ(X, 1E-05) && eU2.lTBJ(Y, 1E-05))
+			if (NumberExtensions.IsZero(X, 1E-05) && NumberExtensions.IsZero(Y, 1E-05))
 			{
 				return qxqZ.TWMZ();
 			}
@@ -185,7 +185,7 @@ namespace Geometry
 
 		public Vector2D Round(int digits = 0, MidpointRounding mode = MidpointRounding.AwayFromZero)
 		{
-			return new Vector2D(eU2.sTBg(X, digits, mode), eU2.sTBg(Y, digits, mode));
+			return new Vector2D(NumberExtensions.Round(X, digits, mode), NumberExtensions.Round(Y, digits, mode));
 		}
 
 		public Vector2D Abs()
@@ -195,37 +195,37 @@ namespace Geometry
 
 		public Vector2D Floor()
 		{
-			return new Vector2D(eU2.ETB1(X), eU2.ETB1(Y));
+			return new Vector2D(NumberExtensions.Floor(X), NumberExtensions.Floor(Y));
 		}
 
 		public Vector2D Snap(UxuM grid)
 		{
-			return new Vector2D(eU2.HTBf(X, grid.Width), eU2.HTBf(Y, grid.Height));
+			return new Vector2D(NumberExtensions.FloorToMultiple(X, grid.Width), NumberExtensions.FloorToMultiple(Y, grid.Height));
 		}
 
 		public Vector2D Ceiling()
 		{
-			return new Vector2D(eU2.DTBK(X), eU2.DTBK(Y));
+			return new Vector2D(NumberExtensions.Ceiling(X), NumberExtensions.Ceiling(Y));
 		}
 
 		public Vector2D Min(Vector2D other)
 		{
-			return new Vector2D(eU2.CTBl(X, other.X), eU2.CTBl(Y, other.Y));
+			return new Vector2D(NumberExtensions.Max(X, other.X), NumberExtensions.Max(Y, other.Y));
 		}
 
 		public Vector2D Max(Vector2D other)
 		{
-			return new Vector2D(eU2.STBC(X, other.X), eU2.STBC(Y, other.Y));
+			return new Vector2D(NumberExtensions.Min(X, other.X), NumberExtensions.Min(Y, other.Y));
 		}
 
 		public Vector2D Clamp(Qxqy bounds)
 		{
-			return new Vector2D(eU2.fTB9(X, bounds.Left, bounds.Right), eU2.fTB9(Y, bounds.Top, bounds.Bottom));
+			return new Vector2D(NumberExtensions.Clamp(X, bounds.Left, bounds.Right), NumberExtensions.Clamp(Y, bounds.Top, bounds.Bottom));
 		}
 
 		public Vector2D Clamp(Vector2D minimum, UxuM maximum)
 		{
-			return new Vector2D(eU2.fTB9(X, minimum.X, maximum.Width), eU2.fTB9(Y, minimum.Y, maximum.Height));
+			return new Vector2D(NumberExtensions.Clamp(X, minimum.X, maximum.Width), NumberExtensions.Clamp(Y, minimum.Y, maximum.Height));
 		}
 
 		public void ConstrainToAspect(Qxqy reference, MovementFreedom freedom, Orientation orientation = Orientation.None)
@@ -407,27 +407,27 @@ namespace Geometry
 
 		public bool XEquals(Vector2D other)
 		{
-			return eU2.MTBB(X, other.X, 1E-05);
+			return NumberExtensions.IsNear(X, other.X, 1E-05);
 		}
 
 		public bool XEquals(Vector2D other, double tolerance)
 		{
-			return eU2.MTBB(X, other.X, tolerance);
+			return NumberExtensions.IsNear(X, other.X, tolerance);
 		}
 
 		public bool YEquals(Vector2D other)
 		{
-			return eU2.MTBB(Y, other.Y, 1E-05);
+			return NumberExtensions.IsNear(Y, other.Y, 1E-05);
 		}
 
 		public bool YEquals(Vector2D other, double tolerance)
 		{
-			return eU2.MTBB(Y, other.Y, tolerance);
+			return NumberExtensions.IsNear(Y, other.Y, tolerance);
 		}
 
 		public Vector2D Sanitize()
 		{
-			return new Vector2D(eU2.STBR(X), eU2.STBR(Y));
+			return new Vector2D(NumberExtensions.ZeroIfNear(X), NumberExtensions.ZeroIfNear(Y));
 		}
 
 		public override int GetHashCode()
@@ -493,11 +493,11 @@ namespace Geometry
 		{
 			// When one axis is near zero, the length is the other axis's magnitude, with no square
 			// root.
-			if (eU2.lTBJ(X, 1E-05))
+			if (NumberExtensions.IsZero(X, 1E-05))
 			{
 				return Math.Abs(Y);
 			}
-			if (eU2.lTBJ(Y, 1E-05))
+			if (NumberExtensions.IsZero(Y, 1E-05))
 			{
 				return Math.Abs(X);
 			}

@@ -26,7 +26,7 @@ namespace GlobalVariableDropDowns
 
 		protected void BuildContent()
 		{
-			d01.H05 grid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			grid.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.usto
@@ -95,7 +95,7 @@ namespace GlobalVariableDropDowns
 			// Height is the list height plus 110 for the footer, capped at 400; a 350 list gives
 			// min(460, 400) = 400.
 			int height = Math.Min(this.iMGV().zF9() + extraHeight, 400);
-			d01.H05 content = this.cMGL.Content;
+			global::MelsaVan.Models.Grid.GridTrackSizeList content = this.cMGL.Content;
 			double? preferredWidth = this.hMGY();
 			// Without a preferred width the popup is at least 210 wide.
 			double width = preferredWidth.HasValue

@@ -105,7 +105,7 @@ public VJX.JJp GtuX() {
         DocumentSettings.K07G(node.GetId());
     }
 
-    public override void JCDQ(S2p.ValueEventArgs<acV.LcP> changes)
+    public override void JCDQ(S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> changes)
     {
         base.JCDQ(changes);
     }

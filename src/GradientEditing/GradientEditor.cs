@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace GradientEditing {
-    public partial class GradientEditor : d01.H05 {
+    public partial class GradientEditor : global::MelsaVan.Models.Grid.GridTrackSizeList {
         /// <summary>
         /// stops always holds two sentinel stops at offsets -0.1 and 1.1 around the real ones, so
         /// real stops sit at indices 1 through Count-2 once sorted.
@@ -201,7 +201,7 @@ namespace GradientEditing {
             // the TargetBounds space and does not move any point; it reads points[2], so points
             // must already hold three points.
             if (measureRatio) {
-                global::Geometry.AffineTransform matrix = TargetBounds.GetToWindow();
+                global::Geometry.AffineTransform matrix = TargetBounds.RChr();
                 global::Geometry.Vector2D[] transformed = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => matrix * point));
                 global::Geometry.Vector2D radius = transformed[2] - transformed[0];
                 double radiusLength = radius.Length();
@@ -214,10 +214,10 @@ namespace GradientEditing {
             }
             // A ratio that was never measured (NaN) or is within 1e-05 of zero falls back to 1, so
             // the focus ends up one axis length away.
-            if (YUv.eU2.YTBk(radiusRatio) || YUv.eU2.lTBJ(radiusRatio, 1e-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(radiusRatio) || global::Shared.Numerics.NumberExtensions.IsZero(radiusRatio, 1e-05)) {
                 radiusRatio = 1d;
             }
-            global::Geometry.AffineTransform transform = TargetBounds.GetToWindow();
+            global::Geometry.AffineTransform transform = TargetBounds.RChr();
             global::Geometry.Vector2D[] mapped = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => transform * point));
             global::Geometry.Vector2D mappedAxis = mapped[1] - mapped[0];
             // The focus lies on the perpendicular to the axis, measured from points[0] and scaled
@@ -368,7 +368,7 @@ namespace GradientEditing {
             global::Geometry.Vector2D location = e.yvgG();
             // The click position is converted with the same 11-pixel inset and 15-pixel margin the
             // handles use, and clamped to [0, 1].
-            double offset = YUv.eU2.fTB9(StopHandle.OffsetFromPosition(location.X, gradientBar.Width), 0d, 1d);
+            double offset = global::Shared.Numerics.NumberExtensions.Clamp(StopHandle.OffsetFromPosition(location.X, gradientBar.Width), 0d, 1d);
             nxAg.NxAU color = ColorAt(offset);
             AddStop(offset, color);
             SortStops();

@@ -36,7 +36,7 @@ namespace GridSize
 
         private void BuildLayout()
         {
-            var root = new d01.H05();
+            var root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             var container = root;

@@ -53,7 +53,7 @@ namespace Gx7D
         {
             // Unless raw is set, the frame is passed through eChA before it becomes the shader's
             // bounds.
-            IPointQuad bounds = raw ? frame : frame.GetClone();
+            IPointQuad bounds = raw ? frame : frame.eChA();
 
             return new VxAD(bounds, DmA4(), SmA3);
         }
@@ -114,21 +114,21 @@ namespace Gx7D
 
         public List<WxQE> ProjectStops(IPointQuad frame, out double angle)
         {
-            vxqL center = frame.GetToWindow() * Center;
-            vxqL end = frame.GetToWindow() * ImAi();
+            vxqL center = frame.RChr() * Center;
+            vxqL end = frame.RChr() * ImAi();
             return ProjectOnAxis(frame, center, end, DmA4(), out angle);
         }
 
         public void ApplyLength(IPointQuad frame)
         {
-            if (YUv.eU2.YTBk(Length))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(Length))
                 return;
 
             // The stored length is turned into a center and end in frame space. Both are then
             // mapped back through the inverse frame transform.
             vxqL center, end;
             dxQC.tm6f(frame, Length, out center, out end);
-            global::Geometry.AffineTransform transform = frame.GetToWindow();
+            global::Geometry.AffineTransform transform = frame.RChr();
             global::Geometry.AffineTransform inverse = transform.Invert();
             Center = inverse * center;
             GmAg(inverse * end);
@@ -166,8 +166,8 @@ namespace Gx7D
             // Dot products with the unnormalized axis measure the start and both corners along the
             // axis, relative to the frame center.
             double startOffset = (start - ((nxqb.IPointQuad)frame).Center) * axis;
-            double firstCorner = (((nxqb.IPointQuad)frame).GetTopLeft() - ((nxqb.IPointQuad)frame).Center) * axis;
-            double secondCorner = (((nxqb.IPointQuad)frame).GetTopRight() - ((nxqb.IPointQuad)frame).Center) * axis;
+            double firstCorner = (((nxqb.IPointQuad)frame).wChI() - ((nxqb.IPointQuad)frame).Center) * axis;
+            double secondCorner = (((nxqb.IPointQuad)frame).dCh9() - ((nxqb.IPointQuad)frame).Center) * axis;
             // Half-width of the frame along the axis. If both corners project to zero, the
             // division below gives non-finite positions.
             double extent = Math.Max(Math.Abs(firstCorner), Math.Abs(secondCorner));
@@ -180,7 +180,7 @@ namespace Gx7D
                 double position = (startOffset + stop.umAQ() * axisLength + extent) / (2.0 * extent);
                 projected.Add(new WxQE(position, stop.Color));
             }
-            angle = YUv.eU2.yTBT(Math.Atan2(axis.Y, axis.X));
+            angle = global::Shared.Numerics.NumberExtensions.ToDegrees(Math.Atan2(axis.Y, axis.X));
             return projected;
         }
 

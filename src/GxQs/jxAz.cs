@@ -9,7 +9,7 @@ namespace GxQs
     using System.Collections.Generic;
     using vxqL = global::Geometry.Vector2D;
     using Wgh;
-    using YUv;
+    using Shared.Numerics;
 
     internal partial class jxAz
     {
@@ -37,7 +37,7 @@ namespace GxQs
             var tangent = curve.xCxM(AmY0);
             // When the tangent at the range start is almost zero in x or y, the alternative
             // derivative from wCx2 is used instead to decide the side.
-            if (eU2.lTBJ(tangent.X, 1e-05) || eU2.lTBJ(tangent.Y, 1e-05))
+            if (NumberExtensions.IsZero(tangent.X, 1e-05) || NumberExtensions.IsZero(tangent.Y, 1e-05))
                 tangent = curve.wCx2(AmY0);
 
             double cross = tangent ^ point - nearest.NmYh;
@@ -77,7 +77,7 @@ namespace GxQs
 
             // Degenerate bounds, almost zero width or height, are handled by solving for a single
             // parameter directly, because rectangle clipping cannot narrow a flat box.
-            if (eU2.lTBJ(r1.Width, 1e-5))
+            if (NumberExtensions.IsZero(r1.Width, 1e-5))
             {
                 var r0 = ParameterAtX(second, r1.Left, step);
                 var _p = _b.CmYw.XCxR(r0);
@@ -88,7 +88,7 @@ namespace GxQs
                 return new List<jxAz[]> { MakePair(first, second, step, _r, r0) };
 
             }
-            else if (eU2.lTBJ(r1.Height, 1e-5))
+            else if (NumberExtensions.IsZero(r1.Height, 1e-5))
             {
                 var r0 = ParameterAtY(second, r1.Top, step);
                 var _p = _b.CmYw.XCxR(r0);
@@ -99,7 +99,7 @@ namespace GxQs
 
                 return new List<jxAz[]> { MakePair(first, second, step, _r, r0) };
             }
-            else if (eU2.lTBJ(r2.Width, 1e-5))
+            else if (NumberExtensions.IsZero(r2.Width, 1e-5))
             {
                 var r0 = ParameterAtX(first, r2.Left, step);
                 var _p = _a.CmYw.XCxR(r0);
@@ -108,7 +108,7 @@ namespace GxQs
                 var _r = ParameterAtY(second, _p.Y, step);
                 return new List<jxAz[]> { MakePair(first, second, step, r0, _r) };
             }
-            else if (eU2.lTBJ(r2.Height, 1e-5))
+            else if (NumberExtensions.IsZero(r2.Height, 1e-5))
             {
                 var r0 = ParameterAtY(first, r2.Top, step);
                 var _p = _a.CmYw.XCxR(r0);
@@ -178,9 +178,9 @@ namespace GxQs
         /// </summary>
         private static jxAz[] MakePair(object a, object b, double c, double d0, double d1)
         {
-            if (eU2.xTBu(d0, 1e-05))
+            if (NumberExtensions.IsOne(d0, 1e-05))
                 d0 = d0 - c;
-            if (eU2.xTBu(d1, 1e-05))
+            if (NumberExtensions.IsOne(d1, 1e-05))
                 d1 = d1 - c;
 
             var _i = new jxAz((a as jxAz).CmYw, d0, d0 + c);
@@ -268,31 +268,31 @@ namespace GxQs
 
             if (p0.X < p1.X)
             {
-                if (p0.X < rect.Left && !eU2.MTBB(p0.X, rect.Left, 1e-05))
+                if (p0.X < rect.Left && !NumberExtensions.IsNear(p0.X, rect.Left, 1e-05))
                     xStart = ParameterAtX(a, rect.Left, c);
-                if (p1.X > rect.Right && !eU2.MTBB(p1.X, rect.Right, 1e-05))
+                if (p1.X > rect.Right && !NumberExtensions.IsNear(p1.X, rect.Right, 1e-05))
                     xEnd = ParameterAtX(a, rect.Right, c);
             }
             else
             {
-                if (p0.X > rect.Right && !eU2.MTBB(p0.X, rect.Right, 1e-05))
+                if (p0.X > rect.Right && !NumberExtensions.IsNear(p0.X, rect.Right, 1e-05))
                     xStart = ParameterAtX(a, rect.Right, c);
-                if (p1.X < rect.Left && !eU2.MTBB(p1.X, rect.Left, 1e-05))
+                if (p1.X < rect.Left && !NumberExtensions.IsNear(p1.X, rect.Left, 1e-05))
                     xEnd = ParameterAtX(a, rect.Left, c);
             }
 
             if (p0.Y < p1.Y)
             {
-                if (p0.Y < rect.Top && !eU2.MTBB(p0.Y, rect.Top, 1e-05))
+                if (p0.Y < rect.Top && !NumberExtensions.IsNear(p0.Y, rect.Top, 1e-05))
                     yStart = ParameterAtY(a, rect.Top, c);
-                if (p1.Y > rect.Bottom && !eU2.MTBB(p1.Y, rect.Bottom, 1e-05))
+                if (p1.Y > rect.Bottom && !NumberExtensions.IsNear(p1.Y, rect.Bottom, 1e-05))
                     yEnd = ParameterAtY(a, rect.Bottom, c);
             }
             else
             {
-                if (p0.Y > rect.Bottom && !eU2.MTBB(p0.Y, rect.Bottom, 1e-05))
+                if (p0.Y > rect.Bottom && !NumberExtensions.IsNear(p0.Y, rect.Bottom, 1e-05))
                     yStart = ParameterAtY(a, rect.Bottom, c);
-                if (p1.Y < rect.Top && !eU2.MTBB(p1.Y, rect.Top, 1e-05))
+                if (p1.Y < rect.Top && !NumberExtensions.IsNear(p1.Y, rect.Top, 1e-05))
                     yEnd = ParameterAtY(a, rect.Top, c);
             }
 
@@ -334,7 +334,7 @@ namespace GxQs
             solver.jTus();
             // Roots within 1e-05 of either range end are dropped, so a crossing on a shared
             // endpoint is not counted twice by neighbouring ranges.
-            return zgc.bTuF<double>(solver.pTJp(), x => { return !(eU2.MTBB(x, inv.AmY0, 1e-05) || eU2.MTBB(x, inv.EmYv, 1e-05)); });
+            return zgc.bTuF<double>(solver.pTJp(), x => { return !(NumberExtensions.IsNear(x, inv.AmY0, 1e-05) || NumberExtensions.IsNear(x, inv.EmYv, 1e-05)); });
         }
 
         private static jUf.nUO LineEquation(object a, object b)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using lxqe;
 using vxqL = global::Geometry.Vector2D;
-using YUv;
+using Shared.Numerics;
 using System.Linq;
 
 namespace Gxa9
@@ -103,7 +103,7 @@ namespace Gxa9
         {
             // A turn of 1 is one step forward and 3 is one step back; a turn of 2 has no
             // direction, so null comes back.
-            int turn = YUv.eU2.nTB2(other.startQuadrant + 4 - endQuadrant, 4);
+            int turn = global::Shared.Numerics.NumberExtensions.Mod(other.startQuadrant + 4 - endQuadrant, 4);
             if (turn == 1)
             {
                 TxaE forward = new TxaE();

@@ -14,7 +14,7 @@ namespace H6X
         private Ppf.opO _client;
         private Qf6.QfZ _configurationDropdown;
         private inW.lnD _tabs;
-        private d01.H05 _configurationPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList _configurationPanel;
         private VnM.jni _newConfigurationRow;
         private P0y.H0b _newConfigurationName;
         private Eff.wfO _addConfigurationButton;
@@ -58,12 +58,12 @@ namespace H6X
 
         private void CreateLayout()
         {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(400d, double.MinValue) });
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             GnV.JnP content = CreateContent();
 
-            var buttonRow = new d01.H05();
+            var buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             buttonRow.cshi(10d);
             buttonRow.XsoH(new global::Quaratia.RectD(15d));
             buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
@@ -123,9 +123,9 @@ namespace H6X
             return _scalingPage;
         }
 
-        private d01.H05 CreateConfigurationLayout()
+        private global::MelsaVan.Models.Grid.GridTrackSizeList CreateConfigurationLayout()
         {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(400d, double.MinValue) });
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 
@@ -166,7 +166,7 @@ namespace H6X
             _configurationDropdown.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
             _configurationDropdown.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 5d));
 
-            _configurationPanel = new d01.H05();
+            _configurationPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             _configurationPanel.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
             // The row height follows the current scale value plus 10 units of spacing.
             _configurationPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(norratra.HtN.Current.bvNL() + 10d, double.MinValue) });

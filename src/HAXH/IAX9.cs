@@ -17,7 +17,7 @@ using AxBrush = uABq.BrushBase;
 using AxSolidBrush = oABs.ColorBrush;
 using AxGradientBrush = VABn.hABv;
 using AxGradient = PAB3.ShapeBrush;
-using NumberRounding = tVuE.XVuG;
+using NumberRounding = global::Utilities.Numerics.NumericExtensions;
 using Sequences = eVaz.mVap;
 
 namespace HAXH
@@ -365,10 +365,10 @@ namespace HAXH
             // The centre and focus coordinates are rounded to two decimals, with midpoint values
             // rounded away from zero.
             string definition = string.Format("",
-                NumberRounding.CVuK(center.X, 2, MidpointRounding.AwayFromZero),
-                NumberRounding.CVuK(center.Y, 2, MidpointRounding.AwayFromZero),
-                NumberRounding.CVuK(focus.X, 2, MidpointRounding.AwayFromZero),
-                NumberRounding.CVuK(focus.Y, 2, MidpointRounding.AwayFromZero));
+                NumberRounding.Round(center.X, 2, MidpointRounding.AwayFromZero),
+                NumberRounding.Round(center.Y, 2, MidpointRounding.AwayFromZero),
+                NumberRounding.Round(focus.X, 2, MidpointRounding.AwayFromZero),
+                NumberRounding.Round(focus.Y, 2, MidpointRounding.AwayFromZero));
             foreach (var stop in shape.AABd())
             {
                 definition += string.Format("", stop.yAl2(), stop.Color.R, stop.Color.NAYn(), stop.Color.B,
@@ -412,13 +412,13 @@ namespace HAXH
                         if (first)
                         {
                             svg.Append(" M " +
-                                       NumberRounding.CVuK(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                                       NumberRounding.CVuK(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString() + "");
+                                       NumberRounding.Round(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                                       NumberRounding.Round(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString() + "");
                         }
 
                         svg.Append(" L " +
-                                   NumberRounding.CVuK(line.End.X, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                                   NumberRounding.CVuK(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString() + "");
+                                   NumberRounding.Round(line.End.X, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                                   NumberRounding.Round(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString() + "");
                         break;
                 }
 
@@ -470,13 +470,13 @@ namespace HAXH
                 // The space is left out only before the very first number of the path data, so
                 // nothing comes before the first coordinate.
                 svg.Append("" + (first && i == 0 ? "" : " ") + "" +
-                           NumberRounding.CVuK(cosStart * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                           NumberRounding.CVuK(sinStart * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "");
+                           NumberRounding.Round(cosStart * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                           NumberRounding.Round(sinStart * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "");
                 svg.Append("" +
-                           NumberRounding.CVuK(controlX * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                           NumberRounding.CVuK(controlY * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                           NumberRounding.CVuK(cosEnd * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
-                           NumberRounding.CVuK(sinEnd * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "");
+                           NumberRounding.Round(controlX * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                           NumberRounding.Round(controlY * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                           NumberRounding.Round(cosEnd * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString() + "," +
+                           NumberRounding.Round(sinEnd * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString() + "");
             }
         }
     }

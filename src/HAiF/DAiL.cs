@@ -278,7 +278,7 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D front = vTo - vFrom * System.Math.Floor(-this.RAiZ * 0.5);
                     // The half height of the bar depends on the RVuZ test of the line width: 5 or
                     // 5.5.
-                    global::Quaratia.Geometry.Vector2D side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
+                    global::Quaratia.Geometry.Vector2D side = global::Utilities.Numerics.NumericExtensions.IsEven(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
                     global::Quaratia.Geometry.Vector2D p1 = back - side;
                     global::Quaratia.Geometry.Vector2D p2 = back + side;
                     global::Quaratia.Geometry.Vector2D p3 = front + side;
@@ -354,7 +354,7 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D p2 = vTo + vFrom * (5.0 + this.RAiZ * 0.7);
                     global::Quaratia.Geometry.Vector2D p3 = vTo - vFrom * (5.0 + this.RAiZ * 0.7);
                     global::Quaratia.Geometry.Vector2D p4 = vTo - vFrom * (5.0 - this.RAiZ * 0.7);
-                    global::Quaratia.Geometry.Vector2D side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
+                    global::Quaratia.Geometry.Vector2D side = global::Utilities.Numerics.NumericExtensions.IsEven(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
                     global::Quaratia.Geometry.Vector2D a1 = p1 + side;
                     global::Quaratia.Geometry.Vector2D a2 = p2 + side;
                     global::Quaratia.Geometry.Vector2D a3 = p4 - side;

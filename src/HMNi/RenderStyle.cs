@@ -63,7 +63,7 @@ namespace HMNi
             if (l == null || l.FirstOption != FirstOption || l.SecondOption != SecondOption || 
                  l.LinePattern != LinePattern || 
                  l.BorderFill != BorderFill || 
-                 ! tVuE.XVuG.bVuf(l.Scale, Scale, 1e-05) || 
+                 ! global::Utilities.Numerics.NumericExtensions.IsNear(l.Scale, Scale, 1e-05) || 
                  l.ColorStyle != ColorStyle || 
                  ! object.Equals(l.ImageFilter, ImageFilter))
             {

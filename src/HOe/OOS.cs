@@ -261,7 +261,7 @@ RaiseSelectionChanged();
 }
 internal void gsWD (int from, int to)
 {
-RsWb(YUv.eU2.dTBo(from, to));
+RsWb(global::Shared.Numerics.NumberExtensions.Range(from, to));
 }
 
 public int LsJs ()
@@ -866,11 +866,11 @@ this.DsWX(item);
 
 public TItem ysBt (int index)
 {
-return !YUv.eU2.vTBd(index, 0, Wgh.zgc.GT4L(this), true) ? default (TItem) : (TItem) this.Js7m(index).Js7m(0);
+return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? default (TItem) : (TItem) this.Js7m(index).Js7m(0);
 }
 public wOM.BOy<TItem> xsBh (int index)
 {
-return !YUv.eU2.vTBd(index, 0, Wgh.zgc.GT4L(this), true) ? (wOM.BOy<TItem>) null : (wOM.BOy<TItem>) this.Js7m(index);
+return !global::Shared.Numerics.NumberExtensions.IsBetween(index, 0, Wgh.zgc.GT4L(this), true) ? (wOM.BOy<TItem>) null : (wOM.BOy<TItem>) this.Js7m(index);
 }
 public int SsBM ()
 {
@@ -975,7 +975,7 @@ public void usBW (int from, int to)
 {
   if (AppRuntime.AppHost.IsControlKeyDown || AppRuntime.AppHost.IsShiftKeyDown)
   {
-    foreach (int index in YUv.eU2.dTBo(from, to))
+    foreach (int index in global::Shared.Numerics.NumberExtensions.Range(from, to))
       this.AddToSelection(index);
   }
   else
@@ -1055,7 +1055,7 @@ if (this.FsJb() == this.QsJO())
 }
 // Moves back one page, 5 rows, but not before the first selectable row. For example, from 3 it
 // goes to 0.
-int index = YUv.eU2.wTBZ(this.FsJb() - this.msBZ(), this.QsJO());
+int index = global::Shared.Numerics.NumberExtensions.Max(this.FsJb() - this.msBZ(), this.QsJO());
 while (index > this.QsJO() && !OOS<TItem>.IsSelectable(this.xsBh(index)))
   --index;
 this.usBW(this.FsJb(), index);
@@ -1075,7 +1075,7 @@ if (this.AsJ7() == this.bsJi())
 }
 // Moves forward one page, capped at the last row. For example, from 8 with last row 10 it goes to
 // 10.
-int index = YUv.eU2.WTBb(this.AsJ7() + this.msBZ(), this.bsJi());
+int index = global::Shared.Numerics.NumberExtensions.Min(this.AsJ7() + this.msBZ(), this.bsJi());
 while (index < this.bsJi() && !OOS<TItem>.IsSelectable(this.xsBh(index)))
   ++index;
 this.usBW(this.AsJ7(), index);

@@ -5,10 +5,10 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
-using acV;
+using global::MelsaVanLib.Edits;
 using aTy;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Eff;
 using exQj;
 using g0M;
@@ -65,9 +65,9 @@ namespace Hbg {
 
 		private Ofq propertiesScroller;
 
-		private H05 rootGrid;
+		private GridTrackSizeList rootGrid;
 
-		private H05 headerGrid;
+		private GridTrackSizeList headerGrid;
 
 		private readonly Guid focusTargetId;
 
@@ -83,7 +83,7 @@ namespace Hbg {
 
 		private void Build(lFK target)
 		{
-			H05 grid = new H05();
+			GridTrackSizeList grid = new GridTrackSizeList();
 			// Seven rows that pair with the seven children added at the end of Build: 1-unit
 			// separator rows around the 235-high tab row, the stretching tree row and the
 			// properties row. Changing one list without the other shifts every child.
@@ -175,7 +175,7 @@ namespace Hbg {
 			actionList.Bsmz().HsJ2(OnActionPicked);
 
 			addTabs.Pages = new JnP[2] { eventList, actionList };
-			headerGrid = new H05(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			headerGrid = new GridTrackSizeList(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
 			SyncTitle();
 
 			Ofq treeScroller = new Ofq(FxDB.bJku(179084), true, false, null);
@@ -208,7 +208,7 @@ namespace Hbg {
 			propertiesScroller = scroller;
 			propertiesScroller.esd4(OnPropertiesPaint);
 
-			H05 propertiesGrid = new H05(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			GridTrackSizeList propertiesGrid = new GridTrackSizeList(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
 			propertiesGrid.NshR(15.0);
 			TextLabel propertiesHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;
@@ -384,7 +384,7 @@ namespace Hbg {
 			interactionTree.Focus();
 		}
 
-		private void OnEditCommitted(object sender, ValueEventArgs<LcP> e)
+		private void OnEditCommitted(object sender, ValueEventArgs<CommandEditBase> e)
 		{
 			// The edit value can be null; the item states and the title are still refreshed.
 			e.Value?.Commit();

@@ -221,7 +221,7 @@ namespace HqmH
                 return false;
             }
 
-            if (DxTextPropsExtensions.FontSize(Mask) && !tVuE.XVuG.bVuf(Format.FontSize, format.FontSize, 1e-05))
+            if (DxTextPropsExtensions.FontSize(Mask) && !global::Utilities.Numerics.NumericExtensions.IsNear(Format.FontSize, format.FontSize, 1e-05))
             {
                 return false;
             }
@@ -261,7 +261,7 @@ namespace HqmH
                 return false;
             }
 
-            if (DxTextPropsExtensions.CharacterSpacing(Mask) && !tVuE.XVuG.bVuf(Format.CharacterSpacing, format.CharacterSpacing, 1e-05))
+            if (DxTextPropsExtensions.CharacterSpacing(Mask) && !global::Utilities.Numerics.NumericExtensions.IsNear(Format.CharacterSpacing, format.CharacterSpacing, 1e-05))
             {
                 return false;
             }
@@ -271,7 +271,7 @@ namespace HqmH
                 return false;
             }
 
-            if (DxTextPropsExtensions.LineSpacing(Mask) && !tVuE.XVuG.bVuf(Format.LineSpacing, format.LineSpacing, 1e-05))
+            if (DxTextPropsExtensions.LineSpacing(Mask) && !global::Utilities.Numerics.NumericExtensions.IsNear(Format.LineSpacing, format.LineSpacing, 1e-05))
             {
                 return false;
             }
@@ -306,7 +306,7 @@ namespace HqmH
 
             // Sizes within 1e-05 of each other count as the same, matching the tolerance used in
             // Matches.
-            if (DxTextPropsExtensions.FontSize(other.Mask) && (!tVuE.XVuG.bVuf(Format.FontSize, other.Format.FontSize, 1e-05) || !DxTextPropsExtensions.FontSize(Mask)))
+            if (DxTextPropsExtensions.FontSize(other.Mask) && (!global::Utilities.Numerics.NumericExtensions.IsNear(Format.FontSize, other.Format.FontSize, 1e-05) || !DxTextPropsExtensions.FontSize(Mask)))
             {
                 return true;
             }
@@ -346,7 +346,7 @@ namespace HqmH
                 return true;
             }
 
-            if (DxTextPropsExtensions.CharacterSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !DxTextPropsExtensions.CharacterSpacing(Mask)))
+            if (DxTextPropsExtensions.CharacterSpacing(other.Mask) && (!global::Utilities.Numerics.NumericExtensions.IsNear(Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !DxTextPropsExtensions.CharacterSpacing(Mask)))
             {
                 return true;
             }
@@ -356,7 +356,7 @@ namespace HqmH
                 return true;
             }
 
-            if (DxTextPropsExtensions.LineSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !DxTextPropsExtensions.LineSpacing(Mask)))
+            if (DxTextPropsExtensions.LineSpacing(other.Mask) && (!global::Utilities.Numerics.NumericExtensions.IsNear(Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !DxTextPropsExtensions.LineSpacing(Mask)))
             {
                 return true;
             }

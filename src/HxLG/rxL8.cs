@@ -18,7 +18,7 @@ namespace HxLG
         /// Keyed by command hook. One hook can own several forms items, for example one per list
         /// caption, or one in the main menu and one in the context menu.
         /// </summary>
-        private readonly sPO.LPv<HxTf.nxTO, List<ToolStripMenuItem>> m_formsItemToItemMaps;
+        private readonly sPO.LPv<MelsaVan.Commands.Command, List<ToolStripMenuItem>> m_formsItemToItemMaps;
         /// <summary>
         /// Keyed by view item. The lookup is expected to return null for a missing key, because
         /// registerFormsItem and mapHookToFormsItem test for null before adding.
@@ -68,7 +68,7 @@ namespace HxLG
         /// </summary>
         public rxL8(sxLR.dxL6 dal)
         {
-            m_formsItemToItemMaps = new sPO.LPv<HxTf.nxTO, List<ToolStripMenuItem>>();
+            m_formsItemToItemMaps = new sPO.LPv<MelsaVan.Commands.Command, List<ToolStripMenuItem>>();
             m_itemToFormsItemMaps = new sPO.LPv<mxTP.VxTl, List<ToolStripMenuItem>>();
             m_hideContextMenuTimer = new System.Windows.Forms.Timer();
             Dal = dal;
@@ -473,7 +473,7 @@ namespace HxLG
             }
         }
 
-        private void mapHookToFormsItem(HxTf.nxTO hook, ToolStripMenuItem formsItem)
+        private void mapHookToFormsItem(MelsaVan.Commands.Command hook, ToolStripMenuItem formsItem)
         {
             if (m_formsItemToItemMaps[hook] == null)
             {
@@ -735,7 +735,7 @@ namespace HxLG
         /// Windows Forms does not handle the key press. Otherwise the hook's Shortcut sets both
         /// keys and text.
         /// </summary>
-        private static void applyShortcut(HxTf.nxTO hook, ToolStripMenuItem formsItem)
+        private static void applyShortcut(MelsaVan.Commands.Command hook, ToolStripMenuItem formsItem)
         {
             if (UseShortcutDisplayOnly && hook.RW9W() != null)
             {
@@ -1067,7 +1067,7 @@ namespace HxLG
 
         private void onMenuHookValueChanged(object sender, EventArgs e)
         {
-            var hook = (HxTf.nxTO)sender;
+            var hook = (MelsaVan.Commands.Command)sender;
             foreach (var uiItem in m_formsItemToItemMaps[hook])
             {
                 uiItem.Checked = (bool)hook.Value;
@@ -1076,7 +1076,7 @@ namespace HxLG
 
         private void onContextHookValueChanged(object sender, EventArgs e)
         {
-            var hook = (HxTf.nxTO)sender;
+            var hook = (MelsaVan.Commands.Command)sender;
             foreach (var uiItem in m_formsItemToItemMaps[hook])
             {
                 uiItem.Checked = (bool)hook.Value;

@@ -66,7 +66,7 @@ namespace I68
                 d0Q.UpperCaseTextControl descriptionText = new d0Q.UpperCaseTextControl("");
                 descriptionText.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156570));
                 descriptionText.XsoH(new global::Quaratia.RectD(0, H4h.k4c.lhXT, 0, 0));
-                d01.H05 settingsGrid = new d01.H05();
+                global::MelsaVan.Models.Grid.GridTrackSizeList settingsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 // The grid has two columns, a label and a text box, and nine rows, one for each
                 // setting. Each ks7M call below adds one label and box pair in that order.
                 settingsGrid.cshi(13);

@@ -68,7 +68,7 @@ namespace IAb7 {
                     // untrimmed path.
                     double startTrim = iAij(rAiS.rMdT);
                     // A trim of zero, within 1e-5, leaves the path untouched.
-                    if (!tVuE.XVuG.cVuv(startTrim, 1e-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(startTrim, 1e-05))
                     {
                         EAbP(XAbJ, startTrim);
                     }
@@ -122,7 +122,7 @@ namespace IAb7 {
                 }
 
                 double endTrim = iAij(rAiS.nMdj);
-                if (!tVuE.XVuG.cVuv(endTrim, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsZero(endTrim, 1e-05))
                 {
                     DAb6(uAb2, endTrim);
                 }

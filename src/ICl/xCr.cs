@@ -3,7 +3,7 @@ using Quaratia.Platform;
 
 namespace ICl
 {
-	public class xCr : d01.H05, eCh.SCc
+	public class xCr : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
     	/// <summary>
     	/// syncing and applying stop the toggle and picker handlers from setting each other off.

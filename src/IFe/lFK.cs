@@ -675,7 +675,7 @@ namespace IFe
         //################################################################
         //#    Paste
         //################################################################
-        public acV.LcP S04v(
+        public global::MelsaVanLib.Edits.CommandEditBase S04v(
                           qoX.Dop doc, 
                           iFk.TreeMapNode n, 
                           System.Collections.Generic.Dictionary<System.String, System.Double> durations, 

@@ -372,7 +372,7 @@ namespace INXR {
             if (double.TryParse(gridSizeComboBox.Text, out double parsed)) {
                 // Typed grid sizes are rounded half away from zero to a whole number, raised to at
                 // least 5 and truncated to int, so "7.5" gives 8 and "2" or "-3" give 5.
-                size = (int)System.Math.Max(tVuE.XVuG.CVuK(parsed, 0, System.MidpointRounding.AwayFromZero), 5d);
+                size = (int)System.Math.Max(global::Utilities.Numerics.NumericExtensions.Round(parsed, 0, System.MidpointRounding.AwayFromZero), 5d);
             } else {
                 // If the combo text does not parse as a double, the previous width is kept, so an
                 // empty or non-numeric entry leaves the grid size as it was.

@@ -11,26 +11,26 @@ namespace IRS
     {
         #region Controls
         private Htz.utm useProxyCheckBox;
-        private d01.H05 proxyServerRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList proxyServerRow;
         private P0y.H0b proxyServerTextBox;
         private Tto.JnPProvider detectContainer;
         private Eff.wfO detectLink;
         private Htz.utm secondaryCheckBox;
-        private d01.H05 secondaryRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList secondaryRow;
         private P0y.H0b secondaryTextBox;
         #endregion
 
         #region Ctors
         private void InitializeControls()
         {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.Oshq(x0g.Y0U.usto);
             layout.nshJ(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8);
             layout.eshP(10);
 
             useProxyCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167338)) };
 
-            proxyServerRow = new d01.H05();
+            proxyServerRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             proxyServerRow.Oshq(x0g.Y0U.Gst8, x0g.Y0U.usto);
             proxyServerRow.nshJ(x0g.Y0U.Gst8);
             proxyServerRow.eshP(5);
@@ -47,7 +47,7 @@ namespace IRS
 
             secondaryCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167512)) };
 
-            secondaryRow = new d01.H05();
+            secondaryRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             secondaryRow.Oshq(x0g.Y0U.Gst8, x0g.Y0U.usto);
             secondaryRow.nshJ(x0g.Y0U.Gst8);
             secondaryRow.eshP(5);

@@ -11,6 +11,8 @@ using Quaratia.Platform.Standard;
 using Quaratia.Platform.Win32;
 
 using Newtonsoft.Json;
+using SizeD = global::Quaratia.SizeD;
+using AxColor = global::XrKJ.WrKo;
 
 namespace ImagingServices
 {

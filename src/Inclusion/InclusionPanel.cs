@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Quaratia.Platform;
 using Gui;
-using Localization;
+using Quaratia.Localization;
 using Utilities;
 
 namespace Inclusion

@@ -156,7 +156,7 @@ namespace IndexedCollections {
             var item = items[from];
 
             items.RemoveAt(from);
-            items.Insert(tVuE.XVuG.TVKN(to, 0, Count), item);
+            items.Insert(global::Utilities.Numerics.NumericExtensions.Clamp(to, 0, Count), item);
         }
 
         public void ReplaceAll(IEnumerable<T> newItems)

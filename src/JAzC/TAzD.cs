@@ -69,7 +69,7 @@ namespace JAzC
 
 			// A radius near zero rounds nothing, so the shared static list is used instead of
 			// building a new one.
-			if (tVuE.XVuG.cVuv(PAz9(), 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(PAz9(), 1e-05))
 			{
 				fillCorners = noCorners;
 			}
@@ -88,7 +88,7 @@ namespace JAzC
 
 			// A border corner needs both adjacent sides drawn; otherwise the stroke would end
 			// partway around an arc.
-			if (radiusCoversBorder && !tVuE.XVuG.cVuv(PAz9(), 1e-05))
+			if (radiusCoversBorder && !global::Utilities.Numerics.NumericExtensions.IsZero(PAz9(), 1e-05))
 			{
 				borderCorners = new List<bool>
 				{

@@ -76,8 +76,8 @@ namespace JGG
         {
             global::Strokes.StrokePen blackPen = new global::Strokes.StrokePen(norratra.HtN.avcn().StrongContrastTextColor, 1.0);
             ((Ix7j.jx7C)g).uCyb(new bxAi.MxAy(color), rectangle);
-            ((Ix7j.jx7C)g).oCyy(blackPen, rectangle.Left + padding.Left, YUv.eU2.ETB1(rectangle.fWya()), rectangle.Right - padding.Right, YUv.eU2.ETB1(rectangle.fWya()));
-            ((Ix7j.jx7C)g).oCyy(blackPen, YUv.eU2.ETB1(rectangle.fWyR()), rectangle.Top + padding.Top, YUv.eU2.ETB1(rectangle.fWyR()), rectangle.Bottom - padding.Bottom);
+            ((Ix7j.jx7C)g).oCyy(blackPen, rectangle.Left + padding.Left, global::Shared.Numerics.NumberExtensions.Floor(rectangle.fWya()), rectangle.Right - padding.Right, global::Shared.Numerics.NumberExtensions.Floor(rectangle.fWya()));
+            ((Ix7j.jx7C)g).oCyy(blackPen, global::Shared.Numerics.NumberExtensions.Floor(rectangle.fWyR()), rectangle.Top + padding.Top, global::Shared.Numerics.NumberExtensions.Floor(rectangle.fWyR()), rectangle.Bottom - padding.Bottom);
         }
     }
 }

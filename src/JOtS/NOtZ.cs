@@ -513,7 +513,7 @@ namespace JOtS
 		{
 			RORG document;
 			using (Stream stream = store.gLD9(path))
-			using (Stream stream2 = StreamExtensions.iIcK(stream))
+			using (Stream stream2 = StreamExtensions.CreateGZipInput(stream))
 			{
 				document = RORG.IORQ(stream2);
 			}

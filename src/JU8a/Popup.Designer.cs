@@ -21,7 +21,7 @@ namespace JU8a
     using pA5n = global::Geometry.Rect;
     using q1JU;
     using ROir;
-    using tVuE;
+    using Utilities.Numerics;
     using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
     using zUR5;
@@ -229,12 +229,12 @@ namespace JU8a
 
         public bool IsRecentlyHidden
         {
-            get { return XVuG.GVKO(hiddenTime, DateTime.Now, HideGuardInterval); }
+            get { return NumericExtensions.IsWithinMilliseconds(hiddenTime, DateTime.Now, HideGuardInterval); }
         }
 
         public bool IsRecentlyShown
         {
-            get { return XVuG.GVKO(shownTime, DateTime.Now, ShowGuardInterval); }
+            get { return NumericExtensions.IsWithinMilliseconds(shownTime, DateTime.Now, ShowGuardInterval); }
         }
 
         public event EventHandler VisibleChanged

@@ -18,13 +18,13 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	private readonly rVz.qVm contentChanged;
 
 	private Ppf.opO client;
-	private d01.H05 rootLayout;
-	private d01.H05 toggleLayout;
+	private global::MelsaVan.Models.Grid.GridTrackSizeList rootLayout;
+	private global::MelsaVan.Models.Grid.GridTrackSizeList toggleLayout;
 	private Tto.JnPProvider footerContainer;
 	private GnV.JnP sideContent;
-	private d01.H05 toggleRow;
-	private d01.H05 settingsLayout;
-	private d01.H05 selectorRow;
+	private global::MelsaVan.Models.Grid.GridTrackSizeList toggleRow;
+	private global::MelsaVan.Models.Grid.GridTrackSizeList settingsLayout;
+	private global::MelsaVan.Models.Grid.GridTrackSizeList selectorRow;
 	private VnM.jni newConfigurationPanel;
 	private P0y.H0b newConfigurationNameBox;
 	private Eff.wfO createButton;
@@ -97,7 +97,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		{
 			rootRows.AddRange(new x0g.Y0U[] { x0g.Y0U.bstI(1d, double.MinValue), x0g.Y0U.usto });
 		}
-		rootLayout = new d01.H05();
+		rootLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		rootLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
 		rootLayout.Oshq(rootRows);
 
@@ -127,7 +127,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 	private void BuildSettingsLayout(List<x0g.Y0U> rows)
 	{
-		settingsLayout = new d01.H05();
+		settingsLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		// A fixed panelWidth column is used only when the panel cannot collapse; a collapsible
 		// panel stretches.
 		settingsLayout.Oshq(new x0g.Y0U[] { collapsible ? x0g.Y0U.usto : x0g.Y0U.bstI(panelWidth, double.MinValue) });
@@ -144,7 +144,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		configurationSelector.Trimming = AxStringTrimming.EllipsisCharacter;
 		configurationSelector.Bs1I(new EventHandler<evs>(OnConfigurationSelected));
 
-		selectorRow = new d01.H05();
+		selectorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		selectorRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 		selectorRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 		selectorRow.Es7T(configurationSelector, true);
@@ -162,13 +162,13 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 
 	private void BuildToggleLayout()
 	{
-		toggleLayout = new d01.H05();
+		toggleLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		toggleLayout.ksoA(260d);
 		toggleLayout.Gsoz(370d);
 		toggleLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(260d, double.MinValue) });
 		toggleLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 
-		toggleRow = new d01.H05();
+		toggleRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		toggleRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(46d, double.MinValue) });
 		toggleRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 

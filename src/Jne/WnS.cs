@@ -311,7 +311,7 @@ namespace Jne
                 }
                 // Centers within the available space. The left margin is not added. Example:
                 // available 100 and child width 41 gives 29.5, rounded away from zero to 30.
-                control.X = YUv.eU2.sTBg((available - control.Width) / 2.0, 0, System.MidpointRounding.AwayFromZero);
+                control.X = global::Shared.Numerics.NumberExtensions.Round((available - control.Width) / 2.0, 0, System.MidpointRounding.AwayFromZero);
             }
             else {
                 double available = this.Height - control.pso9().Height;
@@ -322,7 +322,7 @@ namespace Jne
                 if (!this.YsCo()) {
                     return;
                 }
-                control.Y = YUv.eU2.sTBg((available - control.Height) / 2.0, 0, System.MidpointRounding.AwayFromZero);
+                control.Y = global::Shared.Numerics.NumberExtensions.Round((available - control.Height) / 2.0, 0, System.MidpointRounding.AwayFromZero);
             }
         }
         public virtual System.Collections.Generic.IEnumerator<lnK> GetEnumerator() {

@@ -1922,7 +1922,7 @@ namespace Jqt
             return KNC.iNT.Name(prop);
         }
 
-        protected NHq.eH7 Mtkq(bool fromOkDialog)
+        protected global::Quaratia.Platform.CollapsibleHeaderPanel Mtkq(bool fromOkDialog)
         {
             Qf6.QfZ fontNameCombo = h4Q.M4A.nhnM(230.0, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
             kt3w[fontNameCombo] = PName.FONT_NAME;
@@ -1943,18 +1943,18 @@ namespace Jqt
             typefaceRow.Vertical = false;
             typefaceRow.ks7M(new GnV.JnP[] { typefaceCombo, fontSizeBox });
             yOF.UOJ lineSpacingBox = ptPV(60.0, null, Quaratia.Platform.ControlSize.Regular);
-            d01.H05 lineSpacingLayout = Jtki(uvO.Hv0.line_spacing, 14, lineSpacingBox, 30, 5, hVv.VV2.DT1g(wxDc.FxDB.bJku(56648)));
+            global::MelsaVan.Models.Grid.GridTrackSizeList lineSpacingLayout = Jtki(uvO.Hv0.line_spacing, 14, lineSpacingBox, 30, 5, hVv.VV2.DT1g(wxDc.FxDB.bJku(56648)));
             // Character spacing allows -100 to 1000 in steps of 0.1.
             R0q.G07 characterSpacingBox = xtPF(-100L, 1000L, 38.0, PName.CHARACTER_SPACING, null, Quaratia.Platform.ControlSize.Regular, true, hVv.VV2.DT1g(wxDc.FxDB.bJku(32346)));
             characterSpacingBox.hvp5(false);
             characterSpacingBox.nvpL(0.1);
-            d01.H05 characterSpacingLayout = Jtki(uvO.Hv0.char_spacing, 13, characterSpacingBox, 34, 4, hVv.VV2.DT1g(wxDc.FxDB.bJku(56676)));
+            global::MelsaVan.Models.Grid.GridTrackSizeList characterSpacingLayout = Jtki(uvO.Hv0.char_spacing, 13, characterSpacingBox, 34, 4, hVv.VV2.DT1g(wxDc.FxDB.bJku(56676)));
             VnM.jni spacingRow = new VnM.jni(true, 0.0, true, null);
             spacingRow.Vertical = false;
             spacingRow.zsCZ(8.0);
             spacingRow.XsoH(new global::Quaratia.RectD(0.0, 7.0, 0.0, 0.0));
             spacingRow.ks7M(new GnV.JnP[] { fontColorRow, characterSpacingLayout, lineSpacingLayout });
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(56714)), fromOkDialog ? "" : wxDc.FxDB.bJku(56738), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56714)), fromOkDialog ? "" : wxDc.FxDB.bJku(56738), false, false, -1.0, false);
             VnM.jni moreOptionsRow = new VnM.jni(false, 3.0, true, null);
             ftkz = CreateMoreTextOptions(fromOkDialog);
             ftkz.XsoH(new global::Quaratia.RectD(5.0, 0.0, 0.0, 0.0));
@@ -2048,9 +2048,9 @@ namespace Jqt
             return panel;
         }
 
-        public static d01.H05 otka(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Micro)
+        public static global::MelsaVan.Models.Grid.GridTrackSizeList otka(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Micro)
         {
-            d01.H05 layout = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             // The second column is as wide as the control.
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(((GnV.JnP)control).Width, double.MinValue) });
@@ -2060,9 +2060,9 @@ namespace Jqt
             return layout;
         }
 
-        public static d01.H05 Jtki(object icon, int iconWidth, object control, int controlWidth, int spacing = 3, string text = "")
+        public static global::MelsaVan.Models.Grid.GridTrackSizeList Jtki(object icon, int iconWidth, object control, int controlWidth, int spacing = 3, string text = "")
         {
-            d01.H05 layout = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(iconWidth, double.MinValue), x0g.Y0U.bstI(controlWidth, double.MinValue) });
             layout.cshi(spacing);

@@ -47,7 +47,7 @@ namespace Jx7p
         public override yxAb.GxAR MCx1(nxqb.IPointQuad frame, bool raw = false)
         {
             // Unlike aCxG, which passes zero, this keeps the frame's rotation in the transform.
-            Qxqy bounds = raw ? frame.GetRect() : frame.GetRect().WWyQ();
+            Qxqy bounds = raw ? frame.RCh7() : frame.RCh7().WWyQ();
 
             return CreateTransformed(new SxqM(bounds, frame.Rotation), DmA4().ITqD(), (global::Geometry.Vector2D[])SmA3);
         }

@@ -247,7 +247,7 @@ namespace Jymw
    
    using (var docStoreFile = new WIxj.HIxT(System.IO.File.Create((System.String)filePath), Quaratia.IO.AccessMode.ReadWrite, true))
    {
-    using (Stream stream = lIcW.StreamExtensions.MIcu(docStoreFile.nIxn(x1Z3, default(System.Nullable<System.DateTime>))))
+    using (Stream stream = lIcW.StreamExtensions.CreateGZipOutput(docStoreFile.nIxn(x1Z3, default(System.Nullable<System.DateTime>))))
     {
      var header = new OOa2.PackageContext(settings, null);
      header.lOke(false);

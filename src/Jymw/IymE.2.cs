@@ -48,7 +48,7 @@ namespace Jymw
 
 		private void MymR(Guid id)
 		{
-			using (Stream stream = StreamExtensions.MIcu(GyhJ().Create(id, default(Guid), "_Root/Page.xml")))
+			using (Stream stream = StreamExtensions.CreateGZipOutput(GyhJ().Create(id, default(Guid), "_Root/Page.xml")))
 			{
 				// A single zero byte, so the page entry exists in storage.
 				stream.WriteByte(0);
@@ -624,7 +624,7 @@ namespace Jymw
 				PackageContext props = new PackageContext(this.DocumentSettings, null);
 				props.lOke(false);
 				props.QOkN();
-				using (Stream stream = StreamExtensions.MIcu(this.GyhJ().Create(default(Guid), default(Guid), "_Root/DocumentProps.xml")))
+				using (Stream stream = StreamExtensions.CreateGZipOutput(this.GyhJ().Create(default(Guid), default(Guid), "_Root/DocumentProps.xml")))
 				{
 					YO0r.Save(props, stream);
 				}
@@ -665,7 +665,7 @@ namespace Jymw
 				return;
 			}
 			PackageContext props;
-			using (Stream stream = StreamExtensions.iIcK(source))
+			using (Stream stream = StreamExtensions.CreateGZipInput(source))
 			{
 				props = (PackageContext)YO0r.Load(stream, 96.0, false);
 			}

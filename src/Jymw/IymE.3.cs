@@ -244,8 +244,8 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 						// deserialized, re-keyed if its own id is mapped, and written back;
 						// otherwise the raw bytes are copied unchanged.
 						if(entry.eOEF() == lLQ0.ELQe.ULf1(220468) && FymZ(input)) {
-							using(Stream reader = lIcW.StreamExtensions.iIcK(input))
-							using(Stream writer = lIcW.StreamExtensions.MIcu(GyhJ().Create(target)))
+							using(Stream reader = lIcW.StreamExtensions.CreateGZipInput(input))
+							using(Stream writer = lIcW.StreamExtensions.CreateGZipOutput(GyhJ().Create(target)))
 							{
 								OOa2.PackageContext document;
 								try {

@@ -83,7 +83,7 @@ namespace Jymw
 
             private void X1Wy(GOad document, string[] path, HIxT package)
             {
-                using (Stream stream = lIcW.StreamExtensions.MIcu(package.nIxn(path, null)))
+                using (Stream stream = lIcW.StreamExtensions.CreateGZipOutput(package.nIxn(path, null)))
                 {
                     PackageContext writer = new PackageContext(document, null);
                     writer.pOkf(package);
@@ -166,7 +166,7 @@ namespace Jymw
 
                 // Settings are written before the package's own Save so they end up in the saved
                 // package.
-                using (Stream stream = lIcW.StreamExtensions.MIcu(this.M1XG().nIxn(x1Z3, null)))
+                using (Stream stream = lIcW.StreamExtensions.CreateGZipOutput(this.M1XG().nIxn(x1Z3, null)))
                 {
                     OOa2.PackageContext foaJ = new OOa2.PackageContext(this.e1Xt(), null);
                     foaJ.lOke(false);
@@ -227,7 +227,7 @@ namespace Jymw
                     case TeamLoadType.Open:
                         this.i1Xp.QyhT();
                         this.i1Xp.zyoT(false);
-                        using (Stream stream3 = lIcW.StreamExtensions.iIcK(package.gLD9(x1Z3)))
+                        using (Stream stream3 = lIcW.StreamExtensions.CreateGZipInput(package.gLD9(x1Z3)))
                         {
                             PackageContext foaJ = (PackageContext)YO0r.Load(stream3, 72.0, false);
                             foaJ.GOkA(this.i1Xp.gyor());
@@ -245,7 +245,7 @@ namespace Jymw
                         break;
                     case TeamLoadType.Upgrade:
                         this.i1Xp.Eyh1(DocumentChangeAction.FileLoad, true, false);
-                        using (Stream stream4 = lIcW.StreamExtensions.iIcK(package.gLD9(x1Z3)))
+                        using (Stream stream4 = lIcW.StreamExtensions.CreateGZipInput(package.gLD9(x1Z3)))
                         {
                             PackageContext foaJ2 = (PackageContext)YO0r.Load(stream4, 72.0, false);
                             foaJ2.GOkA(this.i1Xp.gyor());
@@ -311,7 +311,7 @@ namespace Jymw
                 // one read from the stream.
                 version = TV0l.NV0k(mVap.Last<string>((IList<string>)key.Path));
                 bool flag;
-                using (Stream stream = lIcW.StreamExtensions.iIcK(((HIxT)package).gLD9(entry.Key)))
+                using (Stream stream = lIcW.StreamExtensions.CreateGZipInput(((HIxT)package).gLD9(entry.Key)))
                 {
                     // The returned flag and the message come only from YOGz; the version may still
                     // be set when the flag is false.

@@ -470,7 +470,7 @@ namespace Jymw
                 {
                     using (Stream packageStream = store.gLD9(curPkgPath))
                     {
-                        using (Stream stream = lIcW.StreamExtensions.iIcK(packageStream))
+                        using (Stream stream = lIcW.StreamExtensions.CreateGZipInput(packageStream))
                         {
                             document = i1Xp.kyhH(stream, null, false, null);
                         }

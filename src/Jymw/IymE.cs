@@ -138,7 +138,7 @@ namespace Jymw
 
             if (this.FymZ(stream))
             {
-                return StreamExtensions.iIcK(stream);
+                return StreamExtensions.CreateGZipInput(stream);
             }
 
             stream.Close();

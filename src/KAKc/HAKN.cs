@@ -278,7 +278,7 @@ namespace KAKc
             // zero, because there is nothing to shift.
             if (applyStrokeAlignment
                     && this.bAuo != StrokeAlignment.Inwards
-                    && !tVuE.XVuG.cVuv(this.EAuY, 1e-05))
+                    && !global::Utilities.Numerics.NumericExtensions.IsZero(this.EAuY, 1e-05))
             {
                 global::Geometry.Size2D size = this.wAux.Size;
                 // An outline whose overall size fails this check is left as it is; the loops are
@@ -604,7 +604,7 @@ namespace KAKc
         private static global::Quaratia.Geometry.Vector2D PointOnEllipse(double angle, global::Geometry.Matrix boundsTransform)
         {
             global::Quaratia.Geometry.Vector2D pos;
-            double radians = tVuE.XVuG.wVuw(angle);
+            double radians = global::Utilities.Numerics.NumericExtensions.ToRadians(angle);
             pos = new global::Quaratia.Geometry.Vector2D(0.5 * (1 + Math.Cos(radians)), 0.5 * (1 + Math.Sin(radians)));
             return boundsTransform * pos;
         }

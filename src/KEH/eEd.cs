@@ -7,7 +7,7 @@ namespace KEH
     /// <summary>
     /// 可提交与回滚图元属性的编辑动作。
     /// </summary>
-    public class eEd : acV.LcP
+    public class eEd : global::MelsaVanLib.Edits.CommandEditBase
     {
         /// <summary>
         /// 提交时应用的图元属性列表。

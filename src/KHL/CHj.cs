@@ -34,7 +34,7 @@ namespace KHL
 			hs7F(Quaratia.Platform.BorderStyle.None);
 			zsCZ(H4h.k4c.thXy);
 
-			d01.H05 headerGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			headerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			headerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(120d, double.MinValue) });
 			headerGrid.cshi(6d);
@@ -90,7 +90,7 @@ namespace KHL
 			secondOptionCheckBox.Selected = settings.w0GJ();
 			secondOptionCheckBox.Av6m(new EventHandler(OnSecondOptionChanged));
 
-			d01.H05 filterGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList filterGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			filterGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			filterGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
 			filterGrid.eshP(5d);

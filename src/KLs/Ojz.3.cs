@@ -102,7 +102,7 @@ namespace KLs
                 var column = new Ihy.Thb(qhoT(), columnCount + n, false);
                 column.DvwS(new System.EventHandler(ihDm));
                 column.DvwY(new System.EventHandler(GhDs));
-                items.Add((acV.LcP)column);
+                items.Add((global::MelsaVanLib.Edits.CommandEditBase)column);
             }
 
             for (int p = 0; p < handler.VvMI; p++)
@@ -110,7 +110,7 @@ namespace KLs
                 var rowHeader = new dh5.Dhg(qhoT(), rowCount + p, -1, false);
                 rowHeader.DvwS(new System.EventHandler(ihDv));
                 rowHeader.DvwY(new System.EventHandler(lhD0));
-                items.Add((acV.LcP)rowHeader);
+                items.Add((global::MelsaVanLib.Edits.CommandEditBase)rowHeader);
             }
 
             foreach (int columnIndex in handler.EvMG.Keys)
@@ -119,7 +119,7 @@ namespace KLs
                 // the count would point beyond the table.
                 if (columnIndex < columnCount && qhoT().fTj9(columnIndex).PTAQ())
                     items.zvM0(true);
-                items.Add((acV.LcP)new dhZ.xh4(qhoT(), -1, columnIndex, handler.EvMG[columnIndex], Jhbj(columnIndex), jhbL(columnIndex), false));
+                items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), -1, columnIndex, handler.EvMG[columnIndex], Jhbj(columnIndex), jhbL(columnIndex), false));
             }
 
             // セルを読み込む
@@ -130,7 +130,7 @@ namespace KLs
                 {
                     // Cells are placed from the handler's start position, not from columnStart and
                     // rowStart, which the handler may have moved.
-                    items.Add((acV.LcP)new dhZ.xh4(qhoT(), handler.evMO() + v, handler.tvMx() + x, row[x], Jhbj(x), jhbL(x), false));
+                    items.Add((global::MelsaVanLib.Edits.CommandEditBase)new dhZ.xh4(qhoT(), handler.evMO() + v, handler.tvMx() + x, row[x], Jhbj(x), jhbL(x), false));
                 }
             }
 

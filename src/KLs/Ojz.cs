@@ -81,7 +81,7 @@ namespace KLs {
             Vector step = (Vector)(delta.X / 5, 0d);
             // The drag offset is clamped so that the dragged header's left edge (Ch8P plus offset)
             // stays between 0 and the content width.
-            ph8k = YUv.eU2.fTB9(ph8k + step.X, -Ch8P, Hsyk().Tsgl().Width - Ch8P);
+            ph8k = global::Shared.Numerics.NumberExtensions.Clamp(ph8k + step.X, -Ch8P, Hsyk().Tsgl().Width - Ch8P);
             Th8i = ColumnIndexAt(ph8k + Ch8P);
             Hsyk().fsg1(Hsyk().Isg3() + step);
             jhb5();
@@ -95,7 +95,7 @@ namespace KLs {
             Vector step = (Vector)(0d, delta.Y / 5);
             // The same clamp as for columns, in the vertical direction: the row's top edge (Kh8E
             // plus offset) stays inside the content height.
-            bh8I = YUv.eU2.fTB9(bh8I + step.Y, -Kh8E, Hsyk().Tsgl().Height - Kh8E);
+            bh8I = global::Shared.Numerics.NumberExtensions.Clamp(bh8I + step.Y, -Kh8E, Hsyk().Tsgl().Height - Kh8E);
             Jh8Q = RowIndexAt(bh8I + Kh8E);
             Hsyk().fsg1(Hsyk().Isg3() + step);
             jhb5();
@@ -310,7 +310,7 @@ namespace KLs {
         private int RowIndexAt(double y) {
             // The index is clamped to the range 0 to qsTJ(), so a pointer above or below the rows
             // maps to the first or last row.
-            return (int)YUv.eU2.fTB9(y / ah8Z.Height, 0, qsTJ());
+            return (int)global::Shared.Numerics.NumberExtensions.Clamp(y / ah8Z.Height, 0, qsTJ());
         }
 
         private void OnHeaderMouseDown(object sender, QvZ.Sv4 e) {

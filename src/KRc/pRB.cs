@@ -58,9 +58,9 @@ namespace KRc
         return header;
       }
 
-      d01.H05 CreateGrid()
+      global::MelsaVan.Models.Grid.GridTrackSizeList CreateGrid()
       {
-        d01.H05 grid = new d01.H05();
+        global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
         // Four rows for the four label and input pairs; the second column is given a 60-unit size
         // with no upper limit so inputs line up across both groups.
         grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
@@ -97,7 +97,7 @@ namespace KRc
       groupsRow.zsCZ(10d);
 
       R02.d09 firstHeader = CreateHeader(151092);
-      d01.H05 firstGrid = CreateGrid();
+      global::MelsaVan.Models.Grid.GridTrackSizeList firstGrid = CreateGrid();
 
       V0H.TextLabel firstLabel1 = CreateLabel(172582);
       firstInput1 = new R0q.G07(true);
@@ -109,7 +109,7 @@ namespace KRc
       firstInput4 = new R0q.G07(true);
 
       R02.d09 secondHeader = CreateHeader(172690);
-      d01.H05 secondGrid = CreateGrid();
+      global::MelsaVan.Models.Grid.GridTrackSizeList secondGrid = CreateGrid();
 
       V0H.TextLabel secondLabel1 = CreateLabel(172702);
       secondInput1 = new R0q.G07(true);
@@ -169,42 +169,42 @@ namespace KRc
       // Rounds to a whole number with halves going away from zero, so 2.5 becomes 3 and -2.5
       // becomes -3; the explicit int cast then stores it. The same rule applies to every numeric
       // field.
-      FirstValue1 = (int)YUv.eU2.sTBg(firstInput1.Value, 0, MidpointRounding.AwayFromZero);
+      FirstValue1 = (int)global::Shared.Numerics.NumberExtensions.Round(firstInput1.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnFirstInput2Changed(object sender, EventArgs e)
     {
-      FirstValue2 = (int)YUv.eU2.sTBg(firstInput2.Value, 0, MidpointRounding.AwayFromZero);
+      FirstValue2 = (int)global::Shared.Numerics.NumberExtensions.Round(firstInput2.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnFirstInput3Changed(object sender, EventArgs e)
     {
-      FirstValue3 = (int)YUv.eU2.sTBg(firstInput3.Value, 0, MidpointRounding.AwayFromZero);
+      FirstValue3 = (int)global::Shared.Numerics.NumberExtensions.Round(firstInput3.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnFirstInput4Changed(object sender, EventArgs e)
     {
-      FirstValue4 = (int)YUv.eU2.sTBg(firstInput4.Value, 0, MidpointRounding.AwayFromZero);
+      FirstValue4 = (int)global::Shared.Numerics.NumberExtensions.Round(firstInput4.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnSecondInput1Changed(object sender, EventArgs e)
     {
-      SecondValue1 = (int)YUv.eU2.sTBg(secondInput1.Value, 0, MidpointRounding.AwayFromZero);
+      SecondValue1 = (int)global::Shared.Numerics.NumberExtensions.Round(secondInput1.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnSecondInput2Changed(object sender, EventArgs e)
     {
-      SecondValue2 = (int)YUv.eU2.sTBg(secondInput2.Value, 0, MidpointRounding.AwayFromZero);
+      SecondValue2 = (int)global::Shared.Numerics.NumberExtensions.Round(secondInput2.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnSecondInput3Changed(object sender, EventArgs e)
     {
-      SecondValue3 = (int)YUv.eU2.sTBg(secondInput3.Value, 0, MidpointRounding.AwayFromZero);
+      SecondValue3 = (int)global::Shared.Numerics.NumberExtensions.Round(secondInput3.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnSecondInput4Changed(object sender, EventArgs e)
     {
-      SecondValue4 = (int)YUv.eU2.sTBg(secondInput4.Value, 0, MidpointRounding.AwayFromZero);
+      SecondValue4 = (int)global::Shared.Numerics.NumberExtensions.Round(secondInput4.Value, 0, MidpointRounding.AwayFromZero);
     }
 
     private void OnOptionSwitchChanged(object sender, EventArgs e)

@@ -9,7 +9,7 @@ namespace KqbS
     using dAPE = global::Quaratia.Geometry.Vector2D;
     using YqMn;
     using System;
-    using tVuE;
+    using Utilities.Numerics;
     using xAkU;
 
     /// <summary>
@@ -148,7 +148,7 @@ namespace KqbS
                 
                 // The stored value is clamped to 0..1, but the change test below compares against
                 // the unclamped input.
-                this.currentValue = XVuG.lVKg(newValue, 0.0, 1.0);
+                this.currentValue = NumericExtensions.Clamp(newValue, 0.0, 1.0);
                 
                 // Changes of 0.0001 or less neither redraw nor notify; e.g. 0.50000 to 0.50005 is
                 // ignored.
@@ -195,7 +195,7 @@ namespace KqbS
         
         private dAPE GetThumbLocation()
         {
-            double offset = XVuG.lVKg(lqi1(), 0.0, 1.0) * GetTrackLength();
+            double offset = NumericExtensions.Clamp(lqi1(), 0.0, 1.0) * GetTrackLength();
             
             if (IsHorizontal())
             {

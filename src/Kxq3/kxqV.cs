@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using vxqL = global::Geometry.Vector2D;
 using gxqi;
-using YUv;
+using Shared.Numerics;
 using lxqe;
 using vxaF;
 using hxAP;
@@ -63,7 +63,7 @@ namespace Kxq3 {
             IW07 = center;
             sW0o = radius;
             yW09 = cw;
-            if (eU2.lTBJ(radius, 1e-05)) {
+            if (NumberExtensions.IsZero(radius, 1e-05)) {
                 nW08 = 0d;
                 wW0d = 0d;
             } else {
@@ -203,10 +203,10 @@ namespace Kxq3 {
             var theta = Math.Atan2(p.Y - IW07.Y, p.X - IW07.X);
 
             var ratio = AngleToProgress(theta);
-            if (eU2.lTBJ(ratio, 1e-05)) {
+            if (NumberExtensions.IsZero(ratio, 1e-05)) {
                 return 0;
             }
-            if (eU2.xTBu(ratio, 1e-05)) {
+            if (NumberExtensions.IsOne(ratio, 1e-05)) {
                 return 1;
             }
             return ratio;
@@ -224,10 +224,10 @@ namespace Kxq3 {
         /// arc.
         /// </summary>
         private double AngleToProgress(double theta) {
-            if (eU2.MTBB(theta, nW08, 1e-05)) {
+            if (NumberExtensions.IsNear(theta, nW08, 1e-05)) {
                 return 0;
             }
-            if (eU2.MTBB(theta, wW0d, 1e-05)) {
+            if (NumberExtensions.IsNear(theta, wW0d, 1e-05)) {
                 return 1;
             }
             double sweep, sTotal;
@@ -293,7 +293,7 @@ namespace Kxq3 {
             var th1 = Math.Atan2(p1_2.Y - center1.Y, p1_2.X - center1.X);
             // When the half-angle is zero the circles touch at a single point, so only one
             // intersection is reported.
-            if (YUv.eU2.lTBJ(theta, 1e-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsZero(theta, 1e-05)) {
                 a1 = new double[] { th1 };
                 a2 = new double[] { Math.Atan2(p1_2.Y - center2.Y, p1_2.X - center2.X) };
                 return new vxqL[] { p1_2 };
@@ -555,7 +555,7 @@ namespace Kxq3 {
             var op = p - IW07;
             var l = op.LengthSquared();
             var r = sW0o * sW0o;
-            if (eU2.MTBB(r, l, 1e-05)) {
+            if (NumberExtensions.IsNear(r, l, 1e-05)) {
                 var value = KChD(p);
                 if (value >= 0 && value <= 1) {
                     return 0;
@@ -598,10 +598,10 @@ namespace Kxq3 {
         /// normalized into [-π, π).
         /// </summary>
         internal double jW0G(double t) {
-            if (eU2.lTBJ(t, 1e-05)) {
+            if (NumberExtensions.IsZero(t, 1e-05)) {
                 return nW08;
             }
-            if (eU2.xTBu(t, 1e-05)) {
+            if (NumberExtensions.IsOne(t, 1e-05)) {
                 return wW0d;
             }
             if (WrapsAround()) {
@@ -645,19 +645,19 @@ namespace Kxq3 {
         /// AND.
         /// </summary>
         private bool ContainsAngle(double a) {
-            if (eU2.MTBB(wW0d, nW08, 1e-05)) {
-                return eU2.MTBB(nW08, a, 1e-05);
+            if (NumberExtensions.IsNear(wW0d, nW08, 1e-05)) {
+                return NumberExtensions.IsNear(nW08, a, 1e-05);
             }
             if (yW09) {
-                var pastStart = a < nW08 || eU2.MTBB(a, nW08, 1e-05);
-                var beforeEnd = a > wW0d || eU2.MTBB(a, wW0d, 1e-05);
+                var pastStart = a < nW08 || NumberExtensions.IsNear(a, nW08, 1e-05);
+                var beforeEnd = a > wW0d || NumberExtensions.IsNear(a, wW0d, 1e-05);
                 if (wW0d < nW08) {
                     return pastStart && beforeEnd;
                 }
                 return pastStart || beforeEnd;
             } else {
-                var pastStart = a > nW08 || eU2.MTBB(a, nW08, 1e-05);
-                var beforeEnd = a < wW0d || eU2.MTBB(a, wW0d, 1e-05);
+                var pastStart = a > nW08 || NumberExtensions.IsNear(a, nW08, 1e-05);
+                var beforeEnd = a < wW0d || NumberExtensions.IsNear(a, wW0d, 1e-05);
                 if (wW0d > nW08) {
                     return pastStart && beforeEnd;
                 }
@@ -738,7 +738,7 @@ namespace Kxq3 {
         /// and -π at the seam.
         /// </summary>
         internal IEnumerable<kxqV> BW0C(vxqL b, double a = double.NaN) {
-            var theta1 = eU2.YTBk(a) ? Math.Atan2(b.Y - IW07.Y, b.X - IW07.X) : a;
+            var theta1 = NumberExtensions.IsNaN(a) ? Math.Atan2(b.Y - IW07.Y, b.X - IW07.X) : a;
             var A = new kxqV() {
                 kWTn = false,
                 kWTe = kWTe,
@@ -773,7 +773,7 @@ namespace Kxq3 {
         }
         /// <summary>
         /// Drawing data is given as the bounding square of the full circle plus the start angle and
-        /// the signed sweep, using eU2.yTBT on both values. The sweep is negative for clockwise
+        /// the signed sweep, using NumberExtensions.ToDegrees on both values. The sweep is negative for clockwise
         /// arcs.
         /// </summary>
         public override rxAc.PathData.axj8 HCxc() {
@@ -781,8 +781,8 @@ namespace Kxq3 {
             var y = IW07.Y - sW0o;
             var w = sW0o * 2;
             var h = sW0o * 2;
-            var theta = eU2.yTBT(nW08);
-            var theta2 = eU2.yTBT(LW0Q());
+            var theta = NumberExtensions.ToDegrees(nW08);
+            var theta2 = NumberExtensions.ToDegrees(LW0Q());
             double endRad;
             if (yW09) {
                 endRad = -theta2;
@@ -823,8 +823,8 @@ namespace Kxq3 {
                 return uWTf;
             }
             double x1, x2, y1, y2;
-            eU2.eTBA(kWTe.X, VWT5.X, out x1, out x2);
-            eU2.eTBA(kWTe.Y, VWT5.Y, out y1, out y2);
+            NumberExtensions.Order(kWTe.X, VWT5.X, out x1, out x2);
+            NumberExtensions.Order(kWTe.Y, VWT5.Y, out y1, out y2);
             if (ContainsAngle(-Math.PI / 2)) {
                 y1 = IW07.Y - sW0o;
             }

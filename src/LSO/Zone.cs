@@ -145,7 +145,7 @@ namespace LSO
                 // Zoom is compared against a 1E-05 tolerance before being used as a divisor; when
                 // the check is met, the shape is returned unscaled.
                 double zoom = Editor.Diagram.X0tv();
-                if (YUv.eU2.xTBu(zoom, 1E-05))
+                if (global::Shared.Numerics.NumberExtensions.IsOne(zoom, 1E-05))
                 {
                     return shape;
                 }

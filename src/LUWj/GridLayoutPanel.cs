@@ -7,7 +7,7 @@ using dAPE = global::Quaratia.Geometry.Vector2D;
 using Size2D = global::Geometry.Size2D;
 using XOFN;
 using eUWF;
-using tVuE;
+using Utilities.Numerics;
 using eVaz;
 using m12L;
 using Quaratia.Platform.WindowlessControls;
@@ -149,7 +149,7 @@ namespace LUWj
 
 			public bool Accepts(double size)
 			{
-				return XVuG.WVKx(size, MinSize, MaxSize, true);
+				return NumericExtensions.IsBetween(size, MinSize, MaxSize, true);
 			}
 
 			public event EventHandler SizeChanged
@@ -318,13 +318,13 @@ namespace LUWj
 		public Band GetRow(YOFg control)
 		{
 			var index = COix.tOiI<int>(control, ConnectionSettings.gUWs);
-			return XVuG.TVKr(index, 0, mVap.CV6u(Rows), true) ? Rows[index] : null;
+			return NumericExtensions.IsBetween(index, 0, mVap.CV6u(Rows), true) ? Rows[index] : null;
 		}
 
 		public Band GetColumn(YOFg control)
 		{
 			var index = COix.tOiI<int>(control, ConnectionSettings.bUW9);
-			return XVuG.TVKr(index, 0, mVap.CV6u(Columns), true) ? Columns[index] : null;
+			return NumericExtensions.IsBetween(index, 0, mVap.CV6u(Columns), true) ? Columns[index] : null;
 		}
 
 		public void SetColumnVisible(int index, bool visible)
@@ -536,20 +536,20 @@ namespace LUWj
 				if (column.IsProportional)
 				{
 					double exact = unit * column.GridSize.Size;
-					var whole = XVuG.XVu7(exact);
+					var whole = NumericExtensions.Floor(exact);
 
 					// The last visible proportional band takes the rounded sum of fractional parts
 					// dropped by earlier bands. It is not clamped to its min and max, so it may
 					// exceed its limits.
 					if (index == visibleColumns.Count - 1)
 					{
-						column.Size = whole + XVuG.CVuK(remainder, 0, MidpointRounding.AwayFromZero);
+						column.Size = whole + NumericExtensions.Round(remainder, 0, MidpointRounding.AwayFromZero);
 					}
 					else
 					{
 						// Bands before the last are clamped to their min and max. Any amount the
 						// clamp removes is not carried into the remainder.
-						column.Size = XVuG.lVKg(whole, column.MinSize, column.MaxSize);
+						column.Size = NumericExtensions.Clamp(whole, column.MinSize, column.MaxSize);
 						remainder += exact - whole;
 					}
 				}
@@ -584,15 +584,15 @@ namespace LUWj
 				if (row.IsProportional)
 				{
 					double exact = unit * row.GridSize.Size;
-					var whole = XVuG.XVu7(exact);
+					var whole = NumericExtensions.Floor(exact);
 
 					if (index == visibleRows.Count - 1)
 					{
-						row.Size = whole + XVuG.CVuK(remainder, 0, MidpointRounding.AwayFromZero);
+						row.Size = whole + NumericExtensions.Round(remainder, 0, MidpointRounding.AwayFromZero);
 					}
 					else
 					{
-						row.Size = XVuG.lVKg(whole, row.MinSize, row.MaxSize);
+						row.Size = NumericExtensions.Clamp(whole, row.MinSize, row.MaxSize);
 						remainder += exact - whole;
 					}
 				}

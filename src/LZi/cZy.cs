@@ -9,7 +9,7 @@ using Eff;
 
 namespace LZi
 {
-  public class cZy : d01.H05, QZc.OZB, QZE.XZh
+  public class cZy : global::MelsaVan.Models.Grid.GridTrackSizeList, QZc.OZB, QZE.XZh
   {
     private P0y.H0b userNameTextBox;
     private V0H.TextLabel locationLabel;

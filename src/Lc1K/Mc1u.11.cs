@@ -161,7 +161,7 @@ namespace Lc1K
                     return;
                 // Zoom values within 1e-05 of each other count as equal, so tiny rounding
                 // differences cause no rescroll or redraw.
-                if (!tVuE.XVuG.bVuf(Zoom, value, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(Zoom, value, 1e-05))
                 {
                     RectD visibleBounds = ycT3();
                     PointD center = visibleBounds.Center;
@@ -177,7 +177,7 @@ namespace Lc1K
                     ResetRenderCaches();
                     LcOm(EventArgs.Empty);
                 }
-                else if (!tVuE.XVuG.bVuf(qcBJ, value, 1e-05))
+                else if (!global::Utilities.Numerics.NumericExtensions.IsNear(qcBJ, value, 1e-05))
                 {
                     ResetRenderCaches();
                 }
@@ -190,7 +190,7 @@ namespace Lc1K
         private double ClampZoom(double scale)
         {
             // Zoom is kept between 0.1 and 10 (10% to 1000%).
-            return tVuE.XVuG.lVKg(scale, 0.1, 10d);
+            return global::Utilities.Numerics.NumericExtensions.Clamp(scale, 0.1, 10d);
         }
 
         private void ApplyZoom()

@@ -136,11 +136,11 @@ namespace Lc1K {
                 var imageBoxList = new List<ImageBox>();
                 // The split offset is clamped at zero from below; WVKx then decides whether it
                 // falls inside the width, and if not no horizontal split happens.
-                var left = tVuE.XVuG.rVul(x - rect.X, 0);
+                var left = global::Utilities.Numerics.NumericExtensions.RoundToDigits(x - rect.X, 0);
                 // Images one unit wide or less are never split horizontally.
                 if (splitX && rect.Width > 1.0)
                 {
-                    if (tVuE.XVuG.WVKx(left, 0.0, rect.Width, false))
+                    if (global::Utilities.Numerics.NumericExtensions.IsBetween(left, 0.0, rect.Width, false))
                     {
                         var leftPart = (ImageBox)original.Copy(original.FORD());
                         leftPart.jI6P(new global::Geometry.Size2D(left, leftPart.Size.Height), true, true);
@@ -180,10 +180,10 @@ namespace Lc1K {
                     }
                 }
                 var parts = new vyxV.tyxc();
-                var top = tVuE.XVuG.rVul(y - rect.Y, 0);
+                var top = global::Utilities.Numerics.NumericExtensions.RoundToDigits(y - rect.Y, 0);
                 // Unlike the horizontal test, the vertical test passes true to WVKx, so the bounds
                 // rule for the split line differs between the two axes.
-                if (splitY && rect.Height > 1.0 && tVuE.XVuG.WVKx(top, 0.0, rect.Height, true))
+                if (splitY && rect.Height > 1.0 && global::Utilities.Numerics.NumericExtensions.IsBetween(top, 0.0, rect.Height, true))
                 {
                     // When there was no horizontal split, the unsplit copy is split vertically
                     // instead, and its view styles are seeded first so the lookups below find an

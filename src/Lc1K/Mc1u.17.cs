@@ -27,7 +27,7 @@ namespace Lc1K
                 double bottom;
                 if (SnapToGrid)
                 {
-                    bottom = tVuE.XVuG.CVuK(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    bottom = global::Utilities.Numerics.NumericExtensions.Round(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                 }
                 else
                 {
@@ -47,7 +47,7 @@ namespace Lc1K
                     // comes before the grid stop. The stop may equal bounds.Bottom when the edge
                     // already lies on a page boundary. The half-pixel check below then turns that
                     // into a grid step.
-                    double pageBottom = tVuE.XVuG.AVuD(bounds.Bottom / pageHeight) * pageHeight;
+                    double pageBottom = global::Utilities.Numerics.NumericExtensions.Ceiling(bounds.Bottom / pageHeight) * pageHeight;
                     if (pageBottom < bottom)
                     {
                         bottom = pageBottom;
@@ -79,7 +79,7 @@ namespace Lc1K
                 double top;
                 if (SnapToGrid)
                 {
-                    top = tVuE.XVuG.CVuK(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    top = global::Utilities.Numerics.NumericExtensions.Round(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                 }
                 else
                 {
@@ -91,7 +91,7 @@ namespace Lc1K
                 }
                 if (ShowPrintGuides)
                 {
-                    double pageTop = tVuE.XVuG.XVu7(bounds.Top / pageHeight) * pageHeight;
+                    double pageTop = global::Utilities.Numerics.NumericExtensions.Floor(bounds.Top / pageHeight) * pageHeight;
                     if (pageTop > top)
                     {
                         top = pageTop;
@@ -122,7 +122,7 @@ namespace Lc1K
                 double left;
                 if (SnapToGrid)
                 {
-                    left = tVuE.XVuG.CVuK(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    left = global::Utilities.Numerics.NumericExtensions.Round(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                 }
                 else
                 {
@@ -134,7 +134,7 @@ namespace Lc1K
                 }
                 if (ShowPrintGuides)
                 {
-                    double pageLeft = tVuE.XVuG.XVu7(bounds.Left / pageWidth) * pageWidth;
+                    double pageLeft = global::Utilities.Numerics.NumericExtensions.Floor(bounds.Left / pageWidth) * pageWidth;
                     if (pageLeft > left)
                     {
                         left = pageLeft;
@@ -163,7 +163,7 @@ namespace Lc1K
                 double right;
                 if (SnapToGrid)
                 {
-                    right = tVuE.XVuG.CVuK(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    right = global::Utilities.Numerics.NumericExtensions.Round(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                 }
                 else
                 {
@@ -175,7 +175,7 @@ namespace Lc1K
                 }
                 if (ShowPrintGuides)
                 {
-                    double pageRight = tVuE.XVuG.AVuD(bounds.Right / pageWidth) * pageWidth;
+                    double pageRight = global::Utilities.Numerics.NumericExtensions.Ceiling(bounds.Right / pageWidth) * pageWidth;
                     if (pageRight < right)
                     {
                         right = pageRight;

@@ -63,8 +63,8 @@ namespace Lc1K
                 {
                     // Each edge is rounded to the nearest grid multiple, halves away from zero;
                     // with GridSize.Height 10 and Bottom 47, gridBottom is 50 and the delta +3.
-                    double gridBottom = tVuE.XVuG.CVuK(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
-                    double gridTop = tVuE.XVuG.CVuK(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    double gridBottom = global::Utilities.Numerics.NumericExtensions.Round(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    double gridTop = global::Utilities.Numerics.NumericExtensions.Round(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                     double bottomDelta = gridBottom - bounds.Bottom;
                     double topDelta = gridTop - bounds.Top;
                     bool useBottom = (global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle) || Math.Abs(bottomDelta) <= Math.Abs(topDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle);
@@ -115,8 +115,8 @@ namespace Lc1K
                 }
                 if (SnapToGrid && !snappedX)
                 {
-                    double gridRight = tVuE.XVuG.CVuK(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
-                    double gridLeft = tVuE.XVuG.CVuK(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    double gridRight = global::Utilities.Numerics.NumericExtensions.Round(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    double gridLeft = global::Utilities.Numerics.NumericExtensions.Round(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                     double rightDelta = gridRight - bounds.Right;
                     double leftDelta = gridLeft - bounds.Left;
                     bool useRight = (global::Quaratia.Platform.PlatformEnumExtensions.M163(handle) || Math.Abs(rightDelta) <= Math.Abs(leftDelta)) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle);
@@ -163,7 +163,7 @@ namespace Lc1K
                     double adjustedY = direction * offset.X * ratio;
                     // Values within 1e-05 of the snapped offset count as equal, keeping the snap
                     // and its lines.
-                    if (!tVuE.XVuG.bVuf(adjustedY, offset.Y, 1e-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(adjustedY, offset.Y, 1e-05))
                     {
                         offset.Y = adjustedY;
                         // A derived offset no longer sits on the snap target, so the axis is
@@ -174,7 +174,7 @@ namespace Lc1K
                 else
                 {
                     double adjustedX = direction * offset.Y / ratio;
-                    if (!tVuE.XVuG.bVuf(adjustedX, offset.X, 1e-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(adjustedX, offset.X, 1e-05))
                     {
                         offset.X = adjustedX;
                         snappedX = false;
@@ -190,7 +190,7 @@ namespace Lc1K
             // BcTy(), passed through XVu7.
             if (global::Quaratia.Platform.PlatformEnumExtensions.u1RL(Diagram.rFrX().BoxModel))
             {
-                lineShift = tVuE.XVuG.XVu7(0.5 * BcTy());
+                lineShift = global::Utilities.Numerics.NumericExtensions.Floor(0.5 * BcTy());
             }
 
             // Horizontal lines come only from object snapping; a guide or grid snap leaves the
@@ -204,12 +204,12 @@ namespace Lc1K
                     // Line ends that touched the shape's old left or right edge are moved by the X
                     // offset so the drawn line follows the shape, except for the edge pinned by
                     // the handle.
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -220,12 +220,12 @@ namespace Lc1K
                 {
                     wyy6.eyyR.h1n8 line = horizontalLines[wyy6.eyyR.SnappingLocation.Center];
                     double start = line.a1n2;
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -236,12 +236,12 @@ namespace Lc1K
                 {
                     wyy6.eyyR.h1n8 line = horizontalLines[wyy6.eyyR.SnappingLocation.End];
                     double start = line.a1n2;
-                    if (tVuE.XVuG.bVuf(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(start, bounds.X, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.M163(handle))
                     {
                         start += offset.X;
                     }
                     double end = line.c1np;
-                    if (tVuE.XVuG.bVuf(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(end, bounds.Right, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.w16t(handle))
                     {
                         end += offset.X;
                     }
@@ -265,12 +265,12 @@ namespace Lc1K
                 double top = line.H1eN;
                 // The vertical line's ends follow the shape's Y offset when they lay on its old
                 // top or bottom, except the edge fixed by the handle.
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }
@@ -281,12 +281,12 @@ namespace Lc1K
             {
                 wyy6.eyyR.f1er line = verticalLines[wyy6.eyyR.SnappingLocation.Center];
                 double top = line.H1eN;
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }
@@ -297,12 +297,12 @@ namespace Lc1K
             {
                 wyy6.eyyR.f1er line = verticalLines[wyy6.eyyR.SnappingLocation.End];
                 double top = line.H1eN;
-                if (tVuE.XVuG.bVuf(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(top, bounds.Y, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.A16E(handle))
                 {
                     top += offset.Y;
                 }
                 double bottom = line.W1ec;
-                if (tVuE.XVuG.bVuf(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bottom, bounds.Bottom, 1e-05) && !global::Quaratia.Platform.PlatformEnumExtensions.K16m(handle))
                 {
                     bottom += offset.Y;
                 }

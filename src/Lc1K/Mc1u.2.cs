@@ -103,7 +103,7 @@ namespace Lc1K
             NA5v.GA5f shape = (NA5v.GA5f)bounds.lA5l(0);
             // A rotation within 1e-5 counts as zero, so the outline stays an axis-aligned
             // rectangle.
-            if (!tVuE.XVuG.cVuv(item.Rotation, 1e-5))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(item.Rotation, 1e-5))
             {
                 shape = new FA45.EA4P((global::Geometry.Rect)shape, item.Rotation);
             }

@@ -324,7 +324,7 @@ namespace Lc1K {
           int change;
           // A delta that is a multiple of 120 gets factor 3, any other delta gets 5. With the /120
           // and 0.05 below, one 120 notch becomes a zoom change of 0.15.
-          if (tVuE.XVuG.bVuf(e.y1JH() % 120d, 0d, 1e-05))
+          if (global::Utilities.Numerics.NumericExtensions.IsNear(e.y1JH() % 120d, 0d, 1e-05))
             change = e.y1JH() * 3;
           else
             change = e.y1JH() * 5;
@@ -363,7 +363,7 @@ namespace Lc1K {
 
       // Scrolls one work-area height minus an overlap of a tenth of it, held within 20..150. For
       // example, a height of 800 keeps 80 and moves 720.
-      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(0d, heightChange - global::Utilities.Numerics.NumericExtensions.Clamp(heightChange / 10d, 20d, 150d));
       return true;
     }
 
@@ -371,7 +371,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double heightChange = WorkArea.Height;
 
-      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
+      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(0d, heightChange - global::Utilities.Numerics.NumericExtensions.Clamp(heightChange / 10d, 20d, 150d));
       return true;
     }
 
@@ -379,7 +379,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double widthChange = WorkArea.Width;
 
-      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(widthChange - global::Utilities.Numerics.NumericExtensions.Clamp(widthChange / 10d, 20d, 150d), 0d);
       return true;
     }
 
@@ -387,7 +387,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double widthChange = WorkArea.Width;
 
-      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
+      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(widthChange - global::Utilities.Numerics.NumericExtensions.Clamp(widthChange / 10d, 20d, 150d), 0d);
       return true;
     }
 

@@ -56,7 +56,7 @@ namespace Lc1K
 			Wc3I.Stop();
 
 			// Rounds the target to whole percent, e.g. 1.234 becomes 1.23.
-			Dc31 = tVuE.XVuG.CVuK(zc3U * 100d, 0, MidpointRounding.AwayFromZero) / 100d;
+			Dc31 = global::Utilities.Numerics.NumericExtensions.Round(zc3U * 100d, 0, MidpointRounding.AwayFromZero) / 100d;
 			// Snaps to exactly 1 within 0.05 so zooming passes through 100%, but not when starting
 			// at 1, otherwise a small step away from 1 would snap straight back.
 			if (!startedAtUnity && System.Math.Abs(Dc31 - 1d) < 0.05)
@@ -89,7 +89,7 @@ namespace Lc1K
 			Rc3y = continuous;
 			// The flag is set only while the zoom list text is written.
 			ocB4 = true;
-			int percent = (int)tVuE.XVuG.CVuK(Dc31 * 100d, 0, MidpointRounding.AwayFromZero);
+			int percent = (int)global::Utilities.Numerics.NumericExtensions.Round(Dc31 * 100d, 0, MidpointRounding.AwayFromZero);
 			// The zoom text is filled with the whole-number percentage, e.g. 1.23 shows 123.
 			string zoomText = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(18186), new object[] { percent });
 			Client.qLnu().ZoomList.Info.Value = zoomText;

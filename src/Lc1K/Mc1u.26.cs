@@ -100,7 +100,7 @@ namespace Lc1K
                 fO0g.YO0r.Save(wrapper, stream);
 
                 G1Ch.m1Cm transferObject = new G1Ch.m1Cm(true);
-                transferObject.Q1CZ(I1Cp.F1C2.Q1Cz, lIcW.StreamExtensions.kIcZ(stream));
+                transferObject.Q1CZ(I1Cp.F1C2.Q1Cz, lIcW.StreamExtensions.ToByteArray(stream));
                 transferObject.Q1CZ(lLQ0.ELQe.ULf1(213128), referenceIds);
 
                 // Text formats are added only when the bundle produced plain text; when the bundle

@@ -19,7 +19,7 @@ using pAZ3;
 using pMd1;
 using pA5n = global::Geometry.Rect;
 using qyUr;
-using tVuE;
+using Utilities.Numerics;
 using uABq;
 using VMcZ;
 using VOPp;
@@ -288,7 +288,7 @@ public partial class Mc1u : GridDefinition
 		size = size.Floor(tile);
 		Size2D snapped = size.Max(tile);
 		// The side length is capped at 700 units.
-		double side = XVuG.jVu5(XVuG.vVu8(snapped.Width, snapped.Height), 700.0);
+		double side = NumericExtensions.Max(NumericExtensions.Min(snapped.Width, snapped.Height), 700.0);
 		Size2D imageSize = new Size2D(side, side);
 		xAkT image = C123.D1px().QFND(imageSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)

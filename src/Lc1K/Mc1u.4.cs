@@ -62,7 +62,7 @@ namespace Lc1K {
                 for((left = (((int)((bounds.X / stepX)))*stepX)); left <= bounds.Right; left += stepX) {
                     // When skipOrigin is set, the line whose coordinate is within 1E-05 of zero is
                     // left out. The same test is used for rows below.
-                    if (tVuE.XVuG.cVuv(left, 1E-05) && skipOrigin)
+                    if (global::Utilities.Numerics.NumericExtensions.IsZero(left, 1E-05) && skipOrigin)
                         continue;
         
                     points.Add(new global::Quaratia.Geometry.Vector2D(left, bounds.Top));
@@ -71,7 +71,7 @@ namespace Lc1K {
     
                 double top;
                 for((top = (((int)((bounds.Y / stepY)))*stepY)); top <= bounds.Bottom; top += stepY) {
-                    if (tVuE.XVuG.cVuv(top, 1E-05) && skipOrigin)
+                    if (global::Utilities.Numerics.NumericExtensions.IsZero(top, 1E-05) && skipOrigin)
                         continue;
         
                     points.Add(new global::Quaratia.Geometry.Vector2D(bounds.Left, top));
@@ -95,7 +95,7 @@ namespace Lc1K {
                         // Endpoints are rounded to whole units, halves away from zero, so each
                         // 1-wide line lands on one pixel column or row rather than blurring across
                         // two.
-                        graphics.GFgX(pen, tVuE.XVuG.CVuK(start.X, 0, System.MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(start.Y, 0, System.MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(end.X, 0, System.MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(end.Y, 0, System.MidpointRounding.AwayFromZero));
+                        graphics.GFgX(pen, global::Utilities.Numerics.NumericExtensions.Round(start.X, 0, System.MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(start.Y, 0, System.MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(end.X, 0, System.MidpointRounding.AwayFromZero), global::Utilities.Numerics.NumericExtensions.Round(end.Y, 0, System.MidpointRounding.AwayFromZero));
                     }
                 }
                 finally {
@@ -246,8 +246,8 @@ namespace Lc1K {
 
                     // With a zero-width pen a fractional Y is floored onto a pixel row; a pen with
                     // width keeps the exact coordinate.
-                    if(tVuE.XVuG.zVuS(mcFJ().Width)) {
-                        if(!tVuE.XVuG.cVuv((lineY%1), 1E-05))
+                    if(global::Utilities.Numerics.NumericExtensions.IsOdd(mcFJ().Width)) {
+                        if(!global::Utilities.Numerics.NumericExtensions.IsZero((lineY%1), 1E-05))
                             lineY = System.Math.Floor(lineY);
                     }
 
@@ -284,7 +284,7 @@ namespace Lc1K {
                 scope = vcOf(graphics, false);
                 try {
                     lineX = start.X;
-                    if((tVuE.XVuG.zVuS(mcFJ().Width) && !tVuE.XVuG.cVuv((lineX%1), 1E-05)))
+                    if((global::Utilities.Numerics.NumericExtensions.IsOdd(mcFJ().Width) && !global::Utilities.Numerics.NumericExtensions.IsZero((lineX%1), 1E-05)))
                         lineX = System.Math.Floor(lineX);
 
                     // draw top terminal

@@ -22,7 +22,7 @@ namespace Lc1K
     using pA5n = global::Geometry.Rect;
     using qIpQ;
     using QcKz;
-    using tVuE;
+    using Utilities.Numerics;
     using wcdI;
     using WUWq;
     using wyy6.eyyR;
@@ -142,9 +142,9 @@ namespace Lc1K
                 {
                     // A target counts only when its vertical guide lies within 1e-05 of the
                     // dragged bounds' left edge, centre or right edge; other guides are skipped.
-                    if (!XVuG.bVuf(guide.H1eg, bounds.X, 1e-05)
-                        && !XVuG.bVuf(guide.H1eg, bounds.Center.X, 1e-05)
-                        && !XVuG.bVuf(guide.H1eg, bounds.Right, 1e-05))
+                    if (!NumericExtensions.IsNear(guide.H1eg, bounds.X, 1e-05)
+                        && !NumericExtensions.IsNear(guide.H1eg, bounds.Center.X, 1e-05)
+                        && !NumericExtensions.IsNear(guide.H1eg, bounds.Right, 1e-05))
                     {
                         continue;
                     }
@@ -180,9 +180,9 @@ namespace Lc1K
                 {
                     // A target counts only when its horizontal guide lies within 1e-05 of the
                     // dragged bounds' top, centre or bottom.
-                    if (!XVuG.bVuf(guide.J1nJ, bounds.Y, 1e-05)
-                        && !XVuG.bVuf(guide.J1nJ, bounds.Center.Y, 1e-05)
-                        && !XVuG.bVuf(guide.J1nJ, bounds.Bottom, 1e-05))
+                    if (!NumericExtensions.IsNear(guide.J1nJ, bounds.Y, 1e-05)
+                        && !NumericExtensions.IsNear(guide.J1nJ, bounds.Center.Y, 1e-05)
+                        && !NumericExtensions.IsNear(guide.J1nJ, bounds.Bottom, 1e-05))
                     {
                         continue;
                     }

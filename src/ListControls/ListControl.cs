@@ -7,7 +7,7 @@ namespace ListControls {
     ///
     /// The list control
     ///
-    public class ListControl: HxTf.nxTO
+    public class ListControl: MelsaVan.Commands.Command
 	{
 		///
 		/// Specifies whether the items are sorted

@@ -1,6 +1,6 @@
 namespace Lq1
 {
-    public class Eq5 : NHq.eH7, fqW.XqD, System.IDisposable
+    public class Eq5 : global::Quaratia.Platform.CollapsibleHeaderPanel, fqW.XqD, System.IDisposable
     {
         private readonly fqX.Eqp selection;
         public readonly du7.wuQ wt4p;

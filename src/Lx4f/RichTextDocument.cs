@@ -17,7 +17,7 @@ using Tx40;
 using txxe;
 using VNQ;
 using Y2a;
-using YUv;
+using Shared.Numerics;
 
 namespace Lx4f
 {

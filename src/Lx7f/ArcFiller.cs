@@ -146,15 +146,15 @@ namespace Lx7f
                     // Two such nodes sharing a curve at the same parameter, within 1e-05, may be
                     // one crossing found twice across the boundary between consecutive curves.
                     // SplitCurve says which copy to drop.
-                    if ((object)first.qWws == second.qWws && YUv.eU2.MTBB(first.EWwB, second.EWwB, 1e-05))
+                    if ((object)first.qWws == second.qWws && global::Shared.Numerics.NumberExtensions.IsNear(first.EWwB, second.EWwB, 1e-05))
                     {
                         split = SplitCurve(first.JWwm, second.JWwm, first.NWwJ, second.NWwJ);
                     }
-                    else if ((object)first.JWwm == second.JWwm && YUv.eU2.MTBB(first.NWwJ, second.NWwJ, 1e-05))
+                    else if ((object)first.JWwm == second.JWwm && global::Shared.Numerics.NumberExtensions.IsNear(first.NWwJ, second.NWwJ, 1e-05))
                     {
                         split = SplitCurve(first.qWws, second.qWws, first.EWwB, second.EWwB);
                     }
-                    else if ((object)first.JWwm == second.qWws && YUv.eU2.MTBB(first.NWwJ, second.EWwB, 1e-05))
+                    else if ((object)first.JWwm == second.qWws && global::Shared.Numerics.NumberExtensions.IsNear(first.NWwJ, second.EWwB, 1e-05))
                     {
                         split = SplitCurve(first.qWws, second.JWwm, first.EWwB, second.NWwJ);
                     }
@@ -254,13 +254,13 @@ namespace Lx7f
             {
                 // Each offset node's pair of parameters becomes one covered range, ordered as low
                 // and high.
-                YUv.eU2.eTBA(item.EWwB, item.NWwJ, out double low, out double high);
+                global::Shared.Numerics.NumberExtensions.Order(item.EWwB, item.NWwJ, out double low, out double high);
                 new_strip.Add(new oP8.sPq<double, double>(low, high));
             }
             // The -0.1 and 1.1 ends push these ranges past 0 and 1, so isOutBottom and isOutTop
             // recognise them after merging.
-            if (!YUv.eU2.lTBJ(s.StartParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(-0.1, s.StartParameter));
-            if (!YUv.eU2.xTBu(s.EndParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(s.EndParameter, 1.1));
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(s.StartParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(-0.1, s.StartParameter));
+            if (!global::Shared.Numerics.NumberExtensions.IsOne(s.EndParameter, 1e-05)) new_strip.Add(new oP8.sPq<double, double>(s.EndParameter, 1.1));
             List<oP8.sPq<double, double>> new_strip_sorted = MergeStrip(new_strip);
             // The list named outBottom holds ranges that run past 1. Their lowest start pulls UmU7
             // down, and ranges below 0 push SmUD up. Example: -0.1 to 0.2 merged with 0.15 to 0.3
@@ -471,18 +471,18 @@ namespace Lx7f
                                 // it is below the squared half width and not within 1e-05 of it,
                                 // so a point exactly one half width from a curve is not near.
                                 // Example: half width 2 gives a limit of 4.
-                                near = distance < squaredWidth && !YUv.eU2.MTBB(distance, squaredWidth, 1e-05);
+                                near = distance < squaredWidth && !global::Shared.Numerics.NumberExtensions.IsNear(distance, squaredWidth, 1e-05);
                             }
                             if (!near && interval.VWwI < 0.99)
                             {
                                 curve.Qmnv(point, 1d, 1d, out distance, 1e-05, interval.EWwE + 0.01, 1d);
-                                near = distance < squaredWidth && !YUv.eU2.MTBB(distance, squaredWidth, 1e-05);
+                                near = distance < squaredWidth && !global::Shared.Numerics.NumberExtensions.IsNear(distance, squaredWidth, 1e-05);
                             }
                         }
                         else
                         {
                             curve.Qmnv(point, 1d, 1d, out distance, 1e-05, 0d, 1d);
-                            near = distance < squaredWidth && !YUv.eU2.MTBB(distance, squaredWidth, 1e-05);
+                            near = distance < squaredWidth && !global::Shared.Numerics.NumberExtensions.IsNear(distance, squaredWidth, 1e-05);
                         }
                         if (near)
                         {
@@ -504,7 +504,7 @@ namespace Lx7f
                 if (arcIntervals.Count == 1)
                 {
                     interval.lWwG.Qmnv(point, 1d, 1d, out double own, 1e-05, 0d, 1d);
-                    if (own < squaredWidth && !YUv.eU2.MTBB(own, squaredWidth, 1e-05))
+                    if (own < squaredWidth && !global::Shared.Numerics.NumberExtensions.IsNear(own, squaredWidth, 1e-05))
                         interval.dWwb = Quaratia.Platform.Drawing.CurveIntervalStatus.InsideStrip;
                     else
                         interval.dWwb = Quaratia.Platform.Drawing.CurveIntervalStatus.OutsideLoop;
@@ -586,14 +586,14 @@ namespace Lx7f
                     // Straight nodes at either end of the curve become the start and end nodes. If
                     // several qualify, the last one wins.
                     List<Cx7w.xx7n> ends = curveNodes.Where(n => n.MWwR == Quaratia.Platform.Drawing.OffsetNodeType.Straight
-                        && (YUv.eU2.lTBJ(n.EWwB, 1e-05) || YUv.eU2.xTBu(n.EWwB, 1e-05))).ToList();
+                        && (global::Shared.Numerics.NumberExtensions.IsZero(n.EWwB, 1e-05) || global::Shared.Numerics.NumberExtensions.IsOne(n.EWwB, 1e-05))).ToList();
                     Cx7w.xx7n startNode = null;
                     Cx7w.xx7n endNode = null;
                     foreach (Cx7w.xx7n end in ends)
                     {
                         curveNodes.Remove(end);
-                        if (YUv.eU2.lTBJ(end.EWwB, 1e-05)) startNode = end;
-                        if (YUv.eU2.xTBu(end.EWwB, 1e-05)) endNode = end;
+                        if (global::Shared.Numerics.NumberExtensions.IsZero(end.EWwB, 1e-05)) startNode = end;
+                        if (global::Shared.Numerics.NumberExtensions.IsOne(end.EWwB, 1e-05)) endNode = end;
                     }
 
                     Cx7w.xx7n previous;
@@ -686,14 +686,14 @@ namespace Lx7f
             var ordered = new List<Cx7w.xx7n>();
             // A non-Junction node at the start goes first and one at the end goes last. All other
             // nodes keep their parameter order between them.
-            List<Cx7w.xx7n> starts = sorted.Where(n => YUv.eU2.lTBJ(n.EWwB, 1e-05)
+            List<Cx7w.xx7n> starts = sorted.Where(n => global::Shared.Numerics.NumberExtensions.IsZero(n.EWwB, 1e-05)
                 && n.MWwR != Quaratia.Platform.Drawing.OffsetNodeType.Junction).ToList();
             if (starts.Any())
             {
                 sorted.Remove(starts.First());
                 ordered.Add(starts.First());
             }
-            List<Cx7w.xx7n> ends = sorted.Where(n => YUv.eU2.xTBu(n.EWwB, 1e-05)
+            List<Cx7w.xx7n> ends = sorted.Where(n => global::Shared.Numerics.NumberExtensions.IsOne(n.EWwB, 1e-05)
                 && n.MWwR != Quaratia.Platform.Drawing.OffsetNodeType.Junction).ToList();
             if (ends.Any())
             {
@@ -736,9 +736,9 @@ namespace Lx7f
                     interval = CutInterval(interval, covered);
                     // A NaN start from CutInterval marks the span as fully covered, so later
                     // ranges are not applied.
-                    if (YUv.eU2.YTBk(interval.First)) break;
+                    if (global::Shared.Numerics.NumberExtensions.IsNaN(interval.First)) break;
                 }
-                if (!YUv.eU2.YTBk(interval.First))
+                if (!global::Shared.Numerics.NumberExtensions.IsNaN(interval.First))
                 {
                     result.Add(interval);
                 }
@@ -854,7 +854,7 @@ namespace Lx7f
                 {
                     // Adjacent results with both parameters within 1e-05 are duplicates, and the
                     // earlier one is dropped.
-                    if (YUv.eU2.MTBB(prev.EWwB, item.EWwB, 1e-05) && YUv.eU2.MTBB(prev.NWwJ, item.NWwJ, 1e-05))
+                    if (global::Shared.Numerics.NumberExtensions.IsNear(prev.EWwB, item.EWwB, 1e-05) && global::Shared.Numerics.NumberExtensions.IsNear(prev.NWwJ, item.NWwJ, 1e-05))
                     {
                         duplicates.Add(prev);
                     }
@@ -924,16 +924,16 @@ namespace Lx7f
                     // Intervals lying wholly before SmUD or after UmU7, bounded by a node with
                     // hWwq set, are marked visited first. No loop starts from them, though a walk
                     // can still pass through them.
-                    if (!YUv.eU2.lTBJ(curve.StartParameter, 1e-05) && interval.vWwZ != null && interval.vWwZ.hWwq)
+                    if (!global::Shared.Numerics.NumberExtensions.IsZero(curve.StartParameter, 1e-05) && interval.vWwZ != null && interval.vWwZ.hWwq)
                     {
-                        if (YUv.eU2.MTBB(interval.VWwI, curve.StartParameter, 1e-05) || interval.VWwI < curve.StartParameter)
+                        if (global::Shared.Numerics.NumberExtensions.IsNear(interval.VWwI, curve.StartParameter, 1e-05) || interval.VWwI < curve.StartParameter)
                         {
                             topmosts.Add(interval);
                         }
                     }
-                    if (!YUv.eU2.xTBu(curve.EndParameter, 1e-05) && interval.UWwl != null && interval.UWwl.hWwq)
+                    if (!global::Shared.Numerics.NumberExtensions.IsOne(curve.EndParameter, 1e-05) && interval.UWwl != null && interval.UWwl.hWwq)
                     {
-                        if (YUv.eU2.MTBB(interval.EWwE, curve.EndParameter, 1e-05) || interval.EWwE > curve.EndParameter)
+                        if (global::Shared.Numerics.NumberExtensions.IsNear(interval.EWwE, curve.EndParameter, 1e-05) || interval.EWwE > curve.EndParameter)
                         {
                             topmosts.Add(interval);
                         }

@@ -154,7 +154,7 @@ namespace LxAn
 			global::Geometry.Vector2D tangent = zmSA(t);
 			// A zero offset leaves the tangent unscaled, which skips the radius evaluation in
 			// Hmny.
-			if (!YUv.eU2.lTBJ(offset, 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsZero(offset, 1E-05))
 			{
 				tangent = tangent * Hmny(offset, t, polynomial);
 			}
@@ -190,7 +190,7 @@ namespace LxAn
 			double y = emn6.YTJ7(t);
 			// The point is pushed sideways by |offset| along PWMw of the tangent. Changing the
 			// sign of offset changes the side.
-			if (!YUv.eU2.lTBJ(offset, 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsZero(offset, 1E-05))
 			{
 				global::Geometry.Vector2D tangent = xCxM(t);
 				global::Geometry.Vector2D scaled = tangent * (offset / tangent.Length());
@@ -427,7 +427,7 @@ namespace LxAn
 				list.AddRange(ymnN().pTJp());
 			}
 			return list
-				.GroupBy(z => YUv.eU2.sTBg(z, 10, MidpointRounding.AwayFromZero))
+				.GroupBy(z => global::Shared.Numerics.NumberExtensions.Round(z, 10, MidpointRounding.AwayFromZero))
 				.Select(group => group.Key)
 				.OrderBy(x => x)
 				.ToArray();
@@ -483,7 +483,7 @@ namespace LxAn
 			rootFinder.jTus();
 			// At t0 ≈ 0 the value is taken from the constant coefficient, which equals the
 			// polynomial at zero.
-			double best = YUv.eU2.lTBJ(t0, 1E-05) ? distanceSquared.xTJ5()[0] : distanceSquared.YTJ7(t0);
+			double best = global::Shared.Numerics.NumberExtensions.IsZero(t0, 1E-05) ? distanceSquared.xTJ5()[0] : distanceSquared.YTJ7(t0);
 			parameter = t0;
 			foreach (double root in rootFinder.pTJp())
 			{
@@ -599,11 +599,11 @@ namespace LxAn
 		/// </summary>
 		internal double smnq(global::Geometry.Vector2D point, double hint, double tolerance = 0.5)
 		{
-			if (YUv.eU2.lTBJ(hint, 1E-05) && point == kWTe)
+			if (global::Shared.Numerics.NumberExtensions.IsZero(hint, 1E-05) && point == kWTe)
 			{
 				return 0.0;
 			}
-			if (YUv.eU2.xTBu(hint, 1E-05) && point == VWT5)
+			if (global::Shared.Numerics.NumberExtensions.IsOne(hint, 1E-05) && point == VWT5)
 			{
 				return 1.0;
 			}
@@ -667,7 +667,7 @@ namespace LxAn
 				double bestDistance = double.NaN;
 				void Consider(double parameter)
 				{
-					if (YUv.eU2.YTBk(best))
+					if (global::Shared.Numerics.NumberExtensions.IsNaN(best))
 					{
 						best = smnq(point, parameter, 0.5);
 						bestDistance = (XCxR(best) - point).Length();
@@ -687,7 +687,7 @@ namespace LxAn
 				{
 					Consider(parameter);
 				}
-				if (!YUv.eU2.YTBk(best))
+				if (!global::Shared.Numerics.NumberExtensions.IsNaN(best))
 				{
 					return best;
 				}
@@ -706,7 +706,7 @@ namespace LxAn
 			// A hint with zero x looks for roots of x' whose y' sign matches hint.X; the next
 			// branch does the same for a zero y. In the general case it solves x'·hint.Y −
 			// y'·hint.X = 0 and keeps roots whose derivative signs match the hint.
-			if (YUv.eU2.lTBJ(hint.X, 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(hint.X, 1E-05))
 			{
 				Sgx.Hgs finder = new Sgx.Hgs(rmnr);
 				finder.XTui();
@@ -720,7 +720,7 @@ namespace LxAn
 					}
 				}
 			}
-			else if (YUv.eU2.lTBJ(hint.Y, 1E-05))
+			else if (global::Shared.Numerics.NumberExtensions.IsZero(hint.Y, 1E-05))
 			{
 				Sgx.Hgs finder = new Sgx.Hgs(dmnp);
 				finder.XTui();
@@ -784,8 +784,8 @@ namespace LxAn
 			if (kWTn)
 			{
 				gxqi.Qxqy bounds = VCxa();
-				zeroWidth = YUv.eU2.MTBB(bounds.Width, 0.0, 1E-05);
-				zeroHeight = YUv.eU2.MTBB(bounds.Height, 0.0, 1E-05);
+				zeroWidth = global::Shared.Numerics.NumberExtensions.IsNear(bounds.Width, 0.0, 1E-05);
+				zeroHeight = global::Shared.Numerics.NumberExtensions.IsNear(bounds.Height, 0.0, 1E-05);
 			}
 			if (!zeroWidth)
 			{
@@ -829,7 +829,7 @@ namespace LxAn
 			{
 				return result;
 			}
-			if (!YUv.eU2.lTBJ(dx, 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsZero(dx, 1E-05))
 			{
 				jUf.nUO xOffset = ymnY.ITJd(start.X);
 				dgH.ngd solver = new dgH.ngd(emn6.ITJd(start.Y).ITJ9(xOffset.zTJH(dy / dx)));
@@ -1079,11 +1079,11 @@ namespace LxAn
 			{
 				return roots.First();
 			}
-			if (YUv.eU2.lTBJ(polynomial.YTJ7(t0), 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.YTJ7(t0), 1E-05))
 			{
 				return t0;
 			}
-			if (YUv.eU2.lTBJ(polynomial.YTJ7(t1), 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(polynomial.YTJ7(t1), 1E-05))
 			{
 				return t1;
 			}
@@ -1268,9 +1268,9 @@ namespace LxAn
 				return new SxqS.SxqM(flat.lWMF(true), cosine, -sine);
 			}
 			xxAf rotated = new xxAf(rotatedStart, rotation * GmnU, rotation * Imnn, rotatedEnd, 0);
-			gxqi.Qxqy rotatedBounds = (YUv.eU2.lTBJ(sine, 1E-05) || YUv.eU2.lTBJ(cosine, 1E-05)) ? rotated.VCxa().lWMF(true) : rotated.VCxa();
+			gxqi.Qxqy rotatedBounds = (global::Shared.Numerics.NumberExtensions.IsZero(sine, 1E-05) || global::Shared.Numerics.NumberExtensions.IsZero(cosine, 1E-05)) ? rotated.VCxa().lWMF(true) : rotated.VCxa();
 			gxqi.Qxqy bounds = VCxa().lWMF(true);
-			if (bounds.pWy1() < rotatedBounds.pWy1() || YUv.eU2.lTBJ(length, 1E-05))
+			if (bounds.pWy1() < rotatedBounds.pWy1() || global::Shared.Numerics.NumberExtensions.IsZero(length, 1E-05))
 			{
 				return new SxqS.SxqM(bounds, 0.0);
 			}
@@ -1384,8 +1384,8 @@ namespace LxAn
 		/// </summary>
 		internal xxAf nmn7(double from, double to)
 		{
-			bool startsAtZero = YUv.eU2.lTBJ(from, 1E-05);
-			bool endsAtOne = YUv.eU2.xTBu(to, 1E-05);
+			bool startsAtZero = global::Shared.Numerics.NumberExtensions.IsZero(from, 1E-05);
+			bool endsAtOne = global::Shared.Numerics.NumberExtensions.IsOne(to, 1E-05);
 			if (startsAtZero)
 			{
 				if (!endsAtOne)
@@ -1409,7 +1409,7 @@ namespace LxAn
 		/// </summary>
 		private double Remap(double start, double end, double value)
 		{
-			if (YUv.eU2.MTBB(start, end, 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsNear(start, end, 1E-05))
 			{
 				return start;
 			}
@@ -1564,7 +1564,7 @@ namespace LxAn
 			int mergeIndex = -1;
 			for (int j = 0; j < all.Count - 1; j++)
 			{
-				if (YUv.eU2.MTBB(all[j].EmYv, parameter, 1E-05))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(all[j].EmYv, parameter, 1E-05))
 				{
 					mergeIndex = j;
 					break;

@@ -1,6 +1,6 @@
 namespace LxTE
 {
-    public class yxTh : HxTf.nxTO
+    public class yxTh : MelsaVan.Commands.Command
     {
         private bool option;
 

@@ -1,6 +1,6 @@
 using Quaratia.Client.Import;
 using bC0;
-using d01;
+using global::MelsaVan.Models.Grid;
 using dax;
 using eCh;
 using hVv;
@@ -15,7 +15,7 @@ using x0g;
 
 namespace MCz
 {
-	public class zCm : H05, SCc
+	public class zCm : GridTrackSizeList, SCc
 	{
 		protected zCm(jCt context)
 		{

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace MHD
 {
-	public class NHe : d01.H05
+	public class NHe : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		private VnM.jni leftToolbar;
 
@@ -934,7 +934,7 @@ namespace MHD
 						// adjacent buttons are spaced 14 apart.
 						button.Padding = new global::Quaratia.RectD(14d, first ? 14 : 7, 14d, last ? 14 : 7);
 						double buttonWidth = button.pso9().Width + button.Content.isoX() + button.Content.pso9().Width + button.Padding.Width;
-						columnWidth = YUv.eU2.CTBl(columnWidth, buttonWidth);
+						columnWidth = global::Shared.Numerics.NumberExtensions.Max(columnWidth, buttonWidth);
 						column.Es7T(button, true);
 						// Toggle buttons do not close the popup on click; they are activated by
 						// hover in QCMc instead.

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using bxT8;
 using C20;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using GnV;
 using Ix7j;
 using ox7b;
@@ -20,7 +20,7 @@ namespace MHU;
 /// Base for a control pairing a button with a content control; the button sits in a host placed
 /// before the content, and hover restyles the button.
 /// </summary>
-public abstract class oHX : H05
+public abstract class oHX : GridTrackSizeList
 {
 	protected JnP ECp;
 

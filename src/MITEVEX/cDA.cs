@@ -194,7 +194,7 @@ namespace MITEVEX
             // passed value less 2; otherwise it sits 2 units right of the checkbox.
             double left = !c7X().aLWW()
                 ? pDr.Right + 2
-                : tVuE.XVuG.jVu5(pDr.Right + a - 2, 0);
+                : global::Utilities.Numerics.NumericExtensions.Max(pDr.Right + a - 2, 0);
 
             return eAZd.PAZt.Center(
                 c,
@@ -230,7 +230,7 @@ namespace MITEVEX
             pDr = c7X().Puc()
                 ? new global::Geometry.Rect(
                     10,
-                    tVuE.XVuG.XVu7((a.nodeHeight - rectangle2D.Height) / 2),
+                    global::Utilities.Numerics.NumericExtensions.Floor((a.nodeHeight - rectangle2D.Height) / 2),
                     rectangle2D.Width,
                     rectangle2D.Height)
                 : new global::Geometry.Rect(0, 0, 0, a.nodeHeight);

@@ -3,7 +3,7 @@ using dLvA;
 using EVXj;
 using lLQ0;
 using System;
-using tVuE;
+using Utilities.Numerics;
 
 namespace MIyr
 {
@@ -98,11 +98,11 @@ namespace MIyr
 
       // A full collection runs only if 60 seconds have passed since the last check, so frequent
       // thresholds cannot collect more than about once a minute.
-      bool elapsed = XVuG.eVKA(lastCollection, 60d);
+      bool elapsed = NumericExtensions.IsWithinSecondsOfNow(lastCollection, 60d);
       if (PIyp.KIy2.RunDebug)
       {
         string header = String.Format(ELQe.ULf1(257114), PendingEvents, StringExtensions.FormatMegabytes(PendingBytes, false));
-        var dur = XVuG.aVKM(lastCollection);
+        var dur = NumericExtensions.SecondsSince(lastCollection);
         string suffix;
 
         if (elapsed)

@@ -8,7 +8,7 @@ namespace MRu
 	/// Button that shows a TeamButtonState and, while that state is Operation, runs a spinning
 	/// indicator at its right edge.
 	/// </summary>
-	public class hRq: d01.H05
+	public class hRq: global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 
 		public hRq()

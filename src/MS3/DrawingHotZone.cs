@@ -2,6 +2,7 @@ using Quaratia.Models;
 using Quaratia.PmtGraph;
 using cSr;
 using ISP;
+using StringUtil = global::MelsaVan.StringExtensions;
 namespace MS3
 {
 	/// <summary>

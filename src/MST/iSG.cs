@@ -10,7 +10,7 @@ namespace MST
     using vxqL = global::Geometry.Vector2D;
     using XSA;
     using YJv;
-    using YUv;
+    using Shared.Numerics;
     using gxqi;
     using nxAg;
 

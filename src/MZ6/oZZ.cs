@@ -76,7 +76,7 @@ namespace MZ6 {
 			Padding= new global::Quaratia.RectD(10d, 7d, 5d, 0d);
 			HorizontalAlignment= LayoutAlignment.Fill;
 
-			var grid= new d01.H05();
+			var grid= new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			grid.cshi(10d);
@@ -134,7 +134,7 @@ namespace MZ6 {
 
 			textPanel.ks7M(new GnV.JnP[] { titleLabel, messageLabel, prototypeCaption, prototypeLink, urlCaption, urlLink });
 
-			grid= new d01.H05();
+			grid= new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(85d, double.MinValue) });
 			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));

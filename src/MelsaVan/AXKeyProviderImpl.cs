@@ -3,6 +3,7 @@ using Quaratia.Constants;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
+using Quaratia.Localization;
 
 namespace MelsaVan
 {
@@ -152,17 +153,17 @@ namespace MelsaVan
 
         public string RightString
         {
-            get { return Localization.LocalizedStrings.GetString("AxEvents_strKeySpacebar"); }
+            get { return Localizer.GetString("AxEvents_strKeySpacebar"); }
         }
 
         public string UpString
         {
-            get { return Localization.LocalizedStrings.GetString("AxEvents_strKeyUp"); }
+            get { return Localizer.GetString("AxEvents_strKeyUp"); }
         }
 
         public string DownString
         {
-            get { return Localization.LocalizedStrings.GetString("AxEvents_strKeyDown"); }
+            get { return Localizer.GetString("AxEvents_strKeyDown"); }
         }
 
         public bool optionI

@@ -2,6 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using System;
 using System.IO;
+using AxColor = global::XrKJ.WrKo;
 
 namespace MelsaVan
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Quaratia.Localization;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace MelsaVan
 {

@@ -21,9 +21,9 @@ namespace MelsaVan
         private List<Guid> selectedAdaptiveViewIds;
         private bool importPublishNotes;
         private bool allowPublishUpdates;
-        private readonly HandlerList nextStepChangedHandlers;
-        private readonly HandlerList currentStepChangedHandlers;
-        private readonly HandlerList finishedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent nextStepChangedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent currentStepChangedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent finishedHandlers;
         private IClient client;
         private ProjectDocument targetDocument;
         private bool overwriteAnnotationFields;
@@ -95,9 +95,9 @@ namespace MelsaVan
             this.packageIdsToCopy = new List<Guid>();
             this.selectedAdaptiveViewIds = new List<Guid>();
 
-            this.nextStepChangedHandlers = new HandlerList();
-            this.currentStepChangedHandlers = new HandlerList();
-            this.finishedHandlers = new HandlerList();
+            this.nextStepChangedHandlers = new global::pIyO.SimpleWeakEvent();
+            this.currentStepChangedHandlers = new global::pIyO.SimpleWeakEvent();
+            this.finishedHandlers = new global::pIyO.SimpleWeakEvent();
 
             this.selectedEntries = new Dictionary<Guid, PackageImportEntry>();
             this.referencedEntries = new Dictionary<Guid, PackageImportEntry>();

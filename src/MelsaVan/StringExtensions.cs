@@ -555,5 +555,47 @@ namespace MelsaVan
         {
             return int.TryParse((string)text, NumberStyles.Integer, FormatCulture, out result);
         }
+
+        // The readable files reach these helpers as StringUtil and TextUtil, under the names
+        // below; each forwards to the helper above that does the same.
+        public static bool IsNullOrEmpty(object text)
+        {
+            return IsEmpty(text);
+        }
+
+        public static bool HasText(object text)
+        {
+            return IsNotEmpty(text);
+        }
+
+        public static bool HasValue(object text)
+        {
+            return IsNotEmpty(text);
+        }
+
+        public static bool IsBlank(object text)
+        {
+            return !IsNotBlank(text);
+        }
+
+        public static bool IsNullOrBlank(object text)
+        {
+            return !IsNotBlank(text);
+        }
+
+        public static string Substring(object text, long startIndex)
+        {
+            return SubstringFrom(text, startIndex);
+        }
+
+        public static string Substring(object text, long startIndex, long length)
+        {
+            return SubstringRange(text, startIndex, length);
+        }
+
+        public static string Format(object format, params object[] args)
+        {
+            return FormatWith(format, args);
+        }
     }
 }

@@ -16,12 +16,12 @@ namespace MelsaVan
         private string m_FileName;
         private string m_WorkspaceName;
         private Quaratia.Platform.ShortcutFileType m_ShortcutFileType;
-        private readonly HandlerList m_BrowseClicked;
+        private readonly global::pIyO.SimpleWeakEvent m_BrowseClicked;
 
         public TeamFileSelectPanel()
         {
             ThreadGuard.EnsureMainThread();
-            m_BrowseClicked = new HandlerList();
+            m_BrowseClicked = new global::pIyO.SimpleWeakEvent();
             SetSpacing(5d);
             var captionLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
             {

@@ -5,8 +5,8 @@ namespace MjD
 {
     public class LicenseKeyDialog : XjC.BjT
     {
-        private d01.H05 rootPanel;
-        private d01.H05 contentPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList rootPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList contentPanel;
         private P0y.H0b licenseeBox;
         private V0H.TextLabel licenseeErrorLabel;
         private P0y.H0b keyBox;
@@ -51,7 +51,7 @@ namespace MjD
         {
             this.Title = hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105472) : wxDc.FxDB.bJku(105520));
             this.Message = hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105558) : wxDc.FxDB.bJku(105678));
-            d01.H05 panel = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.XsoH(new global::Quaratia.RectD(0d, 60d, 0d, 0d));

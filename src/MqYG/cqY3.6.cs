@@ -4,7 +4,7 @@ using Rqdm;
 using dqhE;
 using xyj5;
 using wzeT;
-using tVuE;
+using Utilities.Numerics;
 using XqYU;
 using Quaratia.Patman;
 using lLQ0;
@@ -620,7 +620,7 @@ namespace MqYG
             // x is rounded to whole units so the caret draws on a pixel boundary. The result is
             // divided by the scale to convert it to unscaled coordinates relative to the pane.
             return new pA5n(
-                XVuG.CVuK((cp.X - area.X) / scale, 0, MidpointRounding.AwayFromZero),
+                NumericExtensions.Round((cp.X - area.X) / scale, 0, MidpointRounding.AwayFromZero),
                 (cp.Y - area.Y) / scale,
                 (double)iqtG,
                 cp.Height
@@ -671,7 +671,7 @@ namespace MqYG
             // shifted by the pane and offset by b, then rounded. The height is scaled from the
             // hit-test box.
             return (pA5n)(
-                XVuG.CVuK(x * scale - b + pane.X, 0, MidpointRounding.AwayFromZero),
+                NumericExtensions.Round(x * scale - b + pane.X, 0, MidpointRounding.AwayFromZero),
                 (y + yPos) * scale + pane.Y,
                 a,
                 swp.Height * scale

@@ -25,7 +25,7 @@ using KABK;
 using DAAo;
 using iO8F;
 using lLQ0;
-using tVuE;
+using Utilities.Numerics;
 using UO8i;
 using lqHN;
 
@@ -479,17 +479,17 @@ namespace MqYG
 			Yqm9 sel = Data.Aqod(ranges);
 			FilledTextStyle lO8L = new FilledTextStyle(ELQe.ULf1(552066), true);
 			lO8L.tO8u().wFgc(sel.vqmt());
-			lO8L.iOJq().wFgc((object)XVuG.dVKH(sel.FontSize));
+			lO8L.iOJq().wFgc((object)NumericExtensions.PixelsToPoints(sel.FontSize));
 			lO8L.YOJy().wFgc((object)sel.bqmo());
 			lO8L.kOJU().wFgc((object)sel.vqm0());
 			lO8L.AOJA().wFgc((object)sel.vqmv());
 			lO8L.hOJT().wFgc((object)sel.jqmu());
 			lO8L.XOJm().wFgc(sel.Fill);
-			lO8L.xOJb().wFgc((object)XVuG.dVKH(sel.CharacterSpacing));
+			lO8L.xOJb().wFgc((object)NumericExtensions.PixelsToPoints(sel.CharacterSpacing));
 			lO8L.HOJE().wFgc((object)sel.sqml());
 			lO8L.WOJX().wFgc((object)sel.vqmD());
 			lO8L.IOJz().wFgc((object)sel.ListInfo);
-			lO8L.TOJ2().wFgc((object)XVuG.dVKH(sel.LineSpacing));
+			lO8L.TOJ2().wFgc((object)NumericExtensions.PixelsToPoints(sel.LineSpacing));
 			lO8L.POJB().wFgc((object)sel.TextBaseline);
 			return lO8L;
 		}

@@ -371,7 +371,7 @@ namespace MqYG
         /// </summary>
         public void iqGn(double value)
         {
-            if (!tVuE.XVuG.bVuf(iqtL, value, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(iqtL, value, 1e-05))
             {
                 iqtL = value;
                 iqYh();

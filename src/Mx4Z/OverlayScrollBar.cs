@@ -156,7 +156,7 @@ namespace Mx4Z
 				}
 				updatingValue = true;
 				double previous = currentValue;
-				currentValue = YUv.eU2.fTB9(value, 0.0, 1.0);
+				currentValue = global::Shared.Numerics.NumberExtensions.Clamp(value, 0.0, 1.0);
 				if (Math.Abs(previous - value) > 0.0001)
 				{
 					Invalidate();
@@ -204,7 +204,7 @@ namespace Mx4Z
 			{
 				// At Value 1 the thumb sits at the far end, e.g. track 400, thumb 80 gives offset
 				// 320.
-				double offset = YUv.eU2.fTB9(Value, 0.0, 1.0) * TrackLength;
+				double offset = global::Shared.Numerics.NumberExtensions.Clamp(Value, 0.0, 1.0) * TrackLength;
 				if (IsHorizontal)
 				{
 					return new vxqL(bounds.X + offset, bounds.Y);

@@ -41,7 +41,7 @@ namespace MxLZ
 		{
 			// The interval is passed through with a floor of one, since a timer interval of zero
 			// is not accepted.
-			timer.Interval = YUv.eU2.wTBZ(value, 1);
+			timer.Interval = global::Shared.Numerics.NumberExtensions.Max(value, 1);
 		}
 
 		public void KCGw(System.EventHandler value)

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using AIVB;
-using tVuE;
+using Utilities.Numerics;
 using JMNNq;
 using lMNPS;
 using hMPBS;
@@ -179,7 +179,7 @@ namespace NMAR
             }
 
             // Every path is clamped to 0..255, so out-of-range or negative input never escapes.
-            channel = XVuG.TVKN(channel, 0, 255);
+            channel = NumericExtensions.Clamp(channel, 0, 255);
             return result;
         }
     }

@@ -7,7 +7,7 @@ using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using NA5v;
 using qOZB;
 using eVaz;
-using tVuE;
+using Utilities.Numerics;
 using MMgv;
 using kMgE;
 using static System.Math;
@@ -258,7 +258,7 @@ namespace NMgO
                         {
                             // With an inset of effectively zero the handle may use the full edge,
                             // and the notch-based widening is skipped.
-                            if (XVuG.cVuv(d, 1e-05))
+                            if (NumericExtensions.IsZero(d, 1e-05))
                             {
                                 left = bubble.Left * c.Width;
                                 right = bubble.Right * c.Width;
@@ -309,7 +309,7 @@ namespace NMgO
                         // right edge.
                         if (l1RN.n1Rf(b) || l1RN.q1Rn(b))
                         {
-                            if (XVuG.cVuv(d, 1e-05))
+                            if (NumericExtensions.IsZero(d, 1e-05))
                             {
                                 top = bubble.Top * c.Height;
                                 bottom = bubble.Bottom * c.Height;

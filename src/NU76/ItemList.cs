@@ -329,7 +329,7 @@ namespace NU76
         }
         internal void SelectRange(int a, int b)
         {
-            this.SetSelection(tVuE.XVuG.qVuz(a, b));
+            this.SetSelection(global::Utilities.Numerics.NumericExtensions.Range(a, b));
         }
         [System.Runtime.CompilerServices.SpecialName]
         public int GetSelectedIndex()
@@ -1137,7 +1137,7 @@ namespace NU76
         public TItem GetItemAt(int a)
         {
             // Out-of-range indices return the default item rather than throwing.
-            if(!tVuE.XVuG.TVKr(a, 0, eVaz.mVap.CV6u(this), true))
+            if(!global::Utilities.Numerics.NumericExtensions.IsBetween(a, 0, eVaz.mVap.CV6u(this), true))
             {
                 return default(TItem);
             }
@@ -1145,7 +1145,7 @@ namespace NU76
         }
         public gU7K.WU7S<TItem> GetContainerAt(int a)
         {
-            if(!tVuE.XVuG.TVKr(a, 0, eVaz.mVap.CV6u(this), true))
+            if(!global::Utilities.Numerics.NumericExtensions.IsBetween(a, 0, eVaz.mVap.CV6u(this), true))
             {
                 return null;
             }
@@ -1250,7 +1250,7 @@ namespace NU76
         {
             if(B12G.C123.B1pc() || B12G.C123.M1pI())
             {
-                using(var i4 = tVuE.XVuG.qVuz(a, b).GetEnumerator())
+                using(var i4 = global::Utilities.Numerics.NumericExtensions.Range(a, b).GetEnumerator())
                 {
                     while(i4.MoveNext())
                     {
@@ -1350,7 +1350,7 @@ namespace NU76
             }
             // Jumps up by the page size (5) but never above the first selectable index. Example:
             // start 12 goes to 7, start 3 goes to the first selectable index.
-            int index = tVuE.XVuG.HVu4(this.GetSelectionStart() - this.GetPageSize(), this.GetFirstSelectableIndex());
+            int index = global::Utilities.Numerics.NumericExtensions.Max(this.GetSelectionStart() - this.GetPageSize(), this.GetFirstSelectableIndex());
             while((index > this.GetFirstSelectableIndex()) && !ItemList<TItem>.IsSelectable(this.GetContainerAt(index)))
             {
                 index = index - 1;
@@ -1372,7 +1372,7 @@ namespace NU76
                 return;
             }
             // Jumps down by the page size but never past the last selectable index.
-            int index = tVuE.XVuG.BVuJ(this.GetSelectionEnd() + this.GetPageSize(), this.GetLastSelectableIndex());
+            int index = global::Utilities.Numerics.NumericExtensions.Min(this.GetSelectionEnd() + this.GetPageSize(), this.GetLastSelectableIndex());
             while((index < this.GetLastSelectableIndex()) && !ItemList<TItem>.IsSelectable(this.GetContainerAt(index)))
             {
                 index = index + 1;

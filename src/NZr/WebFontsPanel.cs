@@ -2,7 +2,7 @@ namespace NZr
 {
     using Quaratia.Platform;
     using UxuM = global::Quaratia.SizeD;
-    using d01;
+    using global::MelsaVan.Models.Grid;
     using GnV;
     using hVv;
     using iY3;
@@ -31,7 +31,7 @@ namespace NZr
         private Eff.wfO addButton;
         private Eff.wfO dialogButton;
         private TextLabel titleLabel;
-        private H05 contentHost;
+        private GridTrackSizeList contentHost;
         private fcu configuration;
 
         /// <summary>

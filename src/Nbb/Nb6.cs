@@ -14,7 +14,7 @@ namespace Nbb
         private readonly Gnl.Unr _owner;
         private nfA.afH _host;
         private readonly string _text;
-        protected readonly nth.VtB<d01.H05> cMGL;
+        protected readonly nth.VtB<global::MelsaVan.Models.Grid.GridTrackSizeList> cMGL;
         private System.Nullable<double> _value;
         public abstract void sC4k();
         protected abstract void ECs8();
@@ -55,7 +55,7 @@ namespace Nbb
 			// through HMGn.
 			_text = KMG5().Text;
 
-			cMGL = new nth.VtB<d01.H05>(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD)) { HorizontalAlignment = LayoutAlignment.Fit, VerticalAlignment = LayoutAlignment.Fit };
+			cMGL = new nth.VtB<global::MelsaVan.Models.Grid.GridTrackSizeList>(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD)) { HorizontalAlignment = LayoutAlignment.Fit, VerticalAlignment = LayoutAlignment.Fit };
 
 			_host = new nfA.afH(true);
 			_host.WsxL(true);

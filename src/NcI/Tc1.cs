@@ -1,15 +1,15 @@
-using acV;
+using global::MelsaVanLib.Edits;
 
 namespace NcI;
 
 public static class Tc1
 {
     /// <summary>
-    /// Null counts as invalid; a non-null object that is not an LcP throws on the cast.
+    /// Null counts as invalid; a non-null object that is not an CommandEditBase throws on the cast.
     /// </summary>
     public static bool IsValid(this object m_object)
     {
-        if (m_object is not null) return ((LcP)m_object).vCYT();
+        if (m_object is not null) return ((CommandEditBase)m_object).vCYT();
         else return false;
     }
 }

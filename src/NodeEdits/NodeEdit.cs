@@ -1,4 +1,4 @@
-using acV;
+using global::MelsaVanLib.Edits;
 using SJf;
 
 namespace NodeEdits
@@ -6,7 +6,7 @@ namespace NodeEdits
 	/// <summary>
 	/// Base for edits that act on one node, which subclasses expose through GetNode.
 	/// </summary>
-	public abstract class NodeEdit : LcP
+	public abstract class NodeEdit : CommandEditBase
 	{
 		[System.Runtime.CompilerServices.SpecialName]
 		public abstract NJO GetNode();

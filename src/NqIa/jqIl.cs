@@ -1074,8 +1074,8 @@ namespace NqIa
       // The target is set only when XMcY() is false. Each side goes through jVu5 with 2.
       if (!size.IsEmpty())
       {
-        width = (int)tVuE.XVuG.jVu5(size.Width, 2d);
-        height = (int)tVuE.XVuG.jVu5(size.Height, 2d);
+        width = (int)global::Utilities.Numerics.NumericExtensions.Max(size.Width, 2d);
+        height = (int)global::Utilities.Numerics.NumericExtensions.Max(size.Height, 2d);
         // Any side of 2 or less counts as small: the SVG is then read at its own size and resized
         // afterwards instead.
         smallSize = width <= 2 || height <= 2;

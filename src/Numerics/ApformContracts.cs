@@ -307,7 +307,7 @@ namespace Solvers
 
             // A near-zero quadratic term with a nonzero linear term gives the single linear root
             // -c/b.
-            if (YUv.eU2.lTBJ(kTJL, 0.00001) && !YUv.eU2.lTBJ(JTJz, 0.00001))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(kTJL, 0.00001) && !global::Shared.Numerics.NumberExtensions.IsZero(JTJz, 0.00001))
             {
                 MC5v(-BTuw / JTJz, 1);
 
@@ -328,7 +328,7 @@ namespace Solvers
             }
 
             // A discriminant within 1e-6 of zero is treated as a single root counted twice.
-            if (YUv.eU2.MTBB(discriminant, 0, 0.000001))
+            if (global::Shared.Numerics.NumberExtensions.IsNear(discriminant, 0, 0.000001))
             {
                 var doubleRoot = -1*JTJz/(2*kTJL);
                 MC5v(doubleRoot, 2);

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Text;
-using YUv;
+using Shared.Numerics;
 
 namespace Numerics
 {
@@ -197,7 +197,7 @@ namespace Numerics
         /// </summary>
         public bool IsZero()
         {
-            return this.Coefficients().All((double coeff) => eU2.lTBJ(coeff, 1E-05));
+            return this.Coefficients().All((double coeff) => NumberExtensions.IsZero(coeff, 1E-05));
         }
     }
 }

@@ -77,13 +77,13 @@ namespace Nx4Y
                 // the clip rectangle. The font design units are scaled by FontSize /
                 // DesignUnitsPerEm, so a descent of 410 units at 20pt in a 2048-unit em gives
                 // about 4.0.
-                if (YUv.eU2.ETB1(baselineOriginY + metrics.Descent * num) > textRect.Value.Bottom)
+                if (global::Shared.Numerics.NumberExtensions.Floor(baselineOriginY + metrics.Descent * num) > textRect.Value.Bottom)
                     return Result.Ok;
             }
             var context = (InlineDrawingContext)clientDrawingContext;
             var brush = GetBrush(context, clientDrawingEffect);
             //Checks
-            YUv.eU2.jTB4(brush.VerticalShift, 0.00001f);
+            global::Shared.Numerics.NumberExtensions.IsZero(brush.VerticalShift, 0.00001f);
             //Render
             DrawGlyphRun(baselineOriginX, baselineOriginY, measuringMode, glyphRun, brush);
             return Result.Ok;

@@ -31,7 +31,7 @@ using Wgh;
 using wxDc;
 using yxAb;
 using YgM;
-using YUv;
+using Shared.Numerics;
 
 namespace NxQ0;
 
@@ -89,9 +89,9 @@ public class DxQt : NxQ2
 		CPathDataCommon shape = zgc.First(group) as CPathDataCommon;
 		if (shape != null && !(shape is AxQW))
 		{
-			SxaK.txaS stroke = shape.ampu();
+			SxaK.txaS stroke = shape.StrokeFill;
 			NxQk lineSeg = stroke?.YChF(shape.rmpw);
-			double radius = shape.Cmpk;
+			double radius = shape.BorderRadius;
 			NxQk fillBrush = shape.Fill?.YChF(shape.rmpw);
 			List<PathData> outlineShapes = BuildOutlineShapes(group);
 			// Fill is drawn before the outline so the outline stays on top.
@@ -101,7 +101,7 @@ public class DxQt : NxQ2
 				((jx7C)graphics).tCyO(fillComponent, outlineShapes);
 			}
 			// The outline is drawn only for a non-zero, valid radius and a visible stroke.
-			if (!eU2.lTBJ(radius, 1E-05) && !eU2.YTBk(radius) && lineSeg != null && !lineSeg.IsTransparent)
+			if (!NumberExtensions.IsZero(radius, 1E-05) && !NumberExtensions.IsNaN(radius) && lineSeg != null && !lineSeg.IsTransparent)
 			{
 				zxA9 outlineComponent = new zxA9(lineSeg.MCx1(shape.rmpw, false), radius);
 				((jx7C)graphics).hCyh(outlineComponent, outlineShapes);
@@ -232,9 +232,9 @@ public class DxQt : NxQ2
 
 	private static bool HaveSameStyle(object first, object second)
 	{
-		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).ampu(), ((CPathDataCommon)second).ampu()) && eU2.MTBB(((CPathDataCommon)first).Cmpk, ((CPathDataCommon)second).Cmpk, 1E-05))
+		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).StrokeFill, ((CPathDataCommon)second).StrokeFill) && NumberExtensions.IsNear(((CPathDataCommon)first).BorderRadius, ((CPathDataCommon)second).BorderRadius, 1E-05))
 		{
-			return eU2.MTBB(((CPathDataCommon)first).ImpC, ((CPathDataCommon)second).ImpC, 1E-05);
+			return NumberExtensions.IsNear(((CPathDataCommon)first).ImpC, ((CPathDataCommon)second).ImpC, 1E-05);
 		}
 		return false;
 	}
@@ -380,7 +380,7 @@ public class DxQt : NxQ2
 			// cleared and no merge happens.
 			for (int i = 0; i < 2; i++)
 			{
-				if (shapes[i].ampu() == null)
+				if (shapes[i].StrokeFill == null)
 				{
 					if (stroked != null)
 					{
@@ -422,10 +422,10 @@ public class DxQt : NxQ2
 					Qxqy unstrokedBounds = unstroked.rmpw;
 					// Identical bounds mean the stroke traces the fill edge; a zero-width stroke
 					// never merges.
-					mergedStroke = !eU2.lTBJ(halfStroke, 1E-05) && strokedBounds == unstrokedBounds && stroked.MmpZ == null;
+					mergedStroke = !NumberExtensions.IsZero(halfStroke, 1E-05) && strokedBounds == unstrokedBounds && stroked.MmpZ == null;
 					// Each edge offset by half the stroke width means the stroke band surrounds
 					// the fill, e.g. half-stroke 2 gives edges 2 apart within 0.001.
-					if (!mergedStroke && eU2.MTBB(Math.Abs(strokedBounds.Left - unstrokedBounds.Left), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Right - unstrokedBounds.Right), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Top - unstrokedBounds.Top), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Bottom - unstrokedBounds.Bottom), halfStroke, 0.001))
+					if (!mergedStroke && NumberExtensions.IsNear(Math.Abs(strokedBounds.Left - unstrokedBounds.Left), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Right - unstrokedBounds.Right), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Top - unstrokedBounds.Top), halfStroke, 0.001) && NumberExtensions.IsNear(Math.Abs(strokedBounds.Bottom - unstrokedBounds.Bottom), halfStroke, 0.001))
 					{
 						mergedFill = true;
 					}
@@ -437,7 +437,7 @@ public class DxQt : NxQ2
 						// The stroke width is doubled, so a stroked shape wider than the fill
 						// keeps only its inner half to cover the same band; otherwise the stroke
 						// stays centred.
-						unstroked.vmpl = ((!(stroked.rmpw.Width > unstroked.rmpw.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
+						unstroked.StrokeAlignment = ((!(stroked.rmpw.Width > unstroked.rmpw.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
 						TakeStroke(list, unstroked, stroked);
 						unstroked.WmpP *= 2.0;
 					}
@@ -449,7 +449,7 @@ public class DxQt : NxQ2
 				else if (mergedStroke)
 				{
 					TakeStroke(list, unstroked, stroked);
-					unstroked.vmpl = StrokeAlignment.Centered;
+					unstroked.StrokeAlignment = StrokeAlignment.Centered;
 				}
 			}
 		}
@@ -488,7 +488,7 @@ public class DxQt : NxQ2
 	{
 		list.Add((CPathDataCommon)newCurve);
 		((CPathDataCommon)shape).WmpP = ((CPathDataCommon)newCurve).WmpP;
-		((CPathDataCommon)shape).wmpq(((CPathDataCommon)newCurve).ampu());
+		((CPathDataCommon)shape).StrokeFill = ((CPathDataCommon)newCurve).StrokeFill;
 	}
 
 	private static void TakeFill(List<CPathDataCommon> list, object shape, object newCurve)
@@ -538,16 +538,16 @@ public class DxQt : NxQ2
 		}
 		// The search wraps around the ring from the last hit index, so neighbouring points find
 		// their curve sooner.
-		eU2.fTJw(count, ref preci);
+		NumberExtensions.DecrementWrap(count, ref preci);
 		int stopIndex = preci;
-		eU2.fTJw(count, ref stopIndex);
+		NumberExtensions.DecrementWrap(count, ref stopIndex);
 		while (preci != stopIndex)
 		{
 			if (IsPointOnCurve(curves[preci], ((mxqK)seg).kWTe, r))
 			{
 				return true;
 			}
-			eU2.OTBz(count, ref preci);
+			NumberExtensions.IncrementWrap(count, ref preci);
 		}
 		return false;
 	}
@@ -565,12 +565,12 @@ public class DxQt : NxQ2
 		{
 			hxAP.LineSegment line = new hxAP.LineSegment(((mxqK)curve).kWTe, ((mxqK)curve).VWT5);
 			line.Point = point;
-			return eU2.MTBB(line.DistanceToSegment, radius, 0.001);
+			return NumberExtensions.IsNear(line.DistanceToSegment, radius, 0.001);
 		}
 		((xxAf)curve).tmne();
 		double distanceSquared = ((xxAf)curve).Xmns(point, 1.0, 1.0, 0.001, 0.0, 1.0, out double _);
 		// The curve distance is squared, so it is compared with the radius squared, e.g. radius 2
 		// gives 4.
-		return eU2.MTBB(distanceSquared, radius * radius, 0.001 * radius);
+		return NumberExtensions.IsNear(distanceSquared, radius * radius, 0.001 * radius);
 	}
 }

@@ -60,12 +60,12 @@ namespace NyLI
 			/// </summary>
 			public double Start(double inverseMag)
 			{
-				return tVuE.XVuG.CVuK(Low - extension * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return global::Utilities.Numerics.NumericExtensions.Round(Low - extension * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			public double End(double inverseMag)
 			{
-				return tVuE.XVuG.CVuK(High + extension * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return global::Utilities.Numerics.NumericExtensions.Round(High + extension * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			/// <summary>
@@ -73,7 +73,7 @@ namespace NyLI
 			/// </summary>
 			public bool IsNone()
 			{
-				return tVuE.XVuG.NVua(Coordinate);
+				return global::Utilities.Numerics.NumericExtensions.IsNaN(Coordinate);
 			}
 
 			static GuideLine()
@@ -154,19 +154,19 @@ namespace NyLI
 						// In unit space, edges lie at 0 and 1 on each axis, compared with a
 						// tolerance of 1e-5.
 						dAPE unitPoint = toUnit * point;
-						if (tVuE.XVuG.cVuv(unitPoint.Y, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(unitPoint.Y, 1E-05))
 						{
 							hasTopPoint = true;
 						}
-						else if (tVuE.XVuG.yVun(unitPoint.Y, 1E-05))
+						else if (global::Utilities.Numerics.NumericExtensions.IsOne(unitPoint.Y, 1E-05))
 						{
 							hasBottomPoint = true;
 						}
-						if (tVuE.XVuG.cVuv(unitPoint.X, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(unitPoint.X, 1E-05))
 						{
 							hasLeftPoint = true;
 						}
-						else if (tVuE.XVuG.yVun(unitPoint.X, 1E-05))
+						else if (global::Utilities.Numerics.NumericExtensions.IsOne(unitPoint.X, 1E-05))
 						{
 							hasRightPoint = true;
 						}
@@ -196,19 +196,19 @@ namespace NyLI
 					AddStationaryPoint(location, index);
 					if (rotated)
 					{
-						if (tVuE.XVuG.cVuv(relativeLocation.Y, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(relativeLocation.Y, 1E-05))
 						{
 							hasTopPoint = true;
 						}
-						else if (tVuE.XVuG.yVun(relativeLocation.Y, 1E-05))
+						else if (global::Utilities.Numerics.NumericExtensions.IsOne(relativeLocation.Y, 1E-05))
 						{
 							hasBottomPoint = true;
 						}
-						if (tVuE.XVuG.cVuv(relativeLocation.X, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(relativeLocation.X, 1E-05))
 						{
 							hasLeftPoint = true;
 						}
-						else if (tVuE.XVuG.yVun(relativeLocation.X, 1E-05))
+						else if (global::Utilities.Numerics.NumericExtensions.IsOne(relativeLocation.X, 1E-05))
 						{
 							hasRightPoint = true;
 						}
@@ -250,7 +250,7 @@ namespace NyLI
 			{
 				result = edgeSnap;
 			}
-			if (!tVuE.XVuG.NVua(verticalOffset) && useGuides)
+			if (!global::Utilities.Numerics.NumericExtensions.IsNaN(verticalOffset) && useGuides)
 			{
 				result.Height = verticalOffset;
 				// Guides are stored relative to origin so Draw can add its own offset later.
@@ -260,7 +260,7 @@ namespace NyLI
 			{
 				HorizontalGuide = GuideLine.None;
 			}
-			if (!tVuE.XVuG.NVua(horizontalOffset) && useGuides)
+			if (!global::Utilities.Numerics.NumericExtensions.IsNaN(horizontalOffset) && useGuides)
 			{
 				result.Width = horizontalOffset;
 				VerticalGuide = new GuideLine(verticalLine.Coordinate - origin.X, verticalLine.Low - origin.Y, verticalLine.High - origin.Y);
@@ -456,7 +456,7 @@ namespace NyLI
 					// A diff within 1e-5 of the last accepted diff is skipped, so repeated equal
 					// distances are not scored again. Because score is reset to zero after every
 					// accepted diff, each candidate is judged on its own Score.
-					if (!tVuE.XVuG.bVuf(diff, lastOffset, 1E-05))
+					if (!global::Utilities.Numerics.NumericExtensions.IsNear(diff, lastOffset, 1E-05))
 					{
 						score += Score(diff);
 						if (score > bestScore)
@@ -472,7 +472,7 @@ namespace NyLI
 				}
 			}
 			// bestMoving keeps its NaN value only when no candidate scored above zero.
-			if (tVuE.XVuG.NVua(bestMoving.BV8v()))
+			if (global::Utilities.Numerics.NumericExtensions.IsNaN(bestMoving.BV8v()))
 			{
 				bestLine = GuideLine.None;
 				return double.NaN;
@@ -482,7 +482,7 @@ namespace NyLI
 			// present in the other axis list.
 			double movingCross = eVaz.mVap.First<aV89<int, double>>(movingCoordinates[1 - axis], (aV89<int, double> pair) => pair.First == bestMoving.First).BV8v() + crossShift;
 			double stationaryCross = eVaz.mVap.First<aV89<int, double>>(stationaryCoordinates[1 - axis], (aV89<int, double> pair) => pair.First == bestStationary.First).BV8v();
-			tVuE.XVuG.wVKj(movingCross, stationaryCross, out double lineStart, out double lineEnd);
+			global::Utilities.Numerics.NumericExtensions.Order(movingCross, stationaryCross, out double lineStart, out double lineEnd);
 			bestLine = new GuideLine(bestStationary.BV8v(), lineStart, lineEnd);
 			return bestOffset;
 		}
@@ -516,12 +516,12 @@ namespace NyLI
 			GA5f rect = bounds;
 			if (!HorizontalGuide.IsNone())
 			{
-				double y = tVuE.XVuG.CVuK(HorizontalGuide.Coordinate, 0, MidpointRounding.AwayFromZero) + guideOffset.Y;
+				double y = global::Utilities.Numerics.NumericExtensions.Round(HorizontalGuide.Coordinate, 0, MidpointRounding.AwayFromZero) + guideOffset.Y;
 				canvas.GFgX(pen, new dAPE(HorizontalGuide.Start(inverseMag) + guideOffset.X, y), new dAPE(HorizontalGuide.End(inverseMag) + guideOffset.X, y));
 			}
 			if (!VerticalGuide.IsNone())
 			{
-				double x = tVuE.XVuG.CVuK(VerticalGuide.Coordinate, 0, MidpointRounding.AwayFromZero) + guideOffset.X;
+				double x = global::Utilities.Numerics.NumericExtensions.Round(VerticalGuide.Coordinate, 0, MidpointRounding.AwayFromZero) + guideOffset.X;
 				canvas.GFgX(pen, new dAPE(x, VerticalGuide.Start(inverseMag) + guideOffset.Y), new dAPE(x, VerticalGuide.End(inverseMag) + guideOffset.Y));
 			}
 			if (global::Quaratia.Platform.PlatformEnumExtensions.A16E(position))

@@ -143,7 +143,7 @@ namespace OBk
             // Rotation and opacity are compared with a 1E-05 tolerance, so float noise does not
             // force a rewrite. Bounds are compared exactly, which relies on both sides being
             // rounded.
-            bool changed = previous == null || previous.Bounds != rounded || !YUv.eU2.MTBB(previous.Rotation, rotation, 1E-05) || !YUv.eU2.MTBB(previous.Opacity, opacity, 1E-05);
+            bool changed = previous == null || previous.Bounds != rounded || !global::Shared.Numerics.NumberExtensions.IsNear(previous.Rotation, rotation, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsNear(previous.Opacity, opacity, 1E-05);
             string key = selector;
             if (hasSuffix)
             {
@@ -168,11 +168,11 @@ namespace OBk
                 {
                     WriteChangedPosition(rounded, previous);
                 }
-                if (previous == null || !YUv.eU2.MTBB(previous.Rotation, rotation, 1E-05))
+                if (previous == null || !global::Shared.Numerics.NumberExtensions.IsNear(previous.Rotation, rotation, 1E-05))
                 {
                     WriteRotation(rotation, previous);
                 }
-                if (!skipOpacity && (previous == null || !YUv.eU2.MTBB(previous.Opacity, opacity, 1E-05)))
+                if (!skipOpacity && (previous == null || !global::Shared.Numerics.NumberExtensions.IsNear(previous.Opacity, opacity, 1E-05)))
                 {
                     WriteOpacity(opacity, previous);
                 }
@@ -774,7 +774,7 @@ namespace OBk
             // value, and the text padding is clamped to zero.
             bool adjusted = SplitNegativePadding(padding, out textPadding, out borderOffset);
             // Padding is written only when some side is not zero within 1E-05.
-            if (!(YUv.eU2.lTBJ(textPadding.Top, 1E-05) && YUv.eU2.lTBJ(textPadding.Right, 1E-05) && YUv.eU2.lTBJ(textPadding.Bottom, 1E-05) && YUv.eU2.lTBJ(textPadding.Left, 1E-05)))
+            if (!(global::Shared.Numerics.NumberExtensions.IsZero(textPadding.Top, 1E-05) && global::Shared.Numerics.NumberExtensions.IsZero(textPadding.Right, 1E-05) && global::Shared.Numerics.NumberExtensions.IsZero(textPadding.Bottom, 1E-05) && global::Shared.Numerics.NumberExtensions.IsZero(textPadding.Left, 1E-05)))
             {
                 WriteDeclaration(wxDc.FxDB.bJku(316218), global::MelsaVan.StringExtensions.FormatWith(wxDc.FxDB.bJku(316236), textPadding.Top, textPadding.Right, textPadding.Bottom, textPadding.Left));
             }
@@ -1133,8 +1133,8 @@ namespace OBk
         {
             WriteDeclaration(wxDc.FxDB.bJku(316050), wxDc.FxDB.bJku(316070));
             // Point coordinates are rounded to whole units, with halves going away from zero.
-            WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.X, 0, MidpointRounding.AwayFromZero)));
-            WriteDeclaration(wxDc.FxDB.bJku(80918), global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(point.Y, 0, MidpointRounding.AwayFromZero)));
+            WriteDeclaration(wxDc.FxDB.bJku(80928), global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(point.X, 0, MidpointRounding.AwayFromZero)));
+            WriteDeclaration(wxDc.FxDB.bJku(80918), global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(point.Y, 0, MidpointRounding.AwayFromZero)));
         }
 
         /// <summary>
@@ -1146,12 +1146,12 @@ namespace OBk
         {
             if (previous == null)
             {
-                if (YUv.eU2.lTBJ(rotation, 1E-05))
+                if (global::Shared.Numerics.NumberExtensions.IsZero(rotation, 1E-05))
                 {
                     return;
                 }
             }
-            else if (YUv.eU2.MTBB(rotation, previous.Rotation, 1E-05))
+            else if (global::Shared.Numerics.NumberExtensions.IsNear(rotation, previous.Rotation, 1E-05))
             {
                 return;
             }
@@ -1170,12 +1170,12 @@ namespace OBk
         {
             if (previous == null)
             {
-                if (YUv.eU2.xTBu(opacity, 1E-05))
+                if (global::Shared.Numerics.NumberExtensions.IsOne(opacity, 1E-05))
                 {
                     return;
                 }
             }
-            else if (YUv.eU2.MTBB(opacity, previous.Opacity, 1E-05))
+            else if (global::Shared.Numerics.NumberExtensions.IsNear(opacity, previous.Opacity, 1E-05))
             {
                 return;
             }

@@ -284,7 +284,7 @@ namespace OSb
                 }
             }
 
-            public override acV.LcP fCUt()
+            public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
             {
                 return new Quaratia.DocumentModel.Objects.VectorShapeEdit((YJv.oJ2)shape);
             }
@@ -388,7 +388,7 @@ namespace OSb
                         {
                             // Compares the nearest horizontal edge with the nearest vertical edge
                             // and moves only along the axis that needs the shorter push.
-                            if (YUv.eU2.STBC(toLeft, toRight) < YUv.eU2.STBC(toTop, toBottom))
+                            if (global::Shared.Numerics.NumberExtensions.Min(toLeft, toRight) < global::Shared.Numerics.NumberExtensions.Min(toTop, toBottom))
                             {
                                 point.X = toLeft < toRight ? anchorBounds.Left : anchorBounds.Right;
                             }
@@ -437,7 +437,7 @@ namespace OSb
                     double distanceY = Math.Abs(point.Y - edgeY) * shape.Height;
                     // When the bounds have nearly zero width (within 1e-05), X snapping is forced
                     // because there is no horizontal range left to slide along.
-                    snapX = distanceX < distanceY || YUv.eU2.MTBB(anchorBounds.Left, anchorBounds.Right, 1e-05);
+                    snapX = distanceX < distanceY || global::Shared.Numerics.NumberExtensions.IsNear(anchorBounds.Left, anchorBounds.Right, 1e-05);
                 }
                 // Clamping to the bounds happens for both axes, and then one coordinate is pinned
                 // to the chosen edge.

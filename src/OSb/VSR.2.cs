@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using acV;
+using global::MelsaVanLib.Edits;
 using CxA6;
 using exQj;
 using fM3;
@@ -356,10 +356,10 @@ namespace OSb
 				SxqM lineRectangle = kyR5.LineRectangle();
 				kyR5.j0hZ(lineRectangle.RCh7(), true);
 				kyR5.A0hb(lineRectangle.Rotation, lineRectangle.Rotation);
-				LcP action = VectorShapeEdit.DoShapeChange(kyR5, Shape.HorizontalLine, false);
+				CommandEditBase action = VectorShapeEdit.DoShapeChange(kyR5, Shape.HorizontalLine, false);
 				// Both the shape snapshot and the shape change go into one entry, so a single undo
 				// restores the path.
-				Editor.mMUh(new wce(new LcP[] { shapes, action }), true);
+				Editor.mMUh(new wce(new CommandEditBase[] { shapes, action }), true);
 			}
 			Wyv3().DyiN = null;
 			WyRX = lxAZ.Im74;

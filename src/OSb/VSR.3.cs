@@ -176,13 +176,13 @@ namespace OSb
 		}
 
 		/// <summary>
-		/// The index wraps through eU2.OTBz using the list count, so the neighbour of the last
+		/// The index wraps through NumberExtensions.IncrementWrap using the list count, so the neighbour of the last
 		/// point is looked up within the same list; current must be in the list.
 		/// </summary>
 		private static VSR.cWv ByOA(object current, List<VSR.cWv> intersection)
 		{
 			int num = intersection.IndexOf((VSR.cWv)current);
-			YUv.eU2.OTBz(intersection.Count, ref num);
+			global::Shared.Numerics.NumberExtensions.IncrementWrap(intersection.Count, ref num);
 			return intersection[num];
 		}
 
@@ -195,7 +195,7 @@ namespace OSb
 		private static VSR.cWv MyOL(object current, List<VSR.cWv> intersection)
 		{
 			int num = intersection.IndexOf((VSR.cWv)current);
-			YUv.eU2.fTJw(intersection.Count, ref num);
+			global::Shared.Numerics.NumberExtensions.DecrementWrap(intersection.Count, ref num);
 			return intersection[num];
 		}
 

@@ -118,7 +118,7 @@ namespace OSb
 				double zoom = Editor.BMAA();
 				// The outline margin is 3 units at zoom 1 or below, or when zoom is treated as
 				// zero within 1e-05. Above 1 it shrinks as 3 / zoom, so at zoom 4 it is 0.75.
-				double scale = YUv.eU2.xTBu(zoom, 1e-05) || zoom < 1 ? 3d : 3d / zoom;
+				double scale = global::Shared.Numerics.NumberExtensions.IsOne(zoom, 1e-05) || zoom < 1 ? 3d : 3d / zoom;
 				VyPQ(kyvY().Plus(scale));
 			}
 
@@ -208,7 +208,7 @@ namespace OSb
 				return true;
 			}
 
-			public override acV.LcP fCUt()
+			public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
 			{
 				return new VectorShapeEdit((YJv.oJ2)Shape);
 			}
@@ -375,7 +375,7 @@ namespace OSb
 
 		    public VectorShapeEdit Edit => (VectorShapeEdit)DyiS().DyiN;
 
-		    public override acV.LcP fCUt()
+		    public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
 			{
 				return new VectorShapeEdit((YJv.oJ2)Shape);
 			}

@@ -26,7 +26,7 @@ using vxqL = global::Geometry.Vector2D;
 using oP8;
 using gxqi;
 using EPg8;
-using acV;
+using global::MelsaVanLib.Edits;
 using DOu;
 using exQj;
 using CCG9;
@@ -98,7 +98,7 @@ namespace OSb
 				}
 			}
 
-			public override LcP fCUt()
+			public override CommandEditBase fCUt()
 			{
 				return new VectorShapeEdit((oJ2)Shape);
 			}

@@ -23,7 +23,7 @@ using S2p;
 using tMk;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
-using YUv;
+using Shared.Numerics;
 
 namespace OSb
 {
@@ -472,12 +472,12 @@ namespace OSb
         }
 
         /// <summary>
-        /// Returns false while JyRr is set or the stored angle fails eU2.YTBk, which covers the NaN
+        /// Returns false while JyRr is set or the stored angle fails NumberExtensions.IsNaN, which covers the NaN
         /// set in the constructor.
         /// </summary>
         internal bool yyOG(double value)
         {
-            if (JyRr || eU2.YTBk(ryRp))
+            if (JyRr || NumberExtensions.IsNaN(ryRp))
             {
                 return false;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using YJv;
-using acV;
+using global::MelsaVanLib.Edits;
 using Jr9;
 using LcB;
 using OcY;
@@ -13,7 +13,7 @@ namespace ObjectEdits
 	/// Records before and after states of a set of objects so the edit can be rolled back,
 	/// reapplied, or paused and resumed.
 	/// </summary>
-	public abstract class ObjectStateEdit : LcP
+	public abstract class ObjectStateEdit : CommandEditBase
 	{
 		public readonly brh<oJ2> ObjectIds;
 		protected readonly Dictionary<oJ2, acF> oldStates;

@@ -11,7 +11,7 @@ using Size2D = global::Geometry.Size2D;
 using mUmu;
 using oJ0;
 using pIyO;
-using tVuE;
+using Utilities.Numerics;
 using uJX;
 using vUEa;
 using XOFN;

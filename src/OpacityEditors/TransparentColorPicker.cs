@@ -84,9 +84,9 @@ namespace OpacityEditors
 				try
 				{
 					// Alpha is held as 0..255 while the box shows a 0..100 percentage.
-					alpha = YUv.eU2.HTBH(value, 0, 255);
+					alpha = global::Shared.Numerics.NumberExtensions.Clamp(value, 0, 255);
 					// Percent is rounded to whole numbers, so 128 shows as 50 (50.196 rounded).
-					percentEdit.Value = YUv.eU2.sTBg(alpha / 255d * 100d, 0, MidpointRounding.AwayFromZero);
+					percentEdit.Value = global::Shared.Numerics.NumberExtensions.Round(alpha / 255d * 100d, 0, MidpointRounding.AwayFromZero);
 					opacitySlider.Value = alpha;
 					// Changed fires on every assignment, even when the clamped value did not
 					// change.

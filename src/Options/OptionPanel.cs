@@ -2,7 +2,7 @@ using System;
 
 using Quaratia.Platform;
 using Gui;
-using Localization;
+using Quaratia.Localization;
 using Settings;
 using Utilities;
 

@@ -37,7 +37,7 @@ using pU1q;
 using pA5n = global::Geometry.Rect;
 using qsM;
 using SMtk;
-using tVuE;
+using Utilities.Numerics;
 using vUEa;
 using WUWq;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -1010,8 +1010,8 @@ namespace OrmC
             // object through UroX instead of from the single rectangle.
             if (editType == GeometryEditType.Resize && this is nro0 multiEditor && eVaz.mVap.yV7Q(Objects))
             {
-                multiEditor.UroX(srha(), obj => XVuG.AVuD(obj.Width));
-                multiEditor.UroX(erhD(), obj => XVuG.AVuD(obj.Height));
+                multiEditor.UroX(srha(), obj => NumericExtensions.Ceiling(obj.Width));
+                multiEditor.UroX(erhD(), obj => NumericExtensions.Ceiling(obj.Height));
             }
             Sroi = false;
         }

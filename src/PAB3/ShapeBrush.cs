@@ -107,12 +107,12 @@ public abstract class ShapeBrush : BrushBase
             }
         }
 
-        if (!tVuE.XVuG.bVuf(GetMatrix().Width, that.GetMatrix().Width, 1e-05))
+        if (!global::Utilities.Numerics.NumericExtensions.IsNear(GetMatrix().Width, that.GetMatrix().Width, 1e-05))
         {
             return false;
         }
 
-        return tVuE.XVuG.bVuf(GetMatrix().Height, that.GetMatrix().Height, 1e-05);
+        return global::Utilities.Numerics.NumericExtensions.IsNear(GetMatrix().Height, that.GetMatrix().Height, 1e-05);
     }
 
     /// <summary>

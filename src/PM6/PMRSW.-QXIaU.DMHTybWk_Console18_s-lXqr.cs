@@ -9,7 +9,7 @@ using Quaratia.Constants;
 using Quaratia.Globalization;
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         internal partial class WW6 : RMZ.VWR
         {

@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using c8N;
 using cSr;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using gxqi;
 using I2Z;
 using IVT;
@@ -31,7 +31,7 @@ using yYd;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		/// <summary>
 		/// Switches the drag-active state. It returns early when the state does not change, so the

@@ -9,7 +9,7 @@ namespace PM6
     using Quaratia.DocumentModel.Objects;
     using Quaratia.Platform;
 
-    public partial class DocumentDocumentEditCommandHelper : d01.H05
+    public partial class DocumentDocumentEditCommandHelper : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /// <summary>
         /// 转换选中的矢量形状
@@ -23,7 +23,7 @@ namespace PM6
                 return;
             }
 
-            var edit = new gcD.wce(Array.Empty<acV.LcP>());
+            var edit = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
             edit.Add(Wgh.zgc.ATuf(shapes.Select(CreateConvertToPointsEdit)));
             // The edit is applied only when it holds at least one change, so a selection with
             // nothing to convert adds no step.

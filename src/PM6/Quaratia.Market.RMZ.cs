@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using DNa;
 using exQj;
 using G2e;
@@ -14,11 +14,11 @@ using PFE.SFh;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
-using YUv;
+using Shared.Numerics;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		/// <summary>
 		/// Returns the X/Y shift that snaps rectangle a, with Y handled only when d is true and X
@@ -92,8 +92,8 @@ namespace PM6
 					// The edge is rounded to the nearest grid line, with halves rounded away from
 					// zero. For example, Bottom 37 with a grid height of 10 gives 40, a delta of
 					// 3.
-					double gridBottom = YUv.eU2.sTBg(rect.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
-					double gridTop = YUv.eU2.sTBg(rect.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+					double gridBottom = global::Shared.Numerics.NumberExtensions.Round(rect.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+					double gridTop = global::Shared.Numerics.NumberExtensions.Round(rect.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
 					double gridBottomDelta = gridBottom - rect.Bottom;
 					double gridTopDelta = gridTop - rect.Top;
 					double gridDeltaY = ((G2e.a2K.Rvx6(b) || Math.Abs(gridBottomDelta) <= Math.Abs(gridTopDelta)) && !G2e.a2K.HvxA(b)) ? gridBottomDelta : gridTopDelta;
@@ -144,8 +144,8 @@ namespace PM6
 				}
 				if (SnapToGrid && !snappedX)
 				{
-					double gridRight = YUv.eU2.sTBg(rect.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
-					double gridLeft = YUv.eU2.sTBg(rect.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+					double gridRight = global::Shared.Numerics.NumberExtensions.Round(rect.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+					double gridLeft = global::Shared.Numerics.NumberExtensions.Round(rect.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
 					double gridRightDelta = gridRight - rect.Right;
 					double gridLeftDelta = gridLeft - rect.Left;
 					double gridDeltaX = ((G2e.a2K.HvxU(b) || Math.Abs(gridRightDelta) <= Math.Abs(gridLeftDelta)) && !G2e.a2K.ivxp(b)) ? gridRightDelta : gridLeftDelta;
@@ -174,7 +174,7 @@ namespace PM6
 				if (adjustY)
 				{
 					double proportionalY = direction * result.X * ratio;
-					if (!YUv.eU2.MTBB(proportionalY, result.Y, 1E-05))
+					if (!global::Shared.Numerics.NumberExtensions.IsNear(proportionalY, result.Y, 1E-05))
 					{
 						result.Y = proportionalY;
 						snappedY = false;
@@ -183,7 +183,7 @@ namespace PM6
 				else
 				{
 					double proportionalX = direction * result.Y / ratio;
-					if (!YUv.eU2.MTBB(proportionalX, result.X, 1E-05))
+					if (!global::Shared.Numerics.NumberExtensions.IsNear(proportionalX, result.X, 1E-05))
 					{
 						result.X = proportionalX;
 						snappedX = false;
@@ -197,7 +197,7 @@ namespace PM6
 			if (G2e.a2K.wvRH(Diagram.uCEn().BoxModel))
 			{
 				// The half-unit offset is applied only to End lines.
-				offset = YUv.eU2.ETB1(0.5 * BMAA());
+				offset = global::Shared.Numerics.NumberExtensions.Floor(0.5 * BMAA());
 			}
 
 			// A line end that coincides with the shape's original edge is moved by the shift, so
@@ -209,12 +209,12 @@ namespace PM6
 				{
 					a9s beginLine = yResults[SnappingLocation.Begin];
 					double beginLeft = beginLine.evvN;
-					if (YUv.eU2.MTBB(beginLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(beginLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						beginLeft += result.X;
 					}
 					double beginRight = beginLine.lvvS;
-					if (YUv.eU2.MTBB(beginRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(beginRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						beginRight += result.X;
 					}
@@ -225,12 +225,12 @@ namespace PM6
 				{
 					a9s centerLine = yResults[SnappingLocation.Center];
 					double centerLeft = centerLine.evvN;
-					if (YUv.eU2.MTBB(centerLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(centerLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						centerLeft += result.X;
 					}
 					double centerRight = centerLine.lvvS;
-					if (YUv.eU2.MTBB(centerRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(centerRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						centerRight += result.X;
 					}
@@ -241,12 +241,12 @@ namespace PM6
 				{
 					a9s endLine = yResults[SnappingLocation.End];
 					double endLeft = endLine.evvN;
-					if (YUv.eU2.MTBB(endLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(endLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						endLeft += result.X;
 					}
 					double endRight = endLine.lvvS;
-					if (YUv.eU2.MTBB(endRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(endRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						endRight += result.X;
 					}
@@ -265,12 +265,12 @@ namespace PM6
 			{
 				K9x beginLine = xResults[SnappingLocation.Begin];
 				double beginTop = beginLine.lvv6;
-				if (YUv.eU2.MTBB(beginTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(beginTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					beginTop += result.Y;
 				}
 				double beginBottom = beginLine.svvr;
-				if (YUv.eU2.MTBB(beginBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(beginBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					beginBottom += result.Y;
 				}
@@ -281,12 +281,12 @@ namespace PM6
 			{
 				K9x centerLine = xResults[SnappingLocation.Center];
 				double centerTop = centerLine.lvv6;
-				if (YUv.eU2.MTBB(centerTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(centerTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					centerTop += result.Y;
 				}
 				double centerBottom = centerLine.svvr;
-				if (YUv.eU2.MTBB(centerBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(centerBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					centerBottom += result.Y;
 				}
@@ -297,12 +297,12 @@ namespace PM6
 			{
 				K9x endLine = xResults[SnappingLocation.End];
 				double endTop = endLine.lvv6;
-				if (YUv.eU2.MTBB(endTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(endTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					endTop += result.Y;
 				}
 				double endBottom = endLine.svvr;
-				if (YUv.eU2.MTBB(endBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(endBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					endBottom += result.Y;
 				}

@@ -1,6 +1,6 @@
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         public nxAg.NxAU GridLineColor
         {

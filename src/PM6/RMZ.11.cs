@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /// <summary>
         /// Zooms the page, or the selection when a is true, to fit the view with a 15-unit margin
@@ -142,8 +142,8 @@ namespace PM6
             }
             // If the diagram is already at this zoom, only the cached value Ayte is updated. The
             // refresh runs only when Ayte itself is different.
-            if (YUv.eU2.MTBB(BMAA(), x, 0.00001)) {
-                if (!YUv.eU2.MTBB(Ayte, x, 0.00001)) {
+            if (global::Shared.Numerics.NumberExtensions.IsNear(BMAA(), x, 0.00001)) {
+                if (!global::Shared.Numerics.NumberExtensions.IsNear(Ayte, x, 0.00001)) {
                     sMn9();
                 }
                 Ayte = x;
@@ -164,7 +164,7 @@ namespace PM6
         /// Every computed zoom is clamped to the range 0.1 to 10.
         /// </summary>
         private double rMn7(double num) {
-            return YUv.eU2.fTB9(num, 0.1, 10);
+            return global::Shared.Numerics.NumberExtensions.Clamp(num, 0.1, 10);
         }
         private void oMno() {
             double BMAAA = BMAA();

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace PM6 {
     
     
-    public partial class RMZ : d01.H05 {
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList {
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
         public void DMjT(HSE.EditorTools value) {
@@ -22,7 +22,7 @@ namespace PM6 {
         
         public void xMnn(gxqi.Qxqy rect, bool preview = false, bool keepBounds = false) {
             RMZ.sx cropInfo = new RMZ.sx();
-            System.Collections.Generic.List<acV.LcP> changes = new System.Collections.Generic.List<acV.LcP>();
+            System.Collections.Generic.List<global::MelsaVanLib.Edits.CommandEditBase> changes = new System.Collections.Generic.List<global::MelsaVanLib.Edits.CommandEditBase>();
             System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> croppedImages = new System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2>();
             System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> boundedCopies = new System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2>();
             cropInfo.viewToStyles = new System.Collections.Generic.Dictionary<Jm8.Pma, System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp>>();
@@ -85,11 +85,11 @@ namespace PM6 {
                             added = cropped;
                         }
                         changes.Add(sMU0(image, Quaratia.DocumentModel.RetainAnn.All));
-                        changes.Add((acV.LcP)OMYW(added, image.X0TH(), default(global::Geometry.Vector2D), null));
+                        changes.Add((global::MelsaVanLib.Edits.CommandEditBase)OMYW(added, image.X0TH(), default(global::Geometry.Vector2D), null));
                         foreach (YJW.mJD item in image.a0vQ()) {
-                            changes.Add((acV.LcP)new HJi.qJy(item, diagram.BaseDiagram, added));
+                            changes.Add((global::MelsaVanLib.Edits.CommandEditBase)new HJi.qJy(item, diagram.BaseDiagram, added));
                         }
-                        changes.Add((acV.LcP)wEP.uEl.fv0S(diagram, added, diagram.DiagramObjects.M0WB(image)));
+                        changes.Add((global::MelsaVanLib.Edits.CommandEditBase)wEP.uEl.fv0S(diagram, added, diagram.DiagramObjects.M0WB(image)));
                         addedObjects.Add(added);
                     }
                 }
@@ -105,7 +105,7 @@ namespace PM6 {
                 return;
             }
             // If nothing overlapped, there is no undo entry and the selection does not change.
-            if (!Wgh.zgc.PTqx<acV.LcP>(changes)) {
+            if (!Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes)) {
                 return;
             }
             foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
@@ -116,7 +116,7 @@ namespace PM6 {
                 }
             }
             // All changes go into one undo entry together with the per-view style callback.
-            mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
+            mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
             fMUp(addedObjects, false, true);
         }
         
@@ -124,7 +124,7 @@ namespace PM6 {
             RMZ.sy splitInfo = new RMZ.sy();
             double splitX = dMLn().X;
             double splitY = dMLn().Y;
-            System.Collections.Generic.List<acV.LcP> changes = new System.Collections.Generic.List<acV.LcP>();
+            System.Collections.Generic.List<global::MelsaVanLib.Edits.CommandEditBase> changes = new System.Collections.Generic.List<global::MelsaVanLib.Edits.CommandEditBase>();
             System.Collections.Generic.Dictionary<YJv.oJ2, nF8.qFa> splitImages = new System.Collections.Generic.Dictionary<YJv.oJ2, nF8.qFa>();
             splitInfo.viewToStyles = new System.Collections.Generic.Dictionary<Jm8.Pma, System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp>>();
             pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(xMjy().FifthTool.Kyax());
@@ -144,11 +144,11 @@ namespace PM6 {
                 System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> columns = new System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox>();
                 // Clamps the split offset so it is never negative. A creation point left of the
                 // image gives 0, and the range check below then rejects it.
-                double left = YUv.eU2.VTBP(splitX - rect.X, 0);
+                double left = global::Shared.Numerics.NumberExtensions.RoundTo(splitX - rect.X, 0);
                 // A column split needs the point strictly inside the width and the image wider
                 // than one unit. Otherwise columns stays empty and the row step works on the whole
                 // image.
-                if (splitColumns && rect.Width > 1d && YUv.eU2.zTB8(left, 0d, rect.Width, false)) {
+                if (splitColumns && rect.Width > 1d && global::Shared.Numerics.NumberExtensions.IsBetween(left, 0d, rect.Width, false)) {
                     Quaratia.DocumentModel.Objects.ImageBox leftPart = (Quaratia.DocumentModel.Objects.ImageBox)source.Copy(source.Vmsi());
                     leftPart.G0hG(new global::Quaratia.SizeD(left, leftPart.Size.Height), true, true);
                     foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
@@ -186,10 +186,10 @@ namespace PM6 {
                     columns.Add(rightPart);
                 }
                 nF8.qFa parts = new nF8.qFa();
-                double top = YUv.eU2.VTBP(splitY - rect.Y, 0);
+                double top = global::Shared.Numerics.NumberExtensions.RoundTo(splitY - rect.Y, 0);
                 // The last argument here is true, but the column check passes false. The two range
                 // checks may treat the boundary differently.
-                if (splitRows && rect.Height > 1d && YUv.eU2.zTB8(top, 0d, rect.Height, true)) {
+                if (splitRows && rect.Height > 1d && global::Shared.Numerics.NumberExtensions.IsBetween(top, 0d, rect.Height, true)) {
                     // With a row split only, the uncut source stands in as the single column. Its
                     // per-view styles are seeded so the lookups by column below find an entry.
                     if (!Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.ImageBox>(columns)) {
@@ -259,17 +259,17 @@ namespace PM6 {
                     YJv.oJ2 first = Wgh.zgc.qT4K<YJv.oJ2, double>(parts, order);
                     first.AttributedString = original.AttributedString;
                     splitImages[original] = parts;
-                    changes.Add((acV.LcP)NMYB(parts, original.X0TH(), default(global::Geometry.Vector2D), null, false));
+                    changes.Add((global::MelsaVanLib.Edits.CommandEditBase)NMYB(parts, original.X0TH(), default(global::Geometry.Vector2D), null, false));
                     foreach (YJW.mJD item in original.a0vQ()) {
-                        changes.Add((acV.LcP)new HJi.qJy(item, diagram.BaseDiagram, first));
+                        changes.Add((global::MelsaVanLib.Edits.CommandEditBase)new HJi.qJy(item, diagram.BaseDiagram, first));
                     }
-                    changes.Add((acV.LcP)wEP.uEl.Bv0U(diagram, parts, original));
+                    changes.Add((global::MelsaVanLib.Edits.CommandEditBase)wEP.uEl.Bv0U(diagram, parts, original));
                     // The original is removed after its pieces and links are added to the change
                     // list. The change set keeps this order.
                     changes.Add(sMU0(original, Quaratia.DocumentModel.RetainAnn.All));
                 }
             }
-            if (Wgh.zgc.PTqx<acV.LcP>(changes)) {
+            if (Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes)) {
                 foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
                     foreach (System.Collections.Generic.KeyValuePair<YJv.oJ2, nF8.qFa> pair in splitImages) {
                         // Each piece inherits the original's per-view placed flag, which is
@@ -280,7 +280,7 @@ namespace PM6 {
                         }
                     }
                 }
-                mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
+                mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>)changes), true);
                 fMUp(Wgh.zgc.VTqh<YJv.oJ2>(splitImages.Values), false, true);
             }
         }

@@ -4,8 +4,8 @@ namespace PM6
     using NcI;
     using RUk;
     using vxqL = global::Geometry.Vector2D;
-    using acV;
-    using d01;
+    using global::MelsaVanLib.Edits;
+    using global::MelsaVan.Models.Grid;
     using tn0;
     using Quaratia.DocumentModel;
     using gcD;
@@ -40,13 +40,13 @@ namespace PM6
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
-    public partial class RMZ : H05
+    public partial class RMZ : GridTrackSizeList
     {
         /// <summary>
         /// Records an edit for undo and then wires its events. Returns false without wiring
         /// anything when Tc1.hvwK rejects the edit.
         /// </summary>
-        public bool mMUh(LcP edit, bool getFocus = true)
+        public bool mMUh(CommandEditBase edit, bool getFocus = true)
         {
             if (!NcI.Tc1.hvwK(edit))
                 return false;
@@ -59,7 +59,7 @@ namespace PM6
                 edit.DvwS(new EventHandler(BMrs));
                 edit.DvwY(new EventHandler(fMrm));
                 edit.Wvwp(new EventHandler(RMrq));
-                edit.Ovwj(new EventHandler<LcP.w91>(wMUT));
+                edit.Ovwj(new EventHandler<CommandEditBase.w91>(wMUT));
                 Client.Ixc().RCQS(edit);
                 if (getFocus)
                     Focus();
@@ -71,7 +71,7 @@ namespace PM6
         /// Defers mMUh until the returned object is disposed, so callers can change objects inside
         /// a using block and record the edit afterwards.
         /// </summary>
-        public IDisposable eMUM(LcP edit, bool getFocus = true)
+        public IDisposable eMUM(CommandEditBase edit, bool getFocus = true)
         {
             return new lUN(new Ogg(() => this.mMUh(edit, getFocus)), null);
         }
@@ -88,7 +88,7 @@ namespace PM6
             return (IDisposable) null;
         }
 
-        private void wMUT(object sender, LcP.w91 e)
+        private void wMUT(object sender, CommandEditBase.w91 e)
         {
             AppRuntime.AppHost.ShowInformationMessage(e.Message);
         }
@@ -129,7 +129,7 @@ namespace PM6
                 if (Wgh.zgc.PTqx<oJ2>(destruction))
                 {
                     mMUh(fMUv(destruction, true, RetainAnn.None), true);
-                    using (LcP.gvwD())
+                    using (CommandEditBase.gvwD())
                         Client.Ixc().mkK(DiagramObjectExtensions.ExceptObjects<oJ2>(objects, destruction));
                 }
                 else
@@ -164,12 +164,12 @@ namespace PM6
             return true;
         }
 
-        private LcP sMU0(oJ2 item, RetainAnn retainAnn)
+        private CommandEditBase sMU0(oJ2 item, RetainAnn retainAnn)
         {
             return fMUv(Wgh.zgc.WTqS<oJ2>(item), false, retainAnn);
         }
 
-        internal LcP fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
+        internal CommandEditBase fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
         {
             // With includeRelated, d0mF widens the set before the edit is built.
             return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.FlattenLayers(objects, true), this.mMLF(), retainAnn);
@@ -216,17 +216,17 @@ namespace PM6
             // The flattened selection is what gets rendered into the image box. The original
             // selection is removed by the first edit.
             List<oJ2> oJ2List = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.FlattenObjects(e, true, true, true, true, false, false, null));
-            ImageBox imageBox = ImageBox.CombineToImageBox(diagram, oJ2List, e, svg, out List<LcP> localMods);
+            ImageBox imageBox = ImageBox.CombineToImageBox(diagram, oJ2List, e, svg, out List<CommandEditBase> localMods);
             // Delete, add image and the fv0S edit are recorded as one wce, so a single undo
             // restores the originals. localMods are appended after them.
-            List<LcP> mArrays = new List<LcP>()
+            List<CommandEditBase> mArrays = new List<CommandEditBase>()
               {
                 this.fMUv(e, true, RetainAnn.All),
-                (LcP) this.OMYW(imageBox, diagram.o0ti(), vxqL.Zero, null),
-                (LcP) wEP.uEl.fv0S(diagram, imageBox, Wgh.zgc.First<oJ2>((IEnumerable<oJ2>)this.Selection).U0TJ())
+                (CommandEditBase) this.OMYW(imageBox, diagram.o0ti(), vxqL.Zero, null),
+                (CommandEditBase) wEP.uEl.fv0S(diagram, imageBox, Wgh.zgc.First<oJ2>((IEnumerable<oJ2>)this.Selection).U0TJ())
               };
-            mArrays.AddRange((IEnumerable<LcP>)localMods);
-            this.mMUh(new wce((IEnumerable<LcP>)mArrays), true);
+            mArrays.AddRange((IEnumerable<CommandEditBase>)localMods);
+            this.mMUh(new wce((IEnumerable<CommandEditBase>)mArrays), true);
         }
 
         [SpecialName]
@@ -300,7 +300,7 @@ namespace PM6
                 else
                     ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetOneStateTextStyle(p, viewsToObjectsToStyles[p]);
                 ((Quaratia.DocumentModel.Objects.Layer)newLayer).SwitchToUIStates(p);
-            }), new LcP[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.mMLF(), default(vxqL), null), false, true) }), true);
+            }), new CommandEditBase[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.mMLF(), default(vxqL), null), false, true) }), true);
         }
 
         [SpecialName]
@@ -314,7 +314,7 @@ namespace PM6
             this.iMSx();
             tJh parentDiagram = DiagramObjectExtensions.Diagram(this.Selection);
             IEnumerable<Quaratia.DocumentModel.Objects.Layer> list = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(this.Selection);
-            this.mMUh(new wce((IEnumerable<LcP>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(l => new iEN(parentDiagram, l.DOSo(), l.KZTC(), l.DOSo().RecurseLayersDepthFirst(false), false, true)))), true);
+            this.mMUh(new wce((IEnumerable<CommandEditBase>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(l => new iEN(parentDiagram, l.DOSo(), l.KZTC(), l.DOSo().RecurseLayersDepthFirst(false), false, true)))), true);
         }
 
         public void YMUJ()

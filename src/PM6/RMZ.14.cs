@@ -16,7 +16,7 @@ using System.Linq;
 using System.Windows.Forms;
 namespace PM6
 {
-  public partial class RMZ : d01.H05
+  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
   {
     private void CreateMasterFromSelection()
     {
@@ -87,13 +87,13 @@ namespace PM6
         referenceDiagramObject1.CacheService = Client.aCAs();
         referenceDiagramObject1.IsBackground = flag;
         instanceState.rdo = referenceDiagramObject1;
-        List<acV.LcP> edits = new List<acV.LcP>();
+        List<global::MelsaVanLib.Edits.CommandEditBase> edits = new List<global::MelsaVanLib.Edits.CommandEditBase>();
         // Delete, place and restack go into one compound edit, so a single undo brings back the
         // original objects and removes the instance.
         edits.Add(this.fMUv(instanceState.fgh.selectionDeep, true, Quaratia.DocumentModel.RetainAnn.None));
-        edits.Add((acV.LcP) this.OMYW(instanceState.rdo, layer, instanceState.fgh.boundingRect.Location, null));
-        edits.Add((acV.LcP) wEP.uEl.fv0S(diagram, instanceState.rdo, depth));
-        this.mMUh(new ehH.Ihd(diagram, (ugr.Callback<Jm8.Pma>) null, (IEnumerable<acV.LcP>) edits), true);
+        edits.Add((global::MelsaVanLib.Edits.CommandEditBase) this.OMYW(instanceState.rdo, layer, instanceState.fgh.boundingRect.Location, null));
+        edits.Add((global::MelsaVanLib.Edits.CommandEditBase) wEP.uEl.fv0S(diagram, instanceState.rdo, depth));
+        this.mMUh(new ehH.Ihd(diagram, (ugr.Callback<Jm8.Pma>) null, (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) edits), true);
         // Per-view state is applied only after the instance is part of the diagram, because it is
         // written per view onto that object.
         RFO.SF0.C0xI(diagram, new ugr.Callback<Jm8.Pma>(instanceState.fgi), true);
@@ -231,7 +231,7 @@ namespace PM6
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
       // RetainAnn.All keeps annotations while deleting the originals; all three steps form one
       // undoable edit.
-      this.mMUh(new chQ.VhA(Wgh.zgc.WTqS<DynamicPanel>(m), diagram, null, new acV.LcP[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, pos, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
+      this.mMUh(new chQ.VhA(Wgh.zgc.WTqS<DynamicPanel>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, pos, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       // View state can only be applied once the panel is in the diagram.
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.CurrentPanelDiagram, dictionary);
     }
@@ -273,7 +273,7 @@ namespace PM6
       // The new repeater's data set is filled from the linkable objects with a row count of 3.
       m.ResetDataSetWith(RepeaterFunctions.LinkableDiagramObjectData(m), 3);
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> dictionary = RMZ.CaptureObjectRects((object) diagram, list);
-      this.mMUh(new dhq.Uh7(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new acV.LcP[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
+      this.mMUh(new dhq.Uh7(Wgh.zgc.WTqS<Repeater>(m), diagram, null, new global::MelsaVanLib.Edits.CommandEditBase[3]{ this.fMUv(list, false, Quaratia.DocumentModel.RetainAnn.All), this.OMYW(m, layer, location, null), wEP.uEl.fv0S(diagram, m, depth) }), true);
       RMZ.ApplySubDiagramViewState((object) diagram, (object) m, (object) m.BaseDiagram, dictionary);
     }
 
@@ -301,7 +301,7 @@ namespace PM6
       state.objects = Selection;
       pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(state.objects);
       List<Quaratia.DocumentModel.Objects.Connector> connectors = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(diagram.DiagramObjects));
-      List<acV.LcP> acvLcPList = new List<acV.LcP>();
+      List<global::MelsaVanLib.Edits.CommandEditBase> acvLcPList = new List<global::MelsaVanLib.Edits.CommandEditBase>();
       acvLcPList.Add(this.fMUv(state.objects, true, Quaratia.DocumentModel.RetainAnn.All));
       state.newObjects = new List<YJv.oJ2>();
       foreach (YJv.oJ2 current in state.objects)
@@ -313,10 +313,10 @@ namespace PM6
         Layer layer = current.X0TH();
         // The image starts at an empty location; its per-view placement is applied through the
         // view callback given to the edit.
-        acvLcPList.Add((acV.LcP) this.OMYW(image, layer, default(global::Geometry.Vector2D), null));
-        acvLcPList.Add((acV.LcP) wEP.uEl.fv0S(diagram, image, current.U0TJ()));
+        acvLcPList.Add((global::MelsaVanLib.Edits.CommandEditBase) this.OMYW(image, layer, default(global::Geometry.Vector2D), null));
+        acvLcPList.Add((global::MelsaVanLib.Edits.CommandEditBase) wEP.uEl.fv0S(diagram, image, current.U0TJ()));
         foreach (YJW.mJD item in current.a0vQ())
-          acvLcPList.Add((acV.LcP) new HJi.qJy(item, diagram.BaseDiagram, image));
+          acvLcPList.Add((global::MelsaVanLib.Edits.CommandEditBase) new HJi.qJy(item, diagram.BaseDiagram, image));
         foreach (Quaratia.DocumentModel.Objects.Connector connector in connectors)
         {
           // Connector endpoints are moved to the image, and the ConnEdit made before that lets
@@ -328,13 +328,13 @@ namespace PM6
               connector.StartObj = image;
             if (connector.EndObj == current)
               connector.EndObj = image;
-            acvLcPList.Add((acV.LcP) connEdit);
+            acvLcPList.Add((global::MelsaVanLib.Edits.CommandEditBase) connEdit);
           }
         }
       }
       state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
       RFO.SF0.V0xE(diagram, new ugr.Callback<Jm8.Pma>(state.fgo), true, false);
-      this.mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(state.fgq), (IEnumerable<acV.LcP>) acvLcPList), true);
+      this.mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(state.fgq), (IEnumerable<global::MelsaVanLib.Edits.CommandEditBase>) acvLcPList), true);
     }
 
     private static Dictionary<YJv.oJ2, YJv.oJ2> CopyObjectsToDiagram(

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 
 namespace PM6
 {
-	public partial class RMZ : d01.H05
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		/// <summary>
 		/// Turns each component instance into plain copies of its master's objects, keeping
@@ -98,7 +98,7 @@ namespace PM6
 				}
 				// One undoable edit: delete the instance, add the copies at its place, copy its
 				// annotations and set the z-order to the instance's former index.
-				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(dmObjects), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNewDeep, parentToMasterView), new acV.LcP[]
+				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(dmObjects), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNewDeep, parentToMasterView), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					sMU0(current, Quaratia.DocumentModel.RetainAnn.None),
 					NMYB(dmObjects, current.X0TH(), vxqL, null, coalesce: false),
@@ -205,13 +205,13 @@ namespace PM6
 				// With one state or fewer the panel itself is deleted; otherwise only the first
 				// state is split off and the remaining states stay on the panel, so the new
 				// objects go one layer above it.
-				acV.LcP lcP = ((current.NumberOfPanelStates <= 1) ? sMU0(current, Quaratia.DocumentModel.RetainAnn.Children) : new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit(current, current.Name, Wgh.zgc.ITqD<oP8.sPq<string, WY7.xYQ>>(Wgh.zgc.Select<WY7.xYQ, oP8.sPq<string, WY7.xYQ>>(Wgh.zgc.fTqz<WY7.xYQ>(current.PanelStates, 1), (WY7.xYQ ps) => new oP8.sPq<string, WY7.xYQ>(ps.n15a, ps))), true));
-				acV.LcP iO = lcP;
+				global::MelsaVanLib.Edits.CommandEditBase lcP = ((current.NumberOfPanelStates <= 1) ? sMU0(current, Quaratia.DocumentModel.RetainAnn.Children) : new Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit(current, current.Name, Wgh.zgc.ITqD<oP8.sPq<string, WY7.xYQ>>(Wgh.zgc.Select<WY7.xYQ, oP8.sPq<string, WY7.xYQ>>(Wgh.zgc.fTqz<WY7.xYQ>(current.PanelStates, 1), (WY7.xYQ ps) => new oP8.sPq<string, WY7.xYQ>(ps.n15a, ps))), true));
+				global::MelsaVanLib.Edits.CommandEditBase iO = lcP;
 				// Example: a panel at index 4 with three states puts its copies at 5, above the
 				// kept panel; with one state they take index 4, the slot the deleted panel frees.
 				int num = ((current.NumberOfPanelStates > 1) ? (current.U0TJ() + 1) : current.U0TJ());
 				int num2 = num;
-				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(list3), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNew, null), new acV.LcP[]
+				mMUh(new chQ.VhA(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.DynamicPanel>(list3), tJh, (Jm8.Pma view) => tMUK(viewToObjectsToStyles, view, oldToNew, null), new global::MelsaVanLib.Edits.CommandEditBase[]
 				{
 					iO,
 					NMYB(list3, current.X0TH(), current.W0Tq(), null, coalesce: false),
@@ -297,8 +297,8 @@ namespace PM6
 			{
 				return;
 			}
-			List<acV.LcP> list = new List<acV.LcP>(Wgh.zgc.ATqM<Quaratia.DocumentModel.Objects.VectorShape, acV.LcP>(source, GMUI, false));
-			if (Wgh.zgc.PTqx<acV.LcP>(list))
+			List<global::MelsaVanLib.Edits.CommandEditBase> list = new List<global::MelsaVanLib.Edits.CommandEditBase>(Wgh.zgc.ATqM<Quaratia.DocumentModel.Objects.VectorShape, global::MelsaVanLib.Edits.CommandEditBase>(source, GMUI, false));
+			if (Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(list))
 			{
 				mMUh(new gcD.wce(list), true);
 			}
@@ -308,15 +308,15 @@ namespace PM6
 		/// Keeps the first curve in the original shape and makes a new shape for each further curve
 		/// of exactly four points; other curves are dropped.
 		/// </summary>
-		private IEnumerable<acV.LcP> GMUI(Quaratia.DocumentModel.Objects.VectorShape a)
+		private IEnumerable<global::MelsaVanLib.Edits.CommandEditBase> GMUI(Quaratia.DocumentModel.Objects.VectorShape a)
 		{
 			pJE.tJh tJh = a.M0TD();
 			List<List<CxA6.lxAZ>> aCubeAndQuadPoints = Wgh.zgc.ITqD<List<CxA6.lxAZ>>(a.WorldPoints());
 			if (!Wgh.zgc.PTqx<List<CxA6.lxAZ>>(aCubeAndQuadPoints))
 			{
-				return new List<acV.LcP>();
+				return new List<global::MelsaVanLib.Edits.CommandEditBase>();
 			}
-			List<acV.LcP> list = new List<acV.LcP>();
+			List<global::MelsaVanLib.Edits.CommandEditBase> list = new List<global::MelsaVanLib.Edits.CommandEditBase>();
 			List<Quaratia.DocumentModel.Objects.VectorShape> list2 = new List<Quaratia.DocumentModel.Objects.VectorShape>();
 			if (!G2e.a2K.Svac(a.Shape))
 			{
@@ -347,7 +347,7 @@ namespace PM6
 			// A null curve list means the operation left nothing, so the base shape is deleted as
 			// well.
 			bool deleting = hParts == null;
-			List<acV.LcP> list = Wgh.zgc.ITqD<acV.LcP>(Wgh.zgc.dTqw<acV.LcP>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, acV.LcP>(vectors, (Quaratia.DocumentModel.Objects.VectorShape vector) => uMYm(Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.VectorShape>(vector), vector.X0TH(), Quaratia.DocumentModel.RetainAnn.None))));
+			List<global::MelsaVanLib.Edits.CommandEditBase> list = Wgh.zgc.ITqD<global::MelsaVanLib.Edits.CommandEditBase>(Wgh.zgc.dTqw<global::MelsaVanLib.Edits.CommandEditBase>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, global::MelsaVanLib.Edits.CommandEditBase>(vectors, (Quaratia.DocumentModel.Objects.VectorShape vector) => uMYm(Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.VectorShape>(vector), vector.X0TH(), Quaratia.DocumentModel.RetainAnn.None))));
 			if (deleting)
 			{
 				list.Add(uMYm(Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.VectorShape>(vectorToEdit), vectorToEdit.X0TH(), Quaratia.DocumentModel.RetainAnn.None));
@@ -385,19 +385,19 @@ namespace PM6
 		/// Converts any non-vector shapes first, in the same compound edit, so updateOp always
 		/// works on vector shapes and one undo reverts both.
 		/// </summary>
-		private void vMUC(YgM.igb<Quaratia.DocumentModel.Objects.VectorShape, acV.LcP> updateOp)
+		private void vMUC(YgM.igb<Quaratia.DocumentModel.Objects.VectorShape, global::MelsaVanLib.Edits.CommandEditBase> updateOp)
 		{
 			iMSx();
 			List<Quaratia.DocumentModel.Objects.VectorShape> a = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(Selection));
 			if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.VectorShape>(a))
 			{
-				gcD.wce wce = new gcD.wce(Array.Empty<acV.LcP>());
+				gcD.wce wce = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
 				List<Quaratia.DocumentModel.Objects.VectorShape> list = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.bTuF<Quaratia.DocumentModel.Objects.VectorShape>(a, (Quaratia.DocumentModel.Objects.VectorShape x) => !G2e.a2K.Svac(x.Shape)));
 				if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.VectorShape>(list))
 				{
 					wce.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(list, Quaratia.Platform.Shape.Vector, shouldScaleAndRotate: false));
 				}
-				wce.Add(Wgh.zgc.ATuf<acV.LcP>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, acV.LcP>(a, updateOp)));
+				wce.Add(Wgh.zgc.ATuf<global::MelsaVanLib.Edits.CommandEditBase>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.VectorShape, global::MelsaVanLib.Edits.CommandEditBase>(a, updateOp)));
 				mMUh(wce, true);
 			}
 		}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         // moves selected widgets according to the arrow key direction
         private bool IMUA(Quaratia.Platform.Direction direction)
@@ -177,7 +177,7 @@ namespace PM6
                 // Rounding the quotient and multiplying back gives the offset to the nearest print
                 // guide multiple; with a spacing of 100, Y = 149 gives -49 and Y = 150 gives +50,
                 // because midpoints round away from zero.
-                double diffY = YUv.eU2.sTBg(position.Y / gMjQ(), 0, MidpointRounding.AwayFromZero) * gMjQ() - position.Y;
+                double diffY = global::Shared.Numerics.NumberExtensions.Round(position.Y / gMjQ(), 0, MidpointRounding.AwayFromZero) * gMjQ() - position.Y;
                 if (Math.Abs(diffY) <= threshold)
                 {
                     snapY = true;
@@ -190,7 +190,7 @@ namespace PM6
             {
                 // This is the offset to the nearest grid line, for example grid height 10 and Y =
                 // 23 gives -3. It is applied only when within the threshold.
-                double diffY = YUv.eU2.sTBg(position.Y / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height - position.Y;
+                double diffY = global::Shared.Numerics.NumberExtensions.Round(position.Y / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height - position.Y;
                 if (Math.Abs(diffY) <= threshold)
                 {
                     snapY = true;
@@ -224,7 +224,7 @@ namespace PM6
             // snap horizontally to print guides
             if (ShowPrintGuides && !snapX)
             {
-                double diffX = YUv.eU2.sTBg(position.X / aMj1(), 0, MidpointRounding.AwayFromZero) * aMj1() - position.X;
+                double diffX = global::Shared.Numerics.NumberExtensions.Round(position.X / aMj1(), 0, MidpointRounding.AwayFromZero) * aMj1() - position.X;
                 if (Math.Abs(diffX) <= threshold)
                 {
                     snapX = true;
@@ -235,7 +235,7 @@ namespace PM6
             // calculate delta according to grid snapping
             if (SnapToGrid && !snapX)
             {
-                double diffX = YUv.eU2.sTBg(position.X / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width - position.X;
+                double diffX = global::Shared.Numerics.NumberExtensions.Round(position.X / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width - position.X;
                 if (Math.Abs(diffX) <= threshold)
                 {
                     snapX = true;

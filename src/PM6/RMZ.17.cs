@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using UKd.SKx;
 using gxqi;
-using YUv;
+using Shared.Numerics;
 using vxqL = global::Geometry.Vector2D;
 using PFE;
 using AppRuntime;
@@ -11,12 +11,12 @@ using DNa;
 using G2e;
 using nfA;
 using wxDc;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Jr9;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		/// <summary>
 		/// Computes how far to move the selection one step in the given direction so its leading
@@ -39,7 +39,7 @@ namespace PM6
 				double bottom;
 				if (SnapToGrid)
 				{
-					bottom = eU2.sTBg(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+					bottom = NumberExtensions.Round(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
 				}
 				else
 				{
@@ -55,7 +55,7 @@ namespace PM6
 				{
 					// The page break ahead of the edge; it replaces the grid target only when it
 					// is closer.
-					double pageBottom = eU2.DTBK(bounds.Bottom / pageHeight) * pageHeight;
+					double pageBottom = NumberExtensions.Ceiling(bounds.Bottom / pageHeight) * pageHeight;
 					if (pageBottom < bottom)
 					{
 						bottom = pageBottom;
@@ -85,7 +85,7 @@ namespace PM6
 				double top;
 				if (SnapToGrid)
 				{
-					top = eU2.sTBg(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+					top = NumberExtensions.Round(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
 				}
 				else
 				{
@@ -98,7 +98,7 @@ namespace PM6
 				}
 				if (ShowPrintGuides)
 				{
-					double pageTop = eU2.ETB1(bounds.Top / pageHeight) * pageHeight;
+					double pageTop = NumberExtensions.Floor(bounds.Top / pageHeight) * pageHeight;
 					if (pageTop > top)
 					{
 						top = pageTop;
@@ -126,7 +126,7 @@ namespace PM6
 				double left;
 				if (SnapToGrid)
 				{
-					left = eU2.sTBg(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+					left = NumberExtensions.Round(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
 				}
 				else
 				{
@@ -138,7 +138,7 @@ namespace PM6
 				}
 				if (ShowPrintGuides)
 				{
-					double pageLeft = eU2.ETB1(bounds.Left / pageWidth) * pageWidth;
+					double pageLeft = NumberExtensions.Floor(bounds.Left / pageWidth) * pageWidth;
 					if (pageLeft > left)
 					{
 						left = pageLeft;
@@ -165,7 +165,7 @@ namespace PM6
 				double right;
 				if (SnapToGrid)
 				{
-					right = eU2.sTBg(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+					right = NumberExtensions.Round(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
 				}
 				else
 				{
@@ -177,7 +177,7 @@ namespace PM6
 				}
 				if (ShowPrintGuides)
 				{
-					double pageRight = eU2.DTBK(bounds.Right / pageWidth) * pageWidth;
+					double pageRight = NumberExtensions.Ceiling(bounds.Right / pageWidth) * pageWidth;
 					if (pageRight < right)
 					{
 						right = pageRight;

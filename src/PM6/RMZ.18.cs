@@ -71,7 +71,7 @@ using System.Runtime.InteropServices;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using MelsaVan.iCt0;
-using acV;
+using global::MelsaVanLib.Edits;
 using pJE;
 using MelsaVan;
 using pxsC;
@@ -129,8 +129,8 @@ namespace PM6 {
     /// <summary>
     /// Class representing Quaratia editor abstraction.
     /// </summary>
-    public partial class RMZ : d01.H05 {
-        public acV.LcP qMYv(YJv.oJ2 item)
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList {
+        public global::MelsaVanLib.Edits.CommandEditBase qMYv(YJv.oJ2 item)
         {
             RMZ editor = this;
 
@@ -145,7 +145,7 @@ namespace PM6 {
             return editor.DMYs(items, offset, null, null, null, insertIndex, false);
         }
 
-        public acV.LcP DMYs(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, global::Geometry.Vector2D offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, NJe.DJK extras = null, System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> objectMap = null, System.Nullable<int> insertIndex = default, bool keepOffset = false)
+        public global::MelsaVanLib.Edits.CommandEditBase DMYs(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, global::Geometry.Vector2D offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, NJe.DJK extras = null, System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> objectMap = null, System.Nullable<int> insertIndex = default, bool keepOffset = false)
         {
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
 
@@ -196,7 +196,7 @@ namespace PM6 {
             }
 
             wEP.uEl indexEdit = orderEdit;
-            acV.LcP result = addEdit;
+            global::MelsaVanLib.Edits.CommandEditBase result = addEdit;
 
             // With no extras and no insert index the add edit is committed alone; otherwise all
             // edits are committed as one composite so they apply and undo together, with the add
@@ -207,7 +207,7 @@ namespace PM6 {
             }
             else
             {
-                gcD.wce composite = new gcD.wce(new acV.LcP[] { addEdit });
+                gcD.wce composite = new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[] { addEdit });
 
                 if (extrasEdit != null)
                 {
@@ -227,7 +227,7 @@ namespace PM6 {
             return result;
         }
 
-        private acV.LcP uMYm(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer layer, Quaratia.DocumentModel.RetainAnn retain)
+        private global::MelsaVanLib.Edits.CommandEditBase uMYm(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer layer, Quaratia.DocumentModel.RetainAnn retain)
         {
             pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(objects);
 

@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace PM6
 {
-	public partial class RMZ : d01.H05
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		public bool aMjY()
 		{

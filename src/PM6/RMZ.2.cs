@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         private gxqi.Qxqy KMcX(YJv.oJ2 widget, global::Geometry.Vector2D offset)
         {
@@ -26,7 +26,7 @@ namespace PM6
             nxqb.IPointQuad outline = (nxqb.IPointQuad)bounds;
             // Rotations within 1e-05 count as zero, so near-zero float noise never yields a
             // rotated outline.
-            if (!YUv.eU2.lTBJ(widget.Rotation, 1e-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(widget.Rotation, 1e-05))
             {
                 outline = new SxqS.SxqM(bounds, widget.Rotation);
             }
@@ -84,7 +84,7 @@ namespace PM6
                     style = norratra.HtN.avcn().EvE9();
                 }
             }
-            gxqi.Qxqy bounds = exQj.dxQC.Cmr0(outline.GetRect(), context);
+            gxqi.Qxqy bounds = exQj.dxQC.Cmr0(outline.RCh7(), context);
             // The offset is subtracted after the outline is mapped through Cmr0, so it is applied
             // in the units of the drawing context rather than in document units.
             gxqi.Qxqy adjustedBounds = bounds.lWMF(false) - halfPixelOffset;
@@ -92,7 +92,7 @@ namespace PM6
             // Rotated outlines are rebuilt around the adjusted bounds with the original rotation
             // inputs; unrotated ones keep the plain rectangle, which avoids the sizing
             // displacement for the common case.
-            if (!YUv.eU2.lTBJ(outline.Rotation, 1e-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(outline.Rotation, 1e-05))
             {
                 shape = Quaratia.DocumentModel.Objects.VectorShape.InternalDisplaceSizingRectangle(0.0, Client.rCA5().BoxModel, new SxqS.SxqM(adjustedBounds, outline.aChq(), outline.kChT()), Quaratia.Platform.Shape.Rectangle);
             }
@@ -104,11 +104,11 @@ namespace PM6
                 // its start.
                 rxAc.PathData fillPath = new rxAc.PathData(new global::Geometry.Vector2D[]
                 {
-                    shape.GetTopLeft(),
-                    shape.GetTopRight(),
-                    shape.GetBottomRight(),
-                    shape.GetBottomLeft(),
-                    shape.GetTopLeft()
+                    shape.wChI(),
+                    shape.dCh9(),
+                    shape.QChL(),
+                    shape.LChf(),
+                    shape.wChI()
                 });
                 fillPath.ClosePath();
                 context.tCyd(editorOutline, fillPath);

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using PM8;
 using SD1;
 using YJv;
-using d01;
+using global::MelsaVan.Models.Grid;
 using gxqi;
 using GnV;
 using Ix7j;
@@ -56,7 +56,7 @@ using BjD;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         [System.Runtime.CompilerServices.SpecialName]
         public global::Geometry.Vector2D TML0()

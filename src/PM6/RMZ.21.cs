@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /// <summary>
         /// The edit control is registered before it is shown and focused. The capability refresh

@@ -9,7 +9,7 @@ using Quaratia.Util;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         private void iM6v()
         {

@@ -324,11 +324,11 @@ namespace PM6
 		private void oM6Q(gYu.LYq copied)
 		{
 			OYs.oFz diagram = LJz.DiagramObjectExtensions.Diagram(this.Selection) as OYs.oFz;
-			acV.LcP changes = this.fMUv(LJz.DiagramObjectExtensions.Unlocked(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
+			global::MelsaVanLib.Edits.CommandEditBase changes = this.fMUv(LJz.DiagramObjectExtensions.Unlocked(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
 			this.mMUh(changes, true);
 			if (diagram != null)
 				changes.ClientState.yvwE = diagram.EmsJ();
-			using (acV.LcP.gvwD())
+			using (global::MelsaVanLib.Edits.CommandEditBase.gvwD())
 			{
 				this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
 			}

@@ -1,10 +1,10 @@
 using System;
-using d01;
+using global::MelsaVan.Models.Grid;
 
 namespace PM6
 {
 	#nullable enable
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		/// <summary>
 		/// Picks the cursor: an active tool's own cursor first, then the item under the pointer,
@@ -314,7 +314,7 @@ namespace PM6
 			{
 				// Whole 120-unit notches use factor 3, fractional (touchpad) deltas factor 5; each
 				// 120 units then gives a 0.05 zoom step.
-				int steps = YUv.eU2.MTBB(args.IvPU() % 120d, 0d, 1e-05) ? args.IvPU() * 3 : args.IvPU() * 5;
+				int steps = global::Shared.Numerics.NumberExtensions.IsNear(args.IvPU() % 120d, 0d, 1e-05) ? args.IvPU() * 3 : args.IvPU() * 5;
 				bool keepCenter = !DNa.wNu.QTbL(AppRuntime.AppHost.Services.yCtE(), AppRuntime.AppHost.SitePageFileLookup.LCnB());
 				HM6U(steps / 120d * 0.05, args.Location, keepCenter, true);
 			}
@@ -342,7 +342,7 @@ namespace PM6
 		{
 			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double height = size.Height;
-			cMjs(WMjv() - new global::Geometry.Vector2D(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
+			cMjs(WMjv() - new global::Geometry.Vector2D(0d, height - global::Shared.Numerics.NumberExtensions.Clamp(height / 10d, 20d, 150d)));
 			return true;
 		}
 
@@ -350,7 +350,7 @@ namespace PM6
 		{
 			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double height = size.Height;
-			cMjs(WMjv() + new global::Geometry.Vector2D(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
+			cMjs(WMjv() + new global::Geometry.Vector2D(0d, height - global::Shared.Numerics.NumberExtensions.Clamp(height / 10d, 20d, 150d)));
 			return true;
 		}
 
@@ -358,7 +358,7 @@ namespace PM6
 		{
 			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double width = size.Width;
-			cMjs(WMjv() - new global::Geometry.Vector2D(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
+			cMjs(WMjv() - new global::Geometry.Vector2D(width - global::Shared.Numerics.NumberExtensions.Clamp(width / 10d, 20d, 150d), 0d));
 			return true;
 		}
 
@@ -366,7 +366,7 @@ namespace PM6
 		{
 			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double width = size.Width;
-			cMjs(WMjv() + new global::Geometry.Vector2D(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
+			cMjs(WMjv() + new global::Geometry.Vector2D(width - global::Shared.Numerics.NumberExtensions.Clamp(width / 10d, 20d, 150d), 0d));
 			return true;
 		}
 

@@ -3,7 +3,7 @@ using Quaratia.Constants;
 
 namespace PM6
 {
-	public partial class RMZ : d01.H05
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		#region Zoom
 
@@ -65,7 +65,7 @@ namespace PM6
 			jyhA.Stop();
 			// Round to whole percent (e.g. 1.2345 becomes 1.23) so the zoom box and the stored
 			// zoom agree.
-			ryhL = YUv.eU2.sTBg(cyhz * 100.0, 0, MidpointRounding.AwayFromZero) / 100.0;
+			ryhL = global::Shared.Numerics.NumberExtensions.Round(cyhz * 100.0, 0, MidpointRounding.AwayFromZero) / 100.0;
 			// Within 5% of 100% the zoom snaps to exactly 1.0, unless the zoom started at 1.0, so
 			// zooming away from actual size is not pulled back to it.
 			if (!wasActualSize && Math.Abs(ryhL - 1.0) < 0.05)
@@ -98,7 +98,7 @@ namespace PM6
 			// Iytf is set while the percentage box is written, so its change handler can tell the
 			// update came from here.
 			Iytf = true;
-			int percent = (int)YUv.eU2.sTBg(ryhL * 100.0, 0, MidpointRounding.AwayFromZero);
+			int percent = (int)global::Shared.Numerics.NumberExtensions.Round(ryhL * 100.0, 0, MidpointRounding.AwayFromZero);
 			string info = hVv.VV2.IT1i(wxDc.FxDB.bJku(19132), new object[] { percent });
 			Client.DCA6().ZoomList.Info.Value = info;
 			Iytf = false;

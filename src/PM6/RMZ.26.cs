@@ -2,9 +2,9 @@ using System;
 
 namespace PM6
 {
-  using d01;
+  using global::MelsaVan.Models.Grid;
 
-  public partial class RMZ : H05
+  public partial class RMZ : GridTrackSizeList
   {
     /// <summary>
     /// Routes one key press on the canvas to an editing command. a carries the handled flag: RvPa
@@ -272,22 +272,22 @@ namespace PM6
     /// <summary>
     /// Subscribes a handler to the value-chosen event, which RaiseValueChosen fires.
     /// </summary>
-    public void dywy(EventHandler<S2p.ValueEventArgs<acV.LcP>> a) => xyM0.Add(a, true);
+    public void dywy(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> a) => xyM0.Add(a, true);
 
-    public void qywT(EventHandler<S2p.ValueEventArgs<acV.LcP>> a) => xyM0.Remove(a);
+    public void qywT(EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> a) => xyM0.Remove(a);
 
     /// <summary>
     /// Fired with this editor as sender after the chosen value has been stored.
     /// </summary>
-    void RaiseValueChosen(acV.LcP a) => xyM0.Raise(this, new S2p.ValueEventArgs<acV.LcP>(a));
+    void RaiseValueChosen(global::MelsaVanLib.Edits.CommandEditBase a) => xyM0.Raise(this, new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(a));
 
     /// <summary>
-    /// The sender must be an acV.LcP. Any other object makes the cast throw InvalidCastException
+    /// The sender must be an global::MelsaVanLib.Edits.CommandEditBase. Any other object makes the cast throw InvalidCastException
     /// before anything is stored or raised.
     /// </summary>
     void OnValuePicked(object a, EventArgs b)
     {
-      acV.LcP c = (acV.LcP)a;
+      global::MelsaVanLib.Edits.CommandEditBase c = (global::MelsaVanLib.Edits.CommandEditBase)a;
       // The value is stored before the event is raised, so subscribers see it already in place.
       // The picked path passes false here.
       AMrW(c, false);
@@ -299,7 +299,7 @@ namespace PM6
     /// </summary>
     void OnValueApplied(object a, EventArgs b)
     {
-      acV.LcP c = (acV.LcP)a;
+      global::MelsaVanLib.Edits.CommandEditBase c = (global::MelsaVanLib.Edits.CommandEditBase)a;
       AMrW(c, true);
       RaiseValueChosen(c);
     }

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using acV;
+using global::MelsaVanLib.Edits;
 using chQ;
 using ChB;
-using d01;
+using global::MelsaVan.Models.Grid;
 using dhq;
 using gcD;
 using gmu;
@@ -31,13 +31,13 @@ using zYA;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		/// <summary>
 		/// Reacts to an edited item by selecting related objects and opening the matching editor.
 		/// The type checks run in order, so a kc3 that is also a wce takes the kc3 branch.
 		/// </summary>
-		private void AMrW(LcP item, bool deep = false)
+		private void AMrW(CommandEditBase item, bool deep = false)
 		{
 			bool flag = false;
 			if (item is tcg table)
@@ -63,10 +63,10 @@ namespace PM6
 			}
 			else if (item is wce container && !(item is kc3))
 			{
-				List<LcP> children = Wgh.zgc.ITqD<LcP>(container.o0LX());
+				List<CommandEditBase> children = Wgh.zgc.ITqD<CommandEditBase>(container.o0LX());
 				using (jx7C batch = iMSZ(true))
 				{
-					foreach (LcP child in children)
+					foreach (CommandEditBase child in children)
 					{
 						if (child is tcg childTable)
 						{
@@ -232,7 +232,7 @@ namespace PM6
 
 		private void RMrq(object sender, EventArgs e)
 		{
-			LcP lcP = (LcP)sender;
+			CommandEditBase lcP = (CommandEditBase)sender;
 			lcP.lvwn(BMrs);
 			lcP.ivw6(fMrm);
 			lcP.uvwX(RMrq);

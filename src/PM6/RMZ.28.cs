@@ -8,7 +8,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         /// <summary>
         /// Walks up the owner chain from item and returns the first cYx for which p0gZ() is true,
@@ -526,7 +526,7 @@ namespace PM6
                     {
                         // This runs only when the clipboard holds none of the formats above and
                         // exactly one widget is selected.
-                        acV.LcP note = Selection[0].jCaS().S04v(Client.PCAU(), null, pdN.Yd3.CB0(), false, false, null, null);
+                        global::MelsaVanLib.Edits.CommandEditBase note = Selection[0].jCaS().S04v(Client.PCAU(), null, pdN.Yd3.CB0(), false, false, null, null);
                         if (note != null)
                             Editor.mMUh(note, false);
                     }

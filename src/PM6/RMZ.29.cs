@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using hF7;
 using mXE;
 using bMm;
-using d01;
+using global::MelsaVan.Models.Grid;
 using gxqi;
 using lMo;
 using WY7;
@@ -22,7 +22,7 @@ using PM6;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		internal partial class WW6 : RMZ.VWR
 		{

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 
 namespace PM6 {
-    public partial class RMZ : d01.H05 {
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList {
         private void EMNm(Ix7j.jx7C graphics, bool skipTop) {
             if (Object.ReferenceEquals(Diagram, null)) {
                 return;
@@ -250,7 +250,7 @@ namespace PM6 {
             global::Quaratia.SizeD gridSize = visibleRect.Size / (2.0 * BMAA());
             gridSize = gridSize.Snap(tileSize);
             global::Quaratia.SizeD cells = gridSize.Max(tileSize);
-            var side = YUv.eU2.CTBl(YUv.eU2.STBC(cells.Width, cells.Height), 700.0);
+            var side = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(cells.Width, cells.Height), 700.0);
             var bitmapSize = new global::Quaratia.SizeD(side, side);
             using (ox7b.IImage bitmap = AppRuntime.AppHost.DebugConsole.iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
                 using (IDisposable disabled = cMSb(graphics, true)) {
@@ -353,7 +353,7 @@ namespace PM6 {
             // relies on this pairing.
             for (var x = left; x <= bounds.Right; x += cellWidth) {
                 // With skipOrigin, any line within 1E-05 of zero is left out on both axes.
-                if (YUv.eU2.lTBJ(x, 1E-05) & skipOrigin) {
+                if (global::Shared.Numerics.NumberExtensions.IsZero(x, 1E-05) & skipOrigin) {
                     continue;
                 }
 
@@ -362,7 +362,7 @@ namespace PM6 {
             }
 
             for (var y = top; y <= bounds.Bottom; y += cellHeight) {
-                if (!(YUv.eU2.lTBJ(y, 1E-05) & skipOrigin)) {
+                if (!(global::Shared.Numerics.NumberExtensions.IsZero(y, 1E-05) & skipOrigin)) {
                     list.Add(new global::Geometry.Vector2D(bounds.Left, y));
                     list.Add(new global::Geometry.Vector2D(bounds.Right, y));
                 }
@@ -377,7 +377,7 @@ namespace PM6 {
                     var end = pagePoints[i + 1];
                     // Endpoints are rounded away from zero to whole units after the page-to-world
                     // conversion, so lines land on whole coordinates.
-                    graphics.oCyy(pen, YUv.eU2.sTBg(start.X, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(start.Y, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(end.X, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(end.Y, 0, MidpointRounding.AwayFromZero));
+                    graphics.oCyy(pen, global::Shared.Numerics.NumberExtensions.Round(start.X, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(start.Y, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(end.X, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(end.Y, 0, MidpointRounding.AwayFromZero));
                 }
             }
         }

@@ -2,12 +2,12 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
-using acV;
+using global::MelsaVanLib.Edits;
 using bgW;
 using bxAi;
 using cSr;
 using CxA6;
-using d01;
+using global::MelsaVan.Models.Grid;
 using exQj;
 using GnV;
 using GOm;
@@ -43,7 +43,7 @@ namespace PM6
     using System;
     using System.Collections.Generic;
 
-    public partial class RMZ : H05
+    public partial class RMZ : GridTrackSizeList
     {
         private partial class gWb : VWR
         {
@@ -192,9 +192,9 @@ namespace PM6
             public static igb<lxAZ, bool> fbn;
             public static igb<VectorShape, bool> fbo;
             public static igb<VectorShape, bool> fbp;
-            public static igb<VectorShape, LcP> fbq;
-            public static igb<VectorShape, LcP> fbr;
-            public static igb<VectorShape, LcP> fbs;
+            public static igb<VectorShape, CommandEditBase> fbq;
+            public static igb<VectorShape, CommandEditBase> fbr;
+            public static igb<VectorShape, CommandEditBase> fbs;
             public static igb<RulerGuideInfo, bool> fbt;
             public static igb<RulerGuideInfo, bool> fbu;
             public static igb<oJ2, bool> fbw;
@@ -236,13 +236,13 @@ namespace PM6
             /// along X. Every coordinate is rounded half away from zero, so 2.5 becomes 3 and -2.5
             /// becomes -3.
             /// </summary>
-            internal txql fcp(a9s line) => new txql(new vxqL(YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Nvvc, 0, MidpointRounding.AwayFromZero)), new vxqL(YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Nvvc, 0, MidpointRounding.AwayFromZero)));
+            internal txql fcp(a9s line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)));
 
             /// <summary>
             /// A vertical snapping line keeps wvvY for both ends and varies only along Y, with the
             /// same rounding as the horizontal case.
             /// </summary>
-            internal txql fcq(K9x line) => new txql(new vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero)), new vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero)));
+            internal txql fcq(K9x line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)));
 
             internal bool fcr(DiagramMode e) => e.wyi3();
 
@@ -310,11 +310,11 @@ namespace PM6
 
             internal bool fdz(VectorShape shape) => !G2e.a2K.Svac(shape.Shape);
 
-            internal LcP fea(VectorShape vector) => VectorShapeAndConnPointsEdit.DoRezeroEdit(vector);
+            internal CommandEditBase fea(VectorShape vector) => VectorShapeAndConnPointsEdit.DoRezeroEdit(vector);
 
-            internal LcP feb(VectorShape vector) => vector.AddAllHandlesEdit();
+            internal CommandEditBase feb(VectorShape vector) => vector.AddAllHandlesEdit();
 
-            internal LcP fec(VectorShape vector) => vector.RemoveAllHandlesEdit();
+            internal CommandEditBase fec(VectorShape vector) => vector.RemoveAllHandlesEdit();
 
             internal bool fed(RulerGuideInfo info) => info.IsGlobal();
 
@@ -369,7 +369,7 @@ namespace PM6
             {
                 // The point is rounded half away from zero before drawing, and each point is drawn
                 // as a square of squareWidth on both sides.
-                this.gfx.tCym(this.brush, YUv.eU2.sTBg(point.X, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(point.Y, 0, MidpointRounding.AwayFromZero), (double)this.squareWidth, (double)this.squareWidth);
+                this.gfx.tCym(this.brush, global::Shared.Numerics.NumberExtensions.Round(point.X, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(point.Y, 0, MidpointRounding.AwayFromZero), (double)this.squareWidth, (double)this.squareWidth);
             }
         }
 
@@ -382,7 +382,7 @@ namespace PM6
             {
                 // Each point is drawn as a 1 by 1 square with the same rounding as the grid
                 // points.
-                this.gfx.tCym((GxAR)this.brush, YUv.eU2.sTBg(point.X, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(point.Y, 0, MidpointRounding.AwayFromZero), 1.0, 1.0);
+                this.gfx.tCym((GxAR)this.brush, global::Shared.Numerics.NumberExtensions.Round(point.X, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(point.Y, 0, MidpointRounding.AwayFromZero), 1.0, 1.0);
             }
         }
 
@@ -455,7 +455,7 @@ namespace PM6
             /// Both ends are rounded first and then mapped through dxQC.emru with the captured gfx,
             /// so the drawn line follows that graphics context.
             /// </summary>
-            internal txql ffe(a9s line) => new txql(dxQC.emru(new vxqL(YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx), dxQC.emru(new vxqL(YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx));
+            internal txql ffe(a9s line) => new txql(dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx), dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx));
         }
     }
 }

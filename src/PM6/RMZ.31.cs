@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace PM6
 {
-    public partial class RMZ : d01.H05
+    public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         private sealed partial class sr
         {
@@ -14,7 +14,7 @@ namespace PM6
                 // Builds a screen-space segment from a vertical guide; the coordinates are rounded
                 // to whole units with midpoint-away-from-zero before transforming, so 2.5 becomes
                 // 3 and -2.5 becomes -3, and both ends share the same rounded X.
-                return new NxqP.txql(exQj.dxQC.emru(new global::Geometry.Vector2D(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new global::Geometry.Vector2D(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
+                return new NxqP.txql(exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
             }
         }
 
@@ -314,7 +314,7 @@ namespace PM6
         private sealed class sz
         {
             public RMZ ffy;
-            public acV.LcP edit;
+            public global::MelsaVanLib.Edits.CommandEditBase edit;
             public bool getFocus;
 
             internal void ffz()

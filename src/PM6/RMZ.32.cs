@@ -6,14 +6,14 @@ using System.Xml.Linq;
 using SharpDX.Direct2D1;
 using NW;
 using YJv;
-using d01;
+using global::MelsaVan.Models.Grid;
 using gxqi;
 using Oa;
 using Qs;
 using VW;
 using Wab;
 using Xi;
-using YUv;
+using Shared.Numerics;
 using Jr9;
 using R0q;
 using P2;
@@ -26,7 +26,7 @@ using J0v;
 using Dhj;
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		private struct ud
 		{
@@ -62,7 +62,7 @@ namespace PM6
 					// falls through when its strip is absent.
 					if (targetRect.X < baseRect.Left)
 					{
-						fhu = new Qxqy(targetRect.X, eU2.STBC(targetRect.Y, baseRect.Y), baseRect.X - targetRect.X, eU2.CTBl(targetRect.Bottom, baseRect.Bottom) - eU2.STBC(targetRect.Y, baseRect.Y));
+						fhu = new Qxqy(targetRect.X, NumberExtensions.Min(targetRect.Y, baseRect.Y), baseRect.X - targetRect.X, NumberExtensions.Max(targetRect.Bottom, baseRect.Bottom) - NumberExtensions.Min(targetRect.Y, baseRect.Y));
 						fht = 2;
 						return true;
 					}
@@ -72,7 +72,7 @@ namespace PM6
 				{
 					if (targetRect.Right > baseRect.Right)
 					{
-						fhu = new Qxqy(baseRect.Right, eU2.STBC(targetRect.Y, baseRect.Y), targetRect.Right - baseRect.Right, eU2.CTBl(targetRect.Bottom, baseRect.Bottom) - eU2.STBC(targetRect.Y, baseRect.Y));
+						fhu = new Qxqy(baseRect.Right, NumberExtensions.Min(targetRect.Y, baseRect.Y), targetRect.Right - baseRect.Right, NumberExtensions.Max(targetRect.Bottom, baseRect.Bottom) - NumberExtensions.Min(targetRect.Y, baseRect.Y));
 						fht = 3;
 						return true;
 					}

@@ -6,7 +6,7 @@ using Wgh;
 
 namespace PM6
 {
-	public partial class RMZ : d01.H05
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		private static void uMNS(IDictionary<int, List<LSO.Zone>> zonesByLevel, object source, object renderContext)
 		{

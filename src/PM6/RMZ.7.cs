@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using exQj;
 using G2e;
 using gxqi;
@@ -20,11 +20,11 @@ using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
-using YUv;
+using Shared.Numerics;
 
 namespace PM6
 {
-	public partial class RMZ : H05
+	public partial class RMZ : GridTrackSizeList
 	{
 		public void RemoveHandlerOne(EventHandler a)
 		{
@@ -308,7 +308,7 @@ namespace PM6
 			{
 				foreach (Qxqy candidate in guide.AvvX)
 				{
-					if (!eU2.MTBB(guide.wvvY, rect.X, 1E-05) && !eU2.MTBB(guide.wvvY, rect.Center.X, 1E-05) && !eU2.MTBB(guide.wvvY, rect.Right, 1E-05))
+					if (!NumberExtensions.IsNear(guide.wvvY, rect.X, 1E-05) && !NumberExtensions.IsNear(guide.wvvY, rect.Center.X, 1E-05) && !NumberExtensions.IsNear(guide.wvvY, rect.Right, 1E-05))
 					{
 						continue;
 					}
@@ -339,7 +339,7 @@ namespace PM6
 			{
 				foreach (Qxqy candidate in guide.TvvU)
 				{
-					if (!eU2.MTBB(guide.Nvvc, rect.Y, 1E-05) && !eU2.MTBB(guide.Nvvc, rect.Center.Y, 1E-05) && !eU2.MTBB(guide.Nvvc, rect.Bottom, 1E-05))
+					if (!NumberExtensions.IsNear(guide.Nvvc, rect.Y, 1E-05) && !NumberExtensions.IsNear(guide.Nvvc, rect.Center.Y, 1E-05) && !NumberExtensions.IsNear(guide.Nvvc, rect.Bottom, 1E-05))
 					{
 						continue;
 					}

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace PM6 {
-  public partial class RMZ : d01.H05 {
+  public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList {
     private lWy zywW;
     private lWy gywB;
     private lWy iywJ;
@@ -185,7 +185,7 @@ namespace PM6 {
     private System.Collections.Generic.List<PFE.SFh.K9x> eyMM;
     private System.Collections.Generic.List<PFE.SFh.a9s> XyMy;
     private bool ayMT;
-    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<acV.LcP>> xyM0;
+    private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> xyM0;
     private rVz.qVm uyMv;
     private Quaratia.DocumentModel.Objects.DynamicPanel RyMs;
     private static RMZ ATM;
@@ -198,7 +198,7 @@ namespace PM6 {
     /// applying it.
     /// </summary>
     public gcD.wce mMc5(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, pJE.tJh targetDiagram, Quaratia.DocumentModel.Objects.Layer layer = null, int index = -1) {
-      var undoGroup = new gcD.wce(new acV.LcP[0]);
+      var undoGroup = new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[0]);
       // Materialized once because the sequence is read again for the first item, the copy and the
       // removal step. An empty sequence fails at First, so callers must pass at least one object.
       objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
@@ -230,7 +230,7 @@ namespace PM6 {
 
       // The order matters: removing the originals comes before adding the clones, so undoing
       // reverses them in the opposite order.
-      undoGroup.Add(new acV.LcP[] { fMUv(objects, true, Quaratia.DocumentModel.RetainAnn.All), Qc5.tcg.U0zG(pastedObjects, targetDiagram, layer) });
+      undoGroup.Add(new global::MelsaVanLib.Edits.CommandEditBase[] { fMUv(objects, true, Quaratia.DocumentModel.RetainAnn.All), Qc5.tcg.U0zG(pastedObjects, targetDiagram, layer) });
 
       // -1 means the clones are not moved to a specific position.
       if (index != -1) {
@@ -502,7 +502,7 @@ namespace PM6 {
         }
         global::Strokes.StrokePen pen = new global::Strokes.StrokePen(color, emphasized ? 1.5 : 1.0);
         // The first corner is repeated at the end so the outline closes.
-        rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.GetTopLeft(), outline.GetTopRight(), outline.GetBottomRight(), outline.GetBottomLeft(), outline.GetTopLeft() });
+        rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
         path.ClosePath();
         context.tCyd(pen, path);
       }

@@ -1,6 +1,6 @@
 namespace PM6 {
 	
-	public partial class RMZ : d01.H05
+	public partial class RMZ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		/// <summary>
 		/// Gathers every snap guide line in one graphics scope, then draws them all dashed in a
@@ -511,7 +511,7 @@ namespace PM6 {
 				return true;
 			}
 			
-			gcD.wce changes = new gcD.wce(System.Array.Empty<acV.LcP>());
+			gcD.wce changes = new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
 			
 			System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.IHasText> items = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.IHasText>(this.wMXp()).GetEnumerator();
 			

@@ -148,7 +148,7 @@ namespace Packaging
 			{
 				return;
 			}
-			using (StreamWriter streamWriter = new StreamWriter(lIcW.StreamExtensions.MIcu(((WIxj.HIxT)package).PIxv(partName, (DateTime?)null))))
+			using (StreamWriter streamWriter = new StreamWriter(lIcW.StreamExtensions.CreateGZipOutput(((WIxj.HIxT)package).PIxv(partName, (DateTime?)null))))
 			{
 				streamWriter.Write(xIFu.xIFS.YIse);
 			}

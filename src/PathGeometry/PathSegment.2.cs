@@ -58,16 +58,16 @@ using(var enumerator=intersections.GetEnumerator())
 while(enumerator.MoveNext())
 {
 var hit=enumerator.Current;
-if(YUv.eU2.lTBJ(hit[0].BW00,1e-5)){
-if(YUv.eU2.lTBJ(hit[1].BW00,1e-5))
+if(global::Shared.Numerics.NumberExtensions.IsZero(hit[0].BW00,1e-5)){
+if(global::Shared.Numerics.NumberExtensions.IsZero(hit[1].BW00,1e-5))
 lowLow=true;
-if(YUv.eU2.xTBu(hit[1].BW00,1e-5))
+if(global::Shared.Numerics.NumberExtensions.IsOne(hit[1].BW00,1e-5))
 lowHigh=true;
 }
-if(YUv.eU2.xTBu(hit[0].BW00,1e-5)){
-if(YUv.eU2.lTBJ(hit[1].BW00,1e-5))
+if(global::Shared.Numerics.NumberExtensions.IsOne(hit[0].BW00,1e-5)){
+if(global::Shared.Numerics.NumberExtensions.IsZero(hit[1].BW00,1e-5))
 highLow=true;
-if(YUv.eU2.xTBu(hit[1].BW00,1e-5))
+if(global::Shared.Numerics.NumberExtensions.IsOne(hit[1].BW00,1e-5))
 highHigh=true;
 }
 }
@@ -166,8 +166,8 @@ while(enumerator.MoveNext())
 var hit=enumerator.Current;
 if(
 hit[0].aW0T.Index==segment.Index
-&&(hit[0].BW00<parameter||YUv.eU2.MTBB(hit[0].BW00,parameter,1e-5))
-&&(hit[1].BW00>parameter||YUv.eU2.MTBB(hit[1].BW00,parameter,1e-5)))
+&&(hit[0].BW00<parameter||global::Shared.Numerics.NumberExtensions.IsNear(hit[0].BW00,parameter,1e-5))
+&&(hit[1].BW00>parameter||global::Shared.Numerics.NumberExtensions.IsNear(hit[1].BW00,parameter,1e-5)))
 {
 double otherParameter=
 exQj.dxQC.Qmrw(hit[0].cW0v-hit[2].cW0v,hit[1].cW0v-hit[2].cW0v)?
@@ -180,8 +180,8 @@ continue;
 // member of the hit.
 if(
 hit[2].aW0T.Index==segment.Index
-&&(hit[2].BW00<parameter||YUv.eU2.MTBB(hit[2].BW00,parameter,1e-5))
-&&(hit[3].BW00>parameter||YUv.eU2.MTBB(hit[3].BW00,parameter,1e-5)))
+&&(hit[2].BW00<parameter||global::Shared.Numerics.NumberExtensions.IsNear(hit[2].BW00,parameter,1e-5))
+&&(hit[3].BW00>parameter||global::Shared.Numerics.NumberExtensions.IsNear(hit[3].BW00,parameter,1e-5)))
 {
 double otherParameter=
 exQj.dxQC.Qmrw(hit[0].cW0v-hit[2].cW0v,hit[1].cW0v-hit[2].cW0v)?

@@ -56,14 +56,14 @@ namespace Pb1
         {
             SHR(Guid.Empty);
             Focus();
-            Et73.Raise(this, new S2p.ValueEventArgs<acV.LcP>(null));
+            Et73.Raise(this, new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(null));
         }
 
         /// <summary>
         /// Commits the item when one is given, then resets exactly as paste does, so a null item
         /// still clears the selection.
         /// </summary>
-        public override void JCDQ(S2p.ValueEventArgs<acV.LcP> e)
+        public override void JCDQ(S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e)
         {
             var item = e.Value;
             if (item != null)
@@ -73,7 +73,7 @@ namespace Pb1
 
             SHR(Guid.Empty);
             Focus();
-            Et73.Raise(this, new S2p.ValueEventArgs<acV.LcP>(null));
+            Et73.Raise(this, new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(null));
         }
 
         /// <summary>

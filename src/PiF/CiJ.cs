@@ -13,7 +13,7 @@ namespace PiF {
 		private x0G.g08 panel;
 		private ctw.ltn firstOption;
 		private ctw.ltn secondOption;
-		private d01.H05 textRow;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList textRow;
 		private P0y.H0b textBox;
 		private Kfp.bfW editButton;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Data;
 using Gui;
-using Localization;
+using Quaratia.Localization;
 using Utilities;
 
 namespace Picker

@@ -680,7 +680,7 @@ namespace PropertyPanels {
 			return layout;
 		}
 
-		public abstract partial class GridItem : d01.H05 {
+		public abstract partial class GridItem : global::MelsaVan.Models.Grid.GridTrackSizeList {
 			protected readonly Htz.utm OverrideCheckBox;
 			private bool expanded;
 			private readonly PName propName;

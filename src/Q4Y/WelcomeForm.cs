@@ -152,7 +152,7 @@ namespace Q4Y
 
         private void InitializeLayout()
         {
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             // The left column is a fixed 348 units wide. The right column takes the rest of the
             // width.
@@ -175,7 +175,7 @@ namespace Q4Y
         {
             if (m_integrateLinks)
             {
-                d01.H05 grid = new d01.H05();
+                global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
                 grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 this.m_rightSplitPanel = grid;
@@ -184,7 +184,7 @@ namespace Q4Y
             }
             else
             {
-                d01.H05 grid = new d01.H05();
+                global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 // The banner image is a 2x asset, so its row is half the image height. A 200-pixel
                 // image gives a 100-unit row.
                 grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(BannerImage.Size.Height / 2d, double.MinValue), x0g.Y0U.usto, x0g.Y0U.Gst8 });
@@ -341,13 +341,13 @@ namespace Q4Y
             secondSeparator.Padding = 2;
             linksPanel.ks7M(new GnV.JnP[] { firstLink, firstSeparator, secondLink, secondSeparator, thirdLink });
 
-            d01.H05 bottomGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList bottomGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             bottomGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             bottomGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             bottomGrid.XsoH(new global::Quaratia.RectD(26d, 10d, 23d, 23d));
             bottomGrid.ks7M(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
 
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(logoPanel.Height, double.MinValue), x0g.Y0U.usto });
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             grid.Caption = wxDc.FxDB.bJku(144168);
@@ -589,7 +589,7 @@ namespace Q4Y
 
         private void RecentFilesListSetup()
         {
-            this.m_recentFilesPanel = new d01.H05((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+            this.m_recentFilesPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
 
             V0H.TextLabel title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             title.XsoH(new global::Quaratia.RectD(14d, 10d));

@@ -12,7 +12,7 @@ namespace QCJ
 	/// <summary>
 	/// Summary page with the final import options.
 	/// </summary>
-	public class WCk : d01.H05, eCh.SCc
+	public class WCk : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
 		private utm secondOptionCheckBox;
 		private utm firstOptionCheckBox;

@@ -147,7 +147,7 @@ namespace BJb {
         /// The indent argument is not used; the other arguments are cast to their concrete types,
         /// so a wrong type throws InvalidCastException.
         /// </summary>
-        public static acV.LcP GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0) {
+        public static global::MelsaVanLib.Edits.CommandEditBase GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0) {
             return new BJb.VJR((YJW.mJD)ann, (pJE.tJh)diagram, id, (Y2a.I2u)val);
         }
         public static System.Guid tTpb(object a, int b, iFk.TreeMapNode c = null) {

@@ -197,7 +197,7 @@ namespace QJL
 				case PName.LINE_SPACING:
 				{
 					double dbvalue = (double)current.xCyo();
-					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285446), !YUv.eU2.lTBJ(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
+					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285446), !global::Shared.Numerics.NumberExtensions.IsZero(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
 					continue;
 				}
 				case PName.CHARACTER_SPACING:

@@ -132,13 +132,13 @@ namespace QJL
           global::Geometry.Vector2D vxqL2 = textRect.QChL() / ((YJv.oJ2) element).Size;
           // Each inset is written only when it differs from its default edge within 1E-05, which
           // keeps untouched shapes free of these keys.
-          if (!YUv.eU2.lTBJ(vxqL1.Y, 1E-05))
+          if (!global::Shared.Numerics.NumberExtensions.IsZero(vxqL1.Y, 1E-05))
             ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285116), vxqL1.Y, false);
-          if (!YUv.eU2.xTBu(vxqL2.Y, 1E-05))
+          if (!global::Shared.Numerics.NumberExtensions.IsOne(vxqL2.Y, 1E-05))
             ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285148), vxqL2.Y, false);
-          if (!YUv.eU2.lTBJ(vxqL1.X, 1E-05))
+          if (!global::Shared.Numerics.NumberExtensions.IsZero(vxqL1.X, 1E-05))
             ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285186), vxqL1.X, false);
-          if (!YUv.eU2.xTBu(vxqL2.X, 1E-05))
+          if (!global::Shared.Numerics.NumberExtensions.IsOne(vxqL2.X, 1E-05))
             ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285220), vxqL2.X, false);
         }
         // Only a reference whose id is non-empty and present in the context's id map produces a

@@ -92,7 +92,7 @@ namespace QLz
 
         private void BuildLayout(double a)
         {
-            d01.H05 h05 = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             h05.eshP(H4h.k4c.thXy);
             h05.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             h05.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
@@ -112,7 +112,7 @@ namespace QLz
             content.hsgv(new global::Quaratia.RectD(1d));
             content.MsgR(true);
             content.tCsB(wxDc.FxDB.bJku(31478));
-            d01.H05 h05B = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList h05B = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             h05B.cshi(5d);
             h05B.NshR(H4h.k4c.thXy);
             h05B.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));

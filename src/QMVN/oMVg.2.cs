@@ -92,7 +92,7 @@ namespace QMVN
       /// </summary>
       internal static bool IsNegativeOrZero(double value)
       {
-         return value < 0 || tVuE.XVuG.cVuv(value, 1.0E-05);
+         return value < 0 || global::Utilities.Numerics.NumericExtensions.IsZero(value, 1.0E-05);
       }
       private void AppendFigureOutlines(List<List<nA0X.BA0W>> figures, int index, List<List<fAJO.cAJU>> outlines, List<List<fAJO.cAJU>> fills, List<List<CAed.aAet>> vertices)
       {
@@ -294,7 +294,7 @@ namespace QMVN
          result = eVaz.mVap.lVD1<List<fAJO.cAJU>>(eVaz.mVap.CVkx<List<fAJO.cAJU>>(rawOutlines, oMVg.bvb.nzg));
          // The stroke itself is kept as an outline only when the offset for the chosen side is not
          // zero within 1e-5.
-         if (offsets != null && !tVuE.XVuG.cVuv(offsets[side], 1.0E-05))
+         if (offsets != null && !global::Utilities.Numerics.NumericExtensions.IsZero(offsets[side], 1.0E-05))
          {
             result.Add(stroke);
          }
@@ -466,7 +466,7 @@ namespace QMVN
          oMVg.bvb.nzo ??= new LVaf.gVah<nA0X.BA0W, double>(oMVg.bvb.nyv.obd);
          // When the summed segment values are zero within 1e-5, the stroke polygon is used as-is
          // and the inner shapes are ignored.
-         if (tVuE.XVuG.cVuv(eVaz.mVap.WV7Y<double>(eVaz.mVap.Select<nA0X.BA0W, double>(filteredSegments, oMVg.bvb.nzo)), 1.0E-05))
+         if (global::Utilities.Numerics.NumericExtensions.IsZero(eVaz.mVap.WV7Y<double>(eVaz.mVap.Select<nA0X.BA0W, double>(filteredSegments, oMVg.bvb.nzo)), 1.0E-05))
          {
             lineOutlines = new List<List<fAJO.cAJU>>((IEnumerable<List<fAJO.cAJU>>)strokes);
          }

@@ -312,7 +312,7 @@ public partial class oMVg
                 if (toRatio < 1.1 && fromRatio < 1.1)
                 {
                     global::Quaratia.Geometry.Vector2D originalTo = global::Quaratia.Geometry.Vector2D.NaN;
-                    if (!tVuE.XVuG.yVun(toRatio, 1e-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsOne(toRatio, 1e-05))
                     {
                         originalTo = to;
                         // Endpoints off the circle are pulled onto it by scaling the offset to
@@ -322,7 +322,7 @@ public partial class oMVg
                     }
 
                     global::Quaratia.Geometry.Vector2D originalFrom = global::Quaratia.Geometry.Vector2D.NaN;
-                    if (!tVuE.XVuG.yVun(fromRatio, 1e-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsOne(fromRatio, 1e-05))
                     {
                         originalFrom = from;
                         from = center + fromOffset / Math.Sqrt(fromRatio);

@@ -177,7 +177,7 @@ namespace QMVN
             EMII(pieces);
             // limits is only set when some visible item has a non-empty NAWc; if none does, limits
             // is still null here and indexing it throws.
-            if (tVuE.XVuG.cVuv(limits[index], 0.00001))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(limits[index], 0.00001))
             {
                 var copy = fAJO.cAJU.mAJM(clip);
                 foreach (var segment in copy)

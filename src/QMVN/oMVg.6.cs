@@ -212,7 +212,7 @@ namespace QMVN
             bool stroke = boxModel == Quaratia.Platform.BoxModel.BorderBox;
             // The 0.5 offset applies only when the line-width test passes; it places a thin line
             // on a pixel centre instead of straddling two pixels.
-            double edgeOffset = tVuE.XVuG.zVuS(lineWidth) ? 0.5 : 0.0;
+            double edgeOffset = global::Utilities.Numerics.NumericExtensions.IsOdd(lineWidth) ? 0.5 : 0.0;
 
             // Starts at the last segment so that on the first pass the closing pair (last, first)
             // of the ring is compared.
@@ -256,14 +256,14 @@ namespace QMVN
 
                             // Points within 0.1 on X count as one vertical edge, so both ends get
                             // the same snapped X. Y is handled the same way below.
-                            if (tVuE.XVuG.bVuf(thisX, prevX, 0.1))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(thisX, prevX, 0.1))
                             {
                                 double v = AAfl.ShapePath.RoundToPixel(prevX, origin.X, offset, stroke);
                                 prevX = thisX = v;
                                 posChanged = true;
                             }
 
-                            if (tVuE.XVuG.bVuf(thisY, prevY, 0.1))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(thisY, prevY, 0.1))
                             {
                                 double v = AAfl.ShapePath.RoundToPixel(prevY, origin.Y, offset, stroke);
                                 prevY = thisY = v;
@@ -439,7 +439,7 @@ namespace QMVN
                 {
                     return false;
                 }
-                if (!tVuE.XVuG.bVuf(bqNo, other.bqNo, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(bqNo, other.bqNo, 1e-05))
                 {
                     return false;
                 }
@@ -447,11 +447,11 @@ namespace QMVN
                 {
                     return false;
                 }
-                if (!tVuE.XVuG.bVuf(JqNv, other.JqNv, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(JqNv, other.JqNv, 1e-05))
                 {
                     return false;
                 }
-                if (!tVuE.XVuG.bVuf(hqNn, other.hqNn, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(hqNn, other.hqNn, 1e-05))
                 {
                     return false;
                 }

@@ -113,7 +113,7 @@ namespace QMVN
 
             // Any offset larger than 0.00001 in magnitude counts as an offset outline; smaller
             // values are treated as zero to absorb rounding.
-            bool offsetOutline = !tVuE.XVuG.cVuv(offset, 0.00001);
+            bool offsetOutline = !global::Utilities.Numerics.NumericExtensions.IsZero(offset, 0.00001);
             List<List<nA0X.BA0W>> segments;
             // Rounded corners or an offset take the first segment-building path; otherwise
             // segments come straight from BMIf.

@@ -122,8 +122,8 @@ namespace QMyS
             }
             // This is set before the branches so that only the default-size path clears it.
             SetHasSize(value: true);
-            bool widthIsZero = tVuE.XVuG.cVuv(Width, 1E-05);
-            bool heightIsZero = tVuE.XVuG.cVuv(Height, 1E-05);
+            bool widthIsZero = global::Utilities.Numerics.NumericExtensions.IsZero(Width, 1E-05);
+            bool heightIsZero = global::Utilities.Numerics.NumericExtensions.IsZero(Height, 1E-05);
             if (widthIsZero && heightIsZero)
             {
                 pA5n? currentMarker = SMyJ();

@@ -460,7 +460,7 @@ namespace QOEi {
                     return;
             }
 
-            using (var streamWriter = new System.IO.StreamWriter (lIcW.StreamExtensions.MIcu (NOwT ().PIxv (partName, null)))) {
+            using (var streamWriter = new System.IO.StreamWriter (lIcW.StreamExtensions.CreateGZipOutput (NOwT ().PIxv (partName, null)))) {
                 streamWriter.Write (xIFu.xIFS.YIse);
             }
         }
@@ -678,7 +678,7 @@ namespace QOEi {
                         if (folder.Contains (lLQ0.ELQe.ULf1 (207240))) {
                             var key = new xOEy.AOEI ();
                             key.wOEs (folder);
-                            using (var st = lIcW.StreamExtensions.MIcu (target.lLDG (key.VOEO (), null))) {
+                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.VOEO (), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
@@ -687,14 +687,14 @@ namespace QOEi {
                         if (folder == lLQ0.ELQe.ULf1 (410680)) {
                             var key = new xOEy.AOEI ();
                             key.wOEs (lLQ0.ELQe.ULf1 (229168));
-                            using (var st = lIcW.StreamExtensions.MIcu (target.lLDG (key.VOEO (), null))) {
+                            using (var st = lIcW.StreamExtensions.CreateGZipOutput (target.lLDG (key.VOEO (), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
                         }
 
                         // Have to be able to seek on stream
-                        var temp = lIcW.StreamExtensions.wIcl (entryStream);
+                        var temp = lIcW.StreamExtensions.ToMemoryStream (entryStream);
                         // Entries shorter than 1000 bytes are skipped without being imported.
                         if (temp.Length < 1000)
                             continue;
@@ -747,7 +747,7 @@ namespace QOEi {
 
                         System.IO.Stream aStream = ((WIxj.HIxT) target).lLDG (key.VOEO (), null);
                         if (name == lLQ0.ELQe.ULf1 (220468))
-                            aStream = lIcW.StreamExtensions.MIcu (aStream);
+                            aStream = lIcW.StreamExtensions.CreateGZipOutput (aStream);
                         using (aStream) {
                             bStream.CopyTo (aStream);
                         }
@@ -791,7 +791,7 @@ namespace QOEi {
                 }
             }
 
-            using (var s = lIcW.StreamExtensions.iIcK (WOwY ().gLD9 (new[] { latestName }))) {
+            using (var s = lIcW.StreamExtensions.CreateGZipInput (WOwY ().gLD9 (new[] { latestName }))) {
                 return XOEp (s, false, out errorMessage, out version);
             }
         }

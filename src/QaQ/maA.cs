@@ -159,7 +159,7 @@ namespace QaQ
 
 			tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), allSelectedNodes, SiteTreeMapEditType.SetDiagramType);
 			command.b01Z(DiagramType.Wireframe);
-			this.JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
+			this.JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 		}
 
 		private void SetPageAsFlow()
@@ -169,7 +169,7 @@ namespace QaQ
 			{
 				tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), selectedNodes, SiteTreeMapEditType.SetDiagramType);
 				command.b01Z(DiagramType.Flow);
-				this.JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
+				this.JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
 			}
 		}
 

@@ -788,7 +788,7 @@ namespace Qf6
 		{
 			// If the index saved at focus is still in range, that item is restored. Otherwise the
 			// text saved at focus is put back with no selection.
-			if (YUv.eU2.vTBd(JsKQ, 0, xskC().gsJx(), true))
+			if (global::Shared.Numerics.NumberExtensions.IsBetween(JsKQ, 0, xskC().gsJx(), true))
 			{
 				dskW(JsKQ);
 				csP4(false);

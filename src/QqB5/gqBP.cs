@@ -8,7 +8,7 @@
   using SharpDX.Direct2D1;
   using SharpDX.DirectWrite;
   using T1Db;
-  using tVuE;
+  using Utilities.Numerics;
   using u1Df;
   using uqhO;
   using Quaratia.Platform;
@@ -485,7 +485,7 @@
   // follow.
   var height = GetLineHeight(layout, current, out var gap) - style.qqhT;
   
-  if (!XVuG.sVu0(style.qqhT, 1e-05f)) {
+  if (!NumericExtensions.IsZero(style.qqhT, 1e-05f)) {
   
   if (style.qqhT < 0f) {
   height = height - style.qqhT;
@@ -531,7 +531,7 @@
   
   // Offset is only changed when the line height differs from the metric height by more than 1e-05,
   // so tiny rounding noise does not build up across lines.
-  if (!XVuG.sVu0(difference, 1e-05f)) {
+  if (!NumericExtensions.IsZero(difference, 1e-05f)) {
   offset = offset + difference;
   }
   
@@ -539,7 +539,7 @@
   // example, an offset of 6 with a half gap of 2 draws this line 4 units lower.
   var shift = offset - halfLineGap;
   
-  if (!XVuG.sVu0(shift, 1e-05f)) {
+  if (!NumericExtensions.IsZero(shift, 1e-05f)) {
   
   current = position;
   
@@ -555,7 +555,7 @@
   effect = new eqhM.fqhA { xqhj = shift };
   created = true;
   }
-  else if (XVuG.iVue(shift, existing.xqhj, 1e-05f)) {
+  else if (NumericExtensions.IsNear(shift, existing.xqhj, 1e-05f)) {
   effect = existing;
   }
   else {
@@ -599,7 +599,7 @@
   
   if (!oqhG.Kqh4(layout, position, out var fontMetrics)) {
   // When no font metrics are found, the height comes from the font size alone.
-  return XVuG.GVKF(fontSize);
+  return NumericExtensions.PointsToPixels(fontSize);
   }
   
   // Design units are scaled to pixels by font size divided by units per em.
@@ -622,7 +622,7 @@
   var fontSize = textFormat.FontSize;
   
   if (!oqhG.uqh2(textFormat, out var fontMetrics)) {
-  return XVuG.GVKF(fontSize);
+  return NumericExtensions.PointsToPixels(fontSize);
   }
   
   var scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;

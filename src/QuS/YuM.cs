@@ -1,6 +1,6 @@
 using System.Linq;
 using Quaratia.Platform;
-using d01;
+using global::MelsaVan.Models.Grid;
 using G0Z;
 using SxQx = global::Quaratia.RectD;
 using Y2a;
@@ -11,7 +11,7 @@ namespace QuS
     /// Fixed-height display of at least 60 that satisfies the text-editor contract without itself
     /// being editable.
     /// </summary>
-    public class YuM : H05, k04
+    public class YuM : GridTrackSizeList, k04
     {
         private readonly bool flag;
         private readonly wfu.Ofq container;

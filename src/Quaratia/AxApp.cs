@@ -8,6 +8,7 @@ namespace Quaratia
     using Quaratia.Constants;
     using Quaratia.Platform;
     using Quaratia.Platform.RichTextServices;
+    using AxColor = global::XrKJ.WrKo;
 
     public abstract partial class AxApp
     {

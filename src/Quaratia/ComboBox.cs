@@ -549,7 +549,7 @@ namespace Quaratia
 
             protected virtual void RevertSelection()
             {
-                if (tVuE.XVuG.TVKr(savedIndex, 0, ItemList.GetLastIndex(), true))
+                if (global::Utilities.Numerics.NumericExtensions.IsBetween(savedIndex, 0, ItemList.GetLastIndex(), true))
                 {
                     SetSelectedIndexSilently(savedIndex);
                     RefreshText();

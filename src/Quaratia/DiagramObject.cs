@@ -148,7 +148,7 @@ namespace Quaratia
 			{
 				if (C0su == null)
 				{
-					C0su = new HandlerList();
+					C0su = new global::pIyO.SimpleWeakEvent();
 				}
 				// Handler lists are created lazily, so objects with no subscribers carry no list
 				// and raising is a no-op.
@@ -264,7 +264,7 @@ namespace Quaratia
 			{
 				if (T0s4 == null)
 				{
-					T0s4 = new HandlerList();
+					T0s4 = new global::pIyO.SimpleWeakEvent();
 				}
 				T0s4.Add(value, true);
 			}
@@ -285,7 +285,7 @@ namespace Quaratia
 			{
 				if (H0sO == null)
 				{
-					H0sO = new HandlerList();
+					H0sO = new global::pIyO.SimpleWeakEvent();
 				}
 				H0sO.Add(value, true);
 			}

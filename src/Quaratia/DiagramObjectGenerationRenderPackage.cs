@@ -42,7 +42,7 @@ namespace Quaratia {
             set { this._loadedRdoPackages = value.ToList(); }
         }
 
-        private HandlerList _packageNameChanged;
+        private global::pIyO.SimpleWeakEvent _packageNameChanged;
 
         /// <summary>
         /// The handler list is created lazily on the first subscription. Removing a handler before
@@ -51,7 +51,7 @@ namespace Quaratia {
         public event EventHandler PackageNameChanged {
             add {
                 if (this._packageNameChanged == null)
-                    this._packageNameChanged = new HandlerList();
+                    this._packageNameChanged = new global::pIyO.SimpleWeakEvent();
                 this._packageNameChanged.Add(value, true);
             }
             remove {
@@ -65,12 +65,12 @@ namespace Quaratia {
                 h.Raise(this, e);
         }
 
-        private HandlerList _diagramTypeChanged;
+        private global::pIyO.SimpleWeakEvent _diagramTypeChanged;
 
         public event EventHandler DiagramTypeChanged {
             add {
                 if (this._diagramTypeChanged == null)
-                    this._diagramTypeChanged = new HandlerList();
+                    this._diagramTypeChanged = new global::pIyO.SimpleWeakEvent();
                 this._diagramTypeChanged.Add(value, true);
             }
             remove {

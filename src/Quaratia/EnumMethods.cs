@@ -41,6 +41,8 @@ using QuaratiaXmlFileStreaming;
 using QuaratiaXmlFileStreaming.Cpp;
 using PlatformUndo;
 using Quaratia.Localization;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia {
     /// <summary>

@@ -4,6 +4,7 @@ namespace Quaratia
 	using Quaratia.Platform;
 	using Quaratia.International;
 	using V0H;
+	using StringUtil = global::MelsaVan.StringExtensions;
 
 	/// <summary>
 	/// Edits an expression with a local variable grid beside it and an insert link that places

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using d01;
+using global::MelsaVan.Models.Grid;
 using GnV;
 using N0R;
 using global::Events;
@@ -30,7 +30,7 @@ namespace Quaratia
   /// A filter box, a separator and a scroll view stacked as one popup list; typing filters the list
   /// and key navigation can be routed to it.
   /// </summary>
-  public class ObjectListbox<TItem> : H05 where TItem : JnP
+  public class ObjectListbox<TItem> : GridTrackSizeList where TItem : JnP
   {
     private readonly ObjectListboxScrollView<TItem> scrollView;
 

@@ -9,6 +9,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using Quaratia.Platform.WindowlessControls;
 using Newtonsoft.Json;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia
 {

@@ -52,19 +52,19 @@ namespace Quaratia
         /// </summary>
         public static bool operator ==(RectD a, RectD b)
         {
-            if (!YUv.eU2.MTBB(a.Left, b.Left, 1E-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsNear(a.Left, b.Left, 1E-05))
             {
                 return false;
             }
-            if (!YUv.eU2.MTBB(a.Right, b.Right, 1E-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsNear(a.Right, b.Right, 1E-05))
             {
                 return false;
             }
-            if (!YUv.eU2.MTBB(a.Top, b.Top, 1E-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsNear(a.Top, b.Top, 1E-05))
             {
                 return false;
             }
-            return YUv.eU2.MTBB(a.Bottom, b.Bottom, 1E-05);
+            return global::Shared.Numerics.NumberExtensions.IsNear(a.Bottom, b.Bottom, 1E-05);
         }
 
         public static bool operator !=(RectD a, RectD b)

@@ -82,13 +82,13 @@ namespace Quaratia {
           a.Width > b.Width && 
           a.Height > b.Height;
 
-        public SizeD Min(SizeD a) => new SizeD(YUv.eU2.CTBl(Width, a.Width), YUv.eU2.CTBl(Height, a.Height));
-        public SizeD Max(SizeD a) => new SizeD(YUv.eU2.STBC(Width, a.Width), YUv.eU2.STBC(Height, a.Height));
-        public SizeD Clamp(SizeD a, SizeD b) => new SizeD(YUv.eU2.fTB9(Width, a.Width, b.Width), YUv.eU2.fTB9(Height, a.Height, b.Height));
-        public SizeD Round(int a = 0, MidpointRounding b = MidpointRounding.AwayFromZero) => new SizeD(YUv.eU2.sTBg(Width, a, b), YUv.eU2.sTBg(Height, a, b));
-        public SizeD Floor() => new SizeD(YUv.eU2.ETB1(Width), YUv.eU2.ETB1(Height));
-        public SizeD Snap(SizeD a) => new SizeD(YUv.eU2.HTBf(Width, a.Width), YUv.eU2.HTBf(Height, a.Height));
-        public SizeD Ceiling() => new SizeD(YUv.eU2.DTBK(Width), YUv.eU2.DTBK(Height));
+        public SizeD Min(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Max(Width, a.Width), global::Shared.Numerics.NumberExtensions.Max(Height, a.Height));
+        public SizeD Max(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.Min(Width, a.Width), global::Shared.Numerics.NumberExtensions.Min(Height, a.Height));
+        public SizeD Clamp(SizeD a, SizeD b) => new SizeD(global::Shared.Numerics.NumberExtensions.Clamp(Width, a.Width, b.Width), global::Shared.Numerics.NumberExtensions.Clamp(Height, a.Height, b.Height));
+        public SizeD Round(int a = 0, MidpointRounding b = MidpointRounding.AwayFromZero) => new SizeD(global::Shared.Numerics.NumberExtensions.Round(Width, a, b), global::Shared.Numerics.NumberExtensions.Round(Height, a, b));
+        public SizeD Floor() => new SizeD(global::Shared.Numerics.NumberExtensions.Floor(Width), global::Shared.Numerics.NumberExtensions.Floor(Height));
+        public SizeD Snap(SizeD a) => new SizeD(global::Shared.Numerics.NumberExtensions.FloorToMultiple(Width, a.Width), global::Shared.Numerics.NumberExtensions.FloorToMultiple(Height, a.Height));
+        public SizeD Ceiling() => new SizeD(global::Shared.Numerics.NumberExtensions.Ceiling(Width), global::Shared.Numerics.NumberExtensions.Ceiling(Height));
 
         /// <summary>
         /// Returns Height when the two are equal.
@@ -114,10 +114,10 @@ namespace Quaratia {
         /// rounding noise compare equal; ==, != and IsZero all go through here.
         /// </summary>
         public bool Equals(SizeD a) => 
-          YUv.eU2.MTBB(Width, a.Width, 1E-05) && 
-          YUv.eU2.MTBB(Height, a.Height, 1E-05);
+          global::Shared.Numerics.NumberExtensions.IsNear(Width, a.Width, 1E-05) && 
+          global::Shared.Numerics.NumberExtensions.IsNear(Height, a.Height, 1E-05);
 
-        public SizeD Abs() => new SizeD(YUv.eU2.STBR(Width), YUv.eU2.STBR(Height));
+        public SizeD Abs() => new SizeD(global::Shared.Numerics.NumberExtensions.ZeroIfNear(Width), global::Shared.Numerics.NumberExtensions.ZeroIfNear(Height));
         public override int GetHashCode() => Height.GetHashCode()*397 ^ Width.GetHashCode();
 
         public override string ToString() {

@@ -12,6 +12,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Type;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.DocumentModel.Annotation;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia
 {
@@ -38,10 +39,10 @@ namespace Quaratia
       private bool isRefreshing;
       private ShareClient shareClient;
       private bool syncPaused;
-      private readonly HandlerList<TeamMessageEventArgs> messageHandlers = new HandlerList<TeamMessageEventArgs>();
-      private readonly HandlerList<EventArgs> changedHandlers = new HandlerList<EventArgs>();
-      private readonly HandlerList<PackagesChangedEventArgs> packagesChangedHandlers = new HandlerList<PackagesChangedEventArgs>();
-      private readonly HandlerList syncPausedChangedHandlers = new HandlerList();
+      private readonly global::lIy9.WeakEvent<TeamMessageEventArgs> messageHandlers = new global::lIy9.WeakEvent<TeamMessageEventArgs>();
+      private readonly global::lIy9.WeakEvent<EventArgs> changedHandlers = new global::lIy9.WeakEvent<EventArgs>();
+      private readonly global::lIy9.WeakEvent<PackagesChangedEventArgs> packagesChangedHandlers = new global::lIy9.WeakEvent<PackagesChangedEventArgs>();
+      private readonly global::pIyO.SimpleWeakEvent syncPausedChangedHandlers = new global::pIyO.SimpleWeakEvent();
       private bool pendingReload;
       private bool pendingCommit;
       private readonly Dictionary<Guid, PackageItem> knownPackageItems = new Dictionary<Guid, PackageItem>();

@@ -25,6 +25,8 @@ using Quaratia.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Ux8.Layouts;
 using Quaratia.Localization;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 
 namespace Quaratia

@@ -23,6 +23,7 @@ using Quaratia.Platform.PlatformContracts.ExternalProcess;
 using Quaratia.Platform.PlatformContracts.ObjectPersistanceContext;
 using Quaratia.Platform.Providers;
 using Quaratia.Platform.Widgets;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {

@@ -11,6 +11,8 @@ using Quaratia.Platform.Core.View;
 using Quaratia.Platform.Core.ViewModel;
 using Quaratia.Platform.WindowlessControls;
 using QuaratiaRP.CoreControls.Common.Win;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace QuaratiaRP
 {

@@ -6,7 +6,7 @@ namespace QuaratiaRP
     /// A search tree panel: a filter box, an optional search button and an optional filter-options
     /// button laid out in one row, wrapped around a tree view set through TreeView.
     /// </summary>
-    public class SearchTreeView : d01.H05
+    public class SearchTreeView : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         public readonly N0R.W06 filterTextField;
         private readonly Eff.wfO searchButton;

@@ -10,6 +10,7 @@ namespace QuaratiaRp {
     using Quaratia.Platform;
     using QuaratiaQs=Quaratia.Qs;
     using Quaratia.Localization;
+    using TextUtil = global::MelsaVan.StringExtensions;
 
 
     public class TargetEditDialog : AxDialog
@@ -31,14 +32,14 @@ namespace QuaratiaRp {
         private readonly IStateVariableManager m_pStateManager;
         private readonly QuaratiaQs.ClientProxy m_pClient;
         private readonly IDataCache m_pDataCache;
-        private readonly HandlerList m_pEventListeners;
+        private readonly global::pIyO.SimpleWeakEvent m_pEventListeners;
         private IxTarget m_pTarget;
 
         public TargetEditDialog(QuaratiaQs.ClientProxy client, IxTarget target, bool showReloadAndBack, IDataCache dataCache, IStateVariableManager stateManager, bool isInlineFrameEnabled = false)
         {
             // The radio group stays disabled until a non-null Target is assigned.
             EventTable.AddListener();
-            this.m_pEventListeners = new HandlerList();
+            this.m_pEventListeners = new global::pIyO.SimpleWeakEvent();
             this.m_pClient = client;
             this.m_pDataCache = dataCache;
             this.m_pStateManager = stateManager;

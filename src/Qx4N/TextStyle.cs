@@ -4,7 +4,7 @@ using nxAg;
 using txLv;
 using VxDz;
 using xxAk;
-using YUv;
+using Shared.Numerics;
 using DirectWrite = SharpDX.DirectWrite;
 
 namespace Qx4N
@@ -244,8 +244,8 @@ namespace Qx4N
 		{
 			txDm.oWct5B();
 			fontFamily = dxAN.smfz;
-			// The size is derived from 9.75 through eU2.kTBn rather than stored directly.
-			fontSize = eU2.kTBn(9.75);
+			// The size is derived from 9.75 through NumberExtensions.PointsToPixels rather than stored directly.
+			fontSize = NumberExtensions.PointsToPixels(9.75);
 			fontWeight = DirectWrite.FontWeight.Normal;
 			fontStretch = DirectWrite.FontStretch.Normal;
 			fontStyle = FxL2.RBx4(AxFontStyle.Normal);

@@ -116,7 +116,7 @@ public partial class G07 : H0b
       avp1(clamped);
       // A value within 1E-05 of the blank value shows the blank text instead of a number, and only
       // when blanks are allowed.
-      if (RvpY() && YUv.eU2.MTBB(clamped, blankValue, 1E-05))
+      if (RvpY() && global::Shared.Numerics.NumberExtensions.IsNear(clamped, blankValue, 1E-05))
       {
         Text = blankText;
         return;
@@ -126,7 +126,7 @@ public partial class G07 : H0b
       {
         // Hex and whole-number modes round halves away from zero, so 2.5 shows as 3 and -2.5 as
         // -3.
-        var rounded = (int)YUv.eU2.sTBg(clamped, 0, MidpointRounding.AwayFromZero);
+        var rounded = (int)global::Shared.Numerics.NumberExtensions.Round(clamped, 0, MidpointRounding.AwayFromZero);
         Text = Base != 16 ? rounded.ToString() : rounded.ToString(wxDc.FxDB.bJku(392714)).Substring(2);
       }
       else

@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using RES;
 using System;
 using System.Collections.Generic;
-using acV;
+using global::MelsaVanLib.Edits;
 using cEZ;
 using pxsC;
 

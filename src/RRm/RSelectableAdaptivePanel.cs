@@ -8,7 +8,7 @@ namespace RRm
     /// </summary>
     public class RSelectableAdaptivePanel : H4h.k4c
     {
-        private d01.H05 listGrid;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList listGrid;
         private k0J.s0k panelList;
         private List<Guid> selectedIds;
 
@@ -56,7 +56,7 @@ namespace RRm
 
         private void BuildLayout()
         {
-            d01.H05 outerGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList outerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             outerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             outerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             outerGrid.eshP(5d);
@@ -65,7 +65,7 @@ namespace RRm
             hint.Qs8T(true);
             hint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(175306));
 
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             grid.eshP(5d);

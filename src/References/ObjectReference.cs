@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Content;
 using KeyedModel;
-using Localization;
+using Quaratia.Localization;
 using Owners;
 using Packages;
 using Packaging;

@@ -6,7 +6,7 @@ using NJk;
 using UJo;
 using VhG;
 using YJv;
-using acV;
+using global::MelsaVanLib.Edits;
 using gzw;
 
 namespace RepeaterDataEdits
@@ -15,7 +15,7 @@ namespace RepeaterDataEdits
 	/// Base for edits to a repeater's data table; isMajor is passed on to table changes and
 	/// controls whether a refresh also calls KTLu.
 	/// </summary>
-	public abstract class RepeaterDataEdit : LcP, ph8
+	public abstract class RepeaterDataEdit : CommandEditBase, ph8
 	{
 		private readonly BJY data;
 		protected readonly bool isMajor;

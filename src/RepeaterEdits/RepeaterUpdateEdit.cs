@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Jm8;
 using Wgh;
-using acV;
+using global::MelsaVanLib.Edits;
 using pJE;
 using ugr;
 using DiagramEdits;
@@ -16,7 +16,7 @@ namespace RepeaterEdits
 	public class RepeaterUpdateEdit : DiagramActionEdit
 	{
 		public readonly List<Repeater> Repeaters;
-		public RepeaterUpdateEdit(IEnumerable<Repeater> repeaters, tJh diagram, Callback<Pma> action, params LcP[] edits)
+		public RepeaterUpdateEdit(IEnumerable<Repeater> repeaters, tJh diagram, Callback<Pma> action, params CommandEditBase[] edits)
 			: base(diagram, action, edits)
 		{
 			// The repeaters are stored when the edit is created.

@@ -16,7 +16,7 @@ using zxA9 = global::Strokes.StrokePen;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YJv;
-using YUv;
+using Shared.Numerics;
 
 namespace Resizing
 {
@@ -72,7 +72,7 @@ namespace Resizing
 		{
 			sizingRect = rect;
 			bool checkEdges = SxqM.KWTt(sizingRect.Rotation);
-			pUt inverse = rect.GetToWindow().Invert();
+			pUt inverse = rect.RChr().Invert();
 			int index = 0;
 			foreach (vxqL point in points)
 			{
@@ -89,19 +89,19 @@ namespace Resizing
 						// Stationary points lying on the rectangle's edges (local 0 or 1 within
 						// 1e-05) mark that edge as taken, so SnapToEdges will not snap moving
 						// points onto it. This is only checked when the rotation passes SxqM.KWTt.
-						if (eU2.lTBJ(local.Y, 1e-05))
+						if (NumberExtensions.IsZero(local.Y, 1e-05))
 						{
 							hasTopPoint = true;
 						}
-						else if (eU2.xTBu(local.Y, 1e-05))
+						else if (NumberExtensions.IsOne(local.Y, 1e-05))
 						{
 							hasBottomPoint = true;
 						}
-						if (eU2.lTBJ(local.X, 1e-05))
+						if (NumberExtensions.IsZero(local.X, 1e-05))
 						{
 							hasLeftPoint = true;
 						}
-						else if (eU2.xTBu(local.X, 1e-05))
+						else if (NumberExtensions.IsOne(local.X, 1e-05))
 						{
 							hasRightPoint = true;
 						}
@@ -133,19 +133,19 @@ namespace Resizing
 						// This is the same edge test as the other constructor, but connector
 						// points are already in unit coordinates, so no inverse transform is
 						// needed.
-						if (eU2.lTBJ(unit.Y, 1e-05))
+						if (NumberExtensions.IsZero(unit.Y, 1e-05))
 						{
 							hasTopPoint = true;
 						}
-						else if (eU2.xTBu(unit.Y, 1e-05))
+						else if (NumberExtensions.IsOne(unit.Y, 1e-05))
 						{
 							hasBottomPoint = true;
 						}
-						if (eU2.lTBJ(unit.X, 1e-05))
+						if (NumberExtensions.IsZero(unit.X, 1e-05))
 						{
 							hasLeftPoint = true;
 						}
-						else if (eU2.xTBu(unit.X, 1e-05))
+						else if (NumberExtensions.IsOne(unit.X, 1e-05))
 						{
 							hasRightPoint = true;
 						}
@@ -190,7 +190,7 @@ namespace Resizing
 			}
 			// A non-bitwise & evaluates both sides, and the offset is only applied when this axis
 			// found a match (not NaN); the other axis can still take its own guide.
-			if (!eU2.YTBk(offsetY) & useGuides)
+			if (!NumberExtensions.IsNaN(offsetY) & useGuides)
 			{
 				result.Height = offsetY;
 				// Guides are stored relative to origin, so DrawGuides can add a target location
@@ -201,7 +201,7 @@ namespace Resizing
 			{
 				HorizontalGuide = Guide.Empty;
 			}
-			if (!eU2.YTBk(offsetX) & useGuides)
+			if (!NumberExtensions.IsNaN(offsetX) & useGuides)
 			{
 				result.Width = offsetX;
 				VerticalGuide = new Guide(vertical.Offset - origin.X, vertical.Min - origin.Y, vertical.Max - origin.Y, 10d);
@@ -255,7 +255,7 @@ namespace Resizing
 				// The moving point is mapped into the rectangle's unit space, where 0 is the top
 				// or left edge and 1 the bottom or right one; multiplying by Height or Width turns
 				// that fraction back into a distance.
-				vxqL unit = rect.MapPoint(point.OTRD() + delta - rect.GetTopLeft());
+				vxqL unit = rect.PChB(point.OTRD() + delta - rect.wChI());
 				double toTop = -unit.Y * rect.Height;
 				// An edge that already holds a stationary point is never offered as a snap target.
 				// The bottom or right edge is only checked when the top or left check fails.
@@ -317,13 +317,13 @@ namespace Resizing
 				// The vertical distance is turned into a fraction of Height and applied along the
 				// rectangle's left side, so the offset follows the rectangle's rotation rather
 				// than the screen axes.
-				offset = offset + (rect.GetBottomLeft() - rect.GetTopLeft()) * (offsetY / rect.Height);
+				offset = offset + (rect.LChf() - rect.wChI()) * (offsetY / rect.Height);
 				score = bestYScore;
 			}
 			if (bestXScore > 0d)
 			{
 				edges |= right ? Position.Right : Position.Left;
-				offset = offset + (rect.GetTopRight() - rect.GetTopLeft()) * (offsetX / rect.Width);
+				offset = offset + (rect.dCh9() - rect.wChI()) * (offsetX / rect.Width);
 				if (bestXScore > score)
 				{
 					score = bestXScore;
@@ -388,7 +388,7 @@ namespace Resizing
 					// A candidate whose offset matches the previous one within 1e-05 is skipped,
 					// so several stationary points at the same coordinate count once instead of
 					// stacking their scores.
-					if (eU2.MTBB(offset, lastOffset, 1e-05))
+					if (NumberExtensions.IsNear(offset, lastOffset, 1e-05))
 					{
 						continue;
 					}
@@ -407,7 +407,7 @@ namespace Resizing
 			// Nothing scored above zero when bestMoving still holds its NaN seed, so both offset
 			// and guide come back empty; callers see NaN, which GetSnapOffset treats as "no snap
 			// on this axis".
-			if (eU2.YTBk(bestMoving.OTRD()))
+			if (NumberExtensions.IsNaN(bestMoving.OTRD()))
 			{
 				guide = Guide.Empty;
 				return double.NaN;
@@ -421,7 +421,7 @@ namespace Resizing
 			double min;
 			double max;
 			// This orders the two ends so that Min is never greater than Max.
-			eU2.eTBA(crossStart, crossEnd, out min, out max);
+			NumberExtensions.Order(crossStart, crossEnd, out min, out max);
 			guide = new Guide(bestStationary.OTRD(), min, max, 10d);
 			return bestOffset;
 		}
@@ -450,29 +450,29 @@ namespace Resizing
 			{
 				// Positions are rounded to whole units so the one-pixel dashed line lands on a
 				// pixel boundary.
-				double y = eU2.sTBg(HorizontalGuide.Offset, 0, MidpointRounding.AwayFromZero) + guideOffset.Y;
+				double y = NumberExtensions.Round(HorizontalGuide.Offset, 0, MidpointRounding.AwayFromZero) + guideOffset.Y;
 				graphics.oCyy(pen, new vxqL(HorizontalGuide.Start(inverseMag) + guideOffset.X, y), new vxqL(HorizontalGuide.End(inverseMag) + guideOffset.X, y));
 			}
 			if (!VerticalGuide.IsEmpty())
 			{
-				double x = eU2.sTBg(VerticalGuide.Offset, 0, MidpointRounding.AwayFromZero) + guideOffset.X;
+				double x = NumberExtensions.Round(VerticalGuide.Offset, 0, MidpointRounding.AwayFromZero) + guideOffset.X;
 				graphics.oCyy(pen, new vxqL(x, VerticalGuide.Start(inverseMag) + guideOffset.Y), new vxqL(x, VerticalGuide.End(inverseMag) + guideOffset.Y));
 			}
 			if (a2K.Rvx6(edges))
 			{
-				graphics.oCyy(pen, rect.GetTopLeft() - edgeOffset, rect.GetTopRight() - edgeOffset);
+				graphics.oCyy(pen, rect.wChI() - edgeOffset, rect.dCh9() - edgeOffset);
 			}
 			if (a2K.HvxA(edges))
 			{
-				graphics.oCyy(pen, rect.GetBottomLeft() - edgeOffset, rect.GetBottomRight() - edgeOffset);
+				graphics.oCyy(pen, rect.LChf() - edgeOffset, rect.QChL() - edgeOffset);
 			}
 			if (a2K.HvxU(edges))
 			{
-				graphics.oCyy(pen, rect.GetTopLeft() - edgeOffset, rect.GetBottomLeft() - edgeOffset);
+				graphics.oCyy(pen, rect.wChI() - edgeOffset, rect.LChf() - edgeOffset);
 			}
 			if (a2K.ivxp(edges))
 			{
-				graphics.oCyy(pen, rect.GetTopRight() - edgeOffset, rect.GetBottomRight() - edgeOffset);
+				graphics.oCyy(pen, rect.dCh9() - edgeOffset, rect.QChL() - edgeOffset);
 			}
 		}
 
@@ -514,12 +514,12 @@ namespace Resizing
 			/// </summary>
 			public double Start(double inverseMag)
 			{
-				return eU2.sTBg(Min - padding * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return NumberExtensions.Round(Min - padding * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			public double End(double inverseMag)
 			{
-				return eU2.sTBg(Max + padding * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return NumberExtensions.Round(Max + padding * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			/// <summary>
@@ -527,7 +527,7 @@ namespace Resizing
 			/// </summary>
 			public bool IsEmpty()
 			{
-				return eU2.YTBk(Offset);
+				return NumberExtensions.IsNaN(Offset);
 			}
 
 			static Guide()

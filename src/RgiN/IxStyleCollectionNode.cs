@@ -373,10 +373,10 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
     /// </summary>
     public sealed override void QLZI()
     {
-      this.Width = tVuE.XVuG.jVu5(this.Node().nCS().Width, 0d);
+      this.Width = global::Utilities.Numerics.NumericExtensions.Max(this.Node().nCS().Width, 0d);
       this.Xgjd().X = 35d;
       this.Xgjd().Y = 5d;
-      this.Xgjd().Width = tVuE.XVuG.jVu5(this.Xgjd().Width, 50d);
+      this.Xgjd().Width = global::Utilities.Numerics.NumericExtensions.Max(this.Xgjd().Width, 50d);
       this.Xgjd().Height = this.Xgjd().AUmj().Height;
       this.DgjU();
       if (this.vgjv())
@@ -527,10 +527,10 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
         // Properties of this kind are rounded to two places and then multiplied by 100, so 0.456
         // is shown as 46.
         if (nI9b.oI9j.jIHM(prop.Name))
-          return EVXj.StringExtensions.ToInvariantString(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero) * 100d);
+          return EVXj.StringExtensions.ToInvariantString(global::Utilities.Numerics.NumericExtensions.Round(numberProp.Value, 2, MidpointRounding.AwayFromZero) * 100d);
         if (nI9b.oI9j.vI9Q(prop.Name))
           return gUig.yUir.bUi9(numberProp, ((qsM.MsA)context).DocumentBaseDpi);
-        return EVXj.StringExtensions.ToInvariantString(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero));
+        return EVXj.StringExtensions.ToInvariantString(global::Utilities.Numerics.NumericExtensions.Round(numberProp.Value, 2, MidpointRounding.AwayFromZero));
       }
       cAUL.WAUM<Guid> guidProp = property as cAUL.WAUM<Guid>;
       // Only a Guid property whose name is the default enum value is looked up as a referenced

@@ -98,7 +98,7 @@ namespace Rq3 {
             Hide();
         }
 
-        public class JeN : d01.H05 {
+        public class JeN : global::MelsaVan.Models.Grid.GridTrackSizeList {
             public string Key {get;private set;}
 
             public V0H.TextLabel Button {get;private set;}

@@ -42,15 +42,15 @@ namespace RxQK
         {
             double horizontal = FmpX * width;
             double vertical = GmpA * height;
-            if (YUv.eU2.YTBk(horizontal))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(horizontal))
             {
-                if (YUv.eU2.YTBk(vertical))
+                if (global::Shared.Numerics.NumberExtensions.IsNaN(vertical))
                     return 0;
                 return vertical;
             }
-            if (YUv.eU2.YTBk(vertical))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(vertical))
                 return horizontal;
-            if (YUv.eU2.MTBB(horizontal, vertical, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsNear(horizontal, vertical, 1e-05))
                 return horizontal;
             if (horizontal < 1e-05)
                 return 0;
@@ -61,13 +61,13 @@ namespace RxQK
         {
             // A single given radius is copied to the other axis, so setting only one gives
             // circular corners.
-            if (!YUv.eU2.YTBk(FmpX) && YUv.eU2.YTBk(GmpA))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(FmpX) && global::Shared.Numerics.NumberExtensions.IsNaN(GmpA))
                 GmpA = FmpX;
-            if (!YUv.eU2.YTBk(GmpA) && YUv.eU2.YTBk(FmpX))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(GmpA) && global::Shared.Numerics.NumberExtensions.IsNaN(FmpX))
                 FmpX = GmpA;
             // With no radius, or either radius below 1e-5, the outline is the plain four-corner
             // rectangle.
-            if (YUv.eU2.YTBk(FmpX) || GmpA < 1e-5 || FmpX < 1e-5)
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(FmpX) || GmpA < 1e-5 || FmpX < 1e-5)
                 return new List<lxAZ>()
         {
           new lxAZ(new global::Geometry.Vector2D(bounds.Left, bounds.Top), true),
@@ -132,7 +132,7 @@ namespace RxQK
 
             // The fill rule attribute is written only when one was set.
             if (this.bmpi() != FillRuleSvg.Unspecified)
-                CPathDataCommon.PmpT(element, this.bmpi());
+                CPathDataCommon.WriteFillRule(element, this.bmpi());
 
             // Shared style attributes are collected first, so the position and size written after
             // them replace any key of the same name.

@@ -9,11 +9,11 @@ namespace S4S
     {
         #region Fields
         private readonly double rowHeight;
-        private NHq.eH7 baseStyleSection;
-        private NHq.eH7 pageAlignmentSection;
+        private global::Quaratia.Platform.CollapsibleHeaderPanel baseStyleSection;
+        private global::Quaratia.Platform.CollapsibleHeaderPanel pageAlignmentSection;
         private nfA.afH borderOptionsPopup;
         private h4Q.M4A.gDp borderVisibilityItem;
-        private NHq.eH7 fillSection;
+        private global::Quaratia.Platform.CollapsibleHeaderPanel fillSection;
         private CHz.iHm imageFillButton;
         private readonly oP8.sPq<string, string>[] pageAlignmentOptions;
         private readonly oP8.sPq<string, string>[] borderWidthOptions;
@@ -89,7 +89,7 @@ namespace S4S
             stack.zsCZ(8d);
             stack.ks7M(new GnV.JnP[] { baseStyle, extraControl });
 
-            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139330)), null, false, false, -1d, false);
+            var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139330)), null, false, false, -1d, false);
             var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
             layout.Content = stack;
             section.PEC(layout);
@@ -110,7 +110,7 @@ namespace S4S
             layout.Width = wuW.NuD.WtIj();
             layout.Es7T(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
 
-            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139354)), wxDc.FxDB.bJku(139378), false, false, 38d, false);
+            var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139354)), wxDc.FxDB.bJku(139378), false, false, 38d, false);
             section.nEI(layout);
             section.kEc(true);
             pageAlignmentSection = section;
@@ -128,7 +128,7 @@ namespace S4S
             layout.Content = OhSY(PName.COLOR_STYLE, true, -1d);
             layout.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 0d));
 
-            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
+            var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
             section.PEC(layout);
             section.kEc(true);
             section.PEF(true);
@@ -163,7 +163,7 @@ namespace S4S
             popupLayout.HorizontalAlignment = LayoutAlignment.Fit;
             popupLayout.VerticalAlignment = LayoutAlignment.Fit;
 
-            var popupContent = new d01.H05();
+            var popupContent = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             popupContent.Width = 120d;
             popupContent.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             popupContent.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
@@ -206,7 +206,7 @@ namespace S4S
 
         private void AddShadowSection(bool expanded = true)
         {
-            NHq.eH7 section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), OhSY(PName.OUTER_SHADOW, true, -1d), null);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), OhSY(PName.OUTER_SHADOW, true, -1d), null);
             section.PEF(expanded);
             Es7T(section, true);
         }
@@ -230,7 +230,7 @@ namespace S4S
                 hint.Font = norratra.HtN.Current.ovNQ();
             }
 
-            NHq.eH7 section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), OhSY(PName.FILL, true, -1d), imageFillButton, hint);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), OhSY(PName.FILL, true, -1d), imageFillButton, hint);
             section.PEF(expanded);
             section.kEc(separated);
             Es7T(section, true);

@@ -255,14 +255,14 @@ c.Raise(this, a);
 }
 
 
-private void ApplyEdit(acV.LcP a)
+private void ApplyEdit(global::MelsaVanLib.Edits.CommandEditBase a)
 {
 _host.Editor.mMUh(a, true);
 }
 
 
 
-private System.IDisposable BeginEdit(acV.LcP a)
+private System.IDisposable BeginEdit(global::MelsaVanLib.Edits.CommandEditBase a)
 {
 return _host.ARd(new Lg5.Ogg(() => ApplyEdit(a)));
 }

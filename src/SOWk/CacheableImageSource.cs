@@ -366,7 +366,7 @@ namespace SOWk
             if (stream != null)
             {
                 var hashAlgorithm = new MD5CryptoServiceProvider();
-                var bytehash = hashAlgorithm.ComputeHash(StreamExtensions.kIcZ(stream));
+                var bytehash = hashAlgorithm.ComputeHash(StreamExtensions.ToByteArray(stream));
 
                 // 16 MD5 bytes encode to a 24-character Base64 string.
                 var hash = Convert.ToBase64String(bytehash);

@@ -44,7 +44,7 @@ namespace ServerSelection
 
         private void BuildContent(int selectedIndex)
         {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.Oshq(new[] { x0g.Y0U.usto });
             layout.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));

@@ -33,11 +33,11 @@ namespace SpecGeneration
                     style["left"] = "relative";
                     // Centre pinning offsets by half the panel's size, rounded to four places away
                     // from zero. A pin margin of 10 and a width of 100 give -40.
-                    style["margin-left"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - bounds.Width / 2d, 4, MidpointRounding.AwayFromZero));
+                    style["margin-left"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - bounds.Width / 2d, 4, MidpointRounding.AwayFromZero));
                     break;
                 case Quaratia.DocumentModel.Objects.PinAlignment.Far:
                     // Far pinning writes the margin straight into right, without using the bounds.
-                    style["right"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
+                    style["right"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
                     break;
                 default:
                     style["left"] = EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Left);
@@ -47,10 +47,10 @@ namespace SpecGeneration
             {
                 case Quaratia.DocumentModel.Objects.PinAlignment.Center:
                     style["top"] = "relative";
-                    style["margin-top"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - bounds.Height / 2d, 4, MidpointRounding.AwayFromZero));
+                    style["margin-top"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - bounds.Height / 2d, 4, MidpointRounding.AwayFromZero));
                     break;
                 case Quaratia.DocumentModel.Objects.PinAlignment.Far:
-                    style["bottom"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
+                    style["bottom"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
                     break;
                 default:
                     style["top"] = EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Top);
@@ -59,8 +59,8 @@ namespace SpecGeneration
             // Size is written only on request and is rounded to four places like the margins.
             if (includeSize)
             {
-                style["width"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(bounds.Width, 4, MidpointRounding.AwayFromZero));
-                style["height"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(bounds.Height, 4, MidpointRounding.AwayFromZero));
+                style["width"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(bounds.Width, 4, MidpointRounding.AwayFromZero));
+                style["height"] = EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(bounds.Height, 4, MidpointRounding.AwayFromZero));
             }
             return style;
         }
@@ -430,7 +430,7 @@ namespace SpecGeneration
             double size = ((S1C1.u1Cy)runStyle).Size;
             // Size is compared with defaultSize, not with the base style's size, even when a base
             // style is given.
-            if (!tVuE.XVuG.bVuf(size, defaultSize, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(size, defaultSize, 1e-05))
             {
                 dictionary["font-size"] = ToPoints(size, null);
             }
@@ -444,7 +444,7 @@ namespace SpecGeneration
                 SetTextDecoration(dictionary, underline, strikethrough);
             }
             double characterSpacing = ((S1C1.u1Cy)runStyle).CharacterSpacing;
-            if (baseStyle == null || !tVuE.XVuG.bVuf(characterSpacing, ((S1C1.u1Cy)baseStyle).CharacterSpacing, 1e-05))
+            if (baseStyle == null || !global::Utilities.Numerics.NumericExtensions.IsNear(characterSpacing, ((S1C1.u1Cy)baseStyle).CharacterSpacing, 1e-05))
             {
                 dictionary["letter-spacing"] = EVXj.StringExtensions.ToInvariantString(((S1C1.u1Cy)runStyle).CharacterSpacing);
             }
@@ -505,7 +505,7 @@ namespace SpecGeneration
             double lineSpacing = ((u1Df.v1DQ)paragraphStyle).LineSpacing;
             // Spacing within 1e-05 of zero adds no line-height at all, while ToLineHeight would
             // give "normal" only for an exact zero.
-            if (!tVuE.XVuG.cVuv(lineSpacing, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(lineSpacing, 1e-05))
             {
                 dictionary["line-height"] = ToLineHeight(lineSpacing);
             }

@@ -246,7 +246,7 @@ namespace Strokes
 		/// </summary>
 		public StrokePen WithOpacity(double a)
 		{
-			if (YUv.eU2.xTBu(a, 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsOne(a, 1E-05))
 			{
 				return this;
 			}
@@ -270,11 +270,11 @@ namespace Strokes
 			{
 				return false;
 			}
-			if (!YUv.eU2.MTBB(a.Width, Width, 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsNear(a.Width, Width, 1E-05))
 			{
 				return false;
 			}
-			if (!YUv.eU2.MTBB(a.MiterLimit, MiterLimit, 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsNear(a.MiterLimit, MiterLimit, 1E-05))
 			{
 				return false;
 			}
@@ -320,7 +320,7 @@ namespace Strokes
 			{
 				return false;
 			}
-			return YUv.eU2.MTBB(((StrokePen)a).Width, ((StrokePen)b).Width, 1E-05);
+			return global::Shared.Numerics.NumberExtensions.IsNear(((StrokePen)a).Width, ((StrokePen)b).Width, 1E-05);
 		}
 		/// <summary>
 		/// Dash intervals are halved so the visible pattern length stays the same at double width:
@@ -402,8 +402,8 @@ namespace Strokes
 				return LineStyle.Solid;
 			}
 			Tuple<double, double, double, double> statistics = ComputePatternStatistics(a);
-			bool noDashes = YUv.eU2.lTBJ(statistics.Item1, 1E-05);
-			if (YUv.eU2.lTBJ(statistics.Item2, 1E-05))
+			bool noDashes = global::Shared.Numerics.NumberExtensions.IsZero(statistics.Item1, 1E-05);
+			if (global::Shared.Numerics.NumberExtensions.IsZero(statistics.Item2, 1E-05))
 			{
 				return LineStyle.Solid;
 			}
@@ -435,7 +435,7 @@ namespace Strokes
 		/// </summary>
 		public bool IsInvisible()
 		{
-			if (YUv.eU2.lTBJ(Width, 1E-05) || Width < 0.0)
+			if (global::Shared.Numerics.NumberExtensions.IsZero(Width, 1E-05) || Width < 0.0)
 			{
 				return true;
 			}

@@ -213,7 +213,7 @@ namespace SvgShapes
 			base.Prepare(validate);
 			// Stroke width is copied unscaled when it is NaN-like or near zero under the shown
 			// checks, or when there is no transform; the early return skips the halving below.
-			if (tVuE.XVuG.NVua(StrokeWidth) || tVuE.XVuG.cVuv(StrokeWidth, 1e-05) || Transform == null)
+			if (global::Utilities.Numerics.NumericExtensions.IsNaN(StrokeWidth) || global::Utilities.Numerics.NumericExtensions.IsZero(StrokeWidth, 1e-05) || Transform == null)
 			{
 				ScaledStrokeWidth = StrokeWidth;
 				return;
@@ -229,7 +229,7 @@ namespace SvgShapes
 			// The stroke scales by the square root of the absolute determinant, the geometric mean
 			// of the axis scales: a transform scaling x by 4 and y by 1 has determinant 4, so a
 			// width of 2 becomes 4.
-			ScaledStrokeWidth = tVuE.XVuG.NVua(determinant) ? StrokeWidth : StrokeWidth * System.Math.Sqrt(System.Math.Abs(determinant));
+			ScaledStrokeWidth = global::Utilities.Numerics.NumericExtensions.IsNaN(determinant) ? StrokeWidth : StrokeWidth * System.Math.Sqrt(System.Math.Abs(determinant));
 		}
 
 		protected System.Collections.Generic.Dictionary<string, string> GetStrokeAttributes(out System.Xml.Linq.XElement result)
@@ -289,7 +289,7 @@ namespace SvgShapes
 			oM1j.fM1T.FM1S(x, lLQ0.ELQe.ULf1(428914), StrokeWidth);
 			// A dash array needs at least two values; dash lengths are written as multiples of the
 			// stroke width, so a near-zero width writes none.
-			if (StrokeDashArray.Length <= 1 || tVuE.XVuG.cVuv(StrokeWidth, 1e-05))
+			if (StrokeDashArray.Length <= 1 || global::Utilities.Numerics.NumericExtensions.IsZero(StrokeWidth, 1e-05))
 			{
 				return;
 			}

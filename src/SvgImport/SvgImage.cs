@@ -126,8 +126,8 @@ namespace SvgImport
             if (!size.HasValue)
             {
                 IsSizeDefined = true;
-                bool noWidth = YUv.eU2.lTBJ(Width, 1E-05);
-                bool noHeight = YUv.eU2.lTBJ(Height, 1E-05);
+                bool noWidth = global::Shared.Numerics.NumberExtensions.IsZero(Width, 1E-05);
+                bool noHeight = global::Shared.Numerics.NumberExtensions.IsZero(Height, 1E-05);
                 if (noWidth && noHeight)
                 {
                     gxqi.Qxqy? box = ViewBox;

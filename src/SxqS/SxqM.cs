@@ -11,7 +11,7 @@ using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wxDc;
 using YgM;
-using YUv;
+using Shared.Numerics;
 using CE = exQj.dxQC;
 
 namespace SxqS
@@ -226,26 +226,26 @@ namespace SxqS
 		/// </summary>
 		private void UpdateCorners()
 		{
-			if (eU2.gTBv(Rotation))
+			if (NumberExtensions.IsAngle0(Rotation))
 			{
 				ApplyRotation0();
 			}
-			else if (eU2.TTB0(Rotation))
+			else if (NumberExtensions.IsAngle90(Rotation))
 			{
 				ApplyRotation90();
 			}
-			else if (eU2.BTBs(Rotation))
+			else if (NumberExtensions.IsAngle180(Rotation))
 			{
 				ApplyRotation180();
 			}
-			else if (eU2.mTBm(Rotation))
+			else if (NumberExtensions.IsAngle270(Rotation))
 			{
 				ApplyRotation270();
 			}
 			else
 			{
 				vxqL pivotPoint = pChV();
-				double radians = eU2.yTBy(Rotation);
+				double radians = NumberExtensions.ToRadians(Rotation);
 				SetSine(System.Math.Sin(radians));
 				SetCosine(System.Math.Cos(radians));
 				pUt matrix = vxqL.CreateRotation(pivotPoint, kChT(), aChq());
@@ -336,7 +336,7 @@ namespace SxqS
 		{
 			SetRect(rect);
 			SetPivot(pivotPoint);
-			if (eU2.lTBJ(cosine, 1E-05))
+			if (NumberExtensions.IsZero(cosine, 1E-05))
 			{
 				if (sine > 0.0)
 				{
@@ -352,7 +352,7 @@ namespace SxqS
 				// must not run.
 				return;
 			}
-			if (eU2.lTBJ(sine, 1E-05))
+			if (NumberExtensions.IsZero(sine, 1E-05))
 			{
 				if (cosine > 0.0)
 				{
@@ -368,12 +368,12 @@ namespace SxqS
 			}
 			double lengthSquared = cosine * cosine + sine * sine;
 			// A zero-length direction has no angle, so it falls back to no rotation.
-			if (eU2.lTBJ(lengthSquared, 1E-05))
+			if (NumberExtensions.IsZero(lengthSquared, 1E-05))
 			{
 				cosine = 1.0;
 				sine = 0.0;
 			}
-			else if (!eU2.xTBu(lengthSquared, 1E-05))
+			else if (!NumberExtensions.IsOne(lengthSquared, 1E-05))
 			{
 				double length = System.Math.Sqrt(lengthSquared);
 				cosine /= length;
@@ -381,7 +381,7 @@ namespace SxqS
 			}
 			SetSine(sine);
 			SetCosine(cosine);
-			Rotation = eU2.yTBT(System.Math.Atan2(sine, cosine));
+			Rotation = NumberExtensions.ToDegrees(System.Math.Atan2(sine, cosine));
 			pUt matrix = vxqL.CreateRotation(pivotPoint, kChT(), aChq());
 			SetTopLeft(matrix * pWTJ().wChI());
 			SetTopRight(matrix * pWTJ().dCh9());
@@ -411,7 +411,7 @@ namespace SxqS
 			IPointQuad result;
 			// A rotation close to zero returns a plain rect converted to SxqR rather than a
 			// rotated shape.
-			if (eU2.lTBJ(rotation, 1E-05))
+			if (NumberExtensions.IsZero(rotation, 1E-05))
 			{
 				result = (IPointQuad)rect;
 			}
@@ -444,13 +444,13 @@ namespace SxqS
 		{
 			// The point is turned back by −Rotation about the pivot into the unrotated frame of
 			// rect, then tested against rect.
-			vxqL local = (!eU2.lTBJ(Rotation, 1E-05)) ? CE.CmrH(point, pChV(), -Rotation) : point;
+			vxqL local = (!NumberExtensions.IsZero(Rotation, 1E-05)) ? CE.CmrH(point, pChV(), -Rotation) : point;
 			return pWTJ().Contains(local);
 		}
 
 		public bool MChw(Qxqy other)
 		{
-			if (eU2.lTBJ(Rotation, 1E-05))
+			if (NumberExtensions.IsZero(Rotation, 1E-05))
 			{
 				return pWTJ().MChw(other);
 			}
@@ -482,7 +482,7 @@ namespace SxqS
 			Qxqy rect;
 			// For near-coincident endpoints the rect is placed at start with UxuM.Zero as its
 			// size.
-			if (eU2.lTBJ(lengthSquared, 1E-05))
+			if (NumberExtensions.IsZero(lengthSquared, 1E-05))
 			{
 				rect = new Qxqy(start, UxuM.Zero);
 			}
@@ -570,7 +570,7 @@ namespace SxqS
 			get
 			{
 				// When the rotation is close to zero, the unrotated rect is returned as is.
-				if (!eU2.xTBu(Rotation, 1E-05))
+				if (!NumberExtensions.IsOne(Rotation, 1E-05))
 				{
 					return pWTJ();
 				}
@@ -631,7 +631,7 @@ namespace SxqS
 			{
 				return false;
 			}
-			if (!eU2.MTBB(Rotation, other.Rotation, 1E-05))
+			if (!NumberExtensions.IsNear(Rotation, other.Rotation, 1E-05))
 			{
 				return false;
 			}
@@ -677,7 +677,7 @@ namespace SxqS
 		/// </summary>
 		public SxqM gChW(double angle = 0.0)
 		{
-			if (!eU2.lTBJ(angle, 1E-05))
+			if (!NumberExtensions.IsZero(angle, 1E-05))
 			{
 				Rotate(angle);
 			}
@@ -688,10 +688,10 @@ namespace SxqS
 		{
 			// Expresses both corner shifts in first's unit frame, where 1 equals one full edge of
 			// first.
-			vxqL bottomRightDelta = ((IPointQuad)second).GetBottomRight() - ((IPointQuad)first).GetBottomRight();
-			vxqL topLeftDelta = ((IPointQuad)second).GetTopLeft() - ((IPointQuad)first).GetTopLeft();
-			topLeftOffset = ((IPointQuad)first).MapPoint(topLeftDelta);
-			bottomRightOffset = ((IPointQuad)first).MapPoint(bottomRightDelta);
+			vxqL bottomRightDelta = ((IPointQuad)second).QChL() - ((IPointQuad)first).QChL();
+			vxqL topLeftDelta = ((IPointQuad)second).wChI() - ((IPointQuad)first).wChI();
+			topLeftOffset = ((IPointQuad)first).PChB(topLeftDelta);
+			bottomRightOffset = ((IPointQuad)first).PChB(bottomRightDelta);
 		}
 
 		public vxqL PChB(vxqL point)
@@ -729,7 +729,7 @@ namespace SxqS
 		/// </summary>
 		public pUt aChg()
 		{
-			if (!(pWTJ() == cachedRect) || !eU2.MTBB(Rotation, cachedRotation, 1E-05) || cachedInverse.HasInvalidComponent())
+			if (!(pWTJ() == cachedRect) || !NumberExtensions.IsNear(Rotation, cachedRotation, 1E-05) || cachedInverse.HasInvalidComponent())
 			{
 				cachedRect = pWTJ();
 				cachedRotation = Rotation;
@@ -777,7 +777,7 @@ namespace SxqS
 
 		public static bool KWTt(double angle)
 		{
-			if (eU2.gTBv(angle) || eU2.BTBs(angle) || eU2.mTBm(angle) || eU2.TTB0(angle))
+			if (NumberExtensions.IsAngle0(angle) || NumberExtensions.IsAngle180(angle) || NumberExtensions.IsAngle270(angle) || NumberExtensions.IsAngle90(angle))
 			{
 				return true;
 			}
@@ -815,29 +815,8 @@ namespace SxqS
 			return firstShape.LChv(new vxqL(left, top), new vxqL(right, bottom));
 		}
 
-		// The IPointQuad members under the interface's own names, as gxqi.Qxqy has them.
-		vxqL IPointQuad.GetTopLeft() => wChI();
-		vxqL IPointQuad.GetTopRight() => dCh9();
-		vxqL IPointQuad.GetBottomRight() => QChL();
-		vxqL IPointQuad.GetBottomLeft() => LChf();
-		vxqL IPointQuad.GetTopHalf() => hCho();
-		vxqL IPointQuad.GetRight() => yChj();
-		vxqL IPointQuad.GetRightHalf() => eChK();
-		vxqL IPointQuad.GetBottom() => kChp();
+		// The one IPointQuad member that has no name of its own here.
 		vxqL IPointQuad.GetBottomHalf() => Center;
-		Qxqy IPointQuad.GetRect() => RCh7();
-		bool IPointQuad.IntersectsWith(Qxqy rect) => MChw(rect);
-		IPointQuad IPointQuad.Resize(UxuM size, Position anchor) => gChX(size, anchor);
-		vxqL IPointQuad.MapPoint(vxqL point) => PChB(point);
-		double IPointQuad.GetRotationAngle() => Rotation;
-		double IPointQuad.GetArea() => pWTJ().pWy1();
-		bool IPointQuad.GetIsDegenerate() => UCh0();
-		SxqM IPointQuad.ToRotatedRect(double inflate) => new SxqM(pWTJ() + inflate, pChV(), Rotation);
-		pUt IPointQuad.GetToClient() => aChg();
-		pUt IPointQuad.GetToWindow() => RChr();
-		Qxqy IPointQuad.GetCursorRect(vxqL start, vxqL end) => LChv(start, end);
-		IPointQuad IPointQuad.GetClone() => eChA();
-		IPointQuad IPointQuad.Minus(double delta) => qChQ(delta);
 
 		static SxqM()
 		{

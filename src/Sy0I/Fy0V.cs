@@ -105,8 +105,8 @@ namespace Sy0I {
 			bool differs;
 			// Rotation and opacity count as equal within 1E-05. Bounds are compared after rounding
 			// to whole units, so sub-unit moves do not produce a new rule.
-			if (previous != null && !(previous.Bounds != box) && tVuE.XVuG.bVuf(previous.Rotation, rotation, 1E-05)) {
-				differs = !tVuE.XVuG.bVuf(previous.Opacity, opacity, 1E-05);
+			if (previous != null && !(previous.Bounds != box) && global::Utilities.Numerics.NumericExtensions.IsNear(previous.Rotation, rotation, 1E-05)) {
+				differs = !global::Utilities.Numerics.NumericExtensions.IsNear(previous.Opacity, opacity, 1E-05);
 			} else {
 				differs = true;
 			}
@@ -138,11 +138,11 @@ namespace Sy0I {
 						this.WriteChangedBounds(box, previous);
 					}
 				}
-				if (previous == null || !tVuE.XVuG.bVuf(previous.Rotation, rotation, 1E-05)) {
+				if (previous == null || !global::Utilities.Numerics.NumericExtensions.IsNear(previous.Rotation, rotation, 1E-05)) {
 					this.WriteRotation(rotation, previous);
 				}
 				if (!skipOpacity) {
-					if (previous == null || !tVuE.XVuG.bVuf(previous.Opacity, opacity, 1E-05)) {
+					if (previous == null || !global::Utilities.Numerics.NumericExtensions.IsNear(previous.Opacity, opacity, 1E-05)) {
 						this.WriteOpacity(opacity, previous);
 					}
 				}
@@ -639,7 +639,7 @@ namespace Sy0I {
 			// outer top of 1.
 			bool hasNegative = this.SplitPadding(widget.sI5V(), out inner, out outer);
 			// Padding is written only when some side is not zero within 1E-05.
-			if (!tVuE.XVuG.cVuv(inner.Top, 1E-05) || !tVuE.XVuG.cVuv(inner.Right, 1E-05) || !tVuE.XVuG.cVuv(inner.Bottom, 1E-05) || !tVuE.XVuG.cVuv(inner.Left, 1E-05)) {
+			if (!global::Utilities.Numerics.NumericExtensions.IsZero(inner.Top, 1E-05) || !global::Utilities.Numerics.NumericExtensions.IsZero(inner.Right, 1E-05) || !global::Utilities.Numerics.NumericExtensions.IsZero(inner.Bottom, 1E-05) || !global::Utilities.Numerics.NumericExtensions.IsZero(inner.Left, 1E-05)) {
 				this.WriteProperty(lLQ0.ELQe.ULf1(323990), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] {
 						inner.Top,
 						inner.Right,
@@ -947,8 +947,8 @@ namespace Sy0I {
 		private void WriteLocation(global::Quaratia.Geometry.Vector2D location) {
 			this.WriteProperty(lLQ0.ELQe.ULf1(323822), lLQ0.ELQe.ULf1(323842));
 			// Coordinates round half away from zero, so 2.5 becomes 3 and -2.5 becomes -3.
-			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(location.X, 0, System.MidpointRounding.AwayFromZero)));
-			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(location.Y, 0, System.MidpointRounding.AwayFromZero)));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(location.X, 0, System.MidpointRounding.AwayFromZero)));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(global::Utilities.Numerics.NumericExtensions.Round(location.Y, 0, System.MidpointRounding.AwayFromZero)));
 		}
 
 		/// <summary>
@@ -956,10 +956,10 @@ namespace Sy0I {
 		/// </summary>
 		private void WriteRotation(double rotation, Fy0V.RuleState previous = null) {
 			if (previous != null) {
-				if (tVuE.XVuG.bVuf(rotation, previous.Rotation, 1E-05)) {
+				if (global::Utilities.Numerics.NumericExtensions.IsNear(rotation, previous.Rotation, 1E-05)) {
 					return;
 				}
-			} else if (tVuE.XVuG.cVuv(rotation, 1E-05)) {
+			} else if (global::Utilities.Numerics.NumericExtensions.IsZero(rotation, 1E-05)) {
 				return;
 			}
 			string transform = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325588), new object[] {
@@ -973,10 +973,10 @@ namespace Sy0I {
 
 		private void WriteOpacity(double opacity, Fy0V.RuleState previous = null) {
 			if (previous != null) {
-				if (tVuE.XVuG.bVuf(opacity, previous.Opacity, 1E-05)) {
+				if (global::Utilities.Numerics.NumericExtensions.IsNear(opacity, previous.Opacity, 1E-05)) {
 					return;
 				}
-			} else if (tVuE.XVuG.yVun(opacity, 1E-05)) {
+			} else if (global::Utilities.Numerics.NumericExtensions.IsOne(opacity, 1E-05)) {
 				return;
 			}
 			this.WriteProperty(lLQ0.ELQe.ULf1(80054), EVXj.StringExtensions.ToInvariantString(opacity));

@@ -31,7 +31,7 @@ namespace T63
         /// <summary>
         /// One row of the event list: the event name plus a small centered remove button.
         /// </summary>
-        private class EventItem : d01.H05
+        private class EventItem : global::MelsaVan.Models.Grid.GridTrackSizeList
         {
             public EfK.efS RemoveButton;
             /// <summary>

@@ -114,7 +114,7 @@ namespace T7F
             filterOptions.DSf(OnSortOptionsChanged);
             // CreateHeader must run before ApplyFilter, because ApplyFilter reads searchBox.Text
             // and searchBox is only created inside CreateHeader.
-            d01.H05 header = CreateHeader();
+            global::MelsaVan.Models.Grid.GridTrackSizeList header = CreateHeader();
             ApplyFilter();
             OtML().yW6s().hWds(OnSearchModeChanged);
             nshJ(new x0g.Y0U[2]
@@ -142,7 +142,7 @@ namespace T7F
             Client.PCAU().X09V(OnDocumentChanged);
         }
 
-        private d01.H05 CreateHeader()
+        private global::MelsaVan.Models.Grid.GridTrackSizeList CreateHeader()
         {
             // The search box starts hidden; it is shown only when the search toggle is switched on
             // in OnSearchModeChanged.

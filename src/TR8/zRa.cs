@@ -41,7 +41,7 @@ namespace TR8
 		/// </summary>
 		private void _Initialize()
 		{
-			var stack = new d01.H05();
+			var stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			stack.nshJ(new[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
 			stack.Oshq(new[] { x0g.Y0U.usto });
 
@@ -90,7 +90,7 @@ namespace TR8
 
 		private GnV.JnP _InstantiateListControl()
 		{
-			var panel = new d01.H05();
+			var panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			panel.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
 			panel.Oshq(new[] { x0g.Y0U.usto });
 			panel.NshR(10);

@@ -14,7 +14,7 @@ namespace TextEditCommands
         /// <summary>
         /// Returns null when the text is unchanged, so no undo step is recorded.
         /// </summary>
-        public static acV.LcP Create(object target, object text)
+        public static global::MelsaVanLib.Edits.CommandEditBase Create(object target, object text)
         {
             ((YJv.oJ2)target).N0ho();
             RichTextObject richTextObject = target as RichTextObject;
@@ -36,7 +36,7 @@ namespace TextEditCommands
             // Text inside a table cell is committed through the table's paste edit instead of a
             // plain text command.
             Table table = (object)((YJv.oJ2)target).JCa9() as Table;
-            acV.LcP command;
+            global::MelsaVanLib.Edits.CommandEditBase command;
             if (table != null)
                 command = Table.PasteEdit.GetTextEdit(table, "", newText, Wgh.zgc.dTqw<TableCell>(Wgh.zgc.WTqS<YJv.oJ2>((YJv.oJ2)target)));
             else
@@ -53,7 +53,7 @@ namespace TextEditCommands
             if (linkRemoval == null)
                 return command;
             // The text edit and the link removal are combined so a single undo reverts both.
-            return new gcD.wce(new acV.LcP[] { command, linkRemoval });
+            return new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[] { command, linkRemoval });
         }
     }
 }

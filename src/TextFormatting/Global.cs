@@ -161,7 +161,7 @@ namespace MapProjection
     using pUt = global::Geometry.AffineTransform;
     using vxqL = global::Geometry.Vector2D;
     using Wgh;
-    using YUv;
+    using Shared.Numerics;
     internal class ProjectionOptimizer
     {
         internal LxAn.xxAf xMap;
@@ -308,11 +308,11 @@ namespace MapProjection
             yEnd = yMap.FmSL(yBounds.OTRD(), yOrigin);
 
             //x轴跨度
-            eU2.eTBA(xStart.X, xEnd.X, out double x_min_x, out double x_max_x);
-            eU2.eTBA(xStart.Y, xEnd.Y, out double x_min_y, out double x_max_y);
+            NumberExtensions.Order(xStart.X, xEnd.X, out double x_min_x, out double x_max_x);
+            NumberExtensions.Order(xStart.Y, xEnd.Y, out double x_min_y, out double x_max_y);
 
-            eU2.eTBA(yStart.X, yEnd.X, out double y_min_x, out double y_max_x);
-            eU2.eTBA(yStart.Y, yEnd.Y, out double y_min_y, out double y_max_y);
+            NumberExtensions.Order(yStart.X, yEnd.X, out double y_min_x, out double y_max_x);
+            NumberExtensions.Order(yStart.Y, yEnd.Y, out double y_min_y, out double y_max_y);
 
             // If the bounding ranges of the two mapped spans do not overlap on X, or on Y, no
             // match can exist in these bounds.
@@ -383,12 +383,12 @@ namespace MapProjection
             vxqL current = new vxqL(current_x[c_max], current_y[d_max]);
             // A small residual near a zero coordinate is accepted as is, without refinement.
             if (vals_diff < 0.01
-                && (eU2.lTBJ(current.X, 1e-5) || eU2.xTBu(current.X, 1e-5))
-                && (eU2.lTBJ(current.Y, 1e-5) || eU2.xTBu(current.Y, 1e-5)))
+                && (NumberExtensions.IsZero(current.X, 1e-5) || NumberExtensions.IsOne(current.X, 1e-5))
+                && (NumberExtensions.IsZero(current.Y, 1e-5) || NumberExtensions.IsOne(current.Y, 1e-5)))
             {
                 return current;
             }
-            if (eU2.lTBJ(vals_diff, 1e-5))
+            if (NumberExtensions.IsZero(vals_diff, 1e-5))
             {
                 return current;
             }
@@ -441,15 +441,15 @@ namespace MapProjection
         bool IsInBounds(vxqL vert)
         {
             bool xInside = (vert.X >= xBounds.First && vert.X <= xBounds.OTRD())
-                || eU2.MTBB(vert.X, xBounds.First, 1e-5)
-                || eU2.MTBB(vert.X, xBounds.OTRD(), 1e-5);
+                || NumberExtensions.IsNear(vert.X, xBounds.First, 1e-5)
+                || NumberExtensions.IsNear(vert.X, xBounds.OTRD(), 1e-5);
             if (!xInside)
             {
                 return false;
             }
             return (vert.Y >= yBounds.First && vert.Y <= yBounds.OTRD())
-                || eU2.MTBB(vert.Y, yBounds.First, 1e-5)
-                || eU2.MTBB(vert.Y, yBounds.OTRD(), 1e-5);
+                || NumberExtensions.IsNear(vert.Y, yBounds.First, 1e-5)
+                || NumberExtensions.IsNear(vert.Y, yBounds.OTRD(), 1e-5);
         }
 
         /// <summary>
@@ -538,12 +538,12 @@ namespace MapProjection
         /// </summary>
         bool TrySnapToBounds(double v, sPq<double, double> range, out double val)
         {
-            if (eU2.MTBB(v, range.First, 1e-5))
+            if (NumberExtensions.IsNear(v, range.First, 1e-5))
             {
                 val = range.First;
                 return true;
             }
-            if (eU2.MTBB(v, range.OTRD(), 1e-5))
+            if (NumberExtensions.IsNear(v, range.OTRD(), 1e-5))
             {
                 val = range.OTRD();
                 return true;

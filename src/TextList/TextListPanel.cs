@@ -4,7 +4,7 @@ using System.Text;
 
 using Quaratia.Platform;
 using Gui;
-using Localization;
+using Quaratia.Localization;
 using Utilities;
 
 namespace TextList

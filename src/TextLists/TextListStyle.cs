@@ -78,7 +78,7 @@ namespace TextLists
             if (IndentLevel is 0) return gxqi.Qxqy.rWyH;                   // no list, no bullet
 
             // At level 2 this is 40 + 80 = 120 before the width term is subtracted.
-            var bc = 40f + GetIndentWidth() - YUv.eU2.sTBg(width / 2d, 0, MidpointRounding.AwayFromZero);   // indent minus half the width
+            var bc = 40f + GetIndentWidth() - global::Shared.Numerics.NumberExtensions.Round(width / 2d, 0, MidpointRounding.AwayFromZero);   // indent minus half the width
 
             return (gxqi.Qxqy)(-40d,
                     x,

@@ -67,7 +67,7 @@ namespace TextRendering
                 // Converts font design units to drawing units, e.g. size 12 at 2048 units per em
                 // gives a scale of about 0.00586.
                 double scale = (double)glyphRun.FontSize / metrics.DesignUnitsPerEm;
-                if (tVuE.XVuG.XVu7(baselineOriginY + metrics.Descent * scale) > bounds.Value.Bottom)
+                if (global::Utilities.Numerics.NumericExtensions.Floor(baselineOriginY + metrics.Descent * scale) > bounds.Value.Bottom)
                 {
                     return Result.Ok;
                 }
@@ -75,7 +75,7 @@ namespace TextRendering
 
             var context = (DrawingContext)clientDrawingContext;
             var effect = GetEffect(context, clientDrawingEffect);
-            tVuE.XVuG.sVu0(effect.VerticalOffset, 1e-05f);
+            global::Utilities.Numerics.NumericExtensions.IsZero(effect.VerticalOffset, 1e-05f);
             this.DrawGlyphs(baselineOriginX, baselineOriginY, measuringMode, glyphRun, effect);
             return Result.Ok;
         }

@@ -319,14 +319,14 @@ namespace TextRendering
 
         private static void SetFontSize(double size, object element)
         {
-            oM1j.fM1T.FM1S(element, lLQ0.ELQe.ULf1(321986), tVuE.XVuG.dVKq(size));
+            oM1j.fM1T.FM1S(element, lLQ0.ELQe.ULf1(321986), global::Utilities.Numerics.NumericExtensions.PointsToPixels(size));
         }
 
         private static void SetFontSizeIfChanged(double size, double baseSize, object element)
         {
             // Sizes, opacities and spacings are compared with a 1E-05 tolerance, so tiny
             // floating-point differences do not produce redundant attributes.
-            if (!tVuE.XVuG.bVuf(baseSize, size, 1E-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(baseSize, size, 1E-05))
             {
                 SetFontSize(size, element);
             }
@@ -376,7 +376,7 @@ namespace TextRendering
         private static void SetFillOpacityIfChanged(KABK.fABu color, double baseOpacity, object element)
         {
             double opacity = color.DAYo();
-            if (!tVuE.XVuG.bVuf(baseOpacity, opacity, 1E-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(baseOpacity, opacity, 1E-05))
             {
                 SetFillOpacity(opacity, element);
             }
@@ -405,7 +405,7 @@ namespace TextRendering
 
         private static void SetLetterSpacingIfChanged(double spacing, double baseSpacing, object element)
         {
-            if (!tVuE.XVuG.bVuf(baseSpacing, spacing, 1E-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(baseSpacing, spacing, 1E-05))
             {
                 SetLetterSpacing(spacing, element);
             }

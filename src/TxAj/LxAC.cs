@@ -57,7 +57,7 @@ namespace TxAj
         this.GmDi.Add(GetStartSection(this.XmDg, 5.0 + 1.8 * this.vmDc));
       List<Axqg> remainingCurves = this.XmDg;
       double trimLength = this.wmDK(this.NmDN.fWDR);
-      if (!YUv.eU2.lTBJ(trimLength, 1E-05))
+      if (!global::Shared.Numerics.NumberExtensions.IsZero(trimLength, 1E-05))
         remainingCurves = TrimStart(this.XmDg, trimLength);
       ArrowStyle secondaryStyle = G2e.a2K.ivRd(this.NmDN.fWDR);
       if (secondaryStyle != ArrowStyle.None)
@@ -102,7 +102,7 @@ namespace TxAj
         this.GmDi.Add(GetEndSection(this.XmDg, 5.0 + 1.8 * this.vmDc));
       List<Axqg> remainingCurves = this.XmDg;
       double trimLength = this.wmDK(this.NmDN.fWDx);
-      if (!YUv.eU2.lTBJ(trimLength, 1E-05))
+      if (!global::Shared.Numerics.NumberExtensions.IsZero(trimLength, 1E-05))
         remainingCurves = TrimEnd(this.XmDg, trimLength, false);
       ArrowStyle secondaryStyle = G2e.a2K.ivRd(this.NmDN.fWDx);
       if (secondaryStyle != ArrowStyle.None)
@@ -174,8 +174,8 @@ namespace TxAj
       // point, and the extent is measured from srcPt toward dstPt.
       if (srcPt.XEquals(dstPt))
       {
-        left = YUv.eU2.ETB1(srcPt.X) - margin;
-        right = YUv.eU2.DTBK(srcPt.X) + margin;
+        left = global::Shared.Numerics.NumberExtensions.Floor(srcPt.X) - margin;
+        right = global::Shared.Numerics.NumberExtensions.Ceiling(srcPt.X) + margin;
         int sign = srcPt.Y < dstPt.Y ? 1 : -1;
         double primaryEnd = srcPt.Y + sign * primaryLength;
         double totalEnd = srcPt.Y + sign * totalLength;
@@ -183,20 +183,20 @@ namespace TxAj
         // values are taken before the box is built.
         double minY = primaryEnd < totalEnd ? primaryEnd : totalEnd;
         double maxY = primaryEnd < totalEnd ? totalEnd : primaryEnd;
-        top = YUv.eU2.ETB1(minY) - margin;
-        bottom = YUv.eU2.DTBK(maxY) + margin;
+        top = global::Shared.Numerics.NumberExtensions.Floor(minY) - margin;
+        bottom = global::Shared.Numerics.NumberExtensions.Ceiling(maxY) + margin;
       }
       else
       {
-        top = YUv.eU2.ETB1(srcPt.Y) - margin;
-        bottom = YUv.eU2.DTBK(srcPt.Y) + margin;
+        top = global::Shared.Numerics.NumberExtensions.Floor(srcPt.Y) - margin;
+        bottom = global::Shared.Numerics.NumberExtensions.Ceiling(srcPt.Y) + margin;
         int sign = srcPt.X < dstPt.X ? 1 : -1;
         double primaryEnd = srcPt.X + sign * primaryLength;
         double totalEnd = srcPt.X + sign * totalLength;
         double minX = primaryEnd < totalEnd ? primaryEnd : totalEnd;
         double maxX = primaryEnd < totalEnd ? totalEnd : primaryEnd;
-        left = YUv.eU2.ETB1(minX) - margin;
-        right = YUv.eU2.DTBK(maxX) + margin;
+        left = global::Shared.Numerics.NumberExtensions.Floor(minX) - margin;
+        right = global::Shared.Numerics.NumberExtensions.Ceiling(maxX) + margin;
       }
       return new Qxqy(left, top, right - left, bottom - top);
     }

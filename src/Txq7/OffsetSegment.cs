@@ -92,8 +92,8 @@ namespace Txq7
 
 		internal OffsetSegment Trim(double start, double end)
 		{
-			bool trimStart = !YUv.eU2.lTBJ(start, 1E-05);
-			bool trimEnd = !YUv.eU2.xTBu(end, 1E-05);
+			bool trimStart = !global::Shared.Numerics.NumberExtensions.IsZero(start, 1E-05);
+			bool trimEnd = !global::Shared.Numerics.NumberExtensions.IsOne(end, 1E-05);
 			if (!trimEnd && !trimStart)
 			{
 				// Both limits are within 1E-05 of the full range, so the segment is returned
@@ -189,9 +189,9 @@ namespace Txq7
 						double endParam = this.Offsets[i].KChD(trimmed.VWT5);
 						// Arc offsets use strict open intervals with tolerance; a parameter at or
 						// near 0 for the end point drops the offset.
-						if (endParam > 0.0 && !YUv.eU2.lTBJ(endParam, 1E-05))
+						if (endParam > 0.0 && !global::Shared.Numerics.NumberExtensions.IsZero(endParam, 1E-05))
 						{
-							if (this.Joins != null || (endParam < 1.0 && !YUv.eU2.xTBu(endParam, 1E-05)))
+							if (this.Joins != null || (endParam < 1.0 && !global::Shared.Numerics.NumberExtensions.IsOne(endParam, 1E-05)))
 							{
 								endPoint = this.Offsets[i].bWTp(trimmed.VWT5).First<Axqg>().VWT5;
 							}
@@ -204,9 +204,9 @@ namespace Txq7
 					if (trimStart)
 					{
 						double startParam = this.Offsets[i].KChD(trimmed.kWTe);
-						if (startParam < 1.0 && !YUv.eU2.xTBu(startParam, 1E-05))
+						if (startParam < 1.0 && !global::Shared.Numerics.NumberExtensions.IsOne(startParam, 1E-05))
 						{
-							if (startParam > 0.0 && !YUv.eU2.lTBJ(startParam, 1E-05))
+							if (startParam > 0.0 && !global::Shared.Numerics.NumberExtensions.IsZero(startParam, 1E-05))
 							{
 								startPoint = this.Offsets[i].bWTp(trimmed.kWTe).Last<Axqg>().kWTe;
 							}

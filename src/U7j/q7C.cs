@@ -6,7 +6,7 @@ using Quaratia.Platform;
 using C20;
 using Cvq;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using FtZ;
 using GnV;
 using gxqi;
@@ -41,7 +41,7 @@ namespace U7j
 
 		public P7d.b7x hjT;
 
-		private H05 layoutPanel;
+		private GridTrackSizeList layoutPanel;
 
 		private R0q.G07 hexField;
 
@@ -183,7 +183,7 @@ namespace U7j
 			TrimText(field, 3);
 			// The value is clamped to the field's range, 0 to 255 as set in CreateChannelField,
 			// before the color is rebuilt from all three channels.
-			field.Value = YUv.eU2.fTB9(field.Value, field.WvpE(), field.tvpZ());
+			field.Value = global::Shared.Numerics.NumberExtensions.Clamp(field.Value, field.WvpE(), field.tvpZ());
 			OCPa(NxAU.zm78(owner.Qr3(), (int)redField.Value, (int)greenField.Value, (int)blueField.Value));
 		}
 
@@ -349,7 +349,7 @@ namespace U7j
 			swatch.Color = NxAU.Lmoe();
 			swatch.Size = new UxuM(26.0, 26.0);
 			hjT = swatch;
-			H05 panel = new H05();
+			GridTrackSizeList panel = new GridTrackSizeList();
 			panel.nshJ(new Y0U[] { Y0U.usto });
 			panel.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.usto });
 			panel.cshi(8.0);

@@ -43,11 +43,11 @@ namespace UAun
 				{
 					dAPE center = this.xAu4.Center;
 					dAPE scaledCenter = new dAPE(center.X * scaleTransform.EMAS.Width, center.Y * scaleTransform.EMAS.Height);
-					bool unrotated = tVuE.XVuG.jVum(this.xAu4.Rotation);
+					bool unrotated = global::Utilities.Numerics.NumericExtensions.Is0Degrees(this.xAu4.Rotation);
 					global::Geometry.Size2D size;
 					// A quarter turn swaps which scale factor applies to width and which to
 					// height.
-					if (unrotated || tVuE.XVuG.MVuh(this.xAu4.Rotation))
+					if (unrotated || global::Utilities.Numerics.NumericExtensions.Is180Degrees(this.xAu4.Rotation))
 					{
 						size = new global::Geometry.Size2D(this.xAu4.Width * scaleTransform.EMAS.Width, this.xAu4.Height * scaleTransform.EMAS.Height);
 					}
@@ -69,7 +69,7 @@ namespace UAun
 				dAPE down = fourth - first;
 				// The mapped edges must be perpendicular within 1E-05, nonzero, and keep the same
 				// turning sign. Otherwise the result is not a rectangle, or it is mirrored.
-				if (tVuE.XVuG.cVuv(across * down, 1E-05) && across != dAPE.Zero && down != dAPE.Zero && (across ^ down) > 0.0)
+				if (global::Utilities.Numerics.NumericExtensions.IsZero(across * down, 1E-05) && across != dAPE.Zero && down != dAPE.Zero && (across ^ down) > 0.0)
 				{
 					return new dAuv(FA45.EA4P.QA8r(eAZd.PAZt.jAS1(second, fourth, 0.5), eAZd.PAZt.jAS1(fourth, first, 0.5), down.Length() * 0.5));
 				}
@@ -95,7 +95,7 @@ namespace UAun
 		/// </summary>
 		public bool jAuW(dAuv other)
 		{
-			if (this.XAu5 && other.XAu5 && tVuE.XVuG.jVum(this.xAu4.Rotation) && tVuE.XVuG.jVum(other.xAu4.Rotation))
+			if (this.XAu5 && other.XAu5 && global::Utilities.Numerics.NumericExtensions.Is0Degrees(this.xAu4.Rotation) && global::Utilities.Numerics.NumericExtensions.Is0Degrees(other.xAu4.Rotation))
 			{
 				pA5n bounds = this.xAu4.mFcV();
 				return bounds.HFcI(other.xAu4.mFcV());

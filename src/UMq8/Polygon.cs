@@ -125,7 +125,7 @@ namespace UMq8
             global::Quaratia.Geometry.Vector2D tangent = a.iFNH(0.5);
             // Only the tangent at parameter 0.5 is tested, with a tolerance of 1e-05 on its X/Y
             // ratio.
-            return tVuE.XVuG.cVuv(tangent.X / tangent.Y, 1e-05);
+            return global::Utilities.Numerics.NumericExtensions.IsZero(tangent.X / tangent.Y, 1e-05);
         }
 
         public Polygon(List<List<TSegment>> input, double tolerance = 0.5)
@@ -167,14 +167,14 @@ namespace UMq8
                 {
                     var L = segments[i].mAJg.X;
 
-                    tVuE.XVuG.wVKj(L, segments[i].SAJr.X, out double MIN, out double MAX);
+                    global::Utilities.Numerics.NumericExtensions.Order(L, segments[i].SAJr.X, out double MIN, out double MAX);
 
                     // The two checks compare the bounding box against the endpoint X range with a
                     // 1e-5 tolerance. A side that is not an endpoint means the curve bulges past
                     // its ends in X there.
-                    bool leftIsEnd = tVuE.XVuG.bVuf(segments[i].IFNm().Left, MIN, 1e-5);
+                    bool leftIsEnd = global::Utilities.Numerics.NumericExtensions.IsNear(segments[i].IFNm().Left, MIN, 1e-5);
 
-                    bool rightIsEnd = tVuE.XVuG.bVuf(segments[i].IFNm().Right, MAX, 1e-5);
+                    bool rightIsEnd = global::Utilities.Numerics.NumericExtensions.IsNear(segments[i].IFNm().Right, MAX, 1e-5);
 
                     // Oa is the X of the next segment's start, or this segment's own end when no
                     // next segment exists.
@@ -348,7 +348,7 @@ namespace UMq8
             {
                 // Events join a group while each one is within 1e-5 of the previous one. A long
                 // run of close values can therefore span more than 1e-5 in total.
-                if (tVuE.XVuG.bVuf(indexpartOuts.Last().Position, item.Position, 1e-5))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(indexpartOuts.Last().Position, item.Position, 1e-5))
                 {
                     indexpartOuts.Add(item);
                 }
@@ -581,7 +581,7 @@ namespace UMq8
                 {
                     // Near-vertical segments at the same X within 1e-5 are recorded as well as box
                     // overlaps.
-                    if (tVuE.XVuG.bVuf(newVerts[i].First, newVerts[j].First, 1e-5))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(newVerts[i].First, newVerts[j].First, 1e-5))
                     {
                         RecordPair(dupInterstices, newVerts[j].BV8v(), newVerts[j].BV8v(), ref count);
                     }
@@ -600,7 +600,7 @@ namespace UMq8
                 {
                     foreach (var edge in edgesStatus)
                     {
-                        tVuE.XVuG.nVKT(edge.YAJV, item.Segment.YAJV, out int low, out int high);
+                        global::Utilities.Numerics.NumericExtensions.Order(edge.YAJV, item.Segment.YAJV, out int low, out int high);
                         RecordPair(dupInterstices, low, high, ref count);
                     }
                     edgesStatus.Add(item.Segment);
@@ -739,7 +739,7 @@ namespace UMq8
 
                     // Segments whose box width is within 1e-05 of zero are also returned in
                     // verticals, with their index.
-                    if (tVuE.XVuG.bVuf(left, right, 1e-05))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(left, right, 1e-05))
                     {
                         verticals.Add(new MV8j.aV89<double, int>(left, i));
                     }
@@ -1578,7 +1578,7 @@ namespace UMq8
 
             // Exact matches within 1e-05 at either end are checked first. Beyond that, X outside
             // the first and last positions returns -1.
-            if (tVuE.XVuG.bVuf(option, firstValue, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(option, firstValue, 1e-05))
             {
                 exactOnEvent = true;
                 return start;
@@ -1591,7 +1591,7 @@ namespace UMq8
 
             double lastValue = contribEvents.Last().Position;
 
-            if (tVuE.XVuG.bVuf(option, lastValue, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(option, lastValue, 1e-05))
             {
                 exactOnEvent = true;
                 return stop;
@@ -1614,7 +1614,7 @@ namespace UMq8
                 int middle = (start + stop) / 2;
                 double stopValue = contribEvents[middle].Position;
 
-                if (tVuE.XVuG.bVuf(option, stopValue, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(option, stopValue, 1e-05))
                 {
                     exactOnEvent = true;
                     return middle;

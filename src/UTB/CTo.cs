@@ -113,7 +113,7 @@ namespace UTB
 
         public override void tC49()
         {
-            acV.LcP old = this.RhWz().Jtre(this.Widgets, new CTo[1] { this });
+            global::MelsaVanLib.Edits.CommandEditBase old = this.RhWz().Jtre(this.Widgets, new CTo[1] { this });
             ((LxTE.yxTh)this.RNO().Client.DCA6().TriggerIxStyleEdit.Info).nWdN(old, true);
         }
 

@@ -167,11 +167,11 @@ namespace UTB
             {
                 // Width is clamped from below at 0 in case the owning list reports a negative
                 // width.
-                this.Width = YUv.eU2.CTBl(this.Row().RNO().Width, 0.0);
+                this.Width = global::Shared.Numerics.NumberExtensions.Max(this.Row().RNO().Width, 0.0);
                 this.mhmC().X = 35.0;
                 this.mhmC().Y = 5.0;
                 // The label is kept at least 50 wide.
-                this.mhmC().Width = YUv.eU2.CTBl(this.mhmC().Width, 50.0);
+                this.mhmC().Width = global::Shared.Numerics.NumberExtensions.Max(this.mhmC().Width, 50.0);
                 V0H.TextLabel label = this.mhmC();
                 label.Height = this.mhmC().lvrj().Height;
                 this.nhmJ();
@@ -329,12 +329,12 @@ namespace UTB
                     // Values of this kind are scaled by 100 after rounding to two places, so 0.255
                     // becomes 0.26 and then 26.
                     if (KNC.iNT.ET73(prop.Name))
-                        return global::MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
+                        return global::MelsaVan.StringExtensions.ToCultureString(global::Shared.Numerics.NumberExtensions.Round(numberValue.Value, 2, MidpointRounding.AwayFromZero) * 100.0);
                     // These values are converted using the document's base DPI, which is why a
                     // context is required.
                     if (KNC.iNT.TTD5(prop.Name))
                         return norratra.HtN.bvex(numberValue, ((hdw.Xdn)context).DocumentBaseDpi);
-                    return global::MelsaVan.StringExtensions.ToCultureString(YUv.eU2.sTBg(numberValue.Value, 2, MidpointRounding.AwayFromZero));
+                    return global::MelsaVan.StringExtensions.ToCultureString(global::Shared.Numerics.NumberExtensions.Round(numberValue.Value, 2, MidpointRounding.AwayFromZero));
                 }
 
                 yxda.Cxdq<Guid> idValue = property as yxda.Cxdq<Guid>;

@@ -16,7 +16,7 @@ namespace UZT
 
         private void BuildLayout()
         {
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             global::Quaratia.SizeD availableSize = this.qhp5().KhX5();
             // The single column takes the available width minus the horizontal margin, so the grid
             // fits inside the panel's padding.

@@ -12,7 +12,7 @@ namespace UxQM
         private global::Geometry.Vector2D GetFirstCorner()
         {
             if (jmpn)
-                return DmpU.GetTopLeft();
+                return DmpU.wChI();
             return corners[0];
         }
 
@@ -24,7 +24,7 @@ namespace UxQM
         private global::Geometry.Vector2D GetSecondCorner()
         {
             if (jmpn)
-                return DmpU.GetTopRight();
+                return DmpU.dCh9();
             return corners[1];
         }
 
@@ -36,7 +36,7 @@ namespace UxQM
         public global::Geometry.Vector2D pmpf()
         {
             if (jmpn)
-                return DmpU.GetBottomRight();
+                return DmpU.QChL();
             return corners[2];
         }
 
@@ -48,7 +48,7 @@ namespace UxQM
         public global::Geometry.Vector2D zmpc()
         {
             if (jmpn)
-                return DmpU.GetBottomLeft();
+                return DmpU.LChf();
             return corners[3];
         }
 
@@ -118,7 +118,7 @@ namespace UxQM
                 global::Geometry.Vector2D rotatedCenter = rotation.TWa8 * DmpU.Center;
                 // The bounds are shifted by how far the center moved, so the box keeps its size
                 // and only its angle and position change.
-                gxqi.Qxqy rotatedBounds = DmpU.GetRect() + (rotatedCenter - DmpU.Center);
+                gxqi.Qxqy rotatedBounds = DmpU.RCh7() + (rotatedCenter - DmpU.Center);
                 double angle = DmpU.Rotation + rotation.IWaf;
                 return new xxQi(SxqS.SxqM.YWyU(rotatedBounds, angle));
             }
@@ -126,14 +126,14 @@ namespace UxQM
             hxaC.uxaT scale = step as hxaC.uxaT;
             // Scaling is handled here only when the box passes the check on it; otherwise it falls
             // through to the general corner mapping below.
-            if (scale != null && DmpU.GetIsDegenerate())
+            if (scale != null && DmpU.UCh0())
             {
                 global::Geometry.Vector2D scaledCenter = new global::Geometry.Vector2D(DmpU.Center.X * scale.sWa2.Width, DmpU.Center.Y * scale.sWa2.Height);
-                bool upright = YUv.eU2.gTBv(DmpU.Rotation);
+                bool upright = global::Shared.Numerics.NumberExtensions.IsAngle0(DmpU.Rotation);
                 global::Quaratia.SizeD size;
                 // When the box is turned by a quarter, its width lies along the step's vertical
                 // axis, so the scale factors are swapped.
-                if (upright || YUv.eU2.BTBs(DmpU.Rotation))
+                if (upright || global::Shared.Numerics.NumberExtensions.IsAngle180(DmpU.Rotation))
                     size = new global::Quaratia.SizeD(DmpU.Width * scale.sWa2.Width, DmpU.Height * scale.sWa2.Height);
                 else
                     size = new global::Quaratia.SizeD(DmpU.Width * scale.sWa2.Height, DmpU.Height * scale.sWa2.Width);
@@ -144,15 +144,15 @@ namespace UxQM
                 return new xxQi((nxqb.IPointQuad)new SxqS.SxqM(scaledBounds, DmpU.aChq(), DmpU.kChT()));
             }
 
-            global::Geometry.Vector2D first = step.XCh5(DmpU.GetTopLeft());
-            global::Geometry.Vector2D second = step.XCh5(DmpU.GetTopRight());
-            global::Geometry.Vector2D fourth = step.XCh5(DmpU.GetBottomLeft());
+            global::Geometry.Vector2D first = step.XCh5(DmpU.wChI());
+            global::Geometry.Vector2D second = step.XCh5(DmpU.dCh9());
+            global::Geometry.Vector2D fourth = step.XCh5(DmpU.LChf());
             global::Geometry.Vector2D firstEdge = second - first;
             global::Geometry.Vector2D secondEdge = fourth - first;
             // The mapped edges must be perpendicular within 1e-05, both nonzero, and keep a
             // positive orientation; only then is the result still a box, rebuilt from its edge
             // midpoints.
-            if (YUv.eU2.lTBJ(firstEdge * secondEdge, 1e-05)
+            if (global::Shared.Numerics.NumberExtensions.IsZero(firstEdge * secondEdge, 1e-05)
                 && firstEdge != global::Geometry.Vector2D.Zero
                 && secondEdge != global::Geometry.Vector2D.Zero
                 && (firstEdge ^ secondEdge) > 0d)
@@ -166,7 +166,7 @@ namespace UxQM
             xxQi.jmpn = false;
             xxQi.SetFirstCorner(first);
             xxQi.SetSecondCorner(second);
-            xxQi.imp5(step.XCh5(DmpU.GetBottomRight()));
+            xxQi.imp5(step.XCh5(DmpU.QChL()));
             xxQi.hmpN(fourth);
             xxQi.transform = step.TWa8 * transform;
             return xxQi;
@@ -176,10 +176,10 @@ namespace UxQM
         {
             // Two boxes that both pass the angle check are compared by their plain bounds,
             // skipping the inverse transform.
-            if (jmpn && other.jmpn && YUv.eU2.gTBv(DmpU.Rotation) && YUv.eU2.gTBv(other.DmpU.Rotation))
+            if (jmpn && other.jmpn && global::Shared.Numerics.NumberExtensions.IsAngle0(DmpU.Rotation) && global::Shared.Numerics.NumberExtensions.IsAngle0(other.DmpU.Rotation))
             {
-                gxqi.Qxqy bounds = DmpU.GetRect();
-                return bounds.MChw(other.DmpU.GetRect());
+                gxqi.Qxqy bounds = DmpU.RCh7();
+                return bounds.MChw(other.DmpU.RCh7());
             }
 
             // A transform flagged by the NaN check cannot be inverted, so no overlap is reported.

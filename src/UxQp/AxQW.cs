@@ -11,7 +11,7 @@ using uxaH;
 using Wgh;
 using wxDc;
 using xxAk;
-using YUv;
+using Shared.Numerics;
 using txaS = SxaK.txaS;
 
 namespace UxQp
@@ -82,7 +82,7 @@ namespace UxQp
             oblique = false;
             AxQW.DmXI(node, FxDB.bJku(314214), ref fontSize);
             // A NaN size means the node gave no size, so the font's size is kept.
-            if (!eU2.YTBk(fontSize))
+            if (!NumberExtensions.IsNaN(fontSize))
                 font.Lm5Y(fontSize);
             var family = (node as dxaQ.uxaA).aWak(FxDB.bJku(285344));
             if (!string.IsNullOrWhiteSpace(family))

@@ -1,6 +1,6 @@
 namespace UxTF
 {
-    public class yxTJ : HxTf.nxTO
+    public class yxTJ : MelsaVan.Commands.Command
     {
         /// <summary>
         /// Argument commands add nothing over the base beyond fixing the command type.

@@ -6,7 +6,7 @@ using IxqF;
 using gxqi;
 using xxq6;
 using hVv;
-using YUv;
+using Shared.Numerics;
 using wxDc;
 using vxqL = global::Geometry.Vector2D;
 
@@ -214,7 +214,7 @@ namespace Uxqk
         {
             // Both factors are tested with tolerance 1e-5, and the non-short-circuit & evaluates
             // both. On a match, the same instance is returned rather than a copy.
-            if (eU2.xTBu(scaleX, 1e-5) & eU2.xTBu(scaleY, 1e-5))
+            if (NumberExtensions.IsOne(scaleX, 1e-5) & NumberExtensions.IsOne(scaleY, 1e-5))
                 return this;
 
             double offsetX, offsetY, scale;
@@ -239,7 +239,7 @@ namespace Uxqk
         public uxqN IW0V(double scale)
         {
             // On a match, this returns the same instance and does not allocate.
-            if (eU2.xTBu(scale, 1e-5))
+            if (NumberExtensions.IsOne(scale, 1e-5))
                 return this;
 
             // A negative scale is not made absolute here, so offsets flip sign and blur becomes
@@ -300,7 +300,7 @@ namespace Uxqk
         {
             // With tolerance 1e-5, this returns the same instance and leaves the offsets
             // untouched.
-            if (eU2.lTBJ(rotation, 1e-5))
+            if (NumberExtensions.IsZero(rotation, 1e-5))
                 return this;
 
             // 计算阴影方向
@@ -310,7 +310,7 @@ namespace Uxqk
             var angle = o.ToPolar();
             // The offset vector's angle is reduced by the converted rotation, so the shadow keeps
             // its place relative to the rotated element.
-            angle.JWMI(angle.AWME() - eU2.yTBy(rotation));
+            angle.JWMI(angle.AWME() - NumberExtensions.ToRadians(rotation));
             var xy = angle.iWMQ();
 
             // Only the offsets change; On, blur, spread and colour carry over through Copy.
@@ -337,14 +337,14 @@ namespace Uxqk
 
             // Numeric fields count as equal within 1e-5, so tiny rounding differences after
             // scaling do not break equality. On and Color must match exactly.
-            if (!eU2.MTBB(OffsetX, o.OffsetX, 1e-5))
+            if (!NumberExtensions.IsNear(OffsetX, o.OffsetX, 1e-5))
                 return false;
-            if (!eU2.MTBB(OffsetY, o.OffsetY, 1e-5))
+            if (!NumberExtensions.IsNear(OffsetY, o.OffsetY, 1e-5))
                 return false;
 
-            if (!eU2.MTBB(BlurRadius, o.BlurRadius, 1e-5))
+            if (!NumberExtensions.IsNear(BlurRadius, o.BlurRadius, 1e-5))
                 return false;
-            if (!eU2.MTBB(Spread, o.Spread, 1e-5))
+            if (!NumberExtensions.IsNear(Spread, o.Spread, 1e-5))
                 return false;
 
             return Color == o.Color;

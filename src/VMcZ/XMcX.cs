@@ -106,7 +106,7 @@ namespace VMcZ
         {
             // A saturation within 1e-05 of zero (or any negative value, with this test) draws
             // nothing, so fully desaturated geometry is skipped rather than passed on.
-            if (tVuE.XVuG.yVun(-Saturation, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(-Saturation, 1e-05))
             {
                 return;
             }
@@ -122,7 +122,7 @@ namespace VMcZ
         {
             // Same skip rule as QFgk, applied to a list of figures: nothing is drawn when the test
             // on the negated saturation holds.
-            if (!tVuE.XVuG.yVun(-Saturation, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsOne(-Saturation, 1e-05))
             {
                 uABq.BrushBase finalGeometry = geometry.WithAlpha(Saturation);
 
@@ -262,7 +262,7 @@ namespace VMcZ
             // With saturation at about zero the caller's colorMatrix is dropped and the
             // two-argument overload is used; otherwise the style's saturationMatrix is used, and
             // the caller's colorMatrix is ignored in both cases.
-            if (tVuE.XVuG.yVun(Saturation, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(Saturation, 1e-05))
             {
                 pFgw().bFg8(text, textRect);
                 return;
@@ -276,7 +276,7 @@ namespace VMcZ
         {
             // Near-zero saturation passes alpha straight through; otherwise alpha is folded into
             // the saturation matrix at row 3, column 3.
-            if (tVuE.XVuG.yVun(Saturation, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(Saturation, 1e-05))
             {
                 pFgw().bFg8(text, textRect, alpha);
                 return;
@@ -297,7 +297,7 @@ namespace VMcZ
             // Near-zero saturation forwards the caller's colorMatrix; otherwise the colour change
             // comes from a saturation style scope and a null matrix is passed, so the caller's
             // matrix has no effect.
-            if (tVuE.XVuG.yVun(Saturation, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(Saturation, 1e-05))
             {
                 pFgw().bFg8(text, textRect, layoutRect, colorMatrix);
                 return;
@@ -329,7 +329,7 @@ namespace VMcZ
 
             // No scope is needed near zero saturation; scope stays null so the finally block's
             // null-conditional Dispose is a no-op.
-            if (tVuE.XVuG.yVun(Saturation, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(Saturation, 1e-05))
             {
                 scope = null;
             }

@@ -5,7 +5,7 @@ using zVPW;
 using SMtk;
 using tA1v;
 using tV0a;
-using tVuE;
+using Utilities.Numerics;
 using XA19;
 using eVaz;
 using qOZB;
@@ -269,7 +269,7 @@ namespace VOPp
                 {
                     // If the new chain is empty, Count - 1 is -1, so the clamp bounds are 0 and -1
                     // and the result depends on how TVKN treats an inverted range.
-                    newChain.rAgH(XVuG.TVKN(chain.SAg9(), 0, newChain.Count - 1));
+                    newChain.rAgH(NumericExtensions.Clamp(chain.SAg9(), 0, newChain.Count - 1));
                 }
             }
 

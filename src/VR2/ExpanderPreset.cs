@@ -7,7 +7,7 @@ namespace VR2
 	using wxDc;
 	using x0g;
 	using SxQx = global::Quaratia.RectD;
-	using d01;
+	using global::MelsaVan.Models.Grid;
 	using GnV;
 	using H4h;
 	using hKg;
@@ -31,7 +31,7 @@ namespace VR2
 		#region Private Data
 		// UI
 		private Htz.utm showExpandersCheckBox;
-		private d01.H05 optionsGrid;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList optionsGrid;
 		private Eff.wfO defaultIconsLink;
 		private Eff.wfO alternateIconsLink;
 		private VnM.jni iconRowsStack;
@@ -70,7 +70,7 @@ namespace VR2
 		/// </summary>
 		private void SetupControls()
 		{
-			d01.H05 rootGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList rootGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			rootGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.Gst8 });
 			rootGrid.Oshq(new Y0U[] { Y0U.usto });
 			rootGrid.eshP(10d);
@@ -78,7 +78,7 @@ namespace VR2
 			showExpandersCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true);
 			showExpandersCheckBox.Text = VV2.DT1g(FxDB.bJku(173144));
 
-			optionsGrid = new d01.H05();
+			optionsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8 });
 			optionsGrid.Oshq(new Y0U[] { Y0U.usto });
 			optionsGrid.eshP(10d);

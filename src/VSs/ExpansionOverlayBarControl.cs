@@ -181,7 +181,7 @@ namespace tSd
                     double thumbOffset = (viewport.X - PM6.RMZ.GMrN().X * Editor.BMAA()) * ratio.Width - thumbSize.Width / 2d;
                     // Clamped so the thumb never leaves the track; when the thumb is at least as
                     // wide as the track the upper bound is zero or below.
-                    thumbOffset = YUv.eU2.fTB9(thumbOffset, 0d, track.Width - thumbSize.Width);
+                    thumbOffset = global::Shared.Numerics.NumberExtensions.Clamp(thumbOffset, 0d, track.Width - thumbSize.Width);
                     vxqL thumbLocation = new vxqL(track.X + thumbOffset, track.Y);
                     NyPK(new Qxqy(thumbLocation, thumbSize));
                 }
@@ -193,7 +193,7 @@ namespace tSd
                     global::Quaratia.SizeD thumbSize = new global::Quaratia.SizeD(AppRuntime.AppHost.Assets.mClF(), Math.Max(track.Height * ratio.Height, 80d));
                     // Same mapping as the horizontal case, using the vertical axis values.
                     double thumbOffset = (viewport.Y - PM6.RMZ.GMrN().Y * Editor.BMAA()) * ratio.Height - thumbSize.Height / 2d;
-                    thumbOffset = YUv.eU2.fTB9(thumbOffset, 0d, track.Height - thumbSize.Height);
+                    thumbOffset = global::Shared.Numerics.NumberExtensions.Clamp(thumbOffset, 0d, track.Height - thumbSize.Height);
                     vxqL thumbLocation = new vxqL(track.X, track.Y + thumbOffset);
                     NyPK(new Qxqy(thumbLocation, thumbSize));
                 }
@@ -225,13 +225,13 @@ namespace tSd
                     double position = (Editor.syhk.X - _grabOffset.X - _viewport.X) / ratio.Width + PM6.RMZ.GMrN().X;
                     // Clamped between the page origin and its far edge, then scaled back by BMAA
                     // before scrolling.
-                    double x = YUv.eU2.fTB9(position, PM6.RMZ.GMrN().X, scrollableSize.Width + PM6.RMZ.GMrN().X) * Editor.BMAA();
+                    double x = global::Shared.Numerics.NumberExtensions.Clamp(position, PM6.RMZ.GMrN().X, scrollableSize.Width + PM6.RMZ.GMrN().X) * Editor.BMAA();
                     Editor.OMpT().NCGf(new vxqL(x, _viewport.Y));
                 }
                 else
                 {
                     double position = (Editor.syhk.Y - _grabOffset.Y - _viewport.Y) / ratio.Height + PM6.RMZ.GMrN().Y;
-                    double y = YUv.eU2.fTB9(position, PM6.RMZ.GMrN().Y, scrollableSize.Height + PM6.RMZ.GMrN().Y) * Editor.BMAA();
+                    double y = global::Shared.Numerics.NumberExtensions.Clamp(position, PM6.RMZ.GMrN().Y, scrollableSize.Height + PM6.RMZ.GMrN().Y) * Editor.BMAA();
                     Editor.OMpT().NCGf(new vxqL(_viewport.X, y));
                 }
                 // The viewport is re-read after each scroll so the next drag step divides by the

@@ -16,7 +16,7 @@ namespace VUyP
   using pA5n = global::Geometry.Rect;
   using lLQ0;
   using SOWk;
-  using tVuE;
+  using Utilities.Numerics;
 
   public static class qUy6
   {
@@ -243,7 +243,7 @@ namespace VUyP
     public static bool zU1y(this double dpi)
     {
       // A resolution counts as standard when it lies within 0.1 of one of the listed values.
-      return qUy6.StandardDpis.Any<double>(standardDpi => XVuG.bVuf(dpi, standardDpi, 0.1));
+      return qUy6.StandardDpis.Any<double>(standardDpi => NumericExtensions.IsNear(dpi, standardDpi, 0.1));
     }
 
     public static Size2D IU11(this object image)
@@ -252,19 +252,19 @@ namespace VUyP
       // In this mode only an image at 144 dpi (within 0.1) is halved; every other resolution keeps
       // its size.
       if (B12G.C123.j1p9())
-        return XVuG.bVuf(source.lFNA(), 144.0, 0.1) ? source.Size / 2.0 : source.Size;
+        return NumericExtensions.IsNear(source.lFNA(), 144.0, 0.1) ? source.Size / 2.0 : source.Size;
       // The scale is dpi / 96 rounded to two places and never below 1, so a 192 dpi image of 400 x
       // 200 gives a logical size of 200 x 100; non-standard resolutions keep their pixel size.
-      return image.xU1I() ? source.Size / Math.Max(1.0, XVuG.CVuK(source.lFNA() / 96.0, 2, MidpointRounding.AwayFromZero)) : source.Size;
+      return image.xU1I() ? source.Size / Math.Max(1.0, NumericExtensions.Round(source.lFNA() / 96.0, 2, MidpointRounding.AwayFromZero)) : source.Size;
     }
 
     public static Size2D pU1U(this object image)
     {
       xAkT source = (xAkT) image;
       if (B12G.C123.j1p9())
-        return XVuG.bVuf(source.lFNA(), 144.0, 0.1) ? source.Size * 2.0 : source.Size;
+        return NumericExtensions.IsNear(source.lFNA(), 144.0, 0.1) ? source.Size * 2.0 : source.Size;
       // Inverse of IU11: a standard-dpi image is multiplied by the same factor, at least 1.
-      return image.xU1I() ? source.Size * Math.Max(1.0, XVuG.CVuK(source.lFNA() / 96.0, 2, MidpointRounding.AwayFromZero)) : source.Size;
+      return image.xU1I() ? source.Size * Math.Max(1.0, NumericExtensions.Round(source.lFNA() / 96.0, 2, MidpointRounding.AwayFromZero)) : source.Size;
     }
 
     static qUy6()

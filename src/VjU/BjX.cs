@@ -85,7 +85,7 @@ namespace VjU
 
         private readonly V0H.TextLabel titleLabel;
 
-        private readonly d01.H05 buttonPanel;
+        private readonly global::MelsaVan.Models.Grid.GridTrackSizeList buttonPanel;
 
         private readonly V0H.TextLabel backLabel;
 
@@ -97,7 +97,7 @@ namespace VjU
 
         private readonly GnV.JnP progressElement;
 
-        private readonly d01.H05 footerPanel;
+        private readonly global::MelsaVan.Models.Grid.GridTrackSizeList footerPanel;
 
         private bool doNotShowAgain;
 

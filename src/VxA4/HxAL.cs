@@ -15,7 +15,7 @@ using SxqS;
 using vxqL = global::Geometry.Vector2D;
 using VxT4;
 using XxAm;
-using YUv;
+using Shared.Numerics;
 
 namespace VxA4
 {
@@ -254,8 +254,8 @@ namespace VxA4
                         // flooring a negative number rounds away from zero. For vmDc 3, the front
                         // is 1 behind the tip and the back is 2 ahead.
                         vxqL back = tip - direction * Math.Floor((0.0 - vmDc) * 0.5);
-                        // The half-width is 5 when eU2.OTBx holds for the width and 5.5 otherwise.
-                        vxqL offset = ((!eU2.OTBx(vmDc)) ? (normal * 5.5) : (normal * 5.0));
+                        // The half-width is 5 when NumberExtensions.IsEven holds for the width and 5.5 otherwise.
+                        vxqL offset = ((!NumberExtensions.IsEven(vmDc)) ? (normal * 5.5) : (normal * 5.0));
                         vxqL p1 = front - offset;
                         vxqL p2 = front + offset;
                         vxqL p3 = back + offset;
@@ -339,7 +339,7 @@ namespace VxA4
                         vxqL front2 = tip + direction * (5.0 + vmDc * 0.7);
                         vxqL back2 = tip - direction * (5.0 + vmDc * 0.7);
                         vxqL back1 = tip - direction * (5.0 - vmDc * 0.7);
-                        vxqL offset = ((!eU2.OTBx(vmDc)) ? (normal * 5.5) : (normal * 5.0));
+                        vxqL offset = ((!NumberExtensions.IsEven(vmDc)) ? (normal * 5.5) : (normal * 5.0));
                         vxqL p1 = front1 + offset;
                         vxqL p2 = front2 + offset;
                         vxqL p3 = back1 - offset;

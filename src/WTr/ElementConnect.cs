@@ -471,7 +471,7 @@ namespace OTJ
             // Half the pen width, rounded by ETB1, is used so the top and left lines fall fully
             // inside the bounds instead of being cut in half at the edge. A pen 2 wide shifts them
             // by 1.
-            double i = YUv.eU2.ETB1(pen.Width / 2d);
+            double i = global::Shared.Numerics.NumberExtensions.Floor(pen.Width / 2d);
             if (top)
             {
                 canvas.oCyy(pen, new global::Geometry.Vector2D(bounds.Left, bounds.Top + i), new global::Geometry.Vector2D(bounds.Right, bounds.Top + i));
@@ -494,7 +494,7 @@ namespace OTJ
         {
             // Centres an item of the given height within the 23 unit row and then adds the bhW1
             // offset and 1; for example height 15 with bhW1 0 gives DTBK(4) + 1.
-            return YUv.eU2.DTBK((23d - height) / 2d + jhWd().bhW1()) + 1d;
+            return global::Shared.Numerics.NumberExtensions.Ceiling((23d - height) / 2d + jhWd().bhW1()) + 1d;
         }
 
         public Eff.wfO jhW8(string a)

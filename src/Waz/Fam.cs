@@ -1,5 +1,6 @@
 using System;
 using Quaratia.International;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Waz
 {

@@ -18,7 +18,7 @@ namespace WbE
 			MMlb.QCDk(null);
 		}
 
-		private void CommitValue(object sender, S2p.ValueEventArgs<acV.LcP> e)
+		private void CommitValue(object sender, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e)
 		{
 			e.Value.Commit();
 		}
@@ -32,7 +32,7 @@ namespace WbE
 		{
 			// Detach both handlers before base disposal so neither the editor nor the screenshot
 			// calls back into this disposed panel.
-			MMlb.rt74(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(CommitValue));
+			MMlb.rt74(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(CommitValue));
 			kMlD.PreviewMapChanged -= new EventHandler(OnPreviewMapChanged);
 			base.Dispose();
 		}

@@ -123,7 +123,7 @@ namespace WidgetManager
             }
         }
 
-        private readonly EventHandlerCollection _events;
+        private readonly global::pIyO.SimpleWeakEvent _events;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="WidgetManagerContextMenu"/> class.
@@ -140,7 +140,7 @@ namespace WidgetManager
             bool eventType,
             OrderSort orderSorts)
         {
-            this._events = new EventHandlerCollection();
+            this._events = new global::pIyO.SimpleWeakEvent();
 
             Widget = widget;
             Visibility = visibility;
@@ -263,7 +263,7 @@ namespace WidgetManager
             VisibilityFilter visibility,
             bool root)
         {
-            this._events = new EventHandlerCollection();
+            this._events = new global::pIyO.SimpleWeakEvent();
 
             Widget = widget;
             Visibility = visibility;
@@ -330,7 +330,7 @@ namespace WidgetManager
         {
             add
             {
-                // The handler is kept in an EventHandlerCollection rather than a plain delegate;
+                // The handler is kept in an global::pIyO.SimpleWeakEvent rather than a plain delegate;
                 // the second argument is passed through as given.
                 _events.Add(value, true);
             }

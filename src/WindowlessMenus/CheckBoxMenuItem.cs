@@ -2,6 +2,8 @@ using System;
 using Quaratia.Client.Properties;
 using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
 
 namespace WindowlessMenus
 {
@@ -17,7 +19,7 @@ namespace WindowlessMenus
 
         private bool _selected;
 
-        private readonly EventHandlerCollection _selectedChangedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _selectedChangedHandlers;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CheckBoxMenuItem"/> class.
@@ -34,7 +36,7 @@ namespace WindowlessMenus
             SelectedType type = SelectedType.CheckBox,
             string altText = null)
         {
-            this._selectedChangedHandlers = new EventHandlerCollection();
+            this._selectedChangedHandlers = new global::pIyO.SimpleWeakEvent();
             this._label = label;
             this._altText = altText;
             // Selected is assigned before _type and the font. The setter calls Invalidate, so any

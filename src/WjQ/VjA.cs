@@ -2,7 +2,7 @@ using System;
 using Quaratia.Client.Import;
 using Quaratia.Platform;
 using bC0;
-using d01;
+using global::MelsaVan.Models.Grid;
 using eCh;
 using H4h;
 using Htz;
@@ -15,7 +15,7 @@ using x0g;
 
 namespace WjQ
 {
-	public class VjA : H05, SCc
+	public class VjA : GridTrackSizeList, SCc
 	{
 		public VjA(jCt context)
 		{
@@ -42,7 +42,7 @@ namespace WjQ
 
 		private void BuildLayout()
 		{
-			H05 h = new H05();
+			GridTrackSizeList h = new GridTrackSizeList();
 			this.flattenCheckBox = new utm(string.Empty, ControlSize.Regular, true, false, false, true);
 			this.flattenCheckBox.Text = VV2.DT1g("Flatten Nested Variables");
 			this.flattenCheckBox.Av6m(new EventHandler(this.OnFlattenCheckBoxChanged));

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using UxuM = global::Quaratia.SizeD;
 using C20;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Eff;
 using GnV;
 using norratra;
@@ -40,7 +40,7 @@ namespace X4N
 
     public partial class Q43 : k4c
     {
-        private H05 outputGrid;
+        private GridTrackSizeList outputGrid;
         private U7a itemList;
         private ltn firstSourceButton;
         private ltn secondSourceButton;
@@ -63,9 +63,9 @@ namespace X4N
         /// </summary>
         private void ConstructContent()
         {
-            H05 panel;
+            GridTrackSizeList panel;
 
-            panel = new H05();
+            panel = new GridTrackSizeList();
             panel.XsoH(new SxQx(10d, 10d, 10d, 10d));
             panel.eshP(10d);
             panel.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
@@ -73,7 +73,7 @@ namespace X4N
 
             var sidebar = new jni(true, 0d, true, null);
 
-            outputGrid = new H05();
+            outputGrid = new GridTrackSizeList();
             outputGrid.nshJ(new Y0U[] { Y0U.usto, Y0U.usto });
             outputGrid.Oshq(new Y0U[] { Y0U.usto });
 
@@ -131,7 +131,7 @@ namespace X4N
             // results instead of appending a second copy.
             outputGrid.pClk();
 
-            var grid = new H05();
+            var grid = new GridTrackSizeList();
             grid.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
 
             var row = 0;

@@ -15,7 +15,7 @@ namespace XVl9
         {
         // Bounds may come in either order; they are sorted first, and the check is inclusive at
         // both ends.
-        tVuE.XVuG.wVKj(bound1, bound2, out double small, out double big);
+        global::Utilities.Numerics.NumericExtensions.Order(bound1, bound2, out double small, out double big);
         return value >= small && value <= big;
         }
         protected readonly zVlr.PVlx Axis;

@@ -11,7 +11,7 @@ using SxQx = global::Quaratia.RectD;
 using ctw;
 using x0G;
 using tvx;
-using YUv;
+using Shared.Numerics;
 using VxDz;
 
 using VnM;
@@ -121,7 +121,7 @@ namespace XZt
                 scaleRow.ts8x(true);
                 // Rounds the stored fraction back to a whole percentage with midpoint away from
                 // zero: 0.125 gives 12.5, shown as 13.
-                scaleInput.Value = (int)eU2.sTBg(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
+                scaleInput.Value = (int)NumberExtensions.Round(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
             }
             else
             {
@@ -141,7 +141,7 @@ namespace XZt
                 if (bMm7.I0EX())
                 {
                     customScaleOption.Selected = true;
-                    scaleInput.Value = (int)eU2.sTBg(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
+                    scaleInput.Value = (int)NumberExtensions.Round(bMm7.y0EL() * 100d, 0, MidpointRounding.AwayFromZero);
                 }
                 else
                 {

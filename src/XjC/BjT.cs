@@ -16,7 +16,7 @@ using vuG;
 using rvy;
 using Quaratia.Utility;
 using cVW;
-using d01;
+using global::MelsaVan.Models.Grid;
 using wxDc;
 using AppRuntime;
 using Tto;
@@ -131,7 +131,7 @@ VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 Content = subinstanceLabel,
 };
-var row = new d01.H05();
+var row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 row.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
 row.cshi(4);
@@ -143,13 +143,13 @@ return row;
 /// Adds two columns when the server row is shown. The layout branches on whether there is an
 /// account and whether its check passes.
 /// </summary>
-protected d01.H05 BhkQ(int columns, bool showServer)
+protected global::MelsaVan.Models.Grid.GridTrackSizeList BhkQ(int columns, bool showServer)
         {
 if (showServer)
 {
 columns = columns + 2;
 }
-var grid = new d01.H05();
+var grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 grid.nshJ(Enumerable.Repeat(x0g.Y0U.Gst8, columns).ToArray());
 grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 grid.XsoH(ChkS);

@@ -16,7 +16,7 @@ namespace xjc
 
         private void BuildContent()
         {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             // Three column entries of one kind, matching the three controls added below.
             layout.nshJ(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });

@@ -211,6 +211,32 @@ namespace XrKJ
 		{
 			return WrKo.snU8(alpha, color.R, color.lnQH(), color.B);
 		}
+		// The readable files know this color as AxColor and call these builders by the names
+		// below; each forwards to the builder above or below that does the same.
+		public static WrKo FromArgb(int alpha, int red, int green, int blue)
+		{
+			return WrKo.snU8(alpha, red, green, blue);
+		}
+		public static WrKo FromArgb(int alpha, WrKo color)
+		{
+			return WrKo.fnUz(alpha, color);
+		}
+		public static WrKo FromArgb(uint argb)
+		{
+			return WrKo.QnQG(argb);
+		}
+		public static WrKo FromAlpha(int alpha, WrKo color)
+		{
+			return WrKo.fnUz(alpha, color);
+		}
+		public static WrKo FromRgb(int red, int green, int blue)
+		{
+			return WrKo.inQj(red, green, blue);
+		}
+		public static WrKo White()
+		{
+			return WrKo.WnfR();
+		}
 
 		public static WrKo nnQr(long red, long green, long blue)
 		{

@@ -339,7 +339,7 @@ namespace XxAm
 					{
 						double r;
 						double s;
-						YUv.eU2.eTBA(vxqL4.X, vxqL4.Y, out r, out s);
+						global::Shared.Numerics.NumberExtensions.Order(vxqL4.X, vxqL4.Y, out r, out s);
 						list.Add(new Cx7w.xx7n
 						{
 							qWws = this,
@@ -409,7 +409,7 @@ namespace XxAm
 			if (flag)
 			{
 				this.StartParameter = Wgh.zgc.qT4q(this.criticalParameters);
-				bool flag7 = YUv.eU2.lTBJ(this.StartParameter, 1E-05);
+				bool flag7 = global::Shared.Numerics.NumberExtensions.IsZero(this.StartParameter, 1E-05);
 				if (!flag7)
 				{
 					global::Geometry.Vector2D vxqL = this.kWTe - this.FmSL(this.StartParameter, distance);
@@ -419,7 +419,7 @@ namespace XxAm
 			if (flag2)
 			{
 				this.EndParameter = Wgh.zgc.lT4i(this.criticalParameters);
-				bool flag8 = YUv.eU2.xTBu(this.EndParameter, 1E-05);
+				bool flag8 = global::Shared.Numerics.NumberExtensions.IsOne(this.EndParameter, 1E-05);
 				if (!flag8)
 				{
 					global::Geometry.Vector2D vxqL2 = this.VWT5 - this.FmSL(this.EndParameter, distance);
@@ -511,7 +511,7 @@ namespace XxAm
 			{
 				double end = jxAz.EmYv;
 				double start = jxAz.AmY0;
-				bool flag = YUv.eU2.MTBB(parameter, start, 1E-05) || YUv.eU2.MTBB(parameter, end, 1E-05) || (start < parameter && end > parameter);
+				bool flag = global::Shared.Numerics.NumberExtensions.IsNear(parameter, start, 1E-05) || global::Shared.Numerics.NumberExtensions.IsNear(parameter, end, 1E-05) || (start < parameter && end > parameter);
 				if (flag)
 				{
 					last = i;
@@ -530,7 +530,7 @@ namespace XxAm
 			if (flag3)
 			{
 				Qmnv(position, 1.0, 1.0, out num2, 1E-05, 0.0, list[first].AmY0);
-				bool flag4 = num2 < num && !YUv.eU2.MTBB(num2, num, 1E-05);
+				bool flag4 = num2 < num && !global::Shared.Numerics.NumberExtensions.IsNear(num2, num, 1E-05);
 				if (flag4)
 				{
 					return true;
@@ -542,7 +542,7 @@ namespace XxAm
 				return false;
 			}
 			Qmnv(position, 1.0, 1.0, out num2, 1E-05, list[first].EmYv, 1.0);
-			return num2 < num && !YUv.eU2.MTBB(num2, num, 1E-05);
+			return num2 < num && !global::Shared.Numerics.NumberExtensions.IsNear(num2, num, 1E-05);
 		}
 
 		/// <summary>
@@ -611,17 +611,17 @@ namespace XxAm
 				double num2;
 				// Sides that touch parameter 0 or 1, within 1e-5, have nothing beyond them to test
 				// and count as far.
-				bool flag2 = start > 0.0 && !YUv.eU2.lTBJ(start, 1E-05);
+				bool flag2 = start > 0.0 && !global::Shared.Numerics.NumberExtensions.IsZero(start, 1E-05);
 				if (flag2)
 				{
 					Qmnv(position, 1.0, 1.0, out num2, 1E-05, 0.0, start);
-					startFar = num < num2 && !YUv.eU2.MTBB(num, num2, 1E-05);
+					startFar = num < num2 && !global::Shared.Numerics.NumberExtensions.IsNear(num, num2, 1E-05);
 				}
-				bool flag3 = end < 1.0 && !YUv.eU2.xTBu(end, 1E-05);
+				bool flag3 = end < 1.0 && !global::Shared.Numerics.NumberExtensions.IsOne(end, 1E-05);
 				if (flag3)
 				{
 					Qmnv(position, 1.0, 1.0, out num2, 1E-05, end, 1.0);
-					endFar = num < num2 && !YUv.eU2.MTBB(num, num2, 1E-05);
+					endFar = num < num2 && !global::Shared.Numerics.NumberExtensions.IsNear(num, num2, 1E-05);
 				}
 				bool flag4 = startFar && endFar;
 				if (flag4)

@@ -123,7 +123,7 @@ namespace Xxqn
 
 		private void UpdateBorderFillsShape()
 		{
-			if (YUv.eU2.lTBJ(this.rWmt, 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(this.rWmt, 1E-05))
 			{
 				return;
 			}
@@ -323,7 +323,7 @@ namespace Xxqn
 
 		private IEnumerable<lxqe.mxqK> BuildOutline(double inwardDisplacement = 0)
 		{
-			if (YUv.eU2.lTBJ(inwardDisplacement, 1E-05))
+			if (global::Shared.Numerics.NumberExtensions.IsZero(inwardDisplacement, 1E-05))
 			{
 				return jxqo.yxqY.PWvR(Wgh.zgc.ITqD<CxA6.lxAZ>(CxA6.lxAZ.vmDL(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.unitOutline, new YgM.igb<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.ApplyTransform)))), false);
 			}

@@ -42,7 +42,7 @@ namespace YA4C
             if (!a.WA52(b)) return false;
 
             // A radius near zero leaves plain containment, so no corner tests are needed.
-            if (tVuE.XVuG.cVuv(cornerRadius, 1e-05)) return true; //no rounded corners
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(cornerRadius, 1e-05)) return true; //no rounded corners
 
             global::Quaratia.Geometry.Vector2D[] corners = new global::Quaratia.Geometry.Vector2D[]
             {

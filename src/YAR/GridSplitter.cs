@@ -130,14 +130,14 @@ namespace YAR
                 double num3 = num4 + num;
                 if (!zxCr.BWjg(num3))
                 {
-                    num3 = YUv.eU2.fTB9(num3, zxCr.SWj2(), zxCr.mWjF());
+                    num3 = global::Shared.Numerics.NumberExtensions.Clamp(num3, zxCr.SWj2(), zxCr.mWjF());
                     num = num3 - zxCr.Size;
                 }
                 double num5 = zxCr2.Size;
                 double num6 = num5 - num;
                 if (!zxCr2.BWjg(num6))
                 {
-                    num6 = YUv.eU2.fTB9(num6, zxCr2.SWj2(), zxCr2.mWjF());
+                    num6 = global::Shared.Numerics.NumberExtensions.Clamp(num6, zxCr2.SWj2(), zxCr2.mWjF());
                     num = zxCr2.Size - num6;
                     num3 = num4 + num;
                     if (!zxCr.BWjg(num3))
@@ -167,7 +167,7 @@ namespace YAR
                 }
                 if (!zxCr.BWjg(num11))
                 {
-                    num11 = YUv.eU2.fTB9(num11, zxCr.SWj2(), zxCr.mWjF());
+                    num11 = global::Shared.Numerics.NumberExtensions.Clamp(num11, zxCr.SWj2(), zxCr.mWjF());
                     num = num11 - zxCr.Size;
                 }
                 // The other cell must fit the leftover size, or the drag is dropped; only the
@@ -190,7 +190,7 @@ namespace YAR
                 }
                 if (!zxCr2.BWjg(num12))
                 {
-                    num12 = YUv.eU2.fTB9(num12, zxCr2.SWj2(), zxCr2.mWjF());
+                    num12 = global::Shared.Numerics.NumberExtensions.Clamp(num12, zxCr2.SWj2(), zxCr2.mWjF());
                     num = zxCr2.Size - num12;
                 }
                 if (!zxCr.BWjg(zxCr.Size + num))

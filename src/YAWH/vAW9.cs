@@ -38,7 +38,7 @@ namespace YAWH
             global::Quaratia.Geometry.Vector2D direction = curve.iFNH(UAWa);
             // When either tangent component is near zero, the alternative direction from BFNT is
             // used so the side test does not rest on an axis-aligned tangent.
-            if (tVuE.XVuG.cVuv(direction.X, 1e-5) || tVuE.XVuG.cVuv(direction.Y, 1e-5)) direction = curve.BFNT(UAWa);
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(direction.X, 1e-5) || global::Utilities.Numerics.NumericExtensions.IsZero(direction.Y, 1e-5)) direction = curve.BFNT(UAWa);
             double cross = direction ^ (point - nearest.dAWS);
             bool side = cross > 0;
             // A point exactly on the tangent line falls back to the endpoint ordering and vertical
@@ -71,7 +71,7 @@ namespace YAWH
             // A degenerate box (zero width or height) is treated as a straight vertical or
             // horizontal segment: the other curve is solved at that coordinate and the hit checked
             // against the box.
-            if (tVuE.XVuG.cVuv(firstBox.Width, 1e-5))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(firstBox.Width, 1e-5))
             {
                 double secondT = ParameterAtX(second, firstBox.Left, precision);
                 global::Quaratia.Geometry.Vector2D hit = ((vAW9)second).bAWX.hFNj(secondT);
@@ -79,7 +79,7 @@ namespace YAWH
                 double firstT = ParameterAtY(first, hit.Y, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
             }
-            if (tVuE.XVuG.cVuv(firstBox.Height, 1e-5))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(firstBox.Height, 1e-5))
             {
                 double secondT = ParameterAtY(second, firstBox.Top, precision);
                 global::Quaratia.Geometry.Vector2D hit = ((vAW9)second).bAWX.hFNj(secondT);
@@ -87,7 +87,7 @@ namespace YAWH
                 double firstT = ParameterAtX(first, hit.X, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
             }
-            if (tVuE.XVuG.cVuv(secondBox.Width, 1e-5))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(secondBox.Width, 1e-5))
             {
                 double firstT = ParameterAtX(first, secondBox.Left, precision);
                 global::Quaratia.Geometry.Vector2D hit = ((vAW9)first).bAWX.hFNj(firstT);
@@ -95,7 +95,7 @@ namespace YAWH
                 double secondT = ParameterAtY(second, hit.Y, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
             }
-            if (tVuE.XVuG.cVuv(secondBox.Height, 1e-5))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(secondBox.Height, 1e-5))
             {
                 double firstT = ParameterAtY(first, secondBox.Top, precision);
                 global::Quaratia.Geometry.Vector2D hit = ((vAW9)first).bAWX.hFNj(firstT);
@@ -155,8 +155,8 @@ namespace YAWH
         {
             // A parameter at or near the upper end is shifted back by length so the resulting
             // interval of that length stays inside the range.
-            if (tVuE.XVuG.yVun(firstT, 1e-5)) firstT = firstT - length;
-            if (tVuE.XVuG.yVun(secondT, 1e-5)) secondT = secondT - length;
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(firstT, 1e-5)) firstT = firstT - length;
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(secondT, 1e-5)) secondT = secondT - length;
             vAW9 firstPart = new vAW9(((vAW9)first).bAWX, firstT, firstT + length);
             vAW9 secondPart = new vAW9(((vAW9)second).bAWX, secondT, secondT + length);
             return new vAW9[] { firstPart, secondPart };
@@ -216,23 +216,23 @@ namespace YAWH
             global::Quaratia.Geometry.Vector2D start = ((vAW9)source).dAWS, end = ((vAW9)source).tAWu;
             if (start.X < end.X)
             {
-                if (start.X < box.Left && !tVuE.XVuG.bVuf(start.X, box.Left, 1e-5)) lowX = ParameterAtX(source, box.Left, precision);
-                if (end.X > box.Right && !tVuE.XVuG.bVuf(end.X, box.Right, 1e-5)) highX = ParameterAtX(source, box.Right, precision);
+                if (start.X < box.Left && !global::Utilities.Numerics.NumericExtensions.IsNear(start.X, box.Left, 1e-5)) lowX = ParameterAtX(source, box.Left, precision);
+                if (end.X > box.Right && !global::Utilities.Numerics.NumericExtensions.IsNear(end.X, box.Right, 1e-5)) highX = ParameterAtX(source, box.Right, precision);
             }
             else
             {
-                if (start.X > box.Right && !tVuE.XVuG.bVuf(start.X, box.Right, 1e-5)) lowX = ParameterAtX(source, box.Right, precision);
-                if (end.X < box.Left && !tVuE.XVuG.bVuf(end.X, box.Left, 1e-5)) highX = ParameterAtX(source, box.Left, precision);
+                if (start.X > box.Right && !global::Utilities.Numerics.NumericExtensions.IsNear(start.X, box.Right, 1e-5)) lowX = ParameterAtX(source, box.Right, precision);
+                if (end.X < box.Left && !global::Utilities.Numerics.NumericExtensions.IsNear(end.X, box.Left, 1e-5)) highX = ParameterAtX(source, box.Left, precision);
             }
             if (start.Y < end.Y)
             {
-                if (start.Y < box.Top && !tVuE.XVuG.bVuf(start.Y, box.Top, 1e-5)) lowY = ParameterAtY(source, box.Top, precision);
-                if (end.Y > box.Bottom && !tVuE.XVuG.bVuf(end.Y, box.Bottom, 1e-5)) highY = ParameterAtY(source, box.Bottom, precision);
+                if (start.Y < box.Top && !global::Utilities.Numerics.NumericExtensions.IsNear(start.Y, box.Top, 1e-5)) lowY = ParameterAtY(source, box.Top, precision);
+                if (end.Y > box.Bottom && !global::Utilities.Numerics.NumericExtensions.IsNear(end.Y, box.Bottom, 1e-5)) highY = ParameterAtY(source, box.Bottom, precision);
             }
             else
             {
-                if (start.Y > box.Bottom && !tVuE.XVuG.bVuf(start.Y, box.Bottom, 1e-5)) lowY = ParameterAtY(source, box.Bottom, precision);
-                if (end.Y < box.Top && !tVuE.XVuG.bVuf(end.Y, box.Top, 1e-5)) highY = ParameterAtY(source, box.Top, precision);
+                if (start.Y > box.Bottom && !global::Utilities.Numerics.NumericExtensions.IsNear(start.Y, box.Bottom, 1e-5)) lowY = ParameterAtY(source, box.Bottom, precision);
+                if (end.Y < box.Top && !global::Utilities.Numerics.NumericExtensions.IsNear(end.Y, box.Top, 1e-5)) highY = ParameterAtY(source, box.Top, precision);
             }
             bool inside = global::Geometry.Rect.RangesIntersect(highX, lowX, highY, lowY);
             if (!inside)
@@ -265,7 +265,7 @@ namespace YAWH
             solver.aVlT(interval.UAWa, interval.RAWk); solver.yVlW();
             // Roots within 1e-5 of either interval end are dropped so shared endpoints are not
             // counted as crossings.
-            return eVaz.mVap.CVkx(solver.zVlY(), delegate (double x) { return !tVuE.XVuG.bVuf(x, interval.UAWa, 1e-5) && !tVuE.XVuG.bVuf(x, interval.RAWk, 1e-5); });
+            return eVaz.mVap.CVkx(solver.zVlY(), delegate (double x) { return !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.UAWa, 1e-5) && !global::Utilities.Numerics.NumericExtensions.IsNear(x, interval.RAWk, 1e-5); });
         }
 
         private static zVlr.PVlx LineDifference(object source, object line)

@@ -496,7 +496,7 @@ namespace YGy
 			{
 				// When a state node has focus, only the selected state nodes are deleted. Groups
 				// in the same selection are ignored.
-				acV.LcP edit=Jtre(stateNode.Widgets,Wgh.zgc.vTqL<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(nFk())));
+				global::MelsaVanLib.Edits.CommandEditBase edit=Jtre(stateNode.Widgets,Wgh.zgc.vTqL<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(nFk())));
 				((LxTE.yxTh)(object)Client.DCA6().TriggerIxStyleEdit.Info).nWdN(edit,true);
 				return true;
 			}
@@ -504,7 +504,7 @@ namespace YGy
 			{
 				return false;
 			}
-			gcD.wce edits=new gcD.wce(System.Array.Empty<acV.LcP>());
+			gcD.wce edits=new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
 			foreach(dTh.vTc groupNode in Wgh.zgc.ATu5<dTh.vTc>(nFk()))
 			{
 				edits.Add(Jtre(groupNode.Widgets,Wgh.zgc.vTqL<UTB.CTo>(Wgh.zgc.ATu5<UTB.CTo>(hHF(groupNode)))));
@@ -541,7 +541,7 @@ namespace YGy
 			IEnumerable<HxxX.lxxp> styles=Wgh.zgc.bTuF<HxxX.lxxp>(clipboardStyles.FmuK().Value,
 				(HxxX.lxxp s)=>!Xxsz.fxsm.ummn(s)&&!Xxsz.fxsm.Vmm5(s));
 			int count=Wgh.zgc.Count(styles);
-			gcD.wce edits=new gcD.wce(System.Array.Empty<acV.LcP>());
+			gcD.wce edits=new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
 			// Exactly one style with only state nodes selected copies that style into each
 			// selected state. With several styles, each widget in the affected groups takes its
 			// own edits from the clipboard. Zero styles changes nothing.
@@ -556,7 +556,7 @@ namespace YGy
 					{
 						gL8.dLa.Vh9F(widget,stateNode.KhBv,style);
 					}
-					edits.Add((acV.LcP)edit);
+					edits.Add((global::MelsaVanLib.Edits.CommandEditBase)edit);
 				}
 			}
 			else
@@ -580,7 +580,7 @@ namespace YGy
 							List<dxd7.PropertyValue> widgetEdits=clipboardStyles.GetEdit<HxxX.lxxp>((nxxY.StyleStack<HxxX.lxxp>)widget.r00O());
 							if(Wgh.zgc.PTqx<dxd7.PropertyValue>(widgetEdits))
 							{
-								edits.Add((acV.LcP)eh0.dht.jvye(widget,widgetEdits));
+								edits.Add((global::MelsaVanLib.Edits.CommandEditBase)eh0.dht.jvye(widget,widgetEdits));
 							}
 						}
 					}

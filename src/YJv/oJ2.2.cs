@@ -237,7 +237,7 @@ namespace YJv
                 return rect;
             // Spread is added only when it is not within 1e-05 of zero. Otherwise the extent is
             // used alone.
-            if (!YUv.eU2.lTBJ(spread, 1e-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(spread, 1e-05))
                 return exQj.dxQC.Em6r(rect, extent + spread, true);
             return exQj.dxQC.Em6r(rect, extent, true);
         }

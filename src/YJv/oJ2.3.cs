@@ -44,7 +44,7 @@ namespace YJv
 
             // Without a usable angle only the bounds origin is shifted away; otherwise the content
             // is rotated by -angle about the bounds centre.
-            if (YUv.eU2.YTBk(angle))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(angle))
             {
                 context.BCxN(-bounds.Location);
             }
@@ -87,7 +87,7 @@ namespace YJv
                 double extent = BoxModel == Quaratia.Platform.BoxModel.Outside ? border * 2.0 : border;
                 if (extent > 1.0)
                 {
-                    d = global::Geometry.Vector2D.Zero.SquareAt(YUv.eU2.ETB1(extent), Quaratia.Platform.Position.Center) + global::Quaratia.SizeD.One;
+                    d = global::Geometry.Vector2D.Zero.SquareAt(global::Shared.Numerics.NumberExtensions.Floor(extent), Quaratia.Platform.Position.Center) + global::Quaratia.SizeD.One;
                 }
                 else if (extent == 1.0 || !(this is ImageBox))
                 {

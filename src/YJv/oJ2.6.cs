@@ -98,7 +98,7 @@ namespace YJv
                 Gx7D.LinearGradient fill = target.gmJc().Value as Gx7D.LinearGradient;
                 // The fill is changed and then assigned back through the Fill setter. Fills
                 // rejected by YTBk on WmjK are left untouched.
-                if (fill != null && !YUv.eU2.YTBk(fill.WmjK()))
+                if (fill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(fill.WmjK()))
                 {
                     fill.Xmjk(sizeReference);
                     target.Fill = fill;
@@ -107,7 +107,7 @@ namespace YJv
             if (Jxxn.nxxf.Fm3h(target.hmJS()))
             {
                 Gx7D.LinearGradient borderFill = target.hmJS().Value as Gx7D.LinearGradient;
-                if (borderFill != null && !YUv.eU2.YTBk(borderFill.WmjK()))
+                if (borderFill != null && !global::Shared.Numerics.NumberExtensions.IsNaN(borderFill.WmjK()))
                 {
                     borderFill.Xmjk(sizeReference);
                     target.BorderFill = borderFill;

@@ -396,7 +396,7 @@ namespace YJv {
             /// </summary>
             internal bool ifx(QxQ9.WxQE stop) {
                 nxAg.NxAU color = stop.Color;
-                return !YUv.eU2.xTBu(color.cmok(), 1E-05);
+                return !global::Shared.Numerics.NumberExtensions.IsOne(color.cmok(), 1E-05);
             }
 
             /// <summary>

@@ -716,7 +716,7 @@ namespace YJv
         {
             nxqb.IPointQuad rect = SizingRect;
             // Converts the absolute offset into unit-relative terms using the sizing rectangle.
-            global::Geometry.Vector2D unitOffset = rect.MapPoint(offset);
+            global::Geometry.Vector2D unitOffset = rect.PChB(offset);
             foreach (System.Guid id in ids)
             {
                 Quaratia.DocumentModel.Objects.ConnectorPoint point = ConnectorPoints[id];
@@ -763,7 +763,7 @@ namespace YJv
         {
             id = System.Guid.NewGuid();
             nxqb.IPointQuad rect = SizingRect;
-            global::Geometry.Vector2D unitLocation = rect.MapPoint(location - rect.GetTopLeft());
+            global::Geometry.Vector2D unitLocation = rect.PChB(location - rect.wChI());
             ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(unitLocation));
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }

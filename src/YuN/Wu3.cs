@@ -112,11 +112,11 @@ namespace YuN {
 			qtCX.Client = Client;
 			qtCX.Ws7G(true);
 			qtCX.dHj(0.0);
-			qtCX.Et7q(new System.EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnNodeActivated));
+			qtCX.Et7q(new System.EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnNodeActivated));
 			Es7T(qtCX, true);
 		}
 
-		private void OnNodeActivated(object a, S2p.ValueEventArgs<acV.LcP> b) {
+		private void OnNodeActivated(object a, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> b) {
 			Client.nCA0().OCQ5(b.Value, false);
 		}
 
@@ -703,7 +703,7 @@ namespace YuN {
 					colorButton,
 					bulletsButton
 				});
-				d01.H05 layout = new d01.H05();
+				global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 				layout.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(30.0, double.MinValue) });
 				layout.eshP(17.0);

@@ -15,7 +15,7 @@ using oP8;
 using qxug;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
-using YUv;
+using Shared.Numerics;
 
 namespace YxaO
 {
@@ -147,7 +147,7 @@ namespace YxaO
             if (a.hChM() == PathDataType.TrueArc)
                 return false;
             var last = a.xCxM(0.5);
-            return eU2.lTBJ(last.X / last.Y, 1e-5);
+            return NumberExtensions.IsZero(last.X / last.Y, 1e-5);
         }
 
         /// <summary>
@@ -183,9 +183,9 @@ namespace YxaO
             {
                 if (Movements[w] == null) continue;
                 var startX = Movements[w].kWTe.X;
-                eU2.eTBA(startX, Movements[w].VWT5.X, out var low, out var high);
-                var leftAtEnd = eU2.MTBB(Movements[w].VCxa().Left, low, 1e-5);
-                var rightAtEnd = eU2.MTBB(Movements[w].VCxa().Right, high, 1e-5);
+                NumberExtensions.Order(startX, Movements[w].VWT5.X, out var low, out var high);
+                var leftAtEnd = NumberExtensions.IsNear(Movements[w].VCxa().Left, low, 1e-5);
+                var rightAtEnd = NumberExtensions.IsNear(Movements[w].VCxa().Right, high, 1e-5);
                 var nextX = Movements[w].nWTF() != null ? Movements[w].nWTF().kWTe.X : Movements[w].VWT5.X;
                 degenerate[w] = isDegenerate(Movements[w]);
                 // Both X extremes sit at endpoints, so the piece is monotone in X and one
@@ -310,7 +310,7 @@ namespace YxaO
             {
                 // The 1e-5 check is made against the last event in the group, not the first, so a
                 // run of events each close to the next joins into one group.
-                if (eU2.MTBB(nextEndEvents.Last().X_crd, nextEvent.X_crd, 1e-5))
+                if (NumberExtensions.IsNear(nextEndEvents.Last().X_crd, nextEvent.X_crd, 1e-5))
                 {
                     nextEndEvents.Add(nextEvent);
                 }
@@ -472,7 +472,7 @@ namespace YxaO
             {
                 for (var j = i + 1; j < verticals.Count; j++)
                 {
-                    if (eU2.MTBB(verticals[i].First, verticals[j].First, 1e-5))
+                    if (NumberExtensions.IsNear(verticals[i].First, verticals[j].First, 1e-5))
                         addPair(pairs, verticals[j].OTRD(), verticals[j].OTRD(), ref count);
                 }
             }
@@ -487,7 +487,7 @@ namespace YxaO
                 {
                     foreach (var other in active)
                     {
-                        eU2.yTBX(other.wWTS, point.v.wWTS, out var lower, out var higher);
+                        NumberExtensions.Order(other.wWTS, point.v.wWTS, out var lower, out var higher);
                         addPair(pairs, lower, higher, ref count);
                     }
 
@@ -600,7 +600,7 @@ namespace YxaO
                     continue;
                 var left = segment.VCxa().Left;
                 var right = segment.VCxa().Right;
-                if (eU2.MTBB(left, right, 1e-5))
+                if (NumberExtensions.IsNear(left, right, 1e-5))
                     c.Add(new sPq<double, int>(left, e));
                 result.Add(new vertPack {v = segment, left = true, X = segment.VCxa().Left, firstSet = b});
                 result.Add(new vertPack {v = segment, left = false, X = segment.VCxa().Right, firstSet = b});
@@ -1246,7 +1246,7 @@ namespace YxaO
             var first = endEvents[0].X_crd;
             var low = 0;
             var high = endEvents.Count - 1;
-            if (eU2.MTBB(a, first, 1e-05))
+            if (NumberExtensions.IsNear(a, first, 1e-05))
             {
                 b = true;
                 return low;
@@ -1256,7 +1256,7 @@ namespace YxaO
                 return -1;
 
             var last = endEvents.Last().X_crd;
-            if (eU2.MTBB(a, last, 1e-05))
+            if (NumberExtensions.IsNear(a, last, 1e-05))
             {
                 b = true;
                 return high;
@@ -1270,7 +1270,7 @@ namespace YxaO
             while (low + 1 != high)
             {
                 var middle = (low + high) / 2;
-                if (eU2.MTBB(a, endEvents[middle].X_crd, 1e-05))
+                if (NumberExtensions.IsNear(a, endEvents[middle].X_crd, 1e-05))
                 {
                     b = true;
                     return middle;

@@ -173,7 +173,7 @@ namespace aMT
 
 		private void BuildLayout()
 		{
-			d01.H05 grid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// The 256-wide first column matches the 256-wide banner drawn in OnBannerPaint.
 			// Changing one without the other leaves a gap or clips the image.
 			grid.Oshq(new x0g.Y0U[]
@@ -213,7 +213,7 @@ namespace aMT
 			email.Font = AppRuntime.AppHost.Assets.BvNx().Pm5K();
 			this.emailLabel = email;
 
-			d01.H05 header = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			header.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.usto
@@ -233,7 +233,7 @@ namespace aMT
 				this.emailLabel
 			});
 
-			d01.H05 buttons = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList buttons = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			buttons.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.usto
@@ -285,7 +285,7 @@ namespace aMT
 			this.optionsLink = options;
 			this.optionsLink.osDP(new EventHandler<C20.a2t>(this.OnOptionsClicked));
 
-			d01.H05 footer = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList footer = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			footer.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.Gst8,
@@ -308,7 +308,7 @@ namespace aMT
 				this.optionsLink
 			});
 
-			d01.H05 body = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList body = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			body.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.usto

@@ -223,7 +223,7 @@ namespace aT1
 			_okButton.X = GetContent().Right - _okButton.Width;
 			_okButton.Y = GetContent().Bottom + 50.0 - _okButton.Height - 12.0;
 			// Centers the tag horizontally and rests its bottom on the header line.
-			_headerTag.Location = new global::Geometry.Vector2D(YUv.eU2.ETB1(Width / 2.0 - _headerTag.Width / 2.0), GetHeaderHeight() - _headerTag.Height);
+			_headerTag.Location = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(Width / 2.0 - _headerTag.Width / 2.0), GetHeaderHeight() - _headerTag.Height);
 		}
 
 		public override void OnPaint(rvy.pvb a)
@@ -351,8 +351,8 @@ namespace aT1
 			gxqi.Qxqy arrow = new gxqi.Qxqy(bounds.X + 6.0, bounds.fWya() - 1.0, 6.0, 3.0);
 			nxAg.NxAU color = nxAg.NxAU.gmHA();
 			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(color, 1.5);
-			graphics.oCyy(pen, YUv.eU2.ETB1(arrow.fWyR()), arrow.Y, arrow.Left, arrow.Bottom);
-			graphics.oCyy(pen, YUv.eU2.ETB1(arrow.fWyR()), arrow.Y, arrow.Right, arrow.Bottom);
+			graphics.oCyy(pen, global::Shared.Numerics.NumberExtensions.Floor(arrow.fWyR()), arrow.Y, arrow.Left, arrow.Bottom);
+			graphics.oCyy(pen, global::Shared.Numerics.NumberExtensions.Floor(arrow.fWyR()), arrow.Y, arrow.Right, arrow.Bottom);
 			// The text is inset by 12 to clear the chevron.
 			graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(92918)), JbL.sbj.lMG8, norratra.HtN.avcn().PrimaryButtonTextColor.Pm7S(), bounds + new gxqi.Qxqy(12.0, 0.0, -12.0, 0.0), bxAt.VxAv.cmSk());
 		}
@@ -396,7 +396,7 @@ namespace aT1
 			// Uses the larger of the content height and the minimum height, plus the 50 button
 			// strip and the 10 gap above the content. For content 80 high with minimum 120, this
 			// gives 120 + 50 + 10 = 180. It returns 0 when no content is set.
-			return YUv.eU2.CTBl(GetContent().Height, QhmH()) + 50.0 + 10.0;
+			return global::Shared.Numerics.NumberExtensions.Max(GetContent().Height, QhmH()) + 50.0 + 10.0;
 		}
 
 		/// <summary>

@@ -144,7 +144,7 @@ namespace aTy {
             global::Quaratia.SizeD layout = YwE.hwh.Ps6A(textFull, aT1.wTg<uTC.ETT>.MhmE(), LineHeightOptions.Default, maxWidth, true);
             // The measured text height plus the 7 indent is passed with 23 as a second value, and
             // mhWE() is added on top.
-            double height = YUv.eU2.CTBl(layout.Height + HorizontalIndent, 23d) + mhWE();
+            double height = global::Shared.Numerics.NumberExtensions.Max(layout.Height + HorizontalIndent, 23d) + mhWE();
             // The cache is only ever set here, so it keeps its value until something outside this
             // method clears it.
             CachedHeight = height;

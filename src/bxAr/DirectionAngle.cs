@@ -1,5 +1,5 @@
 using System;
-using YUv;
+using Shared.Numerics;
 using VxDz;
 namespace bxAr {
     /// <summary>
@@ -31,10 +31,10 @@ namespace bxAr {
             // near-vertical vectors.
             double slope = this.Y / this.X;
             double otherSlope = other.Y / other.X;
-            if (eU2.MTBB(slope, otherSlope, 1E-05)) {
+            if (NumberExtensions.IsNear(slope, otherSlope, 1E-05)) {
                 return 0;
             }
-            if (eU2.lTBJ(this.X, 1E-05) && eU2.lTBJ(other.X, 1E-05)) {
+            if (NumberExtensions.IsZero(this.X, 1E-05) && NumberExtensions.IsZero(other.X, 1E-05)) {
                 return 0;
             }
             return slope > otherSlope ? 1 : -1;

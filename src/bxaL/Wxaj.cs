@@ -11,7 +11,7 @@ namespace bxaL
 		/// </summary>
 		public Wxaj(double angle, Kxaq.nxa7 parent = null) : base(parent)
 		{
-			double radians = YUv.eU2.yTBy(angle);
+			double radians = global::Shared.Numerics.NumberExtensions.ToRadians(angle);
 			this.IWaf = angle;
 			double sin = Math.Sin(radians);
 			double cos = Math.Cos(radians);

@@ -24,7 +24,7 @@ namespace cH0
         private bool colorPopupOpen;
         private GxQJ.NxQk previewColor;
         private Eff.wfO trailingControl;
-        private d01.H05 layoutGrid;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList layoutGrid;
         private cQt.sQv colorPicker;
 
         public cQt.sQv JDD() => colorPicker;
@@ -107,7 +107,7 @@ namespace cH0
             {
                 Content = enabledToggle
             };
-            layoutGrid = new d01.H05();
+            layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(210d);
             layoutGrid.Oshq(new x0g.Y0U[]
             {
@@ -163,7 +163,7 @@ namespace cH0
                 Content = enabledToggle
             };
             c.ksoA(10d);
-            layoutGrid = new d01.H05();
+            layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(140d);
             layoutGrid.Oshq(new x0g.Y0U[]
             {
@@ -213,7 +213,7 @@ namespace cH0
             {
                 Content = enabledToggle
             };
-            layoutGrid = new d01.H05();
+            layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(230d);
             layoutGrid.Oshq(new x0g.Y0U[]
             {

@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 using bMm;
 using C20;
 using UxuM = global::Quaratia.SizeD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Eff;
 using GnV;
 using gxqi;
@@ -21,12 +21,12 @@ using Wgh;
 using wK2;
 using YJv;
 using yxAb;
-using YUv;
+using Shared.Numerics;
 using YvD;
 
 namespace cKE {
   // cKE.rKh
-  public class rKh : H05 {
+  public class rKh : GridTrackSizeList {
     // Fields
 
     internal readonly EmbeddedZone HyGT;
@@ -180,7 +180,7 @@ namespace cKE {
       // Panel bounds scaled by the editor factor give the bar's target rectangle.
       Qxqy target = this.qyQz().A0T3() * this.editorRoot.BMAA();
       // Bar width follows the panel width, limited to the 200 to 400 range.
-      double num = eU2.fTB9(target.Width, 200.0, 400.0);
+      double num = NumberExtensions.Clamp(target.Width, 200.0, 400.0);
       vxqL location = target.Location;
       vxqL targetLeftTopScreen;
       // With under 26 units above the panel the 26-high bar would not fit, so it is placed below

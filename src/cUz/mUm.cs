@@ -77,7 +77,7 @@ namespace cUz
 				double next = x + step;
 				double nextValue = function(next);
 				double midValue = function(x + step * 0.5);
-				if (!YUv.eU2.MTBB(nextValue, 0.0, 1e-05) || !YUv.eU2.MTBB(midValue, 0.0, 1e-05))
+				if (!global::Shared.Numerics.NumberExtensions.IsNear(nextValue, 0.0, 1e-05) || !global::Shared.Numerics.NumberExtensions.IsNear(midValue, 0.0, 1e-05))
 				{
 					return x + shift;
 				}
@@ -140,7 +140,7 @@ namespace cUz
 					// A near-zero derivative gives no direction, so the sign just left of the root
 					// decides it instead.
 					bool rising = slope > 0.0;
-					if (YUv.eU2.MTBB(slope, 0.0, 1e-05))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(slope, 0.0, 1e-05))
 					{
 						rising = function(left) > 0.0;
 					}
@@ -159,12 +159,12 @@ namespace cUz
 						double right = previous.XT7Z;
 						double left = current.gT7l;
 						bool previousRising = slope > 0.0;
-						if (YUv.eU2.MTBB(slope, 0.0, 1e-05))
+						if (global::Shared.Numerics.NumberExtensions.IsNear(slope, 0.0, 1e-05))
 						{
 							previousRising = function(right) > 0.0;
 						}
 						bool currentRising = currentSlope > 0.0;
-						if (YUv.eU2.MTBB(currentSlope, 0.0, 1e-05))
+						if (global::Shared.Numerics.NumberExtensions.IsNear(currentSlope, 0.0, 1e-05))
 						{
 							currentRising = function(left) < 0.0;
 						}
@@ -183,7 +183,7 @@ namespace cUz
 				{
 					double right = previous.XT7Z;
 					bool rising = slope > 0.0;
-					if (YUv.eU2.MTBB(slope, 0.0, 1e-05))
+					if (global::Shared.Numerics.NumberExtensions.IsNear(slope, 0.0, 1e-05))
 					{
 						rising = function(right) > 0.0;
 					}
@@ -247,13 +247,13 @@ namespace cUz
 
 			// The function counts as zero everywhere only if the start value and all ten samples
 			// pass the check.
-			if (!YUv.eU2.lTBJ(startValue, 1e-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsZero(startValue, 1e-05))
 			{
 				return;
 			}
 			foreach (double value in values)
 			{
-				if (!YUv.eU2.lTBJ(value, 1e-05))
+				if (!global::Shared.Numerics.NumberExtensions.IsZero(value, 1e-05))
 				{
 					return;
 				}
@@ -279,7 +279,7 @@ namespace cUz
 				slopes[l] = derivative(parames[l]);
 			}
 
-			if (YUv.eU2.MTBB(startValue, 0.0, 1e-05))
+			if (global::Shared.Numerics.NumberExtensions.IsNear(startValue, 0.0, 1e-05))
 			{
 				MC5v(start, 1);
 			}
@@ -294,11 +294,11 @@ namespace cUz
 				double value = values[m];
 				double slope = slopes[m];
 
-				if (YUv.eU2.MTBB(value, 0.0, 1e-05))
+				if (global::Shared.Numerics.NumberExtensions.IsNear(value, 0.0, 1e-05))
 				{
 					MC5v(point, 1);
 				}
-				else if (!YUv.eU2.MTBB(prevValue, 0.0, 1e-05) && (prevValue < 0.0 ^ value < 0.0))
+				else if (!global::Shared.Numerics.NumberExtensions.IsNear(prevValue, 0.0, 1e-05) && (prevValue < 0.0 ^ value < 0.0))
 				{
 					double mid = (point + prevPoint) / 2.0;
 					double midValue = function(mid);
@@ -434,9 +434,9 @@ namespace cUz
 								: Secant(right, mid, rightValue, midValue);
 							// A root is kept only if it is a valid number and lies within the
 							// original bracket widened by the accuracy on each side.
-							if (!YUv.eU2.YTBk(root) && root > prevPoint - accuracy && root < point + accuracy)
+							if (!global::Shared.Numerics.NumberExtensions.IsNaN(root) && root > prevPoint - accuracy && root < point + accuracy)
 							{
-								MC5v(YUv.eU2.fTB9(root, dTuh, gTuM), 1);
+								MC5v(global::Shared.Numerics.NumberExtensions.Clamp(root, dTuh, gTuM), 1);
 							}
 						}
 					}
@@ -449,7 +449,7 @@ namespace cUz
 
 			// The last sample is checked again so an end-point root is recorded, unless a root
 			// within 1e-5 of it was already stored.
-			if (YUv.eU2.MTBB(values[intervals - 1], 0.0, 1e-05) && !HTuT.Any(x => YUv.eU2.MTBB(x.QT7G, parames[intervals - 1], 1e-05)))
+			if (global::Shared.Numerics.NumberExtensions.IsNear(values[intervals - 1], 0.0, 1e-05) && !HTuT.Any(x => global::Shared.Numerics.NumberExtensions.IsNear(x.QT7G, parames[intervals - 1], 1e-05)))
 			{
 				MC5v(parames[intervals - 1], 1);
 			}
@@ -476,7 +476,7 @@ namespace cUz
 				double slope = (y0 - y1) / (x0 - x1);
 				double step = y1 / slope;
 				double limit = maxStep * stepFactors[iteration % 11];
-				step = YUv.eU2.fTB9(step, -limit, limit);
+				step = global::Shared.Numerics.NumberExtensions.Clamp(step, -limit, limit);
 				double next = x1 - step;
 				// Converged when the clamped step is below the accuracy; the point after that step
 				// is returned.
@@ -489,7 +489,7 @@ namespace cUz
 					return double.NaN;
 				}
 				double value = function(next);
-				if (YUv.eU2.YTBk(next) || YUv.eU2.YTBk(value))
+				if (global::Shared.Numerics.NumberExtensions.IsNaN(next) || global::Shared.Numerics.NumberExtensions.IsNaN(value))
 				{
 					return next;
 				}

@@ -29,7 +29,7 @@ namespace cd9
         /// Toolboxes are created before the dock panel is built, because the column building below
         /// reads the layout entries and places containers for them.
         /// </summary>
-        public ydE(d01.H05 initMainForm, hdw.Xdn initClient)
+        public ydE(global::MelsaVan.Models.Grid.GridTrackSizeList initMainForm, hdw.Xdn initClient)
         {
             this.toolboxes = new Dictionary<string, v7S.s7M>();
             this.commandKeyPressedHandlers = new global::Events.WeakEvent<Cvq.gv7>();

@@ -1,6 +1,6 @@
 namespace cf9
 {
-	public class OfE : d01.H05
+	public class OfE : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 
 		private Eff.wfO settingsToggle;

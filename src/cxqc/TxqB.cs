@@ -84,7 +84,7 @@ namespace cxqc
             // A corner is rounded for the fill only if its two adjacent sides share the same
             // visibility, and when they are visible the radius must reach the fill inset; a radius
             // under 1E-05 counts as no rounding.
-            this.roundedCorners = (!YUv.eU2.lTBJ(this.sWse(), 1E-05) ? new List<bool>
+            this.roundedCorners = (!global::Shared.Numerics.NumberExtensions.IsZero(this.sWse(), 1E-05) ? new List<bool>
             {
                 G2e.a2K.Yva0(cornerVisibility) && this.visibleSides[3] == this.visibleSides[0] && (coversFill || !this.visibleSides[3]),
                 G2e.a2K.avav(cornerVisibility) && this.visibleSides[0] == this.visibleSides[1] && (coversFill || !this.visibleSides[0]),
@@ -93,7 +93,7 @@ namespace cxqc
             } : TxqB.noCorners);
             // Border corners round only when both adjacent sides are visible and the radius
             // reaches the border inset, since an arc cannot join a hidden side.
-            this.roundedBorderCorners = ((coversBorder && !YUv.eU2.lTBJ(this.sWse(), 1E-05)) ? new List<bool>
+            this.roundedBorderCorners = ((coversBorder && !global::Shared.Numerics.NumberExtensions.IsZero(this.sWse(), 1E-05)) ? new List<bool>
             {
                 G2e.a2K.Yva0(cornerVisibility) && this.visibleSides[3] && this.visibleSides[0],
                 G2e.a2K.avav(cornerVisibility) && this.visibleSides[0] && this.visibleSides[1],

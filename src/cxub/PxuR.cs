@@ -138,7 +138,7 @@ namespace cxub
 
             // Scale is compared within a tolerance of 1e-05, so 1.000001 and 1.000009 count as the
             // same scale.
-            if (!YUv.eU2.MTBB(a.Scale, Scale, 1e-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsNear(a.Scale, Scale, 1e-05))
             {
                 return false;
             }

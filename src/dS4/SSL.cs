@@ -826,12 +826,12 @@ namespace dS4
                     for (int row = 0; row < typH.Rows; row++)
                     {
                         double height = heights[row];
-                        if (YUv.eU2.zTB8(offset, top, top + height / 2.0, true))
+                        if (global::Shared.Numerics.NumberExtensions.IsBetween(offset, top, top + height / 2.0, true))
                         {
                             result = row;
                             break;
                         }
-                        if (YUv.eU2.zTB8(offset, top + height / 2.0, top + height, true))
+                        if (global::Shared.Numerics.NumberExtensions.IsBetween(offset, top + height / 2.0, top + height, true))
                         {
                             result = row + 1;
                             break;
@@ -847,12 +847,12 @@ namespace dS4
                     for (int column = 0; column < typH.Columns; column++)
                     {
                         double width = widths[column];
-                        if (YUv.eU2.zTB8(offset, left, left + width / 2.0, true))
+                        if (global::Shared.Numerics.NumberExtensions.IsBetween(offset, left, left + width / 2.0, true))
                         {
                             result = column;
                             break;
                         }
-                        if (YUv.eU2.zTB8(offset, left + width / 2.0, left + width, true))
+                        if (global::Shared.Numerics.NumberExtensions.IsBetween(offset, left + width / 2.0, left + width, true))
                         {
                             result = column + 1;
                             break;
@@ -981,7 +981,7 @@ namespace dS4
                 }
             }
 
-            public override acV.LcP fCUt()
+            public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
             {
                 return new Table.ResizeCellsEdit(typH, null);
             }
@@ -1015,7 +1015,7 @@ namespace dS4
                     double height = typH.GetMinimumRowHeight(_Index);
                     // When the row is taller than its content minimum (beyond a 1E-05 tolerance),
                     // the row is shrunk to that minimum and the action counts as handled.
-                    if (!YUv.eU2.MTBB(height, Wgh.zgc.uT4I<double>(typH.RowHeights, _Index), 1E-05))
+                    if (!global::Shared.Numerics.NumberExtensions.IsNear(height, Wgh.zgc.uT4I<double>(typH.RowHeights, _Index), 1E-05))
                     {
                         using (Vyv9(true))
                         {

@@ -7,7 +7,7 @@ using HxxX;
 using hVv;
 using norratra;
 using LJz;
-using NHq;
+using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
 using nQS;
 using OTJ;
 using rvy;

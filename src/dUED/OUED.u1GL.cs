@@ -170,8 +170,8 @@ namespace dUED {
                 // Outside a forced pass, H16c alignments pass both values through jVu5, so
                 // ordinary layout and forced relayout can size differently.
                 if (!force && global::Quaratia.Platform.PlatformEnumExtensions.H16c(HorizontalAlignment)) {
-                    Width = tVuE.XVuG.jVu5(width, Width);
-                    RO9Q(tVuE.XVuG.jVu5(width, AO9o()));
+                    Width = global::Utilities.Numerics.NumericExtensions.Max(width, Width);
+                    RO9Q(global::Utilities.Numerics.NumericExtensions.Max(width, AO9o()));
                 } else {
                     Width = width;
                     RO9Q(width);
@@ -184,8 +184,8 @@ namespace dUED {
                 var contentHeight = content.yO9v() > 0 ? content.yO9v() : content.Height;
                 var height = contentHeight + Padding.Height + content.WO9s().Height;
                 if (!force && global::Quaratia.Platform.PlatformEnumExtensions.H16c(VerticalAlignment)) {
-                    Height = tVuE.XVuG.jVu5(height, Height);
-                    EO9n(tVuE.XVuG.jVu5(height, yO9v()));
+                    Height = global::Utilities.Numerics.NumericExtensions.Max(height, Height);
+                    EO9n(global::Utilities.Numerics.NumericExtensions.Max(height, yO9v()));
                 } else {
                     Height = height;
                     EO9n(height);

@@ -245,7 +245,7 @@ namespace dqhE
 
             if (method == LineSpacingMethod.Uniform)
             {
-                content.LineSpacing = tVuE.XVuG.HVKL(spacing);
+                content.LineSpacing = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(spacing);
             }
             content.HorizontalAlignment = wqsY.aqsB.Aq93(Layout.TextAlignment);
 
@@ -275,12 +275,12 @@ namespace dqhE
             var fontCollection = cqAG.NqA3.tqAn().KqLd(run.Family, run.Weight, run.Stretch, run.Style);
             layout.SetFontCollection(fontCollection, range);
             layout.SetFontFamilyName(run.Family, range);
-            layout.SetFontSize((float)tVuE.XVuG.dVKq(run.Size), range);
+            layout.SetFontSize((float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(run.Size), range);
             layout.SetFontWeight((FontWeight)run.Weight, range);
             layout.SetFontStyle(wqsY.aqsB.Rq9b(run.Style), range);
             layout.SetFontStretch((FontStretch)run.Stretch, range);
             layout.SetUnderline(wqsY.aqsB.Bqsd(run.Underline), range);
-            layout.SetCharacterSpacing(0f, (float)tVuE.XVuG.dVKq(run.CharacterSpacing), 0f, range);
+            layout.SetCharacterSpacing(0f, (float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(run.CharacterSpacing), 0f, range);
             layout.SetStrikethrough(wqsY.aqsB.Bqsd(run.Strikethrough), range);
 
             using (var effect = new eqhM.fqhA()) // allows for textLayout drawing effects that are strictly passive
@@ -312,7 +312,7 @@ namespace dqhE
             // Otherwise the previous line metrics stay as they were.
             if (nFIc() == Quaratia.Platform.RichTextServices.LineHeightOptions.Browser)
             {
-                extraHeight = QqB5.gqBP.dqB8(Layout, tVuE.XVuG.cVuv(content.LineSpacing, 1e-05), out VqBX.TqBW[] metrics);
+                extraHeight = QqB5.gqBP.dqB8(Layout, global::Utilities.Numerics.NumericExtensions.IsZero(content.LineSpacing, 1e-05), out VqBX.TqBW[] metrics);
                 NFIi(metrics);
             }
 
@@ -405,7 +405,7 @@ namespace dqhE
         {
             // Near-zero spacing means default DirectWrite spacing; uniform spacing is used
             // otherwise.
-            if (tVuE.XVuG.bVuf(lineSpacing, 0.0, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(lineSpacing, 0.0, 1e-05))
             {
                 textFormat.SetLineSpacing(LineSpacingMethod.Default, 0f, 0f);
             }
@@ -434,11 +434,11 @@ namespace dqhE
         private static TextFormat CreateTextFormat(e1af.C1aQ paragraph, U1an.D1av defaults)
         {
             // Converting formatting properties
-            TextFormat textFormat = new TextFormat(cqAG.NqA3.tqAn().DqLe(), defaults.Family, (FontWeight)defaults.Weight, wqsY.aqsB.Rq9b(defaults.Style), (FontStretch)defaults.Stretch, (float)tVuE.XVuG.dVKq(defaults.Size));
+            TextFormat textFormat = new TextFormat(cqAG.NqA3.tqAn().DqLe(), defaults.Family, (FontWeight)defaults.Weight, wqsY.aqsB.Rq9b(defaults.Style), (FontStretch)defaults.Stretch, (float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(defaults.Size));
 
-            if (!tVuE.XVuG.bVuf(paragraph.LineSpacing, 0.0, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(paragraph.LineSpacing, 0.0, 1e-05))
             {
-                double lineSpacing = tVuE.XVuG.dVKq(paragraph.LineSpacing);
+                double lineSpacing = global::Utilities.Numerics.NumericExtensions.PointsToPixels(paragraph.LineSpacing);
 
                 // This is the ratio of font size to line spacing. The check above ensures
                 // LineSpacing is not near zero.
@@ -788,7 +788,7 @@ namespace dqhE
                 double ratio;
 
                 // Zero line spacing gives ratio 1, which avoids dividing by zero.
-                if (tVuE.XVuG.cVuv(lineSpacing, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(lineSpacing, 1e-05))
                     ratio = 1;
                 else if (!float.IsNaN(fontSize))
                     ratio = fontSize / lineSpacing;
@@ -845,7 +845,7 @@ namespace dqhE
                 var textBaseline = Quaratia.Platform.Baseline.Normal;
                 // A near-zero offset means normal text. Otherwise the sign decides the baseline:
                 // negative is superscript, positive is subscript.
-                if (effect != null && !tVuE.XVuG.sVu0(effect.qqhT, 1e-05f))
+                if (effect != null && !global::Utilities.Numerics.NumericExtensions.IsZero(effect.qqhT, 1e-05f))
                 {
                     if (effect.qqhT < 0f)
                         textBaseline = Quaratia.Platform.Baseline.Superscript;

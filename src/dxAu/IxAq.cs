@@ -34,11 +34,11 @@ namespace dxAu {
         private static int ServerDaysRemaining() {
             System.Nullable<System.DateTime> serverExpiration = GetServerExpiration();
             System.DateTime date = serverExpiration.HasValue ? serverExpiration.GetValueOrDefault() : System.DateTime.UtcNow;
-            return (int)YUv.eU2.sTBg(YUv.eU2.CTBj(date, true), 0, System.MidpointRounding.AwayFromZero);
+            return (int)global::Shared.Numerics.NumberExtensions.Round(global::Shared.Numerics.NumberExtensions.DaysUntil(date, true), 0, System.MidpointRounding.AwayFromZero);
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static int LicenseDaysRemaining() {
-            return (int)YUv.eU2.sTBg(YUv.eU2.CTBj(Info.BmZ7(), true), 0, System.MidpointRounding.AwayFromZero);
+            return (int)global::Shared.Numerics.NumberExtensions.Round(global::Shared.Numerics.NumberExtensions.DaysUntil(Info.BmZ7(), true), 0, System.MidpointRounding.AwayFromZero);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static bool fmCY() {
@@ -154,10 +154,10 @@ namespace dxAu {
             if (!bmbB() && !G2e.a2K.Kvx7(ymb4())) {
                 double days = DaysUntilTrialEnd();
                 if (GetStatus() == (Quaratia.Platform.LicenseStatusMessage.Removed | Quaratia.Platform.LicenseStatusMessage.GracePeriod)) {
-                    AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)YUv.eU2.sTBg(days, 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
+                    AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)global::Shared.Numerics.NumberExtensions.Round(days, 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
                     return true;
                 }
-                if (YUv.eU2.zTB8(days, 0d, 10d, true)) {
+                if (global::Shared.Numerics.NumberExtensions.IsBetween(days, 0d, 10d, true)) {
                     AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(414848), (int)days, yV0.hVt.JT1n), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
                 }
                 return true;
@@ -168,7 +168,7 @@ namespace dxAu {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415730), Quaratia.Platform.Configuration.Configurations.ProductName(true, true), ServerDaysRemaining(), yV0.hVt.BT1Y);
             }
             else if (status == (Quaratia.Platform.LicenseStatusMessage.Removed | Quaratia.Platform.LicenseStatusMessage.GracePeriod)) {
-                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)YUv.eU2.sTBg(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y);
+                message = hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)global::Shared.Numerics.NumberExtensions.Round(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y);
             }
             else if (status == (Quaratia.Platform.LicenseStatusMessage.NeedsServerRefresh | Quaratia.Platform.LicenseStatusMessage.Warning)) {
                 message = hVv.VV2.IT1i(wxDc.FxDB.bJku(415144), 31, LicenseDaysRemaining());
@@ -224,7 +224,7 @@ namespace dxAu {
             System.Nullable<System.DateTime> serverExpiration = GetServerExpiration();
             if (Quaratia.Platform.Configuration.Extensions.Subscription(Info.FmZ2())) {
                 if (serverExpiration.HasValue) {
-                    double serverDays = YUv.eU2.CTBj(serverExpiration.Value, true);
+                    double serverDays = global::Shared.Numerics.NumberExtensions.DaysUntil(serverExpiration.Value, true);
                     double graceDays = serverDays - 6d;
                     if (serverDays > 0d) {
                         if (graceDays < -1d) {
@@ -238,7 +238,7 @@ namespace dxAu {
                         return Quaratia.Platform.LicenseStatusMessage.Expired;
                     }
                 }
-                double licenseDays = YUv.eU2.CTBj(Info.BmZ7(), true);
+                double licenseDays = global::Shared.Numerics.NumberExtensions.DaysUntil(Info.BmZ7(), true);
                 if (licenseDays > 0d && licenseDays < 5d) {
                     return Quaratia.Platform.LicenseStatusMessage.NeedsServerRefresh | Quaratia.Platform.LicenseStatusMessage.Warning;
                 }
@@ -287,7 +287,7 @@ namespace dxAu {
 
                 case Quaratia.Platform.LicenseStatusMessage.Trial:
                 case Quaratia.Platform.LicenseStatusMessage.TrialExpired | Quaratia.Platform.LicenseStatusMessage.Warning:
-                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(416384), (int)YUv.eU2.sTBg(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero));
+                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(416384), (int)global::Shared.Numerics.NumberExtensions.Round(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero));
                     showBuyButton = true;
                     showNotice = true;
                     isWarning = true;
@@ -308,7 +308,7 @@ namespace dxAu {
                     return status;
 
                 case Quaratia.Platform.LicenseStatusMessage.Removed | Quaratia.Platform.LicenseStatusMessage.GracePeriod:
-                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417158), (int)YUv.eU2.sTBg(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero));
+                    message = hVv.VV2.IT1i(wxDc.FxDB.bJku(417158), (int)global::Shared.Numerics.NumberExtensions.Round(DaysUntilTrialEnd(), 0, System.MidpointRounding.AwayFromZero));
                     showNotice = true;
                     showRenewButton = true;
                     isWarning = true;

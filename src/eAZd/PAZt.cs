@@ -17,7 +17,7 @@ using KAvz;
 using NA5v;
 using OOzw;
 using pA5n = global::Geometry.Rect;
-using tVuE;
+using Utilities.Numerics;
 using VABn;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -46,12 +46,12 @@ namespace eAZd
 				gfx.jFgP(b);
 			}
 
-			if (!c.NVua())
+			if (!c.IsNaN())
 			{
 				gfx.SetOpacity(c);
 			}
 
-			if (!d.NVua())
+			if (!d.IsNaN())
 			{
 				gfx.gFgR(d);
 			}
@@ -194,7 +194,7 @@ namespace eAZd
 				j = IntersectLines(n, o, s, t);
 			}
 
-			if (tVuE.XVuG.cVuv(((GA5f)a).Rotation, 0.00001))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(((GA5f)a).Rotation, 0.00001))
 			{
 				c = i;
 				d = j;
@@ -724,15 +724,15 @@ namespace eAZd
 			// b=256, and the width becomes 4*256/100, about 10.24, kept at least at d.
 			if (a.Width < c)
 			{
-				double f = tVuE.XVuG.vVu8(a.Height * c / a.Width, b);
-				a.Width  = tVuE.XVuG.jVu5(a.Width * f / a.Height, d);
+				double f = global::Utilities.Numerics.NumericExtensions.Min(a.Height * c / a.Width, b);
+				a.Width  = global::Utilities.Numerics.NumericExtensions.Max(a.Width * f / a.Height, d);
 				a.Height = f;
 			}
 
 			if (a.Height < c)
 			{
-				double g = tVuE.XVuG.vVu8(a.Width * c / a.Height, b);
-				a.Height = tVuE.XVuG.jVu5(a.Height * g / a.Width, e);
+				double g = global::Utilities.Numerics.NumericExtensions.Min(a.Width * c / a.Height, b);
+				a.Height = global::Utilities.Numerics.NumericExtensions.Max(a.Height * g / a.Width, e);
 				a.Width  = g;
 			}
 
@@ -1194,7 +1194,7 @@ namespace eAZd
             f = e.Width;
             g = e.Height;
 
-            h = new pA5n( 0, 0, System.Math.Max( tVuE.XVuG.gVKy( 300, f ), f ), System.Math.Max( tVuE.XVuG.gVKy( 300, g ), g ) );
+            h = new pA5n( 0, 0, System.Math.Max( global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple( 300, f ), f ), System.Math.Max( global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple( 300, g ), g ) );
             if ( a.EAyC().Value == Quaratia.Platform.ImageRepeat.RepeatX )
             {
                 h.Height = g;
@@ -1444,12 +1444,12 @@ namespace eAZd
 
             if ( f == Quaratia.Platform.ImageRepeat.RepeatX || f == Quaratia.Platform.ImageRepeat.Repeat )
             {
-                e.X = tVuE.XVuG.gVKy( j.X, h );
+                e.X = global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple( j.X, h );
             }
 
             if ( f == Quaratia.Platform.ImageRepeat.RepeatY || f == Quaratia.Platform.ImageRepeat.Repeat )
             {
-                e.Y = tVuE.XVuG.gVKy( j.Y, i );
+                e.Y = global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple( j.Y, i );
             }
 
             var k = dAPE.Zero;
@@ -1529,7 +1529,7 @@ namespace eAZd
             double f;
             double g;
 
-            if ( !c.cVuv( 0.00001 ) )
+            if ( !c.IsZero( 0.00001 ) )
             {
                 e = new dAPE( a.X - b.X, a.Y - b.Y );
                 f = e.X*d - e.Y*c;
@@ -1538,7 +1538,7 @@ namespace eAZd
             }
 
 
-            if ( !d.yVun( 0.00001 ) )
+            if ( !d.IsOne( 0.00001 ) )
             {
                 e = new dAPE( a.X - b.X, a.Y - b.Y );
                 f = e.X*d - e.Y*c;
@@ -1561,13 +1561,13 @@ namespace eAZd
 		/// </summary>
 		public static dAPE FASn( this dAPE a, dAPE b, double c )
         {
-	        if ( c.cVuv( 0.00001 ) )
+	        if ( c.IsZero( 0.00001 ) )
 	        {
 		        return a;
 	        }
 
 
-	        var e = tVuE.XVuG.wVuw( c );
+	        var e = global::Utilities.Numerics.NumericExtensions.ToRadians( c );
 	        var f = Math.Sin( e );
 	        var g = Math.Cos( e );
 	        return a.zASv( b, f, g );
@@ -1632,7 +1632,7 @@ namespace eAZd
             h = (NA5v.GA5f) i;
 
             // Pixel snapping is only applied to rotated shapes when f is set.
-            if ( f && !tVuE.XVuG.cVuv( ( (NA5v.GA5f) b ).Rotation, 0.00001 ) )
+            if ( f && !global::Utilities.Numerics.NumericExtensions.IsZero( ( (NA5v.GA5f) b ).Rotation, 0.00001 ) )
             {
                 h = EASZ( 0, e, new FA45.EA4P( i, ( (NA5v.GA5f) b ).jFcO(), ( (NA5v.GA5f) b ).DFcU() ), Quaratia.Platform.Shape.Rectangle );
             }
@@ -1679,11 +1679,11 @@ namespace eAZd
                 e = ( (NA5v.GA5f) c ).mFcV();
                 e = new pA5n( e.Location, ( (NA5v.GA5f) c ).Size + new global::Geometry.Size2D( 1, 0 ) );
             }
-            else if ( tVuE.XVuG.RVuZ(a) )
+            else if ( global::Utilities.Numerics.NumericExtensions.IsEven(a) )
             {
 	            e = new pA5n( ( (NA5v.GA5f) c ).Location, ((GA5f)c).Size + 1d );
             }
-            else if ( tVuE.XVuG.zVuS(a) )
+            else if ( global::Utilities.Numerics.NumericExtensions.IsOdd(a) )
             {
 	            e = new pA5n( ( (NA5v.GA5f) c ).Location + 0.5, ((GA5f)c).Size );
             }
@@ -1701,13 +1701,13 @@ namespace eAZd
             bool l;
             bool n;
 
-            f = tVuE.XVuG.vVud( ( (NA5v.GA5f) c ).Rotation );
-            g = tVuE.XVuG.fVuo( ( (NA5v.GA5f) c ).Rotation );
+            f = global::Utilities.Numerics.NumericExtensions.Is90Degrees( ( (NA5v.GA5f) c ).Rotation );
+            g = global::Utilities.Numerics.NumericExtensions.Is270Degrees( ( (NA5v.GA5f) c ).Rotation );
             h = f || g;
-            i = tVuE.XVuG.RVuZ( ( (NA5v.GA5f) c ).Width );
-            j = tVuE.XVuG.zVuS( ( (NA5v.GA5f) c ).Width );
-            k = tVuE.XVuG.RVuZ( ( (NA5v.GA5f) c ).Height );
-            l = tVuE.XVuG.zVuS( ( (NA5v.GA5f) c ).Height );
+            i = global::Utilities.Numerics.NumericExtensions.IsEven( ( (NA5v.GA5f) c ).Width );
+            j = global::Utilities.Numerics.NumericExtensions.IsOdd( ( (NA5v.GA5f) c ).Width );
+            k = global::Utilities.Numerics.NumericExtensions.IsEven( ( (NA5v.GA5f) c ).Height );
+            l = global::Utilities.Numerics.NumericExtensions.IsOdd( ( (NA5v.GA5f) c ).Height );
             // n is true when width and height differ in the RVuZ/zVuS classification, so one side
             // needs half-pixel alignment and the other does not.
             n = ( i && l ) || ( j && k );

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using fAJO;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using Quaratia.Platform;
 
@@ -31,7 +31,7 @@ namespace eAbX
                 if (startHeadLength > 0.0001)
                 {
                     double headPosition = PositionFromStart(startHeadLength, out int headIndex);
-                    if (XVuG.NVua(headPosition))
+                    if (NumericExtensions.IsNaN(headPosition))
                     {
                         // The head is longer than the path, so the point is set to dAPE.NaN and
                         // the YA5F check below then skips drawing this end.
@@ -58,13 +58,13 @@ namespace eAbX
                         // Circle centre distance grows with RAiZ, e.g. RAiZ 2 gives 5 + 3.6 = 8.6
                         // along the path.
                         double circlePosition = PositionFromStart(5d + 1.8 * RAiZ, out int circleIndex);
-                        if (!XVuG.NVua(circlePosition))
+                        if (!NumericExtensions.IsNaN(circlePosition))
                         {
                             // Segments before the circle position are whole; the piece of the cut
                             // segment is added unless the position sits at its very start, where
                             // it would have zero length.
                             List<CAed.aAet> circleLines = NAbl.GetRange(0, circleIndex);
-                            if (!XVuG.bVuf(circlePosition, 0d, 1e-05))
+                            if (!NumericExtensions.IsNear(circlePosition, 0d, 1e-05))
                             {
                                 circleLines.Add(Enumerable.First(NAbl[circleIndex].bA0q(circlePosition, dAPE.NaN, 0.5)));
                             }
@@ -76,12 +76,12 @@ namespace eAbX
                     }
 
                     double startTrim = iAij(rAiS.rMdT);
-                    if (!XVuG.bVuf(startTrim, 0d, 1e-05))
+                    if (!NumericExtensions.IsNear(startTrim, 0d, 1e-05))
                     {
                         double trimPosition = PositionFromStart(startTrim, out int trimIndex);
                         // The path is shorter than the trim, so the whole line is covered by the
                         // head and nothing is left to draw.
-                        if (XVuG.NVua(trimPosition))
+                        if (NumericExtensions.IsNaN(trimPosition))
                         {
                             startLines = new List<CAed.aAet>();
                         }
@@ -100,7 +100,7 @@ namespace eAbX
                     if (startMark != ArrowStyle.None)
                     {
                         double markPosition = PositionFromStart(HAiF.DAiL.SAii(rAiS.rMdT, RAiZ), out int markIndex);
-                        if (!XVuG.NVua(markPosition))
+                        if (!NumericExtensions.IsNaN(markPosition))
                         {
                             CAed.aAet markLine = NAbl[markIndex];
                             dAPE markTangent = markLine.iFNH(markPosition);
@@ -136,7 +136,7 @@ namespace eAbX
             if (endHeadLength > 0.0001)
             {
                 double headPosition = PositionFromEnd(endHeadLength, out int headIndex);
-                if (XVuG.NVua(headPosition))
+                if (NumericExtensions.IsNaN(headPosition))
                 {
                     endPoint = dAPE.NaN;
                 }
@@ -158,12 +158,12 @@ namespace eAbX
             if (rAiS.nMdj == ArrowStyle.CrowHollowCircle || rAiS.nMdj == ArrowStyle.CrossBarHollowCircle)
             {
                 double circlePosition = PositionFromEnd(5d + 1.8 * RAiZ, out int circleIndex);
-                if (!XVuG.NVua(circlePosition))
+                if (!NumericExtensions.IsNaN(circlePosition))
                 {
                     List<CAed.aAet> circleLines = new List<CAed.aAet>();
                     // A position at 1 on the cut segment would leave an empty piece, so only the
                     // following segments are used.
-                    if (!XVuG.bVuf(circlePosition, 1d, 1e-05))
+                    if (!NumericExtensions.IsNear(circlePosition, 1d, 1e-05))
                     {
                         circleLines.Add(Enumerable.Last(IAba[circleIndex].bA0q(circlePosition, dAPE.NaN, 0.5)));
                     }
@@ -179,11 +179,11 @@ namespace eAbX
             }
 
             double endTrim = iAij(rAiS.nMdj);
-            if (!XVuG.bVuf(endTrim, 0d, 1e-05))
+            if (!NumericExtensions.IsNear(endTrim, 0d, 1e-05))
             {
                 double trimPosition = PositionFromEnd(endTrim, out int trimIndex);
                 // Same as the start side: a trim longer than the path leaves an empty path.
-                if (XVuG.NVua(trimPosition))
+                if (NumericExtensions.IsNaN(trimPosition))
                 {
                     endLines = new List<CAed.aAet>();
                 }
@@ -200,7 +200,7 @@ namespace eAbX
             if (endMark != ArrowStyle.None)
             {
                 double markPosition = PositionFromEnd(HAiF.DAiL.SAii(rAiS.nMdj, RAiZ), out int markIndex);
-                if (!XVuG.NVua(markPosition))
+                if (!NumericExtensions.IsNaN(markPosition))
                 {
                     CAed.aAet markLine = IAba[markIndex];
                     dAPE markTangent = markLine.iFNH(markPosition);
@@ -244,7 +244,7 @@ namespace eAbX
             foreach (CAed.aAet line in NAbl)
             {
                 double position = HAiF.DAiL.LAie(line, distance, out double lineLength);
-                if (!XVuG.NVua(position))
+                if (!NumericExtensions.IsNaN(position))
                 {
                     return position;
                 }
@@ -266,7 +266,7 @@ namespace eAbX
             for (int i = lastIndex; i >= 0; i--)
             {
                 double position = IAba[i].oA09(distance, out double lineLength);
-                if (!XVuG.NVua(position))
+                if (!NumericExtensions.IsNaN(position))
                 {
                     return position;
                 }

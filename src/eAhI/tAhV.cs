@@ -9,7 +9,7 @@ using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using cAUL;
 using eVaz;
 using pVaY;
-using tVuE;
+using Utilities.Numerics;
 
 namespace eAhI {
   public partial class tAhV : ICloneable {
@@ -517,7 +517,7 @@ namespace eAhI {
     }
 
     public static int RAhi(int weight) {
-      return XVuG.SVK1(weight, 50);
+      return NumericExtensions.RoundDownToMultiple(weight, 50);
     }
 
     public tAhV FAhB() {
@@ -528,7 +528,7 @@ namespace eAhI {
         return this;
       // Returns this same object when the weight is already a rounded value, and a copy otherwise.
       tAhV copy = IAhd();
-      copy.Weight = this.Weight == 250 && this.Family == "Open Sans" ? 100 : XVuG.TVKN(rounded, 100, 900);
+      copy.Weight = this.Weight == 250 && this.Family == "Open Sans" ? 100 : NumericExtensions.Clamp(rounded, 100, 900);
       return copy;
     }
 

@@ -270,7 +270,7 @@ namespace eI6b
                 return rect;
 
             // A margin within 1E-05 of zero is treated as zero and no margin is added.
-            if (tVuE.XVuG.cVuv(margin, 1E-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(margin, 1E-05))
                 return PAZt.zAZk(rect, anchorRect, true);
 
             return PAZt.zAZk(rect, anchorRect + margin, true);

@@ -90,13 +90,13 @@ namespace eI6b
                 path = (NA5v.GA5f)new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, graphic.Size);
             }
 
-            if (XA19.eA1s.eA1T(graphic.SOJo()) && graphic.SOJo().Value is qAkw.xAkE fill && !tVuE.XVuG.NVua(fill.uAkQ()))
+            if (XA19.eA1s.eA1T(graphic.SOJo()) && graphic.SOJo().Value is qAkw.xAkE fill && !global::Utilities.Numerics.NumericExtensions.IsNaN(fill.uAkQ()))
             {
                 fill.DAkm(path);
                 graphic.Fill = fill;
             }
 
-            if (XA19.eA1s.eA1T(graphic.rOJf()) && graphic.rOJf().Value is qAkw.xAkE borderFill && !tVuE.XVuG.NVua(borderFill.uAkQ()))
+            if (XA19.eA1s.eA1T(graphic.rOJf()) && graphic.rOJf().Value is qAkw.xAkE borderFill && !global::Utilities.Numerics.NumericExtensions.IsNaN(borderFill.uAkQ()))
             {
                 borderFill.DAkm(path);
                 graphic.BorderFill = borderFill;

@@ -26,7 +26,7 @@ using nu2n;
 using qAoa;
 using SMtk;
 using tA1v;
-using tVuE;
+using Utilities.Numerics;
 using wORE;
 using XA19;
 using YOrl;

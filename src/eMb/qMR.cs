@@ -136,12 +136,12 @@ namespace eMb
             // lowest stop at or below zero and a highest at or above one are treated as ends,
             // within 0.00001.
             if (((lowest.umAQ() < 0) 
-                        || YUv.eU2.lTBJ(lowest.umAQ(), 0.00001)))
+                        || global::Shared.Numerics.NumberExtensions.IsZero(lowest.umAQ(), 0.00001)))
             {
                 stops.Remove(lowest);
             }
             if (((highest.umAQ() > 1) 
-                        || YUv.eU2.xTBu(highest.umAQ(), 0.00001)))
+                        || global::Shared.Numerics.NumberExtensions.IsOne(highest.umAQ(), 0.00001)))
             {
                 stops.Remove(highest);
             }
@@ -264,7 +264,7 @@ namespace eMb
                 {
                     fill.KmAB(new QxQ9.WxQE(1, nxAg.NxAU.Black));
                 }
-                else if (!YUv.eU2.xTBu(endStop.umAQ(), 0.00001) && endStop.umAQ() < 1)
+                else if (!global::Shared.Numerics.NumberExtensions.IsOne(endStop.umAQ(), 0.00001) && endStop.umAQ() < 1)
                 {
                     endStop.QmAG(1);
                 }
@@ -274,7 +274,7 @@ namespace eMb
                 {
                     fill.KmAB(new QxQ9.WxQE(0, nxAg.NxAU.gmHA()));
                 }
-                else if (!YUv.eU2.xTBu(startStop.umAQ(), 0.00001) && startStop.umAQ() < 1)
+                else if (!global::Shared.Numerics.NumberExtensions.IsOne(startStop.umAQ(), 0.00001) && startStop.umAQ() < 1)
                 {
                     startStop.QmAG(0);
                 }
@@ -406,7 +406,7 @@ namespace eMb
                     // check on ratio) the last good ratio keeps the ellipse shape while dragging
                     // Axis1.
                     double ratio = (this.Xyyu.Height / this.Xyyu.Width);
-                    if (YUv.eU2.YTBk(ratio))
+                    if (global::Shared.Numerics.NumberExtensions.IsNaN(ratio))
                     {
                         ratio = this.aspectRatio;
                     }
@@ -543,7 +543,7 @@ namespace eMb
         /// </summary>
         private void NormalizeRadialAxes()
         {
-            global::Geometry.AffineTransform transform = this.xyyB.GetToWindow();
+            global::Geometry.AffineTransform transform = this.xyyB.RChr();
             Jx7p.ThreePointGradient fill = this.Fill as Jx7p.ThreePointGradient;
             global::Geometry.Vector2D center = (transform * fill.Center);
             global::Geometry.Vector2D axis1 = (transform * fill.ImAi());
@@ -563,7 +563,7 @@ namespace eMb
 
         public void NyM8(out global::Geometry.Vector2D center, out global::Geometry.Vector2D axis1)
         {
-            global::Geometry.AffineTransform transform = this.xyyB.GetToWindow();
+            global::Geometry.AffineTransform transform = this.xyyB.RChr();
             center = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Center));
             axis1 = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis1));
         }
@@ -587,7 +587,7 @@ namespace eMb
             this.NyM8(out center, out axis1);
             hxAP.LineSegment line = new hxAP.LineSegment(axis1, center);
             line.Point = point;
-            double fraction = YUv.eU2.fTB9(line.GetProjectionParameter(), 0, 1);
+            double fraction = global::Shared.Numerics.NumberExtensions.Clamp(line.GetProjectionParameter(), 0, 1);
             return (1 - fraction);
         }
 

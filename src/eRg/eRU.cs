@@ -8,7 +8,7 @@ namespace eRg
 	/// </summary>
 	public class eRU : H4h.k4c
     {
-        protected d01.H05 TMgW;
+        protected global::MelsaVan.Models.Grid.GridTrackSizeList TMgW;
         protected V0H.TextLabel vMgB;
         private KLX.nLp searchBox;
         public Wej.keC OMgu;
@@ -18,7 +18,7 @@ namespace eRg
 
         private void InitializeComponents()
         {
-            TMgW = new d01.H05();
+            TMgW = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             TMgW.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             TMgW.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
             V0H.TextLabel temp6Label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

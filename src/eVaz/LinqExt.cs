@@ -300,7 +300,7 @@ namespace eVaz
         public static bool IsValidIndex (this object source,int index)
         {
             // LastIndex is Count minus one, so an empty source gives -1 and no index is valid.
-            return tVuE.XVuG.TVKr (index,0,LastIndex (source),true) ;
+            return global::Utilities.Numerics.NumericExtensions.IsBetween (index,0,LastIndex (source),true) ;
         }
 
         public static int LastIndex (this object source)

@@ -154,7 +154,7 @@ namespace eXO
             // newIndex is applied after the removal, so it counts positions in the shortened list.
             // No notifications are raised.
             items.RemoveAt (oldIndex);
-            items.Insert (YUv.eU2.HTBH (newIndex, 0, Count), item);
+            items.Insert (global::Shared.Numerics.NumberExtensions.Clamp (newIndex, 0, Count), item);
         }
 
         /// <summary>

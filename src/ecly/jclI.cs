@@ -13,7 +13,7 @@ using NA5v;
 using pIyO;
 using q1JU;
 using pA5n = global::Geometry.Rect;
-using tVuE;
+using Utilities.Numerics;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
@@ -183,7 +183,7 @@ namespace ecly
             double zoom = Editor.Diagram.gIR3();
             // A zoom near zero would make the factor blow up, so the rectangle is returned
             // unchanged.
-            if (XVuG.yVun(zoom, 1e-05))
+            if (NumericExtensions.IsOne(zoom, 1e-05))
             {
                 return rect;
             }

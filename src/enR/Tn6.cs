@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Eff;
 using Gfl;
 using Qf6;
-using d01;
+using global::MelsaVan.Models.Grid;
 using x0g;
 using GnV;
 
@@ -18,7 +18,7 @@ namespace enR
         private readonly wfO mainButton = new wfO();
         private readonly wfO dropDownButton = new ffr();
         protected readonly QfZ dsZn = new QfZ();
-        private readonly H05 buttonLayout = new H05();
+        private readonly GridTrackSizeList buttonLayout = new GridTrackSizeList();
         public Tn6()
         {
             // The first column takes the remaining width and the second has a fixed width of 26.

@@ -66,11 +66,11 @@ namespace exQj
         /// </summary>
         public static global::Geometry.Vector2D Rotate(global::Geometry.Vector2D point, double angle)
         {
-            if (YUv.eU2.lTBJ(angle, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(angle, 1e-05))
             {
                 return point;
             }
-            double radians = YUv.eU2.yTBy(angle);
+            double radians = global::Shared.Numerics.NumberExtensions.ToRadians(angle);
             double sine = Math.Sin(radians);
             double cosine = Math.Cos(radians);
             return new global::Geometry.Vector2D(point.X * cosine - point.Y * sine, point.X * sine + point.Y * cosine);
@@ -169,8 +169,8 @@ namespace exQj
         /// </summary>
         public static global::Geometry.Vector2D Imrt(nxqb.IPointQuad shape, double u, double v)
         {
-            global::Geometry.Vector2D top = hmr4(shape.GetTopLeft(), shape.GetTopRight(), u);
-            global::Geometry.Vector2D bottom = hmr4(shape.GetBottomLeft(), shape.GetBottomRight(), u);
+            global::Geometry.Vector2D top = hmr4(shape.wChI(), shape.dCh9(), u);
+            global::Geometry.Vector2D bottom = hmr4(shape.LChf(), shape.QChL(), u);
             return hmr4(top, bottom, v);
         }
 

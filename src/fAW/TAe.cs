@@ -1,5 +1,5 @@
 namespace fAW {
-	public abstract class TAe<TSplitter> : d01.H05 where TSplitter: UAM.sAi{
+	public abstract class TAe<TSplitter> : global::MelsaVan.Models.Grid.GridTrackSizeList where TSplitter: UAM.sAi{
 		/// <summary>
 		/// Вертикальное поле или горизонтальное?
 		/// </summary>

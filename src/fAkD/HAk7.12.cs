@@ -5,7 +5,7 @@ using eVaz;
 using Quaratia.Platform.Drawing;
 using IAJY;
 using iA8Z;
-using tVuE;
+using Utilities.Numerics;
 using CAed;
 using nA0X;
 using zAia;
@@ -372,7 +372,7 @@ namespace fAkD
 					return false;
 				}
 				// A PADR between 1e-5 and 0.9 is always rejected.
-				if (!XVuG.yVun(x.PADR, 0.00001))
+				if (!NumericExtensions.IsOne(x.PADR, 0.00001))
 				{
 					if (x.PADR > 0.9)
 					{

@@ -7,7 +7,7 @@ using oAJZ;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using tVuE;
+using Utilities.Numerics;
 using UMq8;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using eAZd;
@@ -26,7 +26,7 @@ namespace fAkD
 			// With b given, the threshold shrinks as b grows, so b = 4 gives 0.025; with b NaN it
 			// stays 0.1.
 			double closenessThreshold = 0.1;
-			if (!XVuG.NVua(b))
+			if (!NumericExtensions.IsNaN(b))
 			{
 				closenessThreshold /= b;
 			}
@@ -126,7 +126,7 @@ namespace fAkD
 						// An arc whose XA2x fails EA5q or whose eA2g or xA2N is NaN is replaced by
 						// an XAJd between the same two points. The links and the YAJV id carry
 						// over, so later lookups by id still match.
-						if (arc.XA2x.IsZero || XVuG.NVua(arc.eA2g) || XVuG.NVua(arc.xA2N))
+						if (arc.XA2x.IsZero || NumericExtensions.IsNaN(arc.eA2g) || NumericExtensions.IsNaN(arc.xA2N))
 						{
 							curves[i] = (TCurve)(nA8X)new XAJd(arc.mAJg, arc.SAJr);
 							curves[i].Link(arc.tA82());
@@ -314,7 +314,7 @@ namespace fAkD
 							// Points within 1e-05 of the previous position get segment index -1
 							// and cause no split, so coincident points share no piece between
 							// them.
-							if (!XVuG.bVuf(position, lastPosition, 1e-05))
+							if (!NumericExtensions.IsNear(position, lastPosition, 1e-05))
 							{
 								segmentIndexes[pointIndex] = segmentCount;
 								splitPositions.Add(position);
@@ -385,7 +385,7 @@ namespace fAkD
 					HAk7 endPoint = endPoints[curve];
 					// A last split at position 1 leaves no piece after the final point, so it gets
 					// no exit piece.
-					if (splitPositions.Any() && XVuG.yVun(splitPositions.Last(), 1e-05))
+					if (splitPositions.Any() && NumericExtensions.IsOne(splitPositions.Last(), 1e-05))
 					{
 						current.DADC[ExitDirection.Shape1Higher] = null;
 						current.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;

@@ -5,7 +5,7 @@ using eVaz;
 using iA8Z;
 using LVaf;
 using MV8j;
-using tVuE;
+using Utilities.Numerics;
 using UMq8;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
@@ -151,7 +151,7 @@ namespace fAkD
       int secondIndex = ((HAk7) second).lAD5.YAJV;
       if (firstIndex == secondIndex && ((HAk7) second).TADP.YAJV != ((HAk7) first).TADP.YAJV)
         secondIndex = ((HAk7) second).TADP.YAJV;
-      XVuG.nVKT(firstIndex, secondIndex, out closure.minCross, out closure.maxCross);
+      NumericExtensions.Order(firstIndex, secondIndex, out closure.minCross, out closure.maxCross);
       return mVap.AV7e<IAJY.aAJB[]>(overlaps, new gVah<IAJY.aAJB[], bool>(closure.nej));
     }
 
@@ -270,9 +270,9 @@ namespace fAkD
       object[] points = (object[]) target;
       IAJY.aAJB first = (IAJY.aAJB) points[0];
       IAJY.aAJB second = (IAJY.aAJB) points[1];
-      if (XVuG.cVuv(first.AAJw, 1E-05) && XVuG.yVun(second.AAJw, 1E-05))
+      if (NumericExtensions.IsZero(first.AAJw, 1E-05) && NumericExtensions.IsOne(second.AAJw, 1E-05))
         return true;
-      return XVuG.cVuv(second.AAJw, 1E-05) && XVuG.yVun(first.AAJw, 1E-05);
+      return NumericExtensions.IsZero(second.AAJw, 1E-05) && NumericExtensions.IsOne(first.AAJw, 1E-05);
     }
 
     /// <summary>
@@ -365,25 +365,25 @@ namespace fAkD
         bool atCurve2Joint = false;
         // A parameter near 0, or below 0.1 at the curve's own end point, counts as a joint; the
         // tangents on both sides then come from this curve and the one before it.
-        if (XVuG.cVuv(intersection.PADR, 1E-05) || intersection.GADJ == intersection.TADP.mAJg && intersection.PADR < 0.1)
+        if (NumericExtensions.IsZero(intersection.PADR, 1E-05) || intersection.GADJ == intersection.TADP.mAJg && intersection.PADR < 0.1)
         {
           atCurve1Joint = true;
           curve1Higher = intersection.TADP.iFNH(0.0);
           curve1Lower = -intersection.TADP.lA84().iFNH(1.0);
         }
-        else if (XVuG.yVun(intersection.PADR, 1E-05) || intersection.GADJ == intersection.TADP.SAJr && intersection.PADR > 0.9)
+        else if (NumericExtensions.IsOne(intersection.PADR, 1E-05) || intersection.GADJ == intersection.TADP.SAJr && intersection.PADR > 0.9)
         {
           atCurve1Joint = true;
           curve1Lower = -intersection.TADP.iFNH(1.0);
           curve1Higher = intersection.TADP.tA82().iFNH(0.0);
         }
-        if (XVuG.cVuv(intersection.tAD6, 1E-05) || intersection.GADJ == intersection.lAD5.mAJg && intersection.tAD6 < 0.1)
+        if (NumericExtensions.IsZero(intersection.tAD6, 1E-05) || intersection.GADJ == intersection.lAD5.mAJg && intersection.tAD6 < 0.1)
         {
           atCurve2Joint = true;
           curve2Higher = intersection.lAD5.iFNH(0.0);
           curve2Lower = -intersection.lAD5.lA84().iFNH(1.0);
         }
-        else if (XVuG.yVun(intersection.tAD6, 1E-05) || intersection.GADJ == intersection.lAD5.SAJr && intersection.tAD6 > 0.9)
+        else if (NumericExtensions.IsOne(intersection.tAD6, 1E-05) || intersection.GADJ == intersection.lAD5.SAJr && intersection.tAD6 > 0.9)
         {
           atCurve2Joint = true;
           curve2Lower = -intersection.lAD5.iFNH(1.0);
@@ -396,7 +396,7 @@ namespace fAkD
           double higherCross = tangent ^ curve1Higher;
           // When both tangents lie on the same side of the other curve, the outline only touches
           // there and does not cross, so the crossing and its twin are dropped.
-          if (lowerCross > 0.0 == higherCross > 0.0 && XVuG.cVuv(lowerCross, 1E-05) == XVuG.cVuv(higherCross, 1E-05))
+          if (lowerCross > 0.0 == higherCross > 0.0 && NumericExtensions.IsZero(lowerCross, 1E-05) == NumericExtensions.IsZero(higherCross, 1E-05))
           {
             rejected.Add(intersection);
             rejected.Add(intersection.eADa);
@@ -407,7 +407,7 @@ namespace fAkD
           dAPE tangent = intersection.TADP.iFNH(intersection.PADR);
           double lowerCross = tangent ^ curve2Lower;
           double higherCross = tangent ^ curve2Higher;
-          if (lowerCross > 0.0 == higherCross > 0.0 && XVuG.cVuv(lowerCross, 1E-05) == XVuG.cVuv(higherCross, 1E-05))
+          if (lowerCross > 0.0 == higherCross > 0.0 && NumericExtensions.IsZero(lowerCross, 1E-05) == NumericExtensions.IsZero(higherCross, 1E-05))
           {
             rejected.Add(intersection);
             rejected.Add(intersection.eADa);
@@ -466,7 +466,7 @@ namespace fAkD
         for (int index2 = index1 + 1; index2 < result.Count; ++index2)
         {
           // Crossings flagged wADl, the merged backward copies, are never treated as coincident.
-          if (result[index1].TADP == result[index2].TADP && XVuG.bVuf(result[index1].PADR, result[index2].PADR, 1E-05) && result[index1].lAD5 == result[index2].lAD5 && XVuG.bVuf(result[index1].tAD6, result[index2].tAD6, 1E-05) && result[index1].GADJ == result[index2].GADJ && !result[index1].wADl && !result[index2].wADl)
+          if (result[index1].TADP == result[index2].TADP && NumericExtensions.IsNear(result[index1].PADR, result[index2].PADR, 1E-05) && result[index1].lAD5 == result[index2].lAD5 && NumericExtensions.IsNear(result[index1].tAD6, result[index2].tAD6, 1E-05) && result[index1].GADJ == result[index2].GADJ && !result[index1].wADl && !result[index2].wADl)
           {
             coincident.Add(result[index2]);
             coincident.Add(result[index2].eADa);

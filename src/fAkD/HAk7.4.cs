@@ -15,7 +15,7 @@ namespace fAkD
 			{
 				HAk7.bqt t = new HAk7.bqt();
 				t.cross1 = v;
-				if (tVuE.XVuG.cVuv(v.PADR, 1E-05) || v.GADJ == v.TADP.mAJg && v.PADR < 0.1)
+				if (global::Utilities.Numerics.NumericExtensions.IsZero(v.PADR, 1E-05) || v.GADJ == v.TADP.mAJg && v.PADR < 0.1)
 				{
 					HAk7.bqu u = new HAk7.bqu();
 					u.ney = t;
@@ -57,7 +57,7 @@ namespace fAkD
 			{
 				// A crossing at the end of its curve is moved onto the following curve at
 				// parameter 0.
-				if (tVuE.XVuG.yVun(v.PADR, 1E-05) || v.GADJ == v.TADP.SAJr && v.PADR > 0.9)
+				if (global::Utilities.Numerics.NumericExtensions.IsOne(v.PADR, 1E-05) || v.GADJ == v.TADP.SAJr && v.PADR > 0.9)
 				{
 					HAk7.bqv v4 = new HAk7.bqv();
 					v4.nextCurve = v.TADP.tA82();
@@ -133,7 +133,7 @@ namespace fAkD
 					v3.vertical3 = v;
 					v3.vertical4 = v2;
 					// A pair matched within 1e-05 is added only if it is not already in the list.
-					if (tVuE.XVuG.bVuf(v.First, v2.First, 1E-05) && !mVap.AV7e<MV8j.aV89<int, int>>(list5, v3.nhm))
+					if (global::Utilities.Numerics.NumericExtensions.IsNear(v.First, v2.First, 1E-05) && !mVap.AV7e<MV8j.aV89<int, int>>(list5, v3.nhm))
 					{
 						list5.Add(new MV8j.aV89<int, int>(v.BV8v(), v2.BV8v()));
 					}

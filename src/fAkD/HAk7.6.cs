@@ -174,7 +174,7 @@ namespace fAkD
                     }
                     found = true;
                 }
-                tVuE.XVuG.OVKB(segments.Count, ref index);
+                global::Utilities.Numerics.NumericExtensions.IncrementWrap(segments.Count, ref index);
             }
             // The second scan resumes from where the first one stopped. Every whole segment met
             // before the upper one is therefore collected in walking order.
@@ -196,7 +196,7 @@ namespace fAkD
                 }
                 else
                     result.Add(current);
-                tVuE.XVuG.OVKB(segments.Count, ref index);
+                global::Utilities.Numerics.NumericExtensions.IncrementWrap(segments.Count, ref index);
             }
             return result;
         }

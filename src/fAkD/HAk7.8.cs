@@ -158,14 +158,14 @@ namespace fAkD {
             for (var i = 0; i < overlapArms.Count; i++) {
                 for (var j = i + 1; j < overlapArms.Count; j++) {
                     if (overlapArms[i].TADP == overlapArms[j].TADP
-                     && tVuE.XVuG.bVuf(overlapArms[i].PADR, overlapArms[j].PADR, 1e-05)
+                     && global::Utilities.Numerics.NumericExtensions.IsNear(overlapArms[i].PADR, overlapArms[j].PADR, 1e-05)
                      && overlapArms[i].PAD2 && overlapArms[j].PAD2) {
                         if (!overlapArms[i].wADp)
                             del.Add(overlapArms[i]);
                         else if (!overlapArms[j].wADp)
                             del.Add(overlapArms[j]);
                     } else if (overlapArms[i].lAD5 == overlapArms[j].lAD5
-                            && tVuE.XVuG.bVuf(overlapArms[i].tAD6, overlapArms[j].tAD6, 1e-05)
+                            && global::Utilities.Numerics.NumericExtensions.IsNear(overlapArms[i].tAD6, overlapArms[j].tAD6, 1e-05)
                             && overlapArms[i].wADp && overlapArms[j].wADp) {
                         if (!overlapArms[i].PAD2)
                             del.Add(overlapArms[i]);

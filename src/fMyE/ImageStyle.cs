@@ -48,7 +48,7 @@ namespace fMyE
             }
             // Opacities within 1E-05 of each other count as equal, so stored values that differ
             // only by rounding still match.
-            if (!tVuE.XVuG.bVuf(other.Opacity, Opacity, 1E-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(other.Opacity, Opacity, 1E-05))
             {
                 return false;
             }

@@ -13,7 +13,7 @@ namespace fOO0
     using YVS5;
     using q1JU;
     using Quaratia.Platform.WindowlessControls;
-    using tVuE;
+    using Utilities.Numerics;
     using m12L;
     using XOFN;
 
@@ -242,7 +242,7 @@ namespace fOO0
             {
                 // Centres the thumb across the control, rounded to a whole pixel and away from
                 // zero on halves.
-                this.HOAF.Y = XVuG.CVuK((this.Height - this.HOAF.Height) / 2d, 0, MidpointRounding.AwayFromZero);
+                this.HOAF.Y = NumericExtensions.Round((this.Height - this.HOAF.Height) / 2d, 0, MidpointRounding.AwayFromZero);
             }
 
             // The thumb is placed before the base resize runs.

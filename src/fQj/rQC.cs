@@ -172,7 +172,7 @@ namespace fQj
 				}
 				UxuM hostSize = Host.SCGZ();
 				// At least one column, even when the host is narrower than one item.
-				return (int)YUv.eU2.CTBl(hostSize.Width / itemSize.Width, 1.0);
+				return (int)global::Shared.Numerics.NumberExtensions.Max(hostSize.Width / itemSize.Width, 1.0);
 			}
 		}
 
@@ -271,7 +271,7 @@ namespace fQj
 					// away starts at its first visible row. Example: viewport.Top 400, header.Top
 					// 100, item height 74, 4 columns gives (400-100-30)/74 = 3 rows, so 12 items
 					// skipped. Clamped at 0 for headers below the viewport top.
-					int skipped = YUv.eU2.wTBZ((int)((viewport.Top - header.Top - 30.0) / itemSize.Height) * Columns, 0);
+					int skipped = global::Shared.Numerics.NumberExtensions.Max((int)((viewport.Top - header.Top - 30.0) / itemSize.Height) * Columns, 0);
 					foreach (int index in header.ny7M())
 					{
 						if (index < header.tyDj() + skipped || index >= Sff().Count)
@@ -434,7 +434,7 @@ namespace fQj
 					int top = (previous == null) ? 0 : ((int)previous.Bottom + 3);
 					// When a header moves, its shown items move by the same amount, so they stay
 					// in step with the header until the next layout.
-					if (!YUv.eU2.MTBB(geD2.Top, top, 1E-05))
+					if (!global::Shared.Numerics.NumberExtensions.IsNear(geD2.Top, top, 1E-05))
 					{
 						double num7 = top - geD2.Top;
 						geD2.Top = top;
@@ -464,7 +464,7 @@ namespace fQj
 			double width = hostSize.Width;
 			foreach (lQL current in headerControls)
 			{
-				if (!YUv.eU2.MTBB(current.Width, width, 1E-05))
+				if (!global::Shared.Numerics.NumberExtensions.IsNear(current.Width, width, 1E-05))
 				{
 					current.Width = width;
 					current.Ts74(false, false);

@@ -8,7 +8,7 @@ namespace fS8
     using vxqL = global::Geometry.Vector2D;
     using XSA;
     using YJv;
-    using YUv;
+    using Shared.Numerics;
     using gxqi;
 
     public class mSa : tSH

@@ -8,7 +8,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using hMdF;
 using gAlY;
-using tVuE;
+using Utilities.Numerics;
 using pMd1;
 using DAAo;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -722,7 +722,7 @@ namespace gAg0
             // Opacity is compared against 0.00001 rather than exactly 0, so a fully faded element
             // still counts as invisible. Passing true skips this test, so only the border's own
             // settings decide.
-            if (tVuE.XVuG.cVuv(Opacity, 0.00001) && !a)
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(Opacity, 0.00001) && !a)
             {
                 return true;
             }

@@ -281,7 +281,7 @@ namespace gM2
             if (new Yyc.NyB((hdw.Xdn)owner, target, false, repeaterData, frameList[0], false).Khp2() == AxDialogResult.OK)
             {
                 // All frame changes are collected into one edit list and applied together by ryms.
-                gcD.wce edits = new gcD.wce(Array.Empty<acV.LcP>());
+                gcD.wce edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
                 foreach (InlineFrame frame in frameList)
                 {
                     // ShowBorder and Scrollbars are passed back unchanged, so this edit only

@@ -68,10 +68,10 @@ namespace gM2
 
             // All edits are collected in one batch and handed to ryms together, not applied one by
             // one.
-            edits = new gcD.wce(Array.Empty<acV.LcP>());
+            edits = new gcD.wce(Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
             using (IEnumerator<oJ2> items = Selection.GetEnumerator())
             {
-                acV.LcP                                               edit;
+                global::MelsaVanLib.Edits.CommandEditBase                                               edit;
 
                 while (items.MoveNext())
                 {
@@ -149,9 +149,9 @@ namespace gM2
 
         private static void zyB0(Object sender, Object e)
         {
-            List<acV.LcP> edits;
+            List<global::MelsaVanLib.Edits.CommandEditBase> edits;
 
-            edits = new List<acV.LcP>();
+            edits = new List<global::MelsaVanLib.Edits.CommandEditBase>();
             // Each shape adds one edit. All of them are submitted as a single batch, so an empty
             // selection submits an empty batch.
             foreach (VectorShape shape in zgc.ATu5<VectorShape>(Selection))
@@ -235,7 +235,7 @@ namespace gM2
         /// through to the lookup.
         /// </summary>
         private static void WyBR(Object sender, Object e) =>
-            MyBx(null, (bool)((HxTf.nxTO)sender).Value);
+            MyBx(null, (bool)((MelsaVan.Commands.Command)sender).Value);
 
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace gM2
 
 
         private static void CyBi(Object sender, Object e) =>
-            KyBg(null, (bool)((HxTf.nxTO)sender).Value);
+            KyBg(null, (bool)((MelsaVan.Commands.Command)sender).Value);
 
 
         /// <summary>

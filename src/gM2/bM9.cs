@@ -203,9 +203,9 @@ namespace gM2
 
         private static void SubmitEdit(object edit)
         {
-            // The edit is cast here, so anything passed in must be an acV.LcP or this call throws
+            // The edit is cast here, so anything passed in must be an global::MelsaVanLib.Edits.CommandEditBase or this call throws
             // InvalidCastException.
-            Editor.mMUh((acV.LcP)edit, true);
+            Editor.mMUh((global::MelsaVanLib.Edits.CommandEditBase)edit, true);
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace gM2
         private static IDisposable BeginBatch(object edit)
         {
             vb batch = new vb();
-            batch.edit = (acV.LcP)edit;
+            batch.edit = (global::MelsaVanLib.Edits.CommandEditBase)edit;
             return Client.ARd(new Lg5.Ogg(batch.fkq));
         }
 
@@ -276,7 +276,7 @@ namespace gM2
 
         private static void OnPreserveCornersToggled(object source, object e)
         {
-            Mymi(null, (bool)((HxTf.nxTO)source).Value);
+            Mymi(null, (bool)((MelsaVan.Commands.Command)source).Value);
         }
 
         private static void OnConvertToSvg(object source, object e)
@@ -362,7 +362,7 @@ namespace gM2
 
         private static void OnFitToContentToggled(object source, object e)
         {
-            bymG(null, (bool)((HxTf.nxTO)source).Value, null);
+            bymG(null, (bool)((MelsaVan.Commands.Command)source).Value, null);
         }
 
         public static void bymG(ICollection<string> ids, bool value, IEnumerable<DynamicPanel> panels = null)
@@ -380,7 +380,7 @@ namespace gM2
 
         private static void OnPanelOptionToggled(object source, object e)
         {
-            GymI(null, (bool)((HxTf.nxTO)source).Value, null);
+            GymI(null, (bool)((MelsaVan.Commands.Command)source).Value, null);
         }
 
         public static void GymI(ICollection<string> ids, bool value, IEnumerable<DynamicPanel> panels = null)
@@ -466,7 +466,7 @@ namespace gM2
 
         private static void OnEditorModeToggled(object source, object e)
         {
-            if ((bool)((HxTf.nxTO)source).Value)
+            if ((bool)((MelsaVan.Commands.Command)source).Value)
             {
                 Editor.YMUJ();
             }

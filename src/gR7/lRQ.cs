@@ -57,7 +57,7 @@ namespace gR7
 
 		private void InitializeStatusContent()
 		{
-			d01.H05 status = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList status = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			status.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			status.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			Content = status;

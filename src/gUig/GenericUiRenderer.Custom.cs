@@ -76,7 +76,7 @@ namespace gUig
                     var size1 = new global::Geometry.Size2D(12, 14);
                     // The 12x14 page outline is centred in r and rounded by XVu7. Example: r 20
                     // wide gives 20/2 - 12/2 = 4 for x.
-                    var offsetPoint1 = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(r.Width / 2d - size1.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - size1.Height / 2));
+                    var offsetPoint1 = new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(r.Width / 2d - size1.Width / 2), global::Utilities.Numerics.NumericExtensions.Floor(r.Height / 2d - size1.Height / 2));
                     var m1 = new global::Geometry.Rect(r.Location + offsetPoint1, size1);
                     var s1 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth1) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth1);
                     var path1 = new AAfl.ShapePath(lineWidth1, Quaratia.Platform.BoxModel.BorderBox);
@@ -85,8 +85,8 @@ namespace gUig
                     // These two strokes form the plus sign: a 5-pixel horizontal line starting 2
                     // pixels in from the left edge, and a 5-pixel vertical line starting 3 pixels
                     // down from the top, both placed at positions derived from m1.
-                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(m1.Left + 2, tVuE.XVuG.XVu7(m1.IA4B())), new global::Quaratia.Geometry.Vector2D(m1.Left + 2 + 5, tVuE.XVuG.XVu7(m1.IA4B())));
-                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3), new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3 + 5));
+                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(m1.Left + 2, global::Utilities.Numerics.NumericExtensions.Floor(m1.IA4B())), new global::Quaratia.Geometry.Vector2D(m1.Left + 2 + 5, global::Utilities.Numerics.NumericExtensions.Floor(m1.IA4B())));
+                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(m1.bA4b()), m1.Top + 3), new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(m1.bA4b()), m1.Top + 3 + 5));
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder:
                     var lineWidth = 1d;
@@ -94,7 +94,7 @@ namespace gUig
                     var folderSize = new global::Geometry.Size2D(13, 11);
                     // The 13x11 folder is centred the same way. Note that folderSize.Width / 2 is
                     // integer division, so 13 / 2 gives 6.
-                    var folderOffsetPoint = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(r.Width / 2d - folderSize.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - folderSize.Height / 2));
+                    var folderOffsetPoint = new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(r.Width / 2d - folderSize.Width / 2), global::Utilities.Numerics.NumericExtensions.Floor(r.Height / 2d - folderSize.Height / 2));
                     var m = new global::Geometry.Rect(r.Location + folderOffsetPoint, folderSize);
                     var path = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // The outline starts and ends on the same corner point, so the folder shape is

@@ -38,7 +38,7 @@ namespace gUig
                 // Badge is drawn at offset from the left of rect, vertically centred and 16 high;
                 // the rounded centring keeps it on whole pixels. Example: rect.Height 24 gives a
                 // top of rect.Y + 4.
-                var badgeRect = new global::Geometry.Rect(rect.X + offset, rect.Y + tVuE.XVuG.AVuD((rect.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
+                var badgeRect = new global::Geometry.Rect(rect.X + offset, rect.Y + global::Utilities.Numerics.NumericExtensions.Ceiling((rect.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
                 // The width is never less than the height, so a one-character badge still renders
                 // at least as a 16 by 16 shape.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);

@@ -192,8 +192,8 @@ namespace gUig {
 	lLQ0.ELQe.ULf1(401012),
 	lLQ0.ELQe.ULf1(401020),
 		};
-			fUGC = tVuE.XVuG.HVKL(1d);
-			gUGR = tVuE.XVuG.HVKL(1638d);
+			fUGC = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(1d);
+			gUGR = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(1638d);
 			TUG6 = new global::Geometry.Size2D(12d, 12d);
 			sUGP = new global::Geometry.Size2D(13d, 13d);
 			uUG5 = 28d;

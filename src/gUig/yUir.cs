@@ -68,7 +68,7 @@ namespace gUig
 
                 // Zero is accepted here as the lower bound, unlike aUis which starts at fUGC, so
                 // this parser allows a size to be cleared to zero.
-                if (tVuE.XVuG.WVKx(size, 0d, yUir.gUGR, true))
+                if (global::Utilities.Numerics.NumericExtensions.IsBetween(size, 0d, yUir.gUGR, true))
                 {
                     return new ValueTuple<bool, double>(true, size);
                 }
@@ -108,7 +108,7 @@ namespace gUig
                 double size = qAoa.nAol.XAoP(text, defaultWhenEmpty);
                 // Unlike MUiA, the minimum is fUGC and the zero sentinel string is not recognised,
                 // so zero is only accepted here if fUGC allows it.
-                if (tVuE.XVuG.WVKx(size, yUir.fUGC, yUir.gUGR, true))
+                if (global::Utilities.Numerics.NumericExtensions.IsBetween(size, yUir.fUGC, yUir.gUGR, true))
                 {
                     return new ValueTuple<bool, double>(true, size);
                 }
@@ -140,7 +140,7 @@ namespace gUig
             {
                 // double.Parse uses the current culture, so the decimal separator follows the
                 // user's locale; an OverflowException from very large input is not caught here.
-                value.qAUm(tVuE.XVuG.vVKc(double.Parse((string)text)));
+                value.qAUm(global::Utilities.Numerics.NumericExtensions.NormalizeAngle(double.Parse((string)text)));
                 return true;
             }
             catch (FormatException)
@@ -210,7 +210,7 @@ namespace gUig
             if (moveToWingsWhenTooWide)
             {
                 // XVu7 is applied to the midpoint, e.g. width 101 gives 50.5 before XVu7.
-                double x = tVuE.XVuG.XVu7(paddedSize.Width / 2d);
+                double x = global::Utilities.Numerics.NumericExtensions.Floor(paddedSize.Width / 2d);
                 renderContext.GFgX(
                     pen,
                     x,
@@ -251,7 +251,7 @@ namespace gUig
 
                 // The wings ignore padding and run from 0 to the right edge, unlike the plain line
                 // below.
-                double y = tVuE.XVuG.XVu7(paddedSize.Height / 2d);
+                double y = global::Utilities.Numerics.NumericExtensions.Floor(paddedSize.Height / 2d);
                 renderContext.GFgX(
                     pen,
                     0d,
@@ -268,7 +268,7 @@ namespace gUig
                 return;
             }
 
-            double middle = tVuE.XVuG.XVu7(paddedSize.Height / 2d);
+            double middle = global::Utilities.Numerics.NumericExtensions.Floor(paddedSize.Height / 2d);
             renderContext.GFgX(
                 pen,
                 padding,

@@ -1231,9 +1231,9 @@ namespace grNJ
                 KABK.fABu borderColor = gUig.yUir.zUBD().ToolboxBorderColor;
                 KAvz.MAvp pen = borderColor.VABz(1d);
                 global::Geometry.Rect bounds = wO9U();
-                var start = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(bounds.bA4b()), 16d);
+                var start = new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(bounds.bA4b()), 16d);
                 bounds = wO9U();
-                graphics.GFgX(pen, start, new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(bounds.bA4b()), Height - 10d));
+                graphics.GFgX(pen, start, new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(bounds.bA4b()), Height - 10d));
             }
 
             public static DrawerSeparator Create(bool value)

@@ -398,7 +398,7 @@ namespace gx4U
                             // EBZB adds that amount back, and a positive one is set aside as extra
                             // spacing after the line.
                             double height = Cx4X.GetLineHeight(layout, position, out float gap) - textEffect.VerticalShift;
-                            if (!YUv.eU2.jTB4(textEffect.VerticalShift, 0.00001f))
+                            if (!global::Shared.Numerics.NumberExtensions.IsZero(textEffect.VerticalShift, 0.00001f))
                             {
                                 if (textEffect.VerticalShift < 0)
                                 {
@@ -441,7 +441,7 @@ namespace gx4U
             // Every delta between the wanted and measured line height adds to the running offset.
             // Later lines therefore move down by the sum of earlier deltas.
             float heightDelta = (float)lineHeight - lineMetric.Height;
-            if (!YUv.eU2.jTB4(heightDelta, 0.00001f))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(heightDelta, 0.00001f))
             {
                 offset += heightDelta;
             }
@@ -449,7 +449,7 @@ namespace gx4U
             // The baseline shift is the running offset minus half the line gap. For example, an
             // offset of 3 and a half gap of 1 move this line's glyphs down by 2.
             float baselineOffset = offset - halfLineGap;
-            if (!YUv.eU2.jTB4(baselineOffset, 0.00001f))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(baselineOffset, 0.00001f))
             {
                 position = lineStart;
                 while (position < lineEnd)
@@ -467,7 +467,7 @@ namespace gx4U
                             created = true;
                             effect = new Px49.TextEffect { BaselineOffset = baselineOffset };
                         }
-                        else if (YUv.eU2.wTBq(baselineOffset, existing.BaselineOffset, 0.00001f))
+                        else if (global::Shared.Numerics.NumberExtensions.IsNear(baselineOffset, existing.BaselineOffset, 0.00001f))
                         {
                             effect = existing;
                         }
@@ -515,7 +515,7 @@ namespace gx4U
             // alone, and halfLineGap stays 0.
             if (!Tx40.Ix4t.dBZ2(layout, position, out SharpDX.DirectWrite.FontMetrics fontMetrics))
             {
-                return YUv.eU2.TTBY(fontSize);
+                return global::Shared.Numerics.NumberExtensions.PointsToPixels(fontSize);
             }
 
             double scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;
@@ -534,7 +534,7 @@ namespace gx4U
             var fontSize = textFormat.FontSize;
             if (!Tx40.Ix4t.ABZe(textFormat, out SharpDX.DirectWrite.FontMetrics fontMetrics))
             {
-                return YUv.eU2.TTBY(fontSize);
+                return global::Shared.Numerics.NumberExtensions.PointsToPixels(fontSize);
             }
 
             double scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;

@@ -267,9 +267,9 @@ namespace gxqi
         {
             if (both)
             {
-                return YUv.eU2.lTBJ(Width, 1e-05) && YUv.eU2.lTBJ(Height, 1e-05);
+                return global::Shared.Numerics.NumberExtensions.IsZero(Width, 1e-05) && global::Shared.Numerics.NumberExtensions.IsZero(Height, 1e-05);
             }
-            return YUv.eU2.lTBJ(Width, 1e-05) || YUv.eU2.lTBJ(Height, 1e-05);
+            return global::Shared.Numerics.NumberExtensions.IsZero(Width, 1e-05) || global::Shared.Numerics.NumberExtensions.IsZero(Height, 1e-05);
         }
 
         /// <summary>Equal to the empty rect within the 1e-05 tolerance.</summary>
@@ -433,19 +433,19 @@ namespace gxqi
             double bottom = CeilingPixel(Bottom);
             if (pad)
             {
-                if (YUv.eU2.OTBx(left))
+                if (global::Shared.Numerics.NumberExtensions.IsEven(left))
                 {
                     left = left - 1d;
                 }
-                if (YUv.eU2.OTBx(top))
+                if (global::Shared.Numerics.NumberExtensions.IsEven(top))
                 {
                     top = top - 1d;
                 }
-                if (YUv.eU2.OTBx(right))
+                if (global::Shared.Numerics.NumberExtensions.IsEven(right))
                 {
                     right = right + 1d;
                 }
-                if (YUv.eU2.OTBx(bottom))
+                if (global::Shared.Numerics.NumberExtensions.IsEven(bottom))
                 {
                     bottom = bottom + 1d;
                 }
@@ -456,25 +456,25 @@ namespace gxqi
         private static double FloorPixel(double value)
         {
             double floor = Math.Floor(value);
-            return YUv.eU2.lTBJ(value - floor, 1e-05) ? value : floor;
+            return global::Shared.Numerics.NumberExtensions.IsZero(value - floor, 1e-05) ? value : floor;
         }
 
         private static double CeilingPixel(double value)
         {
             double ceiling = Math.Ceiling(value);
-            return YUv.eU2.lTBJ(ceiling - value, 1e-05) ? value : ceiling;
+            return global::Shared.Numerics.NumberExtensions.IsZero(ceiling - value, 1e-05) ? value : ceiling;
         }
 
         /// <summary>Every component rounded to the digits, halves away from zero.</summary>
         public Qxqy MWMV(int digits = 0)
         {
-            return new Qxqy(YUv.eU2.sTBg(X, digits), YUv.eU2.sTBg(Y, digits), YUv.eU2.sTBg(Width, digits), YUv.eU2.sTBg(Height, digits));
+            return new Qxqy(global::Shared.Numerics.NumberExtensions.Round(X, digits), global::Shared.Numerics.NumberExtensions.Round(Y, digits), global::Shared.Numerics.NumberExtensions.Round(Width, digits), global::Shared.Numerics.NumberExtensions.Round(Height, digits));
         }
 
         /// <summary>Every component rounded to the digits (the quantized rect).</summary>
         public Qxqy vWM2(int digits = 0)
         {
-            return new Qxqy(YUv.eU2.sTBg(X, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Y, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Width, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Height, digits, MidpointRounding.AwayFromZero));
+            return new Qxqy(global::Shared.Numerics.NumberExtensions.Round(X, digits, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(Y, digits, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(Width, digits, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(Height, digits, MidpointRounding.AwayFromZero));
         }
 
         /// <summary>Every component rounded down to a whole number.</summary>
@@ -560,10 +560,10 @@ namespace gxqi
         /// <summary>Components are compared with a tolerance of 1e-05 each.</summary>
         public bool Equals(Qxqy other)
         {
-            return YUv.eU2.MTBB(X, other.X, 1e-05)
-                && YUv.eU2.MTBB(Y, other.Y, 1e-05)
-                && YUv.eU2.MTBB(Width, other.Width, 1e-05)
-                && YUv.eU2.MTBB(Height, other.Height, 1e-05);
+            return global::Shared.Numerics.NumberExtensions.IsNear(X, other.X, 1e-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(Y, other.Y, 1e-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(Width, other.Width, 1e-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(Height, other.Height, 1e-05);
         }
 
         public override int GetHashCode()
@@ -582,7 +582,7 @@ namespace gxqi
         /// <summary>Edges count as inside.</summary>
         public bool Contains(global::Geometry.Vector2D point)
         {
-            return YUv.eU2.zTB8(point.X, Left, Right, true) && YUv.eU2.zTB8(point.Y, Top, Bottom, true);
+            return global::Shared.Numerics.NumberExtensions.IsBetween(point.X, Left, Right, true) && global::Shared.Numerics.NumberExtensions.IsBetween(point.Y, Top, Bottom, true);
         }
 
         /// <summary>
@@ -682,24 +682,24 @@ namespace gxqi
             {
                 return true;
             }
-            if (YUv.eU2.MTBB(end1, start1, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsNear(end1, start1, 1e-05))
             {
-                if (YUv.eU2.MTBB(end1, start2, 1e-05))
+                if (global::Shared.Numerics.NumberExtensions.IsNear(end1, start2, 1e-05))
                 {
                     return true;
                 }
-                if (YUv.eU2.MTBB(end1, end2, 1e-05))
+                if (global::Shared.Numerics.NumberExtensions.IsNear(end1, end2, 1e-05))
                 {
                     return true;
                 }
             }
-            if (YUv.eU2.MTBB(end2, start2, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsNear(end2, start2, 1e-05))
             {
-                if (YUv.eU2.MTBB(end2, start1, 1e-05))
+                if (global::Shared.Numerics.NumberExtensions.IsNear(end2, start1, 1e-05))
                 {
                     return true;
                 }
-                return YUv.eU2.MTBB(end2, end1, 1e-05);
+                return global::Shared.Numerics.NumberExtensions.IsNear(end2, end1, 1e-05);
             }
             return false;
         }
@@ -742,7 +742,7 @@ namespace gxqi
             double dx = end.X - start.X;
             double tx1;
             double tx2;
-            if (YUv.eU2.lTBJ(dx, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(dx, 1e-05))
             {
                 if (startLeft | startRight)
                 {
@@ -759,7 +759,7 @@ namespace gxqi
             double dy = end.Y - start.Y;
             double ty1;
             double ty2;
-            if (YUv.eU2.lTBJ(dy, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(dy, 1e-05))
             {
                 if (startAbove | startBelow)
                 {
@@ -773,36 +773,27 @@ namespace gxqi
                 ty1 = (Top - start.Y) / dy;
                 ty2 = (Bottom - start.Y) / dy;
             }
-            YUv.eU2.eTBA(tx1, tx2, out double xMin, out double xMax);
-            YUv.eU2.eTBA(ty1, ty2, out double yMin, out double yMax);
+            global::Shared.Numerics.NumberExtensions.Order(tx1, tx2, out double xMin, out double xMax);
+            global::Shared.Numerics.NumberExtensions.Order(ty1, ty2, out double yMin, out double yMax);
             double enter = Math.Max(Math.Max(xMin, yMin), 0d);
             double leave = Math.Min(Math.Min(xMax, yMax), 1d);
             return enter <= leave;
         }
 
-        // The IPointQuad members under the interface's own names. A rect is never rotated, so
-        // its corners are its own and its transforms carry no turn.
-        global::Geometry.Vector2D IPointQuad.GetTopLeft() => wChI();
-        global::Geometry.Vector2D IPointQuad.GetTopRight() => dCh9();
-        global::Geometry.Vector2D IPointQuad.GetBottomRight() => QChL();
-        global::Geometry.Vector2D IPointQuad.GetBottomLeft() => LChf();
-        global::Geometry.Vector2D IPointQuad.GetTopHalf() => hCho();
-        global::Geometry.Vector2D IPointQuad.GetRight() => yChj();
-        global::Geometry.Vector2D IPointQuad.GetRightHalf() => eChK();
-        global::Geometry.Vector2D IPointQuad.GetBottom() => kChp();
+        // The IPointQuad members a rect has no public twin of. A rect is never rotated, so its
+        // points map to themselves, its turn has sine 0 and cosine 1, and its transforms carry no
+        // turn.
         global::Geometry.Vector2D IPointQuad.GetBottomHalf() => Center;
-        Qxqy IPointQuad.GetRect() => this;
-        bool IPointQuad.IntersectsWith(Qxqy rect) => RWMn(rect);
-        IPointQuad IPointQuad.Resize(global::Quaratia.SizeD size, Position anchor) => tWM5(size, anchor);
-        global::Geometry.Vector2D IPointQuad.MapPoint(global::Geometry.Vector2D point) => point;
-        double IPointQuad.GetRotationAngle() => 0d;
-        double IPointQuad.GetArea() => pWy1();
-        bool IPointQuad.GetIsDegenerate() => IsEmpty(false);
-        SxqS.SxqM IPointQuad.ToRotatedRect(double inflate) => new SxqS.SxqM(this + inflate, Center, 0d);
-        global::Geometry.AffineTransform IPointQuad.GetToClient() => global::Geometry.AffineTransform.Translation(-X, -Y);
-        global::Geometry.AffineTransform IPointQuad.GetToWindow() => global::Geometry.AffineTransform.Translation(X, Y);
-        Qxqy IPointQuad.GetCursorRect(global::Geometry.Vector2D start, global::Geometry.Vector2D end) => start.RectTo(end);
-        IPointQuad IPointQuad.GetClone() => this;
+        IPointQuad IPointQuad.gChX(global::Quaratia.SizeD size, Position anchor) => tWM5(size, anchor);
+        global::Geometry.Vector2D IPointQuad.PChB(global::Geometry.Vector2D point) => point;
+        double IPointQuad.kChT() => 0d;
+        double IPointQuad.aChq() => 1d;
+        bool IPointQuad.UCh0() => IsEmpty(false);
+        /// <summary>The rect as a rotated rect turned about its centre by the angle.</summary>
+        SxqS.SxqM IPointQuad.gChW(double angle) => new SxqS.SxqM(this, Center, angle);
+        global::Geometry.AffineTransform IPointQuad.aChg() => global::Geometry.AffineTransform.Translation(-X, -Y);
+        gxqi.Qxqy IPointQuad.LChv(global::Geometry.Vector2D start, global::Geometry.Vector2D end) => start.RectTo(end);
+        IPointQuad IPointQuad.qChQ(double delta) => Minus(delta);
 
         static Qxqy()
         {

@@ -11,7 +11,7 @@ using kVK3 = global::Geometry.Matrix;
 using oAJZ;
 using oAmG;
 using pA5n = global::Geometry.Rect;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace hAJm
@@ -145,10 +145,10 @@ namespace hAJm
                 // If b lies on the line through a within 0.0001, it is returned as the hit. Its
                 // parameter along c comes from Y when c is vertical and from X otherwise, and f is
                 // fixed at 0.
-                if (XVuG.bVuf(line.uAme(), 0d, 0.0001))
+                if (NumericExtensions.IsNear(line.uAme(), 0d, 0.0001))
                 {
                     double parameter;
-                    if (XVuG.cVuv(c.X, 1e-05))
+                    if (NumericExtensions.IsZero(c.X, 1e-05))
                     {
                         parameter = (b.Y - a.Y) / c.Y;
                     }
@@ -187,7 +187,7 @@ namespace hAJm
             // The sign of the cross product of the direction with the start-to-point vector gives
             // the side: 1 for positive, -1 for negative and 0 within 1e-05.
             double cross = QAJe() ^ a - this.mAJg;
-            if (XVuG.cVuv(cross, 1e-05))
+            if (NumericExtensions.IsZero(cross, 1e-05))
             {
                 side = 0;
             }
@@ -237,7 +237,7 @@ namespace hAJm
                 {
                     // NaN from parallel lines, or a parameter outside [0,1] on either segment,
                     // means the crossing lies off one of the segments.
-                    if (XVuG.NVua(ownParameter) || XVuG.NVua(otherParameter) || ownParameter < 0d || ownParameter > 1d || otherParameter < 0d || otherParameter > 1d)
+                    if (NumericExtensions.IsNaN(ownParameter) || NumericExtensions.IsNaN(otherParameter) || ownParameter < 0d || ownParameter > 1d || otherParameter < 0d || otherParameter > 1d)
                     {
                         return list;
                     }

@@ -62,7 +62,7 @@ namespace hAx
                         // Shortens by the overflow width divided by the average character width;
                         // e.g. 200 wide, 20 chars (10 each), 150 available gives 20 - ceil(5) = 15
                         // chars if DTBK rounds up.
-                        int visibleLength = name.Length - (int)YUv.eU2.DTBK((nameLabel.Width - availableWidth) / charWidth);
+                        int visibleLength = name.Length - (int)global::Shared.Numerics.NumberExtensions.Ceiling((nameLabel.Width - availableWidth) / charWidth);
                         nameLabel.Text = global::MelsaVan.StringExtensions.Truncate(name, visibleLength, false);
                     }
 
@@ -80,7 +80,7 @@ namespace hAx
                         // Three more characters are dropped than the overflow needs, leaving room
                         // for the appended suffix; Math.Max keeps Substring from a negative length
                         // when the label is very narrow.
-                        int visibleLength = description.Length - (int)YUv.eU2.DTBK((descriptionLabel.Width - availableWidth) / charWidth) - 3;
+                        int visibleLength = description.Length - (int)global::Shared.Numerics.NumberExtensions.Ceiling((descriptionLabel.Width - availableWidth) / charWidth) - 3;
                         descriptionLabel.Text = string.Concat(description.Substring(0, Math.Max(0, visibleLength)), wxDc.FxDB.bJku(32214));
                     }
 

@@ -1,6 +1,6 @@
 using System;
 using Quaratia.DocumentModel.Interaction;
-using acV;
+using global::MelsaVanLib.Edits;
 using Quaratia;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel;
@@ -56,7 +56,7 @@ namespace hE1
             }
             base.Commit();
         }
-        public override LcP Combine(LcP edit)
+        public override CommandEditBase Combine(CommandEditBase edit)
         {
             // Two consecutive flagged edits merge into this one: it commits again and absorbs the
             // other.

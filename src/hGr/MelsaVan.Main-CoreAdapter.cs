@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace hGr {
-    public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt {
+    public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt {
         private void FtA1(object sender, System.EventArgs e) {
             IEnumerable<TreeNodeObject> nodes = otAs(Etjc[((Eff.wfO)sender).LsoI()]);
             ztAK(DiagramEditor, nodes);
@@ -53,7 +53,7 @@ namespace hGr {
         }
 
         private GnV.JnP rtAl(ICollection<string> ids, WidgetSpecificProps prop, string linkText) {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.nshJ(new x0g.Y0U[] {
                 x0g.Y0U.Gst8
             });
@@ -92,7 +92,7 @@ namespace hGr {
                 Etjc[valueLabel]);
             var dialog = new qbu.Tbq(panels);
             if (dialog.Khp2() == AxDialogResult.OK) {
-                var edits = new gcD.wce(System.Array.Empty<acV.LcP>());
+                var edits = new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
                 foreach (var panel in panels) {
                     edits.Add(new DynamicPanelPinEdit(
                         panel,
@@ -271,7 +271,7 @@ namespace hGr {
         }
 
         private GnV.JnP htA8(ICollection<string> ids, string label) {
-            var layout = new d01.H05();
+            var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.nshJ(new x0g.Y0U[] {
                 x0g.Y0U.Gst8,
                 x0g.Y0U.Gst8

@@ -17,7 +17,7 @@ using VnM;
 using PM6;
 using Wgh;
 using LJz;
-using acV;
+using global::MelsaVanLib.Edits;
 using nF8;
 
 namespace hGr

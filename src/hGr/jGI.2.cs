@@ -8,8 +8,8 @@ using Quaratia.Platform.Controls;
 using YJv;
 using LJz;
 using mG9;
-using d01;
-using acV;
+using global::MelsaVan.Models.Grid;
+using global::MelsaVanLib.Edits;
 using ngR;
 using PM6;
 using Eff;
@@ -22,13 +22,13 @@ using cEZ;
 using Hg3;
 using Htz;
 using YgM;
-using NHq;
+using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
 using hVv;
 using wxDc;
 
 namespace hGr
 {
-    public partial class jGI : H05, yx7y, Gpt
+    public partial class jGI : GridTrackSizeList, yx7y, Gpt
     {
         private void ctpY(HGE section)
         {
@@ -238,7 +238,7 @@ namespace hGr
             ltXh(new TEj<TValue, TWidget>(widgets, value, getter, setter), apply);
         }
 
-        private void ltXh(LcP command, bool apply = true)
+        private void ltXh(CommandEditBase command, bool apply = true)
         {
             // A command refused by this check is dropped before any host state is touched.
             if (!NcI.Tc1.hvwK(command))
@@ -262,7 +262,7 @@ namespace hGr
         /// The factory is called only after the ytj0 check passes, so no command is built when
         /// changes are not allowed.
         /// </summary>
-        private void TtXM(Producer<LcP> commandFactory)
+        private void TtXM(Producer<CommandEditBase> commandFactory)
         {
             if (ytj0())
             {
@@ -272,11 +272,11 @@ namespace hGr
 
         /// <summary>
         /// Takes plain objects and casts them; passing an editor that is not RMZ or a command that
-        /// is not LcP throws InvalidCastException.
+        /// is not CommandEditBase throws InvalidCastException.
         /// </summary>
         private static void ftXy(object editor, object command, bool apply = true)
         {
-            ((RMZ)editor).mMUh((LcP)command, apply);
+            ((RMZ)editor).mMUh((CommandEditBase)command, apply);
         }
 
         private GnV.JnP rtXT(ICollection<string> types, WidgetSpecificProps prop, string label)

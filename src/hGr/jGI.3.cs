@@ -1,6 +1,6 @@
 namespace hGr
 {
-    public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt {
+    public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt {
         private void ytX0(object a , System.EventArgs        b        )
         {
             mv state = new mv();
@@ -24,7 +24,7 @@ namespace hGr
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.ShowTreeNodeIcon)
             {
-                wtAy(targetedWidgets, new YgM.igb<Quaratia.DocumentModel.Objects.TreeNodeObject, acV.LcP>(state.ehi));
+                wtAy(targetedWidgets, new YgM.igb<Quaratia.DocumentModel.Objects.TreeNodeObject, global::MelsaVanLib.Edits.CommandEditBase>(state.ehi));
             }
             else if (widgetType == Quaratia.Platform.Controls.WidgetSpecificProps.ErrorStyle)
             {
@@ -94,7 +94,7 @@ namespace hGr
         /// d is passed to Ns1B only when not null.
         /// </summary>
         private GnV.JnP vtXv(System.Collections.Generic.ICollection<string> a, Quaratia.Platform.Controls.WidgetSpecificProps b, string c, string d = null) {
-            d01.H05 layout = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             layout.eshP(4d);
@@ -225,7 +225,7 @@ namespace hGr
             Client.DCA6().vWNC().Info.Value = true;
         }
         private GnV.JnP MtXO(System.Collections.Generic.ICollection<string> a) {
-            var j = new d01.H05();
+            var j = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             j.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             j.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             j.eshP(5d);

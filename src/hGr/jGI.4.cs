@@ -12,7 +12,7 @@ using C20;
 using cEZ;
 using UxuM = global::Quaratia.SizeD;
 using CxA6;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Eff;
 using G2e;
 using g0X;
@@ -58,7 +58,7 @@ using ShapeKind = Quaratia.Platform.Shape;
 #nullable disable
 namespace hGr
 {
-  public partial class jGI : d01.H05, yx7y, Gpt
+  public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, yx7y, Gpt
   {
     private void HtX1(object sender, EventArgs e)
     {
@@ -293,7 +293,7 @@ namespace hGr
 
     private JnP jtXo(ICollection<string> widgetIds, string text)
     {
-      d01.H05 h05 = new d01.H05();
+      global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       h05.nshJ(new Y0U[1]
       {
         Y0U.Gst8
@@ -304,7 +304,7 @@ namespace hGr
         Y0U.usto
       });
       h05.eshP(5.0);
-      d01.H05 grid = h05;
+      global::MelsaVan.Models.Grid.GridTrackSizeList grid = h05;
       TextLabel h0d = new TextLabel("", jGI.Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       wfO wfO = new wfO(text, ControlSize.Regular, true, true, ControlContext.Panel);
       this.Etjc[(JnP) h0d] = widgetIds;

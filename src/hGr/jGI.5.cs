@@ -4,7 +4,7 @@ using Quaratia.Platform.Controls;
 namespace hGr
 {
     public partial class jGI
-        : d01.H05, ix7i.yx7y, Vp0.Gpt
+        : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt
     {
         /// <summary>
         /// Decides whether widget property b applies to element a, given c's style tags; true as

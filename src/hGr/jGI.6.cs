@@ -6,7 +6,7 @@ using Quaratia.Platform.Controls;
 
 namespace hGr
 {
-    public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt
+    public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt
     {
         private void UpdateEditors(bool forceUpdate = false)
         {

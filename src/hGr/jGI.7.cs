@@ -9,7 +9,7 @@ using LJz;
 
 namespace hGr
 {
-	public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt
+	public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt
 	{
 		/// <summary>
 		/// Several properties share a number (HasIxStyle and InputType are both 0), and the numbers
@@ -449,10 +449,10 @@ namespace hGr
 					// or only ever collapses.
 					if (this.Expand)
 					{
-						this.Editor.wtAy(this.RyVy(), new YgM.igb<TreeNodeObject, acV.LcP>(this.zyVx));
+						this.Editor.wtAy(this.RyVy(), new YgM.igb<TreeNodeObject, global::MelsaVanLib.Edits.CommandEditBase>(this.zyVx));
 						return;
 					}
-					this.Editor.wtAy(this.RyVy(), new YgM.igb<TreeNodeObject, acV.LcP>(this.iyVa));
+					this.Editor.wtAy(this.RyVy(), new YgM.igb<TreeNodeObject, global::MelsaVanLib.Edits.CommandEditBase>(this.iyVa));
 				}
 			}
 

@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace hGr
 {
-    public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt
+    public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt
     {
         public partial class KD7 : IDA
         {
@@ -13,13 +13,13 @@ namespace hGr
             /// Builds an edit that keeps the current collapsed image and puts the result of
             /// SyVk().tsmi() in the expanded-image slot. The node is always forced expanded.
             /// </summary>
-            private acV.LcP zyVx(Quaratia.DocumentModel.Objects.TreeNodeObject obj) => Quaratia.DocumentModel.Objects.RootTreeNodeEdit.GetEdit(obj, expanded: true, obj.RootShowIcon, obj.RootPlusImage, SyVk().tsmi());
+            private global::MelsaVanLib.Edits.CommandEditBase zyVx(Quaratia.DocumentModel.Objects.TreeNodeObject obj) => Quaratia.DocumentModel.Objects.RootTreeNodeEdit.GetEdit(obj, expanded: true, obj.RootShowIcon, obj.RootPlusImage, SyVk().tsmi());
 
             /// <summary>
             /// Mirror of zyVx: the collapsed-image slot takes the SyVk().tsmi() result and the
             /// current expanded image is kept.
             /// </summary>
-            private acV.LcP iyVa(Quaratia.DocumentModel.Objects.TreeNodeObject obj) => Quaratia.DocumentModel.Objects.RootTreeNodeEdit.GetEdit(obj, expanded: true, obj.RootShowIcon, SyVk().tsmi(), obj.RootMinusImage);
+            private global::MelsaVanLib.Edits.CommandEditBase iyVa(Quaratia.DocumentModel.Objects.TreeNodeObject obj) => Quaratia.DocumentModel.Objects.RootTreeNodeEdit.GetEdit(obj, expanded: true, obj.RootShowIcon, SyVk().tsmi(), obj.RootMinusImage);
 
             private void syVR(object sender, EventArgs e)
             {

@@ -1,5 +1,5 @@
 using System;
-using d01;
+using global::MelsaVan.Models.Grid;
 using EGr;
 using NxeW;
 using Quaratia.DocumentModel.Objects;
@@ -38,7 +38,7 @@ using Htk.Controls;
 using pth9;
 using Gxd9;
 using WSt;
-using acV;
+using global::MelsaVanLib.Edits;
 using ix7i;
 using oiqf;
 using rJw;
@@ -77,7 +77,7 @@ using GCy8;
 
 namespace hGr
 {
-    public partial class jGI: H05, yx7y, Gpt
+    public partial class jGI: GridTrackSizeList, yx7y, Gpt
     {
 		private sealed partial class mu
 		{
@@ -492,7 +492,7 @@ namespace hGr
 			/// Builds the root node editor from the tree's current plus/minus settings and images,
 			/// taking the selected state from the captured button.
 			/// </summary>
-			internal LcP ehi(TreeNodeObject tree)
+			internal CommandEditBase ehi(TreeNodeObject tree)
 			{
 				return RootTreeNodeEdit.GetEdit(tree, tree.RootShowPlusMinus, button.Selected, tree.RootPlusImage, tree.RootMinusImage);
 			}

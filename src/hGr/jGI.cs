@@ -5,7 +5,7 @@ using Quaratia.Platform.Controls;
 
 namespace hGr
 {
-    public partial class jGI : d01.H05, ix7i.yx7y, Vp0.Gpt
+    public partial class jGI : global::MelsaVan.Models.Grid.GridTrackSizeList, ix7i.yx7y, Vp0.Gpt
     {
         public static readonly string jtja;
         private readonly rVz.qVm widgetsChangedHandlers = new rVz.qVm();
@@ -122,7 +122,7 @@ namespace hGr
         private void OnTriggerIxStyleEdit(object a, EventArgs b)
         {
             LxTE.yxTh yxTh = (LxTE.yxTh)a;
-            acV.LcP toggle = yxTh.Value as acV.LcP;
+            global::MelsaVanLib.Edits.CommandEditBase toggle = yxTh.Value as global::MelsaVanLib.Edits.CommandEditBase;
             bool results = yxTh.wWdS();
             Client.Editor.mMUh(toggle, false);
             if (results)

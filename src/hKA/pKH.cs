@@ -163,7 +163,7 @@ namespace hKA
 		protected IEnumerable<pM1.mM5.UWK> LykI(double minValue, double maxValue)
 		{
 			return from zone in mCS0()
-				where zone.Visible && YUv.eU2.zTB8(zone.qyYB(), minValue, maxValue, true)
+				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
 				orderby zone.GyPd().pWTJ().X, zone.HyP7()
 				select zone;
 		}
@@ -174,7 +174,7 @@ namespace hKA
 		protected IEnumerable<pM1.mM5.UWK> jykl(double minValue, double maxValue)
 		{
 			return from zone in mCS0()
-				where zone.Visible && YUv.eU2.zTB8(zone.qyYB(), minValue, maxValue, true)
+				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
 				orderby zone.GyPd().pWTJ().Y descending, zone.HyP7()
 				select zone;
 		}

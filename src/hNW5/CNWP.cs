@@ -218,42 +218,42 @@ namespace hNW5
 		/// </summary>
 		private void OnColumnCountChanged(object sender, EventArgs e)
 		{
-			SNXI((int)tVuE.XVuG.CVuK(columnCountInput.Value, 0, MidpointRounding.AwayFromZero));
+			SNXI((int)global::Utilities.Numerics.NumericExtensions.Round(columnCountInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnColumnWidthChanged(object sender, EventArgs e)
 		{
-			gNXU((int)tVuE.XVuG.CVuK(columnWidthInput.Value, 0, MidpointRounding.AwayFromZero));
+			gNXU((int)global::Utilities.Numerics.NumericExtensions.Round(columnWidthInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnColumnGutterChanged(object sender, EventArgs e)
 		{
-			INXM((int)tVuE.XVuG.CVuK(columnGutterInput.Value, 0, MidpointRounding.AwayFromZero));
+			INXM((int)global::Utilities.Numerics.NumericExtensions.Round(columnGutterInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnColumnMarginChanged(object sender, EventArgs e)
 		{
-			PNXF((int)tVuE.XVuG.CVuK(columnMarginInput.Value, 0, MidpointRounding.AwayFromZero));
+			PNXF((int)global::Utilities.Numerics.NumericExtensions.Round(columnMarginInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnRowCountChanged(object sender, EventArgs e)
 		{
-			WNXH((int)tVuE.XVuG.CVuK(rowCountInput.Value, 0, MidpointRounding.AwayFromZero));
+			WNXH((int)global::Utilities.Numerics.NumericExtensions.Round(rowCountInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnRowHeightChanged(object sender, EventArgs e)
 		{
-			eNXb((int)tVuE.XVuG.CVuK(rowHeightInput.Value, 0, MidpointRounding.AwayFromZero));
+			eNXb((int)global::Utilities.Numerics.NumericExtensions.Round(rowHeightInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnRowGutterChanged(object sender, EventArgs e)
 		{
-			PNXY((int)tVuE.XVuG.CVuK(rowGutterInput.Value, 0, MidpointRounding.AwayFromZero));
+			PNXY((int)global::Utilities.Numerics.NumericExtensions.Round(rowGutterInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		private void OnRowMarginChanged(object sender, EventArgs e)
 		{
-			pNXE((int)tVuE.XVuG.CVuK(rowMarginInput.Value, 0, MidpointRounding.AwayFromZero));
+			pNXE((int)global::Utilities.Numerics.NumericExtensions.Round(rowMarginInput.Value, 0, MidpointRounding.AwayFromZero));
 		}
 
 		/// <summary>

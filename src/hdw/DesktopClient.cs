@@ -72,8 +72,17 @@ namespace hdw
         /// </summary>
         protected override void BeforeStartup()
         {
-            Host = new d01.H05((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+            Host = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
             kRs(new cd9.ydE(Host, this));
+            ((sxLR.dxL6)Window).CommandKeyPressed += new EventHandler<Cvq.gv7>(OnCommandKeyPressed);
+        }
+
+        /// <summary>
+        /// Keys the main window does not handle itself go to the client's shortcut handling.
+        /// </summary>
+        private void OnCommandKeyPressed(object sender, Cvq.gv7 e)
+        {
+            kRj(e);
         }
 
         // The members below have no build C counterpart of the build A client's behaviour in the

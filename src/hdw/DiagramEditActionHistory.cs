@@ -67,7 +67,7 @@ namespace hdw
 		public IDisposable BeginHistoryChange(bool doClearPrevEdit = true, Lg5.Ogg edit = null)
 		{
 			cf scope = new cf();
-			scope.edit = edit;
+			scope.edit = edit == null ? null : new Action(edit);
 			scope.cnq = this;
 			if (this.IsUndoing)
 			{
@@ -116,7 +116,7 @@ namespace hdw
 		/// saved state is restored, so undo and redo return the selection, adaptive view and active
 		/// layer to how they were when the edit was made.
 		/// </summary>
-		private void TrackChanges(acV.LcP changes, Ipz.apm targetDesign, bool isRecording = false)
+		private void TrackChanges(global::MelsaVanLib.Edits.CommandEditBase changes, Ipz.apm targetDesign, bool isRecording = false)
 		{
 			if (changes.MvwF())
 			{
@@ -235,14 +235,14 @@ namespace hdw
 		/// A new edit is first offered to the top undo entry for merging; only when Combine returns
 		/// null is it pushed as its own entry, which also drops the redo history of that design.
 		/// </summary>
-		public void RecordChanges(Ipz.apm targetDesign, acV.LcP executedChanges)
+		public void RecordChanges(Ipz.apm targetDesign, global::MelsaVanLib.Edits.CommandEditBase executedChanges)
 		{
 			using (this.BeginHistoryChange(true, null))
 			{
 				this.TrackChanges(executedChanges, targetDesign, true);
-				List<acV.LcP> list = this.GetUndoStack(targetDesign);
-				acV.LcP prevChanges = Wgh.zgc.mTqK<acV.LcP>(list);
-				acV.LcP combinedChanges = (prevChanges == null) ? null : prevChanges.Combine(executedChanges);
+				List<global::MelsaVanLib.Edits.CommandEditBase> list = this.GetUndoStack(targetDesign);
+				global::MelsaVanLib.Edits.CommandEditBase prevChanges = Wgh.zgc.mTqK<global::MelsaVanLib.Edits.CommandEditBase>(list);
+				global::MelsaVanLib.Edits.CommandEditBase combinedChanges = (prevChanges == null) ? null : prevChanges.Combine(executedChanges);
 				if (combinedChanges != null)
 				{
 					// Replaces the top entry in place, so the merged edit takes one undo step and
@@ -280,15 +280,15 @@ namespace hdw
 				return;
 			}
 			this.ECA2();
-			List<acV.LcP> changes = this.GetRedoStack(targetRedoUnit);
-			acV.LcP redoChanges = Wgh.zgc.mTqK<acV.LcP>(changes);
+			List<global::MelsaVanLib.Edits.CommandEditBase> changes = this.GetRedoStack(targetRedoUnit);
+			global::MelsaVanLib.Edits.CommandEditBase redoChanges = Wgh.zgc.mTqK<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			// Stops on an empty stack or when the entry refuses to proceed; the entry is popped
 			// only after this check, so a refused redo leaves both stacks unchanged.
-			if (!Wgh.zgc.PTqx<acV.LcP>(changes) || !redoChanges.aCYq())
+			if (!Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes) || !redoChanges.aCYq())
 			{
 				return;
 			}
-			Wgh.zgc.cTq5<acV.LcP>(changes);
+			Wgh.zgc.cTq5<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			using (this.BeginHistoryChange(true, null))
 			{
 				this.TrackChanges(redoChanges, targetRedoUnit, false);
@@ -320,14 +320,14 @@ namespace hdw
 				return;
 			}
 			this.ECA2();
-			List<acV.LcP> changes = this.GetUndoStack(targetUndoUnit);
-			acV.LcP undoChanges = Wgh.zgc.mTqK<acV.LcP>(changes);
+			List<global::MelsaVanLib.Edits.CommandEditBase> changes = this.GetUndoStack(targetUndoUnit);
+			global::MelsaVanLib.Edits.CommandEditBase undoChanges = Wgh.zgc.mTqK<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			// Checked before popping, so a refused undo keeps the entry on the undo stack.
-			if (!Wgh.zgc.PTqx<acV.LcP>(changes) || !undoChanges.BeforeRollBack())
+			if (!Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes) || !undoChanges.BeforeRollBack())
 			{
 				return;
 			}
-			Wgh.zgc.cTq5<acV.LcP>(changes);
+			Wgh.zgc.cTq5<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			using (this.BeginHistoryChange(true, null))
 			{
 				this.TrackChanges(undoChanges, targetUndoUnit, false);
@@ -339,14 +339,14 @@ namespace hdw
 		/// Keeps at most 100 entries per design; the oldest are released before removal, so
 		/// trimming a list of 101 releases and drops index 0.
 		/// </summary>
-		private void PushUndoChanges(Ipz.apm targetDesign, acV.LcP changes, bool isRecording)
+		private void PushUndoChanges(Ipz.apm targetDesign, global::MelsaVanLib.Edits.CommandEditBase changes, bool isRecording)
 		{
 			if (isRecording)
 			{
 				changes.aCYq();
 			}
 			changes.Commit();
-			List<acV.LcP> changesList = this.GetUndoStack(targetDesign);
+			List<global::MelsaVanLib.Edits.CommandEditBase> changesList = this.GetUndoStack(targetDesign);
 			changesList.Add(changes);
 			while (changesList.Count > 100)
 			{
@@ -355,7 +355,7 @@ namespace hdw
 			}
 			// Beyond the per-design cap, once all designs together hold more than 1000 entries the
 			// undo store as a whole is trimmed.
-			if (Wgh.zgc.cT4J<List<acV.LcP>>(this.da8.cTRa(), cl => cl.Count) > 1000)
+			if (Wgh.zgc.cT4J<List<global::MelsaVanLib.Edits.CommandEditBase>>(this.da8.cTRa(), cl => cl.Count) > 1000)
 			{
 				this.da8.BTRW();
 			}
@@ -370,17 +370,17 @@ namespace hdw
 		/// Rolls the changes back before storing them, so a redo stack only holds entries already
 		/// undone; capped like the undo stack.
 		/// </summary>
-		private void PushRedoChanges(Ipz.apm targetDesign, acV.LcP changes)
+		private void PushRedoChanges(Ipz.apm targetDesign, global::MelsaVanLib.Edits.CommandEditBase changes)
 		{
 			changes.RollBack();
-			List<acV.LcP> list = this.GetRedoStack(targetDesign);
+			List<global::MelsaVanLib.Edits.CommandEditBase> list = this.GetRedoStack(targetDesign);
 			list.Add(changes);
 			while (list.Count > 100)
 			{
 				list[0].HCYg();
 				list.RemoveAt(0);
 			}
-			if (Wgh.zgc.cT4J<List<acV.LcP>>(this.aad.cTRa(), cl => cl.Count) > 1000)
+			if (Wgh.zgc.cT4J<List<global::MelsaVanLib.Edits.CommandEditBase>>(this.aad.cTRa(), cl => cl.Count) > 1000)
 			{
 				this.aad.BTRW();
 			}
@@ -391,23 +391,23 @@ namespace hdw
 		/// Creates and stores an empty list for a design with no history, so callers never receive
 		/// null.
 		/// </summary>
-		private List<acV.LcP> GetUndoStack(Ipz.apm targetDesign)
+		private List<global::MelsaVanLib.Edits.CommandEditBase> GetUndoStack(Ipz.apm targetDesign)
 		{
-			List<acV.LcP> changesList = this.da8[targetDesign.ECQn()];
+			List<global::MelsaVanLib.Edits.CommandEditBase> changesList = this.da8[targetDesign.ECQn()];
 			if (changesList == null)
 			{
-				changesList = new List<acV.LcP>();
+				changesList = new List<global::MelsaVanLib.Edits.CommandEditBase>();
 				this.da8[targetDesign.ECQn()] = changesList;
 			}
 			return changesList;
 		}
 
-		private List<acV.LcP> GetRedoStack(Ipz.apm targetDesign)
+		private List<global::MelsaVanLib.Edits.CommandEditBase> GetRedoStack(Ipz.apm targetDesign)
 		{
-			List<acV.LcP> changeslist = this.aad[targetDesign.ECQn()];
+			List<global::MelsaVanLib.Edits.CommandEditBase> changeslist = this.aad[targetDesign.ECQn()];
 			if (changeslist == null)
 			{
-				changeslist = new List<acV.LcP>();
+				changeslist = new List<global::MelsaVanLib.Edits.CommandEditBase>();
 				this.aad[targetDesign.ECQn()] = changeslist;
 			}
 			return changeslist;
@@ -427,9 +427,9 @@ namespace hdw
 		/// <summary>
 		/// Releases every entry in a design's list so its resources are freed along with the list.
 		/// </summary>
-		private static void DiscardChanges(object sender, Nlc.glY<Guid, List<acV.LcP>> value)
+		private static void DiscardChanges(object sender, Nlc.glY<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>> value)
 		{
-			foreach (acV.LcP changes in value.Value)
+			foreach (global::MelsaVanLib.Edits.CommandEditBase changes in value.Value)
 			{
 				changes.HCYg();
 			}

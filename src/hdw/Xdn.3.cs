@@ -463,12 +463,12 @@ namespace hdw
                 return x.Pmt1();
             }
 
-            internal int cnk(List<acV.LcP> stack)
+            internal int cnk(List<global::MelsaVanLib.Edits.CommandEditBase> stack)
             {
                 return stack.Count;
             }
 
-            internal int cnl(List<acV.LcP> stack)
+            internal int cnl(List<global::MelsaVanLib.Edits.CommandEditBase> stack)
             {
                 return stack.Count;
             }
@@ -502,9 +502,9 @@ namespace hdw
 
             public static Func<GzJ.izk, gzw.qzn> cmu;
 
-            public static Func<List<acV.LcP>, int> cmv;
+            public static Func<List<global::MelsaVanLib.Edits.CommandEditBase>, int> cmv;
 
-            public static Func<List<acV.LcP>, int> cmw;
+            public static Func<List<global::MelsaVanLib.Edits.CommandEditBase>, int> cmw;
 
             public static Func<gzw.qzn, gzw.qzn> cmx;
         }

@@ -16,7 +16,7 @@ namespace hdw
         /// is created running, but a Windows Forms timer only ticks once the message loop runs, so
         /// Start follows Application.Run; until then the splash logo is shown.
         /// </summary>
-        protected Xdn(WXG.XX8 window, d01.H05 host, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType)
+        protected Xdn(WXG.XX8 window, global::MelsaVan.Models.Grid.GridTrackSizeList host, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType)
         {
             VxDz.txDm.oWct5B();
             shownHandlers = new rVz.qVm();
@@ -46,8 +46,8 @@ namespace hdw
             listeners = new eXO.XXt<AXa.EXu>();
             pluginLoader = new FXl.YXr(this);
             pendingCommands = new Jr9.brh<gzw.qzn>();
-            primaryRuntimes = new Rln.bl0<Guid, List<acV.LcP>>();
-            secondaryRuntimes = new Rln.bl0<Guid, List<acV.LcP>>();
+            primaryRuntimes = new Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>>();
+            secondaryRuntimes = new Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>>();
             dispatcher = new qoX.Dop();
             // The document's change events drive the page bookkeeping: DxB runs before a load,
             // refresh or close changes the document, rxu after it.
@@ -57,6 +57,15 @@ namespace hdw
             this.host = host;
             this.documentType = documentType;
             window.Client = this;
+            // The window's life cycle drives the client's: its state is recorded before it closes,
+            // the team project is told when it gains or loses focus, and the project and the
+            // child windows go when it is closed.
+            window.BeforeClose += new EventHandler<h2J.VariableEventArgs>(Sx0);
+            EO3.kOV view = window;
+            view.Activated += new EventHandler(uxs);
+            view.Deactivate += new EventHandler(Hxv);
+            view.Closed += new EventHandler(Pxy);
+            view.Closed += new EventHandler(WxT);
             bRU();
             lx9(this);
             startupTimer = AppRuntime.AppHost.TimeoutInvoke(1.0, false, new EventHandler(OnStartupTimerTick), string.Empty, true);

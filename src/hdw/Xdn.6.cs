@@ -52,12 +52,12 @@ namespace hdw
             get { return pendingCommands; }
         }
 
-        private Rln.bl0<Guid, List<acV.LcP>> da8
+        private Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>> da8
         {
             get { return primaryRuntimes; }
         }
 
-        private Rln.bl0<Guid, List<acV.LcP>> aad
+        private Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>> aad
         {
             get { return secondaryRuntimes; }
         }
@@ -145,12 +145,12 @@ namespace hdw
             NotifyHistoryChanged();
         }
 
-        private List<acV.LcP> fRN(Ipz.apm targetDesign)
+        private List<global::MelsaVanLib.Edits.CommandEditBase> fRN(Ipz.apm targetDesign)
         {
             return GetRedoStack(targetDesign);
         }
 
-        private List<acV.LcP> VRc(Ipz.apm targetDesign)
+        private List<global::MelsaVanLib.Edits.CommandEditBase> VRc(Ipz.apm targetDesign)
         {
             return GetUndoStack(targetDesign);
         }
@@ -160,7 +160,7 @@ namespace hdw
             ClearAllHistory();
         }
 
-        public void BCQf(Ipz.apm targetDesign, acV.LcP executedChanges)
+        public void BCQf(Ipz.apm targetDesign, global::MelsaVanLib.Edits.CommandEditBase executedChanges)
         {
             RecordChanges(targetDesign, executedChanges);
         }
@@ -203,6 +203,15 @@ namespace hdw
         public void iCve(v7X.A7p container, gxqi.Qxqy bounds, bool restoreLocation = false, global::Geometry.Vector2D offset = default)
         {
             ShowPopup(container, bounds, restoreLocation, offset);
+        }
+
+        /// <summary>
+        /// Converts the given document to the current version (build A: pLv7); the menu command
+        /// passes the open document.
+        /// </summary>
+        public void pCv5(qoX.Dop document)
+        {
+            RunOnUiThread(document);
         }
 
         public double TCvF()
@@ -291,6 +300,43 @@ namespace hdw
         private void uON(EventArgs e)
         {
             messageChangedHandlers.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Replaces the open document with a new one of the given type (build A: yLeU). A widget
+        /// library is loaded from the library file; a standard document is built in place, after
+        /// the team link is turned off and the file lock released, with the untitled name and the
+        /// default file path. Either way the document is marked modified, its changed-package list
+        /// is cleared and its first sitemap page is opened; the sitemap must have a top-level node.
+        /// </summary>
+        public virtual void QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, bool showStartup = false)
+        {
+            BmV.ImageAsset.ClearCaches();
+            if (type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            {
+                string message;
+                PCAU().Load(FCAa(), out message, true, Quaratia.IO.AccessMode.ReadWrite);
+            }
+            else
+            {
+                qoX.Dop.Y9a team = PCAU().Team;
+                if (team != null)
+                {
+                    team.fvs2(false);
+                }
+                PCAU().ReleaseFileLock();
+                VJc.ProjectDocument.AddLibrary(PCAU(), Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, null);
+                PCAU().FileName = qx5();
+                PCAU().Q09P().Name = hVv.VV2.DT1g(wxDc.FxDB.bJku(8460));
+            }
+            PCAU().IsModified = true;
+            PCAU().O0dJ();
+            if (type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard || type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+            {
+                var firstNode = PCAU().Q09P().Sitemap.Tree.Children[0];
+                Guid pageId = (Guid)PCAU().Q09P().Sitemap.J01S(firstNode);
+                DCAH(pageId, default(Guid), false);
+            }
         }
 
         /// <summary>

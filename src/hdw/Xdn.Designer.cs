@@ -111,7 +111,7 @@ namespace hdw
 			bool canRedo;
 			if (objectSelection.HCQe())
 			{
-				canRedo = Wgh.zgc.PTqx<acV.LcP>(fRN(objectSelection));
+				canRedo = Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(fRN(objectSelection));
 			}
 			else
 			{
@@ -122,7 +122,7 @@ namespace hdw
 			bool canUndo;
 			if (objectSelection.wCQi())
 			{
-				canUndo = Wgh.zgc.PTqx<acV.LcP>(VRc(objectSelection));
+				canUndo = Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(VRc(objectSelection));
 			}
 			else
 			{

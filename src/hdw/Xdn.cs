@@ -10,15 +10,15 @@ namespace hdw
         /// Host supplies the client bounds the splash logo is centred on, so it must be set before
         /// the first splash paint.
         /// </summary>
-        private d01.H05 host;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList host;
         private vHC.rHT bridge;
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private nxH2.NameManager refreshTimer;
         private readonly fzY.AzF pendingMessages;
         private readonly Dictionary<gzw.qzn, string> commandLabels;
         private readonly Dictionary<gzw.qzn, IEnumerable<gzw.qzn>> commandAliases;
-        private readonly Rln.bl0<Guid, List<acV.LcP>> primaryRuntimes;
-        private readonly Rln.bl0<Guid, List<acV.LcP>> secondaryRuntimes;
+        private readonly Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>> primaryRuntimes;
+        private readonly Rln.bl0<Guid, List<global::MelsaVanLib.Edits.CommandEditBase>> secondaryRuntimes;
         private readonly Dictionary<string, AXa.EXu> listenersByName;
         private readonly KxTS.IxTM startupTracker;
         private readonly rVz.qVm shownHandlers;
@@ -95,7 +95,7 @@ namespace hdw
         protected abstract void LoadContent();
         public abstract gXH.XXd GetReporter();
 
-        public d01.H05 Host
+        public global::MelsaVan.Models.Grid.GridTrackSizeList Host
         {
             get { return host; }
             set { host = value; }

@@ -207,7 +207,7 @@ namespace hnq
             {
                 // Centres the thumb vertically, e.g. height 30 and thumb height 11 gives 9.5,
                 // rounded away from zero to 10.
-                SsZW.Y = YUv.eU2.sTBg((Height - SsZW.Height) / 2.0, 0, System.MidpointRounding.AwayFromZero);
+                SsZW.Y = global::Shared.Numerics.NumberExtensions.Round((Height - SsZW.Height) / 2.0, 0, System.MidpointRounding.AwayFromZero);
             }
             base.OnResize(args);
         }

@@ -10,7 +10,7 @@ using C20;
 using cEZ;
 using cu8;
 using cxTT;
-using d01;
+using global::MelsaVan.Models.Grid;
 using du7;
 using DvI;
 using Eff;
@@ -45,16 +45,16 @@ using wxDc;
 using x0g;
 using YgM;
 using YJv;
-using YUv;
+using Shared.Numerics;
 
 namespace hus {
 	/// <summary>The base class for the position, size and rotation editors.</summary>
 	public abstract partial class Qqz : Tto.JnPProvider {
 		#region Controls
-		public d01.H05 FtK5;
+		public global::MelsaVan.Models.Grid.GridTrackSizeList FtK5;
 		protected Eff.wfO FtKe;
 		jni optionsRow;
-		H05 fitGrid;
+		GridTrackSizeList fitGrid;
 		jni customRow;
 		jni booleanRow;
 		jni singleFitRow;
@@ -81,7 +81,7 @@ namespace hus {
 		euc widthBox;
 		euc heightBox;
 		euc rotationBox;
-		H05 radiusGrid;
+		GridTrackSizeList radiusGrid;
 		JnP radiusContent;
 		Tto.JnPProvider extraHost;
 		JnP extraContent;
@@ -459,7 +459,7 @@ namespace hus {
 
 		void BuildLayout(GeometryEditorMode mode, string title = "", JnP customExtraPane = null) {
 			jni content, alignRow, radiusRow;
-			d01.H05 geometryGrid, positionGrid, sizeGrid;
+			global::MelsaVan.Models.Grid.GridTrackSizeList geometryGrid, positionGrid, sizeGrid;
 			VerticalAlignment = LayoutAlignment.Fit;
 			HorizontalAlignment = LayoutAlignment.Fill;
 			// Position boxes accept -10000 to 20000. Size boxes start at 1, so zero and negative
@@ -508,17 +508,17 @@ namespace hus {
 				// takes them in.
 				content = new jni(true, 0d, true, (IEnumerable<JnP>)null);
 				content.zsCZ(10d);
-				geometryGrid = new d01.H05();
+				geometryGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				geometryGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8 });
 				geometryGrid.NshR(11d);
 				geometryGrid.cshi(10d);
 				geometryGrid.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
-				FtK5 = new d01.H05();
+				FtK5 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				FtK5.nshJ(new Y0U[] { Y0U.Gst8 });
 				FtK5.Oshq(new Y0U[] { Y0U.usto, Y0U.bstI(55d, double.MinValue) });
 				FtK5.ks7M(new JnP[] { new JnP(), XtKo() });
 				positionGrid = CreatePairGrid(btK1(), otKG());
-				sizeGrid = new d01.H05();
+				sizeGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 				sizeGrid.nshJ(new Y0U[] { Y0U.Gst8 });
 				sizeGrid.cshi(23d);
 				sizeGrid.Oshq(new Y0U[] { Y0U.bstI(61d, double.MinValue), Y0U.bstI(61d, double.MinValue) });
@@ -592,7 +592,7 @@ namespace hus {
 		}
 
 		void CreateFitButtons() {
-			d01.H05 m;
+			global::MelsaVan.Models.Grid.GridTrackSizeList m;
 			fitWidthButton = new wfO();
 			fitWidthButton.Image = Hv0.fit_width;
 			fitWidthButton.esGr(false);
@@ -606,7 +606,7 @@ namespace hus {
 			fitHeightButton.ToolTip = VV2.DT1g(FxDB.bJku(57760));
 			fitHeightButton.osDP(new EventHandler<a2t>(wt1r));
 			// Final layouts
-			m = new d01.H05();
+			m = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			m.Width = 230d;
 			m.nshJ(new Y0U[] { Y0U.Gst8 });
 			m.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto });
@@ -707,9 +707,9 @@ namespace hus {
 			return o;
 		}
 
-		static H05 CreatePairGrid(JnP widget, JnP content = null) {
-			H05 grid;
-			grid = new H05();
+		static GridTrackSizeList CreatePairGrid(JnP widget, JnP content = null) {
+			GridTrackSizeList grid;
+			grid = new GridTrackSizeList();
 			grid.nshJ(new Y0U[] { Y0U.Gst8 });
 			grid.cshi(23d);
 			grid.Oshq(new Y0U[] { Y0U.bstI(61d, double.MinValue), Y0U.bstI(61d, double.MinValue) });
@@ -748,8 +748,8 @@ namespace hus {
 				// For repeater panels the size boxes are refilled from each object's width and
 				// height when the selection has any objects.
 				if (repeater != null && zgc.PTqx<oJ2>(Objects)) {
-					repeater.HtQP(FtKl(), (obj) => eU2.DTBK(obj.Width));
-					repeater.HtQP(mtKb(), (obj) => eU2.DTBK(obj.Height));
+					repeater.HtQP(FtKl(), (obj) => NumberExtensions.Ceiling(obj.Width));
+					repeater.HtQP(mtKb(), (obj) => NumberExtensions.Ceiling(obj.Height));
 				}
 			}
 			EtQT = false;

@@ -23,7 +23,7 @@ namespace hx4G
 	using vxqL = global::Geometry.Vector2D;
 	using Wgh;
 	using YgM;
-	using YUv;
+	using Shared.Numerics;
 
 	public abstract class Vx48
 	{
@@ -231,12 +231,12 @@ namespace hx4G
 			UxuM bitmapSize = hostSize.Floor();
 			// A zero-width or zero-height host creates no bitmap. IsEmpty then stays true and
 			// Update returns no rectangles.
-			if (eU2.MTBB(bitmapSize.Width, 0.0, 1E-05))
+			if (NumberExtensions.IsNear(bitmapSize.Width, 0.0, 1E-05))
 			{
 				return;
 			}
 
-			if (eU2.MTBB(bitmapSize.Height, 0.0, 1E-05))
+			if (NumberExtensions.IsNear(bitmapSize.Height, 0.0, 1E-05))
 			{
 				return;
 			}

@@ -1,4 +1,4 @@
-using YUv;
+using Shared.Numerics;
 using VxDz;
 using vxqL = global::Geometry.Vector2D;
 namespace hxAP {
@@ -54,7 +54,7 @@ namespace hxAP {
                     // The cross product of the direction and the offset gives the side of the line
                     // the point is on; values within 1E-05 of zero count as on the line.
                     this.crossProduct = this.direction ^ this.offset;
-                    if (eU2.lTBJ(this.crossProduct, 1E-05)) {
+                    if (NumberExtensions.IsZero(this.crossProduct, 1E-05)) {
                         this.side = 0;
                     }
                     else {
@@ -75,7 +75,7 @@ namespace hxAP {
             this.dotProduct = this.direction * this.offset;
             vxqL closest;
             // A zero-length segment projects to Start, and both distances are measured to it.
-            if (eU2.lTBJ(this.direction.Length(), 1E-05)) {
+            if (NumberExtensions.IsZero(this.direction.Length(), 1E-05)) {
                 closest = vxqL.Zero;
                 this.projection = closest;
             }

@@ -68,7 +68,7 @@ namespace Hxap
 			};
 			// Opacity is written only when it differs from the compared value beyond 1e-5, which
 			// keeps the output short.
-			if (!YUv.eU2.xTBu(this.DWiO.cmok(), 1E-05))
+			if (!global::Shared.Numerics.NumberExtensions.IsOne(this.DWiO.cmok(), 1E-05))
 			{
 				dictionary[key] = global::MelsaVan.StringExtensions.ToCultureString(this.DWiO.cmok());
 			}

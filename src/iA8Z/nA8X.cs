@@ -119,24 +119,24 @@ namespace iA8Z
 				{
 					IAJY.aAJB[] current = enumerator.Current;
 					// Parameters within 1E-05 of the start or end count as lying on that end.
-					if (tVuE.XVuG.cVuv(current[0].AAJw, 1E-05))
+					if (global::Utilities.Numerics.NumericExtensions.IsZero(current[0].AAJw, 1E-05))
 					{
-						if (tVuE.XVuG.cVuv(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].AAJw, 1E-05))
 						{
 							startMeetsStart = true;
 						}
-						if (tVuE.XVuG.yVun(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].AAJw, 1E-05))
 						{
 							startMeetsEnd = true;
 						}
 					}
-					if (tVuE.XVuG.yVun(current[0].AAJw, 1E-05))
+					if (global::Utilities.Numerics.NumericExtensions.IsOne(current[0].AAJw, 1E-05))
 					{
-						if (tVuE.XVuG.cVuv(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].AAJw, 1E-05))
 						{
 							endMeetsStart = true;
 						}
-						if (tVuE.XVuG.yVun(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].AAJw, 1E-05))
 						{
 							endMeetsEnd = true;
 						}
@@ -291,9 +291,9 @@ namespace iA8Z
 						// curve is found by linear interpolation. The range is reversed when
 						// eAZd.PAZt.eAZ5 is false. For example, with b midway through 0.2..0.4 and
 						// the other range 0.6..1.0 not reversed, the result is 0.8.
-						if (current[0].zAJE.YAJV != pA8D.YAJV || (!(current[0].AAJw < b) && !tVuE.XVuG.bVuf(current[0].AAJw, b, 1E-05)) || (!(current[1].AAJw > b) && !tVuE.XVuG.bVuf(current[1].AAJw, b, 1E-05)))
+						if (current[0].zAJE.YAJV != pA8D.YAJV || (!(current[0].AAJw < b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[0].AAJw, b, 1E-05)) || (!(current[1].AAJw > b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[1].AAJw, b, 1E-05)))
 						{
-							if (current[2].zAJE.YAJV == pA8D.YAJV && (current[2].AAJw < b || tVuE.XVuG.bVuf(current[2].AAJw, b, 1E-05)) && (current[3].AAJw > b || tVuE.XVuG.bVuf(current[3].AAJw, b, 1E-05)))
+							if (current[2].zAJE.YAJV == pA8D.YAJV && (current[2].AAJw < b || global::Utilities.Numerics.NumericExtensions.IsNear(current[2].AAJw, b, 1E-05)) && (current[3].AAJw > b || global::Utilities.Numerics.NumericExtensions.IsNear(current[3].AAJw, b, 1E-05)))
 							{
 								double otherParameter = (eAZd.PAZt.eAZ5(current[0].GAJt - current[2].GAJt, current[1].GAJt - current[2].GAJt) ? (current[0].AAJw + (current[1].AAJw - current[0].AAJw) * (b - current[2].AAJw) / (current[3].AAJw - current[2].AAJw)) : (current[1].AAJw - (current[1].AAJw - current[0].AAJw) * (b - current[2].AAJw) / (current[3].AAJw - current[2].AAJw)));
 								injectionPoints.Add(new MV8j.aV89<int, double>(current[0].zAJE.YAJV, otherParameter));

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace iHx
 {
-    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
+    public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
     {
 		private void Bgx( object a, System.EventArgs b )
 		{
@@ -95,7 +95,7 @@ namespace iHx
 		{
 			string[] names;
 			System.EventHandler[] handlers;
-			HxTf.nxTO[] commands;
+			MelsaVan.Commands.Command[] commands;
 			jxTc.fxTB listCommand;
 			int index;
 			TxCT.pxCG listItems;
@@ -330,7 +330,7 @@ namespace iHx
 				// constructed with false. A few entries carry key bindings, such as
 				// ControlShift+V, ControlShiftAlt+V and ControlAlt+V. Keep each binding at its
 				// index, because that index also picks the name and handler.
-				commands = new HxTf.nxTO[] { new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
+				commands = new MelsaVan.Commands.Command[] { new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
 					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
 					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
 					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new ixT2.vxT9( false, null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,

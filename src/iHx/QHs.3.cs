@@ -1,7 +1,7 @@
 namespace iHx
 {
     using AXa;
-    using d01;
+    using global::MelsaVan.Models.Grid;
     using DxT6;
     using gXH;
     using Ipz;
@@ -17,7 +17,7 @@ namespace iHx
     using wxDc;
     using yxTX;
 
-    public partial class QHs : H05, EXu, apm, XXd, rxTZ, IMasterCacheEntry
+    public partial class QHs : GridTrackSizeList, EXu, apm, XXd, rxTZ, IMasterCacheEntry
     {
         /// <summary>
         /// Toggles a drawing mode by name: a second request for the mode already running refreshes

@@ -6,12 +6,12 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using DxT6;
 using Ipz;
-using d01;
+using global::MelsaVan.Models.Grid;
 using gXH;
 using uXQ;
 namespace iHx
 {
-    public partial class QHs : H05, EXu, apm, XXd, rxTZ, IMasterCacheEntry
+    public partial class QHs : GridTrackSizeList, EXu, apm, XXd, rxTZ, IMasterCacheEntry
     {
         /// <summary>
         /// Commits the current object and generates the output for the current scope

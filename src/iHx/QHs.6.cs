@@ -200,7 +200,7 @@ namespace iHx
         {
             // Zoom factor to whole percent, with halves rounded away from zero: 0.125 gives 12.5,
             // which becomes 13.
-            var zoom = (int)YUv.eU2.sTBg(Editor.BMAA() * 100d, 0, MidpointRounding.AwayFromZero);
+            var zoom = (int)global::Shared.Numerics.NumberExtensions.Round(Editor.BMAA() * 100d, 0, MidpointRounding.AwayFromZero);
             var text = hVv.VV2.IT1i(wxDc.FxDB.bJku(19132), zoom);
             // Info is written only when the text differs, so repeated events at the same zoom
             // leave it untouched.

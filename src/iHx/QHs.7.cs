@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace iHx
 {
-	public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
+	public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
 	{
 		#region Edit Menu
 
@@ -397,7 +397,7 @@ namespace iHx
 
 		#region Edits
 
-		public void RCQS(acV.LcP edit)
+		public void RCQS(global::MelsaVanLib.Edits.CommandEditBase edit)
 		{
 			// The edit is passed on inside the editor scope that HMUy opens.
 			using (Editor.HMUy())
@@ -406,7 +406,7 @@ namespace iHx
 			}
 		}
 
-		public void OCQ5(acV.LcP edit, bool flag = false)
+		public void OCQ5(global::MelsaVanLib.Edits.CommandEditBase edit, bool flag = false)
 		{
 			Editor.mMUh(edit, flag);
 		}

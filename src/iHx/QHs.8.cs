@@ -2,7 +2,7 @@ using System;
 
 namespace iHx
 {
-    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
+    public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
     {
         public void Paste()
         {
@@ -63,7 +63,7 @@ namespace iHx
             // The web and print layout toggles are kept mutually exclusive: turning web on while
             // print is on switches print off, and turning web off while print is also off switches
             // print on, so one layout is always active.
-            bool flag = (bool)((HxTf.nxTO)sender).Value;
+            bool flag = (bool)((MelsaVan.Commands.Command)sender).Value;
             bool flag2 = (bool)Client.DCA6().PrintLayout.Info.Value;
             if (flag & flag2)
             {
@@ -83,7 +83,7 @@ namespace iHx
         /// </summary>
         private void wk9(object sender, EventArgs e)
         {
-            bool flag = (bool)((HxTf.nxTO)sender).Value;
+            bool flag = (bool)((MelsaVan.Commands.Command)sender).Value;
             if ((bool)Client.DCA6().WebLayout.Info.Value)
             {
                 Editor.ShowPrintGuides = flag;
@@ -100,52 +100,52 @@ namespace iHx
 
         private void xkH(object sender, EventArgs e)
         {
-            Editor.XMX9((bool)((HxTf.nxTO)sender).Value);
+            Editor.XMX9((bool)((MelsaVan.Commands.Command)sender).Value);
         }
 
         private void wkF(object sender, EventArgs e)
         {
-            Editor.ShowHalo = (bool)((HxTf.nxTO)sender).Value;
+            Editor.ShowHalo = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void tkV(object sender, EventArgs e)
         {
-            Editor.ShowLocSizeTooltip = (bool)((HxTf.nxTO)sender).Value;
+            Editor.ShowLocSizeTooltip = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void Rk2(object sender, EventArgs e)
         {
-            Editor.MaskHiddenObjects = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskHiddenObjects = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void Vkf(object sender, EventArgs e)
         {
-            Editor.MaskMasters = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskMasters = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void mk5(object sender, EventArgs e)
         {
-            Editor.MaskDynamicPanels = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskDynamicPanels = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void fke(object sender, EventArgs e)
         {
-            Editor.MaskRepeaters = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskRepeaters = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void Dkc(object sender, EventArgs e)
         {
-            Editor.MaskHyperlinks = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskHyperlinks = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void FkN(object sender, EventArgs e)
         {
-            Editor.MaskImageMaps = (bool)((HxTf.nxTO)sender).Value;
+            Editor.MaskImageMaps = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void GkS(object sender, EventArgs e)
         {
-            Editor.ShowBackgroundStyles = (bool)((HxTf.nxTO)sender).Value;
+            Editor.ShowBackgroundStyles = (bool)((MelsaVan.Commands.Command)sender).Value;
         }
 
         private void tkn(object sender, EventArgs e)
@@ -272,7 +272,7 @@ namespace iHx
                 {
                     if (double.TryParse(zoomText.Replace(wxDc.FxDB.bJku(19288), ""), out double num))
                     {
-                        Editor.RMAj(YUv.eU2.fTB9(num / 100.0, 0.1, 10.0));
+                        Editor.RMAj(global::Shared.Numerics.NumberExtensions.Clamp(num / 100.0, 0.1, 10.0));
                     }
                 }
                 else

@@ -160,17 +160,17 @@ namespace iHx
 
 		private void UPB(object sender, System.EventArgs e)
 		{
-			Editor.ShowRulers = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowRulers = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void hPJ(object sender, System.EventArgs e)
 		{
-			Editor.ShowGrid = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowGrid = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void CPu(object sender, System.EventArgs e)
 		{
-			Editor.SnapToGrid = (bool)((HxTf.nxTO)sender).Value;
+			Editor.SnapToGrid = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void TPq(object sender, System.EventArgs e)
@@ -180,42 +180,42 @@ namespace iHx
 
 		private void bP4(object sender, System.EventArgs e)
 		{
-			Editor.ShowGlobalGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowGlobalGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void XPO(object sender, System.EventArgs e)
 		{
-			Editor.ShowPageGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowPageGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void vPR(object sender, System.EventArgs e)
 		{
-			Editor.ShowAdaptiveGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowAdaptiveGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void QPx(object sender, System.EventArgs e)
 		{
-			Editor.ShowPrintGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowPrintGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void APa(object sender, System.EventArgs e)
 		{
-			Editor.LockGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.LockGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void EPi(object sender, System.EventArgs e)
 		{
-			Editor.SnapToGuides = (bool)((HxTf.nxTO)sender).Value;
+			Editor.SnapToGuides = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void MPg(object sender, System.EventArgs e)
 		{
-			Editor.RenderGuidesInBack = (bool)((HxTf.nxTO)sender).Value;
+			Editor.RenderGuidesInBack = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void aPP(object sender, System.EventArgs e)
 		{
-			Editor.ShowGuideLocations = (bool)((HxTf.nxTO)sender).Value;
+			Editor.ShowGuideLocations = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void QPk(object sender, System.EventArgs e)
@@ -225,7 +225,7 @@ namespace iHx
 
 		private void gP3(object sender, System.EventArgs e)
 		{
-			Editor.SnapToObjects = (bool)((HxTf.nxTO)sender).Value;
+			Editor.SnapToObjects = (bool)((MelsaVan.Commands.Command)sender).Value;
 		}
 
 		private void YP1(object sender, System.EventArgs e)

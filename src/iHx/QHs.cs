@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace iHx
 {
-    public partial class QHs : d01.H05,
+    public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList,
         AXa.EXu, 
         Ipz.apm,
         gXH.XXd, 

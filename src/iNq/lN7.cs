@@ -92,7 +92,7 @@ namespace iNq
         /// The year text is derived from today's date together with 2035 and fixed when the class
         /// first loads.
         /// </summary>
-        public static readonly String ATbr = YUv.eU2.WTBb(DateTime.Today.Year, 2035).ToString();
+        public static readonly String ATbr = global::Shared.Numerics.NumberExtensions.Min(DateTime.Today.Year, 2035).ToString();
 
         public static readonly Guid fTbp = Guid.Parse("7793535D-5B2D-4151-9651-EFC52537C110");
 

@@ -4,7 +4,7 @@ using QuaratiaRP;
 using qFIe;
 using Quaratia;
 using System.Drawing;
-using tVuE;
+using Utilities.Numerics;
 using CO4U;
 
 using ListOfPName = System.Collections.Generic.List<Quaratia.Constants.PName>;
@@ -116,7 +116,7 @@ namespace iO8F
 				this.FontSize = styleProps.Size;
 			}
 
-			else if (!(tVuE.XVuG.bVuf(styleProps.Size, oldStyle.FontSize, 0.00001)) || oldStyle.hANF().Indeterminate)
+			else if (!(global::Utilities.Numerics.NumericExtensions.IsNear(styleProps.Size, oldStyle.FontSize, 0.00001)) || oldStyle.hANF().Indeterminate)
 			{
 				this.FontSize = styleProps.Size;
 			}
@@ -189,7 +189,7 @@ namespace iO8F
 			{
 				this.CharacterSpacing = styleProps.CharacterSpacing;
 			}
-			else if (!(XVuG.bVuf(styleProps.CharacterSpacing, oldStyle.CharacterSpacing, 0.00001)) || oldStyle.sAc9().Indeterminate)
+			else if (!(NumericExtensions.IsNear(styleProps.CharacterSpacing, oldStyle.CharacterSpacing, 0.00001)) || oldStyle.sAc9().Indeterminate)
 			{
 				this.CharacterSpacing = styleProps.CharacterSpacing;
 			}

@@ -11,7 +11,7 @@ namespace ibA
 	public class abH : H4h.k4c
 	{
 		//Instance fields
-		private d01.H05 layout;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList layout;
 
 		private V0H.TextLabel captionLabel;
 
@@ -21,7 +21,7 @@ namespace ibA
 
 		private void BuildLayout()
 		{
-			d01.H05 panel = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			panel.eshP(5d);

@@ -8,7 +8,7 @@ namespace ibo
     public class GbY : JbL.sbj, wbG.xba<CF6.oFZ>
     {
         public kbm.bbw kMId;
-        protected d01.H05 HMI9;
+        protected global::MelsaVan.Models.Grid.GridTrackSizeList HMI9;
         public readonly Quaratia.DocumentModel.Interaction.IxAction PMIH;
         private Guid infoId;
         protected bool AMIV;
@@ -87,7 +87,7 @@ namespace ibo
         {
             HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-            var panel = new d01.H05();
+            var panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             panel.eshP(14d);

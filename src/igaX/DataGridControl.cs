@@ -64,7 +64,7 @@ namespace igaX {
             global::Quaratia.Geometry.Vector2D xyDiff = (global::Quaratia.Geometry.Vector2D)(change.X / 5d, 0d);
             // The drag offset is clamped so the grabbed point (offset plus RgCl) stays between 0
             // and the content width.
-            UgCa = tVuE.XVuG.lVKg(UgCa + xyDiff.X, -RgCl, cUSV().WUz0().Width - RgCl);
+            UgCa = global::Utilities.Numerics.NumericExtensions.Clamp(UgCa + xyDiff.X, -RgCl, cUSV().WUz0().Width - RgCl);
             QgCu = GetColumnIndexAt(UgCa + RgCl);
             yU6B.OU6i viewport = cUSV();
             viewport.ScrollLocation = viewport.ScrollLocation + xyDiff;
@@ -77,7 +77,7 @@ namespace igaX {
                 return;
             }
             global::Quaratia.Geometry.Vector2D xyDiff = (global::Quaratia.Geometry.Vector2D)(0d, change.Y / 5d);
-            jgCP = tVuE.XVuG.lVKg(jgCP + xyDiff.Y, -EgC6, cUSV().WUz0().Height - EgC6);
+            jgCP = global::Utilities.Numerics.NumericExtensions.Clamp(jgCP + xyDiff.Y, -EgC6, cUSV().WUz0().Height - EgC6);
             ogCC = GetRowIndexAt(jgCP + EgC6);
             yU6B.OU6i viewport = cUSV();
             viewport.ScrollLocation = viewport.ScrollLocation + xyDiff;
@@ -285,7 +285,7 @@ namespace igaX {
         private int GetRowIndexAt(double y) {
             // Row index is the position divided by the dragged row's height, clamped to the valid
             // row range.
-            return (int)tVuE.XVuG.lVKg(y / qgC4.Height, 0d, cUS2());
+            return (int)global::Utilities.Numerics.NumericExtensions.Clamp(y / qgC4.Height, 0d, cUS2());
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using tVuE;
+using Utilities.Numerics;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using f1JK;

@@ -275,7 +275,7 @@ namespace iqm
             {
                 global::Quaratia.SizeD size = GnV.JnP.AsDf(Name, norratra.HtN.Current.vvn7(), 10000d, true);
                 int preferredWidth = (int)(size.Width + norratra.HtN.Current.CvnZ() + norratra.HtN.Current.VvnI()) + 2;
-                Width = YUv.eU2.HTBH(preferredWidth, norratra.HtN.Current.rvnK(), norratra.HtN.Current.zvnG());
+                Width = global::Shared.Numerics.NumberExtensions.Clamp(preferredWidth, norratra.HtN.Current.rvnK(), norratra.HtN.Current.zvnG());
             }
         }
 

@@ -1,6 +1,6 @@
 namespace ixT2
 {
-    public class vxT9 : HxTf.nxTO
+    public class vxT9 : MelsaVan.Commands.Command
     {
         public vxT9(bool 
                 isChecked = false, oxTm.SxTw 

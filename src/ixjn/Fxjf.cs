@@ -1153,8 +1153,8 @@ namespace ixjn
             // otherwise the requested size is passed through CTBl with 2.
             if (!size.IsEmpty())
             {
-                width = (int)YUv.eU2.CTBl(size.Width, 2d);
-                height = (int)YUv.eU2.CTBl(size.Height, 2d);
+                width = (int)global::Shared.Numerics.NumberExtensions.Max(size.Width, 2d);
+                height = (int)global::Shared.Numerics.NumberExtensions.Max(size.Height, 2d);
             }
             var magickReadSettings = new MagickReadSettings
             {

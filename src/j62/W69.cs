@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using PanelBase = jRA.qRH;
 using StackPanel = VnM.jni;
-using GridPanel = d01.H05;
+using GridPanel = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using Label = V0H.TextLabel;
 using TextInput = P0y.H0b;
 using IconButton = IH5.vHg;

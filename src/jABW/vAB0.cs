@@ -35,7 +35,7 @@ namespace jABW {
                 d = dAPE.Zero;
                 return true;
             }
-            else if (tVuE.XVuG.cVuv(a * b, 0.00001))
+            else if (global::Utilities.Numerics.NumericExtensions.IsZero(a * b, 0.00001))
             {
                 return false;
             }

@@ -336,7 +336,7 @@ namespace jRE
 			{
 				// The parsed value is rounded with MidpointRounding.AwayFromZero, given a floor of
 				// 5.0 and then truncated to int. For example, "2" gives 5.
-				size = (int)Math.Max(YUv.eU2.sTBg(parsed, 0, MidpointRounding.AwayFromZero), 5.0);
+				size = (int)Math.Max(global::Shared.Numerics.NumberExtensions.Round(parsed, 0, MidpointRounding.AwayFromZero), 5.0);
 			}
 			else
 			{
@@ -420,7 +420,7 @@ namespace jRE
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131210)),
 				Selected = true
 			};
-			d01.H05 gridColorRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList gridColorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			gridColorRow.nshJ(new x0g.Y0U[]
 			{
 				x0g.Y0U.Gst8
@@ -482,7 +482,7 @@ namespace jRE
 			};
 			VnM.jni guideColorsStack = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 			guideColorsStack.zsCZ(5.0);
-			d01.H05 guideColorsGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList guideColorsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Four rows by two columns fit the eight children added later as label and picker host
 			// pairs. Adding a colour needs another row here.
 			guideColorsGrid.nshJ(new x0g.Y0U[]
@@ -535,7 +535,7 @@ namespace jRE
 				VerticalAlignment = LayoutAlignment.Fit
 			};
 
-			d01.H05 objectSnapPage = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList objectSnapPage = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			objectSnapPage.nshJ(new x0g.Y0U[]
 			{
 				x0g.Y0U.Gst8,
@@ -551,7 +551,7 @@ namespace jRE
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131586))
 			};
-			this.objectSnapPanel = new d01.H05();
+			this.objectSnapPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Three rows, one for each of the spacing checkbox, the spacing panel and the line
 			// colour row.
 			this.objectSnapPanel.nshJ(new x0g.Y0U[]
@@ -572,7 +572,7 @@ namespace jRE
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131620))
 			};
-			this.snapSpacingPanel = new d01.H05();
+			this.snapSpacingPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			this.snapSpacingPanel.nshJ(new x0g.Y0U[]
 			{
 				x0g.Y0U.Gst8,
@@ -613,7 +613,7 @@ namespace jRE
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
 			};
-			d01.H05 objectSnapLineColorRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList objectSnapLineColorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			objectSnapLineColorRow.nshJ(new x0g.Y0U[]
 			{
 				x0g.Y0U.Gst8
@@ -769,11 +769,11 @@ namespace jRE
 
 		private Htz.utm snapToObjectsCheckBox;
 
-		private d01.H05 objectSnapPanel;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList objectSnapPanel;
 
 		private Htz.utm snapSpacingCheckBox;
 
-		private d01.H05 snapSpacingPanel;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList snapSpacingPanel;
 
 		private R0q.G07 snapSensitivitySpinner;
 

@@ -7,7 +7,7 @@ namespace jxTc
     {
         private readonly string name;
         private string tag;
-        private readonly HxTf.nxTO info;
+        private readonly MelsaVan.Commands.Command info;
         private readonly string defaultText;
         private readonly ox7b.IImage defaultImage;
         private string text;
@@ -18,7 +18,7 @@ namespace jxTc
         private rVz.qVm enabledChangedHandlers;
 
         public fxTB(string
-                name, HxTf.nxTO
+                name, MelsaVan.Commands.Command
                 info, string
                 defaultText = null, ox7b.IImage
                 defaultImage = null, string
@@ -57,7 +57,7 @@ namespace jxTc
             tag = value;
         }
 
-        public HxTf.nxTO Info
+        public MelsaVan.Commands.Command Info
         {
             get
             {
@@ -216,7 +216,7 @@ namespace jxTc
             fxTB[] items = new fxTB[nameArray.Length];
             for (int i = 0; i < nameArray.Length; i++)
             {
-                items[i] = new fxTB((string)nameArray[i], (HxTf.nxTO)infoArray[i], null, null, null, null);
+                items[i] = new fxTB((string)nameArray[i], (MelsaVan.Commands.Command)infoArray[i], null, null, null, null);
             }
             return items;
         }

@@ -127,7 +127,7 @@ namespace kKT
 						double minorStep = (position - previous) / 10.0;
 						for (int index = 1; index < 10; index++)
 						{
-							double minorPosition = YUv.eU2.sTBg(previous + index * minorStep, 0, MidpointRounding.AwayFromZero);
+							double minorPosition = global::Shared.Numerics.NumberExtensions.Round(previous + index * minorStep, 0, MidpointRounding.AwayFromZero);
 							NxAU minorColor = this.GetMarkColor(minorPosition);
 							double minorStart = index != 5 ? 14.0 : 10.0;
 							graphics.oCyy(minorColor.lm7n(1.0), minorStart, minorPosition, this.Width, minorPosition);

@@ -91,7 +91,7 @@ namespace kSm {
 						// longer from y 10 instead of 14.
 						double step = (x - previous) / 10.0;
 						for (int i = 1; i < 10; i++) {
-							double minorX = YUv.eU2.sTBg(previous + i * step, 0, MidpointRounding.AwayFromZero);
+							double minorX = global::Shared.Numerics.NumberExtensions.Round(previous + i * step, 0, MidpointRounding.AwayFromZero);
 							nxAg.NxAU minorColor = this.GetTickColor(minorX);
 							g.oCyy(minorColor.lm7n(1.0), minorX, (double)((i == 5) ? 10 : 14), minorX, this.Height);
 						}

@@ -184,12 +184,12 @@ namespace oZk
 			treeHost.psgq(false);
 			treeHost.Content = pageTree;
 
-			d01.H05 treeStack = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList treeStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			treeStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			treeStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			treeStack.ks7M(new GnV.JnP[] { toolbar, treeHost });
 
-			d01.H05 mainStack = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList mainStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			mainStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			mainStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			mainStack.eshP(H4h.k4c.thXy);
@@ -252,7 +252,7 @@ namespace oZk
 }
 namespace bZF
 {
-	public class NZJ : d01.H05
+	public class NZJ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		private readonly Qf6.QfZ serverComboBox;
 
@@ -380,7 +380,7 @@ namespace bZF
 		/// Aligns this row with another stack: the label column takes the width of that stack's
 		/// first child and the link the width of its last. The stack needs at least one child.
 		/// </summary>
-		public void zMyD(d01.H05 A_0)
+		public void zMyD(global::MelsaVan.Models.Grid.GridTrackSizeList A_0)
 		{
 			GnV.JnP first = A_0.Js7m(0);
 			GnV.JnP last = A_0.Js7m(A_0.vs7s() - 1);

@@ -20,7 +20,7 @@ namespace kbd
 
 		private void BuildLayout()
 		{
-			d01.H05 layout = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			layout.eshP(5d);

@@ -167,7 +167,7 @@ namespace kgHz {
             var size = GOf1.VOfy.IOfM (text, ggjI<Dg9N.Dg9g>.OgjG (), LineHeightOptions.Default, actionsPadding, true);
             // The measured height plus 7 padding passes through jVu5 with 23, for example 16 + 7 =
             // 23, before agbh is added.
-            var height = tVuE.XVuG.jVu5 (size.Height + this.IndentPad, 23d) + this.agbh ();
+            var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.agbh ();
             this.CachedHeight = height;
             return height;
         }

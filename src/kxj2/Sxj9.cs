@@ -255,7 +255,7 @@ namespace kxj2
 			// Higher score means a closer match; an exact match scores int.MaxValue. Stretch
 			// differences weigh 10000 per step and weight 1000 per unit, so a stretch step
 			// outweighs a 9-unit weight difference.
-			return int.MaxValue - YUv.eU2.zTBI(font1.Weight - font2.Weight) * 1000 - G2e.a2K.avxq(font1.Style, font2.Style) - YUv.eU2.zTBI(font1.Stretch - font2.Stretch) * 10000;
+			return int.MaxValue - global::Shared.Numerics.NumberExtensions.Abs(font1.Weight - font2.Weight) * 1000 - G2e.a2K.avxq(font1.Style, font2.Style) - global::Shared.Numerics.NumberExtensions.Abs(font1.Stretch - font2.Stretch) * 10000;
 		}
 
 		public void aCnt(System.Collections.Generic.List<string> tags, xxAk.dxAN font)

@@ -26,7 +26,7 @@ namespace kxuF
     using Qx74;
     using rxAc;
     using SxQx = global::Quaratia.RectD;
-    using YUv;
+    using Shared.Numerics;
     using HxxX;
     using Axu4;
     using GxQJ;
@@ -94,7 +94,7 @@ namespace kxuF
                 // Doubles are compared with a 1E-05 tolerance, so keys whose width, radius or
                 // border width differ by less than that count as equal. The path lists are
                 // compared last, after the cheap field checks.
-                if ((object)other == null || !eU2.MTBB(this.width, other.width, 1E-05) || this.hasInnerShadow != other.hasInnerShadow || !eU2.MTBB(this.borderRadius, other.borderRadius, 1E-05) || !eU2.MTBB(this.borderWidth, other.borderWidth, 1E-05) || this.lineEnds != other.lineEnds || this.linePattern != other.linePattern || this.isFillTransparent != other.isFillTransparent)
+                if ((object)other == null || !NumberExtensions.IsNear(this.width, other.width, 1E-05) || this.hasInnerShadow != other.hasInnerShadow || !NumberExtensions.IsNear(this.borderRadius, other.borderRadius, 1E-05) || !NumberExtensions.IsNear(this.borderWidth, other.borderWidth, 1E-05) || this.lineEnds != other.lineEnds || this.linePattern != other.linePattern || this.isFillTransparent != other.isFillTransparent)
                 {
                     return false;
                 }
@@ -259,7 +259,7 @@ namespace kxuF
                 return;
             }
             // A radius within 1E-05 of zero leaves lineAlongBorder false.
-            bool lineAlongBorder = !eU2.lTBJ(borderRadius, 1E-05);
+            bool lineAlongBorder = !NumberExtensions.IsZero(borderRadius, 1E-05);
             List<List<XxAm.OffsetCurve>> loops = zgc.ITqD(zgc.Select(this.TW4S, path => zgc.ITqD(zgc.Select(path, curve => new XxAm.OffsetCurve(curve)))));
             List<List<Axqg>> linePaths = new List<List<Axqg>>();
             this.cW4f = new List<List<xxAf>>();

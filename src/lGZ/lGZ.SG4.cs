@@ -6,7 +6,7 @@ namespace lGZ
 	/// Search pop-up over the project's links: typing filters the list, Enter or Escape closes it,
 	/// and choosing an entry closes it and raises OpenLinkEvent with that link.
 	/// </summary>
-	public class SG4 : nth.VtB<d01.H05>
+	public class SG4 : nth.VtB<global::MelsaVan.Models.Grid.GridTrackSizeList>
 	{
 		public class Yew : EventArgs
 		{

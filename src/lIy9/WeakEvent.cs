@@ -252,5 +252,10 @@ namespace lIy9
         handler.Invoke(sender, args);
       }
     }
+
+    /// <summary>
+    /// The same as Raise, under the name that the readable files call it by.
+    /// </summary>
+    public void Invoke(object sender, TEventArgs args) => Raise(sender, args);
   }
 }

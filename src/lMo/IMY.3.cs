@@ -36,7 +36,7 @@ namespace lMo
                 }
                 // The selection removal and the link change go into one compound edit, so a single
                 // undo restores both.
-                var edit = new gcD.wce(new acV.LcP[] { lcK.ScS.a0LV(Editor.Diagram, Selection), new zKF.RKJ(owner, links) });
+                var edit = new gcD.wce(new global::MelsaVanLib.Edits.CommandEditBase[] { lcK.ScS.a0LV(Editor.Diagram, Selection), new zKF.RKJ(owner, links) });
                 // This runs before the edit is applied so that the client state is settled before
                 // the text changes.
                 Client.ECA2();
@@ -361,26 +361,26 @@ namespace lMo
                 {
                     aCS7(MovementFreedom.Vertical);
                     ayYD = 90;
-                    return new global::Geometry.Vector2D(-padding - 7d, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                    return new global::Geometry.Vector2D(-padding - 7d, global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.OvaY(shape))
                 {
                     aCS7(MovementFreedom.Vertical);
                     ayYD = -90;
-                    return new global::Geometry.Vector2D(bounds.Width + padding, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                    return new global::Geometry.Vector2D(bounds.Width + padding, global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.ova6(shape))
                 {
                     aCS7(MovementFreedom.Horizontal);
                     ayYD = 0;
-                    return new global::Geometry.Vector2D(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
+                    return new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
                 }
 
                 aCS7(MovementFreedom.Horizontal);
                 ayYD = 180;
-                return new global::Geometry.Vector2D(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
+                return new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
             }
 
             [System.Runtime.CompilerServices.SpecialName]
@@ -406,7 +406,7 @@ namespace lMo
 
             public eh0.dht Edit => (eh0.dht)DyiS().DyiN;
 
-            public override acV.LcP fCUt()
+            public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
             {
                 // The edit covers only the selected widgets that allow a corner radius, so other
                 // objects in a mixed selection keep their radius.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using acV;
+using global::MelsaVanLib.Edits;
 using G2e;
 using gxqi;
 using Ix7j;
@@ -11,7 +11,7 @@ using tMk;
 using vxqL = global::Geometry.Vector2D;
 using oP8;
 using YJv;
-using YUv;
+using Shared.Numerics;
 
 namespace lMo
 {
@@ -155,7 +155,7 @@ namespace lMo
 				return base.KCUW(location);
 			}
 
-			public override LcP fCUt()
+			public override CommandEditBase fCUt()
 			{
 				return new ConnPointEdit(SyvF(), null);
 			}
@@ -316,7 +316,7 @@ namespace lMo
 				Qxqy boundingRect = SyvF().SizingRect.BoundingRect;
 				// Handle size follows the shape's smaller side less 2, times the editor zoom, kept
 				// within 11 to 19; a 10 by 30 shape at zoom 2 gives 16.
-				return eU2.fTB9((System.Math.Min(boundingRect.Width, boundingRect.Height) - 2.0) * Editor.BMAA(), 11.0, 19.0);
+				return NumberExtensions.Clamp((System.Math.Min(boundingRect.Width, boundingRect.Height) - 2.0) * Editor.BMAA(), 11.0, 19.0);
 			}
 
 			public override bool jCSB()
@@ -408,7 +408,7 @@ namespace lMo
 				}
 			}
 
-			public override LcP fCUt()
+			public override CommandEditBase fCUt()
 			{
 				uz closure = new uz();
 				closure.fkc = this;

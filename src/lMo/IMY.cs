@@ -211,7 +211,7 @@ namespace lMo{
 			// Walks the larger of the two counts. Past the end of either list the lookup comes
 			// back null or default. Missing hot zones are then created and registered, and spare
 			// ones are reset with a default point.
-			int count = YUv.eU2.wTBZ(hotZones.Count, points.Count);
+			int count = global::Shared.Numerics.NumberExtensions.Max(hotZones.Count, points.Count);
 			
 			int index=0;
 			while(index<count){

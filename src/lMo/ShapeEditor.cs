@@ -5,7 +5,7 @@ namespace lMo
     using System.Linq;
     using Quaratia.DocumentModel.Objects;
     using Quaratia.Platform;
-    using acV;
+    using global::MelsaVanLib.Edits;
     using bxT8;
     using cSr;
     using UxuM = global::Quaratia.SizeD;

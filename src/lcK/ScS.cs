@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using acV;
+using global::MelsaVanLib.Edits;
 using pJE;
 using VJX;
 
@@ -13,7 +13,7 @@ namespace lcK
     /// Undoable command that swaps a diagram's heap between a "before" and an "after" snapshot; a
     /// null "after" is captured from the live diagram on first commit.
     /// </summary>
-    public class ScS : LcP
+    public class ScS : CommandEditBase
     {
         private readonly tJh m_diagram;
         private JJp? m_heapAfter;

@@ -11,7 +11,7 @@ namespace lit {
         private lFX.aFp label;
         private Qf6.QfZ typeList;
 
-        private d01.H05 textRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList textRow;
         private P0y.H0b textBox;
         private Kfp.bfW editButton;
 
@@ -30,14 +30,14 @@ namespace lit {
             typeList = list;
             typeList.Bs1I(new EventHandler<tvx.evs>(OnTypeChanged));
 
-            d01.H05 row = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             // Two rows with one column: caption, then editor.
             row.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             row.eshP(5d);
             textRow = row;
 
-            d01.H05 editor = JbL.sbj.bMGB("", out textBox, out editButton, double.MaxValue);
+            global::MelsaVan.Models.Grid.GridTrackSizeList editor = JbL.sbj.bMGB("", out textBox, out editButton, double.MaxValue);
             textBox.qvzJ(new EventHandler(OnTextChanged));
             editButton.osDP(new EventHandler<C20.a2t>(OnEditClicked));
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using Quaratia.Platform;
-using d01;
+using global::MelsaVan.Models.Grid;
 using G0Z;
 using GnV;
 using J4E = Y2a.I2u;
@@ -25,15 +25,15 @@ namespace luT
     /// middle panel, then the editing control built by the subclass.
     /// </summary>
     [DebuggerDisplay("{Name} {GetType().Name} {Location}, {Size}")]
-    public abstract class duG : H05
+    public abstract class duG : GridTrackSizeList
     {
         public static readonly PxxW.gxxD FtQA;
         public static readonly PxxW.gxxD gtQj;
         private readonly QnL nameLabel;
         private readonly JnP editorControl;
         private readonly k04 textEditor;
-        private readonly H05 headerExtras;
-        private readonly H05 middlePanel;
+        private readonly GridTrackSizeList headerExtras;
+        private readonly GridTrackSizeList middlePanel;
         private readonly rVz.qVm changedHandlers;
 
         /// <summary>
@@ -68,12 +68,12 @@ namespace luT
             return textEditor;
         }
 
-        public H05 ytQ2()
+        public GridTrackSizeList ytQ2()
         {
             return headerExtras;
         }
 
-        public H05 ztQ5()
+        public GridTrackSizeList ztQ5()
         {
             return middlePanel;
         }
@@ -175,15 +175,15 @@ namespace luT
             // Every subclass editor must implement k04, otherwise this cast throws while the row
             // is being built.
             this.textEditor = (k04) JtQ9();
-            H05 panel = new H05();
+            GridTrackSizeList panel = new GridTrackSizeList();
             panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
             panel.Oshq(new x0g.Y0U[]{x0g.Y0U.Gst8});
             this.headerExtras = panel;
-            panel = new H05();
+            panel = new GridTrackSizeList();
             panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
             panel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
             this.middlePanel = panel;
-            H05 header = new H05();
+            GridTrackSizeList header = new GridTrackSizeList();
             header.Oshq(new x0g.Y0U[]{x0g.Y0U.usto, x0g.Y0U.Gst8});
             // The header row has a minimum height of 26.
             header.nshJ(new x0g.Y0U[]{x0g.Y0U.bstI(26.0, double.MinValue)});

@@ -468,7 +468,7 @@ namespace lx4J
             }
             // Sizes and spacings are compared with a tolerance of 1e-05 rather than exact
             // equality, so 12.000001 matches 12. Enums, colors and flags are compared exactly.
-            if (Ix4V.dx4P.FontSize(this.Props) && !YUv.eU2.MTBB(this.Format.FontSize, Format.FontSize, 1e-05))
+            if (Ix4V.dx4P.FontSize(this.Props) && !global::Shared.Numerics.NumberExtensions.IsNear(this.Format.FontSize, Format.FontSize, 1e-05))
             {
                 return false;
             }
@@ -502,7 +502,7 @@ namespace lx4J
             {
                 return false;
             }
-            if (Ix4V.dx4P.CharacterSpacing(this.Props) && !YUv.eU2.MTBB(this.Format.CharacterSpacing, Format.CharacterSpacing, 1e-05))
+            if (Ix4V.dx4P.CharacterSpacing(this.Props) && !global::Shared.Numerics.NumberExtensions.IsNear(this.Format.CharacterSpacing, Format.CharacterSpacing, 1e-05))
             {
                 return false;
             }
@@ -510,7 +510,7 @@ namespace lx4J
             {
                 return false;
             }
-            if (Ix4V.dx4P.LineSpacing(this.Props) && !YUv.eU2.MTBB(this.Format.LineSpacing, Format.LineSpacing, 1e-05))
+            if (Ix4V.dx4P.LineSpacing(this.Props) && !global::Shared.Numerics.NumberExtensions.IsNear(this.Format.LineSpacing, Format.LineSpacing, 1e-05))
             {
                 return false;
             }
@@ -541,7 +541,7 @@ namespace lx4J
                 return true;
             }
             // Uses the same 1e-05 tolerance as Matches, so both agree on what counts as equal.
-            if (Ix4V.dx4P.FontSize(other.Props) && (!YUv.eU2.MTBB(this.Format.FontSize, other.Format.FontSize, 1e-05) || !Ix4V.dx4P.FontSize(this.Props)))
+            if (Ix4V.dx4P.FontSize(other.Props) && (!global::Shared.Numerics.NumberExtensions.IsNear(this.Format.FontSize, other.Format.FontSize, 1e-05) || !Ix4V.dx4P.FontSize(this.Props)))
             {
                 return true;
             }
@@ -573,7 +573,7 @@ namespace lx4J
             {
                 return true;
             }
-            if (Ix4V.dx4P.CharacterSpacing(other.Props) && (!YUv.eU2.MTBB(this.Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !Ix4V.dx4P.CharacterSpacing(this.Props)))
+            if (Ix4V.dx4P.CharacterSpacing(other.Props) && (!global::Shared.Numerics.NumberExtensions.IsNear(this.Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !Ix4V.dx4P.CharacterSpacing(this.Props)))
             {
                 return true;
             }
@@ -581,7 +581,7 @@ namespace lx4J
             {
                 return true;
             }
-            if (Ix4V.dx4P.LineSpacing(other.Props) && (!YUv.eU2.MTBB(this.Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !Ix4V.dx4P.LineSpacing(this.Props)))
+            if (Ix4V.dx4P.LineSpacing(other.Props) && (!global::Shared.Numerics.NumberExtensions.IsNear(this.Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !Ix4V.dx4P.LineSpacing(this.Props)))
             {
                 return true;
             }

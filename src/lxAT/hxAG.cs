@@ -5,7 +5,7 @@ using Txq7;
 using VxA4;
 using vxqL = global::Geometry.Vector2D;
 using XxAm;
-using YUv;
+using Shared.Numerics;
 
 using System.Collections.Generic;
 using System.Linq;
@@ -68,7 +68,7 @@ namespace lxAT
                     }
                     double startLineInset = wmDK(NmDN.fWDR);
                     // The stroke is trimmed only when the inset is not within 1e-05 of zero.
-                    if (!eU2.lTBJ(startLineInset, 1e-05))
+                    if (!NumberExtensions.IsZero(startLineInset, 1e-05))
                     {
                         gmDh(jmD0, startLineInset);
                     }
@@ -122,7 +122,7 @@ namespace lxAT
                     }
                 }
                 double endLineInset = wmDK(NmDN.fWDx);
-                if (!eU2.lTBJ(endLineInset, 1e-05))
+                if (!NumberExtensions.IsZero(endLineInset, 1e-05))
                 {
                     DmDt(bmDv, endLineInset);
                 }

@@ -20,14 +20,14 @@ namespace lyb {
         private readonly R0q.G07 durationInput;
         private readonly Qf6.QfZ easingComboBox;
         private static readonly Quaratia.DocumentModel.Expressions.MoveBehavior[] MoveBehaviors;
-        public GyR ( hdw.Xdn context, NHq.eH7 anchorSection ){
+        public GyR ( hdw.Xdn context, global::Quaratia.Platform.CollapsibleHeaderPanel anchorSection ){
 VxDz.txDm.oWct5B (  );
 
 this.context=context;
 VnM.jni content=new VnM.jni ( true,0 ,true,null );
 content.zsCZ ( 14 );
 Content=content;
-d01.H05 rotationGrid=new d01.H05 (  );
+global::MelsaVan.Models.Grid.GridTrackSizeList rotationGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList (  );
 // The first column has a fixed width of 120 and the second takes the remaining space.
 rotationGrid.Oshq ( new x0g.Y0U[]{ x0g.Y0U.bstI ( 120d,double.MinValue ),x0g.Y0U.usto } );
 rotationGrid.nshJ ( new x0g.Y0U[]{ x0g.Y0U.Gst8 } );
@@ -50,7 +50,7 @@ hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180686 ) ),
 hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180708 ) )} );
 directionComboBox=m;
 directionComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnDirectionChanged ) );
-d01.H05 degreesGrid=new d01.H05 ( new x0g.Y0U[]{ x0g.Y0U.Gst8 },new x0g.Y0U[]{ x0g.Y0U.bstI ( 40d,double.MinValue ),x0g.Y0U.usto } );
+global::MelsaVan.Models.Grid.GridTrackSizeList degreesGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList ( new x0g.Y0U[]{ x0g.Y0U.Gst8 },new x0g.Y0U[]{ x0g.Y0U.bstI ( 40d,double.MinValue ),x0g.Y0U.usto } );
 degreesGrid.eshP ( 10 );
 Kfp.bfW degreesButton;
 degreesGrid.ks7M ( new GnV.JnP[]{ behaviorComboBox,JbL.sbj.bMGB ( "",out degreesTextBox,out degreesButton,double.MaxValue ) } );
@@ -66,15 +66,15 @@ easingComboBox.Ms3A ( Quaratia.DocumentModel.Expressions.IxConstants.GetAnimatio
 durationInput.qvzJ ( new System.EventHandler( OnDurationChanged ) );
 Content.Es7T ( animationRow,true );
 Kfp.bfW g;
-d01.H05 o=JbL.sbj.bMGB ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 80828 ) ),out offsetXTextBox,out g,double.MaxValue );
+global::MelsaVan.Models.Grid.GridTrackSizeList o=JbL.sbj.bMGB ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 80828 ) ),out offsetXTextBox,out g,double.MaxValue );
 offsetXTextBox.qvzJ ( new System.EventHandler( OnOffsetXTextChanged ) );
 g.osDP ( new System.EventHandler<C20.a2t>( OnOffsetXExpressionClicked ) );
-d01.H05 i;
+global::MelsaVan.Models.Grid.GridTrackSizeList i;
 Kfp.bfW j;
 i=JbL.sbj.bMGB ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 80834 ) ),out offsetYTextBox,out j,double.MaxValue );
 offsetYTextBox.qvzJ ( new System.EventHandler( OnOffsetYTextChanged ) );
 j.osDP ( new System.EventHandler<C20.a2t>( OnOffsetYExpressionClicked ) );
-d01.H05 k=JbL.sbj.PMGG ( o,i,out anchorPicker );
+global::MelsaVan.Models.Grid.GridTrackSizeList k=JbL.sbj.PMGG ( o,i,out anchorPicker );
 anchorPicker.FMHH ( new System.EventHandler<System.EventArgs>( OnAnchorChanged ) );
 anchorSection.GEZ (  ).Es7T ( JbL.sbj.IMGv ( hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180744 ) ),k,true ),true );
 Content.Es7T ( anchorSection,true );

@@ -10,7 +10,7 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using Quaratia.Platform.Component.Menus;
 using x0g;
-using acV;
+using global::MelsaVanLib.Edits;
 using C20;
 using Eff;
 using GnV;
@@ -34,7 +34,7 @@ using xuz;
 using gcD;
 using L2v;
 using tQX;
-using d01;
+using global::MelsaVan.Models.Grid;
 using wfu;
 using pxsC;
 using OYr;
@@ -117,7 +117,7 @@ namespace m7c
                 Y0U.usto
             };
             Oshq(dList2);
-            H05 toolbar = CreateToolbar();
+            GridTrackSizeList toolbar = CreateToolbar();
             ks7M(new JnP[] { toolbar, wfu.Ofq.nsin(tCDw(), wxDc.FxDB.bJku(37862)) });
             XsoH(HzV);
             toolbar.GsdH(new System.EventHandler<QvZ.Sv4>(RzP));
@@ -132,7 +132,7 @@ namespace m7c
             Uty9().NW6x().Info.Value = true;
         }
 
-        private H05 CreateToolbar()
+        private GridTrackSizeList CreateToolbar()
         {
             qtye = new gLg.yLU(new System.EventHandler<ValueEventArgs<bool>>(LtyK), false, false, true, ControlSize.Regular, false)
             {
@@ -222,7 +222,7 @@ namespace m7c
             filterButton.Host.vsF2(filterPopup);
         }
 
-        private void OnEditCompleted(object sender, ValueEventArgs<LcP> e)
+        private void OnEditCompleted(object sender, ValueEventArgs<CommandEditBase> e)
         {
             tCDw().cCDz();
             tCDw().Focus();
@@ -318,7 +318,7 @@ namespace m7c
             togglingSearch = false;
         }
 
-        private void OnEditRequested(object sender, ValueEventArgs<LcP> e)
+        private void OnEditRequested(object sender, ValueEventArgs<CommandEditBase> e)
         {
             // The open item is committed before the edit reaches the client, so it happens ahead
             // of the node's removal.
@@ -327,11 +327,11 @@ namespace m7c
             Client.BCQf(this, e.Value);
         }
 
-        private void CommitIfEditedNodeIsOpen(LcP edit)
+        private void CommitIfEditedNodeIsOpen(CommandEditBase edit)
         {
             if (edit is wce compositeEdit)
             {
-                foreach (LcP child in compositeEdit.C0Lr())
+                foreach (CommandEditBase child in compositeEdit.C0Lr())
                 {
                     CommitIfEditedNodeIsOpen(child);
                 }

@@ -9,7 +9,7 @@ using kVK3 = global::Geometry.Matrix;
 using KABK;
 using LVaf;
 using pVaY;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace mAlW
@@ -170,11 +170,11 @@ namespace mAlW
 			end = this.FAlD();
 			// Returns true when the stops already span 0 to 1, or all share one offset, leaving
 			// endpoints and stops unchanged.
-			if (XVuG.yVun(maxOffset, 1e-05) && XVuG.cVuv(minOffset, 1e-05))
+			if (NumericExtensions.IsOne(maxOffset, 1e-05) && NumericExtensions.IsZero(minOffset, 1e-05))
 			{
 				return true;
 			}
-			if (XVuG.bVuf(maxOffset, minOffset, 1e-05))
+			if (NumericExtensions.IsNear(maxOffset, minOffset, 1e-05))
 			{
 				return true;
 			}

@@ -8,7 +8,7 @@ using PGv;
 using YJv;
 using LJz;
 using VnM;
-using NHq;
+using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
 using Eff;
 using GnV;
 using rVz;
@@ -109,7 +109,7 @@ public class HGE
     }
 
 
-    public NHq.eH7 Header
+    public global::Quaratia.Platform.CollapsibleHeaderPanel Header
     {
         get => header;
         private set => header = value;
@@ -131,7 +131,7 @@ public class HGE
     /// Must be called before the node is shown, as the click handlers and the show/hide button are
     /// wired here.
     /// </summary>
-    public void Ftj6(NHq.eH7 header, wfO showHideButton)
+    public void Ftj6(global::Quaratia.Platform.CollapsibleHeaderPanel header, wfO showHideButton)
     {
         Header = header;
         SetShowHideButton(showHideButton);

@@ -7,8 +7,8 @@ namespace mLT
 {
     public class MLG : XjC.BjT
     {
-        private d01.H05 primaryButton;
-        private d01.H05 secondaryButton;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList primaryButton;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList secondaryButton;
         private P0y.H0b licenseeTextBox;
         private V0H.TextLabel licenseeErrorLabel;
         private P0y.H0b keyTextBox;

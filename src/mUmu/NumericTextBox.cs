@@ -112,12 +112,12 @@ namespace mUmu
 				SetRawValue(clamped);
 				// A value within 1e-05 of placeholderValue shows the placeholder text instead of a
 				// number.
-				if(GetPlaceholderEnabled() && tVuE.XVuG.bVuf(clamped, placeholderValue, 1e-05)) { Text = placeholderText; return; }
+				if(GetPlaceholderEnabled() && global::Utilities.Numerics.NumericExtensions.IsNear(clamped, placeholderValue, 1e-05)) { Text = placeholderText; return; }
 				if(Base == 16 || GetIntegersOnly())
 				{
 					// Hex mode always rounds to an int, rounding halves away from zero, even when
 					// integersOnly is off. Values outside the int range do not survive the cast.
-					int rounded = (int)tVuE.XVuG.CVuK(clamped, 0, MidpointRounding.AwayFromZero);
+					int rounded = (int)global::Utilities.Numerics.NumericExtensions.Round(clamped, 0, MidpointRounding.AwayFromZero);
 					Text = Base != 16 ? rounded.ToString() : rounded.ToString(lLQ0.ELQe.ULf1(401144)).Substring(2);
 				}
 				else

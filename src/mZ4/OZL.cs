@@ -82,7 +82,7 @@ namespace mZ4 {
 		}
 
 		void InitializeLayout() {
-			d01.H05 rootLayout = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList rootLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Two rows, one for the configuration stack and one for the options group, matching
 			// the two children added to rootLayout at the end.
 			rootLayout.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 } );
@@ -94,7 +94,7 @@ namespace mZ4 {
 			V0H.TextLabel configLabel = new V0H.TextLabel( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
 			configLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146084 ) );
 
-			d01.H05 configRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList configRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			configRow.XsoH( new global::Quaratia.RectD( 10d, 5d, 0d, 10d ) );
 			configRow.eshP( 10d );
 			// Two columns, one for the selector and one for the manage link, in the order they are
@@ -117,7 +117,7 @@ namespace mZ4 {
 			optionsGroup.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146190 ) );
 			optionsGroup.Ns84( true );
 
-			d01.H05 optionsRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList optionsRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsRow.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8 } );
 			// Two columns, one for the browser group and one for the view group.
 			optionsRow.Oshq( new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto } );

@@ -40,7 +40,7 @@ using y2G;
 using YgM;
 using Yx4Q;
 using yxAb;
-using YUv;
+using Shared.Numerics;
 using AxCoordinateSpace = Quaratia.Platform.Drawing.AxCoordinateSpace;
 using AxStringAlignment = Quaratia.Platform.AxStringAlignment;
 using AxStringTrimming = Quaratia.Platform.AxStringTrimming;
@@ -264,7 +264,7 @@ namespace mxL9
 		/// </summary>
 		public void OCxK(Qxqy a = default)
 		{
-			if (eU2.lTBJ(a.Height, 1E-05) || eU2.lTBJ(a.Width, 1E-05))
+			if (NumberExtensions.IsZero(a.Height, 1E-05) || NumberExtensions.IsZero(a.Width, 1E-05))
 			{
 				a = new Qxqy(new vxqL(-1000.0, -1000.0), 2000.0, 2000.0);
 			}
@@ -273,7 +273,7 @@ namespace mxL9
 				return;
 			}
 			RawMatrix3x2 transform = this.deviceContext.Transform;
-			bool axisAligned = eU2.jTB4(transform.M11, 1E-05f) || eU2.jTB4(transform.M12, 1E-05f);
+			bool axisAligned = NumberExtensions.IsZero(transform.M11, 1E-05f) || NumberExtensions.IsZero(transform.M12, 1E-05f);
 			double scale = this.GetScale(transform);
 			double inverseScale = 1.0 / scale;
 			// The area is clipped to the visible region grown by the shadow's blur and offset,
@@ -323,7 +323,7 @@ namespace mxL9
 		/// </summary>
 		private double GetScale(RawMatrix3x2 a)
 		{
-			if (eU2.jTB4(a.M21, 1E-05f))
+			if (NumberExtensions.IsZero(a.M21, 1E-05f))
 			{
 				return (double)Math.Abs(a.M11);
 			}
@@ -1127,7 +1127,7 @@ namespace mxL9
 			{
 				return;
 			}
-			if (eU2.MTBB(a, (double)this.KBOU(), 1E-05))
+			if (NumberExtensions.IsNear(a, (double)this.KBOU(), 1E-05))
 			{
 				return;
 			}
@@ -1209,7 +1209,7 @@ namespace mxL9
 
 		public void BCxN(double a, double b)
 		{
-			if (eU2.lTBJ(a, 1E-05) && eU2.lTBJ(b, 1E-05))
+			if (NumberExtensions.IsZero(a, 1E-05) && NumberExtensions.IsZero(b, 1E-05))
 			{
 				return;
 			}
@@ -1223,7 +1223,7 @@ namespace mxL9
 
 		public void MCyz(double a)
 		{
-			this.XBO9().Transform = (RawMatrix3x2)(Matrix3x2.Rotation((float)eU2.yTBy(a)) * (Matrix3x2)this.XBO9().Transform);
+			this.XBO9().Transform = (RawMatrix3x2)(Matrix3x2.Rotation((float)NumberExtensions.ToRadians(a)) * (Matrix3x2)this.XBO9().Transform);
 		}
 
 		void jx7C.LCxJ(double a, double b)
@@ -1236,7 +1236,7 @@ namespace mxL9
 		/// </summary>
 		public void sBOZ(double a, double b, bool c = false)
 		{
-			if (eU2.xTBu(a, 1E-05) && eU2.xTBu(b, 1E-05))
+			if (NumberExtensions.IsOne(a, 1E-05) && NumberExtensions.IsOne(b, 1E-05))
 			{
 				return;
 			}
@@ -1715,7 +1715,7 @@ namespace mxL9
 			{
 				this.shadowEffect = this.CreateShadowEffect();
 				this.renderTarget = new BitmapRenderTarget(this.target, CompatibleRenderTargetOptions.None, new Size2F?(FxL2.aBRG(this.bounds.Size + 1.0)), null, new PixelFormat?(new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)));
-				if (!eU2.xTBu(this.scale, 1E-05))
+				if (!NumberExtensions.IsOne(this.scale, 1E-05))
 				{
 					this.renderTarget.Transform = (RawMatrix3x2)((Matrix3x2)this.renderTarget.Transform * Matrix3x2.Scaling((float)this.scale));
 				}

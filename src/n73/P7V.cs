@@ -501,7 +501,7 @@ namespace n73
             Eff.wfO lineEnds = ktPt(uvO.Hv0.arrow_toolbar_icon, PName.LINE_ENDS, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37304)), "", true);
             lineEnds.XsoH(GetControlMargin());
             lineEnds.esGr(false);
-            d01.H05 labeledWidth = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(37330)), borderWidth, 4, ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList labeledWidth = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(37330)), borderWidth, 4, ControlSize.Micro);
             return new VnM.jni(false, 8.0, true, new GnV.JnP[4]
             {
             labeledWidth,

@@ -250,7 +250,7 @@ listCopy[pair.First].Y));
             foreach (var pos in inters) {
                 double lower;
                 double higher;
-                tVuE.XVuG.wVKj(pos.X, pos.Y, out lower, out higher);
+                global::Utilities.Numerics.NumericExtensions.Order(pos.X, pos.Y, out lower, out higher);
                 result.Add(new gACS.iACZ() {
                     mAC7 = this, dACD = this, XACC = HAef(pos.X, a), 
                     DACR = pos.X, YAC6 = pos.Y, sACJ = (IsAnySpanClose(lower, higher, Math.Abs(a)) 
@@ -295,7 +295,7 @@ listCopy[pair.First].Y));
                 // With the start covered, the covered stretch runs from 0 up to the first
                 // crossing.
                 cAWM = eVaz.mVap.gVCS(crossings);
-                if (!tVuE.XVuG.cVuv(cAWM, 1E-05)) {
+                if (!global::Utilities.Numerics.NumericExtensions.IsZero(cAWM, 1E-05)) {
                     global::Quaratia.Geometry.Vector2D startOffset = mAJg - HAef(cAWM, a);
                     startOffset.LengthSquared();
                 }
@@ -304,7 +304,7 @@ listCopy[pair.First].Y));
             // With the end covered, it runs from the last crossing to 1; the early return above
             // leaves tAWq at 1 otherwise.
             tAWq = eVaz.mVap.rVCP(crossings);
-            if (!tVuE.XVuG.yVun(tAWq, 1E-05)) {
+            if (!global::Utilities.Numerics.NumericExtensions.IsOne(tAWq, 1E-05)) {
                 global::Quaratia.Geometry.Vector2D endOffset = SAJr - HAef(tAWq, a);
                 endOffset.LengthSquared();
             }
@@ -370,7 +370,7 @@ listCopy[pair.First].Y));
                 double start = piece.UAWa;
                 // first and last are the pieces whose range contains t, with endpoints matched
                 // within 1E-05.
-                if (tVuE.XVuG.bVuf(t, start, 1E-05) || tVuE.XVuG.bVuf(t, end, 1E-05) || (start < t && end > t)) {
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(t, start, 1E-05) || global::Utilities.Numerics.NumericExtensions.IsNear(t, end, 1E-05) || (start < t && end > t)) {
                     last = index;
                     if (first == -1) first = index;
                 }
@@ -381,12 +381,12 @@ listCopy[pair.First].Y));
             // piece. A distance equal to the limit within tolerance does not count as near.
             if (first != 0) {
                 IAeu(point, 1d, 1d, out distance, 1E-05, 0d, pieces[first].UAWa);
-                if (distance < limit && !tVuE.XVuG.bVuf(distance, limit, 1E-05)) return true;
+                if (distance < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(distance, limit, 1E-05)) return true;
             }
             // Nothing lies after the final piece, so only the earlier search can succeed.
             if (last == pieces.Count - 1) return false;
             IAeu(point, 1d, 1d, out distance, 1E-05, pieces[first].RAWk, 1d);
-            return distance < limit && !tVuE.XVuG.bVuf(distance, limit, 1E-05);
+            return distance < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(distance, limit, 1E-05);
         }
 
 
@@ -441,13 +441,13 @@ listCopy[pair.First].Y));
                 double distance;
                 // Ranges that would start or end at the curve's own ends (within 1E-05) are not
                 // searched and count as clear.
-                if (start > 0d && !tVuE.XVuG.cVuv(start, 1E-05)) {
+                if (start > 0d && !global::Utilities.Numerics.NumericExtensions.IsZero(start, 1E-05)) {
                     IAeu(point, 1d, 1d, out distance, 1E-05, 0d, start);
-                    clearBefore = limit < distance && !tVuE.XVuG.bVuf(limit, distance, 1E-05);
+                    clearBefore = limit < distance && !global::Utilities.Numerics.NumericExtensions.IsNear(limit, distance, 1E-05);
                 }
-                if (end < 1d && !tVuE.XVuG.yVun(end, 1E-05)) {
+                if (end < 1d && !global::Utilities.Numerics.NumericExtensions.IsOne(end, 1E-05)) {
                     IAeu(point, 1d, 1d, out distance, 1E-05, end, 1d);
-                    clearAfter = limit < distance && !tVuE.XVuG.bVuf(limit, distance, 1E-05);
+                    clearAfter = limit < distance && !global::Utilities.Numerics.NumericExtensions.IsNear(limit, distance, 1E-05);
                 }
                 if (clearBefore & clearAfter) return false;
             }

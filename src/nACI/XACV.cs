@@ -19,7 +19,7 @@ using dARB;
 using UMq8;
 using pA5n = global::Geometry.Rect;
 using YAWH;
-using tVuE;
+using Utilities.Numerics;
 using VARN;
 using eVaz;
 using pVaY;
@@ -165,15 +165,15 @@ namespace nACI
               // When two nodes lie at the same parameter on the same first curve, redundancy is
               // decided on their second curves. Otherwise both orders of a shared second curve are
               // tried.
-              if ((offNode.mAC7 == otherExt.mAC7) && tVuE.XVuG.bVuf(offNode.DACR, otherExt.DACR, 1e-05))
+              if ((offNode.mAC7 == otherExt.mAC7) && global::Utilities.Numerics.NumericExtensions.IsNear(offNode.DACR, otherExt.DACR, 1e-05))
               {
                 onstrip = PickRedundant(offNode.dACD, otherExt.dACD, offNode.YAC6, otherExt.YAC6);
               }
               else
               {
-                if ((offNode.dACD == otherExt.dACD) && tVuE.XVuG.bVuf(offNode.YAC6, otherExt.YAC6, 1e-05))
+                if ((offNode.dACD == otherExt.dACD) && global::Utilities.Numerics.NumericExtensions.IsNear(offNode.YAC6, otherExt.YAC6, 1e-05))
                   onstrip = this.PickRedundant(offNode.mAC7, otherExt.mAC7, offNode.DACR, otherExt.DACR);
-                else if ((offNode.dACD == otherExt.mAC7) && tVuE.XVuG.bVuf(offNode.YAC6, otherExt.DACR, 1e-05))
+                else if ((offNode.dACD == otherExt.mAC7) && global::Utilities.Numerics.NumericExtensions.IsNear(offNode.YAC6, otherExt.DACR, 1e-05))
                   onstrip = this.PickRedundant(offNode.mAC7, otherExt.dACD, offNode.DACR, otherExt.YAC6);
               }
 
@@ -268,12 +268,12 @@ namespace nACI
           var intervals = new List<MV8j.aV89<double, double>>();
           foreach (var node in nodes)
           {
-            tVuE.XVuG.wVKj(node.DACR, node.YAC6, out double x0, out double x1);
+            global::Utilities.Numerics.NumericExtensions.Order(node.DACR, node.YAC6, out double x0, out double x1);
             intervals.Add(new MV8j.aV89<double, double>(x0, x1));
           }
-          if (!tVuE.XVuG.cVuv(curveNode.cAWM, 1e-05))
+          if (!global::Utilities.Numerics.NumericExtensions.IsZero(curveNode.cAWM, 1e-05))
             intervals.Add(new MV8j.aV89<double, double>(-0.1, curveNode.cAWM));
-          if (!tVuE.XVuG.yVun(curveNode.tAWq, 1e-05))
+          if (!global::Utilities.Numerics.NumericExtensions.IsOne(curveNode.tAWq, 1e-05))
             intervals.Add(new MV8j.aV89<double, double>(curveNode.tAWq, 1.1));
           List<MV8j.aV89<double, double>> areas = MergeAreas(intervals);
           List<MV8j.aV89<double, double>> areas1 = eVaz.mVap.lVD1<MV8j.aV89<double, double>>(eVaz.mVap.CVkx<MV8j.aV89<double, double>>(areas, EndsAfterCurve));
@@ -448,7 +448,7 @@ namespace nACI
                                 // A curve counts as too close only when it is strictly nearer than
                                 // the offset, not within 1e-05 of it. Points exactly at the offset
                                 // stay Materialize.
-                                if (distSq < limit && !tVuE.XVuG.bVuf(distSq, limit, 1e-05))
+                                if (distSq < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(distSq, limit, 1e-05))
                                 {
                                     interval.AAR9 = CurveIntervalStatus.InsideStrip;
                                     break;
@@ -457,7 +457,7 @@ namespace nACI
                             if (interval.QARq < 0.99)
                             {
                                 curve.IAeu(probe, 1, 1, out distSq, 1e-05, interval.QARq + 0.01, 1);
-                                if (distSq < limit && !tVuE.XVuG.bVuf(distSq, limit, 1e-05))
+                                if (distSq < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(distSq, limit, 1e-05))
                                 {
                                     interval.AAR9 = CurveIntervalStatus.InsideStrip;
                                     break;
@@ -467,7 +467,7 @@ namespace nACI
                         else
                         {
                             curve.IAeu(probe, 1, 1, out distSq, 1e-05, 0, 1);
-                            if (distSq < limit && !tVuE.XVuG.bVuf(distSq, limit, 1e-05))
+                            if (distSq < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(distSq, limit, 1e-05))
                             {
                                 interval.AAR9 = CurveIntervalStatus.InsideStrip;
                                 break;
@@ -482,7 +482,7 @@ namespace nACI
                 if (curveIntervals.Count == 1)
                 {
                     interval.zARA.IAeu(probe, 1, 1, out double ownSq, 1e-05, 0, 1);
-                    if (ownSq < limit && !tVuE.XVuG.bVuf(ownSq, limit, 1e-05))
+                    if (ownSq < limit && !global::Utilities.Numerics.NumericExtensions.IsNear(ownSq, limit, 1e-05))
                         interval.AAR9 = CurveIntervalStatus.InsideStrip;
                     else
                         interval.AAR9 = CurveIntervalStatus.OutsideLoop;
@@ -556,15 +556,15 @@ namespace nACI
                 {
                     // Straight nodes at parameter 0 or 1 are taken out of the sorted list and used
                     // as the fixed first and last bounds.
-                    List<iACZ> ends = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => x.sACJ == OffsetNodeType.Straight && (tVuE.XVuG.cVuv(x.DACR, 1e-05) || tVuE.XVuG.yVun(x.DACR, 1e-05))));
+                    List<iACZ> ends = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => x.sACJ == OffsetNodeType.Straight && (global::Utilities.Numerics.NumericExtensions.IsZero(x.DACR, 1e-05) || global::Utilities.Numerics.NumericExtensions.IsOne(x.DACR, 1e-05))));
                     iACZ startNode = null;
                     iACZ endNode = null;
                     foreach (iACZ end in ends)
                     {
                         sorted.Remove(end);
-                        if (tVuE.XVuG.cVuv(end.DACR, 1e-05))
+                        if (global::Utilities.Numerics.NumericExtensions.IsZero(end.DACR, 1e-05))
                             startNode = end;
-                        if (tVuE.XVuG.yVun(end.DACR, 1e-05))
+                        if (global::Utilities.Numerics.NumericExtensions.IsOne(end.DACR, 1e-05))
                             endNode = end;
                     }
                     iACZ previous;
@@ -615,13 +615,13 @@ namespace nACI
             List<iACZ> chain = new List<iACZ>();
             // A non-junction node at 0 starts the chain, and a non-junction node at 1 ends it, so
             // junctions lying at the same parameter go in the middle.
-            List<iACZ> starts = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => tVuE.XVuG.cVuv(x.DACR, 1e-05) && x.sACJ != OffsetNodeType.Junction));
+            List<iACZ> starts = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => global::Utilities.Numerics.NumericExtensions.IsZero(x.DACR, 1e-05) && x.sACJ != OffsetNodeType.Junction));
             if (eVaz.mVap.yV7Q<iACZ>(starts))
             {
                 sorted.Remove(eVaz.mVap.First<iACZ>(starts));
                 chain.Add(eVaz.mVap.First<iACZ>(starts));
             }
-            List<iACZ> ends = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => tVuE.XVuG.yVun(x.DACR, 1e-05) && x.sACJ != OffsetNodeType.Junction));
+            List<iACZ> ends = eVaz.mVap.lVD1<iACZ>(eVaz.mVap.CVkx<iACZ>(sorted, x => global::Utilities.Numerics.NumericExtensions.IsOne(x.DACR, 1e-05) && x.sACJ != OffsetNodeType.Junction));
             if (eVaz.mVap.yV7Q<iACZ>(ends))
             {
                 iACZ end = eVaz.mVap.First<iACZ>(ends);
@@ -665,10 +665,10 @@ namespace nACI
                     // Covered spans are subtracted one by one. A NaN start means the knot span is
                     // fully covered and is dropped.
                     area = Subtract(area, label);
-                    if (tVuE.XVuG.NVua(area.First))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNaN(area.First))
                         break;
                 }
-                if (!tVuE.XVuG.NVua(area.First))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(area.First))
                     areas.Add(area);
             }
             return eVaz.mVap.Select<MV8j.aV89<double, double>, vAW9>(areas, interval => new vAW9(curve, interval.First, interval.BV8v()));
@@ -766,7 +766,7 @@ namespace nACI
             {
               // Of two consecutive crossings within 1e-05 on both parameters, the earlier one is
               // dropped.
-              if (tVuE.XVuG.bVuf(second.DACR, item4.DACR, 1e-05) && tVuE.XVuG.bVuf(second.YAC6, item4.YAC6, 1e-05))
+              if (global::Utilities.Numerics.NumericExtensions.IsNear(second.DACR, item4.DACR, 1e-05) && global::Utilities.Numerics.NumericExtensions.IsNear(second.YAC6, item4.YAC6, 1e-05))
                 list2.Add(second);
               second = item4;
             }
@@ -829,13 +829,13 @@ namespace nACI
             {
               // Intervals lying entirely in the trimmed-off start or end region, bounded by a gAC5
               // node, are marked visited so no loop starts from them.
-              if (!tVuE.XVuG.cVuv(a.cAWM, 1e-05) && oke.zARF != null && oke.zARF.gAC5
-                && (tVuE.XVuG.bVuf(oke.QARq, a.cAWM, 1e-05) || oke.QARq < a.cAWM))
+              if (!global::Utilities.Numerics.NumericExtensions.IsZero(a.cAWM, 1e-05) && oke.zARF != null && oke.zARF.gAC5
+                && (global::Utilities.Numerics.NumericExtensions.IsNear(oke.QARq, a.cAWM, 1e-05) || oke.QARq < a.cAWM))
               {
                 list2.Add(oke);
               }
-              if (!tVuE.XVuG.yVun(a.tAWq, 1e-05) && oke.PARL != null && oke.PARL.gAC5
-                && (tVuE.XVuG.bVuf(oke.AARM, a.tAWq, 1e-05) || oke.AARM > a.tAWq))
+              if (!global::Utilities.Numerics.NumericExtensions.IsOne(a.tAWq, 1e-05) && oke.PARL != null && oke.PARL.gAC5
+                && (global::Utilities.Numerics.NumericExtensions.IsNear(oke.AARM, a.tAWq, 1e-05) || oke.AARM > a.tAWq))
               {
                 list2.Add(oke);
               }

@@ -24,7 +24,7 @@ using wxDc;
 using xFg;
 using yFn;
 using YJv;
-using YUv;
+using Shared.Numerics;
 using yYd;
 using zYA;
 using System;

@@ -27,7 +27,7 @@ namespace nMe
             // Angle computed from the pointer; when the check on it holds, the drag is ignored and
             // nothing is updated.
             double num = cyyP().byM9(c);
-            if (YUv.eU2.YTBk(num))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(num))
             {
                 return;
             }

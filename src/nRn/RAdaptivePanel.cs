@@ -10,7 +10,7 @@ namespace nRn
     public class RAdaptivePanel : H4h.k4c
     {
         private V0H.TextLabel titleLabel;
-        private d01.H05 listGrid;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList listGrid;
         private k0J.s0k panelList;
 
         private static readonly string UnselectedText;
@@ -64,7 +64,7 @@ namespace nRn
 
         private void BuildLayout()
         {
-            d01.H05 outerGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList outerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             outerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             outerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             outerGrid.eshP(5d);
@@ -78,7 +78,7 @@ namespace nRn
             hint.Qs8T(true);
             hint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(174532));
 
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             grid.eshP(5d);

@@ -232,12 +232,12 @@ namespace nfA
         [System.Runtime.CompilerServices.SpecialName]
         public bool xsxs()
         {
-            return YUv.eU2.XTBc(lastHiddenTime, System.DateTime.Now, jsxh());
+            return global::Shared.Numerics.NumberExtensions.IsWithin(lastHiddenTime, System.DateTime.Now, jsxh());
         }
         [System.Runtime.CompilerServices.SpecialName]
         public bool OsxW()
         {
-            return YUv.eU2.XTBc(lastShownTime, System.DateTime.Now, bsxy());
+            return global::Shared.Numerics.NumberExtensions.IsWithin(lastShownTime, System.DateTime.Now, bsxy());
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void QsaZ(System.EventHandler a)

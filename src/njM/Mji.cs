@@ -49,7 +49,7 @@ namespace njM
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(102998))
             };
-            d01.H05 content = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             content.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
             content.nshJ(new x0g.Y0U[9]
             {
@@ -73,7 +73,7 @@ namespace njM
                 Visible = false,
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103254))
             };
-            d01.H05 emailRow = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList emailRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             emailRow.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             emailRow.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
             emailRow.eshP(5.0);

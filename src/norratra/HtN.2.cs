@@ -24,7 +24,7 @@ namespace norratra {
         double appliedValue = (string) input != rvnn[0] ? pxAF.gxAJ.Bm5l(input, scale) : 0.0;
         // Zero passes here because the lower bound is 0.0, while TryParseBoundedValue uses mvnU
         // instead; the upper bound CvnY is the same for both.
-        if (!YUv.eU2.zTB8(appliedValue, 0.0, CvnY, true))
+        if (!global::Shared.Numerics.NumberExtensions.IsBetween(appliedValue, 0.0, CvnY, true))
           return (parsedSuccessfully: false, value: -1.0);
         return (parsedSuccessfully: true, value: appliedValue);
       }
@@ -54,7 +54,7 @@ namespace norratra {
       try
       {
         double appliedValue = pxAF.gxAJ.Bm5l(input, scale);
-        if (!YUv.eU2.zTB8(appliedValue, mvnU, CvnY, true))
+        if (!global::Shared.Numerics.NumberExtensions.IsBetween(appliedValue, mvnU, CvnY, true))
           return (parsedSuccessfully: false, value: -1.0);
         return (parsedSuccessfully: true, value: appliedValue);
       }
@@ -79,9 +79,9 @@ namespace norratra {
         return true;
       try
       {
-        // double.Parse uses the current culture, and the parsed number goes through YUv.eU2.jTBF
+        // double.Parse uses the current culture, and the parsed number goes through global::Shared.Numerics.NumberExtensions.NormalizeAngle
         // before it is stored.
-        target.jm3n(YUv.eU2.jTBF(double.Parse((string) input)));
+        target.jm3n(global::Shared.Numerics.NumberExtensions.NormalizeAngle(double.Parse((string) input)));
         return true;
       }
       catch (FormatException ex)
@@ -152,9 +152,9 @@ namespace norratra {
         new global::Strokes.StrokePen(color, thickness.HasValue ? thickness.GetValueOrDefault() : DefaultLineThickness);
       if (vertical)
       {
-        // The centre coordinate goes through YUv.eU2.ETB1 before the line is drawn, so a 1-unit
+        // The centre coordinate goes through global::Shared.Numerics.NumberExtensions.Floor before the line is drawn, so a 1-unit
         // line lands on a consistent position.
-        double x = YUv.eU2.ETB1(control.Width / 2.0);
+        double x = global::Shared.Numerics.NumberExtensions.Floor(control.Width / 2.0);
         gxqi.Qxqy bounds = control.asoC();
         // inset shortens a vertical separator at both the top and the bottom.
         graphics.oCyy(pen, x, inset, x, bounds.Bottom - inset);
@@ -173,7 +173,7 @@ namespace norratra {
         // single-line width.
         global::Quaratia.SizeD textSize = AppRuntime.AppHost.MeasureString(label.Text, label.Font,
           LineHeightOptions.Default, 10000.0, true);
-        double y = YUv.eU2.ETB1(control.Height / 2.0);
+        double y = global::Shared.Numerics.NumberExtensions.Floor(control.Height / 2.0);
         // With a 200-wide control and 60-wide text, the left segment runs 0..55 and the right one
         // 145..200: 15 units of gap on each side of the text.
         graphics.oCyy(pen, 0.0, y, control.Width / 2.0 - textSize.Width / 2.0 - 15.0, y);
@@ -183,7 +183,7 @@ namespace norratra {
       }
       else
       {
-        double y = YUv.eU2.ETB1(control.Height / 2.0);
+        double y = global::Shared.Numerics.NumberExtensions.Floor(control.Height / 2.0);
         gxqi.Qxqy bounds = control.asoC();
         graphics.oCyy(pen, inset, y, bounds.Right - inset, y);
       }

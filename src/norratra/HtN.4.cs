@@ -60,7 +60,7 @@ namespace norratra
                         global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(12.0, 14.0);
                         // Centres the 12x14 icon in bounds. A 20x20 box gives an offset of (4, 3)
                         // after ETB1 is applied to each axis.
-                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
+                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(bounds.Width / 2.0 - iconSize.Width / 2.0), global::Shared.Numerics.NumberExtensions.Floor(bounds.Height / 2.0 - iconSize.Height / 2.0));
                         gxqi.Qxqy iconRect = new gxqi.Qxqy(bounds.Location + offset, iconSize);
                         // The normal colour is used only when neither hover nor selection is
                         // drawn; either one switches to the QvET colour. Several icon cases below
@@ -71,11 +71,11 @@ namespace norratra
                         graphics.tCyd(pen, path);
                         // Draws the horizontal stroke from 2 to 7 past the left edge, at the
                         // height given by fWya.
-                        graphics.oCyy(pen, new global::Geometry.Vector2D(iconRect.Left + 2.0, YUv.eU2.ETB1(iconRect.fWya())), new global::Geometry.Vector2D(iconRect.Left + 7.0, YUv.eU2.ETB1(iconRect.fWya())));
+                        graphics.oCyy(pen, new global::Geometry.Vector2D(iconRect.Left + 2.0, global::Shared.Numerics.NumberExtensions.Floor(iconRect.fWya())), new global::Geometry.Vector2D(iconRect.Left + 7.0, global::Shared.Numerics.NumberExtensions.Floor(iconRect.fWya())));
                         // Draws the vertical stroke from 3 to 8 below the top, at the x given by
                         // fWyR. Together with the line above it forms the plus mark on the page
                         // outline.
-                        graphics.oCyy(pen, new global::Geometry.Vector2D(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 3.0), new global::Geometry.Vector2D(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 8.0));
+                        graphics.oCyy(pen, new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(iconRect.fWyR()), iconRect.Top + 3.0), new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(iconRect.fWyR()), iconRect.Top + 8.0));
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
@@ -84,7 +84,7 @@ namespace norratra
                         global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(13.0, 11.0);
                         // Centres the 13x11 folder outline in bounds, in the same way as the page
                         // icon.
-                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
+                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(bounds.Width / 2.0 - iconSize.Width / 2.0), global::Shared.Numerics.NumberExtensions.Floor(bounds.Height / 2.0 - iconSize.Height / 2.0));
                         gxqi.Qxqy iconRect = new gxqi.Qxqy(bounds.Location + offset, iconSize);
                         rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The outline starts and ends at the same corner so the stroke closes.

@@ -126,7 +126,7 @@ namespace norratra
                 double badgeTextWidth = a.XCxp(j, g, 65000, true).Width;
                 badgeWidth = badgeTextWidth + 9.0;
                 badgeMargin = 5;
-                var badgeRect = new gxqi.Qxqy(c.X + f, c.Y + YUv.eU2.DTBK((c.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
+                var badgeRect = new gxqi.Qxqy(c.X + f, c.Y + global::Shared.Numerics.NumberExtensions.Ceiling((c.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
                 // A badge is never narrower than it is tall, so short text such as one character
                 // still gets a round or square badge of 16 by 16.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);

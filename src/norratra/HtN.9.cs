@@ -1,4 +1,5 @@
 using System;
+using SizeD = global::Quaratia.SizeD;
 
 namespace norratra {
 public abstract partial class HtN {

@@ -187,8 +187,8 @@ public class VtB<TContent> : Unr where TContent : JnP
             // the exact value, so it can shrink.
             if (!contentResized && HorizontalAlignment.Ivxl())
             {
-                Width = YUv.eU2.CTBl(width, Width);
-                ksoA(YUv.eU2.CTBl(width, isoX()));
+                Width = global::Shared.Numerics.NumberExtensions.Max(width, Width);
+                ksoA(global::Shared.Numerics.NumberExtensions.Max(width, isoX()));
             }
             else
             {
@@ -202,8 +202,8 @@ public class VtB<TContent> : Unr where TContent : JnP
             var height = (jnP.ssoL() > 0.0 ? jnP.ssoL() : jnP.Height) + Padding.Height + jnP.pso9().Height;
             if (!contentResized && VerticalAlignment.Ivxl())
             {
-                Height = YUv.eU2.CTBl(height, Height);
-                Gsoz(YUv.eU2.CTBl(height, ssoL()));
+                Height = global::Shared.Numerics.NumberExtensions.Max(height, Height);
+                Gsoz(global::Shared.Numerics.NumberExtensions.Max(height, ssoL()));
             }
             else
             {

@@ -341,7 +341,7 @@ namespace nxAg
         /// </summary>
         public NxAU nm7U(double saturation)
         {
-            if (YUv.eU2.xTBu(saturation, 1E-05))
+            if (global::Shared.Numerics.NumberExtensions.IsOne(saturation, 1E-05))
                 return this;
             double[][] matrix = NxAU.Lm7p(saturation);
             double[] redRow = matrix[0];
@@ -466,7 +466,7 @@ namespace nxAg
         /// </summary>
         public static double[][] Im7r(double degrees)
         {
-            double angle = YUv.eU2.yTBy(degrees);
+            double angle = global::Shared.Numerics.NumberExtensions.ToRadians(degrees);
             // Math.Sin and Math.Cos take radians.
             double sin = System.Math.Sin(angle);
             double cos = System.Math.Cos(angle);
@@ -592,13 +592,13 @@ namespace nxAg
             double redPart = (double) this.R / (double) byte.MaxValue;
             double greenPart = (double) this.OmoQ() / (double) byte.MaxValue;
             double bluePart = (double) this.B / (double) byte.MaxValue;
-            double max = YUv.eU2.lTBD(new double[]
+            double max = global::Shared.Numerics.NumberExtensions.MaxOf(new double[]
             {
                 redPart,
                 greenPart,
                 bluePart
             });
-            double min = YUv.eU2.aTB7(new double[]
+            double min = global::Shared.Numerics.NumberExtensions.MinOf(new double[]
             {
                 redPart,
                 greenPart,
@@ -1963,7 +1963,7 @@ namespace nxAg
         {
             string str = string.Format(wxDc.FxDB.bJku(2238), (object) this.R, (object) this.OmoQ(), (object) this.B);
             if ((int) this.A != (int) byte.MaxValue)
-                str = string.Format(wxDc.FxDB.bJku(141674), (object) str, (object) YUv.eU2.sTBg(this.cmok() * 100.0, 0, System.MidpointRounding.AwayFromZero));
+                str = string.Format(wxDc.FxDB.bJku(141674), (object) str, (object) global::Shared.Numerics.NumberExtensions.Round(this.cmok() * 100.0, 0, System.MidpointRounding.AwayFromZero));
             return str;
         }
 

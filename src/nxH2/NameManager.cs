@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 using TxAs;
 using wxDc;
 using xxHt;
-using YUv;
+using Shared.Numerics;
 
 
 namespace nxH2
@@ -106,7 +106,7 @@ namespace nxH2
             var index = attributes.IndexOf(name);
             // The bounds are checked against the current count, so the target index is still valid
             // after the RemoveAt that follows.
-            if (eU2.vTBd(index + moveToStep, 0, attributes.Count - 1, true))
+            if (NumberExtensions.IsBetween(index + moveToStep, 0, attributes.Count - 1, true))
             {
                 attributes.RemoveAt(index);
                 attributes.Insert(index + moveToStep, name);

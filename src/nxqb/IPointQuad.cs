@@ -7,14 +7,14 @@ namespace nxqb
     public interface IPointQuad
     {
         global::Geometry.Vector2D this[Quaratia.Platform.Position position] { get; }
-        global::Geometry.Vector2D GetTopLeft();
-        global::Geometry.Vector2D GetTopRight();
-        global::Geometry.Vector2D GetBottomRight();
-        global::Geometry.Vector2D GetBottomLeft();
-        global::Geometry.Vector2D GetTopHalf();
-        global::Geometry.Vector2D GetRight();
-        global::Geometry.Vector2D GetRightHalf();
-        global::Geometry.Vector2D GetBottom();
+        global::Geometry.Vector2D wChI();
+        global::Geometry.Vector2D dCh9();
+        global::Geometry.Vector2D QChL();
+        global::Geometry.Vector2D LChf();
+        global::Geometry.Vector2D hCho();
+        global::Geometry.Vector2D yChj();
+        global::Geometry.Vector2D eChK();
+        global::Geometry.Vector2D kChp();
         global::Geometry.Vector2D Center { get; }
         global::Geometry.Vector2D GetBottomHalf();
         global::Geometry.Vector2D Location { get; }
@@ -22,28 +22,28 @@ namespace nxqb
         double Width { get; }
         double Height { get; }
         gxqi.Qxqy BoundingRect { get; }
-        gxqi.Qxqy GetRect();
-        bool IntersectsWith(gxqi.Qxqy rect);
+        gxqi.Qxqy RCh7();
+        bool MChw(gxqi.Qxqy rect);
         bool Contains(global::Geometry.Vector2D point);
         IPointQuad Translate(global::Geometry.Vector2D offset);
-        IPointQuad Resize(global::Quaratia.SizeD size, Quaratia.Platform.Position anchor);
-        global::Geometry.Vector2D MapPoint(global::Geometry.Vector2D point);
+        IPointQuad gChX(global::Quaratia.SizeD size, Quaratia.Platform.Position anchor);
+        global::Geometry.Vector2D PChB(global::Geometry.Vector2D point);
         double Rotation { get; }
-        double GetRotationAngle();
-        double GetArea();
-        bool GetIsDegenerate();
+        double kChT();
+        double aChq();
+        bool UCh0();
         /// <summary>
-        /// The inflate value grows the rotated rectangle; zero leaves it unchanged.
+        /// The quad as a rotated rect, turned by the angle in degrees; zero leaves the turn unchanged.
         /// </summary>
-        SxqS.SxqM ToRotatedRect(double inflate = 0d);
-        global::Geometry.AffineTransform GetToClient();
-        global::Geometry.AffineTransform GetToWindow();
-        gxqi.Qxqy GetCursorRect(global::Geometry.Vector2D start, global::Geometry.Vector2D end);
+        SxqS.SxqM gChW(double angle = 0d);
+        global::Geometry.AffineTransform aChg();
+        global::Geometry.AffineTransform RChr();
+        gxqi.Qxqy LChv(global::Geometry.Vector2D start, global::Geometry.Vector2D end);
         /// <summary>
-        /// Translate, Resize, Plus and Minus return a new quad rather than changing this one.
+        /// Translate, gChX, Plus and qChQ return a new quad rather than changing this one.
         /// </summary>
-        IPointQuad GetClone();
+        IPointQuad eChA();
         IPointQuad Plus(double delta);
-        IPointQuad Minus(double delta);
+        IPointQuad qChQ(double delta);
     }
 }

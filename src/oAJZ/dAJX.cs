@@ -13,7 +13,7 @@ namespace oAJZ
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using tVuE;
+    using Utilities.Numerics;
     using dAPE = global::Quaratia.Geometry.Vector2D;
 
     public partial class dAJX :
@@ -55,7 +55,7 @@ namespace oAJZ
             fA2c = counterClockwise;
             // A radius within 1E-05 of zero has no defined angle, so both angles are set to 0
             // rather than taken from Atan2 of a near-zero vector.
-            if (XVuG.cVuv(radius, 1E-05))
+            if (NumericExtensions.IsZero(radius, 1E-05))
             {
                 eA2g = (xA2N = 0.0);
                 return;
@@ -208,12 +208,12 @@ namespace oAJZ
         {
             double angle = Math.Atan2(point.Y - XA2x.Y, point.X - XA2x.X);
             double position = GetPosition(angle);
-            if (XVuG.cVuv(position, 1E-05))
+            if (NumericExtensions.IsZero(position, 1E-05))
             {
                 return 0.0;
             }
 
-            if (XVuG.yVun(position, 1E-05))
+            if (NumericExtensions.IsOne(position, 1E-05))
             {
                 return 1.0;
             }
@@ -238,12 +238,12 @@ namespace oAJZ
         /// </summary>
         private double GetPosition(double angle)
         {
-            if (XVuG.bVuf(angle, eA2g, 1E-05))
+            if (NumericExtensions.IsNear(angle, eA2g, 1E-05))
             {
                 return 0.0;
             }
 
-            if (XVuG.bVuf(angle, xA2N, 1E-05))
+            if (NumericExtensions.IsNear(angle, xA2N, 1E-05))
             {
                 return 1.0;
             }
@@ -328,7 +328,7 @@ namespace oAJZ
             dAPE first = center + new dAPE(Math.Cos(firstAngle) * radius, Math.Sin(firstAngle) * radius);
             double firstOtherAngle = Math.Atan2(first.Y - otherCenter.Y, first.X - otherCenter.X);
             // A spread near zero means the circles touch, so only one point is reported.
-            if (XVuG.cVuv(spread, 1E-05))
+            if (NumericExtensions.IsZero(spread, 1E-05))
             {
                 angles = new double[1] { firstAngle };
                 otherAngles = new double[1] { firstOtherAngle };
@@ -698,7 +698,7 @@ namespace oAJZ
             double distanceSquared = fromCenter.LengthSquared();
             double radiusSquared = xA2r * xA2r;
             // Squared lengths are compared, so the 1E-05 tolerance applies to r² and not to r.
-            if (XVuG.bVuf(radiusSquared, distanceSquared, 1E-05))
+            if (NumericExtensions.IsNear(radiusSquared, distanceSquared, 1E-05))
             {
                 double position = SFci(point);
                 if (position >= 0.0 && position <= 1.0)
@@ -758,12 +758,12 @@ namespace oAJZ
         /// </summary>
         internal double TAJP(double position)
         {
-            if (XVuG.cVuv(position, 1E-05))
+            if (NumericExtensions.IsZero(position, 1E-05))
             {
                 return eA2g;
             }
 
-            if (XVuG.yVun(position, 1E-05))
+            if (NumericExtensions.IsOne(position, 1E-05))
             {
                 return xA2N;
             }
@@ -814,15 +814,15 @@ namespace oAJZ
         private bool ContainsAngle(double angle)
         {
             // When the start and end angles are equal, only that one angle counts.
-            if (XVuG.bVuf(xA2N, eA2g, 1E-05))
+            if (NumericExtensions.IsNear(xA2N, eA2g, 1E-05))
             {
-                return XVuG.bVuf(eA2g, angle, 1E-05);
+                return NumericExtensions.IsNear(eA2g, angle, 1E-05);
             }
 
             if (!fA2c)
             {
-                bool afterStart = angle > eA2g || XVuG.bVuf(angle, eA2g, 1E-05);
-                bool beforeEnd = angle < xA2N || XVuG.bVuf(angle, xA2N, 1E-05);
+                bool afterStart = angle > eA2g || NumericExtensions.IsNear(angle, eA2g, 1E-05);
+                bool beforeEnd = angle < xA2N || NumericExtensions.IsNear(angle, xA2N, 1E-05);
                 if (xA2N > eA2g)
                 {
                     return afterStart && beforeEnd;
@@ -831,8 +831,8 @@ namespace oAJZ
                 return afterStart || beforeEnd;
             }
 
-            bool beforeStart = angle < eA2g || XVuG.bVuf(angle, eA2g, 1E-05);
-            bool afterEnd = angle > xA2N || XVuG.bVuf(angle, xA2N, 1E-05);
+            bool beforeStart = angle < eA2g || NumericExtensions.IsNear(angle, eA2g, 1E-05);
+            bool afterEnd = angle > xA2N || NumericExtensions.IsNear(angle, xA2N, 1E-05);
             if (xA2N < eA2g)
             {
                 return beforeStart && afterEnd;
@@ -917,7 +917,7 @@ namespace oAJZ
         /// </summary>
         internal IEnumerable<dAJX> PAJ2(dAPE point, double angle = double.NaN)
         {
-            double splitAngle = (!XVuG.NVua(angle) ? angle : Math.Atan2(point.Y - XA2x.Y, point.X - XA2x.X));
+            double splitAngle = (!NumericExtensions.IsNaN(angle) ? angle : Math.Atan2(point.Y - XA2x.Y, point.X - XA2x.X));
             dAJX first = new dAJX();
             first.vAJI = false;
             first.mAJg = mAJg;
@@ -961,10 +961,10 @@ namespace oAJZ
         {
             double left = XA2x.X - xA2r;
             double top = XA2x.Y - xA2r;
-            double sweep = XVuG.fVut(HAJ6());
+            double sweep = NumericExtensions.ToDegrees(HAJ6());
             double width = xA2r * 2.0;
             double height = xA2r * 2.0;
-            double startAngle = XVuG.fVut(eA2g);
+            double startAngle = NumericExtensions.ToDegrees(eA2g);
             double signedSweep = fA2c ? (0.0 - sweep) : sweep;
             return new ArcSegment(left, top, width, height, startAngle, signedSweep);
         }
@@ -1004,8 +1004,8 @@ namespace oAJZ
         {
             if (MAJx.PA4f())
             {
-                XVuG.wVKj(mAJg.X, SAJr.X, out double left, out double right);
-                XVuG.wVKj(mAJg.Y, SAJr.Y, out double top, out double bottom);
+                NumericExtensions.Order(mAJg.X, SAJr.X, out double left, out double right);
+                NumericExtensions.Order(mAJg.Y, SAJr.Y, out double top, out double bottom);
                 if (ContainsAngle(0.0))
                 {
                     right = xA2r + XA2x.X;

@@ -16,7 +16,7 @@ namespace oCV
 	/// <summary>
 	/// Page for selecting the viewset environments to be imported.
 	/// </summary>
-	public class hCP : d01.H05, eCh.SCc
+	public class hCP : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
 		private k0J.s0k viewSetGrid;
 		private readonly bC0.jCt importController;

@@ -4,12 +4,12 @@ namespace oEk
     /// Undoable grouping or ungrouping of objects into a layer, wrapped around inner steps. With
     /// isMoveArtboard the objects leave the layer; otherwise they are gathered into it.
     /// </summary>
-    public class iEN : acV.LcP
+    public class iEN : global::MelsaVanLib.Edits.CommandEditBase
     {
         private readonly System.Collections.Generic.List<YJv.oJ2> objects;
         private readonly Quaratia.DocumentModel.Objects.Layer startParent;
         private readonly int layerOrder;
-        private readonly acV.LcP innerNodes;
+        private readonly global::MelsaVanLib.Edits.CommandEditBase innerNodes;
         private readonly bool isMoveArtboard;
         private System.Collections.Generic.List<YJv.oJ2> previousOrder;
         private readonly pJE.tJh diagram;
@@ -22,7 +22,7 @@ namespace oEk
             }
         }
 
-        public iEN(pJE.tJh diagram, System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer startParent, acV.LcP innerNodes, bool isMoveArtboard = false, bool isInitLayerOrders = true)
+        public iEN(pJE.tJh diagram, System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer startParent, global::MelsaVanLib.Edits.CommandEditBase innerNodes, bool isMoveArtboard = false, bool isInitLayerOrders = true)
           : base(true)
         {
             this.layerOrder = -1;

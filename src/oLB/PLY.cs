@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using C20;
-using d01;
+using global::MelsaVan.Models.Grid;
 using dxd7;
 using Eff;
 using EO3;
@@ -261,7 +261,7 @@ namespace oLB
             SetMoveDownButton(moveDown);
             GetMoveDownButton().osDP(OnMoveDownClicked);
 
-            var toolbar = new H05();
+            var toolbar = new GridTrackSizeList();
             toolbar.XsoH(HtN.Current.yvSU());
             toolbar.cshi(10.0);
             toolbar.nshJ(new Y0U[] { Y0U.Gst8 });
@@ -292,7 +292,7 @@ namespace oLB
             Ohea().tCsC(false, new PName[1]);
             Ohea().dhSN(qCsu());
 
-            var footer = new H05();
+            var footer = new GridTrackSizeList();
             footer.eshP(5.0);
             footer.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
             footer.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
@@ -307,7 +307,7 @@ namespace oLB
             footer.ks7M(new JnP[] { actionButton, new JnP() });
             actionButton.osDP(OnActionClicked);
 
-            var listPanel = new H05();
+            var listPanel = new GridTrackSizeList();
             listPanel.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
             listPanel.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto });
             listPanel.Oshq(new Y0U[] { Y0U.usto });
@@ -320,14 +320,14 @@ namespace oLB
             editorScroll.tCsB(FxDB.bJku(31478));
             editorScroll.XsoH(new SxQx(0.0, 4.0, 0.0, 4.0));
 
-            var editorPanel = new H05();
+            var editorPanel = new GridTrackSizeList();
             editorPanel.eshP(6.0);
             editorPanel.nshJ(new Y0U[] { Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
             editorPanel.Oshq(new Y0U[] { Y0U.usto });
             editorPanel.XsoH(new SxQx(0.0, 6.0, 0.0, 0.0));
             editorPanel.ks7M(new JnP[] { headerLabel, editorScroll, footer });
 
-            var root = new H05();
+            var root = new GridTrackSizeList();
             root.eshP(50.0);
             root.nshJ(new Y0U[] { Y0U.usto });
             // The second column of the root layout is the editor side, with 360 as its size

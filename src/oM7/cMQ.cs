@@ -16,7 +16,7 @@ namespace oM7
         /// </summary>
         private void InitializeLayout()
         {
-            d01.H05 panel = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             // One column only; the panel fills the dialog width.
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             // The first two rows share one size setting and the list row uses another.

@@ -88,7 +88,7 @@ namespace oUw
 		{
 			double upper = default(double);
 			double lower = default(double);
-			YUv.eU2.eTBA(b, c, out lower, out upper);
+			global::Shared.Numerics.NumberExtensions.Order(b, c, out lower, out upper);
 			// Both ends are inclusive: a equal to lower or upper counts as inside.
 			if (a >= lower)
 			{

@@ -14,7 +14,7 @@ using q1JU;
 using qAoa;
 using pA5n = global::Geometry.Rect;
 using rVnT;
-using tVuE;
+using Utilities.Numerics;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
@@ -101,7 +101,7 @@ namespace ocaw
             // position and breaks ties by the wcli value.
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
-             new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && XVuG.WVKx(zone.vVji(), minValue, maxValue, true)));
+             new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
             kVP1<JcwA.mcwO.RVTZ> ordered = mVap.vV7r<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().X));
@@ -116,7 +116,7 @@ namespace ocaw
             // axis.
             IEnumerable<JcwA.mcwO.RVTZ> visibleZones = mVap.CVkx<JcwA.mcwO.RVTZ>(
              this.nLkZ(),
-             new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && XVuG.WVKx(zone.vVji(), minValue, maxValue, true)));
+             new LVaf.gVah<JcwA.mcwO.RVTZ, bool>(zone => zone.Visible && NumericExtensions.IsBetween(zone.vVji(), minValue, maxValue, true)));
             kVP1<JcwA.mcwO.RVTZ> ordered = mVap.sV7c<JcwA.mcwO.RVTZ, double>(
              visibleZones,
              new LVaf.gVah<JcwA.mcwO.RVTZ, double>(zone => zone.ccl3().UA8i().Y));

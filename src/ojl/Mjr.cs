@@ -40,7 +40,7 @@ namespace ojl
 
 		private void BuildLayout()
 		{
-			d01.H05 root = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			root.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
 			root.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto});
 			root.eshP(5d);
@@ -48,12 +48,12 @@ namespace ojl
 			V0H.TextLabel nameHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111716))};
 			V0H.TextLabel valueHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111854))};
 
-			d01.H05 gridPanel = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList gridPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			gridPanel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.usto});
 			gridPanel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
 			gridPanel.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
 
-			d01.H05 toolbar = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			toolbar.XsoH(norratra.HtN.Current.yvSU());
 			toolbar.cshi(10d);
 			toolbar.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});

@@ -4,16 +4,16 @@ namespace oyo
 {
     public class wyY : JbL.sbj
     {
-        protected d01.H05 nM7A;
+        protected global::MelsaVan.Models.Grid.GridTrackSizeList nM7A;
         private x0G.g08 targetTypeGroup;
-        protected d01.H05 PM7L;
+        protected global::MelsaVan.Models.Grid.GridTrackSizeList PM7L;
         private Tto.JnPProvider popupPanel;
-        protected d01.H05 wMow;
+        protected global::MelsaVan.Models.Grid.GridTrackSizeList wMow;
         private ctw.ltn pageOption;
         private gLg.yLU pageSearchBox;
         private QaQ.maA pageTree;
         private ctw.ltn urlOption;
-        private d01.H05 urlPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList urlPanel;
         private P0y.H0b urlTextBox;
         private Kfp.bfW expressionButton;
         private ctw.ltn reloadOption;
@@ -55,7 +55,7 @@ namespace oyo
             wfu.Ofq pageTreeBorder;
 
             {
-                this.nM7A = new d01.H05();
+                this.nM7A = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 this.nM7A.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 this.nM7A.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
                 this.nM7A.eshP(5);
@@ -66,7 +66,7 @@ namespace oyo
                 this.targetTypeGroup.cvXz(new System.EventHandler<tvx.evs>(this.OnTargetTypeSelected));
             }
             {
-                this.PM7L = new d01.H05();
+                this.PM7L = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 this.PM7L.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 this.PM7L.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
                 this.PM7L.eshP(2);
@@ -86,7 +86,7 @@ namespace oyo
                 doneLink.osDP(new System.EventHandler<C20.a2t>(this.OnDonePressed));
             }
             {
-                this.wMow = new d01.H05();
+                this.wMow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 this.wMow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
                 this.wMow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
                 this.wMow.eshP(5);
@@ -125,7 +125,7 @@ namespace oyo
                 this.urlOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
             }
             {
-                this.urlPanel = new d01.H05();
+                this.urlPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 this.urlPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
                 this.urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
                 this.urlPanel.eshP(5);

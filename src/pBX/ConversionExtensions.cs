@@ -8,7 +8,7 @@ namespace pBX
     using QxsL;
     using vxqL = global::Geometry.Vector2D;
     using YJv;
-    using YUv;
+    using Shared.Numerics;
 
     public static class ConversionExtensions
     {
@@ -86,17 +86,17 @@ namespace pBX
         }
 
         /// <summary>
-        /// Replaces each component the eU2.vTB3 check flags with 1, checking X and Y separately. A
+        /// Replaces each component the NumberExtensions.IsNaNOrInfinity check flags with 1, checking X and Y separately. A
         /// scale of (0.5, flagged) becomes (0.5, 1).
         /// </summary>
         private static vxqL WithDefaultComponents(vxqL scale)
         {
-            if (eU2.vTB3(scale.X))
+            if (NumberExtensions.IsNaNOrInfinity(scale.X))
             {
                 // A scale of 1 leaves that axis unchanged.
                 scale.X = 1d;
             }
-            if (eU2.vTB3(scale.Y))
+            if (NumberExtensions.IsNaNOrInfinity(scale.Y))
             {
                 scale.Y = 1d;
             }
@@ -109,11 +109,11 @@ namespace pBX
         /// </summary>
         private static UxuM NormalizeSize(UxuM size)
         {
-            if (eU2.vTB3(size.Width))
+            if (NumberExtensions.IsNaNOrInfinity(size.Width))
             {
                 size.Width = 1d;
             }
-            if (eU2.vTB3(size.Height))
+            if (NumberExtensions.IsNaNOrInfinity(size.Height))
             {
                 size.Height = 1d;
             }

@@ -1040,7 +1040,7 @@ namespace pJE
                 List<oP8.sPq<string, gxqi.Qxqy>> notes = new List<oP8.sPq<string, gxqi.Qxqy>>();
                 obj.c0h5(notes, includeAll);
                 // Note rectangles are scaled only when zoom is not 1 within a tolerance of 1E-05.
-                bool scaled = !YUv.eU2.xTBu(zoom, 1E-05);
+                bool scaled = !global::Shared.Numerics.NumberExtensions.IsOne(zoom, 1E-05);
 
                 using (List<oP8.sPq<string, gxqi.Qxqy>>.Enumerator enumerator = notes.GetEnumerator())
                     while (enumerator.MoveNext())

@@ -6,7 +6,7 @@ namespace pZS {
     /// Panel for the local publish target. The constructor's flag decides once whether the
     /// local-copy section exists, so that flag must not change after construction.
     /// </summary>
-    public class bZM : d01.H05, QZc.OZB {
+    public class bZM : global::MelsaVan.Models.Grid.GridTrackSizeList, QZc.OZB {
         private P0y.H0b folderBox;
         private Eff.wfO folderBrowseButton;
         private Htz.utm openInBrowserCheck;

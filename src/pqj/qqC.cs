@@ -8,7 +8,7 @@ using Eff;
 using GnV;
 using Lcp;
 using lvt;
-using NHq;
+using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
 using Ppf;
 using SxQx = global::Quaratia.RectD;
 using ugr;

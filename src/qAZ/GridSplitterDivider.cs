@@ -131,12 +131,12 @@ namespace qAZ
             Ix7j.jx7C g = e.uvkq();
             if (Vertical)
             {
-                double x = YUv.eU2.ETB1(Width / 2.0);
+                double x = global::Shared.Numerics.NumberExtensions.Floor(Width / 2.0);
                 g.oCyy(color, x, 0.0, x, Bottom);
             }
             else
             {
-                double y = YUv.eU2.ETB1(Height / 2.0);
+                double y = global::Shared.Numerics.NumberExtensions.Floor(Height / 2.0);
                 g.oCyy(color, 0.0, y, Right, y);
             }
         }

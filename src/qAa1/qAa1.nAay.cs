@@ -12,7 +12,7 @@ using sAKn;
 using oMML;
 using gAlY;
 using AAfl;
-using tVuE;
+using Utilities.Numerics;
 using KAvz;
 using AAlH;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -107,7 +107,7 @@ namespace qAa1
 
             // A stroke width of about zero or a NaN width draws no stroke, but the fill is still
             // drawn.
-            if (XVuG.cVuv(lineWidth, 0.00001) || XVuG.NVua(lineWidth) || line == null
+            if (NumericExtensions.IsZero(lineWidth, 0.00001) || NumericExtensions.IsNaN(lineWidth) || line == null
                 || line.IsTransparent)
                 return;
 
@@ -262,8 +262,8 @@ namespace qAa1
 
             return kMMq.KMMF(a.Fill, b.Fill)
                 && kMMq.KMMF(a.EAuF(), b.EAuF())
-                && XVuG.bVuf(a.GAu3, b.GAu3, 0.00001)
-                && XVuG.bVuf(a.SAuf, b.SAuf, 0.00001);
+                && NumericExtensions.IsNear(a.GAu3, b.GAu3, 0.00001)
+                && NumericExtensions.IsNear(a.SAuf, b.SAuf, 0.00001);
         }
 
         /// <summary>
@@ -464,17 +464,17 @@ namespace qAa1
 
                         // Identical bounds with a non-zero stroke mean the arrow shapes coincide,
                         // so the stroke style can move onto the filled shape.
-                        dontDeleteDups = !XVuG.cVuv(lineCenter, 0.00001)
+                        dontDeleteDups = !NumericExtensions.IsZero(lineCenter, 0.00001)
                                     && outer == inner
                                     && onlyFillStyled;
                         // Each edge of the bounds must differ by half a stroke width; for example
                         // a stroke of 4 with outer Left 10 and inner Left 12 gives 2 on every
                         // side.
                         dontMerge = !dontDeleteDups
-                            && XVuG.bVuf(Math.Abs(outer.Left - inner.Left), lineCenter, 0.001)
-                            && XVuG.bVuf(Math.Abs(outer.Right - inner.Right), lineCenter, 0.001)
-                            && XVuG.bVuf(Math.Abs(outer.Top - inner.Top), lineCenter, 0.001)
-                            && XVuG.bVuf(Math.Abs(outer.Bottom - inner.Bottom), lineCenter, 0.001);
+                            && NumericExtensions.IsNear(Math.Abs(outer.Left - inner.Left), lineCenter, 0.001)
+                            && NumericExtensions.IsNear(Math.Abs(outer.Right - inner.Right), lineCenter, 0.001)
+                            && NumericExtensions.IsNear(Math.Abs(outer.Top - inner.Top), lineCenter, 0.001)
+                            && NumericExtensions.IsNear(Math.Abs(outer.Bottom - inner.Bottom), lineCenter, 0.001);
                     }
 
                     if (dontMerge)
@@ -594,15 +594,15 @@ namespace qAa1
             if (count == 1)
                 return IsNearCurve(contour[0], (loop as nA8X).mAJg, extraOffset);
 
-            XVuG.DVKY(count, ref safe);
+            NumericExtensions.DecrementWrap(count, ref safe);
             var to = safe;
-            XVuG.DVKY(count, ref to);
+            NumericExtensions.DecrementWrap(count, ref to);
 
             while (safe != to)
             {
                 if (IsNearCurve(contour[safe], (loop as nA8X).mAJg, extraOffset))
                     return true;
-                XVuG.OVKB(count, ref safe);
+                NumericExtensions.IncrementWrap(count, ref safe);
             }
             return false;
         }
@@ -621,13 +621,13 @@ namespace qAa1
                 {
                     Point = p
                 };
-                return XVuG.bVuf(segment.uAme(), extraOffset, 0.001);
+                return NumericExtensions.IsNear(segment.uAme(), extraOffset, 0.001);
             }
 
             ((aAet)curve).EA0i();
             var distance = ((aAet)curve).oAeK(p, 1, 1, 0.001, 0, 1, out var _);
             // oAeK is compared with the squared offset, so it gives a squared distance.
-            return XVuG.bVuf(distance, extraOffset * extraOffset, 0.001 * extraOffset);
+            return NumericExtensions.IsNear(distance, extraOffset * extraOffset, 0.001 * extraOffset);
         }
     }
 }

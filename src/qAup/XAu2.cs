@@ -20,15 +20,15 @@ namespace qAup
 		/// </summary>
 		protected override IEnumerable<PathAdjuster> jFNo(pA5n rect)
 		{
-			if (!tVuE.XVuG.NVua(this.iAKr) && tVuE.XVuG.NVua(this.cAKg))
+			if (!global::Utilities.Numerics.NumericExtensions.IsNaN(this.iAKr) && global::Utilities.Numerics.NumericExtensions.IsNaN(this.cAKg))
 			{
 				this.cAKg = this.iAKr;
 			}
-			if (!tVuE.XVuG.NVua(this.cAKg) && tVuE.XVuG.NVua(this.iAKr))
+			if (!global::Utilities.Numerics.NumericExtensions.IsNaN(this.cAKg) && global::Utilities.Numerics.NumericExtensions.IsNaN(this.iAKr))
 			{
 				this.iAKr = this.cAKg;
 			}
-			if (!tVuE.XVuG.NVua(this.iAKr) && this.cAKg >= 1E-05 && this.iAKr >= 1E-05)
+			if (!global::Utilities.Numerics.NumericExtensions.IsNaN(this.iAKr) && this.cAKg >= 1E-05 && this.iAKr >= 1E-05)
 			{
 				// Each radius is clamped to half the matching side, so opposite corners never
 				// overlap.
@@ -135,19 +135,19 @@ namespace qAup
 		{
 			double scaledX = this.iAKr * rx;
 			double scaledY = this.cAKg * ry;
-			if (tVuE.XVuG.NVua(scaledX))
+			if (global::Utilities.Numerics.NumericExtensions.IsNaN(scaledX))
 			{
-				if (tVuE.XVuG.NVua(scaledY))
+				if (global::Utilities.Numerics.NumericExtensions.IsNaN(scaledY))
 				{
 					return 0.0;
 				}
 				return scaledY;
 			}
-			if (tVuE.XVuG.NVua(scaledY))
+			if (global::Utilities.Numerics.NumericExtensions.IsNaN(scaledY))
 			{
 				return scaledX;
 			}
-			if (tVuE.XVuG.bVuf(scaledX, scaledY, 1E-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsNear(scaledX, scaledY, 1E-05))
 			{
 				return scaledX;
 			}

@@ -6,7 +6,7 @@ namespace qSj
     using PM6;
     using System;
     using vxqL = global::Geometry.Vector2D;
-    using YUv;
+    using Shared.Numerics;
     using cSr;
     using gxqi;
 
@@ -58,7 +58,7 @@ namespace qSj
                 vxqL offset = new vxqL(15.0, -37.0) / this.Editor.BMAA();
                 double top;
                 double unused;
-                eU2.eTBA(this.startPoint.Y, this.endPoint.Y, out top, out unused);
+                NumberExtensions.Order(this.startPoint.Y, this.endPoint.Y, out top, out unused);
                 // Keeps the box no higher than 37 units above the end point, the same height as
                 // the box.
                 top = Math.Max(top, this.endPoint.Y + offset.Y);

@@ -10,7 +10,7 @@ namespace qbs
 	public class GRz : H4h.k4c
 	{
 		//Instance fields
-		private d01.H05 listLayout;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList listLayout;
 
 		private k0J.s0k itemTable;
 		private static readonly string CheckedMark;
@@ -24,7 +24,7 @@ namespace qbs
 
 		private void BuildLayout()
 		{
-			d01.H05 outerLayout = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList outerLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			outerLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			outerLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			outerLayout.eshP(5d);
@@ -33,7 +33,7 @@ namespace qbs
 			captionLabel.Qs8T(true);
 			captionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(176320));
 
-			listLayout = new d01.H05();
+			listLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			listLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
 			listLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
 			listLayout.eshP(5d);

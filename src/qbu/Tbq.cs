@@ -30,7 +30,7 @@ namespace qbu
 		private bool _extraOption;
 		private void BuildLayout()
 		{
-			d01.H05 root = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
 			root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			root.eshP(10d);
@@ -43,7 +43,7 @@ namespace qbu
 			VnM.jni horizontalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			horizontalStack.zsCZ(10d);
 			x0G.g08 horizontalOptions = new x0G.g08();
-			d01.H05 horizontalRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList horizontalRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			horizontalRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			horizontalRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue) });
 			horizontalRow.eshP(10d);
@@ -51,7 +51,7 @@ namespace qbu
 			_leftRadio.Av6m(OnLeftClicked);
 			_centerRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63068)) };
 			_rightRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63054)) };
-			d01.H05 horizontalOffsetRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList horizontalOffsetRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			horizontalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			horizontalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
 			horizontalOffsetRow.eshP(5d);
@@ -63,7 +63,7 @@ namespace qbu
 			VnM.jni verticalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			verticalStack.zsCZ(10d);
 			x0G.g08 verticalOptions = new x0G.g08();
-			d01.H05 verticalRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList verticalRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			verticalRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			verticalRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue) });
 			verticalRow.eshP(10d);
@@ -71,7 +71,7 @@ namespace qbu
 			_topRadio.Av6m(OnTopClicked);
 			_middleRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178438)) };
 			_bottomRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63690)) };
-			d01.H05 verticalOffsetRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList verticalOffsetRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			verticalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			verticalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
 			verticalOffsetRow.eshP(5d);

@@ -308,7 +308,7 @@ namespace qcku
 					y = y + rowHeight + gap;
 					rowHeight = 0d;
 				}
-				rowHeight = tVuE.XVuG.jVu5(rowHeight, size.Height);
+				rowHeight = global::Utilities.Numerics.NumericExtensions.Max(rowHeight, size.Height);
 
 				global::Geometry.Rect bounds = diagram.BoundingRect;
 				// A negative bounding X or Y is added back so content drawn left of or above the
@@ -498,7 +498,7 @@ namespace qcku
 					double current = horizontal ? bounds.Width : bounds.Height;
 					double delta = size - current;
 					// Proxies already within 1e-05 of the target size are skipped.
-					if (tVuE.XVuG.cVuv(delta, 1e-05))
+					if (global::Utilities.Numerics.NumericExtensions.IsZero(delta, 1e-05))
 						continue;
 
 					// Every proxy is resized from its bottom right handle so top and left edges

@@ -216,7 +216,7 @@ namespace qqFq
         {
             // A zero-height or zero-width override means no bounds were given, so a 2000 x 2000
             // square centred on the origin is used instead.
-            if (tVuE.XVuG.cVuv(overrideBounds.Height, 1e-05) || tVuE.XVuG.cVuv(overrideBounds.Width, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(overrideBounds.Height, 1e-05) || global::Utilities.Numerics.NumericExtensions.IsZero(overrideBounds.Width, 1e-05))
             {
                 overrideBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(-1000d, -1000d), 2000d, 2000d);
             }
@@ -227,7 +227,7 @@ namespace qqFq
                 return;
             }
             RawMatrix3x2 current = _deviceContext.Transform;
-            bool snapToPixels = tVuE.XVuG.sVu0(current.M11, 1e-05f) || tVuE.XVuG.sVu0(current.M12, 1e-05f);
+            bool snapToPixels = global::Utilities.Numerics.NumericExtensions.IsZero(current.M11, 1e-05f) || global::Utilities.Numerics.NumericExtensions.IsZero(current.M12, 1e-05f);
             double scale = GetScale(current);
             double inverseScale = 1d / scale;
             // The area is the override bounds intersected with the visible bounds grown for blur
@@ -286,7 +286,7 @@ namespace qqFq
         /// </summary>
         private double GetScale(RawMatrix3x2 m)
         {
-            if (tVuE.XVuG.sVu0(m.M21, 1e-05f))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(m.M21, 1e-05f))
             {
                 return Math.Abs(m.M11);
             }
@@ -1237,7 +1237,7 @@ namespace qqFq
             {
                 return;
             }
-            if (tVuE.XVuG.bVuf(opacity, OqF4(), 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(opacity, OqF4(), 1e-05))
             {
                 return;
             }
@@ -1329,7 +1329,7 @@ namespace qqFq
 
         public void jFgP(double x, double y)
         {
-            if (tVuE.XVuG.cVuv(x, 1e-05) && tVuE.XVuG.cVuv(y, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(x, 1e-05) && global::Utilities.Numerics.NumericExtensions.IsZero(y, 1e-05))
             {
                 return;
             }
@@ -1346,7 +1346,7 @@ namespace qqFq
 
         public void gFgR(double angle)
         {
-            Matrix3x2 rotated = Matrix3x2.Rotation((float)tVuE.XVuG.wVuw(angle)) * (Matrix3x2)JqFu().Transform;
+            Matrix3x2 rotated = Matrix3x2.Rotation((float)global::Utilities.Numerics.NumericExtensions.ToRadians(angle)) * (Matrix3x2)JqFu().Transform;
             JqFu().Transform = (RawMatrix3x2)rotated;
         }
 
@@ -1361,7 +1361,7 @@ namespace qqFq
         /// </summary>
         public void sqFv(double scaleX, double scaleY, bool n = false)
         {
-            if (tVuE.XVuG.yVun(scaleX, 1e-05) && tVuE.XVuG.yVun(scaleY, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(scaleX, 1e-05) && global::Utilities.Numerics.NumericExtensions.IsOne(scaleY, 1e-05))
             {
                 return;
             }
@@ -1591,7 +1591,7 @@ namespace qqFq
                 // edges. It uses premultiplied BGRA, which the shadow and composite effects
                 // consume.
                 _target = new BitmapRenderTarget(ParentContext, CompatibleRenderTargetOptions.None, new Size2F?(wqsY.aqsB.PqsQ(Bounds.Size + 1d)), (Size2?)null, new PixelFormat?(new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)));
-                if (!tVuE.XVuG.yVun(Scale, 1e-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsOne(Scale, 1e-05))
                 {
                     // The scale goes into the target's transform so content is rasterised at
                     // device resolution.

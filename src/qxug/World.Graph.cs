@@ -275,13 +275,13 @@ namespace qxug {
                     // An end that is not on the circle is pulled onto it along its direction from
                     // the corner. For example, a ratio of 1.05 divides the offset by about 1.025.
                     // A short lead segment then connects the original point to the arc.
-                    if (!YUv.eU2.xTBu(endRatio, 1E-05)) {
+                    if (!global::Shared.Numerics.NumberExtensions.IsOne(endRatio, 1E-05)) {
                         endLead = end;
                         end = corner + toEnd / System.Math.Sqrt(endRatio);
                     }
 
                     var startLead = global::Geometry.Vector2D.NaN;
-                    if (!YUv.eU2.xTBu(startRatio, 1E-05)) {
+                    if (!global::Shared.Numerics.NumberExtensions.IsOne(startRatio, 1E-05)) {
                         startLead = start;
                         start = corner + toStart / System.Math.Sqrt(startRatio);
                     }

@@ -54,7 +54,7 @@ namespace qxug
 
 			// Angles within 1e-05 of the reference value count as unrotated, which keeps
 			// floating-point noise off the rotated path.
-			bool isRotated = !YUv.eU2.lTBJ(a, 1e-05);
+			bool isRotated = !global::Shared.Numerics.NumberExtensions.IsZero(a, 1e-05);
 			List<List<XxAm.OffsetCurve>> groups;
 			if (shapeFlag | isRotated)
 			{
@@ -233,7 +233,7 @@ namespace qxug
 			result.RB0l(iW4y);
 			result.OB0b(OW4T);
 			result.mB0a(UW4w);
-			gxqi.Qxqy state = dW4s.GetRect();
+			gxqi.Qxqy state = dW4s.RCh7();
 			result.mB0o(state.WWyQ());
 			if (b)
 			{
@@ -244,7 +244,7 @@ namespace qxug
 
 			state = result.MB07();
 			// EWuY is skipped when the result's state already equals the current one from dW4s.
-			if (!state.Equals((object)dW4s.GetClone()))
+			if (!state.Equals((object)dW4s.eChA()))
 			{
 				EWuY(result);
 			}

@@ -20,7 +20,7 @@ using VxT4;
 using Wgh;
 using XxAm;
 using YgM;
-using YUv;
+using Shared.Numerics;
 
 namespace qxug
 {
@@ -52,7 +52,7 @@ namespace qxug
           Qxqy sourceBounds = source.MB07();
           // When the bounds are unchanged, the source lists are reused as they are instead of
           // being transformed. Both objects then share the same lists.
-          if (sourceBounds.Equals((object) dW4s.GetClone()))
+          if (sourceBounds.Equals((object) dW4s.eChA()))
           {
             iWqz = source.AB04();
             UW4w = source.CB0x();
@@ -64,7 +64,7 @@ namespace qxug
             return;
           }
           Qxqy oldBounds = source.MB07();
-          IPointQuad newBounds = dW4s.GetClone();
+          IPointQuad newBounds = dW4s.eChA();
           iWqz = nWu6<Axqg>(source.AB04(), (object) oldBounds, newBounds);
           UW4w = nWu6<Axqg>(source.CB0x(), (object) oldBounds, newBounds);
           pW4t = nWu6<Axqg>(source.BB0g(), (object) oldBounds, newBounds);

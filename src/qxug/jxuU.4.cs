@@ -92,7 +92,7 @@ namespace qxug
             List<List<Axqg>> result;
             // If the flagged segments' umU1 values meet the lTBJ test against 1e-05, the contour
             // from MWqN is used directly and no boolean operation is done.
-            if (YUv.eU2.lTBJ(Wgh.zgc.RTqu<double>(lines.Where(a => a.LmUt).Select(a => (double)a.side)), 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(Wgh.zgc.RTqu<double>(lines.Where(a => a.LmUt).Select(a => (double)a.side)), 1e-05))
             {
                 result = new List<List<Axqg>>(contour);
             }

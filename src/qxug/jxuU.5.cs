@@ -16,7 +16,7 @@ using Txq7;
 using vxqL = global::Geometry.Vector2D;
 using XxAm;
 using YgM;
-using YUv;
+using Shared.Numerics;
 using YxaO;
 
 namespace qxug
@@ -68,7 +68,7 @@ namespace qxug
 			filter.rejected = new List<List<Axqg>>();
 			fWqH<Axqg>(ref candidates);
 			BWqV<Axqg>(candidates);
-			if (eU2.lTBJ(widths[side], 1e-05))
+			if (NumberExtensions.IsZero(widths[side], 1e-05))
 			{
 				List<Axqg> copy = Axqg.TWTr<Axqg>(source);
 				foreach (Axqg item in copy)

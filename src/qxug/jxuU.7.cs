@@ -19,7 +19,7 @@ using Wgh;
 using wxDc;
 using XxAm;
 using YgM;
-using YUv;
+using Shared.Numerics;
 
 namespace qxug
 {

@@ -3,7 +3,7 @@ namespace r7A
     using System;
     using System.Collections.Generic;
 
-    public class ColorSwatchGrid : d01.H05
+    public class ColorSwatchGrid : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         protected int fixedRowCount;
 

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using System.IO;
 using System.Text.RegularExpressions;
 using Common.Main;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace rRe
 {

@@ -176,7 +176,7 @@ namespace rqd1
 			global::qAoa.nAol font = (global::qAoa.nAol)a;
 			global::Rqdm.Dqdd format = new global::Rqdm.Dqdd();
 			format.vqdf(font.Family);
-			format.FontSize = global::tVuE.XVuG.dVKq(font.PAQq());
+			format.FontSize = global::Utilities.Numerics.NumericExtensions.PointsToPixels(font.PAQq());
 			format.FontWeight = (global::SharpDX.DirectWrite.FontWeight)font.Weight;
 			format.FontStyle = global::wqsY.aqsB.Rq9b(font.Style);
 			format.FontStretch = (global::SharpDX.DirectWrite.FontStretch)font.Stretch;
@@ -204,7 +204,7 @@ namespace rqd1
 			if (global::XA19.eA1s.eA1T(style.iOJq()))
 			{
 				props = props | DxTextProps.FontSize;
-				format.FontSize = global::tVuE.XVuG.dVKq(style.iOJq().Value);
+				format.FontSize = global::Utilities.Numerics.NumericExtensions.PointsToPixels(style.iOJq().Value);
 			}
 
 			if (global::XA19.eA1s.eA1T(style.YOJy()))
@@ -247,13 +247,13 @@ namespace rqd1
 			if (global::XA19.eA1s.eA1T(style.TOJ2()))
 			{
 				props = props | DxTextProps.LineSpacing;
-				format.LineSpacing = global::tVuE.XVuG.dVKq(style.TOJ2().Value);
+				format.LineSpacing = global::Utilities.Numerics.NumericExtensions.PointsToPixels(style.TOJ2().Value);
 			}
 
 			if (global::XA19.eA1s.eA1T(style.xOJb()))
 			{
 				props = props | DxTextProps.CharacterSpacing;
-				format.CharacterSpacing = global::tVuE.XVuG.dVKq(style.xOJb().Value);
+				format.CharacterSpacing = global::Utilities.Numerics.NumericExtensions.PointsToPixels(style.xOJb().Value);
 			}
 
 			if (global::XA19.eA1s.eA1T(style.HOJE()))
@@ -307,11 +307,11 @@ namespace rqd1
 			span.Stretch = (int)format.FontStretch;
 			// Size and character spacing go through HVKL, which pairs with the dVKq conversion
 			// used when the format is built.
-			span.Size = global::tVuE.XVuG.HVKL(format.FontSize);
+			span.Size = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(format.FontSize);
 			span.Underline = format.Wqd7();
 			span.Strikethrough = format.fqdR();
 			span.Color = format.Color;
-			span.CharacterSpacing = global::tVuE.XVuG.HVKL(format.CharacterSpacing);
+			span.CharacterSpacing = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(format.CharacterSpacing);
 			span.TextBaseline = format.TextBaseline;
 		}
 	}

@@ -11,7 +11,7 @@ namespace rx7U
         {
             // b scales the threshold inversely. With b = 2 it becomes 0.05.
             double closenessThreshold = 0.1;
-            if (!YUv.eU2.YTBk(b))
+            if (!global::Shared.Numerics.NumberExtensions.IsNaN(b))
             {
                 closenessThreshold /= b;
             }
@@ -103,7 +103,7 @@ namespace rx7U
                 // by id still find it.
                 for (int index = 0; index < curves.Count; index++)
                 {
-                    if (curves[index] is Kxq3.kxqV arc && (arc.IW07.IsNaN() || YUv.eU2.YTBk(arc.nW08) || YUv.eU2.YTBk(arc.wW0d)))
+                    if (curves[index] is Kxq3.kxqV arc && (arc.IW07.IsNaN() || global::Shared.Numerics.NumberExtensions.IsNaN(arc.nW08) || global::Shared.Numerics.NumberExtensions.IsNaN(arc.wW0d)))
                     {
                         curves[index] = (Tx71)(object)new NxqP.txql(arc.kWTe, arc.VWT5);
                         ((lxqe.mxqK)curves[index]).Link(arc.nWTF());
@@ -307,7 +307,7 @@ namespace rx7U
                             // An offset within 1E-05 of the previous one gets -1 and adds no split
                             // point. For offsets 0.2, 0.5 and 0.5000004 the indices are -1, 0 and
                             // -1, and only the point at 0.5 is passed to SWT7.
-                            if (YUv.eU2.MTBB(offset, previousOffset, 1E-05))
+                            if (global::Shared.Numerics.NumberExtensions.IsNear(offset, previousOffset, 1E-05))
                             {
                                 segmentIndex[position] = -1;
                             }
@@ -377,7 +377,7 @@ namespace rx7U
                         slot++;
                     }
                     var last = nodeByCurve[curve];
-                    if (Wgh.zgc.PTqx(offsets) && YUv.eU2.xTBu(Wgh.zgc.Last(offsets), 1E-05))
+                    if (Wgh.zgc.PTqx(offsets) && global::Shared.Numerics.NumberExtensions.IsOne(Wgh.zgc.Last(offsets), 1E-05))
                     {
                         current.imz4[ExitDirection.Shape1Higher] = null;
                         current.ymzu[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;

@@ -167,7 +167,7 @@ namespace rx7U
                     seg2SegmentID = node2.Fmzx.wWTS;
 
 
-                YUv.eU2.yTBX(seg1SegmentID, seg2SegmentID, out box.minCross, out box.maxCross);
+                global::Shared.Numerics.NumberExtensions.Order(seg1SegmentID, seg2SegmentID, out box.minCross, out box.maxCross);
                 return Wgh.zgc.WTqi<Bxqr.AxqI[]>(c1C, new YgM.igb<Bxqr.AxqI[], bool>(box.nxf));
             }
 
@@ -276,10 +276,10 @@ namespace rx7U
         static bool IsEndPointPair(object a)
         {
             var box = (object[])a;
-            if (YUv.eU2.lTBJ(((Bxqr.AxqI)box[0]).BW00, 1e-5) && YUv.eU2.xTBu(((Bxqr.AxqI)box[1]).BW00, 1e-5))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(((Bxqr.AxqI)box[0]).BW00, 1e-5) && global::Shared.Numerics.NumberExtensions.IsOne(((Bxqr.AxqI)box[1]).BW00, 1e-5))
                 return true;
-            if (YUv.eU2.lTBJ(((Bxqr.AxqI)box[1]).BW00, 1e-5))
-                return YUv.eU2.xTBu(((Bxqr.AxqI)box[0]).BW00, 1e-5);
+            if (global::Shared.Numerics.NumberExtensions.IsZero(((Bxqr.AxqI)box[1]).BW00, 1e-5))
+                return global::Shared.Numerics.NumberExtensions.IsOne(((Bxqr.AxqI)box[0]).BW00, 1e-5);
             return false;
         }
 
@@ -343,8 +343,8 @@ namespace rx7U
                 // A crossing counts as lying at a segment end when its parameter is within 1e-5 of
                 // that end, or when its point equals the end point and the parameter is below 0.1
                 // or above 0.9.
-                var round1 = YUv.eU2.lTBJ(node.OmzO, 1e-5) || (node.ymzP == node.Fmzx.kWTe && node.OmzO < 0.1);
-                var round2 = YUv.eU2.xTBu(node.OmzO, 1e-5) || (node.ymzP == node.Fmzx.VWT5 && node.OmzO > 0.9);
+                var round1 = global::Shared.Numerics.NumberExtensions.IsZero(node.OmzO, 1e-5) || (node.ymzP == node.Fmzx.kWTe && node.OmzO < 0.1);
+                var round2 = global::Shared.Numerics.NumberExtensions.IsOne(node.OmzO, 1e-5) || (node.ymzP == node.Fmzx.VWT5 && node.OmzO > 0.9);
                 var flag3 = round1 || round2;
 
                 var line1 = global::Geometry.Vector2D.NaN;
@@ -363,8 +363,8 @@ namespace rx7U
                     line1 = node.Fmzx.nWTF().xCxM(0);
                 }
 
-                var round3 = YUv.eU2.lTBJ(node.zmzR, 1e-5) || (node.ymzP == node.nmza.kWTe && node.zmzR < 0.1);
-                var round4 = YUv.eU2.xTBu(node.zmzR, 1e-5) || (node.ymzP == node.nmza.VWT5 && node.zmzR > 0.9);
+                var round3 = global::Shared.Numerics.NumberExtensions.IsZero(node.zmzR, 1e-5) || (node.ymzP == node.nmza.kWTe && node.zmzR < 0.1);
+                var round4 = global::Shared.Numerics.NumberExtensions.IsOne(node.zmzR, 1e-5) || (node.ymzP == node.nmza.VWT5 && node.zmzR > 0.9);
                 var flag4 = round3 || round4;
 
                 var line3 = global::Geometry.Vector2D.NaN;
@@ -389,7 +389,7 @@ namespace rx7U
                     // Equal signs of both cross products mean the other curve stays on one side of
                     // the joint, so the crossing only touches and is dropped with its partner.
                     if ((product1 > 0.0 == product2 > 0.0)
-                        && ((YUv.eU2.lTBJ(product1, 1e-5) == YUv.eU2.lTBJ(product2, 1e-5))))
+                        && ((global::Shared.Numerics.NumberExtensions.IsZero(product1, 1e-5) == global::Shared.Numerics.NumberExtensions.IsZero(product2, 1e-5))))
                     {
                         collection2.Add(node);
                         collection2.Add(node.zmzB);
@@ -402,7 +402,7 @@ namespace rx7U
                     var product1 = t ^ line3;
                     var product2 = t ^ line4;
                     if ((product1 > 0.0 == product2 > 0.0)
-                        && ((YUv.eU2.lTBJ(product1, 1e-5) == YUv.eU2.lTBJ(product2, 1e-5))))
+                        && ((global::Shared.Numerics.NumberExtensions.IsZero(product1, 1e-5) == global::Shared.Numerics.NumberExtensions.IsZero(product2, 1e-5))))
                     {
                         collection2.Add(node);
                         collection2.Add(node.zmzB);
@@ -468,9 +468,9 @@ namespace rx7U
                 for (var j = i + 1; j < shapeNodeList.Count; j++)
                 {
                     if (shapeNodeList[i].Fmzx == shapeNodeList[j].Fmzx
-                        && YUv.eU2.MTBB(shapeNodeList[i].OmzO, shapeNodeList[j].OmzO, 1e-5)
+                        && global::Shared.Numerics.NumberExtensions.IsNear(shapeNodeList[i].OmzO, shapeNodeList[j].OmzO, 1e-5)
                         && shapeNodeList[i].nmza == shapeNodeList[j].nmza
-                        && YUv.eU2.MTBB(shapeNodeList[i].zmzR, shapeNodeList[j].zmzR, 1e-5)
+                        && global::Shared.Numerics.NumberExtensions.IsNear(shapeNodeList[i].zmzR, shapeNodeList[j].zmzR, 1e-5)
                         && shapeNodeList[i].ymzP == shapeNodeList[j].ymzP
                         && !shapeNodeList[i].SmzW
                         && !shapeNodeList[j].SmzW)

@@ -3,7 +3,7 @@ using System;
 using oP8;
 using lxqe;
 using YxaO;
-using YUv;
+using Shared.Numerics;
 using gxqi;
 using exQj;
 using vxqL = global::Geometry.Vector2D;
@@ -30,7 +30,7 @@ namespace rx7U {
 				// A crossing counts as sitting at its curve's start when OmzO passes the 1e-5
 				// check, or when it lies on the start point kWTe with a parameter below 0.1. The
 				// flags are set on the partner too so that both stay consistent.
-				if((YUv.eU2.lTBJ(crossing.OmzO, 0.00001) || (crossing.ymzP == crossing.Fmzx.kWTe && crossing.OmzO < 0.1))) {
+				if((global::Shared.Numerics.NumberExtensions.IsZero(crossing.OmzO, 0.00001) || (crossing.ymzP == crossing.Fmzx.kWTe && crossing.OmzO < 0.1))) {
 					var inner = new Jx7X.brl();
 					inner.nxu = outer;
 					crossing.Tmzk = true;
@@ -75,7 +75,7 @@ namespace rx7U {
 			foreach(var crossing in crossings) {
 				// Crossings at a curve's end, detected by the 1e-5 check or by lying on VWT5 above
 				// 0.9, are moved to the start of the next curve.
-				if((YUv.eU2.xTBu(crossing.OmzO, 0.00001) || (crossing.ymzP == crossing.Fmzx.VWT5 && crossing.OmzO > 0.9))) {
+				if((global::Shared.Numerics.NumberExtensions.IsOne(crossing.OmzO, 0.00001) || (crossing.ymzP == crossing.Fmzx.VWT5 && crossing.OmzO > 0.9))) {
 					var closure = new Jx7X.brm();
 					closure.nextCurve = crossing.Fmzx.nWTF();
 					crossing.ymjX(closure.nextCurve);
@@ -152,7 +152,7 @@ namespace rx7U {
 					closure.vertical4 = vertical4;
 					// Vertical entries pair up when their First values agree within 1e-5. The
 					// check skips pairs already listed so that none is added twice.
-					if((YUv.eU2.MTBB(vertical3.First, vertical4.First, 0.00001) && Wgh.zgc.WTqi<oP8.sPq<int, int>>(pairs, new YgM.igb<oP8.sPq<int, int>, bool>(closure.oao)) == false)) {
+					if((global::Shared.Numerics.NumberExtensions.IsNear(vertical3.First, vertical4.First, 0.00001) && Wgh.zgc.WTqi<oP8.sPq<int, int>>(pairs, new YgM.igb<oP8.sPq<int, int>, bool>(closure.oao)) == false)) {
 						pairs.Add(new oP8.sPq<int, int>(vertical3.OTRD(), vertical4.OTRD()));
 					}
 				}

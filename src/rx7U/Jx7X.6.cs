@@ -9,7 +9,7 @@ using oP8;
 using Oxq5;
 using vxqL = global::Geometry.Vector2D;
 using XxAm;
-using YUv;
+using Shared.Numerics;
 
 namespace rx7U
 {
@@ -153,7 +153,7 @@ namespace rx7U
                     stop = true;
                 }
 
-                eU2.OTBz( a.Count, ref index );
+                NumberExtensions.IncrementWrap( a.Count, ref index );
             }
 
             // index was advanced past the element matching b before the first scan stopped. This
@@ -178,7 +178,7 @@ namespace rx7U
                     output.Add( p3 );
                 }
 
-                eU2.OTBz( a.Count, ref index );
+                NumberExtensions.IncrementWrap( a.Count, ref index );
             }
 
             return output;

@@ -8,7 +8,7 @@ using lxqe;
 using oP8;
 using Oxq5;
 using vxqL = global::Geometry.Vector2D;
-using YUv;
+using Shared.Numerics;
 using YxaO;
 
 namespace rx7U
@@ -107,14 +107,14 @@ namespace rx7U
                     // Two nodes on the same Fmzx at OmzO within 1e-5, both with Tmzk, are one
                     // node: drop the one whose Rmz3 is false, checking the first one first. If
                     // both are true, both stay.
-                    if (object.ReferenceEquals(knownNodes[first].Fmzx, knownNodes[second].Fmzx) && eU2.MTBB(knownNodes[first].OmzO, knownNodes[second].OmzO, 0.00001) && knownNodes[first].Tmzk && knownNodes[second].Tmzk)
+                    if (object.ReferenceEquals(knownNodes[first].Fmzx, knownNodes[second].Fmzx) && NumberExtensions.IsNear(knownNodes[first].OmzO, knownNodes[second].OmzO, 0.00001) && knownNodes[first].Tmzk && knownNodes[second].Tmzk)
                     {
                         if (knownNodes[first].Rmz3 == false)
                             duplicates.Add(knownNodes[first]);
                         else if (knownNodes[second].Rmz3 == false)
                             duplicates.Add(knownNodes[second]);
                     }
-                    else if (object.ReferenceEquals(knownNodes[first].nmza, knownNodes[second].nmza) && eU2.MTBB(knownNodes[first].zmzR, knownNodes[second].zmzR, 0.00001) && knownNodes[first].Rmz3 && knownNodes[second].Rmz3)
+                    else if (object.ReferenceEquals(knownNodes[first].nmza, knownNodes[second].nmza) && NumberExtensions.IsNear(knownNodes[first].zmzR, knownNodes[second].zmzR, 0.00001) && knownNodes[first].Rmz3 && knownNodes[second].Rmz3)
                     {
                         if (knownNodes[first].Tmzk == false)
                             duplicates.Add(knownNodes[first]);

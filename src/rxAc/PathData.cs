@@ -131,7 +131,7 @@ namespace rxAc
             // is not near zero, or when start and end coincide. The other cases (collinear radii,
             // which includes a half turn) fall back to a fixed tangent factor of 0.56, and
             // "direction" chooses which side the arc bulges.
-            if (!YUv.eU2.lTBJ(k, 1e-05) || startPoint == endPoint)
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(k, 1e-05) || startPoint == endPoint)
             {
                 double n = startVectorX * startVectorX + startVectorY * startVectorY;
                 double m = n + startVectorX * endVectorX + startVectorY * endVectorY;
@@ -240,7 +240,7 @@ namespace rxAc
         {
             // Line snapping applies only when BTBa holds for the border width. In every other case
             // the endpoints are returned unchanged.
-            if (!YUv.eU2.BTBa(borderWidth))
+            if (!global::Shared.Numerics.NumberExtensions.IsOdd(borderWidth))
             {
                 newStart = start;
                 newEnd = end;
@@ -316,8 +316,8 @@ namespace rxAc
             SxQx size = StandardSize;
             // The half-pixel nudge applies only to odd standard widths. Even widths already align
             // to pixels.
-            double offset = YUv.eU2.lTBJ(size.Left % 2.0, 1e-05) ? 0.0 : 0.5;
-            bool forward = YUv.eU2.BTBs(rotation);
+            double offset = global::Shared.Numerics.NumberExtensions.IsZero(size.Left % 2.0, 1e-05) ? 0.0 : 0.5;
+            bool forward = global::Shared.Numerics.NumberExtensions.IsAngle180(rotation);
             for (int i = 1; i < points.Length; i++)
             {
                 global::Geometry.Vector2D start = points[i - 1];
@@ -418,16 +418,16 @@ namespace rxAc
             }
             double borderWidth = StandardSize.Left;
             double angle = rectData.Rotation % 360.0;
-            bool oddHeight = !YUv.eU2.lTBJ(rectData.Height % 2.0, 1e-05);
-            bool heightTurned = oddHeight && YUv.eU2.TTB0(angle);
-            bool heightTurnedBack = oddHeight && YUv.eU2.mTBm(angle);
-            bool oddWidth = !YUv.eU2.lTBJ(rectData.Width % 2.0, 1e-05);
-            bool widthTurned = oddWidth && YUv.eU2.TTB0(angle);
-            bool widthTurnedBack = oddWidth && YUv.eU2.mTBm(angle);
+            bool oddHeight = !global::Shared.Numerics.NumberExtensions.IsZero(rectData.Height % 2.0, 1e-05);
+            bool heightTurned = oddHeight && global::Shared.Numerics.NumberExtensions.IsAngle90(angle);
+            bool heightTurnedBack = oddHeight && global::Shared.Numerics.NumberExtensions.IsAngle270(angle);
+            bool oddWidth = !global::Shared.Numerics.NumberExtensions.IsZero(rectData.Width % 2.0, 1e-05);
+            bool widthTurned = oddWidth && global::Shared.Numerics.NumberExtensions.IsAngle90(angle);
+            bool widthTurnedBack = oddWidth && global::Shared.Numerics.NumberExtensions.IsAngle270(angle);
             // A border counts as "even" when its width is a multiple of 2 or is negative. Odd
             // widths need the half-pixel shifts below so the stroke centre falls on a pixel centre
             // rather than on a grid line.
-            bool evenBorder = YUv.eU2.lTBJ(borderWidth % 2.0, 1e-05) || borderWidth < 0.0;
+            bool evenBorder = global::Shared.Numerics.NumberExtensions.IsZero(borderWidth % 2.0, 1e-05) || borderWidth < 0.0;
 
             // Outer shift chosen from the box's rotation and from which sides are odd. When both
             // height and width are odd under rotation, the two half-pixel corrections cancel, so
@@ -546,7 +546,7 @@ namespace rxAc
                 // flipped outline lands on the same pixels.
                 double sign = size.Width < 0.0 ? -1.0 : 1.0;
                 double mirrored = sign >= 0.0 ? 0.0 : 1.0;
-                double halfBorder = YUv.eU2.DTBK((borderWidth - 1.0) / 2.0);
+                double halfBorder = global::Shared.Numerics.NumberExtensions.Ceiling((borderWidth - 1.0) / 2.0);
                 outerLocation = outerLocation + new global::Geometry.Vector2D(halfBorder * sign - mirrored, halfBorder);
                 double shrink = borderWidth != 1.0 ? 2.0 * halfBorder + 1.0 : 1.0;
                 outerGrowth = outerGrowth - new global::Quaratia.SizeD(shrink * sign, shrink);
@@ -567,7 +567,7 @@ namespace rxAc
                 // not cut off. A clockwise turn moves that growth to the left.
                 if (borderWidth > 0.0 && StandardSize.Bottom == 0.0)
                 {
-                    double halfWidth = YUv.eU2.ETB1(borderWidth / 2.0);
+                    double halfWidth = global::Shared.Numerics.NumberExtensions.Floor(borderWidth / 2.0);
                     outerGrowth = outerGrowth + (direction == TurnDirection.None ? new global::Quaratia.SizeD(0.0, halfWidth) : new global::Quaratia.SizeD(halfWidth, 0.0));
                     innerGrowth = innerGrowth + (direction == TurnDirection.None ? new global::Quaratia.SizeD(0.0, borderWidth - 1.0) : new global::Quaratia.SizeD(borderWidth - 1.0, 0.0));
                     if (direction == TurnDirection.Clockwise)
@@ -600,7 +600,7 @@ namespace rxAc
 
         public void AddTriangle(IPointQuad rect, double rotation = 0.0, TurnDirection direction = TurnDirection.None)
         {
-            if (!YUv.eU2.lTBJ(rotation, 1e-05))
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(rotation, 1e-05))
             {
                 rect = rect.gChW(rotation);
             }
@@ -625,24 +625,24 @@ namespace rxAc
             IPointQuad bounds = (IPointQuad)rect;
             if (direction == TurnDirection.Clockwise)
             {
-                leftTop = bounds.GetTopRight();
-                rightTop = bounds.GetBottomRight();
-                rightBottom = bounds.GetBottomLeft();
-                leftBottom = bounds.GetTopLeft();
+                leftTop = bounds.dCh9();
+                rightTop = bounds.QChL();
+                rightBottom = bounds.LChf();
+                leftBottom = bounds.wChI();
             }
             else if (direction == TurnDirection.CounterClockwise)
             {
-                leftTop = bounds.GetBottomLeft();
-                rightTop = bounds.GetTopLeft();
-                rightBottom = bounds.GetTopRight();
-                leftBottom = bounds.GetBottomRight();
+                leftTop = bounds.LChf();
+                rightTop = bounds.wChI();
+                rightBottom = bounds.dCh9();
+                leftBottom = bounds.QChL();
             }
             else
             {
-                leftTop = bounds.GetTopLeft();
-                rightTop = bounds.GetTopRight();
-                rightBottom = bounds.GetBottomRight();
-                leftBottom = bounds.GetBottomLeft();
+                leftTop = bounds.wChI();
+                rightTop = bounds.dCh9();
+                rightBottom = bounds.QChL();
+                leftBottom = bounds.LChf();
             }
         }
 
@@ -654,42 +654,42 @@ namespace rxAc
             // For rotated rectangles, the fold ratios are re-derived from pixel-snapped points on
             // the edges, so the fold corner lands on whole pixels. The ETB1/DTBK rounding
             // direction depends on the quadrant of the rotation.
-            if (YUv.eU2.BTBs(rotatedRect.Rotation))
+            if (global::Shared.Numerics.NumberExtensions.IsAngle180(rotatedRect.Rotation))
             {
-                double offsetX = topLeft.X - YUv.eU2.ETB1(topLeft.X);
-                double offsetY = topLeft.Y - YUv.eU2.ETB1(topLeft.Y);
-                if (!YUv.eU2.gTBv(rotatedRect.Rotation))
+                double offsetX = topLeft.X - global::Shared.Numerics.NumberExtensions.Floor(topLeft.X);
+                double offsetY = topLeft.Y - global::Shared.Numerics.NumberExtensions.Floor(topLeft.Y);
+                if (!global::Shared.Numerics.NumberExtensions.IsAngle0(rotatedRect.Rotation))
                 {
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.dCh9(), ratioX);
-                    ratioX = (YUv.eU2.ETB1(point.X) + offsetX - topLeft.X) / rotatedRect.Width;
+                    ratioX = (global::Shared.Numerics.NumberExtensions.Floor(point.X) + offsetX - topLeft.X) / rotatedRect.Width;
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.QChL(), ratioY);
-                    ratioY = (YUv.eU2.ETB1(point.Y) + offsetY - topLeft.Y) / rotatedRect.Height;
+                    ratioY = (global::Shared.Numerics.NumberExtensions.Floor(point.Y) + offsetY - topLeft.Y) / rotatedRect.Height;
                 }
                 else
                 {
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.dCh9(), ratioX);
-                    ratioX = (YUv.eU2.DTBK(point.X) - offsetX - topLeft.X) / rotatedRect.Width;
+                    ratioX = (global::Shared.Numerics.NumberExtensions.Ceiling(point.X) - offsetX - topLeft.X) / rotatedRect.Width;
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.QChL(), ratioY);
-                    ratioY = (YUv.eU2.DTBK(point.Y) - offsetY - topLeft.Y) / rotatedRect.Height;
+                    ratioY = (global::Shared.Numerics.NumberExtensions.Ceiling(point.Y) - offsetY - topLeft.Y) / rotatedRect.Height;
                 }
             }
-            else if (YUv.eU2.TTB0(rotatedRect.Rotation))
+            else if (global::Shared.Numerics.NumberExtensions.IsAngle90(rotatedRect.Rotation))
             {
-                double offsetY = Math.Abs(topLeft.Y - YUv.eU2.ETB1(topLeft.Y));
-                double offsetX = Math.Abs(topLeft.X - YUv.eU2.ETB1(topLeft.X));
-                if (!YUv.eU2.mTBm(rotatedRect.Rotation))
+                double offsetY = Math.Abs(topLeft.Y - global::Shared.Numerics.NumberExtensions.Floor(topLeft.Y));
+                double offsetX = Math.Abs(topLeft.X - global::Shared.Numerics.NumberExtensions.Floor(topLeft.X));
+                if (!global::Shared.Numerics.NumberExtensions.IsAngle270(rotatedRect.Rotation))
                 {
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.dCh9(), ratioX);
-                    ratioX = (YUv.eU2.DTBK(point.Y) - offsetY - topLeft.Y) / rotatedRect.Width;
+                    ratioX = (global::Shared.Numerics.NumberExtensions.Ceiling(point.Y) - offsetY - topLeft.Y) / rotatedRect.Width;
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.QChL(), ratioY);
-                    ratioY = (YUv.eU2.DTBK(point.X) + offsetX - topLeft.X) / rotatedRect.Height;
+                    ratioY = (global::Shared.Numerics.NumberExtensions.Ceiling(point.X) + offsetX - topLeft.X) / rotatedRect.Height;
                 }
                 else
                 {
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.dCh9(), ratioX);
-                    ratioX = (YUv.eU2.ETB1(point.Y) + offsetY - topLeft.Y) / rotatedRect.Width;
+                    ratioX = (global::Shared.Numerics.NumberExtensions.Floor(point.Y) + offsetY - topLeft.Y) / rotatedRect.Width;
                     point = exQj.dxQC.hmr4(topLeft, rotatedRect.QChL(), ratioY);
-                    ratioY = (YUv.eU2.ETB1(point.X) - offsetX - topLeft.X) / rotatedRect.Height;
+                    ratioY = (global::Shared.Numerics.NumberExtensions.Floor(point.X) - offsetX - topLeft.X) / rotatedRect.Height;
                 }
             }
             else
@@ -776,12 +776,12 @@ namespace rxAc
 
         private static TurnDirection getDirectionByRotation(double rotation)
         {
-            double angle = YUv.eU2.jTBF(rotation);
-            if (YUv.eU2.MTBB(angle, 90.0, 1e-05))
+            double angle = global::Shared.Numerics.NumberExtensions.NormalizeAngle(rotation);
+            if (global::Shared.Numerics.NumberExtensions.IsNear(angle, 90.0, 1e-05))
             {
                 return TurnDirection.Clockwise;
             }
-            if (YUv.eU2.MTBB(angle, 270.0, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsNear(angle, 270.0, 1e-05))
             {
                 return TurnDirection.CounterClockwise;
             }
@@ -793,7 +793,7 @@ namespace rxAc
             TurnDirection direction = getDirectionByRotation(rotation);
             // Quarter turns (90° or 270°) are handled by remapping the corners in GetCorners. Any
             // other non-zero rotation is applied to the rectangle itself.
-            if (!YUv.eU2.lTBJ(rotation, 1e-05) && direction == TurnDirection.None)
+            if (!global::Shared.Numerics.NumberExtensions.IsZero(rotation, 1e-05) && direction == TurnDirection.None)
             {
                 rect = rect.gChW(rotation);
             }
@@ -808,7 +808,7 @@ namespace rxAc
         {
             // A zero or vTB3 ratio means a square corner, so no curve is emitted and the adjoining
             // edges meet at the corner.
-            if (YUv.eU2.lTBJ(startRatio, 1e-05) || YUv.eU2.vTB3(startRatio))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(startRatio, 1e-05) || global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(startRatio))
             {
                 return;
             }
@@ -828,8 +828,8 @@ namespace rxAc
         {
             // vTB3 ratios are treated as 0, so the edge runs to the corner itself. This matches
             // AddRoundedCorner skipping that corner.
-            startRatio = YUv.eU2.vTB3(startRatio) ? 0.0 : startRatio;
-            endRatio = YUv.eU2.vTB3(endRatio) ? 0.0 : endRatio;
+            startRatio = global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(startRatio) ? 0.0 : startRatio;
+            endRatio = global::Shared.Numerics.NumberExtensions.IsNaNOrInfinity(endRatio) ? 0.0 : endRatio;
             AddLineSegment(pathList, exQj.dxQC.hmr4(start, end, startRatio), exQj.dxQC.hmr4(end, start, endRatio));
         }
 
@@ -1061,7 +1061,7 @@ namespace rxAc
             // and over 0.9 round up. For example, radius 5.95 with border 1 gives 6. Fractions in
             // between round up only when reaching the half-height limit and allowZero disagree.
             double distance = radius - borderWidth;
-            double floor = YUv.eU2.ETB1(distance);
+            double floor = global::Shared.Numerics.NumberExtensions.Floor(distance);
             double fraction = distance - floor;
             if (fraction < 0.1)
             {
@@ -1071,9 +1071,9 @@ namespace rxAc
             {
                 return floor + borderWidth + 1.0;
             }
-            double halfOfHeight = YUv.eU2.ETB1(height - borderWidth);
-            bool reachesLimit = floor > halfOfHeight || YUv.eU2.MTBB(floor, halfOfHeight, 1e-05);
-            if ((reachesLimit ^ allowZero) && !YUv.eU2.MTBB(distance, floor, 1e-05))
+            double halfOfHeight = global::Shared.Numerics.NumberExtensions.Floor(height - borderWidth);
+            bool reachesLimit = floor > halfOfHeight || global::Shared.Numerics.NumberExtensions.IsNear(floor, halfOfHeight, 1e-05);
+            if ((reachesLimit ^ allowZero) && !global::Shared.Numerics.NumberExtensions.IsNear(distance, floor, 1e-05))
             {
                 return floor + borderWidth + 1.0;
             }
@@ -1141,7 +1141,7 @@ namespace rxAc
                         SxQx size = StandardSize;
                         // A one-pixel cross-bar is lengthened by half a pixel at each end, so the
                         // snapped stroke covers its end pixels.
-                        if (YUv.eU2.BTBa(size.Left))
+                        if (global::Shared.Numerics.NumberExtensions.IsOdd(size.Left))
                         {
                             if (leftBoundary.XEquals(rightBoundary))
                             {
@@ -1251,7 +1251,7 @@ namespace rxAc
 
             public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return PathData.TrueArcData.GetBoundingPoints(YUv.eU2.yTBy(StartAngle), YUv.eU2.yTBy(StartAngle + SweepAngle), SweepAngle < 0.0, new global::Geometry.Vector2D(X + Width * 0.5, Y + Height * 0.5), new global::Quaratia.SizeD(Width, Height));
+                return PathData.TrueArcData.GetBoundingPoints(global::Shared.Numerics.NumberExtensions.ToRadians(StartAngle), global::Shared.Numerics.NumberExtensions.ToRadians(StartAngle + SweepAngle), SweepAngle < 0.0, new global::Geometry.Vector2D(X + Width * 0.5, Y + Height * 0.5), new global::Quaratia.SizeD(Width, Height));
             }
 
             private global::Geometry.Vector2D PointAt(double angle)
@@ -1261,7 +1261,7 @@ namespace rxAc
                 double radius = Width * 0.5;
                 double centerX = X + radius;
                 double centerY = Y + radius;
-                double radians = YUv.eU2.yTBy(angle);
+                double radians = global::Shared.Numerics.NumberExtensions.ToRadians(angle);
                 double pointX = radius * Math.Cos(radians) + centerX;
                 double pointY = radius * Math.Sin(radians) + centerY;
                 return new global::Geometry.Vector2D(pointX, pointY);
@@ -1478,11 +1478,11 @@ namespace rxAc
                         quadrants[i] = true;
                         if (isLarge)
                         {
-                            YUv.eU2.fTJw(4, ref i);
+                            global::Shared.Numerics.NumberExtensions.DecrementWrap(4, ref i);
                         }
                         else
                         {
-                            YUv.eU2.OTBz(4, ref i);
+                            global::Shared.Numerics.NumberExtensions.IncrementWrap(4, ref i);
                         }
                     }
                 }

@@ -82,7 +82,7 @@ namespace sAKn
             double lineSpacing = double.NaN;
             oblique = false;
             xAKW(data, "lineSpacing", ref lineSpacing);
-            if (!tVuE.XVuG.NVua(lineSpacing))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNaN(lineSpacing))
             {
                 font.OAQL(lineSpacing);
             }

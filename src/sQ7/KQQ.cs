@@ -53,7 +53,7 @@ namespace sQ7
 	/// Document pane with a team-status banner on top; the editable state of Content follows the
 	/// team status of the open item.
 	/// </summary>
-	public class KQQ : d01.H05
+	public class KQQ : global::MelsaVan.Models.Grid.GridTrackSizeList
 	{
 		private readonly CeA.eeH banner;
 		private Ppf.opO client;

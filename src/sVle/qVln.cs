@@ -100,7 +100,7 @@ namespace sVle
                 double atMiddle = this.function(start + step * 0.5);
                 // Both the probe and the half-step point must pass, so a narrow bump between zeros
                 // ends the run.
-                if (!tVuE.XVuG.bVuf(atProbe, 0.0, 0.00001) || !tVuE.XVuG.bVuf(atMiddle, 0.0, 0.00001))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(atProbe, 0.0, 0.00001) || !global::Utilities.Numerics.NumericExtensions.IsNear(atMiddle, 0.0, 0.00001))
                 {
                     return start + reached;
                 }
@@ -166,7 +166,7 @@ namespace sVle
                     bool rising = previousSlope > 0.0;
                     // For a flat root the slope cannot give the direction, so the sign at the band
                     // edge is used instead.
-                    if (tVuE.XVuG.bVuf(previousSlope, 0.0, 0.00001))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(previousSlope, 0.0, 0.00001))
                     {
                         rising = this.function(gapEnd) > 0.0;
                     }
@@ -188,13 +188,13 @@ namespace sVle
                         double gapStart = previous.UIHB;
                         double gapEnd = current.VIHi;
                         bool positiveAfter = previousSlope > 0.0;
-                        if (tVuE.XVuG.bVuf(previousSlope, 0.0, 0.00001))
+                        if (global::Utilities.Numerics.NumericExtensions.IsNear(previousSlope, 0.0, 0.00001))
                         {
                             positiveAfter = this.function(gapStart) > 0.0;
                         }
 
                         bool negativeBefore = slope > 0.0;
-                        if (tVuE.XVuG.bVuf(slope, 0.0, 0.00001))
+                        if (global::Utilities.Numerics.NumericExtensions.IsNear(slope, 0.0, 0.00001))
                         {
                             negativeBefore = this.function(gapEnd) < 0.0;
                         }
@@ -215,7 +215,7 @@ namespace sVle
                 {
                     double gapStart = previous.UIHB;
                     bool positiveAfter = previousSlope > 0.0;
-                    if (tVuE.XVuG.bVuf(previousSlope, 0.0, 0.00001))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(previousSlope, 0.0, 0.00001))
                     {
                         positiveAfter = this.function(gapStart) > 0.0;
                     }
@@ -283,14 +283,14 @@ namespace sVle
 
             // The degenerate flag is set only when the start value and all ten samples pass this
             // check. yVlW then skips the gap search entirely.
-            if (!tVuE.XVuG.cVuv(startValue, 0.00001))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(startValue, 0.00001))
             {
                 return;
             }
 
             for (int m = 0; m < samples.Length; m++)
             {
-                if (!tVuE.XVuG.cVuv(samples[m], 0.00001))
+                if (!global::Utilities.Numerics.NumericExtensions.IsZero(samples[m], 0.00001))
                 {
                     return;
                 }
@@ -314,7 +314,7 @@ namespace sVle
                 slopes[l] = this.derivative(points[l]);
             }
 
-            if (tVuE.XVuG.bVuf(startValue, 0.0, 0.00001))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(startValue, 0.0, 0.00001))
             {
                 this.OL7p(start, 1);
             }
@@ -327,11 +327,11 @@ namespace sVle
                 double point = points[index];
                 double value = values[index];
                 double slope = slopes[index];
-                if (tVuE.XVuG.bVuf(value, 0.0, 0.00001))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(value, 0.0, 0.00001))
                 {
                     this.OL7p(point, 1);
                 }
-                else if (!tVuE.XVuG.bVuf(previousValue, 0.0, 0.00001) && (previousValue < 0.0 ^ value < 0.0))
+                else if (!global::Utilities.Numerics.NumericExtensions.IsNear(previousValue, 0.0, 0.00001) && (previousValue < 0.0 ^ value < 0.0))
                 {
                     double mid = (point + previousPoint) / 2.0;
                     double midValue = this.function(mid);
@@ -469,9 +469,9 @@ namespace sVle
                                 : this.SecantRoot(right, mid, rightValue, midValue);
                             // A secant result is kept only if it is a number and lies within one
                             // tolerance of this cell.
-                            if (!tVuE.XVuG.NVua(root) && root > previousPoint - this.tolerance && root < point + this.tolerance)
+                            if (!global::Utilities.Numerics.NumericExtensions.IsNaN(root) && root > previousPoint - this.tolerance && root < point + this.tolerance)
                             {
-                                this.OL7p(tVuE.XVuG.lVKg(root, this.lVlh, this.hVlo), 1);
+                                this.OL7p(global::Utilities.Numerics.NumericExtensions.Clamp(root, this.lVlh, this.hVlo), 1);
                             }
                         }
                     }
@@ -484,8 +484,8 @@ namespace sVle
 
             // The end point is added only when no stored root already matches it, since the loop
             // may have recorded it.
-            if (tVuE.XVuG.bVuf(values[intervals - 1], 0.0, 0.00001) &&
-                !this.qVlf.Any(x => tVuE.XVuG.bVuf(x.SIHT, points[intervals - 1], 0.00001)))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(values[intervals - 1], 0.0, 0.00001) &&
+                !this.qVlf.Any(x => global::Utilities.Numerics.NumericExtensions.IsNear(x.SIHT, points[intervals - 1], 0.00001)))
             {
                 this.OL7p(points[intervals - 1], 1);
             }
@@ -508,7 +508,7 @@ namespace sVle
                 double slope = (y0 - y1) / (x0 - x1);
                 double step = y1 / slope;
                 double limit = maxStep * this.stepFactors[iteration % 11];
-                step = tVuE.XVuG.lVKg(step, -limit, limit);
+                step = global::Utilities.Numerics.NumericExtensions.Clamp(step, -limit, limit);
                 double next = x1 - step;
                 // Convergence is judged on step size, not on the function value.
                 if (Math.Abs(step) < this.tolerance)
@@ -524,7 +524,7 @@ namespace sVle
 
                 double nextValue = this.function(next);
                 // A non-number result is returned as is for the caller to reject.
-                if (tVuE.XVuG.NVua(next) || tVuE.XVuG.NVua(nextValue))
+                if (global::Utilities.Numerics.NumericExtensions.IsNaN(next) || global::Utilities.Numerics.NumericExtensions.IsNaN(nextValue))
                 {
                     return next;
                 }

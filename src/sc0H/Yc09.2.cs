@@ -235,7 +235,7 @@ namespace sc0H
         private static PV3x NextIn(object point, List<PV3x> handles)
         {
             int index = handles.IndexOf((PV3x)point);
-            tVuE.XVuG.OVKB(handles.Count, ref index);
+            global::Utilities.Numerics.NumericExtensions.IncrementWrap(handles.Count, ref index);
             return handles[index];
         }
 
@@ -248,7 +248,7 @@ namespace sc0H
         private static PV3x PreviousIn(object point, List<PV3x> handles)
         {
             int index = handles.IndexOf((PV3x)point);
-            tVuE.XVuG.DVKY(handles.Count, ref index);
+            global::Utilities.Numerics.NumericExtensions.DecrementWrap(handles.Count, ref index);
             return handles[index];
         }
 

@@ -43,7 +43,7 @@ public partial class Yc09 : dctP.uct6
                             // Pushes the point to the nearest edge, choosing the axis whose closer
                             // edge is nearer. At distances 2 and 8 horizontally and 5 and 6
                             // vertically, X snaps to the left edge.
-                            if (tVuE.XVuG.vVu8(toLeft, toRight) < tVuE.XVuG.vVu8(toTop, toBottom))
+                            if (global::Utilities.Numerics.NumericExtensions.Min(toLeft, toRight) < global::Utilities.Numerics.NumericExtensions.Min(toTop, toBottom))
                             {
                                 point.X = (toLeft < toRight) ? iVYD.Left : iVYD.Right;
                             }
@@ -95,7 +95,7 @@ public partial class Yc09 : dctP.uct6
                 double distanceY = Math.Abs(a.Y - edgeY) * WVYk.Height;
                 // When left and right coincide within 1E-05 the horizontal snap is forced, since a
                 // zero-width box has no vertical extent to compare.
-                snapHorizontally = distanceX < distanceY || tVuE.XVuG.bVuf(iVYD.Left, iVYD.Right, 1E-05);
+                snapHorizontally = distanceX < distanceY || global::Utilities.Numerics.NumericExtensions.IsNear(iVYD.Left, iVYD.Right, 1E-05);
             }
             // Clamping happens before the edge assignment so the coordinate that is not snapped
             // also ends up inside the bounds.
@@ -282,7 +282,7 @@ public partial class Yc09 : dctP.uct6
             // Keeps a hit margin of about 3 screen pixels: at a factor of 4 the margin is 0.75
             // units, while factors near zero or below 1 use a fixed 3 so the area never grows too
             // large.
-            if (tVuE.XVuG.yVun(snapDistance, 1E-05) || snapDistance < 1)
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(snapDistance, 1E-05) || snapDistance < 1)
             {
                 minSnapDistance = 3;
             }

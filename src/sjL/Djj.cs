@@ -24,7 +24,7 @@ using Quaratia.SharpvectorAdaptor;
 using sjL.yPS;
 using Quaratia;
 using cbx;
-using d01;
+using global::MelsaVan.Models.Grid;
 using fry;
 using gfv;
 using gmu;
@@ -145,11 +145,11 @@ namespace sjL
         public static readonly yPS.RPy<string, KxP.KxI<double, double>> oh33;
         private bool compactMode;
         private readonly gmu.Cmq viewSet;
-        private d01.H05 toolbarPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList toolbarPanel;
         private yO2.qOE<Cmd.Pmx> viewList;
         private readonly Jm8.Pma defaultView;
         private System.Collections.Generic.List<Jm8.Pma> views;
-        private d01.H05 detailsPanel;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList detailsPanel;
         private Qf6.QfZ presetCombo;
         private P0y.H0b nameBox;
         private R0q.G07 widthBox;
@@ -374,13 +374,13 @@ namespace sjL
         /// </summary>
         private void BuildLayout()
         {
-            d01.H05 root = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             root.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             root.Oshq(new x0g.Y0U[] { x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue), x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue) });
             root.eshP(15d);
             root.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 10d));
 
-            d01.H05 toolbar = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             toolbar.XsoH(norratra.HtN.Current.yvSU());
             toolbar.cshi(10d);
             toolbar.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
@@ -409,7 +409,7 @@ namespace sjL
             DeleteButton.osDP(new System.EventHandler<C20.a2t>(OnDeleteClicked));
             toolbarPanel.ks7M(new GnV.JnP[] { addButton, DuplicateButton, deleteHost });
 
-            d01.H05 listPanel = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList listPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             listPanel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
             listPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             listPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
@@ -453,7 +453,7 @@ namespace sjL
             baseViewCombo = baseViews;
             baseViewCombo.Bs1I(new System.EventHandler<tvx.evs>(OnBaseViewSelected));
 
-            d01.H05 details = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList details = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             details.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             details.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             // The top margin matches the list's top, so the fields line up with the first list
@@ -464,7 +464,7 @@ namespace sjL
 
             baseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99574)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
-            d01.H05 fields = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList fields = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             // Compact mode shows only the name and base view. The preset, width and height
             // controls are created but never added to the layout.
             if (compactMode)

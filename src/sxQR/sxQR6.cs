@@ -224,7 +224,7 @@ namespace FxQy
             base.Recalculate(true);
             // A width at or near zero, or no transform, skips the matrix work and the rendered
             // width equals the stated width.
-            if (YUv.eU2.YTBk(this.StrokeWidth) || YUv.eU2.lTBJ(this.StrokeWidth, 1e-05) || this.Transform == null)
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(this.StrokeWidth) || global::Shared.Numerics.NumberExtensions.IsZero(this.StrokeWidth, 1e-05) || this.Transform == null)
             {
                 this.RenderedStrokeWidth = this.StrokeWidth;
                 return;
@@ -240,7 +240,7 @@ namespace FxQy
             }
             // A determinant at zero means the transform collapses the shape, so the unscaled width
             // is kept instead of a zero rendered width.
-            if (YUv.eU2.YTBk(determinant))
+            if (global::Shared.Numerics.NumberExtensions.IsNaN(determinant))
             {
                 this.RenderedStrokeWidth = this.StrokeWidth;
             }
@@ -321,7 +321,7 @@ namespace FxQy
             Nxuv.vxu2.JWRy(element, wxDc.FxDB.bJku(442392), this.StrokeWidth);
             // A dash array is written only with two or more entries and a stroke width that is not
             // near zero.
-            if (this.StrokeDashArray.Length > 1 && !YUv.eU2.lTBJ(this.StrokeWidth, 1e-05))
+            if (this.StrokeDashArray.Length > 1 && !global::Shared.Numerics.NumberExtensions.IsZero(this.StrokeWidth, 1e-05))
             {
                 string dashArray = string.Join(wxDc.FxDB.bJku(3172), Wgh.zgc.Select<double, string>((IEnumerable<double>)this.StrokeDashArray, new YgM.igb<double, string>(this.FormatDashLength)));
                 Nxuv.vxu2.DWRv(element, wxDc.FxDB.bJku(442420), dashArray);

@@ -301,7 +301,7 @@ namespace t78
 		private void BuildLayout(IEnumerable<NxQk> presets, IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
 			base.Width = 236.0;
-			d01.H05 h05 = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h05.Width = 236.0;
 			h05.Height = 46.0;
 			h05.nshJ(new x0g.Y0U[1]

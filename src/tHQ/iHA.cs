@@ -846,7 +846,7 @@ namespace tHQ
             {
                 return;
             }
-            this.OpenDocument((string)((HxTf.nxTO)a).Value);
+            this.OpenDocument((string)((MelsaVan.Commands.Command)a).Value);
         }
 
         private bool CanCloseDocument()

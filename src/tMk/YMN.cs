@@ -68,7 +68,7 @@ namespace tMk
 		}
 		public void Oyvo() => Editor.nMSv(SyvF(), null);
 
-		public void Tyv8(acV.LcP value)=>DyiS().Lyia(value, true);
+		public void Tyv8(global::MelsaVanLib.Edits.CommandEditBase value)=>DyiS().Lyia(value, true);
 
 		public bool Uyvf() => DyiS().Eyi2();
 

@@ -14,7 +14,7 @@ namespace tOAt
     using KABK;
     using OUrW;
     using f1JK;
-    using tVuE;
+    using Utilities.Numerics;
 
     public class JOAw : eOOe
     {
@@ -27,7 +27,7 @@ namespace tOAt
             track.XAvW(new BoundingBox(0));
             // A 3-pixel bar centred vertically: with Height 20 it starts at y = round(10 - 1.5) =
             // 9.
-            track.AddRoundedRectangle(new pA5n(new dAPE(0, XVuG.CVuK((this.Height / 2d) - 1.5, 0, MidpointRounding.AwayFromZero)), new Size2D(this.Width - 1, 3)), 2, Position.All);
+            track.AddRoundedRectangle(new pA5n(new dAPE(0, NumericExtensions.Round((this.Height / 2d) - 1.5, 0, MidpointRounding.AwayFromZero)), new Size2D(this.Width - 1, 3)), 2, Position.All);
 
             fABu trackColor = (this.CO95()) ? theme.qUNQ() : theme.qL4B();
             ColorBrush brush = new ColorBrush(trackColor);
@@ -42,7 +42,7 @@ namespace tOAt
                 // of the end so a sliver always shows.
                 Double fillStart = Math.Min(this.HOAF.CLCo() * this.JOAc(), this.JOAc() - 6);
                 // The fill runs from that start to the right edge.
-                fill.AddRoundedRectangle(new pA5n(new dAPE(fillStart, XVuG.CVuK((this.Height / 2d) - 1.5, 0, MidpointRounding.AwayFromZero)), new Size2D(this.Width - fillStart, 3)), 2, Position.All);
+                fill.AddRoundedRectangle(new pA5n(new dAPE(fillStart, NumericExtensions.Round((this.Height / 2d) - 1.5, 0, MidpointRounding.AwayFromZero)), new Size2D(this.Width - fillStart, 3)), 2, Position.All);
                 brush = new ColorBrush(theme.StrongContrastUiColor);
                 graphics.QFgk(brush, fill);
             }

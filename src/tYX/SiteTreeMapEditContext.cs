@@ -8,7 +8,7 @@ namespace tYX {
     /// This is an undoable edit over sitemap nodes. The pages and their diagram types are captured
     /// when the context is built, so RollBack restores the values from that moment.
     /// </summary>
-    public class SiteTreeMapEditContext : acV.LcP {
+    public class SiteTreeMapEditContext : global::MelsaVanLib.Edits.CommandEditBase {
         private readonly bool _pagesNotFound;
         private readonly Hashtable _originalDiagramTypes;
         private readonly ArrayList _pages;

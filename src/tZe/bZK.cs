@@ -3,7 +3,7 @@ namespace tZe
     using Quaratia.Platform;
     using Quaratia.Platform.WindowlessControls;
     using C20;
-    using d01;
+    using global::MelsaVan.Models.Grid;
     using Eff;
     using GnV;
     using hVv;
@@ -24,7 +24,7 @@ namespace tZe
     /// Panel that shows the published prototype link with an action button beside it and a publish
     /// note field below; it also holds the workspace name, prototype name and prototype id.
     /// </summary>
-    public class bZK : H05, OZB, XZh
+    public class bZK : GridTrackSizeList, OZB, XZh
     {
         /// <summary>
         /// Its click is passed on to subscribers of the action event, with the button as sender.
@@ -68,7 +68,7 @@ namespace tZe
             this.titleLabel.HorizontalAlignment = AxStringAlignment.Center;
             this.titleLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147832));
             Es7T(this.titleLabel, true);
-            H05 urlPanel = new H05();
+            GridTrackSizeList urlPanel = new GridTrackSizeList();
             // The URL panel is a single row whose height is fixed by this call; the second column
             // holds the button.
             urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(36.0, double.MinValue) });
@@ -247,7 +247,7 @@ namespace tZe
 
         private void UrlPanel_Paint(object sender, pvb e)
         {
-            H05 panel = (H05) sender;
+            GridTrackSizeList panel = (GridTrackSizeList) sender;
             Ix7j.jx7C graphics = e.uvkq();
             rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Draws a one-unit border with radius 2 around the panel bounds, in the theme's

@@ -119,7 +119,7 @@ namespace tgPu {
 				calloutPopup.Hide();
 			}
 
-			tVuE.XVuG.TVKN(currentStep, 0, steps.Count - 1);
+			global::Utilities.Numerics.NumericExtensions.Clamp(currentStep, 0, steps.Count - 1);
 			// The view is reset only for steps that have a callout offset. Steps 5 to 8 have an
 			// offset but never set a target, so for them the offset only triggers this reset.
 			if (GetCalloutOffset(currentStep) != global::Quaratia.Geometry.Vector2D.Zero) {

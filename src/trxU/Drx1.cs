@@ -27,7 +27,7 @@ using System;
 using System.Globalization;
 using tOxm;
 using TUTK;
-using tVuE;
+using Utilities.Numerics;
 using uJX;
 using vUEa;
 using WUWq;
@@ -165,7 +165,7 @@ namespace trxU
             channelBox.QUQ4(3);
             // Clamps the typed value into the box's own range, 0 to 255 as set in
             // CreateChannelBox, before the three channels are combined.
-            channelBox.Value = XVuG.lVKg(channelBox.Value, channelBox.KUmJ(), channelBox.mUmz());
+            channelBox.Value = NumericExtensions.Clamp(channelBox.Value, channelBox.KUmJ(), channelBox.mUmz());
             // The owner's value fills the alpha byte; the channel values are truncated to int.
             this.XLZP(fABu.jABk(this.owner.fJz(), (int)this.redBox.Value, (int)this.greenBox.Value, (int)this.blueBox.Value));
         }

@@ -315,7 +315,7 @@ namespace txLv
 				// rotation angle, separate from the transform handed back to the caller.
 				var brushProperties = new SharpDX.Direct2D1.BrushProperties
 				{
-					Transform = SharpDX.Matrix3x2.Rotation((float)YUv.eU2.yTBy(radialGradientBrush.km7k().Rotation), (SharpDX.Vector2)wBR2(radialGradientBrush.km7k().Center)),
+					Transform = SharpDX.Matrix3x2.Rotation((float)global::Shared.Numerics.NumberExtensions.ToRadians(radialGradientBrush.km7k().Rotation), (SharpDX.Vector2)wBR2(radialGradientBrush.km7k().Center)),
 					Opacity = 1f
 				};
 				// The stop collection is disposed when this method returns; the brush is expected
@@ -424,7 +424,7 @@ namespace txLv
 		{
 			// Only the off-diagonal terms are checked, each within 1e-5 of zero; a matrix with any
 			// rotation other than a multiple of 180 degrees counts as sheared here.
-			return !(YUv.eU2.wTBq(@this.M12, 0f, 1e-5f) && YUv.eU2.wTBq(@this.M21, 0f, 1e-5f));
+			return !(global::Shared.Numerics.NumberExtensions.IsNear(@this.M12, 0f, 1e-5f) && global::Shared.Numerics.NumberExtensions.IsNear(@this.M21, 0f, 1e-5f));
 		}
 
 		/// <summary>
@@ -561,7 +561,7 @@ namespace txLv
 			bool solid = source.LmNA() == Quaratia.Platform.AxDashStyle.Solid;
 			// If the value checked on the miter limit holds, the join is forced to MiterOrBevel no
 			// matter what join the stroke asks for.
-			SharpDX.Direct2D1.LineJoin lineJoin = YUv.eU2.YTBk(source.lmSm) ? SharpDX.Direct2D1.LineJoin.MiterOrBevel : NBRr(source.PmST());
+			SharpDX.Direct2D1.LineJoin lineJoin = global::Shared.Numerics.NumberExtensions.IsNaN(source.lmSm) ? SharpDX.Direct2D1.LineJoin.MiterOrBevel : NBRr(source.PmST());
 			SharpDX.Direct2D1.StrokeStyleProperties strokeStyleProperties = new SharpDX.Direct2D1.StrokeStyleProperties()
 			{
 				StartCap = SharpDX.Direct2D1.CapStyle.Flat,

@@ -15,7 +15,7 @@ public abstract class BrushBase : IDisposable
     {
         //recreating brush takes some precious ms,
         //if there is not relevant difference we don't want it
-        if (tVuE.XVuG.yVun(alpha, 1e-05))
+        if (global::Utilities.Numerics.NumericExtensions.IsOne(alpha, 1e-05))
         {
             return this;
         }

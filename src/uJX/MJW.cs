@@ -35,7 +35,7 @@ namespace uJX
             var marker = selector.l8w;
             // Clicks outside the grid's selector area, extended by half the marker size, are
             // ignored.
-            global::Geometry.Rect area = selector.rOs2() + new BAW8.BoundingBox(tVuE.XVuG.AVuD(marker.Width / 2d), tVuE.XVuG.AVuD(marker.Height / 2d));
+            global::Geometry.Rect area = selector.rOs2() + new BAW8.BoundingBox(global::Utilities.Numerics.NumericExtensions.Ceiling(marker.Width / 2d), global::Utilities.Numerics.NumericExtensions.Ceiling(marker.Height / 2d));
             if (!area.Contains(e.Location))
                 return;
 

@@ -50,7 +50,7 @@ namespace uLn
 
 		private inW.lnD tabs;
 
-		private d01.H05 sharedLayout;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList sharedLayout;
 
 		private Quaratia.Platform.FindReplaceMode mode;
 
@@ -122,7 +122,7 @@ namespace uLn
 			findTextBox.qvzJ(OnFindTextChanged);
 			V0H.TextLabel findLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			findLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134468));
-			d01.H05 findRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList findRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			findRow.eshP(5.0);
 			findRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			findRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
@@ -131,7 +131,7 @@ namespace uLn
 			replaceTextBox = new P0y.H0b();
 			V0H.TextLabel replaceLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			replaceLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68862));
-			d01.H05 h = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList h = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h.eshP(5.0);
 			h.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			h.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
@@ -152,7 +152,7 @@ namespace uLn
 			scopeSelector.Ns1g(OnScopeChanged);
 			V0H.TextLabel scopeLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			scopeLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134560));
-			d01.H05 scopeRow = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList scopeRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			scopeRow.eshP(5.0);
 			scopeRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			scopeRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
@@ -194,7 +194,7 @@ namespace uLn
 				jni.Es7T(pageNotesCheckBox, true);
 			}
 			jni2.ks7M(new GnV.JnP[2] { panelStatesCheckBox, mastersCheckBox });
-			d01.H05 optionsLayout = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList optionsLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsLayout.NshR(H4h.k4c.thXy);
 			optionsLayout.cshi(25.0);
 			optionsLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
@@ -253,7 +253,7 @@ namespace uLn
 			replaceButtonsPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			replaceButtonsPanel.Content = jni4;
 			fnN.xn3.TsF3(replaceButtonsPanel, G0r.W0I.YstV, 4);
-			d01.H05 h2 = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList h2 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h2.nshJ(new x0g.Y0U[5]
 			{
 				x0g.Y0U.Gst8,

@@ -66,8 +66,8 @@ namespace uMMy {
 
                 // The endpoints move along the start-end line only when the range actually
                 // widened, within a tolerance of 1e-05.
-                var newEnd = tVuE.XVuG.yVun(high, 1e-05) ? end : eAZd.PAZt.jAS1(start, end, high);
-                var newStart = tVuE.XVuG.cVuv(low, 1e-05) ? start : eAZd.PAZt.jAS1(start, end, low);
+                var newEnd = global::Utilities.Numerics.NumericExtensions.IsOne(high, 1e-05) ? end : eAZd.PAZt.jAS1(start, end, high);
+                var newStart = global::Utilities.Numerics.NumericExtensions.IsZero(low, 1e-05) ? start : eAZd.PAZt.jAS1(start, end, low);
                 start = newStart;
                 end = newEnd;
             }

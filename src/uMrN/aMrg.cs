@@ -23,7 +23,7 @@ namespace uMrN
 			// Without HMd9, the border is always off whatever BorderWidth holds.
 			if (AAzZ.HMd9())
 			{
-				hasBorder = !tVuE.XVuG.cVuv(BorderWidth, 1E-05);
+				hasBorder = !global::Utilities.Numerics.NumericExtensions.IsZero(BorderWidth, 1E-05);
 			}
 			else
 			{

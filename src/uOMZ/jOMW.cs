@@ -298,7 +298,7 @@ namespace uOMZ
                 }
                 // Centring rounds half away from zero. Example: width 100 and child 41 give 29.5,
                 // which places the child at 30.
-                child.X = tVuE.XVuG.CVuK((width - child.Width) / 2, 0, MidpointRounding.AwayFromZero);
+                child.X = global::Utilities.Numerics.NumericExtensions.Round((width - child.Width) / 2, 0, MidpointRounding.AwayFromZero);
                 return;
             }
             double height = this.Height - child.WO9s().Height;
@@ -311,7 +311,7 @@ namespace uOMZ
             {
                 return;
             }
-            child.Y = tVuE.XVuG.CVuK((height - child.Height) / 2, 0, MidpointRounding.AwayFromZero);
+            child.Y = global::Utilities.Numerics.NumericExtensions.Round((height - child.Height) / 2, 0, MidpointRounding.AwayFromZero);
         }
         public virtual IEnumerator<TControl> GetEnumerator()
         {

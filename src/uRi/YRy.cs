@@ -43,7 +43,7 @@ namespace uRi
             resolutionGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167198));
             resolutionGroup.XsoH(new global::Quaratia.RectD(10d, 0d));
 
-            var resolutionPanel = new d01.H05();
+            var resolutionPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             resolutionPanel.nshJ(x0g.Y0U.Gst8);
             resolutionPanel.Oshq(x0g.Y0U.Gst8);
             resolutionPanel.eshP(10);

@@ -555,7 +555,7 @@ namespace uTC
         {
             tcJ.hck command = Bh0K(a, b, c, default(Guid));
             command.NvtG(d);
-            JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
+            JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
         }
 
         protected override void xCDM(object a, EventArgs b)
@@ -963,7 +963,7 @@ namespace uTC
                 // so one undo reverts the whole toggle.
                 commands.Add(Bh0K(Dhvx(), copy, oldToNewIds, node.EmsJ()));
             }
-            JCDQ(new S2p.ValueEventArgs<acV.LcP>(new YcN.kc3(commands)));
+            JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(new YcN.kc3(commands)));
         }
 
         protected internal override void JCQx(Cvq.gv7 a)
@@ -1097,10 +1097,10 @@ namespace uTC
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             // The paste target is the argument, else the selected node, else gtD6() while locked;
             // pdN.Yd3.CB0() is passed in as well.
-            acV.LcP command = Dhvx().S04v(Client.PCAU(), a ?? JtDS() ?? (phvw() ? gtD6() : null), pdN.Yd3.CB0(), phvw(), b, copy, oldToNewIds);
+            global::MelsaVanLib.Edits.CommandEditBase command = Dhvx().S04v(Client.PCAU(), a ?? JtDS() ?? (phvw() ? gtD6() : null), pdN.Yd3.CB0(), phvw(), b, copy, oldToNewIds);
             if (command != null)
             {
-                JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
+                JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(command));
             }
             else if (phvw())
             {

@@ -10,7 +10,7 @@ using ILNR;
 using c17M;
 using KABK;
 using eAhI;
-using tVuE;
+using Utilities.Numerics;
 using qAoa;
 using oqVl;
 using DAAo;
@@ -185,7 +185,7 @@ namespace uqop
             tAhV typeface = ((g1kh)a).Typeface;
             // Sizes are compared with a tolerance of 1e-05 after scaling, so small rounding
             // differences do not start a new run.
-            if ((typeface.Bold != b.IsBold()) | (typeface.Italic != b.IsItalic()) | (((g1kh)a).Underline != b.IsUnderline()) | (typeface.Family != b.lLcx) | (!XVuG.bVuf(((g1kh)a).Size, nAol.wAo5(uqQI(b.BLN8), c), 1e-05)))
+            if ((typeface.Bold != b.IsBold()) | (typeface.Italic != b.IsItalic()) | (((g1kh)a).Underline != b.IsUnderline()) | (typeface.Family != b.lLcx) | (!NumericExtensions.IsNear(((g1kh)a).Size, nAol.wAo5(uqQI(b.BLN8), c), 1e-05)))
             {
                 return false;
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia;
 using Quaratia.Constants;
 using Quaratia.Platform.Component.Commands;
-using HxTf;
+using MelsaVan.Commands;
 using hVv;
 using ixT2;
 using nxT0;
@@ -73,7 +73,7 @@ namespace uxCs
 
             hWNc = hWHt(FxDB.bJku(546772), AxKeys.Control | AxKeys.Shift | AxKeys.U | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Alt | AxKeys.Shift | AxKeys.U | AxKeys.Back);
 
-            YWNN = TWHM(FxDB.bJku(546800), new nxTO(CommandType.StaticText));
+            YWNN = TWHM(FxDB.bJku(546800), new MelsaVan.Commands.Command(CommandType.StaticText));
 
             DWNS = hWHt(FxDB.bJku(546842), AxKeys.Control | AxKeys.Cancel | AxKeys.Back, null, null, null, null, AxKeys.MacControl | AxKeys.Cancel | AxKeys.Back);
 

@@ -148,7 +148,7 @@ public partial class jxTz {
             // uWfv receives the custom-shape command. Its descriptor is an nxTO with
             // CommandType.None instead of a shortcut type. The same looked-up string is used as
             // both the name and the first tooltip.
-            case 74: uWfv (TWHM (wxDc.FxDB.bJku (551174), new HxTf.nxTO (Quaratia.Platform.Component.Commands.CommandType.None), hVv.VV2.DT1g (wxDc.FxDB.bJku (551174)), null, hVv.VV2.DT1g (wxDc.FxDB.bJku (85132)), uvO.Hv0.insert_custom_shape.Name)); state = 30; continue;
+            case 74: uWfv (TWHM (wxDc.FxDB.bJku (551174), new MelsaVan.Commands.Command (Quaratia.Platform.Component.Commands.CommandType.None), hVv.VV2.DT1g (wxDc.FxDB.bJku (551174)), null, hVv.VV2.DT1g (wxDc.FxDB.bJku (85132)), uvO.Hv0.insert_custom_shape.Name)); state = 30; continue;
             }
             // Only reached through state 0. The chord is Ctrl+Shift+B and the single key is R, so
             // the two keys differ. Continues with OvalMode.

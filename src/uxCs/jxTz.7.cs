@@ -198,7 +198,7 @@ namespace uxCs
       return this.TWHM(name, new uxTo.NxTY(shortcut, null, Wgh.zgc.vTqL<oxTm.SxTw>(Wgh.zgc.Select<AxKeys, oxTm.SxTw>(altShortcuts, (AxKeys altShortcut) => new oxTm.SxTw(altShortcut)))), menu, group, tabLocation, iconLocation);
     }
 
-    public jxTc.fxTB TWHM(string name, HxTf.nxTO shortcuts = null, string menu = null, string group = null, string tabLocation = null, string iconLocation = null)
+    public jxTc.fxTB TWHM(string name, MelsaVan.Commands.Command shortcuts = null, string menu = null, string group = null, string tabLocation = null, string iconLocation = null)
     {
       // Every command gets a shortcut set, even when none is passed, so later code can read
       // command.Info without a null check on the set itself.
@@ -261,7 +261,7 @@ namespace uxCs
     /// </summary>
     static jxTz()
     {
-      jxTz.XWNd = new jxTc.fxTB(wxDc.FxDB.bJku(19750), HxTf.nxTO.WW9C, wxDc.FxDB.bJku(19750), null, null, null);
+      jxTz.XWNd = new jxTc.fxTB(wxDc.FxDB.bJku(19750), MelsaVan.Commands.Command.WW9C, wxDc.FxDB.bJku(19750), null, null, null);
       jxTz.MWN9 = hVv.VV2.DT1g(wxDc.FxDB.bJku(555530));
       jxTz.TWNH = hVv.VV2.DT1g(wxDc.FxDB.bJku(555548));
       List<string> list = new List<string>();

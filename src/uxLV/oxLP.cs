@@ -430,7 +430,7 @@ namespace uxLV
                     var zoom = artboard.RBgt();
                     // A zoom within 1e-5 of 1 is treated as exactly 1, and the bitmap is copied
                     // unscaled.
-                    if (!YUv.eU2.MTBB(zoom, 1d, 1e-05))
+                    if (!global::Shared.Numerics.NumberExtensions.IsNear(zoom, 1d, 1e-05))
                     {
                         // Below 1, the destination is shrunk by the zoom and shifted toward the
                         // zoom anchor. For example, at zoom 0.5 a 200-wide target becomes 100 wide

@@ -1,6 +1,6 @@
 namespace uxTo
 {
-    public class NxTY : HxTf.nxTO
+    public class NxTY : MelsaVan.Commands.Command
     {
         public NxTY(oxTm.SxTw
                 shortcut = null, oxTm.SxTw

@@ -146,7 +146,7 @@ namespace T6e
 				return string.Format("{0}\" (inch)", value);
 			}
 			// Midpoints round away from zero, so 12.5 becomes 13.
-			double num = YUv.eU2.sTBg(value, 0, MidpointRounding.AwayFromZero);
+			double num = global::Shared.Numerics.NumberExtensions.Round(value, 0, MidpointRounding.AwayFromZero);
 			return num.ToString();
 		}
 	}

@@ -1,5 +1,5 @@
 using C20;
-using d01;
+using global::MelsaVan.Models.Grid;
 using Eff;
 using GnV;
 using QvZ;
@@ -8,7 +8,7 @@ namespace v7S
 {
 	public abstract partial class s7M
 	{
-		public class seI : H05
+		public class seI : GridTrackSizeList
 		{
 			public readonly wfO Lyou;
 

@@ -5,7 +5,7 @@ using ox7b;
 using QvZ;
 using cd9;
 using SxQx = global::Quaratia.RectD;
-using d01;
+using global::MelsaVan.Models.Grid;
 using t7r;
 using oxTW;
 using Ipz;
@@ -29,7 +29,7 @@ using wxDc;
 
 namespace v7S
 {
-	public abstract partial class s7M : H05, IX7, apm, XXd, IDisposable, IMasterCacheEntry
+	public abstract partial class s7M : GridTrackSizeList, IX7, apm, XXd, IDisposable, IMasterCacheEntry
 	{
 		private Xdn client;
 
@@ -440,15 +440,15 @@ namespace v7S
 			jxTz.XWN8 = wCDK();
 		}
 
-		public static H05 szK(object content, params JnP[] buttons)
+		public static GridTrackSizeList szK(object content, params JnP[] buttons)
 		{
-			H05 header = new H05();
+			GridTrackSizeList header = new GridTrackSizeList();
 			// Fixed header height of 32 with no lower bound on width.
 			header.nshJ(Y0U.bstI(32.0, double.MinValue));
 			header.Oshq(Y0U.usto, Y0U.Gst8);
 			header.cshi(15.0);
 			header.XsoH(Ez2);
-			H05 result = header;
+			GridTrackSizeList result = header;
 			jni buttonRow = new jni(false, 7.0, false, (IEnumerable<JnP>)null);
 			buttonRow.ks7M(buttons);
 			// Content goes first and the buttons second; a content argument that is not a JnP

@@ -5,7 +5,7 @@ using Quaratia.Client.ToolBoxes;
 
 namespace v7X
 {
-	public class A7p : d01.H05, fHp.KHW
+	public class A7p : global::MelsaVan.Models.Grid.GridTrackSizeList, fHp.KHW
 	{
 		public class Tel : FAK.GridDividerBase
 		{
@@ -28,8 +28,8 @@ namespace v7X
 				}
 				Ix7j.jx7C graphics = a.uvkq();
 				global::Strokes.StrokePen stroke = norratra.HtN.avcn().ToolboxBorderColor.lm7n(1.0);
-				global::Geometry.Vector2D start = new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), 16.0);
-				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), Height - 10.0));
+				global::Geometry.Vector2D start = new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(asoC().fWyR()), 16.0);
+				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Floor(asoC().fWyR()), Height - 10.0));
 			}
 
 			public static Tel vyo6(bool a)

@@ -26,11 +26,11 @@ namespace vAK8
                 dAKv.xAKW(data, "Y", ref num2);
                 // The owner takes the run's X only while its own X is still NaN. That X may be 0
                 // when the run data has no "X".
-                if (tVuE.XVuG.NVua(this.owner.wAux.Location.X))
+                if (global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.wAux.Location.X))
                 {
                     this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(num, this.owner.wAux.Location.Y);
                 }
-                if (!tVuE.XVuG.NVua(num2) && tVuE.XVuG.NVua(this.owner.wAux.Location.Y))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(num2) && global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.wAux.Location.Y))
                 {
                     this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(this.owner.wAux.Location.X, num2);
                 }

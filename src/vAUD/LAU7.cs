@@ -991,32 +991,32 @@ namespace vAUD
             var name = style.Name;
             if (name == lLQ0.ELQe.ULf1(309640))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(32.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(32.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
             else if (name == lLQ0.ELQe.ULf1(309688))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(24.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(24.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
             else if (name == lLQ0.ELQe.ULf1(309736))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(18.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(18.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
             else if (name == lLQ0.ELQe.ULf1(309784))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(14.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(14.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
             else if (name == lLQ0.ELQe.ULf1(309832))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(13.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(13.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
             else if (name == lLQ0.ELQe.ULf1(309880))
             {
-                style.FontSize = global::tVuE.XVuG.HVKL(10.0);
+                style.FontSize = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(10.0);
                 style.Bold = global::Quaratia.Constants.BoolOverride.TRUE;
             }
         }

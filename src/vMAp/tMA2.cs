@@ -40,7 +40,7 @@ using aWanS;
 using YWada;
 using eVaz;
 using LVaf;
-using tVuE;
+using Utilities.Numerics;
 using FMNQ5;
 using SMNX1;
 using dLvA;
@@ -120,13 +120,13 @@ namespace vMAp
                 double closestValue = mVap.IVC2(beforeStops, (DAl5 stop) => stop.yAl2());
                 // Picks the out-of-range stop closest to 0, meaning the largest negative offset,
                 // matched within a 1e-05 tolerance.
-                nearestBefore = mVap.First((IEnumerable<DAl5>)beforeStops, (DAl5 stop) => XVuG.bVuf(stop.yAl2(), closestValue, 1e-05));
+                nearestBefore = mVap.First((IEnumerable<DAl5>)beforeStops, (DAl5 stop) => NumericExtensions.IsNear(stop.yAl2(), closestValue, 1e-05));
             }
 
             if (mVap.yV7Q(afterStops))
             {
                 double closestValue2 = mVap.NVCk(afterStops, (DAl5 stop) => stop.yAl2());
-                nearestAfter = mVap.First((IEnumerable<DAl5>)afterStops, (DAl5 stop) => XVuG.bVuf(stop.yAl2(), closestValue2, 1e-05));
+                nearestAfter = mVap.First((IEnumerable<DAl5>)afterStops, (DAl5 stop) => NumericExtensions.IsNear(stop.yAl2(), closestValue2, 1e-05));
             }
 
             DAl5 firstInside;
@@ -160,7 +160,7 @@ namespace vMAp
                 // This is the weight of the before-stop at offset 0. For before -0.5 and inside
                 // 0.5 it is 0.5/1.0 = 0.5. Equal offsets fall back to 0.5 so the division never
                 // hits zero.
-                double normalisedOffset = XVuG.bVuf(beforeOffset, insideOffset, 1e-05) ? 0.5 : (insideOffset / (insideOffset - beforeOffset));
+                double normalisedOffset = NumericExtensions.IsNear(beforeOffset, insideOffset, 1e-05) ? 0.5 : (insideOffset / (insideOffset - beforeOffset));
                 color = firstInside.Color;
                 color = color.hAYq(nearestBefore.Color, normalisedOffset);
             }
@@ -180,7 +180,7 @@ namespace vMAp
                 double afterOffset = nearestAfter.yAl2();
                 // For inside 0.5 and after 1.5 this gives 0.5/1.0 = 0.5. It is the weight of the
                 // inside colour at offset 1.
-                double normalisedOffset2 = XVuG.bVuf(insideOffset2, afterOffset, 1e-05) ? 0.5 : ((afterOffset - 1.0) / (afterOffset - insideOffset2));
+                double normalisedOffset2 = NumericExtensions.IsNear(insideOffset2, afterOffset, 1e-05) ? 0.5 : ((afterOffset - 1.0) / (afterOffset - insideOffset2));
                 color2 = nearestAfter.Color;
                 color2 = color2.hAYq(lastInside.Color, normalisedOffset2);
             }

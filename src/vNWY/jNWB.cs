@@ -47,7 +47,7 @@ namespace vNWY
 		public int MaxLength {
 			// Empty or non-numeric text yields int.MaxValue; the result then goes through HVu4
 			// with 0.
-			get{int length=int.MaxValue; try {if(ANWw().Length > 0)length=int.Parse(ANWw());} catch {length=int.MaxValue;} return tVuE.XVuG.HVu4(length,0);}
+			get{int length=int.MaxValue; try {if(ANWw().Length > 0)length=int.Parse(ANWw());} catch {length=int.MaxValue;} return global::Utilities.Numerics.NumericExtensions.Max(length,0);}
 			// Setting int.MaxValue stores empty text, so it reads back as int.MaxValue; for
 			// example 40 stores "40".
 			set { lNWt(value.ToString()); if (value == int.MaxValue) { lNWt(""); } valueBox.Text = ANWw(); }

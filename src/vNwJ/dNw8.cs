@@ -237,8 +237,8 @@ namespace vNwJ {
 			double minHeight = this.topMarginBox.Value + this.bottomMarginBox.Value + extra;
 			// Raises the page size to at least the margins plus the extra; larger sizes are left
 			// as they are.
-			this.pageWidthBox.Value = tVuE.XVuG.jVu5(this.pageWidthBox.Value, minWidth);
-			this.pageHeightBox.Value = tVuE.XVuG.jVu5(this.pageHeightBox.Value, minHeight);
+			this.pageWidthBox.Value = global::Utilities.Numerics.NumericExtensions.Max(this.pageWidthBox.Value, minWidth);
+			this.pageHeightBox.Value = global::Utilities.Numerics.NumericExtensions.Max(this.pageHeightBox.Value, minHeight);
 		}
 
 		private bool IsMetric
@@ -395,13 +395,13 @@ namespace vNwJ {
 
 		private void OnPixelWidthChanged(object sender, System.EventArgs e)
 		{
-			this.pixelWidthBox.Text = tVuE.XVuG.CVuK(this.pixelWidthBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+			this.pixelWidthBox.Text = global::Utilities.Numerics.NumericExtensions.Round(this.pixelWidthBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
 			this.UpdatePixelSize(false);
 		}
 
 		private void OnPixelHeightChanged(object sender, System.EventArgs e)
 		{
-			this.pixelHeightBox.Text = tVuE.XVuG.CVuK(this.pixelHeightBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+			this.pixelHeightBox.Text = global::Utilities.Numerics.NumericExtensions.Round(this.pixelHeightBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
 			// Only the height edit derives width from height; every other change keeps the pixel
 			// width and recomputes the height.
 			this.UpdatePixelSize(true);
@@ -457,10 +457,10 @@ namespace vNwJ {
 		private void UpdatePixelSize(bool fromHeight = false)
 		{
 			if (fromHeight) {
-				this.pixelWidthBox.Text = tVuE.XVuG.CVuK(this.pixelHeightBox.Value / this.PrintableHeight * this.PrintableWidth, 0, MidpointRounding.AwayFromZero).ToString();
+				this.pixelWidthBox.Text = global::Utilities.Numerics.NumericExtensions.Round(this.pixelHeightBox.Value / this.PrintableHeight * this.PrintableWidth, 0, MidpointRounding.AwayFromZero).ToString();
 			}
 			else {
-				this.pixelHeightBox.Text = tVuE.XVuG.CVuK(this.pixelWidthBox.Value / this.PrintableWidth * this.PrintableHeight, 0, MidpointRounding.AwayFromZero).ToString();
+				this.pixelHeightBox.Text = global::Utilities.Numerics.NumericExtensions.Round(this.pixelWidthBox.Value / this.PrintableWidth * this.PrintableHeight, 0, MidpointRounding.AwayFromZero).ToString();
 			}
 		}
 

@@ -16,7 +16,7 @@ using mggS;
 using oABs;
 using pA5n = global::Geometry.Rect;
 using qAoa;
-using tVuE;
+using Utilities.Numerics;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
@@ -90,8 +90,8 @@ namespace vggE
             var canvas = (PAk1)_canvas0;
             canvas.LFgl(new ColorBrush(stroke), bounds);
             var sepStroke = new MAvp(yUir.zUBD().StrongContrastTextColor, 1);
-            canvas.GFgX(sepStroke, bounds.Left + margin.Left, XVuG.XVu7(bounds.IA4B()), bounds.Right - margin.Right, XVuG.XVu7(bounds.IA4B()));
-            canvas.GFgX(sepStroke, XVuG.XVu7(bounds.bA4b()), bounds.Top + margin.Top, XVuG.XVu7(bounds.bA4b()), bounds.Bottom - margin.Bottom);
+            canvas.GFgX(sepStroke, bounds.Left + margin.Left, NumericExtensions.Floor(bounds.IA4B()), bounds.Right - margin.Right, NumericExtensions.Floor(bounds.IA4B()));
+            canvas.GFgX(sepStroke, NumericExtensions.Floor(bounds.bA4b()), bounds.Top + margin.Top, NumericExtensions.Floor(bounds.bA4b()), bounds.Bottom - margin.Bottom);
         }
     }
 }

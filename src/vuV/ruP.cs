@@ -2,7 +2,7 @@ namespace vuV
 {
     using System;
 
-    public class ruP : d01.H05
+    public class ruP : global::MelsaVan.Models.Grid.GridTrackSizeList
     {
         public static readonly string AtZN;
         public static readonly string BtZS;

@@ -290,7 +290,7 @@ namespace vxQD
 			// The offset is skipped for inward alignment, for a stroke width near zero (tolerance
 			// 1e-05), and for bounds with no size. Half the width is negated, so a width of 4
 			// gives a displacement of -2 from the center of the bounds.
-			if (applyAlignment && vmpl != Quaratia.Platform.StrokeAlignment.Inwards && !YUv.eU2.lTBJ(WmpP, 1e-05) && !rmpw.Size.IsEmpty())
+			if (applyAlignment && vmpl != Quaratia.Platform.StrokeAlignment.Inwards && !global::Shared.Numerics.NumberExtensions.IsZero(WmpP, 1e-05) && !rmpw.Size.IsEmpty())
 			{
 				displacement = WmpP * -0.5;
 
@@ -376,7 +376,7 @@ namespace vxQD
 
 			if (bmpi() != FillRuleSvg.Unspecified)
 			{
-				FxQy.CPathDataCommon.PmpT(result, bmpi());
+				FxQy.CPathDataCommon.WriteFillRule(result, bmpi());
 			}
 
 			if (isClipPath)
@@ -477,17 +477,17 @@ namespace vxQD
 			// skipped; both branches add the same four corners and close.
 			if (matrix.IsIdentity())
 			{
-				this.MoveTo(rectangle.GetTopLeft());
-				this.LineTo(rectangle.GetTopRight());
-				this.LineTo(rectangle.GetBottomRight());
-				this.LineTo(rectangle.GetBottomLeft());
+				this.MoveTo(rectangle.wChI());
+				this.LineTo(rectangle.dCh9());
+				this.LineTo(rectangle.QChL());
+				this.LineTo(rectangle.LChf());
 			}
 			else
 			{
-				this.MoveTo(matrix * rectangle.GetTopLeft());
-				this.LineTo(matrix * rectangle.GetTopRight());
-				this.LineTo(matrix * rectangle.GetBottomRight());
-				this.LineTo(matrix * rectangle.GetBottomLeft());
+				this.MoveTo(matrix * rectangle.wChI());
+				this.LineTo(matrix * rectangle.dCh9());
+				this.LineTo(matrix * rectangle.QChL());
+				this.LineTo(matrix * rectangle.LChf());
 			}
 
 			this.Close();
@@ -629,7 +629,7 @@ namespace vxQD
 			vxqL cp;
 			double angAdjust;
 
-			angAdjust = YUv.eU2.yTBy(rotationAngle);
+			angAdjust = global::Shared.Numerics.NumberExtensions.ToRadians(rotationAngle);
 			// This gives a point on the unit-square ellipse centered at (0.5, 0.5): an angle of 0
 			// gives (1, 0.5). The arc-bounds transform then maps it into place.
 			cp = new vxqL(0.5 * (1 + (Math.Cos(angAdjust))),

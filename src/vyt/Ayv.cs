@@ -17,7 +17,7 @@ namespace vyt
     using V0H;
     using RUk;
     using Wgh;
-    using NHq;
+    using eH7 = global::Quaratia.Platform.CollapsibleHeaderPanel;
     using hxuX;
     using jGp;
     using Kfp;

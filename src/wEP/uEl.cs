@@ -5,7 +5,7 @@ namespace wEP
     /// front or computed at first commit from a depth or an anchor object; the order before commit
     /// is captured so rollback can restore it exactly.
     /// </summary>
-    public class uEl : acV.LcP
+    public class uEl : global::MelsaVanLib.Edits.CommandEditBase
     {
         private readonly pJE.tJh diagram;
         private readonly System.Collections.Generic.List<YJv.oJ2> objects;

@@ -8,7 +8,7 @@ namespace wRW
 	/// </summary>
 	public class PRD : H4h.k4c
 	{
-		private d01.H05 rootPanel;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList rootPanel;
 		private x0G.g08 modeSwitch;
 		private ctw.ltn moduleButton;
 		private ctw.ltn nodeButton;
@@ -22,7 +22,7 @@ namespace wRW
 
 		private void InitializeComponents()
 		{
-			rootPanel = new d01.H05();
+			rootPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
 			{

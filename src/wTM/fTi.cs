@@ -31,7 +31,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         // With details hidden the row reports zero here; otherwise the summary height plus the
         // extra from ahs3 is floored at 23.
         return this._showsDetails
-            ? YUv.eU2.CTBl(this.mhmC().Height + this.shs2().ahs3(), 23.0)
+            ? global::Shared.Numerics.NumberExtensions.Max(this.mhmC().Height + this.shs2().ahs3(), 23.0)
             : 0.0;
     }
 
@@ -119,7 +119,7 @@ public class fTi : aT1.wTg<uTC.ETT>
     {
         // The outline area leaves out the height of jhWd at the bottom, but it is never less than
         // 23 high.
-        return new gxqi.Qxqy(0.0, 0.0, this.Width, YUv.eU2.CTBl(this.Height - this.jhWd().ShWQ(), 23.0));
+        return new gxqi.Qxqy(0.0, 0.0, this.Width, global::Shared.Numerics.NumberExtensions.Max(this.Height - this.jhWd().ShWQ(), 23.0));
     }
 
     public override void cC4j(Ix7j.jx7C outputContext)
@@ -482,7 +482,7 @@ public class fTi : aT1.wTg<uTC.ETT>
     /// </summary>
     public sealed override void PCRH()
     {
-        this.Width = YUv.eU2.CTBl(this.UhWH().Width, 0.0);
+        this.Width = global::Shared.Numerics.NumberExtensions.Max(this.UhWH().Width, 0.0);
         this.jhsD();
         this.WhsH();
         this.nhmJ();
@@ -574,7 +574,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         double availableWidth = Math.Max(this.Width, 220.0) - this.mhmC().X - this.shs2().fC4W();
         if (availableWidth > 0.0)
         {
-            this.mhmC().Width = YUv.eU2.CTBl(YUv.eU2.STBC(this.mhmC().LvrX().Width, availableWidth), 50.0);
+            this.mhmC().Width = global::Shared.Numerics.NumberExtensions.Max(global::Shared.Numerics.NumberExtensions.Min(this.mhmC().LvrX().Width, availableWidth), 50.0);
             this.mhmC().Height = this.mhmC().lvrj().Height;
         }
     }

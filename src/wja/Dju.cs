@@ -2,7 +2,7 @@ using System;
 using Quaratia.Client.Import;
 using Quaratia.Platform;
 using bC0;
-using d01;
+using global::MelsaVan.Models.Grid;
 using eCh;
 using H4h;
 using Htz;
@@ -15,7 +15,7 @@ using x0g;
 
 namespace wja
 {
-	public class Dju : H05, SCc
+	public class Dju : GridTrackSizeList, SCc
 	{
 		public Dju(jCt context)
 		{
@@ -46,7 +46,7 @@ namespace wja
 			this.replaceOption.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
 			this.replaceCheckBox.Av6m(new EventHandler(this.OnReplaceCheckBoxChanged));
 			this.replaceOption.rfP(new EventHandler(this.OnReplaceOptionChanged));
-			H05 h = new H05();
+			GridTrackSizeList h = new GridTrackSizeList();
 			h.nshJ(new Y0U[]
 			{
 				Y0U.Gst8,

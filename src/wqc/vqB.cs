@@ -34,8 +34,8 @@ namespace wqc
         private R0q.G07 startPageBox;
         private R0q.G07 verticalSpacingBox;
         private R0q.G07 horizontalSpacingBox;
-        private d01.H05 verticalSpacingRow;
-        private d01.H05 horizontalSpacingRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList verticalSpacingRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList horizontalSpacingRow;
         private bool isUpdating;
 
         //
@@ -211,7 +211,7 @@ namespace wqc
             Repeater.D0ht(Array.Empty<gxqi.Qxqy>());
         }
 
-        private NHq.eH7 CreateFillSection()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateFillSection()
         {
             fillColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             fillColorPicker.EUG(true);
@@ -320,7 +320,7 @@ namespace wqc
             ApplyChange(ApplyCornerRadius);
         }
 
-        private NHq.eH7 CreatePaddingRow()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreatePaddingRow()
         {
             paddingLeftBox = Ata8(0L, 10000L, 29.0, null);
             paddingLeftBox.Ls9C(OnEditStarting);
@@ -382,9 +382,9 @@ namespace wqc
             ApplyChange(ApplyPaddingBottom, true);
         }
 
-        private NHq.eH7 CreateLayoutSection()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateLayoutSection()
         {
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(55084)), wxDc.FxDB.bJku(55100), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55084)), wxDc.FxDB.bJku(55100), false, false, -1.0, false);
 
             VnM.jni orientationRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             orientationRow.Vertical = false;
@@ -535,9 +535,9 @@ namespace wqc
             }
         }
 
-        private NHq.eH7 CreateStyleSection()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateStyleSection()
         {
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(55308)).ToUpper(), wxDc.FxDB.bJku(55344), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55308)).ToUpper(), wxDc.FxDB.bJku(55344), false, false, -1.0, false);
 
             VnM.jni colorRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             colorRow.Vertical = false;
@@ -636,9 +636,9 @@ namespace wqc
             });
         }
 
-        private NHq.eH7 CreatePaginationSection()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreatePaginationSection()
         {
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(55460)), wxDc.FxDB.bJku(55484), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55460)), wxDc.FxDB.bJku(55484), false, false, -1.0, false);
 
             VnM.jni toggleRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toggleRow.Vertical = false;
@@ -652,7 +652,7 @@ namespace wqc
 
             toggleRow.Es7T(paginationCheckBox, true);
 
-            d01.H05 pageGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList pageGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             pageGrid.Width = 230.0;
             pageGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             // The five columns hold the items label, the items box, an empty spacer in the middle

@@ -7,7 +7,7 @@ namespace wqi
     /// Clickable text item whose width follows its label's measured text; an icon can be put in
     /// front of the text and a user record can be attached.
     /// </summary>
-    public class Wqy : d01.H05, Sq6.wqZ
+    public class Wqy : global::MelsaVan.Models.Grid.GridTrackSizeList, Sq6.wqZ
     {
 
         public string ktqS;

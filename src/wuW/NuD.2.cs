@@ -85,7 +85,7 @@ namespace wuW {
             container.XsoH(new global::Quaratia.RectD(0, 0, 15, 15));
             container.Content = stack;
 
-            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63588)), null, false, false);
+            var section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63588)), null, false, false);
             section.PEC(container);
             jtle = section;
             return jtle;
@@ -196,7 +196,7 @@ namespace wuW {
             // single screenshot even when several are selected.
             var screenshot = Wgh.zgc.RTqu<Quaratia.DocumentModel.Objects.Screenshot>(Screenshots);
             var dialog = new WbE.Ubh(Client, screenshot);
-            acV.LcP action = null;
+            global::MelsaVanLib.Edits.CommandEditBase action = null;
             // The dialog is shown inside the scope returned by wh07, and the action is built only
             // when it closes with OK; on any other result the action stays null.
             using (dialog.MMlb.wh07()) {
@@ -227,7 +227,7 @@ namespace wuW {
                 }
             }
         }
-        private void OnActionCreated(object sender, S2p.ValueEventArgs<acV.LcP> e) {
+        private void OnActionCreated(object sender, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e) {
             Client.nCA0().OCQ5(e.Value, false);
         }
         private void OnPaddingChanged(object sender, EventArgs e) {

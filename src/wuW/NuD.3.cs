@@ -3,9 +3,9 @@ namespace wuW
 
     public partial class NuD : Jqt.Jqv
     {
-        private NHq.eH7 ItI0()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel ItI0()
         {
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63788)), wxDc.FxDB.bJku(63810), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63788)), wxDc.FxDB.bJku(63810), false, false, -1.0, false);
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;
             row.Height = Jqt.Jqv.etk5;
@@ -49,22 +49,22 @@ namespace wuW
             return section;
         }
 
-        public static NHq.eH7 TtIv(object left, object top, object right, object bottom)
+        public static global::Quaratia.Platform.CollapsibleHeaderPanel TtIv(object left, object top, object right, object bottom)
         {
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63832)), wxDc.FxDB.bJku(63706), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63832)), wxDc.FxDB.bJku(63706), false, false, -1.0, false);
 
             VnM.jni fieldsRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             fieldsRow.Vertical = false;
             fieldsRow.zsCZ(22.0);
             fieldsRow.XsoH(new global::Quaratia.RectD(0.0, 5.0, 15.0, 20.0));
 
-            d01.H05 leftField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63648), left, 2, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList leftField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63648), left, 2, Quaratia.Platform.ControlSize.Micro);
             leftField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63084));
-            d01.H05 rightField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63656), right, 2, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList rightField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63656), right, 2, Quaratia.Platform.ControlSize.Micro);
             rightField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63054));
-            d01.H05 topField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63664), top, 2, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList topField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63664), top, 2, Quaratia.Platform.ControlSize.Micro);
             topField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63672));
-            d01.H05 bottomField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63682), bottom, 2, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList bottomField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63682), bottom, 2, Quaratia.Platform.ControlSize.Micro);
             bottomField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63690));
 
             // The fields are added left, top, right, bottom, which differs from the parameter
@@ -87,7 +87,7 @@ namespace wuW
             return section;
         }
 
-        private NHq.eH7 xtIs()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel xtIs()
         {
             // The arguments have to follow TtIv's order of left, top, right, bottom; swapping two
             // of them would bind a field to the wrong padding side.
@@ -109,7 +109,7 @@ namespace wuW
             return label;
         }
 
-        private NHq.eH7 itIW()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel itIW()
         {
             VnM.jni row = new VnM.jni(false, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Width = 230.0;
@@ -137,7 +137,7 @@ namespace wuW
                 Gtkd()
             });
 
-            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63878)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63878)), null, false, false, -1.0, false);
             Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = row;
             section.PEC(content);
@@ -154,11 +154,11 @@ namespace wuW
             return 145.0;
         }
 
-        public static NHq.eH7 ptIB(object title, object key, object editor, GnV.JnP extra = null, V0H.TextLabel label = null)
+        public static global::Quaratia.Platform.CollapsibleHeaderPanel ptIB(object title, object key, object editor, GnV.JnP extra = null, V0H.TextLabel label = null)
         {
-            NHq.eH7 section = new NHq.eH7((string)title, (string)key, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel((string)title, (string)key, false, false, -1.0, false);
 
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.Width = 230.0;
             grid.nshJ(new x0g.Y0U[1]
             {
@@ -333,9 +333,9 @@ namespace wuW
             return btkL;
         }
 
-        public static NHq.eH7 VtIO(object title, object key, object editor, GnV.JnP extra = null)
+        public static global::Quaratia.Platform.CollapsibleHeaderPanel VtIO(object title, object key, object editor, GnV.JnP extra = null)
         {
-            NHq.eH7 section = new NHq.eH7((string)title, (string)key, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel((string)title, (string)key, false, false, -1.0, false);
 
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;

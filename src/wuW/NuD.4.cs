@@ -49,9 +49,9 @@ namespace wuW
 
         public static GnV.JnP TtIa(object colorEditor, object widthEditor, object trailingControl, GnV.JnP unusedFirst = null, GnV.JnP unusedSecond = null)
         {
-            NHq.eH7 group = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63994)), wxDc.FxDB.bJku(37330), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel group = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63994)), wxDc.FxDB.bJku(37330), false, false, -1.0, false);
 
-            d01.H05 outerGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList outerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             outerGrid.Width = 230.0;
             // The grid has one row and three columns. The children on line 91 fill them in order:
             // colour, width, then the trailing control.
@@ -67,7 +67,7 @@ namespace wuW
             });
             outerGrid.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 17.0));
 
-            d01.H05 widthGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList widthGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             widthGrid.nshJ(new x0g.Y0U[]
             {
                 x0g.Y0U.Gst8
@@ -155,7 +155,7 @@ namespace wuW
             popupHost.HorizontalAlignment = LayoutAlignment.Fit;
             popupHost.VerticalAlignment = LayoutAlignment.Fit;
 
-            d01.H05 popupGrid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList popupGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             popupGrid.Width = 255.0;
             popupGrid.Oshq(new x0g.Y0U[]
             {
@@ -245,9 +245,9 @@ namespace wuW
             ShowBorderOptions();
         }
 
-        public static NHq.eH7 ytI3(object valueEditor, GnV.JnP toggleEditor = null)
+        public static global::Quaratia.Platform.CollapsibleHeaderPanel ytI3(object valueEditor, GnV.JnP toggleEditor = null)
         {
-            NHq.eH7 group = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(64170)), wxDc.FxDB.bJku(64186), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel group = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64170)), wxDc.FxDB.bJku(64186), false, false, -1.0, false);
             VnM.jni valueField = Jqt.Jqv.jtkx(valueEditor, hVv.VV2.DT1g(wxDc.FxDB.bJku(64216)));
             VnM.jni row = new VnM.jni(true, 0.0, true, null);
             row.Vertical = false;
@@ -270,16 +270,16 @@ namespace wuW
             return group;
         }
 
-        private NHq.eH7 CreateCornerGroup()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateCornerGroup()
         {
             // The corner group is a radius editor limited to 0 through 10000, paired with a
             // visibility toggle.
             return ytI3(xtPF(0L, 10000L, 32.0, PName.CORNER_RADIUS, null, ControlSize.Regular, false, null), ktPt(uvO.Hv0.corner_toggle, PName.CORNER_VISIBILITY, ControlSize.Regular, ControlContext.Panel, "", "", true));
         }
 
-        private NHq.eH7 CreateOpacityGroup()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateOpacityGroup()
         {
-            NHq.eH7 eH = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(64232)), wxDc.FxDB.bJku(56586), false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel eH = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64232)), wxDc.FxDB.bJku(56586), false, false, -1.0, false);
             VnM.jni jni = new VnM.jni(true, 0.0, true, null);
             jni.Vertical = true;
             jni.zsCZ(17.0);
@@ -294,9 +294,9 @@ namespace wuW
             return eH;
         }
 
-        private NHq.eH7 CreateIndentsGroup()
+        private global::Quaratia.Platform.CollapsibleHeaderPanel CreateIndentsGroup()
         {
-            NHq.eH7 eH = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(64250)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel eH = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64250)), null, false, false, -1.0, false);
             // This group passes no second string to its constructor, while the other groups do.
             eH.nEI(StPd(PName.STRING_INDENTS, uvO.Hv0.bullets, true, true, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))));
             return eH;

@@ -329,7 +329,7 @@ namespace wuW
             editor.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 10d));
             SetTimelineEditor(editor);
             otI5().Ntm8(new System.EventHandler(OnTimelineEditorChanged));
-            NHq.eH7 z = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(62668)).ToUpper(), wxDc.FxDB.bJku(62712), false, false, -1, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel z = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62668)).ToUpper(), wxDc.FxDB.bJku(62712), false, false, -1, false);
             timeline = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new global::Quaratia.RectD());
             timeline.Content = otI5();
             z.PEC(timeline);

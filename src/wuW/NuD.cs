@@ -344,7 +344,7 @@ namespace wuW
             H0d statesLabel = new H0d(wjlV.AAk2(FxDB.bJku(62970)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             statesLabel.JvrU(ControlSize.Small);
             Rtlk = statesLabel;
-            d01.H05 linkRow = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList linkRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             linkRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             linkRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             linkRow.eshP(5d);
@@ -353,7 +353,7 @@ namespace wuW
             Tto.JnPProvider container = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Near, default(global::Quaratia.RectD));
             container.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 15d));
             container.Content = content;
-            NHq.eH7 section = new NHq.eH7(VV2.DT1g(FxDB.bJku(62970)), null, false, false, -1d, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel section = new global::Quaratia.Platform.CollapsibleHeaderPanel(VV2.DT1g(FxDB.bJku(62970)), null, false, false, -1d, false);
             section.PEC(container);
             Ntlx = section;
             return Ntlx;

@@ -277,7 +277,7 @@ namespace wyy6
             {
                 Add(new pA5n(size.Width, 0.0, 0.0, 0.0), false);
                 // The half width goes through XVu7 before use.
-                Add(new pA5n(tVuE.XVuG.XVu7(size.Width / 2.0), 0.0, 0.0, 0.0), false);
+                Add(new pA5n(global::Utilities.Numerics.NumericExtensions.Floor(size.Width / 2.0), 0.0, 0.0, 0.0), false);
             }
         }
 
@@ -789,7 +789,7 @@ namespace wyy6
             foreach (SnapLine snap in ActiveYSnaps)
             {
                 double coord = snap.Offset;
-                if (tVuE.XVuG.bVuf(top, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(top, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.Begin);
                     break;
@@ -804,7 +804,7 @@ namespace wyy6
             foreach (SnapLine snap in ActiveYCenterSnaps)
             {
                 double coord = snap.Offset;
-                if (tVuE.XVuG.bVuf(centerLine, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(centerLine, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.Center);
                     break;
@@ -819,7 +819,7 @@ namespace wyy6
             foreach (SnapLine snap in ActiveYSnaps)
             {
                 double coord = snap.Offset;
-                if (tVuE.XVuG.bVuf(bottom, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bottom, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.End);
                     break;
@@ -972,7 +972,7 @@ namespace wyy6
             locations = list;
             // When no group carried weight, the returned value is bestWeight and locations stays
             // empty.
-            if (tVuE.XVuG.cVuv(bestWeight, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(bestWeight, 1e-05))
             {
                 return bestWeight;
             }
@@ -987,7 +987,7 @@ namespace wyy6
                 {
                     continue;
                 }
-                if (tVuE.XVuG.bVuf(top, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(top, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.Begin);
                 }
@@ -1002,7 +1002,7 @@ namespace wyy6
                 {
                     continue;
                 }
-                if (tVuE.XVuG.bVuf(centerLine, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(centerLine, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.Center);
                 }
@@ -1017,7 +1017,7 @@ namespace wyy6
                 {
                     continue;
                 }
-                if (tVuE.XVuG.bVuf(bottom, coord, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bottom, coord, 1e-05))
                 {
                     list.Add(SnappingLocation.End);
                 }
@@ -1198,7 +1198,7 @@ namespace wyy6
             }
             // Equal-height rectangles are skipped: if their centers align, their top and bottom
             // edges align as well and are already scored by the edge passes.
-            if (!tVuE.XVuG.bVuf(snapRect.Height, proposed.Height, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(snapRect.Height, proposed.Height, 1e-05))
             {
                 double factor;
                 // When dragging the handles A16E or K16m, center matches count only a fifth as
@@ -1293,14 +1293,14 @@ namespace wyy6
             if (top)
             {
                 anchor = rect.Top;
-                matches = snapRect => tVuE.XVuG.bVuf(anchor, snapRect.Top, 1e-05);
+                matches = snapRect => global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snapRect.Top, 1e-05);
                 snappingLocation = SnappingLocation.Begin;
                 snapLocation = SnapToLocation.Begin;
             }
             else
             {
                 anchor = rect.Bottom;
-                matches = snapRect => tVuE.XVuG.bVuf(anchor, snapRect.Bottom, 1e-05);
+                matches = snapRect => global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snapRect.Bottom, 1e-05);
                 snappingLocation = SnappingLocation.End;
                 snapLocation = SnapToLocation.End;
             }
@@ -1315,7 +1315,7 @@ namespace wyy6
             }
             foreach (SnapLine snap in ActiveYCenterSnaps)
             {
-                if (tVuE.XVuG.bVuf(anchor, snap.Offset, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snap.Offset, 1e-05))
                 {
                     KeepClosest(rect, snap.Bounds, false, ref closestDistance, ref closest);
                 }
@@ -1327,7 +1327,7 @@ namespace wyy6
                 metrics.Expand(closest);
                 metricsList.Add(metrics);
                 snapPositions[snappingLocation] = metrics;
-                if (tVuE.XVuG.cVuv(bestScore, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(bestScore, 1e-05))
                 {
                     offset = 0.0;
                     bestOffset = 0.0;
@@ -1344,7 +1344,7 @@ namespace wyy6
             double distance = horizontal ? HorizontalEdgeDistance(rect, snapRect) : VerticalEdgeDistance(rect, snapRect);
             // The distance measure is the sum of both absolute edge differences on the chosen
             // axis.
-            if (tVuE.XVuG.NVua(closestDistance) || distance < closestDistance)
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(closestDistance) || distance < closestDistance)
             {
                 closestDistance = distance;
                 closest = snapRect;
@@ -1361,7 +1361,7 @@ namespace wyy6
         private static bool UpdateYGroup(pA5n rect, double coord, List<h1n8> metricsList, double sourceAnchor, double proposedAnchor, double threshold, pA5n snapRect, ref double offset, ref double score, ref double bestScore, ref double bestOffset, ref h1n8 metrics, ref double weight)
         {
             double distance = coord - proposedAnchor;
-            if (!tVuE.XVuG.bVuf(distance, offset, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(distance, offset, 1e-05))
             {
                 // Strictly greater, so among equal scores the group met first, the one at the
                 // lower coordinate, is kept.
@@ -1402,11 +1402,11 @@ namespace wyy6
         /// </summary>
         private static void RecordYMatch(double coord, double target, List<h1n8> metricsList, Dictionary<SnappingLocation, h1n8> snapPositions, SnappingLocation location)
         {
-            if (tVuE.XVuG.bVuf(coord, target, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(coord, target, 1e-05))
             {
                 foreach (h1n8 metrics in metricsList)
                 {
-                    if (tVuE.XVuG.bVuf(metrics.J1nJ, target, 1e-05))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(metrics.J1nJ, target, 1e-05))
                     {
                         snapPositions[location] = metrics;
                     }
@@ -1648,14 +1648,14 @@ namespace wyy6
             if (left)
             {
                 anchor = rect.Left;
-                matches = snapRect => tVuE.XVuG.bVuf(anchor, snapRect.Left, 1e-05);
+                matches = snapRect => global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snapRect.Left, 1e-05);
                 snappingLocation = SnappingLocation.Begin;
                 snapLocation = SnapToLocation.Begin;
             }
             else
             {
                 anchor = rect.Right;
-                matches = snapRect => tVuE.XVuG.bVuf(anchor, snapRect.Right, 1e-05);
+                matches = snapRect => global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snapRect.Right, 1e-05);
                 snappingLocation = SnappingLocation.End;
                 snapLocation = SnapToLocation.End;
             }
@@ -1670,7 +1670,7 @@ namespace wyy6
             }
             foreach (SnapLine snap in ActiveXCenterSnaps)
             {
-                if (tVuE.XVuG.bVuf(anchor, snap.Offset, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(anchor, snap.Offset, 1e-05))
                 {
                     KeepClosest(rect, snap.Bounds, true, ref closestDistance, ref closest);
                 }
@@ -1681,7 +1681,7 @@ namespace wyy6
                 metrics.Expand(closest);
                 metricsList.Add(metrics);
                 snapPositions[snappingLocation] = metrics;
-                if (tVuE.XVuG.cVuv(bestScore, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(bestScore, 1e-05))
                 {
                     offset = 0.0;
                     bestOffset = 0.0;
@@ -1696,7 +1696,7 @@ namespace wyy6
         private static bool UpdateXGroup(pA5n rect, double coord, List<f1er> metricsList, double sourceAnchor, double proposedAnchor, double threshold, pA5n snapRect, ref double offset, ref double score, ref double bestScore, ref double bestOffset, ref f1er metrics, ref double weight)
         {
             double distance = coord - proposedAnchor;
-            if (!tVuE.XVuG.bVuf(distance, offset, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(distance, offset, 1e-05))
             {
                 if (score > bestScore)
                 {
@@ -1726,11 +1726,11 @@ namespace wyy6
         /// </summary>
         private static void RecordXMatch(double coord, double target, List<f1er> metricsList, Dictionary<SnappingLocation, f1er> snapPositions, SnappingLocation location)
         {
-            if (tVuE.XVuG.bVuf(coord, target, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(coord, target, 1e-05))
             {
                 foreach (f1er metrics in metricsList)
                 {
-                    if (tVuE.XVuG.bVuf(metrics.H1eg, target, 1e-05))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNear(metrics.H1eg, target, 1e-05))
                     {
                         snapPositions[location] = metrics;
                     }
@@ -1966,7 +1966,7 @@ namespace wyy6
             /// </summary>
             public int CompareTo(SnapLine other)
             {
-                if (tVuE.XVuG.bVuf(this.Offset, other.Offset, 1e-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(this.Offset, other.Offset, 1e-05))
                 {
                     return 0;
                 }

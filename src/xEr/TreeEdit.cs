@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace xEr
 {
-  public class TreeEdit : acV.LcP
+  public class TreeEdit : global::MelsaVanLib.Edits.CommandEditBase
   {
     private IEnumerable<iFk.TreeMapNode> addedNodes;
     private iFk.TreeMapNode targetParent;

@@ -18,7 +18,7 @@ namespace xiW
     private ctw.ltn defaultOption;
     private ctw.ltn urlOption;
     private ctw.ltn alternateOption;
-    private d01.H05 urlPanel;
+    private global::MelsaVan.Models.Grid.GridTrackSizeList urlPanel;
     private P0y.H0b urlTextBox;
     private Kfp.bfW browseButton;
     

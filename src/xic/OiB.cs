@@ -8,7 +8,7 @@ namespace xic {
     /// </summary>
     public class OiB : Tto.JnPProvider {
         private Htz.utm toggleButton;
-        private d01.H05 columnRow;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList columnRow;
         private Qf6.QfZ columnList;
         private readonly List<CF6.oFZ> columns;
         private mCZ.fC4 action;
@@ -21,7 +21,7 @@ namespace xic {
             toggleButton = new Htz.utm("", ControlSize.Regular, true, false, false, true);
             toggleButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184780));
 
-            d01.H05 row = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             row.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(200d, double.MinValue) });
             row.eshP(10d);

@@ -545,7 +545,7 @@ namespace xxAk {
 		}
 
 		public static int Imft(int fontWeight) {
-			return YUv.eU2.YTB5(fontWeight, 50);
+			return global::Shared.Numerics.NumberExtensions.FloorToMultiple(fontWeight, 50);
 		}
 
 		/// <summary>
@@ -555,7 +555,7 @@ namespace xxAk {
 		public dxAN emfh() {
 			if (Weight != Imft(Weight)) {
 				dxAN tMGU = Smfm();
-				tMGU.Weight = ((Weight != 250 || !(Family == "ClearSans")) ? YUv.eU2.HTBH(Imft(Weight), 100, 900) : 100);
+				tMGU.Weight = ((Weight != 250 || !(Family == "ClearSans")) ? global::Shared.Numerics.NumberExtensions.Clamp(Imft(Weight), 100, 900) : 100);
 				return tMGU;
 			}
 

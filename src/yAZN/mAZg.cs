@@ -1,6 +1,6 @@
 #pragma warning disable 1591 // Ignore "Missing XML comment for publicly visible type or member"
 
-using tVuE;
+using Utilities.Numerics;
 using KABK;
 using aVaL;
 using System;
@@ -58,16 +58,16 @@ namespace yAZN
         /// </summary>
         public bool iAZc()
         {
-            if (!XVuG.yVun(ColorSaturation, 1e-5) ||
-                !XVuG.yVun(ColorContrast, 1e-5))
+            if (!NumericExtensions.IsOne(ColorSaturation, 1e-5) ||
+                !NumericExtensions.IsOne(ColorContrast, 1e-5))
             {
                 return true;
             }
 
-            return !XVuG.cVuv(ColorBrightness, 1e-5);
+            return !NumericExtensions.IsZero(ColorBrightness, 1e-5);
         }
 
-        public bool cAZV() => !XVuG.cVuv(HueRotation, 1e-5);
+        public bool cAZV() => !NumericExtensions.IsZero(HueRotation, 1e-5);
 
         /// <summary>
         /// Combines the four adjustments into one matrix; the nesting applies hue first, then
@@ -102,10 +102,10 @@ namespace yAZN
                 return false;
             }
 
-            return XVuG.bVuf(ColorSaturation, other.ColorSaturation, 1e-5) &&
-                XVuG.bVuf(ColorBrightness, other.ColorBrightness, 1e-5) &&
-                XVuG.bVuf(ColorContrast, other.ColorContrast, 1e-5) &&
-                XVuG.bVuf(HueRotation, other.HueRotation, 1e-5) &&
+            return NumericExtensions.IsNear(ColorSaturation, other.ColorSaturation, 1e-5) &&
+                NumericExtensions.IsNear(ColorBrightness, other.ColorBrightness, 1e-5) &&
+                NumericExtensions.IsNear(ColorContrast, other.ColorContrast, 1e-5) &&
+                NumericExtensions.IsNear(HueRotation, other.HueRotation, 1e-5) &&
                 On == other.On;
         }
 

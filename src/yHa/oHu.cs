@@ -1,5 +1,5 @@
 namespace yHa {
-    public class oHu : NHq.eH7 {
+    public class oHu : global::Quaratia.Platform.CollapsibleHeaderPanel {
         private static oHu instance;
         public oHu(string a, string b = null, bool c = true, bool d = false) : base(a, b, d, false, 20d, false) {
             VxDz.txDm.oWct5B();

@@ -220,7 +220,7 @@ namespace yIS3
                                 // floating-point noise. A matching value writes the fixed string
                                 // instead of a formatted number.
                                 var value = (double)prop.QFgN();
-                                ((UVpG.nVp3)writer).DVp7(lLQ0.ELQe.ULf1(291288), tVuE.XVuG.cVuv(value, 1e-05) ? lLQ0.ELQe.ULf1(291236) : PyWO.gyWU.NyWM(value, PName.LINE_SPACING, xaml), false, false);
+                                ((UVpG.nVp3)writer).DVp7(lLQ0.ELQe.ULf1(291288), global::Utilities.Numerics.NumericExtensions.IsZero(value, 1e-05) ? lLQ0.ELQe.ULf1(291236) : PyWO.gyWU.NyWM(value, PName.LINE_SPACING, xaml), false, false);
                                 break;
                             }
                         case PName.CHARACTER_SPACING:

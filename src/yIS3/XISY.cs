@@ -19,7 +19,7 @@ using StyleFunctions = VOPp.oOP2;
 using StringFunctions = EVXj.StringExtensions;
 using EventFunctions = cOvH.nOv9;
 using ShapeFunctions = global::Quaratia.Platform.PlatformEnumExtensions;
-using Tolerance = tVuE.XVuG;
+using Tolerance = global::Utilities.Numerics.NumericExtensions;
 
 namespace yIS3
 {
@@ -197,19 +197,19 @@ namespace yIS3
 				var bottomRight = textBounds.WFNp() / ((WidgetBase)shapeObject).Size;
 				// Each offset is written only when it differs from its default edge by more than
 				// 1E-05; top and left are checked with cVuv, bottom and right with yVun.
-				if (!Tolerance.cVuv(topLeft.Y, 1E-05))
+				if (!Tolerance.IsZero(topLeft.Y, 1E-05))
 				{
 					writer.MVpR("textPathOffsetTop", (double)topLeft.Y, false);
 				}
-				if (!Tolerance.yVun(bottomRight.Y, 1E-05))
+				if (!Tolerance.IsOne(bottomRight.Y, 1E-05))
 				{
 					writer.MVpR("textPathOffsetBottom", (double)bottomRight.Y, false);
 				}
-				if (!Tolerance.cVuv(topLeft.X, 1E-05))
+				if (!Tolerance.IsZero(topLeft.X, 1E-05))
 				{
 					writer.MVpR("textPathOffsetLeft", (double)topLeft.X, false);
 				}
-				if (!Tolerance.yVun(bottomRight.X, 1E-05))
+				if (!Tolerance.IsOne(bottomRight.X, 1E-05))
 				{
 					writer.MVpR("textPathOffsetRight", (double)bottomRight.X, false);
 				}

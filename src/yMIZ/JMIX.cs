@@ -100,7 +100,7 @@ namespace yMIZ
             if (eVaz.mVap.yV7Q(this.fMyT))
             {
                 // Sketch amounts within 1E-05 of zero count as not sketched.
-                bool isSketched = !tVuE.XVuG.cVuv(sketchAmount, 1E-05);
+                bool isSketched = !global::Utilities.Numerics.NumericExtensions.IsZero(sketchAmount, 1E-05);
                 List<List<nA0X>> loops = eVaz.mVap.lVD1(eVaz.mVap.Select(this.fMyT, (List<CAed> curves) => eVaz.mVap.lVD1(eVaz.mVap.Select(curves, (CAed curve) => new nA0X(curve)))));
                 List<List<fAJO>> lineEndPaths = new();
                 this.MMyL = new();
@@ -574,7 +574,7 @@ namespace yMIZ
             {
                 // Doubles compare within 1E-05, while GetHashCode hashes their exact values, so
                 // keys equal within tolerance can still hash apart and miss the cache.
-                return tVuE.XVuG.bVuf(this.borderWidth, other.borderWidth, 1E-05) && this.strokeClosedLoops == other.strokeClosedLoops && tVuE.XVuG.bVuf(this.sketchAmount, other.sketchAmount, 1E-05) && tVuE.XVuG.bVuf(this.offset, other.offset, 1E-05) && this.lineEnds == other.lineEnds && this.linePattern == other.linePattern && this.isTransparent == other.isTransparent && CAed.XA0T(this.curves, other.curves);
+                return global::Utilities.Numerics.NumericExtensions.IsNear(this.borderWidth, other.borderWidth, 1E-05) && this.strokeClosedLoops == other.strokeClosedLoops && global::Utilities.Numerics.NumericExtensions.IsNear(this.sketchAmount, other.sketchAmount, 1E-05) && global::Utilities.Numerics.NumericExtensions.IsNear(this.offset, other.offset, 1E-05) && this.lineEnds == other.lineEnds && this.linePattern == other.linePattern && this.isTransparent == other.isTransparent && CAed.XA0T(this.curves, other.curves);
             }
 
             public override int GetHashCode()

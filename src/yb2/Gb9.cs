@@ -11,7 +11,7 @@ namespace yb2
 	{
 		private void BuildLayout()
 		{
-			d01.H05 mainGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList mainGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// One column; the second row, which holds the list, takes the usto sizing and the
 			// other rows take Gst8.
 			mainGrid.Oshq(new x0g.Y0U[]
@@ -28,7 +28,7 @@ namespace yb2
 			mainGrid.XsoH(new global::Quaratia.RectD(5.0, 5.0, 5.0, 5.0));
 			mainGrid.eshP(5.0);
 			MMlc = mainGrid;
-			d01.H05 headerGrid = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			headerGrid.Oshq(new x0g.Y0U[]
 			{
 				x0g.Y0U.usto,
@@ -112,7 +112,7 @@ namespace yb2
 			base.BC23(e);
 		}
 
-		protected d01.H05 MMlc;
+		protected global::MelsaVan.Models.Grid.GridTrackSizeList MMlc;
 
 		private wfu.Ofq listView;
 

@@ -29,7 +29,7 @@ namespace yq7
 		private nxH2.NameManager _view;
 		private wqu.Eqq _marker;
 		private VnM.jni _rootPanel;
-		private d01.H05 _headerGrid;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList _headerGrid;
 		private RfY.SfF _footnoteBox;
 		private GnV.JnP _headerSpacer;
 		private Eff.wfO _overflowButton;
@@ -235,7 +235,7 @@ namespace yq7
 			_rootPanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			_rootPanel.zsCZ(0d);
 
-			_headerGrid = new d01.H05();
+			_headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			_headerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			_headerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(24d, double.MinValue) });
 			_headerGrid.eshP(10d);
@@ -591,7 +591,7 @@ namespace yq7
 					}
 					else
 					{
-						acV.LcP edit = BJb.VJR.GetEdit(ntB8(), Diagram, fieldId, value, Indent);
+						global::MelsaVanLib.Edits.CommandEditBase edit = BJb.VJR.GetEdit(ntB8(), Diagram, fieldId, value, Indent);
 						Client.nCA0().OCQ5(edit, false);
 						OnFieldsEdited(EventArgs.Empty);
 					}

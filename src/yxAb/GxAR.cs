@@ -1,6 +1,6 @@
 using nxAg;
 using System;
-using YUv;
+using Shared.Numerics;
 
 namespace yxAb
 {
@@ -29,7 +29,7 @@ namespace yxAb
         {
             // A factor within 1e-05 of the tolerance check returns this same instance, so callers
             // must not assume a new object.
-            if (eU2.xTBu(factor, 1e-05))
+            if (NumberExtensions.IsOne(factor, 1e-05))
             {
                 return this;
             }

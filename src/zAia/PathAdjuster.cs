@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using LVaf;
-using tVuE;
+using Utilities.Numerics;
 using eVaz;
 using CAed;
 
@@ -167,7 +167,7 @@ public partial struct PathAdjuster
             return false;
         }
 
-        tVuE.XVuG.OVKB(list.Count, ref exactlyOneSegmentHasHigher);
+        global::Utilities.Numerics.NumericExtensions.IncrementWrap(list.Count, ref exactlyOneSegmentHasHigher);
         return list[exactlyOneSegmentHasHigher].HasNoEnd();
     }
 

@@ -23,7 +23,7 @@ namespace zCN
 
 		private JnP currentPage;
 
-		private d01.H05 pageLayout;
+		private global::MelsaVan.Models.Grid.GridTrackSizeList pageLayout;
 
 		private V0H.TextLabel titleLabel;
 
@@ -39,7 +39,7 @@ namespace zCN
 
 		private void InitializeLayout()
 		{
-			d01.H05 h05 = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h05.nshJ(x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8);
 			h05.Oshq(x0g.Y0U.usto);
 			h05.eshP(15.0);
@@ -50,7 +50,7 @@ namespace zCN
 			V0H.TextLabel description = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			description.JvrU(ControlSize.Small);
 			descriptionLabel = description;
-			d01.H05 navigationBar = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList navigationBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			navigationBar.nshJ(x0g.Y0U.Gst8);
 			navigationBar.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto);
 			fnN.xn3.TsF3<int>(navigationBar, G0r.W0I.YstV, 2);
@@ -76,7 +76,7 @@ namespace zCN
 			ftY.VerticalAlignment = LayoutAlignment.Fit;
 			ftY.HorizontalAlignment = LayoutAlignment.Far;
 			ftY.XsoH((Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0);
-			d01.H05 buttonGroup = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList buttonGroup = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			buttonGroup.eshP(10.0);
 			buttonGroup.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8);
 			buttonGroup.nshJ(x0g.Y0U.Gst8);

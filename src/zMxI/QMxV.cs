@@ -38,7 +38,7 @@ namespace zMxI
             if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(this.sAzW))
             {
                 global::Geometry.Rect bounds = this.yAzV();
-                if (tVuE.XVuG.bVuf(bounds.Width, this.eAzo, 1e-5))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(bounds.Width, this.eAzo, 1e-5))
                 {
                     this.gAz0 = true;
                     this.lApV(this.gAz0, false);
@@ -93,7 +93,7 @@ namespace zMxI
                 // A non-zero offset moves the slanted edge inward and also moves stroke and tip
                 // inward by the same normalised amounts, so rightEdge is recomputed from the new
                 // strokeX.
-                if (!tVuE.XVuG.cVuv(offset, 1e-5))
+                if (!global::Utilities.Numerics.NumericExtensions.IsZero(offset, 1e-5))
                 {
                     double offsetX = offset / ((NA5v.GA5f)size).Width;
                     double offsetY = offset / ((NA5v.GA5f)size).Height;
@@ -158,7 +158,7 @@ namespace zMxI
             // Slope height over the full width, in units of height; it can exceed 1 when the shape
             // is wider than it is tall relative to tan 50.
             slopeHeight = ((NA5v.GA5f)size).Width * Tan50 / ((NA5v.GA5f)size).Height;
-            if (!tVuE.XVuG.cVuv(offset, 1e-5))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(offset, 1e-5))
             {
                 double offsetX = offset / ((NA5v.GA5f)size).Width;
                 double offsetY = offset / ((NA5v.GA5f)size).Height;

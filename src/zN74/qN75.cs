@@ -47,7 +47,7 @@ namespace zN74
 		{
 			// The field value is rounded to a whole number with midpoints away from zero, e.g. 2.5
 			// becomes 3 and -2.5 becomes -3.
-			waitAction.WaitTime = (int)tVuE.XVuG.CVuK(waitTimeField.Value, 0, MidpointRounding.AwayFromZero);
+			waitAction.WaitTime = (int)global::Utilities.Numerics.NumericExtensions.Round(waitTimeField.Value, 0, MidpointRounding.AwayFromZero);
 		}
 
 		internal static bool RF03()

@@ -7,7 +7,7 @@ using eI6b;
 using jO6I;
 using Size2D = global::Geometry.Size2D;
 using tA1v;
-using tVuE;
+using Utilities.Numerics;
 using UO8i;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using XA19;
@@ -95,12 +95,12 @@ namespace zyf6
         /// </summary>
         private static dAPE uyf8(dAPE point)
         {
-            if (XVuG.FVuk(point.X))
+            if (NumericExtensions.IsNaNOrInfinity(point.X))
             {
                 point.X = 1d;
             }
 
-            if (XVuG.FVuk(point.Y))
+            if (NumericExtensions.IsNaNOrInfinity(point.Y))
             {
                 point.Y = 1d;
             }
@@ -114,12 +114,12 @@ namespace zyf6
         /// </summary>
         private static Size2D cyf2(Size2D size)
         {
-            if (XVuG.FVuk(size.Width))
+            if (NumericExtensions.IsNaNOrInfinity(size.Width))
             {
                 size.Width = 1d;
             }
 
-            if (XVuG.FVuk(size.Height))
+            if (NumericExtensions.IsNaNOrInfinity(size.Height))
             {
                 size.Height = 1d;
             }

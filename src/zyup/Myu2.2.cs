@@ -146,7 +146,7 @@ namespace zyup
         	// This applies only to vector shapes whose Shape passes J1Po and whose rotation is
         	// non-zero per jVum. Only these need their label placements re-expressed through
         	// labelTransform.
-        	bool isRotatedPath = labelPlacementOwnerShape != null && global::Quaratia.Platform.PlatformEnumExtensions.J1Po(labelPlacementOwnerShape.Shape) && !tVuE.XVuG.jVum(rotation);
+        	bool isRotatedPath = labelPlacementOwnerShape != null && global::Quaratia.Platform.PlatformEnumExtensions.J1Po(labelPlacementOwnerShape.Shape) && !global::Utilities.Numerics.NumericExtensions.Is0Degrees(rotation);
         	global::Geometry.Matrix labelTransform = global::Geometry.Matrix.BVK6();
         	List<FA45.EA4P> labelPlacements = new List<FA45.EA4P>();
         	double opacityFactor = 1.0;

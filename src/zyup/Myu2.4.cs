@@ -26,7 +26,7 @@ double rotation=closure.shape.Rotation;
 global::Geometry.Matrix rotationMatrix=global::Geometry.Matrix.BVK6();
 isSplitPath=vectorShape!=null&&vectorShape.rypD(!context.VyZo())&&string.IsNullOrEmpty(vectorShape.Text);
 needsStateStyles=isSplitPath||closure.shape.ULPs(!context.VyZo(),context);
-rotatePaths=vectorShape!=null&&global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape)&&!tVuE.XVuG.jVum(rotation);
+rotatePaths=vectorShape!=null&&global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape)&&!global::Utilities.Numerics.NumericExtensions.Is0Degrees(rotation);
 string elementId=context.HyWR(closure.shape);
 string textSuffix=lLQ0.ELQe.ULf1(323768);
 Quaratia.DocumentModel.Objects.TextRectObject scopeShape=closure.shape;
@@ -165,7 +165,7 @@ context.QyXe().aySh();
 }}closure.shape.Disabled=wasDisabled;}private static double lyKm(object shapeObject){
 gAlY.qAlB adjustedFill;
 double opacity=((eI6b.FI6j)shapeObject).BorderFill.aFNZ(out adjustedFill);
-if(!tVuE.XVuG.yVun(opacity,0.00001))((eI6b.FI6j)shapeObject).BorderFill=adjustedFill;
+if(!global::Utilities.Numerics.NumericExtensions.IsOne(opacity,0.00001))((eI6b.FI6j)shapeObject).BorderFill=adjustedFill;
 // Plain text box path. It writes a "_tb" child with per-state text styles inside the shape
 // element.
 return opacity;}private static void HyKh(object shapeObject,object renderContext,global::Geometry.Rect bounds,object elementId,double rotation,bool disabled,object viewToRender){
@@ -193,7 +193,7 @@ if(closure.shape.Error)classNames.Add("error");
 // and path rotation 90 give a path rotation of 0. The caller's list is replaced, not changed in
 // place.
 context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
-double radians=tVuE.XVuG.wVuw(rotation);
+double radians=global::Utilities.Numerics.NumericExtensions.ToRadians(rotation);
 matrix=global::Quaratia.Geometry.Vector2D.CreateRotation(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
 List<FA45.EA4P> originalPaths=paths;
 paths=new List<FA45.EA4P>();

@@ -108,7 +108,7 @@ namespace zyup
             {
                 // A rotation within 1e-05 of zero counts as none, so float noise emits no
                 // transform origin.
-                if (!tVuE.XVuG.cVuv(textRotation, 1E-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsZero(textRotation, 1E-05))
                 {
                     global::Geometry.Rect rect = ((FI6j) widget).Rect.mA4m();
                     // The origin is the widget's centre relative to the panel's top left, so the

@@ -77,8 +77,8 @@ namespace zyup
                         {
                             // Sizes are rounded half away from zero to whole pixels, so 10.5
                             // becomes 11 and 10.4 becomes 10.
-                            var height = (int)tVuE.XVuG.CVuK(sizes.Height, 0, MidpointRounding.AwayFromZero);
-                            var width = (int)tVuE.XVuG.CVuK(sizes.Width, 0, MidpointRounding.AwayFromZero);
+                            var height = (int)global::Utilities.Numerics.NumericExtensions.Round(sizes.Height, 0, MidpointRounding.AwayFromZero);
+                            var width = (int)global::Utilities.Numerics.NumericExtensions.Round(sizes.Width, 0, MidpointRounding.AwayFromZero);
                             atc.QyXe().nySm(wySi.sySb.NySY(id, itemId), unknown ? "" : lLQ0.ELQe.ULf1(331606), null, null, true, null, false, new Dictionary<string, string> { { lLQ0.ELQe.ULf1(272372), string.Format(lLQ0.ELQe.ULf1(330386), width, height) } });
                             // Each item frame is placed at its slice rectangle shifted by offset,
                             // which pulls it back over the border when the border lies inside the

@@ -17,7 +17,7 @@ namespace BR1.MessageBox
         private readonly string _message;
         private readonly string _detailText;
         private Button _okButton;
-        private readonly EventHandlerCollection _detailButtonClick;
+        private readonly global::pIyO.SimpleWeakEvent _detailButtonClick;
 
         /// <summary>
         /// Arguments are cast to string, so passing any non-string object throws

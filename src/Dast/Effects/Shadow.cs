@@ -85,7 +85,7 @@ namespace Dast.Effects
         {
             // When both factors are within 1e-05 of the reference value the same instance is
             // returned, not a copy, so callers must not assume a new object.
-            if (tVuE.XVuG.yVun(scaleX, 1e-05) & tVuE.XVuG.yVun(scaleY, 1e-05)) return this;
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(scaleX, 1e-05) & global::Utilities.Numerics.NumericExtensions.IsOne(scaleY, 1e-05)) return this;
             // Offsets use the absolute scale, so mirroring never flips the shadow's direction.
             var offsetX = OffsetX * Math.Abs(scaleX);
             var offsetY = OffsetY * Math.Abs(scaleY);
@@ -99,7 +99,7 @@ namespace Dast.Effects
 
         public Shadow Scale(double factor)
         {
-            if (tVuE.XVuG.yVun(factor, 1e-05)) return this;
+            if (global::Utilities.Numerics.NumericExtensions.IsOne(factor, 1e-05)) return this;
             return new Shadow(true, OffsetX * factor, OffsetY * factor,
                               BlurRadius * factor, Spread, Color);
         }
@@ -133,12 +133,12 @@ namespace Dast.Effects
 
         public Shadow Rotate(double rotation)
         {
-            if (tVuE.XVuG.cVuv(rotation, 1e-05)) return this;
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(rotation, 1e-05)) return this;
             // The offset is turned into a corner position, its angle is reduced by the converted
             // rotation, and it is turned back into x and y.
             var cornerPosition = Offset.ToPolar();
             cornerPosition.WA5t(cornerPosition.EA5w() -
-                                tVuE.XVuG.wVuw(rotation));
+                                global::Utilities.Numerics.NumericExtensions.ToRadians(rotation));
             var offsetPos = cornerPosition.PA5G();
             return Copy(offsetX: offsetPos.X,
                         offsetY: offsetPos.Y);
@@ -151,10 +151,10 @@ namespace Dast.Effects
             // tolerance, colour exactly.
             if (op_Equality(ellipseShadow, null)) return false;
             if (On != ellipseShadow.On) return false;
-            if (!tVuE.XVuG.bVuf(OffsetX, ellipseShadow.OffsetX, 1e-05)) return false;
-            if (!tVuE.XVuG.bVuf(OffsetY, ellipseShadow.OffsetY, 1e-05)) return false;
-            if (!tVuE.XVuG.bVuf(BlurRadius, ellipseShadow.BlurRadius, 1e-05)) return false;
-            if (!tVuE.XVuG.bVuf(Spread, ellipseShadow.Spread, 1e-05)) return false;
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(OffsetX, ellipseShadow.OffsetX, 1e-05)) return false;
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(OffsetY, ellipseShadow.OffsetY, 1e-05)) return false;
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(BlurRadius, ellipseShadow.BlurRadius, 1e-05)) return false;
+            if (!global::Utilities.Numerics.NumericExtensions.IsNear(Spread, ellipseShadow.Spread, 1e-05)) return false;
             return Color == ellipseShadow.Color;
         }
 

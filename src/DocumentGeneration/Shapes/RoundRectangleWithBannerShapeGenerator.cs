@@ -84,7 +84,7 @@ namespace DocumentGeneration.Shapes
 
             // A radius within 1e-05 of zero is treated as square, so the twelve staircase vertices
             // go straight to a polygon and no curves are built.
-            if (tVuE.XVuG.cVuv(radius, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1e-05))
             {
                 return CA2X.YA2W.VApw(new List<dAPE>()
                 {
@@ -237,7 +237,7 @@ namespace DocumentGeneration.Shapes
             double inverseY = 1d - offsetY;
             double inverseY2 = 1d - offsetY2;
 
-            if (tVuE.XVuG.cVuv(radius, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1e-05))
             {
                 var lines = new List<List<PathAdjuster>>();
                 double strokeX, strokeY, halfStrokeX, halfStrokeY;

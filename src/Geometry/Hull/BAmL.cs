@@ -245,11 +245,11 @@ namespace Geometry.Vectors
             double tangent = Y / X;
             double otherTangent = other.Y / other.X;
 
-            if (tVuE.XVuG.bVuf(tangent, otherTangent, 1e-05)) return 0;
+            if (global::Utilities.Numerics.NumericExtensions.IsNear(tangent, otherTangent, 1e-05)) return 0;
 
             // Two near-vertical vectors in the same quadrant compare equal even though their
             // tangents are infinite or huge.
-            if (tVuE.XVuG.cVuv(X, 1e-05) && tVuE.XVuG.cVuv(other.X, 1e-05)) return 0;
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(X, 1e-05) && global::Utilities.Numerics.NumericExtensions.IsZero(other.X, 1e-05)) return 0;
 
             if (tangent > otherTangent) return 1;
             else return -1;

@@ -51,7 +51,7 @@ namespace Geometry.Lines
             // Positive cross product means the point is left of start-to-end, giving side 1.
             crossProduct = direction ^ relativePoint;
 
-            if (tVuE.XVuG.cVuv(crossProduct, 1e-05)) side = 0;
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(crossProduct, 1e-05)) side = 0;
             else side = crossProduct > 0 ? 1 : -1;
 
             return side;
@@ -68,7 +68,7 @@ namespace Geometry.Lines
 
             // Degenerate segments with near-zero direction fall back to the start point as both
             // projection and nearest point.
-            if (!tVuE.XVuG.cVuv(direction.ManhattanLength(), 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(direction.ManhattanLength(), 1e-05))
             {
                 // Parameter is the position along the segment, e.g. direction (4, 0) and relative
                 // point (2, 3) give 8 / 16 = 0.5.

@@ -14,7 +14,7 @@ namespace Interactions.UIComponents
         private readonly rVz.qVm _selectionChanged;
         private readonly hdw.Xdn _client;
         private readonly uTC.ETT _interactionTree;
-        private readonly NHq.eH7 _titleLabel;
+        private readonly global::Quaratia.Platform.CollapsibleHeaderPanel _titleLabel;
         private readonly VnM.jni _eventsArea;
         private readonly GnV.JnP _header;
         public Eff.wfO ActionButton;
@@ -46,7 +46,7 @@ namespace Interactions.UIComponents
             get { return _interactionTree; }
         }
 
-        public NHq.eH7 TitleLabel
+        public global::Quaratia.Platform.CollapsibleHeaderPanel TitleLabel
         {
             get { return _titleLabel; }
         }
@@ -86,7 +86,7 @@ namespace Interactions.UIComponents
             // Keeps ReadOnly in step with the client: whenever the sync object changes,
             // SyncInteractionPanel recomputes it from Client.NCQo().
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(SyncInteractionPanel));
-            InteractionTree.Gt7R(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(HandleTreeSelectionChanged));
+            InteractionTree.Gt7R(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(HandleTreeSelectionChanged));
             InteractionTree.aVG(new EventHandler(HandleTreeContentChanged));
             _showSuggestions = showSuggestions;
 
@@ -449,7 +449,7 @@ namespace Interactions.UIComponents
         /// <summary>
         /// Re-raises the tree's selection change as a plain EventArgs event from this panel.
         /// </summary>
-        private void HandleTreeSelectionChanged(object sender, S2p.ValueEventArgs<acV.LcP> e)
+        private void HandleTreeSelectionChanged(object sender, S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase> e)
         {
             _selectionChanged.Raise(this, EventArgs.Empty);
         }
@@ -917,7 +917,7 @@ namespace Interactions.UIComponents
             }
         }
 
-        public class IxRaisedEventControl : d01.H05
+        public class IxRaisedEventControl : global::MelsaVan.Models.Grid.GridTrackSizeList
         {
             public readonly IxEventType EventType;
             public readonly bool IsStyleState;

@@ -2,6 +2,8 @@ using System;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Editor.Interface;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
 
 namespace LinkView.OldLineSystem
 {

@@ -6,6 +6,8 @@ using MelsaVan.Settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace MelsaVan.CustomControls
 {
@@ -18,7 +20,7 @@ namespace MelsaVan.CustomControls
 		private List<string> tooltips;
 		private TabColorScheme tabColors;
 		private List<AxControl> pages;
-		private readonly EventHandlerCollection multicastDelegate;
+		private readonly global::pIyO.SimpleWeakEvent multicastDelegate;
 		private int index;
 		private bool showDividerLine;
 
@@ -49,7 +51,7 @@ namespace MelsaVan.CustomControls
 		{
 			tabColors = AppSettings.Current.GetDefaultTabColors();
 			pages = new List<AxControl>();
-			multicastDelegate = new EventHandlerCollection();
+			multicastDelegate = new global::pIyO.SimpleWeakEvent();
 			SetResizeDirections(new AxLayoutDirection[] { AxLayoutDirection.Horizontal, AxLayoutDirection.Vertical });
 			SetStretchDirections(new AxLayoutDirection[] { AxLayoutDirection.Vertical });
 			LayoutAlignment horizontalAlignment = autoWidth ? LayoutAlignment.Fill : alignment;

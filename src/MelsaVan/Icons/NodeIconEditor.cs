@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using SizeD = global::Quaratia.SizeD;
 
 namespace MelsaVan.Icons
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MelsaVan;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
 
 namespace MelsaVan.Previews
 {

@@ -18,6 +18,7 @@ using Quaratia.Rg.Document.Behaviors.Cases;
 using Quaratia.Rg.Document.Behaviors.Events;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
+using AxColor = global::XrKJ.WrKo;
 
 namespace MelsaVan.Tools
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace PublishPanels.Update
 {

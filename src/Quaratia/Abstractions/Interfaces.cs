@@ -11,6 +11,8 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Win32Wrapper.Core;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Win32Wrapper.User32;
 using static Quaratia.Win32Wrapper.User32.Experimental;
 

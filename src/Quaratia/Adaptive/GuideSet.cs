@@ -8,6 +8,8 @@ using Quaratia.Geometry;
 using Quaratia.Graphics;
 using Quaratia.Platform;
 using Quaratia.Themes;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Adaptive
 {

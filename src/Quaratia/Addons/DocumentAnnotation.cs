@@ -25,8 +25,8 @@ namespace Quaratia.Addons
         private Guid ownerId;
         private AnnotationFieldFilter staticFields;
 
-        private EventHandlerCollection propertyChanged;
-        private EventHandlerCollection ownerIdChanged;
+        private global::pIyO.SimpleWeakEvent propertyChanged;
+        private global::pIyO.SimpleWeakEvent ownerIdChanged;
 
         public static IDocumentMarkupString DefaultValue => EmptyText;
 
@@ -170,7 +170,7 @@ namespace Quaratia.Addons
             add
             {
                 if (propertyChanged == null)
-                    propertyChanged = new EventHandlerCollection();
+                    propertyChanged = new global::pIyO.SimpleWeakEvent();
 
                 // Handlers are kept in a collection created on first subscribe, so a note with no
                 // listeners allocates none.
@@ -184,7 +184,7 @@ namespace Quaratia.Addons
             add
             {
                 if (ownerIdChanged == null)
-                    ownerIdChanged = new EventHandlerCollection();
+                    ownerIdChanged = new global::pIyO.SimpleWeakEvent();
 
                 ownerIdChanged.Add(value, true);
             }

@@ -6,7 +6,7 @@ namespace Quaratia.Client
     {
         #region Mark-up
 
-        private d01.H05 rootLayout;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList rootLayout;
         private readonly global::Quaratia.SizeD preferredSize;
         private V0H.TextLabel titleLabel;
         private V0H.TextLabel messageLabel;
@@ -62,7 +62,7 @@ namespace Quaratia.Client
 
         private void BuildLayout()
         {
-            var root = new d01.H05();
+            var root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             // Five rows match the five children added to the root below; the fourth, an empty
             // control, takes the spare height and pushes the footer down.
@@ -71,14 +71,14 @@ namespace Quaratia.Client
             root.XsoH(new global::Quaratia.RectD(0d, 20d, 0d, 0d));
             rootLayout = root;
 
-            var header = new d01.H05();
+            var header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             header.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             header.cshi(15d);
 
             titleLabel = new V0H.TextLabel(hVv.VV2.DT1g(""), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 18d);
 
-            var textColumn = new d01.H05();
+            var textColumn = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             textColumn.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             textColumn.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             textColumn.cshi(6d);
@@ -123,7 +123,7 @@ namespace Quaratia.Client
             secondaryButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
             secondaryButton.Qs8T(true);
 
-            var footer = new d01.H05();
+            var footer = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             footer.eshP(10d);
             // The first footer column holds an empty control that takes the spare width, keeping
             // both buttons on the right.

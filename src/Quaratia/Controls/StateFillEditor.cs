@@ -3,6 +3,7 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using V0H;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Controls
 {

@@ -314,12 +314,12 @@ namespace Quaratia.Controls
 			return result;
 		}
 
-		protected virtual acV.LcP CreateDropCommand(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
+		protected virtual global::MelsaVanLib.Edits.CommandEditBase CreateDropCommand(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
 		{
 			return null;
 		}
 
-		public virtual void ExecuteDropCommand(acV.LcP command)
+		public virtual void ExecuteDropCommand(global::MelsaVanLib.Edits.CommandEditBase command)
 		{
 		}
 
@@ -327,7 +327,7 @@ namespace Quaratia.Controls
 		{
 			if (nodes == null)
 				return;
-			acV.LcP command = CreateDropCommand(nodes, target, index);
+			global::MelsaVanLib.Edits.CommandEditBase command = CreateDropCommand(nodes, target, index);
 			if (NcI.Tc1.hvwK(command))
 			{
 				// The selection is captured before the command runs and restored afterwards,

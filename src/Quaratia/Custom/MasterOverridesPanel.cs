@@ -17,8 +17,8 @@ namespace Quaratia.Custom
         private readonly hdw.Xdn _client;
         private VnM.jni _overridesLayout;
         private Qf6.QfZ _viewSelector;
-        private NHq.eH7 _overridesSection;
-        private d01.H05 _viewRow;
+        private global::Quaratia.Platform.CollapsibleHeaderPanel _overridesSection;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList _viewRow;
         /// <summary>
         /// The map from each editor control to its override key is public and is emptied on every
         /// Refresh.
@@ -56,7 +56,7 @@ namespace Quaratia.Custom
 
         private void InitializeControls()
         {
-            d01.H05 viewRow = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList viewRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             viewRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(2d, double.MinValue), x0g.Y0U.Gst8 });
             viewRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             _viewRow = viewRow;
@@ -82,7 +82,7 @@ namespace Quaratia.Custom
             overridesLayout.zsCZ(15d);
             _overridesLayout = overridesLayout;
 
-            NHq.eH7 overridesSection = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(54902)), wxDc.FxDB.bJku(54924), false, false, -1d, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel overridesSection = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(54902)), wxDc.FxDB.bJku(54924), false, false, -1d, false);
             overridesSection.kEc(true);
             _overridesSection = overridesSection;
 
@@ -322,7 +322,7 @@ namespace Quaratia.Custom
             ReferenceDiagramObjectInstance.D0ht(Array.Empty<gxqi.Qxqy>());
         }
 
-        private void ApplyEdit(acV.LcP edit)
+        private void ApplyEdit(global::MelsaVanLib.Edits.CommandEditBase edit)
         {
             // Every change made in this panel passes through the client's editor, which makes it
             // undoable.
@@ -337,7 +337,7 @@ namespace Quaratia.Custom
         /// <summary>
         /// Row with an image picker and an import button for an image override.
         /// </summary>
-        private class ImageOverrideEditor : d01.H05
+        private class ImageOverrideEditor : global::MelsaVan.Models.Grid.GridTrackSizeList
         {
             private readonly rVz.qVm _imageChangedHandlers;
             private readonly y0m.v0w _imagePicker;

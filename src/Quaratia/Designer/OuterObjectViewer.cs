@@ -1540,7 +1540,7 @@ namespace Quaratia.Designer
                 // Example: text 80 wide plus paddings of 12 and 16 gives 110, then clamped between
                 // the minimum and maximum tab widths.
                 int width = (int)(textSize.Width + gUig.yUir.Current.xUGm() + gUig.yUir.Current.IUGt()) + 2;
-                Width = tVuE.XVuG.TVKN(width, gUig.yUir.Current.sUG3(), gUig.yUir.Current.lUGE());
+                Width = global::Utilities.Numerics.NumericExtensions.Clamp(width, gUig.yUir.Current.sUG3(), gUig.yUir.Current.lUGE());
             }
         }
     }

@@ -16,6 +16,7 @@ using Quaratia.App.Controls;
 using Quaratia.App.Dialogs;
 using Quaratia.App.Tasks;
 using Quaratia.Localization;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Desktop
 {

@@ -51,7 +51,7 @@ namespace Quaratia.Dialogs {
             // This branch returns early, so the dialog built here has a message panel but none of
             // the extra, cancel or OK buttons created below.
             if (global::MelsaVan.StringExtensions.IsEmpty(ExtraButtonText)) {
-                d01.H05 messagePanel = new d01.H05();
+                global::MelsaVan.Models.Grid.GridTrackSizeList messagePanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 messagePanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
                 messagePanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 messagePanel.eshP(10);
@@ -62,12 +62,12 @@ namespace Quaratia.Dialogs {
 
             qhp5().chAT(false);
 
-            d01.H05 mainPanel = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList mainPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             mainPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
             mainPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             mainPanel.eshP(10);
 
-            d01.H05 buttonRow = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             buttonRow.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));

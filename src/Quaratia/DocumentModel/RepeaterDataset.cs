@@ -11,6 +11,7 @@ using Quaratia.Validation;
 using QuaratiaReferences;
 using Plugins;
 using Wintellect.PowerCollections;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel
 {
@@ -27,12 +28,12 @@ namespace Quaratia.DocumentModel
         private BaseDiagramObject owner;
         private RepeaterDataset parentDataset;
         private readonly Dictionary<Guid, List<Guid>> copiedIds = new Dictionary<Guid, List<Guid>>();
-        private readonly HandlerList<DatasetValueChangeEventArgs> valueChanging = new HandlerList<DatasetValueChangeEventArgs>();
-        private readonly HandlerList<DatasetValueChangeEventArgs> valueChanged = new HandlerList<DatasetValueChangeEventArgs>();
-        private readonly HandlerList datasetChanged = new HandlerList();
+        private readonly global::lIy9.WeakEvent<DatasetValueChangeEventArgs> valueChanging = new global::lIy9.WeakEvent<DatasetValueChangeEventArgs>();
+        private readonly global::lIy9.WeakEvent<DatasetValueChangeEventArgs> valueChanged = new global::lIy9.WeakEvent<DatasetValueChangeEventArgs>();
+        private readonly global::pIyO.SimpleWeakEvent datasetChanged = new global::pIyO.SimpleWeakEvent();
         private readonly CachedSaveable<List<DatasetColumnProperties>> columns = new CachedSaveable<List<DatasetColumnProperties>>(null, true);
         private readonly CachedSaveable<List<RowData>> rows = new CachedSaveable<List<RowData>>(null, true);
-        private readonly HandlerList refreshRequested = new HandlerList();
+        private readonly global::pIyO.SimpleWeakEvent refreshRequested = new global::pIyO.SimpleWeakEvent();
 
         public RepeaterDataset(Project project) : base(project)
         {

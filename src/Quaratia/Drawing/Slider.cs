@@ -18,9 +18,9 @@ namespace Quaratia.Drawing
         protected readonly SliderThumb thumb;
         protected readonly bool isVertical;
         private bool _updatingFromThumb;
-        private readonly HandlerList _sliderMovedHandlers;
-        private readonly HandlerList _thumbMouseDownHandlers;
-        private readonly HandlerList _thumbMouseUpHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _sliderMovedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _thumbMouseDownHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _thumbMouseUpHandlers;
         private AxTickStyle _tickStyle;
         private double _value;
         private double _maxValue;

@@ -7,6 +7,7 @@ using Quaratia.Globalization;
 using Quaratia.Implementation;
 using Quaratia.Components;
 using Quaratia.Platform;
+using AxColor = global::XrKJ.WrKo;
 
 
 namespace Quaratia.Fonts

@@ -52,9 +52,9 @@ namespace Quaratia.Forms
         private PictureBox maximizeButton;
         private PictureBox closeButton;
         private PictureBox trialBadge;
-        private readonly EventHandlerCollection saveClicked = new EventHandlerCollection();
-        private readonly EventHandlerCollection undoClicked = new EventHandlerCollection();
-        private readonly EventHandlerCollection redoClicked = new EventHandlerCollection();
+        private readonly global::pIyO.SimpleWeakEvent saveClicked = new global::pIyO.SimpleWeakEvent();
+        private readonly global::pIyO.SimpleWeakEvent undoClicked = new global::pIyO.SimpleWeakEvent();
+        private readonly global::pIyO.SimpleWeakEvent redoClicked = new global::pIyO.SimpleWeakEvent();
         private bool deferBoundsUpdate;
         private bool adjustingMaximizedBounds;
         private FormWindowState lastWindowState;

@@ -13,6 +13,7 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Utilities;
 using Quaratia.Localization;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Generators
 {

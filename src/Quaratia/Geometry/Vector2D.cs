@@ -184,7 +184,7 @@ namespace Quaratia.Geometry
 		{
 			// Near-zero vectors return PolarVector.Zero. This avoids Y/X producing 0/0 in the Atan
 			// call below.
-			if (tVuE.XVuG.cVuv(X, 1E-05) && tVuE.XVuG.cVuv(Y, 1E-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(X, 1E-05) && global::Utilities.Numerics.NumericExtensions.IsZero(Y, 1E-05))
 			{
 				return PolarVector.Zero;
 			}
@@ -207,7 +207,7 @@ namespace Quaratia.Geometry
 
 		public Vector2D Round(int decimals = 0, MidpointRounding mode = MidpointRounding.AwayFromZero)
 		{
-			return new Vector2D(tVuE.XVuG.CVuK(X, decimals, mode), tVuE.XVuG.CVuK(Y, decimals, mode));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Round(X, decimals, mode), global::Utilities.Numerics.NumericExtensions.Round(Y, decimals, mode));
 		}
 
 		public Vector2D Abs()
@@ -217,37 +217,37 @@ namespace Quaratia.Geometry
 
 		public Vector2D ApplyPrecision()
 		{
-			return new Vector2D(tVuE.XVuG.XVu7(X), tVuE.XVuG.XVu7(Y));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(X), global::Utilities.Numerics.NumericExtensions.Floor(Y));
 		}
 
 		public Vector2D Quantize(Size2D step)
 		{
-			return new Vector2D(tVuE.XVuG.gVKy(X, step.Width), tVuE.XVuG.gVKy(Y, step.Height));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple(X, step.Width), global::Utilities.Numerics.NumericExtensions.RoundDownToMultiple(Y, step.Height));
 		}
 
 		public Vector2D Truncate()
 		{
-			return new Vector2D(tVuE.XVuG.AVuD(X), tVuE.XVuG.AVuD(Y));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Ceiling(X), global::Utilities.Numerics.NumericExtensions.Ceiling(Y));
 		}
 
 		public Vector2D Min(Vector2D other)
 		{
-			return new Vector2D(tVuE.XVuG.jVu5(X, other.X), tVuE.XVuG.jVu5(Y, other.Y));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Max(X, other.X), global::Utilities.Numerics.NumericExtensions.Max(Y, other.Y));
 		}
 
 		public Vector2D Max(Vector2D other)
 		{
-			return new Vector2D(tVuE.XVuG.vVu8(X, other.X), tVuE.XVuG.vVu8(Y, other.Y));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Min(X, other.X), global::Utilities.Numerics.NumericExtensions.Min(Y, other.Y));
 		}
 
 		public Vector2D Clamp(pA5n bounds)
 		{
-			return new Vector2D(tVuE.XVuG.lVKg(X, bounds.Left, bounds.Right), tVuE.XVuG.lVKg(Y, bounds.Top, bounds.Bottom));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Clamp(X, bounds.Left, bounds.Right), global::Utilities.Numerics.NumericExtensions.Clamp(Y, bounds.Top, bounds.Bottom));
 		}
 
 		public Vector2D Clamp(Vector2D min, Size2D max)
 		{
-			return new Vector2D(tVuE.XVuG.lVKg(X, min.X, max.Width), tVuE.XVuG.lVKg(Y, min.Y, max.Height));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.Clamp(X, min.X, max.Width), global::Utilities.Numerics.NumericExtensions.Clamp(Y, min.Y, max.Height));
 		}
 
 		/// <summary>
@@ -414,27 +414,27 @@ namespace Quaratia.Geometry
 
 		public bool XEquals(Vector2D other)
 		{
-			return tVuE.XVuG.bVuf(X, other.X, 1E-05);
+			return global::Utilities.Numerics.NumericExtensions.IsNear(X, other.X, 1E-05);
 		}
 
 		public bool XEquals(Vector2D other, double tolerance)
 		{
-			return tVuE.XVuG.bVuf(X, other.X, tolerance);
+			return global::Utilities.Numerics.NumericExtensions.IsNear(X, other.X, tolerance);
 		}
 
 		public bool YEquals(Vector2D other)
 		{
-			return tVuE.XVuG.bVuf(Y, other.Y, 1E-05);
+			return global::Utilities.Numerics.NumericExtensions.IsNear(Y, other.Y, 1E-05);
 		}
 
 		public bool YEquals(Vector2D other, double tolerance)
 		{
-			return tVuE.XVuG.bVuf(Y, other.Y, tolerance);
+			return global::Utilities.Numerics.NumericExtensions.IsNear(Y, other.Y, tolerance);
 		}
 
 		public Vector2D Fix()
 		{
-			return new Vector2D(tVuE.XVuG.mVuX(X), tVuE.XVuG.mVuX(Y));
+			return new Vector2D(global::Utilities.Numerics.NumericExtensions.SnapToZero(X), global::Utilities.Numerics.NumericExtensions.SnapToZero(Y));
 		}
 
 		/// <summary>
@@ -484,11 +484,11 @@ namespace Quaratia.Geometry
 		public double Length()
 		{
 			// A near-zero axis short-circuits the calculation and skips the square root.
-			if (tVuE.XVuG.cVuv(X, 1E-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(X, 1E-05))
 			{
 				return Math.Abs(Y);
 			}
-			if (tVuE.XVuG.cVuv(Y, 1E-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(Y, 1E-05))
 			{
 				return Math.Abs(X);
 			}

@@ -10,6 +10,7 @@ using Quaratia.Messaging;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
+using AxColor = global::XrKJ.WrKo;
 
 
 namespace Quaratia.GettingStarted

@@ -9,6 +9,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.SpecGen;
 using Quaratia.GarbageCollection;
 using Quaratia.Platform;
+using StringUtil = global::MelsaVan.StringExtensions;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.HtmlProto
 {
@@ -73,12 +75,12 @@ namespace Quaratia.HtmlProto
             StringTable.Get(268814), StringTable.Get(268886), StringTable.Get(268970)
         };
 
-        private readonly HandlerList _generationStartingHandlers;
-        private readonly HandlerList _generationStartedHandlers;
-        private readonly HandlerList _pagesGeneratedHandlers;
-        private readonly HandlerList _pageGeneratingHandlers;
-        private readonly HandlerList _resourcesPreparedHandlers;
-        private readonly HandlerList _generationCompletingHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _generationStartingHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _generationStartedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _pagesGeneratedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _pageGeneratingHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _resourcesPreparedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _generationCompletingHandlers;
         private List<GenerationError> _errors;
         private readonly StringBuilder _optimizationLog;
 
@@ -111,12 +113,12 @@ namespace Quaratia.HtmlProto
         public PrototypeGenerator(PrototypeSettings settings)
         {
             _usedFileNames = new ItemSet<string>();
-            _generationStartingHandlers = new HandlerList();
-            _generationStartedHandlers = new HandlerList();
-            _pagesGeneratedHandlers = new HandlerList();
-            _pageGeneratingHandlers = new HandlerList();
-            _resourcesPreparedHandlers = new HandlerList();
-            _generationCompletingHandlers = new HandlerList();
+            _generationStartingHandlers = new global::pIyO.SimpleWeakEvent();
+            _generationStartedHandlers = new global::pIyO.SimpleWeakEvent();
+            _pagesGeneratedHandlers = new global::pIyO.SimpleWeakEvent();
+            _pageGeneratingHandlers = new global::pIyO.SimpleWeakEvent();
+            _resourcesPreparedHandlers = new global::pIyO.SimpleWeakEvent();
+            _generationCompletingHandlers = new global::pIyO.SimpleWeakEvent();
             _optimizationLog = new StringBuilder();
             _settings = settings;
         }

@@ -732,7 +732,7 @@ namespace Quaratia.Import
         {
             if (a == null)
             {
-                if (!tVuE.XVuG.NVua(b))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(b))
                 {
                     var attributes = new OMAM.jMAA();
                     attributes.IMAT = new Dictionary<string, string> {["y"] = EVXj.StringExtensions.ToInvariantString(b)};
@@ -748,7 +748,7 @@ namespace Quaratia.Import
                 return;
             }
 
-            if (tVuE.XVuG.NVua(b)) return;
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(b)) return;
             a.wMAq("y", EVXj.StringExtensions.ToInvariantString(b));
         }
 
@@ -888,7 +888,7 @@ namespace Quaratia.Import
             }
 
             var noFillPaint = fill == null;
-            var noFillOpacity = tVuE.XVuG.NVua(fillOpacity);
+            var noFillOpacity = global::Utilities.Numerics.NumericExtensions.IsNaN(fillOpacity);
             b = noFillOpacity ? 0d : fillOpacity;
 
             if (noFillPaint && noFillOpacity) return null;
@@ -896,7 +896,7 @@ namespace Quaratia.Import
 
             // The overall opacity is applied only when it is a number. The yVun test against 1e-05
             // decides whether it is skipped.
-            if (!tVuE.XVuG.NVua(opacity) && !tVuE.XVuG.yVun(opacity, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsNaN(opacity) && !global::Utilities.Numerics.NumericExtensions.IsOne(opacity, 1e-05))
                 fill.EFco(opacity);
 
             // A solid fill is rebuilt from its colour. This keeps callers from sharing one solid
@@ -921,7 +921,7 @@ namespace Quaratia.Import
 
             if (stroke == null)
             {
-                if (tVuE.XVuG.cVuv(opacity, 1e-05)) return null;
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(opacity, 1e-05)) return null;
                 stroke = new gMMd.fMMt(KABK.fABu.Black);
             }
 
@@ -1406,8 +1406,8 @@ namespace Quaratia.Import
                     var rotation = ParseLength(data[index + 2]);
                     // The large-arc and sweep flags count as true for any value not near zero, so
                     // "1", "2" and "1.0" all set the flag.
-                    var largeArc = !tVuE.XVuG.cVuv(ParseLength(data[index + 3]), 1e-05);
-                    var sweep = !tVuE.XVuG.cVuv(ParseLength(data[index + 4]), 1e-05);
+                    var largeArc = !global::Utilities.Numerics.NumericExtensions.IsZero(ParseLength(data[index + 3]), 1e-05);
+                    var sweep = !global::Utilities.Numerics.NumericExtensions.IsZero(ParseLength(data[index + 4]), 1e-05);
                     // Skips the radii, rotation and two flags. The remaining two arguments are the
                     // end point, read absolutely or relatively according to the command's case.
                     index += 5;
@@ -1641,8 +1641,8 @@ namespace Quaratia.Import
         /// </summary>
         private static bool IsEmptyLength(double a)
         {
-            if (tVuE.XVuG.NVua(a)) return true;
-            if (tVuE.XVuG.cVuv(a, 1e-05)) return true;
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(a)) return true;
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(a, 1e-05)) return true;
             return a < 0d;
         }
 
@@ -1651,8 +1651,8 @@ namespace Quaratia.Import
         /// </summary>
         public static global::Quaratia.Geometry.Vector2D CreatePoint(double a, double b)
         {
-            if (tVuE.XVuG.NVua(a)) a = 0d;
-            if (tVuE.XVuG.NVua(b)) b = 0d;
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(a)) a = 0d;
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(b)) b = 0d;
             return new global::Quaratia.Geometry.Vector2D(a, b);
         }
 

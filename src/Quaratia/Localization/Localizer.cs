@@ -234,6 +234,28 @@ namespace Quaratia.Localization {
 		{
 			return Translate(text);
 		}
+		/// <summary>The same lookup, for callers that reach it through an instance.</summary>
+		public static readonly Lookup Instance = new Lookup();
+		public static readonly Lookup Current = Instance;
+		public sealed class Lookup
+		{
+			public string Translate(object text)
+			{
+				return Localizer.Translate(text);
+			}
+			public string Localize(object text)
+			{
+				return Localizer.Translate(text);
+			}
+			public string GetText(object text)
+			{
+				return Localizer.Translate(text);
+			}
+			public string Format(object text, params object[] args)
+			{
+				return Localizer.TranslateFormat(text, args);
+			}
+		}
 		public static string Translate(object text)
 		{
 			// A null text throws ArgumentNullException from the dictionary lookup.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform.Interop;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Platform
 {

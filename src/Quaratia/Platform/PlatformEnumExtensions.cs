@@ -250,12 +250,12 @@ namespace Quaratia.Platform {
         
         public static double ArrowInset(this Quaratia.Platform.ArrowStyle style, double lineWidth, double maximum = 1000) {
             if ((style == Quaratia.Platform.ArrowStyle.ReverseCrow)) {
-                return tVuE.XVuG.UVKU(tVuE.XVuG.lVKg((lineWidth - 2), 0, maximum), 2);
+                return global::Utilities.Numerics.NumericExtensions.RoundUpToMultiple(global::Utilities.Numerics.NumericExtensions.Clamp((lineWidth - 2), 0, maximum), 2);
             }
             // The unsigned cast folds a two-sided range test into one comparison. Values below 3
             // wrap to huge unsigned numbers, so only raw values 3, 4 and 5 pass.
             if (((uint)(((int)(style)) - 3)) <= 2u) {
-                return tVuE.XVuG.UVKU(tVuE.XVuG.lVKg(lineWidth, 0, maximum), 2);
+                return global::Utilities.Numerics.NumericExtensions.RoundUpToMultiple(global::Utilities.Numerics.NumericExtensions.Clamp(lineWidth, 0, maximum), 2);
             }
             return 0;
         }
@@ -652,7 +652,7 @@ namespace Quaratia.Platform {
             // The angle is the difference in list positions times 90. For example, Up (index 1)
             // measured from Left (index 0) gives 90, and Left from Down gives (0 - 3) * 90 = -270
             // before vVKc is applied.
-            return tVuE.XVuG.vVKc(((DirectionOrder.IndexOf(direction) 
+            return global::Utilities.Numerics.NumericExtensions.NormalizeAngle(((DirectionOrder.IndexOf(direction) 
                             - DirectionOrder.IndexOf(reference)) 
                             * 90));
         }
@@ -1184,7 +1184,7 @@ namespace Quaratia.Platform {
         public static Quaratia.Platform.MovementFreedom Rotated(this Quaratia.Platform.MovementFreedom movementFreedom, double angle) {
             // Both ranges are passed the same trailing true argument. An angle in either range
             // swaps Horizontal and Vertical, and any other angle leaves the value as it was.
-            var isAngleHorizontal = tVuE.XVuG.WVKx(angle, 45, 135, true); var isAngleVertical = tVuE.XVuG.WVKx(angle, 225, 315, true);
+            var isAngleHorizontal = global::Utilities.Numerics.NumericExtensions.IsBetween(angle, 45, 135, true); var isAngleVertical = global::Utilities.Numerics.NumericExtensions.IsBetween(angle, 225, 315, true);
             switch (movementFreedom) {
                 case Quaratia.Platform.MovementFreedom.Horizontal:
                     if ((isAngleVertical || isAngleHorizontal)) {
@@ -1452,7 +1452,7 @@ namespace Quaratia.Platform {
         }
         
         public static Quaratia.Platform.Position Rotate(this Quaratia.Platform.Position position, double degrees) {
-            degrees = tVuE.XVuG.vVKc(degrees);
+            degrees = global::Utilities.Numerics.NumericExtensions.NormalizeAngle(degrees);
             // Adding 22.5 before the integer division rounds to the nearest 45-degree step. For
             // example, 100 degrees gives (int)122.5 / 45 = 2 steps, which turns TopLeft into
             // TopRight.

@@ -102,7 +102,7 @@ namespace Quaratia.Platform
         /// </summary>
         private sealed class EditAction
         {
-            public acV.LcP edit;
+            public global::MelsaVanLib.Edits.CommandEditBase edit;
 
             internal void Perform()
             {

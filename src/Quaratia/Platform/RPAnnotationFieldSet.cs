@@ -14,8 +14,8 @@ namespace Quaratia.Platform
 		private string _category;
 		private System.Guid _ownerId;
 		private AnnotationFieldFilter _staticFields;
-		private EventHandlerCollection _propertyChanged;
-		private EventHandlerCollection _ownerIdChanged;
+		private global::pIyO.SimpleWeakEvent _propertyChanged;
+		private global::pIyO.SimpleWeakEvent _ownerIdChanged;
 
 		public static RPLocalizedString DefaultValue
 		{
@@ -95,7 +95,7 @@ namespace Quaratia.Platform
 				if (_ownerId != value)
 				{
 					_ownerId = value;
-					EventHandlerCollection ownerIdChanged = _ownerIdChanged;
+					global::pIyO.SimpleWeakEvent ownerIdChanged = _ownerIdChanged;
 					if (ownerIdChanged != null)
 					{
 						ownerIdChanged.Raise(this, System.EventArgs.Empty);
@@ -219,9 +219,9 @@ namespace Quaratia.Platform
 			{
 				if (_propertyChanged == null)
 				{
-					_propertyChanged = new EventHandlerCollection();
+					_propertyChanged = new global::pIyO.SimpleWeakEvent();
 				}
-				// The second argument's meaning lies in EventHandlerCollection; both events
+				// The second argument's meaning lies in global::pIyO.SimpleWeakEvent; both events
 				// register handlers the same way.
 				_propertyChanged.Add(value, true);
 			}
@@ -240,7 +240,7 @@ namespace Quaratia.Platform
 			{
 				if (_ownerIdChanged == null)
 				{
-					_ownerIdChanged = new EventHandlerCollection();
+					_ownerIdChanged = new global::pIyO.SimpleWeakEvent();
 				}
 				_ownerIdChanged.Add(value, true);
 			}
@@ -275,7 +275,7 @@ namespace Quaratia.Platform
 			}
 			// Raised after every call, even when the value is unchanged or a missing field is
 			// cleared.
-			EventHandlerCollection propertyChanged = _propertyChanged;
+			global::pIyO.SimpleWeakEvent propertyChanged = _propertyChanged;
 			if (propertyChanged != null)
 			{
 				propertyChanged.Raise(this, System.EventArgs.Empty);

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Platform
 {

@@ -5,6 +5,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Quaratia.Constants;
 using Quaratia.Localization;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Platform
 {

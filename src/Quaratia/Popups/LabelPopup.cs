@@ -12,7 +12,7 @@ namespace Quaratia.Popups
     {
       VxDz.txDm.oWct5B();
 
-      var Content = new d01.H05();
+      var Content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       Content.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
       Content.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
       Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
@@ -27,7 +27,7 @@ namespace Quaratia.Popups
       var ButtonContainer = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
       ButtonContainer.Content = Button;
 
-      var Stack = new d01.H05();
+      var Stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       Stack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
       Stack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
       Stack.ks7M(new GnV.JnP[] { ButtonContainer });

@@ -143,11 +143,11 @@ namespace Quaratia.RP
 			RectD rect = Host.Rect;
 			SizeD size = rect.Size.Ceiling();
 			// A zero width or height (within 1e-05) allocates nothing, so IsEmpty stays true.
-			if (tVuE.XVuG.bVuf(size.Width, 0d, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsNear(size.Width, 0d, 1e-05))
 			{
 				return;
 			}
-			if (tVuE.XVuG.bVuf(size.Height, 0d, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsNear(size.Height, 0d, 1e-05))
 			{
 				return;
 			}

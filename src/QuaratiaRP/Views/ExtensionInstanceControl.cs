@@ -36,8 +36,8 @@ namespace QuaratiaRP.Views {
         private ValidatedTextBox nameTextBox;
         private ReadValueActions readValueActions;
         private AxButton deleteButton;
-        private readonly HandlerList<ValueChangedEventArgs<string>> nameChanged;
-        private readonly HandlerList deleted;
+        private readonly global::lIy9.WeakEvent<ValueChangedEventArgs<string>> nameChanged;
+        private readonly global::pIyO.SimpleWeakEvent deleted;
 
         public EditorContext Context {
             get { return readValueActions.GetContext(); }
@@ -77,8 +77,8 @@ namespace QuaratiaRP.Views {
         /// properties forward to readValueActions, which BuildLayout creates.
         /// </summary>
         public ExtensionInstanceControl(ExtensionClient client, EditorContext context, AxVariable variable = null) {
-            nameChanged = new HandlerList<ValueChangedEventArgs<string>>();
-            deleted = new HandlerList();
+            nameChanged = new global::lIy9.WeakEvent<ValueChangedEventArgs<string>>();
+            deleted = new global::pIyO.SimpleWeakEvent();
             SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             // Columns: the name fills the rest, the label is 30 wide, the picker is weighted 2,
             // and the delete button is 36 wide.

@@ -24,6 +24,7 @@ using QuaratiaRP.Client;
 using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
 using V0H;
+using Quaratia.Localization;
 
 namespace QuaratiaRP.Views {
     /// <summary>
@@ -34,9 +35,9 @@ namespace QuaratiaRP.Views {
         private ItemListView<ExtensionInstanceControl> variableList;
         private readonly EditorContext editorContext;
         private readonly ExtensionClient client;
-        private readonly HandlerList<ClientVariableChangedArgs> variableNameChanged;
-        private readonly HandlerList variableAdded;
-        private readonly HandlerList variableRemoved;
+        private readonly global::lIy9.WeakEvent<ClientVariableChangedArgs> variableNameChanged;
+        private readonly global::pIyO.SimpleWeakEvent variableAdded;
+        private readonly global::pIyO.SimpleWeakEvent variableRemoved;
 
         public ExtensionClient Client {
             get { return client; }
@@ -81,9 +82,9 @@ namespace QuaratiaRP.Views {
         /// as soon as rows exist.
         /// </summary>
         public ExtensionsEditorView(ExtensionClient client, ExtensionHostData hostData, LibraryData libraryData, LocalState localState) {
-            variableNameChanged = new HandlerList<ClientVariableChangedArgs>();
-            variableAdded = new HandlerList();
-            variableRemoved = new HandlerList();
+            variableNameChanged = new global::lIy9.WeakEvent<ClientVariableChangedArgs>();
+            variableAdded = new global::pIyO.SimpleWeakEvent();
+            variableRemoved = new global::pIyO.SimpleWeakEvent();
             this.client = client;
             // One EditorContext is built here and given to every row, so library data, local state
             // and host data are set up once and shared.

@@ -1,7 +1,7 @@
 using System;
 using Quaratia.Platform;
 using EditorPanel = H4h.k4c;
-using GridLayout = d01.H05;
+using GridLayout = global::MelsaVan.Models.Grid.GridTrackSizeList;
 using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using PanelSize = global::Quaratia.SizeD;

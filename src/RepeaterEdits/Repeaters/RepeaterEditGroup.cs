@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using acV;
+using global::MelsaVanLib.Edits;
 using gcD;
 using ThC;
 using UJo;
@@ -18,15 +18,15 @@ namespace RepeaterEdits.Repeaters
         private bool isEditingProps;
         public bool IsEditingProps { get => isEditingProps; set => isEditingProps = value; }
 
-        public override IEnumerable<oJ2> GetObjectsToSelect(bool noChildren = false) => zgc.First<LcP>(C0Lr()).GetObjectsToSelect(noChildren);
-        public override IEnumerable<oJ2> YCYr() => zgc.First<LcP>(C0Lr()).YCYr();
+        public override IEnumerable<oJ2> GetObjectsToSelect(bool noChildren = false) => zgc.First<CommandEditBase>(C0Lr()).GetObjectsToSelect(noChildren);
+        public override IEnumerable<oJ2> YCYr() => zgc.First<CommandEditBase>(C0Lr()).YCYr();
 
-        public void Add(LcP edit)
+        public void Add(CommandEditBase edit)
         {
             base.Add(edit);
         }
 
-        public void Add(LcP[] edits)
+        public void Add(CommandEditBase[] edits)
         {
             base.Add(edits);
         }
@@ -61,6 +61,6 @@ namespace RepeaterEdits.Repeaters
             box.KTLu();
         }
 
-        public BJY Data => (zgc.First<LcP>(C0Lr()) as ghT).Data;
+        public BJY Data => (zgc.First<CommandEditBase>(C0Lr()) as ghT).Data;
     }
 }

@@ -5,7 +5,7 @@ using RepeaterEdits.Repeaters;
 using ThC;
 using UJo;
 using Wgh;
-using YUv;
+using Shared.Numerics;
 
 namespace RepeaterEdits.Rows
 {
@@ -40,12 +40,12 @@ namespace RepeaterEdits.Rows
             // pasted rows give AddedRowCount 2; never negative.
             int availableRows = data.lTjr() - RowIndex;
             rowCount = dataToPaste.Length;
-            AddedRowCount = eU2.wTBZ(0, rowCount - availableRows);
+            AddedRowCount = NumberExtensions.Max(0, rowCount - availableRows);
 
             int availableColumns = data.Columns.Count - ColumnIndex;
             // The width of the first row is taken as the width of every pasted row.
             columnCount = dataToPaste[0].Length;
-            AddedColumnCount = eU2.wTBZ(0, columnCount - availableColumns);
+            AddedColumnCount = NumberExtensions.Max(0, columnCount - availableColumns);
 
             int columnsToCut = 0;
             // When the table may not grow, the overflow becomes the count of columns trimmed from
@@ -66,7 +66,7 @@ namespace RepeaterEdits.Rows
                 var currentColumns = new List<string>(data.ITLI());
                 // Names of the columns being overwritten are dropped so pasted titles may reuse
                 // them.
-                currentColumns.RemoveRange(columnIndex, eU2.WTBb(dataToPaste[0].Length, currentColumns.Count - columnIndex));
+                currentColumns.RemoveRange(columnIndex, NumberExtensions.Min(dataToPaste[0].Length, currentColumns.Count - columnIndex));
 
                 var allColumns = new List<string>(data.ITLI());
                 // Names for columns the paste will append beyond the current column count.
@@ -183,7 +183,7 @@ namespace RepeaterEdits.Rows
         /// <summary>
         /// Clamped to the table size, so a paste past the end reports the last existing row.
         /// </summary>
-        public int LastRowIndex => eU2.WTBb(Data.lTjr(), RowIndex + RowCount) - 1;
-        public int LastColumnIndex => eU2.WTBb(Data.dTj8(), ColumnIndex + ColumnCount) - 1;
+        public int LastRowIndex => NumberExtensions.Min(Data.lTjr(), RowIndex + RowCount) - 1;
+        public int LastColumnIndex => NumberExtensions.Min(Data.dTj8(), ColumnIndex + ColumnCount) - 1;
     }
 }

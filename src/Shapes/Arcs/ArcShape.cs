@@ -10,8 +10,8 @@ namespace Shapes.Arcs {
 
         protected bool IsEqual(ArcShape other) {
             return other != null
-                && YUv.eU2.MTBB(other.StartAngle, StartAngle, 1E-05)
-                && YUv.eU2.MTBB(other.EndAngle, EndAngle, 1E-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(other.StartAngle, StartAngle, 1E-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(other.EndAngle, EndAngle, 1E-05)
                 && kWBO(other);
         }
 
@@ -81,16 +81,16 @@ namespace Shapes.Arcs {
         /// angle comes from the arccosine of X in one quadrant and is then placed by the side.
         /// </summary>
         public static double PointToAngle(global::Geometry.Vector2D point) {
-            if (YUv.eU2.lTBJ(point.X, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsZero(point.X, 1E-05)) {
                 return 180d;
             }
-            if (YUv.eU2.xTBu(point.X, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsOne(point.X, 1E-05)) {
                 return 0d;
             }
-            if (YUv.eU2.lTBJ(point.Y, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsZero(point.Y, 1E-05)) {
                 return 270d;
             }
-            if (YUv.eU2.xTBu(point.Y, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsOne(point.Y, 1E-05)) {
                 return 90d;
             }
             bool left = point.X < 0.5;

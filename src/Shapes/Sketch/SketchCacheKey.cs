@@ -29,11 +29,11 @@ namespace Shapes.Sketch {
             }
             return other.ShapeName == ShapeName
                 && other.Size == Size
-                && YUv.eU2.MTBB(other.BorderWidth, BorderWidth, 1E-05)
-                && YUv.eU2.MTBB(other.CornerRadius, CornerRadius, 1E-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(other.BorderWidth, BorderWidth, 1E-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(other.CornerRadius, CornerRadius, 1E-05)
                 && other.CornerVisibility == CornerVisibility
                 && other.BorderVisibility == BorderVisibility
-                && YUv.eU2.MTBB(other.SketchFactor, SketchFactor, 1E-05)
+                && global::Shared.Numerics.NumberExtensions.IsNear(other.SketchFactor, SketchFactor, 1E-05)
                 && other.Filled == Filled;
         }
 

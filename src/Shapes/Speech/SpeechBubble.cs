@@ -28,7 +28,7 @@ namespace Shapes.Speech {
             // Both anchors sit where the body ends above the notch; with height 100 and notch 20
             // this is 0.8.
             double anchorY = 1d - notchHeight / bounds.Height;
-            radius = ClampCornerRadius(bounds.GetRect(), cornerRadius, notchHeight, 0d);
+            radius = ClampCornerRadius(bounds.RCh7(), cornerRadius, notchHeight, 0d);
             double radiusFraction = radius / bounds.Width;
             // The notch starts at least past the corner radius, otherwise at 50 units or 20% of
             // the width, whichever is smaller.
@@ -64,13 +64,13 @@ namespace Shapes.Speech {
             global::Geometry.Vector2D anchor = JWBG[firstAnchor
                 ? Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1
                 : Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2];
-            if (YUv.eU2.MTBB(anchor.Y, Bounds.Bottom, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsNear(anchor.Y, Bounds.Bottom, 1E-05)) {
                 return Quaratia.Platform.Direction.Down;
             }
-            if (YUv.eU2.MTBB(anchor.Y, Bounds.Top, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsNear(anchor.Y, Bounds.Top, 1E-05)) {
                 return Quaratia.Platform.Direction.Up;
             }
-            if (YUv.eU2.MTBB(anchor.X, Bounds.Left, 1E-05)) {
+            if (global::Shared.Numerics.NumberExtensions.IsNear(anchor.X, Bounds.Left, 1E-05)) {
                 return Quaratia.Platform.Direction.Left;
             }
             return Quaratia.Platform.Direction.Right;

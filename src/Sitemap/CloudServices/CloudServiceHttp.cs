@@ -279,7 +279,7 @@ namespace Sitemap.CloudServices {
 					if (fileStore == null) {
 						foreach (KeyValuePair<string, string> file in files) {
 							using (FileStream fileStream = new FileStream(file.Value, FileMode.Open, FileAccess.Read)) {
-								byte[] bytes = lIcW.StreamExtensions.kIcZ(fileStream);
+								byte[] bytes = lIcW.StreamExtensions.ToByteArray(fileStream);
 								form.Add(new ByteArrayContent(bytes, 0, bytes.Length), file.Key, file.Value);
 							}
 						}
@@ -287,7 +287,7 @@ namespace Sitemap.CloudServices {
 					else {
 						foreach (KeyValuePair<string, string> file in files) {
 							using (Stream stream = fileStore.EIxe(file.Value)) {
-								byte[] bytes = lIcW.StreamExtensions.kIcZ(stream);
+								byte[] bytes = lIcW.StreamExtensions.ToByteArray(stream);
 								form.Add(new ByteArrayContent(bytes, 0, bytes.Length), file.Key, file.Value);
 							}
 						}

@@ -10,7 +10,7 @@ namespace Studio.PropGrid
 	using Documents;
 	using Focusing;
 	using Interactions;
-	using Localization;
+	using Quaratia.Localization;
 	using Model;
 	using PropGrids;
 	using PropGridHost;
@@ -21,6 +21,7 @@ namespace Studio.PropGrid
 	using Styling;
 	using Ui;
 	using V0H;
+	using SizeD = global::Quaratia.SizeD;
 
 	/// <summary>
 	/// A header for parties of widget props that belong to an ixstate

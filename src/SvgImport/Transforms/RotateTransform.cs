@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using lLQ0;
-using tVuE;
+using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace SvgImport.Transforms
@@ -15,7 +15,7 @@ namespace SvgImport.Transforms
 		{
 			// The angle is kept as given for Describe and Clone; only sin and cos use the
 			// converted value.
-			double radians = XVuG.wVuw(angle);
+			double radians = NumericExtensions.ToRadians(angle);
 			Angle = angle;
 			double sin = Math.Sin(radians);
 			double cos = Math.Cos(radians);

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using kVK3 = global::Geometry.Matrix;
 using lLQ0;
-using tVuE;
+using Utilities.Numerics;
 
 namespace SvgImport.Transforms
 {
@@ -21,7 +21,7 @@ namespace SvgImport.Transforms
 			isSkewX = skewX;
 			Matrix = kVK3.BVK6();
 			// At 45 degrees the tangent is 1, so skewing along x shifts each point by its y value.
-			double tangent = Math.Tan(XVuG.wVuw(this.angle));
+			double tangent = Math.Tan(NumericExtensions.ToRadians(this.angle));
 			if (skewX)
 			{
 				// SkewX changes the entry that adds y to x; SkewY changes the one that adds x to

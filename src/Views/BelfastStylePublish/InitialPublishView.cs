@@ -2,6 +2,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Views.BelfastStylePublish
 {

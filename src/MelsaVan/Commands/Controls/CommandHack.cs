@@ -123,6 +123,22 @@ namespace MelsaVan.Commands
             get { return alts; }
         }
 
+        /// <summary>
+        /// Build C's name for the Alts list, to which the subclasses add their extra shortcuts.
+        /// </summary>
+        public Jr9.brh<MelsaVan.Commands.Shortcuts.CommandShortcut> rW9u()
+        {
+            return Alts;
+        }
+
+        /// <summary>
+        /// Build C's name for the AltShortcut setter (the second shortcut).
+        /// </summary>
+        protected void mW9B(MelsaVan.Commands.Shortcuts.CommandShortcut a)
+        {
+            AltShortcut = a;
+        }
+
         public System.Collections.Generic.IEnumerable<MelsaVan.Commands.Shortcuts.CommandShortcut> AllShortcuts
         {
             get
@@ -210,6 +226,31 @@ namespace MelsaVan.Commands
             }
             // As with the Value setter, ActionPerformed fires whether or not anything was copied.
             Fire();
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="CopyFrom{T}"/>; subclasses override this one.
+        /// </summary>
+        public virtual void iClH<T>(yxda.Cxdq<T> a, bool b = true)
+        {
+            CopyFrom<T>(a, b);
+        }
+
+        /// <summary>
+        /// Build C's name for the stored value field, written by subclasses without raising events.
+        /// </summary>
+        protected object rW99
+        {
+            get { return this.value; }
+            set { this.value = value; }
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="OnValueChanged"/>.
+        /// </summary>
+        protected void iW90(System.EventArgs a)
+        {
+            OnValueChanged(a);
         }
 
         public bool IsReadOnly

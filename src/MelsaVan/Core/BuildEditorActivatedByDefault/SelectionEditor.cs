@@ -12,6 +12,7 @@ using Redo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AxColor = global::XrKJ.WrKo;
 
 namespace MelsaVan.Core.BuildEditorActivatedByDefault
 {

@@ -8,6 +8,7 @@ using Quaratia.Constants;
 using MelsaVan.Resources;
 using MelsaVan.Utilities;
 using MelsaVan.Implementation.Styles.Resources.Fills;
+using AxColor = global::XrKJ.WrKo;
 
 
 namespace MelsaVan.Implementation.Styles

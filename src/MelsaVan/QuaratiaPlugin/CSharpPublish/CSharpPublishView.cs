@@ -9,6 +9,7 @@ using Quaratia.Interfaces;
 using Quaratia.Io;
 using Quaratia.Platform;
 using Quaratia.Model;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace MelsaVan.QuaratiaPlugin.CSharpPublish
 {
@@ -26,7 +27,7 @@ namespace MelsaVan.QuaratiaPlugin.CSharpPublish
         private TextBox _txtAlternate;
         private Button _btnAlternateBrowse;
         private ScrollableGroupLayout _sglOutput;
-        private readonly EventHandlerCollection _eventHandlerList = new EventHandlerCollection();
+        private readonly global::pIyO.SimpleWeakEvent _eventHandlerList = new global::pIyO.SimpleWeakEvent();
         /// <summary>
         /// Holds the folder row and the default-location link, so IsRemoteOutput can hide or show
         /// them together. The label above them stays visible.

@@ -9,6 +9,7 @@ using Quaratia.Rp2;
 using Quaratia.Rp2.Forms;
 using Quaratia.Rp2.Plugins;
 using MelsaVan.Properties;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace MelsaVan.UI.Commands
 {

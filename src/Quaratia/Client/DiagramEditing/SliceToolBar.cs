@@ -9,6 +9,7 @@ using Quaratia.Rendering;
 using Quaratia.Serialization;
 using WinApis;
 using Quaratia.International;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Client.DiagramEditing
 {

@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Client.Extensions
 {

@@ -7,6 +7,7 @@ namespace Quaratia.Client.Handlers
     using Quaratia.Theme;
     using Platform;
     using Quaratia.Localization;
+    using AxRect = global::Geometry.Rect;
 
     /// <summary>
     /// Toolbar across the top of the scroll view. Slice buttons and crop buttons are never shown

@@ -6,7 +6,7 @@ namespace Quaratia.Client.Import
 	/// Wizard step for choosing which page note fields to import, with a select-all box kept in
 	/// line with one list.
 	/// </summary>
-	public class PageAnnotationFieldsStep : d01.H05, eCh.SCc
+	public class PageAnnotationFieldsStep : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
 		private Htz.utm optionCheckBox,selectAllCheckBox;
 		private uQ8.YQa fieldsList;
@@ -58,7 +58,7 @@ namespace Quaratia.Client.Import
 			
 			fieldsList.rfP(new EventHandler(fieldsList_Changed));
 			
-			d01.H05 fieldsPanel = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList fieldsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			fieldsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
 			fieldsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
 			fieldsPanel.cshi(10d);
@@ -131,7 +131,7 @@ namespace Quaratia.Client.Import
 	/// Wizard step for choosing styles from two lists side by side; it has no extra option, so
 	/// applying it saves nothing.
 	/// </summary>
-	public class ImportStylesStep : d01.H05, eCh.SCc
+	public class ImportStylesStep : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
 		private uQ8.YQa rightStylesList,leftStylesList;
 		private Htz.utm selectAllCheckBox;
@@ -172,7 +172,7 @@ namespace Quaratia.Client.Import
 			selectAllCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(95128));
 			selectAllCheckBox.Av6m(new EventHandler(selectAllCheckBox_Changed));
 			
-			d01.H05 listsPanel = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList listsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			listsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
 			// Two columns so each label sits above its own list: labels fill the first row and
 			// lists the second.
@@ -246,7 +246,7 @@ namespace Quaratia.Client.Import
 	/// Wizard step for choosing widget note fields, with a second list of extra fields sharing one
 	/// select-all box.
 	/// </summary>
-	public class WidgetAnnotationFieldsStep : d01.H05, eCh.SCc
+	public class WidgetAnnotationFieldsStep : global::MelsaVan.Models.Grid.GridTrackSizeList, eCh.SCc
 	{
 		private Htz.utm optionCheckBox,selectAllCheckBox;
 		private uQ8.YQa fieldsList,extraFieldsList;
@@ -304,7 +304,7 @@ namespace Quaratia.Client.Import
 			fieldsList.rfP(new EventHandler(fieldsList_Changed));
 			extraFieldsList.rfP(new EventHandler(extraFieldsList_Changed));
 			
-			d01.H05 listsPanel = new d01.H05();
+			global::MelsaVan.Models.Grid.GridTrackSizeList listsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			listsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
 			listsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.usto});
 			listsPanel.cshi(15d);

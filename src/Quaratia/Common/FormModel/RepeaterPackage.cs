@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.DocumentModel.ErrorManagement;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Common.FormModel
 {

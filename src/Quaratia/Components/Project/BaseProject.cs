@@ -15,20 +15,20 @@ namespace Quaratia.Components.Project
 	/// </summary>
 	public abstract class BaseProject : BaseTreeContainer
 	{
-		public event EventHandler<KeyChangedArgs> NodeKeyChanged {add { if(_NodeKeyChanged == null) _NodeKeyChanged = new EventHandlerCollection<KeyChangedArgs>(); _NodeKeyChanged.Add(value, true); } remove { if(_NodeKeyChanged != null) _NodeKeyChanged.Remove(value); }}
-		EventHandlerCollection<KeyChangedArgs> _NodeKeyChanged;
+		public event EventHandler<KeyChangedArgs> NodeKeyChanged {add { if(_NodeKeyChanged == null) _NodeKeyChanged = new global::lIy9.WeakEvent<KeyChangedArgs>(); _NodeKeyChanged.Add(value, true); } remove { if(_NodeKeyChanged != null) _NodeKeyChanged.Remove(value); }}
+		global::lIy9.WeakEvent<KeyChangedArgs> _NodeKeyChanged;
 
-		public event EventHandler<KeyChangedArgs> RemoveRef {add { if(_RemoveRef == null) _RemoveRef = new EventHandlerCollection<KeyChangedArgs>(); _RemoveRef.Add(value, true); } remove { if(_RemoveRef != null) _RemoveRef.Remove(value); }}
-		EventHandlerCollection<KeyChangedArgs> _RemoveRef;
+		public event EventHandler<KeyChangedArgs> RemoveRef {add { if(_RemoveRef == null) _RemoveRef = new global::lIy9.WeakEvent<KeyChangedArgs>(); _RemoveRef.Add(value, true); } remove { if(_RemoveRef != null) _RemoveRef.Remove(value); }}
+		global::lIy9.WeakEvent<KeyChangedArgs> _RemoveRef;
 
-		public event EventHandler<KeyChangedArgs> HeightChanged {add { if(_HeightChanged == null) _HeightChanged = new EventHandlerCollection<KeyChangedArgs>(); _HeightChanged.Add(value, true); } remove { if(_HeightChanged != null) _HeightChanged.Remove(value); }}
-		EventHandlerCollection<KeyChangedArgs> _HeightChanged;
+		public event EventHandler<KeyChangedArgs> HeightChanged {add { if(_HeightChanged == null) _HeightChanged = new global::lIy9.WeakEvent<KeyChangedArgs>(); _HeightChanged.Add(value, true); } remove { if(_HeightChanged != null) _HeightChanged.Remove(value); }}
+		global::lIy9.WeakEvent<KeyChangedArgs> _HeightChanged;
 
-		public event EventHandler RenamedNode {add { if(_RenamedNode == null) _RenamedNode = new EventHandlerCollection(); _RenamedNode.Add(value, true); } remove { if(_RenamedNode != null) _RenamedNode.Remove(value); }}
-		EventHandlerCollection _RenamedNode;
+		public event EventHandler RenamedNode {add { if(_RenamedNode == null) _RenamedNode = new global::pIyO.SimpleWeakEvent(); _RenamedNode.Add(value, true); } remove { if(_RenamedNode != null) _RenamedNode.Remove(value); }}
+		global::pIyO.SimpleWeakEvent _RenamedNode;
 
-		public event EventHandler ModifiedChanged {add { if(_ModifiedChanged == null) _ModifiedChanged = new EventHandlerCollection(); _ModifiedChanged.Add(value, true); } remove { if(_ModifiedChanged != null) _ModifiedChanged.Remove(value); }}
-		EventHandlerCollection _ModifiedChanged;
+		public event EventHandler ModifiedChanged {add { if(_ModifiedChanged == null) _ModifiedChanged = new global::pIyO.SimpleWeakEvent(); _ModifiedChanged.Add(value, true); } remove { if(_ModifiedChanged != null) _ModifiedChanged.Remove(value); }}
+		global::pIyO.SimpleWeakEvent _ModifiedChanged;
 
 		public abstract void SetNodeName(IElementReference node, string name);
 		public abstract string GetNodeName(IElementReference node);

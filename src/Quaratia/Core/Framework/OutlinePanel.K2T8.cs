@@ -16,7 +16,7 @@ namespace Quaratia.Core.Framework
             List<tQX.ElementBase> roots;
             this.GetRootNodes(selected, out roots);
             IEnumerable<List<tQX.ElementBase>> ranges = this.OrderRanges(roots);
-            List<acV.LcP> changes = new List<acV.LcP>();
+            List<global::MelsaVanLib.Edits.CommandEditBase> changes = new List<global::MelsaVanLib.Edits.CommandEditBase>();
             if (moveNodesDirection == MoveNodesDirection.Up)
             {
                 foreach (List<tQX.ElementBase> range in ranges)
@@ -26,7 +26,7 @@ namespace Quaratia.Core.Framework
                     // still moved.
                     if (first.GetIndex() > 0)
                     {
-                        acV.LcP change = this.GCRQ(range, first.GetParent(), first.GetIndex() - 1);
+                        global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, first.GetParent(), first.GetIndex() - 1);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -51,7 +51,7 @@ namespace Quaratia.Core.Framework
                         // is the last index plus two: the range is taken out after the slot it
                         // lands in. With a last index of 3, the target is 5, which leaves the
                         // range one place lower.
-                        acV.LcP change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).GetIndex() + 2);
+                        global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).GetIndex() + 2);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -67,7 +67,7 @@ namespace Quaratia.Core.Framework
                     if (this.BulidLastPageDep(first))
                     {
                         tQX.ElementBase newParent = first.hNb();
-                        acV.LcP change = this.GCRQ(range, newParent, newParent.GetChildCount());
+                        global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, newParent, newParent.GetChildCount());
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -76,7 +76,7 @@ namespace Quaratia.Core.Framework
                 }
                 // When more than one range was indented, the selection is narrowed to the first
                 // range only.
-                if (this.tC26() && Wgh.zgc.Count<acV.LcP>(changes) > 1)
+                if (this.tC26() && Wgh.zgc.Count<global::MelsaVanLib.Edits.CommandEditBase>(changes) > 1)
                 {
                     List<tQX.ElementBase> firstRange = Wgh.zgc.First<List<tQX.ElementBase>>(ranges);
                     selectedIds = Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(firstRange, new YgM.igb<tQX.ElementBase, Guid>(eb.cuu.cvg)));
@@ -94,7 +94,7 @@ namespace Quaratia.Core.Framework
                         tQX.ElementBase parent = first.GetParent();
                         // The range is placed just after its old parent, under that parent's
                         // parent, so it keeps its place in reading order.
-                        acV.LcP change = this.GCRQ(range, parent.GetParent(), parent.GetIndex() + 1);
+                        global::MelsaVanLib.Edits.CommandEditBase change = this.GCRQ(range, parent.GetParent(), parent.GetIndex() + 1);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -186,7 +186,7 @@ namespace Quaratia.Core.Framework
             }
         }
 
-        protected virtual void CommitMove(acV.LcP change)
+        protected virtual void CommitMove(global::MelsaVanLib.Edits.CommandEditBase change)
         {
         }
 

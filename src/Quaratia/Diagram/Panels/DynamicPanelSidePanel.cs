@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Core;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.LocalizationUtil;
 using Quaratia.Platform;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Diagram.Panels
 {

@@ -36,7 +36,7 @@ namespace Quaratia.DocumentModel.Diagrams
   /// </summary>
   public abstract class NestedDiagram : Diagram, INamedObject, IPackageContent
   {
-    private readonly HandlerList _nameChangedHandlers = new HandlerList();
+    private readonly global::pIyO.SimpleWeakEvent _nameChangedHandlers = new global::pIyO.SimpleWeakEvent();
     private string _name;
     /// <summary>
     /// Usages that arrive before a base diagram can take them; set to null once flushed, after

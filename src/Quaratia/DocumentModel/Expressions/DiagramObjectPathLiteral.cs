@@ -2,6 +2,7 @@ namespace Quaratia.DocumentModel.Expressions
 {
     using Windows.Services.Diagram.PathPolyline;
     using Windows.Services.Diagram.Stencils;
+    using Quaratia.Localization;
 
     /// <summary>
     /// Literal that refers to a diagram object; the referenced diagram may be null until set.

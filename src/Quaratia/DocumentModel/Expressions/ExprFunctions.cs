@@ -6,6 +6,8 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.Interactions;
 using Quaratia.Platform;
 using Quaratia.Platform.RP.WebDrawing;
+using Quaratia.Localization;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel.Expressions 
 {
@@ -120,31 +122,31 @@ namespace Quaratia.DocumentModel.Expressions
                         // resolveLiteral chooses between two wordings for And and for Or; the
                         // other comparisons have one wording each.
                         str += resolveLiteral
-                            ? Localization.Instance.Translate(StringTable.Instance.Get(365320))
-                            : Localization.Instance.Translate(StringTable.Instance.Get(92058));
+                            ? Localizer.Instance.Translate(StringTable.Instance.Get(365320))
+                            : Localizer.Instance.Translate(StringTable.Instance.Get(92058));
                         break;
                     case LogicalComparison.Or:
                         str += resolveLiteral
-                            ? Localization.Instance.Translate(StringTable.Instance.Get(365344))
-                            : Localization.Instance.Translate(StringTable.Instance.Get(365366));
+                            ? Localizer.Instance.Translate(StringTable.Instance.Get(365344))
+                            : Localizer.Instance.Translate(StringTable.Instance.Get(365366));
                         break;
                     case LogicalComparison.Equal:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365084));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365084));
                         break;
                     case LogicalComparison.NotEqual:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365104));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365104));
                         break;
                     case LogicalComparison.LessThan:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365140));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365140));
                         break;
                     case LogicalComparison.LessThanOrEqual:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365178));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365178));
                         break;
                     case LogicalComparison.GreaterThan:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365210));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365210));
                         break;
                     case LogicalComparison.GreaterThanOrEqual:
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365268));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365268));
                         break;
                 }
                 str += o.RightExpr.ToDisplayString(resolveLiteral, strWithQuote);
@@ -181,12 +183,12 @@ namespace Quaratia.DocumentModel.Expressions
                 if (functionName == StringTable.Instance.Get(88596))
                 {
                     str += op1.GetParent() is InteractionContainer
-                        ? Localization.Instance.Translate(StringTable.Instance.Get(89262))
-                        : Localization.Instance.Translate(StringTable.Instance.Get(365730));
+                        ? Localizer.Instance.Translate(StringTable.Instance.Get(89262))
+                        : Localizer.Instance.Translate(StringTable.Instance.Get(365730));
                 }
                 else if (functionName != null && FunctionCaptions.TryGetValue(functionName, out var caption))
                 {
-                    str += Localization.Instance.Translate(caption);
+                    str += Localizer.Instance.Translate(caption);
                 }
 
                 if (isTargetFunction)
@@ -203,8 +205,8 @@ namespace Quaratia.DocumentModel.Expressions
                     if (op1.ArgCount > 1)
                     {
                         str += op1.GetArg(0) != null
-                            ? Localization.Instance.Translate(StringTable.Instance.Get(366200))
-                            : Localization.Instance.Translate(StringTable.Instance.Get(366224));
+                            ? Localizer.Instance.Translate(StringTable.Instance.Get(366200))
+                            : Localizer.Instance.Translate(StringTable.Instance.Get(366224));
                         str += op1.FormatArgs(1, resolveLiteral, strWithQuote);
                     }
                 }
@@ -225,7 +227,7 @@ namespace Quaratia.DocumentModel.Expressions
                     {
                         if (num == items.Count - 1 && items.Count > 1)
                         {
-                            str += Localization.Instance.Translate(StringTable.Instance.Get(365366));
+                            str += Localizer.Instance.Translate(StringTable.Instance.Get(365366));
                         }
                         else if (num != 0)
                         {
@@ -273,12 +275,12 @@ namespace Quaratia.DocumentModel.Expressions
                     var exp = enumerator.Current;
                     if (resolveLiteral && !first)
                     {
-                        str += Localization.Instance.Translate(StringTable.Instance.Get(365320));
+                        str += Localizer.Instance.Translate(StringTable.Instance.Get(365320));
                     }
                     else if (!first)
                     {
                         // The joining text is passed through Translate twice.
-                        str += Localization.Instance.Translate(Localization.Instance.Translate(StringTable.Instance.Get(366246)));
+                        str += Localizer.Instance.Translate(Localizer.Instance.Translate(StringTable.Instance.Get(366246)));
                     }
 
                     // Sub-expressions always render with resolveLiteral false, whatever the caller
@@ -315,13 +317,13 @@ namespace Quaratia.DocumentModel.Expressions
                 {
                     variableLiteral.ResolveValue();
                 }
-                return TextUtil.Instance.IfEmpty(variableLiteral.LiteralTextValue, Localization.Instance.Translate(StringTable.Instance.Get(366264)));
+                return TextUtil.Instance.IfEmpty(variableLiteral.LiteralTextValue, Localizer.Instance.Translate(StringTable.Instance.Get(366264)));
             }
 
             if (a is StringLiteral || a is RichTextLiteral)
             {
                 string str = translate
-                    ? Localization.Instance.Translate(((LiteralExpr)a).LiteralTextValue)
+                    ? Localizer.Instance.Translate(((LiteralExpr)a).LiteralTextValue)
                     : ((LiteralExpr)a).LiteralTextValue;
                 // Shortened text keeps at most 30 characters under TextUtil's rules. Line breaks
                 // are removed after truncation, so the final text can be shorter still.
@@ -337,8 +339,8 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 // Casts LiteralValue to bool, so a BooleanLiteral with no value throws here.
                 return (bool)((LiteralExpr)a).LiteralValue
-                    ? Localization.Instance.Translate(StringTable.Instance.Get(1678))
-                    : Localization.Instance.Translate(StringTable.Instance.Get(61196));
+                    ? Localizer.Instance.Translate(StringTable.Instance.Get(1678))
+                    : Localizer.Instance.Translate(StringTable.Instance.Get(61196));
             }
             if (a is KeyPressLiteral)
             {
@@ -348,7 +350,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 return ((LiteralExpr)a).LiteralTextValue;
             }
-            return Localization.Instance.Translate(StringTable.Instance.Get(366264));
+            return Localizer.Instance.Translate(StringTable.Instance.Get(366264));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using Quaratia.DocumentModel.Expressions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quaratia.Localization;
 
 
 namespace Quaratia.DocumentModel.Interaction

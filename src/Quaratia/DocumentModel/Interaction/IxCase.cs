@@ -24,7 +24,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private IxMap _ixMap;
 
-        private readonly EventHandlerCollection _caseChangedHandlers = new EventHandlerCollection();
+        private readonly global::pIyO.SimpleWeakEvent _caseChangedHandlers = new global::pIyO.SimpleWeakEvent();
 
         public static List<uint> DefaultDisplayColors = new List<uint>()
         {

@@ -188,7 +188,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // Both angles are rounded to whole degrees away from zero before vVKc is applied, so
             // small fractional increments do not build up.
-            double newRotation = tVuE.XVuG.vVKc(tVuE.XVuG.CVuK(obj.Rotation + r, 0, MidpointRounding.AwayFromZero)), newTextRotation = tVuE.XVuG.vVKc(tVuE.XVuG.CVuK(obj.TextRotation + r, 0, MidpointRounding.AwayFromZero));
+            double newRotation = global::Utilities.Numerics.NumericExtensions.NormalizeAngle(global::Utilities.Numerics.NumericExtensions.Round(obj.Rotation + r, 0, MidpointRounding.AwayFromZero)), newTextRotation = global::Utilities.Numerics.NumericExtensions.NormalizeAngle(global::Utilities.Numerics.NumericExtensions.Round(obj.TextRotation + r, 0, MidpointRounding.AwayFromZero));
             obj.hI6p(newRotation, newTextRotation);
             if (broadcast)
                 e1c3(obj, path, IxEventType.OnRotate);

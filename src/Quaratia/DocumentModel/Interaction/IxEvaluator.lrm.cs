@@ -153,7 +153,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     // The exponent is how many integer digits exceed the requested precision,
                     // never below zero; it is appended after rounding so large values keep their
                     // magnitude.
-                    int exponent = tVuE.XVuG.HVu4(0, text.IndexOf('.') - precision);
+                    int exponent = global::Utilities.Numerics.NumericExtensions.Max(0, text.IndexOf('.') - precision);
                     int cut = precision + offset;
                     if (cut < text.Length)
                     {

@@ -10,6 +10,7 @@ using Quaratia.DocumentModel.Interaction.Path.Interfaces;
 using Quaratia.DocumentModel.Javascripts;
 using Quaratia.Platform;
 using Wintellect.PowerCollections;
+using Quaratia.Localization;
 
 #endregion
 

@@ -9,6 +9,7 @@ using Quaratia.DocumentModel.Variables;
 using Quaratia.Localization;
 using Quaratia.Resources;
 using Quaratia.Utilities;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel.Interaction
 {

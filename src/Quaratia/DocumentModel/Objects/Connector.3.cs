@@ -8,7 +8,7 @@ namespace Quaratia.DocumentModel.Objects
     using PointD = global::Quaratia.Geometry.Vector2D;
     using ShapeBounds = NA5v.GA5f;
     using BoundsRect = global::Geometry.Rect;
-    using MathHelper = tVuE.XVuG;
+    using MathHelper = global::Utilities.Numerics.NumericExtensions;
     using ConnectorHelper = global::Quaratia.Platform.PlatformEnumExtensions;
     using PointHelper = eAZd.PAZt;
     using SequenceHelper = eVaz.mVap;
@@ -67,7 +67,7 @@ namespace Quaratia.DocumentModel.Objects
                 double startY = start.Y;
                 // A difference within 1e-05 counts as already aligned, so the segment is not
                 // touched.
-                if (!MathHelper.bVuf(startY, firstSegment.FromPoint.Y, 1e-05))
+                if (!MathHelper.IsNear(startY, firstSegment.FromPoint.Y, 1e-05))
                 {
                     firstSegment.Xy7c(startY);
                     segment.FromPoint = new PointD(segment.FromPoint.X, startY);
@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Objects
             else if (ConnectorHelper.Vertical(firstSegment.Orientation))
             {
                 double startX = start.X;
-                if (!MathHelper.bVuf(startX, firstSegment.FromPoint.X, 1e-05))
+                if (!MathHelper.IsNear(startX, firstSegment.FromPoint.X, 1e-05))
                 {
                     firstSegment.jy7N(startX);
                     segment.FromPoint = new PointD(startX, segment.FromPoint.Y);
@@ -130,7 +130,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // The new Y may move at most 10 units from the segment's current Y, rounded to a
                 // whole number with ties rounded away from zero.
-                double newY = MathHelper.CVuK(from.Y, 0, MidpointRounding.AwayFromZero);
+                double newY = MathHelper.Round(from.Y, 0, MidpointRounding.AwayFromZero);
                 double minTop = newY - 10.0;
                 double maxTop = newY + 10.0;
                 if (this.StartObj != null)
@@ -158,10 +158,10 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // The endpoints are moved before the segment. The segment is shifted only when the
                 // clamped Y differs from its old Y by more than 1e-05.
-                newY = MathHelper.lVKg(newY, minTop, maxTop);
+                newY = MathHelper.Clamp(newY, minTop, maxTop);
                 this.MoveStartPoint(new PointD(start.X, newY), false);
                 this.MoveEndPoint(new PointD(end.X, newY), false);
-                if (!MathHelper.bVuf(newY, from.Y, 1e-05))
+                if (!MathHelper.IsNear(newY, from.Y, 1e-05))
                 {
                     firstSegment.Xy7c(newY);
                 }
@@ -172,7 +172,7 @@ namespace Quaratia.DocumentModel.Objects
                 firstSegment.jy7N(start.X);
                 return;
             }
-            double newX = MathHelper.CVuK(from.X, 0, MidpointRounding.AwayFromZero);
+            double newX = MathHelper.Round(from.X, 0, MidpointRounding.AwayFromZero);
             double minLeft = newX - 10.0;
             double maxLeft = newX + 10.0;
             // Same narrowing as the horizontal case, using the left and right edges of the
@@ -196,10 +196,10 @@ namespace Quaratia.DocumentModel.Objects
                 firstSegment.ToPoint = new PointD(end.X, firstSegment.ToPoint.Y);
                 return;
             }
-            newX = MathHelper.lVKg(newX, minLeft, maxLeft);
+            newX = MathHelper.Clamp(newX, minLeft, maxLeft);
             this.MoveStartPoint(new PointD(newX, start.Y), true);
             this.MoveEndPoint(new PointD(newX, end.Y), true);
-            if (!MathHelper.bVuf(newX, from.X, 1e-05))
+            if (!MathHelper.IsNear(newX, from.X, 1e-05))
             {
                 firstSegment.Xy7c(newX);
             }
@@ -310,7 +310,7 @@ namespace Quaratia.DocumentModel.Objects
                 return;
             }
             ShapeBounds sizingRect = ((eI6b.FI6j)a).SizingRect;
-            if (MathHelper.cVuv(sizingRect.Rotation, 1e-05))
+            if (MathHelper.IsZero(sizingRect.Rotation, 1e-05))
             {
                 return;
             }

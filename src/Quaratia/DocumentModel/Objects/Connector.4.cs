@@ -6,7 +6,7 @@ using PointF = global::Quaratia.Geometry.Vector2D;
 using RectangleF = NA5v.GA5f;
 using GeometryExtensions = global::Quaratia.Platform.PlatformEnumExtensions;
 using GeometryHelper = FA45.EA4P;
-using MathHelper = tVuE.XVuG;
+using MathHelper = global::Utilities.Numerics.NumericExtensions;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -196,8 +196,8 @@ namespace Quaratia.DocumentModel.Objects
 			{
 				var segment = GetSegment(0);
 				var midPoint = segment.FromPoint;
-				midPoint.X = MathHelper.CVuK((midPoint.X + segment.ToPoint.X) / 2, 0, MidpointRounding.AwayFromZero);
-				midPoint.Y = MathHelper.CVuK((midPoint.Y + segment.ToPoint.Y) / 2, 0, MidpointRounding.AwayFromZero);
+				midPoint.X = MathHelper.Round((midPoint.X + segment.ToPoint.X) / 2, 0, MidpointRounding.AwayFromZero);
+				midPoint.Y = MathHelper.Round((midPoint.Y + segment.ToPoint.Y) / 2, 0, MidpointRounding.AwayFromZero);
 				StartPivot = midPoint;
 				EndPivot = midPoint;
 				var orientation = GeometryExtensions.Y16j(segment.Orientation);

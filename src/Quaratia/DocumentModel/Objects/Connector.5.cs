@@ -238,7 +238,7 @@ namespace Quaratia.DocumentModel.Objects
                         if (StartPivot.XEquals(EndPivot) && SegmentCount <= 3)
                             EndPivot = new global::Quaratia.Geometry.Vector2D(EndPivot.X, StartPoint.Y);
                     }
-                    else if (tVuE.XVuG.bVuf(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
+                    else if (global::Utilities.Numerics.NumericExtensions.IsNear(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
                     {
                         EndPivot = new global::Quaratia.Geometry.Vector2D(StartPoint.X, EndPivot.Y);
                     }
@@ -261,7 +261,7 @@ namespace Quaratia.DocumentModel.Objects
                             StartPivot = pivot;
                         }
                     }
-                    else if (tVuE.XVuG.bVuf(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
+                    else if (global::Utilities.Numerics.NumericExtensions.IsNear(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
                     {
                         var pivot = StartPivot;
                         pivot.X = EndPoint.X;

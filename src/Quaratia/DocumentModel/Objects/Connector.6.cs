@@ -18,7 +18,7 @@ namespace Quaratia.DocumentModel.Objects
             // When the border width passes this test, lines are nudged by half a pixel so a
             // one-pixel stroke lands on a pixel instead of straddling two. For example, an x of 10
             // becomes 10.5.
-            if (tVuE.XVuG.zVuS(BorderWidth))
+            if (global::Utilities.Numerics.NumericExtensions.IsOdd(BorderWidth))
             {
                 offset = 0.5;
             }
@@ -66,7 +66,7 @@ namespace Quaratia.DocumentModel.Objects
                         {
                             // jumpStart equal to jumpEnd means no hop is pending; both start at 0,
                             // so this is the first hop on the segment.
-                            if (tVuE.XVuG.bVuf(jumpStart, jumpEnd, 1E-05))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, jumpEnd, 1E-05))
                             {
                                 // The first hop on a curved connector also rounds the corner into
                                 // this vertical run. The corner radius is capped at 5 and by the
@@ -85,14 +85,14 @@ namespace Quaratia.DocumentModel.Objects
                                     var available = entry - vertical.n1ua;
                                     var radius = Math.Min(5.0, Math.Min(dx, available));
                                     var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
-                                    if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
                                     // A radius at or near zero produces no arc, only the straight
                                     // pieces.
-                                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
                                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
                                     }
@@ -106,7 +106,7 @@ namespace Quaratia.DocumentModel.Objects
 
                                 // Draws straight up to where the hop begins, unless the hop starts
                                 // exactly at the current point.
-                                if (!tVuE.XVuG.bVuf(jumpStart, current.Y, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.Y, 1E-05))
                                 {
                                     segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
                                     current.Y = jumpStart;
@@ -146,7 +146,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 // Flushes the hop still pending when the intersections run out. Without this, the
                 // last bump on the segment would never be drawn.
-                if (!tVuE.XVuG.bVuf(jumpStart, jumpEnd, 1E-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, jumpEnd, 1E-05))
                 {
                     var height = jumpEnd - jumpStart;
                     var radius = height / 2.0;
@@ -172,12 +172,12 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = Math.Min(5.0, Math.Min(dx, available));
                     var cornerX = !toRight ? segment.ToPoint.X + radius : segment.ToPoint.X - radius;
                     var cornerY = current.Y + offset;
-                    if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                     {
                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
-                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY + radius), radius, !toRight));
                     }
@@ -191,7 +191,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (ConnType != ConnectorType.Curved)
                 {
                     var targetY = segment.ToPoint.Y;
-                    if (!tVuE.XVuG.bVuf(jumpStart, targetY, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, targetY, 1E-05))
                     {
                         // The last segment ends one unit further rather than half a pixel further,
                         // presumably to meet the end cap; other segments just take the usual
@@ -223,7 +223,7 @@ namespace Quaratia.DocumentModel.Objects
                         // order.
                         if (!(entry >= vertical.k1uk) && !(exit <= vertical.n1ua))
                         {
-                            if (tVuE.XVuG.bVuf(jumpEnd, jumpStart, 1E-05))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                             {
                                 if (ConnType == ConnectorType.Curved && segmentIndex != 0)
                                 {
@@ -237,12 +237,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var available = vertical.k1uk - entry;
                                     var radius = Math.Min(5.0, Math.Min(dx, available));
                                     var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
-                                    if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
-                                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
                                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
                                     }
@@ -256,7 +256,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // Unlike Up, this compares the segment's k1uk end with jumpStart
                                 // rather than the current Y, so the lead-in line is judged from
                                 // the segment end.
-                                if (!tVuE.XVuG.bVuf(vertical.k1uk, jumpStart, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(vertical.k1uk, jumpStart, 1E-05))
                                 {
                                     segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
                                     current.Y = jumpStart;
@@ -293,7 +293,7 @@ namespace Quaratia.DocumentModel.Objects
                     intersectionIndex++;
                 }
 
-                if (!tVuE.XVuG.bVuf(jumpEnd, jumpStart, 1E-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                 {
                     var height = jumpStart - jumpEnd;
                     var radius = height / 2.0;
@@ -322,12 +322,12 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = Math.Min(5.0, Math.Min(dx, available));
                     var cornerX = !toRight ? segment.FromPoint.X + radius : segment.FromPoint.X - radius;
                     var cornerY = current.Y + offset;
-                    if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerX, current.X, 1E-05))
                     {
                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
-                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY - radius), radius, toRight));
                     }
@@ -340,7 +340,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     var targetY = segment.ToPoint.Y;
 
-                    if (!tVuE.XVuG.bVuf(current.Y, targetY, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(current.Y, targetY, 1E-05))
                     {
                         // The first segment starts one unit in from its start point, and only the
                         // middle segments get the half-pixel extension at the far end.
@@ -384,7 +384,7 @@ namespace Quaratia.DocumentModel.Objects
 
                         if (!(entry <= horizontal.a1uX) && !(exit >= horizontal.W1uZ))
                         {
-                            if (tVuE.XVuG.bVuf(jumpEnd, jumpStart, 1E-05))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                             {
                                 if (ConnType == ConnectorType.Curved && segmentIndex != 0)
                                 {
@@ -398,12 +398,12 @@ namespace Quaratia.DocumentModel.Objects
 
                                     var radius = Math.Min(5.0, Math.Min(available, dy));
                                     var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
-                                    if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
-                                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
                                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X + radius, horizontal.A1uS), new global::Quaratia.Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
                                     }
@@ -414,7 +414,7 @@ namespace Quaratia.DocumentModel.Objects
 
                                 jumpStart = entry;
                                 jumpEnd = exit;
-                                if (!tVuE.XVuG.bVuf(jumpStart, current.X, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, current.X, 1E-05))
                                 {
                                     segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
                                     current.X = jumpStart;
@@ -450,7 +450,7 @@ namespace Quaratia.DocumentModel.Objects
                     intersectionIndex++;
                 }
 
-                if (!tVuE.XVuG.bVuf(jumpEnd, jumpStart, 1E-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpEnd, jumpStart, 1E-05))
                 {
                     var width = jumpEnd - jumpStart;
                     var radius = width / 2.0;
@@ -480,12 +480,12 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = Math.Min(5.0, Math.Min(available, dy));
                     var cornerY = !downward ? segment.FromPoint.Y + radius : segment.FromPoint.Y - radius;
                     var cornerX = current.X + offset;
-                    if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                     {
                         segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(cornerX, current.Y), new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
-                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, cornerY + offset), radius, downward));
                     }
@@ -497,7 +497,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (ConnType != ConnectorType.Curved)
                 {
                     var targetX = segment.ToPoint.X;
-                    if (!tVuE.XVuG.bVuf(targetX, current.X, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(targetX, current.X, 1E-05))
                     {
                         segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset)));
                         current.X = targetX;
@@ -524,7 +524,7 @@ namespace Quaratia.DocumentModel.Objects
                         var exit = intersection.X - 3.0;
                         if (!(entry >= horizontal.W1uZ) && !(exit <= horizontal.a1uX))
                         {
-                            if (tVuE.XVuG.bVuf(jumpStart, jumpEnd, 1E-05))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, jumpEnd, 1E-05))
                             {
                                 if (ConnType == ConnectorType.Curved && segmentIndex != 0)
                                 {
@@ -538,12 +538,12 @@ namespace Quaratia.DocumentModel.Objects
 
                                     var radius = Math.Min(5.0, Math.Min(available, dy));
                                     var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
-                                    if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                                     {
                                         segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
-                                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                                     {
                                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
                                     }
@@ -556,7 +556,7 @@ namespace Quaratia.DocumentModel.Objects
                                 jumpEnd = exit;
                                 // The lead-in starts from the segment's W1uZ end rather than from
                                 // current.X.
-                                if (!tVuE.XVuG.bVuf(horizontal.W1uZ, jumpStart, 1E-05))
+                                if (!global::Utilities.Numerics.NumericExtensions.IsNear(horizontal.W1uZ, jumpStart, 1E-05))
                                 {
                                     segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(horizontal.W1uZ, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
                                     current.X = jumpStart;
@@ -590,7 +590,7 @@ namespace Quaratia.DocumentModel.Objects
                     intersectionIndex++;
                 }
 
-                if (!tVuE.XVuG.bVuf(jumpStart, jumpEnd, 1E-05))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNear(jumpStart, jumpEnd, 1E-05))
                 {
                     var width = jumpStart - jumpEnd;
                     var radius = width / 2.0;
@@ -617,12 +617,12 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = Math.Min(5.0, Math.Min(available, dy));
                     var cornerY = !downward ? segment.FromPoint.Y + radius : segment.FromPoint.Y - radius;
                     var cornerX = current.X + offset;
-                    if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(cornerY, current.Y, 1E-05))
                     {
                         segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
-                    if (!tVuE.XVuG.cVuv(radius, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(radius, 1E-05))
                     {
                         segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, cornerY + offset), radius, !downward));
                     }
@@ -634,7 +634,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (ConnType != ConnectorType.Curved)
                 {
                     var targetX = segment.ToPoint.X;
-                    if (!tVuE.XVuG.bVuf(targetX, current.X, 1E-05))
+                    if (!global::Utilities.Numerics.NumericExtensions.IsNear(targetX, current.X, 1E-05))
                     {
                         // The first segment starts one unit in, matching the first-segment rule
                         // for downward runs.

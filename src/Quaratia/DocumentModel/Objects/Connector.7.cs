@@ -23,7 +23,7 @@ using Wintellect.PowerCollections;
 using FPRPC.Platform;
 using System.Collections.Generic;
 using qV3_;
-using tVuE;
+using Utilities.Numerics;
 using pVuc;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using ZA5B;

@@ -8,7 +8,7 @@ using eVaz;
 using lLQ0;
 using ConnectorPainter = AAbz.ArrowHeadEndpointCalculator;
 using CornerArc = oAJZ.dAJX;
-using DoubleUtil = tVuE.XVuG;
+using DoubleUtil = global::Utilities.Numerics.NumericExtensions;
 using Graphics = xAkU.PAk1;
 using PathElement = fAJO.cAJU;
 using Pen = KAvz.MAvp;
@@ -313,13 +313,13 @@ namespace Quaratia.DocumentModel.Objects
             {
                 double top;
                 double bottom;
-                DoubleUtil.wVKj(startPoint.Y, endPoint.Y, out top, out bottom);
+                DoubleUtil.Order(startPoint.Y, endPoint.Y, out top, out bottom);
                 return new Rect(startPoint.X - width * 0.5, top, width, bottom - top);
             }
 
             double left;
             double right;
-            DoubleUtil.wVKj(startPoint.X, endPoint.X, out left, out right);
+            DoubleUtil.Order(startPoint.X, endPoint.X, out left, out right);
             return new Rect(left, startPoint.Y - width * 0.5, right - left, width);
         }
 
@@ -349,7 +349,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 double top;
                 double bottom;
-                DoubleUtil.wVKj(startPoint.Y, endPoint.Y, out top, out bottom);
+                DoubleUtil.Order(startPoint.Y, endPoint.Y, out top, out bottom);
                 // Without overlap along the line's axis there is nothing to cut out.
                 if (!Rect.RangesIntersect(bounds.Bottom, bounds.Top, bottom, top))
                 {
@@ -375,7 +375,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 double left;
                 double right;
-                DoubleUtil.wVKj(startPoint.X, endPoint.X, out left, out right);
+                DoubleUtil.Order(startPoint.X, endPoint.X, out left, out right);
                 if (!Rect.RangesIntersect(bounds.Right, bounds.Left, right, left))
                 {
                     return Qyan(segments);
@@ -429,7 +429,7 @@ namespace Quaratia.DocumentModel.Objects
             // A width that is a whole even number is treated as pixel-aligned; any other width
             // (odd or fractional) shifts every point by half a pixel so the stroke lands on pixel
             // centres. Example: width 1 gives 1 % 2 = 1, so the offset is (0.5, 0.5).
-            Boolean isEvenWidth = DoubleUtil.cVuv(BorderWidth % 2d, 1e-05);
+            Boolean isEvenWidth = DoubleUtil.IsZero(BorderWidth % 2d, 1e-05);
             Point offset;
             if (!isEvenWidth)
             {
@@ -469,7 +469,7 @@ namespace Quaratia.DocumentModel.Objects
                 // The length of an orthogonal leg is its X span, or its Y span when the X span is
                 // zero; either way it is made non-negative below.
                 double currentLength = point2.X - point1.X;
-                if (DoubleUtil.cVuv(currentLength, 1e-05))
+                if (DoubleUtil.IsZero(currentLength, 1e-05))
                 {
                     currentLength = point2.Y - point1.Y;
                 }
@@ -478,7 +478,7 @@ namespace Quaratia.DocumentModel.Objects
                     currentLength = -currentLength;
                 }
                 double nextLength = point3.X - point2.X;
-                if (DoubleUtil.cVuv(nextLength, 1e-05))
+                if (DoubleUtil.IsZero(nextLength, 1e-05))
                 {
                     nextLength = point3.Y - point2.Y;
                 }
@@ -493,7 +493,7 @@ namespace Quaratia.DocumentModel.Objects
                 double radius = Math.Min(5d, Math.Min(currentLength, nextLength / 2d));
                 AddLineToCorner(path, point1, ref point2, radius, direction);
                 // A zero radius adds no arc; the line then meets the next leg at a sharp corner.
-                if (!DoubleUtil.cVuv(radius, 1e-05))
+                if (!DoubleUtil.IsZero(radius, 1e-05))
                 {
                     AddCorner(path, ref point2, radius, direction, nextSegment.Direction);
                 }
@@ -519,7 +519,7 @@ namespace Quaratia.DocumentModel.Objects
         static void AlignEndToPixel(ref Point point, Point otherPoint)
         {
             bool isVertical = point.XEquals(otherPoint);
-            bool isHorizontal = DoubleUtil.bVuf(point.Y, otherPoint.Y, 1e-05);
+            bool isHorizontal = DoubleUtil.IsNear(point.Y, otherPoint.Y, 1e-05);
 
             if (isVertical && !isHorizontal)
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using eAZd;
-using tVuE;
+using Utilities.Numerics;
 using BoundedObject = eI6b.FI6j;
 using GridSource = SIDp.xID2;
 using XPoint = global::Quaratia.Geometry.Vector2D;
@@ -147,17 +147,17 @@ public partial class ConnectorGrid
 		var high = vLines.Count - 1;
 		while (true)
 		{
-			if (XVuG.bVuf(vLines[low].X, x, Tolerance))
+			if (NumericExtensions.IsNear(vLines[low].X, x, Tolerance))
 			{
 				return low;
 			}
-			if (XVuG.bVuf(vLines[high].X, x, Tolerance))
+			if (NumericExtensions.IsNear(vLines[high].X, x, Tolerance))
 			{
 				return high;
 			}
 			var middle = (low + high) / 2;
 			var value = vLines[middle].X;
-			if (XVuG.bVuf(value, x, Tolerance))
+			if (NumericExtensions.IsNear(value, x, Tolerance))
 			{
 				return middle;
 			}
@@ -182,17 +182,17 @@ public partial class ConnectorGrid
 		var high = hLines.Count - 1;
 		while (true)
 		{
-			if (XVuG.bVuf(hLines[low].Y, y, Tolerance))
+			if (NumericExtensions.IsNear(hLines[low].Y, y, Tolerance))
 			{
 				return low;
 			}
-			if (XVuG.bVuf(hLines[high].Y, y, Tolerance))
+			if (NumericExtensions.IsNear(hLines[high].Y, y, Tolerance))
 			{
 				return high;
 			}
 			var middle = (low + high) / 2;
 			var value = hLines[middle].Y;
-			if (XVuG.bVuf(value, y, Tolerance))
+			if (NumericExtensions.IsNear(value, y, Tolerance))
 			{
 				return middle;
 			}
@@ -264,7 +264,7 @@ public partial class ConnectorGrid
 		var num = 0;
 		foreach (var item in list)
 		{
-			if (!XVuG.bVuf(item.Y, y, Tolerance))
+			if (!NumericExtensions.IsNear(item.Y, y, Tolerance))
 			{
 				y = item.Y;
 				hLine = new HLine
@@ -292,7 +292,7 @@ public partial class ConnectorGrid
 		num = 0;
 		foreach (var item2 in list2)
 		{
-			if (!XVuG.bVuf(item2.X, x, Tolerance))
+			if (!NumericExtensions.IsNear(item2.X, x, Tolerance))
 			{
 				x = item2.X;
 				vLine = new VLine
@@ -362,8 +362,8 @@ public partial class ConnectorGrid
 	internal FindPathGrid CreatePathGrid(Query query)
 	{
 		var bounds = PAZt.lAZC(new XPoint[] { query.Start, query.End });
-		var marginX = XVuG.lVKg(bounds.Width, 200.0, 1000.0);
-		var marginY = XVuG.lVKg(bounds.Height, 200.0, 1000.0);
+		var marginX = NumericExtensions.Clamp(bounds.Width, 200.0, 1000.0);
+		var marginY = NumericExtensions.Clamp(bounds.Height, 200.0, 1000.0);
 		var area = bounds + new XRect(-marginX, -marginY, marginX * 2.0, marginY * 2.0);
 		if (null != query.StartObject)
 		{
@@ -524,7 +524,7 @@ public partial class ConnectorGrid
 					hLines.Insert(i, hLine);
 					break;
 				}
-				if (XVuG.bVuf(hLine.Y, current.Y, Tolerance))
+				if (NumericExtensions.IsNear(hLine.Y, current.Y, Tolerance))
 				{
 					// A shape line has null ConnectorIds, so the id is not recorded on it.
 					current.ConnectorIds?.Add(connectorId);
@@ -553,7 +553,7 @@ public partial class ConnectorGrid
 				vLines.Insert(j, vLine);
 				break;
 			}
-			if (XVuG.bVuf(vLine.X, current2.X, Tolerance))
+			if (NumericExtensions.IsNear(vLine.X, current2.X, Tolerance))
 			{
 				current2.ConnectorIds?.Add(connectorId);
 				break;

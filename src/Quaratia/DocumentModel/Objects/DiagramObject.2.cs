@@ -14,6 +14,7 @@ using Quaratia.Renderer;
 using Quaratia.Utils;
 
 using kUtils;
+using AxColor = global::XrKJ.WrKo;
 
 using static System.MidpointRounding;
 

@@ -169,7 +169,7 @@ namespace Quaratia.DocumentModel.Objects
             add
             {
                 if (Igg0 == null)
-                    Igg0 = new EventHandlerCollection();
+                    Igg0 = new global::pIyO.SimpleWeakEvent();
                 // The handler collection is created on the first subscription, and
                 // OnVisibleChanged does nothing while it is null.
                 Igg0.Add(value, true);

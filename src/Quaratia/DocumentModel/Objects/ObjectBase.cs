@@ -14,6 +14,7 @@ using Quaratia.DocumentModel.Objects.ActionModel.ParameterModel;
 using Quaratia.DocumentModel.Behaviors.Events;
 using Quaratia.DocumentModel.Behaviors.Events.Filters;
 using Quaratia.DocumentModel.Base;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -274,7 +274,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // Changes smaller than 0.00001 are ignored, so rounding noise never raises
                 // ZoomChanged.
-                if (tVuE.XVuG.bVuf(Zoom, value, 0.00001))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(Zoom, value, 0.00001))
                     return;
 
                 zoom = value;

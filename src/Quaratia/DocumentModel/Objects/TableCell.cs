@@ -621,16 +621,16 @@ namespace Quaratia.DocumentModel.Objects
                 double bottom = Math.Max(0d, this.BottomBorderWidth);
                 // Insets are split so a stroke centred on the cell edge lands inside the cell. For
                 // width 3, (3-1)/2 = 1 goes to the near side, and the far inset is 3 - 1 = 2.
-                leftOffset = tVuE.XVuG.AVuD((left - 1d) / 2d);
-                topOffset = tVuE.XVuG.AVuD((top - 1d) / 2d);
+                leftOffset = global::Utilities.Numerics.NumericExtensions.Ceiling((left - 1d) / 2d);
+                topOffset = global::Utilities.Numerics.NumericExtensions.Ceiling((top - 1d) / 2d);
                 // Moves the fill origin past the left and top borders and shrinks it by the same
                 // amount, so the fill never paints under those strokes.
                 fillRect = fillRect + new global::Quaratia.Geometry.Vector2D(left, top) - new global::Geometry.Size2D(left, top);
-                rightInset = right - tVuE.XVuG.AVuD((right - 1d) / 2d);
-                bottomInset = bottom - tVuE.XVuG.AVuD((bottom - 1d) / 2d);
+                rightInset = right - global::Utilities.Numerics.NumericExtensions.Ceiling((right - 1d) / 2d);
+                bottomInset = bottom - global::Utilities.Numerics.NumericExtensions.Ceiling((bottom - 1d) / 2d);
                 // Vertical strokes start below the top border. With a top width of 3 this is 1 +
                 // (3 - 1) = 3, so the left and right lines do not overlap the top line.
-                verticalStart = topOffset + (top - tVuE.XVuG.AVuD((top - 1d) / 2d));
+                verticalStart = topOffset + (top - global::Utilities.Numerics.NumericExtensions.Ceiling((top - 1d) / 2d));
                 // The bottom border's width is taken off the fill and off the vertical strokes
                 // only when this cell draws it.
                 if (drawBottom)

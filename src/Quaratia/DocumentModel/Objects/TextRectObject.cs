@@ -249,7 +249,7 @@ namespace Quaratia.DocumentModel.Objects
         // When the fitted width differs from the target box width by more than 1e-05, the new left
         // edge is shifted so the text keeps its horizontal anchor. Far keeps the right edge fixed;
         // Center keeps the midpoint. With width 100 fitted to 60, Far moves left by 40.
-        if (!tVuE.XVuG.bVuf(size.Width, rect.Width, 1e-05))
+        if (!global::Utilities.Numerics.NumericExtensions.IsNear(size.Width, rect.Width, 1e-05))
         {
           var alignment = AttributedString.F1Dr().HorizontalAlignment;
           if (alignment == Quaratia.Platform.AxStringAlignment.Far)
@@ -258,14 +258,14 @@ namespace Quaratia.DocumentModel.Objects
           }
           else if (alignment == Quaratia.Platform.AxStringAlignment.Center)
           {
-            left = left + tVuE.XVuG.XVu7(rect.Width / 2d) - tVuE.XVuG.XVu7(size.Width / 2d);
+            left = left + global::Utilities.Numerics.NumericExtensions.Floor(rect.Width / 2d) - global::Utilities.Numerics.NumericExtensions.Floor(size.Width / 2d);
           }
         }
 
         double top = ResizeRect.PA4f() ? Y : ResizeRect.Y;
         // The vertical counterpart of the horizontal shift keeps the bottom edge fixed for Far and
         // the midpoint for Center, and leaves the top in place for Near.
-        if (!tVuE.XVuG.bVuf(size.Height, rect.Height, 1e-05))
+        if (!global::Utilities.Numerics.NumericExtensions.IsNear(size.Height, rect.Height, 1e-05))
         {
           var alignment = VerticalAlignment;
           if (alignment == Quaratia.Platform.AxStringAlignment.Far)
@@ -274,7 +274,7 @@ namespace Quaratia.DocumentModel.Objects
           }
           else if (alignment == Quaratia.Platform.AxStringAlignment.Center)
           {
-            top = top + tVuE.XVuG.XVu7(rect.Height / 2d) - tVuE.XVuG.XVu7(size.Height / 2d);
+            top = top + global::Utilities.Numerics.NumericExtensions.Floor(rect.Height / 2d) - global::Utilities.Numerics.NumericExtensions.Floor(size.Height / 2d);
           }
         }
 
@@ -303,7 +303,7 @@ namespace Quaratia.DocumentModel.Objects
       // When text rotation equals shape rotation, the text runs along the box and its width is
       // used directly. Otherwise the width is that of the bounding rect of the box turned by the
       // difference in rotation.
-      if (tVuE.XVuG.bVuf(rotation, textRotation, 1e-05))
+      if (global::Utilities.Numerics.NumericExtensions.IsNear(rotation, textRotation, 1e-05))
       {
         return _computedRect.Width;
       }
@@ -351,7 +351,7 @@ namespace Quaratia.DocumentModel.Objects
       var sizingRect = SizingRect;
       // With no text rotation the panel rect is used as is. Otherwise it is turned around the
       // sizing rect's center by the sizing rotation.
-      if (tVuE.XVuG.cVuv(TextRotation, 1e-05))
+      if (global::Utilities.Numerics.NumericExtensions.IsZero(TextRotation, 1e-05))
       {
         yield return (NA5v.GA5f)panelRect;
       }

@@ -163,7 +163,7 @@ namespace Quaratia.DocumentModel.Objects
             // lands on 20000. For a transform width of 4000, delta becomes 20000/4000 - 1 = 4.
             if (flag)
             {
-                if (tVuE.XVuG.cVuv(num, 1E-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(num, 1E-05))
                 {
                     num3 = 20000.0 / transform.Width - 1.0;
                 }
@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
             double num4 = delta.Y;
             if (flag2)
             {
-                if (tVuE.XVuG.cVuv(num2, 1E-05))
+                if (global::Utilities.Numerics.NumericExtensions.IsZero(num2, 1E-05))
                 {
                     num4 = 20000.0 / transform.Height - 1.0;
                 }

@@ -13,12 +13,12 @@ namespace Quaratia.DocumentModel.Objects
         public void zypo(KABK.fABu context)
         {
             // An opacity of about zero, within 1e-05, is forced to 1 on wI8D() for the frame pass.
-            if (tVuE.XVuG.cVuv(Opacity, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(Opacity, 1e-05))
                 wI8D().Opacity = 1d;
 
             bool needsFrame = false;
             double frameWidth = BorderWidth;
-            if (tVuE.XVuG.cVuv(frameWidth, 1e-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(frameWidth, 1e-05))
             {
                 // A zero width is replaced by 1 so the fallback frame has a drawable stroke.
                 frameWidth = 1d;
@@ -70,7 +70,7 @@ namespace Quaratia.DocumentModel.Objects
             if (!Image.IsEmpty())
                 image = context.tyN9(bORZ()).xyPB(image);
 
-            double opacity = tVuE.XVuG.NVua(R1xq) ? Opacity : R1xq;
+            double opacity = global::Utilities.Numerics.NumericExtensions.IsNaN(R1xq) ? Opacity : R1xq;
 
             global::Geometry.Rect shadowMargin;
             if (OuterShadow.On)
@@ -219,7 +219,7 @@ namespace Quaratia.DocumentModel.Objects
             double relativeRotation = sizingRect.Rotation - textRotation;
             // When the text is rotated relative to the shape, the bounds are clamped to the
             // axis-aligned hull of the shape inset by 4 at that relative rotation.
-            if (!tVuE.XVuG.cVuv(relativeRotation, 1e-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(relativeRotation, 1e-05))
             {
                 var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(global::Quaratia.Geometry.Vector2D.Zero) - 4d, relativeRotation);
                 var corners = new List<global::Quaratia.Geometry.Vector2D>();
@@ -299,11 +299,11 @@ namespace Quaratia.DocumentModel.Objects
             // The box rotation is rounded to a whole angle, and the leftover error grows the
             // rectangle instead. For example, with a 10 by 2 box and an error of 0.3, the growth
             // is 12 times wVuw(0.3), plus at least 0.5.
-            double roundedRotation = tVuE.XVuG.CVuK(rotatedBox.Rotation, 0, MidpointRounding.AwayFromZero);
+            double roundedRotation = global::Utilities.Numerics.NumericExtensions.Round(rotatedBox.Rotation, 0, MidpointRounding.AwayFromZero);
             double rotationError = Math.Abs(roundedRotation - rotatedBox.Rotation);
             // The border term is never below 0.5, so even zero-width borders get a half-unit
             // margin.
-            double delta = (rotatedBox.Height + rotatedBox.Width) * tVuE.XVuG.wVuw(rotationError) + Math.Max(borderOut, 0.5);
+            double delta = (rotatedBox.Height + rotatedBox.Width) * global::Utilities.Numerics.NumericExtensions.ToRadians(rotationError) + Math.Max(borderOut, 0.5);
             global::Geometry.Rect twistRect = rotatedBox.mFcV() + delta;
             return new FA45.EA4P(twistRect.WA5K(true), roundedRotation);
         }

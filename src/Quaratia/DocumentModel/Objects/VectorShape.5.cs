@@ -64,7 +64,7 @@ namespace Quaratia.DocumentModel.Objects
             foreach (COnD.eOn7 item in lyUF.QyUL.WyUi(this))
             {
                 if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()))
-                    rI6z(tVuE.XVuG.yVKV(360.0 - KIPx(item), 360), 0.0, item);
+                    rI6z(global::Utilities.Numerics.NumericExtensions.PositiveModulo(360.0 - KIPx(item), 360), 0.0, item);
             }
         }
 
@@ -75,7 +75,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Default parts rotate even when their style would not otherwise allow it; angles
                 // wrap into the 0 to 360 range.
                 if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()) || item.Default)
-                    rI6z(tVuE.XVuG.yVKV(angle + KIPx(item), 360), 0.0, item);
+                    rI6z(global::Utilities.Numerics.NumericExtensions.PositiveModulo(angle + KIPx(item), 360), 0.0, item);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
             double totalWidth  = borderWidth + BorderWidth;
             // When zVuS holds for the combined width the snap target shifts by half a pixel, so a
             // 1-unit stroke lands on a pixel centre rather than straddling two pixels.
-            double pixelOffset = tVuE.XVuG.zVuS(totalWidth) ? 0.5 : 0.0;
+            double pixelOffset = global::Utilities.Numerics.NumericExtensions.IsOdd(totalWidth) ? 0.5 : 0.0;
             bool contain = OI4z() != null;
             double leftest  = double.NaN,
                    rightest = double.NaN,
@@ -213,10 +213,10 @@ namespace Quaratia.DocumentModel.Objects
 
             // Snapping applies only for the rotations these checks accept; flipV swaps which
             // dimension supplies each tolerance, so tol always matches the axis being snapped.
-            var flipH = tVuE.XVuG.jVum(_CachedInternalSizingRect.Rotation) ||
-                        tVuE.XVuG.MVuh(_CachedInternalSizingRect.Rotation);
-            var flipV = tVuE.XVuG.vVud(_CachedInternalSizingRect.Rotation) ||
-                        tVuE.XVuG.fVuo(_CachedInternalSizingRect.Rotation);
+            var flipH = global::Utilities.Numerics.NumericExtensions.Is0Degrees(_CachedInternalSizingRect.Rotation) ||
+                        global::Utilities.Numerics.NumericExtensions.Is180Degrees(_CachedInternalSizingRect.Rotation);
+            var flipV = global::Utilities.Numerics.NumericExtensions.Is90Degrees(_CachedInternalSizingRect.Rotation) ||
+                        global::Utilities.Numerics.NumericExtensions.Is270Degrees(_CachedInternalSizingRect.Rotation);
 
             double tol,
                    tol2;
@@ -259,11 +259,11 @@ namespace Quaratia.DocumentModel.Objects
                             // An edge counts as vertical when its x values agree within 0.1 and
                             // its y values differ by more than 10; very short edges are left
                             // unsnapped.
-                            if (tVuE.XVuG.bVuf(x0, x1, 0.1) && !tVuE.XVuG.bVuf(y0, y1, 10.0))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 10.0))
                                 if (!contain || isOpen || (x0 > leftest && x0 < rightest))
                                 {
                                     var snappedX = AAfl.ShapePath.RoundToPixel(x1, centerX, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
-                                    if (tVuE.XVuG.bVuf(x1, snappedX, tol))
+                                    if (global::Utilities.Numerics.NumericExtensions.IsNear(x1, snappedX, tol))
                                     {
                                         double value = snappedX;
                                         x0 = value;
@@ -272,11 +272,11 @@ namespace Quaratia.DocumentModel.Objects
                                     }
                                 }
 
-                            if (tVuE.XVuG.bVuf(y0, y1, 0.1) && !tVuE.XVuG.bVuf(x0, x1, 10.0))
+                            if (global::Utilities.Numerics.NumericExtensions.IsNear(y0, y1, 0.1) && !global::Utilities.Numerics.NumericExtensions.IsNear(x0, x1, 10.0))
                                 if (!contain || isOpen || (y0 > upest && y0 < downest))
                                 {
                                     var snappedY = AAfl.ShapePath.RoundToPixel(y1, centerY, 0.0, global::Quaratia.Platform.PlatformEnumExtensions.y1RF(BoxModel)) + offset;
-                                    if (tVuE.XVuG.bVuf(y1, snappedY, tol2))
+                                    if (global::Utilities.Numerics.NumericExtensions.IsNear(y1, snappedY, tol2))
                                     {
                                         double value = snappedY;
                                         y0 = value;

@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // A rotation difference within 1e-05 of zero, or a failed check on Text, means there
             // is nothing to bake in, so only the text rotation is cleared.
-            if (tVuE.XVuG.cVuv(rotationDelta, 1e-05) || EVXj.StringExtensions.IsNullOrEmpty(Text))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(rotationDelta, 1e-05) || EVXj.StringExtensions.IsNullOrEmpty(Text))
             {
                 MyStyle.TO4i(PName.TEXT_ROTATION);
                 return;

@@ -249,11 +249,11 @@ namespace Quaratia.DocumentModel.Objects
             var width = localRect.Width;
             // Zero width would divide by zero, so the point is placed at the horizontal middle,
             // 0.5, as with height below.
-            var localX = tVuE.XVuG.cVuv(width, 1e-05)
+            var localX = global::Utilities.Numerics.NumericExtensions.IsZero(width, 1e-05)
                 ? 0.5
                 : (p.X - localRect.Left) / width;
             var height = localRect.Height;
-            var localY = tVuE.XVuG.cVuv(height, 1e-05)
+            var localY = global::Utilities.Numerics.NumericExtensions.IsZero(height, 1e-05)
                 ? 0.5
                 : (p.Y - localRect.Top) / height;
             return new global::Quaratia.Geometry.Vector2D(localX, localY);
@@ -272,7 +272,7 @@ namespace Quaratia.DocumentModel.Objects
             NA5v.GA5f r = SizingRect;
             // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
             // would give the same result with extra matrix work.
-            if (tVuE.XVuG.cVuv(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
             var lineWidth = Math.Max(BorderWidth, 1);
             // Inverse of the shape's rotation about its centre, so the points can be measured in
             // the shape's own unrotated frame.
@@ -334,10 +334,10 @@ namespace Quaratia.DocumentModel.Objects
                     var verticalLengthSquared = quoteUnquoteVertical.X * quoteUnquoteVertical.X + quoteUnquoteVertical.Y * quoteUnquoteVertical.Y;
                     // A degenerate edge would divide by zero, so that axis puts every point at the
                     // middle, 0.5.
-                    var localX = tVuE.XVuG.cVuv(horizontalLengthSquared, 1e-05)
+                    var localX = global::Utilities.Numerics.NumericExtensions.IsZero(horizontalLengthSquared, 1e-05)
                         ? 0.5
                         : (offset.X * quoteUnquoteHorizontal.X + offset.Y * quoteUnquoteHorizontal.Y) / horizontalLengthSquared;
-                    var localY = tVuE.XVuG.cVuv(verticalLengthSquared, 1e-05)
+                    var localY = global::Utilities.Numerics.NumericExtensions.IsZero(verticalLengthSquared, 1e-05)
                         ? 0.5
                         : (offset.X * quoteUnquoteVertical.X + offset.Y * quoteUnquoteVertical.Y) / verticalLengthSquared;
                     return p.WithLocation(new global::Quaratia.Geometry.Vector2D(localX, localY));
@@ -420,7 +420,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             // A NaN pointsRight marks extents that have not been computed yet; the
             // non-short-circuit | still evaluates both sides.
-            if (tVuE.XVuG.NVua(pointsRight) | recalculateExtents)
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(pointsRight) | recalculateExtents)
             {
                 var bounds = eAZd.PAZt.BAZD(vectorPoints
                     .Select(ring => QMVN.oMVg.LMIA(ring))

@@ -21,7 +21,7 @@ public class VectorShapeAndConnPointsEdit : VectorShapeEdit
     public static IMqliteUnitOfWork? QypU(object a)
     {
         // A rotation within 1E-05 counts as none, so no edit is recorded and null is returned.
-        if (tVuE.XVuG.cVuv(((ModelObject)(object)a).Rotation, 1E-05))
+        if (global::Utilities.Numerics.NumericExtensions.IsZero(((ModelObject)(object)a).Rotation, 1E-05))
         {
             return null;
         }

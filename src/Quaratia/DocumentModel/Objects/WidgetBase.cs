@@ -8,6 +8,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Linq;
+using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Utils.Extensions;
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel.Widgets {
     public abstract partial class WidgetBase : ModelCore.ModelObject, ModelCore.IAnnotatable, ModelCore.IWidget, ModelCore.IObjectNode {

@@ -22,14 +22,14 @@ namespace Quaratia.Editors.Variables
 
         private TextLink removeLink;
 
-        private readonly HandlerList<ValueEventArgs<string>> nameChangedHandlers;
+        private readonly global::lIy9.WeakEvent<ValueEventArgs<string>> nameChangedHandlers;
 
-        private readonly HandlerList removeRequestedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent removeRequestedHandlers;
 
         public LocalVariableRow(RemoteClient client, ExpressionEditorContext context, VariableDefinition variable = null)
         {
-            this.nameChangedHandlers = new HandlerList<ValueEventArgs<string>>();
-            this.removeRequestedHandlers = new HandlerList();
+            this.nameChangedHandlers = new global::lIy9.WeakEvent<ValueEventArgs<string>>();
+            this.removeRequestedHandlers = new global::pIyO.SimpleWeakEvent();
             this.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             // There are four columns: the name fills, the equals sign gets 30, the expression is
             // proportional with weight 2, and the remove link gets 36. Children must be added in

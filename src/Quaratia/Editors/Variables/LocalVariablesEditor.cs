@@ -21,11 +21,11 @@ namespace Quaratia.Editors.Variables
 
         private readonly RemoteClient client;
 
-        private readonly HandlerList<VariableRenamedEventArgs> renamedHandlers;
+        private readonly global::lIy9.WeakEvent<VariableRenamedEventArgs> renamedHandlers;
 
-        private readonly HandlerList addedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent addedHandlers;
 
-        private readonly HandlerList removedHandlers;
+        private readonly global::pIyO.SimpleWeakEvent removedHandlers;
 
         /// <summary>
         /// The expression context is built before InitializeControls and shared by every row, so
@@ -33,9 +33,9 @@ namespace Quaratia.Editors.Variables
         /// </summary>
         public LocalVariablesEditor(RemoteClient client, ProjectDocument document, PageModel page, SelectionModel selection)
         {
-            this.renamedHandlers = new HandlerList<VariableRenamedEventArgs>();
-            this.addedHandlers = new HandlerList();
-            this.removedHandlers = new HandlerList();
+            this.renamedHandlers = new global::lIy9.WeakEvent<VariableRenamedEventArgs>();
+            this.addedHandlers = new global::pIyO.SimpleWeakEvent();
+            this.removedHandlers = new global::pIyO.SimpleWeakEvent();
             this.client = client;
             ExpressionEditorContext context = new ExpressionEditorContext(client);
             context.SetPage(page);

@@ -15,6 +15,7 @@ using Quaratia.ManagedResources.IconObjects;
 using Quaratia.MoreKnownObject;
 using Quaratia.Platform;
 using Quaratia.Utils;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.KnownDrawingObjects.Panels
 {

@@ -9,6 +9,7 @@ using Quaratia.Platform.Configuration;
 using Quaratia.Resources;
 using Quaratia.Utilities;
 using Quaratia.Web;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Licensing.Dialogs
 {

@@ -6,6 +6,7 @@ using Quaratia.Constants;
 using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Platform.Adaptors
 {

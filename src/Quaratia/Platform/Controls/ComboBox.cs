@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AxRect = global::Geometry.Rect;
 
 namespace Quaratia.Platform.Controls
 {
@@ -22,7 +23,7 @@ namespace Quaratia.Platform.Controls
         protected string storedText;
         private bool popupWasVisible;
         private TextStyle textStyle;
-        private HandlerList selectionChangedHandlers;
+        private global::pIyO.SimpleWeakEvent selectionChangedHandlers;
         private bool suppressSelectionEvents;
         private int selectedIndex;
         protected readonly Control rootPanel;
@@ -57,15 +58,15 @@ namespace Quaratia.Platform.Controls
         private double bottomPadding;
         private double horizontalPadding;
         private bool suppressAutoComplete;
-        private HandlerList editTextChangedHandlers;
-        private HandlerList listScrollChangedHandlers;
-        private HandlerList<ControlEventArgs> itemActivatedHandlers;
-        private HandlerList<HandledEventArgs> enterPressedHandlers;
+        private global::pIyO.SimpleWeakEvent editTextChangedHandlers;
+        private global::pIyO.SimpleWeakEvent listScrollChangedHandlers;
+        private global::lIy9.WeakEvent<ControlEventArgs> itemActivatedHandlers;
+        private global::lIy9.WeakEvent<HandledEventArgs> enterPressedHandlers;
         private bool alignPopupToSelf;
         private bool alignPopupToParent;
-        private HandlerList<ControlEventArgs> popupOpenedHandlers;
-        private HandlerList<ControlEventArgs> popupOpeningHandlers;
-        private HandlerList popupClosedHandlers;
+        private global::lIy9.WeakEvent<ControlEventArgs> popupOpenedHandlers;
+        private global::lIy9.WeakEvent<ControlEventArgs> popupOpeningHandlers;
+        private global::pIyO.SimpleWeakEvent popupClosedHandlers;
         private bool measureLargest;
         private string placeholder;
         private AxStringTrimming trimming;
@@ -302,13 +303,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.selectionChangedHandlers == null)
                 {
-                    this.selectionChangedHandlers = new HandlerList();
+                    this.selectionChangedHandlers = new global::pIyO.SimpleWeakEvent();
                 }
                 this.selectionChangedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList handlers = this.selectionChangedHandlers;
+                global::pIyO.SimpleWeakEvent handlers = this.selectionChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -318,7 +319,7 @@ namespace Quaratia.Platform.Controls
 
         private void OnSelectionChanged()
         {
-            HandlerList handlers = this.selectionChangedHandlers;
+            global::pIyO.SimpleWeakEvent handlers = this.selectionChangedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, EventArgs.Empty);
@@ -1186,13 +1187,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.editTextChangedHandlers == null)
                 {
-                    this.editTextChangedHandlers = new HandlerList();
+                    this.editTextChangedHandlers = new global::pIyO.SimpleWeakEvent();
                 }
                 this.editTextChangedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList handlers = this.editTextChangedHandlers;
+                global::pIyO.SimpleWeakEvent handlers = this.editTextChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -1202,7 +1203,7 @@ namespace Quaratia.Platform.Controls
 
         protected void OnEditTextChanged()
         {
-            HandlerList handlers = this.editTextChangedHandlers;
+            global::pIyO.SimpleWeakEvent handlers = this.editTextChangedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, EventArgs.Empty);
@@ -1215,13 +1216,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.listScrollChangedHandlers == null)
                 {
-                    this.listScrollChangedHandlers = new HandlerList();
+                    this.listScrollChangedHandlers = new global::pIyO.SimpleWeakEvent();
                 }
                 this.listScrollChangedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList handlers = this.listScrollChangedHandlers;
+                global::pIyO.SimpleWeakEvent handlers = this.listScrollChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -1231,7 +1232,7 @@ namespace Quaratia.Platform.Controls
 
         private void OnListScrollChanged(object sender, EventArgs e)
         {
-            HandlerList handlers = this.listScrollChangedHandlers;
+            global::pIyO.SimpleWeakEvent handlers = this.listScrollChangedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, e);
@@ -1701,7 +1702,7 @@ namespace Quaratia.Platform.Controls
 
         private void RaiseItemActivated(Control item)
         {
-            HandlerList<ControlEventArgs> handlers = this.itemActivatedHandlers;
+            global::lIy9.WeakEvent<ControlEventArgs> handlers = this.itemActivatedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, new ControlEventArgs(item));
@@ -1714,13 +1715,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.itemActivatedHandlers == null)
                 {
-                    this.itemActivatedHandlers = new HandlerList<ControlEventArgs>();
+                    this.itemActivatedHandlers = new global::lIy9.WeakEvent<ControlEventArgs>();
                 }
                 this.itemActivatedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList<ControlEventArgs> handlers = this.itemActivatedHandlers;
+                global::lIy9.WeakEvent<ControlEventArgs> handlers = this.itemActivatedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -1735,13 +1736,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.enterPressedHandlers == null)
                 {
-                    this.enterPressedHandlers = new HandlerList<HandledEventArgs>();
+                    this.enterPressedHandlers = new global::lIy9.WeakEvent<HandledEventArgs>();
                 }
                 this.enterPressedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList<HandledEventArgs> handlers = this.enterPressedHandlers;
+                global::lIy9.WeakEvent<HandledEventArgs> handlers = this.enterPressedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -1756,7 +1757,7 @@ namespace Quaratia.Platform.Controls
         private bool RaiseEnterPressed()
         {
             HandledEventArgs args = new HandledEventArgs(false);
-            HandlerList<HandledEventArgs> handlers = this.enterPressedHandlers;
+            global::lIy9.WeakEvent<HandledEventArgs> handlers = this.enterPressedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, args);
@@ -1854,7 +1855,7 @@ namespace Quaratia.Platform.Controls
             {
                 return;
             }
-            HandlerList<ControlEventArgs> openingHandlers = this.popupOpeningHandlers;
+            global::lIy9.WeakEvent<ControlEventArgs> openingHandlers = this.popupOpeningHandlers;
             if (openingHandlers != null)
             {
                 openingHandlers.Invoke(this, new ControlEventArgs(this.ItemLib));
@@ -1897,7 +1898,7 @@ namespace Quaratia.Platform.Controls
             {
                 this.ItemLib.Host.ScrollTo(scrollOffset);
             }
-            HandlerList<ControlEventArgs> openedHandlers = this.popupOpenedHandlers;
+            global::lIy9.WeakEvent<ControlEventArgs> openedHandlers = this.popupOpenedHandlers;
             if (openedHandlers != null)
             {
                 openedHandlers.Invoke(this, new ControlEventArgs(this.ItemLib));
@@ -1910,13 +1911,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.popupOpenedHandlers == null)
                 {
-                    this.popupOpenedHandlers = new HandlerList<ControlEventArgs>();
+                    this.popupOpenedHandlers = new global::lIy9.WeakEvent<ControlEventArgs>();
                 }
                 this.popupOpenedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList<ControlEventArgs> handlers = this.popupOpenedHandlers;
+                global::lIy9.WeakEvent<ControlEventArgs> handlers = this.popupOpenedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -1931,13 +1932,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.popupOpeningHandlers == null)
                 {
-                    this.popupOpeningHandlers = new HandlerList<ControlEventArgs>();
+                    this.popupOpeningHandlers = new global::lIy9.WeakEvent<ControlEventArgs>();
                 }
                 this.popupOpeningHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList<ControlEventArgs> handlers = this.popupOpeningHandlers;
+                global::lIy9.WeakEvent<ControlEventArgs> handlers = this.popupOpeningHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -1952,13 +1953,13 @@ namespace Quaratia.Platform.Controls
             {
                 if (this.popupClosedHandlers == null)
                 {
-                    this.popupClosedHandlers = new HandlerList();
+                    this.popupClosedHandlers = new global::pIyO.SimpleWeakEvent();
                 }
                 this.popupClosedHandlers.Add(value, true);
             }
             remove
             {
-                HandlerList handlers = this.popupClosedHandlers;
+                global::pIyO.SimpleWeakEvent handlers = this.popupClosedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -1986,7 +1987,7 @@ namespace Quaratia.Platform.Controls
             {
                 return;
             }
-            HandlerList handlers = this.popupClosedHandlers;
+            global::pIyO.SimpleWeakEvent handlers = this.popupClosedHandlers;
             if (handlers != null)
             {
                 handlers.Invoke(this, EventArgs.Empty);

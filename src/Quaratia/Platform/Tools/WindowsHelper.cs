@@ -207,7 +207,7 @@ namespace Quaratia.Platform.Tools
             using (SharpDX.Direct2D1.GradientStopCollection collection = GetColors(resource, radialGradient.AABd()))
             {
                 SharpDX.Direct2D1.BrushProperties brushProperties = default(SharpDX.Direct2D1.BrushProperties);
-                brushProperties.Transform = Matrix3x2.Rotation((float)tVuE.XVuG.wVuw(radialGradient.zABE().Rotation), Vector(radialGradient.zABE().Center));
+                brushProperties.Transform = Matrix3x2.Rotation((float)global::Utilities.Numerics.NumericExtensions.ToRadians(radialGradient.zABE().Rotation), Vector(radialGradient.zABE().Center));
                 brushProperties.Opacity = 1f;
                 return new SharpDX.Direct2D1.RadialGradientBrush((SharpDX.Direct2D1.RenderTarget)resource, properties, brushProperties, collection);
             }
@@ -270,7 +270,7 @@ namespace Quaratia.Platform.Tools
         {
             // A non-zero M12 or M21, beyond a tolerance of 1e-5, means rotation or skew. Then the
             // two corner points of a rectangle no longer bound its image.
-            return !tVuE.XVuG.iVue(a.M12, 0f, 1E-05f) || !tVuE.XVuG.iVue(a.M21, 0f, 1E-05f);
+            return !global::Utilities.Numerics.NumericExtensions.IsNear(a.M12, 0f, 1E-05f) || !global::Utilities.Numerics.NumericExtensions.IsNear(a.M21, 0f, 1E-05f);
         }
 
         public static Vector2 Transform(this Vector2 a, Matrix3x2 b)
@@ -362,7 +362,7 @@ namespace Quaratia.Platform.Tools
             bool flag = style.wAnE() == Quaratia.Platform.AxDashStyle.Solid;
             // When the test on fAnW holds, the join is MiterOrBevel no matter what join the style
             // asks for.
-            SharpDX.Direct2D1.LineJoin lineJoin = tVuE.XVuG.NVua(style.fAnW) ? SharpDX.Direct2D1.LineJoin.MiterOrBevel : LineJoin(style.rAnv());
+            SharpDX.Direct2D1.LineJoin lineJoin = global::Utilities.Numerics.NumericExtensions.IsNaN(style.fAnW) ? SharpDX.Direct2D1.LineJoin.MiterOrBevel : LineJoin(style.rAnv());
             SharpDX.Direct2D1.StrokeStyleProperties strokeStyleProperties = default(SharpDX.Direct2D1.StrokeStyleProperties);
             strokeStyleProperties.StartCap = SharpDX.Direct2D1.CapStyle.Flat;
             strokeStyleProperties.EndCap = SharpDX.Direct2D1.CapStyle.Flat;

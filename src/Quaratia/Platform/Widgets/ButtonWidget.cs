@@ -2,6 +2,9 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using AxRect = global::Geometry.Rect;
+using StringUtil = global::MelsaVan.StringExtensions;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Platform.Widgets
 {

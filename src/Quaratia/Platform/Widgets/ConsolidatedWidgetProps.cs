@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Quaratia.Localization;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Platform.Widgets
 {

@@ -86,14 +86,14 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void manual_OnCreated()
         {
-            var line1 = new d01.H05();
+            var line1 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             line1.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             line1.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             line1.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
             line1.NshR(5);
             line1.cshi(10);
 
-            var toolBar = new d01.H05();
+            var toolBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             toolBar.cshi(10);
             toolBar.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             toolBar.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });

@@ -13,6 +13,8 @@ using Quaratia.Win32Wrapper;
 using SharpDX.Direct2D1;
 using SharpDX.WIC;
 using Quaratia.Localization;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Prototype.Controls
 {

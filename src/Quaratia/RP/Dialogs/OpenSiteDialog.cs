@@ -9,6 +9,7 @@ using Quaratia.RP.Controls;
 using Quaratia.RP.Core;
 using Quaratia.RP.Core.Navigation;
 using Quaratia.Localization;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.RP.Dialogs
 {

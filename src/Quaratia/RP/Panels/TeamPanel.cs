@@ -19,19 +19,19 @@ namespace Quaratia.RP.Panels
         private Quaratia.Client.Common.Controls.Label _nameLabel;
         private Quaratia.Client.Common.Document.DocumentModel _quaratiaClient;
         private readonly bool _showBottomBorder;
-        private readonly EventHandlerCollection<CancelableEventArgs> _actionStartingHandlers;
-        private readonly EventHandlerCollection _checkedInHandlers;
-        private readonly EventHandlerCollection _checkedOutHandlers;
-        private readonly EventHandlerCollection _changesReceivedHandlers;
+        private readonly global::lIy9.WeakEvent<CancelableEventArgs> _actionStartingHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _checkedInHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _checkedOutHandlers;
+        private readonly global::pIyO.SimpleWeakEvent _changesReceivedHandlers;
 
         public bool ShowBottomBorder => _showBottomBorder;
 
         public TeamPanel()
         {
-            _actionStartingHandlers = new EventHandlerCollection<CancelableEventArgs>();
-            _checkedInHandlers = new EventHandlerCollection();
-            _checkedOutHandlers = new EventHandlerCollection();
-            _changesReceivedHandlers = new EventHandlerCollection();
+            _actionStartingHandlers = new global::lIy9.WeakEvent<CancelableEventArgs>();
+            _checkedInHandlers = new global::pIyO.SimpleWeakEvent();
+            _checkedOutHandlers = new global::pIyO.SimpleWeakEvent();
+            _changesReceivedHandlers = new global::pIyO.SimpleWeakEvent();
             _showBottomBorder = false;
 
             _checkInButton = new CheckInButton();
@@ -450,7 +450,7 @@ namespace Quaratia.RP.Panels
         {
             private Menu _rightClickMenu;
 
-            private readonly EventHandlerCollection _visibleChangedHandlers;
+            private readonly global::pIyO.SimpleWeakEvent _visibleChangedHandlers;
 
             private MenuItem _GetChangesButton;
             private MenuItem _CheckOutButton;
@@ -479,7 +479,7 @@ namespace Quaratia.RP.Panels
 
             public TeamContextMenu(TeamPanel teamPanel)
             {
-                _visibleChangedHandlers = new EventHandlerCollection();
+                _visibleChangedHandlers = new global::pIyO.SimpleWeakEvent();
                 _checkInTeamPanel = teamPanel;
                 InitContextMenu();
             }

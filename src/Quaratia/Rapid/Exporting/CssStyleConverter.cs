@@ -25,14 +25,14 @@ namespace Quaratia.Rapid.Exporting
       switch (((DynamicPanel) a).HorizontalPinAlignment)
       {
         case PinAlignment.Far:
-          dictionary1["right"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
+          dictionary1["right"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(((DynamicPanel) a).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
           break;
         case PinAlignment.Center:
           dictionary1["left"] = "auto";
           // Centred pin: the element's left edge goes to the centre, so the margin shifts it back
           // by half its width. For example, a margin of 10 and a width of 200 give a margin-left
           // of -90.
-          dictionary1["margin-left"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).HorizontalPinMargin - rect1.Width / 2.0, 4, MidpointRounding.AwayFromZero));
+          dictionary1["margin-left"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(((DynamicPanel) a).HorizontalPinMargin - rect1.Width / 2.0, 4, MidpointRounding.AwayFromZero));
           break;
         default:
           dictionary1["left"] = global::MelsaVan.StringExtensions.ToUnitString(rect1.Left);
@@ -41,12 +41,12 @@ namespace Quaratia.Rapid.Exporting
       switch (((DynamicPanel) a).VerticalPinAlignment)
       {
         case PinAlignment.Far:
-          dictionary1["bottom"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
+          dictionary1["bottom"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(((DynamicPanel) a).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
           break;
         case PinAlignment.Center:
           dictionary1["top"] = "auto";
           // Same centring as the horizontal case, using half the height.
-          dictionary1["margin-top"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(((DynamicPanel) a).VerticalPinMargin - rect1.Height / 2.0, 4, MidpointRounding.AwayFromZero));
+          dictionary1["margin-top"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(((DynamicPanel) a).VerticalPinMargin - rect1.Height / 2.0, 4, MidpointRounding.AwayFromZero));
           break;
         default:
           dictionary1["top"] = global::MelsaVan.StringExtensions.ToUnitString(rect1.Top);
@@ -56,8 +56,8 @@ namespace Quaratia.Rapid.Exporting
       // it.
       if (b)
       {
-        dictionary1["min-width"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Width, 4, MidpointRounding.AwayFromZero));
-        dictionary1["min-height"] = global::MelsaVan.StringExtensions.ToUnitString(YUv.eU2.sTBg(rect1.Height, 4, MidpointRounding.AwayFromZero));
+        dictionary1["min-width"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(rect1.Width, 4, MidpointRounding.AwayFromZero));
+        dictionary1["min-height"] = global::MelsaVan.StringExtensions.ToUnitString(global::Shared.Numerics.NumberExtensions.Round(rect1.Height, 4, MidpointRounding.AwayFromZero));
       }
       return dictionary1;
     }
@@ -385,7 +385,7 @@ namespace Quaratia.Rapid.Exporting
       double size = ((G2L.B2j) a).Size;
       // Size is compared with the enclosing default size c, not the previous run's size, so every
       // run that differs from c repeats font-size even when it matches the run before.
-      if (!YUv.eU2.MTBB(size, c, 1e-05))
+      if (!global::Shared.Numerics.NumberExtensions.IsNear(size, c, 1e-05))
         dictionary["font-size"] = ToCssPoints(size, (object) null);
       bool underline = ((G2L.B2j) a).Underline;
       bool strikethrough = ((G2L.B2j) a).Strikethrough;
@@ -396,7 +396,7 @@ namespace Quaratia.Rapid.Exporting
       double characterSpacing = ((G2L.B2j) a).CharacterSpacing;
             // Spacing counts as changed only beyond 1e-05, so float noise between runs emits no
             // redundant letter-spacing.
-            if (b == null || !YUv.eU2.MTBB(characterSpacing, ((G2L.B2j)b).CharacterSpacing, 1.0E-05))
+            if (b == null || !global::Shared.Numerics.NumberExtensions.IsNear(characterSpacing, ((G2L.B2j)b).CharacterSpacing, 1.0E-05))
                 dictionary["letter-spacing"] = global::MelsaVan.StringExtensions.ToCultureString(((G2L.B2j) a).CharacterSpacing);
       nxAg.NxAU color = ((G2L.B2j) a).Color;
       // With no previous run the baseline for comparison is black, so a first run in black emits
@@ -442,7 +442,7 @@ namespace Quaratia.Rapid.Exporting
       }
       double lineSpacing = ((Q2C.z2T) a).LineSpacing;
       // A line spacing within 1e-05 of zero is treated as unset and gives no line-height.
-      if (!YUv.eU2.lTBJ(lineSpacing, 1e-05))
+      if (!global::Shared.Numerics.NumberExtensions.IsZero(lineSpacing, 1e-05))
         dictionary["line-height"] = ToCssLineHeight((object) lineSpacing);
       return dictionary;
     }

@@ -24,7 +24,7 @@ namespace Quaratia.Shell.UIComponents
         private readonly AllCanvasBoundSlider opacitySlider;
         private readonly TransparencyCanvasControl opacityCanvas;
         private readonly ColorCanvasControl colorCanvas;
-        private readonly HandlerList opacityValueChangedHandlers = new HandlerList();
+        private readonly global::pIyO.SimpleWeakEvent opacityValueChangedHandlers = new global::pIyO.SimpleWeakEvent();
 
         private bool updating;
         private int opacity;
@@ -126,7 +126,7 @@ namespace Quaratia.Shell.UIComponents
 
         public event EventHandler OpacityValueChanged
         {
-            // Handlers are kept in a HandlerList and raised through it rather than through a plain
+            // Handlers are kept in a global::pIyO.SimpleWeakEvent and raised through it rather than through a plain
             // delegate field.
             add { opacityValueChangedHandlers.Add(value, true); }
             remove { opacityValueChangedHandlers.Remove(value); }

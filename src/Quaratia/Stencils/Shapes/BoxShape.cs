@@ -67,7 +67,7 @@ namespace Quaratia.Stencils.Shapes
             hAJm.XAJd pair = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(1.0, border), new global::Quaratia.Geometry.Vector2D(1.0 - thickness, 0.0));
             // With a zero inset the outline is the untouched five-point silhouette, so no offset
             // of the diagonal is computed.
-            if (tVuE.XVuG.cVuv(faceThickness, 1E-05))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(faceThickness, 1E-05))
             {
                 return new List<global::Quaratia.Geometry.Vector2D>
                 {

@@ -13,7 +13,7 @@ namespace Quaratia.Stencils.Shapes
             base.Init(geometries, shapeData, vectorSize, strokeMiterLimit, defaultBoxColors, scale, dropShadow, fill);
             // A zero border width takes the first branch so border bounds fall back to the full
             // size.
-            bool flag = tVuE.XVuG.bVuf(this.eAzo, 0.0, 1E-05);
+            bool flag = global::Utilities.Numerics.NumericExtensions.IsNear(this.eAzo, 0.0, 1E-05);
             if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(defaultBoxColors) || flag)
             {
                 this.fillBounds = this.yAzV().oFc9(this.EAzh);

@@ -45,7 +45,7 @@ namespace Quaratia.Stencils.Shapes
             double halfFace = this.faceWidth;
             double chin = this.chinHeight * 2.0;
             double topOfHead = 0.0;
-            if (!tVuE.XVuG.cVuv(borderSize, 1E-05))
+            if (!global::Utilities.Numerics.NumericExtensions.IsZero(borderSize, 1E-05))
             {
                 double num = borderSize / this.yAzV().Height;
                 double num2 = borderSize / this.yAzV().Width;

@@ -610,13 +610,13 @@ namespace Quaratia.UI.Controls
 			{
 				double top = bounds.Top;
 				double bottom = bounds.Bottom - viewport.Height;
-				viewport.Y = (top <= bottom) ? tVuE.XVuG.lVKg(viewport.Y, top, bottom) : tVuE.XVuG.lVKg(viewport.Y, bottom, top);
+				viewport.Y = (top <= bottom) ? global::Utilities.Numerics.NumericExtensions.Clamp(viewport.Y, top, bottom) : global::Utilities.Numerics.NumericExtensions.Clamp(viewport.Y, bottom, top);
 			}
 			if ((includeLeft && bounds.Left < viewport.Left) || bounds.Right > viewport.Right)
 			{
 				double left = bounds.Left;
 				double right = bounds.Right - viewport.Width;
-				viewport.X = (left <= right) ? tVuE.XVuG.lVKg(viewport.X, left, right) : tVuE.XVuG.lVKg(viewport.X, right, left);
+				viewport.X = (left <= right) ? global::Utilities.Numerics.NumericExtensions.Clamp(viewport.X, left, right) : global::Utilities.Numerics.NumericExtensions.Clamp(viewport.X, right, left);
 			}
 			this.ScrollLocation = viewport.Location;
 		}

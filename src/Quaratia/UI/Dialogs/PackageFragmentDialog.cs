@@ -8,7 +8,7 @@ namespace Quaratia.UI.Dialogs
     /// </summary>
     public class PackageFragmentDialog : H4h.k4c
     {
-        private d01.H05 layoutGrid;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList layoutGrid;
         private ctw.ltn firstSourceRadio;
         private ctw.ltn secondSourceRadio;
         private gLg.yLU searchBox;
@@ -21,7 +21,7 @@ namespace Quaratia.UI.Dialogs
         //初始化界面
         private void InitializeComponent()
         {
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             grid.eshP(2d);

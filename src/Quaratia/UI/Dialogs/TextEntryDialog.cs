@@ -8,7 +8,7 @@ namespace Quaratia.UI.Dialogs
     /// </summary>
     public class TextEntryDialog : H4h.k4c
     {
-        private d01.H05 layoutGrid;
+        private global::MelsaVan.Models.Grid.GridTrackSizeList layoutGrid;
         private V0H.TextLabel promptLabel;
         private W0C.d0T inputBox;
         private string enteredText;
@@ -17,7 +17,7 @@ namespace Quaratia.UI.Dialogs
         private void InitializeComponent()
         {
             VnM.jni labelPanel;
-            d01.H05 grid = new d01.H05();
+            global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             grid.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 0d));

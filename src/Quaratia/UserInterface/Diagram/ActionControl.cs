@@ -166,7 +166,7 @@ namespace Quaratia.UserInterface.Diagram {
 				editArgs.avTU(_editedActionCopy);
 				_editedActionCopy = (IxAction)Action.XCaG();
 				editArgs.yv0l(resetSelection);
-				phWW().JCDQ(new S2p.ValueEventArgs<acV.LcP>(editArgs));
+				phWW().JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(editArgs));
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace QuaratiaRP.Utility.Buttons
 {

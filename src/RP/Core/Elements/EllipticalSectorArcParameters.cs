@@ -21,7 +21,7 @@ namespace Rp.Core.Elements
             this.isLargeArc = isLargeArc;
             this.isClockwise = isClockwise;
             this.location = location.Sanitize();
-            this.rotation = YUv.eU2.STBR(rotation);
+            this.rotation = global::Shared.Numerics.NumberExtensions.ZeroIfNear(rotation);
         }
 
         public override global::Geometry.Vector2D GetEndPoint()
@@ -104,7 +104,7 @@ namespace Rp.Core.Elements
 
             // With rotation near zero only a scale is needed; it maps the ellipse onto a unit
             // circle.
-            if (YUv.eU2.lTBJ(rotation, 1e-05))
+            if (global::Shared.Numerics.NumberExtensions.IsZero(rotation, 1e-05))
             {
                 global::Geometry.AffineTransform scaleMatrix = default(global::Geometry.AffineTransform);
                 scaleMatrix.SetM11(1.0 / size.Width);
@@ -113,7 +113,7 @@ namespace Rp.Core.Elements
             }
             else
             {
-                double angleRad = YUv.eU2.yTBy(rotation);
+                double angleRad = global::Shared.Numerics.NumberExtensions.ToRadians(rotation);
                 double sin = Math.Sin(angleRad);
                 double cos = Math.Cos(angleRad);
                 global::Geometry.Vector2D axis1 = new global::Geometry.Vector2D(cos, sin);

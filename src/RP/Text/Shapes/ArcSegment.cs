@@ -18,7 +18,7 @@ namespace RP.Text.Shapes
 			isLargeArc = largeArc;
 			isSweep = sweep;
 			end = endPoint.ApplyPrecision();
-			rotation = tVuE.XVuG.mVuX(rotationOrAngle);
+			rotation = global::Utilities.Numerics.NumericExtensions.SnapToZero(rotationOrAngle);
 		}
 
 		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint() { return end; }
@@ -67,7 +67,7 @@ namespace RP.Text.Shapes
 			global::Geometry.Matrix matrix;
 			// Unrotated case uses a pure scale; otherwise the matrix rotates by the angle and then
 			// scales, mapping the ellipse onto a unit circle.
-			if (tVuE.XVuG.cVuv(rotation, 1e-05))
+			if (global::Utilities.Numerics.NumericExtensions.IsZero(rotation, 1e-05))
 			{
 				matrix = new global::Geometry.Matrix();
 				matrix.lVKv(1.0 / radius.Width);
@@ -75,7 +75,7 @@ namespace RP.Text.Shapes
 			}
 			else
 			{
-				var angleInRadians = tVuE.XVuG.wVuw(rotation);
+				var angleInRadians = global::Utilities.Numerics.NumericExtensions.ToRadians(rotation);
 				var showAngle = Math.Sin(angleInRadians);
 				var cosAngle = Math.Cos(angleInRadians);
 				var i = new global::Quaratia.Geometry.Vector2D(cosAngle, showAngle);

@@ -7,6 +7,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Util;
 using Quaratia.Localization;
+using AxColor = global::XrKJ.WrKo;
 
 namespace University.ControlTypes.Input_Controls
 {

@@ -6,7 +6,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
     using Quaratia.Client.Interaction;
     using Quaratia.DocumentModel.Interaction;
     using Quaratia.Platform;
-    using Quaratia.Localization;
+    using global::Quaratia.Localization;
     using V0H;
 
     /// <summary>

@@ -1,7 +1,7 @@
 namespace MelsaVan.Code.Pages.Binding_Editing
 {
     using Quaratia.Platform;
-    using Quaratia.Localization;
+    using global::Quaratia.Localization;
 
     /// <summary>
     /// Shows one link that opens a settings dialog for the layout action.

@@ -1,7 +1,7 @@
 namespace MelsaVan.Code.Widgets.InteractionMap
 {
     using Quaratia.DocumentModel.Interaction;
-    using Quaratia.Localization;
+    using global::Quaratia.Localization;
 
     /// <summary>
     /// Hosts a RegionActionEditor with a translated title.

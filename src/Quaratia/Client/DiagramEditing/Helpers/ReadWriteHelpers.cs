@@ -227,7 +227,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 {
                     shapePath = new VectorShape((cOam.GOad)page, Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
                     // When NVua holds for the border width, it becomes 0.
-                    shapePath.BorderWidth = tVuE.XVuG.NVua(borderWidth) ? 0 : borderWidth;
+                    shapePath.BorderWidth = global::Utilities.Numerics.NumericExtensions.IsNaN(borderWidth) ? 0 : borderWidth;
                     SetPaths(graphics, shapePath);
 
                     // A null fill or border becomes a new QMc4 fill built from QAY8.
@@ -238,7 +238,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     // Dash lengths are divided by the border width, so a dash of 6 with a width of
                     // 2 becomes 3. With a width near zero there are no dashes, which avoids
                     // dividing by zero.
-                    if (!tVuE.XVuG.cVuv(shapePath.BorderWidth, 0.00001) && yGraphic.KAum != null)
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(shapePath.BorderWidth, 0.00001) && yGraphic.KAum != null)
                         dashes = yGraphic.KAum.Select(dashLength => dashLength / shapePath.BorderWidth).ToArray();
                     shapePath.LinePattern = KAvz.MAvp.vAn1(dashes);
 
@@ -322,7 +322,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var image = (UAK7.nAKk)graphic;
             var rotation = imageBoxSizing.Rotation;
             // When rotation is about zero, both rectangles are first converted with mFcV.
-            if (tVuE.XVuG.cVuv(rotation, 0.00001))
+            if (global::Utilities.Numerics.NumericExtensions.IsZero(rotation, 0.00001))
             {
                 imageBoxSizing = (NA5v.GA5f)imageBoxSizing.mFcV();
                 vectorSizing = ((NA5v.GA5f)vectorSizing).mFcV();
@@ -356,7 +356,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // When the scale is at least 1 or the shift is at or below -1, the mask does not sit
             // inside the image. The image is then re-encoded at WA4l and the box gets the gMcf
             // size.
-            if (maxScale > 1 || tVuE.XVuG.yVun(maxScale, 0.00001) || minShift < -1 || tVuE.XVuG.bVuf(minShift, -1, 0.00001))
+            if (maxScale > 1 || global::Utilities.Numerics.NumericExtensions.IsOne(maxScale, 0.00001) || minShift < -1 || global::Utilities.Numerics.NumericExtensions.IsNear(minShift, -1, 0.00001))
             {
                 var current = image.xAKR;
                 try
@@ -396,7 +396,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var boxSizing = (NA5v.GA5f)imageBoxSizing;
             // With no rotation the position is a plain offset by the box location. Otherwise the
             // center is transformed and the object is placed by its half size.
-            if (tVuE.XVuG.jVum(boxSizing.Rotation))
+            if (global::Utilities.Numerics.NumericExtensions.Is0Degrees(boxSizing.Rotation))
                 return vector.Location + boxSizing.Location;
 
             var center = vector.Center + boxSizing.Location;
@@ -485,8 +485,8 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // groups.
             return oMML.kMMq.KMMF(graphica.Fill, graphicb.Fill)
                 && oMML.kMMq.KMMF(graphica.EAuF(), graphicb.EAuF())
-                && tVuE.XVuG.bVuf(graphica.GAu3, graphicb.GAu3, 0.00001)
-                && tVuE.XVuG.bVuf(graphica.SAuf, graphicb.SAuf, 0.00001);
+                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.GAu3, graphicb.GAu3, 0.00001)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.SAuf, graphicb.SAuf, 0.00001);
         }
 
         /// <summary>
@@ -543,19 +543,19 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 var run = css.HAKS[0];
                 // The first run is filled from the text location alone; later runs are filled in
                 // the loop.
-                if (tVuE.XVuG.NVua(run.oAlI))
+                if (global::Utilities.Numerics.NumericExtensions.IsNaN(run.oAlI))
                 {
                     run.oAlI = currLocation.X;
                 }
 
-                if (tVuE.XVuG.NVua(run.pAly))
+                if (global::Utilities.Numerics.NumericExtensions.IsNaN(run.pAly))
                 {
                     run.pAly = currLocation.Y;
                 }
             }
             foreach (var segment in css.HAKS.Skip(1))
             {
-                if (!tVuE.XVuG.NVua(segment.oAlI))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(segment.oAlI))
                 {
                     currLocation.X = segment.oAlI;
                 }
@@ -564,7 +564,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     segment.oAlI = currLocation.X;
                 }
 
-                if (!tVuE.XVuG.NVua(segment.pAly))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(segment.pAly))
                 {
                     currLocation.Y = segment.pAly;
                 }
@@ -598,14 +598,14 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
                 // Runs of different font height never join a block, so a size change always starts
                 // a new text.
-                if (tVuE.XVuG.bVuf(firstRun.Font.PAQq(), currRun.Font.PAQq(), 0.00001))
+                if (global::Utilities.Numerics.NumericExtensions.IsNear(firstRun.Font.PAQq(), currRun.Font.PAQq(), 0.00001))
                 {
                     double lineDiff;
                     // When the text has no spacing yet, the first vertical step between
                     // equal-height runs defines it. A zero step counts as the same line.
-                    if (tVuE.XVuG.NVua(lineSpacing))
+                    if (global::Utilities.Numerics.NumericExtensions.IsNaN(lineSpacing))
                     {
-                        if (tVuE.XVuG.cVuv(currRun.pAly - firstRun.pAly, 0.00001))
+                        if (global::Utilities.Numerics.NumericExtensions.IsZero(currRun.pAly - firstRun.pAly, 0.00001))
                         {
                             lineDiff = 0;
                         }
@@ -722,7 +722,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
             // When no spacing was found between lines, the first run's font height is used
             // instead.
-            if (tVuE.XVuG.NVua(lineSpacing))
+            if (global::Utilities.Numerics.NumericExtensions.IsNaN(lineSpacing))
             {
                 lineSpacing = firstRun.Font.oAQs();
             }
@@ -1230,11 +1230,11 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // The crop is clipped to the box first, then mapped into image pixels. Box
             // 0,0,200,100, crop 50,0,100,100 and a 400 by 200 image give 100,0,200,200.
             crop = crop.Intersection(sizingRect);
-            double left = tVuE.XVuG.rVul((crop.X - sizingRect.X) / sizingRect.Width * originalSize.Width, 0);
-            double top = tVuE.XVuG.rVul((crop.Y - sizingRect.Y) / sizingRect.Height * originalSize.Height, 0);
+            double left = global::Utilities.Numerics.NumericExtensions.RoundToDigits((crop.X - sizingRect.X) / sizingRect.Width * originalSize.Width, 0);
+            double top = global::Utilities.Numerics.NumericExtensions.RoundToDigits((crop.Y - sizingRect.Y) / sizingRect.Height * originalSize.Height, 0);
             // Width and height are kept at least 1 so a crop never becomes empty.
-            double width = tVuE.XVuG.jVu5(tVuE.XVuG.rVul(crop.Width / sizingRect.Width * originalSize.Width, 0), 1);
-            double height = tVuE.XVuG.jVu5(tVuE.XVuG.rVul(crop.Height / sizingRect.Height * originalSize.Height, 0), 1);
+            double width = global::Utilities.Numerics.NumericExtensions.Max(global::Utilities.Numerics.NumericExtensions.RoundToDigits(crop.Width / sizingRect.Width * originalSize.Width, 0), 1);
+            double height = global::Utilities.Numerics.NumericExtensions.Max(global::Utilities.Numerics.NumericExtensions.RoundToDigits(crop.Height / sizingRect.Height * originalSize.Height, 0), 1);
 
             var cropBounds = new global::Geometry.Rect(left, top, width, height);
             using (var image = B12G.C123.D1px().uFNP(oldImage, cropBounds))
@@ -1297,7 +1297,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // The kept width is the share of the sizing width that remains, mapped to pixels and
             // never below 1. Sizing width 200, amount 50 and image width 400 give 300, cut from X
             // 100.
-            double width = Math.Max(1, tVuE.XVuG.CVuK((1 - amount / sizingRect.Width) * original.Width, 0, MidpointRounding.AwayFromZero));
+            double width = Math.Max(1, global::Utilities.Numerics.NumericExtensions.Round((1 - amount / sizingRect.Width) * original.Width, 0, MidpointRounding.AwayFromZero));
             var crop = new global::Geometry.Rect(original.Width - width, 0, width, original.Height);
             return B12G.C123.D1px().uFNP(imageData, crop);
         }
@@ -1307,7 +1307,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var original = imageData.GetImage().Size;
             // Amount maps from sizing units to pixels. Sizing width 200, amount 50 and image width
             // 400 keep 100 pixels from the left edge. A result of 0 is raised to 1.
-            double width = tVuE.XVuG.CVuK(amount / sizingRect.Width * original.Width, 0, MidpointRounding.AwayFromZero);
+            double width = global::Utilities.Numerics.NumericExtensions.Round(amount / sizingRect.Width * original.Width, 0, MidpointRounding.AwayFromZero);
             if (width == 0)
             {
                 width = 1;
@@ -1320,7 +1320,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         public static EAkj.xAkT CropTop(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
             var original = imageData.GetImage().Size;
-            double height = tVuE.XVuG.CVuK(amount / sizingRect.Height * original.Height, 0, MidpointRounding.AwayFromZero);
+            double height = global::Utilities.Numerics.NumericExtensions.Round(amount / sizingRect.Height * original.Height, 0, MidpointRounding.AwayFromZero);
             if (height == 0)
             {
                 height = 1;
@@ -1335,7 +1335,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var original = imageData.GetImage().Size;
             // Same scaling as CropRight, but vertical. The kept rows are taken from the bottom of
             // the image.
-            double height = tVuE.XVuG.CVuK((1 - amount / sizingRect.Height) * original.Height, 0, MidpointRounding.AwayFromZero);
+            double height = global::Utilities.Numerics.NumericExtensions.Round((1 - amount / sizingRect.Height) * original.Height, 0, MidpointRounding.AwayFromZero);
             if (height == 0)
             {
                 height = 1;

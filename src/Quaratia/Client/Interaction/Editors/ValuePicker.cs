@@ -51,8 +51,8 @@ namespace Quaratia.Client.Interaction.Editors
         private readonly SafeDictionary<Guid, int> _variableIndexById = new SafeDictionary<Guid, int>();
         private readonly SafeDictionary<int, Guid> _variableIdByIndex = new SafeDictionary<int, Guid>();
         private readonly BiMap<int, Guid> _adaptiveViewIdByIndex = new BiMap<int, Guid>();
-        private readonly HandlerList _variablesChanged = new HandlerList();
-        private readonly HandlerList _valueChanged = new HandlerList();
+        private readonly global::pIyO.SimpleWeakEvent _variablesChanged = new global::pIyO.SimpleWeakEvent();
+        private readonly global::pIyO.SimpleWeakEvent _valueChanged = new global::pIyO.SimpleWeakEvent();
         private bool _suspendValueChanged;
         private bool _valueChangePending;
         private RepeaterScopeProvider _dataProvider;

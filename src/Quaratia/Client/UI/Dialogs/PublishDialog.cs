@@ -62,7 +62,7 @@ namespace Quaratia.Client.UI.Dialogs
         {
             this.expanded = expanded;
             Window.Resizable = false;
-            Window.Title = Localization.Current.Translate(StringTable.Get(147682));
+            Window.Title = Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147682));
             lastConfiguration = Configurations.Active;
             documentPrototypeId = Client.Active.DocumentSettings.PrototypeId;
             // Export-only forces local publishing; otherwise a stored prototype id selects update
@@ -189,7 +189,7 @@ namespace Quaratia.Client.UI.Dialogs
 
             bool allowMultipleServers = Configurations.Active.AllowMultipleServers;
             List<Login> logins = LoginStore.GetLogins().ToList();
-            items.Add(Localization.Current.Translate(StringTable.Get(147788)));
+            items.Add(Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147788)));
             // logins[0] is read without a check, so the login store must always return at least
             // one login.
             loginsByIndex.Add(0, logins[0]);
@@ -546,7 +546,7 @@ namespace Quaratia.Client.UI.Dialogs
         private void CreatePublishButtons(bool hasPrototype)
         {
             localButton = new ActionButton();
-            localButton.Text = Localization.Current.Translate(StringTable.Get(147836));
+            localButton.Text = Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147836));
             localButton.Height = 26d;
             localButton.Width = 228d;
             localButton.Click += OnPublishClicked;
@@ -660,10 +660,10 @@ namespace Quaratia.Client.UI.Dialogs
             moreSettingsPanel = new MoreSettingsPanel();
 
             var pages = new OrderedMap<string, WindowlessControl>();
-            pages[Localization.Current.Translate(StringTable.Get(36764))] = pagesSettingsPanel;
-            pages[Localization.Current.Translate(StringTable.Get(34360))] = notesSettingsPanel;
-            pages[Localization.Current.Translate(StringTable.Get(35432))] = interactionsSettingsPanel;
-            pages[Localization.Current.Translate(StringTable.Get(147928))] = moreSettingsPanel;
+            pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(36764))] = pagesSettingsPanel;
+            pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(34360))] = notesSettingsPanel;
+            pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(35432))] = interactionsSettingsPanel;
+            pages[Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147928))] = moreSettingsPanel;
             SetSettingsPages(pages);
         }
 
@@ -799,7 +799,7 @@ namespace Quaratia.Client.UI.Dialogs
                 bool isOnprem = login != null && login.LoginType == LoginType.Onprem;
                 if (isOnprem)
                 {
-                    PlatformServices.ShowMessage(Localization.Current.Translate(StringTable.Get(147942)), Localization.Current.Translate(StringTable.Get(148214)));
+                    PlatformServices.ShowMessage(Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(147942)), Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(148214)));
                     return;
                 }
             }
@@ -940,7 +940,7 @@ namespace Quaratia.Client.UI.Dialogs
                 char character = name[i];
                 if (ForbiddenCharacters.Contains(character))
                 {
-                    error = Localization.Current.Format(StringTable.Get(148328), new object[] { character });
+                    error = Quaratia.Localization.Localizer.Current.Format(StringTable.Get(148328), new object[] { character });
                     return false;
                 }
             }
@@ -1037,7 +1037,7 @@ namespace Quaratia.Client.UI.Dialogs
 
             if (LocationFolderName.Length == 0)
             {
-                error = Localization.Current.Translate(StringTable.Get(148462));
+                error = Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(148462));
                 return false;
             }
 
@@ -1051,11 +1051,11 @@ namespace Quaratia.Client.UI.Dialogs
             if (parentFolder != PublishDefaults.DefaultPrototypePath && !Directory.Exists(parentFolder))
             {
                 var confirmDialog = new FolderConfirmDialog(
-                    Localization.Current.Translate(StringTable.Get(148598)),
-                    Localization.Current.Translate(StringTable.Get(148660)),
-                    Localization.Current.Translate(StringTable.Get(73528)),
-                    Localization.Current.Translate(StringTable.Get(67902)),
-                    Localization.Current.Translate(StringTable.Get(145496)),
+                    Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(148598)),
+                    Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(148660)),
+                    Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(73528)),
+                    Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(67902)),
+                    Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(145496)),
                     new AxSize(350d, 120d));
                 confirmDialog.Confirmed += OnCreateFolderConfirmed;
                 if (confirmDialog.ShowDialog() != AxDialogResult.OK)
@@ -1072,7 +1072,7 @@ namespace Quaratia.Client.UI.Dialogs
                 }
                 catch (Exception)
                 {
-                    error = Localization.Current.Translate(StringTable.Get(17910));
+                    error = Quaratia.Localization.Localizer.Current.Translate(StringTable.Get(17910));
                     return false;
                 }
             }

@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Resources;
 using Quaratia.Localization;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Controller.Properties.Headers
 {

@@ -141,7 +141,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         {
             // Clamp to 0..NumberOfPanelStates - 1 so cycling stops at the ends instead of
             // wrapping.
-            int index = YUv.eU2.HTBH(panel.CurrentPanelIndex + direction, 0, panel.NumberOfPanelStates - 1);
+            int index = global::Shared.Numerics.NumberExtensions.Clamp(panel.CurrentPanelIndex + direction, 0, panel.NumberOfPanelStates - 1);
             // Only signal a change when the index really moved; at an end the clamped index equals
             // the current one and SetPanelIndex returns false.
             if (SetPanelIndex(panel, index, true))
@@ -159,7 +159,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             }
         }
 
-        public class StateNavigator : d01.H05
+        public class StateNavigator : global::MelsaVan.Models.Grid.GridTrackSizeList
         {
             private readonly Eff.wfO addStateButton;
             private readonly VnM.jni actionList;
@@ -171,7 +171,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             private string stateToolTip;
             private Bay.Uab stateTree;
             private readonly wfu.Ofq treeHost;
-            private readonly nth.VtB<d01.H05> dropDownFrame;
+            private readonly nth.VtB<global::MelsaVan.Models.Grid.GridTrackSizeList> dropDownFrame;
             private DynamicPanel currentPanel;
             private readonly uxCs.jxTz commands;
             private static readonly pnc.hno<StateNavigator> LabelOwnerProperty;
@@ -268,7 +268,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 PreviousButton = previous;
                 PreviousButton.osDP(new EventHandler<C20.a2t>(PreviousClicked));
 
-                var frame = new nth.VtB<d01.H05>(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
+                var frame = new nth.VtB<global::MelsaVan.Models.Grid.GridTrackSizeList>(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
                 frame.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 frame.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 dropDownFrame = frame;
@@ -286,7 +286,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 separator.tCsB(wxDc.FxDB.bJku(32224));
                 actionList.ks7M(new GnV.JnP[] { separator, addStateItem, allStatesItem });
 
-                var content = new d01.H05();
+                var content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 content.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 content.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(ActionListHeight, double.MinValue) });
                 content.tCsB(wxDc.FxDB.bJku(31478));
@@ -836,7 +836,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     global::Quaratia.SizeD size = GnV.JnP.AsDf(Text, Font, 10000d, true);
                     // Width is text width plus 15 padding, capped by the space the navigator
                     // leaves after both arrows.
-                    double width = YUv.eU2.STBC(size.Width + 15d, maxWidth);
+                    double width = global::Shared.Numerics.NumberExtensions.Min(size.Width + 15d, maxWidth);
                     ksoA(width);
                     Width = width;
                 }

@@ -6,6 +6,7 @@ using Quaratia.Generators.FormattedDocument.Document;
 using Quaratia.Generators.FormattedDocument.Inlines;
 using Quaratia.Generators.FormattedDocument.Styles;
 using Quaratia.Types.Shape.AxSize;
+using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -4,6 +4,8 @@ using Quaratia.Generators.FormattedDocument.Styles;
 using Quaratia.Platform.Drawing;
 using Quaratia.Types.Boundary.AxRect;
 using Quaratia.Types.Shape.AxSize;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -19,6 +19,7 @@ namespace Quaratia.Host.Windows.msgLoading
 	using Quaratia.Platform;
 	using Quaratia.Resources;
 	using Quaratia.WorkspaceManagement;
+	using AxRect = global::Geometry.Rect;
 
 	#endregion
 

@@ -7,6 +7,7 @@ using Quaratia.MasterDocumentModel;
 using Quaratia.MasterDocumentModel.SpecGen;
 using Quaratia.MasterDocumentModel.Exporter.Docx;
 using Quaratia.Localization;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.MasterDocumentModel.Exporter.Reports {
     public partial class ExportReport : ReportExport {

@@ -21,8 +21,8 @@ namespace Quaratia.Model.Common.Pages
     {
         private readonly List<PropertyDefinition> _PropertyDefinitions = new List<PropertyDefinition>();
         private string _Name;
-        private readonly EventHandlerCollection _Changed = new EventHandlerCollection();
-        private readonly EventHandlerCollection _PropertyDefinitionsChanged = new EventHandlerCollection();
+        private readonly global::pIyO.SimpleWeakEvent _Changed = new global::pIyO.SimpleWeakEvent();
+        private readonly global::pIyO.SimpleWeakEvent _PropertyDefinitionsChanged = new global::pIyO.SimpleWeakEvent();
 
         #region Constructors
 

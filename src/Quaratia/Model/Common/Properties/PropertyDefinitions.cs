@@ -18,8 +18,8 @@ namespace Quaratia.Model.Common.Properties
 
         private readonly Dictionary<string, int> _NameIndexCache = new Dictionary<string, int>();
         private List<PropertyDefinition> _PropertyDefinitions = new List<PropertyDefinition>();
-        private readonly EventHandlerCollection<PropertyDefinitionEventArgs> _PropertyDefinitionRemoved = new EventHandlerCollection<PropertyDefinitionEventArgs>();
-        private readonly EventHandlerCollection _Changed = new EventHandlerCollection();
+        private readonly global::lIy9.WeakEvent<PropertyDefinitionEventArgs> _PropertyDefinitionRemoved = new global::lIy9.WeakEvent<PropertyDefinitionEventArgs>();
+        private readonly global::pIyO.SimpleWeakEvent _Changed = new global::pIyO.SimpleWeakEvent();
 
         #endregion Fields
 

@@ -20,6 +20,7 @@ using Quaratia.Util;
 using Quaratia.Util.Collections;
 using System.Drawing;
 using System.Runtime.CompilerServices;
+using StringUtil = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Model.Page.CodeObject
 {

@@ -23,6 +23,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
     using System;
     using System.Collections.Generic;
     using Quaratia.Localization;
+    using StringUtil = global::MelsaVan.StringExtensions;
 
     public partial class InteractionsPane : InspectorPaneLayout
     {

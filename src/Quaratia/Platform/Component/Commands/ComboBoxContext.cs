@@ -14,7 +14,7 @@ namespace Quaratia.Platform.Component.Commands
         private string[] _sortedItems;
         private ListStyle _style;
         private bool _suggest;
-        private readonly HandlerList _events = new HandlerList();
+        private readonly global::pIyO.SimpleWeakEvent _events = new global::pIyO.SimpleWeakEvent();
 
         public ComboBoxContext() : base(CommandType.List)
         {

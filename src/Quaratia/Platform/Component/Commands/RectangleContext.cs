@@ -7,7 +7,7 @@ namespace Quaratia.Platform.Component.Commands
     /// </summary>
     public class RectangleContext : CommandContext
     {
-        private readonly HandlerList _handlers = new HandlerList();
+        private readonly global::pIyO.SimpleWeakEvent _handlers = new global::pIyO.SimpleWeakEvent();
         private bool _xEnabled;
         private bool _yEnabled;
         private bool _widthEnabled;
@@ -39,7 +39,7 @@ namespace Quaratia.Platform.Component.Commands
 
         public event EventHandler StateChanged
         {
-            // Handlers are held in the shared HandlerList rather than a plain delegate field.
+            // Handlers are held in the shared global::pIyO.SimpleWeakEvent rather than a plain delegate field.
             add => _handlers.Add(value, true);
             remove => _handlers.Remove(value);
         }

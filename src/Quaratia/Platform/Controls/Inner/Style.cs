@@ -11,6 +11,9 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.Props.Inner;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Resources;
+using AxRect = global::Geometry.Rect;
+using TextUtil = global::MelsaVan.StringExtensions;
+using AxColor = global::XrKJ.WrKo;
 namespace Quaratia.Platform.Controls.Inner
 {
 	[System.Diagnostics.DebuggerDisplay("{ToString()} -ID:{Id} -Lib:{LibraryName}")]

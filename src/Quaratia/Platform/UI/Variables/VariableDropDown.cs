@@ -9,7 +9,7 @@ namespace Quaratia.Platform.UI.Variables
     public partial class VariableDropDown : VariableDropDownBase
     {
         private GlobalVariable _selectedVariable;
-        private readonly EventHandlerCollection _selectedVariableChanged;
+        private readonly global::pIyO.SimpleWeakEvent _selectedVariableChanged;
 
         public GlobalVariable SelectedVariable
         {

@@ -29,6 +29,7 @@ using Quaratia.RP.Enterprise.UI.Controls.Panels;
 using Quaratia.RP.Enterprise.UI.Dialogs;
 using Quaratia.RP.Core.App;
 using Quaratia.RP.Core.Core;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.RP.Client.LeftPanel
 {

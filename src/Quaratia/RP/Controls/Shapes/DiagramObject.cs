@@ -101,7 +101,7 @@ namespace Quaratia.RP.Controls.Shapes
 
     public event EventHandler? LocationChanged {
       add {
-        if(OI2a == null) OI2a = new EventHandlerCollection();
+        if(OI2a == null) OI2a = new global::pIyO.SimpleWeakEvent();
         OI2a.Add(value, true);
       }
       remove {
@@ -158,7 +158,7 @@ namespace Quaratia.RP.Controls.Shapes
 
     public event EventHandler? Resized {
       add {
-        if(UI27 == null) UI27 = new EventHandlerCollection();
+        if(UI27 == null) UI27 = new global::pIyO.SimpleWeakEvent();
         UI27.Add(value, true);
       }
       remove {
@@ -172,7 +172,7 @@ namespace Quaratia.RP.Controls.Shapes
 
     public event EventHandler? OverriddenResized {
       add {
-        if(qI2D == null) qI2D = new EventHandlerCollection();
+        if(qI2D == null) qI2D = new global::pIyO.SimpleWeakEvent();
         qI2D.Add(value, true);
       }
       remove {

@@ -15,7 +15,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private readonly Qf6.QfZ operationCombo;
     private readonly Gnl.Unr pickButton;
     private readonly P0y.H0b widgetPathBox;
-    private readonly d01.H05 widgetPanel;
+    private readonly global::MelsaVan.Models.Grid.GridTrackSizeList widgetPanel;
     private readonly Qf6.QfZ variableCombo;
     private readonly Qf6.QfZ optionCombo;
     private readonly Qf6.QfZ panelDiagramCombo;
@@ -29,7 +29,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private readonly Qf6.QfZ adaptiveViewCombo;
     private readonly P0y.H0b textBox;
     private readonly V0H.TextLabel keyPressBox;
-    private readonly d01.H05 textPanel;
+    private readonly global::MelsaVan.Models.Grid.GridTrackSizeList textPanel;
     private readonly Eff.wfO editTextButton;
     private readonly Eff.wfO richTextButton;
     private readonly VnM.jni contentPanel;
@@ -292,7 +292,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       this.keyPressBox.Ls9C(new EventHandler(this.OnKeyPressBoxEntered));
       this.keyPressBox.rs97(new EventHandler(this.OnKeyPressBoxLeft));
 
-      this.textPanel = new d01.H05();
+      this.textPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       this.textPanel.nshJ(new x0g.Y0U[1]
       {
         this.Vertical ? x0g.Y0U.Gst8 : x0g.Y0U.usto
@@ -304,7 +304,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       });
       this.textPanel.ks7M(new GnV.JnP[2] { (GnV.JnP) this.textBox, (GnV.JnP) this.editTextButton });
 
-      this.widgetPanel = new d01.H05();
+      this.widgetPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       this.widgetPanel.nshJ(new x0g.Y0U[1]
       {
         this.Vertical ? x0g.Y0U.Gst8 : x0g.Y0U.usto

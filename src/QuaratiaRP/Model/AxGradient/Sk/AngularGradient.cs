@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Math2D;
 using Quaratia.Utilities;
 using QuaratiaRP.Model;
+using SizeD = global::Quaratia.SizeD;
 
 namespace QuaratiaRP.Model.AxGradient.Sk
 {

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Localization;
 using V0H;
+using AxRect = global::Geometry.Rect;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

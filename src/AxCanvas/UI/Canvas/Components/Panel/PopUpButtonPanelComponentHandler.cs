@@ -1,6 +1,7 @@
 using AxCanvas.Controls;
 using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.Platform;
+using RectD = global::Geometry.Rect;
 
 namespace AxCanvas.UI.Canvas.Components.Panel
 {

@@ -5,6 +5,7 @@ using AxCanvas.UI.Canvas.Support;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Types.Document.ModelObjects;
+using RectD = global::Geometry.Rect;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

@@ -3,6 +3,8 @@ using AxCanvas.UI.Canvas.Components.Panel;
 using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.MVC.Editor.UI.ViewModels.Editors.CanvasEditor;
 using Quaratia.Platform;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Quaratia.Client.Gui.Commands;
 using Quaratia.Client.Gui.Controls;
 using Quaratia.Client.Gui.Drawing;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Client.Gui.Toolbar.CommandButtons
 {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Quaratia.Client.Gui.Controls;
 using Quaratia.Client.Gui.Drawing;
 using Quaratia.Client.Gui.Toolbar.CommandButtons;
+using AxRect = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Client.Gui.Toolbar.DropDownButtons
 {

@@ -2,6 +2,7 @@ using System;
 using Quaratia.Client.Gui.Commands;
 using Quaratia.Client.Gui.Controls;
 using Quaratia.Client.Gui.Drawing;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Client.Gui.Toolbar.FrameButtons
 {

@@ -5,6 +5,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

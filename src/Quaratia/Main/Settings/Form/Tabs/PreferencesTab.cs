@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Main.Settings.Form.Tabs
 {

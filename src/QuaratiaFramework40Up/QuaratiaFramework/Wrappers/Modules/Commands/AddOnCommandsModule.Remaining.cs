@@ -20,7 +20,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             {
                 // All per-panel edits are gathered into one batch and handed to the editor in a
                 // single call, rather than being applied panel by panel.
-                gcD.wce panelPinEdits = new gcD.wce(System.Array.Empty<acV.LcP>());
+                gcD.wce panelPinEdits = new gcD.wce(System.Array.Empty<global::MelsaVanLib.Edits.CommandEditBase>());
                 foreach (Quaratia.DocumentModel.Objects.DynamicPanel panel in dynamicPanels)
                 {
                     // Every selected panel receives the same values from the dialog, so a
@@ -154,7 +154,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             Tto.JnPProvider showAllMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             showAllMargin.Content = showAllRow;
             groupBody.Es7T(showAllMargin, true);
-            NHq.eH7 repeaterGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63308)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel repeaterGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63308)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = groupBody;
             repeaterGroup.PEC(groupMargin);
@@ -182,7 +182,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             fitRow.Vertical = false;
             fitRow.XsoH(new global::Quaratia.RectD(14.0, 0.0, 0.0, 11.0));
             // The size field runs from 0 to 10000 with a step of 32.
-            d01.H05 sizeControl = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(63328)), xtPF(0L, 10000L, 32.0, Quaratia.Constants.PName.BUTTON_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null), 4, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList sizeControl = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(63328)), xtPF(0L, 10000L, 32.0, Quaratia.Constants.PName.BUTTON_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null), 4, Quaratia.Platform.ControlSize.Micro);
 
             Eff.wfO btnStartBack = new Eff.wfO();
             btnStartBack.Text = wxDc.FxDB.bJku(3272);
@@ -214,7 +214,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             btnWithPadding.Pslm(true);
             btnWithPadding.Width = 90.0;
 
-            d01.H05 sizingAlignmentContainer = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(17600)), btnWithPadding, 5, Quaratia.Platform.ControlSize.Micro);
+            global::MelsaVan.Models.Grid.GridTrackSizeList sizingAlignmentContainer = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(17600)), btnWithPadding, 5, Quaratia.Platform.ControlSize.Micro);
             sizingAlignmentContainer.XsoH(new global::Quaratia.RectD(22.0, 0.0, 0.0, 0.0));
 
             fitRow.ks7M(new GnV.JnP[] { sizeControl, sizingAlignmentContainer });
@@ -222,7 +222,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             sizingWithPaddingMargin.Width = 260.0;
             sizingWithPaddingMargin.Es7T(fitRow, true);
 
-            NHq.eH7 fitGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63392)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel fitGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63392)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = sizingWithPaddingMargin;
             fitGroup.PEC(groupMargin);
@@ -270,7 +270,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             linksColumn.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
             linksColumn.ks7M(new GnV.JnP[] { xtlC, ltlb });
 
-            NHq.eH7 linksGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63464)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel linksGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63464)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = linksColumn;
             linksGroup.PEC(groupMargin);
@@ -308,7 +308,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             linkMargin.Width = 260.0;
             linkMargin.Es7T(linkRow, true);
 
-            NHq.eH7 linkGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63476)), null, false, false, -1.0, false);
+            global::Quaratia.Platform.CollapsibleHeaderPanel linkGroup = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63476)), null, false, false, -1.0, false);
             Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = linkMargin;
             linkGroup.PEC(groupMargin);
@@ -360,7 +360,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             Tto.JnPProvider ucMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             ucMargin.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 17.0));
             ucMargin.Content = ucBody;
-            qtld = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63532)), null, false, false, -1.0, false);
+            qtld = new global::Quaratia.Platform.CollapsibleHeaderPanel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63532)), null, false, false, -1.0, false);
             qtld.PEC(ucMargin);
             return qtld;
         }

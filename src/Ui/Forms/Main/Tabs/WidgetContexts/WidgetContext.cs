@@ -8,6 +8,9 @@ using Quaratia.Shared.Model2.Geometry.Rendering;
 using Quaratia.Shared.Model2.Geometry.Rendering.IR;
 using UI.Forms.Main.Tabs.WindowlessControls;
 using Quaratia.Localization;
+using SizeD = global::Quaratia.SizeD;
+using RectD = global::Geometry.Rect;
+using AxColor = global::XrKJ.WrKo;
 
 namespace UI.Forms.Main.Tabs.WidgetContexts
 {

@@ -11,6 +11,7 @@ using Quaratia.Platform.GraphicsExtentions;
 using Quaratia.Platform.UserInterface.Controls;
 using Quaratia.Services;
 using V0H;
+using AxColor = global::XrKJ.WrKo;
 
 namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 {
