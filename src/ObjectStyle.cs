@@ -11,7 +11,7 @@ using Lraj;
 using NrKX;
 using orKY;
 using Orkk;
-using oUF;
+using MathUtilities;
 using qrr0;
 using rnqi;
 using Rrkv;
@@ -3383,8 +3383,8 @@ false
 )
 {if(
 
-KU1.
-g2cG(Opacity,
+MathExtensions.
+IsZero(Opacity,
 0.00001
 
 )

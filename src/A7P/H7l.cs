@@ -91,11 +91,11 @@ namespace A7P
             // The base setup runs after all handlers are attached, so events it raises already
             // reach this panel.
             base.KCMP();
-            List<x0g.Y0U> firstKinds = new List<x0g.Y0U>();
-            firstKinds.Add(x0g.Y0U.usto);
+            List<global::MelsaVan.Models.Grid.GridTrackSize> firstKinds = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
+            firstKinds.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             nshJ(firstKinds);
-            List<x0g.Y0U> secondKinds = new List<x0g.Y0U>();
-            secondKinds.Add(x0g.Y0U.usto);
+            List<global::MelsaVan.Models.Grid.GridTrackSize> secondKinds = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
+            secondKinds.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             Oshq(secondKinds);
             Es7T(ithp, true);
         }

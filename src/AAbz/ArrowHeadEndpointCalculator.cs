@@ -375,7 +375,7 @@ namespace AAbz
             return result;
         }
 
-        public void DrawArrowHeadPaths(xAkU.PAk1 canvas, IEnumerable<List<fAJO.cAJU>> paths, KAvz.MAvp context)
+        public void DrawArrowHeadPaths(xAkU.PAk1 canvas, IEnumerable<List<fAJO.cAJU>> paths, AxShape.AxLinePen context)
         {
             var shapes = paths.Select(path => CreateShapeForPath(path)).ToList();
             // The canvas is called only when at least one shape exists.

@@ -43,13 +43,13 @@ namespace AHf
 			enabledSwitch.Av6m(OnValueChanged);
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			header.Oshq(new x0g.Y0U[3]
+			header.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[3]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.bstI(108.0, double.MinValue),
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(108.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			header.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
+			header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			header.XsoH(new global::Quaratia.RectD(15.0, 15.0, 15.0, 5.0));
 			header.ks7M(new GnV.JnP[3] { enabledSwitch, new GnV.JnP(), resetLink });
 			resetLink.osDP(OnResetClicked);

@@ -5,7 +5,7 @@ using eAZd;
 using f1JK;
 using JOAu;
 using KABK;
-using KAvz;
+using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace AlphaSliderThumbs {

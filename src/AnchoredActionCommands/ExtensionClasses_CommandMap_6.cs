@@ -15,7 +15,7 @@ using Quaratia.DocumentModel.Expressions;
 using qsM;
 using AnchoredActionEditors;
 using VlXI;
-using KAvz;
+using AxShape;
 using EOVT;
 using lyIT;
 using B148;
@@ -223,7 +223,7 @@ namespace AnchorGrids {
             if (tOHB()) {
                 AnchorCell val = FindCell(GetFocusPosition());
                 if (val != null) {
-                    e.a1Jl().tFgK(new KAvz.MAvp(gUig.yUir.zUBD().RUga(), 1.0), val.GO90());
+                    e.a1Jl().tFgK(new AxShape.AxLinePen(gUig.yUir.zUBD().RUga(), 1.0), val.GO90());
                 }
             }
         }
@@ -303,7 +303,7 @@ namespace AnchorGrids {
                     e.QFgk(pen, val2);
                 } else {
                     AAfl.ShapePath val4 = AAfl.ShapePath.CreateRoundedCornersRectangle(wO9U(), 1.0, new BAW8.BoundingBox(0.5), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-                    e.nFgu(new KAvz.MAvp(CO95() ? val3.SoftContrastUiColor : val3.VUgg()), val4);
+                    e.nFgu(new AxShape.AxLinePen(CO95() ? val3.SoftContrastUiColor : val3.VUgg()), val4);
                 }
             }
             public void RaiseClick() {

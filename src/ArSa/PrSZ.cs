@@ -5,7 +5,7 @@ using hUM;
 using MrSQ;
 using Mrn8;
 using XrKJ;
-using oUF;
+using MathUtilities;
 using zrxP;
 namespace ArSa
 {
@@ -28,7 +28,7 @@ namespace ArSa
         {
             // The opacity entry is added only when alpha differs from 1 by more than 1e-05. A
             // solid fill needs no separate definition, so the out value is always null.
-            string colorKey, opacityKey, noneKey; if ((primary)) { colorKey = fraD.xraI.qESJ(532500); opacityKey = fraD.xraI.qESJ(532516); noneKey = fraD.xraI.qESJ(270808); } else { colorKey = fraD.xraI.qESJ(270808); opacityKey = fraD.xraI.qESJ(403960); noneKey = fraD.xraI.qESJ(532500); } Dictionary<string, string> result = new Dictionary<string, string>() { { colorKey, dcim.anQS() }, { noneKey, fraD.xraI.qESJ(271030) } }; if ((!(KU1.c2cO(dcim.tnQW(), 1e-05)))) { result[opacityKey] = aUs.f2Y2(dcim.tnQW()); } definition = null; return result;
+            string colorKey, opacityKey, noneKey; if ((primary)) { colorKey = fraD.xraI.qESJ(532500); opacityKey = fraD.xraI.qESJ(532516); noneKey = fraD.xraI.qESJ(270808); } else { colorKey = fraD.xraI.qESJ(270808); opacityKey = fraD.xraI.qESJ(403960); noneKey = fraD.xraI.qESJ(532500); } Dictionary<string, string> result = new Dictionary<string, string>() { { colorKey, dcim.anQS() }, { noneKey, fraD.xraI.qESJ(271030) } }; if ((!(MathExtensions.IsOne(dcim.tnQW(), 1e-05)))) { result[opacityKey] = aUs.f2Y2(dcim.tnQW()); } definition = null; return result;
         }
     }
 }

@@ -494,7 +494,7 @@ namespace As1
                 // The typed size is rounded to a whole number, with halves rounded away from zero,
                 // and then raised to at least 5. For example, "12.5" becomes 13 and "3" becomes 5.
                 // The result is used for both width and height, so the grid is always square.
-                p = (int)Math.Max(oUF.KU1.T2cE(s, 0, MidpointRounding.AwayFromZero), 5);
+                p = (int)Math.Max(global::MathUtilities.MathExtensions.Round(s, 0, MidpointRounding.AwayFromZero), 5);
                 d = p;
             } else
                 d = GetGridSize().Width;

@@ -120,6 +120,14 @@ namespace AxShape
         {
         }
 
+        /// <summary>
+        /// Constructs a new pen using the given color and width, with a solid line.
+        /// </summary>
+        public AxLinePen(KABK.fABu a, double b) : this(a)
+        {
+            Width = b;
+        }
+
         public AxLinePen(KABK.fABu a)
         {
             MiterLimit = 16;
@@ -499,6 +507,48 @@ namespace AxShape
             }
 
             return false;
+        }
+
+        // The accessors below carry the names build A's callers use for the members above.
+
+        public uABq.BrushBase qAnO()
+        {
+            return Brush();
+        }
+
+        public AxDashStyle wAnE()
+        {
+            return GetDashStyle();
+        }
+
+        public void qAnw(AxDashStyle a)
+        {
+            UpdateDash(a);
+        }
+
+        public double[] aAno()
+        {
+            return GetDashPattern();
+        }
+
+        public void QAnx()
+        {
+            Refresh();
+        }
+
+        public AxLinePen eAng(double a)
+        {
+            return Rotate(a);
+        }
+
+        public static AxLinePen sAnr(KABK.fABu a, double b)
+        {
+            return CreateDashed(a, b);
+        }
+
+        public static Quaratia.Platform.LineStyle vAn1(object a)
+        {
+            return ToLineStyle(a);
         }
     }
 }

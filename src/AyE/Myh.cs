@@ -106,10 +106,10 @@ namespace AyE
 			linkTextBox.Ls9C(new System.EventHandler(OnLinkTextEntered));
 			Tto.JnPProvider configureButtonView = JbL.sbj.uMGJ(out configureButton);
 			configureButton.osDP(new System.EventHandler<C20.a2t>(OnConfigureClicked));
-			global::MelsaVan.Models.Grid.GridTrackSizeList urlRow = new global::MelsaVan.Models.Grid.GridTrackSizeList(new x0g.Y0U[1] { x0g.Y0U.Gst8 }, new x0g.Y0U[2]
+			global::MelsaVan.Models.Grid.GridTrackSizeList urlRow = new global::MelsaVan.Models.Grid.GridTrackSizeList(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit }, new global::MelsaVan.Models.Grid.GridTrackSize[2]
 			{
-				x0g.Y0U.usto,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			urlRow.ks7M(new GnV.JnP[2] { linkTextBox, configureButtonView });
 			urlPanel = urlRow;

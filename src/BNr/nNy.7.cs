@@ -126,7 +126,7 @@ namespace BNr{
         private void C5T(){
             // The zoom factor becomes a whole percent, rounding halves away from zero, so a factor
             // of 1.125 shows as 113 and 0.995 as 100.
-            int zoomPercent = (int)oUF.KU1.T2cE(Editor.xGCy() * 100d, 0, MidpointRounding.AwayFromZero);
+            int zoomPercent = (int)global::MathUtilities.MathExtensions.Round(Editor.xGCy() * 100d, 0, MidpointRounding.AwayFromZero);
             string text = DfF.nf1.K2JI(fraD.xraI.qESJ(19132), new object[]{ zoomPercent });
             // The label is only written when its text changes, so repeated zoom events with the
             // same rounded percent leave it untouched.

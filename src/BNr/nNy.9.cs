@@ -239,7 +239,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 		// then is clamped to 0.1..10.0. Text that does not parse leaves the zoom unchanged.
 		if (double.TryParse(a.Replace(fraD.xraI.qESJ(19288), ""), out double result))
 		{
-			Editor.sGCJ(oUF.KU1.d2cx(result / 100.0, 0.1, 10.0));
+			Editor.sGCJ(global::MathUtilities.MathExtensions.Clamp(result / 100.0, 0.1, 10.0));
 		}
 	}
 

@@ -94,9 +94,9 @@ namespace BUaS
 			this.outlineDashStyle = value;
 		}
 
-		private KAvz.MAvp CreateOutlinePen()
+		private AxShape.AxLinePen CreateOutlinePen()
 		{
-			KAvz.MAvp pen = new KAvz.MAvp(gUig.yUir.zUBD().SoftContrastUiColor);
+			AxShape.AxLinePen pen = new AxShape.AxLinePen(gUig.yUir.zUBD().SoftContrastUiColor);
 			pen.qAnw(this.yUaz());
 			return pen;
 		}
@@ -378,7 +378,7 @@ namespace BUaS
 				using (eAZd.PAZt.iAZm(graphics, default, opacity, double.NaN))
 				{
 					graphics.aFg7(new oABs.ColorBrush(gUig.yUir.zUBD().YUVc()), this.GetClearButtonBounds());
-					KAvz.MAvp pen = new KAvz.MAvp(KABK.fABu.jAt1());
+					AxShape.AxLinePen pen = new AxShape.AxLinePen(KABK.fABu.jAt1());
 					// The glyph bounds are offset from the button's top left corner, and the two
 					// lines drawn inside them form a cross.
 					rect = new global::Geometry.Rect(this.GetClearButtonBounds().Location + this.UUa5().Location, this.UUa5().Size);

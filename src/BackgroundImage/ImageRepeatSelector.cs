@@ -10,7 +10,7 @@ namespace BackgroundImage
     public class ImageRepeatSelector
     {
         public readonly Qf6.QfZ RepeatDropdown;
-        public readonly yPS.RPy<GnV.JnP, Quaratia.Platform.ImageRepeat> RepeatValues;
+        public readonly global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.ImageRepeat> RepeatValues;
         public readonly bi7.GiQ PreviewIcon;
 
         public ImageRepeatSelector()
@@ -49,7 +49,7 @@ namespace BackgroundImage
             });
         }
 
-        private static yPS.RPy<GnV.JnP, T> MapItems<T>(object dropdown, params T[] values)
+        private static global::TwoWayCollections.TwoWayDictionary<GnV.JnP, T> MapItems<T>(object dropdown, params T[] values)
         {
             return ZipItems<T>(dropdown, values);
         }
@@ -58,12 +58,12 @@ namespace BackgroundImage
         /// Pairs dropdown items with values by index; a value list shorter than the item list fails
         /// on the missing index, and extra values are ignored.
         /// </summary>
-        private static yPS.RPy<GnV.JnP, T> ZipItems<T>(object dropdown, IEnumerable<T> values)
+        private static global::TwoWayCollections.TwoWayDictionary<GnV.JnP, T> ZipItems<T>(object dropdown, IEnumerable<T> values)
         {
             var keys = Wgh.zgc.ITqD<GnV.JnP>(((Qf6.QfZ)dropdown).Items);
             var vals = Wgh.zgc.ITqD<T>(values);
 
-            var dictionary = new yPS.RPy<GnV.JnP, T>();
+            var dictionary = new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, T>();
             for (int i = 0; i < keys.Count; ++i)
             {
                 // Indexer assignment means a repeated key keeps the last value instead of

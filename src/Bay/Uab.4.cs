@@ -45,7 +45,7 @@ namespace Bay
         /// The panel's state diagrams and the repeater's base diagram are handed to T0Wy before the
         /// item is removed, so nested objects are handled along with their container.
         /// </summary>
-        private void Ht9Q(object sender, mXE.dXc<YJv.oJ2> e)
+        private void Ht9Q(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             if (e.Value is Quaratia.DocumentModel.Objects.DynamicPanel panel)
             {
@@ -66,7 +66,7 @@ namespace Bay
         /// <summary>
         /// Mirrors Ht9Q in reverse order: the container is added first, then its nested diagrams.
         /// </summary>
-        private void Rt9G(object sender, mXE.dXc<YJv.oJ2> e)
+        private void Rt9G(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             btHi().Add(e.Value);
             if (e.Value is Quaratia.DocumentModel.Objects.DynamicPanel panel)

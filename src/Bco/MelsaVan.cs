@@ -178,12 +178,12 @@ namespace pcf
             rowCount = cells.Length;
             // Clamped at zero so a paste that fits inside the grid never asks for a negative
             // number of new rows.
-            Iq7c = oUF.KU1.a2cy(0, rowCount - availableRows);
+            Iq7c = global::MathUtilities.MathExtensions.Max(0, rowCount - availableRows);
             // Same rule for columns: Iq7n is how many columns the paste runs past the right edge,
             // never below zero.
             int availableColumns = data.Columns.Count - Uqjt();
             columnCount = cells[0].Length;
-            Iq7n = oUF.KU1.a2cy(0, columnCount - availableColumns);
+            Iq7n = global::MathUtilities.MathExtensions.Max(0, columnCount - availableColumns);
             int trimCount = 0;
             // When columns may not be added, the overflow is kept in trimCount and every pasted
             // row is cut back to fit the existing columns further down.
@@ -201,7 +201,7 @@ namespace pcf
                 System.Collections.Generic.List<string> remainingNames = new System.Collections.Generic.List<string>(data.q28R());
                 // The names of the columns the header will overwrite are removed, so a pasted name
                 // may reuse the name of the column it replaces.
-                remainingNames.RemoveRange(startColumn, oUF.KU1.z2c4(cells[0].Length, remainingNames.Count - startColumn));
+                remainingNames.RemoveRange(startColumn, global::MathUtilities.MathExtensions.Min(cells[0].Length, remainingNames.Count - startColumn));
                 System.Collections.Generic.List<string> allNames = new System.Collections.Generic.List<string>(data.q28R());
                 // allNames also lists the names of columns the paste will create beyond the
                 // current count, so a pasted header that clashes with one of them is caught as a
@@ -354,14 +354,14 @@ namespace pcf
         public int Kq7O()
         {
             // Last row index the paste touches, capped at the grid's last row.
-            return oUF.KU1.z2c4(Data.I2CZ(), YqjC() + Cq7r()) - 1;
+            return global::MathUtilities.MathExtensions.Min(Data.I2CZ(), YqjC() + Cq7r()) - 1;
         }
         [System.Runtime.CompilerServices.SpecialName]
         public int Dq7g()
         {
             // Last column index the paste touches, capped at the last existing column, so columns
             // still to be added are not counted here.
-            return oUF.KU1.z2c4(Data.K2C4(), Uqjt() + eq77()) - 1;
+            return global::MathUtilities.MathExtensions.Min(Data.K2C4(), Uqjt() + eq77()) - 1;
         }
     }
 }

@@ -146,11 +146,11 @@ namespace BrxG
                 // q lies on the infinite line through p along p2, so the lines coincide; q is
                 // reported as the meeting point with v fixed at 0 and s measured along whichever
                 // axis of p2 is not near zero.
-                if (oUF.KU1.h2c7(distance.BnZo(), 0d, 0.0001))
+                if (global::MathUtilities.MathExtensions.IsClose(distance.BnZo(), 0d, 0.0001))
                 {
                     // A near-zero X component would divide by almost nothing, so the Y axis is
                     // used instead.
-                    if (oUF.KU1.g2cG(p2.X, 1E-05))
+                    if (global::MathUtilities.MathExtensions.IsZero(p2.X, 1E-05))
                     {
                         s = (q.Y - p.Y) / p2.Y;
                     }
@@ -186,7 +186,7 @@ namespace BrxG
         internal int wcOA(irxv.srxh q)
         {
             double num = FcOx() ^ (q - ucO7);
-            if (oUF.KU1.g2cG(num, 1E-05))
+            if (global::MathUtilities.MathExtensions.IsZero(num, 1E-05))
             {
                 return 0;
             }
@@ -227,7 +227,7 @@ namespace BrxG
                 {
                     // With limited segments both parameters must fall within 0..1; NaN from the
                     // parallel case is rejected here too.
-                    if (oUF.KU1.o2c1(v2) || oUF.KU1.o2c1(v3) || v2 < 0.0 || v2 > 1.0 || v3 < 0.0 || v3 > 1.0)
+                    if (global::MathUtilities.MathExtensions.IsNaN(v2) || global::MathUtilities.MathExtensions.IsNaN(v3) || v2 < 0.0 || v2 > 1.0 || v3 < 0.0 || v3 > 1.0)
                     {
                         return lst;
                     }

@@ -115,7 +115,7 @@ namespace ButtonGroupControls
                 select button.GetInsets();
         }
 
-        private IEnumerable<KAvz.MAvp> GetButtonSpacings()
+        private IEnumerable<AxShape.AxLinePen> GetButtonSpacings()
         {
             return from button in this.VisibleButtons
                 select button.GetSpacing();

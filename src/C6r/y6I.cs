@@ -29,7 +29,7 @@ using nfy;
 using VnI;
 using YgM;
 using x0G;
-using x0g;
+using MelsaVan.Models.Grid;
 using pdN;
 using afV;
 using Gfl;
@@ -94,12 +94,12 @@ public class y6I : k4c {
         /// </summary>
         private void BuildLayout() {
             GridTrackSizeList root = new GridTrackSizeList();
-            root.Oshq(new Y0U[] {Y0U.usto});
-            root.nshJ(new Y0U[] {Y0U.Gst8, Y0U.usto, Y0U.Gst8, Y0U.Gst8});
+            root.Oshq(new GridTrackSize[] {GridTrackSize.OneProportion});
+            root.nshJ(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit, GridTrackSize.Fit});
 
             GridTrackSizeList sizer = new GridTrackSizeList();
-            sizer.Oshq(new Y0U[] {Y0U.Gst8, Y0U.usto});
-            sizer.nshJ(new Y0U[] {Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8});
+            sizer.Oshq(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.OneProportion});
+            sizer.nshJ(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit});
             sizer.cshi(25d);
             sizer.NshR(k4c.thXy);
             sizer.XsoH(ChXh);
@@ -231,8 +231,8 @@ public class y6I : k4c {
             }
 
             GridTrackSizeList buttonBar = new GridTrackSizeList();
-            buttonBar.Oshq(new Y0U[] {Y0U.Gst8, Y0U.usto});
-            buttonBar.nshJ(new Y0U[] {Y0U.Gst8});
+            buttonBar.Oshq(new GridTrackSize[] {GridTrackSize.Fit, GridTrackSize.OneProportion});
+            buttonBar.nshJ(new GridTrackSize[] {GridTrackSize.Fit});
             buttonBar.XsoH(new SxQx(15d));
 
             {

@@ -166,7 +166,7 @@ namespace CBv
 				}
 				// The row height is the tallest state placed so far in the row, and the next row
 				// starts that far down plus the 70 gap.
-				rowHeight = oUF.KU1.L2c5(rowHeight, size.Height);
+				rowHeight = global::MathUtilities.MathExtensions.Max(rowHeight, size.Height);
 				DrxM.prxs bounds = diagram.BoundingRect;
 				// A negative bounding X or Y is offset so the visible bounds, not the stored
 				// location, land at the row position.

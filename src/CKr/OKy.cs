@@ -8,7 +8,7 @@ using f21;
 using GCp;
 using NrVy;
 using nWe;
-using oUF;
+using MathUtilities;
 using P7V;
 using Qw3;
 using sO9;
@@ -78,7 +78,7 @@ namespace CKr
 						// Example: a 240-wide, 24-character name with 200 available gives 10 per
 						// character, so 4 are cut.
 						double charWidth = nameLabel.Width / name.Length;
-						int visibleLength = name.Length - (int)KU1.R2cR((nameLabel.Width - availableWidth) / charWidth);
+						int visibleLength = name.Length - (int)MathExtensions.Ceiling((nameLabel.Width - availableWidth) / charWidth);
 						nameLabel.Text = hUM.aUs.e2qh(name, visibleLength, false);
 					}
 					labels.lYUx(nameLabel, true);
@@ -93,7 +93,7 @@ namespace CKr
 						double charWidth = detailLabel.Width / detail.Length;
 						// Cuts 3 further characters to make room for the appended suffix; a very
 						// short text can make the Substring length negative and throw.
-						detailLabel.Text = string.Concat(detail.Substring(0, detail.Length - (int)KU1.R2cR((detailLabel.Width - availableWidth) / charWidth) - 3), fraD.xraI.qESJ(31940));
+						detailLabel.Text = string.Concat(detail.Substring(0, detail.Length - (int)MathExtensions.Ceiling((detailLabel.Width - availableWidth) / charWidth) - 3), fraD.xraI.qESJ(31940));
 					}
 					labels.lYUx(detailLabel, true);
 				}

@@ -219,7 +219,7 @@ namespace CNUY
                 {
                     color = gUig.yUir.zUBD().zUru(dNUK());
                 }
-                KAvz.MAvp pen = new KAvz.MAvp(color, 1d);
+                AxShape.AxLinePen pen = new AxShape.AxLinePen(color, 1d);
                 a.a1Jl().GFgX(pen, 0d, y, width, y);
             }
         }

@@ -21,8 +21,8 @@ namespace CRT
 			// Eight children fill a grid of four rows and two columns in order: heading and
 			// message, name label and field, password label and field, spacer and checkbox.
 			var stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			stack.Oshq(new[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-			stack.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+			stack.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			stack.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			stack.eshP(5);
 
 			// heading

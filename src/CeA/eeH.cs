@@ -39,10 +39,10 @@ namespace CeA {
 			this.menu.AddVisibleChangedHandler(new EventHandler(this.OnMenuVisibleChanged));
 			this.tCsB(wxDc.FxDB.bJku(31478));
 			this.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
-			this.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(34.0, double.MinValue) });
+			this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(34.0, double.MinValue) });
 			// The second column is as wide as the action button; the first column's width is read
 			// back in OnResize.
-			this.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(this.actionButton.Width, double.MinValue) });
+			this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(this.actionButton.Width, double.MinValue) });
 		}
 
 		private void OnMenuVisibleChanged(object sender, EventArgs e) {

@@ -16,7 +16,7 @@ namespace Cku
 	using K7T;
 	using N7s;
 	using NrVy;
-	using oUF;
+	using MathUtilities;
 	using orKY;
 	using P57;
 	using pkR;
@@ -218,7 +218,7 @@ namespace Cku
 			W7nA.Y = (w7nu().Bottom + 50d) - W7nA.Height - 12d;
 			// The badge is centred horizontally and sits with its bottom edge on the header's
 			// lower edge. For example, Width 300 and badge width 46 give X = E2cl(150 - 23).
-			H7n6.Location = new srxh(KU1.E2cl((Width / 2d) - (H7n6.Width / 2d)), uFwO() - H7n6.Height);
+			H7n6.Location = new srxh(MathExtensions.Floor((Width / 2d) - (H7n6.Width / 2d)), uFwO() - H7n6.Height);
 		}
 		
 		public override void OnPaint(v7P e){
@@ -312,8 +312,8 @@ namespace Cku
 			graphics.kFQ9(new ErKs(hOX.TOf.Uqam().PrimaryUiAccentColor), ShapeGeometry.ShapePath.Rectangle((object)bounds, 3d, new System.Nullable<prKz>(new prKz(0d)), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.TopLeft));
 			Rendering.Stroke pen = new Rendering.Stroke(XrKJ.WrKo.WnfR(), 1.5);
 			prxs arrow = new prxs(bounds.X + 6d, (bounds.Cc7L() - 1d), 6d, 3d);
-			graphics.dF52(pen, KU1.E2cl(arrow.wc7U()), arrow.Y, arrow.Left, arrow.Bottom);
-			graphics.dF52(pen, KU1.E2cl(arrow.wc7U()), arrow.Y, arrow.Right, arrow.Bottom);
+			graphics.dF52(pen, MathExtensions.Floor(arrow.wc7U()), arrow.Y, arrow.Left, arrow.Bottom);
+			graphics.dF52(pen, MathExtensions.Floor(arrow.wc7U()), arrow.Y, arrow.Right, arrow.Bottom);
 			graphics.FFQe(DfF.nf1.i2JE(fraD.xraI.qESJ(92568)), rMT.uMv.hGAG, hOX.TOf.Uqam().PrimaryButtonTextColor.mnQn(), bounds + new prxs(12d, 0d, -12d, 0d), TextFormatting.TextFormat.Centered());
 		}
 		
@@ -353,7 +353,7 @@ namespace Cku
 			if (R7ni()) {
 				// Ten units of top gap (matching the +10 offset in P7Y8) plus the 50-unit button
 				// strip. With no content the section adds no body height at all.
-				return (KU1.L2c5(w7nu().Height, n7nF()) + 50d) + 10d;
+				return (MathExtensions.Max(w7nu().Height, n7nF()) + 50d) + 10d;
 			}
 			return 0d;
 		}

@@ -14,12 +14,12 @@ namespace ContextMenuActions
     /// </summary>
     public class WidgetManagerContextMenuAction : dVH.OVU
     {
-        private readonly rdm.ods<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter> _widgetMenuItems;
-        private readonly rdm.ods<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter> _visibilityMenuItems;
-        private readonly rdm.ods<CheckBoxMenuItem, bool> _iconMenuItems;
-        private readonly rdm.ods<CheckBoxMenuItem, bool> _duplicateMenuItems;
-        private readonly rdm.ods<CheckBoxMenuItem, Quaratia.Platform.OrderSort> _orderMenuItems;
-        private readonly rdm.ods<CheckBoxMenuItem, bool> _orderActionMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter> _widgetMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter> _visibilityMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool> _iconMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool> _duplicateMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.OrderSort> _orderMenuItems;
+        private readonly TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool> _orderActionMenuItems;
 
         private Quaratia.Platform.WidgetFilter _widget;
         private Quaratia.Platform.VisibilityFilter _visibility;
@@ -53,7 +53,7 @@ namespace ContextMenuActions
             OrderActionSelected = false;
 
             // Create widget menuitems and assign to commands
-            _widgetMenuItems = new rdm.ods<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter>
+            _widgetMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33562)), Widget == Quaratia.Platform.WidgetFilter.All, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.WidgetFilter.All,
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33588)), Widget == Quaratia.Platform.WidgetFilter.DynamicPanel, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.WidgetFilter.DynamicPanel,
@@ -65,19 +65,19 @@ namespace ContextMenuActions
             XVN(new SeparatorMenuItem());
 
             // Icon bar checkbox
-            _iconMenuItems = new rdm.ods<CheckBoxMenuItem, bool>
+            _iconMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33704)), ShowIcons, Quaratia.Client.WindowlessControls.SelectedType.CheckBox, null)] = true
             };
 
-            _duplicateMenuItems = new rdm.ods<CheckBoxMenuItem, bool>
+            _duplicateMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33724)), ShowDuplicateMenuItem, Quaratia.Client.WindowlessControls.SelectedType.CheckBox, null)] = true
             };
             XVN(new SeparatorMenuItem());
 
             // Visibility Menu Items
-            _visibilityMenuItems = new rdm.ods<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter>
+            _visibilityMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33752)), visibility == Quaratia.Platform.VisibilityFilter.Both, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.VisibilityFilter.Both,
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33792)), visibility == Quaratia.Platform.VisibilityFilter.Visible, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.VisibilityFilter.Visible,
@@ -86,14 +86,14 @@ namespace ContextMenuActions
             XVN(new SeparatorMenuItem());
 
             // Order menu items
-            _orderMenuItems = new rdm.ods<CheckBoxMenuItem, Quaratia.Platform.OrderSort>
+            _orderMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.OrderSort>
             {
                 [AddOrderMenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33828)), orderSort == Quaratia.Platform.OrderSort.FrontToBack, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.OrderSort.FrontToBack,
                 [AddOrderMenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33868)), orderSort == Quaratia.Platform.OrderSort.BackToFront, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.OrderSort.BackToFront
             };
             XVN(new SeparatorMenuItem());
 
-            _orderActionMenuItems = new rdm.ods<CheckBoxMenuItem, bool>
+            _orderActionMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool>
             {
                 [AddOrderMenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33908)), OrderActionSelected, Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33908)))] = true
             };
@@ -122,7 +122,7 @@ namespace ContextMenuActions
             CurrentOrderSort = Gei.deX.WidgetManagerOrderSort; // don't change the current order sort
 
             // Create widget menuitems and assign to commands
-            _widgetMenuItems = new rdm.ods<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter>
+            _widgetMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.WidgetFilter>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33562)), Widget == Quaratia.Platform.WidgetFilter.All, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.WidgetFilter.All,
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33588)), Widget == Quaratia.Platform.WidgetFilter.DynamicPanel, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.WidgetFilter.DynamicPanel
@@ -130,14 +130,14 @@ namespace ContextMenuActions
             XVN(new SeparatorMenuItem());
 
             // Icon bar checkbox
-            _iconMenuItems = new rdm.ods<CheckBoxMenuItem, bool>
+            _iconMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, bool>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33704)), ShowIcons, Quaratia.Client.WindowlessControls.SelectedType.CheckBox, null)] = true
             };
             XVN(new SeparatorMenuItem());
 
             // Visibility Menu Items
-            _visibilityMenuItems = new rdm.ods<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter>
+            _visibilityMenuItems = new TwoWayCollections.TwoWayDictionary<CheckBoxMenuItem, Quaratia.Platform.VisibilityFilter>
             {
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33752)), visibility == Quaratia.Platform.VisibilityFilter.Both, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.VisibilityFilter.Both,
                 [CVC(DfF.nf1.i2JE(fraD.xraI.qESJ(33792)), visibility == Quaratia.Platform.VisibilityFilter.Visible, Quaratia.Client.WindowlessControls.SelectedType.Radio, null)] = Quaratia.Platform.VisibilityFilter.Visible,

@@ -1,7 +1,7 @@
 using GrxU;
 using LrK2;
 using l50;
-using oUF;
+using MathUtilities;
 using System.Collections.Generic;
 using System.Linq;
 using irxv;
@@ -38,7 +38,7 @@ namespace CrKn
                     // Lnmu returns NaN when the inset runs past the last track, so there is no
                     // valid point on the path.
                     double startT = Lnmu(startInset, out startIndex);
-                    if (KU1.o2c1(startT))
+                    if (MathExtensions.IsNaN(startT))
                     {
                         startPoint = srxh.TcjZ;
                     }
@@ -65,14 +65,14 @@ namespace CrKn
                         // The crossing-bar stretch ends a fixed 5 plus 1.8 per unit of cnUq from
                         // the start; for example, cnUq = 2 gives 5 + 3.6 = 8.6.
                         double startCrossT = Lnmu(5d + 1.8 * cnUq, out startCrossIndex);
-                        if (!KU1.o2c1(startCrossT))
+                        if (!MathExtensions.IsNaN(startCrossT))
                         {
                             // Whole tracks that lie before the split track go into the bar, and
                             // the split track's first piece is added below.
                             List<ErKC> startCrossTracks = MnmR.GetRange(0, startCrossIndex);
                             // A split parameter near 0 would leave an empty first piece, so the
                             // split track is skipped.
-                            if (!KU1.h2c7(startCrossT, 0d, 1e-05))
+                            if (!MathExtensions.IsClose(startCrossT, 0d, 1e-05))
                             {
                                 IEnumerable<ErKC> startCrossParts = MnmR[startCrossIndex].QnVb(startCrossT, srxh.TcjZ, 0.5);
                                 startCrossTracks.Add(startCrossParts.First());
@@ -85,12 +85,12 @@ namespace CrKn
                     }
 
                     double startTrimLength = Gnma(znUY.Icms);
-                    if (!KU1.h2c7(startTrimLength, 0d, 1e-05))
+                    if (!MathExtensions.IsClose(startTrimLength, 0d, 1e-05))
                     {
                         int startTrimIndex;
                         double startTrimT = Lnmu(startTrimLength, out startTrimIndex);
                         // A trim longer than the whole path leaves no tracks at all.
-                        if (KU1.o2c1(startTrimT))
+                        if (MathExtensions.IsNaN(startTrimT))
                         {
                             startTracks = new List<ErKC>();
                         }
@@ -115,7 +115,7 @@ namespace CrKn
                         double startDecorationLength = RrKh.InmV(znUY.Icms, cnUq);
                         int startDecorationIndex;
                         double startDecorationT = Lnmu(startDecorationLength, out startDecorationIndex);
-                        if (!KU1.o2c1(startDecorationT))
+                        if (!MathExtensions.IsNaN(startDecorationT))
                         {
                             ErKC startDecorationTrack = MnmR[startDecorationIndex];
                             srxh startDecorationDirection = startDecorationTrack.WFQ8(startDecorationT);
@@ -156,7 +156,7 @@ namespace CrKn
                 // Onml measures back from the path's end, so endIndex counts down from the last
                 // track.
                 double endT = Onml(endInset, out endIndex);
-                if (KU1.o2c1(endT))
+                if (MathExtensions.IsNaN(endT))
                 {
                     endPoint = srxh.TcjZ;
                 }
@@ -181,12 +181,12 @@ namespace CrKn
                 int endCrossIndex;
                 // The same 5 + 1.8 * cnUq distance is used, measured from the end.
                 double endCrossT = Onml(5d + 1.8 * cnUq, out endCrossIndex);
-                if (!KU1.o2c1(endCrossT))
+                if (!MathExtensions.IsNaN(endCrossT))
                 {
                     List<ErKC> endCrossTracks = new List<ErKC>();
                     // A parameter near 1 means the split track's last piece would be empty, so it
                     // is skipped.
-                    if (!KU1.h2c7(endCrossT, 1d, 1e-05))
+                    if (!MathExtensions.IsClose(endCrossT, 1d, 1e-05))
                     {
                         IEnumerable<ErKC> endCrossParts = Pnmi[endCrossIndex].QnVb(endCrossT, srxh.TcjZ, 0.5);
                         endCrossTracks.Add(endCrossParts.Last());
@@ -204,11 +204,11 @@ namespace CrKn
 
             // A trim length near zero leaves endTracks null, so Pnmi is kept as it is.
             double endTrimLength = Gnma(znUY.dcmx);
-            if (!KU1.h2c7(endTrimLength, 0d, 1e-05))
+            if (!MathExtensions.IsClose(endTrimLength, 0d, 1e-05))
             {
                 int endTrimIndex;
                 double endTrimT = Onml(endTrimLength, out endTrimIndex);
-                if (KU1.o2c1(endTrimT))
+                if (MathExtensions.IsNaN(endTrimT))
                 {
                     endTracks = new List<ErKC>();
                 }
@@ -227,7 +227,7 @@ namespace CrKn
                 double endDecorationLength = RrKh.InmV(znUY.dcmx, cnUq);
                 int endDecorationIndex;
                 double endDecorationT = Onml(endDecorationLength, out endDecorationIndex);
-                if (!KU1.o2c1(endDecorationT))
+                if (!MathExtensions.IsNaN(endDecorationT))
                 {
                     ErKC endDecorationTrack = Pnmi[endDecorationIndex];
                     srxh endDecorationDirection = endDecorationTrack.WFQ8(endDecorationT);
@@ -269,7 +269,7 @@ namespace CrKn
             {
                 double trackLength;
                 double t = RrKh.UnUG(track, length, out trackLength);
-                if (!KU1.o2c1(t))
+                if (!MathExtensions.IsNaN(t))
                 {
                     return t;
                 }
@@ -295,7 +295,7 @@ namespace CrKn
             {
                 double trackLength;
                 double t = Pnmi[k].mnV8(length, out trackLength);
-                if (!KU1.o2c1(t))
+                if (!MathExtensions.IsNaN(t))
                 {
                     return t;
                 }

@@ -260,7 +260,7 @@ namespace CrKv
 
                         // The half-width of the bar depends on a width test in oUF.KU1: 5 when it
                         // holds, otherwise 5.5.
-                        vector *= oUF.KU1.o2cn(cnUq) ? 5.0 : 5.5;
+                        vector *= global::MathUtilities.MathExtensions.IsEvenMultiple(cnUq) ? 5.0 : 5.5;
 
                         var vectorarray3 = vectorb1 - vector;
                         var vectorarray4 = vectorb1 + vector;
@@ -356,7 +356,7 @@ namespace CrKv
                         var vectorarray4 = tip - dir * (5.0 - cnUq * 0.7);
                         // Same width-dependent half-width as SolidThick, applied to the normal
                         // before the corners are offset.
-                        vector *= oUF.KU1.o2cn(cnUq) ? 5.0 : 5.5;
+                        vector *= global::MathUtilities.MathExtensions.IsEvenMultiple(cnUq) ? 5.0 : 5.5;
 
                         var vectorarray5 = vectorarray + vector;
                         var vectorarray6 = vectorarray2 + vector;

@@ -965,8 +965,8 @@ namespace Crv2
       // otherwise each dimension goes through L2c5 with 2.0.
       if (!size.vcIx())
       {
-        width = (int) oUF.KU1.L2c5(size.Width, 2.0);
-        height = (int) oUF.KU1.L2c5(size.Height, 2.0);
+        width = (int) global::MathUtilities.MathExtensions.Max(size.Width, 2.0);
+        height = (int) global::MathUtilities.MathExtensions.Max(size.Height, 2.0);
       }
       MagickReadSettings readSettings = new MagickReadSettings()
       {

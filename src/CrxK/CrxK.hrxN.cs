@@ -101,8 +101,8 @@ namespace CrxK
 			// the end fraction within 1E-05 of its upper bound; in that case the same instance is
 			// returned, not a copy, so callers must not mutate the result expecting the original
 			// to stay intact.
-			bool trimStart = !oUF.KU1.g2cG(startFraction, 1E-05);
-			bool trimEnd = !oUF.KU1.c2cO(endFraction, 1E-05);
+			bool trimStart = !global::MathUtilities.MathExtensions.IsZero(startFraction, 1E-05);
+			bool trimEnd = !global::MathUtilities.MathExtensions.IsOne(endFraction, 1E-05);
 			if (!trimEnd && !trimStart)
 			{
 				return this;
@@ -196,11 +196,11 @@ namespace CrxK
 						double endPosition = this.qnz5[index].XFWi(shifted.UcOj);
 						// For arcs the bounds are strict: an end at or before position 0, within
 						// 1E-05, removes the piece, so a zero-length arc is never built.
-						if (!(endPosition > 0.0) || oUF.KU1.g2cG(endPosition, 1E-05))
+						if (!(endPosition > 0.0) || global::MathUtilities.MathExtensions.IsZero(endPosition, 1E-05))
 						{
 							removed = true;
 						}
-						else if (this.Wnzy != null || (endPosition < 1.0 && !oUF.KU1.c2cO(endPosition, 1E-05)))
+						else if (this.Wnzy != null || (endPosition < 1.0 && !global::MathUtilities.MathExtensions.IsOne(endPosition, 1E-05)))
 						{
 							end = this.qnz5[index].ycOI(shifted.UcOj).First().UcOj;
 						}
@@ -208,11 +208,11 @@ namespace CrxK
 					if (trimStart)
 					{
 						double startPosition = this.qnz5[index].XFWi(shifted.ucO7);
-						if (!(startPosition < 1.0) || oUF.KU1.c2cO(startPosition, 1E-05))
+						if (!(startPosition < 1.0) || global::MathUtilities.MathExtensions.IsOne(startPosition, 1E-05))
 						{
 							removed = true;
 						}
-						else if (startPosition > 0.0 && !oUF.KU1.g2cG(startPosition, 1E-05))
+						else if (startPosition > 0.0 && !global::MathUtilities.MathExtensions.IsZero(startPosition, 1E-05))
 						{
 							start = this.qnz5[index].ycOI(shifted.ucO7).Last().ucO7;
 						}

@@ -97,7 +97,7 @@ namespace CurveSplitting
             {
                 return true;
             }
-            return !oUF.KU1.h2c7(this.Start, this.Previous.End, 1E-05);
+            return !global::MathUtilities.MathExtensions.IsClose(this.Start, this.Previous.End, 1E-05);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace CurveSplitting
             {
                 return true;
             }
-            return !oUF.KU1.h2c7(this.End, this.Next.Start, 1E-05);
+            return !global::MathUtilities.MathExtensions.IsClose(this.End, this.Next.Start, 1E-05);
         }
 
         /// <summary>
@@ -122,13 +122,13 @@ namespace CurveSplitting
         /// </summary>
         internal LrK2.ErKC GetExtendedCurve(double distance)
         {
-            bool startsAtZero = oUF.KU1.g2cG(this.Start, 1E-05);
-            bool endsAtOne = oUF.KU1.c2cO(this.End, 1E-05);
+            bool startsAtZero = global::MathUtilities.MathExtensions.IsZero(this.Start, 1E-05);
+            bool endsAtOne = global::MathUtilities.MathExtensions.IsOne(this.End, 1E-05);
             double start = this.Start;
             double end = this.End;
             // A near-zero distance keeps the exact interval and skips dividing by the tangent
             // length.
-            if (oUF.KU1.g2cG(distance, 1E-05))
+            if (global::MathUtilities.MathExtensions.IsZero(distance, 1E-05))
             {
                 return this.Curve.PnVX(start, end);
             }

@@ -10,7 +10,7 @@ using lvt;
 using UxuM = global::Quaratia.SizeD;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using x0g;
+using MelsaVan.Models.Grid;
 using uvO;
 using PM6;
 using QKn;
@@ -103,10 +103,10 @@ namespace Des
             Caption = h0d;
             CollapsedLabel = new TextLabel(string.Empty, HtN.Current.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             GridTrackSizeList h052 = new GridTrackSizeList();
-            h052.nshJ(new Y0U[] { Y0U.usto });
+            h052.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
             // Margins use the same spacing kind on every side except the third, which differs from
             // the other three.
-            h052.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
+            h052.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit });
             h052.Height = 40.0;
             GridTrackSizeList h2 = h052;
             v0w icon = new v0w();

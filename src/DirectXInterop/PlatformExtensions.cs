@@ -52,7 +52,7 @@ using MouseDoubleClickArgs = LrQm.urQp;
 using MouseInputKeyStateFlags = Quaratia.Win32Wrapper.User32.MouseInputKeyStateFlags;
 using MouseMoveArgs = crQP.DrQ4;
 using MouseWheelArgs = UrQ0.LrQQ;
-using NumberHelper = oUF.KU1;
+using NumberHelper = global::MathUtilities.MathExtensions;
 using PathArc = ShapeGeometry.ShapePath.ArcSegment;
 using PathBezier = ShapeGeometry.ShapePath.BezierSegment;
 using PathClose = ShapeGeometry.ShapePath.CloseSegment;
@@ -172,7 +172,7 @@ namespace DirectXInterop
         // reported by mnUW, not about the gradient centre.
         BrushProperties brushProperties = new BrushProperties()
         {
-          Transform = (RawMatrix3x2) Matrix3x2.Rotation((float) NumberHelper.x2n0(axRadialGradient.mnUW().Rotation), (Vector2) axRadialGradient.mnUW().Center.ToRawVector2()),
+          Transform = (RawMatrix3x2) Matrix3x2.Rotation((float) NumberHelper.ToRadians(axRadialGradient.mnUW().Rotation), (Vector2) axRadialGradient.mnUW().Center.ToRawVector2()),
           Opacity = 1f
         };
         return new RadialGradientBrush((RenderTarget) renderTarget, gradientProp, brushProperties, stops);
@@ -235,7 +235,7 @@ namespace DirectXInterop
     /// A matrix counts as rotated or skewed when either off-diagonal term differs from zero by more
     /// than 1e-5. Smaller values are treated as pure scale and translate.
     /// </summary>
-    public static bool HasRotationOrSkew(this Matrix3x2 matrix) => !NumberHelper.d2c2(matrix.M12, 0.0f, 1E-05f) || !NumberHelper.d2c2(matrix.M21, 0.0f, 1E-05f);
+    public static bool HasRotationOrSkew(this Matrix3x2 matrix) => !NumberHelper.IsClose(matrix.M12, 0.0f, 1E-05f) || !NumberHelper.IsClose(matrix.M21, 0.0f, 1E-05f);
 
     public static Vector2 TransformBy(this Vector2 v, Matrix3x2 mat) => new Vector2(v.X * mat.M11 + v.Y * mat.M21 + mat.M31, v.X * mat.M12 + v.Y * mat.M22 + mat.M32);
 
@@ -309,7 +309,7 @@ namespace DirectXInterop
       bool solid = pen.UnHe() == Quaratia.Platform.AxDashStyle.Solid;
       // When o2c1 holds for the miter limit, MiterOrBevel is used whatever line join the pen asks
       // for.
-      LineJoin lineJoin = NumberHelper.o2c1(pen.MiterLimit) ? LineJoin.MiterOrBevel : ToD2DLineJoin(pen.jnH5());
+      LineJoin lineJoin = NumberHelper.IsNaN(pen.MiterLimit) ? LineJoin.MiterOrBevel : ToD2DLineJoin(pen.jnH5());
       StrokeStyleProperties properties = new StrokeStyleProperties()
       {
         StartCap = CapStyle.Flat,

@@ -4,7 +4,7 @@ namespace Dix
     using Quaratia.Constants;
     using fraD;
     using FHt;
-    using rdm;
+    using TwoWayCollections;
 
     /// <summary>
     /// Static helpers over AxKeys, which packs a key code and modifier flags into one value.
@@ -18,7 +18,7 @@ namespace Dix
         /// Maps a bare key code, or a modifier-only set such as Shift, to its virtual-key code. It
         /// is filled once in the static constructor and never changed after that.
         /// </summary>
-        private static readonly ods<AxKeys, int> VirtualKeyCodes;
+        private static readonly TwoWayDictionary<AxKeys, int> VirtualKeyCodes;
 
         /// <summary>
         /// Checks whether the given key(s) is/are pressed in the key set.

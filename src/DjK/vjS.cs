@@ -125,13 +125,13 @@ namespace DjK
         private void BuildLayout()
         {
             _layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            _layout.nshJ(new x0g.Y0U[3]
+            _layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[3]
             {
-                x0g.Y0U.bstI(50.0, double.MinValue),
-                x0g.Y0U.usto,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50.0, double.MinValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            _layout.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
+            _layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             _layout.eshP(15.0);
             Tto.JnPProvider header = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
             {
@@ -145,8 +145,8 @@ namespace DjK
             };
             _descriptionLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             global::MelsaVan.Models.Grid.GridTrackSizeList body = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            body.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
-            body.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            body.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            body.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[3] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             fnN.xn3.TsF3<int>(body, G0r.W0I.YstV, 2);
             _optionButton = new Eff.wfO();
             _optionButton.Qs8T(true);

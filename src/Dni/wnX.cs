@@ -29,7 +29,7 @@ namespace Dni
             {
                 _fontNameBox            = hEV.TEK.q7Ds(97d, ToolSize, ToolContext, false, true);
                 _fontNameBox.FF7y(fraD.xraI.qESJ(202996));
-                mjyb                    = new rdm.ods<string, string>();
+                mjyb                    = new TwoWayCollections.TwoWayDictionary<string, string>();
                 mjyb.Add(KRZ.XRB.n2N9, DfF.nf1.i2JE(fraD.xraI.qESJ(51206)));
                 // RjyT maps each control to the property it edits, so font name and typeface
                 // updates reach the right property.

@@ -4,7 +4,7 @@ using LrTF;
 
 using Newtonsoft.Json;
 
-using oUF;
+using MathUtilities;
 
 using qrE3;
 

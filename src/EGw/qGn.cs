@@ -124,8 +124,8 @@ namespace EGw
             iWidget.Search = tbLa;
 
             var searchPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            searchPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(1, double.MinValue), x0g.Y0U.Gst8 });
-            searchPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            searchPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(1, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            searchPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             searchPanel.XsoH(new global::Quaratia.RectD(1));
 
             // Records the widget's current size before it is placed in the panel; the outer panel

@@ -35,7 +35,7 @@ namespace EMj
     using UserAvatar = JAH.XAd;
     using UserLogin = Hvl.kvr;
     using UserLogins = ets.AppSettings;
-    using UserPanelMap = yPS.RPy<System.Guid, VnM.jni>;
+    using UserPanelMap = global::TwoWayCollections.TwoWayDictionary<System.Guid, VnM.jni>;
     using WebLinks = yV0.hVt;
 
     public class LMC : LoginPageBase {

@@ -11,8 +11,8 @@ namespace ERX
 		private void InitializeComponents()
 		{
 			rootPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
-			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			rootPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			rootPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			{
 				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
 				messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

@@ -5,7 +5,7 @@ using Ix7j;
 using WMP;
 using lMo;
 using Quaratia;
-using mXE;
+using global::Events;
 using PM6;
 using Wgh;
 using Quaratia.Constants;
@@ -52,7 +52,7 @@ namespace ES6
       }
       // Nodes added to the diagram after construction get wrappers through this subscription.
       // Clear must remove it, or a cleared wrapper keeps adding children.
-      this.treeNode.DiagramObjects.w0Wp(new EventHandler<dXc<oJ2>>(this.OnDiagramObjectAdded));
+      this.treeNode.DiagramObjects.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(this.OnDiagramObjectAdded));
       this.treeNode.IsExpandedChanged += new EventHandler(this.OnIsExpandedChanged);
       this.CreateChildren();
     }
@@ -64,7 +64,7 @@ namespace ES6
         this.Wyv3().yyix(hs0);
       // The unsubscribe step must match the subscribe step in the constructor, so that a cleared
       // instance stops reacting to document events.
-      this.treeNode.DiagramObjects.Y0WX(new EventHandler<dXc<oJ2>>(this.OnDiagramObjectAdded));
+      this.treeNode.DiagramObjects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(this.OnDiagramObjectAdded));
       this.treeNode.IsExpandedChanged -= new EventHandler(this.OnIsExpandedChanged);
       // Children are cleared before the list is emptied so their own subscriptions and hot zones
       // are released too.
@@ -84,7 +84,7 @@ namespace ES6
       this.children.Add(new FSZ(childNode, this.Wyv3()));
     }
 
-    private void OnDiagramObjectAdded(object sender, dXc<oJ2> e)
+    private void OnDiagramObjectAdded(object sender, global::Events.IndexedValueEventArgs<oJ2> e)
     {
       if (!(e.Value is Quaratia.DocumentModel.Objects.TreeNodeObject treeNodeObject))
         return;

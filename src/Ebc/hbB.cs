@@ -42,8 +42,8 @@ namespace Ebc
             global::MelsaVan.Models.Grid.GridTrackSizeList panel;
 
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
             outerPanel = panel;
 
@@ -79,15 +79,15 @@ namespace Ebc
             _clearConditionToggle.osDP(new EventHandler<C20.a2t>(OnClearConditionToggled));
 
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.IstE(4d, double.MinValue, double.MaxValue), x0g.Y0U.IstE(5d, double.MinValue, double.MaxValue) });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Proportional(4d, double.MinValue, double.MaxValue), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(5d, double.MinValue, double.MaxValue) });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
             panel.eshP(10d);
             bodyPanel = panel;
 
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(220d, double.MinValue) });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(220d, double.MinValue) });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
             _actionPickerPanel = panel;
 
@@ -107,8 +107,8 @@ namespace Ebc
             _actionPicker.zhTd(new EventHandler<NTq.VT7.mDT>(OnActionPicked));
 
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
             panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
             treePanel = panel;
@@ -134,8 +134,8 @@ namespace Ebc
             _actionTree.Et7q(new EventHandler<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>>(OnTreeEditCommitted));
 
             panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
             panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
             editorPanel = panel;

@@ -60,7 +60,7 @@ namespace Erx5 {
             irxv.srxh item = new irxv.srxh(0.5, 0.1);
             // The displacement b is in pixels. A zero value returns the fixed unit-space heart,
             // and the TcjZ entries hold the same slots in both branches.
-            bool flag = oUF.KU1.g2cG(b, 1E-05);
+            bool flag = global::MathUtilities.MathExtensions.IsZero(b, 1E-05);
             List<irxv.srxh> result;
             if (flag) {
                 result = new List<irxv.srxh>
@@ -129,7 +129,7 @@ namespace Erx5 {
         }
         internal static IEnumerable<irxv.srxh> VcYl(object a, double b = 0.0) {
             irxv.srxh item = new irxv.srxh(0.5, 0.0);
-            bool flag = oUF.KU1.g2cG(b, 1E-05);
+            bool flag = global::MathUtilities.MathExtensions.IsZero(b, 1E-05);
             List<irxv.srxh> result;
             if (flag) {
                 result = new List<irxv.srxh>
@@ -206,7 +206,7 @@ namespace Erx5 {
             // With no rounding, or an arrow narrower than the tolerance, a plain polygon is
             // emitted. Consecutive duplicate points are dropped first, comparing wrap-around from
             // the last point.
-            bool flag = oUF.KU1.g2cG(b, 1E-05) || oUF.KU1.c2cO(num2, 1E-05);
+            bool flag = global::MathUtilities.MathExtensions.IsZero(b, 1E-05) || global::MathUtilities.MathExtensions.IsOne(num2, 1E-05);
             List<irxv.srxh> result;
             if (flag) {
                 list.AddRange(list2);
@@ -221,7 +221,7 @@ namespace Erx5 {
                     }
                     item = current;
                 }
-                bool flag3 = oUF.KU1.g2cG(c, 1E-05);
+                bool flag3 = global::MathUtilities.MathExtensions.IsZero(c, 1E-05);
                 if (flag3)
                 {
                     return ToStraightSegments(list3);
@@ -239,7 +239,7 @@ namespace Erx5 {
                 double num9 = 0.0;
                 double num10 = num6 * 0.43999999999999995;
                 double num11 = num7 * 0.43999999999999995;
-                bool flag4 = !oUF.KU1.g2cG(c, 1E-05);
+                bool flag4 = !global::MathUtilities.MathExtensions.IsZero(c, 1E-05);
                 List<irxv.srxh> list4;
                 if (flag4)
                 {
@@ -389,7 +389,7 @@ namespace Erx5 {
             }
             // A zero corner radius argument means a square body, so no corner arcs are added
             // later.
-            bool rounded = !oUF.KU1.g2cG(b, 1E-05);
+            bool rounded = !global::MathUtilities.MathExtensions.IsZero(b, 1E-05);
             // Same layout as ToStraightSegments: each point is followed by two TcjZ slots. Index 0
             // is the leading anchor, 3 the notch and 6 the trailing anchor. EdgeSegments and
             // CornerSegments rely on these offsets.
@@ -422,7 +422,7 @@ namespace Erx5 {
                 CornerArc(Octants[5], right, bottom, radius),
                 CornerArc(Octants[7], left, bottom, radius)
             };
-            if (!oUF.KU1.g2cG(e, 1E-05))
+            if (!global::MathUtilities.MathExtensions.IsZero(e, 1E-05))
             {
                 // Both edges run toward the notch, so their offsets meet near the new tip.
                 BrxG.Trxq firstEdge = new BrxG.Trxq(scaledTail[0], scaledTail[3]);
@@ -440,7 +440,7 @@ namespace Erx5 {
                 // The arcs are only offset while the radius is clearly larger than e. Otherwise
                 // they would collapse, and anchors sitting on a corner octant (odd index) are
                 // moved off it instead.
-                if (radius > e && !oUF.KU1.h2c7(radius, e, 1E-05)) {
+                if (radius > e && !global::MathUtilities.MathExtensions.IsClose(radius, e, 1E-05)) {
                     for (int i = 0; i < corners.Length; i++) {
                         corners[i] = (Vrxd.Qrx3)corners[i].jFWb(e, true);
                     }
@@ -453,10 +453,10 @@ namespace Erx5 {
                     {
                         if (IsWrapped(firstOctant, lastOctant))
                         {
-                            oUF.KU1.g2cX(8, ref firstOctant);
+                            global::MathUtilities.MathExtensions.DecrementCyclic(8, ref firstOctant);
                         } else
                         {
-                            oUF.KU1.D2cv(8, ref firstOctant);
+                            global::MathUtilities.MathExtensions.IncrementCyclic(8, ref firstOctant);
                         }
                         skipped.Remove(Octants[firstOctant]);
                     }
@@ -465,10 +465,10 @@ namespace Erx5 {
                     {
                         if (IsWrapped(firstOctant, lastOctant))
                         {
-                            oUF.KU1.D2cv(8, ref lastOctant);
+                            global::MathUtilities.MathExtensions.IncrementCyclic(8, ref lastOctant);
                         } else
                         {
-                            oUF.KU1.g2cX(8, ref lastOctant);
+                            global::MathUtilities.MathExtensions.DecrementCyclic(8, ref lastOctant);
                         }
                         skipped.Remove(Octants[lastOctant]);
                     }
@@ -721,7 +721,7 @@ namespace Erx5 {
             if (count == 2) {
                 double bestParam = junctions.Max((Trxu.xrx6[] junctionOnLine) => junctionOnLine[1].YcOy);
                 return junctions
-                    .First((Trxu.xrx6[] junctionOnLine) => oUF.KU1.h2c7(junctionOnLine[1].YcOy, bestParam, 1E-05))[1].pcOJ;
+                    .First((Trxu.xrx6[] junctionOnLine) => global::MathUtilities.MathExtensions.IsClose(junctionOnLine[1].YcOy, bestParam, 1E-05))[1].pcOJ;
             }
             rrKG.CrKq curve = new rrKG.CrKq(((vrx0.CrxQ)line).ucO7, ((vrx0.CrxQ)line).UcOj);
             curve.Point = ((Vrxd.Qrx3)arc).WcOX;
@@ -847,7 +847,7 @@ namespace Erx5 {
         /// or an anchor clear of both corners.
         /// </summary>
         private static Direction FitAnchorToCorner(DrxM.prxs body, DrxM.prxs bounds, double radius, Direction side, ref irxv.srxh anchor, irxv.srxh notch) {
-            if (oUF.KU1.g2cG(radius, 1E-05)) {
+            if (global::MathUtilities.MathExtensions.IsZero(radius, 1E-05)) {
                 return Direction.None;
             }
             irxv.srxh notchPoint = notch * bounds.Size;

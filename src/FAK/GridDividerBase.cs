@@ -9,7 +9,7 @@ namespace FAK
     {
         private bool hidden;
 
-        public abstract x0g.Y0U GridSize
+        public abstract global::MelsaVan.Models.Grid.GridTrackSize GridSize
         {
             get;
         }

@@ -351,9 +351,9 @@ namespace FHt {
             
             public System.Collections.Generic.IEnumerable<TVal> gxj;
 
-            private rdm.ods<TKey, TVal> source;
+            private TwoWayCollections.TwoWayDictionary<TKey, TVal> source;
 
-            public rdm.ods<TKey, TVal> gxk;
+            public TwoWayCollections.TwoWayDictionary<TKey, TVal> gxk;
             
             private System.Collections.Generic.IEnumerator<TVal> otherEnumerator;
             

@@ -161,7 +161,7 @@ namespace FHt
 
         #nullable enable
         public static IEnumerable<TDest?> w21W<TDest, TSource>(
-          this rdm.ods<TDest, TSource> a,
+          this TwoWayCollections.TwoWayDictionary<TDest, TSource> a,
           IEnumerable<TSource> b)
         #nullable disable
         {
@@ -284,7 +284,7 @@ namespace FHt
 
         public static bool r21D(this object a, int b)
         {
-          return oUF.KU1.a2cs(b, 0, a.R21p(), true);
+          return global::MathUtilities.MathExtensions.IsBetween(b, 0, a.R21p(), true);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ using HU8;
 using sHu;
 using FHt;
 using OXk;
-using oUF;
+using MathUtilities;
 using lrVk;
 using lrbk;
 using XrKJ;
@@ -320,7 +320,7 @@ namespace FRF
 
             // A margin within 1E-05 of zero is treated as none, so the shape rect is merged
             // without any growth.
-            if (KU1.g2cG(margin, 1E-05))
+            if (MathExtensions.IsZero(margin, 1E-05))
             {
                 return hrVA.YnXc(rect, b, true);
             }

@@ -93,7 +93,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 		if (vrr2.wrrC.Kn5y(element.tnIY()))
 		{
 			UrbB.lrb0 fill = element.tnIY().Value as UrbB.lrb0;
-			if (fill != null && !oUF.KU1.o2c1(fill.hn0P()))
+			if (fill != null && !global::MathUtilities.MathExtensions.IsNaN(fill.hn0P()))
 			{
 				fill.En0f(bounds);
 				element.Fill = fill;
@@ -102,7 +102,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 		if (vrr2.wrrC.Kn5y(element.RnIc()))
 		{
 			UrbB.lrb0 borderFill = element.RnIc().Value as UrbB.lrb0;
-			if (borderFill != null && !oUF.KU1.o2c1(borderFill.hn0P()))
+			if (borderFill != null && !global::MathUtilities.MathExtensions.IsNaN(borderFill.hn0P()))
 			{
 				borderFill.En0f(bounds);
 				element.BorderFill = borderFill;

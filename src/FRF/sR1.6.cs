@@ -16,7 +16,7 @@ using gR7;
 using irxv;
 using jrVc;
 using kHp;
-using oUF;
+using MathUtilities;
 using qreK;
 using s9X;
 using sHu;
@@ -474,7 +474,7 @@ namespace FRF
 			{
 				WrKo color = stop.Color;
 				// True when the stop color's value is not zero within a tolerance of 1e-05.
-				return !KU1.c2cO(color.tnQW(), 1e-05);
+				return !MathExtensions.IsOne(color.tnQW(), 1e-05);
 			}
 
 			internal bool ifb(SrVL s)

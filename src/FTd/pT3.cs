@@ -7,7 +7,7 @@ using FRF;
 using Err8;
 using fxZ;
 using Gryj;
-using rdm;
+using TwoWayCollections;
 using SzW;
 using qreK;
 using u7n;
@@ -37,7 +37,7 @@ namespace FTd
         private bool previewEnabled;
         protected bool H7ww;
         private pT3.StyleMode styleMode;
-        public static readonly ods<IxStyleState, string> m7wa;
+        public static readonly TwoWayDictionary<IxStyleState, string> m7wa;
         protected readonly Dictionary<IxStyleState, rrra> G7wH;
         private IxStyleState styleState;
 
@@ -345,7 +345,7 @@ namespace FTd
         static pT3()
         {
             // The Normal state has no entry in this table; only the seven interaction states do.
-            ods<IxStyleState, string> names = new ods<IxStyleState, string>
+            TwoWayDictionary<IxStyleState, string> names = new TwoWayDictionary<IxStyleState, string>
             {
                 { IxStyleState.MouseOver, zli.StyleStateExtensions.LocalizedName(IxStyleState.MouseOver) },
                 { IxStyleState.MouseDown, zli.StyleStateExtensions.LocalizedName(IxStyleState.MouseDown) },

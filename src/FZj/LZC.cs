@@ -21,8 +21,8 @@ namespace FZj
             this.Mapping = mapping;
             this.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 15.0));
             this.NshR(10.0);
-            this.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
-            this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
             this.fontComboBox = CreateFontComboBox();
             // The stored font may not be in the list. In that case it is typed into the editable

@@ -1,6 +1,6 @@
 using System;
 
-using oUF;
+using MathUtilities;
 
 using XrKJ;
 
@@ -20,7 +20,7 @@ namespace Fills
         {
             // An opacity within 1E-05 of the tested value returns this same instance instead of
             // building a copy.
-            if (KU1.c2cO(opacity, 1E-05))
+            if (MathExtensions.IsOne(opacity, 1E-05))
             {
                 return this;
             }

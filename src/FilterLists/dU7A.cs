@@ -8,7 +8,7 @@ using fUQ0;
 using gUig;
 using iU02;
 using KABK;
-using KAvz;
+using AxShape;
 using lIy9;
 using lLQ0;
 using lU6r;
@@ -162,7 +162,7 @@ namespace FilterLists
                 g.tFgK(fill.VABz(1d), FilterBox.GO90());
             }
             if (GetShowBorder()) {
-                MAvp A = new MAvp(yUir.zUBD().PopupBorderColor, yUir.Current.gUYf());
+                AxLinePen A = new AxLinePen(yUir.zUBD().PopupBorderColor, yUir.Current.gUYf());
                 pA5n B = listPanel.GO90();
                 // The border is a closed polygon through the four corners of the list's bounds.
                 ShapePath k = new ShapePath(new dAPE[] {

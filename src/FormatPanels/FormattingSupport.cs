@@ -12,7 +12,7 @@ namespace FormatPanels
     using hOX;
     using hUM;
     using nCs;
-    using oUF;
+    using MathUtilities;
     using oWl;
     using Qmb;
     using Qw3;
@@ -39,10 +39,10 @@ namespace FormatPanels
         public virtual double GetMinimumHeight() => minimumHeight;
 
         /// <summary>
-        /// The layout height is the current Height combined with the minimum height by KU1.L2c5.
+        /// The layout height is the current Height combined with the minimum height by MathExtensions.Max.
         /// Subclasses that override GetMinimumHeight change this result too.
         /// </summary>
-        public double GetLayoutHeight() => KU1.L2c5(base.Height, GetMinimumHeight());
+        public double GetLayoutHeight() => MathExtensions.Max(base.Height, GetMinimumHeight());
 
         public oNb GetTextFormat() => textFormat;
 

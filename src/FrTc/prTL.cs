@@ -260,7 +260,7 @@ namespace FrTc
 		{
 			// A zero-width or zero-height area, including the default argument, is replaced by a
 			// 2000 x 2000 box centred on the origin, so the shadow layer always has a usable size.
-			if (oUF.KU1.g2cG(area.Height, 1E-05) || oUF.KU1.g2cG(area.Width, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(area.Height, 1E-05) || global::MathUtilities.MathExtensions.IsZero(area.Width, 1E-05))
 			{
 				area = new DrxM.prxs(new irxv.srxh(-1000.0, -1000.0), 2000.0, 2000.0);
 			}
@@ -272,7 +272,7 @@ namespace FrTc
 			// blurred, offset and composited back by nFQ0. Calls must pair with nFQ0, which
 			// restores the context and transform saved here.
 			RawMatrix3x2 rawMatrix3x = deviceContext.Transform;
-			bool axisAligned = oUF.KU1.G2cg(rawMatrix3x.M11, 1E-05f) || oUF.KU1.G2cg(rawMatrix3x.M12, 1E-05f);
+			bool axisAligned = global::MathUtilities.MathExtensions.IsZero(rawMatrix3x.M11, 1E-05f) || global::MathUtilities.MathExtensions.IsZero(rawMatrix3x.M12, 1E-05f);
 			double num = GetScale(rawMatrix3x);
 			double num2 = 1.0 / num;
 			// Only the part of the area that the shadow can reach inside the current clip gets a
@@ -323,7 +323,7 @@ namespace FrTc
 
 		private double GetScale(RawMatrix3x2 matrix)
 		{
-			if (oUF.KU1.G2cg(matrix.M21, 1E-05f))
+			if (global::MathUtilities.MathExtensions.IsZero(matrix.M21, 1E-05f))
 			{
 				return Math.Abs(matrix.M11);
 			}
@@ -1032,7 +1032,7 @@ namespace FrTc
 				return;
 			}
 			// Asking for the opacity already in effect, within 1e-5, pushes no extra layer.
-			if (oUF.KU1.h2c7(a, rIuj(), 1E-05))
+			if (global::MathUtilities.MathExtensions.IsClose(a, rIuj(), 1E-05))
 			{
 				return;
 			}
@@ -1125,7 +1125,7 @@ namespace FrTc
 		public void jFQu(double dx, double dy)
 		{
 			// A zero translation, within 1e-5 on both axes, leaves the transform untouched.
-			if (!oUF.KU1.g2cG(dx, 1E-05) || !oUF.KU1.g2cG(dy, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsZero(dx, 1E-05) || !global::MathUtilities.MathExtensions.IsZero(dy, 1E-05))
 			{
 				Matrix3x2 matrix3x = Matrix3x2.Translation((float)dx, (float)dy) * (Matrix3x2)JI1p().Transform;
 				JI1p().Transform = (RawMatrix3x2)matrix3x;
@@ -1139,7 +1139,7 @@ namespace FrTc
 
 		public void vFQc(double A)
 		{
-			Matrix3x2 matrix3x = Matrix3x2.Rotation((float)oUF.KU1.x2n0(A)) * (Matrix3x2)JI1p().Transform;
+			Matrix3x2 matrix3x = Matrix3x2.Rotation((float)global::MathUtilities.MathExtensions.ToRadians(A)) * (Matrix3x2)JI1p().Transform;
 			JI1p().Transform = (RawMatrix3x2)matrix3x;
 		}
 
@@ -1152,7 +1152,7 @@ namespace FrTc
 		{
 			// Scaling by 1 on both axes is skipped, and so the base transform is not updated
 			// either.
-			if (oUF.KU1.c2cO(x, 1E-05) && oUF.KU1.c2cO(y, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsOne(x, 1E-05) && global::MathUtilities.MathExtensions.IsOne(y, 1E-05))
 			{
 				return;
 			}
@@ -1372,7 +1372,7 @@ namespace FrTc
 				// One pixel wider and taller than the bounds to absorb rounding. Premultiplied
 				// BGRA is what the shadow and composite effects read.
 				renderTarget = new BitmapRenderTarget(TargetContext, CompatibleRenderTargetOptions.None, LrTF.GrT1.yIuK(Bounds.Size + 1.0), null, new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied));
-				if (!oUF.KU1.c2cO(Scale, 1E-05))
+				if (!global::MathUtilities.MathExtensions.IsOne(Scale, 1E-05))
 				{
 					renderTarget.Transform = (RawMatrix3x2)((Matrix3x2)renderTarget.Transform * Matrix3x2.Scaling((float)Scale));
 				}

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Linq;
 using qxaI;
 using uxa5;
-using yPS;
+using TwoWayCollections;
 
 namespace FxaY
 {
@@ -24,7 +24,7 @@ namespace FxaY
             double.NaN
         };
 
-        private static readonly RPy<string, Quaratia.Platform.Drawing.PorterDuffOperation> operationNames;
+        private static readonly global::TwoWayCollections.TwoWayDictionary<string, Quaratia.Platform.Drawing.PorterDuffOperation> operationNames;
 
         internal static kxaF Adf3;
 
@@ -34,7 +34,7 @@ namespace FxaY
         /// </summary>
         static kxaF()
         {
-            var dictionary = new RPy<string, Quaratia.Platform.Drawing.PorterDuffOperation>();
+            var dictionary = new global::TwoWayCollections.TwoWayDictionary<string, Quaratia.Platform.Drawing.PorterDuffOperation>();
             dictionary["Over"] = Quaratia.Platform.Drawing.PorterDuffOperation.Over;
             dictionary["In"] = Quaratia.Platform.Drawing.PorterDuffOperation.InOp;
             dictionary["Out"] = Quaratia.Platform.Drawing.PorterDuffOperation.OutOp;

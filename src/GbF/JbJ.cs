@@ -13,7 +13,7 @@ namespace GbF
         public JbJ(Quaratia.DocumentModel.Interaction.IxWaitAction actionController)
         {
             VxDz.txDm.oWct5B();
-            var group = new global::MelsaVan.Models.Grid.GridTrackSizeList(new x0g.Y0U[] { x0g.Y0U.Gst8 }, new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            var group = new global::MelsaVan.Models.Grid.GridTrackSizeList(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit }, new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             var waitBox = new R0q.G07(true);
             waitBox.nvLH(Quaratia.Platform.ControlSize.Regular);
             textBox = waitBox;

@@ -73,22 +73,22 @@ namespace Geometry
 
 		public bool HasInvalidComponent()
 		{
-			return oUF.KU1.W2cu(M11)
-				|| oUF.KU1.W2cu(M12)
-				|| oUF.KU1.W2cu(M21)
-				|| oUF.KU1.W2cu(M22)
-				|| oUF.KU1.W2cu(OffsetX)
-				|| oUF.KU1.W2cu(OffsetY);
+			return global::MathUtilities.MathExtensions.IsNaNOrInfinity(M11)
+				|| global::MathUtilities.MathExtensions.IsNaNOrInfinity(M12)
+				|| global::MathUtilities.MathExtensions.IsNaNOrInfinity(M21)
+				|| global::MathUtilities.MathExtensions.IsNaNOrInfinity(M22)
+				|| global::MathUtilities.MathExtensions.IsNaNOrInfinity(OffsetX)
+				|| global::MathUtilities.MathExtensions.IsNaNOrInfinity(OffsetY);
 		}
 
 		public bool IsIdentity()
 		{
-			return oUF.KU1.c2cO(M11, 1E-05)
-				&& oUF.KU1.g2cG(M12, 1E-05)
-				&& oUF.KU1.g2cG(M21, 1E-05)
-				&& oUF.KU1.c2cO(M22, 1E-05)
-				&& oUF.KU1.g2cG(OffsetX, 1E-05)
-				&& oUF.KU1.g2cG(OffsetY, 1E-05);
+			return global::MathUtilities.MathExtensions.IsOne(M11, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsZero(M12, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsZero(M21, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsOne(M22, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsZero(OffsetX, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsZero(OffsetY, 1E-05);
 		}
 
 		public Matrix2D(double m11, double m12, double m21, double m22, double offsetX = 0.0, double offsetY = 0.0)
@@ -120,12 +120,12 @@ namespace Geometry
 
 		public bool IsCloseTo(Matrix2D other)
 		{
-			return oUF.KU1.h2c7(M11, other.M11, 1E-05)
-				&& oUF.KU1.h2c7(M21, other.M21, 1E-05)
-				&& oUF.KU1.h2c7(M12, other.M12, 1E-05)
-				&& oUF.KU1.h2c7(M22, other.M22, 1E-05)
-				&& oUF.KU1.h2c7(OffsetX, other.OffsetX, 1E-05)
-				&& oUF.KU1.h2c7(OffsetY, other.OffsetY, 1E-05);
+			return global::MathUtilities.MathExtensions.IsClose(M11, other.M11, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsClose(M21, other.M21, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsClose(M12, other.M12, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsClose(M22, other.M22, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsClose(OffsetX, other.OffsetX, 1E-05)
+				&& global::MathUtilities.MathExtensions.IsClose(OffsetY, other.OffsetY, 1E-05);
 		}
 
 		public static Matrix2D Translation(double x, double y)
@@ -189,14 +189,14 @@ namespace Geometry
 		/// </summary>
 		public bool IsSingular(double det = double.NaN)
 		{
-			if (oUF.KU1.o2c1(det))
+			if (global::MathUtilities.MathExtensions.IsNaN(det))
 			{
 				det = Determinant();
 			}
 			// The tolerance grows with the squared size of the linear part, so scaled transforms
 			// are judged relative to their scale. The identity gives (1 + 1) / 100000 = 2E-05.
 			double tolerance = (M11 * M11 + M22 * M22 + M12 * M12 + M21 * M21) / 100000.0;
-			if (!oUF.KU1.g2cG(det, tolerance))
+			if (!global::MathUtilities.MathExtensions.IsZero(det, tolerance))
 			{
 				return false;
 			}

@@ -27,14 +27,14 @@ namespace GlobalVariableDropDowns
 		protected void BuildContent()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			grid.Oshq(new x0g.Y0U[]
+			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			grid.nshJ(new x0g.Y0U[]
+			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			grid.eshP(5.0);
 

@@ -3,7 +3,7 @@ using GrVi;
 using irxv;
 using jrVc;
 using NU7;
-using oUF;
+using MathUtilities;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -179,11 +179,11 @@ namespace GrVt
             normalIntercept = this.xnNh();
             // Stops already spanning 0 to 1, or all at one position, leave the points and stops
             // unchanged.
-            if (KU1.c2cO(num, 1E-05) && KU1.g2cG(num2, 1E-05))
+            if (MathExtensions.IsOne(num, 1E-05) && MathExtensions.IsZero(num2, 1E-05))
             {
                 return true;
             }
-            if (KU1.h2c7(num, num2, 1E-05))
+            if (MathExtensions.IsClose(num, num2, 1E-05))
             {
                 return true;
             }

@@ -27,8 +27,8 @@ namespace GradientEditing {
 
         private void InitializeLayout() {
             Size = new global::Quaratia.SizeD(199d, 14d);
-            nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             cshi(6d);
             gradientBar = new Gnl.Unr();
             Eff.wfO button = new Eff.wfO();

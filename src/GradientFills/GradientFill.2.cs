@@ -6,7 +6,7 @@ using irxv;
 
 using jrVc;
 
-using oUF;
+using MathUtilities;
 
 using qrxm;
 
@@ -98,11 +98,11 @@ namespace GradientFills
                 }
             }
             // Bounds are compared only by width and height within 1E-05; position is not compared.
-            if (!KU1.h2c7(GetBounds().Width, other.GetBounds().Width, 1E-05))
+            if (!MathExtensions.IsClose(GetBounds().Width, other.GetBounds().Width, 1E-05))
             {
                 return false;
             }
-            return KU1.h2c7(GetBounds().Height, other.GetBounds().Height, 1E-05);
+            return MathExtensions.IsClose(GetBounds().Height, other.GetBounds().Height, 1E-05);
         }
 
         public override int GetHashCode()

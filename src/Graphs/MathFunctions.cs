@@ -217,10 +217,10 @@ namespace Graphs.Comparison
                 d = Y / X;
                 e = b.Y / b.X;
 
-                if (oUF.KU1.h2c7(d, e, 0.00001))
+                if (global::MathUtilities.MathExtensions.IsClose(d, e, 0.00001))
                     return 0;
 
-                if (oUF.KU1.g2cG(X, 0.00001) && oUF.KU1.g2cG(b.X, 0.00001))
+                if (global::MathUtilities.MathExtensions.IsZero(X, 0.00001) && global::MathUtilities.MathExtensions.IsZero(b.X, 0.00001))
                     return 0;
 
                 return (d > e) ? 1 : -1;
@@ -307,7 +307,7 @@ namespace Graphs.Segments
 
 				det = tHeading ^ reference;
 
-				if (oUF.KU1.g2cG(det, 0.00001))
+				if (global::MathUtilities.MathExtensions.IsZero(det, 0.00001))
 					return (n = 0);
 
 				return (n = (det > 0) ? 1 : -1);
@@ -323,7 +323,7 @@ namespace Graphs.Segments
 
             srxh clamped;
 
-            if (oUF.KU1.g2cG(tHeading.Kcj3(), 0.00001))
+            if (global::MathUtilities.MathExtensions.IsZero(tHeading.Kcj3(), 0.00001))
             {
                 clamped = srxh.BcjK;
                 heading = clamped;

@@ -37,8 +37,8 @@ namespace GridSize
         private void BuildLayout()
         {
             var root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             var container = root;
 
             // Rows and columns sit side by side in one horizontal row spaced by five units.

@@ -501,12 +501,12 @@ namespace H0E
                     for (int row = 0; row < this.fObQ.Rows; row++)
                     {
                         double height = heights[row];
-                        if (oUF.KU1.Y2c6(offset, top, top + height / 2d, true))
+                        if (global::MathUtilities.MathExtensions.IsBetween(offset, top, top + height / 2d, true))
                         {
                             return row;
                         }
 
-                        if (oUF.KU1.Y2c6(offset, top + height / 2d, top + height, true))
+                        if (global::MathUtilities.MathExtensions.IsBetween(offset, top + height / 2d, top + height, true))
                         {
                             return row + 1;
                         }
@@ -523,12 +523,12 @@ namespace H0E
                 for (int column = 0; column < this.fObQ.Columns; column++)
                 {
                     double width = widths[column];
-                    if (oUF.KU1.Y2c6(offsetX, left, left + width / 2d, true))
+                    if (global::MathUtilities.MathExtensions.IsBetween(offsetX, left, left + width / 2d, true))
                     {
                         return column;
                     }
 
-                    if (oUF.KU1.Y2c6(offsetX, left + width / 2d, left + width, true))
+                    if (global::MathUtilities.MathExtensions.IsBetween(offsetX, left + width / 2d, left + width, true))
                     {
                         return column + 1;
                     }
@@ -722,7 +722,7 @@ namespace H0E
                 }
 
                 double minimumHeight = this.fObQ.GetMinimumRowHeight(this._Index);
-                if (oUF.KU1.h2c7(minimumHeight, FHt.jHD.S21S<double>(this.fObQ.RowHeights, this._Index), 1e-05))
+                if (global::MathUtilities.MathExtensions.IsClose(minimumHeight, FHt.jHD.S21S<double>(this.fObQ.RowHeights, this._Index), 1e-05))
                 {
                     return base.CF83();
                 }

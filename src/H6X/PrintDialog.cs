@@ -59,15 +59,15 @@ namespace H6X
         private void CreateLayout()
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(400d, double.MinValue) });
-            layout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(400d, double.MinValue) });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             GnV.JnP content = CreateContent();
 
             var buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             buttonRow.cshi(10d);
             buttonRow.XsoH(new global::Quaratia.RectD(15d));
-            buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
             _printButton = new Gfl.ffr();
             _printButton.GsKX(true);
@@ -126,8 +126,8 @@ namespace H6X
         private global::MelsaVan.Models.Grid.GridTrackSizeList CreateConfigurationLayout()
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(400d, double.MinValue) });
-            layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(400d, double.MinValue) });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             // Row for naming a new configuration
             _newConfigurationRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -169,8 +169,8 @@ namespace H6X
             _configurationPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             _configurationPanel.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
             // The row height follows the current scale value plus 10 units of spacing.
-            _configurationPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(norratra.HtN.Current.bvNL() + 10d, double.MinValue) });
-            _configurationPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            _configurationPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(norratra.HtN.Current.bvNL() + 10d, double.MinValue) });
+            _configurationPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             _configurationPanel.Es7T(_configurationDropdown, true);
             _configurationDropdown.Bs1I(new EventHandler<tvx.evs>(OnConfigurationSelected));
 

@@ -5,7 +5,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using l50;
 using lrbk;
-using oUF;
+using MathUtilities;
 
 namespace HV8
 {
@@ -208,7 +208,7 @@ namespace HV8
 			double left;
 			if (Qa2().LFrZ())
 			{
-				left = KU1.L2c5(uak.Right + a - 2.0, 0.0);
+				left = MathExtensions.Max(uak.Right + a - 2.0, 0.0);
 			}
 			else
 			{
@@ -338,8 +338,8 @@ namespace HV8
 			if (Qa2().VT0())
 			{
 				// The checkbox is vertically centered. For example, a row height of 26 and a box
-				// of 13 give a top of 6.5 before KU1.E2cl is applied.
-				uak = new DrxM.prxs(10.0, KU1.E2cl((a.nodeHeight - size.Height) / 2.0), size.Width, size.Height);
+				// of 13 give a top of 6.5 before MathExtensions.Floor is applied.
+				uak = new DrxM.prxs(10.0, MathExtensions.Floor((a.nodeHeight - size.Height) / 2.0), size.Width, size.Height);
 			}
 			else
 			{

@@ -45,7 +45,7 @@ using Wgh;
 using wTM;
 using wue.IuK;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 using yxAb;
 using YgM;
 
@@ -87,17 +87,17 @@ namespace Hbg {
 			// Seven rows that pair with the seven children added at the end of Build: 1-unit
 			// separator rows around the 235-high tab row, the stretching tree row and the
 			// properties row. Changing one list without the other shifts every child.
-			grid.Oshq(new Y0U[7]
+			grid.Oshq(new GridTrackSize[7]
 			{
-				Y0U.bstI(1.0, double.MinValue),
-				Y0U.bstI(235.0, double.MinValue),
-				Y0U.bstI(1.0, double.MinValue),
-				Y0U.IstE(1.0, double.MinValue, double.MaxValue),
-				Y0U.bstI(1.0, double.MinValue),
-				Y0U.IstE(1.0, norratra.HtN.Current.ovnO(), double.MaxValue),
-				Y0U.bstI(1.0, double.MinValue)
+				GridTrackSize.Fixed(1.0, double.MinValue),
+				GridTrackSize.Fixed(235.0, double.MinValue),
+				GridTrackSize.Fixed(1.0, double.MinValue),
+				GridTrackSize.Proportional(1.0, double.MinValue, double.MaxValue),
+				GridTrackSize.Fixed(1.0, double.MinValue),
+				GridTrackSize.Proportional(1.0, norratra.HtN.Current.ovnO(), double.MaxValue),
+				GridTrackSize.Fixed(1.0, double.MinValue)
 			});
-			grid.nshJ(new Y0U[1] { Y0U.usto });
+			grid.nshJ(new GridTrackSize[1] { GridTrackSize.OneProportion });
 			rootGrid = grid;
 
 			Nb5 tree = new Nb5();
@@ -175,7 +175,7 @@ namespace Hbg {
 			actionList.Bsmz().HsJ2(OnActionPicked);
 
 			addTabs.Pages = new JnP[2] { eventList, actionList };
-			headerGrid = new GridTrackSizeList(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			headerGrid = new GridTrackSizeList(new GridTrackSize[2] { GridTrackSize.Fit, GridTrackSize.OneProportion }, new GridTrackSize[1] { GridTrackSize.OneProportion });
 			SyncTitle();
 
 			Ofq treeScroller = new Ofq(FxDB.bJku(179084), true, false, null);
@@ -208,7 +208,7 @@ namespace Hbg {
 			propertiesScroller = scroller;
 			propertiesScroller.esd4(OnPropertiesPaint);
 
-			GridTrackSizeList propertiesGrid = new GridTrackSizeList(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			GridTrackSizeList propertiesGrid = new GridTrackSizeList(new GridTrackSize[2] { GridTrackSize.Fit, GridTrackSize.OneProportion }, new GridTrackSize[1] { GridTrackSize.OneProportion });
 			propertiesGrid.NshR(15.0);
 			TextLabel propertiesHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;

@@ -18,7 +18,7 @@ namespace HollowArrowShapes
         private vxqL rightBottom;
 
 
-        protected override void Init(eU5.MUU<Sxxh.ixxc> glyph, Quaratia.Platform.Shape shape, gxqi.Qxqy parentInfo, double parentObjectScale, Quaratia.Platform.BoxModel boxModel, double drawingOffset, bool isInteractive, qxu8.vxua identGenerator)
+        protected override void Init(global::Overrides.OverridableValue<Sxxh.ixxc> glyph, Quaratia.Platform.Shape shape, gxqi.Qxqy parentInfo, double parentObjectScale, Quaratia.Platform.BoxModel boxModel, double drawingOffset, bool isInteractive, qxu8.vxua identGenerator)
         {
             base.Init(glyph, shape, parentInfo, parentObjectScale, boxModel, drawingOffset, isInteractive, identGenerator);
 

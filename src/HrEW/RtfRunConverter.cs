@@ -172,7 +172,7 @@ namespace HrEW
             // Sizes are compared with a tolerance of 1e-05 after the same scaling ApplyFormat
             // uses, so rounding alone does not split a run.
             return typeface.Family == format.fIC2
-                && oUF.KU1.h2c7(((U5V.I5K)run).Size, orKY.DrKi.DnWV(TwipsToPoints(format.jICr), scale), 1e-05)
+                && global::MathUtilities.MathExtensions.IsClose(((U5V.I5K)run).Size, orKY.DrKi.DnWV(TwipsToPoints(format.jICr), scale), 1e-05)
                 && typeface.Bold == IsBold(format) && typeface.Italic == IsItalic(format)
                 && ((U5V.I5K)run).Underline == IsUnderline(format)
                 && ((U5V.I5K)run).Color == GetTextColor(format);

@@ -5,7 +5,7 @@ using f1JK;
 using GOAZ;
 using HueSliders;
 using KABK;
-using KAvz;
+using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliderThumbs {

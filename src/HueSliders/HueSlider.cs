@@ -3,7 +3,7 @@ using eAZd;
 using f1JK;
 using fOO0;
 using KABK;
-using KAvz;
+using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliders {

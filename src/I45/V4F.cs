@@ -31,7 +31,7 @@ namespace I45 {
 		private wWE.mWT secondaryDropDown;
 		private sWC.MWO optionsControl;
 		private XLx.eLb serverConfiguration;
-		private readonly rdm.ods<int, G7q.N7u> loginsByIndex = new rdm.ods<int, G7q.N7u>();
+		private readonly TwoWayCollections.TwoWayDictionary<int, G7q.N7u> loginsByIndex = new TwoWayCollections.TwoWayDictionary<int, G7q.N7u>();
 		private int addServerIndex = -1;
 		private int previousServerIndex;
 		private bool changingServer;

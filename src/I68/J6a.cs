@@ -71,19 +71,19 @@ namespace I68
                 // setting. Each ks7M call below adds one label and box pair in that order.
                 settingsGrid.cshi(13);
                 settingsGrid.NshR(10);
-                settingsGrid.Oshq(new x0g.Y0U[] {
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.bstI(215, double.MinValue)});
-                settingsGrid.nshJ(new x0g.Y0U[] {
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8,
-                            x0g.Y0U.Gst8});
+                settingsGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fixed(215, double.MinValue)});
+                settingsGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                            global::MelsaVan.Models.Grid.GridTrackSize.Fit});
                 settingsStack.ks7M(new GnV.JnP[] {
                             descriptionText,
                             settingsGrid});

@@ -2,7 +2,7 @@ using System;
 using Quaratia.Platform;
 using Eff;
 using MHU;
-using x0g;
+using MelsaVan.Models.Grid;
 namespace IH5;
 public class vHg : oHX
 {
@@ -13,11 +13,11 @@ public class vHg : oHX
 
 	protected override void zCMS()
 	{
-		nshJ(new Y0U[1] { Y0U.Gst8 });
-		Oshq(new Y0U[2]
+		nshJ(new GridTrackSize[1] { GridTrackSize.Fit });
+		Oshq(new GridTrackSize[2]
 		{
-			Y0U.Gst8,
-			Y0U.usto
+			GridTrackSize.Fit,
+			GridTrackSize.OneProportion
 		});
 	}
 

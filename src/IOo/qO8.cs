@@ -8,9 +8,9 @@ namespace IOo
 {
     public abstract class qO8
     {
-        private readonly rdm.ods<nWe.TWr, dOB.tO0> popupsByInfo;
+        private readonly TwoWayCollections.TwoWayDictionary<nWe.TWr, dOB.tO0> popupsByInfo;
 
-        private readonly rdm.ods<iw7.tw5, dOB.tO0> popupsByHost;
+        private readonly TwoWayCollections.TwoWayDictionary<iw7.tw5, dOB.tO0> popupsByHost;
 
         private irxv.srxh mouseDownLocation;
 
@@ -292,8 +292,8 @@ namespace IOo
 
         protected qO8()
         {
-            this.popupsByInfo = new rdm.ods<nWe.TWr, dOB.tO0>();
-            this.popupsByHost = new rdm.ods<iw7.tw5, dOB.tO0>();
+            this.popupsByInfo = new TwoWayCollections.TwoWayDictionary<nWe.TWr, dOB.tO0>();
+            this.popupsByHost = new TwoWayCollections.TwoWayDictionary<iw7.tw5, dOB.tO0>();
             // TcjZ marks "no press recorded" and is the starting state.
             this.mouseDownLocation = irxv.srxh.TcjZ;
         }

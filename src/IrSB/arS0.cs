@@ -11,7 +11,7 @@ using wrSV;
 using XrKJ;
 using yrSN;
 using NU7;
-using oUF;
+using MathUtilities;
 using jrVc;
 using hUM;
 namespace IrSB
@@ -50,7 +50,7 @@ namespace IrSB
         {
             // An opacity of 1 (within 1e-05) returns a plain copy; any other value replaces every
             // stop's alpha outright rather than scaling it.
-            IEnumerable<SrVL> stops = (KU1.c2cO(opacity, 1e-05)) ? new List<SrVL>(Pci9) : Pci9.Select(stop => new SrVL(stop.gnNW(), stop.Color.WithAlpha(opacity))).ToList(); return stops;
+            IEnumerable<SrVL> stops = (MathExtensions.IsOne(opacity, 1e-05)) ? new List<SrVL>(Pci9) : Pci9.Select(stop => new SrVL(stop.gnNW(), stop.Color.WithAlpha(opacity))).ToList(); return stops;
         }
         protected static void vcik(IEnumerable<XElement> elements, object target)
         {
@@ -79,7 +79,7 @@ namespace IrSB
             // alpha attribute is written only when alpha differs from 1. The style result always
             // carries the reference under one key and the none value under the other, even with no
             // stops.
-            if ((FHt.jHD.F2en(Pci9))) { var current = Pci9.First(); var merged = new List<SrVL>(); foreach (var stop in Pci9.Skip(1)) { if ((!(KU1.h2c7(stop.gnNW(), current.gnNW(), 1e-05) && stop.Color == current.Color))) { merged.Add(current); current = stop; } } merged.Add(current); foreach (var item in merged) { var stopElement = new XElement(QrVE.RnBi + fraD.xraI.qESJ(531988)); QrVE.qnB2(stopElement, fraD.xraI.qESJ(538198)); Trn1.LcuJ(stopElement, fraD.xraI.qESJ(538146), item.Color.anQS()); if ((!(KU1.c2cO(item.Color.tnQW(), 1e-05)))) { Trn1.CcuS(stopElement, fraD.xraI.qESJ(538170), item.Color.tnQW()); } Trn1.CcuS(stopElement, fraD.xraI.qESJ(219046), item.gnNW()); parent.Add(stopElement); } } string valueKey, noneKey; if ((primary)) { valueKey = fraD.xraI.qESJ(532500); noneKey = fraD.xraI.qESJ(270808); } else { noneKey = fraD.xraI.qESJ(532500); valueKey = fraD.xraI.qESJ(270808); } Dictionary<string, string> result = new Dictionary<string, string>(); result[valueKey] = fraD.xraI.qESJ(530058) + reference + fraD.xraI.qESJ(22070); result[noneKey] = fraD.xraI.qESJ(271030); 
+            if ((FHt.jHD.F2en(Pci9))) { var current = Pci9.First(); var merged = new List<SrVL>(); foreach (var stop in Pci9.Skip(1)) { if ((!(MathExtensions.IsClose(stop.gnNW(), current.gnNW(), 1e-05) && stop.Color == current.Color))) { merged.Add(current); current = stop; } } merged.Add(current); foreach (var item in merged) { var stopElement = new XElement(QrVE.RnBi + fraD.xraI.qESJ(531988)); QrVE.qnB2(stopElement, fraD.xraI.qESJ(538198)); Trn1.LcuJ(stopElement, fraD.xraI.qESJ(538146), item.Color.anQS()); if ((!(MathExtensions.IsOne(item.Color.tnQW(), 1e-05)))) { Trn1.CcuS(stopElement, fraD.xraI.qESJ(538170), item.Color.tnQW()); } Trn1.CcuS(stopElement, fraD.xraI.qESJ(219046), item.gnNW()); parent.Add(stopElement); } } string valueKey, noneKey; if ((primary)) { valueKey = fraD.xraI.qESJ(532500); noneKey = fraD.xraI.qESJ(270808); } else { noneKey = fraD.xraI.qESJ(532500); valueKey = fraD.xraI.qESJ(270808); } Dictionary<string, string> result = new Dictionary<string, string>(); result[valueKey] = fraD.xraI.qESJ(530058) + reference + fraD.xraI.qESJ(22070); result[noneKey] = fraD.xraI.qESJ(271030); 
             return result;
         }
         protected static double Cci6(List<XElement> elements, object attributeName, double fallback)

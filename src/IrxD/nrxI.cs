@@ -90,7 +90,7 @@ namespace IrxD {
             var isFillRadiusReached = ocq7() >= fcqR;
 
             // A radius within 1E-05 of zero counts as no rounding, so every corner stays square.
-            if (oUF.KU1.g2cG(ocq7(), 1E-05)) {
+            if (global::MathUtilities.MathExtensions.IsZero(ocq7(), 1E-05)) {
                 roundedCorners = NoRoundedCorners;
             } else {
                 // A corner is rounded only if its two adjacent edges are both visible or both
@@ -107,7 +107,7 @@ namespace IrxD {
 
             // Border curves need the radius to reach Ccql and both adjacent edges visible.
             // Otherwise the border is built with square corners.
-            if (!isBorderRadiusReached || oUF.KU1.g2cG(ocq7(), 1E-05)) {
+            if (!isBorderRadiusReached || global::MathUtilities.MathExtensions.IsZero(ocq7(), 1E-05)) {
                 curvedBorderCorners = NoRoundedCorners;
             } else {
                 curvedBorderCorners = new List<bool> {

@@ -7,7 +7,7 @@ namespace JHh
 {
     public class XHc : THY.HHF
     {
-        private readonly yPS.RPy<ArrowStyle, GnV.JnP> _styleToControl;
+        private readonly global::TwoWayCollections.TwoWayDictionary<ArrowStyle, GnV.JnP> _styleToControl;
         private readonly List<ArrowStyle> _arrowStyles;
 
         private VxT4.pxTL SelectedArrows

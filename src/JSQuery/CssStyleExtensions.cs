@@ -22,12 +22,12 @@ namespace JSQuery
 					// Center pinning puts the panel at 50% of the container and shifts it by the
 					// margin minus half its width. For example, a margin of 10 and a width of 200
 					// give 10 - 100 = -90, rounded to 4 decimals.
-					styles["x"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - (bounds.Width / 2d), 4, MidpointRounding.AwayFromZero));
+					styles["x"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - (bounds.Width / 2d), 4, MidpointRounding.AwayFromZero));
 					break;
 				case Quaratia.DocumentModel.Objects.PinAlignment.Far:
 					// Far pinning measures from the right edge, so only the margin is written. The
 					// panel's own x position is not used.
-					styles["right"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
+					styles["right"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
 					break;
 				default:
 					// Any other alignment falls back to absolute placement from the bounds' left
@@ -41,10 +41,10 @@ namespace JSQuery
 					styles["top"] = "50%";
 					// This uses the same centring rule on the vertical axis: VerticalPinMargin
 					// minus half the height, offset from top 50%.
-					styles["y"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - (bounds.Height / 2d), 4, MidpointRounding.AwayFromZero));
+					styles["y"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - (bounds.Height / 2d), 4, MidpointRounding.AwayFromZero));
 					break;
 				case Quaratia.DocumentModel.Objects.PinAlignment.Far:
-					styles["bottom"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
+					styles["bottom"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
 					break;
 				default:
 					styles["top"] = hUM.aUs.u2Yn(bounds.Top);
@@ -54,8 +54,8 @@ namespace JSQuery
 			// AwayFromZero rounding.
 			if (includeSize)
 			{
-				styles["width"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(bounds.Width, 4, MidpointRounding.AwayFromZero));
-				styles["height"] = hUM.aUs.u2Yn(oUF.KU1.T2cE(bounds.Height, 4, MidpointRounding.AwayFromZero));
+				styles["width"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(bounds.Width, 4, MidpointRounding.AwayFromZero));
+				styles["height"] = hUM.aUs.u2Yn(global::MathUtilities.MathExtensions.Round(bounds.Height, 4, MidpointRounding.AwayFromZero));
 			}
 			return styles;
 		}
@@ -282,7 +282,7 @@ namespace JSQuery
 			var size = ((E5h.W5k)run).Size;
 			// Size is compared with baseFontSize even when baseRun is null, within a tolerance of
 			// 1e-05.
-			if (!oUF.KU1.h2c7(size, baseFontSize, 1e-05)) {
+			if (!global::MathUtilities.MathExtensions.IsClose(size, baseFontSize, 1e-05)) {
 				styles["font-size"] = ToPoints(size, null);
 			}
 			bool underline = ((E5h.W5k)run).Underline,
@@ -292,7 +292,7 @@ namespace JSQuery
 				SetTextDecoration(styles, underline, strikethrough);
 			}
 			var characterSpacing = ((E5h.W5k)run).CharacterSpacing;
-			if (null == baseRun || !oUF.KU1.h2c7(characterSpacing, ((E5h.W5k)baseRun).CharacterSpacing, 1e-05)) {
+			if (null == baseRun || !global::MathUtilities.MathExtensions.IsClose(characterSpacing, ((E5h.W5k)baseRun).CharacterSpacing, 1e-05)) {
 				styles["letter-spacing"] = hUM.aUs.f2Y2(((E5h.W5k)run).CharacterSpacing);
 			}
 			XrKJ.WrKo color = ((E5h.W5k)run).Color;
@@ -334,7 +334,7 @@ namespace JSQuery
 			}
 			double lineSpacing = ((W5A.m5g)paragraph).LineSpacing;
 			// Line spacing within 1e-005 of zero is treated as unset and omitted.
-			if (!oUF.KU1.g2cG(lineSpacing, 1e-005))
+			if (!global::MathUtilities.MathExtensions.IsZero(lineSpacing, 1e-005))
 			{
 				styles["line-height"] = ToLineHeight(lineSpacing);
 			}

@@ -92,19 +92,19 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	/// </summary>
 	private void BuildLayout()
 	{
-		List<x0g.Y0U> rootRows = new List<x0g.Y0U> { x0g.Y0U.Gst8 };
+		List<global::MelsaVan.Models.Grid.GridTrackSize> rootRows = new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.Fit };
 		if (collapsible)
 		{
-			rootRows.AddRange(new x0g.Y0U[] { x0g.Y0U.bstI(1d, double.MinValue), x0g.Y0U.usto });
+			rootRows.AddRange(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(1d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 		}
 		rootLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-		rootLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+		rootLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 		rootLayout.Oshq(rootRows);
 
-		List<x0g.Y0U> settingsRows = new List<x0g.Y0U> { x0g.Y0U.Gst8, x0g.Y0U.usto };
+		List<global::MelsaVan.Models.Grid.GridTrackSize> settingsRows = new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion };
 		if (!collapsible)
 		{
-			settingsRows.Add(x0g.Y0U.Gst8);
+			settingsRows.Add(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
 		}
 
 		BuildNewConfigurationPanel();
@@ -125,12 +125,12 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		Content = rootLayout;
 	}
 
-	private void BuildSettingsLayout(List<x0g.Y0U> rows)
+	private void BuildSettingsLayout(List<global::MelsaVan.Models.Grid.GridTrackSize> rows)
 	{
 		settingsLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		// A fixed panelWidth column is used only when the panel cannot collapse; a collapsible
 		// panel stretches.
-		settingsLayout.Oshq(new x0g.Y0U[] { collapsible ? x0g.Y0U.usto : x0g.Y0U.bstI(panelWidth, double.MinValue) });
+		settingsLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { collapsible ? global::MelsaVan.Models.Grid.GridTrackSize.OneProportion : global::MelsaVan.Models.Grid.GridTrackSize.Fixed(panelWidth, double.MinValue) });
 		settingsLayout.nshJ(rows);
 
 		configurationSelector = new Qf6.QfZ();
@@ -145,8 +145,8 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		configurationSelector.Bs1I(new EventHandler<evs>(OnConfigurationSelected));
 
 		selectorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-		selectorRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
-		selectorRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+		selectorRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
+		selectorRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 		selectorRow.Es7T(configurationSelector, true);
 		settingsLayout.Es7T(selectorRow, true);
 
@@ -165,12 +165,12 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		toggleLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 		toggleLayout.ksoA(260d);
 		toggleLayout.Gsoz(370d);
-		toggleLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(260d, double.MinValue) });
-		toggleLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+		toggleLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(260d, double.MinValue) });
+		toggleLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
 		toggleRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-		toggleRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(46d, double.MinValue) });
-		toggleRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
+		toggleRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(46d, double.MinValue) });
+		toggleRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 
 		cf9.OfE toggleButton = new cf9.OfE
 		{

@@ -294,7 +294,7 @@ namespace Jgt3
 		public override void NLKG(xAkU.PAk1 a)
 		{
 			this.pLK3();
-			KAvz.MAvp pen = new KAvz.MAvp(gUig.yUir.zUBD().TL8S(), 1.0, AxDashStyle.Solid);
+			AxShape.AxLinePen pen = new AxShape.AxLinePen(gUig.yUir.zUBD().TL8S(), 1.0, AxDashStyle.Solid);
 			a.GFgX(pen, new global::Quaratia.Geometry.Vector2D(4.0, this.GO90().Y), new global::Quaratia.Geometry.Vector2D(4, this.GO90().Bottom));
 			// The second guide line starts 15 below the top and is drawn only when i7m holds.
 			if (this.i7m())
@@ -304,7 +304,7 @@ namespace Jgt3
 			}
 		}
 
-		protected override void XLKE(xAkU.PAk1 a, KAvz.MAvp b, pVaY.jVai<YgbA.ugbU<Dg9N.Dg9g>> c)
+		protected override void XLKE(xAkU.PAk1 a, AxShape.AxLinePen b, pVaY.jVai<YgbA.ugbU<Dg9N.Dg9g>> c)
 		{
 			if (c.Invoke(this.fgbK()))
 			{

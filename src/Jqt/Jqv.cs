@@ -28,20 +28,20 @@ namespace Jqt
         private readonly kxTi.KxTy controller;
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private readonly hdw.Xdn client;
-        protected readonly yPS.RPy<Eff.wfO, PName> FtkX;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<Eff.wfO, PName> FtkX;
         protected bi7.GiQ ItkA;
         protected dOs.q0z rtkj;
         protected CHz.iHm btkL;
         protected AHw.nHn ftkz;
-        protected readonly yPS.RPy<Qf6.QfZ, PName> kt3w;
-        private readonly yPS.RPy<R0q.G07, PName> numberBoxes;
-        private readonly yPS.RPy<Htz.utm, PName> checkBoxes;
-        private readonly yPS.RPy<hnq.Gn7, PName> sliders;
-        protected readonly yPS.RPy<fnH.qnx<Eff.wfO>, PName> bt3y;
-        private readonly yPS.RPy<Eff.wfO, jxTc.fxTB> popupButtons;
-        protected readonly yPS.RPy<GnV.JnP, object> Nt30;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<Qf6.QfZ, PName> kt3w;
+        private readonly global::TwoWayCollections.TwoWayDictionary<R0q.G07, PName> numberBoxes;
+        private readonly global::TwoWayCollections.TwoWayDictionary<Htz.utm, PName> checkBoxes;
+        private readonly global::TwoWayCollections.TwoWayDictionary<hnq.Gn7, PName> sliders;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<fnH.qnx<Eff.wfO>, PName> bt3y;
+        private readonly global::TwoWayCollections.TwoWayDictionary<Eff.wfO, jxTc.fxTB> popupButtons;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<GnV.JnP, object> Nt30;
         private readonly Dictionary<PName, cQt.sQv> colorPickers;
-        private readonly yPS.RPy<THY.HHF, PName> popupControls;
+        private readonly global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName> popupControls;
         private hqn.Iqf statusView;
         private readonly Hly.Xl6<GnV.JnP, PName> containerProperties;
         private List<Vxs9.Exsh<HxxX.lxxp>> baseStyleItems;
@@ -54,7 +54,7 @@ namespace Jqt
         /// Set through SetSuppressCommit while the controls follow a model change.
         /// </summary>
         private bool suppressCommit;
-        protected yPS.RPy<string, string> at3q;
+        protected global::TwoWayCollections.TwoWayDictionary<string, string> at3q;
 
         protected abstract void cCDC();
 
@@ -85,16 +85,16 @@ namespace Jqt
             : base(true, 0.0, true, null)
         {
             VxDz.txDm.oWct5B();
-            FtkX = new yPS.RPy<Eff.wfO, PName>();
-            kt3w = new yPS.RPy<Qf6.QfZ, PName>();
-            numberBoxes = new yPS.RPy<R0q.G07, PName>();
-            checkBoxes = new yPS.RPy<Htz.utm, PName>();
-            sliders = new yPS.RPy<hnq.Gn7, PName>();
-            bt3y = new yPS.RPy<fnH.qnx<Eff.wfO>, PName>();
-            popupButtons = new yPS.RPy<Eff.wfO, jxTc.fxTB>();
-            Nt30 = new yPS.RPy<GnV.JnP, object>();
+            FtkX = new global::TwoWayCollections.TwoWayDictionary<Eff.wfO, PName>();
+            kt3w = new global::TwoWayCollections.TwoWayDictionary<Qf6.QfZ, PName>();
+            numberBoxes = new global::TwoWayCollections.TwoWayDictionary<R0q.G07, PName>();
+            checkBoxes = new global::TwoWayCollections.TwoWayDictionary<Htz.utm, PName>();
+            sliders = new global::TwoWayCollections.TwoWayDictionary<hnq.Gn7, PName>();
+            bt3y = new global::TwoWayCollections.TwoWayDictionary<fnH.qnx<Eff.wfO>, PName>();
+            popupButtons = new global::TwoWayCollections.TwoWayDictionary<Eff.wfO, jxTc.fxTB>();
+            Nt30 = new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, object>();
             colorPickers = new Dictionary<PName, cQt.sQv>();
-            popupControls = new yPS.RPy<THY.HHF, PName>();
+            popupControls = new global::TwoWayCollections.TwoWayDictionary<THY.HHF, PName>();
             containerProperties = new Hly.Xl6<GnV.JnP, PName>();
             baseStyleItems = new List<Vxs9.Exsh<HxxX.lxxp>>();
             this.client = client;
@@ -2051,9 +2051,9 @@ namespace Jqt
         public static global::MelsaVan.Models.Grid.GridTrackSizeList otka(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Micro)
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // The second column is as wide as the control.
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(((GnV.JnP)control).Width, double.MinValue) });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(((GnV.JnP)control).Width, double.MinValue) });
             layout.cshi(spacing);
             V0H.TextLabel labelControl = new V0H.TextLabel((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, controlSize, true);
             layout.ks7M(new GnV.JnP[] { labelControl, (GnV.JnP)control });
@@ -2063,8 +2063,8 @@ namespace Jqt
         public static global::MelsaVan.Models.Grid.GridTrackSizeList Jtki(object icon, int iconWidth, object control, int controlWidth, int spacing = 3, string text = "")
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(iconWidth, double.MinValue), x0g.Y0U.bstI(controlWidth, double.MinValue) });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(iconWidth, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(controlWidth, double.MinValue) });
             layout.cshi(spacing);
             Y0n.Y0f iconControl = new Y0n.Y0f((ox7b.IImage)icon)
             {
@@ -2092,7 +2092,7 @@ namespace Jqt
                 StPd(PName.STRIKETHROUGH, uvO.Hv0.strikethrough, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56390)))
             });
             styleButtons.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
-            Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new yPS.RPy<GnV.JnP, Quaratia.Platform.Baseline>());
+            Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.Baseline>());
             V0H.TextLabel baselineLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineLabel.bClt(wxDc.FxDB.bJku(32304));
             VnM.jni baselinePanel = new VnM.jni(true, 0.0, true, null);
@@ -2100,7 +2100,7 @@ namespace Jqt
             baselinePanel.ks7M(new GnV.JnP[] { baselineLabel, baselineCombo });
             baselinePanel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 15.0));
             kt3w[baselineCombo] = PName.TEXT_BASELINE;
-            Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new yPS.RPy<GnV.JnP, Quaratia.Platform.LetterCasing>());
+            Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.LetterCasing>());
             V0H.TextLabel letterCaseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseLabel.bClt(wxDc.FxDB.bJku(32304));
             letterCaseLabel.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0));
@@ -2137,7 +2137,7 @@ namespace Jqt
             return overflowButton;
         }
 
-        public static object vtkP<oqO>(object comp, PName property, yPS.RPy<GnV.JnP, oqO> comboBoxList, double double_0 = 72.0)
+        public static object vtkP<oqO>(object comp, PName property, global::TwoWayCollections.TwoWayDictionary<GnV.JnP, oqO> comboBoxList, double double_0 = 72.0)
         {
             GnV.JnP selected = ((Qf6.QfZ)comp).NskK();
             string text = ((GnV.JnP)comp).Text;

@@ -270,9 +270,9 @@ namespace KABK
         /// <summary>
         /// Pen of this colour; width is the line width, 1 by default.
         /// </summary>
-        public KAvz.MAvp VABz(double width = 1.0)
+        public AxShape.AxLinePen VABz(double width = 1.0)
         {
-            return new KAvz.MAvp(this, width);
+            return new AxShape.AxLinePen(this, width);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace KABK
         [System.Runtime.CompilerServices.SpecialName]
         public static fABu QAY8()
         {
-            return fABu.Um7f(0);
+            return fABu.wAB5(0);
         }
 
         /// <summary>
@@ -493,7 +493,7 @@ namespace KABK
         [System.Runtime.CompilerServices.SpecialName]
         public static fABu kAY5()
         {
-            return fABu.Um7f(16777215);
+            return fABu.wAB5(16777215);
         }
 
         public static fABu Black

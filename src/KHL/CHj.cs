@@ -35,8 +35,8 @@ namespace KHL
 			zsCZ(H4h.k4c.thXy);
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			headerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			headerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(120d, double.MinValue) });
+			headerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			headerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(120d, double.MinValue) });
 			headerGrid.cshi(6d);
 
 			BlR = new P0y.H0b();
@@ -91,8 +91,8 @@ namespace KHL
 			secondOptionCheckBox.Av6m(new EventHandler(OnSecondOptionChanged));
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList filterGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			filterGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			filterGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+			filterGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			filterGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			filterGrid.eshP(5d);
 
 			filterEnabledCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);

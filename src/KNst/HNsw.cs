@@ -9,7 +9,7 @@ using gUig;
 using hOM0;
 using iU02;
 using jUo0;
-using KAvz;
+using AxShape;
 using kOI1;
 using KUQl;
 using lLQ0;
@@ -313,7 +313,7 @@ namespace KNst
             return noteToggle.dOyz() ? brush : gUig.yUir.zUBD().qL4B().pABp();
         }
 
-        private MAvp SelectNoteFill(MAvp fill)
+        private AxLinePen SelectNoteFill(AxLinePen fill)
         {
             return noteToggle.dOyz() ? fill : gUig.yUir.zUBD().qL4B().VABz(1.0);
         }

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using B5z;
 using e7a;
 using NrVy;
-using oUF;
+using MathUtilities;
 using Qw3;
 using xrnm;
 
@@ -168,8 +168,8 @@ namespace KOt {
                     Width = width;
                     eYL5(width);
                 } else {
-                    Width = oUF.KU1.L2c5(width, Width);
-                    eYL5(oUF.KU1.L2c5(width, OYLS()));
+                    Width = global::MathUtilities.MathExtensions.Max(width, Width);
+                    eYL5(global::MathUtilities.MathExtensions.Max(width, OYLS()));
                 }
             }
             if (l50.i5Q.nqRc(VerticalAlignment) || l50.i5Q.lqRI(VerticalAlignment)) {
@@ -179,8 +179,8 @@ namespace KOt {
                     Height = height;
                     uYL4(height);
                 } else {
-                    Height = oUF.KU1.L2c5(height, Height);
-                    uYL4(oUF.KU1.L2c5(height, fYLJ()));
+                    Height = global::MathUtilities.MathExtensions.Max(height, Height);
+                    uYL4(global::MathUtilities.MathExtensions.Max(height, fYLJ()));
                 }
             }
             // The area is computed after the container may have been resized above, so it reflects

@@ -117,6 +117,46 @@ namespace Overrides
         }
 
         /// <summary>
+        /// Build C's name for the <see cref="BaseValue"/> getter.
+        /// </summary>
+        public T WTWZ()
+        {
+            return baseValue;
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="AllValues"/>.
+        /// </summary>
+        public IEnumerable<T> qTWP()
+        {
+            return AllValues();
+        }
+
+        /// <summary>
+        /// Build C's name for the <see cref="CurrentOverrideId"/> getter.
+        /// </summary>
+        public int LTW7()
+        {
+            return CurrentOverrideId;
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="ForEachValue"/>.
+        /// </summary>
+        public void dTWG(int overrideId, ugr.Callback<T> action)
+        {
+            ForEachValue(overrideId, action);
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="Apply"/>.
+        /// </summary>
+        public void fTWE(BUW.DUD info, YgM.igb<T, T> convert = null)
+        {
+            Apply(info, convert);
+        }
+
+        /// <summary>
         /// Reading this creates the map for the current override id and an entry for the current
         /// key if either is missing. A new entry is passed through the converter.
         /// </summary>

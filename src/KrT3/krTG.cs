@@ -297,7 +297,7 @@ namespace KrT3
                     DrxM.prxs target = source + origin.kcrv(0, MidpointRounding.AwayFromZero);
                     // Scales within 1e-05 of 1 are treated as exactly 1, so near-identity scales
                     // draw without resampling adjustments.
-                    if (!oUF.KU1.h2c7(node.AI3E(), 1d, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(node.AI3E(), 1d, 1e-05))
                     {
                         if (node.AI3E() < 1d)
                         {

@@ -33,14 +33,14 @@ namespace LZi
       VnM.jni userRow, userLabelColumn, passwordRow;
       V0H.TextLabel userLabel, passwordLabel, noteLabel;
       Tto.JnPProvider toggleHost;
-      nshJ(new x0g.Y0U[] {
-        x0g.Y0U.Gst8,
-        x0g.Y0U.Gst8,
-        x0g.Y0U.Gst8,
-        x0g.Y0U.usto,
-        x0g.Y0U.Gst8
+      nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+        global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit
       });
-      Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+      Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
       userRow = new VnM.jni(true, 6d, true);
       userLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       userLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147074));

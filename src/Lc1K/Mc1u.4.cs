@@ -89,7 +89,7 @@ namespace Lc1K {
                     // Index steps by two because each line occupies two consecutive points; an odd
                     // count would read past the end, which the paired Adds rule out.
                     for(int index = 0; index < pointArray.Length; index += 2) {
-                        KAvz.MAvp pen = new KAvz.MAvp(color, 1);
+                        AxShape.AxLinePen pen = new AxShape.AxLinePen(color, 1);
                         global::Quaratia.Geometry.Vector2D start = pointArray[index + 0];
                         global::Quaratia.Geometry.Vector2D end = pointArray[index + 1];
                         // Endpoints are rounded to whole units, halves away from zero, so each
@@ -222,8 +222,8 @@ namespace Lc1K {
             }
         }
         [System.Runtime.CompilerServices.SpecialName]
-        private KAvz.MAvp mcFJ() {
-            return new KAvz.MAvp(Quaratia.Client.ClientSettings.ObjectSnapLineColor);
+        private AxShape.AxLinePen mcFJ() {
+            return new AxShape.AxLinePen(Quaratia.Client.ClientSettings.ObjectSnapLineColor);
         }
         [System.Runtime.CompilerServices.SpecialName]
         private uABq.BrushBase LcFp() {
@@ -316,7 +316,7 @@ namespace Lc1K {
                 return;
 
             global::Geometry.Rect size = diagram.dyMB().Size.qMNz();
-            graphics.nFgu(KAvz.MAvp.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.CreateRectangle(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
+            graphics.nFgu(AxShape.AxLinePen.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.CreateRectangle(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
         }
 
         private void DcUh(cyNs.RenderContext context, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects, bool option) {

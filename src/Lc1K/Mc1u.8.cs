@@ -18,7 +18,7 @@ namespace Lc1K
     using gUig;
     using hAJm;
     using JcwA.mcwO;
-    using KAvz;
+    using AxShape;
     using pA5n = global::Geometry.Rect;
     using qIpQ;
     using QcKz;
@@ -71,14 +71,14 @@ namespace Lc1K
             {
                 if (rcsP() || zcbO() || AcsC() || CcTX())
                 {
-                    MAvp outlinePen = MAvp.sAnr(yUir.zUBD().PUNe(), 1.0);
+                    AxLinePen outlinePen = AxLinePen.sAnr(yUir.zUBD().PUNe(), 1.0);
                     ShapePath outline = ShapePath.CreateRectangle(selectionBounds.lA5l(0), 1.0, BoxModel.BorderBox);
                     graphics.nFgu(outlinePen, outline);
                 }
 
                 foreach (XAJd line in list)
                 {
-                    graphics.GFgX(new MAvp(ClientSettings.ObjectSnapLineColor, 1.0, AxDashStyle.Dash), line.mAJg, line.SAJr);
+                    graphics.GFgX(new AxLinePen(ClientSettings.ObjectSnapLineColor, 1.0, AxDashStyle.Dash), line.mAJg, line.SAJr);
                 }
 
                 scOu();
@@ -217,7 +217,7 @@ namespace Lc1K
 
             using (IDisposable ignored2 = vcOf(graphics, false))
             {
-                MAvp pen = new MAvp(ClientSettings.ObjectSnapLineColor);
+                AxLinePen pen = new AxLinePen(ClientSettings.ObjectSnapLineColor);
                 pen.qAnw(AxDashStyle.Dash);
                 foreach (pA5n guide in list)
                 {

@@ -401,7 +401,7 @@ namespace Lc1K
             // drawn in screen space and the caller's transform comes back afterwards.
             xAkA.tAkO savedState = graphics.Save();
             graphics.hFgC();
-            KAvz.MAvp pen = new KAvz.MAvp(KABK.fABu.PAEJ(), 1d);
+            AxShape.AxLinePen pen = new AxShape.AxLinePen(KABK.fABu.PAEJ(), 1d);
             global::Quaratia.Platform.PlatformEnumExtensions.e16L(pen, LineStyle.MediumDash);
             // The vertical and horizontal lines span the whole viewport, so they reach past any
             // drawn content.

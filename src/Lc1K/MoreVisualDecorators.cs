@@ -1,7 +1,7 @@
 namespace Lc1K {
     public partial class MoreVisualDecorators : WUWq.GridDefinition
     {
-        private void DrawBorderWithPosition(xAkU.PAk1 output, NA5v.GA5f boundingRect, KAvz.MAvp pen, double lineWidthAdjustment, Quaratia.Platform.Position position = Quaratia.Platform.Position.All)
+        private void DrawBorderWithPosition(xAkU.PAk1 output, NA5v.GA5f boundingRect, AxShape.AxLinePen pen, double lineWidthAdjustment, Quaratia.Platform.Position position = Quaratia.Platform.Position.All)
         {
             global::Geometry.Size2D size = boundingRect.Size;
             if (size.IsEmpty())
@@ -96,7 +96,7 @@ namespace Lc1K {
 
         private void DrawOuterBorder(xAkU.PAk1 output, NA5v.GA5f boundingRect)
         {
-            DrawBorderWithPosition(output, boundingRect, new KAvz.MAvp(gUig.yUir.zUBD().BUcm(), 1d), -0.5, Quaratia.Platform.Position.All);
+            DrawBorderWithPosition(output, boundingRect, new AxShape.AxLinePen(gUig.yUir.zUBD().BUcm(), 1d), -0.5, Quaratia.Platform.Position.All);
         }
 
         private void DrawSelectionIndicator(xAkU.PAk1 output, Quaratia.DocumentModel.Objects.Repeater repeater)
@@ -133,7 +133,7 @@ namespace Lc1K {
             // Reuses the rectangle that was already computed when a visible area existed, and
             // computes it otherwise.
             global::Geometry.Rect borderRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(repeater, false);
-            var dash = new KAvz.MAvp(gUig.yUir.zUBD().HUcs(), 1d, Quaratia.Platform.AxDashStyle.Custom);
+            var dash = new AxShape.AxLinePen(gUig.yUir.zUBD().HUcs(), 1d, Quaratia.Platform.AxDashStyle.Custom);
             // A custom dash of 2 on and 5 off, offset by 0.5, so dashes start partway into the
             // pattern.
             dash.iAnQ(new double[] { 2d, 5d });
@@ -173,7 +173,7 @@ namespace Lc1K {
             {
                 KABK.fABu borderColor = selected ? OUrW.oUr0.GUNC() : gUig.yUir.zUBD().mUN5();
                 var outlineRect = eAZd.PAZt.zAZk(GetBoundingRectNotNegative(currentWidget, true), visibleRect, true);
-                DrawBorderWithPosition(output, (NA5v.GA5f)outlineRect, new KAvz.MAvp(borderColor, 1d), 0.5, Quaratia.Platform.Position.All);
+                DrawBorderWithPosition(output, (NA5v.GA5f)outlineRect, new AxShape.AxLinePen(borderColor, 1d), 0.5, Quaratia.Platform.Position.All);
             }
 
             var (left, top, right, bottom) = currentWidget.hyMO();
@@ -190,7 +190,7 @@ namespace Lc1K {
                 return;
 
             global::Geometry.Rect selectionRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(currentWidget, false);
-            var dash = new KAvz.MAvp(OUrW.oUr0.GUNC(), 1d, Quaratia.Platform.AxDashStyle.Custom);
+            var dash = new AxShape.AxLinePen(OUrW.oUr0.GUNC(), 1d, Quaratia.Platform.AxDashStyle.Custom);
             dash.iAnQ(new double[] { 2d, 5d });
             dash.AAnk = 0.5;
 

@@ -436,10 +436,10 @@ namespace LcZV
 
                 // Each guide is drawn twice, a solid line under a black dashed one, so it stays
                 // visible on both light and dark image content.
-                var solidPen = new KAvz.MAvp(KABK.fABu.jAt1(), 2.0);
+                var solidPen = new AxShape.AxLinePen(KABK.fABu.jAt1(), 2.0);
                 solidPen.qAnw(Quaratia.Platform.AxDashStyle.Solid);
 
-                var dashedPen = new KAvz.MAvp(KABK.fABu.Black, 2.0);
+                var dashedPen = new AxShape.AxLinePen(KABK.fABu.Black, 2.0);
                 dashedPen.iAnQ(DashPattern);
                 dashedPen.qAnw(Quaratia.Platform.AxDashStyle.Custom);
 
@@ -771,10 +771,10 @@ namespace LcZV
                 var box = new AAfl.ShapePath(padding, Quaratia.Platform.BoxModel.BorderBox);
                 box.XAvW(new BAW8.BoundingBox(2d));
 
-                var solidPen = new KAvz.MAvp(KABK.fABu.jAt1(), 2d);
+                var solidPen = new AxShape.AxLinePen(KABK.fABu.jAt1(), 2d);
                 solidPen.qAnw(Quaratia.Platform.AxDashStyle.Solid);
 
-                var dashedPen = new KAvz.MAvp(KABK.fABu.Black, 2d);
+                var dashedPen = new AxShape.AxLinePen(KABK.fABu.Black, 2d);
                 dashedPen.qAnw(Quaratia.Platform.AxDashStyle.Custom);
                 dashedPen.iAnQ(DashPattern);
 

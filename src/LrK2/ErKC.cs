@@ -249,7 +249,7 @@ namespace LrK2
 				breaks.AddRange(jHD.c2ed<double>(WnD7().e2Ia()));
 				breaks.AddRange(jHD.c2ed<double>(jnDO().e2Ia()));
 			}
-			IEnumerable<GGQ<double, double>> groups = jHD.v2er<double, double>(breaks, (double z) => oUF.KU1.T2cE(z, 10, MidpointRounding.AwayFromZero));
+			IEnumerable<GGQ<double, double>> groups = jHD.v2er<double, double>(breaks, (double z) => global::MathUtilities.MathExtensions.Round(z, 10, MidpointRounding.AwayFromZero));
 			IEnumerable<double> keys = jHD.Select<GGQ<double, double>, double>(groups, (GGQ<double, double> group) => group.Key);
 			return jHD.T2ep<double>(jHD.u2Et<double, double>(keys, (double x) => x));
 		}
@@ -299,7 +299,7 @@ namespace LrK2
 		internal srxh VnV1(double t, double offset, Polynomial direction)
 		{
 			srxh tangent = mnVe(t);
-			if (oUF.KU1.g2cG(offset, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(offset, 1E-05))
 			{
 				return tangent;
 			}
@@ -339,7 +339,7 @@ namespace LrK2
 			EnsureCoefficients();
 			double x = fnDY.Evaluate(t);
 			double y = FnDn.Evaluate(t);
-			if (!oUF.KU1.g2cG(offset, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsZero(offset, 1E-05))
 			{
 				srxh tangent = WFQ8(t);
 				srxh normal = (tangent * (offset / tangent.VcjF())).IcjR(true);
@@ -463,7 +463,7 @@ namespace LrK2
 			solver.t2Iz();
 			// At minParam 0 the constant coefficient already equals the value, so the evaluation
 			// is skipped.
-			double best = (oUF.KU1.g2cG(minParam, 1E-05) ? distanceSquared.GetCoefficients()[0] : distanceSquared.Evaluate(minParam));
+			double best = (global::MathUtilities.MathExtensions.IsZero(minParam, 1E-05) ? distanceSquared.GetCoefficients()[0] : distanceSquared.Evaluate(minParam));
 			param = minParam;
 			foreach (double candidate in solver.e2Ia())
 			{
@@ -586,11 +586,11 @@ namespace LrK2
 		{
 			// Exact endpoint matches next to a 0 or 1 hint are answered directly, without
 			// searching.
-			if (oUF.KU1.g2cG(hint, 1E-05) && point == ucO7)
+			if (global::MathUtilities.MathExtensions.IsZero(hint, 1E-05) && point == ucO7)
 			{
 				return 0.0;
 			}
-			if (oUF.KU1.c2cO(hint, 1E-05) && point == UcOj)
+			if (global::MathUtilities.MathExtensions.IsOne(hint, 1E-05) && point == UcOj)
 			{
 				return 1.0;
 			}
@@ -652,7 +652,7 @@ namespace LrK2
 				{
 					double param = MnVx(point, candidate, 0.5);
 					double distance = (hFQZ(param) - point).Kcj3();
-					if (oUF.KU1.o2c1(best) || distance < bestDistance)
+					if (global::MathUtilities.MathExtensions.IsNaN(best) || distance < bestDistance)
 					{
 						best = param;
 						bestDistance = distance;
@@ -662,7 +662,7 @@ namespace LrK2
 				{
 					Consider(candidate);
 				}
-				if (!oUF.KU1.o2c1(best))
+				if (!global::MathUtilities.MathExtensions.IsNaN(best))
 				{
 					return best;
 				}
@@ -680,7 +680,7 @@ namespace LrK2
 			List<double> matching;
 			// A vertical or horizontal hint only needs the roots of the other derivative, kept
 			// where that derivative's sign matches the hint's sign.
-			if (oUF.KU1.g2cG(hint.X, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(hint.X, 1E-05))
 			{
 				cUl xRoots = new cUl(SnDc);
 				xRoots.y2EI();
@@ -694,7 +694,7 @@ namespace LrK2
 					}
 				}
 			}
-			else if (oUF.KU1.g2cG(hint.Y, 1E-05))
+			else if (global::MathUtilities.MathExtensions.IsZero(hint.Y, 1E-05))
 			{
 				cUl yRoots = new cUl(dnDI);
 				yRoots.y2EI();
@@ -757,8 +757,8 @@ namespace LrK2
 			bool flag2 = false;
 			if (FcOg)
 			{
-				flag = oUF.KU1.h2c7(XFQV().Width, 0.0, 1E-05);
-				flag2 = oUF.KU1.h2c7(XFQV().Height, 0.0, 1E-05);
+				flag = global::MathUtilities.MathExtensions.IsClose(XFQV().Width, 0.0, 1E-05);
+				flag2 = global::MathUtilities.MathExtensions.IsClose(XFQV().Height, 0.0, 1E-05);
 			}
 			if (!flag)
 			{
@@ -797,7 +797,7 @@ namespace LrK2
 			{
 				return result;
 			}
-			if (!oUF.KU1.g2cG(dx, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsZero(dx, 1E-05))
 			{
 				Polynomial xOffset = fnDY.Minus(start.X);
 				SHr.gHy solver = new SHr.gHy(FnDn.Minus(start.Y).y2Ix(xOffset.Scale(dy / dx)));
@@ -1049,11 +1049,11 @@ namespace LrK2
 			{
 				return jHD.First<double>(roots);
 			}
-			if (oUF.KU1.g2cG(function.Evaluate(minParam), 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(function.Evaluate(minParam), 1E-05))
 			{
 				return minParam;
 			}
-			if (oUF.KU1.g2cG(function.Evaluate(maxParam), 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(function.Evaluate(maxParam), 1E-05))
 			{
 				return maxParam;
 			}
@@ -1232,7 +1232,7 @@ namespace LrK2
 			}
 			ErKC rotated = new ErKC(start, rotation * QnDq, rotation * AnDg, end, 0);
 			prxs rotatedBounds;
-			if (oUF.KU1.g2cG(sin, 1E-05) || oUF.KU1.g2cG(cos, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(sin, 1E-05) || global::MathUtilities.MathExtensions.IsZero(cos, 1E-05))
 			{
 				rotatedBounds = rotated.XFQV().wcj8(true);
 			}
@@ -1241,7 +1241,7 @@ namespace LrK2
 				rotatedBounds = rotated.XFQV();
 			}
 			prxs bounds = XFQV().wcj8(true);
-			if (bounds.gc7Z() < rotatedBounds.gc7Z() || oUF.KU1.g2cG(length, 1E-05))
+			if (bounds.gc7Z() < rotatedBounds.gc7Z() || global::MathUtilities.MathExtensions.IsZero(length, 1E-05))
 			{
 				return new qrxm.Irxp(bounds, 0.0);
 			}
@@ -1353,8 +1353,8 @@ namespace LrK2
 		/// </summary>
 		internal ErKC PnVX(double A_0, double A_1)
 		{
-			bool fromStart = oUF.KU1.g2cG(A_0, 1E-05);
-			bool toEnd = oUF.KU1.c2cO(A_1, 1E-05);
+			bool fromStart = global::MathUtilities.MathExtensions.IsZero(A_0, 1E-05);
+			bool toEnd = global::MathUtilities.MathExtensions.IsOne(A_1, 1E-05);
 			if (fromStart)
 			{
 				if (toEnd)
@@ -1382,7 +1382,7 @@ namespace LrK2
 
 		private double Reparameterize(double A_0, double A_1, double A_2)
 		{
-			if (oUF.KU1.h2c7(A_0, A_1, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsClose(A_0, A_1, 1E-05))
 			{
 				return A_0;
 			}
@@ -1535,7 +1535,7 @@ namespace LrK2
 			int index = -1;
 			for (int j = 0; j < list.Count - 1; j++)
 			{
-				if (oUF.KU1.h2c7(list[j].EndT, param, 1E-05))
+				if (global::MathUtilities.MathExtensions.IsClose(list[j].EndT, param, 1E-05))
 				{
 					index = j;
 					break;

@@ -5,7 +5,7 @@ using NU7;
 using pUC;
 using Kdn;
 using BrxG;
-using oUF;
+using MathUtilities;
 using LrK2;
 using FHt;
 using DrxM;
@@ -124,10 +124,10 @@ namespace LrKO
             firstCurveEnd = JnHz.RnVu(snVn.D2ld(), znVq);
             secondCurveStart = inVr.RnVu(RnVc.First, EnVY);
             secondCurveEnd = inVr.RnVu(RnVc.D2ld(), EnVY);
-            oUF.KU1.G2cV(firstCurveStart.X, firstCurveEnd.X, out var firstX0, out var firstX1);
-            oUF.KU1.G2cV(firstCurveStart.Y, firstCurveEnd.Y, out var firstY0, out var firstY1);
-            oUF.KU1.G2cV(secondCurveStart.X, secondCurveEnd.X, out var secondX0, out var secondX1);
-            oUF.KU1.G2cV(secondCurveStart.Y, secondCurveEnd.Y, out var secondY0, out var secondY1);
+            global::MathUtilities.MathExtensions.MinMax(firstCurveStart.X, firstCurveEnd.X, out var firstX0, out var firstX1);
+            global::MathUtilities.MathExtensions.MinMax(firstCurveStart.Y, firstCurveEnd.Y, out var firstY0, out var firstY1);
+            global::MathUtilities.MathExtensions.MinMax(secondCurveStart.X, secondCurveEnd.X, out var secondX0, out var secondX1);
+            global::MathUtilities.MathExtensions.MinMax(secondCurveStart.Y, secondCurveEnd.Y, out var secondY0, out var secondY1);
             // Quick reject when the spans between the curves' end points do not overlap in X or Y.
             if (!DrxM.prxs.oc7n(firstX1, firstX0, secondX1, secondX0)) return irxv.srxh.TcjZ;
             if (!DrxM.prxs.oc7n(firstY1, firstY0, secondY1, secondY0)) return irxv.srxh.TcjZ;
@@ -165,12 +165,12 @@ namespace LrKO
             // A near-zero gap at a sample whose parameters are themselves near 0 is accepted
             // without refinement.
             if (bestMagnitude < 0.01
-                && (oUF.KU1.g2cG(start.X, 1E-05) || oUF.KU1.c2cO(start.X, 1E-05))
-                && (oUF.KU1.g2cG(start.Y, 1E-05) || oUF.KU1.c2cO(start.Y, 1E-05)))
+                && (global::MathUtilities.MathExtensions.IsZero(start.X, 1E-05) || global::MathUtilities.MathExtensions.IsOne(start.X, 1E-05))
+                && (global::MathUtilities.MathExtensions.IsZero(start.Y, 1E-05) || global::MathUtilities.MathExtensions.IsOne(start.Y, 1E-05)))
                 return start;
 
             // A gap already within 1E-05 is taken as the crossing.
-            if (oUF.KU1.g2cG(bestMagnitude, 1E-05)) return start;
+            if (global::MathUtilities.MathExtensions.IsZero(bestMagnitude, 1E-05)) return start;
 
             // Refine from the closest sample pair first. Only if that fails or leaves the ranges
             // are the other eight pairs tried, in grid order.
@@ -194,12 +194,12 @@ namespace LrKO
             // Bounds are inclusive and also accept values within 1E-05 of either end, so
             // refinement landing just outside an end point still counts.
             var insideX = point.X >= snVn.First && point.X <= snVn.D2ld()
-                || oUF.KU1.h2c7(point.X, snVn.First, 1E-05)
-                || oUF.KU1.h2c7(point.X, snVn.D2ld(), 1E-05);
+                || global::MathUtilities.MathExtensions.IsClose(point.X, snVn.First, 1E-05)
+                || global::MathUtilities.MathExtensions.IsClose(point.X, snVn.D2ld(), 1E-05);
             if (!insideX) return false;
             return point.Y >= RnVc.First && point.Y <= RnVc.D2ld()
-                || oUF.KU1.h2c7(point.Y, RnVc.First, 1E-05)
-                || oUF.KU1.h2c7(point.Y, RnVc.D2ld(), 1E-05);
+                || global::MathUtilities.MathExtensions.IsClose(point.Y, RnVc.First, 1E-05)
+                || global::MathUtilities.MathExtensions.IsClose(point.Y, RnVc.D2ld(), 1E-05);
         }
 
         private irxv.srxh pnH8Refine(irxv.srxh start, irxv.srxh distance, double tolerance) {

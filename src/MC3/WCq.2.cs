@@ -233,7 +233,7 @@ namespace MC3
 			///</summary>
 			public bool Dc0U(double size)
 			{
-				return oUF.KU1.Y2c6(size, Kc00(), yc0b(), true);
+				return global::MathUtilities.MathExtensions.IsBetween(size, Kc00(), yc0b(), true);
 			}
 			///<summary>
 			///

@@ -112,7 +112,7 @@ namespace MC3
 			WCq<OCG>.Trhu result;
 			// An index outside the rows, including the negative value of a control not yet placed,
 			// gives null rather than throwing.
-			if (!oUF.KU1.a2cs(index, 0, FHt.jHD.R21p(IYjl), true))
+			if (!global::MathUtilities.MathExtensions.IsBetween(index, 0, FHt.jHD.R21p(IYjl), true))
 			{
 				result = null;
 			}
@@ -131,7 +131,7 @@ namespace MC3
 			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
 			WCq<OCG>.Trhu result;
 			// An index outside the columns gives null, as for rows.
-			if (!oUF.KU1.a2cs(index, 0, FHt.jHD.R21p(Columns), true))
+			if (!global::MathUtilities.MathExtensions.IsBetween(index, 0, FHt.jHD.R21p(Columns), true))
 			{
 				result = null;
 			}
@@ -444,7 +444,7 @@ namespace MC3
 				double exact = unit * col.GridSize.Size;
 				// The fractional part dropped here is carried in roundingError and handed to the
 				// last visible column.
-				double floored = oUF.KU1.E2cl(exact);
+				double floored = global::MathUtilities.MathExtensions.Floor(exact);
 				if (col.Hc0a())
 				{
 					// Only non-last proportional columns are clamped to their minimum and maximum;
@@ -452,13 +452,13 @@ namespace MC3
 					// so the columns add up to the space left over.
 					if (index != visibleColumns.Count - 1)
 					{
-						col.Size = oUF.KU1.d2cx(floored, col.Kc00(), col.yc0b());
+						col.Size = global::MathUtilities.MathExtensions.Clamp(floored, col.Kc00(), col.yc0b());
 						roundingError += exact - floored;
 					}
 					else
 					{
 						// The remainder rounds away from zero, so a carried 0.5 adds one pixel.
-						col.Size = floored + oUF.KU1.T2cE(roundingError, 0, MidpointRounding.AwayFromZero);
+						col.Size = floored + global::MathUtilities.MathExtensions.Round(roundingError, 0, MidpointRounding.AwayFromZero);
 					}
 				}
 				// A column of zero size takes no spacing, which matches ColumnSpacingTotal
@@ -495,15 +495,15 @@ namespace MC3
 				if (row.Hc0a())
 				{
 					double exact = unit * row.GridSize.Size;
-					double floored = oUF.KU1.E2cl(exact);
+					double floored = global::MathUtilities.MathExtensions.Floor(exact);
 					if (index != visibleRows.Count - 1)
 					{
-						row.Size = oUF.KU1.d2cx(floored, row.Kc00(), row.yc0b());
+						row.Size = global::MathUtilities.MathExtensions.Clamp(floored, row.Kc00(), row.yc0b());
 						roundingError += exact - floored;
 					}
 					else
 					{
-						row.Size = floored + oUF.KU1.T2cE(roundingError, 0, MidpointRounding.AwayFromZero);
+						row.Size = floored + global::MathUtilities.MathExtensions.Round(roundingError, 0, MidpointRounding.AwayFromZero);
 					}
 				}
 				if (row.Size > 0.0)

@@ -11,7 +11,7 @@ using VQs;
 using VxDz;
 using wfu;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 
 namespace MCz
 {
@@ -20,14 +20,14 @@ namespace MCz
 		protected zCm(jCt context)
 		{
 			txDm.oWct5B();
-			nshJ(new Y0U[]
+			nshJ(new GridTrackSize[]
 			{
-				Y0U.Gst8,
-				Y0U.usto
+				GridTrackSize.Fit,
+				GridTrackSize.OneProportion
 			});
-			Oshq(new Y0U[]
+			Oshq(new GridTrackSize[]
 			{
-				Y0U.usto
+				GridTrackSize.OneProportion
 			});
 			// Chosen through the virtual OC44(), so a subclass override already applies here in
 			// the base constructor: XCO gets an Oun tree for masters, every other type gets maA.

@@ -115,7 +115,7 @@ namespace MHH
         {
         }
 
-        private void OnContextChanged(object sender, mXE.dXc<AXa.EXu> e)
+        private void OnContextChanged(object sender, global::Events.IndexedValueEventArgs<AXa.EXu> e)
         {
         }
 

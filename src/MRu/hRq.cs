@@ -15,8 +15,8 @@ namespace MRu
 		{
 			VxDz.txDm.oWct5B();
 
-			nshJ(new[] { x0g.Y0U.usto });
-			Oshq(new[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+			nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
 			// The indicator is kept in a field so the State setter can start and stop it.
 			var indicator = new ktf.wtO { Radius = 9 };

@@ -156,9 +156,9 @@ namespace MWv
                                     // Selects from the index to the end, so the completed tail
                                     // stays highlighted while typing overwrites it.
                                     this.InnerBox().Select(index, this.Text.Length);
-                                    // Title keeps only the typed prefix; KU1.z2c4 bounds the index
+                                    // Title keeps only the typed prefix; MathExtensions.Min bounds the index
                                     // by the text length so Substring stays in range.
-                                    this.DYFW(this.Text.Substring(0, oUF.KU1.z2c4(index, this.Text.Length)));
+                                    this.DYFW(this.Text.Substring(0, global::MathUtilities.MathExtensions.Min(index, this.Text.Length)));
                                 }
                             }
                         }
@@ -254,7 +254,7 @@ namespace MWv
                 if (this.VY5u().CYna() > this.NYyu())
                 {
                     double bottom = this.VY5u().kYnM(this.NYyu() - 1).Bottom;
-                    result.Height = oUF.KU1.v2cJ(bottom, this.VY5u().Height) + this.AYJV.Top;
+                    result.Height = global::MathUtilities.MathExtensions.Min(bottom, this.VY5u().Height) + this.AYJV.Top;
                 }
             }
             result = this.iYSP(result);

@@ -77,8 +77,8 @@ namespace MZ6 {
 			HorizontalAlignment= LayoutAlignment.Fill;
 
 			var grid= new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			grid.cshi(10d);
 			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 9d));
 			var layout= grid;
@@ -135,8 +135,8 @@ namespace MZ6 {
 			textPanel.ks7M(new GnV.JnP[] { titleLabel, messageLabel, prototypeCaption, prototypeLink, urlCaption, urlLink });
 
 			grid= new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(85d, double.MinValue) });
+			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(85d, double.MinValue) });
 			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
 			var buttonGrid= grid;
 

@@ -469,7 +469,7 @@ namespace MathUtilities {
         /// <summary>
         /// 循环变量+1，到达最大值时归零。
         /// </summary>
-        public static void IncrementCyclic(int max, ref int variable) {
+        public static void IncrementCyclic(this int max, ref int variable) {
             variable++;
             // Wraps only on exact equality, so a variable that already exceeds max keeps growing.
             if (variable == max) variable = 0;
@@ -480,7 +480,7 @@ namespace MathUtilities {
         /// </summary>
         /// <param name="max"></param>
         /// <param name="variable"></param>
-        public static void DecrementCyclic(int max, ref int variable) {
+        public static void DecrementCyclic(this int max, ref int variable) {
             // Zero wraps to max - 1; negative values are just decremented.
             variable = variable == 0 ? max - 1 : variable - 1;
         }

@@ -72,7 +72,7 @@ namespace MelsaVan {
                 irxv.srxh offset = new irxv.srxh(15d, -37d) / Editor.xGCy();
                 double minY;
                 double maxY;
-                oUF.KU1.G2cV(startPoint.Y, endPoint.Y, out minY, out maxY);
+                global::MathUtilities.MathExtensions.MinMax(startPoint.Y, endPoint.Y, out minY, out maxY);
                 // The tooltip's top is never placed above the higher of the two line ends.
                 double top = System.Math.Max(minY, endPoint.Y + offset.Y);
                 // The width is the two VOCU values plus 20 units of padding.

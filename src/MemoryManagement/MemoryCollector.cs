@@ -66,12 +66,12 @@ namespace MemoryManagement
             {
                 return;
             }
-            bool due = oUF.KU1.i2cf(lastCollect, 60d);
+            bool due = global::MathUtilities.MathExtensions.IsWithinSeconds(lastCollect, 60d);
             if (OXk.DebugSettings.RunDebug)
             {
                 string arg = string.Format(Encoding.UTF8.GetString(Convert.FromBase64String("7Jy8IOygleumrCigwLCB7MH0gS0IpIOyDne2ZnOutvOydtCDso7zquLDsoIHsnLzroZwg6rCQ7IaM65CY7JeI7Iq164uI64ukLiDshJzrooXslYjsiqTtgazroaTrpbwg7Iuc7J6R7ZWp64uI64ukOiB7MH0sIHsxfSBNQikg66K87IKs7JqVIOygnOqxsCANCg==")), PendingCount, hUM.aUs.T2qt(PendingBytes, false));
                 string text = Encoding.UTF8.GetString(Convert.FromBase64String("6rCA7IWcIOqwkuyeheqykCAnMH0nIOyymOumrCDsoJzqsbAgKHsyfSkg"));
-                object obj = oUF.KU1.k2cT(lastCollect);
+                object obj = global::MathUtilities.MathExtensions.SecondsSince(lastCollect);
                 string text2;
                 if (due)
                 {

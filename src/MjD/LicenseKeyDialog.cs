@@ -52,8 +52,8 @@ namespace MjD
             this.Title = hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105472) : wxDc.FxDB.bJku(105520));
             this.Message = hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105558) : wxDc.FxDB.bJku(105678));
             global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.XsoH(new global::Quaratia.RectD(0d, 60d, 0d, 0d));
             panel.NshR(0d);
             this.contentPanel = panel;

@@ -202,7 +202,7 @@ namespace MqYG
 						global::Geometry.Rect p = strikethroughRect + origin;
 						p -= new global::Quaratia.Geometry.Vector2D(qqw2 * scale, 0.0);
 						p = p.Intersection(bounds);
-						graphics.GFgX(new KAvz.MAvp(wqGP().WithAlpha(204), 2.0), p.Left + 1.0, p.Bottom, p.Right - 1.0, p.Bottom);
+						graphics.GFgX(new AxShape.AxLinePen(wqGP().WithAlpha(204), 2.0), p.Left + 1.0, p.Bottom, p.Right - 1.0, p.Bottom);
 					}
 				}
 				if (NqtS != null)
@@ -212,7 +212,7 @@ namespace MqYG
 						global::Geometry.Rect selectionRect2 = uderlineRect + origin;
 						selectionRect2 -= new global::Quaratia.Geometry.Vector2D(qqw2 * scale, 0.0);
 						selectionRect2 = selectionRect2.Intersection(bounds);
-						graphics.GFgX(new KAvz.MAvp(wqGP().WithAlpha(204), 1.0), selectionRect2.Left + 1.0, selectionRect2.Bottom - 1.0, selectionRect2.Right - 1.0, selectionRect2.Bottom - 1.0);
+						graphics.GFgX(new AxShape.AxLinePen(wqGP().WithAlpha(204), 1.0), selectionRect2.Left + 1.0, selectionRect2.Bottom - 1.0, selectionRect2.Right - 1.0, selectionRect2.Bottom - 1.0);
 					}
 				}
 				// The caret shows only with no selection rectangles and during the visible blink

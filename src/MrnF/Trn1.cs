@@ -303,7 +303,7 @@ namespace MrnF {
 		/// </summary>
 		public void hcue(zrxP.Erx4 shape)
 		{
-			if (!oUF.KU1.g2cG(shape.Rotation, 1e-05))
+			if (!global::MathUtilities.MathExtensions.IsZero(shape.Rotation, 1e-05))
 			{
 				viewTransform = shape.pFWB().qFWI() * shape.qFWI().D2c8();
 			}
@@ -614,7 +614,7 @@ namespace MrnF {
 			// Bounds grow by half the pen width on every side, so a line stroked at width 4
 			// reaches 2 units past its end points.
 			IncludeBounds(lrVk.hrVA.dnXe(points) + pen.Width * 0.5);
-			if (oUF.KU1.g2cG(pen.Width, 1e-05))
+			if (global::MathUtilities.MathExtensions.IsZero(pen.Width, 1e-05))
 			{
 				return;
 			}
@@ -636,7 +636,7 @@ namespace MrnF {
 				transformed = points;
 			}
 			IncludeBounds(lrVk.hrVA.dnXe(transformed) + pen.Width * 0.5);
-			if (oUF.KU1.g2cG(pen.Width, 1e-05))
+			if (global::MathUtilities.MathExtensions.IsZero(pen.Width, 1e-05))
 			{
 				return;
 			}
@@ -663,7 +663,7 @@ namespace MrnF {
 			prVB.NrV0 path = new prVB.NrV0(pen);
 			path.Enbx(figures, transform);
 			IncludeBounds(path.onbK() + pen.Width * 0.5);
-			if (oUF.KU1.g2cG(pen.Width, 1e-05))
+			if (global::MathUtilities.MathExtensions.IsZero(pen.Width, 1e-05))
 			{
 				return;
 			}
@@ -678,7 +678,7 @@ namespace MrnF {
 			AddDefinition(definition);
 			// The extra attribute is written only when the element already carries the checked
 			// attribute and the pen value is not zero.
-			if (element.Attribute(xraI.qESJ(442342)) != null && !oUF.KU1.g2cG(pen.DashOffset, 1e-05))
+			if (element.Attribute(xraI.qESJ(442342)) != null && !global::MathUtilities.MathExtensions.IsZero(pen.DashOffset, 1e-05))
 			{
 				CcuS(element, xraI.qESJ(530354), pen.DashOffset);
 			}
@@ -846,8 +846,8 @@ namespace MrnF {
 			double right;
 			double top;
 			double bottom;
-			oUF.KU1.G2cV(topLeft.X, bottomRight.X, out left, out right);
-			oUF.KU1.G2cV(topLeft.Y, bottomRight.Y, out top, out bottom);
+			global::MathUtilities.MathExtensions.MinMax(topLeft.X, bottomRight.X, out left, out right);
+			global::MathUtilities.MathExtensions.MinMax(topLeft.Y, bottomRight.Y, out top, out bottom);
 			shadowBounds = new DrxM.prxs(left, top, right - left, bottom - top);
 			// The shadow is rescaled by the transform's scale factors so its offset and blur
 			// follow the drawing scale.
@@ -1182,7 +1182,7 @@ namespace MrnF {
 			}
 			// An opacity of one pushes no layer and records no operation, so a restore has nothing
 			// to close for it.
-			if (oUF.KU1.c2cO(opacity, 1e-05))
+			if (global::MathUtilities.MathExtensions.IsOne(opacity, 1e-05))
 			{
 				return;
 			}

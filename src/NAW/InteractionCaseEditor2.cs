@@ -208,7 +208,7 @@ namespace NAW {
 			irxv.srxh center = control.CYQ8().Center;
 			// The connector leaves a gap of 13 on each side of the center. Each of the two strokes
 			// extends "length" away from that gap.
-			double length = oUF.KU1.v2cJ(control.Height / 3d, 30d);
+			double length = global::MathUtilities.MathExtensions.Min(control.Height / 3d, 30d);
 
 			lrbk.FrbA graphics = e.OqSN();
 			double x = center.X - 1d;

@@ -10,7 +10,7 @@ using hUM;
 using kHp;
 using l50;
 using Lrrt;
-using oUF;
+using MathUtilities;
 using orKY;
 using qreK;
 using rHg;
@@ -720,11 +720,11 @@ namespace NrKX
 		}
 
 		/// <summary>
-		/// Rounds to a multiple of 50; the rounding rule belongs to KU1.b2ch.
+		/// Rounds to a multiple of 50; the rounding rule belongs to MathExtensions.TruncateToMultiple.
 		/// </summary>
 		public static int RoundWeight(int weight)
 		{
-			return KU1.b2ch(weight, 50);
+			return MathExtensions.TruncateToMultiple(weight, 50);
 		}
 
 		/// <summary>
@@ -739,7 +739,7 @@ namespace NrKX
 				return this;
 			}
 			CrKf crKf = Copy();
-			crKf.Weight = ((Weight == 250 && Family == xraI.qESJ(440012)) ? 100 : KU1.r2c9(num, 100, 900));
+			crKf.Weight = ((Weight == 250 && Family == xraI.qESJ(440012)) ? 100 : MathExtensions.Clamp(num, 100, 900));
 			return crKf;
 		}
 

@@ -6,7 +6,7 @@ using eAZd;
 using eI6b;
 using kVK3 = global::Geometry.Matrix;
 using KABK;
-using KAvz;
+using AxShape;
 using Size2D = global::Geometry.Size2D;
 using MV8j;
 using NA5v;
@@ -494,7 +494,7 @@ namespace NyLI
 		public void Draw(PAk1 canvas, GA5f sizingRect, fABu graphics, bool relativeToRect, double zoom)
 		{
 			double inverseMag = 1.0 / zoom;
-			MAvp pen = new MAvp(graphics, inverseMag);
+			AxLinePen pen = new AxLinePen(graphics, inverseMag);
 			pen.qAnw(AxDashStyle.Dash);
 			dAPE guideOffset;
 			dAPE edgeOffset;

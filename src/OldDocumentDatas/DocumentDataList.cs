@@ -115,7 +115,7 @@ namespace OldDocumentDatas
         {
             var index = 0;
             index = this.indexByName[name];
-            if (!oUF.KU1.a2cs(index + offset, 0, this.entries.Count - 1, true))
+            if (!global::MathUtilities.MathExtensions.IsBetween(index + offset, 0, this.entries.Count - 1, true))
                 return false;
             var entry = this.entries[index];
             this.entries.RemoveAt(index);
@@ -161,7 +161,7 @@ namespace OldDocumentDatas
         /// </summary>
         public bool Contains(string name)
         {
-            return oUF.KU1.a2cs(this.IndexOf(name), 0, this.entries.Count - 1, true);
+            return global::MathUtilities.MathExtensions.IsBetween(this.IndexOf(name), 0, this.entries.Count - 1, true);
         }
 
         public bool ContainsPropertyNameId(Guid propertyNameId)

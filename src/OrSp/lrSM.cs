@@ -4,7 +4,7 @@ using irxv;
 using jrVc;
 using Mrn8;
 using NU7;
-using oUF;
+using MathUtilities;
 using prK0;
 using System;
 using System.Collections.Generic;
@@ -128,12 +128,12 @@ namespace OrSp
                 srxh newEnd = end;
                 // An end is moved only if its target differs from the unit edge by more than
                 // 1E-05. HnX9 places it at that fraction along start to end.
-                if (!KU1.c2cO(toEnd, 1E-05))
+                if (!MathExtensions.IsOne(toEnd, 1E-05))
                 {
                     newEnd = lrVk.hrVA.HnX9(start, end, toEnd);
                 }
                 srxh newStart = start;
-                if (!KU1.g2cG(toStart, 1E-05))
+                if (!MathExtensions.IsZero(toStart, 1E-05))
                 {
                     newStart = lrVk.hrVA.HnX9(start, end, toStart);
                 }

@@ -61,14 +61,14 @@ namespace OrVn
         /// </summary>
         public bool vnv9()
         {
-            return !oUF.KU1.c2cO(ColorSaturation, 1e-05) ||
-                !oUF.KU1.g2cG(ColorBrightness, 1e-05) ||
-                !oUF.KU1.c2cO(ColorContrast, 1e-05);
+            return !global::MathUtilities.MathExtensions.IsOne(ColorSaturation, 1e-05) ||
+                !global::MathUtilities.MathExtensions.IsZero(ColorBrightness, 1e-05) ||
+                !global::MathUtilities.MathExtensions.IsOne(ColorContrast, 1e-05);
         }
 
         public bool invm()
         {
-            return !oUF.KU1.g2cG(HueRotation, 1e-05);
+            return !global::MathUtilities.MathExtensions.IsZero(HueRotation, 1e-05);
         }
 
 
@@ -104,10 +104,10 @@ namespace OrVn
             if (other == null)
                 return false;
             // Doubles are compared within a tolerance of 1e-05 instead of by exact equality.
-            return oUF.KU1.h2c7(ColorSaturation, other.ColorSaturation, 1e-05) &&
-                oUF.KU1.h2c7(HueRotation, other.HueRotation, 1e-05) &&
-                oUF.KU1.h2c7(ColorBrightness, other.ColorBrightness, 1e-05) &&
-                oUF.KU1.h2c7(ColorContrast, other.ColorContrast, 1e-05) &&
+            return global::MathUtilities.MathExtensions.IsClose(ColorSaturation, other.ColorSaturation, 1e-05) &&
+                global::MathUtilities.MathExtensions.IsClose(HueRotation, other.HueRotation, 1e-05) &&
+                global::MathUtilities.MathExtensions.IsClose(ColorBrightness, other.ColorBrightness, 1e-05) &&
+                global::MathUtilities.MathExtensions.IsClose(ColorContrast, other.ColorContrast, 1e-05) &&
                 On == other.On;
         }
 

@@ -54,9 +54,9 @@ namespace P7k
             this.propertyBar = new n73.P7V(this.Client);
             this.propertyBar.tCsB(wxDc.FxDB.bJku(30776));
 
-            var list = new List<x0g.Y0U> { x0g.Y0U.Gst8 };
+            var list = new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.Fit };
             this.nshJ(list);
-            var list1 = new List<x0g.Y0U> { x0g.Y0U.usto };
+            var list1 = new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion };
             this.Oshq(list1);
 
             this.Es7T(this.propertyBar, true);

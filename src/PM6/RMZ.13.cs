@@ -59,7 +59,7 @@ namespace PM6
                 edit.DvwS(new EventHandler(BMrs));
                 edit.DvwY(new EventHandler(fMrm));
                 edit.Wvwp(new EventHandler(RMrq));
-                edit.Ovwj(new EventHandler<CommandEditBase.w91>(wMUT));
+                edit.Ovwj(new EventHandler<CommandEditBase.MessageEventArgs>(wMUT));
                 Client.Ixc().RCQS(edit);
                 if (getFocus)
                     Focus();
@@ -88,7 +88,7 @@ namespace PM6
             return (IDisposable) null;
         }
 
-        private void wMUT(object sender, CommandEditBase.w91 e)
+        private void wMUT(object sender, CommandEditBase.MessageEventArgs e)
         {
             AppRuntime.AppHost.ShowInformationMessage(e.Message);
         }
@@ -129,7 +129,7 @@ namespace PM6
                 if (Wgh.zgc.PTqx<oJ2>(destruction))
                 {
                     mMUh(fMUv(destruction, true, RetainAnn.None), true);
-                    using (CommandEditBase.gvwD())
+                    using (CommandEditBase.CreateCombineScope())
                         Client.Ixc().mkK(DiagramObjectExtensions.ExceptObjects<oJ2>(objects, destruction));
                 }
                 else

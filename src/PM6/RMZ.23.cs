@@ -328,7 +328,7 @@ namespace PM6
 			this.mMUh(changes, true);
 			if (diagram != null)
 				changes.ClientState.yvwE = diagram.EmsJ();
-			using (global::MelsaVanLib.Edits.CommandEditBase.gvwD())
+			using (global::MelsaVanLib.Edits.CommandEditBase.CreateCombineScope())
 			{
 				this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
 			}

@@ -273,7 +273,7 @@ namespace PM6
                     return package;
                 }
 
-                yPS.RPy<YJv.oJ2, YJv.oJ2> clones = new yPS.RPy<YJv.oJ2, YJv.oJ2>();
+                global::TwoWayCollections.TwoWayDictionary<YJv.oJ2, YJv.oJ2> clones = new global::TwoWayCollections.TwoWayDictionary<YJv.oJ2, YJv.oJ2>();
                 nF8.qFa objects = LJz.DiagramObjectExtensions.ToObjectSet(LJz.DiagramObjectExtensions.FlattenLayers(
                     Wgh.zgc.bTuF<YJv.oJ2>(
                         LJz.DiagramObjectExtensions.FlattenObjects(((pJE.tJh)diagram).DiagramObjects, false, true, false, true, false, false, null),

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Quaratia.DocumentModel.Objects;
 using hF7;
-using mXE;
+using global::Events;
 using bMm;
 using global::MelsaVan.Models.Grid;
 using gxqi;
@@ -325,17 +325,17 @@ namespace PM6
 			{
 				VxDz.txDm.oWct5B();
 				uyUP = new List<oJ2>();
-				Selection.w0Wp(new EventHandler<dXc<oJ2>>(OnSelectionItemAdded));
-				Selection.m0Wj(new EventHandler<dXc<oJ2>>(OnSelectionItemRemoved));
+				Selection.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnSelectionItemAdded));
+				Selection.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnSelectionItemRemoved));
 				Selection.p0mj(new EventHandler<Tvu<oJ2>>(OnSelectionReset));
 			}
 
-			private void OnSelectionItemAdded(object sender, dXc<oJ2> e)
+			private void OnSelectionItemAdded(object sender, global::Events.IndexedValueEventArgs<oJ2> e)
 			{
 				SetForceVisible(true, e.Value);
 			}
 
-			private void OnSelectionItemRemoved(object sender, dXc<oJ2> e)
+			private void OnSelectionItemRemoved(object sender, global::Events.IndexedValueEventArgs<oJ2> e)
 			{
 				SetForceVisible(false, e.Value);
 			}
@@ -400,8 +400,8 @@ namespace PM6
 
 			internal void fyUM(IDiagramObjectContainer container)
 			{
-				container.DiagramObjects.w0Wp(new EventHandler<dXc<oJ2>>(OnObjectAdded));
-				container.DiagramObjects.m0Wj(new EventHandler<dXc<oJ2>>(OnObjectRemoved));
+				container.DiagramObjects.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
+				container.DiagramObjects.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
 				container.DiagramObjects.J0Bw(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
 				foreach (oJ2 obj in container.DiagramObjects)
 				{
@@ -411,8 +411,8 @@ namespace PM6
 
 			internal void XyUy(IDiagramObjectContainer container, bool nested)
 			{
-				container.DiagramObjects.Y0WX(new EventHandler<dXc<oJ2>>(OnObjectAdded));
-				container.DiagramObjects.a0WL(new EventHandler<dXc<oJ2>>(OnObjectRemoved));
+				container.DiagramObjects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectAdded));
+				container.DiagramObjects.a0WL(new EventHandler<global::Events.IndexedValueEventArgs<oJ2>>(OnObjectRemoved));
 				container.DiagramObjects.h0Bt(new EventHandler<Tvu<oJ2>>(OnObjectsReset));
 				foreach (oJ2 obj in container.DiagramObjects)
 				{
@@ -520,7 +520,7 @@ namespace PM6
 				Editor.pMSf(true);
 			}
 
-			private void OnObjectAdded(object sender, dXc<oJ2> e)
+			private void OnObjectAdded(object sender, global::Events.IndexedValueEventArgs<oJ2> e)
 			{
 				oJ2 obj = e.Value;
 				HookObject(obj);
@@ -529,7 +529,7 @@ namespace PM6
 				Editor.pMSf(true);
 			}
 
-			private void OnObjectRemoved(object sender, dXc<oJ2> e)
+			private void OnObjectRemoved(object sender, global::Events.IndexedValueEventArgs<oJ2> e)
 			{
 				oJ2 obj = e.Value;
 				UnhookObject(obj, false);

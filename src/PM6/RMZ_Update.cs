@@ -357,9 +357,9 @@ namespace PM6
       Pyh8 = (global::Geometry.Vector2D)(-(int)OML9());
     }
 
-    private List<LayerHandler> UMXW() { return wytB; }
+    private List<Vp0.Gpt> UMXW() { return wytB; }
 
-    public void QMnT(LayerHandler a)
+    public void QMnT(Vp0.Gpt a)
     {
       UMXW().Add(a);
     }
@@ -368,7 +368,7 @@ namespace PM6
     /// While uytu is set, the handler is not removed from the list but added to sytJ, so that SMns
     /// skips it.
     /// </summary>
-    public void SMn0(LayerHandler a)
+    public void SMn0(Vp0.Gpt a)
     {
       if (!uytu)
         UMXW().Remove(a);
@@ -376,7 +376,7 @@ namespace PM6
         sytJ.Add(a);
     }
 
-    public bool WMnv(LayerHandler a)
+    public bool WMnv(Vp0.Gpt a)
     {
       return UMXW().Contains(a);
     }
@@ -389,7 +389,7 @@ namespace PM6
     {
       using (RUk.lUN.kTWc(lMrk, uytu))
       {
-        foreach (LayerHandler lh in UMXW())
+        foreach (Vp0.Gpt lh in UMXW())
         {
           if (!sytJ.Contains(lh))
             lh.Update();

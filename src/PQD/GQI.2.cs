@@ -74,25 +74,25 @@ namespace PQD
                     arrowAngle = 90;
                     // Subtracting 3.5, half of the 7-unit handle, centres the handle on the radius
                     // position. The -gap - 7 places the whole handle outside the left edge.
-                    return new irxv.srxh(-gap - 7d, oUF.KU1.v2cJ(radius, bounds.Height / 2d) - 3.5);
+                    return new irxv.srxh(-gap - 7d, global::MathUtilities.MathExtensions.Min(radius, bounds.Height / 2d) - 3.5);
                 }
                 if (l50.i5Q.tqim(shape))
                 {
                     SF8B(MovementFreedom.Vertical);
                     arrowAngle = -90;
-                    return new irxv.srxh(bounds.Width + gap, oUF.KU1.v2cJ(radius, bounds.Height / 2d) - 3.5);
+                    return new irxv.srxh(bounds.Width + gap, global::MathUtilities.MathExtensions.Min(radius, bounds.Height / 2d) - 3.5);
                 }
                 if (l50.i5Q.sqiU(shape))
                 {
                     SF8B(MovementFreedom.Horizontal);
                     arrowAngle = 0;
-                    return new irxv.srxh(oUF.KU1.v2cJ(radius, bounds.Width / 2d) - 3.5, bounds.Height + gap);
+                    return new irxv.srxh(global::MathUtilities.MathExtensions.Min(radius, bounds.Width / 2d) - 3.5, bounds.Height + gap);
                 }
                 SF8B(MovementFreedom.Horizontal);
                 arrowAngle = 180;
                 // This is the default for every other shape, including plain rectangles: the
                 // handle sits above the top edge and moves horizontally.
-                return new irxv.srxh(oUF.KU1.v2cJ(radius, bounds.Width / 2d) - 3.5, -gap - 7d);
+                return new irxv.srxh(global::MathUtilities.MathExtensions.Min(radius, bounds.Width / 2d) - 3.5, -gap - 7d);
             }
 
             public override srkn.frkx RFjd()
@@ -164,9 +164,9 @@ namespace PQD
                 {
                     // The value is clamped to the range 0 to half the side and rounded to a whole
                     // number away from zero, so 12.5 becomes 13. A negative drag gives 0.
-                    return oUF.KU1.T2cE(oUF.KU1.d2cx(local.X, 0d, halfSize.Width), 0, MidpointRounding.AwayFromZero);
+                    return global::MathUtilities.MathExtensions.Round(global::MathUtilities.MathExtensions.Clamp(local.X, 0d, halfSize.Width), 0, MidpointRounding.AwayFromZero);
                 }
-                return oUF.KU1.T2cE(oUF.KU1.d2cx(local.Y, 0d, halfSize.Height), 0, MidpointRounding.AwayFromZero);
+                return global::MathUtilities.MathExtensions.Round(global::MathUtilities.MathExtensions.Clamp(local.Y, 0d, halfSize.Height), 0, MidpointRounding.AwayFromZero);
             }
 
             public override bool MFjQ(AxMouseButtons button = AxMouseButtons.Left)

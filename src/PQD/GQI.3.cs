@@ -154,7 +154,7 @@ namespace PQD
                     rect.Location = rect.Location + offset;
                     rightHandle.nOST(new qrxm.Irxp(rect, center, rotation));
 
-                    double angle = oUF.KU1.x2n0(image.Rotation);
+                    double angle = global::MathUtilities.MathExtensions.ToRadians(image.Rotation);
                     double sin = Math.Sin(angle);
                     double cos = Math.Cos(angle);
                     // Positions are projected onto the rotated axes so the handle order can be
@@ -388,7 +388,7 @@ namespace PQD
                             // Clamped above at one pixel left of the current right edge and below
                             // at -marginX; the right edge stays fixed, so the width grows by
                             // however far X moves left.
-                            var left = oUF.KU1.L2c5(oUF.KU1.v2cJ(local.X, rect.Right - pixelX), -marginX);
+                            var left = global::MathUtilities.MathExtensions.Max(global::MathUtilities.MathExtensions.Min(local.X, rect.Right - pixelX), -marginX);
                             return new DrxM.prxs(left, rect.Y, rect.Width - left + rect.X, rect.Height);
                         }
 
@@ -396,7 +396,7 @@ namespace PQD
                         // When the image is drawn at its natural size, local.X is already measured
                         // against the image width; otherwise the excess fraction is added so the
                         // right margin tracks the widget's right edge.
-                        if (oUF.KU1.h2c7(imageSize.Width, sizingRect.Width, 1e-05))
+                        if (global::MathUtilities.MathExtensions.IsClose(imageSize.Width, sizingRect.Width, 1e-05))
                         {
                             offsetX = 0d;
                         }
@@ -411,7 +411,7 @@ namespace PQD
                         // The right margin is measured from the far edge (1 - rightX) and kept at
                         // least one pixel right of rect.X and no more than marginX beyond the
                         // image.
-                        var right = oUF.KU1.L2c5(oUF.KU1.v2cJ(1d - rightX, 1d - rect.X - pixelX), -marginX);
+                        var right = global::MathUtilities.MathExtensions.Max(global::MathUtilities.MathExtensions.Min(1d - rightX, 1d - rect.X - pixelX), -marginX);
                         {
                             // Width is derived from the left edge and the right margin; with X 0.1
                             // and right 0.2 it becomes 0.7.
@@ -427,12 +427,12 @@ namespace PQD
                     {
                         // Same rule as the left edge: top stops one pixel above the bottom edge
                         // and at most marginY above the image.
-                        var top = oUF.KU1.L2c5(oUF.KU1.v2cJ(local.Y, rect.Bottom - pixelY), -marginY);
+                        var top = global::MathUtilities.MathExtensions.Max(global::MathUtilities.MathExtensions.Min(local.Y, rect.Bottom - pixelY), -marginY);
                         return new DrxM.prxs(rect.X, top, rect.Width, rect.Height - top + rect.Y);
                     }
 
                     double offsetY;
-                    if (oUF.KU1.h2c7(imageSize.Height, sizingRect.Height, 1e-05))
+                    if (global::MathUtilities.MathExtensions.IsClose(imageSize.Height, sizingRect.Height, 1e-05))
                     {
                         offsetY = 0d;
                     }
@@ -443,7 +443,7 @@ namespace PQD
 
                     var bottomY = local.Y + offsetY;
                     // Same rule as the right margin, applied to the bottom edge and heights.
-                    var bottom = oUF.KU1.L2c5(oUF.KU1.v2cJ(1d - bottomY, 1d - rect.Y - pixelY), -marginY);
+                    var bottom = global::MathUtilities.MathExtensions.Max(global::MathUtilities.MathExtensions.Min(1d - bottomY, 1d - rect.Y - pixelY), -marginY);
                     {
                         rect.Height = 1d - bottom - rect.Y;
                         return rect;

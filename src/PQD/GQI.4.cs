@@ -264,7 +264,7 @@ namespace PQD
                 {
                     // This snaps down to the step grid and then moves one step lower. With zoom
                     // 2.6 and step 0.25, 2.6 / 0.25 = 10.4, which gives (10 - 1) * 0.25 = 2.25.
-                    double newZoom = (oUF.KU1.E2cl(zoom / step) - 1.0) * step;
+                    double newZoom = (global::MathUtilities.MathExtensions.Floor(zoom / step) - 1.0) * step;
                     // A result of 0.01 or less is dropped but still reported as handled, so the
                     // wheel event never falls through and the zoom never reaches zero.
                     if (newZoom <= 0.01)
@@ -277,7 +277,7 @@ namespace PQD
                 {
                     // This snaps up to the step grid and then moves one more step. With zoom 2.6,
                     // the result is (11 + 1) * 0.25 = 3.0.
-                    double newZoom = (oUF.KU1.R2cR(zoom / step) + 1.0) * step;
+                    double newZoom = (global::MathUtilities.MathExtensions.Ceiling(zoom / step) + 1.0) * step;
                     // A zoom of 100 or more is refused in the same way, which keeps the zoom below
                     // 100.
                     if (newZoom >= 100.0)

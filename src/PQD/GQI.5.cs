@@ -127,7 +127,7 @@ namespace PQD {
                     DrxM.prxs bounds = NOgC().SizingRect.BoundingRect;
                     // The smaller side of the shape, minus 2 and times the zoom from xGCy, clamped
                     // to 11..19; for example a 30 by 50 shape at zoom 1 gives 28, clamped to 19.
-                    return oUF.KU1.d2cx((Math.Min(bounds.Width, bounds.Height) - 2d) * Editor.xGCy(), 11d, 19d);
+                    return global::MathUtilities.MathExtensions.Clamp((Math.Min(bounds.Width, bounds.Height) - 2d) * Editor.xGCy(), 11d, 19d);
                 }
             }
 

@@ -26,7 +26,7 @@ namespace PQD
 				// and surplus handles receive a null segment, for which RFjx draws nothing.
 				List<s8G> shapes = FHt.jHD.c2ed<s8G>(sOX9);
 				List<ConnectorSegment> segments = FHt.jHD.c2ed<ConnectorSegment>(AOXx.Segments);
-				int count = oUF.KU1.a2cy(shapes.Count, segments.Count);
+				int count = global::MathUtilities.MathExtensions.Max(shapes.Count, segments.Count);
 				for (int index = 0; index < count; index++)
 				{
 					s8G shape = FHt.jHD.R215<s8G>(shapes, index);

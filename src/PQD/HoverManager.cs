@@ -213,7 +213,7 @@ namespace PQD
             var points = FHt.jHD.j2ek<KeyValuePair<Guid, ConnectorPoint>>(target?.ConnectorPoints);
             // The loop covers the larger of the zone count and the point count. Zones beyond the
             // point count receive a default point, and missing zones are created and registered.
-            var count = oUF.KU1.a2cy(hotZones.Count, points.Count);
+            var count = global::MathUtilities.MathExtensions.Max(hotZones.Count, points.Count);
             for (var i = 0; i < count; i++)
             {
                 var hotZone = FHt.jHD.R215<d8H>(hotZones, i);

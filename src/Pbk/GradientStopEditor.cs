@@ -232,7 +232,7 @@ namespace Pbk
 
 			// An invalid or near-zero stretch would collapse the third point onto the first, so it
 			// falls back to 1.
-			if (oUF.KU1.o2c1(this.stretch) || oUF.KU1.g2cG(this.stretch, 0.00001))
+			if (global::MathUtilities.MathExtensions.IsNaN(this.stretch) || global::MathUtilities.MathExtensions.IsZero(this.stretch, 0.00001))
 				this.stretch = 1.0;
 
 			var transform = this.transf.qFWI();
@@ -393,7 +393,7 @@ namespace Pbk
 			var x = e.GqFY();
 			// The click position is clamped to 0..1, so a click in the side margins adds a stop at
 			// an end.
-			var fraction = oUF.KU1.d2cx(StopButton.PositionFromX(x.X, this.stripPanel.Width), 0.0, 1.0);
+			var fraction = global::MathUtilities.MathExtensions.Clamp(StopButton.PositionFromX(x.X, this.stripPanel.Width), 0.0, 1.0);
 
 			// The new stop gets the colour already shown at that point, so adding it does not
 			// change the gradient.

@@ -33,6 +33,7 @@ namespace Ppf
         void NCQB();
         void DCAH(Guid packageId, Guid itemId = default(Guid), Boolean skipCommit = false);
         void QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, bool showStartup = false);
+        void eCAT(bool value);
         void dCAI(EventHandler<L2v.n22> handler);
         void vCA9(EventHandler<L2v.n22> handler);
     }

@@ -11,7 +11,7 @@ namespace PrKP
 
         public xrK4 jnUh(double amount)
         {
-            if (oUF.KU1.c2cO(amount, 1E-05))
+            if (global::MathUtilities.MathExtensions.IsOne(amount, 1E-05))
             {
                 return this;
             }

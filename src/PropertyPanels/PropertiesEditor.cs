@@ -361,7 +361,7 @@ namespace PropertyPanels {
 		}
 
 		public static Qf6.QfZ CreateLineStyleCombo(bool small = false, bool limited = false) {
-			return CreateLineStyleCombo(new yPS.RPy<GnV.JnP, LineStyle>(), small, limited);
+			return CreateLineStyleCombo(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, LineStyle>(), small, limited);
 		}
 
 		public static IEnumerable<LineStyle> LimitedLineStyles {
@@ -374,7 +374,7 @@ namespace PropertyPanels {
 		/// Index 0 of lineStyles is None; the loop starts at 1 so None is added once, as the label
 		/// CreateIconCombo puts first. Image indices start at 0, so Solid uses image 0.
 		/// </summary>
-		public static Qf6.QfZ CreateLineStyleCombo(yPS.RPy<GnV.JnP, LineStyle> map, bool small = false, bool limited = false) {
+		public static Qf6.QfZ CreateLineStyleCombo(global::TwoWayCollections.TwoWayDictionary<GnV.JnP, LineStyle> map, bool small = false, bool limited = false) {
 			var items = new List<GnV.JnP>();
 			for (int i = 1; i < lineStyles.Length; i++) {
 				if (!limited || Wgh.zgc.zT4Q<LineStyle>(limitedLineStyles, lineStyles[i])) {
@@ -396,7 +396,7 @@ namespace PropertyPanels {
 			return new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		}
 
-		public static Qf6.QfZ CreatePositionCombo(yPS.RPy<GnV.JnP, Position> map, bool vertical = false) {
+		public static Qf6.QfZ CreatePositionCombo(global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Position> map, bool vertical = false) {
 			if (vertical) {
 				map.Add(CreateLabel(wxDc.FxDB.bJku(63672)), Position.Top);
 				map.Add(CreateLabel(wxDc.FxDB.bJku(63690)), Position.Bottom);
@@ -494,14 +494,14 @@ namespace PropertyPanels {
 			return combo;
 		}
 
-		public static Qf6.QfZ CreateBaselineCombo(yPS.RPy<GnV.JnP, Baseline> map) {
+		public static Qf6.QfZ CreateBaselineCombo(global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Baseline> map) {
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137856)), Baseline.Normal);
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137872)), Baseline.Superscript);
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137898)), Baseline.Subscript);
 			return CreateListCombo(map.Keys);
 		}
 
-		public static Qf6.QfZ CreateLetterCasingCombo(yPS.RPy<GnV.JnP, LetterCasing> map) {
+		public static Qf6.QfZ CreateLetterCasingCombo(global::TwoWayCollections.TwoWayDictionary<GnV.JnP, LetterCasing> map) {
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137856)), LetterCasing.Normal);
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137920)), LetterCasing.Uppercase);
 			map.Add(CreateLabel(wxDc.FxDB.bJku(137942)), LetterCasing.Lowercase);
@@ -762,8 +762,8 @@ namespace PropertyPanels {
 				editingChanged = new global::Events.WeakEvent<S2p.ValueEventArgs<bool>>();
 				ContentAlignment = alignment;
 				propName = prop;
-				nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-				Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(BaseHeight, double.MinValue), x0g.Y0U.usto });
+				nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+				Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(BaseHeight, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 				OverrideCheckBox = new Htz.utm(title, ItemRightSideSize, true, true, LockWidths, true);
 				Es7T(OverrideCheckBox, true);
 				OverrideCheckBox.Av6m(OnOverrideCheckChanged);
@@ -1245,12 +1245,12 @@ namespace PropertyPanels {
 
 		protected class ComboItem<T> : PropertyItem<T> {
 			protected internal readonly Qf6.QfZ Combo;
-			private readonly yPS.RPy<GnV.JnP, T> valueMap;
+			private readonly global::TwoWayCollections.TwoWayDictionary<GnV.JnP, T> valueMap;
 			private readonly double units;
 			private bgW.igS<yxda.Cxdq<T>, string, bool> setModelFromString;
 			private YgM.igb<yxda.Cxdq<T>, string> modelAsString;
 
-			public ComboItem(PName prop, string title, Qf6.QfZ combo, yPS.RPy<GnV.JnP, T> valueMap = null, double units = 72, LayoutAlignment alignment = LayoutAlignment.Near)
+			public ComboItem(PName prop, string title, Qf6.QfZ combo, global::TwoWayCollections.TwoWayDictionary<GnV.JnP, T> valueMap = null, double units = 72, LayoutAlignment alignment = LayoutAlignment.Near)
 				: base(prop, title, (GnV.JnP) combo, alignment) {
 				Combo = combo;
 				this.valueMap = valueMap;

@@ -153,10 +153,10 @@ namespace Q4Y
         private void InitializeLayout()
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // The left column is a fixed 348 units wide. The right column takes the rest of the
             // width.
-            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(348d, double.MinValue), x0g.Y0U.usto });
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(348d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
 
             grid.Es7T(CreateLeftPanel(), true);
@@ -176,8 +176,8 @@ namespace Q4Y
             if (m_integrateLinks)
             {
                 global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
-                grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 this.m_rightSplitPanel = grid;
 
                 this.m_rightSplitPanel.Es7T(this.m_recentFilesPanel, true);
@@ -187,8 +187,8 @@ namespace Q4Y
                 global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
                 // The banner image is a 2x asset, so its row is half the image height. A 200-pixel
                 // image gives a 100-unit row.
-                grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(BannerImage.Size.Height / 2d, double.MinValue), x0g.Y0U.usto, x0g.Y0U.Gst8 });
-                grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(BannerImage.Size.Height / 2d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 this.m_rightSplitPanel = grid;
 
                 Gnl.Unr banner = new Gnl.Unr();
@@ -342,14 +342,14 @@ namespace Q4Y
             linksPanel.ks7M(new GnV.JnP[] { firstLink, firstSeparator, secondLink, secondSeparator, thirdLink });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList bottomGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            bottomGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            bottomGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            bottomGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            bottomGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             bottomGrid.XsoH(new global::Quaratia.RectD(26d, 10d, 23d, 23d));
             bottomGrid.ks7M(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
 
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(logoPanel.Height, double.MinValue), x0g.Y0U.usto });
-            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(logoPanel.Height, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.Caption = wxDc.FxDB.bJku(144168);
             grid.ks7M(new GnV.JnP[] { logoPanel, bottomGrid });
             return grid;
@@ -589,7 +589,7 @@ namespace Q4Y
 
         private void RecentFilesListSetup()
         {
-            this.m_recentFilesPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+            this.m_recentFilesPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion }, (IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             V0H.TextLabel title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             title.XsoH(new global::Quaratia.RectD(14d, 10d));

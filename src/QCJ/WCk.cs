@@ -24,8 +24,8 @@ namespace QCJ
 		/// </summary>
 		public WCk(bC0.jCt controller)
 		{
-			nshJ(x0g.Y0U.Gst8, x0g.Y0U.Gst8);
-			Oshq(x0g.Y0U.usto);
+			nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
 			eshP(5.0);
 
 			importController = controller;

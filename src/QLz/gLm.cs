@@ -94,8 +94,8 @@ namespace QLz
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             h05.eshP(H4h.k4c.thXy);
-            h05.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            h05.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            h05.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            h05.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             this.textToggle = new Htz.utm("", ControlSize.Regular, true, false, false, true);
             this.textToggle.Qs8T(true);
             this.textToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(135816));
@@ -117,8 +117,8 @@ namespace QLz
             h05B.NshR(H4h.k4c.thXy);
             h05B.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
             // Column one is at least 80 wide, which matches the 80 set on each button below.
-            h05B.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(80d, double.MinValue), x0g.Y0U.usto });
-            h05B.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            h05B.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(80d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            h05B.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             Eff.wfO wfO = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), ControlSize.Regular, true, true, ControlContext.Panel);
             wfO.ksoA(80d);
             wfO.osDP(this.OnApplyControllerStyle);

@@ -43,7 +43,7 @@ namespace QMVN
                 canvas.YFga(lMIY().Fill.AFNe(wMIv, true), paths);
             }
         }
-        public void dMVu(KAvz.MAvp shape, xAkU.PAk1 canvas, CAed.aAet segment)
+        public void dMVu(AxShape.AxLinePen shape, xAkU.PAk1 canvas, CAed.aAet segment)
         {
             // A second element from the same start and end points, with UA0e false, is added after
             // the given segment.

@@ -17,7 +17,7 @@ namespace QMVN
         public List<List<CAed.aAet>> BMIf;
         public NA5v.GA5f wMIv;
         public Quaratia.Platform.BoxModel HMIn;
-        public KAvz.MAvp LMIe;
+        public AxShape.AxLinePen LMIe;
         public Quaratia.Platform.Drawing.LineJoin zMI0;
         private SVST.kVS9<gAg0.QAge> AMIW;
         internal static oMVg cHc5;

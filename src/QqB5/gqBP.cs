@@ -599,7 +599,7 @@
   
   if (!oqhG.Kqh4(layout, position, out var fontMetrics)) {
   // When no font metrics are found, the height comes from the font size alone.
-  return NumericExtensions.PointsToPixels(fontSize);
+  return NumericExtensions.Round(fontSize);
   }
   
   // Design units are scaled to pixels by font size divided by units per em.
@@ -622,7 +622,7 @@
   var fontSize = textFormat.FontSize;
   
   if (!oqhG.uqh2(textFormat, out var fontMetrics)) {
-  return NumericExtensions.PointsToPixels(fontSize);
+  return NumericExtensions.Round(fontSize);
   }
   
   var scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;

@@ -16,7 +16,7 @@ using LrTF;
 using lrVk;
 using orTC;
 using OUX;
-using oUF;
+using MathUtilities;
 using rrE4;
 using rrES;
 using sHu;
@@ -521,8 +521,8 @@ namespace QrEs
 			{
 				srxh scrolled = this.Host.yFxh() * (double)rrE4.FrEE.Scale(this);
 				// A range within 1e-05 of zero gives position 0 rather than dividing by zero.
-				this.verticalScrollBar.sIFM(KU1.h2c7(this.GetScrollRange().Height, 0.0, 1e-05) ? 0.0 : (scrolled.Y / this.GetScrollRange().Height));
-				this.horizontalScrollBar.sIFM(KU1.h2c7(this.GetScrollRange().Width, 0.0, 1e-05) ? 0.0 : (scrolled.X / this.GetScrollRange().Width));
+				this.verticalScrollBar.sIFM(MathExtensions.IsClose(this.GetScrollRange().Height, 0.0, 1e-05) ? 0.0 : (scrolled.Y / this.GetScrollRange().Height));
+				this.horizontalScrollBar.sIFM(MathExtensions.IsClose(this.GetScrollRange().Width, 0.0, 1e-05) ? 0.0 : (scrolled.X / this.GetScrollRange().Width));
 			}
 		}
 

@@ -247,7 +247,7 @@ namespace QrKw
         double upper;
         // G2cV orders the two parameters of the crossing into a lower and an upper bound for the
         // loop test.
-        oUF.KU1.G2cV(point.X, point.Y, out lower, out upper);
+        global::MathUtilities.MathExtensions.MinMax(point.X, point.Y, out lower, out upper);
         nodes.Add(new ArbW.xrb2
         {
           Cnt4 = this,
@@ -300,7 +300,7 @@ namespace QrKw
         // A folded start is trimmed to one root taken from the list, and a folded end likewise.
         // The gap vectors that follow are only built and passed to Vcji.
         this.WnDv = FHt.jHD.g212(this.criticalRoots);
-        if (!oUF.KU1.g2cG(this.WnDv, 1E-05))
+        if (!global::MathUtilities.MathExtensions.IsZero(this.WnDv, 1E-05))
         {
           irxv.srxh startGap = this.ucO7 - this.RnVu(this.WnDv, offset);
           startGap.Vcji();
@@ -309,7 +309,7 @@ namespace QrKw
       if (flag)
       {
         this.LnDX = FHt.jHD.k21I(this.criticalRoots);
-        if (!oUF.KU1.c2cO(this.LnDX, 1E-05))
+        if (!global::MathUtilities.MathExtensions.IsOne(this.LnDX, 1E-05))
         {
           irxv.srxh endGap = this.UcOj - this.RnVu(this.LnDX, offset);
           endGap.Vcji();
@@ -391,7 +391,7 @@ namespace QrKw
         double xnpy = crKj.StartT;
         // first and last are the pieces from wnV5 whose parameter range contains t, ends included
         // within 1E-05. first stays -1 when no piece does.
-        if (oUF.KU1.h2c7(t, xnpy, 1E-05) || oUF.KU1.h2c7(t, cnpJ, 1E-05) || xnpy < t && cnpJ > t)
+        if (global::MathUtilities.MathExtensions.IsClose(t, xnpy, 1E-05) || global::MathUtilities.MathExtensions.IsClose(t, cnpJ, 1E-05) || xnpy < t && cnpJ > t)
         {
           last = index;
           if (first == -1)
@@ -405,14 +405,14 @@ namespace QrKw
       if (first != 0)
       {
         this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, 0.0, crKjList[first].StartT);
-        if (distance < num1 && !oUF.KU1.h2c7(distance, num1, 1E-05))
+        if (distance < num1 && !global::MathUtilities.MathExtensions.IsClose(distance, num1, 1E-05))
           return true;
       }
       if (last == crKjList.Count - 1)
         return false;
       // This compares the curve after the containing pieces, over [end of first piece, 1].
       this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, crKjList[first].EndT, 1.0);
-      return distance < num1 && !oUF.KU1.h2c7(distance, num1, 1E-05);
+      return distance < num1 && !global::MathUtilities.MathExtensions.IsClose(distance, num1, 1E-05);
     }
 
     private List<irxv.srxh> FindSelfIntersections(double offset)
@@ -475,15 +475,15 @@ namespace QrKw
         double distance;
         // Parameter ranges touching 0 or 1 within 1E-05 have no curve on that side to compare
         // against, so that side counts as clear.
-        if (xnpy > 0.0 && !oUF.KU1.g2cG(xnpy, 1E-05))
+        if (xnpy > 0.0 && !global::MathUtilities.MathExtensions.IsZero(xnpy, 1E-05))
         {
           this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, 0.0, xnpy);
-          flag1 = num1 < distance && !oUF.KU1.h2c7(num1, distance, 1E-05);
+          flag1 = num1 < distance && !global::MathUtilities.MathExtensions.IsClose(num1, distance, 1E-05);
         }
-        if (cnpJ < 1.0 && !oUF.KU1.c2cO(cnpJ, 1E-05))
+        if (cnpJ < 1.0 && !global::MathUtilities.MathExtensions.IsOne(cnpJ, 1E-05))
         {
           this.snVJ(awIz, 1.0, 1.0, out distance, 1E-05, cnpJ, 1.0);
-          flag2 = num1 < distance && !oUF.KU1.h2c7(num1, distance, 1E-05);
+          flag2 = num1 < distance && !global::MathUtilities.MathExtensions.IsClose(num1, distance, 1E-05);
         }
         if (flag1 && flag2)
           return false;

@@ -83,15 +83,15 @@ namespace Qrng
 			irxv.srxh anchor = icnw[a ? SmartPoint.SpeechAnchor1 : SmartPoint.SpeechAnchor2];
 			// Sides are tested in the order bottom, top, left; any other anchor position reads as
 			// Right.
-			if (oUF.KU1.h2c7(anchor.Y, kcnX.Bottom, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsClose(anchor.Y, kcnX.Bottom, 1E-05))
 			{
 				return Direction.Down;
 			}
-			if (oUF.KU1.h2c7(anchor.Y, kcnX.Top, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsClose(anchor.Y, kcnX.Top, 1E-05))
 			{
 				return Direction.Up;
 			}
-			if (oUF.KU1.h2c7(anchor.X, kcnX.Left, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsClose(anchor.X, kcnX.Left, 1E-05))
 			{
 				return Direction.Left;
 			}

@@ -20,8 +20,8 @@ namespace QuS
         public YuM(bool flag) : base()
         {
             VxDz.txDm.oWct5B();
-            nshJ(new x0g.Y0U[]{x0g.Y0U.bstI(60.0, double.MinValue)});
-            Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fixed(60.0, double.MinValue)});
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
             XsoH(new SxQx(14, 0, 14, 0));
             this.flag = flag;
             wfu.Ofq box = new wfu.Ofq(wxDc.FxDB.bJku(58230), false, false, null);

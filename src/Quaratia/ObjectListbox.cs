@@ -7,7 +7,7 @@ using N0R;
 using global::Events;
 using S2p;
 using HOe;
-using x0g;
+using MelsaVan.Models.Grid;
 using SxQx = global::Quaratia.RectD;
 using g0M;
 using wxDc;
@@ -61,8 +61,8 @@ namespace Quaratia
     {
       txDm.oWct5B();
 
-      nshJ(new Y0U[] { Y0U.Gst8, Y0U.bstI(1d, double.MinValue), Y0U.usto });
-      Oshq(new Y0U[] { Y0U.usto });
+      nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fixed(1d, double.MinValue), GridTrackSize.OneProportion });
+      Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
 
       scrollView = lb;
       scrollView.ItemList.SsJJ(true);

@@ -24,7 +24,7 @@ namespace Quaratia
     using N7s;
     using nCs;
     using NrVy;
-    using oUF;
+    using MathUtilities;
     using orKY;
     using OUX;
     using P7V;
@@ -156,7 +156,7 @@ namespace Quaratia
                 this.SetLastValue(v);
                 // A value within 1e-5 of the special value shows the special label instead of a
                 // number.
-                if (this.GetSpecialTextEnabled() && KU1.h2c7(v, this.specialValue, 1e-5))
+                if (this.GetSpecialTextEnabled() && MathExtensions.IsClose(v, this.specialValue, 1e-5))
                 {
                     this.Text = this.specialText;
                     return;
@@ -168,7 +168,7 @@ namespace Quaratia
                     // as 3 and -2.5 as -3. The cast to int means values outside the Int32 range
                     // cannot display correctly even though the default limits span the Int64
                     // range.
-                    var rounded = (int)KU1.T2cE(v, 0, MidpointRounding.AwayFromZero);
+                    var rounded = (int)MathExtensions.Round(v, 0, MidpointRounding.AwayFromZero);
                     // Hex is formatted to sixteen digits and the first two are dropped, leaving
                     // fourteen digits with leading zeros; 255 shows as 000000000000FF.
                     this.Text = this.Base == 16 ? rounded.ToString("X16").Substring(2) : rounded.ToString();

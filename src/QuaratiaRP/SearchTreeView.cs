@@ -60,7 +60,7 @@ namespace QuaratiaRP
             filterTextField.qvzJ(new EventHandler(OnFilterTextFieldChanged));
             filterTextField.is9d(new EventHandler<Cvq.gv7>(OnFilterTextKeyDown));
 
-            nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
             // Columns are given out in order: search button, text box, then filter button.
             int column = 0;
@@ -73,11 +73,11 @@ namespace QuaratiaRP
                 searchButton = button;
                 if (addMargins)
                     searchButton.XsoH(new global::Quaratia.RectD(1d, 1d, 0d, 0d));
-                Astz(column, x0g.Y0U.Gst8, G0r.W0I.Ast2, new GnV.JnP[] { searchButton });
+                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, G0r.W0I.Ast2, new GnV.JnP[] { searchButton });
                 column++;
             }
 
-            Astz(column, x0g.Y0U.usto, G0r.W0I.Ast2, new GnV.JnP[] { filterTextField });
+            Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, G0r.W0I.Ast2, new GnV.JnP[] { filterTextField });
             column++;
 
             if (showFilter)
@@ -95,7 +95,7 @@ namespace QuaratiaRP
                 _widgetFilterObject = new PQP.GQl(_widgetFilter, _visibilityFilter, _namedOnly);
                 _widgetFilterObject.hSB(new EventHandler(OnFilterOptionsChanged));
 
-                Astz(column, x0g.Y0U.Gst8, G0r.W0I.Ast2, new GnV.JnP[] { filterButton });
+                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, G0r.W0I.Ast2, new GnV.JnP[] { filterButton });
             }
         }
 

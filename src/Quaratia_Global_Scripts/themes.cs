@@ -187,7 +187,7 @@ namespace Quaratia_Global_Scripts
                 badgeSpacing = 5d;
                 // Vertical placement is rounded by R2cR so the 16-unit badge keeps an integer
                 // offset from the row top.
-                DrxM.prxs badge = new DrxM.prxs(rec.X + offset, rec.Y + oUF.KU1.R2cR((rec.Height - badgeHeight) / 2d), textOffset, badgeHeight);
+                DrxM.prxs badge = new DrxM.prxs(rec.X + offset, rec.Y + global::MathUtilities.MathExtensions.Ceiling((rec.Height - badgeHeight) / 2d), textOffset, badgeHeight);
                 // The badge is never narrower than it is tall, so short text such as one digit
                 // gives a round or square badge.
                 badge.Width = System.Math.Max(badge.Width, badge.Height);

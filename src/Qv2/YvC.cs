@@ -14,7 +14,7 @@ namespace Qv2
   {
     private readonly lNa.sNZ stateModel;
     private readonly nWe.TWr flyout;
-    private readonly rdm.ods<VVX.dVf, YKY.YKi> checkBoxStates;
+    private readonly TwoWayCollections.TwoWayDictionary<VVX.dVf, YKY.YKi> checkBoxStates;
     private bool suppressUpdates;
 
     void InitializeLayout()

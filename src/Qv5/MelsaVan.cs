@@ -292,7 +292,7 @@ namespace rnt
     	{
     		base.OnPaint(a);
     		var f = a.a1Jl();
-    		f.tFgK(new KAvz.MAvp(KABK.fABu.OABP(0xFF979797u)), wO9U());
+    		f.tFgK(new AxShape.AxLinePen(KABK.fABu.OABP(0xFF979797u)), wO9U());
 
     		var b = FindDropTarget(pointerLocation);
     		if (xOFx && panel.GetCount() > 1) {
@@ -306,7 +306,7 @@ namespace rnt
     				? b.wO9U().WFNp()
     				: b.wO9U().lFNJ();
 
-    			f.GFgX(new KAvz.MAvp(gUig.yUir.zUBD().PrimaryUiAccentColor, 2), s + b.Location, w + b.Location);
+    			f.GFgX(new AxShape.AxLinePen(gUig.yUir.zUBD().PrimaryUiAccentColor, 2), s + b.Location, w + b.Location);
     		}
     	}
     }

@@ -13,9 +13,7 @@ namespace QxQ9
 
         public WxQE(double offset, nxAg.NxAU color)
         {
-            // Rounded to two decimals, which keeps offsets comparable with the 0.01 tolerance of
-            // Equals.
-            this.offset = Math.Round(offset, 2, MidpointRounding.AwayFromZero);
+            QmAG(offset);
             this.color = color;
         }
 
@@ -27,6 +25,15 @@ namespace QxQ9
             return offset;
         }
 
+        /// <summary>
+        /// Sets the offset, rounded to two decimals, which keeps offsets comparable with the 0.01
+        /// tolerance of <see cref="DmA1"/>.
+        /// </summary>
+        public void QmAG(double value)
+        {
+            offset = Math.Round(value, 2, MidpointRounding.AwayFromZero);
+        }
+
         public nxAg.NxAU Color
         {
             get { return color; }
@@ -34,10 +41,13 @@ namespace QxQ9
 
         public override bool Equals(object b)
         {
-            return Equals(b as WxQE);
+            return DmA1(b as WxQE);
         }
 
-        public bool Equals(WxQE b)
+        /// <summary>
+        /// Equal colours and offsets within 0.01.
+        /// </summary>
+        public bool DmA1(WxQE b)
         {
             if ((object)b == null)
             {

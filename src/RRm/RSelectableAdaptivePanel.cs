@@ -57,8 +57,8 @@ namespace RRm
         private void BuildLayout()
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList outerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            outerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            outerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            outerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            outerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             outerGrid.eshP(5d);
 
             V0H.TextLabel hint = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -66,8 +66,8 @@ namespace RRm
             hint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(175306));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
-            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(180d, double.MinValue) });
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.eshP(5d);
             listGrid = grid;
 

@@ -51,12 +51,12 @@ namespace ReK
             set => hotIndex = value;
         }
 
-        private KAvz.MAvp BorderPen
+        private AxShape.AxLinePen BorderPen
         {
             get
             {
                 KABK.fABu t = gUig.yUir.zUBD().VUgp();
-                var f = new KAvz.MAvp(t.VABz(1d).Color, 1d);
+                var f = new AxShape.AxLinePen(t.VABz(1d).Color, 1d);
                 f.pAnm(AxDashCap.Round);
                 f.qAnw(AxDashStyle.Solid);
                 return f;
@@ -331,7 +331,7 @@ namespace ReK
         private static QMVN.oMVg BuildIcon(Shape a, global::Geometry.Rect b, object c, BoxModel d)
         {
             var rect = b;
-            List<List<zAia.PathAdjuster>> m = CA2X.YA2W.MApn(rect, a, 0d, ((KAvz.MAvp)c).Width, d, null, Position.All, Position.All);
+            List<List<zAia.PathAdjuster>> m = CA2X.YA2W.MApn(rect, a, 0d, ((AxShape.AxLinePen)c).Width, d, null, Position.All, Position.All);
             QMVN.oMVg f = new QMVN.oMVg() { wMIv = (NA5v.GA5f)rect, HMIn = BoxModel.BorderBox, zMI0 = Quaratia.Platform.Drawing.LineJoin.Miter };
             f.lMIY().LineEnds = new hMdF.IMdL(ArrowStyle.None, ArrowStyle.None);
             var g = new List<List<CAed.aAet>>();
@@ -355,7 +355,7 @@ namespace ReK
             }
             f.BMIf = g;
             f.lMIY().Fill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().SoftContrastUiColor);
-            f.LMIe = (KAvz.MAvp)c;
+            f.LMIe = (AxShape.AxLinePen)c;
             f.hMVI(0d, true);
             return f;
         }

@@ -265,7 +265,7 @@ public class Stroke
     public Stroke WithOpacity(double opacity) {
         // Returns the same instance unchanged when the opacity test on this tolerance passes.
         // Otherwise it returns a copy with a new brush.
-        if (oUF.KU1.c2cO(opacity, 0.00001d))
+        if (global::MathUtilities.MathExtensions.IsOne(opacity, 0.00001d))
         {
             return this;
         }
@@ -294,11 +294,11 @@ public class Stroke
         {
             return false;
         }
-        if (!oUF.KU1.h2c7(other.Width, Width, 0.00001d))
+        if (!global::MathUtilities.MathExtensions.IsClose(other.Width, Width, 0.00001d))
         {
             return false;
         }
-        if (!oUF.KU1.h2c7(other.MiterLimit, MiterLimit, 0.00001d))
+        if (!global::MathUtilities.MathExtensions.IsClose(other.MiterLimit, MiterLimit, 0.00001d))
         {
             return false;
         }
@@ -342,7 +342,7 @@ public class Stroke
         {
             return false;
         }
-        return oUF.KU1.h2c7(((Stroke)first).Width, ((Stroke)second).Width, 0.00001d);
+        return global::MathUtilities.MathExtensions.IsClose(((Stroke)first).Width, ((Stroke)second).Width, 0.00001d);
     }
 
     /// <summary>
@@ -442,9 +442,9 @@ public class Stroke
         Tuple<double, double, double, double> statistics = GetPatternStatistics(dashPattern);
         // A pattern whose average dash is near zero draws nothing. This is checked after the
         // zero-gap case, so an all-zero pattern comes out Solid, not None.
-        bool noDashes = oUF.KU1.g2cG(statistics.Item1, 0.00001d);
+        bool noDashes = global::MathUtilities.MathExtensions.IsZero(statistics.Item1, 0.00001d);
         // A near-zero average gap means the dashes touch, so the line reads as solid.
-        if (oUF.KU1.g2cG(statistics.Item2, 0.00001d))
+        if (global::MathUtilities.MathExtensions.IsZero(statistics.Item2, 0.00001d))
         {
             return Quaratia.Platform.LineStyle.Solid;
         }
@@ -480,7 +480,7 @@ public class Stroke
     /// a solid brush's colour passes InZG. Non-solid brushes are otherwise treated as visible.
     /// </summary>
     public bool IsInvisible() {
-        if (oUF.KU1.g2cG(Width, 0.00001d))
+        if (global::MathUtilities.MathExtensions.IsZero(Width, 0.00001d))
         {
             return true;
         }

@@ -43,9 +43,9 @@ namespace Repeaters {
             }
         }
         
-        private System.Collections.Generic.IEnumerable<KAvz.MAvp> widgets;
+        private System.Collections.Generic.IEnumerable<AxShape.AxLinePen> widgets;
         
-        public System.Collections.Generic.IEnumerable<KAvz.MAvp> Widgets {
+        public System.Collections.Generic.IEnumerable<AxShape.AxLinePen> Widgets {
             get {
                 return this.widgets;
             }

@@ -357,7 +357,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
       this.D7w(location);
     }
 
-    protected override void XLKE(xAkU.PAk1 a, KAvz.MAvp b, pVaY.jVai<YgbA.ugbU<IgNh.InteractiveBrushTextBox>> isSelected)
+    protected override void XLKE(xAkU.PAk1 a, AxShape.AxLinePen b, pVaY.jVai<YgbA.ugbU<IgNh.InteractiveBrushTextBox>> isSelected)
     {
       if (isSelected.Invoke(this.fgbK()))
       {

@@ -418,7 +418,7 @@ namespace RichTextMeasuring
                         }
                         // Floating-point properties are compared with a tolerance of 1e-05, so a
                         // size of 12 and 12.000001 still count as shared.
-                        if (dxpr.FontSize() && !oUF.KU1.h2c7(item.FontSize, dxpar.FontSize, 1e-05))
+                        if (dxpr.FontSize() && !global::MathUtilities.MathExtensions.IsClose(item.FontSize, dxpar.FontSize, 1e-05))
                         {
                             dxpr = dxpr.UIAA();
                         }
@@ -450,7 +450,7 @@ namespace RichTextMeasuring
                         {
                             dxpr = dxpr.hIAQ();
                         }
-                        if (dxpr.CharacterSpacing() && !oUF.KU1.h2c7(item.CharacterSpacing, dxpar.CharacterSpacing, 1e-05))
+                        if (dxpr.CharacterSpacing() && !global::MathUtilities.MathExtensions.IsClose(item.CharacterSpacing, dxpar.CharacterSpacing, 1e-05))
                         {
                             dxpr = dxpr.nIAL();
                         }
@@ -458,7 +458,7 @@ namespace RichTextMeasuring
                         {
                             dxpr = dxpr.eIAh();
                         }
-                        if (dxpr.LineSpacing() && !oUF.KU1.h2c7(item.LineSpacing, dxpar.LineSpacing, 1e-05))
+                        if (dxpr.LineSpacing() && !global::MathUtilities.MathExtensions.IsClose(item.LineSpacing, dxpar.LineSpacing, 1e-05))
                         {
                             dxpr = dxpr.sIAo();
                         }

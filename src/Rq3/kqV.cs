@@ -104,8 +104,8 @@ namespace Rq3 {
             public V0H.TextLabel Button {get;private set;}
 
             public JeN(string label, int paramIndex, int paramCount) {
-                Oshq(new[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
-                nshJ(new[] {x0g.Y0U.Gst8});
+                Oshq(new[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+                nshJ(new[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit});
                 Key = label;
                 Es7T(new V0H.TextLabel(label, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true), true);

@@ -165,8 +165,8 @@ namespace S4S
 
             var popupContent = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             popupContent.Width = 120d;
-            popupContent.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            popupContent.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            popupContent.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            popupContent.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             popupContent.XsoH(new global::Quaratia.RectD(16d, 12d, 16d, 22d));
             popupContent.NshR(16d);
 

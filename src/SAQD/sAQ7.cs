@@ -14,7 +14,7 @@ using eVaz;
 using FA45;
 using KA2I;
 using KABK;
-using KAvz;
+using AxShape;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using NA5v;
@@ -47,7 +47,7 @@ namespace SAQD
     private readonly BinaryReader reader;
     private readonly PVPe<fABu> colors;
     private Func<BrushBase, BrushBase> brushTransform;
-    private Func<MAvp, MAvp> penTransform;
+    private Func<AxLinePen, AxLinePen> penTransform;
     private readonly long byteCount;
     private readonly Size2D size;
     private readonly double resolution;
@@ -130,9 +130,9 @@ namespace SAQD
     /// When no pen transform has been set, replay falls back to the identity, so pens are drawn as
     /// they were recorded.
     /// </summary>
-    public Func<MAvp, MAvp> zAfY() => penTransform ?? (p => p);
+    public Func<AxLinePen, AxLinePen> zAfY() => penTransform ?? (p => p);
 
-    public void iAf3(Func<MAvp, MAvp> a) => penTransform = a;
+    public void iAf3(Func<AxLinePen, AxLinePen> a) => penTransform = a;
 
     public IEnumerable<fABu> qAfE() => (IEnumerable<fABu>) colors;
 
@@ -263,7 +263,7 @@ namespace SAQD
       }
     }
 
-    private void WritePen(MAvp a)
+    private void WritePen(AxLinePen a)
     {
       WriteDouble(a.Width);
       WriteColor(a.Color);
@@ -273,10 +273,10 @@ namespace SAQD
     /// The width is read before the color because WritePen writes it first. Reading inline in the
     /// constructor call would reverse the order in which they are consumed.
     /// </summary>
-    private MAvp ReadPen()
+    private AxLinePen ReadPen()
     {
       double width = ReadDouble();
-      return new MAvp(ReadColor(), width);
+      return new AxLinePen(ReadColor(), width);
     }
 
     /// <summary>
@@ -479,7 +479,7 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.Clear(clearColor));
           break;
         case Instructions.GfxDrawEllipse:
-          MAvp pen1 = ReadPen();
+          AxLinePen pen1 = ReadPen();
           pA5n ellipseRect = ReadRect();
           action = (Action<PAk1>) (g => g.aFgW(zAfY()(pen1), ellipseRect));
           break;
@@ -489,7 +489,7 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.aFg7(aAfb()(brush1), fillRect));
           break;
         case Instructions.GfxDrawMultiplePath:
-          MAvp pen2 = ReadPen();
+          AxLinePen pen2 = ReadPen();
           List<ShapePath> drawPaths = ReadPaths();
           action = (Action<PAk1>) (g => g.CFgS(zAfY()(pen2), drawPaths));
           break;
@@ -502,7 +502,7 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.aFg7(aAfb()(brush2), fillX, fillY, fillWidth, fillHeight));
           break;
         case Instructions.GfxDrawLine:
-          MAvp pen3 = ReadPen();
+          AxLinePen pen3 = ReadPen();
           dAPE pt1 = ReadPoint();
           dAPE pt2 = ReadPoint();
           action = (Action<PAk1>) (g => g.GFgX(zAfY()(pen3), pt1, pt2));
@@ -532,12 +532,12 @@ namespace SAQD
         case Instructions.GfxDispose:
           throw new ArgumentOutOfRangeException(ELQe.ULf1(427846));
         case Instructions.GfxDrawRect:
-          MAvp pen4 = ReadPen();
+          AxLinePen pen4 = ReadPen();
           pA5n drawRect = ReadRect();
           action = (Action<PAk1>) (g => g.tFgK(zAfY()(pen4), drawRect));
           break;
         case Instructions.GfxDrawRect2:
-          MAvp pen5 = ReadPen();
+          AxLinePen pen5 = ReadPen();
           int rectX = ReadInt32();
           int rectY = ReadInt32();
           int rectWidth = ReadInt32();
@@ -556,12 +556,12 @@ namespace SAQD
         case Instructions.GfxExcludeClip:
           throw new NotSupportedException();
         case Instructions.GfxDrawLines:
-          MAvp pen6 = ReadPen();
+          AxLinePen pen6 = ReadPen();
           dAPE[] points = ReadPoints();
           action = (Action<PAk1>) (g => g.DFgZ(zAfY()(pen6), points));
           break;
         case Instructions.GfxDrawPath:
-          MAvp pen7 = ReadPen();
+          AxLinePen pen7 = ReadPen();
           ShapePath drawPath = ReadPath();
           action = (Action<PAk1>) (g => g.nFgu(zAfY()(pen7), drawPath));
           break;
@@ -580,7 +580,7 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.SetOpacity(opacity));
           break;
         case Instructions.GfxDrawLine1:
-          MAvp pen8 = ReadPen();
+          AxLinePen pen8 = ReadPen();
           double x1 = ReadDouble();
           double y1 = ReadDouble();
           double x2 = ReadDouble();
@@ -588,7 +588,7 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.GFgX(zAfY()(pen8), x1, y1, x2, y2));
           break;
         case Instructions.GfxDrawRect1:
-          MAvp pen9 = ReadPen();
+          AxLinePen pen9 = ReadPen();
           double drawX = ReadDouble();
           double drawY = ReadDouble();
           double drawWidth = ReadDouble();
@@ -691,14 +691,14 @@ namespace SAQD
       WriteColor(a);
     }
 
-    public void aFgW(MAvp a, pA5n b)
+    public void aFgW(AxLinePen a, pA5n b)
     {
       WriteInstruction(Instructions.GfxDrawEllipse);
       WritePen(a);
       WriteRect(b);
     }
 
-    public void GFgX(MAvp a, dAPE b, dAPE c)
+    public void GFgX(AxLinePen a, dAPE b, dAPE c)
     {
       WriteInstruction(Instructions.GfxDrawLine);
       WritePen(a);
@@ -706,7 +706,7 @@ namespace SAQD
       WritePoint(c);
     }
 
-    public void GFgX(MAvp a, double b, double c, double d, double e)
+    public void GFgX(AxLinePen a, double b, double c, double d, double e)
     {
       WriteInstruction(Instructions.GfxDrawLine1);
       WritePen(a);
@@ -716,35 +716,35 @@ namespace SAQD
       WriteDouble(e);
     }
 
-    public void DFgZ(MAvp a, dAPE[] b)
+    public void DFgZ(AxLinePen a, dAPE[] b)
     {
       WriteInstruction(Instructions.GfxDrawLines);
       WritePen(a);
       WritePoints(b);
     }
 
-    public void CFgS(MAvp a, List<ShapePath> b)
+    public void CFgS(AxLinePen a, List<ShapePath> b)
     {
       WriteInstruction(Instructions.GfxDrawMultiplePath);
       WritePen(a);
       WritePaths(b);
     }
 
-    public void nFgu(MAvp a, ShapePath b)
+    public void nFgu(AxLinePen a, ShapePath b)
     {
       WriteInstruction(Instructions.GfxDrawPath);
       WritePen(a);
       WritePath(b);
     }
 
-    public void tFgK(MAvp a, pA5n b)
+    public void tFgK(AxLinePen a, pA5n b)
     {
       WriteInstruction(Instructions.GfxDrawRect);
       WritePen(a);
       WriteRect(b);
     }
 
-    public void tFgK(MAvp a, double b, double c, double d, double e)
+    public void tFgK(AxLinePen a, double b, double c, double d, double e)
     {
       WriteInstruction(Instructions.GfxDrawRect1);
       WritePen(a);
@@ -754,7 +754,7 @@ namespace SAQD
       WriteDouble(e);
     }
 
-    public void tFgK(MAvp a, int b, int c, int d, int e)
+    public void tFgK(AxLinePen a, int b, int c, int d, int e)
     {
       WriteInstruction(Instructions.GfxDrawRect2);
       WritePen(a);

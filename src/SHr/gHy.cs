@@ -31,10 +31,10 @@ namespace SHr
 				double discriminant = Polynomial.Square(delta1) - 4.0 * Polynomial.Cube(delta0);
 				// A zero discriminant means repeated roots; the branches below report them with
 				// multiplicities 3, or 2 and 1, and do no cube-root work.
-				bool isDiscriminantZero = oUF.KU1.h2c7(discriminant, 0.0, 1E-06);
+				bool isDiscriminantZero = global::MathUtilities.MathExtensions.IsClose(discriminant, 0.0, 1E-06);
 				if (isDiscriminantZero)
 				{
-					bool isDelta0Zero = oUF.KU1.h2c7(delta0, 0.0, 1E-06);
+					bool isDelta0Zero = global::MathUtilities.MathExtensions.IsClose(delta0, 0.0, 1E-06);
 					if (isDelta0Zero)
 					{
 						this.pF6E(-this.z2Iv / (3.0 * this.a2Ip), 3);
@@ -54,7 +54,7 @@ namespace SHr
 				{
 					// When delta0 is near zero, delta1 / 2 is used as the imaginary part instead
 					// of the square root of the negated discriminant.
-					double imaginary = oUF.KU1.h2c7(delta0, 0.0, 1E-06) ? delta1 / 2.0 : Math.Sqrt(-discriminant) / 2.0;
+					double imaginary = global::MathUtilities.MathExtensions.IsClose(delta0, 0.0, 1E-06) ? delta1 / 2.0 : Math.Sqrt(-discriminant) / 2.0;
 					firstRoots = new jHe(delta1 / 2.0, imaginary).P2EF();
 					secondRoots = new jHe(delta1 / 2.0, -imaginary).P2EF();
 				}
@@ -74,15 +74,15 @@ namespace SHr
 						jHe sum = second.Plus(first);
 						jHe rotated = first.P2ER(gHy.CubeRootOfUnity).Plus(gHy.CubeRootOfUnityConjugate.P2ER(second));
 						jHe counterRotated = first.P2ER(gHy.CubeRootOfUnityConjugate).Plus(gHy.CubeRootOfUnity.P2ER(second));
-						if (oUF.KU1.h2c7(sum.J2E5, 0.0, 1E-06))
+						if (global::MathUtilities.MathExtensions.IsClose(sum.J2E5, 0.0, 1E-06))
 						{
 							candidates.Add((sum.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
 						}
-						if (oUF.KU1.h2c7(rotated.J2E5, 0.0, 1E-06))
+						if (global::MathUtilities.MathExtensions.IsClose(rotated.J2E5, 0.0, 1E-06))
 						{
 							candidates.Add((rotated.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
 						}
-						if (oUF.KU1.h2c7(counterRotated.J2E5, 0.0, 1E-06))
+						if (global::MathUtilities.MathExtensions.IsClose(counterRotated.J2E5, 0.0, 1E-06))
 						{
 							candidates.Add((counterRotated.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
 						}
@@ -93,7 +93,7 @@ namespace SHr
 				// there are reported once, as the group key. That key is then checked with IsRoot,
 				// and each survivor is added with multiplicity 1.
 				IEnumerable<double> roots = candidates
-					.GroupBy(value => oUF.KU1.T2cE(value, 6, MidpointRounding.AwayFromZero))
+					.GroupBy(value => global::MathUtilities.MathExtensions.Round(value, 6, MidpointRounding.AwayFromZero))
 					.Select(group => group.Key)
 					.Where(this.IsRoot);
 				foreach (double root in roots)
@@ -108,7 +108,7 @@ namespace SHr
 		{
 			// The tolerance here is 0.01, much looser than the 1E-06 used to filter imaginary
 			// parts.
-			return oUF.KU1.h2c7(F2I0.M2Ik(value), 0.0, 0.01);
+			return global::MathUtilities.MathExtensions.IsClose(F2I0.M2Ik(value), 0.0, 0.01);
 		}
 
 		private static readonly double Sqrt3 = Math.Sqrt(3.0);

@@ -14,7 +14,7 @@ using KABK;
 using uABq;
 using AAfl;
 using CjGp;
-using KAvz;
+using AxShape;
 using hfIU;
 using cg7l;
 using kCcf;

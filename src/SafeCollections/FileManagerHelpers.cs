@@ -147,6 +147,24 @@ namespace TwoWayCollections
             return false;
         }
 
+        /// <summary> Build B's name for ContainsValue. </summary>
+        public bool k2lx(T2 value)
+        {
+            return ContainsValue(value);
+        }
+
+        /// <summary> Build B's name for RemoveValue. </summary>
+        public bool u2l9(T2 value)
+        {
+            return RemoveValue(value);
+        }
+
+        /// <summary> Build C's name for ContainsValue. </summary>
+        public bool PTR9(T2 value)
+        {
+            return ContainsValue(value);
+        }
+
         public bool TryGetValue(T1 key, out T2 a)
         {
             return forward.TryGetValue(key, out a);

@@ -11,7 +11,7 @@ namespace Selection
 	{
 		private object itemValue;
 
-		private readonly eU5.MUU<bool> selectedState;
+		private readonly global::Overrides.OverridableValue<bool> selectedState;
 
 		public object Value => itemValue;
 
@@ -36,7 +36,7 @@ namespace Selection
 			: base(owner)
 		{
 			// Must be created before Selected is assigned, because the setter writes through it.
-			selectedState = new eU5.MUU<bool>(false, true);
+			selectedState = new global::Overrides.OverridableValue<bool>(false, true);
 			SetValue(value);
 			Selected = selected;
 		}
@@ -47,7 +47,7 @@ namespace Selection
 		public SelectableItem(qzn owner, Guid guid)
 			: base(owner, guid)
 		{
-			selectedState = new eU5.MUU<bool>(false, true);
+			selectedState = new global::Overrides.OverridableValue<bool>(false, true);
 		}
 
 		public void RegisterSelected(DUD propertyName)

@@ -45,8 +45,8 @@ namespace ServerSelection
         private void BuildContent(int selectedIndex)
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.Oshq(new[] { x0g.Y0U.usto });
-            layout.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            layout.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            layout.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
             layout.eshP(5d);
 

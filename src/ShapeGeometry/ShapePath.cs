@@ -186,7 +186,7 @@ namespace ShapeGeometry
             // collinear, as for a half circle. This branch instead sets each control 0.56 of its
             // radius away from its end point, perpendicular to that radius; outward picks the
             // side. Equal start and end points are not taken here.
-            if (oUF.KU1.g2cG(cross, 1e-05) && !(start == end))
+            if (global::MathUtilities.MathExtensions.IsZero(cross, 1e-05) && !(start == end))
             {
                 var startOffset = new irxv.srxh(ay * 0.56, -ax * 0.56);
                 var endOffset = new irxv.srxh(-by * 0.56, bx * 0.56);
@@ -270,7 +270,7 @@ namespace ShapeGeometry
         /// </summary>
         public static void AdaptLinePoints(irxv.srxh p1, irxv.srxh p2, double borderWidth, out irxv.srxh adaptedP1, out irxv.srxh adaptedP2)
         {
-            if (!oUF.KU1.k2cc(borderWidth))
+            if (!global::MathUtilities.MathExtensions.IsOddMultiple(borderWidth))
             {
                 adaptedP1 = p1;
                 adaptedP2 = p2;
@@ -354,8 +354,8 @@ namespace ShapeGeometry
         public void SmoothCurveTo(irxv.srxh[] points, double rotation = 0)
         {
             // The test uses Size.Left modulo 2, so a border of 3 behaves like 1.
-            double xOffset = oUF.KU1.g2cG(Size.Left % 2d, 1e-05) ? 0d : 0.5;
-            bool alwaysDown = oUF.KU1.w2nz(rotation);
+            double xOffset = global::MathUtilities.MathExtensions.IsZero(Size.Left % 2d, 1e-05) ? 0d : 0.5;
+            bool alwaysDown = global::MathUtilities.MathExtensions.Is180Degrees(rotation);
 
             // Each pass reads points[i - 1] unshifted, so a shift made to a point as a segment end
             // is not carried into the next segment's start. LineTo then applies AdaptLinePoints on
@@ -441,14 +441,14 @@ namespace ShapeGeometry
             // C# % keeps the sign of the dividend, so -90 stays -90 and gets no rotation or
             // vertical shift below, while 270 does; 450 becomes 90.
             double rotation = bounds.Rotation % 360d;
-            bool oddHeight = !oUF.KU1.g2cG(bounds.Height % 2d, 1e-05);
-            bool oddHeightA = oddHeight && oUF.KU1.L2n8(rotation);
-            bool oddHeightB = oddHeight && oUF.KU1.h2cr(rotation);
-            bool oddWidth = !oUF.KU1.g2cG(bounds.Width % 2d, 1e-05);
-            bool oddWidthA = oddWidth && oUF.KU1.L2n8(rotation);
-            bool oddWidthB = oddWidth && oUF.KU1.h2cr(rotation);
+            bool oddHeight = !global::MathUtilities.MathExtensions.IsZero(bounds.Height % 2d, 1e-05);
+            bool oddHeightA = oddHeight && global::MathUtilities.MathExtensions.Is90Degrees(rotation);
+            bool oddHeightB = oddHeight && global::MathUtilities.MathExtensions.Is270Degrees(rotation);
+            bool oddWidth = !global::MathUtilities.MathExtensions.IsZero(bounds.Width % 2d, 1e-05);
+            bool oddWidthA = oddWidth && global::MathUtilities.MathExtensions.Is90Degrees(rotation);
+            bool oddWidthB = oddWidth && global::MathUtilities.MathExtensions.Is270Degrees(rotation);
             // Negative borders count as even.
-            bool evenBorder = oUF.KU1.g2cG(border % 2d, 1e-05) || border < 0d;
+            bool evenBorder = global::MathUtilities.MathExtensions.IsZero(border % 2d, 1e-05) || border < 0d;
 
             // The first matching case wins, so odd height with odd width is checked before either
             // alone. In every case the odd-border value is the even-border value plus 0.5.
@@ -511,7 +511,7 @@ namespace ShapeGeometry
                 // other way and flipped moves the X location one unit further.
                 int sign = rect.Size.Width < 0d ? -1 : 1;
                 int flipped = sign >= 0 ? 0 : 1;
-                double halfBorder = oUF.KU1.R2cR((border - 1d) / 2d);
+                double halfBorder = global::MathUtilities.MathExtensions.Ceiling((border - 1d) / 2d);
                 outerLocation = outerLocation + new irxv.srxh(halfBorder * sign - flipped, halfBorder);
                 // A border of exactly 1 always shrinks by 1 whatever halfBorder is; other borders
                 // shrink by 2·halfBorder + 1.
@@ -537,7 +537,7 @@ namespace ShapeGeometry
                 // clockwise turn also moves both locations left by the same amounts.
                 if (border > 0d && Size.Bottom == 0d)
                 {
-                    double halfStroke = oUF.KU1.E2cl(border / 2d);
+                    double halfStroke = global::MathUtilities.MathExtensions.Floor(border / 2d);
                     outerGrowth = outerGrowth + (direction != TurnDirection.None ? new xrnm.wrnp(halfStroke, 0d) : new xrnm.wrnp(0d, halfStroke));
                     innerGrowth = innerGrowth + (direction != TurnDirection.None ? new xrnm.wrnp(border - 1d, 0d) : new xrnm.wrnp(0d, border - 1d));
                     if (direction == TurnDirection.Clockwise)
@@ -590,7 +590,7 @@ namespace ShapeGeometry
         {
             // A rotation passing the g2cG check leaves rect as is; any other is applied through
             // oFWm before the grid adjustment, and AdjustBounds always runs unturned here.
-            if (!oUF.KU1.g2cG(rotation, 1e-05))
+            if (!global::MathUtilities.MathExtensions.IsZero(rotation, 1e-05))
             {
                 rect = rect.oFWm(rotation);
             }
@@ -652,39 +652,39 @@ namespace ShapeGeometry
             // negative Width or Height.
             var origin = bounds.OFWM();
 
-            if (oUF.KU1.w2nz(bounds.Rotation))
+            if (global::MathUtilities.MathExtensions.Is180Degrees(bounds.Rotation))
             {
-                double fractionX = origin.X - oUF.KU1.E2cl(origin.X);
-                double fractionY = origin.Y - oUF.KU1.E2cl(origin.Y);
+                double fractionX = origin.X - global::MathUtilities.MathExtensions.Floor(origin.X);
+                double fractionY = origin.Y - global::MathUtilities.MathExtensions.Floor(origin.Y);
 
-                if (oUF.KU1.U2nt(bounds.Rotation))
+                if (global::MathUtilities.MathExtensions.Is360Degrees(bounds.Rotation))
                 {
-                    widthRatio = (oUF.KU1.R2cR(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).X) - fractionX - origin.X) / bounds.Width;
-                    heightRatio = (oUF.KU1.R2cR(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).Y) - fractionY - origin.Y) / bounds.Height;
+                    widthRatio = (global::MathUtilities.MathExtensions.Ceiling(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).X) - fractionX - origin.X) / bounds.Width;
+                    heightRatio = (global::MathUtilities.MathExtensions.Ceiling(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).Y) - fractionY - origin.Y) / bounds.Height;
                 }
                 else
                 {
-                    widthRatio = (oUF.KU1.E2cl(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).X) + fractionX - origin.X) / bounds.Width;
-                    heightRatio = (oUF.KU1.E2cl(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).Y) + fractionY - origin.Y) / bounds.Height;
+                    widthRatio = (global::MathUtilities.MathExtensions.Floor(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).X) + fractionX - origin.X) / bounds.Width;
+                    heightRatio = (global::MathUtilities.MathExtensions.Floor(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).Y) + fractionY - origin.Y) / bounds.Height;
                 }
 
                 widthRatio = Math.Abs(widthRatio);
                 heightRatio = Math.Abs(heightRatio);
             }
-            else if (oUF.KU1.L2n8(bounds.Rotation))
+            else if (global::MathUtilities.MathExtensions.Is90Degrees(bounds.Rotation))
             {
-                double fractionY = Math.Abs(origin.Y - oUF.KU1.E2cl(origin.Y));
-                double fractionX = Math.Abs(origin.X - oUF.KU1.E2cl(origin.X));
+                double fractionY = Math.Abs(origin.Y - global::MathUtilities.MathExtensions.Floor(origin.Y));
+                double fractionX = Math.Abs(origin.X - global::MathUtilities.MathExtensions.Floor(origin.X));
 
-                if (oUF.KU1.h2cr(bounds.Rotation))
+                if (global::MathUtilities.MathExtensions.Is270Degrees(bounds.Rotation))
                 {
-                    widthRatio = (oUF.KU1.E2cl(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).Y) + fractionY - origin.Y) / bounds.Width;
-                    heightRatio = (oUF.KU1.E2cl(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).X) - fractionX - origin.X) / bounds.Height;
+                    widthRatio = (global::MathUtilities.MathExtensions.Floor(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).Y) + fractionY - origin.Y) / bounds.Width;
+                    heightRatio = (global::MathUtilities.MathExtensions.Floor(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).X) - fractionX - origin.X) / bounds.Height;
                 }
                 else
                 {
-                    widthRatio = (oUF.KU1.R2cR(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).Y) - fractionY - origin.Y) / bounds.Width;
-                    heightRatio = (oUF.KU1.R2cR(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).X) + fractionX - origin.X) / bounds.Height;
+                    widthRatio = (global::MathUtilities.MathExtensions.Ceiling(lrVk.hrVA.HnX9(origin, bounds.lFWF(), widthRatio).Y) - fractionY - origin.Y) / bounds.Width;
+                    heightRatio = (global::MathUtilities.MathExtensions.Ceiling(lrVk.hrVA.HnX9(origin, bounds.YFWe(), heightRatio).X) + fractionX - origin.X) / bounds.Height;
                 }
 
                 widthRatio = Math.Abs(widthRatio);
@@ -739,9 +739,9 @@ namespace ShapeGeometry
         {
             // Only angles matching 90 or 270 after l2cm turn the corners; any other, 180 included,
             // gives None.
-            rotation = oUF.KU1.l2cm(rotation);
-            if (oUF.KU1.h2c7(rotation, 90d, 1e-05)) return TurnDirection.Clockwise;
-            if (oUF.KU1.h2c7(rotation, 270d, 1e-05)) return TurnDirection.CounterClockwise;
+            rotation = global::MathUtilities.MathExtensions.NormalizeDegrees(rotation);
+            if (global::MathUtilities.MathExtensions.IsClose(rotation, 90d, 1e-05)) return TurnDirection.Clockwise;
+            if (global::MathUtilities.MathExtensions.IsClose(rotation, 270d, 1e-05)) return TurnDirection.CounterClockwise;
             return TurnDirection.None;
         }
 
@@ -750,7 +750,7 @@ namespace ShapeGeometry
             var direction = GetTurnDirection(rotation);
             // A quarter turn is handled by remapping corners through direction, so only other
             // non-zero rotations rotate the rect itself.
-            if (!oUF.KU1.g2cG(rotation, 1e-05) && direction == TurnDirection.None)
+            if (!global::MathUtilities.MathExtensions.IsZero(rotation, 1e-05) && direction == TurnDirection.None)
             {
                 rect = rect.oFWm(rotation);
             }
@@ -765,7 +765,7 @@ namespace ShapeGeometry
         {
             // fromRatio gives the corner's first point; when it fails these checks no curve is
             // drawn and the neighbouring edges keep their own ends.
-            if (oUF.KU1.g2cG(fromRatio, 1e-05) || oUF.KU1.W2cu(fromRatio)) return;
+            if (global::MathUtilities.MathExtensions.IsZero(fromRatio, 1e-05) || global::MathUtilities.MathExtensions.IsNaNOrInfinity(fromRatio)) return;
 
             // The inner control points take 0.445 times the end ratios from the same corner.
             AddBezier(path, new[] { lrVk.hrVA.HnX9(corner, from, fromRatio), lrVk.hrVA.HnX9(corner, from, fromRatio * 0.445), lrVk.hrVA.HnX9(corner, to, toRatio * 0.445), lrVk.hrVA.HnX9(corner, to, toRatio) }, true);
@@ -774,8 +774,8 @@ namespace ShapeGeometry
         private void AddEdge(List<PathSegment> path, irxv.srxh start, irxv.srxh end, double startRatio, double endRatio)
         {
             // A ratio for which W2cu holds is replaced by 0.
-            startRatio = !oUF.KU1.W2cu(startRatio) ? startRatio : 0d;
-            endRatio = !oUF.KU1.W2cu(endRatio) ? endRatio : 0d;
+            startRatio = !global::MathUtilities.MathExtensions.IsNaNOrInfinity(startRatio) ? startRatio : 0d;
+            endRatio = !global::MathUtilities.MathExtensions.IsNaNOrInfinity(endRatio) ? endRatio : 0d;
             AddLine(path, lrVk.hrVA.HnX9(start, end, startRatio), lrVk.hrVA.HnX9(end, start, endRatio));
         }
 
@@ -1035,16 +1035,16 @@ namespace ShapeGeometry
             // In between, snapDown true keeps floor when the value's line is at or above the
             // reference's line and moves up otherwise; snapDown false does the opposite.
             double relative = value - origin;
-            double floor = oUF.KU1.E2cl(relative);
+            double floor = global::MathUtilities.MathExtensions.Floor(relative);
             double fraction = relative - floor;
 
             if (fraction < 0.1) return floor + origin;
             if (fraction > 0.9) return floor + origin + 1d;
 
-            double referenceFloor = oUF.KU1.E2cl(reference - origin);
-            bool atOrAbove = floor > referenceFloor || oUF.KU1.h2c7(floor, referenceFloor, 1e-05);
+            double referenceFloor = global::MathUtilities.MathExtensions.Floor(reference - origin);
+            bool atOrAbove = floor > referenceFloor || global::MathUtilities.MathExtensions.IsClose(floor, referenceFloor, 1e-05);
             if (atOrAbove == snapDown) return floor + origin;
-            if (oUF.KU1.h2c7(relative, floor, 1e-05)) return floor + origin;
+            if (global::MathUtilities.MathExtensions.IsClose(relative, floor, 1e-05)) return floor + origin;
             return floor + origin + 1d;
         }
 
@@ -1094,7 +1094,7 @@ namespace ShapeGeometry
                     var end = lrVk.hrVA.onXi(bounds, 11d / bounds.Width, 12d / bounds.Width);
                     // When k2cc holds for the border, the ends move 0.5 apart, along Y when Jcjc
                     // holds and along X when McjE holds.
-                    if (oUF.KU1.k2cc(Size.Left))
+                    if (global::MathUtilities.MathExtensions.IsOddMultiple(Size.Left))
                     {
                         if (start.Jcjc(end))
                         {
@@ -1168,7 +1168,7 @@ namespace ShapeGeometry
             public override IEnumerable<irxv.srxh> GetExtentPoints()
             {
                 // The box centre serves as arc centre and a negative sweep as reverse.
-                return TrueArcSegment.GetQuadrantBounds(oUF.KU1.x2n0(StartAngle), oUF.KU1.x2n0(StartAngle + SweepAngle), SweepAngle < 0, new irxv.srxh(X + Width * 0.5, Y + Height * 0.5), new xrnm.wrnp(Width, Height));
+                return TrueArcSegment.GetQuadrantBounds(global::MathUtilities.MathExtensions.ToRadians(StartAngle), global::MathUtilities.MathExtensions.ToRadians(StartAngle + SweepAngle), SweepAngle < 0, new irxv.srxh(X + Width * 0.5, Y + Height * 0.5), new xrnm.wrnp(Width, Height));
             }
             /// <summary>
             /// Calculates coordinates of the start and end point of an arc
@@ -1180,8 +1180,8 @@ namespace ShapeGeometry
                 // Both coordinates use Width / 2 as the radius; Height does not enter.
                 var radius = Width * 0.5;
 
-                var x = radius + X + radius * Math.Cos(oUF.KU1.x2n0(offsetDegrees));
-                var y = radius + Y + radius * Math.Sin(oUF.KU1.x2n0(offsetDegrees));
+                var x = radius + X + radius * Math.Cos(global::MathUtilities.MathExtensions.ToRadians(offsetDegrees));
+                var y = radius + Y + radius * Math.Sin(global::MathUtilities.MathExtensions.ToRadians(offsetDegrees));
 
                 return new irxv.srxh(x, y);
 
@@ -1266,11 +1266,11 @@ namespace ShapeGeometry
                         // start and every quadrant passed before the end.
                         if (reverse)
                         {
-                            oUF.KU1.g2cX(4, ref quadrant);
+                            global::MathUtilities.MathExtensions.DecrementCyclic(4, ref quadrant);
                         }
                         else
                         {
-                            oUF.KU1.D2cv(4, ref quadrant);
+                            global::MathUtilities.MathExtensions.IncrementCyclic(4, ref quadrant);
                         }
                     }
                 }

@@ -118,14 +118,14 @@ namespace SplitPanels {
                 double beforeSize = before.Size;
                 double newBeforeSize = beforeSize + delta;
                 if (!before.Dc0U(newBeforeSize)) {
-                    newBeforeSize = oUF.KU1.d2cx(newBeforeSize, before.Kc00(), before.yc0b());
+                    newBeforeSize = global::MathUtilities.MathExtensions.Clamp(newBeforeSize, before.Kc00(), before.yc0b());
                     delta = newBeforeSize - before.Size;
                 }
 
                 double afterSize = after.Size;
                 double newAfterSize = afterSize - delta;
                 if (!after.Dc0U(newAfterSize)) {
-                    newAfterSize = oUF.KU1.d2cx(newAfterSize, after.Kc00(), after.yc0b());
+                    newAfterSize = global::MathUtilities.MathExtensions.Clamp(newAfterSize, after.Kc00(), after.yc0b());
                     delta = newAfterSize - after.Size;
                     newBeforeSize = beforeSize + delta;
                     if (!before.Dc0U(newBeforeSize)) {
@@ -150,7 +150,7 @@ namespace SplitPanels {
                     newSize = 260d;
                 }
                 if (!before.Dc0U(newSize)) {
-                    newSize = oUF.KU1.d2cx(newSize, before.Kc00(), before.yc0b());
+                    newSize = global::MathUtilities.MathExtensions.Clamp(newSize, before.Kc00(), before.yc0b());
                     delta = newSize - before.Size;
                 }
                 // The opposite pane absorbs the change implicitly, so the drag is refused if its
@@ -169,7 +169,7 @@ namespace SplitPanels {
                     newSize = 260d;
                 }
                 if (!after.Dc0U(newSize)) {
-                    newSize = oUF.KU1.d2cx(newSize, after.Kc00(), after.yc0b());
+                    newSize = global::MathUtilities.MathExtensions.Clamp(newSize, after.Kc00(), after.yc0b());
                     delta = newSize - after.Size;
                 }
                 if (!before.Dc0U(before.Size + delta)) {

@@ -15,7 +15,7 @@ namespace Strokes
         /// <summary>
         /// All lengths scale with width, so a width of zero yields zero-length intervals.
         /// </summary>
-        internal void Build(KAvz.MAvp stroke, double width)
+        internal void Build(AxShape.AxLinePen stroke, double width)
         {
             switch (stroke.wAnE())
             {

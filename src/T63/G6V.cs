@@ -45,11 +45,11 @@ namespace T63
                 VxDz.txDm.oWct5B();
                 Text = text;
                 RaisedEventId = raisedEventId;
-                nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-                Oshq(new x0g.Y0U[]
+                nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
                 {
-                    x0g.Y0U.usto,
-                    x0g.Y0U.Gst8
+                    global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                    global::MelsaVan.Models.Grid.GridTrackSize.Fit
                 });
                 cshi(18.0);
                 RemoveButton = new EfK.efS();

@@ -117,12 +117,12 @@ namespace T7F
             global::MelsaVan.Models.Grid.GridTrackSizeList header = CreateHeader();
             ApplyFilter();
             OtML().yW6s().hWds(OnSearchModeChanged);
-            nshJ(new x0g.Y0U[2]
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[2]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.usto
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
             });
-            Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             XsoH(v7S.s7M.HzV);
             ks7M(new GnV.JnP[2] { header, wfu.Ofq.nsin(widgetTree, wxDc.FxDB.bJku(37486)) });
             widgetTree.Host.Bs2S(Pzk);

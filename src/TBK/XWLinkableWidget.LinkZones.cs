@@ -88,7 +88,7 @@ namespace TBK
         /// </summary>
         protected IEnumerable<kQu.YQ6.u8Q> jO5W(double minValue, double maxValue) =>
             from zone in YF8d()
-            where zone.Visible && oUF.KU1.Y2c6(zone.wOv2(), minValue, maxValue, true)
+            where zone.Visible && global::MathUtilities.MathExtensions.IsBetween(zone.wOv2(), minValue, maxValue, true)
             orderby zone.fOSb().pcG6().X ascending, zone.JOSv()
             select zone;
 
@@ -97,7 +97,7 @@ namespace TBK
         /// </summary>
         protected IEnumerable<kQu.YQ6.u8Q> pO5w(double minValue, double maxValue) =>
             from zone in YF8d()
-            where zone.Visible && oUF.KU1.Y2c6(zone.wOv2(), minValue, maxValue, true)
+            where zone.Visible && global::MathUtilities.MathExtensions.IsBetween(zone.wOv2(), minValue, maxValue, true)
             orderby zone.fOSb().pcG6().Y descending, zone.JOSv()
             select zone;
 

@@ -7,7 +7,7 @@ using SxQx = global::Quaratia.RectD;
 using tvx;
 using VxDz;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 namespace THI;
 public class jH1 : oHX
 {
@@ -39,11 +39,11 @@ public class jH1 : oHX
 
 	protected override void zCMS()
 	{
-		nshJ(new Y0U[1] { Y0U.Gst8 });
-		Oshq(new Y0U[2]
+		nshJ(new GridTrackSize[1] { GridTrackSize.Fit });
+		Oshq(new GridTrackSize[2]
 		{
-			Y0U.Gst8,
-			Y0U.Gst8
+			GridTrackSize.Fit,
+			GridTrackSize.Fit
 		});
 	}
 

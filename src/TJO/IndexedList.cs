@@ -175,7 +175,7 @@ namespace TJO
             }
             var item = items[fromIndex];
             items.RemoveAt(fromIndex);
-            items.Insert(oUF.KU1.r2c9(toIndex, 0, Count), item);
+            items.Insert(global::MathUtilities.MathExtensions.Clamp(toIndex, 0, Count), item);
         }
 
         public void SetItems(IEnumerable<T> source)

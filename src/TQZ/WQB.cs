@@ -5,7 +5,7 @@ using irxv;
 using lrbk;
 using lrVk;
 using mQM;
-using oUF;
+using MathUtilities;
 using qrxm;
 using VQm;
 namespace TQZ
@@ -26,7 +26,7 @@ namespace TQZ
 		{
 			double value=aOGo().TO7N(c);
 			// When the click maps to no usable position on the line, the stop is left unchanged.
-			if(KU1.o2c1(value))
+			if(MathExtensions.IsNaN(value))
 			{
 				return;
 			}

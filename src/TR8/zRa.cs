@@ -42,8 +42,8 @@ namespace TR8
 		private void _Initialize()
 		{
 			var stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			stack.nshJ(new[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-			stack.Oshq(new[] { x0g.Y0U.usto });
+			stack.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			stack.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
 			stack.ks7M(new GnV.JnP[]
 			{
@@ -91,8 +91,8 @@ namespace TR8
 		private GnV.JnP _InstantiateListControl()
 		{
 			var panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			panel.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
-			panel.Oshq(new[] { x0g.Y0U.usto });
+			panel.nshJ(new[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			panel.Oshq(new[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			panel.NshR(10);
 
 			var toolBar = new VnM.jni(false, 5, true, null);

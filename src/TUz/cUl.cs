@@ -22,7 +22,7 @@ namespace TUz
 			{
 				// With a negligible leading coefficient, the equation is solved as bx + c = 0,
 				// avoiding a division by 2a near zero.
-				bool isLinear = oUF.KU1.g2cG(this.a2Ip, 1E-05) && !oUF.KU1.g2cG(this.z2Iv, 1E-05);
+				bool isLinear = global::MathUtilities.MathExtensions.IsZero(this.a2Ip, 1E-05) && !global::MathUtilities.MathExtensions.IsZero(this.z2Iv, 1E-05);
 				if (isLinear)
 				{
 					this.pF6E(-this.t2IX / this.z2Iv, 1);
@@ -40,7 +40,7 @@ namespace TUz
 					}
 					// A discriminant within 1E-06 of zero is treated as one root of multiplicity 2
 					// rather than two nearly equal roots.
-					bool isDoubleRoot = oUF.KU1.h2c7(discriminant, 0.0, 1E-06);
+					bool isDoubleRoot = global::MathUtilities.MathExtensions.IsClose(discriminant, 0.0, 1E-06);
 					if (isDoubleRoot)
 					{
 						doubleRoot = -1.0 * this.z2Iv / (2.0 * this.a2Ip);

@@ -609,7 +609,7 @@ namespace Tours
                     new global::Quaratia.Geometry.Vector2D(25.0, num - 10.0)
                 });
 
-                painter.nFgu(new KAvz.MAvp(KABK.fABu.jAt1(), 1.0), arrow);
+                painter.nFgu(new AxShape.AxLinePen(KABK.fABu.jAt1(), 1.0), arrow);
             }
             else if (shape == PopupShape.ArrowRight)
             {
@@ -629,7 +629,7 @@ namespace Tours
                     new global::Quaratia.Geometry.Vector2D(rightEdge - 15.0, num - 10.0)
                 });
 
-                painter.nFgu(new KAvz.MAvp(KABK.fABu.jAt1(), 1.0), arrow2);
+                painter.nFgu(new AxShape.AxLinePen(KABK.fABu.jAt1(), 1.0), arrow2);
             }
 
             // The progress dots are left off the closing step, which matches the Count - 1 dots.

@@ -282,7 +282,7 @@ namespace Trbo
                 // shares vn8L with cross1. The looser 0.9 bound applies only when the point equals
                 // UcOj exactly.
                 return (object)x.mn8Q == (object)prevCurve &&
-                    (oUF.KU1.c2cO(x.Vn8m, 0.00001) ||
+                    (global::MathUtilities.MathExtensions.IsOne(x.Vn8m, 0.00001) ||
                             (x.ln8K == x.mn8Q.UcOj && x.Vn8m > 0.9)) &&
                     (object)x.vn8L == (object)nwc.cross1.vn8L;
             }

@@ -7,7 +7,7 @@ using BrxG;
 using irxv;
 using LrK2;
 using lrVk;
-using oUF;
+using MathUtilities;
 using Trxu;
 using vrx0;
 using Vrxd;
@@ -17,9 +17,9 @@ namespace Trbo {
 		public static List<Rrb8> dnCr<TCurve>(List<List<TCurve>> paths, double scale = double.NaN) where TCurve : CrxQ {
 			brb<TCurve> state = new brb<TCurve>();
 			state.closenessThreshold = 0.1;
-			// The threshold is 0.1 and is divided by scale unless KU1.o2c1 holds for it; a scale
+			// The threshold is 0.1 and is divided by scale unless MathExtensions.IsNaN holds for it; a scale
 			// of 2 gives 0.05.
-			if (!KU1.o2c1(scale)) {
+			if (!MathExtensions.IsNaN(scale)) {
 				state.closenessThreshold /= scale;
 			}
 			List<Rrb8> nodes = new List<Rrb8>();
@@ -85,7 +85,7 @@ namespace Trbo {
 				for (int index = 0; index < path.Count; index++) {
 					Qrx3 arc = (object)path[index] as Qrx3;
 					if (arc != null) {
-						if (arc.WcOX.Kcjm() || KU1.o2c1(arc.dcOb) || KU1.o2c1(arc.hcON)) {
+						if (arc.WcOX.Kcjm() || MathExtensions.IsNaN(arc.dcOb) || MathExtensions.IsNaN(arc.hcON)) {
 							path[index] = (TCurve)(object)new Trxq(arc.ucO7, arc.UcOj);
 							path[index].Link(arc.UcG8());
 							arc.wcGN().Link(path[index]);
@@ -236,7 +236,7 @@ namespace Trbo {
 					foreach (Rrb8 node in curveNodes) {
 						if (!node.zn8f) {
 							double position = node.Vn8m;
-							if (!KU1.h2c7(position, previousPosition, 1E-05)) {
+							if (!MathExtensions.IsClose(position, previousPosition, 1E-05)) {
 								splitIndices[nodeIndex] = splitCount;
 								splitPositions.Add(position);
 								splitPoints.Add(node.ln8K);
@@ -294,7 +294,7 @@ namespace Trbo {
 						}
 					}
 					Rrb8 endNode = nodeByCurve[curve];
-					if (splitPositions.Any() && KU1.c2cO(splitPositions.Last(), 1E-05)) {
+					if (splitPositions.Any() && MathExtensions.IsOne(splitPositions.Last(), 1E-05)) {
 						current.Bn89[ExitDirection.Shape1Higher] = null;
 						current.Dn8s[ExitDirection.Shape1Higher] = RelativeOrientation.Adjacent;
 					} else {

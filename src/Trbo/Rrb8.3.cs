@@ -6,7 +6,7 @@ using FHt;
 using irxv;
 using Kdn;
 using kHp;
-using oUF;
+using MathUtilities;
 using QrKu;
 using Trxu;
 using vrx0;
@@ -143,7 +143,7 @@ namespace Trbo
 				{
 					secondId = ((Rrb8)second).mn8Q.TcO2;
 				}
-				KU1.Y2cH(firstId, secondId, out range.minCross, out range.maxCross);
+				MathExtensions.MinMax(firstId, secondId, out range.minCross, out range.maxCross);
 				return FHt.jHD.b2eI(intersections, range.nvo);
 			}
 			// Returns false unless both records have qn8d set.
@@ -253,13 +253,13 @@ namespace Trbo
 
 		private static bool HnCn(object pair)
 		{
-			if (KU1.g2cG(((xrx6[])pair)[0].YcOy, 1E-05))
+			if (MathExtensions.IsZero(((xrx6[])pair)[0].YcOy, 1E-05))
 			{
-				return KU1.c2cO(((xrx6[])pair)[1].YcOy, 1E-05);
+				return MathExtensions.IsOne(((xrx6[])pair)[1].YcOy, 1E-05);
 			}
-			if (KU1.g2cG(((xrx6[])pair)[1].YcOy, 1E-05))
+			if (MathExtensions.IsZero(((xrx6[])pair)[1].YcOy, 1E-05))
 			{
-				return KU1.c2cO(((xrx6[])pair)[0].YcOy, 1E-05);
+				return MathExtensions.IsOne(((xrx6[])pair)[0].YcOy, 1E-05);
 			}
 			return true;
 		}
@@ -310,13 +310,13 @@ namespace Trbo
 						};
 						List<xrx6[]> joined = FHt.jHD.c2ed(FHt.jHD.G2Em(ends, (VHP<xrx6[], bool>)delegate(xrx6[] candidate)
 						{
-							if (KU1.g2cG(candidate[0].YcOy, 1E-05))
+							if (MathExtensions.IsZero(candidate[0].YcOy, 1E-05))
 							{
-								return KU1.c2cO(candidate[1].YcOy, 1E-05);
+								return MathExtensions.IsOne(candidate[1].YcOy, 1E-05);
 							}
-							if (KU1.g2cG(candidate[1].YcOy, 1E-05))
+							if (MathExtensions.IsZero(candidate[1].YcOy, 1E-05))
 							{
-								return KU1.c2cO(candidate[0].YcOy, 1E-05);
+								return MathExtensions.IsOne(candidate[0].YcOy, 1E-05);
 							}
 							return true;
 						}));
@@ -339,13 +339,13 @@ namespace Trbo
 						};
 						List<xrx6[]> joined = FHt.jHD.c2ed(FHt.jHD.G2Em(ends, (VHP<xrx6[], bool>)delegate(xrx6[] candidate)
 						{
-							if (KU1.g2cG(candidate[0].YcOy, 1E-05))
+							if (MathExtensions.IsZero(candidate[0].YcOy, 1E-05))
 							{
-								return KU1.c2cO(candidate[1].YcOy, 1E-05);
+								return MathExtensions.IsOne(candidate[1].YcOy, 1E-05);
 							}
-							if (KU1.g2cG(candidate[1].YcOy, 1E-05))
+							if (MathExtensions.IsZero(candidate[1].YcOy, 1E-05))
 							{
-								return KU1.c2cO(candidate[0].YcOy, 1E-05);
+								return MathExtensions.IsOne(candidate[0].YcOy, 1E-05);
 							}
 							return true;
 						}));
@@ -370,25 +370,25 @@ namespace Trbo
 				srxh shape2Lower = srxh.TcjZ;
 				bool atShape1End = false;
 				bool atShape2End = false;
-				if (KU1.g2cG(candidate.Vn8m, 1E-05) || (candidate.ln8K == candidate.mn8Q.ucO7 && candidate.Vn8m < 0.1))
+				if (MathExtensions.IsZero(candidate.Vn8m, 1E-05) || (candidate.ln8K == candidate.mn8Q.ucO7 && candidate.Vn8m < 0.1))
 				{
 					atShape1End = true;
 					shape1Higher = candidate.mn8Q.WFQ8(0.0);
 					shape1Lower = -candidate.mn8Q.wcGN().WFQ8(1.0);
 				}
-				else if (KU1.c2cO(candidate.Vn8m, 1E-05) || (candidate.ln8K == candidate.mn8Q.UcOj && candidate.Vn8m > 0.9))
+				else if (MathExtensions.IsOne(candidate.Vn8m, 1E-05) || (candidate.ln8K == candidate.mn8Q.UcOj && candidate.Vn8m > 0.9))
 				{
 					atShape1End = true;
 					shape1Lower = -candidate.mn8Q.WFQ8(1.0);
 					shape1Higher = candidate.mn8Q.UcG8().WFQ8(0.0);
 				}
-				if (KU1.g2cG(candidate.xn8U, 1E-05) || (candidate.ln8K == candidate.vn8L.ucO7 && candidate.xn8U < 0.1))
+				if (MathExtensions.IsZero(candidate.xn8U, 1E-05) || (candidate.ln8K == candidate.vn8L.ucO7 && candidate.xn8U < 0.1))
 				{
 					atShape2End = true;
 					shape2Higher = candidate.vn8L.WFQ8(0.0);
 					shape2Lower = -candidate.vn8L.wcGN().WFQ8(1.0);
 				}
-				else if (KU1.c2cO(candidate.xn8U, 1E-05) || (candidate.ln8K == candidate.vn8L.UcOj && candidate.xn8U > 0.9))
+				else if (MathExtensions.IsOne(candidate.xn8U, 1E-05) || (candidate.ln8K == candidate.vn8L.UcOj && candidate.xn8U > 0.9))
 				{
 					atShape2End = true;
 					shape2Lower = -candidate.vn8L.WFQ8(1.0);
@@ -401,7 +401,7 @@ namespace Trbo
 					double higherSide = tangent ^ shape1Higher;
 					// Both products must agree in sign and in the g2cG test for the crossing to be
 					// rejected.
-					if (lowerSide > 0.0 == higherSide > 0.0 && KU1.g2cG(lowerSide, 1E-05) == KU1.g2cG(higherSide, 1E-05))
+					if (lowerSide > 0.0 == higherSide > 0.0 && MathExtensions.IsZero(lowerSide, 1E-05) == MathExtensions.IsZero(higherSide, 1E-05))
 					{
 						rejected.Add(candidate);
 						rejected.Add(candidate.Ln8A);
@@ -412,7 +412,7 @@ namespace Trbo
 					srxh tangent = candidate.mn8Q.WFQ8(candidate.Vn8m);
 					double lowerSide = tangent ^ shape2Lower;
 					double higherSide = tangent ^ shape2Higher;
-					if (lowerSide > 0.0 == higherSide > 0.0 && KU1.g2cG(lowerSide, 1E-05) == KU1.g2cG(higherSide, 1E-05))
+					if (lowerSide > 0.0 == higherSide > 0.0 && MathExtensions.IsZero(lowerSide, 1E-05) == MathExtensions.IsZero(higherSide, 1E-05))
 					{
 						rejected.Add(candidate);
 						rejected.Add(candidate.Ln8A);
@@ -471,7 +471,7 @@ namespace Trbo
 				{
 					// Of two records matching within 1e-5, the later one and its linked record are
 					// removed. Records with pn8k set are never treated as duplicates.
-					if (list[i].mn8Q == list[j].mn8Q && KU1.h2c7(list[i].Vn8m, list[j].Vn8m, 1E-05) && list[i].vn8L == list[j].vn8L && KU1.h2c7(list[i].xn8U, list[j].xn8U, 1E-05) && list[i].ln8K == list[j].ln8K && !list[i].pn8k && !list[j].pn8k)
+					if (list[i].mn8Q == list[j].mn8Q && MathExtensions.IsClose(list[i].Vn8m, list[j].Vn8m, 1E-05) && list[i].vn8L == list[j].vn8L && MathExtensions.IsClose(list[i].xn8U, list[j].xn8U, 1E-05) && list[i].ln8K == list[j].ln8K && !list[i].pn8k && !list[j].pn8k)
 					{
 						duplicates.Add(list[j]);
 						duplicates.Add(list[j].Ln8A);

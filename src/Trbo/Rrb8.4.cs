@@ -16,7 +16,7 @@ namespace Trbo
             foreach (Rrb8 crossing in crossings) {
                 Rrb8.brl outer = new Rrb8.brl();
                 outer.cross1 = crossing;
-                if (oUF.KU1.g2cG(crossing.Vn8m, 1e-05) || crossing.ln8K == crossing.mn8Q.ucO7 && crossing.Vn8m < 0.1) {
+                if (global::MathUtilities.MathExtensions.IsZero(crossing.Vn8m, 1e-05) || crossing.ln8K == crossing.mn8Q.ucO7 && crossing.Vn8m < 0.1) {
                     Rrb8.brm scope = new Rrb8.brm();
                     scope.nwc = outer;
                     crossing.zn8f = true;
@@ -56,7 +56,7 @@ namespace Trbo
             // Runs after duplicates are gone, so a removed crossing is never moved to a next
             // curve.
             foreach (Rrb8 crossing in crossings) {
-                if (oUF.KU1.c2cO(crossing.Vn8m, 1e-05) || crossing.ln8K == crossing.mn8Q.UcOj && crossing.Vn8m > 0.9) {
+                if (global::MathUtilities.MathExtensions.IsOne(crossing.Vn8m, 1e-05) || crossing.ln8K == crossing.mn8Q.UcOj && crossing.Vn8m > 0.9) {
                     Rrb8.brn scope = new Rrb8.brn();
                     scope.nextCurve = crossing.mn8Q.UcG8();
                     crossing.RnCE(scope.nextCurve);
@@ -131,7 +131,7 @@ namespace Trbo
                     Rrb8.brp<prbq> scope = new Rrb8.brp<prbq>();
                     scope.vertical3 = vertical3;
                     scope.vertical4 = vertical4;
-                    if (oUF.KU1.h2c7(vertical3.First, vertical4.First, 1e-05) && !FHt.jHD.b2eI<Kdn.rdV<int, int>>(pairs, new kHp.VHP<Kdn.rdV<int, int>, bool>(scope.nyw))) {
+                    if (global::MathUtilities.MathExtensions.IsClose(vertical3.First, vertical4.First, 1e-05) && !FHt.jHD.b2eI<Kdn.rdV<int, int>>(pairs, new kHp.VHP<Kdn.rdV<int, int>, bool>(scope.nyw))) {
                         pairs.Add(new Kdn.rdV<int, int>(vertical3.D2ld(), vertical4.D2ld()));
                     }
                 }

@@ -8,7 +8,7 @@ using Kdn;
 using kHp;
 using lrVK;
 using LrK2;
-using oUF;
+using MathUtilities;
 using QrKw;
 using vrx0;
 
@@ -182,7 +182,7 @@ namespace Trbo
         }
         // D2cv advances index with wrap-around over curves.Count, so the second loop continues
         // right after the lower curve. It never ends if no curve carries the wanted index.
-        KU1.D2cv(curves.Count, ref index);
+        MathExtensions.IncrementCyclic(curves.Count, ref index);
       }
       bool flag2 = false;
       while (!flag2)
@@ -200,7 +200,7 @@ namespace Trbo
         }
         else
           crxQList1.Add(crxQ);
-        KU1.D2cv(curves.Count, ref index);
+        MathExtensions.IncrementCyclic(curves.Count, ref index);
       }
       return crxQList1;
     }

@@ -7,7 +7,7 @@ using GrxU;
 using irxv;
 using Kdn;
 using lrVk;
-using oUF;
+using MathUtilities;
 using Trxu;
 using vrx0;
 using ExitDirection=Quaratia.Platform.Drawing.ExitDirection;
@@ -149,14 +149,14 @@ namespace Trbo
                     // When two nodes sit on the same mn8Q at the same Vn8m and both have zn8f, the
                     // one without Qn8T is dropped; if both have Qn8T, both stay. The else branch
                     // is tested only when this condition fails.
-                    if (newNodes[index1].mn8Q == newNodes[index2].mn8Q && KU1.h2c7(newNodes[index1].Vn8m, newNodes[index2].Vn8m, 1E-05) && newNodes[index1].zn8f && newNodes[index2].zn8f)
+                    if (newNodes[index1].mn8Q == newNodes[index2].mn8Q && MathExtensions.IsClose(newNodes[index1].Vn8m, newNodes[index2].Vn8m, 1E-05) && newNodes[index1].zn8f && newNodes[index2].zn8f)
                     {
                         if (!newNodes[index1].Qn8T)
                             duplicates.Add(newNodes[index1]);
                         else if (!newNodes[index2].Qn8T)
                             duplicates.Add(newNodes[index2]);
                     }
-                    else if (newNodes[index1].vn8L == newNodes[index2].vn8L && KU1.h2c7(newNodes[index1].xn8U, newNodes[index2].xn8U, 1E-05) && newNodes[index1].Qn8T && newNodes[index2].Qn8T)
+                    else if (newNodes[index1].vn8L == newNodes[index2].vn8L && MathExtensions.IsClose(newNodes[index1].xn8U, newNodes[index2].xn8U, 1E-05) && newNodes[index1].Qn8T && newNodes[index2].Qn8T)
                     {
                         if (!newNodes[index1].zn8f)
                             duplicates.Add(newNodes[index1]);

@@ -14,7 +14,7 @@ namespace U5V
 	using KrrO;
 	using Lrrt;
 	using NrKX;
-	using oUF;
+	using MathUtilities;
 	using orKY;
 	using QFF;
 	using qrr0;
@@ -257,7 +257,7 @@ namespace U5V
 				case PName.FONT_SIZE:
 					// Font size matches the override within 1E-05 rather than exactly, so rounding
 					// noise from point and pixel conversion still counts as equal.
-					if (wrrC.Kn5y(sizeOverride) && KU1.h2c7(sizeOverride.Value, Size, 1E-05))
+					if (wrrC.Kn5y(sizeOverride) && MathExtensions.IsClose(sizeOverride.Value, Size, 1E-05))
 					{
 						return null;
 					}
@@ -616,26 +616,26 @@ namespace U5V
 		/// </summary>
 		private static double NextLargerSize(double currentPtValue)
 		{
-			var num = KU1.V2cZ(currentPtValue);
+			var num = MathExtensions.PointsToPixels(currentPtValue);
 			var num2 = SizeStep(num);
 			var num3 = num + num2;
-			return KU1.D2cP(KU1.f2cL(num3, num2));
+			return MathExtensions.PixelsToPoints(MathExtensions.TruncateToMultiple(num3, num2));
 		}
 
 		private static double NextSmallerSize(double currentPtValue)
 		{
-			double pxValue = KU1.V2cZ(currentPtValue);
+			double pxValue = MathExtensions.PointsToPixels(currentPtValue);
 			double step = SizeStep(pxValue);
 			// With step 2, 20 px stays 20 here and becomes 18 below, while 21 px stays at the
 			// rounded-down grid value unless that equals the input.
-			double result = KU1.f2cL(pxValue, step);
+			double result = MathExtensions.TruncateToMultiple(pxValue, step);
 			if (result == pxValue)
 			{
 				result -= step;
 			}
 			// NextSmallerSize only steps down a full step when the value already sits on the grid;
 			// an off-grid value only drops to the grid point below it.
-			return KU1.D2cP(result);
+			return MathExtensions.PixelsToPoints(result);
 		}
 
 		/// <summary>

@@ -356,7 +356,7 @@ namespace U75
         {
             // A dpi counts as known when it lies within 0.1 of a listed value, so 143.95 matches
             // 144.
-            return knownDpis.Any(winDpi => oUF.KU1.h2c7(dpi, winDpi, 0.1));
+            return knownDpis.Any(winDpi => global::MathUtilities.MathExtensions.IsClose(dpi, winDpi, 0.1));
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace U75
             // the size unchanged.
             if (B7o.O78.HqyR())
             {
-                if (oUF.KU1.h2c7(((BrbP.Jrb4)image).EFQd(), 144, 0.1))
+                if (global::MathUtilities.MathExtensions.IsClose(((BrbP.Jrb4)image).EFQd(), 144, 0.1))
                 {
                     return ((BrbP.Jrb4)image).Size / 2d;
                 }
@@ -382,7 +382,7 @@ namespace U75
             if (pq9h(image))
             {
                 return ((BrbP.Jrb4)image).Size / Math.Max(1d,
-                    oUF.KU1.T2cE(((BrbP.Jrb4)image).EFQd() / 96, 2, MidpointRounding.AwayFromZero));
+                    global::MathUtilities.MathExtensions.Round(((BrbP.Jrb4)image).EFQd() / 96, 2, MidpointRounding.AwayFromZero));
             }
             return ((BrbP.Jrb4)image).Size;
         }
@@ -398,7 +398,7 @@ namespace U75
             // unchanged.
             if (B7o.O78.HqyR())
             {
-                if (oUF.KU1.h2c7(((BrbP.Jrb4)image).EFQd(), 144, 0.1))
+                if (global::MathUtilities.MathExtensions.IsClose(((BrbP.Jrb4)image).EFQd(), 144, 0.1))
                 {
                     return ((BrbP.Jrb4)image).Size * 2d;
                 }
@@ -409,7 +409,7 @@ namespace U75
             if (pq9h(image))
             {
                 return ((BrbP.Jrb4)image).Size * Math.Max(1d,
-                    oUF.KU1.T2cE(((BrbP.Jrb4)image).EFQd() / 96, 2, MidpointRounding.AwayFromZero));
+                    global::MathUtilities.MathExtensions.Round(((BrbP.Jrb4)image).EFQd() / 96, 2, MidpointRounding.AwayFromZero));
             }
             return ((BrbP.Jrb4)image).Size;
         }

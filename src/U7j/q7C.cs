@@ -29,7 +29,7 @@ using VnM;
 using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 
 namespace U7j
 {
@@ -350,8 +350,8 @@ namespace U7j
 			swatch.Size = new UxuM(26.0, 26.0);
 			hjT = swatch;
 			GridTrackSizeList panel = new GridTrackSizeList();
-			panel.nshJ(new Y0U[] { Y0U.usto });
-			panel.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.usto });
+			panel.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
+			panel.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
 			panel.cshi(8.0);
 			panel.Size = new UxuM(205.0, 32.0);
 			panel.oso8(new UxuM(205.0, 32.0));

@@ -9,7 +9,7 @@ using irxv;
 using Rendering;
 using K7T;
 using N7s;
-using oUF;
+using MathUtilities;
 using RKB;
 using srkn;
 using xrnm;
@@ -118,12 +118,12 @@ namespace UK4
             var canvas = painter.OqSN();
             if (Vertical)
             {
-                centerX = KU1.E2cl(Width / 2d);
+                centerX = MathExtensions.Floor(Width / 2d);
                 canvas.dF52(color, centerX, 0, centerX, Bottom);
             }
             else
             {
-                centerY = KU1.E2cl(Height / 2d);
+                centerY = MathExtensions.Floor(Height / 2d);
                 canvas.dF52(color, 0, centerY, Right, centerY);
             }
         }

@@ -20,8 +20,8 @@ namespace UZT
             global::Quaratia.SizeD availableSize = this.qhp5().KhX5();
             // The single column takes the available width minus the horizontal margin, so the grid
             // fits inside the panel's padding.
-            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(availableSize.Width - H4h.k4c.ehXM.Width, double.MinValue) });
-            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(availableSize.Width - H4h.k4c.ehXM.Width, double.MinValue) });
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // Negative top offset pulls the header 5 units up against the panel's standard margin.
             grid.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, -5.0, 0.0, 0.0));
             grid.eshP(H4h.k4c.thXy);

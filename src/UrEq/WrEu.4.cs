@@ -532,7 +532,7 @@ namespace UrEq
             var caretBounds = MIyH();
             var origin = yIJU();
             var scale = Scale;
-            return new DrxM.prxs(oUF.KU1.T2cE((caretBounds.X - origin.X) / scale, 0, MidpointRounding.AwayFromZero), (caretBounds.Y - origin.Y) / scale, (double)XIkP, caretBounds.Height);
+            return new DrxM.prxs(global::MathUtilities.MathExtensions.Round((caretBounds.X - origin.X) / scale, 0, MidpointRounding.AwayFromZero), (caretBounds.Y - origin.Y) / scale, (double)XIkP, caretBounds.Height);
         }
         private DrxM.prxs MIyH()
         {
@@ -566,7 +566,7 @@ namespace UrEq
             }
             DrxM.prxs origin = yIJU();
             double scale = Scale;
-            return (DrxM.prxs)new ValueTuple<double, double, double, double>(oUF.KU1.T2cE(x * scale - caretOffset + origin.X, 0, MidpointRounding.AwayFromZero), (y + paragraphOffset) * scale + origin.Y, caretWidth, metrics.Height * scale);
+            return (DrxM.prxs)new ValueTuple<double, double, double, double>(global::MathUtilities.MathExtensions.Round(x * scale - caretOffset + origin.X, 0, MidpointRounding.AwayFromZero), (y + paragraphOffset) * scale + origin.Y, caretWidth, metrics.Height * scale);
         }
         private void gIyD()
         {

@@ -255,17 +255,17 @@ namespace UrEq {
             var sty = Data.xIxk(GIys());
             var res = new frrZ.JrrB(fraD.xraI.qESJ(563596), true);
             res.znc3().dF5P(sty.qI6f());
-            res.gncD().dF5P(oUF.KU1.n2ca(sty.FontSize));
+            res.gncD().dF5P(global::MathUtilities.MathExtensions.PixelsToPoints(sty.FontSize));
             res.kncW().dF5P(sty.oI6W());
             res.NncM().dF5P(sty.tI6D());
             res.hncH().dF5P(sty.hI6a());
             res.YncN().dF5P(sty.dI6b());
             res.tnIg().dF5P(sty.Fill);
-            res.oncC().dF5P(oUF.KU1.n2ca(sty.CharacterSpacing));
+            res.oncC().dF5P(global::MathUtilities.MathExtensions.PixelsToPoints(sty.CharacterSpacing));
             res.WnI7().dF5P(sty.DI60());
             res.rnIl().dF5P(sty.EI6z());
             res.RnIL().dF5P(sty.ListInfo);
-            res.NnIU().dF5P(oUF.KU1.n2ca(sty.LineSpacing));
+            res.NnIU().dF5P(global::MathUtilities.MathExtensions.PixelsToPoints(sty.LineSpacing));
             res.Hnct().dF5P(sty.TextBaseline);
             return res;
         }

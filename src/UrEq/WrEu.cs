@@ -291,7 +291,7 @@ namespace UrEq {
         public void EIJB(double a) {
             // Values within 1E-05 of the current one count as unchanged. This skips the refresh
             // and the change notice, so small rounding jitter does not redraw the surface.
-            if ((oUF.KU1.h2c7(uIkx, a, 1E-05) != false)) {
+            if ((global::MathUtilities.MathExtensions.IsClose(uIkx, a, 1E-05) != false)) {
                 return;
             }
             uIkx = a;

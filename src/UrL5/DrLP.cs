@@ -4,7 +4,7 @@ using eAZd;
 using f1JK;
 using gUig;
 using KABK;
-using KAvz;
+using AxShape;
 using pIyO;
 using pA5n = global::Geometry.Rect;
 namespace UrL5
@@ -114,7 +114,7 @@ namespace UrL5
 
     public override void OnPaint(i1Ju a)
     {
-      MAvp b = CreatePen(Position == ToolPosition, CO95());
+      AxLinePen b = CreatePen(Position == ToolPosition, CO95());
       global::Quaratia.Geometry.Vector2D start = global::Quaratia.Geometry.Vector2D.Zero;
       global::Quaratia.Geometry.Vector2D end = global::Quaratia.Geometry.Vector2D.Zero;
 
@@ -161,20 +161,20 @@ namespace UrL5
       base.OnPaint(a);
     }
 
-    protected static MAvp CreatePen(bool selected, bool hot)
+    protected static AxLinePen CreatePen(bool selected, bool hot)
     {
       fABu a = selected ? gUig.yUir.zUBD().PrimaryUiAccentColor : gUig.yUir.zUBD().SoftContrastUiColor;
       if (!hot) a = gUig.yUir.zUBD().DUrS(a);
       // Width is 4 when selected and 2 otherwise; DUrS is applied to the colour only when not hot.
-      return new MAvp(a, selected? 4 : 2);
+      return new AxLinePen(a, selected? 4 : 2);
     }
 
-    protected MAvp HighlightPen
+    protected AxLinePen HighlightPen
     {
       get
       {
         fABu a = gUig.yUir.zUBD().HighlightColor;
-        return new MAvp(a.IABl(0.02), 10);
+        return new AxLinePen(a.IABl(0.02), 10);
       }
     }
   }

@@ -40,7 +40,7 @@ namespace UrxL
             if (l50.i5Q.Cql5(fcq4))
             {
                 DrxM.prxs bounds = Mcgv();
-                if (oUF.KU1.h2c7(bounds.Width, zcqi, 1E-05))
+                if (global::MathUtilities.MathExtensions.IsClose(bounds.Width, zcqi, 1E-05))
                 {
                     hcqJ = true;
                     kc2v(hcqJ, false);
@@ -97,7 +97,7 @@ namespace UrxL
             if (tip.X + inset * 2.0 < Math.Abs(((zrxP.Erx4)bounds).Width))
             {
                 // An offset of zero, within 1E-05, leaves the ratios as computed.
-                if (!oUF.KU1.g2cG(offset, 1E-05))
+                if (!global::MathUtilities.MathExtensions.IsZero(offset, 1E-05))
                 {
                     double offsetX = (offset / ((zrxP.Erx4)bounds).Width);
                     double offsetY = (offset / ((zrxP.Erx4)bounds).Height);
@@ -164,7 +164,7 @@ namespace UrxL
             // With a narrow shape, the right-side height follows the same angle as the pointer
             // edge.
             double rightHeightRatio = (((zrxP.Erx4)bounds).Width * TanAngle / ((zrxP.Erx4)bounds).Height);
-            if (!oUF.KU1.g2cG(offset, 1E-05))
+            if (!global::MathUtilities.MathExtensions.IsZero(offset, 1E-05))
             {
                 double offsetX = (offset / ((zrxP.Erx4)bounds).Width);
                 double offsetY = (offset / ((zrxP.Erx4)bounds).Height);

@@ -86,17 +86,17 @@ namespace VMcZ
         public void Dispose() { }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void nFgu(KAvz.MAvp layer, AAfl.ShapePath figure)
+        public void nFgu(AxShape.AxLinePen layer, AAfl.ShapePath figure)
         {
             CFgS(layer, new List<AAfl.ShapePath> { figure });
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void CFgS(KAvz.MAvp layer, List<AAfl.ShapePath> figures)
+        public void CFgS(AxShape.AxLinePen layer, List<AAfl.ShapePath> figures)
         {
             // Layer is adjusted to the saturation before the outline figures are handed to the
             // inner surface.
-            KAvz.MAvp sizeRect = layer.eAng(Saturation);
+            AxShape.AxLinePen sizeRect = layer.eAng(Saturation);
 
             pFgw().CFgS(sizeRect, figures);
         }
@@ -210,7 +210,7 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        public void aFgW(KAvz.MAvp layer, global::Geometry.Rect geometry) => throw new NotSupportedException();
+        public void aFgW(AxShape.AxLinePen layer, global::Geometry.Rect geometry) => throw new NotSupportedException();
 
         public void LFgl(uABq.BrushBase geometry, global::Geometry.Rect layerSize) => throw new NotSupportedException();
 
@@ -354,7 +354,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void GFgX(KAvz.MAvp layer, double x1, double y1, double x2, double y2)
+        public void GFgX(AxShape.AxLinePen layer, double x1, double y1, double x2, double y2)
         {
             BAW8.BoundingBox? thickness = null;
 
@@ -368,7 +368,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void tFgK(KAvz.MAvp layer, double x, double y, double width, double height)
+        public void tFgK(AxShape.AxLinePen layer, double x, double y, double width, double height)
         {
             BAW8.BoundingBox? thickness = null;
             AAfl.ShapePath figure = new AAfl.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
@@ -458,19 +458,19 @@ namespace VMcZ
 
         public void vFgd(bool enabled) => pFgw().vFgd(enabled);
 
-        public void GFgX(KAvz.MAvp layer, global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b) => GFgX(layer, a.X, a.Y, b.X, b.Y);
+        public void GFgX(AxShape.AxLinePen layer, global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b) => GFgX(layer, a.X, a.Y, b.X, b.Y);
 
-        public void DFgZ(KAvz.MAvp layer, global::Quaratia.Geometry.Vector2D[] rawpoints)
+        public void DFgZ(AxShape.AxLinePen layer, global::Quaratia.Geometry.Vector2D[] rawpoints)
         {
-            KAvz.MAvp sizeRect = layer.eAng(Saturation);
+            AxShape.AxLinePen sizeRect = layer.eAng(Saturation);
 
             pFgw().DFgZ(sizeRect, rawpoints);
         }
 
-        public void tFgK(KAvz.MAvp layer, global::Geometry.Rect layerRect)
+        public void tFgK(AxShape.AxLinePen layer, global::Geometry.Rect layerRect)
             => tFgK(layer, layerRect.X, layerRect.Y, layerRect.Width, layerRect.Height);
 
-        public void tFgK(KAvz.MAvp layer, int x, int y, int width, int height)
+        public void tFgK(AxShape.AxLinePen layer, int x, int y, int width, int height)
             => tFgK(layer, (double)x, (double)y, (double)width, (double)height);
 
         public void aFg7(uABq.BrushBase geometry, global::Geometry.Rect rect)

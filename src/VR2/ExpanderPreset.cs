@@ -5,7 +5,7 @@ namespace VR2
 	using lvt;
 	using uvO;
 	using wxDc;
-	using x0g;
+	using global::MelsaVan.Models.Grid;
 	using SxQx = global::Quaratia.RectD;
 	using global::MelsaVan.Models.Grid;
 	using GnV;
@@ -71,16 +71,16 @@ namespace VR2
 		private void SetupControls()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList rootGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			rootGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.Gst8 });
-			rootGrid.Oshq(new Y0U[] { Y0U.usto });
+			rootGrid.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit });
+			rootGrid.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
 			rootGrid.eshP(10d);
 
 			showExpandersCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true);
 			showExpandersCheckBox.Text = VV2.DT1g(FxDB.bJku(173144));
 
 			optionsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			optionsGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8 });
-			optionsGrid.Oshq(new Y0U[] { Y0U.usto });
+			optionsGrid.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit });
+			optionsGrid.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
 			optionsGrid.eshP(10d);
 			// The left inset of 20 indents the icon options under the show-expanders checkbox.
 			optionsGrid.XsoH(new SxQx(20d, 0d, 0d, 0d));

@@ -186,7 +186,7 @@ namespace Versioning
 			Version0_0_3 = new wJR.FJY(0, 0, 3, 0);
 			DateTime today = DateTime.Today;
 			// Clamps today's year with 2035 through z2c4 before turning it into text.
-			int year = oUF.KU1.z2c4(today.Year, 2035);
+			int year = global::MathUtilities.MathExtensions.Min(today.Year, 2035);
 			CurrentYear = year.ToString();
 			ProductId = Guid.Parse(fraD.xraI.qESJ(256456));
 			ReleaseText = string.Format(fraD.xraI.qESJ(256532), ReleaseVersion, ReleaseVersion.Major, ReleaseVersion.Minor);

@@ -303,10 +303,10 @@ namespace VrVe
             // Centre and focus are rounded to 2 decimals with halves away from zero, e.g. 1.005
             // becomes 1.01 if the value is held exactly.
             var result = string.Format(fraD.xraI.qESJ(441866),
-                oUF.KU1.T2cE(centerX, 2, MidpointRounding.AwayFromZero),
-                oUF.KU1.T2cE(centerY, 2, MidpointRounding.AwayFromZero),
-                oUF.KU1.T2cE(focusX, 2, MidpointRounding.AwayFromZero),
-                oUF.KU1.T2cE(focusY, 2, MidpointRounding.AwayFromZero));
+                global::MathUtilities.MathExtensions.Round(centerX, 2, MidpointRounding.AwayFromZero),
+                global::MathUtilities.MathExtensions.Round(centerY, 2, MidpointRounding.AwayFromZero),
+                global::MathUtilities.MathExtensions.Round(focusX, 2, MidpointRounding.AwayFromZero),
+                global::MathUtilities.MathExtensions.Round(focusY, 2, MidpointRounding.AwayFromZero));
             // Each stop adds its own text in order, so a gradient with no stops writes only the
             // centre and focus part.
             foreach (var stop in gradient.OnUa())
@@ -354,12 +354,12 @@ namespace VrVe
                             // Path coordinates are rounded to 2 decimals, unlike the unrounded
                             // values written by the line, polyline and rectangle calls.
                             svg.Append(string.Concat(fraD.xraI.qESJ(441494),
-                                oUF.KU1.T2cE(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                                oUF.KU1.T2cE(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
+                                global::MathUtilities.MathExtensions.Round(line.Start.X, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                                global::MathUtilities.MathExtensions.Round(line.Start.Y, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
                         }
                         svg.Append(string.Concat(fraD.xraI.qESJ(441504),
-                            oUF.KU1.T2cE(line.End.X, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                            oUF.KU1.T2cE(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
+                            global::MathUtilities.MathExtensions.Round(line.End.X, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                            global::MathUtilities.MathExtensions.Round(line.End.Y, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
                         break;
                 }
 
@@ -409,13 +409,13 @@ namespace VrVe
                 svg.Append(string.Concat(fraD.xraI.qESJ(1512),
                     !isFirst || i != 0 ? fraD.xraI.qESJ(271850) : fraD.xraI.qESJ(441538),
                     fraD.xraI.qESJ(53272),
-                    oUF.KU1.T2cE(startCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                    oUF.KU1.T2cE(startSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
+                    global::MathUtilities.MathExtensions.Round(startCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                    global::MathUtilities.MathExtensions.Round(startSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
                 svg.Append(string.Concat(fraD.xraI.qESJ(441990),
-                    oUF.KU1.T2cE(controlCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                    oUF.KU1.T2cE(controlSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                    oUF.KU1.T2cE(endCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
-                    oUF.KU1.T2cE(endSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
+                    global::MathUtilities.MathExtensions.Round(controlCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                    global::MathUtilities.MathExtensions.Round(controlSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                    global::MathUtilities.MathExtensions.Round(endCos * radiusX + centerX, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(3172),
+                    global::MathUtilities.MathExtensions.Round(endSin * radiusY + centerY, 2, MidpointRounding.AwayFromZero).ToString(), fraD.xraI.qESJ(22070)));
             }
         }
     }

@@ -7,7 +7,7 @@ using DrxM;
 using GrxU;
 using irxv;
 using lrVk;
-using oUF;
+using MathUtilities;
 using rrKG;
 using Trxu;
 using ShapeGeometry.ShapePath;
@@ -79,7 +79,7 @@ namespace Vrxd
 
             // A near-zero radius has no meaningful angle from the center, so both angles are
             // pinned to 0 instead of taking atan2 of a degenerate vector.
-            if (KU1.g2cG(_radius, 0.00001))
+            if (MathExtensions.IsZero(_radius, 0.00001))
             {
                 dcOb = 0;
                 hcON = 0;
@@ -222,11 +222,11 @@ namespace Vrxd
         {
             double angle = Math.Atan2(p.Y - WcOX.Y, p.X - WcOX.X);
             double position = AngleToPosition(angle);
-            if (KU1.g2cG(position, 1E-05))
+            if (MathExtensions.IsZero(position, 1E-05))
             {
                 return 0.0;
             }
-            if (KU1.c2cO(position, 1E-05))
+            if (MathExtensions.IsOne(position, 1E-05))
             {
                 return 1.0;
             }
@@ -244,11 +244,11 @@ namespace Vrxd
         /* 圆上点角度映射为弧上位置参数 */
         private double AngleToPosition(double angle)
         {
-            if (KU1.h2c7(angle, dcOb, 1E-05))
+            if (MathExtensions.IsClose(angle, dcOb, 1E-05))
             {
                 return 0.0;
             }
-            if (KU1.h2c7(angle, hcON, 1E-05))
+            if (MathExtensions.IsClose(angle, hcON, 1E-05))
             {
                 return 1.0;
             }
@@ -337,7 +337,7 @@ namespace Vrxd
 
             // A tangent contact yields a single point, so the second, duplicate point is not
             // produced.
-            if (KU1.g2cG(halfAngle, 0.00001))
+            if (MathExtensions.IsZero(halfAngle, 0.00001))
             {
                 angle1 = new double[] { firstAngle };
                 angle2 = new double[] { firstOtherAngle };
@@ -663,7 +663,7 @@ namespace Vrxd
             double radiusSq = UcOB * UcOB;
             // A point on the circle within tolerance and inside the arc's span is reported as on
             // the border (0).
-            if (KU1.h2c7(radiusSq, distSq, 1e-05))
+            if (MathExtensions.IsClose(radiusSq, distSq, 1e-05))
             {
                 double position = XFWi(p);
                 if (position >= 0.0 && position <= 1.0)
@@ -709,11 +709,11 @@ namespace Vrxd
 
         internal double JcOw(double iRb)
         {
-            if (KU1.g2cG(iRb, 1E-05))
+            if (MathExtensions.IsZero(iRb, 1E-05))
             {
                 return dcOb;
             }
-            if (KU1.c2cO(iRb, 1E-05))
+            if (MathExtensions.IsOne(iRb, 1E-05))
             {
                 return hcON;
             }
@@ -764,15 +764,15 @@ namespace Vrxd
         {
             // Start and end angles that coincide make a degenerate arc that contains only that one
             // angle.
-            if (KU1.h2c7(hcON, dcOb, 1E-05))
+            if (MathExtensions.IsClose(hcON, dcOb, 1E-05))
             {
-                return KU1.h2c7(dcOb, angpos, 1E-05);
+                return MathExtensions.IsClose(dcOb, angpos, 1E-05);
             }
 
             if (ycO0)
             {
-                bool beforeStart = angpos < dcOb || KU1.h2c7(angpos, dcOb, 1E-05);
-                bool afterEnd = angpos > hcON || KU1.h2c7(angpos, hcON, 1E-05);
+                bool beforeStart = angpos < dcOb || MathExtensions.IsClose(angpos, dcOb, 1E-05);
+                bool afterEnd = angpos > hcON || MathExtensions.IsClose(angpos, hcON, 1E-05);
                 // A clockwise arc that does not cross ±pi is the band below the start and above
                 // the end; one that wraps is the union of both outer ranges.
                 if (hcON < dcOb)
@@ -782,8 +782,8 @@ namespace Vrxd
                 return beforeStart || afterEnd;
             }
 
-            bool afterStart = angpos > dcOb || KU1.h2c7(angpos, dcOb, 1E-05);
-            bool beforeEnd = angpos < hcON || KU1.h2c7(angpos, hcON, 1E-05);
+            bool afterStart = angpos > dcOb || MathExtensions.IsClose(angpos, dcOb, 1E-05);
+            bool beforeEnd = angpos < hcON || MathExtensions.IsClose(angpos, hcON, 1E-05);
             if (hcON > dcOb)
             {
                 return afterStart && beforeEnd;
@@ -861,7 +861,7 @@ namespace Vrxd
         {
             // A given split angle is used as is, which keeps exact values such as ±pi; NaN means
             // it is computed from the point.
-            double num = (!KU1.o2c1(splitAngle) ? splitAngle : Math.Atan2(splitPoint.Y - WcOX.Y, splitPoint.X - WcOX.X));
+            double num = (!MathExtensions.IsNaN(splitAngle) ? splitAngle : Math.Atan2(splitPoint.Y - WcOX.Y, splitPoint.X - WcOX.X));
             Qrx3 first = new Qrx3
             {
                 FcOg = false,
@@ -901,9 +901,9 @@ namespace Vrxd
         {
             double x = WcOX.X - UcOB;
             double y = WcOX.Y - UcOB;
-            double width = KU1.Q2nC(PcOW());
+            double width = MathExtensions.ToDegrees(PcOW());
             double diameter = UcOB * 2.0;
-            double startAngle = KU1.Q2nC(dcOb);
+            double startAngle = MathExtensions.ToDegrees(dcOb);
             double sweepAngle = ycO0 ? -width : width;
             return new brvS(x, y, diameter, diameter, startAngle, sweepAngle);
         }
@@ -945,8 +945,8 @@ namespace Vrxd
                 return IcOr;
             }
 
-            oUF.KU1.G2cV(ucO7.X, UcOj.X, out iRt, out UOt);
-            oUF.KU1.G2cV(ucO7.Y, UcOj.Y, out y2, out y1);
+            global::MathUtilities.MathExtensions.MinMax(ucO7.X, UcOj.X, out iRt, out UOt);
+            global::MathUtilities.MathExtensions.MinMax(ucO7.Y, UcOj.Y, out y2, out y1);
 
             // Each axis extreme the arc passes through widens the endpoint box to the full radius
             // on that side.

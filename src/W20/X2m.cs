@@ -23,7 +23,7 @@ using M52;
 using N7s;
 using NrVy;
 using nWe;
-using oUF;
+using MathUtilities;
 using P57;
 using P7V;
 using Qw3;
@@ -365,7 +365,7 @@ namespace W20
 
         internal void SelectRange(int from, int to)
         {
-            this.SetSelection(KU1.t2cA(from, to));
+            this.SetSelection(MathExtensions.Range(from, to));
         }
 
         public int SelectedIndex
@@ -1137,7 +1137,7 @@ namespace W20
         public TItem GetItem(int index)
         {
             // Out-of-range indices, including -1, return the default value instead of throwing.
-            if (!KU1.a2cs(index, 0, jHD.R21p(this), true))
+            if (!MathExtensions.IsBetween(index, 0, jHD.R21p(this), true))
             {
                 return default(TItem);
             }
@@ -1146,7 +1146,7 @@ namespace W20
 
         public X2s<TItem> GetPane(int index)
         {
-            if (!KU1.a2cs(index, 0, jHD.R21p(this), true))
+            if (!MathExtensions.IsBetween(index, 0, jHD.R21p(this), true))
             {
                 return null;
             }
@@ -1272,7 +1272,7 @@ namespace W20
         {
             if (O78.bqyO() || O78.cqyg())
             {
-                foreach (int index in KU1.t2cA(from, to))
+                foreach (int index in MathExtensions.Range(from, to))
                 {
                     this.AddToSelection(index);
                 }
@@ -1374,7 +1374,7 @@ namespace W20
             }
             // Moves PageSize rows (5) but not past the first selectable item; for example from
             // index 12 it lands on 7, then steps back further while the row cannot be selected.
-            int index = KU1.a2cy(this.MinSelectedIndex - this.PageSize, this.FirstSelectableIndex);
+            int index = MathExtensions.Max(this.MinSelectedIndex - this.PageSize, this.FirstSelectableIndex);
             while (index > this.FirstSelectableIndex && !X2m<TItem>.IsSelectable(this.GetPane(index)))
             {
                 index--;
@@ -1398,7 +1398,7 @@ namespace W20
             }
             // For example from index 3 with 20 items, it lands on 8, capped at the last selectable
             // index.
-            int index = KU1.z2c4(this.MaxSelectedIndex + this.PageSize, this.LastSelectableIndex);
+            int index = MathExtensions.Min(this.MaxSelectedIndex + this.PageSize, this.LastSelectableIndex);
             while (index < this.LastSelectableIndex && !X2m<TItem>.IsSelectable(this.GetPane(index)))
             {
                 index++;

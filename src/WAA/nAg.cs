@@ -82,8 +82,8 @@ namespace WAA
             target.YFQo(new ErKs(color), bounds);
 
             Rendering.Stroke pen = new Rendering.Stroke(hOX.TOf.Uqam().StrongContrastTextColor, 1);
-            target.dF52(pen, bounds.Left + padding.Left, oUF.KU1.E2cl(bounds.Cc7L()), bounds.Right - padding.Right, oUF.KU1.E2cl(bounds.Cc7L()));
-            target.dF52(pen, oUF.KU1.E2cl(bounds.wc7U()), bounds.Top + padding.Top, oUF.KU1.E2cl(bounds.wc7U()), bounds.Bottom - padding.Bottom);
+            target.dF52(pen, bounds.Left + padding.Left, global::MathUtilities.MathExtensions.Floor(bounds.Cc7L()), bounds.Right - padding.Right, global::MathUtilities.MathExtensions.Floor(bounds.Cc7L()));
+            target.dF52(pen, global::MathUtilities.MathExtensions.Floor(bounds.wc7U()), bounds.Top + padding.Top, global::MathUtilities.MathExtensions.Floor(bounds.wc7U()), bounds.Bottom - padding.Bottom);
         }
     }
 }

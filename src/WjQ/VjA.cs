@@ -11,7 +11,7 @@ using SxQx = global::Quaratia.RectD;
 using uQ8;
 using V0H;
 using VxDz;
-using x0g;
+using MelsaVan.Models.Grid;
 
 namespace WjQ
 {
@@ -20,14 +20,14 @@ namespace WjQ
 		public VjA(jCt context)
 		{
 			txDm.oWct5B();
-			this.nshJ(new Y0U[]
+			this.nshJ(new GridTrackSize[]
 			{
-				Y0U.Gst8,
-				Y0U.usto
+				GridTrackSize.Fit,
+				GridTrackSize.OneProportion
 			});
-			this.Oshq(new Y0U[]
+			this.Oshq(new GridTrackSize[]
 			{
-				Y0U.usto
+				GridTrackSize.OneProportion
 			});
 			this.eshP(k4c.thXy);
 			this.importContext = context;
@@ -52,15 +52,15 @@ namespace WjQ
 			this.secondMatchOption = new YQa();
 			this.secondMatchOption.Efu(this.EC4R().OhiJ());
 			this.secondMatchOption.rfP(new EventHandler(this.OnSecondMatchOptionChanged));
-			h.nshJ(new Y0U[]
+			h.nshJ(new GridTrackSize[]
 			{
-				Y0U.Gst8,
-				Y0U.usto
+				GridTrackSize.Fit,
+				GridTrackSize.OneProportion
 			});
-			h.Oshq(new Y0U[]
+			h.Oshq(new GridTrackSize[]
 			{
-				Y0U.usto,
-				Y0U.usto
+				GridTrackSize.OneProportion,
+				GridTrackSize.OneProportion
 			});
 			h.cshi(15.0);
 			h.NshR(5.0);

@@ -20,7 +20,7 @@ using V0H;
 using VnM;
 using wfu;
 using System.Diagnostics;
-using x0g;
+using MelsaVan.Models.Grid;
 using tvx;
 using x0G;
 using ctw;
@@ -68,14 +68,14 @@ namespace X4N
             panel = new GridTrackSizeList();
             panel.XsoH(new SxQx(10d, 10d, 10d, 10d));
             panel.eshP(10d);
-            panel.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
-            panel.nshJ(new Y0U[] { Y0U.usto });
+            panel.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
+            panel.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
 
             var sidebar = new jni(true, 0d, true, null);
 
             outputGrid = new GridTrackSizeList();
-            outputGrid.nshJ(new Y0U[] { Y0U.usto, Y0U.usto });
-            outputGrid.Oshq(new Y0U[] { Y0U.usto });
+            outputGrid.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.OneProportion });
+            outputGrid.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
 
             firstSourceButton = new ltn("Option 1", ControlSize.Regular, true, true, false, true);
             secondSourceButton = new ltn("Option 2", ControlSize.Regular, true, false, false, true);
@@ -132,7 +132,7 @@ namespace X4N
             outputGrid.pClk();
 
             var grid = new GridTrackSizeList();
-            grid.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
+            grid.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit });
 
             var row = 0;
             var sb = new StringBuilder();
@@ -186,7 +186,7 @@ namespace X4N
 
                 // Columns are label, preview and page stack; the column definitions make the
                 // middle column the differently sized one.
-                grid.Astz(row++, Y0U.Gst8, W0I.YstV, new JnP[] { label, item, stack });
+                grid.Astz(row++, GridTrackSize.Fit, W0I.YstV, new JnP[] { label, item, stack });
             }
 
             var summary = new Ofq();

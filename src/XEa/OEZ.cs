@@ -10,7 +10,7 @@ namespace XEa
     public class OEZ
     {
         public readonly wWE.mWT h7vk;
-        public readonly rdm.ods<Qw3.kwG, Quaratia.Platform.ImageRepeat> P7vA;
+        public readonly TwoWayCollections.TwoWayDictionary<Qw3.kwG, Quaratia.Platform.ImageRepeat> P7vA;
         public readonly Qmb.PmV B7v6;
 
         public OEZ()
@@ -51,7 +51,7 @@ namespace XEa
         /// Pairs the combo box items with the given values in order: item 0 gets the first value,
         /// item 1 the second, and so on.
         /// </summary>
-        private static rdm.ods<Qw3.kwG, TValue> CreateValueMap<TValue>(object comboBox, params TValue[] values)
+        private static TwoWayCollections.TwoWayDictionary<Qw3.kwG, TValue> CreateValueMap<TValue>(object comboBox, params TValue[] values)
         {
             return BuildValueMap(comboBox, values);
         }
@@ -61,12 +61,12 @@ namespace XEa
         /// error, while extra values are ignored. A duplicate item would keep only the last value
         /// paired with it.
         /// </summary>
-        private static rdm.ods<Qw3.kwG, TValue> BuildValueMap<TValue>(object comboBox, IEnumerable<TValue> values)
+        private static TwoWayCollections.TwoWayDictionary<Qw3.kwG, TValue> BuildValueMap<TValue>(object comboBox, IEnumerable<TValue> values)
         {
             List<Qw3.kwG> items = FHt.jHD.c2ed<Qw3.kwG>(((wWE.mWT)comboBox).Items);
             var valueItems = values.ToList();
 
-            var data = new rdm.ods<Qw3.kwG, TValue>();
+            var data = new TwoWayCollections.TwoWayDictionary<Qw3.kwG, TValue>();
             for (int i = 0; i < items.Count; i++)
                 data[items[i]] = valueItems[i];
 

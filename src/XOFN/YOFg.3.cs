@@ -10,7 +10,7 @@ using S18i;
 using j1J6;
 using B148;
 using KABK;
-using KAvz;
+using AxShape;
 using NOih;
 using pA5n = global::Geometry.Rect;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -40,7 +40,7 @@ namespace XOFN
 			}
 		}
 
-		public MAvp fOHH()
+		public AxLinePen fOHH()
 		{
 			fABu style = dOHF();
 			return style.VABz(1d);
@@ -89,7 +89,7 @@ namespace XOFN
 				}
 				if (IOs9() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
-					painter.nFgu(new MAvp(BorderFill.gFN0(wO9U())), frame);
+					painter.nFgu(new AxLinePen(BorderFill.gFN0(wO9U())), frame);
 				}
 				else if (MOHj())
 				{

@@ -94,7 +94,7 @@ namespace XUW
 		public static bool IsBetween(double value, double bound1, double bound2)
 		{
 			// The bounds may come in either order.
-			oUF.KU1.G2cV(bound1, bound2, out double num, out double num2);
+			global::Shared.Numerics.NumberExtensions.Order(bound1, bound2, out double num, out double num2);
 			if (!(value >= num))
 			{
 				return false;

@@ -33,7 +33,7 @@ using UxuM = global::Quaratia.SizeD;
 using uxqq;
 using uvO;
 using MvS;
-using x0g;
+using MelsaVan.Models.Grid;
 using Dvd;
 using norratra;
 using K4;
@@ -132,8 +132,8 @@ HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 Content = subinstanceLabel,
 };
 var row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-row.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+row.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+row.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 row.cshi(4);
 row.ks7M(new GnV.JnP[] { ahkH, subinstanceHost });
 return row;
@@ -150,8 +150,8 @@ if (showServer)
 columns = columns + 2;
 }
 var grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-grid.nshJ(Enumerable.Repeat(x0g.Y0U.Gst8, columns).ToArray());
-grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+grid.nshJ(Enumerable.Repeat(global::MelsaVan.Models.Grid.GridTrackSize.Fit, columns).ToArray());
+grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 grid.XsoH(ChkS);
 grid.NshR(5);
 var serverRow = Ehk1(11);

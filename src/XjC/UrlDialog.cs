@@ -18,8 +18,8 @@ namespace xjc
         {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             // Three column entries of one kind, matching the three controls added below.
-            layout.nshJ(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[3] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             layout.eshP(10);
             // Ten units of padding on every side, and ten between cells.
             layout.XsoH(new global::Quaratia.RectD(10, 10, 10, 10));

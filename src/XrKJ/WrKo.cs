@@ -320,6 +320,18 @@ namespace XrKJ
 			return new Rendering.Stroke(this, opacity);
 		}
 
+		// The readable files call the two above by these names: a solid brush of this colour, and a
+		// stroke of this colour (the number is the stroke's width, as Rendering.Stroke takes it).
+		public PrKP.xrK4 ToBrush()
+		{
+			return mnQn();
+		}
+
+		public Rendering.Stroke ToPen(double width = 1.0)
+		{
+			return cnQc(width);
+		}
+
 		public static bool operator ==(WrKo left, WrKo right)
 		{
 			if (left.A != right.A)
@@ -349,7 +361,7 @@ namespace XrKJ
 		/// </summary>
 		public WrKo hnQI(double amount)
 		{
-			if (oUF.KU1.c2cO(amount, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsOne(amount, 1E-05))
 			{
 				return this;
 			}
@@ -470,7 +482,7 @@ namespace XrKJ
 		/// </summary>
 		public static double[][] qnQ1(double rotation)
 		{
-			double radians = oUF.KU1.x2n0(rotation);
+			double radians = global::MathUtilities.MathExtensions.ToRadians(rotation);
 			double sin = Math.Sin(radians);
 			double cos = Math.Cos(radians);
 			double redWeight = 0.6914;
@@ -597,13 +609,13 @@ namespace XrKJ
 			double red = (double)this.R / 255.0;
 			double green = (double)this.lnQH() / 255.0;
 			double blue = (double)this.B / 255.0;
-			double max = oUF.KU1.k2cd(new double[]
+			double max = global::MathUtilities.MathExtensions.MaxOf(new double[]
 			{
 				red,
 				green,
 				blue
 			});
-			double min = oUF.KU1.F2ck(new double[]
+			double min = global::MathUtilities.MathExtensions.MinOf(new double[]
 			{
 				red,
 				green,
@@ -1753,7 +1765,7 @@ namespace XrKJ
 			{
 				return result;
 			}
-			return string.Format(fraD.xraI.qESJ(141324), result, oUF.KU1.T2cE(this.tnQW() * 100.0, 0, MidpointRounding.AwayFromZero));
+			return string.Format(fraD.xraI.qESJ(141324), result, global::MathUtilities.MathExtensions.Round(this.tnQW() * 100.0, 0, MidpointRounding.AwayFromZero));
 		}
 
 		public string anQS()

@@ -15,7 +15,7 @@ namespace Xxqn
 
 		private bool borderFillsShape;
 
-		protected override void Init(eU5.MUU<Sxxh.ixxc> owner, Quaratia.Platform.Shape shape, gxqi.Qxqy size, double firstValue, Quaratia.Platform.BoxModel boxModel, double secondValue, bool flag, qxu8.vxua options)
+		protected override void Init(global::Overrides.OverridableValue<Sxxh.ixxc> owner, Quaratia.Platform.Shape shape, gxqi.Qxqy size, double firstValue, Quaratia.Platform.BoxModel boxModel, double secondValue, bool flag, qxu8.vxua options)
 		{
 			base.Init(owner, shape, size, firstValue, boxModel, secondValue, flag, options);
 			this.unitOutline = PieShapeRenderer.BuildUnitOutline(this.UWsF());

@@ -29,13 +29,13 @@ namespace YAR
             return new qAZ.GridSplitterDivider(!Vertical, false, Quaratia.Platform.DockStyle.None);
         }
 
-        public void AddCell(x0g.Y0U gridSize, GnV.JnP target, Quaratia.Platform.DockStyle dockStyle = Quaratia.Platform.DockStyle.None)
+        public void AddCell(global::MelsaVan.Models.Grid.GridTrackSize gridSize, GnV.JnP target, Quaratia.Platform.DockStyle dockStyle = Quaratia.Platform.DockStyle.None)
         {
             // Inserts before the last entry, so new cells stay ahead of whatever sits at the end.
             InsertCell(Wgh.zgc.Count(this) - 1, gridSize, target, dockStyle);
         }
 
-        public void InsertCell(int index, x0g.Y0U gridSize, GnV.JnP target, Quaratia.Platform.DockStyle dockStyle = Quaratia.Platform.DockStyle.None)
+        public void InsertCell(int index, global::MelsaVan.Models.Grid.GridTrackSize gridSize, GnV.JnP target, Quaratia.Platform.DockStyle dockStyle = Quaratia.Platform.DockStyle.None)
         {
             // Each inserted cell gets a visible divider carrying the given dock style.
             eov(index, gridSize, target, new qAZ.GridSplitterDivider(!Vertical, true, dockStyle), true);
@@ -153,8 +153,8 @@ namespace YAR
                     // gives weight 3.
                     double num9 = num3 / num4 * num7;
                     double num10 = num6 / num5 * num8;
-                    zxCr.GridSize = x0g.Y0U.IstE(num9, zxCr.SWj2(), zxCr.mWjF());
-                    zxCr2.GridSize = x0g.Y0U.IstE(num10, zxCr2.SWj2(), zxCr2.mWjF());
+                    zxCr.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Proportional(num9, zxCr.SWj2(), zxCr.mWjF());
+                    zxCr2.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Proportional(num10, zxCr2.SWj2(), zxCr2.mWjF());
                 }
             }
             else if (zxCr.jWj8())
@@ -178,7 +178,7 @@ namespace YAR
                 }
                 using (PsDj(true))
                 {
-                    zxCr.GridSize = x0g.Y0U.bstI(num11, zxCr.SWj2());
+                    zxCr.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num11, zxCr.SWj2());
                 }
             }
             else if (zxCr2.jWj8())
@@ -199,7 +199,7 @@ namespace YAR
                 }
                 using (PsDj(true))
                 {
-                    zxCr2.GridSize = x0g.Y0U.bstI(num12, zxCr2.SWj2());
+                    zxCr2.GridSize = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num12, zxCr2.SWj2());
                 }
             }
 

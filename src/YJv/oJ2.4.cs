@@ -407,7 +407,7 @@ namespace YJv
 			u0hF(true, true);
 		}
 
-		protected eU5.MUU<Sxxh.ixxc> h00J()
+		protected global::Overrides.OverridableValue<Sxxh.ixxc> h00J()
 		{
 			if (q0sS.S0Bd() && q0sS.g0Bl() != null)
 			{
@@ -416,7 +416,7 @@ namespace YJv
 			return this.e0sd;
 		}
 
-		protected eU5.MUU<Sxxh.ixxc> e00q()
+		protected global::Overrides.OverridableValue<Sxxh.ixxc> e00q()
 		{
 			if (!IsContained)
 			{
@@ -446,7 +446,7 @@ namespace YJv
 			this.q0sS.N0BK(false);
 			if (this.e0sd.Overridden)
 			{
-				eU5.MUU<Sxxh.ixxc> muu = this.e0sd;
+				global::Overrides.OverridableValue<Sxxh.ixxc> muu = this.e0sd;
 				Sxxh.ixxc ixxc = new Sxxh.ixxc(new HxxX.lxxp[]
 				{
 					chain.Cmx0("Layer Unassigned")

@@ -188,7 +188,7 @@ namespace YJv
 			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
 			if (inheritedStyle != null)
 			{
-				eU5.MUU<Sxxh.ixxc> styleOverride = h00J();
+				global::Overrides.OverridableValue<Sxxh.ixxc> styleOverride = h00J();
 				Sxxh.ixxc styles = new Sxxh.ixxc(new HxxX.lxxp[] { new HxxX.lxxp(Vmsi(), wxDc.FxDB.bJku(293982), false), inheritedStyle });
 				styles.Qmxi(false);
 				styleOverride.Value = styles;

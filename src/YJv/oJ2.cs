@@ -379,15 +379,15 @@ namespace YJv
 
         protected double cachedMeasure;
 
-        private readonly eU5.MUU<bool> cachedFlagA;
+        private readonly global::Overrides.OverridableValue<bool> cachedFlagA;
 
-        private readonly eU5.MUU<bool> cachedFlagB;
+        private readonly global::Overrides.OverridableValue<bool> cachedFlagB;
 
-        private readonly eU5.MUU<bool> cachedFlagC;
+        private readonly global::Overrides.OverridableValue<bool> cachedFlagC;
 
         private rVz.qVm eventHandlersA;
 
-        private readonly eU5.MUU<bool> cachedFlagD;
+        private readonly global::Overrides.OverridableValue<bool> cachedFlagD;
 
         private System.Nullable<bool> cachedOptionalFlag;
 
@@ -395,19 +395,19 @@ namespace YJv
 
         private bool flagB;
 
-        private readonly eU5.MUU<bool> cachedFlagE;
+        private readonly global::Overrides.OverridableValue<bool> cachedFlagE;
 
         private rVz.qVm eventHandlersB;
 
         public bool MarkerFlag;
 
-        private readonly eU5.MUU<global::Geometry.Vector2D> cachedPoint;
+        private readonly global::Overrides.OverridableValue<global::Geometry.Vector2D> cachedPoint;
 
         private rVz.qVm eventHandlersC;
 
         private rVz.qVm eventHandlersD;
 
-        private readonly eU5.MUU<global::Quaratia.SizeD> cachedGeometry;
+        private readonly global::Overrides.OverridableValue<global::Quaratia.SizeD> cachedGeometry;
 
         public static readonly global::Quaratia.SizeD DefaultGeometry;
 
@@ -441,7 +441,7 @@ namespace YJv
 
         private bool flagD;
 
-        private readonly eU5.MUU<Sxxh.ixxc> cachedRenderState;
+        private readonly global::Overrides.OverridableValue<Sxxh.ixxc> cachedRenderState;
 
         private HxxX.lxxp renderingA;
 
@@ -455,7 +455,7 @@ namespace YJv
 
         private bool flagF;
 
-        protected readonly eU5.MUU<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> styleState;
+        protected readonly global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> styleState;
 
         private HxxX.lxxp renderingB;
 
@@ -483,23 +483,23 @@ namespace YJv
 
         protected oJ2(gzw.qzn document, System.Guid id) : base(document, id)
         {
-            cachedFlagA = new eU5.MUU<bool>(false, false);
-            cachedFlagB = new eU5.MUU<bool>(false, false);
-            cachedFlagC = new eU5.MUU<bool>(false, false);
+            cachedFlagA = new global::Overrides.OverridableValue<bool>(false, false);
+            cachedFlagB = new global::Overrides.OverridableValue<bool>(false, false);
+            cachedFlagC = new global::Overrides.OverridableValue<bool>(false, false);
             // The first constructor argument of these eU5.MUU wrappers differs: D and E start
             // true, A to C false.
-            cachedFlagD = new eU5.MUU<bool>(true, true);
-            cachedFlagE = new eU5.MUU<bool>(true, true);
-            cachedPoint = new eU5.MUU<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
-            cachedGeometry = new eU5.MUU<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
+            cachedFlagD = new global::Overrides.OverridableValue<bool>(true, true);
+            cachedFlagE = new global::Overrides.OverridableValue<bool>(true, true);
+            cachedPoint = new global::Overrides.OverridableValue<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
+            cachedGeometry = new global::Overrides.OverridableValue<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
             cachedMeasure = -3.702276e+07;
             rectsById = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
             rectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
             sizingRectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
-            cachedRenderState = new eU5.MUU<Sxxh.ixxc>(null, true);
+            cachedRenderState = new global::Overrides.OverridableValue<Sxxh.ixxc>(null, true);
             renderingsById = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
             renderId = Jm8.Pma.IsA0;
-            styleState = new eU5.MUU<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
+            styleState = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
             eventTypes = new Jr9.brh<Quaratia.Constants.IxEventType>();
             InteractionStyles = new fFj.WidgetStateStyleManager(this);
             // Sets cachedFlagE again after its construction above, through the Value setter.

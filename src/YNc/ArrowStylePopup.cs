@@ -11,7 +11,7 @@ namespace YNc
 
 	public partial class ArrowStylePopup : CNI.PopupPropertyEditor
 	{
-		readonly rdm.ods<ArrowStyle, Qw3.kwG> groupsByStyle = new rdm.ods<ArrowStyle, Qw3.kwG>();
+		readonly TwoWayCollections.TwoWayDictionary<ArrowStyle, Qw3.kwG> groupsByStyle = new TwoWayCollections.TwoWayDictionary<ArrowStyle, Qw3.kwG>();
 		readonly List<ArrowStyle> arrowStyles;
 
 		#region Instance Members

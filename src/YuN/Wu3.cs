@@ -673,7 +673,7 @@ namespace YuN {
 			{
 				fontNameBox = h4Q.M4A.nhnM(97.0, GetControlSize(), GetControlContext(), false, true);
 				fontNameBox.bClt(wxDc.FxDB.bJku(203346));
-				at3q = new yPS.RPy<string, string>();
+				at3q = new global::TwoWayCollections.TwoWayDictionary<string, string>();
 				at3q.Add(YJW.mJD.dTXf, hVv.VV2.DT1g(wxDc.FxDB.bJku(51570)));
 				kt3w[fontNameBox] = Quaratia.Constants.PName.FONT_NAME;
 				typefaceBox = h4Q.M4A.Thn0(90.0, GetControlSize(), GetControlContext());
@@ -704,8 +704,8 @@ namespace YuN {
 					bulletsButton
 				});
 				global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-				layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-				layout.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(30.0, double.MinValue) });
+				layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+				layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue) });
 				layout.eshP(17.0);
 				layout.Es7T(jni, true);
 				return layout;

@@ -73,7 +73,7 @@ namespace AkN
 
         private readonly global::hdO.ydF<int, Guid> variableIdByIndex;
 
-        private readonly global::rdm.ods<int, Guid> adaptiveViewIdByIndex;
+        private readonly global::TwoWayCollections.TwoWayDictionary<int, Guid> adaptiveViewIdByIndex;
 
         private readonly global::EventHelpers.WeakEvent settingsChanged;
 
@@ -247,7 +247,7 @@ namespace AkN
             operations = new List<global::Quaratia.Client.Interaction.ReadValueOperation>();
             variableIndexById = new global::hdO.ydF<Guid, int>();
             variableIdByIndex = new global::hdO.ydF<int, Guid>();
-            adaptiveViewIdByIndex = new global::rdm.ods<int, Guid>();
+            adaptiveViewIdByIndex = new global::TwoWayCollections.TwoWayDictionary<int, Guid>();
             settingsChanged = new global::EventHelpers.WeakEvent();
             valueChanged = new global::EventHelpers.WeakEvent();
             SetSelectedOperation(global::Quaratia.Client.Interaction.ReadValueOperation.None);

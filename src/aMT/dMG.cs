@@ -176,14 +176,14 @@ namespace aMT
 			global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// The 256-wide first column matches the 256-wide banner drawn in OnBannerPaint.
 			// Changing one without the other leaves a gap or clips the image.
-			grid.Oshq(new x0g.Y0U[]
+			grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.bstI(256.0, double.MinValue),
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(256.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			grid.nshJ(new x0g.Y0U[]
+			grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
 			this.Content = grid;
 
@@ -214,16 +214,16 @@ namespace aMT
 			this.emailLabel = email;
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			header.Oshq(new x0g.Y0U[]
+			header.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			header.nshJ(new x0g.Y0U[]
+			header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			header.ks7M(new GnV.JnP[]
 			{
@@ -234,15 +234,15 @@ namespace aMT
 			});
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList buttons = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			buttons.Oshq(new x0g.Y0U[]
+			buttons.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			buttons.nshJ(new x0g.Y0U[]
+			buttons.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.bstI(50.0, double.MinValue),
-				x0g.Y0U.bstI(70.0, double.MinValue)
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70.0, double.MinValue)
 			});
 			buttons.XsoH(new global::Quaratia.RectD(0.0, 70.0, 0.0, 0.0));
 			buttons.eshP(0.0);
@@ -286,15 +286,15 @@ namespace aMT
 			this.optionsLink.osDP(new EventHandler<C20.a2t>(this.OnOptionsClicked));
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList footer = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			footer.Oshq(new x0g.Y0U[]
+			footer.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.usto,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			footer.nshJ(new x0g.Y0U[]
+			footer.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			footer.XsoH(new global::Quaratia.RectD(0.0, 24.0, 0.0, 0.0));
 
@@ -309,15 +309,15 @@ namespace aMT
 			});
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList body = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			body.Oshq(new x0g.Y0U[]
+			body.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			body.nshJ(new x0g.Y0U[]
+			body.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.usto,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			body.XsoH(new global::Quaratia.RectD(56.0, 26.0, 26.0, 26.0));
 			body.ks7M(new GnV.JnP[]

@@ -43,7 +43,7 @@ namespace aVv
                 }
                 xrnm.wrnp hostSize = Host.RFxg();
                 // Never less than one column, even when the host is narrower than a tile.
-                return (int)oUF.KU1.L2c5(hostSize.Width / itemSize.Width, 1d);
+                return (int)global::MathUtilities.MathExtensions.Max(hostSize.Width / itemSize.Width, 1d);
             }
         }
 
@@ -173,7 +173,7 @@ namespace aVv
                     // Skips whole rows that sit above the viewport. The count of rows hidden above
                     // is multiplied by Columns to give an item offset. It is clamped to 0 when the
                     // header starts below the viewport top.
-                    int firstOffset = oUF.KU1.a2cy((int)((viewport.Top - header.Top - 30d) / itemSize.Height) * Columns, 0);
+                    int firstOffset = global::MathUtilities.MathExtensions.Max((int)((viewport.Top - header.Top - 30d) / itemSize.Height) * Columns, 0);
                     foreach (int itemIndex in header.jOU8())
                     {
                         // Indices below the first visible row are skipped. So are indices past the
@@ -361,7 +361,7 @@ namespace aVv
                     int top = previous != null ? (int)previous.Bottom + 3 : 0;
                     // When a header moves, its shown items are shifted by the same amount, so they
                     // stay under it until Arrange runs.
-                    if (!oUF.KU1.h2c7(header.Top, top, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(header.Top, top, 1e-05))
                     {
                         double delta = top - header.Top;
                         header.Top = top;
@@ -395,7 +395,7 @@ namespace aVv
             foreach (DVE.AVT control in headerControls)
             {
                 // Only controls whose width already matches the host width get it set again.
-                if (oUF.KU1.h2c7(control.Width, width, 1e-05))
+                if (global::MathUtilities.MathExtensions.IsClose(control.Width, width, 1e-05))
                 {
                     control.Width = width;
                     control.WYUT(false, false);

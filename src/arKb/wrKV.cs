@@ -187,7 +187,7 @@ namespace arKb
             {
                 DateTime? serverExpire = ServerExpireDate;
                 DateTime date = serverExpire.HasValue ? serverExpire.GetValueOrDefault() : DateTime.UtcNow;
-                return (int)oUF.KU1.T2cE(oUF.KU1.G2cD(date, true), 0, MidpointRounding.AwayFromZero);
+                return (int)global::MathUtilities.MathExtensions.Round(global::MathUtilities.MathExtensions.DaysUntil(date, true), 0, MidpointRounding.AwayFromZero);
             }
         }
 
@@ -195,7 +195,7 @@ namespace arKb
         {
             get
             {
-                return (int)oUF.KU1.T2cE(oUF.KU1.G2cD(Info.nns0(), true), 0, MidpointRounding.AwayFromZero);
+                return (int)global::MathUtilities.MathExtensions.Round(global::MathUtilities.MathExtensions.DaysUntil(Info.nns0(), true), 0, MidpointRounding.AwayFromZero);
             }
         }
 
@@ -322,9 +322,9 @@ namespace arKb
                 double daysLeft = DaysLeftInTrial;
                 if (ComputeStatus() == (LicenseStatusMessage.Removed | LicenseStatusMessage.GracePeriod))
                 {
-                    B7o.O78.oq5W(DfF.nf1.K2JI(fraD.xraI.qESJ(414482), new object[] { (int)oUF.KU1.T2cE(daysLeft, 0, MidpointRounding.AwayFromZero), Sf7.Kf5.F2JW }), DfF.nf1.i2JE(fraD.xraI.qESJ(414750)));
+                    B7o.O78.oq5W(DfF.nf1.K2JI(fraD.xraI.qESJ(414482), new object[] { (int)global::MathUtilities.MathExtensions.Round(daysLeft, 0, MidpointRounding.AwayFromZero), Sf7.Kf5.F2JW }), DfF.nf1.i2JE(fraD.xraI.qESJ(414750)));
                 }
-                else if (oUF.KU1.Y2c6(daysLeft, 0.0, 10.0, true))
+                else if (global::MathUtilities.MathExtensions.IsBetween(daysLeft, 0.0, 10.0, true))
                 {
                     B7o.O78.oq5W(DfF.nf1.K2JI(fraD.xraI.qESJ(414770), new object[] { (int)daysLeft, Sf7.Kf5.h2JZ }), DfF.nf1.i2JE(fraD.xraI.qESJ(414750)));
                 }
@@ -338,7 +338,7 @@ namespace arKb
                     message = DfF.nf1.K2JI(fraD.xraI.qESJ(415652), new object[] { Configurations.ProductName(true, true), DaysUntilServerExpiry, Sf7.Kf5.F2JW });
                     break;
                 case LicenseStatusMessage.Removed | LicenseStatusMessage.GracePeriod:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(414482), new object[] { (int)oUF.KU1.T2cE(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero), Sf7.Kf5.F2JW });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(414482), new object[] { (int)global::MathUtilities.MathExtensions.Round(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero), Sf7.Kf5.F2JW });
                     break;
                 case LicenseStatusMessage.NeedsServerRefresh | LicenseStatusMessage.Warning:
                     message = DfF.nf1.K2JI(fraD.xraI.qESJ(415066), new object[] { 31, DaysUntilKeyExpiry });
@@ -403,7 +403,7 @@ namespace arKb
                 {
                     if (serverExpire.HasValue)
                     {
-                        double serverDays = oUF.KU1.G2cD(serverExpire.Value, true);
+                        double serverDays = global::MathUtilities.MathExtensions.DaysUntil(serverExpire.Value, true);
                         double graceDays = serverDays - 6.0;
                         if (serverDays > 0.0)
                         {
@@ -421,7 +421,7 @@ namespace arKb
                             return LicenseStatusMessage.Expired;
                         }
                     }
-                    double keyDays = oUF.KU1.G2cD(Info.nns0(), true);
+                    double keyDays = global::MathUtilities.MathExtensions.DaysUntil(Info.nns0(), true);
                     if (keyDays > 0.0 && keyDays < 5.0)
                     {
                         return LicenseStatusMessage.NeedsServerRefresh | LicenseStatusMessage.Warning;
@@ -483,7 +483,7 @@ namespace arKb
                     break;
                 case LicenseStatusMessage.Trial:
                 case LicenseStatusMessage.TrialExpired | LicenseStatusMessage.Warning:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(416306), new object[] { (int)oUF.KU1.T2cE(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero) });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(416306), new object[] { (int)global::MathUtilities.MathExtensions.Round(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero) });
                     showContactUsForBusiness = true;
                     showStartTrialButton = true;
                     showBuyButton = true;
@@ -501,7 +501,7 @@ namespace arKb
                     showExtendTrial40Button = true;
                     break;
                 case LicenseStatusMessage.Removed | LicenseStatusMessage.GracePeriod:
-                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417080), new object[] { (int)oUF.KU1.T2cE(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero) });
+                    message = DfF.nf1.K2JI(fraD.xraI.qESJ(417080), new object[] { (int)global::MathUtilities.MathExtensions.Round(DaysLeftInTrial, 0, MidpointRounding.AwayFromZero) });
                     showContactUsForBusiness = true;
                     showStartTrialButton = true;
                     showExtendTrial40Button = true;

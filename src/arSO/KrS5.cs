@@ -109,12 +109,12 @@ namespace arSO
       continue;
 
     double startX = segments[w].ucO7.X;
-    oUF.KU1.G2cV(startX, segments[w].UcOj.X, out double low, out double high);
+    global::MathUtilities.MathExtensions.MinMax(startX, segments[w].UcOj.X, out double low, out double high);
     var bounds = segments[w].XFQV();
     // An end lies on the left or right of the bounds within 1e-05. When both do, the segment is
     // monotone in x and is leading if it runs rightwards.
-    bool leftIsEnd = oUF.KU1.h2c7(bounds.Left, low, 1e-05);
-    bool rightIsEnd = oUF.KU1.h2c7(bounds.Right, high, 1e-05);
+    bool leftIsEnd = global::MathUtilities.MathExtensions.IsClose(bounds.Left, low, 1e-05);
+    bool rightIsEnd = global::MathUtilities.MathExtensions.IsClose(bounds.Right, high, 1e-05);
     double nextX;
     if (segments[w].UcG8() != null)
     {
@@ -264,7 +264,7 @@ namespace arSO
 
    foreach (SweepEvent comEvent in sorted.Skip(1))
    {
-    if (oUF.KU1.h2c7(group.Last().X, comEvent.X, 1e-05))
+    if (global::MathUtilities.MathExtensions.IsClose(group.Last().X, comEvent.X, 1e-05))
     {
      group.Add(comEvent);
     }
@@ -425,7 +425,7 @@ namespace arSO
 
    // Verticality is decided at the middle alone, and true arcs are never vertical.
    irxv.srxh middle = segment.WFQ8(0.5);
-   return oUF.KU1.g2cG(middle.X / middle.Y, 1e-05);
+   return global::MathUtilities.MathExtensions.IsZero(middle.X / middle.Y, 1e-05);
   }
 
   /// <summary>
@@ -541,7 +541,7 @@ namespace arSO
    for (int si = 0; si < duplicates.Count; si++)
      for (int ii = si + 1; ii < duplicates.Count; ii++)
    {
-    if (oUF.KU1.h2c7(duplicates[si].First, duplicates[ii].First, 1e-05))
+    if (global::MathUtilities.MathExtensions.IsClose(duplicates[si].First, duplicates[ii].First, 1e-05))
     {
       AddPair(doubledDict, duplicates[ii].D2ld(), duplicates[ii].D2ld(), ref count);
     }
@@ -558,7 +558,7 @@ namespace arSO
      foreach (vrx0.CrxQ seg in duplFront)
      {
       // Each opening segment pairs with every segment still open, and the smaller id goes first.
-      oUF.KU1.Y2cH(seg.TcO2, se.GI2K.TcO2, out int minInd, out int maxInd);
+      global::MathUtilities.MathExtensions.MinMax(seg.TcO2, se.GI2K.TcO2, out int minInd, out int maxInd);
       AddPair(doubledDict, minInd, maxInd, ref count);
      }
      duplFront.Add(se.GI2K);
@@ -708,7 +708,7 @@ namespace arSO
       var right = iSeg.XFQV().Right;
 
       // Segments no wider than 1e-05 are also reported in c with their x and index.
-      if (oUF.KU1.h2c7(left, right, 1e-05))
+      if (global::MathUtilities.MathExtensions.IsClose(left, right, 1e-05))
       {
         c.Add(new Kdn.rdV<double, int>(left, i));
       }
@@ -1464,7 +1464,7 @@ namespace arSO
 
    // Matches within 1e-05 of a column's x set pointsToFull. Anything further than that outside the
    // first or last column gives -1.
-   if (oUF.KU1.h2c7(abscissa, lowEnd, 1e-05))
+   if (global::MathUtilities.MathExtensions.IsClose(abscissa, lowEnd, 1e-05))
    {
      pointsToFull = true;
      return lower;
@@ -1475,7 +1475,7 @@ namespace arSO
 
    double highEnd = columns.Last().X;
 
-   if (oUF.KU1.h2c7(abscissa, highEnd, 1e-05))
+   if (global::MathUtilities.MathExtensions.IsClose(abscissa, highEnd, 1e-05))
    {
      pointsToFull = true;
      return upper;
@@ -1489,7 +1489,7 @@ namespace arSO
    while (lower + 1 != upper)
    {
     int mid = (lower + upper) / 2;
-    if (oUF.KU1.h2c7(abscissa, columns[mid].X, 1e-05))
+    if (global::MathUtilities.MathExtensions.IsClose(abscissa, columns[mid].X, 1e-05))
     {
       pointsToFull = true;
       return mid;

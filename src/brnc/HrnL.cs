@@ -10,7 +10,7 @@ using DrxM;
 using erSr;
 using hUM;
 using l50;
-using oUF;
+using MathUtilities;
 using Quaratia.Platform;
 using Ooxml;
 

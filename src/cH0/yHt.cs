@@ -109,16 +109,16 @@ namespace cH0
             };
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(210d);
-            layoutGrid.Oshq(new x0g.Y0U[]
+            layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.usto,
-                x0g.Y0U.bstI(64d, double.MinValue),
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(64d, double.MinValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            layoutGrid.nshJ(new x0g.Y0U[]
+            layoutGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
@@ -165,15 +165,15 @@ namespace cH0
             c.ksoA(10d);
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(140d);
-            layoutGrid.Oshq(new x0g.Y0U[]
+            layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.IstE(1d, double.MinValue, double.MaxValue),
-                x0g.Y0U.IstE(1d, double.MinValue, double.MaxValue)
+                global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1d, double.MinValue, double.MaxValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1d, double.MinValue, double.MaxValue)
             });
-            layoutGrid.nshJ(new x0g.Y0U[]
+            layoutGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
@@ -215,16 +215,16 @@ namespace cH0
             };
             layoutGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             layoutGrid.ksoA(230d);
-            layoutGrid.Oshq(new x0g.Y0U[]
+            layoutGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.usto,
-                x0g.Y0U.bstI(64d, double.MinValue),
-                x0g.Y0U.bstI(64d, double.MinValue)
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(64d, double.MinValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(64d, double.MinValue)
             });
-            layoutGrid.nshJ(new x0g.Y0U[]
+            layoutGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);

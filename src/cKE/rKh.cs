@@ -92,8 +92,8 @@ namespace cKE {
 
     private void InitializeComponents(
     ) {
-      nshJ(new x0g.Y0U[] {x0g.Y0U.usto});
-      Oshq(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8});
+      nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+      Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
       tCsB(wxDc.FxDB.bJku(199580));
       CornerRadius = 2.0;
       this.stateList = new AKv(editorRoot);

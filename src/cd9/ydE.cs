@@ -49,16 +49,16 @@ namespace cd9
             {
                 // Left columns come out of the sorted dictionary in ascending column order and are
                 // added before the client area. The client area is always the last left entry.
-                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>> left in this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT())))
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> left in this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT())))
                 {
                     this.dockPanel.g7j(left.Value.Item2, left.Value.Item1, DockStyle.Left);
                 }
                 // The client area is docked last on the left with a weight of 1.0, a minimum of
                 // 100 and no upper bound.
-                this.dockPanel.g7j(x0g.Y0U.IstE(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
+                this.dockPanel.g7j(global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
                 // Right columns go through JT4o before they are added, so their order differs from
                 // the ascending order used for the left side.
-                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>>>(this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT()))))
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>>(this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT()))))
                 {
                     this.dockPanel.g7j(right.Value.Item2, right.Value.Item1, DockStyle.Right);
                 }
@@ -308,17 +308,17 @@ namespace cd9
         /// before the first child whose Row is larger. For example, with rows 0 and 2 already
         /// present, row 1 goes between them, and a row that equals an existing one goes after it.
         /// </summary>
-        public SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>> J4k(IEnumerable<t7r.N7I> infos)
+        public SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> J4k(IEnumerable<t7r.N7I> infos)
         {
-            SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>> columns = new SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>>();
+            SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>> columns = new SortedDictionary<int, ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>>();
             foreach (t7r.N7I info in infos)
             {
                 int column = info.Column;
-                ValueTuple<w7g.t7U, x0g.Y0U> entry;
+                ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize> entry;
                 if (!columns.TryGetValue(column, out entry))
                 {
                     // The first entry seen for a column sets that column's size.
-                    entry = new ValueTuple<w7g.t7U, x0g.Y0U>(new w7g.t7U(), x0g.Y0U.bstI(info.dttS(), norratra.HtN.Current.ovnO()));
+                    entry = new ValueTuple<w7g.t7U, global::MelsaVan.Models.Grid.GridTrackSize>(new w7g.t7U(), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(info.dttS(), norratra.HtN.Current.ovnO()));
                     columns[column] = entry;
                 }
                 int row = info.Row;

@@ -21,11 +21,11 @@ namespace cf9
 		public OfE ()
 		{
 VxDz.txDm.oWct5B();
-			nshJ (new x0g.Y0U[] {x0g.Y0U.Gst8});
-			Oshq (new x0g.Y0U[] {
-				x0g.Y0U.bstI(8, double.MinValue),
-				x0g.Y0U.usto,
-				x0g.Y0U.bstI(8, double.MinValue)
+			nshJ (new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+			Oshq (new global::MelsaVan.Models.Grid.GridTrackSize[] {
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(8, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(8, double.MinValue)
 			});
 
 

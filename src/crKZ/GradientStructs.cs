@@ -133,7 +133,7 @@ namespace FrK8
 
             // When a*b is within 1e-05 of zero the vectors already count as perpendicular, and
             // first and second keep a and b.
-            if (oUF.KU1.g2cG(a * b, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsZero(a * b, 1e-05))
                 return false;
 
             NU7.LU5 basis = default(NU7.LU5);

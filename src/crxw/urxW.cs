@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using yrx9;
-using KU1 = oUF.KU1;
+using KU1 = global::MathUtilities.MathExtensions;
 
 namespace crxw
 {
@@ -58,7 +58,7 @@ namespace crxw
             // Fold edge runs from the right side at foldHeight to the top at 1 - foldWidth; all
             // coordinates are fractions of the shape size, so 0.2 cuts a fifth of each side.
             BrxG.Trxq fold = new BrxG.Trxq(new irxv.srxh(1.0, foldHeight), new irxv.srxh(1.0 - foldWidth, 0.0));
-            if (KU1.g2cG(insetX, 1E-05))
+            if (KU1.IsZero(insetX, 1E-05))
             {
                 List<irxv.srxh> corners;
                 (corners = new List<irxv.srxh>()).Add(new irxv.srxh(0.0, 1.0));

@@ -34,10 +34,10 @@ namespace cxqc
 
         public static readonly List<global::Geometry.Vector2D> eWmZ;
 
-        protected override void Init(eU5.MUU<Sxxh.ixxc> data, Shape shape, gxqi.Qxqy bounds, double value, BoxModel boxModel, double secondValue, bool option, qxu8.vxua context)
+        protected override void Init(global::Overrides.OverridableValue<Sxxh.ixxc> data, Shape shape, gxqi.Qxqy bounds, double value, BoxModel boxModel, double secondValue, bool option, qxu8.vxua context)
         {
             base.Init(data, shape, bounds, value, boxModel, secondValue, option, context);
-            eU5.MUU<Sxxh.ixxc> source = data;
+            global::Overrides.OverridableValue<Sxxh.ixxc> source = data;
             if (data == null)
             {
                 source = tWmB;

@@ -4,7 +4,7 @@ namespace d8c
     using bVak;
     using EAkj;
     using KABK;
-    using KAvz;
+    using AxShape;
     using Size2D = global::Geometry.Size2D;
     using pIyO;
     using T8o;
@@ -141,14 +141,14 @@ namespace d8c
                 // Columns fade white from full at the left to clear at the right; for width 178,
                 // column 89 gets alpha 0.5.
                 fABu saturation = fABu.MAB7(1.0 - setIndex / this.Width, 255.0, 255.0, 255.0);
-                rendererAlgorithm.GFgX(new KAvz.MAvp(saturation), setIndex, 0.0, setIndex, this.Height);
+                rendererAlgorithm.GFgX(new AxShape.AxLinePen(saturation), setIndex, 0.0, setIndex, this.Height);
             }
             for (int row = 0; row < this.Height; row++)
             {
                 // Rows add black from clear at the top to full at the bottom, layered over the hue
                 // fill painted underneath.
                 fABu value = fABu.MAB7(row / this.Height, 0.0, 0.0, 0.0);
-                rendererAlgorithm.GFgX(new KAvz.MAvp(value), 0.0, row, this.Width, row);
+                rendererAlgorithm.GFgX(new AxShape.AxLinePen(value), 0.0, row, this.Width, row);
             }
             rendererAlgorithm.Dispose();
         }

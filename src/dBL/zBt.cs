@@ -162,7 +162,7 @@ public class zBt : GridDefinitions.GridDefinition
             DrxM.prxs r = this.cOdb().lgOE() * this.editor.xGCy();
             // Width follows the scaled panel width but is clamped, e.g. a 120 wide panel gives a
             // 200 wide bar and 650 gives 400.
-            double width = oUF.KU1.d2cx(r.Width, 200.0, 400.0);
+            double width = global::MathUtilities.MathExtensions.Clamp(r.Width, 200.0, 400.0);
             irxv.srxh item;
             // A panel within 26 units of the top leaves no room above it, so the bar is placed at
             // the point r.GFWh() returns instead, unless editor.IGb6() is set.

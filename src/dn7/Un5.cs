@@ -309,7 +309,7 @@ namespace dn7
         {
             SelectableTreeNode first = Sequence.j2ei<SelectableTreeNode>(Sequence.S2Eh<SelectableTreeNode>(YTh()), n => !n.TjUB());
             int firstIndent = first == null ? -1 : first.Indent;
-            IndentLevel = oUF.KU1.r2c9(IndentLevel, 0, firstIndent + 1);
+            IndentLevel = global::MathUtilities.MathExtensions.Clamp(IndentLevel, 0, firstIndent + 1);
         }
 
         #endregion

@@ -15,8 +15,8 @@ namespace dnb {
 		// The items agree if each one after the first lies within 1E-05 of the first value. If
 		// they agree, the editor shows that value rounded to a whole number, with halves rounded
 		// away from zero: 2.5 shows as 3 and -2.5 as -3.
-		if(FHt.jHD.All(FHt.jHD.b2ev(Objects,1),new kHp.VHP<FRF.sR1,bool>(obj=>oUF.KU1.h2c7(firstValue,getNumber(obj),1E-05)))){
-			editor.xjUk(oUF.KU1.T2cE(firstValue,0,MidpointRounding.AwayFromZero),false);
+		if(FHt.jHD.All(FHt.jHD.b2ev(Objects,1),new kHp.VHP<FRF.sR1,bool>(obj=>global::MathUtilities.MathExtensions.IsClose(firstValue,getNumber(obj),1E-05)))){
+			editor.xjUk(global::MathUtilities.MathExtensions.Round(firstValue,0,MidpointRounding.AwayFromZero),false);
 			return;
 		}
 		// The values differ, so the editor is cleared and no value from any single item is shown.
@@ -26,13 +26,13 @@ namespace dnb {
 		// Editors are filled only when there are objects to read, because Gjkj reads Objects[0].
 		if(FHt.jHD.F2en(Objects)){
 			Enc.WnL yEditor =Pjdq();
-			Gjkj(yEditor,new kHp.VHP<FRF.sR1,double>(obj=>oUF.KU1.E2cl(obj.Y)));
+			Gjkj(yEditor,new kHp.VHP<FRF.sR1,double>(obj=>global::MathUtilities.MathExtensions.Floor(obj.Y)));
 			Enc.WnL xEditor =ejdO();
-			Gjkj(xEditor,new kHp.VHP<FRF.sR1,double>(obj=>oUF.KU1.E2cl(obj.X)));
+			Gjkj(xEditor,new kHp.VHP<FRF.sR1,double>(obj=>global::MathUtilities.MathExtensions.Floor(obj.X)));
 			Enc.WnL widthEditor =qjdc();
-			Gjkj(widthEditor,new kHp.VHP<FRF.sR1,double>(obj=>oUF.KU1.R2cR(obj.Width)));
+			Gjkj(widthEditor,new kHp.VHP<FRF.sR1,double>(obj=>global::MathUtilities.MathExtensions.Ceiling(obj.Width)));
 			Enc.WnL heightEditor =Njde();
-			Gjkj(heightEditor,new kHp.VHP<FRF.sR1,double>(obj=>oUF.KU1.R2cR(obj.Height)));
+			Gjkj(heightEditor,new kHp.VHP<FRF.sR1,double>(obj=>global::MathUtilities.MathExtensions.Ceiling(obj.Height)));
 			Ij44();
 		}
 		base.GFNQ();

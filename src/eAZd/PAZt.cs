@@ -13,7 +13,7 @@ using eVaz;
 using FA45;
 using FAyf;
 using KABK;
-using KAvz;
+using AxShape;
 using NA5v;
 using OOzw;
 using pA5n = global::Geometry.Rect;
@@ -651,9 +651,9 @@ namespace eAZd
 		{
 			b = b.lA5l(0);
 			var f = EASg(global::Geometry.Size2D.One, a).Round(0, MidpointRounding.AwayFromZero);
-			var g = new KAvz.MAvp(KABK.fABu.iABR(120, 120, 120), f.Width);
-			var h = new KAvz.MAvp(KABK.fABu.iABR(190, 190, 190), f.Width);
-			var i = new KAvz.MAvp(KABK.fABu.iABR(220, 220, 220), f.Width);
+			var g = new AxShape.AxLinePen(KABK.fABu.iABR(120, 120, 120), f.Width);
+			var h = new AxShape.AxLinePen(KABK.fABu.iABR(190, 190, 190), f.Width);
+			var i = new AxShape.AxLinePen(KABK.fABu.iABR(220, 220, 220), f.Width);
 			((PAk1) a).GFgX(h, b.X, b.Y + f.Height, b.Right, b.Y + f.Height);
 			((PAk1) a).GFgX(h, b.X, b.Y + f.Height, b.X, b.Bottom);
 			((PAk1) a).GFgX(h, b.Right - f.Width, b.Y + f.Height, b.Right - f.Width, b.Bottom);
@@ -820,7 +820,7 @@ namespace eAZd
 
 			if (!c)
 			{
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new AxShape.AxLinePen(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 		}
 		
@@ -847,7 +847,7 @@ namespace eAZd
 
 			var d = AAfl.ShapePath.CreateRoundedCornersRectangle( b, 10, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All );
 			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR( 150, 150, 150 ) ), d );
-			((PAk1) a).nFgu( new KAvz.MAvp( KABK.fABu.jAt1() ), d );
+			((PAk1) a).nFgu( new AxShape.AxLinePen( KABK.fABu.jAt1() ), d );
 		}
 		
 		/// <summary>
@@ -874,7 +874,7 @@ namespace eAZd
 				);
 
 				((PAk1) a).QFgk(e, ShapePath.CreateRoundedRectangle(b, new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero), Quaratia.Platform.BoxModel.BorderBox, 0));
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230) ), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new AxShape.AxLinePen(KABK.fABu.iABR( 230, 230, 230) ), AAfl.ShapePath.CreateRoundedRectangle(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 
 			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR(120, 120, 120) ), AAfl.ShapePath.CreateTriangle( new global::Geometry.Size2D(9, 5).Center( b ), c.H1RW( Direction.Up ), new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero)));
@@ -912,7 +912,7 @@ namespace eAZd
 		)
 		{
 			ShapePath h;
-			KAvz.MAvp m;
+			AxShape.AxLinePen m;
 
 			if (d == ArrowStyle.None)
 			{
@@ -928,7 +928,7 @@ namespace eAZd
 			var i = new pA5n(-6, -6, 12, 12) + c;
 			h.AddArrowIcon( new FA45.EA4P( i, e.H1RW( Direction.Down ) + g ), d );
 
-			var l = new KAvz.MAvp( (uABq.BrushBase) b );
+			var l = new AxShape.AxLinePen( (uABq.BrushBase) b );
 			l.Width = f;
 			l.yAnn( Quaratia.Platform.Drawing.LineJoin.Miter );
 			m = l;
@@ -969,7 +969,7 @@ namespace eAZd
 			
 			e = new VABn.hABv((GA5f) c, 90, f.ToArray());
 			((PAk1) a).QFgk(e, (ShapePath) b);
-			((PAk1) a).nFgu(new KAvz.MAvp(d ? gUig.yUir.zUBD().qL4B() : gUig.yUir.zUBD().PrimaryBackgroundColor), (ShapePath) b);
+			((PAk1) a).nFgu(new AxShape.AxLinePen(d ? gUig.yUir.zUBD().qL4B() : gUig.yUir.zUBD().PrimaryBackgroundColor), (ShapePath) b);
 		}
 
 		public static void sASb(
@@ -1071,7 +1071,7 @@ namespace eAZd
 				}
 
 				((PAk1) a).QFgk((uABq.BrushBase) c, f);
-				((PAk1) a).nFgu(new KAvz.MAvp(d, 1), f);
+				((PAk1) a).nFgu(new AxShape.AxLinePen(d, 1), f);
 			}
 		}
 
@@ -1581,10 +1581,10 @@ namespace eAZd
 
             e = default(System.Nullable<BoundingBox>);
 	        d = new ShapePath( e, Quaratia.Platform.BoxModel.BorderBox );
-            d.XAvW( new BoundingBox( ( (KAvz.MAvp) c ).Width ) );
+            d.XAvW( new BoundingBox( ( (AxShape.AxLinePen) c ).Width ) );
             d.AddRectangle( (GA5f) a );
 	        d.Close();
-            ( (PAk1) b ).nFgu( (KAvz.MAvp) c, d );
+            ( (PAk1) b ).nFgu( (AxShape.AxLinePen) c, d );
         }
 
         public static void SAS0( this object a, object b, object c, double d )
@@ -1623,7 +1623,7 @@ namespace eAZd
             double l;
             dAPE m;
             AAfl.ShapePath o;
-            KAvz.MAvp p;
+            AxShape.AxLinePen p;
             System.IDisposable q;
 
             l = e.y1RF() ? 0.5 : 0;
@@ -1642,7 +1642,7 @@ namespace eAZd
 
             using ( q )
             {
-                p = new KAvz.MAvp( d, c );
+                p = new AxShape.AxLinePen( d, c );
                 o = new AAfl.ShapePath( new[]
                                    {
                                            h.rFN8(),

@@ -400,11 +400,11 @@ namespace eI6b
         {
             if (PIyp.KIy2.NIOw)
             {
-                ctx.tFgK(new KAvz.MAvp(KABK.fABu.nAwY(), 3.0), this.BoundingRect);
+                ctx.tFgK(new AxShape.AxLinePen(KABK.fABu.nAwY(), 3.0), this.BoundingRect);
 
                 foreach (NA5v.GA5f selection in this.IIPy(true, true, true, true, true))
                 {
-                    ctx.nFgu(new KAvz.MAvp(KABK.fABu.JAYd(), 2.0), AAfl.ShapePath.CreateRectangle(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
+                    ctx.nFgu(new AxShape.AxLinePen(KABK.fABu.JAYd(), 2.0), AAfl.ShapePath.CreateRectangle(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }

@@ -19,8 +19,8 @@ namespace eRg
         private void InitializeComponents()
         {
             TMgW = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            TMgW.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            TMgW.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            TMgW.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            TMgW.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             V0H.TextLabel temp6Label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             temp6Label.Text = hVv.VV2.DT1g("Page Note");
             temp6Label.Qs8T(true);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using global::Events;
-using mXE;
 
 namespace eXO
 {
@@ -10,8 +9,8 @@ namespace eXO
         readonly List<T> items;
         readonly Dictionary<T, int> indexMap;
 
-        global::Events.WeakEvent<dXc<T>> itemAddedHandlers;
-        global::Events.WeakEvent<dXc<T>> itemRemovedHandlers;
+        global::Events.WeakEvent<global::Events.IndexedValueEventArgs<T>> itemAddedHandlers;
+        global::Events.WeakEvent<global::Events.IndexedValueEventArgs<T>> itemRemovedHandlers;
 
         public XXt ()
         {
@@ -26,12 +25,12 @@ namespace eXO
                 Add (item);
         }
 
-        public event EventHandler<dXc<T>> ItemAdded {
+        public event EventHandler<global::Events.IndexedValueEventArgs<T>> ItemAdded {
             add {
                 // Handler lists are created on first subscription. Raising with no subscribers
                 // returns early.
                 if (itemAddedHandlers == null)
-                    itemAddedHandlers = new global::Events.WeakEvent<dXc<T>> ();
+                    itemAddedHandlers = new global::Events.WeakEvent<global::Events.IndexedValueEventArgs<T>> ();
                 itemAddedHandlers.Add (value, true);
             }
             remove {
@@ -41,10 +40,10 @@ namespace eXO
             }
         }
 
-        public event EventHandler<dXc<T>> ItemRemoved {
+        public event EventHandler<global::Events.IndexedValueEventArgs<T>> ItemRemoved {
             add {
                 if (itemRemovedHandlers == null)
-                    itemRemovedHandlers = new global::Events.WeakEvent<dXc<T>> ();
+                    itemRemovedHandlers = new global::Events.WeakEvent<global::Events.IndexedValueEventArgs<T>> ();
                 itemRemovedHandlers.Add (value, true);
             }
             remove {
@@ -57,13 +56,13 @@ namespace eXO
         void OnItemAdded (int index, T item) {
             if (itemAddedHandlers == null)
                 return;
-            itemAddedHandlers.Raise (this, new dXc<T> (index, item));
+            itemAddedHandlers.Raise (this, new global::Events.IndexedValueEventArgs<T> (index, item));
         }
 
         void OnItemRemoved (int index, T item) {
             if (itemRemovedHandlers == null)
                 return;
-            itemRemovedHandlers.Raise (this, new dXc<T> (index, item));
+            itemRemovedHandlers.Raise (this, new global::Events.IndexedValueEventArgs<T> (index, item));
         }
 
         public virtual void Dispose () {

@@ -4,7 +4,7 @@ using Eff;
 using Gfl;
 using Qf6;
 using global::MelsaVan.Models.Grid;
-using x0g;
+using MelsaVan.Models.Grid;
 using GnV;
 
 namespace enR
@@ -22,9 +22,9 @@ namespace enR
         public Tn6()
         {
             // The first column takes the remaining width and the second has a fixed width of 26.
-            buttonLayout.Oshq(new Y0U[] { Y0U.usto, Y0U.bstI(26, double.MinValue) });
+            buttonLayout.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fixed(26, double.MinValue) });
             buttonLayout.cshi(1);
-            buttonLayout.nshJ(new Y0U[] { Y0U.usto });
+            buttonLayout.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
             mainButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonLeft);
             dropDownButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight);
             dropDownButton.osDP(new System.EventHandler<C20.a2t>(OnDropDownButtonClicked));

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using hUM;
 using erSr;
 using XrKJ;
-using oUF;
+using MathUtilities;
 using DfF;
 using fraD;
 using Lraj;
@@ -322,7 +322,7 @@ namespace erS4
 			}
 			// Every branch ends here, so each part always lands in 0–255 whether it came from a
 			// percentage, a fraction or a whole number.
-			Value = oUF.KU1.r2c9(Value, 0, byte.MaxValue);
+			Value = global::MathUtilities.MathExtensions.Clamp(Value, 0, byte.MaxValue);
 			return result;
 		}
 	}

@@ -722,7 +722,7 @@ namespace erSr
         {
             if (style == null)
             {
-                if (!oUF.KU1.o2c1(y))
+                if (!global::MathUtilities.MathExtensions.IsNaN(y))
                 {
                     style = new yrSN.mrSe
                     {
@@ -737,7 +737,7 @@ namespace erSr
             {
                 frVa.krVZ.Dnba(style, fraD.xraI.qESJ(80446), ref y);
             }
-            else if (!oUF.KU1.o2c1(y))
+            else if (!global::MathUtilities.MathExtensions.IsNaN(y))
             {
                 style.lcRK(fraD.xraI.qESJ(80446), hUM.aUs.f2Y2(y));
             }
@@ -879,13 +879,13 @@ namespace erSr
                     opacity = UcRE(opacityValue, true);
             }
 
-            var widthMissing = oUF.KU1.o2c1(width);
+            var widthMissing = global::MathUtilities.MathExtensions.IsNaN(width);
             strokeWidth = widthMissing ? 0d : width;
             if (pen == null && widthMissing)
                 return null;
 
             // Opacity within 1e-05 of 1 is skipped, so the brush is left unchanged.
-            if (pen != null && !oUF.KU1.o2c1(opacity) && !oUF.KU1.c2cO(opacity, 1e-05))
+            if (pen != null && !global::MathUtilities.MathExtensions.IsNaN(opacity) && !global::MathUtilities.MathExtensions.IsOne(opacity, 1e-05))
                 pen.vFWQ(opacity);
 
             // Solid brushes are returned as a new instance of the same colour.
@@ -909,7 +909,7 @@ namespace erSr
 
             if (fill == null)
             {
-                if (oUF.KU1.g2cG(opacity, 1e-05))
+                if (global::MathUtilities.MathExtensions.IsZero(opacity, 1e-05))
                     return null;
                 fill = new ArSa.PrSZ(XrKJ.WrKo.Black);
             }
@@ -1414,8 +1414,8 @@ namespace erSr
                         // of zero, so "1" and "0.5" both set the flag.
                         var radii = new xrnm.wrnp(wcRI(tokens[index], Unit.px, 1d), wcRI(tokens[index + 1], Unit.px, 1d));
                         var rotation = wcRI(tokens[index + 2], Unit.px, 1d);
-                        var largeArc = !oUF.KU1.g2cG(wcRI(tokens[index + 3], Unit.px, 1d), 1e-05);
-                        var sweep = !oUF.KU1.g2cG(wcRI(tokens[index + 4], Unit.px, 1d), 1e-05);
+                        var largeArc = !global::MathUtilities.MathExtensions.IsZero(wcRI(tokens[index + 3], Unit.px, 1d), 1e-05);
+                        var sweep = !global::MathUtilities.MathExtensions.IsZero(wcRI(tokens[index + 4], Unit.px, 1d), 1e-05);
                         // Skips the five arc parameters already read, leaving the index on the end
                         // point for ReadPoint.
                         index += 5;
@@ -1644,7 +1644,7 @@ namespace erSr
         /// </summary>
         private static bool IsInvalidSize(double value)
         {
-            return oUF.KU1.o2c1(value) || oUF.KU1.g2cG(value, 1e-05) || value < 0d;
+            return global::MathUtilities.MathExtensions.IsNaN(value) || global::MathUtilities.MathExtensions.IsZero(value, 1e-05) || value < 0d;
         }
 
         /// <summary>
@@ -1652,9 +1652,9 @@ namespace erSr
         /// </summary>
         public static irxv.srxh tcRu(double x, double y)
         {
-            if (oUF.KU1.o2c1(x))
+            if (global::MathUtilities.MathExtensions.IsNaN(x))
                 x = 0d;
-            if (oUF.KU1.o2c1(y))
+            if (global::MathUtilities.MathExtensions.IsNaN(y))
                 y = 0d;
             return new irxv.srxh(x, y);
         }

@@ -6,7 +6,7 @@ using jrVc;
 using kHp;
 using Mrn8;
 using NU7;
-using oUF;
+using MathUtilities;
 using prK0;
 using System;
 using System.Collections.Generic;
@@ -97,12 +97,12 @@ namespace erSs
                 double closestValue = FHt.jHD.z21u<SrVL, double>(below, item => item.gnNW());
                 // The max of the negative offsets is the closest one below zero. Matching within
                 // 1E-05 picks the first stop that holds that offset.
-                closestBelow = FHt.jHD.First<SrVL>(below, new VHP<SrVL, bool>(item => KU1.h2c7(item.gnNW(), closestValue, 1E-05)));
+                closestBelow = FHt.jHD.First<SrVL>(below, new VHP<SrVL, bool>(item => MathExtensions.IsClose(item.gnNW(), closestValue, 1E-05)));
             }
             if (FHt.jHD.F2en<SrVL>(above))
             {
                 double closestValue = FHt.jHD.A21n<SrVL, double>(above, item => item.gnNW());
-                closestAbove = FHt.jHD.First<SrVL>(above, new VHP<SrVL, bool>(item => KU1.h2c7(item.gnNW(), closestValue, 1E-05)));
+                closestAbove = FHt.jHD.First<SrVL>(above, new VHP<SrVL, bool>(item => MathExtensions.IsClose(item.gnNW(), closestValue, 1E-05)));
             }
             // If no stop lies in range, the nearest outside stops stand in for first and last.
             // Either may be null if all stops lie on one side.
@@ -130,7 +130,7 @@ namespace erSs
                 double belowOffset = closestBelow.gnNW();
                 double firstOffset = first.gnNW();
                 double startRatio;
-                if (!KU1.h2c7(belowOffset, firstOffset, 1E-05))
+                if (!MathExtensions.IsClose(belowOffset, firstOffset, 1E-05))
                 {
                     // Fraction of the way from first towards closestBelow at which offset 0 falls.
                     // For example, first at 0.2 and below at -0.2 gives 0.2/0.4 = 0.5.
@@ -158,7 +158,7 @@ namespace erSs
                 double lastOffset = last.gnNW();
                 double aboveOffset = closestAbove.gnNW();
                 double endRatio;
-                if (!KU1.h2c7(lastOffset, aboveOffset, 1E-05))
+                if (!MathExtensions.IsClose(lastOffset, aboveOffset, 1E-05))
                 {
                     // Fraction from closestAbove back towards last where offset 1 falls. For
                     // example, last 0.8 and above 1.2 gives 0.2/0.4 = 0.5.

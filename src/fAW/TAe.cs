@@ -30,11 +30,11 @@ namespace fAW {
 			// A single track is set on the cross axis here; eoM then sets the two starting tracks
 			// along the main axis.
 			if (Vertical) {
-				Oshq(new System.Collections.Generic.List<x0g.Y0U>{x0g.Y0U.usto });
+				Oshq(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 				this.indexProperty = G0r.W0I.YstV;
 				this.lines = gshb;
 			} else {
-				nshJ(new System.Collections.Generic.List<x0g.Y0U>{x0g.Y0U.usto });
+				nshJ(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 				this.indexProperty = G0r.W0I.Ast2;
 				this.lines = Columns;
 			}
@@ -47,14 +47,14 @@ namespace fAW {
 			var second = KC2L();
 
 			if (Vertical) {
-				nshJ(new System.Collections.Generic.List<x0g.Y0U>{first.GridSize, second.GridSize });
+				nshJ(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{first.GridSize, second.GridSize });
 			} else {
-				Oshq(new System.Collections.Generic.List<x0g.Y0U>{first.GridSize, second.GridSize });
+				Oshq(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{first.GridSize, second.GridSize });
 			}
 				
 			ks7M(new GnV.JnP[]{first.hC2j(), second.hC2j()});
 		}
-		public void Goy(GnV.JnP item, x0g.Y0U size, bool track=true) {
+		public void Goy(GnV.JnP item, global::MelsaVan.Models.Grid.GridTrackSize size, bool track=true) {
 		using (PsDj(track)) {
 			
 			var index = fnN.xn3.AsF1<System.Int32>(item, Nom());
@@ -78,11 +78,11 @@ namespace fAW {
 			}
 		}
 		
-		protected void go0(GnV.JnP item, TSplitter splitter, bool track=true, x0g.Y0U size=null) {
-			eov(Wgh.zgc.Count(rs7e()), size ?? x0g.Y0U.Gst8, item, splitter, track);
+		protected void go0(GnV.JnP item, TSplitter splitter, bool track=true, global::MelsaVan.Models.Grid.GridTrackSize size=null) {
+			eov(Wgh.zgc.Count(rs7e()), size ?? global::MelsaVan.Models.Grid.GridTrackSize.Fit, item, splitter, track);
 		}
 		
-		protected void eov(int index, x0g.Y0U size, GnV.JnP item, TSplitter splitter, bool track=true) {
+		protected void eov(int index, global::MelsaVan.Models.Grid.GridTrackSize size, GnV.JnP item, TSplitter splitter, bool track=true) {
 		using (PsDj(track)) {
 			
 			// Positions 0 and the current count are shifted one step inward, so an item is never

@@ -6,7 +6,7 @@ namespace fFj
   using Quaratia.Platform.ObjectPersistanceContext;
   using Newtonsoft.Json;
   using YJv;
-  using eU5;
+  using Overrides;
   using HxxX;
   using mFb;
   using Wgh;
@@ -27,7 +27,7 @@ namespace fFj
     private readonly oJ2 widget;
     private bool overrideActive;
     public bool UseInteractionState;
-    private MUU<ixxc> overrideStyle;
+    private global::Overrides.OverridableValue<ixxc> overrideStyle;
     private IxStyleState? currentState;
     public IxStyleState? AppliedState;
     public bool IsResolvingStyle;
@@ -37,7 +37,7 @@ namespace fFj
     /// Resolves the state lazily on first use, then builds the override style only while an
     /// override is active; returns null otherwise or for Normal.
     /// </summary>
-    public MUU<ixxc> GetOverrideStyle()
+    public global::Overrides.OverridableValue<ixxc> GetOverrideStyle()
     {
       if (!this.GetCurrentState().HasValue)
       {
@@ -52,7 +52,7 @@ namespace fFj
       return this.overrideStyle;
     }
 
-    private void SetOverrideStyle(MUU<ixxc> style)
+    private void SetOverrideStyle(global::Overrides.OverridableValue<ixxc> style)
     {
       this.overrideStyle = style;
     }
@@ -229,7 +229,7 @@ namespace fFj
       return IxStyleState.Normal;
     }
 
-    private MUU<ixxc> BuildStateStyle(IxStyleState state)
+    private global::Overrides.OverridableValue<ixxc> BuildStateStyle(IxStyleState state)
     {
       if (state == IxStyleState.Normal)
       {
@@ -242,7 +242,7 @@ namespace fFj
         ixxc style = new ixxc(zgc.vTqG<lxxp>(styles, this.widget.r00O()));
         // For example, a base count of 3 with 2 state styles gives 5.
         style.DmxJ(this.widget.r00O().pmxB() + styles.Count);
-        return new MUU<ixxc>(style, true);
+        return new global::Overrides.OverridableValue<ixxc>(style, true);
       }
     }
 

@@ -30,7 +30,7 @@ namespace fM3
 		/// When Qyib holds on the host the refresh is handed to Editor.QMnT instead of running pCUc
 		/// at once.
 		/// </summary>
-		internal void Update()
+		public void Update()
 		{
 			if (!Wyv3().Qyib())
 				pCUc();

@@ -6,7 +6,7 @@ using lrVk;
 using DrxM;
 using XrKJ;
 using Rendering;
-using oUF;
+using MathUtilities;
 using qrxm;
 namespace fQ0
 {

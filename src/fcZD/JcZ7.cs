@@ -339,7 +339,7 @@ namespace fcZD
 			style.Insert(0, Y1pD.T1p7.ConnectorStyle);
 			KABK.fABu color = style.BorderFill.Color;
 			color.A = 180;
-			KAvz.MAvp pen = new KAvz.MAvp(color, 1.0);
+			AxShape.AxLinePen pen = new AxShape.AxLinePen(color, 1.0);
 			pen.qAnw(Quaratia.Platform.AxDashStyle.Dash);
 			if (global::Quaratia.Platform.PlatformEnumExtensions.Line(Y1pD.T1p7.ConnectorType))
 			{

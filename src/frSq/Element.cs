@@ -131,7 +131,7 @@ namespace IrSR
 		internal Quaratia.Platform.Drawing.PorterDuffOperation dc3Y;
 		internal jrS6.FilterNode yc3n;
 		private readonly double[] parameters;
-		private static readonly rdm.ods<string, Quaratia.Platform.Drawing.PorterDuffOperation> operationsByName;
+		private static readonly TwoWayCollections.TwoWayDictionary<string, Quaratia.Platform.Drawing.PorterDuffOperation> operationsByName;
 
 		internal void Hc3q(string name)
 		{
@@ -149,19 +149,19 @@ namespace IrSR
 			xElement.Add(yc3n.xciC(fraD.xraI.qESJ(533762)));
 			// Each parameter starts as NaN and is written only when o2c1 rejects it, so unset
 			// offsets stay out of the XML.
-			if (!oUF.KU1.o2c1(parameters[0]))
+			if (!global::MathUtilities.MathExtensions.IsNaN(parameters[0]))
 			{
 				MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(538498), parameters[0]);
 			}
-			if (!oUF.KU1.o2c1(parameters[1]))
+			if (!global::MathUtilities.MathExtensions.IsNaN(parameters[1]))
 			{
 				MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(538506), parameters[1]);
 			}
-			if (!oUF.KU1.o2c1(parameters[2]))
+			if (!global::MathUtilities.MathExtensions.IsNaN(parameters[2]))
 			{
 				MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(538514), parameters[2]);
 			}
-			if (!oUF.KU1.o2c1(parameters[3]))
+			if (!global::MathUtilities.MathExtensions.IsNaN(parameters[3]))
 			{
 				MrnF.Trn1.CcuS(xElement, fraD.xraI.qESJ(538522), parameters[3]);
 			}
@@ -403,7 +403,7 @@ namespace vrSc
 		/// </summary>
 		internal FrSL qc3y(FrSL next)
 		{
-			int gap = oUF.KU1.b2cQ(next.startQuadrant + 4 - endQuadrant, 4);
+			int gap = global::MathUtilities.MathExtensions.Mod(next.startQuadrant + 4 - endQuadrant, 4);
 			if (gap == 1)
 			{
 				FrSL bridge = new FrSL();

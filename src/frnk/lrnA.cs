@@ -23,11 +23,11 @@ namespace frnk
 			{
 				return false;
 			}
-			if (!oUF.KU1.h2c7(a.ucn8, ucn8, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsClose(a.ucn8, ucn8, 1E-05))
 			{
 				return false;
 			}
-			if (!oUF.KU1.h2c7(a.zcnt, zcnt, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsClose(a.zcnt, zcnt, 1E-05))
 			{
 				return false;
 			}
@@ -101,19 +101,19 @@ namespace frnk
 
 		public static double QcnC(irxv.srxh a)
 		{
-			if (oUF.KU1.g2cG(a.X, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(a.X, 1E-05))
 			{
 				return 180.0;
 			}
-			if (oUF.KU1.c2cO(a.X, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsOne(a.X, 1E-05))
 			{
 				return 0.0;
 			}
-			if (oUF.KU1.g2cG(a.Y, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(a.Y, 1E-05))
 			{
 				return 270.0;
 			}
-			if (oUF.KU1.c2cO(a.Y, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsOne(a.Y, 1E-05))
 			{
 				return 90.0;
 			}

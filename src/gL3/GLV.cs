@@ -56,8 +56,8 @@ namespace gL3
         {
             this.bhf5();
             this.eshP(10d);
-            this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            this.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(30d, double.MinValue), x0g.Y0U.usto });
+            this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             // 状态选择器
             this.stateSelector = new inW.lnD(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Near);

@@ -46,8 +46,8 @@ namespace gL8
         {
             bhf5();
             eshP(10);
-            Oshq(new [] { x0g.Y0U.usto });
-            nshJ(new [] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            Oshq(new [] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            nshJ(new [] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             var panel = new StylePropertyPanel(this, Gh5J.uCEn().Sm0E());
             panel.Uhn7(Wgh.zgc.Count((object)jhfj()) * 5);
             panel.lhnH(global::Quaratia.RectD.Zero);

@@ -58,8 +58,8 @@ namespace gR7
 		private void InitializeStatusContent()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList status = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			status.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-			status.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+			status.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			status.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			Content = status;
 		}
 

@@ -78,7 +78,7 @@ namespace gUig
                     // wide gives 20/2 - 12/2 = 4 for x.
                     var offsetPoint1 = new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(r.Width / 2d - size1.Width / 2), global::Utilities.Numerics.NumericExtensions.Floor(r.Height / 2d - size1.Height / 2));
                     var m1 = new global::Geometry.Rect(r.Location + offsetPoint1, size1);
-                    var s1 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth1) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth1);
+                    var s1 = drawMouseOver || drawSelected ? new AxShape.AxLinePen(zUBD().IconSelectedColor, lineWidth1) : new AxShape.AxLinePen(zUBD().StrongContrastUiColor, lineWidth1);
                     var path1 = new AAfl.ShapePath(lineWidth1, Quaratia.Platform.BoxModel.BorderBox);
                     path1.AddRoundedRectangle((NA5v.GA5f)m1, 2, Quaratia.Platform.Position.All);
                     graphics.nFgu(s1, path1);
@@ -90,7 +90,7 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder:
                     var lineWidth = 1d;
-                    var s = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth);
+                    var s = drawMouseOver || drawSelected ? new AxShape.AxLinePen(zUBD().IconSelectedColor, lineWidth) : new AxShape.AxLinePen(zUBD().StrongContrastUiColor, lineWidth);
                     var folderSize = new global::Geometry.Size2D(13, 11);
                     // The 13x11 folder is centred the same way. Note that folderSize.Width / 2 is
                     // integer division, so 13 / 2 gives 6.
@@ -138,7 +138,7 @@ namespace gUig
                     var size = 3;
                     var spaceW = 2;
                     var marginL = 7;
-                    var s2 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor) : new KAvz.MAvp(zUBD().StrongContrastUiColor);
+                    var s2 = drawMouseOver || drawSelected ? new AxShape.AxLinePen(zUBD().IconSelectedColor) : new AxShape.AxLinePen(zUBD().StrongContrastUiColor);
                     // These rectangles use absolute coordinates with a left margin of 7, not r.
                     // This means the icon ignores r's position and the stroke inset. The three
                     // 3-pixel squares sit at y 0, 5 and 10.
@@ -155,7 +155,7 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.VerticalLine:
                     var lineWidth5 = 2;
-                    var s5 = new KAvz.MAvp(zUBD().PrimaryBorderColor, lineWidth5);
+                    var s5 = new AxShape.AxLinePen(zUBD().PrimaryBorderColor, lineWidth5);
                     // These two points are taken from r with AFcx and wFcg, which are not shown
                     // here.
                     graphics.GFgX(s5, r.AFcx(), r.wFcg());
@@ -163,7 +163,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.HorizontalLine:
                     var lineWidth4 = 2;
                     // This line changes colour on hover only. Selection has no effect.
-                    var s4 = new KAvz.MAvp(!drawMouseOver ? zUBD().StrongContrastUiColor : zUBD().IconSelectedColor, lineWidth4);
+                    var s4 = new AxShape.AxLinePen(!drawMouseOver ? zUBD().StrongContrastUiColor : zUBD().IconSelectedColor, lineWidth4);
                     graphics.GFgX(s4, r.NFNz(), r.aFcr());
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopLeft:
@@ -241,7 +241,7 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlus:
                     var lineWidth11 = 1d;
-                    var s11 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth11) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth11);
+                    var s11 = drawMouseOver || drawSelected ? new AxShape.AxLinePen(zUBD().IconSelectedColor, lineWidth11) : new AxShape.AxLinePen(zUBD().StrongContrastUiColor, lineWidth11);
                     // r is forced to 12x12 at its current origin, so the circle ignores the
                     // caller's size.
                     r = new global::Geometry.Rect(r.X, r.Y, 12, 12);
@@ -257,7 +257,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CircleCross:
                     var circle = new oABs.ColorBrush(drawMouseOver || drawSelected ? zUBD().IconSelectedColor : zUBD().StrongContrastUiColor);
                     graphics.LFgl(circle, r);
-                    var s13 = new KAvz.MAvp(zUBD().StrongContrastTextColor, 1d);
+                    var s13 = new AxShape.AxLinePen(zUBD().StrongContrastTextColor, 1d);
                     var m13 = 3;
                     // The cross is inset 3 on each side. The far ends are pulled back by one more
                     // pen width so both diagonals stay inside the circle.
@@ -278,7 +278,7 @@ namespace gUig
                         bgColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().eUgb() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
                     else
                         bgColor3 = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().qL4B() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().hUgE() : zUBD().aUg3();
-                    var m3 = new KAvz.MAvp(bgColor3, 1);
+                    var m3 = new AxShape.AxLinePen(bgColor3, 1);
                     var path3Brush = new oABs.ColorBrush(bgColor3);
                     // Fill first, then stroke with the same colour, so the border matches the
                     // fill.
@@ -325,7 +325,7 @@ namespace gUig
                     var buttonColor = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().MUVU() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().kUVA() : zUBD().uUVq());
                     var path2 = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
                     path2.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
-                    var color2 = new KAvz.MAvp(buttonColor, 2);
+                    var color2 = new AxShape.AxLinePen(buttonColor, 2);
                     graphics.nFgu(color2, path2);
                     var fo = new qAoa.nAol(lLQ0.ELQe.ULf1(400826), IUi1(sz));
                     var sf2 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
@@ -400,7 +400,7 @@ namespace gUig
                         // Two segments joined at the box's wFcg point form a V-shaped chevron.
                         path6.AddLine(path6arrow.rFN8(), path6arrow.wFcg());
                         path6.AddLine(path6arrow.wFcg(), path6arrow.lFNJ());
-                        graphics.nFgu(new KAvz.MAvp(iconColor), path6);
+                        graphics.nFgu(new AxShape.AxLinePen(iconColor), path6);
                     }
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Close:
@@ -413,7 +413,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts:
                     var path1z = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     path1z.AddRoundedRectangle((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
-                    var m1z = new KAvz.MAvp(!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
+                    var m1z = new AxShape.AxLinePen(!global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
 
                     // The hover background RL4w is only used when enabled. Otherwise the
                     // background stays PrimaryBackgroundColor.
@@ -439,7 +439,7 @@ namespace gUig
                         bgColorz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     else
                         bgColorz = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().eUgb() : global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
-                    var mz = new KAvz.MAvp(bgColorz, 1);
+                    var mz = new AxShape.AxLinePen(bgColorz, 1);
                     var patzhBrush = new oABs.ColorBrush(bgColorz);
                     graphics.QFgk(patzhBrush, pathz);
                     graphics.nFgu(mz, pathz);
@@ -481,7 +481,7 @@ namespace gUig
                         // and a line is drawn inset 2 pixels. Its pen width is
                         // windowedButtonOpacity.
                         var rectangleF3 = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(r.Width / 2 - 9, r.Height / 2 - 9), new global::Geometry.Size2D(18, 18));
-                        graphics.GFgX(new KAvz.MAvp(color5, windowedButtonOpacity), rectangleF3.rFN8() + new global::Quaratia.Geometry.Vector2D(2, 0), rectangleF3.WFNp() + new global::Quaratia.Geometry.Vector2D(-2, 0));
+                        graphics.GFgX(new AxShape.AxLinePen(color5, windowedButtonOpacity), rectangleF3.rFN8() + new global::Quaratia.Geometry.Vector2D(2, 0), rectangleF3.WFNp() + new global::Quaratia.Geometry.Vector2D(-2, 0));
                     }
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WidgetDropDown:
@@ -534,7 +534,7 @@ namespace gUig
                     var lineWidth7 = 2;
                     // The slice lines are inset 5 on every side. SliceBoth draws both lines.
                     var m7 = r + new global::Geometry.Rect(5, 5, -10, -10);
-                    var s7 = new KAvz.MAvp(zUBD().ExtTextColor, lineWidth7);
+                    var s7 = new AxShape.AxLinePen(zUBD().ExtTextColor, lineWidth7);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth || dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceHorizontal)
                         graphics.GFgX(s7, m7.NFNz(), m7.aFcr());
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth || dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceVertical)
@@ -549,7 +549,7 @@ namespace gUig
                     var drawBounds2 = new global::Geometry.Rect((r.Width - drawWidth2) / 2d, (r.Height - drawHeight2) / 2d, drawWidth2, drawHeight2);
                     // Pressed and hover share MUN8. When disabled the arrow uses aUNz.
                     var color6 = !enabled ? zUBD().aUNz() : (drawPressed || drawMouseOver ? zUBD().MUN8() : OUrW.oUr0.GUNC());
-                    var s6 = new KAvz.MAvp(color6, 1d);
+                    var s6 = new AxShape.AxLinePen(color6, 1d);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow)
                         graphics.DFgZ(s6, new global::Quaratia.Geometry.Vector2D[] { drawBounds2.WA4F(), drawBounds2.NFNz(), drawBounds2.LA4T().Offset(0, 1) });
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.NextArrow)
@@ -562,7 +562,7 @@ namespace gUig
                     pathsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 270);
 
                     var bgColor2sp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
-                    var msp = new KAvz.MAvp(bgColor2sp, 1);
+                    var msp = new AxShape.AxLinePen(bgColor2sp, 1);
                     var pathspBrush = new oABs.ColorBrush(bgColor2sp);
 
                     graphics.QFgk(pathspBrush, pathsp);
@@ -580,7 +580,7 @@ namespace gUig
                     var rsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     rsp.AddTopRoundedRectangle((NA5v.GA5f)r, 2, 90);
                     var bgColor2rsp = global::Quaratia.Platform.PlatformEnumExtensions.n1P5(cs) ? zUBD().nUgv() : (global::Quaratia.Platform.PlatformEnumExtensions.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
-                    var mrsp = new KAvz.MAvp(bgColor2rsp, 1);
+                    var mrsp = new AxShape.AxLinePen(bgColor2rsp, 1);
                     var rspBrushsp = new oABs.ColorBrush(bgColor2rsp);
 
                     graphics.QFgk(rspBrushsp, rsp);

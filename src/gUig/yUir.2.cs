@@ -8,7 +8,7 @@ using Size2D = global::Geometry.Size2D;
 using eAZd;
 using KABK;
 using EAkj;
-using KAvz;
+using AxShape;
 using lLQ0;
 using xAkU;
 using oABs;
@@ -31,19 +31,19 @@ namespace gUig
 	 double iconSelectedBorderThickness , 
 	BoundingBox paddingInRect )
 {
-	MAvp pen = default ( MAvp ) ;
+	AxLinePen pen = default ( AxLinePen ) ;
 	ColorBrush brush = default ( ColorBrush ) ;
 	{
 		brush = new ColorBrush ( iconSelectedColor ) ;
 		  (( PAk1 )(graphicsContext1 )). LFgl  ( brush , rectf );
-		pen = new MAvp ( iconSelectedColor2 , iconSelectedBorderThickness ) ;
+		pen = new AxLinePen ( iconSelectedColor2 , iconSelectedBorderThickness ) ;
 		xUiZ ( graphicsContext1 , rectf , pen , paddingInRect ) ;
 	}
 }
 
 /// <summary>
 /// Draws one horizontal and one vertical line through the rect's midpoint. padding insets the line
-/// ends. The pen argument must be an MAvp, because it is cast without a check.
+/// ends. The pen argument must be an AxLinePen, because it is cast without a check.
 /// </summary>
 public static 
 void xUiZ ( 
@@ -52,19 +52,19 @@ global::Geometry.Rect rect ,
 object pen , 
 BoundingBox padding )
 {
-	double penWidth = (( MAvp )(pen )). Width ;
+	double penWidth = (( AxLinePen )(pen )). Width ;
 	// A pen exactly 1 wide is drawn half a pixel up and left of the rect's midpoint. Any other
 	// width is drawn one unit further right and down. For width 3 the offset from the midpoint is
 	// -1.5+1 = -0.5.
-	if ( (( MAvp )(pen )). Width == 1 )
+	if ( (( AxLinePen )(pen )). Width == 1 )
 	{
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  rect . Left + padding . Left ,  rect . IA4B() - penWidth / 2 ,  rect . Right - padding . Right ,  rect . IA4B() - penWidth / 2 );
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  rect . bA4b() - penWidth / 2 ,  rect . Top + padding . Top ,  rect . bA4b() - penWidth / 2 ,  rect . Bottom - padding . Bottom );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  rect . Left + padding . Left ,  rect . IA4B() - penWidth / 2 ,  rect . Right - padding . Right ,  rect . IA4B() - penWidth / 2 );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  rect . bA4b() - penWidth / 2 ,  rect . Top + padding . Top ,  rect . bA4b() - penWidth / 2 ,  rect . Bottom - padding . Bottom );
 	}
 	else
 	{
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  rect . Left + padding . Left ,  rect . IA4B() - penWidth / 2 + 1 ,  rect . Right - padding . Right ,  rect . IA4B() - penWidth / 2 + 1 );
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  rect . bA4b() - penWidth / 2 + 1 ,  rect . Top + padding . Top ,  rect . bA4b() - penWidth / 2 + 1 ,  rect . Bottom - padding . Bottom );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  rect . Left + padding . Left ,  rect . IA4B() - penWidth / 2 + 1 ,  rect . Right - padding . Right ,  rect . IA4B() - penWidth / 2 + 1 );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  rect . bA4b() - penWidth / 2 + 1 ,  rect . Top + padding . Top ,  rect . bA4b() - penWidth / 2 + 1 ,  rect . Bottom - padding . Bottom );
 	}
 }
 
@@ -210,16 +210,16 @@ VUiK (
 	bool isHighlighted , 
 	bool showPlus )
 {
-	MAvp pen ;
+	AxLinePen pen ;
 	Size2D size ;
 	{
 		if ( isSelected || isHighlighted )
 		{
-			pen = new MAvp ( zUBD ( ) . IconSelectedColor , thickness ) ;
+			pen = new AxLinePen ( zUBD ( ) . IconSelectedColor , thickness ) ;
 		}
 		else
 		{
-			pen = new MAvp ( zUBD ( ) . StrongContrastUiColor , thickness ) ;
+			pen = new AxLinePen ( zUBD ( ) . StrongContrastUiColor , thickness ) ;
 		}
 		if ( controlSize == ControlSize . Small )
 		{
@@ -277,12 +277,12 @@ private
 	
 	{
 		color = zUBD ( ) . IconSelectedColor ;
-		MAvp pen = color . VABz ( 1 ) ;
+		AxLinePen pen = color . VABz ( 1 ) ;
 		x = center . X ;
 		y = center . Y ;
 		
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  x ,  y - 3 ,  x ,  y + 4 );
-		(( PAk1 )(graphicsContext )). GFgX (  ( MAvp ) pen ,  x - 3 ,  y ,  x + 4 ,  y );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  x ,  y - 3 ,  x ,  y + 4 );
+		(( PAk1 )(graphicsContext )). GFgX (  ( AxLinePen ) pen ,  x - 3 ,  y ,  x + 4 ,  y );
 	}
 }
 	}

@@ -36,7 +36,7 @@ namespace gUig
             // differently from the first.
             var points = new List<CAed.aAet> { new CAed.aAet(end, start, 0), new CAed.aAet(start, end, 1) { UA0e = false } };
             shape.BMIf = new List<List<CAed.aAet>> { points };
-            shape.LMIe = new KAvz.MAvp(active ? zUBD().PrimaryUiAccentColor : zUBD().StrongContrastUiColor, 1);
+            shape.LMIe = new AxShape.AxLinePen(active ? zUBD().PrimaryUiAccentColor : zUBD().StrongContrastUiColor, 1);
             try
             {
                 shape.hMVI(0, true);
@@ -254,7 +254,7 @@ namespace gUig
         /// and j is the gap between them. An explicit icon size in ak overrides the image size plus
         /// padding.
         /// </summary>
-        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, qAoa.nAol e, EAkj.xAkT f, global::Geometry.Size2D g, Quaratia.Platform.Position i, double j, global::Quaratia.Geometry.Vector2D k, global::Geometry.Rect l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.BrushBase, uABq.BrushBase> z = null, Func<KAvz.MAvp, KAvz.MAvp> ae = null, global::Geometry.Size2D? ak = null)
+        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, qAoa.nAol e, EAkj.xAkT f, global::Geometry.Size2D g, Quaratia.Platform.Position i, double j, global::Quaratia.Geometry.Vector2D k, global::Geometry.Rect l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.BrushBase, uABq.BrushBase> z = null, Func<AxShape.AxLinePen, AxShape.AxLinePen> ae = null, global::Geometry.Size2D? ak = null)
         {
             global::Geometry.Rect iconBounds;
             global::Geometry.Rect textBounds;

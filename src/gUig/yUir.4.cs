@@ -152,7 +152,7 @@ namespace gUig
             arrowBorder = AAfl.ShapePath.CreateRoundedRectangle(arrowArea, null, Quaratia.Platform.BoxModel.BorderBox, 0),
             fullBorder = AAfl.ShapePath.CreateRoundedRectangle(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0),
             textBorder = AAfl.ShapePath.CreateRoundedRectangle(new global::Geometry.Rect(bounds.X, bounds.Y, splitX + 1, bounds.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0);
-            KAvz.MAvp
+            AxShape.AxLinePen
             separatorColor = zUBD().PrimaryBorderColor.VABz(1);
             // The separator between the text and arrow parts only appears on hover and only when
             // the two parts act separately.
@@ -263,7 +263,7 @@ namespace gUig
                 border.AddRoundedRectangle((NA5v.GA5f)bounds, 2, Quaratia.Platform.Position.All);
             else
                 border.AddRectangle((NA5v.GA5f)bounds);
-            KAvz.MAvp
+            AxShape.AxLinePen
             borderColor = (focused ? zUBD().LL4R() : hovered ? (isToolbar ? zUBD().BL8s() : zUBD().hL46()) : (isToolbar ? zUBD().SL8F() : zUBD().DL4k())).VABz(1);
             // Publish-dialog lists show a background only on hover and never a border; icon lists
             // draw no box at all.

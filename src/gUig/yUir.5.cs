@@ -216,7 +216,7 @@ namespace gUig {
               ? zUBD().eUNy()
               : zUBD().yUNU();
 
-      var pen = new KAvz.MAvp(strokeColor, 1.0);
+      var pen = new AxShape.AxLinePen(strokeColor, 1.0);
 
       // Without a1PP the background shows through (or matches the start screen); with a1PP it is
       // filled, greyed if disabled.
@@ -301,7 +301,7 @@ namespace gUig {
             ? zUBD().eUNy()
             : zUBD().yUNU();
 
-      KAvz.MAvp pen =
+      AxShape.AxLinePen pen =
         strokeColor.VABz(1.0);
       global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
       // The frame is inset 1 unit from the location and 2 from the size sUGP, so it is 1 unit in

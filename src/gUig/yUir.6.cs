@@ -119,7 +119,7 @@ namespace gUig
         {
             KABK.fABu fill = zUBD().PrimaryBackgroundColor;
             p.aFg7(fill.pABp(), rect);
-            var bord = new KAvz.MAvp(zUBD().PrimaryBorderColor, 1);
+            var bord = new AxShape.AxLinePen(zUBD().PrimaryBorderColor, 1);
             // Borders go on the bottom, left and right only, with no top edge. The -1 keeps the 1
             // px lines inside rect.
             p.GFgX(bord, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
@@ -152,7 +152,7 @@ namespace gUig
                 fillColor = white.WithAlpha(215);
             }
             p.QFgk(new oABs.ColorBrush(fillColor), rcBorder);
-            KAvz.MAvp borderPen;
+            AxShape.AxLinePen borderPen;
             if (!useWhiteBorder)
             {
                 KABK.fABu background = zUBD().PrimaryBackgroundColor;
@@ -225,7 +225,7 @@ namespace gUig
         public void kUBm(xAkU.PAk1 p, bool isSelected, global::Geometry.Rect rect)
         {
             KABK.fABu color = isSelected ? zUBD().pL4X() : zUBD().xL4Z();
-            var pen = new KAvz.MAvp(color.pABp(), 1);
+            var pen = new AxShape.AxLinePen(color.pABp(), 1);
             // The two diagonals are inset 4 on every side and form a cross inside rect.
             p.GFgX(pen, rect.X + 4, rect.Y + 4, rect.Right - 4, rect.Bottom - 4);
             p.GFgX(pen, rect.Right - 4, rect.Y + 4, rect.X + 4, rect.Bottom - 4);
@@ -236,7 +236,7 @@ namespace gUig
             var bkBrush = new oABs.ColorBrush(zUBD().PrimaryBackgroundColor);
             p.aFg7(bkBrush, rect);
             bkBrush.Dispose();
-            new KAvz.MAvp(zUBD().PrimaryBorderColor).QAnx();
+            new AxShape.AxLinePen(zUBD().PrimaryBorderColor).QAnx();
         }
         public void NUBo(xAkU.PAk1 p, global::Geometry.Rect rect)
         {

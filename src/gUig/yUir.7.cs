@@ -9,7 +9,7 @@ namespace gUig {
 			// Highlighted icons use PUNe; all others use the strong contrast colour.
 			KABK.fABu j = ((c)? (zUBD().PUNe()) : (zUBD().StrongContrastUiColor));
 			double e = 2d;
-			KAvz.MAvp i = new KAvz.MAvp(j, e);
+			AxShape.AxLinePen i = new AxShape.AxLinePen(j, e);
 			AAfl.ShapePath g = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
 			// The five points are offsets in pixels from b's two anchor points. The trailing 0 is
 			// passed through unchanged to rAvN.
@@ -31,7 +31,7 @@ namespace gUig {
 			SAQD.sAQ7 g = f as SAQD.sAQ7;
 			// If the icon resource is not an sAQ7, nothing is drawn, and no error is raised.
 			if (g!=null) {
-				g.iAf3((KAvz.MAvp p) => {
+				g.iAf3((AxShape.AxLinePen p) => {
 				KABK.fABu j = ((c)? (zUBD().PrimaryUiAccentColor) : (zUBD().BUgJ()));
 				return j.VABz(1d);
 			});
@@ -212,7 +212,7 @@ namespace gUig {
 			}
 			
 
-			internal KAvz.MAvp lmu(KAvz.MAvp p) {
+			internal AxShape.AxLinePen lmu(AxShape.AxLinePen p) {
 				return xUi0(p, renderState, null);
 			}
 			
@@ -225,7 +225,7 @@ namespace gUig {
 				return HUie(b, state, null);
 			}
 			
-			internal KAvz.MAvp lmw(KAvz.MAvp p) {
+			internal AxShape.AxLinePen lmw(AxShape.AxLinePen p) {
 				return xUi0(p, state, null);
 			}
 			
@@ -244,7 +244,7 @@ namespace gUig {
 				return brush;
 			}
 			
-			internal KAvz.MAvp lmz(KAvz.MAvp p) {
+			internal AxShape.AxLinePen lmz(AxShape.AxLinePen p) {
 				if (drawMouseOver) {
 					return zUBD().IconSelectedColor.VABz(1d);
 				}

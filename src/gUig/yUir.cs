@@ -182,7 +182,7 @@ namespace gUig
             KABK.fABu color = sizeHandlesIfPresent
                 ? yUir.zUBD().PrimaryUiAccentColor
                 : yUir.zUBD().WarningColor;
-            KAvz.MAvp pen = new KAvz.MAvp(color, 2.0);
+            AxShape.AxLinePen pen = new AxShape.AxLinePen(color, 2.0);
             ((xAkU.PAk1)renderContext).GFgX(pen, visualSize, coloredSize);
 
             // When renderNormallyIfNoSizeHandles is false only the colored line is drawn, with no
@@ -203,7 +203,7 @@ namespace gUig
 
         public void aUiB(xAkU.PAk1 renderContext, XOFN.YOFg paddedSize, KABK.fABu textColor, bool moveToWingsWhenTooWide = false, int padding = 0, double? strokeWidth = null)
         {
-            KAvz.MAvp pen = new KAvz.MAvp(textColor, strokeWidth ?? this.QUYX());
+            AxShape.AxLinePen pen = new AxShape.AxLinePen(textColor, strokeWidth ?? this.QUYX());
 
             // In wing mode a single vertical line is drawn down the middle, inset by padding at
             // top and bottom, and no caption is shown.
@@ -446,7 +446,7 @@ namespace gUig
                     continue;
                 }
 
-                KAvz.MAvp pen = yUir.GetBorderPen(isFocused, isEnabled);
+                AxShape.AxLinePen pen = yUir.GetBorderPen(isFocused, isEnabled);
                 if (isFocused)
                 {
                     ((xAkU.PAk1)renderContext).tFgK(pen, box);
@@ -458,7 +458,7 @@ namespace gUig
             }
         }
 
-        private static KAvz.MAvp GetBorderPen(bool highlighted, bool enabled)
+        private static AxShape.AxLinePen GetBorderPen(bool highlighted, bool enabled)
         {
             // Highlight color is used only when also enabled; a disabled color is faded to 0.2
             // alpha.

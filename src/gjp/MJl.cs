@@ -1,7 +1,7 @@
 using System;
 using Quaratia.DocumentModel;
 using BUW;
-using eU5;
+using Overrides;
 using gzw;
 using NJk;
 using oP8;
@@ -18,7 +18,7 @@ namespace gJP
 			txDm.oWct5B();
 			BJN value = default(BJN);
 			// Data starts as the default value.
-			this.data = new MUU<BJN>(value, true);
+			this.data = new global::Overrides.OverridableValue<BJN>(value, true);
 		}
 
 		public Guid XTA7()
@@ -88,6 +88,6 @@ namespace gJP
 
 		private Guid targetId;
 
-		private readonly MUU<BJN> data;
+		private readonly global::Overrides.OverridableValue<BJN> data;
 	}
 }

@@ -1229,7 +1229,7 @@ namespace grNJ
 
                 xAkU.PAk1 graphics = e.a1Jl();
                 KABK.fABu borderColor = gUig.yUir.zUBD().ToolboxBorderColor;
-                KAvz.MAvp pen = borderColor.VABz(1d);
+                AxShape.AxLinePen pen = borderColor.VABz(1d);
                 global::Geometry.Rect bounds = wO9U();
                 var start = new global::Quaratia.Geometry.Vector2D(global::Utilities.Numerics.NumericExtensions.Floor(bounds.bA4b()), 16d);
                 bounds = wO9U();

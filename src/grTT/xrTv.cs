@@ -3,7 +3,7 @@ namespace grTT
 	using System;
 	using System.Windows.Forms;
 	using I2H;
-	using oUF;
+	using MathUtilities;
 	using EventHelpers;
 
 	public class xrTv : M2U, IDisposable
@@ -49,7 +49,7 @@ namespace grTT
 		{
 			// The interval is raised to at least 1, since the Windows Forms timer rejects zero or
 			// negative values.
-			this.timer.Interval = KU1.a2cy(value, 1);
+			this.timer.Interval = MathExtensions.Max(value, 1);
 		}
 
 		public void HFx3(EventHandler handler)

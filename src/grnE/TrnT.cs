@@ -129,11 +129,11 @@ namespace grnE
 			}
 			// Doubles compare within 1E-05, but GetHashCode hashes the exact values. Two styles
 			// inside the tolerance can be equal yet hash differently.
-			if (!oUF.KU1.h2c7(a.BorderWidth, BorderWidth, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsClose(a.BorderWidth, BorderWidth, 1E-05))
 			{
 				return false;
 			}
-			if (!oUF.KU1.h2c7(a.CornerRadius, CornerRadius, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsClose(a.CornerRadius, CornerRadius, 1E-05))
 			{
 				return false;
 			}
@@ -145,7 +145,7 @@ namespace grnE
 			{
 				return false;
 			}
-			if (!oUF.KU1.h2c7(a.SketchFactor, SketchFactor, 1E-05))
+			if (!global::MathUtilities.MathExtensions.IsClose(a.SketchFactor, SketchFactor, 1E-05))
 			{
 				return false;
 			}

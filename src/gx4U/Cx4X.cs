@@ -515,7 +515,7 @@ namespace gx4U
             // alone, and halfLineGap stays 0.
             if (!Tx40.Ix4t.dBZ2(layout, position, out SharpDX.DirectWrite.FontMetrics fontMetrics))
             {
-                return global::Shared.Numerics.NumberExtensions.PointsToPixels(fontSize);
+                return global::Shared.Numerics.NumberExtensions.Round(fontSize);
             }
 
             double scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;
@@ -534,7 +534,7 @@ namespace gx4U
             var fontSize = textFormat.FontSize;
             if (!Tx40.Ix4t.ABZe(textFormat, out SharpDX.DirectWrite.FontMetrics fontMetrics))
             {
-                return global::Shared.Numerics.NumberExtensions.PointsToPixels(fontSize);
+                return global::Shared.Numerics.NumberExtensions.Round(fontSize);
             }
 
             double scale = (double)fontSize / fontMetrics.DesignUnitsPerEm;

@@ -1356,7 +1356,7 @@ namespace gxl
 				// theme's minimum and maximum tab widths.
 				xrnm.wrnp size = Qw3.kwG.cYUn(Name, hOX.TOf.Current.vqDi(), 10000d, true);
 				int width = (int)(size.Width + hOX.TOf.Current.OqD1() + hOX.TOf.Current.BqDE()) + 2;
-				Width = oUF.KU1.r2c9(width, hOX.TOf.Current.sqDY(), hOX.TOf.Current.kqDc());
+				Width = global::MathUtilities.MathExtensions.Clamp(width, hOX.TOf.Current.sqDY(), hOX.TOf.Current.kqDc());
 			}
 		}
 	}

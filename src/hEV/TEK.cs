@@ -521,7 +521,7 @@ namespace hEV
 
 		public static wWE.mWT u7Dk(bool showNone = false, bool basicOnly = false)
 		{
-			return TEK.J7DA(new rdm.ods<Qw3.kwG, LineStyle>(), showNone, basicOnly);
+			return TEK.J7DA(new TwoWayCollections.TwoWayDictionary<Qw3.kwG, LineStyle>(), showNone, basicOnly);
 		}
 
 		public static IEnumerable<LineStyle> D7pl()
@@ -529,7 +529,7 @@ namespace hEV
 			return TEK.basicLineStyles;
 		}
 
-		public static wWE.mWT J7DA(rdm.ods<Qw3.kwG, LineStyle> map, bool showNone = false, bool basicOnly = false)
+		public static wWE.mWT J7DA(TwoWayCollections.TwoWayDictionary<Qw3.kwG, LineStyle> map, bool showNone = false, bool basicOnly = false)
 		{
 			List<Qw3.kwG> list = new List<Qw3.kwG>();
 			Func<PrKP.xrK4, PrKP.xrK4> recolor = color => hOX.TOf.Current.zqaQ() ? hOX.TOf.Uqam().dqkP().mnQn() : color;
@@ -546,7 +546,7 @@ namespace hEV
 			return TEK.g7D5<LineStyle>(LineStyle.None, 0, map, list, fraD.xraI.qESJ(36888));
 		}
 
-		public static wWE.mWT i7D6(rdm.ods<Qw3.kwG, Position> map, bool vertical = false)
+		public static wWE.mWT i7D6(TwoWayCollections.TwoWayDictionary<Qw3.kwG, Position> map, bool vertical = false)
 		{
 			if (vertical)
 			{
@@ -649,7 +649,7 @@ namespace hEV
 			return mwt;
 		}
 
-		public static wWE.mWT N7DQ(rdm.ods<Qw3.kwG, Baseline> map)
+		public static wWE.mWT N7DQ(TwoWayCollections.TwoWayDictionary<Qw3.kwG, Baseline> map)
 		{
 			map.Add(new eCr.MCy(fraD.xraI.qESJ(137506), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true), Baseline.Normal);
 			map.Add(new eCr.MCy(fraD.xraI.qESJ(137522), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true), Baseline.Superscript);
@@ -664,7 +664,7 @@ namespace hEV
 			return mwt;
 		}
 
-		public static wWE.mWT C7DL(rdm.ods<Qw3.kwG, LetterCasing> map)
+		public static wWE.mWT C7DL(TwoWayCollections.TwoWayDictionary<Qw3.kwG, LetterCasing> map)
 		{
 			map.Add(new eCr.MCy(fraD.xraI.qESJ(137506), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true), LetterCasing.Normal);
 			map.Add(new eCr.MCy(fraD.xraI.qESJ(137570), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true), LetterCasing.Uppercase);
@@ -1479,7 +1479,7 @@ namespace hEV
 
 		protected class Rac<TValue> : TEK.da8<TValue>
 		{
-			public Rac(PName name, string label, wWE.mWT comboBox, rdm.ods<Qw3.kwG, TValue> valueMap = null, double units = 72.0, LayoutAlignment alignment = LayoutAlignment.Near) : base(name, label, comboBox, alignment)
+			public Rac(PName name, string label, wWE.mWT comboBox, TwoWayCollections.TwoWayDictionary<Qw3.kwG, TValue> valueMap = null, double units = 72.0, LayoutAlignment alignment = LayoutAlignment.Near) : base(name, label, comboBox, alignment)
 			{
 				this.qOad = comboBox;
 				this.valueMap = valueMap;
@@ -1615,7 +1615,7 @@ namespace hEV
 
 			protected internal readonly wWE.mWT qOad;
 
-			private readonly rdm.ods<Qw3.kwG, TValue> valueMap;
+			private readonly TwoWayCollections.TwoWayDictionary<Qw3.kwG, TValue> valueMap;
 
 			private readonly double units;
 

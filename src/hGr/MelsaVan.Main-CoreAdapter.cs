@@ -54,12 +54,12 @@ namespace hGr {
 
         private GnV.JnP rtAl(ICollection<string> ids, WidgetSpecificProps prop, string linkText) {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.nshJ(new x0g.Y0U[] {
-                x0g.Y0U.Gst8
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            layout.Oshq(new x0g.Y0U[] {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.usto
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
             });
             layout.eshP(5d);
             var valueLabel = new V0H.TextLabel("",
@@ -272,16 +272,16 @@ namespace hGr {
 
         private GnV.JnP htA8(ICollection<string> ids, string label) {
             var layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.nshJ(new x0g.Y0U[] {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             // The two columns share width 2:1 with unbounded limits.
-            layout.Oshq(new x0g.Y0U[] {
-                x0g.Y0U.IstE(2d,
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {
+                global::MelsaVan.Models.Grid.GridTrackSize.Proportional(2d,
                     double.MinValue,
                     double.MaxValue),
-                x0g.Y0U.IstE(1d,
+                global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1d,
                     double.MinValue,
                     double.MaxValue)
             });

@@ -95,8 +95,8 @@ namespace hGr
         /// </summary>
         private GnV.JnP vtXv(System.Collections.Generic.ICollection<string> a, Quaratia.Platform.Controls.WidgetSpecificProps b, string c, string d = null) {
             global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             layout.eshP(4d);
             layout.Es7T(JbL.sbj.GMGm(c, false), true);
             Qf6.QfZ control = new Qf6.QfZ();
@@ -226,8 +226,8 @@ namespace hGr
         }
         private GnV.JnP MtXO(System.Collections.Generic.ICollection<string> a) {
             var j = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            j.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            j.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            j.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            j.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             j.eshP(5d);
 
             var z = new Eff.wfO(hVv.VV2.DT1g("Edit Objects"), Quaratia.Platform.ControlSize.Regular, false, true, Quaratia.Platform.ControlContext.Panel);

@@ -47,7 +47,7 @@ using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wRW;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 using xjN;
 using YGy;
 using YgM;
@@ -294,14 +294,14 @@ namespace hGr
     private JnP jtXo(ICollection<string> widgetIds, string text)
     {
       global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-      h05.nshJ(new Y0U[1]
+      h05.nshJ(new GridTrackSize[1]
       {
-        Y0U.Gst8
+        GridTrackSize.Fit
       });
-      h05.Oshq(new Y0U[2]
+      h05.Oshq(new GridTrackSize[2]
       {
-        Y0U.Gst8,
-        Y0U.usto
+        GridTrackSize.Fit,
+        GridTrackSize.OneProportion
       });
       h05.eshP(5.0);
       global::MelsaVan.Models.Grid.GridTrackSizeList grid = h05;

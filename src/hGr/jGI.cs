@@ -86,8 +86,8 @@ namespace hGr
             Client.DCA6().UpdateEditors.Info.uW9Q(OnUpdateEditors);
             Client.dCAI(FtA2);
             Client.DCA6().TriggerIxStyleEdit.Info.uW9Q(OnTriggerIxStyleEdit);
-            nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(1d, double.MinValue), x0g.Y0U.usto });
-            Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(1d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             Tul.pur header = new Tul.pur(Client, false);
             header.tCsB(wxDc.FxDB.bJku(31478));

@@ -20,7 +20,7 @@ namespace hOX
 				double num = (((string)text != DqDm[0]) ? orKY.DrKi.snWH(text, scale) : 0.0);
 				// Only values from 0.0 to TqDQ are accepted; anything outside falls through to the
 				// failure result.
-				if (oUF.KU1.Y2c6(num, 0.0, TqDQ, true))
+				if (global::MathUtilities.MathExtensions.IsBetween(num, 0.0, TqDQ, true))
 				{
 					return (parseSuccess: true, value: num);
 				}
@@ -64,7 +64,7 @@ namespace hOX
 				double num = orKY.DrKi.snWH(text, scale);
 				// Unlike Aqw0, the lower bound here is hqDU and no special zero text is
 				// recognised.
-				if (oUF.KU1.Y2c6(num, hqDU, TqDQ, true))
+				if (global::MathUtilities.MathExtensions.IsBetween(num, hqDU, TqDQ, true))
 				{
 					return (parseSuccess: true, value: num);
 				}
@@ -99,7 +99,7 @@ namespace hOX
 			{
 				// double.Parse uses the current culture and ignores any scale, unlike the scaled
 				// parsers above.
-				target.znyc(oUF.KU1.l2cm(double.Parse((string)text)));
+				target.znyc(global::MathUtilities.MathExtensions.NormalizeDegrees(double.Parse((string)text)));
 				return true;
 			}
 			catch (FormatException)
@@ -155,7 +155,7 @@ namespace hOX
 			{
 				// The vertical line sits at the rounded horizontal centre, spanning from inset to
 				// bottom minus inset.
-				double num = oUF.KU1.E2cl(element.Width / 2.0);
+				double num = global::MathUtilities.MathExtensions.Floor(element.Width / 2.0);
 				canvas.dF52(zrKc, num, inset, num, element.CYQ8().Bottom - inset);
 				return;
 			}
@@ -172,12 +172,12 @@ namespace hOX
 				canvas.FFQe(mCy.Text, mCy.Font, (PrKP.xrK4)erKs, mCy.CYQ8(), frKF);
 				// The 10000 width limit measures the text effectively unwrapped.
 				xrnm.wrnp textSize = B7o.O78.yq59(mCy.Text, mCy.Font, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000.0, true);
-				double num2 = oUF.KU1.E2cl(element.Height / 2.0);
+				double num2 = global::MathUtilities.MathExtensions.Floor(element.Height / 2.0);
 				canvas.dF52(zrKc, 0.0, num2, element.Width / 2.0 - textSize.Width / 2.0 - 15.0, num2);
 				canvas.dF52(zrKc, element.Width / 2.0 + textSize.Width / 2.0 + 15.0, num2, element.CYQ8().Right, num2);
 				return;
 			}
-			double num3 = oUF.KU1.E2cl(element.Height / 2.0);
+			double num3 = global::MathUtilities.MathExtensions.Floor(element.Height / 2.0);
 			canvas.dF52(zrKc, inset, num3, element.CYQ8().Right - inset, num3);
 		}
 

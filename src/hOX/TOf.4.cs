@@ -58,7 +58,7 @@ namespace hOX {
                         var iconSize = new xrnm.wrnp(12.0, 14.0);
                         // The icon is centred, with each offset passed through E2cl. For example,
                         // a 24x24 rect centres the 12x14 icon at offset (6,5).
-                        var offset = new irxv.srxh(oUF.KU1.E2cl((rect.Width / 2.0) - (iconSize.Width / 2.0)), oUF.KU1.E2cl((rect.Height / 2.0) - (iconSize.Height / 2.0)));
+                        var offset = new irxv.srxh(global::MathUtilities.MathExtensions.Floor((rect.Width / 2.0) - (iconSize.Width / 2.0)), global::MathUtilities.MathExtensions.Floor((rect.Height / 2.0) - (iconSize.Height / 2.0)));
                         var iconRect = new DrxM.prxs(rect.Location + offset, iconSize);
                         var color = (drawMouseOver | drawSelected) ? new Rendering.Stroke(Uqam().tqka(), thickness) : new Rendering.Stroke(Uqam().StrongContrastUiColor, thickness);
                         var box = new ShapeGeometry.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
@@ -67,8 +67,8 @@ namespace hOX {
                         // The two strokes form the plus sign inside the page outline, one
                         // horizontal and one vertical. Each is placed through E2cl so it stays on
                         // the same grid as the box.
-                        renderer.dF52(color, new irxv.srxh(iconRect.Left + 2.0, oUF.KU1.E2cl(iconRect.Cc7L())), new irxv.srxh(iconRect.Left + 7.0, oUF.KU1.E2cl(iconRect.Cc7L())));
-                        renderer.dF52(color, new irxv.srxh(oUF.KU1.E2cl(iconRect.wc7U()), iconRect.Top + 3.0), new irxv.srxh(oUF.KU1.E2cl(iconRect.wc7U()), iconRect.Top + 8.0));
+                        renderer.dF52(color, new irxv.srxh(iconRect.Left + 2.0, global::MathUtilities.MathExtensions.Floor(iconRect.Cc7L())), new irxv.srxh(iconRect.Left + 7.0, global::MathUtilities.MathExtensions.Floor(iconRect.Cc7L())));
+                        renderer.dF52(color, new irxv.srxh(global::MathUtilities.MathExtensions.Floor(iconRect.wc7U()), iconRect.Top + 3.0), new irxv.srxh(global::MathUtilities.MathExtensions.Floor(iconRect.wc7U()), iconRect.Top + 8.0));
                         return;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
@@ -77,7 +77,7 @@ namespace hOX {
                         xrnm.wrnp size = new xrnm.wrnp(13.0, 11.0);
                         // The same centring as the page icon. A 25x21 rect gives an offset of
                         // (6,5) for the 13x11 folder.
-                        var offset = new irxv.srxh(oUF.KU1.E2cl((rect.Width / 2.0) - (size.Width / 2.0)), oUF.KU1.E2cl((rect.Height / 2.0) - (size.Height / 2.0)));
+                        var offset = new irxv.srxh(global::MathUtilities.MathExtensions.Floor((rect.Width / 2.0) - (size.Width / 2.0)), global::MathUtilities.MathExtensions.Floor((rect.Height / 2.0) - (size.Height / 2.0)));
                         var folderRect = new DrxM.prxs(rect.Location + offset, size);
                         var boxModel = new ShapeGeometry.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The outline starts and ends at the same corner, so the shape closes. It

@@ -86,9 +86,9 @@ namespace hOX {
 
     public static readonly double mqDo;
 
-    public static rdm.ods<ArrowStyle, CustomDrawType> YqDK;
+    public static TwoWayCollections.TwoWayDictionary<ArrowStyle, CustomDrawType> YqDK;
 
-    public static rdm.ods<ArrowStyle, CustomDrawType> pqDf;
+    public static TwoWayCollections.TwoWayDictionary<ArrowStyle, CustomDrawType> pqDf;
 
     public static xrnm.wrnp EqDb;
 
@@ -425,7 +425,7 @@ namespace hOX {
       SetupFonts(fonts);
       // These two maps are static but refilled by every constructor call, so the last constructed
       // controller's maps are kept.
-      YqDK = new rdm.ods<ArrowStyle, CustomDrawType> {
+      YqDK = new TwoWayCollections.TwoWayDictionary<ArrowStyle, CustomDrawType> {
         [ArrowStyle.CrossBar] = CustomDrawType.CrossBar,
         [ArrowStyle.Diamond] = CustomDrawType.Diamond,
         [ArrowStyle.FilledTriangle] = CustomDrawType.FilledTriangle,
@@ -457,7 +457,7 @@ namespace hOX {
       };
       // The same styles as YqDK, mapped to their Right-facing drawing shapes; both maps must list
       // the same arrow styles.
-      pqDf = new rdm.ods<ArrowStyle, CustomDrawType> {
+      pqDf = new TwoWayCollections.TwoWayDictionary<ArrowStyle, CustomDrawType> {
         [ArrowStyle.CrossBar] = CustomDrawType.CrossBarRight,
         [ArrowStyle.Diamond] = CustomDrawType.DiamondRight,
         [ArrowStyle.FilledTriangle] = CustomDrawType.FilledTriangleRight,

@@ -72,7 +72,7 @@ namespace hdw
         /// </summary>
         protected override void BeforeStartup()
         {
-            Host = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+            Host = new global::MelsaVan.Models.Grid.GridTrackSizeList((IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion }, (IEnumerable<global::MelsaVan.Models.Grid.GridTrackSize>)new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             kRs(new cd9.ydE(Host, this));
             ((sxLR.dxL6)Window).CommandKeyPressed += new EventHandler<Cvq.gv7>(OnCommandKeyPressed);
         }

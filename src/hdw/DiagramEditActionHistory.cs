@@ -284,7 +284,7 @@ namespace hdw
 			global::MelsaVanLib.Edits.CommandEditBase redoChanges = Wgh.zgc.mTqK<global::MelsaVanLib.Edits.CommandEditBase>(changes);
 			// Stops on an empty stack or when the entry refuses to proceed; the entry is popped
 			// only after this check, so a refused redo leaves both stacks unchanged.
-			if (!Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes) || !redoChanges.aCYq())
+			if (!Wgh.zgc.PTqx<global::MelsaVanLib.Edits.CommandEditBase>(changes) || !redoChanges.BeforeCommit())
 			{
 				return;
 			}
@@ -343,7 +343,7 @@ namespace hdw
 		{
 			if (isRecording)
 			{
-				changes.aCYq();
+				changes.BeforeCommit();
 			}
 			changes.Commit();
 			List<global::MelsaVanLib.Edits.CommandEditBase> changesList = this.GetUndoStack(targetDesign);

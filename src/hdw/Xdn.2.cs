@@ -311,7 +311,7 @@ namespace hdw
 		}
 
 		
-		private void uRM(object sender, mXE.dXc<Ipz.apm> e)
+		private void uRM(object sender, global::Events.IndexedValueEventArgs<Ipz.apm> e)
 		{
 			Ipz.apm value = e.Value;
 			value.Client = this;
@@ -341,7 +341,7 @@ namespace hdw
 			}
 		}
 
-		private void YR0(object sender, mXE.dXc<AXa.EXu> e)
+		private void YR0(object sender, global::Events.IndexedValueEventArgs<AXa.EXu> e)
 		{
 			AXa.EXu value = e.Value;
 			value.Client = this;

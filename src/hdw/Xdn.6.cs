@@ -174,6 +174,15 @@ namespace hdw
             RemoveHistory(designIds);
         }
 
+        /// <summary>
+        /// Sets the suppressed flag (build A: qLnd); the welcome screen passes every assignment of
+        /// its licence-required state.
+        /// </summary>
+        public void eCAT(bool value)
+        {
+            IsSuppressed = value;
+        }
+
         public void UCAX()
         {
             MarkCompleted();

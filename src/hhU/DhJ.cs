@@ -256,7 +256,7 @@ namespace hhU
 			wrnp textSize = conditionText.vq13(Q7RY(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
 			// The text height is rounded half away from zero, plus 2; for example, 31.5 becomes
 			// 32, giving 23 + l7cY() + 34.
-			height += (int)oUF.KU1.T2cE(textSize.Height, 0, MidpointRounding.AwayFromZero) + 2;
+			height += (int)global::MathUtilities.MathExtensions.Round(textSize.Height, 0, MidpointRounding.AwayFromZero) + 2;
 			return height;
 		}
 

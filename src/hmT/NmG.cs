@@ -1,7 +1,7 @@
 using hVv;
 using Jr9;
 using wxDc;
-using yPS;
+using TwoWayCollections;
 
 namespace hmT;
 
@@ -13,7 +13,7 @@ public static partial class NmG
 	}
 	public abstract class Exjs
 	{
-		static readonly RPy<string, string> lookup;
+		static readonly global::TwoWayCollections.TwoWayDictionary<string, string> lookup;
 		private static Exjs instance;
 
 		/// <summary>
@@ -63,7 +63,7 @@ public static partial class NmG
 		return ((string)text).Replace(WsAW(), "");
 	}
 
-	private static readonly RPy<string, string> nameMap;
+	private static readonly global::TwoWayCollections.TwoWayDictionary<string, string> nameMap;
 	public static readonly brh<string> DsA4;
 
 	/// <summary>
@@ -99,7 +99,7 @@ public static partial class NmG
 		VxDz.txDm.oWct5B();
 		// Keys and labels must each be unique, since asAu looks a label back up to its key; a
 		// duplicate key makes the collection initializer throw and the type fail to load.
-		nameMap = new RPy<string, string>
+		nameMap = new global::TwoWayCollections.TwoWayDictionary<string, string>
 		{
 			{ FxDB.bJku(17722), VV2.DT1g(FxDB.bJku(85666)) },
 			{ FxDB.bJku(208646), VV2.DT1g(FxDB.bJku(239930)) },

@@ -153,7 +153,7 @@ namespace hrN1
             else
             {
                 int num = this.items.IndexOf(item);
-                if (oUF.KU1.a2cs(num + offset, 0, this.items.Count - 1, true))
+                if (global::MathUtilities.MathExtensions.IsBetween(num + offset, 0, this.items.Count - 1, true))
                 {
                     // Removing first shifts later entries down, so num + offset still lands at the
                     // checked index.

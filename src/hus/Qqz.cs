@@ -42,7 +42,7 @@ using VnM;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 using YgM;
 using YJv;
 using Shared.Numerics;
@@ -509,19 +509,19 @@ namespace hus {
 				content = new jni(true, 0d, true, (IEnumerable<JnP>)null);
 				content.zsCZ(10d);
 				geometryGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-				geometryGrid.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8 });
+				geometryGrid.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit });
 				geometryGrid.NshR(11d);
 				geometryGrid.cshi(10d);
-				geometryGrid.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
+				geometryGrid.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
 				FtK5 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-				FtK5.nshJ(new Y0U[] { Y0U.Gst8 });
-				FtK5.Oshq(new Y0U[] { Y0U.usto, Y0U.bstI(55d, double.MinValue) });
+				FtK5.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+				FtK5.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fixed(55d, double.MinValue) });
 				FtK5.ks7M(new JnP[] { new JnP(), XtKo() });
 				positionGrid = CreatePairGrid(btK1(), otKG());
 				sizeGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-				sizeGrid.nshJ(new Y0U[] { Y0U.Gst8 });
+				sizeGrid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 				sizeGrid.cshi(23d);
-				sizeGrid.Oshq(new Y0U[] { Y0U.bstI(61d, double.MinValue), Y0U.bstI(61d, double.MinValue) });
+				sizeGrid.Oshq(new GridTrackSize[] { GridTrackSize.Fixed(61d, double.MinValue), GridTrackSize.Fixed(61d, double.MinValue) });
 				sizeGrid.ks7M(new JnP[] { FtKl(), mtKb() });
 				optionsRow = new jni(true, 0d, true, (IEnumerable<JnP>)null);
 				optionsRow.Vertical = false;
@@ -608,8 +608,8 @@ namespace hus {
 			// Final layouts
 			m = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			m.Width = 230d;
-			m.nshJ(new Y0U[] { Y0U.Gst8 });
-			m.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto });
+			m.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+			m.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
 			m.eshP(6d);
 			m.Height = Jqv.etk5;
 			fitGrid = m;
@@ -710,9 +710,9 @@ namespace hus {
 		static GridTrackSizeList CreatePairGrid(JnP widget, JnP content = null) {
 			GridTrackSizeList grid;
 			grid = new GridTrackSizeList();
-			grid.nshJ(new Y0U[] { Y0U.Gst8 });
+			grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
 			grid.cshi(23d);
-			grid.Oshq(new Y0U[] { Y0U.bstI(61d, double.MinValue), Y0U.bstI(61d, double.MinValue) });
+			grid.Oshq(new GridTrackSize[] { GridTrackSize.Fixed(61d, double.MinValue), GridTrackSize.Fixed(61d, double.MinValue) });
 			grid.ks7M(new JnP[] { widget, content ?? new JnP() });
 			return grid;
 		}

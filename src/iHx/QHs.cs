@@ -163,9 +163,9 @@ namespace iHx
             // Four rows for the four children passed to ks7M below, in the same order: tab strip,
             // notification bar, editor, message panel. Adding a child without adding a row here
             // shifts the indexes that Cstc uses.
-            nshJ(new List<x0g.Y0U> { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.usto });
-            List<x0g.Y0U> columns = new List<x0g.Y0U>();
-            columns.Add(x0g.Y0U.usto);
+            nshJ(new List<global::MelsaVan.Models.Grid.GridTrackSize> { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            List<global::MelsaVan.Models.Grid.GridTrackSize> columns = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
+            columns.Add(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
             // A single column, so every child spans the full width.
             Oshq(columns);
             ks7M(new GnV.JnP[]

@@ -277,8 +277,8 @@ namespace iPG
             double minimumExtent = this.IsMetric ? 25.4 : 1d;
             double minimumWidth = this.marginLeftBox.Value + this.marginRightBox.Value + minimumExtent;
             double minimumHeight = this.marginTopBox.Value + this.marginBottomBox.Value + minimumExtent;
-            this.widthBox.Value = oUF.KU1.L2c5(this.widthBox.Value, minimumWidth);
-            this.heightBox.Value = oUF.KU1.L2c5(this.heightBox.Value, minimumHeight);
+            this.widthBox.Value = global::MathUtilities.MathExtensions.Max(this.widthBox.Value, minimumWidth);
+            this.heightBox.Value = global::MathUtilities.MathExtensions.Max(this.heightBox.Value, minimumHeight);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace iPG
         /// </summary>
         private void OnPixelWidthChanged(object sender, EventArgs e)
         {
-            this.pixelWidthBox.Text = oUF.KU1.T2cE(this.pixelWidthBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+            this.pixelWidthBox.Text = global::MathUtilities.MathExtensions.Round(this.pixelWidthBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
             this.SyncPixelSize(false);
         }
 
@@ -456,7 +456,7 @@ namespace iPG
         /// </summary>
         private void OnPixelHeightChanged(object sender, EventArgs e)
         {
-            this.pixelHeightBox.Text = oUF.KU1.T2cE(this.pixelHeightBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
+            this.pixelHeightBox.Text = global::MathUtilities.MathExtensions.Round(this.pixelHeightBox.Value, 0, MidpointRounding.AwayFromZero).ToString();
             this.SyncPixelSize(true);
         }
 
@@ -522,11 +522,11 @@ namespace iPG
             {
                 // Rounded to a whole pixel, with halves rounded away from zero, so 999.5 becomes
                 // 1000.
-                this.pixelWidthBox.Text = oUF.KU1.T2cE(this.pixelHeightBox.Value / this.PrintableHeight * this.PrintableWidth, 0, MidpointRounding.AwayFromZero).ToString();
+                this.pixelWidthBox.Text = global::MathUtilities.MathExtensions.Round(this.pixelHeightBox.Value / this.PrintableHeight * this.PrintableWidth, 0, MidpointRounding.AwayFromZero).ToString();
             }
             else
             {
-                this.pixelHeightBox.Text = oUF.KU1.T2cE(this.pixelWidthBox.Value / this.PrintableWidth * this.PrintableHeight, 0, MidpointRounding.AwayFromZero).ToString();
+                this.pixelHeightBox.Text = global::MathUtilities.MathExtensions.Round(this.pixelWidthBox.Value / this.PrintableWidth * this.PrintableHeight, 0, MidpointRounding.AwayFromZero).ToString();
             }
         }
 

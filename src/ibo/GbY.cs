@@ -88,8 +88,8 @@ namespace ibo
             HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             var panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             panel.eshP(14d);
             HMI9 = panel;
             kMId = new kbm.bbw(hVv.VV2.DT1g(wxDc.FxDB.bJku(17460)));

@@ -6,7 +6,7 @@ using f1JK;
 using gUig;
 using NyIZ;
 using KABK;
-using KAvz;
+using AxShape;
 using BAW8;
 using b14t;
 using lLQ0;
@@ -88,7 +88,7 @@ namespace iggh
                 canvas.PFgp(AIVB.sIVi.UIVh(ELQe.ULf1(79512)), C123.v128().TUYB().GAo7(), textColor.pABp(), bounds + new pA5n(0, -5, 60, 13));
                 return;
             }
-            MAvp markerStroke = fABu.OABP(4289769648u).VABz(1);
+            AxLinePen markerStroke = fABu.OABP(4289769648u).VABz(1);
             yUir.xUiZ(canvas, bounds, markerStroke, BoundingBox.Zero);
         }
 

@@ -10,7 +10,7 @@ namespace irKk
     using l50;
     using lrbk;
     using NrVy;
-    using oUF;
+    using MathUtilities;
     using qrxm;
     using ShapeGeometry;
     using vrx0;
@@ -78,7 +78,7 @@ namespace irKk
 
             List<urxJ> trimmed = this.inmZ;
             double trim = Gnma(znUY.Icms);
-            if (!KU1.g2cG(trim, 1e-05))
+            if (!MathExtensions.IsZero(trim, 1e-05))
             {
                 trimmed = TrimStart(this.inmZ, trim);
             }
@@ -142,7 +142,7 @@ namespace irKk
 
             List<urxJ> trimmed = this.inmZ;
             double trim = Gnma(znUY.dcmx);
-            if (!KU1.g2cG(trim, 1e-05))
+            if (!MathExtensions.IsZero(trim, 1e-05))
             {
                 trimmed = TrimEnd(this.inmZ, trim, false);
             }
@@ -234,8 +234,8 @@ namespace irKk
             // points from a toward b.
             if (a.Jcjc(b))
             {
-                left = KU1.E2cl(a.X) - margin;
-                right = KU1.R2cR(a.X) + margin;
+                left = MathExtensions.Floor(a.X) - margin;
+                right = MathExtensions.Ceiling(a.X) + margin;
                 int sign = a.Y < b.Y ? 1 : -1;
                 double headEnd = a.Y + sign * headLength;
                 double lineEnd = a.Y + sign * lineLength;
@@ -255,13 +255,13 @@ namespace irKk
                     high = headEnd;
                 }
 
-                top = KU1.E2cl(low) - margin;
-                bottom = KU1.R2cR(high) + margin;
+                top = MathExtensions.Floor(low) - margin;
+                bottom = MathExtensions.Ceiling(high) + margin;
             }
             else
             {
-                top = KU1.E2cl(a.Y) - margin;
-                bottom = KU1.R2cR(a.Y) + margin;
+                top = MathExtensions.Floor(a.Y) - margin;
+                bottom = MathExtensions.Ceiling(a.Y) + margin;
                 int sign = a.X < b.X ? 1 : -1;
                 double headEnd = a.X + sign * headLength;
                 double lineEnd = a.X + sign * lineLength;
@@ -278,8 +278,8 @@ namespace irKk
                     high = headEnd;
                 }
 
-                left = KU1.E2cl(low) - margin;
-                right = KU1.R2cR(high) + margin;
+                left = MathExtensions.Floor(low) - margin;
+                right = MathExtensions.Ceiling(high) + margin;
             }
 
             return new DrxM.prxs(left, top, right - left, bottom - top);

@@ -9,7 +9,7 @@ using IconButton = IH5.vHg;
 using DropButton = QfU.efX;
 using Element = GnV.JnP;
 using Thickness = global::Quaratia.RectD;
-using GridLength = x0g.Y0U;
+using GridLength = global::MelsaVan.Models.Grid.GridTrackSize;
 using ControlSize = Quaratia.Platform.ControlSize;
 using ClickArgs = C20.a2t;
 using PaintArgs = rvy.pvb;
@@ -147,11 +147,11 @@ namespace j62 {
 			// One row at least 30 high. The label takes the first column, the drop button the
 			// second.
 			selectionBox.nshJ(new GridLength[] {
-				GridLength.bstI(30d, double.MinValue)
+				GridLength.Fixed(30d, double.MinValue)
 			});
 			selectionBox.Oshq(new GridLength[] {
-				GridLength.usto,
-				GridLength.Gst8
+				GridLength.OneProportion,
+				GridLength.Fit
 			});
 			selectionBox.esd4(OnSelectionBoxPaint);
 			selectionLabel = new Label("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, ControlSize.Regular, true);

@@ -421,14 +421,14 @@ namespace jRE
 				Selected = true
 			};
 			global::MelsaVan.Models.Grid.GridTrackSizeList gridColorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			gridColorRow.nshJ(new x0g.Y0U[]
+			gridColorRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			gridColorRow.Oshq(new x0g.Y0U[]
+			gridColorRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			gridColorRow.eshP(10.0);
 			V0H.TextLabel gridColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -485,17 +485,17 @@ namespace jRE
 			global::MelsaVan.Models.Grid.GridTrackSizeList guideColorsGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Four rows by two columns fit the eight children added later as label and picker host
 			// pairs. Adding a colour needs another row here.
-			guideColorsGrid.nshJ(new x0g.Y0U[]
+			guideColorsGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			guideColorsGrid.Oshq(new x0g.Y0U[]
+			guideColorsGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			guideColorsGrid.eshP(10.0);
 			V0H.TextLabel backgroundColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -536,14 +536,14 @@ namespace jRE
 			};
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList objectSnapPage = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			objectSnapPage.nshJ(new x0g.Y0U[]
+			objectSnapPage.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			objectSnapPage.Oshq(new x0g.Y0U[]
+			objectSnapPage.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
 			objectSnapPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
 			objectSnapPage.eshP(10.0);
@@ -554,15 +554,15 @@ namespace jRE
 			this.objectSnapPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Three rows, one for each of the spacing checkbox, the spacing panel and the line
 			// colour row.
-			this.objectSnapPanel.nshJ(new x0g.Y0U[]
+			this.objectSnapPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			this.objectSnapPanel.Oshq(new x0g.Y0U[]
+			this.objectSnapPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
 			// The left margin of 13 indents this panel under the checkbox that controls it. The
 			// snap spacing panel uses the same value.
@@ -573,19 +573,19 @@ namespace jRE
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131620))
 			};
 			this.snapSpacingPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			this.snapSpacingPanel.nshJ(new x0g.Y0U[]
+			this.snapSpacingPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			// Three columns with six children give two rows of label, spinner and unit: one row
 			// for snap sensitivity and one for object snap sensitivity. The middle column holds
 			// the spinner.
-			this.snapSpacingPanel.Oshq(new x0g.Y0U[]
+			this.snapSpacingPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.bstI(30.0, double.MinValue),
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			this.snapSpacingPanel.XsoH(new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0));
 			this.snapSpacingPanel.eshP(10.0);
@@ -614,14 +614,14 @@ namespace jRE
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
 			};
 			global::MelsaVan.Models.Grid.GridTrackSizeList objectSnapLineColorRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			objectSnapLineColorRow.nshJ(new x0g.Y0U[]
+			objectSnapLineColorRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
-			objectSnapLineColorRow.Oshq(new x0g.Y0U[]
+			objectSnapLineColorRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			objectSnapLineColorRow.eshP(10.0);
 			V0H.TextLabel objectSnapLineColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

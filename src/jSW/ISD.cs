@@ -38,7 +38,7 @@ namespace jSW
         /// </summary>
         private Quaratia.Client.DiagramEditing.SliceType sliceType;
 
-        internal static yPS.RPy<AxKeys, Quaratia.Client.DiagramEditing.SliceType> EyaO;
+        internal static global::TwoWayCollections.TwoWayDictionary<AxKeys, Quaratia.Client.DiagramEditing.SliceType> EyaO;
 
         private static readonly double[] DashPattern;
 

@@ -220,7 +220,7 @@ namespace jrE7
             Layout.GetLineSpacing(out var method, out var lineSpacing, out var baseline);
             if (method == LineSpacingMethod.Uniform)
             {
-                toReturn.LineSpacing = oUF.KU1.D2cP(lineSpacing);
+                toReturn.LineSpacing = global::MathUtilities.MathExtensions.PixelsToPoints(lineSpacing);
             }
             toReturn.HorizontalAlignment = LrTF.GrT1.WIls(Layout.TextAlignment);
             if (!forceRebuild)
@@ -242,13 +242,13 @@ namespace jrE7
             var collection = urTp.SrTM.JIIc().zIew(run.Family, run.Weight, run.Stretch, run.Style);
             layout.SetFontCollection(collection, range);
             layout.SetFontFamilyName(run.Family, range);
-            float size = (float)oUF.KU1.V2cZ(run.Size);
+            float size = (float)global::MathUtilities.MathExtensions.PointsToPixels(run.Size);
             layout.SetFontSize(size, range);
             layout.SetFontWeight((FontWeight)run.Weight, range);
             layout.SetFontStyle(LrTF.GrT1.OIld(run.Style), range);
             layout.SetFontStretch((FontStretch)run.Stretch, range);
             layout.SetUnderline(LrTF.GrT1.GIuQ(run.Underline), range);
-            layout.SetCharacterSpacing(0f, (float)oUF.KU1.V2cZ(run.CharacterSpacing), 0f, range);
+            layout.SetCharacterSpacing(0f, (float)global::MathUtilities.MathExtensions.PointsToPixels(run.CharacterSpacing), 0f, range);
             layout.SetStrikethrough(LrTF.GrT1.GIuQ(run.Strikethrough), range);
             using (var effect = new RrEc.GlyphRunE())
             {
@@ -269,7 +269,7 @@ namespace jrE7
             float extraHeight = 0f;
             if (qFXP() == Quaratia.Platform.RichTextServices.LineHeightOptions.Browser)
             {
-                extraHeight = orEo.RrE8.GI5i(Layout, oUF.KU1.g2cG(format.LineSpacing, 1e-05), out var lineMetrics);
+                extraHeight = orEo.RrE8.GI5i(Layout, global::MathUtilities.MathExtensions.IsZero(format.LineSpacing, 1e-05), out var lineMetrics);
                 PFX6(lineMetrics);
             }
             if (maxSize != default(xrnm.wrnp))
@@ -330,7 +330,7 @@ namespace jrE7
 
         private static void ApplyLineSpacing(double lineSpacing, TextFormat coreFormat, double heightFactor)
         {
-            if (oUF.KU1.h2c7(lineSpacing, 0.0, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsClose(lineSpacing, 0.0, 1e-05))
             {
                 coreFormat.SetLineSpacing(LineSpacingMethod.Default, 0f, 0f);
                 return;
@@ -345,10 +345,10 @@ namespace jrE7
 
         private static TextFormat CreateTextFormat(YFc.ITextBlock data, QFF.yF1 firstRun)
         {
-            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, LrTF.GrT1.OIld(firstRun.Style), (FontStretch)firstRun.Stretch, (float)oUF.KU1.V2cZ(firstRun.Size));
-            if (!oUF.KU1.h2c7(data.LineSpacing, 0.0, 1e-05))
+            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, LrTF.GrT1.OIld(firstRun.Style), (FontStretch)firstRun.Stretch, (float)global::MathUtilities.MathExtensions.PointsToPixels(firstRun.Size));
+            if (!global::MathUtilities.MathExtensions.IsClose(data.LineSpacing, 0.0, 1e-05))
             {
-                ApplyLineSpacing(oUF.KU1.V2cZ(data.LineSpacing), computedTextFormat, firstRun.Size / data.LineSpacing);
+                ApplyLineSpacing(global::MathUtilities.MathExtensions.PointsToPixels(data.LineSpacing), computedTextFormat, firstRun.Size / data.LineSpacing);
             }
             computedTextFormat.SetTextAlignment(LrTF.GrT1.xIlA(data.HorizontalAlignment));
             computedTextFormat.SetWordWrapping(LrTF.GrT1.hIlU(data.Wrapping));
@@ -558,7 +558,7 @@ namespace jrE7
             if (qrE3.irEG.LineSpacing(run.xI6h()))
             {
                 var lineSpacing = run.Format.LineSpacing;
-                double internalLeading = (!oUF.KU1.g2cG(lineSpacing, 1e-05) && !float.IsNaN(newFontSize)) ? newFontSize / lineSpacing : 1.0;
+                double internalLeading = (!global::MathUtilities.MathExtensions.IsZero(lineSpacing, 1e-05) && !float.IsNaN(newFontSize)) ? newFontSize / lineSpacing : 1.0;
                 ApplyLineSpacing(lineSpacing, coreFormat, internalLeading);
             }
             if (qrE3.irEG.HorizontalAlignment(run.xI6h()))
@@ -592,7 +592,7 @@ namespace jrE7
                 target.Color = trEF.GlyphRunEffectExtensions.GetEffectColor(effect);
                 target.Hyperlink = effect?.Hyperlink;
                 var textBaseline = Quaratia.Platform.Baseline.Normal;
-                if (effect != null && !oUF.KU1.G2cg(effect.Shift, 1e-05f))
+                if (effect != null && !global::MathUtilities.MathExtensions.IsZero(effect.Shift, 1e-05f))
                 {
                     textBaseline = (effect.Shift < 0f) ? Quaratia.Platform.Baseline.Superscript : Quaratia.Platform.Baseline.Subscript;
                 }

@@ -20,8 +20,8 @@ namespace k40 {
 		private eCr.MCy folderLabel;
 		private cwp.AwM alternateFolderPanel;
 
-		private readonly rdm.ods<Browser, string> browserNames;
-		private readonly rdm.ods<PrototypeViewOptions, string> viewOptionNames;
+		private readonly TwoWayCollections.TwoWayDictionary<Browser, string> browserNames;
+		private readonly TwoWayCollections.TwoWayDictionary<PrototypeViewOptions, string> viewOptionNames;
 
 		private bool extendedMode;
 		private bool locked;
@@ -29,8 +29,8 @@ namespace k40 {
 		private XLx.eLb settings;
 
 		public m4Q(bool a) : base() {
-			browserNames = new rdm.ods<Browser, string>();
-			viewOptionNames = new rdm.ods<PrototypeViewOptions, string> {
+			browserNames = new TwoWayCollections.TwoWayDictionary<Browser, string>();
+			viewOptionNames = new TwoWayCollections.TwoWayDictionary<PrototypeViewOptions, string> {
 				{PrototypeViewOptions.Default, l50.i5Q.aqRb(PrototypeViewOptions.Default)},
 				{PrototypeViewOptions.PagesOpen, l50.i5Q.aqRb(PrototypeViewOptions.PagesOpen)},
 				{PrototypeViewOptions.PlayerMinimized, l50.i5Q.aqRb(PrototypeViewOptions.PlayerMinimized)}

@@ -10,7 +10,7 @@ using gUig;
 using hOM0;
 using jNQS;
 using KABK;
-using KAvz;
+using AxShape;
 using lLQ0;
 using M1kH;
 using nUd5;
@@ -155,7 +155,7 @@ namespace kNoh
             pA5n bounds = ((YOFg)o).wO9U();
             PAk1 drawContext = e.a1Jl();
             fABu primaryBorderColor = yUir.zUBD().PrimaryBorderColor;
-            MAvp pen = primaryBorderColor.VABz(1.0);
+            AxLinePen pen = primaryBorderColor.VABz(1.0);
             drawContext.GFgX(pen, bounds.rFN8() + new dAPE(0.0, 10.0), bounds.lFNJ() - new dAPE(4.0, -10.0));
             drawContext.GFgX(pen, bounds.SFN2() - new dAPE(0.0, 10.0), bounds.WFNp() - new dAPE(4.0, 10.0));
             drawContext.GFgX(pen, bounds.lFNJ() - new dAPE(4.0, -11.0), bounds.WFNp() - new dAPE(4.0, 10.0));

@@ -957,7 +957,7 @@ namespace kQu
         {
             // A size within 1e-5 of zero counts as no size. The page-size guide then leaves the
             // page collection and its id resets to Guid.Empty.
-            bool hasSize = !oUF.KU1.g2cG(size, 1.0E-05);
+            bool hasSize = !global::MathUtilities.MathExtensions.IsZero(size, 1.0E-05);
             bool isShown = FHt.jHD.D21i<s02.u0C>(HotZones, zone);
             if (hasSize)
             {

@@ -185,13 +185,13 @@ namespace oZk
 			treeHost.Content = pageTree;
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList treeStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			treeStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-			treeStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			treeStack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			treeStack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			treeStack.ks7M(new GnV.JnP[] { toolbar, treeHost });
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList mainStack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			mainStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-			mainStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			mainStack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			mainStack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			mainStack.eshP(H4h.k4c.thXy);
 			mainStack.ks7M(new GnV.JnP[] { includeAllCheckBox, treeStack });
 
@@ -314,8 +314,8 @@ namespace bZF
 			changedHandlers = new rVz.qVm();
 			eshP(5.0);
 			XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
-			Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-			nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 			V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(114678)));
 			labelHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			labelHolder.ksoA(80.0);

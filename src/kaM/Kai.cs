@@ -68,8 +68,8 @@ namespace kaM
             if (!object.ReferenceEquals(diagram, null))
             {
                 diagram.rCam(new EventHandler(this.OnDiagramChanged));
-                diagram.DiagramObjects.Y0WX(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
-                diagram.DiagramObjects.a0WL(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                diagram.DiagramObjects.Y0WX(new EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                diagram.DiagramObjects.a0WL(new EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>>(this.OnDiagramObjectChanged));
                 diagram.DiagramObjects.h0Bt(new EventHandler<uv8.Tvu<YJv.oJ2>>(this.OnDiagramObjectsChanged));
             }
 
@@ -87,8 +87,8 @@ namespace kaM
                 if (!isClientDiagram)
                 {
                     diagram.uCa3(new EventHandler(this.OnDiagramChanged));
-                    diagram.DiagramObjects.w0Wp(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
-                    diagram.DiagramObjects.m0Wj(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                    diagram.DiagramObjects.w0Wp(new EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                    diagram.DiagramObjects.m0Wj(new EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>>(this.OnDiagramObjectChanged));
                     diagram.DiagramObjects.J0Bw(new EventHandler<uv8.Tvu<YJv.oJ2>>(this.OnDiagramObjectsChanged));
                 }
             }
@@ -142,7 +142,7 @@ namespace kaM
             this.RNO().QCRL();
         }
 
-        private void OnDiagramObjectChanged(object sender, mXE.dXc<YJv.oJ2> e)
+        private void OnDiagramObjectChanged(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e)
         {
             this.RNO().QCRL();
         }

@@ -66,7 +66,7 @@ namespace krKg
 					double startInset = Gnma(znUY.Icms);
 					// Trimming happens only when the inset is not near zero (within 1E-05), which
 					// leaves plain line ends untouched.
-					if (!oUF.KU1.g2cG(startInset, 1E-05))
+					if (!global::MathUtilities.MathExtensions.IsZero(startInset, 1E-05))
 					{
 						TrimStartSegment(startSegment, startInset);
 					}
@@ -120,7 +120,7 @@ namespace krKg
 				}
 
 				double endInset = Gnma(znUY.dcmx);
-				if (!oUF.KU1.g2cG(endInset, 1E-05))
+				if (!global::MathUtilities.MathExtensions.IsZero(endInset, 1E-05))
 				{
 					TrimEndSegment(endSegment, endInset);
 				}

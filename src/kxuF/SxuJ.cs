@@ -22,7 +22,7 @@ namespace kxuF
     using IxqF;
     using ox7b;
     using Rln;
-    using eU5;
+    using Overrides;
     using Qx74;
     using rxAc;
     using SxQx = global::Quaratia.RectD;
@@ -190,7 +190,7 @@ namespace kxuF
 
         public Quaratia.Platform.Drawing.LineJoin fW46;
 
-        private MUU<ixxc> style = new MUU<ixxc>(new ixxc(new lxxp[2]
+        private global::Overrides.OverridableValue<ixxc> style = new global::Overrides.OverridableValue<ixxc>(new ixxc(new lxxp[2]
         {
             new lxxp((qzn)null, FxDB.bJku(526876), false),
             lxxp.om4G
@@ -207,7 +207,7 @@ namespace kxuF
             SxuJ.PathCache = new bl0<CacheKey, CachedPaths>(500, null, false);
         }
 
-        public void qW4u(MUU<ixxc> value)
+        public void qW4u(global::Overrides.OverridableValue<ixxc> value)
         {
             this.style = value;
         }

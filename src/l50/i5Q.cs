@@ -36,7 +36,7 @@ namespace l50
 
 		public static readonly List<Quaratia.Platform.Shape> Rq39;
 
-		public static readonly rdm.ods<Quaratia.Platform.Shape, string> Kq3m;
+		public static readonly TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> Kq3m;
 
 		private static readonly Quaratia.Platform.Shape[] modeShapes;
 
@@ -85,7 +85,7 @@ namespace l50
 		{
 			if (style == Quaratia.Platform.ArrowStyle.ReverseCrow)
 			{
-				return oUF.KU1.m2co(oUF.KU1.d2cx(size - 2.0, 0.0, max), 2.0);
+				return global::MathUtilities.MathExtensions.CeilingToMultiple(global::MathUtilities.MathExtensions.Clamp(size - 2.0, 0.0, max), 2.0);
 			}
 			// The unsigned compare is true for every value outside 3 to 5, because values below 3
 			// wrap round to large numbers.
@@ -93,7 +93,7 @@ namespace l50
 			{
 				return 0.0;
 			}
-			return oUF.KU1.m2co(oUF.KU1.d2cx(size, 0.0, max), 2.0);
+			return global::MathUtilities.MathExtensions.CeilingToMultiple(global::MathUtilities.MathExtensions.Clamp(size, 0.0, max), 2.0);
 		}
 
 		/// <summary>
@@ -496,7 +496,7 @@ namespace l50
 		/// </summary>
 		public static double Bqla(this Quaratia.Platform.Direction from, Quaratia.Platform.Direction to)
 		{
-			return oUF.KU1.l2cm((rq3k.IndexOf(from) - rq3k.IndexOf(to)) * 90.0);
+			return global::MathUtilities.MathExtensions.NormalizeDegrees((rq3k.IndexOf(from) - rq3k.IndexOf(to)) * 90.0);
 		}
 
 		public static irxv.srxh HqlH(this irxv.srxh point, double distance, Quaratia.Platform.Direction direction)
@@ -1050,8 +1050,8 @@ namespace l50
 			{
 				return movementFreedom;
 			}
-			bool nearQuarter = oUF.KU1.Y2c6(angle, 45.0, 135.0, true);
-			bool nearThreeQuarters = oUF.KU1.Y2c6(angle, 225.0, 315.0, true);
+			bool nearQuarter = global::MathUtilities.MathExtensions.IsBetween(angle, 45.0, 135.0, true);
+			bool nearThreeQuarters = global::MathUtilities.MathExtensions.IsBetween(angle, 225.0, 315.0, true);
 			if (movementFreedom == MovementFreedom.Horizontal)
 			{
 				return (nearQuarter | nearThreeQuarters) ? MovementFreedom.Vertical : movementFreedom;
@@ -1345,7 +1345,7 @@ namespace l50
 		/// </summary>
 		public static Quaratia.Platform.Position Rotate(this Quaratia.Platform.Position position, double degrees)
 		{
-			degrees = oUF.KU1.l2cm(degrees);
+			degrees = global::MathUtilities.MathExtensions.NormalizeDegrees(degrees);
 			int steps = (int)(degrees + 22.5) / 45;
 			return positionRing[(positionRing.IndexOf(position) + steps) % positionRing.Count];
 		}
@@ -2409,7 +2409,7 @@ namespace l50
 			list3.Add(Quaratia.Platform.Shape.VerticalLine);
 			Rq39 = list3;
 			// Kq3m holds a caption for each shape; aqi7 looks shapes up here.
-			rdm.ods<Quaratia.Platform.Shape, string> ods = new rdm.ods<Quaratia.Platform.Shape, string>();
+			TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> ods = new TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string>();
 			ods.Add(Quaratia.Platform.Shape.Paragraph, DfF.nf1.i2JE(fraD.xraI.qESJ(239574)));
 			ods.Add(Quaratia.Platform.Shape.H1, DfF.nf1.i2JE(fraD.xraI.qESJ(156262)));
 			ods.Add(Quaratia.Platform.Shape.H2, DfF.nf1.i2JE(fraD.xraI.qESJ(156284)));

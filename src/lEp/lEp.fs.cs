@@ -9,7 +9,7 @@ using fraD;
 using gVO;
 using hEV;
 using Kdn;
-using rdm;
+using TwoWayCollections;
 using wWE;
 using Qw3;
 using static hEV.TEK;
@@ -105,10 +105,10 @@ protected xEM (
 
     protected Rac<T> valueEnumOf<T>(
       PName key, string message,
-      Func<ods<Qw3.kwG, T>, wWE.mWT> choose, bool non_default)
+      Func<TwoWayDictionary<Qw3.kwG, T>, wWE.mWT> choose, bool non_default)
   {
 
-    var dict = new ods<Qw3.kwG, T>();
+    var dict = new TwoWayDictionary<Qw3.kwG, T>();
     var bar = choose (dict);
 
     // Only non-default lists get a fixed width of 140, applied through both Width and aY54.

@@ -31,9 +31,9 @@ namespace lit {
             typeList.Bs1I(new EventHandler<tvx.evs>(OnTypeChanged));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            row.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // Two rows with one column: caption, then editor.
-            row.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            row.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             row.eshP(5d);
             textRow = row;
 

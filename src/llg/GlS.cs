@@ -2,7 +2,7 @@ namespace llg;
 
 public static class GlS
 {
-    private readonly static rdm.ods<string, string> entries;
+    private readonly static TwoWayCollections.TwoWayDictionary<string, string> entries;
 
     public readonly static BGc.IGt<string> AYNh;
 
@@ -40,7 +40,7 @@ public static class GlS
         Lraj.eraw.uYtZJ6();
         // Every value goes through i2JE before it is stored, so lookups return that result and not
         // the raw qESJ string.
-        rdm.ods<string, string> dictionary = new rdm.ods<string, string>();
+        TwoWayCollections.TwoWayDictionary<string, string> dictionary = new TwoWayCollections.TwoWayDictionary<string, string>();
         dictionary.Add(fraD.xraI.qESJ(17722), DfF.nf1.i2JE(fraD.xraI.qESJ(85278)));
         dictionary.Add(fraD.xraI.qESJ(208290), DfF.nf1.i2JE(fraD.xraI.qESJ(239574)));
         dictionary.Add(fraD.xraI.qESJ(301558), DfF.nf1.i2JE(fraD.xraI.qESJ(156262)));
@@ -108,7 +108,7 @@ public static class GlS
 
     public abstract class yrhl
     {
-        private readonly static rdm.ods<string, string> entries;
+        private readonly static TwoWayCollections.TwoWayDictionary<string, string> entries;
 
         /// <summary>
         /// Indexer lookup: a key that is absent throws instead of returning null, unlike RYNU in
@@ -122,7 +122,7 @@ public static class GlS
         static yrhl()
         {
             Lraj.eraw.uYtZJ6();
-            rdm.ods<string, string> dictionary = new rdm.ods<string, string>();
+            TwoWayCollections.TwoWayDictionary<string, string> dictionary = new TwoWayCollections.TwoWayDictionary<string, string>();
             dictionary.Add(fraD.xraI.qESJ(58088), DfF.nf1.i2JE(fraD.xraI.qESJ(90298)));
             dictionary.Add(fraD.xraI.qESJ(4638), DfF.nf1.i2JE(fraD.xraI.qESJ(558124)));
             dictionary.Add(fraD.xraI.qESJ(58988), DfF.nf1.i2JE(fraD.xraI.qESJ(91002)));

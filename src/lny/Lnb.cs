@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using hVv;
-using yPS;
+using TwoWayCollections;
 using enR;
 using wxDc;
 using VxDz;
@@ -19,7 +19,7 @@ namespace lny
             // Must be set before the labels below are built, because GetSuffix reads it; the
             // labels are built once here and never rebuilt.
             includeTeam = includeTeamOption;
-            RPy<String, PublishType> labels = new RPy<String, PublishType>();
+            global::TwoWayCollections.TwoWayDictionary<String, PublishType> labels = new global::TwoWayCollections.TwoWayDictionary<String, PublishType>();
             labels.Add(GetInitialLabel(), PublishType.Initial);
             labels.Add(GetOverwriteLabel(), PublishType.Overwrite);
             labels.Add(GetUpdateLabel(), PublishType.Update);
@@ -144,7 +144,7 @@ namespace lny
             hsZ8(options);
         }
 
-        private readonly RPy<String, PublishType> typesByLabel;
+        private readonly global::TwoWayCollections.TwoWayDictionary<String, PublishType> typesByLabel;
         public PublishType lsCh()
         {
             // The chosen entry must match one of the four labels built in the constructor exactly,

@@ -69,7 +69,7 @@ namespace lrER
                 var dpu = (double)glyphRun.FontSize / metrics.DesignUnitsPerEm;
                 // A run whose descent lies wholly below the clip bottom is skipped; runs above the
                 // clip top are still drawn.
-                if (oUF.KU1.E2cl(baselineOriginY + metrics.Descent * dpu) > clip.Value.Bottom)
+                if (global::MathUtilities.MathExtensions.Floor(baselineOriginY + metrics.Descent * dpu) > clip.Value.Bottom)
                     return Result.Ok;
             }
 

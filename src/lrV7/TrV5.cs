@@ -3,7 +3,7 @@ namespace lrV7
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using oUF;
+    using MathUtilities;
 
     /// <summary>
     /// A selection of design shapes that draws itself by flattening groups, batching shapes of
@@ -78,7 +78,7 @@ namespace lrV7
 
                     // No stroke is drawn when the weight is within 1E-05 of zero or fails o2c1, or
                     // when the brush is missing or transparent.
-                    if (strokeWeight.g2cG(1E-05) || strokeWeight.o2c1() || strokeBrush == null || strokeBrush.IsTransparent)
+                    if (strokeWeight.IsZero(1E-05) || strokeWeight.IsNaN() || strokeBrush == null || strokeBrush.IsTransparent)
                     {
                         break;
                     }
@@ -254,14 +254,14 @@ namespace lrV7
                 return false;
             }
 
-            if (!vector.TnBf.h2c7(otherVector.TnBf, 1E-05))
+            if (!vector.TnBf.IsClose(otherVector.TnBf, 1E-05))
             {
                 return false;
             }
 
             // Stroke weight and GnBD are compared with a tolerance of 1E-05. Fill and stroke are
             // compared through PciS.
-            return vector.GnBD.h2c7(otherVector.GnBD, 1E-05);
+            return vector.GnBD.IsClose(otherVector.GnBD, 1E-05);
         }
 
         private static void CollectRegions(object source, ref List<drV4.QrVE> regions)
@@ -481,15 +481,15 @@ namespace lrV7
                         var strokeBounds = stroked.HnBR;
                         var fillBounds   = unstroked.HnBR;
                         coincide =
-                            !halfStroke.g2cG(1E-05) && strokeBounds == fillBounds &&
+                            !halfStroke.IsZero(1E-05) && strokeBounds == fillBounds &&
                             stroked.HnBV == null;
                         // A merge needs every edge of the bounds to differ by half the stroke,
                         // within 0.001. For a weight of 2, each side must be 1 apart.
                         merge = !coincide &&
-                                Math.Abs(strokeBounds.Left - fillBounds.Left).h2c7(halfStroke, 0.001) &&
-                                Math.Abs(strokeBounds.Right - fillBounds.Right).h2c7(halfStroke, 0.001) &&
-                                Math.Abs(strokeBounds.Top - fillBounds.Top).h2c7(halfStroke, 0.001) &&
-                                Math.Abs(strokeBounds.Bottom - fillBounds.Bottom).h2c7(halfStroke, 0.001);
+                                Math.Abs(strokeBounds.Left - fillBounds.Left).IsClose(halfStroke, 0.001) &&
+                                Math.Abs(strokeBounds.Right - fillBounds.Right).IsClose(halfStroke, 0.001) &&
+                                Math.Abs(strokeBounds.Top - fillBounds.Top).IsClose(halfStroke, 0.001) &&
+                                Math.Abs(strokeBounds.Bottom - fillBounds.Bottom).IsClose(halfStroke, 0.001);
                     }
 
                     switch (merge)
@@ -625,9 +625,9 @@ namespace lrV7
                 return IsNearCurve(path[0], ((vrx0.CrxQ) curve).ucO7, distance);
             }
 
-            numCurves.g2cX(ref index);
+            numCurves.DecrementCyclic(ref index);
             var stop = index;
-            numCurves.g2cX(ref stop);
+            numCurves.DecrementCyclic(ref stop);
             // The search goes through the path's curves until the index comes back to stop, and
             // returns false if no curve is close enough.
             while (index != stop)
@@ -637,7 +637,7 @@ namespace lrV7
                     return true;
                 }
 
-                numCurves.D2cv(ref index);
+                numCurves.IncrementCyclic(ref index);
             }
 
             return false;
@@ -660,7 +660,7 @@ namespace lrV7
 
                 // The squared distance is compared with the squared target, with a tolerance of
                 // 0.001 times the distance. For a distance of 2, that means 4 ± 0.002.
-                return squaredDistance.h2c7(distance * distance, 0.001 * distance);
+                return squaredDistance.IsClose(distance * distance, 0.001 * distance);
             }
 
             var line = new rrKG.CrKq(((vrx0.CrxQ) curve).ucO7, ((vrx0.CrxQ) curve).UcOj)
@@ -669,7 +669,7 @@ namespace lrV7
             };
             // For a curve with FcOg set, a straight line through its end points is used, with a
             // tolerance of 0.001.
-            return line.BnZo().h2c7(distance, 0.001);
+            return line.BnZo().IsClose(distance, 0.001);
         }
     }
 }

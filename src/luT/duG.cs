@@ -167,8 +167,8 @@ namespace luT
         {
             VxDz.txDm.oWct5B();
             this.changedHandlers = new rVz.qVm();
-            nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8});
-            Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
             XsoH(new KfW8Q(0.0, 0.0, 0.0, 8.0));
             Name = name;
             this.editorControl = qCDx();
@@ -176,17 +176,17 @@ namespace luT
             // is being built.
             this.textEditor = (k04) JtQ9();
             GridTrackSizeList panel = new GridTrackSizeList();
-            panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
-            panel.Oshq(new x0g.Y0U[]{x0g.Y0U.Gst8});
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit});
             this.headerExtras = panel;
             panel = new GridTrackSizeList();
-            panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
-            panel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
             this.middlePanel = panel;
             GridTrackSizeList header = new GridTrackSizeList();
-            header.Oshq(new x0g.Y0U[]{x0g.Y0U.usto, x0g.Y0U.Gst8});
+            header.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
             // The header row has a minimum height of 26.
-            header.nshJ(new x0g.Y0U[]{x0g.Y0U.bstI(26.0, double.MinValue)});
+            header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fixed(26.0, double.MinValue)});
             header.eshP(10.0);
             header.XsoH(new KfW8Q(0.0, 0.0, 0.0, norratra.HtN.Current.jvN9()));
             QnL label = new QnL(name, norratra.HtN.Current.ovNQ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

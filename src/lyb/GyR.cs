@@ -29,8 +29,8 @@ content.zsCZ ( 14 );
 Content=content;
 global::MelsaVan.Models.Grid.GridTrackSizeList rotationGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList (  );
 // The first column has a fixed width of 120 and the second takes the remaining space.
-rotationGrid.Oshq ( new x0g.Y0U[]{ x0g.Y0U.bstI ( 120d,double.MinValue ),x0g.Y0U.usto } );
-rotationGrid.nshJ ( new x0g.Y0U[]{ x0g.Y0U.Gst8 } );
+rotationGrid.Oshq ( new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fixed ( 120d,double.MinValue ),global::MelsaVan.Models.Grid.GridTrackSize.OneProportion } );
+rotationGrid.nshJ ( new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fit } );
 rotationGrid.eshP ( 10 );
 Qf6.QfZ s;
 s=new Qf6.QfZ (  );
@@ -50,7 +50,7 @@ hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180686 ) ),
 hVv.VV2.DT1g ( wxDc.FxDB.bJku ( 180708 ) )} );
 directionComboBox=m;
 directionComboBox.Bs1I ( new System.EventHandler<tvx.evs>( OnDirectionChanged ) );
-global::MelsaVan.Models.Grid.GridTrackSizeList degreesGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList ( new x0g.Y0U[]{ x0g.Y0U.Gst8 },new x0g.Y0U[]{ x0g.Y0U.bstI ( 40d,double.MinValue ),x0g.Y0U.usto } );
+global::MelsaVan.Models.Grid.GridTrackSizeList degreesGrid=new global::MelsaVan.Models.Grid.GridTrackSizeList ( new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fit },new global::MelsaVan.Models.Grid.GridTrackSize[]{ global::MelsaVan.Models.Grid.GridTrackSize.Fixed ( 40d,double.MinValue ),global::MelsaVan.Models.Grid.GridTrackSize.OneProportion } );
 degreesGrid.eshP ( 10 );
 Kfp.bfW degreesButton;
 degreesGrid.ks7M ( new GnV.JnP[]{ behaviorComboBox,JbL.sbj.bMGB ( "",out degreesTextBox,out degreesButton,double.MaxValue ) } );

@@ -9,7 +9,7 @@ using Quaratia.DocumentModel.Edit;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using Quaratia.Platform.Component.Menus;
-using x0g;
+using MelsaVan.Models.Grid;
 using global::MelsaVanLib.Edits;
 using C20;
 using Eff;
@@ -106,15 +106,15 @@ namespace m7c
             Uty9().yW6s().hWds(SearchCommandChanged);
             Vtyx();
             // Gst8 and usto are passed to nshJ, but only usto to Oshq.
-            List<Y0U> dList = new()
+            List<GridTrackSize> dList = new()
             {
-                Y0U.Gst8,
-                Y0U.usto
+                GridTrackSize.Fit,
+                GridTrackSize.OneProportion
             };
             nshJ(dList);
-            List<Y0U> dList2 = new()
+            List<GridTrackSize> dList2 = new()
             {
-                Y0U.usto
+                GridTrackSize.OneProportion
             };
             Oshq(dList2);
             GridTrackSizeList toolbar = CreateToolbar();

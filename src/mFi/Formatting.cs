@@ -4,7 +4,7 @@ using BGc;
 using FHt;
 using hUM;
 using Kdn;
-using oUF;
+using MathUtilities;
 
 namespace mFi
 {
@@ -52,7 +52,7 @@ namespace mFi
       double? result;
       if (flag)
       {
-        double? num = new double?(KU1.T2cE(parsed.Value, 0, MidpointRounding.AwayFromZero));
+        double? num = new double?(MathExtensions.Round(parsed.Value, 0, MidpointRounding.AwayFromZero));
         result = num;
       }
       else
@@ -206,7 +206,7 @@ namespace mFi
         }
         // A result rejected by W2cu is not cached, and the loop moves on to the next occurrence of
         // the symbol.
-        if (value.HasValue && !KU1.W2cu(value.Value))
+        if (value.HasValue && !MathExtensions.IsNaNOrInfinity(value.Value))
         {
           Formatting.valuesMapping[(string)expression] = value.Value;
           return true;

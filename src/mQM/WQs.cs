@@ -12,7 +12,7 @@ using jrVc;
 using K7T;
 using lrbk;
 using NU7;
-using oUF;
+using MathUtilities;
 using P7V;
 
 namespace mQM;
@@ -145,12 +145,12 @@ public class WQs : E0G.Q0q
 		}
 		// An end stop at or below 0, or within 1e-05 of 0, is shown by the centre handle and so
 		// gets no stop zone of its own.
-		if (minStop.gnNW() < 0.0 || KU1.g2cG(minStop.gnNW(), 1E-05))
+		if (minStop.gnNW() < 0.0 || MathExtensions.IsZero(minStop.gnNW(), 1E-05))
 		{
 			list.Remove(minStop);
 		}
 		// In the same way, an end stop at or above 1 (within 1e-05) is shown by the Axis1 handle.
-		if (maxStop.gnNW() > 1.0 || KU1.c2cO(maxStop.gnNW(), 1E-05))
+		if (maxStop.gnNW() > 1.0 || MathExtensions.IsOne(maxStop.gnNW(), 1E-05))
 		{
 			list.Remove(maxStop);
 		}
@@ -265,7 +265,7 @@ public class WQs : E0G.Q0q
 			{
 				fill.inNA(new SrVL(1.0, XrKJ.WrKo.Black));
 			}
-			else if (!KU1.c2cO(endStop.gnNW(), 1E-05) && endStop.gnNW() < 1.0)
+			else if (!MathExtensions.IsOne(endStop.gnNW(), 1E-05) && endStop.gnNW() < 1.0)
 			{
 				endStop.qnNw(1.0);
 			}
@@ -273,7 +273,7 @@ public class WQs : E0G.Q0q
 			{
 				fill.inNA(new SrVL(0.0, XrKJ.WrKo.WnfR()));
 			}
-			else if (!KU1.c2cO(centerStop.gnNW(), 1E-05) && centerStop.gnNW() < 1.0)
+			else if (!MathExtensions.IsOne(centerStop.gnNW(), 1E-05) && centerStop.gnNW() < 1.0)
 			{
 				centerStop.qnNw(0.0);
 			}
@@ -404,10 +404,10 @@ public class WQs : E0G.Q0q
 			break;
 		case GradientPointType.Axis1:
 		{
-			// When KU1.o2c1 holds for the height/width ratio, the last stored ratio is used
+			// When MathExtensions.IsNaN holds for the height/width ratio, the last stored ratio is used
 			// instead, so dragging Axis1 keeps the ellipse in proportion.
 			double ratio = TOG6.Height / TOG6.Width;
-			if (KU1.o2c1(ratio))
+			if (MathExtensions.IsNaN(ratio))
 			{
 				ratio = aspectRatio;
 			}
@@ -580,7 +580,7 @@ public class WQs : E0G.Q0q
 		{
 			Point = a
 		}.cnZ6();
-		double num = KU1.d2cx(val, 0.0, 1.0);
+		double num = MathExtensions.Clamp(val, 0.0, 1.0);
 		return 1.0 - num;
 	}
 

@@ -906,7 +906,7 @@ namespace mRL {
             if (((selectedOnly == false) || obj.rgGm()) && global::Quaratia.Platform.Configuration.Configurations.Active.AllowAnnotations) {
                 global::System.Collections.Generic.List<global::Kdn.rdV<string, global::DrxM.prxs>> markers = new global::System.Collections.Generic.List<global::Kdn.rdV<string, global::DrxM.prxs>>();
                 obj.bgjU(markers, includeHidden);
-                bool scaled = (global::oUF.KU1.c2cO(zoom, 1E-05D) == false);
+                bool scaled = (global::MathUtilities.MathExtensions.IsOne(zoom, 1E-05D) == false);
                 foreach (global::Kdn.rdV<string, global::DrxM.prxs> marker in markers) {
                     global::DrxM.prxs markerBounds = (scaled ? marker.D2ld().Scale(zoom) : marker.D2ld());
                     global::DrxM.prxs target = global::lrVk.hrVA.bnXJ(markerBounds, graphics);

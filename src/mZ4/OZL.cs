@@ -85,8 +85,8 @@ namespace mZ4 {
 			global::MelsaVan.Models.Grid.GridTrackSizeList rootLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// Two rows, one for the configuration stack and one for the options group, matching
 			// the two children added to rootLayout at the end.
-			rootLayout.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 } );
-			rootLayout.Oshq( new x0g.Y0U[] { x0g.Y0U.usto } );
+			rootLayout.nshJ( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit } );
+			rootLayout.Oshq( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion } );
 			rootLayout.eshP( 2d );
 
 			configStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
@@ -99,8 +99,8 @@ namespace mZ4 {
 			configRow.eshP( 10d );
 			// Two columns, one for the selector and one for the manage link, in the order they are
 			// added to configRow.
-			configRow.Oshq( new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 } );
-			configRow.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8 } );
+			configRow.Oshq( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit } );
+			configRow.nshJ( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit } );
 
 			configSelector = new Qf6.QfZ();
 			configSelector.zskA( false );
@@ -118,9 +118,9 @@ namespace mZ4 {
 			optionsGroup.Ns84( true );
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList optionsRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			optionsRow.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8 } );
+			optionsRow.nshJ( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit } );
 			// Two columns, one for the browser group and one for the view group.
-			optionsRow.Oshq( new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto } );
+			optionsRow.Oshq( new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion } );
 			optionsRow.eshP( 10d );
 
 			x0G.g08 browserGroup = new x0G.g08();

@@ -12,7 +12,7 @@ namespace moU
         {
             Lraj.eraw.uYtZJ6();
             joJ.openDialogs = new List<lE2.fEC>();
-            joJ.dialogForms = new rdm.ods<KEF.BlazorUCDialog, xou.Ao6>();
+            joJ.dialogForms = new TwoWayCollections.TwoWayDictionary<KEF.BlazorUCDialog, xou.Ao6>();
         }
 
         public joJ()
@@ -337,7 +337,7 @@ namespace moU
 
         private static readonly System.Collections.Generic.List<lE2.fEC> openDialogs;
 
-        private static readonly rdm.ods<KEF.BlazorUCDialog, xou.Ao6> dialogForms;
+        private static readonly TwoWayCollections.TwoWayDictionary<KEF.BlazorUCDialog, xou.Ao6> dialogForms;
 
         private static NonmodalDialog FindNonmodalDialog<NonmodalDialog>() where NonmodalDialog : mEc.hEL
         {

@@ -82,7 +82,7 @@ namespace mrKl
                 irxv.srxh endToProj = line.WFQ8(StartT);
                 // When one component of this vector is near zero the alternative vector from the
                 // line is used instead.
-                if (oUF.KU1.g2cG(endToProj.X, 1e-05) || oUF.KU1.g2cG(endToProj.Y, 1e-05))
+                if (global::MathUtilities.MathExtensions.IsZero(endToProj.X, 1e-05) || global::MathUtilities.MathExtensions.IsZero(endToProj.Y, 1e-05))
                 {
                     endToProj = line.lFQ6(StartT);
                 }
@@ -145,7 +145,7 @@ namespace mrKl
             }
 
             // Line intersections check.
-            if (oUF.KU1.g2cG(A.Width, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsZero(A.Width, 1e-05))
             {
                 // Find the intersection point with the vertical line A
                 double t1 = ParameterAtX(b, A.Left, precision);
@@ -163,7 +163,7 @@ namespace mrKl
                 intersectionOfNonVertical.Add(MakePair(a, b, precision, t2, t1));
                 return intersectionOfNonVertical;
             }
-            else if (oUF.KU1.g2cG(A.Height, 1e-05))
+            else if (global::MathUtilities.MathExtensions.IsZero(A.Height, 1e-05))
             {
                 // Find the intersection point with the horizontal line A
                 double t2 = ParameterAtY(b, A.Top, precision);
@@ -181,7 +181,7 @@ namespace mrKl
             }
 
             // The same for the interval B
-            if (oUF.KU1.g2cG(B.Width, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsZero(B.Width, 1e-05))
             {
                 // Find the intersection point with the vertical interval B
                 double t2 = ParameterAtX(a, B.Left, precision);
@@ -199,7 +199,7 @@ namespace mrKl
                 intersectionOfNonVertical.Add(MakePair(a, b, precision, t2, t1));
                 return intersectionOfNonVertical;
             }
-            else if (oUF.KU1.g2cG(B.Height, 1e-05))
+            else if (global::MathUtilities.MathExtensions.IsZero(B.Height, 1e-05))
             {
                 // Find the intersection point with the horizontal B
                 double t1 = ParameterAtY(a, B.Top, precision);
@@ -304,14 +304,14 @@ namespace mrKl
         {
             // A start at 1 is moved back by precision so the short piece stays within the
             // parameter range [0, 1].
-            if (oUF.KU1.c2cO(start1, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsOne(start1, 1e-05))
             {
                 start1 -= precision;
             }
             LineInterval before = new LineInterval((a as LineInterval).Line, start1, start1 + precision);
 
             // Do the same for the secondary element
-            if (oUF.KU1.c2cO(start2, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsOne(start2, 1e-05))
             {
                 start2 -= precision;
             }
@@ -432,22 +432,22 @@ namespace mrKl
             // X.
             if (prj.X < first.X)
             {
-                if (prj.X < box.Left && !oUF.KU1.h2c7(prj.X, box.Left, 1e-05))
+                if (prj.X < box.Left && !global::MathUtilities.MathExtensions.IsClose(prj.X, box.Left, 1e-05))
                 {
                     LB = ParameterAtX(o, box.Left, precision);
                 }
-                if (first.X > box.Right && !oUF.KU1.h2c7(first.X, box.Right, 1e-05))
+                if (first.X > box.Right && !global::MathUtilities.MathExtensions.IsClose(first.X, box.Right, 1e-05))
                 {
                     RB = ParameterAtX(o, box.Right, precision);
                 }
             }
             else
             {
-                if (prj.X > box.Right && !oUF.KU1.h2c7(prj.X, box.Right, 1e-05))
+                if (prj.X > box.Right && !global::MathUtilities.MathExtensions.IsClose(prj.X, box.Right, 1e-05))
                 {
                     LB = ParameterAtX(o, box.Right, precision);
                 }
-                if (first.X < box.Left && !oUF.KU1.h2c7(first.X, box.Left, 1e-05))
+                if (first.X < box.Left && !global::MathUtilities.MathExtensions.IsClose(first.X, box.Left, 1e-05))
                 {
                     RB = ParameterAtX(o, box.Left, precision);
                 }
@@ -455,22 +455,22 @@ namespace mrKl
 
             if (prj.Y < first.Y)
             {
-                if (prj.Y < box.Top && !oUF.KU1.h2c7(prj.Y, box.Top, 1e-05))
+                if (prj.Y < box.Top && !global::MathUtilities.MathExtensions.IsClose(prj.Y, box.Top, 1e-05))
                 {
                     TB = ParameterAtY(o, box.Top, precision);
                 }
-                if (first.Y > box.Bottom && !oUF.KU1.h2c7(first.Y, box.Bottom, 1e-05))
+                if (first.Y > box.Bottom && !global::MathUtilities.MathExtensions.IsClose(first.Y, box.Bottom, 1e-05))
                 {
                     BB = ParameterAtY(o, box.Bottom, precision);
                 }
             }
             else
             {
-                if (prj.Y > box.Bottom && !oUF.KU1.h2c7(prj.Y, box.Bottom, 1e-05))
+                if (prj.Y > box.Bottom && !global::MathUtilities.MathExtensions.IsClose(prj.Y, box.Bottom, 1e-05))
                 {
                     TB = ParameterAtY(o, box.Bottom, precision);
                 }
-                if (first.Y < box.Top && !oUF.KU1.h2c7(first.Y, box.Top, 1e-05))
+                if (first.Y < box.Top && !global::MathUtilities.MathExtensions.IsClose(first.Y, box.Top, 1e-05))
                 {
                     BB = ParameterAtY(o, box.Top, precision);
                 }
@@ -511,7 +511,7 @@ namespace mrKl
             bZe.t2Iz();
             // Roots at either end of the piece are dropped so a crossing shared with a
             // neighbouring piece is not counted twice.
-            return FHt.jHD.G2Em<double>(bZe.e2Ia(), x => !oUF.KU1.h2c7(x, sih.EndT, 1e-05) && !oUF.KU1.h2c7(x, sih.StartT, 1e-05));
+            return FHt.jHD.G2Em<double>(bZe.e2Ia(), x => !global::MathUtilities.MathExtensions.IsClose(x, sih.EndT, 1e-05) && !global::MathUtilities.MathExtensions.IsClose(x, sih.StartT, 1e-05));
         }
 
         /// <summary>

@@ -183,12 +183,12 @@ namespace mrVp
             if (hXTransform is OrSA.ErSg alignTransform && lnbq.HFWd())
             {
                 irxv.srxh srcMargins = new irxv.srxh(lnbq.Center.X * alignTransform.fcRz.Width, lnbq.Center.Y * alignTransform.fcRz.Height);
-                bool horizontal = oUF.KU1.U2nt(lnbq.Rotation);
+                bool horizontal = global::MathUtilities.MathExtensions.Is360Degrees(lnbq.Rotation);
                 xrnm.wrnp dstSize;
                 // In the second orientation that passes this test the scale factors are applied in
                 // the same order as for the horizontal case; any other rotation swaps which factor
                 // scales width and which scales height.
-                if (horizontal || oUF.KU1.w2nz(lnbq.Rotation))
+                if (horizontal || global::MathUtilities.MathExtensions.Is180Degrees(lnbq.Rotation))
                 {
                     dstSize = new xrnm.wrnp(lnbq.Width * alignTransform.fcRz.Width, lnbq.Height * alignTransform.fcRz.Height);
                 }
@@ -214,7 +214,7 @@ namespace mrVp
             // If the mapped edges are perpendicular (dot product near zero), both have nonzero
             // length and their cross product is positive, the result is still a rectangle and
             // stays native; otherwise it falls back to four free corners.
-            if (oUF.KU1.g2cG(s1 * s2, 1e-05) && s1 != irxv.srxh.BcjK && s2 != irxv.srxh.BcjK && (s1 ^ s2) > 0d)
+            if (global::MathUtilities.MathExtensions.IsZero(s1 * s2, 1e-05) && s1 != irxv.srxh.BcjK && s2 != irxv.srxh.BcjK && (s1 ^ s2) > 0d)
             {
                 return new MrVM((zrxP.Erx4)qrxm.Irxp.JcGY(lrVk.hrVA.HnX9(transformedSecond, transformedFourth, 0.5), lrVk.hrVA.HnX9(transformedFourth, transformed, 0.5), s2.VcjF() * 0.5));
             }
@@ -237,7 +237,7 @@ namespace mrVp
             #region Axis aligned
             // When both transforms are native and pass U2nt on their rotation, a plain rectangle
             // intersection test is enough.
-            if (Rnbg && a.Rnbg && oUF.KU1.U2nt(lnbq.Rotation) && oUF.KU1.U2nt(a.lnbq.Rotation))
+            if (Rnbg && a.Rnbg && global::MathUtilities.MathExtensions.Is360Degrees(lnbq.Rotation) && global::MathUtilities.MathExtensions.Is360Degrees(a.lnbq.Rotation))
             {
                 return lnbq.pFWB().EFWK(a.lnbq.pFWB());
             }

@@ -100,7 +100,7 @@ namespace nBk
                         // instead of 14.
                         for (int i = 1; i < 10; i++)
                         {
-                            double tick = oUF.KU1.T2cE(previous + (i * ((offset - previous) / 10)), 0, System.MidpointRounding.AwayFromZero);
+                            double tick = global::MathUtilities.MathExtensions.Round(previous + (i * ((offset - previous) / 10)), 0, System.MidpointRounding.AwayFromZero);
                             XrKJ.WrKo tickColor = this.GetTickColor(tick);
                             graphics.dF52(tickColor.cnQc(1), ((i == 5) ? 10 : 14), tick, base.Width, tick);
                         }

@@ -9,7 +9,6 @@ using LJz;
 using Lg5;
 using global::Events;
 using MmN;
-using mXE;
 using oP8;
 using pJE;
 using RUk;
@@ -45,9 +44,9 @@ namespace nF8
         
         private readonly List<oJ2> items;
         
-        private global::Events.WeakEvent<dXc<oJ2>> insertedHandlers;
+        private global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> insertedHandlers;
         
-        private global::Events.WeakEvent<dXc<oJ2>> removedHandlers;
+        private global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> removedHandlers;
         
         private global::Events.WeakEvent<Tvu<oJ2>> changedHandlers;
         
@@ -222,19 +221,19 @@ namespace nF8
         }
         
         [SpecialName]
-        public void w0Wp(EventHandler<dXc<oJ2>> value)
+        public void w0Wp(EventHandler<global::Events.IndexedValueEventArgs<oJ2>> value)
         {
             if (insertedHandlers == null)
             {
-                insertedHandlers = new global::Events.WeakEvent<dXc<oJ2>>();
+                insertedHandlers = new global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>>();
             }
             insertedHandlers.Add(value, true);
         }
         
         [SpecialName]
-        public void Y0WX(EventHandler<dXc<oJ2>> value)
+        public void Y0WX(EventHandler<global::Events.IndexedValueEventArgs<oJ2>> value)
         {
-            global::Events.WeakEvent<dXc<oJ2>> eventClr = insertedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> eventClr = insertedHandlers;
             if (eventClr == null)
             {
                 return;
@@ -243,19 +242,19 @@ namespace nF8
         }
         
         [SpecialName]
-        public void m0Wj(EventHandler<dXc<oJ2>> value)
+        public void m0Wj(EventHandler<global::Events.IndexedValueEventArgs<oJ2>> value)
         {
             if (removedHandlers == null)
             {
-                removedHandlers = new global::Events.WeakEvent<dXc<oJ2>>();
+                removedHandlers = new global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>>();
             }
             removedHandlers.Add(value, true);
         }
         
         [SpecialName]
-        public void a0WL(EventHandler<dXc<oJ2>> value)
+        public void a0WL(EventHandler<global::Events.IndexedValueEventArgs<oJ2>> value)
         {
-            global::Events.WeakEvent<dXc<oJ2>> eventClr = removedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> eventClr = removedHandlers;
             if (eventClr == null)
             {
                 return;
@@ -265,22 +264,22 @@ namespace nF8
         
         private void RaiseInserted(int index, oJ2 obj)
         {
-            global::Events.WeakEvent<dXc<oJ2>> eventClr = this.insertedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> eventClr = this.insertedHandlers;
             if (eventClr == null)
             {
                 return;
             }
-            eventClr.Raise(this, new dXc<oJ2>(index, obj));
+            eventClr.Raise(this, new global::Events.IndexedValueEventArgs<oJ2>(index, obj));
         }
         
         private void RaiseRemoved(int index, oJ2 obj)
         {
-            global::Events.WeakEvent<dXc<oJ2>> eventClr = this.removedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<oJ2>> eventClr = this.removedHandlers;
             if (eventClr == null)
             {
                 return;
             }
-            eventClr.Raise(this, new dXc<oJ2>(index, obj));
+            eventClr.Raise(this, new global::Events.IndexedValueEventArgs<oJ2>(index, obj));
         }
 
         public virtual void Dispose()

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using XUW;
-using oUF;
+using MathUtilities;
 
 namespace nUj
 {
@@ -64,7 +64,7 @@ namespace nUj
                 double value = this.function(next);
                 double middle = this.function(start + step * 0.5);
 
-                if (!KU1.h2c7(value, 0, 1e-5) || !KU1.h2c7(middle, 0, 1e-5)) return start + offset;
+                if (!MathExtensions.IsClose(value, 0, 1e-5) || !MathExtensions.IsClose(middle, 0, 1e-5)) return start + offset;
                 // The XOR handles both directions: upward it stops once next reaches the upper
                 // bound, downward once next drops below the lower bound.
                 if ((next < bound) ^ upward) return bound;
@@ -123,7 +123,7 @@ namespace nUj
                 {
                     double edge = previous.FirstExtra;
                     bool rising = previousSlope > 0;
-                    if (KU1.h2c7(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
+                    if (MathExtensions.IsClose(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
                     if (rising == (this.function(lower) > 0)) this.SearchInterval(lower, edge);
                 }
 
@@ -136,9 +136,9 @@ namespace nUj
                         double gapStart = previous.SecondExtra;
                         double gapEnd = soln.FirstExtra;
                         bool positiveAfter = previousSlope > 0;
-                        if (KU1.h2c7(previousSlope, 0, 1e-5)) positiveAfter = this.function(gapStart) > 0;
+                        if (MathExtensions.IsClose(previousSlope, 0, 1e-5)) positiveAfter = this.function(gapStart) > 0;
                         bool negativeBefore = slope > 0;
-                        if (KU1.h2c7(slope, 0, 1e-5)) negativeBefore = this.function(gapEnd) < 0;
+                        if (MathExtensions.IsClose(slope, 0, 1e-5)) negativeBefore = this.function(gapEnd) < 0;
                         if (positiveAfter == negativeBefore) this.SearchInterval(gapStart, gapEnd);
                     }
 
@@ -150,7 +150,7 @@ namespace nUj
                 {
                     double edge = previous.SecondExtra;
                     bool rising = previousSlope > 0;
-                    if (KU1.h2c7(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
+                    if (MathExtensions.IsClose(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
                     if (rising == (this.function(upper) < 0)) this.SearchInterval(edge, upper);
                 }
             }
@@ -201,11 +201,11 @@ namespace nUj
 
             // The function counts as identically zero only when the start value and all ten
             // samples are near zero.
-            if (!KU1.g2cG(startValue, 1e-5)) return;
+            if (!MathExtensions.IsZero(startValue, 1e-5)) return;
 
             foreach (double value in values)
             {
-                if (!KU1.g2cG(value, 1e-5)) return;
+                if (!MathExtensions.IsZero(value, 1e-5)) return;
             }
 
             this.identicallyZero = true;
@@ -229,7 +229,7 @@ namespace nUj
                 slopes[l] = this.derivative(parames[l]);
             }
 
-            if (KU1.h2c7(startValue, 0, 1e-5))
+            if (MathExtensions.IsClose(startValue, 0, 1e-5))
                 this.AddRoot(start, 1);
 
             double left = start;
@@ -242,11 +242,11 @@ namespace nUj
                 double rightValue = values[m];
                 double rightSlope = slopes[m];
 
-                if (KU1.h2c7(rightValue, 0, 1e-5))
+                if (MathExtensions.IsClose(rightValue, 0, 1e-5))
                 {
                     this.AddRoot(right, 1);
                 }
-                else if (!KU1.h2c7(leftValue, 0, 1e-5) && ((leftValue < 0) ^ (rightValue < 0)))
+                else if (!MathExtensions.IsClose(leftValue, 0, 1e-5) && ((leftValue < 0) ^ (rightValue < 0)))
                 {
                     double middle = (right + left) / 2;
                     double middleValue = this.function(middle);
@@ -390,8 +390,8 @@ namespace nUj
                             // A secant result that is NaN or infinite, or that lands outside the
                             // sampled pair by more than the tolerance, is dropped rather than
                             // recorded.
-                            if (!KU1.o2c1(estimate) && estimate > left - this.tolerance && estimate < right + this.tolerance)
-                                this.AddRoot(KU1.d2cx(estimate, this.lowerBound, this.upperBound), 1);
+                            if (!MathExtensions.IsNaN(estimate) && estimate > left - this.tolerance && estimate < right + this.tolerance)
+                                this.AddRoot(MathExtensions.Clamp(estimate, this.lowerBound, this.upperBound), 1);
                         }
                     }
                 }
@@ -403,7 +403,7 @@ namespace nUj
 
             // A zero at the end point is recorded here only if no root already lies within 1e-5 of
             // it.
-            if (KU1.h2c7(values[intervals - 1], 0, 1e-5) && !this.roots.Any(x => KU1.h2c7(x.Value, parames[intervals - 1], 1e-5)))
+            if (MathExtensions.IsClose(values[intervals - 1], 0, 1e-5) && !this.roots.Any(x => MathExtensions.IsClose(x.Value, parames[intervals - 1], 1e-5)))
                 this.AddRoot(parames[intervals - 1], 1);
         }
 
@@ -425,7 +425,7 @@ namespace nUj
                 // through eleven entries, so a near-flat secant cannot throw the estimate far
                 // outside the bracket.
                 double limit = halfWidth * this.stepFactors[iteration % 11];
-                step = KU1.d2cx(step, -limit, limit);
+                step = MathExtensions.Clamp(step, -limit, limit);
                 double next = x1 - step;
 
                 if (Math.Abs(step) < this.tolerance) return next;
@@ -436,7 +436,7 @@ namespace nUj
 
                 // A non-finite point or value ends the iteration early; the caller's finiteness
                 // and range check then decides whether it is kept.
-                if (KU1.o2c1(next) || KU1.o2c1(nextValue)) return next;
+                if (MathExtensions.IsNaN(next) || MathExtensions.IsNaN(nextValue)) return next;
 
                 x0 = x1;
                 x1 = next;

@@ -31,7 +31,7 @@ using I2H;
 using fxj;
 using WAM;
 using DrxM;
-using oUF;
+using MathUtilities;
 using vmI;
 using hba;
 using WeakEvents;
@@ -361,12 +361,12 @@ namespace nWe
 
         public bool tYlv()
         {
-            return oUF.KU1.S2cK(lastHiddenTime, DateTime.Now, VYlM());
+            return global::MathUtilities.MathExtensions.IsWithin(lastHiddenTime, DateTime.Now, VYlM());
         }
 
         public bool zYlB()
         {
-            return oUF.KU1.S2cK(lastShownTime, DateTime.Now, jYlH());
+            return global::MathUtilities.MathExtensions.IsWithin(lastShownTime, DateTime.Now, jYlH());
         }
 
         public void bYi1(EventHandler handler)

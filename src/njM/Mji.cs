@@ -50,18 +50,18 @@ namespace njM
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(102998))
             };
             global::MelsaVan.Models.Grid.GridTrackSizeList content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            content.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
-            content.nshJ(new x0g.Y0U[9]
+            content.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            content.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[9]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.usto,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             content.eshP(H4h.k4c.thXy);
             _introLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -74,8 +74,8 @@ namespace njM
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103254))
             };
             global::MelsaVan.Models.Grid.GridTrackSizeList emailRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            emailRow.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
-            emailRow.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
+            emailRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[3] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            emailRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             emailRow.eshP(5.0);
             _emailLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {

@@ -8,7 +8,7 @@ namespace np5
 	public partial class Epg : mZd.YZx
 	{
 		private static readonly List<Y4O.AxDialogBase> openDialogs;
-		private static readonly yPS.RPy<h49.O4E, Ppr.qpI> dialogForms;
+		private static readonly global::TwoWayCollections.TwoWayDictionary<h49.O4E, Ppr.qpI> dialogForms;
 
 		private static TContent FindOpenDialogContent<TContent>() where TContent : H4h.k4c
 		{
@@ -379,7 +379,7 @@ namespace np5
 		static Epg()
 		{
 			openDialogs = new List<Y4O.AxDialogBase>();
-			dialogForms = new yPS.RPy<h49.O4E, Ppr.qpI>();
+			dialogForms = new global::TwoWayCollections.TwoWayDictionary<h49.O4E, Ppr.qpI>();
 		}
 	}
 }

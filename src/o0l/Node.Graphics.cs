@@ -8,7 +8,7 @@ using FrbA = lrbk.FrbA;
 using i5Q = l50.i5Q;
 using jHD = FHt.jHD;
 using Jrbh = Brbv.Jrbh;
-using KU1 = oUF.KU1;
+using KU1 = global::MathUtilities.MathExtensions;
 using Orientation = Quaratia.Platform.Orientation;
 using p5v = b5T.p5v;
 using prxs = DrxM.prxs;
@@ -128,7 +128,7 @@ namespace o0l
             {
               // Nine minor ticks per interval, rounded to whole pixels; the fifth one is longer,
               // starting at 10 instead of 14.
-              double minorX = KU1.T2cE(previous + i * minorStep, 0, MidpointRounding.AwayFromZero);
+              double minorX = KU1.Round(previous + i * minorStep, 0, MidpointRounding.AwayFromZero);
               WrKo minorColor = this.GetTickColor(minorX);
               a.dF52(minorColor.cnQc(1.0), minorX, i != 5 ? 14.0 : 10.0, minorX, this.Height);
             }

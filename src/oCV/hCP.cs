@@ -28,8 +28,8 @@ namespace oCV
 		/// </summary>
 		public hCP(bC0.jCt controller)
 		{
-			nshJ(x0g.Y0U.usto);
-			Oshq(x0g.Y0U.usto, x0g.Y0U.Gst8);
+			nshJ(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
+			Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
 			eshP(15.0);
 
 			importController = controller;

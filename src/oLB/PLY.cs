@@ -33,7 +33,7 @@ using Vxs9;
 using Wgh;
 using wfu;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 using XxxR;
 using Xxsz;
 using yO2;
@@ -264,8 +264,8 @@ namespace oLB
             var toolbar = new GridTrackSizeList();
             toolbar.XsoH(HtN.Current.yvSU());
             toolbar.cshi(10.0);
-            toolbar.nshJ(new Y0U[] { Y0U.Gst8 });
-            toolbar.Oshq(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.Gst8, Y0U.usto });
+            toolbar.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+            toolbar.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
             toolbar.ks7M(new JnP[] { add, GetDuplicateButton(), GetMoveUpButton(), GetMoveDownButton(), deleteAlignment });
 
             var defaultList = new qOE<Exsh<TStyle>>(null);
@@ -295,8 +295,8 @@ namespace oLB
             var footer = new GridTrackSizeList();
             footer.eshP(5.0);
             footer.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
-            footer.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
-            footer.nshJ(new Y0U[] { Y0U.Gst8 });
+            footer.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion });
+            footer.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
             footer.ts8x(QCsj());
 
             string actionText = isAlternateKind
@@ -309,8 +309,8 @@ namespace oLB
 
             var listPanel = new GridTrackSizeList();
             listPanel.XsoH(new SxQx(0.0, 0.0, 0.0, 0.0));
-            listPanel.nshJ(new Y0U[] { Y0U.Gst8, Y0U.Gst8, Y0U.usto });
-            listPanel.Oshq(new Y0U[] { Y0U.usto });
+            listPanel.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit, GridTrackSize.OneProportion });
+            listPanel.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
             listPanel.ks7M(new JnP[] { toolbar, defaultStyleList, styleList });
 
             var editorScroll = new Ofq(FxDB.bJku(133514), true, false, (kOV)null);
@@ -322,17 +322,17 @@ namespace oLB
 
             var editorPanel = new GridTrackSizeList();
             editorPanel.eshP(6.0);
-            editorPanel.nshJ(new Y0U[] { Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
-            editorPanel.Oshq(new Y0U[] { Y0U.usto });
+            editorPanel.nshJ(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit });
+            editorPanel.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
             editorPanel.XsoH(new SxQx(0.0, 6.0, 0.0, 0.0));
             editorPanel.ks7M(new JnP[] { headerLabel, editorScroll, footer });
 
             var root = new GridTrackSizeList();
             root.eshP(50.0);
-            root.nshJ(new Y0U[] { Y0U.usto });
+            root.nshJ(new GridTrackSize[] { GridTrackSize.OneProportion });
             // The second column of the root layout is the editor side, with 360 as its size
             // argument.
-            root.Oshq(new Y0U[] { Y0U.usto, Y0U.bstI(360.0, double.MinValue) });
+            root.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fixed(360.0, double.MinValue) });
             root.ks7M(new JnP[] { listPanel, editorPanel });
             Es7T(root, true);
         }

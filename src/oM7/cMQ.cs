@@ -18,9 +18,9 @@ namespace oM7
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList panel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             // One column only; the panel fills the dialog width.
-            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            panel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // The first two rows share one size setting and the list row uses another.
-            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             panel.eshP(5d);
 
             V0H.TextLabel preamble = new V0H.TextLabel("", null,

@@ -82,11 +82,11 @@ namespace oOL0
         /// A new pen is built on every read, so colour and thickness changes take effect on the
         /// next paint.
         /// </summary>
-        private KAvz.MAvp Pen
+        private AxShape.AxLinePen Pen
         {
             get
             {
-                return new KAvz.MAvp(Color, Thickness);
+                return new AxShape.AxLinePen(Color, Thickness);
             }
         }
 

@@ -5,7 +5,7 @@ namespace oVG
 	public class nVq: dVH.OVU
 	{
 	    // Fields
-	    private readonly rdm.ods<VVX.dVf, Quaratia.Platform.TeamPackageFilter> teamItems;
+	    private readonly TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.TeamPackageFilter> teamItems;
 	    private Quaratia.Platform.TeamPackageFilter team;
 
 	    // Properties
@@ -23,7 +23,7 @@ namespace oVG
 	    {
 	        Lraj.eraw.uYtZJ6();
 	        this.Team = filter;
-	        rdm.ods<VVX.dVf, Quaratia.Platform.TeamPackageFilter> items = new rdm.ods<VVX.dVf, Quaratia.Platform.TeamPackageFilter>();
+	        TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.TeamPackageFilter> items = new TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.TeamPackageFilter>();
 	        // The All label is built from a shared prefix with the caller's suffix appended; each
 	        // radio item starts checked only if it matches the filter passed in.
 	        VVX.dVf allItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33388) + allSuffix), this.Team == Quaratia.Platform.TeamPackageFilter.All, Quaratia.Client.WindowlessControls.SelectedType.Radio, null);

@@ -6,7 +6,7 @@ using eVaz;
 using EVXj;
 using gUig;
 using KABK;
-using KAvz;
+using AxShape;
 using Lc1K;
 using Size2D = global::Geometry.Size2D;
 using nVPO;
@@ -32,9 +32,9 @@ namespace ocaw
         private readonly IEnumerable<JcwA.mcwO.RVTZ> zones;
         private JcwA.mcwO zoneSet;
         private readonly List<McaE.yVEP> guides;
-        public MAvp Pcan()
+        public AxLinePen Pcan()
         {
-            return new MAvp(yUir.zUBD().CL8b(), 1d);
+            return new AxLinePen(yUir.zUBD().CL8b(), 1d);
         }
         protected bool Pca0()
         {

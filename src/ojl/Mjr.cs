@@ -41,23 +41,23 @@ namespace ojl
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			root.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
-			root.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto});
+			root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+			root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			root.eshP(5d);
 
 			V0H.TextLabel nameHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111716))};
 			V0H.TextLabel valueHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111854))};
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList gridPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			gridPanel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.usto});
-			gridPanel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+			gridPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+			gridPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			gridPanel.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
 
 			global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			toolbar.XsoH(norratra.HtN.Current.yvSU());
 			toolbar.cshi(10d);
-			toolbar.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
-			toolbar.Oshq(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto});
+			toolbar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+			toolbar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]{global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 
 			gfv.Wf2 addButton = new gfv.Wf2(uvO.Hv0.@add, hVv.VV2.DT1g(wxDc.FxDB.bJku(37884)), 5d);
 			addButton.osDP(this.OnAddClick);

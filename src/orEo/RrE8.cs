@@ -120,7 +120,7 @@ namespace orEo
 						{
 							float runHalfLeading;
 							double runHeight = HandleLineHeight(layout, current, out runHalfLeading) - effect.Shift;
-							if (!oUF.KU1.IsZero(effect.Shift, 1e-05f))
+							if (!global::MathUtilities.MathExtensions.IsZero(effect.Shift, 1e-05f))
 							{
 								// A negative shift lowers the run. Subtracting it again makes that
 								// run's height larger by the size of the shift.
@@ -172,14 +172,14 @@ namespace orEo
 			// The line is stretched or shrunk to the computed height. For example, a 20 px
 			// computed height on a 17 px DirectWrite line pushes all later lines down by 3 px.
 			float heightDelta = (float)lineHeight - lineMetric.Height;
-			if (!oUF.KU1.IsZero(heightDelta, 1e-05f))
+			if (!global::MathUtilities.MathExtensions.IsZero(heightDelta, 1e-05f))
 			{
 				offset += heightDelta;
 			}
 			// Each line is shifted by the running offset minus half the leading, which keeps the
 			// glyphs centred in the enlarged line box.
 			float lineOffset = offset - halfLeading;
-			if (!oUF.KU1.IsZero(lineOffset, 1e-05f))
+			if (!global::MathUtilities.MathExtensions.IsZero(lineOffset, 1e-05f))
 			{
 				current = lineCount;
 				while (current < lineEnd)
@@ -199,7 +199,7 @@ namespace orEo
 							effect.OffsetX = lineOffset;
 							ownsEffect = true;
 						}
-						else if (oUF.KU1.AreClose(lineOffset, existing.OffsetX, 1e-05f))
+						else if (global::MathUtilities.MathExtensions.IsClose(lineOffset, existing.OffsetX, 1e-05f))
 						{
 							effect = existing;
 						}
@@ -274,7 +274,7 @@ namespace orEo
 				halfLeading = (float)Math.Round(lineGap * 0.5);
 				return Math.Round(fontMetrics.Ascent * scale) + Math.Round(fontMetrics.Descent * scale) + Math.Round(lineGap);
 			}
-			return oUF.KU1.Round(fontSize);
+			return global::MathUtilities.MathExtensions.Round(fontSize);
 		}
 
 		public override double CalculateStandardLineHeight(Err8.rrra style)
@@ -293,7 +293,7 @@ namespace orEo
 				}
 				else
 				{
-					lineHeight = oUF.KU1.Round(fontSize);
+					lineHeight = global::MathUtilities.MathExtensions.Round(fontSize);
 				}
 			}
 			return lineHeight;

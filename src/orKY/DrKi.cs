@@ -8,8 +8,8 @@ using FHt;
 using fjL;
 using hOX;
 using NrKX;
-using oUF;
-using rdm;
+using MathUtilities;
+using TwoWayCollections;
 using xrnm;
 
 namespace orKY {
@@ -23,7 +23,7 @@ namespace orKY {
 		private static IEnumerable<string> commonFonts;
 		private static readonly IGt<string> hiddenFonts;
 		public static readonly string Hnw9;
-		private static readonly ods<string, string> fontAliases;
+		private static readonly TwoWayDictionary<string, string> fontAliases;
 		public static readonly List<string> xnwU;
 		public static readonly List<string> UnwQ;
 		public static readonly List<string> knwL;
@@ -69,12 +69,12 @@ namespace orKY {
 
 		public double Anwc()
 		{
-			return KU1.D2cP(onwq());
+			return MathExtensions.PixelsToPoints(onwq());
 		}
 
 		public void tnwI(double value)
 		{
-			SnwY(KU1.D2cP(value));
+			SnwY(MathExtensions.PixelsToPoints(value));
 		}
 
 		public int Weight
@@ -201,7 +201,7 @@ namespace orKY {
 		{
 			// Converts at the given dpi back to a 96-based value, rounded to 3 places, e.g. 12 at
 			// 144 dpi gives 12 * 96 / 144 = 8.
-			double rounded = KU1.T2cE(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
+			double rounded = MathExtensions.Round(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
 			return rounded.ToString();
 		}
 
@@ -209,12 +209,12 @@ namespace orKY {
 		{
 			// Throws if text is not a string or does not parse as a number; e.g. "8" at 144 dpi
 			// gives 8 * 144 / 96 = 12.
-			return KU1.T2cE(double.Parse((string)text) * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
+			return MathExtensions.Round(double.Parse((string)text) * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
 		}
 
 		public static double DnWV(double value, double dpi)
 		{
-			return KU1.T2cE(value * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
+			return MathExtensions.Round(value * dpi / 96.0, 3, MidpointRounding.AwayFromZero);
 		}
 
 		public static double LnWD(double value, double dpi)
@@ -224,7 +224,7 @@ namespace orKY {
 
 		public static double jnWp(double value, double dpi)
 		{
-			return KU1.T2cE(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
+			return MathExtensions.Round(value * 96.0 / dpi, 3, MidpointRounding.AwayFromZero);
 		}
 
 		public static bool lnWv(object fontName, object context)

@@ -56,8 +56,8 @@ namespace oyo
 
             {
                 this.nM7A = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                this.nM7A.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-                this.nM7A.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+                this.nM7A.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+                this.nM7A.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 this.nM7A.eshP(5);
             }
             {
@@ -67,8 +67,8 @@ namespace oyo
             }
             {
                 this.PM7L = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                this.PM7L.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-                this.PM7L.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+                this.PM7L.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+                this.PM7L.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.PM7L.eshP(2);
             }
             {
@@ -87,8 +87,8 @@ namespace oyo
             }
             {
                 this.wMow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                this.wMow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-                this.wMow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+                this.wMow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+                this.wMow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.wMow.eshP(5);
                 this.wMow.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
             }
@@ -126,8 +126,8 @@ namespace oyo
             }
             {
                 this.urlPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                this.urlPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
-                this.urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+                this.urlPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                this.urlPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
                 this.urlPanel.eshP(5);
                 this.urlPanel.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
                 this.urlPanel.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnUrlPanelActivated));

@@ -8,14 +8,14 @@ namespace pJE
     public partial class tJh : pxsC.gxsT, Quaratia.DocumentModel.Objects.IDiagramObjectContainer, mw2.ITextRenderResult, dxdh.jxdc, Azv.Yz2
     {
         public static readonly global::Quaratia.SizeD f0t8;
-        private readonly eU5.MUU<nF8.qFa> lazyDiagramObjects;
+        private readonly global::Overrides.OverridableValue<nF8.qFa> lazyDiagramObjects;
         private double currentScale;
         private rVz.qVm disposedHandlers;
         private bool markedFlag;
         private bool layerFilterEnabled;
         private bool secondaryFlag;
         private bool scopedFlag;
-        private global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> objectsChangedHandlers;
+        private global::Events.WeakEvent<global::Events.IndexedValueEventArgs<YJv.oJ2>> objectsChangedHandlers;
         private rVz.qVm contentChangedHandlers;
 
         public bool v0tc;
@@ -49,7 +49,7 @@ namespace pJE
         public tJh(gzw.qzn owner, IEnumerable<YJv.oJ2> objects)
             : base(owner)
         {
-            lazyDiagramObjects = new eU5.MUU<nF8.qFa>(new nF8.qFa(), true);
+            lazyDiagramObjects = new global::Overrides.OverridableValue<nF8.qFa>(new nF8.qFa(), true);
             currentScale = 1d;
             S0tN = global::Geometry.Vector2D.Zero;
             RCFx(new VJX.JJp(owner), true);
@@ -61,7 +61,7 @@ namespace pJE
         public tJh(gzw.qzn owner, Guid id)
             : base(owner, id)
         {
-            lazyDiagramObjects = new eU5.MUU<nF8.qFa>(new nF8.qFa(), true);
+            lazyDiagramObjects = new global::Overrides.OverridableValue<nF8.qFa>(new nF8.qFa(), true);
             currentScale = 1d;
             S0tN = global::Geometry.Vector2D.Zero;
         }
@@ -277,18 +277,18 @@ namespace pJE
             base.Dispose();
         }
 
-        public void b0tK(System.EventHandler<mXE.dXc<YJv.oJ2>> handler)
+        public void b0tK(System.EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>> handler)
         {
             if (objectsChangedHandlers == null)
             {
-                objectsChangedHandlers = new global::Events.WeakEvent<mXE.dXc<YJv.oJ2>>();
+                objectsChangedHandlers = new global::Events.WeakEvent<global::Events.IndexedValueEventArgs<YJv.oJ2>>();
             }
             objectsChangedHandlers.Add(handler, true);
         }
 
-        public void j0tQ(System.EventHandler<mXE.dXc<YJv.oJ2>> handler)
+        public void j0tQ(System.EventHandler<global::Events.IndexedValueEventArgs<YJv.oJ2>> handler)
         {
-            global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<YJv.oJ2>> handlers = objectsChangedHandlers;
             if (handlers == null)
             {
                 return;
@@ -296,9 +296,9 @@ namespace pJE
             handlers.Remove(handler);
         }
 
-        private void RaiseObjectsChanged(mXE.dXc<YJv.oJ2> change)
+        private void RaiseObjectsChanged(global::Events.IndexedValueEventArgs<YJv.oJ2> change)
         {
-            global::Events.WeakEvent<mXE.dXc<YJv.oJ2>> handlers = objectsChangedHandlers;
+            global::Events.WeakEvent<global::Events.IndexedValueEventArgs<YJv.oJ2>> handlers = objectsChangedHandlers;
             if (handlers == null)
             {
                 return;
@@ -419,14 +419,14 @@ namespace pJE
         private void OnObjectsCleared(object sender, EventArgs args)
         {
             jTz6();
-            RaiseObjectsChanged(new mXE.dXc<YJv.oJ2>(-1, null));
+            RaiseObjectsChanged(new global::Events.IndexedValueEventArgs<YJv.oJ2>(-1, null));
         }
 
         /// <summary>
         /// Objects added during a bulk change do not raise a content change for each one. The
         /// objects-changed event still fires for every object.
         /// </summary>
-        private void OnObjectAdded(object sender, mXE.dXc<YJv.oJ2> change)
+        private void OnObjectAdded(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> change)
         {
             Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(change.Value, true);
             AttachObject(change.Value);
@@ -471,7 +471,7 @@ namespace pJE
             }
         }
 
-        private void OnObjectRemoved(object sender, mXE.dXc<YJv.oJ2> change)
+        private void OnObjectRemoved(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> change)
         {
             YJv.oJ2 removed = change.Value;
             DetachObject(removed);

@@ -150,7 +150,7 @@ namespace pUC
 		{
 			// Every coefficient must be within the tolerance 1e-05, so an empty coefficient array
 			// also counts as zero.
-			return GetCoefficients().All((double coeff) => oUF.KU1.g2cG(coeff, 1e-05));
+			return GetCoefficients().All((double coeff) => global::MathUtilities.MathExtensions.IsZero(coeff, 1e-05));
 		}
 	}
 }

@@ -11,8 +11,8 @@ namespace pZS {
         private Eff.wfO folderBrowseButton;
         private Htz.utm openInBrowserCheck;
         private V0H.TextLabel projectLabel;
-        private readonly yPS.RPy<Quaratia.Platform.Browser, string> browserNames;
-        private readonly yPS.RPy<Quaratia.Platform.PrototypeViewOptions, string> viewOptionNames;
+        private readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Browser, string> browserNames;
+        private readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.PrototypeViewOptions, string> viewOptionNames;
         private bool online;
         private Htz.utm localCopyCheck;
         private P0y.H0b localCopyFolderBox;
@@ -28,8 +28,8 @@ namespace pZS {
         /// the order of their numeric values.
         /// </summary>
         public bZM(bool online) {
-            browserNames = new yPS.RPy<Quaratia.Platform.Browser, string>();
-            yPS.RPy<Quaratia.Platform.PrototypeViewOptions, string> rpy = new yPS.RPy<Quaratia.Platform.PrototypeViewOptions, string>();
+            browserNames = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Browser, string>();
+            global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.PrototypeViewOptions, string> rpy = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.PrototypeViewOptions, string>();
             rpy.Add(Quaratia.Platform.PrototypeViewOptions.Default, G2e.a2K.pvau(Quaratia.Platform.PrototypeViewOptions.Default));
             rpy.Add(Quaratia.Platform.PrototypeViewOptions.PagesOpen, G2e.a2K.pvau(Quaratia.Platform.PrototypeViewOptions.PagesOpen));
             rpy.Add(Quaratia.Platform.PrototypeViewOptions.PlayerMinimized, G2e.a2K.pvau(Quaratia.Platform.PrototypeViewOptions.PlayerMinimized));
@@ -48,8 +48,8 @@ namespace pZS {
         }
 
         private void BuildLayout() {
-            this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-            this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             VnM.jni outputSection = new VnM.jni(true, 0.0, true, null);
             this.projectLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 

@@ -7,7 +7,7 @@ using Rendering;
 using jVJ;
 using lrbk;
 using NkX;
-using oUF;
+using MathUtilities;
 using PrKP;
 using rHg;
 using RVZ;
@@ -174,7 +174,7 @@ namespace pkR
         {
             // Offset is half the pen width, rounded by E2cl, so top and left lines sit inside the
             // bounds instead of straddling the edge.
-            double offset = KU1.E2cl(pen.Width / 2.0);
+            double offset = MathExtensions.Floor(pen.Width / 2.0);
             if (drawTop)
             {
                 context.dF52(pen, new srxh(bounds.Left, bounds.Top + offset), new srxh(bounds.Right, bounds.Top + offset));
@@ -199,7 +199,7 @@ namespace pkR
         /// </summary>
         public double C7cl(double height)
         {
-            return KU1.R2cR((23.0 - height) / 2.0 + a7ci().v7cO()) + 1.0;
+            return MathExtensions.Ceiling((23.0 - height) / 2.0 + a7ci().v7cO()) + 1.0;
         }
 
         public MWO Y7cR(string text)

@@ -6,7 +6,7 @@ using irVs;
 using irxv;
 using MrSQ;
 using NU7;
-using oUF;
+using MathUtilities;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
@@ -51,7 +51,7 @@ namespace prV5
             attributes[xraI.qESJ(442758)] = aUs.f2Y2(this.vnNR.Y);
             // The element is only touched when the value differs from one by more than 1E-05, so
             // an effectively unit value adds nothing.
-            if (!KU1.g2cG(this.QnBK, 1E-05))
+            if (!MathExtensions.IsZero(this.QnBK, 1E-05))
             {
                 this.ynBA(xelement);
             }

@@ -271,7 +271,7 @@ namespace prVB
         /// </summary>
         public void znbA(bool applyStrokeOffset)
         {
-            if (applyStrokeOffset && BnBH != Quaratia.Platform.StrokeAlignment.Inwards && !oUF.KU1.g2cG(QnBK, 1E-05))
+            if (applyStrokeOffset && BnBH != Quaratia.Platform.StrokeAlignment.Inwards && !global::MathUtilities.MathExtensions.IsZero(QnBK, 1E-05))
             {
                 wrnp size = HnBR.Size;
                 if (!size.vcIx())
@@ -561,7 +561,7 @@ namespace prVB
         /// </summary>
         private static irxv.srxh PointOnUnitEllipse(double angle, LU5 transform)
         {
-            double num = oUF.KU1.x2n0(angle);
+            double num = global::MathUtilities.MathExtensions.ToRadians(angle);
             irxv.srxh point = new irxv.srxh(0.5 * (1.0 + Math.Cos(num)), 0.5 * (1.0 + Math.Sin(num)));
             return transform * point;
         }

@@ -52,15 +52,15 @@ namespace prVQ
             double rrd = Dnbe * b;
 
             // When only one radius passes o2c1, the other one is used on its own.
-            if (oUF.KU1.o2c1(cr))
-                return oUF.KU1.o2c1(rrd) ? 0d : rrd;
+            if (global::MathUtilities.MathExtensions.IsNaN(cr))
+                return global::MathUtilities.MathExtensions.IsNaN(rrd) ? 0d : rrd;
 
-            if (oUF.KU1.o2c1(rrd))
+            if (global::MathUtilities.MathExtensions.IsNaN(rrd))
                 return cr;
 
             // When the radii are equal within tolerance, cr is returned as is rather than taking
             // the square root.
-            if (oUF.KU1.h2c7(cr, rrd, 1e-05))
+            if (global::MathUtilities.MathExtensions.IsClose(cr, rrd, 1e-05))
                 return cr;
 
             // Any other near-zero width radius counts as no rounding, even if the height radius is
@@ -76,14 +76,14 @@ namespace prVQ
         {
             // When only one radius passes o2c1, it is replaced by the other, so the outline gets
             // circular corners.
-            if (!oUF.KU1.o2c1(this.nnbE) && oUF.KU1.o2c1(this.Dnbe))
+            if (!global::MathUtilities.MathExtensions.IsNaN(this.nnbE) && global::MathUtilities.MathExtensions.IsNaN(this.Dnbe))
                 this.Dnbe = this.nnbE;
 
-            if (!oUF.KU1.o2c1(this.Dnbe) && oUF.KU1.o2c1(this.nnbE))
+            if (!global::MathUtilities.MathExtensions.IsNaN(this.Dnbe) && global::MathUtilities.MathExtensions.IsNaN(this.nnbE))
                 this.nnbE = this.Dnbe;
 
             // With no usable radius, the outline is just the four sharp corners of the rectangle.
-            if (oUF.KU1.o2c1(this.nnbE) ||
+            if (global::MathUtilities.MathExtensions.IsNaN(this.nnbE) ||
                 this.Dnbe < 1e-05 ||
                 this.nnbE < 1e-05)
             {

@@ -9,7 +9,7 @@ using Hrxy;
 using Kdn;
 using LrKO;
 using mrKl;
-using oUF;
+using MathUtilities;
 using QrKw;
 
 namespace prbC
@@ -179,15 +179,15 @@ namespace prbC
 						continue;
 					}
 					int order = 0;
-					if (node.Cnt4 == otherNode.Cnt4 && KU1.h2c7(node.VntA, otherNode.VntA, 1E-05))
+					if (node.Cnt4 == otherNode.Cnt4 && MathExtensions.IsClose(node.VntA, otherNode.VntA, 1E-05))
 					{
 						order = CompareJunctions(node.vntd, otherNode.vntd, node.Ant6, otherNode.Ant6);
 					}
-					else if (node.vntd == otherNode.vntd && KU1.h2c7(node.Ant6, otherNode.Ant6, 1E-05))
+					else if (node.vntd == otherNode.vntd && MathExtensions.IsClose(node.Ant6, otherNode.Ant6, 1E-05))
 					{
 						order = CompareJunctions(node.Cnt4, otherNode.Cnt4, node.VntA, otherNode.VntA);
 					}
-					else if (node.vntd == otherNode.Cnt4 && KU1.h2c7(node.Ant6, otherNode.VntA, 1E-05))
+					else if (node.vntd == otherNode.Cnt4 && MathExtensions.IsClose(node.Ant6, otherNode.VntA, 1E-05))
 					{
 						order = CompareJunctions(node.Cnt4, otherNode.vntd, node.VntA, otherNode.Ant6);
 					}
@@ -305,14 +305,14 @@ namespace prbC
 			{
 				double low;
 				double high;
-				KU1.G2cV(curveNode.VntA, curveNode.Ant6, out low, out high);
+				MathExtensions.MinMax(curveNode.VntA, curveNode.Ant6, out low, out high);
 				ranges.Add(new rdV<double, double>(low, high));
 			}
-			if (!KU1.g2cG(curve.WnDv, 1E-05))
+			if (!MathExtensions.IsZero(curve.WnDv, 1E-05))
 			{
 				ranges.Add(new rdV<double, double>(-0.1, curve.WnDv));
 			}
-			if (!KU1.c2cO(curve.LnDX, 1E-05))
+			if (!MathExtensions.IsOne(curve.LnDX, 1E-05))
 			{
 				ranges.Add(new rdV<double, double>(curve.LnDX, 1.1));
 			}
@@ -555,7 +555,7 @@ namespace prbC
 						if (curve != interval.Tntw)
 						{
 							curve.snVJ(point, 1.0, 1.0, out nearest, 1E-05, 0.0, 1.0);
-							if (nearest < squaredOffset && !KU1.h2c7(nearest, squaredOffset, 1E-05))
+							if (nearest < squaredOffset && !MathExtensions.IsClose(nearest, squaredOffset, 1E-05))
 							{
 								interval.antp = CurveIntervalStatus.InsideStrip;
 								break;
@@ -567,7 +567,7 @@ namespace prbC
 						if (interval.XntM > 0.01)
 						{
 							curve.snVJ(point, 1.0, 1.0, out nearest, 1E-05, 0.0, interval.XntM - 0.01);
-							if (nearest < squaredOffset && !KU1.h2c7(nearest, squaredOffset, 1E-05))
+							if (nearest < squaredOffset && !MathExtensions.IsClose(nearest, squaredOffset, 1E-05))
 							{
 								interval.antp = CurveIntervalStatus.InsideStrip;
 								break;
@@ -576,7 +576,7 @@ namespace prbC
 						if (interval.rnta < 0.99)
 						{
 							curve.snVJ(point, 1.0, 1.0, out nearest, 1E-05, interval.XntM + 0.01, 1.0);
-							if (nearest < squaredOffset && !KU1.h2c7(nearest, squaredOffset, 1E-05))
+							if (nearest < squaredOffset && !MathExtensions.IsClose(nearest, squaredOffset, 1E-05))
 							{
 								interval.antp = CurveIntervalStatus.InsideStrip;
 								break;
@@ -593,7 +593,7 @@ namespace prbC
 				if (intervals.Count == 1)
 				{
 					interval.Tntw.snVJ(point, 1.0, 1.0, out double own, 1E-05, 0.0, 1.0);
-					if (own < squaredOffset && !KU1.h2c7(own, squaredOffset, 1E-05))
+					if (own < squaredOffset && !MathExtensions.IsClose(own, squaredOffset, 1E-05))
 					{
 						interval.antp = CurveIntervalStatus.InsideStrip;
 					}
@@ -691,17 +691,17 @@ namespace prbC
 				{
 					// Straight nodes at parameter 0 or 1 become the interval ends and not inner
 					// nodes.
-					List<xrb2> straightEnds = curveNodes.Where(x => x.VntU == OffsetNodeType.Straight && (KU1.g2cG(x.VntA, 1E-05) || KU1.c2cO(x.VntA, 1E-05))).ToList();
+					List<xrb2> straightEnds = curveNodes.Where(x => x.VntU == OffsetNodeType.Straight && (MathExtensions.IsZero(x.VntA, 1E-05) || MathExtensions.IsOne(x.VntA, 1E-05))).ToList();
 					xrb2 startNode = null;
 					xrb2 endNode = null;
 					foreach (xrb2 straightEnd in straightEnds)
 					{
 						curveNodes.Remove(straightEnd);
-						if (KU1.g2cG(straightEnd.VntA, 1E-05))
+						if (MathExtensions.IsZero(straightEnd.VntA, 1E-05))
 						{
 							startNode = straightEnd;
 						}
-						if (KU1.c2cO(straightEnd.VntA, 1E-05))
+						if (MathExtensions.IsOne(straightEnd.VntA, 1E-05))
 						{
 							endNode = straightEnd;
 						}
@@ -788,13 +788,13 @@ namespace prbC
 		{
 			List<xrb2> lineNodes = nodesByCurve[junction.Anth].OrderBy(x => x.VntA).ToList();
 			List<xrb2> ordered = new List<xrb2>();
-			List<xrb2> startNodes = lineNodes.Where(x => KU1.g2cG(x.VntA, 1E-05) && x.VntU != OffsetNodeType.Junction).ToList();
+			List<xrb2> startNodes = lineNodes.Where(x => MathExtensions.IsZero(x.VntA, 1E-05) && x.VntU != OffsetNodeType.Junction).ToList();
 			if (startNodes.Any())
 			{
 				lineNodes.Remove(startNodes.First());
 				ordered.Add(startNodes.First());
 			}
-			List<xrb2> endNodes = lineNodes.Where(x => KU1.c2cO(x.VntA, 1E-05) && x.VntU != OffsetNodeType.Junction).ToList();
+			List<xrb2> endNodes = lineNodes.Where(x => MathExtensions.IsOne(x.VntA, 1E-05) && x.VntU != OffsetNodeType.Junction).ToList();
 			if (endNodes.Any())
 			{
 				xrb2 endNode = endNodes.First();
@@ -839,12 +839,12 @@ namespace prbC
 				foreach (rdV<double, double> cut in ranges)
 				{
 					piece = TrimRange(piece, cut);
-					if (KU1.o2c1(piece.First))
+					if (MathExtensions.IsNaN(piece.First))
 					{
 						break;
 					}
 				}
-				if (!KU1.o2c1(piece.First))
+				if (!MathExtensions.IsNaN(piece.First))
 				{
 					pieces.Add(piece);
 				}
@@ -970,7 +970,7 @@ namespace prbC
 				foreach (xrb2 node in found.Skip(1))
 				{
 					// Within 1E-05 on both parameters, the earlier hit of a pair is dropped.
-					if (KU1.h2c7(previous.VntA, node.VntA, 1E-05) && KU1.h2c7(previous.Ant6, node.Ant6, 1E-05))
+					if (MathExtensions.IsClose(previous.VntA, node.VntA, 1E-05) && MathExtensions.IsClose(previous.Ant6, node.Ant6, 1E-05))
 					{
 						duplicates.Add(previous);
 					}
@@ -1046,11 +1046,11 @@ namespace prbC
 			{
 				if (interval.Tntw is vrKW curve)
 				{
-					if (!KU1.g2cG(curve.WnDv, 1E-05) && interval.CntV != null && interval.CntV.Mntx && (KU1.h2c7(interval.rnta, curve.WnDv, 1E-05) || interval.rnta < curve.WnDv))
+					if (!MathExtensions.IsZero(curve.WnDv, 1E-05) && interval.CntV != null && interval.CntV.Mntx && (MathExtensions.IsClose(interval.rnta, curve.WnDv, 1E-05) || interval.rnta < curve.WnDv))
 					{
 						trimmed.Add(interval);
 					}
-					if (!KU1.c2cO(curve.LnDX, 1E-05) && interval.jntH != null && interval.jntH.Mntx && (KU1.h2c7(interval.XntM, curve.LnDX, 1E-05) || interval.XntM > curve.LnDX))
+					if (!MathExtensions.IsOne(curve.LnDX, 1E-05) && interval.jntH != null && interval.jntH.Mntx && (MathExtensions.IsClose(interval.XntM, curve.LnDX, 1E-05) || interval.XntM > curve.LnDX))
 					{
 						trimmed.Add(interval);
 					}
@@ -1102,7 +1102,7 @@ namespace prbC
 			{
 				return target;
 			}
-			Frbz[] open = candidates.Where(x => x.EntW() || !x.sntv || KU1.h2c7(x.XntM, x.rnta, 1E-05)).ToArray();
+			Frbz[] open = candidates.Where(x => x.EntW() || !x.sntv || MathExtensions.IsClose(x.XntM, x.rnta, 1E-05)).ToArray();
 			if (open.Count() == 1 || open[0] == open[1])
 			{
 				return open.First();

@@ -16,13 +16,13 @@ namespace qAZ
 
         private string displayName;
 
-        public override x0g.Y0U GridSize
+        public override global::MelsaVan.Models.Grid.GridTrackSize GridSize
         {
             get
             {
                 // Size 0 when hidden and 1 when shown, so a hidden divider takes no room in the
                 // grid.
-                return x0g.Y0U.bstI(IC2u() ? 0 : 1, double.MinValue);
+                return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(IC2u() ? 0 : 1, double.MinValue);
             }
         }
 

@@ -13,7 +13,7 @@ using oMML;
 using gAlY;
 using AAfl;
 using Utilities.Numerics;
-using KAvz;
+using AxShape;
 using AAlH;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using hAJm;
@@ -111,7 +111,7 @@ namespace qAa1
                 || line.IsTransparent)
                 return;
 
-            var pen = new MAvp(line.AFNe(first.wAux, false), lineWidth);
+            var pen = new AxLinePen(line.AFNe(first.wAux, false), lineWidth);
 
             ((PAk1)g).CFgS(pen, shadows);
         }

@@ -25,8 +25,8 @@ namespace qbs
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList outerLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			outerLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-			outerLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			outerLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			outerLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			outerLayout.eshP(5d);
 
 			V0H.TextLabel captionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -34,8 +34,8 @@ namespace qbs
 			captionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(176320));
 
 			listLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			listLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
-			listLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+			listLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(180d, double.MinValue) });
+			listLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			listLayout.eshP(5d);
 
 			itemTable = new k0J.s0k();

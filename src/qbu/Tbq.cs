@@ -31,8 +31,8 @@ namespace qbu
 		private void BuildLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-			root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			root.eshP(10d);
 			V0H.TextLabel heading = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178086)) };
 			_pinCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178332)) };
@@ -44,16 +44,16 @@ namespace qbu
 			horizontalStack.zsCZ(10d);
 			x0G.g08 horizontalOptions = new x0G.g08();
 			global::MelsaVan.Models.Grid.GridTrackSizeList horizontalRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			horizontalRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			horizontalRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue) });
+			horizontalRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			horizontalRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue) });
 			horizontalRow.eshP(10d);
 			_leftRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63084)), Selected = true };
 			_leftRadio.Av6m(OnLeftClicked);
 			_centerRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63068)) };
 			_rightRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63054)) };
 			global::MelsaVan.Models.Grid.GridTrackSizeList horizontalOffsetRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			horizontalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			horizontalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
+			horizontalOffsetRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			horizontalOffsetRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50d, double.MinValue) });
 			horizontalOffsetRow.eshP(5d);
 			V0H.TextLabel horizontalOffsetLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
 			_horizontalOffset = new R0q.G07(true);
@@ -64,16 +64,16 @@ namespace qbu
 			verticalStack.zsCZ(10d);
 			x0G.g08 verticalOptions = new x0G.g08();
 			global::MelsaVan.Models.Grid.GridTrackSizeList verticalRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			verticalRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			verticalRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue), x0g.Y0U.bstI(70d, double.MinValue) });
+			verticalRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			verticalRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(70d, double.MinValue) });
 			verticalRow.eshP(10d);
 			_topRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63672)), Selected = true };
 			_topRadio.Av6m(OnTopClicked);
 			_middleRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178438)) };
 			_bottomRadio = new ctw.ltn("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63690)) };
 			global::MelsaVan.Models.Grid.GridTrackSizeList verticalOffsetRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			verticalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			verticalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
+			verticalOffsetRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			verticalOffsetRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(50d, double.MinValue) });
 			verticalOffsetRow.eshP(5d);
 			V0H.TextLabel verticalOffsetLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
 			_verticalOffset = new R0q.G07(true);

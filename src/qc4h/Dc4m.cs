@@ -255,7 +255,7 @@ namespace qc4h
 			xAkU.PAk1 graphics = a.a1Jl();
 			if (this.Nc4l())
 			{
-				graphics.GFgX(new KAvz.MAvp(gUig.yUir.zUBD().PrimaryBorderColor), 0d, this.Height - 1d, this.Width - 1d, this.Height - 1d);
+				graphics.GFgX(new AxShape.AxLinePen(gUig.yUir.zUBD().PrimaryBorderColor), 0d, this.Height - 1d, this.Width - 1d, this.Height - 1d);
 			}
 		}
 

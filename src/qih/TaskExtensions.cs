@@ -7,7 +7,7 @@ namespace qih
     using Quaratia.Core.Services;
     using Quaratia.Extensions;
     using Quaratia.SharpZipLib.Zip;
-    using rdm;
+    using TwoWayCollections;
     using utils;
 
     /// <summary>

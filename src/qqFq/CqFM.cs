@@ -314,7 +314,7 @@ namespace qqFq
             SetDeviceContext(null);
         }
 
-        public void aFgW(KAvz.MAvp pen, global::Geometry.Rect rectangle)
+        public void aFgW(AxShape.AxLinePen pen, global::Geometry.Rect rectangle)
         {
             Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
             try
@@ -752,12 +752,12 @@ namespace qqFq
             spreadLayer.Dispose();
         }
 
-        public void GFgX(KAvz.MAvp pen, double x1, double y1, double x2, double y2)
+        public void GFgX(AxShape.AxLinePen pen, double x1, double y1, double x2, double y2)
         {
             GFgX(pen, new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2));
         }
 
-        public void sqFE(KAvz.MAvp pen, KABK.fABu color, List<AAfl.ShapePath> geometries)
+        public void sqFE(AxShape.AxLinePen pen, KABK.fABu color, List<AAfl.ShapePath> geometries)
         {
         }
 
@@ -778,7 +778,7 @@ namespace qqFq
             return originalTransform;
         }
 
-        public void CFgS(KAvz.MAvp pen, List<AAfl.ShapePath> geometries)
+        public void CFgS(AxShape.AxLinePen pen, List<AAfl.ShapePath> geometries)
         {
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
@@ -827,17 +827,17 @@ namespace qqFq
             }
         }
 
-        public void nFgu(KAvz.MAvp pen, AAfl.ShapePath geometry)
+        public void nFgu(AxShape.AxLinePen pen, AAfl.ShapePath geometry)
         {
             CFgS(pen, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry));
         }
 
-        public void tFgK(KAvz.MAvp pen, global::Geometry.Rect rect)
+        public void tFgK(AxShape.AxLinePen pen, global::Geometry.Rect rect)
         {
             DrawRectangleOutline(pen, wqsY.aqsB.yqse(rect));
         }
 
-        private void DrawRectangleOutline(KAvz.MAvp pen, RawRectangleF rawRect)
+        private void DrawRectangleOutline(AxShape.AxLinePen pen, RawRectangleF rawRect)
         {
             AAfl.ShapePath geometry = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             geometry.XAvW(new BAW8.BoundingBox(pen.Width));
@@ -846,12 +846,12 @@ namespace qqFq
             nFgu(pen, geometry);
         }
 
-        public void tFgK(KAvz.MAvp pen, double top, double left, double width, double height)
+        public void tFgK(AxShape.AxLinePen pen, double top, double left, double width, double height)
         {
             DrawRectangleOutline(pen, new RawRectangleF((float)top, (float)left, (float)(top + width), (float)(left + height)));
         }
 
-        public void tFgK(KAvz.MAvp pen, int top, int left, int width, int height)
+        public void tFgK(AxShape.AxLinePen pen, int top, int left, int width, int height)
         {
             DrawRectangleOutline(pen, new RawRectangleF((float)top, (float)left, (float)(top + width), (float)(left + height)));
         }
@@ -1201,7 +1201,7 @@ namespace qqFq
             bFgz(default(global::Geometry.Rect));
             NFNc(3.0, 4.0, 5.0, KABK.fABu.uAGH(), false);
             global::Geometry.Rect bounds = r.mA4m() - 50d;
-            KAvz.MAvp pen = new KAvz.MAvp((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.AAGe()));
+            AxShape.AxLinePen pen = new AxShape.AxLinePen((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.AAGe()));
             Brush systemStroke = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out _);
             try
             {

@@ -58,14 +58,14 @@ namespace qrnZ {
             // Calls c2cO with -Saturation and a 1e-05 tolerance, and a true result makes the fill
             // do nothing at all. The same test guards GFQl, while FFQe and the outline calls keep
             // drawing with the adjusted colours.
-            if (oUF.KU1.c2cO(-Saturation, 1e-05)) {
+            if (global::MathUtilities.MathExtensions.IsOne(-Saturation, 1e-05)) {
                 return;
             }
             PrKP.xrK4 adjustedBrush = brush.jnUh(Saturation);
             pF57().kFQ9(adjustedBrush, path);
         }
         public void GFQl(PrKP.xrK4 brush, System.Collections.Generic.List<ShapeGeometry.ShapePath> paths) {
-            if (oUF.KU1.c2cO(-Saturation, 1e-05)) {
+            if (global::MathUtilities.MathExtensions.IsOne(-Saturation, 1e-05)) {
                 return;
             }
             PrKP.xrK4 adjustedBrush = brush.jnUh(Saturation);
@@ -173,7 +173,7 @@ namespace qrnZ {
         /// matrix never reaches the inner surface.
         /// </summary>
         public void YFQM(BrbP.Jrb4 image, DrxM.prxs rect, double[][] matrix) {
-            if (oUF.KU1.c2cO(Saturation, 1e-05)) {
+            if (global::MathUtilities.MathExtensions.IsOne(Saturation, 1e-05)) {
                 pF57().YFQM(image, rect);
                 return;
             }
@@ -184,7 +184,7 @@ namespace qrnZ {
         /// shared saturationMatrix field.
         /// </summary>
         public void YFQM(BrbP.Jrb4 image, DrxM.prxs rect, double opacity) {
-            if (oUF.KU1.c2cO(Saturation, 1e-05)) {
+            if (global::MathUtilities.MathExtensions.IsOne(Saturation, 1e-05)) {
                 pF57().YFQM(image, rect, opacity);
                 return;
             }
@@ -203,7 +203,7 @@ namespace qrnZ {
         /// zero, and null is passed otherwise.
         /// </summary>
         public void YFQM(BrbP.Jrb4 image, DrxM.prxs destination, DrxM.prxs source, double[][] matrix = null) {
-            if (oUF.KU1.c2cO(Saturation, 1e-05)) {
+            if (global::MathUtilities.MathExtensions.IsOne(Saturation, 1e-05)) {
                 pF57().YFQM(image, destination, source, matrix);
                 return;
             }
@@ -218,7 +218,7 @@ namespace qrnZ {
             System.IDisposable outlineDisposable;
             // The effect is only pushed when Saturation is not within 1e-05 of zero. A null
             // disposable is accepted by the using statement and skips disposal.
-            if (!oUF.KU1.c2cO(Saturation, 1e-05)) {
+            if (!global::MathUtilities.MathExtensions.IsOne(Saturation, 1e-05)) {
                 var effect = new OrVn.SrVx();
                 effect.ColorSaturation = Saturation;
                 outlineDisposable = lrVk.hrVA.znvz(pF57(), effect);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Bxqr;
 using CxA6;
-using eU5;
+using Overrides;
 using gxqi;
 using gzw;
 using HxxX;
@@ -146,7 +146,7 @@ namespace qxug
 
         public jxuU()
         {
-            this.LW4J = new MUU<ixxc>(new ixxc(new lxxp[]
+            this.LW4J = new global::Overrides.OverridableValue<ixxc>(new ixxc(new lxxp[]
             {
                 new lxxp((qzn)null, FxDB.bJku(526876), false),
                 lxxp.om4G

@@ -18,9 +18,9 @@ namespace qxug
         public Quaratia.Platform.BoxModel rW4m;
         public global::Strokes.StrokePen qW4W;
         public Quaratia.Platform.Drawing.LineJoin UW4B;
-        private eU5.MUU<Sxxh.ixxc> LW4J;
+        private global::Overrides.OverridableValue<Sxxh.ixxc> LW4J;
         private static jxuU tdEB;
-        public void BWuc(eU5.MUU<Sxxh.ixxc> style)
+        public void BWuc(global::Overrides.OverridableValue<Sxxh.ixxc> style)
         {
             LW4J = style;
         }

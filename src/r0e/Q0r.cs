@@ -81,7 +81,7 @@ namespace r0e
                     // wholly inside the track; when the track is shorter than the thumb, the upper
                     // limit goes negative.
                     var thumbX = (bounds.X - sQP.HQ4.sGb1().X * Editor.xGCy()) * size.Width - thumbSize.Width / 2;
-                    thumbX = oUF.KU1.d2cx(thumbX, 0, trackBounds.Width - thumbSize.Width);
+                    thumbX = global::MathUtilities.MathExtensions.Clamp(thumbX, 0, trackBounds.Width - thumbSize.Width);
                     var thumbLocation = new irxv.srxh(trackBounds.X + thumbX, trackBounds.Y);
                     var thumbPosition = new DrxM.prxs(thumbLocation, thumbSize);
                     LOSZ(thumbPosition);
@@ -94,7 +94,7 @@ namespace r0e
                     var thumbSize = new xrnm.wrnp(lineWidth, Math.Max(trackBounds.Height * size.Height, 80));
 
                     var thumbY = (bounds.Y - sQP.HQ4.sGb1().Y * Editor.xGCy()) * size.Height - thumbSize.Height / 2;
-                    thumbY = oUF.KU1.d2cx(thumbY, 0, trackBounds.Height - thumbSize.Height);
+                    thumbY = global::MathUtilities.MathExtensions.Clamp(thumbY, 0, trackBounds.Height - thumbSize.Height);
                     var thumbLocation = new irxv.srxh(trackBounds.X, trackBounds.Y + thumbY);
                     var thumbPosition = new DrxM.prxs(thumbLocation, thumbSize);
                     LOSZ(thumbPosition);
@@ -126,13 +126,13 @@ namespace r0e
                     // range starting at the item origin, and then scales it by the zoom before
                     // scrolling. Only the dragged axis changes; the other keeps its start value.
                     var moveNewX = (Editor.HOjf.X - dragOffset.X - dragStartBounds.X) / thumbSize.Width + sQP.HQ4.sGb1().X;
-                    var newX = oUF.KU1.d2cx(moveNewX, sQP.HQ4.sGb1().X, pageSize.Width + sQP.HQ4.sGb1().X) * Editor.xGCy();
+                    var newX = global::MathUtilities.MathExtensions.Clamp(moveNewX, sQP.HQ4.sGb1().X, pageSize.Width + sQP.HQ4.sGb1().X) * Editor.xGCy();
                     Editor.WGb9().XFxe(new irxv.srxh(newX, dragStartBounds.Y));
                 }
                 else
                 {
                     var moveNewY = (Editor.HOjf.Y - dragOffset.Y - dragStartBounds.Y) / thumbSize.Height + sQP.HQ4.sGb1().Y;
-                    var newY = oUF.KU1.d2cx(moveNewY, sQP.HQ4.sGb1().Y, pageSize.Height + sQP.HQ4.sGb1().Y) * Editor.xGCy();
+                    var newY = global::MathUtilities.MathExtensions.Clamp(moveNewY, sQP.HQ4.sGb1().Y, pageSize.Height + sQP.HQ4.sGb1().Y) * Editor.xGCy();
                     Editor.WGb9().XFxe(new irxv.srxh(dragStartBounds.X, newY));
                 }
 

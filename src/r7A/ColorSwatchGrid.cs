@@ -316,16 +316,16 @@ namespace r7A
             // the fills plus the add button. 17 items in 8 columns give 3 rows.
             int rowCount = fixedRowCount > 0 ? fixedRowCount : (int)Math.Ceiling((double)itemCount / (double)columnCount);
 
-            x0g.Y0U[] rowDefinitions = new x0g.Y0U[rowCount];
-            x0g.Y0U[] columnDefinitions = new x0g.Y0U[columnCount];
+            global::MelsaVan.Models.Grid.GridTrackSize[] rowDefinitions = new global::MelsaVan.Models.Grid.GridTrackSize[rowCount];
+            global::MelsaVan.Models.Grid.GridTrackSize[] columnDefinitions = new global::MelsaVan.Models.Grid.GridTrackSize[columnCount];
             for (int row = 0; row < rowCount; row++)
             {
-                rowDefinitions[row] = x0g.Y0U.bstI(20d, double.MinValue);
+                rowDefinitions[row] = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(20d, double.MinValue);
             }
 
             for (int column = 0; column < columnCount; column++)
             {
-                columnDefinitions[column] = x0g.Y0U.bstI(20d, double.MinValue);
+                columnDefinitions[column] = global::MelsaVan.Models.Grid.GridTrackSize.Fixed(20d, double.MinValue);
             }
 
             nshJ(rowDefinitions);
@@ -358,7 +358,7 @@ namespace r7A
             if (showAddButton
                 && Wgh.zgc.Count<GxQJ.NxQk>((ICollection<GxQJ.NxQk>)fillList) == Wgh.zgc.Count<e0V.k0l<GnV.JnP>.zxCr>((ICollection<e0V.k0l<GnV.JnP>.zxCr>)gshb) * Wgh.zgc.Count<e0V.k0l<GnV.JnP>.zxCr>((ICollection<e0V.k0l<GnV.JnP>.zxCr>)Columns))
             {
-                zstn(x0g.Y0U.bstI(20d, double.MinValue));
+                zstn(global::MelsaVan.Models.Grid.GridTrackSize.Fixed(20d, double.MinValue));
             }
 
             // Each swatch's Index is its position in the trimmed list, which is what drag and drop

@@ -14,7 +14,7 @@ using Lrrt;
 using LrK2;
 using lrnn;
 using NU7;
-using oUF;
+using MathUtilities;
 using prKE;
 using Trxu;
 using vrx0;
@@ -129,7 +129,7 @@ namespace rrx2
 
 		private void UpdateOutlineBorder()
 		{
-			if (KU1.g2cG(this.zcqi, 1E-05) || this.acqd != LineStyle.Solid)
+			if (MathExtensions.IsZero(this.zcqi, 1E-05) || this.acqd != LineStyle.Solid)
 			{
 				return;
 			}
@@ -140,7 +140,7 @@ namespace rrx2
 
 		private IEnumerable<CrxQ> BuildPath(double inwardDisplacement = 0.0)
 		{
-			if (KU1.g2cG(inwardDisplacement, 1E-05))
+			if (MathExtensions.IsZero(inwardDisplacement, 1E-05))
 			{
 				return fc2U(jHD.c2ed<frKT>(frKT.anU3(jHD.Select<srxh, srxh>(this.triangleVertexes, new VHP<srxh, srxh>(this.TransformToRender)))), false);
 			}

@@ -67,8 +67,8 @@ namespace sQ7
 			banner = new CeA.eeH();
 			banner.Gsoz(36.0);
 			SubscribeBannerEvents();
-			Oshq(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
-			nshJ(new x0g.Y0U[1] { x0g.Y0U.bstI(36.0, double.MinValue) });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(36.0, double.MinValue) });
 			Es7T(banner, true);
 		}
 

@@ -359,9 +359,9 @@ public partial class HQ4 : GridDefinitions.GridDefinition
 
         // When the zoom is unchanged within 1e-5, a redraw happens only if it differs from the
         // last requested zoom JOj7, and JOj7 is still updated.
-        if (oUF.KU1.h2c7(this.xGCy(), zoom, 1e-05))
+        if (global::MathUtilities.MathExtensions.IsClose(this.xGCy(), zoom, 1e-05))
         {
-            if (!oUF.KU1.h2c7(JOj7, zoom, 1e-05))
+            if (!global::MathUtilities.MathExtensions.IsClose(JOj7, zoom, 1e-05))
             {
                 this.kGpO();
             }
@@ -390,7 +390,7 @@ public partial class HQ4 : GridDefinitions.GridDefinition
     private double AGpr(double zoom)
     {
         // Any zoom is clamped to the range 0.1 to 10.
-        return oUF.KU1.d2cx(zoom, 0.1, 10.0);
+        return global::MathUtilities.MathExtensions.Clamp(zoom, 0.1, 10.0);
     }
 
     private void lGpj()

@@ -288,11 +288,11 @@ namespace sQP
                 // Left width is the split X minus the image's left edge, floored at 0 by h2ce.
                 // Example: split at 150, rect.X 100, width 200 gives a left piece 50 wide and a
                 // right piece 150 wide.
-                double leftWidth = oUF.KU1.h2ce(splitX - rect.X, 0);
+                double leftWidth = global::MathUtilities.MathExtensions.RoundToDigits(splitX - rect.X, 0);
                 // The horizontal split runs only when asked, when the image is wider than 1 unit,
                 // and when Y2c6 accepts the left width against the range 0 to rect.Width;
                 // otherwise halves stays empty.
-                if (xScale && rect.Width > 1.0 && oUF.KU1.Y2c6(leftWidth, 0.0, rect.Width, false))
+                if (xScale && rect.Width > 1.0 && global::MathUtilities.MathExtensions.IsBetween(leftWidth, 0.0, rect.Width, false))
                 {
                     var left = (ImageBox)source.Copy(source.TngZ());
                     left.fgju(new xrnm.wrnp(leftWidth, left.Size.Height), true, true);
@@ -335,8 +335,8 @@ namespace sQP
                 }
 
                 var pieces = new q9n.i9x();
-                double topHeight = oUF.KU1.h2ce(splitY - rect.Y, 0);
-                if (yScale && rect.Height > 1.0 && oUF.KU1.Y2c6(topHeight, 0.0, rect.Height, true))
+                double topHeight = global::MathUtilities.MathExtensions.RoundToDigits(splitY - rect.Y, 0);
+                if (yScale && rect.Height > 1.0 && global::MathUtilities.MathExtensions.IsBetween(topHeight, 0.0, rect.Height, true))
                 {
                     // With no horizontal split the source itself becomes the only half, and its
                     // view size and location are stored first, because the loop below reads each

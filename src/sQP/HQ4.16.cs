@@ -394,7 +394,7 @@ namespace sQP
             // Y and eGCV for X.
             if (ShowPrintGuides && !snappedY)
             {
-                double offsetY = oUF.KU1.T2cE(point.Y / sGCp(), 0, MidpointRounding.AwayFromZero) * sGCp() - point.Y;
+                double offsetY = global::MathUtilities.MathExtensions.Round(point.Y / sGCp(), 0, MidpointRounding.AwayFromZero) * sGCp() - point.Y;
                 if (Math.Abs(offsetY) <= threshold)
                 {
                     snappedY = true;
@@ -406,7 +406,7 @@ namespace sQP
             // away from zero to 30, an offset of +5.
             if (SnapToGrid && !snappedY)
             {
-                double offsetY = oUF.KU1.T2cE(point.Y / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height - point.Y;
+                double offsetY = global::MathUtilities.MathExtensions.Round(point.Y / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height - point.Y;
                 if (Math.Abs(offsetY) <= threshold)
                 {
                     snappedY = true;
@@ -435,7 +435,7 @@ namespace sQP
             }
             if (ShowPrintGuides && !snappedX)
             {
-                double offsetX = oUF.KU1.T2cE(point.X / eGCV(), 0, MidpointRounding.AwayFromZero) * eGCV() - point.X;
+                double offsetX = global::MathUtilities.MathExtensions.Round(point.X / eGCV(), 0, MidpointRounding.AwayFromZero) * eGCV() - point.X;
                 if (Math.Abs(offsetX) <= threshold)
                 {
                     snappedX = true;
@@ -444,7 +444,7 @@ namespace sQP
             }
             if (SnapToGrid && !snappedX)
             {
-                double offsetX = oUF.KU1.T2cE(point.X / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width - point.X;
+                double offsetX = global::MathUtilities.MathExtensions.Round(point.X / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width - point.X;
                 if (Math.Abs(offsetX) <= threshold)
                 {
                     snappedX = true;

@@ -30,7 +30,7 @@ namespace sQP {
                 double bottom;
                 if (SnapToGrid)
                 {
-                    bottom = oUF.KU1.T2cE(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    bottom = global::MathUtilities.MathExtensions.Round(bounds.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                 }
                 else
                 {
@@ -47,7 +47,7 @@ namespace sQP {
                     // R2cR is applied to the page index here and E2cl on the opposite edges, so
                     // the boundary ahead of the edge is taken; it replaces the candidate only when
                     // it is closer.
-                    double printGuide = oUF.KU1.R2cR(bounds.Bottom / printGuideHeight) * printGuideHeight;
+                    double printGuide = global::MathUtilities.MathExtensions.Ceiling(bounds.Bottom / printGuideHeight) * printGuideHeight;
                     if (printGuide < bottom)
                     {
                         bottom = printGuide;
@@ -78,7 +78,7 @@ namespace sQP {
                 double top;
                 if (SnapToGrid)
                 {
-                    top = oUF.KU1.T2cE(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    top = global::MathUtilities.MathExtensions.Round(bounds.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                 }
                 else
                 {
@@ -90,7 +90,7 @@ namespace sQP {
                 }
                 if (ShowPrintGuides)
                 {
-                    double printGuide = oUF.KU1.E2cl(bounds.Top / printGuideHeight) * printGuideHeight;
+                    double printGuide = global::MathUtilities.MathExtensions.Floor(bounds.Top / printGuideHeight) * printGuideHeight;
                     if (printGuide > top)
                     {
                         top = printGuide;
@@ -120,7 +120,7 @@ namespace sQP {
                 double left;
                 if (SnapToGrid)
                 {
-                    left = oUF.KU1.T2cE(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    left = global::MathUtilities.MathExtensions.Round(bounds.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                 }
                 else
                 {
@@ -132,7 +132,7 @@ namespace sQP {
                 }
                 if (ShowPrintGuides)
                 {
-                    double printGuide = oUF.KU1.E2cl(bounds.Left / printGuideWidth) * printGuideWidth;
+                    double printGuide = global::MathUtilities.MathExtensions.Floor(bounds.Left / printGuideWidth) * printGuideWidth;
                     if (printGuide > left)
                     {
                         left = printGuide;
@@ -159,7 +159,7 @@ namespace sQP {
                 double right;
                 if (SnapToGrid)
                 {
-                    right = oUF.KU1.T2cE(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    right = global::MathUtilities.MathExtensions.Round(bounds.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                 }
                 else
                 {
@@ -171,7 +171,7 @@ namespace sQP {
                 }
                 if (ShowPrintGuides)
                 {
-                    double printGuide = oUF.KU1.R2cR(bounds.Right / printGuideWidth) * printGuideWidth;
+                    double printGuide = global::MathUtilities.MathExtensions.Ceiling(bounds.Right / printGuideWidth) * printGuideWidth;
                     if (printGuide < right)
                     {
                         right = printGuide;

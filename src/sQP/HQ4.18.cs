@@ -65,8 +65,8 @@ namespace sQP
                     // This rounds to the nearest grid line, with halves going away from zero. With
                     // Height 10, a Bottom of 47 rounds to 50 (difference 3), and 45 also rounds to
                     // 50.
-                    double bottomGrid = oUF.KU1.T2cE(rect.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
-                    double topGrid = oUF.KU1.T2cE(rect.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    double bottomGrid = global::MathUtilities.MathExtensions.Round(rect.Bottom / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
+                    double topGrid = global::MathUtilities.MathExtensions.Round(rect.Top / GridSize.Height, 0, MidpointRounding.AwayFromZero) * GridSize.Height;
                     double bottomDiff = bottomGrid - rect.Bottom;
                     double topDiff = topGrid - rect.Top;
                     double gridDiff = (l50.i5Q.VqRU(position) || Math.Abs(bottomDiff) <= Math.Abs(topDiff)) && !l50.i5Q.JqRo(position) ? bottomDiff : topDiff;
@@ -112,8 +112,8 @@ namespace sQP
 
                 if (SnapToGrid && !xLockFound)
                 {
-                    double rightGrid = oUF.KU1.T2cE(rect.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
-                    double leftGrid = oUF.KU1.T2cE(rect.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    double rightGrid = global::MathUtilities.MathExtensions.Round(rect.Right / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
+                    double leftGrid = global::MathUtilities.MathExtensions.Round(rect.Left / GridSize.Width, 0, MidpointRounding.AwayFromZero) * GridSize.Width;
                     double rightDiff = rightGrid - rect.Right;
                     double leftDiff = leftGrid - rect.Left;
                     double gridDiff = (l50.i5Q.wqR9(position) || Math.Abs(rightDiff) <= Math.Abs(leftDiff)) && !l50.i5Q.YqRL(position) ? rightDiff : leftDiff;
@@ -145,7 +145,7 @@ namespace sQP
                     double height = direction * result.X * ratio;
                     // Y is overwritten only when it differs by more than 1e-05. Clearing the lock
                     // then stops markers being drawn for an edge that has moved off its snap line.
-                    if (!oUF.KU1.h2c7(height, result.Y, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(height, result.Y, 1e-05))
                     {
                         result.Y = height;
                         yLockFound = false;
@@ -154,7 +154,7 @@ namespace sQP
                 else
                 {
                     double width = direction * result.Y / ratio;
-                    if (!oUF.KU1.h2c7(width, result.X, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(width, result.X, 1e-05))
                     {
                         result.X = width;
                         xLockFound = false;
@@ -168,7 +168,7 @@ namespace sQP
             if (l50.i5Q.zqlS(Diagram.pFVH().BoxModel))
             {
                 // The half offset is applied only to End markers.
-                offset = oUF.KU1.E2cl(0.5 * xGCy());
+                offset = global::MathUtilities.MathExtensions.Floor(0.5 * xGCy());
             }
 
             // Markers are drawn only for a lock that still holds and has object snaps behind it.
@@ -181,10 +181,10 @@ namespace sQP
                     // An endpoint that sits on the starting left or right edge moves with the
                     // rectangle by result.X. This happens unless wqR9 (left endpoint) or YqRL
                     // (right endpoint) holds for the position.
-                    if (oUF.KU1.h2c7(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
                         left = left + result.X;
                     double right = snap.Pqgs;
-                    if (oUF.KU1.h2c7(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
                         right = right + result.X;
                     // The line is horizontal, so its height is 0.
                     var line = new DrxM.prxs(left, snap.bqgA, right - left, 0d);
@@ -195,10 +195,10 @@ namespace sQP
                 {
                     var snap = ySnaps[r9L.u9t.SnappingLocation.Center];
                     double left = snap.Jqg6;
-                    if (oUF.KU1.h2c7(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
                         left = left + result.X;
                     double right = snap.Pqgs;
-                    if (oUF.KU1.h2c7(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
                         right = right + result.X;
                     var line = new DrxM.prxs(left, snap.bqgA, right - left, 0d);
                     xO7S.Add(new r9L.u9t.u1l(line.Y, line.X, line.Right, markerSize, snap.Uqg9));
@@ -208,10 +208,10 @@ namespace sQP
                 {
                     var snap = ySnaps[r9L.u9t.SnappingLocation.End];
                     double left = snap.Jqg6;
-                    if (oUF.KU1.h2c7(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(left, initialRectangle.X, 1e-05) && !l50.i5Q.wqR9(position))
                         left = left + result.X;
                     double right = snap.Pqgs;
-                    if (oUF.KU1.h2c7(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(right, initialRectangle.Right, 1e-05) && !l50.i5Q.YqRL(position))
                         right = right + result.X;
                     var line = new DrxM.prxs(left, snap.bqgA, right - left, 0d);
                     xO7S.Add(new r9L.u9t.u1l(line.Y + offset, line.X, line.Right, markerSize, snap.Uqg9));
@@ -227,10 +227,10 @@ namespace sQP
                     // An endpoint that sits on the starting top or bottom edge moves by result.Y.
                     // This happens unless VqRU (top endpoint) or JqRo (bottom endpoint) holds for
                     // the position.
-                    if (oUF.KU1.h2c7(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
                         top = top + result.Y;
                     double bottom = snap.HqgQ;
-                    if (oUF.KU1.h2c7(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
                         bottom = bottom + result.Y;
                     var line = new DrxM.prxs(snap.Xqgm, top, 0d, bottom - top);
                     iO7F.Add(new r9L.u9t.E1z(line.X, line.Y, line.Bottom, markerSize, snap.yqgh));
@@ -240,10 +240,10 @@ namespace sQP
                 {
                     var snap = xSnaps[r9L.u9t.SnappingLocation.Center];
                     double top = snap.TqgU;
-                    if (oUF.KU1.h2c7(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
                         top = top + result.Y;
                     double bottom = snap.HqgQ;
-                    if (oUF.KU1.h2c7(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
                         bottom = bottom + result.Y;
                     var line = new DrxM.prxs(snap.Xqgm, top, 0d, bottom - top);
                     iO7F.Add(new r9L.u9t.E1z(line.X, line.Y, line.Bottom, markerSize, snap.yqgh));
@@ -253,10 +253,10 @@ namespace sQP
                 {
                     var snap = xSnaps[r9L.u9t.SnappingLocation.End];
                     double top = snap.TqgU;
-                    if (oUF.KU1.h2c7(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(top, initialRectangle.Y, 1e-05) && !l50.i5Q.VqRU(position))
                         top = top + result.Y;
                     double bottom = snap.HqgQ;
-                    if (oUF.KU1.h2c7(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
+                    if (global::MathUtilities.MathExtensions.IsClose(bottom, initialRectangle.Bottom, 1e-05) && !l50.i5Q.JqRo(position))
                         bottom = bottom + result.Y;
                     var line = new DrxM.prxs(snap.Xqgm, top, 0d, bottom - top);
                     iO7F.Add(new r9L.u9t.E1z(line.X + offset, line.Y, line.Bottom, markerSize, snap.yqgh));

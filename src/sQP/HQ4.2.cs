@@ -69,7 +69,7 @@ namespace sQP
             var outline = (zrxP.Erx4)boundingRect.Vcjt(0);
             // Rotations within 1e-05 count as zero, so nearly unrotated items keep a plain
             // rectangle instead of a rotated shape.
-            if (!oUF.KU1.g2cG(item.Rotation, 1e-05))
+            if (!global::MathUtilities.MathExtensions.IsZero(item.Rotation, 1e-05))
                 outline = new qrxm.Irxp((DrxM.prxs)outline, item.Rotation);
             // The visible flag is true only for items where ogGT() is false and ForceVisible is
             // set.
@@ -113,7 +113,7 @@ namespace sQP
             // A rotated shape is rebuilt from the snapped rectangle with the shape's rotation
             // data, then displaced for sizing as a rectangle, so its outline matches the sizing
             // handles.
-            if (!oUF.KU1.g2cG(shape.Rotation, 1e-05))
+            if (!global::MathUtilities.MathExtensions.IsZero(shape.Rotation, 1e-05))
                 rect = VectorShape.InternalDisplaceSizingRectangle(0.0, Client.bF35().BoxModel, (zrxP.Erx4)new qrxm.Irxp(register, shape.dFWr(), shape.nFWv()), Quaratia.Platform.Shape.Rectangle);
             // The transform pushed here is disposed in the finally block, so the context's
             // transform is restored even if drawing throws.

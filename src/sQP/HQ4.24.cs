@@ -341,7 +341,7 @@ namespace sQP
             {
                 // Whole 120-unit notches are scaled by 3, finer deltas by 5; one notch of 120
                 // gives 360, then 360 / 120 * 0.05 = 0.15.
-                int delta = oUF.KU1.h2c7(e.VqS9() % 120.0, 0.0, 1E-05) ? (e.VqS9() * 3) : (e.VqS9() * 5);
+                int delta = global::MathUtilities.MathExtensions.IsClose(e.VqS9() % 120.0, 0.0, 1E-05) ? (e.VqS9() * 3) : (e.VqS9() * 5);
                 bool flag = !Dix.KeyExtensions.HasKeys(B7o.O78.jq5V().TFR2(), B7o.O78.tqy7().FFAv());
                 this.KGBl(delta / 120.0 * 0.05, e.Location, flag, true);
                 e.fqSw(true);
@@ -369,7 +369,7 @@ namespace sQP
             double height = size.Height;
             // Pages by one viewport less an overlap of a tenth of its height, clamped to 20-150; a
             // height of 800 moves 720.
-            this.jGCQ(this.cGCU() - new irxv.srxh(0.0, height - oUF.KU1.d2cx(height / 10.0, 20.0, 150.0)));
+            this.jGCQ(this.cGCU() - new irxv.srxh(0.0, height - global::MathUtilities.MathExtensions.Clamp(height / 10.0, 20.0, 150.0)));
             return true;
         }
 
@@ -377,7 +377,7 @@ namespace sQP
         {
             xrnm.wrnp size = this.WGb9().RFxg();
             double height = size.Height;
-            this.jGCQ(this.cGCU() + new irxv.srxh(0.0, height - oUF.KU1.d2cx(height / 10.0, 20.0, 150.0)));
+            this.jGCQ(this.cGCU() + new irxv.srxh(0.0, height - global::MathUtilities.MathExtensions.Clamp(height / 10.0, 20.0, 150.0)));
             return true;
         }
 
@@ -385,7 +385,7 @@ namespace sQP
         {
             xrnm.wrnp size = this.WGb9().RFxg();
             double width = size.Width;
-            this.jGCQ(this.cGCU() - new irxv.srxh(width - oUF.KU1.d2cx(width / 10.0, 20.0, 150.0), 0.0));
+            this.jGCQ(this.cGCU() - new irxv.srxh(width - global::MathUtilities.MathExtensions.Clamp(width / 10.0, 20.0, 150.0), 0.0));
             return true;
         }
 
@@ -393,7 +393,7 @@ namespace sQP
         {
             xrnm.wrnp size = this.WGb9().RFxg();
             double width = size.Width;
-            this.jGCQ(this.cGCU() + new irxv.srxh(width - oUF.KU1.d2cx(width / 10.0, 20.0, 150.0), 0.0));
+            this.jGCQ(this.cGCU() + new irxv.srxh(width - global::MathUtilities.MathExtensions.Clamp(width / 10.0, 20.0, 150.0), 0.0));
             return true;
         }
 

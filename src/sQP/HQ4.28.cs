@@ -7,7 +7,7 @@ using BGc;
 using DrxM;
 using FRF;
 using irxv;
-using oUF;
+using MathUtilities;
 using GridDefinitions;
 namespace sQP
 {
@@ -81,13 +81,13 @@ namespace sQP
 				// gives left (0,10,10,20).
 				if (state < 2 && this.targetRect.X < this.baseRect.Left)
 				{
-					this.fgw = new prxs(this.targetRect.X, KU1.v2cJ(this.targetRect.Y, this.baseRect.Y), this.baseRect.X - this.targetRect.X, KU1.L2c5(this.targetRect.Bottom, this.baseRect.Bottom) - KU1.v2cJ(this.targetRect.Y, this.baseRect.Y));
+					this.fgw = new prxs(this.targetRect.X, MathExtensions.Min(this.targetRect.Y, this.baseRect.Y), this.baseRect.X - this.targetRect.X, MathExtensions.Max(this.targetRect.Bottom, this.baseRect.Bottom) - MathExtensions.Min(this.targetRect.Y, this.baseRect.Y));
 					this.fgv = 2;
 					return true;
 				}
 				if (state < 3 && this.targetRect.Right > this.baseRect.Right)
 				{
-					this.fgw = new prxs(this.baseRect.Right, KU1.v2cJ(this.targetRect.Y, this.baseRect.Y), this.targetRect.Right - this.baseRect.Right, KU1.L2c5(this.targetRect.Bottom, this.baseRect.Bottom) - KU1.v2cJ(this.targetRect.Y, this.baseRect.Y));
+					this.fgw = new prxs(this.baseRect.Right, MathExtensions.Min(this.targetRect.Y, this.baseRect.Y), this.targetRect.Right - this.baseRect.Right, MathExtensions.Max(this.targetRect.Bottom, this.baseRect.Bottom) - MathExtensions.Min(this.targetRect.Y, this.baseRect.Y));
 					this.fgv = 3;
 					return true;
 				}

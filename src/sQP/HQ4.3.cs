@@ -314,7 +314,7 @@ namespace sQP
 
             // The image side is capped at 700 units to bound the bitmap size; it is then scaled by
             // xGCy() for the device.
-            var side = oUF.KU1.L2c5(oUF.KU1.v2cJ(characteristics.Width, characteristics.Height), 700d);
+            var side = global::MathUtilities.MathExtensions.Max(global::MathUtilities.MathExtensions.Min(characteristics.Width, characteristics.Height), 700d);
             var sizableF = new xrnm.wrnp(side, side);
 
             using (var image = B7o.O78.oqyr().dFWL(sizableF * xGCy(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true))

@@ -110,9 +110,9 @@ namespace sQP
                 {
                     // Only lines passing within 1e-05 of the left edge, center or right edge of
                     // bounds are considered.
-                    if (!oUF.KU1.h2c7(line.Xqgm, bounds.X, 1e-05)
-                        && !oUF.KU1.h2c7(line.Xqgm, bounds.Center.X, 1e-05)
-                        && !oUF.KU1.h2c7(line.Xqgm, bounds.Right, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(line.Xqgm, bounds.X, 1e-05)
+                        && !global::MathUtilities.MathExtensions.IsClose(line.Xqgm, bounds.Center.X, 1e-05)
+                        && !global::MathUtilities.MathExtensions.IsClose(line.Xqgm, bounds.Right, 1e-05))
                     {
                         continue;
                     }
@@ -144,9 +144,9 @@ namespace sQP
                 {
                     // Only lines within 1e-05 of the top, center or bottom of bounds are
                     // considered.
-                    if (!oUF.KU1.h2c7(line.bqgA, bounds.Y, 1e-05)
-                        && !oUF.KU1.h2c7(line.bqgA, bounds.Center.Y, 1e-05)
-                        && !oUF.KU1.h2c7(line.bqgA, bounds.Bottom, 1e-05))
+                    if (!global::MathUtilities.MathExtensions.IsClose(line.bqgA, bounds.Y, 1e-05)
+                        && !global::MathUtilities.MathExtensions.IsClose(line.bqgA, bounds.Center.Y, 1e-05)
+                        && !global::MathUtilities.MathExtensions.IsClose(line.bqgA, bounds.Bottom, 1e-05))
                     {
                         continue;
                     }

@@ -92,14 +92,14 @@ namespace sQP
             {
                 // With pixelAlign set, lines whose coordinate tests true under g2cG within 1e-05
                 // are skipped. The skip applies to every line independently.
-                if (pixelAlign && oUF.KU1.g2cG(x, 1e-05))
+                if (pixelAlign && global::MathUtilities.MathExtensions.IsZero(x, 1e-05))
                     continue;
                 points.Add(new irxv.srxh(x, viewport.Top));
                 points.Add(new irxv.srxh(x, viewport.Bottom));
             }
             for (double y = top; y <= viewport.Bottom; y += height)
             {
-                if (pixelAlign && oUF.KU1.g2cG(y, 1e-05))
+                if (pixelAlign && global::MathUtilities.MathExtensions.IsZero(y, 1e-05))
                     continue;
                 points.Add(new irxv.srxh(viewport.Left, y));
                 points.Add(new irxv.srxh(viewport.Right, y));
@@ -118,10 +118,10 @@ namespace sQP
                     // Endpoints are rounded to whole units, with halves rounded away from zero,
                     // before drawing.
                     ctx.dF52(pen,
-                        oUF.KU1.T2cE(p1.X, 0, MidpointRounding.AwayFromZero),
-                        oUF.KU1.T2cE(p1.Y, 0, MidpointRounding.AwayFromZero),
-                        oUF.KU1.T2cE(pt2.X, 0, MidpointRounding.AwayFromZero),
-                        oUF.KU1.T2cE(pt2.Y, 0, MidpointRounding.AwayFromZero));
+                        global::MathUtilities.MathExtensions.Round(p1.X, 0, MidpointRounding.AwayFromZero),
+                        global::MathUtilities.MathExtensions.Round(p1.Y, 0, MidpointRounding.AwayFromZero),
+                        global::MathUtilities.MathExtensions.Round(pt2.X, 0, MidpointRounding.AwayFromZero),
+                        global::MathUtilities.MathExtensions.Round(pt2.Y, 0, MidpointRounding.AwayFromZero));
                 }
             }
         }
@@ -274,7 +274,7 @@ namespace sQP
                 double lineY = p1.Y;
                 // A pen of width one centred on a fractional coordinate straddles two pixels;
                 // flooring the line position keeps the stroke on a single pixel row.
-                if (oUF.KU1.k2cc(MeasurementPen.Width) && !oUF.KU1.g2cG(lineY % 1d, 1e-05))
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(MeasurementPen.Width) && !global::MathUtilities.MathExtensions.IsZero(lineY % 1d, 1e-05))
                 {
                     lineY = Math.Floor(lineY);
                 }
@@ -301,7 +301,7 @@ namespace sQP
                 double lineX = p1.X;
                 // Same snapping as the horizontal case, applied to the x coordinate so the
                 // vertical line stays on one pixel column.
-                if (oUF.KU1.k2cc(MeasurementPen.Width) && !oUF.KU1.g2cG(lineX % 1d, 1e-05))
+                if (global::MathUtilities.MathExtensions.IsOddMultiple(MeasurementPen.Width) && !global::MathUtilities.MathExtensions.IsZero(lineX % 1d, 1e-05))
                 {
                     lineX = Math.Floor(lineX);
                 }

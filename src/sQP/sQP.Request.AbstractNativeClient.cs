@@ -100,7 +100,7 @@ namespace sQP
 				ids = null;
 				if (FHt.jHD.IsEmpty(filter.selection))
 					return copyDiagram;
-				rdm.ods<FRF.sR1, FRF.sR1> copyMap = new rdm.ods<FRF.sR1, FRF.sR1>();
+				TwoWayCollections.TwoWayDictionary<FRF.sR1, FRF.sR1> copyMap = new TwoWayCollections.TwoWayDictionary<FRF.sR1, FRF.sR1>();
 				q9n.i9x diagramObjectGroup =
 					CRj.LogicExtensions.AsSet(CRj.LogicExtensions.ExpandLayers(
 						FHt.jHD.G2Em<FRF.sR1>(

@@ -183,7 +183,7 @@ namespace sc0H
             {
                 using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {
-                    ((xAkU.PAk1)context).GFgX(new KAvz.MAvp(KABK.fABu.uAGM(), 1d), from, to);
+                    ((xAkU.PAk1)context).GFgX(new AxShape.AxLinePen(KABK.fABu.uAGM(), 1d), from, to);
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace sc0H
                     double num = 1.0 / Editor.BcTy();
                     var markerBounds = scXy.zABy.SquareAt(15.0 * num, Quaratia.Platform.Position.Center);
                     AAfl.ShapePath markerBox = AAfl.ShapePath.CreateRoundedRectangle(markerBounds, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, 0.0);
-                    context.nFgu(new KAvz.MAvp(KABK.fABu.nAwY(), 2.0 * num), markerBox);
+                    context.nFgu(new AxShape.AxLinePen(KABK.fABu.nAwY(), 2.0 * num), markerBox);
                 }
             }
         }

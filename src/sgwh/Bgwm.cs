@@ -20,7 +20,7 @@ using gUig;
 using iggh;
 using JU8a;
 using KABK;
-using KAvz;
+using AxShape;
 using kgHz;
 using l7E;
 using lLQ0;
@@ -505,7 +505,7 @@ namespace sgwh
             public override void NLKG(PAk1 a)
             {
                 pLK3();
-                MAvp pen = new MAvp(yUir.zUBD().TL8S(), 1.0, AxDashStyle.Solid);
+                AxLinePen pen = new AxLinePen(yUir.zUBD().TL8S(), 1.0, AxDashStyle.Solid);
                 // The first guide line is always drawn at x = 4. It runs one pixel past the bottom
                 // so lines of rows that follow join up.
                 a.GFgX(pen, new dAPE(4.0, GO90().Y), new dAPE(4.0, GO90().Bottom + 1.0));
@@ -517,7 +517,7 @@ namespace sgwh
                     a.GFgX(pen, new dAPE(12.0, GO90().Y), new dAPE(12.0, GO90().Bottom + 1.0));
                 }
             }
-            protected override void XLKE(PAk1 a, MAvp b, jVai<ugbU<Dg9g>> c)
+            protected override void XLKE(PAk1 a, AxLinePen b, jVai<ugbU<Dg9g>> c)
             {
                 // The first branch draws the outline around the content area offset by Location;
                 // otherwise the full bounds are used.

@@ -21,7 +21,7 @@ using Quaratia.Features.UI.Editors;
 using Quaratia.Features.UI.Libraries;
 using Quaratia.Platform;
 using Quaratia.SharpvectorAdaptor;
-using sjL.yPS;
+using TwoWayCollections;
 using Quaratia;
 using cbx;
 using global::MelsaVan.Models.Grid;
@@ -57,7 +57,7 @@ using Jm8;
 using yFn;
 using wag;
 using SxQx = global::Quaratia.RectD;
-using x0g;
+using MelsaVan.Models.Grid;
 using Ppf;
 using wxDc;
 using UxM;
@@ -142,7 +142,7 @@ namespace sjL
 {
     public partial class Djj : H4h.k4c
     {
-        public static readonly yPS.RPy<string, KxP.KxI<double, double>> oh33;
+        public static readonly global::TwoWayCollections.TwoWayDictionary<string, KxP.KxI<double, double>> oh33;
         private bool compactMode;
         private readonly gmu.Cmq viewSet;
         private global::MelsaVan.Models.Grid.GridTrackSizeList toolbarPanel;
@@ -169,7 +169,7 @@ namespace sjL
         static Djj()
         {
             VxDz.txDm.oWct5B();
-            oh33 = new yPS.RPy<string, KxP.KxI<double, double>>();
+            oh33 = new global::TwoWayCollections.TwoWayDictionary<string, KxP.KxI<double, double>>();
             // A group header. CreatePresetItem strips the marker and renders this entry as a
             // heading rather than a selectable size.
             oh33[wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(99210))] = new KxP.KxI<double, double>(-2d, -2d);
@@ -375,16 +375,16 @@ namespace sjL
         private void BuildLayout()
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            root.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
-            root.Oshq(new x0g.Y0U[] { x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue), x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue) });
+            root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Proportional(0.5, double.MinValue, double.MaxValue), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(0.5, double.MinValue, double.MaxValue) });
             root.eshP(15d);
             root.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 10d));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList toolbar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             toolbar.XsoH(norratra.HtN.Current.yvSU());
             toolbar.cshi(10d);
-            toolbar.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            toolbar.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            toolbar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            toolbar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             toolbarPanel = toolbar;
 
             gfv.Wf2 addButton = new gfv.Wf2(uvO.Hv0.add, hVv.VV2.DT1g(wxDc.FxDB.bJku(37884)), 5d);
@@ -411,8 +411,8 @@ namespace sjL
 
             global::MelsaVan.Models.Grid.GridTrackSizeList listPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             listPanel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
-            listPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-            listPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            listPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            listPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             yO2.qOE<Cmd.Pmx> list = new yO2.qOE<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
             list.cClO(wxDc.FxDB.bJku(15078));
@@ -454,8 +454,8 @@ namespace sjL
             baseViewCombo.Bs1I(new System.EventHandler<tvx.evs>(OnBaseViewSelected));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList details = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            details.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            details.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            details.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            details.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // The top margin matches the list's top, so the fields line up with the first list
             // row.
             details.XsoH(new global::Quaratia.RectD(0d, viewList.Top, 0d, 0d));
@@ -469,15 +469,15 @@ namespace sjL
             // controls are created but never added to the layout.
             if (compactMode)
             {
-                fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-                fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
+                fields.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                fields.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(72d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 fields.NshR(17d);
                 fields.ks7M(new GnV.JnP[] { new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
             }
             else
             {
-                fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-                fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
+                fields.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                fields.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(72d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 fields.NshR(17d);
                 V0H.TextLabel presetLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99602)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 presetLabel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));

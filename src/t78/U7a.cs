@@ -304,16 +304,16 @@ namespace t78
 			global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h05.Width = 236.0;
 			h05.Height = 46.0;
-			h05.nshJ(new x0g.Y0U[1]
+			h05.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			h05.Oshq(new x0g.Y0U[4]
+			h05.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[4]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
 			h05.eshP(8.0);
 			h05.XsoH(new SxQx(16.0, 6.0, 11.0, 0.0));

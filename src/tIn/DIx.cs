@@ -8,7 +8,7 @@ using irxv;
 using Kdn;
 using l50;
 using lrbk;
-using oUF;
+using MathUtilities;
 using qrxm;
 using XrKJ;
 using zrxP;
@@ -78,13 +78,13 @@ namespace tIn
 						// Vertices are mapped back into the bounds' unit frame so that 0 and 1 on
 						// each axis mark the edges.
 						var point = inverseTransform * vertices[i];
-						if(oUF.KU1.g2cG(point.Y, 0.00001))
+						if(global::MathUtilities.MathExtensions.IsZero(point.Y, 0.00001))
 							hasTopVertex = true;
-						else if(oUF.KU1.c2cO(point.Y, 0.00001))
+						else if(global::MathUtilities.MathExtensions.IsOne(point.Y, 0.00001))
 							hasBottomVertex = true;
-						if(oUF.KU1.g2cG(point.X, 0.00001))
+						if(global::MathUtilities.MathExtensions.IsZero(point.X, 0.00001))
 							hasLeftVertex = true;
-						else if(oUF.KU1.c2cO(point.X, 0.00001))
+						else if(global::MathUtilities.MathExtensions.IsOne(point.X, 0.00001))
 							hasRightVertex = true;
 					}
 				}
@@ -110,13 +110,13 @@ namespace tIn
 					AddStationary(vertice, counter);
 					if(allSimilarity)
 					{
-						if(oUF.KU1.g2cG(normalized.Y, 0.00001))
+						if(global::MathUtilities.MathExtensions.IsZero(normalized.Y, 0.00001))
 							hasTopVertex = true;
-						else if(oUF.KU1.c2cO(normalized.Y, 0.00001))
+						else if(global::MathUtilities.MathExtensions.IsOne(normalized.Y, 0.00001))
 							hasBottomVertex = true;
-						if(oUF.KU1.g2cG(normalized.X, 0.00001))
+						if(global::MathUtilities.MathExtensions.IsZero(normalized.X, 0.00001))
 							hasLeftVertex = true;
-						else if(oUF.KU1.c2cO(normalized.X, 0.00001))
+						else if(global::MathUtilities.MathExtensions.IsOne(normalized.X, 0.00001))
 							hasRightVertex = true;
 					}
 				}
@@ -163,7 +163,7 @@ namespace tIn
 
 			// LgSP returns NaN when nothing snapped, leaving that component of the result
 			// unchanged.
-			if(!oUF.KU1.o2c1(resizeY) && snapToPoints)
+			if(!global::MathUtilities.MathExtensions.IsNaN(resizeY) && snapToPoints)
 			{
 				resultResize.Height = resizeY;
 				// Guide coordinates are made relative to origin; JgSW adds the rectangle location
@@ -173,7 +173,7 @@ namespace tIn
 			else
 				igSX = cFN.vqgH;
 
-			if(!oUF.KU1.o2c1(resizeX) && snapToPoints)
+			if(!global::MathUtilities.MathExtensions.IsNaN(resizeX) && snapToPoints)
 			{
 				resultResize.Width = resizeX;
 				FgSB = new cFN(intervalX.JqgW - origin.X, intervalX.pqgw - origin.Y, intervalX.wqgM - origin.Y, 10d);
@@ -377,7 +377,7 @@ namespace tIn
 					var diff = stationaries[k].D2ld() - position;
 					// A candidate at the same offset as the previous one is skipped, so equal
 					// offsets do not compete again and the first match found is kept.
-					if(oUF.KU1.h2c7(diff, lastDiff, 0.00001))
+					if(global::MathUtilities.MathExtensions.IsClose(diff, lastDiff, 0.00001))
 						continue;
 					// weight is zeroed after every candidate, so this is a single Score; e.g. diff
 					// 1 gives 1/(1+1)^2 = 0.25 and diff 0 gives 1.
@@ -395,7 +395,7 @@ namespace tIn
 			}
 
 			// bestMoving keeps its NaN coordinate when no candidate fell inside the snap distance.
-			if(oUF.KU1.o2c1(bestMoving.D2ld()))
+			if(global::MathUtilities.MathExtensions.IsNaN(bestMoving.D2ld()))
 			{
 				bestInterval = cFN.vqgH;
 				return double.NaN;
@@ -406,7 +406,7 @@ namespace tIn
 			// lists.
 			var movedCross = movingPositions[1 - dimension].First(x => x.First == bestMoving.First).D2ld() + crossMovement;
 			var stationaryCross = stationaryPositions[1 - dimension].First(x => x.First == bestStationary.First).D2ld();
-			oUF.KU1.G2cV(movedCross, stationaryCross, out var start, out var end);
+			global::MathUtilities.MathExtensions.MinMax(movedCross, stationaryCross, out var start, out var end);
 			bestInterval = new cFN(bestStationary.D2ld(), start, end, 10d);
 			return bestDiff;
 		}
@@ -428,13 +428,13 @@ namespace tIn
 			{
 				// The guide position is rounded to whole units, likely so the dashed line lands on
 				// pixel boundaries.
-				var y = oUF.KU1.T2cE(igSX.JqgW, 0, MidpointRounding.AwayFromZero) + intervalOffset.Y;
+				var y = global::MathUtilities.MathExtensions.Round(igSX.JqgW, 0, MidpointRounding.AwayFromZero) + intervalOffset.Y;
 				g.dF52(pen, new srxh(igSX.Start(inverseZoom) + intervalOffset.X, y), new srxh(igSX.End(inverseZoom) + intervalOffset.X, y));
 			}
 
 			if(!FgSB.bqgP())
 			{
-				var x = oUF.KU1.T2cE(FgSB.JqgW, 0, MidpointRounding.AwayFromZero) + intervalOffset.X;
+				var x = global::MathUtilities.MathExtensions.Round(FgSB.JqgW, 0, MidpointRounding.AwayFromZero) + intervalOffset.X;
 				g.dF52(pen, new srxh(x, FgSB.Start(inverseZoom) + intervalOffset.Y), new srxh(x, FgSB.End(inverseZoom) + intervalOffset.Y));
 			}
 
@@ -481,7 +481,7 @@ namespace tIn
 			/// </summary>
 			public double Start(double inverseMag)
 			{
-				return oUF.KU1.T2cE(pqgw - Eqga * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return global::MathUtilities.MathExtensions.Round(pqgw - Eqga * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			/// <summary>
@@ -489,7 +489,7 @@ namespace tIn
 			/// </summary>
 			public double End(double inverseMag)
 			{
-				return oUF.KU1.T2cE(wqgM + Eqga * inverseMag, 0, MidpointRounding.AwayFromZero);
+				return global::MathUtilities.MathExtensions.Round(wqgM + Eqga * inverseMag, 0, MidpointRounding.AwayFromZero);
 			}
 
 			/// <summary>
@@ -497,7 +497,7 @@ namespace tIn
 			/// </summary>
 			public bool bqgP()
 			{
-				return oUF.KU1.o2c1(JqgW);
+				return global::MathUtilities.MathExtensions.IsNaN(JqgW);
 			}
 		}
 	}

@@ -14,7 +14,7 @@ namespace tTy
             // past the edge the pointer is.
             irxv.srxh offset = (irxv.srxh)new System.ValueTuple<double, double>(a.X / 5d, 0d);
             // Clamped so the dragged column's offset stays within the content width.
-            U7ha = oUF.KU1.d2cx(U7ha + offset.X, -n7hM, bYG2().EYFe().Width - n7hM);
+            U7ha = global::MathUtilities.MathExtensions.Clamp(U7ha + offset.X, -n7hM, bYG2().EYFe().Width - n7hM);
             C7hW = V7Uy(U7ha + n7hM);
             H29.T2R view = bYG2();
             view.IYFq(view.uYFg() + offset);
@@ -28,7 +28,7 @@ namespace tTy
                 return;
 
             irxv.srxh offset = (irxv.srxh)new System.ValueTuple<double, double>(0d, a.Y / 5d);
-            g7hB = oUF.KU1.d2cx(g7hB + offset.Y, -m7hX, bYG2().EYFe().Height - m7hX);
+            g7hB = global::MathUtilities.MathExtensions.Clamp(g7hB + offset.Y, -m7hX, bYG2().EYFe().Height - m7hX);
             T7hp = B7UJ(g7hB + m7hX);
             H29.T2R view = bYG2();
             view.IYFq(view.uYFg() + offset);
@@ -233,7 +233,7 @@ namespace tTy
         {
             // The drop row is the pointer height divided by the row height, clamped to 0..EYGN().
             // For example, y = 95 with height 20 gives row 4.
-            return (int)oUF.KU1.d2cx(a / e7hN.Height, 0d, EYGN());
+            return (int)global::MathUtilities.MathExtensions.Clamp(a / e7hN.Height, 0d, EYGN());
         }
 
         private void n7U4(object a, K7T.C7v b)

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using KAvz;
+using AxShape;
 using oAJZ;
 using pA5n = global::Geometry.Rect;
 using xAkU;
@@ -99,7 +99,7 @@ namespace tUwF {
             path.AddCurve(new dAJX(start, end, center, Radius, !shrinking));
             // At zero while growing the arc is empty, so nothing is drawn.
             if (!shrinking && angle == 0) return;
-            canvas.nFgu(new KAvz.MAvp(Colors[colorIndex], 2), path);
+            canvas.nFgu(new AxShape.AxLinePen(Colors[colorIndex], 2), path);
         }
 
         static dAPE PointOnCircle(dAPE center, double radius, double degrees) {

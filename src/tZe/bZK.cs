@@ -62,8 +62,8 @@ namespace tZe
         {
             // Three rows for the title, URL panel and note label, then a final row that takes the
             // note box.
-            this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
-            this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             this.titleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             this.titleLabel.HorizontalAlignment = AxStringAlignment.Center;
             this.titleLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147832));
@@ -71,8 +71,8 @@ namespace tZe
             GridTrackSizeList urlPanel = new GridTrackSizeList();
             // The URL panel is a single row whose height is fixed by this call; the second column
             // holds the button.
-            urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(36.0, double.MinValue) });
-            urlPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(31.0, double.MinValue) });
+            urlPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(36.0, double.MinValue) });
+            urlPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(31.0, double.MinValue) });
             this.urlContainer = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Near, new global::Quaratia.RectD());
             this.urlLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             this.urlLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147950));

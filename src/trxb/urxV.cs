@@ -152,7 +152,7 @@ namespace trxb
 
 			// A zero-length piece on one segment gives empty sides. IsEmpty treats that as nothing
 			// to draw.
-			if (Wnz0 == mnzN && oUF.KU1.h2c7(Snz8, hnzz, 0.00001)) {
+			if (Wnz0 == mnzN && global::MathUtilities.MathExtensions.IsClose(Snz8, hnzz, 0.00001)) {
 				return array;
 			}
 
@@ -170,12 +170,12 @@ namespace trxb
 			QrKw.vrKW next = (QrKw.vrKW)path.UcG8();
 			// A piece that reaches the very end of the path also takes the link to the start point
 			// of the next path, so outlines stay joined across paths.
-			if ((Wnz0 == total - 1) && oUF.KU1.c2cO(hnzz, 0.00001) && !next.unDw[side].Kcjm()) {
+			if ((Wnz0 == total - 1) && global::MathUtilities.MathExtensions.IsOne(hnzz, 0.00001) && !next.unDw[side].Kcjm()) {
 				reversedOutline.Add(new BrxG.Trxq(segments[num - 1].bnzs.ucO7, next.unDw[side]));
 			}
 			// closeStart holds only when the piece begins at the start of the path (index 0,
 			// fraction about 0).
-			List<GrxU.urxJ> outline = CollectBackward(side, last, segments, ref end, mnzN == 0 && oUF.KU1.g2cG(Snz8, 1E-05));
+			List<GrxU.urxJ> outline = CollectBackward(side, last, segments, ref end, mnzN == 0 && global::MathUtilities.MathExtensions.IsZero(Snz8, 1E-05));
 			if (!outline.Any()) {
 				outline.Add(new BrxG.Trxq(end, end));
 			}
@@ -365,10 +365,10 @@ namespace trxb
 				urxV atStart = null;
 				urxV atEnd = null;
 				foreach (var piece in line.CnDa) {
-					if (piece.mnzN == 0 && oUF.KU1.g2cG(piece.Snz8, 1E-05)) {
+					if (piece.mnzN == 0 && global::MathUtilities.MathExtensions.IsZero(piece.Snz8, 1E-05)) {
 						atStart = piece;
 					}
-					if (piece.Wnz0 == line.lnDP.Length - 1 && oUF.KU1.c2cO(piece.hnzz, 1E-05)) {
+					if (piece.Wnz0 == line.lnDP.Length - 1 && global::MathUtilities.MathExtensions.IsOne(piece.hnzz, 1E-05)) {
 						atEnd = piece;
 					}
 					if (atStart != piece && atEnd != piece) {
@@ -597,7 +597,7 @@ namespace trxb
 			if (firstIndex != secondIndex) {
 				return firstIndex < secondIndex;
 			} else if (firstFraction < secondFraction) {
-				return !oUF.KU1.h2c7(firstFraction, secondFraction, 1E-05);
+				return !global::MathUtilities.MathExtensions.IsClose(firstFraction, secondFraction, 1E-05);
 			} else {
 				return false;
 			}
@@ -606,19 +606,19 @@ namespace trxb
 		private bool IsAdjacent(int endIndex, double endFraction, int startIndex, double startFraction)
 		{
 			if (endIndex == startIndex) {
-				return oUF.KU1.h2c7(endFraction, startFraction, 1E-05);
+				return global::MathUtilities.MathExtensions.IsClose(endFraction, startFraction, 1E-05);
 			}
 			// Across a segment boundary, an end at fraction about 1 meets a start at fraction
 			// about 0. Wrapping between bcrO and 0 counts as a boundary too.
 			if (endIndex == startIndex - 1 || (startIndex == 0 && endIndex == bcrO)) {
-				if (oUF.KU1.c2cO(endFraction, 1E-05)) {
-					return oUF.KU1.g2cG(startFraction, 1E-05);
+				if (global::MathUtilities.MathExtensions.IsOne(endFraction, 1E-05)) {
+					return global::MathUtilities.MathExtensions.IsZero(startFraction, 1E-05);
 				}
 				return false;
 			}
 			if (startIndex == endIndex - 1 || (endIndex == 0 && startIndex == bcrO)) {
-				if (oUF.KU1.c2cO(startFraction, 1E-05)) {
-					return oUF.KU1.g2cG(endFraction, 1E-05);
+				if (global::MathUtilities.MathExtensions.IsOne(startFraction, 1E-05)) {
+					return global::MathUtilities.MathExtensions.IsZero(endFraction, 1E-05);
 				}
 				return false;
 			}

@@ -124,8 +124,8 @@ namespace uLn
 			findLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134468));
 			global::MelsaVan.Models.Grid.GridTrackSizeList findRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			findRow.eshP(5.0);
-			findRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			findRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			findRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			findRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			findRow.Es7T(findLabel, true);
 			findRow.Es7T(findTextBox, true);
 			replaceTextBox = new P0y.H0b();
@@ -133,8 +133,8 @@ namespace uLn
 			replaceLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68862));
 			global::MelsaVan.Models.Grid.GridTrackSizeList h = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h.eshP(5.0);
-			h.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			h.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			h.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			h.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			replaceRow = h;
 			h.Es7T(replaceLabel, true);
 			h.Es7T(replaceTextBox, true);
@@ -154,8 +154,8 @@ namespace uLn
 			scopeLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134560));
 			global::MelsaVan.Models.Grid.GridTrackSizeList scopeRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			scopeRow.eshP(5.0);
-			scopeRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			scopeRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			scopeRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			scopeRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			scopeRow.Es7T(scopeLabel, true);
 			scopeRow.Es7T(scopeSelector, true);
 			Htz.utm utm = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -197,8 +197,8 @@ namespace uLn
 			global::MelsaVan.Models.Grid.GridTrackSizeList optionsLayout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			optionsLayout.NshR(H4h.k4c.thXy);
 			optionsLayout.cshi(25.0);
-			optionsLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			optionsLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			optionsLayout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			optionsLayout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			optionsLayout.Es7T(jni, true);
 			optionsLayout.Es7T(jni2, true);
 			R02.d09 optionsGroup = new R02.d09();
@@ -254,15 +254,15 @@ namespace uLn
 			replaceButtonsPanel.Content = jni4;
 			fnN.xn3.TsF3(replaceButtonsPanel, G0r.W0I.YstV, 4);
 			global::MelsaVan.Models.Grid.GridTrackSizeList h2 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			h2.nshJ(new x0g.Y0U[5]
+			h2.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[5]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			h2.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
+			h2.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			h2.eshP(H4h.k4c.thXy);
 			h2.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
 			sharedLayout = h2;

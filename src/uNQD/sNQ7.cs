@@ -338,7 +338,7 @@ namespace uNQD
 			double lineY = bounds.Top + 29d;
 			xAkU.PAk1 graphics = args.a1Jl();
 			KABK.fABu borderColor = gUig.yUir.zUBD().PrimaryBorderColor;
-			KAvz.MAvp pen = borderColor.VABz(1d);
+			AxShape.AxLinePen pen = borderColor.VABz(1d);
 			global::Quaratia.Geometry.Vector2D startPoint = new global::Quaratia.Geometry.Vector2D(0d, lineY);
 			bounds = wO9U();
 			graphics.GFgX(pen, startPoint, new global::Quaratia.Geometry.Vector2D(bounds.Right, lineY));

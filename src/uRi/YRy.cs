@@ -44,8 +44,8 @@ namespace uRi
             resolutionGroup.XsoH(new global::Quaratia.RectD(10d, 0d));
 
             var resolutionPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            resolutionPanel.nshJ(x0g.Y0U.Gst8);
-            resolutionPanel.Oshq(x0g.Y0U.Gst8);
+            resolutionPanel.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+            resolutionPanel.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
             resolutionPanel.eshP(10);
 
             var resolutionFrame = new x0G.g08();

@@ -16,7 +16,7 @@ using VnM;
 using L2v;
 using rVz;
 using hdw;
-using x0g;
+using MelsaVan.Models.Grid;
 using AXq;
 using uvO;
 using uxCs;
@@ -444,8 +444,8 @@ namespace v7S
 		{
 			GridTrackSizeList header = new GridTrackSizeList();
 			// Fixed header height of 32 with no lower bound on width.
-			header.nshJ(Y0U.bstI(32.0, double.MinValue));
-			header.Oshq(Y0U.usto, Y0U.Gst8);
+			header.nshJ(GridTrackSize.Fixed(32.0, double.MinValue));
+			header.Oshq(GridTrackSize.OneProportion, GridTrackSize.Fit);
 			header.cshi(15.0);
 			header.XsoH(Ez2);
 			GridTrackSizeList result = header;

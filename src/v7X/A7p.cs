@@ -39,15 +39,15 @@ namespace v7X
 				return tel;
 			}
 
-			public override x0g.Y0U GridSize
+			public override global::MelsaVan.Models.Grid.GridTrackSize GridSize
 			{
 				get
 				{
 					if (!IC2u())
 					{
-						return x0g.Y0U.IstE(1.0, 15.0, double.MaxValue);
+						return global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 15.0, double.MaxValue);
 					}
-					return x0g.Y0U.bstI(16.0, double.MinValue);
+					return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(16.0, double.MinValue);
 				}
 			}
 
@@ -361,7 +361,7 @@ namespace v7X
 				{
 					fyoG();
 				}
-				qyoQ(x0g.Y0U.Gst8, b, a);
+				qyoQ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, b, a);
 				if (hyoF().Count() == 2)
 				{
 					zyoI();
@@ -372,14 +372,14 @@ namespace v7X
 				}
 			}
 
-			protected void qyoQ(x0g.Y0U a, i7i.ToolButton b, int c)
+			protected void qyoQ(global::MelsaVan.Models.Grid.GridTrackSize a, i7i.ToolButton b, int c)
 			{
 				eov(c, a, b, Tel.vyo6(false), true);
 			}
 
 			public void fyoG()
 			{
-				Goy(rs7e().Last(), x0g.Y0U.bstI(16.0, double.MinValue), false);
+				Goy(rs7e().Last(), global::MelsaVan.Models.Grid.GridTrackSize.Fixed(16.0, double.MinValue), false);
 				// fyoG cancels any deferred filler relayout, because zyoI will request one again
 				// if it is still needed.
 				needsRelayout = false;
@@ -387,7 +387,7 @@ namespace v7X
 
 			public void pyoE()
 			{
-				Goy(rs7e().Last(), x0g.Y0U.IstE(1.0, 16.0, double.MaxValue), false);
+				Goy(rs7e().Last(), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(1.0, 16.0, double.MaxValue), false);
 			}
 
 			public void zyoI()
@@ -401,7 +401,7 @@ namespace v7X
 			{
 				if (!(Width <= 0.0))
 				{
-					Goy(rs7e().Last(), x0g.Y0U.IstE(0.75, 0.0, double.MaxValue), false);
+					Goy(rs7e().Last(), global::MelsaVan.Models.Grid.GridTrackSize.Proportional(0.75, 0.0, double.MaxValue), false);
 					return true;
 				}
 				return false;
@@ -496,14 +496,14 @@ namespace v7X
 		{
 			Rtwz = a;
 			OtwU(b);
-			nshJ(new x0g.Y0U[]
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.bstI(15.0, double.MinValue),
-				x0g.Y0U.bstI(norratra.HtN.Current.Avnq(), double.MinValue),
-				x0g.Y0U.bstI(1.0, double.MinValue),
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(15.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(norratra.HtN.Current.Avnq(), double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.Fixed(1.0, double.MinValue),
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			Eff.wfO closeButton = new Eff.wfO();
 			closeButton.XsoH(new global::Quaratia.RectD(10.0, 0.0, 7.0, 1.0));
 			closeButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.Close);
@@ -1223,18 +1223,18 @@ namespace v7X
 			return Ptwn().Dthq == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed;
 		}
 
-		public x0g.Y0U atwp()
+		public global::MelsaVan.Models.Grid.GridTrackSize atwp()
 		{
 			if (!otw6())
 			{
-				return x0g.Y0U.IstE(Ptwn().dtte(), norratra.HtN.Current.Avnq(), double.MaxValue);
+				return global::MelsaVan.Models.Grid.GridTrackSize.Proportional(Ptwn().dtte(), norratra.HtN.Current.Avnq(), double.MaxValue);
 			}
-			return x0g.Y0U.bstI(norratra.HtN.Current.Avnq(), double.MinValue);
+			return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(norratra.HtN.Current.Avnq(), double.MinValue);
 		}
 
-		public x0g.Y0U mtwA()
+		public global::MelsaVan.Models.Grid.GridTrackSize mtwA()
 		{
-			return x0g.Y0U.bstI(Ptwn().dttS(), double.MinValue);
+			return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(Ptwn().dttS(), double.MinValue);
 		}
 
 		protected override void OnResize(Uvp.DvW a)

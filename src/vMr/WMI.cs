@@ -82,7 +82,7 @@ namespace vMr
 		void OnTableResized(object sender, EventArgs e) => menu.UpdateTableLocationAndSize();
 
 		void AddSubMenu(MenuObject subMenu) => subMenus.Add(new WMI(subMenu, Wyv3()));
-		void OnObjectInserted(object sender, mXE.dXc<YJv.oJ2> e) => AddSubMenu((MenuObject)e.Value);
+		void OnObjectInserted(object sender, global::Events.IndexedValueEventArgs<YJv.oJ2> e) => AddSubMenu((MenuObject)e.Value);
 		/// <summary>
 		/// Sub-menus and the adorner refresh before the visibility rule, and base.pCUc runs last.
 		/// </summary>

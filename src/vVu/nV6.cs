@@ -3,7 +3,7 @@ namespace vVu
 	public class nV6: dVH.OVU
 	{
 	    // Fields
-	    private readonly rdm.ods<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> filterItems;
+	    private readonly TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> filterItems;
 	    private Quaratia.Platform.AnnotationFieldFilter filter;
 
 	    // Properties
@@ -22,7 +22,7 @@ namespace vVu
 	    {
 	        Lraj.eraw.uYtZJ6();
 	        this.SetFilter(filter);
-	        rdm.ods<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> items = new rdm.ods<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter>();
+	        TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter> items = new TwoWayCollections.TwoWayDictionary<VVX.dVf, Quaratia.Platform.AnnotationFieldFilter>();
 	        // The initial checked states come from the filter passed in, so the menu opens
 	        // matching the current setting.
 	        VVX.dVf textItem = base.AddItem(DfF.nf1.i2JE(fraD.xraI.qESJ(33160)), l50.i5Q.Text(this.TDO()), Quaratia.Client.WindowlessControls.SelectedType.AltText, DfF.nf1.i2JE(fraD.xraI.qESJ(33202)));

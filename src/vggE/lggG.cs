@@ -9,7 +9,7 @@ using EAnD;
 using f1JK;
 using gUig;
 using KABK;
-using KAvz;
+using AxShape;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using mggS;
@@ -89,7 +89,7 @@ namespace vggE
         {
             var canvas = (PAk1)_canvas0;
             canvas.LFgl(new ColorBrush(stroke), bounds);
-            var sepStroke = new MAvp(yUir.zUBD().StrongContrastTextColor, 1);
+            var sepStroke = new AxLinePen(yUir.zUBD().StrongContrastTextColor, 1);
             canvas.GFgX(sepStroke, bounds.Left + margin.Left, NumericExtensions.Floor(bounds.IA4B()), bounds.Right - margin.Right, NumericExtensions.Floor(bounds.IA4B()));
             canvas.GFgX(sepStroke, NumericExtensions.Floor(bounds.bA4b()), bounds.Top + margin.Top, NumericExtensions.Floor(bounds.bA4b()), bounds.Bottom - margin.Bottom);
         }

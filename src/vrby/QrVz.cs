@@ -27,7 +27,7 @@ namespace vrby
 			largeArc = isLargeArc;
 			sweep = isSweep;
 			endPoint = end.Bcj1();
-			rotation = oUF.KU1.d2cY(angle);
+			rotation = global::MathUtilities.MathExtensions.ZeroIfNearZero(angle);
 		}
 
 		public override irxv.srxh DFWo()
@@ -75,7 +75,7 @@ namespace vrby
 			// Maps the ellipse onto the unit circle so the arc can be built as a circular arc.
 			NU7.LU5 trueArc2EllipseTransform;
 			// Near-zero rotation needs only the 1/radius scaling, with no rotation terms.
-			if (oUF.KU1.g2cG(rotation, 1E-05))
+			if (global::MathUtilities.MathExtensions.IsZero(rotation, 1E-05))
 			{
 				NU7.LU5 scale = default(NU7.LU5);
 				scale.L2Ij(1.0 / radii.Width);
@@ -84,7 +84,7 @@ namespace vrby
 			}
 			else
 			{
-				double num2 = oUF.KU1.x2n0(rotation);
+				double num2 = global::MathUtilities.MathExtensions.ToRadians(rotation);
 				double x = Math.Sin(num2);
 				double y = Math.Cos(num2);
 				irxv.srxh p = new irxv.srxh(y, x);

@@ -117,24 +117,24 @@ namespace vrx0
             bool oneToZero = false;
             foreach (xrx6[] array in e)
             {
-                if (oUF.KU1.g2cG(array[0].YcOy, 1E-05))
+                if (global::MathUtilities.MathExtensions.IsZero(array[0].YcOy, 1E-05))
                 {
-                    if (oUF.KU1.g2cG(array[1].YcOy, 1E-05))
+                    if (global::MathUtilities.MathExtensions.IsZero(array[1].YcOy, 1E-05))
                     {
                         zeroToZero = true;
                     }
-                    if (oUF.KU1.c2cO(array[1].YcOy, 1E-05))
+                    if (global::MathUtilities.MathExtensions.IsOne(array[1].YcOy, 1E-05))
                     {
                         zeroToOne = true;
                     }
                 }
-                if (oUF.KU1.c2cO(array[0].YcOy, 1E-05))
+                if (global::MathUtilities.MathExtensions.IsOne(array[0].YcOy, 1E-05))
                 {
-                    if (oUF.KU1.g2cG(array[1].YcOy, 1E-05))
+                    if (global::MathUtilities.MathExtensions.IsZero(array[1].YcOy, 1E-05))
                     {
                         oneToZero = true;
                     }
-                    if (oUF.KU1.c2cO(array[1].YcOy, 1E-05))
+                    if (global::MathUtilities.MathExtensions.IsOne(array[1].YcOy, 1E-05))
                     {
                         oneToOne = true;
                     }
@@ -282,7 +282,7 @@ namespace vrx0
                     // Overlap pair whose first side is on p and spans b within 1E-05; the matching
                     // parameter on the other segment is found by linear interpolation between its
                     // ends.
-                    if (array[0].FcO5.TcO2 == p.TcO2 && (array[0].YcOy < b || oUF.KU1.h2c7(array[0].YcOy, b, 1E-05)) && (array[1].YcOy > b || oUF.KU1.h2c7(array[1].YcOy, b, 1E-05)))
+                    if (array[0].FcO5.TcO2 == p.TcO2 && (array[0].YcOy < b || global::MathUtilities.MathExtensions.IsClose(array[0].YcOy, b, 1E-05)) && (array[1].YcOy > b || global::MathUtilities.MathExtensions.IsClose(array[1].YcOy, b, 1E-05)))
                     {
                         double item;
                         // When both ends of the first side point the same way from the other
@@ -300,7 +300,7 @@ namespace vrx0
                         }
                         list.Add(new Kdn.rdV<int, double>(array[2].FcO5.TcO2, item));
                     }
-                    else if (array[2].FcO5.TcO2 == p.TcO2 && (array[2].YcOy < b || oUF.KU1.h2c7(array[2].YcOy, b, 1E-05)) && (array[3].YcOy > b || oUF.KU1.h2c7(array[3].YcOy, b, 1E-05)))
+                    else if (array[2].FcO5.TcO2 == p.TcO2 && (array[2].YcOy < b || global::MathUtilities.MathExtensions.IsClose(array[2].YcOy, b, 1E-05)) && (array[3].YcOy > b || global::MathUtilities.MathExtensions.IsClose(array[3].YcOy, b, 1E-05)))
                     {
                         double item;
                         if (hrVA.qnXR(array[0].pcOJ - array[2].pcOJ, array[1].pcOJ - array[2].pcOJ))

@@ -111,8 +111,8 @@ namespace vuV
             // Client must be set before CreateContentView, because the content view is built from
             // this.Client.
             Client = a;
-            this.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
-            this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            this.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            this.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             this.CreateContentView();
         }
 

@@ -3,7 +3,7 @@ namespace w7g
     using System;
     using System.Collections.Generic;
     using Wgh;
-    using x0g;
+    using global::MelsaVan.Models.Grid;
     using YgM;
 
     public class t7U : YAR.GridSplitter, fHp.KHW
@@ -55,13 +55,13 @@ namespace w7g
             }
         }
 
-        public x0g.Y0U caltevexR()
+        public global::MelsaVan.Models.Grid.GridTrackSize caltevexR()
         {
             IEnumerable<GnV.JnP> collection36 = Vou();
             v7X.A7p obj2 = collection36 != null ? Wgh.zgc.RTqu<v7X.A7p>(Wgh.zgc.ATu5<v7X.A7p>(collection36)) : null;
             double? num = obj2 != null ? (double?)obj2.Ptwn().dttS() : null;
             // With no panel, the width falls back to 260.
-            return x0g.Y0U.bstI(num.HasValue ? num.GetValueOrDefault() : 260.0, norratra.HtN.Current.ovnO());
+            return global::MelsaVan.Models.Grid.GridTrackSize.Fixed(num.HasValue ? num.GetValueOrDefault() : 260.0, norratra.HtN.Current.ovnO());
         }
 
         public Quaratia.Platform.DockStyle Ptta()

@@ -726,7 +726,7 @@ namespace wQl
 					wrnp size = Qw3.kwG.cYUn(Text, Font, 10000.0, true);
 					// Label width is its text width plus 15 for the arrow and padding, limited by
 					// v2cJ against the space given.
-					double width = oUF.KU1.v2cJ(size.Width + 15.0, maximum);
+					double width = global::MathUtilities.MathExtensions.Min(size.Width + 15.0, maximum);
 					eYL5(width);
 					Width = width;
 				}

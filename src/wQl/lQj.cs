@@ -145,7 +145,7 @@ namespace wQl
 			// The target index is clamped to 0..NumberOfPanelStates-1, so stepping past either end
 			// lands on the end state; for 4 states at index 3 with offset 1 it stays 3 and nothing
 			// is raised.
-			if (eOea(panel, oUF.KU1.r2c9(panel.CurrentPanelIndex + offset, 0, panel.NumberOfPanelStates - 1), true))
+			if (eOea(panel, global::MathUtilities.MathExtensions.Clamp(panel.CurrentPanelIndex + offset, 0, panel.NumberOfPanelStates - 1), true))
 			{
 				Editor.SGDy(EventArgs.Empty);
 			}

@@ -23,8 +23,8 @@ namespace wRW
 		private void InitializeComponents()
 		{
 			rootPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+			rootPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+			rootPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 			{
 				Eff.wfO tempavLabel = new Eff.wfO();
 				tempavLabel.Link = true;

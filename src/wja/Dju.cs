@@ -11,7 +11,7 @@ using SxQx = global::Quaratia.RectD;
 using uQ8;
 using V0H;
 using VxDz;
-using x0g;
+using MelsaVan.Models.Grid;
 
 namespace wja
 {
@@ -20,14 +20,14 @@ namespace wja
 		public Dju(jCt context)
 		{
 			txDm.oWct5B();
-			this.nshJ(new Y0U[]
+			this.nshJ(new GridTrackSize[]
 			{
-				Y0U.Gst8,
-				Y0U.usto
+				GridTrackSize.Fit,
+				GridTrackSize.OneProportion
 			});
-			this.Oshq(new Y0U[]
+			this.Oshq(new GridTrackSize[]
 			{
-				Y0U.usto
+				GridTrackSize.OneProportion
 			});
 			this.eshP(k4c.thXy);
 			this.importContext = context;
@@ -47,14 +47,14 @@ namespace wja
 			this.replaceCheckBox.Av6m(new EventHandler(this.OnReplaceCheckBoxChanged));
 			this.replaceOption.rfP(new EventHandler(this.OnReplaceOptionChanged));
 			GridTrackSizeList h = new GridTrackSizeList();
-			h.nshJ(new Y0U[]
+			h.nshJ(new GridTrackSize[]
 			{
-				Y0U.Gst8,
-				Y0U.usto
+				GridTrackSize.Fit,
+				GridTrackSize.OneProportion
 			});
-			h.Oshq(new Y0U[]
+			h.Oshq(new GridTrackSize[]
 			{
-				Y0U.usto
+				GridTrackSize.OneProportion
 			});
 			h.cshi(10.0);
 			h.NshR(5.0);

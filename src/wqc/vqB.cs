@@ -654,10 +654,10 @@ namespace wqc
 
             global::MelsaVan.Models.Grid.GridTrackSizeList pageGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             pageGrid.Width = 230.0;
-            pageGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            pageGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             // The five columns hold the items label, the items box, an empty spacer in the middle
             // column, the start label and the start box, in the order they are added below.
-            pageGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            pageGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             pageGrid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 12.0));
 
             string itemsPerPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55540));

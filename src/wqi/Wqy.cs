@@ -92,8 +92,8 @@ namespace wqi
         public Wqy(string _Text)
         {
             VxDz.txDm.oWct5B();
-            nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             Btqn = _Text;
             label = new V0H.TextLabel(Btqn, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // The 20-unit horizontal pad keeps the text off the edges.

@@ -160,18 +160,18 @@ namespace wuW
 
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.Width = 230.0;
-            grid.nshJ(new x0g.Y0U[1]
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
             {
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             // This sets four column definitions for the editor, the spacer, extra and label
             // children added below; the first column is given 37.
-            grid.Oshq(new x0g.Y0U[4]
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[4]
             {
-                x0g.Y0U.bstI(37.0, double.MinValue),
-                x0g.Y0U.usto,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(37.0, double.MinValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             grid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 14.0));
 

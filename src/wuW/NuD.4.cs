@@ -55,28 +55,28 @@ namespace wuW
             outerGrid.Width = 230.0;
             // The grid has one row and three columns. The children on line 91 fill them in order:
             // colour, width, then the trailing control.
-            outerGrid.nshJ(new x0g.Y0U[]
+            outerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            outerGrid.Oshq(new x0g.Y0U[]
+            outerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.usto,
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             outerGrid.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 17.0));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList widthGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            widthGrid.nshJ(new x0g.Y0U[]
+            widthGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             // Two fixed columns: 9 for the thickness icon and 30 for the width editor.
-            widthGrid.Oshq(new x0g.Y0U[]
+            widthGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.bstI(9.0, double.MinValue),
-                x0g.Y0U.bstI(30.0, double.MinValue)
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(9.0, double.MinValue),
+                global::MelsaVan.Models.Grid.GridTrackSize.Fixed(30.0, double.MinValue)
             });
             widthGrid.cshi(3.0);
 
@@ -157,15 +157,15 @@ namespace wuW
 
             global::MelsaVan.Models.Grid.GridTrackSizeList popupGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             popupGrid.Width = 255.0;
-            popupGrid.Oshq(new x0g.Y0U[]
+            popupGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
-            popupGrid.nshJ(new x0g.Y0U[]
+            popupGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
             {
-                x0g.Y0U.Gst8,
-                x0g.Y0U.Gst8
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+                global::MelsaVan.Models.Grid.GridTrackSize.Fit
             });
             popupGrid.XsoH(new global::Quaratia.RectD(16.0, 12.0, 20.0, 22.0));
             popupGrid.NshR(16.0);

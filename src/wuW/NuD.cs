@@ -345,8 +345,8 @@ namespace wuW
             statesLabel.JvrU(ControlSize.Small);
             Rtlk = statesLabel;
             global::MelsaVan.Models.Grid.GridTrackSizeList linkRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            linkRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            linkRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            linkRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            linkRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             linkRow.eshP(5d);
             linkRow.ks7M(new GnV.JnP[] { ptlP, Rtlk });
             content.ks7M(new GnV.JnP[] { scrollBarsRow, gtli, mtlg, linkRow });

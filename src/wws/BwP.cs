@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using DfF;
 using ow4;
-using rdm;
+using TwoWayCollections;
 using System.Collections.Generic;
 using xwo;
 
@@ -22,7 +22,7 @@ namespace wws
         /// Maps each visible item caption back to its publish type, so the captions must stay
         /// unique.
         /// </summary>
-        private readonly ods<string, PublishType> Publish2Type;
+        private readonly TwoWayDictionary<string, PublishType> Publish2Type;
 
         public BwP(bool full)
         {
@@ -30,7 +30,7 @@ namespace wws
 
             // Captions depend on Full, which never changes after construction, so building the map
             // once keeps it in step with the list items.
-            Publish2Type = new ods<string, PublishType>();
+            Publish2Type = new TwoWayDictionary<string, PublishType>();
             Publish2Type.Add(InitialText, PublishType.Initial);
             Publish2Type.Add(OverwriteText, PublishType.Overwrite);
             Publish2Type.Add(UpdateText, PublishType.Update);

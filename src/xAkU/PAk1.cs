@@ -105,26 +105,26 @@ namespace xAkU
         /// <summary>
         /// Line from one point to another with the pen.
         /// </summary>
-        void GFgX(KAvz.MAvp pen, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to);
+        void GFgX(AxShape.AxLinePen pen, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to);
 
-        void GFgX(KAvz.MAvp pen, double x1, double y1, double x2, double y2);
+        void GFgX(AxShape.AxLinePen pen, double x1, double y1, double x2, double y2);
 
         /// <summary>
         /// Connected lines through the points.
         /// </summary>
-        void DFgZ(KAvz.MAvp pen, global::Quaratia.Geometry.Vector2D[] points);
+        void DFgZ(AxShape.AxLinePen pen, global::Quaratia.Geometry.Vector2D[] points);
 
         /// <summary>
         /// Outline of one path.
         /// </summary>
-        void nFgu(KAvz.MAvp pen, AAfl.ShapePath shape);
+        void nFgu(AxShape.AxLinePen pen, AAfl.ShapePath shape);
 
-        void CFgS(KAvz.MAvp pen, List<AAfl.ShapePath> shapes);
+        void CFgS(AxShape.AxLinePen pen, List<AAfl.ShapePath> shapes);
 
         /// <summary>
         /// Outline of an ellipse inside the rectangle.
         /// </summary>
-        void aFgW(KAvz.MAvp pen, global::Geometry.Rect rect);
+        void aFgW(AxShape.AxLinePen pen, global::Geometry.Rect rect);
 
         /// <summary>
         /// Fills an ellipse inside the rectangle.
@@ -145,11 +145,11 @@ namespace xAkU
         /// <summary>
         /// Outline of a rectangle.
         /// </summary>
-        void tFgK(KAvz.MAvp pen, global::Geometry.Rect rect);
+        void tFgK(AxShape.AxLinePen pen, global::Geometry.Rect rect);
 
-        void tFgK(KAvz.MAvp pen, double x, double y, double width, double height);
+        void tFgK(AxShape.AxLinePen pen, double x, double y, double width, double height);
 
-        void tFgK(KAvz.MAvp pen, int x, int y, int width, int height);
+        void tFgK(AxShape.AxLinePen pen, int x, int y, int width, int height);
 
         /// <summary>
         /// Fills a rectangle.

@@ -22,8 +22,8 @@ namespace xic {
             toggleButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184780));
 
             global::MelsaVan.Models.Grid.GridTrackSizeList row = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            row.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(200d, double.MinValue) });
+            row.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            row.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(200d, double.MinValue) });
             row.eshP(10d);
             columnRow = row;
 

@@ -27,7 +27,7 @@ using TxAs;
 using VxDz;
 using wfu;
 using wxDc;
-using x0g;
+using MelsaVan.Models.Grid;
 using yFn;
 using YJv;
 using YJW;
@@ -105,8 +105,8 @@ namespace y74
       {
          // The first list holds three layout entries with the middle one weighted 1.0; the second
          // list holds only the last entry.
-         this.nshJ(new List<Y0U> { Y0U.Gst8, Y0U.bstI(1.0, double.MinValue), Y0U.usto });
-         this.Oshq(new List<Y0U> { Y0U.usto });
+         this.nshJ(new List<GridTrackSize> { GridTrackSize.Fit, GridTrackSize.Fixed(1.0, double.MinValue), GridTrackSize.OneProportion });
+         this.Oshq(new List<GridTrackSize> { GridTrackSize.OneProportion });
       }
 
       public pur Pj2()

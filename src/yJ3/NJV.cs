@@ -12,7 +12,7 @@ namespace yJ3
 	/// </summary>
 	public class NJV : pxsC.gxsT
 	{
-		private readonly eU5.MUU<List<MJl>> columns;
+		private readonly global::Overrides.OverridableValue<List<MJl>> columns;
 
 		private List<MJl> GetColumns() => columns.Value;
 
@@ -21,7 +21,7 @@ namespace yJ3
 		public NJV(qzn owner) : base(owner)
 		{
 			VxDz.txDm.oWct5B();
-			columns = new eU5.MUU<List<MJl>>(null, true);
+			columns = new global::Overrides.OverridableValue<List<MJl>>(null, true);
 			SetColumns(new List<MJl>());
 		}
 
@@ -32,7 +32,7 @@ namespace yJ3
 		public NJV(qzn owner, Guid id) : base(owner, id)
 		{
 			VxDz.txDm.oWct5B();
-			columns = new eU5.MUU<List<MJl>>(null, true);
+			columns = new global::Overrides.OverridableValue<List<MJl>>(null, true);
 		}
 
 		public void Add(MJl element)

@@ -8,7 +8,7 @@ namespace yMIZ
     using nA0X = nA0X.BA0W;
     using iA8Z = iA8Z.nA8X;
     using QA5e = global::Geometry.Rect;
-    using KAvz = KAvz.MAvp;
+    using KAvz = AxShape.AxLinePen;
 
     public class JMIX
     {

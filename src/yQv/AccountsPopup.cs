@@ -5,7 +5,7 @@ using G7q;
 using NrVy;
 using orKY;
 using P57;
-using rdm;
+using TwoWayCollections;
 using sWC;
 using xrnm;
 
@@ -29,7 +29,7 @@ namespace yQv
         private string caption;
         private AwM otherAccountsPanel;
         private Dictionary<object, N7u> hostLabelLogins;
-        private ods<Guid, AwM> accountPanels;
+        private TwoWayDictionary<Guid, AwM> accountPanels;
         private List<N7u> logins;
 
         private DrKi textFont;
@@ -75,7 +75,7 @@ namespace yQv
 
             N7u currentLogin = n7l.f7j.QqZB();
             hostLabelLogins = new Dictionary<object, N7u>();
-            accountPanels = new ods<Guid, AwM>();
+            accountPanels = new TwoWayDictionary<Guid, AwM>();
             otherAccountsPanel = new AwM(true, 0.0, true, null);
 
             foreach (N7u login in logins)
@@ -388,7 +388,7 @@ namespace yQv
                 label.ToolTip = name;
                 double charWidth = label.Width / name.Length;
                 int length = name.Length -
-                             (int) oUF.KU1.R2cR((label.Width - maxWidth) / charWidth);
+                             (int) global::MathUtilities.MathExtensions.Ceiling((label.Width - maxWidth) / charWidth);
                 label.Text = hUM.aUs.e2qh(name, length, false);
             }
 
@@ -438,7 +438,7 @@ namespace yQv
 
                 double charWidth = label.Width / host.Length;
                 int length = host.Length -
-                             (int) oUF.KU1.R2cR((label.Width - maxWidth) / charWidth);
+                             (int) global::MathUtilities.MathExtensions.Ceiling((label.Width - maxWidth) / charWidth);
                 label.Text = hUM.aUs.e2qh(host, length, false);
             }
 
@@ -484,7 +484,7 @@ namespace yQv
                 label.ToolTip = email;
                 double charWidth = label.Width / email.Length;
                 int length = email.Length -
-                             (int) oUF.KU1.R2cR((label.Width - maxWidth) / charWidth) - 3;
+                             (int) global::MathUtilities.MathExtensions.Ceiling((label.Width - maxWidth) / charWidth) - 3;
                 label.Text = email.Substring(0, length) + fraD.xraI.qESJ(31940);
             }
 

@@ -10,7 +10,7 @@ using f1JK;
 using gUig;
 using iU02;
 using KABK;
-using KAvz;
+using AxShape;
 using N0w;
 using oOIL;
 using pA5n = global::Geometry.Rect;
@@ -75,7 +75,7 @@ namespace yXU
 			base.OnPaint(a);
 			PAk1 p = a.a1Jl();
 			KABK.fABu c = yUir.zUBD().PrimaryBorderColor;
-			MAvp pen = c.VABz(1.0);
+			AxLinePen pen = c.VABz(1.0);
 			pA5n bounds = GO90();
 			// This draws a one-unit line in the theme's primary border color between the two bound
 			// points that lFNJ() and WFNp() return.

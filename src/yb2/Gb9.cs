@@ -14,29 +14,29 @@ namespace yb2
 			global::MelsaVan.Models.Grid.GridTrackSizeList mainGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			// One column; the second row, which holds the list, takes the usto sizing and the
 			// other rows take Gst8.
-			mainGrid.Oshq(new x0g.Y0U[]
+			mainGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			mainGrid.nshJ(new x0g.Y0U[]
+			mainGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8,
-				x0g.Y0U.usto,
-				x0g.Y0U.Gst8,
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit,
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			mainGrid.XsoH(new global::Quaratia.RectD(5.0, 5.0, 5.0, 5.0));
 			mainGrid.eshP(5.0);
 			MMlc = mainGrid;
 			global::MelsaVan.Models.Grid.GridTrackSizeList headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			headerGrid.Oshq(new x0g.Y0U[]
+			headerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.usto,
-				x0g.Y0U.usto
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+				global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
 			});
-			headerGrid.nshJ(new x0g.Y0U[]
+			headerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[]
 			{
-				x0g.Y0U.Gst8
+				global::MelsaVan.Models.Grid.GridTrackSize.Fit
 			});
 			headerGrid.eshP(5.0);
 			Tto.JnPProvider labelPanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))

@@ -236,8 +236,8 @@ namespace yq7
 			_rootPanel.zsCZ(0d);
 
 			_headerGrid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			_headerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-			_headerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(24d, double.MinValue) });
+			_headerGrid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+			_headerGrid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(24d, double.MinValue) });
 			_headerGrid.eshP(10d);
 			_headerGrid.XsoH(new global::Quaratia.RectD(14d, 13d, 14d, 0d));
 

@@ -14,7 +14,7 @@ using K7T;
 using Lraj;
 using lrbk;
 using N7s;
-using oUF;
+using MathUtilities;
 using OUX;
 using P57;
 using Qw3;
@@ -258,7 +258,7 @@ namespace yxD
 
 		private bool NeedsExtraWidth()
 		{
-			return O78.yqy3() && !KU1.x2cI(O78.jq5V().JF7w(Host));
+			return O78.yqy3() && !MathExtensions.IsInteger(O78.jq5V().JF7w(Host));
 		}
 
 		public void rjih()

@@ -47,6 +47,14 @@ namespace yz5
             return this.values.GetEnumerator();
         }
 
+        /// <summary>
+        /// Appends a value at the end (build A: Append).
+        /// </summary>
+        public void kmt0(QxsL.kxsj value)
+        {
+            this.values.Add(value);
+        }
+
         public void Add(QxsL.kxsj item)
         {
             this.values.Add(item);

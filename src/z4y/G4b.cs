@@ -6,7 +6,7 @@ namespace z4y
     using oP8;
     using Qf6;
     using Wgh;
-    using yPS;
+    using TwoWayCollections;
     using YgM;
     using cQt;
     using wxDc;
@@ -132,9 +132,9 @@ namespace z4y
         {
             return zgc.Select<uWs, sQv>(zgc.ATu5<uWs>(thUs), new igb<uWs, sQv>(x => x.rycS));
         }
-        protected bD9<T> CreateVisualItem<T>(PName a, string x, Func<RPy<JnP, T>, QfZ> b, bool fixedWidth)
+        protected bD9<T> CreateVisualItem<T>(PName a, string x, Func<global::TwoWayCollections.TwoWayDictionary<JnP, T>, QfZ> b, bool fixedWidth)
         {
-            var dict = new RPy<JnP, T>();
+            var dict = new global::TwoWayCollections.TwoWayDictionary<JnP, T>();
             var visual = b(dict);
             // A fixed-width visual gets 140 for both Width and the VskV call, so the two values
             // stay equal.

@@ -40,8 +40,8 @@ namespace zCN
 		private void InitializeLayout()
 		{
 			global::MelsaVan.Models.Grid.GridTrackSizeList h05 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			h05.nshJ(x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8);
-			h05.Oshq(x0g.Y0U.usto);
+			h05.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			h05.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
 			h05.eshP(15.0);
 			pageLayout = h05;
 			jni headerRow = new jni(true, 0.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
@@ -51,8 +51,8 @@ namespace zCN
 			description.JvrU(ControlSize.Small);
 			descriptionLabel = description;
 			global::MelsaVan.Models.Grid.GridTrackSizeList navigationBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			navigationBar.nshJ(x0g.Y0U.Gst8);
-			navigationBar.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto);
+			navigationBar.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			navigationBar.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
 			fnN.xn3.TsF3<int>(navigationBar, G0r.W0I.YstV, 2);
 			backButton = new tfi(hVv.VV2.DT1g(wxDc.FxDB.bJku(93974)));
 			backButton.osDP(OnBackClicked);
@@ -78,8 +78,8 @@ namespace zCN
 			ftY.XsoH((Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0);
 			global::MelsaVan.Models.Grid.GridTrackSizeList buttonGroup = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			buttonGroup.eshP(10.0);
-			buttonGroup.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8);
-			buttonGroup.nshJ(x0g.Y0U.Gst8);
+			buttonGroup.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit);
+			buttonGroup.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
 			buttonGroup.ks7M(dfb, skipButton, nextButton);
 			ftY.Es7T(buttonGroup, true);
 			navigationBar.ks7M(backButton, optionCheckBox, ftY);

@@ -150,7 +150,7 @@ namespace Argo.Adorners {
                 }
                 _IsUpdatingValue = true;
                 double previous = _Value;
-                _Value = oUF.KU1.d2cx(value, 0.0, 1.0);
+                _Value = global::MathUtilities.MathExtensions.Clamp(value, 0.0, 1.0);
                 // The comparison uses the unclamped input, so a request outside 0..1 still
                 // notifies and invalidates even when the stored value stays at its bound.
                 if (Math.Abs(previous - value) > 0.0001) {
@@ -190,7 +190,7 @@ namespace Argo.Adorners {
         private srxh ThumbLocation {
             get {
                 // Value is clamped again here, so ThumbLocation stays within the track.
-                double offset = oUF.KU1.d2cx(Value, 0.0, 1.0) * ScrollRange;
+                double offset = global::MathUtilities.MathExtensions.Clamp(Value, 0.0, 1.0) * ScrollRange;
                 if (IsHorizontal) {
                     return new srxh(_TrackBounds.X + offset, _TrackBounds.Y);
                 }

@@ -100,8 +100,8 @@ namespace Editors.Positioning
             // (-1, -1) is the value for "no cell focused" and matches no cell in FindCell.
             focusedCell = new ValueTuple<int, int>(-1, -1);
             selectionChanged = new global::Events.WeakEvent<EventArgs>();
-            nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto, x0g.Y0U.usto });
-            Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto, x0g.Y0U.usto });
+            nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // One cell per name, in array order, fills the three-by-three grid. The names array
             // therefore has to keep nine entries in row order.
             foreach (string name in PositionNames)

@@ -1027,13 +1027,13 @@ namespace Interactions.UIComponents
             {
                 if (IsHeader)
                 {
-                    nshJ(new x0g.Y0U[] {x0g.Y0U.usto});
-                    Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
+                    nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+                    Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
                 }
                 else
                 {
-                    nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8});
-                    Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.Gst8});
+                    nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+                    Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
                 }
 
                 XsoH(new global::Quaratia.RectD(0d, 1d));

@@ -68,12 +68,14 @@ namespace MelsaVanLib.Edits
     /// <summary>
     /// used to indicate current command is toggle command, toggle command will not merge
     /// </summary>
-    public virtual bool IsToggleCommand => true;
+    public virtual bool vCYT() => true;
 
     /// <summary>
     /// negation of the current state flag
     /// </summary>
     public bool IsNotCurrentState => !IsCurrentState;
+
+    public bool uCYv() => IsNotCurrentState;
 
     /// <summary>
     /// flag to indicate current command is current state, used by server to check whether the server is same as client, used by client to check whether undo/redo should return to this command
@@ -142,6 +144,10 @@ namespace MelsaVanLib.Edits
       }
     }
 
+    public bool MvwF() => IsFromProjectEdit;
+
+    public void AvwV(bool value) => IsFromProjectEdit = value;
+
     /// <summary>
     /// some states could not be calced on server side (such as undo/redo list state), clien will pass state to server to replace the server state
     /// </summary>
@@ -160,7 +166,7 @@ namespace MelsaVanLib.Edits
     /// <summary>
     /// used to indicate this command can only be executed on client, server will not record this command
     /// </summary>
-    public virtual bool IsClientOnly => false;
+    public virtual bool UCYA() => false;
 
     /// <summary>
     /// event when edit committed or rolled back
@@ -304,7 +310,7 @@ namespace MelsaVanLib.Edits
       }
     }
 
-    public virtual void OnDone()
+    public virtual void HCYg()
     {
       doneHandlers?.Raise(this, EventArgs.Empty);
     }
@@ -322,6 +328,23 @@ namespace MelsaVanLib.Edits
         messageHandlers?.Remove(value);
       }
     }
+
+    // The events above, as the add and remove methods that callers use.
+    public void DvwS(EventHandler handler) => Committed += handler;
+
+    public void lvwn(EventHandler handler) => Committed -= handler;
+
+    public void DvwY(EventHandler handler) => RolledBack += handler;
+
+    public void ivw6(EventHandler handler) => RolledBack -= handler;
+
+    public void Wvwp(EventHandler handler) => Done += handler;
+
+    public void uvwX(EventHandler handler) => Done -= handler;
+
+    public void Ovwj(EventHandler<MessageEventArgs> handler) => MessageReported += handler;
+
+    public void CvwL(EventHandler<MessageEventArgs> handler) => MessageReported -= handler;
 
     protected void ReportMessage(string message)
     {
@@ -366,7 +389,7 @@ namespace MelsaVanLib.Edits
     /// <summary>
     /// Get current selected objects for server side undo/redo
     /// </summary>
-    public virtual IEnumerable<oJ2> GetSelectedObjects() => null;
+    public virtual IEnumerable<oJ2> YCYr() => null;
 
     /// <summary>
     /// Get current selected objects for client side undo/redo
@@ -375,7 +398,7 @@ namespace MelsaVanLib.Edits
     {
       // Selection is reported only while this edit is the current state; otherwise null.
       if (!IsNotCurrentState)
-        return GetSelectedObjects();
+        return YCYr();
       return null;
     }
 

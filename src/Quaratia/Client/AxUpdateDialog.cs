@@ -63,24 +63,24 @@ namespace Quaratia.Client
         private void BuildLayout()
         {
             var root = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            root.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             // Five rows match the five children added to the root below; the fourth, an empty
             // control, takes the spare height and pushes the footer down.
-            root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            root.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             root.eshP(5d);
             root.XsoH(new global::Quaratia.RectD(0d, 20d, 0d, 0d));
             rootLayout = root;
 
             var header = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            header.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            header.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             header.cshi(15d);
 
             titleLabel = new V0H.TextLabel(hVv.VV2.DT1g(""), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 18d);
 
             var textColumn = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            textColumn.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-            textColumn.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            textColumn.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            textColumn.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             textColumn.cshi(6d);
 
             messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -101,7 +101,7 @@ namespace Quaratia.Client
             logo.oso8(new global::Quaratia.SizeD(55d, 55d));
             logo.esd4(new System.EventHandler<rvy.pvb>(OnPaintLogo));
 
-            header.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            header.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             header.ks7M(new GnV.JnP[] { logo, titleStack });
 
             statusLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -127,8 +127,8 @@ namespace Quaratia.Client
             footer.eshP(10d);
             // The first footer column holds an empty control that takes the spare width, keeping
             // both buttons on the right.
-            footer.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            footer.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            footer.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            footer.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             footer.ks7M(new GnV.JnP[] { new GnV.JnP(), actionButton, secondaryButton });
 
             rootLayout.ks7M(new GnV.JnP[] { header, statusLabel, progressBar, new GnV.JnP(), footer });

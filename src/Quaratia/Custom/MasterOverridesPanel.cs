@@ -57,8 +57,8 @@ namespace Quaratia.Custom
         private void InitializeControls()
         {
             global::MelsaVan.Models.Grid.GridTrackSizeList viewRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            viewRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(2d, double.MinValue), x0g.Y0U.Gst8 });
-            viewRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            viewRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(2d, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            viewRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             _viewRow = viewRow;
 
             Qf6.QfZ viewSelector = new Qf6.QfZ();
@@ -372,8 +372,8 @@ namespace Quaratia.Custom
 
                 _imageChangedHandlers = new rVz.qVm();
                 eshP(10d);
-                nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-                Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+                nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+                Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
                 y0m.v0w imagePicker = new y0m.v0w();
                 imagePicker.Csmq(new global::Quaratia.SizeD(16d, 16d));

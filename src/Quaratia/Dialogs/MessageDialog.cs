@@ -52,8 +52,8 @@ namespace Quaratia.Dialogs {
             // the extra, cancel or OK buttons created below.
             if (global::MelsaVan.StringExtensions.IsEmpty(ExtraButtonText)) {
                 global::MelsaVan.Models.Grid.GridTrackSizeList messagePanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                messagePanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
-                messagePanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                messagePanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+                messagePanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
                 messagePanel.eshP(10);
                 messagePanel.Es7T(new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
                 Es7T(messagePanel, true);
@@ -63,13 +63,13 @@ namespace Quaratia.Dialogs {
             qhp5().chAT(false);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList mainPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            mainPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
-            mainPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            mainPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            mainPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             mainPanel.eshP(10);
 
             global::MelsaVan.Models.Grid.GridTrackSizeList buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-            buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             buttonRow.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));
 
             Eff.wfO extraButton = new Eff.wfO();

@@ -461,6 +461,58 @@ namespace Quaratia.Platform {
             this.Text = this.Text.TrimEnd('*').Trim() + (modified ? wxDc.FxDB.bJku(28268) : "");
         }
 
+        // Build C's names for the accessors above, as its callers (NHq.eH7) use them.
+
+        /// <summary>The Content setter.</summary>
+        public void PEC(JnP value) {
+            this.Content = value;
+        }
+
+        /// <summary>The Content getter.</summary>
+        public JnP GEZ() {
+            return this.Content;
+        }
+
+        /// <summary>The Accessory setter.</summary>
+        public void nEI(JnP value) {
+            this.Accessory = value;
+        }
+
+        /// <summary>The Accessory getter.</summary>
+        public JnP nEE() {
+            return this.Accessory;
+        }
+
+        /// <summary>The ShowSeparator setter.</summary>
+        public void kEc(bool value) {
+            this.ShowSeparator = value;
+        }
+
+        /// <summary>The AlwaysExpanded setter.</summary>
+        public void PEF(bool value) {
+            this.AlwaysExpanded = value;
+        }
+
+        /// <summary>The Collapsed getter.</summary>
+        public bool oEX() {
+            return this.Collapsed;
+        }
+
+        /// <summary>Adds a CollapsedChanged handler.</summary>
+        public void TEL(System.EventHandler handler) {
+            this.CollapsedChanged += handler;
+        }
+
+        /// <summary>The ContentIndent setter.</summary>
+        public void aEr(double value) {
+            this.ContentIndent = value;
+        }
+
+        /// <summary>The ContentIndent getter.</summary>
+        public double HE6() {
+            return this.ContentIndent;
+        }
+
         public override string ToString() {
             return string.Format(wxDc.FxDB.bJku(28276), base.ToString(), this.Text, this.Collapsed);
         }

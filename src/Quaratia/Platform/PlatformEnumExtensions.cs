@@ -1064,7 +1064,7 @@ namespace Quaratia.Platform {
         
         /// <summary>
         /// None and Solid return before the cap is changed, so solid pens keep their existing cap.
-        /// The pen argument must be a KAvz.MAvp, or the cast below throws InvalidCastException.
+        /// The pen argument must be a AxShape.AxLinePen, or the cast below throws InvalidCastException.
         /// </summary>
         public static void ApplyLineStyle(this object pen, Quaratia.Platform.LineStyle lineStyle) {
             if ((lineStyle == Quaratia.Platform.LineStyle.None)) {
@@ -1073,16 +1073,16 @@ namespace Quaratia.Platform {
             if ((lineStyle == Quaratia.Platform.LineStyle.Solid)) {
                 return;
             }
-            ((KAvz.MAvp)(pen)).pAnm(Quaratia.Platform.AxDashCap.Round);
+            ((AxShape.AxLinePen)(pen)).pAnm(Quaratia.Platform.AxDashCap.Round);
             object dash = LineDashPatterns[lineStyle];
             // Built-in dash styles are set directly. A double[] pattern first needs the Custom
             // style and then the array.
             if (dash is Quaratia.Platform.AxDashStyle) {
-                ((KAvz.MAvp)(pen)).qAnw(((Quaratia.Platform.AxDashStyle)(dash)));
+                ((AxShape.AxLinePen)(pen)).qAnw(((Quaratia.Platform.AxDashStyle)(dash)));
             }
             else {
-                ((KAvz.MAvp)(pen)).qAnw(Quaratia.Platform.AxDashStyle.Custom);
-                ((KAvz.MAvp)(pen)).iAnQ(((double[])(dash)));
+                ((AxShape.AxLinePen)(pen)).qAnw(Quaratia.Platform.AxDashStyle.Custom);
+                ((AxShape.AxLinePen)(pen)).iAnQ(((double[])(dash)));
             }
         }
         

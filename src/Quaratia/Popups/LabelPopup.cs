@@ -13,8 +13,8 @@ namespace Quaratia.Popups
       VxDz.txDm.oWct5B();
 
       var Content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-      Content.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-      Content.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+      Content.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+      Content.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
       Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
 
       var Button = new V0H.TextLabel(text, new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -28,8 +28,8 @@ namespace Quaratia.Popups
       ButtonContainer.Content = Button;
 
       var Stack = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-      Stack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-      Stack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+      Stack.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+      Stack.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
       Stack.ks7M(new GnV.JnP[] { ButtonContainer });
 
       Content.Es7T(Stack, true);

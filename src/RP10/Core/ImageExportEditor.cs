@@ -14,7 +14,7 @@ using LayoutChild = GnV.JnP;
 using LocalizedStrings = hVv.VV2;
 using MessageDialog = AppRuntime.AppHost;
 using TextField = P0y.H0b;
-using UnitSize = x0g.Y0U;
+using UnitSize = global::MelsaVan.Models.Grid.GridTrackSize;
 
 namespace RP10.Core
 {
@@ -34,8 +34,8 @@ namespace RP10.Core
         private void BuildLayout()
         {
             layout = new GridLayout();
-            layout.nshJ(new UnitSize[] { UnitSize.Gst8, UnitSize.Gst8 });
-            layout.Oshq(new UnitSize[] { UnitSize.Gst8, UnitSize.usto });
+            layout.nshJ(new UnitSize[] { UnitSize.Fit, UnitSize.Fit });
+            layout.Oshq(new UnitSize[] { UnitSize.Fit, UnitSize.OneProportion });
             layout.eshP(5d);
 
             LabelControl folderLabel = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -43,9 +43,9 @@ namespace RP10.Core
             folderLabel.VerticalAlignment = AxStringAlignment.Center;
 
             GridLayout folderRow = new GridLayout();
-            folderRow.nshJ(new UnitSize[] { UnitSize.Gst8 });
+            folderRow.nshJ(new UnitSize[] { UnitSize.Fit });
             folderRow.cshi(10d);
-            folderRow.Oshq(new UnitSize[] { UnitSize.usto, UnitSize.Gst8 });
+            folderRow.Oshq(new UnitSize[] { UnitSize.OneProportion, UnitSize.Fit });
 
             AlignedCell folderCell = new AlignedCell(LayoutAlignment.Fit, LayoutAlignment.Fit, default(CellMargin));
             folderCell.VerticalAlignment = LayoutAlignment.Center;

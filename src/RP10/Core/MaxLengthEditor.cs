@@ -6,7 +6,7 @@ using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using LocalizedStrings = hVv.VV2;
 using NumericField = R0q.G07;
-using UnitSize = x0g.Y0U;
+using UnitSize = global::MelsaVan.Models.Grid.GridTrackSize;
 
 namespace RP10.Core {
     using StringTable = wxDc.FxDB;
@@ -19,8 +19,8 @@ namespace RP10.Core {
 
     private void BuildLayout() {
       GridLayout engine = new GridLayout();
-      engine.Oshq(new UnitSize[] { UnitSize.Gst8, UnitSize.usto });
-      engine.nshJ(new UnitSize[] { UnitSize.Gst8 });
+      engine.Oshq(new UnitSize[] { UnitSize.Fit, UnitSize.OneProportion });
+      engine.nshJ(new UnitSize[] { UnitSize.Fit });
       engine.eshP(5d);
       LabelControl var = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       var.Text = LocalizedStrings.DT1g(StringTable.bJku(86700));

@@ -6,7 +6,7 @@ using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using PanelSize = global::Quaratia.SizeD;
 using TextField = P0y.H0b;
-using UnitSize = x0g.Y0U;
+using UnitSize = global::MelsaVan.Models.Grid.GridTrackSize;
 
 namespace RP10.Core
 {
@@ -22,8 +22,8 @@ namespace RP10.Core
         private void BuildLayout()
         {
             GridLayout grid = new GridLayout();
-            grid.Oshq(new UnitSize[] { UnitSize.Gst8, UnitSize.usto });
-            grid.nshJ(new UnitSize[] { UnitSize.Gst8 });
+            grid.Oshq(new UnitSize[] { UnitSize.Fit, UnitSize.OneProportion });
+            grid.nshJ(new UnitSize[] { UnitSize.Fit });
             grid.eshP(5d);
 
             LabelControl label = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -236,7 +236,7 @@ namespace RPFileController.XmlConverters
                             double spacing = (double)prop.fF50();
                             // A line spacing within 1e-05 of the value g2cG compares against is
                             // written as a fixed keyword instead of a number.
-                            string value = !oUF.KU1.g2cG(spacing, 1e-05)
+                            string value = !global::MathUtilities.MathExtensions.IsZero(spacing, 1e-05)
                                 ? wtR.HtY.hgW3(spacing, PName.LINE_SPACING, page)
                                 : fraD.xraI.qESJ(285044);
                             xml.f2iK(fraD.xraI.qESJ(285096), value, false, false);

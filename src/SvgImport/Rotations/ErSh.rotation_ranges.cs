@@ -20,7 +20,7 @@ namespace SvgImport.Rotations
             : base(parent)
         {
             Lraj.eraw.uYtZJ6();
-            double num = oUF.KU1.x2n0(angle);
+            double num = global::MathUtilities.MathExtensions.ToRadians(angle);
             Angle = angle;
             double y = Math.Sin(num);
             double x = Math.Cos(num);

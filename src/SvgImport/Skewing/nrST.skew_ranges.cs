@@ -27,7 +27,7 @@ namespace SvgImport.Skewing
             // Starts from the s2Ii matrix, and then exactly one coefficient is replaced.
             LocalMatrix = NU7.LU5.s2Ii();
             // Near the angle where the tangent is undefined, tangent grows without bound.
-            double tangent = Math.Tan(oUF.KU1.x2n0(this.angle));
+            double tangent = Math.Tan(global::MathUtilities.MathExtensions.ToRadians(this.angle));
             // The direction flag picks which coefficient receives the tangent.
             if (horizontal)
             {

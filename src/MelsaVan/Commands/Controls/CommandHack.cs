@@ -82,6 +82,14 @@ namespace MelsaVan.Commands
         /// changes to it are seen by every user of Default.
         /// </summary>
         public static readonly Command Default = new Command(Quaratia.Platform.Component.Commands.CommandType.None);
+        /// <summary>
+        /// Build C's name for <see cref="Default"/>.
+        /// </summary>
+        public static Command WW9C
+        {
+            get { return Default; }
+        }
+
         private readonly Quaratia.Platform.Component.Commands.CommandType type;
         private MelsaVan.Commands.Shortcuts.CommandShortcut shortcut;
         private MelsaVan.Commands.Shortcuts.CommandShortcut altshortcut;
@@ -132,6 +140,22 @@ namespace MelsaVan.Commands
         }
 
         /// <summary>
+        /// Build C's name for the AltShortcut getter (the second shortcut).
+        /// </summary>
+        public MelsaVan.Commands.Shortcuts.CommandShortcut RW9W()
+        {
+            return AltShortcut;
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="AllShortcuts"/>.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<MelsaVan.Commands.Shortcuts.CommandShortcut> wW94()
+        {
+            return AllShortcuts;
+        }
+
+        /// <summary>
         /// Build C's name for the AltShortcut setter (the second shortcut).
         /// </summary>
         protected void mW9B(MelsaVan.Commands.Shortcuts.CommandShortcut a)
@@ -163,6 +187,22 @@ namespace MelsaVan.Commands
                 }
                 toggleGroup = value;
             }
+        }
+
+        /// <summary>
+        /// Build C's name for the ToggleGroup getter.
+        /// </summary>
+        public jxTc.fxTB xW9R()
+        {
+            return ToggleGroup;
+        }
+
+        /// <summary>
+        /// Build C's name for the ToggleGroup setter; the group's constructor registers itself here.
+        /// </summary>
+        public void TW9x(jxTc.fxTB value)
+        {
+            ToggleGroup = value;
         }
 
         public bool Indeterminate
@@ -206,6 +246,14 @@ namespace MelsaVan.Commands
                 Indeterminate = false;
             }
             this.value = value;
+        }
+
+        /// <summary>
+        /// Build C's name for <see cref="SetDefaultValue"/>.
+        /// </summary>
+        public void gW9T(object value)
+        {
+            SetDefaultValue(value);
         }
 
         public virtual void CopyFrom<T>(yxda.Cxdq<T> a, bool b = true)
@@ -305,6 +353,29 @@ namespace MelsaVan.Commands
                 var ec = valueChangedHandlers;
                 if (ec != null) ec.Remove(value);
             }
+        }
+
+        /// <summary>
+        /// Build C's names for adding and removing ActionPerformed and ValueChanged handlers.
+        /// </summary>
+        public void uW9Q(System.EventHandler handler)
+        {
+            ActionPerformed += handler;
+        }
+
+        public void yW9G(System.EventHandler handler)
+        {
+            ActionPerformed -= handler;
+        }
+
+        public void oW9I(System.EventHandler handler)
+        {
+            ValueChanged += handler;
+        }
+
+        public void SW9l(System.EventHandler handler)
+        {
+            ValueChanged -= handler;
         }
 
         protected void OnValueChanged(System.EventArgs a)

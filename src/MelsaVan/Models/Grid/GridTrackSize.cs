@@ -1,7 +1,7 @@
 namespace MelsaVan.Models.Grid;
 
 using System.Diagnostics;
-using Quaratia.Platform.WindowlessControls;
+using global::Quaratia.Platform.WindowlessControls;
 
 [DebuggerDisplay("{Type} - {Size}")]
 public class GridTrackSize

@@ -16,8 +16,8 @@ namespace Quaratia.Client.Import
 		public PageAnnotationFieldsStep(bC0.jCt form)
 		{
 			VxDz.txDm.oWct5B();
-			nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8});
-			Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			eshP(H4h.k4c.thXy);
 			importForm=form;
 			
@@ -59,8 +59,8 @@ namespace Quaratia.Client.Import
 			fieldsList.rfP(new EventHandler(fieldsList_Changed));
 			
 			global::MelsaVan.Models.Grid.GridTrackSizeList fieldsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			fieldsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
-			fieldsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
+			fieldsPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+			fieldsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			fieldsPanel.cshi(10d);
 			fieldsPanel.NshR(5d);
 			fieldsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
@@ -141,8 +141,8 @@ namespace Quaratia.Client.Import
 		public ImportStylesStep(bC0.jCt form)
 		{
 			VxDz.txDm.oWct5B();
-			nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
-			Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			eshP(H4h.k4c.thXy);
 			importForm=form;
 			
@@ -173,10 +173,10 @@ namespace Quaratia.Client.Import
 			selectAllCheckBox.Av6m(new EventHandler(selectAllCheckBox_Changed));
 			
 			global::MelsaVan.Models.Grid.GridTrackSizeList listsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			listsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
+			listsPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			// Two columns so each label sits above its own list: labels fill the first row and
 			// lists the second.
-			listsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.usto});
+			listsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
 			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
@@ -256,8 +256,8 @@ namespace Quaratia.Client.Import
 		public WidgetAnnotationFieldsStep(bC0.jCt form)
 		{
 			VxDz.txDm.oWct5B();
-			nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8});
-			Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
+			nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit});
+			Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			eshP(H4h.k4c.thXy);
 			importForm=form;
 			
@@ -305,8 +305,8 @@ namespace Quaratia.Client.Import
 			extraFieldsList.rfP(new EventHandler(extraFieldsList_Changed));
 			
 			global::MelsaVan.Models.Grid.GridTrackSizeList listsPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-			listsPanel.nshJ(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
-			listsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.usto});
+			listsPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
+			listsPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] {global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
 			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));

@@ -103,7 +103,7 @@ namespace Quaratia.DocumentModel.Objects
                 // is clipped to the image size.
                 graphics.WFQC((zrxP.Erx4)(crop - rect.Location), (zrxP.Erx4)new DrxM.prxs(irxv.srxh.BcjK, imageSize));
             }
-            if (oUF.KU1.o2c1(angle))
+            if (global::MathUtilities.MathExtensions.IsNaN(angle))
             {
                 graphics.jFQu(-rect.Location);
             }
@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Objects
                 double strokeWidth = (this.BoxModel == Quaratia.Platform.BoxModel.Outside) ? borderWidth * 2.0 : borderWidth;
                 if (strokeWidth > 1.0)
                 {
-                    margin = irxv.srxh.BcjK.Qcj2(oUF.KU1.E2cl(strokeWidth), Quaratia.Platform.Position.Center) + xrnm.wrnp.qcIZ;
+                    margin = irxv.srxh.BcjK.Qcj2(global::MathUtilities.MathExtensions.Floor(strokeWidth), Quaratia.Platform.Position.Center) + xrnm.wrnp.qcIZ;
                 }
                 else if (strokeWidth == 1.0 || !(this is Quaratia.DocumentModel.Objects.ImageBox))
                 {

@@ -889,7 +889,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 		if (PIyp.KIy2.NIOw)
 		{
-			canvas.tFgK(new KAvz.MAvp(KABK.fABu.Black, 5.0), rect);
+			canvas.tFgK(new AxShape.AxLinePen(KABK.fABu.Black, 5.0), rect);
 			this.zIPU(canvas);
 		}
 

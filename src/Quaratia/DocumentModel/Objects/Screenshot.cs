@@ -862,10 +862,10 @@ namespace Quaratia.DocumentModel.Objects
                 },
                 Rotation);
             context.nFgu(
-                new KAvz.MAvp(KABK.fABu.jAt1(), 2.0),
+                new AxShape.AxLinePen(KABK.fABu.jAt1(), 2.0),
                 frameAttrs);
             context.nFgu(
-                new KAvz.MAvp(KABK.fABu.jAt1(), 2.0),
+                new AxShape.AxLinePen(KABK.fABu.jAt1(), 2.0),
                 strokeAttrs);
         }
 

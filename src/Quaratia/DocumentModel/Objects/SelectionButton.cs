@@ -225,7 +225,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     using (eAZd.PAZt.bAZv(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
                     {
-                        KAvz.MAvp fill = qIP3((NA5v.GA5f)buttonRect, style.Value);
+                        AxShape.AxLinePen fill = qIP3((NA5v.GA5f)buttonRect, style.Value);
                         rA2Q.vA2o paintOptions = ctx.CreateRenderOptions();
                         if (paintOptions.PA2e.HasValue)
                         {

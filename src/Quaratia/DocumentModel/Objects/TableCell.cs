@@ -646,19 +646,19 @@ namespace Quaratia.DocumentModel.Objects
             a.aFg7(this.Fill.AFNe((NA5v.GA5f)fillRect, false), fillRect);
             if (this.LeftBorderWidth > 0d)
             {
-                a.GFgX(new KAvz.MAvp(this.LeftBorderColor, this.LeftBorderWidth), leftOffset, verticalStart, leftOffset, rect.Height - verticalEndInset);
+                a.GFgX(new AxShape.AxLinePen(this.LeftBorderColor, this.LeftBorderWidth), leftOffset, verticalStart, leftOffset, rect.Height - verticalEndInset);
             }
             if (this.TopBorderWidth > 0d)
             {
-                a.GFgX(new KAvz.MAvp(this.TopBorderColor, this.TopBorderWidth), 0d, topOffset, rect.Width, topOffset);
+                a.GFgX(new AxShape.AxLinePen(this.TopBorderColor, this.TopBorderWidth), 0d, topOffset, rect.Width, topOffset);
             }
             if (drawRight && this.RightBorderWidth > 0d)
             {
-                a.GFgX(new KAvz.MAvp(this.RightBorderColor, this.RightBorderWidth), rect.Width - rightInset, verticalStart, rect.Width - rightInset, rect.Height - verticalEndInset);
+                a.GFgX(new AxShape.AxLinePen(this.RightBorderColor, this.RightBorderWidth), rect.Width - rightInset, verticalStart, rect.Width - rightInset, rect.Height - verticalEndInset);
             }
             if (drawBottom && this.BottomBorderWidth > 0d)
             {
-                a.GFgX(new KAvz.MAvp(this.BottomBorderColor, this.BottomBorderWidth), 0d, rect.Height - bottomInset, rect.Width, rect.Height - bottomInset);
+                a.GFgX(new AxShape.AxLinePen(this.BottomBorderColor, this.BottomBorderWidth), 0d, rect.Height - bottomInset, rect.Width, rect.Height - bottomInset);
             }
             a.XFg0(state);
         }

@@ -211,7 +211,7 @@ namespace Quaratia.DocumentModel.Objects
             target.vMyb = BoxModel;
             target.uMIS(rI8k());
             double borderWidth = BorderWidth;
-            KAvz.MAvp mAvp2;
+            AxShape.AxLinePen mAvp2;
             // With a line pattern set, the cached pen X1xL is used, or a pen is built from the
             // sizing rect when the cache is null. With no pattern, a fully opaque pen of border
             // width is used so geometry is still produced.
@@ -334,7 +334,7 @@ namespace Quaratia.DocumentModel.Objects
                             List<AAfl.ShapePath> list = AAfl.ShapePath.FromCurves(qyzp.MMyL, BorderWidth + outset, BoxModel);
                             if (eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
                             {
-                                graphics.CFgS(new KAvz.MAvp((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);
+                                graphics.CFgS(new AxShape.AxLinePen((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);
                             }
                         }
                     }

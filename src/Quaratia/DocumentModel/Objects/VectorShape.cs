@@ -27,7 +27,7 @@ namespace Quaratia.DocumentModel.Objects
         private double lastScale;
         private gAlY.qAlB styleState;
         private double lastRotation;
-        private KAvz.MAvp renderState;
+        private AxShape.AxLinePen renderState;
         private bool pendingLayout;
         private bool pendingPoints;
         private bool pendingStyle;

@@ -357,7 +357,7 @@ namespace Quaratia.Platform.Tools
 
         internal static SharpDX.Direct2D1.StrokeStyle ToStrokeStyle(this object a)
         {
-            KAvz.MAvp style = (KAvz.MAvp)a;
+            AxShape.AxLinePen style = (AxShape.AxLinePen)a;
             float[] array = style.aAno().Select((double length) => (float)length).ToArray();
             bool flag = style.wAnE() == Quaratia.Platform.AxDashStyle.Solid;
             // When the test on fAnW holds, the join is MiterOrBevel no matter what join the style

@@ -87,16 +87,16 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         private void manual_OnCreated()
         {
             var line1 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            line1.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-            line1.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            line1.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            line1.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             line1.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
             line1.NshR(5);
             line1.cshi(10);
 
             var toolBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             toolBar.cshi(10);
-            toolBar.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            toolBar.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            toolBar.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            toolBar.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
 
             THI.jH1 specList = null;
             if (Quaratia.Platform.Configuration.Configurations.Active.AllowGenerateSpec)

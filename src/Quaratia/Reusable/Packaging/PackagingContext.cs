@@ -16,7 +16,7 @@ namespace Quaratia.Reusable.Packaging
     {
         public static readonly List<string> ReservedStyleNames;
 
-        private yPS.RPy<PathKey, string> _idsByPath;
+        private global::TwoWayCollections.TwoWayDictionary<PathKey, string> _idsByPath;
         private Dictionary<string, List<string>> _idsByObject;
         private Dictionary<string, List<OverrideEntry>> _overridesByObject;
         private Dictionary<Guid, PathInfo> _pathInfos;
@@ -72,7 +72,7 @@ namespace Quaratia.Reusable.Packaging
         /// </summary>
         public void SetPage(dFt.oFv page, bool keepViewConditions)
         {
-            _idsByPath = new yPS.RPy<PathKey, string>();
+            _idsByPath = new global::TwoWayCollections.TwoWayDictionary<PathKey, string>();
             _idsByObject = new Dictionary<string, List<string>>();
             _overridesByObject = new Dictionary<string, List<OverrideEntry>>();
             CurrentPathInfo = null;

@@ -1181,7 +1181,7 @@ namespace Quaratia.UI.Controls
 						using (eAZd.PAZt.bAZo(graphics, bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D)))
 						{
 							graphics.NFNc(0d, 0d, 3d, KABK.fABu.jABk(150, 0, 0, 0), true);
-							graphics.aFgW(new KAvz.MAvp(KABK.fABu.jAt1()), bounds + new global::Quaratia.Geometry.Vector2D(3d, 3d) - new global::Geometry.Size2D(6d, 6d));
+							graphics.aFgW(new AxShape.AxLinePen(KABK.fABu.jAt1()), bounds + new global::Quaratia.Geometry.Vector2D(3d, 3d) - new global::Geometry.Size2D(6d, 6d));
 						}
 						graphics.bFg8(pU1q.HU1M.callout_icon, bounds + new global::Quaratia.Geometry.Vector2D(2d, 2d) - new global::Geometry.Size2D(4d, 4d));
 					}

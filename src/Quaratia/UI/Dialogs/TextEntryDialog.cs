@@ -18,8 +18,8 @@ namespace Quaratia.UI.Dialogs
         {
             VnM.jni labelPanel;
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
-            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 0d));
             grid.eshP(5d);
             layoutGrid = grid;

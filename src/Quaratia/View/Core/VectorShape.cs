@@ -108,7 +108,7 @@ namespace Quaratia.View.Core
             base.UpdateDerivedData(true);
             // A stroke width at or below the tolerance, or no effects, leaves the width unscaled
             // and skips the transform.
-            if (oUF.KU1.o2c1(StrokeWidth) || oUF.KU1.g2cG(StrokeWidth, 0.00001) || Effects == null)
+            if (global::MathUtilities.MathExtensions.IsNaN(StrokeWidth) || global::MathUtilities.MathExtensions.IsZero(StrokeWidth, 0.00001) || Effects == null)
             {
                 ScaledStrokeWidth = StrokeWidth;
                 return;
@@ -123,7 +123,7 @@ namespace Quaratia.View.Core
             }
             // Scaling by the square root of the absolute factor keeps a mirrored transform from
             // giving a negative width; factor 4 turns width 2 into 4.
-            ScaledStrokeWidth = (oUF.KU1.o2c1(scale) ? StrokeWidth : (StrokeWidth*Math.Sqrt(Math.Abs(scale))));
+            ScaledStrokeWidth = (global::MathUtilities.MathExtensions.IsNaN(scale) ? StrokeWidth : (StrokeWidth*Math.Sqrt(Math.Abs(scale))));
         }
 
         protected Dictionary<String, String> GetLineAttributes(out XElement lineElement)
@@ -190,7 +190,7 @@ namespace Quaratia.View.Core
             MrnF.Trn1.CcuS(elem, fraD.xraI.qESJ(442314), StrokeWidth);
             // Dashes are written only with at least two entries and a stroke width above the
             // tolerance.
-            if (DashArray.Length > 1 && !oUF.KU1.g2cG(StrokeWidth, 0.00001))
+            if (DashArray.Length > 1 && !global::MathUtilities.MathExtensions.IsZero(StrokeWidth, 0.00001))
             {
                 String text;
                 text = string.Join(fraD.xraI.qESJ(3172),

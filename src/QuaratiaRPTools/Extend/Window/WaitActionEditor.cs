@@ -19,7 +19,7 @@ namespace QuaratiaRPTools.Extend.Window
         {
             // Rounds the value away from zero at the midpoint before the int cast. For example,
             // 2.5 becomes 3.
-            mAction.WaitTime = (int)oUF.KU1.T2cE(mValue.Value, 0, MidpointRounding.AwayFromZero);
+            mAction.WaitTime = (int)global::MathUtilities.MathExtensions.Round(mValue.Value, 0, MidpointRounding.AwayFromZero);
         }
     }
 }

@@ -54,7 +54,7 @@ keepOriginal = true;
 
             using (var gr = new oABs.ColorBrush(fABu.jAt1()))
             {
-                var translateToColumn = new KAvz.MAvp(gr);
+                var translateToColumn = new AxShape.AxLinePen(gr);
                 bmp.aFg7(gr,0,0, columnImageSize.Width, columnImageSize.Height);
                 bmp.tFgK(translateToColumn,0,0,columnImageSize.Width, columnImageSize.Width);
                 translateToColumn.QAnx();

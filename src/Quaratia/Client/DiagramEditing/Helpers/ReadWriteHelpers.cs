@@ -240,7 +240,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     // dividing by zero.
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(shapePath.BorderWidth, 0.00001) && yGraphic.KAum != null)
                         dashes = yGraphic.KAum.Select(dashLength => dashLength / shapePath.BorderWidth).ToArray();
-                    shapePath.LinePattern = KAvz.MAvp.vAn1(dashes);
+                    shapePath.LinePattern = AxShape.AxLinePen.vAn1(dashes);
 
                     // Missing shadows become disabled shadows rather than null.
                     shapePath.OuterShadow = yGraphic.eAut ?? new KA2I.bA2V(false, 0, 0, 10, 0, null);

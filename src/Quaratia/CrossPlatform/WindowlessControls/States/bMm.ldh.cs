@@ -238,8 +238,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 this.toolbar = toolbar;
                 this.commands = commands;
                 Height = 26d;
-                nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(Height, double.MinValue) });
-                Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+                nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(Height, double.MinValue) });
+                Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
                 var label = new StateLabelButton("", true);
                 label.ToolTip = "";
@@ -287,8 +287,8 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 actionList.ks7M(new GnV.JnP[] { separator, addStateItem, allStatesItem });
 
                 var content = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-                content.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-                content.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(ActionListHeight, double.MinValue) });
+                content.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+                content.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fixed(ActionListHeight, double.MinValue) });
                 content.tCsB(wxDc.FxDB.bJku(31478));
 
                 var host = new wfu.Ofq();

@@ -40,7 +40,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private List<ReadValueOperation> operations = new List<ReadValueOperation>();
     private readonly sPO.LPv<Guid, int> variableIndexById = new sPO.LPv<Guid, int>();
     private readonly sPO.LPv<int, Guid> variableIdByIndex = new sPO.LPv<int, Guid>();
-    private readonly yPS.RPy<int, Guid> adaptiveViewIdByIndex = new yPS.RPy<int, Guid>();
+    private readonly global::TwoWayCollections.TwoWayDictionary<int, Guid> adaptiveViewIdByIndex = new global::TwoWayCollections.TwoWayDictionary<int, Guid>();
     private readonly rVz.qVm variableAddedHandlers = new rVz.qVm();
     private readonly rVz.qVm valueChangedHandlers = new rVz.qVm();
     private bool suspendValueChanged;
@@ -293,26 +293,26 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       this.keyPressBox.rs97(new EventHandler(this.OnKeyPressBoxLeft));
 
       this.textPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-      this.textPanel.nshJ(new x0g.Y0U[1]
+      this.textPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
       {
-        this.Vertical ? x0g.Y0U.Gst8 : x0g.Y0U.usto
+        this.Vertical ? global::MelsaVan.Models.Grid.GridTrackSize.Fit : global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
       });
-      this.textPanel.Oshq(new x0g.Y0U[2]
+      this.textPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[2]
       {
-        x0g.Y0U.usto,
-        x0g.Y0U.Gst8
+        global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit
       });
       this.textPanel.ks7M(new GnV.JnP[2] { (GnV.JnP) this.textBox, (GnV.JnP) this.editTextButton });
 
       this.widgetPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
-      this.widgetPanel.nshJ(new x0g.Y0U[1]
+      this.widgetPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
       {
-        this.Vertical ? x0g.Y0U.Gst8 : x0g.Y0U.usto
+        this.Vertical ? global::MelsaVan.Models.Grid.GridTrackSize.Fit : global::MelsaVan.Models.Grid.GridTrackSize.OneProportion
       });
-      this.widgetPanel.Oshq(new x0g.Y0U[2]
+      this.widgetPanel.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[2]
       {
-        x0g.Y0U.usto,
-        x0g.Y0U.Gst8
+        global::MelsaVan.Models.Grid.GridTrackSize.OneProportion,
+        global::MelsaVan.Models.Grid.GridTrackSize.Fit
       });
       this.widgetPanel.ks7M(new GnV.JnP[2] { (GnV.JnP) this.widgetPathBox, (GnV.JnP) this.pickButton });
 

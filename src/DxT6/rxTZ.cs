@@ -1,0 +1,11 @@
+namespace DxT6
+{
+    /// <summary>
+    /// Something that can take the keyboard focus (build C), such as the diagram editor or a native
+    /// text editor; a namespace container hands one out (vxTb.INamespaceContainer).
+    /// </summary>
+    public interface rxTZ
+    {
+        void Focus();
+    }
+}
