@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Utils;
 using Quaratia.DocumentModel;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace AdaptiveEditors
 {

@@ -10,6 +10,7 @@ using Quaratia.Platform.Controls;
 using Utils.Collections;
 using V0H;
 using TextUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace B4B
 {

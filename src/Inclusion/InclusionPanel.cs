@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Gui;
 using Quaratia.Localization;
 using Utilities;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Inclusion
 {

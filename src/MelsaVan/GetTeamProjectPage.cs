@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Quaratia.Localization;
 using StringUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan
 {

@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Visual.Drawing;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.FontAbstraction;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan
 {

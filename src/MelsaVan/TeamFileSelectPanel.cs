@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Localization;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan
 {

@@ -5,6 +5,7 @@ namespace Quaratia
 	using Quaratia.International;
 	using V0H;
 	using StringUtil = global::MelsaVan.StringExtensions;
+	using ClickEventArgs = global::C20.a2t;
 
 	/// <summary>
 	/// Edits an expression with a local variable grid beside it and an insert link that places

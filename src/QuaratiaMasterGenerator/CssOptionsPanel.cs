@@ -8,6 +8,7 @@ using Quaratia.Scripting;
 using Quaratia.Widgets;
 using Quaratia.Controls.Trees;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaMasterGenerator
 {

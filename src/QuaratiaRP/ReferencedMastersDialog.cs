@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaRP
 {

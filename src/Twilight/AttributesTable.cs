@@ -4,6 +4,7 @@ using Quaratia.Platform.Layout;
 using Quaratia.Client;
 using Quaratia.Client.Dialogs;
 using Quaratia.Client.Drawing;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Twilight
 {

@@ -10,6 +10,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.RichTextServices;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Twilight
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform.Layout;
 using Quaratia.Platform.Drawing;
 using Quaratia.Client.Drawing;
 using Quaratia.Client;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Twilight
 {

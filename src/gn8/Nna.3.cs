@@ -17,6 +17,7 @@ using Quaratia.Rp.Extensions.Rasterization.Diagrams;
 using Quaratia.Rp.Extensions.Widgets;
 using Quaratia.Rp.Helpers.Application;
 using Quaratia.Rp.PageSettings;
+using ClickEventArgs = global::C20.a2t;
 
 namespace gn8
 {

@@ -9,6 +9,7 @@ using BR1.WindowlessControls.Events;
 using BR1.WindowlessControls.Input;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
+using ClickEventArgs = global::C20.a2t;
 
 namespace BR1.MessageBox
 {

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using SizeD = global::Quaratia.SizeD;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan.Icons
 {

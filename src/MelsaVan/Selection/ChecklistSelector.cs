@@ -4,6 +4,7 @@ using System.Linq;
 
 using Quaratia.Platform;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan.Selection
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace PublishPanels.Update
 {

@@ -10,6 +10,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.ThreadSafeUICollections;
 using Quaratia.Utilities;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Client
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Localization;
 using V0H;
 using AxColor = global::XrKJ.WrKo;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Controls
 {

@@ -17,6 +17,7 @@ using Quaratia.App.Dialogs;
 using Quaratia.App.Tasks;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Desktop
 {

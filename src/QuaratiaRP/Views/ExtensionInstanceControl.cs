@@ -26,6 +26,7 @@ using QuaratiaRP.Client;
 using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaRP.Views {
     /// <summary>

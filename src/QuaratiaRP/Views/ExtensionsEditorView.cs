@@ -25,6 +25,7 @@ using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
 using V0H;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaRP.Views {
     /// <summary>

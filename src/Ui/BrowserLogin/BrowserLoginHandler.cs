@@ -7,6 +7,7 @@ namespace UI.BrowserLogin
     using Quaratia.Platform;
     using Quaratia.Platform.Configuration;
     using Newtonsoft.Json;
+    using ClickEventArgs = global::C20.a2t;
 
     // Handles signing in through the web browser.
     public class BrowserLoginHandler : DialogHandler

@@ -4,6 +4,7 @@ namespace UI.LoginPopover
     using Quaratia.Platform;
     using Quaratia.Platform.Widgets;
     using V0H;
+    using ClickEventArgs = global::C20.a2t;
 
     /// <summary>
     /// An abstract control used for the popover display of the login or teams control.

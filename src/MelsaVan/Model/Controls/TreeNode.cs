@@ -11,6 +11,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Drawing;
 using Quaratia.Flow;
 using Quaratia.Diagnostics.Exceptions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan.Model.Controls
 {

@@ -10,6 +10,7 @@ using Quaratia.Io;
 using Quaratia.Platform;
 using Quaratia.Model;
 using StringUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan.QuaratiaPlugin.CSharpPublish
 {

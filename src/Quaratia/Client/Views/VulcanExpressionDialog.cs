@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Localization;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Client.Views
 {

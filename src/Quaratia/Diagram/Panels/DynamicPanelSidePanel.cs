@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.LocalizationUtil;
 using Quaratia.Platform;
 using AxColor = global::XrKJ.WrKo;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Diagram.Panels
 {

@@ -10,6 +10,7 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Platform;
     using Quaratia.Platform.Controls;
     using V0H;
+    using ClickEventArgs = global::C20.a2t;
 
     /// <summary>
     /// One row of the local variables editor: name field, equals sign, value expression and remove link.

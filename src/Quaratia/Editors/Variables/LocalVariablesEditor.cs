@@ -9,6 +9,7 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Platform.Controls;
     using Quaratia.Localization;
     using V0H;
+    using ClickEventArgs = global::C20.a2t;
 
     /// <summary>
     /// Panel that lists local variables, one row per variable, with a link to add more.

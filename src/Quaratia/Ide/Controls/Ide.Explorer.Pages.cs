@@ -8,6 +8,7 @@ namespace Quaratia.Ide.Controls
     using Quaratia.Platform;
     using Quaratia.Platform.Utils;
     using Quaratia.Platform.UI.Controls;
+    using ClickEventArgs = global::C20.a2t;
 
     public abstract class Ide_Explorer_Pages : Ide_Controls_DockableBase
     {

@@ -10,6 +10,7 @@ using Quaratia.Resources;
 using Quaratia.Utilities;
 using Quaratia.Web;
 using TextUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Licensing.Dialogs
 {

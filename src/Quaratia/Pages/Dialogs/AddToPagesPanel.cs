@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Utilities;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Pages.Dialogs
 {

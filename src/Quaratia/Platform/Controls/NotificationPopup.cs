@@ -2,6 +2,7 @@ using System;
 using Quaratia.Platform;
 using Quaratia.International;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Platform.Controls
 {

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using Newtonsoft.Json;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Platform.Dialogs
 {

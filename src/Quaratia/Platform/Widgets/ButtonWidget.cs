@@ -5,6 +5,7 @@ using Quaratia.Platform.WindowlessControls;
 using AxRect = global::Geometry.Rect;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxColor = global::XrKJ.WrKo;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Platform.Widgets
 {

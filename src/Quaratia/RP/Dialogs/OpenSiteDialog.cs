@@ -10,6 +10,7 @@ using Quaratia.RP.Core;
 using Quaratia.RP.Core.Navigation;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.RP.Dialogs
 {

@@ -18,6 +18,7 @@ using Quaratia.Platform.ObjectModel;
 using Quaratia.Platform.Reactive;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Types;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.UI.Panels
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaRP.Views.Dialogs
 {

@@ -8,6 +8,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
     using Quaratia.Platform;
     using global::Quaratia.Localization;
     using V0H;
+    using ClickEventArgs = global::C20.a2t;
 
     /// <summary>
     /// Edits a Filter_Action. The column picker lists the data columns followed by two extra items,

@@ -2,6 +2,7 @@ namespace MelsaVan.Code.Pages.Binding_Editing
 {
     using Quaratia.Platform;
     using global::Quaratia.Localization;
+    using ClickEventArgs = global::C20.a2t;
 
     /// <summary>
     /// Shows one link that opens a settings dialog for the layout action.

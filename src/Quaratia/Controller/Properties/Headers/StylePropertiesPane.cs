@@ -6,6 +6,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Resources;
 using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Controller.Properties.Headers
 {

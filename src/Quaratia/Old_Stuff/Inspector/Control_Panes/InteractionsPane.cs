@@ -24,6 +24,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
     using System.Collections.Generic;
     using Quaratia.Localization;
     using StringUtil = global::MelsaVan.StringExtensions;
+    using ClickEventArgs = global::C20.a2t;
 
     public partial class InteractionsPane : InspectorPaneLayout
     {

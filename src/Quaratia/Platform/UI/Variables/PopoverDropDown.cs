@@ -1,3 +1,4 @@
+using ClickEventArgs = global::C20.a2t;
 namespace Quaratia.Platform.UI.Variables
 {
     /// <summary>

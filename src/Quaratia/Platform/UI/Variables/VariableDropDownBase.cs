@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Platform.UI.Variables
 {

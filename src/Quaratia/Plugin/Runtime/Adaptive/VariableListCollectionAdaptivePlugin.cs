@@ -6,6 +6,7 @@ using QuaratiaRP.Common.Presentation.Controls;
 using QuaratiaRP.Common.Presentation.Controls.StackPanels;
 using QuaratiaRP.Plugin.Runtime.Adaptive;
 using Quaratia.Localization;
+using ClickEventArgs = global::C20.a2t;
 
 namespace Quaratia.Plugin.Runtime.Adaptive
 {

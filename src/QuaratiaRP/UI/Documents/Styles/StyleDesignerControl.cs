@@ -12,6 +12,7 @@ using QuaratiaRP.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ClickEventArgs = global::C20.a2t;
 
 namespace QuaratiaRP.UI.Documents.Styles
 {

@@ -11,6 +11,7 @@ using System.Linq;
 using Quaratia.Localization;
 using V0H;
 using AxRect = global::Geometry.Rect;
+using ClickEventArgs = global::C20.a2t;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

@@ -11,6 +11,7 @@ using Quaratia.Localization;
 using SizeD = global::Quaratia.SizeD;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using ClickEventArgs = global::C20.a2t;
 
 namespace UI.Forms.Main.Tabs.WidgetContexts
 {
