@@ -8,7 +8,7 @@ using global::Events;
 using MxHm;
 using pxsC;
 using rVz;
-using TxAs;
+using IxHz = global::DocumentNames.DocumentNameProperty;
 using wxDc;
 using xxHt;
 using Shared.Numerics;

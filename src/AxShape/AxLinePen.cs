@@ -541,6 +541,74 @@ namespace AxShape
             return Rotate(a);
         }
 
+        public void iAnQ(double[] a)
+        {
+            SetDash(a);
+        }
+
+        public void pAnm(AxDashCap a)
+        {
+            SetDashCap(a);
+        }
+
+        public Quaratia.Platform.Drawing.LineJoin rAnv()
+        {
+            return GetLineJoin();
+        }
+
+        public void yAnn(Quaratia.Platform.Drawing.LineJoin a)
+        {
+            SetLineJoin(a);
+        }
+
+        public double AAnk
+        {
+            get
+            {
+                return DashOffset;
+            }
+
+            set
+            {
+                DashOffset = value;
+            }
+        }
+
+        public double fAnW
+        {
+            get
+            {
+                return MiterLimit;
+            }
+
+            set
+            {
+                MiterLimit = value;
+            }
+        }
+
+        public bool KAnU()
+        {
+            return IsInvisible();
+        }
+
+        /// <summary>
+        /// A separate copy of this pen, so the copy's width or dash can change without touching
+        /// this one.
+        /// </summary>
+        public AxLinePen vAnV()
+        {
+            AxLinePen b = new AxLinePen(Brush(), Width);
+            b.MiterLimit = MiterLimit;
+            b.SetDashCap(GetDashCap());
+            // The style is set after the pattern so a Custom pen keeps its own intervals.
+            b.SetDash(GetDashPattern());
+            b.UpdateDash(GetDashStyle());
+            b.SetLineJoin(GetLineJoin());
+            b.DashOffset = DashOffset;
+            return b;
+        }
+
         public static AxLinePen sAnr(KABK.fABu a, double b)
         {
             return CreateDashed(a, b);

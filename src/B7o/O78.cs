@@ -58,7 +58,6 @@ namespace B7o
             directoryCounter = 1;
             DqyT = DfF.nf1.i2JE("STR_PRODUCT_NAME");
             GqyW = DfF.nf1.i2JE("STR_CONFIRM_TITLE");
-            fqyo = DfF.nf1.i2JE("STR_FILE_IN_USE");
             SaveChangesTitle = DfF.nf1.i2JE("STR_SAVE_CHANGES_TITLE");
             ContinueTitle = DfF.nf1.i2JE("STR_CONTINUE_TITLE");
             ContinuePrompt = DfF.nf1.i2JE("STR_CONTINUE_PROMPT");

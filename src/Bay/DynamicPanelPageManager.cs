@@ -490,7 +490,7 @@ namespace Bay
 						            ,
 
 						            0d,
-						            default(gxdJ.Vxdk)
+						            default(global::TextLists.TextListStyle)
 					            )
                         }
                 );

@@ -15,7 +15,7 @@ namespace C99
 
         string Text { get; }
 
-        gxdJ.Vxdk ListInfo { get; }
+        global::TextLists.TextListStyle ListInfo { get; }
 
         Quaratia.Platform.AxWordWrapping Wrapping
         {

@@ -38,14 +38,14 @@ namespace DalvoBex
         /// </summary>
         public static QxsL.kxsj BmQ5<T>(T that, object res, Quaratia.Constants.PName propName)
         {
-            var iw = GxsV.hxsP.bmmP((object)that);
+            var iw = global::Scalars.ScalarValue.bmmP((object)that);
             if (iw != null)
             {
                 return iw;
             }
             else if (that.GetType().IsEnum)
             {
-                return DalvoBex.LxHj.ToEnumValue(GxsV.hxsP.Create((int)(object)that), propName, res);
+                return DalvoBex.LxHj.ToEnumValue(global::Scalars.ScalarValue.Create((int)(object)that), propName, res);
             }
             else
             {
@@ -106,14 +106,14 @@ namespace DalvoBex
             {
                 return DalvoBex.LxHj.emQX(td);
             }
-            if (v is gxdJ.Vxdk tdef)
+            if (v is global::TextLists.TextListStyle tdef)
             {
                 return DalvoBex.LxHj.EmQj(tdef);
             }
             return null;
         }
 
-        private static GxsV.hxsP ToEnumValue(this object a, Quaratia.Constants.PName b, object c)
+        private static global::Scalars.ScalarValue ToEnumValue(this object a, Quaratia.Constants.PName b, object c)
         {
             // Files written by older versions store some enum values under different numbers, so
             // they are remapped here before use. Only the listed properties and values change;
@@ -124,23 +124,23 @@ namespace DalvoBex
                 // a legacy version.
                 if ((int)b == 9 || (int)b == 10)
                 {
-                    if ((int)(GxsV.hxsP)a == 3)
+                    if ((int)(global::Scalars.ScalarValue)a == 3)
                     {
-                        return (GxsV.hxsP)0;
+                        return (global::Scalars.ScalarValue)0;
                     }
                 }
                 else if (b == Quaratia.Constants.PName.IMAGE_REPEAT)
                 {
                     // For IMAGE_REPEAT, a stored value of 6 is read as 4 when the source is a
                     // legacy version.
-                    if ((int)(GxsV.hxsP)a == 6)
+                    if ((int)(global::Scalars.ScalarValue)a == 6)
                     {
-                        return (GxsV.hxsP)4;
+                        return (global::Scalars.ScalarValue)4;
                     }
                 }
             }
             // default property
-            return (GxsV.hxsP)a;
+            return (global::Scalars.ScalarValue)a;
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace DalvoBex
         /// </summary>
         public static T DmQS<T>(object a, object b)
         {
-            var v = a as GxsV.hxsP;
+            var v = a as global::Scalars.ScalarValue;
             if (v != null)
             {
                 return v.Vmm3<T>((fXY.SXF)b);
@@ -215,7 +215,7 @@ namespace DalvoBex
             {
                 return (T)(object)DalvoBex.LxHj.vmQA(a, true);
             }
-            if (t == typeof(gxdJ.Vxdk))
+            if (t == typeof(global::TextLists.TextListStyle))
             {
                 return (T)(object)DalvoBex.LxHj.wmQL(a);
             }
@@ -270,7 +270,7 @@ namespace DalvoBex
             }
         }
 
-        public static CmB.kmo EmQj(this gxdJ.Vxdk a)
+        public static CmB.kmo EmQj(this global::TextLists.TextListStyle a)
         {
             var mna = new CmB.kmo();
             mna.Add(wxDc.FxDB.bJku(412600), (QxsL.kxsj)a.IndentLevel);

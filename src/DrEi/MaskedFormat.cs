@@ -99,7 +99,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.FontSize ())
+				if (!qrE3.irEG.FontSize (Props))
 					return null;
 
 				return Format.FontSize;
@@ -110,7 +110,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (Props.FontWeight ())
+				if (qrE3.irEG.FontWeight (Props))
 				{
 					return Format.FontWeight;
 				}
@@ -129,7 +129,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.FontStretch ())
+				if (!qrE3.irEG.FontStretch (Props))
 				{
 					return null;
 				}
@@ -145,7 +145,7 @@ namespace DrEi
 			{
 				get
 				{
-					if (!Props.FontStyle())
+					if (!qrE3.irEG.FontStyle(Props))
 					{
 						return null;
 					}
@@ -161,7 +161,7 @@ namespace DrEi
 			{
 				get
 				{
-					if (!Props.FontStyle())
+					if (!qrE3.irEG.FontStyle(Props))
 					{
 						return null;
 					}
@@ -174,7 +174,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.Color ())
+				if (!qrE3.irEG.Color (Props))
 				{
 					return null;
 				}
@@ -190,7 +190,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.Color ())
+				if (!qrE3.irEG.Color (Props))
 				{
 					return null;
 				}
@@ -205,7 +205,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.Hyperlink ())
+				if (!qrE3.irEG.Hyperlink (Props))
 				{
 					return null;
 				}
@@ -225,7 +225,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.CharacterSpacing ())
+				if (!qrE3.irEG.CharacterSpacing (Props))
 				{
 					return null;
 				}
@@ -238,7 +238,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.HorizontalAlignment ())
+				if (!qrE3.irEG.HorizontalAlignment (Props))
 				{
 					return null;
 				}
@@ -255,7 +255,7 @@ namespace DrEi
 			{
 				get
 				{
-					if (!Props.HorizontalAlignment())
+					if (!qrE3.irEG.HorizontalAlignment(Props))
 					{
 						return null;
 					}
@@ -268,7 +268,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.LineSpacing ())
+				if (!qrE3.irEG.LineSpacing (Props))
 				{
 					return null;
 				}
@@ -281,7 +281,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.ListInfo ())
+				if (!qrE3.irEG.ListInfo (Props))
 				{
 					return null;
 				}
@@ -294,7 +294,7 @@ namespace DrEi
 		{
 			get
 			{
-				if (!Props.TextBaseline ())
+				if (!qrE3.irEG.TextBaseline (Props))
 				{
 					return null;
 				}
@@ -315,32 +315,32 @@ namespace DrEi
 				resultantFormat.FontFamilyName = Format.FontFamilyName;
 			}
 
-			if (Props.FontSize ())
+			if (qrE3.irEG.FontSize (Props))
 			{
 				resultantFormat.FontSize = Format.FontSize;
 			}
 
-			if (Props.FontWeight ())
+			if (qrE3.irEG.FontWeight (Props))
 			{
 				resultantFormat.FontWeight = Format.FontWeight;
 			}
 
-			if (Props.FontStretch ())
+			if (qrE3.irEG.FontStretch (Props))
 			{
 				resultantFormat.FontStretch = Format.FontStretch;
 			}
 
-			if (Props.FontStyle ())
+			if (qrE3.irEG.FontStyle (Props))
 			{
 				resultantFormat.FontStyle = Format.FontStyle;
 			}
 
-			if (Props.Color ())
+			if (qrE3.irEG.Color (Props))
 			{
 				resultantFormat.Color = Format.Color;
 			}
 
-			if (Props.Hyperlink ())
+			if (qrE3.irEG.Hyperlink (Props))
 			{
 				resultantFormat.Hyperlink = Format.Hyperlink;
 			}
@@ -355,27 +355,27 @@ namespace DrEi
 				resultantFormat.HasStrikethrough = Format.HasStrikethrough;
 			}
 
-			if (Props.CharacterSpacing ())
+			if (qrE3.irEG.CharacterSpacing (Props))
 			{
 				resultantFormat.CharacterSpacing = Format.CharacterSpacing;
 			}
 
-			if (Props.HorizontalAlignment ())
+			if (qrE3.irEG.HorizontalAlignment (Props))
 			{
 				resultantFormat.HorizontalAlignment = Format.HorizontalAlignment;
 			}
 
-			if (Props.LineSpacing ())
+			if (qrE3.irEG.LineSpacing (Props))
 			{
 				resultantFormat.LineSpacing = Format.LineSpacing;
 			}
 
-			if (Props.ListInfo ())
+			if (qrE3.irEG.ListInfo (Props))
 			{
 				resultantFormat.ListInfo = Format.ListInfo;
 			}
 
-			if (Props.TextBaseline ())
+			if (qrE3.irEG.TextBaseline (Props))
 			{
 				resultantFormat.TextBaseline = Format.TextBaseline;
 			}
@@ -399,7 +399,7 @@ namespace DrEi
 			// Font size, character spacing and line spacing are compared with a tolerance of
 			// 0.00001 rather than exact equality, so 12.0 and 12.000004 count as the same size.
 			if (
-				Props.FontSize ()
+				qrE3.irEG.FontSize (Props)
 				&& 
 				!NumberUtils.AreClose(Format.FontSize, comparison.FontSize, 0.00001)
 			)
@@ -408,7 +408,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.FontWeight ()
+				qrE3.irEG.FontWeight (Props)
 				&&
 				Format.FontWeight != comparison.FontWeight
 			)
@@ -417,7 +417,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.FontStretch ()
+				qrE3.irEG.FontStretch (Props)
 				&&
 				Format.FontStretch != comparison.FontStretch
 			)
@@ -426,7 +426,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.FontStyle ()
+				qrE3.irEG.FontStyle (Props)
 				&&
 				Format.FontStyle != comparison.FontStyle
 			)
@@ -434,7 +434,7 @@ namespace DrEi
 				return false;
 			}
 
-			if (Props.Color ())
+			if (qrE3.irEG.Color (Props))
 			{
 				if (Format.Color != comparison.Color)
 				{
@@ -442,7 +442,7 @@ namespace DrEi
 				}
 			}
 
-			if (Props.Hyperlink ())
+			if (qrE3.irEG.Hyperlink (Props))
 			{
 				if (Format.Hyperlink != comparison.Hyperlink)
 				{
@@ -469,7 +469,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.CharacterSpacing ()
+				qrE3.irEG.CharacterSpacing (Props)
 				&&
 				!NumberUtils.AreClose(Format.CharacterSpacing, comparison.CharacterSpacing, 0.00001)
 			)
@@ -478,7 +478,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.HorizontalAlignment ()
+				qrE3.irEG.HorizontalAlignment (Props)
 				&&
 				Format.HorizontalAlignment != comparison.HorizontalAlignment
 			)
@@ -487,7 +487,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.LineSpacing ()
+				qrE3.irEG.LineSpacing (Props)
 				&&
 				!NumberUtils.AreClose(Format.LineSpacing, comparison.LineSpacing, 0.00001)
 			)
@@ -496,7 +496,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.ListInfo ()
+				qrE3.irEG.ListInfo (Props)
 				&&
 				Format.ListInfo != comparison.ListInfo
 			)
@@ -505,7 +505,7 @@ namespace DrEi
 			}
 
 			if (
-				Props.TextBaseline ()
+				qrE3.irEG.TextBaseline (Props)
 				&&
 				Format.TextBaseline != comparison.TextBaseline
 			)
@@ -532,54 +532,54 @@ namespace DrEi
 			}
 
 			if (
-				other.Props.FontSize ()
+				qrE3.irEG.FontSize (other.Props)
 				&&
-				(!NumberUtils.AreClose(Format.FontSize, other.Format.FontSize, 0.00001) || !Props.FontSize ())
+				(!NumberUtils.AreClose(Format.FontSize, other.Format.FontSize, 0.00001) || !qrE3.irEG.FontSize (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.FontWeight ()
+				qrE3.irEG.FontWeight (other.Props)
 				&&
-				(Format.FontWeight != other.Format.FontWeight || !Props.FontWeight ())
+				(Format.FontWeight != other.Format.FontWeight || !qrE3.irEG.FontWeight (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.FontStretch ()
+				qrE3.irEG.FontStretch (other.Props)
 				&&
-				(Format.FontStretch != other.Format.FontStretch || !Props.FontStretch ())
+				(Format.FontStretch != other.Format.FontStretch || !qrE3.irEG.FontStretch (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.FontStyle ()
+				qrE3.irEG.FontStyle (other.Props)
 				&&
-				(Format.FontStyle != other.Format.FontStyle || !Props.FontStyle ())
+				(Format.FontStyle != other.Format.FontStyle || !qrE3.irEG.FontStyle (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.Color ()
+				qrE3.irEG.Color (other.Props)
 				&&
-				(Format.Color != other.Format.Color || !Props.Color ())
+				(Format.Color != other.Format.Color || !qrE3.irEG.Color (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.Hyperlink ()
+				qrE3.irEG.Hyperlink (other.Props)
 				&&
-				(Format.Hyperlink != other.Format.Hyperlink || !Props.Hyperlink ())
+				(Format.Hyperlink != other.Format.Hyperlink || !qrE3.irEG.Hyperlink (Props))
 			)
 			{
 				return true;
@@ -604,45 +604,45 @@ namespace DrEi
 			}
 
 			if (
-				other.Props.CharacterSpacing ()
+				qrE3.irEG.CharacterSpacing (other.Props)
 				&&
-				(!NumberUtils.AreClose(Format.CharacterSpacing, other.Format.CharacterSpacing, 0.00001) || !Props.CharacterSpacing ())
+				(!NumberUtils.AreClose(Format.CharacterSpacing, other.Format.CharacterSpacing, 0.00001) || !qrE3.irEG.CharacterSpacing (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.HorizontalAlignment ()
+				qrE3.irEG.HorizontalAlignment (other.Props)
 				&&
-				(Format.HorizontalAlignment != other.Format.HorizontalAlignment || !Props.HorizontalAlignment ())
+				(Format.HorizontalAlignment != other.Format.HorizontalAlignment || !qrE3.irEG.HorizontalAlignment (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.LineSpacing ()
+				qrE3.irEG.LineSpacing (other.Props)
 				&&
-				(!NumberUtils.AreClose(Format.LineSpacing, other.Format.LineSpacing, 0.00001) || !Props.LineSpacing ())
+				(!NumberUtils.AreClose(Format.LineSpacing, other.Format.LineSpacing, 0.00001) || !qrE3.irEG.LineSpacing (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.ListInfo ()
+				qrE3.irEG.ListInfo (other.Props)
 				&&
-				(Format.ListInfo != other.Format.ListInfo || !Props.ListInfo ())
+				(Format.ListInfo != other.Format.ListInfo || !qrE3.irEG.ListInfo (Props))
 			)
 			{
 				return true;
 			}
 
 			if (
-				other.Props.TextBaseline ()
+				qrE3.irEG.TextBaseline (other.Props)
 				&&
-				(Format.TextBaseline != other.Format.TextBaseline || !Props.TextBaseline ())
+				(Format.TextBaseline != other.Format.TextBaseline || !qrE3.irEG.TextBaseline (Props))
 			)
 			{
 				return true;

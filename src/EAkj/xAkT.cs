@@ -51,7 +51,7 @@ namespace EAkj
         /// </summary>
         void IFNL(Stream stream, AxImageFormat format, bool preserveSize = false);
 
-        OAkb Source { get; set; }
+        RAki.OAkb Source { get; set; }
 
         string Name { get; set; }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 
 namespace FRF

@@ -319,7 +319,7 @@ namespace FXl
 
             foreach (YJW.mJD note in _options.eTYC().xCcf())
             {
-                foreach (TxAs.IxHz property in note.aTXC().cmld())
+                foreach (global::DocumentNames.DocumentNameProperty property in note.aTXC().cmld())
                 {
                     string propName = property.Name;
                     foreach (WXR.fX6 match in FindMatches(note, x => x.TTXJ(propName)))
@@ -341,7 +341,7 @@ namespace FXl
                 yield break;
 
             YJW.mJD annotation = page.Annotation;
-            foreach (TxAs.IxHz property in annotation.aTXC().cmld())
+            foreach (global::DocumentNames.DocumentNameProperty property in annotation.aTXC().cmld())
             {
                 string propName = property.Name;
                 foreach (WXR.fX6 match in FindMatches(annotation, x => x.TTXJ(propName)))

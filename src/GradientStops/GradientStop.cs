@@ -43,8 +43,8 @@ namespace GradientStops
 
     public override void CommitObjectData()
     {
-      this.Lmsk().CszB(wxDc.FxDB.bJku(219402), GxsV.hxsP.Create(this.Position));
-      this.Lmsk().CszB(wxDc.FxDB.bJku(271228), GxsV.hxsP.Create(this.Color.rm7e()));
+      this.Lmsk().CszB(wxDc.FxDB.bJku(219402), global::Scalars.ScalarValue.Create(this.Position));
+      this.Lmsk().CszB(wxDc.FxDB.bJku(271228), global::Scalars.ScalarValue.Create(this.Color.rm7e()));
     }
 
     public bool IsSameAs(GradientStop other)

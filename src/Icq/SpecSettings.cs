@@ -87,7 +87,7 @@ public class SpecSettings : gzw.qzn {
         foreach (Bxsc.sxsB column in objectColumns) {
             CmB.kmo entry = new CmB.kmo();
             objectArray.kmt0(entry);
-            TxAs.IxHz field = column.jmmE() as TxAs.IxHz;
+            global::DocumentNames.DocumentNameProperty field = column.jmmE() as global::DocumentNames.DocumentNameProperty;
             if (field != null) {
                 entry.CszB(wxDc.FxDB.bJku(305318), (QxsL.kxsj)wxDc.FxDB.bJku(305346));
                 entry.CszB(wxDc.FxDB.bJku(305378), (QxsL.kxsj)field.PropertyNameId.ToString()); }
@@ -101,7 +101,7 @@ public class SpecSettings : gzw.qzn {
         foreach (Bxsc.sxsB column in fragmentColumns) {
             CmB.kmo entry = new CmB.kmo();
             fragmentArray.kmt0(entry);
-            TxAs.IxHz field = column.jmmE() as TxAs.IxHz;
+            global::DocumentNames.DocumentNameProperty field = column.jmmE() as global::DocumentNames.DocumentNameProperty;
             if (field != null) {
                 entry.CszB(wxDc.FxDB.bJku(305318), (QxsL.kxsj)wxDc.FxDB.bJku(305346));
                 entry.CszB(wxDc.FxDB.bJku(305378), (QxsL.kxsj)field.PropertyNameId.ToString()); }
@@ -114,14 +114,14 @@ public class SpecSettings : gzw.qzn {
         // longer resolves can still be matched by its name.
         objectFieldNames = new SortedList();
         fragmentFieldNames = new SortedList();
-        foreach (TxAs.IxHz field in uCEn().DiagramObjectAnnotationFieldSet.jmIH().cmld()) {
+        foreach (global::DocumentNames.DocumentNameProperty field in uCEn().DiagramObjectAnnotationFieldSet.jmIH().cmld()) {
             objectFieldNames[field.PropertyNameId] = field.Name; }
         CmB.kmo names = new CmB.kmo();
         Lmsk().CszB(wxDc.FxDB.bJku(310650), names);
         foreach (Guid id in objectFieldNames.Keys) {
             names.CszB(id.ToString(), (QxsL.kxsj)objectFieldNames[id].ToString()); }
 
-        foreach (TxAs.IxHz field in uCEn().PageFragmentAnnotationFieldSet.jmIH().cmld()) {
+        foreach (global::DocumentNames.DocumentNameProperty field in uCEn().PageFragmentAnnotationFieldSet.jmIH().cmld()) {
             fragmentFieldNames[field.PropertyNameId] = field.Name; }
         names = new CmB.kmo();
         Lmsk().CszB(wxDc.FxDB.bJku(310734), names);
@@ -156,7 +156,7 @@ public class SpecSettings : gzw.qzn {
             bool selected = (bool)entry.Vszu(wxDc.FxDB.bJku(283804));
             if (((string)entry.Vszu(wxDc.FxDB.bJku(305318))).Equals(wxDc.FxDB.bJku(305346))) {
                 Guid id = (Guid)entry.Vszu(wxDc.FxDB.bJku(305378));
-                TxAs.IxHz field = fieldSet.smlQ(id);
+                global::DocumentNames.DocumentNameProperty field = fieldSet.smlQ(id);
                 if (field != null) {
                     columns.Add(new Bxsc.sxsB(Vmsi(), field, selected)); }
                 else if (fieldNames.ContainsKey(id)) {

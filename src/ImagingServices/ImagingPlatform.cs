@@ -11,7 +11,7 @@ using Quaratia.Platform.Standard;
 using Quaratia.Platform.Win32;
 
 using Newtonsoft.Json;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using AxColor = global::XrKJ.WrKo;
 
 namespace ImagingServices

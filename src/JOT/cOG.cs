@@ -6,7 +6,7 @@ namespace JOT
     /// The native text editor placed over the diagram (build C), as the platform services create it
     /// (tClf&lt;cOG&gt;). Its implementation is <c>hx4L.Dx4j</c>.
     /// </summary>
-    public interface cOG
+    public interface cOG : VOA.JOH
     {
         string Text { get; set; }
 
@@ -17,6 +17,20 @@ namespace JOT
         bool ReadOnly { get; set; }
 
         Quaratia.Platform.Controls.Capabilities Capabilities { get; set; }
+
+        bool AcceptsReturn { get; set; }
+
+        /// <summary>A formatted-text value of the editor (set through <see cref="XC1e"/>).</summary>
+        Y2a.I2u SC1i();
+
+        /// <summary>Sets the formatted-text value read by <see cref="SC1i"/>.</summary>
+        void XC1e(Y2a.I2u text);
+
+        /// <summary>Makes the text a hyperlink to the target, first setting the text when given.</summary>
+        void TC1d(object target, string text = null);
+
+        /// <summary>Pastes the clipboard as plain text.</summary>
+        void FC1c();
 
         void AC1F(bool value);
 

@@ -1124,7 +1124,7 @@ namespace Jqt
             }
             else if (property == PName.BULLETED_LIST)
             {
-                gxdJ.Vxdk? current = Controller[property] as gxdJ.Vxdk?;
+                global::TextLists.TextListStyle? current = Controller[property] as global::TextLists.TextListStyle?;
                 if (!button.Indeterminate)
                 {
                     if (current.HasValue)
@@ -1132,13 +1132,13 @@ namespace Jqt
                         // Turning bullets on keeps an existing indent level but raises 0 to 1.
                         // Level 3 stays 3 and level 0 becomes 1. Turning them off always stores
                         // EmKF.
-                        Controller[property] = button.VsE0() ? gxdJ.Vxdk.JmKG(Math.Max(current.Value.IndentLevel, 1)) : gxdJ.Vxdk.EmKF;
+                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.JmKG(Math.Max(current.Value.IndentLevel, 1)) : global::TextLists.TextListStyle.EmKF;
                     }
                     else
                     {
                         // When the current value is not a bullet value, for example on a mixed
                         // selection, turning bullets on stores LmKV.
-                        Controller[property] = button.VsE0() ? gxdJ.Vxdk.LmKV : gxdJ.Vxdk.EmKF;
+                        Controller[property] = button.VsE0() ? global::TextLists.TextListStyle.LmKV : global::TextLists.TextListStyle.EmKF;
                     }
                 }
             }
@@ -1640,8 +1640,8 @@ namespace Jqt
                 }
                 if (property == PName.BULLETED_LIST)
                 {
-                    yxda.Cxdq<gxdJ.Vxdk> bullets = (yxda.Cxdq<gxdJ.Vxdk>)Controller.fWDG(property);
-                    gxdJ.Vxdk bulletValue = bullets.Value;
+                    yxda.Cxdq<global::TextLists.TextListStyle> bullets = (yxda.Cxdq<global::TextLists.TextListStyle>)Controller.fWDG(property);
+                    global::TextLists.TextListStyle bulletValue = bullets.Value;
                     button.XsQZ(bulletValue.IndentLevel > 0, bullets.Indeterminate);
                     return;
                 }

@@ -302,7 +302,7 @@ namespace Kq8
 			}
 		}
 
-		public luT.duG rtul(TxAs.IxHz a)
+		public luT.duG rtul(global::DocumentNames.DocumentNameProperty a)
 		{
 			return editControl?.ctBy(a);
 		}

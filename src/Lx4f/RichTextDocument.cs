@@ -318,7 +318,7 @@ namespace Lx4f
                 }), reference, dxTextProps);
                 // Once no property is shared, further ranges cannot restore one, so the method
                 // stops early.
-                if (dxTextProps.None())
+                if (Ix4V.dx4P.None(dxTextProps))
                 {
                     return (reference, DxTextProps.None);
                 }
@@ -351,27 +351,27 @@ namespace Lx4f
                     }
                     // Floating-point sizes are compared with a tolerance of 1E-05, so rounding
                     // noise does not count as a difference.
-                    if (value.FontSize() && !style.FontSize.MTBB(reference.FontSize, 1E-05))
+                    if (Ix4V.dx4P.FontSize(value) && !style.FontSize.MTBB(reference.FontSize, 1E-05))
                     {
                         value = value.IBIR();
                     }
-                    if (value.FontWeight() && style.FontWeight != reference.FontWeight)
+                    if (Ix4V.dx4P.FontWeight(value) && style.FontWeight != reference.FontWeight)
                     {
                         value = value.xBIx();
                     }
-                    if (value.FontStretch() && style.FontStretch != reference.FontStretch)
+                    if (Ix4V.dx4P.FontStretch(value) && style.FontStretch != reference.FontStretch)
                     {
                         value = value.VBIa();
                     }
-                    if (value.FontStyle() && style.FontStyle != reference.FontStyle)
+                    if (Ix4V.dx4P.FontStyle(value) && style.FontStyle != reference.FontStyle)
                     {
                         value = value.RBIi();
                     }
-                    if (value.Color() && style.Color != reference.Color)
+                    if (Ix4V.dx4P.Color(value) && style.Color != reference.Color)
                     {
                         value = value.FBIg();
                     }
-                    if (value.Hyperlink() && style.Hyperlink != reference.Hyperlink)
+                    if (Ix4V.dx4P.Hyperlink(value) && style.Hyperlink != reference.Hyperlink)
                     {
                         value = value.sBIP();
                     }
@@ -383,28 +383,28 @@ namespace Lx4f
                     {
                         value = value.ABI3();
                     }
-                    if (value.CharacterSpacing() && !style.CharacterSpacing.MTBB(reference.CharacterSpacing, 1E-05))
+                    if (Ix4V.dx4P.CharacterSpacing(value) && !style.CharacterSpacing.MTBB(reference.CharacterSpacing, 1E-05))
                     {
                         value = value.iBI1();
                     }
-                    if (value.TextBaseline() && style.TextBaseline != reference.TextBaseline)
+                    if (Ix4V.dx4P.TextBaseline(value) && style.TextBaseline != reference.TextBaseline)
                     {
                         value = value.vBIK();
                     }
-                    if (value.LineSpacing() && !style.LineSpacing.MTBB(reference.LineSpacing, 1E-05))
+                    if (Ix4V.dx4P.LineSpacing(value) && !style.LineSpacing.MTBB(reference.LineSpacing, 1E-05))
                     {
                         value = value.cBIQ();
                     }
-                    if (value.HorizontalAlignment() && style.HorizontalAlignment != reference.HorizontalAlignment)
+                    if (Ix4V.dx4P.HorizontalAlignment(value) && style.HorizontalAlignment != reference.HorizontalAlignment)
                     {
                         value = value.YBIE();
                     }
-                    if (value.ListInfo() && style.ListInfo != reference.ListInfo)
+                    if (Ix4V.dx4P.ListInfo(value) && style.ListInfo != reference.ListInfo)
                     {
                         value = value.cBIG();
                     }
                     // Returns as soon as every flag is cleared, which skips the remaining styles.
-                    if (value.None())
+                    if (Ix4V.dx4P.None(value))
                     {
                         return (reference, DxTextProps.None);
                     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using yz5;
 using VxDz;
-using GxsV;
+using Scalars;
 using gzw;
 using pxsC;
 using rYS;
@@ -38,12 +38,12 @@ namespace PFS
             Lmsk().CszB(FxDB.bJku(296060), data);
             foreach (rYS.RulerGuideInfo item in Items)
             {
-                data.kmt0(hxsP.Create((int)item.Orientation));
-                data.kmt0(hxsP.Create(item.Value));
+                data.kmt0(global::Scalars.ScalarValue.Create((int)item.Orientation));
+                data.kmt0(global::Scalars.ScalarValue.Create(item.Value));
                 // The flags are written as text and read back with bool.Parse, so the stored
                 // strings must stay "True"/"False".
-                data.kmt0(hxsP.prv(item.Locked.ToString()));
-                data.kmt0(hxsP.prv(item.IsGlobal().ToString()));
+                data.kmt0(global::Scalars.ScalarValue.prv(item.Locked.ToString()));
+                data.kmt0(global::Scalars.ScalarValue.prv(item.IsGlobal().ToString()));
             }
         }
 

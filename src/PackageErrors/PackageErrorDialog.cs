@@ -157,7 +157,7 @@ namespace PackageErrors
 
             var paragraphs = new[]
             {
-                new T2Q.M2A(runs, Quaratia.Platform.AxStringAlignment.Near, 0d, default(gxdJ.Vxdk)),
+                new T2Q.M2A(runs, Quaratia.Platform.AxStringAlignment.Near, 0d, default(global::TextLists.TextListStyle)),
             };
             label.AttributedString = new Y2a.I2u(paragraphs);
 

@@ -34,6 +34,13 @@ namespace Ppf
         void DCAH(Guid packageId, Guid itemId = default(Guid), Boolean skipCommit = false);
         void QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, bool showStartup = false);
         void eCAT(bool value);
+        void UCAX();
+        void sCAz(System.Collections.Generic.IEnumerable<Guid> designIds);
+        void ShowContextMenu(mxTP.VxTl menu, global::Geometry.Vector2D location);
+        void yCvh(EventHandler handler);
+        void mCvd(EventHandler handler);
+        void gCvO(EventHandler handler);
+        void pCv3(EventHandler handler);
         void dCAI(EventHandler<L2v.n22> handler);
         void vCA9(EventHandler<L2v.n22> handler);
     }

@@ -191,7 +191,7 @@ namespace BJb {
         /// RollBack then change nothing.
         /// </summary>
         private void ApplyValue(Y2a.I2u value) {
-            TxAs.IxHz field = this.annotation.aTXC().smlQ(this.fieldId);
+            global::DocumentNames.DocumentNameProperty field = this.annotation.aTXC().smlQ(this.fieldId);
             if (!pxsC.gxsT.op_Equality(field, null)) {
                 this.annotation.VTXW(field.Name, value);
             }

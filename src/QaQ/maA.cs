@@ -67,7 +67,7 @@ namespace QaQ
 			suffix.Color = norratra.HtN.avcn().MediumTextColor;
 
 			this.gV9.AttributedString = new Y2a.I2u(new T2Q.M2A[] {
-				new T2Q.M2A(new x2q.j27[] { prefix, nameSegment, suffix }, AxStringAlignment.Center, 0d, default(gxdJ.Vxdk))
+				new T2Q.M2A(new x2q.j27[] { prefix, nameSegment, suffix }, AxStringAlignment.Center, 0d, default(global::TextLists.TextListStyle))
 			});
 
 			// The width is matched to the pane so the centered paragraph is laid out across the

@@ -1358,7 +1358,7 @@ namespace Qo7 {
 			this.widgetFieldNames = new System.Collections.SortedList();
 			this.pageNoteFieldNames = new System.Collections.SortedList();
 			// Later duplicate ids overwrite earlier ones, so each id keeps one name.
-			foreach (TxAs.IxHz attribDef in this.uCEn().DiagramObjectAnnotationFieldSet.jmIH().cmld()) {
+			foreach (global::DocumentNames.DocumentNameProperty attribDef in this.uCEn().DiagramObjectAnnotationFieldSet.jmIH().cmld()) {
 				widgetFieldNames[attribDef.PropertyNameId] = attribDef.Name;
 			}
 			{
@@ -1368,7 +1368,7 @@ namespace Qo7 {
 					configOut.CszB(attribID.ToString(), (QxsL.kxsj)(widgetFieldNames[attribID].ToString()));
 				}
 			}
-			foreach (TxAs.IxHz attribDef in this.uCEn().PageFragmentAnnotationFieldSet.jmIH().cmld()) {
+			foreach (global::DocumentNames.DocumentNameProperty attribDef in this.uCEn().PageFragmentAnnotationFieldSet.jmIH().cmld()) {
 				pageNoteFieldNames[attribDef.PropertyNameId] = attribDef.Name;
 			}
 			{
@@ -1412,7 +1412,7 @@ namespace Qo7 {
 				string type = (string)selectPropConfig.Vszu(wxDc.FxDB.bJku(305318));
 				if ((type == wxDc.FxDB.bJku(305346))) {
 					System.Guid attrUuid = (System.Guid)selectPropConfig.Vszu(wxDc.FxDB.bJku(305378));
-					TxAs.IxHz currentProp = annotationFieldSet.smlQ(attrUuid);
+					global::DocumentNames.DocumentNameProperty currentProp = annotationFieldSet.smlQ(attrUuid);
 					if ((currentProp != null)) {
 						AddProperty(masterProperties, currentProp, selected);
 					}
@@ -1480,7 +1480,7 @@ namespace Qo7 {
 		/// <returns></returns>
 		private Bxsc.sxsB FindPageNoteField(System.Guid attrGuid) {
 			AxHn.NamespaceManager annotationFieldSet = uCEn().PageFragmentAnnotationFieldSet.jmIH();
-			TxAs.IxHz propObj = annotationFieldSet.smlQ(attrGuid);
+			global::DocumentNames.DocumentNameProperty propObj = annotationFieldSet.smlQ(attrGuid);
 			if ((propObj == null) && (this.pageNoteFieldNames.ContainsKey(attrGuid))) {
 				string propName = pageNoteFieldNames[attrGuid].ToString();
 				if ((annotationFieldSet.omli(propName))) {
@@ -1517,7 +1517,7 @@ namespace Qo7 {
 					// entries with position 0 are passed to X0G3.
 					foreach (oP8.sPq<int, string> widgetsWithNotesPropIdx in widgetsWithNotesTable.k0Gr()) {
 						System.Guid attrGuid = new System.Guid(widgetsWithNotesPropIdx.OTRD());
-						TxAs.IxHz propName = annotationFieldSet.smlQ(attrGuid);
+						global::DocumentNames.DocumentNameProperty propName = annotationFieldSet.smlQ(attrGuid);
 						if ((propName == null)) {
 							if ((this.widgetFieldNames.ContainsKey(attrGuid) == false)) {
 								continue;

@@ -3,10 +3,12 @@ using Localizer = Quaratia.International.Localizer;
 namespace Quaratia
 {
     /// <summary>
-    /// The program's named text resources, under the name that the readable files of namespace Quaratia
-    /// know them by. Their texts are not in the tree: each resource is the translation lookup of a key made
-    /// from its own name, so an untranslated resource shows its key. Get(int) is the obfuscator's string
-    /// decoder under this name: it forwards to the decoder stand-in (StringTable), which decodes nothing.
+    /// The program's named text resources, under the name the files that look here know them by. Their texts are
+    /// not in the tree: each is the translation lookup of a key made from its own name, so an untranslated
+    /// resource shows its key.
+    /// The few that callers pass through a translation lookup themselves are that key, untranslated.
+    /// Get(int) is the obfuscator's string decoder under this name: it forwards to the decoder stand-in
+    /// (StringTable), which decodes nothing.
     /// </summary>
     public static class Strings
     {
@@ -15,10 +17,10 @@ namespace Quaratia
             return StringTable.Get(id);
         }
 
-        /// <summary>The translated "include items" text with the two item names put in its placeholders.</summary>
-        public static string IncludeItems(object first, object second)
+        /// <summary>The translated text naming what to include, with the two names put in its placeholders.</summary>
+        public static string IncludeItems(object items, object details)
         {
-            return Localizer.Format(nameof(IncludeItems), first, second);
+            return Localizer.Format(nameof(IncludeItems), items, details);
         }
 
         public static string ActionDescriptionFormat_SetRepeaterToPageInfo => Localizer.Get(nameof(ActionDescriptionFormat_SetRepeaterToPageInfo));
@@ -55,7 +57,7 @@ namespace Quaratia
         public static string DefaultInfoText_SetWidgetVariableSize => Localizer.Get(nameof(DefaultInfoText_SetWidgetVariableSize));
         public static string Dialog_DestinationTreeViewLabel => Localizer.Get(nameof(Dialog_DestinationTreeViewLabel));
         public static string Document_Actions_FireEvents => Localizer.Get(nameof(Document_Actions_FireEvents));
-        public static string Empty => Localizer.Get(nameof(Empty));
+        public static string Empty => nameof(Empty);
         public static string Fill_Color_Label => Localizer.Get(nameof(Fill_Color_Label));
         public static string Fill_label => Localizer.Get(nameof(Fill_label));
         public static string FilterContains => Localizer.Get(nameof(FilterContains));
@@ -113,14 +115,6 @@ namespace Quaratia
         public static string SetRepeaterToPage_Description => Localizer.Get(nameof(SetRepeaterToPage_Description));
         public static string SetTextFieldDialog_Label => Localizer.Get(nameof(SetTextFieldDialog_Label));
         public static string Shadow_Label => Localizer.Get(nameof(Shadow_Label));
-        public static string Sitemap_ConfigurationPanel_AlwaysApplyToNodesRules => Localizer.Get(nameof(Sitemap_ConfigurationPanel_AlwaysApplyToNodesRules));
-        public static string Sitemap_ConfigurationPanel_DisableFrames => Localizer.Get(nameof(Sitemap_ConfigurationPanel_DisableFrames));
-        public static string Sitemap_ConfigurationPanel_DisplayTitle => Localizer.Get(nameof(Sitemap_ConfigurationPanel_DisplayTitle));
-        public static string Sitemap_ConfigurationPanel_NodeSortingLabel => Localizer.Get(nameof(Sitemap_ConfigurationPanel_NodeSortingLabel));
-        public static string Sitemap_ConfigurationPanel_SeepRulesForIndent => Localizer.Get(nameof(Sitemap_ConfigurationPanel_SeepRulesForIndent));
-        public static string Sitemap_ConfigurationPanel_ShowHiddenNodesLabel => Localizer.Get(nameof(Sitemap_ConfigurationPanel_ShowHiddenNodesLabel));
-        public static string Sitemap_ConfigurationPanel_TextRulesLabel => Localizer.Get(nameof(Sitemap_ConfigurationPanel_TextRulesLabel));
-        public static string Sitemap_GeneralSettings_CollapseWholeTreeOnSelection => Localizer.Get(nameof(Sitemap_GeneralSettings_CollapseWholeTreeOnSelection));
         public static string StatusBar_PreferencesItem_Ix => Localizer.Get(nameof(StatusBar_PreferencesItem_Ix));
         public static string StatusBar_PreferencesItem_Ix_ToolTip => Localizer.Get(nameof(StatusBar_PreferencesItem_Ix_ToolTip));
         public static string StatusBar_PreferencesItem_Text => Localizer.Get(nameof(StatusBar_PreferencesItem_Text));
@@ -154,9 +148,9 @@ namespace Quaratia
 
         public static class Catalog
         {
-            public static string Name => Localizer.Get(nameof(Catalog) + "." + nameof(Name));
-            public static string RepeaterDataSet => Localizer.Get(nameof(Catalog) + "." + nameof(RepeaterDataSet));
-            public static string RepeaterDataSets => Localizer.Get(nameof(Catalog) + "." + nameof(RepeaterDataSets));
+            public static string Name => nameof(Catalog) + "." + nameof(Name);
+            public static string RepeaterDataSet => nameof(Catalog) + "." + nameof(RepeaterDataSet);
+            public static string RepeaterDataSets => nameof(Catalog) + "." + nameof(RepeaterDataSets);
             public static string RepeaterSlogan => Localizer.Get(nameof(Catalog) + "." + nameof(RepeaterSlogan));
         }
 

@@ -1,5 +1,5 @@
 using Quaratia.Platform;
-using gxdJ;
+using TextLists;
 using nxAg;
 using txLv;
 using VxDz;
@@ -39,7 +39,7 @@ namespace Qx4N
 
 		private double lineSpacing;
 
-		private Vxdk listInfo;
+		private global::TextLists.TextListStyle listInfo;
 
 		private Baseline textBaseline;
 
@@ -181,7 +181,7 @@ namespace Qx4N
 			}
 		}
 
-		public Vxdk ListInfo
+		public global::TextLists.TextListStyle ListInfo
 		{
 			get
 			{

@@ -385,7 +385,7 @@ namespace RichTextMeasuring
                     return layout;
                 }), dxpar, dxpr);
                 // Returns early once nothing is shared across the ranges seen so far.
-                if (dxpr.None())
+                if (qrE3.irEG.None(dxpr))
                 {
                     return (MaskedFormat)(dxpar, DxTextProps.None);
                 }
@@ -418,27 +418,27 @@ namespace RichTextMeasuring
                         }
                         // Floating-point properties are compared with a tolerance of 1e-05, so a
                         // size of 12 and 12.000001 still count as shared.
-                        if (dxpr.FontSize() && !global::MathUtilities.MathExtensions.IsClose(item.FontSize, dxpar.FontSize, 1e-05))
+                        if (qrE3.irEG.FontSize(dxpr) && !global::MathUtilities.MathExtensions.IsClose(item.FontSize, dxpar.FontSize, 1e-05))
                         {
                             dxpr = dxpr.UIAA();
                         }
-                        if (dxpr.FontWeight() && item.FontWeight != dxpar.FontWeight)
+                        if (qrE3.irEG.FontWeight(dxpr) && item.FontWeight != dxpar.FontWeight)
                         {
                             dxpr = dxpr.hIA6();
                         }
-                        if (dxpr.FontStretch() && item.FontStretch != dxpar.FontStretch)
+                        if (qrE3.irEG.FontStretch(dxpr) && item.FontStretch != dxpar.FontStretch)
                         {
                             dxpr = dxpr.gIAs();
                         }
-                        if (dxpr.FontStyle() && item.FontStyle != dxpar.FontStyle)
+                        if (qrE3.irEG.FontStyle(dxpr) && item.FontStyle != dxpar.FontStyle)
                         {
                             dxpr = dxpr.XIAx();
                         }
-                        if (dxpr.Color() && item.Color != dxpar.Color)
+                        if (qrE3.irEG.Color(dxpr) && item.Color != dxpar.Color)
                         {
                             dxpr = dxpr.aIA9();
                         }
-                        if (dxpr.Hyperlink() && item.Hyperlink != dxpar.Hyperlink)
+                        if (qrE3.irEG.Hyperlink(dxpr) && item.Hyperlink != dxpar.Hyperlink)
                         {
                             dxpr = dxpr.AIAm();
                         }
@@ -450,29 +450,29 @@ namespace RichTextMeasuring
                         {
                             dxpr = dxpr.hIAQ();
                         }
-                        if (dxpr.CharacterSpacing() && !global::MathUtilities.MathExtensions.IsClose(item.CharacterSpacing, dxpar.CharacterSpacing, 1e-05))
+                        if (qrE3.irEG.CharacterSpacing(dxpr) && !global::MathUtilities.MathExtensions.IsClose(item.CharacterSpacing, dxpar.CharacterSpacing, 1e-05))
                         {
                             dxpr = dxpr.nIAL();
                         }
-                        if (dxpr.TextBaseline() && item.TextBaseline != dxpar.TextBaseline)
+                        if (qrE3.irEG.TextBaseline(dxpr) && item.TextBaseline != dxpar.TextBaseline)
                         {
                             dxpr = dxpr.eIAh();
                         }
-                        if (dxpr.LineSpacing() && !global::MathUtilities.MathExtensions.IsClose(item.LineSpacing, dxpar.LineSpacing, 1e-05))
+                        if (qrE3.irEG.LineSpacing(dxpr) && !global::MathUtilities.MathExtensions.IsClose(item.LineSpacing, dxpar.LineSpacing, 1e-05))
                         {
                             dxpr = dxpr.sIAo();
                         }
-                        if (dxpr.HorizontalAlignment() && item.HorizontalAlignment != dxpar.HorizontalAlignment)
+                        if (qrE3.irEG.HorizontalAlignment(dxpr) && item.HorizontalAlignment != dxpar.HorizontalAlignment)
                         {
                             dxpr = dxpr.gIAf();
                         }
-                        if (dxpr.ListInfo() && item.ListInfo != dxpar.ListInfo)
+                        if (qrE3.irEG.ListInfo(dxpr) && item.ListInfo != dxpar.ListInfo)
                         {
                             dxpr = dxpr.xIAK();
                         }
                         // Stops as soon as no property is shared, because the rest of the layouts
                         // cannot set a flag again.
-                        if (dxpr.None())
+                        if (qrE3.irEG.None(dxpr))
                         {
                             return (dxpar, DxTextProps.None);
                         }

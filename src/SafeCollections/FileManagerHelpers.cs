@@ -153,6 +153,20 @@ namespace TwoWayCollections
             return ContainsValue(value);
         }
 
+        /// <summary>
+        /// Build B's reverse lookup for a loosely typed value: the key mapped to it, or default
+        /// when the value is not a T2 or is not in the table.
+        /// </summary>
+        public T1 T211<TValue>(TValue value)
+        {
+            if (value is T2 typed && reverse.ContainsKey(typed))
+            {
+                return reverse[typed];
+            }
+
+            return default(T1);
+        }
+
         /// <summary> Build B's name for RemoveValue. </summary>
         public bool u2l9(T2 value)
         {

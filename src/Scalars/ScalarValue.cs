@@ -103,6 +103,22 @@ namespace Scalars
 		}
 
 		/// <summary>
+		/// Build C's name for <see cref="FromString"/>.
+		/// </summary>
+		public static ScalarValue prv(object val)
+		{
+			return FromString(val);
+		}
+
+		/// <summary>
+		/// Build C's name for <see cref="TryCreate"/>.
+		/// </summary>
+		public static ScalarValue bmmP(object val)
+		{
+			return TryCreate(val);
+		}
+
+		/// <summary>
 		/// Dispatches on runtime type. Only the seven types listed in IsSupportedType are handled.
 		/// Anything else, including null or a boxed short or byte, returns null, because nothing is
 		/// widened.

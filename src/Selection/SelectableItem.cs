@@ -2,7 +2,7 @@ using System;
 using BUW;
 using gzw;
 using pxsC;
-using TxAs;
+using IxHz = global::DocumentNames.DocumentNameProperty;
 using XxxR;
 
 namespace Selection

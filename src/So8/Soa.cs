@@ -159,7 +159,7 @@ namespace So8
             // write out the Background Layer Data
             Lmsk().CszB("BackgroundLayerData", new FzG(_backgroundLayerData));
 			// Write out the HtmlFile attribute
-			Lmsk().CszB(nameof(HtmlFile), GxsV.hxsP.prv(_htmlFile));
+			Lmsk().CszB(nameof(HtmlFile), global::Scalars.ScalarValue.prv(_htmlFile));
             // write out the Background Layer Image file 
             if (File.Exists(BackgroundLayerImageFilePath()))
             {

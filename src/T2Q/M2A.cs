@@ -15,13 +15,13 @@ namespace T2Q
     {
         private Quaratia.Platform.AxStringAlignment horizontalAlignment;
         private double lineSpacing;
-        private gxdJ.Vxdk listInfo;
+        private global::TextLists.TextListStyle listInfo;
 
         public M2A(IEnumerable<z9O> inlines, txxe.IMaster properties = null) : base(inlines, properties)
         {
         }
 
-        public M2A(IEnumerable<z9O> inlines, Quaratia.Platform.AxStringAlignment alignment, double spacing = 0, gxdJ.Vxdk list = default) : base(inlines, null)
+        public M2A(IEnumerable<z9O> inlines, Quaratia.Platform.AxStringAlignment alignment, double spacing = 0, global::TextLists.TextListStyle list = default) : base(inlines, null)
         {
             HorizontalAlignment = alignment;
             LineSpacing = spacing;
@@ -46,7 +46,7 @@ namespace T2Q
                 lineSpacing = value;
             }
         }
-        public gxdJ.Vxdk ListInfo
+        public global::TextLists.TextListStyle ListInfo
         {
             get => listInfo;
             set
@@ -69,7 +69,7 @@ namespace T2Q
             }
             if (properties.ValueAsObject(Quaratia.Constants.PName.BULLETED_LIST) is object list)
             {
-                ListInfo = (gxdJ.Vxdk)list;
+                ListInfo = (global::TextLists.TextListStyle)list;
             }
             // The base settings are applied after the paragraph fields.
             base.uCQU(properties);

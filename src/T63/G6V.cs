@@ -110,7 +110,7 @@ namespace T63
                             .Om5e(),
                         Color = norratra.HtN.avcn().PrimaryUiAccentColor
                     }
-                }, default(AxStringAlignment), 0.0, default(gxdJ.Vxdk))
+                }, default(AxStringAlignment), 0.0, default(global::TextLists.TextListStyle))
             };
             label.AttributedString = new Y2a.I2u(lines);
             addEventLabel = label;

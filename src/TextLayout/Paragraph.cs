@@ -16,7 +16,7 @@ namespace TextLayout {
         
         private readonly double lineSpacing;
         
-        private readonly gxdJ.Vxdk listInfo;
+        private readonly global::TextLists.TextListStyle listInfo;
         
         private bool isEmpty;
         
@@ -63,7 +63,7 @@ namespace TextLayout {
             }
         }
 
-        public gxdJ.Vxdk ListInfo { 
+        public global::TextLists.TextListStyle ListInfo { 
             get {
                 return listInfo;
             }

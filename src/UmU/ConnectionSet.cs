@@ -1,6 +1,6 @@
 namespace UmU
 {
-	using GxsV;
+	using Scalars;
 	using gzw;
 	using hmT;
 	using hzT;
@@ -165,7 +165,7 @@ namespace UmU
 			// The connection list is registered under "connections" before it is filled, so the
 			// stored object receives every entry added in the loop.
 			this.Lmsk().CszB("name", (kxsj)(object)this.Name);
-			this.Lmsk().CszB("id", hxsP.Create(this.Id));
+			this.Lmsk().CszB("id", global::Scalars.ScalarValue.Create(this.Id));
 			Azg connectionData = new Azg();
 			this.Lmsk().CszB("connections", connectionData);
 			foreach (uxsA connection in this.connections)

@@ -24,5 +24,19 @@ namespace VOA
 
         /// <summary>Places the control's content at the given location and size.</summary>
         void iC10(QvZ.Sv4 placement);
+
+        /// <summary>The wrapped editor object.</summary>
+        object bC1w();
+
+        /// <summary>The location.</summary>
+        global::Geometry.Vector2D XC1W();
+
+        /// <summary>The size.</summary>
+        global::Quaratia.SizeD xC1r();
+
+        /// <summary>An option of the control, off by default.</summary>
+        bool KC1A();
+
+        void AC1Q(bool value);
     }
 }

@@ -2,7 +2,7 @@ using System;
 using Quaratia.Client.Properties;
 using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 
 namespace WindowlessMenus

@@ -439,21 +439,21 @@ namespace YuN {
 		/// FindAnnotationField returns null when no note node matches annId, and this method then
 		/// throws on Focus.
 		/// </summary>
-		public void Select(System.Guid annId, TxAs.IxHz propName, int start, int length)
+		public void Select(System.Guid annId, global::DocumentNames.DocumentNameProperty propName, int start, int length)
 		{
 			luT.duG obj = FindAnnotationField(annId, propName);
 			obj.Focus();
 			obj.Select(start, length);
 		}
 
-		public void Replace(YJW.mJD ann, TxAs.IxHz propName, int start, int length, string text)
+		public void Replace(YJW.mJD ann, global::DocumentNames.DocumentNameProperty propName, int start, int length, string text)
 		{
 			luT.duG obj = FindAnnotationField(ann.EmsJ(), propName);
 			obj.Focus();
 			obj.Replace(start, length, text);
 		}
 
-		private luT.duG FindAnnotationField(System.Guid a, TxAs.IxHz b)
+		private luT.duG FindAnnotationField(System.Guid a, global::DocumentNames.DocumentNameProperty b)
 		{
 			if (qtCX.dtuY(a) is wqu.Eqq eqq)
 			{
@@ -463,7 +463,7 @@ namespace YuN {
 			return null;
 		}
 
-		private luT.duG FindEditorField(TxAs.IxHz a)
+		private luT.duG FindEditorField(global::DocumentNames.DocumentNameProperty a)
 		{
 			yq7.sqQ wtCp = this.WtCp;
 			if (wtCp != null)
@@ -477,14 +477,14 @@ namespace YuN {
 		/// FindEditorField returns null when WtCp is not yet built, and this method then throws on
 		/// Focus.
 		/// </summary>
-		public void AtC1(TxAs.IxHz a, int b, int c)
+		public void AtC1(global::DocumentNames.DocumentNameProperty a, int b, int c)
 		{
 			luT.duG obj = FindEditorField(a);
 			obj.Focus();
 			obj.Select(b, c);
 		}
 
-		public void XtCK(TxAs.IxHz a, int b, int c, string d)
+		public void XtCK(global::DocumentNames.DocumentNameProperty a, int b, int c, string d)
 		{
 			luT.duG obj = FindEditorField(a);
 			obj.Focus();

@@ -6,7 +6,7 @@ namespace doj
     using UxuM = global::Quaratia.SizeD;
     using eo6;
     using fXY;
-    using GxsV;
+    using Scalars;
     using gzw;
     using Hly;
     using HxxX;
@@ -271,11 +271,11 @@ namespace doj
             libraryList = new Azg();
             foreach (Guid id in this.c0oM())
             {
-                extraList.Add((kxsj)hxsP.Create(id));
+                extraList.Add((kxsj)global::Scalars.ScalarValue.Create(id));
             }
             foreach (Guid id in this.w0ow())
             {
-                libraryList.Add((kxsj)hxsP.Create(id));
+                libraryList.Add((kxsj)global::Scalars.ScalarValue.Create(id));
             }
             this.Lmsk().CszB(FxDB.bJku(312348), extraList);
             this.Lmsk().CszB(FxDB.bJku(312388), libraryList);
@@ -356,8 +356,8 @@ namespace doj
             widthList = new Azg();
             foreach (sPq<Guid, double> entry in this.Q0o0())
             {
-                idList.Add((kxsj)hxsP.Create(entry.First));
-                widthList.Add((kxsj)hxsP.Create(LxHj.emQ2(entry.OTRD())));
+                idList.Add((kxsj)global::Scalars.ScalarValue.Create(entry.First));
+                widthList.Add((kxsj)global::Scalars.ScalarValue.Create(LxHj.emQ2(entry.OTRD())));
             }
             this.Lmsk().CszB(@"AloImp", idList);
             this.Lmsk().CszB(@"AloWidth", widthList);
@@ -475,7 +475,7 @@ namespace doj
             hiddenList = new Azg();
             foreach (Guid id in this.C0o4())
             {
-                hiddenList.Add((kxsj)hxsP.Create(id));
+                hiddenList.Add((kxsj)global::Scalars.ScalarValue.Create(id));
             }
             this.Lmsk().CszB(@"Hid", hiddenList);
         }
@@ -494,8 +494,8 @@ namespace doj
             ids = new List<Guid>();
             foreach (kxsj item in hiddenList)
             {
-                hxsP value;
-                value = (hxsP)item;
+                global::Scalars.ScalarValue value;
+                value = (global::Scalars.ScalarValue)item;
                 ids.Add((Guid)value);
             }
             this.SetHiddenIds(new brh<Guid>(ids));

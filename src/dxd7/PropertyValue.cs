@@ -156,7 +156,7 @@ namespace dxd7 {
 				case PName.LETTER_CASE:
 					return new yxda.Cxdq<Quaratia.Platform.LetterCasing>((Quaratia.Platform.LetterCasing) value, name, true);
 				case PName.BULLETED_LIST:
-					return new yxda.Cxdq<gxdJ.Vxdk>((gxdJ.Vxdk) value, name, true);
+					return new yxda.Cxdq<global::TextLists.TextListStyle>((global::TextLists.TextListStyle) value, name, true);
 				case PName.LOCATION:
 					return new yxda.Cxdq<global::Geometry.Vector2D>((global::Geometry.Vector2D) value, name, true);
 				case PName.SIZE:

@@ -6,7 +6,7 @@ using VxDz;
 using hVv;
 using pxsC;
 using iNq;
-using GxsV;
+using Scalars;
 using fXY;
 using QxsL;
 
@@ -200,19 +200,19 @@ namespace goT
     /// </summary>
     public override void CommitObjectData()
     {
-      this.Lmsk().CszB(FxDB.bJku(311384), hxsP.prv(this.text1));
-      this.Lmsk().CszB(FxDB.bJku(311416), hxsP.prv(this.text2));
-      this.Lmsk().CszB(FxDB.bJku(311448), hxsP.prv(this.text3));
-      this.Lmsk().CszB(FxDB.bJku(311480), hxsP.prv(this.text4));
-      this.Lmsk().CszB(FxDB.bJku(311512), hxsP.prv(this.text5));
-      this.Lmsk().CszB(FxDB.bJku(311554), hxsP.prv(this.text6));
-      this.Lmsk().CszB(FxDB.bJku(311580), hxsP.prv(this.text7));
-      this.Lmsk().CszB(FxDB.bJku(311620), hxsP.prv(this.text8));
-      this.Lmsk().CszB(FxDB.bJku(311660), hxsP.prv(this.text9));
+      this.Lmsk().CszB(FxDB.bJku(311384), global::Scalars.ScalarValue.prv(this.text1));
+      this.Lmsk().CszB(FxDB.bJku(311416), global::Scalars.ScalarValue.prv(this.text2));
+      this.Lmsk().CszB(FxDB.bJku(311448), global::Scalars.ScalarValue.prv(this.text3));
+      this.Lmsk().CszB(FxDB.bJku(311480), global::Scalars.ScalarValue.prv(this.text4));
+      this.Lmsk().CszB(FxDB.bJku(311512), global::Scalars.ScalarValue.prv(this.text5));
+      this.Lmsk().CszB(FxDB.bJku(311554), global::Scalars.ScalarValue.prv(this.text6));
+      this.Lmsk().CszB(FxDB.bJku(311580), global::Scalars.ScalarValue.prv(this.text7));
+      this.Lmsk().CszB(FxDB.bJku(311620), global::Scalars.ScalarValue.prv(this.text8));
+      this.Lmsk().CszB(FxDB.bJku(311660), global::Scalars.ScalarValue.prv(this.text9));
       // The flags are stored as text, like the other entries, and are read back only from files of
       // a recent enough format.
-      this.Lmsk().CszB(FxDB.bJku(311688), hxsP.prv(this.flag1.ToString()));
-      this.Lmsk().CszB(FxDB.bJku(311730), hxsP.prv(this.flag2.ToString()));
+      this.Lmsk().CszB(FxDB.bJku(311688), global::Scalars.ScalarValue.prv(this.flag1.ToString()));
+      this.Lmsk().CszB(FxDB.bJku(311730), global::Scalars.ScalarValue.prv(this.flag2.ToString()));
     }
 
     /// <summary>

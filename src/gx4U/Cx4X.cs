@@ -126,7 +126,7 @@ namespace gx4U
                 }
             }
 
-            public gxdJ.Vxdk ListInfo
+            public global::TextLists.TextListStyle ListInfo
             {
                 get { return gBD6().ListInfo; }
             }
@@ -344,7 +344,7 @@ namespace gx4U
         public static void RB3s(object paragraphLayout, float maxWidth)
         {
             var paragraph = (Lx4h.dx4c)paragraphLayout;
-            gxdJ.Vxdk listInfo = paragraph.ListInfo;
+            global::TextLists.TextListStyle listInfo = paragraph.ListInfo;
             // The width is reduced by the list indent and kept at 0 or more, so a deep indent in a
             // narrow box cannot give a negative width.
             maxWidth = Math.Max(maxWidth - listInfo.zmKo(), 0f);

@@ -223,6 +223,15 @@ namespace hdw
             RunOnUiThread(document);
         }
 
+        /// <summary>
+        /// Opens the menu at the location in the main window, rounded to whole units, as a
+        /// zero-size trigger box (build A: ShowContextMenu and k9I).
+        /// </summary>
+        public void ShowContextMenu(mxTP.VxTl menu, global::Geometry.Vector2D location)
+        {
+            RCAD().ShowContextMenu(menu, new gxqi.Qxqy(location.Round(0, MidpointRounding.AwayFromZero), global::Quaratia.SizeD.Zero));
+        }
+
         public double TCvF()
         {
             return GetScaleFactor();
@@ -288,6 +297,14 @@ namespace hdw
         private void qOf(EventArgs e)
         {
             capabilitiesChangedHandlers.Raise(this, e);
+        }
+
+        /// <summary>
+        /// Raised when the page view manager (fCAY) is replaced.
+        /// </summary>
+        public void nCvm(EventHandler handler)
+        {
+            nameManagerChangedHandlers.Add(handler, true);
         }
 
         private void IO2(EventArgs e)

@@ -30,7 +30,7 @@ namespace kxo
 				// Each enumeration re-reads the wrapped element, so the field list reflects its
 				// current state rather than a snapshot.
 				YJW.mJD vhInstance = this.q0F<YJW.mJD>();
-				foreach (TxAs.IxHz formField in vhInstance.aTXC().cmld())
+				foreach (global::DocumentNames.DocumentNameProperty formField in vhInstance.aTXC().cmld())
 				{
 					yield return formField.Name;
 				}

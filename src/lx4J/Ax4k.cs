@@ -7,7 +7,7 @@ using Qx4N;
 using SharpDX.DirectWrite;
 using System.Linq;
 using txLv;
-using Vxdk = gxdJ.Vxdk;
+using Vxdk = global::TextLists.TextListStyle;
 
 namespace lx4J
 {

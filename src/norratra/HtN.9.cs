@@ -1,5 +1,5 @@
 using System;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 
 namespace norratra {
 public abstract partial class HtN {

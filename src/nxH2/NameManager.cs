@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using TxAs;
+using IxHz = global::DocumentNames.DocumentNameProperty;
 using wxDc;
 using xxHt;
 using Shared.Numerics;

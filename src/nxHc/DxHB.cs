@@ -223,7 +223,7 @@ namespace nxHc
         public override void LoadObjectData()
         {
             kmo data = (kmo) Lmsk().Vszu(FxDB.bJku(414124));
-            foreach (GxsV.hxsP entry in data.dsz8())
+            foreach (global::Scalars.ScalarValue entry in data.dsz8())
             {
                 // Keys in the file are integers cast straight to the enum. A number with no case
                 // in ConvertStyleValue is stored as null, and a property with no entry in

@@ -5,7 +5,7 @@ using System.IO;
 using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 
 namespace sQP
 {

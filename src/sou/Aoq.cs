@@ -42,8 +42,8 @@ namespace sou
 		public override void CommitObjectData()
         {
             // Write out the values that will be persisted in memento.
-            Lmsk().CszB(nameof(Item), GxsV.hxsP.prv(Item));
-            Lmsk().CszB(nameof(IsDefault), GxsV.hxsP.Create(IsDefault));
+            Lmsk().CszB(nameof(Item), global::Scalars.ScalarValue.prv(Item));
+            Lmsk().CszB(nameof(IsDefault), global::Scalars.ScalarValue.Create(IsDefault));
         }
 
         public override void LoadObjectData()

@@ -11,7 +11,6 @@ namespace urkG
     /// Build B's menu model: an item with a command, text, icon and child items. The same class
     /// as build A's Menus.MenuItem.
     /// </summary>
-    [DebuggerDisplay("{ToString()}")]
     public class hrkq
     {
         private WeakEvents.WeakEvent<Trku.MenuItemClickedEventArgs> itemAddedHandlers;
@@ -127,14 +126,6 @@ namespace urkG
             mIcon = icon;
         }
 
-        public override string ToString()
-        {
-            return string.Format("{0} (command {1}, items {2})",
-                Text,
-                mCommand?.ToString() ?? "none",
-                mItems?.Count.ToString() ?? "none");
-        }
-
         /// <summary>
         /// TextChanged fires on every assignment, even when the value is unchanged.
         /// </summary>
@@ -173,25 +164,6 @@ namespace urkG
                     OnVisibleChanged(EventArgs.Empty);
                 }
             }
-        }
-
-        private static string RemoveMnemonic(object text)
-        {
-            return ((string)text)?.Replace("&", "") ?? "";
-        }
-
-        /// <summary>
-        /// The shortcut text is appended in brackets only when the keyboard rules format it to
-        /// something non-empty, so items without a shortcut keep their plain text.
-        /// </summary>
-        public static string OcQs(object text, object shortcut, bool removeMnemonic = false)
-        {
-            if (removeMnemonic)
-                text = RemoveMnemonic(text);
-            string shortcutText = B7o.O78.tqy7().CFAm((Hrkw.crkW)shortcut);
-            if (!string.IsNullOrEmpty(shortcutText))
-                text = ((string)text) + " (" + shortcutText + ")";
-            return (string)text;
         }
 
         public string Hint

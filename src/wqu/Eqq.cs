@@ -110,7 +110,7 @@ namespace wqu
 			}
 		}
 
-		public luT.duG ttuW(TxAs.IxHz a)
+		public luT.duG ttuW(global::DocumentNames.DocumentNameProperty a)
 		{
 			Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
 			bool flag = gqa != null;

@@ -23,7 +23,7 @@ using SxQx = global::Quaratia.RectD;
 using rJw;
 using Tul;
 using tn0;
-using TxAs;
+using IxHz = global::DocumentNames.DocumentNameProperty;
 using VxDz;
 using wfu;
 using wxDc;

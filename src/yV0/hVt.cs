@@ -68,7 +68,7 @@ namespace yV0
             oT12 = Lookup(nameof(oT12));
             VTKv = Lookup(nameof(VTKv));
             Version version = typeof(hVt).Assembly.GetName().Version;
-            hT1f = version == null ? "" : version.ToString(3);
+            hT1f = version == null ? "" : version.ToString(version.Build >= 0 ? 3 : 2);
         }
 
         private static string Lookup(string key)

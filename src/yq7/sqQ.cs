@@ -694,7 +694,7 @@ namespace yq7
 			}
 		}
 
-		public luT.duG ctBy(TxAs.IxHz property)
+		public luT.duG ctBy(global::DocumentNames.DocumentNameProperty property)
 		{
 			return Wgh.zgc.dTqq<luT.duG>(Fields, field => field.Name == property.Name);
 		}
@@ -752,8 +752,8 @@ namespace yq7
 
 				// A view, when set, chooses and orders the properties; otherwise all properties of
 				// the field set are listed.
-				IEnumerable<TxAs.IxHz> properties = _view == null ? FieldSet.cmld() : _view.pmlh();
-				foreach (TxAs.IxHz property in properties)
+				IEnumerable<global::DocumentNames.DocumentNameProperty> properties = _view == null ? FieldSet.cmld() : _view.pmlh();
+				foreach (global::DocumentNames.DocumentNameProperty property in properties)
 				{
 					string name = property.Name;
 					AddField(name, FieldSet.KmlG(name));

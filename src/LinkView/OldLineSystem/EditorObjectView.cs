@@ -2,7 +2,7 @@ using System;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Editor.Interface;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 
 namespace LinkView.OldLineSystem

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using ClickEventArgs = global::C20.a2t;
 
 namespace MelsaVan.Icons

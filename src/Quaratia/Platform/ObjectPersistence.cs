@@ -541,22 +541,22 @@ namespace Quaratia.Platform
                 return new txsy.Sxsb(ReadGuid(), name);
             }
 
-            private GxsV.hxsP ReadScalar(ScalarType boxType) {
+            private global::Scalars.ScalarValue ReadScalar(ScalarType boxType) {
                 switch (boxType) {
                     case ScalarType.String:
-                        return (GxsV.hxsP) ReadString();
+                        return (global::Scalars.ScalarValue) ReadString();
                     case ScalarType.Integer:
-                        return (GxsV.hxsP) reader.ReadInt32();
+                        return (global::Scalars.ScalarValue) reader.ReadInt32();
                     case ScalarType.Single:
-                        return (GxsV.hxsP) reader.ReadSingle();
+                        return (global::Scalars.ScalarValue) reader.ReadSingle();
                     case ScalarType.Double:
-                        return (GxsV.hxsP) reader.ReadDouble();
+                        return (global::Scalars.ScalarValue) reader.ReadDouble();
                     case ScalarType.Guid:
-                        return (GxsV.hxsP) ReadGuid();
+                        return (global::Scalars.ScalarValue) ReadGuid();
                     case ScalarType.Boolean:
-                        return (GxsV.hxsP) reader.ReadBoolean();
+                        return (global::Scalars.ScalarValue) reader.ReadBoolean();
                     case ScalarType.Long:
-                        return (GxsV.hxsP) reader.ReadInt64();
+                        return (global::Scalars.ScalarValue) reader.ReadInt64();
                     default:
                         throw new Exception(wxDc.FxDB.bJku(558634));
                 }
@@ -704,7 +704,7 @@ namespace Quaratia.Platform
                     WriteDictionary(dictionary);
                 } else if (apnL6to is yz5.Azg list) {
                     WriteList(list);
-                } else if (apnL6to is GxsV.hxsP scalar) {
+                } else if (apnL6to is global::Scalars.ScalarValue scalar) {
                     WriteScalar(scalar);
                 } else if (apnL6to is hzT.FzG internalReference) {
                     WriteInternalReference(internalReference);
@@ -725,7 +725,7 @@ namespace Quaratia.Platform
                 }
             }
 
-            void WriteScalar(GxsV.hxsP a) {
+            void WriteScalar(global::Scalars.ScalarValue a) {
                 byte[] bytes;
                 switch (a.Type) {
                     case ScalarType.String:

@@ -21,7 +21,7 @@ namespace Studio.PropGrid
 	using Styling;
 	using Ui;
 	using V0H;
-	using SizeD = global::Quaratia.SizeD;
+	using SizeD = global::Geometry.Size2D;
 
 	/// <summary>
 	/// A header for parties of widget props that belong to an ixstate

@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects
                 range = range1 + range2;
                 // A sum within 1e-05 of zero gives no clear side, so the direction-based choice is
                 // kept; otherwise the sign of the sum decides.
-                if (!NumberUtil.cVuv(range, 1e-05))
+                if (!global::MathUtilities.MathExtensions.IsZero(range, 1e-05))
                     preferRight = range > 0;
             }
 
@@ -224,7 +224,7 @@ namespace Quaratia.DocumentModel.Objects
                 
                 // The hit area grows to at least half the border width, so thick lines stay
                 // selectable and thin ones keep a minimum of 3.
-                return (SizingRect)jyaN(NumberUtil.jVu5(3, BorderWidth / 2)).VAZ7();
+                return (SizingRect)jyaN(global::MathUtilities.MathExtensions.Max(3, BorderWidth / 2)).VAZ7();
             }
         }
 
@@ -380,7 +380,7 @@ namespace Quaratia.DocumentModel.Objects
                         var points = xyax();
                         // With a nonzero border width the points are adjusted for the width before
                         // the segments are built.
-                        if (NumberUtil.zVuS(BorderWidth))
+                        if (global::MathUtilities.MathExtensions.IsOddMultiple(BorderWidth))
                             points = points.OAvg(BorderWidth).ToArray();
 
                         var len = points.Length;
@@ -443,7 +443,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // When the line lies along one axis, it is shifted by half a pixel so that thin lines
             // fall on pixel centres instead of straddling two pixels.
-            if (NumberUtil.zVuS(BorderWidth))
+            if (global::MathUtilities.MathExtensions.IsOddMultiple(BorderWidth))
             {
                 if (firstAligned && !secondAligned)
                     offset = new Point(0.5, 0);

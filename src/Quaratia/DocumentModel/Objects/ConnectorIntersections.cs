@@ -614,7 +614,7 @@ namespace Quaratia.DocumentModel.Objects
                     for (int i = num; i < end; i++)
                     {
                         Intersection intersection = this.intersections[i];
-                        if (!Comparisons.bVuf(intersection.X, item.X, 1E-05) || !Comparisons.bVuf(intersection.Y, item.Y, 1E-05))
+                        if (!global::Shared.Numerics.NumberExtensions.IsNear(intersection.X, item.X, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsNear(intersection.Y, item.Y, 1E-05))
                         {
                             break;
                         }
@@ -634,7 +634,7 @@ namespace Quaratia.DocumentModel.Objects
                     for (int i = num - 1; i >= start; i--)
                     {
                         Intersection intersection = this.intersections[i];
-                        if (!Comparisons.bVuf(intersection.X, item.X, 1E-05) || !Comparisons.bVuf(intersection.Y, item.Y, 1E-05))
+                        if (!global::Shared.Numerics.NumberExtensions.IsNear(intersection.X, item.X, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsNear(intersection.Y, item.Y, 1E-05))
                         {
                             return false;
                         }
@@ -719,7 +719,7 @@ namespace Quaratia.DocumentModel.Objects
                     for (int i = num; i < end; i++)
                     {
                         Intersection intersection = this.intersections[i];
-                        if (!Comparisons.bVuf(intersection.X, item.X, 1E-05) || !Comparisons.bVuf(intersection.Y, item.Y, 1E-05))
+                        if (!global::Shared.Numerics.NumberExtensions.IsNear(intersection.X, item.X, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsNear(intersection.Y, item.Y, 1E-05))
                         {
                             break;
                         }
@@ -736,7 +736,7 @@ namespace Quaratia.DocumentModel.Objects
                     for (int i = num - 1; i >= start; i--)
                     {
                         Intersection intersection = this.intersections[i];
-                        if (!Comparisons.bVuf(intersection.X, item.X, 1E-05) || !Comparisons.bVuf(intersection.Y, item.Y, 1E-05))
+                        if (!global::Shared.Numerics.NumberExtensions.IsNear(intersection.X, item.X, 1E-05) || !global::Shared.Numerics.NumberExtensions.IsNear(intersection.Y, item.Y, 1E-05))
                         {
                             return false;
                         }

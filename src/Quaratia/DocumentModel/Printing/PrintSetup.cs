@@ -110,25 +110,25 @@ namespace Quaratia.DocumentModel.Printing
         public override void CommitObjectData()
         {
             // Margins are stored as four separate values, not as one object.
-            Lmsk().CszB(wxDc.FxDB.bJku(313164), GxsV.hxsP.Create(GetMargins().Left));
-            Lmsk().CszB(wxDc.FxDB.bJku(313190), GxsV.hxsP.Create(GetMargins().Right));
-            Lmsk().CszB(wxDc.FxDB.bJku(313218), GxsV.hxsP.Create(GetMargins().Top));
-            Lmsk().CszB(wxDc.FxDB.bJku(313242), GxsV.hxsP.Create(GetMargins().Bottom));
+            Lmsk().CszB(wxDc.FxDB.bJku(313164), global::Scalars.ScalarValue.Create(GetMargins().Left));
+            Lmsk().CszB(wxDc.FxDB.bJku(313190), global::Scalars.ScalarValue.Create(GetMargins().Right));
+            Lmsk().CszB(wxDc.FxDB.bJku(313218), global::Scalars.ScalarValue.Create(GetMargins().Top));
+            Lmsk().CszB(wxDc.FxDB.bJku(313242), global::Scalars.ScalarValue.Create(GetMargins().Bottom));
             // Paper kind, height, width and name are each saved under a separate key, so all four
             // can be restored.
-            Lmsk().CszB(wxDc.FxDB.bJku(313272), GxsV.hxsP.Create(GetPaperSize().GetKind()));
-            Lmsk().CszB(wxDc.FxDB.bJku(313296), GxsV.hxsP.Create(GetPaperSize().Height));
-            Lmsk().CszB(wxDc.FxDB.bJku(313324), GxsV.hxsP.Create(GetPaperSize().Width));
+            Lmsk().CszB(wxDc.FxDB.bJku(313272), global::Scalars.ScalarValue.Create(GetPaperSize().GetKind()));
+            Lmsk().CszB(wxDc.FxDB.bJku(313296), global::Scalars.ScalarValue.Create(GetPaperSize().Height));
+            Lmsk().CszB(wxDc.FxDB.bJku(313324), global::Scalars.ScalarValue.Create(GetPaperSize().Width));
             // Names are strings and go through prv rather than Create; a null name is passed as
             // object.
-            Lmsk().CszB(wxDc.FxDB.bJku(313350), GxsV.hxsP.prv((object)GetPaperSize().GetName()));
-            Lmsk().CszB(wxDc.FxDB.bJku(313374), GxsV.hxsP.Create(GetPaperSource().GetKind()));
-            Lmsk().CszB(wxDc.FxDB.bJku(313402), GxsV.hxsP.prv((object)GetPaperSource().GetName()));
-            Lmsk().CszB(wxDc.FxDB.bJku(270400), GxsV.hxsP.Create(Landscape));
-            Lmsk().CszB(wxDc.FxDB.bJku(313440), GxsV.hxsP.Create(GetScale()));
+            Lmsk().CszB(wxDc.FxDB.bJku(313350), global::Scalars.ScalarValue.prv((object)GetPaperSize().GetName()));
+            Lmsk().CszB(wxDc.FxDB.bJku(313374), global::Scalars.ScalarValue.Create(GetPaperSource().GetKind()));
+            Lmsk().CszB(wxDc.FxDB.bJku(313402), global::Scalars.ScalarValue.prv((object)GetPaperSource().GetName()));
+            Lmsk().CszB(wxDc.FxDB.bJku(270400), global::Scalars.ScalarValue.Create(Landscape));
+            Lmsk().CszB(wxDc.FxDB.bJku(313440), global::Scalars.ScalarValue.Create(GetScale()));
             // The scale type is saved as its integer value, so renumbering PrintScaleType changes
             // what older documents load as.
-            Lmsk().CszB(wxDc.FxDB.bJku(313476), GxsV.hxsP.Create((int)GetScaleType()));
+            Lmsk().CszB(wxDc.FxDB.bJku(313476), global::Scalars.ScalarValue.Create((int)GetScaleType()));
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Math2D;
 using Quaratia.Utilities;
 using QuaratiaRP.Model;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 
 namespace QuaratiaRP.Model.AxGradient.Sk
 {

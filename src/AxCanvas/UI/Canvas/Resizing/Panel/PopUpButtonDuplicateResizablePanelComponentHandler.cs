@@ -2,7 +2,7 @@ using AxCanvas.Controls;
 using AxCanvas.UI.Canvas.Components.Panel;
 using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.Platform;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel

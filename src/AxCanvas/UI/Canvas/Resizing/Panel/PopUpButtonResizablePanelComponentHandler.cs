@@ -3,7 +3,7 @@ using AxCanvas.UI.Canvas.Components.Panel;
 using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.MVC.Editor.UI.ViewModels.Editors.CanvasEditor;
 using Quaratia.Platform;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel

@@ -8,7 +8,7 @@ using Quaratia.Shared.Model2.Geometry.Rendering;
 using Quaratia.Shared.Model2.Geometry.Rendering.IR;
 using UI.Forms.Main.Tabs.WindowlessControls;
 using Quaratia.Localization;
-using SizeD = global::Quaratia.SizeD;
+using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;

@@ -1,0 +1,17 @@
+using Localizer = Quaratia.International.Localizer;
+
+namespace Editor.IntEvtSdb.Config
+{
+    /// <summary>
+    /// The program's named text resources, under the name the files that look here know them by. Their texts are
+    /// not in the tree: each is the translation lookup of a key made from its own name, so an untranslated
+    /// resource shows its key.
+    /// </summary>
+    public static class Strings
+    {
+        public static string BringToFront => Localizer.Get(nameof(BringToFront));
+        public static string LiveView => Localizer.Get(nameof(LiveView));
+        public static string OtherActions => Localizer.Get(nameof(OtherActions));
+        public static string SendToBack => Localizer.Get(nameof(SendToBack));
+    }
+}

@@ -1,0 +1,77 @@
+namespace Kxaq
+{
+    /// <summary>
+    /// A transform step of an imported SVG shape (build C), chained to its parent; the twin of build
+    /// A's <c>SvgImport.Transforms.SvgTransform</c>.
+    /// </summary>
+    public abstract class nxa7
+    {
+        /// <summary>This step's own matrix.</summary>
+        public global::Geometry.AffineTransform TWa8;
+
+        /// <summary>The parent step, applied after this one.</summary>
+        internal nxa7 nWad;
+
+        /// <summary>
+        /// The raw string representation of the matrix.
+        /// </summary>
+        protected abstract string lChS();
+
+        public abstract nxa7 Clone();
+
+        protected nxa7(nxa7 parent = null)
+        {
+            nWad = parent;
+        }
+
+        public override string ToString()
+        {
+            string text = lChS();
+            if (nWad != null)
+            {
+                text = nWad.ToString() + wxDc.FxDB.bJku(3272) + text;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Applies only this step's own matrix; parents are ignored.
+        /// </summary>
+        public virtual global::Geometry.Vector2D XCh5(global::Geometry.Vector2D point)
+        {
+            return TWa8 * point;
+        }
+
+        /// <summary>
+        /// Appends the parent after the deepest existing ancestor rather than replacing the current
+        /// parent; a null parent does nothing.
+        /// </summary>
+        public void CWal(nxa7 parent)
+        {
+            if (parent == null)
+            {
+                return;
+            }
+            nxa7 last = this;
+            while (last.nWad != null)
+            {
+                last = last.nWad;
+            }
+            last.nWad = parent;
+        }
+
+        /// <summary>
+        /// A clone of the parent chain, so the clone shares no transform objects with this one; null
+        /// without a parent.
+        /// </summary>
+        public nxa7 IWaZ()
+        {
+            nxa7 parent = nWad;
+            if (parent != null)
+            {
+                return parent.Clone();
+            }
+            return null;
+        }
+    }
+}
