@@ -56,7 +56,7 @@ namespace DAqb
 			{
 				return rAqj.nAqJ(styles);
 			}
-			KA2I.bA2V entries = value as KA2I.bA2V;
+			Dast.Effects.Shadow entries = value as Dast.Effects.Shadow;
 			if (entries != null)
 			{
 				return rAqj.LALN(entries);
@@ -152,7 +152,7 @@ namespace DAqb
 			{
 				return (T)(object)rAqj.NAq2(value, version);
 			}
-			if (typeFromHandle == typeof(KA2I.bA2V))
+			if (typeFromHandle == typeof(Dast.Effects.Shadow))
 			{
 				// These readers cast the value to a key/value map, so a value of any other shape
 				// throws InvalidCastException.

@@ -7,5 +7,8 @@ namespace DxT6
     public interface rxTZ
     {
         void Focus();
+
+        /// <summary>What the focused object allows.</summary>
+        Quaratia.Platform.Controls.Capabilities Capabilities { get; }
     }
 }

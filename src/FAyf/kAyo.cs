@@ -8,7 +8,7 @@ namespace FAyf
     using cAUL;
     using gAlY;
     using iAr7;
-    using KA2I;
+    using Dast.Effects;
     using Size2D = global::Geometry.Size2D;
     using OOzw;
     using pMd1;
@@ -120,9 +120,9 @@ namespace FAyf
             return (WAUM<Position>)this[PName.CORNER_VISIBILITY];
         }
 
-        public WAUM<bA2V> CA1U()
+        public WAUM<Dast.Effects.Shadow> CA1U()
         {
-            return (WAUM<bA2V>)this[PName.OUTER_SHADOW];
+            return (WAUM<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
         }
 
         /// <summary>

@@ -12,6 +12,10 @@ namespace Kxaq
         /// <summary>The parent step, applied after this one.</summary>
         internal nxa7 nWad;
 
+        private global::Geometry.AffineTransform combinedMatrix;
+
+        private bool combined;
+
         /// <summary>
         /// The raw string representation of the matrix.
         /// </summary>
@@ -32,6 +36,25 @@ namespace Kxaq
                 text = nWad.ToString() + wxDc.FxDB.bJku(3272) + text;
             }
             return text;
+        }
+
+        /// <summary>
+        /// The product of this step's matrix and its parents' (the root is applied last to a point).
+        /// It is computed once, so later changes to the matrix or the parent are not reflected in it.
+        /// </summary>
+        public global::Geometry.AffineTransform QWa7()
+        {
+            if (combined)
+            {
+                return combinedMatrix;
+            }
+            combinedMatrix = global::Geometry.AffineTransform.Identity();
+            for (nxa7 step = this; step != null; step = step.nWad)
+            {
+                combinedMatrix = step.TWa8 * combinedMatrix;
+            }
+            combined = true;
+            return combinedMatrix;
         }
 
         /// <summary>

@@ -11,6 +11,9 @@ namespace Q0N
         /// <summary>Turns resizing on or off.</summary>
         void DC1N(bool resizable);
 
+        /// <summary>Turns sorting by this cell on or off.</summary>
+        void TClz(bool sortable);
+
         /// <summary>Adds a handler called when a resize completes.</summary>
         void TC1Z(EventHandler handler);
 

@@ -542,7 +542,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
           return referenced.Name;
         return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211724));
       }
-      cAUL.WAUM<KA2I.bA2V> shadowProp = property as cAUL.WAUM<KA2I.bA2V>;
+      cAUL.WAUM<Dast.Effects.Shadow> shadowProp = property as cAUL.WAUM<Dast.Effects.Shadow>;
       if (shadowProp != null)
       {
         string label;

@@ -12,7 +12,7 @@ using EAkj;
 using EAnD;
 using eVaz;
 using FA45;
-using KA2I;
+using Dast.Effects;
 using KABK;
 using AxShape;
 using lLQ0;
@@ -877,7 +877,7 @@ namespace SAQD
 
     public void bFg8(xAkT a, double b, double c, double d, double e) => throw new NotSupportedException();
 
-    public void bFgJ(pA5n a, List<ShapePath> b, double c, bA2V d) => throw new NotSupportedException();
+    public void bFgJ(pA5n a, List<ShapePath> b, double c, Dast.Effects.Shadow d) => throw new NotSupportedException();
 
     public void lFg2(CacheableImageSource a, pA5n b, bool c) => throw new NotSupportedException();
 
@@ -887,7 +887,7 @@ namespace SAQD
 
     public void OFNx() => throw new NotSupportedException();
 
-    public pA5n AFNr(pA5n a, bA2V b) => throw new NotSupportedException();
+    public pA5n AFNr(pA5n a, Dast.Effects.Shadow b) => throw new NotSupportedException();
 
     public Size2D dFNg(string a, nAol b, double c = 65000d, bool d = true) => throw new NotSupportedException();
 

@@ -113,14 +113,14 @@ namespace SpecGeneration
 
         public static string ToShadow(this object shadow, bool inset, double opacity)
         {
-            if (!((KA2I.bA2V)shadow).On)
+            if (!((Dast.Effects.Shadow)shadow).On)
             {
                 return "none";
             }
             // Unlike ToBoxShadow, no spread value is written, giving offset x, offset y, blur and
             // colour.
-            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius);
-            KABK.fABu color = ((KA2I.bA2V)shadow).Color;
+            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px ", ((Dast.Effects.Shadow)shadow).OffsetX, ((Dast.Effects.Shadow)shadow).OffsetY, ((Dast.Effects.Shadow)shadow).BlurRadius);
+            KABK.fABu color = ((Dast.Effects.Shadow)shadow).Color;
             // Opacity is applied to the colour before it is formatted, so the alpha always appears
             // in the hex.
             text += color.tAYx(opacity).ToHex();
@@ -131,13 +131,13 @@ namespace SpecGeneration
 
         public static string ToBoxShadow(this object shadow, bool inset, double opacity)
         {
-            if (!((KA2I.bA2V)shadow).On)
+            if (!((Dast.Effects.Shadow)shadow).On)
             {
                 return "none";
             }
             // Spread comes fourth, after blur, matching the CSS box-shadow order.
-            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px {3}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius, ((KA2I.bA2V)shadow).Spread);
-            KABK.fABu color = ((KA2I.bA2V)shadow).Color;
+            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px {3}px ", ((Dast.Effects.Shadow)shadow).OffsetX, ((Dast.Effects.Shadow)shadow).OffsetY, ((Dast.Effects.Shadow)shadow).BlurRadius, ((Dast.Effects.Shadow)shadow).Spread);
+            KABK.fABu color = ((Dast.Effects.Shadow)shadow).Color;
             text += color.tAYx(opacity).ToHex();
             text += (inset ? " inset" : "");
             return text;

@@ -97,9 +97,9 @@ namespace SvgShapes
 
 		private xMMo.uMMh filter;
 
-		public KA2I.bA2V StartMarker;
+		public Dast.Effects.Shadow StartMarker;
 
-		public KA2I.bA2V EndMarker;
+		public Dast.Effects.Shadow EndMarker;
 
 		public double[] StrokeDashArray;
 

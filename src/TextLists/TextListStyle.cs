@@ -66,6 +66,14 @@ namespace TextLists
         }
 
         /// <summary>
+        /// Build C's name for <see cref="GetIndentWidth"/>.
+        /// </summary>
+        public float zmKo()
+        {
+            return GetIndentWidth();
+        }
+
+        /// <summary>
         /// Build C's name for <see cref="Unindented"/> (indent level 0).
         /// </summary>
         public static TextListStyle EmKF

@@ -508,7 +508,7 @@ namespace Tours
                     new global::Quaratia.Geometry.Vector2D(25.0, num3 - 10.0)
                 });
 
-                IDisposable disposable = eAZd.PAZt.bAZv(painter, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
+                IDisposable disposable = eAZd.PAZt.bAZv(painter, new Dast.Effects.Shadow(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
 
                 try
                 {
@@ -541,7 +541,7 @@ namespace Tours
                     new global::Quaratia.Geometry.Vector2D(num4 - 15.0, num5 - 10.0)
                 });
 
-                IDisposable disposable2 = eAZd.PAZt.bAZv(painter, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
+                IDisposable disposable2 = eAZd.PAZt.bAZv(painter, new Dast.Effects.Shadow(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
 
                 try
                 {
@@ -556,7 +556,7 @@ namespace Tours
                 }
             }
 
-            IDisposable disposable3 = eAZd.PAZt.bAZv(painter, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
+            IDisposable disposable3 = eAZd.PAZt.bAZv(painter, new Dast.Effects.Shadow(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
 
             try
             {

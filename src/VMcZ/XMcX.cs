@@ -231,13 +231,13 @@ namespace VMcZ
         public void bFgz(global::Geometry.Rect region = default) => pFgw().bFgz(region);
         public void OFNx() => pFgw().OFNx();
 
-        public global::Geometry.Rect AFNr(global::Geometry.Rect source, KA2I.bA2V options) => pFgw().AFNr(source, options);
+        public global::Geometry.Rect AFNr(global::Geometry.Rect source, Dast.Effects.Shadow options) => pFgw().AFNr(source, options);
 
-        public void bFgJ(global::Geometry.Rect gradRect, List<AAfl.ShapePath> shadows, double a, KA2I.bA2V options)
+        public void bFgJ(global::Geometry.Rect gradRect, List<AAfl.ShapePath> shadows, double a, Dast.Effects.Shadow options)
         {
             // Only the colour of the options is adjusted; the other Copy arguments are null.
             KABK.fABu? adjustedColor = options.Color.tAYx(Saturation);
-            KA2I.bA2V adjustedOptions = options.Copy(null, null, null, null, null, adjustedColor);
+            Dast.Effects.Shadow adjustedOptions = options.Copy(null, null, null, null, null, adjustedColor);
             pFgw().bFgJ(gradRect, shadows, a, adjustedOptions);
         }
 

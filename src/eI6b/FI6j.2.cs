@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using BIpd;
 using SIDp;
 using YAA2;
-using KA2I;
+using Dast.Effects;
 using VIph;
 using MV8j;
 using wORE;
@@ -263,7 +263,7 @@ namespace eI6b
 
         public static global::Geometry.Rect AIP1(global::Geometry.Rect rect, object anchor, double margin)
         {
-            global::Geometry.Rect anchorRect = ((bA2V)anchor).xA2O(rect);
+            global::Geometry.Rect anchorRect = ((Dast.Effects.Shadow)anchor).xA2O(rect);
 
             // An empty anchor rect leaves the rect unchanged.
             if (anchorRect.IsEmpty(false))

@@ -16,7 +16,7 @@ using eVaz;
 using Gr2T;
 using hMdF;
 using IPFB;
-using KA2I;
+using Dast.Effects;
 using KABK;
 using kvq0;
 using Size2D = global::Geometry.Size2D;

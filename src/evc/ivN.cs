@@ -12,7 +12,7 @@ using QMc4 = global::QuaratiaRP.QMc4;
 using hOM0;
 using HUwh;
 using iU02;
-using KA2I;
+using Dast.Effects;
 using KABK;
 using lLQ0;
 using mUmu;
@@ -428,7 +428,7 @@ namespace evc
             using (YVS5.dVSP updating = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), xfO))
             {
                 Indeterminate = source.Indeterminate;
-                KA2I.bA2V shadow = ((cAUL.WAUM<KA2I.bA2V>)(object)source).Value;
+                Dast.Effects.Shadow shadow = ((cAUL.WAUM<Dast.Effects.Shadow>)(object)source).Value;
 
                 bool on = shadow.On;
                 enabledCheck.Selected = on;
@@ -479,7 +479,7 @@ namespace evc
 
             // Spread is always included, even in layouts that show no spread box; it then keeps
             // whatever the last load put there.
-            return new KA2I.bA2V(enabledCheck.Selected, offsetXBox.Value, offsetYBox.Value, blurBox.Value, spreadBox.Value, new System.Nullable<KABK.fABu>(fill.Color));
+            return new Dast.Effects.Shadow(enabledCheck.Selected, offsetXBox.Value, offsetYBox.Value, blurBox.Value, spreadBox.Value, new System.Nullable<KABK.fABu>(fill.Color));
         }
 
         private void SetUpdating(bool updating)

@@ -14,7 +14,7 @@ namespace fMyE
 
         public Quaratia.Platform.ImageRepeat Repeat;
 
-        public KA2I.bA2V Bounds;
+        public Dast.Effects.Shadow Bounds;
 
         public global::Geometry.Rect Alignment;
 
@@ -92,7 +92,7 @@ namespace fMyE
             Repeat = other.Repeat;
             // Bounds is copied with every override left null, so this style gets its own Bounds
             // instance.
-            KA2I.bA2V bounds = other.Bounds;
+            Dast.Effects.Shadow bounds = other.Bounds;
             bool? enabled = null;
             double? first = null;
             double? second = null;

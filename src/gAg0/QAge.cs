@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using dO8q;
 using fAUl;
 using eVaz;
-using KA2I;
+using Dast.Effects;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using hMdF;
@@ -216,11 +216,11 @@ namespace gAg0
 
         public WAUM<double> rAcV() => (WAUM<double>)this[PName.ROTATION];
 
-        public WAUM<bA2V> vAcy() => (WAUM<bA2V>)this[PName.OUTER_SHADOW];
+        public WAUM<Dast.Effects.Shadow> vAcy() => (WAUM<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
 
-        public WAUM<bA2V> WAcU() => (WAUM<bA2V>)this[PName.INNER_SHADOW];
+        public WAUM<Dast.Effects.Shadow> WAcU() => (WAUM<Dast.Effects.Shadow>)this[PName.INNER_SHADOW];
 
-        public WAUM<bA2V> mAcA() => (WAUM<bA2V>)this[PName.TEXT_SHADOW];
+        public WAUM<Dast.Effects.Shadow> mAcA() => (WAUM<Dast.Effects.Shadow>)this[PName.TEXT_SHADOW];
 
         public WAUM<Position> iAcq() => (WAUM<Position>)this[PName.BORDER_VISIBILITY];
 
@@ -632,7 +632,7 @@ namespace gAg0
             }
         }
 
-        public bA2V OuterShadow
+        public Dast.Effects.Shadow OuterShadow
         {
             get => vAcy().Value;
             set
@@ -641,7 +641,7 @@ namespace gAg0
             }
         }
 
-        public bA2V InnerShadow
+        public Dast.Effects.Shadow InnerShadow
         {
             get => WAcU().Value;
             set
@@ -650,7 +650,7 @@ namespace gAg0
             }
         }
 
-        public bA2V TextShadow
+        public Dast.Effects.Shadow TextShadow
         {
             get => mAcA().Value;
             set

@@ -314,7 +314,7 @@ namespace iNcD
             uNgJ(new sVFV(PName.CORNER_RADIUS, "", false, 72.0));
             uNgJ(this.TNgz<Position>(PName.CORNER_VISIBILITY, lLQ0.ELQe.ULf1(137494), lLQ0.ELQe.ULf1(137532), ControlSize.Regular));
             AddColorProperty(PName.BORDER_FILL, lLQ0.ELQe.ULf1(36082), lLQ0.ELQe.ULf1(137032));
-            uNgJ(new hVFw<KA2I.bA2V>(PName.OUTER_SHADOW, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36016)), new evc.ivN(PName.OUTER_SHADOW, true, null)));
+            uNgJ(new hVFw<Dast.Effects.Shadow>(PName.OUTER_SHADOW, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36016)), new evc.ivN(PName.OUTER_SHADOW, true, null)));
         }
 
         private void AddColorProperty(PName name, string title, string id)

@@ -111,7 +111,7 @@ namespace kUe9
 			// painted over it.
 			if (!this.isFlat)
 			{
-				using (eAZd.PAZt.bAZv(pak, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), this.panel.GO90()))
+				using (eAZd.PAZt.bAZv(pak, new Dast.Effects.Shadow(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), this.panel.GO90()))
 				{
 					pak.nFgu(gUig.yUir.zUBD().PrimaryBackgroundColor.VABz(1), AAfl.ShapePath.CreateRoundedCornersRectangle(this.panel.GO90(), 3, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All));
 				}

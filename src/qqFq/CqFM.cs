@@ -695,7 +695,7 @@ namespace qqFq
         /// The geometries are filled into an offscreen target the size of clipBounds, dilated by
         /// the spread, blurred, and drawn onto the current context at the clip origin.
         /// </summary>
-        public void bFgJ(global::Geometry.Rect clipBounds, List<AAfl.ShapePath> geometries, double spread, KA2I.bA2V shadow)
+        public void bFgJ(global::Geometry.Rect clipBounds, List<AAfl.ShapePath> geometries, double spread, Dast.Effects.Shadow shadow)
         {
             oABs.ColorBrush solidColorBrush = new oABs.ColorBrush(shadow.Color);
             SpreadLayer spreadLayer = new SpreadLayer();
@@ -1039,7 +1039,7 @@ namespace qqFq
         /// it once. For example, bounds (0,0,100,50) with blur 4 and offsetX -2 give X = -8 and
         /// width 114.
         /// </summary>
-        public global::Geometry.Rect AFNr(global::Geometry.Rect bounds, KA2I.bA2V shadow)
+        public global::Geometry.Rect AFNr(global::Geometry.Rect bounds, Dast.Effects.Shadow shadow)
         {
             global::Geometry.Rect result = bounds;
             // Empty bounds are reset to a zero rectangle at the origin before expanding.

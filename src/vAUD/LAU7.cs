@@ -16,9 +16,9 @@ namespace vAUD
         public static readonly global::gAlY.qAlB IAOQ;
         public static readonly global::gAlY.qAlB HAOf;
         public static readonly global::gAlY.qAlB bAOv;
-        public static readonly global::KA2I.bA2V bAOn;
-        public static readonly global::KA2I.bA2V VAOe;
-        public static readonly global::KA2I.bA2V cAO0;
+        public static readonly global::Dast.Effects.Shadow bAOn;
+        public static readonly global::Dast.Effects.Shadow VAOe;
+        public static readonly global::Dast.Effects.Shadow cAO0;
         private readonly global::System.Collections.Generic.Dictionary<global::System.String, UO8i.zO8b> builtInStyles;
         public static readonly global::yAZN.mAZg RAOW;
         private global::System.Collections.Generic.List<UO8i.zO8b> pendingStyles;
@@ -733,30 +733,30 @@ namespace vAUD
                     }
                     if (!style.KO2F().Overridden)
                     {
-                        style.KO2F().Value = new global::KA2I.bA2V(parent.KO2F().Value, true);
+                        style.KO2F().Value = new global::Dast.Effects.Shadow(parent.KO2F().Value, true);
                     }
                     if (!style.OO29().Overridden)
                     {
-                        style.OO29().Value = new global::KA2I.bA2V(parent.OO29().Value, true);
+                        style.OO29().Value = new global::Dast.Effects.Shadow(parent.OO29().Value, true);
                     }
                     if (!style.oO2T().Overridden)
                     {
-                        style.oO2T().Value = new global::KA2I.bA2V(parent.oO2T().Value, true);
+                        style.oO2T().Value = new global::Dast.Effects.Shadow(parent.oO2T().Value, true);
                     }
                 }
                 else
                 {
                     if (!style.KO2F().Overridden)
                     {
-                        style.KO2F().Value = new global::KA2I.bA2V(style.KO2F().Value, true);
+                        style.KO2F().Value = new global::Dast.Effects.Shadow(style.KO2F().Value, true);
                     }
                     if (!style.OO29().Overridden)
                     {
-                        style.OO29().Value = new global::KA2I.bA2V(style.OO29().Value, true);
+                        style.OO29().Value = new global::Dast.Effects.Shadow(style.OO29().Value, true);
                     }
                     if (!style.oO2T().Overridden)
                     {
-                        style.oO2T().Value = new global::KA2I.bA2V(style.oO2T().Value, true);
+                        style.oO2T().Value = new global::Dast.Effects.Shadow(style.oO2T().Value, true);
                     }
                 }
             }

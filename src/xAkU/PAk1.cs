@@ -226,11 +226,11 @@ namespace xAkU
         /// <summary>
         /// Bounds that the shadow adds around source.
         /// </summary>
-        global::Geometry.Rect AFNr(global::Geometry.Rect source, KA2I.bA2V shadow);
+        global::Geometry.Rect AFNr(global::Geometry.Rect source, Dast.Effects.Shadow shadow);
 
         /// <summary>
         /// Draws the shadow of the shapes within clipBounds.
         /// </summary>
-        void bFgJ(global::Geometry.Rect clipBounds, List<AAfl.ShapePath> shapes, double spread, KA2I.bA2V shadow);
+        void bFgJ(global::Geometry.Rect clipBounds, List<AAfl.ShapePath> shapes, double spread, Dast.Effects.Shadow shadow);
     }
 }

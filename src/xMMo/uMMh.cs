@@ -106,7 +106,7 @@ namespace xMMo
         /// arithmetic composite refers to a specially named node, since that chain cannot be
         /// expressed as these settings.
         /// </summary>
-        public bool eMMv(KABK.fABu a, out KA2I.bA2V b)
+        public bool eMMv(KABK.fABu a, out Dast.Effects.Shadow b)
         {
             global::Quaratia.Geometry.Vector2D offset;
             offset = GetOffset();
@@ -120,10 +120,10 @@ namespace xMMo
             if (eVaz.mVap.AV7e<IMqj.iMqT>(composites, composite => composite.iMqi == Quaratia.Platform.Drawing.PorterDuffOperation.Arithmetic && composite.bMqB.xMqr.Contains(lLQ0.ELQe.ULf1(547178))))
             {
                 // Failure still fills b because it is an out parameter.
-                b = new KA2I.bA2V(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
+                b = new Dast.Effects.Shadow(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
                 return false;
             }
-            b = new KA2I.bA2V(true, offset.X, offset.Y, scale, 0d, (KABK.fABu?)a);
+            b = new Dast.Effects.Shadow(true, offset.X, offset.Y, scale, 0d, (KABK.fABu?)a);
             return true;
         }
 
@@ -172,7 +172,7 @@ namespace xMMo
         /// has kMqA false or any has it true, so a list holding lights makes this return false
         /// every time; only a list with no lights gets through with angle 0.
         /// </summary>
-        public bool gMMW(KABK.fABu a, out KA2I.bA2V b)
+        public bool gMMW(KABK.fABu a, out Dast.Effects.Shadow b)
         {
             global::Quaratia.Geometry.Vector2D offset;
             offset = global::Quaratia.Geometry.Vector2D.Zero;
@@ -190,12 +190,12 @@ namespace xMMo
             {
                 if (!eVaz.mVap.AV7e<rMqO.NMqU>(lights, x => !x.kMqA))
                 {
-                    b = new KA2I.bA2V(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
+                    b = new Dast.Effects.Shadow(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
                     return false;
                 }
                 if (eVaz.mVap.AV7e<rMqO.NMqU>(lights, x => x.kMqA))
                 {
-                    b = new KA2I.bA2V(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
+                    b = new Dast.Effects.Shadow(false, 0d, 0d, 10d, 0d, (KABK.fABu?)null);
                     return false;
                 }
                 angle = eVaz.mVap.First<rMqO.NMqU>(lights).zMqM;
@@ -203,7 +203,7 @@ namespace xMMo
             ApplyColorMatrix(ref a);
             double scale;
             scale = GetBlurScale();
-            b = new KA2I.bA2V(true, offset.X, offset.Y, scale, angle, (KABK.fABu?)a);
+            b = new Dast.Effects.Shadow(true, offset.X, offset.Y, scale, angle, (KABK.fABu?)a);
             return true;
         }
 
@@ -237,14 +237,14 @@ namespace xMMo
             {
                 bMMJ = source,
                 bMM2 = offsetResult,
-                nMqF = ((KA2I.bA2V)a).TA2H()
+                nMqF = ((Dast.Effects.Shadow)a).TA2H()
             }
             );
             filter.QMMk.Add(new MMq9.WMqs
             {
                 bMMJ = offsetResult,
                 bMM2 = blurResult,
-                NMqH = ((KA2I.bA2V)a).BlurRadius * 0.5
+                NMqH = ((Dast.Effects.Shadow)a).BlurRadius * 0.5
             }
             );
             filter.QMMk.Add(new IMqj.iMqT
@@ -262,10 +262,10 @@ namespace xMMo
             double[][] matrix;
             // Color channels sit in the constant column, so the result takes the shadow color
             // whatever the input color; alpha alone scales the input alpha.
-            matrix = new double[][]{new double[]{0.0, 0.0, 0.0, 0.0, ((KA2I.bA2V)a).Color.R * colorScale},
-                new double[]{0.0, 0.0, 0.0, 0.0, ((KA2I.bA2V)a).Color.NAYn() * colorScale}, 
-                new double[]{0.0, 0.0, 0.0, 0.0, ((KA2I.bA2V)a).Color.B * colorScale}, 
-                new double[]{0.0, 0.0, 0.0, ((KA2I.bA2V)a).Color.A * colorScale, 0.0}};
+            matrix = new double[][]{new double[]{0.0, 0.0, 0.0, 0.0, ((Dast.Effects.Shadow)a).Color.R * colorScale},
+                new double[]{0.0, 0.0, 0.0, 0.0, ((Dast.Effects.Shadow)a).Color.NAYn() * colorScale}, 
+                new double[]{0.0, 0.0, 0.0, 0.0, ((Dast.Effects.Shadow)a).Color.B * colorScale}, 
+                new double[]{0.0, 0.0, 0.0, ((Dast.Effects.Shadow)a).Color.A * colorScale, 0.0}};
             filter.QMMk.Add(new OMqV.bMqc
             {
                 bMMJ = compositeResult,
@@ -295,13 +295,13 @@ namespace xMMo
             {
                 bMMJ = source,
                 bMM2 = offsetResult,
-                nMqF = ((KA2I.bA2V)a).TA2H()
+                nMqF = ((Dast.Effects.Shadow)a).TA2H()
             }
             );
             filter.QMMk.Add(new MMq9.WMqs
             {
                 bMMJ = offsetResult,
-                NMqH = ((KA2I.bA2V)a).BlurRadius * 0.5
+                NMqH = ((Dast.Effects.Shadow)a).BlurRadius * 0.5
             }
             );
             return filter;

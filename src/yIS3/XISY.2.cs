@@ -341,8 +341,8 @@ namespace yIS3
                                     case cAUL.WAUM<yAZN.mAZg> _:
                                         ((UVpG.nVp3)writer).MLDb();
                                         break;
-                                    case cAUL.WAUM<KA2I.bA2V> _:
-                                        UISC((KA2I.bA2V)prop.QFgN(), writer);
+                                    case cAUL.WAUM<Dast.Effects.Shadow> _:
+                                        UISC((Dast.Effects.Shadow)prop.QFgN(), writer);
                                         break;
                                     // Position writes nothing, although its name has already been
                                     // written above.

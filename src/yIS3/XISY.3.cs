@@ -133,7 +133,7 @@ namespace yIS3
             UVpG.nVp3.uIHJ objectScope = writer.aVpW();
             try
             {
-                var shadow = (KA2I.bA2V)shadowObject;
+                var shadow = (Dast.Effects.Shadow)shadowObject;
                 writer.BVp6(lLQ0.ELQe.ULf1(277858), shadow.On, false);
                 writer.MVpR(lLQ0.ELQe.ULf1(291646), shadow.OffsetX, false);
                 writer.MVpR(lLQ0.ELQe.ULf1(291664), shadow.OffsetY, false);

@@ -355,7 +355,7 @@ namespace yMIZ
         public void bMIR(rA2Q.vA2o context, gAlY.qAlB fill, SOWk.CacheableImageSource image, bool useCache = false)
         {
             xAkU.PAk1 graphics = context.lA2f;
-            KA2I.bA2V innerShadow = this.sMyy().InnerShadow;
+            Dast.Effects.Shadow innerShadow = this.sMyy().InnerShadow;
             bool shadowOn = innerShadow != null && innerShadow.On;
             if (fill == null)
                 fill = this.sMyy().Fill;

@@ -702,7 +702,7 @@ namespace yrEC
                     case PName.OUTER_SHADOW:
                     case PName.INNER_SHADOW:
                     case PName.TEXT_SHADOW:
-                        ((cAUL.WAUM<KA2I.bA2V>)Controller.Style[editor.oL0p()]).qAUm((KA2I.bA2V)editor.Value);
+                        ((cAUL.WAUM<Dast.Effects.Shadow>)Controller.Style[editor.oL0p()]).qAUm((Dast.Effects.Shadow)editor.Value);
                         break;
                     case PName.LINE_ENDS:
                         ((cAUL.WAUM<hMdF.IMdL>)Controller.Style[editor.oL0p()]).qAUm((hMdF.IMdL)editor.Value);

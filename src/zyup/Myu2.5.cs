@@ -122,7 +122,7 @@ namespace zyup
                     dictionary[lLQ0.ELQe.ULf1(330602)] = origin;
                 }
 
-                KA2I.bA2V textShadow = ((FI6j) widget).TextShadow;
+                Dast.Effects.Shadow textShadow = ((FI6j) widget).TextShadow;
                 if (textShadow.On)
                 {
                     string shadow = PyWO.gyWU.pyW9(textShadow, false, saturation);

@@ -141,7 +141,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     UypO(strokeScale);
                     Mypd(renderScale, strokeScale, -1, 0);
-                    KA2I.bA2V rotatedShadow = OuterShadow.Rotate(C1xA);
+                    Dast.Effects.Shadow rotatedShadow = OuterShadow.Rotate(C1xA);
 
                     // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
                     // are optional and are skipped when null.

@@ -243,8 +243,8 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     shapePath.LinePattern = AxShape.AxLinePen.vAn1(dashes);
 
                     // Missing shadows become disabled shadows rather than null.
-                    shapePath.OuterShadow = yGraphic.eAut ?? new KA2I.bA2V(false, 0, 0, 10, 0, null);
-                    shapePath.InnerShadow = yGraphic.eAud ?? new KA2I.bA2V(false, 0, 0, 10, 0, null);
+                    shapePath.OuterShadow = yGraphic.eAut ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
+                    shapePath.InnerShadow = yGraphic.eAud ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
                     shapePath.LineEnds = new hMdF.IMdL(Quaratia.Platform.ArrowStyle.None, Quaratia.Platform.ArrowStyle.None);
                     shapePath.wI8D().CornerVisibility = Quaratia.Platform.Position.All;
                     shapePath.wI8D().BorderVisibility = Quaratia.Platform.Position.All;
