@@ -242,6 +242,22 @@ namespace Scalars
 		}
 
 		/// <summary>
+		/// Build C's name for <see cref="GetValue"/>.
+		/// </summary>
+		public object Rmmk()
+		{
+			return GetValue();
+		}
+
+		/// <summary>
+		/// Build C's name for <see cref="As{T}"/>.
+		/// </summary>
+		public T Vmm3<T>(fXY.SXF version)
+		{
+			return As<T>(version);
+		}
+
+		/// <summary>
 		/// At or below version iNq.lN7.aTbe, numeric targets convert through the subclass
 		/// overrides: a LongScalar of 5 read as double gives 5.0. Otherwise the boxed value is
 		/// unboxed directly, so T must match the stored type exactly. A stored long read as double

@@ -183,9 +183,30 @@ namespace hdw
             IsSuppressed = value;
         }
 
+        /// <summary>
+        /// Marks the document as having changes not yet saved (build A: DLnw); the close prompt
+        /// reads the flag through gCAB.
+        /// </summary>
         public void UCAX()
         {
             MarkCompleted();
+        }
+
+        /// <summary>
+        /// True while the document has changes not yet saved (build A: kLnt).
+        /// </summary>
+        public bool gCAB()
+        {
+            return IsCompleted;
+        }
+
+        /// <summary>
+        /// Sets or clears the unsaved-changes flag: edits, undo and redo set it; loading, closing
+        /// and a team project change clear it.
+        /// </summary>
+        private void JxG(bool value)
+        {
+            IsCompleted = value;
         }
 
         /// <summary>

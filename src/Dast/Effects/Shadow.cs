@@ -185,5 +185,17 @@ namespace Dast.Effects
                                      Color.cAYU());
             return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(514586));
         }
+
+        // The accessors below carry the names build A's callers use for the members above.
+
+        public global::Quaratia.Geometry.Vector2D TA2H()
+        {
+            return Offset;
+        }
+
+        public global::Geometry.Rect xA2O(global::Geometry.Rect bounds)
+        {
+            return ExpandBounds(bounds);
+        }
     }
 }

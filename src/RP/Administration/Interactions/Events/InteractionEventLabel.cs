@@ -1,6 +1,6 @@
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
-using Quaratia.Platform.Localization;
+using Quaratia.Localization;
 using RP.UI.Bindings;
 using RP.UI.State;
 using RP.UI.Views;
@@ -8,7 +8,6 @@ using RP.UI.Views.Layout;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Localization;
 using V0H;
 using AxRect = global::Geometry.Rect;
 using ClickEventArgs = global::C20.a2t;

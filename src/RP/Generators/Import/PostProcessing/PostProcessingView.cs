@@ -1,12 +1,11 @@
 using Quaratia.Client.Import;
 using Quaratia.Platform;
-using Quaratia.Platform.Localization;
+using Quaratia.Localization;
 using RP.UI.Bindings;
 using RP.UI.Views;
 using RP.UI.Views.Inspectors;
 using RP.UI.Views.Layout;
 using System;
-using Quaratia.Localization;
 using V0H;
 
 namespace RP.Generators.Import.PostProcessing {

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using Quaratia.Platform.Localization;
+using Quaratia.Localization;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Shared.Model2.Entities;
 using Quaratia.Shared.Model2.Geometry.Rendering;
 using Quaratia.Shared.Model2.Geometry.Rendering.IR;
 using UI.Forms.Main.Tabs.WindowlessControls;
-using Quaratia.Localization;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
