@@ -866,35 +866,6 @@ namespace KABK
         }
 
         /// <summary>
-        /// Readable form for labels: red, green and blue, then the opacity as a whole percent when
-        /// alpha is not 255.
-        /// </summary>
-        public string cAYU()
-        {
-            string str = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}, {2}", R, NAYn(), B);
-            if (A != (int) byte.MaxValue)
-                str = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}%", str, System.Math.Round(DAYo() * 100.0, 0, System.MidpointRounding.AwayFromZero));
-            return str;
-        }
-
-        /// <summary>
-        /// Web colour "#rrggbb" as SVG paint values take it; alpha is written separately from DAYo.
-        /// </summary>
-        public string SAYO()
-        {
-            return "#" + R.ToString("x2") + NAYn().ToString("x2") + B.ToString("x2");
-        }
-
-        /// <summary>
-        /// Six upper-case hex digits RRGGBB, the text of the hex box that parses it back with
-        /// NumberStyles.HexNumber.
-        /// </summary>
-        public string jAYA()
-        {
-            return (R.ToString("x2") + NAYn().ToString("x2") + B.ToString("x2")).ToUpper();
-        }
-
-        /// <summary>
         /// Linear blend per channel, alpha included: amount 0 returns this colour and 1 returns
         /// other. Results clamp, so black and white at 0.5 give 128.
         /// </summary>

@@ -66,13 +66,13 @@ namespace sHK
                 new mxTP.VxTl(Client.GraphPropertiesMenuItems.OrganizeMenu, Client.Strings.Resources.ShapeOrganizeMenu,
                     null)
             });
-            List<global::MelsaVan.Models.Grid.GridTrackSize> list = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
-            list.Add(global::MelsaVan.Models.Grid.GridTrackSize.In);
+            List<x0g.Y0U> list = new List<x0g.Y0U>();
+            list.Add(x0g.Y0U.In);
             // SetPortTypes sets the incoming port first, then AddPortTypes adds the outgoing one
             // beside it.
             SetPortTypes(list);
-            List<global::MelsaVan.Models.Grid.GridTrackSize> list2 = new List<global::MelsaVan.Models.Grid.GridTrackSize>();
-            list2.Add(global::MelsaVan.Models.Grid.GridTrackSize.Out);
+            List<x0g.Y0U> list2 = new List<x0g.Y0U>();
+            list2.Add(x0g.Y0U.Out);
             AddPortTypes(list2);
             AddShape(shape, true);
             AddStateChangedHandler(new EventHandler<QvZ.Sv4>(OnStateChanged));
