@@ -86,15 +86,6 @@ namespace yV0
         }
 
         /// <summary>
-        /// Joins the items into one list text (build A: JoinEnclosed, whose separator and enclosing
-        /// marks are hidden strings; here a plain comma list).
-        /// </summary>
-        public static string IT1l(params string[] items)
-        {
-            return string.Join(", ", items);
-        }
-
-        /// <summary>
         /// Formats the value into the translated "about" text (build A: FormatDefault), e.g. the
         /// About menu item for the product name.
         /// </summary>
