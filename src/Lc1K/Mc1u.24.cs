@@ -74,8 +74,8 @@ namespace Lc1K
 			global::Quaratia.Geometry.Vector2D rounded = location.Round(0, MidpointRounding.AwayFromZero);
 			// The rounded location is limited by the content bounds at the new zoom, then by the
 			// scaled size.
-			location = rounded.Min(limit);
-			rounded = location.Max(size);
+			location = rounded.Max(limit);
+			rounded = location.Min(size);
 			Nc3O = rounded;
 
 			if (immediate)

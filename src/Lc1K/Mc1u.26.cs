@@ -486,7 +486,7 @@ namespace Lc1K
                     // Without a location, the SVG content is centred in the visible area.
                     global::Geometry.Rect visible = eAZd.PAZt.Center(bounds, VisibleArea);
                     global::Quaratia.Geometry.Vector2D center = visible.Location;
-                    location = center.Max(global::Quaratia.Geometry.Vector2D.Zero) - bounds.Location;
+                    location = center.Min(global::Quaratia.Geometry.Vector2D.Zero) - bounds.Location;
                 }
                 dVHG(bundle, false, location.Value, true, false);
             }
