@@ -94,7 +94,7 @@ namespace AHf
 				Indeterminate = a.Indeterminate;
 				// The double cast goes through object because the incoming property value is only
 				// known to wrap a colour filter value.
-				BxQ8.axQa value = ((yxda.Cxdq<BxQ8.axQa>)(object)a).Value;
+				ColorTransforms.ImageColorTransform value = ((yxda.Cxdq<ColorTransforms.ImageColorTransform>)(object)a).Value;
 				saturationSlider.Value = value.ColorSaturation;
 				brightnessSlider.Value = value.ColorBrightness;
 				contrastSlider.Value = value.ColorContrast;
@@ -158,7 +158,7 @@ namespace AHf
 		{
 			// Builds a fresh value from the current control states; hue lies in -180..180,
 			// saturation in 0..2, brightness in -1..1, contrast in 0..4.
-			return new BxQ8.axQa
+			return new ColorTransforms.ImageColorTransform
 			{
 				On = enabledSwitch.Selected,
 				ColorSaturation = saturationSlider.Value,

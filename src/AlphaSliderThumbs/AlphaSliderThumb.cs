@@ -7,6 +7,7 @@ using JOAu;
 using KABK;
 using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AlphaSliderThumbs {
 	internal class AlphaSliderThumb : PlatformComponentElement {

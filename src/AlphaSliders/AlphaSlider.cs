@@ -6,6 +6,7 @@ using KABK;
 using pU1q;
 using VABn;
 using dAPE = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AlphaSliders {
 	public class AlphaSlider : Slider {

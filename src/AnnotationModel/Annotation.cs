@@ -8,7 +8,7 @@ using frrZ;
 using hUM;
 using J9E;
 using MryA;
-using orNl;
+using DocumentDataNames;
 using P5x;
 using SzW;
 using VrN2;
@@ -239,7 +239,7 @@ namespace AnnotationModel
                 throw new irN7(xraI.qESJ(289674));
             }
 
-            qrNj field = GetFieldSet().Dn6W(fieldName);
+            PropertyNameData field = GetFieldSet().Dn6W(fieldName);
             // Passing null clears the field instead of storing null, so IsFieldEmpty then reports
             // true through the missing key.
             if (value != null)

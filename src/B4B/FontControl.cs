@@ -57,16 +57,16 @@ namespace B4B
         {
             GridPanel mainGrid = new GridPanel();
             mainGrid.Spacing = PrototypeFontControl.DefaultSpacing;
-            mainGrid.SetRows(new GridSize[] { GridSize.Auto, GridSize.Fill, GridSize.Fill });
-            mainGrid.SetColumns(new GridSize[] { GridSize.Fill });
+            mainGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Fill });
+            mainGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
 
             TextLabel textLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             textLabel.Text = MessageCenter.XmlTemplate.GetString(ResourceStrings.Get(144836));
 
             GridPanel editorGrid = new GridPanel();
             editorGrid.Spacing = 15d;
-            editorGrid.SetRows(new GridSize[] { GridSize.Fill });
-            editorGrid.SetColumns(new GridSize[] { GridSize.Fill, GridSize.Auto });
+            editorGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
+            editorGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
 
             RichTextBox label = new RichTextBox();
             // Links is part of the requested set and is then removed from it, so the editor gets

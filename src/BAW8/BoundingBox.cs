@@ -2,6 +2,7 @@ using dLvA;
 using Size2D = global::Geometry.Size2D;
 using System.Diagnostics;
 using Utilities.Numerics;
+using Size = global::Geometry.Size2D;
 
 namespace BAW8
 {

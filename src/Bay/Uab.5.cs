@@ -447,7 +447,7 @@ namespace Bay
                 using (lvt.gvv.bvC6())
                 {
                     diagram.Q0wR(a, Bounds, true);
-                    mFb.bFR graphicsLock = new mFb.bFR(a, false, false, null);
+                    global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext graphicsLock = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(a, false, false, null);
                     graphicsLock.l0u6(true);
                     // ShouldCache on repeaters is guarded for the length of this draw, and its
                     // earlier value comes back afterwards.
@@ -529,9 +529,9 @@ namespace Bay
                 return RFO.SF0.X0xG(diagramObject).f0aU();
             }
 
-            protected virtual mFb.bFR eCSE(Ix7j.jx7C a)
+            protected virtual global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext eCSE(Ix7j.jx7C a)
             {
-                mFb.bFR graphicsLock = new mFb.bFR(a, false, false, null);
+                global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext graphicsLock = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(a, false, false, null);
                 graphicsLock.l0u6(true);
                 return graphicsLock;
             }

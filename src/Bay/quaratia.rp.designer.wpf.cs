@@ -42,8 +42,8 @@ namespace Bay {
             public Ee0(YJv.oJ2 diagramObject) : base(diagramObject) {
             }
 
-            protected override mFb.bFR eCSE(Ix7j.jx7C context) {
-                mFb.bFR options = base.eCSE(context);
+            protected override global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext eCSE(Ix7j.jx7C context) {
+                global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext options = base.eCSE(context);
                 // Image maps are masked only in this subclass; the base draw leaves its option
                 // unchanged.
                 options.MaskImageMaps = true;

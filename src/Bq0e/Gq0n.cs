@@ -291,7 +291,7 @@ namespace Bq0e
 
 		private void ShowShareTab()
 		{
-			((lU6r.wU6x)app.KLnS()).BringToFront();
+			((AppUI.IAppWindow)app.KLnS()).BringToFront();
 			app.qLnu().ValdeRo.Info.Value = true;
 		}
 

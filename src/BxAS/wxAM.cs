@@ -1,4 +1,4 @@
-using BxQ8;
+using ColorTransforms;
 using CxAe;
 using nxAg;
 using ox7b;

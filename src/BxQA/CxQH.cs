@@ -12,7 +12,7 @@ namespace BxQA {
         private bool _secondOption;
         private double _scaleFactor;
         private bool _thirdOption;
-        private BxQ8.axQa _context;
+        private ColorTransforms.ImageColorTransform _context;
 
         public CxQH(double width, double height, string name) {
             VxDz.txDm.oWct5B();
@@ -127,9 +127,9 @@ namespace BxQA {
 
         public void qCyt(bool value) { _thirdOption = value; }
 
-        public BxQ8.axQa bCyl() { return _context; }
+        public ColorTransforms.ImageColorTransform bCyl() { return _context; }
 
-        public void bCy1(BxQ8.axQa value) { _context = value; }
+        public void bCy1(ColorTransforms.ImageColorTransform value) { _context = value; }
 
         public void gCy3(yxAb.GxAR fill, rxAc.PathData path) {
             _script.Append(wxDc.FxDB.bJku(441548));

@@ -27,7 +27,7 @@ using iAr7;
 using lIy9;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
-using pMd1;
+using Alignment;
 using qAkw;
 using qOZB;
 using SMtk;
@@ -103,7 +103,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
             { PName.STRIKETHROUGH, false },
             { PName.MASTER_VIEW, eOn7.bOeu },
             { PName.PAGE_ALIGNMENT, LayoutAlignment.Center },
-            { PName.IMAGE_ALIGNMENT, new TMdy(LayoutAlignment.Near, LayoutAlignment.Near) },
+            { PName.IMAGE_ALIGNMENT, new AlignmentPair(LayoutAlignment.Near, LayoutAlignment.Near) },
             { PName.IMAGE_REPEAT, ImageRepeat.None },
             { PName.FAVICON, CacheableImageSource.Empty },
             { PName.SKETCH_FACTOR, 0.0 },
@@ -703,13 +703,13 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     {
         IEnumerable<tA1v.lA1f> result = oOP2.UO5G(a, oOP2.tO4c);
 
-        WAUM<TMdy>? info = (WAUM<TMdy>?)mVap.vV7G<tA1v.lA1f>(a, (tA1v.lA1f sp) => sp.Name == PName.IMAGE_ALIGNMENT && eA1s.eA1T(sp));
+        WAUM<AlignmentPair>? info = (WAUM<AlignmentPair>?)mVap.vV7G<tA1v.lA1f>(a, (tA1v.lA1f sp) => sp.Name == PName.IMAGE_ALIGNMENT && eA1s.eA1T(sp));
         if (info != null)
         {
             mVap.gV7p<tA1v.lA1f>(result, new tA1v.lA1f[]
                 {
-                    new WAUM<LayoutAlignment>(info.Value.aMdA, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
-                    new WAUM<LayoutAlignment>(info.Value.UMdM, PName.IMAGE_VERTICAL_ALIGNMENT, true)
+                    new WAUM<LayoutAlignment>(info.Value.Horizontal, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
+                    new WAUM<LayoutAlignment>(info.Value.Vertical, PName.IMAGE_VERTICAL_ALIGNMENT, true)
                 });
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
+using Rect = global::Geometry.Rect;
 
 namespace CRj
 {

@@ -8,7 +8,7 @@ using B12G;
 using rVaK;
 using KABK;
 using rVnT;
-using lU6r;
+using AppUI;
 using Lc1K;
 using BNM3;
 using WcVB;
@@ -101,7 +101,7 @@ namespace ClientApp
         {
             foreach(aVnH editor in GetInstance().XLvX())
             {
-                pA5n bounds = ((wU6x)editor.KLnS()).Rect;
+                pA5n bounds = ((IAppWindow)editor.KLnS()).Rect;
                 if(bounds.Contains(point))
                 {
                     return ((Mc1u)editor.DiagramEditor).ncOs(point);

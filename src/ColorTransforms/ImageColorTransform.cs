@@ -141,6 +141,23 @@ namespace ColorTransforms
       return !this.HasHueRotation();
     }
 
+    /// <summary>
+    /// The name build C's callers use for IsIdentity.
+    /// </summary>
+    public bool Im6a()
+    {
+      return this.IsIdentity();
+    }
+
+    /// <summary>
+    /// The name build C's callers use for CreateMatrix: the colour matrix the painters and colour
+    /// filters apply.
+    /// </summary>
+    public double[][] em6R()
+    {
+      return this.CreateMatrix();
+    }
+
     public ImageColorTransform()
     {
       this.ColorSaturation = 1.0;

@@ -95,7 +95,7 @@ namespace ButtonCommands {
 	using Commands=zLIk.gLIL;
 
 	public class ButtonCommand : WMvJ.EMv8 {
-		public ButtonCommand(GMne.KMnn shortcut=null,GMne.KMnn altShortcut=null,params GMne.KMnn[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; uMnc(altShortcut);
+		public ButtonCommand(CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; uMnc(altShortcut);
 			// A null or empty params array is skipped. Each remaining alt shortcut is appended
 			// after the single altShortcut passed to uMnc. Value is set through base to true,
 			// going around the override's filter.
@@ -111,7 +111,7 @@ namespace ButtonCommands {
 				base.Value=value;
 			}
 		} // Value
-		void AddAltShortcut(GMne.KMnn shortcut)=>iMnI().Add(shortcut);
+		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>iMnI().Add(shortcut);
 	} // ButtonCommand
 } // ButtonCommands
 namespace CommandModel {
@@ -139,10 +139,10 @@ namespace CommandModel {
 		}
 
 		public Quaratia.Constants.AxKeys Shortcut {
-			get { return Info.Shortcut.OMnZ(); }
+			get { return Info.Shortcut.KeyData; }
 		}
 
-		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.PMnN().OMnZ(); }
+		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.PMnN().KeyData; }
 
 		public string GetLocIconLabel()=>locIconLabel;
 
@@ -235,7 +235,7 @@ namespace CheckCommands {
 	using Commands=zLIk.gLIL;
 
 	public class CheckCommand : WMvJ.EMv8 {
-		public CheckCommand(Boolean isChecked=false,GMne.KMnn shortcut=null,GMne.KMnn altShortcut=null,params GMne.KMnn[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; uMnc(altShortcut);
+		public CheckCommand(Boolean isChecked=false,CommandModel.Shortcuts.CommandShortcut shortcut=null,CommandModel.Shortcuts.CommandShortcut altShortcut=null,params CommandModel.Shortcuts.CommandShortcut[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; uMnc(altShortcut);
 			// Unlike the button constructor, altShortcuts is passed straight to yV7Q without a
 			// null check.
 			if(eVaz.mVap.yV7Q(altShortcuts)) eVaz.mVap.OVRL(altShortcuts,AddAltShortcut); }
@@ -244,12 +244,12 @@ namespace CheckCommands {
 		/// The single AxKeys value is split into the two parts that KMnn takes. No alt shortcut is
 		/// set here.
 		/// </summary>
-		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new GMne.KMnn(PIsS.QIsZ.YI9c(keys),PIsS.QIsZ.YI9N(keys)); }
+		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(keys),global::Quaratia.Constants.AxKeysExtensions.Code(keys)); }
 		/// <summary>
 		/// uMnc is always called, even when altKeys is AxKeys.None. When keys and altKeys are the
 		/// only arguments, this overload and the two-argument one above take the same call.
 		/// </summary>
-		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys,Quaratia.Constants.AxKeys altKeys=Quaratia.Constants.AxKeys.None) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new GMne.KMnn(PIsS.QIsZ.YI9c(keys),PIsS.QIsZ.YI9N(keys)); uMnc(new GMne.KMnn(PIsS.QIsZ.YI9c(altKeys),PIsS.QIsZ.YI9N(altKeys))); }
+		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys,Quaratia.Constants.AxKeys altKeys=Quaratia.Constants.AxKeys.None) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(keys),global::Quaratia.Constants.AxKeysExtensions.Code(keys)); uMnc(new CommandModel.Shortcuts.CommandShortcut(global::Quaratia.Constants.AxKeysExtensions.Modifier(altKeys),global::Quaratia.Constants.AxKeysExtensions.Code(altKeys))); }
 
 		public override object Value {
 			set {
@@ -272,6 +272,6 @@ namespace CheckCommands {
 			Fire();
 		}
 
-		void AddAltShortcut(GMne.KMnn shortcut)=>iMnI().Add(shortcut);
+		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>iMnI().Add(shortcut);
 	} // CheckCommand
 } // CheckCommands

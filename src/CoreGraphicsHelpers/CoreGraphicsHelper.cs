@@ -5,6 +5,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
 using AxColor = global::XrKJ.WrKo;
 using static System.Math;
+using Rect = global::Geometry.Rect;
 
 namespace CoreGraphicsHelpers
 {

@@ -78,7 +78,7 @@ namespace DAqb
 			{
 				return rAqj.YAqv(alignment);
 			}
-			if (value is pMd1.TMdy textAlignment)
+			if (value is global::Alignment.AlignmentPair textAlignment)
 			{
 				return rAqj.tAqn(textAlignment);
 			}
@@ -174,7 +174,7 @@ namespace DAqb
 			{
 				return (T)(object)rAqj.BAqe((qOZB.iOZi)value);
 			}
-			if (typeFromHandle == typeof(pMd1.TMdy))
+			if (typeFromHandle == typeof(global::Alignment.AlignmentPair))
 			{
 				return (T)(object)rAqj.sAq0((qOZB.iOZi)value);
 			}
@@ -208,11 +208,11 @@ namespace DAqb
 			};
 		}
 
-		private static jO6I.xO6V tAqn(pMd1.TMdy value)
+		private static jO6I.xO6V tAqn(global::Alignment.AlignmentPair value)
 		{
 			qOZB.iOZi iOZi = new qOZB.iOZi();
-			iOZi.Add(lLQ0.ELQe.ULf1(266734), (jO6I.xO6V)(int)value.aMdA);
-			iOZi.Add(lLQ0.ELQe.ULf1(266776), (jO6I.xO6V)(int)value.UMdM);
+			iOZi.Add(lLQ0.ELQe.ULf1(266734), (jO6I.xO6V)(int)value.Horizontal);
+			iOZi.Add(lLQ0.ELQe.ULf1(266776), (jO6I.xO6V)(int)value.Vertical);
 			return iOZi;
 		}
 
@@ -517,7 +517,7 @@ namespace DAqb
 				tv0l = xIFu.xIFS.rIFl();
 			}
 			iOZi2.Add(key, (jO6I.xO6V)tv0l.kAq4());
-			iOZi.Add(lLQ0.ELQe.ULf1(375366), (jO6I.xO6V)new gOKV.POKc(eVaz.mVap.Select<e1af.C1aQ, jO6I.xO6V>(((e1ao.x1ah)text).Paragraphs, new LVaf.gVah<e1af.C1aQ, jO6I.xO6V>(rAqj.nALO))));
+			iOZi.Add(lLQ0.ELQe.ULf1(375366), (jO6I.xO6V)new ValueModel.ValueList(eVaz.mVap.Select<e1af.C1aQ, jO6I.xO6V>(((e1ao.x1ah)text).Paragraphs, new LVaf.gVah<e1af.C1aQ, jO6I.xO6V>(rAqj.nALO))));
 			return iOZi;
 		}
 
@@ -530,7 +530,7 @@ namespace DAqb
 			iOZi.Add(lLQ0.ELQe.ULf1(266734), (jO6I.xO6V)(int)paragraph.HorizontalAlignment);
 			iOZi.Add(lLQ0.ELQe.ULf1(267050), (jO6I.xO6V)paragraph.LineSpacing.kAqi());
 			iOZi.Add(lLQ0.ELQe.ULf1(55622), (jO6I.xO6V)paragraph.ListInfo.nAqu());
-			iOZi.Add(lLQ0.ELQe.ULf1(375452), (jO6I.xO6V)new gOKV.POKc((IEnumerable<jO6I.xO6V>)eVaz.mVap.Select<p1a0.e1ae, qOZB.iOZi>(((p1a0.e1ae)value).Inlines, new LVaf.gVah<p1a0.e1ae, qOZB.iOZi>(rAqj.FALA))));
+			iOZi.Add(lLQ0.ELQe.ULf1(375452), (jO6I.xO6V)new ValueModel.ValueList((IEnumerable<jO6I.xO6V>)eVaz.mVap.Select<p1a0.e1ae, qOZB.iOZi>(((p1a0.e1ae)value).Inlines, new LVaf.gVah<p1a0.e1ae, qOZB.iOZi>(rAqj.FALA))));
 			return iOZi;
 		}
 
@@ -589,7 +589,7 @@ namespace DAqb
 				link = (QOuy.InternalObjectReference)span.U1kN();
 			}
 			iOZi2.Add(key, (jO6I.xO6V)link);
-			iOZi.Add(lLQ0.ELQe.ULf1(375452), (jO6I.xO6V)new gOKV.POKc((IEnumerable<jO6I.xO6V>)eVaz.mVap.Select<J1aX.q1aW, qOZB.iOZi>((IEnumerable<J1aX.q1aW>)((J1aX.q1aW)value).Inlines, new LVaf.gVah<J1aX.q1aW, qOZB.iOZi>(rAqj.FALA))));
+			iOZi.Add(lLQ0.ELQe.ULf1(375452), (jO6I.xO6V)new ValueModel.ValueList((IEnumerable<jO6I.xO6V>)eVaz.mVap.Select<J1aX.q1aW, qOZB.iOZi>((IEnumerable<J1aX.q1aW>)((J1aX.q1aW)value).Inlines, new LVaf.gVah<J1aX.q1aW, qOZB.iOZi>(rAqj.FALA))));
 			return iOZi;
 		}
 

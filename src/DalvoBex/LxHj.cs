@@ -77,7 +77,7 @@ namespace DalvoBex
             }
             // When the target is legacy, this type is not written at all. It falls through to the
             // remaining checks and usually ends up as null.
-            var e = v as BxQ8.axQa;
+            var e = v as ColorTransforms.ImageColorTransform;
             if (e != null && !coum)
             {
                 return DalvoBex.LxHj.TmGi(e);
@@ -185,7 +185,7 @@ namespace DalvoBex
             {
                 return (T)(object)DalvoBex.LxHj.umGa((CmB.kmo)a, b);
             }
-            if (t == typeof(BxQ8.axQa))
+            if (t == typeof(ColorTransforms.ImageColorTransform))
             {
                 return (T)(object)DalvoBex.LxHj.vmGg((CmB.kmo)a, b);
             }

@@ -6,6 +6,7 @@ using LinkView.OldLineSystem;
 using SharpDX;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace DefaultViewTable
 {

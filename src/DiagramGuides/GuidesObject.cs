@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using cOam;
-using gOKV;
+using ValueModel;
 using wORE;
 using YOPF;
 
@@ -35,7 +35,7 @@ namespace DiagramGuides
 
     public override void TLCO()
     {
-      POKc pokC = new POKc();
+      ValueList pokC = new ValueList();
       // Guides are written as a flat list, four entries per guide: orientation, position, locked
       // flag and autosizing flag, the two flags as strings.
       this.qOR6().COZ3(lLQ0.ELQe.ULf1(303792), (object) pokC);
@@ -50,7 +50,7 @@ namespace DiagramGuides
 
     public override void sLCA()
     {
-      POKc pokC = (POKc) this.qOR6().rOZE(lLQ0.ELQe.ULf1(303792));
+      ValueList pokC = (ValueList) this.qOR6().rOZE(lLQ0.ELQe.ULf1(303792));
       int startIndex = 0;
       // Reads back four entries per guide in the order written above; a count that is not a
       // multiple of four would index past the end.

@@ -4,7 +4,7 @@ namespace Diagrams {
     /// </summary>
     public struct ImageFill
     {
-        public pMd1.TMdy Image;
+        public global::Alignment.AlignmentPair Image;
         public global::Geometry.Size2D? Size;
         public Quaratia.Platform.ImageRepeat Repeat;
     }

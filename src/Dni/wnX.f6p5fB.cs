@@ -424,7 +424,7 @@ namespace Dni
         /// <summary>
         /// When no node matches annId, FindNodeEditor returns null and Focus throws.
         /// </summary>
-        public void Select(Guid annId, orNl.qrNj propName, int start, int length)
+        public void Select(Guid annId, DocumentDataNames.PropertyNameData propName, int start, int length)
         {
             Mnk.SnA element = FindNodeEditor(annId, propName);
 
@@ -432,7 +432,7 @@ namespace Dni
             element.Select(start, length);
         }
 
-        public void Replace(KRZ.XRB ann, orNl.qrNj propName, int start, int length, string text)
+        public void Replace(KRZ.XRB ann, DocumentDataNames.PropertyNameData propName, int start, int length, string text)
         {
             Mnk.SnA element = FindNodeEditor(ann.vngU(), propName);
 
@@ -440,7 +440,7 @@ namespace Dni
             element.Replace(start, length, text);
         }
 
-        private Mnk.SnA FindNodeEditor(Guid annId, orNl.qrNj propName)
+        private Mnk.SnA FindNodeEditor(Guid annId, DocumentDataNames.PropertyNameData propName)
         {
             var elt = LjmL.oje9(annId) as vxn.oxx;
             if (elt != null)
@@ -456,7 +456,7 @@ namespace Dni
             }
         }
 
-        private Mnk.SnA FindFieldEditor(orNl.qrNj field)
+        private Mnk.SnA FindFieldEditor(DocumentDataNames.PropertyNameData field)
         {
             Exb.AnnotationFieldPanel editor = this.SjmQ;
             if (editor == null) return null;
@@ -466,8 +466,8 @@ namespace Dni
         /// <summary>
         /// When SjmQ is null, FindFieldEditor returns null and Focus throws.
         /// </summary>
-        public void CjmO(orNl.qrNj field, int start, int length) { Mnk.SnA element = FindFieldEditor(field); element.Focus(); element.Select(start, length); }
-        public void Ijm2(orNl.qrNj field, int start, int length, string text) { Mnk.SnA element = FindFieldEditor(field); element.Focus(); element.Replace(start, length, text); }
+        public void CjmO(DocumentDataNames.PropertyNameData field, int start, int length) { Mnk.SnA element = FindFieldEditor(field); element.Focus(); element.Select(start, length); }
+        public void Ijm2(DocumentDataNames.PropertyNameData field, int start, int length, string text) { Mnk.SnA element = FindFieldEditor(field); element.Focus(); element.Replace(start, length, text); }
         #endregion
 
         public override bool ReadOnly

@@ -321,7 +321,7 @@ namespace Dr4r
             {
                 B12G.C123.O127().gLpN(() =>
                 {
-                    ((lU6r.wU6x)client.KLnS()).BringToFront();
+                    ((AppUI.IAppWindow)client.KLnS()).BringToFront();
                     client.qLnu().ValdeRo.Info.Value = true;
                 }, true);
                 return;

@@ -28,13 +28,13 @@ namespace DrEi
 		/// Chaining to this() initializes the auto-property backing fields before they are
 		/// assigned, as a struct constructor requires.
 		/// </summary>
-		public MaskedFormat (HrEf.Format format, DxTextProps props) : this ()
+		public MaskedFormat (HrEf.OrEd format, DxTextProps props) : this ()
 		{
 			this.Format = format;
 			this.Props = props;
 		}
 
-		public HrEf.Format Format { get; set; }
+		public HrEf.OrEd Format { get; set; }
 
 		public DxTextProps Props { get; set; }
 
@@ -44,12 +44,12 @@ namespace DrEi
 		/// </summary>
 		public static MaskedFormat Bold (bool val = true) 
 			=> new MaskedFormat (
-				new HrEf.Format { FontWeight = val ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal },
+				new HrEf.OrEd { FontWeight = val ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal },
 				DxTextProps.FontWeight);
 
 		public static MaskedFormat Italic (bool val = true) 
 			=> new MaskedFormat (
-				new HrEf.Format { FontStyle = val ? SharpDX.DirectWrite.FontStyle.Italic : SharpDX.DirectWrite.FontStyle.Normal },
+				new HrEf.OrEd { FontStyle = val ? SharpDX.DirectWrite.FontStyle.Italic : SharpDX.DirectWrite.FontStyle.Normal },
 				DxTextProps.FontStyle);
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace DrEi
 		/// </summary>
 		public static MaskedFormat Underline (bool val = true) 
 			=> new MaskedFormat (
-				new HrEf.Format { IsUnderlined = val },
+				new HrEf.OrEd { IsUnderlined = val },
 				HasUnderline);
 
 		public MaskedFormat Decompose ()
@@ -69,10 +69,10 @@ namespace DrEi
 		/// <summary>
 		/// Lets a (format, props) tuple be used wherever a MaskedFormat is expected.
 		/// </summary>
-		public static implicit operator MaskedFormat ((HrEf.Format Format, DxTextProps Props) arg)
+		public static implicit operator MaskedFormat ((HrEf.OrEd Format, DxTextProps Props) arg)
 			=> new MaskedFormat (arg.Format, arg.Props);
 
-		public void Deconstruct (out HrEf.Format format, out DxTextProps props)
+		public void Deconstruct (out HrEf.OrEd format, out DxTextProps props)
 		{
 			format = this.Format;
 			props = this.Props;
@@ -308,7 +308,7 @@ namespace DrEi
 		/// property of resultantFormat keeps its current value, so applying a Bold preset changes
 		/// the weight and nothing else.
 		/// </summary>
-		public void SelectWhatever (HrEf.Format resultantFormat)
+		public void SelectWhatever (HrEf.OrEd resultantFormat)
 		{
 			if (Props.HasFontFamilyName ())
 			{
@@ -385,7 +385,7 @@ namespace DrEi
 		/// Only properties whose bit is set in Props are compared, so an empty mask matches any
 		/// format. Unset properties in this format are ignored even if they differ.
 		/// </summary>
-		public bool Matches (HrEf.Format comparison)
+		public bool Matches (HrEf.OrEd comparison)
 		{
 			if (
 				Props.HasFontFamilyName ()

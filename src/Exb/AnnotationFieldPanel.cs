@@ -562,7 +562,7 @@ namespace Exb
             }
         }
 
-        public Mnk.SnA FindField(orNl.qrNj property)
+        public Mnk.SnA FindField(DocumentDataNames.PropertyNameData property)
         {
             return FHt.jHD.i2e2<Mnk.SnA>(Fields, new rHg.wHn<Mnk.SnA>(field => field.Name == property.Name));
         }
@@ -616,13 +616,13 @@ namespace Exb
                     fieldsPanel.nFrK(field);
                 }
 
-                IEnumerable<orNl.qrNj> properties;
+                IEnumerable<DocumentDataNames.PropertyNameData> properties;
                 if (fieldView != null)
                     properties = fieldView.vn6y();
                 else
                     properties = AnnotationFields.bn6t();
 
-                foreach (orNl.qrNj property in properties)
+                foreach (DocumentDataNames.PropertyNameData property in properties)
                 {
                     string name = property.Name;
                     AddField(name, AnnotationFields.In6V(name));

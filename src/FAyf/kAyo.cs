@@ -11,7 +11,7 @@ namespace FAyf
     using Dast.Effects;
     using Size2D = global::Geometry.Size2D;
     using OOzw;
-    using pMd1;
+    using Alignment;
     using SOWk;
 
     /// <summary>
@@ -65,9 +65,9 @@ namespace FAyf
             return (WAUM<CacheableImageSource>)this[PName.IMAGE];
         }
 
-        public WAUM<TMdy> wAy7()
+        public WAUM<AlignmentPair> wAy7()
         {
-            return (WAUM<TMdy>)this[PName.IMAGE_ALIGNMENT];
+            return (WAUM<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
         }
 
         public WAUM<ImageRepeat> EAyC()
@@ -130,7 +130,7 @@ namespace FAyf
         /// </summary>
         public CacheableImageSource Image => this.rAya().Value;
 
-        public TMdy ImageAlignment
+        public AlignmentPair ImageAlignment
         {
             get => this.wAy7().Value;
             set => this.VArz(PName.IMAGE_ALIGNMENT, (object)value);

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
 using V0H;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace FiguryProto
 {

@@ -11,7 +11,7 @@ using KABK;
 using AxShape;
 using lIy9;
 using lLQ0;
-using lU6r;
+using AppUI;
 using MUnC;
 using NU76;
 using pA5n = global::Geometry.Rect;
@@ -250,7 +250,7 @@ namespace ListPanels
     {
         public readonly ItemList<TItem> ItemList;
 
-        public ListScrollPanel(string a) : base(a, false, false, default(wU6x))
+        public ListScrollPanel(string a) : base(a, false, false, default(IAppWindow))
         {
             DLvO.MTTr();
             ItemList<TItem> b = new ItemList<TItem>(true);

@@ -99,7 +99,7 @@ namespace FontSupport
                 {
                     var fontWeight = (FontWeight)weight;
                     var fontStretch = (FontStretch)stretch;
-                    var fontStyle = wqsY.aqsB.Rq9b(style);
+                    var fontStyle = global::Quaratia.Platform.Tools.WindowsHelper.Font(style);
 
                     using (var family = kvp.Value.GetFontFamily(index))
                     using (var font = family.GetFirstMatchingFont(fontWeight, fontStretch, fontStyle))
@@ -226,7 +226,7 @@ namespace FontSupport
             weight = eAhI.tAhV.RAhi(weight);
 
             var stretchEnum = (FontStretch)stretch;
-            var styleEnum = wqsY.aqsB.Rq9b(style);
+            var styleEnum = global::Quaratia.Platform.Tools.WindowsHelper.Font(style);
             var selectedFontFamilies = GetFontFamiliesFromName(name);
             Font selectedFont = null;
             var fontRank = 0;
@@ -249,7 +249,7 @@ namespace FontSupport
                                 {
                                     var font = fonts.GetFont(j);
 
-                                    if (wqsY.aqsB.Name(font.FaceNames) == faceName)
+                                    if (global::Quaratia.Platform.Tools.WindowsHelper.Name(font.FaceNames) == faceName)
                                     {
                                         // The best candidate so far is no longer returned, so it
                                         // is disposed before the face match is handed back.

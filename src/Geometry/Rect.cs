@@ -14,6 +14,16 @@ namespace Geometry
         public static readonly Rect NaN;
         public static readonly Rect Maximum;
         /// <summary>
+        /// All zero, as readable callers name it; the same value as Empty.
+        /// </summary>
+        public static Rect Zero => Empty;
+        /// <summary>
+        /// The bounds of nothing (the union of no objects): every coordinate NaN, the same value
+        /// as NaN. Callers write it as Unset or None.
+        /// </summary>
+        public static Rect Unset => NaN;
+        public static Rect None => NaN;
+        /// <summary>
         /// Position is a flag set, so corners are asked for by combining an edge with Top or
         /// Bottom. Any other combination, including None, falls through to the default point.
         /// </summary>

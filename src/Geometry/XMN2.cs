@@ -17,6 +17,10 @@ namespace Geometry
         public static readonly Size2D One = new Size2D(1, 1);
         public static readonly Size2D Ten = new Size2D(10, 10);
         public static readonly Size2D Unset = new Size2D(double.NaN, double.NaN);
+        /// <summary>
+        /// No width and no height, as readable callers name it; the same value as Zero.
+        /// </summary>
+        public static Size2D Empty => Zero;
 
         public double Height
         {

@@ -8,7 +8,7 @@ using gAlY;
 using rqd1;
 using Quaratia.Platform;
 using Quaratia.Platform.Win32;
-using wqsY;
+using Quaratia.Platform.Tools;
 
 namespace HqmH
 {
@@ -101,7 +101,7 @@ namespace HqmH
         /// <summary>
         /// Same style converted to the platform enum through aqsB.
         /// </summary>
-        public AxFontStyle? PlatformFontStyle => DxTextPropsExtensions.FontStyle(Mask) ? (AxFontStyle?)aqsB.Iq9i(Format.FontStyle) : null;
+        public AxFontStyle? PlatformFontStyle => DxTextPropsExtensions.FontStyle(Mask) ? (AxFontStyle?)global::Quaratia.Platform.Tools.WindowsHelper.Font(Format.FontStyle) : null;
 
         public fABu? Color => DxTextPropsExtensions.Color(Mask) ? Format.Color : (fABu?)null;
         /// <summary>
@@ -121,7 +121,7 @@ namespace HqmH
         /// <summary>
         /// Same alignment converted to the platform enum through aqsB.
         /// </summary>
-        public AxStringAlignment? PlatformHorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? (AxStringAlignment?)aqsB.Aq93(Format.HorizontalAlignment) : null;
+        public AxStringAlignment? PlatformHorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? (AxStringAlignment?)global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(Format.HorizontalAlignment) : null;
 
         public double? LineSpacing => DxTextPropsExtensions.LineSpacing(Mask) ? Format.LineSpacing : (double?)null;
 

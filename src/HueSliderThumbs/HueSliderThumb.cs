@@ -7,6 +7,7 @@ using HueSliders;
 using KABK;
 using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliderThumbs {
 	internal class HueSliderThumb : Thumb {

@@ -5,6 +5,7 @@ using fOO0;
 using KABK;
 using AxShape;
 using dAPE = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliders {
 	public class HueSlider : Slider {

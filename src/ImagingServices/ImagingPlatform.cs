@@ -13,6 +13,7 @@ using Quaratia.Platform.Win32;
 using Newtonsoft.Json;
 using SizeD = global::Geometry.Size2D;
 using AxColor = global::XrKJ.WrKo;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace ImagingServices
 {

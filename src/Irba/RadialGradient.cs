@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Rect = global::Geometry.Rect;
 
 namespace Irba
 {

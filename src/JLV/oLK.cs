@@ -90,7 +90,7 @@ namespace JLV
 			{
 				ElI.PersistMap xl = new ElI.PersistMap();
 				lzJ.PYzA(xl);
-				orNl.qrNj qrNj2 = annotationSelectField.ynqp() as orNl.qrNj;
+				DocumentDataNames.PropertyNameData qrNj2 = annotationSelectField.ynqp() as DocumentDataNames.PropertyNameData;
 				if (qrNj2 != null)
 				{
 					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
@@ -109,7 +109,7 @@ namespace JLV
 			{
 				ElI.PersistMap xl2 = new ElI.PersistMap();
 				lzJ2.PYzA(xl2);
-				orNl.qrNj qrNj3 = pageFragmentAnnotationSelectField.ynqp() as orNl.qrNj;
+				DocumentDataNames.PropertyNameData qrNj3 = pageFragmentAnnotationSelectField.ynqp() as DocumentDataNames.PropertyNameData;
 				if (qrNj3 != null)
 				{
 					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
@@ -126,7 +126,7 @@ namespace JLV
 			// longer resolves.
 			annotationFieldNames = new SortedList();
 			pageFragmentAnnotationFieldNames = new SortedList();
-			foreach (orNl.qrNj item in pFVH().DiagramObjectAnnotationFieldSet.Dn6r().bn6t())
+			foreach (DocumentDataNames.PropertyNameData item in pFVH().DiagramObjectAnnotationFieldSet.Dn6r().bn6t())
 			{
 				annotationFieldNames[item.PropertyNameId] = item.Name;
 			}
@@ -136,7 +136,7 @@ namespace JLV
 			{
 				xl3.SetValue(id.ToString(), annotationFieldNames[id].ToString());
 			}
-			foreach (orNl.qrNj item2 in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
+			foreach (DocumentDataNames.PropertyNameData item2 in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
 			{
 				pageFragmentAnnotationFieldNames[item2.PropertyNameId] = item2.Name;
 			}
@@ -180,7 +180,7 @@ namespace JLV
 				if (((string)item.GetValue(fraD.xraI.qESJ(305154))).Equals(fraD.xraI.qESJ(305182)))
 				{
 					Guid guid = (Guid)item.GetValue(fraD.xraI.qESJ(305214));
-					orNl.qrNj qrNj2 = collection.An6H(guid);
+					DocumentDataNames.PropertyNameData qrNj2 = collection.An6H(guid);
 					if (qrNj2 != null)
 					{
 						jryD.SelectableObject item2 = new jryD.SelectableObject(TngZ(), qrNj2, selected);

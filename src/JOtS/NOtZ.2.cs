@@ -21,7 +21,7 @@ namespace JOtS
 			// logged, and the last one is neither. A false or null result retries at once.
 			// Per-item version values from Item3 are sent only when version is above zero, so the
 			// default of -1 leaves them out.
-			var parameters=new VVJB.cVJj<string,string>{{lLQ0.ELQe.ULf1(50256),hOtK().Token},{lLQ0.ELQe.ULf1(50270),rOmr().yOh1().Shortcut}};if(version>0){parameters[lLQ0.ELQe.ULf1(413294)]=version.ToString();}var files=new VVJB.cVJj<string,string>();var data=store;for(int index=0;index < items.Count;index++){var item=items[index];var itemPath=new xIgP.nIg6(item.Item1);var pathText=itemPath.ToString();parameters[string.Format(lLQ0.ELQe.ULf1(413330), index)]=item.Item2;files[string.Format(lLQ0.ELQe.ULf1(413352), index)]=pathText;if(version>0){parameters[string.Format(lLQ0.ELQe.ULf1(413374), index)]=item.Item3;}}int attempt;for(attempt=5;attempt >= 0; attempt-- ){try {var result=sO3u.SO3S.qOGy<System.Nullable<bool>>(lLQ0.ELQe.ULf1(413400),parameters,hOtK(),lLQ0.ELQe.ULf1(407040),false,true,pingLastSeen,files,false,data).Payload;if(result.HasValue && result.Value){return true;}} catch (System.Exception ex) { if(attempt > 0) { dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(413422)+ex.Message);Thread.Sleep(200);} }}throw new sVXr.wVXx(Quaratia.International.ValderoErrorType.UnKnown, lLQ0.ELQe.ULf1(413144));
+			var parameters=new VVJB.cVJj<string,string>{{lLQ0.ELQe.ULf1(50256),hOtK().Token},{lLQ0.ELQe.ULf1(50270),rOmr().yOh1().Shortcut}};if(version>0){parameters[lLQ0.ELQe.ULf1(413294)]=version.ToString();}var files=new VVJB.cVJj<string,string>();var data=store;for(int index=0;index < items.Count;index++){var item=items[index];var itemPath=new PackageStore.Keys.KeyData(item.Item1);var pathText=itemPath.ToString();parameters[string.Format(lLQ0.ELQe.ULf1(413330), index)]=item.Item2;files[string.Format(lLQ0.ELQe.ULf1(413352), index)]=pathText;if(version>0){parameters[string.Format(lLQ0.ELQe.ULf1(413374), index)]=item.Item3;}}int attempt;for(attempt=5;attempt >= 0; attempt-- ){try {var result=sO3u.SO3S.qOGy<System.Nullable<bool>>(lLQ0.ELQe.ULf1(413400),parameters,hOtK(),lLQ0.ELQe.ULf1(407040),false,true,pingLastSeen,files,false,data).Payload;if(result.HasValue && result.Value){return true;}} catch (System.Exception ex) { if(attempt > 0) { dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(413422)+ex.Message);Thread.Sleep(200);} }}throw new sVXr.wVXx(Quaratia.International.ValderoErrorType.UnKnown, lLQ0.ELQe.ULf1(413144));
 		}
 		public void Lock(System.Collections.Generic.IEnumerable<string> packageIds,WIxj.HIxT store,string message,bool force)
 		{
@@ -51,8 +51,8 @@ namespace JOtS
 		public void xOdo(string[] path,WIxj.HIxT store)
 		{
 			// The deleted-mapping entry is removed and saved only when one exists for this path.
-			if(rOmr()==null){pOmg(qOtz(store));}var item=store.cIxX((xIgP.nIg6)path);xIgP.nIg6 key=item.Key;var localPath=qOdc(key.Path);var original=EOdI(localPath);if(!store.kIxK(original,false)){store.Delete(key.Path,false);return;
-			}cIrR.kIrC.NIrP(store,(xIgP.nIg6)original,(xIgP.nIg6)key.Path);var keyInfo=rOmr().UOhg().GetKeyInfo(localPath);rOmr().yOh1().FOQ9(localPath,keyInfo.Revision,keyInfo.Checksum);if(rOmr().yOh1().hOQ3(localPath)){rOmr().yOh1().POQY(localPath);rOmr().yOh1().Save();
+			if(rOmr()==null){pOmg(qOtz(store));}var item=store.cIxX((PackageStore.Keys.KeyData)path);PackageStore.Keys.KeyData key=item.Key;var localPath=qOdc(key.Path);var original=EOdI(localPath);if(!store.kIxK(original,false)){store.Delete(key.Path,false);return;
+			}cIrR.kIrC.NIrP(store,(PackageStore.Keys.KeyData)original,(PackageStore.Keys.KeyData)key.Path);var keyInfo=rOmr().UOhg().GetKeyInfo(localPath);rOmr().yOh1().FOQ9(localPath,keyInfo.Revision,keyInfo.Checksum);if(rOmr().yOh1().hOQ3(localPath)){rOmr().yOh1().POQY(localPath);rOmr().yOh1().Save();
 			}
 		}
 		public void VOdQ(System.Collections.Generic.IEnumerable<string[]> paths,WIxj.HIxT store)
@@ -103,7 +103,7 @@ namespace JOtS
 		/// </summary>
 		public System.Collections.Generic.IEnumerable<iOhd.vOht> GetStatus(string[] path,WIxj.HIxT store,bool connectToRepository)
 		{
-			if(rOmr()==null){pOmg(qOtz(store));}if(store.kIxK(path,false)){return new List<iOhd.vOht>{VOd0(path,store)};}else if(store.IIxZ(new xIgP.nIg6(path))){var m=default(Dictionary<string[],iOhd.vOht>);if(connectToRepository){var token=hOtK();if(rOta(token,true)==false){throw new BVW5.EVWP(new sVXr.wVXx(Quaratia.International.ValderoErrorType.None, SIc5.eIcP.PIVx));}
+			if(rOmr()==null){pOmg(qOtz(store));}if(store.kIxK(path,false)){return new List<iOhd.vOht>{VOd0(path,store)};}else if(store.IIxZ(new PackageStore.Keys.KeyData(path))){var m=default(Dictionary<string[],iOhd.vOht>);if(connectToRepository){var token=hOtK();if(rOta(token,true)==false){throw new BVW5.EVWP(new sVXr.wVXx(Quaratia.International.ValderoErrorType.None, SIc5.eIcP.PIVx));}
 			if(nOds()){tOdL(); }
 			else{BOde(rOmr().yOh1().Shortcut);BackgroundUpdate(token,rOmr().yOhO());}
 			}

@@ -16,7 +16,7 @@ using MV8j;
 using NVJl;
 using rVaK;
 using WIxj;
-using xIgP;
+using PackageStore.Keys;
 using xOm6;
 
 namespace JOtS
@@ -110,7 +110,7 @@ namespace JOtS
             }
             internal (string, string[]) ToJoinedPath(EIgs info)
             {
-                nIg6 key = info.Key;
+                KeyData key = info.Key;
                 // Joins the transformed path segments with '/' and pairs the result with the raw
                 // path.
                 string joined = EVXj.StringExtensions.JoinWith(qOdc(key.Path), '/');
@@ -307,7 +307,7 @@ namespace JOtS
             }
             internal vOht Resolve(EIgs item)
             {
-                nIg6 key = item.Key;
+                KeyData key = item.Key;
                 return owner.uOdZ(key.Path, store, connectToRepository);
             }
         }
@@ -549,9 +549,9 @@ namespace JOtS
                 EVJK.oww(stream, out archive, out archiveName);
                 foreach (var item in keyinfos)
                 {
-                    nIg6 firstTarget = new nIg6(rOd1(item.Path));
-                    nIg6 secondTarget = new nIg6(EOdI(item.Path));
-                    nIg6 thirdTarget = new nIg6(aOdy(item.Path));
+                    KeyData firstTarget = new KeyData(rOd1(item.Path));
+                    KeyData secondTarget = new KeyData(EOdI(item.Path));
+                    KeyData thirdTarget = new KeyData(aOdy(item.Path));
                     // Without repository info nothing is written for this key, but its Url is
                     // still cleared below.
                     if (currentRepoInfo != null)
@@ -560,7 +560,7 @@ namespace JOtS
                         {
                             // One archive entry is copied into three store targets derived from
                             // the same key path.
-                            using var source = archive.gLD9(nIg6.hIg8(item.Key, '/'));
+                            using var source = archive.gLD9(KeyData.Parse(item.Key, '/'));
                             using (var target = store.lLDG(firstTarget, writeTime))
                                 source.CopyTo(target);
                             // The source must be rewound before each further copy, or later
@@ -573,7 +573,7 @@ namespace JOtS
                                 source.CopyTo(target);
                             // The repository record is updated only after all three copies succeed
                             // inside this block.
-                            currentRepoInfo.yOh1().NOQQ((nIg6)item.Path, item.Checksum);
+                            currentRepoInfo.yOh1().NOQQ((KeyData)item.Path, item.Checksum);
                         }
                     }
                     // Clearing Url marks the key as served from the archive rather than downloaded

@@ -25,7 +25,7 @@ using VVJB;
 using WIxj;
 using wORE;
 using WUxI;
-using xIgP;
+using PackageStore.Keys;
 using zVPW;
 
 namespace JOtS
@@ -463,12 +463,12 @@ namespace JOtS
 					// Version parts are copied to both locations with no conflict check.
 					if (tempStoreKeyinfo.IsVersion)
 					{
-						kIrC.NIrP(store, (nIg6)array, (nIg6)localPath);
-						kIrC.NIrP(store, (nIg6)array, (nIg6)path);
+						kIrC.NIrP(store, (KeyData)array, (KeyData)localPath);
+						kIrC.NIrP(store, (KeyData)array, (KeyData)path);
 						continue;
 					}
 					string text = (tempStoreKeyinfo.IsDdoc ? pOdH(store, array) : DOdO(tempStoreKeyinfo.Path));
-					kIrC.NIrP(store, (nIg6)array, (nIg6)localPath);
+					kIrC.NIrP(store, (KeyData)array, (KeyData)localPath);
 					// From here storage has been changed. If the method leaves before needSave is
 					// set, the finally block logs the interrupted update.
 					upgradeFailed = true;
@@ -482,7 +482,7 @@ namespace JOtS
 						rOmr().yOh1().DOQL(text);
 						continue;
 					}
-					kIrC.NIrP(store, (nIg6)array, (nIg6)path);
+					kIrC.NIrP(store, (KeyData)array, (KeyData)path);
 					r.Add(Guid.Parse(text));
 					rOmr().yOh1().FOQ9(tempStoreKeyinfo.Path, tempStoreKeyinfo.Revision, tempStoreKeyinfo.Checksum);
 				}
@@ -536,7 +536,7 @@ namespace JOtS
 		private static byte[] oOdT(object path, object store)
 		{
 			string text = zOtC((string[])path);
-			DateTime lastWriteTime = ((HIxT)store).cIxX(new nIg6((string[])path)).LastWriteTime;
+			DateTime lastWriteTime = ((HIxT)store).cIxX(new KeyData((string[])path)).LastWriteTime;
 			aV89<byte[], DateTime>? value = FOm0[text];
 			// The cached hash for a path is reused only while the file's last write time matches
 			// the one stored with it. Any write makes it be recomputed from the stream.

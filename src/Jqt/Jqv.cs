@@ -638,7 +638,7 @@ namespace Jqt
                 }
                 else if (property == PName.IMAGE_FILTER)
                 {
-                    ((yxda.Cxdq<BxQ8.axQa>)Controller.Style[control.dCMG()]).jm3n((BxQ8.axQa)control.Value);
+                    ((yxda.Cxdq<ColorTransforms.ImageColorTransform>)Controller.Style[control.dCMG()]).jm3n((ColorTransforms.ImageColorTransform)control.Value);
                 }
             }
         }

@@ -6,7 +6,7 @@ using MV8j;
 using rOG2;
 using uOlo;
 using WIxj;
-using xIgP;
+using PackageStore.Keys;
 using xOEy;
 using System;
 using System.Collections;
@@ -18,11 +18,11 @@ namespace Jymw
 {
 	public partial class IymE : jODF, IDisposable
 	{
-		private sealed partial class aph : IEnumerable<nIg6>, IEnumerable, IEnumerator<nIg6>, IEnumerator, IDisposable
+		private sealed partial class aph : IEnumerable<KeyData>, IEnumerable, IEnumerator<KeyData>, IEnumerator, IDisposable
 		{
 			private int jas;
 
-			private nIg6 jat;
+			private KeyData jat;
 
 			private int jau;
 
@@ -97,7 +97,7 @@ namespace Jymw
 						if (ids.MoveNext())
 						{
 							Guid id = ids.Current;
-							jat = new nIg6(new string[2]
+							jat = new KeyData(new string[2]
 							{
 								id.ToString(ELQe.ULf1(48948)),
 								ELQe.ULf1(220468)
@@ -151,7 +151,7 @@ namespace Jymw
 				}
 			}
 
-			nIg6 IEnumerator<nIg6>.Current
+			KeyData IEnumerator<KeyData>.Current
 			{
 				[DebuggerHidden]
 				get

@@ -22,7 +22,7 @@ using lIcW;
 using zVPW;
 using mbN1;
 using SOn2;
-using xIgP;
+using PackageStore.Keys;
 using rVaK;
 using vOfd;
 using QOEi;

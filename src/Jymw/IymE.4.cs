@@ -431,10 +431,10 @@ namespace Jymw
             private string currentText;
             private readonly IymE owner;
             private Guid currentId;
-            private static readonly xIgP.nIg6 descriptorA;
-            private static readonly xIgP.nIg6 descriptorB;
-            private static readonly xIgP.nIg6 descriptorC;
-            private static readonly xIgP.nIg6 descriptorD;
+            private static readonly PackageStore.Keys.KeyData descriptorA;
+            private static readonly PackageStore.Keys.KeyData descriptorB;
+            private static readonly PackageStore.Keys.KeyData descriptorC;
+            private static readonly PackageStore.Keys.KeyData descriptorD;
             private Dictionary<Guid, CyeG.Rye3> localStatuses;
             private Dictionary<Guid, CyeG.Rye3> remoteStatuses;
             private readonly List<MV8j.aV89<Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>> pendingPackageActions;

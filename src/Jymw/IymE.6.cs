@@ -26,7 +26,7 @@ namespace Jymw {
         }
 
         foreach (var status in L1Xf().GetStatus(m1ZN.Path, M1XG(), false).Where(y5if)) {
-          G1WK(new xIgP.nIg6(status.JOhR()), m1ZN);
+          G1WK(new PackageStore.Keys.KeyData(status.JOhR()), m1ZN);
         }
 
         var c = M1XG().cIxX(m1ZN);
@@ -374,8 +374,8 @@ namespace Jymw {
             // A package is re-exported only when its newest file in the live project is newer than
             // its stored copy; DateTime.MinValue means a package with no files is never exported.
             if (dateTime2 > dateTime) {
-              B1WU(new xIgP.nIg6(new[] {packageId.ToString(lLQ0.ELQe.ULf1(48948)), lLQ0.ELQe.ULf1(220468)}));
-              o1ZA.SOmc().NOQQ(new xIgP.nIg6(JOtS.NOtZ.qOdc(array)), null);
+              B1WU(new PackageStore.Keys.KeyData(new[] {packageId.ToString(lLQ0.ELQe.ULf1(48948)), lLQ0.ELQe.ULf1(220468)}));
+              o1ZA.SOmc().NOQQ(new PackageStore.Keys.KeyData(JOtS.NOtZ.qOdc(array)), null);
             }
           }
         }
@@ -400,7 +400,7 @@ namespace Jymw {
           var package = i1Xp.gyor().gODS(packageId);
           var array = X1Wn(packageId, package);
           if (M1XG().kIxK(array, false)) {
-            M1XG().BIxu(new xIgP.nIg6(array), i1Xp.GyhJ().NOwT(), true);
+            M1XG().BIxu(new PackageStore.Keys.KeyData(array), i1Xp.GyhJ().NOwT(), true);
           }
         }
 
@@ -439,7 +439,7 @@ namespace Jymw {
         foreach (var array in collection) {
           var targetPath = JOtS.NOtZ.qOdc(array);
           if (cIrR.kIrC.VIr4(array)) {
-            storage.BIxu(new xIgP.nIg6(array), i1Xp.GyhJ().NOwT(), false);
+            storage.BIxu(new PackageStore.Keys.KeyData(array), i1Xp.GyhJ().NOwT(), false);
           }
           else {
             using (var stream = storage.gLD9(array)) {

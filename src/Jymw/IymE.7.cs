@@ -30,7 +30,7 @@ namespace Jymw
     using uOlo;
     using uy1P;
     using WIxj;
-    using xIgP;
+    using PackageStore.Keys;
     using xOEy;
     using zVPW;
 
@@ -59,7 +59,7 @@ namespace Jymw
                     this.L1Xf().xOdo(m1ZN.Path, this.M1XG());
                 }
 
-                cIrR.kIrC.NIrP(this.M1XG(), (nIg6)m1ZN.Path, (nIg6)m1Zg.Path);
+                cIrR.kIrC.NIrP(this.M1XG(), (KeyData)m1ZN.Path, (KeyData)m1Zg.Path);
             }
 
             private void X1WV()
@@ -96,13 +96,13 @@ namespace Jymw
 
             private void P1W1()
             {
-                foreach (nIg6 key in this.i1Xp.zyht())
+                foreach (KeyData key in this.i1Xp.zyht())
                 {
                     this.B1WU(key);
                 }
             }
 
-            private void B1WU(nIg6 key)
+            private void B1WU(KeyData key)
             {
                 // Keys of the first kind are serialized from the store header; keys matched by
                 // uIgx are skipped; all others are copied byte for byte.
@@ -306,7 +306,7 @@ namespace Jymw
                     return false;
                 }
 
-                nIg6 key = entry.Key;
+                KeyData key = entry.Key;
                 // The version is first taken from the last path segment, then overwritten by the
                 // one read from the stream.
                 version = TV0l.NV0k(mVap.Last<string>((IList<string>)key.Path));

@@ -56,14 +56,14 @@ namespace Jymw
                 return newLocationsList;
             }
 
-            private void MovePackage(xIgP.nIg6 oldpath, xIgP.nIg6 newpath)
+            private void MovePackage(PackageStore.Keys.KeyData oldpath, PackageStore.Keys.KeyData newpath)
             {
                 MovePackagePath(oldpath.Path, newpath.Path);
             }
 
             private void MovePackagePath(string[] oldpath, string[] newpath)
             {
-                cIrR.kIrC.NIrP(M1XG(), (xIgP.nIg6)oldpath, (xIgP.nIg6)newpath);
+                cIrR.kIrC.NIrP(M1XG(), (PackageStore.Keys.KeyData)oldpath, (PackageStore.Keys.KeyData)newpath);
             }
 
             /// <summary>

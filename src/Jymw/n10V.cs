@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using uOlo;
 using wORE;
-using xIgP;
+using PackageStore.Keys;
 using zVPW;
 
 namespace Jymw
@@ -436,7 +436,7 @@ namespace Jymw
 			{
 				byv5 val = new byv5();
 				List<Guid> list = new List<Guid>();
-				nIg6 obj = m1ZN;
+				KeyData obj = m1ZN;
 				string[] path = obj.Path;
 				obj = m1Zg;
 				string[] path2 = obj.Path;

@@ -11,7 +11,7 @@ using Wgh;
 using exQj;
 using gxqi;
 using vxqL = global::Geometry.Vector2D;
-using mFb;
+using Quaratia.TypeDictionaryAutogen.Wrappers;
 using KNC;
 using nF8;
 using Jr9;
@@ -23,6 +23,7 @@ using HxxX;
 using cxTT;
 using YJv;
 using Xxsz;
+using Rect = global::Geometry.Rect;
 
 namespace LJz
 {

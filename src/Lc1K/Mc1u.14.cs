@@ -22,7 +22,7 @@ namespace Lc1K
   using I1vw;
   using iOnT;
   using lLQ0;
-  using lU6r;
+  using AppUI;
   using lyUF;
   using mIKp;
   using MyI3;
@@ -384,7 +384,7 @@ namespace Lc1K
         {
           // The content scale is clamped to at least 1, so rendering never goes below native
           // resolution.
-          ImageBox imageBox = ImageBox.qyCj((TextRectObject)(object)diagramObject, svg, Math.Max(((wU6x)Client.KLnS()).ContentScale, 1.0));
+          ImageBox imageBox = ImageBox.qyCj((TextRectObject)(object)diagramObject, svg, Math.Max(((IAppWindow)Client.KLnS()).ContentScale, 1.0));
           tk.newObjects.Add(imageBox);
           list2.Add(this.Pcq9(mVap.yVDZ<ImageBox>(imageBox), xid, diagramObject.yI8y(), default(dAPE), null));
           list2.Add(K1vE.c1vt(xid, imageBox, diagramObject.eI4e()));

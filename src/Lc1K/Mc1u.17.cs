@@ -270,7 +270,7 @@ namespace Lc1K
             Quaratia.Platform.Position handle = global::Quaratia.Platform.PlatformEnumExtensions.Rotate(global::Quaratia.Platform.PlatformEnumExtensions.m160(shape.Position), shape.Rotation);
             bool widthCollapsed = false;
 
-            if (PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D())
+            if (global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D())
                 && (handle == Quaratia.Platform.Position.TopLeft || handle == Quaratia.Platform.Position.TopRight
                     || handle == Quaratia.Platform.Position.BottomRight || handle == Quaratia.Platform.Position.BottomLeft))
             {   // Keep the aspect ratio while a corner is dragged.

@@ -133,7 +133,7 @@ namespace Lc1K
                 || handle == Quaratia.Platform.Position.TopLeft
                 || handle == Quaratia.Platform.Position.TopRight
                 || handle == Quaratia.Platform.Position.BottomRight;
-            if (isCorner && PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D()))
+            if (isCorner && global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D()))
             {
                 // With the modifier held on a corner, the axis that did not snap is recomputed
                 // from the other so height/width stays fixed. A zero Width makes the ratio

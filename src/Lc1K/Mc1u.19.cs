@@ -170,7 +170,7 @@ namespace Lc1K
         {
             KcLD();
             var bounds = JcT4();
-            bool lockAxis = PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D());
+            bool lockAxis = global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D());
             bool snapping = !B12G.C123.O127().bL27(B12G.C123.D1pg().CLJF())
                             && (SnapToGrid || SnapToGuides || SnapToObjects);
 

@@ -222,7 +222,7 @@ namespace Lc1K
                     graphics.jFgP(Icid / BcTy());
                     eAZd.PAZt.OASh(graphics, fcim, scaledBounds, offsetBounds, new pAZ3.PAZY
                     {
-                        qAZG = pMd1.TMdy.RMdq,
+                        qAZG = global::Alignment.AlignmentPair.Default,
                         UAZw = style.EAyC().Value,
                         XAZE = image.Size,
                     });
@@ -303,7 +303,7 @@ namespace Lc1K
             }
             global::Geometry.Rect bounds = wcUr(style);
             // When UMdM is at its default, both X and Y are clamped to at most 0.
-            if (style.wAy7().Value.UMdM == default)
+            if (style.wAy7().Value.Vertical == default)
             {
                 bounds.X = Math.Min(bounds.X, 0d);
                 bounds.Y = Math.Min(bounds.Y, 0d);
@@ -396,7 +396,7 @@ namespace Lc1K
                     return;
                 }
                 // The fallback is skipped when both of its offsets are near zero.
-                if (global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.aMdA) && global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.UMdM))
+                if (global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.Horizontal) && global::Quaratia.Platform.PlatformEnumExtensions.Near(Diagram.TLCn().wAy7().Value.Vertical))
                 {
                     return;
                 }

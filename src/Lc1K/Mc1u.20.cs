@@ -384,7 +384,7 @@ namespace Lc1K
 			}
 			if (selected is ImageBox imageBox)
 			{
-				if (a || PIsS.QIsZ.jIsa(B12G.C123.O127().UL2D()))
+				if (a || global::Quaratia.Constants.AxKeysExtensions.HasControlKey(B12G.C123.O127().UL2D()))
 				{
 					pcqz(new scRR.dcRC(this, imageBox));
 				}

@@ -317,7 +317,7 @@ namespace Lc1K {
       if (e.V1Jd())
         return;
 
-      if (PIsS.QIsZ.PIsu(B12G.C123.O127().UL2D(), B12G.C123.D1pg().BLJs()) || YcbB()) {
+      if (global::Quaratia.Constants.AxKeysExtensions.KeyCombination(B12G.C123.O127().UL2D(), B12G.C123.D1pg().BLJs()) || YcbB()) {
         // Wheel zoom only applies once at least 200 time units have passed since the last wheel
         // scroll, so a scroll gesture that is still going does not turn into a zoom.
         if (e.T1JY() - wc3V > 200d) {
@@ -328,7 +328,7 @@ namespace Lc1K {
             change = e.y1JH() * 3;
           else
             change = e.y1JH() * 5;
-          bool keepCenter = !PIsS.QIsZ.PIsu(B12G.C123.O127().UL2D(), B12G.C123.D1pg().BLJs());
+          bool keepCenter = !global::Quaratia.Constants.AxKeysExtensions.KeyCombination(B12G.C123.O127().UL2D(), B12G.C123.D1pg().BLJs());
           dcLz(change / 120d * 0.05, e.Location, keepCenter, true);
           e.b1Jm(true);
           return;
@@ -345,7 +345,7 @@ namespace Lc1K {
 
       // Under this modifier state the axes are swapped, so the vertical wheel scrolls
       // horizontally.
-      if (PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D())) {
+      if (global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D())) {
         scrollLocationXChange = e.y1JH();
         scrollLocationYChange = e.d1Jj();
       }

@@ -4,7 +4,7 @@ using Quaratia;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using eVaz;
-using GMne;
+using CommandModel.Shortcuts;
 using KUeR;
 using LVaf;
 using R1w1;
@@ -63,7 +63,7 @@ namespace Lc1K
 
             // A key matching one of the insert-link gestures turns the link value on and ends
             // handling, so it never reaches the command bindings below.
-            if (Client.qLnu().InsertLink.VMvM() && eVaz.mVap.AV7e<KMnn>(Client.qLnu().InsertLink.Info.KMn1(), new gVah<KMnn, bool>(matcher.fgp)))
+            if (Client.qLnu().InsertLink.VMvM() && eVaz.mVap.AV7e<CommandShortcut>(Client.qLnu().InsertLink.Info.KMn1(), new gVah<CommandShortcut, bool>(matcher.fgp)))
             {
                 Client.qLnu().InsertLink.Info.Value = true;
                 keyEvent.J18n(true);

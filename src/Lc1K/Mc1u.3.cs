@@ -16,7 +16,7 @@ using KABK;
 using Size2D = global::Geometry.Size2D;
 using lyUF;
 using pAZ3;
-using pMd1;
+using Alignment;
 using pA5n = global::Geometry.Rect;
 using qyUr;
 using Utilities.Numerics;
@@ -259,7 +259,7 @@ public partial class Mc1u : GridDefinition
 		// size in content units at any zoom.
 		pA5n source = destination / BcTy();
 		PAZY options = default(PAZY);
-		options.qAZG = TMdy.RMdq;
+		options.qAZG = AlignmentPair.Default;
 		options.UAZw = ImageRepeat.Repeat;
 		PAZt.OASh(graphics, image, source, destination, options);
 	}

@@ -346,7 +346,7 @@ namespace Lc1K
             options.vyN2(ycT3());
             // The client is cast to this type without a check, so this call expects the client to
             // always be of that type.
-            options.wycx(((lU6r.wU6x)Client.KLnS()).ContentScale);
+            options.wycx(((AppUI.IAppWindow)Client.KLnS()).ContentScale);
             options.JycN(BcTy());
             options.BycU(true);
             return options;

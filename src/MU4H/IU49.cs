@@ -216,9 +216,9 @@ namespace MU4H
         public void CU4Y()
         {
             AxKeys keys = AxKeys.None;
-            keys = PIsS.QIsZ.fI9I(keys, AxKeys.Control, PIsS.QIsZ.jIsa(C123.O127().UL2D()));
-            keys = PIsS.QIsZ.fI9I(keys, AxKeys.Alt, PIsS.QIsZ.vIs7(C123.O127().UL2D()));
-            keys = PIsS.QIsZ.fI9I(keys, AxKeys.Shift, PIsS.QIsZ.mIsK(C123.O127().UL2D()));
+            keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Control, global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()));
+            keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Alt, global::Quaratia.Constants.AxKeysExtensions.HasAltKey(C123.O127().UL2D()));
+            keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Shift, global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(C123.O127().UL2D()));
             this.Host.dOBo(new p18b(keys, new char?('\0')), this);
         }
 

@@ -22,7 +22,7 @@ namespace MelsaVan
 
         public bool allowTeamProjects
         {
-            get { return Quaratia.Platform.Configuration.Configurations.Active.AllowTeamProjects; }
+            get { return global::Quaratia.Platform.Configuration.Configurations.Active.AllowTeamProjects; }
         }
 
         public bool optionB

@@ -80,8 +80,8 @@ namespace MelsaVan
             deleteButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654));
             mDeleteButton = deleteButton;
 
-            vUEa.oUEl deleteHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
-            deleteHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
+            vUEa.oUEl deleteHolder = new vUEa.oUEl(global::Quaratia.Platform.LayoutAlignment.Stretch, global::Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
+            deleteHolder.HorizontalAlignment = global::Quaratia.Platform.LayoutAlignment.Far;
             deleteHolder.Content = mDeleteButton;
             mDeleteButton.GOLJ(OnDeleteClick);
 

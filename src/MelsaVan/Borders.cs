@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Visual.Drawing;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan
 {
@@ -8,16 +9,16 @@ namespace MelsaVan
     /// Framed panel whose colours show its state: disabled gets a filled background and default
     /// border, enabled is transparent with an accent border only while focused.
     /// </summary>
-    public class Borders : Quaratia.Platform.WindowlessControls.Control
+    public class Borders : global::Quaratia.Platform.WindowlessControls.Control
     {
         public override void OnPaint(DrawingContext context)
         {
             base.OnPaint(context);
 
             var graphics = context.CreateGraphics();
-            var border = new Quaratia.Platform.Drawing.Border(null, BoxModel.BorderBox);
+            var border = new global::Quaratia.Platform.Drawing.Border(null, BoxModel.BorderBox);
             border.Thickness = new Thickness(2d);
-            border.Geometry = new Quaratia.Platform.Drawing.RoundRect(new PointD(0, 0), Size);
+            border.Geometry = new global::Quaratia.Platform.Drawing.RoundRect(new PointD(0, 0), Size);
 
             // Fill only when disabled; an enabled panel stays transparent so its contents show
             // through.

@@ -24,7 +24,7 @@ namespace MelsaVan {
         /// y = -1.
         /// </summary>
         private static VectorShape CreateCellShape(object owner, int index, double width, double height) {
-            VectorShape shape = new VectorShape(((SzW.rz2)owner), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+            VectorShape shape = new VectorShape(((SzW.rz2)owner), global::Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
             shape.Bgj3(new DrxM.prxs(((double)index) * width + ((double)index) * -1d, -1d, width, height), true);
             return shape;
         }
@@ -71,9 +71,9 @@ namespace MelsaVan {
         private static Repeater CreateDefaultRepeater(object owner) {
             Repeater repeater = new Repeater(((SzW.rz2)owner));
             repeater.FitToContent = true;
-            VectorShape first = new VectorShape(((SzW.rz2)owner), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
-            VectorShape second = new VectorShape(((SzW.rz2)owner), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
-            VectorShape third = new VectorShape(((SzW.rz2)owner), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+            VectorShape first = new VectorShape(((SzW.rz2)owner), global::Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+            VectorShape second = new VectorShape(((SzW.rz2)owner), global::Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+            VectorShape third = new VectorShape(((SzW.rz2)owner), global::Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
             first.Bgj3(new DrxM.prxs(0d, -1d, 120d, 30d), true);
             second.Bgj3(new DrxM.prxs(119d, -1d, 120d, 30d), true);
             // These offsets match CreateCellShape's one-unit overlap (0, 119, 238). The last cell

@@ -3,13 +3,14 @@ using Quaratia.Platform.WindowlessControls;
 using System;
 using System.IO;
 using AxColor = global::XrKJ.WrKo;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan
 {
   public partial class ComponentPopup : PopupControl
   {
     private readonly LayoutPanel PopupPanel;
-    protected Quaratia.Platform.WindowlessControls.PopupShape PopupShape;
+    protected global::Quaratia.Platform.WindowlessControls.PopupShape PopupShape;
     private AxColor mBackground;
     private bool mBoldTitle;
     private Label mTitleLabel;
@@ -32,7 +33,7 @@ namespace MelsaVan
     {
       get
       {
-        if (this.PopupShape != Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft && this.PopupShape != Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
+        if (this.PopupShape != global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft && this.PopupShape != global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
           return 0.0;
         return this.Height / 2.0 + 5.0;
       }
@@ -240,7 +241,7 @@ namespace MelsaVan
       string title,
       string description,
       double width = 300.0,
-      Quaratia.Platform.WindowlessControls.PopupShape popupShape = Quaratia.Platform.WindowlessControls.PopupShape.Normal)
+      global::Quaratia.Platform.WindowlessControls.PopupShape popupShape = global::Quaratia.Platform.WindowlessControls.PopupShape.Normal)
       : this(popupShape, width, true, false)
     {
       // The title and description create controls, so construction has to run on the UI thread.
@@ -257,16 +258,16 @@ namespace MelsaVan
     {
       switch (this.PopupShape)
       {
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft:
           this.PopupPanel.SetMargin(new Thickness(20.0, 0.0, 10.0, 10.0));
           // The arrow is turned on here and is never turned off again by this method.
           this.InfoPopup.SetArrowVisible(true);
           break;
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight:
           this.PopupPanel.SetMargin(new Thickness(10.0, 0.0, 20.0, 10.0));
           this.InfoPopup.SetArrowVisible(true);
           break;
-        case Quaratia.Platform.WindowlessControls.PopupShape.Normal:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.Normal:
           this.PopupPanel.SetMargin(new Thickness(0.0, 0.0, 0.0, 0.0));
           break;
       }
@@ -279,7 +280,7 @@ namespace MelsaVan
       // so the arrow uses the same brush as the body and the shapes join without a seam.
       switch (this.PopupShape)
       {
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft:
           // The body starts 10 in and is narrowed by 20 in total, so on the right it stops 10
           // short of the edge even though no arrow is drawn there.
           surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(10.0, 0.0, this.Width - 10.0 - 10.0, this.Height), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
@@ -292,8 +293,8 @@ namespace MelsaVan
           break;
         // ArrowUp shares this branch, so an up-arrow popup is drawn with its arrow on the right
         // side.
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight:
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowUp:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowUp:
           surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width - 10.0, this.Height), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
           surface.FillGeometry(new ColorBrush(this.Background), new Geometry(new PointD[]
           {
@@ -302,7 +303,7 @@ namespace MelsaVan
             new PointD(this.Width - 10.0, this.Height / 2.0 + 5.0)
           }));
           break;
-        case Quaratia.Platform.WindowlessControls.PopupShape.ArrowDown:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.ArrowDown:
           // Here the strip is along the bottom, and the arrow is centred horizontally with its tip
           // at the bottom edge.
           surface.FillGeometry(new ColorBrush(this.Background), Geometry.CreateRoundedRectangle(new RectangleD(0.0, 0.0, this.Width, this.Height - 10.0), this.RoundedCorners ? Theme.Current.GetCornerRadius() : 0.0, new Thickness?(new Thickness(0.0)), BoxModel.BorderBox, Position.All));
@@ -314,7 +315,7 @@ namespace MelsaVan
           }));
           break;
         // Only the plain shape uses the base painting; it does not use Background.
-        case Quaratia.Platform.WindowlessControls.PopupShape.Normal:
+        case global::Quaratia.Platform.WindowlessControls.PopupShape.Normal:
           base.OnPaint(context);
           break;
       }
@@ -336,7 +337,7 @@ namespace MelsaVan
     {
       // Title and description are cast from object, so passing a non-string throws
       // InvalidCastException. Null passes the cast, and that row is then skipped.
-      ComponentPopup componentPopup = new ComponentPopup((string) title, (string) description, 300.0, Quaratia.Platform.WindowlessControls.PopupShape.Normal);
+      ComponentPopup componentPopup = new ComponentPopup((string) title, (string) description, 300.0, global::Quaratia.Platform.WindowlessControls.PopupShape.Normal);
       componentPopup.BoldTitle = true;
       componentPopup.AutoHide = autoHide;
       componentPopup.CornerRadius = Theme.Current.GetCornerRadius();

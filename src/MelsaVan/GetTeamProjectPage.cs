@@ -34,7 +34,7 @@ namespace MelsaVan
 			ThreadGuard.EnsureMainThread();
 			m_TempDirectory = TempDirectory.Create(null);
 			GetHostWindow().Title = Localizer.Translate(StringTable.Get(166746));
-			SetButtonState(Quaratia.Platform.WindowlessControls.TeamButtonState.Create);
+			SetButtonState(global::Quaratia.Platform.WindowlessControls.TeamButtonState.Create);
 			SetActionText(TeamOperationPage.CreateButtonText);
 			m_InfoPanel = new TeamProjectInfoPanel();
 			m_ReadyPanel = new TeamProjectReadyPanel(false);
@@ -94,7 +94,7 @@ namespace MelsaVan
 				// The result of CopyToTarget is ignored. The page moves to Finished even when the
 				// copy failed and an error was shown.
 				CopyToTarget();
-				SetButtonState(Quaratia.Platform.WindowlessControls.TeamButtonState.Finished);
+				SetButtonState(global::Quaratia.Platform.WindowlessControls.TeamButtonState.Finished);
 				SetActionText(TeamOperationPage.DoneButtonText);
 				SetCancelVisible(false);
 				m_InfoPanel.SetFileName(m_FilePanel.FileName);
@@ -127,7 +127,7 @@ namespace MelsaVan
 		{
 			// When the client is not connected, the page goes back to the Create state without
 			// starting work.
-			if (!Quaratia.Client.ClientSettings.EnsureConnected(GetClientContext(), true))
+			if (!global::Quaratia.Client.ClientSettings.EnsureConnected(GetClientContext(), true))
 			{
 				ResetState();
 				return;
@@ -164,7 +164,7 @@ namespace MelsaVan
 			}
 		}
 
-		private Quaratia.Platform.ShortcutFileType SelectedShortcutFileType
+		private global::Quaratia.Platform.ShortcutFileType SelectedShortcutFileType
 		{
 			get
 			{
@@ -200,7 +200,7 @@ namespace MelsaVan
 				else
 				{
 					ShareException shareException = ex as ShareException;
-					if (shareException != null && shareException.ErrorType == Quaratia.International.ValderoErrorType.ConnectionErrorOffline)
+					if (shareException != null && shareException.ErrorType == global::Quaratia.International.ValderoErrorType.ConnectionErrorOffline)
 						ShowErrorMessage(StringTable.Get(167122), false, ex);
 					else
 						ShowErrorMessage(ex.Message, false, ex);
@@ -215,7 +215,7 @@ namespace MelsaVan
 				ResetState();
 				return;
 			}
-			SetButtonState(Quaratia.Platform.WindowlessControls.TeamButtonState.Save);
+			SetButtonState(global::Quaratia.Platform.WindowlessControls.TeamButtonState.Save);
 			SetActionText(TeamOperationPage.SaveButtonText);
 			SetCancelVisible(false);
 			ShowPanel(m_ReadyPanel);
@@ -230,7 +230,7 @@ namespace MelsaVan
 			m_Succeeded = false;
 			if (!StringUtil.IsNullOrEmpty(m_TempFilePath) && File.Exists(m_TempFilePath))
 				File.Delete(m_TempFilePath);
-			SetButtonState(Quaratia.Platform.WindowlessControls.TeamButtonState.Create);
+			SetButtonState(global::Quaratia.Platform.WindowlessControls.TeamButtonState.Create);
 			SetActionText(TeamOperationPage.CreateButtonText);
 		}
 

@@ -6,13 +6,13 @@ namespace MelsaVan {
     public class LoremIpsumText : Q0K.K0N {
         private double loremIpsumHeight;
 
-        public LoremIpsumText(sQP.HQ4 context) : base(context, Quaratia.Platform.Shape.Paragraph) { }
+        public LoremIpsumText(sQP.HQ4 context) : base(context, global::Quaratia.Platform.Shape.Paragraph) { }
 
         public override bool lFjt() {
             return true;
         }
         protected override FRF.sR1 FFjq(sQP.HQ4 context, DrxM.prxs bounds) {
-            VectorShape vLoremIpsum =  new VectorShape(context.Diagram.TngZ(), Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
+            VectorShape vLoremIpsum =  new VectorShape(context.Diagram.TngZ(), global::Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
             vLoremIpsum.Bgj3(bounds, true);
             vLoremIpsum.AttributedString = vLoremIpsum.FillWithLoremIpsum();
             // This very large value makes the count in sF89 come out as 1 until uF8c measures the
@@ -23,7 +23,7 @@ namespace MelsaVan {
             return (FRF.sR1)vLoremIpsum;
         }
         protected override FRF.sR1 rFjz(sQP.HQ4 context, irxv.srxh location) {
-            VectorShape vLoremIpsum =  new VectorShape(context.Diagram.TngZ(), Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
+            VectorShape vLoremIpsum =  new VectorShape(context.Diagram.TngZ(), global::Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
             vLoremIpsum.LoremIpsumOneLine(300d);
             vLoremIpsum.lgjI(location, true, true);
             vLoremIpsum.Dgjd();
@@ -34,7 +34,7 @@ namespace MelsaVan {
             // This records the height of one placeholder block, which sF89 later uses as the
             // divisor.
             loremIpsumHeight = this.IO11().LoremIpsumSize().Size.LcI6();
-            this.hO1W.Pg2O().VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
+            this.hO1W.Pg2O().VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
         }
         protected override void sF89(sQP.HQ4 context, lrbk.FrbA args) {
             base.sF89(context, args);

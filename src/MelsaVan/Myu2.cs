@@ -8,13 +8,13 @@ namespace MelsaVan
     {
         #region Element Rendering
         private static string DyKp(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
-            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+            global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
         {
             return element.tyKz(writer, baseName, state, element.Rect);
         }
 
         private static string tyKz(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
-            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, global::Geometry.Rect bounds)
+            global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, global::Geometry.Rect bounds)
         {
             string path;
             // Empty bounds or an unplaced element get the fylL path and draw nothing. The path is
@@ -34,7 +34,7 @@ namespace MelsaVan
             return path;
         }
 
-        private static string aylx(kyWe.nyWn writer, string baseName, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        private static string aylx(kyWe.nyWn writer, string baseName, global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
         {
             // The name is baseName, then the view suffix, then the state suffix, each suffix led
             // by the same separator. For Normal state in a view where fOvT is true, the name is
@@ -42,7 +42,7 @@ namespace MelsaVan
             string viewSuffix = cOvH.nOv9.fOvT(writer.CurrentAdaptiveView)
                 ? ""
                 : lLQ0.ELQe.ULf1(67674) + writer.CyZi();
-            string stateSuffix = state != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal
+            string stateSuffix = state != global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal
                 ? lLQ0.ELQe.ULf1(67674) + yIS3.XISY.fISP(state)
                 : "";
             return baseName + viewSuffix + stateSuffix;
@@ -69,7 +69,7 @@ namespace MelsaVan
         private static iyuh.Dyum Kylg(this eI6b.FI6j element, kyWe.nyWn writer, global::Geometry.Rect bounds, string name,
             double adjustment = double.NaN)
         {
-            var imageBox = element as Quaratia.DocumentModel.Objects.ImageBox;
+            var imageBox = element as global::Quaratia.DocumentModel.Objects.ImageBox;
             var overrides = writer.JyXx(element.bORZ());
             var useOwnImage = false;
             if (imageBox != null)
@@ -99,15 +99,15 @@ namespace MelsaVan
                 else
                     image = imageBox.gIPY((NA5v.GA5f)bounds, writer, false);
             }
-            else if (element is Quaratia.DocumentModel.Objects.VectorShape || element is Quaratia.DocumentModel.Objects.PlainTextObject || element is Quaratia.DocumentModel.Objects.SelectionButton || eylT && element is Quaratia.DocumentModel.Objects.Screenshot)
+            else if (element is global::Quaratia.DocumentModel.Objects.VectorShape || element is global::Quaratia.DocumentModel.Objects.PlainTextObject || element is global::Quaratia.DocumentModel.Objects.SelectionButton || eylT && element is global::Quaratia.DocumentModel.Objects.Screenshot)
                 image = element.gIPY((NA5v.GA5f)bounds, writer, false);
-            else if (element is Quaratia.DocumentModel.Objects.Connector connector)
+            else if (element is global::Quaratia.DocumentModel.Objects.Connector connector)
                 image = connector.gIPY(FA45.EA4P.JA8x(bounds, adjustment), writer, false);
             else
             {
                 // The drawing is disposed before the GC scope ends, since using blocks unwind in
                 // reverse order.
-                using (B12G.C123.O127().kLp9(Quaratia.GarbageCollection.GCLevel.Normal))
+                using (B12G.C123.O127().kLp9(global::Quaratia.GarbageCollection.GCLevel.Normal))
                 using (var drawing = element.NIPi(bounds, writer.pyZL(), default(global::Geometry.Rect), adjustment, default(global::Geometry.Size2D), false))
                 {
                     image = VUyP.qUy6.YUyJ(drawing);
@@ -138,7 +138,7 @@ namespace MelsaVan
                 return writer.QySs[key];
 
             xAkU.PAk1 context;
-            using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.GetSize(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
+            using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.GetSize(), global::Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
             {
                 context.aFg7((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
                 using (var renderer = VMcZ.XMcX.zMcS(context, writer.pyZL(), true))
@@ -206,7 +206,7 @@ namespace MelsaVan
                             if (!string.IsNullOrEmpty(extension))
                             {
                                 fileName = EVXj.StringExtensions.ReplaceLast(fileName, extension, lLQ0.ELQe.ULf1(2594));
-                                source.BOW5(resolvePath(fileName), Quaratia.Platform.AxImageFormat.Png);
+                                source.BOW5(resolvePath(fileName), global::Quaratia.Platform.AxImageFormat.Png);
                             }
                         }
                         catch (Exception retryEx)
@@ -227,10 +227,10 @@ namespace MelsaVan
         private static void nyly(this eI6b.FI6j element, kyWe.nyWn writer)
         {
             bool referencesPackage;
-            if (element is Quaratia.DocumentModel.Objects.VectorShape shape && shape.ReferencePagePackageInfo != null)
+            if (element is global::Quaratia.DocumentModel.Objects.VectorShape shape && shape.ReferencePagePackageInfo != null)
                 referencesPackage = true;
             else
-                referencesPackage = element is Quaratia.DocumentModel.Objects.Screenshot screenshot && screenshot.ReferredPackageId != Guid.Empty;
+                referencesPackage = element is global::Quaratia.DocumentModel.Objects.Screenshot screenshot && screenshot.ReferredPackageId != Guid.Empty;
             // Only vector shapes with package info or screenshots with a non-empty package id get
             // this wrapper.
             if (!referencesPackage)
@@ -244,7 +244,7 @@ namespace MelsaVan
                 attributes[lLQ0.ELQe.ULf1(272372)] = lLQ0.ELQe.ULf1(331954);
             writer.QyXe().nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
             // A 1x1 rect at the element's WFNp() position shifted back by (8, 10).
-            writer.tyXX().ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            writer.tyXX().ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(global::Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
         }
 
         private static void ryl1(this eI6b.FI6j element, kyWe.nyWn writer, string cssClass = null)
@@ -276,7 +276,7 @@ namespace MelsaVan
                 return new X1SK(element, writer, link);
             }
 
-            private X1SK(eI6b.FI6j element, kyWe.nyWn writer, Quaratia.DocumentModel.Interaction.IxLinkAction link)
+            private X1SK(eI6b.FI6j element, kyWe.nyWn writer, global::Quaratia.DocumentModel.Interaction.IxLinkAction link)
             {
                 this.writer = writer;
                 string tooltip = "";

@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 namespace MelsaVan {
     public class ResizableBox : Q0K.K0N {
 
-        public ResizableBox(sQP.HQ4 context) : base(context, Quaratia.Platform.Shape.HorizontalLine) {}
+        public ResizableBox(sQP.HQ4 context) : base(context, global::Quaratia.Platform.Shape.HorizontalLine) {}
 
         [global::System.Runtime.CompilerServices.SpecialName]
         protected override bool BFj2() {
@@ -35,7 +35,7 @@ namespace MelsaVan {
             if(!qF8L().Visible) qF8L().Visible = true;
         }
         protected override FRF.sR1 FFjq(sQP.HQ4 context, DrxM.prxs bounds) {
-            VectorShape line = new VectorShape(context.Diagram.TngZ(), Quaratia.Platform.Shape.HorizontalLine, "", VectorLegacyType.None, true);
+            VectorShape line = new VectorShape(context.Diagram.TngZ(), global::Quaratia.Platform.Shape.HorizontalLine, "", VectorLegacyType.None, true);
             // The line ends at sO1P, not at the bounds passed in.
             PlaceLine(line, sO1P);
             line.ForceStrokeVisible(XrKJ.WrKo.fnKx());
@@ -87,8 +87,8 @@ namespace MelsaVan {
             }
 
             [global::System.Runtime.CompilerServices.SpecialName]
-            protected override Quaratia.Platform.ScalingMode qFj3() {
-                return Quaratia.Platform.ScalingMode.FixedSize;
+            protected override global::Quaratia.Platform.ScalingMode qFj3() {
+                return global::Quaratia.Platform.ScalingMode.FixedSize;
             }
             public override bool Visible { get {
                 // The tooltip shows only if the base is visible and the editor's

@@ -13,7 +13,7 @@ namespace MelsaVan
     /// Button with a main action on the left and a 26-unit drop-down arrow on the right that opens
     /// a menu of items.
     /// </summary>
-    public class SplitButton : Quaratia.Platform.WindowlessControls.Control
+    public class SplitButton : global::Quaratia.Platform.WindowlessControls.Control
     {
         private readonly Button m_LeftButton;
         private readonly Button m_RightButton;
@@ -39,7 +39,7 @@ namespace MelsaVan
             m_menu = new SplitButtonMenu();
             m_menu.Visible = false;
             // Menu starts hidden and zero-sized so it takes no space until shown.
-            m_menu.Size = new Quaratia.Platform.Size(0d, 0d);
+            m_menu.Size = new global::Geometry.Size2D(0d, 0d);
             m_menu.Opened += Menu_Opened;
             m_menu.Closed += Menu_Closed;
 
@@ -153,7 +153,7 @@ namespace MelsaVan
         {
             var textSize = MeasureText(Text, m_LeftButton.Font, 10000d, true);
             var textWidth = textSize.Width;
-            m_LeftButton.TextLocation = new Quaratia.Platform.Size((Width - textWidth) / 2d, 0d);
+            m_LeftButton.TextLocation = new global::Geometry.Size2D((Width - textWidth) / 2d, 0d);
         }
 
         private void AdjustLayout()

@@ -16,7 +16,7 @@ namespace MelsaVan
         private static readonly Jr9.brh<UnicodeCategory> WordCharCategories;
         public static readonly CultureInfo FormatCulture;
 
-        public static IEnumerable<oP8.sPq<string, Quaratia.ReadingDirection>> SplitByReadingDirection(this object text)
+        public static IEnumerable<oP8.sPq<string, global::Quaratia.ReadingDirection>> SplitByReadingDirection(this object text)
         {
             string value = (string)text;
             return SplitByReadingDirectionRuns(value);
@@ -27,18 +27,18 @@ namespace MelsaVan
         /// right-to-left on a character QTv6 accepts, and only switches back on a character that
         /// neither QTv6 nor jTvr accepts, so jTvr characters stay in the current run.
         /// </summary>
-        private static IEnumerable<oP8.sPq<string, Quaratia.ReadingDirection>> SplitByReadingDirectionRuns(string value)
+        private static IEnumerable<oP8.sPq<string, global::Quaratia.ReadingDirection>> SplitByReadingDirectionRuns(string value)
         {
             StringBuilder run = new StringBuilder();
-            Quaratia.ReadingDirection direction = Quaratia.ReadingDirection.LeftToRight;
+            global::Quaratia.ReadingDirection direction = global::Quaratia.ReadingDirection.LeftToRight;
             foreach (char ch in value)
             {
                 bool changes;
-                if (direction == Quaratia.ReadingDirection.LeftToRight && OXB.yXo.QTv6(ch))
+                if (direction == global::Quaratia.ReadingDirection.LeftToRight && OXB.yXo.QTv6(ch))
                 {
                     changes = true;
                 }
-                else if (direction == Quaratia.ReadingDirection.RightToLeft)
+                else if (direction == global::Quaratia.ReadingDirection.RightToLeft)
                 {
                     // While in a right-to-left run, jTvr characters do not end the run, so they
                     // join the preceding right-to-left text.
@@ -55,7 +55,7 @@ namespace MelsaVan
                     // here.
                     if (run.Length > 0)
                     {
-                        yield return new oP8.sPq<string, Quaratia.ReadingDirection>(run.ToString(), direction);
+                        yield return new oP8.sPq<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
                     }
                     // A fresh builder is needed because the previous run's text has already been
                     // yielded.
@@ -66,14 +66,14 @@ namespace MelsaVan
             }
             // The final run is always yielded, even when empty, so an empty input gives one empty
             // left-to-right run.
-            yield return new oP8.sPq<string, Quaratia.ReadingDirection>(run.ToString(), direction);
+            yield return new oP8.sPq<string, global::Quaratia.ReadingDirection>(run.ToString(), direction);
         }
 
         /// <summary>
         /// Returns the direction of the first character jTvr does not accept, or null when every
         /// character is accepted by jTvr or the text is empty.
         /// </summary>
-        public static Quaratia.ReadingDirection? DetectReadingDirection(this object text)
+        public static global::Quaratia.ReadingDirection? DetectReadingDirection(this object text)
         {
             string value = (string)text;
             for (int i = 0; i < value.Length; i++)
@@ -82,18 +82,18 @@ namespace MelsaVan
                 {
                     continue;
                 }
-                return OXB.yXo.QTv6(value[i]) ? Quaratia.ReadingDirection.RightToLeft : Quaratia.ReadingDirection.LeftToRight;
+                return OXB.yXo.QTv6(value[i]) ? global::Quaratia.ReadingDirection.RightToLeft : global::Quaratia.ReadingDirection.LeftToRight;
             }
             return null;
         }
 
-        private static Quaratia.ReadingDirection Toggle(this Quaratia.ReadingDirection direction)
+        private static global::Quaratia.ReadingDirection Toggle(this global::Quaratia.ReadingDirection direction)
         {
-            if (direction == Quaratia.ReadingDirection.LeftToRight)
+            if (direction == global::Quaratia.ReadingDirection.LeftToRight)
             {
-                return Quaratia.ReadingDirection.RightToLeft;
+                return global::Quaratia.ReadingDirection.RightToLeft;
             }
-            return Quaratia.ReadingDirection.LeftToRight;
+            return global::Quaratia.ReadingDirection.LeftToRight;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace MelsaVan
         private string m_FilePath;
         private string m_FileName;
         private string m_WorkspaceName;
-        private Quaratia.Platform.ShortcutFileType m_ShortcutFileType;
+        private global::Quaratia.Platform.ShortcutFileType m_ShortcutFileType;
         private readonly global::pIyO.SimpleWeakEvent m_BrowseClicked;
 
         public TeamFileSelectPanel()
@@ -24,11 +24,11 @@ namespace MelsaVan
             ThreadGuard.EnsureMainThread();
             m_BrowseClicked = new global::pIyO.SimpleWeakEvent();
             SetSpacing(5d);
-            var captionLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
+            var captionLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true)
             {
                 Text = Localizer.Translate(StringTable.Get(167306))
             };
-            captionLabel.SetSize(Quaratia.Platform.ControlSize.Small);
+            captionLabel.SetSize(global::Quaratia.Platform.ControlSize.Small);
             this.m_CaptionLabel = captionLabel;
 
             GridLayout fileBox = new GridLayout();
@@ -39,9 +39,9 @@ namespace MelsaVan
             // The box border is painted by hand in OnFileBoxPaint rather than by the layout.
             fileBox.AddPaintHandler(new EventHandler<RenderEventArgs>(OnFileBoxPaint));
 
-            TextLabel target1 = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            TextLabel target1 = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
             target1.Text = Localizer.Translate(StringTable.Get(165932));
-            target1.SetSize(Quaratia.Platform.ControlSize.RegularDoubleTall);
+            target1.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);
             target1.SetMargin(new Margin(5d, 0.0, 0.0, 0.0));
             this.m_FileLabel = target1;
             LinkLabel target2 = new LinkLabel();
@@ -99,7 +99,7 @@ namespace MelsaVan
             }
         }
 
-        public Quaratia.Platform.ShortcutFileType ShortcutFileType
+        public global::Quaratia.Platform.ShortcutFileType ShortcutFileType
         {
             get
             {
@@ -158,9 +158,9 @@ namespace MelsaVan
         private void OnFileBoxPaint(object sender, RenderEventArgs e)
         {
             Component box = (Component)sender;
-            BorderSpec border = new BorderSpec(1.0, Quaratia.Platform.BoxModel.BorderBox);
+            BorderSpec border = new BorderSpec(1.0, global::Quaratia.Platform.BoxModel.BorderBox);
             // A 1-unit border drawn inset by 2 units on all sides of the box bounds.
-            border.SetBounds(box.GetBounds(), 2.0, Quaratia.Platform.Position.All);
+            border.SetBounds(box.GetBounds(), 2.0, global::Quaratia.Platform.Position.All);
             Renderer renderer = e.GetRenderer();
             ThemeColor color = ThemeManager.GetCurrentTheme().PrimaryBorderColor;
             renderer.DrawBorder(color.ToBrush(1.0), border);

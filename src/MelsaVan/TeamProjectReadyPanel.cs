@@ -16,13 +16,13 @@ namespace MelsaVan
             ThreadGuard.EnsureMainThread();
             SetMargin(new Margin(12d, 0d));
 
-            TextLabel titleLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            titleLabel.SetSize(Quaratia.Platform.ControlSize.RegularDoubleTall);
+            TextLabel titleLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
+            titleLabel.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);
             titleLabel.Text = Localizer.Translate(StringTable.Get(73216));
             titleLabel.Font = titleLabel.Font.ToBold();
 
-            TextLabel messageLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            messageLabel.SetSize(Quaratia.Platform.ControlSize.RegularDoubleTall);
+            TextLabel messageLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
+            messageLabel.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);
             string prefix = StringTable.Get(167348);
             string middle = alternate ? StringTable.Get(167418) : StringTable.Get(167396);
             messageLabel.Text = Localizer.Translate(string.Concat(prefix, middle, StringTable.Get(167436)));
@@ -35,15 +35,15 @@ namespace MelsaVan
             // A fixed 197×54 size keeps the image from stretching with the panel.
             finishedImage.SetFixedSize(new SizeValue(197d, 54d));
 
-            TextLabel hintLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            hintLabel.SetSize(Quaratia.Platform.ControlSize.Regular);
+            TextLabel hintLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
+            hintLabel.SetSize(global::Quaratia.Platform.ControlSize.Regular);
             hintLabel.Text = Localizer.Translate(StringTable.Get(167466));
-            hintLabel.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            hintLabel.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
             hintLabel.SetMargin(new Margin(0d, 19d, 0d, 0d));
 
             ImageBox pointerImage = new ImageBox();
             pointerImage.SetImage(ImageLoader.Load(Images.info_pointer, "", -1d, true));
-            pointerImage.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Center;
+            pointerImage.HorizontalAlignment = global::Quaratia.Platform.LayoutAlignment.Center;
             pointerImage.SetMargin(new Margin(0d, 8d, 0d, 0d));
 
             AddChildren(new Component[] { titleLabel, messageLabel, spacer, finishedImage, hintLabel, pointerImage });

@@ -7,6 +7,7 @@ using Quaratia.RP.Helpers;
 using QuaratiaDrawing;
 using Quaratia.RP;
 using Quaratia.RP.Helpers.Themes;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using GMne;
+using CommandModel.Shortcuts;
 
 namespace Menus
 {
@@ -209,7 +209,7 @@ public class MenuItem
             text = RemoveMnemonic(text);
         }
         var shortcutText =
-          B12G.C123.D1pg().eLJj((KMnn)shortcut);
+          B12G.C123.D1pg().eLJj((CommandShortcut)shortcut);
         if (!string.IsNullOrEmpty(shortcutText))
         {
             text = ((string)text) + lLQ0.ELQe.ULf1(21116) + shortcutText + lLQ0.ELQe.ULf1(21124);

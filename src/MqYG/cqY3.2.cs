@@ -74,7 +74,7 @@ namespace MqYG
 			global::Geometry.Rect bounds = CqGT();
 			// The bitmap size is the visible bounds rounded away from zero, so a fractional width
 			// still gets a covering pixel.
-			SharpDX.Direct2D1.BitmapRenderTarget bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(renderTarget, compatibleRenderTargetOptions, wqsY.aqsB.PqsQ(bounds.Size.Round(0, MidpointRounding.AwayFromZero)));
+			SharpDX.Direct2D1.BitmapRenderTarget bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(renderTarget, compatibleRenderTargetOptions, global::Quaratia.Platform.Tools.WindowsHelper.Size(bounds.Size.Round(0, MidpointRounding.AwayFromZero)));
 			try
 			{
 				sqGQ(bitmapRenderTarget.Bitmap);
@@ -232,7 +232,7 @@ namespace MqYG
 				{
 					var deviceContext = renderObject.zqMU();
 					global::Quaratia.Geometry.Vector2D location = bounds.Location;
-					deviceContext.DrawImage(tqGo(), wqsY.aqsB.TqsD(location.Truncate()), InterpolationMode.Linear, CompositeMode.SourceOver);
+					deviceContext.DrawImage(tqGo(), global::Quaratia.Platform.Tools.WindowsHelper.Vector(location.Truncate()), InterpolationMode.Linear, CompositeMode.SourceOver);
 				}
 				if (drawCaret)
 				{
@@ -296,7 +296,7 @@ namespace MqYG
 					// A metric beyond the last line gets the default line and so no offset.
 					VqBX.TqBW line = browserLineHeight && lineIndex < lines.Length ? lines[lineIndex] : default(VqBX.TqBW);
 					float lineOffset = browserLineHeight ? line.bqBk() : 0f;
-					global::Geometry.Rect rect = wqsY.aqsB.iqsS(metric) * scale;
+					global::Geometry.Rect rect = global::Quaratia.Platform.Tools.WindowsHelper.Rect(metric) * scale;
 					rect.Location = (global::Quaratia.Geometry.Vector2D)(rect.X + indent, rect.Y + lineOffset + paragraph.BFIB() * scale);
 					rects.Add(rect);
 					if (browserLineHeight)
@@ -318,8 +318,8 @@ namespace MqYG
 			oqwz = global::Geometry.Rect.Empty;
 			if (FqGd() == null)
 				return;
-			using (wqsY.aqsB.Mq9h(FqGd()))
-			using (wqsY.aqsB.uq9o(FqGd()))
+			using (global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(FqGd()))
+			using (global::Quaratia.Platform.Tools.WindowsHelper.BeginDrawState(FqGd()))
 			{
 				float scale = (float)Scale;
 				RawMatrix3x2 transform = ((RenderTarget)FqGd()).Transform;

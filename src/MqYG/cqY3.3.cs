@@ -277,7 +277,7 @@ namespace MqYG
 				bool result = (Qqth = BqYl(ref keyEvent));
 				return result;
 			}
-			S18i.p18b keyArgs = wqsY.aqsB.eq9D(keyEvent, false);
+			S18i.p18b keyArgs = global::Quaratia.Platform.Tools.WindowsHelper.KeyArgs(keyEvent, false);
 			eqtm.Raise(this, keyArgs);
 			if (Qqth)
 			{
@@ -308,7 +308,7 @@ namespace MqYG
 			bool multilineReturn = keyEvent.Key == VirtualKey.RETURN && nqw1() && OqwV() && !fqGS();
 			if (!multilineReturn)
 			{
-				S18i.p18b keyArgs = wqsY.aqsB.eq9D(keyEvent, false);
+				S18i.p18b keyArgs = global::Quaratia.Platform.Tools.WindowsHelper.KeyArgs(keyEvent, false);
 				OL0r(keyArgs);
 				if (keyArgs.L18v())
 				{

@@ -285,7 +285,7 @@ namespace MqYG
 				{
 					return uqY6(text);
 				}
-				S18i.p18b key = wqsY.aqsB.Kq9C(input);
+				S18i.p18b key = global::Quaratia.Platform.Tools.WindowsHelper.KeyArgs(input);
 				if (!key.L18v() && !eVaz.mVap.IVRU(Dqto, key.l18X()))
 				{
 					bool modifierDown = hLHR.dLHC.OLjw(VirtualKey.CONTROL).ULHe() | hLHR.dLHC.OLjw(VirtualKey.MENU).ULHe();
@@ -434,17 +434,17 @@ namespace MqYG
 
 		public override bool BFVl(pLcp.mLc2 element, ref KLOb.nLOj input)
 		{
-			if (!sqYz(wqsY.aqsB.lqsv(input.Point), out var local))
+			if (!sqYz(global::Quaratia.Platform.Tools.WindowsHelper.ToPointD(input.Point), out var local))
 			{
 				return false;
 			}
-			Oq3r(wqsY.aqsB.zq9f(input.WLOd()), input.XLOo(), local, true);
+			Oq3r(global::Quaratia.Platform.Tools.WindowsHelper.AxMouseButton(input.WLOd()), input.XLOo(), local, true);
 			return true;
 		}
 
 		public override bool WL7o(pLcp.mLc2 element, ref wLUp.ALU2 input)
 		{
-			bool inside = sqYz(wqsY.aqsB.lqsv(input.Point), out var local);
+			bool inside = sqYz(global::Quaratia.Platform.Tools.WindowsHelper.ToPointD(input.Point), out var local);
 			// Releases outside the element are still handled while a drag is active so the drag
 			// can finish.
 			if (!inside && !DqE1())
@@ -453,7 +453,7 @@ namespace MqYG
 			}
 			if (input.qLOO())
 			{
-				Oq3r(wqsY.aqsB.zq9f(input.MLOy()), input.YLOq(), local, false);
+				Oq3r(global::Quaratia.Platform.Tools.WindowsHelper.AxMouseButton(input.MLOy()), input.YLOq(), local, false);
 				return true;
 			}
 			bool wasDragging = DqE1();
@@ -463,7 +463,7 @@ namespace MqYG
 				return false;
 			}
 			bqGx().RFV8();
-			Iq3e(local, wqsY.aqsB.zq9f(input.MLOy()));
+			Iq3e(local, global::Quaratia.Platform.Tools.WindowsHelper.AxMouseButton(input.MLOy()));
 			return true;
 		}
 	}

@@ -23,7 +23,7 @@ using SharpDX;
 using SharpDX.DirectWrite;
 using SharpDX.Mathematics.Interop;
 using VqBX;
-using wqsY;
+using Quaratia.Platform.Tools;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using XLUl;
 using XqYU;
@@ -46,7 +46,7 @@ namespace MqYG
         {
             // Points that fail mapping are still handled when DqE1 holds, in which case the
             // unmapped point is used.
-            if (!sqYz(wqsY.aqsB.lqsv(args.Point), out dAPE point) && !DqE1())
+            if (!sqYz(global::Quaratia.Platform.Tools.WindowsHelper.ToPointD(args.Point), out dAPE point) && !DqE1())
             {
                 return false;
             }
@@ -67,7 +67,7 @@ namespace MqYG
             if (button == AxMouseButtons.Left)
             {
                 kqtk = true;
-                bool extend = wqsY.aqsB.Oq90(keyState);
+                bool extend = global::Quaratia.Platform.Tools.WindowsHelper.MK_SHIFT(keyState);
                 Oq3y(point, extend, flag);
             }
             if (button == AxMouseButtons.Middle)
@@ -83,7 +83,7 @@ namespace MqYG
             if (button == AxMouseButtons.Right && !eAZd.PAZt.NAZZ(WqGJ(), point * Scale))
             {
                 kqtk = true;
-                bool extend = wqsY.aqsB.Oq90(keyState);
+                bool extend = global::Quaratia.Platform.Tools.WindowsHelper.MK_SHIFT(keyState);
                 Oq3y(point, extend, flag);
             }
             return true;
@@ -106,7 +106,7 @@ namespace MqYG
         {
             pA5n bounds = rqG9();
             pA5n frame = rqG9();
-            Matrix3x2 translation = Matrix3x2.Translation((Vector2)wqsY.aqsB.TqsD(frame.Location + bqGb()));
+            Matrix3x2 translation = Matrix3x2.Translation((Vector2)global::Quaratia.Platform.Tools.WindowsHelper.Vector(frame.Location + bqGb()));
             Matrix3x2 rotation = Matrix3x2.Rotation(cqGY());
             float half = 0.5f;
             // The offset is half of the bounds' right and bottom, floored to whole units. Example:

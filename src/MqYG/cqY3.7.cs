@@ -19,7 +19,7 @@ using nIFf;
 using qAoa;
 using rqd1;
 using Rqdm;
-using wqsY;
+using Quaratia.Platform.Tools;
 using gAlY;
 using KABK;
 using DAAo;
@@ -270,7 +270,7 @@ namespace MqYG
 		public void hqES(AxFontStyle? value)
 		{
 			Dqdd dqdd = new Dqdd();
-			dqdd.FontStyle = aqsB.Rq9b(value.Value);
+			dqdd.FontStyle = global::Quaratia.Platform.Tools.WindowsHelper.Font(value.Value);
 			Rq3X((Yqm9)(dqdd, DxTextProps.FontStyle));
 		}
 
@@ -366,12 +366,12 @@ namespace MqYG
 		{
 			get
 			{
-				return aqsB.Jq9G(yqEo().HorizontalAlignment);
+				return global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(yqEo().HorizontalAlignment);
 			}
 			set
 			{
 				Dqdd dqdd = new Dqdd();
-				dqdd.HorizontalAlignment = aqsB.Rq9B(value.Value);
+				dqdd.HorizontalAlignment = global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(value.Value);
 				Rq3X((Yqm9)(dqdd, DxTextProps.HorizontalAlignment));
 			}
 		}

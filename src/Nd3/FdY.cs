@@ -343,7 +343,7 @@ namespace Nd3
             var otherRects = this.windows
                 .Where(win => win != window && win.CanDropAndSnap && !attachedWindows.Contains(win))
                 .Select(win => win.Rect)
-                .Concat(new[] { ((lU6r.wU6x) this.Client.KLnS()).Rect });
+                .Concat(new[] { ((AppUI.IAppWindow) this.Client.KLnS()).Rect });
 
             // Snapping runs on the proposed position origin+offset, not the current one, so the
             // snap follows the cursor instead of piling up on earlier snaps.
@@ -621,7 +621,7 @@ namespace Nd3
             var otherRects = this.windows
                 .Where(w => w != window && !attachedWindows.Contains(w))
                 .Select(w => new global::Geometry.Rect(w.Location, w.Size));
-            otherRects = otherRects.Concat(new[] { ((lU6r.wU6x) this.Client.KLnS()).Rect });
+            otherRects = otherRects.Concat(new[] { ((AppUI.IAppWindow) this.Client.KLnS()).Rect });
 
             var snapped = this.SnapResize(newRect, otherRects, borders);
             var oldRect = window.Rect;

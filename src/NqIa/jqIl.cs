@@ -33,7 +33,7 @@ using JU8a;
 using KABK;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
-using lU6r;
+using AppUI;
 using lUam;
 using lUbR;
 using LUTz;
@@ -47,7 +47,7 @@ using oqVl;
 using oU71;
 using oU7I;
 using oUT7;
-using PIsS;
+using Quaratia.Constants;
 using PIyp;
 using pA5n = global::Geometry.Rect;
 using QqHV;
@@ -64,7 +64,7 @@ using tV0a;
 using UAky;
 using vqyd;
 using WqUY;
-using wqsY;
+using Quaratia.Platform.Tools;
 using wV0u;
 using WVZH;
 using XOFN;
@@ -477,13 +477,13 @@ namespace NqIa
 
     public bool bL27(AxKeys keys)
     {
-      return QIsZ.PIsu(UL2D(), keys);
+      return global::Quaratia.Constants.AxKeysExtensions.KeyCombination(UL2D(), keys);
     }
 
     [SpecialName]
     public AxKeys UL2D()
     {
-      AxKeys keys = aqsB.Eq9J();
+      AxKeys keys = global::Quaratia.Platform.Tools.WindowsHelper.ModifierKeys;
       // The space state is tracked by hand through tL2R and merged in as an extra modifier bit.
       if (bL2C())
         keys |= AxKeys.SpaceModifier;
@@ -523,6 +523,19 @@ namespace NqIa
     public void TLpr(nint handle)
     {
       tLGm.gLGd.oLG5(handle);
+    }
+
+    /// <summary>
+    /// Releases the lock that NL2J or HLpg took on the path: the stored handle is forgotten and
+    /// closed. A path with no stored handle is left alone.
+    /// </summary>
+    public void CL22(String path)
+    {
+      if (!fileHandles.ContainsKey(path))
+        return;
+      nint handle = fileHandles[path];
+      fileHandles.Remove(path);
+      TLpr(handle);
     }
 
     public void TLu8()
@@ -603,7 +616,7 @@ namespace NqIa
       throw new NotSupportedException(ELQe.ULf1(548368) + typeof(T).FullName);
     }
 
-    public gU7y hLp1(wU6x owner = null)
+    public gU7y hLp1(IAppWindow owner = null)
     {
       return new WqF1(true);
     }
@@ -1040,7 +1053,7 @@ namespace NqIa
     }
     public char uLph(AxKeys key)
     {
-      int virtualKey = QIsZ.VI91(key);
+      int virtualKey = global::Quaratia.Constants.AxKeysExtensions.ToInt32(key);
       char result = ' ';
       byte[] keyState = new byte[256];
       VqI8(keyState);

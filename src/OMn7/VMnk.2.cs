@@ -1,7 +1,7 @@
 using AIVB;
 using QMvW;
 using HMfC;
-using GMne;
+using CommandModel.Shortcuts;
 using lLQ0;
 using Quaratia.Constants;
 
@@ -229,14 +229,14 @@ namespace OMn7
         {
             // This command and those on the next lines get an argument built from false, two nulls
             // and an empty array; the last command in the method gets only nulls.
-            uM0y(aMex(ELQe.ULf1(536412), new jMv0(false, null, null, new KMnn[]{}), null, null, null, null));
+            uM0y(aMex(ELQe.ULf1(536412), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             // Without this check, each new view model would replace the shared static command, and
             // holders of the earlier one would keep a command no longer returned by LM0F.
             if (LM0F() == null)
             {
-                HM0s(aMex(ELQe.ULf1(536440), new jMv0(false, null, null, new KMnn[]{}), null, null, null, null));
+                HM0s(aMex(ELQe.ULf1(536440), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             }
-            xM0O(aMex(ELQe.ULf1(536462), new jMv0(false, null, null, new KMnn[]{}), null, null, null, null));
+            xM0O(aMex(ELQe.ULf1(536462), new jMv0(false, null, null, new CommandShortcut[]{}), null, null, null, null));
             JM0q(aMex(ELQe.ULf1(536492), null, null, null, null, null));
         }
 

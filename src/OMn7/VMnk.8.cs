@@ -8,8 +8,8 @@ using HMfC;
 using WMvJ;
 using WMfk;
 using eVaz;
-using GMne;
-using PIsS;
+using CommandModel.Shortcuts;
+using Quaratia.Constants;
 using pU1q;
 
 // ReSharper disable CheckNamespace
@@ -175,7 +175,7 @@ namespace OMn7
       this.SetCommand4(this.aMex(lLQ0.ELQe.ULf1(543368)));
       this.SetCommand5(this.aMex(lLQ0.ELQe.ULf1(543410)));
       this.SetCommand7(this.aMex(lLQ0.ELQe.ULf1(543456)));
-      this.SetCommand6(this.aMex(lLQ0.ELQe.ULf1(543518), new QMvW.jMv0(false, new KMnn(AxKeys.Control, AxKeys.D8)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(196154))));
+      this.SetCommand6(this.aMex(lLQ0.ELQe.ULf1(543518), new QMvW.jMv0(false, new CommandShortcut(AxKeys.Control, AxKeys.D8)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(196154))));
       // The description string is built from the command's own name. The trailing shortcut is the
       // same combination with MacControl in place of Control, so both modifier layouts reach this
       // command.
@@ -199,7 +199,7 @@ namespace OMn7
         AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Shift | AxKeys.Alt | AxKeys.MacControl));
       // This command is given an explicitly empty key set, which is what aMex would substitute for
       // null anyway, so it is reachable by name only.
-      this.ShowShapeSelector = this.aMex(lLQ0.ELQe.ULf1(543574), new PMfa(null, null, Array.Empty<KMnn>()));
+      this.ShowShapeSelector = this.aMex(lLQ0.ELQe.ULf1(543574), new PMfa(null, null, Array.Empty<CommandShortcut>()));
     }
 
     #endregion
@@ -217,7 +217,7 @@ namespace OMn7
     {
       // This is the same as the alternate-key form but has no secondary key. Each extra shortcut
       // is wrapped individually, and an empty params list gives an empty set.
-      return this.aMex(name, new PMfa(new KMnn(key), null, mVap.eVCO(mVap.Select<AxKeys, KMnn>(altShortcuts, altShortcut => new KMnn(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
+      return this.aMex(name, new PMfa(new CommandShortcut(key), null, mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
     }
 
     private RMfD AddCommandWithAlternateKey(
@@ -230,7 +230,7 @@ namespace OMn7
       string helpTopic = null,
       params AxKeys[] altShortcuts)
     {
-      return this.aMex(name, new PMfa(new KMnn(key), new KMnn(altKey), mVap.eVCO(mVap.Select<AxKeys, KMnn>(altShortcuts, altShortcut => new KMnn(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
+      return this.aMex(name, new PMfa(new CommandShortcut(key), new CommandShortcut(altKey), mVap.eVCO(mVap.Select<AxKeys, CommandShortcut>(altShortcuts, altShortcut => new CommandShortcut(altShortcut)))), shortDescription, verboseDescription, legacyName, helpTopic);
     }
 
     public RMfD aMex(
@@ -243,16 +243,16 @@ namespace OMn7
     {
       // A missing key set becomes an empty one, so every command carries non-null Info. The checks
       // below still test each shortcut for null and for a zero code.
-      RMfD command = new RMfD(name, defaultKeys != null ? defaultKeys : new PMfa(null, null, Array.Empty<KMnn>()), description, HU1M.DU1L(legacyName), extraDescription, HU1M.DU1L(helpTopic));
+      RMfD command = new RMfD(name, defaultKeys != null ? defaultKeys : new PMfa(null, null, Array.Empty<CommandShortcut>()), description, HU1M.DU1L(legacyName), extraDescription, HU1M.DU1L(helpTopic));
       // Registering a second command under an existing name replaces the earlier one in this
       // table, and no exception is raised.
       this.SMlX[command.Name] = command;
-      if (command.Info.Shortcut != null && command.Info.Shortcut.OMnZ() != 0)
+      if (command.Info.Shortcut != null && command.Info.Shortcut.KeyData != 0)
       {
         // Dictionary.Add throws ArgumentException when two commands share a non-zero primary
         // shortcut code, so a clash in the default key map fails at construction instead of one
         // command silently shadowing the other.
-        this.EMDZ.Add(command.Info.Shortcut.OMnZ(), command);
+        this.EMDZ.Add(command.Info.Shortcut.KeyData, command);
         // Only primary keys whose numeric value is in the closed range 34 to 43 also go into the
         // combined table, under the modifiers merged with the converted key. With the standard
         // Keys values that range is PageDown through Print, and a key outside it is indexed only
@@ -262,20 +262,20 @@ namespace OMn7
       }
       // The secondary key lives in its own table, so it may reuse a code that another command has
       // as its primary.
-      if (command.Info.PMnN() != null && command.Info.PMnN().OMnZ() != 0)
-        this.kMDX.Add(command.Info.PMnN().OMnZ(), command);
+      if (command.Info.PMnN() != null && command.Info.PMnN().KeyData != 0)
+        this.kMDX.Add(command.Info.PMnN().KeyData, command);
       // Alternate shortcuts with a zero code are filtered out before indexing. The rest share the
       // combined table with the converted primary keys, so a collision there also throws.
       if (!mVap.IsEmpty(command.Info.iMnI()))
-        mVap.OVRL(mVap.CVkx(command.Info.iMnI(), shortcut => shortcut.OMnZ() != 0), shortcut => this.FMDS.Add(shortcut.OMnZ(), command));
+        mVap.OVRL(mVap.CVkx(command.Info.iMnI(), shortcut => shortcut.KeyData != 0), shortcut => this.FMDS.Add(shortcut.KeyData, command));
       return command;
     }
 
-    private AxKeys CombineKeys(KMnn key) 
+    private AxKeys CombineKeys(CommandShortcut key) 
     {
       // The modifier bits of the shortcut are ORed onto the converted key, giving one value that
       // can be matched against a whole key press.
-      return key.pMn0() | QIsZ.II9r(key.Key);
+      return key.Modifier | global::Quaratia.Constants.AxKeysExtensions.AsModifier(key.Key);
     }
     #endregion
 

@@ -65,7 +65,7 @@ private void CollectNamedReferences(jO6I.xO6V node, NamedReferenceList result) {
 if (node is YOPF.mOPL || node is vOe8.LOe4 || node is UO6F.pO6L || node is fOuV.WeakObjectReference || node is nOuU.ShapeReference || node is DO63.TO6Y) return;
 if (node is QOuy.InternalObjectReference) return;
 { var reference = node as MO7T.DO7H; if (reference != null) { result.Add(new NamedReference(null, reference)); return; } }
-{ var list = node as gOKV.POKc;
+{ var list = node as ValueModel.ValueList;
 if (list != null) { foreach (var item in list) CollectNamedReferences(item, result); return; } }
 { var map = node as qOZB.iOZi;
 // A name-typed key paired with a reference value yields a named entry. Other values are searched
@@ -166,7 +166,7 @@ CollectPackageDependencies(package, parent, documents, dependencies); return; } 
 { var strong = node as MO7T.DO7H; if (strong != null) { if (strong.FFrK()) return; yOlc.Dependency existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
 if (existing != null && existing.GOlM()) return;
 else { dependencies[strong.hO73()] = new yOlc.Dependency(strong.hO73(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage); documents[strong.hO73()] = strong.rO7i(); return; } } }
-{ var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
+{ var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 private void CollectStrongReferences(jO6I.xO6V node, ArrayList result) {
@@ -177,7 +177,7 @@ if (node is UO6F.pO6L) return;
 if (node is fOuV.WeakObjectReference) return;
 if (node is DO63.TO6Y) return;
 var reference = node as MO7T.DO7H; if (reference != null) { if (reference.FFrK() || result.Contains(reference)) return; result.Add(reference); return; }
-var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) CollectStrongReferences(item, result); return; }
+var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) CollectStrongReferences(item, result); return; }
 var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) CollectStrongReferences(item, result); return; }
 throw new Exception(lLQ0.ELQe.ULf1(417278)); }
 public void SetDocumentFromRoot() { SetDocument((cOam.GOad)RootObject); }
@@ -275,7 +275,7 @@ if (node is DO63.TO6Y) return;
 { var reference = node as MO7T.DO7H; if (reference != null) { reference.NO7b((cOam.GOad)((Hashtable)documents)[reference.hO73()]); return; } }
 { var map = node as qOZB.iOZi;
 if (map != null) { foreach (var item in map.VOZX()) BindStrongReference(item, documents); return; } }
-{ var list = node as gOKV.POKc;
+{ var list = node as ValueModel.ValueList;
 if (list != null) { foreach (var item in list) BindStrongReference(item, documents); return; } }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 private static void ResolvePackageReference(object node, VVJB.cVJj<Guid, wORE.RORG> objectsById, bool includeExternals = true) {
@@ -291,7 +291,7 @@ if (node is QOuy.InternalObjectReference || node is fOuV.WeakObjectReference) {
 var reference = (zOuB.ObjectReference)node;
 reference.lOu3(objectsById[reference.oOud()]); return; }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) ResolvePackageReference(item, objectsById); return; } }
-{ var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) ResolvePackageReference(item, objectsById); return; } }
+{ var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) ResolvePackageReference(item, objectsById); return; } }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 public IEnumerable<wORE.RORG> GetReferencedObjects(jO6I.xO6V node) {
 // Packages are keyed by their object's id rather than the package id, so this lookup relies on the
@@ -324,7 +324,7 @@ CollectReferencedPackages(item, packagesById, found, followSpecial);
 }
 return;
 }
-var list = node as gOKV.POKc;
+var list = node as ValueModel.ValueList;
 if (list != null) {
 foreach (var item in list) {
 CollectReferencedPackages(item, packagesById, found, followSpecial);
@@ -344,7 +344,7 @@ else if (!idMap.ContainsKey(reference.oOud())) { reference.lOu3(null); return; }
 external.oOuO(idMap[external.MOuq()]); return; } }
 { var target = node as DO63.TO6Y; if (target != null) { if (!idMap.ContainsKey(target.Value)) return;
 target.MO6G(idMap[target.Value]); return; } }
-{ var list = node as gOKV.POKc;
+{ var list = node as ValueModel.ValueList;
 if (list != null) { foreach (var item in list) RemapReference(item, idMap); return; } }
 { var map = node as qOZB.iOZi;
 if (map != null) { foreach (var item in map.VOZX()) RemapReference(item, idMap); return; } }
@@ -359,16 +359,16 @@ if (node is fOuV.WeakObjectReference) return;
 if (node is DO63.TO6Y) return;
 var strong = node as MO7T.DO7H; if (strong != null) { if (!idMap.ContainsKey(strong.hO73())) return; strong.uO7j(idMap[strong.hO73()]); return; }
 var weak = node as UO6F.pO6L; if (weak != null) { if (!idMap.ContainsKey(weak.Value)) return; weak.QO6s(idMap[weak.Value]); return; }
-var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) RemapStrongReference(item, idMap); return; }
+var list = node as ValueModel.ValueList; if (list != null) { foreach (var item in list) RemapStrongReference(item, idMap); return; }
 var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) RemapStrongReference(item, idMap); return; }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
-private static bool IsContainer(object node) { if (node is gOKV.POKc) return true; if (node is qOZB.iOZi) return true; return false; }
+private static bool IsContainer(object node) { if (node is ValueModel.ValueList) return true; if (node is qOZB.iOZi) return true; return false; }
 /// <summary>
 /// Yields each container before its contents and recurses depth-first. Leaves come back unchanged,
 /// and a map gives the key before the value for each entry.
 /// </summary>
 private static IEnumerable<jO6I.xO6V> Flatten(object node) {
-var list = node as gOKV.POKc;
+var list = node as ValueModel.ValueList;
 if (list != null) {
 yield return list;
 foreach (var item in list) { if (IsContainer(item)) foreach (var inner in Flatten(item)) yield return inner; else yield return item; }

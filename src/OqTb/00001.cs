@@ -85,7 +85,7 @@ namespace OqTb
 		{
 			// The brush is created from the background, set as the window class background, then
 			// released.
-			nint brush = wqsY.aqsB.PqsK(background);
+			nint brush = global::Quaratia.Platform.Tools.WindowsHelper.UInt32(background);
 			EL9N.fL9g.RL9y(YqTB().Host.rqHL().cFVz(), Quaratia.Win32Wrapper.User32.ClassLongFlags.GCL_HBRBACKGROUND, brush);
 			cLtT.iLtH.QLtB(brush);
 		}

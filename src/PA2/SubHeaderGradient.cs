@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Transport;
+using Rect = global::Geometry.Rect;
 
 namespace PA2
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Transport;
+using Rect = global::Geometry.Rect;
 
 namespace PA2
 {

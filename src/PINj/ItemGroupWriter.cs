@@ -1,5 +1,5 @@
 using hIg9;
-using xIgP;
+using PackageStore.Keys;
 using rINE;
 using nIFf;
 using pIcB;
@@ -21,7 +21,7 @@ namespace PINj
             using (((nVp3)(writer)).aVpW())
             {
                 ((nVp3)(writer)).vLDT(ELQe.ULf1(229482), true);
-                ((xIgP.nIg6)(((EIgs)(item)).Key)).WriteKey(writer);
+                ((PackageStore.Keys.KeyData)(((EIgs)(item)).Key)).WriteKey(writer);
 
                 ((nVp3)(writer)).dVpC(ELQe.ULf1(229492), ((EIgs)(item)).Id, true);
                 ((nVp3)(writer)).DVp7(ELQe.ULf1(229500), ((EIgs)(item)).LastWriteTime.ToString(ELQe.ULf1(229530)), true, true);
@@ -59,7 +59,7 @@ namespace PINj
         /// A key is written as an object whose single field is an array of its path segments, kept
         /// in their stored order.
         /// </summary>
-        public static void WriteKey(this nIg6 key, object writer)
+        public static void WriteKey(this KeyData key, object writer)
         {
             using (((nVp3)(writer)).aVpW())
             {

@@ -30,7 +30,7 @@ namespace PM6
     using oEk;
     using wEP;
     using pJE;
-    using mFb;
+    using Quaratia.TypeDictionaryAutogen.Wrappers;
     using exQj;
     using Quaratia.DocumentModel.Objects;
     using ugr;
@@ -198,7 +198,7 @@ namespace PM6
 
         public void TMUm()
         {
-            bFR c = ImageBox.SvgContext();
+            RenderContext c = ImageBox.SvgContext();
             ((vxu2)c.z0uW()).eWOX((IPointQuad)this.Diagram.Bounds);
             // Both NaN arguments pass no explicit value to km68. The scope covers only the yMcz
             // call, and the export follows after it ends.

@@ -13,6 +13,8 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Geometry;
 using Quaratia.Platform.Native;
 using Quaratia.Platform.Text;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace PM6
 {    /// <summary>

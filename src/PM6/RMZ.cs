@@ -254,8 +254,8 @@ namespace PM6 {
         this.Dywu = true;
       }
     }
-    internal mFb.bFR NMcN(Ix7j.jx7C context, bool applyPreference = false) {
-      var options = new mFb.bFR(context, false, false, null);
+    internal global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext NMcN(Ix7j.jx7C context, bool applyPreference = false) {
+      var options = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(context, false, false, null);
       options.MaskHiddenObjects = this.MaskHiddenObjects;
       options.N0uR(this.MaskMasters);
       options.MaskDynamicPanels = this.MaskDynamicPanels;

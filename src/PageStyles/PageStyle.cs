@@ -84,9 +84,9 @@ namespace PageStyles
 
     public cAUL.WAUM<double> BorderWidthProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
 
-    public cAUL.WAUM<pMd1.TMdy> ImageAlignmentProperty() => (cAUL.WAUM<pMd1.TMdy>) this[Quaratia.Constants.PName.IMAGE_ALIGNMENT];
+    public cAUL.WAUM<global::Alignment.AlignmentPair> ImageAlignmentProperty() => (cAUL.WAUM<global::Alignment.AlignmentPair>) this[Quaratia.Constants.PName.IMAGE_ALIGNMENT];
 
-    public pMd1.TMdy ImageAlignment
+    public global::Alignment.AlignmentPair ImageAlignment
     {
       get
       {

@@ -32,7 +32,7 @@ namespace PlatformKeyboard
 
         string Label1 { get; }
 
-        string GetLabel(GMne.KMnn value);
+        string GetLabel(CommandModel.Shortcuts.CommandShortcut value);
 
         string Label2 { get; }
         string Label3 { get; }

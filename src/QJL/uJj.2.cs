@@ -291,7 +291,7 @@ namespace QJL
 				{
 					((hV4.oVL)writer).BC51();
 				}
-				else if (current is yxda.Cxdq<BxQ8.axQa>)
+				else if (current is yxda.Cxdq<ColorTransforms.ImageColorTransform>)
 				{
 					((hV4.oVL)writer).BC51();
 				}

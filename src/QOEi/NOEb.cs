@@ -226,10 +226,10 @@ namespace QOEi {
             return NOwT ().FIxa (xOEy.AOEI.NOE1 (pkgId, subPkgId, lLQ0.ELQe.ULf1 (220468)).VOEO (), false);
         }
 
-        public static xIgP.nIg6 EOE3 (object key) {
+        public static PackageStore.Keys.KeyData EOE3 (object key) {
             return ((xOEy.AOEI) key).VOEO ();
         }
-        public static xIgP.nIg6 rOEG (System.Guid pkgId = default, System.Guid subPkgId = default, string tag = null) {
+        public static PackageStore.Keys.KeyData rOEG (System.Guid pkgId = default, System.Guid subPkgId = default, string tag = null) {
             return NOEb.EOE3 (xOEy.AOEI.NOE1 (pkgId, subPkgId, tag));
         }
 
@@ -244,14 +244,14 @@ namespace QOEi {
         /// Returns all files in a package
         /// </summary>
         public System.Collections.Generic.IEnumerable<xOEy.AOEI> iOEw (System.Guid pkgId) {
-            return eVaz.mVap.Select<xIgP.nIg6, xOEy.AOEI> (WOwY ().zLDH (pkgId), x => (xOEy.AOEI) x);
+            return eVaz.mVap.Select<PackageStore.Keys.KeyData, xOEy.AOEI> (WOwY ().zLDH (pkgId), x => (xOEy.AOEI) x);
         }
 
         /// <summary>
         /// Returns the package files and the root parts.
         /// </summary>
         public System.Collections.Generic.IEnumerable<xOEy.AOEI> POEt () {
-            var keys = eVaz.mVap.Select<xIgP.nIg6, xOEy.AOEI> (NOwT ().YIrs (), x => (xOEy.AOEI) x);
+            var keys = eVaz.mVap.Select<PackageStore.Keys.KeyData, xOEy.AOEI> (NOwT ().YIrs (), x => (xOEy.AOEI) x);
             foreach (var key in eVaz.mVap.CVkx<xOEy.AOEI> (keys, x => eVaz.mVap.IVRU<string> (rootPartNames, x.eOEF ()) || x.eOEF ().EndsWith (lLQ0.ELQe.ULf1 (207240)))) {
                 yield return key;
             }
@@ -319,7 +319,7 @@ namespace QOEi {
         /// <summary>
         /// Returns all part keys in the file.
         /// </summary>
-        System.Collections.Generic.IEnumerable<xIgP.nIg6> GetPartKeys () {
+        System.Collections.Generic.IEnumerable<PackageStore.Keys.KeyData> GetPartKeys () {
             if (EOwi ()) {
                 return this.GOw0.hV2g ();
             } else {
@@ -331,7 +331,7 @@ namespace QOEi {
         /// Returns all the files in the file.
         /// </summary>
         public System.Collections.Generic.IEnumerable<xOEy.AOEI> tOEQ () {
-            return eVaz.mVap.Select<xIgP.nIg6, xOEy.AOEI> (GetPartKeys (), x => (xOEy.AOEI) x);
+            return eVaz.mVap.Select<PackageStore.Keys.KeyData, xOEy.AOEI> (GetPartKeys (), x => (xOEy.AOEI) x);
         }
 
         /// <summary>

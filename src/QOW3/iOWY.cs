@@ -163,14 +163,14 @@ namespace QOW3 {
 		}
 		public override void TLCO() {
 			var store=qOR6();
-			var list=new gOKV.POKc();
+			var list=new ValueModel.ValueList();
 			store.COZ3(lLQ0.ELQe.ULf1(416122),list);
 			// Each variable is wrapped and stored under the same key that sLCA reads back.
 			foreach(var variable in variables) list.BOKI(new QOuy.InternalObjectReference(variable));
 		}
 		public override void sLCA() {
 			foreach(zOuB.ObjectReference item in
-				(gOKV.POKc)qOR6().rOZE(lLQ0.ELQe.ULf1(416122))){
+				(ValueModel.ValueList)qOR6().rOZE(lLQ0.ELQe.ULf1(416122))){
 				// Loaded variables are appended without clearing the list first.
 				variables.Add((NOWU.GOW1)item.rFru());
 			}

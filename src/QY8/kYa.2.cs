@@ -684,7 +684,7 @@ namespace QY8
         /// with a heading only if Ig6X is set; the heading level is 4 unless gg6N is off, in which
         /// case footnoteCount is used.
         /// </summary>
-        private void K2TU(orNl.qrNj loader, Vk.sA pageRepeaters, List<kw.KW> pages, int footnoteCount)
+        private void K2TU(DocumentDataNames.PropertyNameData loader, Vk.sA pageRepeaters, List<kw.KW> pages, int footnoteCount)
         {
             if (!pageRepeaters.Xjj().fg7(loader.Name))
             {

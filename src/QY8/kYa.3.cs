@@ -447,7 +447,7 @@ namespace QY8
 				return true;
 			}
 
-			orNl.qrNj filterColumn = table.wgkG() as orNl.qrNj;
+			DocumentDataNames.PropertyNameData filterColumn = table.wgkG() as DocumentDataNames.PropertyNameData;
 			// The filter column can be either a qrNj, whose Name is used, or a plain field-name
 			// string.
 			string filterField = filterColumn == null ? (string)table.wgkG() : filterColumn.Name;

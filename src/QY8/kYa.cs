@@ -23,7 +23,7 @@ using nL;
 using ODe;
 using og;
 using Oil;
-using orNl;
+using DocumentDataNames;
 using oYK;
 using pm;
 using QO;
@@ -175,7 +175,7 @@ namespace QY8
                         break;
                     case ContentType.PageNote:
                         if(page != null)
-                            K2TU(entry.D2ld() as qrNj, page, annotatedWidgets, level);
+                            K2TU(entry.D2ld() as PropertyNameData, page, annotatedWidgets, level);
 
                         break;
                     case ContentType.WidgetTable:

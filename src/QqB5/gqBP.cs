@@ -16,7 +16,7 @@
   using gqmJ;
   using dqhE;
   using cqAG;
-  using wqsY;
+  using Quaratia.Platform.Tools;
   using eqhM;
   
   namespace QqB5 {
@@ -676,7 +676,7 @@
 
    m.SetTextAlignment(TextAlignment.Trailing);
   
-  aqsB.Fq9j(m);
+  global::Quaratia.Platform.Tools.WindowsHelper.Ignore(m);
 
   return m;
 
@@ -736,9 +736,9 @@
   
   
   using (var color = v.Layout.GetDrawingEffect(0) as eqhM.fqhA) {
-  using (var brush = aqsB.rqsl(color.Color, context)) {
+  using (var brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(color.Color, context)) {
   using (var textFormat = vqYx(v.Layout)) {
-  ((RenderTarget)context).DrawText(listInfo.DAAX(), textFormat, aqsB.yqse(bulletRect), brush);
+  ((RenderTarget)context).DrawText(listInfo.DAAX(), textFormat, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(bulletRect), brush);
   }}}
   
   }
@@ -920,7 +920,7 @@
   // Range starts are for the whole text, so the sum of earlier paragraph lengths is taken off. The
   // +1 below counts each paragraph break.
   var hits = paragraph.Layout.HitTestTextRange(range.DIFX - offset, range.pIFZ, 0f, height);
-  rects.Add(new nIFf.KIFQ(range.DIFX, range.pIFZ), hits.Select(hit => aqsB.iqsS(hit)).ToList());
+  rects.Add(new nIFf.KIFQ(range.DIFX, range.pIFZ), hits.Select(hit => global::Quaratia.Platform.Tools.WindowsHelper.Rect(hit)).ToList());
   
   }
   

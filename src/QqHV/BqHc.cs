@@ -63,7 +63,7 @@ namespace QqHV
         public override global::Quaratia.Geometry.Vector2D FFrQ() {
             dLmz.oLmp cursor;
             hLHR.dLHC.VLjQ(out cursor);
-            return wqsY.aqsB.lqsv(cursor);
+            return global::Quaratia.Platform.Tools.WindowsHelper.ToPointD(cursor);
         }
 
         public override bool OFrf() {
@@ -344,9 +344,9 @@ namespace QqHV
             MouseInputKeyStateFlags keys = (MouseInputKeyStateFlags)keyState;
             if (escapePressed != 0)
                 return 262401u;
-            if (wqsY.aqsB.uq9n(keys) || wqsY.aqsB.Qq9e(keys))
+            if (global::Quaratia.Platform.Tools.WindowsHelper.MK_LBUTTON(keys) || global::Quaratia.Platform.Tools.WindowsHelper.MK_RBUTTON(keys))
                 return 0u;
-            if (!wqsY.aqsB.Wq9X(keys))
+            if (!global::Quaratia.Platform.Tools.WindowsHelper.MK_MBUTTON(keys))
                 return 262400u;
             return 0u;
         }

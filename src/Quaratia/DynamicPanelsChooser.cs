@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia
 {

@@ -1,4 +1,5 @@
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia
 {

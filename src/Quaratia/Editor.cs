@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 #nullable disable
 namespace Quaratia

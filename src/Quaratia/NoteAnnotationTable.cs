@@ -160,8 +160,8 @@ namespace Quaratia {
         }
         public string FilterElementName {
             get {
-                if (FilterElement as orNl.qrNj != null) {
-                    return ((orNl.qrNj)FilterElement).Name;
+                if (FilterElement as DocumentDataNames.PropertyNameData != null) {
+                    return ((DocumentDataNames.PropertyNameData)FilterElement).Name;
                 } else {
                     // Field returns "" instead of null, so ToString here has a value to call on.
                     return FilterElement.ToString();

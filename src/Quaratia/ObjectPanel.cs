@@ -9,6 +9,7 @@ using XTreeView;
 using Quaratia.Constants;
 using Quaratia.Services;
 using Quaratia.SitemapControls;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia
 {

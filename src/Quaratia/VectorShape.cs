@@ -18,7 +18,7 @@ namespace Quaratia {
 
         internal Snapping.PointSnapper snapper;
 
-        private Geometry.PointD dragStart;
+        private Geometry.Vector2D dragStart;
 
         private Geometry.PathPoint editingPoint;
 
@@ -276,14 +276,14 @@ namespace Quaratia {
 
         internal void StartSnapping(Rendering.DrawContext context) {
             System.Collections.Generic.List<int> selectedIndices;
-            System.Collections.Generic.List<Geometry.PointD> locations = CollectVertexLocations(out selectedIndices);
+            System.Collections.Generic.List<Geometry.Vector2D> locations = CollectVertexLocations(out selectedIndices);
             snapper = new Snapping.PointSnapper(vectorShape1.SizingRect, locations, selectedIndices);
             // An initial zero-offset snap primes the snapper with the current selection.
-            snapper.Snap(Geometry.PointD.Zero, vectorShape1.Location, context, false);
+            snapper.Snap(Geometry.Vector2D.Zero, vectorShape1.Location, context, false);
         }
 
-        internal void BeginPointDrag(Geometry.PointD point) {
-            System.Collections.Generic.List<Geometry.PointD> locations = CollectVertexLocations(out _);
+        internal void BeginPointDrag(Geometry.Vector2D point) {
+            System.Collections.Generic.List<Geometry.Vector2D> locations = CollectVertexLocations(out _);
             System.Collections.Generic.List<int> selectedIndices = new System.Collections.Generic.List<int>();
             // The dragged point is appended after all existing vertices, so its index equals the
             // vertex count; with three vertices it sits at index 3 and is the only selected one.
@@ -293,9 +293,9 @@ namespace Quaratia {
             snapper = new Snapping.PointSnapper(vectorShape1.SizingRect, locations, selectedIndices);
         }
 
-        private System.Collections.Generic.List<Geometry.PointD> CollectVertexLocations(out System.Collections.Generic.List<int> selectedIndices) {
+        private System.Collections.Generic.List<Geometry.Vector2D> CollectVertexLocations(out System.Collections.Generic.List<int> selectedIndices) {
             int index = 0;
-            System.Collections.Generic.List<Geometry.PointD> locations = new System.Collections.Generic.List<Geometry.PointD>();
+            System.Collections.Generic.List<Geometry.Vector2D> locations = new System.Collections.Generic.List<Geometry.Vector2D>();
             selectedIndices = new System.Collections.Generic.List<int>();
             foreach (VertexAdorner vertex in GetVertexAdorners()) {
                 locations.Add(vertex.PathPoint.Location);
@@ -309,17 +309,17 @@ namespace Quaratia {
 
         internal void EndPointDrag() {
             snapper = null;
-            dragStart = Geometry.PointD.Empty;
+            dragStart = Geometry.Vector2D.Empty;
         }
 
-        private void SnapPoint(ref Geometry.PointD point, Geometry.PointD origin, Rendering.DrawContext context) {
+        private void SnapPoint(ref Geometry.Vector2D point, Geometry.Vector2D origin, Rendering.DrawContext context) {
             // With no active drag there is nothing to snap to, and the point is left as it is.
             if (snapper == null) {
                 return;
             }
             // The snapper works on the offset from the drag origin, and the returned correction is
             // added to the absolute point.
-            Geometry.PointD offset = point - origin;
+            Geometry.Vector2D offset = point - origin;
             point = point + snapper.Snap(offset, vectorShape1.Location, context, false);
         }
 
@@ -327,7 +327,7 @@ namespace Quaratia {
         /// Requires an active snapper from StartSnapping or BeginPointDrag; unlike SnapPoint it has
         /// no null check.
         /// </summary>
-        internal Snapping.SnapOffset Snap(Rendering.DrawContext context, Geometry.PointD offset) {
+        internal Snapping.SnapOffset Snap(Rendering.DrawContext context, Geometry.Vector2D offset) {
             return snapper.Snap(offset, vectorShape1.Location, context, false);
         }
 

@@ -9,6 +9,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia
 {

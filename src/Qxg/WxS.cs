@@ -7,7 +7,7 @@ namespace Qxg
     using System;
     using kHp;
     using Mnk;
-    using orNl;
+    using DocumentDataNames;
     using Vrk8;
     using iej;
     using DrxM;
@@ -301,7 +301,7 @@ namespace Qxg
             editor.EndEditing();
         }
 
-        public Mnk.SnA Ejec(orNl.qrNj node)
+        public Mnk.SnA Ejec(DocumentDataNames.PropertyNameData node)
         {
             if (editor != null)
             {

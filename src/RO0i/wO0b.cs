@@ -5,7 +5,7 @@ using pIyO;
 using bOe7;
 using wORE;
 using QOuy;
-using gOKV;
+using ValueModel;
 using OOXz;
 using YOPF;
 using jO6I;
@@ -168,7 +168,7 @@ namespace RO0i
         {
             qOR6().COZ3(lLQ0.ELQe.ULf1(52514), xO6V.op_Implicit(Name));
             qOR6().COZ3(lLQ0.ELQe.ULf1(303146), mOPL.Create(BO0h()));
-            POKc pOKc = new POKc();
+            ValueList pOKc = new ValueList();
             qOR6().COZ3(lLQ0.ELQe.ULf1(415966), pOKc);
             foreach (oO7Z item in _items)
             {

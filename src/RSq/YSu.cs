@@ -188,7 +188,7 @@ namespace RSq
                 }
                 foreach (KRZ.XRB annotation in obj.Ngge())
                 {
-                    foreach (orNl.qrNj field in annotation.P2NF().bn6t())
+                    foreach (DocumentDataNames.PropertyNameData field in annotation.P2NF().bn6t())
                     {
                         string value = annotation.l2bz(field.Name);
                         TextBlurb fieldBlurb = new TextBlurb();
@@ -208,7 +208,7 @@ namespace RSq
                 yield break;
             }
             KRZ.XRB notes = page.Annotation;
-            foreach (orNl.qrNj field in notes.P2NF().bn6t())
+            foreach (DocumentDataNames.PropertyNameData field in notes.P2NF().bn6t())
             {
                 TextBlurb notesBlurb = new TextBlurb();
                 notesBlurb.Target = this.Context.Editor.Diagram;
@@ -260,7 +260,7 @@ namespace RSq
             if (blurb.Type == TextBlurbType.AnnotationField)
             {
                 this.Context.Client.KF3R().ShowAnnotationsEditor.Info.Value = true;
-                orNl.qrNj field = (orNl.qrNj)blurb.Properties[fraD.xraI.qESJ(35214)];
+                DocumentDataNames.PropertyNameData field = (DocumentDataNames.PropertyNameData)blurb.Properties[fraD.xraI.qESJ(35214)];
                 if (this.Context.Client.UF3X() != null && !this.Context.Client.UF3X().Ln6u(field))
                 {
                     this.Context.Client.vF3y(null);
@@ -488,7 +488,7 @@ namespace RSq
                     }
                 case TextBlurbType.AnnotationField:
                     {
-                        orNl.qrNj field = (orNl.qrNj)blurb.Properties[fraD.xraI.qESJ(35214)];
+                        DocumentDataNames.PropertyNameData field = (DocumentDataNames.PropertyNameData)blurb.Properties[fraD.xraI.qESJ(35214)];
                         KRZ.XRB annotation = (KRZ.XRB)blurb.Properties[fraD.xraI.qESJ(35244)];
                         P5x.t5b value = annotation.Q2bt(field.Name).Tq1O();
                         value.Qq1I(position, error.GetWord().Length, replaceWord);
@@ -512,7 +512,7 @@ namespace RSq
                 case TextBlurbType.PageNotes:
                     {
                         E92.f9C page = (E92.f9C)blurb.Properties[fraD.xraI.qESJ(68444)];
-                        orNl.qrNj field = (orNl.qrNj)blurb.Properties[fraD.xraI.qESJ(35214)];
+                        DocumentDataNames.PropertyNameData field = (DocumentDataNames.PropertyNameData)blurb.Properties[fraD.xraI.qESJ(35214)];
                         P5x.t5b value = page.Annotation.Q2bt(field.Name).Tq1O();
                         value.Qq1I(position, error.GetWord().Length, replaceWord);
                         page.Annotation.L2b8(field.Name, value);

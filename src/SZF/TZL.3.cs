@@ -170,9 +170,9 @@ namespace SZF
 
 		private static bool kZ4()
 		{
-			if (!PIsS.QIsZ.PIsu(B12G.C123.O127().UL2D(), Quaratia.Constants.AxKeys.Control))
+			if (!global::Quaratia.Constants.AxKeysExtensions.KeyCombination(B12G.C123.O127().UL2D(), Quaratia.Constants.AxKeys.Control))
 			{
-				return PIsS.QIsZ.PIsu(B12G.C123.O127().UL2D(), Quaratia.Constants.AxKeys.Shift);
+				return global::Quaratia.Constants.AxKeysExtensions.KeyCombination(B12G.C123.O127().UL2D(), Quaratia.Constants.AxKeys.Shift);
 			}
 
 			return true;
@@ -245,13 +245,13 @@ namespace SZF
 
 			if (HLWZ() && !c)
 			{
-				if (PIsS.QIsZ.jIsa(B12G.C123.O127().UL2D()))
+				if (global::Quaratia.Constants.AxKeysExtensions.HasControlKey(B12G.C123.O127().UL2D()))
 				{
 					this.lLXA(item);
 					return;
 				}
 
-				if (PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D()))
+				if (global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D()))
 				{
 					// A range needs a start point: either an anchor item exists or something is
 					// already selected.

@@ -32,11 +32,11 @@ namespace SharePointStorage
             RepositoryItemState itemState = RepositoryItemState.None;
             RepositoryItemState serverState = RepositoryItemState.None;
 
-            if (store.FIxa(new xIgP.nIg6(path), false))
+            if (store.FIxa(new PackageStore.Keys.KeyData(path), false))
             {
                 string[] storeKey = this.EOdI(key);
 
-                if (!store.FIxa(new xIgP.nIg6(storeKey), false))
+                if (!store.FIxa(new PackageStore.Keys.KeyData(storeKey), false))
                 {
                     itemState = RepositoryItemState.New;
                 }
@@ -46,7 +46,7 @@ namespace SharePointStorage
                     {
                         KeyInfo localKeyInfo = this.rOmr().UOhg().GetKeyInfo(key);
                         string checksum = localKeyInfo != null ? localKeyInfo.Checksum : null;
-                        string baseline = this.rOmr().yOh1().OOQf((xIgP.nIg6)key);
+                        string baseline = this.rOmr().yOh1().OOQf((PackageStore.Keys.KeyData)key);
                         DateTime baselineTime = store.jIxR(this.DOdU(storeKey));
 
                         // Checksums are compared only when the working file is newer than the

@@ -216,24 +216,24 @@ public class StandardCommandSet
 		defaultCommand = CreateCommand("default");
 		// Only up, down, right, left, add and paste get a key-combination state. Arrows and add
 		// use Control; paste uses ControlShift with Enter.
-		upCommand = CreateCommand("up", new WMfk.PMfa(new GMne.KMnn(AxKeys.Control, AxKeys.Up)));
-		downCommand = CreateCommand("down", new WMfk.PMfa(new GMne.KMnn(AxKeys.Control, AxKeys.Down)));
-		rightCommand = CreateCommand("right", new WMfk.PMfa(new GMne.KMnn(AxKeys.Control, AxKeys.Right)));
-		leftCommand = CreateCommand("left", new WMfk.PMfa(new GMne.KMnn(AxKeys.Control, AxKeys.Left)));
+		upCommand = CreateCommand("up", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Up)));
+		downCommand = CreateCommand("down", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Down)));
+		rightCommand = CreateCommand("right", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Right)));
+		leftCommand = CreateCommand("left", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Left)));
 		firstCommand = CreateCommand("first");
 		lastCommand = CreateCommand("last");
-		addCommand = CreateCommand("add", new WMfk.PMfa(new GMne.KMnn(AxKeys.Control, AxKeys.Enter)));
+		addCommand = CreateCommand("add", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.Enter)));
 		subtractCommand = CreateCommand("subtract");
 		clearCommand = CreateCommand("clear");
 		clearAllCommand = CreateCommand("clearAll");
 		// Page setup, preview, publish and download share this state: false plus two null key
 		// combinations. The casts on null choose which constructor overload applies.
-		pageSetupCommand = CreateCommand("pageSetup", new QMvW.jMv0(false, (GMne.KMnn)null, (GMne.KMnn)null));
+		pageSetupCommand = CreateCommand("pageSetup", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
 		redoCommand = CreateCommand("redo");
 		undoCommand = CreateCommand("undo");
 		cutCommand = CreateCommand("cut");
 		copyCommand = CreateCommand("copy");
-		pasteCommand = CreateCommand("paste", new WMfk.PMfa(new GMne.KMnn(AxKeys.ControlShift, AxKeys.Enter)));
+		pasteCommand = CreateCommand("paste", new WMfk.PMfa(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.Enter)));
 		deleteCommand = CreateCommand("delete");
 		selectAllCommand = CreateCommand("selectAll");
 		boldCommand = CreateCommand("bold");
@@ -252,9 +252,9 @@ public class StandardCommandSet
 		fontColorCommand = CreateCommand("fontColor");
 		fontBackgroundColorCommand = CreateCommand("fontBackgroundColor");
 		fontBackgroundCheckerboardCommand = CreateCommand("fontBackgroundCheckerboard");
-		previewCommand = CreateCommand("preview", new QMvW.jMv0(false, (GMne.KMnn)null, (GMne.KMnn)null));
-		publishCommand = CreateCommand("publish", new QMvW.jMv0(false, (GMne.KMnn)null, (GMne.KMnn)null));
-		downloadCommand = CreateCommand("download", new QMvW.jMv0(false, (GMne.KMnn)null, (GMne.KMnn)null));
+		previewCommand = CreateCommand("preview", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		publishCommand = CreateCommand("publish", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
+		downloadCommand = CreateCommand("download", new QMvW.jMv0(false, (CommandModel.Shortcuts.CommandShortcut)null, (CommandModel.Shortcuts.CommandShortcut)null));
 		projectSettingsCommand = CreateCommand("projectSettings");
 		generateSpecCommand = CreateCommand("generateSpec");
 		aboutCommand = CreateCommand("about");

@@ -15,7 +15,7 @@ namespace StyleSupport
 		/// </summary>
 		public static bool SupportsStyleState(this Quaratia.Platform.Controls.Capabilities capabilities, IxStyleState state)
 		{
-			return lOZr.nOZx.pOZc(state, capabilities);
+			return global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.SupportsCustomStyle(state, capabilities);
 		}
 
 		/// <summary>

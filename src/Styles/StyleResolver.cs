@@ -46,7 +46,7 @@ namespace Styles
 			}
 			else
 			{
-				gOKV.POKc namedEntries = (gOKV.POKc) document.rOZE(lLQ0.ELQe.ULf1(424714));
+				ValueModel.ValueList namedEntries = (ValueModel.ValueList) document.rOZE(lLQ0.ELQe.ULf1(424714));
 				namedStyles = new List<UO8i.zO8b>();
 
 				// A missing property leaves the list empty rather than null, so lookups and
@@ -57,7 +57,7 @@ namespace Styles
 						namedStyles.Add((UO8i.zO8b) entry.rFru());
 					}
 				
-				gOKV.POKc legacyEntries = (gOKV.POKc) document.rOZE(lLQ0.ELQe.ULf1(424754));
+				ValueModel.ValueList legacyEntries = (ValueModel.ValueList) document.rOZE(lLQ0.ELQe.ULf1(424754));
 				legacyStyles = new List<UO8i.zO8b>();
 
 				if (legacyEntries != null)

@@ -52,7 +52,7 @@ namespace Sy0I {
 			global::Geometry.Rect box = rounded;
 			bool stateCheck;
 			if (EVXj.StringExtensions.IsNotNullOrEmpty(stateName)) {
-				stateCheck = !lOZr.nOZx.Normal(state);
+				stateCheck = !global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(state);
 			} else {
 				stateCheck = false;
 			}
@@ -459,8 +459,8 @@ namespace Sy0I {
 				new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324406), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324442), new object[] { imagePath }))
 			};
 
-			Quaratia.Platform.LayoutAlignment horizontalAlignment = shape.wI8D().ImageAlignment.aMdA;
-			Quaratia.Platform.LayoutAlignment verticalAlignment = shape.wI8D().ImageAlignment.UMdM;
+			Quaratia.Platform.LayoutAlignment horizontalAlignment = shape.wI8D().ImageAlignment.Horizontal;
+			Quaratia.Platform.LayoutAlignment verticalAlignment = shape.wI8D().ImageAlignment.Vertical;
 			int width = (int)shape.Image.Width;
 			int height = (int)shape.Image.Height;
 			string repeat = lLQ0.ELQe.ULf1(324478);
@@ -877,14 +877,14 @@ namespace Sy0I {
 				imagePath
 			});
 			properties[lLQ0.ELQe.ULf1(324714)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(140392), new object[] {
-				PyWO.gyWU.eyWY(style.wAy7().Value.aMdA),
-				PyWO.gyWU.kyW3(style.wAy7().Value.UMdM)
+				PyWO.gyWU.eyWY(style.wAy7().Value.Horizontal),
+				PyWO.gyWU.kyW3(style.wAy7().Value.Vertical)
 			});
 			properties[lLQ0.ELQe.ULf1(324556)] = PyWO.gyWU.fyWT(style.EAyC().Value);
 			bool scaled = global::Quaratia.Platform.PlatformEnumExtensions.G16g(style.EAyC().Value);
 			// The attachment is set by fixedAttachment, and only when the image is scaled or not
 			// aligned near vertically.
-			properties[lLQ0.ELQe.ULf1(325474)] = ((fixedAttachment && (scaled || style.wAy7().Value.UMdM != Quaratia.Platform.LayoutAlignment.Near)) ? lLQ0.ELQe.ULf1(325536) : lLQ0.ELQe.ULf1(325520));
+			properties[lLQ0.ELQe.ULf1(325474)] = ((fixedAttachment && (scaled || style.wAy7().Value.Vertical != Quaratia.Platform.LayoutAlignment.Near)) ? lLQ0.ELQe.ULf1(325536) : lLQ0.ELQe.ULf1(325520));
 			image = style.rAya().Value;
 			global::Geometry.Size2D size = image.GetSize();
 			properties[lLQ0.ELQe.ULf1(324594)] = ((!scaled) ? string.Format(lLQ0.ELQe.ULf1(324628), size.Width, size.Height) : PyWO.gyWU.byWj(style.EAyC().Value));

@@ -82,7 +82,7 @@ namespace TextRendering
 
         private void DrawGlyphs(float x, float y, MeasuringMode measuringMode, GlyphRun glyphRun, TextDrawingEffect effect)
         {
-            using (Brush textBrush = wqsY.aqsB.rqsl(effect.Color, this.Target))
+            using (Brush textBrush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(effect.Color, this.Target))
                 this.Target.DrawGlyphRun(
                     new RawVector2(x, GetBaselineY(y, effect)),
                     glyphRun,
@@ -108,7 +108,7 @@ namespace TextRendering
         public Result DrawStrikethrough(object clientDrawingContext, float baselineOriginX, float baselineOriginY, ref Strikethrough strikethrough, ComObject clientDrawingEffect)
         {
             TextDrawingEffect effect = this.GetEffect(clientDrawingContext, clientDrawingEffect);
-            Brush brush = wqsY.aqsB.rqsl(effect.Color, this.Target);
+            Brush brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(effect.Color, this.Target);
             using (brush)
             {
                 float y = GetBaselineY(baselineOriginY, effect) + strikethrough.Offset;
@@ -120,7 +120,7 @@ namespace TextRendering
                 {
                     return Result.Ok;
                 }
-                this.Target.FillRectangle(wqsY.aqsB.yqse(rect), brush);
+                this.Target.FillRectangle(global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect), brush);
                 return Result.Ok;
             }
         }
@@ -128,7 +128,7 @@ namespace TextRendering
         public Result DrawUnderline(object clientDrawingContext, float baselineOriginX, float baselineOriginY, ref Underline underline, ComObject clientDrawingEffect)
         {
             TextDrawingEffect effect = this.GetEffect(clientDrawingContext, clientDrawingEffect);
-            Brush brush = wqsY.aqsB.rqsl(effect.Color, this.Target);
+            Brush brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(effect.Color, this.Target);
             using (brush)
             {
                 float y = GetBaselineY(baselineOriginY, effect) + underline.Offset;
@@ -138,7 +138,7 @@ namespace TextRendering
                 {
                     return Result.Ok;
                 }
-                this.Target.FillRectangle(wqsY.aqsB.yqse(rect), brush);
+                this.Target.FillRectangle(global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect), brush);
                 return Result.Ok;
             }
         }

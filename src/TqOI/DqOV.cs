@@ -16,7 +16,7 @@ namespace TqOI {
     /// Abstract base window. It sizes itself to the monitor DPI, hosts a content tree, raises close
     /// and command-key events and shows owner-drawn themed tooltips.
     /// </summary>
-    public abstract class DqOV : Form, lU6r.wU6x, DUR8.YUR4 {
+    public abstract class DqOV : Form, AppUI.IAppWindow, DUR8.YUR4 {
         private static readonly PrivateFontCollection IconFonts;
 
         private static readonly Dictionary<float, Font> IconFontCache;
@@ -561,7 +561,7 @@ namespace TqOI {
         protected override void OnSizeChanged(EventArgs e) {
             var rect = ContentRect;
             if (Content is {} current) {
-                current.QLV7(wqsY.aqsB.Qqsw(rect));
+                current.QLV7(global::Quaratia.Platform.Tools.WindowsHelper.IntRect(rect));
             }
 
             // The host rectangle is updated only for a non-empty area, so a minimized window with
@@ -577,7 +577,7 @@ namespace TqOI {
             // Centres on the monitor nearest the window, within that monitor's work area so the
             // taskbar is left uncovered.
             EL9N.fL9g.aL9o(hLHR.dLHC.ULTN(Handle, MonitorFlag.MONITOR_DEFAULTTONEAREST), out var monitorInfo);
-            var workArea = wqsY.aqsB.vqsE(monitorInfo.ILYo);
+            var workArea = global::Quaratia.Platform.Tools.WindowsHelper.Rect(monitorInfo.ILYo);
             DesktopBounds = oqVl.KqVK.TqV7(eAZd.PAZt.Center(oqVl.KqVK.qqVJ(DesktopBounds), workArea));
         }
 
@@ -605,7 +605,7 @@ namespace TqOI {
             closed = value;
         }
 
-        void lU6r.wU6x.Invoke(Delegate method) {
+        void AppUI.IAppWindow.Invoke(Delegate method) {
             base.Invoke(method);
         }
 
@@ -693,41 +693,41 @@ namespace TqOI {
             set { dqAi = value; }
         }
 
-        event EventHandler lU6r.wU6x.VisibleChanged {
+        event EventHandler AppUI.IAppWindow.VisibleChanged {
             add { VisibleChanged += value; }
             remove { VisibleChanged -= value; }
         }
 
-        event EventHandler lU6r.wU6x.Closed {
+        event EventHandler AppUI.IAppWindow.Closed {
             add { Closed += value; }
             remove { Closed -= value; }
         }
 
-        event EventHandler lU6r.wU6x.Activated {
+        event EventHandler AppUI.IAppWindow.Activated {
             add { Activated += value; }
             remove { Activated -= value; }
         }
 
-        event EventHandler lU6r.wU6x.Deactivate {
+        event EventHandler AppUI.IAppWindow.Deactivate {
             add { Deactivate += value; }
             remove { Deactivate -= value; }
         }
 
-        event EventHandler lU6r.wU6x.Load {
+        event EventHandler AppUI.IAppWindow.Load {
             add { Load += value; }
             remove { Load -= value; }
         }
 
-        event EventHandler lU6r.wU6x.SizeChanged {
+        event EventHandler AppUI.IAppWindow.SizeChanged {
             add { SizeChanged += value; }
             remove { SizeChanged -= value; }
         }
 
-        void lU6r.wU6x.BringToFront() {
+        void AppUI.IAppWindow.BringToFront() {
             base.BringToFront();
         }
 
-        void lU6r.wU6x.Close() {
+        void AppUI.IAppWindow.Close() {
             Close();
         }
 

@@ -6,7 +6,7 @@ using Quaratia.Platform.ObjectPersistanceContext.Legacy;
 using DAqb;
 using eO6M;
 using QMc4 = global::QuaratiaRP.QMc4;
-using gOKV;
+using ValueModel;
 using hMdF;
 using jO6I;
 using qAoa;
@@ -78,7 +78,7 @@ namespace UAsG
                 case LegacyStyleProperty.LinePattern:
                     return (LineStyle)(int)value;
                 case LegacyStyleProperty.LineEnds:
-                    POKc ends = (POKc)value;
+                    ValueList ends = (ValueList)value;
                     return new IMdL((ArrowStyle)(int)ends[0], (ArrowStyle)(int)ends[1]);
             }
 

@@ -154,7 +154,7 @@ namespace UO7f
                 // into ImageAlignment here.
                 var value = ((cAUL.WAUM<LayoutAlignment>)DefaultStyle[PName.IMAGE_HORIZONTAL_ALIGNMENT]).Value;
                 LayoutAlignment value2 = ((cAUL.WAUM<LayoutAlignment>)DefaultStyle[PName.IMAGE_VERTICAL_ALIGNMENT]).Value;
-                BO7W(DefaultStyle, new pMd1.TMdy(value, value2));
+                BO7W(DefaultStyle, new global::Alignment.AlignmentPair(value, value2));
                 foreach (var otherStyle in zAAI())
                 {
                     // Runs after the default is converted, so a style with one side missing takes
@@ -179,27 +179,27 @@ namespace UO7f
         /// set, ImageAlignment is left unchanged. Both separate properties are always cleared
         /// afterwards.
         /// </summary>
-        public static void BO7W(object markupStyle, pMd1.TMdy alignment)
+        public static void BO7W(object markupStyle, global::Alignment.AlignmentPair alignment)
         {
             cAUL.WAUM<LayoutAlignment> valueProperty = (cAUL.WAUM<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_HORIZONTAL_ALIGNMENT];
             cAUL.WAUM<LayoutAlignment> valueProperty2 = (cAUL.WAUM<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_VERTICAL_ALIGNMENT];
             if (XA19.eA1s.eA1T(valueProperty))
             {
                 object receiver = markupStyle;
-                pMd1.TMdy value;
+                global::Alignment.AlignmentPair value;
                 if (XA19.eA1s.eA1T(valueProperty2))
                 {
-                    value = new pMd1.TMdy(valueProperty.Value, valueProperty2.Value);
+                    value = new global::Alignment.AlignmentPair(valueProperty.Value, valueProperty2.Value);
                 }
                 else
                 {
-                    value = new pMd1.TMdy(valueProperty.Value, alignment.UMdM);
+                    value = new global::Alignment.AlignmentPair(valueProperty.Value, alignment.Vertical);
                 }
                 ((OOzw.gOzE)receiver).ImageAlignment = value;
             }
             else if (XA19.eA1s.eA1T(valueProperty2))
             {
-                ((OOzw.gOzE)markupStyle).ImageAlignment = new pMd1.TMdy(alignment.aMdA, valueProperty2.Value);
+                ((OOzw.gOzE)markupStyle).ImageAlignment = new global::Alignment.AlignmentPair(alignment.Horizontal, valueProperty2.Value);
             }
             ((CO4U.gO41)markupStyle)[PName.IMAGE_HORIZONTAL_ALIGNMENT] = null;
             ((CO4U.gO41)markupStyle)[PName.IMAGE_VERTICAL_ALIGNMENT] = null;

@@ -60,7 +60,7 @@ namespace UVM
                         break;
                     case ContentType.PageNote:
                         {
-                            orNl.qrNj pageNote = (orNl.qrNj)entry.D2ld();
+                            DocumentDataNames.PropertyNameData pageNote = (DocumentDataNames.PropertyNameData)entry.D2ld();
                             this.UYEw(new eCr.MCy(string.Concat(pageNote.Name, fraD.xraI.qESJ(3272), DfF.nf1.i2JE(fraD.xraI.qESJ(32738))), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true));
                             break;
                         }

@@ -10,7 +10,7 @@ using XA19;
 using eVaz;
 using qOZB;
 using gAg0;
-using gOKV;
+using ValueModel;
 using UO8i;
 using OOzw;
 using C18p;
@@ -484,15 +484,15 @@ namespace VOPp
             return (WAUM<double>)props.vV7G((prop) => prop.Name == PName.ROTATION);
         }
 
-        public static POKc HO5S(this IEnumerable<lA1f> props)
+        public static ValueList HO5S(this IEnumerable<lA1f> props)
         {
-            return new POKc(props.Select<lA1f, iOZi>((prop) => prop.mFgA(null)));
+            return new ValueList(props.Select<lA1f, iOZi>((prop) => prop.mFgA(null)));
         }
 
         public static IEnumerable<lA1f> oO5u(this object data, object versionValue)
         {
             var version = (TV0l)versionValue;
-            return ((POKc)data).qVkl<iOZi>().Select<iOZi, lA1f>((propDict) => lA1f.Load(propDict, version, ELQe.ULf1(547044)));
+            return ((ValueList)data).qVkl<iOZi>().Select<iOZi, lA1f>((propDict) => lA1f.Load(propDict, version, ELQe.ULf1(547044)));
         }
 
         /// <summary>

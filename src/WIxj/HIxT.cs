@@ -651,12 +651,12 @@ namespace WIxj
 		{
 			using (Lock())
 			{
-				return eVaz.mVap.Select<xIgP.nIg6, string>(Header.ItemKeys, FormatKey);
+				return eVaz.mVap.Select<PackageStore.Keys.KeyData, string>(Header.ItemKeys, FormatKey);
 			}
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public IEnumerable<xIgP.nIg6> YIrs()
+		public IEnumerable<PackageStore.Keys.KeyData> YIrs()
 		{
 			using (Lock())
 			{
@@ -674,7 +674,7 @@ namespace WIxj
 			{
 					new nIFf.KIFQ(0, 1)
 			};
-			result.Key = new xIgP.nIg6(raz.YINJ);
+			result.Key = new PackageStore.Keys.KeyData(raz.YINJ);
 			return result;
 		}
 
@@ -983,27 +983,27 @@ namespace WIxj
 
 		public Stream PIxv(string a, DateTime? b = null)
 		{
-			return lLDG(xIgP.nIg6.hIg8(a, eIrI()), b);
+			return lLDG(PackageStore.Keys.KeyData.Parse(a, eIrI()), b);
 		}
 
 		public Stream nIxn(string[] a, DateTime? b = null)
 		{
-			return lLDG(new xIgP.nIg6(a), b);
+			return lLDG(new PackageStore.Keys.KeyData(a), b);
 		}
 
 		public Stream EIxe(string a)
 		{
-			return gLD9(xIgP.nIg6.hIg8(a, '/'));
+			return gLD9(PackageStore.Keys.KeyData.Parse(a, '/'));
 		}
 
 		public Stream gLD9(params string[] paths)
 		{
-			return gLD9(new xIgP.nIg6(paths));
+			return gLD9(new PackageStore.Keys.KeyData(paths));
 		}
 
-		public List<xIgP.nIg6> zLDH(Guid a)
+		public List<PackageStore.Keys.KeyData> zLDH(Guid a)
 		{
-			var list = new List<xIgP.nIg6>();
+			var list = new List<PackageStore.Keys.KeyData>();
 			using (Lock())
 			{
 				var childGroups = Header.Root.ChildGroups;
@@ -1017,7 +1017,7 @@ namespace WIxj
 			return list;
 		}
 
-		private static void CollectKeys(object a, List<xIgP.nIg6> b)
+		private static void CollectKeys(object a, List<PackageStore.Keys.KeyData> b)
 		{
 			if (((Typed)a).ChildGroups != null)
 			{
@@ -1045,7 +1045,7 @@ namespace WIxj
 			}
 		}
 
-		public haz cIxX(xIgP.nIg6 a)
+		public haz cIxX(PackageStore.Keys.KeyData a)
 		{
 			using (Lock())
 			{
@@ -1075,7 +1075,7 @@ namespace WIxj
 			}
 		}
 
-		public bool IIxZ(xIgP.nIg6 a)
+		public bool IIxZ(PackageStore.Keys.KeyData a)
 		{
 			using (Lock())
 			{
@@ -1083,7 +1083,7 @@ namespace WIxj
 			}
 		}
 
-		public Stream gLD9(xIgP.nIg6 a)
+		public Stream gLD9(PackageStore.Keys.KeyData a)
 		{
             using (Lock())
             {
@@ -1098,7 +1098,7 @@ namespace WIxj
             }
 		}
 
-		private Stream OpenPackagedItem(xIgP.nIg6 a)
+		private Stream OpenPackagedItem(PackageStore.Keys.KeyData a)
 		{
 			using (Lock())
 			{
@@ -1126,7 +1126,7 @@ namespace WIxj
 			}
 		}
 
-		public void BIxu(xIgP.nIg6 a, HIxT b, bool c = false)
+		public void BIxu(PackageStore.Keys.KeyData a, HIxT b, bool c = false)
 		{
 			using (Lock())
 			{
@@ -1158,7 +1158,7 @@ namespace WIxj
 				}
 				else
 				{
-					Header.fINf(new xIgP.nIg6(path));
+					Header.fINf(new PackageStore.Keys.KeyData(path));
 				}
 				dirty = true;
 			}
@@ -1166,15 +1166,15 @@ namespace WIxj
 
 		public bool kIxK(string[] a, bool b = false)
 		{
-			return FIxa(new xIgP.nIg6(a), b);
+			return FIxa(new PackageStore.Keys.KeyData(a), b);
 		}
 
 		public bool fIxl(string a, bool b = false)
 		{
-			return FIxa(xIgP.nIg6.hIg8(a, '/'), b);
+			return FIxa(PackageStore.Keys.KeyData.Parse(a, '/'), b);
 		}
 
-		private bool PackageContains(xIgP.nIg6 a)
+		private bool PackageContains(PackageStore.Keys.KeyData a)
 		{
 			if (cIrR.kIrC.PackageId(a) == Guid.Empty)
 			{
@@ -1190,7 +1190,7 @@ namespace WIxj
             {
                 if (NVJl.EVJK.oww(stream, out NVJl.EVJK cache, out string _))
                 {
-                    return eVaz.mVap.IVRU<xIgP.nIg6>(cache.hV2g(), cIrR.kIrC.fIgO(a));
+                    return eVaz.mVap.IVRU<PackageStore.Keys.KeyData>(cache.hV2g(), cIrR.kIrC.fIgO(a));
                 }
             }
             return false;
@@ -1206,7 +1206,7 @@ namespace WIxj
 			}
 		}
 
-		private void TouchGroups(xIgP.nIg6 a, DateTime b)
+		private void TouchGroups(PackageStore.Keys.KeyData a, DateTime b)
 		{
 			// Only parent groups are stamped: the length minus one leaves out the item's own name.
 			SetGroupWriteTimes(a.Path, b, a.Path.Length - 1);
@@ -1232,7 +1232,7 @@ namespace WIxj
 			{
 				return value;
 			}
-			var haz2 = Header.SINe((xIgP.nIg6)a);
+			var haz2 = Header.SINe((PackageStore.Keys.KeyData)a);
 			if (haz2 == null)
 			{
 				return default(DateTime);
@@ -1247,7 +1247,7 @@ namespace WIxj
 			{
 				return value;
 			}
-			var haz2 = Header.SINe((xIgP.nIg6)a);
+			var haz2 = Header.SINe((PackageStore.Keys.KeyData)a);
 			if (haz2 != null)
 			{
 				return haz2.LastWriteTime;
@@ -1320,7 +1320,7 @@ namespace WIxj
 						// from the second 4.
 						var num = BitConverter.ToUInt32(array2, 4);
 						object s = d;
-						xIgP.nIg6 t = new(array);
+						PackageStore.Keys.KeyData t = new(array);
 						Stream p;
 						DateTime? r;
 						r = null;
@@ -1563,7 +1563,7 @@ namespace WIxj
             useLocking = true;
 		}
 
-		private string FormatKey(xIgP.nIg6 a)
+		private string FormatKey(PackageStore.Keys.KeyData a)
 		{
 			return a.FIg4(eIrI());
 		}

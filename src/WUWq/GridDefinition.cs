@@ -9,7 +9,7 @@ namespace WUWq {
         /// <summary>
         /// Columns are passed to bUWD before rows are passed to iUWR.
         /// </summary>
-        public GridDefinition(IEnumerable<GridSize> columns, IEnumerable<GridSize> rows) {
+        public GridDefinition(IEnumerable<iU02.GridSize> columns, IEnumerable<iU02.GridSize> rows) {
             bUWD(columns);
             iUWR(rows);
         }

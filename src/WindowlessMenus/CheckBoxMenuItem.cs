@@ -4,6 +4,7 @@ using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace WindowlessMenus
 {

@@ -21,7 +21,7 @@ using Mnk;
 using mRL;
 using mryS;
 using NrVy;
-using orNl;
+using DocumentDataNames;
 using Qw3;
 using t5F;
 using VrN2;
@@ -380,7 +380,7 @@ namespace Wx5
             }
         }
         
-        SnA FindText(Guid a, qrNj b)
+        SnA FindText(Guid a, PropertyNameData b)
         {
             // Nodes are matched on the annotation id; with no match the result is null.
             AnnotationFieldPanel chunk = Enumerable.FirstOrDefault<AnnotationFieldPanel>(IconNodes, elem => elem.Target.vngU() == a);
@@ -392,7 +392,7 @@ namespace Wx5
             return chunk.FindField(b);
         } 
         
-        public void Select(Guid annId, qrNj propName, int start, int length)
+        public void Select(Guid annId, PropertyNameData propName, int start, int length)
         {
             // FindText can return null when no node has that id, and the calls below assume a
             // match.
@@ -403,7 +403,7 @@ namespace Wx5
             }
         }
 
-        public void Replace(XRB ann, qrNj propName, int start, int length, String text)
+        public void Replace(XRB ann, PropertyNameData propName, int start, int length, String text)
         {
             SnA selectionText = this.FindText(ann.vngU(), propName);
 

@@ -498,7 +498,7 @@ namespace XVoj
 			titleRect.Width = rect.Width;
 			titleRect.Height = TitleBarHeight();
 			region.Exclude(titleRect);
-			region.Exclude(wqsY.aqsB.Yqst(ContentRect));
+			region.Exclude(global::Quaratia.Platform.Tools.WindowsHelper.Rectangle(ContentRect));
 			string text = Text;
 			Font font = OqOy(NqOu());
 			SizeF textSize = graphics.MeasureString(text, font);

@@ -1474,7 +1474,7 @@ namespace YDK
 		{
 			diagramObjectFieldNames = new SortedList();
 			pageFragmentFieldNames = new SortedList();
-			foreach (orNl.qrNj field in pFVH().DiagramObjectAnnotationFieldSet.Dn6r().bn6t())
+			foreach (DocumentDataNames.PropertyNameData field in pFVH().DiagramObjectAnnotationFieldSet.Dn6r().bn6t())
 			{
 				diagramObjectFieldNames[field.PropertyNameId] = field.Name;
 			}
@@ -1485,7 +1485,7 @@ namespace YDK
 				diagramObjectMap.SetValue(id.ToString(), (dryh.Vryk)diagramObjectFieldNames[id].ToString());
 			}
 
-			foreach (orNl.qrNj field in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
+			foreach (DocumentDataNames.PropertyNameData field in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
 			{
 				pageFragmentFieldNames[field.PropertyNameId] = field.Name;
 			}
@@ -1532,7 +1532,7 @@ namespace YDK
 				if (source.Equals("Annotation"))
 				{
 					Guid id = (Guid)entry.GetValue("ID");
-					orNl.qrNj field = fieldSet.An6H(id);
+					DocumentDataNames.PropertyNameData field = fieldSet.An6H(id);
 					if (field != null)
 					{
 						AddSelection(selections, field, isChecked);
@@ -1602,7 +1602,7 @@ namespace YDK
 		private jryD.SelectableObject FindPageNoteSelection(Guid id)
 		{
 			VrN2.OrNC fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
-			orNl.qrNj field = fieldSet.An6H(id);
+			DocumentDataNames.PropertyNameData field = fieldSet.An6H(id);
 			if (field == null && pageFragmentFieldNames.ContainsKey(id))
 			{
 				string fieldName = pageFragmentFieldNames[id].ToString();
@@ -1638,7 +1638,7 @@ namespace YDK
 					foreach (Kdn.rdV<int, string> entry in table.mgkQ())
 					{
 						Guid id = new Guid(entry.D2ld());
-						orNl.qrNj field = fieldSet.An6H(id);
+						DocumentDataNames.PropertyNameData field = fieldSet.An6H(id);
 						if (field == null && diagramObjectFieldNames.ContainsKey(id))
 						{
 							string fieldName = diagramObjectFieldNames[id].ToString();

@@ -119,7 +119,7 @@ namespace YJv
             return r;
         }
 
-        public virtual Rect GetInvalidRect(mFb.bFR image) => InvalidRect(true);
+        public virtual Rect GetInvalidRect(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image) => InvalidRect(true);
 
         public Rect InvalidRectInContainer()
         {
@@ -130,7 +130,7 @@ namespace YJv
             return InvalidRect(true) - OffsetToEditorDiagram();
         }
         /// <inheritdoc cref="InvalidRectInContainer"/>
-        public Rect GetInvalidRectInContainer(mFb.bFR image)
+        public Rect GetInvalidRectInContainer(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             if (JCa9() != null)
                 return GetInvalidRect(image) - JCa9().W0Tq();
@@ -267,7 +267,7 @@ namespace YJv
         }
         public bool IntersectsInvalidRect(Rect area) => InvalidRect(true).MChw(area);
 
-        public bool IntersectsInvalidRect(Rect area, mFb.bFR image) => GetInvalidRectInContainer(image).MChw(area);
+        public bool IntersectsInvalidRect(Rect area, global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image) => GetInvalidRectInContainer(image).MChw(area);
 
         public virtual bool IsAtPoint(Vector point, bool contained = false)
         {
@@ -294,7 +294,7 @@ namespace YJv
         #endregion
         #region 缓存与渲染
 
-        public void Paint(mFb.bFR image)
+        public void Paint(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             // A forced-visible element is rendered normally even when it would otherwise be
             // hidden, but only for images that allow this.
@@ -303,9 +303,9 @@ namespace YJv
             else if (Q0Tn())
                 RenderInvisible(image);
         }
-        protected bool IsForcedVisible(mFb.bFR image) => ForceVisible && image.v0up();
+        protected bool IsForcedVisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image) => ForceVisible && image.v0up();
 
-        protected void RenderVisible(mFb.bFR image)
+        protected void RenderVisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             // Bitmap shadows are used only for uncontained elements while the shadow flag is set,
             // and only when a shadow is turned on.
@@ -320,7 +320,7 @@ namespace YJv
         /// </summary>
         public static IDisposable ShadowRenderingScope() => RUk.lUN.kTWc(new ugr.Callback<bool>(value => N0sZ = value), N0sZ);
 
-        protected void RenderWithShadow(mFb.bFR image)
+        protected void RenderWithShadow(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             var bounds = BoundingRect;
             var shadowRect = image.z0uW().ACxj(Rect, OuterShadow);
@@ -342,7 +342,7 @@ namespace YJv
                 // corner.
                 graphics.BCxN(-bounds.Location - offset);
 
-                var fd = new mFb.bFR(graphics, false, false, null);
+                var fd = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(graphics, false, false, null);
                 Render(fd);
                 // The drawing surface is released before the bitmap is drawn onto the image, while
                 // the bitmap itself is still alive inside the using block.
@@ -351,7 +351,7 @@ namespace YJv
             }
         }
 
-        public virtual void Render(mFb.bFR painter)
+        public virtual void Render(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext painter)
         {
             // Overlays are filled only for elements whose owner is a tJh, and only when the
             // painter's checks allow it.
@@ -361,7 +361,7 @@ namespace YJv
             if (painter.R0uZ() && painter.l0uO() && R0Tc() is pJE.tJh)
                 FillOverlay(painter.U0uJ(), V0sE);
         }
-        public virtual void RenderInvisible(mFb.bFR image)
+        public virtual void RenderInvisible(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext image)
         {
             // Hidden elements draw nothing unless the image asks for hidden objects to be masked.
             if (!image.MaskHiddenObjects)

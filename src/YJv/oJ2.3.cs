@@ -55,7 +55,7 @@ namespace YJv
                 context.BCxN(-bounds.Center);
             }
 
-            var renderer = new mFb.bFR(ixuW.hxuD.LWuE(context, text, true), false, false, null);
+            var renderer = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(ixuW.hxuD.LWuE(context, text, true), false, false, null);
             renderer.O0u7(option);
             Render(renderer);
             // The clip pushed above is popped only on PC, so on other platforms it stays in place
@@ -138,7 +138,7 @@ namespace YJv
 
             global::Geometry.Vector2D location = Location;
             viewBox.tCyc(true);
-            mFb.bFR renderer = new mFb.bFR(ixuW.hxuD.LWuE(viewBox, text, true), false, false, null);
+            global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(ixuW.hxuD.LWuE(viewBox, text, true), false, false, null);
             renderer.O0u7(false);
             renderer.V0qM = editor.U0eR();
             if (this is Screenshot screenshot)

@@ -81,7 +81,7 @@ namespace YJv
 		/// Draws this object and its children only when m0yf() holds; DelayRender decides whether
 		/// the object's own drawing comes before the children or after them.
 		/// </summary>
-		public void S0M2(mFb.bFR renderer, bool deep = false)
+		public void S0M2(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext renderer, bool deep = false)
 		{
 			if (!m0yf())
 			{

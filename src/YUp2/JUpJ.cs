@@ -39,7 +39,7 @@ namespace YUp2
 
 		public static YUp2.JUpJ XUpz(object content, object ctx)
 		{
-		  YUp2.JUpJ JUpJ = new YUp2.JUpJ((string) null, false, true, (lU6r.wU6x) ctx);
+		  YUp2.JUpJ JUpJ = new YUp2.JUpJ((string) null, false, true, (AppUI.IAppWindow) ctx);
 		  JUpJ.Content = (XOFN.YOFg) content;
 		  JUpJ.NUzB(false);
 		  return JUpJ;
@@ -51,7 +51,7 @@ namespace YUp2
 		  return (IEnumerable<XOFN.YOFg>) new XOFN.YOFg[1]{ Content };
 		}
 
-		public JUpJ(string itemType, bool allowScrolling = true, bool fromDoc = false, lU6r.wU6x ctx = null)
+		public JUpJ(string itemType, bool allowScrolling = true, bool fromDoc = false, AppUI.IAppWindow ctx = null)
 		{
 		  Application_Initializer.MTTr();
 		  UUzC = new MU4H.IU49();

@@ -3,7 +3,7 @@ using BcuX;
 using Bcum;
 using BMwZ;
 using Lc1K;
-using PIsS;
+using Quaratia.Constants;
 using q1JU;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -39,7 +39,7 @@ namespace Ycl4
         {
             // Enabled only when both the global condition and the current editor tool allow it;
             // the editor is refreshed only on an actual change.
-            bool value = (QIsZ.jIsa(C123.O127().UL2D()) || QIsZ.vIs7(C123.O127().UL2D())) && mcud.Xcuf(editor.McTM());
+            bool value = (global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()) || global::Quaratia.Constants.AxKeysExtensions.HasAltKey(C123.O127().UL2D())) && mcud.Xcuf(editor.McTM());
             if (fclJ() != value)
             {
                 ycl2(value);

@@ -89,10 +89,10 @@ namespace YgcR
 			yUdP summary;
 			zOIq link;
 			GridDefinition fUWM = new GridDefinition();
-			fUWM.bUWD(GridSize.VUWy);
+			fUWM.bUWD(iU02.GridSize.VUWy);
 			// Summary stays empty until UpdatePinToBrowserLabel fills it, so the row shows only
 			// the link at first.
-			fUWM.iUWR(GridSize.VUWy, GridSize.PUWI);
+			fUWM.iUWR(iU02.GridSize.VUWy, iU02.GridSize.PUWI);
 			fUWM.pUWp(5.0);
 			GridDefinition layout = fUWM;
 			summary = new yUdP("", gg11, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -290,8 +290,8 @@ namespace YgcR
 		private YOFg CreateHintRow(ICollection<string> keys, string caption)
 		{
 			GridDefinition grid = new GridDefinition();
-			grid.bUWD(GridSize.VUWy, GridSize.VUWy);
-			grid.iUWR(GridSize.Proportional(2.0, double.MinValue, double.MaxValue), GridSize.Proportional(1.0, double.MinValue, double.MaxValue));
+			grid.bUWD(iU02.GridSize.VUWy, iU02.GridSize.VUWy);
+			grid.iUWR(iU02.GridSize.Proportional(2.0, double.MinValue, double.MaxValue), iU02.GridSize.Proportional(1.0, double.MinValue, double.MaxValue));
 			grid.EUW5(4.0);
 			grid.PUWJ(18.0);
 			GridDefinition layout = grid;

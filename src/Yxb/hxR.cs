@@ -20,7 +20,7 @@ namespace Yxb
                     -((YJv.oJ2)textObj).Location.X,
                     -((YJv.oJ2)textObj).Location.Y);
 
-            var paintContext = new mFb.bFR(characterMeasurer, false, false, null);
+            var paintContext = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(characterMeasurer, false, false, null);
 
 
             ((YJv.oJ2)textObj).Render(paintContext);

@@ -1616,7 +1616,7 @@ namespace bNgR {
             }
         }
 
-        protected class rVFA : TNgC.xVqu<pMd1.TMdy> {
+        protected class rVFA : TNgC.xVqu<global::Alignment.AlignmentPair> {
             private readonly kcxB.Rcxi alignmentPicker;
 
             public rVFA(Quaratia.Constants.PName propName, string label, kcxB.Rcxi picker) : base(propName, label) {
@@ -1628,13 +1628,13 @@ namespace bNgR {
                 picker.Ocxv(new System.EventHandler<System.EventArgs>(BVqz));
             }
 
-            protected override pMd1.TMdy Value {
+            protected override global::Alignment.AlignmentPair Value {
                 get {
                     System.ValueTuple<int, int> selection = alignmentPicker.Bcxd();
-                    return new pMd1.TMdy((Quaratia.Platform.LayoutAlignment)selection.Item1, (Quaratia.Platform.LayoutAlignment)selection.Item2);
+                    return new global::Alignment.AlignmentPair((Quaratia.Platform.LayoutAlignment)selection.Item1, (Quaratia.Platform.LayoutAlignment)selection.Item2);
                 }
                 set {
-                    alignmentPicker.Hcxm(new System.ValueTuple<int, int>((int)value.aMdA, (int)value.UMdM));
+                    alignmentPicker.Hcxm(new System.ValueTuple<int, int>((int)value.Horizontal, (int)value.Vertical));
                 }
             }
         }

@@ -13,6 +13,7 @@ using l50;
 using MathUtilities;
 using Quaratia.Platform;
 using Ooxml;
+using Size = global::Geometry.Size2D;
 
 
 namespace brnc

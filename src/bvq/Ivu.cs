@@ -18,7 +18,7 @@ using hrNL;
 using mCA;
 using mEc;
 using NrVy;
-using orNl;
+using DocumentDataNames;
 using P57;
 using pCw;
 using prNw;
@@ -1175,7 +1175,7 @@ namespace bvq
 			this.viewFieldGrid.sY7W();
 			if (this.currentView != null)
 			{
-				foreach (qrNj field in this.currentView.vn6y())
+				foreach (PropertyNameData field in this.currentView.vn6y())
 				{
 					string name = field.Name;
 					this.viewFieldGrid.mYj0(new string[]
@@ -1195,7 +1195,7 @@ namespace bvq
 		{
 			// Returns fields of the document that are not in the current view. It needs
 			// currentView to be non-null.
-			return this.fields.bn6t().Where(new Func<qrNj, bool>(this.IsNotInCurrentView)).Select((qrNj p) => p.Name);
+			return this.fields.bn6t().Where(new Func<PropertyNameData, bool>(this.IsNotInCurrentView)).Select((PropertyNameData p) => p.Name);
 		}
 
 		/// <summary>
@@ -1279,7 +1279,7 @@ namespace bvq
 			Ivu.PanelMargin = new prKz(15.0);
 		}
 
-		private bool IsNotInCurrentView(qrNj field)
+		private bool IsNotInCurrentView(PropertyNameData field)
 		{
 			return !this.currentView.Ln6u(field);
 		}

@@ -102,8 +102,8 @@ namespace bxAi
         public static MxAy im7R(NxAU color, object imageBox, bool noSolid)
         {
             // With noSolid true the colour is kept as given and imageBox is never cast, so it may
-            // be null; otherwise imageBox must be a BxQ8.axQa or the cast throws.
-            return new MxAy(noSolid ? color : color.Sm7j((BxQ8.axQa)imageBox));
+            // be null; otherwise imageBox must be a ColorTransforms.ImageColorTransform or the cast throws.
+            return new MxAy(noSolid ? color : color.Sm7j((ColorTransforms.ImageColorTransform)imageBox));
         }
     }
 }

@@ -306,9 +306,9 @@ namespace cryr
             emphasisButtons.KO99(ToolbarMargin());
             emphasisButtons.WOFX(new XOFN.YOFg[]
             {
-                yrwX(PName.BOLD, pU1q.HU1M.bold, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35630), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.Control, AxKeys.B)) })),
-                yrwX(PName.ITALIC, pU1q.HU1M.italic, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35654), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.Control, AxKeys.I)) })),
-                yrwX(PName.UNDERLINE, pU1q.HU1M.underline, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35682), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.Control, AxKeys.U)) }))
+                yrwX(PName.BOLD, pU1q.HU1M.bold, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35630), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.B)) })),
+                yrwX(PName.ITALIC, pU1q.HU1M.italic, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35654), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.I)) })),
+                yrwX(PName.UNDERLINE, pU1q.HU1M.underline, true, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35682), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.U)) }))
             });
 
             oOIL.zOIq textColorButton = Vrws(pU1q.HU1M.text_color, gUig.yUir.zUBD().PrimaryTextColor, PName.FORE_GROUND_FILL, Jry9(), BryT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35716))).e5y();
@@ -370,9 +370,9 @@ namespace cryr
             horizontalButtons.PUWJ(3d);
             horizontalButtons.qOUn(new oOIL.zOIq[]
             {
-                GrwZ(pU1q.HU1M.left_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35770), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.ControlShift, AxKeys.L)) })),
-                GrwZ(pU1q.HU1M.center_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35806), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.ControlShift, AxKeys.C)) })),
-                GrwZ(pU1q.HU1M.right_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35846), new object[] { B12G.C123.D1pg().eLJj(new GMne.KMnn(AxKeys.ControlShift, AxKeys.R)) })),
+                GrwZ(pU1q.HU1M.left_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35770), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.L)) })),
+                GrwZ(pU1q.HU1M.center_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35806), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.C)) })),
+                GrwZ(pU1q.HU1M.right_align, false, false, xryX, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(35846), new object[] { B12G.C123.D1pg().eLJj(new CommandModel.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.R)) })),
                 GrwZ(pU1q.HU1M.justified_align, false, false, xryX, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35884)))
             });
 

@@ -14,7 +14,7 @@ namespace cxub
 
         private Quaratia.Platform.LineStyle linePattern;
 
-        private BxQ8.axQa imageFilter;
+        private ColorTransforms.ImageColorTransform imageFilter;
 
         /// <summary>
         /// The keys and colour style can be read only inside this class, through these private
@@ -92,7 +92,7 @@ namespace cxub
             }
         }
 
-        public BxQ8.axQa ImageFilter
+        public ColorTransforms.ImageColorTransform ImageFilter
         {
             private get
             {

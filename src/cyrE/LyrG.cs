@@ -11,7 +11,7 @@ using pA5n = global::Geometry.Rect;
 using iAr7;
 using UO8i;
 using eVaz;
-using lOZr;
+using Quaratia.AxDM.StyleInternal;
 using eI6b;
 
 namespace cyrE
@@ -282,7 +282,7 @@ namespace cyrE
 			}
 			else
 			{
-				needsRefresh = !nOZx.Normal(GetStyleState().Value);
+				needsRefresh = !global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(GetStyleState().Value);
 			}
 			if (needsRefresh)
 			{

@@ -247,7 +247,7 @@ namespace dqhE
             {
                 content.LineSpacing = global::Utilities.Numerics.NumericExtensions.PixelsToPoints(spacing);
             }
-            content.HorizontalAlignment = wqsY.aqsB.Aq93(Layout.TextAlignment);
+            content.HorizontalAlignment = global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(Layout.TextAlignment);
 
             // Only a full read without refresh is cached. A refresh is returned without replacing
             // the cache.
@@ -277,11 +277,11 @@ namespace dqhE
             layout.SetFontFamilyName(run.Family, range);
             layout.SetFontSize((float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(run.Size), range);
             layout.SetFontWeight((FontWeight)run.Weight, range);
-            layout.SetFontStyle(wqsY.aqsB.Rq9b(run.Style), range);
+            layout.SetFontStyle(global::Quaratia.Platform.Tools.WindowsHelper.Font(run.Style), range);
             layout.SetFontStretch((FontStretch)run.Stretch, range);
-            layout.SetUnderline(wqsY.aqsB.Bqsd(run.Underline), range);
+            layout.SetUnderline(global::Quaratia.Platform.Tools.WindowsHelper.ToRawBool(run.Underline), range);
             layout.SetCharacterSpacing(0f, (float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(run.CharacterSpacing), 0f, range);
-            layout.SetStrikethrough(wqsY.aqsB.Bqsd(run.Strikethrough), range);
+            layout.SetStrikethrough(global::Quaratia.Platform.Tools.WindowsHelper.ToRawBool(run.Strikethrough), range);
 
             using (var effect = new eqhM.fqhA()) // allows for textLayout drawing effects that are strictly passive
             {
@@ -396,7 +396,7 @@ namespace dqhE
             ApplyLineSpacing(lineSpacing, textFormat, fontSize / lineSpacing);
 
             textFormat.SetTextAlignment(runFormat.HorizontalAlignment);
-            wqsY.aqsB.Fq9j(textFormat);
+            global::Quaratia.Platform.Tools.WindowsHelper.Ignore(textFormat);
 
             return textFormat;
         }
@@ -434,7 +434,7 @@ namespace dqhE
         private static TextFormat CreateTextFormat(e1af.C1aQ paragraph, U1an.D1av defaults)
         {
             // Converting formatting properties
-            TextFormat textFormat = new TextFormat(cqAG.NqA3.tqAn().DqLe(), defaults.Family, (FontWeight)defaults.Weight, wqsY.aqsB.Rq9b(defaults.Style), (FontStretch)defaults.Stretch, (float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(defaults.Size));
+            TextFormat textFormat = new TextFormat(cqAG.NqA3.tqAn().DqLe(), defaults.Family, (FontWeight)defaults.Weight, global::Quaratia.Platform.Tools.WindowsHelper.Font(defaults.Style), (FontStretch)defaults.Stretch, (float)global::Utilities.Numerics.NumericExtensions.PointsToPixels(defaults.Size));
 
             if (!global::Utilities.Numerics.NumericExtensions.IsNear(paragraph.LineSpacing, 0.0, 1e-05))
             {
@@ -447,14 +447,14 @@ namespace dqhE
                 ApplyLineSpacing(lineSpacing, textFormat, emSize);
             }
 
-            textFormat.SetTextAlignment(wqsY.aqsB.Rq9B(paragraph.HorizontalAlignment));
-            textFormat.SetWordWrapping(wqsY.aqsB.Iq9t(paragraph.Wrapping));
+            textFormat.SetTextAlignment(global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(paragraph.HorizontalAlignment));
+            textFormat.SetWordWrapping(global::Quaratia.Platform.Tools.WindowsHelper.WordWrapping(paragraph.Wrapping));
 
             if (paragraph.Trimming != Quaratia.Platform.RichTextServices.TextTrimmingOptions.None)
             {
                 EllipsisTrimming ellipsis;
 
-                if (wqsY.aqsB.eq9E(paragraph.Trimming))
+                if (global::Quaratia.Platform.Tools.WindowsHelper.IsEllipsis(paragraph.Trimming))
                 {
                     ellipsis = new EllipsisTrimming(cqAG.NqA3.tqAn().DqLe(), textFormat);
                 }
@@ -466,7 +466,7 @@ namespace dqhE
                 // The trimming sign is disposed after SetTrimming, which holds its own reference.
                 try
                 {
-                    textFormat.SetTrimming(wqsY.aqsB.Gq9d(paragraph.Trimming), ellipsis);
+                    textFormat.SetTrimming(global::Quaratia.Platform.Tools.WindowsHelper.Trimming(paragraph.Trimming), ellipsis);
                 }
                 finally
                 {
@@ -474,7 +474,7 @@ namespace dqhE
                 }
             }
 
-            wqsY.aqsB.Fq9j(textFormat);
+            global::Quaratia.Platform.Tools.WindowsHelper.Ignore(textFormat);
             return textFormat;
         }
         /// <summary>

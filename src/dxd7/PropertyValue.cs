@@ -150,7 +150,7 @@ namespace dxd7 {
 				case PName.PIN_VERTICAL:
 					return new yxda.Cxdq<Quaratia.Platform.Position>((Quaratia.Platform.Position) value, name, true);
 				case PName.IMAGE_FILTER:
-					return new yxda.Cxdq<BxQ8.axQa>((BxQ8.axQa) value, name, true);
+					return new yxda.Cxdq<ColorTransforms.ImageColorTransform>((ColorTransforms.ImageColorTransform) value, name, true);
 				case PName.TEXT_BASELINE:
 					return new yxda.Cxdq<Quaratia.Platform.Baseline>((Quaratia.Platform.Baseline) value, name, true);
 				case PName.LETTER_CASE:

@@ -1078,12 +1078,12 @@ namespace eAZd
         public static pA5n WASG<tA>( pA5n a, kAyo<tA> b, global::Geometry.Size2D c )
             where tA : gOzE
         {
-            pMd1.TMdy e;
+            global::Alignment.AlignmentPair e;
             Quaratia.Platform.ImageRepeat f;
 
             e = b.wAy7().Value;
             f = b.EAyC().Value;
-            return a.lASw( c, e.aMdA, e.UMdM, f );
+            return a.lASw( c, e.Horizontal, e.Vertical, f );
         }
 
         /// <summary>
@@ -1307,7 +1307,7 @@ namespace eAZd
 				k = l.Height;
 			}
 
-			m = e.qAZG.aMdA;
+			m = e.qAZG.Horizontal;
 			
 			if (m == Quaratia.Platform.LayoutAlignment.Center )
 			{
@@ -1322,7 +1322,7 @@ namespace eAZd
 				h = 0;
 			}
 
-			m = e.qAZG.UMdM;
+			m = e.qAZG.Vertical;
 			
 			if ( m == Quaratia.Platform.LayoutAlignment.Center )
 			{
@@ -1454,7 +1454,7 @@ namespace eAZd
 
             var k = dAPE.Zero;
 
-            switch ( a.wAy7().Value.aMdA )
+            switch ( a.wAy7().Value.Horizontal )
             {
                 case Quaratia.Platform.LayoutAlignment.Near:
                     k.X = b.X;
@@ -1467,7 +1467,7 @@ namespace eAZd
                     break;
             }
 
-            switch ( a.wAy7().Value.UMdM )
+            switch ( a.wAy7().Value.Vertical )
             {
                 case Quaratia.Platform.LayoutAlignment.Near:
                     k.Y = b.Y;

@@ -430,7 +430,7 @@ namespace eI6b {
             iIpT.wygc = true;
             closure.oldView = lI84();
             // Forcing applies only to normal states with a real view.
-            closure.force = lOZr.nOZx.Normal(state) ? !cOvH.nOv9.fOvT(view) : false;
+            closure.force = global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(state) ? !cOvH.nOv9.fOvT(view) : false;
             closure.oldVisible = YI49();
             closure.hasOverridenImage = wI8D().fAN5().Overridden;
             closure.oldImage = wI8D().Image;

@@ -28,10 +28,10 @@ namespace eVhz
         {
             // The work area is divided by the owner's content scale so the centring is done in
             // unscaled units. The result is multiplied back by the scale when the dialog is shown.
-            var scale = (parentWindow.KLnS() as lU6r.wU6x).ContentScale;
+            var scale = (parentWindow.KLnS() as AppUI.IAppWindow).ContentScale;
             var dialog = new lgfC.sgfD();
             var host = dialog.mgfR.Content.Host;
-            var ownerRect = (parentWindow.KLnS() as lU6r.wU6x).Rect;
+            var ownerRect = (parentWindow.KLnS() as AppUI.IAppWindow).Rect;
             var screen = oqVl.KqVK.qqVJ(Screen.FromPoint(oqVl.KqVK.GqVa(ownerRect.Center)).WorkingArea) / scale;
             var location = screen.Center + new global::Quaratia.Geometry.Vector2D(-dialog.Width / 2d, -dialog.Height / 2d);
             dialog.Show(location * scale);

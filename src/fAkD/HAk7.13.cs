@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform.Drawing;
+using Rect = global::Geometry.Rect;
 
 namespace fAkD
 {

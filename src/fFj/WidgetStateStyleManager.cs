@@ -8,7 +8,7 @@ namespace fFj
   using YJv;
   using Overrides;
   using HxxX;
-  using mFb;
+  using Quaratia.TypeDictionaryAutogen.Wrappers;
   using Wgh;
   using RUk;
   using nxxY;
@@ -139,7 +139,7 @@ namespace fFj
     /// one; AppliedState only advances for the first interaction kind. Disposing the result ends
     /// the override.
     /// </summary>
-    public IDisposable BeginStateScope(bFR interaction)
+    public IDisposable BeginStateScope(RenderContext interaction)
     {
       this.BeginOverride(interaction.v0up() || interaction.w0uY());
       IxStyleState? state = this.IsOverrideActive() ? this.GetCurrentState() : new IxStyleState?(IxStyleState.Normal);

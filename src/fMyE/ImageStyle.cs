@@ -8,7 +8,7 @@ namespace fMyE
     /// </summary>
     public class ImageStyle : kMg5.VMgP
     {
-        public pMd1.TMdy Mode;
+        public global::Alignment.AlignmentPair Mode;
 
         public gAlY.qAlB Image;
 

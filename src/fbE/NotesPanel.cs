@@ -22,7 +22,7 @@ namespace fbE {
     using KRZ;
     using mbP;
     using NrVy;
-    using orNl;
+    using DocumentDataNames;
     using P57;
     using qJU;
     using Qw3;
@@ -217,7 +217,7 @@ namespace fbE {
             if (matchType == SearchMatchType.DesignNote) {
                 NavigateToPage(match.GetId(), Guid.Empty);
                 Client.siP().LFK6(this, false);
-                qrNj section = (qrNj)match.GetProperties()["section"];
+                PropertyNameData section = (PropertyNameData)match.GetProperties()["section"];
                 XRB field = (XRB)match.GetProperties()[xraI.qESJ(35244)];
                 if (match.GetTarget() != null) {
                     ActivateDiagram((sR1)match.GetTarget());
@@ -251,7 +251,7 @@ namespace fbE {
             }
 
             NavigateToPage(match.GetId(), Guid.Empty);
-            qrNj pageSection = (qrNj)match.GetProperties()["section"];
+            PropertyNameData pageSection = (PropertyNameData)match.GetProperties()["section"];
             // The page fragment field set is pointed at the matched section by name before the
             // view highlights it, so the highlight uses that section's fields.
             Client.bF35().PageFragmentAnnotationFieldSet.Dn6r().Yn6M(pageSection.Name);

@@ -9,7 +9,7 @@ using Quaratia.Platform;
 using hMdF;
 using gAlY;
 using Utilities.Numerics;
-using pMd1;
+using Alignment;
 using DAAo;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using Size2D = global::Geometry.Size2D;
@@ -206,7 +206,7 @@ namespace gAg0
 
         public WAUM<CacheableImageSource> iAN8() => (WAUM<CacheableImageSource>)this[PName.BACK_IMAGE];
 
-        public WAUM<TMdy> HAN2() => (WAUM<TMdy>)this[PName.IMAGE_ALIGNMENT];
+        public WAUM<AlignmentPair> HAN2() => (WAUM<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
 
         public WAUM<ImageRepeat> GANz() => (WAUM<ImageRepeat>)this[PName.IMAGE_REPEAT];
 
@@ -589,7 +589,7 @@ namespace gAg0
             }
         }
 
-        public TMdy ImageAlignment
+        public AlignmentPair ImageAlignment
         {
             get => HAN2().Value;
             set

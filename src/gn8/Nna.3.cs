@@ -18,6 +18,7 @@ using Quaratia.Rp.Extensions.Widgets;
 using Quaratia.Rp.Helpers.Application;
 using Quaratia.Rp.PageSettings;
 using ClickEventArgs = global::C20.a2t;
+using Size = global::Geometry.Size2D;
 
 namespace gn8
 {

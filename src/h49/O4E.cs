@@ -26,6 +26,7 @@ namespace h49
         private readonly rVz.qVm _accepted = new rVz.qVm();
         private readonly global::Events.WeakEvent<h2J.VariableEventArgs> _opened = new global::Events.WeakEvent<h2J.VariableEventArgs>();
         private readonly rVz.qVm _dialogClosed = new rVz.qVm();
+        private readonly global::Events.WeakEvent<h2J.VariableEventArgs> _closing = new global::Events.WeakEvent<h2J.VariableEventArgs>();
         private readonly rVz.qVm _shown = new rVz.qVm();
         private rVz.qVm _titleChanged;
         private readonly rVz.qVm _dialogActivated = new rVz.qVm();
@@ -205,6 +206,17 @@ namespace h49
             if (focus == null) return;
             focus.Focus();
         }
+
+        /// <summary>
+        /// Adds a handler of the dialog's closing: the dialog service raises it (nCsg) when the
+        /// dialog's form is about to close, and a handler that sets the args' Value vetoes the
+        /// close.
+        /// </summary>
+        public void VhA8(EventHandler<h2J.VariableEventArgs> handler) { _closing.Add(handler, true); }
+
+        public void vhAd(EventHandler<h2J.VariableEventArgs> handler) { _closing.Remove(handler); }
+
+        public void nCsg(h2J.VariableEventArgs args) { _closing.Raise(this, args); }
 
         public event EventHandler DialogClosed {
             add { _dialogClosed.Add(value, true); }

@@ -121,7 +121,7 @@ namespace hUXG
 			{
 				return;
 			}
-			bool multiSelect = DUSj() && PIsS.QIsZ.mIsK(B12G.C123.O127().UL2D());
+			bool multiSelect = DUSj() && global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(B12G.C123.O127().UL2D());
 			MV8j.aV89<int, int> selection = default(MV8j.aV89<int, int>);
 			if (multiSelect)
 			{

@@ -9,7 +9,7 @@ using hOM0;
 using Size2D = global::Geometry.Size2D;
 using MV8j;
 using nUd5;
-using PIsS;
+using Quaratia.Constants;
 using q1JU;
 using qAoa;
 using qUXb;
@@ -246,7 +246,7 @@ namespace hUXG
         return;
       YOFg control = sender as YOFg;
       this.BUS8(true);
-      if (this.DUSj() && QIsZ.mIsK(C123.O127().UL2D()) && this.HUuA() != null)
+      if (this.DUSj() && global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(C123.O127().UL2D()) && this.HUuA() != null)
       {
         this.qUui(control);
         return;
@@ -261,7 +261,7 @@ namespace hUXG
         // column.
         using (flag ? this.mUZB() : (IDisposable) null)
         {
-          this.JUZs(control, !QIsZ.jIsa(C123.O127().UL2D()));
+          this.JUZs(control, !global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()));
           if (flag)
             this.RUZb(new aV89<int, int>(this.cUS2(), this.tUu1()));
           this.xUSC(true);

@@ -105,14 +105,14 @@ namespace hrN1
             return this.items;
         }
 
-        public IEnumerable<orNl.qrNj> vn6y()
+        public IEnumerable<DocumentDataNames.PropertyNameData> vn6y()
         {
             // Lazy: the projection reflects the list at the time it is enumerated, not when this
             // is called.
-            return FHt.jHD.Select<prNw.QrNW, orNl.qrNj>(this.items, (prNw.QrNW item) => item.Cnsl());
+            return FHt.jHD.Select<prNw.QrNW, DocumentDataNames.PropertyNameData>(this.items, (prNw.QrNW item) => item.Cnsl());
         }
 
-        public bool Ln6u(orNl.qrNj target)
+        public bool Ln6u(DocumentDataNames.PropertyNameData target)
         {
             return FHt.jHD.b2eI<prNw.QrNW>(this.items, (prNw.QrNW item) => item.Cnsl() == target);
         }

@@ -688,9 +688,9 @@ namespace ihC
 			sourceProject = project;
 			CRD.DesignDocument document = sourceProject.agK7();
 			hrNL.erNt objectFieldSet = document.DiagramObjectAnnotationFieldSet;
-			SetDiagramObjectFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<orNl.qrNj, jryD.SelectableObject>(objectFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
+			SetDiagramObjectFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<DocumentDataNames.PropertyNameData, jryD.SelectableObject>(objectFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
 			SetDiagramObjectFieldViews(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<hrN1.hrNc, jryD.SelectableObject>(objectFieldSet.BnA0(), view => new jryD.SelectableObject(null, view.Name, false))));
-			SetPageFragmentFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<orNl.qrNj, jryD.SelectableObject>(document.PageFragmentAnnotationFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
+			SetPageFragmentFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<DocumentDataNames.PropertyNameData, jryD.SelectableObject>(document.PageFragmentAnnotationFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
 			SetDefaultStyles(FHt.jHD.B2eT<jryD.SelectableObject>(new jryD.SelectableObject(null, document.StyleSheet.DefaultStyle, false)));
 			SetCustomStyles(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<Err8.rrra, jryD.SelectableObject>(document.StyleSheet.JnJm, style => new jryD.SelectableObject(null, style, false))));
 			SetDefaultPageStyles(FHt.jHD.B2eT<jryD.SelectableObject>(new jryD.SelectableObject(null, document.PageStyleSheet.DefaultStyle, false)));

@@ -162,13 +162,13 @@ namespace jg2L
 		{
 			dLvA.DLvO.MTTr();
 			xV8K.BV8Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string> states = new xV8K.BV8Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string>();
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused));
-			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error, lOZr.nOZx.VOZV(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Disabled));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Hint));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Focused));
+			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Error));
 			Mg24 = states;
 		}
 

@@ -61,9 +61,9 @@ namespace jryD
             Vrr4.GroupElement named = this.GetItem() as Vrr4.GroupElement;
             if (named != null)
                 return named.Name;
-            // An item that is neither named nor a string is cast to orNl.qrNj, which throws for
+            // An item that is neither named nor a string is cast to DocumentDataNames.PropertyNameData, which throws for
             // any other type; a null item gives a null name.
-            return this.GetItem() as string ?? ((orNl.qrNj)this.GetItem()).Name;
+            return this.GetItem() as string ?? ((DocumentDataNames.PropertyNameData)this.GetItem()).Name;
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void SetName(string a)

@@ -8,8 +8,8 @@ namespace l1FS {
 	public class R1FZ : cOam.GOad {
 		private SortedList objectFieldNames;
 		private SortedList pageFieldNames;
-		private gOKV.POKc objectColumnSettings;
-		private gOKV.POKc pageColumnSettings;
+		private ValueModel.ValueList objectColumnSettings;
+		private ValueModel.ValueList pageColumnSettings;
 		private string outputName;
 
 		public R1FZ(Guid id, Guid packageId) : base(id, packageId) {
@@ -87,7 +87,7 @@ namespace l1FS {
 		}
 
 		public void m1Fl(IEnumerable<SOPd.IOPt> objectColumns, IEnumerable<SOPd.IOPt> pageColumns) {
-			gOKV.POKc objectSettings = new gOKV.POKc();
+			ValueModel.ValueList objectSettings = new ValueModel.ValueList();
 			qOR6().COZ3(lLQ0.ELQe.ULf1(359624), objectSettings);
 			foreach (SOPd.IOPt item in objectColumns) {
 				qOZB.iOZi entry = new qOZB.iOZi();
@@ -102,7 +102,7 @@ namespace l1FS {
 				}
 				entry.COZ3(lLQ0.ELQe.ULf1(289674), item.Selected.ToString());
 			}
-			gOKV.POKc pageSettings = new gOKV.POKc();
+			ValueModel.ValueList pageSettings = new ValueModel.ValueList();
 			qOR6().COZ3(lLQ0.ELQe.ULf1(359678), pageSettings);
 			foreach (SOPd.IOPt item2 in pageColumns) {
 				qOZB.iOZi entry2 = new qOZB.iOZi();
@@ -142,8 +142,8 @@ namespace l1FS {
 		public void j1Fa() {
 			// These casts expect m1Fl to have saved every key. A missing or different-typed entry
 			// throws here.
-			objectColumnSettings = (gOKV.POKc)qOR6().rOZE(lLQ0.ELQe.ULf1(359624));
-			pageColumnSettings = (gOKV.POKc)qOR6().rOZE(lLQ0.ELQe.ULf1(359678));
+			objectColumnSettings = (ValueModel.ValueList)qOR6().rOZE(lLQ0.ELQe.ULf1(359624));
+			pageColumnSettings = (ValueModel.ValueList)qOR6().rOZE(lLQ0.ELQe.ULf1(359678));
 			objectFieldNames = new SortedList();
 			qOZB.iOZi objectNames = (qOZB.iOZi)qOR6().rOZE(lLQ0.ELQe.ULf1(318382));
 			foreach (eO6M.RO6A key in objectNames.zOSr()) {
@@ -156,7 +156,7 @@ namespace l1FS {
 			}
 		}
 
-		public void h1Fk(List<SOPd.IOPt> columns, gOKV.POKc settings, RA9f.tA9Q fieldSet, SortedList fieldNames) {
+		public void h1Fk(List<SOPd.IOPt> columns, ValueModel.ValueList settings, RA9f.tA9Q fieldSet, SortedList fieldNames) {
 			foreach (qOZB.iOZi item in settings) {
 				bool selected = (bool)item.rOZE(lLQ0.ELQe.ULf1(289674));
 				// A field entry is restored by its id. If that id is gone, it falls back to the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BmV;
-using BxQ8;
+using ColorTransforms;
 using bxAi;
 using bxAt;
 using UxuM = global::Quaratia.SizeD;
@@ -367,12 +367,12 @@ namespace mxL9
 			}
 		}
 
-		public axQa bCyl()
+		public ImageColorTransform bCyl()
 		{
 			return this.colorAdjustment;
 		}
 
-		public void bCy1(axQa a)
+		public void bCy1(ImageColorTransform a)
 		{
 			this.colorAdjustment = a;
 		}
@@ -1447,7 +1447,7 @@ namespace mxL9
 
 		private double scaleFactor = 1.0;
 
-		private axQa colorAdjustment;
+		private ImageColorTransform colorAdjustment;
 
 		public static Qxqy cBRO;
 

@@ -37,7 +37,7 @@ namespace nOQI
 
 		private readonly List<string> deletedFiles;
 
-		private ConcurrentDictionary<xIgP.nIg6, string> pathValues;
+		private ConcurrentDictionary<PackageStore.Keys.KeyData, string> pathValues;
 
 		public NOQV(WIxj.HIxT a)
 			: this()
@@ -58,7 +58,7 @@ namespace nOQI
 			preUploads = new ConcurrentDictionary<string, PreUploadInfo>();
 			uploadStates = new Dictionary<string, bool>();
 			deletedFiles = new List<string>();
-			pathValues = new ConcurrentDictionary<xIgP.nIg6, string>();
+			pathValues = new ConcurrentDictionary<PackageStore.Keys.KeyData, string>();
 		}
 
 		private void OnActiveConfigurationChanged(object sender, EventArgs e)
@@ -74,7 +74,7 @@ namespace nOQI
 		public void Save()
 		{
 			using IDisposable timer = BIAq.tIAM.Time("Saving quaratia share preferences", Array.Empty<object>());
-			using Stream stream = revisionStore.lLDG(new xIgP.nIg6(preferencesPath), (DateTime?)null);
+			using Stream stream = revisionStore.lLDG(new PackageStore.Keys.KeyData(preferencesPath), (DateTime?)null);
 			// The stream comes from the revision store under the same two-segment path that Load
 			// reads, so a file saved here is found on the next load.
 			fO0g.YO0r.Save((object)LOQU(), (object)stream, (object)xIFu.xIFS.rIFl());
@@ -274,7 +274,7 @@ namespace nOQI
 			fileVersions[key] = version;
 			// The version is keyed by the path's string form, but the value is keyed by the path
 			// object itself, so RemoveFileVersion and MarkDeleted leave the path value in place.
-			pathValues[(xIgP.nIg6)path] = value;
+			pathValues[(PackageStore.Keys.KeyData)path] = value;
 		}
 
 		public int? GetFileVersion(string[] path)
@@ -406,12 +406,12 @@ namespace nOQI
 			}
 		}
 
-		public void SetPathValue(xIgP.nIg6 path, string value)
+		public void SetPathValue(PackageStore.Keys.KeyData path, string value)
 		{
 			pathValues[path] = value;
 		}
 
-		public string GetPathValue(xIgP.nIg6 path)
+		public string GetPathValue(PackageStore.Keys.KeyData path)
 		{
 			if (pathValues.TryGetValue(path, out var value))
 			{
@@ -420,29 +420,29 @@ namespace nOQI
 			return null;
 		}
 
-		private gOKV.POKc SerializePathValues()
+		private ValueModel.ValueList SerializePathValues()
 		{
-			gOKV.POKc result = new gOKV.POKc();
+			ValueModel.ValueList result = new ValueModel.ValueList();
 			// The output is a flat list of pairs: a list of the path segments, then its value. For
 			// example, {["a","b"] → "v"} is written as [["a","b"], "v"].
-			foreach (KeyValuePair<xIgP.nIg6, string> item in pathValues)
+			foreach (KeyValuePair<PackageStore.Keys.KeyData, string> item in pathValues)
 			{
 				string[] path = item.Key.Path;
-				result.Add((jO6I.xO6V)new gOKV.POKc(eVaz.mVap.Select<string, jO6I.xO6V>(path, (string x) => (jO6I.xO6V)x)));
+				result.Add((jO6I.xO6V)new ValueModel.ValueList(eVaz.mVap.Select<string, jO6I.xO6V>(path, (string x) => (jO6I.xO6V)x)));
 				result.Add((jO6I.xO6V)item.Value);
 			}
 			return result;
 		}
 
-		private void DeserializePathValues(gOKV.POKc a)
+		private void DeserializePathValues(ValueModel.ValueList a)
 		{
 			// Reads the pairs two at a time; a list with an odd count throws when it reads a[i +
 			// 1].
 			for (int i = 0; i < a.Count; i += 2)
 			{
-				string[] path = POuZ.UOuX.AOKx<string>((gOKV.POKc)(object)a[i], (jO6I.xO6V x) => (string)x);
+				string[] path = POuZ.UOuX.AOKx<string>((ValueModel.ValueList)(object)a[i], (jO6I.xO6V x) => (string)x);
 				string value = (string)a[i + 1];
-				pathValues[(xIgP.nIg6)path] = value;
+				pathValues[(PackageStore.Keys.KeyData)path] = value;
 			}
 		}
 	}

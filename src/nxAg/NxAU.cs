@@ -688,7 +688,7 @@ namespace nxAg
         /// CTuH is passed as alpha and UTu8, LTud and PTu9 as red, green and blue. Am7d clamps
         /// each, so filter results beyond 0 to 1 end at 0 or 255.
         /// </summary>
-        public NxAU Sm7j(BxQ8.axQa filter)
+        public NxAU Sm7j(ColorTransforms.ImageColorTransform filter)
         {
             zga.agu color = new zga.agu(this.RedFraction(), this.GreenFraction(), this.BlueFraction(), this.cmok());
             zga.agu result = zga.agu.gTu7(filter.em6R(), color);

@@ -29,7 +29,7 @@ using eVaz;
 using fAA5;
 using gAlY;
 using GO01;
-using gOKV;
+using ValueModel;
 using hOS0;
 using iA1F;
 using iOnT;
@@ -914,7 +914,7 @@ namespace oyUQ
             }
             int oldCount = -1;
             int newCount = -1;
-            POKc mapping = new POKc();
+            ValueList mapping = new ValueList();
             AdaptiveViewSet oldSet = null;
             if (syAx())
             {

@@ -779,7 +779,7 @@ namespace pJE
                 ox7b.IImage result = AppRuntime.AppHost.DebugConsole.iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true);
                 canvas.LCxJ(zoom, zoom);
                 canvas.BCxN(-Bounds.Location);
-                mFb.bFR context = new mFb.bFR(canvas, false, false, null);
+                global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(canvas, false, false, null);
                 using (IEnumerator<YJv.oJ2> enumerator = DiagramObjects.GetEnumerator())
                 {
                     while (enumerator.MoveNext())
@@ -836,11 +836,11 @@ namespace pJE
                     }
                     if (objectsToRender != null)
                     {
-                        this.RenderObjects(objectsToRender, new mFb.bFR(canvas, false, false, null));
+                        this.RenderObjects(objectsToRender, new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(canvas, false, false, null));
                     }
                     else
                     {
-                        this.T0wg(DiagramObjects, new mFb.bFR(canvas, false, false, null), drawAnnotations);
+                        this.T0wg(DiagramObjects, new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(canvas, false, false, null), drawAnnotations);
                     }
                     return Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, target);
                 }
@@ -955,7 +955,7 @@ namespace pJE
             Q0wR(canvas, bounds, true);
 
             Ix7j.jx7C styled = ixuW.hxuD.LWuE(canvas, i0wY(), true);
-            mFb.bFR context = new mFb.bFR(styled, false, false, null);
+            global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context = new global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext(styled, false, false, null);
             context.w0qw(true);
             styled.CCye(scaleX);
             t0wi(context, false);
@@ -967,7 +967,7 @@ namespace pJE
         /// With the layer filter on and no current layer, nothing is drawn unless the context
         /// overrides it. With a current layer, that layer's objects are left out.
         /// </summary>
-        public void t0wi(mFb.bFR context, bool drawAnnotations = false)
+        public void t0wi(global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, bool drawAnnotations = false)
         {
             if (A0wA() && o0ti() == null && !context.T0uz() && !context.w0uY())
             {
@@ -982,7 +982,7 @@ namespace pJE
             T0wg(objects, context, drawAnnotations);
         }
 
-        public void T0wg(IEnumerable<YJv.oJ2> objects, mFb.bFR context, bool drawAnnotations)
+        public void T0wg(IEnumerable<YJv.oJ2> objects, global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context, bool drawAnnotations)
         {
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
             using (IEnumerator<YJv.oJ2> enumerator = objects.GetEnumerator())
@@ -1002,7 +1002,7 @@ namespace pJE
         /// Objects from another diagram are shifted by their offset to the editor diagram, so they
         /// draw where they appear on this page.
         /// </summary>
-        private void RenderObjects(IEnumerable<YJv.oJ2> objects, mFb.bFR context)
+        private void RenderObjects(IEnumerable<YJv.oJ2> objects, global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext context)
         {
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
             Ix7j.jx7C canvas = context.U0uJ();

@@ -387,7 +387,7 @@ namespace CN57
 			set
 			{
 				state = value;
-				headerLabel.Text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(185180), new object[] { lOZr.nOZx.VOZV(State) }).ToUpper();
+				headerLabel.Text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(185180), new object[] { global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(State) }).ToUpper();
 			}
 		}
 	}

@@ -620,11 +620,11 @@ namespace qc4h
 				};
 				WMvJ.EMv8[] commands = new WMvJ.EMv8[]
 				{
-					new WMfk.PMfa(null, null, Array.Empty<GMne.KMnn>()),
-					new WMfk.PMfa(null, null, Array.Empty<GMne.KMnn>()),
-					new WMfk.PMfa(null, null, Array.Empty<GMne.KMnn>()),
-					new WMfk.PMfa(null, null, Array.Empty<GMne.KMnn>()),
-					new WMfk.PMfa(null, null, Array.Empty<GMne.KMnn>())
+					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()),
+					new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>())
 				};
 				for (int index = 0; index < handlers.Length; index++)
 				{

@@ -135,11 +135,11 @@ namespace qqFq
                 // transform is applied here before intersecting.
                 if (!layer.gqvx().IsIdentity)
                 {
-                    layerBounds = wqsY.aqsB.qqs5(layer.gqvx(), layerBounds);
+                    layerBounds = global::Quaratia.Platform.Tools.WindowsHelper.Transform(layer.gqvx(), layerBounds);
                 }
                 bounds = bounds.Intersection(layerBounds);
             }
-            return wqsY.aqsB.qqs5(Matrix3x2.Invert((Matrix3x2)JqFu().Transform), bounds);
+            return global::Quaratia.Platform.Tools.WindowsHelper.Transform(Matrix3x2.Invert((Matrix3x2)JqFu().Transform), bounds);
         }
 
         public IEnumerable<global::Geometry.Rect> KFgb()
@@ -151,7 +151,7 @@ namespace qqFq
             // Clip rectangles are stored in device space; the inverse transform maps them into the
             // caller's current space.
             Matrix3x2 inverseTransform = Matrix3x2.Invert((Matrix3x2)JqFu().Transform);
-            return eVaz.mVap.Select<global::Geometry.Rect, global::Geometry.Rect>(_clipBoundingRect, new LVaf.gVah<global::Geometry.Rect, global::Geometry.Rect>(rect => wqsY.aqsB.qqs5(inverseTransform, rect)));
+            return eVaz.mVap.Select<global::Geometry.Rect, global::Geometry.Rect>(_clipBoundingRect, new LVaf.gVah<global::Geometry.Rect, global::Geometry.Rect>(rect => global::Quaratia.Platform.Tools.WindowsHelper.Transform(inverseTransform, rect)));
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace qqFq
             JqFu().BeginDraw();
             // The new target starts cleared so nothing from an earlier use shows through under the
             // shadow.
-            JqFu().Clear(wqsY.aqsB.mqsu(KABK.fABu.QAY8()));
+            JqFu().Clear(global::Quaratia.Platform.Tools.WindowsHelper.Color4(KABK.fABu.QAY8()));
         }
 
         private void ShiftTranslation(DeviceContext context, float x, float y)
@@ -295,7 +295,7 @@ namespace qqFq
 
         public void Clear(KABK.fABu color)
         {
-            JqFu().Clear(wqsY.aqsB.mqsu(color));
+            JqFu().Clear(global::Quaratia.Platform.Tools.WindowsHelper.Color4(color));
         }
 
         /// <summary>
@@ -316,10 +316,10 @@ namespace qqFq
 
         public void aFgW(AxShape.AxLinePen pen, global::Geometry.Rect rectangle)
         {
-            Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
+            Brush brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
-                StrokeStyle strokeStyle = wqsY.aqsB.iqsp(pen);
+                StrokeStyle strokeStyle = global::Quaratia.Platform.Tools.WindowsHelper.ToStrokeStyle(pen);
                 try
                 {
                     if (brushTransform.HasValue)
@@ -328,7 +328,7 @@ namespace qqFq
                         // since there is no geometry path to carry the inverse.
                         throw new ArgumentException(lLQ0.ELQe.ULf1(550658));
                     }
-                    JqFu().DrawEllipse(wqsY.aqsB.aqs8(rectangle), brush, (float)pen.Width, strokeStyle);
+                    JqFu().DrawEllipse(global::Quaratia.Platform.Tools.WindowsHelper.Ellipse(rectangle), brush, (float)pen.Width, strokeStyle);
                 }
                 finally
                 {
@@ -407,7 +407,7 @@ namespace qqFq
                     YVS5.dVSP release = AcquireBitmap(image, null, out Bitmap cached);
                     try
                     {
-                        DrawThroughShadow(cached, wqsY.aqsB.TqsD(rect.Location), rect.Size, colorMatrixEffect);
+                        DrawThroughShadow(cached, global::Quaratia.Platform.Tools.WindowsHelper.Vector(rect.Location), rect.Size, colorMatrixEffect);
                         return;
                     }
                     finally
@@ -421,7 +421,7 @@ namespace qqFq
                 Effect effect = CreateScaleEffect(rect.Size, image.Size * image.uqHJ(), out float xScale, out float yScale);
                 try
                 {
-                    DrawScaledImage(image, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, img.Size), xScale, yScale, wqsY.aqsB.TqsD(rect.Location), effect, colorMatrixEffect);
+                    DrawScaledImage(image, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, img.Size), xScale, yScale, global::Quaratia.Platform.Tools.WindowsHelper.Vector(rect.Location), effect, colorMatrixEffect);
                 }
                 finally
                 {
@@ -461,7 +461,7 @@ namespace qqFq
             YVS5.dVSP release = AcquireBitmap(image, new global::Geometry.Size2D?(rect.Size * image.pqTr()), out Bitmap cached);
             try
             {
-                ((RenderTarget)JqFu()).DrawBitmap(cached, wqsY.aqsB.yqse(rect), (float)scale, BitmapInterpolationMode.Linear);
+                ((RenderTarget)JqFu()).DrawBitmap(cached, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect), (float)scale, BitmapInterpolationMode.Linear);
             }
             finally
             {
@@ -687,7 +687,7 @@ namespace qqFq
         private Effect CreateCropEffect(global::Geometry.Rect rect)
         {
             Effect effect = new Effect(GetEffectContext(), Effect.Crop);
-            effect.SetValue(0, wqsY.aqsB.yqse(rect));
+            effect.SetValue(0, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect));
             return effect;
         }
 
@@ -703,19 +703,19 @@ namespace qqFq
             spreadLayer.ParentContext = JqFu();
             spreadLayer.Bounds = clipBounds;
             DeviceContext copyDeviceContext = new DeviceContext(spreadLayer.CreateTarget().NativePointer);
-            IDisposable layer = wqsY.aqsB.Mq9h(copyDeviceContext);
+            IDisposable layer = global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(copyDeviceContext);
             try
             {
-                copyDeviceContext.Clear(wqsY.aqsB.mqsu(KABK.fABu.QAY8()));
+                copyDeviceContext.Clear(global::Quaratia.Platform.Tools.WindowsHelper.Color4(KABK.fABu.QAY8()));
                 PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                 try
                 {
-                    Brush brush = wqsY.aqsB.qqsa(solidColorBrush, copyDeviceContext, out global::Geometry.Matrix? brushTransform);
+                    Brush brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(solidColorBrush, copyDeviceContext, out global::Geometry.Matrix? brushTransform);
                     try
                     {
                         if (!brushTransform.HasValue)
                         {
-                            wqsY.aqsB.eq9x(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Alternate);
+                            global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Alternate);
                             copyDeviceContext.FillGeometry(path, brush);
                         }
                         else
@@ -769,7 +769,7 @@ namespace qqFq
         private RawMatrix3x2 ApplyBrushTransform(global::Geometry.Matrix transform, out global::Geometry.Matrix inverse)
         {
             RawMatrix3x2 originalTransform = JqFu().Transform;
-            JqFu().Transform = (RawMatrix3x2)(wqsY.aqsB.pqsJ(transform) * (Matrix3x2)JqFu().Transform);
+            JqFu().Transform = (RawMatrix3x2)(global::Quaratia.Platform.Tools.WindowsHelper.Matrix(transform) * (Matrix3x2)JqFu().Transform);
             global::Geometry.Matrix toInverse = transform;
             toInverse.vVKk(0d);
             toInverse.HVKC(0d);
@@ -783,22 +783,22 @@ namespace qqFq
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
+                Brush brush = global::Quaratia.Platform.Tools.WindowsHelper.Brush(pen.qAnO(), JqFu(), out global::Geometry.Matrix? brushTransform);
                 try
                 {
-                    StrokeStyle strokeStyle = wqsY.aqsB.iqsp(pen);
+                    StrokeStyle strokeStyle = global::Quaratia.Platform.Tools.WindowsHelper.ToStrokeStyle(pen);
                     try
                     {
                         if (!brushTransform.HasValue)
                         {
-                            wqsY.aqsB.eq9x(path, geometries, null, false, default(global::Geometry.Matrix?), FillMode.Winding);
+                            global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, geometries, null, false, default(global::Geometry.Matrix?), FillMode.Winding);
                             JqFu().DrawGeometry(path, brush, (float)pen.Width, strokeStyle);
                             return;
                         }
                         // Restoring the transform here covers only the transformed-brush path; the
                         // plain path returns before any transform change.
                         RawMatrix3x2 originalTransform = ApplyBrushTransform(brushTransform.Value, out global::Geometry.Matrix inverse);
-                        wqsY.aqsB.eq9x(path, geometries, null, false, new global::Geometry.Matrix?(inverse), FillMode.Winding);
+                        global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, geometries, null, false, new global::Geometry.Matrix?(inverse), FillMode.Winding);
                         JqFu().DrawGeometry(path, brush, (float)pen.Width, strokeStyle);
                         JqFu().Transform = originalTransform;
                     }
@@ -834,14 +834,14 @@ namespace qqFq
 
         public void tFgK(AxShape.AxLinePen pen, global::Geometry.Rect rect)
         {
-            DrawRectangleOutline(pen, wqsY.aqsB.yqse(rect));
+            DrawRectangleOutline(pen, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect));
         }
 
         private void DrawRectangleOutline(AxShape.AxLinePen pen, RawRectangleF rawRect)
         {
             AAfl.ShapePath geometry = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             geometry.XAvW(new BAW8.BoundingBox(pen.Width));
-            geometry.AddRectangle((NA5v.GA5f)wqsY.aqsB.AqsZ(rawRect));
+            geometry.AddRectangle((NA5v.GA5f)global::Quaratia.Platform.Tools.WindowsHelper.Rect(rawRect));
             geometry.Close();
             nFgu(pen, geometry);
         }
@@ -872,7 +872,7 @@ namespace qqFq
             // Trimming is passed separately so the layout knows to cut text at the rect's limits.
             bool trimmed = info.Trimming != Quaratia.Platform.AxStringTrimming.None;
             Quaratia.Platform.AxWordWrapping wordWrapping;
-            if (wqsY.aqsB.eq9E(info.Trimming))
+            if (global::Quaratia.Platform.Tools.WindowsHelper.IsEllipsis(info.Trimming))
             {
                 wordWrapping = Quaratia.Platform.AxWordWrapping.NoWrap;
             }
@@ -910,14 +910,14 @@ namespace qqFq
 
         public void LFgl(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
-            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
+            Brush sqFP = global::Quaratia.Platform.Tools.WindowsHelper.Brush(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
                 if (brushTransform.HasValue)
                 {
                     throw new ArgumentException(lLQ0.ELQe.ULf1(550734));
                 }
-                JqFu().FillEllipse(wqsY.aqsB.aqs8(rectangle), sqFP);
+                JqFu().FillEllipse(global::Quaratia.Platform.Tools.WindowsHelper.Ellipse(rectangle), sqFP);
             }
             finally
             {
@@ -933,12 +933,12 @@ namespace qqFq
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
+                Brush sqFP = global::Quaratia.Platform.Tools.WindowsHelper.Brush(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
                 try
                 {
                     if (!brushTransform.HasValue)
                     {
-                        wqsY.aqsB.eq9x(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Winding);
+                        global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, geometries, null, true, default(global::Geometry.Matrix?), FillMode.Winding);
                         JqFu().FillGeometry(path, sqFP);
                         return;
                     }
@@ -968,7 +968,7 @@ namespace qqFq
 
         public void aFg7(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
-            Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
+            Brush sqFP = global::Quaratia.Platform.Tools.WindowsHelper.Brush(brush, JqFu(), out global::Geometry.Matrix? brushTransform);
             try
             {
                 if (brushTransform.HasValue)
@@ -985,7 +985,7 @@ namespace qqFq
                     FillWithBrushTransform(brushTransform.Value, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), sqFP);
                     return;
                 }
-                JqFu().FillRectangle(wqsY.aqsB.yqse(rectangle), sqFP);
+                JqFu().FillRectangle(global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rectangle), sqFP);
             }
             finally
             {
@@ -1010,7 +1010,7 @@ namespace qqFq
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
             {
-                wqsY.aqsB.eq9x(path, geometries, null, true, new global::Geometry.Matrix?(inverse), FillMode.Winding);
+                global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, geometries, null, true, new global::Geometry.Matrix?(inverse), FillMode.Winding);
                 JqFu().FillGeometry(path, brush);
             }
             finally
@@ -1133,10 +1133,10 @@ namespace qqFq
             BitmapRenderTarget tmpTarget = new BitmapRenderTarget(JqFu(), CompatibleRenderTargetOptions.None, size);
             try
             {
-                IDisposable drawScope = wqsY.aqsB.Mq9h(tmpTarget);
+                IDisposable drawScope = global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(tmpTarget);
                 try
                 {
-                    Brush fill = wqsY.aqsB.qqsa(new oABs.ColorBrush(KABK.fABu.AAGe()), tmpTarget, out _);
+                    Brush fill = global::Quaratia.Platform.Tools.WindowsHelper.Brush(new oABs.ColorBrush(KABK.fABu.AAGe()), tmpTarget, out _);
                     try
                     {
                         tmpTarget.FillRectangle(new RawRectangleF(0f, 0f, 10000f, 10000f), fill);
@@ -1164,7 +1164,7 @@ namespace qqFq
                     PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                     try
                     {
-                        wqsY.aqsB.eq9x(path, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), null, true, default(global::Geometry.Matrix?), FillMode.Winding);
+                        global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), null, true, default(global::Geometry.Matrix?), FillMode.Winding);
                         JqFu().FillGeometry(path, image);
                     }
                     finally
@@ -1202,13 +1202,13 @@ namespace qqFq
             NFNc(3.0, 4.0, 5.0, KABK.fABu.uAGH(), false);
             global::Geometry.Rect bounds = r.mA4m() - 50d;
             AxShape.AxLinePen pen = new AxShape.AxLinePen((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.AAGe()));
-            Brush systemStroke = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out _);
+            Brush systemStroke = global::Quaratia.Platform.Tools.WindowsHelper.Brush(pen.qAnO(), JqFu(), out _);
             try
             {
-                StrokeStyle strokeStyle = wqsY.aqsB.iqsp(pen);
+                StrokeStyle strokeStyle = global::Quaratia.Platform.Tools.WindowsHelper.ToStrokeStyle(pen);
                 try
                 {
-                    JqFu().DrawRectangle(wqsY.aqsB.yqse(bounds), systemStroke, 3f, strokeStyle);
+                    JqFu().DrawRectangle(global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(bounds), systemStroke, 3f, strokeStyle);
                 }
                 finally
                 {
@@ -1316,14 +1316,14 @@ namespace qqFq
                 Matrix3x2 sourceTransform = Matrix3x2.Invert(destTransform);
                 for (int i = 0; i < points.Length; i++)
                 {
-                    points[i] = wqsY.aqsB.pqs4(sourceTransform, wqsY.aqsB.pqs4(CqF2(), points[i]));
+                    points[i] = global::Quaratia.Platform.Tools.WindowsHelper.Transform(sourceTransform, global::Quaratia.Platform.Tools.WindowsHelper.Transform(CqF2(), points[i]));
                 }
                 return;
             }
             Matrix3x2 currentTransform = Matrix3x2.Invert(CqF2());
             for (int i = 0; i < points.Length; i++)
             {
-                points[i] = wqsY.aqsB.pqs4(currentTransform, wqsY.aqsB.pqs4(destTransform, points[i]));
+                points[i] = global::Quaratia.Platform.Tools.WindowsHelper.Transform(currentTransform, global::Quaratia.Platform.Tools.WindowsHelper.Transform(destTransform, points[i]));
             }
         }
 
@@ -1438,7 +1438,7 @@ namespace qqFq
                     RawRectangleF contentBounds;
                     if (_limitLayerBounds)
                     {
-                        contentBounds = wqsY.aqsB.yqse(new global::Geometry.Rect(Lc1K.Mc1u.vcsg(), Lc1K.Mc1u.dcsL()));
+                        contentBounds = global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(new global::Geometry.Rect(Lc1K.Mc1u.vcsg(), Lc1K.Mc1u.dcsL()));
                     }
                     else
                     {
@@ -1531,7 +1531,7 @@ namespace qqFq
         public void lqFZ(EAkj.xAkT image, global::Geometry.Rect location, global::Geometry.Rect rect)
         {
             Bitmap img = ((dqHE.aqHG)(object)image).EqHe(JqFu(), location);
-            ((RenderTarget)JqFu()).DrawBitmap(img, wqsY.aqsB.yqse(rect), 1f, BitmapInterpolationMode.Linear);
+            ((RenderTarget)JqFu()).DrawBitmap(img, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(rect), 1f, BitmapInterpolationMode.Linear);
         }
 
         public void WqFS(EAkj.xAkT image, double scale)
@@ -1540,7 +1540,7 @@ namespace qqFq
             // The drawn size comes from the image bounds transformed by the scale, using their
             // bounding rectangle.
             global::Geometry.Rect size = FA45.EA4P.JA8x(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, image.Size), scale).BoundingRect;
-            ((RenderTarget)JqFu()).DrawBitmap(img, wqsY.aqsB.yqse(new global::Geometry.Rect(0d, 0d, size.Width, size.Height)), 1f, BitmapInterpolationMode.Linear);
+            ((RenderTarget)JqFu()).DrawBitmap(img, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(new global::Geometry.Rect(0d, 0d, size.Width, size.Height)), 1f, BitmapInterpolationMode.Linear);
         }
 
         private class SavedState : xAkA.tAkO, uUTa.JUTl
@@ -1590,7 +1590,7 @@ namespace qqFq
                 // The target is one unit larger than the bounds to cover rounding at the far
                 // edges. It uses premultiplied BGRA, which the shadow and composite effects
                 // consume.
-                _target = new BitmapRenderTarget(ParentContext, CompatibleRenderTargetOptions.None, new Size2F?(wqsY.aqsB.PqsQ(Bounds.Size + 1d)), (Size2?)null, new PixelFormat?(new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)));
+                _target = new BitmapRenderTarget(ParentContext, CompatibleRenderTargetOptions.None, new Size2F?(global::Quaratia.Platform.Tools.WindowsHelper.Size(Bounds.Size + 1d)), (Size2?)null, new PixelFormat?(new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)));
                 if (!global::Utilities.Numerics.NumericExtensions.IsOne(Scale, 1e-05))
                 {
                     // The scale goes into the target's transform so content is rasterised at
@@ -1648,7 +1648,7 @@ namespace qqFq
             {
                 // The composite is placed at the bounds origin in parent space, which undoes the
                 // negative translation set in CreateTarget.
-                ParentContext.DrawImage(_compositeEffect, wqsY.aqsB.TqsD(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
+                ParentContext.DrawImage(_compositeEffect, global::Quaratia.Platform.Tools.WindowsHelper.Vector(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
             }
 
             internal global::Geometry.Rect ExpandForShadow(global::Geometry.Rect bounds)
@@ -1685,7 +1685,7 @@ namespace qqFq
             private Effect CreateShadowEffect()
             {
                 Effect effect = new Effect(ParentContext, Effect.Shadow);
-                effect.SetValue(1, wqsY.aqsB.mqsu(_color));
+                effect.SetValue(1, global::Quaratia.Platform.Tools.WindowsHelper.Color4(_color));
                 // The blur is given in device pixels and halved. A radius of 8 at scale 2 gives 8.
                 effect.SetValue(0, (float)(_blurRadius * Scale) * 0.5f);
                 return effect;
@@ -1725,7 +1725,7 @@ namespace qqFq
             internal RenderTarget CreateTarget()
             {
                 _dilateEffect = CreateDilateEffect();
-                _target = new BitmapRenderTarget(ParentContext, CompatibleRenderTargetOptions.None, wqsY.aqsB.PqsQ(Bounds.Size));
+                _target = new BitmapRenderTarget(ParentContext, CompatibleRenderTargetOptions.None, global::Quaratia.Platform.Tools.WindowsHelper.Size(Bounds.Size));
                 Bitmap bitmap = _target.Bitmap;
                 try
                 {
@@ -1761,7 +1761,7 @@ namespace qqFq
 
             internal void DrawToParent()
             {
-                ParentContext.DrawImage(_blurEffect, wqsY.aqsB.TqsD(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
+                ParentContext.DrawImage(_blurEffect, global::Quaratia.Platform.Tools.WindowsHelper.Vector(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
             }
 
             public void Dispose()
@@ -1891,9 +1891,9 @@ namespace qqFq
                 Geometry mask;
                 try
                 {
-                    wqsY.aqsB.eq9x(path, Uqfa(), QqfD(), true, default(global::Geometry.Matrix?), fillMode);
+                    global::Quaratia.Platform.Tools.WindowsHelper.FillGeometry(path, Uqfa(), QqfD(), true, default(global::Geometry.Matrix?), fillMode);
                     TransformedGeometry transformed = new TransformedGeometry(cqAG.NqA3.wqAm().OqAD(), path, (RawMatrix3x2)Matrix3x2.Identity);
-                    SetBounds(wqsY.aqsB.AqsZ(transformed.GetBounds()));
+                    SetBounds(global::Quaratia.Platform.Tools.WindowsHelper.Rect(transformed.GetBounds()));
                     SetTransform((Matrix3x2)context.JqFu().Transform);
                     mask = transformed;
                 }

@@ -284,7 +284,7 @@ namespace qsM
 			{
 				title = title + string.Format(lLQ0.ELQe.ULf1(13148), Process.GetCurrentProcess().Id);
 			}
-			((lU6r.wU6x)this.KLnS()).Text = title;
+			((AppUI.IAppWindow)this.KLnS()).Text = title;
 		}
 		private void y9U()
 		{
@@ -292,11 +292,11 @@ namespace qsM
 			// holds.
 			if (AATQ.QATo.mAj8() || AATQ.QATo.GAjQ())
 			{
-				((lU6r.wU6x)this.KLnS()).TrialDays = double.MinValue;
+				((AppUI.IAppWindow)this.KLnS()).TrialDays = double.MinValue;
 			}
 			else
 			{
-				((lU6r.wU6x)this.KLnS()).TrialDays = AATQ.QATo.LAjY();
+				((AppUI.IAppWindow)this.KLnS()).TrialDays = AATQ.QATo.LAjY();
 			}
 		}
 		private void g9O()

@@ -104,7 +104,7 @@ namespace qsM
 		public global::global::Geometry.Rect LLei()
 		{
 			// Throws if the view is null or not a wU6x.
-			return ((global::lU6r.wU6x)this.KLnS()).Rect;
+			return ((global::AppUI.IAppWindow)this.KLnS()).Rect;
 		}
 
 		public bool IsClosed
@@ -123,7 +123,7 @@ namespace qsM
 
 		public void CloseClient()
 		{
-			((global::lU6r.wU6x)this.KLnS()).Close();
+			((global::AppUI.IAppWindow)this.KLnS()).Close();
 			global::MIyr.MemoryCollector.Collect();
 		}
 
@@ -376,13 +376,13 @@ namespace qsM
 			// Both digit tests run before the guard clauses, but the key is used only when
 			// single-key shortcuts are allowed, no modifier is held and the selection is not
 			// empty.
-			bool flag = PIsS.QIsZ.gI9x(keys, AxKeys.NumPad0, AxKeys.NumPad9);
-			bool flag2 = PIsS.QIsZ.gI9x(keys, AxKeys.D0, AxKeys.D9) || flag;
+			bool flag = global::Quaratia.Constants.AxKeysExtensions.Range(keys, AxKeys.NumPad0, AxKeys.NumPad9);
+			bool flag2 = global::Quaratia.Constants.AxKeysExtensions.Range(keys, AxKeys.D0, AxKeys.D9) || flag;
 			if (!this.SingleKeyShortcutsAllowed())
 			{
 				return false;
 			}
-			if (PIsS.QIsZ.YI9c(keys) != AxKeys.None)
+			if (global::Quaratia.Constants.AxKeysExtensions.Modifier(keys) != AxKeys.None)
 			{
 				return false;
 			}
@@ -396,7 +396,7 @@ namespace qsM
 			}
 			// The result is the key's numeric value: a numpad key is first mapped through bI9g,
 			// while a top-row key is used as it stands.
-			double num = flag ? ((double)((int)PIsS.QIsZ.bI9g(keys))) : ((double)((int)keys));
+			double num = flag ? ((double)((int)global::Quaratia.Constants.AxKeysExtensions.AsNotModifier(keys))) : ((double)((int)keys));
 			// Linear map of that value with a step of 0.1 per unit, where 34 gives 0 and 44 gives
 			// 1.0; for example, 49 gives 1.0 - (44 - 49) / 10 = 1.5.
 			double num2 = 1.0 - (44.0 - num) / 10.0;

@@ -39,11 +39,11 @@ namespace qsM
 			if (e.q154()) {
 				return;
 			}
-			if (global::Quaratia.Platform.PlatformEnumExtensions.z1RC(((lU6r.wU6x)KLnS()).AxWindowState)) {
+			if (global::Quaratia.Platform.PlatformEnumExtensions.z1RC(((AppUI.IAppWindow)KLnS()).AxWindowState)) {
 				return;
 			}
-			Quaratia.Client.ClientSettings.ClientWindowMaximized = global::Quaratia.Platform.PlatformEnumExtensions.f1RR(((lU6r.wU6x)KLnS()).AxWindowState);
-			if (global::Quaratia.Platform.PlatformEnumExtensions.k1R6(((lU6r.wU6x)KLnS()).AxWindowState) || Quaratia.Client.ClientSettings.ClientWindowMaximized) {
+			Quaratia.Client.ClientSettings.ClientWindowMaximized = global::Quaratia.Platform.PlatformEnumExtensions.f1RR(((AppUI.IAppWindow)KLnS()).AxWindowState);
+			if (global::Quaratia.Platform.PlatformEnumExtensions.k1R6(((AppUI.IAppWindow)KLnS()).AxWindowState) || Quaratia.Client.ClientSettings.ClientWindowMaximized) {
 				return;
 			}
 			// Saved only for a normal window state; the early returns skip minimized and maximized

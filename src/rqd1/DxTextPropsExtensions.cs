@@ -178,7 +178,7 @@ namespace rqd1
 			format.vqdf(font.Family);
 			format.FontSize = global::Utilities.Numerics.NumericExtensions.PointsToPixels(font.PAQq());
 			format.FontWeight = (global::SharpDX.DirectWrite.FontWeight)font.Weight;
-			format.FontStyle = global::wqsY.aqsB.Rq9b(font.Style);
+			format.FontStyle = global::Quaratia.Platform.Tools.WindowsHelper.Font(font.Style);
 			format.FontStretch = (global::SharpDX.DirectWrite.FontStretch)font.Stretch;
 			format.RqdD(font.Underline);
 			return (global::HqmH.Yqm9)new global::System.ValueTuple<global::Rqdm.Dqdd, DxTextProps>(format, DxTextProps.Font);
@@ -216,7 +216,7 @@ namespace rqd1
 			if (global::XA19.eA1s.eA1T(style.kOJU()))
 			{
 				props = props | DxTextProps.FontStyle;
-				format.FontStyle = global::wqsY.aqsB.Rq9b(style.kOJU().Value);
+				format.FontStyle = global::Quaratia.Platform.Tools.WindowsHelper.Font(style.kOJU().Value);
 			}
 
 			if (global::XA19.eA1s.eA1T(style.AOJA()))
@@ -241,7 +241,7 @@ namespace rqd1
 			if (global::XA19.eA1s.eA1T(style.WOJX()))
 			{
 				props = props | DxTextProps.HorizontalAlignment;
-				format.HorizontalAlignment = global::wqsY.aqsB.Rq9B(style.WOJX().Value);
+				format.HorizontalAlignment = global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(style.WOJX().Value);
 			}
 
 			if (global::XA19.eA1s.eA1T(style.TOJ2()))
@@ -287,7 +287,7 @@ namespace rqd1
 			global::Y1ko.g1kh span = new global::Y1ko.g1kh("", null);
 			ApplyTo(span, a);
 			global::M1kH.V1k9 paragraph = new global::M1kH.V1k9((global::System.Collections.Generic.IEnumerable<global::J1aX.q1aW>)new global::Y1ko.g1kh[] { span }, (global::dO8q.qO8M)null);
-			paragraph.HorizontalAlignment = global::wqsY.aqsB.Aq93(((global::Rqdm.Dqdd)a).HorizontalAlignment);
+			paragraph.HorizontalAlignment = global::Quaratia.Platform.Tools.WindowsHelper.TextAlignment(((global::Rqdm.Dqdd)a).HorizontalAlignment);
 			paragraph.LineSpacing = ((global::Rqdm.Dqdd)a).LineSpacing;
 			paragraph.ListInfo = ((global::Rqdm.Dqdd)a).ListInfo;
 			return paragraph;
@@ -303,7 +303,7 @@ namespace rqd1
 			global::Rqdm.Dqdd format = (global::Rqdm.Dqdd)b;
 			span.Family = format.qqdQ();
 			span.Weight = (int)format.FontWeight;
-			span.Style = global::wqsY.aqsB.Iq9i(format.FontStyle);
+			span.Style = global::Quaratia.Platform.Tools.WindowsHelper.Font(format.FontStyle);
 			span.Stretch = (int)format.FontStretch;
 			// Size and character spacing go through HVKL, which pairs with the dVKq conversion
 			// used when the format is built.

@@ -123,7 +123,7 @@ namespace sc0H
                 }
                 if (Yc09.kc0k(ref point, MV3K.LV3s(), true))
                     FVY4().ac0f(ref point, FVY4().mcXN, context);
-                bool constrained = PIsS.QIsZ.jIsa(B12G.C123.O127().UL2D()) || PIsS.QIsZ.GIs2(B12G.C123.O127().UL2D());
+                bool constrained = global::Quaratia.Constants.AxKeysExtensions.HasControlKey(B12G.C123.O127().UL2D()) || global::Quaratia.Constants.AxKeysExtensions.HasMacControlKeys(B12G.C123.O127().UL2D());
                 FVY4().FcWm(MV3K, point, IsOutHandle, constrained, B12G.C123.C1p1());
                 // The curve change is committed inside one Edit scope, so a whole drag step is a
                 // single undoable change.

@@ -44,7 +44,7 @@ namespace tgPu {
 			dLvA.DLvO.MTTr();
 			this.client = client;
 			this.cU05.HU2n(OnPanelVisibleChanged);
-			((lU6r.wU6x)Client.KLnS()).SizeChanged += OnClientSizeChanged;
+			((AppUI.IAppWindow)Client.KLnS()).SizeChanged += OnClientSizeChanged;
 			CreateSteps();
 			layoutGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy, iU02.GridSize.Fixed(200, double.MinValue), iU02.GridSize.VUWy).iUWR(iU02.GridSize.PUWI).KO99(new BAW8.BoundingBox(0, 0, 0, 0));
 			titleLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117774), new qAoa.nAol(B12G.C123.v128().XUBP(), 18), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 4));
@@ -94,7 +94,7 @@ namespace tgPu {
 				return;
 			}
 
-			((lU6r.wU6x)Client.KLnS()).SizeChanged -= OnClientSizeChanged;
+			((AppUI.IAppWindow)Client.KLnS()).SizeChanged -= OnClientSizeChanged;
 			if (calloutPopup != null) {
 				calloutPopup.Hide();
 			}

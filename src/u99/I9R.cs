@@ -183,7 +183,7 @@ namespace u99 {
             if (Is(16426)) return new Obj.Repeater(context, id);
             if (Is(299188)) return new Trru.orr6(context, id);
             if (Is(299230)) return new hrrJ.Yrro(context, id);
-            if (Is(299280)) return new orNl.qrNj(context, id);
+            if (Is(299280)) return new DocumentDataNames.PropertyNameData(context, id);
             if (Is(299320)) return new prNw.QrNW(context, id);
             if (Is(299366)) return new VrN2.OrNC(context, id);
             if (Is(299404)) return new jryD.SelectableObject(context, id);

@@ -504,7 +504,7 @@ namespace uNQD
 				double x = location.X;
 				global::Geometry.Rect size = editor.GO90();
 				double right = x + size.Width;
-				size = ((lU6r.wU6x)nNfm.KLnS()).Rect;
+				size = ((AppUI.IAppWindow)nNfm.KLnS()).Rect;
 				// With the editor's left at 100, an editor width of 800 and an owner width of
 				// 1000, offsetX is 900 - 1000 = -100; on PC 16 is added, giving -84.
 				double offsetX = right - size.Width;

@@ -655,7 +655,7 @@ namespace x3P
 				return true;
 			}
 
-			((lU6r.wU6x)Client.KLnS()).BringToFront();
+			((AppUI.IAppWindow)Client.KLnS()).BringToFront();
 			string messageText;
 			if (!File.Exists(Client.QLna().FileName))
 			{

@@ -109,14 +109,14 @@ namespace xNdn
       rootPanel = new oUEl(LayoutAlignment.Far, LayoutAlignment.Far, new BoundingBox());
       rootPanel.KO99(new BoundingBox(0.0, 0.0, 0.0, 5.0));
       mainGrid = new GridDefinition();
-      mainGrid.iUWR(new[] { GridSize.PUWI });
-      mainGrid.bUWD(new[] { GridSize.VUWy, GridSize.PUWI });
+      mainGrid.iUWR(new[] { iU02.GridSize.PUWI });
+      mainGrid.bUWD(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
       mainGrid.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
       buttonGrid = new GridDefinition();
       buttonGrid.KO99(yUir.Current.mU3C());
       buttonGrid.PUWJ(10.0);
-      buttonGrid.bUWD(new[] { GridSize.VUWy });
-      buttonGrid.iUWR(new[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
+      buttonGrid.bUWD(new[] { iU02.GridSize.VUWy });
+      buttonGrid.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
       var addButton = new mOIV(HU1M.add, sIVi.UIVh(ELQe.ULf1(36738)), 5.0);
       addButton.GOLJ(OnAddClick);
       upButton = new mOIV(HU1M.up, sIVi.UIVh(ELQe.ULf1(99346)), 5.0);

@@ -86,7 +86,7 @@ namespace xOEy
             }
         }
 
-        public xIgP.nIg6 ToPath()
+        public PackageStore.Keys.KeyData ToPath()
         {
             // Absent parts are dropped rather than left as empty segments, so a package-and-file
             // identifier yields two segments and its file name lands where the array conversion
@@ -120,10 +120,10 @@ namespace xOEy
                 wordCount++;
             }
 
-            return new xIgP.nIg6(words);
+            return new PackageStore.Keys.KeyData(words);
         }
 
-        public static implicit operator AOEI(xIgP.nIg6 p)
+        public static implicit operator AOEI(PackageStore.Keys.KeyData p)
         {
             return p.Path;
         }

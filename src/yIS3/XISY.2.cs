@@ -330,8 +330,8 @@ namespace yIS3
                                     case cAUL.WAUM<LayoutAlignment> _:
                                         ((UVpG.nVp3)writer).tLDj(pIuk((LayoutAlignment)prop.QFgN()), false);
                                         break;
-                                    case cAUL.WAUM<pMd1.TMdy> _:
-                                        zISK((pMd1.TMdy)prop.QFgN(), writer);
+                                    case cAUL.WAUM<global::Alignment.AlignmentPair> _:
+                                        zISK((global::Alignment.AlignmentPair)prop.QFgN(), writer);
                                         break;
                                     // These two types write MLDb and never read the property
                                     // value.
@@ -369,10 +369,10 @@ namespace yIS3
         /// <summary>
         /// Writes the two values with no surrounding scope. The caller's context holds them.
         /// </summary>
-        public static void zISK(this pMd1.TMdy point, object writer)
+        public static void zISK(this global::Alignment.AlignmentPair point, object writer)
         {
-            ((UVpG.nVp3)writer).tLDj(pIuk(point.aMdA), false);
-            ((UVpG.nVp3)writer).tLDj(pIuk(point.UMdM), false);
+            ((UVpG.nVp3)writer).tLDj(pIuk(point.Horizontal), false);
+            ((UVpG.nVp3)writer).tLDj(pIuk(point.Vertical), false);
         }
 
         public static void jISl(this global::Quaratia.Geometry.Vector2D point, object writer)

@@ -157,7 +157,7 @@ namespace yIS3
 
         public static string IIS6(this StyleState state)
         {
-            return SIK1(lOZr.nOZx.Name(state));
+            return SIK1(global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Name(state));
         }
 
         public static string fISP(this StyleState state)

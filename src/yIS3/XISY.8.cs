@@ -260,11 +260,11 @@ namespace yIS3
             {
                 writer.DVp7(lLQ0.ELQe.ULf1(296992), lLQ0.ELQe.ULf1(297112), false, false);
                 // Writes 0 when uI9y holds for the keys, otherwise the value from VI91.
-                writer.BVpD(lLQ0.ELQe.ULf1(297146), PIsS.QIsZ.uI9y(literal.Keys) ? 0 : PIsS.QIsZ.VI91(literal.Keys), false);
+                writer.BVpD(lLQ0.ELQe.ULf1(297146), global::Quaratia.Constants.AxKeysExtensions.IsModifier(literal.Keys) ? 0 : global::Quaratia.Constants.AxKeysExtensions.ToInt32(literal.Keys), false);
                 // This flag is true when either jIsa or GIs2 holds for the keys.
-                writer.BVp6(lLQ0.ELQe.ULf1(89572), PIsS.QIsZ.jIsa(literal.Keys) || PIsS.QIsZ.GIs2(literal.Keys), false);
-                writer.BVp6(lLQ0.ELQe.ULf1(89584), PIsS.QIsZ.vIs7(literal.Keys), false);
-                writer.BVp6(lLQ0.ELQe.ULf1(89594), PIsS.QIsZ.mIsK(literal.Keys), false);
+                writer.BVp6(lLQ0.ELQe.ULf1(89572), global::Quaratia.Constants.AxKeysExtensions.HasControlKey(literal.Keys) || global::Quaratia.Constants.AxKeysExtensions.HasMacControlKeys(literal.Keys), false);
+                writer.BVp6(lLQ0.ELQe.ULf1(89584), global::Quaratia.Constants.AxKeysExtensions.HasAltKey(literal.Keys), false);
+                writer.BVp6(lLQ0.ELQe.ULf1(89594), global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(literal.Keys), false);
             }
         }
 

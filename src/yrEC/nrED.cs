@@ -1283,7 +1283,7 @@ namespace yrEC
         private void OnImageAlignmentChanged(object sender, System.EventArgs e)
         {
             (int horizontal, int vertical) = drdx.Bcxd();
-            Controller.ImageAlignment = new pMd1.TMdy((Quaratia.Platform.LayoutAlignment)horizontal, (Quaratia.Platform.LayoutAlignment)vertical);
+            Controller.ImageAlignment = new global::Alignment.AlignmentPair((Quaratia.Platform.LayoutAlignment)horizontal, (Quaratia.Platform.LayoutAlignment)vertical);
             CommitChanges();
         }
 
@@ -1867,8 +1867,8 @@ namespace yrEC
                 {
                     return;
                 }
-                pMd1.TMdy alignmentValue = (pMd1.TMdy)imageAlignment;
-                drdx.Hcxm(((int)alignmentValue.aMdA, (int)alignmentValue.UMdM));
+                global::Alignment.AlignmentPair alignmentValue = (global::Alignment.AlignmentPair)imageAlignment;
+                drdx.Hcxm(((int)alignmentValue.Horizontal, (int)alignmentValue.Vertical));
             }
         }
 

@@ -16,6 +16,7 @@ using System.Net;
 using System.Threading.Tasks;
 using ulk;
 using xrnm;
+using Size = global::Geometry.Size2D;
 
 namespace zOY
 {

@@ -22,7 +22,7 @@ namespace AnnotationEditor.Callouts
             });
             this.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             this.isAlternate = isAlternate;
-            this.container = new YUp2.JUpJ(lLQ0.ELQe.ULf1(57248), false, false, (lU6r.wU6x) null);
+            this.container = new YUp2.JUpJ(lLQ0.ELQe.ULf1(57248), false, false, (AppUI.IAppWindow) null);
             // Left inset of 13 keeps text clear of the 13 unit accent strip drawn in OnPaint.
             this.container.KO99(new BAW8.BoundingBox(13.0, 6.0, 0.0, 6.0));
             this.EO9n(60.0);

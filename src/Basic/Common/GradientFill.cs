@@ -52,7 +52,7 @@ namespace Basic.Common
         /// </summary>
         public override void sLCA()
         {
-            var storedStops = (gOKV.POKc)qOR6().rOZE(lLQ0.ELQe.ULf1(291632));
+            var storedStops = (ValueModel.ValueList)qOR6().rOZE(lLQ0.ELQe.ULf1(291632));
             pendingStops.Clear();
             foreach (QOuy.InternalObjectReference current in storedStops)
             {

@@ -44,11 +44,20 @@ namespace CommandModel.Shortcuts
             // None is accepted.
             if(modifier == Quaratia.Constants.AxKeys.Shift ||
                 (modifier != Quaratia.Constants.AxKeys.None && 
-                PIsS.QIsZ.YI9c(modifier) == false))
+                global::Quaratia.Constants.AxKeysExtensions.Modifier(modifier) == 0))
                 throw new InvalidOperationException($"Modifier must be control or alt, was {modifier}");
 
             // The stored modifier and key come from this call, not straight from the arguments.
             B12G.C123.D1pg().CLJO(modifier, key, out this.modifier, out this.key);
+        }
+
+        /// <summary>
+        /// Splits one key value into its modifier flags and its key code, then checks them as the
+        /// two-part constructor does.
+        /// </summary>
+        public CommandShortcut(Quaratia.Constants.AxKeys keys)
+            : this(keys & Quaratia.Constants.AxKeys.Modifiers, keys & Quaratia.Constants.AxKeys.KeyCode)
+        {
         }
 
         public Quaratia.Constants.AxKeys DisplayKeyData

@@ -9,6 +9,7 @@ using MelsaVan.DataModel;
 using MelsaVan.Model;
 using MelsaVan.View;
 using QuaratiaRPInterfaces;
+using Rect = global::Geometry.Rect;
 
 namespace MelsaVan.Controls
 {

@@ -34,7 +34,7 @@ namespace MelsaVan.GenericCollection
                     // The last child of the row is taken as the text cell, so the row must have at
                     // least one child here.
                     var textwidget = (b2b.T2V) ((k2w.T2W) curRoot.YYUQ(curRoot.SYUU() - 1)).qYul();
-                    if (((v2g.k2S) textwidget).Text == Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(curRoot, Qw3.kwG.AYfM))
+                    if (((v2g.k2S) textwidget).Text == global::Quaratia.Platform.Controls.ControlExtensions.GetProperty<string>(curRoot, Qw3.kwG.AYfM))
                         QYG8(true);
 
                     // If the callback rejects the edited text, the key is left unhandled and the
@@ -109,7 +109,7 @@ namespace MelsaVan.GenericCollection
                 {
                     // Store the current value and restart editing in the newly active cell, so
                     // editing carries across Tab moves.
-                    Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(YYOY(), Qw3.kwG.AYfM, sYOI());
+                    global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(YYOY(), Qw3.kwG.AYfM, sYOI());
                     RY7V();
                 }
 
@@ -217,7 +217,7 @@ namespace MelsaVan.GenericCollection
             if (!startsEditing)
                 return;
 
-            Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(YYOY(), Qw3.kwG.AYfM, sYOI());
+            global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<string>(YYOY(), Qw3.kwG.AYfM, sYOI());
             QYG8(false);
             KYgj = false;
             RY7V();

@@ -26,8 +26,8 @@ namespace MelsaVan.Icons
         private void InitializeLayout()
         {
             Grid grid = new Grid();
-            grid.SetRows(new GridSize[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Auto });
-            grid.SetColumns(new GridSize[] { GridSize.Fill });
+            grid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            grid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             grid.SetSpacing(5d);
             Grid root = grid;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using MelsaVan;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan.Previews
 {

@@ -33,8 +33,8 @@ namespace MelsaVan.Selection
         private void InitializeLayout()
         {
             Grid root = new Grid();
-            root.SetColumns(new GridSize[] { GridSize.Fill });
-            root.SetRows(new GridSize[] { GridSize.Auto, GridSize.Fill });
+            root.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
+            root.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
             root.SetSpacing(10d);
 
             Label title = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -42,8 +42,8 @@ namespace MelsaVan.Selection
             _titleLabel = title;
 
             Grid contentGrid = new Grid();
-            contentGrid.SetColumns(new GridSize[] { GridSize.Fill, GridSize.Auto });
-            contentGrid.SetRows(new GridSize[] { GridSize.Fill });
+            contentGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Auto });
+            contentGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Fill });
             contentGrid.SetSpacing(5d);
             _contentGrid = contentGrid;
 

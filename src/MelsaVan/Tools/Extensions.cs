@@ -28,12 +28,12 @@ namespace MelsaVan.Tools
         /// Casting to int truncates toward zero, so 12.7 becomes 12 and -3.9 becomes -3; this
         /// conversion drops fractions.
         /// </summary>
-        public static Point ToDrawingPoint(this Quaratia.Platform.Point a)
+        public static Point ToDrawingPoint(this global::Quaratia.Platform.Point a)
         {
             return new Point((int)a.X, (int)a.Y);
         }
 
-        public static Size ToDrawingSize(this Quaratia.Platform.Size a)
+        public static Size ToDrawingSize(this global::Geometry.Size2D a)
         {
             return new Size((int)a.Width, (int)a.Height);
         }
@@ -42,7 +42,7 @@ namespace MelsaVan.Tools
         /// Each field is truncated on its own, so X 1.6 and Width 2.6 give X 1 and Width 2, which
         /// can shrink the right edge by up to a unit.
         /// </summary>
-        public static Rectangle ToDrawingRectangle(this Quaratia.Platform.Rect a)
+        public static Rectangle ToDrawingRectangle(this global::Geometry.Rect a)
         {
             return new Rectangle((int)a.X, (int)a.Y, (int)a.Width, (int)a.Height);
         }
@@ -54,10 +54,10 @@ namespace MelsaVan.Tools
         public static Margins GetMargins(this object a)
         {
             Margins m = new Margins();
-            m.Left = ((Quaratia.Rg.Platform.Printing.Margins)a).Left;
-            m.Right = ((Quaratia.Rg.Platform.Printing.Margins)a).Right;
-            m.Bottom = ((Quaratia.Rg.Platform.Printing.Margins)a).Bottom;
-            m.Top = ((Quaratia.Rg.Platform.Printing.Margins)a).Top;
+            m.Left = ((global::Quaratia.Rg.Platform.Printing.Margins)a).Left;
+            m.Right = ((global::Quaratia.Rg.Platform.Printing.Margins)a).Right;
+            m.Bottom = ((global::Quaratia.Rg.Platform.Printing.Margins)a).Bottom;
+            m.Top = ((global::Quaratia.Rg.Platform.Printing.Margins)a).Top;
             return m;
         }
 
@@ -67,8 +67,8 @@ namespace MelsaVan.Tools
         public static PaperSource GetPaperSource(this object a)
         {
             PaperSource ps = new PaperSource();
-            ps.RawKind = ((Quaratia.Rg.Platform.Printing.PaperSource)a).GetRawKind();
-            ps.SourceName = ((Quaratia.Rg.Platform.Printing.PaperSource)a).GetSourceName();
+            ps.RawKind = ((global::Quaratia.Rg.Platform.Printing.PaperSource)a).GetRawKind();
+            ps.SourceName = ((global::Quaratia.Rg.Platform.Printing.PaperSource)a).GetSourceName();
             return ps;
         }
 
@@ -123,32 +123,32 @@ namespace MelsaVan.Tools
         /// Integer coordinates widen without loss, so converting to drawing types and back keeps
         /// the original values.
         /// </summary>
-        public static Quaratia.Platform.Point ToQuaratiaPoint(this Point a)
+        public static global::Quaratia.Platform.Point ToQuaratiaPoint(this Point a)
         {
-            return new Quaratia.Platform.Point(a.X, a.Y);
+            return new global::Quaratia.Platform.Point(a.X, a.Y);
         }
 
-        public static Quaratia.Platform.Rect ToQuaratiaRect(this Rectangle a)
+        public static global::Geometry.Rect ToQuaratiaRect(this Rectangle a)
         {
-            return new Quaratia.Platform.Rect(a.X, a.Y, a.Width, a.Height);
+            return new global::Geometry.Rect(a.X, a.Y, a.Width, a.Height);
         }
 
-        public static Quaratia.Platform.Size ToQuaratiaSize(this Size a)
+        public static global::Geometry.Size2D ToQuaratiaSize(this Size a)
         {
-            return new Quaratia.Platform.Size(a.Width, a.Height);
+            return new global::Geometry.Size2D(a.Width, a.Height);
         }
 
         /// <summary>
         /// Values outside Left, Right and Center throw instead of falling back to a default
         /// alignment.
         /// </summary>
-        public static Quaratia.Platform.AxStringAlignment GetQuaratiaAlignment(this HorizontalAlignment a)
+        public static global::Quaratia.Platform.AxStringAlignment GetQuaratiaAlignment(this HorizontalAlignment a)
         {
             switch (a)
             {
-                case HorizontalAlignment.Left:   return Quaratia.Platform.AxStringAlignment.Near;
-                case HorizontalAlignment.Right:  return Quaratia.Platform.AxStringAlignment.Far;
-                case HorizontalAlignment.Center: return Quaratia.Platform.AxStringAlignment.Center;
+                case HorizontalAlignment.Left:   return global::Quaratia.Platform.AxStringAlignment.Near;
+                case HorizontalAlignment.Right:  return global::Quaratia.Platform.AxStringAlignment.Far;
+                case HorizontalAlignment.Center: return global::Quaratia.Platform.AxStringAlignment.Center;
                 default:                         throw new ArgumentOutOfRangeException("HorizontalAlignment");
             }
         }
@@ -156,9 +156,9 @@ namespace MelsaVan.Tools
         /// <summary>
         /// The argument must be a System.Drawing.Printing Margins, otherwise the cast throws.
         /// </summary>
-        public static Quaratia.Rg.Platform.Printing.Margins GetQuaratiaMargins(this object a)
+        public static global::Quaratia.Rg.Platform.Printing.Margins GetQuaratiaMargins(this object a)
         {
-            Quaratia.Rg.Platform.Printing.Margins m = new Quaratia.Rg.Platform.Printing.Margins();
+            global::Quaratia.Rg.Platform.Printing.Margins m = new global::Quaratia.Rg.Platform.Printing.Margins();
             m.Left   = ((Margins)a).Left;
             m.Right  = ((Margins)a).Right;
             m.Bottom = ((Margins)a).Bottom;
@@ -169,9 +169,9 @@ namespace MelsaVan.Tools
         /// <summary>
         /// Raw kind and source name are copied, so a custom tray keeps its driver-specific number.
         /// </summary>
-        public static Quaratia.Rg.Platform.Printing.PaperSource GetQuaratiaPaperSource(this object a)
+        public static global::Quaratia.Rg.Platform.Printing.PaperSource GetQuaratiaPaperSource(this object a)
         {
-            Quaratia.Rg.Platform.Printing.PaperSource ps = new Quaratia.Rg.Platform.Printing.PaperSource();
+            global::Quaratia.Rg.Platform.Printing.PaperSource ps = new global::Quaratia.Rg.Platform.Printing.PaperSource();
             ps.SetRawKind(((PaperSource)a).RawKind);
             ps.SetSourceName(((PaperSource)a).SourceName);
             return ps;

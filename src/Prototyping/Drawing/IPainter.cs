@@ -18,7 +18,7 @@ using UxuM = global::Quaratia.SizeD;
 using Qx74;
 using BmV;
 using Uxqk;
-using BxQ8;
+using ColorTransforms;
 
 namespace Prototyping.Drawing {
 	/// <summary>
@@ -157,6 +157,6 @@ namespace Prototyping.Drawing {
 
 		bool TextRenderingEnabled { get; set; }
 
-		axQa ArtworkMode { get; set; }
+		ImageColorTransform ArtworkMode { get; set; }
 	}
 }

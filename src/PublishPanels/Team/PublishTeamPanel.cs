@@ -5,6 +5,8 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace PublishPanels.Team
 {

@@ -13,7 +13,7 @@ namespace Quaratia.Client {
     using pA5n = global::Geometry.Rect;
     using KABK;
     using qOZB;
-    using gOKV;
+    using ValueModel;
     using qAH;
     using ErVo;
     
@@ -289,9 +289,9 @@ namespace Quaratia.Client {
         /// Builds a fresh POKc on every read, so changes to the returned object never reach the
         /// stored key list.
         /// </summary>
-        public static gOKV.POKc SaveableCollapseInteractionListKeys {
+        public static ValueModel.ValueList SaveableCollapseInteractionListKeys {
             get {
-                gOKV.POKc saveable = new gOKV.POKc();
+                ValueModel.ValueList saveable = new ValueModel.ValueList();
                 foreach (string key in ClientSettings.CollapseInteractionListKeys) {
                     saveable.Add((xO6V)key);
                 }
@@ -351,9 +351,9 @@ namespace Quaratia.Client {
         /// Same copy-on-read rule as SaveableCollapseInteractionListKeys: editing the returned POKc
         /// has no effect on the stored list.
         /// </summary>
-        public static gOKV.POKc SaveableCollapseVarAndFuncListKeys {
+        public static ValueModel.ValueList SaveableCollapseVarAndFuncListKeys {
             get {
-                gOKV.POKc saveable = new gOKV.POKc();
+                ValueModel.ValueList saveable = new ValueModel.ValueList();
                 foreach (string key in ClientSettings.CollapseVarAndFuncListKeys) {
                     saveable.Add((xO6V)key);
                 }

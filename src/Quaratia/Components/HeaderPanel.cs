@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Core;
 using Quaratia.Platform;
 using V0H;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Components
 {

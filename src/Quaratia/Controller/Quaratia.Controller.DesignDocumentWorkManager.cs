@@ -56,6 +56,7 @@ using Quaratia.DocumentModel.Data;
 using Quaratia.Environment.Common.Caching;
 using System.IO.Compression;
 using Quaratia.Localization;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Controller
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Diagram
 {

@@ -5,6 +5,8 @@ using System.Linq;
 using Quaratia.Types;
 
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Events
 {

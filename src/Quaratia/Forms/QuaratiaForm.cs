@@ -19,6 +19,8 @@ using Quaratia.Win32Wrapper;
 using static Quaratia.Win32Wrapper.User32;
 using Color = System.Drawing.Color;
 using Point = System.Drawing.Point;
+using Rect = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Forms
 {

@@ -26,6 +26,11 @@ namespace Quaratia.Geometry
 		public static readonly Vector2D NaN;
 
 		/// <summary>
+		/// The origin, as readable callers name it (PointD.Empty); the same value as Zero.
+		/// </summary>
+		public static Vector2D Empty => Zero;
+
+		/// <summary>
 		/// Screen-style axes: Down is +Y and Up is -Y. Direction.None maps to the zero vector.
 		/// </summary>
 		public static readonly Dictionary<Direction, Vector2D> DirectionVectors;

@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
+using Size = global::Geometry.Size2D;
 
 
 namespace Quaratia.GettingStarted
@@ -72,8 +73,8 @@ namespace Quaratia.GettingStarted
 
          var content = new HGrid
          {
-            RowDefinitions = new[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Auto },
-            ColumnDefinitions = new[] { GridSize.Star },
+            RowDefinitions = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto },
+            ColumnDefinitions = new[] { GridSizing.GridSize.Star },
             Children = { EntryTitle, EntryText, TaskTitleLabel, TaskTextLabel }
          };
 
@@ -106,16 +107,16 @@ namespace Quaratia.GettingStarted
 
          var buttons = new HGrid
          {
-            RowDefinitions = new[] { GridSize.Auto },
-            ColumnDefinitions = new[] { GridSize.Absolute(80, double.MinValue), GridSize.Star, GridSize.Auto },
+            RowDefinitions = new[] { GridSizing.GridSize.Auto },
+            ColumnDefinitions = new[] { GridSizing.GridSize.Absolute(80, double.MinValue), GridSizing.GridSize.Star, GridSizing.GridSize.Auto },
             Margin = new Thickness(25, 20, 25, 20),
             Children = { BackButton, new WindowlessControl(), ContinueButton }
          };
 
          var stepNumberGrid = new HGrid
          {
-            RowDefinitions = new[] { GridSize.Auto },
-            ColumnDefinitions = new[] { GridSize.Auto },
+            RowDefinitions = new[] { GridSizing.GridSize.Auto },
+            ColumnDefinitions = new[] { GridSizing.GridSize.Auto },
             Margin = new Thickness(0, 8, 0, 0)
          };
 
@@ -143,8 +144,8 @@ namespace Quaratia.GettingStarted
 
          var header = new HGrid
          {
-            RowDefinitions = new[] { GridSize.Auto },
-            ColumnDefinitions = new[] { GridSize.Auto, GridSize.Auto, GridSize.Star, GridSize.Auto },
+            RowDefinitions = new[] { GridSizing.GridSize.Auto },
+            ColumnDefinitions = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Auto },
             StyleName = StringTable.Get(31036),
             Margin = new Thickness(0, 0, 12, 9),
             Children = { stepNumberGrid, stepCountLabel, new WindowlessControl(), closeButton }
@@ -152,8 +153,8 @@ namespace Quaratia.GettingStarted
 
          LayoutGrid = new HGrid
          {
-            RowDefinitions = new[] { GridSize.Auto, GridSize.Absolute(200, double.MinValue), GridSize.Auto },
-            ColumnDefinitions = new[] { GridSize.Star },
+            RowDefinitions = new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Absolute(200, double.MinValue), GridSizing.GridSize.Auto },
+            ColumnDefinitions = new[] { GridSizing.GridSize.Star },
             Margin = new Thickness(0, 0, 0, 0),
             Children = { header, content, buttons }
          };

@@ -18,6 +18,7 @@ using Quaratia.ClientResources.Base;
 using Quaratia.ClientResources.Core;
 using Quaratia.ClientResources.Helpers;
 using Quaratia.ClientResources.Platform.AxInterop;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.Impl
 {

@@ -1,5 +1,7 @@
 using System;
 using Quaratia.Platform.Drawing;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Platform
 {

@@ -1,3 +1,5 @@
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 #pragma warning disable 1591
 
 #nullable enable

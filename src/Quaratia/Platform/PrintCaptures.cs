@@ -10,6 +10,8 @@ using Quaratia.Platform.Rendering;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.DocumentModel;
 using System.Drawing.Printing;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Platform
 {

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using Quaratia.Constants;
 using Quaratia.Localization;
 using StringUtil = global::MelsaVan.StringExtensions;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Platform
 {

@@ -114,7 +114,7 @@ namespace Quaratia.RP
 				BitmapSize = newSize.Max((SizeD)(0d, 0d));
 			}
 			SharpDX.Size2F? bitmapSize = Bitmap?.Size;
-			SizeD capacity = bitmapSize.HasValue ? wqsY.aqsB.lqsh(bitmapSize.Value) : SizeD.Zero;
+			SizeD capacity = bitmapSize.HasValue ? global::Quaratia.Platform.Tools.WindowsHelper.pSize(bitmapSize.Value) : SizeD.Zero;
 			// The bitmap is only reallocated when the new size exceeds its capacity; shrinking
 			// keeps the larger surface and changes only BitmapSize.
 			if (newSize.Width > capacity.Width || newSize.Height > capacity.Height)
@@ -161,12 +161,12 @@ namespace Quaratia.RP
 			allocated = allocated.Ceiling();
 			SizeD clamped = allocated.Clamp(SizeD.Zero, new SizeD(ParentContext.MaximumBitmapSize, ParentContext.MaximumBitmapSize));
 			BitmapSize = size;
-			Bitmap = new Bitmap1(ParentContext, wqsY.aqsB.Yqsf(clamped), properties);
+			Bitmap = new Bitmap1(ParentContext, global::Quaratia.Platform.Tools.WindowsHelper.TSize(clamped), properties);
 			Context = new DeviceContext(Host.tFVn().OqMc(), DeviceContextOptions.None);
 			Context.Target = Bitmap;
 			// A new bitmap holds undefined pixels, so it is cleared to transparent and then fully
 			// invalidated.
-			using (wqsY.aqsB.Mq9h(Context))
+			using (global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(Context))
 			{
 				Context.Clear(new RawColor4(0f, 0f, 0f, 0f));
 			}
@@ -220,7 +220,7 @@ namespace Quaratia.RP
 					dirtyRects.Clear();
 				}
 				RectD hostRect = Host.Rect;
-				bounds = new RectD(hostRect.Location, wqsY.aqsB.lqsh(Bitmap.Size));
+				bounds = new RectD(hostRect.Location, global::Quaratia.Platform.Tools.WindowsHelper.pSize(Bitmap.Size));
 			}
 			else
 			{
@@ -262,7 +262,7 @@ namespace Quaratia.RP
 				rects.Add(new RectD(PointD.HA5T, BitmapSize));
 			}
 			List<RectD> clipRects = rects.Select(r => r).ToList();
-			using (wqsY.aqsB.Mq9h(Context))
+			using (global::Quaratia.Platform.Tools.WindowsHelper.BeginDraw(Context))
 			{
 				using (Painter painter = new Painter(Context, LineHeight, clipRects, BitmapSize.ToRect(), false, false))
 				{
@@ -274,7 +274,7 @@ namespace Quaratia.RP
 							{
 								// Each dirty area is cleared to transparent before repainting, so
 								// stale pixels are not blended under the new drawing.
-								Context.PushAxisAlignedClip(wqsY.aqsB.yqse(r), AntialiasMode.Aliased);
+								Context.PushAxisAlignedClip(global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(r), AntialiasMode.Aliased);
 								Context.Clear(new RawColor4(0f, 0f, 0f, 0f));
 								Context.PopAxisAlignedClip();
 							}

@@ -8,6 +8,7 @@ using Quaratia.Properties;
 using Quaratia.Types;
 using Quaratia.Util;
 using Trex;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Styles
 {

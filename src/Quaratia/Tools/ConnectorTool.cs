@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Tools
 {

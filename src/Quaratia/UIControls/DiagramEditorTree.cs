@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.Editor.Widgets.Trees;
 using Quaratia.Localization;
 using Quaratia.Shared;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.UIControls
 {

@@ -9,7 +9,7 @@ namespace Quaratia.Util
         {
             // The cast throws InvalidCastException for any element that is not an lU6r.wU6x, and a
             // null element leaves target null.
-            lU6r.wU6x target = (lU6r.wU6x)element;
+            AppUI.IAppWindow target = (AppUI.IAppWindow)element;
             target.Rect = (global::Geometry.Rect)(location, target.Rect.Size);
         }
 
@@ -20,7 +20,7 @@ namespace Quaratia.Util
         {
             // Only the size changes, and the current Rect.Location is carried into the new
             // rectangle.
-            lU6r.wU6x target = (lU6r.wU6x)element;
+            AppUI.IAppWindow target = (AppUI.IAppWindow)element;
             target.Rect = (global::Geometry.Rect)(target.Rect.Location, size);
         }
     }

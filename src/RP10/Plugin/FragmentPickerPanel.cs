@@ -48,8 +48,8 @@ public class FragmentPickerPanel : lNUB
     private void InitializeLayout()
     {
         layoutGrid = new GridDefinition();
-        layoutGrid.iUWR(GridSize.PUWI);
-        layoutGrid.bUWD(GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI);
+        layoutGrid.iUWR(iU02.GridSize.PUWI);
+        layoutGrid.bUWD(iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI);
         layoutGrid.pUWp(2.0);
         WUo9 sourceHost = new WUo9();
         sourceHost.IUoh(OnSourceChanged);

@@ -65,8 +65,8 @@ public class ResolutionPanel : lNUB
         };
         resolutionGroup.KO99(new BoundingBox(10.0, 0.0));
         GridDefinition resolutionGrid = new GridDefinition();
-        resolutionGrid.bUWD(GridSize.VUWy);
-        resolutionGrid.iUWR(GridSize.VUWy);
+        resolutionGrid.bUWD(iU02.GridSize.VUWy);
+        resolutionGrid.iUWR(iU02.GridSize.VUWy);
         resolutionGrid.pUWp(10.0);
         WUo9 resolutionHost = new WUo9();
         wOMe resolutionStack = new wOMe(true, 0.0, true, null);

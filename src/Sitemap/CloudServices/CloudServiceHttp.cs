@@ -804,7 +804,7 @@ namespace Sitemap.CloudServices {
 			return false;
 		}
 
-		private static string[] PrependPath(object item, xIgP.nIg6 paths) {
+		private static string[] PrependPath(object item, PackageStore.Keys.KeyData paths) {
 			string[] path = paths.Path;
 			string[] result = new string[path.Length + 1];
 			result[0] = (string)item;

@@ -4,7 +4,7 @@ using AIVB;
 using aAHd;
 using cOam;
 using dybB;
-using gOKV;
+using ValueModel;
 using l1FS;
 using lLQ0;
 using MV8j;
@@ -76,7 +76,7 @@ namespace Spec.ViewModels
         private bool _defaultHideFootnoteNumbers;
         private int _filterSelectedIndex;
         private int _filterCount;
-        private POKc _fields;
+        private ValueList _fields;
         private List<aV89<int, string>> _fieldMapping;
         
         // METHODS
@@ -370,7 +370,7 @@ namespace Spec.ViewModels
             FieldMapping = null;
         }
 
-        public POKc Fields
+        public ValueList Fields
         {
             get => _fields;
             private set => _fields = value;
@@ -392,7 +392,7 @@ namespace Spec.ViewModels
             PreviewSelectedIndex = (int)qOR6().rOZE(ELQe.ULf1(312998));
             PreviewCount = (int)qOR6().rOZE(ELQe.ULf1(313024));
             Header = (string)qOR6().rOZE(ELQe.ULf1(277092));
-            Fields = (POKc)qOR6().rOZE(ELQe.ULf1(299570));
+            Fields = (ValueList)qOR6().rOZE(ELQe.ULf1(299570));
 
             // Older saves have no filter data, so they get the same empty Equals filter a new
             // table starts with, and the switches keep their constructor defaults.
@@ -409,7 +409,7 @@ namespace Spec.ViewModels
             OnlyWidgetsWithCustomNotes = (bool)qOR6().rOZE(ELQe.ULf1(313350));
             DefaultHideFootnoteNumbers = (bool)qOR6().rOZE(ELQe.ULf1(313392));
 
-            var filters = (POKc)qOR6().rOZE(ELQe.ULf1(313424));
+            var filters = (ValueList)qOR6().rOZE(ELQe.ULf1(313424));
             // FieldMapping pairs a filter's index in _dataFilter with a saved name. It is taken
             // before that filter is added, so it equals the new item's position.
             FieldMapping = new List<aV89<int, string>>();

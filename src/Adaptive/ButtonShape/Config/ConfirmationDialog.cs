@@ -47,8 +47,8 @@ namespace Adaptive.ButtonShape.Config
             titleLabel.Text = Localizer.Translate(StringTable.Get(113158));
 
             Grid groupPanel = new Grid();
-            groupPanel.Rows = new GridSize[] { GridSize.Auto };
-            groupPanel.Columns = new GridSize[] { GridSize.Auto, GridSize.Fill };
+            groupPanel.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Auto };
+            groupPanel.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill };
             groupPanel.Spacing = 5d;
 
             Label groupLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

@@ -26,8 +26,8 @@ namespace Adaptive.ButtonShape.Config
         private void InitializeLayout()
         {
             Grid contentPanel = new Grid();
-            contentPanel.Rows = new GridSize[] { GridSize.Auto, GridSize.Fill, GridSize.Auto };
-            contentPanel.Columns = new GridSize[] { GridSize.Fill };
+            contentPanel.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto };
+            contentPanel.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Fill };
             contentPanel.Spacing = Form.DefaultSpacing;
 
             Label titleLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -36,8 +36,8 @@ namespace Adaptive.ButtonShape.Config
             Grid toolbar = new Grid();
             toolbar.Background = Common.Current.ToolbarBackground;
             toolbar.Padding = 10d;
-            toolbar.Rows = new GridSize[] { GridSize.Auto };
-            toolbar.Columns = new GridSize[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Fill };
+            toolbar.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Auto };
+            toolbar.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Fill };
 
             ToolbarButton addButton = new ToolbarButton(ToolbarIcon.add, Localization.Translate(StringTable.Get(37884)), 5d);
             addButton.ToolTip = Localization.Translate(StringTable.Get(37884));
@@ -106,8 +106,8 @@ namespace Adaptive.ButtonShape.Config
             toolbar.AddChildren(new Control[] { addButton, _importButton, _upButton, _downButton, deletePanel });
 
             Grid listPanel = new Grid();
-            listPanel.Rows = new GridSize[] { GridSize.Auto, GridSize.Fill };
-            listPanel.Columns = new GridSize[] { GridSize.Fill };
+            listPanel.Rows = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill };
+            listPanel.Columns = new GridSizing.GridSize[] { GridSizing.GridSize.Fill };
             listPanel.AddChildren(new Control[] { toolbar, _optionList });
 
             contentPanel.AddChildren(new Control[] { titleLabel, listPanel, _multiple });

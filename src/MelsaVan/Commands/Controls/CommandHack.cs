@@ -11,7 +11,7 @@ namespace MelsaVan.Commands.Controls
         private readonly rVz.qVm list = new rVz.qVm();
         private ox7b.IImage image;
 
-        public CommandCheckbox(Quaratia.Platform.Component.Commands.CommandType a) : base(a)
+        public CommandCheckbox(global::Quaratia.Platform.Component.Commands.CommandType a) : base(a)
         {
         }
 
@@ -81,7 +81,7 @@ namespace MelsaVan.Commands
         /// Shared instance with CommandType.None; because Value and other setters are public,
         /// changes to it are seen by every user of Default.
         /// </summary>
-        public static readonly Command Default = new Command(Quaratia.Platform.Component.Commands.CommandType.None);
+        public static readonly Command Default = new Command(global::Quaratia.Platform.Component.Commands.CommandType.None);
         /// <summary>
         /// Build C's name for <see cref="Default"/>.
         /// </summary>
@@ -90,7 +90,7 @@ namespace MelsaVan.Commands
             get { return Default; }
         }
 
-        private readonly Quaratia.Platform.Component.Commands.CommandType type;
+        private readonly global::Quaratia.Platform.Component.Commands.CommandType type;
         private MelsaVan.Commands.Shortcuts.CommandShortcut shortcut;
         private MelsaVan.Commands.Shortcuts.CommandShortcut altshortcut;
         private readonly Jr9.brh<MelsaVan.Commands.Shortcuts.CommandShortcut> alts = new Jr9.brh<MelsaVan.Commands.Shortcuts.CommandShortcut>();
@@ -101,7 +101,7 @@ namespace MelsaVan.Commands
         private rVz.qVm actionHandlers;
         private rVz.qVm valueChangedHandlers;
 
-        public Quaratia.Platform.Component.Commands.CommandType Type
+        public global::Quaratia.Platform.Component.Commands.CommandType Type
         {
             get
             {
@@ -109,7 +109,7 @@ namespace MelsaVan.Commands
             }
         }
 
-        public Command(Quaratia.Platform.Component.Commands.CommandType a)
+        public Command(global::Quaratia.Platform.Component.Commands.CommandType a)
         {
             type = a;
         }
@@ -394,9 +394,9 @@ namespace MelsaVan.Commands
                 var group = (ToggleGroup != null) ? ToggleGroup.Name : "null";
                 // Modifiers and key are combined only when a shortcut exists; otherwise the debug
                 // text shows "null" for both Key and Shortcut.
-                var m1 = (Shortcut != null) ? Shortcut.Modifiers : default(Quaratia.Constants.AxKeys?);
-                var m2 = (Shortcut != null) ? Shortcut.Key : default(Quaratia.Constants.AxKeys?);
-                var v = default(Quaratia.Constants.AxKeys?);
+                var m1 = (Shortcut != null) ? Shortcut.Modifiers : default(global::Quaratia.Constants.AxKeys?);
+                var m2 = (Shortcut != null) ? Shortcut.Key : default(global::Quaratia.Constants.AxKeys?);
+                var v = default(global::Quaratia.Constants.AxKeys?);
                 if (m1.HasValue && m2.HasValue)
                 {
                     v = m1.GetValueOrDefault() | m2.GetValueOrDefault();
@@ -419,33 +419,33 @@ namespace MelsaVan.Commands.Shortcuts
     [System.Diagnostics.DebuggerDisplayAttribute("CommandShortcut {KeyData}")]
     public class CommandShortcut
     {
-        private readonly Quaratia.Constants.AxKeys modifiers;
-        private readonly Quaratia.Constants.AxKeys key;
+        private readonly global::Quaratia.Constants.AxKeys modifiers;
+        private readonly global::Quaratia.Constants.AxKeys key;
 
-        public Quaratia.Constants.AxKeys Key
+        public global::Quaratia.Constants.AxKeys Key
         {
             get { return key; }
         }
 
-        public Quaratia.Constants.AxKeys Modifiers
+        public global::Quaratia.Constants.AxKeys Modifiers
         {
             get { return modifiers; }
         }
 
-        public Quaratia.Constants.AxKeys KeyData
+        public global::Quaratia.Constants.AxKeys KeyData
         {
             get { return modifiers | key; }
         }
 
-        public CommandShortcut(Quaratia.Constants.AxKeys a, Quaratia.Constants.AxKeys b)
+        public CommandShortcut(global::Quaratia.Constants.AxKeys a, global::Quaratia.Constants.AxKeys b)
         {
             switch (a)
             {
                 // Shift is rejected on its own as a modifier, while None is allowed through
                 // without further checks.
-                case Quaratia.Constants.AxKeys.Shift:
+                case global::Quaratia.Constants.AxKeys.Shift:
                     throw new System.InvalidOperationException("modifier key cannot be none on shortcut.");
-                case Quaratia.Constants.AxKeys.None:
+                case global::Quaratia.Constants.AxKeys.None:
                     break;
                 default:
                     // Any other modifier value for which this check returns zero is rejected with
@@ -461,7 +461,7 @@ namespace MelsaVan.Commands.Shortcuts
             AppRuntime.AppHost.SitePageFileLookup.eCnp(a, b, out modifiers, out key);
         }
 
-        public Quaratia.Constants.AxKeys DisplayKeyData
+        public global::Quaratia.Constants.AxKeys DisplayKeyData
         {
             get { return hVv.VV2.RT1P(Modifiers | Key); }
         }

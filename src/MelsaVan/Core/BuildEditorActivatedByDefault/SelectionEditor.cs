@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AxColor = global::XrKJ.WrKo;
+using Size = global::Geometry.Size2D;
 
 namespace MelsaVan.Core.BuildEditorActivatedByDefault
 {

@@ -18,7 +18,7 @@ namespace MelsaVan.Drawing.Interaction
             // Objects that are not connectors fall through to the base implementation.
             if (conn != null)
             {
-                var sc = new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn);
+                var sc = new global::Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn);
                 return sc;
             }
             return base.WLkz(obj);

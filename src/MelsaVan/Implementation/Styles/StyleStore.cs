@@ -9,6 +9,7 @@ using MelsaVan.Resources;
 using MelsaVan.Utilities;
 using MelsaVan.Implementation.Styles.Resources.Fills;
 using AxColor = global::XrKJ.WrKo;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 
 namespace MelsaVan.Implementation.Styles

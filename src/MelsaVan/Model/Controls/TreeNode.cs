@@ -33,9 +33,9 @@ namespace MelsaVan.Model.Controls
 			}
 		}
 
-		public override Quaratia.Types.Rect GetTextBounds()
+		public override global::Geometry.Rect GetTextBounds()
 		{
-			return new Quaratia.Types.Rect(m_textField.X, m_textField.Y, Anno.GetMaxTextWidth(), m_textField.Height);
+			return new global::Geometry.Rect(m_textField.X, m_textField.Y, Anno.GetMaxTextWidth(), m_textField.Height);
 		}
 
 		private static AxFont DefaultFont
@@ -61,26 +61,26 @@ namespace MelsaVan.Model.Controls
 
         public TreeNode(TreeNodeAnnotation node): base(node)
 		{
-			m_titleLabel = new Label(node.Text, DefaultFont, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			m_titleLabel.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
+			m_titleLabel = new Label(node.Text, DefaultFont, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
+			m_titleLabel.Trimming = global::Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 			m_titleLabel.SetName("textBox");
 
 			m_conditionLabel = new Label("", ConditionFont,
-				Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+				global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
 			m_conditionLabel.Cursor = AxCursors.GetDefault();
 
 			m_editButton = CreateImageButton(ImageResources.GetImage(""));
 			m_editButton.AddClickHandler(m_editButton_Click);
 			m_editButton.Visible = false;
 
-			m_placeholderLabel = new Label(Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + " (remembered)", DefaultFont, 
-				Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			m_placeholderLabel = new Label(global::Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + " (remembered)", DefaultFont, 
+				global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
 			m_placeholderLabel.SetName("rememberedLabel");
 			m_placeholderLabel.Visible = false;
 
 			m_expandButton = new ExpandButton(this);
 
-            AddChildren(new Quaratia.Platform.Control[] { m_titleLabel, m_placeholderLabel, m_conditionLabel, m_editButton, m_expandButton });
+            AddChildren(new global::Quaratia.Platform.Control[] { m_titleLabel, m_placeholderLabel, m_conditionLabel, m_editButton, m_expandButton });
 
 			m_conditionLabel.AddClickHandler(m_conditionLabel_Click);
 			m_conditionLabel.AddSizeChangedHandler(m_conditionLabel_SizeChanged);
@@ -91,13 +91,13 @@ namespace MelsaVan.Model.Controls
 		/// <summary>
 		/// Only the expand button counts as an element hit, and only while it is visible.
 		/// </summary>
-		protected override bool LocateElementHit(Quaratia.Types.Point p)
+		protected override bool LocateElementHit(global::Quaratia.Types.Point p)
 		{
 			if (!m_expandButton.Visible)
 			{
 				return false;
 			}
-			Quaratia.Types.Rect rr = m_expandButton.GetBounds();
+			global::Geometry.Rect rr = m_expandButton.GetBounds();
 			return rr.Contains(p);
 		}
 
@@ -105,7 +105,7 @@ namespace MelsaVan.Model.Controls
 		{
 			base.UpdateHoverState();
 			// The edit button is only offered for cases without a condition
-			m_editButton.Visible = Quaratia.Util.StringUtils.IsEmpty(m_conditionLabel.Text) && !Anno.IsReadOnly() && IsMouseOver();
+			m_editButton.Visible = global::Quaratia.Util.StringUtils.IsEmpty(m_conditionLabel.Text) && !Anno.IsReadOnly() && IsMouseOver();
 		}
 
 		protected override void OnMouseLeave()
@@ -175,17 +175,17 @@ namespace MelsaVan.Model.Controls
 
 			// Layout expand button.
 			int expandButtonSize = 20;
-			m_expandButton.SetBounds(new Quaratia.Types.Rect(8d, GetOwnerPart().GetTopMargin() + 2, expandButtonSize, expandButtonSize));
+			m_expandButton.SetBounds(new global::Geometry.Rect(8d, GetOwnerPart().GetTopMargin() + 2, expandButtonSize, expandButtonSize));
 
 			// With a condition present the edit button stays hidden; otherwise it is placed
 			// against the right margin and is shown only on hover.
-			if (Quaratia.Util.StringUtils.IsNonEmpty(m_conditionLabel.Text))
+			if (global::Quaratia.Util.StringUtils.IsNonEmpty(m_conditionLabel.Text))
 			{
 				m_editButton.Visible = false;
 			}
 			else
 			{
-				m_editButton.Location = new Quaratia.Types.Point(GetTreeControl().Width - m_editButton.Width - Anno.GetRightMargin(), GetCenteredTop(m_editButton.Height));
+				m_editButton.Location = new global::Quaratia.Types.Point(GetTreeControl().Width - m_editButton.Width - Anno.GetRightMargin(), GetCenteredTop(m_editButton.Height));
 			}
 
 			if (m_textField.GetMaxWidth() != Anno.GetMaxTextWidth())
@@ -196,7 +196,7 @@ namespace MelsaVan.Model.Controls
 
 			// The condition sits 2 px under whichever label currently serves as the text field, so
 			// LayoutTextField has to run first.
-			if (Quaratia.Util.StringUtils.IsNonEmpty(m_conditionLabel.Text))
+			if (global::Quaratia.Util.StringUtils.IsNonEmpty(m_conditionLabel.Text))
 			{
 				LayoutConditionLabel();
 				m_conditionLabel.X = m_textField.X;
@@ -209,7 +209,7 @@ namespace MelsaVan.Model.Controls
 			// The footer is pinned to the bottom of the row and spans the full tree width.
 			if (Footer != null)
 			{
-				Footer.Location = new Quaratia.Types.Point(0d, Height - Footer.Height);
+				Footer.Location = new global::Quaratia.Types.Point(0d, Height - Footer.Height);
 				Footer.Width = GetTreeControl().Width;
 			}
 		}
@@ -221,7 +221,7 @@ namespace MelsaVan.Model.Controls
 		private void LayoutTextField()
 		{
 			// Show the placeholder when there is neither a title nor a condition
-			if (Quaratia.Util.StringUtils.IsEmpty(m_titleLabel.Text) && Quaratia.Util.StringUtils.IsEmpty(m_conditionLabel.Text))
+			if (global::Quaratia.Util.StringUtils.IsEmpty(m_titleLabel.Text) && global::Quaratia.Util.StringUtils.IsEmpty(m_conditionLabel.Text))
 			{
 				m_placeholderLabel.Visible = true;
 				m_titleLabel.Visible = false;
@@ -256,9 +256,9 @@ namespace MelsaVan.Model.Controls
 			return height + conditionHeight;
 		}
 
-		public override Quaratia.Types.Rect GetContentBounds()
+		public override global::Geometry.Rect GetContentBounds()
 		{
-			return new Quaratia.Types.Rect(0d, Anno.GetTopMargin(), Width, Height - Anno.GetBottomMargin());
+			return new global::Geometry.Rect(0d, Anno.GetTopMargin(), Width, Height - Anno.GetBottomMargin());
 		}
 
 		public void UpdateLabels()
@@ -303,14 +303,14 @@ namespace MelsaVan.Model.Controls
 
 		public override void DrawDecorations(AxGraphics g)
 		{
-			AxPen pen = new AxPen(Theme.GetPalette().GetTreeLineColor(), 1d, Quaratia.Platform.AxDashStyle.Solid);
+			AxPen pen = new AxPen(Theme.GetPalette().GetTreeLineColor(), 1d, global::Quaratia.Platform.AxDashStyle.Solid);
 			// The tree guide line at x 4 covers the full height of the row; on hover a second line
 			// at x 12 starts 15 px lower.
-			g.DrawLine(pen, new Quaratia.Types.Point(4d, GetBounds().Y), new Quaratia.Types.Point(4d, GetBounds().Bottom));
+			g.DrawLine(pen, new global::Quaratia.Types.Point(4d, GetBounds().Y), new global::Quaratia.Types.Point(4d, GetBounds().Bottom));
 			if (IsMouseOver())
 			{
 				pen.Color = Anno.GetHighlightColor();
-				g.DrawLine(pen, new Quaratia.Types.Point(12d, GetBounds().Y + 15d), new Quaratia.Types.Point(12d, GetBounds().Bottom));
+				g.DrawLine(pen, new global::Quaratia.Types.Point(12d, GetBounds().Y + 15d), new global::Quaratia.Types.Point(12d, GetBounds().Bottom));
 			}
 		}
 
@@ -321,7 +321,7 @@ namespace MelsaVan.Model.Controls
 				DrawSelectionFrame(g, pen, GetBounds(), true, !GetAnnotation().IsLocked(), true, true);
 				return;
 			}
-			Quaratia.Types.Rect bounds = GetBounds();
+			global::Geometry.Rect bounds = GetBounds();
 			bool showHandles = GetOwnerPart().IsSelected() && !GetAnnotation().IsLocked();
 			DrawSelectionFrame(g, pen, bounds, false, showHandles, true, true);
 		}

@@ -368,7 +368,7 @@ namespace MelsaVan.Modules.TextEditor
                 // Clearing with null gives a transparent bitmap, so the background shows through.
                 wIJa().Clear(null);
 
-                orEo.RrE8.PI5J(wIJa(), Data, yIJU().Size.CcIg(), Quaratia.Platform.AxStringAlignment.Near, false,
+                orEo.RrE8.PI5J(wIJa(), Data, yIJU().Size.CcIg(), global::Quaratia.Platform.AxStringAlignment.Near, false,
                     new DrxM.prxs(curLocation, cxt.Size / Scale));
             }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Client;
 using Quaratia.Client.Diagram;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan.Pages.PageGuidesLayer {
 	partial class GuidesLayerView {

@@ -7,6 +7,7 @@ using Quaratia.Client.Diagram;
 using Quaratia.Client.Platform;
 using Quaratia.Platform;
 using Quaratia.Client.Dependencies.RP10.Models;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace MelsaVan.Pages.PageGuidesLayer {
 	public partial class GuidesLayerView : BaseGeneratedRendererLayerView {
@@ -58,7 +59,7 @@ namespace MelsaVan.Pages.PageGuidesLayer {
 		readonly GuideLocationLabel locationLabel;
 		bool isOutsideView;
 
-		public GuidesLayerView(DiagramEditor editor, Quaratia.Client.Diagram.VisualDiagram visualDiagram) : base(editor, true) {
+		public GuidesLayerView(DiagramEditor editor, global::Quaratia.Client.Diagram.VisualDiagram visualDiagram) : base(editor, true) {
 			deleteCommand.Info.Executed += OnDeleteCommand;
 			lockCommand.Info.Executed += OnLockCommand;
 

@@ -63,7 +63,7 @@ namespace MelsaVan.Project.Documents
 		protected override string FL6w()
 		{
 			// Widget libraries get their own description; every other document type shares one.
-			if (Ty1p() == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+			if (Ty1p() == global::Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
 			{
 				return sIVi.UIVh(ELQe.ULf1(79646));
 			}

@@ -13,7 +13,7 @@ using TextUtil = global::MelsaVan.StringExtensions;
 
 namespace MelsaVan.UI.Commands
 {
-	public partial class MastermapCommands : Quaratia.Rp2.Plugins.PluginCommands
+	public partial class MastermapCommands : global::Quaratia.Rp2.Plugins.PluginCommands
 	{
 		private CommandContextMenu contextMenu;
 		private CommandMenuItem renameItem;
@@ -30,7 +30,7 @@ namespace MelsaVan.UI.Commands
 			BuildContextMenu();
 		}
 
-		protected override Quaratia.Rp2.CommandHandler CreateCommandHandler()
+		protected override global::Quaratia.Rp2.CommandHandler CreateCommandHandler()
 		{
 			return new MastermapCommandHandler();
 		}
@@ -69,13 +69,13 @@ namespace MelsaVan.UI.Commands
 			AddOverlay(emptyMessageLabel, true);
 		}
 
-		public Quaratia.Rp2.Diagram.DiagramEditor DiagramEditor
+		public global::Quaratia.Rp2.Diagram.DiagramEditor DiagramEditor
 		{
 			get
 			{
-				Quaratia.Rp2.Client client = this.Client;
+				global::Quaratia.Rp2.Client client = this.Client;
 				object diagramEditor = client == null ? null : client.DiagramEditor;
-				return (Quaratia.Rp2.Diagram.DiagramEditor)diagramEditor;
+				return (global::Quaratia.Rp2.Diagram.DiagramEditor)diagramEditor;
 			}
 		}
 
@@ -117,11 +117,11 @@ namespace MelsaVan.UI.Commands
 			}
 		}
 
-		public override Quaratia.Platform.CommandContext CommandContext
+		public override global::Quaratia.Platform.CommandContext CommandContext
 		{
 			get
 			{
-				return Quaratia.Platform.CommandContext.Mastermap;
+				return global::Quaratia.Platform.CommandContext.Mastermap;
 			}
 		}
 
@@ -222,7 +222,7 @@ namespace MelsaVan.UI.Commands
 								Page projectPackage = (Page)(item.ReturnProjectPackage() ?? AssurePackage(item.PackageId, StringTable.Get(13500)));
 								Master master = new Master(GetDocument(), null);
 								master.SetPackageId(masterId);
-								Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo = new Quaratia.DocumentModel.Objects.ReferenceDiagramObject(projectPackage.GetOwnerPackage(), master);
+								global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo = new global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject(projectPackage.GetOwnerPackage(), master);
 								rdo.CacheService = Client.GetCacheService();
 								projectPackage.Diagram.DiagramObjects.Add(rdo);
 								if (dlg.PlaceInBackground)
@@ -308,11 +308,11 @@ namespace MelsaVan.UI.Commands
 						List<PackageObject> changedPackages = new List<PackageObject>();
 						// The reference list is copied with ToList before removal, so removing
 						// from the containing collections does not disturb the enumeration.
-						List<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = projectPackage.Diagram
-							.GetDescendants<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(true, false, true)
+						List<global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = projectPackage.Diagram
+							.GetDescendants<global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(true, false, true)
 							.Where(rdo => rdo.ReferredPackageId == masterId)
 							.ToList();
-						foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo in references)
+						foreach (global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo in references)
 						{
 							rdo.GetContainingCollection().Remove(rdo);
 							// Each removed reference may sit in a nested owner package, so every
@@ -442,7 +442,7 @@ namespace MelsaVan.UI.Commands
 			// eobj takes the mode of the first master found; flag2 turns false at the first master
 			// whose mode differs, so no drop behaviour is checked for a mixed selection. With no
 			// masters selected, Normal stays checked.
-			Quaratia.Platform.ObjectPersistanceContext.MasterMode eobj = Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
+			global::Quaratia.Platform.ObjectPersistanceContext.MasterMode eobj = global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
 			bool checkComplete = false;
 			bool flag2 = true;
 			foreach (System.Guid item in foldersNprojectNodeGuids)
@@ -463,9 +463,9 @@ namespace MelsaVan.UI.Commands
 				}
 			}
 
-			AppCommands.SetMasterAsNormal.Info.Checked = flag2 && eobj == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
-			AppCommands.SetMasterAsBackground.Info.Checked = flag2 && eobj == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background;
-			AppCommands.SetMasterAsCustomWidget.Info.Checked = flag2 && eobj == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget;
+			AppCommands.SetMasterAsNormal.Info.Checked = flag2 && eobj == global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal;
+			AppCommands.SetMasterAsBackground.Info.Checked = flag2 && eobj == global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background;
+			AppCommands.SetMasterAsCustomWidget.Info.Checked = flag2 && eobj == global::Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget;
 
 			base.UpdatePresences();
 		}

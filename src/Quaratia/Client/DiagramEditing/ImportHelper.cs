@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Localization;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Client.DiagramEditing
 {

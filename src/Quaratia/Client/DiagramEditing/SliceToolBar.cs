@@ -10,6 +10,8 @@ using Quaratia.Serialization;
 using WinApis;
 using Quaratia.International;
 using AxColor = global::XrKJ.WrKo;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Client.DiagramEditing
 {

@@ -13,6 +13,7 @@ using Quaratia.DocumentModel.Widget;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Primitives;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Client.Extension
 {

@@ -12,6 +12,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
 using TextUtil = global::MelsaVan.StringExtensions;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Client.Extensions
 {

@@ -13,6 +13,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using V0H;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Client.Interaction
 {

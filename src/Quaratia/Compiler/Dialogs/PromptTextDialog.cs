@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Compiler.Dialogs
 {

@@ -570,7 +570,7 @@ namespace Quaratia.Components.TextBox
                 // is always computed.
                 if (font == null)
                     font = Services.CurrentTheme().DefaultFont;
-                Quaratia.Platform.Drawing.Size size = Element.MeasureText(sample, font, 10000d, true);
+                global::Geometry.Size2D size = Element.MeasureText(sample, font, 10000d, true);
                 LineHeight = size.Height + 1d;
             }
         }
@@ -922,16 +922,16 @@ namespace Quaratia.Components.TextBox
         /// </summary>
         public void SizePanel(double height)
         {
-            Quaratia.Platform.Drawing.Size size;
+            global::Geometry.Size2D size;
             if (RightControl == null)
             {
-                size = new Quaratia.Platform.Drawing.Size(Width - LeftPadding - RightPadding, height);
+                size = new global::Geometry.Size2D(Width - LeftPadding - RightPadding, height);
                 _panel.NaturalSize = size;
                 _panel.Size = size;
                 return;
             }
 
-            size = new Quaratia.Platform.Drawing.Size(Width - LeftPadding - RightPadding - RightControl.Width - 2d, height);
+            size = new global::Geometry.Size2D(Width - LeftPadding - RightPadding - RightControl.Width - 2d, height);
             _panel.NaturalSize = size;
             _panel.Size = size;
 
@@ -940,7 +940,7 @@ namespace Quaratia.Components.TextBox
 
         public void FitWidthToText(string text)
         {
-            Quaratia.Platform.Drawing.Size size = Element.MeasureText(text, Font, 10000d, true);
+            global::Geometry.Size2D size = Element.MeasureText(text, Font, 10000d, true);
             NaturalWidth = size.Width + LeftPadding + RightPadding;
         }
 
@@ -959,11 +959,11 @@ namespace Quaratia.Components.TextBox
 
             if (IsRichText)
             {
-                Quaratia.Platform.Drawing.Size size;
+                global::Geometry.Size2D size;
                 // On legacy compatibility, empty rich text uses a fixed 16-unit line height,
                 // reduced by 1, instead of measuring.
                 if (Compatibility.IsLegacy(Services.Information.Version) && _attributedString.IsEmpty())
-                    size = new Quaratia.Platform.Drawing.Size(0d, 16d) - 1d;
+                    size = new global::Geometry.Size2D(0d, 16d) - 1d;
                 else
                     size = _attributedString.Measure(_panel.Width, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Size;
 
@@ -984,7 +984,7 @@ namespace Quaratia.Components.TextBox
                 return;
             }
 
-            Quaratia.Platform.Drawing.Size textSize = Element.MeasureText(Text, Font, _panel.Width, !_isEditing);
+            global::Geometry.Size2D textSize = Element.MeasureText(Text, Font, _panel.Width, !_isEditing);
             SetHeightForText(textSize.Height + 1d);
             PositionText(textSize.Height + 1d);
         }

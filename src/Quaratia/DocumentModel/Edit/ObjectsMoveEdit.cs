@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Objects.ConnEdit;
 using Quaratia.DocumentModel.Types;
 using Quaratia.DocumentModel.Widgets;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Edit
 {

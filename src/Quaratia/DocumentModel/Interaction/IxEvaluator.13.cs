@@ -7,6 +7,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using System.Linq;
 using System.Collections.Generic;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -14,6 +14,7 @@ using TextParser.Expressions;
 using TextParser;
 using Quaratia.Geometry;
 using Quaratia.MessageFormatting;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Interaction;
 

@@ -4,6 +4,7 @@ using Quaratia.Platform.Controls;
 using System;
 using System.Collections.Generic;
 using IxStyleState = Quaratia.Platform.ObjectPersistanceContext.IxStyleState;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects
 {

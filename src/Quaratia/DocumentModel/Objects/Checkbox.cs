@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using System;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects
 {

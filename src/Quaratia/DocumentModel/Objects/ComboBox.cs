@@ -3,6 +3,8 @@ using Quaratia.Platform;
 using Quaratia.Platform.PlainText;
 using System;
 using System.Linq;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -9,6 +9,8 @@ using Quaratia.Interface.Library;
 using Quaratia.Interface.Preview;
 using Quaratia.Platform.Controls;
 using Quaratia.Utils;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

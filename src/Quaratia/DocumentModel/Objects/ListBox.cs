@@ -3,6 +3,8 @@ using Quaratia.DocumentModel.Types;
 using Quaratia.Platform;
 using Quaratia.Util;
 using System;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -14,6 +14,8 @@ using Quaratia.ValueTypes.Geometry;
 using Quaratia.DocumentModel.Compositors;
 using Quaratia.DocumentModel.Transform.Geometry;
 using Quaratia.DocumentModel.Transform;
+using Rect = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -6,6 +6,7 @@ using Quaratia.Platform.RichTextServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects
 {

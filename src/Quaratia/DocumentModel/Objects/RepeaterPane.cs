@@ -1,3 +1,4 @@
+using Size = global::Geometry.Size2D;
 namespace Quaratia.DocumentModel.Objects
 {
 	using System;

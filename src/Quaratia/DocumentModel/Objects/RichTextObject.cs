@@ -9,6 +9,7 @@ using Quaratia.Platform.UI.WinFormsMono.Drawing;
 using Quaratia.Platform.Visitors;
 using Quaratia.Utility;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
 
 #pragma warning disable 659, 661
 

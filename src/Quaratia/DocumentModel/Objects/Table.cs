@@ -7,6 +7,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Widgets;
 using Quaratia.Platform.Controls;
 using Quaratia.Pluto.XML.Bindings;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -4,6 +4,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>

@@ -125,7 +125,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         // Auto-fit height applies only when the flag is set, VIJ1 reports Normal and iIpT.ryra is
         // false. The stored flag can therefore be true while this returns false.
-        if (_autoFitHeight && lOZr.nOZx.Normal(VIJ1()))
+        if (_autoFitHeight && global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(VIJ1()))
         {
           return !iIpT.ryra();
         }

@@ -16,6 +16,9 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Types.StateObjs;
 using StaticServices;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

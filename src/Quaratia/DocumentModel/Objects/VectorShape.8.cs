@@ -10,6 +10,7 @@ using Quaratia.Util;
 using Quaratia.DocumentModel.PropertyList;
 using Quaratia.DocumentModel.RichText;
 using Quaratia.DocumentModel.Style;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

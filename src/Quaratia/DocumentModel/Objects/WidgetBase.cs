@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Utils.Extensions;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 
 namespace Quaratia.DocumentModel.Objects

@@ -140,10 +140,10 @@ namespace Quaratia.DocumentView.Diagram
             this.Owner.DisabledActions.SetDisabled(this.DiagramElementModel.EventContext, !this.actionElement.EnableCheckBox.IsChecked());
         }
         
-        public override Quaratia.Geometry.Rect GetLayoutBounds() {
+        public override global::Geometry.Rect GetLayoutBounds() {
             // Hit testing and the selected chrome use this rectangle, which leaves out the
             // trailing label height but never drops below 23.
-            return new Quaratia.Geometry.Rect(0, 0, this.Width, Math.Max((this.Height - this.Node.LabelHeight), 23));
+            return new global::Geometry.Rect(0, 0, this.Width, Math.Max((this.Height - this.Node.LabelHeight), 23));
         }
         
         public override void DrawGuides(Quaratia.Graphics.Graphics g) {
@@ -165,11 +165,11 @@ namespace Quaratia.DocumentView.Diagram
             // A matching row draws the full box around its layout bounds and skips the nesting
             // rules below.
             if (predicate.Invoke(this.Node)) {
-                Quaratia.Geometry.Rect compareValue = (this.GetLayoutBounds() + Location);
+                global::Geometry.Rect compareValue = (this.GetLayoutBounds() + Location);
                 this.OnDrawDiagramElementChrome(g, pen, compareValue, true, true, true, true);
                 return;
             }
-            Quaratia.Geometry.Rect elementRect = this.ClientBounds;
+            global::Geometry.Rect elementRect = this.ClientBounds;
             bool drawBottom;
             // When this row's case matches, the bottom edge is drawn only for the last row; an
             // enabled last row is trimmed by the label height.
@@ -198,7 +198,7 @@ namespace Quaratia.DocumentView.Diagram
                 g.FillRectangle(Skin.Current.RowBackground.Color, (this.GetLayoutBounds() + Location));
                 return;
             }
-            Quaratia.Geometry.Rect elementRect = this.ClientBounds;
+            global::Geometry.Rect elementRect = this.ClientBounds;
             // The background is trimmed by the same rules as the chrome, so fill and border line
             // up.
             if (predicate.Invoke(this.TriggeredEventModel)) {

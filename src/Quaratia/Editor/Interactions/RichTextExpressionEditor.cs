@@ -121,16 +121,16 @@ namespace Quaratia.Editor.Interactions
             mainGrid.Spacing = DefaultSpacing;
             // Row 0 is sized to the label. The editor row and the variables grid share the
             // remaining height equally.
-            mainGrid.SetRows(new[] { GridSize.Auto, GridSize.Star, GridSize.Star });
-            mainGrid.SetColumns(new[] { GridSize.Star });
+            mainGrid.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star, GridSizing.GridSize.Star });
+            mainGrid.SetColumns(new[] { GridSizing.GridSize.Star });
 
             var label = new TextBlock("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = Localizer.Translate(StringTable.Get(144486));
 
             var editorGrid = new GridPanel();
             editorGrid.Spacing = 15d;
-            editorGrid.SetRows(new[] { GridSize.Star });
-            editorGrid.SetColumns(new[] { GridSize.Star, GridSize.Auto });
+            editorGrid.SetRows(new[] { GridSizing.GridSize.Star });
+            editorGrid.SetColumns(new[] { GridSizing.GridSize.Star, GridSizing.GridSize.Auto });
 
             m_textEditor = new RichTextEditor();
             // Removes Links from the combined set, so the editor gets every listed capability

@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using Quaratia.Diagram;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Interaction.UIElements {
     /// <summary>

@@ -143,16 +143,16 @@ namespace Quaratia.Pages.Dialogs
         {
             var root = new GridBox();
             // Only the second row stretches; the other rows size to their content.
-            root.SetRows(new[] { GridSize.Auto, GridSize.Fill, GridSize.Auto, GridSize.Auto, GridSize.Auto });
-            root.SetColumns(new[] { GridSize.Fill });
+            root.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
+            root.SetColumns(new[] { GridSizing.GridSize.Fill });
             root.SetRowSpacing(DialogContent.ItemSpacing);
 
             var descriptionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             descriptionLabel.Text = Description;
 
             _treeArea = new GridBox();
-            _treeArea.SetRows(new[] { GridSize.Auto, GridSize.Fill });
-            _treeArea.SetColumns(new[] { GridSize.Fill });
+            _treeArea.SetRows(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Fill });
+            _treeArea.SetColumns(new[] { GridSizing.GridSize.Fill });
 
             var treeFrame = new HeaderPanel();
             treeFrame.SetCollapsible(false);
@@ -169,8 +169,8 @@ namespace Quaratia.Pages.Dialogs
             var buttonRow = new GridBox();
             buttonRow.SetMargin(Theme.Current.GetToolbarMargin());
             buttonRow.SetColumnSpacing(5d);
-            buttonRow.SetRows(new[] { GridSize.Auto });
-            buttonRow.SetColumns(new[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Auto });
+            buttonRow.SetRows(new[] { GridSizing.GridSize.Auto });
+            buttonRow.SetColumns(new[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto });
 
             _selectAllButton = new IconButton(Icons.select_all, LocalReader.Read(StringTable.Get(100478)), 5d);
             _selectAllButton.AddClick(SelectAll_Click);

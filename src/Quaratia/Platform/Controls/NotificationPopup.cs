@@ -3,6 +3,7 @@ using Quaratia.Platform;
 using Quaratia.International;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Platform.Controls
 {

@@ -3,6 +3,7 @@ using Quaratia.DocumentModel.Geometry;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Drawing;
 using geom = Quaratia.DocumentModel.Geometry;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.Platform.Handles {
     public partial class ResizePreserveCorners : Handle {

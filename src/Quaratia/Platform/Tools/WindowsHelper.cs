@@ -807,12 +807,12 @@ namespace Quaratia.Platform.Tools
 
         public static S18i.p18b KeyArgs(this object a)
         {
-            Quaratia.Constants.AxKeys key = PIsS.QIsZ.cI9U(((BLcv.NLcf)a).mLcn);
+            Quaratia.Constants.AxKeys key = global::Quaratia.Constants.AxKeysExtensions.FromInt32(((BLcv.NLcf)a).mLcn);
             S18i.p18b result = new S18i.p18b(key, default(char?));
             Quaratia.Constants.AxKeys modifiers = ModifierKeys;
-            result.H18a(PIsS.QIsZ.jIsa(modifiers));
-            result.s18D(PIsS.QIsZ.mIsK(modifiers));
-            result.H18u(PIsS.QIsZ.vIs7(modifiers));
+            result.H18a(global::Quaratia.Constants.AxKeysExtensions.HasControlKey(modifiers));
+            result.s18D(global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(modifiers));
+            result.H18u(global::Quaratia.Constants.AxKeysExtensions.HasAltKey(modifiers));
             return result;
         }
 
@@ -1205,7 +1205,7 @@ namespace Quaratia.Platform.Tools
         {
             // On key up, kLUu is used in place of Key when it has a value.
             Quaratia.Win32Wrapper.User32.VirtualKey key = ((isUp && a.kLUu.HasValue) ? a.kLUu.Value : a.Key);
-            Quaratia.Constants.AxKeys a2 = PIsS.QIsZ.cI9U((int)key);
+            Quaratia.Constants.AxKeys a2 = global::Quaratia.Constants.AxKeysExtensions.FromInt32((int)key);
             S18i.p18b result = new S18i.p18b(a2, default(char?));
             SetModifierKeys(result);
             return result;
@@ -1213,7 +1213,7 @@ namespace Quaratia.Platform.Tools
 
         public static S18i.p18b KeyArgs(this GLUU.ELU1 a)
         {
-            Quaratia.Constants.AxKeys a2 = PIsS.QIsZ.cI9U(a.Key);
+            Quaratia.Constants.AxKeys a2 = global::Quaratia.Constants.AxKeysExtensions.FromInt32(a.Key);
             S18i.p18b result = new S18i.p18b(a2, default(char?));
             SetModifierKeys(result);
             return result;

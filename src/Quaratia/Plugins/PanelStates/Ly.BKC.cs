@@ -1,3 +1,4 @@
+using PointD = global::Quaratia.Geometry.Vector2D;
 namespace Quaratia.Plugins.PanelStates
 {
 	using System;

@@ -6,6 +6,7 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.RP.Math2D;
 using SharpDX.Direct2D1;
 using SharpDX.Mathematics.Interop;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.RP.Rendering
 {

@@ -565,7 +565,7 @@ namespace Quaratia.Reusable.Packaging
 
         public MasterOverrides GetMasterOverrides(Guid id)
         {
-            return mFb.bFR.X0uy(id, MasterPath);
+            return global::Quaratia.TypeDictionaryAutogen.Wrappers.RenderContext.X0uy(id, MasterPath);
         }
         #endregion
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.ThemedControls;
 using Quaratia.Platform.Drawing;
+using Size = global::Geometry.Size2D;
 
 
 #endregion

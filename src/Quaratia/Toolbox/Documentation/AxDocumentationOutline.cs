@@ -79,7 +79,7 @@ namespace Quaratia.Toolbox.Documentation
 
             textbox.AddTextChangedHandler(ChangedHandler);
             textbox.AddKeyDownHandler(TextBoxKeyDown);
-            SetRows(new GridSize[] { GridSize.Auto });
+            SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             int column = 0;
 
             if (createSearch)
@@ -95,11 +95,11 @@ namespace Quaratia.Toolbox.Documentation
                     _searchButton.SetMargin(new Margins(1, 1, 0, 0));
                 }
 
-                SetColumn(column, GridSize.Auto, CellAlignment.Center, new AxControl[] { _searchButton });
+                SetColumn(column, GridSizing.GridSize.Auto, CellAlignment.Center, new AxControl[] { _searchButton });
                 column++;
             }
 
-            SetColumn(column, GridSize.Fill, CellAlignment.Center, new AxControl[] { textbox });
+            SetColumn(column, GridSizing.GridSize.Fill, CellAlignment.Center, new AxControl[] { textbox });
             column++;
 
             if (createFilter)
@@ -117,7 +117,7 @@ namespace Quaratia.Toolbox.Documentation
                 _namedOnly = ClientSettings.IxBuilderNamedOnlyFilter;
                 _filterMenu = new OutlineFilter(_filter, _visFilter, _namedOnly);
                 _filterMenu.AddChangedHandler(FilterButtonChanged);
-                SetColumn(column, GridSize.Auto, CellAlignment.Center, new AxControl[] { _filterButton });
+                SetColumn(column, GridSizing.GridSize.Auto, CellAlignment.Center, new AxControl[] { _filterButton });
             }
         }
 

@@ -1,4 +1,5 @@
 using Quaratia.UI.Drawing;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.UI.Common
 {

@@ -36,8 +36,8 @@ namespace Quaratia.UI.Settings
 
         public WebServerSettingsPanel()
         {
-            this.SetColumns(new GridSize[] { GridSize.Fill, GridSize.Fill });
-            this.SetRows(new GridSize[] { GridSize.Auto });
+            this.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Fill, GridSizing.GridSize.Fill });
+            this.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             this.SetSpacing(5d);
 
             FirstLink = new LinkButton

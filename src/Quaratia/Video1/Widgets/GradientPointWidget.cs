@@ -3,6 +3,8 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Video5.Painting;
 using Video8.XApp.Views.Widgets;
 using Quaratia.Video1.Widgets.ModelAdapters;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Video1.Widgets
 {

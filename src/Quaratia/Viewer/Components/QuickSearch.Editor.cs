@@ -224,7 +224,7 @@ namespace Quaratia.Viewer.Components {
         pageTree.pLWS(false);
         PageTree = pageTree;
         SearchBox.DgJl(PageTree);
-        YUp2.JUpJ treePanel = new YUp2.JUpJ(lLQ0.ELQe.ULf1(212860), true, false, (lU6r.wU6x)null);
+        YUp2.JUpJ treePanel = new YUp2.JUpJ(lLQ0.ELQe.ULf1(212860), true, false, (AppUI.IAppWindow)null);
         treePanel.NUzB(false);
         treePanel.eOsH(Quaratia.Platform.BorderStyle.None);
         treePanel.Content = PageTree;

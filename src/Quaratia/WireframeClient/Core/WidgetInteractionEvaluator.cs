@@ -17,6 +17,7 @@ using Quaratia.WireframeClient.Viewer.FormWidgetViews;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.WireframeClient.Core
 {

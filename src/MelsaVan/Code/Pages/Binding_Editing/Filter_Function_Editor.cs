@@ -3,9 +3,9 @@ namespace MelsaVan.Code.Pages.Binding_Editing
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Quaratia.Client.Interaction;
-    using Quaratia.DocumentModel.Interaction;
-    using Quaratia.Platform;
+    using global::Quaratia.Client.Interaction;
+    using global::Quaratia.DocumentModel.Interaction;
+    using global::Quaratia.Platform;
     using global::Quaratia.Localization;
     using V0H;
     using ClickEventArgs = global::C20.a2t;

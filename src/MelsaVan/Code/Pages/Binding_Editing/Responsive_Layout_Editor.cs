@@ -1,6 +1,6 @@
 namespace MelsaVan.Code.Pages.Binding_Editing
 {
-    using Quaratia.Platform;
+    using global::Quaratia.Platform;
     using global::Quaratia.Localization;
     using ClickEventArgs = global::C20.a2t;
 

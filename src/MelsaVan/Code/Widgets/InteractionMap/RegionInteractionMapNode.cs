@@ -1,6 +1,6 @@
 namespace MelsaVan.Code.Widgets.InteractionMap
 {
-    using Quaratia.DocumentModel.Interaction;
+    using global::Quaratia.DocumentModel.Interaction;
     using global::Quaratia.Localization;
 
     /// <summary>

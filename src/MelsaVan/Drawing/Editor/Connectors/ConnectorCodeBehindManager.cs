@@ -126,7 +126,7 @@ namespace MelsaVan.Drawing.Editor.Connectors
             {
                 return;
             }
-            var conns = eVaz.mVap.lVD1<Connector>(Quaratia.DocumentModel.Objects.ConnEdit.yylB(Connectors, obj));
+            var conns = eVaz.mVap.lVD1<Connector>(global::Quaratia.DocumentModel.Objects.ConnEdit.yylB(Connectors, obj));
             // Every connector found is queued for RestoreAutoReflow, even ones already tracked.
             _reflowConnectors.Add(conns);
             AddConnectorStates(conns);
@@ -139,7 +139,7 @@ namespace MelsaVan.Drawing.Editor.Connectors
             foreach (var conn in eIpl.DiagramObjectExtensions.ExceptIn<Connector>(eIpl.DiagramObjectExtensions.ExceptObjects<Connector>(conns, _trackedConnectors), x1t7))
             {
                 _trackedConnectors.Add(conn);
-                L1tu(conn, new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));
+                L1tu(conn, new global::Quaratia.DocumentModel.Objects.ConnEdit.ConnState(conn));
             }
         }
 

@@ -15,6 +15,7 @@ using MelsaVan.Constants;
 using MelsaVan.UI.Client;
 using MelsaVan.UI.Components.Win;
 using MelsaVan.UI.Dialogs;
+using Size = global::Geometry.Size2D;
 
 namespace MelsaVan.UI.Authoring.Windows
 {
@@ -131,8 +132,8 @@ namespace MelsaVan.UI.Authoring.Windows
 			findLabel.Text = AxLocalizer.Strings.GetLocalizedText(StringPool.Get(133224));
 			TableLayout findRow = new TableLayout();
 			findRow.SetSpacing(5.0);
-			findRow.SetRows(new GridSize[] { GridSize.Auto });
-			findRow.SetColumns(new GridSize[] { GridSize.Auto, GridSize.Star });
+			findRow.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+			findRow.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
 			findRow.AddControl(findLabel, true);
 			findRow.AddControl(_findTextBox, true);
 
@@ -141,8 +142,8 @@ namespace MelsaVan.UI.Authoring.Windows
 			replaceLabel.Text = AxLocalizer.Strings.GetLocalizedText(StringPool.Get(67778));
 			TableLayout replaceRow = new TableLayout();
 			replaceRow.SetSpacing(5.0);
-			replaceRow.SetRows(new GridSize[] { GridSize.Auto });
-			replaceRow.SetColumns(new GridSize[] { GridSize.Auto, GridSize.Star });
+			replaceRow.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+			replaceRow.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
 			_replaceActionPanel = replaceRow;
 			_replaceActionPanel.AddControl(replaceLabel, true);
 			_replaceActionPanel.AddControl(_replacementTextBox, true);
@@ -163,8 +164,8 @@ namespace MelsaVan.UI.Authoring.Windows
 			scopeLabel.Text = AxLocalizer.Strings.GetLocalizedText(StringPool.Get(133316));
 			TableLayout scopeRow = new TableLayout();
 			scopeRow.SetSpacing(5.0);
-			scopeRow.SetRows(new GridSize[] { GridSize.Auto });
-			scopeRow.SetColumns(new GridSize[] { GridSize.Auto, GridSize.Star });
+			scopeRow.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+			scopeRow.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
 			scopeRow.AddControl(scopeLabel, true);
 			scopeRow.AddControl(_scopeSelector, true);
 
@@ -206,8 +207,8 @@ namespace MelsaVan.UI.Authoring.Windows
 			TableLayout optionsLayout = new TableLayout();
 			optionsLayout.SetRowSpacing(AxBaseWindow.DefaultSpacing);
 			optionsLayout.SetColumnSpacing(25.0);
-			optionsLayout.SetRows(new GridSize[] { GridSize.Auto });
-			optionsLayout.SetColumns(new GridSize[] { GridSize.Auto, GridSize.Star });
+			optionsLayout.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
+			optionsLayout.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
 			optionsLayout.AddControl(searchInOptions, true);
 			optionsLayout.AddControl(scopeOptions, true);
 			GroupBox optionsGroup = new GroupBox();
@@ -269,8 +270,8 @@ namespace MelsaVan.UI.Authoring.Windows
 			AttachedProperty.SetValue<int>(_replaceButtonsPanel, TableLayoutProperties.Row, 4);
 
 			TableLayout mainBox = new TableLayout();
-			mainBox.SetRows(new GridSize[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Star });
-			mainBox.SetColumns(new GridSize[] { GridSize.Star });
+			mainBox.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
+			mainBox.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
 			mainBox.SetSpacing(AxBaseWindow.DefaultSpacing);
 			mainBox.SetMargin(AxBaseWindow.DefaultRowPadding + new Padding(0.0, 0.0, 0.0, 5.0));
 			_mainBox = mainBox;

@@ -12,6 +12,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.Graphics;
 using Quaratia.Utility;
 using Quaratia.Localization;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.Client.Interaction.Editors
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Client.ToolBoxes.Components
 {

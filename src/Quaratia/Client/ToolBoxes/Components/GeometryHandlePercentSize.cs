@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Client.ToolBoxes.Components
 {

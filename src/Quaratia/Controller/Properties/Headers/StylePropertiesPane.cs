@@ -7,6 +7,7 @@ using Quaratia.Resources;
 using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Controller.Properties.Headers
 {

@@ -409,9 +409,9 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
             this.frei = stateLabel;
 
             GridPanel stateGrid = new GridPanel();
-            stateGrid.SetRows(new GridSize[] { GridSize.Auto });
+            stateGrid.SetRows(new GridSizing.GridSize[] { GridSizing.GridSize.Auto });
             // The link column is sized to its text and the state label takes the rest of the row.
-            stateGrid.SetColumns(new GridSize[] { GridSize.Auto, GridSize.Star });
+            stateGrid.SetColumns(new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star });
             stateGrid.SetColumnSpacing(5d);
             stateGrid.AddChildren(new InspectorControl[] { this.hreb, this.frei });
 

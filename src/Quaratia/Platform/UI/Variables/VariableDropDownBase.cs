@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Platform.UI.Variables
 {

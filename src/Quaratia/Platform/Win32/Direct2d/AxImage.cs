@@ -8,7 +8,7 @@ using RAki;
 using EAkj;
 using uUTa;
 using cqAG;
-using wqsY;
+using Quaratia.Platform.Tools;
 using tV0a;
 using B12G;
 using SqTR;

@@ -7,6 +7,8 @@ using Quaratia.RP.Utils;
 using Quaratia.RP.Core.Utils;
 using Quaratia.Platform.Core;
 using EventHandlerUtils;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.RP.Controls.Shapes
 {

@@ -2,6 +2,7 @@ using AxCanvas.Controls;
 using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.Platform;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AxCanvas.UI.Canvas.Components.Panel
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Types.Document.ModelObjects;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

@@ -4,6 +4,7 @@ using AxCanvas.UI.Canvas.States.Panel;
 using Quaratia.Platform;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

@@ -5,6 +5,7 @@ using Quaratia.MVC.Editor.UI.ViewModels.Editors.CanvasEditor;
 using Quaratia.Platform;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

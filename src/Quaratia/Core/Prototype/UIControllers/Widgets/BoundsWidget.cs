@@ -6,6 +6,8 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using AxColor = global::XrKJ.WrKo;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

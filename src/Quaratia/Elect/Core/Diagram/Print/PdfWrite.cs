@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using SharpDX.Direct2D1;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Elect.Core.Diagram.Print
 {

@@ -20,6 +20,7 @@ using Quaratia.Win.UI.Primitives;
 using Quaratia.Win.Drawing;
 using Quaratia.Win.Primitives;
 using Quaratia.Win.UI.Pages;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.App.UI.Pages.Edit.Repeater
 {

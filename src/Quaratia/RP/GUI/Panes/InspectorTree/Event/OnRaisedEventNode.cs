@@ -140,15 +140,15 @@ namespace Quaratia.RP.GUI.Panes.InspectorTree.Event
             _rootPanel.Margin = new Thickness(0, 0, 0, 5);
 
             _contentGrid = new AxGrid();
-            _contentGrid.RowDefinitions = new GridSize[] { GridSize.Star };
-            _contentGrid.ColumnDefinitions = new GridSize[] { GridSize.Auto, GridSize.Star };
+            _contentGrid.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Star };
+            _contentGrid.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Star };
             _contentGrid.Margin = new Thickness(0, 5, 0, 0);
 
             _buttonGrid = new AxGrid();
             _buttonGrid.Margin = UIHelper.Current.SectionMargin;
             _buttonGrid.Spacing = 10;
-            _buttonGrid.ColumnDefinitions = new GridSize[] { GridSize.Auto };
-            _buttonGrid.RowDefinitions = new GridSize[] { GridSize.Auto, GridSize.Auto, GridSize.Auto, GridSize.Star };
+            _buttonGrid.ColumnDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto };
+            _buttonGrid.RowDefinitions = new GridSizing.GridSize[] { GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Auto, GridSizing.GridSize.Star };
 
             AxImageButton addButton = new AxImageButton(ImageButtonType.add, LocalizedText.Get(ProtectedStrings.Get(37884)), 5);
             addButton.Click += OnAddClicked;

@@ -7,6 +7,7 @@ using AxCanvas.UI.Canvas.Support;
 using Quaratia.Platform;
 using AxCanvas.Controls;
 using Quaratia.Types.Document.ModelObjects;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.MVC.Editor.UI.ViewModels.Editors.CanvasEditor
 {

@@ -1,0 +1,6 @@
+namespace MryA
+{
+    public class pryg
+    {
+    }
+}

@@ -1,0 +1,1 @@
+namespace O155 { public class J15P : System.EventArgs { } }

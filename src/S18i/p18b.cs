@@ -1,0 +1,1 @@
+namespace S18i { public class p18b : System.EventArgs { } }

@@ -1,0 +1,6 @@
+namespace SzW
+{
+    public class rz2
+    {
+    }
+}

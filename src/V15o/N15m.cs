@@ -1,0 +1,1 @@
+namespace V15o { public class N15m<T> : System.EventArgs { } }

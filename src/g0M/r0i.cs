@@ -1,0 +1,92 @@
+namespace g0M
+{
+	/// <summary>
+	/// A one-pixel separator line between controls, drawn in a theme colour named by Xsw0. Built
+	/// with automatic orientation it runs along its longer side (a tall, thin separator between
+	/// links is vertical, a flat one between rows horizontal); otherwise Vertical decides.
+	/// </summary>
+	public class r0i : GnV.JnP
+	{
+		private readonly bool autoOrientation;
+
+		private bool vertical;
+
+		private string colorName;
+
+		private double padding;
+
+		public r0i(bool autoOrientation)
+		{
+			VxDz.txDm.oWct5B();
+			this.autoOrientation = autoOrientation;
+		}
+
+		/// <summary>
+		/// A vertical line runs from top to bottom at the horizontal centre; a horizontal one from
+		/// left to right at the vertical centre. Ignored with automatic orientation.
+		/// </summary>
+		public bool Vertical
+		{
+			get { return vertical; }
+			set
+			{
+				if (vertical != value)
+				{
+					vertical = value;
+					Ts74(false, false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Space left free at both ends of the line.
+		/// </summary>
+		public double Padding
+		{
+			get { return padding; }
+			set
+			{
+				if (padding != value)
+				{
+					padding = value;
+					Ts74(false, false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Sets the name of the theme colour the line is drawn in; without one the theme's soft
+		/// contrast colour is used.
+		/// </summary>
+		public void Xsw0(string name)
+		{
+			colorName = name;
+			Ts74(false, false);
+		}
+
+		private bool IsVertical()
+		{
+			if (autoOrientation)
+			{
+				return Height > Width;
+			}
+			return vertical;
+		}
+
+		public override void OnPaint(rvy.pvb args)
+		{
+			nxAg.NxAU color = colorName != null ? norratra.HtN.avcn().CvQn(colorName) : norratra.HtN.avcn().SoftContrastUiColor;
+			if (IsVertical())
+			{
+				double x = System.Math.Floor(Width / 2.0);
+				args.uvkq().oCyy(color.lm7n(1d), new global::Geometry.Vector2D(x, padding), new global::Geometry.Vector2D(x, Height - padding));
+			}
+			else
+			{
+				double y = System.Math.Floor(Height / 2.0);
+				args.uvkq().oCyy(color.lm7n(1d), new global::Geometry.Vector2D(padding, y), new global::Geometry.Vector2D(Width - padding, y));
+			}
+			base.OnPaint(args);
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace iej
+{
+    public interface eew
+    {
+    }
+}

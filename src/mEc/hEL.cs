@@ -1,0 +1,6 @@
+namespace mEc
+{
+    public class hEL
+    {
+    }
+}

@@ -1,0 +1,1 @@
+namespace q1JU { public class P1J1 : System.EventArgs { } }

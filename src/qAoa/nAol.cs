@@ -1,0 +1,1 @@
+namespace qAoa { public class nAol { } }
