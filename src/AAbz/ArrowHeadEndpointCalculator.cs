@@ -32,7 +32,7 @@ namespace AAbz
             var direction = firstSegment.iFNH(0d);
             var arrowPoint = firstSegment.mAJg;
 
-            var startArrow = rAiS.rMdT;
+            var startArrow = rAiS.Start;
             if (startArrow == None) return;
 
             var arrowLength = vAib(startArrow, RAiZ);
@@ -95,7 +95,7 @@ namespace AAbz
             var direction = lastSegment.iFNH(1d);
             var arrowPoint = lastSegment.SAJr;
 
-            var endArrow = rAiS.nMdj;
+            var endArrow = rAiS.End;
             if (endArrow == None) return;
 
             var arrowLength = vAib(endArrow, RAiZ);

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using iIM;
+using RulerGuides;
 using l50;
 using olb;
 using dln;
@@ -13,7 +13,7 @@ namespace AIP
     /// </summary>
     public static class HorizontalVerticalGuidesCollectionExtension
     {
-        public static IEnumerable<AIs> ForView(this IEnumerable<AIs> guides, object viewSet, object view) =>
+        public static IEnumerable<RulerGuide> ForView(this IEnumerable<RulerGuide> guides, object viewSet, object view) =>
             from guide in guides
             where guide.ag5T((ElV)viewSet, (ulx)view)
             select guide;
@@ -22,7 +22,7 @@ namespace AIP
         /// False keeps horizontal guides and true keeps vertical ones; guides of any other
         /// orientation drop out of both.
         /// </summary>
-        public static IEnumerable<AIs> ByOrientation(this IEnumerable<AIs> guides, bool vertical) =>
+        public static IEnumerable<RulerGuide> ByOrientation(this IEnumerable<RulerGuide> guides, bool vertical) =>
             !vertical ? from guide in guides
                         where guide.Orientation.Horizontal()
                         select guide : from guide in guides
@@ -33,17 +33,17 @@ namespace AIP
         /// Regular keeps guides failing Kg5B, while Adaptive tests ag5C, so the two sets are not
         /// shown to be complements.
         /// </summary>
-        public static IEnumerable<AIs> Regular(this IEnumerable<AIs> guides) =>
+        public static IEnumerable<RulerGuide> Regular(this IEnumerable<RulerGuide> guides) =>
             from guide in guides
             where !guide.Kg5B()
             select guide;
 
-        public static IEnumerable<AIs> Adaptive(this IEnumerable<AIs> guides) =>
+        public static IEnumerable<RulerGuide> Adaptive(this IEnumerable<RulerGuide> guides) =>
             from guide in guides
             where guide.ag5C()
             select guide;
 
-        public static IEnumerable<AIs> Print(this IEnumerable<AIs> guides) =>
+        public static IEnumerable<RulerGuide> Print(this IEnumerable<RulerGuide> guides) =>
             from guide in guides
             where guide.Dg5N()
             select guide;
@@ -52,7 +52,7 @@ namespace AIP
         /// Each position is the guide value minus offset; for example, a value of 120 with offset
         /// 20 gives 100.
         /// </summary>
-        public static IEnumerable<int> Positions(this IEnumerable<AIs> guides, int offset = 0) =>
+        public static IEnumerable<int> Positions(this IEnumerable<RulerGuide> guides, int offset = 0) =>
             from e in guides
             select e.Value - offset;
     }

@@ -11,7 +11,7 @@ using MryA;
 using DocumentDataNames;
 using P5x;
 using SzW;
-using VrN2;
+using OldDocumentDatas;
 using VrNO;
 
 namespace AnnotationModel
@@ -133,7 +133,7 @@ namespace AnnotationModel
         /// The field set is picked by kind: one set for diagram-object notes and another for
         /// page-fragment notes.
         /// </summary>
-        public OrNC GetFieldSet()
+        public DocumentDataList GetFieldSet()
         {
             string text = GetKind();
             if (text == xraI.qESJ(52584))

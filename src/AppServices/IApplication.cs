@@ -126,7 +126,7 @@ namespace AppServices {
         /// </summary>
         Stream ConvertImage(Stream source, AxImageFormat sourceFormat, global::Geometry.Size2D size, AxImageFormat targetFormat);
         void CheckForUpdates();
-        qAoa.nAol CreateFont(string family, double size);
+        FontServices.FontSpec CreateFont(string family, double size);
         void ReloadFonts();
         string NormalizePath(string path);
     }

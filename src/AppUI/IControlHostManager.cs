@@ -1,5 +1,5 @@
 namespace AppUI {
-    public interface IControlHostManager : System.IDisposable, uUTa.JUTl
+    public interface IControlHostManager : System.IDisposable, ttR.INativeWrapper
     {
         /// <summary>
         /// Identity is optional; when it is omitted the host is created without one, visible and

@@ -24,7 +24,7 @@ namespace AppUI {
         /// </summary>
         c17M.P17A AttributedString { get; set; }
         string Text { get; set; }
-        qAoa.nAol Font { set; }
+        FontServices.FontSpec Font { set; }
         void ScrollToCaret();
         /// <summary>
         /// Start and length are character offsets; a length of zero only places the caret.

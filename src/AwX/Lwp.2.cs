@@ -39,7 +39,7 @@ namespace AwX
             if (resultObj is null || resultObj.Payload is null || resultObj.ErrorType == ValderoErrorType.ServerNoResponse)
             {
                 nsSA(300000); // 5 minutes
-                throw new OU4.sUL(ValderoErrorType.ServerNoResponse, "", new Guid?(), "");
+                throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.ServerNoResponse, "", new Guid?(), "");
             }
 
             // A server in read-only mode still reports its version, so the check goes ahead and
@@ -60,7 +60,7 @@ namespace AwX
                 return hsnR.Value;
             }
 
-            throw new OU4.sUL(resultObj.ErrorType, resultObj.LocalMessage);
+            throw new global::MelsaVan.Valdero.ValderoException(resultObj.ErrorType, resultObj.LocalMessage);
         }
 
         private bool RefreshServerState()
@@ -115,7 +115,7 @@ namespace AwX
                 else
                 {
                     nsSA(response.ErrorType == ValderoErrorType.ServerNoResponse ? 300000 : 30000); // 5 minutes / 30 seconds
-                    throw new OU4.sUL(response.ErrorType, response.message, new Guid?(), response.ProjectId);
+                    throw new global::MelsaVan.Valdero.ValderoException(response.ErrorType, response.message, new Guid?(), response.ProjectId);
                 }
 
                 return returnValue;
@@ -252,7 +252,7 @@ namespace AwX
                 {
                     nsSm(wxDc.FxDB.bJku(400930));
                     isS2().ssnY().OutDate = true;
-                    throw new OU4.sUL(ValderoErrorType.UnKnown, wxDc.FxDB.bJku(401106));
+                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.UnKnown, wxDc.FxDB.bJku(401106));
                 }
 
                 if (isS2().isnS().Revision < isS2().ssnY().Revision || isS2().isnS().OutDate)

@@ -1,4 +1,4 @@
-using OU4;
+using MelsaVan.Valdero;
 using VV5;
 using Ewx;
 using Quaratia.Platform.Storage.RevisionTracking;
@@ -214,7 +214,7 @@ namespace AwX
         {
             if (!Connect())
             {
-                throw new iUa(new sUL(ValderoErrorType.None, OVE.wT3Y));
+                throw new iUa(new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.None, OVE.wT3Y));
             }
 
             if (_repository == null)
@@ -237,7 +237,7 @@ namespace AwX
             var result = Rws.qs5w<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = _repository.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
             // A missing payload is treated as a failure even when success is set.
             if (!result.success || result.Payload == null)
-                throw new sUL(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
+                throw new global::MelsaVan.Valdero.ValderoException(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
             if (global::MelsaVan.StringExtensions.IsEmpty(result.Payload))
                 return SXF.kTvc();
             return new SXF(result.Payload);
@@ -266,9 +266,9 @@ namespace AwX
         {
             var repositoryRequest = Rws.qs5w<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetAccount().Token}}, GetAccount(), FxDB.bJku(395946));
             if (!repositoryRequest.success)
-                throw new sUL(repositoryRequest.ErrorType, repositoryRequest.message);
+                throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
             if (repositoryRequest.Payload == null)
-                throw new sUL(repositoryRequest.ErrorType, repositoryRequest.message);
+                throw new global::MelsaVan.Valdero.ValderoException(repositoryRequest.ErrorType, repositoryRequest.message);
 
             _repository.Usnj(repositoryRequest.Payload.Value.First);
 
@@ -311,7 +311,7 @@ namespace AwX
                     var authenticated = ValidateLogin(login);
                     if (!authenticated)
                     {
-                        throw new iUa(new sUL(ValderoErrorType.None, OVE.wT3Y));
+                        throw new iUa(new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.None, OVE.wT3Y));
                     }
 
                     if (HsNr())
@@ -356,7 +356,7 @@ namespace AwX
             }
 
             BindRepository(null);
-            throw new sUL(ValderoErrorType.LocalFolderAccessError, bsNZ(path));
+            throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.LocalFolderAccessError, bsNZ(path));
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace AwX
                 // failure is reported as an InvalidFormat error.
                 if (!Ewx.Rws.tsfj(info.Url, download, null, false, null, 5, 200))
                 {
-                    throw new OU4.sUL(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
                 }
                 // All copies share one timestamp so local, base and remote files carry the same
                 // write time.
@@ -385,7 +385,7 @@ namespace AwX
             closure.writeTime = DateTime.Now;
             if (!Ewx.Rws.tsfj(url, null, new Action<Stream>(closure.mts), false, (Hvl.kvr)login, 5, 200))
             {
-                throw new OU4.sUL(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+                throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
             }
         }
 

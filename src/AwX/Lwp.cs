@@ -253,9 +253,9 @@ namespace AwX
       }
       catch (Exception ex)
       {
-        // Prefers the message of sUL errors. Otherwise it keeps any message already set, falling
+        // Prefers the message of global::MelsaVan.Valdero.ValderoException errors. Otherwise it keeps any message already set, falling
         // back to the inner exception of an AggregateException.
-        if (ex is OU4.sUL suL)
+        if (ex is global::MelsaVan.Valdero.ValderoException suL)
           msg = suL.Message;
         else if (global::MelsaVan.StringExtensions.IsEmpty(msg))
           msg = (ex is AggregateException ? ex.InnerException?.Message : (string) null) ?? ex.Message;
@@ -408,7 +408,7 @@ namespace AwX
           }
           if (!task.IsFaulted)
             return;
-          throw task.Exception?.InnerException ?? new OU4.sUL(Quaratia.International.ValderoErrorType.UnKnown, wxDc.FxDB.bJku(400404));
+          throw task.Exception?.InnerException ?? new global::MelsaVan.Valdero.ValderoException(Quaratia.International.ValderoErrorType.UnKnown, wxDc.FxDB.bJku(400404));
         }
         this.TsNp();
       }

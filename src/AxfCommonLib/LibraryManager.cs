@@ -781,7 +781,7 @@ namespace AxfCommonLib
             }
             catch (UnauthorizedAccessException ex)
             {
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
             }
 
             foreach (var file in files)
@@ -811,7 +811,7 @@ namespace AxfCommonLib
                 }
                 catch (Exception ex)
                 {
-                    dVzA.TVzO.cVzH(ex);
+                    global::Logging.Logger.cVzH(ex);
                 }
             }
 
@@ -1478,8 +1478,8 @@ namespace AxfCommonLib
             }
             catch (WebException ex)
             {
-                dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(49632));
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(49632));
+                global::Logging.Logger.cVzH(ex);
                 message = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(49536));
                 onFinished?.Invoke();
                 return false;

@@ -203,7 +203,7 @@ namespace B12G
         /// </summary>
         public static global::Geometry.Size2D I12h(object a, object b, LineHeightOptions c, double d = 10000.0, bool e = true)
         {
-            return T12Q(new T1Db.CompositeTextSpan((string)a, (qAoa.nAol)b, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), c).RLk4(d, e).Size;
+            return T12Q(new T1Db.CompositeTextSpan((string)a, (FontServices.FontSpec)b, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), c).RLk4(d, e).Size;
         }
 
         /// <summary>
@@ -248,17 +248,17 @@ namespace B12G
 
         public static bool M1pI()
         {
-            return PIsS.QIsZ.jIsa(services.UL2D());
+            return AxKeysExtensions.HasControlKey(services.UL2D());
         }
 
         public static bool B1pc()
         {
-            return PIsS.QIsZ.mIsK(services.UL2D());
+            return AxKeysExtensions.HasShiftKey(services.UL2D());
         }
 
         public static bool C1p1()
         {
-            return PIsS.QIsZ.vIs7(services.UL2D());
+            return AxKeysExtensions.HasAltKey(services.UL2D());
         }
 
         /// <summary>
@@ -271,7 +271,7 @@ namespace B12G
 
         public static bool D12v(AxKeys key)
         {
-            return PIsS.QIsZ.PIsu(services.UL2D(), key);
+            return AxKeysExtensions.KeyCombination(services.UL2D(), key);
         }
 
         public static string[] e1pM()

@@ -27,7 +27,7 @@ namespace B12G
         double aLJE();
 
         /// <summary>The operating system's version, compared with the thresholds of sqIA.UqIO.</summary>
-        System.Version iLJf();
+        tV0a.TV0l iLJf();
 
         /// <summary>The operating system description: version, culture and word size.</summary>
         string hLJv();

@@ -2,7 +2,7 @@ using System;
 using Quaratia.Platform;
 using B12G;
 using O155;
-using dVzA;
+using Logging;
 using TNOc;
 
 namespace BNME
@@ -36,7 +36,7 @@ namespace BNME
             // Any exception from cVzH is swallowed so that building the dialog never fails here.
             try
             {
-                TVzO.cVzH(this.error);
+                global::Logging.Logger.cVzH(this.error);
             }
             catch (Exception)
             {

@@ -265,35 +265,35 @@ namespace BNr {
 			// commandInfos by commandHandlers.Length. A missing info entry would throw
 			// IndexOutOfRangeException, and one out of place would attach a handler or shortcut to
 			// the wrong command.
-			prkC.crkO[] commandInfos = new prkC.crkO[]
+			Quaratia.Commands.Command[] commandInfos = new Quaratia.Commands.Command[]
 			{
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlAlt, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()),
-				new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>())
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new Prk1.Srkc(false, (Quaratia.Commands.Shortcuts.CommandShortcut)null, (Quaratia.Commands.Shortcuts.CommandShortcut)null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.V), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.ControlAlt, Quaratia.Constants.AxKeys.V), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()),
+				new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>())
 			};
 			Client.KF3R().BringToFront.Info.ncof(new EventHandler(S5Z));
 			Client.KF3R().SendToBack.Info.ncof(new EventHandler(U5P));

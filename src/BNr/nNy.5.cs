@@ -177,17 +177,17 @@ namespace BNr
 		{
 			// Toggle handlers assume the sender is the menu check item and that its Value is a
 			// boxed bool; any other sender throws.
-			Editor.ShowRulers = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowRulers = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void z5E(object sender, EventArgs e)
 		{
-			Editor.ShowGrid = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowGrid = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void w5e(object sender, EventArgs e)
 		{
-			Editor.SnapToGrid = (bool)((prkC.crkO)sender).Value;
+			Editor.SnapToGrid = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void z51(object sender, EventArgs e)
@@ -197,42 +197,42 @@ namespace BNr
 
 		private void d5u(object sender, EventArgs e)
 		{
-			Editor.ShowGlobalGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowGlobalGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void o5l(object sender, EventArgs e)
 		{
-			Editor.ShowPageGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowPageGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void G5R(object sender, EventArgs e)
 		{
-			Editor.ShowAdaptiveGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowAdaptiveGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void C5i(object sender, EventArgs e)
 		{
-			Editor.ShowPrintGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowPrintGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void t53(object sender, EventArgs e)
 		{
-			Editor.LockGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.LockGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void q5F(object sender, EventArgs e)
 		{
-			Editor.SnapToGuides = (bool)((prkC.crkO)sender).Value;
+			Editor.SnapToGuides = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void A5S(object sender, EventArgs e)
 		{
-			Editor.RenderGuidesInBack = (bool)((prkC.crkO)sender).Value;
+			Editor.RenderGuidesInBack = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void T55(object sender, EventArgs e)
 		{
-			Editor.ShowGuideLocations = (bool)((prkC.crkO)sender).Value;
+			Editor.ShowGuideLocations = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void X5y(object sender, EventArgs e)
@@ -242,7 +242,7 @@ namespace BNr
 
 		private void E5J(object sender, EventArgs e)
 		{
-			Editor.SnapToObjects = (bool)((prkC.crkO)sender).Value;
+			Editor.SnapToObjects = (bool)((Quaratia.Commands.Command)sender).Value;
 		}
 
 		private void O54(object sender, EventArgs e)
@@ -321,16 +321,16 @@ namespace BNr
 
 		private void A5k(object sender, EventArgs e)
 		{
-			List<iIM.AIs> guides = new List<iIM.AIs>();
+			List<RulerGuides.RulerGuide> guides = new List<RulerGuides.RulerGuide>();
 			// Page guides are gathered only while shown and a diagram is open; global guides only
 			// while shown.
 			if (Editor.ShowPageGuides && Editor.Diagram != null)
 			{
-				guides.AddRange(FHt.jHD.G2Em<iIM.AIs>(Editor.Diagram.Xgrr().vgyC(), new kHp.VHP<iIM.AIs, bool>(jJq)));
+				guides.AddRange(FHt.jHD.G2Em<RulerGuides.RulerGuide>(Editor.Diagram.Xgrr().vgyC(), new kHp.VHP<RulerGuides.RulerGuide, bool>(jJq)));
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(FHt.jHD.G2Em<iIM.AIs>(X42.I28N().vgyC(), new kHp.VHP<iIM.AIs, bool>(XJY)));
+				guides.AddRange(FHt.jHD.G2Em<RulerGuides.RulerGuide>(X42.I28N().vgyC(), new kHp.VHP<RulerGuides.RulerGuide, bool>(XJY)));
 			}
 			if (guides.Count > 0)
 			{

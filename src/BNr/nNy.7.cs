@@ -208,15 +208,15 @@ namespace BNr{
         /// Each align handler does nothing unless more than one object is selected, matching the
         /// alignableCount &gt; 1 rule used to enable these entries.
         /// </summary>
-        private void ryr(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Alignment.None, Alignment.Left); } }
+        private void ryr(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Left); } }
 
-        private void vyj(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Alignment.None, Alignment.@Middle); } }
+        private void vyj(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.@Middle); } }
 
-        private void oy7(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Alignment.None, Alignment.Right); } }
+        private void oy7(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Right); } }
 
-        private void xyG(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Alignment.Top, Alignment.None); } }
+        private void xyG(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Quaratia.Platform.Alignment.Top, Quaratia.Platform.Alignment.None); } }
 
-        private void byO(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Alignment.@Middle, Alignment.None); } }
+        private void byO(object sender, EventArgs e){ if (Editor.Selection.Count > 1){ Editor.tGvI(Quaratia.Platform.Alignment.@Middle, Quaratia.Platform.Alignment.None); } }
 
         }
     }

@@ -28,7 +28,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 
 	private void OnWebLayoutChanged(object a, EventArgs b)
 	{
-		bool value = (bool)((prkC.crkO)a).Value;
+		bool value = (bool)((Quaratia.Commands.Command)a).Value;
 		bool value2 = (bool)Client.KF3R().PrintLayout.Info.Value;
 		// Web and print layout are kept mutually exclusive. Turning web on while print is on
 		// clears print, and turning web off while print is also off forces web back on, so exactly
@@ -45,7 +45,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 
 	private void OnPrintLayoutChanged(object a, EventArgs b)
 	{
-		bool value = (bool)((prkC.crkO)a).Value;
+		bool value = (bool)((Quaratia.Commands.Command)a).Value;
 		// Print guides follow the print option only while web layout is still on. When web is
 		// already off, unchecking print is refused by setting print back to true, so one layout
 		// always stays active.
@@ -65,52 +65,52 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 
 	private void OnEditorOptionChanged(object a, EventArgs b)
 	{
-		Editor.sG02((bool)((prkC.crkO)a).Value);
+		Editor.sG02((bool)((Quaratia.Commands.Command)a).Value);
 	}
 
 	private void OnShowHaloChanged(object a, EventArgs b)
 	{
-		Editor.ShowHalo = (bool)((prkC.crkO)a).Value;
+		Editor.ShowHalo = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnShowLocSizeTooltipChanged(object a, EventArgs b)
 	{
-		Editor.ShowLocSizeTooltip = (bool)((prkC.crkO)a).Value;
+		Editor.ShowLocSizeTooltip = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskHiddenObjectsChanged(object a, EventArgs b)
 	{
-		Editor.MaskHiddenObjects = (bool)((prkC.crkO)a).Value;
+		Editor.MaskHiddenObjects = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskMastersChanged(object a, EventArgs b)
 	{
-		Editor.MaskMasters = (bool)((prkC.crkO)a).Value;
+		Editor.MaskMasters = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskDynamicPanelsChanged(object a, EventArgs b)
 	{
-		Editor.MaskDynamicPanels = (bool)((prkC.crkO)a).Value;
+		Editor.MaskDynamicPanels = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskRepeatersChanged(object a, EventArgs b)
 	{
-		Editor.MaskRepeaters = (bool)((prkC.crkO)a).Value;
+		Editor.MaskRepeaters = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskHyperlinksChanged(object a, EventArgs b)
 	{
-		Editor.MaskHyperlinks = (bool)((prkC.crkO)a).Value;
+		Editor.MaskHyperlinks = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnMaskImageMapsChanged(object a, EventArgs b)
 	{
-		Editor.MaskImageMaps = (bool)((prkC.crkO)a).Value;
+		Editor.MaskImageMaps = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnShowBackgroundStylesChanged(object a, EventArgs b)
 	{
-		Editor.ShowBackgroundStyles = (bool)((prkC.crkO)a).Value;
+		Editor.ShowBackgroundStyles = (bool)((Quaratia.Commands.Command)a).Value;
 	}
 
 	private void OnDocumentChangeStarted(object a, EventArgs b)
@@ -380,7 +380,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 		Focus();
 	}
 
-	private bool IsLocationForCurrentView(iIM.AIs a)
+	private bool IsLocationForCurrentView(RulerGuides.RulerGuide a)
 	{
 		if (a.Locked)
 		{
@@ -395,7 +395,7 @@ public partial class nNy : GridDefinitions.GridDefinition, BJx.qJb, yoj.Kow, RJr
 		return a.ViewId == FjO.fj7.dYBF(Client.bF35().CurrentAdaptiveView);
 	}
 
-	private bool MatchesCurrentView(iIM.AIs a)
+	private bool MatchesCurrentView(RulerGuides.RulerGuide a)
 	{
 		if (a.Locked)
 		{

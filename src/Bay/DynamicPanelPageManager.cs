@@ -162,7 +162,7 @@ namespace Bay
             {
                 this.Client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.mCvd(new EventHandler(this.yt9P));
-                this.Client.PCAU().Team.TvBu(new EventHandler<qoW.soD>(this.OnTeamChanged));
+                this.Client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(this.OnTeamChanged));
                 this.DiagramEditor.DMz5(new EventHandler(this.mt9k));
                 this.DiagramEditor.wyws(new EventHandler(this.OnEditorChanged));
                 this.Client.DCA6().AddStateInOutline.Info.yW9G(new EventHandler(this.tt9g));
@@ -176,7 +176,7 @@ namespace Bay
             {
                 this.Client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.yCvh(new EventHandler(this.yt9P));
-                this.Client.PCAU().Team.GvBJ(new EventHandler<qoW.soD>(this.OnTeamChanged));
+                this.Client.PCAU().Team.GvBJ(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(this.OnTeamChanged));
                 this.DiagramEditor.hMzf(new EventHandler(this.mt9k));
                 this.DiagramEditor.aywv(new EventHandler(this.OnEditorChanged));
                 this.Client.DCA6().AddStateInOutline.Info.uW9Q(new EventHandler(this.tt9g));
@@ -212,7 +212,7 @@ namespace Bay
 
 		// =====
 		private void
-			OnTeamChanged( object sender, qoW.soD e)
+			OnTeamChanged( object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
 		{
 			UpdateReadOnly();
         }

@@ -261,7 +261,7 @@ namespace Bq0e
 			}
 			catch (Exception exception)
 			{
-				dVzA.TVzO.zVzF(ELQe.ULf1(71782) + exception);
+				global::Logging.Logger.zVzF(ELQe.ULf1(71782) + exception);
 				// Logs the failure and rethrows it unchanged to the caller.
 				throw;
 			}

@@ -9,7 +9,7 @@ using uOlo;
 using cIjK;
 using eI3b;
 using qsM;
-using dVzA;
+using Logging;
 using B12G;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using cOam;
@@ -102,7 +102,7 @@ namespace Br86
 			currentPath = projectFile;
 			try
 			{
-				TVzO.wVz3(lLQ0.ELQe.ULf1(74376), new object[1] { zV2Y.bV2B.FileName(projectFile, false) });
+				global::Logging.Logger.wVz3(lLQ0.ELQe.ULf1(74376), new object[1] { zV2Y.bV2B.FileName(projectFile, false) });
 				gVZ9.AVZe(lLQ0.ELQe.ULf1(74420), (Action)delegate
 				{
 					application.OpenDocument(projectFile, false);
@@ -250,8 +250,8 @@ namespace Br86
 			{
 				vr27(sIVi.CIVm(lLQ0.ELQe.ULf1(74264), page.SOlJ()));
 				C123.O127().TLu8();
-				string text = lLQ0.ELQe.ULf1(75208) + page.SOlJ() + lLQ0.ELQe.ULf1(75240) + TVzO.IVzG(false);
-				TVzO.wVz3(text);
+				string text = lLQ0.ELQe.ULf1(75208) + page.SOlJ() + lLQ0.ELQe.ULf1(75240) + global::Logging.Logger.IVzG(false);
+				global::Logging.Logger.wVz3(text);
 				gVZ9.Message(text);
 				// Each page open runs inside a collection scope so memory from one page is
 				// reclaimed before the next is measured.
@@ -296,8 +296,8 @@ namespace Br86
 			if (current != null)
 			{
 				current.vr27(sIVi.CIVm(lLQ0.ELQe.ULf1(75254), memoryMonitor.sIba()));
-				string text = lLQ0.ELQe.ULf1(75294) + memoryMonitor.sIba() + lLQ0.ELQe.ULf1(75240) + TVzO.IVzG(false);
-				TVzO.wVz3(text);
+				string text = lLQ0.ELQe.ULf1(75294) + memoryMonitor.sIba() + lLQ0.ELQe.ULf1(75240) + global::Logging.Logger.IVzG(false);
+				global::Logging.Logger.wVz3(text);
 				gVZ9.Message(text);
 				AdvanceProgress();
 			}
@@ -311,8 +311,8 @@ namespace Br86
 			if (current != null)
 			{
 				current.vr27(monitor.gLDp());
-				string text = lLQ0.ELQe.ULf1(75522) + gcMonitor.aIG6() + lLQ0.ELQe.ULf1(75240) + TVzO.IVzG(false);
-				TVzO.wVz3(text);
+				string text = lLQ0.ELQe.ULf1(75522) + gcMonitor.aIG6() + lLQ0.ELQe.ULf1(75240) + global::Logging.Logger.IVzG(false);
+				global::Logging.Logger.wVz3(text);
 				gVZ9.Message(text);
 			}
 		}

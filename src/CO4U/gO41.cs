@@ -22,7 +22,7 @@ using eVaz;
 using fO8A;
 using gAlY;
 using QMc4 = global::QuaratiaRP.QMc4;
-using hMdF;
+using LinkStyles;
 using iAr7;
 using lIy9;
 using lLQ0;
@@ -74,7 +74,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
             { PName.CORNER_RADIUS, 0.0 },
             { PName.BORDER_WIDTH, 1.0 },
             { PName.LINE_PATTERN, LineStyle.Solid },
-            { PName.LINE_ENDS, new IMdL(ArrowStyle.None, ArrowStyle.None) },
+            { PName.LINE_ENDS, new ArrowPair(ArrowStyle.None, ArrowStyle.None) },
             { PName.LINE_SPACING, 0.0 },
             { PName.HORIZONTAL_ALIGNMENT, AxStringAlignment.Center },
             { PName.VERTICAL_ALIGNMENT, AxStringAlignment.Center },

@@ -61,18 +61,18 @@ namespace CeA {
 				if (this.client != null) {
 					this.client.Components.Remove(this.menu);
 					this.client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
-					this.client.PCAU().Team.TvBu(new EventHandler<qoW.soD>(this.OnLoginChanged));
+					this.client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(this.OnLoginChanged));
 				}
 				this.client = value;
 				if (this.client != null) {
 					this.client.Components.Add(this.menu);
 					this.client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
-					this.client.PCAU().Team.GvBJ(new EventHandler<qoW.soD>(this.OnLoginChanged));
+					this.client.PCAU().Team.GvBJ(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(this.OnLoginChanged));
 				}
 			}
 		}
 
-		private void OnLoginChanged(object sender, qoW.soD e) {
+		private void OnLoginChanged(object sender, Quaratia.Team.TeamPackageActionsEventArgs e) {
 			// Rebuilds only when the login event concerns the current item and the team service
 			// reports true.
 			if (this.Client.PCAU().Team.FvBh() && e.Y08e(this.itemId)) {

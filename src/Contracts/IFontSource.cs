@@ -1,4 +1,4 @@
-using qAoa;
+using FontServices;
 
 namespace Contracts
 {
@@ -7,7 +7,7 @@ namespace Contracts
 	/// </summary>
 	public interface IFontSource
 	{
-		nAol Font
+		FontSpec Font
 		{
 			get;
 		}

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using KABK;
-using qAoa;
+using FontServices;
 
 namespace Contracts
 {
@@ -21,7 +21,7 @@ namespace Contracts
 		/// <summary>
 		/// Font can only be written; this contract has no getter for reading it back.
 		/// </summary>
-		nAol Font
+		FontSpec Font
 		{
 			set;
 		}

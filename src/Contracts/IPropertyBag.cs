@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using uUTa;
+using ttR;
 
 namespace Contracts
 {
-	public interface IPropertyBag : JUTl
+	public interface IPropertyBag : INativeWrapper
 	{
 		object this[string key]
 		{

@@ -56,7 +56,7 @@ namespace ControlImplementation
             // Reopening an already open popup logs the previous opening trace, then closes the old
             // implementation so the maps and event handlers never hold two entries for one popup.
             if (existing != null) {
-                dVzA.TVzO.zVzF(string.Concat(
+                global::Logging.Logger.zVzF(string.Concat(
                     lLQ0.ELQe.ULf1(393710),
                     popup.Title ?? lLQ0.ELQe.ULf1(30002),
                     lLQ0.ELQe.ULf1(12774),

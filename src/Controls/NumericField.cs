@@ -32,7 +32,7 @@ namespace Controls
             valueChanged = new pIyO.SimpleWeakEvent();
             nUd5.yUdP labelElement = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near,
                 Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            labelElement.Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 6.5);
+            labelElement.Font = new FontServices.FontSpec(B12G.C123.v128().XUBP(), 6.5);
             labelElement.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             labelElement.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             label = labelElement;

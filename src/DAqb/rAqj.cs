@@ -74,7 +74,7 @@ namespace DAqb
 			{
 				return rAqj.QAqR(size);
 			}
-			if (value is hMdF.IMdL alignment)
+			if (value is LinkStyles.ArrowPair alignment)
 			{
 				return rAqj.YAqv(alignment);
 			}
@@ -170,7 +170,7 @@ namespace DAqb
 			{
 				return (T)(object)rAqj.TAq6(value);
 			}
-			if (typeFromHandle == typeof(hMdF.IMdL))
+			if (typeFromHandle == typeof(LinkStyles.ArrowPair))
 			{
 				return (T)(object)rAqj.BAqe((qOZB.iOZi)value);
 			}
@@ -193,17 +193,17 @@ namespace DAqb
 			return default(T);
 		}
 
-		private static qOZB.iOZi YAqv(hMdF.IMdL value)
+		private static qOZB.iOZi YAqv(LinkStyles.ArrowPair value)
 		{
 			return new qOZB.iOZi
 			{
 				{
 					lLQ0.ELQe.ULf1(423368),
-					(jO6I.xO6V)(int)value.rMdT
+					(jO6I.xO6V)(int)value.Start
 				},
 				{
 					lLQ0.ELQe.ULf1(423382),
-					(jO6I.xO6V)(int)value.nMdj
+					(jO6I.xO6V)(int)value.End
 				}
 			};
 		}

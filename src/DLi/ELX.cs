@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using CL3;
 using E92;
-using FDk;
+using BDA = Quaratia.Core.Document;
 using FHt;
 using FRF;
 using gR7;

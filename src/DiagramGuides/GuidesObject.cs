@@ -41,10 +41,10 @@ namespace DiagramGuides
       this.qOR6().COZ3(lLQ0.ELQe.ULf1(303792), (object) pokC);
       foreach (VysV.Fysc guide in this.GetGuides())
       {
-        pokC.BOKI(mOPL.Create((int) guide.Orientation));
-        pokC.BOKI(mOPL.Create(guide.Value));
-        pokC.BOKI(mOPL.owy((object) guide.Locked.ToString()));
-        pokC.BOKI(mOPL.owy((object) guide.dysM().ToString()));
+        pokC.Append(mOPL.Create((int) guide.Orientation));
+        pokC.Append(mOPL.Create(guide.Value));
+        pokC.Append(mOPL.owy((object) guide.Locked.ToString()));
+        pokC.Append(mOPL.owy((object) guide.dysM().ToString()));
       }
     }
 

@@ -74,7 +74,7 @@ namespace DiagramObjectEdits
             return editDiagramStyleTreeCmdEdit;
         }
 
-        public static DiagramObjectsEdit Align(IEnumerable<eI6b.FI6j> diagramObjects, object diagram, Alignment vertical, Alignment horizontal)
+        public static DiagramObjectsEdit Align(IEnumerable<eI6b.FI6j> diagramObjects, object diagram, Quaratia.Platform.Alignment vertical, Quaratia.Platform.Alignment horizontal)
         {
             // The input is materialised once, because it is enumerated several times below and
             // also passed to Move.
@@ -119,31 +119,31 @@ namespace DiagramObjectEdits
         /// leave that axis at the zero offset HA5T. Example: a target Top of 10 with bounds Top of
         /// 30 gives Y = -20.
         /// </summary>
-        private static global::Quaratia.Geometry.Vector2D GetAlignOffset(global::Geometry.Rect bounds, global::Geometry.Rect target, Alignment vertical, Alignment horizontal)
+        private static global::Quaratia.Geometry.Vector2D GetAlignOffset(global::Geometry.Rect bounds, global::Geometry.Rect target, Quaratia.Platform.Alignment vertical, Quaratia.Platform.Alignment horizontal)
         {
             var result = global::Quaratia.Geometry.Vector2D.Zero;
             switch (vertical)
             {
-                case Alignment.Top:
+                case Quaratia.Platform.Alignment.Top:
                     result.Y = target.Top - bounds.Top;
                     break;
-                case Alignment.Middle:
+                case Quaratia.Platform.Alignment.Middle:
                     result.Y = target.NFNz().Y - bounds.NFNz().Y;
                     break;
-                case Alignment.Bottom:
+                case Quaratia.Platform.Alignment.Bottom:
                     result.Y = target.Bottom - bounds.Bottom;
                     break;
             }
 
             switch (horizontal)
             {
-                case Alignment.Middle:
+                case Quaratia.Platform.Alignment.Middle:
                     result.X = target.AFcx().X - bounds.AFcx().X;
                     break;
-                case Alignment.Left:
+                case Quaratia.Platform.Alignment.Left:
                     result.X = target.Left - bounds.Left;
                     break;
-                case Alignment.Right:
+                case Quaratia.Platform.Alignment.Right:
                     result.X = target.Right - bounds.Right;
                     break;
             }

@@ -18,7 +18,7 @@ namespace Dni
 
         public     Exb.AnnotationFieldPanel                                 SjmQ;
         public     hxk.bxA                                 LjmL;
-        private    VrN2.OrNC                               _pageFieldsSubscription,      _widgetFieldsSubscription;
+        private    OldDocumentDatas.DocumentDataList                               _pageFieldsSubscription,      _widgetFieldsSubscription;
         private readonly EventHelpers.WeakEvent                           _changedHandlers;
 
         public     E92.f9C                                 jjmI()                          { return _annotated; }

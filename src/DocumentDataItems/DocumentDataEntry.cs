@@ -92,5 +92,25 @@ namespace DocumentDataItems
             return false;
 
         }
+
+        // Build B's callers know the members below by these names.
+
+        /// <summary>The property name object that holds this entry's name and id.</summary>
+        public DocumentDataNames.PropertyNameData Cnsl()
+        {
+            return this.GetPropertyName();
+        }
+
+        /// <summary>The value text.</summary>
+        public string KnsS()
+        {
+            return this.GetValue();
+        }
+
+        /// <summary>Same as HasSameContent.</summary>
+        public bool WnsE(DocumentDataEntry other)
+        {
+            return this.HasSameContent(other);
+        }
     }
 }

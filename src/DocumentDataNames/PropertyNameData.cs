@@ -20,6 +20,14 @@ namespace DocumentDataNames
         {
         }
 
+        /// <summary>
+        /// A new property name of the document; name and PropertyNameId are left to be assigned
+        /// (DocumentDataEntry sets only the name).
+        /// </summary>
+        public PropertyNameData(SzW.rz2 document) : base(document)
+        {
+        }
+
         public string Name
         {
             get { return this.name; }

@@ -144,7 +144,7 @@ namespace Dr4r
             {
                 // If the address cannot be opened, the error is logged and the address is shown to
                 // the user.
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
                 B12G.C123.u12S(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(70246), new object[] { address }));
             }
         }
@@ -356,7 +356,7 @@ namespace Dr4r
             // of a file.
             if (!filePath.StartsWith(tempFolder.ToLowerInvariant()))
             {
-                dVzA.TVzO.YVzs(lLQ0.ELQe.ULf1(70692), new object[] { filePath, a.Dr5l, tempFolder });
+                global::Logging.Logger.YVzs(lLQ0.ELQe.ULf1(70692), new object[] { filePath, a.Dr5l, tempFolder });
                 a.Ir5m();
                 a.mr5u.WriteLine(lLQ0.ELQe.ULf1(70906));
                 a.mr5u.WriteLine(lLQ0.ELQe.ULf1(70980));
@@ -418,7 +418,7 @@ namespace Dr4r
                     return;
                 }
 
-                dVzA.TVzO.YVzs(lLQ0.ELQe.ULf1(71202), new object[] { filePath, a.Dr5l });
+                global::Logging.Logger.YVzs(lLQ0.ELQe.ULf1(71202), new object[] { filePath, a.Dr5l });
                 a.Ir5m();
                 a.mr5u.WriteLine(lLQ0.ELQe.ULf1(70906));
                 a.mr5u.WriteLine(lLQ0.ELQe.ULf1(70980));
@@ -611,13 +611,13 @@ namespace Dr4r
                 }
                 else
                 {
-                    dVzA.TVzO.zVzF(string.Concat(lLQ0.ELQe.ULf1(71782), error));
+                    global::Logging.Logger.zVzF(string.Concat(lLQ0.ELQe.ULf1(71782), error));
                     request.Yr5f(error);
                 }
             }
             catch (Exception ex)
             {
-                dVzA.TVzO.zVzF(string.Concat(lLQ0.ELQe.ULf1(71836), ex.ToString()));
+                global::Logging.Logger.zVzF(string.Concat(lLQ0.ELQe.ULf1(71836), ex.ToString()));
                 request.Jr5n(ex.ToString());
             }
         }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using prkC;
+using crkO = Quaratia.Commands.Command;
 using Quaratia.Constants;
 using System;
 using BrbP;

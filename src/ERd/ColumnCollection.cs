@@ -10,7 +10,7 @@ namespace ERd
     public class ColumnCollection : MryA.pryg
     {
         // List that contains the collection of columns
-        private readonly yUU.DUo<List<oRG.Column>> columns;
+        private readonly OverrideValues.OverridableValue<List<oRG.Column>> columns;
 
         /// <summary>
         /// Gets the list of columns in the collection
@@ -37,9 +37,9 @@ namespace ERd
         public ColumnCollection(SzW.rz2 owner) :
             base(owner)
         {
-            // The list is wrapped in a yUU.DUo so that Flush can pass the tag to it; the wrapper
+            // The list is wrapped in a OverrideValues.OverridableValue so that Flush can pass the tag to it; the wrapper
             // is created first, so SetColumns has something to store into.
-            columns = new yUU.DUo<List<oRG.Column>>(null, true);
+            columns = new OverrideValues.OverridableValue<List<oRG.Column>>(null, true);
             SetColumns(new List<oRG.Column>());
         }
 
@@ -53,7 +53,7 @@ namespace ERd
         {
             // No empty list is assigned here, so GetColumns returns null and Add, GetColumn,
             // Remove and Flush would throw until SetColumns is given a list.
-            columns = new yUU.DUo<List<oRG.Column>>(null, true);
+            columns = new OverrideValues.OverridableValue<List<oRG.Column>>(null, true);
         }
 
 
@@ -119,7 +119,7 @@ namespace ERd
         /// Flushes the column collection and each of its columns with the given tag.
         /// </summary>
         /// <param name="tag">Tag of the flush</param>
-        public void Flush(kUZ.KUB tag)
+        public void Flush(Interactions.OverrideOptions tag)
         {
             // The collection's own wrapper is flushed before its columns, so each column's data is
             // flushed after the list that holds it.

@@ -440,7 +440,7 @@ namespace EgS
             {
                 var lineends = GetTextStyle().LineEnds;
                 // The pair keeps the order of the line-end values as given by rMdT and then nMdj.
-                return new Qy7.Uyl<RPLineEnding, RPLineEnding>(K1v.w1f.t1n(lineends.rMdT), K1v.w1f.t1n(lineends.nMdj));
+                return new Qy7.Uyl<RPLineEnding, RPLineEnding>(K1v.w1f.t1n(lineends.Start), K1v.w1f.t1n(lineends.End));
             }
         }
 

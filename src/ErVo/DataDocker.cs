@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Client;
 using dLvA;
 using DrNV;
-using dVzA;
+using Logging;
 using eVaz;
 using EVXj;
 using grNJ;
@@ -265,7 +265,7 @@ namespace ErVo
 			}
 			catch (Exception e)
 			{
-				TVzO.cVzH(e);
+				global::Logging.Logger.cVzH(e);
 				result = DataDocker.CreateDefault();
 			}
 			return result;

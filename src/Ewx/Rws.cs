@@ -1115,7 +1115,7 @@ namespace Ewx
             {
                 if (throwOnError)
                 {
-                    throw new OU4.sUL(ValderoErrorType.ServerNoResponse, "", null, "");
+                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.ServerNoResponse, "", null, "");
                 }
 
                 return new RpResponseObject<T>
@@ -1168,7 +1168,7 @@ namespace Ewx
 
                 if (throwOnError)
                 {
-                    throw new OU4.sUL(ValderoErrorType.AuthenticationFailed, "", null, "");
+                    throw new global::MelsaVan.Valdero.ValderoException(ValderoErrorType.AuthenticationFailed, "", null, "");
                 }
 
                 return response;
@@ -1176,7 +1176,7 @@ namespace Ewx
 
             if (!response.success && throwOnError)
             {
-                throw new OU4.sUL(response.ErrorType, response.message, response.ExceptionId, response.ProjectId);
+                throw new global::MelsaVan.Valdero.ValderoException(response.ErrorType, response.message, response.ExceptionId, response.ProjectId);
             }
 
             return response;

@@ -330,7 +330,7 @@ namespace Exb
             set => itemType = value;
         }
 
-        private VrN2.OrNC AnnotationFields
+        private OldDocumentDatas.DocumentDataList AnnotationFields
         {
             get
             {

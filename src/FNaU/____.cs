@@ -8,8 +8,8 @@ namespace FNaU
     {
         private readonly double preferredHeight;
         private mtr.Jtx section;
-        public static readonly qAoa.nAol mNaW;
-        public static readonly qAoa.nAol YNaX;
+        public static readonly FontServices.FontSpec mNaW;
+        public static readonly FontServices.FontSpec YNaX;
         /// <summary>
         /// Empty hook; subclasses that do not override it ignore the Guid.
         /// </summary>

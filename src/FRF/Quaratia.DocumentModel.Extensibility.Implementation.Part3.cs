@@ -408,7 +408,7 @@ namespace FRF {
             this.Pgjs(true, true);
         }
 
-        protected yUU.DUo<Lrrt.srrD> GetStyleChainHolder() {
+        protected OverrideValues.OverridableValue<Lrrt.srrD> GetStyleChainHolder() {
             // A holder from ggqo wins only when it is active and has one; otherwise the object's
             // own holder Agqk is used.
             if (this.ggqo.mgck() && this.ggqo.Igc3() != null) {
@@ -417,7 +417,7 @@ namespace FRF {
             return this.Agqk;
         }
 
-        protected yUU.DUo<Lrrt.srrD> GetRootStyleChainHolder() {
+        protected OverrideValues.OverridableValue<Lrrt.srrD> GetRootStyleChainHolder() {
             if (!this.IsContained) {
                 return this.GetStyleChainHolder();
             } else {

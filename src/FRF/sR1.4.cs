@@ -13,7 +13,7 @@ using hUM;
 using irxv;
 using Jrkg;
 using kHp;
-using kUZ;
+using KUB = Interactions.OverrideOptions;
 using lrbk;
 using Lrrt;
 using Mrn8;

@@ -25,20 +25,20 @@ namespace FRF
         // This is lazily initialized
         private Dictionary<Guid, ConnectorPoint> connectorPoints;
 
-        private readonly yUU.DUo<bool> RggB = new yUU.DUo<bool>(false, false);
-        private readonly yUU.DUo<bool> aggb = new yUU.DUo<bool>(false, false);
-        private readonly yUU.DUo<bool> pggN = new yUU.DUo<bool>(false, false);
+        private readonly OverrideValues.OverridableValue<bool> RggB = new OverrideValues.OverridableValue<bool>(false, false);
+        private readonly OverrideValues.OverridableValue<bool> aggb = new OverrideValues.OverridableValue<bool>(false, false);
+        private readonly OverrideValues.OverridableValue<bool> pggN = new OverrideValues.OverridableValue<bool>(false, false);
         private EventHelpers.WeakEvent Igg0;
-        private readonly yUU.DUo<bool> pggC = new yUU.DUo<bool>(true, true);
+        private readonly OverrideValues.OverridableValue<bool> pggC = new OverrideValues.OverridableValue<bool>(true, true);
         private bool? Dgg8;
         private bool Pggt;
         private bool aggz;
-        private readonly yUU.DUo<bool> ngqr = new yUU.DUo<bool>(true, true);
+        private readonly OverrideValues.OverridableValue<bool> ngqr = new OverrideValues.OverridableValue<bool>(true, true);
         private EventHelpers.WeakEvent Tgqj;
-        private readonly yUU.DUo<irxv.srxh> Egq7 = new yUU.DUo<irxv.srxh>(irxv.srxh.BcjK, true);
+        private readonly OverrideValues.OverridableValue<irxv.srxh> Egq7 = new OverrideValues.OverridableValue<irxv.srxh>(irxv.srxh.BcjK, true);
         private EventHelpers.WeakEvent sgqG;
         private EventHelpers.WeakEvent vgqO;
-        private readonly yUU.DUo<xrnm.wrnp> Ygq2 = new yUU.DUo<xrnm.wrnp>(xrnm.wrnp.ncIT, true);
+        private readonly OverrideValues.OverridableValue<xrnm.wrnp> Ygq2 = new OverrideValues.OverridableValue<xrnm.wrnp>(xrnm.wrnp.ncIT, true);
         protected double Ygqg = -3.702276e+07;
         private Dictionary<Guid, DrxM.prxs> Mgqq = new Dictionary<Guid, DrxM.prxs>();
         private DrxM.prxs zgqY;
@@ -60,7 +60,7 @@ namespace FRF
         private string jgqJ;
         private bool fgq4;
         private bool zgqd;
-        private readonly yUU.DUo<Lrrt.srrD> Agqk = new yUU.DUo<Lrrt.srrD>(null, true);
+        private readonly OverrideValues.OverridableValue<Lrrt.srrD> Agqk = new OverrideValues.OverridableValue<Lrrt.srrD>(null, true);
         private Err8.rrra hgqA;
         private dln.ulx ugq6;
         internal readonly Dictionary<Guid, Err8.rrra> vgqs = new Dictionary<Guid, Err8.rrra>();
@@ -68,7 +68,7 @@ namespace FRF
         public bool egq9;
         private bool Jgqm;
         private bool GgqU;
-        protected readonly yUU.DUo<IxStyleState> rgqQ = new yUU.DUo<IxStyleState>(IxStyleState.Normal, false);
+        protected readonly OverrideValues.OverridableValue<IxStyleState> rgqQ = new OverrideValues.OverridableValue<IxStyleState>(IxStyleState.Normal, false);
         private Err8.rrra IgqL;
         private Err8.rrra Ggqh;
         public readonly O9k.s9A ggqo;

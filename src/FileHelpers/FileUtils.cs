@@ -288,11 +288,11 @@ namespace FileHelpers
             }
             catch (UnauthorizedAccessException ex)
             {
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
             }
             catch (DirectoryNotFoundException ex)
             {
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
             }
         }
 

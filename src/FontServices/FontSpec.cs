@@ -492,5 +492,133 @@ namespace FontServices
 			{
 			}
 		}
+
+		// The names below are the ones build A's callers use (they knew this class as FontServices.FontSpec);
+		// each is the member above of the same meaning.
+
+		public tAhV HAQ1()
+		{
+			return Format;
+		}
+
+		public void RAQU(tAhV value)
+		{
+			Format = value;
+		}
+
+		public double PAQq()
+		{
+			return Size;
+		}
+
+		public void OAQL(double value)
+		{
+			Size = value;
+		}
+
+		public double oAQs()
+		{
+			return SizeInPoints;
+		}
+
+		public FontSpec GAo7()
+		{
+			return Copy();
+		}
+
+		public FontSpec gAok()
+		{
+			return ToBold();
+		}
+
+		public FontSpec uAoD()
+		{
+			return ToItalic();
+		}
+
+		public FontSpec PAoR()
+		{
+			return ToUnderline();
+		}
+
+		public FontSpec iAoC()
+		{
+			return ToBoldUnderline();
+		}
+
+		public static string aAo6(double value, double dpi)
+		{
+			return ScaleTo96String(value, dpi);
+		}
+
+		public static double XAoP(object value, double dpi)
+		{
+			return ParseAndScaleFrom96(value, dpi);
+		}
+
+		public static double zAo8(double value, double dpi)
+		{
+			return ScaleFrom96(value, dpi);
+		}
+
+		public static double PAo4(double value, double dpi)
+		{
+			return ScaleSize(value, dpi);
+		}
+
+		public static double wAo5(double value, double dpi)
+		{
+			return ScaleTo96(value, dpi);
+		}
+
+		public static bool rAQr(object family)
+		{
+			return IsStyleVariant(family);
+		}
+
+		public static IEnumerable<string> qAo2(bool includeStandard)
+		{
+			return GetFamilies(includeStandard);
+		}
+
+		public static bool UAop(object family, bool includeStandard)
+		{
+			return HasFamily(family, includeStandard);
+		}
+
+		public static IEnumerable<string> hAoz()
+		{
+			return GetKnownFamilies();
+		}
+
+		public static IEnumerable<string> CAQx()
+		{
+			return GetOtherFamilies();
+		}
+
+		public static bool HAQm()
+		{
+			return CheckFamiliesOnLoad;
+		}
+
+		public static string JAQe
+		{
+			get
+			{
+				return NorthFamily;
+			}
+		}
+
+		/// <summary>The family name as shown: an aliased family gives its shown name.</summary>
+		public static string CAQg(object family)
+		{
+			return MapFamily(family);
+		}
+
+		/// <summary>The family name as stored, from the name the user typed or picked.</summary>
+		public static string YAQN(object family)
+		{
+			return UnmapFamily(family);
+		}
 	}
 }

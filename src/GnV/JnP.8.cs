@@ -4,7 +4,10 @@ namespace GnV
 {
     /// <summary>
     /// The names build C's callers use for the child-list operations this element has under
-    /// readable names (adding one child, adding several, swapping one child for another).
+    /// readable names (adding one child, adding several, swapping one child for another, counting
+    /// and indexing the children), and
+    /// repainting and focusing, ported from the readable half of this class in
+    /// AxInteractiveElement.cs (its Invalidate and Focus).
     /// </summary>
     public partial class JnP : IDisposable
     {
@@ -31,6 +34,120 @@ namespace GnV
         public void is7B(JnP oldControl, JnP newControl)
         {
             ReplaceControl(oldControl, newControl);
+        }
+
+        /// <summary>
+        /// The number of children.
+        /// </summary>
+        public int vs7s()
+        {
+            return GetControlCount();
+        }
+
+        /// <summary>
+        /// The child at the index in the child list.
+        /// </summary>
+        public JnP Js7m(int index)
+        {
+            return GetControl(index);
+        }
+
+        /// <summary>
+        /// The index of the child in the child list; -1 when it is not a child.
+        /// </summary>
+        public int Ns7v(JnP control)
+        {
+            return IndexOfControl(control);
+        }
+
+        /// <summary>
+        /// Adds a paint handler; the handlers run with the paint arguments (graphics and clip)
+        /// each time the element paints (the list JnP.2.cs declares as the KeyPress event).
+        /// </summary>
+        public void esd4(EventHandler<rvy.pvb> handler)
+        {
+            if (LsHK == null)
+            {
+                LsHK = new global::Events.WeakEvent<rvy.pvb>();
+            }
+            LsHK.Add(handler, true);
+        }
+
+        /// <summary>
+        /// Asks the host to repaint this element (update repaints at once); with recursive set,
+        /// every descendant is invalidated as well, always without update.
+        /// </summary>
+        public void Ts74(bool recursive = false, bool update = false)
+        {
+            tn0.Vnt host = Host;
+            if (host != null)
+            {
+                host.dsF5(this, update);
+            }
+            if (recursive)
+            {
+                foreach (JnP child in rs7e())
+                {
+                    child.Ts74(true, false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The element that takes the keyboard focus when this one is focused.
+        /// </summary>
+        public virtual JnP FocusTarget
+        {
+            get { return this; }
+        }
+
+        protected virtual bool RedrawOnFocusChange
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Raises the GotFocus handlers.
+        /// </summary>
+        public virtual void OnGotFocus(EventArgs e)
+        {
+            rVz.qVm handlers = BsH5;
+            if (handlers != null)
+            {
+                handlers.Raise(this, e);
+            }
+        }
+
+        /// <summary>
+        /// Moves the host's keyboard focus to FocusTarget. The element that had the focus is told
+        /// it lost it only when the focus really moved (never a GOm.vOw), and the target is told
+        /// it got it only when the host now holds it; both repaint unless the focus stayed where
+        /// it was. Does nothing without a host.
+        /// </summary>
+        public void Focus()
+        {
+            if (Host == null)
+            {
+                return;
+            }
+            JnP previous = Host.Js2G();
+            Host.Focus(FocusTarget);
+            if (previous != null && !(previous is GOm.vOw) && Host.Js2G() != previous)
+            {
+                previous.OnLostFocus(EventArgs.Empty);
+                if (previous.RedrawOnFocusChange)
+                {
+                    previous.Ts74(false, false);
+                }
+            }
+            if (Host.Js2G() == FocusTarget)
+            {
+                FocusTarget.OnGotFocus(EventArgs.Empty);
+                if (RedrawOnFocusChange && previous != FocusTarget)
+                {
+                    Ts74(false, false);
+                }
+            }
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using Quaratia.Platform.Drawing;
 using AxGraphics = xAkU.PAk1;
-using ISvgSource = uUTa.JUTl;
+using ISvgSource = ttR.INativeWrapper;
 using AxPath = AAfl.ShapePath;
 using PathSegment = AAfl.ShapePath.PathSegment;
 using LineSegment = AAfl.ShapePath.LineSegment;

@@ -35,7 +35,7 @@ namespace HAiF
         /// Line width. Every marker size, inset and offset below scales from this value.
         /// </summary>
         public double RAiZ;
-        public hMdF.IMdL rAiS;
+        public LinkStyles.ArrowPair rAiS;
 
         /// <summary>
         /// Marker outlines. Each inner list is one closed path of segments.

@@ -99,7 +99,7 @@ namespace HUt6
         /// <summary>
         /// Gets or sets the font of the text in the textbox.
         /// </summary>
-        public override qAoa.nAol Font
+        public override FontServices.FontSpec Font
         {
             get
             {

@@ -31,7 +31,7 @@ namespace HUwh
         private bool           indicatorHovered;
         private ControlSize    textSize = ControlSize.Regular;
         private ControlSize    controlSize = ControlSize.Regular;
-        private Alignment      alignment = Alignment.Right;
+        private Quaratia.Platform.Alignment      alignment = Quaratia.Platform.Alignment.Right;
         private bool           autoHeight;
 
         public bool Center
@@ -103,12 +103,12 @@ namespace HUwh
             return spaceToggles;
         }
 
-        public Alignment VUw5()
+        public Quaratia.Platform.Alignment VUw5()
         {
             return alignment;
         }
 
-        public void YUw4(Alignment value)
+        public void YUw4(Quaratia.Platform.Alignment value)
         {
             alignment = value;
             ResetState();
@@ -340,7 +340,7 @@ namespace HUwh
             int spacing = tUtA();
             global::Geometry.Size2D indicatorSize = FUtq();
 
-            if (VUw5() == Alignment.Right)
+            if (VUw5() == Quaratia.Platform.Alignment.Right)
             {
                 textControl.Location = new global::Quaratia.Geometry.Vector2D(0, textControl.Top);
                 textControl.Size = new global::Geometry.Size2D(Width - indicatorSize.Width - 1 - spacing, Height);
@@ -572,7 +572,7 @@ namespace HUwh
             }
         }
 
-        public override qAoa.nAol Font
+        public override FontServices.FontSpec Font
         {
             get
             {

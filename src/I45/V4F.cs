@@ -232,7 +232,7 @@ namespace I45 {
 		/// </summary>
 		private G7q.N7u GetDefaultLogin()
 		{
-			FDk.BDA documentSettings = Client.MF3x().DocumentSettings;
+			Quaratia.Core.Document documentSettings = Client.MF3x().DocumentSettings;
 			var    team             = Client.MF3x().Team;
 			G7q.N7u result;
 			if (team == null || team.HqnK() is not { } teamWorkspace)

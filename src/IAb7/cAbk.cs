@@ -26,11 +26,11 @@ namespace IAb7 {
         {
             // Everything for the start end, including its extra mark, is skipped when the start
             // style is None.
-            if (rAiS.rMdT != ArrowStyle.None)
+            if (rAiS.Start != ArrowStyle.None)
             {
                 dAPE startDirection = XAbJ.iFNH(0d);
                 dAPE startPoint = XAbJ.mAJg;
-                double startOffset = vAib(rAiS.rMdT, RAiZ);
+                double startOffset = vAib(rAiS.Start, RAiZ);
                 // When the offset is zero or tiny, the head sits on the path's first point. Only
                 // the tangent there is normalized to unit length. Otherwise CAin supplies both the
                 // point and the direction.
@@ -47,12 +47,12 @@ namespace IAb7 {
                 // Nothing is drawn or trimmed when EA5q holds for the located point.
                 if (!startPoint.IsZero)
                 {
-                    ArrowStyle startHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.rMdT);
+                    ArrowStyle startHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.Start);
                     // The start direction is negated so the head faces away from the line. The end
                     // side passes its direction unchanged.
                     CAiu.AddRange(PAiB(-startDirection, startPoint, startHead));
 
-                    if (rAiS.rMdT == ArrowStyle.CrowHollowCircle || rAiS.rMdT == ArrowStyle.CrossBarHollowCircle)
+                    if (rAiS.Start == ArrowStyle.CrowHollowCircle || rAiS.Start == ArrowStyle.CrossBarHollowCircle)
                     {
                         // The circle diameter grows with RAiZ. For example, RAiZ = 2 gives 5 + 3.6
                         // = 8.6, so the radius is 4.3.
@@ -66,7 +66,7 @@ namespace IAb7 {
 
                     // Trimming runs after the head and circle are built, so they are placed on the
                     // untrimmed path.
-                    double startTrim = iAij(rAiS.rMdT);
+                    double startTrim = iAij(rAiS.Start);
                     // A trim of zero, within 1e-5, leaves the path untouched.
                     if (!global::Utilities.Numerics.NumericExtensions.IsZero(startTrim, 1e-05))
                     {
@@ -76,10 +76,10 @@ namespace IAb7 {
 
                 // The extra mark has its own offset along the path and is drawn even when the main
                 // head was not.
-                ArrowStyle startExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.rMdT);
+                ArrowStyle startExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.Start);
                 if (startExtra != ArrowStyle.None)
                 {
-                    double startExtraOffset = SAii(rAiS.rMdT, RAiZ);
+                    double startExtraOffset = SAii(rAiS.Start, RAiZ);
                     dAPE startExtraDirection;
                     dAPE startExtraPoint = CAin(XAbJ, startExtraOffset, out startExtraDirection);
                     if (!startExtraPoint.IsZero)
@@ -89,14 +89,14 @@ namespace IAb7 {
                 }
             }
 
-            if (rAiS.nMdj == ArrowStyle.None)
+            if (rAiS.End == ArrowStyle.None)
             {
                 return;
             }
 
             dAPE endDirection = uAb2.iFNH(1d);
             dAPE endPoint = uAb2.SAJr;
-            double endOffset = vAib(rAiS.nMdj, RAiZ);
+            double endOffset = vAib(rAiS.End, RAiZ);
             if (endOffset > 0.0001)
             {
                 endPoint = vAiW(uAb2, endOffset, out endDirection);
@@ -109,10 +109,10 @@ namespace IAb7 {
 
             if (!endPoint.IsZero)
             {
-                ArrowStyle endHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.nMdj);
+                ArrowStyle endHead = global::Quaratia.Platform.PlatformEnumExtensions.l1RA(rAiS.End);
                 CAiu.AddRange(PAiB(endDirection, endPoint, endHead));
 
-                if (rAiS.nMdj == ArrowStyle.CrowHollowCircle || rAiS.nMdj == ArrowStyle.CrossBarHollowCircle)
+                if (rAiS.End == ArrowStyle.CrowHollowCircle || rAiS.End == ArrowStyle.CrossBarHollowCircle)
                 {
                     List<cAJU> circlePath = getEndOpenCirclePath(uAb2, 5d + 1.8 * RAiZ);
                     if (circlePath.Any())
@@ -121,20 +121,20 @@ namespace IAb7 {
                     }
                 }
 
-                double endTrim = iAij(rAiS.nMdj);
+                double endTrim = iAij(rAiS.End);
                 if (!global::Utilities.Numerics.NumericExtensions.IsZero(endTrim, 1e-05))
                 {
                     DAb6(uAb2, endTrim);
                 }
             }
 
-            ArrowStyle endExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.nMdj);
+            ArrowStyle endExtra = global::Quaratia.Platform.PlatformEnumExtensions.P1RM(rAiS.End);
             if (endExtra == ArrowStyle.None)
             {
                 return;
             }
 
-            double endExtraOffset = SAii(rAiS.nMdj, RAiZ);
+            double endExtraOffset = SAii(rAiS.End, RAiZ);
             dAPE endExtraDirection;
             dAPE endExtraPoint = vAiW(uAb2, endExtraOffset, out endExtraDirection);
             if (endExtraPoint.IsZero)

@@ -1058,7 +1058,7 @@ namespace INV
 		{
 			if (ConfirmCloseDocument())
 			{
-				OpenDocument((string)((prkC.crkO)sender).Value);
+				OpenDocument((string)((Quaratia.Commands.Command)sender).Value);
 			}
 		}
 

@@ -48,9 +48,9 @@ namespace Interactions
             Content = layoutPanel;
         }
 
-        protected virtual Containers SearchContainers
+        protected virtual Quaratia.Platform.Containers SearchContainers
         {
-            get { return Containers.None; }
+            get { return Quaratia.Platform.Containers.None; }
         }
 
         private void OnActionChanged(object sender, EventArgs e)

@@ -39,7 +39,7 @@ namespace IrxD {
         private bool[] visibleEdges;
 
         protected override void Init(
-          yUU.DUo<Lrrt.srrD> branchPointContext,
+          OverrideValues.OverridableValue<Lrrt.srrD> branchPointContext,
           Shape branchPointShape,
           DrxM.prxs branchPointBackground,
           double scaletoFit,

@@ -31,7 +31,7 @@ namespace JLV
 				}
 			}
 		}
-		public void rgpL(List<jryD.SelectableObject> annotationSelectFieldsList, VrN2.OrNC collection, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList)
+		public void rgpL(List<jryD.SelectableObject> annotationSelectFieldsList, OldDocumentDatas.DocumentDataList collection, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList)
 		{
 			ugph(annotationSelectFieldsList, collection, specialFieldsList, tailSpecialFieldsList, TngZ());
 		}
@@ -41,7 +41,7 @@ namespace JLV
 		/// </summary>
 		public static void ugph(List<jryD.SelectableObject> annotationSelectFieldsList, object fieldSet, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList, object section)
 		{
-			VrN2.OrNC collection = (VrN2.OrNC)fieldSet;
+			OldDocumentDatas.DocumentDataList collection = (OldDocumentDatas.DocumentDataList)fieldSet;
 			List<string> specialFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(specialFieldsList, (AnnotationTableSpecialField f) => ODe.hDr.CgAr(f)));
 			List<string> tailSpecialFieldsList2 = ((tailSpecialFieldsList != null) ? FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(tailSpecialFieldsList, (AnnotationTableSpecialField f) => ODe.hDr.CgAr(f))) : new List<string>());
 			List<string> fields = new List<string>();
@@ -172,7 +172,7 @@ namespace JLV
 		/// Appends the saved selections to the list in saved order. A field saved by id is looked
 		/// up by id first, then by its recorded name; it is skipped when neither resolves.
 		/// </summary>
-		public void egpf(List<jryD.SelectableObject> annotationSelectFieldsList, LzU.lzJ savedAnnotationSelectFieldsList, VrN2.OrNC collection, SortedList annotationFieldNames)
+		public void egpf(List<jryD.SelectableObject> annotationSelectFieldsList, LzU.lzJ savedAnnotationSelectFieldsList, OldDocumentDatas.DocumentDataList collection, SortedList annotationFieldNames)
 		{
 			foreach (ElI.PersistMap item in (IEnumerable<dryh.Vryk>)savedAnnotationSelectFieldsList)
 			{

@@ -13,9 +13,9 @@ namespace Jfw
 
         private readonly List<ArrowStyle> styles;
 
-        private hMdF.IMdL arrowPair => (hMdF.IMdL)Value;
+        private LinkStyles.ArrowPair arrowPair => (LinkStyles.ArrowPair)Value;
 
-        private void setarrowPair(hMdF.IMdL value)
+        private void setarrowPair(LinkStyles.ArrowPair value)
         {
             Value = value;
         }
@@ -35,16 +35,16 @@ namespace Jfw
                 ((oOIL.zOIq)other.mOFa(index)).pO1g(false);
             }
 
-            hMdF.IMdL value;
+            LinkStyles.ArrowPair value;
             // Slot 0 sets the start style and keeps the end; any other slot sets the end and keeps
             // the start. Picking style A in slot 0 with pair (B, C) gives (A, C).
             if (index == 0)
             {
-                value = new hMdF.IMdL(arrowStyle, arrowPair.nMdj);
+                value = new LinkStyles.ArrowPair(arrowStyle, arrowPair.End);
             }
             else
             {
-                value = new hMdF.IMdL(arrowPair.rMdT, arrowStyle);
+                value = new LinkStyles.ArrowPair(arrowPair.Start, arrowStyle);
             }
 
             setarrowPair(value);
@@ -77,7 +77,7 @@ namespace Jfw
                 var arrowStyle = arrowStyleToRadioButton.GetKeyFromValue(container);
 
                 // Mouse-up on a group applies its style to both ends.
-                setarrowPair(new hMdF.IMdL(arrowStyle, arrowStyle));
+                setarrowPair(new LinkStyles.ArrowPair(arrowStyle, arrowStyle));
             }
 
             Indeterminate = false;
@@ -111,9 +111,9 @@ namespace Jfw
 
                 // The state must carry an arrow pair; the cast throws otherwise, and both styles
                 // must be present in the map.
-                var xpArrowPair = ((cAUL.WAUM<hMdF.IMdL>)dynamicPanelState).Value;
-                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.rMdT].mOFa(0)).NO1x(true);
-                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.nMdj].mOFa(2)).NO1x(true);
+                var xpArrowPair = ((cAUL.WAUM<LinkStyles.ArrowPair>)dynamicPanelState).Value;
+                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.Start].mOFa(0)).NO1x(true);
+                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.End].mOFa(2)).NO1x(true);
 
                 // Raised even though background is set, so listeners always learn of the applied
                 // state.

@@ -24,7 +24,7 @@ using OytI;
 using FLGE;
 using c17M;
 using GR6D;
-using qAoa;
+using FontServices;
 using nbVq;
 using Wj49;
 using fgtU;
@@ -81,7 +81,7 @@ namespace Jgt3
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		private static qAoa.nAol GetTitleFont()
+		private static FontServices.FontSpec GetTitleFont()
 		{
 			return B12G.C123.v128().cUYj();
 		}
@@ -92,7 +92,7 @@ namespace Jgt3
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		private qAoa.nAol GetConditionFont()
+		private FontServices.FontSpec GetConditionFont()
 		{
 			return gUig.yUir.Current.iUY9();
 		}

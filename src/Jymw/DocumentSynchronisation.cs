@@ -474,8 +474,8 @@ namespace Jymw
    }
    catch (System.Exception ex)
    {
-    dVzA.TVzO.zVzF(ELQe.ULf1(370028));
-    dVzA.TVzO.cVzH(ex);
+    global::Logging.Logger.zVzF(ELQe.ULf1(370028));
+    global::Logging.Logger.cVzH(ex);
    }
   }
   #endregion
@@ -538,8 +538,8 @@ namespace Jymw
    }
    catch (System.Exception ex)
    {
-    dVzA.TVzO.zVzF(ELQe.ULf1(370082));
-    dVzA.TVzO.cVzH(ex);
+    global::Logging.Logger.zVzF(ELQe.ULf1(370082));
+    global::Logging.Logger.cVzH(ex);
    }
    finally
    {

@@ -700,7 +700,7 @@ namespace KUQl
             aU7V?.SelectAll();
         }
 
-        public override qAoa.nAol Font
+        public override FontServices.FontSpec Font
         {
             get
             {
@@ -857,7 +857,7 @@ namespace KUQl
             {
                 gAlY.qAlB value;
                 string str2;
-                qAoa.nAol font2;
+                FontServices.FontSpec font2;
                 if (!string.IsNullOrEmpty(lUfn()) && string.IsNullOrEmpty(Text))
                 {
                     value = gUig.yUir.zUBD().TextBoxHintColor.PAB2();
@@ -889,7 +889,7 @@ namespace KUQl
             {
                 global::QuaratiaRP.QMc4 qMc = gUig.yUir.zUBD().TextBoxHintColor.PAB2();
                 string text = lUfn();
-                qAoa.nAol font = Font;
+                FontServices.FontSpec font = Font;
                 Quaratia.Platform.AxStringAlignment horizontalAlignment = HorizontalAlignment;
                 Quaratia.Platform.AxStringAlignment verticalAlignment = VerticalAlignment;
                 Quaratia.Platform.AxStringTrimming trimming = AutoFitHeight ? Quaratia.Platform.AxStringTrimming.Word : Quaratia.Platform.AxStringTrimming.None;

@@ -7,7 +7,7 @@ using NfR;
 using CiN;
 using hf6;
 using Kfo;
-using XfU;
+using Storage;
 
 namespace Kf3 {
     [DataContract]
@@ -119,7 +119,7 @@ namespace Kf3 {
         }
 
         [DataMember]
-        public IEnumerable<JfJ> ItemKeys
+        public IEnumerable<FileKey> ItemKeys
         {
             get
             {
@@ -140,7 +140,7 @@ namespace Kf3 {
             RegisterItem(item);
         }
 
-        public TfH v25d(JfJ key, bool create)
+        public TfH v25d(FileKey key, bool create)
         {
             // Walks all but the last path segment, so the result is the group that holds the item
             // named by that segment.
@@ -184,7 +184,7 @@ namespace Kf3 {
             return group;
         }
 
-        public bool I25A(JfJ key)
+        public bool I25A(FileKey key)
         {
             return v25d(key, false) != null;
         }
@@ -194,7 +194,7 @@ namespace Kf3 {
             R25s(item.Key);
         }
 
-        public void R25s(JfJ key)
+        public void R25s(FileKey key)
         {
             S259(key.Path);
         }
@@ -259,13 +259,13 @@ namespace Kf3 {
             }
         }
 
-        public Rf8 u25m(JfJ key)
+        public Rf8 u25m(FileKey key)
         {
             TfH group;
             return FindItem(key, out group);
         }
 
-        private Rf8 FindItem(JfJ key, out TfH group)
+        private Rf8 FindItem(FileKey key, out TfH group)
         {
             group = v25d(key, false);
             if (group == null || group.Items == null)
@@ -275,7 +275,7 @@ namespace Kf3 {
             return FHt.jHD.G21f<string, Rf8>(group.Items, key.Path.Last(), null);
         }
 
-        public Rf8 this[JfJ key]
+        public Rf8 this[FileKey key]
         {
             get
             {

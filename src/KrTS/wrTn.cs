@@ -14,7 +14,7 @@ namespace KrTS
 	public class wrTn : Brkm.qrkp, IDisposable
 	{
 		// Menu items by command
-		private readonly hdO.ydF<prkC.crkO, List<ToolStripMenuItem>> commandMenuItem = new hdO.ydF<prkC.crkO, List<ToolStripMenuItem>>();
+		private readonly hdO.ydF<Quaratia.Commands.Command, List<ToolStripMenuItem>> commandMenuItem = new hdO.ydF<Quaratia.Commands.Command, List<ToolStripMenuItem>>();
 
 		// Menu items by menu model
 		private readonly hdO.ydF<urkG.hrkq, List<ToolStripMenuItem>> sectionMenuItem = new hdO.ydF<urkG.hrkq, List<ToolStripMenuItem>>();
@@ -106,7 +106,7 @@ namespace KrTS
 					}
 
 					DrkD.irkI command = item.acQb();
-					prkC.crkO info = command != null ? command.Info : null;
+					Quaratia.Commands.Command info = command != null ? command.Info : null;
 					// List commands are flattened into one top-level entry per list text. These
 					// entries are not added to the command map, so their state changes don't reach
 					// them.
@@ -165,7 +165,7 @@ namespace KrTS
 		{
 			// Both loops read the maps directly. UpdateShortcut must not add or remove entries
 			// while they run, or the enumeration fails.
-			foreach (KeyValuePair<prkC.crkO, List<ToolStripMenuItem>> pair in commandMenuItem)
+			foreach (KeyValuePair<Quaratia.Commands.Command, List<ToolStripMenuItem>> pair in commandMenuItem)
 			{
 				foreach (ToolStripMenuItem formsItem in pair.Value)
 				{
@@ -366,7 +366,7 @@ namespace KrTS
 			parent.Items.Insert(index, toolStripMenuItem);
 		}
 
-		private void AddCommandMenuItemMap(prkC.crkO command, ToolStripMenuItem formsItem)
+		private void AddCommandMenuItemMap(Quaratia.Commands.Command command, ToolStripMenuItem formsItem)
 		{
 			if (commandMenuItem[command] != null)
 			{
@@ -424,7 +424,7 @@ namespace KrTS
 
 		private static void UpdateShortcut(object command, object formsItem)
 		{
-			prkC.crkO commandStore = (prkC.crkO)command;
+			Quaratia.Commands.Command commandStore = (Quaratia.Commands.Command)command;
 			// In alternate mode, only the text is shown and no key is bound, so the key press is
 			// not handled by the menu.
 			if (IsAlternateShortcutMode && commandStore.dcoy() != null)
@@ -443,7 +443,7 @@ namespace KrTS
 			{
 				return;
 			}
-			Hrkw.crkW shortcut = (Hrkw.crkW)s;
+			Quaratia.Commands.Shortcuts.CommandShortcut shortcut = (Quaratia.Commands.Shortcuts.CommandShortcut)s;
 			Keys keys2 = (Keys)Dix.KeyExtensions.ToVirtualKey(shortcut.Key);
 			Keys keys = (keys2 | shortcut.Bco0());
 			((ToolStripMenuItem)t).ShortcutKeys = keys;
@@ -454,7 +454,7 @@ namespace KrTS
 		private static void ApplyShortcutText(object a, object b)
 		{
 			((ToolStripMenuItem)b).ShortcutKeys = 0;
-			((ToolStripMenuItem)b).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm((Hrkw.crkW)a);
+			((ToolStripMenuItem)b).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm((Quaratia.Commands.Shortcuts.CommandShortcut)a);
 		}
 		#endregion
 
@@ -792,7 +792,7 @@ namespace KrTS
 
 		private void OnMenuCheckedItemStoreChanged(object sender, EventArgs e)
 		{
-			prkC.crkO commandStore = (prkC.crkO)sender;
+			Quaratia.Commands.Command commandStore = (Quaratia.Commands.Command)sender;
 			foreach (ToolStripMenuItem toolStripMenuItem in commandMenuItem[commandStore])
 			{
 				toolStripMenuItem.Checked = (bool)commandStore.Value;
@@ -801,7 +801,7 @@ namespace KrTS
 
 		private void OnContextCheckedChanged(object sender, EventArgs e)
 		{
-			prkC.crkO commandStore = (prkC.crkO)sender;
+			Quaratia.Commands.Command commandStore = (Quaratia.Commands.Command)sender;
 			foreach (ToolStripMenuItem toolStripMenuItem in commandMenuItem[commandStore])
 			{
 				toolStripMenuItem.Checked = (bool)commandStore.Value;

@@ -1,6 +1,6 @@
 using Quaratia.Constants;
 using AON;
-using Hrkw;
+using crkW = Quaratia.Commands.Shortcuts.CommandShortcut;
 using hUM;
 using Quaratia.Platform.Configuration;
 using DfF;

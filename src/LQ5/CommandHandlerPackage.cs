@@ -247,7 +247,7 @@ namespace LQ5
         /// </summary>
         private static void OnPreserveCornersToggled(object a, object b)
         {
-            SetPreserveCorners(null, (bool)((prkC.crkO)a).Value);
+            SetPreserveCorners(null, (bool)((Quaratia.Commands.Command)a).Value);
         }
 
         private static void OnConvertToSvg(object a, object b)
@@ -335,7 +335,7 @@ namespace LQ5
 
         private static void OnFitToContentToggled(object a, object b)
         {
-            AutosizeFitChildren(null, (bool)((prkC.crkO)a).Value);
+            AutosizeFitChildren(null, (bool)((Quaratia.Commands.Command)a).Value);
         }
 
         /// <summary>
@@ -358,7 +358,7 @@ namespace LQ5
 
         private static void OnFitToParentToggled(object a, object b)
         {
-            AutosizeFitToParent(null, (bool)((prkC.crkO)a).Value);
+            AutosizeFitToParent(null, (bool)((Quaratia.Commands.Command)a).Value);
         }
 
         public static void AutosizeFitToParent(ICollection<string> ids, bool val, IEnumerable<DynamicPanel> panels = null)
@@ -437,7 +437,7 @@ namespace LQ5
         {
             // The menu item's checked state selects which of the two editor calls runs; an
             // unchecked item takes the second branch.
-            if ((bool)((prkC.crkO)a).Value)
+            if ((bool)((Quaratia.Commands.Command)a).Value)
                 Editor.oGpo();
             else
                 Editor.gGpK();

@@ -39,7 +39,7 @@ namespace LQ5 {
     }
 
     private static void gOnA(object sender, object e) {
-      fAG.eAq.Uj0F(POIc(), FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Screenshot>(Selection), (bool)((prkC.crkO)sender).Value);
+      fAG.eAq.Uj0F(POIc(), FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Screenshot>(Selection), (bool)((Quaratia.Commands.Command)sender).Value);
     }
 
     private static void kOns(object sender, object e) {

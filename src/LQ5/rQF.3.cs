@@ -162,9 +162,9 @@ namespace LQ5
 
 		private static void OnAutoFitWidthChanged(object sender, object args)
 		{
-			// The sender must be a prkC.crkO whose Value is a bool, or the cast throws. A null
+			// The sender must be a Quaratia.Commands.Command whose Value is a bool, or the cast throws. A null
 			// name list is passed through to the lookup.
-			XOcU(null, (bool)((prkC.crkO)sender).Value);
+			XOcU(null, (bool)((Quaratia.Commands.Command)sender).Value);
 		}
 
 		public static void XOcU(ICollection<string> names, bool value)
@@ -203,7 +203,7 @@ namespace LQ5
 
 		private static void OnAutoFitHeightChanged(object sender, object args)
 		{
-			wOch(null, (bool)((prkC.crkO)sender).Value);
+			wOch(null, (bool)((Quaratia.Commands.Command)sender).Value);
 		}
 
 		public static void wOch(ICollection<string> names, bool value)

@@ -32,10 +32,10 @@ namespace LQ5
 		}
 		private static void SetImagePreserveCorners(object sender, object e)
 		{
-			// The sender is cast to prkC.crkO and its Value unboxed to bool, so this handler is
+			// The sender is cast to Quaratia.Commands.Command and its Value unboxed to bool, so this handler is
 			// only valid for a sender of that type carrying a boolean value; anything else throws
 			// an invalid cast.
-			bOcb(null, (bool)((prkC.crkO)sender).Value, null);
+			bOcb(null, (bool)((Quaratia.Commands.Command)sender).Value, null);
 		}
 		public static void wOc0(ICollection<string> selectedIds, bool value, IEnumerable<sR1> selectedObjects = null)
 		{
@@ -57,7 +57,7 @@ namespace LQ5
 		}
 		private static void PanelOnWidthAndHeightDrag(object sender, object e)
 		{
-			wOc0(null, (bool)((prkC.crkO)sender).Value, null);
+			wOc0(null, (bool)((Quaratia.Commands.Command)sender).Value, null);
 		}
 		public static void oOct(ICollection<string> selectedIds, bool value, IEnumerable<sR1> selectedObjects = null)
 		{
@@ -77,11 +77,11 @@ namespace LQ5
 		}
 		private static void PanelFitToContentAndSize(object sender, object e)
 		{
-			oOct(null, (bool)((prkC.crkO)sender).Value, null);
+			oOct(null, (bool)((Quaratia.Commands.Command)sender).Value, null);
 		}
 		private static void TextSetPreserveFormat(object sender, object e)
 		{
-			bool value = (bool)((prkC.crkO)sender).Value;
+			bool value = (bool)((Quaratia.Commands.Command)sender).Value;
 			vg.fnh ??= new kHp.VHP<PlainTextObject, bool>(vg.fjq.frn);
 			vg.fni ??= new PHd.dHq<PlainTextObject, bool>(vg.fjq.fro);
 			// Only PlainTextObject items in Selection are touched; there is no fallback set here,
@@ -90,7 +90,7 @@ namespace LQ5
 		}
 		private static void SetPanelFlag(object sender, object e)
 		{
-			qOIG(null, (bool)((prkC.crkO)sender).Value, null);
+			qOIG(null, (bool)((Quaratia.Commands.Command)sender).Value, null);
 		}
 		public static void qOIG(ICollection<string> selectedIds, bool value, IEnumerable<sR1> selectedObjects = null)
 		{

@@ -269,7 +269,7 @@ namespace Lc1K
             }
             catch (Exception ex)
             {
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Lc1K
             // When WcL1 reports it, the change of hovered widget is logged before it is replaced.
             if (WcL1(null))
             {
-                dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.StringExtensions.ToStringOrDefault(value)));
+                global::Logging.Logger.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.StringExtensions.ToStringOrDefault(value)));
             }
             pcYn = value;
         }

@@ -589,6 +589,79 @@ namespace Logging
             }
         }
 
+        // The names below are the ones build A's callers use (they knew this class as global::Logging.Logger);
+        // each is the member above of the same meaning.
+
+        public static void cVzH(object exception)
+        {
+            LogException(exception);
+        }
+
+        public static void JVzT(object exception, object format, params object[] args)
+        {
+            LogExceptionFormat(exception, format, args);
+        }
+
+        public static void zVzF(object message)
+        {
+            LogError(message);
+        }
+
+        public static void YVzs(object format, params object[] args)
+        {
+            LogErrorFormat(format, args);
+        }
+
+        public static void nVzi(object message)
+        {
+            LogPost(message);
+        }
+
+        public static void wVz3(object message)
+        {
+            WriteLog(message);
+        }
+
+        public static void wVz3(object format, params object[] items)
+        {
+            WriteLogFormat(format, items);
+        }
+
+        public static void PVzq(object message)
+        {
+            AppendLog(message);
+        }
+
+        public static string IVzG(bool detailed = false)
+        {
+            return GetMemoryUsage(detailed);
+        }
+
+        public static string HVzf(object stackTrace, string header = null)
+        {
+            return FormatStackTrace(stackTrace, header);
+        }
+
+        public static string LVzK()
+        {
+            return LogDirectory;
+        }
+
+        public static void nVzm(string status = "")
+        {
+            SetProcessStatus(status);
+        }
+
+        public static string EVzh()
+        {
+            return GetStaleProcessStatus();
+        }
+
+        public static void xVzQ(double age = -1.7976931348623157E+308)
+        {
+            PurgeProcessStatus(age);
+        }
+
         /// <summary>
         /// The names are used verbatim in log file names, so renaming a member renames its file.
         /// </summary>

@@ -339,5 +339,17 @@ namespace Interactions {
             this.Highlight = highlight;
             this.WaitForHover = waitForHover;
         }
+
+        // Build B's callers know the members below by these names: K2nr is the layer the
+        // action applies to (the Delay field), s2nj whether a disabled layer's values are dropped
+        // (Highlight), K2n7 whether the action is passed on to contained objects (WaitForHover).
+
+        public int K2nr => this.Delay;
+
+        public bool s2nj => this.Highlight;
+
+        public bool K2n7 => this.WaitForHover;
+
+        public bool C2Y8() => this.IsHardReset();
     }
 }

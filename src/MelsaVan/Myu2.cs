@@ -60,7 +60,7 @@ namespace MelsaVan
             {
                 // An ArgumentException while rendering or writing is logged and the element falls
                 // back to fylL instead of aborting the page.
-                dVzA.TVzO.cVzH(ex);
+                global::Logging.Logger.cVzH(ex);
                 path = fylL;
             }
             return path;
@@ -195,7 +195,7 @@ namespace MelsaVan
                 }
                 catch (Exception ex)
                 {
-                    dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(331736), extension, fileName, ex));
+                    global::Logging.Logger.zVzF(string.Format(lLQ0.ELQe.ULf1(331736), extension, fileName, ex));
                     // After a failed save, a PNG retry happens only when sV2Q rejects the
                     // extension and the extension is not empty. The retry renames the file before
                     // saving.
@@ -212,7 +212,7 @@ namespace MelsaVan
                         catch (Exception retryEx)
                         {
                             // A failed retry is only logged; no exception leaves this method.
-                            dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(331816), extension, fileName, retryEx));
+                            global::Logging.Logger.zVzF(string.Format(lLQ0.ELQe.ULf1(331816), extension, fileName, retryEx));
                         }
                     }
                 }

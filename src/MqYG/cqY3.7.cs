@@ -16,7 +16,7 @@ using dAPE = global::Quaratia.Geometry.Vector2D;
 using v14U;
 using HqmH;
 using nIFf;
-using qAoa;
+using FontServices;
 using rqd1;
 using Rqdm;
 using Quaratia.Platform.Tools;
@@ -209,7 +209,7 @@ namespace MqYG
 			return pq32();
 		}
 
-		public nAol Font
+		public FontSpec Font
 		{
 			set
 			{

@@ -1,6 +1,175 @@
+using System;
+
 namespace MryA
 {
-    public class pryg
+    /// <summary>
+    /// Build B's stored object: every object of a design document has an id that never changes
+    /// and an owner, the package (SzW.rz2) it belongs to. Two objects are equal when their ids
+    /// are; ordering and hashing use the id too. Subclasses name their stored type (TypeName)
+    /// and read and write their own data in LoadObjectData and CommitObjectData. Build A holds
+    /// the same class as wORE.RORG.
+    /// </summary>
+    public abstract class pryg : IComparable, IDisposable
     {
+        private Guid id;
+        private SzW.rz2 owner;
+
+        /// <summary>A new object of owner with a fresh id.</summary>
+        protected pryg(SzW.rz2 owner) : this(owner, Guid.NewGuid())
+        {
+        }
+
+        /// <summary>
+        /// An object of owner with the given id. An empty id is refused, because equality,
+        /// hashing and ordering rely on ids being distinct. A package created without an owner
+        /// becomes its own owner, so TngZ never returns null for it.
+        /// </summary>
+        protected pryg(SzW.rz2 owner, Guid id)
+        {
+            if (id == Guid.Empty)
+            {
+                throw new ArgumentException("A stored object needs a non-empty id.", nameof(id));
+            }
+
+            if (owner == null && this is SzW.rz2)
+            {
+                owner = (SzW.rz2)this;
+            }
+
+            this.owner = owner;
+            this.id = id;
+        }
+
+        /// <summary>The name the object is stored under.</summary>
+        public abstract string TypeName { get; }
+
+        /// <summary>The object's id.</summary>
+        public Guid vngU()
+        {
+            return id;
+        }
+
+        /// <summary>The package that owns the object.</summary>
+        public SzW.rz2 TngZ()
+        {
+            return owner;
+        }
+
+        /// <summary>
+        /// The id of the package the object belongs to: the owner's package id.
+        /// </summary>
+        public virtual Guid PFVq()
+        {
+            return owner.PFVq();
+        }
+
+        /// <summary>The package the object belongs to: its owner.</summary>
+        public virtual SzW.rz2 FFVG()
+        {
+            return owner;
+        }
+
+        /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
+        public virtual void LoadObjectData()
+        {
+        }
+
+        /// <summary>Writes the object's own data before it is saved; objects without data of their own do nothing.</summary>
+        public virtual void CommitObjectData()
+        {
+        }
+
+        /// <summary>Runs once the whole document has been loaded.</summary>
+        protected virtual void OnLoadComplete()
+        {
+        }
+
+        /// <summary>True when other is an object with the same id.</summary>
+        public bool ong5(pryg other)
+        {
+            if ((object)other == null)
+            {
+                return false;
+            }
+
+            return vngU() == other.vngU();
+        }
+
+        public static bool operator ==(pryg a, pryg b)
+        {
+            // Reference identity first also covers both being null; after that only one side
+            // can be null.
+            if ((object)a == (object)b)
+            {
+                return true;
+            }
+
+            if ((object)a == null || (object)b == null)
+            {
+                return false;
+            }
+
+            return a.ong5(b);
+        }
+
+        public static bool operator !=(pryg a, pryg b)
+        {
+            return !(a == b);
+        }
+
+        /// <summary>
+        /// The equality test as the callers that compare plain object references call it: the
+        /// same rule as ==, and a non-null argument that is not a pryg throws on the cast.
+        /// </summary>
+        public static bool op_Equality(object a, object b)
+        {
+            if (a == b)
+            {
+                return true;
+            }
+
+            if (a == null || b == null)
+            {
+                return false;
+            }
+
+            return ((pryg)a).ong5((pryg)b);
+        }
+
+        public static bool op_Inequality(object a, object b)
+        {
+            return !op_Equality(a, b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return ong5(other as pryg);
+        }
+
+        public override int GetHashCode()
+        {
+            // Only the id, matching ong5.
+            return vngU().GetHashCode();
+        }
+
+        /// <summary>
+        /// Orders by id; null sorts after this object, and an object that is not a pryg throws
+        /// on the cast.
+        /// </summary>
+        public virtual int CompareTo(object o)
+        {
+            pryg other = (pryg)o;
+            if ((object)other != null)
+            {
+                return vngU().CompareTo(other.vngU());
+            }
+
+            return -1;
+        }
+
+        public virtual void Dispose()
+        {
+            GC.SuppressFinalize(this);
+        }
     }
 }

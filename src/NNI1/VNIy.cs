@@ -11,7 +11,7 @@ namespace NNI1
         private readonly JU8a.Popup popup;
         private readonly JU8a.Popup companionPopup;
 
-        public VNIy(string text, double width, XOFN.YOFg content, qAoa.nAol font = null, JU8a.Popup companion = null) : base(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+        public VNIy(string text, double width, XOFN.YOFg content, FontServices.FontSpec font = null, JU8a.Popup companion = null) : base(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
         {
             dLvA.DLvO.MTTr();
             Width = width;

@@ -55,7 +55,7 @@ namespace NNv9
             }
             else
             {
-                dVzA.TVzO.cVzH(this.Error);
+                global::Logging.Logger.cVzH(this.Error);
             }
         }
 

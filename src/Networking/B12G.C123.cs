@@ -64,8 +64,8 @@ namespace Networking
 					string value = response.Headers[lLQ0.ELQe.ULf1(409898)];
 					if (!string.IsNullOrEmpty(value))
 					{
-						dVzA.TVzO.zVzF(string.Concat(lLQ0.ELQe.ULf1(409930), value, lLQ0.ELQe.ULf1(3272), (string)url));
-						dVzA.TVzO.nVzi(string.Concat(lLQ0.ELQe.ULf1(409930), value, lLQ0.ELQe.ULf1(3272), (string)url));
+						global::Logging.Logger.zVzF(string.Concat(lLQ0.ELQe.ULf1(409930), value, lLQ0.ELQe.ULf1(3272), (string)url));
+						global::Logging.Logger.nVzi(string.Concat(lLQ0.ELQe.ULf1(409930), value, lLQ0.ELQe.ULf1(3272), (string)url));
 					}
 				}
 				// The header value is reported first, then the original exception is rethrown

@@ -1116,9 +1116,9 @@ namespace NqIa
       return result;
     }
 
-    public qAoa.nAol vLpQ(String name, double value)
+    public FontServices.FontSpec vLpQ(String name, double value)
     {
-      return new qAoa.nAol(name, value);
+      return new FontServices.FontSpec(name, value);
     }
 
     [SpecialName]

@@ -13,13 +13,13 @@ namespace O9k
         private readonly FRF.sR1 element;
         private bool active;
         public bool fgcZ;
-        private yUU.DUo<Lrrt.srrD> cachedStyle;
+        private OverrideValues.OverridableValue<Lrrt.srrD> cachedStyle;
         private IxStyleState? currentState;
         public IxStyleState? pgcw;
         public bool ngcM;
         private bool deferred;
         
-        public yUU.DUo<Lrrt.srrD> Igc3()
+        public OverrideValues.OverridableValue<Lrrt.srrD> Igc3()
         {
             if (GetCurrentState() == null)
             {
@@ -34,7 +34,7 @@ namespace O9k
             return cachedStyle;
         }
         
-        private void SetCachedStyle(yUU.DUo<Lrrt.srrD> a)
+        private void SetCachedStyle(OverrideValues.OverridableValue<Lrrt.srrD> a)
         {
             cachedStyle = a;
         }
@@ -159,7 +159,7 @@ namespace O9k
             return hint ? IxStyleState.Hint : IxStyleState.Normal;
         }
         
-        private yUU.DUo<Lrrt.srrD> BuildStyle(IxStyleState a)
+        private OverrideValues.OverridableValue<Lrrt.srrD> BuildStyle(IxStyleState a)
         {
             // Normal has no override, so the result is null.
             if (a == IxStyleState.Normal)
@@ -173,7 +173,7 @@ namespace O9k
                 // The count is the base count from Pg2O() plus the number of entries in the
                 // override list.
                 a1.CnlU(element.Pg2O().jnlm() + a0.Count);
-                return new yUU.DUo<Lrrt.srrD>(a1, true);
+                return new OverrideValues.OverridableValue<Lrrt.srrD>(a1, true);
             }
         }
         

@@ -20,8 +20,8 @@ namespace OR9
         private readonly WeakEvents.WeakEvent<aRY.CellChangedEventArgs> cellChangingHandlers;
         private readonly WeakEvents.WeakEvent<aRY.CellChangedEventArgs> cellChangedHandlers;
         private readonly EventHelpers.WeakEvent changingHandlers;
-        private readonly yUU.DUo<System.Collections.Generic.List<pRH.CRU>> columnList;
-        private readonly yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>> rowList;
+        private readonly OverrideValues.OverridableValue<System.Collections.Generic.List<pRH.CRU>> columnList;
+        private readonly OverrideValues.OverridableValue<System.Collections.Generic.List<ERd.ColumnCollection>> rowList;
         private readonly EventHelpers.WeakEvent updatedHandlers;
 
         public System.Collections.Generic.IEnumerable<string> w2Cn()
@@ -291,8 +291,8 @@ namespace OR9
             this.cellChangingHandlers = new WeakEvents.WeakEvent<aRY.CellChangedEventArgs>();
             this.cellChangedHandlers = new WeakEvents.WeakEvent<aRY.CellChangedEventArgs>();
             this.changingHandlers = new EventHelpers.WeakEvent();
-            this.columnList = new yUU.DUo<System.Collections.Generic.List<pRH.CRU>>(null, true);
-            this.rowList = new yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>>(null, true);
+            this.columnList = new OverrideValues.OverridableValue<System.Collections.Generic.List<pRH.CRU>>(null, true);
+            this.rowList = new OverrideValues.OverridableValue<System.Collections.Generic.List<ERd.ColumnCollection>>(null, true);
             this.updatedHandlers = new EventHelpers.WeakEvent();
             this.Reset();
             this.w2C9();
@@ -308,7 +308,7 @@ namespace OR9
         /// overriding or enabling, after each row is updated. Otherwise the row holder is updated
         /// first and the rows are updated afterwards, so they see the resulting list.
         /// </summary>
-        public void o2Cy(kUZ.KUB a)
+        public void o2Cy(Interactions.OverrideOptions a)
         {
             this.columnList.e2nF(a, list => list.Select(column => (pRH.CRU) column.Copy()).ToList());
             if (a.Override || a.Enable)

@@ -253,5 +253,123 @@ namespace OldDocumentDatas
         {
             return this.indexByName.ContainsKey(entry.Name);
         }
+
+        // Build B's callers know the members below by these names; each one is the readable
+        // member it calls.
+
+        public List<DocumentDataItems.DocumentDataEntry> Xn6b()
+        {
+            return this.GetEntries();
+        }
+
+        public void rn6N(List<DocumentDataItems.DocumentDataEntry> value)
+        {
+            this.SetEntries(value);
+        }
+
+        public IEnumerable<string> un6C()
+        {
+            return this.GetNames();
+        }
+
+        public IEnumerable<DocumentDataNames.PropertyNameData> bn6t()
+        {
+            return this.GetPropertyNames();
+        }
+
+        public IEnumerable<Guid> Pnsr()
+        {
+            return this.GetPropertyNameIds();
+        }
+
+        public void Kns7(EventHandler<qrN5.ErNF> handler)
+        {
+            this.AddEntryRemovedHandler(handler);
+        }
+
+        public void ynsG(EventHandler<qrN5.ErNF> handler)
+        {
+            this.RemoveEntryRemovedHandler(handler);
+        }
+
+        public void wns2(EventHandler handler)
+        {
+            this.AddChangedHandler(handler);
+        }
+
+        public void wnsg(EventHandler handler)
+        {
+            this.RemoveChangedHandler(handler);
+        }
+
+        public void xn6L(string name, Quaratia.Platform.DocumentDataType type, string value = "")
+        {
+            this.Add(name, type, value);
+        }
+
+        public bool kn6h(string name, int offset)
+        {
+            return this.Move(name, offset);
+        }
+
+        public void pn6K(string name)
+        {
+            this.Remove(name);
+        }
+
+        public bool yn6T(string name)
+        {
+            return this.Contains(name);
+        }
+
+        public bool xn6Z(Guid propertyNameId)
+        {
+            return this.ContainsPropertyNameId(propertyNameId);
+        }
+
+        public DocumentDataNames.PropertyNameData Dn6W(string name)
+        {
+            return this.GetPropertyName(name);
+        }
+
+        public Guid cn6w(string name)
+        {
+            return this.GetPropertyNameId(name);
+        }
+
+        public DocumentDataItems.DocumentDataEntry Yn6M(string name)
+        {
+            return this.GetEntry(name);
+        }
+
+        public DocumentDataNames.PropertyNameData An6H(Guid propertyNameId)
+        {
+            return this.FindPropertyName(propertyNameId);
+        }
+
+        public Quaratia.Platform.DocumentDataType In6V(string name)
+        {
+            return this.GetDataType(name);
+        }
+
+        public IEnumerable<string> Jn6D(string name)
+        {
+            return this.GetValueLines(name);
+        }
+
+        public string Kn6p(string name)
+        {
+            return this.GetValue(name);
+        }
+
+        public void Sn6v(string name, string value)
+        {
+            this.SetValue(name, value);
+        }
+
+        public void Jn6X(string name, string newName)
+        {
+            this.Rename(name, newName);
+        }
     }
 }

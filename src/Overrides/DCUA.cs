@@ -176,14 +176,14 @@ return (converter != null) ? converter(value) : value;
 /// Each Override starts the pushed layer with an empty map, discarding earlier entries for that
 /// layer number.
 /// </summary>
-public void Override(kUZ.KUB info, kHp.VHP<T, T> convert = null)
+public void Override(Interactions.OverrideOptions info, kHp.VHP<T, T> convert = null)
 {
 converter = convert;
 Overridden = true;
 layerStack.Push(info.K2nr);
 overrideMaps[CurrentLayer] = new Dictionary<string, T>();
 }
-public void Disable(kUZ.KUB info)
+public void Disable(Interactions.OverrideOptions info)
 {
 // Pops only when the layer is on top; Overridden stays true while layers remain below.
 if (info.K2nr == CurrentLayer)
@@ -196,7 +196,7 @@ if (info.s2nj)
 overrideMaps.Remove(info.K2nr);
 }
 }
-public void Enable(kUZ.KUB info)
+public void Enable(Interactions.OverrideOptions info)
 {
 layerStack.Push(info.K2nr);
 Overridden = true;
@@ -232,7 +232,7 @@ action(overrideMap[key]);
 }
 }
 }
-public void Apply(kUZ.KUB info, kHp.VHP<T, T> convert = null)
+public void Apply(Interactions.OverrideOptions info, kHp.VHP<T, T> convert = null)
 {
 if (info.Override)
 {
@@ -260,6 +260,15 @@ if (info.Reset && resetOnReset)
 Reset(info.K2nr, false);
 return;
 }
+}
+// Build B's callers know the members below by these names.
+public void e2nF(Interactions.OverrideOptions info, kHp.VHP<T, T> convert = null)
+{
+Apply(info, convert);
+}
+public void v2n3(int layer, sHu.JHH<T> action)
+{
+ForEachOverride(layer, action);
 }
 }
 }

@@ -1,10 +1,10 @@
 using Quaratia.Constants;
 using Quaratia.Platform.Component.Commands;
-using Hrkw;
+using crkW = Quaratia.Commands.Shortcuts.CommandShortcut;
 using System;
 using Trex;
 using fraD;
-using prkC;
+using crkO = Quaratia.Commands.Command;
 using Dix;
 using FHt;
 using DfF;

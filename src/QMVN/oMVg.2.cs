@@ -395,9 +395,9 @@ namespace QMVN
          // Arrows, dash boundaries and outlines are built per visible run, not for the whole
          // segment list.
          List<List<int>> runs = EMVE<nA0X.BA0W>(segments);
-         hMdF.IMdL lineEnds = lMIY().LineEnds; //Arrow type
+         LinkStyles.ArrowPair lineEnds = lMIY().LineEnds; //Arrow type
          // Arrows are drawn when either line end has a type other than None.
-         bool hasArrows = !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj);
+         bool hasArrows = !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.Start) || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.End);
          List<List<fAJO.cAJU>> lineOutlines;
          List<List<fAJO.cAJU>> strokes;
          List<List<int>>.Enumerator runEnumerator = runs.GetEnumerator();

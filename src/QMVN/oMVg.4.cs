@@ -108,7 +108,7 @@ namespace QMVN
             paths.AddRange(eVaz.mVap.Select(AMId, (System.Collections.Generic.List<fAJO.cAJU> outline) => WMIB(outline)));
             return paths;
         }
-        private void EMVk(System.Collections.Generic.List<nA0X.BA0W> items, hMdF.IMdL style, System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> output)
+        private void EMVk(System.Collections.Generic.List<nA0X.BA0W> items, LinkStyles.ArrowPair style, System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> output)
         {
             // Only items with UA0e set are used; the builder runs from the first to the last of
             // these.

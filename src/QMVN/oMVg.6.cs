@@ -386,14 +386,14 @@ namespace QMVN
             private readonly List<List<CAed.aAet>> nqNf;
             private readonly double JqNv;
             private readonly double hqNn;
-            private readonly hMdF.IMdL pqNe;
+            private readonly LinkStyles.ArrowPair pqNe;
             private readonly Quaratia.Platform.LineStyle VqN0;
             private readonly bool gqNW;
             private readonly bool dqNX;
 
             internal static oMVg.VqNm QHvp;
 
-            public VqNm(double first, bool flag, List<List<CAed.aAet>> connectors, double second, double third, hMdF.IMdL kind, Quaratia.Platform.LineStyle lineStyle, bool option1, bool option2)
+            public VqNm(double first, bool flag, List<List<CAed.aAet>> connectors, double second, double third, LinkStyles.ArrowPair kind, Quaratia.Platform.LineStyle lineStyle, bool option1, bool option2)
             {
                 dLvA.DLvO.MTTr();
                 bqNo = first;

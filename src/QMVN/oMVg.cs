@@ -463,7 +463,7 @@ namespace QMVN
         private void KMVq(List<nA0X.BA0W> run, nA0X.BA0W[] segmentsByIndex, List<List<fAJO.cAJU>> capPaths, bool expandCurves)
         {
             List<List<int>> indexRuns = EMVE(run);
-            hMdF.IMdL lineEnds = lMIY().LineEnds;
+            LinkStyles.ArrowPair lineEnds = lMIY().LineEnds;
             List<List<CAed.aAet>> paths = new List<List<CAed.aAet>>();
             foreach (List<int> indices in indexRuns)
             {
@@ -525,7 +525,7 @@ namespace QMVN
                     // Caps are built only when a line end is set and the matching side has pieces;
                     // the builder may return trimmed start and end lists, which replace the
                     // originals.
-                    if ((!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(startPieces)) || (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(endPieces)))
+                    if ((!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.Start) && eVaz.mVap.yV7Q(startPieces)) || (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.End) && eVaz.mVap.yV7Q(endPieces)))
                     {
                         eAbX.wAbW lineEndBuilder = new eAbX.wAbW();
                         // Cap width uses the same width-plus-KMIQ sum as the stroke.

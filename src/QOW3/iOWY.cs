@@ -166,7 +166,7 @@ namespace QOW3 {
 			var list=new ValueModel.ValueList();
 			store.COZ3(lLQ0.ELQe.ULf1(416122),list);
 			// Each variable is wrapped and stored under the same key that sLCA reads back.
-			foreach(var variable in variables) list.BOKI(new QOuy.InternalObjectReference(variable));
+			foreach(var variable in variables) list.Append(new QOuy.InternalObjectReference(variable));
 		}
 		public override void sLCA() {
 			foreach(zOuB.ObjectReference item in

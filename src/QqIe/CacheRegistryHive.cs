@@ -67,7 +67,7 @@ namespace QqIe
                 }
                 catch (Exception e)
                 {
-                    dVzA.TVzO.zVzF("An exception occured when initializing XardisRegistryHive: " + e.Message);
+                    global::Logging.Logger.zVzF("An exception occured when initializing XardisRegistryHive: " + e.Message);
                 }
             }
         }

@@ -201,7 +201,7 @@ namespace Quaratia
                 }
             }
 
-            public override qAoa.nAol Font
+            public override FontServices.FontSpec Font
             {
                 get => base.Font;
                 set
@@ -213,7 +213,7 @@ namespace Quaratia
                 }
             }
 
-            private void ApplyFont(qAoa.nAol font)
+            private void ApplyFont(FontServices.FontSpec font)
             {
                 if (editor != null) { ((oU7I.AU7V)editor).Font = font; }
                 var size = XOFN.YOFg.bOFb(lLQ0.ELQe.ULf1(32292), Font ?? B12G.C123.v128().iUY9(), 10000d, true);
@@ -406,7 +406,7 @@ namespace Quaratia
 
             public bool MeasureItems
             {
-                get => measureItems && qAoa.nAol.HAQm();
+                get => measureItems && FontServices.FontSpec.HAQm();
                 set => measureItems = value;
             }
 
@@ -996,7 +996,7 @@ namespace Quaratia
                     var font = Font;
                     if (font.PAQq() < gUig.yUir.Current.DUYg())
                     {
-                        font = new qAoa.nAol(font.Family, gUig.yUir.Current.DUYg());
+                        font = new FontServices.FontSpec(font.Family, gUig.yUir.Current.DUYg());
                         var dimensions = XOFN.YOFg.bOFb(lLQ0.ELQe.ULf1(32292), Font, 10000d, true);
                         itemHeight = dimensions.Height + 1d;
                     }
@@ -1023,7 +1023,7 @@ namespace Quaratia
                 var font = Font;
                 if (font.PAQq() < gUig.yUir.Current.DUYg())
                 {
-                    font = new qAoa.nAol(font.Family, gUig.yUir.Current.DUYg());
+                    font = new FontServices.FontSpec(font.Family, gUig.yUir.Current.DUYg());
                     var dimensions = XOFN.YOFg.bOFb(lLQ0.ELQe.ULf1(32292), Font, 10000d, true);
                     itemHeight = dimensions.Height + 1d;
                 }
@@ -1033,7 +1033,7 @@ namespace Quaratia
                 }
             }
 
-            private void AppendTextItem(string text, xAkU.PAk1 graphics, double itemHeight, qAoa.nAol font)
+            private void AppendTextItem(string text, xAkU.PAk1 graphics, double itemHeight, FontServices.FontSpec font)
             {
                 if (text.StartsWith(lLQ0.ELQe.ULf1(53624)))
                 {
@@ -1044,7 +1044,7 @@ namespace Quaratia
                 var size = new global::Geometry.Size2D(ItemList.Width - 20d, itemHeight);
                 if (graphics != null)
                 {
-                    font = new qAoa.nAol(text, gUig.yUir.Current.DUYg());
+                    font = new FontServices.FontSpec(text, gUig.yUir.Current.DUYg());
                     var measured = graphics.dFNg(text, font, 65000d, true);
                     size.Height = measured.Height;
                 }

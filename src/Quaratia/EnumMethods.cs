@@ -2337,52 +2337,52 @@ namespace Quaratia {
         #endregion
 
         #region UsageContainers
-        public static bool IsNone(this Containers a) {
-            return (a & Containers.Invalid) == Containers.Invalid;
+        public static bool IsNone(this Quaratia.Platform.Containers a) {
+            return (a & Quaratia.Platform.Containers.Invalid) == Quaratia.Platform.Containers.Invalid;
         }
 
-        public static bool IsMaster(this Containers a) {
-            return (a & Containers.Master) == Containers.Master;
+        public static bool IsMaster(this Quaratia.Platform.Containers a) {
+            return (a & Quaratia.Platform.Containers.Master) == Quaratia.Platform.Containers.Master;
         }
 
-        public static bool IsDynamicPanel(this Containers a) {
-            return (a & Containers.DynamicPanel) == Containers.DynamicPanel;
+        public static bool IsDynamicPanel(this Quaratia.Platform.Containers a) {
+            return (a & Quaratia.Platform.Containers.DynamicPanel) == Quaratia.Platform.Containers.DynamicPanel;
         }
 
-        public static bool Repeater(this Containers containers) {
-            return (containers & Containers.Repeater) == Containers.Repeater;
+        public static bool Repeater(this Quaratia.Platform.Containers containers) {
+            return (containers & Quaratia.Platform.Containers.Repeater) == Quaratia.Platform.Containers.Repeater;
         }
 
-        public static bool IsLayer(this Containers a) {
-            return (a & Containers.Layer) == Containers.Layer;
+        public static bool IsLayer(this Quaratia.Platform.Containers a) {
+            return (a & Quaratia.Platform.Containers.Layer) == Quaratia.Platform.Containers.Layer;
         }
 
         /// <summary>
         /// Clearing uses the NotMaster mask. Setting ORs the Master flag in.
         /// </summary>
-        public static Containers HasMaster(this Containers a, bool value) {
-            if (!value) return a & Containers.NotMaster;
-            return a | Containers.Master;
+        public static Quaratia.Platform.Containers HasMaster(this Quaratia.Platform.Containers a, bool value) {
+            if (!value) return a & Quaratia.Platform.Containers.NotMaster;
+            return a | Quaratia.Platform.Containers.Master;
         }
 
-        public static Containers HasDynamicPanel(this Containers a, bool value) {
+        public static Quaratia.Platform.Containers HasDynamicPanel(this Quaratia.Platform.Containers a, bool value) {
             // Clearing keeps only Master, Repeater and Layer, so any other bit in a is dropped
             // along with DynamicPanel.
-            if (!value) return a & (Containers.Master | Containers.Repeater | Containers.Layer);
-            return a | Containers.DynamicPanel;
+            if (!value) return a & (Quaratia.Platform.Containers.Master | Quaratia.Platform.Containers.Repeater | Quaratia.Platform.Containers.Layer);
+            return a | Quaratia.Platform.Containers.DynamicPanel;
         }
 
-        public static Containers HasRepeater(this Containers a, bool value) {
+        public static Quaratia.Platform.Containers HasRepeater(this Quaratia.Platform.Containers a, bool value) {
             // Clearing uses the NotRepeater mask. Setting ORs the Repeater flag in.
-            if (!value) return a & Containers.NotRepeater;
-            return a | Containers.Repeater;
+            if (!value) return a & Quaratia.Platform.Containers.NotRepeater;
+            return a | Quaratia.Platform.Containers.Repeater;
         }
 
-        public static Containers HasLayer(this Containers a, bool value) {
+        public static Quaratia.Platform.Containers HasLayer(this Quaratia.Platform.Containers a, bool value) {
             // Clearing keeps only Master, DynamicPanel and Repeater, so any other bit in a is
             // dropped along with Layer.
-            if (!value) return a & (Containers.Master | Containers.DynamicPanel | Containers.Repeater);
-            return a | Containers.Layer;
+            if (!value) return a & (Quaratia.Platform.Containers.Master | Quaratia.Platform.Containers.DynamicPanel | Quaratia.Platform.Containers.Repeater);
+            return a | Quaratia.Platform.Containers.Layer;
         }
         #endregion
 

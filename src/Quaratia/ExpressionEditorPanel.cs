@@ -25,7 +25,7 @@ namespace Quaratia
 
 		private InsertPicker _insertPicker;
 
-		private readonly Diagram _diagram;
+		private readonly Quaratia.DocumentModel.Objects.Diagram _diagram;
 
 		private readonly Client _client;
 
@@ -33,7 +33,7 @@ namespace Quaratia
 
 		private ExpressionContext _context;
 
-		private Diagram Diagram
+		private Quaratia.DocumentModel.Objects.Diagram Diagram
 		{
 			get
 			{

@@ -481,7 +481,7 @@ namespace Quaratia
 				qqqd(fraD.xraI.qESJ(361770));
 				SaveDesignDocument();
 				System.Collections.Generic.List<string[]> a = PqqV(commitIds);
-				XfU.JfJ b;
+				global::Storage.FileKey b;
 				// The extra path is committed only when the report asks for it.
 				if (dDocSyncReport.ugTI())
 				{

@@ -898,7 +898,7 @@ namespace QuaratiaRP
             }
             catch (Exception exception)
             {
-                dVzA.TVzO.cVzH(exception);
+                global::Logging.Logger.cVzH(exception);
                 // Every exception is logged. Only the kinds this check picks out are rethrown; all
                 // others are swallowed so that polling continues.
                 if (IOGu.OOGS.YOGD(exception))
@@ -942,7 +942,7 @@ namespace QuaratiaRP
             }
             catch (Exception exception)
             {
-                dVzA.TVzO.cVzH(exception);
+                global::Logging.Logger.cVzH(exception);
                 if (IOGu.OOGS.YOGD(exception))
                 {
                     throw;

@@ -17,7 +17,7 @@ namespace QuaratiaRP {
             {
                 ClearItems();
                 AddDefaultItems();
-                AddWidgetItems(SpecialWidgets.None, Containers.None, Containers.All, obj => RepeaterFunctions.Linkable(obj));
+                AddWidgetItems(SpecialWidgets.None, Quaratia.Platform.Containers.None, Quaratia.Platform.Containers.All, obj => RepeaterFunctions.Linkable(obj));
             }
             // Selection runs after the list is filled, so the current widget can be found among
             // the items.

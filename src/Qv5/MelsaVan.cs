@@ -140,7 +140,7 @@ namespace Nnj
     			var g = new oABs.ColorBrush(palette[Convert.ToChar(text) % palette.Length]);
     			var bounds = new global::Geometry.Rect(0.0, 0.0, badgeSize);
     			graphics.LFgl(g, bounds);
-    			var j = new qAoa.nAol(B12G.C123.v128().XUBP(), fontSize) { Bold = true };
+    			var j = new FontServices.FontSpec(B12G.C123.v128().XUBP(), fontSize) { Bold = true };
     			var k = new oABs.ColorBrush(KABK.fABu.jAt1());
     			graphics.PFgp(text, j, k, bounds, EAnD.cAn7.IAn4());
     		}

@@ -172,7 +172,7 @@ namespace RO0i
             qOR6().COZ3(lLQ0.ELQe.ULf1(415966), pOKc);
             foreach (oO7Z item in _items)
             {
-                pOKc.BOKI(new InternalObjectReference(item));
+                pOKc.Append(new InternalObjectReference(item));
             }
             qOR6().COZ3(lLQ0.ELQe.ULf1(416008), xO6V.op_Implicit(UO0f()));
         }

@@ -333,7 +333,7 @@ namespace ReK
             var rect = b;
             List<List<zAia.PathAdjuster>> m = CA2X.YA2W.MApn(rect, a, 0d, ((AxShape.AxLinePen)c).Width, d, null, Position.All, Position.All);
             QMVN.oMVg f = new QMVN.oMVg() { wMIv = (NA5v.GA5f)rect, HMIn = BoxModel.BorderBox, zMI0 = Quaratia.Platform.Drawing.LineJoin.Miter };
-            f.lMIY().LineEnds = new hMdF.IMdL(ArrowStyle.None, ArrowStyle.None);
+            f.lMIY().LineEnds = new LinkStyles.ArrowPair(ArrowStyle.None, ArrowStyle.None);
             var g = new List<List<CAed.aAet>>();
             foreach (var item in m)
             {

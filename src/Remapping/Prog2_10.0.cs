@@ -289,9 +289,9 @@ namespace Annotations {
         private bool isPlaceholder;
         private string name;
         private Guid guid;
-        private readonly yUU.DUo<string> text;
+        private readonly OverrideValues.OverridableValue<string> text;
         public Annotation(SzW.rz2 a, string b, string c = "") : base(a) {
-            this.text = new yUU.DUo<string>("", true);
+            this.text = new OverrideValues.OverridableValue<string>("", true);
             this.SetGuid(Guid.NewGuid());
             this.Name = b;
             this.SetText(c);
@@ -302,7 +302,7 @@ namespace Annotations {
         /// an empty string.
         /// </summary>
         public Annotation(SzW.rz2 a, Guid b) : base(a, b) {
-            this.text = new yUU.DUo<string>("", true);
+            this.text = new OverrideValues.OverridableValue<string>("", true);
         }
         /// <summary>
         /// A placeholder takes the given guid and uses its string form as Name, so it can still be
@@ -368,7 +368,7 @@ namespace Annotations {
         /// <summary>
         /// Binding routes the text value through the given source instead of a plain stored string.
         /// </summary>
-        public void BindText(kUZ.KUB a) {
+        public void BindText(Interactions.OverrideOptions a) {
             this.text.e2nF(a, null);
         }
         public bool HasError() {

@@ -311,5 +311,53 @@ namespace RulerGuides
             }
             base.OnLoadComplete();
         }
+
+        // Build B's callers know the members below by these names; each one is the readable
+        // member it stands for.
+
+        /// <summary>The ValueChanged handlers.</summary>
+        public System.EventHandler LgyF
+        {
+            get { return ValueChanged; }
+            set { ValueChanged = value; }
+        }
+
+        /// <summary>The LockedChanged handlers.</summary>
+        public System.EventHandler fgy3
+        {
+            get { return LockedChanged; }
+            set { LockedChanged = value; }
+        }
+
+        public FIZ.BIB xg5w()
+        {
+            return GetGuideSet();
+        }
+
+        public bool Ug5D()
+        {
+            return IsGlobal();
+        }
+
+        /// <summary>A read-only guide (the page size guides).</summary>
+        public bool Kg5B()
+        {
+            return IsReadOnly();
+        }
+
+        public bool Dg5N()
+        {
+            return IsPrint();
+        }
+
+        public bool ag5C()
+        {
+            return IsAdaptive();
+        }
+
+        public bool ag5T(olb.ElV adaptiveViewSet, dln.ulx view)
+        {
+            return IsVisibleIn(adaptiveViewSet, view);
+        }
     }
 }

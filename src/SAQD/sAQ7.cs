@@ -21,12 +21,12 @@ using NA5v;
 using NMOr;
 using oABs;
 using pA5n = global::Geometry.Rect;
-using qAoa;
+using FontServices;
 using RAkg;
 using RAki;
 using SOWk;
 using uABq;
-using uUTa;
+using ttR;
 using VABn;
 using VVJB;
 using xAkA;
@@ -37,7 +37,7 @@ using zVPW;
 
 namespace SAQD
 {
-  public partial class sAQ7 : PAk1, JUTl, IDisposable, xAkT
+  public partial class sAQ7 : PAk1, INativeWrapper, IDisposable, xAkT
   {
     private int nextStateId;
     private readonly List<Action<PAk1>> actions;
@@ -881,7 +881,7 @@ namespace SAQD
 
     public void lFg2(CacheableImageSource a, pA5n b, bool c) => throw new NotSupportedException();
 
-    public void PFgp(string a, nAol b, BrushBase c, pA5n d) => throw new NotSupportedException();
+    public void PFgp(string a, FontSpec b, BrushBase c, pA5n d) => throw new NotSupportedException();
 
     public void bFgz(pA5n a = default) => throw new NotSupportedException();
 
@@ -889,13 +889,13 @@ namespace SAQD
 
     public pA5n AFNr(pA5n a, Dast.Effects.Shadow b) => throw new NotSupportedException();
 
-    public Size2D dFNg(string a, nAol b, double c = 65000d, bool d = true) => throw new NotSupportedException();
+    public Size2D dFNg(string a, FontSpec b, double c = 65000d, bool d = true) => throw new NotSupportedException();
 
     public void TFNN() => throw new NotSupportedException();
 
     public void NFNc(double a, double b, double c, fABu d, bool e = false) => throw new NotSupportedException();
 
-    public void PFgp(string a, nAol b, BrushBase c, pA5n d, cAn7 e) => throw new NotSupportedException();
+    public void PFgp(string a, FontSpec b, BrushBase c, pA5n d, cAn7 e) => throw new NotSupportedException();
 
     public void YFNV(pA5n a, CombineMode b) => throw new NotSupportedException();
 
@@ -978,7 +978,7 @@ namespace SAQD
       savedStates[key] = state;
     }
 
-    private partial class SavedState : tAkO, JUTl
+    private partial class SavedState : tAkO, INativeWrapper
     {
       private readonly object nativeObject;
 

@@ -6,7 +6,7 @@ using Quaratia.Platform;
 using AIVB;
 using B12G;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
-using dVzA;
+using Logging;
 using EAkj;
 using eVaz;
 using EVXj;
@@ -116,7 +116,7 @@ namespace SOWk
                     // A stream that fails to decode is logged and replaced with a cleared
                     // placeholder image. It is then cached and sized like a real image, so the
                     // failure is not retried.
-                    TVzO.cVzH(ex);
+                    global::Logging.Logger.cVzH(ex);
                     PAk1 graphics;
                     image = C123.D1px().QFND(Size2D.One, RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
                     graphics.Clear(fABu.QAY8());

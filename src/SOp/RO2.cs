@@ -60,7 +60,7 @@ namespace SOp
 				}
 				catch (Exception ex)
 				{
-					dVzA.TVzO.cVzH(ex);
+					global::Logging.Logger.cVzH(ex);
 				}
 				return true;
 			}

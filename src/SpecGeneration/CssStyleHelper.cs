@@ -80,7 +80,7 @@ namespace SpecGeneration
         {
             // The context argument is not used. The value is passed with 72 before the "pt" unit
             // is added.
-            return EVXj.StringExtensions.FormatInvariant("{0}pt", qAoa.nAol.zAo8(value, 72d));
+            return EVXj.StringExtensions.FormatInvariant("{0}pt", FontServices.FontSpec.zAo8(value, 72d));
         }
 
         public static string ToRgb(this KABK.fABu color)
@@ -529,7 +529,7 @@ namespace SpecGeneration
             {
                 // Uses the same point conversion as ToPoints. Only an exact boxed 0.0 gives
                 // "normal".
-                return EVXj.StringExtensions.FormatInvariant("{0}pt", qAoa.nAol.zAo8((double)characterSpacing, 72d));
+                return EVXj.StringExtensions.FormatInvariant("{0}pt", FontServices.FontSpec.zAo8((double)characterSpacing, 72d));
             }
             return "normal";
         }

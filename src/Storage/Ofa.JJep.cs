@@ -72,6 +72,23 @@ namespace Storage
             return new FileKey(text.Split(separator));
         }
 
+        /// <summary>
+        /// A key made of the given path segments; a null path throws from the Path setter.
+        /// </summary>
+        public FileKey(string[] parts)
+        {
+            this.path = null;
+            this.Path = parts;
+        }
+
         public static implicit operator FileKey(string[] parts) => new FileKey(parts);
+
+        // Build B's callers know the members below by these names.
+
+        /// <summary>The segments joined with the separator (Join).</summary>
+        public string p2Sz(char separator) => Join(separator);
+
+        /// <summary>The key parsed from text split at the separator (Parse).</summary>
+        public static FileKey z25r(string text, char separator) => Parse(text, separator);
     }
 }

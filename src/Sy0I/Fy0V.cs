@@ -669,7 +669,7 @@ namespace Sy0I {
 			// fixed colour values written just above, so they take their place in the output.
 			if (exportContext.GyZr()) {
 				iA1F.HA1L pageStyle = exportContext.pyZL();
-				if (dictionary.ContainsKey(lLQ0.ELQe.ULf1(291186)) && !qAoa.nAol.rAQr(dictionary[lLQ0.ELQe.ULf1(291186)])) {
+				if (dictionary.ContainsKey(lLQ0.ELQe.ULf1(291186)) && !FontServices.FontSpec.rAQr(dictionary[lLQ0.ELQe.ULf1(291186)])) {
 					this.WriteProperty(lLQ0.ELQe.ULf1(291186), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325282), new object[] {
 						pageStyle.jAy2().Value
 					}));

@@ -88,17 +88,17 @@ namespace TNew
             // In this state no backup is offered and an empty string is returned.
             if (PIyp.KIy2.YI1K())
             {
-                dVzA.TVzO.xVzQ(double.MinValue);
+                global::Logging.Logger.xVzQ(double.MinValue);
                 return "";
             }
 
             string result = "";
-            string currentFile = dVzA.TVzO.EVzh();
+            string currentFile = global::Logging.Logger.EVzh();
             // The recovery prompt only appears for a current file that passes this check;
             // otherwise the result stays empty.
             if (EVXj.StringExtensions.IsNotNullOrEmpty(currentFile))
             {
-                dVzA.TVzO.xVzQ(double.MinValue);
+                global::Logging.Logger.xVzQ(double.MinValue);
                 if (B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(172400)), null))
                 {
                     result = RestoreBackup(currentFile);

@@ -172,7 +172,7 @@ namespace TextRendering
             {
                 return global::Geometry.Size2D.Zero;
             }
-            TextRendererBase renderer = B12G.C123.O127().hL2k(new T1Db.CompositeTextSpan((string)text, (qAoa.nAol)font, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), lineHeight);
+            TextRendererBase renderer = B12G.C123.O127().hL2k(new T1Db.CompositeTextSpan((string)text, (FontServices.FontSpec)font, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), lineHeight);
             double width;
             // A zero or negative maxWidth is treated as unbounded (10000).
             if (maxWidth <= 0d)

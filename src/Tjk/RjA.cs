@@ -29,7 +29,7 @@ using System.Xml;
 using UfB;
 using vjg;
 using wJR;
-using XfU;
+using Storage;
 using xiV;
 
 #nullable disable
@@ -203,17 +203,17 @@ namespace Tjk
 
     public bool kYwF(Guid pkgId, Guid subPkgId = default (Guid)) => this.lYMu().H2F4(ljS.eYwg(pkgId, subPkgId, xraI.qESJ(214878)).EYwY());
 
-    public static JfJ UYwS(object key) => ((ljS) key).EYwY();
+    public static FileKey UYwS(object key) => ((ljS) key).EYwY();
 
-    public static JfJ FYw5(Guid pkgId = default (Guid), Guid subPkgId = default (Guid), string tag = null) => RjA.UYwS((object) ljS.eYwg(pkgId, subPkgId, tag));
+    public static FileKey FYw5(Guid pkgId = default (Guid), Guid subPkgId = default (Guid), string tag = null) => RjA.UYwS((object) ljS.eYwg(pkgId, subPkgId, tag));
 
     public Stream pYwy(ljS key) => this.uYMF().BF6H(RjA.UYwS((object) key));
 
-    public IEnumerable<ljS> jYwJ(Guid pkgId) => jHD.Select<JfJ, ljS>((IEnumerable<JfJ>) this.uYMF().LF6X(pkgId), new VHP<JfJ, ljS>(x => (ljS) x));
+    public IEnumerable<ljS> jYwJ(Guid pkgId) => jHD.Select<FileKey, ljS>((IEnumerable<FileKey>) this.uYMF().LF6X(pkgId), new VHP<FileKey, ljS>(x => (ljS) x));
 
     public IEnumerable<ljS> BYw4()
     {
-      IEnumerable<ljS> keys = jHD.Select<JfJ, ljS>(this.lYMu().X2FH(), new VHP<JfJ, ljS>(x => (ljS) x));
+      IEnumerable<ljS> keys = jHD.Select<FileKey, ljS>(this.lYMu().X2FH(), new VHP<FileKey, ljS>(x => (ljS) x));
       VHP<ljS, bool> filter = new VHP<ljS, bool>(key => jHD.D21i<string>(RjA.RootPartNames, key.JYwe()) || key.JYwe().EndsWith(xraI.qESJ(202044)));
       foreach (ljS key in jHD.G2Em<ljS>(keys, filter))
         yield return key;
@@ -239,7 +239,7 @@ namespace Tjk
     {
       string pkgKey = pkgId.ToString(xraI.qESJ(49976));
       string subPkgKey = subPkgId.ToString(xraI.qESJ(49976));
-      foreach (JfJ jfJ in this.GetAllKeys())
+      foreach (FileKey jfJ in this.GetAllKeys())
       {
         // The filters combine with OR, so any one match is enough, and an empty Guid or null tag
         // disables its filter.
@@ -265,9 +265,9 @@ namespace Tjk
       }
     }
 
-    private IEnumerable<JfJ> GetAllKeys() => !this.gYMi() ? (IEnumerable<JfJ>) this.lYMu().X2FH() : (IEnumerable<JfJ>) this.aYMQ.A2Rj();
+    private IEnumerable<FileKey> GetAllKeys() => !this.gYMi() ? (IEnumerable<FileKey>) this.lYMu().X2FH() : (IEnumerable<FileKey>) this.aYMQ.A2Rj();
 
-    public IEnumerable<ljS> MYws() => jHD.Select<JfJ, ljS>(this.GetAllKeys(), new VHP<JfJ, ljS>(x => (ljS) x));
+    public IEnumerable<ljS> MYws() => jHD.Select<FileKey, ljS>(this.GetAllKeys(), new VHP<FileKey, ljS>(x => (ljS) x));
 
     public IEnumerable<string> tYwx() => this.gYMi() ? (IEnumerable<string>) this.aYMQ.Root.children.Keys : (IEnumerable<string>) this.lYMu().Groups.Keys;
 

@@ -7,9 +7,9 @@ using DAqb;
 using eO6M;
 using QMc4 = global::QuaratiaRP.QMc4;
 using ValueModel;
-using hMdF;
+using LinkStyles;
 using jO6I;
-using qAoa;
+using FontServices;
 using qOZB;
 using QOuy;
 using UO8i;
@@ -79,7 +79,7 @@ namespace UAsG
                     return (LineStyle)(int)value;
                 case LegacyStyleProperty.LineEnds:
                     ValueList ends = (ValueList)value;
-                    return new IMdL((ArrowStyle)(int)ends[0], (ArrowStyle)(int)ends[1]);
+                    return new ArrowPair((ArrowStyle)(int)ends[0], (ArrowStyle)(int)ends[1]);
             }
 
             return null;
@@ -145,7 +145,7 @@ namespace UAsG
             // value.
             if (eA1s.Overridden(result.iOJq()))
             {
-                result.FontSize = nAol.PAo4(result.iOJq().Value, scale);
+                result.FontSize = FontSpec.PAo4(result.iOJq().Value, scale);
             }
 
             result.rO4T();

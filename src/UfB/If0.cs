@@ -19,7 +19,7 @@ namespace UfB
             lockingEnabled = true;
         }
 
-        private string ToPathString(XfU.JfJ key) { return key.p2Sz(E2Fo()); }
+        private string ToPathString(global::Storage.FileKey key) { return key.p2Sz(E2Fo()); }
 
         private void EndBatch()
         {
@@ -580,7 +580,7 @@ namespace UfB
             }
         }
 
-        public IEnumerable<XfU.JfJ> X2FH()
+        public IEnumerable<global::Storage.FileKey> X2FH()
         {
             using (this.AcquireLock())
             {
@@ -594,7 +594,7 @@ namespace UfB
             info.Id = 0;
             // The header is an item with Id 0 whose chain always starts at page 0.
             info.PageRanges = new CiN.Kie[] { new CiN.Kie(0, 1) };
-            info.Key = new XfU.JfJ(Kf3.vfG.a25X);
+            info.Key = new global::Storage.FileKey(Kf3.vfG.a25X);
             return info;
         }
 
@@ -900,24 +900,24 @@ namespace UfB
 
         public Stream X2Fl(string path, DateTime? lastWriteTime = default(DateTime?))
         {
-            return this.MF6q(XfU.JfJ.z25r(path, this.E2Fo()), lastWriteTime);
+            return this.MF6q(global::Storage.FileKey.z25r(path, this.E2Fo()), lastWriteTime);
         }
 
         public Stream U2FR(string[] path, DateTime? lastWriteTime = default(DateTime?))
         {
-            return this.MF6q(new XfU.JfJ(path), lastWriteTime);
+            return this.MF6q(new global::Storage.FileKey(path), lastWriteTime);
         }
 
         public Stream b2Fi(string path)
         {
-            return this.BF6H(XfU.JfJ.z25r(path, '/'));
+            return this.BF6H(global::Storage.FileKey.z25r(path, '/'));
         }
 
-        public Stream BF6H(params string[] paths) { return this.BF6H(new XfU.JfJ(paths)); }
+        public Stream BF6H(params string[] paths) { return this.BF6H(new global::Storage.FileKey(paths)); }
 
-        public List<XfU.JfJ> LF6X(Guid id)
+        public List<global::Storage.FileKey> LF6X(Guid id)
         {
-            var result = new List<XfU.JfJ>();
+            var result = new List<global::Storage.FileKey>();
             using (this.AcquireLock())
             {
                 var groups = this.Header.Root.ChildGroups;
@@ -929,7 +929,7 @@ namespace UfB
             return result;
         }
 
-        private static void CollectKeys(object a, List<XfU.JfJ> b)
+        private static void CollectKeys(object a, List<global::Storage.FileKey> b)
         {
             // go through the child groups
             if (((hf6.TfH)a).ChildGroups != null)
@@ -962,7 +962,7 @@ namespace UfB
             }
         }
 
-        public Kfo.Rf8 S2FS(XfU.JfJ a)
+        public Kfo.Rf8 S2FS(global::Storage.FileKey a)
         {
             using (this.AcquireLock())
             {
@@ -992,7 +992,7 @@ namespace UfB
             }
         }
 
-        public bool C2F5(XfU.JfJ a)
+        public bool C2F5(global::Storage.FileKey a)
         {
             using (this.AcquireLock())
             {
@@ -1000,7 +1000,7 @@ namespace UfB
             }
         }
 
-        public Stream BF6H(XfU.JfJ a)
+        public Stream BF6H(global::Storage.FileKey a)
         {
             using (this.AcquireLock())
             {
@@ -1019,14 +1019,14 @@ namespace UfB
                 }
                 else
                 {
-                    this.Header.R25s(new XfU.JfJ(path));
+                    this.Header.R25s(new global::Storage.FileKey(path));
                 }
                 this.isDirty = true;
             }
         }
 
-        public bool N2Fy(string[] path){ return this.H2F4(new XfU.JfJ(path)); }
-        public bool m2FJ(string path){ return this.H2F4(XfU.JfJ.z25r(path, '/')); }
+        public bool N2Fy(string[] path){ return this.H2F4(new global::Storage.FileKey(path)); }
+        public bool m2FJ(string path){ return this.H2F4(global::Storage.FileKey.z25r(path, '/')); }
 
 
         private void Commit(PageStream part)
@@ -1040,7 +1040,7 @@ namespace UfB
             }
         }
 
-        private void UpdateFolderWriteTimes(XfU.JfJ a, DateTime b)
+        private void UpdateFolderWriteTimes(global::Storage.FileKey a, DateTime b)
         {
             // The item's own name is left out, so only the folders above it get a time.
             this.SetFolderWriteTimes(a.Path, b, a.Path.Length - 1);
@@ -1065,7 +1065,7 @@ namespace UfB
             if (this.j2S7().TryGetValue(s, out var t))
                 return t;
 
-            var e = this.Header.u25m((XfU.JfJ)path);
+            var e = this.Header.u25m((global::Storage.FileKey)path);
             if (e != null)
                 return e.LastWriteTime;
             else
@@ -1078,7 +1078,7 @@ namespace UfB
             if (this.j2S7().TryGetValue(c, out var t))
                 return t;
 
-            var e = this.Header.u25m((XfU.JfJ)path);
+            var e = this.Header.u25m((global::Storage.FileKey)path);
             if (e != null)
                 return e.LastWriteTime;
 
@@ -1153,7 +1153,7 @@ namespace UfB
                     // used here.
                     var secondLength = BitConverter.ToUInt32(temp, 4);
 
-                    using (var target = ((If0)targetStream).MF6q(new XfU.JfJ(p), null))
+                    using (var target = ((If0)targetStream).MF6q(new global::Storage.FileKey(p), null))
                     {
                         Ofb.tfV.S2lV(sourceStream, target, secondLength);
                     }

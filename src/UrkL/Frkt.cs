@@ -1,5 +1,5 @@
 using Quaratia.Platform.Component.Commands;
-using prkC;
+using crkO = Quaratia.Commands.Command;
 
 namespace UrkL
 {

@@ -20,7 +20,7 @@ namespace V6f
 
         private readonly pIyO.SimpleWeakEvent selectedChangedHandlers;
 
-        public FilterMenuItem(string text, bool selected, qAoa.nAol font, SelectedType type = SelectedType.CheckBox, string altText = null)
+        public FilterMenuItem(string text, bool selected, FontServices.FontSpec font, SelectedType type = SelectedType.CheckBox, string altText = null)
         {
             dLvA.DLvO.MTTr();
             this.selectedChangedHandlers = new pIyO.SimpleWeakEvent();

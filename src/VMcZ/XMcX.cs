@@ -5,7 +5,7 @@ using System.Linq;
 namespace VMcZ
 {
     //------------------------------------------------------------------------------------------------------------------
-    public class XMcX : xAkU.PAk1, uUTa.JUTl, System.IDisposable
+    public class XMcX : xAkU.PAk1, ttR.INativeWrapper, System.IDisposable
     {
         private double[][] saturationMatrix;
         private iA1F.HA1L style;
@@ -159,9 +159,9 @@ namespace VMcZ
         //--------------------------------------------------------
         // Text
         //--------------------------------------------------------
-        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect)
+        public void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect)
         {
-            qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out global::Geometry.Rect transformedLayoutRect);
+            FontServices.FontSpec transformedFont = ApplyStyleFont(font, layoutRect, text, out global::Geometry.Rect transformedLayoutRect);
 
             uABq.BrushBase transformedTextOrigin = textOrigin.WithAlpha(Saturation);
 
@@ -171,10 +171,10 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------
-        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect,
+        public void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect,
             EAnD.cAn7 shadow)
         {
-            qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out _);
+            FontServices.FontSpec transformedFont = ApplyStyleFont(font, layoutRect, text, out _);
 
             uABq.BrushBase transformedTextOrigin = textOrigin.WithAlpha(Saturation);
 
@@ -184,9 +184,9 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        private qAoa.nAol ApplyStyleFont(qAoa.nAol font, global::Geometry.Rect textBox, string withText, out global::Geometry.Rect newTextBox)
+        private FontServices.FontSpec ApplyStyleFont(FontServices.FontSpec font, global::Geometry.Rect textBox, string withText, out global::Geometry.Rect newTextBox)
         {
-            qAoa.nAol transformedFont = font;
+            FontServices.FontSpec transformedFont = font;
             newTextBox = textBox;
 
             // The style font replaces the caller's font only when its name differs from this
@@ -195,7 +195,7 @@ namespace VMcZ
             {
                 // The new font keeps the caller's size and takes its other setting from the
                 // caller's font, so only the family changes.
-                qAoa.nAol styledFont = new qAoa.nAol(StyleFontName, font.PAQq());
+                FontServices.FontSpec styledFont = new FontServices.FontSpec(StyleFontName, font.PAQq());
                 styledFont.RAQU(font.HAQ1());
                 transformedFont = styledFont;
 
@@ -387,7 +387,7 @@ namespace VMcZ
         /// The cast assumes the inner surface also implements uUTa.JUTl; otherwise it throws
         /// InvalidCastException.
         /// </summary>
-        public object NativeObject => ((uUTa.JUTl)pFgw()).NativeObject;
+        public object NativeObject => ((ttR.INativeWrapper)pFgw()).NativeObject;
 
         public global::Geometry.Rect dFgj() => pFgw().dFgj();
 
@@ -421,7 +421,7 @@ namespace VMcZ
                     new double[] {0, 0, 0, 0, 1},
                 });
 
-        public global::Geometry.Size2D dFNg(string text, qAoa.nAol font, double width, bool preserveFormatting = true)
+        public global::Geometry.Size2D dFNg(string text, FontServices.FontSpec font, double width, bool preserveFormatting = true)
             => pFgw().dFNg(text, font, width, preserveFormatting);
 
         public xAkA.tAkO Save() => pFgw().Save();

@@ -31,7 +31,7 @@ namespace VgRe
             {
                 SNRo();
                 YNRQ();
-                UNRZ(0, 0, (Containers)30, obj => RepeaterFunctions.jyPf(obj));
+                UNRZ(0, 0, (Quaratia.Platform.Containers)30, obj => RepeaterFunctions.jyPf(obj));
             }
             // Runs on every call, after any first-time setup and before the base implementation.
             XNRu(null, GetRTE());

@@ -112,12 +112,12 @@ namespace VrEh {
 			// Each key is used twice, as the dictionary key and as the entry's own identifier. The
 			// menu handler and Dispose look entries up by the same keys, so the three places must
 			// stay in step.
-			FIFY.Add(fraD.xraI.qESJ(563062), new DrkD.irkI(fraD.xraI.qESJ(563062), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563088), new DrkD.irkI(fraD.xraI.qESJ(563088), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563116), new DrkD.irkI(fraD.xraI.qESJ(563116), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563146), new DrkD.irkI(fraD.xraI.qESJ(563146), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563186), new DrkD.irkI(fraD.xraI.qESJ(563186), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563224), new DrkD.irkI(fraD.xraI.qESJ(563224), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.H), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563062), new DrkD.irkI(fraD.xraI.qESJ(563062), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563088), new DrkD.irkI(fraD.xraI.qESJ(563088), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563116), new DrkD.irkI(fraD.xraI.qESJ(563116), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563146), new DrkD.irkI(fraD.xraI.qESJ(563146), new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563186), new DrkD.irkI(fraD.xraI.qESJ(563186), new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563224), new DrkD.irkI(fraD.xraI.qESJ(563224), new urk9.EditCommand(new Quaratia.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.H), null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			clickHandlers = new EventHelpers.WeakEvent();
 			interactionHandlers = new EventHelpers.WeakEvent();
 			this.Editor = editor;

@@ -789,7 +789,7 @@ namespace WIxj
 
         private void OnJsonError(object a, Newtonsoft.Json.Serialization.ErrorEventArgs b)
         {
-            dVzA.TVzO.zVzF(string.Concat(new string[7]
+            global::Logging.Logger.zVzF(string.Concat(new string[7]
             {
                 lLQ0.ELQe.ULf1(228772),
                 string.Format(lLQ0.ELQe.ULf1(228860), b.CurrentObject?.GetType()),

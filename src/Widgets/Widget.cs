@@ -86,7 +86,7 @@ namespace Widgets
         private int counter;
         private bool flag8;
         private double factor;
-        private qAoa.nAol style;
+        private FontServices.FontSpec style;
         private string styleValue1, styleValue2, styleValue3;
         private bool flag9;
         private pIyO.SimpleWeakEvent subscription13;

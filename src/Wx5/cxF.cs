@@ -24,7 +24,7 @@ using NrVy;
 using DocumentDataNames;
 using Qw3;
 using t5F;
-using VrN2;
+using OldDocumentDatas;
 using wWE;
 
 namespace Wx5
@@ -77,7 +77,7 @@ namespace Wx5
 
         hrNc activeView;
 
-        OrNC fieldEvents;
+        DocumentDataList fieldEvents;
 
         bryn document;
         

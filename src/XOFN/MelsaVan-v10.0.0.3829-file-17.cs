@@ -11,7 +11,7 @@ using Size2D = global::Geometry.Size2D;
 using m12L;
 using pIyO;
 using pA5n = global::Geometry.Rect;
-using qAoa;
+using FontServices;
 using rVaK;
 using uABq;
 using xAkU;
@@ -415,7 +415,7 @@ namespace XOFN
             }
         }
 
-        public virtual nAol Font
+        public virtual FontSpec Font
         {
             get
             {

@@ -371,7 +371,7 @@ namespace XU44
             gUig.yUir current = gUig.yUir.Current;
             xAkU.PAk1 g2x = e.a1Jl();
             string s = MU8I();
-            qAoa.nAol font = Font;
+            FontServices.FontSpec font = Font;
             global::QuaratiaRP.QMc4 b2 = brush;
             EAnD.cAn7 string0 = new(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             current.cUi3(g2x, s, font, b2, string0, CO95() && !ReadOnly, bounds, false);
@@ -387,7 +387,7 @@ namespace XU44
             hideBorder = value;
         }
 
-        public override qAoa.nAol Font
+        public override FontServices.FontSpec Font
         {
             get => base.Font;
             set
@@ -398,7 +398,7 @@ namespace XU44
                 {
                     // In this mode the password field gets a font 1.4 times larger than the
                     // control font, while the hint and line height still use the control font.
-                    passwordInput.Font = new qAoa.nAol(Font.Family, Font.PAQq() * 1.4);
+                    passwordInput.Font = new FontServices.FontSpec(Font.Family, Font.PAQq() * 1.4);
                 }
 
                 using (xAkU.PAk1 graphics = WOFj())

@@ -11,7 +11,7 @@ using T7w;
 using UfB;
 using ElI;
 using LzU;
-using XfU;
+using Storage;
 using Aj8;
 
 namespace XjD
@@ -54,7 +54,7 @@ namespace XjD
 
 		private readonly List<string> removedPaths = new List<string>();
 
-		private ConcurrentDictionary<JfJ, string> pathValues = new ConcurrentDictionary<JfJ, string>();
+		private ConcurrentDictionary<FileKey, string> pathValues = new ConcurrentDictionary<FileKey, string>();
 
 		public MjI(If0 store)
 		{
@@ -86,7 +86,7 @@ namespace XjD
 		{
 			using (tXp.aXM.Time("XjD.MyRpPageStore.Save"))
 			{
-				using Stream stream = store.MF6q(new JfJ(settingsPath), null);
+				using Stream stream = store.MF6q(new FileKey(settingsPath), null);
 				vlv.Wlh.Save(oYvR(), stream, xiV.HiK.V29b());
 			}
 		}
@@ -265,7 +265,7 @@ namespace XjD
 			pathIds[key] = id;
 			// The id is keyed by the joined path string, but the value is keyed by the path object
 			// itself; both must be set together so they stay in step.
-			pathValues[(JfJ)path] = value;
+			pathValues[(FileKey)path] = value;
 		}
 
 		public int? mYvd(string[] path)
@@ -378,12 +378,12 @@ namespace XjD
 			removedPaths.Remove(tja.RYaB(path));
 		}
 
-		public void aYvZ(JfJ path, string value)
+		public void aYvZ(FileKey path, string value)
 		{
 			pathValues[path] = value;
 		}
 
-		public string hYvP(JfJ path)
+		public string hYvP(FileKey path)
 		{
 			if (pathValues.TryGetValue(path, out string value))
 			{
@@ -395,7 +395,7 @@ namespace XjD
 		private lzJ WritePathValues()
 		{
 			lzJ list = new lzJ();
-			foreach (KeyValuePair<JfJ, string> item in pathValues)
+			foreach (KeyValuePair<FileKey, string> item in pathValues)
 			{
 				list.Add(new lzJ(from x in item.Key.Path
 				select (Vryk)x));
@@ -412,7 +412,7 @@ namespace XjD
 			{
 				string[] path = Vzs.bzP.kYz4<string>((lzJ)values[i], (Vryk x) => (string)x);
 				string value = (string)values[i + 1];
-				pathValues[(JfJ)path] = value;
+				pathValues[(FileKey)path] = value;
 			}
 		}
 	}

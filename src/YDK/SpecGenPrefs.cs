@@ -1423,7 +1423,7 @@ namespace YDK
 		/// </summary>
 		private void RefreshPageNoteSelection()
 		{
-			VrN2.OrNC fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
+			OldDocumentDatas.DocumentDataList fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
 			JLV.oLK.ugph(pageNoteSelection, fieldSet, new AnnotationTableSpecialField[0], new AnnotationTableSpecialField[0], TngZ());
 		}
 
@@ -1434,7 +1434,7 @@ namespace YDK
 		/// </summary>
 		public static void SyncAnnotationSelections(List<jryD.SelectableObject> selections, object fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields, object owner)
 		{
-			VrN2.OrNC annotationFields = (VrN2.OrNC)fieldSet;
+			OldDocumentDatas.DocumentDataList annotationFields = (OldDocumentDatas.DocumentDataList)fieldSet;
 			List<string> headFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(leadingFields, ODe.hDr.CgAr));
 			List<string> tailSpecialFieldsList = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(trailingFields, ODe.hDr.CgAr));
 			List<string> fields = new List<string>();
@@ -1522,7 +1522,7 @@ namespace YDK
 		/// id first and then by their saved name, and are skipped if neither matches. "Built-in"
 		/// entries are keyed by their special field name. Any other source is ignored.
 		/// </summary>
-		private void AddSelections(List<jryD.SelectableObject> selections, LzU.lzJ savedSelections, VrN2.OrNC fieldSet, SortedList fieldNames)
+		private void AddSelections(List<jryD.SelectableObject> selections, LzU.lzJ savedSelections, OldDocumentDatas.DocumentDataList fieldSet, SortedList fieldNames)
 		{
 			foreach (dryh.Vryk saved in savedSelections)
 			{
@@ -1601,7 +1601,7 @@ namespace YDK
 		/// </summary>
 		private jryD.SelectableObject FindPageNoteSelection(Guid id)
 		{
-			VrN2.OrNC fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
+			OldDocumentDatas.DocumentDataList fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
 			DocumentDataNames.PropertyNameData field = fieldSet.An6H(id);
 			if (field == null && pageFragmentFieldNames.ContainsKey(id))
 			{
@@ -1629,7 +1629,7 @@ namespace YDK
 			// set. Unresolvable saved columns are dropped.
 			foreach (GIl.YIj table in widgetTables)
 			{
-				VrN2.OrNC fieldSet = pFVH().DiagramObjectAnnotationFieldSet.Dn6r();
+				OldDocumentDatas.DocumentDataList fieldSet = pFVH().DiagramObjectAnnotationFieldSet.Dn6r();
 				List<jryD.SelectableObject> columns = new List<jryD.SelectableObject>();
 				AddSelections(columns, table.ogk9(), fieldSet, diagramObjectFieldNames);
 				table.Columns = columns;

@@ -124,7 +124,7 @@ namespace YKY
     protected static string EhV(object command)
     {
       DrkD.irkI item = (DrkD.irkI) command;
-      Hrkw.crkW shortcut = null;
+      Quaratia.Commands.Shortcuts.CommandShortcut shortcut = null;
       // When Gei.deX.Bcf is set, dcoy() is tried first. The command's own Shortcut is the fallback
       // when that yields nothing.
       if (Gei.deX.Bcf)
@@ -141,7 +141,7 @@ namespace YKY
     protected static void MhD(object menuItem, object command)
     {
       DrkD.irkI item = (DrkD.irkI) command;
-      Hrkw.crkW shortcut = null;
+      Quaratia.Commands.Shortcuts.CommandShortcut shortcut = null;
       if (Gei.deX.Bcf)
         shortcut = item.Info.dcoy();
       if (shortcut == null)

@@ -7,7 +7,7 @@ namespace YNIs
 {
     public class YNIF : CNUY.lNUB
     {
-        private readonly qAoa.nAol titleFont;
+        private readonly FontServices.FontSpec titleFont;
         private bool moveToLibrary;
         public string eNIw;
         private readonly bool openWithoutEditing;

@@ -13,7 +13,7 @@ using lIy9;
 using Size2D = global::Geometry.Size2D;
 using nUd5;
 using P14K;
-using qAoa;
+using FontServices;
 using XOFN;
 
 namespace YUpW
@@ -21,7 +21,7 @@ namespace YUpW
 	public class BUp0 : Popup
 	{
 		private GU6n<yUdP> itemList;
-		private readonly nAol itemFont;
+		private readonly FontSpec itemFont;
 		private WeakEvent<I1Jp> itemSelectedHandlers;
 
 		public BUp0() : base(true)
@@ -31,7 +31,7 @@ namespace YUpW
 			base.RU8z(false);
 		}
 
-		public BUp0(YOFg a, IEnumerable<string> b = null, nAol c = null)
+		public BUp0(YOFg a, IEnumerable<string> b = null, FontSpec c = null)
 			: this()
 		{
 			DLvO.MTTr();

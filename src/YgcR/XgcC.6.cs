@@ -265,7 +265,7 @@ namespace YgcR
 			picker.NNRD(true);
 			picker.xN6U(new EventHandler(OnSubmitButtonPicked));
 			// Only items for which the predicate returns true can be picked.
-			picker.UNRZ(SpecialWidgets.None, Containers.DynamicPanel, Containers.AllButPage, (Predicate<NAAJ>)((NAAJ g) => g is string));
+			picker.UNRZ(SpecialWidgets.None, Quaratia.Platform.Containers.DynamicPanel, Quaratia.Platform.Containers.AllButPage, (Predicate<NAAJ>)((NAAJ g) => g is string));
 			Jg1O[(YOFg)picker.LNa8()] = keys;
 			lg1A[(YOFg)picker.LNa8()] = WidgetSpecificProps.AssignSubmit;
 			return aNa1.zNaO(caption, picker.LNa8(), false);

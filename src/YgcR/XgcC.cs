@@ -17,7 +17,7 @@ using oOIL;
 using OMvo;
 using pIyO;
 using Prfr;
-using qAoa;
+using FontServices;
 using qsM;
 using RAki;
 using System;
@@ -63,7 +63,7 @@ namespace YgcR
         private zOIq Dg1V;
         private static readonly cVJj<int, xAkT> lg1I;
         private static readonly cVJj<string, xAkT> Mg1y;
-        private static readonly nAol gg11;
+        private static readonly FontSpec gg11;
 
         private static readonly Quaratia.Platform.ControlSize mg1U;
         public readonly Dictionary<YOFg, ICollection<string>> Jg1O = new Dictionary<YOFg, ICollection<string>>();

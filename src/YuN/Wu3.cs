@@ -52,7 +52,7 @@ namespace YuN {
 			Client.YCvy(new System.EventHandler(OnBeforeDocumentSwitch));
 			Client.yCvh(new System.EventHandler(OnAfterDocumentSwitch));
 			Client.gCvO(new System.EventHandler(OnEditorSelectionChanged));
-			Client.PCAU().Team.GvBJ(new System.EventHandler<qoW.soD>(delegate (object sender, qoW.soD e) {
+			Client.PCAU().Team.GvBJ(new System.EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(delegate (object sender, Quaratia.Team.TeamPackageActionsEventArgs e) {
 				ts8x(Client.NCQo());
 			}));
 			OtCV(Client.PCAU());

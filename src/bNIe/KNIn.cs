@@ -145,7 +145,7 @@ namespace bNIe
             YUp2.JUpJ summaryScroller = new YUp2.JUpJ();
             summaryScroller.eUzG(true);
             KUQl.PUQK summaryBox = new KUQl.PUQK();
-            summaryBox.Font = new qAoa.nAol(lLQ0.ELQe.ULf1(140702), 10.0);
+            summaryBox.Font = new FontServices.FontSpec(lLQ0.ELQe.ULf1(140702), 10.0);
             summaryBox.UUfT(true);
             summaryBox.Text = summary.ToString();
             summaryScroller.Content = summaryBox;

@@ -487,7 +487,7 @@ namespace bNgR {
             if (mixed) {
                 text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(49932));
             } else {
-                text = alternateDefault ? qAoa.nAol.JAQe : eAhI.tAhV.pAoj;
+                text = alternateDefault ? FontServices.FontSpec.JAQe : eAhI.tAhV.pAoj;
             }
 
             comboBox.sOrk(text);
@@ -500,13 +500,13 @@ namespace bNgR {
             header.KO99(new BAW8.BoundingBox(0d, 7d, 0d, 5d));
             header.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136304));
             target.UOrx(header);
-            target.UOrU(qAoa.nAol.hAoz(), false);
+            target.UOrU(FontServices.FontSpec.hAoz(), false);
         }
 
         public static void hNNj(object comboBox) {
             var target = (tOxm.jOxd)comboBox;
             target.UOrc(tOxm.jOxd.zOry(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136456)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136470))));
-            target.UOrU(qAoa.nAol.CAQx(), false);
+            target.UOrU(FontServices.FontSpec.CAQx(), false);
         }
 
         public static tOxm.jOxd eNNb(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form) {
@@ -1603,14 +1603,14 @@ namespace bNgR {
                     // Spacing values go through the 72 dpi conversion, and the result is divided
                     // by scale, so with percent the spinner reads 0 to 100 while the value is 0 to
                     // 1; 50 on the spinner stores 0.5.
-                    double number = (name == Quaratia.Constants.PName.LINE_SPACING || name == Quaratia.Constants.PName.CHARACTER_SPACING) ? qAoa.nAol.wAo5(spinner.Value, 72d) : spinner.Value;
+                    double number = (name == Quaratia.Constants.PName.LINE_SPACING || name == Quaratia.Constants.PName.CHARACTER_SPACING) ? FontServices.FontSpec.wAo5(spinner.Value, 72d) : spinner.Value;
                     return number / scale;
                 }
                 set {
                     var name = jVLx().Name;
                     // Font size is shown from the property through bUi9, not from the value passed
                     // in.
-                    double number = (name == Quaratia.Constants.PName.FONT_SIZE) ? double.Parse(gUig.yUir.bUi9(jVLx(), dpi)) : ((name == Quaratia.Constants.PName.LINE_SPACING || name == Quaratia.Constants.PName.CHARACTER_SPACING) ? qAoa.nAol.zAo8(value, 72d) : value);
+                    double number = (name == Quaratia.Constants.PName.FONT_SIZE) ? double.Parse(gUig.yUir.bUi9(jVLx(), dpi)) : ((name == Quaratia.Constants.PName.LINE_SPACING || name == Quaratia.Constants.PName.CHARACTER_SPACING) ? FontServices.FontSpec.zAo8(value, 72d) : value);
                     spinner.Value = number * scale;
                 }
             }

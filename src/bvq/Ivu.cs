@@ -21,14 +21,14 @@ using NrVy;
 using DocumentDataNames;
 using P57;
 using pCw;
-using prNw;
+using DocumentDataItems;
 using Qw3;
 using rCi;
 using sO9;
 using sWC;
 using t7O;
 using U75;
-using VrN2;
+using OldDocumentDatas;
 using GridDefinitions;
 using wWE;
 using xrnm;
@@ -41,7 +41,7 @@ namespace bvq
 
 		private erNt secondaryDocument;
 
-		private OrNC fields;
+		private DocumentDataList fields;
 
 		private List<hrNc> views;
 
@@ -1087,7 +1087,7 @@ namespace bvq
 			// The field is looked up by the name in column 0. The grid is refilled and reselected
 			// only when the view reports that the move happened.
 			int index = this.viewFieldGrid.EYO7();
-			QrNW field = this.fields.Yn6M(((eCr.MCy)this.viewFieldGrid.bYO9().YYUQ(0)).Text);
+			DocumentDataEntry field = this.fields.Yn6M(((eCr.MCy)this.viewFieldGrid.bYO9().YYUQ(0)).Text);
 			if (this.currentView.Kn63(field, -1))
 			{
 				this.RefreshViewFieldGrid();
@@ -1098,7 +1098,7 @@ namespace bvq
 		private void OnMoveViewFieldDown(object sender, H55 args)
 		{
 			int index = this.viewFieldGrid.EYO7();
-			QrNW field = this.fields.Yn6M(((eCr.MCy)this.viewFieldGrid.bYO9().YYUQ(0)).Text);
+			DocumentDataEntry field = this.fields.Yn6M(((eCr.MCy)this.viewFieldGrid.bYO9().YYUQ(0)).Text);
 			if (this.currentView.Kn63(field, 1))
 			{
 				this.RefreshViewFieldGrid();

@@ -348,7 +348,7 @@ namespace cIjK
                 }
                 catch (Exception ex)
                 {
-                    dVzA.TVzO.cVzH(ex);
+                    global::Logging.Logger.cVzH(ex);
                     B12G.C123.u12S(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(269208), new object[] { text2 }));
                 }
                 return RIjn.Finish(CreateErrorReport());
@@ -1576,7 +1576,7 @@ namespace cIjK
             {
                 try
                 {
-                    using (StreamWriter streamWriter = new StreamWriter(Path.Combine(dVzA.TVzO.LVzK(), string.Format(lLQ0.ELQe.ULf1(272988), DateTime.Now)), true))
+                    using (StreamWriter streamWriter = new StreamWriter(Path.Combine(global::Logging.Logger.LVzK(), string.Format(lLQ0.ELQe.ULf1(272988), DateTime.Now)), true))
                     {
                         streamWriter.Write(this.optimizeLog);
                     }

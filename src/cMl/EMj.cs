@@ -53,7 +53,7 @@ namespace cMl
 				nGAY().JOxC(FilterNode);
 			}
 			// Only objects whose type the action allows can be picked.
-			LG9l(f ?? a.SpecialWidgets, a.SpecialSelectable, Containers.All, (ereL obj) => a.AllowType(dRW.BR2.Igqp(obj)));
+			LG9l(f ?? a.SpecialWidgets, a.SpecialSelectable, Quaratia.Platform.Containers.All, (ereL obj) => a.AllowType(dRW.BR2.Igqp(obj)));
 			if (nGAY() != null)
 			{
 				EG9i(b, e);

@@ -146,7 +146,7 @@ namespace dn7
 
         #endregion
 
-        public FDk.BDA DocumentSettings
+        public Quaratia.Core.Document DocumentSettings
         {
             get { return Client.MF3x().DocumentSettings; }
         }

@@ -72,6 +72,13 @@ namespace dxAu {
         private static void SetCachedInfo(object value) {
             cachedInfo = (XxA7.txAQ)value;
         }
+        /// <summary>
+        /// The decoded licence in force; null while no valid key is stored.
+        /// </summary>
+        private static XxA7.txAQ Info {
+            get { return Rmbw(); }
+            set { SetCachedInfo(value); }
+        }
         [System.Runtime.CompilerServices.SpecialName]
         public static System.DateTime Lmbh() {
             return trialEndDate;
@@ -801,6 +808,19 @@ namespace dxAu {
             finally {
                 ((Lg5.Ogg)callback).Invoke();
             }
+        }
+        /// <summary>
+        /// Asks the licence server for the account's licences and applies the answer. With wait
+        /// set the request runs here and errors are shown; otherwise it runs in the background,
+        /// quietly, and the answer is applied on the UI thread. A request that fails (no
+        /// response) leaves the stored licence state as it is.
+        /// </summary>
+        private static void YmCM(bool wait) {
+            if (wait) {
+                QueryLicenseServer(new Lg5.Ogg(RefreshFromServerResponse), false);
+                return;
+            }
+            System.Threading.Tasks.Task.Run(() => QueryLicenseServer(new Lg5.Ogg(() => AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(RefreshFromServerResponse), false)), true));
         }
         public static void StartEnterpriseTrial(System.Nullable<System.DateTime> expire = null) {
             var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForAssembly();

@@ -22,12 +22,12 @@ namespace eAbX
         internal void rAbZ()
         {
             List<CAed.aAet> startLines = null;
-            if (rAiS.rMdT != ArrowStyle.None && Enumerable.Any(NAbl))
+            if (rAiS.Start != ArrowStyle.None && Enumerable.Any(NAbl))
             {
                 CAed.aAet firstLine = Enumerable.First(NAbl);
                 dAPE startTangent = firstLine.iFNH(0d);
                 dAPE startPoint = firstLine.mAJg;
-                double startHeadLength = HAiF.DAiL.vAib(rAiS.rMdT, RAiZ);
+                double startHeadLength = HAiF.DAiL.vAib(rAiS.Start, RAiZ);
                 if (startHeadLength > 0.0001)
                 {
                     double headPosition = PositionFromStart(startHeadLength, out int headIndex);
@@ -51,9 +51,9 @@ namespace eAbX
                 {
                     // The start head faces back along the path, hence the negated tangent; the end
                     // side uses the tangent as is.
-                    CAiu.AddRange(PAiB(-startTangent, startPoint, l1RN.l1RA(rAiS.rMdT)));
+                    CAiu.AddRange(PAiB(-startTangent, startPoint, l1RN.l1RA(rAiS.Start)));
 
-                    if (rAiS.rMdT == ArrowStyle.CrowHollowCircle || rAiS.rMdT == ArrowStyle.CrossBarHollowCircle)
+                    if (rAiS.Start == ArrowStyle.CrowHollowCircle || rAiS.Start == ArrowStyle.CrossBarHollowCircle)
                     {
                         // Circle centre distance grows with RAiZ, e.g. RAiZ 2 gives 5 + 3.6 = 8.6
                         // along the path.
@@ -75,7 +75,7 @@ namespace eAbX
                         }
                     }
 
-                    double startTrim = iAij(rAiS.rMdT);
+                    double startTrim = iAij(rAiS.Start);
                     if (!NumericExtensions.IsNear(startTrim, 0d, 1e-05))
                     {
                         double trimPosition = PositionFromStart(startTrim, out int trimIndex);
@@ -96,10 +96,10 @@ namespace eAbX
                         }
                     }
 
-                    ArrowStyle startMark = l1RN.P1RM(rAiS.rMdT);
+                    ArrowStyle startMark = l1RN.P1RM(rAiS.Start);
                     if (startMark != ArrowStyle.None)
                     {
-                        double markPosition = PositionFromStart(HAiF.DAiL.SAii(rAiS.rMdT, RAiZ), out int markIndex);
+                        double markPosition = PositionFromStart(HAiF.DAiL.SAii(rAiS.Start, RAiZ), out int markIndex);
                         if (!NumericExtensions.IsNaN(markPosition))
                         {
                             CAed.aAet markLine = NAbl[markIndex];
@@ -123,7 +123,7 @@ namespace eAbX
             }
 
             // Also covers an empty IAba, including one emptied by the start trim above.
-            if (rAiS.nMdj == ArrowStyle.None || !Enumerable.Any(IAba))
+            if (rAiS.End == ArrowStyle.None || !Enumerable.Any(IAba))
             {
                 return;
             }
@@ -132,7 +132,7 @@ namespace eAbX
             CAed.aAet lastLine = Enumerable.Last(IAba);
             dAPE endTangent = lastLine.iFNH(1d);
             dAPE endPoint = lastLine.SAJr;
-            double endHeadLength = HAiF.DAiL.vAib(rAiS.nMdj, RAiZ);
+            double endHeadLength = HAiF.DAiL.vAib(rAiS.End, RAiZ);
             if (endHeadLength > 0.0001)
             {
                 double headPosition = PositionFromEnd(endHeadLength, out int headIndex);
@@ -153,9 +153,9 @@ namespace eAbX
                 return;
             }
 
-            CAiu.AddRange(PAiB(endTangent, endPoint, l1RN.l1RA(rAiS.nMdj)));
+            CAiu.AddRange(PAiB(endTangent, endPoint, l1RN.l1RA(rAiS.End)));
 
-            if (rAiS.nMdj == ArrowStyle.CrowHollowCircle || rAiS.nMdj == ArrowStyle.CrossBarHollowCircle)
+            if (rAiS.End == ArrowStyle.CrowHollowCircle || rAiS.End == ArrowStyle.CrossBarHollowCircle)
             {
                 double circlePosition = PositionFromEnd(5d + 1.8 * RAiZ, out int circleIndex);
                 if (!NumericExtensions.IsNaN(circlePosition))
@@ -178,7 +178,7 @@ namespace eAbX
                 }
             }
 
-            double endTrim = iAij(rAiS.nMdj);
+            double endTrim = iAij(rAiS.End);
             if (!NumericExtensions.IsNear(endTrim, 0d, 1e-05))
             {
                 double trimPosition = PositionFromEnd(endTrim, out int trimIndex);
@@ -196,10 +196,10 @@ namespace eAbX
                 }
             }
 
-            ArrowStyle endMark = l1RN.P1RM(rAiS.nMdj);
+            ArrowStyle endMark = l1RN.P1RM(rAiS.End);
             if (endMark != ArrowStyle.None)
             {
-                double markPosition = PositionFromEnd(HAiF.DAiL.SAii(rAiS.nMdj, RAiZ), out int markIndex);
+                double markPosition = PositionFromEnd(HAiF.DAiL.SAii(rAiS.End, RAiZ), out int markIndex);
                 if (!NumericExtensions.IsNaN(markPosition))
                 {
                     CAed.aAet markLine = IAba[markIndex];

@@ -415,13 +415,13 @@ namespace eAhI {
       tAhV result = this;
       // Resolved results are cached by value, so a later change to Family, Weight, Style or
       // Stretch makes a different key.
-      if (qAoa.nAol.UAop(Family, true)) {
+      if (FontServices.FontSpec.UAop(Family, true)) {
         result = mAhE();
       }
       else {
         string description = QAoL();
         // Candidate families are those whose name contains this Family, or is contained in it.
-        IEnumerable<string> families = mVap.CVkx<string>(qAoa.nAol.qAo2(true), IsRelatedFamily);
+        IEnumerable<string> families = mVap.CVkx<string>(FontServices.FontSpec.qAo2(true), IsRelatedFamily);
         // Without a stored description, or with no candidate family, the result stays this object
         // and is still cached.
         if (!EVXj.StringExtensions.IsNullOrEmpty(description) && !mVap.IsEmpty((object) families)) {

@@ -16,27 +16,27 @@ namespace ecI
 
 		private readonly System.Collections.Generic.List<TIm.NIp> _otherInfos;
 
-		private System.Collections.Generic.List<iIM.AIs> _createdMatching;
+		private System.Collections.Generic.List<RulerGuides.RulerGuide> _createdMatching;
 
-		private System.Collections.Generic.List<iIM.AIs> _createdOther;
+		private System.Collections.Generic.List<RulerGuides.RulerGuide> _createdOther;
 
-		private System.Collections.Generic.List<iIM.AIs> _guides;
+		private System.Collections.Generic.List<RulerGuides.RulerGuide> _guides;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> _originalValues;
+		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> _originalValues;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> _newValues;
+		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> _newValues;
 
-		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>> _originalLockStates;
+		private readonly System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>> _originalLockStates;
 
-		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<Kdn.rdV<iIM.AIs, int>> guides) : base(true)
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<Kdn.rdV<RulerGuides.RulerGuide, int>> guides) : base(true)
 		{
 			_editType = crossingMode;
-			_newValues = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>>(guides);
-			_originalValues = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>>();
-			Guides = new System.Collections.Generic.List<iIM.AIs>();
-			foreach (Kdn.rdV<iIM.AIs, int> pair in guides)
+			_newValues = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>>(guides);
+			_originalValues = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>>();
+			Guides = new System.Collections.Generic.List<RulerGuides.RulerGuide>();
+			foreach (Kdn.rdV<RulerGuides.RulerGuide, int> pair in guides)
 			{
-				OriginalValues.Add(new Kdn.rdV<iIM.AIs, int>(pair.First, pair.First.Value));
+				OriginalValues.Add(new Kdn.rdV<RulerGuides.RulerGuide, int>(pair.First, pair.First.Value));
 				Guides.Add(pair.First);
 			}
 		}
@@ -58,14 +58,14 @@ namespace ecI
 		/// Lock/UnLock constructor: records each guide's Locked flag so rollback restores mixed
 		/// states, not a blanket opposite.
 		/// </summary>
-		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<iIM.AIs> guideObjects) : base(true)
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<RulerGuides.RulerGuide> guideObjects) : base(true)
 		{
 			_editType = crossingMode;
-			Guides = new System.Collections.Generic.List<iIM.AIs>(guideObjects);
-			_originalLockStates = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>>();
-			foreach (iIM.AIs lockData in guideObjects)
+			Guides = new System.Collections.Generic.List<RulerGuides.RulerGuide>(guideObjects);
+			_originalLockStates = new System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>>();
+			foreach (RulerGuides.RulerGuide lockData in guideObjects)
 			{
-				OriginalLockStates.Add(new Kdn.rdV<iIM.AIs, bool>(lockData, lockData.Locked));
+				OriginalLockStates.Add(new Kdn.rdV<RulerGuides.RulerGuide, bool>(lockData, lockData.Locked));
 			}
 		}
 
@@ -79,29 +79,29 @@ namespace ecI
 
 		private System.Collections.Generic.List<TIm.NIp> OtherInfos => _otherInfos;
 
-		private System.Collections.Generic.List<iIM.AIs> CreatedMatching
+		private System.Collections.Generic.List<RulerGuides.RulerGuide> CreatedMatching
 		{
 			get => _createdMatching;
 			set => _createdMatching = value;
 		}
 
-		private System.Collections.Generic.List<iIM.AIs> CreatedOther
+		private System.Collections.Generic.List<RulerGuides.RulerGuide> CreatedOther
 		{
 			get => _createdOther;
 			set => _createdOther = value;
 		}
 
-		public System.Collections.Generic.List<iIM.AIs> Guides
+		public System.Collections.Generic.List<RulerGuides.RulerGuide> Guides
 		{
 			get => _guides;
 			set => _guides = value;
 		}
 
-		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> OriginalValues => _originalValues;
+		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> OriginalValues => _originalValues;
 
-		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> NewValues => _newValues;
+		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, int>> NewValues => _newValues;
 
-		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>> OriginalLockStates => _originalLockStates;
+		private System.Collections.Generic.List<Kdn.rdV<RulerGuides.RulerGuide, bool>> OriginalLockStates => _originalLockStates;
 
 		public override void Commit()
 		{
@@ -112,20 +112,20 @@ namespace ecI
 				// (redo) re-adds the same guide objects instead of creating new ones.
 				if (Guides == null)
 				{
-					Guides = new System.Collections.Generic.List<iIM.AIs>();
+					Guides = new System.Collections.Generic.List<RulerGuides.RulerGuide>();
 					// Both lists start empty so RollBack and redo can test Count even when one
 					// side had no infos.
-					CreatedMatching = new System.Collections.Generic.List<iIM.AIs>();
-					CreatedOther = new System.Collections.Generic.List<iIM.AIs>();
+					CreatedMatching = new System.Collections.Generic.List<RulerGuides.RulerGuide>();
+					CreatedOther = new System.Collections.Generic.List<RulerGuides.RulerGuide>();
 					if (MatchingInfos.Count > 0)
 					{
-						System.Collections.Generic.List<iIM.AIs> created = new System.Collections.Generic.List<iIM.AIs>(MatchingTarget.YgyM(MatchingInfos));
+						System.Collections.Generic.List<RulerGuides.RulerGuide> created = new System.Collections.Generic.List<RulerGuides.RulerGuide>(MatchingTarget.YgyM(MatchingInfos));
 						CreatedMatching = created;
 						Guides.AddRange(created);
 					}
 					if (OtherInfos.Count > 0)
 					{
-						System.Collections.Generic.List<iIM.AIs> created = new System.Collections.Generic.List<iIM.AIs>(OtherTarget.YgyM(OtherInfos));
+						System.Collections.Generic.List<RulerGuides.RulerGuide> created = new System.Collections.Generic.List<RulerGuides.RulerGuide>(OtherTarget.YgyM(OtherInfos));
 						CreatedOther = created;
 						Guides.AddRange(created);
 					}
@@ -145,26 +145,26 @@ namespace ecI
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove:
 				// Each guide is removed through its own owner, so guides from different owners can
 				// be removed in one edit.
-				foreach (iIM.AIs guide in Guides)
+				foreach (RulerGuides.RulerGuide guide in Guides)
 				{
 					guide.xg5w().QgyD(guide);
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
-				foreach (Kdn.rdV<iIM.AIs, int> keyValuePair in NewValues)
+				foreach (Kdn.rdV<RulerGuides.RulerGuide, int> keyValuePair in NewValues)
 				{
 					// Only guides listed in NewValues change; with an empty list nothing moves.
 					keyValuePair.First.Value = keyValuePair.D2ld();
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
-				foreach (iIM.AIs aiIs in Guides)
+				foreach (RulerGuides.RulerGuide aiIs in Guides)
 				{
 					aiIs.Locked = true;
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock:
-				foreach (iIM.AIs aiIs in Guides)
+				foreach (RulerGuides.RulerGuide aiIs in Guides)
 				{
 					aiIs.Locked = false;
 				}
@@ -190,7 +190,7 @@ namespace ecI
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove:
-				foreach (iIM.AIs aiIs in Guides)
+				foreach (RulerGuides.RulerGuide aiIs in Guides)
 				{
 					// Remove is undone by handing each guide back to the owner that xg5w()
 					// returns.
@@ -198,7 +198,7 @@ namespace ecI
 				}
 				break;
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
-				foreach (Kdn.rdV<iIM.AIs, int> keyValuePair in OriginalValues)
+				foreach (Kdn.rdV<RulerGuides.RulerGuide, int> keyValuePair in OriginalValues)
 				{
 					keyValuePair.First.Value = keyValuePair.D2ld();
 				}
@@ -206,7 +206,7 @@ namespace ecI
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
 			// Lock and UnLock share one undo: both restore the saved flags.
 			case Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock:
-				foreach (Kdn.rdV<iIM.AIs, bool> keyValuePair2 in OriginalLockStates)
+				foreach (Kdn.rdV<RulerGuides.RulerGuide, bool> keyValuePair2 in OriginalLockStates)
 				{
 					keyValuePair2.First.Locked = keyValuePair2.D2ld();
 				}

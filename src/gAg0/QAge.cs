@@ -6,7 +6,7 @@ using eVaz;
 using Dast.Effects;
 using Quaratia.Constants;
 using Quaratia.Platform;
-using hMdF;
+using LinkStyles;
 using gAlY;
 using Utilities.Numerics;
 using Alignment;
@@ -18,7 +18,7 @@ using SOWk;
 using XA19;
 using dLvA;
 using UO8i;
-using qAoa;
+using FontServices;
 using cAUL;
 using eAhI;
 using AAU0;
@@ -61,18 +61,18 @@ namespace gAg0
 
         public WAUM<Guid> aAgl() => (WAUM<Guid>)this[PName.BASE_STYLE];
 
-        public nAol Font
+        public FontSpec Font
         {
             get
             {
                 // The font is built from the current name and size. The typeface is then swapped
                 // for the render typeface so bold and italic overrides reach the drawn text.
-                nAol nAol = new nAol(QAg7().Value, hANF().Value);
-                nAol.RAQU(TypefaceForRender);
+                FontSpec FontSpec = new FontSpec(QAg7().Value, hANF().Value);
+                FontSpec.RAQU(TypefaceForRender);
                 // Underline counts only when it is overridden and true. A value that is not
                 // overridden is ignored even if it reads true.
-                nAol.Underline = nANb().Overridden && nANb().Value;
-                return nAol;
+                FontSpec.Underline = nANb().Overridden && nANb().Value;
+                return FontSpec;
             }
         }
 
@@ -196,7 +196,7 @@ namespace gAg0
 
         public WAUM<LineStyle> qANa() => (WAUM<LineStyle>)this[PName.LINE_PATTERN];
 
-        public WAUM<IMdL> kAN7() => (WAUM<IMdL>)this[PName.LINE_ENDS];
+        public WAUM<ArrowPair> kAN7() => (WAUM<ArrowPair>)this[PName.LINE_ENDS];
 
         public WAUM<double> uANC() => (WAUM<double>)this[PName.LINE_SPACING];
 
@@ -544,7 +544,7 @@ namespace gAg0
             }
         }
 
-        public IMdL LineEnds
+        public ArrowPair LineEnds
         {
             get => kAN7().Value;
             set

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using eAhI;
-using qAoa;
+using FontServices;
 
 namespace gAm5 {
   public class fAmP : nUd5.yUdP, IComparable {
@@ -28,7 +28,7 @@ namespace gAm5 {
       face = a;
       Text = b2;
       ToolTip = b2;
-      nAol font = new nAol(DAm8().Family, B12G.C123.v128().sUYx());
+      FontSpec font = new FontSpec(DAm8().Family, B12G.C123.v128().sUYx());
       font.RAQU(DAm8());
       Font = font;
       B12G.C123.Information.yLJl(DAm8().Family);

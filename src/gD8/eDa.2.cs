@@ -23,7 +23,7 @@ using Tjk;
 using UfB;
 using wJR;
 using xiV;
-using XfU;
+using Storage;
 
 namespace gD8
 {
@@ -413,7 +413,7 @@ namespace gD8
                 IEnumerable<Rf8> enumerable = kqYf(xraI.qESJ(362606));
                 foreach (Rf8 rf in enumerable)
                 {
-                    JfJ key = rf.Key;
+                    FileKey key = rf.Key;
                     if (key.Path == array)
                     {
                         continue;

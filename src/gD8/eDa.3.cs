@@ -195,14 +195,14 @@ namespace gD8
 				return list;
 			}
 
-			private void qqYX(XfU.JfJ source, XfU.JfJ target)
+			private void qqYX(global::Storage.FileKey source, global::Storage.FileKey target)
 			{
 				TqYB(source.Path, target.Path);
 			}
 
 			private void TqYB(string[] source, string[] target)
 			{
-				Ofa.hfZ.V2S5(Eqns(), (XfU.JfJ)source, (XfU.JfJ)target);
+				Ofa.hfZ.V2S5(Eqns(), (global::Storage.FileKey)source, (global::Storage.FileKey)target);
 			}
 
 			private void qqYb(string a, string b, string c)
@@ -384,7 +384,7 @@ namespace gD8
 				List<TIm.NIp> addedGuides = new List<TIm.NIp>();
 				// Guides found only in working are added. Guides already in target or in reference
 				// are skipped, so a guide deleted locally is not brought back.
-				foreach (iIM.AIs guide in workingGuides.vgyC())
+				foreach (RulerGuides.RulerGuide guide in workingGuides.vgyC())
 				{
 					if (targetGuides.wgyv(guide.RulerGuideId) || referenceGuides.wgyv(guide.RulerGuideId))
 					{
@@ -398,24 +398,24 @@ namespace gD8
 				{
 					targetGuides.YgyM(addedGuides);
 				}
-				List<iIM.AIs> removedGuides = new List<iIM.AIs>();
+				List<RulerGuides.RulerGuide> removedGuides = new List<RulerGuides.RulerGuide>();
 				// Only target guides left unchanged since the reference take working's value, or
 				// are removed when working dropped them. Locally moved guides are kept as they
 				// are.
-				foreach (iIM.AIs guide in targetGuides.vgyC())
+				foreach (RulerGuides.RulerGuide guide in targetGuides.vgyC())
 				{
 					if (!referenceGuides.wgyv(guide.RulerGuideId))
 					{
 						continue;
 					}
-					iIM.AIs referenceGuide = referenceGuides.JgyX(guide.RulerGuideId);
+					RulerGuides.RulerGuide referenceGuide = referenceGuides.JgyX(guide.RulerGuideId);
 					if (guide.Value != referenceGuide.Value)
 					{
 						continue;
 					}
 					if (workingGuides.wgyv(guide.RulerGuideId))
 					{
-						iIM.AIs workingGuide = workingGuides.JgyX(guide.RulerGuideId);
+						RulerGuides.RulerGuide workingGuide = workingGuides.JgyX(guide.RulerGuideId);
 						guide.Value = workingGuide.Value;
 					}
 					else

@@ -18,7 +18,7 @@ namespace gD8
                     new System.Collections.Generic.List<TIm.NIp>();
 
                 //update guidelines
-                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Regular(sourceGuides.vgyC()))
+                foreach (RulerGuides.RulerGuide guide in AIP.HorizontalVerticalGuidesCollectionExtension.Regular(sourceGuides.vgyC()))
                 {
                     // A guide is missing from the target. If it is new in the source, or its Value
                     // differs from the original, it is added to the target. If it is unchanged
@@ -45,7 +45,7 @@ namespace gD8
                         }
                         else
                         {
-                            iIM.AIs originalGuide = originalGuides.JgyX(guide.RulerGuideId);
+                            RulerGuides.RulerGuide originalGuide = originalGuides.JgyX(guide.RulerGuideId);
                             if (guide.Value != originalGuide.Value)
                             {
                                 addedGuides.Add(new TIm.NIp(
@@ -65,7 +65,7 @@ namespace gD8
                         if (!originalGuides.wgyv(guide.RulerGuideId))
                             continue;
 
-                        iIM.AIs originalGuide = originalGuides.JgyX(guide.RulerGuideId);
+                        RulerGuides.RulerGuide originalGuide = originalGuides.JgyX(guide.RulerGuideId);
                         // Only Value is carried across for a guide the target already has. A
                         // change to Orientation or Locked alone is not merged.
                         if (guide.Value != originalGuide.Value)
@@ -84,12 +84,12 @@ namespace gD8
                 }
 
                 //remove guidelines
-                System.Collections.Generic.List<iIM.AIs> removedGuides =
-                    new System.Collections.Generic.List<iIM.AIs>();
+                System.Collections.Generic.List<RulerGuides.RulerGuide> removedGuides =
+                    new System.Collections.Generic.List<RulerGuides.RulerGuide>();
 
                 // Only original guides passing the DgyP filter are considered for removal.
-                foreach (iIM.AIs guide in FHt.jHD.n2EQ<iIM.AIs>(originalGuides.vgyC(),
-                    new kHp.VHP<iIM.AIs, bool>(originalGuides.DgyP)))
+                foreach (RulerGuides.RulerGuide guide in FHt.jHD.n2EQ<RulerGuides.RulerGuide>(originalGuides.vgyC(),
+                    new kHp.VHP<RulerGuides.RulerGuide, bool>(originalGuides.DgyP)))
                 {
                     // A guide is removed from the target only when the source deleted it and the
                     // target still has it. The removed instance is the target's own object, taken
@@ -290,7 +290,7 @@ namespace gD8
                 // whole set is then replaced with a copy of the source's.
                 changes.FgT6(IsModified<hrN1.hrNc>(source.DiagramObjectAnnotationFieldSet.BnA0(),
                         original.DiagramObjectAnnotationFieldSet.BnA0(), hrNL.erNt.YnAM)
-                    || IsModified<prNw.QrNW>(source.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(),
+                    || IsModified<DocumentDataItems.DocumentDataEntry>(source.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(),
                         original.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(), hrNL.erNt.NnAa));
                 if (changes.qgTA())
                 {
@@ -299,7 +299,7 @@ namespace gD8
 
                 changes.KgT9(IsModified<hrN1.hrNc>(source.PageFragmentAnnotationFieldSet.BnA0(),
                         original.PageFragmentAnnotationFieldSet.BnA0(), hrNL.erNt.YnAM)
-                    || IsModified<prNw.QrNW>(source.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
+                    || IsModified<DocumentDataItems.DocumentDataEntry>(source.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
                         original.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(), hrNL.erNt.NnAa));
                 if (changes.LgTx())
                 {
@@ -309,7 +309,7 @@ namespace gD8
 
             void Hqn3(CRD.DesignDocument source, CRD.DesignDocument target, CRD.DesignDocument original)
             {
-                System.Collections.Generic.List<prNw.QrNW> mergedFields = hqn5<prNw.QrNW, System.Guid>(
+                System.Collections.Generic.List<DocumentDataItems.DocumentDataEntry> mergedFields = hqn5<DocumentDataItems.DocumentDataEntry, System.Guid>(
                             source.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
                             target.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
                             original.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
@@ -321,10 +321,10 @@ namespace gD8
                 // The HashSet filter keeps only the first field for each ItemId, since HashSet.Add
                 // returns false for a repeat. With merged ItemIds A, B, A, only the first A and B
                 // are kept.
-                target.PageFragmentAnnotationFieldSet.Dn6r().rn6N(new System.Collections.Generic.List<prNw.QrNW>(
-                    FHt.jHD.G2Em<prNw.QrNW>(mergedFields, field => hash.Add(field.ItemId))));
+                target.PageFragmentAnnotationFieldSet.Dn6r().rn6N(new System.Collections.Generic.List<DocumentDataItems.DocumentDataEntry>(
+                    FHt.jHD.G2Em<DocumentDataItems.DocumentDataEntry>(mergedFields, field => hash.Add(field.ItemId))));
 
-                mergedFields = hqn5<prNw.QrNW, System.Guid>(
+                mergedFields = hqn5<DocumentDataItems.DocumentDataEntry, System.Guid>(
                             source.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(),
                             target.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(),
                             original.DiagramObjectAnnotationFieldSet.Dn6r().Xn6b(),
@@ -334,8 +334,8 @@ namespace gD8
                 // The set must be cleared between lists; otherwise an ItemId kept for page
                 // fragment fields would wrongly drop the matching diagram object field.
                 hash.Clear();
-                target.DiagramObjectAnnotationFieldSet.Dn6r().rn6N(new System.Collections.Generic.List<prNw.QrNW>(
-                    FHt.jHD.G2Em<prNw.QrNW>(mergedFields, field => hash.Add(field.ItemId))));
+                target.DiagramObjectAnnotationFieldSet.Dn6r().rn6N(new System.Collections.Generic.List<DocumentDataItems.DocumentDataEntry>(
+                    FHt.jHD.G2Em<DocumentDataItems.DocumentDataEntry>(mergedFields, field => hash.Add(field.ItemId))));
 
                 System.Collections.Generic.List<hrN1.hrNc> mergedItems = hqn5<hrN1.hrNc, System.Guid>(
                             source.DiagramObjectAnnotationFieldSet.BnA0(),

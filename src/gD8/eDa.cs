@@ -178,8 +178,8 @@ public partial class eDa
 							// project file untouched.
 							if (packageWriteTime > projectWriteTime)
 							{
-								Ofa.hfZ.h2SS(Uqc7.Sgo8().lYMu(), (XfU.JfJ)packagePath, Eqns(), (XfU.JfJ)projectPath);
-								kqcu.eYVq().aYvZ((XfU.JfJ)packagePath, null);
+								Ofa.hfZ.h2SS(Uqc7.Sgo8().lYMu(), (global::Storage.FileKey)packagePath, Eqns(), (global::Storage.FileKey)projectPath);
+								kqcu.eYVq().aYvZ((global::Storage.FileKey)packagePath, null);
 							}
 						}
 					}
@@ -295,7 +295,7 @@ public partial class eDa
 					HqnK().KYHh(Xqcq.Path, Eqns());
 				}
 				// The V2S5 call on Xqcq and bqcg runs whether or not the package was modified.
-				Ofa.hfZ.V2S5(Eqns(), (XfU.JfJ)Xqcq.Path, (XfU.JfJ)bqcg.Path);
+				Ofa.hfZ.V2S5(Eqns(), (global::Storage.FileKey)Xqcq.Path, (global::Storage.FileKey)bqcg.Path);
 			}
 
 			private void SqYF()

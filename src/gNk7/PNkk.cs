@@ -32,7 +32,7 @@ using O155;
 using oOIL;
 using P14K;
 using Prfr.zrfx;
-using qAoa;
+using FontServices;
 using pA5n = global::Geometry.Rect;
 using qsM;
 using R1w1;
@@ -78,7 +78,7 @@ namespace gNk7
 
         private Guid SelectionId => selectionId;
 
-        private static qAoa.nAol ItemFont => C123.v128().TUYB();
+        private static FontServices.FontSpec ItemFont => C123.v128().TUYB();
 
         /// <summary>
         /// Builds the whole panel once for the given target: add-selector column, tree column and
@@ -192,7 +192,7 @@ namespace gNk7
             treeScroller.SUzs(new BoundingBox(0.0));
             treeScroller.eUzG(true);
             // One font instance is shared by both column headers.
-            qAoa.nAol headerFont = new qAoa.nAol(yUir.Current.BUYt().Family, yUir.Current.AUYI());
+            FontServices.FontSpec headerFont = new FontServices.FontSpec(yUir.Current.BUYt().Family, yUir.Current.AUYI());
             headerFont.HAQ1().CharacterSpacing = 1.0;
             yUdP treeHeader = new yUdP(sIVi.UIVh(ELQe.ULf1(183232)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             treeHeader.Font = headerFont;

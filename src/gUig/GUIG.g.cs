@@ -17,23 +17,23 @@ namespace gUig
 
         private OUrW.oUr0 VUGJ;
 
-        private qAoa.nAol LUEr;
+        private FontServices.FontSpec LUEr;
 
-        private qAoa.nAol wUEg;
+        private FontServices.FontSpec wUEg;
 
-        private qAoa.nAol fUEN;
+        private FontServices.FontSpec fUEN;
 
-        private qAoa.nAol kUEc;
+        private FontServices.FontSpec kUEc;
 
-        private qAoa.nAol EUEV;
+        private FontServices.FontSpec EUEV;
 
-        private qAoa.nAol kUEI;
+        private FontServices.FontSpec kUEI;
 
-        private qAoa.nAol jUEy;
+        private FontServices.FontSpec jUEy;
 
-        private qAoa.nAol eUE1;
+        private FontServices.FontSpec eUE1;
 
-        private qAoa.nAol BUEU;
+        private FontServices.FontSpec BUEU;
 
         public static global::Geometry.Size2D WUEO;
 
@@ -368,115 +368,115 @@ namespace gUig
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol GUY1()
+        public FontServices.FontSpec GUY1()
         {
             return this.LUEr;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void mUYU(qAoa.nAol value)
+        private void mUYU(FontServices.FontSpec value)
         {
             this.LUEr = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol wUYA()
+        public FontServices.FontSpec wUYA()
         {
             return this.wUEg;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void KUYM(qAoa.nAol value)
+        private void KUYM(FontServices.FontSpec value)
         {
             this.wUEg = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol pUYL()
+        public FontServices.FontSpec pUYL()
         {
             return this.fUEN;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void tUYF(qAoa.nAol value)
+        private void tUYF(FontServices.FontSpec value)
         {
             this.fUEN = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol iUY9()
+        public FontServices.FontSpec iUY9()
         {
             return this.kUEc;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void bUYH(qAoa.nAol value)
+        private void bUYH(FontServices.FontSpec value)
         {
             this.kUEc = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol cUYj()
+        public FontServices.FontSpec cUYj()
         {
             return this.EUEV;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void NUYb(qAoa.nAol value)
+        private void NUYb(FontServices.FontSpec value)
         {
             this.EUEV = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol TUYB()
+        public FontServices.FontSpec TUYB()
         {
             return this.kUEI;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void mUYY(qAoa.nAol value)
+        private void mUYY(FontServices.FontSpec value)
         {
             this.kUEI = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol HUYG()
+        public FontServices.FontSpec HUYG()
         {
             return this.jUEy;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void SUYE(qAoa.nAol value)
+        private void SUYE(FontServices.FontSpec value)
         {
             this.jUEy = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol BUYt()
+        public FontServices.FontSpec BUYt()
         {
             return this.eUE1;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void bUYd(qAoa.nAol value)
+        private void bUYd(FontServices.FontSpec value)
         {
             this.eUE1 = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol PUYh()
+        public FontServices.FontSpec PUYh()
         {
             return this.BUEU;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void sUYo(qAoa.nAol value)
+        private void sUYo(FontServices.FontSpec value)
         {
             this.BUEU = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public virtual qAoa.nAol zLpe()
+        public virtual FontServices.FontSpec zLpe()
         {
             return this.TUYB();
         }

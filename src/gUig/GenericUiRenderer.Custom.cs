@@ -327,7 +327,7 @@ namespace gUig
                     path2.AddRoundedRectangle((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     var color2 = new AxShape.AxLinePen(buttonColor, 2);
                     graphics.nFgu(color2, path2);
-                    var fo = new qAoa.nAol(lLQ0.ELQe.ULf1(400826), IUi1(sz));
+                    var fo = new FontServices.FontSpec(lLQ0.ELQe.ULf1(400826), IUi1(sz));
                     var sf2 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     graphics.PFgp(drawText, fo, new oABs.ColorBrush(buttonColor), r, sf2);
@@ -382,7 +382,7 @@ namespace gUig
 
 
                     var fontSize = isWelcomeScreen ? 9 : 11;
-                    var f = new qAoa.nAol(Current.XUBP(), fontSize);
+                    var f = new FontServices.FontSpec(Current.XUBP(), fontSize);
                     var textColor = !isWelcomeScreen ? zUBD().PrimaryTextColor.pABp() : (uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.jAt1());
 
                     var sf = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
@@ -474,7 +474,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.NameFilter:
                     var color5 = drawMouseOver || drawSelected ? zUBD().PrimaryUiAccentColor : zUBD().StrongContrastUiColor;
                     // The label comes from ULf1(400844) at size 12 in the XUBP font.
-                    graphics.PFgp(lLQ0.ELQe.ULf1(400844), new qAoa.nAol(XUBP(), 12), new oABs.ColorBrush(color5), r);
+                    graphics.PFgp(lLQ0.ELQe.ULf1(400844), new FontServices.FontSpec(XUBP(), 12), new oABs.ColorBrush(color5), r);
                     if (drawSelected)
                     {
                         // When selected, an 18x18 box is centred in r's size, not its position,

@@ -19,7 +19,7 @@ namespace gUig
             var shape = new QMVN.oMVg();
             shape.wMIv = new FA45.EA4P(bounds, 0);
             shape.HMIn = Quaratia.Platform.BoxModel.BorderBox;
-            shape.lMIY().LineEnds = new hMdF.IMdL(style, Quaratia.Platform.ArrowStyle.None);
+            shape.lMIY().LineEnds = new LinkStyles.ArrowPair(style, Quaratia.Platform.ArrowStyle.None);
             bool pointsRight = global::Quaratia.Platform.PlatformEnumExtensions.Right(direction);
             // A right-pointing arrow starts 6 units beyond one edge of the box, a left-pointing
             // one 5 units before the other, so the glyph sits just outside the box.
@@ -233,7 +233,7 @@ namespace gUig
 
         public Quaratia.Platform.HeaderControlIndicatorType rU32() { return Quaratia.Platform.HeaderControlIndicatorType.Triangle; }
 
-        public qAoa.nAol YU3z() { return iUY9(); }
+        public FontServices.FontSpec YU3z() { return iUY9(); }
         
         protected global::Quaratia.Geometry.Vector2D OUGr() { return new global::Quaratia.Geometry.Vector2D(9, -5); }
 
@@ -254,7 +254,7 @@ namespace gUig
         /// and j is the gap between them. An explicit icon size in ak overrides the image size plus
         /// padding.
         /// </summary>
-        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, qAoa.nAol e, EAkj.xAkT f, global::Geometry.Size2D g, Quaratia.Platform.Position i, double j, global::Quaratia.Geometry.Vector2D k, global::Geometry.Rect l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.BrushBase, uABq.BrushBase> z = null, Func<AxShape.AxLinePen, AxShape.AxLinePen> ae = null, global::Geometry.Size2D? ak = null)
+        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, FontServices.FontSpec e, EAkj.xAkT f, global::Geometry.Size2D g, Quaratia.Platform.Position i, double j, global::Quaratia.Geometry.Vector2D k, global::Geometry.Rect l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.BrushBase, uABq.BrushBase> z = null, Func<AxShape.AxLinePen, AxShape.AxLinePen> ae = null, global::Geometry.Size2D? ak = null)
         {
             global::Geometry.Rect iconBounds;
             global::Geometry.Rect textBounds;

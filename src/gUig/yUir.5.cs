@@ -59,7 +59,7 @@ namespace gUig {
 
       // Both branches of the size test pick the same font, so the control size does not change the
       // text.
-      var font = new qAoa.nAol(
+      var font = new FontServices.FontSpec(
         Current.XUBP(),
         ((AUV7.yUVk)b).TUVJ()
         != ControlSize.Small
@@ -156,7 +156,7 @@ namespace gUig {
         : zUBD().DisabledTextColor;
 
       ((xAkU.PAk1)a).PFgp(((AUV7.yUVk)b).Text,
-        (qAoa.nAol)c,
+        (FontServices.FontSpec)c,
         textColor.pABp(),
         textBounds,
         format

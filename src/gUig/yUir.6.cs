@@ -16,7 +16,7 @@ namespace gUig
             bool isExpanded,
             HeaderControlIndicatorType indicatorType,
             double offset,
-            qAoa.nAol nodeFont,
+            FontServices.FontSpec nodeFont,
             uABq.BrushBase nodeColor,
             string? badgeText = null,
             ControlState controlState = ControlState.Normal,
@@ -191,7 +191,7 @@ namespace gUig
         {
             EUBw(p, true, expanded, rect, 0);
         }
-        public qAoa.nAol SUGf() => HUYG();
+        public FontServices.FontSpec SUGf() => HUYG();
         public void AUBd(xAkU.PAk1 p, string text, bool isExpanded, bool isSelected, global::Geometry.Rect currentRect)
         {
             KABK.fABu textColor = (isExpanded || isSelected) ? zUBD().pL4X() : zUBD().xL4Z();

@@ -64,7 +64,7 @@ namespace gUig
                 // keeping parse and format symmetric.
                 double size = ((string)text) == yUir.OUGD[0]
                     ? 0.0
-                    : qAoa.nAol.XAoP(text, defaultWhenEmpty);
+                    : FontServices.FontSpec.XAoP(text, defaultWhenEmpty);
 
                 // Zero is accepted here as the lower bound, unlike aUis which starts at fUGC, so
                 // this parser allows a size to be cleared to zero.
@@ -87,7 +87,7 @@ namespace gUig
             return value.Indeterminate
                 ? ""
                 : (value.Value != 0.0
-                    ? qAoa.nAol.aAo6(value.Value, defaultWhenEmpty)
+                    ? FontServices.FontSpec.aAo6(value.Value, defaultWhenEmpty)
                     : yUir.OUGD[0]);
         }
 
@@ -105,7 +105,7 @@ namespace gUig
 
             try
             {
-                double size = qAoa.nAol.XAoP(text, defaultWhenEmpty);
+                double size = FontServices.FontSpec.XAoP(text, defaultWhenEmpty);
                 // Unlike MUiA, the minimum is fUGC and the zero sentinel string is not recognised,
                 // so zero is only accepted here if fUGC allows it.
                 if (global::Utilities.Numerics.NumericExtensions.IsBetween(size, yUir.fUGC, yUir.gUGR, true))
@@ -124,7 +124,7 @@ namespace gUig
         {
             return value.Indeterminate
                 ? ""
-                : qAoa.nAol.aAo6(value.Value, defaultWhenEmpty);
+                : FontServices.FontSpec.aAo6(value.Value, defaultWhenEmpty);
         }
 
         public static bool FUiH(cAUL.WAUM<double> value, object text)
@@ -277,7 +277,7 @@ namespace gUig
                 middle);
         }
 
-        public void fUiY(xAkU.PAk1 renderContext, global::Geometry.Rect plainSize, string text, qAoa.nAol font, double rightMargin, bool measure)
+        public void fUiY(xAkU.PAk1 renderContext, global::Geometry.Rect plainSize, string text, FontServices.FontSpec font, double rightMargin, bool measure)
         {
             if (measure)
             {
@@ -319,7 +319,7 @@ namespace gUig
             renderContext.PFgp(text, font, textColor.pABp(), layoutBox);
         }
 
-        public void cUi3(xAkU.PAk1 renderContext, string text, qAoa.nAol font, gAlY.qAlB colorService, EAnD.cAn7 stringFormat, bool enabled, global::Geometry.Rect layoutBox, bool noWrap = false)
+        public void cUi3(xAkU.PAk1 renderContext, string text, FontServices.FontSpec font, gAlY.qAlB colorService, EAnD.cAn7 stringFormat, bool enabled, global::Geometry.Rect layoutBox, bool noWrap = false)
         {
             xAkA.tAkO state = renderContext.Save();
             // The clip is taken before any width change so text is cut at the original layout box.

@@ -109,7 +109,7 @@ namespace ggJy
 			catch (Exception ex)
 			{
 				// Failures are only logged, so a network error is retried on the next tick.
-				dVzA.TVzO.zVzF("RP Exception: " + ex.Message);
+				global::Logging.Logger.zVzF("RP Exception: " + ex.Message);
 			}
 		}
 

@@ -71,15 +71,15 @@ namespace gxl
 			Vrk8.mrka tabMenu = new Vrk8.mrka(null);
 			_tabMenu = tabMenu;
 
-			DrkD.irkI closeTab = new DrkD.irkI(fraD.xraI.qESJ(56812), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeTab = new DrkD.irkI(fraD.xraI.qESJ(56812), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
 			closeTab.Info.ncof(new EventHandler(OnCloseTabClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeTab, DfF.nf1.i2JE(fraD.xraI.qESJ(56826))));
 
-			DrkD.irkI closeAll = new DrkD.irkI(fraD.xraI.qESJ(56848), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeAll = new DrkD.irkI(fraD.xraI.qESJ(56848), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
 			closeAll.Info.ncof(new EventHandler(OnCloseAllTabsClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeAll, DfF.nf1.i2JE(fraD.xraI.qESJ(56868))));
 
-			DrkD.irkI closeOthers = new DrkD.irkI(fraD.xraI.qESJ(56900), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeOthers = new DrkD.irkI(fraD.xraI.qESJ(56900), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
 			closeOthers.Info.ncof(new EventHandler(OnCloseOtherTabsClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeOthers, DfF.nf1.i2JE(fraD.xraI.qESJ(56924))));
 
@@ -515,7 +515,7 @@ namespace gxl
 
 		private void RestoreTabs()
 		{
-			FDk.BDA settings = Client.MF3x().DocumentSettings;
+			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
 			CRD.DesignDocument document = Client.bF35();
 			Kdn.rdV<Guid, Guid> current = settings.AgQB();
 			// If the saved current package no longer exists, the first saved pair whose package
@@ -581,7 +581,7 @@ namespace gxl
 			// current. With no selection, the current pair is the default value.
 			IEnumerable<Kdn.rdV<Guid, Guid>> pairs = FHt.jHD.Select<TabItem, Kdn.rdV<Guid, Guid>>(_tabs, new kHp.VHP<TabItem, Kdn.rdV<Guid, Guid>>(t => new Kdn.rdV<Guid, Guid>(t.PackageId, t.ObjectId)));
 			Client.MF3x().DocumentSettings.ygQv(pairs);
-			FDk.BDA settings = Client.MF3x().DocumentSettings;
+			Quaratia.Core.Document settings = Client.MF3x().DocumentSettings;
 			settings.FgQb(_selectedTab == null ? default(Kdn.rdV<Guid, Guid>) : new Kdn.rdV<Guid, Guid>(_selectedTab.PackageId, _selectedTab.ObjectId));
 		}
 

@@ -11,7 +11,7 @@ using MV8j;
 using nUd5;
 using Quaratia.Constants;
 using q1JU;
-using qAoa;
+using FontServices;
 using qUXb;
 using rVaK;
 using ROir;
@@ -365,7 +365,7 @@ namespace hUXG
         if (label != null)
           control = label;
       }
-      nAol font = null;
+      FontSpec font = null;
       if (label != null)
       {
         font = label.Font;

@@ -171,7 +171,7 @@ namespace hUXG {
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public qAoa.nAol OUSt() {
+        public FontServices.FontSpec OUSt() {
             return gUig.yUir.Current.iUY9();
         }
 

@@ -25,8 +25,8 @@ namespace hpe
         private Predicate<Nrec.ereL> filter;
         protected FRF.sR1 currentWidget;
         private SpecialWidgets specialWidgets;
-        private Containers supportedContainers;
-        private Containers masters;
+        private Quaratia.Platform.Containers supportedContainers;
+        private Quaratia.Platform.Containers masters;
 
         public string GetToolTipText()
         {
@@ -417,7 +417,7 @@ namespace hpe
         /// The sources are stored even before the list exists, so RefreshContent can apply them
         /// later.
         /// </summary>
-        public void SetWidgetSources(SpecialWidgets specialWidgetsDictionary, Containers supportedContainers, Containers masters, Predicate<Nrec.ereL> validSelection)
+        public void SetWidgetSources(SpecialWidgets specialWidgetsDictionary, Quaratia.Platform.Containers supportedContainers, Quaratia.Platform.Containers masters, Predicate<Nrec.ereL> validSelection)
         {
             this.Filter = validSelection;
             this.specialWidgets = specialWidgetsDictionary;

@@ -12,7 +12,7 @@ namespace hrN1
     /// </summary>
     public class hrNc : MryA.pryg, Glf.old
     {
-        private readonly List<prNw.QrNW> items;
+        private readonly List<DocumentDataItems.DocumentDataEntry> items;
 
         private string name;
 
@@ -20,10 +20,10 @@ namespace hrN1
 
         private readonly EventHelpers.WeakEvent nameChanged;
 
-        public hrNc(SzW.rz2 owner, string name, VrN2.OrNC source)
+        public hrNc(SzW.rz2 owner, string name, OldDocumentDatas.DocumentDataList source)
             : base(owner)
         {
-            this.items = new List<prNw.QrNW>();
+            this.items = new List<DocumentDataItems.DocumentDataEntry>();
             this.nameChanged = new EventHelpers.WeakEvent();
             this.itemsChanged = new EventHelpers.WeakEvent();
             // Subscribing here is what removes an entry on its own when its item is deleted; the
@@ -39,7 +39,7 @@ namespace hrN1
         public hrNc(SzW.rz2 owner, Guid id)
             : base(owner, id)
         {
-            this.items = new List<prNw.QrNW>();
+            this.items = new List<DocumentDataItems.DocumentDataEntry>();
             this.nameChanged = new EventHelpers.WeakEvent();
             this.itemsChanged = new EventHelpers.WeakEvent();
         }
@@ -100,7 +100,7 @@ namespace hrN1
             }
         }
 
-        public IEnumerable<prNw.QrNW> mn6S()
+        public IEnumerable<DocumentDataItems.DocumentDataEntry> mn6S()
         {
             return this.items;
         }
@@ -109,15 +109,15 @@ namespace hrN1
         {
             // Lazy: the projection reflects the list at the time it is enumerated, not when this
             // is called.
-            return FHt.jHD.Select<prNw.QrNW, DocumentDataNames.PropertyNameData>(this.items, (prNw.QrNW item) => item.Cnsl());
+            return FHt.jHD.Select<DocumentDataItems.DocumentDataEntry, DocumentDataNames.PropertyNameData>(this.items, (DocumentDataItems.DocumentDataEntry item) => item.Cnsl());
         }
 
         public bool Ln6u(DocumentDataNames.PropertyNameData target)
         {
-            return FHt.jHD.b2eI<prNw.QrNW>(this.items, (prNw.QrNW item) => item.Cnsl() == target);
+            return FHt.jHD.b2eI<DocumentDataItems.DocumentDataEntry>(this.items, (DocumentDataItems.DocumentDataEntry item) => item.Cnsl() == target);
         }
 
-        public void Tn6l(prNw.QrNW item)
+        public void Tn6l(DocumentDataItems.DocumentDataEntry item)
         {
             this.items.Add(item);
             this.OnItemsChanged(EventArgs.Empty);
@@ -129,7 +129,7 @@ namespace hrN1
             this.OnItemsChanged(EventArgs.Empty);
         }
 
-        public void hn6i(prNw.QrNW item)
+        public void hn6i(DocumentDataItems.DocumentDataEntry item)
         {
             // Removing something absent raises no event; only the first matching entry is removed.
             if (this.items.Contains(item))
@@ -143,7 +143,7 @@ namespace hrN1
         /// Moves the entry by offset; false when it is absent or the target falls outside
         /// 0..Count-1. Example: index 1, offset 2, Count 4 moves it to index 3.
         /// </summary>
-        public bool Kn63(prNw.QrNW item, int offset)
+        public bool Kn63(DocumentDataItems.DocumentDataEntry item, int offset)
         {
             bool result;
             if (!this.items.Contains(item))

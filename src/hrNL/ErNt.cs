@@ -4,10 +4,10 @@ using System.Linq;
 using Quaratia.Platform;
 using MryA;
 using mryS;
-using prNw;
+using DocumentDataItems;
 using qrN5;
 using rHg;
-using VrN2;
+using OldDocumentDatas;
 using hrN1;
 using Quaratia.Model.Reporting;
 using kHp;
@@ -25,7 +25,7 @@ using EventHelpers;
 namespace hrNL {
     public class erNt : pryg {
         List<hrNc> views;
-        OrNC data;
+        DocumentDataList data;
         private readonly WeakEvent dataChangedHandlers;
         private readonly WeakEvent viewsChangedHandlers;
         public erNt(bryn a)
@@ -35,7 +35,7 @@ namespace hrNL {
             views = new List<hrNc>();
             dataChangedHandlers = new WeakEvent();
             viewsChangedHandlers = new WeakEvent();
-            data = new OrNC(TngZ());
+            data = new DocumentDataList(TngZ());
         }
         /// <summary>
         /// This constructor leaves data null, so it must be set through in6j before Dn6r is used.
@@ -66,10 +66,10 @@ namespace hrNL {
         public IEnumerable<string> snAt() {
             return FHt.jHD.Select<hrNc, string>(BnA0(), (hrNc view) => view.Name);
         }
-        public OrNC Dn6r() {
+        public DocumentDataList Dn6r() {
             return data;
         }
-        public void in6j(OrNC a) {
+        public void in6j(DocumentDataList a) {
             data = a;
             OnDataChanged(EventArgs.Empty);
         }
@@ -139,29 +139,29 @@ namespace hrNL {
                 return false;
             }
             for (int c = 0; c < FHt.jHD.Count(first.mn6S()); c++) {
-                if (!FHt.jHD.S21S<QrNW>(first.mn6S(), c).WnsE(FHt.jHD.S21S<QrNW>(second.mn6S(), c))) {
+                if (!FHt.jHD.S21S<DocumentDataEntry>(first.mn6S(), c).WnsE(FHt.jHD.S21S<DocumentDataEntry>(second.mn6S(), c))) {
                     return false;
                 }
             }
             return true;
         }
         public static bool NnAa(object a, object b) {
-            return ((QrNW)a).WnsE((QrNW)b);
+            return ((DocumentDataEntry)a).WnsE((DocumentDataEntry)b);
         }
         /// <summary>
         /// Returns a deep copy in which the copied views point at fields of the copied data, not at
         /// this set's fields.
         /// </summary>
-        public void WnAH(out OrNC a, out List<hrNc> b) {
-            a = (OrNC)Dn6r().Copy(TngZ());
+        public void WnAH(out DocumentDataList a, out List<hrNc> b) {
+            a = (DocumentDataList)Dn6r().Copy(TngZ());
             b = new List<hrNc>();
             foreach (hrNc view in views) {
                 hrNc item = (hrNc)view.Copy(TngZ());
-                IEnumerable<QrNW> targetOfPageDataContainers = view.mn6S();
+                IEnumerable<DocumentDataEntry> targetOfPageDataContainers = view.mn6S();
                 // The copied view's list is cleared and refilled by name lookup in a, so the copy
                 // shares nothing with the original data.
                 item.Gn6R();
-                foreach (QrNW source in targetOfPageDataContainers) {
+                foreach (DocumentDataEntry source in targetOfPageDataContainers) {
                     item.Tn6l(a.Yn6M(source.Name));
                 }
                 b.Add(item);
@@ -239,11 +239,11 @@ namespace hrNL {
                 // The view's field list is cleared and rebuilt from the source view, so view
                 // fields not in the source view are dropped.
                 item.Gn6R();
-                foreach (QrNW source in sourceView.mn6S()) {
+                foreach (DocumentDataEntry source in sourceView.mn6S()) {
                     // Source fields missing here are skipped, so a view in b whose fields are not
                     // in a keeps only the fields this set already has.
                     if (Dn6r().yn6T(source.Name)) {
-                        QrNW targetPageData = Dn6r().Yn6M(source.Name);
+                        DocumentDataEntry targetPageData = Dn6r().Yn6M(source.Name);
                         if (targetPageData != null) {
                             item.Tn6l(targetPageData);
                         }

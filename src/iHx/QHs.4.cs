@@ -127,7 +127,7 @@ public partial class QHs : global::MelsaVan.Models.Grid.GridTrackSizeList, AXa.E
     private void GgY() {
     }
 
-    private void xg6(object sender, qoW.soD e) {
+    private void xg6(object sender, Quaratia.Team.TeamPackageActionsEventArgs e) {
         this.r3L.Ey0D(this.U1T);
         this.W1t.syTF(this.U1T);
         if (e.f08c(ipv.sp2.fTTA(this.Client))) {

@@ -351,19 +351,19 @@ namespace iHx
         private void Kkw(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Alignment.None, Alignment.Left);
+                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Left);
         }
 
         private void ykt(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Alignment.None, Alignment.Middle);
+                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Middle);
         }
         
         private void Akh(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Alignment.None, Alignment.Right);
+                Editor.eMUe(Quaratia.Platform.Alignment.None, Quaratia.Platform.Alignment.Right);
         }
 
         /// <summary>
@@ -372,13 +372,13 @@ namespace iHx
         private void dkM(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Alignment.Top, Alignment.None);
+                Editor.eMUe(Quaratia.Platform.Alignment.Top, Quaratia.Platform.Alignment.None);
         }
 
         private void oky(object a, EventArgs b)
         {
             if (Editor.Selection.Count > 1)
-                Editor.eMUe(Alignment.Middle, Alignment.None);
+                Editor.eMUe(Quaratia.Platform.Alignment.Middle, Quaratia.Platform.Alignment.None);
         }
     }
 }

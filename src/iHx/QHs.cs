@@ -307,7 +307,7 @@ namespace iHx
             Client.Closed += new System.EventHandler(OnClientClosed);
             Client.VCAy().WTvR(new eX5.VXg(f3T));
             Client.VCAy().uTvi(new zXI.kX1(h30));
-            Client.PCAU().Team.GvBJ(new System.EventHandler<qoW.soD>(xg6));
+            Client.PCAU().Team.GvBJ(new System.EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(xg6));
             Client.Controller.eWDr(new System.EventHandler(XkZ));
             Client.Controller.gWDA(new System.EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(Ukl));
             // Print and export commands are raised as global settings events, so each page handles

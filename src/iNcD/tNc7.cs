@@ -288,13 +288,13 @@ namespace iNcD
             var opacityInput = VNNH(140.0, PNND(), ControlContext.Form, true, false);
             // An indeterminate opacity, as when several selections differ, shows an empty field
             // instead of a single value.
-            uNgJ(nNNr<string>(PName.OPACITY, lLQ0.ELQe.ULf1(55718), opacityInput, prop => !prop.Indeterminate ? qAoa.nAol.CAQg(prop.Value) : "", (prop, text) =>
+            uNgJ(nNNr<string>(PName.OPACITY, lLQ0.ELQe.ULf1(55718), opacityInput, prop => !prop.Indeterminate ? FontServices.FontSpec.CAQg(prop.Value) : "", (prop, text) =>
             {
                 // Text that fails the WVXv check leaves the value as it was. The setter still
                 // returns true, so that input is not reported as rejected.
                 if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
                 {
-                    prop.Value = qAoa.nAol.YAQN(text);
+                    prop.Value = FontServices.FontSpec.YAQN(text);
                 }
 
                 return true;

@@ -7,7 +7,7 @@ namespace iPG
     public class APq : mEc.hEL
     {
         private readonly bool convertUnits;
-        private readonly FDk.BDA printSettings;
+        private readonly Quaratia.Core.Document printSettings;
         private readonly doC.coO editorContext;
         private wWE.mWT paperSizeCombo;
         private Quaratia.NumericSpinBox widthBox;

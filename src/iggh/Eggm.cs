@@ -11,7 +11,7 @@ using BAW8;
 using b14t;
 using lLQ0;
 using Dg9N;
-using qAoa;
+using FontServices;
 using YOL6;
 using EAnD;
 using eAZd;

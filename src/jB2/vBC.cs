@@ -19,7 +19,7 @@ namespace jB2 {
             Client = DiagramEditor.Client;
         }
 
-        protected FDk.BDA DocumentSettings => Client.MF3x().DocumentSettings;
+        protected Quaratia.Core.Document DocumentSettings => Client.MF3x().DocumentSettings;
 
         protected void gOkU() {
             // A layout saved under this panel's id wins; AF87 gives the default when none is

@@ -267,7 +267,7 @@ namespace jPd
 		
 		private void UpdatePageInfo()
 		{
-			FDk.BDA settings = document.DocumentSettings;
+			Quaratia.Core.Document settings = document.DocumentSettings;
 			xrnm.wrnp printSize = settings.PrintSize;
 			bool isMetric = settings.IsMetric;
 			// The paper size unit depends on IsMetric, and the margins may use a different

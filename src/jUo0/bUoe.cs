@@ -13,7 +13,7 @@ using KUQl;
 using LMdi;
 using pIyO;
 using pA5n = global::Geometry.Rect;
-using qAoa;
+using FontServices;
 using WUWq;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
@@ -157,7 +157,7 @@ namespace jUo0
 			}
 		}
 
-		public override nAol Font
+		public override FontSpec Font
 		{
 			get
 			{

@@ -1,5 +1,5 @@
 using f1JK;
-using qAoa;
+using FontServices;
 using Quaratia.Platform.Drawing;
 using gUig;
 using Quaratia.Extensions;
@@ -105,7 +105,7 @@ namespace jUoV
                 return;
             }
 
-            nAol font = yUir.Current.TUYB();
+            FontSpec font = yUir.Current.TUYB();
             string text = string.Format(StringUtilities.Translate("#StateManager.Control.ProgressBar.ProgressFormat"), System.Math.Round(Value * 100.0));
             global::Geometry.Size2D size = YOFg.bOFb(text, font, 10000.0, true);
             // Centers the text; the extra 0.5 nudges it down by half a unit.

@@ -7,7 +7,7 @@ namespace jryD
     public class SelectableObject : MryA.pryg
     {
         private object item;
-        private readonly yUU.DUo<bool> selected;
+        private readonly OverrideValues.OverridableValue<bool> selected;
         /// <summary>
         /// The item is set before Selected, so any reaction to the flag change already sees the
         /// item.
@@ -15,7 +15,7 @@ namespace jryD
         public SelectableObject(SzW.rz2 a, object b, bool c)
           : base(a)
         {
-            selected = new yUU.DUo<bool>(false, true);
+            selected = new OverrideValues.OverridableValue<bool>(false, true);
             SetItem(b);
             Selected = c;
         }
@@ -25,7 +25,7 @@ namespace jryD
         public SelectableObject(SzW.rz2 a, Guid b)
           : base(a, b)
         {
-            this.selected = new yUU.DUo<bool>(false, true);
+            this.selected = new OverrideValues.OverridableValue<bool>(false, true);
         }
         public bool Selected
         {
@@ -51,7 +51,7 @@ namespace jryD
         /// <summary>
         /// Binds the chosen flag to an external source through the selected field.
         /// </summary>
-        public void BindSelected(kUZ.KUB a)
+        public void BindSelected(Interactions.OverrideOptions a)
         {
             this.selected.e2nF(a, null);
         }

@@ -16,7 +16,7 @@ using M1kH;
 using nUd5;
 using oOIL;
 using oOL0;
-using qAoa;
+using FontServices;
 using pA5n = global::Geometry.Rect;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -59,7 +59,7 @@ namespace kNoh
             // below the info text, and the second gives 18 above the link row.
             rOLe marginF = new rOLe(0.0, 12.0, 10.0, 14.0);
             rOLe marginF2 = new rOLe(0.0, 18.0, 10.0, 0.0);
-            nAol font = C123.v128().iUY9();
+            FontSpec font = C123.v128().iUY9();
             yUdP infoLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             infoLabel.AttributedString = new P17A(new V1k9[1]
             {

@@ -9,7 +9,7 @@ namespace kQu
     {
         private CRD.DesignDocument page;
         public readonly u8Q aOg2;
-        private readonly Dictionary<iIM.AIs, u8Q> guideZones;
+        private readonly Dictionary<RulerGuides.RulerGuide, u8Q> guideZones;
         private readonly u8Q pageHeightGuide;
         private readonly u8Q pageWidthGuide;
         private readonly Vrk8.mrka guideMenu;
@@ -37,7 +37,7 @@ namespace kQu
             private readonly bool isPageSizeGuide;
             private bool showLocation;
             private XrKJ.WrKo color;
-            private iIM.AIs guide;
+            private RulerGuides.RulerGuide guide;
             private Quaratia.Platform.Orientation orientation;
             private double position;
             public bool BOpm() { return isPageSizeGuide; }
@@ -72,11 +72,11 @@ namespace kQu
                     gF8K();
                 }
             }
-            public iIM.AIs AOpf()
+            public RulerGuides.RulerGuide AOpf()
             {
                 return guide;
             }
-            public void bOpT(iIM.AIs newGuide)
+            public void bOpT(RulerGuides.RulerGuide newGuide)
             {
                 guide = newGuide;
                 UpdateColor();
@@ -582,8 +582,8 @@ namespace kQu
             set
             {
                 pageGuideColor = value;
-                IEnumerable<iIM.AIs> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
-                foreach (iIM.AIs guide in FHt.jHD.n2EQ<iIM.AIs>(guides, g => g.Ug5D()))
+                IEnumerable<RulerGuides.RulerGuide> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
+                foreach (RulerGuides.RulerGuide guide in FHt.jHD.n2EQ<RulerGuides.RulerGuide>(guides, g => g.Ug5D()))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -598,10 +598,10 @@ namespace kQu
             set
             {
                 globalGuideColor = value;
-                IEnumerable<iIM.AIs> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
+                IEnumerable<RulerGuides.RulerGuide> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
                 // Only global guides are repainted here. PageGuideColor above uses the opposite
                 // filter.
-                foreach (iIM.AIs guide in FHt.jHD.G2Em<iIM.AIs>(guides, g => g.Ug5D()))
+                foreach (RulerGuides.RulerGuide guide in FHt.jHD.G2Em<RulerGuides.RulerGuide>(guides, g => g.Ug5D()))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -616,7 +616,7 @@ namespace kQu
             set
             {
                 adaptiveGuideColor = value;
-                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Adaptive(GetGuides(GetGuideZones())))
+                foreach (RulerGuides.RulerGuide guide in AIP.HorizontalVerticalGuidesCollectionExtension.Adaptive(GetGuides(GetGuideZones())))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -631,7 +631,7 @@ namespace kQu
             set
             {
                 printGuideColor = value;
-                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Print(GetGuides(GetGuideZones())))
+                foreach (RulerGuides.RulerGuide guide in AIP.HorizontalVerticalGuidesCollectionExtension.Print(GetGuides(GetGuideZones())))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -656,8 +656,8 @@ namespace kQu
           : base(editor, true)
         {
             guideMenu = new Vrk8.mrka(null);
-            deleteItem = new DrkD.irkI(fraD.xraI.qESJ(189580), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-            lockItem = new DrkD.irkI(fraD.xraI.qESJ(189606), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+            deleteItem = new DrkD.irkI(fraD.xraI.qESJ(189580), new urk9.EditCommand(null, null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
+            lockItem = new DrkD.irkI(fraD.xraI.qESJ(189606), new Prk1.Srkc(false, (Quaratia.Commands.Shortcuts.CommandShortcut)null, (Quaratia.Commands.Shortcuts.CommandShortcut)null, Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             selectedGuides = new List<u8Q>();
             pageGuideColor = Gei.deX.PageGuideColor;
             globalGuideColor = Gei.deX.GlobalGuideColor;
@@ -672,7 +672,7 @@ namespace kQu
             guideMenu.lcQQ(new urkG.hrkq(lockItem, DfF.nf1.i2JE(fraD.xraI.qESJ(189628)), null));
             guideMenu.lcQQ(urkG.hrkq.ycLs);
             guideMenu.lcQQ(menuSource.Icwr());
-            guideZones = new Dictionary<iIM.AIs, u8Q>();
+            guideZones = new Dictionary<RulerGuides.RulerGuide, u8Q>();
             // The preview guide starts hidden and is shown only while a guide is dragged out of a
             // ruler.
             u8Q newGuide = new u8Q(this, false);
@@ -723,10 +723,10 @@ namespace kQu
             {
                 return false;
             }
-            var guides = new List<iIM.AIs>();
+            var guides = new List<RulerGuides.RulerGuide>();
             foreach (u8Q zone in selectedGuides)
             {
-                iIM.AIs guide = zone.AOpf();
+                RulerGuides.RulerGuide guide = zone.AOpf();
                 if (zone.Visible)
                 {
                     if (guide.Locked)
@@ -752,10 +752,10 @@ namespace kQu
             {
                 return false;
             }
-            var guides = new List<iIM.AIs>();
+            var guides = new List<RulerGuides.RulerGuide>();
             foreach (u8Q zone in selectedGuides)
             {
-                iIM.AIs guide = zone.AOpf();
+                RulerGuides.RulerGuide guide = zone.AOpf();
                 if (zone.Visible)
                 {
                     guides.Add(guide);
@@ -769,11 +769,11 @@ namespace kQu
             wO2G(guides);
             return true;
         }
-        private B9m.k9p CreateClipboardData(IEnumerable<iIM.AIs> guides)
+        private B9m.k9p CreateClipboardData(IEnumerable<RulerGuides.RulerGuide> guides)
         {
             var data = new B9m.k9p(Editor.Diagram.TngZ());
             var items = new List<TIm.NIp>();
-            foreach (iIM.AIs guide in guides)
+            foreach (RulerGuides.RulerGuide guide in guides)
             {
                 // Clipboard items carry Guid.Empty because Paste always assigns a new id.
                 items.Add(new TIm.NIp(Guid.Empty, AdaptiveViewSet, View, guide.Orientation, guide.Value, guide.Locked, guide.Ug5D()));
@@ -830,9 +830,9 @@ namespace kQu
             }
             OnSelectionChanged(EventArgs.Empty);
         }
-        public void LO2q(IEnumerable<iIM.AIs> guides)
+        public void LO2q(IEnumerable<RulerGuides.RulerGuide> guides)
         {
-            SelectOnly(FHt.jHD.p21P<iIM.AIs, u8Q>(guideZones, guides));
+            SelectOnly(FHt.jHD.p21P<RulerGuides.RulerGuide, u8Q>(guideZones, guides));
         }
         private void SelectOnly(IEnumerable<u8Q> zones)
         {
@@ -870,9 +870,9 @@ namespace kQu
                 zone.UpdateBounds();
             }
         }
-        private IEnumerable<iIM.AIs> GetGuides(IEnumerable<u8Q> zones)
+        private IEnumerable<RulerGuides.RulerGuide> GetGuides(IEnumerable<u8Q> zones)
         {
-            return FHt.jHD.Select<u8Q, iIM.AIs>(zones, zone => zone.AOpf());
+            return FHt.jHD.Select<u8Q, RulerGuides.RulerGuide>(zones, zone => zone.AOpf());
         }
         private void OnDeleteClicked(object sender, EventArgs e)
         {
@@ -889,7 +889,7 @@ namespace kQu
             }
             // The sender is the lock item. Its value is read as the new check state: false unlocks
             // the selected guides and true locks them.
-            if (!(bool)((prkC.crkO)sender).Value)
+            if (!(bool)((Quaratia.Commands.Command)sender).Value)
             {
                 Editor.aGvq(GetGuides(selectedGuides));
                 return;
@@ -974,7 +974,7 @@ namespace kQu
                     // The page-size guide is created only the first time a size appears. Its id is
                     // stored so that AddGuide maps the resulting model guide back to the fixed
                     // zone.
-                    var guide = new iIM.AIs(page.TngZ(), zone.Orientation, value, true);
+                    var guide = new RulerGuides.RulerGuide(page.TngZ(), zone.Orientation, value, true);
                     guideId = guide.RulerGuideId;
                     page.I28N().hgya(guide);
                 }
@@ -986,7 +986,7 @@ namespace kQu
                 guideId = Guid.Empty;
             }
         }
-        public bool gO2i(iIM.AIs guide)
+        public bool gO2i(RulerGuides.RulerGuide guide)
         {
             return page.I28N().DgyP(guide);
         }
@@ -1017,7 +1017,7 @@ namespace kQu
         }
         private void AttachGuides(FIZ.BIB guides)
         {
-            foreach (iIM.AIs guide in guides.vgyC())
+            foreach (RulerGuides.RulerGuide guide in guides.vgyC())
             {
                 AddGuide(guide);
             }
@@ -1032,7 +1032,7 @@ namespace kQu
             // Zones are gathered first and repainted after all removals. The zone list is copied
             // because RemoveZone changes the hot zones being walked.
             var removed = new List<u8Q>();
-            var guideList = FHt.jHD.c2ed<iIM.AIs>(guides.vgyC());
+            var guideList = FHt.jHD.c2ed<RulerGuides.RulerGuide>(guides.vgyC());
             var zones = FHt.jHD.c2ed<u8Q>(GetGuideZones());
             foreach (var zone in zones)
             {
@@ -1057,7 +1057,7 @@ namespace kQu
             zone.AOpf().LgyF = (EventHandler)Delegate.Remove(zone.AOpf().LgyF, new EventHandler(OnGuideValueChanged));
             zone.AOpf().fgy3 = (EventHandler)Delegate.Remove(zone.AOpf().fgy3, new EventHandler(OnGuideChanged));
         }
-        private void AddGuide(iIM.AIs guide)
+        private void AddGuide(RulerGuides.RulerGuide guide)
         {
             u8Q zone;
             // Model guides that back the page width and height reuse the two fixed zones, so
@@ -1091,19 +1091,19 @@ namespace kQu
         }
         private void OnGuidesAdded(object sender, NI0.GIQ e)
         {
-            foreach (iIM.AIs guide in e.Guides)
+            foreach (RulerGuides.RulerGuide guide in e.Guides)
             {
                 AddGuide(guide);
             }
         }
         private void OnGuidesRemoved(object sender, NI0.GIQ e)
         {
-            foreach (iIM.AIs guide in e.Guides)
+            foreach (RulerGuides.RulerGuide guide in e.Guides)
             {
                 RemoveGuide(guide);
             }
         }
-        private void RemoveGuide(iIM.AIs guide)
+        private void RemoveGuide(RulerGuides.RulerGuide guide)
         {
             guide.LgyF = (EventHandler)Delegate.Remove(guide.LgyF, new EventHandler(OnGuideValueChanged));
             guide.fgy3 = (EventHandler)Delegate.Remove(guide.fgy3, new EventHandler(OnGuideChanged));
@@ -1116,13 +1116,13 @@ namespace kQu
         }
         private void OnGuideValueChanged(object sender, EventArgs e)
         {
-            iIM.AIs guide = (iIM.AIs)sender;
+            RulerGuides.RulerGuide guide = (RulerGuides.RulerGuide)sender;
             u8Q zone = guideZones[guide];
             zone.Value = guide.Value;
         }
         private void OnGuideChanged(object sender, EventArgs e)
         {
-            iIM.AIs guide = (iIM.AIs)sender;
+            RulerGuides.RulerGuide guide = (RulerGuides.RulerGuide)sender;
             u8Q zone = guideZones[guide];
             zone.gF8K();
         }
@@ -1338,13 +1338,13 @@ namespace kQu
             {
                 return;
             }
-            var moves = new List<Kdn.rdV<iIM.AIs, int>>();
+            var moves = new List<Kdn.rdV<RulerGuides.RulerGuide, int>>();
             foreach (u8Q zone in selectedGuides)
             {
                 if (!zone.IsLocked)
                 {
                     var guide = zone.AOpf();
-                    moves.Add(new Kdn.rdV<iIM.AIs, int>(guide, (int)zone.Value));
+                    moves.Add(new Kdn.rdV<RulerGuides.RulerGuide, int>(guide, (int)zone.Value));
                 }
             }
             Editor.EGvO(moves);
@@ -1359,10 +1359,10 @@ namespace kQu
             {
                 return;
             }
-            var guides = new List<iIM.AIs>();
+            var guides = new List<RulerGuides.RulerGuide>();
             foreach (u8Q zone in selectedGuides)
             {
-                iIM.AIs guide = zone.AOpf();
+                RulerGuides.RulerGuide guide = zone.AOpf();
                 if (zone.Visible)
                 {
                     if (guide.Locked)

@@ -18,9 +18,9 @@ public class mcJZ : SZF.TZL
 
     public cOam.GOad CurrentDiagram { get; set; }
 
-    public Containers AlwaysShownContainers { get; set; }
+    public Quaratia.Platform.Containers AlwaysShownContainers { get; set; }
 
-    public Containers ExpandedContainers { get; set; }
+    public Quaratia.Platform.Containers ExpandedContainers { get; set; }
 
     public Predicate<YAA2.NAAJ> ObjectFilter { get; set; }
 
@@ -119,10 +119,10 @@ public class mcJZ : SZF.TZL
         wKr(true);
         gug(false);
         SpecialWidgetTypes = SpecialWidgets.None;
-        AlwaysShownContainers = Containers.None;
+        AlwaysShownContainers = Quaratia.Platform.Containers.None;
         // By default every container type is expandable and none is always shown, so empty
         // masters, panels, repeaters and layers are hidden.
-        ExpandedContainers = Containers.All;
+        ExpandedContainers = Quaratia.Platform.Containers.All;
         ObjectFilter = diagramObject => true;
         HKn.NVxE(true);
     }

@@ -91,7 +91,7 @@ namespace l1FS {
 			qOR6().COZ3(lLQ0.ELQe.ULf1(359624), objectSettings);
 			foreach (SOPd.IOPt item in objectColumns) {
 				qOZB.iOZi entry = new qOZB.iOZi();
-				objectSettings.BOKI(entry);
+				objectSettings.Append(entry);
 				aAHd.DAHt field = item.nOPh() as aAHd.DAHt;
 				if (field != null) {
 					entry.COZ3(lLQ0.ELQe.ULf1(313050), lLQ0.ELQe.ULf1(313078));
@@ -106,7 +106,7 @@ namespace l1FS {
 			qOR6().COZ3(lLQ0.ELQe.ULf1(359678), pageSettings);
 			foreach (SOPd.IOPt item2 in pageColumns) {
 				qOZB.iOZi entry2 = new qOZB.iOZi();
-				pageSettings.BOKI(entry2);
+				pageSettings.Append(entry2);
 				aAHd.DAHt field2 = item2.nOPh() as aAHd.DAHt;
 				if (field2 != null) {
 					entry2.COZ3(lLQ0.ELQe.ULf1(313050), lLQ0.ELQe.ULf1(313078));

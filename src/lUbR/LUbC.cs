@@ -119,7 +119,7 @@ namespace lUbR
 
         Stream eL2h(Stream source, AxImageFormat sourceFormat, global::Geometry.Size2D size, AxImageFormat targetFormat);
 
-        qAoa.nAol vLpQ(string name, double value);
+        FontServices.FontSpec vLpQ(string name, double value);
 
         bool NL2X();
 

@@ -527,7 +527,7 @@ namespace le7
             {
                 // In read-only mode the fetch is given up, the error is shown, and xvWM is still
                 // tried. byI6 returns false all the same.
-                if (exception is OU4.sUL && ((OU4.sUL)exception).tTsk == Quaratia.International.ValderoErrorType.InReadonlyMode)
+                if (exception is global::MelsaVan.Valdero.ValderoException && ((global::MelsaVan.Valdero.ValderoException)exception).tTsk == Quaratia.International.ValderoErrorType.InReadonlyMode)
                 {
                     feQ.oylt(FxDB.bJku(140642), exception);
                     IEnumerable<System.Guid> failedPackages;
@@ -749,7 +749,7 @@ namespace le7
             }
             else
             {
-                OU4.sUL serverError = b as OU4.sUL;
+                global::MelsaVan.Valdero.ValderoException serverError = b as global::MelsaVan.Valdero.ValderoException;
                 if (serverError != null)
                 {
                     // Server errors show their own message and skip the detail dialog. Only those
@@ -1167,7 +1167,7 @@ namespace le7
                 a = ((Exception)a).InnerException;
             }
 
-            OU4.sUL serverError = a as OU4.sUL;
+            global::MelsaVan.Valdero.ValderoException serverError = a as global::MelsaVan.Valdero.ValderoException;
             if (serverError != null)
             {
                 Quaratia.International.ValderoErrorType valderoErrorType = serverError.tTsk;

@@ -7,12 +7,12 @@ namespace lrVk
         /// <summary>
         /// Starts a drop shadow under what is drawn next: the shadow's offset, blur and colour are
         /// set on the graphics and capture begins over bounds grown to hold the blur and offset.
-        /// Dispose ends the capture and composites the shadow. A shadow that is off does nothing
-        /// and gives null, which a using block accepts.
+        /// Dispose ends the capture and composites the shadow. A missing shadow or one that is off does
+        /// nothing and gives null, which a using block accepts.
         /// </summary>
         public static IDisposable xnvt(object graphics, VrxX.brxf shadow, DrxM.prxs bounds)
         {
-            if (!shadow.On)
+            if (shadow == null || !shadow.On)
             {
                 return null;
             }

@@ -21,7 +21,7 @@ namespace lrVk
         /// A rectangle large enough to stand for "everything": the bounds a target reports when
         /// nothing clips it.
         /// </summary>
-        public static prxs EnBO = new prxs(-1000, -1000, 65000, 65000);
+        public static readonly prxs EnBO = new prxs(-1000, -1000, 65000, 65000);
 
         /// <summary>
         /// Saves the graphics state, then moves the origin by offset (unless it is the zero

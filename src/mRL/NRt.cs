@@ -2,7 +2,7 @@ namespace mRL {
     [global::System.Diagnostics.DebuggerDisplayAttribute("{GetType().Name} - {Name} - DObj Count: {DiagramObjects.Count}")]
     public partial class NRt : global::MryA.pryg, global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer, global::Sj1.yjc, global::Mret.DreD, global::NzF.Pz1 {
         public static readonly global::xrnm.wrnp ygr4;
-        private readonly global::yUU.DUo<global::q9n.i9x> diagramObjectsHolder;
+        private readonly global::OverrideValues.OverridableValue<global::q9n.i9x> diagramObjectsHolder;
         private double scale;
         private global::EventHelpers.WeakEvent disposingHandlers;
         private bool isOpen;
@@ -49,7 +49,7 @@ namespace mRL {
         public NRt(global::SzW.rz2 package, global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects) : 
                 base(package) {
             global::Lraj.eraw.uYtZJ6();
-            this.diagramObjectsHolder = new global::yUU.DUo<global::q9n.i9x>(new global::q9n.i9x(), true);
+            this.diagramObjectsHolder = new global::OverrideValues.OverridableValue<global::q9n.i9x>(new global::q9n.i9x(), true);
             this.scale = 1D;
             this.kgrL = global::irxv.srxh.BcjK;
             this.WFZG(new global::rR8.URa(package), true);
@@ -61,7 +61,7 @@ namespace mRL {
         public NRt(global::SzW.rz2 package, global::System.Guid id) : 
                 base(package, id) {
             global::Lraj.eraw.uYtZJ6();
-            this.diagramObjectsHolder = new global::yUU.DUo<global::q9n.i9x>(new global::q9n.i9x(), true);
+            this.diagramObjectsHolder = new global::OverrideValues.OverridableValue<global::q9n.i9x>(new global::q9n.i9x(), true);
             this.scale = 1D;
             this.kgrL = global::irxv.srxh.BcjK;
         }
@@ -138,7 +138,7 @@ namespace mRL {
         /// The holder is updated with the overrides first. Objects are updated only when K2n7 is
         /// set.
         /// </summary>
-        public void n2tm(global::kUZ.KUB overrides) {
+        public void n2tm(global::Interactions.OverrideOptions overrides) {
             this.diagramObjectsHolder.e2nF(overrides, (global::q9n.i9x objs) => new global::q9n.i9x(((global::System.Collections.Generic.IEnumerable<global::FRF.sR1>)(objs))));
             if ((overrides.K2n7 == false)) {
                 return;

@@ -542,7 +542,7 @@ namespace mUmu
 
 			if(property.Name == PName.CHARACTER_SPACING || property.Name == PName.LINE_SPACING)
 			{
-				value = qAoa.nAol.zAo8( value, 72.0 );
+				value = FontServices.FontSpec.zAo8( value, 72.0 );
 			} else if(property.Name == PName.FONT_SIZE && eVaz.mVap.jV7v<char>(gUig.yUir.bUi9(property, size))) {
 				value = Double.Parse(gUig.yUir.bUi9(property, size));
 			}

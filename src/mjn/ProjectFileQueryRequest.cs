@@ -45,7 +45,7 @@ namespace mjn {
 			return Create(((SzW.rz2)project).PackageId, default(Guid), fraD.xraI.qESJ(214878));
 		}
 
-		public XfU.JfJ ToPath() {
+		public global::Storage.FileKey ToPath() {
 			bool hasPackage = PackageId != Guid.Empty;
 			bool hasSubPackage = SubPackageId != Guid.Empty;
 			bool hasExtension = !hUM.aUs.D2qK(ProjectFileExtension);
@@ -62,10 +62,10 @@ namespace mjn {
 			if (hasExtension) {
 				segments[index++] = ProjectFileExtension;
 			}
-			return new XfU.JfJ(segments);
+			return new global::Storage.FileKey(segments);
 		}
 
-		public static implicit operator ProjectFileQueryRequest(XfU.JfJ path) {
+		public static implicit operator ProjectFileQueryRequest(global::Storage.FileKey path) {
 			return (string[])path.Path;
 		}
 

@@ -7,7 +7,7 @@ namespace mtr {
         private readonly bool sizeToText;
         private readonly bool hasHeader;
         private readonly double headerHeight;
-        private qAoa.nAol headerFont;
+        private FontServices.FontSpec headerFont;
         private uABq.BrushBase headerColor;
         private XOFN.YOFg content;
         private bool moveAccessoryToContent;
@@ -86,11 +86,11 @@ namespace mtr {
             return headerHeight;
         }
         [System.Runtime.CompilerServices.SpecialName] 
-        public qAoa.nAol TtT() {
+        public FontServices.FontSpec TtT() {
             return headerFont;
         }
         [System.Runtime.CompilerServices.SpecialName] 
-        public void stj(qAoa.nAol value) {
+        public void stj(FontServices.FontSpec value) {
             headerFont = value;
             // A new font changes the header size only when the header is sized to its text.
             if (sizeToText) {

@@ -177,7 +177,7 @@ namespace nBk
                 return null;
             }
             b5T.p5v qOnd = new b5T.p5v(false);
-            qOnd.hquN(new iIM.AIs(Editor.Diagram.TngZ(), Quaratia.Platform.Orientation.Vertical, 0, FjO.fj7.hYBS(Editor.Client.bF35().Cn2r()), FjO.fj7.dYBF(Editor.Client.bF35().CurrentAdaptiveView), false));
+            qOnd.hquN(new RulerGuides.RulerGuide(Editor.Diagram.TngZ(), Quaratia.Platform.Orientation.Vertical, 0, FjO.fj7.hYBS(Editor.Client.bF35().Cn2r()), FjO.fj7.dYBF(Editor.Client.bF35().CurrentAdaptiveView), false));
             return qOnd;
         }
 

@@ -1,4 +1,4 @@
-using dVzA;
+using Logging;
 using lLQ0;
 using System;
 using System.Text;
@@ -84,7 +84,7 @@ namespace nIy6
     public static Exception Wrap(this object inner, object message)
     {
       // A null message is passed through to the helper together with the inner exception.
-      return new Exception(TVzO.HVzf(message, null), (Exception)inner);
+      return new Exception(global::Logging.Logger.HVzf(message, null), (Exception)inner);
     }
 
     public static void ThrowIfNull(object value, object name)

@@ -24,7 +24,7 @@ namespace nUd5
 
         public yUdP(
           string text = "",
-          qAoa.nAol font = null,
+          FontServices.FontSpec font = null,
           Quaratia.Platform.AxStringAlignment horizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
           Quaratia.Platform.AxStringAlignment verticalAlignment = Quaratia.Platform.AxStringAlignment.Center,
           Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular,
@@ -94,7 +94,7 @@ namespace nUd5
             }
         }
 
-        public override qAoa.nAol Font
+        public override FontServices.FontSpec Font
         {
             get => base.Font;
             set

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using AIs = iIM.AIs;
+using AIs = RulerGuides.RulerGuide;
 using ErKs = FrKM.ErKs;
 using fj7 = FjO.fj7;
 using FrbA = lrbk.FrbA;

@@ -8,14 +8,14 @@ namespace oRG
         // Stores the column ID
         private Guid columnId;
         // Holds this column's data
-        private readonly yUU.DUo<JRX.CellData> data;
+        private readonly OverrideValues.OverridableValue<JRX.CellData> data;
 
         public Column(SzW.rz2 owner, Guid id)
             : base(owner, id)
         {
             // This constructor leaves columnId as Guid.Empty and the data as the default CellData,
             // whose Type is DataType's default value and whose Value is null.
-            data = new yUU.DUo<JRX.CellData>(default(JRX.CellData), true);
+            data = new OverrideValues.OverridableValue<JRX.CellData>(default(JRX.CellData), true);
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace oRG
         {
             // The wrapper must exist before the Value setter below, which reads from it and writes
             // back through it.
-            data = new yUU.DUo<JRX.CellData>(default(JRX.CellData), true);
+            data = new OverrideValues.OverridableValue<JRX.CellData>(default(JRX.CellData), true);
             SetColumnId(id);
             Value = value;
         }
@@ -117,7 +117,7 @@ namespace oRG
         /// Flushes the column data with the given tag.
         /// </summary>
         /// <param name="tag">Tag of the flush</param>
-        public void Flush(kUZ.KUB tag)
+        public void Flush(Interactions.OverrideOptions tag)
         {
             // Only the cell data is passed the tag here; columnId is a plain field and is not
             // passed to e2nF.

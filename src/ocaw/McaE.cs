@@ -11,7 +11,7 @@ using Lc1K;
 using Size2D = global::Geometry.Size2D;
 using nVPO;
 using q1JU;
-using qAoa;
+using FontServices;
 using pA5n = global::Geometry.Rect;
 using rVnT;
 using Utilities.Numerics;
@@ -23,7 +23,7 @@ namespace ocaw
 {
     public class McaE : TOLR
     {
-        public static readonly nAol cckg;
+        public static readonly FontSpec cckg;
         protected pA5n lckN;
         private Mc1u editor;
         private double scale;

@@ -518,7 +518,7 @@ namespace qc4h
 				// The text box leaves room for the drop-down arrow. With Width 100 and Height 30
 				// it is 82 wide and 26 high, starting at (3, 2).
 				global::Geometry.Rect bounds = new global::Geometry.Rect(3d, 2d, this.Width - 14d - 4d, this.Height - 4d);
-				qAoa.nAol font = B12G.C123.v128().TUYB();
+				FontServices.FontSpec font = B12G.C123.v128().TUYB();
 				oABs.ColorBrush brush;
 				if (this.CO95())
 				{

@@ -61,11 +61,11 @@ public partial class Dop
         {
             GvB8.Raise(this, args);
         }
-        public void GvBJ(EventHandler<qoW.soD> handler)
+        public void GvBJ(EventHandler<Quaratia.Team.TeamPackageActionsEventArgs> handler)
         {
             gvBd.Add(handler, true);
         }
-        public void TvBu(EventHandler<qoW.soD> handler)
+        public void TvBu(EventHandler<Quaratia.Team.TeamPackageActionsEventArgs> handler)
         {
             gvBd.Remove(handler);
         }
@@ -73,7 +73,7 @@ public partial class Dop
         /// Nothing is raised when kvWp returns true. Otherwise the detailed event fires before the
         /// general change event.
         /// </summary>
-        protected void rvsN(qoW.soD args)
+        protected void rvsN(Quaratia.Team.TeamPackageActionsEventArgs args)
         {
             if (kvWp())
             {
@@ -217,7 +217,7 @@ public partial class Dop
 
             if (Wgh.zgc.PTqx(vvBI))
             {
-                rvsN(new qoW.soD(vvBI, false));
+                rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(vvBI, false));
             }
 
             // OvBE becomes a copy of the new snapshot, so the next pass compares against it. XvBG
@@ -280,7 +280,7 @@ public partial class Dop
                 // task.
                 AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg((sender, args) =>
                 {
-                    rvsN(new qoW.soD(actions, false));
+                    rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(actions, false));
                 }), true);
             }
 

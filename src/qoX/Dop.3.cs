@@ -36,7 +36,7 @@ namespace qoX
 
             private readonly global::Events.WeakEvent<EventArgs> GvB8;
 
-            private readonly global::Events.WeakEvent<qoW.soD> gvBd;
+            private readonly global::Events.WeakEvent<Quaratia.Team.TeamPackageActionsEventArgs> gvBd;
 
             private readonly rVz.qVm QvB9;
 
@@ -127,7 +127,7 @@ namespace qoX
                 vvBI = new List<oP8.sPq<Guid, TeamPackageAction>>();
                 hvBo = new global::Events.WeakEvent<Ooe.aoK>();
                 GvB8 = new global::Events.WeakEvent<EventArgs>();
-                gvBd = new global::Events.WeakEvent<qoW.soD>();
+                gvBd = new global::Events.WeakEvent<Quaratia.Team.TeamPackageActionsEventArgs>();
                 QvB9 = new rVz.qVm();
                 HvBV = new Dictionary<Guid, vB3.EBV>();
                 PvBn = true;

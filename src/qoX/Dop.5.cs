@@ -81,11 +81,11 @@ namespace qoX
 							{
 								if (newEntry.c02l().csUg() != RepositoryItemState.Deleted)
 								{
-									rvsN(new qoW.soD(packageId, TeamPackageAction.StatusChanged, false));
+									rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(packageId, TeamPackageAction.StatusChanged, false));
 								}
 								else
 								{
-									rvsN(new qoW.soD(packageId, TeamPackageAction.Removed, false));
+									rvsN(new Quaratia.Team.TeamPackageActionsEventArgs(packageId, TeamPackageAction.Removed, false));
 								}
 							}
 							if (!onlyGetUptodate)

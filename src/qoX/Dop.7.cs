@@ -449,7 +449,7 @@ namespace qoX
                 if (HasConflictingChanges(item, item3, item2, item4))
                 {
                     cvWj().LsS4(IvBQ.Path, ivWS());
-                    throw new OU4.sUL(Quaratia.International.ValderoErrorType.Conflict, "", null, "");
+                    throw new global::MelsaVan.Valdero.ValderoException(Quaratia.International.ValderoErrorType.Conflict, "", null, "");
                 }
                 foreach (string[] current in IvWW())
                 {

@@ -301,10 +301,10 @@ namespace qoX
 				}
 				else if (task.IsFaulted)
 				{
-					// A faulted task sets UvB2 unless its first inner exception is an OU4.sUL; a
+					// A faulted task sets UvB2 unless its first inner exception is an global::MelsaVan.Valdero.ValderoException; a
 					// null Exception also sets it.
 					System.Exception inner = task.Exception == null ? null : task.Exception.InnerException;
-					if (!(inner is OU4.sUL))
+					if (!(inner is global::MelsaVan.Valdero.ValderoException))
 					{
 						UvB2 = true;
 					}

@@ -6,7 +6,7 @@ using SharpDX.Mathematics.Interop;
 
 namespace qqFq
 {
-    public partial class CqFM : xAkU.PAk1, uUTa.JUTl, IDisposable
+    public partial class CqFM : xAkU.PAk1, ttR.INativeWrapper, IDisposable
     {
         private DeviceContext _deviceContext;
         private Quaratia.Platform.RichTextServices.LineHeightOptions _lineHeight;
@@ -856,12 +856,12 @@ namespace qqFq
             DrawRectangleOutline(pen, new RawRectangleF((float)top, (float)left, (float)(top + width), (float)(left + height)));
         }
 
-        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect)
+        public void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase brush, global::Geometry.Rect rect)
         {
             PFgp(text, font, brush, rect, EAnD.cAn7.Default);
         }
 
-        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect, EAnD.cAn7 info)
+        public void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase brush, global::Geometry.Rect rect, EAnD.cAn7 info)
         {
             // A width of 10000 stands in for "unbounded" when the given width is not positive, or
             // when untrimmed near-aligned text needs no box edge.
@@ -1076,7 +1076,7 @@ namespace qqFq
         /// Only the size is measured. The colour is irrelevant here, and wrapping is always on,
         /// bounded by maxWidth (65000 by default).
         /// </summary>
-        public global::Geometry.Size2D dFNg(string text, qAoa.nAol font, double maxWidth = 65000.0, bool allowMultiline = true)
+        public global::Geometry.Size2D dFNg(string text, FontServices.FontSpec font, double maxWidth = 65000.0, bool allowMultiline = true)
         {
             return new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), pqFa()).RLk4(maxWidth, true).Size;
         }
@@ -1543,7 +1543,7 @@ namespace qqFq
             ((RenderTarget)JqFu()).DrawBitmap(img, global::Quaratia.Platform.Tools.WindowsHelper.ToRawRectangleF(new global::Geometry.Rect(0d, 0d, size.Width, size.Height)), 1f, BitmapInterpolationMode.Linear);
         }
 
-        private class SavedState : xAkA.tAkO, uUTa.JUTl
+        private class SavedState : xAkA.tAkO, ttR.INativeWrapper
         {
             internal DrawingStateBlock DrawingState;
             internal ShadowLayer Shadow;

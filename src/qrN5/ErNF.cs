@@ -1,6 +1,6 @@
 using System;
 
-using prNw;
+using DocumentDataItems;
 
 namespace qrN5
 {
@@ -9,14 +9,14 @@ namespace qrN5
     /// </summary>
     public class ErNF : EventArgs
     {
-        private readonly QrNW item;
+        private readonly DocumentDataEntry item;
 
-        public ErNF(QrNW item)
+        public ErNF(DocumentDataEntry item)
         {
             this.item = item;
         }
 
-        public QrNW yn6m()
+        public DocumentDataEntry yn6m()
         {
             return this.item;
         }

@@ -8,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using XfU;
+using Storage;
 using YrNH;
 
 
@@ -174,7 +174,7 @@ using YrNH;
   /// <param name="path"></param>
   /// <param name="lastModified"></param>
   /// <returns></returns>
-	public Stream MF6q(JfJ path, DateTime? lastModified = default)
+	public Stream MF6q(FileKey path, DateTime? lastModified = default)
     => Create(path.Path.Last(), lastModified);
 
   /// <summary>
@@ -204,7 +204,7 @@ using YrNH;
   /// </summary>
   /// <param name="path"></param>
   /// <returns></returns>
-  public Stream Get(JfJ path)
+  public Stream Get(FileKey path)
     => Get(path.Path);
 
   /// <summary>

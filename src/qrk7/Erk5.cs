@@ -5,7 +5,7 @@ using irxv;
 using System;
 using System.Collections.Generic;
 using fraD;
-using prkC;
+using crkO = Quaratia.Commands.Command;
 using EventHelpers;
 using DfF;
 

@@ -27,7 +27,7 @@ namespace qsM
 				{
 					e.Dispose();
 				}
-				dVzA.TVzO.PVzq(string.Format(lLQ0.ELQe.ULf1(12812), this.aTs.Count, Thread.CurrentThread.ManagedThreadId, this.QLna().FileName, Environment.StackTrace, text));
+				global::Logging.Logger.PVzq(string.Format(lLQ0.ELQe.ULf1(12812), this.aTs.Count, Thread.CurrentThread.ManagedThreadId, this.QLna().FileName, Environment.StackTrace, text));
 			}
 			List<sVPy.lVPc<cOam.GOad, cOam.GOad>> groups = eVaz.mVap.lVD1<sVPy.lVPc<cOam.GOad, cOam.GOad>>(eVaz.mVap.RV7y<cOam.GOad, cOam.GOad>(this.aTs.Keys, new LVaf.gVah<cOam.GOad, cOam.GOad>(cc.clm.cmm)));
 			foreach (var group in groups)

@@ -135,7 +135,7 @@ namespace qsM
 				}
 			}
 			catch (Exception exception) {
-				dVzA.TVzO.cVzH(exception);
+				global::Logging.Logger.cVzH(exception);
 			}
 }
         private void OnTeamProjectChanged(object sender, EventArgs e) {

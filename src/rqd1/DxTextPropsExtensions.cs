@@ -173,7 +173,7 @@ namespace rqd1
 		/// </summary>
 		public static global::HqmH.Yqm9 FromFont(this object a)
 		{
-			global::qAoa.nAol font = (global::qAoa.nAol)a;
+			global::FontServices.FontSpec font = (global::FontServices.FontSpec)a;
 			global::Rqdm.Dqdd format = new global::Rqdm.Dqdd();
 			format.vqdf(font.Family);
 			format.FontSize = global::Utilities.Numerics.NumericExtensions.PointsToPixels(font.PAQq());

@@ -21,13 +21,13 @@ using vrx0;
 using Vrxd;
 using xrnm;
 using yrx9;
-using yUU;
+using OverrideValues;
 
 namespace rrx2
 {
 	internal class PieShapeRenderer : wrxR
 	{
-		protected override void Init(DUo<srrD> shapeQueue, Shape shape, prxs renderContext, double scaleFactor, BoxModel boxModel, double dpiFactor, bool lowDpi, xrnx ordinal = null)
+		protected override void Init(OverridableValue<srrD> shapeQueue, Shape shape, prxs renderContext, double scaleFactor, BoxModel boxModel, double dpiFactor, bool lowDpi, xrnx ordinal = null)
 		{
 			base.Init(shapeQueue, shape, renderContext, scaleFactor, boxModel, dpiFactor, lowDpi, ordinal);
 			this.triangleVertexes = PieShapeRenderer.BuildOutline(this.kcg8());

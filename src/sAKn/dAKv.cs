@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Platform;
 using NMOr;
 using OMAM;
-using qAoa;
+using FontServices;
 using pA5n = global::Geometry.Rect;
 using vAK8;
 using YAuI;
@@ -18,7 +18,7 @@ namespace sAKn
     public class dAKv : BAuV
     {
         public List<WAK4> HAKS = new List<WAK4>();
-        public readonly nAol CAKu;
+        public readonly FontSpec CAKu;
         public readonly bool JAKK;
         public readonly AxStringAlignment yAKl;
         public double EAKa = double.NaN;
@@ -34,10 +34,10 @@ namespace sAKn
             double y = double.NaN;
             xAKW(data, "X", ref x);
             xAKW(data, "Y", ref y);
-            nAol font = null;
+            FontSpec font = null;
             // The default font is created only when no font was passed in; here it always is, so
             // missing settings fall back to Arial at 12.
-            zAK0(data, () => new nAol("Arial", 12.0), ref font, ref JAKK, ref yAKl, ref EAKa);
+            zAK0(data, () => new FontSpec("Arial", 12.0), ref font, ref JAKK, ref yAKl, ref EAKa);
             CAKu = font;
             string text = data.YMAL("verticalTextOffset");
             if (!string.IsNullOrWhiteSpace(text))
@@ -73,7 +73,7 @@ namespace sAKn
         /// Each setting changes the font only when its text is present. The oblique flag is always
         /// reset first, and alignment keeps its incoming value unless a known keyword is found.
         /// </summary>
-        internal static void zAK0(object data, Func<nAol> createDefault, ref nAol font, ref bool oblique, ref AxStringAlignment alignment, ref double extra)
+        internal static void zAK0(object data, Func<FontSpec> createDefault, ref FontSpec font, ref bool oblique, ref AxStringAlignment alignment, ref double extra)
         {
             if (font == null)
             {
@@ -204,29 +204,29 @@ namespace sAKn
         {
             if ((string)weight == "lighter")
             {
-                ((nAol)font).Bold = false;
+                ((FontSpec)font).Bold = false;
                 return;
             }
             if ((string)weight == lLQ0.ELQe.ULf1(137076))
             {
-                ((nAol)font).Bold = true;
+                ((FontSpec)font).Bold = true;
                 return;
             }
             if ((string)weight == "bolder")
             {
-                ((nAol)font).Bold = true;
+                ((FontSpec)font).Bold = true;
                 return;
             }
             if ((string)weight == "normal")
             {
-                ((nAol)font).Bold = false;
+                ((FontSpec)font).Bold = false;
                 return;
             }
             int num;
             if (int.TryParse((string)weight, out num))
             {
                 weightValue = num;
-                ((nAol)font).Bold = (num > 400);
+                ((FontSpec)font).Bold = (num > 400);
             }
         }
     }

@@ -25,7 +25,7 @@ using Quaratia.Widgets.Chart;
 using Microsoft.Win32;
 using CeA;
 using AppRuntime;
-using qoW;
+using Quaratia.Team;
 using UVw;
 using l5k;
 using vB3;
@@ -148,11 +148,11 @@ namespace sQ7
 				// Detach from the old client before swapping, or a replaced client would keep
 				// calling this pane.
 				if (this.client != null)
-					this.client.PCAU().Team.TvBu(new EventHandler<soD>(OnTeamStatusChanged));
+					this.client.PCAU().Team.TvBu(new EventHandler<TeamPackageActionsEventArgs>(OnTeamStatusChanged));
 				this.client = value;
 				banner.Client = value;
 				if (this.client != null)
-					this.client.PCAU().Team.GvBJ(new EventHandler<soD>(OnTeamStatusChanged));
+					this.client.PCAU().Team.GvBJ(new EventHandler<TeamPackageActionsEventArgs>(OnTeamStatusChanged));
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace sQ7
 			Content.yCRc(!team.Y02P());
 		}
 
-		private void OnTeamStatusChanged(object a, soD b)
+		private void OnTeamStatusChanged(object a, TeamPackageActionsEventArgs b)
 		{
 			// Ignore status changes for other items.
 			if (!b.Y08e(s2V()))

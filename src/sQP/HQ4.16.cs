@@ -28,7 +28,7 @@ namespace sQP
             SGpA(uc7.mc5.EqGs(Selection, CRj.LogicExtensions.Diagram(Selection), orientation), true);
         }
 
-        public void tGvI(Alignment alignment, Alignment alignment2)
+        public void tGvI(Quaratia.Platform.Alignment alignment, Quaratia.Platform.Alignment alignment2)
         {
             if (Selection.Count == 0)
             {

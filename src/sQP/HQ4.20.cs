@@ -153,12 +153,12 @@ namespace sQP
             return diagramData.pFVH() == Client.MF3x().agK7();
         }
 
-        public iIM.AIs QGC8()
+        public RulerGuides.RulerGuide QGC8()
         {
             return NOj4;
         }
 
-        public void XGCt(iIM.AIs value)
+        public void XGCt(RulerGuides.RulerGuide value)
         {
             NOj4 = value;
         }
@@ -187,7 +187,7 @@ namespace sQP
             }
             mRL.NRt diagramData = (mRL.NRt)e.Data.Aquv(typeof(mRL.NRt));
             cgi.ygX libraryData = (cgi.ygX)e.Data.Aquv(typeof(cgi.ygX));
-            iIM.AIs dragSource = (iIM.AIs)e.Data.Aquv(typeof(iIM.AIs));
+            RulerGuides.RulerGuide dragSource = (RulerGuides.RulerGuide)e.Data.Aquv(typeof(RulerGuides.RulerGuide));
             // The special payloads are checked only when none of the typed payloads is present, so
             // a typed payload always wins over a keyed one.
             if (!AGbt() && diagramData == null && libraryData == null && dragSource == null)

@@ -60,7 +60,7 @@ namespace sQP
 			// When link insertion is active and the predicate matches its info, the key completes
 			// the insertion instead of reaching the commands.
 			if (Client.KF3R().InsertLink.echZ()
-				&& FHt.jHD.b2eI<Hrkw.crkW>(Client.KF3R().InsertLink.Info.xcoA(), new kHp.VHP<Hrkw.crkW, bool>(state.fgu)))
+				&& FHt.jHD.b2eI<Quaratia.Commands.Shortcuts.CommandShortcut>(Client.KF3R().InsertLink.Info.xcoA(), new kHp.VHP<Quaratia.Commands.Shortcuts.CommandShortcut, bool>(state.fgu)))
 			{
 				Client.KF3R().InsertLink.Info.Value = true;
 				keyArgs.CqFz(true);

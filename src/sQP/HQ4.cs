@@ -127,7 +127,7 @@ namespace sQP
     private bool iOj5;
     private bool gOjy;
     private bool HOjJ;
-    private iIM.AIs NOj4;
+    private RulerGuides.RulerGuide NOj4;
     private bool AOjd;
     private bool cOjk;
     private DrxM.prxs uOjA;

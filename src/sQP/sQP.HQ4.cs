@@ -207,22 +207,22 @@ namespace sQP
             if (guides.Any(guide => guide.UjDA == TIm.NIp.nwY.PageSpecificGuide)) { Wrkl.irkj.ShowPageGuides.Info.Value = true; }
         }
 
-        public void EGvO(System.Collections.Generic.IEnumerable<Kdn.rdV<iIM.AIs, int>> moves)
+        public void EGvO(System.Collections.Generic.IEnumerable<Kdn.rdV<RulerGuides.RulerGuide, int>> moves)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Move, moves), true);
         }
 
-        public void MGv2(IEnumerable<iIM.AIs> guides)
+        public void MGv2(IEnumerable<RulerGuides.RulerGuide> guides)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove, guides), true);
         }
 
-        public void JGvg(IEnumerable<iIM.AIs> guides)
+        public void JGvg(IEnumerable<RulerGuides.RulerGuide> guides)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock, guides), true);
         }
 
-        public void aGvq(IEnumerable<iIM.AIs> guides)
+        public void aGvq(IEnumerable<RulerGuides.RulerGuide> guides)
         {
             SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock, guides), true);
         }
@@ -240,7 +240,7 @@ namespace sQP
         public double eGCV()
         {
             Gei.deX.KYw(Client.DocumentSettings);
-            FDk.BDA settings=Client.DocumentSettings;
+            Quaratia.Core.Document settings=Client.DocumentSettings;
             // In portrait the page width is used, and in landscape the height is used, so the
             // result follows the rotated page.
             double length=Portrait ? settings.PrintSize.Width : settings.PrintSize.Height;
@@ -250,7 +250,7 @@ namespace sQP
         public double sGCp()
         {
             Gei.deX.KYw(Client.DocumentSettings);
-            FDk.BDA settings=Client.DocumentSettings;
+            Quaratia.Core.Document settings=Client.DocumentSettings;
             double length=Portrait ? settings.PrintSize.Height : settings.PrintSize.Width;
             return (length - settings.PrintMargins.Height) * settings.PrintResolution;
         }
@@ -282,7 +282,7 @@ namespace sQP
             }
 
             // global guides
-            List<iIM.AIs> globalGuides=AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
+            List<RulerGuides.RulerGuide> globalGuides=AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
             if (ShowGlobalGuides)
             {
                 iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Regular(globalGuides), adaptiveAspectGuideStrength));

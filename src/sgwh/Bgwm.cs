@@ -33,7 +33,7 @@ using oOIL;
 using oyUQ;
 using pVaY;
 using pA5n = global::Geometry.Rect;
-using qAoa;
+using FontServices;
 using R1w1;
 using SIDp;
 using SZF;
@@ -384,7 +384,7 @@ namespace sgwh
         {
             Text = currentAction.DisplayName;
         }
-        public override nAol Font => C123.v128().TUYB();
+        public override FontSpec Font => C123.v128().TUYB();
         /// <summary>
         /// The order matters: add the item, expand and select it in the tree, record the edit, then
         /// fetch the child for the new id and start its editing. The child must exist by the time

@@ -159,7 +159,7 @@ namespace sqj4
             }
         }
 
-        public qAoa.nAol Font
+        public FontServices.FontSpec Font
         {
             set
             {

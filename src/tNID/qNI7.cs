@@ -214,7 +214,7 @@ namespace tNID
 
 			_titleLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(""), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
-				Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 18),
+				Font = new FontServices.FontSpec(B12G.C123.v128().XUBP(), 18),
 			};
 
 			var descRow = new WUWq.GridDefinition();
@@ -224,7 +224,7 @@ namespace tNID
 
 			_descLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
-				Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 10),
+				Font = new FontServices.FontSpec(B12G.C123.v128().XUBP(), 10),
 			};
 
 			var loadingIcon = new BUaS.PUaZ()
@@ -249,7 +249,7 @@ namespace tNID
 
 			_infoLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
-				Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 10),
+				Font = new FontServices.FontSpec(B12G.C123.v128().XUBP(), 10),
 			};
 			_infoLabel.KO99(new BAW8.BoundingBox(0, 15, 0, 0));
 

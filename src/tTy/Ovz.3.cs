@@ -15,7 +15,7 @@ using pcf;
 using irxv;
 using Vrk8;
 using DrkD;
-using Hrkw;
+using crkW = Quaratia.Commands.Shortcuts.CommandShortcut;
 using urk9;
 using ycS;
 using csbc;
@@ -276,37 +276,37 @@ namespace tTy
         /// </summary>
         private void W7Up()
         {
-            urk9.EditCommand menu1 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu1 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu1.ncof(new System.EventHandler(f7Ub));
             C7oe = new irkI(fraD.xraI.qESJ(116586), menu1, null, null, null, null);
-            urk9.EditCommand menu2 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu2 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu2.ncof(new System.EventHandler(O7UB));
             x7o1 = new irkI(fraD.xraI.qESJ(116610), menu2, null, null, null, null);
-            urk9.EditCommand menu3 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu3 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu3.ncof(new System.EventHandler(D7UN));
             R7ou = new irkI(fraD.xraI.qESJ(116630), menu3, null, null, null, null);
-            urk9.EditCommand menu4 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu4 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu4.ncof(new System.EventHandler(f7U0));
             f7ol = new irkI(fraD.xraI.qESJ(116652), menu4, null, null, null, null);
-            urk9.EditCommand menu5 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu5 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu5.ncof(new System.EventHandler(k7UC));
             T7oR = new irkI(fraD.xraI.qESJ(116674), menu5, null, null, null, null);
-            urk9.EditCommand menu6 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu6 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu6.ncof(new System.EventHandler(J7U8));
             M7oi = new irkI(fraD.xraI.qESJ(116688), menu6, null, null, null, null);
-            urk9.EditCommand menu7 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu7 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu7.ncof(new System.EventHandler(c7Ut));
             l7o3 = new irkI(fraD.xraI.qESJ(116706), menu7, null, null, null, null);
-            urk9.EditCommand menu8 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu8 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu8.ncof(new System.EventHandler(s7Uz));
             L7oF = new irkI(fraD.xraI.qESJ(116734), menu8, null, null, null, null);
-            urk9.EditCommand menu9 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu9 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu9.ncof(new System.EventHandler(b7Qr));
             O7oS = new irkI(fraD.xraI.qESJ(116762), menu9, null, null, null, null);
-            urk9.EditCommand menu10 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu10 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu10.ncof(new System.EventHandler(T7Qj));
             L7o5 = new irkI(fraD.xraI.qESJ(116786), menu10, null, null, null, null);
-            urk9.EditCommand menu11 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu11 = new urk9.EditCommand(null, null, System.Array.Empty<Quaratia.Commands.Shortcuts.CommandShortcut>());
             menu11.ncof(new System.EventHandler(R7Q7));
             o7oy = new irkI(fraD.xraI.qESJ(116812), menu11, null, null, null, null);
         }

@@ -552,7 +552,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
         }
     }
 
-    private FDk.BDA DocumentSettings
+    private Quaratia.Core.Document DocumentSettings
     {
         get
         {

@@ -47,7 +47,7 @@ namespace tgPu {
 			((AppUI.IAppWindow)Client.KLnS()).SizeChanged += OnClientSizeChanged;
 			CreateSteps();
 			layoutGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy, iU02.GridSize.Fixed(200, double.MinValue), iU02.GridSize.VUWy).iUWR(iU02.GridSize.PUWI).KO99(new BAW8.BoundingBox(0, 0, 0, 0));
-			titleLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117774), new qAoa.nAol(B12G.C123.v128().XUBP(), 18), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 4));
+			titleLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117774), new FontServices.FontSpec(B12G.C123.v128().XUBP(), 18), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 4));
 			bodyLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117788), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 0, 25, 0));
 			tipLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117810), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 0, 25, 0));
 			tipHeaderLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117834), B12G.C123.v128().iUY9().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 20, 0, 2));
@@ -63,7 +63,7 @@ namespace tgPu {
 			WUWq.GridDefinition headerGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy).DLlo(lLQ0.ELQe.ULf1(29872)).KO99(new BAW8.BoundingBox(0, 0, 12, 9));
 			WUWq.GridDefinition stepNumberGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy).KO99(new BAW8.BoundingBox(0, 8, 0, 0));
 			BAW8.BoundingBox stepNumberMargin = (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()) ? new BAW8.BoundingBox(25, 2, 12, 2) : new BAW8.BoundingBox(25, 3, 12, 1));
-			stepNumberLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117882), new qAoa.nAol(B12G.C123.v128().XUBP(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(stepNumberMargin);
+			stepNumberLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117882), new FontServices.FontSpec(B12G.C123.v128().XUBP(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(stepNumberMargin);
 			stepNumberGrid.vOFS(stepNumberLabel, shrinkage: true);
 			oOIL.zOIq closeButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Close).fOI8(3).BO9L(new global::Geometry.Size2D(22.0, 22.0)).KO99(new BAW8.BoundingBox(0, 6, 0, 4)).gOIs(BMwZ.mMwX.wMwR());
 			closeButton.GOLJ(OnCloseClick);

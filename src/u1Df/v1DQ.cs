@@ -12,7 +12,7 @@ namespace u1Df
     using M1kH;
     using nIFf;
     using p1a0;
-    using qAoa;
+    using FontServices;
     using QVaW;
     using S1C1;
     using System.Collections.Generic;
@@ -205,7 +205,7 @@ namespace u1Df
         /// <summary>
         /// Lines spacing and list info are left at their defaults here.
         /// </summary>
-        internal v1DQ(string s, nAol sTextStyle, fABu color, AxStringAlignment horiAlignment, AxWordWrapping wrapping = AxWordWrapping.Wrap, AxStringTrimming trimming = AxStringTrimming.None)
+        internal v1DQ(string s, FontSpec sTextStyle, fABu color, AxStringAlignment horiAlignment, AxWordWrapping wrapping = AxWordWrapping.Wrap, AxStringTrimming trimming = AxStringTrimming.None)
         {
             Wrapping = wrapping;
             Trimming = trimming;

@@ -35,7 +35,7 @@ namespace u99 {
             // Some constructors take (id, referenceId) and need no context; the rest take
             // (context, id). Keep each entry's argument order when moving lines.
             if (Is(291694)) return new CRD.DesignDocument(id, referenceId);
-            if (Is(296666)) return new FDk.BDA(context, id);
+            if (Is(296666)) return new Quaratia.Core.Document(context, id);
             if (Is(296714)) return new XDE.oDT(context, id);
             if (Is(13500)) return new K95.f9F(id, referenceId);
             if (Is(29354)) return new XLx.eLb(id, referenceId);
@@ -184,8 +184,8 @@ namespace u99 {
             if (Is(299188)) return new Trru.orr6(context, id);
             if (Is(299230)) return new hrrJ.Yrro(context, id);
             if (Is(299280)) return new DocumentDataNames.PropertyNameData(context, id);
-            if (Is(299320)) return new prNw.QrNW(context, id);
-            if (Is(299366)) return new VrN2.OrNC(context, id);
+            if (Is(299320)) return new DocumentDataItems.DocumentDataEntry(context, id);
+            if (Is(299366)) return new OldDocumentDatas.DocumentDataList(context, id);
             if (Is(299404)) return new jryD.SelectableObject(context, id);
             if (Is(299444)) return new Obj.ReferenceDiagramObject(context, id);
             if (Is(299506)) return new olb.ElV(context, id);
@@ -255,7 +255,7 @@ namespace u99 {
             if (Is(18114)) return new Obj.TreeNodeObject(context, id);
             if (Is(301042)) return new errH.zrrU(context, id);
             if (Is(301076)) return new FIZ.BIB(context, id);
-            if (Is(301118)) return new iIM.AIs(context, id);
+            if (Is(301118)) return new RulerGuides.RulerGuide(context, id);
             if (Is(301154)) return new Nryr.kryy(context, id);
             if (Is(301198)) return new xrNm.XrNp(context, id);
             if (Is(291372)) return new OR9.TRR(context, id);

@@ -11,7 +11,7 @@ using c17M;
 using KABK;
 using eAhI;
 using Utilities.Numerics;
-using qAoa;
+using FontServices;
 using oqVl;
 using DAAo;
 using EVXj;
@@ -185,7 +185,7 @@ namespace uqop
             tAhV typeface = ((g1kh)a).Typeface;
             // Sizes are compared with a tolerance of 1e-05 after scaling, so small rounding
             // differences do not start a new run.
-            if ((typeface.Bold != b.IsBold()) | (typeface.Italic != b.IsItalic()) | (((g1kh)a).Underline != b.IsUnderline()) | (typeface.Family != b.lLcx) | (!NumericExtensions.IsNear(((g1kh)a).Size, nAol.wAo5(uqQI(b.BLN8), c), 1e-05)))
+            if ((typeface.Bold != b.IsBold()) | (typeface.Italic != b.IsItalic()) | (((g1kh)a).Underline != b.IsUnderline()) | (typeface.Family != b.lLcx) | (!NumericExtensions.IsNear(((g1kh)a).Size, FontSpec.wAo5(uqQI(b.BLN8), c), 1e-05)))
             {
                 return false;
             }
@@ -199,7 +199,7 @@ namespace uqop
         private static void ApplyFormat(object a, vLNC b, double c)
         {
             ((g1kh)a).Family = InternFontName(b.lLcx);
-            ((g1kh)a).Size = nAol.wAo5(uqQI(b.BLN8), c);
+            ((g1kh)a).Size = FontSpec.wAo5(uqQI(b.BLN8), c);
             ((g1kh)a).Underline = b.IsUnderline();
             ((g1kh)a).Color = b.GetColor();
             ((g1kh)a).p1kn(b.IsBold(), b.IsItalic());

@@ -2,8 +2,8 @@ using System;
 using Quaratia.Platform.Component.Commands;
 using FHt;
 using fraD;
-using Hrkw;
-using prkC;
+using crkW = Quaratia.Commands.Shortcuts.CommandShortcut;
+using crkO = Quaratia.Commands.Command;
 
 namespace urk9
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Quaratia.Platform;
 using OMAM;
-using qAoa;
+using FontServices;
 using pA5n = global::Geometry.Rect;
 using sAKn;
 using Y1ko;
@@ -36,12 +36,12 @@ namespace vAK8
                 }
                 oAlI = num;
                 pAly = num2;
-                nAol font = null;
+                FontSpec font = null;
                 AxStringAlignment alignment = this.owner.yAKl;
                 double extra = 0.0;
                 // Generate copies the owner's font, so changes made to a run's font never reach
                 // the shared owner font.
-                dAKv.zAK0(data, new Func<nAol>(Generate), ref font, ref YAlg, ref alignment, ref extra);
+                dAKv.zAK0(data, new Func<FontSpec>(Generate), ref font, ref YAlg, ref alignment, ref extra);
                 YAlV = alignment;
                 if (font != null)
                 {
@@ -67,9 +67,9 @@ namespace vAK8
             YAlg = this.owner.JAKK;
         }
 
-        private nAol Generate()
+        private FontSpec Generate()
         {
-            return new nAol(owner.CAKu.Family, owner.CAKu.PAQq())
+            return new FontSpec(owner.CAKu.Family, owner.CAKu.PAQq())
             {
                 Bold = owner.CAKu.Bold,
                 Underline = owner.CAKu.Underline,
@@ -109,7 +109,7 @@ namespace vAK8
 
         private readonly gMMd.fMMt fill;
 
-        private nAol fontOverride;
+        private FontSpec fontOverride;
 
         public readonly AxStringAlignment YAlV;
 
@@ -119,7 +119,7 @@ namespace vAK8
 
         private readonly dAKv owner;
 
-        public nAol Font
+        public FontSpec Font
         {
             get
             {

@@ -399,15 +399,15 @@ namespace vAUD
                 }
                 this.pendingStyles = null;
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.mIsx))
+            if ((this.LORJ() < global::xIFu.xIFS.mIsx))
             {
                 this.LAOb()[lLQ0.ELQe.ULf1(16832)].HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.FIsc))
+            if ((this.LORJ() < global::xIFu.xIFS.FIsc))
             {
                 this.LAOb()[lLQ0.ELQe.ULf1(16894)].HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.RIsI))
+            if ((this.LORJ() < global::xIFu.xIFS.RIsI))
             {
                 var textStyle = this.LAOb()[lLQ0.ELQe.ULf1(17168)];
                 textStyle.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
@@ -418,7 +418,7 @@ namespace vAUD
             }
             // These three names are removed again at line 367. Both removals are needed because a
             // file can enter either block alone.
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.TIsO))
+            if ((this.LORJ() < global::xIFu.xIFS.TIsO))
             {
                 this.LAOb().Remove(lLQ0.ELQe.ULf1(307208));
                 this.LAOb().Remove(lLQ0.ELQe.ULf1(307526));
@@ -436,21 +436,21 @@ namespace vAUD
                     style.pO8Q(global::vAUD.LAU7.BAOq(this.FORD(), style.Name, false), capabilities);
                 }
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.JIss))
+            if ((this.LORJ() < global::xIFu.xIFS.JIss))
             {
                 this.UpgradeLegacyStyles();
-                if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.aIsq))
+                if ((this.LORJ() < global::xIFu.xIFS.aIsq))
                 {
                     this.LAOb()[lLQ0.ELQe.ULf1(15608)].HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                     this.LAOb()[lLQ0.ELQe.ULf1(15666)].HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 }
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.HIs3))
+            if ((this.LORJ() < global::xIFu.xIFS.HIs3))
             {
-                if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.LIsH))
+                if ((this.LORJ() < global::xIFu.xIFS.LIsH))
                 {
                     // Library styles keep their legacy name only for files older than RIsI.
-                    this.EnsureLibraryStyles(global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.RIsI));
+                    this.EnsureLibraryStyles((this.LORJ() < global::xIFu.xIFS.RIsI));
                     var buttonStyle = this.LAOb()[lLQ0.ELQe.ULf1(83048)];
                     // The button's old alignment is remembered for OAOV before it is reset to
                     // centred.
@@ -494,7 +494,7 @@ namespace vAUD
                     this.AssignBuiltInIdentity(style, style.Name);
                 }
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.gIsG))
+            if ((this.LORJ() < global::xIFu.xIFS.gIsG))
             {
                 // The border width is set on the loaded style only if it exists. The library
                 // copies below clear their own override with cO4B, so they follow it.
@@ -506,7 +506,7 @@ namespace vAUD
                 {
                     this.LAOb()[lLQ0.ELQe.ULf1(15726)].BorderWidth = 1.0;
                 }
-                this.EnsureLibraryStyles(global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.RIsI));
+                this.EnsureLibraryStyles((this.LORJ() < global::xIFu.xIFS.RIsI));
                 var firstStyle = this.GAO5(global::vAUD.LAU7.dAOw[lLQ0.ELQe.ULf1(15792)], true);
                 if (global::wORE.RORG.op_Inequality(firstStyle, null))
                 {
@@ -549,7 +549,7 @@ namespace vAUD
                     }
                 }
             }
-            if (global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.gIsG) || global::tV0a.TV0l.op_LessThan(this.LORJ(), global::xIFu.xIFS.pIsw))
+            if ((this.LORJ() < global::xIFu.xIFS.gIsG) || (this.LORJ() < global::xIFu.xIFS.pIsw))
             {
                 // Normalises the default style over all AOzM properties, and the other styles over
                 // TAO9 only.

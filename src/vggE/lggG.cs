@@ -15,7 +15,7 @@ using Size2D = global::Geometry.Size2D;
 using mggS;
 using oABs;
 using pA5n = global::Geometry.Rect;
-using qAoa;
+using FontServices;
 using Utilities.Numerics;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;

@@ -132,7 +132,7 @@ namespace wNRh
         /// <param name="widgets">Widgets to include.</param>
         /// <param name="containers">Containers to include.</param>
         /// <param name="widgetFilter">a predicate filter.</param>
-        public void UNRZ(SpecialWidgets SpecialWidgets, Containers widgets, Containers containers, Predicate<NAAJ> widgetFilter)
+        public void UNRZ(SpecialWidgets SpecialWidgets, Quaratia.Platform.Containers widgets, Quaratia.Platform.Containers containers, Predicate<NAAJ> widgetFilter)
         {
             // The values are stored as well as pushed, so a tree created later still gets them
             // through SetFilters.
@@ -156,9 +156,9 @@ namespace wNRh
 
         private SpecialWidgets specialWidgets;
 
-        private Containers includeWidgets;
+        private Quaratia.Platform.Containers includeWidgets;
 
-        private Containers includeContainers;
+        private Quaratia.Platform.Containers includeContainers;
 
         #endregion
         #region Constructors

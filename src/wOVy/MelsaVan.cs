@@ -534,7 +534,7 @@ namespace QOV6
             format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Far;
 
             string text = Text;
-            qAoa.nAol font = Font;
+            FontServices.FontSpec font = Font;
             Quaratia.Platform.ButtonRenderState state = JOIE();
 
             KABK.fABu passiveColor;
@@ -549,7 +549,7 @@ namespace QOV6
 
             uABq.BrushBase brush = global::Quaratia.Platform.PlatformEnumExtensions.t1Pp(state, passiveColor, gUig.yUir.zUBD().LinkMouseoverColor, gUig.yUir.zUBD().SoftContrastUiColor);
 
-            qAoa.nAol drawingFont = font;
+            FontServices.FontSpec drawingFont = font;
             if (!global::Quaratia.Platform.PlatformEnumExtensions.Disabled(state) && (pOVP() || global::Quaratia.Platform.PlatformEnumExtensions.MouseOver(state)))
             {
                 drawingFont = font.iAoC();
@@ -586,7 +586,7 @@ namespace hOVJ
             format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
 
             string text = Text;
-            qAoa.nAol font = Font;
+            FontServices.FontSpec font = Font;
             Quaratia.Platform.ButtonRenderState state = JOIE();
             KABK.fABu textColor = gUig.yUir.zUBD().DefaultTextColor;
             uABq.BrushBase internalBrush = global::Quaratia.Platform.PlatformEnumExtensions.t1Pp(state, textColor, textColor, gUig.yUir.zUBD().DisabledTextColor);

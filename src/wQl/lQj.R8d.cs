@@ -450,12 +450,12 @@ namespace wQl
 				AxKeys key = nf1.N2Je(e.sqFb());
 				// Undo and redo shortcuts are handled explicitly while the popup has focus and
 				// marked handled so they do not reach the tree.
-				if (commands.Undo.echZ() && jHD.b2eI<Hrkw.crkW>(commands.Undo.Info.xcoA(), shortcut => shortcut.ocot() == key))
+				if (commands.Undo.echZ() && jHD.b2eI<Quaratia.Commands.Shortcuts.CommandShortcut>(commands.Undo.Info.xcoA(), shortcut => shortcut.ocot() == key))
 				{
 					commands.Undo.Info.Value = true;
 					e.CqFz(true);
 				}
-				else if (commands.Redo.echZ() && jHD.b2eI<Hrkw.crkW>(commands.Redo.Info.xcoA(), shortcut => shortcut.ocot() == key))
+				else if (commands.Redo.echZ() && jHD.b2eI<Quaratia.Commands.Shortcuts.CommandShortcut>(commands.Redo.Info.xcoA(), shortcut => shortcut.ocot() == key))
 				{
 					commands.Redo.Info.Value = true;
 					e.CqFz(true);

@@ -2157,7 +2157,7 @@ namespace x3P
 			WriteStatus(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(27066)));
 			Client.CommitOuterObject(false);
 			Client.QLna().Yym8();
-			dVzA.TVzO.nVzm(Client.QLna().FileName);
+			global::Logging.Logger.nVzm(Client.QLna().FileName);
 			// Each tick replaces backupTask. OnBeforeClose cancels only the most recent task.
 			backupTask = new BackupTask(DocumentFile, this);
 			backupTask.WLuC();
@@ -2178,7 +2178,7 @@ namespace x3P
 			WriteStatus(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(27066)));
 			Client.CommitOuterObject(false);
 			Client.QLna().Yym8();
-			dVzA.TVzO.nVzm(Client.QLna().FileName);
+			global::Logging.Logger.nVzm(Client.QLna().FileName);
 			backupTask = new BackupTask(DocumentFile, this);
 			backupTask.WLuC();
 			((qsM.MsA)(object)Client).zHb().tLX();

@@ -131,9 +131,9 @@ namespace xAkU
         /// </summary>
         void LFgl(uABq.BrushBase brush, global::Geometry.Rect rect);
 
-        void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect);
+        void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase brush, global::Geometry.Rect rect);
 
-        void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect, EAnD.cAn7 format);
+        void PFgp(string text, FontServices.FontSpec font, uABq.BrushBase brush, global::Geometry.Rect rect, EAnD.cAn7 format);
 
         /// <summary>
         /// Fills one path.
@@ -165,7 +165,7 @@ namespace xAkU
         /// <summary>
         /// Size the text takes in the font, wrapped at maxWidth when wrap is set.
         /// </summary>
-        global::Geometry.Size2D dFNg(string text, qAoa.nAol font, double maxWidth = 65000.0, bool wrap = true);
+        global::Geometry.Size2D dFNg(string text, FontServices.FontSpec font, double maxWidth = 65000.0, bool wrap = true);
 
         xAkA.tAkO Save();
 

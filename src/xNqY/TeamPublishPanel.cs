@@ -11,7 +11,7 @@ using gUig;
 using hOM0;
 using mNja;
 using nUd5;
-using qAoa;
+using FontServices;
 using XOFN;
 
 namespace xNqY
@@ -76,7 +76,7 @@ namespace xNqY
         private void OnLinkHoverChanged(object sender, EventArgs e)
         {
             yUdP label = (yUdP)sender;
-            nAol font;
+            FontSpec font;
             // The font toggles between PAoR while hovered and GAo7 otherwise.
             bool hovered = label.YOs7();
             if (!hovered)

@@ -230,7 +230,7 @@ namespace yMIZ
         private void AddOpenPath(List<nA0X> loop, nA0X[] curvesByIndex, List<List<fAJO>> lineEndPaths, bool useSketchCurves)
         {
             List<List<int>> runs = QMVN.oMVg.EMVE(loop);
-            hMdF.IMdL lineEnds = this.sMyy().LineEnds;
+            LinkStyles.ArrowPair lineEnds = this.sMyy().LineEnds;
             List<List<CAed>> list = new();
             foreach (List<int> indexes in runs)
             {
@@ -288,8 +288,8 @@ namespace yMIZ
 
                 // The builder runs only when a start or end marker is set and that end still has
                 // curves after trimming.
-                if (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.rMdT) && eVaz.mVap.yV7Q(first)
-                 || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.nMdj) && eVaz.mVap.yV7Q(last))
+                if (!global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.Start) && eVaz.mVap.yV7Q(first)
+                 || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.End) && eVaz.mVap.yV7Q(last))
                 {
                     eAbX.wAbW lineEndBuilder = new()
                     {
@@ -535,13 +535,13 @@ namespace yMIZ
 
             private readonly double offset;
 
-            private readonly hMdF.IMdL lineEnds;
+            private readonly LinkStyles.ArrowPair lineEnds;
 
             private readonly Quaratia.Platform.LineStyle linePattern;
 
             private readonly bool isTransparent;
 
-            public GeometryKey(double borderWidth, bool strokeClosedLoops, List<List<CAed>> curves, double sketchAmount, double offset, hMdF.IMdL lineEnds, Quaratia.Platform.LineStyle linePattern, bool isTransparent)
+            public GeometryKey(double borderWidth, bool strokeClosedLoops, List<List<CAed>> curves, double sketchAmount, double offset, LinkStyles.ArrowPair lineEnds, Quaratia.Platform.LineStyle linePattern, bool isTransparent)
             {
                 this.borderWidth = borderWidth;
                 this.strokeClosedLoops = strokeClosedLoops;

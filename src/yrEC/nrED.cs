@@ -71,7 +71,7 @@ using Size2D = global::Geometry.Size2D;
 using pA5n = global::Geometry.Rect;
 using POUh;
 using iU02;
-using hMdF;
+using LinkStyles;
 using Y05Y;
 using aR5o;
 using I14L;
@@ -705,7 +705,7 @@ namespace yrEC
                         ((cAUL.WAUM<Dast.Effects.Shadow>)Controller.Style[editor.oL0p()]).qAUm((Dast.Effects.Shadow)editor.Value);
                         break;
                     case PName.LINE_ENDS:
-                        ((cAUL.WAUM<hMdF.IMdL>)Controller.Style[editor.oL0p()]).qAUm((hMdF.IMdL)editor.Value);
+                        ((cAUL.WAUM<LinkStyles.ArrowPair>)Controller.Style[editor.oL0p()]).qAUm((LinkStyles.ArrowPair)editor.Value);
                         break;
                     case PName.CORNER_VISIBILITY:
                     case PName.BORDER_VISIBILITY:
@@ -1354,7 +1354,7 @@ namespace yrEC
                 case PName.CHARACTER_SPACING:
                     // Line and character spacing are converted with a base of 72, the point scale
                     // used elsewhere in this panel.
-                    value = qAoa.nAol.wAo5(box.Value, 72d);
+                    value = FontServices.FontSpec.wAo5(box.Value, 72d);
                     break;
                 default:
                     value = box.Value;

@@ -108,7 +108,7 @@ namespace zL1
             catch (Exception err)
             {
                 SetUpdateInfo(lLQ0.ELQe.ULf1(7704));
-                dVzA.TVzO.cVzH(err);
+                global::Logging.Logger.cVzH(err);
             }
             return false;
         }

@@ -30,7 +30,7 @@ namespace zcCs
 		| Quaratia.Platform.ScalingMode.FixedSize;
 	}
 
-	internal static qAoa.nAol Font
+	internal static FontServices.FontSpec Font
 	{
 	    get
 	    {

@@ -311,7 +311,7 @@ namespace zyup
                     }
                     catch (ArgumentOutOfRangeException ex)
                     {
-                        dVzA.TVzO.cVzH(ex);
+                        global::Logging.Logger.cVzH(ex);
                     }
 
                     i++;

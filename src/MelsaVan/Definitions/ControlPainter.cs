@@ -3,6 +3,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
 using System;
 using System.Collections.Generic;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace MelsaVan.Definitions
 {

@@ -86,6 +86,30 @@ namespace MelsaVan.Valdero
         {
             this.ErrorType = type;
         }
+
+        /// <summary>
+        /// The project the server error concerns, as the response names it; empty when none.
+        /// </summary>
+        public readonly string ProjectId;
+
+        /// <summary>
+        /// A server error as the response gives it: its type, its message, its id and the
+        /// project it concerns.
+        /// </summary>
+        public ValderoException(ValderoErrorType type, string message, Guid? itemId, string projectId) : base(message)
+        {
+            this.ErrorType = type;
+            this.ItemId = itemId;
+            this.ProjectId = projectId;
+        }
+
+        /// <summary>
+        /// The name build C's callers use for ErrorType.
+        /// </summary>
+        public ValderoErrorType tTsk
+        {
+            get { return this.ErrorType; }
+        }
     }
 }
 

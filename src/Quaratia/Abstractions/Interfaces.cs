@@ -117,7 +117,7 @@ namespace Quaratia.Abstractions
     public interface IDiagramObject
     {
         Guid UniqueIdentifier { get; }
-        Diagram ParentDiagram { get; }
+        Quaratia.DocumentModel.Objects.Diagram ParentDiagram { get; }
         string TypeName { get; }
         string FriendlyTypeName { get; }
         string Name { get; }
@@ -488,7 +488,7 @@ namespace Quaratia.Abstractions
         /// added; the interface alone does not decide which.
         /// </summary>
         CacheEntry GetOrAdd(Guid id, Guid variantId = default, CacheEntry entry = null);
-        Diagram GetDiagram(Guid id, Guid variantId = default);
+        Quaratia.DocumentModel.Objects.Diagram GetDiagram(Guid id, Guid variantId = default);
         void Clear();
     }
 
@@ -608,7 +608,7 @@ namespace Quaratia.Abstractions
     public interface IDynamicPanel : IDiagramObject
     {
         IEnumerable<Guid> PanelStateIds { get; }
-        IEnumerable<Diagram> PanelStates { get; }
+        IEnumerable<Quaratia.DocumentModel.Objects.Diagram> PanelStates { get; }
     }
 
     /// <summary>

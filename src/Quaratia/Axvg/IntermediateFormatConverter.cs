@@ -65,7 +65,7 @@ namespace Quaratia.Axvg
 			this.options = options;
 		}
 
-		public void Add(Diagram diagram)
+		public void Add(Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			Add(root, diagram);
 
@@ -84,12 +84,12 @@ namespace Quaratia.Axvg
 			}
 		}
 
-		private void Add(Graphics.Root root, Diagram diagram)
+		private void Add(Graphics.Root root, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			Add(root.Scene, diagram);
 		}
 
-		private void Add(Graphics.Scene scene, Diagram diagram)
+		private void Add(Graphics.Scene scene, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			if (scene == null) return;
 
@@ -105,7 +105,7 @@ namespace Quaratia.Axvg
 		/// <summary>
 		/// Only layers, shapes and artboards become objects. Any other scene item is dropped.
 		/// </summary>
-		private void Add(Graphics.SceneItem sceneItem, Diagram diagram)
+		private void Add(Graphics.SceneItem sceneItem, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			DiagramObject? diagramObject;
 			if (sceneItem is Graphics.Layer layer)
@@ -143,7 +143,7 @@ namespace Quaratia.Axvg
 			}
 		}
 
-		private DiagramObject? Add(Graphics.Layer layer, Diagram diagram, bool addToDiagram = true)
+		private DiagramObject? Add(Graphics.Layer layer, Quaratia.DocumentModel.Objects.Diagram diagram, bool addToDiagram = true)
 		{
 			// A layer made only of boolean-operated vectors becomes one combined outline instead
 			// of a layer.
@@ -204,7 +204,7 @@ namespace Quaratia.Axvg
 			return shapes.All(s => s.BooleanOperation != Graphics.BooleanOperation.None);
 		}
 
-		private DiagramObject? ConvertBooleanGroup(Graphics.Layer layer, Diagram diagram)
+		private DiagramObject? ConvertBooleanGroup(Graphics.Layer layer, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var vectors = layer.Scene.Items.OfType<Graphics.VectorShape>().ToList();
 			var vectorShape = CombineVectors(vectors, diagram);
@@ -226,7 +226,7 @@ namespace Quaratia.Axvg
 		/// with None treated as Union. Vectors that fail to convert are skipped. Style comes from
 		/// the first vector, even if that one was skipped.
 		/// </summary>
-		private VectorShape? CombineVectors(List<Graphics.VectorShape> vectors, Diagram diagram)
+		private VectorShape? CombineVectors(List<Graphics.VectorShape> vectors, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			if (vectors == null || !vectors.Any())
 				return null;
@@ -279,7 +279,7 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private DiagramObject? Add(Graphics.Artboard artboard, Diagram diagram)
+		private DiagramObject? Add(Graphics.Artboard artboard, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			// The artboard stays on the stack for the whole conversion so that GetRect can add its
 			// offset to children.
@@ -295,7 +295,7 @@ namespace Quaratia.Axvg
 			return result;
 		}
 
-		private DynamicPanel ConvertArtboardToDynamicPanel(Graphics.Artboard artboard, Diagram diagram)
+		private DynamicPanel ConvertArtboardToDynamicPanel(Graphics.Artboard artboard, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
 
@@ -319,7 +319,7 @@ namespace Quaratia.Axvg
 			return dynamicPanel;
 		}
 
-		private DiagramObject? ConvertArtboardToLayer(Graphics.Artboard item, Diagram diagram)
+		private DiagramObject? ConvertArtboardToLayer(Graphics.Artboard item, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			// The background becomes the first child so that it draws beneath the artboard's
 			// content. When there is no background shape, a rect at (0, 0) with the artboard's
@@ -369,7 +369,7 @@ namespace Quaratia.Axvg
 			return Add(artboardLayer, diagram, true);
 		}
 
-		private DiagramObject? Add(Graphics.Shape shape, Diagram diagram)
+		private DiagramObject? Add(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var diagramObject = ConvertShape(shape, diagram);
 
@@ -385,7 +385,7 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private DiagramObject? ConvertShape(Graphics.Shape shape, Diagram diagram)
+		private DiagramObject? ConvertShape(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			if (shape.IsMask)
 				return ConvertMask(shape, diagram);
@@ -400,7 +400,7 @@ namespace Quaratia.Axvg
 			return null;
 		}
 
-		private VectorShape? ConvertVector(Graphics.VectorShape vector, Diagram diagram)
+		private VectorShape? ConvertVector(Graphics.VectorShape vector, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			VectorShape? diagramObject;
 			if (vector is Graphics.EllipseShape ellipse)
@@ -422,21 +422,21 @@ namespace Quaratia.Axvg
 			return diagramObject;
 		}
 
-		private VectorShape ConvertRect(Graphics.RectShape rectShape, Diagram diagram)
+		private VectorShape ConvertRect(Graphics.RectShape rectShape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
 			SetCornerRadius(diagramObject, rectShape.Corners);
 			return diagramObject;
 		}
 
-		private DiagramObject ConvertImage(Graphics.ImageShape image, Diagram diagram)
+		private DiagramObject ConvertImage(Graphics.ImageShape image, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var diagramObject = CreateImageBox(diagram, GetImageFill(image));
 			SetCornerRadius(diagramObject, image.Corners);
 			return diagramObject;
 		}
 
-		private static ImageBox CreateImageBox(Diagram diagram, ImageFill image)
+		private static ImageBox CreateImageBox(Quaratia.DocumentModel.Objects.Diagram diagram, ImageFill image)
 		{
 			var diagramObject = new ImageBox(diagram.GetObjectIds());
 			diagramObject.Image = image;
@@ -508,7 +508,7 @@ namespace Quaratia.Axvg
 			return newImgFill;
 		}
 
-		private VectorShape? ConvertPath(Graphics.PathShape path, Diagram diagram)
+		private VectorShape? ConvertPath(Graphics.PathShape path, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			// A path whose only subpath has no data yields no shape. Empty data in one of several
 			// subpaths is not caught here, and Last() would throw on it.
@@ -557,7 +557,7 @@ namespace Quaratia.Axvg
 		/// because Add has already placed the layer, so the caller must not attach it again. A
 		/// symbol whose master is not found is dropped.
 		/// </summary>
-		private DiagramObject? ConvertSymbol(Graphics.SymbolShape shape, Diagram diagram)
+		private DiagramObject? ConvertSymbol(Graphics.SymbolShape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			if (!root.Masters.TryGetValue(shape.MasterId, out var master))
 				return null;
@@ -577,7 +577,7 @@ namespace Quaratia.Axvg
 			return null;
 		}
 
-		private DiagramObject? ConvertMask(Graphics.Shape shape, Diagram diagram)
+		private DiagramObject? ConvertMask(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			// Only vector masks are supported. Other mask shapes and their masked items are
 			// dropped.
@@ -605,7 +605,7 @@ namespace Quaratia.Axvg
 			return VectorShapeExtensions.IsRoundedRectangle(shape);
 		}
 
-		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, Diagram diagram)
+		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
 
@@ -669,7 +669,7 @@ namespace Quaratia.Axvg
 			foreach (var pName in pNames) CopyStyleValue(pName, from, to);
 		}
 
-		private DiagramObject? ConvertToMaskLayer(Graphics.Shape shape, Diagram diagram)
+		private DiagramObject? ConvertToMaskLayer(Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			if (shape.MaskedScene == null)
 				return null;
@@ -718,7 +718,7 @@ namespace Quaratia.Axvg
 			ApplyEffects(diagramObject, layer.Effects);
 		}
 
-		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, Diagram diagram)
+		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var rect = GetRect(shape);
 			diagramObject.SetRect(rect, true);
@@ -775,7 +775,7 @@ namespace Quaratia.Axvg
 			return rect;
 		}
 
-		private void ApplyStyle(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Diagram diagram)
+		private void ApplyStyle(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			diagramObject.Name = shape.Name;
 
@@ -894,7 +894,7 @@ namespace Quaratia.Axvg
 			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.GetStyle().SetFixedHeight(fixedHeight));
 		}
 
-		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Diagram diagram)
+		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Quaratia.DocumentModel.Objects.Diagram diagram)
 		{
 			var hasBackgroundImageFill = false;
 
@@ -1088,7 +1088,7 @@ namespace Quaratia.Axvg
 			return GetFill(stroke.Fill, null, rect, null);
 		}
 
-		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, RotatedRect rect, Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, RotatedRect rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
 		{
 			if (fills == null || fills.Length == 0 || fills.All(d => !d.Enabled))
 				return new AppColor(RgbaColor.Transparent());
@@ -1116,7 +1116,7 @@ namespace Quaratia.Axvg
 		/// Fill types other than gradient and solid return null, so TrySet leaves the existing
 		/// value.
 		/// </summary>
-		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, RotatedRect rect, Diagram? diagram)
+		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, RotatedRect rect, Quaratia.DocumentModel.Objects.Diagram? diagram)
 		{
 			if (fill is Graphics.GradientFill gradientFill)
 				return IntermediateFormatExtensions.ToAppGradient(gradientFill, rect);

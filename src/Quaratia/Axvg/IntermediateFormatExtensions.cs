@@ -603,7 +603,7 @@ namespace Quaratia.Axvg
 
         #region Symbol Instances
 
-        public static Platform.LayoutInformation.Alignment ToPlatformAlignment(this Alignment a)
+        public static Platform.LayoutInformation.Alignment ToPlatformAlignment(this Quaratia.Axvg.Graphics.Alignment a)
         {
             var horizontal = a.Horizontal.ToPlatformLayoutAlignment();
             var vertical = a.Vertical.ToPlatformLayoutAlignment();

@@ -1372,7 +1372,7 @@ namespace Quaratia.Client {
                 // after the failure is logged.
                 IsMetric = new RegionInfo(CultureInfo.CurrentCulture.Name).IsMetric;
             } catch (ArgumentException ex) {
-                dVzA.TVzO.YVzs(lLQ0.ELQe.ULf1(4254), new object[] { CultureInfo.CurrentCulture, CultureInfo.CurrentCulture.LCID, ex });
+                global::Logging.Logger.YVzs(lLQ0.ELQe.ULf1(4254), new object[] { CultureInfo.CurrentCulture, CultureInfo.CurrentCulture.LCID, ex });
                 IsMetric = false;
             }
             // Paper size follows the measurement system: A4 when metric, Letter otherwise. Margins
@@ -1498,7 +1498,7 @@ namespace Quaratia.Client {
                     } else {
                         directoryState = lLQ0.ELQe.ULf1(6352);
                     }
-                    dVzA.TVzO.JVzT(ex, lLQ0.ELQe.ULf1(6402) + ClientSettings.settingsFilePath + lLQ0.ELQe.ULf1(6456) + fileState + lLQ0.ELQe.ULf1(6476) + directoryState, Array.Empty<object>());
+                    global::Logging.Logger.JVzT(ex, lLQ0.ELQe.ULf1(6402) + ClientSettings.settingsFilePath + lLQ0.ELQe.ULf1(6456) + fileState + lLQ0.ELQe.ULf1(6476) + directoryState, Array.Empty<object>());
                 }
             }
         }

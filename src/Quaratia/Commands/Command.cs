@@ -189,5 +189,36 @@ namespace Quaratia.Commands {
 			Value,
 			Indeterminate
 			);
+
+		// Build B's callers know the members below by these names; each one is the readable
+		// member it stands for.
+
+		public IEnumerable<CommandShortcut> xcoA() => GetShortcuts();
+
+		public CommandShortcut? dcoy() => GetAlternateShortcut();
+
+		protected void XcoJ(CommandShortcut? a) => SetAlternateShortcut(a);
+
+		public IGt<CommandShortcut> lcod() => GetAdditionalShortcuts();
+
+		public void Bcox(irkI a) => SetElement(a);
+
+		public void jcoi(object? p) => SetValueWithoutEvents(p);
+
+		public virtual void VFSo<T>(GreV<T> m, bool changingOnly = true) => UpdateFromModel<T>(m, changingOnly);
+
+		/// <summary>The marked flag (IsMarked / SetMarked).</summary>
+		protected bool pcoX {
+			get => IsMarked();
+			set => SetMarked(value);
+		}
+
+		public void ncof(EventHandler a) => AddFiredHandler(a);
+
+		public void qcoT(EventHandler a) => RemoveFiredHandler(a);
+
+		public void XcoW(EventHandler? a) => AddValueChangedHandler(a);
+
+		protected void vco3(EventArgs a) => OnValueChanged(a);
 	}
 }

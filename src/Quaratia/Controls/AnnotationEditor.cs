@@ -64,7 +64,7 @@ namespace Quaratia.Controls
 
         void InitializeComponents()
         {
-            Diagram currentDiagram = Client.GetCurrentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram currentDiagram = Client.GetCurrentDiagram();
             FieldsView = new AnnotationFieldsView(Client, FieldsViewNameKey, currentDiagram == null ? null : currentDiagram.BaseDiagram);
             FieldsView.ContentChanged += FieldsView_ContentChanged;
 
@@ -376,7 +376,7 @@ namespace Quaratia.Controls
             // The handler is detached from the current diagram before the switch.
             // Client_DiagramChanged then attaches it to the new diagram, so only one diagram
             // notifies this editor.
-            Diagram diagram = Client.GetCurrentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram diagram = Client.GetCurrentDiagram();
             if (diagram != null)
                 diagram.BaseDiagram.AnnotationsChanged -= Diagram_AnnotationsChanged;
         }
@@ -385,7 +385,7 @@ namespace Quaratia.Controls
         {
             SetEnabled(Client.CanEdit());
 
-            Diagram diagram = Client.GetCurrentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram diagram = Client.GetCurrentDiagram();
             if (diagram != null)
                 diagram.BaseDiagram.AnnotationsChanged += Diagram_AnnotationsChanged;
         }
@@ -535,8 +535,8 @@ namespace Quaratia.Controls
 
         public void ResetView(bool forcePageReset = false)
         {
-            Diagram currentDiagram = Client.GetCurrentDiagram();
-            Diagram diagram = currentDiagram == null ? null : currentDiagram.BaseDiagram;
+            Quaratia.DocumentModel.Objects.Diagram currentDiagram = Client.GetCurrentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram diagram = currentDiagram == null ? null : currentDiagram.BaseDiagram;
 
             using (AnnotationTree.BeginUpdate())
             {

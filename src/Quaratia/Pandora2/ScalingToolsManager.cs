@@ -180,7 +180,7 @@ namespace Quaratia.Pandora2
             var selection = GetScaledSelection();
             // Handles only show for a scalable, non-empty selection whose first item lies directly
             // in the diagram.
-            if (HotZonesSuppressed || !selection.Any() || !(selection[0].GetContainer() is Diagram))
+            if (HotZonesSuppressed || !selection.Any() || !(selection[0].GetContainer() is Quaratia.DocumentModel.Objects.Diagram))
             {
                 SetHotZonesVisible(false);
                 allLocked = true;

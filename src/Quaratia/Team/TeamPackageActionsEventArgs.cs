@@ -65,6 +65,24 @@ namespace Quaratia.Team
         }
 
         /// <summary>
+        /// The names build C's callers use for ContainsId, ContainsObject and IsForced.
+        /// </summary>
+        public bool Y08e(Guid id)
+        {
+            return ContainsId(id);
+        }
+
+        public bool f08c(qzn obj)
+        {
+            return ContainsObject(obj);
+        }
+
+        public bool s08n
+        {
+            get { return IsForced; }
+        }
+
+        /// <summary>
         /// Holds the object and action so the match test can be passed as a single delegate.
         /// </summary>
         private sealed class PairMatcher

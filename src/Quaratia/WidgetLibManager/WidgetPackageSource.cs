@@ -96,7 +96,7 @@ namespace Quaratia.WidgetLibManager
             }
         }
 
-        public FDk.BDA DocumentSettings { get; private set; }
+        public Quaratia.Core.Document DocumentSettings { get; private set; }
 
         public CRD.DesignDocument RepeaterWidgetSet
         {

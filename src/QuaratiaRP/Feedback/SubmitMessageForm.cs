@@ -40,7 +40,7 @@ namespace QuaratiaRP.Feedback
                 if (command.GetError() != null)
                 {
                     B12G.C123.O127().zLp3(command.GetError());
-                    dVzA.TVzO.cVzH(command.GetError());
+                    global::Logging.Logger.cVzH(command.GetError());
                 }
             }
             catch (Exception)

@@ -245,7 +245,7 @@ namespace Sitemap.CloudServices {
 				}, true);
 			}
 			catch (Exception ex) {
-				dVzA.TVzO.zVzF(nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+				global::Logging.Logger.zVzF(nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 				string msg = SIc5.eIcP.AIc8(ValderoErrorType.ServerNoResponse, "", "");
 				WebException webException = ex as WebException;
 				if (webException != null) {
@@ -601,15 +601,15 @@ namespace Sitemap.CloudServices {
 		
 		public static void StartLog() {
 			logLineNumber = 0;
-			dVzA.TVzO.nVzi(string.Format(lLQ0.ELQe.ULf1(408902), DateTime.UtcNow, Environment.NewLine));
+			global::Logging.Logger.nVzi(string.Format(lLQ0.ELQe.ULf1(408902), DateTime.UtcNow, Environment.NewLine));
 		}
 		
 		public static void EndLog() {
-			dVzA.TVzO.nVzi(string.Format(lLQ0.ELQe.ULf1(409056), DateTime.UtcNow, Environment.NewLine, Environment.NewLine));
+			global::Logging.Logger.nVzi(string.Format(lLQ0.ELQe.ULf1(409056), DateTime.UtcNow, Environment.NewLine, Environment.NewLine));
 		}
 		
 		private static void WriteLog(object msg) {
-			dVzA.TVzO.nVzi(string.Format(lLQ0.ELQe.ULf1(409212), logLineNumber++, DateTime.UtcNow, msg, Environment.NewLine));
+			global::Logging.Logger.nVzi(string.Format(lLQ0.ELQe.ULf1(409212), logLineNumber++, DateTime.UtcNow, msg, Environment.NewLine));
 		}
 		
 		public static string ToHex(IEnumerable<byte> answer) {
@@ -634,7 +634,7 @@ namespace Sitemap.CloudServices {
 			}
 			catch (Exception ex) {
 				try {
-					dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+					global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 					PIyp.KIy2.eIUS();
 				}
 				catch {
@@ -699,7 +699,7 @@ namespace Sitemap.CloudServices {
 				return true;
 			}
 			catch (Exception ex) {
-				dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+				global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 				throw;
 			}
 		}
@@ -793,11 +793,11 @@ namespace Sitemap.CloudServices {
 				catch (Exception ex) {
 					PIyp.KIy2.eIUS();
 					if (retry > 0) {
-						dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409504) + address + lLQ0.ELQe.ULf1(409526) + ex.Message);
+						global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409504) + address + lLQ0.ELQe.ULf1(409526) + ex.Message);
 						Thread.Sleep(wait);
 					}
 					else {
-						dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
+						global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 					}
 				}
 			} while (retry-- > 0);

@@ -176,11 +176,11 @@ namespace ZenmeLix.Graphics
             a = Center;
             b = EndPoint;
             // Stops already spanning 0 to 1 keep the defining points as they are.
-            if (MathUtil.IsOne(max, 0.00001) && MathUtil.IsZero(min, 0.00001))
+            if (Quaratia.Platform.MathUtil.IsOne(max, 0.00001) && Quaratia.Platform.MathUtil.IsZero(min, 0.00001))
                 return true;
 
             // Coincident stops cannot be rescaled: the divisor below would be zero.
-            if (MathUtil.AreClose(max, min, 0.00001))
+            if (Quaratia.Platform.MathUtil.AreClose(max, min, 0.00001))
                 return true;
 
             // The new points are taken before offsets change, because they depend on the old min
@@ -233,7 +233,7 @@ namespace ZenmeLix.Graphics
             get => _offset;
             // Rounding keeps offsets comparable with the 0.01 tolerances used in matching and
             // equality.
-            set => _offset = MathUtil.Round(value, 2, MidpointRounding.AwayFromZero);
+            set => _offset = Quaratia.Platform.MathUtil.Round(value, 2, MidpointRounding.AwayFromZero);
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace ZenmeLix.Graphics
 
             // Offsets within 0.01 are equal, yet the hash uses the exact offset, so equal stops
             // can hash differently.
-            return MathUtil.AreClose(Offset, b.Offset, 0.01);
+            return Quaratia.Platform.MathUtil.AreClose(Offset, b.Offset, 0.01);
         }
 
 

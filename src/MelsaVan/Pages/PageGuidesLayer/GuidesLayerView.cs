@@ -8,6 +8,7 @@ using Quaratia.Client.Platform;
 using Quaratia.Platform;
 using Quaratia.Client.Dependencies.RP10.Models;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace MelsaVan.Pages.PageGuidesLayer {
 	public partial class GuidesLayerView : BaseGeneratedRendererLayerView {

@@ -13,7 +13,7 @@ namespace Quaratia.AmLibrary.CustomMap
 
         private bool _layoutPending;
 
-        private Diagram _diagram;
+        private Quaratia.DocumentModel.Objects.Diagram _diagram;
 
         private readonly Dictionary<Guid, Point2D> _itemPositions;
 
@@ -350,7 +350,7 @@ namespace Quaratia.AmLibrary.CustomMap
 
         public static ISelectionTarget CreateDiagramTarget(object diagram)
         {
-            return new DiagramTarget((Diagram) diagram);
+            return new DiagramTarget((Quaratia.DocumentModel.Objects.Diagram) diagram);
         }
 
         /// <summary>

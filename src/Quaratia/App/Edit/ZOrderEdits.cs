@@ -16,7 +16,7 @@ namespace Quaratia.App.Edit
         private int editedIndex = -1;
         private DiagramObject upper_bound;
 
-        protected ZOrderEdits(Diagram diagram, ZOrderEditAction action, IEnumerable<DiagramObject> objs, int index = -1,
+        protected ZOrderEdits(Quaratia.DocumentModel.Objects.Diagram diagram, ZOrderEditAction action, IEnumerable<DiagramObject> objs, int index = -1,
             DiagramObject upper_bound = null) : base(true)
         {
             Diagram = diagram;
@@ -26,7 +26,7 @@ namespace Quaratia.App.Edit
             UpperBound = upper_bound;
         }
 
-        protected Diagram Diagram { get; }
+        protected Quaratia.DocumentModel.Objects.Diagram Diagram { get; }
 
         public List<DiagramObject> Objects { get; }
 
@@ -63,12 +63,12 @@ namespace Quaratia.App.Edit
 
         public static ZOrderEdits MakeZEditWithObjectsAtIndex(object a, IEnumerable<DiagramObject> b, int c)
         {
-            return new ZOrderEdits((Diagram)a, ZOrderEditAction.Index, b, c);
+            return new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)a, ZOrderEditAction.Index, b, c);
         }
 
         public static ZOrderEdits MakeZEditWithObjectsInsertedBelowObject(object a, IEnumerable<DiagramObject> b, object c)
         {
-            return new ZOrderEdits((Diagram)a, ZOrderEditAction.Index, b, -1, (DiagramObject)c);
+            return new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)a, ZOrderEditAction.Index, b, -1, (DiagramObject)c);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace Quaratia.App.Edit
         public static ZOrderEdits MakeZEdit(ZOrderEditAction a, object b, IEnumerable<DiagramObject> c)
         {
             var adjusted = AdjustedObjects(a, b, c);
-            return LinqExtensions.IsCollectionEqual(adjusted, ((Diagram)b).DiagramObjects, true) ? null : new ZOrderEdits((Diagram)b, a, c);
+            return LinqExtensions.IsCollectionEqual(adjusted, ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects, true) ? null : new ZOrderEdits((Quaratia.DocumentModel.Objects.Diagram)b, a, c);
         }
 
         public static List<DiagramObject> AdjustedObjects(ZOrderEditAction a, object b, IEnumerable<DiagramObject> c)
@@ -86,13 +86,13 @@ namespace Quaratia.App.Edit
             switch (a)
             {
                 case ZOrderEditAction.BringToFront:
-                    return ((Diagram)b).DiagramObjects.BringToFront(c);
+                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.BringToFront(c);
                 case ZOrderEditAction.SendToBack:
-                    return ((Diagram)b).DiagramObjects.SendToBack(c);
+                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.SendToBack(c);
                 case ZOrderEditAction.BringForward:
-                    return ((Diagram)b).DiagramObjects.BringForward(c);
+                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.BringForward(c);
                 case ZOrderEditAction.SendBackward:
-                    return ((Diagram)b).DiagramObjects.SendBackward(c);
+                    return ((Quaratia.DocumentModel.Objects.Diagram)b).DiagramObjects.SendBackward(c);
                 default:
                     // Index moves are not handled here. They are built through the index factories
                     // and resolved in Commit.
@@ -102,8 +102,8 @@ namespace Quaratia.App.Edit
 
         internal static void UpdateDiagram(object obj, IEnumerable<DiagramObject> @new_objects)
         {
-            ((Diagram)obj).DiagramObjects.ReplaceWith(@new_objects);
-            ((Diagram)obj).Invalidate();
+            ((Quaratia.DocumentModel.Objects.Diagram)obj).DiagramObjects.ReplaceWith(@new_objects);
+            ((Quaratia.DocumentModel.Objects.Diagram)obj).Invalidate();
         }
 
         public override IEnumerable<DocumentObject> EditedOuterObjects

@@ -1173,7 +1173,7 @@ namespace Quaratia.Client.Extensions
         public static Dictionary<DiagramObject, ImageData> FindLargeImages(object diagram)
         {
             Dictionary<DiagramObject, ImageData> result = new Dictionary<DiagramObject, ImageData>();
-            foreach (DiagramObject diagramObject in ((Diagram)diagram).DiagramObjects)
+            foreach (DiagramObject diagramObject in ((Quaratia.DocumentModel.Objects.Diagram)diagram).DiagramObjects)
             {
                 ImageData image = ImageData.Empty;
                 if (diagramObject is VectorShape shape)

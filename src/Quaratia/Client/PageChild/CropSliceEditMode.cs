@@ -73,7 +73,7 @@ namespace Quaratia.Client.PageChild
         /// Any selected image becomes the sole selection; otherwise the selection is cleared unless
         /// it holds a dynamic panel, which SetInitialSelection then opens.
         /// </summary>
-        public void Start(bool selectImage, Diagram controller)
+        public void Start(bool selectImage, Quaratia.DocumentModel.Objects.Diagram controller)
         {
             controller.Client.GetMainWindow().GetToolbar().Info.SetValue(true);
             if (selectImage)
@@ -94,7 +94,7 @@ namespace Quaratia.Client.PageChild
             controller.SetEditMode(this, true, false);
         }
 
-        public override void SetInitialSelection(Diagram controller)
+        public override void SetInitialSelection(Quaratia.DocumentModel.Objects.Diagram controller)
         {
             base.SetInitialSelection(controller);
 
@@ -121,7 +121,7 @@ namespace Quaratia.Client.PageChild
         /// <summary>
         /// Clears the shared controller so a later entry starts without a leftover crop session.
         /// </summary>
-        public override void Deactivate(Diagram controller, EditMode nextMode)
+        public override void Deactivate(Quaratia.DocumentModel.Objects.Diagram controller, EditMode nextMode)
         {
             controller.Client.GetMainWindow().GetToolbar().Info.SetValue(false);
             if (CropSliceController != null)
@@ -217,14 +217,14 @@ namespace Quaratia.Client.PageChild
             private set { UiModel.CropSliceController = value; }
         }
 
-        public override void Drive(Diagram controller, GraphicsData graphics)
+        public override void Drive(Quaratia.DocumentModel.Objects.Diagram controller, GraphicsData graphics)
         {
             var cropSliceController = CropSliceController;
             if (cropSliceController != null)
                 cropSliceController.DrawFeedback(graphics);
         }
 
-        public override bool OnEscapeKey(Diagram controller)
+        public override bool OnEscapeKey(Quaratia.DocumentModel.Objects.Diagram controller)
         {
             return Finish(false);
         }
@@ -245,12 +245,12 @@ namespace Quaratia.Client.PageChild
             return false;
         }
 
-        public override bool Cancel(Diagram controller)
+        public override bool Cancel(Quaratia.DocumentModel.Objects.Diagram controller)
         {
             return Finish(false);
         }
 
-        public override bool OnKeyDown(Diagram controller, AxKeys key)
+        public override bool OnKeyDown(Quaratia.DocumentModel.Objects.Diagram controller, AxKeys key)
         {
             // Number keys are consumed even without a session, so base handling never sees them
             // here.

@@ -30,6 +30,15 @@ namespace Quaratia.Commands.Shortcuts {
 			O78.tqy7().QFAn(modifiers, key, out this.modifiers, out this.key);
 		}
 
+		/// <summary>
+		/// Splits one key value into its modifier flags and its key code, then checks them as the
+		/// two-part constructor does.
+		/// </summary>
+		public CommandShortcut(AxKeys keys)
+			: this(keys & AxKeys.Modifiers, keys & AxKeys.KeyCode)
+		{
+		}
+
 		public AxKeys ToDisplayKeys() => nf1.N2Je(GetModifiers() | Key);
 		
 
@@ -47,5 +56,18 @@ namespace Quaratia.Commands.Shortcuts {
 			var x = KeyData;
 			return x.GetHashCode();
 		}
+
+		// Build B's callers know the members below by these names.
+
+		/// <summary>The KeyData: modifiers and key together.</summary>
+		public AxKeys XcKr() => KeyData;
+
+		/// <summary>The ToDisplayKeys.</summary>
+		public AxKeys ocot() => ToDisplayKeys();
+
+		/// <summary>
+		/// The modifiers as Windows Forms keys; AxKeys keeps the modifier bits where Keys has them.
+		/// </summary>
+		public System.Windows.Forms.Keys Bco0() => (System.Windows.Forms.Keys)GetModifiers();
 	}
 }

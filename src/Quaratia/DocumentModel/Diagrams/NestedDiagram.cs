@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Diagrams
   /// Diagram owned by a widget; position, parent and usage bookkeeping come from the owner and from
   /// the top-level BaseDiagram.
   /// </summary>
-  public abstract class NestedDiagram : Diagram, INamedObject, IPackageContent
+  public abstract class NestedDiagram : Quaratia.DocumentModel.Objects.Diagram, INamedObject, IPackageContent
   {
     private readonly global::pIyO.SimpleWeakEvent _nameChangedHandlers = new global::pIyO.SimpleWeakEvent();
     private string _name;
@@ -47,7 +47,7 @@ namespace Quaratia.DocumentModel.Diagrams
 
     public abstract string GetTitle();
 
-    protected abstract Diagram GetFallbackParent();
+    protected abstract Quaratia.DocumentModel.Objects.Diagram GetFallbackParent();
 
     public abstract ContainerWidget GetOwner();
 
@@ -94,7 +94,7 @@ namespace Quaratia.DocumentModel.Diagrams
       }
     }
 
-    public override IEnumerable<Diagram> GetAncestors()
+    public override IEnumerable<Quaratia.DocumentModel.Objects.Diagram> GetAncestors()
     {
       var parent = GetParentDiagram();
       if (parent != null)
@@ -111,7 +111,7 @@ namespace Quaratia.DocumentModel.Diagrams
     /// <summary>
     /// The owner's diagram takes priority; the fallback covers diagrams with no owner.
     /// </summary>
-    public Diagram GetParentDiagram()
+    public Quaratia.DocumentModel.Objects.Diagram GetParentDiagram()
     {
       if (GetOwner() != null)
       {
@@ -139,7 +139,7 @@ namespace Quaratia.DocumentModel.Diagrams
       return GetOwner().GetLocationInParent();
     }
 
-    public virtual Coordinates GetLocationRelativeTo(Diagram relativeTo = null)
+    public virtual Coordinates GetLocationRelativeTo(Quaratia.DocumentModel.Objects.Diagram relativeTo = null)
     {
       return GetOwner().GetLocationRelativeTo(relativeTo);
     }
@@ -181,7 +181,7 @@ namespace Quaratia.DocumentModel.Diagrams
     /// The first ancestor that is not nested, reached by recursion through nested parents; null if
     /// the chain ends without one.
     /// </summary>
-    public override Diagram BaseDiagram
+    public override Quaratia.DocumentModel.Objects.Diagram BaseDiagram
     {
       get
       {

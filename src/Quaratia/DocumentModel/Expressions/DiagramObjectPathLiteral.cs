@@ -9,13 +9,13 @@ namespace Quaratia.DocumentModel.Expressions
     /// </summary>
     public class DiagramObjectPathLiteral : LiteralExpr
     {
-        private Diagram m_Diagram;
+        private Quaratia.DocumentModel.Objects.Diagram m_Diagram;
 
         public DiagramObjectPathLiteral(IElement s, System.Guid id) : base(s, id)
         {
         }
 
-        public DiagramObjectPathLiteral(IElement s, Diagram diagram) : base(s)
+        public DiagramObjectPathLiteral(IElement s, Quaratia.DocumentModel.Objects.Diagram diagram) : base(s)
         {
             this.m_Diagram = diagram;
         }
@@ -45,7 +45,7 @@ namespace Quaratia.DocumentModel.Expressions
             {
                 // Throws InvalidCastException if value is not a Diagram; null is accepted and
                 // clears the reference.
-                m_Diagram = (Diagram)value;
+                m_Diagram = (Quaratia.DocumentModel.Objects.Diagram)value;
             }
         }
 

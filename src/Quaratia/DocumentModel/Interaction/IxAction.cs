@@ -314,7 +314,7 @@ namespace Quaratia.DocumentModel.Interaction
         }
 
         public virtual SpecialWidgets SpecialWidgets { get { return SpecialWidgets.None; } }
-        public virtual Containers SpecialSelectable { get { return Containers.None; } }
+        public virtual Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.None; } }
 
         public override void CollectUsages()
         {

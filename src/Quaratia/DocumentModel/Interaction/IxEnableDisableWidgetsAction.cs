@@ -32,9 +32,9 @@ namespace Quaratia.DocumentModel.Interaction
 
         protected override IEnumerable<string> Filter { get { return WidgetFilter; } }
 
-        public override Containers SpecialSelectable
+        public override Quaratia.Platform.Containers SpecialSelectable
         {
-            get { return global::Quaratia.Platform.PlatformEnumExtensions.f15A(Containers.DynamicPanel, true); }
+            get { return global::Quaratia.Platform.PlatformEnumExtensions.f15A(Quaratia.Platform.Containers.DynamicPanel, true); }
         }
 
         public IxEnableDisableWidgetsAction(GOad a, EnableActionType b)

@@ -111,7 +111,7 @@ namespace Quaratia.DocumentModel.Interaction
 					IPath path3 = (IPath)path.Copy();
 					// For a dynamic panel, children from all of its diagrams are flattened into
 					// one list.
-					List<DiagramObject> enumerable = (layer != null) ? layer.DiagramObjects.ToList() : dynamicPanel.PanelDiagrams.SelectMany((Diagram dw) => dw.DiagramObjects).ToList();
+					List<DiagramObject> enumerable = (layer != null) ? layer.DiagramObjects.ToList() : dynamicPanel.PanelDiagrams.SelectMany((Quaratia.DocumentModel.Objects.Diagram dw) => dw.DiagramObjects).ToList();
 					foreach (DiagramObject item2 in enumerable)
 					{
 						path3.SetTarget(item2.GetGuid());

@@ -250,7 +250,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// Gives the element that places diagram a. A top-level diagram maps to W1VD and a detached
         /// diagram maps to h1VR. An owner that is missing or not placed gives null.
         /// </summary>
-        private FrameworkElement FindPlacedOwner(Diagram a)
+        private FrameworkElement FindPlacedOwner(Quaratia.DocumentModel.Objects.Diagram a)
         {
             if (a.IsTopLevel())
             {
@@ -280,7 +280,7 @@ namespace Quaratia.DocumentModel.Interaction
             Rectangle rectangle = a.Rect;
             ID id = a.GetId();
             // The walk goes through a copy, so the R1Vm calls below move the copy and not i1VZ.
-            Diagram diagram = (Diagram)i1VZ.Copy();
+            Quaratia.DocumentModel.Objects.Diagram diagram = (Quaratia.DocumentModel.Objects.Diagram)i1VZ.Copy();
             while (id != k1Vv)
             {
                 HyperLink hyperLink = id as HyperLink;

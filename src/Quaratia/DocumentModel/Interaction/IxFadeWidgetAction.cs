@@ -390,11 +390,11 @@ public class IxFadeWidgetAction : IxPathInfoMapAction<FadeWidgetInfo>
 		}
 	}
 
-	public override Containers SpecialSelectable
+	public override Quaratia.Platform.Containers SpecialSelectable
 	{
 		get
 		{
-			return Containers.NotMaster;
+			return Quaratia.Platform.Containers.NotMaster;
 		}
 	}
 

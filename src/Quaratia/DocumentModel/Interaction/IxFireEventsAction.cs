@@ -277,6 +277,6 @@ namespace Quaratia.DocumentModel.Interaction
 
         public override SpecialWidgets SpecialWidgets => SpecialWidgets.Page;
 
-        public override Containers SpecialSelectable => Containers.All;
+        public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.All;
     }
 }

@@ -177,10 +177,10 @@ namespace Quaratia.DocumentModel.Interaction
             get { return FileVersions.MoveWidgetLoadVersion; }
         }
 
-        public override Containers SpecialSelectable
+        public override Quaratia.Platform.Containers SpecialSelectable
         {
             // Dynamic panels are flagged as selectable in addition to the default containers.
-            get { return ContainerFlags.With( Containers.DynamicPanel, true ); }
+            get { return ContainerFlags.With( Quaratia.Platform.Containers.DynamicPanel, true ); }
         }
     }
 }

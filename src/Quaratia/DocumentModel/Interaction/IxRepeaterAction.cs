@@ -30,7 +30,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
-        public override Containers SpecialSelectable { get { return Containers.Repeater; } }
+        public override Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.Repeater; } }
 
         protected override IEnumerable<string> Filter
         {
@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
         }
 
-        public override Containers SpecialSelectable { get { return Containers.Repeater; } }
+        public override Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.Repeater; } }
 
         protected override IEnumerable<string> Filter
         {

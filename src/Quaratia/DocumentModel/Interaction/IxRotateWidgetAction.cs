@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
 			return new RotateWidgetInfo(Page, GetStringValue(TypeName, 500d));
 		}
 
-		public override Quaratia.Platform.Containers SpecialSelectable => Containers.DynamicPanel;
+		public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel;
 
 		public StringLiteral GetDegreeLiteral(IdWithRepeaterInfo target) => PathInfoMap[target].DegreeLiteral;
 

@@ -107,6 +107,6 @@ namespace Quaratia.DocumentModel.Interaction
         /// <summary>
         /// The dynamic panel is combined into the set of containers this action can target.
         /// </summary>
-        public override Containers SpecialSelectable => ContainersUtils.Combine(Containers.DynamicPanel, true);
+        public override Quaratia.Platform.Containers SpecialSelectable => ContainersUtils.Combine(Quaratia.Platform.Containers.DynamicPanel, true);
     }
 }

@@ -96,7 +96,7 @@ namespace Quaratia.DocumentModel.Interaction
 			widgetInfo[path].Duration = duration;
 		}
 
-		public override Containers SpecialSelectable { get { return Containers.NotMaster; } }
+		public override Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.NotMaster; } }
 	}
 
 	public class SetOpacityInfo : ActionInfo

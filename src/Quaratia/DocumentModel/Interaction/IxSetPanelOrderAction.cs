@@ -76,7 +76,7 @@ namespace Quaratia.DocumentModel.Interaction
                 MaybeAutoInitialize(path);
         }
 
-        public override Containers SpecialSelectable { get { return Containers.DynamicPanel.GetSelectable(true); } }
+        public override Quaratia.Platform.Containers SpecialSelectable { get { return Quaratia.Platform.Containers.DynamicPanel.GetSelectable(true); } }
     }
 
     public class SetPanelOrderInfo : ActionInfo

@@ -399,9 +399,9 @@ namespace Quaratia.DocumentModel.Interaction
 			return CreateInfo(element);
 		}
 
-		public override Containers SpecialSelectable
+		public override Quaratia.Platform.Containers SpecialSelectable
 		{
-			get { return Containers.DynamicPanel; }
+			get { return Quaratia.Platform.Containers.DynamicPanel; }
 		}
 
 		protected override string ExportActionName(FileVersion version)

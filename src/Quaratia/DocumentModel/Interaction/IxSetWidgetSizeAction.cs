@@ -175,7 +175,7 @@ public class IxSetWidgetSizeAction : IxPathInfoMapAction<SetWidgetSizeInfo>
 		}
 	}
 
-	public override Containers SpecialSelectable => Containers.DynamicPanel.Select(selected: true);
+	public override Quaratia.Platform.Containers SpecialSelectable => Quaratia.Platform.Containers.DynamicPanel.Select(selected: true);
 
 	static IxSetWidgetSizeAction()
 	{

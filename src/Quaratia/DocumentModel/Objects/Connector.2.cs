@@ -291,8 +291,8 @@ namespace Quaratia.DocumentModel.Objects
                         ? ryla()
                         : new LineSegment(StartPoint, EndPoint);
 
-                    kyaR[0] = LineEnds.rMdT != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.rMdT, BorderWidth) : null;
-                    kyaR[1] = LineEnds.nMdj != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SFNb(), LineEnds.nMdj, BorderWidth) : null;
+                    kyaR[0] = LineEnds.Start != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.Start, BorderWidth) : null;
+                    kyaR[1] = LineEnds.End != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SFNb(), LineEnds.End, BorderWidth) : null;
                     xyaK = false;
                 }
                 // An end with no arrow style leaves a null slot, and those slots are filtered out

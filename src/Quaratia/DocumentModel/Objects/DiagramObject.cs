@@ -5,6 +5,8 @@ using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Platform.XamlHelper;
 using Quaratia.Rendering;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

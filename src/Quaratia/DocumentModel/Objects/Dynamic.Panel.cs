@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

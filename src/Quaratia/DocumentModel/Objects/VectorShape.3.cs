@@ -379,7 +379,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     if (first.UA0e && !degenerate[first])
                     {
-                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.rMdT, BorderWidth);
+                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.Start, BorderWidth);
                         if (startCap != null)
                         {
                             // Caps whose rectangle satisfies xA4n are dropped and never enter the
@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // The end cap takes last.SFNb() while the start cap takes first as it is,
                         // so each cap is computed from its own end of the path.
-                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.nMdj, BorderWidth);
+                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.End, BorderWidth);
                         if (endCap != null)
                         {
                             if (!endCap.mFcV().xA4n())

@@ -101,7 +101,7 @@ namespace Quaratia.DocumentModel.Person
                 // No stored entry yields fresh default settings rather than an error.
                 if (source == null)
                 {
-                    DocumentSettings = new FDk.BDA(agK7());
+                    DocumentSettings = new Quaratia.Core.Document(agK7());
                     return;
                 }
 
@@ -117,7 +117,7 @@ namespace Quaratia.DocumentModel.Person
                 Qzj.ezw.pn7F(settings, false);
                 settings.jn7i();
                 settings.Jn73();
-                DocumentSettings = (FDk.BDA)settings.Rn78();
+                DocumentSettings = (Quaratia.Core.Document)settings.Rn78();
                 return;
             }
 
@@ -126,11 +126,11 @@ namespace Quaratia.DocumentModel.Person
             {
                 // Copy binds the duplicate to agK7(), so the team's instance is never shared with
                 // this project.
-                DocumentSettings = (FDk.BDA)documentSettings.Copy(agK7());
+                DocumentSettings = (Quaratia.Core.Document)documentSettings.Copy(agK7());
             }
             else
             {
-                DocumentSettings = new FDk.BDA(agK7());
+                DocumentSettings = new Quaratia.Core.Document(agK7());
             }
         }
 
@@ -421,8 +421,8 @@ namespace Quaratia.DocumentModel.Person
 
         public bool IsOtherPackage(Guid packageId)
         {
-            // True only for ids that are neither FDk.BDA.hgLe nor the current package id.
-            return packageId != FDk.BDA.hgLe && packageId != agK7().PackageId;
+            // True only for ids that are neither Quaratia.Core.Document.hgLe nor the current package id.
+            return packageId != Quaratia.Core.Document.hgLe && packageId != agK7().PackageId;
         }
     }
 }

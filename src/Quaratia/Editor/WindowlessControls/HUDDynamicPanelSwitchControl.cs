@@ -804,7 +804,7 @@ namespace Quaratia.Editor.WindowlessControls
             OpenStateDiagram(Editor.EditingPanel.GetDiagramAtOffset(delta));
         }
 
-        public void OpenStateDiagram(Diagram diagram)
+        public void OpenStateDiagram(Quaratia.DocumentModel.Objects.Diagram diagram)
         {
             Editor.OpenDiagram(diagram, null);
             using (Editor.BeginUpdate())

@@ -551,7 +551,7 @@ namespace Quaratia.Generators.PM
 			}
 		}
 
-		private List<DiagramNotes> CollectNotes(Diagram diagram, out HashedSet<MasterHandle> visitedMasters)
+		private List<DiagramNotes> CollectNotes(Quaratia.DocumentModel.Objects.Diagram diagram, out HashedSet<MasterHandle> visitedMasters)
 		{
 			List<DiagramNotes> result = new List<DiagramNotes>();
 			FootnoteCounter counter = new FootnoteCounter();
@@ -561,7 +561,7 @@ namespace Quaratia.Generators.PM
 			return result;
 		}
 
-		private void CollectDiagramNotes(List<DiagramNotes> result, Diagram diagram, FootnoteCounter counter, Offset offset, HashedSet<MasterHandle> visitedMasters)
+		private void CollectDiagramNotes(List<DiagramNotes> result, Quaratia.DocumentModel.Objects.Diagram diagram, FootnoteCounter counter, Offset offset, HashedSet<MasterHandle> visitedMasters)
 		{
 			bool includeMasters = Options.IncludeMasterNotes();
 			bool describeOnce = Options.DescribeEachMasterOnce();
@@ -614,7 +614,7 @@ namespace Quaratia.Generators.PM
 			notes.AddRange(Enumerables.Where<WidgetNote>(diagram.GetNotes(), noteFilter));
 		}
 
-		private void CollectWidgetNotes(Diagram diagram, Widget widget, List<WidgetNote> notes)
+		private void CollectWidgetNotes(Quaratia.DocumentModel.Objects.Diagram diagram, Widget widget, List<WidgetNote> notes)
 		{
 			WidgetNoteFilter filter = new WidgetNoteFilter();
 			filter.widget = widget;

@@ -451,7 +451,7 @@ namespace Quaratia.IDE.Dialogs
 			this.Client.Finder.Reset(EventArgs.Empty);
 			// The active document is either a page document or an editor that wraps a diagram. Any
 			// other document type fails at the cast.
-			Diagram diagram = this.Client.Document as Document;
+			Quaratia.DocumentModel.Objects.Diagram diagram = this.Client.Document as Document;
 			if (diagram == null)
 				diagram = ((DiagramEditor)this.Client.Document).Diagram;
 			var match = new WholeProjectFindMatch

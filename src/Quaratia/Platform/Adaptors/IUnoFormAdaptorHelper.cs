@@ -7,6 +7,7 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using AxColor = global::XrKJ.WrKo;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace Quaratia.Platform.Adaptors
 {

@@ -6,6 +6,7 @@ using AxRect = global::Geometry.Rect;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace Quaratia.Platform.Widgets
 {

@@ -139,6 +139,32 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
         public jx7C Document => 
             this.document;
 
+        /// <summary>
+        /// The names build C's callers use for members declared here: the document, the surface
+        /// drawing goes to, the override collection and the setters the editor fills its render
+        /// options with.
+        /// </summary>
+        public jx7C z0uW() => 
+            this.Document;
+
+        public jx7C U0uJ() => 
+            this.ParentDocument;
+
+        public static MasterOverrides X0uy(Guid objectId, List<ReferenceDiagramObject> references) => 
+            CollectOverrides(objectId, references);
+
+        public void N0uR(bool value) => 
+            this.MaskMasters = value;
+
+        public void T0uf(Qxqy? value) => 
+            this.SaveSize = value;
+
+        public void G0uc(double value) => 
+            this.M2Scale = value;
+
+        public void B0un(double value) => 
+            this.WPFScale = value;
+
         public jx7C ParentDocument => 
             this.Document.pCy5();
 

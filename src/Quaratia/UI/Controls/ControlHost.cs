@@ -1652,7 +1652,7 @@ namespace Quaratia.UI.Controls
 				{
 					detail = lLQ0.ELQe.ULf1(406134);
 				}
-				message = dVzA.TVzO.HVzf(stackTrace, detail);
+				message = global::Logging.Logger.HVzf(stackTrace, detail);
 			}
 			((WAPr.LAPx)recorder).wAPI(message);
 		}

@@ -40,7 +40,7 @@ namespace Quaratia.WireframeClient.Core
         {
             // Prepares repeaters before the evaluate info is built, so repeated items exist when
             // it is created.
-            Diagram diagram = node.GetLazyValue<Diagram>();
+            Quaratia.DocumentModel.Objects.Diagram diagram = node.GetLazyValue<Quaratia.DocumentModel.Objects.Diagram>();
             RepeaterFunctions.InitializeRepeaters(diagram, true);
             // Kept as the widget used when the placeholder text is replaced during evaluation.
             curEvaluatingWidget = (DiagramOwner)diagram.Owner;
@@ -50,12 +50,12 @@ namespace Quaratia.WireframeClient.Core
 
         public void TriggerOnLoadEvents(ILazyValueProvider node, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
         {
-            Diagram diagram = node.GetLazyValue<Diagram>();
+            Quaratia.DocumentModel.Objects.Diagram diagram = node.GetLazyValue<Quaratia.DocumentModel.Objects.Diagram>();
             curEvaluatingWidget = (DiagramOwner)diagram.Owner;
             TriggerOnLoadEvents(diagram, pageView, triggerRefDiagramEvent, loadedDiagrams);
         }
 
-        private void TriggerOnLoadEvents(Diagram diagram, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
+        private void TriggerOnLoadEvents(Quaratia.DocumentModel.Objects.Diagram diagram, ActivePageView pageView, bool triggerRefDiagramEvent, List<Guid> loadedDiagrams)
         {
             // Non-short-circuit "&" is used. Both operands are plain booleans, so the result
             // equals "&&".
@@ -218,7 +218,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private void PerformFormOperationsAfterFirstEvaluate(Diagram diagram, List<IxAction> actions)
+        private void PerformFormOperationsAfterFirstEvaluate(Quaratia.DocumentModel.Objects.Diagram diagram, List<IxAction> actions)
         {
             if (actions.Count == 0)
             {
@@ -457,7 +457,7 @@ namespace Quaratia.WireframeClient.Core
             return val;
         }
 
-        private void AdjustWidthForAllInlineFrames(Diagram diagram, ActivePageView pageView, List<Guid> traveledDiagrams)
+        private void AdjustWidthForAllInlineFrames(Quaratia.DocumentModel.Objects.Diagram diagram, ActivePageView pageView, List<Guid> traveledDiagrams)
         {
             // Records this diagram as visited before descending, so frames that point back to a
             // page already on the current path are skipped. Each branch gets its own copy, so
@@ -484,7 +484,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private void EvaluateIxActions(Diagram diagram, IEnumerable<IxAction> actions, ActivePageView pageView, ICollection<Guid> traveledDiagrams)
+        private void EvaluateIxActions(Quaratia.DocumentModel.Objects.Diagram diagram, IEnumerable<IxAction> actions, ActivePageView pageView, ICollection<Guid> traveledDiagrams)
         {
             // Marks this diagram as visited. The list is the caller's, so later visits through the
             // same traversal see it.
@@ -535,7 +535,7 @@ namespace Quaratia.WireframeClient.Core
             }
         }
 
-        private static void SetVisibilityOfDelayedWidgetsAfterFirstEvaluate(Diagram diagram, List<IxAction> actions)
+        private static void SetVisibilityOfDelayedWidgetsAfterFirstEvaluate(Quaratia.DocumentModel.Objects.Diagram diagram, List<IxAction> actions)
         {
             if (actions.Count == 0)
             {
@@ -644,7 +644,7 @@ namespace Quaratia.WireframeClient.Core
 
             PointD newScreenLocation = widget.Location;
 
-            Diagram parentDiagram = widget.GetParentDiagram();
+            Quaratia.DocumentModel.Objects.Diagram parentDiagram = widget.GetParentDiagram();
 
             PointD deltaInPanel = new PointD(0, 0);
 

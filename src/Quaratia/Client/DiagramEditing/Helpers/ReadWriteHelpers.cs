@@ -245,7 +245,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     // Missing shadows become disabled shadows rather than null.
                     shapePath.OuterShadow = yGraphic.eAut ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
                     shapePath.InnerShadow = yGraphic.eAud ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
-                    shapePath.LineEnds = new hMdF.IMdL(Quaratia.Platform.ArrowStyle.None, Quaratia.Platform.ArrowStyle.None);
+                    shapePath.LineEnds = new LinkStyles.ArrowPair(Quaratia.Platform.ArrowStyle.None, Quaratia.Platform.ArrowStyle.None);
                     shapePath.wI8D().CornerVisibility = Quaratia.Platform.Position.All;
                     shapePath.wI8D().BorderVisibility = Quaratia.Platform.Position.All;
                     shapePath.wI8D().Opacity = yGraphic.SAuf;

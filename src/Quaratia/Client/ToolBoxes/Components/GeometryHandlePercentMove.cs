@@ -39,18 +39,18 @@ namespace Quaratia.Client.ToolBoxes.Components
         {
             if (Objects.Any())
             {
-                double getFirstValue(DiagramObject obj) => MathUtil.LocationValue(obj.Y);
+                double getFirstValue(DiagramObject obj) => Quaratia.Platform.MathUtil.LocationValue(obj.Y);
                 // Location values go through LocationValue and sizes through SizeValue, so each
                 // field is compared in its own units.
                 setLocations(YEditor(), getFirstValue);
 
-                double getFirstValue1(DiagramObject obj) => MathUtil.LocationValue(obj.X);
+                double getFirstValue1(DiagramObject obj) => Quaratia.Platform.MathUtil.LocationValue(obj.X);
                 setLocations(XEditor(), getFirstValue1);
 
-                double getFirstValue2(DiagramObject obj) => MathUtil.SizeValue(obj.Width);
+                double getFirstValue2(DiagramObject obj) => Quaratia.Platform.MathUtil.SizeValue(obj.Width);
                 setLocations(WidthEditor(), getFirstValue2);
 
-                double getFirstValue3(DiagramObject obj) => MathUtil.SizeValue(obj.Height);
+                double getFirstValue3(DiagramObject obj) => Quaratia.Platform.MathUtil.SizeValue(obj.Height);
                 setLocations(HeightEditor(), getFirstValue3);
 
                 RefreshEditors();
@@ -68,10 +68,10 @@ namespace Quaratia.Client.ToolBoxes.Components
         public void setLocations(NumericEditor maybeEditor, Func<DiagramObject, double> getNumber)
         {
             double firstValue = getNumber(Objects[0]);
-            if (Objects.Skip(1).All(obj => MathUtil.AreClose(firstValue, getNumber(obj), 1e-05)))
+            if (Objects.Skip(1).All(obj => Quaratia.Platform.MathUtil.AreClose(firstValue, getNumber(obj), 1e-05)))
             {
                 // The false argument is passed on every programmatic fill in both handles.
-                maybeEditor.setValue(MathUtil.Round(firstValue, 0, MidpointRounding.AwayFromZero), false);
+                maybeEditor.setValue(Quaratia.Platform.MathUtil.Round(firstValue, 0, MidpointRounding.AwayFromZero), false);
             }
             else
             {

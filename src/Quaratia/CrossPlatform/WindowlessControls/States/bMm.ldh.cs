@@ -81,7 +81,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             Editor.WMzX(new EventHandler(GlobalCurrentPanelIndexChanged));
             Editor.nMz6(new EventHandler(GlobalCurrentPanelIndexChanged));
             // The team subscription is matched by the removal in wCUo.
-            Client.PCAU().Team.GvBJ(new EventHandler<qoW.soD>(TeamChanged));
+            Client.PCAU().Team.GvBJ(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
             base.PCUK();
         }
 
@@ -89,11 +89,11 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         {
             Editor.yMzA(new EventHandler(GlobalCurrentPanelIndexChanged));
             Editor.HMzr(new EventHandler(GlobalCurrentPanelIndexChanged));
-            Client.PCAU().Team.TvBu(new EventHandler<qoW.soD>(TeamChanged));
+            Client.PCAU().Team.TvBu(new EventHandler<Quaratia.Team.TeamPackageActionsEventArgs>(TeamChanged));
             base.wCUo();
         }
 
-        private void TeamChanged(object sender, qoW.soD e)
+        private void TeamChanged(object sender, Quaratia.Team.TeamPackageActionsEventArgs e)
         {
             Guid projectId = Client.ux6();
             vB3.EBV team = Client.PCAU().Team.BvsA(projectId);

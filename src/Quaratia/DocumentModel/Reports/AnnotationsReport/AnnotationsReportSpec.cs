@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using VrN2;
+    using OldDocumentDatas;
 
     public partial class AnnotationsReportSpec : oLK
     {
@@ -234,7 +234,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         }
 
         private void UpdatePageFragmentAnnotationFields() {
-            OrNC fieldSet = this.PageSpec.PageFragmentAnnotationFieldSet.Dn6r();
+            DocumentDataList fieldSet = this.PageSpec.PageFragmentAnnotationFieldSet.Dn6r();
             // Page-fragment fields have no optional fields, so an empty array is passed.
             this.UpdateAnnotationFields(this.pageFragmentAnnotationFields, fieldSet, PageFragmentDefaultFields, new AnnotationTableSpecialField[0]);
         }
@@ -266,7 +266,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         }
 
         private void UpdateWidgetAnnotationOrder() {
-            OrNC fieldSet = this.PageSpec.DiagramObjectAnnotationFieldSet.Dn6r();
+            DocumentDataList fieldSet = this.PageSpec.DiagramObjectAnnotationFieldSet.Dn6r();
             this.UpdateAnnotationFields(this.widgetAnnotationOrder, fieldSet, WidgetDefaultFields, WidgetOptionalFields);
         }
 

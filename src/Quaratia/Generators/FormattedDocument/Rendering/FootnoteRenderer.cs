@@ -1,6 +1,7 @@
 using Quaratia.Generators.FormattedDocument.Generators;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace Quaratia.Generators.FormattedDocument.Rendering
 {

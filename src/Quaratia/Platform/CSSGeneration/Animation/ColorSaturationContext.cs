@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.PresenceGraphic.Elements;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace Quaratia.Platform.CSSGeneration.Animation
 {

@@ -14,7 +14,7 @@ using kVK3 = global::Geometry.Matrix;
 using KAKc;
 using oMML;
 using TMAi;
-using uUTa;
+using ttR;
 using vMAf;
 using xAkA;
 using zAia;
@@ -120,7 +120,7 @@ namespace Quaratia.Platform.Drawing.Operations.Clipping
 }
 namespace Quaratia.Platform.Drawing.Operations.Lists
 {
-	internal class ClipOperationList : tAkO, JUTl
+	internal class ClipOperationList : tAkO, INativeWrapper
 	{
 		internal List<DrawingOperation> Operations;
 

@@ -6,7 +6,7 @@ using pA5n = global::Geometry.Rect;
 using Size2D = global::Geometry.Size2D;
 using RAki;
 using EAkj;
-using uUTa;
+using ttR;
 using cqAG;
 using Quaratia.Platform.Tools;
 using tV0a;

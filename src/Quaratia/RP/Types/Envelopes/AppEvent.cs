@@ -326,7 +326,7 @@ namespace Quaratia.RP.Types.Envelopes
             }
             catch (Exception e)
             {
-                dVzA.TVzO.cVzH(e);
+                global::Logging.Logger.cVzH(e);
             }
         }
 
@@ -397,7 +397,7 @@ namespace Quaratia.RP.Types.Envelopes
             }
             catch (Exception e)
             {
-                dVzA.TVzO.cVzH(e);
+                global::Logging.Logger.cVzH(e);
             }
         }
 
@@ -430,7 +430,7 @@ namespace Quaratia.RP.Types.Envelopes
             }
             catch (Exception e)
             {
-                dVzA.TVzO.cVzH(e);
+                global::Logging.Logger.cVzH(e);
             }
         }
 

@@ -110,7 +110,7 @@ namespace QuaratiaRP.Model.AxGradient.Sk
         public void ApplyAngle(FrameD frame)
         {
             // NaN means no angle is pending, so the current points stay as they are.
-            if (MathUtil.IsNaN(Angle))
+            if (Quaratia.Platform.MathUtil.IsNaN(Angle))
                 return;
             GradientGeometry.PointsFromAngle(frame, Angle, out var start, out var end);
             // The points are stored in frame-relative space, so the frame-space endpoints are
@@ -159,7 +159,7 @@ namespace QuaratiaRP.Model.AxGradient.Sk
                 result.Add(new ColorGradientStopD(offset, stop.Color));
             }
             // Degrees in the range (-180, 180], measured from the positive X axis.
-            resolvedAngle = MathUtil.ToDegrees(Math.Atan2(direction.Y, direction.X));
+            resolvedAngle = Quaratia.Platform.MathUtil.ToDegrees(Math.Atan2(direction.Y, direction.X));
             return result;
         }
 

@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using AxColor = global::XrKJ.WrKo;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using TextFormat = global::TextFormatting.TextFormat;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

@@ -59,7 +59,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static void WritePages(
-            Diagram diagram,
+            Quaratia.DocumentModel.Objects.Diagram diagram,
             DeviceContext deviceContext,
             IDrawingContext drawingContext,
             PrintControl printControl,
@@ -155,7 +155,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static double GetScaleByScaleType(
-            Diagram diagram,
+            Quaratia.DocumentModel.Objects.Diagram diagram,
             SizeD printArea,
             DiagramOptions options,
             double printResolution,
@@ -214,7 +214,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
 
         public void DrawDiagramsAndSaveAsPdf(
         IDialogOwner owner,
-        List<Diagram> diagrams,
+        List<Quaratia.DocumentModel.Objects.Diagram> diagrams,
         DiagramOptions options,
         PageConfig pageConfig,
         ConfigPdfPageNumber configPdfPageNumber)
@@ -252,14 +252,14 @@ namespace Quaratia.Elect.Core.Diagram.Print
 
         public void PreviewDiagramsAndSaveAsPdf(
         IDialogOwner owner,
-        List<Diagram> diagrams,
+        List<Quaratia.DocumentModel.Objects.Diagram> diagrams,
         DiagramOptions options,
         PageConfig pageConfig,
         ConfigPdfPageNumber configPdfPageNumber)
         {
             List<PageItemControl> tabPageItemList = new List<PageItemControl>();
             PageItemsDialog itemsDialog;
-            foreach (Diagram diagram in diagrams)
+            foreach (Quaratia.DocumentModel.Objects.Diagram diagram in diagrams)
                 tabPageItemList.AddRange(SaveAsPdfPageItem(diagram, pageConfig, options));
             itemsDialog = new PageItemsDialog(tabPageItemList);
             // The page items are released right after the dialog is built from them. The dialog is
@@ -283,7 +283,7 @@ namespace Quaratia.Elect.Core.Diagram.Print
         }
 
         private static List<PageItemControl> SaveAsPdfPageItem(
-      Diagram diagram,
+      Quaratia.DocumentModel.Objects.Diagram diagram,
       PageConfig pageConfig,
       DiagramOptions options)
         {

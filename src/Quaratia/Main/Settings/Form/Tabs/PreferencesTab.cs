@@ -386,7 +386,7 @@ namespace Quaratia.Main.Settings.Form.Tabs
                 // to a whole number. For example, "12.5" gives 13 and "3" gives 5. Text that does
                 // not parse keeps the current width. Either way GridSize is reassigned, so grids
                 // are refreshed on every text change.
-                size = (int)Math.Max(MathUtil.Round(value, 0, MidpointRounding.AwayFromZero), 5d);
+                size = (int)Math.Max(Quaratia.Platform.MathUtil.Round(value, 0, MidpointRounding.AwayFromZero), 5d);
             }
             else
             {

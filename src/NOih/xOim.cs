@@ -1,0 +1,1 @@
+namespace NOih { public abstract class xOim { } }

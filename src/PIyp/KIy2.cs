@@ -1,0 +1,1 @@
+namespace PIyp { public static class KIy2 { } }

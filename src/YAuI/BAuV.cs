@@ -1,0 +1,6 @@
+namespace YAuI
+{
+    public abstract class BAuV : dAS7.rASk
+    {
+    }
+}

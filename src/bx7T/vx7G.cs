@@ -1,0 +1,32 @@
+using System.IO;
+using Quaratia.Platform.RichTextServices;
+
+namespace bx7T
+{
+    /// <summary>
+    /// The image services that the platform services hand out (PtI.Ft1.sCt6(),
+    /// AppRuntime.AppHost.DebugConsole): new images with the graphics that draw on them, images
+    /// read from a stream or a file, scaled copies and a graphics for measuring. Build A's twin is
+    /// UAky.SAkI.
+    /// </summary>
+    public interface vx7G
+    {
+        /// <summary>A new image of the given size and the graphics that draws on it.</summary>
+        ox7b.IImage iCx8(global::Quaratia.SizeD size, LineHeightOptions options, out Ix7j.jx7C graphics, bool flagA = false, bool flagB = true);
+
+        /// <summary>An image read from the stream.</summary>
+        ox7b.IImage rCxk(Stream stream, bool flagA = false, bool flagB = true);
+
+        /// <summary>An image read from the file, as a thumbnail of the given size.</summary>
+        ox7b.IImage PCx3(string path, global::Quaratia.SizeD size);
+
+        /// <summary>A copy of the image fitted into the given size.</summary>
+        ox7b.IImage qCxm(ox7b.IImage image, global::Quaratia.SizeD size, bool flag = true);
+
+        /// <summary>A graphics that draws on no image, for measuring.</summary>
+        Ix7j.jx7C QChJ(LineHeightOptions options);
+
+        /// <summary>Releases the cached images the services hold.</summary>
+        void ICxs();
+    }
+}

@@ -1,0 +1,6 @@
+namespace dAS7
+{
+    public abstract class rASk
+    {
+    }
+}

@@ -1,6 +1,0 @@
-namespace iej
-{
-    public interface eew
-    {
-    }
-}

@@ -1,0 +1,6 @@
+namespace lxqe
+{
+    public abstract class mxqK
+    {
+    }
+}

@@ -1,6 +1,0 @@
-namespace mEc
-{
-    public class hEL
-    {
-    }
-}

@@ -1,1 +1,0 @@
-namespace qAoa { public class nAol { } }
