@@ -1,4 +1,4 @@
-using dAS7;
+using SvgElements;
 using EVXj;
 using kVK3 = global::Geometry.Matrix;
 using lLQ0;
@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Xml.Linq;
 using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
-using YAuI;
+using SvgShapes;
 
 namespace AAlH
 {
@@ -15,7 +15,7 @@ namespace AAlH
     /// Two-point shape whose endpoints are stored untransformed; callers needing placed coordinates
     /// go through OAlT rather than reading the fields.
     /// </summary>
-    public class jAl9 : BAuV
+    public class jAl9 : SvgShape
     {
         public dAPE vAlb;
         public dAPE rAli;
@@ -26,13 +26,13 @@ namespace AAlH
         /// </summary>
         public void OAlT(out dAPE start, out dAPE end)
         {
-            if (DAS6() == null)
+            if (Transform == null)
             {
                 start = vAlb;
                 end = rAli;
                 return;
             }
-            kVK3 transform = DAS6().WMAt();
+            kVK3 transform = Transform.GetCombinedMatrix();
             start = transform * vAlb;
             end = transform * rAli;
         }
@@ -43,20 +43,20 @@ namespace AAlH
         /// </summary>
         public XElement NAlj(out XElement secondary)
         {
-            XElement element = new XElement(rASk.CAur + ELQe.ULf1(429322));
-            Dictionary<string, string> attributes = pAuU(out secondary);
+            XElement element = new XElement(SvgElement.SvgNamespace + ELQe.ULf1(429322));
+            Dictionary<string, string> attributes = GetStrokeAttributes(out secondary);
             attributes[ELQe.ULf1(429334)] = StringExtensions.ToInvariantString(vAlb.X);
             attributes[ELQe.ULf1(429342)] = StringExtensions.ToInvariantString(vAlb.Y);
             attributes[ELQe.ULf1(429350)] = StringExtensions.ToInvariantString(rAli.X);
             attributes[ELQe.ULf1(429358)] = StringExtensions.ToInvariantString(rAli.Y);
             // A value within 0.00001 of zero is treated as absent, so iAuq only runs when EAuY is
             // noticeably nonzero.
-            if (!NumericExtensions.IsZero(EAuY, 0.00001))
+            if (!NumericExtensions.IsZero(ScaledStrokeWidth, 0.00001))
             {
-                iAuq(element);
+                WriteStrokeDetails(element);
             }
-            aAuA(attributes);
-            mAuM(attributes, element);
+            AddTransformAttribute(attributes);
+            WriteAttributes(attributes, element);
             return element;
         }
 

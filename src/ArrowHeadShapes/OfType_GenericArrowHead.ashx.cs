@@ -26,21 +26,21 @@ namespace ArrowHeadShapes
             double outlineX = this.XWsz / this.UWsD().Width;
             double outlineY = this.XWsz / this.UWsD().Height;
             this.CWsX.Add(this.XWvl(BuildOutlinePath(this.tipWidth, this.tipHeight, outlineX, outlineY)));
-            this.lWsr.AddRange(Wgh.zgc.Select<List<mxqK>, List<PathData.axj8>>(this.CWsX, (List<mxqK> simpleSegmentPath) => Wgh.zgc.ITqD<PathData.axj8>(Wgh.zgc.Select<mxqK, PathData.axj8>(simpleSegmentPath, (mxqK segment) => segment.HCxc()))));
+            this.lWsr.AddRange(Wgh.zgc.Select<List<mxqK>, List<PathData.PathDataItem>>(this.CWsX, (List<mxqK> simpleSegmentPath) => Wgh.zgc.ITqD<PathData.PathDataItem>(Wgh.zgc.Select<mxqK, PathData.PathDataItem>(simpleSegmentPath, (mxqK segment) => segment.HCxc()))));
 
             if (this.WCh6())
             {
                 double innerX = this.rWmt / this.UWsD().Width;
                 double innerY = this.rWmt / this.UWsD().Height;
                 List<mxqK> innerPath = this.XWvl(Wgh.zgc.ITqD<vxqL>(jxqo.yxqY.MWvg(BuildOutlinePath(this.tipWidth, this.tipHeight, innerX, innerY))));
-                this.lWsr.Add(Wgh.zgc.ITqD<PathData.axj8>(Wgh.zgc.Select<mxqK, PathData.axj8>(innerPath, (mxqK segment) => segment.HCxc())));
+                this.lWsr.Add(Wgh.zgc.ITqD<PathData.PathDataItem>(Wgh.zgc.Select<mxqK, PathData.PathDataItem>(innerPath, (mxqK segment) => segment.HCxc())));
             }
 
             // Create strokes
             double strokeX = 0.5 * this.BorderWidth / this.UWsD().Width;
             double strokeY = 0.5 * this.BorderWidth / this.UWsD().Height;
             this.iWsA = Wgh.zgc.WTqS<List<mxqK>>(this.BWva(BuildStrokePath(this.tipWidth, this.tipHeight, strokeX, strokeY)));
-            this.gWsp = Wgh.zgc.ITqD<List<PathData.axj8>>(Wgh.zgc.Select<List<mxqK>, List<PathData.axj8>>(this.iWsA, (List<mxqK> strokeRun) => Wgh.zgc.ITqD<PathData.axj8>(Wgh.zgc.Select<mxqK, PathData.axj8>(strokeRun, (mxqK segment) => segment.HCxc()))));
+            this.gWsp = Wgh.zgc.ITqD<List<PathData.PathDataItem>>(Wgh.zgc.Select<List<mxqK>, List<PathData.PathDataItem>>(this.iWsA, (List<mxqK> strokeRun) => Wgh.zgc.ITqD<PathData.PathDataItem>(Wgh.zgc.Select<mxqK, PathData.PathDataItem>(strokeRun, (mxqK segment) => segment.HCxc()))));
 
             double hitX = this.HWmw / this.UWsD().Width;
             double hitY = this.HWmw / this.UWsD().Height;

@@ -229,7 +229,7 @@ namespace BxQA {
             return result;
         }
 
-        private void AppendPathData(IEnumerable<rxAc.PathData.axj8> segments) {
+        private void AppendPathData(IEnumerable<rxAc.PathData.PathDataItem> segments) {
             _script.Append(wxDc.FxDB.bJku(441560));
             bool isFirst = true;
             using (var enumerator = segments.GetEnumerator()) {

@@ -5,9 +5,9 @@ namespace GnV
     /// <summary>
     /// The names build C's callers use for the child-list operations this element has under
     /// readable names (adding one child, adding several, swapping one child for another, counting
-    /// and indexing the children), and
-    /// repainting and focusing, ported from the readable half of this class in
-    /// AxInteractiveElement.cs (its Invalidate and Focus).
+    /// and indexing the children, its area and bounds, the point on the screen), and
+    /// repainting, focusing and the cursor, ported from the readable half of this class in
+    /// AxInteractiveElement.cs (its Invalidate, Focus and Cursor).
     /// </summary>
     public partial class JnP : IDisposable
     {
@@ -58,6 +58,50 @@ namespace GnV
         public int Ns7v(JnP control)
         {
             return IndexOfControl(control);
+        }
+
+        /// <summary>
+        /// The element's own area, from (0, 0) to its size, in its own coordinates.
+        /// </summary>
+        public gxqi.Qxqy asoC()
+        {
+            return ClientRectangle;
+        }
+
+        /// <summary>
+        /// The element's bounds in its parent's coordinates.
+        /// </summary>
+        public gxqi.Qxqy ms8t()
+        {
+            return Bounds;
+        }
+
+        /// <summary>
+        /// The point, given in this element's coordinates, on the screen.
+        /// </summary>
+        public global::Geometry.Vector2D vsDY(global::Geometry.Vector2D point)
+        {
+            return PointToScreen(point);
+        }
+
+        /// <summary>
+        /// The mouse cursor over this element; a cursor that was never set reads as Default. A new
+        /// cursor is shown at once while the mouse is over the element (Hsoq).
+        /// </summary>
+        public virtual bxT8.rxTa Cursor
+        {
+            get { return QsF4 ?? bxT8.rxTa.Default; }
+            set
+            {
+                if (QsF4 != value)
+                {
+                    QsF4 = value;
+                    if (Hsoq())
+                    {
+                        AppRuntime.AppHost.Services.ActivateForm(QsF4);
+                    }
+                }
+            }
         }
 
         /// <summary>

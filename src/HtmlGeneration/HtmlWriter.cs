@@ -467,7 +467,7 @@ namespace HtmlGeneration
             OpenTag(ELQe.ULf1(327562));
             if (withVersion)
             {
-                WriteAttribute(ELQe.ULf1(277958), dAS7.rASk.fAuN.ToString());
+                WriteAttribute(ELQe.ULf1(277958), SvgElements.SvgElement.CustomNamespace.ToString());
             }
             EndOpenTag(false);
             OpenTag(ELQe.ULf1(327574));

@@ -258,6 +258,21 @@ namespace HxLG
             }
         }
 
+        void KxTS.IxTM.CChm(SxTg.ExTU rootItem)
+        {
+            InitMenu(rootItem);
+        }
+
+        void KxTS.IxTM.bChk()
+        {
+            ShowMainMenuStrip();
+        }
+
+        void KxTS.IxTM.BCh8()
+        {
+            RefreshShortcuts();
+        }
+
         public void Dispose()
         {
             GC.SuppressFinalize(this);

@@ -8,7 +8,7 @@ using Quaratia.Platform.Drawing;
 
 namespace KAKc
 {
-    public class HAKN : YAuI.BAuV
+    public class HAKN : SvgShapes.SvgShape
     {
         public readonly List<mAao.DAah> yAKo;
 
@@ -34,7 +34,7 @@ namespace KAKc
         /// </summary>
         public HAKN Copy()
         {
-            return new HAKN(new List<mAao.DAah>(yAKo), GAu3, EAuF(), KAum, Fill, UAui());
+            return new HAKN(new List<mAao.DAah>(yAKo), StrokeWidth, Stroke, StrokeDashArray, Fill, FillRule);
         }
 
         private void Add(mAao.DAah op)
@@ -187,11 +187,11 @@ namespace KAKc
         public void vAK9()
         {
             curveLoops = wAKH(this.yAKo);
-            if (this.UAui() == FillRuleSvg.EvenOdd)
+            if (this.FillRule == FillRuleSvg.EvenOdd)
             {
                 curveLoops = fAkD.HAk7.HA7H<CAed.aAet>(curveLoops);
             }
-            this.wAux = eAZd.PAZt.BAZD(eVaz.mVap.Select<List<CAed.aAet>, global::Geometry.Rect>(curveLoops, (List<CAed.aAet> pathLoop) => eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, global::Geometry.Rect>(pathLoop, (CAed.aAet curve) => curve.IFNm()), false)), false);
+            this.Bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select<List<CAed.aAet>, global::Geometry.Rect>(curveLoops, (List<CAed.aAet> pathLoop) => eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, global::Geometry.Rect>(pathLoop, (CAed.aAet curve) => curve.IFNm()), false)), false);
         }
 
         /// <summary>
@@ -277,10 +277,10 @@ namespace KAKc
             // Alignment is skipped when strokes go inwards or the stroke width is within 1e-05 of
             // zero, because there is nothing to shift.
             if (applyStrokeAlignment
-                    && this.bAuo != StrokeAlignment.Inwards
-                    && !global::Utilities.Numerics.NumericExtensions.IsZero(this.EAuY, 1e-05))
+                    && this.StrokeAlignment != StrokeAlignment.Inwards
+                    && !global::Utilities.Numerics.NumericExtensions.IsZero(this.ScaledStrokeWidth, 1e-05))
             {
-                global::Geometry.Size2D size = this.wAux.Size;
+                global::Geometry.Size2D size = this.Bounds.Size;
                 // An outline whose overall size fails this check is left as it is; the loops are
                 // not offset.
                 if (!size.IsEmpty())
@@ -288,7 +288,7 @@ namespace KAKc
                     // Moving each loop by minus half the stroke width lets the stroke, which is
                     // centred on the outline, sit outside the shape. A width of 4 gives a
                     // displacement of -2.
-                    double displacement = this.EAuY * -0.5;
+                    double displacement = this.ScaledStrokeWidth * -0.5;
                     // A single loop is offset around the centre of the whole outline. With several
                     // loops, each is offset around its own bounds centre, and loops whose own size
                     // fails the check are kept unchanged.
@@ -296,7 +296,7 @@ namespace KAKc
                     {
                         this.curveLoops = new List<List<CAed.aAet>>()
                         {
-                            eVaz.mVap.lVD1<CAed.aAet>(OffsetLoop(this.curveLoops[0], this.wAux.Center, displacement))
+                            eVaz.mVap.lVD1<CAed.aAet>(OffsetLoop(this.curveLoops[0], this.Bounds.Center, displacement))
                         };
                     }
                     else
@@ -321,7 +321,7 @@ namespace KAKc
             }
 
             IEnumerable<List<zAia.PathAdjuster>> pointLoops = eVaz.mVap.Select<List<CAed.aAet>, List<zAia.PathAdjuster>>(this.curveLoops, QMVN.oMVg.UMIq<CAed.aAet>);
-            this.iAKQ = (this.DAS6() == null
+            this.iAKQ = (this.Transform == null
                     ? eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(pointLoops)
                     : eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(pointLoops, this.TransformPoints)));
         }
@@ -359,7 +359,7 @@ namespace KAKc
                 this.AddPathData(path.tAvu());
             }
 
-            this.DASP(new vMAf.qMAQ(transform, null));
+            this.Transform = new vMAf.qMAQ(transform, null);
         }
 
         /// <summary>
@@ -369,30 +369,30 @@ namespace KAKc
         public System.Xml.Linq.XElement OAKB(bool full, out XElement extraElement)
         {
             XElement xElement;
-            xElement = new XElement(dAS7.rASk.CAur + "path");
+            xElement = new XElement(SvgElements.SvgElement.SvgNamespace + "path");
             oM1j.fM1T.eM1l(xElement, "d", this.dAK3());
-            if (this.UAui() != FillRuleSvg.Unspecified)
+            if (this.FillRule != FillRuleSvg.Unspecified)
             {
-                IAuy(xElement, this.UAui());
+                WriteFillRule(xElement, this.FillRule);
             }
 
             if (full)
             {
-                this.iAuq(xElement);
+                this.WriteStrokeDetails(xElement);
             }
 
             Dictionary<string, string> styles;
             if (full)
             {
-                styles = this.pAuU(out extraElement);
+                styles = this.GetStrokeAttributes(out extraElement);
             }
             else
             {
-                styles = this.MAuO(out extraElement);
+                styles = this.GetFillAttributes(out extraElement);
             }
 
-            this.aAuA(styles);
-            mAuM(styles, xElement);
+            this.AddTransformAttribute(styles);
+            WriteAttributes(styles, xElement);
             return xElement;
         }
 
@@ -615,32 +615,32 @@ namespace KAKc
         internal global::Geometry.Rect PAKd()
         {
             this.vAK9();
-            this.eFNh(true);
-            return rASz.pAuZ();
+            this.Prepare(true);
+            return TransformedBounds.pAuZ();
         }
 
         /// <summary>
         /// Combines the new transform with any existing one. If the result passes the UVKw check,
         /// the stored transform is cleared instead.
         /// </summary>
-        public void VAKm(TMAi.XMAb transform)
+        public void VAKm(SvgImport.Transforms.SvgTransform transform)
         {
-            if (this.DAS6() != null)
+            if (this.Transform != null)
             {
-                global::Geometry.Matrix combined = transform.WMAt() * this.DAS6().WMAt();
+                global::Geometry.Matrix combined = transform.GetCombinedMatrix() * this.Transform.GetCombinedMatrix();
                 if (combined.UVKw())
                 {
-                    this.DASP(null);
+                    this.Transform = null;
                     return;
                 }
-                transform.bMAY(this.DAS6());
+                transform.ChainTo(this.Transform);
             }
-            this.DASP(transform);
+            this.Transform = transform;
         }
 
         private List<zAia.PathAdjuster> TransformPoints(List<zAia.PathAdjuster> points)
         {
-            return this.DAS6().VMAB(points);
+            return this.Transform.TransformPolygons(points);
         }
     }
 }

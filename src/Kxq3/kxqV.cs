@@ -776,7 +776,7 @@ namespace Kxq3 {
         /// the signed sweep, using NumberExtensions.ToDegrees on both values. The sweep is negative for clockwise
         /// arcs.
         /// </summary>
-        public override rxAc.PathData.axj8 HCxc() {
+        public override rxAc.PathData.PathDataItem HCxc() {
             var x = IW07.X - sW0o;
             var y = IW07.Y - sW0o;
             var w = sW0o * 2;

@@ -1616,7 +1616,7 @@ namespace LxAn
 			after = second;
 		}
 
-		public override rxAc.PathData.axj8 HCxc()
+		public override rxAc.PathData.PathDataItem HCxc()
 		{
 			if (kWTn)
 			{

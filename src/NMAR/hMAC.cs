@@ -1,6 +1,6 @@
 using KABK;
 using lLQ0;
-using NMOr;
+using Quaratia.Import;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -85,7 +85,7 @@ namespace NMAR
             if (rgbMatch.Success)
             {
                 string components = rgbMatch.Groups[1].Value.Trim();
-                string[] parts = hMOx.QMOt(components);
+                string[] parts = global::Quaratia.Import.QuaratiaXmlHandler.Tokenize(components);
                 if (parts.Length != 3)
                 {
                     throw new ArgumentException(sIVi.UIVh(ELQe.ULf1(525512) + components));
@@ -108,7 +108,7 @@ namespace NMAR
             if (rgbaMatch.Success)
             {
                 string components = rgbaMatch.Groups[1].Value.Trim();
-                string[] parts = hMOx.QMOt(components);
+                string[] parts = global::Quaratia.Import.QuaratiaXmlHandler.Tokenize(components);
                 if (parts.Length != 4)
                 {
                     throw new ArgumentException(sIVi.UIVh(ELQe.ULf1(525554) + components));

@@ -4,7 +4,7 @@ public abstract class PathSegment
 {
 protected gxqi.Qxqy cachedKind=gxqi.Qxqy.BWy2;
 
-public virtual rxAc.PathData.axj8 GetArcData()=>null;
+public virtual rxAc.PathData.PathDataItem GetArcData()=>null;
 public global::Geometry.Vector2D End,Start;
 
 PathSegment previous;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Prefix10 {
 

@@ -358,7 +358,7 @@ namespace PxAo
             // The segment count is cast to ushort, so more than 65535 segments wrap around and the
             // reader then loses its place in the stream.
             WriteUInt16(Wgh.zgc.Count(a.qmNR()));
-            foreach (rxAc.PathData.axj8 item in a.qmNR())
+            foreach (rxAc.PathData.PathDataItem item in a.qmNR())
             {
                 switch (item.PathType)
                 {

@@ -6,7 +6,7 @@ namespace QJL {
             }
         }
         private sealed class ait {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral expr;
             public ait() {
                 VxDz.txDm.oWct5B();
@@ -32,7 +32,7 @@ namespace QJL {
         }
         private sealed class aiu {
             public Quaratia.DocumentModel.Expressions.DynamicPanelDiagramLiteral expr;
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public aiu() {
                 VxDz.txDm.oWct5B();
             }
@@ -47,7 +47,7 @@ namespace QJL {
             }
         }
         private sealed class aiv {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public Quaratia.DocumentModel.Expressions.FCall expr;
             public cBB.QBo hrc;
             public ugr.Callback<Quaratia.DocumentModel.Expressions.Expr> hzi;
@@ -69,7 +69,7 @@ namespace QJL {
             }
         }
         private sealed class aiw {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public Quaratia.DocumentModel.Expressions.GlobalVariableLiteral expr;
             public aiw() {
                 VxDz.txDm.oWct5B();
@@ -82,7 +82,7 @@ namespace QJL {
             }
         }
         private sealed class aix {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public cBB.QBo hrc;
             public aix() {
                 VxDz.txDm.oWct5B();
@@ -95,7 +95,7 @@ namespace QJL {
             }
         }
         private sealed class aiy {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public cBB.QBo hrc;
             public aiy() {
                 VxDz.txDm.oWct5B();
@@ -105,7 +105,7 @@ namespace QJL {
             }
         }
         private sealed class aiz {
-            public hV4.oVL writer;
+            public global::Quaratia.Writer.PrimitiveWriter writer;
             public cBB.QBo hrc;
             public aiz() {
                 VxDz.txDm.oWct5B();

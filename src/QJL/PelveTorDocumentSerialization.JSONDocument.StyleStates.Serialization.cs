@@ -17,7 +17,7 @@ namespace QJL {
         public static void bT6c(this object target, object output, object persistenceContext, bool mapIds = true, double width = 0d)
         {
             var reference = (Jm8.Pma)target;
-            var writer = (hV4.oVL)output;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)output;
             var context = (cBB.QBo)persistenceContext;
 
             // With mapIds off, the raw Id is formatted directly. With it on, a default reference
@@ -84,7 +84,7 @@ namespace QJL {
         {
             var widget = (YJv.oJ2)widgetObject;
             var baseObject = (pxsC.gxsT)widgetObject;
-            var writer = (hV4.oVL)output;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)output;
             var context = (cBB.QBo)persistenceContext;
 
             var widgetScope = writer.zTa9();
@@ -346,7 +346,7 @@ namespace QJL {
         /// </summary>
         private static void WriteRepeater(object output, object persistenceContext, object repeaterObject)
         {
-            var writer = (hV4.oVL)output;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)output;
             var context = (cBB.QBo)persistenceContext;
             var repeater = (Repeater)repeaterObject;
             var widget = (YJv.oJ2)repeaterObject;

@@ -69,7 +69,7 @@ namespace QJL
 
         private sealed class aib
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -86,7 +86,7 @@ namespace QJL
 
         private sealed class aic
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Interaction.RotateWidgetInfo rotateInfo = default;
 
@@ -131,7 +131,7 @@ namespace QJL
 
         private sealed class aid
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -148,7 +148,7 @@ namespace QJL
 
         private sealed class aie
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -165,7 +165,7 @@ namespace QJL
 
         private sealed class aif
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Interaction.SetWidgetSizeInfo sizeInfo = default;
 
@@ -192,7 +192,7 @@ namespace QJL
 
         private sealed class aig
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -228,7 +228,7 @@ namespace QJL
 
         private sealed class aii
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Interaction.IxScrollToWidgetAction action = default;
 
@@ -251,7 +251,7 @@ namespace QJL
 
         private sealed class aij
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -268,7 +268,7 @@ namespace QJL
 
         private sealed class aik
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public aik()
             {
@@ -285,7 +285,7 @@ namespace QJL
 
         private sealed class ail
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public cBB.QBo hrc = default;
 
@@ -302,7 +302,7 @@ namespace QJL
 
         private sealed class ain
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public ain()
             {
@@ -331,7 +331,7 @@ namespace QJL
 
         private sealed class aio
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Expressions.ArrayExpr expr = default;
 
@@ -367,7 +367,7 @@ namespace QJL
 
         private sealed class aip
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Expressions.BinaryExpr expr = default;
 
@@ -395,7 +395,7 @@ namespace QJL
 
         private sealed class aiq
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Expressions.Block expr = default;
 
@@ -427,7 +427,7 @@ namespace QJL
 
         private sealed class air
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             public Quaratia.DocumentModel.Expressions.BooleanLiteral expr = default;
 
@@ -448,7 +448,7 @@ namespace QJL
 
         private sealed partial class ais
         {
-            public hV4.oVL writer = default;
+            public global::Quaratia.Writer.PrimitiveWriter writer = default;
 
             internal static uJj.ais WyFu;
 

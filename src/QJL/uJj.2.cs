@@ -125,7 +125,7 @@ namespace QJL
 			}
 			foreach (KeyValuePair<PName, object> keyValuePair in dictionary)
 			{
-				((hV4.oVL)writer).oC5t(bTrJ(keyValuePair.Key), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t(bTrJ(keyValuePair.Key), false);
 				// Fills need structured output; every other value is written as its string form.
 				NxQk fill = keyValuePair.Value as NxQk;
 				if (fill is not null)
@@ -134,7 +134,7 @@ namespace QJL
 				}
 				else
 				{
-					((hV4.oVL)writer).JC5l(keyValuePair.Value.ToString(), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(keyValuePair.Value.ToString(), false);
 				}
 			}
 		}
@@ -156,7 +156,7 @@ namespace QJL
 		{
 			// The scope opened here must be disposed even if writing throws, so the writer's
 			// nesting stays balanced.
-			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
 				LTry(((nxxY.StyleStack<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
@@ -181,7 +181,7 @@ namespace QJL
 					BoolOverride? bold = (BoolOverride?)current.xCyo();
 					if (KNC.iNT.BT7K(bold))
 					{
-						((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285370), KNC.iNT.True(bold.Value) ? wxDc.FxDB.bJku(138320) : wxDc.FxDB.bJku(285394), false, false);
+						((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285370), KNC.iNT.True(bold.Value) ? wxDc.FxDB.bJku(138320) : wxDc.FxDB.bJku(285394), false, false);
 					}
 					continue;
 				}
@@ -190,50 +190,50 @@ namespace QJL
 					BoolOverride? italic = (BoolOverride?)current.xCyo();
 					if (KNC.iNT.BT7K(italic))
 					{
-						((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285410), KNC.iNT.True(italic.Value) ? wxDc.FxDB.bJku(46064) : wxDc.FxDB.bJku(285394), false, false);
+						((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285410), KNC.iNT.True(italic.Value) ? wxDc.FxDB.bJku(46064) : wxDc.FxDB.bJku(285394), false, false);
 					}
 					continue;
 				}
 				case PName.LINE_SPACING:
 				{
 					double dbvalue = (double)current.xCyo();
-					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285446), !global::Shared.Numerics.NumberExtensions.IsZero(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285446), !global::Shared.Numerics.NumberExtensions.IsZero(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
 					continue;
 				}
 				case PName.CHARACTER_SPACING:
 				{
 					object spacing = (double)current.xCyo();
-					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285472), mBY.NBF.l05w(spacing), false, false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(wxDc.FxDB.bJku(285472), mBY.NBF.l05w(spacing), false, false);
 					continue;
 				}
 				case PName.PLACED:
-					((hV4.oVL)writer).LTaU(jTpG(wxDc.FxDB.bJku(285432)), !((Bxdi.pxdy)(object)current).Placed, false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).LTaU(jTpG(wxDc.FxDB.bJku(285432)), !((Bxdi.pxdy)(object)current).Placed, false);
 					continue;
 				}
-				((hV4.oVL)writer).oC5t(bTrJ(current.Name), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t(bTrJ(current.Name), false);
 				if (current is yxda.Cxdq<bool>)
 				{
-					((hV4.oVL)writer).JC5l((bool)current.xCyo());
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l((bool)current.xCyo());
 				}
 				else if (current is yxda.Cxdq<string>)
 				{
-					((hV4.oVL)writer).JC5l(current.xCyo().ToString(), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(current.xCyo().ToString(), false);
 				}
 				else if (current is yxda.Cxdq<Guid>)
 				{
-					((hV4.oVL)writer).JC5l((Guid)current.xCyo());
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l((Guid)current.xCyo());
 				}
 				else if (current is yxda.Cxdq<double>)
 				{
-					((hV4.oVL)writer).JC5l(mBY.NBF.i0fd((double)current.xCyo(), current.Name, toFms), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.i0fd((double)current.xCyo(), current.Name, toFms), false);
 				}
 				else if (current is yxda.Cxdq<AxStringAlignment>)
 				{
-					((hV4.oVL)writer).JC5l(mBY.NBF.K0fc((AxStringAlignment)current.xCyo(), current.Name), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.K0fc((AxStringAlignment)current.xCyo(), current.Name), false);
 				}
 				else if (current is yxda.Cxdq<LetterCasing>)
 				{
-					((hV4.oVL)writer).JC5l(mBY.NBF.I0fY((LetterCasing)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.I0fY((LetterCasing)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<NxQk>)
 				{
@@ -249,12 +249,12 @@ namespace QJL
 					// A nested style collection opens its own scope and writes each contained
 					// style under its own name.
 					wmY.fmF spx = (wmY.fmF)current.xCyo();
-					hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+					global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 					try
 					{
 						foreach (HxxX.lxxp item in spx)
 						{
-							((hV4.oVL)writer).oC5t(jTpG(item.Name), false);
+							((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t(jTpG(item.Name), false);
 							nTrw(item, writer, toFms, props, false, null);
 						}
 					}
@@ -273,15 +273,15 @@ namespace QJL
 				}
 				else if (current is yxda.Cxdq<ColorStyle>)
 				{
-					((hV4.oVL)writer).JC5l(FTp0((Enum)(ColorStyle)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)(ColorStyle)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<ImageRepeat>)
 				{
-					((hV4.oVL)writer).JC5l(mBY.NBF.y0fe((ImageRepeat)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(mBY.NBF.y0fe((ImageRepeat)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<LayoutAlignment>)
 				{
-					((hV4.oVL)writer).JC5l(FTp0((Enum)(LayoutAlignment)current.xCyo()), false);
+					((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)(LayoutAlignment)current.xCyo()), false);
 				}
 				else if (current is yxda.Cxdq<kxTj.XxTC>)
 				{
@@ -289,11 +289,11 @@ namespace QJL
 				}
 				else if (current is yxda.Cxdq<BmV.ImageAsset>)
 				{
-					((hV4.oVL)writer).BC51();
+					((global::Quaratia.Writer.PrimitiveWriter)writer).BC51();
 				}
 				else if (current is yxda.Cxdq<ColorTransforms.ImageColorTransform>)
 				{
-					((hV4.oVL)writer).BC51();
+					((global::Quaratia.Writer.PrimitiveWriter)writer).BC51();
 				}
 				else if (current is yxda.Cxdq<Uxqk.uxqN>)
 				{
@@ -308,17 +308,17 @@ namespace QJL
 
 		public static void wTrT(this kxTj.XxTC style, object writer)
 		{
-			((hV4.oVL)writer).JC5l(FTp0((Enum)style.wWDB), false);
-			((hV4.oVL)writer).JC5l(FTp0((Enum)style.eWDJ), false);
+			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.wWDB), false);
+			((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(FTp0((Enum)style.eWDJ), false);
 		}
 
 		public static void tTr0(this global::Geometry.Vector2D style, object writer)
 		{
-			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
-				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80828), style.X, false);
-				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80834), style.Y, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80828), style.X, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80834), style.Y, false);
 			}
 			finally
 			{
@@ -328,11 +328,11 @@ namespace QJL
 
 		public static void kTrv(this global::Quaratia.SizeD style, object writer)
 		{
-			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
-				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80840), style.Width, false);
-				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80854), style.Height, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80840), style.Width, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80854), style.Height, false);
 			}
 			finally
 			{
@@ -352,18 +352,18 @@ namespace QJL
 			case 3:
 			case 4:
 			case 7:
-				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(285596), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(wxDc.FxDB.bJku(285596), false);
 				break;
 			case 5:
 			case 6:
 			case 8:
-				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(285612), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(wxDc.FxDB.bJku(285612), false);
 				break;
 			case 9:
-				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(271380), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(wxDc.FxDB.bJku(271380), false);
 				break;
 			default:
-				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(41370), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).JC5l(wxDc.FxDB.bJku(41370), false);
 				break;
 			}
 		}
@@ -374,13 +374,13 @@ namespace QJL
 		/// </summary>
 		private static void cTrm(this nxAg.NxAU value, object writer)
 		{
-			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
-				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(270830), value.R, false);
-				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(285628), value.OmoQ(), false);
-				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(28308), value.B, false);
-				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(33518), value.cmok(), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTaN(wxDc.FxDB.bJku(270830), value.R, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTaN(wxDc.FxDB.bJku(285628), value.OmoQ(), false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTaN(wxDc.FxDB.bJku(28308), value.B, false);
+				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(33518), value.cmok(), false);
 			}
 			finally
 			{

@@ -14,7 +14,7 @@ namespace QJL
     public static partial class uJj{
         public static void wTrW(this object rect, object name, object writer, bool fg=false)
         {
-            using (var scope = ((hV4.oVL)name).zTa9())
+            using (var scope = ((global::Quaratia.Writer.PrimitiveWriter)name).zTa9())
             {
             if(rect is hxuX.Dxup)
             {
@@ -26,16 +26,16 @@ namespace QJL
                 {
                     colorEffect=colorEffect.nm7U(Xxsz.fxsm.ColorSaturation(((cBB.QBo)writer).h0eV()));
                 }
-                ((hV4.oVL)name).NTac("Fill_Color_Alpha", "fill_Alpha", false, false);
-                ((hV4.oVL)name).oC5t("Color", false);
-                ((hV4.oVL)name).JC5l(colorEffect.rm7e(), true);
+                ((global::Quaratia.Writer.PrimitiveWriter)name).NTac("Fill_Color_Alpha", "fill_Alpha", false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Color", false);
+                ((global::Quaratia.Writer.PrimitiveWriter)name).JC5l(colorEffect.rm7e(), true);
                 if(fg)
                 {
                     var color=roundRect.Color;
                     // Alpha is scaled from 0–255 to 0–1. Example: A=128 gives about 0.502.
                     var alpha=(color.A/255.0);
-                    ((hV4.oVL)name).oC5t("fill_Alpha", false);
-                    ((hV4.oVL)name).JC5l(alpha);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("fill_Alpha", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).JC5l(alpha);
                 }
             }else if(rect is LxQh.JxQc)
             {
@@ -44,44 +44,44 @@ namespace QJL
                 // never reaches the three-state branch.
                 if(rect is Gx7D.LinearGradient)
                 {
-                    ((hV4.oVL)name).NTac("Fill_Color_Alpha", "First_Border", false, false);
-                    ((hV4.oVL)name).oC5t("Color", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).NTac("Fill_Color_Alpha", "First_Border", false, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Color", false);
                     // Assumes SmA3 holds at least two entries here and three in the branch below;
                     // fewer throws.
                     tTr0(containerSingle.SmA3[0],name);
-                    ((hV4.oVL)name).oC5t("Second_Border", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Second_Border", false);
                     tTr0(containerSingle.SmA3[1],name);
                 }
                 else
                 {
                     // Any other JxQc must also be a xx7W, or this cast throws.
                     var hotSpot=(Jx7p.ThreePointGradient)rect;
-                    ((hV4.oVL)name).NTac("Fill_Color_Alpha", "Rect", false, false);
-                    ((hV4.oVL)name).oC5t("Normal", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).NTac("Fill_Color_Alpha", "Rect", false, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Normal", false);
                     tTr0(containerSingle.SmA3[0],name);
-                    ((hV4.oVL)name).oC5t("Mouse_Over", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Mouse_Over", false);
                     tTr0(containerSingle.SmA3[1],name);
-                    ((hV4.oVL)name).oC5t("Click", false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Click", false);
                     tTr0(containerSingle.SmA3[2],name);
                 }
-                ((hV4.oVL)name).oC5t("States", false);
-                using(var tmp2 = ((hV4.oVL)name).aTaH())
+                ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("States", false);
+                using(var tmp2 = ((global::Quaratia.Writer.PrimitiveWriter)name).aTaH())
                 {
                    // Every state is written with its color and name. Alpha is added per state only
                    // when fg is set.
                    foreach(var mState in containerSingle.DmA4())
                    {
-                        using(var tmp = ((hV4.oVL)name).zTa9())
+                        using(var tmp = ((global::Quaratia.Writer.PrimitiveWriter)name).zTa9())
                         {
                             var color=mState.Color;
-                            ((hV4.oVL)name).oC5t("Color", false);
-                            ((hV4.oVL)name).JC5l(color.rm7e(), true);
-                            ((hV4.oVL)name).oC5t("State_Name", false);
-                            ((hV4.oVL)name).JC5l(mState.umAQ());
+                            ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("Color", false);
+                            ((global::Quaratia.Writer.PrimitiveWriter)name).JC5l(color.rm7e(), true);
+                            ((global::Quaratia.Writer.PrimitiveWriter)name).oC5t("State_Name", false);
+                            ((global::Quaratia.Writer.PrimitiveWriter)name).JC5l(mState.umAQ());
                             if(fg)
                             {
                                 var alpha=color.A/255.0;
-                                ((hV4.oVL)name).KTan("fill_Alpha", alpha, false);
+                                ((global::Quaratia.Writer.PrimitiveWriter)name).KTan("fill_Alpha", alpha, false);
                             }
                         }
                    }
@@ -91,14 +91,14 @@ namespace QJL
         }
         public static void bTrB(this object @case, object writer)
         {
-            using (var tmp = ((hV4.oVL)writer).zTa9())
+            using (var tmp = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
             {
-                ((hV4.oVL)writer).LTaU("Enable", ((Uxqk.uxqN)@case).On, false);
-                ((hV4.oVL)writer).KTan("Offset_X", ((Uxqk.uxqN)@case).OffsetX, false);
-                ((hV4.oVL)writer).KTan("Offset_Y", ((Uxqk.uxqN)@case).OffsetY, false);
-                ((hV4.oVL)writer).KTan("Blur_Radius", ((Uxqk.uxqN)@case).BlurRadius, false);
-                ((hV4.oVL)writer).KTan("Spread", ((Uxqk.uxqN)@case).Spread, false);
-                ((hV4.oVL)writer).oC5t("Color", false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).LTaU("Enable", ((Uxqk.uxqN)@case).On, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).KTan("Offset_X", ((Uxqk.uxqN)@case).OffsetX, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).KTan("Offset_Y", ((Uxqk.uxqN)@case).OffsetY, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).KTan("Blur_Radius", ((Uxqk.uxqN)@case).BlurRadius, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).KTan("Spread", ((Uxqk.uxqN)@case).Spread, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t("Color", false);
                 // Color goes through cTrm, not rm7e, so its format may differ from the fill colors
                 // above.
                 cTrm(((Uxqk.uxqN)@case).Color, writer);
@@ -121,7 +121,7 @@ namespace QJL
         public static void aTr4(this object eventMap, object writer, object hrc)
         {
             var ixMap=(IFe.lFK)eventMap;
-            var jsonWriter=(hV4.oVL)writer;
+            var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var context=(cBB.QBo)hrc;
             // The event is rendered inside the writer's YTad wrapper so its output is nested
             // there.
@@ -132,7 +132,7 @@ namespace QJL
         }
         public static void UTrO(this object @event, object writer, object hrc)
         {
-            var jsonWriter=(hV4.oVL)writer;
+            var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var ixEvent=(IxEvent)@event;
             var context=(cBB.QBo)hrc;
             jsonWriter.YTad(() =>
@@ -243,7 +243,7 @@ namespace QJL
         }
         public static void kTra(this object @case, object writer, object hrc)
         {
-            var jsonWriter=(hV4.oVL)writer;
+            var jsonWriter=(global::Quaratia.Writer.PrimitiveWriter)writer;
             var ixCase=(IxCase)@case;
             var context=(cBB.QBo)hrc;
             jsonWriter.YTad(() =>
@@ -253,18 +253,18 @@ namespace QJL
         }
         public static void ETri(this object action, object writer, object hrc)
         {
-            using (var tmp = ((hV4.oVL)writer).zTa9())
+            using (var tmp = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
             {
-                ((hV4.oVL)writer).NTac("className", action.HTrg(), false, false);
-                ((hV4.oVL)writer).NTac("Description", VB9.SBE.F0N2((action as IxAction).Description, true), false, false);
-                ((hV4.oVL)writer).NTac("displayname", (action as IxAction).DisplayName, false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("className", action.HTrg(), false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("Description", VB9.SBE.F0N2((action as IxAction).Description, true), false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("displayname", (action as IxAction).DisplayName, false, false);
                 var actionInfos = (action as IxAction).GetActionInfos();
                 // display_infos is written only when tTqa accepts the info list, so an empty or
                 // missing list adds no key.
                 if (Wgh.zgc.tTqa(actionInfos))
                 {
-                    ((hV4.oVL)writer).oC5t("display_infos", false);
-                    using (var tmp2 = ((hV4.oVL)writer).zTa9())
+                    ((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t("display_infos", false);
+                    using (var tmp2 = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
                     {
                         foreach (var info in actionInfos)
                         {
@@ -273,10 +273,10 @@ namespace QJL
                             var markUps=(action as IxAction).GetDisplayInfo(info.EmsJ());
                             string name=markUps.Item1, displayName=markUps.Item2, desType=markUps.Item3;
                             
-                            ((hV4.oVL)writer).oC5t(IxAction.RemoveDisplayInfoMarkup(name), false);
-                            using (var tmp3 = ((hV4.oVL)writer).zTa9())
+                            ((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t(IxAction.RemoveDisplayInfoMarkup(name), false);
+                            using (var tmp3 = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
                             {
-                                ((hV4.oVL)writer).NTac(displayName, desType, false, false);
+                                ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac(displayName, desType, false, false);
                             }
                         }
                     }
@@ -388,12 +388,12 @@ namespace QJL
             // actions picked out by ITrN.
             if(vTpl.ContainsKey(action as IxAction))
             {
-                using (var tmp = ((hV4.oVL)writer).zTa9())
+                using (var tmp = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9())
                 {
-                    ((hV4.oVL)writer).NTac("className", "AxRepeater", false, false);
-                    ((hV4.oVL)writer).NTac("Description", "Repeater_1", false, false);
-                    ((hV4.oVL)writer).oC5t("items", false);
-                    using (var tmp2 = ((hV4.oVL)writer).aTaH())
+                    ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("className", "AxRepeater", false, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)writer).NTac("Description", "Repeater_1", false, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter)writer).oC5t("items", false);
+                    using (var tmp2 = ((global::Quaratia.Writer.PrimitiveWriter)writer).aTaH())
                     {
                         foreach(var item in vTpl[action as IxAction])
                         {
@@ -401,7 +401,7 @@ namespace QJL
                             // be empty even though the object is written.
                             if(item.j0JW(null)!=null)
                             {
-                                ((hV4.oVL)writer).bTa5(item.c0JP());
+                                ((global::Quaratia.Writer.PrimitiveWriter)writer).bTa5(item.c0JP());
                             }
                         }
                     }

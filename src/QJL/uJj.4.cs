@@ -8,7 +8,7 @@ using Quaratia.Platform;
 using RFO;
 using CF6;
 using cBB;
-using hV4;
+using Quaratia.Writer;
 using wxDc;
 
 namespace QJL
@@ -19,7 +19,7 @@ namespace QJL
 		/// Writes one object per entry, key name then value name, inside a single enclosing
 		/// container. An empty map yields an empty container, never a missing one.
 		/// </summary>
-		private static void WritePathInfoMap<T>(oVL writer, IEnumerable<KeyValuePair<oFZ, T>> pathsInfoMap, string keyName, string valueName, ugr.Callback<T> itemWriter)
+		private static void WritePathInfoMap<T>(PrimitiveWriter writer, IEnumerable<KeyValuePair<oFZ, T>> pathsInfoMap, string keyName, string valueName, ugr.Callback<T> itemWriter)
 		{
 			using (writer.aTaH())
 			{
@@ -68,7 +68,7 @@ namespace QJL
 			}
 		}
 
-		private static void WriteLinkAction(this IxLinkAction a, oVL writer, QBo hrc)
+		private static void WriteLinkAction(this IxLinkAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(284038), false);
 			DTrQ(a.Target, writer, hrc);
@@ -82,7 +82,7 @@ namespace QJL
 			}
 		}
 
-		private static void WriteLinkFrameAction(this IxLinkAction a, oVL writer, QBo hrc)
+		private static void WriteLinkFrameAction(this IxLinkAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.NTac(FxDB.bJku(286302), FTp0(a.CurrentLinkType), false, false);
 			// For the Frame type the per-frame target map replaces the single target and the
@@ -100,7 +100,7 @@ namespace QJL
 			DTrQ(a.Target, writer, hrc);
 		}
 
-		private static void WriteSetPanelStateAction(this IxAction action, oVL writer, QBo hrc)
+		private static void WriteSetPanelStateAction(this IxAction action, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286392), false);
 			using (writer.aTaH())
@@ -138,7 +138,7 @@ namespace QJL
 			}
 		}
 
-		private static void WritePanelStateInfo(this SetPanelStateInfo stateInfo, DynamicPanel dObj, oVL writer, QBo hrc)
+		private static void WritePanelStateInfo(this SetPanelStateInfo stateInfo, DynamicPanel dObj, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.YTad(ax =>
 			{
@@ -156,7 +156,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteFadeAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteFadeAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286468), false);
 			// The fade, move, rotate, panel order, size and opacity actions all iterate
@@ -168,7 +168,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteFadeInfo(this FadeWidgetInfo fadeInfo, oVL writer, QBo hrc)
+		private static void WriteFadeInfo(this FadeWidgetInfo fadeInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.YTad(ax =>
 			{
@@ -194,7 +194,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteMoveAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteMoveAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286544), false);
 			WritePathInfoMap(writer, (a as IxPathInfoMapAction<MoveWidgetInfo>).ActualPathInfoMap, FxDB.bJku(286500), FxDB.bJku(286576), delegate(MoveWidgetInfo moveInfo)
@@ -206,7 +206,7 @@ namespace QJL
 			writer.NTac(FxDB.bJku(286596), FTp0(a.GetParentEvent().EventType), false, false);
 		}
 
-		private static void WriteMoveInfo(this MoveWidgetInfo moveInfo, oVL writer, QBo hrc)
+		private static void WriteMoveInfo(this MoveWidgetInfo moveInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.YTad(ax =>
 			{
@@ -256,7 +256,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteRotateAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteRotateAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286630), false);
 			WritePathInfoMap(writer, (a as IxPathInfoMapAction<RotateWidgetInfo>).ActualPathInfoMap, FxDB.bJku(286500), FxDB.bJku(286664), delegate(RotateWidgetInfo rotateInfo)
@@ -265,7 +265,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteRotateInfo(this RotateWidgetInfo rotateInfo, oVL writer, QBo hrc)
+		private static void WriteRotateInfo(this RotateWidgetInfo rotateInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.YTad(ax =>
 			{
@@ -295,7 +295,7 @@ namespace QJL
 			});
 		}
 
-		private static void WriteSetPanelOrderAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteSetPanelOrderAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286688), false);
 			WritePathInfoMap(writer, (a as IxPathInfoMapAction<SetPanelOrderInfo>).ActualPathInfoMap, FxDB.bJku(286424), FxDB.bJku(286712), delegate(SetPanelOrderInfo setPanelOrderInfo)
@@ -304,7 +304,7 @@ namespace QJL
 			});
 		}
 
-		private static void WritePanelOrderInfo(this SetPanelOrderInfo setPanelOrderInfo, oVL writer, QBo hrc)
+		private static void WritePanelOrderInfo(this SetPanelOrderInfo setPanelOrderInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			using (writer.zTa9())
 			{
@@ -313,7 +313,7 @@ namespace QJL
 			}
 		}
 
-		private static void WriteSetSizeAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteSetSizeAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286768), false);
 			WritePathInfoMap(writer, (a as IxPathInfoMapAction<SetWidgetSizeInfo>).ActualPathInfoMap, FxDB.bJku(286500), FxDB.bJku(286802), delegate(SetWidgetSizeInfo sizeInfo)
@@ -322,7 +322,7 @@ namespace QJL
 			});
 		}
 
-		public static void nTrd(this SetWidgetSizeInfo sizeInfo, oVL writer, QBo hrc)
+		public static void nTrd(this SetWidgetSizeInfo sizeInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.YTad(ax =>
 			{
@@ -348,7 +348,7 @@ namespace QJL
 			});
 		}
 
-		public static void YTr9(this IxAction a, oVL writer, QBo hrc)
+		public static void YTr9(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286822), false);
 			WritePathInfoMap(writer, (a as IxPathInfoMapAction<SetOpacityInfo>).ActualPathInfoMap, FxDB.bJku(286500), FxDB.bJku(286864), delegate(SetOpacityInfo opacityInfo)
@@ -357,7 +357,7 @@ namespace QJL
 			});
 		}
 
-		public static void MTrH(this SetOpacityInfo opacityInfo, oVL writer, QBo hrc)
+		public static void MTrH(this SetOpacityInfo opacityInfo, PrimitiveWriter writer, QBo hrc)
 		{
 			using (writer.zTa9())
 			{
@@ -370,13 +370,13 @@ namespace QJL
 			}
 		}
 
-		private static void WriteExprAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteExprAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286926), false);
 			KTpB((a as IxExprAction).Action, writer, hrc);
 		}
 
-		private static void WriteSetImageStatesAction(this IxAction a, oVL writer, QBo hrc)
+		private static void WriteSetImageStatesAction(this IxAction a, PrimitiveWriter writer, QBo hrc)
 		{
 			writer.oC5t(FxDB.bJku(286938), false);
 			using (writer.aTaH())

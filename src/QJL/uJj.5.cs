@@ -22,7 +22,7 @@ namespace QJL
             // Copied so the fallback loop below can move through views without changing the
             // caller's argument.
             var view = adaptiveView;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             var hrc = (cBB.QBo)context;
 
             var imageState = ((Quaratia.DocumentModel.Interaction.SetImageStatesInfo)imageStates).GetSetImageStateInfo(state);
@@ -121,7 +121,7 @@ namespace QJL
         static void ETrf(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxScrollToWidgetAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             if (action.TargetWidgetPath != null)
             {
@@ -157,7 +157,7 @@ namespace QJL
         static void cTr5(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxSetAdaptiveViewAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             // A null short id means the view cannot be referenced from script, so the action
             // writes nothing.
@@ -176,7 +176,7 @@ namespace QJL
         static void jTre(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
@@ -186,7 +186,7 @@ namespace QJL
         public static void dTrc(this object info, object writerObject, object context)
         {
             var enableInfo = (Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo)info;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             using (writer.zTa9())
             {
                 // Written as the enum member name rather than its number. Renaming an
@@ -201,7 +201,7 @@ namespace QJL
         static void iTrN(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxSetFocusOnWidgetAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             UTrS(ActionHandler, writerObject, context);
             writer.LTaU(wxDc.FxDB.bJku(287172), action.SelectTextOnFocus, false);
         }
@@ -213,7 +213,7 @@ namespace QJL
         static void UTrS(object ActionHandler, object writerObject, object context)
         {
             var focusAction = (Quaratia.DocumentModel.Interaction.IxDiagramObjectPathsAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             writer.oC5t(wxDc.FxDB.bJku(265798), false);
 
@@ -231,7 +231,7 @@ namespace QJL
         static void vTrn(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
@@ -241,7 +241,7 @@ namespace QJL
         static void nTrU(this object info, object writerObject, object context)
         {
             var treeInfo = (Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo)info;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             using (writer.zTa9())
             {
                 writer.LTaU(wxDc.FxDB.bJku(287264), treeInfo.Expand, false);
@@ -255,7 +255,7 @@ namespace QJL
         static void fTrY(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxModifyDataSetEditItemsAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             var key = action.Add ? wxDc.FxDB.bJku(287326) : wxDc.FxDB.bJku(287280);
             writer.oC5t(key, false);
@@ -294,7 +294,7 @@ namespace QJL
         static void OTr6(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxAddItemsToDataSetAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287394), false);
@@ -326,7 +326,7 @@ namespace QJL
         static void QTrr(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.DeleteItemsFromDataSetInfo>)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             writer.oC5t(wxDc.FxDB.bJku(287428), false);
             using (writer.aTaH())
@@ -358,7 +358,7 @@ namespace QJL
         static void iTrp(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxUpdateItemsInDataSetAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287484), false);
@@ -422,7 +422,7 @@ namespace QJL
         static void lTrA(this object ActionHandler, object writerObject, object context)
         {
             var action = (Quaratia.DocumentModel.Interaction.IxAddFilterToRepeaterAction)ActionHandler;
-            var writer = (hV4.oVL)writerObject;
+            var writer = (global::Quaratia.Writer.PrimitiveWriter)writerObject;
 
             writer.oC5t(wxDc.FxDB.bJku(287534), false);
             using (writer.aTaH())

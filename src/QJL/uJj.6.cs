@@ -11,7 +11,7 @@ namespace QJL
     {
 	    private static void EmitRemoveFilterFromRepeater(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	writer.oC5t(wxDc.FxDB.bJku(287702), false);
 	    	using (writer.aTaH())
 	    	{
@@ -44,7 +44,7 @@ namespace QJL
 
 	    private static void EmitAddSortToRepeater(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	writer.oC5t(wxDc.FxDB.bJku(287798), false);
 	    	using (writer.aTaH())
 	    	{
@@ -90,7 +90,7 @@ namespace QJL
 
 	    private static void EmitRemoveSortFromRepeater(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	writer.oC5t(wxDc.FxDB.bJku(287912), false);
 	    	using (writer.aTaH())
 	    	{
@@ -124,7 +124,7 @@ namespace QJL
 
 	    private static void EmitSetRepeaterToPage(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	writer.oC5t(wxDc.FxDB.bJku(287978), false);
 	    	using (writer.aTaH())
 	    	{
@@ -158,7 +158,7 @@ namespace QJL
 
 	    private static void EmitSetItemsPerRepeaterPage(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	writer.oC5t(wxDc.FxDB.bJku(288060), false);
 	    	using (writer.aTaH())
 	    	{
@@ -199,7 +199,7 @@ namespace QJL
 
 	    private static void EmitWait(this object a, object b, object c)
 	    {
-	    	((hV4.oVL)b).KTaN(wxDc.FxDB.bJku(288160), ((IxWaitAction)a).WaitTime, false);
+	    	((global::Quaratia.Writer.PrimitiveWriter)b).KTaN(wxDc.FxDB.bJku(288160), ((IxWaitAction)a).WaitTime, false);
 	    }
 
 	    /// <summary>
@@ -209,7 +209,7 @@ namespace QJL
 	    private static void EmitActionDescription(this object a, object b, object c)
 	    {
 	    	ain locals = new ain();
-	    	locals.writer = (hV4.oVL)b;
+	    	locals.writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	locals.writer.NTac(wxDc.FxDB.bJku(288180), VB9.SBE.F0N2(((IxAction)a).Description, true), false, false);
 	    	locals.writer.oC5t(wxDc.FxDB.bJku(286322), false);
 	    	locals.writer.YTad(new Lg5.Ogg(locals.hyv));
@@ -217,7 +217,7 @@ namespace QJL
 
 	    private static void EmitFireEvents(this object a, object b, object c)
 	    {
-	    	hV4.oVL writer = (hV4.oVL)b;
+	    	global::Quaratia.Writer.PrimitiveWriter writer = (global::Quaratia.Writer.PrimitiveWriter)b;
 	    	((IxFireEventsAction)a).UpdateFlags();
 	    	writer.oC5t(wxDc.FxDB.bJku(288216), false);
 	    	using (writer.aTaH())

@@ -54,7 +54,7 @@ namespace QJL
             // A null expression is written with BC51 and never reaches the type switch.
             if ((pxsC.gxsT) a == null)
             {
-                ((hV4.oVL) b).BC51();
+                ((global::Quaratia.Writer.PrimitiveWriter) b).BC51();
                 return;
             }
 
@@ -128,7 +128,7 @@ namespace QJL
             // need it.
             var state = new aio();
             state.expr = (ArrayExpr) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             state.writer.YTad(new Ogg(state.hyy));
         }
@@ -140,7 +140,7 @@ namespace QJL
         {
             var state = new aip();
             state.expr = (BinaryExpr) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             state.writer.YTad(new Ogg(state.hza));
         }
@@ -152,7 +152,7 @@ namespace QJL
         {
             var state = new aiq();
             state.expr = (Block) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             state.writer.YTad(new Ogg(state.hzc));
         }
@@ -165,7 +165,7 @@ namespace QJL
             // The boolean writer never reads c.
             var state = new air();
             state.expr = (BooleanLiteral) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.writer.YTad(new Ogg(state.hze));
         }
 
@@ -176,7 +176,7 @@ namespace QJL
         {
             // The expression is not read at all, so every NullLiteral produces the same output.
             var state = new ais();
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.writer.YTad(new Ogg(state.hzf));
         }
 
@@ -188,7 +188,7 @@ namespace QJL
             // The path writer keeps only the expression and writer, not c.
             var state = new ait();
             state.expr = (DiagramObjectPathLiteral) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.writer.YTad(new Ogg(state.hzg));
         }
 
@@ -199,7 +199,7 @@ namespace QJL
         {
             var state = new aiu();
             state.expr = (DynamicPanelDiagramLiteral) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.writer.YTad(new Ogg(state.hzh));
         }
 
@@ -210,7 +210,7 @@ namespace QJL
         {
             var state = new aiv();
             state.expr = (FCall) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             state.writer.YTad(new Ogg(state.hzj));
         }
@@ -222,7 +222,7 @@ namespace QJL
         {
             var state = new aiw();
             state.expr = (GlobalVariableLiteral) a;
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.writer.YTad(new Ogg(state.hzl));
         }
 
@@ -232,7 +232,7 @@ namespace QJL
         public static void gTpx(this object a, object b, object c)
         {
             var state = new aix();
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             // The rich text value is rendered to plain text through d0Ne with c, while
             // instrumentedText is built from the raw Text together with the scope.
@@ -270,11 +270,11 @@ namespace QJL
         {
             // The object is closed when the method returns, after every scope entry has been
             // written.
-            using var objectScopeie = ((hV4.oVL) b).zTa9();
+            using var objectScopeie = ((global::Quaratia.Writer.PrimitiveWriter) b).zTa9();
             // An empty scope produces an empty object.
             foreach (NFW.LFD literal in (lFX.aFp) a)
             {
-                ((hV4.oVL) b).oC5t(literal.Name.ToLower(), false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).oC5t(literal.Name.ToLower(), false);
                 eTps(literal.I04Y(), b, c);
             }
         }
@@ -285,7 +285,7 @@ namespace QJL
         public static void VTpi(this object a, object b, object c)
         {
             var state = new aiy();
-            state.writer = (hV4.oVL) b;
+            state.writer = (global::Quaratia.Writer.PrimitiveWriter) b;
             state.hrc = (cBB.QBo) c;
             // Unlike rich text, the string value is written unchanged, and that same string feeds
             // instrumentedText.
@@ -316,13 +316,13 @@ namespace QJL
         public static void jTpg(this object a, object b, object c)
         {
             // Writes a "key" object with the key code followed by the three modifier flags.
-            using (((hV4.oVL) b).zTa9())
+            using (((global::Quaratia.Writer.PrimitiveWriter) b).zTa9())
             {
-                ((hV4.oVL) b).NTac("type", "key", false, false);
-                ((hV4.oVL) b).KTaN("key", !DNa.wNu.YTDk(((KeyPressLiteral) a).Keys) ? DNa.wNu.UTD3(((KeyPressLiteral) a).Keys) : 0, false);
-                ((hV4.oVL) b).LTaU("shiftKey", !DNa.wNu.eTDt(((KeyPressLiteral) a).Keys) ? DNa.wNu.iTDu(((KeyPressLiteral) a).Keys) : true, false);
-                ((hV4.oVL) b).LTaU("altKey", DNa.wNu.HTDM(((KeyPressLiteral) a).Keys), false);
-                ((hV4.oVL) b).LTaU("ctrlKey", DNa.wNu.aTbz(((KeyPressLiteral) a).Keys), false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).NTac("type", "key", false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).KTaN("key", !DNa.wNu.YTDk(((KeyPressLiteral) a).Keys) ? DNa.wNu.UTD3(((KeyPressLiteral) a).Keys) : 0, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).LTaU("shiftKey", !DNa.wNu.eTDt(((KeyPressLiteral) a).Keys) ? DNa.wNu.iTDu(((KeyPressLiteral) a).Keys) : true, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).LTaU("altKey", DNa.wNu.HTDM(((KeyPressLiteral) a).Keys), false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).LTaU("ctrlKey", DNa.wNu.aTbz(((KeyPressLiteral) a).Keys), false);
             }
         }
 
@@ -331,16 +331,16 @@ namespace QJL
         /// </summary>
         public static void hTpP(this object a, object b, object c)
         {
-            using (((hV4.oVL) b).zTa9())
+            using (((global::Quaratia.Writer.PrimitiveWriter) b).zTa9())
             {
-                ((hV4.oVL) b).NTac("type", "adaptiveView", false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).NTac("type", "adaptiveView", false, false);
                 // When the expression's qCEh result is an xFg.gFU, the raw ViewId is written
                 // through yTa6. Otherwise the id is translated by c's N05O and written as a
                 // string.
                 if ((object) ((pxsC.gxsT) a).qCEh() is xFg.gFU)
-                    ((hV4.oVL) b).yTa6("adaptiveViewId", ((AdaptiveViewLiteral) a).ViewId, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter) b).yTa6("adaptiveViewId", ((AdaptiveViewLiteral) a).ViewId, false);
                 else
-                    ((hV4.oVL) b).NTac("adaptiveViewId", ((cBB.QBo) c).N05O(((AdaptiveViewLiteral) a).ViewId), false, false);
+                    ((global::Quaratia.Writer.PrimitiveWriter) b).NTac("adaptiveViewId", ((cBB.QBo) c).N05O(((AdaptiveViewLiteral) a).ViewId), false, false);
             }
         }
 
@@ -350,10 +350,10 @@ namespace QJL
         public static void sTpk(this object a, object b, object c)
         {
             // Only the option's TextValue is exported, under "text", with type "valueOption".
-            using (((hV4.oVL) b).zTa9())
+            using (((global::Quaratia.Writer.PrimitiveWriter) b).zTa9())
             {
-                ((hV4.oVL) b).NTac("type", "valueOption", false, false);
-                ((hV4.oVL) b).NTac("text", ((OptionLiteral) a).TextValue, false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).NTac("type", "valueOption", false, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) b).NTac("text", ((OptionLiteral) a).TextValue, false, false);
             }
         }
 

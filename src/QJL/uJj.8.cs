@@ -50,7 +50,7 @@ namespace QJL
       public static void vTp3(this object a, object b, object c)
       {
          var expr = (YxyQ.Token) a;
-         var writer = (hV4.oVL) b;
+         var writer = (global::Quaratia.Writer.PrimitiveWriter) b;
          var hrc = (cBB.QBo) c;
          // The writer scope is disposed before the final throw, so an unmatched expression closes
          // its object before failing.
@@ -180,7 +180,7 @@ namespace QJL
       public static void dTp1(this object a, object b, object c)
       {
          var codeModel = (UJo.BJY) a;
-         var writer = (hV4.oVL) b;
+         var writer = (global::Quaratia.Writer.PrimitiveWriter) b;
          // Names are lowercased once here and indexed by column position in vTpK, so this list
          // must keep the column order of the code model.
          var varNames = Wgh.zgc.ITqD<string>(
@@ -199,7 +199,7 @@ namespace QJL
 
       private static void vTpK(object a, object b, object c, int d, System.Collections.Generic.List<string> e)
       {
-         var writer = (hV4.oVL) a;
+         var writer = (global::Quaratia.Writer.PrimitiveWriter) a;
          var codeModel = (UJo.BJY) b;
 
          using (writer.zTa9())
@@ -216,7 +216,7 @@ namespace QJL
 
       private static void gTpQ(object a, object b, object c, NJk.BJN d)
       {
-         var writer = (hV4.oVL) a;
+         var writer = (global::Quaratia.Writer.PrimitiveWriter) a;
          var hrc = (cBB.QBo) b;
 
          // An entry with no location and an empty identifier is skipped entirely, so no key is

@@ -5,7 +5,7 @@ using nxAg;
 using CF6;
 using QBo = cBB.QBo;
 using Ogg = Lg5.Ogg;
-using oVL = hV4.oVL;
+using PrimitiveWriter = global::Quaratia.Writer.PrimitiveWriter;
 
 namespace QJL
 {
@@ -35,7 +35,7 @@ namespace QJL
 
 		private sealed class ahr
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public IxCase @case;
 
@@ -84,7 +84,7 @@ namespace QJL
 
 		private sealed class ahs
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public IxPopup popup;
 
@@ -115,7 +115,7 @@ namespace QJL
 
 		private sealed class ahu
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public QBo hrc;
 
@@ -135,7 +135,7 @@ namespace QJL
 
 		private sealed class ahv
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public IxTarget target;
 
@@ -169,7 +169,7 @@ namespace QJL
 
 		private sealed class ahw
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public SetPanelStateInfo stateInfo;
 
@@ -277,7 +277,7 @@ namespace QJL
 
 		private sealed class ahx
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public QBo hrc;
 
@@ -297,7 +297,7 @@ namespace QJL
 
 		private sealed class ahy
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public FadeWidgetInfo fadeInfo;
 
@@ -390,7 +390,7 @@ namespace QJL
 
 		private sealed class ahz
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public QBo hrc;
 
@@ -410,7 +410,7 @@ namespace QJL
 
 		private sealed partial class aia
 		{
-			public oVL writer;
+			public PrimitiveWriter writer;
 
 			public MoveWidgetInfo moveInfo;
 

@@ -15,22 +15,22 @@ namespace QJL
         // location stands in for the margin.
         if (((DynamicPanel) element).IsFixed)
         {
-          ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(284698), wxDc.FxDB.bJku(((DynamicPanel) element).HorizontalPinAlignment == PinAlignment.Center ? 180778 : (((DynamicPanel) element).HorizontalPinAlignment == PinAlignment.Far ? 80940 : 80928)), false, false);
-          ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(284732), ((DynamicPanel) element).HorizontalPinAlignment != PinAlignment.Center ? ((DynamicPanel) element).HorizontalPinMargin : ((YJv.oJ2) element).Location.X, false);
-          ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(284778), wxDc.FxDB.bJku(((DynamicPanel) element).VerticalPinAlignment == PinAlignment.Center ? 138134 : (((DynamicPanel) element).VerticalPinAlignment == PinAlignment.Far ? 80954 : 80918)), false, false);
-          ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(284808), ((DynamicPanel) element).VerticalPinAlignment != PinAlignment.Center ? ((DynamicPanel) element).VerticalPinMargin : ((YJv.oJ2) element).Location.Y, false);
-          ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(284850), ((DynamicPanel) element).KeepPinnedInFront, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(284698), wxDc.FxDB.bJku(((DynamicPanel) element).HorizontalPinAlignment == PinAlignment.Center ? 180778 : (((DynamicPanel) element).HorizontalPinAlignment == PinAlignment.Far ? 80940 : 80928)), false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(284732), ((DynamicPanel) element).HorizontalPinAlignment != PinAlignment.Center ? ((DynamicPanel) element).HorizontalPinMargin : ((YJv.oJ2) element).Location.X, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(284778), wxDc.FxDB.bJku(((DynamicPanel) element).VerticalPinAlignment == PinAlignment.Center ? 138134 : (((DynamicPanel) element).VerticalPinAlignment == PinAlignment.Far ? 80954 : 80918)), false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(284808), ((DynamicPanel) element).VerticalPinAlignment != PinAlignment.Center ? ((DynamicPanel) element).VerticalPinMargin : ((YJv.oJ2) element).Location.Y, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284850), ((DynamicPanel) element).KeepPinnedInFront, false);
         }
         // The width flag is written only when set, so its absence means a fixed width.
         if (((DynamicPanel) element).IsPercentWidth)
-          ((hV4.oVL) writer).KTaN(wxDc.FxDB.bJku(284886), 1, false);
-        ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(284914), PanelFunctions.ToJsonValue(((DynamicPanel) element).Scrollbars), false, false);
-        ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(284210), ((DynamicPanel) element).FitToContent, false);
-        ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(284620), ((DynamicPanel) element).Propagate, false);
-        ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(284938), false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).KTaN(wxDc.FxDB.bJku(284886), 1, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(284914), PanelFunctions.ToJsonValue(((DynamicPanel) element).Scrollbars), false, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284210), ((DynamicPanel) element).FitToContent, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284620), ((DynamicPanel) element).Propagate, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(284938), false);
         // The states array stays open until disposal, so every state object must be written inside
         // this block.
-        hV4.oVL.xND states = ((hV4.oVL) writer).aTaH();
+        global::Quaratia.Writer.PrimitiveWriter.xND states = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           foreach (WY7.xYQ state in ((DynamicPanel) element).PanelStates)
@@ -44,8 +44,8 @@ namespace QJL
 
       private static void pT66(object writer, object context, object element)
       {
-        ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(284958), false);
-        hV4.oVL.xND children = ((hV4.oVL) writer).aTaH();
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(284958), false);
+        global::Quaratia.Writer.PrimitiveWriter.xND children = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           foreach (YJv.oJ2 child in ((Layer) element).DiagramObjects)
@@ -55,15 +55,15 @@ namespace QJL
         {
           children.Dispose();
         }
-        ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(284620), ((Layer) element).Propagate, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(284620), ((Layer) element).Propagate, false);
       }
 
       private static void dT6r(object writer, object element)
       {
-        ((hV4.oVL) writer).yTa6(wxDc.FxDB.bJku(284970), ((TreeNodeObject) element).VectorShape.EmsJ(), false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).yTa6(wxDc.FxDB.bJku(284970), ((TreeNodeObject) element).VectorShape.EmsJ(), false);
         // The expanded flag is written only for nodes that have children.
         if (Wgh.zgc.PTqx<TreeNodeObject>(((TreeNodeObject) element).ChildNodes))
-          ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(285000), ((TreeNodeObject) element).IsExpanded, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(285000), ((TreeNodeObject) element).IsExpanded, false);
       }
 
       private static void tT6p(object writer, object context, object element)
@@ -71,7 +71,7 @@ namespace QJL
         // Building the compound for the style decides whether the compound name list and
         // per-compound properties follow.
         bool flag = ((VectorShape) element).GenerateCompoundForStyle(true);
-        ((hV4.oVL) writer).LTaU(wxDc.FxDB.bJku(285024), flag, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).LTaU(wxDc.FxDB.bJku(285024), flag, false);
         if (flag)
         {
           // One name per compound rectangle, built from its index, so the name list and the
@@ -79,25 +79,25 @@ namespace QJL
           string[] strArray = new string[((VectorShape) element).AllCompoundRectangles.Count];
           for (int index = 0; index < strArray.Length; ++index)
             strArray[index] = string.Format(wxDc.FxDB.bJku(285060), index);
-          ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(285080), false);
-          hV4.oVL.xND names = ((hV4.oVL) writer).aTaH();
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(285080), false);
+          global::Quaratia.Writer.PrimitiveWriter.xND names = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
           try
           {
             foreach (string name in strArray)
-              ((hV4.oVL) writer).JC5l(name, false);
+              ((global::Quaratia.Writer.PrimitiveWriter) writer).JC5l(name, false);
           }
           finally
           {
             names.Dispose();
           }
-          ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(266040), false);
-          hV4.oVL.INe compounds = ((hV4.oVL) writer).zTa9();
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(266040), false);
+          global::Quaratia.Writer.PrimitiveWriter.INe compounds = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
           try
           {
             foreach (string str in strArray)
             {
-              ((hV4.oVL) writer).oC5t(str, false);
-              hV4.oVL.INe compound = ((hV4.oVL) writer).zTa9();
+              ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(str, false);
+              global::Quaratia.Writer.PrimitiveWriter.INe compound = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
               try
               {
                 // A null result leaves this compound's object empty; the continue still runs the
@@ -133,20 +133,20 @@ namespace QJL
           // Each inset is written only when it differs from its default edge within 1E-05, which
           // keeps untouched shapes free of these keys.
           if (!global::Shared.Numerics.NumberExtensions.IsZero(vxqL1.Y, 1E-05))
-            ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285116), vxqL1.Y, false);
+            ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(285116), vxqL1.Y, false);
           if (!global::Shared.Numerics.NumberExtensions.IsOne(vxqL2.Y, 1E-05))
-            ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285148), vxqL2.Y, false);
+            ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(285148), vxqL2.Y, false);
           if (!global::Shared.Numerics.NumberExtensions.IsZero(vxqL1.X, 1E-05))
-            ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285186), vxqL1.X, false);
+            ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(285186), vxqL1.X, false);
           if (!global::Shared.Numerics.NumberExtensions.IsOne(vxqL2.X, 1E-05))
-            ((hV4.oVL) writer).KTan(wxDc.FxDB.bJku(285220), vxqL2.X, false);
+            ((global::Quaratia.Writer.PrimitiveWriter) writer).KTan(wxDc.FxDB.bJku(285220), vxqL2.X, false);
         }
         // Only a reference whose id is non-empty and present in the context's id map produces a
         // link; otherwise nothing is written for it.
         if (!(((VectorShape) element).ReferencePageOrFolderId != Guid.Empty) || !((QBo) context).K0eB().ContainsKey(((VectorShape) element).ReferencePageOrFolderId))
           return;
         string str1 = (string) ((QBo) context).K0eB()[((VectorShape) element).ReferencePageOrFolderId] + wxDc.FxDB.bJku(72180);
-        ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(285256), str1, false, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(285256), str1, false, false);
       }
 
       private static void bT6X(object writer, object context, IEnumerable<(object, Jm8.Pma, string, string)> properties)
@@ -160,7 +160,7 @@ namespace QJL
           // The prefix and its separator appear only when the fourth tuple value is non-empty.
           string str2 = !global::MelsaVan.StringExtensions.IsEmpty(str1) ? str1 + wxDc.FxDB.bJku(105956) : "";
           string key = str2 + xT6S(property.Item1) + wxDc.FxDB.bJku(105956) + propertyName;
-          ((hV4.oVL) writer).NTac(key, property.Item3, false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(key, property.Item3, false, false);
         }
       }
 
@@ -171,7 +171,7 @@ namespace QJL
         if (!(((Screenshot) element).ReferredPackageId != Guid.Empty) || !(((Screenshot) element).ReferredPackageInfo != null) || !((QBo) context).K0eB().ContainsKey(((Screenshot) element).ReferredPackageId))
           return;
         string str = (string) ((QBo) context).K0eB()[((Screenshot) element).ReferredPackageId] + wxDc.FxDB.bJku(72180);
-        ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(285256), str, false, false);
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(285256), str, false, false);
       }
 
       private static void lT6j(object writer, object element)
@@ -184,13 +184,13 @@ namespace QJL
         // The placeholder is written when it passes the text check or when a hint style is
         // present.
         if (global::MelsaVan.StringExtensions.IsNotEmpty(((PlainTextObject) element).PlaceholderText) || Xxsz.fxsm.immU(hintStyle))
-          ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(285292), ((PlainTextObject) element).PlaceholderText, false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(285292), ((PlainTextObject) element).PlaceholderText, false, false);
       }
 
       public static void vT6L(this IEnumerable<YJv.oJ2> diagramObjects, object writer, object context, bool filter = true)
       {
-        ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(285326), false);
-        hV4.oVL.xND objects = ((hV4.oVL) writer).aTaH();
+        ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(285326), false);
+        global::Quaratia.Writer.PrimitiveWriter.xND objects = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           // With filtering on, only objects accepted by IsExported are written; passing false
@@ -208,18 +208,18 @@ namespace QJL
       {
         // Everything for one state goes into a single object that closes on disposal, even if a
         // nested write throws.
-        hV4.oVL.INe stateScope = ((hV4.oVL) writer).zTa9();
+        global::Quaratia.Writer.PrimitiveWriter.INe stateScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
         try
         {
-          ((hV4.oVL) writer).yTa6(wxDc.FxDB.bJku(53662), ((yFn.SFf) state).Diagram.EmsJ(), false);
-          ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(215178), ((yFn.SFf) state).Diagram.Name, false, false);
-          ((hV4.oVL) writer).NTac(wxDc.FxDB.bJku(215044), ((yFn.SFf) state).Diagram.TypeName, false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).yTa6(wxDc.FxDB.bJku(53662), ((yFn.SFf) state).Diagram.EmsJ(), false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(215178), ((yFn.SFf) state).Diagram.Name, false, false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).NTac(wxDc.FxDB.bJku(215044), ((yFn.SFf) state).Diagram.TypeName, false, false);
           ((yFn.SFf) state).DiagramObjects.vT6L(writer, context, true);
-          ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(265912), false);
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(265912), false);
           // The styles written here belong to the key opened just before.
           uTrM(((yFn.SFf) state).f0aU(), writer, context, mxxg.PxxU.zm4o);
-          ((hV4.oVL) writer).oC5t(wxDc.FxDB.bJku(265926), false);
-          hV4.oVL.INe propertiesScope = ((hV4.oVL) writer).zTa9();
+          ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(265926), false);
+          global::Quaratia.Writer.PrimitiveWriter.INe propertiesScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
           try
           {
             foreach (KeyValuePair<Guid, Rxx1.cxx5> current in ((yFn.SFf) state).F0iw())
@@ -229,7 +229,7 @@ namespace QJL
               string name = !(((pxsC.gxsT) state).qCEh() is xFg.gFU) ? ((QBo) context).N05O(current.Key) : current.Key.ToString(wxDc.FxDB.bJku(50340));
               if (name != null)
               {
-                ((hV4.oVL) writer).oC5t(name, false);
+                ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(name, false);
                 nTrw(current.Value, writer, context, null, false, null);
               }
             }
@@ -251,13 +251,13 @@ namespace QJL
       /// </summary>
       public static void nTrw(this object item, object writer, object context, Jr9.brh<Quaratia.Constants.PName> excluded = null, bool writeId = false, Sxxh.ixxc options = null)
       {
-        hV4.oVL.INe scope = ((hV4.oVL) writer).zTa9();
+        global::Quaratia.Writer.PrimitiveWriter.INe scope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
         try
         {
           // The id is written first and only on request, because callers writing states supply the
           // key themselves.
           if (writeId)
-            ((hV4.oVL) writer).yTa6(wxDc.FxDB.bJku(53662), ((XxxR.jxx6) item).Id, false);
+            ((global::Quaratia.Writer.PrimitiveWriter) writer).yTa6(wxDc.FxDB.bJku(53662), ((XxxR.jxx6) item).Id, false);
           GTrt(item, writer, context, options, ref excluded);
           LTry(Xxsz.fxsm.Pmmz(((XxxR.jxx6) item).Props), writer, context, excluded);
         }

@@ -1,5 +1,5 @@
 using Size2D = global::Geometry.Size2D;
-using NMOr;
+using Quaratia.Import;
 using pA5n = global::Geometry.Rect;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using Quaratia.Platform;
@@ -319,13 +319,13 @@ namespace QMyS
             }
             hMyZ pageInfo = new hMyZ
             {
-                Width = hMOx.QMOK(metaDataReader.GetAttribute("pageWidth"), hMOx.Unit.px, 1.0),
-                Height = hMOx.QMOK(metaDataReader.GetAttribute("pageHeight"), hMOx.Unit.px, 1.0)
+                Width = global::Quaratia.Import.QuaratiaXmlHandler.ParseLength(metaDataReader.GetAttribute("pageWidth"), global::Quaratia.Import.QuaratiaXmlHandler.Unit.px, 1.0),
+                Height = global::Quaratia.Import.QuaratiaXmlHandler.ParseLength(metaDataReader.GetAttribute("pageHeight"), global::Quaratia.Import.QuaratiaXmlHandler.Unit.px, 1.0)
             };
             string attribute = metaDataReader.GetAttribute("style");
             if (!string.IsNullOrEmpty(attribute))
             {
-                pageInfo.SMy2(hMOx.WMOC(attribute));
+                pageInfo.SMy2(global::Quaratia.Import.QuaratiaXmlHandler.ParseViewBox(attribute));
             }
             pageInfo.jM1V(ParseAnchor(metaDataReader.GetAttribute("scrollAnchor")));
             // Called here so the size cache and the has-size flag are set before the object is
@@ -449,7 +449,7 @@ namespace QMyS
             string attribute = ((XmlReader)reader).GetAttribute("sizeSource");
             if (!(attribute == "true"))
             {
-                return hMOx.sMAN.Match(((XmlReader)reader).ReadElementString()).Success;
+                return global::Quaratia.Import.QuaratiaXmlHandler.CssRuleRegex.Match(((XmlReader)reader).ReadElementString()).Success;
             }
             return false;
         }

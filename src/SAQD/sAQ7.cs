@@ -18,7 +18,7 @@ using AxShape;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using NA5v;
-using NMOr;
+using Quaratia.Import;
 using oABs;
 using pA5n = global::Geometry.Rect;
 using FontServices;
@@ -72,7 +72,7 @@ namespace SAQD
       MemoryStream memoryStream = new MemoryStream();
       Size2D defaultSize = Size2D.Unset;
       StreamReader streamReader = new StreamReader((Stream) fileInfo.OpenRead());
-      hMOx document = new hMOx(streamReader, defaultSize);
+      QuaratiaXmlHandler document = new QuaratiaXmlHandler(streamReader, defaultSize);
       sAQ7 recorder = new sAQ7((Stream) memoryStream, document.Graphic.KAaw);
       document.Graphic.fAaU(recorder);
       recorder.writer.Flush();

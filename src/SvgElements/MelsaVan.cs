@@ -26,9 +26,9 @@ namespace SvgElements
             }
         }
 
-        private TMAi.XMAb transform;
+        private SvgImport.Transforms.SvgTransform transform;
 
-        public TMAi.XMAb Transform
+        public SvgImport.Transforms.SvgTransform Transform
         {
             get
             {
@@ -218,11 +218,11 @@ namespace SvgShapes
 				ScaledStrokeWidth = StrokeWidth;
 				return;
 			}
-			global::Geometry.Matrix matrix = Transform.WMAt();
+			global::Geometry.Matrix matrix = Transform.GetCombinedMatrix();
 			double determinant = matrix.RVKo();
 			// Non-centered strokes are halved only when validating; the field itself is changed,
 			// so each validated Prepare call halves it again.
-			if (StrokeAlignment != Quaratia.Platform.StrokeAlignment.Center && validate)
+			if (StrokeAlignment != Quaratia.Platform.StrokeAlignment.Centered && validate)
 			{
 				StrokeWidth *= 0.5;
 			}
@@ -267,7 +267,7 @@ namespace SvgShapes
 			{
 				return;
 			}
-			global::Geometry.Matrix matrix = Transform.WMAt();
+			global::Geometry.Matrix matrix = Transform.GetCombinedMatrix();
 			// The transform attribute is left out when the matrix check passes, so untransformed
 			// shapes carry no attribute.
 			if (!matrix.UVKw())

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using lLQ0;
-using NMOr;
+using Quaratia.Import;
 
 namespace SvgImport
 {
@@ -101,7 +101,7 @@ namespace SvgImport
 			}
 			NamespaceContext context = new NamespaceContext
 			{
-				Namespaces = hMOx.MMOj(encoded)
+				Namespaces = global::Quaratia.Import.QuaratiaXmlHandler.ParseStyle(encoded)
 			};
 			Append(context);
 		}

@@ -210,7 +210,7 @@ namespace TextRendering
         /// </summary>
         private static System.Xml.Linq.XElement BuildTextElement(List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs)
         {
-            System.Xml.Linq.XElement textElement = new System.Xml.Linq.XElement(dAS7.rASk.CAur + lLQ0.ELQe.ULf1(79990));
+            System.Xml.Linq.XElement textElement = new System.Xml.Linq.XElement(SvgElements.SvgElement.SvgNamespace + lLQ0.ELQe.ULf1(79990));
             MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> firstRun = eVaz.mVap.First<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs);
             S1C1.u1Cy baseFont = firstRun.First;
             string baseFamily = GetFontFamily(baseFont);
@@ -246,7 +246,7 @@ namespace TextRendering
                     // isFirst, so the next non-empty run is still treated as the first.
                     if (font.Length > 0)
                     {
-                        System.Xml.Linq.XElement span = new System.Xml.Linq.XElement(dAS7.rASk.CAur + lLQ0.ELQe.ULf1(414998));
+                        System.Xml.Linq.XElement span = new System.Xml.Linq.XElement(SvgElements.SvgElement.SvgNamespace + lLQ0.ELQe.ULf1(414998));
                         if (!isFirst)
                         {
                             SetFontFamilyIfChanged(GetFontFamily(font), baseFamily, span);
@@ -266,7 +266,7 @@ namespace TextRendering
                         global::Quaratia.Geometry.Vector2D decoration = run.BV8v();
                         if (!decoration.HasNaN)
                         {
-                            TMAi.XMAb.jMAG(span, decoration, lLQ0.ELQe.ULf1(79912), lLQ0.ELQe.ULf1(79918));
+                            SvgImport.Transforms.SvgTransform.WriteCoordinates(span, decoration, lLQ0.ELQe.ULf1(79912), lLQ0.ELQe.ULf1(79918));
                         }
                         else
                         {

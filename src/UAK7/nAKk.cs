@@ -1,6 +1,6 @@
 namespace UAK7
 {
-    public class nAKk : dAS7.rASk
+    public class nAKk : SvgElements.SvgElement
     {
         internal void GAKD(string value)
         {

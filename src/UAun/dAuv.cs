@@ -20,7 +20,7 @@ namespace UAun
 		/// rotation and scale steps keep shape form where they can. Other steps map three corners
 		/// and keep shape form only when the mapped edges stay perpendicular.
 		/// </summary>
-		internal dAuv MAu0(TMAi.XMAb transformation)
+		internal dAuv MAu0(SvgImport.Transforms.SvgTransform transformation)
 		{
 			if (this.XAu5)
 			{
@@ -34,7 +34,7 @@ namespace UAun
 				{
 					// Moves the bounds by how far the center shifts under the rotation, then adds
 					// the step's angle to the existing rotation.
-					pA5n movedBounds = this.xAu4.mFcV() + (rotateTransform.WMAm * this.xAu4.Center - this.xAu4.Center);
+					pA5n movedBounds = this.xAu4.mFcV() + (rotateTransform.Matrix * this.xAu4.Center - this.xAu4.Center);
 					double rotation = this.xAu4.Rotation + rotateTransform.NMAl;
 					return new dAuv(FA45.EA4P.JA8x(movedBounds, rotation));
 				}
@@ -62,9 +62,9 @@ namespace UAun
 					}
 					return new dAuv(bounds);
 				}
-				dAPE first = transformation.MFcw(this.xAu4.rFN8());
-				dAPE second = transformation.MFcw(this.xAu4.lFNJ());
-				dAPE fourth = transformation.MFcw(this.xAu4.SFN2());
+				dAPE first = transformation.TransformPoint(this.xAu4.rFN8());
+				dAPE second = transformation.TransformPoint(this.xAu4.lFNJ());
+				dAPE fourth = transformation.TransformPoint(this.xAu4.SFN2());
 				dAPE across = second - first;
 				dAPE down = fourth - first;
 				// The mapped edges must be perpendicular within 1E-05, nonzero, and keep the same
@@ -79,13 +79,13 @@ namespace UAun
 				quad.XAu5 = false;
 				quad.SetFirstCorner(first);
 				quad.SetSecondCorner(second);
-				quad.SAuD(transformation.MFcw(this.xAu4.WFNp()));
+				quad.SAuD(transformation.TransformPoint(this.xAu4.WFNp()));
 				quad.XAu6(fourth);
-				quad.transform = transformation.WMAm * this.transform;
+				quad.transform = transformation.Matrix * this.transform;
 				return quad;
 			}
-			dAuv result = new dAuv(eVaz.mVap.eVCO<dAPE>(eVaz.mVap.Select<dAPE, dAPE>(this.corners, new LVaf.gVah<dAPE, dAPE>(transformation.MFcw))));
-			result.transform = transformation.WMAm * this.transform;
+			dAuv result = new dAuv(eVaz.mVap.eVCO<dAPE>(eVaz.mVap.Select<dAPE, dAPE>(this.corners, new LVaf.gVah<dAPE, dAPE>(transformation.TransformPoint))));
+			result.transform = transformation.Matrix * this.transform;
 			return result;
 		}
 
@@ -194,13 +194,13 @@ namespace UAun
 		/// Applies a chain of transformations in order, following MMAh until it reaches null. Each
 		/// step overwrites this instance in place.
 		/// </summary>
-		internal dAuv(pA5n bounds, TMAi.XMAb transformation) : this(bounds)
+		internal dAuv(pA5n bounds, SvgImport.Transforms.SvgTransform transformation) : this(bounds)
 		{
 			while (transformation != null)
 			{
 				dAuv transformed = this.MAu0(transformation);
 				this.CopyFrom(transformed);
-				transformation = transformation.MMAh;
+				transformation = transformation.Parent;
 			}
 		}
 

@@ -34,7 +34,7 @@ namespace VAlq
         public override string ToString()
         {
             // Invariant culture keeps number formatting the same on every locale.
-            return string.Format(CultureInfo.InvariantCulture, "Rectangle normal to transform ({0})", this.wAux);
+            return string.Format(CultureInfo.InvariantCulture, "Rectangle normal to transform ({0})", this.Bounds);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace aAlF
 {
-    public class mAlL : dAS7.rASk
+    public class mAlL : SvgElements.SvgElement
     {
 
         /// <summary>
@@ -10,9 +10,9 @@ namespace aAlF
         /// </summary>
         public mAlL()
         {
-            this.XAls = new List<dAS7.rASk>();
+            this.XAls = new List<SvgElements.SvgElement>();
         }
 
-        public readonly List<dAS7.rASk> XAls;
+        public readonly List<SvgElements.SvgElement> XAls;
     }
 }

@@ -129,11 +129,11 @@ namespace cxqc
             // moved into the open-path lists and the closed ones cleared.
             if (this.BorderVisibility == Position.All)
             {
-                this.lWsr.AddRange((IEnumerable<List<rxAc.PathData.axj8>>)jxqo.yxqY.PWvi(this.CWsX, this.BorderWidth));
+                this.lWsr.AddRange((IEnumerable<List<rxAc.PathData.PathDataItem>>)jxqo.yxqY.PWvi(this.CWsX, this.BorderWidth));
                 if (this.WCh6())
                 {
                     List<lxqe.mxqK> outline = this.CreateOutline(this.rWmt, true);
-                    this.lWsr.Add(Wgh.zgc.ITqD(Wgh.zgc.Select(outline, new YgM.igb<lxqe.mxqK, rxAc.PathData.axj8>(segment => segment.HCxc()))));
+                    this.lWsr.Add(Wgh.zgc.ITqD(Wgh.zgc.Select(outline, new YgM.igb<lxqe.mxqK, rxAc.PathData.PathDataItem>(segment => segment.HCxc()))));
                 }
             }
             else

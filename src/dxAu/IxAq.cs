@@ -1375,6 +1375,12 @@ namespace dxAu {
                 this.edition = new System.Nullable<Quaratia.Platform.RpEdition>();
                 this.key = this.licensee = string.Empty;
             }
+            /// <summary>
+            /// A candidate from a stored licensee and key pair.
+            /// </summary>
+            public LicenseCandidate(oP8.sPq<string, string> a)
+                : this(a.First, a.OTRD()) {
+            }
             public LicenseCandidate(string a, string b) {
                 VxDz.txDm.oWct5B();
                 this.licensee = a;

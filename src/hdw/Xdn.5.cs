@@ -39,7 +39,8 @@ namespace hdw
             commandLabels = new Dictionary<gzw.qzn, string>();
             commandAliases = new Dictionary<gzw.qzn, IEnumerable<gzw.qzn>>();
             listenersByName = new Dictionary<string, AXa.EXu>();
-            startupTracker = new KxTS.IxTM();
+            // The client fills the main window's menus through the window's menu host.
+            startupTracker = window.MenuHost;
             syncLock = new uxCs.jxTz();
             keyStates = new eXO.XXt<Ipz.apm>();
             mouseHooks = new eXO.XXt<AXq.IX7>();

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using bAaI;
-using dAS7;
+using SvgElements;
 using Size2D = global::Geometry.Size2D;
 using pA5n = global::Geometry.Rect;
 using xAkU;
-using YAuI;
+using SvgShapes;
 using sAKn;
 using oMML;
 using gAlY;
@@ -31,7 +31,7 @@ namespace qAa1
 {
     public class nAay : rAaV
     {
-        public readonly List<rASk> HAaE = new List<rASk>();
+        public readonly List<SvgElement> HAaE = new List<SvgElement>();
         public Size2D KAaw;
         public pA5n dAat;
         public string RAad = "";
@@ -66,7 +66,7 @@ namespace qAa1
 
         public void fAaU(PAk1 g)
         {
-            var styleNodes = new List<rASk>();
+            var styleNodes = new List<SvgElement>();
             CollectStyleNodes(this, ref styleNodes);
             foreach (var group in GroupByStyle(styleNodes))
             {
@@ -78,9 +78,9 @@ namespace qAa1
         /// The group is drawn with the first node's fill, stroke and width, since GroupByStyle made
         /// all members match.
         /// </summary>
-        static void DrawGroup(object g, List<rASk> nodes)
+        static void DrawGroup(object g, List<SvgElement> nodes)
         {
-            var first = nodes.First() as BAuV;
+            var first = nodes.First() as SvgShape;
             // dAKv nodes are filtered out while collecting, so reaching one here stops in the
             // debugger.
             if (first == null || first is dAKv)
@@ -89,19 +89,19 @@ namespace qAa1
                 return;
             }
 
-            kMMq style = first.EAuF();
+            kMMq style = first.Stroke;
 
-            qAlB line = style?.wFct(first.wAux);
-            var lineWidth = first.GAu3;
+            qAlB line = style?.wFct(first.Bounds);
+            var lineWidth = first.StrokeWidth;
 
             kMMq fillStyle = first.Fill;
 
-            qAlB fill = fillStyle?.wFct(first.wAux);
+            qAlB fill = fillStyle?.wFct(first.Bounds);
 
             var shadows = CreateShadows(nodes);
             if (fill != null && !fill.IsTransparent)
             {
-                var geo = fill.AFNe(first.wAux, true);
+                var geo = fill.AFNe(first.Bounds, true);
                 ((PAk1)g).YFga(geo, shadows);
             }
 
@@ -111,12 +111,12 @@ namespace qAa1
                 || line.IsTransparent)
                 return;
 
-            var pen = new AxLinePen(line.AFNe(first.wAux, false), lineWidth);
+            var pen = new AxLinePen(line.AFNe(first.Bounds, false), lineWidth);
 
             ((PAk1)g).CFgS(pen, shadows);
         }
 
-        static List<ShapePath> CreateShadows(List<rASk> nodes)
+        static List<ShapePath> CreateShadows(List<SvgElement> nodes)
         {
             var result = new List<ShapePath>();
 
@@ -222,27 +222,27 @@ namespace qAa1
         /// before it and does not share a BAS2 (by jAuW) with any member; order is kept, and a
         /// non-vector node always starts a new group.
         /// </summary>
-        static List<List<rASk>> GroupByStyle(List<rASk> nodes)
+        static List<List<SvgElement>> GroupByStyle(List<SvgElement> nodes)
         {
-            var groups = new List<List<rASk>>();
+            var groups = new List<List<SvgElement>>();
             if (!nodes.Any())
                 return groups;
             var first = nodes.First();
 
-            var group = new List<rASk> { first };
-            var matcher = first as BAuV;
+            var group = new List<SvgElement> { first };
+            var matcher = first as SvgShape;
             var hasMatcher = matcher != null;
             foreach (var node in nodes.Skip(1))
             {
-                var vector = node as BAuV;
+                var vector = node as SvgShape;
                 var hasVector = vector != null;
                 if (hasMatcher && hasVector && HaveSameStyle(matcher, vector)
-                    && !group.Where(other => vector.rASz.jAuW(other.rASz)).Any())
+                    && !group.Where(other => vector.TransformedBounds.jAuW(other.TransformedBounds)).Any())
                     group.Add(node);
                 else
                 {
                     groups.Add(group);
-                    group = new List<rASk> { node };
+                    group = new List<SvgElement> { node };
                 }
 
                 // The matcher moves to the current node, so style is compared pairwise along the
@@ -257,20 +257,20 @@ namespace qAa1
 
         static bool HaveSameStyle(object aa, object bb)
         {
-            var a = (BAuV)aa;
-            var b = (BAuV)bb;
+            var a = (SvgShape)aa;
+            var b = (SvgShape)bb;
 
             return kMMq.KMMF(a.Fill, b.Fill)
-                && kMMq.KMMF(a.EAuF(), b.EAuF())
-                && NumericExtensions.IsNear(a.GAu3, b.GAu3, 0.00001)
-                && NumericExtensions.IsNear(a.SAuf, b.SAuf, 0.00001);
+                && kMMq.KMMF(a.Stroke, b.Stroke)
+                && NumericExtensions.IsNear(a.StrokeWidth, b.StrokeWidth, 0.00001)
+                && NumericExtensions.IsNear(a.Opacity, b.Opacity, 0.00001);
         }
 
         /// <summary>
         /// Walks mAlL children after merging them and nAay children as they are; dAKv nodes are
         /// left out.
         /// </summary>
-        static void CollectStyleNodes(object node, ref List<rASk> styleNodes)
+        static void CollectStyleNodes(object node, ref List<SvgElement> styleNodes)
         {
             if (node is mAlL rect)
             {
@@ -282,12 +282,12 @@ namespace qAa1
                 foreach (var s in rules.HAaE)
                     CollectStyleNodes(s, ref styleNodes);
             }
-            else if (node is rASk astNode)
+            else if (node is SvgElement astNode)
             {
                 if (!(astNode is dAKv))
                 {
                     // eFNh(false) runs on every node that is kept, before grouping.
-                    astNode.eFNh(false);
+                    astNode.Prepare(false);
                     styleNodes.Add(astNode);
                 }
             }
@@ -297,13 +297,13 @@ namespace qAa1
         /// Each run of adjacent vector nodes has its filters applied and its shapes merged; every
         /// other node passes through unchanged and in order.
         /// </summary>
-        public static IEnumerable<rASk> xAaH(IEnumerable<rASk> nodes, bool withoutDups = true)
+        public static IEnumerable<SvgElement> xAaH(IEnumerable<SvgElement> nodes, bool withoutDups = true)
         {
-            var merged = new List<rASk>();
+            var merged = new List<SvgElement>();
 
             foreach (var group in SplitByVectors(nodes).ToList())
             {
-                var vectors = group.OfType<BAuV>();
+                var vectors = group.OfType<SvgShape>();
                 if (vectors.Any())
                 {
                     var cloneGroup = ApplyFilters(vectors.ToList()).ToList();
@@ -322,13 +322,13 @@ namespace qAa1
         /// A run of consecutive BAuV nodes forms one list, while any other node gets a list of its
         /// own.
         /// </summary>
-        static IEnumerable<List<rASk>> SplitByVectors(IEnumerable<rASk> nodes)
+        static IEnumerable<List<SvgElement>> SplitByVectors(IEnumerable<SvgElement> nodes)
         {
-            var currentGroup = new List<rASk>();
-            var result = new List<List<rASk>>();
+            var currentGroup = new List<SvgElement>();
+            var result = new List<List<SvgElement>>();
             foreach (var node in nodes)
             {
-                if (node is BAuV jab)
+                if (node is SvgShape jab)
                 {
                     currentGroup.Add(jab);
                     continue;
@@ -337,10 +337,10 @@ namespace qAa1
                 if (currentGroup.Any())
                 {
                     result.Add(currentGroup);
-                    currentGroup = new List<rASk>();
+                    currentGroup = new List<SvgElement>();
                 }
 
-                result.Add(new List<rASk>() { node });
+                result.Add(new List<SvgElement>() { node });
             }
 
             if (currentGroup.Any())
@@ -349,9 +349,9 @@ namespace qAa1
             return result;
         }
 
-        static IEnumerable<BAuV> ApplyFilters(List<BAuV> group)
+        static IEnumerable<SvgShape> ApplyFilters(List<SvgShape> group)
         {
-            var handled = new List<BAuV>();
+            var handled = new List<SvgShape>();
 
             using (var withFilter = group.Where(x => x.Filter != null).GetEnumerator())
                 while (withFilter.MoveNext())
@@ -364,34 +364,34 @@ namespace qAa1
                         // A shape without a filter but with an equal BAS2 takes the filter effect,
                         // and the filtered shape is dropped from the group.
                         var candidates = group.Where(
-                            x => x.Filter == null && x.BAS2 != null && x.BAS2.Equals(withFilter.Current.BAS2)).ToList();
+                            x => x.Filter == null && x.Data != null && x.Data.Equals(withFilter.Current.Data)).ToList();
                         if (candidates.Any())
                         {
                             var first = candidates.First();
                             handled.Add(withFilter.Current);
-                            first.eAut = filter;
+                            first.StartMarker = filter;
                         }
                         else
                         {
                             // With no twin, the shape keeps only the effect and loses its fill, so
                             // it still renders once.
-                            withFilter.Current.eAut = filter;
+                            withFilter.Current.StartMarker = filter;
                             withFilter.Current.Fill = null;
                         }
                     }
                     else if (withFilter.Current.Filter.gMMW(backdropShapeFill, out filter))
                     {
                         var candidates = group.Where(
-                            x => x.Filter == null && x.BAS2 != null && x.BAS2.Equals(withFilter.Current.BAS2)).ToList();
+                            x => x.Filter == null && x.Data != null && x.Data.Equals(withFilter.Current.Data)).ToList();
                         if (candidates.Any())
                         {
                             var first = candidates.First();
                             handled.Add(withFilter.Current);
-                            first.eAud = filter;
+                            first.EndMarker = filter;
                         }
                         else
                         {
-                            withFilter.Current.eAud = filter;
+                            withFilter.Current.EndMarker = filter;
                             withFilter.Current.Fill = null;
                         }
                     }
@@ -403,11 +403,11 @@ namespace qAa1
             return group;
         }
 
-        static void MergeShapes(List<BAuV> nodes, bool needShapesDuplicates)
+        static void MergeShapes(List<SvgShape> nodes, bool needShapesDuplicates)
         {
             // Если количество фигур в стиле больше одной, то обрабатывать нужно по другому
 
-            var handled = new List<BAuV>();
+            var handled = new List<SvgShape>();
             var dontMerge = false;
             var dontDeleteDups = false;
             if (nodes.Count == 2)
@@ -416,14 +416,14 @@ namespace qAa1
                 // count dontMerge stays false and only the clip merge below runs.
                 var bothLines = nodes[0] is KAKc.HAKN && nodes[1] is KAKc.HAKN;
                 bool bothArrows = nodes[0] is lAlU && nodes[1] is lAlU;
-                BAuV lineConnection = null;
-                BAuV mainEntity = null;
+                SvgShape lineConnection = null;
+                SvgShape mainEntity = null;
 
                 // Exactly one of the two shapes may lack a stroke style; if both lack one, the
                 // second pass clears the pair again, so neither shape is treated as the line.
                 for (var i = 0; i < 2; i++)
                 {
-                    if (nodes[i].EAuF() == null)
+                    if (nodes[i].Stroke == null)
                     {
                         if (lineConnection != null)
                         {
@@ -439,12 +439,12 @@ namespace qAa1
                 }
                 if (lineConnection != null)
                 {
-                    var onlyFillStyled = lineConnection.kAuQ == null;
+                    var onlyFillStyled = lineConnection.StrokeAlignmentResolver == null;
                     if (bothLines)
                     {
                         // Half the stroke width is the distance a stroke reaches past its path, so
                         // the contour tests below compare against it.
-                        var lineCenter = lineConnection.EAuY * 0.5;
+                        var lineCenter = lineConnection.ScaledStrokeWidth * 0.5;
                         var curves = KAKc.HAKN.wAKH((lineConnection as KAKc.HAKN).yAKo).ToList();
                         var holes = KAKc.HAKN.wAKH((mainEntity as KAKc.HAKN).yAKo).SelectMany(c => c).ToList();
                         oMVg.UMIg<aAet>(ref curves);
@@ -457,10 +457,10 @@ namespace qAa1
                     }
                     else if (bothArrows)
                     {
-                        var lineCenter = lineConnection.EAuY * 0.5;
+                        var lineCenter = lineConnection.ScaledStrokeWidth * 0.5;
 
-                        var outer = lineConnection.wAux;
-                        var inner = mainEntity.wAux;
+                        var outer = lineConnection.Bounds;
+                        var inner = mainEntity.Bounds;
 
                         // Identical bounds with a non-zero stroke mean the arrow shapes coincide,
                         // so the stroke style can move onto the filled shape.
@@ -485,14 +485,14 @@ namespace qAa1
                             // The stroke goes outside when the stroked shape is wider than the
                             // filled one, so doubling the width below keeps the visible band the
                             // same.
-                            mainEntity.bAuo = lineConnection.wAux.Width > mainEntity.wAux.Width
+                            mainEntity.StrokeAlignment = lineConnection.Bounds.Width > mainEntity.Bounds.Width
                                 ? StrokeAlignment.Outside
                                 : StrokeAlignment.Inside;
 
                             SetEffectStyle(handled, mainEntity, lineConnection);
 
                             // x2
-                            mainEntity.EAuY = mainEntity.EAuY * 2;
+                            mainEntity.ScaledStrokeWidth = mainEntity.ScaledStrokeWidth * 2;
                         }
                         else
                         {
@@ -504,7 +504,7 @@ namespace qAa1
                         // Линия частично выходит за пределы
                         SetEffectStyle(handled, mainEntity, lineConnection);
                         // Outlines that only partly match keep the stroke centred on the path.
-                        mainEntity.bAuo = StrokeAlignment.Centered;
+                        mainEntity.StrokeAlignment = StrokeAlignment.Centered;
                     }
                 }
             }
@@ -515,12 +515,12 @@ namespace qAa1
             {
                 // ToList takes a snapshot because the loop changes Fill and the effect properties
                 // on shapes from the same list.
-                foreach (var withClip in nodes.Where(x => x.kAuQ != null).ToList())
+                foreach (var withClip in nodes.Where(x => x.StrokeAlignmentResolver != null).ToList())
                 {
-                    withClip.dAu1();
+                    withClip.UpdateStrokeAlignment();
 
                     var candidates = nodes.Where(
-                        x => x.kAuQ == null && x.BAS2 != null && x.BAS2.Equals(withClip.BAS2)).ToList();
+                        x => x.StrokeAlignmentResolver == null && x.Data != null && x.Data.Equals(withClip.Data)).ToList();
 
                     if (candidates.Any())
                     {
@@ -528,10 +528,10 @@ namespace qAa1
                         handled.Add(first);
                         // Effects already set on the clipped shape win; only missing ones are
                         // copied from the unclipped twin.
-                        if (first.eAut != null && withClip.eAut == null)
-                            withClip.eAut = first.eAut;
-                        if (first.eAud != null && withClip.eAud == null)
-                            withClip.eAud = first.eAud;
+                        if (first.StartMarker != null && withClip.StartMarker == null)
+                            withClip.StartMarker = first.StartMarker;
+                        if (first.EndMarker != null && withClip.EndMarker == null)
+                            withClip.EndMarker = first.EndMarker;
                         withClip.Fill = first.Fill;
                     }
                 }
@@ -543,17 +543,17 @@ namespace qAa1
                 nodes.Remove(item);
         }
 
-        static void SetEffectStyle(List<BAuV> handled, BAuV filledNode, BAuV filter)
+        static void SetEffectStyle(List<SvgShape> handled, SvgShape filledNode, SvgShape filter)
         {
             handled.Add(filter);
-            filledNode.EAuY = filter.EAuY;
-            filledNode.sAus(filter.EAuF());
+            filledNode.ScaledStrokeWidth = filter.ScaledStrokeWidth;
+            filledNode.Stroke = filter.Stroke;
         }
 
-        static void SetLineStyle(List<BAuV> handled, object filledNode, object filter)
+        static void SetLineStyle(List<SvgShape> handled, object filledNode, object filter)
         {
-            handled.Add((BAuV)filter);
-            (filledNode as BAuV).Fill = (filter as BAuV).Fill;
+            handled.Add((SvgShape)filter);
+            (filledNode as SvgShape).Fill = (filter as SvgShape).Fill;
         }
 
         static bool IsContained(List<List<aAet>> outline, List<aAet> holes, double extraOffset)

@@ -102,7 +102,7 @@ namespace qAup
 
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "ELLIPSE {0}", this.wAux);
+			return string.Format(CultureInfo.InvariantCulture, "ELLIPSE {0}", this.Bounds);
 		}
 
 		/// <summary>
@@ -111,18 +111,18 @@ namespace qAup
 		/// </summary>
 		public XElement xAKx(out XElement sizeNode)
 		{
-			XElement result = new XElement(dAS7.rASk.CAur + "g");
-			if (this.UAui() != FillRuleSvg.Unspecified)
+			XElement result = new XElement(SvgElements.SvgElement.SvgNamespace + "g");
+			if (this.FillRule != FillRuleSvg.Unspecified)
 			{
-				YAuI.BAuV.IAuy(result, this.UAui());
+				SvgShapes.SvgShape.WriteFillRule(result, this.FillRule);
 			}
-			Dictionary<string, string> attributes = this.MAuO(out sizeNode);
-			attributes["x"] = EVXj.StringExtensions.ToInvariantString(this.wAux.X);
-			attributes["y"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Y);
-			attributes["width"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Width);
-			attributes["height"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Height);
-			this.aAuA(attributes);
-			YAuI.BAuV.mAuM(attributes, result);
+			Dictionary<string, string> attributes = this.GetFillAttributes(out sizeNode);
+			attributes["x"] = EVXj.StringExtensions.ToInvariantString(this.Bounds.X);
+			attributes["y"] = EVXj.StringExtensions.ToInvariantString(this.Bounds.Y);
+			attributes["width"] = EVXj.StringExtensions.ToInvariantString(this.Bounds.Width);
+			attributes["height"] = EVXj.StringExtensions.ToInvariantString(this.Bounds.Height);
+			this.AddTransformAttribute(attributes);
+			SvgShapes.SvgShape.WriteAttributes(attributes, result);
 			return result;
 		}
 

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
-using NMOr;
+using Quaratia.Import;
 using OMAM;
 using FontServices;
 using pA5n = global::Geometry.Rect;
 using vAK8;
-using YAuI;
+using SvgShapes;
 
 namespace sAKn
 {
@@ -15,7 +15,7 @@ namespace sAKn
     /// Text shape whose settings are read from imported data; each run added through XAKX inherits
     /// font, alignment and oblique flag from here.
     /// </summary>
-    public class dAKv : BAuV
+    public class dAKv : SvgShape
     {
         public List<WAK4> HAKS = new List<WAK4>();
         public readonly FontSpec CAKu;
@@ -44,9 +44,9 @@ namespace sAKn
             {
                 // The offset is added to x, not y, and resolved in points against the font size,
                 // so it must run after the font is known.
-                x += hMOx.QMOK(text, hMOx.Unit.pt, CAKu.PAQq());
+                x += global::Quaratia.Import.QuaratiaXmlHandler.ParseLength(text, global::Quaratia.Import.QuaratiaXmlHandler.Unit.pt, CAKu.PAQq());
             }
-            wAux = new pA5n(x, y, 1.0, 1.0);
+            Bounds = new pA5n(x, y, 1.0, 1.0);
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace sAKn
             {
                 return;
             }
-            value = hMOx.QMOK(text, hMOx.Unit.px, 1.0);
+            value = global::Quaratia.Import.QuaratiaXmlHandler.ParseLength(text, global::Quaratia.Import.QuaratiaXmlHandler.Unit.px, 1.0);
         }
 
         /// <summary>

@@ -2,14 +2,14 @@ namespace tVy
 {
     using CVj;
     using eU9;
-    using hV4;
+    using Quaratia.Writer;
     using Jr9;
     using System;
     using System.Collections.Generic;
     using System.IO;
     using wxDc;
 
-    public class TVb : oVL
+    public class TVb : PrimitiveWriter
     {
         private static readonly brh<string> reservedNames;
         private bool finished;

@@ -649,7 +649,7 @@ namespace txLv
 					{
 						// The first entry supplies the figure's start point; a geometry that
 						// begins with a close entry is skipped entirely.
-						rxAc.PathData.axj8 pd = geometry.qmNR().First();
+						rxAc.PathData.PathDataItem pd = geometry.qmNR().First();
 						if (pd.PathType != Quaratia.Platform.Drawing.PathDataType.Close)
 						{
 							// A value indicating whether this instance has close.
@@ -766,7 +766,7 @@ namespace txLv
 		{
 			// The cast throws for an object that is not a path entry; a type tag that does not
 			// match the real type makes the as cast give null.
-			switch (((rxAc.PathData.axj8)pathData).PathType)
+			switch (((rxAc.PathData.PathDataItem)pathData).PathType)
 			{
 				// Arcs are turned into beziers before transforming, because an arc segment cannot
 				// carry a general transform.

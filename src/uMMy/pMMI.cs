@@ -106,17 +106,17 @@ namespace uMMy {
         }
 
         internal override Dictionary<string, string> sFcm(bool a, out XElement b) {
-            b = new XElement(dAS7.rASk.CAur + ELQe.ULf1(291496));
+            b = new XElement(SvgElements.SvgElement.SvgNamespace + ELQe.ULf1(291496));
             oM1j.fM1T.eM1l(b, ELQe.ULf1(525598), ELQe.ULf1(525644));
-            TMAi.XMAb.jMAG(b, startPoint, ELQe.ULf1(429334), ELQe.ULf1(429342));
-            TMAi.XMAb.jMAG(b, endPoint, ELQe.ULf1(429350), ELQe.ULf1(429358));
+            SvgImport.Transforms.SvgTransform.WriteCoordinates(b, startPoint, ELQe.ULf1(429334), ELQe.ULf1(429342));
+            SvgImport.Transforms.SvgTransform.WriteCoordinates(b, endPoint, ELQe.ULf1(429350), ELQe.ULf1(429358));
             return YMMY(a, b, ELQe.ULf1(525908));
         }
 
         private static void ValidatePoints(dAPE a, dAPE b, List<XElement> c) {
             if (a.HasNaN || b.HasNaN) {
                 XAttribute attribute = HMMj(ELQe.ULf1(52506), c);
-                string id = attribute != null ? NMOr.hMOx.TMOX(attribute, "") : "";
+                string id = attribute != null ? global::Quaratia.Import.QuaratiaXmlHandler.GetAttributeValue(attribute, "") : "";
                 throw new ArgumentException(AIVB.sIVi.UIVh(ELQe.ULf1(525940) + id));
             }
         }

@@ -26,13 +26,13 @@ namespace vAK8
                 dAKv.xAKW(data, "Y", ref num2);
                 // The owner takes the run's X only while its own X is still NaN. That X may be 0
                 // when the run data has no "X".
-                if (global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.wAux.Location.X))
+                if (global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.Bounds.Location.X))
                 {
-                    this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(num, this.owner.wAux.Location.Y);
+                    this.owner.Bounds.Location = new global::Quaratia.Geometry.Vector2D(num, this.owner.Bounds.Location.Y);
                 }
-                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(num2) && global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.wAux.Location.Y))
+                if (!global::Utilities.Numerics.NumericExtensions.IsNaN(num2) && global::Utilities.Numerics.NumericExtensions.IsNaN(this.owner.Bounds.Location.Y))
                 {
-                    this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(this.owner.wAux.Location.X, num2);
+                    this.owner.Bounds.Location = new global::Quaratia.Geometry.Vector2D(this.owner.Bounds.Location.X, num2);
                 }
                 oAlI = num;
                 pAly = num2;
@@ -52,7 +52,7 @@ namespace vAK8
                     string offset = data.YMAL("verticalTextOffset");
                     if (!string.IsNullOrWhiteSpace(offset))
                     {
-                        oAlI += NMOr.hMOx.QMOK(offset, NMOr.hMOx.Unit.pt, Font.PAQq());
+                        oAlI += global::Quaratia.Import.QuaratiaXmlHandler.ParseLength(offset, global::Quaratia.Import.QuaratiaXmlHandler.Unit.pt, Font.PAQq());
                     }
                 }
                 string text = data.YMAL("color");

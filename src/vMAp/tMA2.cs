@@ -6,17 +6,17 @@ using kVK3 = global::Geometry.Matrix;
 using KMPHD;
 using oMPPO;
 using oMPPS;
-using TMAi;
+using SvgImport.Transforms;
 using yMP3T;
 using vMAf;
 using lLQ0;
-using NMOr;
+using Quaratia.Import;
 using KABK;
 using AAl4;
 using oMPPB;
 using System.Xml.Linq;
 using System.Collections.Generic;
-using dAS7;
+using SvgElements;
 using oM1j;
 using System;
 using QMc4 = global::QuaratiaRP.QMc4;
@@ -237,7 +237,7 @@ namespace vMAp
             gradient.IMMc = new dAPE(gradient.cMMg.X, gradient.cMMg.Y + radius);
             if (attribute != null)
             {
-                gradient.nMMG = hMOx.TMOX(attribute, "").Equals(ELQe.ULf1(525644));
+                gradient.nMMG = global::Quaratia.Import.QuaratiaXmlHandler.GetAttributeValue(attribute, "").Equals(ELQe.ULf1(525644));
             }
 
             return gradient;
@@ -259,7 +259,7 @@ namespace vMAp
 
         internal override Dictionary<string, string> sFcm(bool flag, out XElement element)
         {
-            element = new XElement(rASk.CAur + ELQe.ULf1(291572));
+            element = new XElement(SvgElement.SvgNamespace + ELQe.ULf1(291572));
             // The axes are measured from the centre, so an elliptical or rotated gradient is
             // written as a circle of the longer radius. A scale and rotation transform is added on
             // top.
@@ -302,7 +302,7 @@ namespace vMAp
             // The rotation is about the centre and follows the direction of the x axis. A
             // zero-length x axis divides by zero here.
             kVK3 rotation = dAPE.CreateRotation(cMMg, xAxis.Y / length, xAxis.X / length);
-            XMAb.jMAG(element, cMMg, ELQe.ULf1(278312), ELQe.ULf1(278320));
+            SvgTransform.WriteCoordinates(element, cMMg, ELQe.ULf1(278312), ELQe.ULf1(278320));
             fM1T.FM1S(element, ELQe.ULf1(277290), radius);
             fM1T.eM1l(element, ELQe.ULf1(525676), qMAQ.nMAv(rotation * item));
             fM1T.eM1l(element, ELQe.ULf1(525598), ELQe.ULf1(525644));

@@ -493,11 +493,11 @@ namespace vxQD
 			this.Close();
 		}
 
-		private void AddFillPathElements(IEnumerable<rxAc.PathData.axj8> oldPath)
+		private void AddFillPathElements(IEnumerable<rxAc.PathData.PathDataItem> oldPath)
 		{
 			var newPath = false;
 
-			foreach (rxAc.PathData.axj8 el in oldPath)
+			foreach (rxAc.PathData.PathDataItem el in oldPath)
 			{
 				switch (el.PathType)
 				{

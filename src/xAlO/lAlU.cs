@@ -2,17 +2,17 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using oMML;
 using pA5n = global::Geometry.Rect;
-using YAuI;
+using SvgShapes;
 using zAia;
 
 namespace xAlO
 {
-    public abstract class lAlU : BAuV
+    public abstract class lAlU : SvgShape
     {
         protected lAlU(pA5n bounds, double strokeWidth, kMMq stroke, double[] dashes, kMMq fill, Quaratia.Platform.Drawing.FillRuleSvg fillRule)
             : base(strokeWidth, stroke, dashes, fill, fillRule)
         {
-            this.wAux = bounds;
+            this.Bounds = bounds;
         }
 
         /// <summary>
@@ -21,28 +21,28 @@ namespace xAlO
         /// </summary>
         public IEnumerable<PathAdjuster> MAlA(bool includeStroke = true)
         {
-            pA5n bounds = this.wAux;
+            pA5n bounds = this.Bounds;
             if (includeStroke)
             {
-                StrokeAlignment strokeAlignment = this.bAuo;
+                StrokeAlignment strokeAlignment = this.StrokeAlignment;
                 if (strokeAlignment != StrokeAlignment.Centered)
                 {
                     if (strokeAlignment == StrokeAlignment.Outwards)
                     {
-                        bounds += this.EAuY;
+                        bounds += this.ScaledStrokeWidth;
                     }
                 }
                 else
                 {
-                    bounds += this.EAuY * 0.5;
+                    bounds += this.ScaledStrokeWidth * 0.5;
                 }
             }
             IEnumerable<PathAdjuster> enumerable = this.jFNo(bounds);
             // The transform is applied after the outline is built, so the outline is made in
             // untransformed bounds.
-            if (this.DAS6() != null)
+            if (this.Transform != null)
             {
-                return this.DAS6().VMAB(enumerable);
+                return this.Transform.TransformPolygons(enumerable);
             }
             return enumerable;
         }

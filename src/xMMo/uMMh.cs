@@ -348,7 +348,7 @@ namespace xMMo
         public XElement jMMa()
         {
             XElement element;
-            element = new XElement(dAS7.rASk.CAur + lLQ0.ELQe.ULf1(295418));
+            element = new XElement(SvgElements.SvgElement.SvgNamespace + lLQ0.ELQe.ULf1(295418));
             // With no region set, a fixed region of -0.5 to 2 in each axis is written, in the
             // other units mode.
             if (filterRegion.xA4n())
@@ -367,7 +367,7 @@ namespace xMMo
                 oM1j.fM1T.QM1u(element, lLQ0.ELQe.ULf1(79938), filterRegion.Height);
                 oM1j.fM1T.eM1l(element, lLQ0.ELQe.ULf1(526300), lLQ0.ELQe.ULf1(525644));
             }
-            dAS7.rASk.cASD(element, lLQ0.ELQe.ULf1(295418));
+            SvgElements.SvgElement.AssignId(element, lLQ0.ELQe.ULf1(295418));
             // Steps go out in list order, which keeps results defined before later steps read
             // them.
             foreach (AMM6 step in QMMk)

@@ -112,7 +112,7 @@ namespace xxax
 								}
 								foreach (List<CxA6.lxAZ> intersection in rx7U.Jx7X.Intersection(clipShape2.BmXK, existing.BmXK))
 								{
-									List<rxAc.PathData.axj8> points = jxqo.yxqY.qWvG(intersection);
+									List<rxAc.PathData.PathDataItem> points = jxqo.yxqY.qWvG(intersection);
 									rxAc.PathData region = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
 									region.AddItems(points, true);
 									regions.Add(region);

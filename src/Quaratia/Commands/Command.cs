@@ -139,7 +139,7 @@ namespace Quaratia.Commands {
 				firedHandlers = new WeakEvent();
 			}
 			// New handlers go in front, so the most recently added fired handler is listed first.
-			firedHandlers.Add(a, putInFront: true);
+			firedHandlers.Add(a, true);
 		}
 		public void RemoveFiredHandler(EventHandler a) {
 			if (firedHandlers == null) {
@@ -153,7 +153,7 @@ namespace Quaratia.Commands {
 			if (valueChangedHandlers == null) {
 				valueChangedHandlers = new WeakEvent();
 			}
-			valueChangedHandlers.Add(a, putInFront: true);
+			valueChangedHandlers.Add(a, true);
 		}
 		public void RemoveValueChangedHandler(EventHandler? a) {
 			var handlers = valueChangedHandlers;

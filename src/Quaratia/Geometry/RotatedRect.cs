@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Geometry
 {

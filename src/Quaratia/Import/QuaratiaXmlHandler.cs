@@ -210,7 +210,7 @@ namespace Quaratia.Import
                 offsetX = (widthRatio - heightRatio) * viewBox.Width * 0.5;
             }
 
-            var centering = new nMAe.lMAn(offsetX, offsetY, (TMAi.XMAb)null);
+            var centering = new nMAe.lMAn(offsetX, offsetY, (SvgImport.Transforms.SvgTransform)null);
             var scaling = new CMAZ.SMAX(scale, centering);
             // The viewBox origin is translated to zero first. The inner scaling and centering then
             // apply on top of that shifted geometry.
@@ -219,7 +219,7 @@ namespace Quaratia.Import
             return new qAa1.nAay(size, viewBox);
         }
 
-        private void AddElements(IList<dAS7.rASk> a, IEnumerable<XElement> b, OMAM.jMAA c, TMAi.XMAb d, bool e = false)
+        private void AddElements(IList<SvgElements.SvgElement> a, IEnumerable<XElement> b, OMAM.jMAA c, SvgImport.Transforms.SvgTransform d, bool e = false)
         {
             foreach (var element in b) AddElement(a, element, c, d, e);
         }
@@ -228,7 +228,7 @@ namespace Quaratia.Import
         /// Registers reusable items by id without producing shapes. An item without an id is stored
         /// under the empty key, and a later item of the same id replaces an earlier one.
         /// </summary>
-        private void ReadDefinitions(IEnumerable<XElement> a, TMAi.XMAb b, OMAM.jMAA c)
+        private void ReadDefinitions(IEnumerable<XElement> a, SvgImport.Transforms.SvgTransform b, OMAM.jMAA c)
         {
             foreach (var definition in a)
             {
@@ -261,13 +261,13 @@ namespace Quaratia.Import
             paintServers[b] = vMAp.tMA2.EMMx(d);
         }
 
-        private void AddMarker(XElement a, TMAi.XMAb b, OMAM.jMAA c, string d)
+        private void AddMarker(XElement a, SvgImport.Transforms.SvgTransform b, OMAM.jMAA c, string d)
         {
-            List<dAS7.rASk> f;
+            List<SvgElements.SvgElement> f;
             OMAM.jMAA g;
             yMqd.kMqt i;
             i = new yMqd.kMqt();
-            f = new List<dAS7.rASk>();
+            f = new List<SvgElements.SvgElement>();
             g = GetAttributes(a, c);
             AddElements(f, a.Elements(), g, GetTransform(a, b));
             i.EMqm(f);
@@ -329,9 +329,9 @@ namespace Quaratia.Import
         /// suppresses the unknown-element error for children of the one group kind that passes true
         /// below.
         /// </summary>
-        private void AddElement(IList<dAS7.rASk> a, XElement b, OMAM.jMAA c, TMAi.XMAb d, bool e = false)
+        private void AddElement(IList<SvgElements.SvgElement> a, XElement b, OMAM.jMAA c, SvgImport.Transforms.SvgTransform d, bool e = false)
         {
-            dAS7.rASk f = null;
+            SvgElements.SvgElement f = null;
             OMAM.jMAA g = GetAttributes(b, c);
             string dashText = g.YMAL(lLQ0.ELQe.ULf1(428942));
             double[] dashes;
@@ -441,20 +441,20 @@ namespace Quaratia.Import
                 // lets the same element be expanded afresh later, even after an exception.
                 if (!referencesInProgress.Contains(b) && elementsById.TryGetValue(href, out var element))
                 {
-                    var elements = new List<dAS7.rASk>();
+                    var elements = new List<SvgElements.SvgElement>();
                     var x = GetLength(b.Attribute("x"));
                     var y = GetLength(b.Attribute("y"));
                     // The use element's x/y offset becomes a translation composed with the
                     // inherited transform. It is applied before the element's own transform
                     // attribute.
                     if (d == null)
-                        d = new nMAe.lMAn(new global::Geometry.Size2D(x, y), (TMAi.XMAb)null);
+                        d = new nMAe.lMAn(new global::Geometry.Size2D(x, y), (SvgImport.Transforms.SvgTransform)null);
                     else
                     {
                         // A new transform object is built here, so the inherited instance shared
                         // with siblings is not modified.
-                        var z = new vMAf.qMAQ(d.MMAh);
-                        z.WMAm = d.WMAm * global::Geometry.Matrix.eVKd(x, y);
+                        var z = new vMAf.qMAQ(d.Parent);
+                        z.Matrix = d.Matrix * global::Geometry.Matrix.eVKd(x, y);
                         d = z;
                     }
 
@@ -471,7 +471,7 @@ namespace Quaratia.Import
                     // Only the first element produced by the referenced content is kept. When
                     // nothing was produced, f stays null and nothing is added.
                     f = elements.FirstOrDefault();
-                    if (f is YAuI.BAuV styled)
+                    if (f is SvgShapes.SvgShape styled)
                     {
                         // A marker named on the use element, under either of the two attribute
                         // names, is attached to the referenced shape. An unknown marker id leaves
@@ -483,7 +483,7 @@ namespace Quaratia.Import
                         if (match.Success)
                         {
                             var markerId = match.Groups[1].Value.Trim();
-                            markers.TryGetValue(markerId, out styled.kAuQ);
+                            markers.TryGetValue(markerId, out styled.StrokeAlignmentResolver);
                         }
                     }
 
@@ -559,7 +559,7 @@ namespace Quaratia.Import
                                     largeImageChoice = B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(520080)), null) ? 1 : -1;
 
                             var ximage = new UAK7.nAKk();
-                            ximage.wAux = new global::Geometry.Rect(CreatePoint(x, y), CreateSize(width, height));
+                            ximage.Bounds = new global::Geometry.Rect(CreatePoint(x, y), CreateSize(width, height));
                             ximage.xAKR = image;
                             // Every image gets the current choice, including small ones, which may
                             // carry 0 when no large image came before them.
@@ -644,11 +644,11 @@ namespace Quaratia.Import
                 // theirs to their children, and references pass theirs into the expanded content.
                 if (!isGroup && !isReference)
                 {
-                    f.DASP(GetTransform(b, d));
-                    if (f is YAuI.BAuV styled)
+                    f.Transform = GetTransform(b, d);
+                    if (f is SvgShapes.SvgShape styled)
                     {
                         styled.Filter = GetFilter(g);
-                        styled.SAuf = opacity;
+                        styled.Opacity = opacity;
                     }
                 }
 
@@ -661,7 +661,7 @@ namespace Quaratia.Import
                 var clip = GetAttributeValue(b.Attribute("id"), "");
                 // BAS2 is set only if it is still blank, so a value assigned while building the
                 // element is kept.
-                if (!string.IsNullOrWhiteSpace(clip) && string.IsNullOrWhiteSpace(f.BAS2)) f.BAS2 = clip;
+                if (!string.IsNullOrWhiteSpace(clip) && string.IsNullOrWhiteSpace(f.Data)) f.Data = clip;
                 a.Add(f);
             }
         }
@@ -777,12 +777,12 @@ namespace Quaratia.Import
         /// cloned before attaching, so the parent's instance is never changed. When only one of
         /// them exists, it is returned as is, and when neither exists the result is null.
         /// </summary>
-        private static TMAi.XMAb GetTransform(object a, object b)
+        private static SvgImport.Transforms.SvgTransform GetTransform(object a, object b)
         {
-            TMAi.XMAb c = ParseTransform(GetAttributeValue(((XElement)a).Attribute("transform"), ""));
-            if (c == null) return (TMAi.XMAb)b;
+            SvgImport.Transforms.SvgTransform c = ParseTransform(GetAttributeValue(((XElement)a).Attribute("transform"), ""));
+            if (c == null) return (SvgImport.Transforms.SvgTransform)b;
             if (b == null) return c;
-            c.bMAY(((TMAi.XMAb)b).Clone());
+            c.ChainTo(((SvgImport.Transforms.SvgTransform)b).Clone());
             return c;
         }
 
@@ -1065,12 +1065,12 @@ namespace Quaratia.Import
         /// takes the previous one as its inner transform, so the list is applied in order. Any
         /// unknown name throws.
         /// </summary>
-        internal static TMAi.XMAb ParseTransform(object a)
+        internal static SvgImport.Transforms.SvgTransform ParseTransform(object a)
         {
             if (string.IsNullOrWhiteSpace((string)a)) return null;
 
             var parts = ((string)a).Trim().Split(new char[] {')'}, StringSplitOptions.RemoveEmptyEntries);
-            TMAi.XMAb transform = null;
+            SvgImport.Transforms.SvgTransform transform = null;
             for (var i = 0; i < parts.Length; i++)
             {
                 var part = parts[i];

@@ -8,6 +8,8 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Pandora2.Core.Utils;
 using Quaratia.Pandora2.Core.Structures;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Pandora2
 {

@@ -8,6 +8,7 @@ using Quaratia.Project;
 using Quaratia.SystemProvider;
 using Quaratia.Utility;
 using Quaratia.Widgets;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Platform
 {

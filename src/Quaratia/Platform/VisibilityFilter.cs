@@ -7,6 +7,10 @@ namespace Quaratia.Platform
 		/// </summary>
 		Both = 0,
 		Visible = 1,
-		Hidden = 2
+		Hidden = 2,
+		/// <summary>
+		/// No filtering: the same value as Both, under the name the filter callers use.
+		/// </summary>
+		All = Both
 	}
 }

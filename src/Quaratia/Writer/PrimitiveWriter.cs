@@ -13,20 +13,39 @@ namespace Quaratia.Writer
         private readonly List<StateFlags> stateStack;
         private static PrimitiveWriter sharedInstance;
 
-        public abstract void WriteName(string name, bool isReferenced = false);
-        public abstract void WriteName(Guid name);
-        public abstract void WriteValue(string value, bool isReferenced = false);
-        public abstract void WriteValue(long value, bool isReferenced = false);
-        public abstract void WriteValue(int value, bool isReferenced = false);
-        public abstract void WriteValue(double value);
-        public abstract void WriteValue(bool value);
-        public abstract void WriteValue(DateTime value);
-        public abstract void WriteValue(Guid value);
-        public abstract void WriteNull();
-        public abstract void BeginObject();
-        public abstract void EndObject();
-        public abstract void BeginArray();
-        public abstract void EndArray();
+        public void WriteName(string name, bool isReferenced = false) => oC5t(name, isReferenced);
+        public void WriteName(Guid name) => oC5t(name);
+        public void WriteValue(string value, bool isReferenced = false) => JC5l(value, isReferenced);
+        public void WriteValue(long value, bool isReferenced = false) => JC5l(value, isReferenced);
+        public void WriteValue(int value, bool isReferenced = false) => JC5l(value, isReferenced);
+        public void WriteValue(double value) => JC5l(value);
+        public void WriteValue(bool value) => JC5l(value);
+        public void WriteValue(DateTime value) => JC5l(value);
+        public void WriteValue(Guid value) => JC5l(value);
+        public void WriteNull() => BC51();
+        public void BeginObject() => OC5G();
+        public void EndObject() => KC5E();
+        public void BeginArray() => UC5y();
+        public void EndArray() => nC5x();
+
+        /// <summary>
+        /// The writing primitives under the names build C's writers (tVy.TVb) override and its
+        /// callers use; the readable names above forward to them.
+        /// </summary>
+        public abstract void oC5t(string name, bool raw = false);
+        public abstract void oC5t(Guid name);
+        public abstract void JC5l(string value, bool raw = false);
+        public abstract void JC5l(long value, bool unsigned = false);
+        public abstract void JC5l(int value, bool unsigned = false);
+        public abstract void JC5l(double value);
+        public abstract void JC5l(bool value);
+        public abstract void JC5l(DateTime value);
+        public abstract void JC5l(Guid value);
+        public abstract void BC51();
+        public abstract void OC5G();
+        public abstract void KC5E();
+        public abstract void UC5y();
+        public abstract void nC5x();
 
         /// <summary>
         /// Derived writers override this to emit any trailing output. It runs before the underlying
@@ -324,6 +343,47 @@ namespace Quaratia.Writer
         /// escaped value b.
         /// </summary>
         public string this[string name] { set { WriteProperty(name, value, false, false); } }
+
+        /// <summary>
+        /// The names build C's callers use for the helpers above, one name for each overload.
+        /// </summary>
+        public void NTac(string name, string value, bool isReferenced = false, bool isValueReferenced = false) => WriteProperty(name, value, isReferenced, isValueReferenced);
+        public void KTaN(string name, int value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void OTaa(string name, long value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void KTan(string name, double value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void LTaU(string name, bool value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void yTa6(string name, Guid value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void YTad(Lg5.Ogg action) => WriteObject(action);
+        public ObjectScope zTa9() => BeginObjectScope();
+        public ArrayScope aTaH() => BeginArrayScope();
+        public void UTaF<T>(IEnumerable<T> items, ugr.Callback<T> action) => WriteArray<T>(items, action);
+        public void zTaV(IEnumerable<string> items) => WriteArray(items);
+        public void bTa5(IEnumerable<Guid> items) => WriteArray(items);
+
+        /// <summary>
+        /// The names build C's writers use for the output and the state stack.
+        /// </summary>
+        protected eV8.RVa lTiy() => Writer;
+        protected StateFlags RTao() => PeekState();
+        protected void QTaD(StateFlags state) => PushState(state);
+        protected StateFlags nTa7() => PopState();
+        protected void NTap(string value, bool raw) => WriteStringValue(value, raw);
+        protected void jTit(object value) => WritePrimitive(value);
+
+        /// <summary>
+        /// After a property name: its value comes next.
+        /// </summary>
+        protected void RTaI() => SetExpectingValue();
+
+        /// <summary>
+        /// After a complete value (a literal, a reference or a closed container): the container no
+        /// longer waits for a value, and its next item is not the first.
+        /// </summary>
+        protected void uTab()
+        {
+            ClearExpectingValue();
+            ClearFirst();
+        }
 
         /// <summary>
         /// With raw set, the value is copied between the quotes unchanged, and the caller must

@@ -9,6 +9,14 @@ namespace SvgImport.Transforms
 {
 	public partial class MatrixTransform : SvgTransform
 	{
+		public MatrixTransform(SvgTransform parent = null)
+			: base(parent)
+		{
+			dLvA.DLvO.MTTr();
+			// Starts as the default matrix; the other constructors overwrite it.
+			Matrix = default(kVK3);
+		}
+
 		public MatrixTransform(double[] values, SvgTransform parent = null)
 			: this(parent)
 		{

@@ -15,6 +15,7 @@ using Quaratia.UtilityV2.Extensions;
 using Quaratia.VizItems;
 using Quaratia.VizItems.Helpers;
 using Newtonsoft.Json;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -18,6 +18,7 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.Shared.Exceptions;
 using Quaratia.Utility;
 using Quaratia.WPF;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

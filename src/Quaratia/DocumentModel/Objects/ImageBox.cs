@@ -23,6 +23,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Util;
 using YLib.Collections;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

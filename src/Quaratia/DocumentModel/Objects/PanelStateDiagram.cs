@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Rendering;
 using Quaratia.DocumentModel.Styles;
 using Quaratia.Mathematics.Algebra;
 using Quaratia.Platform;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects
 {

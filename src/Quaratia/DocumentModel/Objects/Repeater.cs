@@ -20,6 +20,8 @@ using Quaratia.Core.Diagram.Objects.Media;
 using Quaratia.DocumentModel.Objects.Widgets;
 using Quaratia.Diagram.UI.Canvas;
 using Quaratia.Utils;
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

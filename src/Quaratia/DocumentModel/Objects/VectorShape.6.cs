@@ -1,3 +1,5 @@
+using Rect = global::Geometry.Rect;
+using Size = global::Geometry.Size2D;
 namespace Quaratia.DocumentModel.Objects
 {
 	using System;

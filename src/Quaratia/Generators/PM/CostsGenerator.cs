@@ -9,6 +9,7 @@ using Quaratia.Events;
 using Quaratia.Generators.FormattedDocument;
 using Quaratia.Generators.UIGeneration;
 using Quaratia.StringBuilding;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.Generators.PM
 {

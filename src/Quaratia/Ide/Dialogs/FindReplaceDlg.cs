@@ -12,6 +12,7 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.DocumentModel.Search;
 using Quaratia.DocumentModel.Packages;
 using Quaratia.Client.Dialogs;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.IDE.Dialogs
 {

@@ -10,6 +10,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Graphics;
 using Quaratia.Platform.Reactive;
 using Quaratia.Platform.WindowlessControls;
+using Rect = global::Geometry.Rect;
 
 namespace Quaratia.UI.Panels
 {

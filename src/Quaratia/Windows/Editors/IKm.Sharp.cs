@@ -7,6 +7,7 @@ using Quaratia.Platform;
 using Quaratia.UI;
 using Quaratia.Windows.Controls;
 using Quaratia.Windows.Media;
+using Size = global::Geometry.Size2D;
 
 namespace Quaratia.Windows.Editors {
     /// <summary>

@@ -42,7 +42,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                         throw new Exception(AIVB.sIVi.UIVh("Error reading image data"), ex);
                     }
 
-                    var decoder = new NMOr.hMOx(reader, box.Size);
+                    var decoder = new Quaratia.Import.QuaratiaXmlHandler(reader, box.Size);
                     commands.Add(s1G4.ObjectsEditAction.CreateDeleteAction(new List<ImageBox> { box }, Quaratia.DocumentModel.RetainAnn.All));
 
                     AddLayeredObjects(decoder.Graphic, box, boxRect, sizing, commands);
@@ -66,7 +66,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var imageBoxSizing2 = (NA5v.GA5f)imageBoxSizing;
             var rotationMatrix3 = rotationMatrix;
 
-            var textBoxes = new List<dAS7.rASk>();
+            var textBoxes = new List<SvgElements.SvgElement>();
             CollectGraphics(tree, imageBox2.FORD(), ref textBoxes);
 
             var objects = GroupByStyle(textBoxes)
@@ -97,10 +97,10 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             using (var reader = File.OpenText((string)filePath))
             {
                 // The file's graphic is decoded with the kMcn size instead of a box size.
-                var decoder = new NMOr.hMOx(reader, global::Geometry.Size2D.Unset);
+                var decoder = new Quaratia.Import.QuaratiaXmlHandler(reader, global::Geometry.Size2D.Unset);
                 group = decoder.Graphic;
             }
-            var textBoxes = new List<dAS7.rASk>();
+            var textBoxes = new List<SvgElements.SvgElement>();
             CollectGraphics(group, targetPage, ref textBoxes);
 
             return GroupByStyle(textBoxes)
@@ -121,7 +121,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             if (tree is qAa1.nAay group)
                 return CreatePathListLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, group.HAaE, "");
 
-            if (!(tree is dAS7.rASk graphic))
+            if (!(tree is SvgElements.SvgElement graphic))
                 return null;
 
             if (!(graphic is sAKn.dAKv text))
@@ -148,14 +148,14 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         private static TextRectObject CreateGraphicObject(object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, List<R1w1.D1wy> edits, object graphic)
         {
-            ((dAS7.rASk)graphic).eFNh(true);
-            var result = CreateObject(((wORE.RORG)imageBox).FORD(), new List<dAS7.rASk>() { (dAS7.rASk)graphic }, imageBoxSizing, rotationMatrix);
+            ((SvgElements.SvgElement)graphic).Prepare(true);
+            var result = CreateObject(((wORE.RORG)imageBox).FORD(), new List<SvgElements.SvgElement>() { (SvgElements.SvgElement)graphic }, imageBoxSizing, rotationMatrix);
 
             edits.Add(s1G4.ObjectsEditAction.CreateAddAction(new List<TextRectObject> { result }, ((eI6b.FI6j)imageBox).OI4z(), ((eI6b.FI6j)imageBox).yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
             return result;
         }
 
-        private static eI6b.FI6j CreatePathListLayer(object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, ref List<R1w1.D1wy> edits, List<dAS7.rASk> children, object name)
+        private static eI6b.FI6j CreatePathListLayer(object imageBox, object imageBoxSizing, global::Geometry.Matrix rotationMatrix, ref List<R1w1.D1wy> edits, List<SvgElements.SvgElement> children, object name)
         {
             // An empty list gives null. A single child is handled directly and never wrapped in a
             // layer.
@@ -210,14 +210,14 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// <summary>
         /// Create the vector, text or image object for the first graphic of the group.
         /// </summary>
-        private static TextRectObject CreateObject(object page, List<dAS7.rASk> graphics, object imageBoxSizing, global::Geometry.Matrix rotationMatrix)
+        private static TextRectObject CreateObject(object page, List<SvgElements.SvgElement> graphics, object imageBoxSizing, global::Geometry.Matrix rotationMatrix)
         {
             var graphic = graphics.First();
 
-            if (graphic is YAuI.BAuV yGraphic)
+            if (graphic is SvgShapes.SvgShape yGraphic)
             {
-                var borderFill = yGraphic.EAuF();
-                double borderWidth = yGraphic.GAu3;
+                var borderFill = yGraphic.Stroke;
+                double borderWidth = yGraphic.StrokeWidth;
                 var fill = yGraphic.Fill;
 
                 VectorShape shapePath;
@@ -238,17 +238,17 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     // Dash lengths are divided by the border width, so a dash of 6 with a width of
                     // 2 becomes 3. With a width near zero there are no dashes, which avoids
                     // dividing by zero.
-                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(shapePath.BorderWidth, 0.00001) && yGraphic.KAum != null)
-                        dashes = yGraphic.KAum.Select(dashLength => dashLength / shapePath.BorderWidth).ToArray();
+                    if (!global::Utilities.Numerics.NumericExtensions.IsZero(shapePath.BorderWidth, 0.00001) && yGraphic.StrokeDashArray != null)
+                        dashes = yGraphic.StrokeDashArray.Select(dashLength => dashLength / shapePath.BorderWidth).ToArray();
                     shapePath.LinePattern = AxShape.AxLinePen.vAn1(dashes);
 
                     // Missing shadows become disabled shadows rather than null.
-                    shapePath.OuterShadow = yGraphic.eAut ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
-                    shapePath.InnerShadow = yGraphic.eAud ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
+                    shapePath.OuterShadow = yGraphic.StartMarker ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
+                    shapePath.InnerShadow = yGraphic.EndMarker ?? new Dast.Effects.Shadow(false, 0, 0, 10, 0, null);
                     shapePath.LineEnds = new LinkStyles.ArrowPair(Quaratia.Platform.ArrowStyle.None, Quaratia.Platform.ArrowStyle.None);
                     shapePath.wI8D().CornerVisibility = Quaratia.Platform.Position.All;
                     shapePath.wI8D().BorderVisibility = Quaratia.Platform.Position.All;
-                    shapePath.wI8D().Opacity = yGraphic.SAuf;
+                    shapePath.wI8D().Opacity = yGraphic.Opacity;
                 }
                 else
                 {
@@ -261,7 +261,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             }
             else if (graphic is UAK7.nAKk image)
             {
-                NA5v.GA5f rect = image.rASz.qAuX();
+                NA5v.GA5f rect = image.TransformedBounds.qAuX();
                 var maskGraphics = image.nAKP?.VMqe;
 
                 // A mask with graphics becomes a vector whose bounds fit and crop the image. The
@@ -270,9 +270,9 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 {
                     var vector = new VectorShape((cOam.GOad)page, Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
                     vector.hI6p(rect.Rotation, rect.Rotation);
-                    var relativeGraphics = image.nAKP.VMqe.Select(x => (dAS7.rASk)x).ToList();
+                    var relativeGraphics = image.nAKP.VMqe.Select(x => (SvgElements.SvgElement)x).ToList();
                     foreach (var g in relativeGraphics)
-                        g.eFNh(true);
+                        g.Prepare(true);
                     SetPaths(relativeGraphics, vector);
                     var sizingRect = vector.SizingRect;
                     FitImage(ref rect, sizingRect, image);
@@ -309,10 +309,10 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// </summary>
         private static string GetName(object graphic)
         {
-            var source = (dAS7.rASk)graphic;
+            var source = (SvgElements.SvgElement)graphic;
             // Ids that parse as a GUID are replaced by BAS2. Any null name becomes "", and hyphens
             // become spaces.
-            var name = Guid.TryParse(source.Id, out _) ? source.BAS2 : source.Id;
+            var name = Guid.TryParse(source.Id, out _) ? source.Data : source.Id;
 
             return name?.Replace('-', ' ') ?? "";
         }
@@ -403,13 +403,13 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return sizing * center - new global::Quaratia.Geometry.Vector2D(vector.Width * 0.5, vector.Height * 0.5);
         }
 
-        private static void SetPaths(List<dAS7.rASk> graphics, object shapePath)
+        private static void SetPaths(List<SvgElements.SvgElement> graphics, object shapePath)
         {
             // A single graphic is passed as a whole, which is null when it is not vector-like.
             // Several graphics are merged into one point list.
             if (graphics.Count == 1)
             {
-                ((VectorShape)shapePath).qyzK(graphics.First() as YAuI.BAuV);
+                ((VectorShape)shapePath).qyzK(graphics.First() as SvgShapes.SvgShape);
                 return;
             }
 
@@ -439,35 +439,35 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             ((VectorShape)shapePath).Vyps(points2, false);
         }
 
-        private static IEnumerable<List<dAS7.rASk>> GroupByStyle(List<dAS7.rASk> graphics)
+        private static IEnumerable<List<SvgElements.SvgElement>> GroupByStyle(List<SvgElements.SvgElement> graphics)
         {
-            var sameStyleGroups = new List<List<dAS7.rASk>>();
+            var sameStyleGroups = new List<List<SvgElements.SvgElement>>();
             // An empty input yields no groups, so AddFlattenedObjects and ReadTextObjects then
             // create no objects.
             if (!graphics.Any())
                 return sameStyleGroups;
 
             var remainingGraphics = graphics.First();
-            var currentSameStyleGroup = new List<dAS7.rASk>() { remainingGraphics };
+            var currentSameStyleGroup = new List<SvgElements.SvgElement>() { remainingGraphics };
 
-            YAuI.BAuV nextVectorish = remainingGraphics as YAuI.BAuV;
+            SvgShapes.SvgShape nextVectorish = remainingGraphics as SvgShapes.SvgShape;
             bool hasNext = nextVectorish != null;
             foreach (var graphic in graphics.Skip(1))
             {
-                YAuI.BAuV vectorish = graphic as YAuI.BAuV;
+                SvgShapes.SvgShape vectorish = graphic as SvgShapes.SvgShape;
                 bool hasCurrent = vectorish != null;
 
                 // Only neighbouring vector-like graphics with equal fill, border, border width and
                 // opacity are merged. A jAuW hit against any member of the group starts a new
                 // group.
-                if (hasNext && hasCurrent && HaveSameStyle(nextVectorish, vectorish) && !currentSameStyleGroup.Any(other => vectorish.rASz.jAuW(other.rASz)))
+                if (hasNext && hasCurrent && HaveSameStyle(nextVectorish, vectorish) && !currentSameStyleGroup.Any(other => vectorish.TransformedBounds.jAuW(other.TransformedBounds)))
                 {
                     currentSameStyleGroup.Add(graphic);
                 }
                 else
                 {
                     sameStyleGroups.Add(currentSameStyleGroup);
-                    currentSameStyleGroup = new List<dAS7.rASk>() { graphic };
+                    currentSameStyleGroup = new List<SvgElements.SvgElement>() { graphic };
                 }
                 // The style check compares against the graphic just seen, not the group's first. A
                 // graphic that is not vector-like therefore always ends the group and stands
@@ -479,20 +479,20 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return sameStyleGroups;
         }
 
-        private static bool HaveSameStyle(YAuI.BAuV graphica, YAuI.BAuV graphicb)
+        private static bool HaveSameStyle(SvgShapes.SvgShape graphica, SvgShapes.SvgShape graphicb)
         {
             // Widths and opacities compare within 0.00001, so tiny float differences do not split
             // groups.
             return oMML.kMMq.KMMF(graphica.Fill, graphicb.Fill)
-                && oMML.kMMq.KMMF(graphica.EAuF(), graphicb.EAuF())
-                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.GAu3, graphicb.GAu3, 0.00001)
-                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.SAuf, graphicb.SAuf, 0.00001);
+                && oMML.kMMq.KMMF(graphica.Stroke, graphicb.Stroke)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.StrokeWidth, graphicb.StrokeWidth, 0.00001)
+                && global::Utilities.Numerics.NumericExtensions.IsNear(graphica.Opacity, graphicb.Opacity, 0.00001);
         }
 
         /// <summary>
         /// Recursively collect all graphics, splitting texts into one graphic per line.
         /// </summary>
-        private static void CollectGraphics(object tree, object page, ref List<dAS7.rASk> graphics)
+        private static void CollectGraphics(object tree, object page, ref List<SvgElements.SvgElement> graphics)
         {
             switch (tree)
             {
@@ -504,17 +504,17 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     foreach (var child in group.HAaE)
                         CollectGraphics(child, page, ref graphics);
                     break;
-                case dAS7.rASk graphic:
+                case SvgElements.SvgElement graphic:
                     if (graphic is sAKn.dAKv text)
                     {
                         var lines = SplitText(page, text);
                         foreach (var line in lines)
-                            line.eFNh(true);
+                            line.Prepare(true);
                         graphics.AddRange(lines);
                     }
                     else
                     {
-                        graphic.eFNh(true);
+                        graphic.Prepare(true);
                         graphics.Add(graphic);
                     }
 
@@ -537,7 +537,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // Runs lacking a position inherit the running position from the previous run, starting
             // from the text's own location. GetBounds and the line tests below depend on every run
             // having both coordinates.
-            var currLocation = NMOr.hMOx.bMO7(css.wAux.Location.X, css.wAux.Location.Y);
+            var currLocation = global::Quaratia.Import.QuaratiaXmlHandler.CreatePoint(css.Bounds.Location.X, css.Bounds.Location.Y);
             if (css.HAKS?.Count() > 0)
             {
                 var run = css.HAKS[0];
@@ -669,7 +669,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // styling.
             foreach (var line in newTextRenderer)
             {
-                line.DASP(css.DAS6());
+                line.Transform = css.Transform;
             }
             return newTextRenderer;
         }
@@ -749,7 +749,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return sum / count;
         }
 
-        private static IEnumerable<dAS7.rASk> Flatten(IEnumerable<dAS7.rASk> graphics)
+        private static IEnumerable<SvgElements.SvgElement> Flatten(IEnumerable<SvgElements.SvgElement> graphics)
             => qAa1.nAay.xAaH(graphics, true);
         #endregion
 

@@ -13,7 +13,7 @@ using fAkD;
 using kVK3 = global::Geometry.Matrix;
 using KAKc;
 using oMML;
-using TMAi;
+using SvgImport.Transforms;
 using ttR;
 using vMAf;
 using xAkA;
@@ -44,7 +44,7 @@ namespace Quaratia.Platform.Drawing.Operations.Transforms
 {
 	internal class TransformOperation : DrawingOperation
 	{
-		internal XMAb Transform;
+		internal SvgTransform Transform;
 
 		internal static TransformOperation instance;
 
@@ -152,7 +152,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 			{
 				return new List<HAKN>();
 			}
-			XMAb transform = null;
+			SvgTransform transform = null;
 			List<HAKN> list = new List<HAKN>();
 			foreach (DrawingOperation operation in this.Operations)
 			{
@@ -167,8 +167,8 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 					{
 						// The new step's transform is cloned before combining, so the stored
 						// transform of a step is never changed by the walk.
-						XMAb combined = transformOperation.Transform.Clone();
-						combined.bMAY(transform);
+						SvgTransform combined = transformOperation.Transform.Clone();
+						combined.ChainTo(transform);
 						transform = combined;
 					}
 					continue;
@@ -183,7 +183,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 				if (clip.ResetsClip)
 				{
 					HAKN path = clip.Path.Copy();
-					path.DASP(transform);
+					path.Transform = transform;
 					list = new List<HAKN>
 					{
 						path
@@ -205,7 +205,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 				else
 				{
 					HAKN clipPath = clip.Path.Copy();
-					clipPath.DASP(transform);
+					clipPath.Transform = transform;
 					clipPath.vAK9();
 					clipPath.cAKT(true);
 					List<ShapePath> shapes = new List<ShapePath>();
@@ -240,13 +240,13 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 			}
 			// Only the translation part of the final transform is applied, since the paths were
 			// already transformed as each one was added.
-			if (transform != null && !transform.WMAm.UVKw())
+			if (transform != null && !transform.Matrix.UVKw())
 			{
-				kVK3 offset = transform.WMAt();
+				kVK3 offset = transform.GetCombinedMatrix();
 				kVK3 onlyTranslation = offset.bVKh();
 				foreach (HAKN path in list)
 				{
-					path.VAKm(new qMAQ(onlyTranslation, (XMAb)null));
+					path.VAKm(new qMAQ(onlyTranslation, (SvgTransform)null));
 				}
 			}
 			return list;
@@ -255,10 +255,10 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 		/// <summary>
 		/// Copies the clip's path so the step's own path is never changed by the transform.
 		/// </summary>
-		private static void AddPath(ClipOperation operation, XMAb transform, List<HAKN> paths)
+		private static void AddPath(ClipOperation operation, SvgTransform transform, List<HAKN> paths)
 		{
 			HAKN item = operation.Path.Copy();
-			item.DASP(transform);
+			item.Transform = transform;
 			paths.Add(item);
 		}
 

@@ -5,6 +5,7 @@ using AxCanvas.UI.Canvas.States.Panel;
 using AxCanvas.UI.Canvas.Support;
 using Quaratia.MVC.Editor.UI.ViewModels.Editors.CanvasEditor;
 using Quaratia.Types.Document.ModelObjects;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AxCanvas.UI.Canvas.Resizing.Panel
 {

@@ -1,0 +1,1 @@
+namespace G1Ch { public class m1Cm { } }

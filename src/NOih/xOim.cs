@@ -1,1 +1,0 @@
-namespace NOih { public abstract class xOim { } }

@@ -1,0 +1,58 @@
+using System;
+
+namespace Quaratia.Platform
+{
+    /// <summary>
+    /// Numeric helpers for geometry edits: rounding away from zero, tolerance checks and angles
+    /// in degrees. The tolerance, where a caller leaves it out, is 1e-05.
+    /// </summary>
+    public static class MathHelper
+    {
+        public static double Round(double value, int digits = 0, MidpointRounding mode = MidpointRounding.AwayFromZero)
+        {
+            return Math.Round(value, digits, mode);
+        }
+
+        /// <summary>
+        /// The next whole number at or above the value, so a part page still counts as a page.
+        /// </summary>
+        public static double RoundUp(double value)
+        {
+            return Math.Ceiling(value);
+        }
+
+        public static double Max(double a, double b)
+        {
+            return Math.Max(a, b);
+        }
+
+        public static bool IsZero(double value, double tolerance = 1e-05)
+        {
+            return Math.Abs(value) <= tolerance;
+        }
+
+        public static bool IsNaN(double value)
+        {
+            return double.IsNaN(value);
+        }
+
+        public static double ToRadians(double degrees)
+        {
+            return degrees * Math.PI / 180d;
+        }
+
+        /// <summary>
+        /// The same angle in degrees brought into 0 (inclusive) to 360 (exclusive), so -90 gives
+        /// 270 and 450 gives 90.
+        /// </summary>
+        public static double NormalizeAngle(double degrees)
+        {
+            double result = degrees % 360d;
+            if (result < 0d)
+            {
+                result += 360d;
+            }
+            return result;
+        }
+    }
+}

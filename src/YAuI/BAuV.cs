@@ -1,6 +1,0 @@
-namespace YAuI
-{
-    public abstract class BAuV : dAS7.rASk
-    {
-    }
-}

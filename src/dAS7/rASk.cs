@@ -1,6 +1,0 @@
-namespace dAS7
-{
-    public abstract class rASk
-    {
-    }
-}
