@@ -5,7 +5,7 @@ using kcxB;
 using lLQ0;
 using System.Collections.Generic;
 using tOxm;
-using xV8K;
+using TwoWayCollections;
 using XOFN;
 using EnumerableExtensions = eVaz.mVap;
 namespace ANVB
@@ -17,7 +17,7 @@ namespace ANVB
     public class ImageRepeatOptions
     {
         public readonly jOxd RepeatComboBox;
-        public readonly BV8Z<YOFg, ImageRepeat> RepeatValues;
+        public readonly TwoWayDictionary<YOFg, ImageRepeat> RepeatValues;
         public readonly Rcxi ScaleControl;
         public ImageRepeatOptions()
         {
@@ -41,17 +41,17 @@ namespace ANVB
             // own, the labels map to the wrong modes.
             RepeatValues = BuildDictionaryFromComboBox(RepeatComboBox, ImageRepeat.None, ImageRepeat.Repeat, ImageRepeat.RepeatX, ImageRepeat.RepeatY, ImageRepeat.StretchCover, ImageRepeat.StretchContain, ImageRepeat.Stretch);
         }
-        private static BV8Z<YOFg, T> BuildDictionaryFromComboBox<T>(object cb, params T[] values) => BuildDictionaryFromComboBox(cb, (IEnumerable<T>)values);
+        private static TwoWayDictionary<YOFg, T> BuildDictionaryFromComboBox<T>(object cb, params T[] values) => BuildDictionaryFromComboBox(cb, (IEnumerable<T>)values);
         /// <summary>
         /// Pairs the combo-box items with the values by position. A value list shorter than the
         /// item list makes indexing throw. Extra values are ignored.
         /// </summary>
-        private static BV8Z<YOFg, TIn> BuildDictionaryFromComboBox<TIn>(object cb, IEnumerable<TIn> values)
+        private static TwoWayDictionary<YOFg, TIn> BuildDictionaryFromComboBox<TIn>(object cb, IEnumerable<TIn> values)
         {
             var keys = EnumerableExtensions.lVD1<YOFg>(((jOxd)cb).Items);
             var values_list = EnumerableExtensions.lVD1<TIn>(values);
 
-            var result = new BV8Z<YOFg, TIn>();
+            var result = new TwoWayDictionary<YOFg, TIn>();
             for (int i = 0; i < keys.Count; i++)
             {
                 // Assigning through the indexer means a repeated item key keeps the last value

@@ -5,7 +5,7 @@ using FilterMenus;
 using lLQ0;
 using V6f;
 using XOFN;
-using xV8K;
+using TwoWayCollections;
 using b14t;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 
@@ -16,7 +16,7 @@ namespace AnnotationFilterMenus
     /// </summary>
     public class AnnotationFieldFilterMenu : FilterMenuBase
     {
-        BV8Z<FilterMenuItem, AnnotationFieldFilter> annotationTypeMapper;
+        TwoWayDictionary<FilterMenuItem, AnnotationFieldFilter> annotationTypeMapper;
 
         public AnnotationFieldFilter Filter { get; private set; }
 
@@ -24,7 +24,7 @@ namespace AnnotationFilterMenus
         {
             Filter = filter;
 
-            this.annotationTypeMapper = new BV8Z<FilterMenuItem, AnnotationFieldFilter>()
+            this.annotationTypeMapper = new TwoWayDictionary<FilterMenuItem, AnnotationFieldFilter>()
             {
                 [CreateItem(UIVh(ELQe.ULf1(32298)), l1RN.Text(filter), SelectedType.AltText, UIVh(ELQe.ULf1(32340)))]
                     = AnnotationFieldFilter.Text,

@@ -80,7 +80,7 @@ namespace AppRuntime
             }
             catch
             {
-                ZipConstants.DefaultCodePage = 850;
+                ZipStrings.CodePage = 850;
             }
             // Both calls receive the same services value, so it must be ready once Services is
             // assigned above.

@@ -18,12 +18,12 @@ namespace ControlImplementation
         /// Maps each open popup to its implementation; a popup has at most one entry, and an
         /// existing one is closed before a new one is stored.
         /// </summary>
-        private readonly xV8K.BV8Z<JU8a.Popup, GUT5.uUTP> popupImplementations;
+        private readonly global::TwoWayCollections.TwoWayDictionary<JU8a.Popup, GUT5.uUTP> popupImplementations;
         /// <summary>
         /// Maps a host to the implementation opened for it; entries are removed by implementation
         /// value when that implementation closes.
         /// </summary>
-        private readonly xV8K.BV8Z<NOih.xOim, GUT5.uUTP> hostImplementations;
+        private readonly global::TwoWayCollections.TwoWayDictionary<NOih.xOim, GUT5.uUTP> hostImplementations;
         /// <summary>
         /// Holds the mouse-down point of a drag; reset to the sentinel whenever the left button is
         /// not held.
@@ -366,8 +366,8 @@ namespace ControlImplementation
 
         protected ImplBase()
         {
-            popupImplementations = new xV8K.BV8Z<JU8a.Popup, GUT5.uUTP>();
-            hostImplementations = new xV8K.BV8Z<NOih.xOim, GUT5.uUTP>();
+            popupImplementations = new global::TwoWayCollections.TwoWayDictionary<JU8a.Popup, GUT5.uUTP>();
+            hostImplementations = new global::TwoWayCollections.TwoWayDictionary<NOih.xOim, GUT5.uUTP>();
             dragStartLocation = global::Quaratia.Geometry.Vector2D.NaN;
         }
 

@@ -16,25 +16,25 @@ namespace EvlaRel
         /// Kind-of-element radio group. The four-argument constructor builds all four choices; the
         /// shorter one builds only All and DynamicPanel.
         /// </summary>
-        private readonly xV8K.BV8Z<FilterMenuItem, WidgetFilter> widgetItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter> widgetItems;
 
-        private readonly xV8K.BV8Z<FilterMenuItem, VisibilityFilter> visibilityItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter> visibilityItems;
 
         /// <summary>
         /// Each checkbox map holds a single item mapped to true. Only key membership matters; the
         /// mapped value is never read.
         /// </summary>
-        private readonly xV8K.BV8Z<FilterMenuItem, bool> firstOptionItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> firstOptionItems;
 
-        private readonly xV8K.BV8Z<FilterMenuItem, bool> secondOptionItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> secondOptionItems;
 
-        private readonly xV8K.BV8Z<FilterMenuItem, OrderSort> orderItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, OrderSort> orderItems;
 
         /// <summary>
         /// Only the five-argument constructor fills this, and likewise orderItems and
         /// secondOptionItems; the shorter constructor leaves all three null.
         /// </summary>
-        private readonly xV8K.BV8Z<FilterMenuItem, bool> altTextItems;
+        private readonly global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> altTextItems;
 
         private WidgetFilter widget;
 
@@ -72,7 +72,7 @@ namespace EvlaRel
             // Always starts cleared, whatever state the caller holds.
             this.AltTextOptionSelected = false;
 
-            xV8K.BV8Z<FilterMenuItem, WidgetFilter> widgets = new xV8K.BV8Z<FilterMenuItem, WidgetFilter>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter> widgets = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter>();
             // The kind and visibility items come from URe, not CreateOptionItem, so they are not
             // wired to OnOptionItemClicked. Their clicks reach the menu through the RLZR override
             // instead.
@@ -87,12 +87,12 @@ namespace EvlaRel
             this.widgetItems = widgets;
             this.gRv(new c67.n6k());
 
-            xV8K.BV8Z<FilterMenuItem, bool> firstOptions = new xV8K.BV8Z<FilterMenuItem, bool>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> firstOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
             FilterMenuItem firstOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
             firstOptions[firstOptionItem] = true;
             this.firstOptionItems = firstOptions;
 
-            xV8K.BV8Z<FilterMenuItem, bool> secondOptions = new xV8K.BV8Z<FilterMenuItem, bool>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> secondOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
             FilterMenuItem secondOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32862)), this.SecondOptionChecked, SelectedType.CheckBox, null);
             secondOptions[secondOptionItem] = true;
             this.secondOptionItems = secondOptions;
@@ -100,7 +100,7 @@ namespace EvlaRel
 
             // This compares the visibility parameter rather than the property; both hold the same
             // value at this point.
-            xV8K.BV8Z<FilterMenuItem, VisibilityFilter> visibilities = new xV8K.BV8Z<FilterMenuItem, VisibilityFilter>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter> visibilities = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter>();
             FilterMenuItem bothItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
             visibilities[bothItem] = VisibilityFilter.Both;
             FilterMenuItem visibleItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);
@@ -110,7 +110,7 @@ namespace EvlaRel
             this.visibilityItems = visibilities;
             this.gRv(new c67.n6k());
 
-            xV8K.BV8Z<FilterMenuItem, OrderSort> orders = new xV8K.BV8Z<FilterMenuItem, OrderSort>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, OrderSort> orders = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, OrderSort>();
             // The order and alt-caption items are wired to OnOptionItemClicked. A click on them
             // therefore goes through that handler, not through RLZR's order branch.
             FilterMenuItem frontToBackItem = this.CreateOptionItem(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32966)), order == OrderSort.FrontToBack, SelectedType.Radio, null);
@@ -120,7 +120,7 @@ namespace EvlaRel
             this.orderItems = orders;
             this.gRv(new c67.n6k());
 
-            xV8K.BV8Z<FilterMenuItem, bool> altTexts = new xV8K.BV8Z<FilterMenuItem, bool>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> altTexts = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
             // The same resource string is used for both the caption and the alternate caption. The
             // selected item therefore shows the same text, and MeasureSize takes the larger of two
             // equal sizes.
@@ -147,7 +147,7 @@ namespace EvlaRel
             // changed from this menu.
             this.Order = Quaratia.Client.ClientSettings.WidgetManagerOrderSort;
 
-            xV8K.BV8Z<FilterMenuItem, WidgetFilter> widgets = new xV8K.BV8Z<FilterMenuItem, WidgetFilter>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter> widgets = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, WidgetFilter>();
             FilterMenuItem allItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32700)), this.Widget == WidgetFilter.All, SelectedType.Radio, null);
             widgets[allItem] = WidgetFilter.All;
             FilterMenuItem dynamicPanelItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32726)), this.Widget == WidgetFilter.DynamicPanel, SelectedType.Radio, null);
@@ -155,13 +155,13 @@ namespace EvlaRel
             this.widgetItems = widgets;
             this.gRv(new c67.n6k());
 
-            xV8K.BV8Z<FilterMenuItem, bool> firstOptions = new xV8K.BV8Z<FilterMenuItem, bool>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool> firstOptions = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, bool>();
             FilterMenuItem firstOptionItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32842)), this.FirstOptionChecked, SelectedType.CheckBox, null);
             firstOptions[firstOptionItem] = true;
             this.firstOptionItems = firstOptions;
             this.gRv(new c67.n6k());
 
-            xV8K.BV8Z<FilterMenuItem, VisibilityFilter> visibilities = new xV8K.BV8Z<FilterMenuItem, VisibilityFilter>();
+            global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter> visibilities = new global::TwoWayCollections.TwoWayDictionary<FilterMenuItem, VisibilityFilter>();
             FilterMenuItem bothItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32890)), visibility == VisibilityFilter.Both, SelectedType.Radio, null);
             visibilities[bothItem] = VisibilityFilter.Both;
             FilterMenuItem visibleItem = this.URe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(32930)), visibility == VisibilityFilter.Visible, SelectedType.Radio, null);

@@ -15,7 +15,7 @@ using Size2D = global::Geometry.Size2D;
 using Utilities.Numerics;
 using xAlv;
 using xIFu;
-using xV8K;
+using TwoWayCollections;
 using y1l8;
 using zVPW;
 
@@ -36,7 +36,7 @@ namespace FontServices
 
 		public static readonly string NorthFamily;
 
-		private static readonly BV8Z<string, string> familyAliases;
+		private static readonly TwoWayDictionary<string, string> familyAliases;
 
 		public static readonly List<string> StandardFamilies;
 
@@ -82,7 +82,7 @@ namespace FontServices
 			variants.Add(lLQ0.ELQe.ULf1(427240));
 			styleVariantFamilies = variants;
 			NorthFamily = sIVi.UIVh("North");
-			BV8Z<string, string> bV8Z = new BV8Z<string, string>();
+			TwoWayDictionary<string, string> bV8Z = new TwoWayDictionary<string, string>();
 			bV8Z.Add("North", NorthFamily);
 			familyAliases = bV8Z;
 			List<string> list = new List<string>();

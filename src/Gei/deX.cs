@@ -9,14 +9,17 @@ namespace Gei
     /// <summary>
     /// Build B's client settings: the user's choices for guides, grid, snapping, masks, print
     /// setup, panels and filters, each starting from its default. Build C holds the same
-    /// settings as pdN.Yd3.
+    /// settings as pdN.Yd3, build A as Quaratia.Client.ClientSettings.
     /// </summary>
-    public static class deX
+    public static partial class deX
     {
         private static readonly Dictionary<string, bool> collapsedSections = new Dictionary<string, bool>();
         private static readonly Dictionary<string, bool> shownItems = new Dictionary<string, bool>();
         private static readonly Dictionary<string, string> selectedCommands = new Dictionary<string, string>();
-        private static readonly List<string> collapsedMenuKeys = new List<string>();
+        private static List<string> collapsedMenuKeys;
+        private static string lastPrototypeSaveFolder;
+        private static string lastLibrarySaveFolder;
+        private static string lastTeamProjectExportSaveFolder;
         private static WidgetFilter outlineWidgetFilter;
         private static VisibilityFilter outlineVisibilityFilter;
         private static Dictionary<string, double> moveDurations;
@@ -47,6 +50,9 @@ namespace Gei
             ShowGlobalGuides = true;
             ShowPageGuides = true;
             IsPrintPortrait = true;
+            Bcf = true;
+            IcM = true;
+            nEI = false;
             rIl = false;
             VII = true;
             MIm = true;
@@ -81,6 +87,8 @@ namespace Gei
             PrintMargins = new NrVy.prKz(IsMetric ? 10.0 : 0.5);
             PrintResolution = 1000.0 / (PrintSize.Height - PrintMargins.Height);
             DefaultPrintScaling = new zIv.ScalingConfig();
+            // Every category of the function menu starts collapsed.
+            collapsedMenuKeys = HAs.HAP.DjBb();
             DirectoryLibCollapsed = new Dictionary<string, BGc.IGt<string>>();
             // Each timed action type (fade, move, rotate, resize, opacity and the others keyed
             // here by their stored type names) starts with a duration of 500; durations
@@ -151,6 +159,15 @@ namespace Gei
         public static bool ShowGlobalGuides { get; set; }
 
         public static bool ShowPageGuides { get; set; }
+
+        /// <summary>Whether single-key shortcuts are allowed.</summary>
+        public static bool Bcf { get; set; }
+
+        /// <summary>Whether the canvas reaches into negative coordinates.</summary>
+        public static bool IcM { get; set; }
+
+        /// <summary>Whether resizing each selected item keeps its size ratio.</summary>
+        public static bool nEI { get; set; }
 
         /// <summary>Whether toolbar items show their labels.</summary>
         public static bool rIl { get; set; }
@@ -266,15 +283,15 @@ namespace Gei
         }
 
         /// <summary>
-        /// The keys of the collapsed menu groups. This is the live list, so tYP and JYW change
-        /// the stored setting directly.
+        /// The keys of the collapsed categories of the function menu. This is the live list, so
+        /// tYP and JYW change the stored setting directly.
         /// </summary>
         public static List<string> YnT()
         {
             return collapsedMenuKeys;
         }
 
-        /// <summary>Records a menu group as collapsed; a key already recorded is kept once.</summary>
+        /// <summary>Records a category as collapsed; a key already recorded is kept once.</summary>
         public static void tYP(object key)
         {
             if (!YnT().Contains((string)key))
@@ -283,10 +300,30 @@ namespace Gei
             }
         }
 
-        /// <summary>Records a menu group as expanded again; only the first match is removed.</summary>
+        /// <summary>Records a category as expanded again; only the first match is removed.</summary>
         public static void JYW(object key)
         {
             YnT().Remove((string)key);
+        }
+
+        /// <summary>
+        /// Remembers the folder last used to save a document of the type; types other than
+        /// prototype, library and team project export are not stored.
+        /// </summary>
+        public static void bYa(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, object folder)
+        {
+            switch (type)
+            {
+                case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Prototype:
+                    lastPrototypeSaveFolder = (string)folder;
+                    return;
+                case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Library:
+                    lastLibrarySaveFolder = (string)folder;
+                    return;
+                case Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.TeamProjectExport:
+                    lastTeamProjectExportSaveFolder = (string)folder;
+                    return;
+            }
         }
 
         /// <summary>

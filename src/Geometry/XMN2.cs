@@ -21,6 +21,10 @@ namespace Geometry
         /// No width and no height, as readable callers name it; the same value as Zero.
         /// </summary>
         public static Size2D Empty => Zero;
+        /// <summary>
+        /// One by one, the size of Rect.Unit; the same value as One.
+        /// </summary>
+        public static Size2D Unit => One;
 
         public double Height
         {

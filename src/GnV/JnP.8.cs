@@ -5,7 +5,7 @@ namespace GnV
     /// <summary>
     /// The names build C's callers use for the child-list operations this element has under
     /// readable names (adding one child, adding several, swapping one child for another, counting
-    /// and indexing the children, its area and bounds, the point on the screen), and
+    /// and indexing the children, enabling, its area and bounds, the point on the screen), and
     /// repainting, focusing and the cursor, ported from the readable half of this class in
     /// AxInteractiveElement.cs (its Invalidate, Focus and Cursor).
     /// </summary>
@@ -58,6 +58,15 @@ namespace GnV
         public int Ns7v(JnP control)
         {
             return IndexOfControl(control);
+        }
+
+        /// <summary>
+        /// Enables or disables the element (and so, in effect, its children), repainting it when
+        /// the effective state changes.
+        /// </summary>
+        public void ts8x(bool value)
+        {
+            SetActive(value);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Hgv3 {
         /// group headers with negative sentinel sizes (-2, -3, -4), and CreatePresetItem turns them
         /// into non-size header items. A height of -1 means the preset fixes only the width.
         /// </summary>
-        public static readonly xV8K.BV8Z<string, Qy7.Uyl<double, double>> DevicePresets;
+        public static readonly global::TwoWayCollections.TwoWayDictionary<string, Qy7.Uyl<double, double>> DevicePresets;
         
         private bool pageMode;
         
@@ -63,7 +63,7 @@ namespace Hgv3 {
         private oOIL.zOIq deleteButton;
         
         static AdaptiveViewsDialog() {
-            DevicePresets = new xV8K.BV8Z<string, Qy7.Uyl<double, double>>();
+            DevicePresets = new global::TwoWayCollections.TwoWayDictionary<string, Qy7.Uyl<double, double>>();
 
             // Header entry: the prefix marks the key as a group title, and the negative size is
             // never applied as a real dimension.

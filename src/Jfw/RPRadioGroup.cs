@@ -9,7 +9,7 @@ namespace Jfw
 
     public class RPRadioGroup : QuaratiaTextBox
     {
-        private readonly xV8K.BV8Z<ArrowStyle, XOFN.YOFg> arrowStyleToRadioButton;
+        private readonly global::TwoWayCollections.TwoWayDictionary<ArrowStyle, XOFN.YOFg> arrowStyleToRadioButton;
 
         private readonly List<ArrowStyle> styles;
 

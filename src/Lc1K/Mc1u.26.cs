@@ -170,7 +170,7 @@ namespace Lc1K
                     return bundle;
                 }
 
-                xV8K.BV8Z<eI6b.FI6j, eI6b.FI6j> cloneMap = new xV8K.BV8Z<eI6b.FI6j, eI6b.FI6j>();
+                global::TwoWayCollections.TwoWayDictionary<eI6b.FI6j, eI6b.FI6j> cloneMap = new global::TwoWayCollections.TwoWayDictionary<eI6b.FI6j, eI6b.FI6j>();
                 vyxV.tyxc objects = eIpl.DiagramObjectExtensions.ToObjectSet(eIpl.DiagramObjectExtensions.FlattenLayers(eVaz.mVap.CVkx<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(((SIDp.xID2)diagram).DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, bool>(filter.exu)), true));
                 if (objects.IsEmpty())
                 {

@@ -19,7 +19,7 @@ namespace LcZV
 
         SliceType sliceType;
 
-        internal static xV8K.BV8Z<Quaratia.Constants.AxKeys, SliceType> KeySliceMap = new xV8K.BV8Z<Quaratia.Constants.AxKeys, SliceType>
+        internal static global::TwoWayCollections.TwoWayDictionary<Quaratia.Constants.AxKeys, SliceType> KeySliceMap = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Constants.AxKeys, SliceType>
         {
             { Quaratia.Constants.AxKeys.D1, SliceType.BothSlices },
             { Quaratia.Constants.AxKeys.D2, SliceType.Horizontal },

@@ -36,7 +36,7 @@ namespace OutputGeneration
         /// <summary>
         ///     Widget ids keyed by the path of the widget through its references.
         /// </summary>
-        private xV8K.BV8Z<WidgetPath, string> XPossibleAvailabilityPaths;
+        private global::TwoWayCollections.TwoWayDictionary<WidgetPath, string> XPossibleAvailabilityPaths;
 
         /// <summary>
         ///     Widget ids generated for each template key.
@@ -289,7 +289,7 @@ namespace OutputGeneration
             // Every per-page map, the reference stack, the repeater context and the style writer
             // are replaced, so ids and recorded style properties never carry over from one page to
             // the next.
-            XPossibleAvailabilityPaths = new xV8K.BV8Z<WidgetPath, string>();
+            XPossibleAvailabilityPaths = new global::TwoWayCollections.TwoWayDictionary<WidgetPath, string>();
             XDescription = new Dictionary<string, List<string>>();
             XKeyedByMasterOrId = new Dictionary<string, List<StateDescriptionPath>>();
             CurrentReferenceInfo = null;

@@ -156,7 +156,7 @@ namespace QJL
 		{
 			// The scope opened here must be disposed even if writing throws, so the writer's
 			// nesting stays balanced.
-			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
 				LTry(((nxxY.StyleStack<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
@@ -249,7 +249,7 @@ namespace QJL
 					// A nested style collection opens its own scope and writes each contained
 					// style under its own name.
 					wmY.fmF spx = (wmY.fmF)current.xCyo();
-					global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
+					global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 					try
 					{
 						foreach (HxxX.lxxp item in spx)
@@ -314,7 +314,7 @@ namespace QJL
 
 		public static void tTr0(this global::Geometry.Vector2D style, object writer)
 		{
-			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
 				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80828), style.X, false);
@@ -328,7 +328,7 @@ namespace QJL
 
 		public static void kTrv(this global::Quaratia.SizeD style, object writer)
 		{
-			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
 				((global::Quaratia.Writer.PrimitiveWriter)writer).KTan(wxDc.FxDB.bJku(80840), style.Width, false);
@@ -374,7 +374,7 @@ namespace QJL
 		/// </summary>
 		private static void cTrm(this nxAg.NxAU value, object writer)
 		{
-			global::Quaratia.Writer.PrimitiveWriter.INe inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
+			global::Quaratia.Writer.PrimitiveWriter.ObjectScope inE = ((global::Quaratia.Writer.PrimitiveWriter)writer).zTa9();
 			try
 			{
 				((global::Quaratia.Writer.PrimitiveWriter)writer).KTaN(wxDc.FxDB.bJku(270830), value.R, false);

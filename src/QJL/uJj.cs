@@ -30,7 +30,7 @@ namespace QJL
         ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(284938), false);
         // The states array stays open until disposal, so every state object must be written inside
         // this block.
-        global::Quaratia.Writer.PrimitiveWriter.xND states = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
+        global::Quaratia.Writer.PrimitiveWriter.ArrayScope states = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           foreach (WY7.xYQ state in ((DynamicPanel) element).PanelStates)
@@ -45,7 +45,7 @@ namespace QJL
       private static void pT66(object writer, object context, object element)
       {
         ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(284958), false);
-        global::Quaratia.Writer.PrimitiveWriter.xND children = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
+        global::Quaratia.Writer.PrimitiveWriter.ArrayScope children = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           foreach (YJv.oJ2 child in ((Layer) element).DiagramObjects)
@@ -80,7 +80,7 @@ namespace QJL
           for (int index = 0; index < strArray.Length; ++index)
             strArray[index] = string.Format(wxDc.FxDB.bJku(285060), index);
           ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(285080), false);
-          global::Quaratia.Writer.PrimitiveWriter.xND names = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
+          global::Quaratia.Writer.PrimitiveWriter.ArrayScope names = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
           try
           {
             foreach (string name in strArray)
@@ -91,13 +91,13 @@ namespace QJL
             names.Dispose();
           }
           ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(266040), false);
-          global::Quaratia.Writer.PrimitiveWriter.INe compounds = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
+          global::Quaratia.Writer.PrimitiveWriter.ObjectScope compounds = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
           try
           {
             foreach (string str in strArray)
             {
               ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(str, false);
-              global::Quaratia.Writer.PrimitiveWriter.INe compound = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
+              global::Quaratia.Writer.PrimitiveWriter.ObjectScope compound = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
               try
               {
                 // A null result leaves this compound's object empty; the continue still runs the
@@ -190,7 +190,7 @@ namespace QJL
       public static void vT6L(this IEnumerable<YJv.oJ2> diagramObjects, object writer, object context, bool filter = true)
       {
         ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(285326), false);
-        global::Quaratia.Writer.PrimitiveWriter.xND objects = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
+        global::Quaratia.Writer.PrimitiveWriter.ArrayScope objects = ((global::Quaratia.Writer.PrimitiveWriter) writer).aTaH();
         try
         {
           // With filtering on, only objects accepted by IsExported are written; passing false
@@ -208,7 +208,7 @@ namespace QJL
       {
         // Everything for one state goes into a single object that closes on disposal, even if a
         // nested write throws.
-        global::Quaratia.Writer.PrimitiveWriter.INe stateScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
+        global::Quaratia.Writer.PrimitiveWriter.ObjectScope stateScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
         try
         {
           ((global::Quaratia.Writer.PrimitiveWriter) writer).yTa6(wxDc.FxDB.bJku(53662), ((yFn.SFf) state).Diagram.EmsJ(), false);
@@ -219,7 +219,7 @@ namespace QJL
           // The styles written here belong to the key opened just before.
           uTrM(((yFn.SFf) state).f0aU(), writer, context, mxxg.PxxU.zm4o);
           ((global::Quaratia.Writer.PrimitiveWriter) writer).oC5t(wxDc.FxDB.bJku(265926), false);
-          global::Quaratia.Writer.PrimitiveWriter.INe propertiesScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
+          global::Quaratia.Writer.PrimitiveWriter.ObjectScope propertiesScope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
           try
           {
             foreach (KeyValuePair<Guid, Rxx1.cxx5> current in ((yFn.SFf) state).F0iw())
@@ -251,7 +251,7 @@ namespace QJL
       /// </summary>
       public static void nTrw(this object item, object writer, object context, Jr9.brh<Quaratia.Constants.PName> excluded = null, bool writeId = false, Sxxh.ixxc options = null)
       {
-        global::Quaratia.Writer.PrimitiveWriter.INe scope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
+        global::Quaratia.Writer.PrimitiveWriter.ObjectScope scope = ((global::Quaratia.Writer.PrimitiveWriter) writer).zTa9();
         try
         {
           // The id is written first and only on request, because callers writing states supply the

@@ -179,6 +179,18 @@ namespace TwoWayCollections
             return ContainsValue(value);
         }
 
+        /// <summary> Build A's name for ContainsValue. </summary>
+        public bool JV87(T2 value)
+        {
+            return ContainsValue(value);
+        }
+
+        /// <summary> Build A's name for RemoveValue. </summary>
+        public bool vV8P(T2 value)
+        {
+            return RemoveValue(value);
+        }
+
         public bool TryGetValue(T1 key, out T2 a)
         {
             return forward.TryGetValue(key, out a);

@@ -11,7 +11,7 @@ namespace TNew
         private mUmu.NumericTextBox daysSpinner;
         private VUXB.cUXi backupList;
         private string selectedFile;
-        private readonly xV8K.BV8Z<hOM0.wOMe, string> backupFiles;
+        private readonly global::TwoWayCollections.TwoWayDictionary<hOM0.wOMe, string> backupFiles;
 
         /// <summary>
         /// Lists the recent backups at once; column widths are fitted when the dialog is shown,
@@ -21,7 +21,7 @@ namespace TNew
         public BackupRecoveryDialog(string currentFile)
         {
             dLvA.DLvO.MTTr();
-            this.backupFiles = new xV8K.BV8Z<hOM0.wOMe, string>();
+            this.backupFiles = new global::TwoWayCollections.TwoWayDictionary<hOM0.wOMe, string>();
             this.BuildLayout();
             base.TNUd().Shown += new EventHandler(this.OnListCommand);
             base.TNUd().CNAt(new EventHandler<O155.J15P>(this.OnClosing));

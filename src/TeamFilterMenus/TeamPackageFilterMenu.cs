@@ -6,7 +6,7 @@ using FilterMenus;
 using lLQ0;
 using V6f;
 using XOFN;
-using xV8K;
+using TwoWayCollections;
 using b14t;
 
 namespace TeamFilterMenus
@@ -16,12 +16,12 @@ namespace TeamFilterMenus
 /// </summary>
 public class TeamPackageFilterMenu : FilterMenuBase
 {
-	readonly BV8Z<FilterMenuItem, TeamPackageFilter> teamMapper;
+	readonly TwoWayDictionary<FilterMenuItem, TeamPackageFilter> teamMapper;
 	public TeamPackageFilter Team { get; private set; }
 	public TeamPackageFilterMenu(TeamPackageFilter team, string  restoreText)
 	{
 		Team = team;
-		this.teamMapper = new BV8Z<FilterMenuItem, TeamPackageFilter>()
+		this.teamMapper = new TwoWayDictionary<FilterMenuItem, TeamPackageFilter>()
 		{
 			[CreateItem(UIVh(ELQe.ULf1(32526) + restoreText) , Team == TeamPackageFilter.All, SelectedType.Radio)]
 				= TeamPackageFilter.All,

@@ -1565,7 +1565,7 @@ namespace WIxj
 
 		private string FormatKey(PackageStore.Keys.KeyData a)
 		{
-			return a.FIg4(eIrI());
+			return a.ToString(eIrI());
 		}
 
 		private void EndBatch()

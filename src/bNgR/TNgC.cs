@@ -417,7 +417,7 @@ namespace bNgR {
         }
 
         public static tOxm.jOxd WNNF(bool option = false, bool basicOnly = false) {
-            return VNNs(new xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.LineStyle>(), option, basicOnly);
+            return VNNs(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LineStyle>(), option, basicOnly);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -425,7 +425,7 @@ namespace bNgR {
             return basicLineStyles;
         }
 
-        public static tOxm.jOxd VNNs(xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.LineStyle> map, bool option = false, bool basicOnly = false) {
+        public static tOxm.jOxd VNNs(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LineStyle> map, bool option = false, bool basicOnly = false) {
             var items = new System.Collections.Generic.List<XOFN.YOFg>();
             // Index 0 (None) is skipped; it is the empty entry UNNc adds. Image names use index -
             // 1, so Solid is image 0.
@@ -443,7 +443,7 @@ namespace bNgR {
             return UNNc<Quaratia.Platform.LineStyle>(Quaratia.Platform.LineStyle.None, 0, map, items, lLQ0.ELQe.ULf1(36106));
         }
 
-        public static tOxm.jOxd eNN9(xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.Position> map, bool vertical = false) {
+        public static tOxm.jOxd eNN9(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Position> map, bool vertical = false) {
             if (vertical) {
                 map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(62690), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Position.Top);
                 map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(62708), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Position.Bottom);
@@ -535,7 +535,7 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd nNNB(xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.Baseline> map) {
+        public static tOxm.jOxd nNNB(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline> map) {
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136612), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Baseline.Normal);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136628), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
@@ -552,7 +552,7 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd ANNY(xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.LetterCasing> map) {
+        public static tOxm.jOxd ANNY(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing> map) {
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136612), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.LetterCasing.Normal);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136676), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
@@ -1375,13 +1375,13 @@ namespace bNgR {
 
         protected class zVLk<TValue> : TNgC.xVqu<TValue> {
             protected internal readonly tOxm.jOxd LVFx;
-            private readonly xV8K.BV8Z<XOFN.YOFg, TValue> valueMap;
+            private readonly global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> valueMap;
             private readonly double dpi;
 
             private QVaW.VVav<cAUL.WAUM<TValue>, string, bool> setFromString;
             private LVaf.gVah<cAUL.WAUM<TValue>, string> stringFromValue;
 
-            public zVLk(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, xV8K.BV8Z<XOFN.YOFg, TValue> map = null, double unitDpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, (XOFN.YOFg)comboBox, alignment) {
+            public zVLk(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> map = null, double unitDpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, (XOFN.YOFg)comboBox, alignment) {
                 LVFx = comboBox;
                 valueMap = map;
                 dpi = unitDpi;

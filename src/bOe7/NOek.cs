@@ -2,7 +2,7 @@ namespace bOe7;
 
 using AIVB;
 using lLQ0;
-using xV8K;
+using TwoWayCollections;
 using zVPW;
 
 /// <summary>
@@ -11,7 +11,7 @@ using zVPW;
 /// </summary>
 public static class NOek
 {
-	private static readonly BV8Z<string, string> Lookup;
+	private static readonly TwoWayDictionary<string, string> Lookup;
 
 	public static readonly PVPe<string> tOe5;
 
@@ -47,7 +47,7 @@ public static class NOek
 	{
 		// Each Add takes a key and its display text; a repeated key would make this constructor
 		// fail and leave the type unusable.
-		BV8Z<string, string> dictionary = new BV8Z<string, string>();
+		TwoWayDictionary<string, string> dictionary = new TwoWayDictionary<string, string>();
 		dictionary.Add(ELQe.ULf1(16776), sIVi.UIVh(ELQe.ULf1(84750)));
 		dictionary.Add(ELQe.ULf1(213488), sIVi.UIVh(ELQe.ULf1(246074)));
 		dictionary.Add(ELQe.ULf1(309640), sIVi.UIVh(ELQe.ULf1(154654)));
@@ -117,7 +117,7 @@ public static class NOek
 
 	public abstract class pMpz
 	{
-		private static readonly BV8Z<string, string> Entries;
+		private static readonly TwoWayDictionary<string, string> Entries;
 
 		/// <summary>
 		/// Unlike fOeR, an unknown key is not handled here and goes straight to the table's
@@ -132,7 +132,7 @@ public static class NOek
 		{
 			// Filled once here; Entries has no setter or Add exposed, so these nine pairs are the
 			// whole table.
-			BV8Z<string, string> dictionary = new BV8Z<string, string>();
+			TwoWayDictionary<string, string> dictionary = new TwoWayDictionary<string, string>();
 			dictionary.Add(ELQe.ULf1(57494), sIVi.UIVh(ELQe.ULf1(89770)));
 			dictionary.Add(ELQe.ULf1(4638), sIVi.UIVh(ELQe.ULf1(546450)));
 			dictionary.Add(ELQe.ULf1(58394), sIVi.UIVh(ELQe.ULf1(90474)));

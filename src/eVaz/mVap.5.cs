@@ -7,7 +7,7 @@ using System.Linq;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using lLQ0;
-using xV8K;
+using TwoWayCollections;
 using pVPx;
 
 namespace eVaz

@@ -7,7 +7,7 @@ namespace eVhz
     public partial class EVhp : BNM3.GNMY
     {
         private static readonly List<KNMq.DialogBase> OpenDialogs = new List<KNMq.DialogBase>();
-        private static readonly xV8K.BV8Z<TNOc.DialogControl, XVoj.JVoT> DialogMap = new xV8K.BV8Z<TNOc.DialogControl, XVoj.JVoT>();
+        private static readonly global::TwoWayCollections.TwoWayDictionary<TNOc.DialogControl, XVoj.JVoT> DialogMap = new global::TwoWayCollections.TwoWayDictionary<TNOc.DialogControl, XVoj.JVoT>();
         static bool dialogPending = false;
 
         private static T FindOpenDialog<T>() where T : CNUY.lNUB

@@ -67,9 +67,9 @@ namespace gUig
 
         public static readonly double uUG5;
 
-        public static xV8K.BV8Z<ArrowStyle, WindowlessControls.CustomDrawType> HUG4;
+        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType> HUG4;
 
-        public static xV8K.BV8Z<ArrowStyle, WindowlessControls.CustomDrawType> iUG8;
+        public static global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType> iUG8;
 
         internal static yUir J9Kq;
 
@@ -195,7 +195,7 @@ namespace gUig
 
             iUiy(fontProvider);
 
-            HUG4 = new xV8K.BV8Z<ArrowStyle, WindowlessControls.CustomDrawType>
+            HUG4 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType>
             {
                 [ArrowStyle.CrossBar] = WindowlessControls.CustomDrawType.CrossBar,
                 [ArrowStyle.Diamond] = WindowlessControls.CustomDrawType.Diamond,
@@ -227,7 +227,7 @@ namespace gUig
                 [ArrowStyle.CurvedReverseCrow] = WindowlessControls.CustomDrawType.CurvedReverseCrow
             };
 
-            iUG8 = new xV8K.BV8Z<ArrowStyle, WindowlessControls.CustomDrawType>
+            iUG8 = new global::TwoWayCollections.TwoWayDictionary<ArrowStyle, WindowlessControls.CustomDrawType>
             {
                 [ArrowStyle.CrossBar] = WindowlessControls.CustomDrawType.CrossBarRight,
                 [ArrowStyle.Diamond] = WindowlessControls.CustomDrawType.DiamondRight,

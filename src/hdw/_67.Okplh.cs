@@ -125,7 +125,7 @@ namespace hdw
                     || filename == AppRuntime.AppHost.Services.eCt4().UCYe()
                     || filename == AppRuntime.AppHost.Services.eCt4().VCYn();
                 var file = new System.IO.FileInfo(filename);
-                if (!isBuiltInFile && Lv5.Lvg.kv1y(file) && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(11780)), null))
+                if (!isBuiltInFile && AppExtensions.AppHostExtensions.Exists(file) && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(11780)), null))
                     return;
 
                 String loadError;

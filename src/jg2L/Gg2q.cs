@@ -150,7 +150,7 @@ namespace jg2L
 			styleMode = mode;
 		}
 
-		public static readonly xV8K.BV8Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string> Mg24;
+		public static readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string> Mg24;
 
 		protected readonly System.Collections.Generic.Dictionary<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, UO8i.zO8b> Ag28 = new System.Collections.Generic.Dictionary<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, UO8i.zO8b>();
 
@@ -161,7 +161,7 @@ namespace jg2L
 		static Gg2q()
 		{
 			dLvA.DLvO.MTTr();
-			xV8K.BV8Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string> states = new xV8K.BV8Z<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string>();
+			global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string> states = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, string>();
 			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver));
 			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseDown));
 			states.Add(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected, global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.GetName(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Selected));

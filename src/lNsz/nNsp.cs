@@ -13,8 +13,8 @@ namespace lNsz
         private HUwh.IUwm openInBrowserCheck;
         private nUd5.yUdP titleLabel;
 
-        private readonly xV8K.BV8Z<Browser, string> browserNames = new xV8K.BV8Z<Browser, string>();
-        private readonly xV8K.BV8Z<PrototypeViewOptions, string> viewOptionNames = new xV8K.BV8Z<PrototypeViewOptions, string>{
+        private readonly global::TwoWayCollections.TwoWayDictionary<Browser, string> browserNames = new global::TwoWayCollections.TwoWayDictionary<Browser, string>();
+        private readonly global::TwoWayCollections.TwoWayDictionary<PrototypeViewOptions, string> viewOptionNames = new global::TwoWayCollections.TwoWayDictionary<PrototypeViewOptions, string>{
             { PrototypeViewOptions.Default, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.Default) },
             { PrototypeViewOptions.PagesOpen, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.PagesOpen) },
             { PrototypeViewOptions.PlayerMinimized, global::Quaratia.Platform.PlatformEnumExtensions.k167(PrototypeViewOptions.PlayerMinimized) }

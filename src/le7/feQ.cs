@@ -756,7 +756,7 @@ namespace le7
                     // for which KTsg is true are also passed to Qv1M.
                     if (serverError.KTsg())
                     {
-                        Lv5.Lvg.Qv1M(b);
+                        AppExtensions.AppHostExtensions.ReportException(b);
                     }
                     AppRuntime.AppHost.ShowWarningMessage(serverError.Message, FxDB.bJku(200712));
                     return;
@@ -908,7 +908,7 @@ namespace le7
             pdN.Yd3.Kse(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.TeamProjectExport, IVT.HVG.Folder(saveDialog.FileName));
             FileInfo file = new FileInfo(saveDialog.FileName);
             // An existing file that is read-only is refused before any export work starts.
-            if (file.Exists && Lv5.Lvg.kv1y(file))
+            if (file.Exists && AppExtensions.AppHostExtensions.Exists(file))
             {
                 AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ExportPathReadOnly, "", ""));
                 return null;

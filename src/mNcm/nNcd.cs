@@ -115,9 +115,9 @@ namespace mNcm
         /// <param name="productionText">productionText tagged in RP</param>
         /// <param name="createChildren">creates the child object from the children dictionary</param>
         /// <param name="fixedWidth">If true, the child object gets a width of 140</param>
-        protected zVLk<TType> ONcv<TType>(Quaratia.Constants.PName name, string productionText, Func<xV8K.BV8Z<XOFN.YOFg, TType>, tOxm.jOxd> createChildren, bool fixedWidth)
+        protected zVLk<TType> ONcv<TType>(Quaratia.Constants.PName name, string productionText, Func<global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType>, tOxm.jOxd> createChildren, bool fixedWidth)
         {
-            xV8K.BV8Z<XOFN.YOFg, TType> dict = new xV8K.BV8Z<XOFN.YOFg, TType>();
+            global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType> dict = new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType>();
             // The callback fills dict as it builds the children, so dict must be created first and
             // handed to zVLk only after the callback returns.
             var x = createChildren(dict);

@@ -263,7 +263,7 @@ namespace qoX
 				errorMessage = FxDB.bJku(177191);
 				// A read-only file is rejected before any state of the current document is
 				// touched.
-				if (Lvg.kv1y(new FileInfo(fileName)))
+				if (AppExtensions.AppHostExtensions.Exists(new FileInfo(fileName)))
 				{
 					errorMessage = OVE.nT3c(ValderoErrorType.OpenFileReadOnly, FxDB.bJku(278233), FxDB.bJku(278236));
 					return false;

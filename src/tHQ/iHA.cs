@@ -923,7 +923,7 @@ namespace tHQ
                 AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(23774)));
                 this.SaveDocumentAs(true);
             }
-            else if (Lv5.Lvg.kv1y(file))
+            else if (AppExtensions.AppHostExtensions.Exists(file))
             {
                 AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(23890)));
                 this.SaveDocumentAs(true);

@@ -4,16 +4,15 @@ namespace v2g
 {
     /// <summary>
     /// Build B's text editing control as the rest of the program sees it (VrEh.HrEk is the one the
-    /// tree holds): its text, plain and attributed, the selection (start IFS5, length jFSQ, the
-    /// selected text HFSW), the formatting it offers, the document it edits (FFb8 / hFSq) and its
-    /// click and interaction events. The generic control factory also treats it as an R2e.t2r
-    /// control, which this declaration does not list while R2e.t2r is not in the tree.
+    /// tree holds): its text, the selection (start IFS5, length jFSQ), the formatting it offers,
+    /// the document it edits (FFb8 / hFSq) and its click and interaction events. The generic
+    /// control factory also treats it as an R2e.t2r control, and callers read and write its
+    /// attributed text (AttributedString, HFSW, AFSH, of type P5x.t5b); those are not listed
+    /// while R2e.t2r and P5x.t5b are not in the tree.
     /// </summary>
     public interface k2S
     {
         string Text { get; set; }
-
-        P5x.t5b AttributedString { get; set; }
 
         Quaratia.Platform.Controls.Capabilities Capabilities { get; set; }
 
@@ -28,12 +27,6 @@ namespace v2g
 
         /// <summary>Length of the selection.</summary>
         long jFSQ();
-
-        /// <summary>The selected text with its formatting.</summary>
-        P5x.t5b HFSW();
-
-        /// <summary>Replaces the selected text with the formatted text.</summary>
-        void AFSH(P5x.t5b value);
 
         /// <summary>Replaces the selected text with plain text.</summary>
         void HFSy(string value);

@@ -113,26 +113,26 @@ namespace yrEC
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private readonly qsM.MsA client;
 
-        protected readonly xV8K.BV8Z<oOIL.zOIq, Quaratia.Constants.PName> crtz;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, Quaratia.Constants.PName> crtz;
         protected kcxB.Rcxi drdx;
         protected FUkl.dUkK jrdr;
         protected Qv5.bvP Xrdg;
         protected jv7.avk drdN;
-        protected readonly xV8K.BV8Z<tOxm.jOxd, Quaratia.Constants.PName> rrdc;
-        private readonly xV8K.BV8Z<mUmu.NumericTextBox, Quaratia.Constants.PName> numericBoxes;
-        private readonly xV8K.BV8Z<HUwh.IUwm, Quaratia.Constants.PName> toggleButtons;
-        private readonly xV8K.BV8Z<fOO0.eOOe, Quaratia.Constants.PName> sliders;
-        protected readonly xV8K.BV8Z<KOUv.ButtonGroup<oOIL.zOIq>, Quaratia.Constants.PName> ird1;
-        private readonly xV8K.BV8Z<oOIL.zOIq, HMfC.RMfD> linkedButtons;
-        protected readonly xV8K.BV8Z<XOFN.YOFg, object> CrdO;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<tOxm.jOxd, Quaratia.Constants.PName> rrdc;
+        private readonly global::TwoWayCollections.TwoWayDictionary<mUmu.NumericTextBox, Quaratia.Constants.PName> numericBoxes;
+        private readonly global::TwoWayCollections.TwoWayDictionary<HUwh.IUwm, Quaratia.Constants.PName> toggleButtons;
+        private readonly global::TwoWayCollections.TwoWayDictionary<fOO0.eOOe, Quaratia.Constants.PName> sliders;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<KOUv.ButtonGroup<oOIL.zOIq>, Quaratia.Constants.PName> ird1;
+        private readonly global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, HMfC.RMfD> linkedButtons;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, object> CrdO;
         private readonly Dictionary<Quaratia.Constants.PName, UPw.ColorFillSelector> colorPickers;
-        private readonly xV8K.BV8Z<AQJ.QuaratiaTextBox, Quaratia.Constants.PName> styleEditors;
+        private readonly global::TwoWayCollections.TwoWayDictionary<AQJ.QuaratiaTextBox, Quaratia.Constants.PName> styleEditors;
         private Yrdj.krdT baseStylePanel;
         private readonly hV5t.pV5G<XOFN.YOFg, Quaratia.Constants.PName> controlProperties;
         private List<UOPu.iOPZ<UO8i.zO8b>> baseStyleItems;
         private bool refreshingTypeface;
         private bool suspendCommit;
-        protected xV8K.BV8Z<string, string> FrdH;
+        protected global::TwoWayCollections.TwoWayDictionary<string, string> FrdH;
 
         protected abstract void KLSw();
 
@@ -163,16 +163,16 @@ namespace yrEC
         /// </summary>
         protected nrED(qsM.MsA owner, lMdG.nMd3 styleController = null, Quaratia.Platform.Controls.Capabilities? capabilityOverride = default) : base(true, 0, true, null)
         {
-            crtz = new xV8K.BV8Z<oOIL.zOIq, PName>();
-            rrdc = new xV8K.BV8Z<tOxm.jOxd, PName>();
-            numericBoxes = new xV8K.BV8Z<mUmu.NumericTextBox, PName>();
-            toggleButtons = new xV8K.BV8Z<HUwh.IUwm, PName>();
-            sliders = new xV8K.BV8Z<fOO0.eOOe, PName>();
-            ird1 = new xV8K.BV8Z<KOUv.ButtonGroup<oOIL.zOIq>, PName>();
-            linkedButtons = new xV8K.BV8Z<oOIL.zOIq, HMfC.RMfD>();
-            CrdO = new xV8K.BV8Z<XOFN.YOFg, object>();
+            crtz = new global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, PName>();
+            rrdc = new global::TwoWayCollections.TwoWayDictionary<tOxm.jOxd, PName>();
+            numericBoxes = new global::TwoWayCollections.TwoWayDictionary<mUmu.NumericTextBox, PName>();
+            toggleButtons = new global::TwoWayCollections.TwoWayDictionary<HUwh.IUwm, PName>();
+            sliders = new global::TwoWayCollections.TwoWayDictionary<fOO0.eOOe, PName>();
+            ird1 = new global::TwoWayCollections.TwoWayDictionary<KOUv.ButtonGroup<oOIL.zOIq>, PName>();
+            linkedButtons = new global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, HMfC.RMfD>();
+            CrdO = new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, object>();
             colorPickers = new Dictionary<PName, UPw.ColorFillSelector>();
-            styleEditors = new xV8K.BV8Z<AQJ.QuaratiaTextBox, PName>();
+            styleEditors = new global::TwoWayCollections.TwoWayDictionary<AQJ.QuaratiaTextBox, PName>();
             controlProperties = new hV5t.pV5G<XOFN.YOFg, PName>();
             baseStyleItems = new List<UOPu.iOPZ<UO8i.zO8b>>();
 
@@ -2208,7 +2208,7 @@ namespace yrEC
             });
             styleButtons.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
 
-            tOxm.jOxd baselineDropDown = bNgR.TNgC.nNNB(new xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.Baseline>());
+            tOxm.jOxd baselineDropDown = bNgR.TNgC.nNNB(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline>());
             nUd5.yUdP baselineHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55918)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineHeader.jLZp(lLQ0.ELQe.ULf1(31070));
             hOM0.wOMe textGroup = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -2218,7 +2218,7 @@ namespace yrEC
             rrdc[baselineDropDown] = Quaratia.Constants.PName.TEXT_BASELINE;
 
             // font case
-            tOxm.jOxd letterCaseDropDown = bNgR.TNgC.ANNY(new xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.LetterCasing>());
+            tOxm.jOxd letterCaseDropDown = bNgR.TNgC.ANNY(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing>());
             nUd5.yUdP letterCaseHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55938)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseHeader.jLZp(lLQ0.ELQe.ULf1(31070));
             letterCaseHeader.KO99(new BAW8.BoundingBox(0d, 6d, 0d, 0d));
@@ -2285,7 +2285,7 @@ namespace yrEC
         /// item's text is parsed; otherwise the typed text is. Unparsable input and unlisted
         /// properties return null.
         /// </summary>
-        public static object xrt3<TValue>(object a, Quaratia.Constants.PName b, xV8K.BV8Z<XOFN.YOFg, TValue> c, double d = 72)
+        public static object xrt3<TValue>(object a, Quaratia.Constants.PName b, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> c, double d = 72)
         {
             XOFN.YOFg selectedItem = ((tOxm.jOxd)a).rOrK();
             string typedText = ((XOFN.YOFg)a).Text;

@@ -19,6 +19,12 @@ namespace Quaratia.Commands {
 			this.type = type;
 		}
 
+		/// <summary>
+		/// For subclasses that name no type (build B's qrk7.Erk5): the type is None.
+		/// </summary>
+		protected Command() : this(CommandType.None) {
+		}
+
 		public CommandShortcut Shortcut {
 			get => shortcut;
 			protected set { shortcut = value; }

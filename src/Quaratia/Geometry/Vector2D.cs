@@ -96,6 +96,14 @@ namespace Quaratia.Geometry
 			}
 		}
 
+		/// <summary>
+		/// True when either component is NaN, as HasNaN; Size2D.IsUnset reads the same way.
+		/// </summary>
+		public bool IsUnset()
+		{
+			return HasNaN;
+		}
+
 		static Vector2D()
 		{
 			dLvA.DLvO.MTTr();

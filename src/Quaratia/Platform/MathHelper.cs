@@ -31,6 +31,36 @@ namespace Quaratia.Platform
             return Math.Abs(value) <= tolerance;
         }
 
+        public static double Abs(double value)
+        {
+            return Math.Abs(value);
+        }
+
+        public static double Clamp(double value, double minimum, double maximum)
+        {
+            if (value < minimum) return minimum;
+            if (value > maximum) return maximum;
+            return value;
+        }
+
+        /// <summary>
+        /// AreClose, AreEqual and EpsEq all compare two values within the tolerance.
+        /// </summary>
+        public static bool AreClose(double a, double b, double tolerance = 1e-05)
+        {
+            return a == b || Math.Abs(a - b) <= tolerance;
+        }
+
+        public static bool AreEqual(double a, double b, double tolerance = 1e-05)
+        {
+            return AreClose(a, b, tolerance);
+        }
+
+        public static bool EpsEq(double a, double b, double tolerance = 1e-05)
+        {
+            return AreClose(a, b, tolerance);
+        }
+
         public static bool IsNaN(double value)
         {
             return double.IsNaN(value);

@@ -12,7 +12,7 @@ namespace Quaratia.Platform {
         }
 
         /// <summary>ShapeNames: the display name of each shape.</summary>
-        public static xV8K.BV8Z<Quaratia.Platform.Shape, string> x15w {
+        public static global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> x15w {
             get { return ShapeNames; }
         }
 

@@ -25,7 +25,7 @@ namespace Quaratia.Platform {
         
         public static readonly System.Collections.Generic.List<Quaratia.Platform.Shape> CommonShapes;
         
-        public static readonly xV8K.BV8Z<Quaratia.Platform.Shape, string> ShapeNames;
+        public static readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> ShapeNames;
         
         private static readonly Quaratia.Platform.Shape[] ShapeModeShapes;
         
@@ -141,7 +141,7 @@ namespace Quaratia.Platform {
             shape.Add(Quaratia.Platform.Shape.HorizontalLine);
             shape.Add(Quaratia.Platform.Shape.VerticalLine);
             CommonShapes = shape;
-            xV8K.BV8Z<Quaratia.Platform.Shape, string> shapeNames = new xV8K.BV8Z<Quaratia.Platform.Shape, string>();
+            global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string> shapeNames = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Platform.Shape, string>();
             shapeNames.Add(Quaratia.Platform.Shape.Paragraph, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(246074)));
             shapeNames.Add(Quaratia.Platform.Shape.H1, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(154654)));
             shapeNames.Add(Quaratia.Platform.Shape.H2, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(154676)));

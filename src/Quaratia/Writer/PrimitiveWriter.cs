@@ -349,7 +349,7 @@ namespace Quaratia.Writer
         /// </summary>
         public void NTac(string name, string value, bool isReferenced = false, bool isValueReferenced = false) => WriteProperty(name, value, isReferenced, isValueReferenced);
         public void KTaN(string name, int value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
-        public void OTaa(string name, long value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
+        public void uTaS(string name, long value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
         public void KTan(string name, double value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
         public void LTaU(string name, bool value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);
         public void yTa6(string name, Guid value, bool isReferenced = false) => WriteProperty(name, value, isReferenced);

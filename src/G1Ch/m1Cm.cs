@@ -1,1 +1,0 @@
-namespace G1Ch { public class m1Cm { } }

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+
+namespace Gryj
+{
+    /// <summary>
+    /// Build B's helpers on styles and their property values: the colour-filter checks that
+    /// decide how saturated a style draws, and filters over property lists by name, override and
+    /// indeterminate state. Build A holds the same helpers in VOPp.oOP2.
+    /// </summary>
+    public static class sryw
+    {
+        /// <summary>
+        /// True when the style overrides its colour style with a value other than the first
+        /// (plain colour); null gives false. A style that is not a background style throws on the
+        /// cast.
+        /// </summary>
+        public static bool unYK(object style)
+        {
+            return style != null && HasFilterOverride(style);
+        }
+
+        private static bool HasFilterOverride(object style)
+        {
+            // An override only counts when it is marked overridden and its value is also
+            // nonzero.
+            Crr5.Err1<errH.zrrU> s = (Crr5.Err1<errH.zrrU>)style;
+            return vrr2.wrrC.Overridden(s.cn5G()) && (int)s.cn5G().Value != 0;
+        }
+
+        /// <summary>
+        /// The saturation the style draws with: a full 1.0, or 0.0 when it overrides its colour
+        /// style (unYK). No values in between are produced.
+        /// </summary>
+        public static double ColorSaturation(object style)
+        {
+            if (!unYK(style))
+            {
+                return 1.0;
+            }
+
+            return 0.0;
+        }
+
+        /// <summary>The names of the property values.</summary>
+        public static IEnumerable<PName> ynYl(IEnumerable<qreK.PropertyValue> props)
+        {
+            return props.Select(prop => prop.Name);
+        }
+
+        /// <summary>
+        /// The property values whose names are listed. A null name list means no filter at all:
+        /// every value passes, rather than none.
+        /// </summary>
+        public static IEnumerable<qreK.PropertyValue> lnYR(IEnumerable<qreK.PropertyValue> props, IEnumerable<PName> names)
+        {
+            if (names == null)
+            {
+                return props;
+            }
+
+            return props.Where(prop => names.Contains(prop.Name));
+        }
+
+        /// <summary>The property values that are overridden.</summary>
+        public static IEnumerable<qreK.PropertyValue> Overridden(IEnumerable<qreK.PropertyValue> props)
+        {
+            return props.Where(prop => prop.Overridden);
+        }
+
+        /// <summary>The property values that are indeterminate.</summary>
+        public static IEnumerable<qreK.PropertyValue> Indeterminate(IEnumerable<qreK.PropertyValue> props)
+        {
+            return props.Where(prop => prop.Indeterminate);
+        }
+    }
+}
