@@ -152,30 +152,30 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 			bgRF = CreateMenuItem(bgRd, 117092);
 			bgRs = CreateMenuItem(BgRm, 117122);
 
-			List<fMol.FMoK> defaultItems = new List<fMol.FMoK>();
+			List<global::Menus.MenuItem> defaultItems = new List<global::Menus.MenuItem>();
 			defaultItems.Add(tgRg);
 			defaultItems.Add(rgRN);
-			List<fMol.FMoK> primaryNodeItems = new List<fMol.FMoK>();
-			List<fMol.FMoK> extraItems = new List<fMol.FMoK>();
+			List<global::Menus.MenuItem> primaryNodeItems = new List<global::Menus.MenuItem>();
+			List<global::Menus.MenuItem> extraItems = new List<global::Menus.MenuItem>();
 
 			if (TgDv())
 			{
 				// The same array goes into both lists, so each item in this group shows in the
 				// default and the extra menu.
-				fMol.FMoK[] firstGroup = new fMol.FMoK[] { SgRc, QgRV, VgRI, OgRU, fMol.FMoK.YMQR, ogRy, wgR1 };
+				global::Menus.MenuItem[] firstGroup = new global::Menus.MenuItem[] { SgRc, QgRV, VgRI, OgRU, global::Menus.MenuItem.YMQR, ogRy, wgR1 };
 				// A separator is added before each group, so the default menu starts with only the
 				// first two items.
-				defaultItems.Add(fMol.FMoK.YMQR);
+				defaultItems.Add(global::Menus.MenuItem.YMQR);
 				defaultItems.AddRange(firstGroup);
 				extraItems.AddRange(firstGroup);
 			}
 			if (aUSG())
 			{
-				fMol.FMoK[] secondGroup = new fMol.FMoK[] { wgRO, mgRA, HgRM, bgRs, fMol.FMoK.YMQR, ugRq, lgRL };
-				defaultItems.Add(fMol.FMoK.YMQR);
+				global::Menus.MenuItem[] secondGroup = new global::Menus.MenuItem[] { wgRO, mgRA, HgRM, bgRs, global::Menus.MenuItem.YMQR, ugRq, lgRL };
+				defaultItems.Add(global::Menus.MenuItem.YMQR);
 				defaultItems.AddRange(secondGroup);
 				primaryNodeItems.Add(bgRF);
-				primaryNodeItems.Add(fMol.FMoK.YMQR);
+				primaryNodeItems.Add(global::Menus.MenuItem.YMQR);
 				primaryNodeItems.AddRange(secondGroup);
 			}
 
@@ -192,12 +192,12 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 			}
 		}
 
-		private fMol.FMoK CreateMenuItem(HMfC.RMfD command, int textId)
+		private global::Menus.MenuItem CreateMenuItem(HMfC.RMfD command, int textId)
 		{
-			return new fMol.FMoK(command, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(textId)), null);
+			return new global::Menus.MenuItem(command, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(textId)), null);
 		}
 
-		private static lMoT.MMoH CreateMenu(List<fMol.FMoK> items)
+		private static lMoT.MMoH CreateMenu(List<global::Menus.MenuItem> items)
 		{
 			lMoT.MMoH menu = new lMoT.MMoH(null);
 			menu.uMQi(items.ToArray());

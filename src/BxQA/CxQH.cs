@@ -236,7 +236,7 @@ namespace BxQA {
                 while (enumerator.MoveNext()) {
                     switch (enumerator.Current.PathType) {
                         case Quaratia.Platform.Drawing.PathDataType.Arc:
-                            var arc = enumerator.Current as rxAc.PathData.MxjG;
+                            var arc = enumerator.Current as rxAc.PathData.ArcData;
                             // The end angle is the start angle plus the arc's sweep, both in
                             // degrees.
                             AppendArc(arc.X, arc.Y, arc.Width, arc.Height, arc.yByC(), arc.yByC() + arc.hByD(), isFirst);

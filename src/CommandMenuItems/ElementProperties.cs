@@ -17,7 +17,7 @@ using Quaratia.Types;
 namespace CommandMenuItems {
 	using Commands=zLIk.gLIL;
 
-	public class CommandMenuItem : fMol.FMoK {
+	public class CommandMenuItem : global::Menus.MenuItem {
 		public CommandMenuItem() : base(null,null,null) {
 			// Location is fixed at Application and has no setter on this type.
 			location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application;
@@ -44,12 +44,12 @@ namespace CommandMenuItems {
 namespace SubMenuItems {
 	using Commands=zLIk.gLIL;
 
-	public sealed class SubMenuItem : fMol.FMoK {
+	public sealed class SubMenuItem : global::Menus.MenuItem {
 		/// <summary>
 		/// Arrow, icon and text are shown by default. Children are added only when items is
 		/// non-null.
 		/// </summary>
-		public SubMenuItem(string text,fMol.FMoK[] items=null) : base(null,null,null) { SetShowArrow(true); SetShowIcon(true); Location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application; SetShowText(true); Text=text; if(items!=null) uMQi(items); }
+		public SubMenuItem(string text,global::Menus.MenuItem[] items=null) : base(null,null,null) { SetShowArrow(true); SetShowIcon(true); Location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application; SetShowText(true); Text=text; if(items!=null) uMQi(items); }
 
 		bool showText;
 		public bool GetShowText()=>showText;

@@ -20,14 +20,14 @@ public class ContextMenuCommand : WMvJ.EMv8
 	}
 
 	/// <summary>
-	/// The setter rejects any value that is not an fMol.FMoK, including null, and throws before
+	/// The setter rejects any value that is not an global::Menus.MenuItem, including null, and throws before
 	/// base.Value is assigned, so the stored value stays as it was.
 	/// </summary>
 	public override object Value
 	{
 		set
 		{
-			if (!(value is fMol.FMoK))
+			if (!(value is global::Menus.MenuItem))
 			{
 				throw new InvalidOperationException("Value must be a Boolean.");
 			}

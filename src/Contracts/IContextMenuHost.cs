@@ -1,6 +1,6 @@
 using NMoE;
 using pA5n = global::Geometry.Rect;
-using fMol;
+using Menus;
 
 namespace Contracts
 {
@@ -10,7 +10,7 @@ namespace Contracts
 	/// </summary>
 	public interface IContextMenuHost
 	{
-		void ShowContextMenu(FMoK menu, pA5n item);
+		void ShowContextMenu(global::Menus.MenuItem menu, pA5n item);
 
 		bool CanShowContextMenu();
 

@@ -406,16 +406,16 @@ namespace Dg9N
         private void BuildEventMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(this.yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91566)), pU1q.HU1M.aUFP()),
-                new fMol.FMoK(this.yKE.DMCV(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91588)), null),
-                fMol.FMoK.YMQR,
-                new fMol.FMoK(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
-                new fMol.FMoK(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
-                new fMol.FMoK(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16),
-                fMol.FMoK.YMQR,
-                new fMol.FMoK(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp())
+                new global::Menus.MenuItem(this.yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91566)), pU1q.HU1M.aUFP()),
+                new global::Menus.MenuItem(this.yKE.DMCV(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91588)), null),
+                global::Menus.MenuItem.YMQR,
+                new global::Menus.MenuItem(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
+                new global::Menus.MenuItem(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
+                new global::Menus.MenuItem(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16),
+                global::Menus.MenuItem.YMQR,
+                new global::Menus.MenuItem(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp())
             });
             this.SetEventMenu(menu);
         }
@@ -423,17 +423,17 @@ namespace Dg9N
         private void BuildCaseMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91624)), pU1q.HU1M.move_dynamic_panel_state_up),
-                new fMol.FMoK(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91654)), pU1q.HU1M.move_dynamic_panel_state_down),
-                new fMol.FMoK(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
-                fMol.FMoK.YMQR,
-                new fMol.FMoK(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
-                new fMol.FMoK(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
-                new fMol.FMoK(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16),
-                fMol.FMoK.YMQR,
-                new fMol.FMoK(this.yKE.WMCF(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91688)), null)
+                new global::Menus.MenuItem(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91624)), pU1q.HU1M.move_dynamic_panel_state_up),
+                new global::Menus.MenuItem(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91654)), pU1q.HU1M.move_dynamic_panel_state_down),
+                new global::Menus.MenuItem(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
+                global::Menus.MenuItem.YMQR,
+                new global::Menus.MenuItem(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
+                new global::Menus.MenuItem(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
+                new global::Menus.MenuItem(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16),
+                global::Menus.MenuItem.YMQR,
+                new global::Menus.MenuItem(this.yKE.WMCF(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91688)), null)
             });
             this.SetCaseMenu(menu);
         }
@@ -441,15 +441,15 @@ namespace Dg9N
         private void BuildActionMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91726)), pU1q.HU1M.move_dynamic_panel_state_up),
-                new fMol.FMoK(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91760)), pU1q.HU1M.move_dynamic_panel_state_down),
-                new fMol.FMoK(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
-                fMol.FMoK.YMQR,
-                new fMol.FMoK(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
-                new fMol.FMoK(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
-                new fMol.FMoK(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16)
+                new global::Menus.MenuItem(this.yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91726)), pU1q.HU1M.move_dynamic_panel_state_up),
+                new global::Menus.MenuItem(this.yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91760)), pU1q.HU1M.move_dynamic_panel_state_down),
+                new global::Menus.MenuItem(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
+                global::Menus.MenuItem.YMQR,
+                new global::Menus.MenuItem(this.yKE.dMCq(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20026)), pU1q.HU1M.cut_16),
+                new global::Menus.MenuItem(this.yKE.iMCU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20036)), pU1q.HU1M.copy_16),
+                new global::Menus.MenuItem(this.yKE.tMCA(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), pU1q.HU1M.paste_16)
             });
             this.SetActionMenu(menu);
         }
@@ -457,10 +457,10 @@ namespace Dg9N
         private void BuildActionInfoMenu()
         {
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(this.yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91798)), null),
-                new fMol.FMoK(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86402)), null)
+                new global::Menus.MenuItem(this.yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91798)), null),
+                new global::Menus.MenuItem(this.yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86402)), null)
             });
             this.SetActionInfoMenu(menu);
         }
@@ -507,10 +507,10 @@ namespace Dg9N
 
             if (a is fgtU.jgt1)
             {
-                fMol.FMoK moveUp = this.GetCaseMenu().PMoP(this.yKE.FMD7());
-                fMol.FMoK moveDown = this.GetCaseMenu().PMoP(this.yKE.iMDC());
-                fMol.FMoK edit = this.GetCaseMenu().PMoP(this.yKE.vMCN());
-                fMol.FMoK toggleGroup = this.GetCaseMenu().PMoP(this.yKE.WMCF());
+                global::Menus.MenuItem moveUp = this.GetCaseMenu().PMoP(this.yKE.FMD7());
+                global::Menus.MenuItem moveDown = this.GetCaseMenu().PMoP(this.yKE.iMDC());
+                global::Menus.MenuItem edit = this.GetCaseMenu().PMoP(this.yKE.vMCN());
+                global::Menus.MenuItem toggleGroup = this.GetCaseMenu().PMoP(this.yKE.WMCF());
                 toggleGroup.Visible = true;
                 edit.Visible = true;
                 moveDown.Visible = true;

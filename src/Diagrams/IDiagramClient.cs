@@ -91,7 +91,7 @@ namespace Diagrams {
         /// </summary>
         void NavigateTo(Guid pageId, Guid objectId = default, bool select = false);
         void SetCurrentState(wORE.RORG state);
-        void ShowContextMenu(fMol.FMoK menu, global::Quaratia.Geometry.Vector2D location);
+        void ShowContextMenu(global::Menus.MenuItem menu, global::Quaratia.Geometry.Vector2D location);
         q1wx.C1Ez CreateSnapshot();
         void AttachAnnotation(aVnB.TVni component, R1w1.D1wy annotation);
         void ScrollIntoView(aVnB.TVni component);

@@ -43,6 +43,21 @@ namespace Gryj
             return 0.0;
         }
 
+        /// <summary>True when there is no style.</summary>
+        public static bool pnYI(object style)
+        {
+            return style == null;
+        }
+
+        /// <summary>
+        /// True for a missing style or one that overrides none of its properties; a style that is not a
+        /// Vrr4.GroupElement throws on the cast.
+        /// </summary>
+        public static bool anYc(object style)
+        {
+            return style == null || ((Vrr4.GroupElement)style).IsEmpty();
+        }
+
         /// <summary>The names of the property values.</summary>
         public static IEnumerable<PName> ynYl(IEnumerable<qreK.PropertyValue> props)
         {

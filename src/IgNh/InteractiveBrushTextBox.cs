@@ -16,7 +16,7 @@ using DOZ1;
 using eVaz;
 using f1JK;
 using fD0;
-using fMol;
+using Menus;
 using Gg2p;
 using GOf1;
 using gUig;
@@ -765,14 +765,14 @@ namespace IgNh
 		private void BuildMenu()
 		{
 			MMoH menu = new MMoH(null);
-			menu.uMQi(new FMoK[6]
+			menu.uMQi(new global::Menus.MenuItem[6]
 			{
-				new FMoK(yKE.KMDa(), sIVi.UIVh(ELQe.ULf1(83036)), null),
-				new FMoK(yKE.vMCN(), sIVi.UIVh(ELQe.ULf1(36654)), HU1M.lUFp()),
-				FMoK.YMQR,
-				new FMoK(yKE.lMC3(), sIVi.UIVh(ELQe.ULf1(20026)), HU1M.cut_16),
-				new FMoK(yKE.mMCB(), sIVi.UIVh(ELQe.ULf1(20036)), HU1M.copy_16),
-				new FMoK(yKE.KMCE(), sIVi.UIVh(ELQe.ULf1(20048)), HU1M.paste_16)
+				new global::Menus.MenuItem(yKE.KMDa(), sIVi.UIVh(ELQe.ULf1(83036)), null),
+				new global::Menus.MenuItem(yKE.vMCN(), sIVi.UIVh(ELQe.ULf1(36654)), HU1M.lUFp()),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(yKE.lMC3(), sIVi.UIVh(ELQe.ULf1(20026)), HU1M.cut_16),
+				new global::Menus.MenuItem(yKE.mMCB(), sIVi.UIVh(ELQe.ULf1(20036)), HU1M.copy_16),
+				new global::Menus.MenuItem(yKE.KMCE(), sIVi.UIVh(ELQe.ULf1(20048)), HU1M.paste_16)
 			});
 			menuHandle = menu;
 		}

@@ -790,7 +790,7 @@ namespace Kxq3 {
                 endRad = theta2;
             }
 
-            return new rxAc.PathData.MxjG(x, y, w, h, theta, endRad);
+            return new rxAc.PathData.ArcData(x, y, w, h, theta, endRad);
         }
         /// <summary>
         /// Signed sweep from the start angle to the end angle. The start is lowered by whole turns

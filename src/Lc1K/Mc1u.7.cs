@@ -6,7 +6,7 @@ namespace Lc1K
     using B12G;
     using b14t;
     using eAZd;
-    using fMol;
+    using Menus;
     using gUig;
     using HMfC;
     using iU02;
@@ -70,7 +70,7 @@ namespace Lc1K
             // The 18-unit button size matches the thickness given to both rulers below, so the
             // corner lines up.
             button.BO9L(new Size2D(18d, 18d));
-            button.ToolTip = FMoK.MMoR(moveToOrigin.fMvx(), moveToOrigin.Info.Shortcut, false);
+            button.ToolTip = global::Menus.MenuItem.MMoR(moveToOrigin.fMvx(), moveToOrigin.Info.Shortcut, false);
             ici7 = button;
             ici7.GOLJ(XcOY);
             RciD.EO9n(18d);

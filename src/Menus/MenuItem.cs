@@ -528,6 +528,46 @@ public class MenuItem
     #endregion
     #endregion
 
+    #region Build A names
+    // The names below are the ones build A's callers use (they knew this class as global::Menus.MenuItem);
+    // each is the member of the same meaning in this class.
+
+    public static MenuItem YMQR
+    {
+        get { return Separator; }
+    }
+
+    public HMfC.RMfD IMQF()
+    {
+        return Command;
+    }
+
+    public void sMQs(HMfC.RMfD value)
+    {
+        Command = value;
+    }
+
+    public MenuItem[] OMQb()
+    {
+        return Items;
+    }
+
+    public static List<MenuItem> vMQx(List<HMfC.RMfD> commands)
+    {
+        return CreateItems(commands);
+    }
+
+    public static MenuItem[] mMoz(object menuItems, Dictionary<string, HMfC.RMfD> commandNameMap, object commands, object icons)
+    {
+        return CreateItems(menuItems, commandNameMap, commands, icons);
+    }
+
+    public static string MMoR(object text, object shortcut, bool removeMnemonic = false)
+    {
+        return AppendShortcut(text, shortcut, removeMnemonic);
+    }
+    #endregion
+
     private static readonly MenuItem[] EmptyItems = new MenuItem[0];
     public static readonly MenuItem Separator = new MenuItem(text: lLQ0.ELQe.ULf1(18804));
     private string mCaption;

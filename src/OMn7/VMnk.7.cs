@@ -1,5 +1,5 @@
 using Quaratia.Constants;
-using fMol;
+using Menus;
 using CommandModel.Shortcuts;
 using HMfC;
 using NMoE;
@@ -50,13 +50,13 @@ namespace OMn7
       // ShowRulers, and SnapToObjects goes into the last group.
       this.XMSl().TMo4(this.ShowRulers, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542006)), null);
       this.XMSl().TMo4(this.ShowAdaptiveGuides, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542034)), null);
-      // Each dMo8(FMoK.YMQR) call ends one group, so the items fall into rulers, grid, guides and
+      // Each dMo8(global::Menus.MenuItem.YMQR) call ends one group, so the items fall into rulers, grid, guides and
       // object snap.
-      this.XMSl().dMo8(FMoK.YMQR);
+      this.XMSl().dMo8(global::Menus.MenuItem.YMQR);
       this.XMSl().TMo4(this.ShowGrid, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542080)), null);
       this.XMSl().TMo4(this.SnapToGrid, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542104)), null);
       this.XMSl().TMo4(this.GridSettings, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542134)), null);
-      this.XMSl().dMo8(FMoK.YMQR);
+      this.XMSl().dMo8(global::Menus.MenuItem.YMQR);
       // The commands must be created before they are added here; a null command would be passed
       // straight to TMo4.
       this.XMSl().TMo4(this.ShowGlobalGuides, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542172)), null);
@@ -68,7 +68,7 @@ namespace OMn7
       this.XMSl().TMo4(this.CreateGuides, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542354)), null);
       this.XMSl().TMo4(this.DeleteAllGuides, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542392)), null);
       this.XMSl().TMo4(this.GuideSettings, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542432)), null);
-      this.XMSl().dMo8(FMoK.YMQR);
+      this.XMSl().dMo8(global::Menus.MenuItem.YMQR);
       this.XMSl().TMo4(this.SnapToObjects, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542472)), null);
       this.XMSl().TMo4(this.ObjectSnapSettings, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(542508)), null);
     }

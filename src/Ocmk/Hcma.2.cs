@@ -9,7 +9,7 @@ using eI6b;
 using eIpl;
 using eVaz;
 using FcC7;
-using fMol;
+using Menus;
 using hM6v;
 using JVaR;
 using kN8C;
@@ -49,14 +49,14 @@ namespace Ocmk
         public static void Pchh(object commands)
         {
             pcQC(new NMoE.tMoG(sIVi.UIVh(ELQe.ULf1(196680)), 0));
-            scQD().dMo8(FMoK.YMQR);
-            scQD().dMo8(new FMoK(((VMnk)commands).TriggerMouseIxCommand, sIVi.UIVh(ELQe.ULf1(85248)), null));
-            scQD().dMo8(new FMoK(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
-            scQD().dMo8(new FMoK(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
-            scQD().dMo8(new FMoK(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
-            scQD().dMo8(new FMoK(((VMnk)commands).bMKu(), sIVi.UIVh(ELQe.ULf1(196236)), null));
+            scQD().dMo8(global::Menus.MenuItem.YMQR);
+            scQD().dMo8(new global::Menus.MenuItem(((VMnk)commands).TriggerMouseIxCommand, sIVi.UIVh(ELQe.ULf1(85248)), null));
+            scQD().dMo8(new global::Menus.MenuItem(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
+            scQD().dMo8(new global::Menus.MenuItem(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
+            scQD().dMo8(new global::Menus.MenuItem(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
+            scQD().dMo8(new global::Menus.MenuItem(((VMnk)commands).bMKu(), sIVi.UIVh(ELQe.ULf1(196236)), null));
             scQD().dMo8(Bcmp(commands));
-            scQD().dMo8(FMoK.YMQR);
+            scQD().dMo8(global::Menus.MenuItem.YMQR);
         }
 
         [SpecialName]
@@ -78,8 +78,8 @@ namespace Ocmk
             NMoE.tMoG menu = new NMoE.tMoG(null, 0);
             menu.Text = sIVi.UIVh(ELQe.ULf1(196704));
             fcQP(menu);
-            gcQ6().dMo8(new FMoK(((VMnk)commands).OMum(), sIVi.UIVh(ELQe.ULf1(89670)), null));
-            gcQ6().dMo8(new FMoK(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
+            gcQ6().dMo8(new global::Menus.MenuItem(((VMnk)commands).OMum(), sIVi.UIVh(ELQe.ULf1(89670)), null));
+            gcQ6().dMo8(new global::Menus.MenuItem(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
             gcQ6().dMo8(Bcmp(commands));
         }
 
@@ -101,10 +101,10 @@ namespace Ocmk
         public static void dchQ(object commands)
         {
             HcQ8(new NMoE.tMoG(sIVi.UIVh(ELQe.ULf1(112402)), 0));
-            FcQ4().dMo8(new FMoK(((VMnk)commands).lMun(), sIVi.UIVh(ELQe.ULf1(196730)), null));
-            FcQ4().dMo8(new FMoK(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
-            FcQ4().dMo8(new FMoK(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
-            FcQ4().dMo8(new FMoK(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
+            FcQ4().dMo8(new global::Menus.MenuItem(((VMnk)commands).lMun(), sIVi.UIVh(ELQe.ULf1(196730)), null));
+            FcQ4().dMo8(new global::Menus.MenuItem(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
+            FcQ4().dMo8(new global::Menus.MenuItem(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
+            FcQ4().dMo8(new global::Menus.MenuItem(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
             FcQ4().dMo8(Kcmz(commands));
             FcQ4().dMo8(Bcmp(commands));
         }
@@ -149,11 +149,11 @@ namespace Ocmk
         public static void Gchv(object commands)
         {
             zcfr(new NMoE.tMoG(sIVi.UIVh(ELQe.ULf1(112372)), 0));
-            Acfx().dMo8(new FMoK(((VMnk)commands).lMun(), sIVi.UIVh(ELQe.ULf1(196730)), null));
-            Acfx().dMo8(FMoK.YMQR);
-            Acfx().dMo8(new FMoK(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
-            Acfx().dMo8(new FMoK(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
-            Acfx().dMo8(new FMoK(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
+            Acfx().dMo8(new global::Menus.MenuItem(((VMnk)commands).lMun(), sIVi.UIVh(ELQe.ULf1(196730)), null));
+            Acfx().dMo8(global::Menus.MenuItem.YMQR);
+            Acfx().dMo8(new global::Menus.MenuItem(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
+            Acfx().dMo8(new global::Menus.MenuItem(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
+            Acfx().dMo8(new global::Menus.MenuItem(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
             Acfx().dMo8(Kcmz(commands));
             Acfx().dMo8(Bcmp(commands));
         }
@@ -173,11 +173,11 @@ namespace Ocmk
         public static void Fchn(object commands)
         {
             Vcfc(new NMoE.tMoG(sIVi.UIVh(ELQe.ULf1(196802)), 0));
-            zcfN().dMo8(new FMoK(((VMnk)commands).OMum(), sIVi.UIVh(ELQe.ULf1(89670)), null));
-            zcfN().dMo8(new FMoK(((VMnk)commands).vMu5(), sIVi.UIVh(ELQe.ULf1(85404)), null));
-            zcfN().dMo8(new FMoK(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
-            zcfN().dMo8(new FMoK(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
-            zcfN().dMo8(new FMoK(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
+            zcfN().dMo8(new global::Menus.MenuItem(((VMnk)commands).OMum(), sIVi.UIVh(ELQe.ULf1(89670)), null));
+            zcfN().dMo8(new global::Menus.MenuItem(((VMnk)commands).vMu5(), sIVi.UIVh(ELQe.ULf1(85404)), null));
+            zcfN().dMo8(new global::Menus.MenuItem(((VMnk)commands).ERROR, sIVi.UIVh(ELQe.ULf1(12198)), null));
+            zcfN().dMo8(new global::Menus.MenuItem(((VMnk)commands).mMua(), sIVi.UIVh(ELQe.ULf1(84988)), null));
+            zcfN().dMo8(new global::Menus.MenuItem(((VMnk)commands).jMuD(), sIVi.UIVh(ELQe.ULf1(85008)), null));
             zcfN().dMo8(Kcmz(commands));
             zcfN().dMo8(Bcmp(commands));
         }
@@ -276,7 +276,7 @@ namespace Ocmk
         public static void tchu(object commands)
         {
             CcfO(new NMoE.tMoG(sIVi.UIVh(ELQe.ULf1(196908)), 0));
-            bcfU().dMo8(new FMoK(((VMnk)commands).KMuZ(), sIVi.UIVh(ELQe.ULf1(196200)), null));
+            bcfU().dMo8(new global::Menus.MenuItem(((VMnk)commands).KMuZ(), sIVi.UIVh(ELQe.ULf1(196200)), null));
         }
 
         [SpecialName]

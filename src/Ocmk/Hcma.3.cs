@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
 using eI6b;
-using fMol;
+using Menus;
 using gygy;
 using HMfC;
 using iygO;
@@ -195,15 +195,15 @@ namespace Ocmk
                 // The answer depends only on the connector type, as classified by l1RN.p1Rb.
                 return l1RN.p1Rb(conn.ConnType);
             }
-            internal RMfD foy(FMoK menuItem)
+            internal RMfD foy(global::Menus.MenuItem menuItem)
             {
                 return menuItem.IMQF();
             }
-            internal RMfD foz(FMoK menuItem)
+            internal RMfD foz(global::Menus.MenuItem menuItem)
             {
                 return menuItem.IMQF();
             }
-            internal RMfD fpa(FMoK menuItem)
+            internal RMfD fpa(global::Menus.MenuItem menuItem)
             {
                 return menuItem.IMQF();
             }
@@ -223,15 +223,15 @@ namespace Ocmk
             {
                 obj.MenuPadding = val;
             }
-            internal RMfD fpf(FMoK menuItem)
+            internal RMfD fpf(global::Menus.MenuItem menuItem)
             {
                 return menuItem.IMQF();
             }
-            internal IEnumerable<FMoK> fpg(tMoG menuItem)
+            internal IEnumerable<global::Menus.MenuItem> fpg(tMoG menuItem)
             {
                 return menuItem.OMQb();
             }
-            internal RMfD fph(FMoK menuItem)
+            internal RMfD fph(global::Menus.MenuItem menuItem)
             {
                 return menuItem.IMQF();
             }

@@ -10,7 +10,7 @@ using eIpl;
 using eVaz;
 using F1Q5;
 using FcC7;
-using fMol;
+using Menus;
 using HIz6;
 using HMfC;
 using JVaR;
@@ -148,17 +148,17 @@ namespace Ocmk
 
         private static MMoH ncvh = null;
 
-        private static FMoK ucvo = null;
+        private static global::Menus.MenuItem ucvo = null;
 
-        private static FMoK EcvQ = null;
+        private static global::Menus.MenuItem EcvQ = null;
 
-        private static FMoK Xcvf = null;
+        private static global::Menus.MenuItem Xcvf = null;
 
-        private static FMoK Hcvv = null;
+        private static global::Menus.MenuItem Hcvv = null;
 
-        private static FMoK Vcvn = null;
+        private static global::Menus.MenuItem Vcvn = null;
 
-        private static FMoK Fcve = null;
+        private static global::Menus.MenuItem Fcve = null;
 
         private static TableCell pcv0 = null;
 
@@ -367,14 +367,14 @@ namespace Ocmk
             mch8(target);
         }
 
-        private static FMoK Bcmp(object item)
+        private static global::Menus.MenuItem Bcmp(object item)
         {
-            return new FMoK(((VMnk)item).EMKe(), sIVi.UIVh(ELQe.ULf1(195940)), null);
+            return new global::Menus.MenuItem(((VMnk)item).EMKe(), sIVi.UIVh(ELQe.ULf1(195940)), null);
         }
 
-        private static FMoK Kcmz(object item)
+        private static global::Menus.MenuItem Kcmz(object item)
         {
-            return new FMoK(((VMnk)item).pMKX(), sIVi.UIVh(ELQe.ULf1(195964)), null);
+            return new global::Menus.MenuItem(((VMnk)item).pMKX(), sIVi.UIVh(ELQe.ULf1(195964)), null);
         }
 
         private static void Nchr(object parameter, object context)

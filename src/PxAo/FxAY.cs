@@ -363,7 +363,7 @@ namespace PxAo
                 switch (item.PathType)
                 {
                     case Quaratia.Platform.Drawing.PathDataType.Arc:
-                        rxAc.PathData.MxjG arc = (rxAc.PathData.MxjG)item;
+                        rxAc.PathData.ArcData arc = (rxAc.PathData.ArcData)item;
                         WriteType(Types.PathDataTypeArc);
                         WriteDouble(arc.X);
                         WriteDouble(arc.Y);

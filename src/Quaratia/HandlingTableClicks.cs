@@ -322,7 +322,7 @@ namespace Quaratia
             // A second pass updates the entries nested under each menu item, which the first pass
             // skips.
             var menuItems = eVaz.mVap.qVk1<NMoE.tMoG>(bcvR.OMQb());
-            var subItems = eVaz.mVap.mVkR<NMoE.tMoG, fMol.FMoK>(menuItems, _x => _x.OMQb(), false);
+            var subItems = eVaz.mVap.mVkR<NMoE.tMoG, global::Menus.MenuItem>(menuItems, _x => _x.OMQb(), false);
             items = eVaz.mVap.DVkI<HMfC.RMfD>(subItems
                 .Select(_x => _x as HMfC.RMfD));
             foreach (var item in items)

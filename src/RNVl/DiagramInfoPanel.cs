@@ -6,7 +6,7 @@ using SnU;
 using AIVB;
 using lLQ0;
 using Quaratia.Platform;
-using fMol;
+using Menus;
 using CU60;
 using Y1pD;
 using HMfC;
@@ -65,7 +65,7 @@ namespace RNVl
         /// A non-empty screenID makes the NotationGuide and UCWithTitle layouts subscribe to screen
         /// changes.
         /// </summary>
-        public DiagramInfoPanel(Popup owner, uMDu diagram, Quaratia.Platform.IconModifierType icon, bUEH note, Guid screenID, IEnumerable<FMoK> annotations = null) : base(owner)
+        public DiagramInfoPanel(Popup owner, uMDu diagram, Quaratia.Platform.IconModifierType icon, bUEH note, Guid screenID, IEnumerable<global::Menus.MenuItem> annotations = null) : base(owner)
         {
             _umlMap = new();
             _screenID = screenID;
@@ -87,7 +87,7 @@ namespace RNVl
         public void Rebuild(uMDu uml_diagram, Quaratia.Platform.IconModifierType icon,
                                 bUEH note,
                                 Guid screenID,
-                                IEnumerable<FMoK> annotations = null)
+                                IEnumerable<global::Menus.MenuItem> annotations = null)
         {
             // Clear runs before the new screen id is stored, so the unsubscribe is based on the
             // previous id.
@@ -123,7 +123,7 @@ namespace RNVl
         #endregion
 
         #region Private methods
-        private void CreateContent(Quaratia.Platform.IconModifierType icon, bUEH note, IEnumerable<FMoK> annotations = null)
+        private void CreateContent(Quaratia.Platform.IconModifierType icon, bUEH note, IEnumerable<global::Menus.MenuItem> annotations = null)
         {
             onH = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null);
             var buttons = NnA(4);

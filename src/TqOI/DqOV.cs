@@ -609,7 +609,7 @@ namespace TqOI {
             base.Invoke(method);
         }
 
-        public void ShowContextMenu(fMol.FMoK menu, global::Geometry.Rect rect) {
+        public void ShowContextMenu(global::Menus.MenuItem menu, global::Geometry.Rect rect) {
             UqO3().ShowContextMenu(menu, rect);
         }
 

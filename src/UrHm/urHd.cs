@@ -45,16 +45,16 @@ namespace UrHm
 		private void BuildContextMenu()
 		{
 			var menu = new lMoT.MMoH(null);
-			menu.uMQi(new fMol.FMoK[]
+			menu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(51974)), pU1q.HU1M.edit_all_dynamic_panel_states),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52002)), pU1q.HU1M.move_dynamic_panel_state_up),
-				new fMol.FMoK(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52032)), pU1q.HU1M.move_dynamic_panel_state_down),
-				new fMol.FMoK(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36538)), pU1q.HU1M.indent_16),
-				new fMol.FMoK(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36554)), pU1q.HU1M.outdent_16),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp())
+				new global::Menus.MenuItem(yKE.KMDa(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(51974)), pU1q.HU1M.edit_all_dynamic_panel_states),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52002)), pU1q.HU1M.move_dynamic_panel_state_up),
+				new global::Menus.MenuItem(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52032)), pU1q.HU1M.move_dynamic_panel_state_down),
+				new global::Menus.MenuItem(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36538)), pU1q.HU1M.indent_16),
+				new global::Menus.MenuItem(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36554)), pU1q.HU1M.outdent_16),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp())
 			});
 			SetContextMenu(menu);
 		}

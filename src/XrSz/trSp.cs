@@ -11,19 +11,19 @@ namespace XrSz
     {
         private lMoT.MMoH contextMenu;
 
-        private fMol.FMoK addItem;
+        private global::Menus.MenuItem addItem;
 
         private NMoE.tMoG addChildMenu;
 
-        private fMol.FMoK addChildItem;
+        private global::Menus.MenuItem addChildItem;
 
         private NMoE.tMoG masterModeMenu;
 
-        private fMol.FMoK usageReportItem;
+        private global::Menus.MenuItem usageReportItem;
 
-        private fMol.FMoK applyToPagesItem;
+        private global::Menus.MenuItem applyToPagesItem;
 
-        private fMol.FMoK removeFromPagesItem;
+        private global::Menus.MenuItem removeFromPagesItem;
 
         public trSp()
         {
@@ -470,68 +470,68 @@ namespace XrSz
         private void CreateContextMenu()
         {
             NMoE.tMoG addMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64380)), 0);
-            addMenu.uMQi(new fMol.FMoK[]
+            addMenu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
-                new fMol.FMoK(yKE.uMD2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64410)), pU1q.HU1M.HUF4()),
-                new fMol.FMoK(yKE.WMDz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64448)), pU1q.HU1M.BUFJ()),
-                new fMol.FMoK(yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64484)), pU1q.HU1M.aUFP())
+                new global::Menus.MenuItem(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
+                new global::Menus.MenuItem(yKE.uMD2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64410)), pU1q.HU1M.HUF4()),
+                new global::Menus.MenuItem(yKE.WMDz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64448)), pU1q.HU1M.BUFJ()),
+                new global::Menus.MenuItem(yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64484)), pU1q.HU1M.aUFP())
             });
 
             NMoE.tMoG organizeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64520)), 0);
-            organizeMenu.uMQi(new fMol.FMoK[]
+            organizeMenu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
-                new fMol.FMoK(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
-                new fMol.FMoK(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64578)), pU1q.HU1M.indent_16),
-                new fMol.FMoK(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64596)), pU1q.HU1M.outdent_16)
+                new global::Menus.MenuItem(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
+                new global::Menus.MenuItem(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
+                new global::Menus.MenuItem(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64578)), pU1q.HU1M.indent_16),
+                new global::Menus.MenuItem(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64596)), pU1q.HU1M.outdent_16)
             });
 
             // This item's text is set again each time the menu opens, by the method that updates
             // the menu.
-            addChildItem = new fMol.FMoK(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64616)), null);
+            addChildItem = new global::Menus.MenuItem(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64616)), null);
 
             addChildMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64640)), 0);
-            addChildMenu.uMQi(new fMol.FMoK[]
+            addChildMenu.uMQi(new global::Menus.MenuItem[]
             {
                 addChildItem,
-                new fMol.FMoK(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
+                new global::Menus.MenuItem(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
             });
 
             masterModeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64682)), 0);
-            masterModeMenu.uMQi(new fMol.FMoK[]
+            masterModeMenu.uMQi(new global::Menus.MenuItem[]
             {
-                new fMol.FMoK(yKE.gMC7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64714)), null),
-                new fMol.FMoK(yKE.IMCC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64748)), null),
-                new fMol.FMoK(yKE.MMC6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64806)), null)
+                new global::Menus.MenuItem(yKE.gMC7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64714)), null),
+                new global::Menus.MenuItem(yKE.IMCC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64748)), null),
+                new global::Menus.MenuItem(yKE.MMC6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64806)), null)
             });
 
-            addItem = new fMol.FMoK(yKE.yMCr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64832)), null);
-            usageReportItem = new fMol.FMoK(yKE.GMC2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64850)), null);
-            applyToPagesItem = new fMol.FMoK(yKE.DMC5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64886)), null);
-            removeFromPagesItem = new fMol.FMoK(yKE.fMC8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64922)), null);
+            addItem = new global::Menus.MenuItem(yKE.yMCr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64832)), null);
+            usageReportItem = new global::Menus.MenuItem(yKE.GMC2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64850)), null);
+            applyToPagesItem = new global::Menus.MenuItem(yKE.DMC5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64886)), null);
+            removeFromPagesItem = new global::Menus.MenuItem(yKE.fMC8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64922)), null);
 
             // The order here is the order shown in the menu; the separator items split it into the
             // add, mode, page and report groups.
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
                 addMenu,
                 organizeMenu,
-                new fMol.FMoK(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
-                new fMol.FMoK(yKE.lMC3(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64968)), pU1q.HU1M.cut_16),
-                new fMol.FMoK(yKE.mMCB(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
-                new fMol.FMoK(yKE.KMCE(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
+                new global::Menus.MenuItem(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
+                new global::Menus.MenuItem(yKE.lMC3(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64968)), pU1q.HU1M.cut_16),
+                new global::Menus.MenuItem(yKE.mMCB(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
+                new global::Menus.MenuItem(yKE.KMCE(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
                 addItem,
                 addChildMenu,
-                fMol.FMoK.YMQR,
+                global::Menus.MenuItem.YMQR,
                 masterModeMenu,
-                fMol.FMoK.YMQR,
+                global::Menus.MenuItem.YMQR,
                 applyToPagesItem,
                 removeFromPagesItem,
-                fMol.FMoK.YMQR,
+                global::Menus.MenuItem.YMQR,
                 usageReportItem,
-                fMol.FMoK.YMQR,
+                global::Menus.MenuItem.YMQR,
                 Yrup(),
                 ArKO(),
                 UrKr(),

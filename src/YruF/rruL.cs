@@ -3,7 +3,7 @@ using B12G;
 using dLvA;
 using DrZd;
 using eVaz;
-using fMol;
+using Menus;
 using gUig;
 using JU8a;
 using l7E;
@@ -123,7 +123,7 @@ namespace YruF
             if (!GetPanel ().Visible) {
                 return;
             }
-            (bUEH info, Guid id, IEnumerable<FMoK> items) = GetPanelData ();
+            (bUEH info, Guid id, IEnumerable<global::Menus.MenuItem> items) = GetPanelData ();
             ((GNVK) GetPanel ().Content).xNVa (nCS ().yKE, lrub (), info, id, items);
         }
 
@@ -150,15 +150,15 @@ namespace YruF
 
         private YOFg CreatePanelContent()
         {
-            (bUEH info, Guid id, IEnumerable<FMoK> items) = GetPanelData ();
+            (bUEH info, Guid id, IEnumerable<global::Menus.MenuItem> items) = GetPanelData ();
             return new GNVK (GetPanel (), nCS ().yKE, lrub (), info, id, items);
         }
 
-        private (bUEH, Guid, IEnumerable<FMoK>) GetPanelData()
+        private (bUEH, Guid, IEnumerable<global::Menus.MenuItem>) GetPanelData()
         {
             bUEH info = null;
             Guid id = Guid.Empty;
-            IEnumerable<FMoK> items = null;
+            IEnumerable<global::Menus.MenuItem> items = null;
             // Checkout details are looked up only for these two badges. Otherwise info stays null
             // and id stays Guid.Empty.
             if (lrub () == IconModifierType.ExternalCheckedOut || lrub () == IconModifierType.Conflict) {
@@ -168,7 +168,7 @@ namespace YruF
             // Items stay null when the owner is not a trud.
             if (owner != null) {
                 owner .ALui ();
-                items = mVap.CVkx<FMoK> (owner .XrKq ().OMQb (), m => m.IMQF ().VMvM ());
+                items = mVap.CVkx<global::Menus.MenuItem> (owner .XrKq ().OMQb (), m => m.IMQF ().VMvM ());
             }
             return (info, id, items);
         }

@@ -195,21 +195,21 @@ namespace qMh0
         /// <summary>
         /// 登録済みのツールバーのボタンを取得
         /// </summary>
-        public fMol.FMoK RMhu(string commandName)
+        public global::Menus.MenuItem RMhu(string commandName)
         {
             // Only the top-level children of each toolbar are searched, unlike the hamburger-menu
             // lookup, which descends recursively. The first match in registration order wins.
             // IMQF() is dereferenced without a null check here, so an item with no command throws.
-            return QMor().SelectMany((zMfA.VMfO toolbar) => toolbar.OMQb()).FirstOrDefault((fMol.FMoK item) => item.IMQF().Name == commandName);
+            return QMor().SelectMany((zMfA.VMfO toolbar) => toolbar.OMQb()).FirstOrDefault((global::Menus.MenuItem item) => item.IMQF().Name == commandName);
         }
         /// <summary>
         /// ハンバーガーメニューに含まれる登録済みボタンを取得
         /// </summary>
-        public fMol.FMoK qMhK(string commandName)
+        public global::Menus.MenuItem qMhK(string commandName)
         {
             // Menus are searched in registration order, and the first menu that yields a non-null
             // button wins. Select is lazy, so menus after that first hit are never searched.
-            return VMhz().Select((NMoE.tMoG menu) => FindButtonRecursive(menu, commandName)).FirstOrDefault((fMol.FMoK item) => item != null);
+            return VMhz().Select((NMoE.tMoG menu) => FindButtonRecursive(menu, commandName)).FirstOrDefault((global::Menus.MenuItem item) => item != null);
         }
 
         /// <summary>
@@ -218,12 +218,12 @@ namespace qMh0
         /// <param name="container">検索するメニューコンテナ</param>
         /// <param name="commandName">探したい名前</param>
         /// <returns>見つけたボタン、なければnull</returns>
-        private fMol.FMoK FindButtonRecursive(fMol.FMoK container, string commandName)
+        private global::Menus.MenuItem FindButtonRecursive(global::Menus.MenuItem container, string commandName)
         {
-            fMol.FMoK[] children = container.OMQb();
+            global::Menus.MenuItem[] children = container.OMQb();
             for (int i = 0; i < children.Length; i++)
             {
-                fMol.FMoK child = children[i];
+                global::Menus.MenuItem child = children[i];
                 // Items with no command are skipped for matching but are still descended into, so
                 // a command nested under a plain container is found. Depth-first: the first match
                 // in child order is returned.
@@ -231,7 +231,7 @@ namespace qMh0
                 {
                     return child;
                 }
-                fMol.FMoK found = FindButtonRecursive(child, commandName);
+                global::Menus.MenuItem found = FindButtonRecursive(child, commandName);
                 if (found != null)
                 {
                     return found;
@@ -302,7 +302,7 @@ namespace qMh0
 
 namespace lMoT
 {
-    using fMol;
+    using Menus;
 
     using dLvA;
     using EAkj;
@@ -313,7 +313,7 @@ namespace lMoT
     /// <summary>
     /// メインメニューのボタン
     /// </summary>
-    public class MMoH : FMoK
+    public class MMoH : global::Menus.MenuItem
     {
         private string name;
 
@@ -357,7 +357,7 @@ namespace lMoT
 
         public static MMoH eMoj(object a, object b, Dictionary<string, RMfD> c, object d, object e)
         {
-            FMoK[] array = FMoK.mMoz(b, c, d, e);
+            global::Menus.MenuItem[] array = global::Menus.MenuItem.mMoz(b, c, d, e);
             MMoH menu = new MMoH((string)a);
             menu.uMQi(array);
             return menu;
@@ -367,7 +367,7 @@ namespace lMoT
         {
             MMoH menu = new MMoH((string)a);
             // The int parameter c is not used when building the main menu.
-            menu.uMQi(FMoK.vMQx(b).ToArray());
+            menu.uMQi(global::Menus.MenuItem.vMQx(b).ToArray());
             return menu;
         }
     }
@@ -379,13 +379,13 @@ namespace NMoE
     using System.Linq;
     using dLvA;
     using EAkj;
-    using fMol;
+    using Menus;
     using HMfC;
 
     /// <summary>
     /// ハンバーガーメニュー
     /// </summary>
-    public class tMoG : FMoK
+    public class tMoG : global::Menus.MenuItem
     {
         private bool expanded;
         private int category;
@@ -434,7 +434,7 @@ namespace NMoE
 
         public static tMoG jMow(object a, object b, Dictionary<string, RMfD> c, object d, object e, int f = 0)
         {
-            FMoK[] array = FMoK.mMoz(b, c, d, e);
+            global::Menus.MenuItem[] array = global::Menus.MenuItem.mMoz(b, c, d, e);
             // The category is passed as 0 to the constructor and then set from f afterward. Either
             // way, the final value is f.
             tMoG menu = new tMoG((string)a, 0);
@@ -446,7 +446,7 @@ namespace NMoE
         public static tMoG IMot(object a, List<RMfD> b, int c = 0)
         {
             tMoG menu = new tMoG((string)a, 0);
-            menu.uMQi(FMoK.vMQx(b).ToArray());
+            menu.uMQi(global::Menus.MenuItem.vMQx(b).ToArray());
             menu.BMoQ(c);
             return menu;
         }
@@ -459,16 +459,16 @@ namespace rMoX
 {
     using System;
     using dLvA;
-    using fMol;
+    using Menus;
 
     /// <summary>
     /// ボタンを通知するイベント引数
     /// </summary>
     public class EMoW : EventArgs
     {
-        private readonly FMoK button;
+        private readonly global::Menus.MenuItem button;
 
-        public EMoW(FMoK a)
+        public EMoW(global::Menus.MenuItem a)
         {
             //初期化見逃し防止
             DLvO.MTTr();
@@ -476,7 +476,7 @@ namespace rMoX
             button = a;
         }
 
-        public FMoK fMoZ()
+        public global::Menus.MenuItem fMoZ()
         {
             return button;
         }

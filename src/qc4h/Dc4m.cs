@@ -578,15 +578,15 @@ namespace qc4h
 				}
 			}
 
-			private fMol.FMoK GetChangesItem { get; set; }
+			private global::Menus.MenuItem GetChangesItem { get; set; }
 
-			private fMol.FMoK CheckOutItem { get; set; }
+			private global::Menus.MenuItem CheckOutItem { get; set; }
 
-			private fMol.FMoK CheckInItem { get; set; }
+			private global::Menus.MenuItem CheckInItem { get; set; }
 
-			private fMol.FMoK SendChangesItem { get; set; }
+			private global::Menus.MenuItem SendChangesItem { get; set; }
 
-			private fMol.FMoK UndoCheckOutItem { get; set; }
+			private global::Menus.MenuItem UndoCheckOutItem { get; set; }
 
 			private Dc4m Owner { get; set; }
 
@@ -631,22 +631,22 @@ namespace qc4h
 					commands[index].sMnj(handlers[index]);
 				}
 				this.hLev().IMhD(HMfC.RMfD.rMfR(commandKeys, commands));
-				fMol.FMoK getChangesItem = new fMol.FMoK(this.hLev().MMhC(lLQ0.ELQe.ULf1(101586)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65272)), null);
+				global::Menus.MenuItem getChangesItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(101586)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65272)), null);
 				getChangesItem.Icon = pU1q.HU1M.team_get_changes_directory;
 				this.GetChangesItem = getChangesItem;
-				fMol.FMoK checkOutItem = new fMol.FMoK(this.hLev().MMhC(lLQ0.ELQe.ULf1(214248)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65300)), null);
+				global::Menus.MenuItem checkOutItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(214248)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65300)), null);
 				checkOutItem.Icon = pU1q.HU1M.team_check_out;
 				this.CheckOutItem = checkOutItem;
-				this.UndoCheckOutItem = new fMol.FMoK(this.hLev().MMhC(lLQ0.ELQe.ULf1(214268)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65324)), null);
-				fMol.FMoK sendChangesItem = new fMol.FMoK(this.hLev().MMhC(lLQ0.ELQe.ULf1(214296)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65358)), null);
+				this.UndoCheckOutItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(214268)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65324)), null);
+				global::Menus.MenuItem sendChangesItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(214296)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65358)), null);
 				sendChangesItem.Icon = pU1q.HU1M.team_send_changes_directory;
 				this.SendChangesItem = sendChangesItem;
-				fMol.FMoK checkInItem = new fMol.FMoK(this.hLev().MMhC(lLQ0.ELQe.ULf1(214330)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65388)), null);
+				global::Menus.MenuItem checkInItem = new global::Menus.MenuItem(this.hLev().MMhC(lLQ0.ELQe.ULf1(214330)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(65388)), null);
 				checkInItem.Icon = pU1q.HU1M.team_check_in;
 				this.CheckInItem = checkInItem;
 				lMoT.MMoH dropDown = new lMoT.MMoH(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(214370)));
 				// This is the display order only. It can differ from the binding order above.
-				dropDown.uMQi(new fMol.FMoK[]
+				dropDown.uMQi(new global::Menus.MenuItem[]
 				{
 					this.GetChangesItem,
 					this.SendChangesItem,

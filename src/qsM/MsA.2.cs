@@ -164,11 +164,11 @@ namespace qsM
 			this.lHf(item);
 			EsT(EventArgs.Empty);
 		}
-		public void ShowContextMenu(fMol.FMoK owner, global::Quaratia.Geometry.Vector2D location)
+		public void ShowContextMenu(global::Menus.MenuItem owner, global::Quaratia.Geometry.Vector2D location)
 		{
 			k9I(owner, new global::Geometry.Rect(location.Round(0, MidpointRounding.AwayFromZero), global::Geometry.Size2D.Zero));
 		}
-		public void k9I(fMol.FMoK owner, global::Geometry.Rect position)
+		public void k9I(global::Menus.MenuItem owner, global::Geometry.Rect position)
 		{
 			dTb.ShowContextMenu(owner, position);
 		}

@@ -1167,6 +1167,12 @@ namespace rxAc
             public abstract global::Geometry.Vector2D GetStartPoint();
 
             public abstract IEnumerable<global::Geometry.Vector2D> GetBoundingPoints();
+
+            /// <summary>Build C's callers' name for GetStartPoint.</summary>
+            public global::Geometry.Vector2D BCdZ()
+            {
+                return GetStartPoint();
+            }
         }
 
         public class ArcData : PathDataItem
@@ -1247,6 +1253,24 @@ namespace rxAc
             public global::Geometry.Vector2D GetEndPoint()
             {
                 return PointAt(StartAngle + SweepAngle);
+            }
+
+            /// <summary>Build C's callers' name for GetEndPoint.</summary>
+            public global::Geometry.Vector2D fByQ()
+            {
+                return GetEndPoint();
+            }
+
+            /// <summary>Build C's callers' name for StartAngle.</summary>
+            public double yByC()
+            {
+                return StartAngle;
+            }
+
+            /// <summary>Build C's callers' name for SweepAngle.</summary>
+            public double hByD()
+            {
+                return SweepAngle;
             }
 
             public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()

@@ -721,7 +721,7 @@ namespace txLv
 			switch (pathData)
 			{
 				// If arc.
-				case rxAc.PathData.MxjG data:
+				case rxAc.PathData.ArcData data:
 					AddArc(data, sink);
 					break;
 				// If closed arc.
@@ -771,7 +771,7 @@ namespace txLv
 				// Arcs are turned into beziers before transforming, because an arc segment cannot
 				// carry a general transform.
 				case Quaratia.Platform.Drawing.PathDataType.Arc:
-					AddTransformedArc(pathData as rxAc.PathData.MxjG, sink, transform);
+					AddTransformedArc(pathData as rxAc.PathData.ArcData, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Close:
 					sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
@@ -798,7 +798,7 @@ namespace txLv
 		/// Half the absolute width and height are the arc radii; the sign of the sweep picks the
 		/// direction and a sweep above 180 picks the large arc.
 		/// </summary>
-		private static void AddArc(rxAc.PathData.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddArc(rxAc.PathData.ArcData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			// Create the arc segment.
 			sink.AddArc(new SharpDX.Direct2D1.ArcSegment
@@ -815,7 +815,7 @@ namespace txLv
 		/// The arc center is the middle of its bounding rectangle, and a negative sweep marks the
 		/// opposite direction in the bezier conversion.
 		/// </summary>
-		private static void AddTransformedArc(rxAc.PathData.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
+		private static void AddTransformedArc(rxAc.PathData.ArcData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			var bezier = new rxAc.PathData.BxjZ();
 			bezier.ControlPoints = rxAc.PathData.GetArcControlPoints(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);

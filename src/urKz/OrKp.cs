@@ -18,16 +18,16 @@ namespace urKz
     public class OrKp : Yrum.trud
     {
         private lMoT.MMoH contextMenu;
-        private fMol.FMoK addChildPageItem;
-        private fMol.FMoK addPageBeforeItem;
-        private fMol.FMoK addPageAfterItem;
-        private fMol.FMoK indentItem;
-        private fMol.FMoK outdentItem;
-        private fMol.FMoK singleNodeItem;
+        private global::Menus.MenuItem addChildPageItem;
+        private global::Menus.MenuItem addPageBeforeItem;
+        private global::Menus.MenuItem addPageAfterItem;
+        private global::Menus.MenuItem indentItem;
+        private global::Menus.MenuItem outdentItem;
+        private global::Menus.MenuItem singleNodeItem;
         private NMoE.tMoG singleNodeMenu;
         private NMoE.tMoG diagramTypeMenu;
-        private fMol.FMoK generateFlowItem;
-        private fMol.FMoK singleNodeMenuItem;
+        private global::Menus.MenuItem generateFlowItem;
+        private global::Menus.MenuItem singleNodeMenuItem;
         private Size2D savedSize;
 
         public OrKp()
@@ -230,63 +230,63 @@ namespace urKz
 
         private void BuildContextMenu()
         {
-            this.addChildPageItem = new fMol.FMoK(yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66262)), pU1q.HU1M.aUFP());
-            this.addPageBeforeItem = new fMol.FMoK(yKE.uMD2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66288)), pU1q.HU1M.HUF4());
-            this.addPageAfterItem = new fMol.FMoK(yKE.WMDz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66316)), pU1q.HU1M.BUFJ());
+            this.addChildPageItem = new global::Menus.MenuItem(yKE.AMD8(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66262)), pU1q.HU1M.aUFP());
+            this.addPageBeforeItem = new global::Menus.MenuItem(yKE.uMD2(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66288)), pU1q.HU1M.HUF4());
+            this.addPageAfterItem = new global::Menus.MenuItem(yKE.WMDz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66316)), pU1q.HU1M.BUFJ());
             // The page items are kept in fields so that MLSQ can relabel or hide them later for
             // each document type.
             NMoE.tMoG addMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64380)), 0);
-            addMenu.uMQi(new fMol.FMoK[]
+            addMenu.uMQi(new global::Menus.MenuItem[]
             {
-        new fMol.FMoK(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
+        new global::Menus.MenuItem(yKE.oMC9(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64392)), pU1q.HU1M.add_folder),
         this.addPageBeforeItem,
         this.addPageAfterItem,
         this.addChildPageItem
             });
-            this.indentItem = new fMol.FMoK(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64578)), pU1q.HU1M.indent_16);
-            this.outdentItem = new fMol.FMoK(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64596)), pU1q.HU1M.outdent_16);
+            this.indentItem = new global::Menus.MenuItem(yKE.BMD6(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64578)), pU1q.HU1M.indent_16);
+            this.outdentItem = new global::Menus.MenuItem(yKE.CMD5(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64596)), pU1q.HU1M.outdent_16);
             NMoE.tMoG moveMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64520)), 0);
-            moveMenu.uMQi(new fMol.FMoK[]
+            moveMenu.uMQi(new global::Menus.MenuItem[]
             {
-        new fMol.FMoK(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
-        new fMol.FMoK(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
+        new global::Menus.MenuItem(yKE.FMD7(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64534)), pU1q.HU1M.move_dynamic_panel_state_up),
+        new global::Menus.MenuItem(yKE.iMDC(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64554)), pU1q.HU1M.move_dynamic_panel_state_down),
         this.indentItem,
         this.outdentItem
             });
             // The same entry is relabelled in ALui depending on the selection check.
-            this.singleNodeMenuItem = new fMol.FMoK(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null);
+            this.singleNodeMenuItem = new global::Menus.MenuItem(yKE.AMCT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null);
             NMoE.tMoG nodeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64640)), 0);
-            nodeMenu.uMQi(new fMol.FMoK[]
+            nodeMenu.uMQi(new global::Menus.MenuItem[]
             {
         this.singleNodeMenuItem,
-        new fMol.FMoK(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
+        new global::Menus.MenuItem(yKE.HMCb(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64664)), null)
             });
             this.singleNodeMenu = nodeMenu;
             NMoE.tMoG typeMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66356)), 0);
-            typeMenu.uMQi(new fMol.FMoK[]
+            typeMenu.uMQi(new global::Menus.MenuItem[]
             {
-        new fMol.FMoK(yKE.CMCz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null),
-        new fMol.FMoK(yKE.FMRr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66386)), null)
+        new global::Menus.MenuItem(yKE.CMCz(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66342)), null),
+        new global::Menus.MenuItem(yKE.FMRr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66386)), null)
             });
             this.diagramTypeMenu = typeMenu;
             // These items are kept in fields because ALui and MLSQ switch their visibility.
-            this.singleNodeItem = new fMol.FMoK(yKE.yMCr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64832)), null);
-            this.generateFlowItem = new fMol.FMoK(yKE.NMRN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66400)), null);
+            this.singleNodeItem = new global::Menus.MenuItem(yKE.yMCr(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64832)), null);
+            this.generateFlowItem = new global::Menus.MenuItem(yKE.NMRN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(66400)), null);
             lMoT.MMoH menu = new lMoT.MMoH(null);
-            menu.uMQi(new fMol.FMoK[]
+            menu.uMQi(new global::Menus.MenuItem[]
             {
         addMenu,
         moveMenu,
-        new fMol.FMoK(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
-        new fMol.FMoK(yKE.lMC3(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64968)), pU1q.HU1M.cut_16),
-        new fMol.FMoK(yKE.mMCB(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
-        new fMol.FMoK(yKE.KMCE(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
+        new global::Menus.MenuItem(yKE.vMCN(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), pU1q.HU1M.lUFp()),
+        new global::Menus.MenuItem(yKE.lMC3(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(64968)), pU1q.HU1M.cut_16),
+        new global::Menus.MenuItem(yKE.mMCB(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
+        new global::Menus.MenuItem(yKE.KMCE(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
         this.singleNodeItem,
         this.singleNodeMenu,
-        fMol.FMoK.YMQR,
+        global::Menus.MenuItem.YMQR,
         this.diagramTypeMenu,
         this.generateFlowItem,
-        fMol.FMoK.YMQR,
+        global::Menus.MenuItem.YMQR,
         this.Yrup(),
         this.ArKO(),
         this.UrKr(),

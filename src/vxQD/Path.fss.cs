@@ -503,7 +503,7 @@ namespace vxQD
 				{
 					case PathDataType.Arc:
 					{
-						var elArc = (rxAc.PathData.MxjG)el;
+						var elArc = (rxAc.PathData.ArcData)el;
 
 						var scale = new global::Quaratia.SizeD(elArc.Width, elArc.Height);
 						var arcBounds = new gxqi.Qxqy(elArc.X, elArc.Y, scale);

@@ -33,7 +33,7 @@ namespace x3P
 
 		private lMoT.MMoH toolboxesMenu;
 
-		private fMol.FMoK versionItem;
+		private global::Menus.MenuItem versionItem;
 
 		private readonly WeakEvent<J15P> newDocumentHandlers = new WeakEvent<J15P>();
 
@@ -128,7 +128,7 @@ namespace x3P
 			zMfA.VMfO editToolbar = zMfA.VMfO.MMfM(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20896)), editToolbarKeys, hLev().iMh8(), editToolbarTexts, editToolbarIcons, null);
 			if (!HasSpellingDictionary)
 			{
-				fMol.FMoK spellCheckItem = editToolbar.tMo5(lLQ0.ELQe.ULf1(20912));
+				global::Menus.MenuItem spellCheckItem = editToolbar.tMo5(lLQ0.ELQe.ULf1(20912));
 				if (spellCheckItem != null)
 				{
 					spellCheckItem.Visible = false;
@@ -310,8 +310,8 @@ namespace x3P
 		{
 			// Index 0 assumes the first registered toolbar is the main toolbar added in
 			// BuildMenus.
-			fMol.FMoK printItem = hLev().VMhz()[0].tMo5(lLQ0.ELQe.ULf1(21028));
-			fMol.FMoK exportItem = hLev().VMhz()[0].tMo5(lLQ0.ELQe.ULf1(21064));
+			global::Menus.MenuItem printItem = hLev().VMhz()[0].tMo5(lLQ0.ELQe.ULf1(21028));
+			global::Menus.MenuItem exportItem = hLev().VMhz()[0].tMo5(lLQ0.ELQe.ULf1(21064));
 			if (Client.fLer() == null)
 			{
 				Client.qLnu().PrintOuterObject.oMvq(false);
@@ -599,10 +599,10 @@ namespace x3P
 			DesignDocumentType yml = YVn1();
 			if (yml == DesignDocumentType.Standard)
 			{
-				fMol.FMoK printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
+				global::Menus.MenuItem printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
 				nIy6.ExceptionExtensions.ThrowIfNull(printItem, lLQ0.ELQe.ULf1(21534));
 				printItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21564));
-				fMol.FMoK exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
+				global::Menus.MenuItem exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
 				nIy6.ExceptionExtensions.ThrowIfNull(exportItem, lLQ0.ELQe.ULf1(21632));
 				exportItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21674));
 				Client.qLnu().PageStyleDialog.oMvq(true);
@@ -611,10 +611,10 @@ namespace x3P
 
 			if (yml == DesignDocumentType.WidgetLibrary)
 			{
-				fMol.FMoK printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
+				global::Menus.MenuItem printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
 				nIy6.ExceptionExtensions.ThrowIfNull(printItem, lLQ0.ELQe.ULf1(21534));
 				printItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21736));
-				fMol.FMoK exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
+				global::Menus.MenuItem exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
 				nIy6.ExceptionExtensions.ThrowIfNull(exportItem, lLQ0.ELQe.ULf1(21632));
 				exportItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21782));
 				Client.qLnu().PageStyleDialog.oMvq(false);
@@ -1877,11 +1877,11 @@ namespace x3P
 		{
 			NMoE.tMoG fileMenu = new NMoE.tMoG(FileMenuName, 0);
 			NMoE.tMoG recentMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24502)), 0);
-			recentMenu.uMQi(new fMol.FMoK[]
+			recentMenu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(Client.qLnu().FileRecent, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24530)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileClearRecent, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24546)), null)
+				new global::Menus.MenuItem(Client.qLnu().FileRecent, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24530)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileClearRecent, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24546)), null)
 			});
 			string exitText;
 			if (B12G.C123.D1pg().XLJc())
@@ -1893,44 +1893,44 @@ namespace x3P
 				exitText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25100));
 			}
 
-			fileMenu.uMQi(new fMol.FMoK[]
+			fileMenu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(Client.qLnu().FileNew, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24442)), pU1q.HU1M.new_16),
-				new fMol.FMoK(Client.qLnu().FileNewWidgetLibrary, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24454)), pU1q.HU1M.new_16),
-				new fMol.FMoK(Client.qLnu().FileOpen, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24482)), pU1q.HU1M.open_16),
+				new global::Menus.MenuItem(Client.qLnu().FileNew, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24442)), pU1q.HU1M.new_16),
+				new global::Menus.MenuItem(Client.qLnu().FileNewWidgetLibrary, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24454)), pU1q.HU1M.new_16),
+				new global::Menus.MenuItem(Client.qLnu().FileOpen, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24482)), pU1q.HU1M.open_16),
 				recentMenu,
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileSave, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24588)), pU1q.HU1M.save_16),
-				new fMol.FMoK(Client.qLnu().FileSaveAs, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24602)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileImport, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24628)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileNewTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24678), new object[]
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileSave, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24588)), pU1q.HU1M.save_16),
+				new global::Menus.MenuItem(Client.qLnu().FileSaveAs, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24602)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileImport, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24628)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileNewTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24678), new object[]
 				{
 					AATQ.QATo.sATW()
 				}), null),
-				new fMol.FMoK(Client.qLnu().FileNewTeamLibrary, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24728), new object[]
+				new global::Menus.MenuItem(Client.qLnu().FileNewTeamLibrary, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24728), new object[]
 				{
 					AATQ.QATo.sATW()
 				}), null),
-				new fMol.FMoK(Client.qLnu().FileGetTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24778), new object[]
+				new global::Menus.MenuItem(Client.qLnu().FileGetTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(24778), new object[]
 				{
 					AATQ.QATo.sATW()
 				}), null),
-				new fMol.FMoK(Client.qLnu().FileExportTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24846)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().PrintSetup, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24912)), null),
-				new fMol.FMoK(Client.qLnu().PrintDocument, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21564)), pU1q.HU1M.print_16),
-				new fMol.FMoK(Client.qLnu().PrintOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21206)), null),
-				new fMol.FMoK(Client.qLnu().ExportToImageOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21226)), null),
-				new fMol.FMoK(Client.qLnu().ExportToImageDocument, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21674)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileAutoSave, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24970)), null),
-				new fMol.FMoK(Client.qLnu().FileRecover, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25012)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().Preferences, lLQ0.ELQe.ULf1(25072), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().FileExit, exitText, null)
+				new global::Menus.MenuItem(Client.qLnu().FileExportTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24846)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().PrintSetup, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24912)), null),
+				new global::Menus.MenuItem(Client.qLnu().PrintDocument, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21564)), pU1q.HU1M.print_16),
+				new global::Menus.MenuItem(Client.qLnu().PrintOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21206)), null),
+				new global::Menus.MenuItem(Client.qLnu().ExportToImageOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21226)), null),
+				new global::Menus.MenuItem(Client.qLnu().ExportToImageDocument, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21674)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileAutoSave, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(24970)), null),
+				new global::Menus.MenuItem(Client.qLnu().FileRecover, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25012)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().Preferences, lLQ0.ELQe.ULf1(25072), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().FileExit, exitText, null)
 			});
 			if (global::Quaratia.Platform.PlatformEnumExtensions.U16i(B12G.C123.Information.oLJQ()))
 			{
@@ -1943,32 +1943,32 @@ namespace x3P
 				NMoE.tMoG menu = hLev().bMhS(FileMenuName);
 				// In debug builds the convert command goes right after Save As. The position is
 				// found by reference, so it does not need a fixed index.
-				menu.PMo2(eVaz.mVap.BV7w<fMol.FMoK>(menu.OMQb(), new pVaY.jVai<fMol.FMoK>(IsSaveAsItem)) + 1, new fMol.FMoK(Client.qLnu().FileConvertToCurrentVersion, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25156)), null));
+				menu.PMo2(eVaz.mVap.BV7w<global::Menus.MenuItem>(menu.OMQb(), new pVaY.jVai<global::Menus.MenuItem>(IsSaveAsItem)) + 1, new global::Menus.MenuItem(Client.qLnu().FileConvertToCurrentVersion, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25156)), null));
 			}
 
 			NMoE.tMoG editMenu = new NMoE.tMoG(EditMenuName, 0);
-			editMenu.uMQi(new fMol.FMoK[]
+			editMenu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(Client.qLnu().Undo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25244)), pU1q.HU1M.undo_16),
-				new fMol.FMoK(Client.qLnu().Redo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25258)), pU1q.HU1M.redo_16),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().Cut, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(18988)), pU1q.HU1M.cut_16),
-				new fMol.FMoK(Client.qLnu().Copy, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
-				new fMol.FMoK(Client.qLnu().Paste, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
-				new fMol.FMoK(Client.qLnu().xMXU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25272)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().Find, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25304)), null),
-				new fMol.FMoK(Client.qLnu().Replace, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25318)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().SelectAll, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25338)), null),
-				new fMol.FMoK(Client.qLnu().Delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), null)
+				new global::Menus.MenuItem(Client.qLnu().Undo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25244)), pU1q.HU1M.undo_16),
+				new global::Menus.MenuItem(Client.qLnu().Redo, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25258)), pU1q.HU1M.redo_16),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().Cut, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(18988)), pU1q.HU1M.cut_16),
+				new global::Menus.MenuItem(Client.qLnu().Copy, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19000)), pU1q.HU1M.copy_16),
+				new global::Menus.MenuItem(Client.qLnu().Paste, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(19014)), pU1q.HU1M.paste_16),
+				new global::Menus.MenuItem(Client.qLnu().xMXU(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25272)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().Find, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25304)), null),
+				new global::Menus.MenuItem(Client.qLnu().Replace, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25318)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().SelectAll, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25338)), null),
+				new global::Menus.MenuItem(Client.qLnu().Delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(16578)), null)
 			});
 			// SpellCheck is added only when a dictionary exists, and it starts disabled.
 			if (HasSpellingDictionary)
 			{
 				Client.qLnu().SpellCheck.oMvq(false);
-				editMenu.dMo8(fMol.FMoK.YMQR);
-				editMenu.dMo8(new fMol.FMoK(Client.qLnu().SpellCheck, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25364)), null));
+				editMenu.dMo8(global::Menus.MenuItem.YMQR);
+				editMenu.dMo8(new global::Menus.MenuItem(Client.qLnu().SpellCheck, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25364)), null));
 			}
 
 			hLev().MMh6(editMenu);
@@ -1976,11 +1976,11 @@ namespace x3P
 			NMoE.tMoG projectMenu = new NMoE.tMoG(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25398)), 4);
 			projectMenu.TMo4(Client.qLnu().WidgetStyleDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25418)), null);
 			projectMenu.TMo4(Client.qLnu().PageStyleDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25470)), null);
-			projectMenu.dMo8(fMol.FMoK.YMQR);
+			projectMenu.dMo8(global::Menus.MenuItem.YMQR);
 			projectMenu.TMo4(Client.qLnu().CustomFieldsDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25518)), null);
-			projectMenu.dMo8(fMol.FMoK.YMQR);
+			projectMenu.dMo8(global::Menus.MenuItem.YMQR);
 			projectMenu.TMo4(Client.qLnu().GlobalVariablesDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25572)), null);
-			projectMenu.dMo8(fMol.FMoK.YMQR);
+			projectMenu.dMo8(global::Menus.MenuItem.YMQR);
 			projectMenu.TMo4(Client.qLnu().FMZl(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25616)), null);
 			if (!Configurations.Active.AllowAnnotations)
 			{
@@ -2004,55 +2004,55 @@ namespace x3P
 			// order.
 			int menuIndex = 9;
 			NMoE.tMoG teamMenu = new NMoE.tMoG(TeamMenuName, 0);
-			teamMenu.uMQi(new fMol.FMoK[]
+			teamMenu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(Client.qLnu().AddTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25812)), null),
-				new fMol.FMoK(Client.qLnu().GetTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25898)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().UpdateTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(25960), new object[]
+				new global::Menus.MenuItem(Client.qLnu().AddTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25812)), null),
+				new global::Menus.MenuItem(Client.qLnu().GetTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25898)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().UpdateTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(25960), new object[]
 				{
 					pU1q.HU1M.qUFZ()
 				}), null),
-				new fMol.FMoK(Client.qLnu().CommitTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25996)), pU1q.HU1M.team_send_all_changes),
-				new fMol.FMoK(Client.qLnu().CheckOutTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(26034), new object[]
+				new global::Menus.MenuItem(Client.qLnu().CommitTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(25996)), pU1q.HU1M.team_send_all_changes),
+				new global::Menus.MenuItem(Client.qLnu().CheckOutTeamProject, AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(26034), new object[]
 				{
 					pU1q.HU1M.FUFu()
 				}), null),
-				new fMol.FMoK(Client.qLnu().CheckInTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26080)), pU1q.HU1M.team_check_in_everything),
-				new fMol.FMoK(Client.qLnu().UndoCheckOutTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26124)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().UpdateOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26168)), pU1q.HU1M.team_get_changes_directory),
-				new fMol.FMoK(Client.qLnu().CommitOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26228)), pU1q.HU1M.team_send_changes_directory),
-				new fMol.FMoK(Client.qLnu().CheckOutOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26286)), pU1q.HU1M.team_check_out),
-				new fMol.FMoK(Client.qLnu().CheckInOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26310)), pU1q.HU1M.team_check_in),
-				new fMol.FMoK(Client.qLnu().UndoCheckOutOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26332)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().TeamGetHistoryBrowser, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26366)), pU1q.HU1M.team_browse_project_history),
-				new fMol.FMoK(Client.qLnu().TeamInviteUsers, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26432)), null),
-				new fMol.FMoK(Client.qLnu().TeamRepointProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26468)), null)
+				new global::Menus.MenuItem(Client.qLnu().CheckInTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26080)), pU1q.HU1M.team_check_in_everything),
+				new global::Menus.MenuItem(Client.qLnu().UndoCheckOutTeamProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26124)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().UpdateOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26168)), pU1q.HU1M.team_get_changes_directory),
+				new global::Menus.MenuItem(Client.qLnu().CommitOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26228)), pU1q.HU1M.team_send_changes_directory),
+				new global::Menus.MenuItem(Client.qLnu().CheckOutOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26286)), pU1q.HU1M.team_check_out),
+				new global::Menus.MenuItem(Client.qLnu().CheckInOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26310)), pU1q.HU1M.team_check_in),
+				new global::Menus.MenuItem(Client.qLnu().UndoCheckOutOuterObject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26332)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().TeamGetHistoryBrowser, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26366)), pU1q.HU1M.team_browse_project_history),
+				new global::Menus.MenuItem(Client.qLnu().TeamInviteUsers, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26432)), null),
+				new global::Menus.MenuItem(Client.qLnu().TeamRepointProject, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26468)), null)
 			});
 			teamMenu.BMoQ(menuIndex++);
 			hLev().MMh6(teamMenu);
 			hLev().MMh6(NMoE.tMoG.IMot(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26520)), publishCommands, menuIndex++));
 
-			versionItem = new fMol.FMoK(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false)), null);
+			versionItem = new global::Menus.MenuItem(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false)), null);
 			NMoE.tMoG helpMenu = new NMoE.tMoG(HelpMenuName, 0);
-			helpMenu.uMQi(new fMol.FMoK[]
+			helpMenu.uMQi(new global::Menus.MenuItem[]
 			{
-				new fMol.FMoK(Client.qLnu().Help, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26540)), null),
-				new fMol.FMoK(Client.qLnu().Search, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26582)), null),
-				new fMol.FMoK(Client.qLnu().Forum, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26630)), null),
-				new fMol.FMoK(Client.qLnu().GettingStarted, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26696)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().SubmitFeedback, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26748)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().StartDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26788)), null),
-				new fMol.FMoK(Client.qLnu().KeyboardShortcuts, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26828)), null),
-				new fMol.FMoK(Client.qLnu().ManageLicenseKey, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26876)), null),
-				fMol.FMoK.YMQR,
-				new fMol.FMoK(Client.qLnu().CheckForUpdate, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26916)), null),
+				new global::Menus.MenuItem(Client.qLnu().Help, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26540)), null),
+				new global::Menus.MenuItem(Client.qLnu().Search, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26582)), null),
+				new global::Menus.MenuItem(Client.qLnu().Forum, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26630)), null),
+				new global::Menus.MenuItem(Client.qLnu().GettingStarted, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26696)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().SubmitFeedback, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26748)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().StartDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26788)), null),
+				new global::Menus.MenuItem(Client.qLnu().KeyboardShortcuts, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26828)), null),
+				new global::Menus.MenuItem(Client.qLnu().ManageLicenseKey, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26876)), null),
+				global::Menus.MenuItem.YMQR,
+				new global::Menus.MenuItem(Client.qLnu().CheckForUpdate, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26916)), null),
 				versionItem,
-				new fMol.FMoK(Client.qLnu().ThanksDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26962)), null)
+				new global::Menus.MenuItem(Client.qLnu().ThanksDialog, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26962)), null)
 			});
 			helpMenu.BMoQ(menuIndex);
 			hLev().MMh6(helpMenu);
@@ -2299,7 +2299,7 @@ namespace x3P
 			backupFiles.Clear();
 		}
 
-		private bool IsSaveAsItem(fMol.FMoK item)
+		private bool IsSaveAsItem(global::Menus.MenuItem item)
 		{
 			return ReferenceEquals(item.IMQF(), Client.qLnu().FileSaveAs);
 		}

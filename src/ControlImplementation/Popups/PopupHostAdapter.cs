@@ -14,7 +14,7 @@ namespace ControlImplementation.Popups
             this.parentHost = parentHost;
         }
 
-        public void ShowContextMenu(fMol.FMoK menu, global::Geometry.Rect bounds)
+        public void ShowContextMenu(global::Menus.MenuItem menu, global::Geometry.Rect bounds)
         {
             if (parentHost != null) {
                 parentHost.ShowContextMenu(menu, bounds);

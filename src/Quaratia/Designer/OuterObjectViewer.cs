@@ -84,7 +84,7 @@ namespace Quaratia.Designer
             HMfC.RMfD closeCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56218), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeCommand.Info.sMnj(new EventHandler(Close_menuItem_Clicked));
 
-            fMol.FMoK closeItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem closeItem = new global::Menus.MenuItem(null, null, null);
             closeItem.sMQs(closeCommand);
             closeItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56232));
             tabListMenu.dMo8(closeItem);
@@ -92,7 +92,7 @@ namespace Quaratia.Designer
             HMfC.RMfD closeAllCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56254), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeAllCommand.Info.sMnj(new EventHandler(CloseAll_menuItem_Clicked));
 
-            fMol.FMoK closeAllItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem closeAllItem = new global::Menus.MenuItem(null, null, null);
             closeAllItem.sMQs(closeAllCommand);
             closeAllItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56274));
             tabListMenu.dMo8(closeAllItem);
@@ -100,12 +100,12 @@ namespace Quaratia.Designer
             HMfC.RMfD closeOthersCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56306), new WMfk.PMfa(null, null, Array.Empty<CommandModel.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeOthersCommand.Info.sMnj(new EventHandler(CloseOthers_menuItem_Clicked));
 
-            fMol.FMoK closeOthersItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem closeOthersItem = new global::Menus.MenuItem(null, null, null);
             closeOthersItem.sMQs(closeOthersCommand);
             closeOthersItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56330));
             tabListMenu.dMo8(closeOthersItem);
 
-            fMol.FMoK separatorItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem separatorItem = new global::Menus.MenuItem(null, null, null);
             separatorItem.Text = lLQ0.ELQe.ULf1(18804);
             tabListMenu.dMo8(separatorItem);
 
@@ -116,22 +116,22 @@ namespace Quaratia.Designer
 
             tabListCommand = new HMfC.RMfD(lLQ0.ELQe.ULf1(56366), tabList, null, null, null, null);
 
-            fMol.FMoK tabListItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem tabListItem = new global::Menus.MenuItem(null, null, null);
             tabListItem.sMQs(tabListCommand);
             tabListItem.Text = lLQ0.ELQe.ULf1(56386);
             tabListMenu.dMo8(tabListItem);
 
-            fMol.FMoK contextCloseItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem contextCloseItem = new global::Menus.MenuItem(null, null, null);
             contextCloseItem.sMQs(closeCommand);
             contextCloseItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56232));
             tabContextMenu.dMo8(contextCloseItem);
 
-            fMol.FMoK contextCloseAllItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem contextCloseAllItem = new global::Menus.MenuItem(null, null, null);
             contextCloseAllItem.sMQs(closeAllCommand);
             contextCloseAllItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56274));
             tabContextMenu.dMo8(contextCloseAllItem);
 
-            fMol.FMoK contextCloseOthersItem = new fMol.FMoK(null, null, null);
+            global::Menus.MenuItem contextCloseOthersItem = new global::Menus.MenuItem(null, null, null);
             contextCloseOthersItem.sMQs(closeOthersCommand);
             contextCloseOthersItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56330));
             tabContextMenu.dMo8(contextCloseOthersItem);
