@@ -43,6 +43,22 @@ namespace Geometry
             }
         }
         /// <summary>
+        /// The width, as readable callers that name the extents X and Y call it.
+        /// </summary>
+        public double X
+        {
+            get { return Width; }
+            set { Width = value; }
+        }
+        /// <summary>
+        /// The height, as readable callers that name the extents X and Y call it.
+        /// </summary>
+        public double Y
+        {
+            get { return Height; }
+            set { Height = value; }
+        }
+        /// <summary>
         ///尺寸内的区域(矩形面积)
         /// </summary>
         public double Area

@@ -53,7 +53,7 @@ namespace H6X
                 LoadConfigurations();
             }
             // The chosen settings are written back when the dialog closes.
-            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnSaving));
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnSaving));
         }
 
         private void CreateLayout()

@@ -24,8 +24,8 @@ namespace MjD
             this.challengeMode = challengeMode;
             this.validationTimer = new LO1.jO5();
             this.InitializeLayout();
-            this.qhp5().ehAF(new EventHandler(this.OnShown));
-            this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
+            this.qhp5().RhAH(new EventHandler(this.OnShown));
+            this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
         }
 
         private void OnShown(object sender, EventArgs e)

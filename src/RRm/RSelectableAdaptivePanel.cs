@@ -51,7 +51,7 @@ namespace RRm
                 rowIds[panelList.msyh(panelList.Tsyt() - 1)] = entry.Key.PackageId;
                 selectedIds.Add(entry.Key.PackageId);
             }
-            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnApply));
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnApply));
         }
 
         private void BuildLayout()

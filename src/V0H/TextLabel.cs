@@ -121,6 +121,25 @@ namespace V0H
             }
         }
 
+        /// <summary>
+        /// The size setting that picks the label's font; setting it works as applyControlSize.
+        /// </summary>
+        public ControlSize ControlSize
+        {
+            get => controlSize;
+            set => applyControlSize(value);
+        }
+
+        /// <summary>
+        /// The name the obfuscated callers use for applyControlSize.
+        /// </summary>
+        public void JvrU(ControlSize value) => applyControlSize(value);
+
+        /// <summary>
+        /// The name the readable callers use for applyControlSize.
+        /// </summary>
+        public void SetControlSize(ControlSize value) => applyControlSize(value);
+
         private void applyControlSizeFont()
         {
             switch(controlSize)

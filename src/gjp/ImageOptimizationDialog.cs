@@ -26,8 +26,8 @@ namespace gjp
             this.OptimizedImages = new Dictionary<YJv.oJ2, BmV.ImageAsset>();
             this.busyIndicator = new ktf.wtO();
             this.Content = this.busyIndicator;
-            this.qhp5().ehAF(new EventHandler(this.OnOptimizeClicked));
-            this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
+            this.qhp5().RhAH(new EventHandler(this.OnOptimizeClicked));
+            this.qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(this.OnClosing));
         }
 
         public Ppf.opO Client

@@ -59,7 +59,7 @@ namespace nRn
                 panelList.MsMu(new string[] { UnselectedText, entry.Key.rmhH() });
                 rowIds[panelList.msyh(panelList.Tsyt() - 1)] = entry.Key.PackageId;
             }
-            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnApply));
+            qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnApply));
         }
 
         private void BuildLayout()

@@ -11,6 +11,7 @@ using Quaratia.ThreadSafeUICollections;
 using Quaratia.Utilities;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Client
 {

@@ -18,6 +18,7 @@ using Quaratia.App.Tasks;
 using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Desktop
 {

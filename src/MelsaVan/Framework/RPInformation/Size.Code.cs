@@ -1,4 +1,4 @@
-using GeometrySize = Quaratia.Geometry.Size;
+using GeometrySize = global::Geometry.Size2D;
 
 namespace MelsaVan.Framework.RPInformation
 {

@@ -7,6 +7,7 @@ using Quaratia.Client.Common.Localization;
 using Quaratia.Client.Common.Team;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 
 namespace Quaratia.RP.Panels

@@ -1,0 +1,1 @@
+namespace BIpd { public interface yIpt { } }

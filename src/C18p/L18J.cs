@@ -1,0 +1,1 @@
+namespace C18p { public class L18J<T> : System.EventArgs { } }

@@ -1,0 +1,1 @@
+namespace EAnD { public class cAn7 { } }

@@ -1,0 +1,1 @@
+namespace MyI3 { public interface fyIY { } }

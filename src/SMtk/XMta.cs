@@ -1,0 +1,1 @@
+namespace SMtk { public static class XMta { } }
