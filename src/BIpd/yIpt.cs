@@ -1,1 +1,0 @@
-namespace BIpd { public interface yIpt { } }

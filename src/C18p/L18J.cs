@@ -1,1 +1,0 @@
-namespace C18p { public class L18J<T> : System.EventArgs { } }

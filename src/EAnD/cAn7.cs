@@ -1,1 +1,0 @@
-namespace EAnD { public class cAn7 { } }

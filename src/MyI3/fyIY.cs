@@ -1,1 +1,0 @@
-namespace MyI3 { public interface fyIY { } }

@@ -1,1 +1,0 @@
-namespace SMtk { public static class XMta { } }
