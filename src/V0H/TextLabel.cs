@@ -140,6 +140,51 @@ namespace V0H
         /// </summary>
         public void SetControlSize(ControlSize value) => applyControlSize(value);
 
+        /// <summary>
+        /// Another name the readable callers use for applyControlSize.
+        /// </summary>
+        public void SetSize(ControlSize value) => applyControlSize(value);
+
+        /// <summary>
+        /// The name the obfuscated callers use for toggleUnderline; they repaint afterwards.
+        /// </summary>
+        public void jvrC(bool value) => toggleUnderline(value);
+
+        /// <summary>
+        /// The name the obfuscated callers use for getFixedMaxWidth.
+        /// </summary>
+        public double gvr6() => getFixedMaxWidth();
+
+        /// <summary>
+        /// The name the obfuscated callers use for setFixedMaxWidth.
+        /// </summary>
+        public void Vvrr(double value) => setFixedMaxWidth(value);
+
+        /// <summary>
+        /// The name the obfuscated callers use for sizeToText.
+        /// </summary>
+        public void uvr7() => sizeToText();
+
+        /// <summary>
+        /// The name the obfuscated callers use for getWrappedTextSize.
+        /// </summary>
+        public UxuM LvrX() => getWrappedTextSize();
+
+        /// <summary>
+        /// The name the obfuscated callers use for setHoverFillColor.
+        /// </summary>
+        public void tvpw(NxAU? val) => setHoverFillColor(val);
+
+        /// <summary>
+        /// The name the obfuscated callers use for setString(string).
+        /// </summary>
+        public void Xvrd(string val) => setString(val);
+
+        /// <summary>
+        /// The name the obfuscated callers use for setString with attributes.
+        /// </summary>
+        public void evr9(string text, gxxD attributes = null, gxxD defaultAttributes = null) => setString(text, attributes, defaultAttributes);
+
         private void applyControlSizeFont()
         {
             switch(controlSize)

@@ -3,14 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 using global::MelsaVan.Models.Grid;
 using global::Quaratia.Platform.WindowlessControls;
+using global::Quaratia.RP.Native.Grid;
 
 namespace e0V
 {
 	/// <summary>
 	/// Grid container: sizes its rows and columns, then places them, and keeps each child in the
-	/// cell named by its row and column index properties (G0r.W0I.YstV and G0r.W0I.Ast2).
+	/// cell named by its row and column index properties (GridLayout.RowProperty and
+	/// GridLayout.ColumnProperty).
 	/// </summary>
-	public class k0l<T> : Gnl.Unr, IEnumerable<T> where T : GnV.JnP
+	public class k0l<T> : GridLayout, IEnumerable<T> where T : GnV.JnP
 	{
 		/// <summary>
 		/// A row or a column of the grid.
@@ -197,7 +199,7 @@ namespace e0V
 				double size = 0d;
 				foreach (GnV.JnP control in zWLw)
 				{
-					if (!control.ks8m())
+					if (!control.Visible)
 						continue;
 					double needed = IsRow ? control.ssoL() + control.pso9().Height : control.isoX() + control.pso9().Width;
 					size = Math.Max(size, needed);
@@ -214,9 +216,9 @@ namespace e0V
 				// after any with an equal index, so ties keep insertion order.
 				if (IsRow)
 				{
-					int columnIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.Ast2);
+					int columnIndex = fnN.xn3.AsF1<int>(control, GridLayout.ColumnProperty);
 					int index = 0;
-					while (index < zWLw.Count && fnN.xn3.AsF1<int>(zWLw[index], G0r.W0I.Ast2) <= columnIndex)
+					while (index < zWLw.Count && fnN.xn3.AsF1<int>(zWLw[index], GridLayout.ColumnProperty) <= columnIndex)
 						index++;
 
 					zWLw.Insert(index, control);
@@ -233,9 +235,9 @@ namespace e0V
 				}
 				else
 				{
-					int rowIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.YstV);
+					int rowIndex = fnN.xn3.AsF1<int>(control, GridLayout.RowProperty);
 					int index = 0;
-					while (index < zWLw.Count && fnN.xn3.AsF1<int>(zWLw[index], G0r.W0I.YstV) <= rowIndex)
+					while (index < zWLw.Count && fnN.xn3.AsF1<int>(zWLw[index], GridLayout.RowProperty) <= rowIndex)
 						index++;
 
 					zWLw.Insert(index, control);
@@ -326,13 +328,13 @@ namespace e0V
 
 		private zxCr GetRow(GnV.JnP control)
 		{
-			int index = fnN.xn3.AsF1<int>(control, G0r.W0I.YstV);
+			int index = fnN.xn3.AsF1<int>(control, GridLayout.RowProperty);
 			return index >= 0 && index < gshb.Count ? gshb[index] : null;
 		}
 
 		private zxCr GetColumn(GnV.JnP control)
 		{
-			int index = fnN.xn3.AsF1<int>(control, G0r.W0I.Ast2);
+			int index = fnN.xn3.AsF1<int>(control, GridLayout.ColumnProperty);
 			return index >= 0 && index < Columns.Count ? Columns[index] : null;
 		}
 
@@ -413,14 +415,15 @@ namespace e0V
 		}
 
 		/// <summary>
-		/// Inserts a row (key G0r.W0I.YstV) or a column (key G0r.W0I.Ast2) at the index, moves the
-		/// children at or after it one band on, and adds the controls to the new band.
+		/// Inserts a row (key GridLayout.RowProperty) or a column (key GridLayout.ColumnProperty) at
+		/// the index, moves the children at or after it one band on, and adds the controls to the
+		/// new band.
 		/// </summary>
 		public void Astz(int index, GridTrackSize size, pnc.hno<int> key, GnV.JnP[] controls)
 		{
 			using (PsDj(true))
 			{
-				bool row = ReferenceEquals(key, G0r.W0I.YstV);
+				bool row = ReferenceEquals(key, GridLayout.RowProperty);
 				List<zxCr> bands = row ? gshb : Columns;
 
 				foreach (GnV.JnP control in rs7e())
@@ -441,14 +444,14 @@ namespace e0V
 		}
 
 		/// <summary>
-		/// Removes the row (key G0r.W0I.YstV) or column (key G0r.W0I.Ast2) at the index with its
-		/// children, and moves the children after it one band back.
+		/// Removes the row (key GridLayout.RowProperty) or column (key GridLayout.ColumnProperty) at
+		/// the index with its children, and moves the children after it one band back.
 		/// </summary>
 		public void VstL(int index, pnc.hno<int> key)
 		{
 			using (PsDj(true))
 			{
-				bool row = ReferenceEquals(key, G0r.W0I.YstV);
+				bool row = ReferenceEquals(key, GridLayout.RowProperty);
 				List<zxCr> bands = row ? gshb : Columns;
 				zxCr band = bands[index];
 
@@ -466,8 +469,9 @@ namespace e0V
 						fnN.xn3.TsF3<int>(control, key, current - 1);
 				}
 
-				NextRow = 0;
-				NextColumn = 0;
+				// The next free cell may have been in the removed band; it is kept inside the grid.
+				NextRow = Math.Max(0, Math.Min(NextRow, gshb.Count - 1));
+				NextColumn = Math.Max(0, Math.Min(NextColumn, Columns.Count - 1));
 				ys7h();
 			}
 		}
@@ -503,10 +507,11 @@ namespace e0V
 		{
 			RefreshLayout();
 
-			// After a band's visibility changes, its children are told that their own visibility
-			// may have changed.
+			// After a band's visibility changes, its shown children are told that their own
+			// visibility may have changed.
 			foreach (GnV.JnP control in ((zxCr)sender).zWLw)
-				control.PropagateVisibleChanged();
+				if (control.IsShown())
+					control.PropagateVisibleChanged();
 		}
 
 		private void RefreshLayout()
@@ -652,8 +657,8 @@ namespace e0V
 		{
 			GnV.JnP control = e.nvgd();
 
-			int rowIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.YstV);
-			int columnIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.Ast2);
+			int rowIndex = fnN.xn3.AsF1<int>(control, GridLayout.RowProperty);
+			int columnIndex = fnN.xn3.AsF1<int>(control, GridLayout.ColumnProperty);
 			int lastColumn = Columns.Count - 1;
 			int lastRow = gshb.Count - 1;
 
@@ -667,9 +672,9 @@ namespace e0V
 				column = Columns[NextColumn];
 
 				rowIndex = NextRow;
-				fnN.xn3.TsF3<int>(control, G0r.W0I.YstV, rowIndex);
+				fnN.xn3.TsF3<int>(control, GridLayout.RowProperty, rowIndex);
 				columnIndex = NextColumn;
-				fnN.xn3.TsF3<int>(control, G0r.W0I.Ast2, columnIndex);
+				fnN.xn3.TsF3<int>(control, GridLayout.ColumnProperty, columnIndex);
 
 				row.NextIndex = NextColumn;
 				column.NextIndex = Math.Min(NextRow, lastRow);
@@ -680,7 +685,7 @@ namespace e0V
 				rowIndex = column.NextIndex;
 				row = gshb[rowIndex];
 
-				fnN.xn3.TsF3<int>(control, G0r.W0I.YstV, rowIndex);
+				fnN.xn3.TsF3<int>(control, GridLayout.RowProperty, rowIndex);
 				column.NextIndex = Math.Min(rowIndex + 1, lastRow);
 			}
 			else if (columnIndex < 0)
@@ -689,7 +694,7 @@ namespace e0V
 				columnIndex = row.NextIndex;
 				column = Columns[columnIndex];
 
-				fnN.xn3.TsF3<int>(control, G0r.W0I.Ast2, columnIndex);
+				fnN.xn3.TsF3<int>(control, GridLayout.ColumnProperty, columnIndex);
 				row.NextIndex = Math.Min(columnIndex + 1, lastColumn);
 			}
 			else
@@ -715,7 +720,7 @@ namespace e0V
 
 			// A cell holds one child, so any child already in the target cell is removed first.
 			foreach (GnV.JnP existing in new List<GnV.JnP>(row.zWLw))
-				if (fnN.xn3.AsF1<int>(existing, G0r.W0I.Ast2) == columnIndex)
+				if (fnN.xn3.AsF1<int>(existing, GridLayout.ColumnProperty) == columnIndex)
 					cC2p(existing);
 
 			row.Add(control);
@@ -758,8 +763,8 @@ namespace e0V
 
 			DetachControl(control);
 
-			int rowIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.YstV);
-			int columnIndex = fnN.xn3.AsF1<int>(control, G0r.W0I.Ast2);
+			int rowIndex = fnN.xn3.AsF1<int>(control, GridLayout.RowProperty);
+			int columnIndex = fnN.xn3.AsF1<int>(control, GridLayout.ColumnProperty);
 
 			zxCr row = gshb[rowIndex];
 			zxCr column = Columns[columnIndex];
