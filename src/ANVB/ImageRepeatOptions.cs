@@ -4,7 +4,6 @@ using bNgR;
 using kcxB;
 using lLQ0;
 using System.Collections.Generic;
-using tOxm;
 using TwoWayCollections;
 using XOFN;
 using EnumerableExtensions = eVaz.mVap;
@@ -16,7 +15,7 @@ namespace ANVB
     /// </summary>
     public class ImageRepeatOptions
     {
-        public readonly jOxd RepeatComboBox;
+        public readonly Quaratia.Components.ComboBox RepeatComboBox;
         public readonly TwoWayDictionary<YOFg, ImageRepeat> RepeatValues;
         public readonly Rcxi ScaleControl;
         public ImageRepeatOptions()
@@ -48,7 +47,7 @@ namespace ANVB
         /// </summary>
         private static TwoWayDictionary<YOFg, TIn> BuildDictionaryFromComboBox<TIn>(object cb, IEnumerable<TIn> values)
         {
-            var keys = EnumerableExtensions.lVD1<YOFg>(((jOxd)cb).Items);
+            var keys = EnumerableExtensions.lVD1<YOFg>(((Quaratia.Components.ComboBox)cb).Items);
             var values_list = EnumerableExtensions.lVD1<TIn>(values);
 
             var result = new TwoWayDictionary<YOFg, TIn>();

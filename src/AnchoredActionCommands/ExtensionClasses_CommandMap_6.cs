@@ -39,7 +39,6 @@ using kgcm;
 using WUWq;
 using mUmu;
 using jWrv;
-using tOxm;
 using hOM0;
 using dLvA;
 using TgYH;
@@ -322,7 +321,7 @@ namespace AnchoredActionEditors {
         private KUQl.PUQK secondValueBox;
         private EOVT.MOVH secondValueButton;
         private AnchorGrids.AnchorGrid anchorGrid;
-        private tOxm.jOxd easingList;
+        private Quaratia.Components.ComboBox easingList;
         private mUmu.NumericTextBox durationBox;
         private void BuildContent() {
             Content = new hOM0.wOMe(true, 0.0, true, null);

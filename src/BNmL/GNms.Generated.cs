@@ -2,7 +2,7 @@ namespace BNmL
 {
    public  partial  class yNmq : CNUY.lNUB
    {
-      private tOxm.jOxd  serverList;
+      private Quaratia.Components.ComboBox  serverList;
       private readonly JOtS.NOtZ  serverValidator;
       private int  manageItemIndex;
       private int  lastServerIndex;
@@ -42,7 +42,7 @@ namespace BNmL
       {
          WUWq.GridDefinition  grid;
          nUd5.yUdP  label;
-         tOxm.jOxd  list;
+         Quaratia.Components.ComboBox  list;
          grid = new WUWq.GridDefinition();
          grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
          grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
@@ -50,7 +50,7 @@ namespace BNmL
          grid.pUWp(5d);
          label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
          label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(158726));
-         list = new tOxm.jOxd();
+         list = new Quaratia.Components.ComboBox();
          list.gOgF(false);
          list.DOr8(Quaratia.Platform.ControlSize.RegularTall);
          list.tONc(0d);

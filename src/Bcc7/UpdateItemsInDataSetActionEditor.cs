@@ -376,7 +376,7 @@ namespace Bcc7
                 valueArea = new WUWq.GridDefinition(new iU02.GridSize[] { iU02.GridSize.VUWy }, new iU02.GridSize[] { iU02.GridSize.Fixed(60, double.MinValue), iU02.GridSize.PUWI });
                 valueArea.pUWp(18);
 
-                tOxm.jOxd typeList = new tOxm.jOxd();
+                Quaratia.Components.ComboBox typeList = new Quaratia.Components.ComboBox();
                 typeList.HONE(true);
                 typeList.gOgF(false);
                 typeList.fOg0(true);
@@ -443,7 +443,7 @@ namespace Bcc7
 
             void TypeList_ItemSelected(object sender, B148.r144 e)
             {
-                tOxm.jOxd typeList = (tOxm.jOxd)sender;
+                Quaratia.Components.ComboBox typeList = (Quaratia.Components.ComboBox)sender;
                 // Picking the type already shown does nothing, so the current editor and value
                 // stay unchanged.
                 if (selectedType == typeList.cOrm())

@@ -21,7 +21,6 @@ namespace CNFY
     using pIyO;
     using rVnT;
     using S18i;
-    using tOxm;
     using vUEa;
     using VVJB;
     using WUWq;
@@ -48,7 +47,7 @@ namespace CNFY
 		private wOMe newConfigPanel;
 		private PUQK nameTextBox;
 		private zOIq createButton;
-		private jOxd configDropDown;
+		private Quaratia.Components.ComboBox configDropDown;
 		private zOIq expandToggle;
 		private YOqs pageTabs;
 		private Size2D expandedSize;
@@ -179,7 +178,7 @@ namespace CNFY
 			});
 			grid.bUWD(rows);
 			mainGrid = grid;
-			jOxd dropDown = new jOxd();
+			Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
 			dropDown.gOgF(false);
 			dropDown.RO9Q(150.0);
 			dropDown.HONE(true);

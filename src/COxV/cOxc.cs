@@ -2,7 +2,7 @@ using System;
 
 namespace COxV
 {
-	public class cOxc : tOxm.jOxd
+	public class cOxc : Quaratia.Components.ComboBox
 	{
 		private dU7A.CU7U<XOFN.YOFg> textBox;
 		private bool isUpdatingSelection;
@@ -205,7 +205,7 @@ namespace COxV
 		}
 		private bool MatchesEditedText(XOFN.YOFg item)
 		{
-			return !ROir.COix.tOiI<bool>(item, tOxm.jOxd.xOcV) && item.Text == this.gOra() && !kUey.oUeI.OUe1(item);
+			return !ROir.COix.tOiI<bool>(item, Quaratia.Components.ComboBox.KeepsTextProperty) && item.Text == this.gOra() && !kUey.oUeI.OUe1(item);
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace ENds
 
 		private nUd5.yUdP promptLabel;
 
-		private tOxm.jOxd eventComboBox;
+		private Quaratia.Components.ComboBox eventComboBox;
 
 		private hOM0.wOMe eventList;
 

@@ -184,9 +184,9 @@ namespace FNaU
         /// <summary>
         /// Shared factory so every list built here gets the same three settings.
         /// </summary>
-        public static tOxm.jOxd zNaH()
+        public static Quaratia.Components.ComboBox zNaH()
         {
-            tOxm.jOxd list = new tOxm.jOxd();
+            Quaratia.Components.ComboBox list = new Quaratia.Components.ComboBox();
             list.gOgF(false);
             list.fOg0(true);
             list.HONE(true);
@@ -195,14 +195,14 @@ namespace FNaU
         /// <summary>
         /// d is forwarded to sNaj as its spacing; 18 matches the value VNaB passes explicitly.
         /// </summary>
-        public static hOM0.wOMe WNaT(out tOxm.jOxd a, out mUmu.NumericTextBox b, string c = null, double d = 18.0)
+        public static hOM0.wOMe WNaT(out Quaratia.Components.ComboBox a, out mUmu.NumericTextBox b, string c = null, double d = 18.0)
         {
             WUWq.GridDefinition grid = aNa1.sNaj(out a, out b, d);
             // A null c falls back to the localized default caption. An empty string is not null,
             // so it is used as given.
             return aNa1.zNaO(c ?? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182622)), grid);
         }
-        public static WUWq.GridDefinition sNaj(out tOxm.jOxd a, out mUmu.NumericTextBox b, double c)
+        public static WUWq.GridDefinition sNaj(out Quaratia.Components.ComboBox a, out mUmu.NumericTextBox b, double c)
         {
             WUWq.GridDefinition grid = new WUWq.GridDefinition();
             grid.iUWR(new iU02.GridSize[2]
@@ -246,7 +246,7 @@ namespace FNaU
         /// Adds a second list b below the first group. Both lists and the input come back through
         /// out parameters.
         /// </summary>
-        public static hOM0.wOMe TNab(out tOxm.jOxd a, out tOxm.jOxd b, out mUmu.NumericTextBox c, string d = null)
+        public static hOM0.wOMe TNab(out Quaratia.Components.ComboBox a, out Quaratia.Components.ComboBox b, out mUmu.NumericTextBox c, string d = null)
         {
             hOM0.wOMe stack = aNa1.WNaT(out a, out c, d);
             b = aNa1.zNaH();
@@ -257,14 +257,14 @@ namespace FNaU
             stack.vOFS(b, true);
             return stack;
         }
-        public static hOM0.wOMe XNai(out tOxm.jOxd a)
+        public static hOM0.wOMe XNai(out Quaratia.Components.ComboBox a)
         {
             a = aNa1.zNaH();
             a.OFxC(new BAW8.BoundingBox(10.0, 5.0, 10.0, 5.0));
             a.xOgN(0);
             return aNa1.zNaO(lLQ0.ELQe.ULf1(182648), a);
         }
-        public static hOM0.wOMe VNaB(out tOxm.jOxd a, out mUmu.NumericTextBox b)
+        public static hOM0.wOMe VNaB(out Quaratia.Components.ComboBox a, out mUmu.NumericTextBox b)
         {
             // The outer stack has spacing 4 and holds one group, so it adds only a wrapper around
             // that group.
@@ -274,7 +274,7 @@ namespace FNaU
             outer.vOFS(group, true);
             return outer;
         }
-        public static hOM0.wOMe NNaY(out tOxm.jOxd a, out XOFN.YOFg b, out KUQl.PUQK c, out EOVT.MOVH d)
+        public static hOM0.wOMe NNaY(out Quaratia.Components.ComboBox a, out XOFN.YOFg b, out KUQl.PUQK c, out EOVT.MOVH d)
         {
             hOM0.wOMe stack = new hOM0.wOMe(true, 14.0, true, (IEnumerable<XOFN.YOFg>)null);
             a = aNa1.zNaH();

@@ -13,7 +13,7 @@ namespace GN7X
 
 		private EOVT.MOVH targetPickerButton;
 
-		private tOxm.jOxd optionDropdown;
+		private Quaratia.Components.ComboBox optionDropdown;
 
 		private mUmu.NumericTextBox valueField;
 

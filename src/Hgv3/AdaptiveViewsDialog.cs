@@ -44,7 +44,7 @@ namespace Hgv3 {
         
         private WUWq.GridDefinition detailsPanel;
         
-        private tOxm.jOxd presetComboBox;
+        private Quaratia.Components.ComboBox presetComboBox;
         
         private KUQl.PUQK nameTextBox;
         
@@ -54,7 +54,7 @@ namespace Hgv3 {
         
         private nUd5.yUdP baseViewLabel;
         
-        private tOxm.jOxd baseViewComboBox;
+        private Quaratia.Components.ComboBox baseViewComboBox;
         
         private nUd5.yUdP hintLabel;
         
@@ -340,7 +340,7 @@ namespace Hgv3 {
             listPanel.WOFX(new XOFN.YOFg[] {
                         this.toolbarPanel,
                         this.viewList});
-            this.presetComboBox = new tOxm.jOxd();
+            this.presetComboBox = new Quaratia.Components.ComboBox();
             this.presetComboBox.HONE(true);
             this.presetComboBox.fOg0(true);
             this.presetComboBox.gOgF(false);
@@ -357,7 +357,7 @@ namespace Hgv3 {
             this.nameTextBox = new KUQl.PUQK();
             this.nameTextBox.VUvY(Quaratia.Platform.ControlSize.Regular);
             this.nameTextBox.OOjM(new global::System.EventHandler(this.OnNameChanged));
-            this.baseViewComboBox = new tOxm.jOxd();
+            this.baseViewComboBox = new Quaratia.Components.ComboBox();
             this.baseViewComboBox.HONE(true);
             this.baseViewComboBox.fOg0(true);
             this.baseViewComboBox.gOgF(false);
@@ -555,7 +555,7 @@ namespace Hgv3 {
                     if (((object)(baseView) == null)) {
                         baseView = this.defaultView;
                     }
-                    tOxm.jOxd comboBox = this.baseViewComboBox;
+                    Quaratia.Components.ComboBox comboBox = this.baseViewComboBox;
                     NOvD.wOv7 selectedItem = eVaz.mVap.vV7G<NOvD.wOv7>(items, new pVaY.jVai<NOvD.wOv7>(item => item.lOvC() == baseView));
                     // If the base is not among the candidates, the first item, the default view,
                     // is selected.
@@ -639,7 +639,7 @@ namespace Hgv3 {
             if ((preset.Key.Contains(lLQ0.ELQe.ULf1(53624)) == false)) {
                 return new qOvK.oOvu(new nOvn.lOvv(preset.Key, preset.Value.Vy4, global::System.Math.Max(0, preset.Value.Oy8), Quaratia.Platform.LogicalComparison.LessThanEqualTo));
             }
-            return tOxm.jOxd.rOrI(preset.Key.Replace(lLQ0.ELQe.ULf1(53624), ""));
+            return Quaratia.Components.ComboBox.CreateItemLabel(preset.Key.Replace(lLQ0.ELQe.ULf1(53624), ""));
         }
     }
 }

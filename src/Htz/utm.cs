@@ -29,7 +29,7 @@ namespace Htz
         private UxuM boxSize = new UxuM(15, 15);
         private bool boxHovered;
         private ControlSize controlSize = ControlSize.Regular;
-        private Alignment alignment = Alignment.Right;
+        private global::Quaratia.Platform.Alignment alignment = global::Quaratia.Platform.Alignment.Right;
 
         /// <summary>
         /// The host is added and laid out before the text creates the label; the size call runs
@@ -39,10 +39,14 @@ namespace Htz
         {
             VxDz.txDm.oWct5B();
             contentHost = new Gnl.Unr();
+            // Like the text box (P0y.H0b), the control sets both of these flags; rCEj lets it take
+            // the keyboard focus (sCUf), so Space can toggle it.
+            hs7b(true);
+            rCEj(true);
             Center = true;
             Es7T(contentHost, true);
             Height = 16d;
-            SetBoxVisible(true);
+            ivY3(true);
             wholeAreaClickable = true;
             contentClickable = true;
             this.toggleOnSpace = toggleOnSpace;
@@ -56,7 +60,7 @@ namespace Htz
             SetContentOverBox(contentOverBox);
             Uv6v(ControlSize.Regular);
             Qs8T(autoSize);
-            alignment = Alignment.Left;
+            alignment = global::Quaratia.Platform.Alignment.Left;
             LayoutBox();
         }
 
@@ -66,12 +70,16 @@ namespace Htz
             set { center = value; }
         }
 
-        private bool IsBoxVisible()
+        /// <summary>
+        /// Whether the box is shown; while it is hidden the state cannot change and only the
+        /// content is painted.
+        /// </summary>
+        public bool EvYk()
         {
             return boxVisible;
         }
 
-        private void SetBoxVisible(bool value)
+        public void ivY3(bool value)
         {
             if (boxVisible == value)
                 return;
@@ -86,7 +94,33 @@ namespace Htz
         {
             if (!base.sCUf())
                 return false;
-            return IsBoxVisible();
+            return EvYk();
+        }
+
+        /// <summary>
+        /// Lets a click anywhere on the control toggle it, not only a click on the box.
+        /// </summary>
+        public void bvYI(bool value)
+        {
+            wholeAreaClickable = value;
+        }
+
+        public void WvY9(ControlContext value)
+        {
+            controlContext = value;
+        }
+
+        /// <summary>
+        /// Allows the indeterminate state. Turning it off while the control shows that state moves
+        /// it to Unselected, so State never holds a value that is no longer allowed.
+        /// </summary>
+        public void LvYV(bool value)
+        {
+            if (allowIndeterminate == value)
+                return;
+            allowIndeterminate = value;
+            if (!allowIndeterminate && State == ButtonState.Undetermined)
+                State = ButtonState.Unselected;
         }
 
         private void SetContentOverBox(bool value)
@@ -122,7 +156,7 @@ namespace Htz
                     return;
                 // While the box is hidden, state changes are ignored, including those made
                 // through Selected.
-                if (!IsBoxVisible())
+                if (!EvYk())
                     return;
                 state = value;
                 // Without indeterminate support a request for the indeterminate state becomes
@@ -143,6 +177,14 @@ namespace Htz
         public bool Indeterminate
         {
             get { return State == ButtonState.Undetermined; }
+        }
+
+        /// <summary>
+        /// Shows a property value: indeterminate when the value is mixed, else selected or not.
+        /// </summary>
+        public void LvYq(yxda.Cxdq<bool> value)
+        {
+            State = value.Indeterminate ? ButtonState.Undetermined : value.Value ? ButtonState.Selected : ButtonState.Unselected;
         }
 
         public GnV.JnP Content
@@ -251,7 +293,7 @@ namespace Htz
         {
             int spacing = BoxSpacing();
             UxuM size = boxSize;
-            if (alignment == Alignment.Right)
+            if (alignment == global::Quaratia.Platform.Alignment.Right)
             {
                 contentHost.Location = new vxqL(0d, contentHost.Top);
                 // Right alignment: the content takes the width left after the box, the spacing
@@ -356,7 +398,7 @@ namespace Htz
         {
             if (!os8R())
                 return;
-            if (!IsBoxVisible())
+            if (!EvYk())
                 return;
             // A click never gives the indeterminate state: Unselected and indeterminate both go
             // to Selected.
@@ -434,7 +476,7 @@ namespace Htz
         {
             base.OnPaint(e);
             // Nothing beyond the base paint is drawn while the box is hidden.
-            if (!IsBoxVisible())
+            if (!EvYk())
                 return;
             ControlState paintState = ControlState.Normal;
             if (Selected)

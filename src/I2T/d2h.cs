@@ -6,7 +6,7 @@ namespace I2T
 	public class D2H : hOM0.wOMe
 	{
 		private oOIL.zOIq closeButton;
-		private tOxm.jOxd fillModeSelector;
+		private Quaratia.Components.ComboBox fillModeSelector;
 		private nUd5.yUdP fillModeLabel;
 		private uJX.MJW colorEditor;
 		private Jz9.azs gradientEditor;
@@ -273,7 +273,7 @@ namespace I2T
 				closeButton.GOLJ(new EventHandler<b14t.c14w>(OnCloseClicked));
 			}
 
-			fillModeSelector = new tOxm.jOxd();
+			fillModeSelector = new Quaratia.Components.ComboBox();
 			fillModeSelector.Width = 112;
 			fillModeSelector.MOrh(0);
 			fillModeSelector.PONF(new string[] { solidLabel, linearLabel, radialLabel });

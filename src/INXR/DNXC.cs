@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using TabView = hOq9.YOqs;
 using CheckBox = HUwh.IUwm;
 using RadioButton = AUwd.kUwt;
-using ComboBox = tOxm.jOxd;
+using ComboBox = Quaratia.Components.ComboBox;
 using Label = nUd5.yUdP;
 using PopupButton = hUl8.cUl4;
 using GroupFrame = FUoH.WUo9;

@@ -99,7 +99,7 @@ namespace LgAZ
 
 		private readonly bool showPrimaryFunctions;
 
-		private tOxm.jOxd operatorTabs;
+		private Quaratia.Components.ComboBox operatorTabs;
 
 		private nUd5.yUdP titleLabel;
 
@@ -450,7 +450,7 @@ namespace LgAZ
 		{
 			using (VOFf(true))
 			{
-				tOxm.jOxd tabs = new tOxm.jOxd();
+				Quaratia.Components.ComboBox tabs = new Quaratia.Components.ComboBox();
 				tabs.HONE(true);
 				tabs.gOgF(false);
 				tabs.fOg0(true);

@@ -414,7 +414,7 @@ namespace NU76
                     // Only items with this flag set take part in filtering; items without it keep
                     // their current visibility. An empty or null filter text makes every such item
                     // visible again.
-                    if(ROir.COix.tOiI<bool>((object)item, tOxm.jOxd.yOcg))
+                    if(ROir.COix.tOiI<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
                     {
                         string itemText = ((XOFN.YOFg)item).Text;
                         ((XOFN.YOFg)item).vO9I().Visible = (EVXj.StringExtensions.IsNullOrEmpty(a) || ((itemText != null) && (itemText.IndexOf(a, System.StringComparison.OrdinalIgnoreCase) >= 0)));
@@ -460,7 +460,7 @@ namespace NU76
             int match = -1;
             foreach(var item in this.Items)
             {
-                if(!kUey.oUeI.OUe1((object)item) && ROir.COix.tOiI<bool>((object)item, tOxm.jOxd.yOcg))
+                if(!kUey.oUeI.OUe1((object)item) && ROir.COix.tOiI<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty))
                 {
                     string itemText = ((XOFN.YOFg)item).Text;
                     // Item text is dereferenced directly here, so a matching item with null text
@@ -967,13 +967,13 @@ namespace NU76
             var rQ = this.GetItemPadding();
             if(kUey.oUeI.OUe1((object)item))
             {
-                ROir.COix.oOiN<bool>((object)item, tOxm.jOxd.yOcg, false);
+                ROir.COix.oOiN<bool>((object)item, Quaratia.Components.ComboBox.IsSelectableProperty, false);
                 ((XOFN.YOFg)item).Width = this.Width;
                 rQ = this.GetEffectiveSeparatorPadding();
             }
             else
             {
-                var rS = ROir.COix.tOiI<double>((object)item, tOxm.jOxd.nOcI);
+                var rS = ROir.COix.tOiI<double>((object)item, Quaratia.Components.ComboBox.IndentProperty);
                 if(rS > 0d)
                 {
                     rQ = new BAW8.BoundingBox(rS, this.GetItemPadding().Top, rS, this.GetItemPadding().Bottom);
@@ -1038,7 +1038,7 @@ namespace NU76
             {
                 // Label width is the container width minus its indent on both sides. Example: a
                 // container 200 wide with indent 15 gives a label 170 wide.
-                rI.Width = rQ.Width - (2d*ROir.COix.tOiI<double>(rI, tOxm.jOxd.nOcI));
+                rI.Width = rQ.Width - (2d*ROir.COix.tOiI<double>(rI, Quaratia.Components.ComboBox.IndentProperty));
             }
             this.SetMaxItemWidth(System.Math.Max(this.GetMaxItemWidth(), rQ.oU7k()));
             return;
@@ -1332,7 +1332,7 @@ namespace NU76
         private static bool IsSelectable(gU7K.WU7S<TItem> a)
         {
             var rI = ItemList<TItem>.GetContent(a);
-            return (a.Visible && ROir.COix.tOiI<bool>(rI, tOxm.jOxd.yOcg))? !kUey.oUeI.OUe1(rI) : false;
+            return (a.Visible && ROir.COix.tOiI<bool>(rI, Quaratia.Components.ComboBox.IsSelectableProperty))? !kUey.oUeI.OUe1(rI) : false;
         }
         public void PageUp()
         {

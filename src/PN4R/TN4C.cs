@@ -14,7 +14,7 @@ namespace PN4R
 		public TN4C(IxSetAdaptiveViewAction setAdaptiveViewAction, rVnT.aVnH diagram, iOnT.AdaptiveViewSet document)
 		{
 			action = setAdaptiveViewAction;
-			tOxm.jOxd list = new tOxm.jOxd();
+			Quaratia.Components.ComboBox list = new Quaratia.Components.ComboBox();
 			list.HONE(true);
 			list.fOg0(true);
 			list.gOgF(false);
@@ -104,6 +104,6 @@ namespace PN4R
 
 		private readonly IxSetAdaptiveViewAction action;
 
-		private readonly tOxm.jOxd viewList;
+		private readonly Quaratia.Components.ComboBox viewList;
 	}
 }

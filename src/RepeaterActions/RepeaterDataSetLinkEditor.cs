@@ -14,7 +14,6 @@ namespace RepeaterActions
 
     using tdqG;
 
-    using tOxm;
 
     using WcV1;
 

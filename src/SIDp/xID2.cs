@@ -4,23 +4,32 @@ using System.Collections.Generic;
 namespace SIDp
 {
     /// <summary>
-    /// Build A's diagram: a page, master or panel state's drawing surface that holds the widgets
-    /// (eI6b.FI6j) placed on it. Build B holds the same class as mRL.NRt.
+    /// Build A's diagram: the drawing surface of a page, master or panel state, owned by a package
+    /// (cOam.GOad) and holding the widgets placed on it. Build B holds the same class as mRL.NRt.
+    /// The diagram keeps no data of its own in the stored object: its widgets and annotations are
+    /// stored objects of their own.
     /// </summary>
     public partial class xID2 : wORE.RORG
     {
+        private EventHandler propagateHandlers;
+        private global::Quaratia.Geometry.Vector2D offset;
+
+        /// <summary>A new diagram of package with a fresh id.</summary>
+        public xID2(cOam.GOad package) : this(package, Guid.NewGuid())
+        {
+        }
+
         public xID2(cOam.GOad package, Guid id) : base(package, id)
         {
             dLvA.DLvO.MTTr();
         }
 
-        public xID2(cOam.GOad package) : this(package, Guid.NewGuid())
-        {
-        }
-
         public override string TypeName
         {
-            get { return lLQ0.ELQe.ULf1(17312); }
+            get
+            {
+                return lLQ0.ELQe.ULf1(17312);
+            }
         }
 
         public override void TLCO()
@@ -29,6 +38,81 @@ namespace SIDp
 
         public override void sLCA()
         {
+        }
+
+        /// <summary>The owning page; a diagram of any other package gives null here.</summary>
+        public oyUQ.gyUo PageFragment
+        {
+            get
+            {
+                return this.FORD() as oyUQ.gyUo;
+            }
+        }
+
+        /// <summary>A diagram has no name of its own: it shows its package's name.</summary>
+        public virtual string Name
+        {
+            get
+            {
+                return this.FORD().Name;
+            }
+        }
+
+        /// <summary>
+        /// The diagram that change notices are raised on. A plain diagram is its own base; panel
+        /// state and repeater diagrams override this.
+        /// </summary>
+        public virtual xID2 BaseDiagram
+        {
+            get
+            {
+                return this;
+            }
+        }
+
+        /// <summary>
+        /// Where the diagram sits in the view that shows it (a master's diagram sits where its
+        /// reference widget is). Widget bounds in view space add this offset.
+        /// </summary>
+        public global::Quaratia.Geometry.Vector2D LI6A
+        {
+            get
+            {
+                return this.offset;
+            }
+            set
+            {
+                this.offset = value;
+            }
+        }
+
+        /// <summary>
+        /// Adds a handler for changes of this diagram's content. The notices are raised on
+        /// BaseDiagram, so a handler of a panel state diagram hears its base diagram's changes.
+        /// </summary>
+        public void UIR4(EventHandler handler)
+        {
+            this.propagateHandlers += handler;
+        }
+
+        public void zIR8(EventHandler handler)
+        {
+            this.propagateHandlers -= handler;
+        }
+
+        /// <summary>Raises the change notice on BaseDiagram's handlers.</summary>
+        protected void RaisePropagate(object sender, EventArgs args)
+        {
+            xID2 baseDiagram = this.BaseDiagram;
+            if (baseDiagram == null)
+            {
+                return;
+            }
+            EventHandler handlers = baseDiagram.propagateHandlers;
+            if (handlers != null)
+            {
+                handlers(sender, args);
+            }
         }
     }
 }

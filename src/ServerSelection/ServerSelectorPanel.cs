@@ -2,7 +2,7 @@ namespace ServerSelection
 {
     public class ServerSelectorPanel : WUWq.GridDefinition
     {
-        private readonly tOxm.jOxd serverList;
+        private readonly Quaratia.Components.ComboBox serverList;
         private readonly pIyO.SimpleWeakEvent selectedServerChangedHandlers;
         private WUxI.mUxV selectedServer;
         private readonly vUEa.oUEl serverLabelCell;
@@ -60,7 +60,7 @@ namespace ServerSelection
             serverLabelCell = new vUEa.oUEl();
             serverLabelCell.RO9Q(80d);
             serverLabelCell.vOFS(label, true);
-            serverList = new tOxm.jOxd();
+            serverList = new Quaratia.Components.ComboBox();
             serverList.gOgF(false);
             serverList.fOg0(true);
             serverList.nON7(OnServerListSelectionChanged);

@@ -10,7 +10,7 @@ namespace StyleEditing
         /// Turns the select list and its label on or off together, so the two always agree;
         /// enabling needs named-style capability and a non-null custom style.
         /// </summary>
-        public void Update(tOxm.jOxd selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, eVaz.LinqExt<List<tA1v.lA1f>> newProps)
+        public void Update(Quaratia.Components.ComboBox selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, eVaz.LinqExt<List<tA1v.lA1f>> newProps)
         {
             bool enabled;
             if (!SMtk.XMta.StyleName(capabilities) || customStyle == null)

@@ -17,7 +17,6 @@ namespace VariableEditors
 
     using sg3L;
 
-    using tOxm;
 
     using vUEa;
 
@@ -52,7 +51,7 @@ namespace VariableEditors
         /// <summary>
         /// The tree drop down
         /// </summary>
-        private jOxd treeDropDown;
+        private Quaratia.Components.ComboBox treeDropDown;
 
         /// <summary>
         /// The types
@@ -164,7 +163,7 @@ namespace VariableEditors
                     false,
                     false);
 
-            this.treeDropDown = new jOxd();
+            this.treeDropDown = new Quaratia.Components.ComboBox();
             this.treeDropDown.nON7(this.OnTreeDropDownValueChanged);
 
             this.treeDropDown.gOgF(false);

@@ -342,8 +342,8 @@ namespace Vrr4
             // Indexer assignment replaces any prop already stored under the same name rather than
             // throwing on a duplicate key.
             props[prop.Name] = prop;
-            prop.nn5V(Prop_ValueChanged);
-            prop.Bn5v(Prop_ObjectChanged);
+            prop.Changed += Prop_ValueChanged;
+            prop.ValueChangeRequested += Prop_ObjectChanged;
         }
 
         /// Removes a prop object by its PName key.

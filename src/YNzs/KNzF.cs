@@ -28,7 +28,6 @@ using mUmu;
 using nUd5;
 using qsM;
 using tAU;
-using tOxm;
 using wgEd;
 using WUWq;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -58,7 +57,7 @@ namespace YNzs
 		{
 			changedHandlers.Raise(this, e);
 		}
-		private readonly jOxd visibilityDropDown = new jOxd();
+		private readonly Quaratia.Components.ComboBox visibilityDropDown = new Quaratia.Components.ComboBox();
 		private readonly GridDefinition valueGrid;
 		private readonly PUQK valueTextBox;
 		private readonly IUwm optionCheckBox;
@@ -66,21 +65,21 @@ namespace YNzs
 		private readonly IUwm repeatCheckBox;
 		private readonly NumericTextBox repeatCountBox;
 		private readonly IUwm repeatOptionCheckBox;
-		private readonly jOxd showAnimationDropDown;
-		private readonly jOxd showEasingDropDown;
+		private readonly Quaratia.Components.ComboBox showAnimationDropDown;
+		private readonly Quaratia.Components.ComboBox showEasingDropDown;
 		private readonly NumericTextBox showDurationBox;
-		private readonly jOxd hideAnimationDropDown;
-		private readonly jOxd hideEasingDropDown;
+		private readonly Quaratia.Components.ComboBox hideAnimationDropDown;
+		private readonly Quaratia.Components.ComboBox hideEasingDropDown;
 		private readonly NumericTextBox hideDurationBox;
 		private readonly IUwm bringToFrontCheckBox;
-		private readonly jOxd showTypeDropDown;
+		private readonly Quaratia.Components.ComboBox showTypeDropDown;
 		private readonly wOMe compressPanel;
-		private readonly jOxd compressDistanceDropDown;
+		private readonly Quaratia.Components.ComboBox compressDistanceDropDown;
 		private readonly YOFg compressValueControl;
 		private readonly PUQK compressValueTextBox;
 		private readonly MOVH compressValueButton;
 		private readonly wOMe compressAnimationPanel;
-		private readonly jOxd compressEasingDropDown;
+		private readonly Quaratia.Components.ComboBox compressEasingDropDown;
 		private readonly NumericTextBox compressDurationBox;
 		private readonly MsA interiorManager;
 		private IyIH valueContext;

@@ -92,7 +92,7 @@ namespace YgcR
             row.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             row.pUWp(4.0);
             row.vOFS(FNaU.aNa1.GNaM(label, false), true);
-            tOxm.jOxd combo = new tOxm.jOxd();
+            Quaratia.Components.ComboBox combo = new Quaratia.Components.ComboBox();
             combo.HONE(true);
             // A null tool tip leaves the combo's tool tip unset.
             if (toolTip != null)
@@ -163,7 +163,7 @@ namespace YgcR
         /// </summary>
         private void RefreshGroupOptions(object sender)
         {
-            tOxm.jOxd combo = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox combo = (Quaratia.Components.ComboBox)sender;
             Quaratia.Platform.Controls.WidgetSpecificProps prop = this.lg1A[combo];
             if (prop == Quaratia.Platform.Controls.WidgetSpecificProps.SelectionGroup)
             {
@@ -177,7 +177,7 @@ namespace YgcR
 
         private void OnComboValueChanged(object sender, System.EventArgs e)
         {
-            tOxm.jOxd combo = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox combo = (Quaratia.Components.ComboBox)sender;
             System.Collections.Generic.ICollection<string> widgetIds = this.Jg1O[combo];
             Quaratia.Platform.Controls.WidgetSpecificProps prop = this.lg1A[combo];
             switch (prop)

@@ -131,7 +131,7 @@ namespace YgcR {
                 return true;
             }
 
-            tOxm.jOxd textual = (object)widget as tOxm.jOxd;
+            Quaratia.Components.ComboBox textual = (object)widget as Quaratia.Components.ComboBox;
             if (textual != null && !EVXj.StringExtensions.IsNullOrEmpty(textual.Text) && textual.cOrm() != 0) {
                 return true;
             }

@@ -148,21 +148,21 @@ namespace YgcR {
                         // The selection group and radio assignment text fields are only filled
                         // when yV7Q holds for the selection.
                         if (Widgets.yV7Q()) {
-                            tOxm.jOxd box = (tOxm.jOxd)entry.Key;
+                            Quaratia.Components.ComboBox box = (Quaratia.Components.ComboBox)entry.Key;
                             box.Text = sgVM("", egVO(collection), (FI6j q) => q.SelectionGroupName);
                         }
                         break;
                     case WidgetSpecificProps.AssignRadio:
                         if (Widgets.yV7Q()) {
-                            tOxm.jOxd box = (tOxm.jOxd)entry.Key;
+                            Quaratia.Components.ComboBox box = (Quaratia.Components.ComboBox)entry.Key;
                             box.Text = sgVM("", GIpK.SelectionFilter<RadioButton>(Widgets, collection), (RadioButton q) => q.IxAssignRadioButtonFsmState);
                         }
                         break;
                     case WidgetSpecificProps.DPScrollBars:
-                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.ScrollBars));
+                        ((Quaratia.Components.ComboBox)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<DynamicPanel>(Widgets, collection), (DynamicPanel q) => (int)q.ScrollBars));
                         break;
                     case WidgetSpecificProps.InputType:
-                        ((tOxm.jOxd)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<TextBox>(Widgets, collection), (TextBox q) => (int)q.InputType));
+                        ((Quaratia.Components.ComboBox)entry.Key).MOrh(sgVM(0, GIpK.SelectionFilter<TextBox>(Widgets, collection), (TextBox q) => (int)q.InputType));
                         break;
                     case WidgetSpecificProps.Tooltip: {
                             KUQl.PUQK textField = (KUQl.PUQK)entry.Key;

@@ -142,7 +142,7 @@ namespace YgcR
 		/// Two-item switch for HideHintOnFocus. Index 0 is off and index 1 is on, so the item order
 		/// must match MOrh and cOrm() == 1 below.
 		/// </summary>
-		public class IV1o : tOxm.jOxd
+		public class IV1o : Quaratia.Components.ComboBox
 		{
 			private readonly XgcC editor;
 

@@ -17,7 +17,7 @@ namespace bN0n
 
         private WUWq.GridDefinition layout;
         private KUQl.PUQK pathBox;
-        private tOxm.jOxd extensionBox;
+        private Quaratia.Components.ComboBox extensionBox;
 
         private void InitializeControls()
         {
@@ -47,7 +47,7 @@ namespace bN0n
                 HorizontalAlignment = LayoutAlignment.Near,
                 VerticalAlignment = LayoutAlignment.Fit
             };
-            extensionBox = new tOxm.jOxd{Width=130d};
+            extensionBox = new Quaratia.Components.ComboBox{Width=130d};
             extensionBox.HONE(true);
             extensionBox.gOgF(false);
             extensionBox.PONF(new string[] { sIVi.UIVh(lLQ0.ELQe.ULf1(175130)), sIVi.UIVh(lLQ0.ELQe.ULf1(175156)), sIVi.UIVh(lLQ0.ELQe.ULf1(175182)), sIVi.UIVh(lLQ0.ELQe.ULf1(175208)) });

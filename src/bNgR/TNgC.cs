@@ -331,7 +331,7 @@ namespace bNgR {
         }
 
         protected static TNgC.zVLk<TValue> nNNr<TValue>(Quaratia.Constants.PName propName, object label, object comboBox, System.Func<cAUL.WAUM<TValue>, string> stringFromValue, System.Func<cAUL.WAUM<TValue>, string, bool> setFromString, double dpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) {
-            var row = new TNgC.zVLk<TValue>(propName, AIVB.sIVi.UIVh(label), (tOxm.jOxd)comboBox, null, dpi, alignment);
+            var row = new TNgC.zVLk<TValue>(propName, AIVB.sIVi.UIVh(label), (Quaratia.Components.ComboBox)comboBox, null, dpi, alignment);
             row.QVLp(new LVaf.gVah<cAUL.WAUM<TValue>, string>(prop => stringFromValue.Invoke(prop)));
             row.cVL8(new QVaW.VVav<cAUL.WAUM<TValue>, string, bool>((prop, text) => setFromString.Invoke(prop, text)));
             return row;
@@ -341,7 +341,7 @@ namespace bNgR {
         /// An empty entry is put first in the list and mapped to emptyValue, so selectedIndex
         /// counts that entry.
         /// </summary>
-        protected static tOxm.jOxd UNNc<TValue>(TValue emptyValue, int selectedIndex, System.Collections.Generic.IDictionary<XOFN.YOFg, TValue> map, System.Collections.Generic.IEnumerable<XOFN.YOFg> items, string iconName = null) {
+        protected static Quaratia.Components.ComboBox UNNc<TValue>(TValue emptyValue, int selectedIndex, System.Collections.Generic.IDictionary<XOFN.YOFg, TValue> map, System.Collections.Generic.IEnumerable<XOFN.YOFg> items, string iconName = null) {
             var emptyLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             emptyLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31276));
             emptyLabel.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -350,7 +350,7 @@ namespace bNgR {
             map[(XOFN.YOFg)emptyLabel] = emptyValue;
             var list = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             list.Insert(0, (XOFN.YOFg)emptyLabel);
-            tOxm.jOxd comboBox = lNNy(list, selectedIndex, iconName, true);
+            Quaratia.Components.ComboBox comboBox = lNNy(list, selectedIndex, iconName, true);
             if (iconName != null) {
                 var icon = new oOIL.zOIq();
                 icon.Image = pU1q.HU1M.DU1L(iconName);
@@ -363,12 +363,12 @@ namespace bNgR {
             return comboBox;
         }
 
-        protected static tOxm.jOxd lNNy(System.Collections.Generic.IEnumerable<XOFN.YOFg> items, int selectedIndex = 0, string iconName = null, bool flag = true) {
+        protected static Quaratia.Components.ComboBox lNNy(System.Collections.Generic.IEnumerable<XOFN.YOFg> items, int selectedIndex = 0, string iconName = null, bool flag = true) {
             var list = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             // The drop-down width comes from the second of the passed items, so at least two items
             // are needed or First throws.
             double itemWidth = eVaz.mVap.First<XOFN.YOFg>(eVaz.mVap.qVCM<XOFN.YOFg>(list, 1)).Width;
-            var comboBox = new tOxm.jOxd();
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.mOg6(100);
             comboBox.EOgo(flag);
             comboBox.qOgZ(true);
@@ -416,7 +416,7 @@ namespace bNgR {
             return new TNgC.cVF9<TValue>(propName, label, bNNM(icons));
         }
 
-        public static tOxm.jOxd WNNF(bool option = false, bool basicOnly = false) {
+        public static Quaratia.Components.ComboBox WNNF(bool option = false, bool basicOnly = false) {
             return VNNs(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LineStyle>(), option, basicOnly);
         }
 
@@ -425,7 +425,7 @@ namespace bNgR {
             return basicLineStyles;
         }
 
-        public static tOxm.jOxd VNNs(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LineStyle> map, bool option = false, bool basicOnly = false) {
+        public static Quaratia.Components.ComboBox VNNs(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LineStyle> map, bool option = false, bool basicOnly = false) {
             var items = new System.Collections.Generic.List<XOFN.YOFg>();
             // Index 0 (None) is skipped; it is the empty entry UNNc adds. Image names use index -
             // 1, so Solid is image 0.
@@ -443,7 +443,7 @@ namespace bNgR {
             return UNNc<Quaratia.Platform.LineStyle>(Quaratia.Platform.LineStyle.None, 0, map, items, lLQ0.ELQe.ULf1(36106));
         }
 
-        public static tOxm.jOxd eNN9(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Position> map, bool vertical = false) {
+        public static Quaratia.Components.ComboBox eNN9(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Position> map, bool vertical = false) {
             if (vertical) {
                 map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(62690), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Position.Top);
                 map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(62708), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Position.Bottom);
@@ -465,8 +465,8 @@ namespace bNgR {
             yield return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(49932));
         }
 
-        public static tOxm.jOxd VNNH(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form, bool alternateDefault = false, bool mixed = false) {
-            var comboBox = new tOxm.jOxd();
+        public static Quaratia.Components.ComboBox VNNH(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form, bool alternateDefault = false, bool mixed = false) {
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.DOr8(size);
             comboBox.OOrb(context);
             comboBox.Width = width;
@@ -495,8 +495,8 @@ namespace bNgR {
         }
 
         public static void NNNT(object comboBox) {
-            var target = (tOxm.jOxd)comboBox;
-            nUd5.yUdP header = tOxm.jOxd.rOrI(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136284)));
+            var target = (Quaratia.Components.ComboBox)comboBox;
+            nUd5.yUdP header = Quaratia.Components.ComboBox.CreateItemLabel(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136284)));
             header.KO99(new BAW8.BoundingBox(0d, 7d, 0d, 5d));
             header.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136304));
             target.UOrx(header);
@@ -504,13 +504,13 @@ namespace bNgR {
         }
 
         public static void hNNj(object comboBox) {
-            var target = (tOxm.jOxd)comboBox;
-            target.UOrc(tOxm.jOxd.zOry(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136456)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136470))));
+            var target = (Quaratia.Components.ComboBox)comboBox;
+            target.UOrc(Quaratia.Components.ComboBox.CreateGroupItems(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136456)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136470))));
             target.UOrU(FontServices.FontSpec.CAQx(), false);
         }
 
-        public static tOxm.jOxd eNNb(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form) {
-            var comboBox = new tOxm.jOxd();
+        public static Quaratia.Components.ComboBox eNNb(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form) {
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.DOr8(size);
             comboBox.OOrb(context);
             comboBox.Width = width;
@@ -523,8 +523,8 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd iNNi(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form) {
-            var comboBox = new tOxm.jOxd();
+        public static Quaratia.Components.ComboBox iNNi(double width, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Form) {
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.DOr8(size);
             comboBox.OOrb(context);
             comboBox.Width = width;
@@ -535,14 +535,14 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd nNNB(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline> map) {
+        public static Quaratia.Components.ComboBox nNNB(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline> map) {
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136612), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Baseline.Normal);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136628), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Baseline.Superscript);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136654), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.Baseline.Subscript);
-            var comboBox = new tOxm.jOxd();
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.Width = 141d;
             comboBox.gOgF(false);
             comboBox.ROgD(true);
@@ -552,14 +552,14 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd ANNY(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing> map) {
+        public static Quaratia.Components.ComboBox ANNY(global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing> map) {
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136612), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.LetterCasing.Normal);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136676), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.LetterCasing.Uppercase);
             map.Add((XOFN.YOFg)new nUd5.yUdP(lLQ0.ELQe.ULf1(136698), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular, true), Quaratia.Platform.LetterCasing.Lowercase);
-            var comboBox = new tOxm.jOxd();
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.Width = 141d;
             comboBox.gOgF(false);
             comboBox.ROgD(true);
@@ -569,8 +569,8 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static tOxm.jOxd rNN3(System.Collections.Generic.IEnumerable<string> suggestions = null, double width = 140d, bool editable = true) {
-            var comboBox = new tOxm.jOxd();
+        public static Quaratia.Components.ComboBox rNN3(System.Collections.Generic.IEnumerable<string> suggestions = null, double width = 140d, bool editable = true) {
+            var comboBox = new Quaratia.Components.ComboBox();
             comboBox.HONE(true);
             comboBox.fOg0(!editable);
             comboBox.gOgF(editable);
@@ -723,7 +723,7 @@ namespace bNgR {
             string text = (typeof(TStyle) != typeof(OOzw.gOzE)) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56134)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56178));
             UOPu.iOPZ<TStyle> actionItem = new UOPu.iOPZ<TStyle>(VOPp.oOP2.NOPz<TStyle>(), text, default(TStyle));
             // Index 0 is the action item and index 1 a separator, so real styles start at index 2.
-            ROir.COix.oOiN<double>(actionItem, tOxm.jOxd.nOcI, 10d);
+            ROir.COix.oOiN<double>(actionItem, Quaratia.Components.ComboBox.IndentProperty, 10d);
             items.Insert(0, actionItem);
             items.Insert(1, kUey.oUeI.AUeO<UOPu.iOPZ<TStyle>>(new UOPu.iOPZ<TStyle>(VOPp.oOP2.NOPz<TStyle>(), lLQ0.ELQe.ULf1(136778), default(TStyle))));
             return items;
@@ -1233,7 +1233,7 @@ namespace bNgR {
                 }
             }
 
-            public dVLm(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, Quaratia.Platform.LayoutAlignment alignment, UO8i.zO8b style) : base(propName, label, comboBox, null, 72d, alignment) {
+            public dVLm(Quaratia.Constants.PName propName, string label, Quaratia.Components.ComboBox comboBox, Quaratia.Platform.LayoutAlignment alignment, UO8i.zO8b style) : base(propName, label, comboBox, null, 72d, alignment) {
                 Style = style;
             }
 
@@ -1322,10 +1322,10 @@ namespace bNgR {
                 styleCreated.Remove(handler);
             }
 
-            public vVLe(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, Quaratia.Platform.LayoutAlignment alignment, bool extras = false) : this(propName, label, comboBox, extras, alignment) {
+            public vVLe(Quaratia.Constants.PName propName, string label, Quaratia.Components.ComboBox comboBox, Quaratia.Platform.LayoutAlignment alignment, bool extras = false) : this(propName, label, comboBox, extras, alignment) {
             }
 
-            public vVLe(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, bool extras = false, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, comboBox, null, 72d, alignment) {
+            public vVLe(Quaratia.Constants.PName propName, string label, Quaratia.Components.ComboBox comboBox, bool extras = false, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, comboBox, null, 72d, alignment) {
                 styleCreated = new pIyO.SimpleWeakEvent();
                 includeExtras = extras;
             }
@@ -1374,14 +1374,14 @@ namespace bNgR {
         }
 
         protected class zVLk<TValue> : TNgC.xVqu<TValue> {
-            protected internal readonly tOxm.jOxd LVFx;
+            protected internal readonly Quaratia.Components.ComboBox LVFx;
             private readonly global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> valueMap;
             private readonly double dpi;
 
             private QVaW.VVav<cAUL.WAUM<TValue>, string, bool> setFromString;
             private LVaf.gVah<cAUL.WAUM<TValue>, string> stringFromValue;
 
-            public zVLk(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> map = null, double unitDpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, (XOFN.YOFg)comboBox, alignment) {
+            public zVLk(Quaratia.Constants.PName propName, string label, Quaratia.Components.ComboBox comboBox, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> map = null, double unitDpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, (XOFN.YOFg)comboBox, alignment) {
                 LVFx = comboBox;
                 valueMap = map;
                 dpi = unitDpi;

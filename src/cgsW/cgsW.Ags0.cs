@@ -18,7 +18,7 @@ namespace cgsW
 			return(ValidationOperations)operationSelector.cOrm();
 		}
 
-		private readonly tOxm.jOxd operationSelector;
+		private readonly Quaratia.Components.ComboBox operationSelector;
 
 		public event EventHandler tgsC
 		{

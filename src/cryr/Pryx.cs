@@ -8,7 +8,7 @@ namespace cryr
 {
     public class Pryx : yrEC.nrED
     {
-        tOxm.jOxd styleBox;
+        Quaratia.Components.ComboBox styleBox;
         oOIL.zOIq moreButton;
         hOM0.wOMe overflowPanel;
         JU8a.Popup overflowPopup;
@@ -33,7 +33,7 @@ namespace cryr
         public static readonly global::Quaratia.Geometry.Vector2D xryX;
         public grj8.Prj4 hryZ;
 
-        tOxm.jOxd fontFamilyBox;
+        Quaratia.Components.ComboBox fontFamilyBox;
 
         BAW8.BoundingBox ToolbarMargin() => new BAW8.BoundingBox(0d, 5d, 0d, 5d);
 
@@ -294,11 +294,11 @@ namespace cryr
             fontFamilyBox.KO99(ToolbarMargin());
             rrdc[fontFamilyBox] = PName.FONT_NAME;
 
-            tOxm.jOxd typefaceBox = bNgR.TNgC.eNNb(92d, Jry9(), BryT());
+            Quaratia.Components.ComboBox typefaceBox = bNgR.TNgC.eNNb(92d, Jry9(), BryT());
             typefaceBox.KO99(ToolbarMargin());
             rrdc[typefaceBox] = PName.TYPEFACE;
 
-            tOxm.jOxd fontSizeBox = bNgR.TNgC.iNNi(44d, Jry9(), BryT());
+            Quaratia.Components.ComboBox fontSizeBox = bNgR.TNgC.iNNi(44d, Jry9(), BryT());
             fontSizeBox.KO99(ToolbarMargin());
             rrdc[fontSizeBox] = PName.FONT_SIZE;
 
@@ -393,7 +393,7 @@ namespace cryr
 
         hOM0.wOMe CreateStyleGroup()
         {
-            tOxm.jOxd box = new tOxm.jOxd();
+            Quaratia.Components.ComboBox box = new Quaratia.Components.ComboBox();
             box.HONE(true);
             box.DOr8(Jry9());
             box.Width = 130d;
@@ -445,7 +445,7 @@ namespace cryr
             oOIL.zOIq borderColorButton = Vrws(pU1q.HU1M.fill_color_12, gUig.yUir.zUBD().PrimaryBackgroundColor, PName.BORDER_FILL, Jry9(), BryT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36082))).e5y();
             borderColorButton.KO99(ToolbarMargin());
 
-            tOxm.jOxd linePatternBox = Urwf(lLQ0.ELQe.ULf1(36106), LineStyle.None, PName.LINE_PATTERN, 0, new XOFN.YOFg[]
+            Quaratia.Components.ComboBox linePatternBox = Urwf(lLQ0.ELQe.ULf1(36106), LineStyle.None, PName.LINE_PATTERN, 0, new XOFN.YOFg[]
             {
                 rrwv(LineStyle.Solid, pU1q.HU1M.linePattern_0),
                 rrwv(LineStyle.LongDash, pU1q.HU1M.linePattern_1),

@@ -23,14 +23,14 @@ namespace dNPv
       MoveBehavior.Delta
     };
     private readonly qsM.MsA context;
-    private readonly tOxm.jOxd moveBehaviorDropdown;
-    private readonly tOxm.jOxd directionDropdown;
+    private readonly Quaratia.Components.ComboBox moveBehaviorDropdown;
+    private readonly Quaratia.Components.ComboBox directionDropdown;
     private readonly KUQl.PUQK angleTextBox;
     private readonly kcxB.Rcxi anchorPicker;
     private readonly KUQl.PUQK offsetXTextBox;
     private readonly KUQl.PUQK offsetYTextBox;
     private readonly mUmu.NumericTextBox durationInput;
-    private readonly tOxm.jOxd easingDropdown;
+    private readonly Quaratia.Components.ComboBox easingDropdown;
     /// <summary>
     /// Scopes paired with the angle and offset texts; they are written back together with the text
     /// so the expression keeps its context.
@@ -61,7 +61,7 @@ namespace dNPv
       });
       lay1.pUWp(10.0);
 
-      this.moveBehaviorDropdown = new tOxm.jOxd();
+      this.moveBehaviorDropdown = new Quaratia.Components.ComboBox();
       this.moveBehaviorDropdown.gOgF(false);
       this.moveBehaviorDropdown.fOg0(true);
       this.moveBehaviorDropdown.HONE(true);
@@ -70,7 +70,7 @@ namespace dNPv
       this.moveBehaviorDropdown.PONF(tNpM.jNpA.NNpq(MoveBehaviors));
       this.moveBehaviorDropdown.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
       this.moveBehaviorDropdown.nON7(new EventHandler<B148.r144>(this.OnMoveBehaviorChanged));
-      this.directionDropdown = new tOxm.jOxd();
+      this.directionDropdown = new Quaratia.Components.ComboBox();
       this.directionDropdown.gOgF(false);
       this.directionDropdown.fOg0(true);
       this.directionDropdown.HONE(true);

@@ -8,7 +8,7 @@ namespace fN3l
         HUwh.IUwm enabledCheckBox;
         hOM0.wOMe settingsPanel;
         hOM0.wOMe listPanel;
-        tOxm.jOxd itemList;
+        Quaratia.Components.ComboBox itemList;
         oOIL.zOIq removeButton;
         KUQl.PUQK objectIdHeadingBox;
         KUQl.PUQK headingBox2;
@@ -40,7 +40,7 @@ namespace fN3l
 
             listPanel = new hOM0.wOMe(false, 10d, true, (IEnumerable<XOFN.YOFg>)null);
 
-            itemList = new tOxm.jOxd();
+            itemList = new Quaratia.Components.ComboBox();
             itemList.RO9Q(125d);
             itemList.HONE(true);
             itemList.KO99(new BAW8.BoundingBox(0d, 0d, 4d, 0d));

@@ -11,7 +11,7 @@ namespace fg5u
         #region Fields
         Dictionary<XOFN.YOFg, Guid> packageIds;
 
-        private tOxm.jOxd generateList;
+        private Quaratia.Components.ComboBox generateList;
 
         // controls
         private oOIL.zOIq addButton;

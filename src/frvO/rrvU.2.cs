@@ -82,7 +82,7 @@ namespace frvO
             hOM0.wOMe row = new hOM0.wOMe(false, 0, true) { Width = 230 };
             row.KO99(new BAW8.BoundingBox(15, 0, 0, 16));
             row.IOM4(8);
-            tOxm.jOxd styleBox = new tOxm.jOxd();
+            Quaratia.Components.ComboBox styleBox = new Quaratia.Components.ComboBox();
             styleBox.HONE(true);
             styleBox.PONF(new string[] { AIVB.sIVi.UIVh(vAUD.LAU7.xAOY) });
             styleBox.BOgM(true);

@@ -27,7 +27,6 @@ using pU1q;
 using Q1wJ;
 using R1w1;
 using SOWk;
-using tOxm;
 using TOVU;
 using V15o;
 using vUEa;
@@ -65,7 +64,7 @@ namespace frvO
             bool flag = Pre1;
             if (!flag)
             {
-                jOxd dropDown = (jOxd)a;
+                Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)a;
                 // The dropdown index is zero-based while the scroll-bar values are offset by one,
                 // so index 0 maps to the value one above the enum's zero member.
                 Hcma.Gch6(mVap.yVDZ<string>("BorderType"), (FrameScrollBars)(dropDown.cOrm() + 1));
@@ -76,7 +75,7 @@ namespace frvO
         {
             // The preview-mode list is filled from InlineFrame, and qrvk maps the selected index
             // back through the same class.
-            this.RreS = new jOxd();
+            this.RreS = new Quaratia.Components.ComboBox();
             this.RreS.DOr8(ControlSize.Small);
             this.RreS.gOgF(false);
             this.RreS.fOg0(true);

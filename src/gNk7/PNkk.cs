@@ -511,7 +511,7 @@ namespace gNk7
             // All other names become a plain text item.
             if (action.StartsWith(ELQe.ULf1(53624)))
             {
-                return tOxm.jOxd.rOrI(StringExtensions.ReplaceFirst(action, ELQe.ULf1(53624), "", 0));
+                return Quaratia.Components.ComboBox.CreateItemLabel(StringExtensions.ReplaceFirst(action, ELQe.ULf1(53624), "", 0));
             }
             return new yUdP(action, ItemFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
         }

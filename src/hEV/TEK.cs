@@ -268,8 +268,8 @@ namespace hEV
 			{
 				this.ApplyTypeface(typefaceProp);
 			}
-			typefaceProp.nn5V(new EventHandler<C5a.j5B<PName>>(this.OnTypefacePropertyChanged));
-			textStyle.znc3().nn5V(new EventHandler<C5a.j5B<PName>>(this.OnFontNameChanged));
+			typefaceProp.Changed += new EventHandler<C5a.j5B<PName>>(this.OnTypefacePropertyChanged);
+			textStyle.znc3().Changed += new EventHandler<C5a.j5B<PName>>(this.OnFontNameChanged);
 		}
 
 		private void DetachTypeface()
@@ -283,8 +283,8 @@ namespace hEV
 			{
 				return;
 			}
-			this.u7pG().eOMP().Tn5D(new EventHandler<C5a.j5B<PName>>(this.OnTypefacePropertyChanged));
-			textStyle.znc3().Tn5D(new EventHandler<C5a.j5B<PName>>(this.OnFontNameChanged));
+			this.u7pG().eOMP().Changed -= new EventHandler<C5a.j5B<PName>>(this.OnTypefacePropertyChanged);
+			textStyle.znc3().Changed -= new EventHandler<C5a.j5B<PName>>(this.OnFontNameChanged);
 		}
 
 		protected virtual void cFEB(IEnumerable<qreK.PropertyValue> props, Quaratia.Platform.Controls.Capabilities capabilities)
@@ -1005,7 +1005,7 @@ namespace hEV
 				// never listens to two properties at once.
 				if (this.property != null)
 				{
-					this.property.Tn5D(new EventHandler<C5a.j5B<PName>>(this.OnPropertyChanged));
+					this.property.Changed -= new EventHandler<C5a.j5B<PName>>(this.OnPropertyChanged);
 				}
 				this.property = value;
 				if (this.property != null)
@@ -1013,7 +1013,7 @@ namespace hEV
 					// The property is shown before the handler is attached, so displaying its
 					// current value does not send a change notification back to this row.
 					this.ShowProperty(value);
-					this.property.nn5V(new EventHandler<C5a.j5B<PName>>(this.OnPropertyChanged));
+					this.property.Changed += new EventHandler<C5a.j5B<PName>>(this.OnPropertyChanged);
 				}
 			}
 
@@ -1043,7 +1043,7 @@ namespace hEV
 				// arrive outside a session do nothing.
 				if (this.SOMb() && this.LOMV())
 				{
-					this.eOMP().Pn59(this.lOMM());
+					this.eOMP().RequestValueChange(this.lOMM());
 				}
 			}
 
@@ -1132,7 +1132,7 @@ namespace hEV
 				{
 					// When a session ends, the control's current value is written back once more
 					// as the final value.
-					this.eOMP().in5L(this.Value, true, false, true);
+					this.eOMP().SetValue(this.Value, true, false, true);
 				}
 			}
 
@@ -1378,10 +1378,10 @@ namespace hEV
 				}
 				// The typeface is committed as four separate style properties: name, weight, style
 				// and stretch.
-				this.Style[PName.FONT_NAME].Pn59(this.lOMM().Family);
-				this.Style[PName.FONT_WEIGHT].Pn59(this.lOMM().Weight);
-				this.Style[PName.FONT_STYLE].Pn59(this.lOMM().Style);
-				this.Style[PName.FONT_STRETCH].Pn59(this.lOMM().Stretch);
+				this.Style[PName.FONT_NAME].RequestValueChange(this.lOMM().Family);
+				this.Style[PName.FONT_WEIGHT].RequestValueChange(this.lOMM().Weight);
+				this.Style[PName.FONT_STYLE].RequestValueChange(this.lOMM().Style);
+				this.Style[PName.FONT_STRETCH].RequestValueChange(this.lOMM().Stretch);
 			}
 
 			internal void mOaG(Trex.GreV<NrKX.CrKf> typefaceProp, Quaratia.Platform.Controls.Capabilities capabilities)

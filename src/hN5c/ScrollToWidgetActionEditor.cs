@@ -17,7 +17,7 @@ namespace hN5c
     private readonly oOIL.zOIq verticalRadio;
     private readonly oOIL.zOIq horizontalRadio;
     private readonly oOIL.zOIq bothRadio;
-    private readonly tOxm.jOxd easingDropdown;
+    private readonly Quaratia.Components.ComboBox easingDropdown;
     private readonly mUmu.NumericTextBox durationInput;
     private hOM0.wOMe container;
 

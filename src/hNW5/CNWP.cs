@@ -9,7 +9,6 @@ using HUwh;
 using iU02;
 using mUmu;
 using nUd5;
-using tOxm;
 using WUWq;
 using XOFN;
 
@@ -22,7 +21,7 @@ namespace hNW5
 	public class CNWP : lNUB
 	{
 
-		private jOxd presetDropDown;
+		private Quaratia.Components.ComboBox presetDropDown;
 
 		private NumericTextBox columnCountInput;
 
@@ -78,7 +77,7 @@ namespace hNW5
 			YUdP presetLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			presetLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176510));
 
-			presetDropDown = new jOxd();
+			presetDropDown = new Quaratia.Components.ComboBox();
 			presetDropDown.RO9Q(170.0);
 			presetDropDown.gOgF(false);
 			presetDropDown.fOg0(true);

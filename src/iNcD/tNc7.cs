@@ -10,7 +10,6 @@ namespace iNcD
     using mtr;
     using OOzw;
     using Qv5;
-    using tOxm;
     using XOFN;
 
     public class tNc7 : TNgC
@@ -82,7 +81,7 @@ namespace iNcD
             }
         }
 
-        public tOxm.jOxd JNVy()
+        public Quaratia.Components.ComboBox JNVy()
         {
             return this.iNg5<gOzE>().LVFx;
         }

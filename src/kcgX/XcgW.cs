@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AUwd;
 using FUoH;
-using tOxm;
 using ug3N;
 using vUEa;
 using eVaz;
@@ -19,7 +18,7 @@ namespace kcgX
 		private WUo9 radioPanel;
 		private kUwt defaultRadio;
 		private kUwt listRadio;
-		private jOxd valueComboBox;
+		private Quaratia.Components.ComboBox valueComboBox;
 		private IEnumerable<string> options;
 		private ag3g model;
 
@@ -32,7 +31,7 @@ namespace kcgX
 
 			defaultRadio = new kUwt(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31266)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 
-			jOxd comboBox = new jOxd();
+			Quaratia.Components.ComboBox comboBox = new Quaratia.Components.ComboBox();
 			comboBox.gOgF(false);
 			comboBox.fOg0(true);
 			comboBox.gOgH(false);

@@ -107,7 +107,7 @@ namespace lNsz
             destinationPathBox.Text = settings.s1F6();
         }
 
-        private tOxm.jOxd CreateBrowserSelector() {
+        private Quaratia.Components.ComboBox CreateBrowserSelector() {
             Dictionary<Browser, string> browsers = B12G.C123.O127().vLpj();
             // Default is added first and None last, with installed browsers between them; that is
             // the order the list shows.
@@ -117,7 +117,7 @@ namespace lNsz
             }
             browserNames.Add(Browser.None, global::Quaratia.Platform.PlatformEnumExtensions.V1R9(Browser.None));
 
-            tOxm.jOxd browserSelector = new tOxm.jOxd();
+            Quaratia.Components.ComboBox browserSelector = new Quaratia.Components.ComboBox();
             browserSelector.HONE(true);
             browserSelector.PONF(browserNames.Values);
             browserSelector.gOgF(false);
@@ -134,11 +134,11 @@ namespace lNsz
         private void OnBrowserSelectionChanged(object sender, EventArgs e) {
             // Reverse lookup from the displayed text to the key; this relies on every display name
             // being distinct.
-            yUsD.YUs7.RUHH(browserNames.GetKeyFromValue(((tOxm.jOxd)sender).gOra()));
+            yUsD.YUs7.RUHH(browserNames.GetKeyFromValue(((Quaratia.Components.ComboBox)sender).gOra()));
         }
 
-        private tOxm.jOxd CreateViewOptionSelector() {
-            tOxm.jOxd viewOptionSelector = new tOxm.jOxd();
+        private Quaratia.Components.ComboBox CreateViewOptionSelector() {
+            Quaratia.Components.ComboBox viewOptionSelector = new Quaratia.Components.ComboBox();
             viewOptionSelector.HONE(true);
             viewOptionSelector.PONF(viewOptionNames.Values);
             viewOptionSelector.gOgF(false);
@@ -153,7 +153,7 @@ namespace lNsz
         }
 
         private void OnViewOptionSelectionChanged(object sender, EventArgs e) {
-            yUsD.YUs7.XUHb(viewOptionNames.GetKeyFromValue(((tOxm.jOxd)sender).gOra()));
+            yUsD.YUs7.XUHb(viewOptionNames.GetKeyFromValue(((Quaratia.Components.ComboBox)sender).gOra()));
         }
 
         private void AddSecondaryPathSection() {

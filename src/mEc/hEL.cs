@@ -10,7 +10,7 @@ namespace mEc
     /// button row; Enter accepts and Escape cancels. Ported from build A's twin CNUY.lNUB and build
     /// C's H4h.k4c, with only the members this build's callers use.
     /// </summary>
-    public class hEL : Qw3.kwG
+    public partial class hEL : Qw3.kwG
     {
         /// <summary>
         /// Padding of a dialog's outer layout: left, top, right and bottom are 15, 20, 15 and 10.
@@ -29,6 +29,11 @@ namespace mEc
         /// is empty on all sides.
         /// </summary>
         public readonly NrVy.prKz J7N6;
+        /// <summary>
+        /// Margin of the button row when the dialog has no right padding of its own; like J7N6,
+        /// build A's twin leaves it unset.
+        /// </summary>
+        public readonly NrVy.prKz M7Nm;
 
         private readonly KEF.BlazorUCDialog dialog;
         private Qw3.kwG content;
@@ -133,84 +138,6 @@ namespace mEc
         protected void v7Nq(object sender, P57.H55 e)
         {
             D7NI().Ok();
-        }
-
-        /// <summary>
-        /// Wraps the current content in a layout: the content, then (unless hidden) a one-unit
-        /// separator row, then a button row with the leading control, OK and cancel. The OK button is
-        /// wired to the handler Enter uses and cancel to the one Escape uses, so clicks and keys end
-        /// the dialog the same way. Content must be set before this is called.
-        /// </summary>
-        public void T7NY()
-        {
-            Qw3.kwG originalContent = Content;
-            // The content is detached first, because it is placed again as the first row of the new
-            // layout.
-            Content = null;
-
-            sWC.MWO ok = new sWC.MWO();
-            S7Nu(ok);
-            sWC.MWO cancel = new sWC.MWO();
-            U7Ni(cancel);
-            g7N1().eYmH(new EventHandler<P57.H55>(v7Nq));
-            A7NR().eYmH(new EventHandler<P57.H55>(C7Ng));
-            g7N1().Text = DfF.nf1.i2JE(fraD.xraI.qESJ(92580));
-            A7NR().Text = DfF.nf1.i2JE(fraD.xraI.qESJ(68598));
-
-            GridDefinitions.GridDefinition buttonRow = new GridDefinitions.GridDefinition();
-            buttonRow.eYjO(10d);
-            buttonRow.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit, GridSizing.GridSize.Fit });
-            buttonRow.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
-
-            Qw3.kwG leading = leadingContent;
-            // An empty placeholder keeps the leading slot filled, so the two buttons always sit in
-            // the second and third columns of the button row.
-            if (leading == null)
-            {
-                leading = new Qw3.kwG();
-            }
-            // On Mac the cancel button comes before OK; on other systems OK comes first.
-            if (Environment.OSVersion.Platform != PlatformID.MacOSX)
-            {
-                buttonRow.AddControls(leading, g7N1(), A7NR());
-            }
-            else
-            {
-                buttonRow.AddControls(leading, A7NR(), g7N1());
-            }
-
-            GridDefinitions.GridDefinition layout = new GridDefinitions.GridDefinition();
-            layout.eYjO(15d);
-            layout.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Star });
-            // The separator row is only created when it is not hidden; OnPaint draws the line only
-            // if it exists.
-            if (!hideSeparator)
-            {
-                separator = new Qw3.kwG();
-                layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fixed(1d, double.MinValue), GridSizing.GridSize.Fit });
-                layout.AddControls(originalContent, separator, buttonRow);
-            }
-            else
-            {
-                layout.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Star, GridSizing.GridSize.Fit });
-                layout.AddControls(originalContent, buttonRow);
-            }
-            Content = layout;
-        }
-
-        /// <summary>
-        /// The separator line is drawn across the full dialog width at the top edge of the
-        /// separator's bounds, one unit thick, in the theme's primary border colour.
-        /// </summary>
-        public override void OnPaint(N7s.v7P args)
-        {
-            base.OnPaint(args);
-            if (separator != null)
-            {
-                double y = separator.xYLk().Top;
-                lrbk.FrbA graphics = args.OqSN();
-                graphics.dF52(hOX.TOf.Uqam().PrimaryBorderColor.cnQc(1d), new irxv.srxh(0d, y), new irxv.srxh(Width, y));
-            }
         }
 
         /// <summary>

@@ -115,7 +115,7 @@ namespace mNcm
         /// <param name="productionText">productionText tagged in RP</param>
         /// <param name="createChildren">creates the child object from the children dictionary</param>
         /// <param name="fixedWidth">If true, the child object gets a width of 140</param>
-        protected zVLk<TType> ONcv<TType>(Quaratia.Constants.PName name, string productionText, Func<global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType>, tOxm.jOxd> createChildren, bool fixedWidth)
+        protected zVLk<TType> ONcv<TType>(Quaratia.Constants.PName name, string productionText, Func<global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType>, Quaratia.Components.ComboBox> createChildren, bool fixedWidth)
         {
             global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType> dict = new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TType>();
             // The callback fills dict as it builds the children, so dict must be created first and
@@ -129,7 +129,7 @@ namespace mNcm
                 x.Width = 140;
                 x.qOgx(140);
             }
-            tOxm.jOxd childs = x;
+            Quaratia.Components.ComboBox childs = x;
             var y = dict;
 
             // Absolute-positioned controls align their children to the top; all others use the

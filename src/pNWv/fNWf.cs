@@ -5,7 +5,6 @@ using CNUY;
 using hOM0;
 using hUl8;
 using nUd5;
-using tOxm;
 using vUEa;
 using XOFN;
 
@@ -13,7 +12,7 @@ namespace pNWv
 {
     public class fNWf : lNUB
     {
-        private jOxd searchBox;
+        private Quaratia.Components.ComboBox searchBox;
         private kUwt typeFirstOption;
         private kUwt typeSecondOption;
         private kUwt orderFirstOption;
@@ -41,7 +40,7 @@ namespace pNWv
             oUEl searchLayout = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, new BoundingBox());
             searchLayout.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             searchLayout.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
-            jOxd searchWidget = new jOxd();
+            Quaratia.Components.ComboBox searchWidget = new Quaratia.Components.ComboBox();
             searchWidget.RO9Q(200d);
             searchWidget.PONF(new string[] {
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175812)),

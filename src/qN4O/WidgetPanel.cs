@@ -130,7 +130,7 @@ namespace NN4i
 
 namespace gN4w
 {
-	public class zN4E : tOxm.jOxd
+	public class zN4E : Quaratia.Components.ComboBox
 	{
 		public zN4E(Quaratia.DocumentModel.Interaction.IxLinkWindowAction action)
 		{
@@ -226,7 +226,7 @@ namespace CN57
 			grid.pUWp(18d);
 			contentGrid = grid;
 
-			tOxm.jOxd dropdown = new tOxm.jOxd();
+			Quaratia.Components.ComboBox dropdown = new Quaratia.Components.ComboBox();
 			dropdown.gOgF(false);
 			dropdown.fOg0(true);
 			dropdown.PONF(new string[] { AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89310)) });
@@ -356,7 +356,7 @@ namespace CN57
 
 		private nUd5.yUdP headerLabel;
 
-		private tOxm.jOxd modeDropdown;
+		private Quaratia.Components.ComboBox modeDropdown;
 
 		private hOM0.wOMe swatchPanel;
 

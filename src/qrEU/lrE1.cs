@@ -3,7 +3,6 @@ namespace qrEU {
     using System.Collections.Generic;
     using System.Linq;
     using hOM0;
-    using tOxm;
     using qsM;
     using eI6b;
     using SIDp;
@@ -34,7 +33,7 @@ namespace qrEU {
     /// diagram changes and keeps a drop-down of annotation views.
     /// </summary>
     public class lrE1 : wOMe {
-        private readonly jOxd viewSelector;
+        private readonly Quaratia.Components.ComboBox viewSelector;
         
         private readonly MsA client;
         
@@ -65,7 +64,7 @@ namespace qrEU {
             this.Client.tLn1(this.OnActiveViewChanged);
             this.Client.fLns(this.OnClientNotified);
             this.activeView = null;
-            jOxd c = new jOxd();
+            Quaratia.Components.ComboBox c = new Quaratia.Components.ComboBox();
             c.gOgF(false);
             c.fOg0(true);
             c.Width = 157;

@@ -19,19 +19,19 @@ namespace tNpM
         private static readonly MoveBehavior[] withThisMoveBehaviors = new[] { MoveBehavior.Location, MoveBehavior.Delta, MoveBehavior.WithThis };
         private static readonly MoveBehavior[] allMoveBehaviors = new[] { MoveBehavior.Location, MoveBehavior.Delta, MoveBehavior.WithThis, MoveBehavior.Drag, MoveBehavior.DragX, MoveBehavior.DragY, MoveBehavior.LocationBeforeDrag };
 
-        private readonly tOxm.jOxd moveBehaviorDropDown;
+        private readonly Quaratia.Components.ComboBox moveBehaviorDropDown;
         private readonly WUWq.GridDefinition moveRow;
         private readonly nUd5.yUdP moveLabel;
         private readonly hOM0.wOMe resizeModeSection;
-        private readonly tOxm.jOxd resizeModeDropDown;
+        private readonly Quaratia.Components.ComboBox resizeModeDropDown;
         private readonly hOM0.wOMe moveSection;
         private readonly KUQl.PUQK xValueTextBox;
         private readonly EOVT.MOVH xValueEditButton;
         private readonly KUQl.PUQK yValueTextBox;
         private readonly EOVT.MOVH yValueEditButton;
-        private readonly tOxm.jOxd easingDropDown;
+        private readonly Quaratia.Components.ComboBox easingDropDown;
         private readonly mUmu.NumericTextBox durationEditor;
-        private readonly tOxm.jOxd trajectoryDropDown;
+        private readonly Quaratia.Components.ComboBox trajectoryDropDown;
         private readonly hOM0.wOMe boundaryRowsPanel;
         private readonly qsM.MsA project;
         private lyIT.IyIH xValueVariables;
@@ -73,7 +73,7 @@ namespace tNpM
             moveLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186164));
             moveLabel.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 0d));
 
-            moveBehaviorDropDown = new tOxm.jOxd();
+            moveBehaviorDropDown = new Quaratia.Components.ComboBox();
             moveBehaviorDropDown.gOgF(false);
             moveBehaviorDropDown.fOg0(true);
             moveBehaviorDropDown.HONE(true);
@@ -101,7 +101,7 @@ namespace tNpM
             easingDropDown.PONF(IxConstants.t1Bu());
             Content.vOFS(animationRow, true);
 
-            trajectoryDropDown = new tOxm.jOxd();
+            trajectoryDropDown = new Quaratia.Components.ComboBox();
             trajectoryDropDown.gOgF(false);
             trajectoryDropDown.fOg0(true);
             trajectoryDropDown.HONE(true);
@@ -589,8 +589,8 @@ namespace tNpM
         {
             private readonly qsM.MsA project;
             private readonly mgEx.ogGz widget;
-            private readonly tOxm.jOxd directionDropDown;
-            private readonly tOxm.jOxd comparisonDropDown;
+            private readonly Quaratia.Components.ComboBox directionDropDown;
+            private readonly Quaratia.Components.ComboBox comparisonDropDown;
             private readonly KUQl.PUQK valueTextBox;
             private lyIT.IyIH variables;
             private static readonly string[] ComparisonNames;
@@ -636,7 +636,7 @@ namespace tNpM
                 PUWJ(10d);
                 KO99(new BAW8.BoundingBox(0d, 4d, 0d, 4d));
 
-                directionDropDown = new tOxm.jOxd();
+                directionDropDown = new Quaratia.Components.ComboBox();
                 directionDropDown.HONE(true);
                 directionDropDown.PONF(DirectionNames);
                 directionDropDown.sOrk(direction == null ? DefaultDirection : IxConstants.a1BQ(direction));
@@ -645,7 +645,7 @@ namespace tNpM
                 directionDropDown.Width = 52d;
                 directionDropDown.fONW(new EventHandler(OnValueChanged));
 
-                comparisonDropDown = new tOxm.jOxd();
+                comparisonDropDown = new Quaratia.Components.ComboBox();
                 comparisonDropDown.HONE(true);
                 comparisonDropDown.gOgF(false);
                 comparisonDropDown.Size = new global::Geometry.Size2D(130d, 20d);

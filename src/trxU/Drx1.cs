@@ -25,7 +25,6 @@ using pA5n = global::Geometry.Rect;
 using S18i;
 using System;
 using System.Globalization;
-using tOxm;
 using TUTK;
 using Utilities.Numerics;
 using uJX;
@@ -50,7 +49,7 @@ namespace trxU
         private NumericTextBox greenBox;
         private NumericTextBox blueBox;
         private wOMe rgbPanel;
-        private jOxd modeDropDown;
+        private Quaratia.Components.ComboBox modeDropDown;
         private Mc1u diagramEditor;
         private readonly SimpleWeakEvent cornerRadiusChangedHandlers = new SimpleWeakEvent();
         private bool cornerRadiusEditable = true;
@@ -331,7 +330,7 @@ namespace trxU
                 this.greenBox,
                 this.blueBox
             });
-            this.modeDropDown = new jOxd();
+            this.modeDropDown = new Quaratia.Components.ComboBox();
             this.modeDropDown.Width = 51.0;
             this.modeDropDown.PONF(new string[]
             {

@@ -28,7 +28,7 @@ namespace uNQD
 		/// <summary>
 		/// The list of team servers.
 		/// </summary>
-		private tOxm.jOxd serverList;
+		private Quaratia.Components.ComboBox serverList;
 
 		/// <summary>
 		/// The host whose content is swapped by RNf1.

@@ -6,9 +6,9 @@ namespace vNwJ {
 		private readonly bool isLoaded;
 		private readonly cywb.aywj printSettings;
 		private readonly rVnT.aVnH documentHost;
-		private tOxm.jOxd paperSizeCombo;
+		private Quaratia.Components.ComboBox paperSizeCombo;
 		private mUmu.NumericTextBox pageWidthBox;
-		private tOxm.jOxd unitsCombo;
+		private Quaratia.Components.ComboBox unitsCombo;
 		private mUmu.NumericTextBox pageHeightBox;
 		private FUoH.WUo9 orientationGroup;
 		private AUwd.kUwt portraitRadio;
@@ -47,7 +47,7 @@ namespace vNwJ {
 			// Paper size
 			nUd5.yUdP paperSizeLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			paperSizeLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156904));
-			this.paperSizeCombo = new tOxm.jOxd();
+			this.paperSizeCombo = new Quaratia.Components.ComboBox();
 			this.paperSizeCombo.gOgF(false);
 			this.paperSizeCombo.fOg0(true);
 			this.paperSizeCombo.RO9Q(74d);
@@ -62,7 +62,7 @@ namespace vNwJ {
 			// Units
 			nUd5.yUdP unitsLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			unitsLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156930));
-			this.unitsCombo = new tOxm.jOxd();
+			this.unitsCombo = new Quaratia.Components.ComboBox();
 			this.unitsCombo.gOgF(false);
 			this.unitsCombo.fOg0(true);
 			this.unitsCombo.RO9Q(74d);

@@ -131,7 +131,7 @@ namespace vrr2
         return Qrey==null;
       }
 
-      return a.xn5Q((object)Qrey);
+      return a.HasValue((object)Qrey);
     }
 
     /// <summary>

@@ -371,7 +371,7 @@ namespace wgKQ
             AATQ.QATo.MATS(true, false);
         }
 
-        private tOxm.jOxd loginTypeList;
+        private Quaratia.Components.ComboBox loginTypeList;
 
         private oOIL.zOIq editButton;
 

@@ -65,7 +65,7 @@ namespace xcrY
             combinedColumnLayout.pUWp(18);
 
             // Build the column selector.
-            this.FootprintOptions = new tOxm.jOxd();
+            this.FootprintOptions = new Quaratia.Components.ComboBox();
             this.FootprintOptions.gOgF(false);
             this.FootprintOptions.fOg0(true);
             this.FootprintOptions.gOgH(false);
@@ -444,7 +444,7 @@ namespace xcrY
         private SIDp.xID2 actionData_;
         private ggAc.pgAN expressionEvaluator_;
         private LgAZ.TgAX ConditionExpression_TextBox;
-        private tOxm.jOxd FootprintOptions;
+        private Quaratia.Components.ComboBox FootprintOptions;
         private WUWq.GridDefinition ValueLabel_AliasColumn_and_Condition_Layout;
         private KUQl.PUQK ValueLabel_TextBox;
         private EOVT.MOVH ValueLabel_ReadOperation_Selector;

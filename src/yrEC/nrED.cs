@@ -118,7 +118,7 @@ namespace yrEC
         protected FUkl.dUkK jrdr;
         protected Qv5.bvP Xrdg;
         protected jv7.avk drdN;
-        protected readonly global::TwoWayCollections.TwoWayDictionary<tOxm.jOxd, Quaratia.Constants.PName> rrdc;
+        protected readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.Components.ComboBox, Quaratia.Constants.PName> rrdc;
         private readonly global::TwoWayCollections.TwoWayDictionary<mUmu.NumericTextBox, Quaratia.Constants.PName> numericBoxes;
         private readonly global::TwoWayCollections.TwoWayDictionary<HUwh.IUwm, Quaratia.Constants.PName> toggleButtons;
         private readonly global::TwoWayCollections.TwoWayDictionary<fOO0.eOOe, Quaratia.Constants.PName> sliders;
@@ -164,7 +164,7 @@ namespace yrEC
         protected nrED(qsM.MsA owner, lMdG.nMd3 styleController = null, Quaratia.Platform.Controls.Capabilities? capabilityOverride = default) : base(true, 0, true, null)
         {
             crtz = new global::TwoWayCollections.TwoWayDictionary<oOIL.zOIq, PName>();
-            rrdc = new global::TwoWayCollections.TwoWayDictionary<tOxm.jOxd, PName>();
+            rrdc = new global::TwoWayCollections.TwoWayDictionary<Quaratia.Components.ComboBox, PName>();
             numericBoxes = new global::TwoWayCollections.TwoWayDictionary<mUmu.NumericTextBox, PName>();
             toggleButtons = new global::TwoWayCollections.TwoWayDictionary<HUwh.IUwm, PName>();
             sliders = new global::TwoWayCollections.TwoWayDictionary<fOO0.eOOe, PName>();
@@ -600,7 +600,7 @@ namespace yrEC
 
         private void OnDropDownActivated(object sender, System.EventArgs e)
         {
-            BeginPreview(rrdc[(tOxm.jOxd)sender]);
+            BeginPreview(rrdc[(Quaratia.Components.ComboBox)sender]);
         }
 
         /// <summary>
@@ -610,7 +610,7 @@ namespace yrEC
         /// </summary>
         private void OnDropDownClosed(object sender, System.EventArgs e)
         {
-            tOxm.jOxd dropDown = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)sender;
             PName property = rrdc[dropDown];
             if (dropDown.iOgh() || property == PName.TYPEFACE)
             {
@@ -622,19 +622,19 @@ namespace yrEC
 
         private void OnDropDownHighlightChanged(object sender, System.EventArgs e)
         {
-            PreviewDropDownValue((tOxm.jOxd)sender);
+            PreviewDropDownValue((Quaratia.Components.ComboBox)sender);
         }
 
         private void OnDropDownTextChanged(object sender, System.EventArgs e)
         {
-            PreviewDropDownValue((tOxm.jOxd)sender);
+            PreviewDropDownValue((Quaratia.Components.ComboBox)sender);
         }
 
         /// <summary>
         /// Text that does not parse for the property yields null, which ends the preview rather
         /// than showing a stale value. Sizes are parsed at 72 points per inch.
         /// </summary>
-        private void PreviewDropDownValue(tOxm.jOxd dropDown)
+        private void PreviewDropDownValue(Quaratia.Components.ComboBox dropDown)
         {
             if (!IsPreviewing() && !canStartPreview)
             {
@@ -982,7 +982,7 @@ namespace yrEC
                 {
                     controlProperties.Add(a, crtz[button]);
                 }
-                if (child is tOxm.jOxd dropDown && rrdc.ContainsKey(dropDown))
+                if (child is Quaratia.Components.ComboBox dropDown && rrdc.ContainsKey(dropDown))
                 {
                     controlProperties.Add(a, rrdc[dropDown]);
                 }
@@ -999,7 +999,7 @@ namespace yrEC
         #endregion
 
         #region Theme or type drop-down updates
-        private tOxm.jOxd BaseStyleDropDown()
+        private Quaratia.Components.ComboBox BaseStyleDropDown()
         {
             return rrdc.GetKeyFromValue(PName.BASE_STYLE);
         }
@@ -1026,7 +1026,7 @@ namespace yrEC
         /// <summary>
         /// Shortcut for vrwQ with regular size, panel context and no offset.
         /// </summary>
-        protected tOxm.jOxd Mrwo(object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, string toolTip = null)
+        protected Quaratia.Components.ComboBox Mrwo(object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, string toolTip = null)
         {
             return vrwQ(value, property, width, items, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, toolTip, 0d);
         }
@@ -1038,7 +1038,7 @@ namespace yrEC
         /// <param name="items">Items of this control</param>
         /// <param name="toolTip">Tooltip to show when user hovers over control</param>
         /// <returns>The dropdown</returns>
-        protected tOxm.jOxd vrwQ(object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, string toolTip, double offset = 0d)
+        protected Quaratia.Components.ComboBox vrwQ(object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, string toolTip, double offset = 0d)
         {
             nUd5.yUdP label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Text = lLQ0.ELQe.ULf1(31276);
@@ -1047,7 +1047,7 @@ namespace yrEC
             CrdO[label] = value;
             List<XOFN.YOFg> allItems = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             allItems.Insert(0, label);
-            tOxm.jOxd dropDown = new tOxm.jOxd();
+            Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
             dropDown.mOg6(100);
             dropDown.EOgo(true);
             dropDown.eOgK(false);
@@ -1071,7 +1071,7 @@ namespace yrEC
         /// <summary>
         /// Creates a styled dropdown with an icon.
         /// </summary>
-        protected tOxm.jOxd Urwf(string icon, object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, string toolTip, double offset = 0d)
+        protected Quaratia.Components.ComboBox Urwf(string icon, object value, Quaratia.Constants.PName property, int width, IEnumerable<XOFN.YOFg> items, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, string toolTip, double offset = 0d)
         {
             oOIL.zOIq iconButton = new oOIL.zOIq();
             iconButton.Image = pU1q.HU1M.DU1L(icon);
@@ -1086,7 +1086,7 @@ namespace yrEC
             CrdO[label] = value;
             List<XOFN.YOFg> allItems = eVaz.mVap.lVD1<XOFN.YOFg>(items);
             allItems.Insert(0, label);
-            tOxm.jOxd dropDown = new tOxm.jOxd();
+            Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
             dropDown.mOg6(100);
             dropDown.EOgo(true);
             dropDown.qOgZ(true);
@@ -1117,7 +1117,7 @@ namespace yrEC
 
         private void OnDropDownSyncRequested(object sender, B148.r144 e)
         {
-            tOxm.jOxd dropDown = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)sender;
             dropDown.dOrf(CrdO.GetKeyFromValue(Controller.sMdv(rrdc[dropDown]).SFgy()));
         }
 
@@ -1126,7 +1126,7 @@ namespace yrEC
         /// image from the first item, so items must not be empty and the first item must be a
         /// button.
         /// </summary>
-        protected tOxm.jOxd Xrwe(XOFN.YOFg container, global::Quaratia.Geometry.Vector2D location, string text, double labelWidth, IEnumerable<XOFN.YOFg> items, string toolTip = null)
+        protected Quaratia.Components.ComboBox Xrwe(XOFN.YOFg container, global::Quaratia.Geometry.Vector2D location, string text, double labelWidth, IEnumerable<XOFN.YOFg> items, string toolTip = null)
         {
             nUd5.yUdP label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.UO9S(false);
@@ -1135,7 +1135,7 @@ namespace yrEC
             label.Text = text;
             label.Size = new global::Geometry.Size2D(labelWidth, brtD);
             label.Location = location;
-            tOxm.jOxd dropDown = new tOxm.jOxd();
+            Quaratia.Components.ComboBox dropDown = new Quaratia.Components.ComboBox();
             dropDown.bOrp(gUig.yUir.Current.IU3b());
             dropDown.EOgo(true);
             dropDown.fOg0(true);
@@ -1405,7 +1405,7 @@ namespace yrEC
 
         private void OnDropDownTextCommitted(object sender, O155.J15P e)
         {
-            ((tOxm.jOxd)sender).COF5();
+            ((Quaratia.Components.ComboBox)sender).COF5();
             e.d158(true);
             CommitChanges();
         }
@@ -1417,7 +1417,7 @@ namespace yrEC
         /// </summary>
         private void OnDropDownItemSelected(object sender, B148.r144 e)
         {
-            tOxm.jOxd dropDown = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)sender;
             XOFN.YOFg item = e.o147();
             PName property = rrdc[dropDown];
             if (item != null && CrdO.ContainsKey(item))
@@ -1456,7 +1456,7 @@ namespace yrEC
 
         private void OnDropDownValueCommitted(object sender, System.EventArgs e)
         {
-            tOxm.jOxd dropDown = (tOxm.jOxd)sender;
+            Quaratia.Components.ComboBox dropDown = (Quaratia.Components.ComboBox)sender;
             using (CommitScope(rrdc[dropDown]))
             {
                 if (!dropDown.iOgh())
@@ -1492,7 +1492,7 @@ namespace yrEC
             Controller[PName.IMAGE] = SOWk.CacheableImageSource.Empty;
         }
 
-        private void ApplyDropDownValue(tOxm.jOxd dropDown)
+        private void ApplyDropDownValue(Quaratia.Components.ComboBox dropDown)
         {
             PName property = rrdc[dropDown];
             switch (property)
@@ -1544,7 +1544,7 @@ namespace yrEC
         {
             refreshingTypeface = true;
             eAhI.tAhV typeface = Controller.Style.TypefaceForRender;
-            tOxm.jOxd typefaceDropDown = rrdc.GetKeyFromValue(PName.TYPEFACE);
+            Quaratia.Components.ComboBox typefaceDropDown = rrdc.GetKeyFromValue(PName.TYPEFACE);
             if (typefaceDropDown != null)
             {
                 typefaceDropDown.sOrk(typeface.LAoH());
@@ -1659,7 +1659,7 @@ namespace yrEC
                 return;
             }
             cAUL.WAUM<string> fontName = Controller.Style.tO8u();
-            tOxm.jOxd typefaceDropDown = rrdc.GetKeyFromValue(PName.TYPEFACE);
+            Quaratia.Components.ComboBox typefaceDropDown = rrdc.GetKeyFromValue(PName.TYPEFACE);
             // With a mixed font, the typeface list falls back to the general typeface list, and
             // the dropdown stays disabled.
             IEnumerable<gAm5.fAmP> typefaces = !fontName.Indeterminate ? gAm5.fAmP.XAm4(fontName.Value) : gAm5.fAmP.lAhx();
@@ -1719,15 +1719,15 @@ namespace yrEC
             {
                 if (style != null && VOPp.oOP2.wO5b(style))
                 {
-                    ((tOxm.jOxd)dropDown).sOrk(style.Name);
+                    ((Quaratia.Components.ComboBox)dropDown).sOrk(style.Name);
                     ((XOFN.YOFg)dropDown).jLZp(lLQ0.ELQe.ULf1(55164));
                     return;
                 }
-                ((tOxm.jOxd)dropDown).sOrk("");
+                ((Quaratia.Components.ComboBox)dropDown).sOrk("");
                 return;
             }
             ((XOFN.YOFg)dropDown).jLZp(lLQ0.ELQe.ULf1(33088));
-            ((tOxm.jOxd)dropDown).dOrf(item);
+            ((Quaratia.Components.ComboBox)dropDown).dOrf(item);
         }
 
         private void RefreshControl(Quaratia.Constants.PName property)
@@ -1776,7 +1776,7 @@ namespace yrEC
                 }
             }
 
-            tOxm.jOxd dropDown = rrdc.GetKeyFromValue(property);
+            Quaratia.Components.ComboBox dropDown = rrdc.GetKeyFromValue(property);
             if (dropDown != null)
             {
                 if (nI9b.oI9j.LI9w(property))
@@ -2020,7 +2020,7 @@ namespace yrEC
         protected mtr.Jtx Crt9(bool a)
         {
             // font family
-            tOxm.jOxd fontNameDropDown = bNgR.TNgC.VNNH(230d, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
+            Quaratia.Components.ComboBox fontNameDropDown = bNgR.TNgC.VNNH(230d, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form, false, false);
             rrdc[fontNameDropDown] = PName.FONT_NAME;
             hOM0.wOMe fontNameRow = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null)
             {
@@ -2029,7 +2029,7 @@ namespace yrEC
             fontNameRow.WOFX(new XOFN.YOFg[] { fontNameDropDown });
 
             // typeface, size and color
-            tOxm.jOxd typefaceDropDown = bNgR.TNgC.eNNb(162d, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
+            Quaratia.Components.ComboBox typefaceDropDown = bNgR.TNgC.eNNb(162d, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
             rrdc[typefaceDropDown] = PName.TYPEFACE;
             // The font size range comes from the platform limits, cast to long for the number box.
             mUmu.NumericTextBox fontSizeBox = erwu((long)gUig.yUir.fUGC, (long)gUig.yUir.gUGR, 48d, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
@@ -2208,7 +2208,7 @@ namespace yrEC
             });
             styleButtons.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
 
-            tOxm.jOxd baselineDropDown = bNgR.TNgC.nNNB(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline>());
+            Quaratia.Components.ComboBox baselineDropDown = bNgR.TNgC.nNNB(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.Baseline>());
             nUd5.yUdP baselineHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55918)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineHeader.jLZp(lLQ0.ELQe.ULf1(31070));
             hOM0.wOMe textGroup = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -2218,7 +2218,7 @@ namespace yrEC
             rrdc[baselineDropDown] = Quaratia.Constants.PName.TEXT_BASELINE;
 
             // font case
-            tOxm.jOxd letterCaseDropDown = bNgR.TNgC.ANNY(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing>());
+            Quaratia.Components.ComboBox letterCaseDropDown = bNgR.TNgC.ANNY(new global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, Quaratia.Platform.LetterCasing>());
             nUd5.yUdP letterCaseHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55938)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseHeader.jLZp(lLQ0.ELQe.ULf1(31070));
             letterCaseHeader.KO99(new BAW8.BoundingBox(0d, 6d, 0d, 0d));
@@ -2287,7 +2287,7 @@ namespace yrEC
         /// </summary>
         public static object xrt3<TValue>(object a, Quaratia.Constants.PName b, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> c, double d = 72)
         {
-            XOFN.YOFg selectedItem = ((tOxm.jOxd)a).rOrK();
+            XOFN.YOFg selectedItem = ((Quaratia.Components.ComboBox)a).rOrK();
             string typedText = ((XOFN.YOFg)a).Text;
             string selectedText = (selectedItem == null) ? null : selectedItem.Text;
             switch (b)
@@ -2306,7 +2306,7 @@ namespace yrEC
                     }
                 case PName.FONT_SIZE:
                     {
-                        var check = gUig.yUir.aUis((((tOxm.jOxd)a).XOrD()) ? (selectedText) : (typedText), d);
+                        var check = gUig.yUir.aUis((((Quaratia.Components.ComboBox)a).XOrD()) ? (selectedText) : (typedText), d);
                         if (check.Item1)
                         {
                             return check.Item2;
@@ -2315,7 +2315,7 @@ namespace yrEC
                     }
                 case PName.LINE_SPACING:
                     {
-                        var check = gUig.yUir.MUiA((((tOxm.jOxd)a).XOrD()) ? (selectedText) : (typedText), d);
+                        var check = gUig.yUir.MUiA((((Quaratia.Components.ComboBox)a).XOrD()) ? (selectedText) : (typedText), d);
                         if (check.Item1)
                         {
                             return check.Item2;

@@ -24,7 +24,7 @@ namespace zNwr
             }
         }
 
-        tOxm.jOxd configurationCombo;
+        Quaratia.Components.ComboBox configurationCombo;
 
         hOq9.YOqs tabs;
 
@@ -146,7 +146,7 @@ namespace zNwr
 
             newConfigurationPanel.WOFX(new XOFN.YOFg[] { newConfigurationTextBox, cancelLink, addConfigurationButton });
 
-            configurationCombo = new tOxm.jOxd();
+            configurationCombo = new Quaratia.Components.ComboBox();
             configurationCombo.gOgF(false);
             configurationCombo.HONE(true);
             configurationCombo.RO9Q(90);

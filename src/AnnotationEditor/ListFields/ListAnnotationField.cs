@@ -12,7 +12,7 @@ namespace AnnotationEditor.ListFields
         protected override XOFN.YOFg CreateEditor()
         {
             // List editor; its choices come only from SetItems.
-            tOxm.jOxd valueBox = new tOxm.jOxd();
+            Quaratia.Components.ComboBox valueBox = new Quaratia.Components.ComboBox();
             valueBox.DOr8(Quaratia.Platform.ControlSize.Regular);
             valueBox.BOgM(true);
             valueBox.DOgY(true);
@@ -32,7 +32,7 @@ namespace AnnotationEditor.ListFields
         /// </summary>
         public void SetItems(IEnumerable<string> items)
         {
-            ((tOxm.jOxd) this.GetEditor()).PONF(items);
+            ((Quaratia.Components.ComboBox) this.GetEditor()).PONF(items);
         }
     }
 }

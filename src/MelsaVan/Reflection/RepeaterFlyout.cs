@@ -18,7 +18,7 @@ namespace MelsaVan.Reflection
 		private aOzC.eOzD updater;
 		private UPw.ColorFillSelector borderColorPicker;
 		private mUmu.NumericTextBox borderWidthBox;
-		private tOxm.jOxd borderStyleBox;
+		private Quaratia.Components.ComboBox borderStyleBox;
 		public mUmu.NumericTextBox CornerRadiusBox;
 		private UPw.ColorFillSelector fillColorPicker;
 		private mUmu.NumericTextBox paddingLeftBox;

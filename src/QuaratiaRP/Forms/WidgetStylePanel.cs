@@ -262,7 +262,7 @@ namespace QuaratiaRP.Forms
             return CurrentComponentOrNull.jyOD() ?? StyleSheet.DefaultStyle;
         }
 
-        private tOxm.jOxd OverrideStyleKeys
+        private Quaratia.Components.ComboBox OverrideStyleKeys
         {
             get
             {

@@ -15,7 +15,6 @@ namespace RepeaterActions.Controls
     using KUQl;
     using nUd5;
 
-    using tOxm;
 
     using iU02;
 
@@ -55,7 +54,7 @@ namespace RepeaterActions.Controls
         /// <summary>
         /// The data set drop down
         /// </summary>
-        private jOxd dataSetDropDown;
+        private Quaratia.Components.ComboBox dataSetDropDown;
 
         /// <summary>
         /// The data sets
@@ -161,7 +160,7 @@ namespace RepeaterActions.Controls
             label = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Text = sIVi.UIVh(ELQe.ULf1(188900));
 
-            this.dataSetDropDown = new jOxd();
+            this.dataSetDropDown = new Quaratia.Components.ComboBox();
             this.dataSetDropDown.qOgx(200);
             this.dataSetDropDown.gOgF(false);
             this.dataSetDropDown.fOg0(true);
@@ -197,7 +196,7 @@ namespace RepeaterActions.Controls
         /// <param name="e">The e.</param>
         private void OnDataSetDropDownValueChanged(object sender, r144 e)
         {
-            jOxd dropDown = sender as jOxd;
+            Quaratia.Components.ComboBox dropDown = sender as Quaratia.Components.ComboBox;
             // The drop down's index is used directly as a position in dataSets, so both must list
             // the data sets in the same order. An index of -1 (nothing selected) throws.
             this.Source.eg34(this.dataSets[dropDown.cOrm()]);

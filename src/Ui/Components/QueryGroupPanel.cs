@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using tOxm;
 using WUWq;
 using XOFN;
 using O155;
@@ -23,7 +22,7 @@ namespace Ui.Components
         /// is set first.
         /// </summary>
         private string value;
-        private jOxd comboBox;
+        private Quaratia.Components.ComboBox comboBox;
         public IEnumerable<string> Groups => groups;
         public string Value
         {
@@ -63,7 +62,7 @@ namespace Ui.Components
             label2.Text = AIVB.sIVi.UIVh("SampleComponents.QueryGroup.Add");
 
             // ComboBox
-            comboBox = new jOxd();
+            comboBox = new Quaratia.Components.ComboBox();
             // Groups is read once here; later changes to the sequence are not reflected in the
             // list.
             comboBox.PONF(Groups);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.International;
 using Quaratia.Localization;
+using Localizer = Quaratia.Localization.Localizer;
 using iNq;
 namespace Quaratia.Export.Messages {
 	/// <summary>

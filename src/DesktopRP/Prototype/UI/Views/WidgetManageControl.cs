@@ -24,7 +24,7 @@ namespace DesktopRP.Prototype.UI.Views
         private XOFN.YOFg propertiesPage;
         private XOFN.YOFg ownerPropertiesPage;
         private XOFN.YOFg viewsPage;
-        private tOxm.jOxd addPropertyList;
+        private Quaratia.Components.ComboBox addPropertyList;
         private oOIL.zOIq movePropertyUpButton;
         private oOIL.zOIq movePropertyDownButton;
         private oOIL.zOIq deletePropertyButton;
@@ -42,7 +42,7 @@ namespace DesktopRP.Prototype.UI.Views
         private oOIL.zOIq deleteViewButton;
         private yU6B.OU6i viewsList;
         private WUWq.GridDefinition viewPropertiesPanel;
-        private tOxm.jOxd addViewPropertyList;
+        private Quaratia.Components.ComboBox addViewPropertyList;
         private oOIL.zOIq moveViewPropertyUpButton;
         private oOIL.zOIq moveViewPropertyDownButton;
         private oOIL.zOIq removeViewPropertyButton;

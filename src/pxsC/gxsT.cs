@@ -1,0 +1,151 @@
+using System;
+
+namespace pxsC
+{
+    /// <summary>
+    /// Build C's stored object: every object of a design document has an id that never changes
+    /// and an owner, the package (gzw.qzn) it belongs to. Two objects are equal when their ids
+    /// are; ordering and hashing use the id too. Subclasses name their stored type (TypeName)
+    /// and read and write their own data in LoadObjectData and CommitObjectData. Build B holds
+    /// the same class as MryA.pryg, build A as wORE.RORG.
+    /// </summary>
+    public abstract class gxsT : IComparable, IDisposable
+    {
+        private Guid id;
+        private gzw.qzn owner;
+
+        /// <summary>A new object of owner with a fresh id.</summary>
+        protected gxsT(gzw.qzn owner) : this(owner, Guid.NewGuid())
+        {
+        }
+
+        /// <summary>
+        /// An object of owner with the given id. An empty id is refused, because equality,
+        /// hashing and ordering rely on ids being distinct. A package created without an owner
+        /// becomes its own owner, so Vmsi never returns null for it.
+        /// </summary>
+        protected gxsT(gzw.qzn owner, Guid id)
+        {
+            if (id == Guid.Empty)
+            {
+                throw new ArgumentException("A stored object needs a non-empty id.", nameof(id));
+            }
+
+            if (owner == null && this is gzw.qzn)
+            {
+                owner = (gzw.qzn)this;
+            }
+
+            this.owner = owner;
+            this.id = id;
+        }
+
+        /// <summary>The name the object is stored under.</summary>
+        public abstract string TypeName { get; }
+
+        /// <summary>The object's id.</summary>
+        public Guid EmsJ()
+        {
+            return id;
+        }
+
+        /// <summary>The package that owns the object.</summary>
+        public gzw.qzn Vmsi()
+        {
+            return owner;
+        }
+
+        /// <summary>
+        /// The id of the package the object belongs to: the owner's package id.
+        /// </summary>
+        public virtual Guid WCEd()
+        {
+            return owner.WCEd();
+        }
+
+        /// <summary>The package the object belongs to: its owner.</summary>
+        public virtual gzw.qzn qCEh()
+        {
+            return owner;
+        }
+
+        /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
+        public virtual void LoadObjectData()
+        {
+        }
+
+        /// <summary>Writes the object's own data before it is saved; objects without data of their own do nothing.</summary>
+        public virtual void CommitObjectData()
+        {
+        }
+
+        /// <summary>Runs once the whole document has been loaded.</summary>
+        protected virtual void OnLoadComplete()
+        {
+        }
+
+        /// <summary>True when other is an object with the same id.</summary>
+        private bool SameObject(gxsT other)
+        {
+            if ((object)other == null)
+            {
+                return false;
+            }
+
+            return EmsJ() == other.EmsJ();
+        }
+
+        public static bool operator ==(gxsT a, gxsT b)
+        {
+            // Reference identity first also covers both being null; after that only one side
+            // can be null.
+            if ((object)a == (object)b)
+            {
+                return true;
+            }
+
+            if ((object)a == null || (object)b == null)
+            {
+                return false;
+            }
+
+            return a.SameObject(b);
+        }
+
+        public static bool operator !=(gxsT a, gxsT b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return SameObject(other as gxsT);
+        }
+
+        public override int GetHashCode()
+        {
+            // Only the id, matching the equality test.
+            return EmsJ().GetHashCode();
+        }
+
+        /// <summary>
+        /// Orders by id; null sorts after this object, and an object that is not a gxsT throws
+        /// on the cast.
+        /// </summary>
+        public virtual int CompareTo(object o)
+        {
+            gxsT other = (gxsT)o;
+            if ((object)other != null)
+            {
+                return EmsJ().CompareTo(other.EmsJ());
+            }
+
+            return -1;
+        }
+
+        public virtual void Dispose()
+        {
+            GC.SuppressFinalize(this);
+        }
+    }
+}
