@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+
+namespace Quaratia.Components
+{
+    /// <summary>
+    /// The method forms of ComboBox's properties and events that build A's callers use (they
+    /// knew this class as tOxm.jOxd). Each one goes through the property or event it stands for.
+    /// </summary>
+    public partial class ComboBox
+    {
+        public int cOrm()
+        {
+            return SelectedIndex;
+        }
+
+        public void MOrh(int index)
+        {
+            SelectedIndex = index;
+        }
+
+        public XOFN.YOFg hOrQ()
+        {
+            return SelectedItem;
+        }
+
+        public void dOrf(XOFN.YOFg item)
+        {
+            SelectedItem = item;
+        }
+
+        public string gOra()
+        {
+            return Text;
+        }
+
+        public void sOrk(string text)
+        {
+            Text = text;
+        }
+
+        public void OOrb(Quaratia.Platform.ControlContext context)
+        {
+            ControlContext = context;
+        }
+
+        public void DOr8(Quaratia.Platform.ControlSize size)
+        {
+            ControlSize = size;
+        }
+
+        /// <summary>Replaces the items with one text item for each of texts.</summary>
+        public void PONF(IEnumerable<string> texts)
+        {
+            AddItems(texts, true);
+        }
+
+        public void nON7(EventHandler<B148.r144> handler)
+        {
+            SelectedItemChanged += handler;
+        }
+    }
+}
