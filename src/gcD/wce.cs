@@ -23,7 +23,26 @@ namespace gcD
       Add(edits);
     }
 
-    public IEnumerable<CommandEditBase> Edits => childEdits;
+    /// <summary>The direct child edits, in insertion order.</summary>
+    public IEnumerable<CommandEditBase> C0Lr() => childEdits;
+
+    /// <summary>
+    /// Every edit below this one, flattened: a nested composite yields its descendants first and
+    /// then itself, so composites appear in the list along with their leaves.
+    /// </summary>
+    public IEnumerable<CommandEditBase> o0LX()
+    {
+      foreach (var childEdit in childEdits)
+      {
+        if (childEdit is wce edit)
+        {
+          foreach (var e in edit.o0LX())
+            yield return e;
+        }
+
+        yield return childEdit;
+      }
+    }
 
     public void Add(CommandEditBase edit)
     {
@@ -46,7 +65,7 @@ namespace gcD
 
     public override bool BeforeCommit()
     {
-      foreach (var edit in Edits)
+      foreach (var edit in C0Lr())
         edit.BeforeCommit();
 
       // Every child's BeforeCommit runs, but its return value is ignored; only the base result is
@@ -56,13 +75,19 @@ namespace gcD
 
     public override void Commit()
     {
-      foreach (var edit in Edits)
+      CommitJustEdits();
+      base.Commit();
+    }
+
+    /// <summary>Commits the child edits only; subclasses run their own step after them.</summary>
+    public virtual void CommitJustEdits()
+    {
+      foreach (var edit in C0Lr())
       {
         edit.Commit();
       }
-
-      base.Commit();
     }
+
 
     public override bool BeforeRollBack()
     {
@@ -89,7 +114,7 @@ namespace gcD
     /// <summary>Completes every child, then this edit.</summary>
     public override void HCYg()
     {
-      foreach (var edit in Edits)
+      foreach (var edit in C0Lr())
       {
         edit.HCYg();
       }
@@ -99,7 +124,7 @@ namespace gcD
 
     public IEnumerator<CommandEditBase> GetEnumerator()
     {
-      foreach (var childEdit in Edits)
+      foreach (var childEdit in C0Lr())
       {
         if (childEdit is wce edit)
         {
@@ -117,14 +142,14 @@ namespace gcD
     /// </summary>
     public override IEnumerable<YJv.oJ2> YCYr()
     {
-      return Edits.SelectMany(edit => edit.YCYr() ?? Enumerable.Empty<YJv.oJ2>());
+      return C0Lr().SelectMany(edit => edit.YCYr() ?? Enumerable.Empty<YJv.oJ2>());
     }
 
     public override IEnumerable<YJv.oJ2> GetObjectsToSelect(bool toSelectIfEmpty = false)
     {
-      return Edits.SelectMany(edit => edit.GetObjectsToSelect(toSelectIfEmpty) ?? Enumerable.Empty<YJv.oJ2>());
+      return C0Lr().SelectMany(edit => edit.GetObjectsToSelect(toSelectIfEmpty) ?? Enumerable.Empty<YJv.oJ2>());
     }
 
-    public override IEnumerable<gzw.qzn> EditedOuterObjects => Edits.SelectMany(edit => edit.EditedOuterObjects ?? Enumerable.Empty<gzw.qzn>());
+    public override IEnumerable<gzw.qzn> EditedOuterObjects => C0Lr().SelectMany(edit => edit.EditedOuterObjects ?? Enumerable.Empty<gzw.qzn>());
   }
 }

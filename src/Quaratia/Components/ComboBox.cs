@@ -55,6 +55,11 @@ namespace Quaratia.Components
             AddItems(texts, true);
         }
 
+        public void UOrc(IEnumerable<XOFN.YOFg> items)
+        {
+            AddItems(items);
+        }
+
         public void nON7(EventHandler<B148.r144> handler)
         {
             SelectedItemChanged += handler;
