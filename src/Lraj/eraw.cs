@@ -9,5 +9,9 @@ namespace Lraj
         public static void uYtZJ6()
         {
         }
+
+        public static void uYtZJ6(int id)
+        {
+        }
     }
 }

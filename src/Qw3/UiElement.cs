@@ -30,12 +30,12 @@ using XrKJ;
 
 namespace Qw3 {
 	[DebuggerDisplay("{ToString()} {Location}, {Size}")]
-	public partial class UiElement : IDisposable {
-		public UiElement() {
+	public partial class kwG : IDisposable {
+		public kwG() {
 			eraw.uYtZJ6();
 			inputAllowed = true;
 			disposables = NoDisposables;
-			children = new List<UiElement>();
+			children = new List<kwG>();
 			RYf3 = new wrnp(-1.0, -1.0);
 			yYf4 = true;
 			BYfA = true;
@@ -173,11 +173,11 @@ namespace Qw3 {
 			}
 		}
 
-		public IEnumerable<UiElement> GetChildren() {
+		public IEnumerable<kwG> GetChildren() {
 			return children;
 		}
 
-		public virtual IEnumerable<UiElement> EnumerateChildren() {
+		public virtual IEnumerable<kwG> EnumerateChildren() {
 			return GetChildren();
 		}
 
@@ -212,8 +212,8 @@ namespace Qw3 {
 			Host.UYTJ(this);
 		}
 
-		public static UiElement Create(WrKo? location = null, wrnp? size = null) {
-			UiElement element = new UiElement();
+		public static kwG Create(WrKo? location = null, wrnp? size = null) {
+			kwG element = new kwG();
 			// The size falls back to wrnp.HcIP when none is given. The location argument is never
 			// used.
 			element.LYL7(size ?? wrnp.HcIP);
@@ -339,7 +339,7 @@ namespace Qw3 {
 			SetDisposables(NoDisposables);
 			// The loop walks a sequence produced from the child list rather than the list itself,
 			// so each child can be passed to nFrK before it is disposed.
-			foreach (UiElement item in FHt.jHD.c2ed<UiElement>(GetChildren())) {
+			foreach (kwG item in FHt.jHD.c2ed<kwG>(GetChildren())) {
 				nFrK(item);
 				item.Dispose();
 			}
@@ -372,7 +372,7 @@ namespace Qw3 {
 		}
 
 		public static void ShowToolTipFor(object a) {
-			UiElement element = (UiElement)a;
+			kwG element = (kwG)a;
 			// Walks up the parent chain until it finds an element with a non-empty ToolTip. If no
 			// ancestor has one, the owner becomes null.
 			while (element != null && string.IsNullOrEmpty(element.ToolTip)) {
@@ -386,7 +386,7 @@ namespace Qw3 {
 			uYU7();
 		}
 
-		private static UiElement GetToolTipOwner() {
+		private static kwG GetToolTipOwner() {
 			return toolTipOwner;
 		}
 
@@ -399,7 +399,7 @@ namespace Qw3 {
 				return;
 			}
 			kYUG();
-			toolTipOwner = (UiElement)a;
+			toolTipOwner = (kwG)a;
 			ToolTipTimer.Stop();
 			// If a tooltip was shown less than 500 ms ago, the new one appears at once with no
 			// delay, which lets the pointer move across neighbouring elements without waiting each
@@ -452,7 +452,7 @@ namespace Qw3 {
 
 		private IEnumerable<IDisposable> disposables;
 
-		protected readonly List<UiElement> children;
+		protected readonly List<kwG> children;
 
 		private bool focusable;
 
@@ -476,7 +476,7 @@ namespace Qw3 {
 
 		public static srxh kYKK;
 
-		private static UiElement toolTipOwner;
+		private static kwG toolTipOwner;
 
 		private static DateTime lastToolTipTime;
 
@@ -554,7 +554,7 @@ namespace Qw3 {
 
 		private uWV QYfl;
 
-		private UiElement KYfR;
+		private kwG KYfR;
 
 		private wrnp cYfi;
 
@@ -620,6 +620,6 @@ namespace Qw3 {
 
 		internal readonly ydF<object, object> dYfV;
 
-		internal static UiElement birl;
+		internal static kwG birl;
 	}
 }

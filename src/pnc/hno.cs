@@ -16,5 +16,11 @@ namespace pnc
 			this.name = name;
 			this.defaultValue = defaultValue;
 		}
+
+		/// <summary>The value read back for an element that has none stored under this key.</summary>
+		public T DefaultValue
+		{
+			get { return defaultValue; }
+		}
 	}
 }
