@@ -301,7 +301,7 @@ namespace Bay
 
         this.unlimboCommand = new jxTc.fxTB(
             wxDc.FxDB.bJku(68068),
-            new uxTo.NxTY(null, null, new oxTm.SxTw[0]),
+            new uxTo.NxTY(null, null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]),
             null,
             null,
             null,
@@ -313,7 +313,7 @@ namespace Bay
 
         this.editContainerCommand = new jxTc.fxTB(
             wxDc.FxDB.bJku(68086),
-            new uxTo.NxTY(null, null, new oxTm.SxTw[0]),
+            new uxTo.NxTY(null, null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]),
             null,
             null,
             null,
@@ -324,7 +324,7 @@ namespace Bay
 
         this.auxiliaryCommand = new jxTc.fxTB(
             wxDc.FxDB.bJku(20972),
-            new uxTo.NxTY(null, null, new oxTm.SxTw[0]),
+            new uxTo.NxTY(null, null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]),
             null,
             null,
             null,
@@ -334,7 +334,7 @@ namespace Bay
 
         this.stateCommand = new jxTc.fxTB(
             wxDc.FxDB.bJku(20982),
-            new uxTo.NxTY(null, null, new oxTm.SxTw[0]),
+            new uxTo.NxTY(null, null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]),
             null,
             null,
             null,

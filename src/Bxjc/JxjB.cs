@@ -98,7 +98,7 @@ namespace Bxjc
         /// Builds shortcut text as modifier prefixes followed by the key's description; a null
         /// shortcut gives an empty string.
         /// </summary>
-        public string nCn0(oxTm.SxTw a)
+        public string nCn0(MelsaVan.Commands.Shortcuts.CommandShortcut a)
         {
             string text = "";
             if (a == null)

@@ -81,11 +81,11 @@ namespace CeA {
 				};
 				MelsaVan.Commands.Command[] commands = new MelsaVan.Commands.Command[]
 				{
-					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),
-					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),
-					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),
-					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()),
-					new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>())
+					new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()),
+					new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()),
+					new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()),
+					new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()),
+					new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>())
 				};
 				for (int i = 0; i < handlers.Length; i++) {
 					commands[i].uW9Q(handlers[i]);

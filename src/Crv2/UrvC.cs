@@ -911,7 +911,7 @@ namespace Crv2
     public Exception wF7E(Exception ex)
     {
       // Before OS version 6.0 exceptions are returned unchanged.
-      if (WJi.WJX.w2gA(Environment.OSVersion.Version) < new wJR.FJY(6, 0, 0, 0))
+      if (WJi.WJX.w2gA(Environment.OSVersion.Version) < new Platform.Versioning.VersionNumber(6, 0, 0, 0))
         return ex;
       IOException ioException = ex as IOException;
       if (ioException == null)

@@ -40,6 +40,6 @@ namespace CtQ
         /// The shortcut text shown in menus: modifier prefixes followed by the key; empty for no
         /// shortcut.
         /// </summary>
-        string nCn0(oxTm.SxTw shortcut);
+        string nCn0(MelsaVan.Commands.Shortcuts.CommandShortcut shortcut);
     }
 }

@@ -210,6 +210,7 @@ namespace GnV
 
 		protected virtual void OnLayoutUpdated()
 		{
+			iCQb();
 		}
 
 		public void AddControls(params JnP[] controls)

@@ -12,7 +12,7 @@ using wxDc;
 
 namespace Gnl
 {
-	public class Unr : JnP
+	public partial class Unr : JnP
 	{
 		protected vxqL mouseDownLocation;
 
@@ -56,7 +56,7 @@ namespace Gnl
 
 		public void PerformClick()
 		{
-			OnClick(new a2t(vxqL.Zero, vxqL.Zero, AxMouseButtons.Left));
+			UCMD(new a2t(vxqL.Zero, vxqL.Zero, AxMouseButtons.Left));
 		}
 
 		public override void jCMY(EventArgs e)
@@ -126,7 +126,7 @@ namespace Gnl
 			if (pressed && RsoB())
 			{
 				a2t e = new a2t(mouseDownLocation, a.Location, a.HvP5());
-				OnClick(e);
+				UCMD(e);
 				// The event handled flag is set only when a click handler asked for it.
 				if (e.gvgZ())
 				{

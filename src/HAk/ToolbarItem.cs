@@ -179,7 +179,7 @@ namespace HAk
 		protected static string GetToolTip(object command)
 		{
 			fxTB item = (fxTB)command;
-			SxTw shortcut = null;
+			MelsaVan.Commands.Shortcuts.CommandShortcut shortcut = null;
 			// Under Yd3.FW9 the alternate shortcut is tried first; when that returns null the
 			// default shortcut is used. ApplyShortcut repeats this same rule.
 			if (Yd3.FW9)
@@ -207,7 +207,7 @@ namespace HAk
 		protected static void ApplyShortcut(object label, object command)
 		{
 			fxTB item = (fxTB)command;
-			SxTw shortcut = null;
+			MelsaVan.Commands.Shortcuts.CommandShortcut shortcut = null;
 			if (Yd3.FW9)
 			{
 				shortcut = item.Info.RW9W();

@@ -108,7 +108,7 @@ namespace HrTj
             resolution = 96;
             contentSize = 32;
 
-            if (ctx == null || B7o.O78.Information.UFAR() < new wJR.FJY(6, 2, 0, 0))
+            if (ctx == null || B7o.O78.Information.UFAR() < new Platform.Versioning.VersionNumber(6, 2, 0, 0))
             {
                 SetWicBitmap(new SharpDX.WIC.Bitmap(urTp.SrTM.lIIe().DISt(),
                     (int)bmpSize.Width, (int)bmpSize.Height,

@@ -769,7 +769,7 @@ namespace HxLG
                 return;
             }
 
-            var shortcut = (oxTm.SxTw)shortcutSetting;
+            var shortcut = (MelsaVan.Commands.Shortcuts.CommandShortcut)shortcutSetting;
             Keys combKey = shortcut.nW92();
             // The key code is combined by bitwise OR with the modifier flags from nW92, following
             // the Keys layout of key code plus modifier bits.
@@ -782,7 +782,7 @@ namespace HxLG
         private static void applyShortcutDisplay(object shortcutSetting, ToolStripMenuItem formsItem)
         {
             formsItem.ShortcutKeys = Keys.None;
-            formsItem.ShortcutKeyDisplayString = AppRuntime.AppHost.SitePageFileLookup.nCn0((oxTm.SxTw)shortcutSetting);
+            formsItem.ShortcutKeyDisplayString = AppRuntime.AppHost.SitePageFileLookup.nCn0((MelsaVan.Commands.Shortcuts.CommandShortcut)shortcutSetting);
         }
 
         private void attachViewItem(mxTP.VxTl model)

@@ -1133,8 +1133,8 @@ namespace INV
 		/// </summary>
 		private bool SaveDocument()
 		{
-			wJR.FJY currentVersion = xiV.HiK.V29b();
-			wJR.FJY documentVersion = Client.MF3x().VgKq();
+			Platform.Versioning.VersionNumber currentVersion = xiV.HiK.V29b();
+			Platform.Versioning.VersionNumber documentVersion = Client.MF3x().VgKq();
 			if ((object)documentVersion == null)
 			{
 				documentVersion = xiV.HiK.V29b();
@@ -1338,13 +1338,13 @@ namespace INV
 				{
 					B7o.O78.fq5Z(error, null);
 				}
-				wJR.FJY version = other.VgKq();
+				Platform.Versioning.VersionNumber version = other.VgKq();
 				if (!CheckVersionCompatible(version))
 				{
 					return;
 				}
 				// A document older than U2mq is converted in memory before the compare.
-				if (wJR.FJY.op_LessThan((object)version, (object)xiV.HiK.U2mq))
+				if (Platform.Versioning.VersionNumber.op_LessThan((object)version, (object)xiV.HiK.U2mq))
 				{
 					Client.qFK5(other);
 				}
@@ -1367,12 +1367,12 @@ namespace INV
 		/// </summary>
 		private static bool CheckVersionCompatible(object version)
 		{
-			int difference = ((wJR.FJY)version).Major - xiV.HiK.V29b().Major;
+			int difference = ((Platform.Versioning.VersionNumber)version).Major - xiV.HiK.V29b().Major;
 			if (difference < 0)
 			{
 				B7o.O78.fq5Z(DfF.nf1.K2JI(fraD.xraI.qESJ(24650), new object[2]
 				{
-					((wJR.FJY)version).S2gs(3),
+					((Platform.Versioning.VersionNumber)version).S2gs(3),
 					xiV.HiK.V29b().S2gs(3)
 				}), DfF.nf1.i2JE(fraD.xraI.qESJ(24910)));
 				return false;
@@ -1383,7 +1383,7 @@ namespace INV
 			}
 			B7o.O78.fq5Z(DfF.nf1.K2JI(fraD.xraI.qESJ(24938), new object[2]
 			{
-				((wJR.FJY)version).S2gs(3),
+				((Platform.Versioning.VersionNumber)version).S2gs(3),
 				xiV.HiK.V29b().S2gs(3)
 			}), DfF.nf1.i2JE(fraD.xraI.qESJ(24622)));
 			return false;

@@ -1344,7 +1344,7 @@ namespace Jb5
 		{
 			Client.DocumentSettings.FileVersionHistory.Sort();
 			Client.DocumentSettings.AssemblyVersionHistory.Sort();
-			new a4b.g4V(fraD.xraI.qESJ(44254) + FHt.jHD.F21b<wJR.FJY>(Client.DocumentSettings.FileVersionHistory, true) + fraD.xraI.qESJ(44286) + FHt.jHD.F21b<wJR.FJY>(Client.DocumentSettings.AssemblyVersionHistory, true), fraD.xraI.qESJ(44330)).J7Nn();
+			new a4b.g4V(fraD.xraI.qESJ(44254) + FHt.jHD.F21b<Platform.Versioning.VersionNumber>(Client.DocumentSettings.FileVersionHistory, true) + fraD.xraI.qESJ(44286) + FHt.jHD.F21b<Platform.Versioning.VersionNumber>(Client.DocumentSettings.AssemblyVersionHistory, true), fraD.xraI.qESJ(44330)).J7Nn();
 		}
 
 		private void OnViewDebugCommand3Toggled(object sender, EventArgs e)

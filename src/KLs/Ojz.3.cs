@@ -273,37 +273,37 @@ namespace KLs
         /// </summary>
         private void khDq() {
             // Each menu item gets its own handler object, so each entry can run its own action.
-            var cwKB = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB.uW9Q(new System.EventHandler(this.ghDx));
             this.ch8n = new jxTc.fxTB(wxDc.FxDB.bJku(116936), cwKB, null, null, null, null);
-            var cwKB2 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB2 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB2.uW9Q(new System.EventHandler(this.KhDR));
             this.Nh8U = new jxTc.fxTB(wxDc.FxDB.bJku(116960), cwKB2, null, null, null, null);
-            var cwKB3 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB3 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB3.uW9Q(new System.EventHandler(this.rhDa));
             this.rh8Y = new jxTc.fxTB(wxDc.FxDB.bJku(116980), cwKB3, null, null, null, null);
-            var cwKB4 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB4 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB4.uW9Q(new System.EventHandler(this.thDi));
             this.Eh86 = new jxTc.fxTB(wxDc.FxDB.bJku(117002), cwKB4, null, null, null, null);
-            var cwKB5 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB5 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB5.uW9Q(new System.EventHandler(this.MhDg));
             this.Wh8r = new jxTc.fxTB(wxDc.FxDB.bJku(117024), cwKB5, null, null, null, null);
-            var cwKB6 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB6 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB6.uW9Q(new System.EventHandler(this.HhDP));
             this.wh8p = new jxTc.fxTB(wxDc.FxDB.bJku(117038), cwKB6, null, null, null, null);
-            var cwKB7 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB7 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB7.uW9Q(new System.EventHandler(this.qhDk));
             this.Oh8X = new jxTc.fxTB(wxDc.FxDB.bJku(117056), cwKB7, null, null, null, null);
-            var cwKB8 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB8 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB8.uW9Q(new System.EventHandler(this.DhD3));
             this.lh8A = new jxTc.fxTB(wxDc.FxDB.bJku(117084), cwKB8, null, null, null, null);
-            var cwKB9 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB9 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB9.uW9Q(new System.EventHandler(this.AhD1));
             this.Bh8j = new jxTc.fxTB(wxDc.FxDB.bJku(117112), cwKB9, null, null, null, null);
-            var cwKB10 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB10 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB10.uW9Q(new System.EventHandler(this.ChDK));
             this.Kh8L = new jxTc.fxTB(wxDc.FxDB.bJku(117136), cwKB10, null, null, null, null);
-            var cwKB11 = new uxTo.NxTY(null, null, System.Array.Empty<oxTm.SxTw>());
+            var cwKB11 = new uxTo.NxTY(null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
             cwKB11.uW9Q(new System.EventHandler(this.GhDQ));
             this.Xh8z = new jxTc.fxTB(wxDc.FxDB.bJku(117162), cwKB11, null, null, null, null);
         }

@@ -57,7 +57,7 @@ namespace PM6
       // the link value to true and ends handling. The boxed true is stored as an object.
       if (Client.DCA6().InsertLink.gWdE())
       {
-        if (Wgh.zgc.WTqi<oxTm.SxTw>(Client.DCA6().InsertLink.Info.wW94(), new YgM.igb<oxTm.SxTw, bool>(f.fhs)))
+        if (Wgh.zgc.WTqi<MelsaVan.Commands.Shortcuts.CommandShortcut>(Client.DCA6().InsertLink.Info.wW94(), new YgM.igb<MelsaVan.Commands.Shortcuts.CommandShortcut, bool>(f.fhs)))
         {
           Client.DCA6().InsertLink.Info.Value = (object) true;
           a.RvPa(true);

@@ -386,7 +386,7 @@ namespace Qw3 {
 			return GYfo;
 		}
 
-		public void SetMarked(bool value) {
+		public void SetMarkedState(bool value) {
 			GYfo = value;
 		}
 	}

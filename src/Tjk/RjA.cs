@@ -28,7 +28,7 @@ using System.IO;
 using System.Xml;
 using UfB;
 using vjg;
-using wJR;
+using Platform.Versioning;
 using Storage;
 using xiV;
 
@@ -281,16 +281,16 @@ namespace Tjk
     /// Existing directories, and paths of neither recognised kind, are imported as folders. On
     /// failure the lock is dropped and the previous Location comes back.
     /// </summary>
-    public FJY VYwm(string path, out string error)
+    public VersionNumber VYwm(string path, out string error)
     {
       string oldLocation = this.Location;
       this.Location = path;
-      FJY fjy;
+      VersionNumber fjy;
       if (!new DirectoryInfo(path).Exists && (FileHelper.n2R5(path) || FileHelper.X2Ry(path)))
         fjy = this.OpenFile(path, out error);
       else
         fjy = this.ImportFolder(path, out error);
-      if (fjy == (FJY) null)
+      if (fjy == (VersionNumber) null)
       {
         this.aYwM();
         this.Location = oldLocation;
@@ -298,10 +298,10 @@ namespace Tjk
       return fjy;
     }
 
-    private FJY ImportFolder(string path, out string error)
+    private VersionNumber ImportFolder(string path, out string error)
     {
       this.ImportDirectory(new DirectoryInfo(path));
-      FJY fjy;
+      VersionNumber fjy;
       this.HYwb(out fjy, out error);
       return fjy;
     }
@@ -531,13 +531,13 @@ namespace Tjk
     /// load removes the new working directory instead. Zip content is detected first in every
     /// access mode, while other files in Read mode load only into aYMQ, with no package.
     /// </summary>
-    private FJY OpenFile(string path, out string error)
+    private VersionNumber OpenFile(string path, out string error)
     {
       this.aYwM();
       if (!new System.IO.FileInfo(path).IsReadOnly && !this.kYww())
       {
         error = O78.fqyo;
-        return (FJY) null;
+        return (VersionNumber) null;
       }
       string projDir = O78.wq5Q(null);
       string packagePath = Path.Combine(this.GetProjectDir(), Guid.NewGuid().ToString(xraI.qESJ(49976)) + xraI.qESJ(8480));
@@ -569,7 +569,7 @@ namespace Tjk
       if (!flag)
       {
         FileHelper.DeleteDirectory(projDir);
-        return (FJY) null;
+        return (VersionNumber) null;
       }
       this.kYww();
       this.SetProjectDir(projDir);
@@ -703,11 +703,11 @@ namespace Tjk
       }
     }
 
-    private FJY ReadFormat(out string error)
+    private VersionNumber ReadFormat(out string error)
     {
-      FJY version;
+      VersionNumber version;
       if (!this.HYwb(out version, out error))
-        return (FJY) null;
+        return (VersionNumber) null;
       this.UpgradeIfNeeded(ref version, ref error);
       System.GC.Collect();
       return version;
@@ -732,20 +732,20 @@ namespace Tjk
     /// A project with no format parts is treated as version 1.0.0.0. Otherwise the part whose name
     /// parses to the highest version is read.
     /// </summary>
-    public bool HYwb(out FJY version, out string message)
+    public bool HYwb(out VersionNumber version, out string message)
     {
       List<string> partNames = this.gYMi() ? this.aYMQ.w2lv() : this.lYMu().W2FF();
       if (jHD.pqo((object) partNames))
       {
-        version = new FJY(1, 0, 0, 0);
+        version = new VersionNumber(1, 0, 0, 0);
         message = (string) null;
         return true;
       }
-      FJY latest = FJY.B2gK();
+      VersionNumber latest = VersionNumber.B2gK();
       string latestPart = partNames[0];
       foreach (string partName in partNames)
       {
-        FJY fjy = FJY.B2g6(partName);
+        VersionNumber fjy = VersionNumber.B2g6(partName);
         if (fjy > latest)
         {
           latest = fjy;
@@ -761,7 +761,7 @@ namespace Tjk
     /// supplies the message. When no message element is reached, this returns true with an empty
     /// message.
     /// </summary>
-    public static bool aYwN(object stream, bool full, out string message, out FJY version)
+    public static bool aYwN(object stream, bool full, out string message, out VersionNumber version)
     {
       XmlTextReader reader = new XmlTextReader((Stream) stream);
       reader.XmlResolver = (XmlResolver) null;
@@ -774,7 +774,7 @@ namespace Tjk
       bool result = true;
       bool hasText = false;
       bool flag = false;
-      version = FJY.B2gK();
+      version = VersionNumber.B2gK();
       while (reader.Read())
       {
         if (reader.NodeType != XmlNodeType.Element)
@@ -796,7 +796,7 @@ namespace Tjk
         if (name == xraI.qESJ(4998))
         {
           reader.Read();
-          version = new FJY(reader.ReadContentAsString());
+          version = new VersionNumber(reader.ReadContentAsString());
           // Versions not newer than the current one skip to the end of the enclosing element, so
           // no message element is read for them.
           if (version <= HiK.V29b())
@@ -849,7 +849,7 @@ namespace Tjk
     /// <summary>
     /// Re-entry is blocked while an upgrade runs, and the guard restores the flag on dispose.
     /// </summary>
-    private void UpgradeIfNeeded(ref FJY version, ref string message)
+    private void UpgradeIfNeeded(ref VersionNumber version, ref string message)
     {
       if (this.upgrading)
         return;
@@ -860,7 +860,7 @@ namespace Tjk
       }
     }
 
-    private void Upgrade(ref FJY version, ref string message)
+    private void Upgrade(ref VersionNumber version, ref string message)
     {
     }
 

@@ -9,7 +9,7 @@ using hUM;
 using Jrkg;
 using nzb;
 using StyleProperties;
-using wJR;
+using Platform.Versioning;
 
 namespace Trex
 {
@@ -105,7 +105,7 @@ namespace Trex
             return map;
         }
 
-        public override void ApplyTo(Vryk target, FJY context)
+        public override void ApplyTo(Vryk target, VersionNumber context)
         {
             Value = DocSerializer.toTarget<T>(target, context);
         }

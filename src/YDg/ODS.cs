@@ -253,7 +253,7 @@ namespace YDg
             // Documents older than this format version carry no stored options, so option1 and
             // option2 keep whatever values they already hold, which after construction is false
             // and true.
-            if (wJR.FJY.op_GreaterThanOrEqual((object)Fngw().cYtm().Qn7H(), (object)xiV.HiK.m2mu))
+            if (Platform.Versioning.VersionNumber.op_GreaterThanOrEqual((object)Fngw().cYtm().Qn7H(), (object)xiV.HiK.m2mu))
             {
                 // bool.Parse accepts the "True" or "False" text written by CommitObjectData,
                 // ignoring case and surrounding spaces; any other text throws FormatException, and

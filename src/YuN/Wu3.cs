@@ -684,9 +684,9 @@ namespace YuN {
 				styleButtons.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
 				styleButtons.ks7M(new GnV.JnP[3]
 				{
-					StPd(Quaratia.Constants.PName.BOLD, AdaptIconToTheme(uvO.Hv0.bold), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B)))),
-					StPd(Quaratia.Constants.PName.ITALIC, AdaptIconToTheme(uvO.Hv0.italic), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I)))),
-					StPd(Quaratia.Constants.PName.UNDERLINE, AdaptIconToTheme(uvO.Hv0.underline), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))))
+					StPd(Quaratia.Constants.PName.BOLD, AdaptIconToTheme(uvO.Hv0.bold), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B)))),
+					StPd(Quaratia.Constants.PName.ITALIC, AdaptIconToTheme(uvO.Hv0.italic), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I)))),
+					StPd(Quaratia.Constants.PName.UNDERLINE, AdaptIconToTheme(uvO.Hv0.underline), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))))
 				});
 				Eff.wfO colorButton = htP4(AdaptIconToTheme(uvO.Hv0.text_color), norratra.HtN.avcn().PrimaryTextColor, Quaratia.Constants.PName.FORE_GROUND_FILL, GetControlSize(), GetControlContext(), hVv.VV2.DT1g(wxDc.FxDB.bJku(36862)));
 				colorButton.Image = (uvO.Hv0.text_color);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace fnN
@@ -21,7 +22,8 @@ namespace fnN
 			{
 				lock (store)
 				{
-					if (store.TryGetValue(key, out value))
+					// A stored null and a missing entry both fall back to the key's default.
+					if (store.TryGetValue(key, out value) && value != null)
 					{
 						return (T)value;
 					}
@@ -38,6 +40,30 @@ namespace fnN
 			{
 				store[key] = value;
 			}
+		}
+
+		/// <summary>The controls that are visible, in their order.</summary>
+		public static IEnumerable<GnV.JnP> Visible(this IEnumerable<GnV.JnP> controls)
+		{
+			return controls.Where(control => control.Visible);
+		}
+
+		/// <summary>
+		/// The control's drawing state. The flags combine, so a control can be Focused, Captured
+		/// and MouseOver at the same time.
+		/// </summary>
+		public static Quaratia.Platform.ControlState VsF7(object control)
+		{
+			Quaratia.Platform.ControlState state = Quaratia.Platform.ControlState.Normal;
+			if (((GnV.JnP)control).gs8e())
+				state |= Quaratia.Platform.ControlState.Focused;
+			if (((GnV.JnP)control).csoO())
+				state |= Quaratia.Platform.ControlState.Captured;
+			if (((GnV.JnP)control).RsoB())
+				state |= Quaratia.Platform.ControlState.MouseOver;
+			if (!((GnV.JnP)control).os8R())
+				state |= Quaratia.Platform.ControlState.Disabled;
+			return state;
 		}
 	}
 }

@@ -21,7 +21,7 @@ using Otu;
 using Qzj;
 using Tjk;
 using UfB;
-using wJR;
+using Platform.Versioning;
 using xiV;
 using Storage;
 
@@ -143,7 +143,7 @@ namespace gD8
                 }
                 // The version is read only after the content is loaded. When none is found, the
                 // previous store and name are restored.
-                zqYs(file, out FJY version, out string message);
+                zqYs(file, out VersionNumber version, out string message);
                 if (version == null)
                 {
                     Uqc7.Dgot(previousStore);
@@ -174,7 +174,7 @@ namespace gD8
             /// versions 2 and 5 select the one ending in 5. With no entries, b is null, c holds a
             /// message and the result is false.
             /// </summary>
-            public static bool zqYs(object a, out FJY b, out string c)
+            public static bool zqYs(object a, out VersionNumber b, out string c)
             {
                 List<Rf8> items = jHD.c2ed<Rf8>(GqYZ(a));
                 if (jHD.pqo(items))
@@ -183,11 +183,11 @@ namespace gD8
                     c = nf1.i2JE(xraI.qESJ(363204));
                     return false;
                 }
-                FJY newest = FJY.B2gK();
+                VersionNumber newest = VersionNumber.B2gK();
                 Rf8 selected = items[0];
                 foreach (Rf8 item in items)
                 {
-                    FJY version = FJY.B2g6(jHD.Last<string>(item.Key.Path));
+                    VersionNumber version = VersionNumber.B2g6(jHD.Last<string>(item.Key.Path));
                     if (version > newest)
                     {
                         newest = version;

@@ -105,7 +105,7 @@ namespace gD8
 				}
 			}
 
-			public wJR.FJY NqYV()
+			public Platform.Versioning.VersionNumber NqYV()
 			{
 				return HqnK().zYHK(Eqns());
 			}

@@ -125,12 +125,12 @@ namespace hx4L
 			// Each menu entry is keyed by its id. The same ids are used in contextMenuIds and when
 			// toggling entries.
 			Dictionary<string, jxTc.fxTB> dictionary = new Dictionary<string, jxTc.fxTB>();
-			dictionary.Add(wxDc.FxDB.bJku(563140), new jxTc.fxTB(wxDc.FxDB.bJku(563140), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563166), new jxTc.fxTB(wxDc.FxDB.bJku(563166), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563194), new jxTc.fxTB(wxDc.FxDB.bJku(563194), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563224), new jxTc.fxTB(wxDc.FxDB.bJku(563224), new uxTo.NxTY(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.V), null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563264), new jxTc.fxTB(wxDc.FxDB.bJku(563264), new uxTo.NxTY(new oxTm.SxTw(AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control), null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
-			dictionary.Add(wxDc.FxDB.bJku(563302), new jxTc.fxTB(wxDc.FxDB.bJku(563302), new uxTo.NxTY(new oxTm.SxTw(AxKeys.ControlShiftAlt, AxKeys.H), null, Array.Empty<oxTm.SxTw>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563140), new jxTc.fxTB(wxDc.FxDB.bJku(563140), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563166), new jxTc.fxTB(wxDc.FxDB.bJku(563166), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563194), new jxTc.fxTB(wxDc.FxDB.bJku(563194), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563224), new jxTc.fxTB(wxDc.FxDB.bJku(563224), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.V), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563264), new jxTc.fxTB(wxDc.FxDB.bJku(563264), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Control), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
+			dictionary.Add(wxDc.FxDB.bJku(563302), new jxTc.fxTB(wxDc.FxDB.bJku(563302), new uxTo.NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShiftAlt, AxKeys.H), null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null));
 			BBgj = dictionary;
 			selectionChanged = new rVz.qVm();
 			stateChanged = new rVz.qVm();

@@ -330,23 +330,23 @@ namespace iHx
 				// constructed with false. A few entries carry key bindings, such as
 				// ControlShift+V, ControlShiftAlt+V and ControlAlt+V. Keep each binding at its
 				// index, because that index also picks the name and handler.
-				commands = new MelsaVan.Commands.Command[] { new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
-					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
-					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new ixT2.vxT9( false, null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.Capital |
+				commands = new MelsaVan.Commands.Command[] { new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ),
+					new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null,
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ),
+					new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new ixT2.vxT9( false, null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null,
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.Capital |
 					Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt ), null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.LineFeed |
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.LineFeed |
 					Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt ), null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital |
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital |
 					Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Shift | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt ), null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<oxTm.SxTw>( ) ),
-					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<oxTm.SxTw>( ) ),
-					new uxTo.NxTY( new oxTm.SxTw( Quaratia.Constants.AxKeys.ControlAlt, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ),
-					new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null,
-					System.Array.Empty<oxTm.SxTw>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<oxTm.SxTw>( ) ) };
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ),
+					new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null,
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ),
+					new uxTo.NxTY( new MelsaVan.Commands.Shortcuts.CommandShortcut( Quaratia.Constants.AxKeys.ControlAlt, Quaratia.Constants.AxKeys.V ), null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null,
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ),
+					new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null,
+					System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ), new uxTo.NxTY( null, null, System.Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>( ) ) };
 			}
 			{
 				Client.DCA6( ).BringToFront.Info.uW9Q( new System.EventHandler( RPF ) );

@@ -360,15 +360,15 @@ namespace iqm
             yxTX.GxTp contextMenu = new yxTX.GxTp(null);
             tabContextMenu = contextMenu;
 
-            jxTc.fxTB closeTabCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57200), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null);
+            jxTc.fxTB closeTabCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57200), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeTabCommand.Info.uW9Q(OnCloseTabClick);
             menu.mWoP(CreateMenuItem(closeTabCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(57214))));
 
-            jxTc.fxTB closeAllCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57236), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null);
+            jxTc.fxTB closeAllCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57236), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeAllCommand.Info.uW9Q(OnCloseAllTabsClick);
             menu.mWoP(CreateMenuItem(closeAllCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(57256))));
 
-            jxTc.fxTB closeOthersCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57288), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), null, null, null, null);
+            jxTc.fxTB closeOthersCommand = new jxTc.fxTB(wxDc.FxDB.bJku(57288), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), null, null, null, null);
             closeOthersCommand.Info.uW9Q(OnCloseOtherTabsClick);
             menu.mWoP(CreateMenuItem(closeOthersCommand, hVv.VV2.DT1g(wxDc.FxDB.bJku(57312))));
 

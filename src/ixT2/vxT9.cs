@@ -3,9 +3,9 @@ namespace ixT2
     public class vxT9 : MelsaVan.Commands.Command
     {
         public vxT9(bool 
-                isChecked = false, oxTm.SxTw 
-                shortcut = null, oxTm.SxTw 
-                    secondShortcut = null, params oxTm.SxTw[] altShortcuts)
+                isChecked = false, MelsaVan.Commands.Shortcuts.CommandShortcut 
+                shortcut = null, MelsaVan.Commands.Shortcuts.CommandShortcut 
+                    secondShortcut = null, params MelsaVan.Commands.Shortcuts.CommandShortcut[] altShortcuts)
             : base(
                 Quaratia.Platform.Component.Commands.CommandType.Check)
         {
@@ -19,9 +19,9 @@ namespace ixT2
                 secondShortcut);
             // Unlike the button command, a null altShortcuts array is passed straight to the
             // helper here.
-            if (Wgh.zgc.PTqx<oxTm.SxTw>(altShortcuts))
+            if (Wgh.zgc.PTqx<MelsaVan.Commands.Shortcuts.CommandShortcut>(altShortcuts))
             {
-                Wgh.zgc.IT4E<oxTm.SxTw>(
+                Wgh.zgc.IT4E<MelsaVan.Commands.Shortcuts.CommandShortcut>(
                     altShortcuts, AddAltShortcut);
             }
         }
@@ -38,7 +38,7 @@ namespace ixT2
             // The keys value is split in two by the helpers to build a single shortcut; no second
             // shortcut is set.
             Shortcut = 
-                new oxTm.SxTw(
+                new MelsaVan.Commands.Shortcuts.CommandShortcut(
                     DNa.wNu.MTDi(
                         keys)
                     , 
@@ -87,7 +87,7 @@ namespace ixT2
             Fire();
         }
 
-        private void AddAltShortcut(oxTm.SxTw shortcut)
+        private void AddAltShortcut(MelsaVan.Commands.Shortcuts.CommandShortcut shortcut)
         {
             rW9u().Add(
                 shortcut);

@@ -21,7 +21,7 @@ namespace mjn {
 			/// Reads elements in document order; strProductType is set only on the path that
 			/// returns, and a stream with neither decisive element yields "" and true.
 			/// </summary>
-			public static bool ParseInfoXML(object entryStream, bool ignoreInvalidEntries, out string strProductType, out wJR.FJY version) {
+			public static bool ParseInfoXML(object entryStream, bool ignoreInvalidEntries, out string strProductType, out Platform.Versioning.VersionNumber version) {
 				bool boolEntry = false;
 				bool factoryEntry = false;
 				bool brokenEntry;
@@ -36,7 +36,7 @@ namespace mjn {
 				xr.NameTable.Add(fraD.xraI.qESJ(73762));
 				xr.NameTable.Add(fraD.xraI.qESJ(399106));
 				bool healthy = true;
-				version = wJR.FJY.B2gK();
+				version = Platform.Versioning.VersionNumber.B2gK();
 				while (xr.Read()) {
 					if (xr.NodeType != XmlNodeType.Element) {
 						continue;
@@ -57,7 +57,7 @@ namespace mjn {
 						bool.TryParse(xr.GetAttribute(fraD.xraI.qESJ(399132)), out factoryEntry);
 					} else if (strNodeName == fraD.xraI.qESJ(4998)) {
 						xr.Read();
-						version = new wJR.FJY(xr.ReadContentAsString());
+						version = new Platform.Versioning.VersionNumber(xr.ReadContentAsString());
 						// When the file's version is not above the one V29b returns, the reader
 						// skips ahead to that element's end tag, so the later elements inside it
 						// are never examined.
@@ -101,7 +101,7 @@ namespace mjn {
 				return true;
 			}
 
-			private static wJR.FJY CurrentVersion {
+			private static Platform.Versioning.VersionNumber CurrentVersion {
 				get {
 					return UseAlternateVersion ? xiV.HiK.n2mw : xiV.HiK.c2mf;
 				}

@@ -241,7 +241,7 @@ public class VxTl
         }
 
         var text = (string)comStrOrId;
-        var text2 = AppRuntime.AppHost.SitePageFileLookup.nCn0((oxTm.SxTw)shortcuts);
+        var text2 = AppRuntime.AppHost.SitePageFileLookup.nCn0((MelsaVan.Commands.Shortcuts.CommandShortcut)shortcuts);
         if (!string.IsNullOrEmpty(text2))
         {
             text = text + wxDc.FxDB.bJku(22062) + text2 + wxDc.FxDB.bJku(22070);

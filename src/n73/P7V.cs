@@ -327,9 +327,9 @@ namespace n73
             emphasisButtons.XsoH(GetControlMargin());
             emphasisButtons.ks7M(new GnV.JnP[3]
             {
-            StPd(PName.BOLD, uvO.Hv0.bold, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.B)) })),
-            StPd(PName.ITALIC, uvO.Hv0.italic, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.I)) })),
-            StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.U)) }))
+            StPd(PName.BOLD, uvO.Hv0.bold, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.B)) })),
+            StPd(PName.ITALIC, uvO.Hv0.italic, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.I)) })),
+            StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.U)) }))
             });
             Eff.wfO textColorButton = htP4(uvO.Hv0.text_color, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(36862)));
             textColorButton.Image = uvO.Hv0.text_color;
@@ -401,9 +401,9 @@ namespace n73
             horizontal.cshi(3.0);
             horizontal.UsI7(new Eff.wfO[4]
             {
-            ztP9(uvO.Hv0.left_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36916), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.L)) })),
-            ztP9(uvO.Hv0.center_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36952), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.C)) })),
-            ztP9(uvO.Hv0.right_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36992), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.R)) })),
+            ztP9(uvO.Hv0.left_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36916), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.L)) })),
+            ztP9(uvO.Hv0.center_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36952), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.C)) })),
+            ztP9(uvO.Hv0.right_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36992), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlShift, AxKeys.R)) })),
             ztP9(uvO.Hv0.justified_align, false, false, EtM7, hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
             });
             vertical.cshi(3.0);

@@ -21,7 +21,7 @@ namespace nzb {
         private readonly Qzj.ezw package;
         private MryA.pryg storedObject;
         private string typeName;
-        public bool cYtx() => ( (wJR.FJY)dYtQ() == xiV.HiK.E2mj());
+        public bool cYtx() => ( (Platform.Versioning.VersionNumber)dYtQ() == xiV.HiK.E2mj());
 
         internal TzV(Qzj.ezw thePackage) => package = thePackage;
 
@@ -37,7 +37,7 @@ namespace nzb {
         }
         
         public Qzj.ezw cYtm() => package;
-        public wJR.FJY dYtQ() => cYtm().Qn7H();
+        public Platform.Versioning.VersionNumber dYtQ() => cYtm().Qn7H();
         /// <summary>
         /// A non-empty override id takes precedence over the stored id for identity and ordering.
         /// </summary>

@@ -25,7 +25,7 @@ using SzW;
 using Trex;
 using vreM;
 using VrxX;
-using wJR;
+using Platform.Versioning;
 using zalrevo;
 using xrnm;
 using Yl3;
@@ -46,7 +46,7 @@ namespace qreK
 
         public abstract PersistMap CreateView(TzV source);
 
-        public abstract void ApplyTo(Vryk target, FJY context);
+        public abstract void ApplyTo(Vryk target, VersionNumber context);
 
         /// <summary>
         /// This is a typed shortcut over Create. T must match the type the switch builds for that

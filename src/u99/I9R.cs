@@ -25,7 +25,7 @@ namespace u99 {
             Guid referenceId = source.cYtm().Pn7D();
             // The file version is read for every element but only decides the branch for the
             // hyperlink-style name further down.
-            wJR.FJY version = source.dYtQ();
+            Platform.Versioning.VersionNumber version = source.dYtQ();
 
             // Each check decodes the key and compares it to the stored name with ordinal equality.
             // The first match returns, so if a key is listed twice, the later entry is never

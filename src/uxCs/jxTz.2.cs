@@ -89,7 +89,7 @@ namespace uxCs
 
             // A shortcut given as a key and modifier pair (Control with P), with no second chord
             // and an empty array of extra shortcuts.
-            jWNp = TWHM(FxDB.bJku(22466), new NxTY(new SxTw(AxKeys.Control, AxKeys.P), null, new SxTw[0]));
+            jWNp = TWHM(FxDB.bJku(22466), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.P), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]));
 
             SWNX = TWHM(FxDB.bJku(22010));
 
@@ -99,9 +99,9 @@ namespace uxCs
 
             // The left and right toolbox toggles share one layout: a Ctrl+Alt chord on Oem4 or
             // Oem6, display text, an empty string, tooltip text and an icon key.
-            tWNL = TWHM(FxDB.bJku(547094), new NxTY(new SxTw(AxKeys.ControlAlt, AxKeys.Oem4), null, new SxTw[0]), VV2.DT1g(FxDB.bJku(547136)), "", VV2.DT1g(FxDB.bJku(63084)), FxDB.bJku(381320));
+            tWNL = TWHM(FxDB.bJku(547094), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlAlt, AxKeys.Oem4), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]), VV2.DT1g(FxDB.bJku(547136)), "", VV2.DT1g(FxDB.bJku(63084)), FxDB.bJku(381320));
 
-            sWNz = TWHM(FxDB.bJku(547174), new NxTY(new SxTw(AxKeys.ControlAlt, AxKeys.Oem6), null, new SxTw[0]), VV2.DT1g(FxDB.bJku(547218)), "", VV2.DT1g(FxDB.bJku(63054)), FxDB.bJku(381344));
+            sWNz = TWHM(FxDB.bJku(547174), new NxTY(new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.ControlAlt, AxKeys.Oem6), null, new MelsaVan.Commands.Shortcuts.CommandShortcut[0]), VV2.DT1g(FxDB.bJku(547218)), "", VV2.DT1g(FxDB.bJku(63054)), FxDB.bJku(381344));
 
             // SxTt(false) gives this command a state object built with false, unlike the plain
             // commands above that take no state argument.

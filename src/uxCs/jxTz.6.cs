@@ -18,20 +18,20 @@ namespace uxCs
             {
                 // Each toggle is built with a false initial state and no shortcut, except
                 // ShowGrid, ShowGlobalGuides and ShowPageGuides, which carry key combinations.
-                ShowRulers = TWHM(FxDB.bJku(553338), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
+                ShowRulers = TWHM(FxDB.bJku(553338), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
                 ShowGrid = TWHM(FxDB.bJku(553362), new ixT2.vxT9(false, Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.BrowserHome | Quaratia.Constants.AxKeys.Control), null, null, null, null);
-                SnapToGrid = TWHM(FxDB.bJku(553382), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
+                SnapToGrid = TWHM(FxDB.bJku(553382), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
                 // The ShowGlobalGuides combination adds Alt to Control, and ShowPageGuides also
                 // uses both, so changing any modifier here must keep the three shortcuts distinct.
                 ShowGlobalGuides = TWHM(FxDB.bJku(553406), new ixT2.vxT9(false, Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.BrowserHome | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, null, null, null);
                 ShowPageGuides = TWHM(FxDB.bJku(553442), new ixT2.vxT9(false, Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.BrowserHome | Quaratia.Constants.AxKeys.Control | Quaratia.Constants.AxKeys.Alt), null, null, null, null);
-                ShowAdaptiveGuides = TWHM(FxDB.bJku(553474), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                ShowPrintGuides = TWHM(FxDB.bJku(553514), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                SnapToGuides = TWHM(FxDB.bJku(553548), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                RenderGuidesInBack = TWHM(FxDB.bJku(553576), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                LockGuides = TWHM(FxDB.bJku(553616), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                ShowGuideLocations = TWHM(FxDB.bJku(553640), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
-                SnapToObjects = TWHM(FxDB.bJku(553680), new ixT2.vxT9(false, (oxTm.SxTw)null, (oxTm.SxTw)null), null, null, null, null);
+                ShowAdaptiveGuides = TWHM(FxDB.bJku(553474), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                ShowPrintGuides = TWHM(FxDB.bJku(553514), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                SnapToGuides = TWHM(FxDB.bJku(553548), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                RenderGuidesInBack = TWHM(FxDB.bJku(553576), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                LockGuides = TWHM(FxDB.bJku(553616), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                ShowGuideLocations = TWHM(FxDB.bJku(553640), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
+                SnapToObjects = TWHM(FxDB.bJku(553680), new ixT2.vxT9(false, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null), null, null, null, null);
             }
             // The settings and action commands take no state argument and are recreated on every
             // call, outside the null check, so other parts of the editor must read these slots

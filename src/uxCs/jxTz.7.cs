@@ -116,7 +116,7 @@ namespace uxCs
     private void fWHw()
     {
       // Builds a shortcut set with no keys. The flag is passed through unchanged to ixT2.vxT9.
-      ixT2.vxT9 Unbound(bool flag) => new ixT2.vxT9(flag, (oxTm.SxTw)null, (oxTm.SxTw)null, Array.Empty<oxTm.SxTw>());
+      ixT2.vxT9 Unbound(bool flag) => new ixT2.vxT9(flag, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>());
 
       // All registrations happen in this fixed order. A shortcut that collides with an earlier one
       // makes the key map Add throw at that point.
@@ -162,7 +162,7 @@ namespace uxCs
       this.MWNa(this.TWHM(wxDc.FxDB.bJku(555286)));
       this.xWNP(this.TWHM(wxDc.FxDB.bJku(555328)));
       this.OWNG(this.TWHM(wxDc.FxDB.bJku(555374)));
-      this.tWN1(this.TWHM(wxDc.FxDB.bJku(555436), new ixT2.vxT9(false, new oxTm.SxTw(AxKeys.Control, AxKeys.D8), (oxTm.SxTw)null, Array.Empty<oxTm.SxTw>()), hVv.VV2.DT1g(wxDc.FxDB.bJku(190354))));
+      this.tWN1(this.TWHM(wxDc.FxDB.bJku(555436), new ixT2.vxT9(false, new MelsaVan.Commands.Shortcuts.CommandShortcut(AxKeys.Control, AxKeys.D8), (MelsaVan.Commands.Shortcuts.CommandShortcut)null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), hVv.VV2.DT1g(wxDc.FxDB.bJku(190354))));
       // The Mac variant replaces Control with MacControl and keeps the other modifiers, so both
       // platforms reach the same command.
       this.KWNl(this.jWHh(wxDc.FxDB.bJku(555478), AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.ImeAccept | AxKeys.Delete | AxKeys.Shift | AxKeys.Control | AxKeys.Alt, AxKeys.S, hVv.VV2.DT1g(wxDc.FxDB.bJku(555478)), wxDc.FxDB.bJku(379632), hVv.VV2.DT1g(wxDc.FxDB.bJku(555478)), wxDc.FxDB.bJku(336238), new AxKeys[]
@@ -175,7 +175,7 @@ namespace uxCs
       {
         AxKeys.Back | AxKeys.LineFeed | AxKeys.Capital | AxKeys.Delete | AxKeys.Shift | AxKeys.Alt | AxKeys.MacControl
       }));
-      this.ShowShapeSelector = this.TWHM(wxDc.FxDB.bJku(555492), new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()));
+      this.ShowShapeSelector = this.TWHM(wxDc.FxDB.bJku(555492), new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()));
     }
 
     /// <summary>
@@ -184,9 +184,9 @@ namespace uxCs
     /// </summary>
     private jxTc.fxTB jWHh(string name, AxKeys key, AxKeys altKey, string menu = null, string group = null, string tabLocation = null, string iconLocation = null, params AxKeys[] altShortcuts)
     {
-      oxTm.SxTw shortcut = new oxTm.SxTw(key);
-      oxTm.SxTw altShortcut = new oxTm.SxTw(altKey);
-      return this.TWHM(name, new uxTo.NxTY(shortcut, altShortcut, Wgh.zgc.vTqL<oxTm.SxTw>(Wgh.zgc.Select<AxKeys, oxTm.SxTw>(altShortcuts, (AxKeys keys) => new oxTm.SxTw(keys)))), menu, group, tabLocation, iconLocation);
+      MelsaVan.Commands.Shortcuts.CommandShortcut shortcut = new MelsaVan.Commands.Shortcuts.CommandShortcut(key);
+      MelsaVan.Commands.Shortcuts.CommandShortcut altShortcut = new MelsaVan.Commands.Shortcuts.CommandShortcut(altKey);
+      return this.TWHM(name, new uxTo.NxTY(shortcut, altShortcut, Wgh.zgc.vTqL<MelsaVan.Commands.Shortcuts.CommandShortcut>(Wgh.zgc.Select<AxKeys, MelsaVan.Commands.Shortcuts.CommandShortcut>(altShortcuts, (AxKeys keys) => new MelsaVan.Commands.Shortcuts.CommandShortcut(keys)))), menu, group, tabLocation, iconLocation);
     }
 
     /// <summary>
@@ -194,15 +194,15 @@ namespace uxCs
     /// </summary>
     private jxTc.fxTB hWHt(string name, AxKeys key, string menu = null, string group = null, string tabLocation = null, string iconLocation = null, params AxKeys[] altShortcuts)
     {
-      oxTm.SxTw shortcut = new oxTm.SxTw(key);
-      return this.TWHM(name, new uxTo.NxTY(shortcut, null, Wgh.zgc.vTqL<oxTm.SxTw>(Wgh.zgc.Select<AxKeys, oxTm.SxTw>(altShortcuts, (AxKeys altShortcut) => new oxTm.SxTw(altShortcut)))), menu, group, tabLocation, iconLocation);
+      MelsaVan.Commands.Shortcuts.CommandShortcut shortcut = new MelsaVan.Commands.Shortcuts.CommandShortcut(key);
+      return this.TWHM(name, new uxTo.NxTY(shortcut, null, Wgh.zgc.vTqL<MelsaVan.Commands.Shortcuts.CommandShortcut>(Wgh.zgc.Select<AxKeys, MelsaVan.Commands.Shortcuts.CommandShortcut>(altShortcuts, (AxKeys altShortcut) => new MelsaVan.Commands.Shortcuts.CommandShortcut(altShortcut)))), menu, group, tabLocation, iconLocation);
     }
 
     public jxTc.fxTB TWHM(string name, MelsaVan.Commands.Command shortcuts = null, string menu = null, string group = null, string tabLocation = null, string iconLocation = null)
     {
       // Every command gets a shortcut set, even when none is passed, so later code can read
       // command.Info without a null check on the set itself.
-      jxTc.fxTB command = new jxTc.fxTB(name, shortcuts ?? new uxTo.NxTY(null, null, Array.Empty<oxTm.SxTw>()), menu, uvO.Hv0.rvCz(group), tabLocation, uvO.Hv0.rvCz(iconLocation));
+      jxTc.fxTB command = new jxTc.fxTB(name, shortcuts ?? new uxTo.NxTY(null, null, Array.Empty<MelsaVan.Commands.Shortcuts.CommandShortcut>()), menu, uvO.Hv0.rvCz(group), tabLocation, uvO.Hv0.rvCz(iconLocation));
       // The indexer overwrites, so a command registered again under the same name replaces the
       // earlier one in this map. The key maps below use Add, which throws on a repeated key.
       this.bWN2[command.Name] = command;
@@ -235,7 +235,7 @@ namespace uxCs
       {
         // Extra shortcuts with a zero value are skipped. The rest must be unique across all
         // commands in TWY5.
-        Wgh.zgc.IT4E<oxTm.SxTw>(Wgh.zgc.bTuF<oxTm.SxTw>(command.Info.rW9u(), (oxTm.SxTw shortcut) => shortcut.aW9e() != 0), delegate(oxTm.SxTw shortcut)
+        Wgh.zgc.IT4E<MelsaVan.Commands.Shortcuts.CommandShortcut>(Wgh.zgc.bTuF<MelsaVan.Commands.Shortcuts.CommandShortcut>(command.Info.rW9u(), (MelsaVan.Commands.Shortcuts.CommandShortcut shortcut) => shortcut.aW9e() != 0), delegate(MelsaVan.Commands.Shortcuts.CommandShortcut shortcut)
         {
           this.TWY5.Add(shortcut.aW9e(), command);
         });
@@ -243,7 +243,7 @@ namespace uxCs
       return command;
     }
 
-    private AxKeys lWHy(oxTm.SxTw shortcut)
+    private AxKeys lWHy(MelsaVan.Commands.Shortcuts.CommandShortcut shortcut)
     {
       return shortcut.nW92() | DNa.wNu.KTDR(shortcut.Key);
     }

@@ -2,9 +2,9 @@ namespace uxTo
 {
     public class NxTY : MelsaVan.Commands.Command
     {
-        public NxTY(oxTm.SxTw
-                shortcut = null, oxTm.SxTw
-                secondShortcut = null, params oxTm.SxTw[] altShortcuts)
+        public NxTY(MelsaVan.Commands.Shortcuts.CommandShortcut
+                shortcut = null, MelsaVan.Commands.Shortcuts.CommandShortcut
+                secondShortcut = null, params MelsaVan.Commands.Shortcuts.CommandShortcut[] altShortcuts)
             : base(
                 Quaratia.Platform.Component.Commands.CommandType.Button)
         {
@@ -15,9 +15,9 @@ namespace uxTo
             // calls.
             if (altShortcuts != null)
             {
-                if (Wgh.zgc.PTqx<oxTm.SxTw>(altShortcuts))
+                if (Wgh.zgc.PTqx<MelsaVan.Commands.Shortcuts.CommandShortcut>(altShortcuts))
                 {
-                    Wgh.zgc.IT4E<oxTm.SxTw>(
+                    Wgh.zgc.IT4E<MelsaVan.Commands.Shortcuts.CommandShortcut>(
                         altShortcuts, AddAltShortcut);
                 }
             }
@@ -47,7 +47,7 @@ namespace uxTo
             }
         }
 
-        private void AddAltShortcut(oxTm.SxTw shortcut)
+        private void AddAltShortcut(MelsaVan.Commands.Shortcuts.CommandShortcut shortcut)
         {
             rW9u().Add(shortcut);
         }

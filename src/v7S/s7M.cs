@@ -99,7 +99,7 @@ namespace v7S
 				client.aCAn().Add(this);
 				// A fresh setting is built per client assignment, seeded from the current Visible
 				// state so the two start in agreement.
-				Kzc = new vxT9(Visible, (SxTw)null, (SxTw)null);
+				Kzc = new vxT9(Visible, (MelsaVan.Commands.Shortcuts.CommandShortcut)null, (MelsaVan.Commands.Shortcuts.CommandShortcut)null);
 				Kzc.uW9Q(OnVisibilityValueChanged);
 				Is93(OnVisibleChanged);
 			}

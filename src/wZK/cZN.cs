@@ -1312,7 +1312,7 @@ namespace wZK
         /// <summary>
         /// The stream opened here is passed to If0, which is disposed when the using block ends.
         /// </summary>
-        public static bool nOsg(object path, out string name, out wJR.FJY version)
+        public static bool nOsg(object path, out string name, out Platform.Versioning.VersionNumber version)
         {
             using (var file = new UfB.If0(System.IO.File.OpenRead((string)path), Quaratia.IO.AccessMode.Read, true))
                 return eDa.tFx.zqYs(file, out version, out name);

@@ -38,7 +38,7 @@ namespace Dryden.Expressions
         /// stored value is cast directly, so asking for a numeric type other than the stored one
         /// throws InvalidCastException.
         /// </summary>
-        public T As<T>(wJR.FJY a)
+        public T As<T>(Platform.Versioning.VersionNumber a)
         {
             if (a <= xiV.HiK.D2mU)
             {

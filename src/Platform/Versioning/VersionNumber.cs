@@ -99,6 +99,59 @@ namespace Platform.Versioning
 
         public static VersionNumber Zero => new VersionNumber(0, 0, 0, 0);
 
+        /// <summary>
+        /// Build B's callers reach Zero, FromFileName, Format and DifferenceLevel by these names.
+        /// </summary>
+        public static VersionNumber B2gK()
+        {
+            return Zero;
+        }
+
+        public static VersionNumber B2g6(object path)
+        {
+            return FromFileName(path);
+        }
+
+        public string S2gs(int level)
+        {
+            return Format(level);
+        }
+
+        public int q2g9(VersionNumber other)
+        {
+            return DifferenceLevel(other);
+        }
+
+        public static bool operator ==(VersionNumber a, VersionNumber b)
+        {
+            return op_Equality(a, b);
+        }
+
+        public static bool operator !=(VersionNumber a, VersionNumber b)
+        {
+            return op_Inequality(a, b);
+        }
+
+        public static bool operator <(VersionNumber a, VersionNumber b)
+        {
+            return op_LessThan(a, b);
+        }
+
+        public static bool operator <=(VersionNumber a, VersionNumber b)
+        {
+            return op_LessThanOrEqual(a, b);
+        }
+
+        public static bool operator >(VersionNumber a, VersionNumber b)
+        {
+            return op_GreaterThan(a, b);
+        }
+
+        public static bool operator >=(VersionNumber a, VersionNumber b)
+        {
+            return op_GreaterThanOrEqual(a, b);
+        }
+
         [SpecialName]
         public static bool op_Equality(object a, object b)
         {

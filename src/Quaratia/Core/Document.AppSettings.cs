@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using BGc;
 using Kdn;
-using wJR;
+using Platform.Versioning;
 using xDv;
 
 namespace Quaratia.Core
@@ -15,8 +15,8 @@ namespace Quaratia.Core
         /// </summary>
         public static Guid DocumentTypeId;
 
-        private readonly IGt<wJR.FJY> fileVersionHistory = new IGt<FJY>();
-        private readonly IGt<wJR.FJY> assemblyVersionHistory = new IGt<FJY>();
+        private readonly IGt<global::Platform.Versioning.VersionNumber> fileVersionHistory = new IGt<VersionNumber>();
+        private readonly IGt<global::Platform.Versioning.VersionNumber> assemblyVersionHistory = new IGt<VersionNumber>();
 
         /// <summary>
         /// Constructor for a new document: it fills every setting that the id-based constructor
@@ -51,7 +51,7 @@ namespace Quaratia.Core
         /// <summary>
         /// Returns the same instance on every call, so callers change the history in place.
         /// </summary>
-        public IGt<wJR.FJY> FileVersionHistory
+        public IGt<global::Platform.Versioning.VersionNumber> FileVersionHistory
         {
             get
             {
@@ -59,7 +59,7 @@ namespace Quaratia.Core
             }
         }
 
-        public IGt<wJR.FJY> AssemblyVersionHistory
+        public IGt<global::Platform.Versioning.VersionNumber> AssemblyVersionHistory
         {
             get
             {

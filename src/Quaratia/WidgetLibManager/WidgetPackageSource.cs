@@ -49,7 +49,7 @@ namespace Quaratia.WidgetLibManager
         private readonly EventHelpers.WeakEvent widgetsImported;
         private bool isLoaded;
         private bool isLoading;
-        private wJR.FJY packageVersion;
+        private global::Platform.Versioning.VersionNumber packageVersion;
         private bool isCurrent;
         private bool isReadOnly;
         private readonly tFx savingHelper;
@@ -210,7 +210,7 @@ namespace Quaratia.WidgetLibManager
             DocPackage = newPackage;
         }
 
-        public static wJR.FJY LoadPackageVersion(object filepath)
+        public static global::Platform.Versioning.VersionNumber LoadPackageVersion(object filepath)
         {
             // The first matching case wins: a readable archive gives the highest version in its
             // histories, then the w2Rd case reads a .v name, then V2la yields major.minor.0.0, and
@@ -229,7 +229,7 @@ namespace Quaratia.WidgetLibManager
 
             int major, minor;
             if (Ofb.tfV.V2la(filepath, out major, out minor))
-                return new wJR.FJY(major, minor, 0, 0);
+                return new global::Platform.Versioning.VersionNumber(major, minor, 0, 0);
 
             return GetPackageVersion(filepath);
         }
@@ -238,16 +238,16 @@ namespace Quaratia.WidgetLibManager
          *  Returns the version that has the highest number.
          *
          */
-        private static wJR.FJY HighestPackageVersion(List<string> versions)
+        private static global::Platform.Versioning.VersionNumber HighestPackageVersion(List<string> versions)
         {
             // An empty list yields version 1.0.0.0.
-            if (FHt.jHD.pqo(versions)) return new wJR.FJY(1, 0, 0, 0);
+            if (FHt.jHD.pqo(versions)) return new global::Platform.Versioning.VersionNumber(1, 0, 0, 0);
 
             // The loop starts from B2gK and keeps whichever parsed version compares highest.
-            wJR.FJY f = wJR.FJY.B2gK();
+            global::Platform.Versioning.VersionNumber f = global::Platform.Versioning.VersionNumber.B2gK();
             foreach (var version in versions)
             {
-                var v = wJR.FJY.B2g6(version);
+                var v = global::Platform.Versioning.VersionNumber.B2g6(version);
 
                 if (v > f) f = v;
             }
@@ -258,7 +258,7 @@ namespace Quaratia.WidgetLibManager
         /*
          *  Returns the version based on the filename pattern (.v).
          */
-        public static wJR.FJY GetPackageVersion(object o)
+        public static global::Platform.Versioning.VersionNumber GetPackageVersion(object o)
         {
             string versionFileName = "";
 
@@ -290,7 +290,7 @@ namespace Quaratia.WidgetLibManager
             }
 
             // If no ".v" entry is found, the version is built from an empty name.
-            return new wJR.FJY(versionFileName);
+            return new global::Platform.Versioning.VersionNumber(versionFileName);
         }
 
         private Stream OpenDefaultLibraryStream()

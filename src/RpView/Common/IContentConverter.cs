@@ -10,7 +10,7 @@ namespace RpView.Common
     /// </summary>
     public interface IContentConverter
     {
-		string ApplyText(string xml, string text, wJR.FJY shape);
+		string ApplyText(string xml, string text, Platform.Versioning.VersionNumber shape);
 
 		P5x.t5b Parse(string xml, double dim);
     }

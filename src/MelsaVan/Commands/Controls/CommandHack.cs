@@ -466,6 +466,20 @@ namespace MelsaVan.Commands.Shortcuts
             get { return hVv.VV2.RT1P(Modifiers | Key); }
         }
 
+        // Build C's obfuscated callers know the members below by these names.
+
+        /// <summary>The KeyData: modifiers and key together.</summary>
+        public global::Quaratia.Constants.AxKeys aW9e()
+        {
+            return KeyData;
+        }
+
+        /// <summary>The Modifiers.</summary>
+        public global::Quaratia.Constants.AxKeys nW92()
+        {
+            return Modifiers;
+        }
+
         /// <summary>
         /// Hashes on KeyData, matching Equals, so two shortcuts with the same combined keys collide
         /// in sets and dictionaries as equal.

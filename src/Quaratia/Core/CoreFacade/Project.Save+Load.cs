@@ -130,7 +130,7 @@ namespace Quaratia.Core.CoreFacade
             }
         }
 
-        public wJR.FJY CurrentSaveVersion
+        public global::Platform.Versioning.VersionNumber CurrentSaveVersion
         {
             get { return ugKN; }
             set { ugKN = value; }
@@ -463,7 +463,7 @@ namespace Quaratia.Core.CoreFacade
             lgKP = fileName;
         }
 
-        private void UpgradePackages(wJR.FJY version)
+        private void UpgradePackages(global::Platform.Versioning.VersionNumber version)
         {
             // Only files older than the upgrade threshold are converted; after that the project
             // counts as saved at the current version.

@@ -139,7 +139,7 @@ namespace Quaratia.RP.Publish
         {
             Dry3.BryG c = a as Dry3.BryG;
             if (c != null)
-                return c.AnqM<T>((wJR.FJY)b);
+                return c.AnqM<T>((global::Platform.Versioning.VersionNumber)b);
 
             Type d = typeof(T);
             Type e = typeof(GrVi.drVX);
@@ -322,7 +322,7 @@ namespace Quaratia.RP.Publish
 
         public static ElI.PersistMap versionToValue(this object a)
         {
-            wJR.FJY version = (wJR.FJY)a;
+            global::Platform.Versioning.VersionNumber version = (global::Platform.Versioning.VersionNumber)a;
             ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(412568), (dryh.Vryk)version.Major);
@@ -342,7 +342,7 @@ namespace Quaratia.RP.Publish
         /// </summary>
         private static nlR.StateStyleCollection toStyleTable(object a, object b)
         {
-            if ((wJR.FJY)b < xiV.HiK.Y2m5)
+            if ((global::Platform.Versioning.VersionNumber)b < xiV.HiK.Y2m5)
                 return new nlR.StateStyleCollection(Vzs.bzP.XYzR<Err8.rrra>(a));
 
             ElI.PersistMap dict = (ElI.PersistMap)a;
@@ -436,7 +436,7 @@ namespace Quaratia.RP.Publish
         {
             ElI.PersistMap c = new ElI.PersistMap();
 
-            wJR.FJY version = b != null && b.cYtx() ? xiV.HiK.E2mj() : xiV.HiK.V29b();
+            global::Platform.Versioning.VersionNumber version = b != null && b.cYtx() ? xiV.HiK.E2mj() : xiV.HiK.V29b();
             c.Add(fraD.xraI.qESJ(4998), (dryh.Vryk)versionToValue(version));
 
             c.Add(fraD.xraI.qESJ(367080), (dryh.Vryk)new LzU.lzJ(FHt.jHD.Select<YFc.ITextBlock, dryh.Vryk>(((KFt.jFD)a).Paragraphs, paragraphToValue)));

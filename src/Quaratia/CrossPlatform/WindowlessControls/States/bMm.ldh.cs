@@ -543,13 +543,13 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 Quaratia.Constants.AxKeys key = hVv.VV2.RT1P(e.ivPu());
                 // Undo and redo are handled only when enabled and when the key matches one of the
                 // command's shortcuts; a handled key is marked so it is not processed again.
-                if (commands.Undo.gWdE() && Wgh.zgc.WTqi<oxTm.SxTw>(commands.Undo.Info.wW94(), shortcut => shortcut.aW9e() == key))
+                if (commands.Undo.gWdE() && Wgh.zgc.WTqi<MelsaVan.Commands.Shortcuts.CommandShortcut>(commands.Undo.Info.wW94(), shortcut => shortcut.aW9e() == key))
                 {
                     commands.Undo.Info.Value = true;
                     e.RvPa(true);
                     return;
                 }
-                if (commands.Redo.gWdE() && Wgh.zgc.WTqi<oxTm.SxTw>(commands.Redo.Info.wW94(), shortcut => shortcut.aW9e() == key))
+                if (commands.Redo.gWdE() && Wgh.zgc.WTqi<MelsaVan.Commands.Shortcuts.CommandShortcut>(commands.Redo.Info.wW94(), shortcut => shortcut.aW9e() == key))
                 {
                     commands.Redo.Info.Value = true;
                     e.RvPa(true);

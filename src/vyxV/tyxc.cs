@@ -1,0 +1,224 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using eI6b;
+
+namespace vyxV
+{
+    /// <summary>
+    /// Build A's ordered collection of diagram objects (a diagram's DiagramObjects), with a map
+    /// from object id to object for lookups. Build C holds the same class as nF8.qFa.
+    /// </summary>
+    [DebuggerDisplay("{GetType().Name} Count: {Count}")]
+    public class tyxc : IEnumerable<FI6j>, IEnumerable, IDisposable
+    {
+        private readonly Dictionary<Guid, FI6j> objectsByGuid;
+
+        private readonly List<FI6j> items;
+
+        public tyxc()
+        {
+            this.objectsByGuid = new Dictionary<Guid, FI6j>();
+            this.items = new List<FI6j>();
+        }
+
+        public tyxc(IEnumerable<FI6j> items) : this()
+        {
+            foreach (FI6j diagramObject in items)
+            {
+                this.Add(diagramObject);
+            }
+        }
+
+        public tyxc(FI6j item) : this()
+        {
+            this.Add(item);
+        }
+
+        public virtual void Dispose()
+        {
+            // Disposes the items in this collection that implement IDisposable.
+            foreach (FI6j item in this.items)
+            {
+                IDisposable disposable = item as IDisposable;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
+            }
+            GC.SuppressFinalize(this);
+        }
+
+        public int Count
+        {
+            get
+            {
+                return this.items.Count;
+            }
+        }
+
+        public virtual bool IsReadOnly
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public virtual void Add(FI6j item)
+        {
+            this.Insert(this.items.Count, item);
+        }
+
+        /// <summary>Adds every object in turn, as Add does.</summary>
+        public void ayxy(IEnumerable<FI6j> items)
+        {
+            foreach (FI6j diagramObject in items)
+            {
+                this.Add(diagramObject);
+            }
+        }
+
+        /// <summary>Removes every object in turn, as Remove does; objects not listed are skipped.</summary>
+        public void wyx1(IEnumerable<FI6j> items)
+        {
+            foreach (FI6j diagramObject in items)
+            {
+                this.Remove(diagramObject);
+            }
+        }
+
+        public bool IsEmpty()
+        {
+            return this.Count == 0;
+        }
+
+        public int dyxF(FI6j item)
+        {
+            return this.items.IndexOf(item);
+        }
+
+        public void Insert(int index, FI6j item)
+        {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
+            this.items.Insert(index, item);
+            this.objectsByGuid[item.bORZ()] = item;
+        }
+
+        public virtual void Clear()
+        {
+            // Clears the list and the id map.
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
+            this.items.Clear();
+            this.objectsByGuid.Clear();
+        }
+
+        public bool Yyxq(FI6j diagramObject)
+        {
+            if (diagramObject != null)
+            {
+                return this.objectsByGuid.ContainsKey(diagramObject.bORZ());
+            }
+            return false;
+        }
+
+        private void RemoveAtIndex(int index)
+        {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
+            FI6j diagramObject = this[index];
+            this.items.RemoveAt(index);
+            // This removes the id entry even if another object in the list shares that id.
+            this.objectsByGuid.Remove(diagramObject.bORZ());
+        }
+
+        public bool Remove(FI6j item)
+        {
+            if (this.IsReadOnly)
+            {
+                throw new NotSupportedException();
+            }
+            int index = this.dyxF(item);
+            if (index < 0)
+            {
+                return false;
+            }
+            this.RemoveAtIndex(index);
+            return true;
+        }
+
+        public FI6j this[int index]
+        {
+            get
+            {
+                return this.items[index];
+            }
+            set
+            {
+                if (this.IsReadOnly)
+                {
+                    throw new NotSupportedException();
+                }
+                FI6j current = this.items[index];
+                // Replacing a slot counts as a change only when the two objects differ, or when
+                // exactly one side is null.
+                bool changed = current != null ? !current.zORd(value) : value != null;
+                if (changed)
+                {
+                    this.RemoveAtIndex(index);
+                    this.Insert(index, value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Moves an item within the list. The id map is left as it is.
+        /// </summary>
+        public void Cyx9(int index, int newIndex)
+        {
+            if (index == newIndex)
+            {
+                return;
+            }
+            FI6j item = this.items[index];
+            this.items.RemoveAt(index);
+            // The target index is clamped to 0..Count, Count being read after the removal.
+            this.items.Insert(Math.Max(0, Math.Min(newIndex, this.Count)), item);
+        }
+
+        /// <summary>
+        /// Gives a new order in which the objects (with their layers' contents) sit at otherIndx of
+        /// this list. The collection itself is not changed.
+        /// </summary>
+        public List<FI6j> vyxo(IEnumerable<FI6j> diagramObjects, int otherIndx)
+        {
+            List<FI6j> listSelectedObjs = Enumerable.ToList(eIpl.DiagramObjectExtensions.FlattenLayers(eIpl.DiagramObjectExtensions.IntersectFrom(diagramObjects, this), true));
+            // The selected objects will be taken out of the list, so the target index is reduced
+            // by the number of them that lie before otherIndx.
+            int layerIndx = otherIndx - Enumerable.Count(eIpl.DiagramObjectExtensions.IntersectObjects(listSelectedObjs, Enumerable.Take(this, otherIndx)));
+            List<FI6j> list = Enumerable.ToList(eIpl.DiagramObjectExtensions.ExceptObjects(this, listSelectedObjs));
+            list.InsertRange(Math.Max(0, Math.Min(layerIndx, list.Count)), listSelectedObjs);
+            return list;
+        }
+
+        public IEnumerator<FI6j> GetEnumerator()
+        {
+            return this.items.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return this.GetEnumerator();
+        }
+    }
+}
