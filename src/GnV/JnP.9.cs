@@ -197,11 +197,59 @@ namespace GnV
         /// </summary>
         public void cs7O(gxqi.Qxqy area)
         {
-            tn0.Vnt host = Host;
+            var host = Host;
             if (host != null)
             {
                 host.qsFe(area, this);
             }
+        }
+
+        /// <summary>
+        /// Takes the keyboard focus away from this element or whichever descendant holds it,
+        /// telling that element it lost the focus.
+        /// </summary>
+        public void Rs7R()
+        {
+            if (Host == null)
+            {
+                return;
+            }
+            JnP focused = FindFocusedDescendant();
+            if (focused == null)
+            {
+                return;
+            }
+            focused.Host.CsVE();
+            if (!(focused.FocusTarget is GOm.vOw))
+            {
+                focused.FocusTarget.OnLostFocus(EventArgs.Empty);
+            }
+            if (RedrawOnFocusChange)
+            {
+                // Unlike Focus, this repaint passes update as true.
+                focused.Ts74(false, true);
+            }
+        }
+
+        /// <summary>
+        /// Depth-first search, this element before its children, for the element whose focus
+        /// target the host reports as focused.
+        /// </summary>
+        private JnP FindFocusedDescendant()
+        {
+            if (Host != null && Host.Js2G() == FocusTarget)
+            {
+                return this;
+            }
+            foreach (JnP child in rs7e())
+            {
+                JnP found = child.FindFocusedDescendant();
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -11,6 +11,11 @@ namespace Qw3 {
 			return children;
 		}
 
+		/// <summary>True once the element has been disposed; callers then skip layout and reuse.</summary>
+		public bool CYQ4() {
+			return IsDisposed();
+		}
+
 		/// <summary>Adds several children at once (the same as AddControls).</summary>
 		public void LYU6(params kwG[] controls) {
 			AddControls(controls);

@@ -95,6 +95,71 @@ namespace vyxV
             return this.Count == 0;
         }
 
+        /// <summary>
+        /// Finds an object by id: first in this list's id map, then, when any recursion is asked
+        /// for, through the nested objects (containers with recurse, panel diagrams and repeaters
+        /// with recursePanels or includingSubPanel). Masters are not entered.
+        /// </summary>
+        public FI6j eyxn(Guid diagramObjectGuid, bool recurse = false, bool recursePanels = false, bool includingSubPanel = false)
+        {
+            if (diagramObjectGuid == Guid.Empty)
+            {
+                return null;
+            }
+            FI6j diagramObject;
+            if (this.objectsByGuid.TryGetValue(diagramObjectGuid, out diagramObject))
+            {
+                return diagramObject;
+            }
+            if (this.objectsByGuid.Count == 0 || (!recurse && !recursePanels && !includingSubPanel))
+            {
+                return null;
+            }
+            bool panels = recursePanels || includingSubPanel;
+            foreach (FI6j nested in eIpl.DiagramObjectExtensions.Descendants(this, recurse, panels, false, panels, false, false, null))
+            {
+                if (nested != null && nested.bORZ() == diagramObjectGuid)
+                {
+                    return nested;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The package ids of the pages that reference objects here refer to, each once; with
+        /// recurseReferences the referred pages are searched too, with recursePanels the panel
+        /// diagrams.
+        /// </summary>
+        public ArrayList uyx3(bool recurseReferences, bool recursePanels)
+        {
+            Hashtable hashtable = new Hashtable();
+            tyxc.CollectReferredPages(this, recurseReferences, recursePanels, hashtable);
+            return new ArrayList(hashtable.Keys);
+        }
+
+        private static void CollectReferredPages(IEnumerable<FI6j> diagramObjs, bool recurseReferences, bool recursePanels, Hashtable pageIdsReferred)
+        {
+            foreach (FI6j diagramObject in eIpl.DiagramObjectExtensions.Descendants(diagramObjs, false, recursePanels, false, false, false, false, null))
+            {
+                global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceDiagram = diagramObject as global::Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
+                if (referenceDiagram == null || referenceDiagram.ReferredPage == null)
+                {
+                    continue;
+                }
+                // A page is recorded only the first time it is seen, which also stops the
+                // recursion on pages that refer back to each other.
+                if (!pageIdsReferred.ContainsKey(referenceDiagram.ReferredPage.PackageId))
+                {
+                    pageIdsReferred.Add(referenceDiagram.ReferredPage.PackageId, referenceDiagram);
+                    if (recurseReferences)
+                    {
+                        tyxc.CollectReferredPages(referenceDiagram.ReferredPage.DiagramObjects, true, recursePanels, pageIdsReferred);
+                    }
+                }
+            }
+        }
+
         public int dyxF(FI6j item)
         {
             return this.items.IndexOf(item);

@@ -474,6 +474,12 @@ namespace MelsaVan.Commands.Shortcuts
             return KeyData;
         }
 
+        /// <summary>The KeyData, as the platform conventions read it to build the shortcut text.</summary>
+        public global::Quaratia.Constants.AxKeys WW9N()
+        {
+            return KeyData;
+        }
+
         /// <summary>The Modifiers.</summary>
         public global::Quaratia.Constants.AxKeys nW92()
         {
