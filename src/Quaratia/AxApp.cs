@@ -88,7 +88,7 @@ namespace Quaratia
             }
             catch
             {
-                ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 850;
+                ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 850;
             }
             // Logging and crash reporting both need the platform data directory, so Platform must
             // be set first.

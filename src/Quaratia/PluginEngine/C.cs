@@ -129,7 +129,7 @@ namespace Quaratia.PluginEngine
             {
                 // If that code page cannot be resolved, zip entry names fall back to code page 850
                 // so SharpZipLib can still decode them.
-                ICSharpCode.SharpZipLib.Zip.ZipConstants.DefaultCodePage = 850;
+                ICSharpCode.SharpZipLib.Zip.ZipStrings.CodePage = 850;
             }
 
             // Hooks are registered before they are activated; RPProcess must already be assigned
