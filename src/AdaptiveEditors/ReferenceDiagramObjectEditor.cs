@@ -12,6 +12,8 @@ using Quaratia.Utils;
 using Quaratia.DocumentModel;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace AdaptiveEditors
 {

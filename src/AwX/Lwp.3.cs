@@ -8,6 +8,7 @@ using Quaratia.IO;
 using System.Diagnostics;
 using Quaratia.International;
 using Newtonsoft.Json;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace AwX
 {

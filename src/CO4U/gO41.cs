@@ -11,7 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 
-using cAUL;
+using Quaratia.DataModel.Properties;
 using cOam;
 using COnD;
 using DAAo;
@@ -703,13 +703,13 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     {
         IEnumerable<tA1v.lA1f> result = oOP2.UO5G(a, oOP2.tO4c);
 
-        WAUM<AlignmentPair>? info = (WAUM<AlignmentPair>?)mVap.vV7G<tA1v.lA1f>(a, (tA1v.lA1f sp) => sp.Name == PName.IMAGE_ALIGNMENT && eA1s.eA1T(sp));
+        DataProperty<AlignmentPair>? info = (DataProperty<AlignmentPair>?)mVap.vV7G<tA1v.lA1f>(a, (tA1v.lA1f sp) => sp.Name == PName.IMAGE_ALIGNMENT && eA1s.eA1T(sp));
         if (info != null)
         {
             mVap.gV7p<tA1v.lA1f>(result, new tA1v.lA1f[]
                 {
-                    new WAUM<LayoutAlignment>(info.Value.Horizontal, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
-                    new WAUM<LayoutAlignment>(info.Value.Vertical, PName.IMAGE_VERTICAL_ALIGNMENT, true)
+                    new DataProperty<LayoutAlignment>(info.Value.Horizontal, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
+                    new DataProperty<LayoutAlignment>(info.Value.Vertical, PName.IMAGE_VERTICAL_ALIGNMENT, true)
                 });
         }
 
@@ -722,7 +722,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     /// </summary>
     private void ApplySizeToFills()
     {
-        Size2D size = ((WAUM<Size2D>)this.lO8I[PName.SIZE]).Value;
+        Size2D size = ((DataProperty<Size2D>)this.lO8I[PName.SIZE]).Value;
         if (size.IsUnset)
             return;
 
@@ -735,7 +735,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     private void ApplySizeToFill(Size2D a, PName b)
     {
         if (this.lO8I.ContainsKey(b))
-            if (((WAUM<qAlB>)this.lO8I[b]).Value is xAkE fill)
+            if (((DataProperty<qAlB>)this.lO8I[b]).Value is xAkE fill)
                 fill.eAk0 = a;
 
         return;

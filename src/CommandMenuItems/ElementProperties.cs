@@ -262,9 +262,9 @@ namespace CheckCommands {
 		/// Always passes false for notify to the base, so state updates on a check command never
 		/// notify through this path, whatever the caller asks.
 		/// </summary>
-		public override void vLpP<T>(cAUL.WAUM<T> state,bool notify=true) { base.vLpP(state,false); }
+		public override void vLpP<T>(Quaratia.DataModel.Properties.DataProperty<T> state,bool notify=true) { base.vLpP(state,false); }
 
-		public void ApplyState(cAUL.WAUM<bool> state) {
+		public void ApplyState(Quaratia.DataModel.Properties.DataProperty<bool> state) {
 			// Runs its body when Value equals state.Value or when the indeterminate flag differs.
 			// It then copies Indeterminate and sets eMno only for a definite false state, then
 			// raises rMvz. Fire always runs, whether or not the state changed.

@@ -111,7 +111,7 @@ namespace CommandModel
             this.value = val;
         }
 
-        public virtual void Update<T>(cAUL.WAUM<T> result, bool udpate=true)
+        public virtual void Update<T>(Quaratia.DataModel.Properties.DataProperty<T> result, bool udpate=true)
         {
             // With the default flag, an indeterminate result is dropped completely, with no state
             // change and no fire; pass false to let it through.

@@ -215,7 +215,7 @@ namespace Controls
             e.J18n(true);
         }
 
-        public void ShowValue(cAUL.WAUM<double> value)
+        public void ShowValue(Quaratia.DataModel.Properties.DataProperty<double> value)
         {
             // For an indeterminate value the field stores a fixed sentinel number, then overwrites
             // the text with the display form, leaving the sentinel as Value.

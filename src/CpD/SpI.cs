@@ -34,7 +34,7 @@ using sO9;
 using sWC;
 using GridDefinitions;
 using wOW;
-using zCu;
+using GridCells;
 
 namespace CpD
 {
@@ -86,7 +86,7 @@ namespace CpD
 			mainLayout.eYjO(5);
 
 			targetOptions = new RadioButtonSet();
-			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(targetOptions, CC6.kYr4, 1);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(targetOptions, GridCellArea.Row, 1);
 			targetOptions.aqNP(OnTargetOptionChanged);
 
 			optionsLayout = new GridDefinitions.GridDefinition();

@@ -2,6 +2,7 @@ namespace DVE
 {
 	using System;
 	using Quaratia.Platform;
+	using PaintEventArgs = global::N7s.v7P;
 
 	/// <summary>
 	/// Header strip that paints a separator line, then the popup header with a down indicator.

@@ -18,7 +18,7 @@ namespace EN6S
             expandOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_expand, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184664)));
             collapseOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_collapse, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184680)));
             optionGroup = FNaU.aNa1.CNat(expandOption, collapseOption);
-            optionGroup.pOOj(OnOptionChanged);
+            optionGroup.SelectionChanged += OnOptionChanged;
             Content = optionGroup;
         }
 
@@ -51,7 +51,7 @@ namespace EN6S
             }
 
             // Every option other than expand counts as false, collapse included.
-            Wgce().RgYq(optionGroup.vOUD() == expandOption);
+            Wgce().RgYq(optionGroup.SelectedButton == expandOption);
         }
     }
 }

@@ -95,7 +95,7 @@ public class TEditableViewportEditorApi : EditorMode
 			return;
 		}
 
-		using (FlagScope.Enter(new FlagSetter<bool>(SetRaisingState), false))
+		using (FlagScope.Enter(new ugr.Callback<bool>(SetRaisingState), false))
 		{
 			// The state is stored even when no document is open. The redraw and the event happen
 			// only when one is open.

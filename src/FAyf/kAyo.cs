@@ -5,7 +5,7 @@ namespace FAyf
     using Quaratia.Constants;
     using Quaratia.Platform;
     using Quaratia.Platform.Drawing;
-    using cAUL;
+    using Quaratia.DataModel.Properties;
     using gAlY;
     using iAr7;
     using Dast.Effects;
@@ -34,14 +34,14 @@ namespace FAyf
         /// <summary>
         /// The base style reference is stored as a Guid key, not as a style object.
         /// </summary>
-        public WAUM<Guid> SAyn()
+        public DataProperty<Guid> SAyn()
         {
-            return (WAUM<Guid>)this[PName.BASE_STYLE];
+            return (DataProperty<Guid>)this[PName.BASE_STYLE];
         }
 
-        public WAUM<Size2D> iAy0()
+        public DataProperty<Size2D> iAy0()
         {
-            return (WAUM<Size2D>)this[PName.SIZE];
+            return (DataProperty<Size2D>)this[PName.SIZE];
         }
 
         public Size2D Size
@@ -50,79 +50,79 @@ namespace FAyf
             set => this.VArz(PName.SIZE, (object)value);
         }
 
-        public WAUM<LayoutAlignment> AAyS()
+        public DataProperty<LayoutAlignment> AAyS()
         {
-            return (WAUM<LayoutAlignment>)this[PName.PAGE_ALIGNMENT];
+            return (DataProperty<LayoutAlignment>)this[PName.PAGE_ALIGNMENT];
         }
 
-        public WAUM<qAlB> sAyK()
+        public DataProperty<qAlB> sAyK()
         {
-            return (WAUM<qAlB>)this[PName.FILL];
+            return (DataProperty<qAlB>)this[PName.FILL];
         }
 
-        public WAUM<CacheableImageSource> rAya()
+        public DataProperty<CacheableImageSource> rAya()
         {
-            return (WAUM<CacheableImageSource>)this[PName.IMAGE];
+            return (DataProperty<CacheableImageSource>)this[PName.IMAGE];
         }
 
-        public WAUM<AlignmentPair> wAy7()
+        public DataProperty<AlignmentPair> wAy7()
         {
-            return (WAUM<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
+            return (DataProperty<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
         }
 
-        public WAUM<ImageRepeat> EAyC()
+        public DataProperty<ImageRepeat> EAyC()
         {
-            return (WAUM<ImageRepeat>)this[PName.IMAGE_REPEAT];
+            return (DataProperty<ImageRepeat>)this[PName.IMAGE_REPEAT];
         }
 
-        public WAUM<CacheableImageSource> YAy6()
+        public DataProperty<CacheableImageSource> YAy6()
         {
-            return (WAUM<CacheableImageSource>)this[PName.FAVICON];
+            return (DataProperty<CacheableImageSource>)this[PName.FAVICON];
         }
 
-        public WAUM<double> VAy5()
+        public DataProperty<double> VAy5()
         {
-            return (WAUM<double>)this[PName.SKETCH_FACTOR];
+            return (DataProperty<double>)this[PName.SKETCH_FACTOR];
         }
 
-        public WAUM<ColorStyle> KAy8()
+        public DataProperty<ColorStyle> KAy8()
         {
-            return (WAUM<ColorStyle>)this[PName.COLOR_STYLE];
+            return (DataProperty<ColorStyle>)this[PName.COLOR_STYLE];
         }
 
-        public WAUM<string> jAy2()
+        public DataProperty<string> jAy2()
         {
-            return (WAUM<string>)this[PName.FONT_NAME];
+            return (DataProperty<string>)this[PName.FONT_NAME];
         }
 
-        public WAUM<double> OAyz()
+        public DataProperty<double> OAyz()
         {
-            return (WAUM<double>)this[PName.BORDER_WIDTH];
+            return (DataProperty<double>)this[PName.BORDER_WIDTH];
         }
 
-        public WAUM<qAlB> OA1r()
+        public DataProperty<qAlB> OA1r()
         {
-            return (WAUM<qAlB>)this[PName.BORDER_FILL];
+            return (DataProperty<qAlB>)this[PName.BORDER_FILL];
         }
 
-        public WAUM<double> FA1N()
+        public DataProperty<double> FA1N()
         {
-            return (WAUM<double>)this[PName.CORNER_RADIUS];
+            return (DataProperty<double>)this[PName.CORNER_RADIUS];
         }
 
-        public WAUM<Position> nA1V()
+        public DataProperty<Position> nA1V()
         {
-            return (WAUM<Position>)this[PName.BORDER_VISIBILITY];
+            return (DataProperty<Position>)this[PName.BORDER_VISIBILITY];
         }
 
-        public WAUM<Position> rA1y()
+        public DataProperty<Position> rA1y()
         {
-            return (WAUM<Position>)this[PName.CORNER_VISIBILITY];
+            return (DataProperty<Position>)this[PName.CORNER_VISIBILITY];
         }
 
-        public WAUM<Dast.Effects.Shadow> CA1U()
+        public DataProperty<Dast.Effects.Shadow> CA1U()
         {
-            return (WAUM<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
+            return (DataProperty<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
         }
 
         /// <summary>

@@ -343,7 +343,7 @@ namespace FNaU
         public static POUh.SimpleButtonGroup CNat(params oOIL.zOIq[] buttons)
         {
             POUh.SimpleButtonGroup group = new POUh.SimpleButtonGroup(Quaratia.Platform.ControlSize.Micro, false, buttons);
-            group.dOOE = true;
+            group.ExclusiveSelection = true;
             group.ROOM(lLQ0.ELQe.ULf1(62358));
             group.aOOO(true);
             return group;

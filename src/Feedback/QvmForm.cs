@@ -268,7 +268,7 @@ public class ImportWizardDialog : mEc.hEL
 			m_layoutGrid.nFrK(m_currentPage);
 		}
 		m_currentPage = m_wizard.j73e();
-		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(m_currentPage, zCu.CC6.kYr4, 1);
+		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(m_currentPage, GridCells.GridCellArea.Row, 1);
 		m_layoutGrid.lYUx(m_currentPage, true);
 		m_optionsButton.Visible = m_wizard.t7SG();
 		m_optionCheck.Visible = false;
@@ -334,7 +334,7 @@ public class ImportWizardDialog : mEc.hEL
 		GridDefinitions.GridDefinition buttonGrid = new GridDefinitions.GridDefinition();
 		buttonGrid.qYrN(new GridSizing.GridSize[] { GridSizing.GridSize.Fit });
 		buttonGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
-		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(buttonGrid, zCu.CC6.kYr4, 2);
+		Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(buttonGrid, GridCells.GridCellArea.Row, 2);
 
 		m_optionsButton = new sWC.MWO();
 		m_optionsButton.bYLx(true);

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Quaratia.Localization;
 using V0H;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace FiguryProto
 {

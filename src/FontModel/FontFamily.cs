@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.RP10SharedU.Model.MockDocumentModel;
 using FontStyle = Quaratia.Platform.AxFontStyle;
+using AxFont = global::orKY.DrKi;
 
 namespace FontModel
 {

@@ -9,7 +9,7 @@ namespace GridCells
         /// <summary>
         /// These are static descriptors shared by every instance, not per-cell values.
         /// </summary>
-        public static readonly Pair<int> Row;
-        public static readonly Pair<int> Column;
+        public static readonly Pair<int> Row = new Pair<int>("Row", -1);
+        public static readonly Pair<int> Column = new Pair<int>("Column", -1);
     }
 }

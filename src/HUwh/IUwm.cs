@@ -197,7 +197,7 @@ namespace HUwh
             get { return global::Quaratia.Platform.PlatformEnumExtensions.Indeterminate(State); }
         }
 
-        public void iUwo(cAUL.WAUM<bool> o)
+        public void iUwo(Quaratia.DataModel.Properties.DataProperty<bool> o)
         {
             State = o.Indeterminate ? ButtonState.Undetermined : o.Value ? ButtonState.Selected :  ButtonState.Unselected;
         }

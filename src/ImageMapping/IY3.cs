@@ -10,6 +10,7 @@ using Utils;
 using Formatting;
 using Styles;
 using Rendering;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace ImageMapping
 {

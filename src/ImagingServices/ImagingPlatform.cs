@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using SizeD = global::Geometry.Size2D;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace ImagingServices
 {

@@ -6,6 +6,8 @@ using Gui;
 using Quaratia.Localization;
 using Utilities;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace Inclusion
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Interactions
 {

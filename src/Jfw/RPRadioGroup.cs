@@ -111,7 +111,7 @@ namespace Jfw
 
                 // The state must carry an arrow pair; the cast throws otherwise, and both styles
                 // must be present in the map.
-                var xpArrowPair = ((cAUL.WAUM<LinkStyles.ArrowPair>)dynamicPanelState).Value;
+                var xpArrowPair = ((Quaratia.DataModel.Properties.DataProperty<LinkStyles.ArrowPair>)dynamicPanelState).Value;
                 ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.Start].mOFa(0)).NO1x(true);
                 ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.End].mOFa(2)).NO1x(true);
 

@@ -33,6 +33,9 @@ namespace Jtq
         /// <summary>A description of the operating system, its culture and bitness.</summary>
         string BCnS();
 
+        /// <summary>The installed font families.</summary>
+        IEnumerable<string> NCnc();
+
         /// <summary>The faces of an installed font family.</summary>
         IEnumerable<xxAk.dxAN> PCnY(string name);
 

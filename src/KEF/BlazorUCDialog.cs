@@ -3,6 +3,7 @@ using Quaratia.Client;
 using Quaratia.Client.Dialogs;
 using Quaratia.Client.UIElements;
 using Quaratia.Platform;
+using AxControl = global::Qw3.kwG;
 
 namespace KEF
 {

@@ -378,6 +378,30 @@ namespace LUWj
 			}
 		}
 
+		/// <summary>
+		/// Adds a row for each size, in order.
+		/// </summary>
+		public void bUWD(params iU02.GridSize[] sizes)
+		{
+			RowSizes = sizes;
+		}
+
+		/// <summary>
+		/// Adds a column for each size, in order.
+		/// </summary>
+		public void iUWR(params iU02.GridSize[] sizes)
+		{
+			ColumnSizes = sizes;
+		}
+
+		/// <summary>
+		/// Sets the spacing between columns.
+		/// </summary>
+		public void PUWJ(double value)
+		{
+			ColumnSpacing = value;
+		}
+
 		protected void AddRows(iU02.GridSize size, double count)
 		{
 			for (int index = 0; index < count; index++)

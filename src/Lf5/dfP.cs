@@ -115,7 +115,7 @@ public class dfP : QuaratiaValueControl {
         var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
         try {
             this.Indeterminate = a.Indeterminate;
-            Quaratia.Platform.Position v = ((cAUL.WAUM<Quaratia.Platform.Position>)a).Value;
+            Quaratia.Platform.Position v = ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)a).Value;
             if (topLeft != null) {
                 topLeft.NO1x(global::Quaratia.Platform.PlatformEnumExtensions.s16X(v));
                 topLeft.ToolTip = topLeft.dOyz() ? hiddenTooltip : tooltip;

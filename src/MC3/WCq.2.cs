@@ -315,11 +315,11 @@ namespace MC3
 				xrnm.wrnp preferred = control.tYLj();
 				if (IsRow())
 				{
-					int column = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
+					int column = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Column);
 					int index = 0;
 					// Inserts after every control with an equal or lower column index, keeping the
 					// list ordered and putting ties in order of arrival.
-					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], zCu.CC6.CYrd) <= column)
+					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], GridCells.GridCellArea.Column) <= column)
 					{
 						index++;
 					}
@@ -338,9 +338,9 @@ namespace MC3
 				}
 				else
 				{
-					int row = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
+					int row = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Row);
 					int index = 0;
-					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], zCu.CC6.kYr4) <= row)
+					while (index < zcCe.Count && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(zcCe[index], GridCells.GridCellArea.Row) <= row)
 					{
 						index++;
 					}

@@ -7,7 +7,7 @@ namespace MC3
 	///
 	///Grid container. It calculates the sizes and then the positions of its rows and columns, and keeps its controls in that formation.
 	///</summary>
-	public partial class WCq<OCG> : zCu.CC6, IEnumerable<OCG> where OCG : Qw3.kwG
+	public partial class WCq<OCG> : GridCells.GridCellArea, IEnumerable<OCG> where OCG : Qw3.kwG
 	{
 		///<summary>
 		///
@@ -108,7 +108,7 @@ namespace MC3
 		///</summary>
 		public WCq<OCG>.Trhu hYrk(Qw3.kwG control)
 		{
-			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
+			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Row);
 			WCq<OCG>.Trhu result;
 			// An index outside the rows, including the negative value of a control not yet placed,
 			// gives null rather than throwing.
@@ -128,7 +128,7 @@ namespace MC3
 		///</summary>
 		public WCq<OCG>.Trhu CYrA(Qw3.kwG control)
 		{
-			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
+			int index = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Column);
 			WCq<OCG>.Trhu result;
 			// An index outside the columns gives null, as for rows.
 			if (!global::MathUtilities.MathExtensions.IsBetween(index, 0, FHt.jHD.R21p(Columns), true))
@@ -539,8 +539,8 @@ namespace MC3
 		protected override void HF75(B5z.g5l item)
 		{
 			Qw3.kwG control = item.GqF3();
-			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
-			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
+			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Row);
+			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Column);
 			int lastColumn = Columns.Count - 1;
 			int lastRow = IYjl.Count - 1;
 			WCq<OCG>.Trhu row;
@@ -552,9 +552,9 @@ namespace MC3
 				row = IYjl[VYjS];
 				col = Columns[DYj5];
 				rowIndex = VYjS;
-				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.kYr4, VYjS);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, GridCells.GridCellArea.Row, VYjS);
 				columnIndex = DYj5;
-				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.CYrd, DYj5);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, GridCells.GridCellArea.Column, DYj5);
 				row.uc0K(DYj5);
 				// Row and column keep the next index to use when a control gives only one
 				// coordinate.
@@ -565,7 +565,7 @@ namespace MC3
 				col = Columns[columnIndex];
 				rowIndex = col.Mc0o();
 				row = IYjl[rowIndex];
-				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.kYr4, rowIndex);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, GridCells.GridCellArea.Row, rowIndex);
 				col.uc0K(Math.Min(rowIndex + 1, lastRow));
 			}
 			else if (columnIndex < 0)
@@ -573,7 +573,7 @@ namespace MC3
 				row = IYjl[rowIndex];
 				columnIndex = row.Mc0o();
 				col = Columns[columnIndex];
-				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, zCu.CC6.CYrd, columnIndex);
+				Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(control, GridCells.GridCellArea.Column, columnIndex);
 				row.uc0K(Math.Min(columnIndex + 1, lastColumn));
 			}
 			else
@@ -600,7 +600,7 @@ namespace MC3
 			// row's list is copied first because removal changes it.
 			foreach (Qw3.kwG other in FHt.jHD.c2ed<Qw3.kwG>(row.zcCe))
 			{
-				if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(other, zCu.CC6.CYrd) == columnIndex)
+				if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(other, GridCells.GridCellArea.Column) == columnIndex)
 				{
 					nFrK(other);
 				}
@@ -653,8 +653,8 @@ namespace MC3
 		{
 			Qw3.kwG control = item.GqF3();
 			DetachHandlers(control);
-			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.kYr4);
-			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, zCu.CC6.CYrd);
+			int rowIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Row);
+			int columnIndex = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(control, GridCells.GridCellArea.Column);
 			// Both indices must still point at existing rows and columns, or indexing throws.
 			WCq<OCG>.Trhu row = IYjl[rowIndex];
 			WCq<OCG>.Trhu col = Columns[columnIndex];

@@ -6,5 +6,10 @@ namespace Matching {
 		public readonly int Index;
 
         public readonly int Length;
+
+		public TextMatch(int index, int length) {
+			this.Index = index;
+			this.Length = length;
+		}
 	}
 }

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace MelsaVan
 {

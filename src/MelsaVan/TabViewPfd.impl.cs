@@ -1,5 +1,6 @@
 namespace MelsaVan
 {
+    using PaintEventArgs = global::N7s.v7P;
     public class TabViewPfd: IPanelDiagram
     {
         private PanelDiagram diagram;

@@ -2,6 +2,7 @@ using System;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace MelsaVan
 {

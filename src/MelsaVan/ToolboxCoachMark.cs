@@ -8,6 +8,7 @@ using QuaratiaDrawing;
 using Quaratia.RP;
 using Quaratia.RP.Helpers.Themes;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace MelsaVan
 {

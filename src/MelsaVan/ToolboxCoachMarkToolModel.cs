@@ -6,6 +6,7 @@ using Quaratia;
 using QuaratiaDrawing;
 using Quaratia.Platform;
 using Quaratia.RP.Helpers;
+using RectangleD = global::Geometry.Rect;
 
 namespace MelsaVan
 {

@@ -167,7 +167,7 @@ public class qfW : QuaratiaValueControl {
         var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
         try {
             Indeterminate = a.Indeterminate;
-            var v = ((cAUL.WAUM<Quaratia.Platform.Position>)a).Value;
+            var v = ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)a).Value;
             topOn = global::Quaratia.Platform.PlatformEnumExtensions.A16E(v);
             bottomOn = global::Quaratia.Platform.PlatformEnumExtensions.K16m(v);
             leftOn = global::Quaratia.Platform.PlatformEnumExtensions.M163(v);

@@ -137,8 +137,8 @@ namespace NC9 {
         corner.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(184838));
         eY2o = corner;
         eY2o.SYhT(new System.EventHandler<N7s.v7P>(tFEl));
-        Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(eY2o, zCu.CC6.CYrd, 0);
-        Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(eY2o, zCu.CC6.kYr4, 0);
+        Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(eY2o, GridCells.GridCellArea.Column, 0);
+        Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(eY2o, GridCells.GridCellArea.Row, 0);
         lYUx(eY2o, true);
       }
       if (OY2L != null)
@@ -147,8 +147,8 @@ namespace NC9 {
       headerPanel.zYQj(true);
       headerPanel.uYL4(bFwa());
       OY2L = headerPanel;
-      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2L, zCu.CC6.CYrd, 1);
-      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2L, zCu.CC6.kYr4, 0);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2L, GridCells.GridCellArea.Column, 1);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2L, GridCells.GridCellArea.Row, 0);
       OY2L.SYhT(new System.EventHandler<N7s.v7P>(tFEl));
       cwp.AwM headerRow = new cwp.AwM(true, 0d, true, null);
       headerRow.Vertical = false;
@@ -199,8 +199,8 @@ namespace NC9 {
   {
     Qw3.kwG corner = new Qw3.kwG();
     corner.SYhT(new System.EventHandler<N7s.v7P>(KFE1));
-    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(corner, zCu.CC6.CYrd, 0);
-    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(corner, zCu.CC6.kYr4, 1);
+    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(corner, GridCells.GridCellArea.Column, 0);
+    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(corner, GridCells.GridCellArea.Row, 1);
     lYUx(corner, true);
     if (OY2h != null)
       OY2h.Dispose();
@@ -209,8 +209,8 @@ namespace NC9 {
     panel.uYL4(bFwa());
     OY2h = panel;
     OY2h.SYhT(new System.EventHandler<N7s.v7P>(KFE1));
-    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2h, zCu.CC6.CYrd, 1);
-    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2h, zCu.CC6.kYr4, 1);
+    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2h, GridCells.GridCellArea.Column, 1);
+    Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(OY2h, GridCells.GridCellArea.Row, 1);
     cwp.AwM row = new cwp.AwM(true, 0d, true, null);
     row.Vertical = false;
     row.Height = bFwa();

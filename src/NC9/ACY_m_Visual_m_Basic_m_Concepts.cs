@@ -95,11 +95,11 @@ namespace NC9
 			_gutterStack.SYhT(new EventHandler<N7s.v7P>(kYjf));
 			GutterHost.lYUx(_gutterStack, true);
 			// The gutter gets 0 and the grid 1 for CYrd. Both get 2 for kYr4.
-			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, zCu.CC6.CYrd, 0);
-			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, zCu.CC6.kYr4, 2);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, GridCells.GridCellArea.Column, 0);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GutterHost, GridCells.GridCellArea.Row, 2);
 			lYUx(GutterHost, true);
-			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, zCu.CC6.CYrd, 1);
-			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, zCu.CC6.kYr4, 2);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, GridCells.GridCellArea.Column, 1);
+			Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(GridList, GridCells.GridCellArea.Row, 2);
 			lYUx(GridList, true);
 			GridList.tYhy(new EventHandler(OnGridHeightChanged));
 			GridList.Content.SYhT(new EventHandler<N7s.v7P>(kYjf));

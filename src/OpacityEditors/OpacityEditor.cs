@@ -69,7 +69,7 @@ namespace OpacityEditors {
 			set {
 				// The slider and field handlers skip work while updating is set, so these
 				// assignments do not feed back into Alpha.
-				using (FlagScope.Enter(new Setter<bool>(SetUpdating), updating)) {
+				using (FlagScope.Enter(new ugr.Callback<bool>(SetUpdating), updating)) {
 					// Clamp so both controls and listeners only ever see 0 to 255.
 					alpha = MathUtil.Clamp(value, 0, 255);
 					// Converts to a whole percent, with halves rounded up. For example, 128 gives

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Transport;
 using Rect = global::Geometry.Rect;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace PA2
 {

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Transport;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace PA2
 {

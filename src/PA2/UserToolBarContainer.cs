@@ -5,6 +5,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Transport;
 using Rect = global::Geometry.Rect;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace PA2
 {

@@ -15,6 +15,7 @@ using Quaratia.Platform.Native;
 using Quaratia.Platform.Text;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace PM6
 {    /// <summary>

@@ -60,7 +60,7 @@ namespace PageStyles
       this.baseStyleName = baseStyle == null ? this.baseStyleName : baseStyle.Name;
     }
 
-    public cAUL.WAUM<System.Guid> BaseStyleIdProperty() => (cAUL.WAUM<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
+    public Quaratia.DataModel.Properties.DataProperty<System.Guid> BaseStyleIdProperty() => (Quaratia.DataModel.Properties.DataProperty<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
 
     public UO7f.QO7Q StyleSheet => this.rFrX().PageStyleSheet;
 
@@ -68,7 +68,7 @@ namespace PageStyles
     {
       get
       {
-        cAUL.WAUM<System.Guid> baseStyleId = this.BaseStyleIdProperty();
+        Quaratia.DataModel.Properties.DataProperty<System.Guid> baseStyleId = this.BaseStyleIdProperty();
         // A missing property and a kAOB id both mean no base style.
         if (!XA19.eA1s.eA1T(baseStyleId) || baseStyleId.Value == vAUD.LAU7.kAOB)
           return (CO4U.gO41) null;
@@ -76,15 +76,15 @@ namespace PageStyles
       }
     }
 
-    public cAUL.WAUM<double> SketchFactorProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.SKETCH_FACTOR];
+    public Quaratia.DataModel.Properties.DataProperty<double> SketchFactorProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.SKETCH_FACTOR];
 
-    public cAUL.WAUM<Quaratia.Platform.Drawing.ColorStyle> ColorStyleProperty() => (cAUL.WAUM<Quaratia.Platform.Drawing.ColorStyle>) this[Quaratia.Constants.PName.COLOR_STYLE];
+    public Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle> ColorStyleProperty() => (Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle>) this[Quaratia.Constants.PName.COLOR_STYLE];
 
-    public cAUL.WAUM<string> FontNameProperty() => (cAUL.WAUM<string>) this[Quaratia.Constants.PName.FONT_NAME];
+    public Quaratia.DataModel.Properties.DataProperty<string> FontNameProperty() => (Quaratia.DataModel.Properties.DataProperty<string>) this[Quaratia.Constants.PName.FONT_NAME];
 
-    public cAUL.WAUM<double> BorderWidthProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
+    public Quaratia.DataModel.Properties.DataProperty<double> BorderWidthProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
 
-    public cAUL.WAUM<global::Alignment.AlignmentPair> ImageAlignmentProperty() => (cAUL.WAUM<global::Alignment.AlignmentPair>) this[Quaratia.Constants.PName.IMAGE_ALIGNMENT];
+    public Quaratia.DataModel.Properties.DataProperty<global::Alignment.AlignmentPair> ImageAlignmentProperty() => (Quaratia.DataModel.Properties.DataProperty<global::Alignment.AlignmentPair>) this[Quaratia.Constants.PName.IMAGE_ALIGNMENT];
 
     public global::Alignment.AlignmentPair ImageAlignment
     {
@@ -120,7 +120,7 @@ namespace PageStyles
     public override void KFgr(dArd.nArt artInfo)
     {
       // With no BASE_STYLE property there is nothing to repair, so the link is left untouched.
-      cAUL.WAUM<System.Guid> baseStyleId = (cAUL.WAUM<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
+      Quaratia.DataModel.Properties.DataProperty<System.Guid> baseStyleId = (Quaratia.DataModel.Properties.DataProperty<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
       if (baseStyleId == null)
         return;
       PageStyle currentBaseStyle = this.StyleSheet.GAO5(baseStyleId.Value, true);

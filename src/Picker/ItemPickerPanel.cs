@@ -6,6 +6,7 @@ using Data;
 using Gui;
 using Quaratia.Localization;
 using Utilities;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace Picker
 {

@@ -15,7 +15,7 @@ using N7s;
 using NrVy;
 using Ywq;
 using fraD;
-using zCu;
+using GridCells;
 using DfF;
 
 using Qmb;
@@ -74,13 +74,13 @@ namespace Qmb
 	        if (k8v1 == null)
 	          num1 = -1;
 	        else
-	          num1 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v1, zCu.CC6.CYrd);
+	          num1 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v1, GridCells.GridCellArea.Column);
 	        PmV.k8v k8v2 = this.selectedCell;
 	        int num2;
 	        if (k8v2 == null)
 	          num2 = -1;
 	        else
-	          num2 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v2, zCu.CC6.kYr4);
+	          num2 = Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(k8v2, GridCells.GridCellArea.Row);
 	        return (num1, num2);
 	      }
 	      set
@@ -100,7 +100,7 @@ namespace Qmb
         {
             foreach (PmV.k8v candidate in FHt.jHD.S2Eh<PmV.k8v>(this.FYQI()))
             {
-                if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, zCu.CC6.CYrd) == cell.column && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, zCu.CC6.kYr4) == cell.row)
+                if (Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, GridCells.GridCellArea.Column) == cell.column && Quaratia.Platform.Controls.ControlExtensions.GetProperty<int>(candidate, GridCells.GridCellArea.Row) == cell.row)
                     return candidate;
             }
             return (PmV.k8v) null;

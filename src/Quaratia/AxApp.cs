@@ -9,6 +9,7 @@ namespace Quaratia
     using Quaratia.Platform;
     using Quaratia.Platform.RichTextServices;
     using AxColor = global::XrKJ.WrKo;
+    using AxFont = global::orKY.DrKi;
 
     public abstract partial class AxApp
     {

@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using IconButton = global::sWC.MWO;
 
 namespace Quaratia
 {

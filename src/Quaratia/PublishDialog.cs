@@ -10,6 +10,7 @@ using Quaratia.Platform.Configuration;
 using Quaratia.Platform.WindowlessControls;
 using Newtonsoft.Json;
 using StringUtil = global::MelsaVan.StringExtensions;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia
 {

@@ -27,6 +27,9 @@ using Quaratia.Ux8.Layouts;
 using Quaratia.Localization;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
+using GridLayout = global::Quaratia.Platform.GridPanel;
+using AxGraphics = global::lrbk.FrbA;
 
 
 namespace Quaratia

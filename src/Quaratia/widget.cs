@@ -24,6 +24,7 @@ using Quaratia.Platform.PlatformContracts.ObjectPersistanceContext;
 using Quaratia.Platform.Providers;
 using Quaratia.Platform.Widgets;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
 
 namespace Quaratia
 {

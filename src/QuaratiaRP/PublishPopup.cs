@@ -13,6 +13,8 @@ using Quaratia.Platform.WindowlessControls;
 using QuaratiaRP.CoreControls.Common.Win;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace QuaratiaRP
 {

@@ -11,6 +11,8 @@ namespace QuaratiaRp {
     using QuaratiaQs=Quaratia.Qs;
     using Quaratia.Localization;
     using TextUtil = global::MelsaVan.StringExtensions;
+    using AxControl = global::Qw3.kwG;
+    using AxMouseEventArgs = global::K7T.C7v;
 
 
     public class TargetEditDialog : AxDialog

@@ -11,6 +11,12 @@ namespace Qv5
     	private SOWk.CacheableImageSource target; //field
     	private bool labelVisible; //field
     	private EAkj.xAkT DefaultImage => defaultImage;
+    	public bvP(EAkj.xAkT image, JU8a.Popup binding, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string text = "", bool flag = false)
+    		: base(image, binding, size, context, text, flag)
+    	{
+    		dLvA.DLvO.MTTr();
+    		defaultImage = image;
+    	}
     	public SOWk.CacheableImageSource nvp() /* getter */ { return target; }
     	public void Pvz(SOWk.CacheableImageSource a) /* setter */ 
     	{

@@ -127,47 +127,47 @@ namespace RepeaterStyling
     /// Each accessor casts the indexer result to a typed wrapper. A stored value of another element
     /// type makes the cast throw InvalidCastException.
     /// </summary>
-    public cAUL.WAUM<qAlB> GetBorderFillProperty() => (cAUL.WAUM<qAlB>) this[Quaratia.Constants.PName.BORDER_FILL];
+    public Quaratia.DataModel.Properties.DataProperty<qAlB> GetBorderFillProperty() => (Quaratia.DataModel.Properties.DataProperty<qAlB>) this[Quaratia.Constants.PName.BORDER_FILL];
 
-    public cAUL.WAUM<double> GetBorderWidthProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetBorderWidthProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
 
-    public cAUL.WAUM<Quaratia.Platform.LineStyle> GetLinePatternProperty() => (cAUL.WAUM<Quaratia.Platform.LineStyle>) this[Quaratia.Constants.PName.LINE_PATTERN];
+    public Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.LineStyle> GetLinePatternProperty() => (Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.LineStyle>) this[Quaratia.Constants.PName.LINE_PATTERN];
 
-    public cAUL.WAUM<double> GetCornerRadiusProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.CORNER_RADIUS];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetCornerRadiusProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.CORNER_RADIUS];
 
-    public cAUL.WAUM<qAlB> GetFillProperty() => (cAUL.WAUM<qAlB>) this[Quaratia.Constants.PName.FILL];
+    public Quaratia.DataModel.Properties.DataProperty<qAlB> GetFillProperty() => (Quaratia.DataModel.Properties.DataProperty<qAlB>) this[Quaratia.Constants.PName.FILL];
 
-    public cAUL.WAUM<double> GetPaddingLeftProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.PADDING_LEFT];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetPaddingLeftProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.PADDING_LEFT];
 
-    public cAUL.WAUM<double> GetPaddingTopProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.PADDING_TOP];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetPaddingTopProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.PADDING_TOP];
 
-    public cAUL.WAUM<double> GetPaddingRightProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.PADDING_RIGHT];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetPaddingRightProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.PADDING_RIGHT];
 
-    public cAUL.WAUM<double> GetPaddingBottomProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.PADDING_BOTTOM];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetPaddingBottomProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.PADDING_BOTTOM];
 
     /// <summary>
     /// Wrap, items per page and start page are ints with no range check here; zero or negative
     /// values are passed through as given.
     /// </summary>
-    public cAUL.WAUM<int> GetWrapProperty() => (cAUL.WAUM<int>) this[Quaratia.Constants.PName.WRAP];
+    public Quaratia.DataModel.Properties.DataProperty<int> GetWrapProperty() => (Quaratia.DataModel.Properties.DataProperty<int>) this[Quaratia.Constants.PName.WRAP];
 
-    public cAUL.WAUM<bool> GetVerticalProperty() => (cAUL.WAUM<bool>) this[Quaratia.Constants.PName.VERTICAL];
+    public Quaratia.DataModel.Properties.DataProperty<bool> GetVerticalProperty() => (Quaratia.DataModel.Properties.DataProperty<bool>) this[Quaratia.Constants.PName.VERTICAL];
 
-    public cAUL.WAUM<double> GetHorizontalSpacingProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.HORIZONTAL_SPACING];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetHorizontalSpacingProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.HORIZONTAL_SPACING];
 
-    public cAUL.WAUM<double> GetVerticalSpacingProperty() => (cAUL.WAUM<double>) this[Quaratia.Constants.PName.VERTICAL_SPACING];
+    public Quaratia.DataModel.Properties.DataProperty<double> GetVerticalSpacingProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.VERTICAL_SPACING];
 
-    public cAUL.WAUM<qAlB> GetItemBackColorProperty() => (cAUL.WAUM<qAlB>) this[Quaratia.Constants.PName.ITEM_BACK_COLOR];
+    public Quaratia.DataModel.Properties.DataProperty<qAlB> GetItemBackColorProperty() => (Quaratia.DataModel.Properties.DataProperty<qAlB>) this[Quaratia.Constants.PName.ITEM_BACK_COLOR];
 
-    public cAUL.WAUM<bool> GetItemHasAltColorProperty() => (cAUL.WAUM<bool>) this[Quaratia.Constants.PName.ITEM_HAS_ALT_COLOR];
+    public Quaratia.DataModel.Properties.DataProperty<bool> GetItemHasAltColorProperty() => (Quaratia.DataModel.Properties.DataProperty<bool>) this[Quaratia.Constants.PName.ITEM_HAS_ALT_COLOR];
 
-    public cAUL.WAUM<qAlB> GetItemAltColorProperty() => (cAUL.WAUM<qAlB>) this[Quaratia.Constants.PName.ITEM_ALT_COLOR];
+    public Quaratia.DataModel.Properties.DataProperty<qAlB> GetItemAltColorProperty() => (Quaratia.DataModel.Properties.DataProperty<qAlB>) this[Quaratia.Constants.PName.ITEM_ALT_COLOR];
 
-    public cAUL.WAUM<int> GetItemsPerPageProperty() => (cAUL.WAUM<int>) this[Quaratia.Constants.PName.ITEMS_PER_PAGE];
+    public Quaratia.DataModel.Properties.DataProperty<int> GetItemsPerPageProperty() => (Quaratia.DataModel.Properties.DataProperty<int>) this[Quaratia.Constants.PName.ITEMS_PER_PAGE];
 
-    public cAUL.WAUM<int> GetStartPageProperty() => (cAUL.WAUM<int>) this[Quaratia.Constants.PName.START_PAGE];
+    public Quaratia.DataModel.Properties.DataProperty<int> GetStartPageProperty() => (Quaratia.DataModel.Properties.DataProperty<int>) this[Quaratia.Constants.PName.START_PAGE];
 
-    public cAUL.WAUM<bool> GetLoadLocalDefaultProperty() => (cAUL.WAUM<bool>) this[Quaratia.Constants.PName.LOAD_LOCAL_DEFAULT];
+    public Quaratia.DataModel.Properties.DataProperty<bool> GetLoadLocalDefaultProperty() => (Quaratia.DataModel.Properties.DataProperty<bool>) this[Quaratia.Constants.PName.LOAD_LOCAL_DEFAULT];
 
     public qAlB GetBorderFill() => this.GetBorderFillProperty().Value;
 
@@ -260,21 +260,21 @@ namespace RepeaterStyling
     /// </summary>
     public void SetItemBackColor(qAlB value)
     {
-      this.GetItemBackColorProperty().qAUm(value);
+      this.GetItemBackColorProperty().ForceValue(value);
     }
 
     public bool GetItemHasAltColor() => this.GetItemHasAltColorProperty().Value;
 
     public void SetItemHasAltColor(bool value)
     {
-      this.GetItemHasAltColorProperty().qAUm(value);
+      this.GetItemHasAltColorProperty().ForceValue(value);
     }
 
     public qAlB GetItemAltColor() => this.GetItemAltColorProperty().Value;
 
     public void SetItemAltColor(qAlB value)
     {
-      this.GetItemAltColorProperty().qAUm(value);
+      this.GetItemAltColorProperty().ForceValue(value);
     }
 
     public int GetItemsPerPage() => this.GetItemsPerPageProperty().Value;

@@ -501,27 +501,27 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
       tA1v.lA1f prop = (tA1v.lA1f)property;
       if (!prop.Overridden)
         return null;
-      cAUL.WAUM<bool> boolProp = property as cAUL.WAUM<bool>;
+      Quaratia.DataModel.Properties.DataProperty<bool> boolProp = property as Quaratia.DataModel.Properties.DataProperty<bool>;
       if (boolProp != null)
       {
         if (boolProp.Value)
           return prop.Name.ToString().ToLower();
         return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(211706), new object[] { prop.Name.ToString().ToLower() });
       }
-      AAU0.lAUe flagProp = property as AAU0.lAUe;
+      Quaratia.DataModel.Properties.BoolProperty flagProp = property as Quaratia.DataModel.Properties.BoolProperty;
       if (flagProp != null)
       {
-        if (flagProp.WAUX())
+        if (flagProp.GetIsTrue())
           return prop.Name.ToString().ToLower();
         return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(211706), new object[] { prop.Name.ToString().ToLower() });
       }
-      cAUL.WAUM<gAlY.qAlB> colorProp = property as cAUL.WAUM<gAlY.qAlB>;
+      Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB> colorProp = property as Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB>;
       if (colorProp != null)
       {
         KABK.fABu color = colorProp.Value.Color;
         return color.cAYU();
       }
-      cAUL.WAUM<double> numberProp = property as cAUL.WAUM<double>;
+      Quaratia.DataModel.Properties.DataProperty<double> numberProp = property as Quaratia.DataModel.Properties.DataProperty<double>;
       if (numberProp != null)
       {
         // Properties of this kind are rounded to two places and then multiplied by 100, so 0.456
@@ -532,7 +532,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
           return gUig.yUir.bUi9(numberProp, ((qsM.MsA)context).DocumentBaseDpi);
         return EVXj.StringExtensions.ToInvariantString(global::Utilities.Numerics.NumericExtensions.Round(numberProp.Value, 2, MidpointRounding.AwayFromZero));
       }
-      cAUL.WAUM<Guid> guidProp = property as cAUL.WAUM<Guid>;
+      Quaratia.DataModel.Properties.DataProperty<Guid> guidProp = property as Quaratia.DataModel.Properties.DataProperty<Guid>;
       // Only a Guid property whose name is the default enum value is looked up as a referenced
       // style; other Guid properties fall through to the generic text.
       if (guidProp != null && prop.Name == default(Quaratia.Constants.PName))
@@ -542,7 +542,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
           return referenced.Name;
         return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211724));
       }
-      cAUL.WAUM<Dast.Effects.Shadow> shadowProp = property as cAUL.WAUM<Dast.Effects.Shadow>;
+      Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow> shadowProp = property as Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>;
       if (shadowProp != null)
       {
         string label;
@@ -554,7 +554,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
           label = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211768));
         return string.Concat(label, lLQ0.ELQe.ULf1(3272), shadowProp.Value.KA2A());
       }
-      if (property is cAUL.WAUM<SOWk.CacheableImageSource>)
+      if (property is Quaratia.DataModel.Properties.DataProperty<SOWk.CacheableImageSource>)
         return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232));
       return prop.QFgN().ToString();
     }

@@ -48,11 +48,11 @@ namespace SplitGrids {
             this.vertical = vertical;
             if (Vertical) {
                 CYrC(new List<GridSizing.GridSize> { GridSizing.GridSize.Star });
-                indexProperty = zCu.CC6.kYr4;
+                indexProperty = GridCells.GridCellArea.Row;
                 cells = IYjl;
             } else {
                 qYrN(new List<GridSizing.GridSize> { GridSizing.GridSize.Star });
-                indexProperty = zCu.CC6.CYrd;
+                indexProperty = GridCells.GridCellArea.Column;
                 cells = Columns;
             }
             // Must run after the index property and cell list are set, since the framing dividers

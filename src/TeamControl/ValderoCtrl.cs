@@ -17,6 +17,7 @@ namespace TeamControl
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Text.RegularExpressions;
+	using TextHelper = global::MelsaVan.StringExtensions;
 
 	public abstract partial class ValderoCtrl
 	{

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace TeamControls
 {

@@ -152,8 +152,8 @@ namespace UO7f
             {
                 // Older files kept image alignment as two separate properties. They are folded
                 // into ImageAlignment here.
-                var value = ((cAUL.WAUM<LayoutAlignment>)DefaultStyle[PName.IMAGE_HORIZONTAL_ALIGNMENT]).Value;
-                LayoutAlignment value2 = ((cAUL.WAUM<LayoutAlignment>)DefaultStyle[PName.IMAGE_VERTICAL_ALIGNMENT]).Value;
+                var value = ((Quaratia.DataModel.Properties.DataProperty<LayoutAlignment>)DefaultStyle[PName.IMAGE_HORIZONTAL_ALIGNMENT]).Value;
+                LayoutAlignment value2 = ((Quaratia.DataModel.Properties.DataProperty<LayoutAlignment>)DefaultStyle[PName.IMAGE_VERTICAL_ALIGNMENT]).Value;
                 BO7W(DefaultStyle, new global::Alignment.AlignmentPair(value, value2));
                 foreach (var otherStyle in zAAI())
                 {
@@ -181,8 +181,8 @@ namespace UO7f
         /// </summary>
         public static void BO7W(object markupStyle, global::Alignment.AlignmentPair alignment)
         {
-            cAUL.WAUM<LayoutAlignment> valueProperty = (cAUL.WAUM<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_HORIZONTAL_ALIGNMENT];
-            cAUL.WAUM<LayoutAlignment> valueProperty2 = (cAUL.WAUM<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_VERTICAL_ALIGNMENT];
+            Quaratia.DataModel.Properties.DataProperty<LayoutAlignment> valueProperty = (Quaratia.DataModel.Properties.DataProperty<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_HORIZONTAL_ALIGNMENT];
+            Quaratia.DataModel.Properties.DataProperty<LayoutAlignment> valueProperty2 = (Quaratia.DataModel.Properties.DataProperty<LayoutAlignment>)((CO4U.gO41)markupStyle)[PName.IMAGE_VERTICAL_ALIGNMENT];
             if (XA19.eA1s.eA1T(valueProperty))
             {
                 object receiver = markupStyle;

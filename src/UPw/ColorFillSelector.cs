@@ -411,7 +411,7 @@ namespace UPw
 			panel.C2B(e.Value);
 		}
 
-		public void SetFill(cAUL.WAUM<gAlY.qAlB> value)
+		public void SetFill(Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB> value)
 		{
 			// An indeterminate value, meaning mixed fills across a selection, is wrapped in a
 			// vAlm.FAld. CommitPopupFill treats that wrapper type as "nothing picked" and raises

@@ -15,7 +15,7 @@ using UO8i;
 using OOzw;
 using C18p;
 using UOPu;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using lLQ0;
 using Quaratia.Constants;
 using Quaratia.Platform.Controls;
@@ -464,24 +464,24 @@ namespace VOPp
         /// Each typed lookup casts the first match. The result is null when the name is absent, and
         /// the cast throws if the prop has a different value type.
         /// </summary>
-        public static WAUM<Guid> TO50(this IEnumerable<lA1f> props)
+        public static DataProperty<Guid> TO50(this IEnumerable<lA1f> props)
         {
-            return (WAUM<Guid>)props.vV7G((prop) => prop.Name == PName.BASE_STYLE);
+            return (DataProperty<Guid>)props.vV7G((prop) => prop.Name == PName.BASE_STYLE);
         }
 
-        public static WAUM<string> DO5W(this IEnumerable<lA1f> props)
+        public static DataProperty<string> DO5W(this IEnumerable<lA1f> props)
         {
-            return (WAUM<string>)props.vV7G((prop) => prop.Name == PName.FONT_NAME);
+            return (DataProperty<string>)props.vV7G((prop) => prop.Name == PName.FONT_NAME);
         }
 
-        public static WAUM<BoolOverride> IO5X(this IEnumerable<lA1f> props)
+        public static DataProperty<BoolOverride> IO5X(this IEnumerable<lA1f> props)
         {
-            return (WAUM<BoolOverride>)props.vV7G((prop) => prop.Name == PName.PLACED);
+            return (DataProperty<BoolOverride>)props.vV7G((prop) => prop.Name == PName.PLACED);
         }
 
-        public static WAUM<double> GO5Z(this IEnumerable<lA1f> props)
+        public static DataProperty<double> GO5Z(this IEnumerable<lA1f> props)
         {
-            return (WAUM<double>)props.vV7G((prop) => prop.Name == PName.ROTATION);
+            return (DataProperty<double>)props.vV7G((prop) => prop.Name == PName.ROTATION);
         }
 
         public static ValueList HO5S(this IEnumerable<lA1f> props)

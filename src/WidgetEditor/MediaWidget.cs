@@ -9,6 +9,7 @@ using Quaratia.Widgets;
 using Quaratia.Widgets.Layout;
 using Quaratia.Widgets.Primitives;
 using Quaratia.Localization;
+using AxControl = global::Qw3.kwG;
 
 namespace WidgetEditor
 {

@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace WidgetNoteProperties
 {

@@ -1,7 +1,7 @@
 namespace XA19
 {
     using System;
-    using cAUL;
+    using Quaratia.DataModel.Properties;
     using nI9b;
     using tA1v;
 
@@ -45,7 +45,7 @@ namespace XA19
         public static bool Ignore(this object prop)
         {
             // A null property is ignored; otherwise the cast assumes a BoolOverride wrapper.
-            return prop == null || !oI9j.Ignore(((cAUL.WAUM<Quaratia.Constants.BoolOverride>)prop).Value);
+            return prop == null || !oI9j.Ignore(((Quaratia.DataModel.Properties.DataProperty<Quaratia.Constants.BoolOverride>)prop).Value);
         }
 
         public static bool YA1b(this object prop)
@@ -62,12 +62,12 @@ namespace XA19
         /// Falls back to defaultValue unless the property is overridden and determinate; with no
         /// argument that is default(T).
         /// </summary>
-        public static T nA1Y<T>(this WAUM<T> prop, T defaultValue = default(T))
+        public static T nA1Y<T>(this DataProperty<T> prop, T defaultValue = default(T))
         {
             return !eA1T(prop) ? defaultValue : prop.Value;
         }
 
-        public static bool MA1w<T>(this WAUM<T> prop, T value)
+        public static bool MA1w<T>(this DataProperty<T> prop, T value)
         {
             if (!Overridden(prop))
             {

@@ -5,7 +5,7 @@ namespace XAI1
     using aOzC;
     using Quaratia.Constants;
     using Quaratia.Platform;
-    using cAUL;
+    using Quaratia.DataModel.Properties;
     using gAlY;
     using iAr7;
 
@@ -31,105 +31,105 @@ namespace XAI1
         /// Each accessor below reads the property stored under its key and casts it to the typed
         /// wrapper; the cast throws if that key holds a different value type.
         /// </summary>
-        public WAUM<qAlB> bAIU()
+        public DataProperty<qAlB> bAIU()
         {
-            return (WAUM<qAlB>)this[PName.BORDER_FILL];
+            return (DataProperty<qAlB>)this[PName.BORDER_FILL];
         }
 
-        public WAUM<double> SAIA()
+        public DataProperty<double> SAIA()
         {
-            return (WAUM<double>)this[PName.BORDER_WIDTH];
+            return (DataProperty<double>)this[PName.BORDER_WIDTH];
         }
 
-        public WAUM<LineStyle> DAIq()
+        public DataProperty<LineStyle> DAIq()
         {
-            return (WAUM<LineStyle>)this[PName.LINE_PATTERN];
+            return (DataProperty<LineStyle>)this[PName.LINE_PATTERN];
         }
 
-        public WAUM<double> AAIF()
+        public DataProperty<double> AAIF()
         {
-            return (WAUM<double>)this[PName.CORNER_RADIUS];
+            return (DataProperty<double>)this[PName.CORNER_RADIUS];
         }
 
-        public WAUM<qAlB> JAI9()
+        public DataProperty<qAlB> JAI9()
         {
-            return (WAUM<qAlB>)this[PName.FILL];
+            return (DataProperty<qAlB>)this[PName.FILL];
         }
 
-        public WAUM<double> UAIT()
+        public DataProperty<double> UAIT()
         {
-            return (WAUM<double>)this[PName.PADDING_LEFT];
+            return (DataProperty<double>)this[PName.PADDING_LEFT];
         }
 
-        public WAUM<double> TAIb()
+        public DataProperty<double> TAIb()
         {
-            return (WAUM<double>)this[PName.PADDING_TOP];
+            return (DataProperty<double>)this[PName.PADDING_TOP];
         }
 
-        public WAUM<double> gAIB()
+        public DataProperty<double> gAIB()
         {
-            return (WAUM<double>)this[PName.PADDING_RIGHT];
+            return (DataProperty<double>)this[PName.PADDING_RIGHT];
         }
 
-        public WAUM<double> gAI3()
+        public DataProperty<double> gAI3()
         {
-            return (WAUM<double>)this[PName.PADDING_BOTTOM];
+            return (DataProperty<double>)this[PName.PADDING_BOTTOM];
         }
 
         /// <summary>
         /// Wrap is an integer value here, not a flag.
         /// </summary>
-        public WAUM<int> QAIE()
+        public DataProperty<int> QAIE()
         {
-            return (WAUM<int>)this[PName.WRAP];
+            return (DataProperty<int>)this[PName.WRAP];
         }
 
         /// <summary>
         /// Vertical picks the layout direction that the wrap and spacing values apply along.
         /// </summary>
-        public WAUM<bool> IAIt()
+        public DataProperty<bool> IAIt()
         {
-            return (WAUM<bool>)this[PName.VERTICAL];
+            return (DataProperty<bool>)this[PName.VERTICAL];
         }
 
-        public WAUM<double> bAIm()
+        public DataProperty<double> bAIm()
         {
-            return (WAUM<double>)this[PName.HORIZONTAL_SPACING];
+            return (DataProperty<double>)this[PName.HORIZONTAL_SPACING];
         }
 
-        public WAUM<double> PAIo()
+        public DataProperty<double> PAIo()
         {
-            return (WAUM<double>)this[PName.VERTICAL_SPACING];
+            return (DataProperty<double>)this[PName.VERTICAL_SPACING];
         }
 
-        public WAUM<qAlB> mAIf()
+        public DataProperty<qAlB> mAIf()
         {
-            return (WAUM<qAlB>)this[PName.ITEM_BACK_COLOR];
+            return (DataProperty<qAlB>)this[PName.ITEM_BACK_COLOR];
         }
 
-        public WAUM<bool> WAIn()
+        public DataProperty<bool> WAIn()
         {
-            return (WAUM<bool>)this[PName.ITEM_HAS_ALT_COLOR];
+            return (DataProperty<bool>)this[PName.ITEM_HAS_ALT_COLOR];
         }
 
-        public WAUM<qAlB> dAI0()
+        public DataProperty<qAlB> dAI0()
         {
-            return (WAUM<qAlB>)this[PName.ITEM_ALT_COLOR];
+            return (DataProperty<qAlB>)this[PName.ITEM_ALT_COLOR];
         }
 
-        public WAUM<int> uAIX()
+        public DataProperty<int> uAIX()
         {
-            return (WAUM<int>)this[PName.ITEMS_PER_PAGE];
+            return (DataProperty<int>)this[PName.ITEMS_PER_PAGE];
         }
 
-        public WAUM<int> AAIS()
+        public DataProperty<int> AAIS()
         {
-            return (WAUM<int>)this[PName.START_PAGE];
+            return (DataProperty<int>)this[PName.START_PAGE];
         }
 
-        public WAUM<bool> UAIK()
+        public DataProperty<bool> UAIK()
         {
-            return (WAUM<bool>)this[PName.LOAD_LOCAL_DEFAULT];
+            return (DataProperty<bool>)this[PName.LOAD_LOCAL_DEFAULT];
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace YOL6
 {
-    public class TOLR : YOFg
+    public partial class TOLR : YOFg
     {
         private WeakEvent<c14w> _dragStartedHandlers;
 
@@ -42,7 +42,7 @@ namespace YOL6
 
         public void ResetPopupParentDelta()
         {
-            OnDragStarted(new c14w(dAPE.Zero, dAPE.Zero, AxMouseButtons.Left));
+            GL0S(new c14w(dAPE.Zero, dAPE.Zero, AxMouseButtons.Left));
         }
 
         public override void iL06(EventArgs e)
@@ -104,7 +104,7 @@ namespace YOL6
             {
                 var v2 = new c14w(_mouseDownLocation, e.Location, e.J1JM());
 
-                OnDragStarted(v2);
+                GL0S(v2);
 
                 // If a DragStarted handler marks the event, the move is reported as handled.
                 if (v2.C14v())

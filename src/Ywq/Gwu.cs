@@ -18,7 +18,7 @@ namespace Ywq
     /// Base control that starts drag-and-drop after the left button moves more than 8 units from
     /// the press point.
     /// </summary>
-    public class Gwu : kwG
+    public partial class Gwu : kwG
     {
         protected srxh DPoint;
         protected bool DragSet;
@@ -54,7 +54,7 @@ namespace Ywq
         /// </summary>
         public void ManualDrag()
         {
-            OnDragStart(new H55(srxh.BcjK, srxh.BcjK, AxMouseButtons.Left));
+            JFvA(new H55(srxh.BcjK, srxh.BcjK, AxMouseButtons.Left));
         }
 
         public override void zFvX(EventArgs e)
@@ -109,7 +109,7 @@ namespace Ywq
             if (DragSet && FYQh())
             {
                 H55 args = new H55(DPoint, e.Location, e.CqSd());
-                OnDragStart(args);
+                JFvA(args);
                 if (args.rqFE()) e.fqSw(true);
             }
             base.bFrM(e);

@@ -330,10 +330,10 @@ namespace bNgR {
             return new TNgC.hVFw<TValue>(propName, AIVB.sIVi.UIVh(label), control);
         }
 
-        protected static TNgC.zVLk<TValue> nNNr<TValue>(Quaratia.Constants.PName propName, object label, object comboBox, System.Func<cAUL.WAUM<TValue>, string> stringFromValue, System.Func<cAUL.WAUM<TValue>, string, bool> setFromString, double dpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) {
+        protected static TNgC.zVLk<TValue> nNNr<TValue>(Quaratia.Constants.PName propName, object label, object comboBox, System.Func<Quaratia.DataModel.Properties.DataProperty<TValue>, string> stringFromValue, System.Func<Quaratia.DataModel.Properties.DataProperty<TValue>, string, bool> setFromString, double dpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) {
             var row = new TNgC.zVLk<TValue>(propName, AIVB.sIVi.UIVh(label), (Quaratia.Components.ComboBox)comboBox, null, dpi, alignment);
-            row.QVLp(new LVaf.gVah<cAUL.WAUM<TValue>, string>(prop => stringFromValue.Invoke(prop)));
-            row.cVL8(new QVaW.VVav<cAUL.WAUM<TValue>, string, bool>((prop, text) => setFromString.Invoke(prop, text)));
+            row.QVLp(new LVaf.gVah<Quaratia.DataModel.Properties.DataProperty<TValue>, string>(prop => stringFromValue.Invoke(prop)));
+            row.cVL8(new QVaW.VVav<Quaratia.DataModel.Properties.DataProperty<TValue>, string, bool>((prop, text) => setFromString.Invoke(prop, text)));
             return row;
         }
 
@@ -408,7 +408,7 @@ namespace bNgR {
                 button.TOIt(Quaratia.Platform.ControlContext.AlignmentControl);
                 return button;
             })), sNNu(), true, true, double.MinValue, 3d);
-            buttons.COOg(Quaratia.Platform.ControlContext.AlignmentControl);
+            buttons.ButtonContext = Quaratia.Platform.ControlContext.AlignmentControl;
             return buttons;
         }
 
@@ -620,7 +620,7 @@ namespace bNgR {
             eAhI.tAhV typeface = textStyle.Typeface;
             // A fresh typeface property is made each time a style is attached, and the row's
             // handlers are hooked to it.
-            cAUL.WAUM<eAhI.tAhV> typefaceProp = tA1v.lA1f.Create<eAhI.tAhV>(Quaratia.Constants.PName.TYPEFACE, (object)typeface, (object)lLQ0.ELQe.ULf1(136720));
+            Quaratia.DataModel.Properties.DataProperty<eAhI.tAhV> typefaceProp = tA1v.lA1f.Create<eAhI.tAhV>(Quaratia.Constants.PName.TYPEFACE, (object)typeface, (object)lLQ0.ELQe.ULf1(136720));
             typefaceProp.Overridden = typeface.IAhy(false);
             nNN4().hVLo(typefaceProp, textStyle.Capabilities);
             if (applyTypeface) {
@@ -659,10 +659,10 @@ namespace bNgR {
         }
 
         private void OnTypefaceChanged(object sender, V15o.N15m<Quaratia.Constants.PName> e) {
-            ApplyTypeface((cAUL.WAUM<eAhI.tAhV>)sender);
+            ApplyTypeface((Quaratia.DataModel.Properties.DataProperty<eAhI.tAhV>)sender);
         }
 
-        private void ApplyTypeface(cAUL.WAUM<eAhI.tAhV> typefaceProp) {
+        private void ApplyTypeface(Quaratia.DataModel.Properties.DataProperty<eAhI.tAhV> typefaceProp) {
             eAhI.tAhV typeface = typefaceProp.Value;
             typeface.Overridden = typefaceProp.Overridden;
             // When the font name itself is overridden, the typeface is forced to keep that family
@@ -683,8 +683,8 @@ namespace bNgR {
         }
 
         private void OnFontNameChanged(object sender, System.EventArgs e) {
-            cAUL.WAUM<eAhI.tAhV> typefaceProp = nNN4().jVLx();
-            cAUL.WAUM<string> fontName = ((UO8i.zO8b)(object)Style).tO8u();
+            Quaratia.DataModel.Properties.DataProperty<eAhI.tAhV> typefaceProp = nNN4().jVLx();
+            Quaratia.DataModel.Properties.DataProperty<string> fontName = ((UO8i.zO8b)(object)Style).tO8u();
             // A font name that is not overridden clears the typeface override, so both go back to
             // inherited together.
             if (!fontName.Overridden) {
@@ -932,7 +932,7 @@ namespace bNgR {
 
         protected abstract class xVqu<TValue> : TNgC.TVqU {
 
-            private cAUL.WAUM<TValue> property;
+            private Quaratia.DataModel.Properties.DataProperty<TValue> property;
 
             private TValue pendingValue;
             private bool hasPendingValue;
@@ -951,12 +951,12 @@ namespace bNgR {
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public cAUL.WAUM<TValue> jVLx() {
+            public Quaratia.DataModel.Properties.DataProperty<TValue> jVLx() {
                 return property;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            private void SetProperty(cAUL.WAUM<TValue> value) {
+            private void SetProperty(Quaratia.DataModel.Properties.DataProperty<TValue> value) {
                 // The handler comes off the old property before the new one is stored, so a
                 // replaced property cannot write back into this row.
                 if (property != null) {
@@ -1100,7 +1100,7 @@ namespace bNgR {
             }
 
             public override void qL7Y(tA1v.lA1f prop, Quaratia.Platform.Controls.Capabilities capabilities) {
-                SetProperty((cAUL.WAUM<TValue>)(object)prop);
+                SetProperty((Quaratia.DataModel.Properties.DataProperty<TValue>)(object)prop);
                 // The row is enabled only when a property is bound and the capabilities allow its
                 // name.
                 nO94(prop == null ? false : SMtk.XMta.eMt6(capabilities, prop.Name, null));
@@ -1111,13 +1111,13 @@ namespace bNgR {
                 return jVLx();
             }
 
-            private void LoadFromProperty(cAUL.WAUM<TValue> prop) {
+            private void LoadFromProperty(Quaratia.DataModel.Properties.DataProperty<TValue> prop) {
                 pVqw(prop.Overridden);
                 Value = prop.Value;
             }
 
             private void OnPropertyChanged(object sender, V15o.N15m<Quaratia.Constants.PName> e) {
-                LoadFromProperty((cAUL.WAUM<TValue>)sender);
+                LoadFromProperty((Quaratia.DataModel.Properties.DataProperty<TValue>)sender);
             }
 
             protected void BVqz(object sender, System.EventArgs e) {
@@ -1290,7 +1290,7 @@ namespace bNgR {
                 Style[Quaratia.Constants.PName.FONT_STRETCH].IA1e((object)sVLN().Stretch);
             }
 
-            internal void hVLo(cAUL.WAUM<eAhI.tAhV> prop, Quaratia.Platform.Controls.Capabilities capabilities) {
+            internal void hVLo(Quaratia.DataModel.Properties.DataProperty<eAhI.tAhV> prop, Quaratia.Platform.Controls.Capabilities capabilities) {
                 qL7Y(prop, capabilities);
                 MVLQ(prop.Value);
             }
@@ -1378,8 +1378,8 @@ namespace bNgR {
             private readonly global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> valueMap;
             private readonly double dpi;
 
-            private QVaW.VVav<cAUL.WAUM<TValue>, string, bool> setFromString;
-            private LVaf.gVah<cAUL.WAUM<TValue>, string> stringFromValue;
+            private QVaW.VVav<Quaratia.DataModel.Properties.DataProperty<TValue>, string, bool> setFromString;
+            private LVaf.gVah<Quaratia.DataModel.Properties.DataProperty<TValue>, string> stringFromValue;
 
             public zVLk(Quaratia.Constants.PName propName, string label, Quaratia.Components.ComboBox comboBox, global::TwoWayCollections.TwoWayDictionary<XOFN.YOFg, TValue> map = null, double unitDpi = 72d, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, (XOFN.YOFg)comboBox, alignment) {
                 LVFx = comboBox;
@@ -1414,22 +1414,22 @@ namespace bNgR {
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public QVaW.VVav<cAUL.WAUM<TValue>, string, bool> rVL4() {
+            public QVaW.VVav<Quaratia.DataModel.Properties.DataProperty<TValue>, string, bool> rVL4() {
                 return setFromString;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public void cVL8(QVaW.VVav<cAUL.WAUM<TValue>, string, bool> handler) {
+            public void cVL8(QVaW.VVav<Quaratia.DataModel.Properties.DataProperty<TValue>, string, bool> handler) {
                 setFromString = handler;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public LVaf.gVah<cAUL.WAUM<TValue>, string> QVL2() {
+            public LVaf.gVah<Quaratia.DataModel.Properties.DataProperty<TValue>, string> QVL2() {
                 return stringFromValue;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public void QVLp(LVaf.gVah<cAUL.WAUM<TValue>, string> handler) {
+            public void QVLp(LVaf.gVah<Quaratia.DataModel.Properties.DataProperty<TValue>, string> handler) {
                 stringFromValue = handler;
             }
 

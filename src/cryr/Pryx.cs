@@ -356,15 +356,15 @@ namespace cryr
             group.IOM4(8d);
 
             POUh.SimpleButtonGroup horizontalButtons = new POUh.SimpleButtonGroup(true, Array.Empty<oOIL.zOIq>());
-            horizontalButtons.dOOE = true;
+            horizontalButtons.ExclusiveSelection = true;
             horizontalButtons.ButtonSize = Jry9();
-            horizontalButtons.COOg(ControlContext.AlignmentControl);
+            horizontalButtons.ButtonContext = ControlContext.AlignmentControl;
             horizontalButtons.KO99(ToolbarMargin());
 
             POUh.SimpleButtonGroup verticalButtons = new POUh.SimpleButtonGroup(true, Array.Empty<oOIL.zOIq>());
-            verticalButtons.dOOE = true;
+            verticalButtons.ExclusiveSelection = true;
             verticalButtons.ButtonSize = Jry9();
-            verticalButtons.COOg(ControlContext.AlignmentControl);
+            verticalButtons.ButtonContext = ControlContext.AlignmentControl;
             verticalButtons.KO99(ToolbarMargin());
 
             horizontalButtons.PUWJ(3d);

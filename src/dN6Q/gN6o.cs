@@ -22,7 +22,7 @@ namespace dN6Q
             disableOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_disabled, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(90590)));
             toggleOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_visible_toggle, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89398)));
             optionGroup = FNaU.aNa1.CNat(enableOption, disableOption, toggleOption);
-            optionGroup.pOOj(OnOptionChanged);
+            optionGroup.SelectionChanged += OnOptionChanged;
             Content = optionGroup;
         }
 

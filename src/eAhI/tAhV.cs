@@ -6,7 +6,7 @@ using Quaratia;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using eVaz;
 using pVaY;
 using Utilities.Numerics;
@@ -204,10 +204,10 @@ namespace eAhI {
       return yAhQ();
     }
 
-    public void AAhO(AAU0.lAUe bold) {
+    public void AAhO(Quaratia.DataModel.Properties.BoolProperty bold) {
       if (!XA19.eA1s.YA1b(bold))
         return;
-      this.Bold = bold.WAUX();
+      this.Bold = bold.GetIsTrue();
     }
 
     public AxFontStyle Style {
@@ -235,10 +235,10 @@ namespace eAhI {
       return lAow;
     }
 
-    public void DAhM(AAU0.lAUe italic) {
+    public void DAhM(Quaratia.DataModel.Properties.BoolProperty italic) {
       if (!XA19.eA1s.YA1b(italic))
         return;
-      this.Italic = italic.WAUX();
+      this.Italic = italic.GetIsTrue();
     }
 
     public int Stretch {
@@ -315,7 +315,7 @@ namespace eAhI {
         zAoo = true;
     }
 
-    public tAhV(WAUM<string> family, WAUM<int> weight, WAUM<AxFontStyle> style, WAUM<int> stretch) {
+    public tAhV(DataProperty<string> family, DataProperty<int> weight, DataProperty<AxFontStyle> style, DataProperty<int> stretch) {
       bAob = pAoj;
       wAoi = true;
       weightValue = 400;

@@ -5,7 +5,7 @@ using AIVB;
 using AQJ;
 using BAW8;
 using bVak;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using dUED;
 using gAlY;
 using QMc4 = global::QuaratiaRP.QMc4;
@@ -428,7 +428,7 @@ namespace evc
             using (YVS5.dVSP updating = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), xfO))
             {
                 Indeterminate = source.Indeterminate;
-                Dast.Effects.Shadow shadow = ((cAUL.WAUM<Dast.Effects.Shadow>)(object)source).Value;
+                Dast.Effects.Shadow shadow = ((Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>)(object)source).Value;
 
                 bool on = shadow.On;
                 enabledCheck.Selected = on;

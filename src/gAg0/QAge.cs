@@ -19,9 +19,8 @@ using XA19;
 using dLvA;
 using UO8i;
 using FontServices;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using eAhI;
-using AAU0;
 using yAZN;
 using DOZ1;
 
@@ -59,7 +58,7 @@ namespace gAg0
         /// </summary>
         public object ValueAsObject(PName a) => this[a].QFgN();
 
-        public WAUM<Guid> aAgl() => (WAUM<Guid>)this[PName.BASE_STYLE];
+        public DataProperty<Guid> aAgl() => (DataProperty<Guid>)this[PName.BASE_STYLE];
 
         public FontSpec Font
         {
@@ -76,7 +75,7 @@ namespace gAg0
             }
         }
 
-        public WAUM<string> QAg7() => (WAUM<string>)this[PName.FONT_NAME];
+        public DataProperty<string> QAg7() => (DataProperty<string>)this[PName.FONT_NAME];
 
         public string FontName
         {
@@ -134,107 +133,107 @@ namespace gAg0
         /// </summary>
         public bool hAgW(out bool a, out bool b) => zO8b.wO8t(this[PName.UNDERLINE], this[PName.STRIKETHROUGH], out a, out b);
 
-        public WAUM<dAPE> RAg6() => (WAUM<dAPE>)this[PName.LOCATION];
+        public DataProperty<dAPE> RAg6() => (DataProperty<dAPE>)this[PName.LOCATION];
 
-        public WAUM<Size2D> eAg5() => (WAUM<Size2D>)this[PName.SIZE];
+        public DataProperty<Size2D> eAg5() => (DataProperty<Size2D>)this[PName.SIZE];
 
-        public WAUM<double> fAg8() => (WAUM<double>)this[PName.BUTTON_SIZE];
+        public DataProperty<double> fAg8() => (DataProperty<double>)this[PName.BUTTON_SIZE];
 
-        public WAUM<Position> IAg2() => (WAUM<Position>)this[PName.PIN_HORIZONTAL];
+        public DataProperty<Position> IAg2() => (DataProperty<Position>)this[PName.PIN_HORIZONTAL];
 
-        public WAUM<Position> QAgz() => (WAUM<Position>)this[PName.PIN_VERTICAL];
+        public DataProperty<Position> QAgz() => (DataProperty<Position>)this[PName.PIN_VERTICAL];
 
-        public WAUM<bool> AANr() => (WAUM<bool>)this[PName.FIXED_HEIGHT];
+        public DataProperty<bool> AANr() => (DataProperty<bool>)this[PName.FIXED_HEIGHT];
 
-        public WAUM<bool> DANN() => (WAUM<bool>)this[PName.FIXED_WIDTH];
+        public DataProperty<bool> DANN() => (DataProperty<bool>)this[PName.FIXED_WIDTH];
 
-        public WAUM<bool> WANV() => (WAUM<bool>)this[PName.VISIBLE];
+        public DataProperty<bool> WANV() => (DataProperty<bool>)this[PName.VISIBLE];
 
         /// <summary>
         /// Placed, bold, italic and the IX style setting have their own entry types instead of the
         /// generic wrapper. Casting them to the wrapper would fail.
         /// </summary>
-        public lAUe PANy() => (lAUe)this[PName.PLACED];
+        public BoolProperty PANy() => (BoolProperty)this[PName.PLACED];
 
-        public WAUM<int> JANU() => (WAUM<int>)this[PName.FONT_WEIGHT];
+        public DataProperty<int> JANU() => (DataProperty<int>)this[PName.FONT_WEIGHT];
 
-        public WAUM<AxFontStyle> IANA() => (WAUM<AxFontStyle>)this[PName.FONT_STYLE];
+        public DataProperty<AxFontStyle> IANA() => (DataProperty<AxFontStyle>)this[PName.FONT_STYLE];
 
-        public WAUM<int> jANq() => (WAUM<int>)this[PName.FONT_STRETCH];
+        public DataProperty<int> jANq() => (DataProperty<int>)this[PName.FONT_STRETCH];
 
-        public WAUM<double> hANF() => (WAUM<double>)this[PName.FONT_SIZE];
+        public DataProperty<double> hANF() => (DataProperty<double>)this[PName.FONT_SIZE];
 
-        public lAUe aAN9() => (lAUe)this[PName.BOLD];
+        public BoolProperty aAN9() => (BoolProperty)this[PName.BOLD];
 
-        public lAUe hANT() => (lAUe)this[PName.ITALIC];
+        public BoolProperty hANT() => (BoolProperty)this[PName.ITALIC];
 
-        public WAUM<bool> nANb() => (WAUM<bool>)this[PName.UNDERLINE];
+        public DataProperty<bool> nANb() => (DataProperty<bool>)this[PName.UNDERLINE];
 
-        public WAUM<qAlB> LANB() => (WAUM<qAlB>)this[PName.FORE_GROUND_FILL];
+        public DataProperty<qAlB> LANB() => (DataProperty<qAlB>)this[PName.FORE_GROUND_FILL];
 
-        public WAUM<qAlB> HAN3() => (WAUM<qAlB>)this[PName.FILL];
+        public DataProperty<qAlB> HAN3() => (DataProperty<qAlB>)this[PName.FILL];
 
-        public WAUM<qAlB> SANE() => (WAUM<qAlB>)this[PName.BORDER_FILL];
+        public DataProperty<qAlB> SANE() => (DataProperty<qAlB>)this[PName.BORDER_FILL];
 
-        public WAUM<double> KANt() => (WAUM<double>)this[PName.OPACITY];
+        public DataProperty<double> KANt() => (DataProperty<double>)this[PName.OPACITY];
 
-        public WAUM<double> oANm() => (WAUM<double>)this[PName.CORNER_RADIUS];
+        public DataProperty<double> oANm() => (DataProperty<double>)this[PName.CORNER_RADIUS];
 
-        public WAUM<AxStringAlignment> SANo() => (WAUM<AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT];
+        public DataProperty<AxStringAlignment> SANo() => (DataProperty<AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT];
 
-        public WAUM<AxStringAlignment> UANf() => (WAUM<AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT];
+        public DataProperty<AxStringAlignment> UANf() => (DataProperty<AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT];
 
-        public WAUM<double> rANn() => (WAUM<double>)this[PName.PADDING_LEFT];
+        public DataProperty<double> rANn() => (DataProperty<double>)this[PName.PADDING_LEFT];
 
-        public WAUM<double> EAN0() => (WAUM<double>)this[PName.PADDING_TOP];
+        public DataProperty<double> EAN0() => (DataProperty<double>)this[PName.PADDING_TOP];
 
-        public WAUM<double> iANX() => (WAUM<double>)this[PName.PADDING_RIGHT];
+        public DataProperty<double> iANX() => (DataProperty<double>)this[PName.PADDING_RIGHT];
 
-        public WAUM<double> QANS() => (WAUM<double>)this[PName.PADDING_BOTTOM];
+        public DataProperty<double> QANS() => (DataProperty<double>)this[PName.PADDING_BOTTOM];
 
-        public WAUM<double> OANK() => (WAUM<double>)this[PName.BORDER_WIDTH];
+        public DataProperty<double> OANK() => (DataProperty<double>)this[PName.BORDER_WIDTH];
 
-        public WAUM<LineStyle> qANa() => (WAUM<LineStyle>)this[PName.LINE_PATTERN];
+        public DataProperty<LineStyle> qANa() => (DataProperty<LineStyle>)this[PName.LINE_PATTERN];
 
-        public WAUM<ArrowPair> kAN7() => (WAUM<ArrowPair>)this[PName.LINE_ENDS];
+        public DataProperty<ArrowPair> kAN7() => (DataProperty<ArrowPair>)this[PName.LINE_ENDS];
 
-        public WAUM<double> uANC() => (WAUM<double>)this[PName.LINE_SPACING];
+        public DataProperty<double> uANC() => (DataProperty<double>)this[PName.LINE_SPACING];
 
-        public WAUM<LAAh> YAN6() => (WAUM<LAAh>)this[PName.BULLETED_LIST];
+        public DataProperty<LAAh> YAN6() => (DataProperty<LAAh>)this[PName.BULLETED_LIST];
 
-        public WAUM<CacheableImageSource> fAN5() => (WAUM<CacheableImageSource>)this[PName.IMAGE];
+        public DataProperty<CacheableImageSource> fAN5() => (DataProperty<CacheableImageSource>)this[PName.IMAGE];
 
-        public WAUM<CacheableImageSource> iAN8() => (WAUM<CacheableImageSource>)this[PName.BACK_IMAGE];
+        public DataProperty<CacheableImageSource> iAN8() => (DataProperty<CacheableImageSource>)this[PName.BACK_IMAGE];
 
-        public WAUM<AlignmentPair> HAN2() => (WAUM<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
+        public DataProperty<AlignmentPair> HAN2() => (DataProperty<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
 
-        public WAUM<ImageRepeat> GANz() => (WAUM<ImageRepeat>)this[PName.IMAGE_REPEAT];
+        public DataProperty<ImageRepeat> GANz() => (DataProperty<ImageRepeat>)this[PName.IMAGE_REPEAT];
 
-        public WAUM<mAZg> VAcr() => (WAUM<mAZg>)this[PName.IMAGE_FILTER];
+        public DataProperty<mAZg> VAcr() => (DataProperty<mAZg>)this[PName.IMAGE_FILTER];
 
         public tAUK lAcN() => (tAUK)this[PName.IX_STYLES];
 
-        public WAUM<double> rAcV() => (WAUM<double>)this[PName.ROTATION];
+        public DataProperty<double> rAcV() => (DataProperty<double>)this[PName.ROTATION];
 
-        public WAUM<Dast.Effects.Shadow> vAcy() => (WAUM<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
+        public DataProperty<Dast.Effects.Shadow> vAcy() => (DataProperty<Dast.Effects.Shadow>)this[PName.OUTER_SHADOW];
 
-        public WAUM<Dast.Effects.Shadow> WAcU() => (WAUM<Dast.Effects.Shadow>)this[PName.INNER_SHADOW];
+        public DataProperty<Dast.Effects.Shadow> WAcU() => (DataProperty<Dast.Effects.Shadow>)this[PName.INNER_SHADOW];
 
-        public WAUM<Dast.Effects.Shadow> mAcA() => (WAUM<Dast.Effects.Shadow>)this[PName.TEXT_SHADOW];
+        public DataProperty<Dast.Effects.Shadow> mAcA() => (DataProperty<Dast.Effects.Shadow>)this[PName.TEXT_SHADOW];
 
-        public WAUM<Position> iAcq() => (WAUM<Position>)this[PName.BORDER_VISIBILITY];
+        public DataProperty<Position> iAcq() => (DataProperty<Position>)this[PName.BORDER_VISIBILITY];
 
-        public WAUM<Position> mAcF() => (WAUM<Position>)this[PName.CORNER_VISIBILITY];
+        public DataProperty<Position> mAcF() => (DataProperty<Position>)this[PName.CORNER_VISIBILITY];
 
-        public WAUM<double> sAc9() => (WAUM<double>)this[PName.CHARACTER_SPACING];
+        public DataProperty<double> sAc9() => (DataProperty<double>)this[PName.CHARACTER_SPACING];
 
-        public WAUM<Baseline> lAcT() => (WAUM<Baseline>)this[PName.TEXT_BASELINE];
+        public DataProperty<Baseline> lAcT() => (DataProperty<Baseline>)this[PName.TEXT_BASELINE];
 
-        public WAUM<LetterCasing> eAcb() => (WAUM<LetterCasing>)this[PName.LETTER_CASE];
+        public DataProperty<LetterCasing> eAcb() => (DataProperty<LetterCasing>)this[PName.LETTER_CASE];
 
-        public WAUM<bool> xAcB() => (WAUM<bool>)this[PName.STRIKETHROUGH];
+        public DataProperty<bool> xAcB() => (DataProperty<bool>)this[PName.STRIKETHROUGH];
 
-        public WAUM<Guid> qAc3() => (WAUM<Guid>)this[PName.MASTER_VIEW];
+        public DataProperty<Guid> qAc3() => (DataProperty<Guid>)this[PName.MASTER_VIEW];
 
         public dAPE Location
         {

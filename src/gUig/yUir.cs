@@ -23,7 +23,7 @@ namespace gUig
             }
         }
 
-        public static bool UUiO(cAUL.WAUM<double> value, object text, double defaultWhenEmpty, Func<string, double, ValueTuple<bool, double>> parser)
+        public static bool UUiO(Quaratia.DataModel.Properties.DataProperty<double> value, object text, double defaultWhenEmpty, Func<string, double, ValueTuple<bool, double>> parser)
         {
             // Empty or null text counts as success without touching the value, so a blank field
             // leaves the current size in place rather than failing validation.
@@ -42,7 +42,7 @@ namespace gUig
             // contents and the caller sees false.
             if (isValid)
             {
-                value.qAUm(parsed);
+                value.ForceValue(parsed);
             }
 
             return isValid;
@@ -80,7 +80,7 @@ namespace gUig
             return new ValueTuple<bool, double>(false, -1.0);
         }
 
-        public static string VUiM(cAUL.WAUM<double> value, double defaultWhenEmpty)
+        public static string VUiM(Quaratia.DataModel.Properties.DataProperty<double> value, double defaultWhenEmpty)
         {
             // An indeterminate value (for example several controls with differing sizes) formats
             // as an empty string, which UUiO and FUiH in turn treat as "leave unchanged".
@@ -91,7 +91,7 @@ namespace gUig
                     : yUir.OUGD[0]);
         }
 
-        public static string xUiL(cAUL.WAUM<double> value, double defaultWhenEmpty)
+        public static string xUiL(Quaratia.DataModel.Properties.DataProperty<double> value, double defaultWhenEmpty)
         {
             return yUir.VUiM(value, defaultWhenEmpty);
         }
@@ -120,14 +120,14 @@ namespace gUig
             return new ValueTuple<bool, double>(false, -1.0);
         }
 
-        public static string bUi9(cAUL.WAUM<double> value, double defaultWhenEmpty)
+        public static string bUi9(Quaratia.DataModel.Properties.DataProperty<double> value, double defaultWhenEmpty)
         {
             return value.Indeterminate
                 ? ""
                 : FontServices.FontSpec.aAo6(value.Value, defaultWhenEmpty);
         }
 
-        public static bool FUiH(cAUL.WAUM<double> value, object text)
+        public static bool FUiH(Quaratia.DataModel.Properties.DataProperty<double> value, object text)
         {
             // The null check is already covered by IsNullOrEmpty; both lead to success with the
             // value left unchanged.
@@ -140,7 +140,7 @@ namespace gUig
             {
                 // double.Parse uses the current culture, so the decimal separator follows the
                 // user's locale; an OverflowException from very large input is not caught here.
-                value.qAUm(global::Utilities.Numerics.NumericExtensions.NormalizeAngle(double.Parse((string)text)));
+                value.ForceValue(global::Utilities.Numerics.NumericExtensions.NormalizeAngle(double.Parse((string)text)));
                 return true;
             }
             catch (FormatException)
@@ -150,7 +150,7 @@ namespace gUig
             return false;
         }
 
-        public static string DUiT(cAUL.WAUM<double> value)
+        public static string DUiT(Quaratia.DataModel.Properties.DataProperty<double> value)
         {
             return value.Indeterminate
                 ? ""

@@ -19,6 +19,7 @@ using Wgh;
 using LJz;
 using global::MelsaVanLib.Edits;
 using nF8;
+using IconButton = global::sWC.MWO;
 
 namespace hGr
 {

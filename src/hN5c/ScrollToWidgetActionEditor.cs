@@ -41,7 +41,7 @@ namespace hN5c
       // Must run before the change handler is attached, so selecting the saved radio does not
       // write back to the action.
       this.UpdateDirection();
-      directionGroup.pOOj(new EventHandler(this.OnDirectionChanged));
+      directionGroup.SelectionChanged += new EventHandler(this.OnDirectionChanged);
       this.container.vOFS(directionGroup, true);
       hOM0.wOMe easingLayout = FNaU.aNa1.WNaT(out this.easingDropdown, out this.durationInput, null, 18.0);
       this.easingDropdown.PONF(IxConstants.t1Bu());

@@ -272,7 +272,7 @@ namespace iNcD
             baseStyle.NVLX(OnBaseStyleChanged);
             uNgJ(baseStyle);
             var pageAlignment = this.vNNq<LayoutAlignment>(PName.PAGE_ALIGNMENT, lLQ0.ELQe.ULf1(138338), pageAlignmentOptions);
-            pageAlignment.EVFb.COOg(ControlContext.AlignmentControl);
+            pageAlignment.EVFb.ButtonContext = ControlContext.AlignmentControl;
             eVaz.mVap.OVRL(pageAlignment.EVFb.Buttons, button => button.TOIt(ControlContext.AlignmentControl));
             uNgJ(pageAlignment);
             AddColorProperty(PName.FILL, lLQ0.ELQe.ULf1(138362), lLQ0.ELQe.ULf1(136906));

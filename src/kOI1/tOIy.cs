@@ -1,9 +1,4 @@
 using Quaratia.Platform;
-using EAkj = kOA3.EAko<kqFV.kqAU>;
-using oOIL = kOA3.DAkF;
-using dLvA = YOIj.dLvy;
-using xAPw = VKBz.dAOJ;
-using lMNp = VwNe.XMNS;
 
 namespace kOI1
 {
@@ -23,7 +18,7 @@ namespace kOI1
             JOyk(false);
             mOIh(new global::Quaratia.Geometry.Vector2D(X, Y));
             XOy3(X + 3);
-            gOyc(new lMNp.XMN2(X, 0));
+            gOyc(new global::Geometry.Size2D(X, 0));
             TOIt(Quaratia.Platform.ControlContext.Toggle);
         }
         public string fOIU() { return this.caption; }

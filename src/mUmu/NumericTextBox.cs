@@ -533,7 +533,7 @@ namespace mUmu
 			set { indeterminate = value; }
 		}
 		
-		public virtual void ApplyProperty( cAUL.WAUM<double> property, Double size = 72)
+		public virtual void ApplyProperty( Quaratia.DataModel.Properties.DataProperty<double> property, Double size = 72)
 		{
 			double d;
 			// The value is multiplied by 100 only for the property names that jIHM selects.

@@ -11,7 +11,7 @@ using B12G;
 using BIpd;
 using byyy;
 using C18p;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using cOam;
 using cOf5;
 using COnD;
@@ -796,7 +796,7 @@ namespace oyUQ
 
         public void dyOr(List<lA1f> props, bool b = false)
         {
-            WAUM<Guid> m = oOP2.TO50(props);
+            DataProperty<Guid> m = oOP2.TO50(props);
             IEnumerable<PName> d = null;
 
             // An overridden value from TO50 is moved to the front of props so it is applied before
@@ -1128,7 +1128,7 @@ namespace oyUQ
             IEnumerable<FI6j> textObjects = mVap.qVkl<FI6j>(mVap.qVk1<IHasText>(DiagramObjectExtensions.Descendants(DiagramObjects, true, false, false, true, false, false, null)));
             foreach (FI6j obj in textObjects)
             {
-                WAUM<string> family = obj.wI8D().QAg7();
+                DataProperty<string> family = obj.wI8D().QAg7();
                 if (family.Indeterminate)
                 {
                     families.Add(mVap.Select<Y1ko.g1kh, string>(obj.AttributedString.YL5R(), new gVah<Y1ko.g1kh, string>(run => run.Family)));

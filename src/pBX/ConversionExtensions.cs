@@ -18,7 +18,7 @@ namespace pBX
         /// </summary>
         internal static Direction ToDirection(this object value)
         {
-            switch (kxsj.op_Explicit(value))
+            switch ((int)(kxsj)value)
             {
                 case 1:
                     return Direction.Up;
@@ -39,7 +39,7 @@ namespace pBX
         /// </summary>
         internal static IxEventType ToEventType(this object value)
         {
-            switch (kxsj.op_Explicit(value))
+            switch ((int)(kxsj)value)
             {
                 case 0:
                     return IxEventType.OnClick;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Common.Main;
 using StringUtil = global::MelsaVan.StringExtensions;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace rRe
 {

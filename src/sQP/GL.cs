@@ -6,6 +6,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using SizeD = global::Geometry.Size2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace sQP
 {

@@ -285,7 +285,7 @@ namespace sQP
 			IDisposable disposable = Client.mRo(true, null);
 			try
 			{
-				if (startMove && (this.B76.u7H.oqJE() || !this.B76.u7H.VqJH || this.NOjz == null || !this.NOjz.IqG9))
+				if (startMove && (B76.u7H.oqJE() || !B76.u7H.VqJH || this.NOjz == null || !this.NOjz.IqG9))
 				{
 					this.NOjz = new Fcc.NcL(state.objects, this.FHt.jHD.I2eH<Connector>(this.FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
 					this.KGB8(ref state);

@@ -19,7 +19,7 @@ using Quaratia.Client.Import;
 using JW3;
 using System.Collections.Generic;
 using pWq;
-using zCu;
+using GridCells;
 
 namespace uhi
 {
@@ -64,7 +64,7 @@ namespace uhi
       bodyGrid.CYrC(new GridSizing.GridSize[] { GridSizing.GridSize.Fit, GridSizing.GridSize.Fit, GridSizing.GridSize.Star });
       // Puts the body grid in the last row, below the header and below the row that the step
       // takes.
-      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(bodyGrid, CC6.kYr4, 2);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(bodyGrid, GridCellArea.Row, 2);
       backButton = new WWM(DfF.nf1.i2JE(xraI.qESJ(93624)));
       backButton.eYmH(OnBackClick);
       XOw xOw = textBox = new XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -155,7 +155,7 @@ namespace uhi
       currentStep = generator.j73e();
       // Puts the step in the middle row of the content grid, between the header and the body that
       // holds the buttons.
-      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(currentStep, CC6.kYr4, 1);
+      Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(currentStep, GridCellArea.Row, 1);
       contentGrid.lYUx(currentStep, true);
       backButton.Visible = generator.t7SG();
       textBox.Visible = false;

@@ -43,7 +43,7 @@ namespace xN21
             hideOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_hide, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(90474)));
             toggleOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_visible_toggle, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89398)));
             POUh.SimpleButtonGroup actionTypeGroup = FNaU.aNa1.CNat(new oOIL.zOIq[] { showOption, hideOption, toggleOption });
-            actionTypeGroup.pOOj(new System.EventHandler(OnActionTypeChanged));
+            actionTypeGroup.SelectionChanged += new System.EventHandler(OnActionTypeChanged);
             Content.vOFS(actionTypeGroup, true);
             showAnimationRow = FNaU.aNa1.TNab(out showAnimationPicker, out showEasingPicker, out showDurationInput, null);
             showAnimationLabel = eVaz.mVap.First<nUd5.yUdP>(eVaz.mVap.qVk1<nUd5.yUdP>(showAnimationRow));

@@ -231,7 +231,7 @@ namespace yIS3
                             }
                         case PName.PLACED:
                             {
-                                ((UVpG.nVp3)writer).BVp6(SIK1(lLQ0.ELQe.ULf1(291274)), !((AAU0.lAUe)prop).Placed, false);
+                                ((UVpG.nVp3)writer).BVp6(SIK1(lLQ0.ELQe.ULf1(291274)), !((Quaratia.DataModel.Properties.BoolProperty)prop).Placed, false);
                                 break;
                             }
                         default:
@@ -240,43 +240,43 @@ namespace yIS3
 
                                 // The checks run in order and the first match wins. Adding a type
                                 // means placing it before the final throw.
-                                if (prop is cAUL.WAUM<bool>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<bool>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj((bool)prop.QFgN());
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<string>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<string>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj(prop.QFgN().ToString(), false);
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<Guid>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<Guid>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj((Guid)prop.QFgN());
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<double>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<double>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj(PyWO.gyWU.NyWM((double)prop.QFgN(), prop.Name, xaml), false);
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<AxStringAlignment>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<AxStringAlignment>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj(PyWO.gyWU.pyWb((AxStringAlignment)prop.QFgN(), prop.Name), false);
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<LetterCasing>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<LetterCasing>)
                                 {
                                     ((UVpG.nVp3)writer).tLDj(PyWO.gyWU.hyWG((LetterCasing)prop.QFgN()), false);
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<gAlY.qAlB>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB>)
                                 {
                                     // Whether the fill is written as a foreground is decided from
                                     // the property name through BI9e.
@@ -284,13 +284,13 @@ namespace yIS3
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<LineStyle>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<LineStyle>)
                                 {
-                                    AISk(((cAUL.WAUM<LineStyle>)prop).Value, writer);
+                                    AISk(((Quaratia.DataModel.Properties.DataProperty<LineStyle>)prop).Value, writer);
                                     break;
                                 }
 
-                                if (prop is cAUL.WAUM<DOZ1.SOZy>)
+                                if (prop is Quaratia.DataModel.Properties.DataProperty<DOZ1.SOZy>)
                                 {
                                     DOZ1.SOZy dict = (DOZ1.SOZy)prop.QFgN();
                                     // Nested text formats are written inside their own scope. Each
@@ -315,38 +315,38 @@ namespace yIS3
 
                                 switch (prop)
                                 {
-                                    case cAUL.WAUM<global::Geometry.Size2D> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<global::Geometry.Size2D> _:
                                         iISa((global::Geometry.Size2D)prop.QFgN(), writer);
                                         break;
-                                    case cAUL.WAUM<global::Quaratia.Geometry.Vector2D> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<global::Quaratia.Geometry.Vector2D> _:
                                         jISl((global::Quaratia.Geometry.Vector2D)prop.QFgN(), writer);
                                         break;
-                                    case cAUL.WAUM<Quaratia.Platform.Drawing.ColorStyle> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle> _:
                                         ((UVpG.nVp3)writer).tLDj(pIuk((Quaratia.Platform.Drawing.ColorStyle)prop.QFgN()), false);
                                         break;
-                                    case cAUL.WAUM<ImageRepeat> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<ImageRepeat> _:
                                         ((UVpG.nVp3)writer).tLDj(PyWO.gyWU.byWj((ImageRepeat)prop.QFgN()), false);
                                         break;
-                                    case cAUL.WAUM<LayoutAlignment> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<LayoutAlignment> _:
                                         ((UVpG.nVp3)writer).tLDj(pIuk((LayoutAlignment)prop.QFgN()), false);
                                         break;
-                                    case cAUL.WAUM<global::Alignment.AlignmentPair> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<global::Alignment.AlignmentPair> _:
                                         zISK((global::Alignment.AlignmentPair)prop.QFgN(), writer);
                                         break;
                                     // These two types write MLDb and never read the property
                                     // value.
-                                    case cAUL.WAUM<SOWk.CacheableImageSource> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<SOWk.CacheableImageSource> _:
                                         ((UVpG.nVp3)writer).MLDb();
                                         break;
-                                    case cAUL.WAUM<yAZN.mAZg> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<yAZN.mAZg> _:
                                         ((UVpG.nVp3)writer).MLDb();
                                         break;
-                                    case cAUL.WAUM<Dast.Effects.Shadow> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow> _:
                                         UISC((Dast.Effects.Shadow)prop.QFgN(), writer);
                                         break;
                                     // Position writes nothing, although its name has already been
                                     // written above.
-                                    case cAUL.WAUM<Quaratia.Platform.Position> _:
+                                    case Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position> _:
                                         break;
                                     default:
                                         // Any other value type throws. This aborts the whole

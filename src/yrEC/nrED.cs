@@ -54,7 +54,7 @@ using eVaz;
 using WXb2;
 using LJNR;
 using Y1pD;
-using cAUL;
+using Quaratia.DataModel.Properties;
 using ucEy;
 using Lc1K;
 using Bcum;
@@ -251,7 +251,7 @@ namespace yrEC
             }
             foreach (var alignment in ird1.Keys)
             {
-                alignment.pOOj(OnAlignmentChanged);
+                alignment.SelectionChanged += OnAlignmentChanged;
             }
             if (drdx != null)
             {
@@ -702,17 +702,17 @@ namespace yrEC
                     case PName.OUTER_SHADOW:
                     case PName.INNER_SHADOW:
                     case PName.TEXT_SHADOW:
-                        ((cAUL.WAUM<Dast.Effects.Shadow>)Controller.Style[editor.oL0p()]).qAUm((Dast.Effects.Shadow)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<Dast.Effects.Shadow>)Controller.Style[editor.oL0p()]).ForceValue((Dast.Effects.Shadow)editor.Value);
                         break;
                     case PName.LINE_ENDS:
-                        ((cAUL.WAUM<LinkStyles.ArrowPair>)Controller.Style[editor.oL0p()]).qAUm((LinkStyles.ArrowPair)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<LinkStyles.ArrowPair>)Controller.Style[editor.oL0p()]).ForceValue((LinkStyles.ArrowPair)editor.Value);
                         break;
                     case PName.CORNER_VISIBILITY:
                     case PName.BORDER_VISIBILITY:
-                        ((cAUL.WAUM<Quaratia.Platform.Position>)Controller.Style[editor.oL0p()]).qAUm((Quaratia.Platform.Position)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Position>)Controller.Style[editor.oL0p()]).ForceValue((Quaratia.Platform.Position)editor.Value);
                         break;
                     case PName.IMAGE_FILTER:
-                        ((cAUL.WAUM<yAZN.mAZg>)Controller.Style[editor.oL0p()]).qAUm((yAZN.mAZg)editor.Value);
+                        ((Quaratia.DataModel.Properties.DataProperty<yAZN.mAZg>)Controller.Style[editor.oL0p()]).ForceValue((yAZN.mAZg)editor.Value);
                         break;
                 }
             }
@@ -742,7 +742,7 @@ namespace yrEC
         private void OnColorPickerReset(object sender, System.EventArgs e)
         {
             UPw.ColorFillSelector picker = (UPw.ColorFillSelector)sender;
-            picker.TPS((cAUL.WAUM<gAlY.qAlB>)Controller.Style[picker.c59()]);
+            picker.TPS((Quaratia.DataModel.Properties.DataProperty<gAlY.qAlB>)Controller.Style[picker.c59()]);
         }
 
         /// <summary>
@@ -1641,7 +1641,7 @@ namespace yrEC
             {
                 return;
             }
-            cAUL.WAUM<string> fontName = Controller.Style.tO8u();
+            Quaratia.DataModel.Properties.DataProperty<string> fontName = Controller.Style.tO8u();
             // A mixed font name shows as empty text instead of any one family.
             string name = fontName.Indeterminate ? "" : fontName.Value;
             if (FrdH != null && FrdH.ContainsKey(name))
@@ -1658,7 +1658,7 @@ namespace yrEC
             {
                 return;
             }
-            cAUL.WAUM<string> fontName = Controller.Style.tO8u();
+            Quaratia.DataModel.Properties.DataProperty<string> fontName = Controller.Style.tO8u();
             Quaratia.Components.ComboBox typefaceDropDown = rrdc.GetKeyFromValue(PName.TYPEFACE);
             // With a mixed font, the typeface list falls back to the general typeface list, and
             // the dropdown stays disabled.
@@ -1761,17 +1761,17 @@ namespace yrEC
                         ((GfF.QuaratiaValueControl)button).uLWN(Controller.Style[property]);
                         return;
                     case PName.BULLETED_LIST:
-                        cAUL.WAUM<DAAo.LAAh> listStyle = (cAUL.WAUM<DAAo.LAAh>)Controller.sMdv(property);
+                        Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh> listStyle = (Quaratia.DataModel.Properties.DataProperty<DAAo.LAAh>)Controller.sMdv(property);
                         // The button shows as pressed for any indent level above zero.
                         button.eOI3(listStyle.Value.IndentLevel > 0, listStyle.Indeterminate);
                         return;
                     case PName.VISIBLE:
                         string selectionLabel = (DiagramEditor.NcjE().Count > 1) ? lLQ0.ELQe.ULf1(55026) : lLQ0.ELQe.ULf1(55010);
-                        button.UOIY((cAUL.WAUM<bool>)Controller.sMdv(property));
+                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
                         button.ToolTip = AIVB.sIVi.UIVh(((button.dOyz()) ? (lLQ0.ELQe.ULf1(55058)) : (lLQ0.ELQe.ULf1(55044))) + selectionLabel);
                         return;
                     default:
-                        button.UOIY((cAUL.WAUM<bool>)Controller.sMdv(property));
+                        button.UOIY((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
                         return;
                 }
             }
@@ -1807,7 +1807,7 @@ namespace yrEC
             fOO0.eOOe slider = sliders.GetKeyFromValue(property);
             if (slider != null)
             {
-                cAUL.WAUM<double> sliderStyle = (cAUL.WAUM<double>)Controller.sMdv(property);
+                Quaratia.DataModel.Properties.DataProperty<double> sliderStyle = (Quaratia.DataModel.Properties.DataProperty<double>)Controller.sMdv(property);
                 double sliderValue = sliderStyle.Value;
                 if (nI9b.oI9j.jIHM(sliderStyle.Name))
                 {
@@ -1822,14 +1822,14 @@ namespace yrEC
                 mUmu.NumericTextBox box = numericBoxes.GetKeyFromValue(property);
                 if (box != null)
                 {
-                    box.vLpP((cAUL.WAUM<double>)Controller.sMdv(property), Client.DocumentBaseDpi);
+                    box.vLpP((Quaratia.DataModel.Properties.DataProperty<double>)Controller.sMdv(property), Client.DocumentBaseDpi);
                 }
                 else
                 {
                     HUwh.IUwm toggle = toggleButtons.GetKeyFromValue(property);
                     if (toggle != null)
                     {
-                        toggle.iUwo((cAUL.WAUM<bool>)Controller.sMdv(property));
+                        toggle.iUwo((Quaratia.DataModel.Properties.DataProperty<bool>)Controller.sMdv(property));
                     }
                 }
             }
@@ -2130,9 +2130,9 @@ namespace yrEC
 
         protected static void lrtT(KOUv.ButtonGroup<oOIL.zOIq> a)
         {
-            a.dOOE = true;
+            a.ExclusiveSelection = true;
             a.ButtonSize = Quaratia.Platform.ControlSize.Regular;
-            a.COOg(Quaratia.Platform.ControlContext.AlignmentControl);
+            a.ButtonContext = Quaratia.Platform.ControlContext.AlignmentControl;
             a.Height = brtD;
             a.PUWJ(3);
         }

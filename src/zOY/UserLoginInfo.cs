@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using ulk;
 using xrnm;
 using Size = global::Geometry.Size2D;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace zOY
 {
@@ -189,7 +190,7 @@ namespace zOY
 					}
 				}
 			}
-			UserCache.Add(((SsoResponse)remoteSso).userId, userLoginInfo2);
+			u7H.Add(((SsoResponse)remoteSso).userId, userLoginInfo2);
 		}
 
 		private static Bitmap GetImageFromUrl(object uri)

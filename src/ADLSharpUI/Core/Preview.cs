@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.PreviewServer;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace ADLSharpUI.Core
 {

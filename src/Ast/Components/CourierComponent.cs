@@ -1,5 +1,4 @@
 using Quaratia.Export;
-using Quaratia.Parsing.Ast;
 
 namespace Ast.Components
 {

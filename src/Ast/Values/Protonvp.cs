@@ -1,4 +1,3 @@
-using Quaratia.Parsing.Ast;
 
 namespace Ast.Values
 {

@@ -10,6 +10,7 @@ using BR1.WindowlessControls.Input;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using ClickEventArgs = global::C20.a2t;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace BR1.MessageBox
 {

@@ -6,6 +6,7 @@ using Quaratia.Parsing.Ast;
 using Forward;
 using Newtonsoft.Json.Linq;
 using PropertyEditor;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace Functions.Style
 {

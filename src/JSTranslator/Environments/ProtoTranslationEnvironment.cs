@@ -1,5 +1,4 @@
 using System.Collections;
-using Quaratia.Parsing.Ast;
 
 namespace JSTranslator.Environments
 {

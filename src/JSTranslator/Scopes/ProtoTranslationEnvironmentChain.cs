@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Quaratia.Parsing.Ast;
 
 namespace JSTranslator.Scopes
 {

@@ -8,6 +8,10 @@ using System.Collections.Generic;
 using System.Linq;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxControl = global::Qw3.kwG;
+using AxFont = global::orKY.DrKi;
+using AxGraphics = global::lrbk.FrbA;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace MelsaVan.CustomControls
 {

@@ -6,6 +6,7 @@ using Quaratia.Platform;
 using Quaratia.Localization;
 using SizeD = global::Geometry.Size2D;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace MelsaVan.Icons
 {

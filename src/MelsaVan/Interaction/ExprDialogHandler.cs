@@ -437,8 +437,8 @@ namespace MelsaVan.Interaction
                 // The handler is attached before validationEditor and rightValue exist.
                 // OperatorCombo_Changed null-checks both for that reason.
                 operatorCombo.WYJE(new EventHandler<B5z.g5l>(OperatorCombo_Changed));
-                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, zCu.CC6.kYr4, 0);
-                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, zCu.CC6.CYrd, horizontal ? 0 : 1);
+                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, GridCells.GridCellArea.Row, 0);
+                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(operatorCombo, GridCells.GridCellArea.Column, horizontal ? 0 : 1);
                 oYmb(operatorCombo);
 
                 eCr.MCy label = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -446,8 +446,8 @@ namespace MelsaVan.Interaction
                 label.eYL5(40d);
                 label.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(88214));
                 modeLabel = label;
-                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, zCu.CC6.kYr4, 0);
-                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, zCu.CC6.CYrd, horizontal ? 0 : 1);
+                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, GridCells.GridCellArea.Row, 0);
+                global::Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(modeLabel, GridCells.GridCellArea.Column, horizontal ? 0 : 1);
                 oYmb(modeLabel);
 
                 // The right editor's second flag is false only for inline-operator rows. The left

@@ -1,4 +1,3 @@
-using MelsaVan.Utils;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 

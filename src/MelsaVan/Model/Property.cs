@@ -216,7 +216,7 @@ namespace MelsaVan.Model
 		}
 		public void Update(Object a)
 		{
-			using (FlagScope.Set(new Setter<bool>(SetInLibrary), false))
+			using (FlagScope.Set(new ugr.Callback<bool>(SetInLibrary), false))
 			{
 				// The change is sent to listeners as a new property built from the value; this
 				// property's own value is left as it is. InLibrary stays false while the handlers

@@ -7,6 +7,7 @@ using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using IconButton = global::sWC.MWO;
 
 namespace PublishPanels.Update
 {

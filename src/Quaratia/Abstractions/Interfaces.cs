@@ -15,6 +15,8 @@ using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Win32Wrapper.User32;
 using static Quaratia.Win32Wrapper.User32.Experimental;
+using AxFont = global::orKY.DrKi;
+using AxMouseEventArgs = global::K7T.C7v;
 
 namespace Quaratia.Abstractions
 {

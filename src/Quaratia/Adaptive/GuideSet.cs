@@ -10,6 +10,8 @@ using Quaratia.Platform;
 using Quaratia.Themes;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
+using AxMouseEventArgs = global::K7T.C7v;
 
 namespace Quaratia.Adaptive
 {

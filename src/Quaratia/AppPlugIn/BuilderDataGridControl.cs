@@ -6,6 +6,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Utilities;
 using RC = Quaratia.Platform.WindowlessControls.WL.RC;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.AppPlugIn
 {

@@ -12,6 +12,8 @@ using Quaratia.Utilities;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using PaintEventArgs = global::N7s.v7P;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Client
 {

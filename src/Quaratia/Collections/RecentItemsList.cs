@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Quaratia.Linq;
+using System.Linq;
 
 namespace Quaratia.Collections
 {

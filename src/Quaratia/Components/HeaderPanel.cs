@@ -4,6 +4,7 @@ using Quaratia.Core;
 using Quaratia.Platform;
 using V0H;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.Components
 {

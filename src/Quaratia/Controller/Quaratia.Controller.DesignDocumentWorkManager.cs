@@ -57,6 +57,7 @@ using Quaratia.Environment.Common.Caching;
 using System.IO.Compression;
 using Quaratia.Localization;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Controller
 {

@@ -19,6 +19,9 @@ using Quaratia.Localization;
 using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
+using AxControl = global::Qw3.kwG;
+using AxGraphics = global::lrbk.FrbA;
 
 namespace Quaratia.Desktop
 {

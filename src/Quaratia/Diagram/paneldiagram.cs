@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using AxMouseEventArgs = global::K7T.C7v;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Diagram
 {

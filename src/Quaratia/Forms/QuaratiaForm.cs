@@ -747,7 +747,7 @@ namespace Quaratia.Forms
                     m.Result = new IntPtr(1);
                     return;
                 case WM.WINDOWPOSCHANGED:
-                    using (FlagScope.Set(new ValueSetter<bool>(SetDeferBoundsUpdate), false))
+                    using (FlagScope.Set(new ugr.Callback<bool>(SetDeferBoundsUpdate), false))
                     {
                         base.WndProc(ref m);
                     }
@@ -870,7 +870,7 @@ namespace Quaratia.Forms
             {
                 if (!adjustingMaximizedBounds)
                 {
-                    using (FlagScope.Set(new ValueSetter<bool>(SetAdjustingMaximizedBounds), adjustingMaximizedBounds))
+                    using (FlagScope.Set(new ugr.Callback<bool>(SetAdjustingMaximizedBounds), adjustingMaximizedBounds))
                     {
                         // The inset shrinks more slowly than the scale grows: scale 1 gives ceil(8
                         // - 0) = 8, scale 1.5 gives ceil(12 - 1.5) = 11 and scale 2 gives ceil(16

@@ -7,6 +7,7 @@ using Quaratia.Core.BuiltIn;
 using Quaratia.Core.GenerationEngine;
 using Quaratia.Constants;
 using Quaratia.Utils;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Quaratia.Generation {
     public static partial class XMLGeneration

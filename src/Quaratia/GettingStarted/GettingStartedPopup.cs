@@ -12,6 +12,8 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
+using AxFont = global::orKY.DrKi;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 
 namespace Quaratia.GettingStarted

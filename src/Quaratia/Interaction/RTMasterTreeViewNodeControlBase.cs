@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Drawing;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.Interaction
 {

@@ -249,8 +249,8 @@ namespace Quaratia.Platform
 
         protected void _clearExtraItemCell()
         {
-            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, zCu.CC6.kYr4, -1);
-            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, zCu.CC6.CYrd, -1);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, GridCells.GridCellArea.Row, -1);
+            Quaratia.Platform.Controls.ControlExtensions.SetProperty<int>(_extraItem, GridCells.GridCellArea.Column, -1);
         }
 
         // This method forces the construction of the color palette items.

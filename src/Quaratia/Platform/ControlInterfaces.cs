@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform.Interop;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
 
 namespace Quaratia.Platform
 {

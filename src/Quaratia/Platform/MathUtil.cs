@@ -33,6 +33,12 @@ namespace Quaratia.Platform
             return !IsZero(a, tolerance);
         }
 
+        /// <summary>True when a is below b or within the tolerance of it.</summary>
+        public static bool LessThanOrClose(double a, double b, double tolerance = DefaultTolerance)
+        {
+            return a < b || AreClose(a, b, tolerance);
+        }
+
         public static bool IsNearZero(double a, double tolerance = DefaultTolerance)
         {
             return IsZero(a, tolerance);

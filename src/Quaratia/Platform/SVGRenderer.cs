@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
 
 namespace Quaratia.Platform
 {

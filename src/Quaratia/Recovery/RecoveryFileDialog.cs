@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Recovery
 {

@@ -9,6 +9,7 @@ using Quaratia.Types;
 using Quaratia.Util;
 using Trex;
 using Size = global::Geometry.Size2D;
+using IconButton = global::sWC.MWO;
 
 namespace Quaratia.Styles
 {

@@ -4,6 +4,7 @@ using Quaratia.Constants;
 using Quaratia.Core;
 using Quaratia.DataModel;
 using Quaratia.UI.CONTROLS;
+using TextHelper = global::MelsaVan.StringExtensions;
 namespace Quaratia.UI
 {
     #region class ModifiableNumericUpDown

@@ -2,6 +2,8 @@ using System;
 using Quaratia.Platform;
 using Quaratia.DocumentModel;
 using Quaratia.Localization;
+using AxControl = global::Qw3.kwG;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace Quaratia.UI
 {

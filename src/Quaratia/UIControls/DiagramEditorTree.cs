@@ -7,6 +7,7 @@ using Quaratia.Editor.Widgets.Trees;
 using Quaratia.Localization;
 using Quaratia.Shared;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.UIControls
 {

@@ -3,6 +3,7 @@ using Quaratia.EventSystem;
 using Quaratia.NewProject.RenderNew;
 using Quaratia.NewProject.WE;
 using Quaratia.Platform;
+using AxGraphics = global::lrbk.FrbA;
 
 namespace QuaratiaRP.Controllers
 {

@@ -27,6 +27,7 @@ using QuaratiaRP.Shared.Models;
 using QuaratiaRP.Client.Editing.Controllers.DataUI;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace QuaratiaRP.Views {
     /// <summary>

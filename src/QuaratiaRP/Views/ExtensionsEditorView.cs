@@ -26,6 +26,7 @@ using QuaratiaRP.Client.Editing.Controllers.DataUI;
 using V0H;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace QuaratiaRP.Views {
     /// <summary>

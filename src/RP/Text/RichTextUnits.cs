@@ -1,7 +1,6 @@
 namespace RP.Text
 {
 	using Quaratia;
-	using Quaratia.Math2D;
 	using Quaratia.Platform;
 	using Quaratia.Platform.RichTextServices;
 

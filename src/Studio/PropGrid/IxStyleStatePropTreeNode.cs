@@ -23,6 +23,7 @@ namespace Studio.PropGrid
 	using Ui;
 	using V0H;
 	using SizeD = global::Geometry.Size2D;
+	using PaintEventArgs = global::N7s.v7P;
 
 	/// <summary>
 	/// A header for parties of widget props that belong to an ixstate

@@ -6,6 +6,7 @@ namespace UI.LoginPopover
     using Quaratia.Platform.Widgets;
     using V0H;
     using ClickEventArgs = global::C20.a2t;
+    using GridLayout = global::Quaratia.Platform.GridPanel;
 
     /// <summary>
     /// An abstract control used for the popover display of the login or teams control.

@@ -214,7 +214,7 @@ namespace Ui.Widgets
             // even if a listener throws.
             using ( FlagScope
                 .Enter (
-                    new Setter < bool > (
+                    new ugr.Callback<bool>(
                         SetUpdatingOnClick ) ,
                     isUpdating ) )
             {
@@ -376,7 +376,7 @@ namespace Ui.Widgets
         {
             using ( FlagScope
                 .Enter (
-                    new Setter < bool > (
+                    new ugr.Callback<bool>(
                         SetUpdatingOnReset ) ,
                     isUpdating ) )
             {

@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using Quaratia.Resources.Text;
 using System;
+using RectangleD = global::Geometry.Rect;
 
 namespace Valdero.Dialogs {
   /// <summary>

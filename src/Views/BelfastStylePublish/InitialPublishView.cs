@@ -3,6 +3,8 @@ using System;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using AxColor = global::XrKJ.WrKo;
+using AlignmentPanel = global::sO9.UIBase;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Views.BelfastStylePublish
 {

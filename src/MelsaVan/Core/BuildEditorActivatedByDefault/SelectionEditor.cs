@@ -14,6 +14,8 @@ using System.Collections.Generic;
 using System.Linq;
 using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
+using AxFont = global::orKY.DrKi;
+using AxMouseEventArgs = global::K7T.C7v;
 
 namespace MelsaVan.Core.BuildEditorActivatedByDefault
 {

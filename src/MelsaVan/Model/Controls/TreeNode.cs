@@ -12,6 +12,9 @@ using Quaratia.Drawing;
 using Quaratia.Flow;
 using Quaratia.Diagnostics.Exceptions;
 using ClickEventArgs = global::C20.a2t;
+using AxFont = global::orKY.DrKi;
+using AxGraphics = global::lrbk.FrbA;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace MelsaVan.Model.Controls
 {

@@ -9,6 +9,7 @@ using Quaratia.Platform;
 using Quaratia.Client.Dependencies.RP10.Models;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using TextFormat = global::TextFormatting.TextFormat;
+using RectangleD = global::Geometry.Rect;
 
 namespace MelsaVan.Pages.PageGuidesLayer {
 	public partial class GuidesLayerView : BaseGeneratedRendererLayerView {

@@ -10,6 +10,7 @@ using Quaratia.Rp2.Forms;
 using Quaratia.Rp2.Plugins;
 using MelsaVan.Properties;
 using TextUtil = global::MelsaVan.StringExtensions;
+using AxControl = global::Qw3.kwG;
 
 namespace MelsaVan.UI.Commands
 {

@@ -1,6 +1,5 @@
 using System;
 using Quaratia.Win32Wrapper;
-using Mercury.Common.Structure;
 
 namespace Mercury.Common.Operation
 {

@@ -4,6 +4,8 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
+using RectangleD = global::Geometry.Rect;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.AmLibrary.CustomMap
 {

@@ -12,7 +12,7 @@ namespace Quaratia.Axvg.Extensions
         public static T[] Empty<T>()
         {
             // Every call for the same T returns the same instance.
-            return EmptyArray<T>.Value;
+            return EmptyArray<T>.Instance;
         }
     }
 }

@@ -12,6 +12,8 @@ using Quaratia.International;
 using AxColor = global::XrKJ.WrKo;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using GridLayout = global::Quaratia.Platform.GridPanel;
+using AxGraphics = global::lrbk.FrbA;
 
 namespace Quaratia.Client.DiagramEditing
 {

@@ -13,6 +13,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
 using TextUtil = global::MelsaVan.StringExtensions;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Quaratia.Client.Extensions
 {

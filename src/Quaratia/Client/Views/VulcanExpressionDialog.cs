@@ -11,6 +11,8 @@ using System.Linq;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using IconButton = global::sWC.MWO;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Client.Views
 {

@@ -1,5 +1,7 @@
 using Quaratia.Core;
 using Quaratia.Platform;
+using RectangleD = global::Geometry.Rect;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.Components.Primitives
 {

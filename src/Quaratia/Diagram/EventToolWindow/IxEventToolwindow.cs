@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
 using Quaratia.Platform;
+using IconButton = global::sWC.MWO;
 
 namespace Quaratia.Diagram.EventToolWindow
 {

@@ -7,6 +7,7 @@ using Quaratia.LocalizationUtil;
 using Quaratia.Platform;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.Diagram.Panels
 {

@@ -25,7 +25,7 @@ namespace Quaratia.DocumentModel.Interaction
         public override bool CausesRepeaterRefresh => true;
 
         public override string TypeName => ELQe.ULf1(60372);
-        protected override string ToStringDesc(KeyValuePair<AygU, AddFilterToRepeaterInfo> kvp) => string.Format(ELQe.ULf1(340100), kvp.Value.ToString(null), kvp.Key.GetRepeaterName());
+        protected override string ToStringDesc(KeyValuePair<AygU, AddFilterToRepeaterInfo> kvp) => string.Format(ELQe.ULf1(340100), kvp.Value.ToString(null), kvp.Key.pygT());
 
         public override string LocalizeProp(AygU id, string propertyName) => propertyName switch
         {

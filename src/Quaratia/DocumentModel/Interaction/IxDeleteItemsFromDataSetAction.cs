@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

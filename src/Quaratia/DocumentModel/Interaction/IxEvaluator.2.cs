@@ -7,6 +7,8 @@ using Quaratia.Platform;
 using System.Linq;
 using System.Collections.Generic;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

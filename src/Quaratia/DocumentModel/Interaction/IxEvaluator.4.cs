@@ -24,6 +24,7 @@ using Quaratia.PropertyStates;
 using Quaratia.Utils;
 using Quaratia.Wpf.Utils;
 using Newtonsoft.Json;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -11,6 +11,7 @@ using Quaratia.DocumentModel.Data;
 using Quaratia.Packaging;
 using Quaratia.Utils;
 using Wintellect.PowerCollections;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction {
     public partial class IxEvaluator {

@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Properties;
 using Quaratia.Platform;
 using Wintellect.PowerCollections;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Attributes;
 using Quaratia.DocumentModel.Publishing;
 using Quaratia.Platform;
 using Quaratia.Web.Publishing;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.DocumentModel.Interaction
 {

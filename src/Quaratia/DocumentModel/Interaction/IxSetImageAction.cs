@@ -3,6 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using System;
 using System.Collections.Generic;
+using DiagramObjectPath = global::J9E.k9T;
 namespace Quaratia.DocumentModel.Interaction
 {
     public class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>

@@ -13,6 +13,7 @@ using Wintellect.PowerCollections;
 using Quaratia.Database.Comparison;
 using System;
 using Newtonsoft.Json;
+using RectangleD = global::Geometry.Rect;
 
 
 namespace Quaratia.DocumentModel.Objects

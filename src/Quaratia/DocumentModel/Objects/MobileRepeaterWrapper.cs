@@ -9,6 +9,7 @@ using Saveable;
 using Quaratia.DocumentModel.FragmentConversion;
 using Quaratia.DocumentModel.FragmentConversion.Aggregators;
 using Quaratia.DocumentModel.Exceptions;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentModel.Objects
 {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 using Quaratia.Platform.Controls;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>

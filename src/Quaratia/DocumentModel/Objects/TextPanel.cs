@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.DocumentModel.Objects {
 	/// <summary>

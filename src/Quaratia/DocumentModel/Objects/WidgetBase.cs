@@ -11,6 +11,7 @@ using System.Linq;
 using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Utils.Extensions;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using AxGraphics = global::lrbk.FrbA;
 
 
 namespace Quaratia.DocumentModel.Objects

@@ -138,31 +138,31 @@ namespace Quaratia.DocumentModel.Printing
         public override void LoadObjectData()
         {
             Margins loadedMargins = new Margins();
-            loadedMargins.Left = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313164)));
-            loadedMargins.Right = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313190)));
-            loadedMargins.Top = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313218)));
-            loadedMargins.Bottom = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313242)));
+            loadedMargins.Left = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313164));
+            loadedMargins.Right = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313190));
+            loadedMargins.Top = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313218));
+            loadedMargins.Bottom = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313242));
             SetMargins(loadedMargins);
 
             PaperSize loadedPaperSize = new PaperSize();
-            loadedPaperSize.Height = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313296)));
-            loadedPaperSize.Width = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313324)));
+            loadedPaperSize.Height = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313296));
+            loadedPaperSize.Width = (int)Lmsk().Vszu(wxDc.FxDB.bJku(313324));
             // Paper size fields are read in a different order from the one used to write them;
             // only the keys matter.
-            loadedPaperSize.SetKind(QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313272))));
-            loadedPaperSize.SetName(QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313350))));
+            loadedPaperSize.SetKind((int)Lmsk().Vszu(wxDc.FxDB.bJku(313272)));
+            loadedPaperSize.SetName((string)Lmsk().Vszu(wxDc.FxDB.bJku(313350)));
             SetPaperSize(loadedPaperSize);
 
             PaperSource loadedPaperSource = new PaperSource();
-            loadedPaperSource.SetKind(QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313374))));
-            loadedPaperSource.SetName(QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313402))));
+            loadedPaperSource.SetKind((int)Lmsk().Vszu(wxDc.FxDB.bJku(313374)));
+            loadedPaperSource.SetName((string)Lmsk().Vszu(wxDc.FxDB.bJku(313402)));
             SetPaperSource(loadedPaperSource);
 
-            Landscape = QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(270400)));
-            SetScale(QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313440))));
+            Landscape = (bool)Lmsk().Vszu(wxDc.FxDB.bJku(270400));
+            SetScale((int)Lmsk().Vszu(wxDc.FxDB.bJku(313440)));
             // The stored integer is cast back to PrintScaleType; a number with no matching member
             // still loads as that raw value.
-            SetScaleType((Quaratia.DocumentModel.Settings.PrintScaleType)QxsL.kxsj.op_Explicit((object)Lmsk().Vszu(wxDc.FxDB.bJku(313476))));
+            SetScaleType((Quaratia.DocumentModel.Settings.PrintScaleType)(int)Lmsk().Vszu(wxDc.FxDB.bJku(313476)));
         }
 
         public override string TypeName

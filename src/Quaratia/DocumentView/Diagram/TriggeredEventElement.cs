@@ -7,6 +7,7 @@ using Quaratia.DocumentModel.Style;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Adaptive;
 using Quaratia.Localization;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.DocumentView.Diagram
 {

@@ -4,6 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Editor.Interactions
 {

@@ -11,6 +11,7 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Platform.Controls;
     using V0H;
     using ClickEventArgs = global::C20.a2t;
+    using AlignmentPanel = global::sO9.UIBase;
 
     /// <summary>
     /// One row of the local variables editor: name field, equals sign, value expression and remove link.

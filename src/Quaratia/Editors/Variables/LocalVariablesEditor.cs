@@ -10,6 +10,7 @@ namespace Quaratia.Editors.Variables
     using Quaratia.Localization;
     using V0H;
     using ClickEventArgs = global::C20.a2t;
+    using AlignmentPanel = global::sO9.UIBase;
 
     /// <summary>
     /// Panel that lists local variables, one row per variable, with a link to add more.

@@ -2,6 +2,8 @@ using System.Windows.Forms;
 using Quaratia.Util.Kernel;
 using Quaratia.Util.Math.DPIScaling;
 using Quaratia.Util.Platform.Graphics;
+using AxControl = global::Qw3.kwG;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Gui.AxUI
 {

@@ -4,6 +4,7 @@ using Quaratia.Diagram;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Quaratia.Interaction.UIElements {
     /// <summary>

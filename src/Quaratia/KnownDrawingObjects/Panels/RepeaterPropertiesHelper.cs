@@ -16,6 +16,8 @@ using Quaratia.MoreKnownObject;
 using Quaratia.Platform;
 using Quaratia.Utils;
 using StringUtil = global::MelsaVan.StringExtensions;
+using AxControl = global::Qw3.kwG;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.KnownDrawingObjects.Panels
 {

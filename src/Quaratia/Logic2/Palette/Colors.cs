@@ -11,6 +11,7 @@ using System.Windows.Forms;
 using Quaratia.Facade;
 
 using System.Diagnostics.CodeAnalysis;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Logic2.Palette
 {

@@ -5,6 +5,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Utilities;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using IconButton = global::sWC.MWO;
 
 namespace Quaratia.Pages.Dialogs
 {

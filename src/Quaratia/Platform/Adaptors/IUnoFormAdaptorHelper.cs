@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
 using AxColor = global::XrKJ.WrKo;
 using TextFormat = global::TextFormatting.TextFormat;
+using AxFont = global::orKY.DrKi;
 
 namespace Quaratia.Platform.Adaptors
 {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using AxRect = global::Geometry.Rect;
+using AxGraphics = global::lrbk.FrbA;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Platform.Controls
 {

@@ -77,7 +77,7 @@ namespace Quaratia.Platform.Dialogs
         {
             // The request-pending flag is set for the scope of the send, so timer ticks and
             // check-now calls that arrive meanwhile skip a new request.
-            using (FlagScope.Set(new ValueSetter<bool>(SetRequestPending), _requestPending))
+            using (FlagScope.Set(new ugr.Callback<bool>(SetRequestPending), _requestPending))
             {
                 WebRequests.Send(string.Format(StringTable.Get(133222), _publisher.Host, _challengeId), new Action<HttpWebRequest>(HandleSsoResponse), true);
             }

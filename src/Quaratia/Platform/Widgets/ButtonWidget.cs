@@ -7,6 +7,9 @@ using StringUtil = global::MelsaVan.StringExtensions;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
 using TextFormat = global::TextFormatting.TextFormat;
+using AxFont = global::orKY.DrKi;
+using AxMouseEventArgs = global::K7T.C7v;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Platform.Widgets
 {

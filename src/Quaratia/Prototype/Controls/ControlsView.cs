@@ -15,6 +15,7 @@ using SharpDX.WIC;
 using Quaratia.Localization;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Quaratia.Prototype.Controls
 {

@@ -5,6 +5,7 @@ using Quaratia.Icons.Shared.Color;
 using Quaratia.RP.Core;
 using Quaratia.RP.Core.Shared.Utils;
 using Quaratia.RP.Core.Style.Properties;
+using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.RP.Core
 {

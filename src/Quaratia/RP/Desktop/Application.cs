@@ -8,6 +8,7 @@ using Quaratia.Platform.Utilities;
 using Quaratia.Platform.Configuration;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using StringHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.RP.Desktop
 {

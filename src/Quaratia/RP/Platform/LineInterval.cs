@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Common.Geometry;
 using Quaratia.Platform.Drawing;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Quaratia.RP.Platform
 {

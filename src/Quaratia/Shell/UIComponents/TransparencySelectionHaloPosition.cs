@@ -4,6 +4,7 @@ using System;
 
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
+using PaintEventArgs = global::N7s.v7P;
 
 #endregion
 

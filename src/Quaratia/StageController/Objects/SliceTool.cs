@@ -10,6 +10,7 @@ using Quaratia.Localization;
 using Quaratia.Platform;
 using Quaratia.Rendering;
 using Quaratia.Serialization;
+using AxGraphics = global::lrbk.FrbA;
 
 namespace Quaratia.StageController.Objects
 {

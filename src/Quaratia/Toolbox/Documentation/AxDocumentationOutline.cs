@@ -5,6 +5,8 @@ using Quaratia.Events;
 using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Localization;
+using AxControl = global::Qw3.kwG;
+using AxMouseEventArgs = global::K7T.C7v;
 
 namespace Quaratia.Toolbox.Documentation
 {

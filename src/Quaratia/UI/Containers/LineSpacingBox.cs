@@ -42,7 +42,7 @@ namespace Quaratia.UI.Containers
 
         private string DefaultLineHeightText => string.Format( lLQ0.ELQe.ULf1(404384) , DefaultLineHeight );
 
-        private double LineSpacing => ( ( cAUL.WAUM<double> ) this.props.sMdv( Quaratia.Constants.PName.LINE_SPACING ) ).Value;
+        private double LineSpacing => ( ( Quaratia.DataModel.Properties.DataProperty<double> ) this.props.sMdv( Quaratia.Constants.PName.LINE_SPACING ) ).Value;
 
         protected override void aLp6( double height )
         {

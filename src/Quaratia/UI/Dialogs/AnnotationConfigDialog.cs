@@ -5,6 +5,7 @@ using QuaratiaRP.Model.Project.Specs;
 using QuaratiaRP.UI.ControlLibrary;
 using Quaratia.Utilities.Localization;
 using Quaratia.Platform;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.UI.Dialogs
 {

@@ -19,6 +19,7 @@ using Quaratia.Platform.Reactive;
 using Quaratia.Platform.WindowlessControls;
 using Quaratia.Types;
 using ClickEventArgs = global::C20.a2t;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.UI.Panels
 {
@@ -218,7 +219,7 @@ namespace Quaratia.UI.Panels
         {
             // The flag is true inside the scope, and the setter is then called with false, so the
             // Selected assignment does not reach SetUsesDoubleTap.
-            using (FlagScope.Create(new ValueSetter<bool>(updateUsesDoubleTap), false))
+            using (FlagScope.Create(new ugr.Callback<bool>(updateUsesDoubleTap), false))
             {
                 zz_useSingleKey.Selected = zz_styleSelector.GetUsesDoubleTap();
             }

@@ -1,7 +1,4 @@
 using Quaratia;
-using Quaratia.Context;
-using Quaratia.UI.QuaratiaWindows;
-using Quaratia.UI.PropertiesPanelPanels;
 using System;
 
 namespace Quaratia.UI.Search

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using StringHelper = global::MelsaVan.StringExtensions;
+using SearchEngine = global::FXy.IXb;
 
 namespace Quaratia.UI.Search
 {

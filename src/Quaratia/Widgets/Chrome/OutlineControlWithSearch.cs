@@ -63,10 +63,10 @@ namespace Quaratia.Widgets.Chrome
                 searchButton = button;
                 if (useMargins)
                     searchButton.PYL2(new NrVy.prKz(1, 1, 0, 0));
-                tYrP(column, GridSizing.GridSize.Fit, zCu.CC6.CYrd, new Qw3.kwG[] { searchButton });
+                tYrP(column, GridSizing.GridSize.Fit, GridCells.GridCellArea.Column, new Qw3.kwG[] { searchButton });
                 column++;
             }
-            tYrP(column, GridSizing.GridSize.Star, zCu.CC6.CYrd, new Qw3.kwG[] { SearchBox });
+            tYrP(column, GridSizing.GridSize.Star, GridCells.GridCellArea.Column, new Qw3.kwG[] { SearchBox });
             column++;
             if (showFilter)
             {
@@ -83,7 +83,7 @@ namespace Quaratia.Widgets.Chrome
                 hideUnnamed = Gei.deX.Fc5;
                 filterOptions = new qVd.lV3(widgetFilter, visibilityFilter, hideUnnamed);
                 filterOptions.SVt(OnFilterOptionsChanged);
-                tYrP(column, GridSizing.GridSize.Fit, zCu.CC6.CYrd, new Qw3.kwG[] { filterButton });
+                tYrP(column, GridSizing.GridSize.Fit, GridCells.GridCellArea.Column, new Qw3.kwG[] { filterButton });
             }
         }
 

@@ -18,6 +18,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.WireframeClient.Core
 {

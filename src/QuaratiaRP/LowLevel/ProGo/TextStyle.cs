@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace QuaratiaRP.LowLevel.ProGo
 {

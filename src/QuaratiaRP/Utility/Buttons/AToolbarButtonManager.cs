@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Client;
 using Quaratia.Platform;
+using IconButton = global::sWC.MWO;
 
 namespace QuaratiaRP.Utility.Buttons
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
+using RectangleD = global::Geometry.Rect;
 
 namespace QuaratiaRP.Utility.Buttons
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Quaratia.Constants;
 using Quaratia.Platform;
+using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace Trex.Client.Controls
 {

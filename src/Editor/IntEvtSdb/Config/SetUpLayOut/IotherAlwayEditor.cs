@@ -6,6 +6,7 @@ using kgcm;
 using oOIL;
 using POUh;
 using pU1q;
+using IconButton = global::sWC.MWO;
 
 namespace Editor.IntEvtSdb.Config.SetUpLayOut
 {

@@ -13,6 +13,8 @@ using Quaratia.Platform.Graphics;
 using Quaratia.Utility;
 using Quaratia.Localization;
 using Rect = global::Geometry.Rect;
+using IconButton = global::sWC.MWO;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Client.Interaction.Editors
 {

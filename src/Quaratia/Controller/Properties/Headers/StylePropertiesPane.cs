@@ -8,6 +8,7 @@ using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
 using Size = global::Geometry.Size2D;
+using IconButton = global::sWC.MWO;
 
 namespace Quaratia.Controller.Properties.Headers
 {

@@ -6,6 +6,7 @@ using Quaratia.Types.Boundary.AxRect;
 using Quaratia.Types.Shape.AxSize;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxFont = global::orKY.DrKi;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Quaratia.Generators.FormattedDocument.Styles;
 using Quaratia.Platform.Drawing;
 using Quaratia.Text;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Generators.FormattedDocument.Generators
 {

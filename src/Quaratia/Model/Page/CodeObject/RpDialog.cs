@@ -21,6 +21,7 @@ using Quaratia.Util.Collections;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using StringUtil = global::MelsaVan.StringExtensions;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Model.Page.CodeObject
 {

@@ -25,6 +25,7 @@ namespace Quaratia.Old_Stuff.Inspector.Control_Panes
     using Quaratia.Localization;
     using StringUtil = global::MelsaVan.StringExtensions;
     using ClickEventArgs = global::C20.a2t;
+    using AlignmentPanel = global::sO9.UIBase;
 
     public partial class InteractionsPane : InspectorPaneLayout
     {

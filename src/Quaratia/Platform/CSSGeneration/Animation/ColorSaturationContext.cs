@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.PresenceGraphic.Elements;
 using TextFormat = global::TextFormatting.TextFormat;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.Platform.CSSGeneration.Animation
 {

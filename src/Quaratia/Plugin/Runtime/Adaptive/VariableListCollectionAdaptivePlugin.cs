@@ -7,6 +7,7 @@ using QuaratiaRP.Common.Presentation.Controls.StackPanels;
 using QuaratiaRP.Plugin.Runtime.Adaptive;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using AlignmentPanel = global::sO9.UIBase;
 
 namespace Quaratia.Plugin.Runtime.Adaptive
 {

@@ -30,6 +30,7 @@ using Quaratia.RP.Enterprise.UI.Dialogs;
 using Quaratia.RP.Core.App;
 using Quaratia.RP.Core.Core;
 using AxColor = global::XrKJ.WrKo;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.RP.Client.LeftPanel
 {

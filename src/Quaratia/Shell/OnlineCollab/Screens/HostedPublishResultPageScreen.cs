@@ -9,6 +9,10 @@ using Quaratia.Shell.OnlineCollab.Helpers;
 using Drawing2d;
 using Resources.Strings;
 using Quaratia.Localization;
+using IconButton = global::sWC.MWO;
+using GridLayout = global::Quaratia.Platform.GridPanel;
+using StringHelper = global::MelsaVan.StringExtensions;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {

@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.UI.CommonControls;
 using Quaratia.UI.Windows;
 using Quaratia.UI.Windows.Panes;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.UI.DebugWindows.Panes
 {

@@ -3,6 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Model;
 using Quaratia.Client.Resources;
 using Quaratia.Platform;
+using DiagramObjectPath = global::J9E.k9T;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ActionInspectors
 {

@@ -7,6 +7,7 @@ using Quaratia.Exporters;
 using Quaratia.Interfaces;
 using System;
 using System.Collections.Generic;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ProjectExportSettingsInspectors
 {

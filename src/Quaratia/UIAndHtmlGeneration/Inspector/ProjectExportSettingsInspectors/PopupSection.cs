@@ -3,6 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
+using AxControl = global::Qw3.kwG;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ProjectExportSettingsInspectors
 {

@@ -5,6 +5,7 @@ using Quaratia.Math2D;
 using Quaratia.Utilities;
 using QuaratiaRP.Model;
 using SizeD = global::Geometry.Size2D;
+using RectangleD = global::Geometry.Rect;
 
 namespace QuaratiaRP.Model.AxGradient.Sk
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Math2D;
 using Quaratia.Utilities;
 using QuaratiaRP.Model;
+using RectangleD = global::Geometry.Rect;
 
 namespace QuaratiaRP.Model.AxGradient.Sk
 {

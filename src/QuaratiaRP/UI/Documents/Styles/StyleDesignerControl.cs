@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ClickEventArgs = global::C20.a2t;
+using IconButton = global::sWC.MWO;
 
 namespace QuaratiaRP.UI.Documents.Styles
 {

@@ -11,6 +11,7 @@ using System.Linq;
 using V0H;
 using AxRect = global::Geometry.Rect;
 using ClickEventArgs = global::C20.a2t;
+using AxFont = global::orKY.DrKi;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

@@ -4,6 +4,9 @@ using Quaratia.Client.Gui.Drawing;
 using Quaratia.Client.Gui.Toolbar.CommandButtons;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxGraphics = global::lrbk.FrbA;
+using AxMouseEventArgs = global::K7T.C7v;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Client.Gui.Toolbar.DropDownButtons
 {

@@ -3,6 +3,9 @@ using Quaratia.Client.Gui.Commands;
 using Quaratia.Client.Gui.Controls;
 using Quaratia.Client.Gui.Drawing;
 using AxColor = global::XrKJ.WrKo;
+using AxGraphics = global::lrbk.FrbA;
+using AxMouseEventArgs = global::K7T.C7v;
+using AxPaintEventArgs = global::N7s.v7P;
 
 namespace Quaratia.Client.Gui.Toolbar.FrameButtons
 {

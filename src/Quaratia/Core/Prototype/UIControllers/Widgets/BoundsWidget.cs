@@ -9,6 +9,8 @@ using AxColor = global::XrKJ.WrKo;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using TextFormat = global::TextFormatting.TextFormat;
+using AxFont = global::orKY.DrKi;
+using AxMouseEventArgs = global::K7T.C7v;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

@@ -13,6 +13,7 @@ using Quaratia.PortableFoundation.Components.Implementations.Ui;
 using Quaratia.PortableFoundation.Components.Implementations.UserInput;
 using Quaratia.Win32Wrapper.Windows;
 using static Quaratia.Win32Wrapper.User32;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.RP.SiteIntegration.Site.QuaratiaRpSite
 {

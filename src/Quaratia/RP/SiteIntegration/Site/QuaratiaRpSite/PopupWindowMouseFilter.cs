@@ -3,6 +3,7 @@ using Quaratia.PortableFoundation.Components.Facades.UserInput;
 using Quaratia.PortableFoundation.Components.Implementations.ExtendedWindows;
 using Quaratia.PortableFoundation.Components.Implementations.UserInput;
 using Quaratia.Win32Wrapper.Windows;
+using RectangleD = global::Geometry.Rect;
 
 namespace Quaratia.RP.SiteIntegration.Site.QuaratiaRpSite
 {

@@ -90,7 +90,7 @@ namespace Quaratia.RP.UI.Properties.Pages
 
             // updating stays set during the refresh so the programmatic checks do not feed back
             // into the function through OnItemCheckedChanged.
-            using (FlagScope.Enter(new ValueSetter<bool>(SetUpdating), updating))
+            using (FlagScope.Enter(new ugr.Callback<bool>(SetUpdating), updating))
             using (Function.TrapActionChanged(false))
             {
                 RefreshVariables();

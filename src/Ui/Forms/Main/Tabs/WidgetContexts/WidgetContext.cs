@@ -11,6 +11,9 @@ using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
+using AxFont = global::orKY.DrKi;
+using AxGraphics = global::lrbk.FrbA;
+using PaintEventArgs = global::N7s.v7P;
 
 namespace UI.Forms.Main.Tabs.WidgetContexts
 {

@@ -4,6 +4,7 @@ using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Client.Dialogs.Aml.Interactions;
 using Quaratia.Platform;
+using GridLayout = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.Client.Dialogs.Aml.Interactions.RepeatersAndDataSets
 {

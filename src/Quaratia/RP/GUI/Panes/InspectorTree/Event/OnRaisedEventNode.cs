@@ -14,6 +14,8 @@ using Quaratia.RP.GUI.Widgets.Model;
 using Quaratia.RP.Module;
 using QuaratiaRP.PTLibrary.Helper;
 using APMB = Quaratia.RP.Module.ApplicationMessageBox;
+using AxControl = global::Qw3.kwG;
+using TextHelper = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.RP.GUI.Panes.InspectorTree.Event
 {

@@ -1,0 +1,8 @@
+namespace Quaratia
+{
+    public enum ReadingDirection
+    {
+        LeftToRight,
+        RightToLeft
+    }
+}

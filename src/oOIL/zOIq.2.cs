@@ -1,0 +1,14 @@
+namespace oOIL
+{
+    public partial class zOIq
+    {
+        /// <summary>
+        /// Shows a property value's state: its value, or indeterminate when the selection holds
+        /// several values.
+        /// </summary>
+        public void UOIY(cAUL.WAUM<bool> value)
+        {
+            eOI3(value.Value, value.Indeterminate);
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Reflection;
+using tV0a;
+
+namespace xIFu
+{
+    /// <summary>
+    /// Build A's file format versions: what the program writes, the program's own version, and the
+    /// versions at which the stored format changed (loaders upgrade files older than these). Build
+    /// C holds the same list as iNq.lN7; each value here is the one of its build C twin.
+    /// Only the versions whose twin is known are listed.
+    /// </summary>
+    public static class xIFS
+    {
+        public static readonly TV0l QIFp = new TV0l(4, 4, 0, 0);
+
+        public static readonly TV0l KIsr = new TV0l(4, 6, 0, 0);
+
+        public static readonly TV0l uIsg = new TV0l(4, 7, 0, 0);
+
+        public static readonly TV0l LIsH = new TV0l(8, 0, 0, 0);
+
+        private static readonly TV0l compatibleVersion = new TV0l(8, 0, 5, 0);
+
+        public static readonly TV0l gIsG = new TV0l(9, 0, 0, 0);
+
+        private static readonly TV0l currentVersion = new TV0l(10, 0, 1, 0);
+
+        /// <summary>The version of this program, read from its assembly when the class loads.</summary>
+        public static readonly TV0l cIsQ = FromAssembly(Assembly.GetExecutingAssembly().GetName().Version);
+
+        /// <summary>The version the keep file names when files are written in the 8.1 form.</summary>
+        public static readonly TV0l FIs0 = new TV0l(8, 1, 0, 3350);
+
+        /// <summary>The keep file's text: the format version, then its major and minor parts and a plus sign.</summary>
+        public static readonly string YIse = string.Format("{0} {1}.{2}+", rIFl().ToString(), rIFl().Major, rIFl().Minor);
+
+        /// <summary>The same text for the 8.1 form, from the version 8.1 files normalise to.</summary>
+        public static readonly string HIsW = string.Format("{0} {1}.{2}+", hIFR(), hIFR().Major, hIFR().Minor);
+
+        /// <summary>The format version this program writes.</summary>
+        public static TV0l rIFl()
+        {
+            return currentVersion;
+        }
+
+        /// <summary>The version written when files are saved in the 8.1 form.</summary>
+        public static TV0l hIFR()
+        {
+            return compatibleVersion;
+        }
+
+        /// <summary>A new copy of the program's own version.</summary>
+        public static TV0l RIFk()
+        {
+            return new TV0l(cIsQ.Major, cIsQ.Minor, cIsQ.Build, cIsQ.Revision);
+        }
+
+        private static TV0l FromAssembly(Version version)
+        {
+            return new TV0l(version.Major, version.Minor, Math.Max(version.Build, 0), Math.Max(version.Revision, 0));
+        }
+    }
+}
