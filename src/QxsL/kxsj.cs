@@ -36,6 +36,12 @@ namespace QxsL
         public virtual bool ACEz() { throw new InvalidCastException(); }
 
         /// <summary>
+        /// The referenced object of a stored reference; throws InvalidCastException unless this is
+        /// a reference to an object of type T.
+        /// </summary>
+        public T rmso<T>() where T : pxsC.gxsT { return (T)((Uz4.TzL)this).vCE1(); }
+
+        /// <summary>
         /// Converts only when this already is the target type; subtypes may override to convert
         /// further.
         /// </summary>

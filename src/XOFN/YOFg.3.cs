@@ -463,7 +463,7 @@ namespace XOFN
 			editBox.iLz7(false, true, false, true);
 			editBox.Text = text;
 			editBox.wLz6(parentNode.pOHI());
-			gOid.oOit styledParent = parentNode as gOid.oOit;
+			Contracts.IFontSource styledParent = parentNode as Contracts.IFontSource;
 			if (styledParent != null)
 			{
 				editBox.Font = styledParent.Font;

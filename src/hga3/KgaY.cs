@@ -1,6 +1,6 @@
 namespace hga3
 {
-    public class KgaY : YUlT.KUlH, gOid.oOit
+    public class KgaY : YUlT.KUlH, Contracts.IFontSource
     {
         /// <summary>
         /// The context menu

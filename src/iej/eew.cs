@@ -276,11 +276,10 @@ namespace iej
             }
         }
 
-        /// <summary>Shows the adaptive view in the open page.</summary>
-        public void fRi(dln.ulx view)
+        /// <summary>Selects the object of the id in the open page (build C: IRx).</summary>
+        public void fRi(Guid objectId)
         {
-            bF35().CurrentAdaptiveView = view;
-            currentViewHandlers?.Invoke(this, EventArgs.Empty);
+            SelectObject(objectId);
         }
 
         /// <summary>Leaves text editing and reopens the open page.</summary>

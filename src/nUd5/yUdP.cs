@@ -8,7 +8,7 @@ namespace nUd5
     /// Label that draws plain or rich text. Once rich text is set, isRichText stays true, and every
     /// text, size and paint path reads attributedString instead of plainText.
     /// </summary>
-    public class yUdP : YOL6.TOLR, gOid.oOit
+    public class yUdP : YOL6.TOLR, Contracts.IFontSource
     {
         private string plainText;
         private c17M.P17A attributedString;

@@ -6,7 +6,7 @@ namespace oOIL
         /// Shows a property value's state: its value, or indeterminate when the selection holds
         /// several values.
         /// </summary>
-        public void UOIY(cAUL.WAUM<bool> value)
+        public void UOIY(Quaratia.DataModel.Properties.DataProperty<bool> value)
         {
             eOI3(value.Value, value.Indeterminate);
         }

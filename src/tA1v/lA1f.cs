@@ -70,18 +70,106 @@ namespace tA1v
         /// </summary>
         public static lA1f Create(PName name, object value, object from)
         {
-            value = CloneValue(value);
+            return Build(name, new Creator(CloneValue(value)));
+        }
+
+        /// <summary>
+        /// Reads a stored setting: the packed key names it and its flags, and the name decides the
+        /// setting type, as in Create.
+        /// </summary>
+        public static lA1f Load(qOZB.iOZi propDict, tV0a.TV0l version, object from)
+        {
+            PName name = StyleProperties.PropertyKeyExtensions.Name((int)ReadEntry(propDict, lLQ0.ELQe.ULf1(419426)));
+            return Build(name, new Loader(propDict, version));
+        }
+
+        /// <summary>The entry stored under key, or null when there is none.</summary>
+        internal static jO6I.xO6V ReadEntry(qOZB.iOZi propDict, string key)
+        {
+            foreach (System.Collections.Generic.KeyValuePair<eO6M.RO6A, jO6I.xO6V> entry in (System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<eO6M.RO6A, jO6I.xO6V>>)propDict)
+            {
+                if ((string)entry.Key == key)
+                {
+                    return entry.Value;
+                }
+            }
+            return null;
+        }
+
+        private abstract class Builder
+        {
+            public abstract lA1f Make<T>(PName name);
+
+            public abstract lA1f Bool(PName name);
+
+            public abstract lA1f Styles(PName name);
+        }
+
+        private sealed class Creator : Builder
+        {
+            private readonly object value;
+
+            public Creator(object value)
+            {
+                this.value = value;
+            }
+
+            public override lA1f Make<T>(PName name)
+            {
+                return new DataProperty<T>((T)value, name, true);
+            }
+
+            public override lA1f Bool(PName name)
+            {
+                return new BoolProperty((BoolOverride)value, name, true);
+            }
+
+            public override lA1f Styles(PName name)
+            {
+                return new StylesProperty((DOZ1.SOZy)value, name, true);
+            }
+        }
+
+        private sealed class Loader : Builder
+        {
+            private readonly qOZB.iOZi propDict;
+            private readonly tV0a.TV0l version;
+
+            public Loader(qOZB.iOZi propDict, tV0a.TV0l version)
+            {
+                this.propDict = propDict;
+                this.version = version;
+            }
+
+            public override lA1f Make<T>(PName name)
+            {
+                return DataProperty<T>.Load(name, propDict, version);
+            }
+
+            public override lA1f Bool(PName name)
+            {
+                return BoolProperty.Load(name, propDict, version);
+            }
+
+            public override lA1f Styles(PName name)
+            {
+                return StylesProperty.Load(name, propDict, version);
+            }
+        }
+
+        private static lA1f Build(PName name, Builder builder)
+        {
             switch (name)
             {
                 case PName.BASE_STYLE:
                 case PName.MASTER_VIEW:
-                    return new DataProperty<Guid>((Guid)value, name, true);
+                    return builder.Make<Guid>(name);
                 case PName.LOCATION:
-                    return new DataProperty<global::Quaratia.Geometry.Vector2D>((global::Quaratia.Geometry.Vector2D)value, name, true);
+                    return builder.Make<global::Quaratia.Geometry.Vector2D>(name);
                 case PName.SIZE:
-                    return new DataProperty<global::Geometry.Size2D>((global::Geometry.Size2D)value, name, true);
+                    return builder.Make<global::Geometry.Size2D>(name);
                 case PName.FONT_NAME:
-                    return new DataProperty<string>((string)value, name, true);
+                    return builder.Make<string>(name);
                 case PName.FONT_SIZE:
                 case PName.PADDING_LEFT:
                 case PName.PADDING_TOP:
@@ -100,11 +188,11 @@ namespace tA1v
                 case PName.VERTICAL_SPACING:
                 case PName.MIN_WIDTH:
                 case PName.MIN_HEIGHT:
-                    return new DataProperty<double>((double)value, name, true);
+                    return builder.Make<double>(name);
                 case PName.BOLD:
                 case PName.ITALIC:
                 case PName.PLACED:
-                    return new BoolProperty((BoolOverride)value, name, true);
+                    return builder.Bool(name);
                 case PName.UNDERLINE:
                 case PName.BULLETED_LIST_LEGACY:
                 case PName.NUMBERED_LIST:
@@ -117,7 +205,7 @@ namespace tA1v
                 case PName.VERTICAL:
                 case PName.LOAD_LOCAL_DEFAULT:
                 case PName.ITEM_HAS_ALT_COLOR:
-                    return new DataProperty<bool>((bool)value, name, true);
+                    return builder.Make<bool>(name);
                 case PName.FORE_GROUND_FILL:
                 case PName.FILL:
                 case PName.BORDER_FILL:
@@ -125,49 +213,49 @@ namespace tA1v
                 case PName.SELECTED_FILL:
                 case PName.ITEM_BACK_COLOR:
                 case PName.ITEM_ALT_COLOR:
-                    return new DataProperty<gAlY.qAlB>((gAlY.qAlB)value, name, true);
+                    return builder.Make<gAlY.qAlB>(name);
                 case PName.HORIZONTAL_ALIGNMENT:
                 case PName.VERTICAL_ALIGNMENT:
-                    return new DataProperty<AxStringAlignment>((AxStringAlignment)value, name, true);
+                    return builder.Make<AxStringAlignment>(name);
                 case PName.LINE_PATTERN:
-                    return new DataProperty<LineStyle>((LineStyle)value, name, true);
+                    return builder.Make<LineStyle>(name);
                 case PName.LINE_ENDS:
-                    return new DataProperty<LinkStyles.ArrowPair>((LinkStyles.ArrowPair)value, name, true);
+                    return builder.Make<LinkStyles.ArrowPair>(name);
                 case PName.BULLETED_LIST:
-                    return new DataProperty<DAAo.LAAh>((DAAo.LAAh)value, name, true);
+                    return builder.Make<DAAo.LAAh>(name);
                 case PName.IX_STYLES:
-                    return new StylesProperty((DOZ1.SOZy)value, name, true);
+                    return builder.Styles(name);
                 case PName.PAGE_ALIGNMENT:
                 case PName.IMAGE_HORIZONTAL_ALIGNMENT:
                 case PName.IMAGE_VERTICAL_ALIGNMENT:
-                    return new DataProperty<LayoutAlignment>((LayoutAlignment)value, name, true);
+                    return builder.Make<LayoutAlignment>(name);
                 case PName.IMAGE_ALIGNMENT:
-                    return new DataProperty<Alignment.AlignmentPair>((Alignment.AlignmentPair)value, name, true);
+                    return builder.Make<Alignment.AlignmentPair>(name);
                 case PName.COLOR_STYLE:
-                    return new DataProperty<Quaratia.Platform.Drawing.ColorStyle>((Quaratia.Platform.Drawing.ColorStyle)value, name, true);
+                    return builder.Make<Quaratia.Platform.Drawing.ColorStyle>(name);
                 case PName.IMAGE:
                 case PName.FAVICON:
                 case PName.BACK_IMAGE:
-                    return new DataProperty<SOWk.CacheableImageSource>((SOWk.CacheableImageSource)value, name, true);
+                    return builder.Make<SOWk.CacheableImageSource>(name);
                 case PName.IMAGE_REPEAT:
-                    return new DataProperty<ImageRepeat>((ImageRepeat)value, name, true);
+                    return builder.Make<ImageRepeat>(name);
                 case PName.OUTER_SHADOW:
                 case PName.INNER_SHADOW:
                 case PName.TEXT_SHADOW:
-                    return new DataProperty<Dast.Effects.Shadow>((Dast.Effects.Shadow)value, name, true);
+                    return builder.Make<Dast.Effects.Shadow>(name);
                 case PName.BORDER_VISIBILITY:
                 case PName.CORNER_VISIBILITY:
                 case PName.PIN_HORIZONTAL:
                 case PName.PIN_VERTICAL:
-                    return new DataProperty<Position>((Position)value, name, true);
+                    return builder.Make<Position>(name);
                 case PName.IMAGE_FILTER:
-                    return new DataProperty<yAZN.mAZg>((yAZN.mAZg)value, name, true);
+                    return builder.Make<yAZN.mAZg>(name);
                 case PName.LETTER_CASE:
-                    return new DataProperty<LetterCasing>((LetterCasing)value, name, true);
+                    return builder.Make<LetterCasing>(name);
                 case PName.TEXT_BASELINE:
-                    return new DataProperty<Baseline>((Baseline)value, name, true);
+                    return builder.Make<Baseline>(name);
                 case PName.TYPEFACE:
-                    return new DataProperty<eAhI.tAhV>((eAhI.tAhV)value, name, true);
+                    return builder.Make<eAhI.tAhV>(name);
                 case PName.FONT_WEIGHT:
                 case PName.FONT_STRETCH:
                 case PName.WRAP:
@@ -177,9 +265,9 @@ namespace tA1v
                 case PName.Z_INDEX:
                 case PName.COLUMN_COUNT:
                 case PName.ROW_COUNT:
-                    return new DataProperty<int>((int)value, name, true);
+                    return builder.Make<int>(name);
                 case PName.FONT_STYLE:
-                    return new DataProperty<AxFontStyle>((AxFontStyle)value, name, true);
+                    return builder.Make<AxFontStyle>(name);
                 default:
                     throw new Exception(name.ToString());
             }
@@ -407,6 +495,31 @@ namespace tA1v
             }
             Overridden = false;
             AFg1(parent.SFgy());
+        }
+
+        /// <summary>
+        /// Null when there is nothing to apply: not overridden, mixed, equal to a determinate other
+        /// setting, or not supported; otherwise a fresh overridden copy of this value.
+        /// </summary>
+        public virtual lA1f GetEdit(lA1f otherProp, Capabilities capabilities)
+        {
+            if (!Overridden || Indeterminate)
+            {
+                return null;
+            }
+            // An equal value still counts when the other setting is mixed, so mixed selections
+            // get resolved.
+            if (WA1W(otherProp) && !otherProp.Indeterminate)
+            {
+                return null;
+            }
+            if (!jFgO(capabilities))
+            {
+                return null;
+            }
+            lA1f edit = Create(Name, SFgy(), "");
+            edit.Overridden = Overridden;
+            return edit;
         }
 
         /// <summary>Ordering subtracts the order fields; another type throws InvalidCastException.</summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Numerics;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using Range = Quaratia.Collections.Range;
+using Range = Quaratia.Text.TextRange;
 
 namespace Quaratia.Statistics
 {

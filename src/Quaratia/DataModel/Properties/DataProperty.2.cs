@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Quaratia.Constants;
 using StyleProperties;
 
@@ -13,22 +12,10 @@ namespace Quaratia.DataModel.Properties
         protected void NAUE(PName name, qOZB.iOZi propDict, tV0a.TV0l version)
         {
             Name = name;
-            int key = (int)ReadEntry(propDict, lLQ0.ELQe.ULf1(419426));
+            int key = (int)tA1v.lA1f.ReadEntry(propDict, lLQ0.ELQe.ULf1(419426));
             KAUO = !key.IsFlagged();
             kAUA = key.Overridden();
-            VFgM(ReadEntry(propDict, lLQ0.ELQe.ULf1(89310)), version);
-        }
-
-        private static jO6I.xO6V ReadEntry(qOZB.iOZi propDict, string key)
-        {
-            foreach (KeyValuePair<eO6M.RO6A, jO6I.xO6V> entry in (IEnumerable<KeyValuePair<eO6M.RO6A, jO6I.xO6V>>)propDict)
-            {
-                if ((string)entry.Key == key)
-                {
-                    return entry.Value;
-                }
-            }
-            return null;
+            VFgM(tA1v.lA1f.ReadEntry(propDict, lLQ0.ELQe.ULf1(89310)), version);
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace Quaratia.Axvg.Graphics
+{
+    /// <summary>
+    /// Whether a shadow falls outside the shape or inside it.
+    /// </summary>
+    public enum ShadowType
+    {
+        Outer,
+        Inner
+    }
+}

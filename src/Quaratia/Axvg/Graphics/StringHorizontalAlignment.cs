@@ -1,0 +1,13 @@
+namespace Quaratia.Axvg.Graphics
+{
+    /// <summary>
+    /// Horizontal alignment of a paragraph's text.
+    /// </summary>
+    public enum StringHorizontalAlignment
+    {
+        Left,
+        Center,
+        Right,
+        Justified
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace Uz4
+{
+    /// <summary>
+    /// A stored reference to an object (build B's Vzv.Ezh): its key is fixed at construction and
+    /// gives its order and equality.
+    /// </summary>
+    public abstract class TzL : uxsR.yxs6
+    {
+        private readonly Guid key;
+
+        private readonly ObjectReferenceType referenceType;
+
+        private pxsC.gxsT referencedObject;
+
+        private Guid packageId;
+
+        protected TzL(pxsC.gxsT inside, ObjectReferenceType t)
+        {
+            // With a null object the reference type is left at its default, not t.
+            if (inside == null)
+            {
+                packageId = Guid.Empty;
+                key = Guid.Empty;
+            }
+            else
+            {
+                referencedObject = inside;
+                // A package contributes its PackageId; any other object contributes its own id.
+                gzw.qzn package = inside as gzw.qzn;
+                packageId = package != null ? package.PackageId : inside.EmsJ();
+                referenceType = t;
+                key = packageId;
+            }
+        }
+
+        protected TzL(Guid id, ObjectReferenceType t)
+        {
+            packageId = id;
+            key = id;
+            referenceType = t;
+        }
+
+        public override IComparable uCEl() => key;
+
+        public ObjectReferenceType Type => referenceType;
+
+        public virtual pxsC.gxsT vCE1() => referencedObject;
+
+        public Guid pmw5() => packageId;
+    }
+}
