@@ -1,5 +1,5 @@
 using Quaratia.Constants;
-using Quaratia.International;
+using Quaratia.Localization;
 
 namespace AIVB
 {
@@ -11,12 +11,12 @@ namespace AIVB
     {
         public static string IIVW
         {
-            get { return Localizer.LanguageTag; }
+            get { return Localizer.LanguageName; }
         }
 
         public static string UIVh(string key)
         {
-            return Localizer.Get(key);
+            return Localizer.Translate(key);
         }
 
         public static string CIVm(string key, params object[] args)

@@ -6,6 +6,10 @@ using Quaratia.Platform.WindowlessControls;
 using AxColor = global::XrKJ.WrKo;
 using static System.Math;
 using Rect = global::Geometry.Rect;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxBrush = global::PrKP.xrK4;
+using AxPen = global::Rendering.Stroke;
 
 namespace CoreGraphicsHelpers
 {

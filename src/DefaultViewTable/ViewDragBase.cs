@@ -7,6 +7,7 @@ using SharpDX;
 using RectD = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using AxCursor = global::srkn.frkx;
 
 namespace DefaultViewTable
 {

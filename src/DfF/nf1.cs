@@ -1,5 +1,5 @@
 using Quaratia.Constants;
-using Quaratia.International;
+using Quaratia.Localization;
 
 namespace DfF
 {
@@ -11,12 +11,12 @@ namespace DfF
     {
         public static string b2JF
         {
-            get { return Localizer.LanguageTag; }
+            get { return Localizer.LanguageName; }
         }
 
         public static string i2JE(string key)
         {
-            return Localizer.Get(key);
+            return Localizer.Translate(key);
         }
 
         public static string K2JI(string key, params object[] args)
@@ -31,7 +31,7 @@ namespace DfF
 
         public static bool j2J1()
         {
-            return Localizer.UseTranslation;
+            return Localizer.IsOptionEnabled;
         }
 
         public static void H2Jc()
@@ -41,7 +41,7 @@ namespace DfF
 
         public static void b2JO()
         {
-            Localizer.Load();
+            Localizer.LoadTranslations();
         }
     }
 }

@@ -8,6 +8,7 @@ using SharpDX.Direct2D1;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Reinforced.Typings.Attributes;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace DiagramEditor
 {

@@ -6,6 +6,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.Entities;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.AxDM.StyleInternal;
+using AxBrush = global::PrKP.xrK4;
 
 namespace FRF
 {

@@ -172,7 +172,7 @@ namespace Ffs
           // reserved ones.
           int num = this.nameCounter + 1;
           this.nameCounter = num;
-          @string = rUc.fUL.o2nV(num, 52U, rUc.fUL.Ordering.LowerUpperNumbers);
+          @string = Shared.Radix.RadixEncoder.Encode(num, 52U, Shared.Radix.RadixEncoder.Ordering.LowerUpperNumbers);
         }
         while (CfP.reservedNames.Contains(@string));
         this.shortNames.Add(a, @string);

@@ -7,6 +7,7 @@ using Quaratia.Platform.RichTextServices;
 using Quaratia.RP10SharedU.Model.MockDocumentModel;
 using FontStyle = Quaratia.Platform.AxFontStyle;
 using AxFont = global::orKY.DrKi;
+using AxSize = global::Geometry.Size2D;
 
 namespace FontModel
 {

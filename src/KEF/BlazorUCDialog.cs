@@ -4,6 +4,8 @@ using Quaratia.Client.Dialogs;
 using Quaratia.Client.UIElements;
 using Quaratia.Platform;
 using AxControl = global::Qw3.kwG;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace KEF
 {

@@ -381,6 +381,11 @@ namespace LUWj
 		/// <summary>
 		/// Adds a row for each size, in order.
 		/// </summary>
+		public void bUWD(IEnumerable<iU02.GridSize> sizes)
+		{
+			RowSizes = sizes;
+		}
+
 		public void bUWD(params iU02.GridSize[] sizes)
 		{
 			RowSizes = sizes;
@@ -389,6 +394,11 @@ namespace LUWj
 		/// <summary>
 		/// Adds a column for each size, in order.
 		/// </summary>
+		public void iUWR(IEnumerable<iU02.GridSize> sizes)
+		{
+			ColumnSizes = sizes;
+		}
+
 		public void iUWR(params iU02.GridSize[] sizes)
 		{
 			ColumnSizes = sizes;
@@ -400,6 +410,22 @@ namespace LUWj
 		public void PUWJ(double value)
 		{
 			ColumnSpacing = value;
+		}
+
+		/// <summary>
+		/// Sets the spacing between rows.
+		/// </summary>
+		public void EUW5(double value)
+		{
+			RowSpacing = value;
+		}
+
+		/// <summary>
+		/// Sets the spacing between rows and between columns.
+		/// </summary>
+		public void pUWp(double value)
+		{
+			Spacing = value;
 		}
 
 		protected void AddRows(iU02.GridSize size, double count)

@@ -19,7 +19,7 @@ namespace MelsaVan
             TextLabel titleLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);
             titleLabel.Text = Localizer.Translate(StringTable.Get(73216));
-            titleLabel.Font = titleLabel.Font.ToBold();
+            titleLabel.Font = titleLabel.Font.Pm5K();
 
             TextLabel messageLabel = new TextLabel("", null, global::Quaratia.Platform.AxStringAlignment.Near, global::Quaratia.Platform.AxStringAlignment.Center, global::Quaratia.Platform.ControlSize.Regular, true);
             messageLabel.SetSize(global::Quaratia.Platform.ControlSize.RegularDoubleTall);

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using stp;
+using AxSize = global::Geometry.Size2D;
 
 namespace PtU
 {

@@ -10,6 +10,8 @@ namespace Quaratia
     using Quaratia.Platform.RichTextServices;
     using AxColor = global::XrKJ.WrKo;
     using AxFont = global::orKY.DrKi;
+    using AxPoint = global::Quaratia.Geometry.Vector2D;
+    using AxSize = global::Geometry.Size2D;
 
     public abstract partial class AxApp
     {

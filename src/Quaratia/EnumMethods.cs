@@ -43,6 +43,11 @@ using PlatformUndo;
 using Quaratia.Localization;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxBrush = global::PrKP.xrK4;
+using AxCursor = global::srkn.frkx;
+using AxPen = global::Rendering.Stroke;
 
 namespace Quaratia {
     /// <summary>

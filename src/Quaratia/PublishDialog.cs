@@ -11,6 +11,9 @@ using Quaratia.Platform.WindowlessControls;
 using Newtonsoft.Json;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxControl = global::Qw3.kwG;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxThickness = global::NrVy.prKz;
 
 namespace Quaratia
 {

@@ -30,6 +30,9 @@ using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
 using GridLayout = global::Quaratia.Platform.GridPanel;
 using AxGraphics = global::lrbk.FrbA;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 
 namespace Quaratia

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using AxDrawing;
 using QuaratiaProWinForms;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace QuaratiaPlayer
 {

@@ -15,6 +15,8 @@ using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
 using PaintEventArgs = global::N7s.v7P;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace QuaratiaRP
 {

@@ -1,4 +1,4 @@
-using Localizer = Quaratia.International.Localizer;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace QuaratiaRP
 {
@@ -16,32 +16,32 @@ namespace QuaratiaRP
             return StringTable.Get(id);
         }
 
-        public static string AddButtonText => Localizer.Get(nameof(AddButtonText));
-        public static string AddStyle => Localizer.Get(nameof(AddStyle));
-        public static string AlternateDeleteText => Localizer.Get(nameof(AlternateDeleteText));
-        public static string BackgroundMenuItemText => Localizer.Get(nameof(BackgroundMenuItemText));
-        public static string BaseStyleAction => Localizer.Get(nameof(BaseStyleAction));
-        public static string BaseStyleActionToolTip => Localizer.Get(nameof(BaseStyleActionToolTip));
-        public static string CopyButtonText => Localizer.Get(nameof(CopyButtonText));
-        public static string CustomStyleHeader => Localizer.Get(nameof(CustomStyleHeader));
-        public static string CutButtonText => Localizer.Get(nameof(CutButtonText));
-        public static string DefaultStyleHeader => Localizer.Get(nameof(DefaultStyleHeader));
-        public static string DeleteButtonText => Localizer.Get(nameof(DeleteButtonText));
-        public static string DeleteStyle => Localizer.Get(nameof(DeleteStyle));
-        public static string DuplicateButtonText => Localizer.Get(nameof(DuplicateButtonText));
-        public static string DuplicateStyle => Localizer.Get(nameof(DuplicateStyle));
-        public static string InvalidStyleNameCaption => Localizer.Get(nameof(InvalidStyleNameCaption));
-        public static string MoveDown => Localizer.Get(nameof(MoveDown));
-        public static string MoveDownText => Localizer.Get(nameof(MoveDownText));
-        public static string MoveDownToolTip => Localizer.Get(nameof(MoveDownToolTip));
-        public static string MoveUp => Localizer.Get(nameof(MoveUp));
-        public static string MoveUpText => Localizer.Get(nameof(MoveUpText));
-        public static string MoveUpToolTip => Localizer.Get(nameof(MoveUpToolTip));
-        public static string NewBaseStyleName => Localizer.Get(nameof(NewBaseStyleName));
-        public static string NewObjectStyleName => Localizer.Get(nameof(NewObjectStyleName));
-        public static string ObjectStyleAction => Localizer.Get(nameof(ObjectStyleAction));
-        public static string StyleNameEmpty => Localizer.Get(nameof(StyleNameEmpty));
-        public static string StyleNameExists => Localizer.Get(nameof(StyleNameExists));
-        public static string StyleNameReserved => Localizer.Get(nameof(StyleNameReserved));
+        public static string AddButtonText => Localizer.Translate(nameof(AddButtonText));
+        public static string AddStyle => Localizer.Translate(nameof(AddStyle));
+        public static string AlternateDeleteText => Localizer.Translate(nameof(AlternateDeleteText));
+        public static string BackgroundMenuItemText => Localizer.Translate(nameof(BackgroundMenuItemText));
+        public static string BaseStyleAction => Localizer.Translate(nameof(BaseStyleAction));
+        public static string BaseStyleActionToolTip => Localizer.Translate(nameof(BaseStyleActionToolTip));
+        public static string CopyButtonText => Localizer.Translate(nameof(CopyButtonText));
+        public static string CustomStyleHeader => Localizer.Translate(nameof(CustomStyleHeader));
+        public static string CutButtonText => Localizer.Translate(nameof(CutButtonText));
+        public static string DefaultStyleHeader => Localizer.Translate(nameof(DefaultStyleHeader));
+        public static string DeleteButtonText => Localizer.Translate(nameof(DeleteButtonText));
+        public static string DeleteStyle => Localizer.Translate(nameof(DeleteStyle));
+        public static string DuplicateButtonText => Localizer.Translate(nameof(DuplicateButtonText));
+        public static string DuplicateStyle => Localizer.Translate(nameof(DuplicateStyle));
+        public static string InvalidStyleNameCaption => Localizer.Translate(nameof(InvalidStyleNameCaption));
+        public static string MoveDown => Localizer.Translate(nameof(MoveDown));
+        public static string MoveDownText => Localizer.Translate(nameof(MoveDownText));
+        public static string MoveDownToolTip => Localizer.Translate(nameof(MoveDownToolTip));
+        public static string MoveUp => Localizer.Translate(nameof(MoveUp));
+        public static string MoveUpText => Localizer.Translate(nameof(MoveUpText));
+        public static string MoveUpToolTip => Localizer.Translate(nameof(MoveUpToolTip));
+        public static string NewBaseStyleName => Localizer.Translate(nameof(NewBaseStyleName));
+        public static string NewObjectStyleName => Localizer.Translate(nameof(NewObjectStyleName));
+        public static string ObjectStyleAction => Localizer.Translate(nameof(ObjectStyleAction));
+        public static string StyleNameEmpty => Localizer.Translate(nameof(StyleNameEmpty));
+        public static string StyleNameExists => Localizer.Translate(nameof(StyleNameExists));
+        public static string StyleNameReserved => Localizer.Translate(nameof(StyleNameReserved));
     }
 }

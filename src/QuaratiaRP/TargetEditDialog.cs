@@ -13,6 +13,8 @@ namespace QuaratiaRp {
     using TextUtil = global::MelsaVan.StringExtensions;
     using AxControl = global::Qw3.kwG;
     using AxMouseEventArgs = global::K7T.C7v;
+    using AxThickness = global::NrVy.prKz;
+    using AxLabel = global::eCr.MCy;
 
 
     public class TargetEditDialog : AxDialog

@@ -5,6 +5,7 @@ using Scalars.Doubles;
 using Scalars.Longs;
 using Scalars.Singles;
 using Scalars.Strings;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Scalars
 {

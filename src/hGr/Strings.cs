@@ -1,4 +1,4 @@
-using Localizer = Quaratia.International.Localizer;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace hGr
 {
@@ -9,20 +9,20 @@ namespace hGr
     /// </summary>
     public static class Strings
     {
-        public static string MustKeepOneItem => Localizer.Get(nameof(MustKeepOneItem));
-        public static string TableDeleteColumnToolTip => Localizer.Get(nameof(TableDeleteColumnToolTip));
-        public static string TableDeleteRowToolTip => Localizer.Get(nameof(TableDeleteRowToolTip));
-        public static string TableInsertColumnAfterToolTip => Localizer.Get(nameof(TableInsertColumnAfterToolTip));
-        public static string TableInsertColumnBeforeToolTip => Localizer.Get(nameof(TableInsertColumnBeforeToolTip));
-        public static string TableInsertRowAboveToolTip => Localizer.Get(nameof(TableInsertRowAboveToolTip));
-        public static string TableInsertRowAfterToolTip => Localizer.Get(nameof(TableInsertRowAfterToolTip));
-        public static string TreeDeleteToolTip => Localizer.Get(nameof(TreeDeleteToolTip));
-        public static string TreeDemotionToolTip => Localizer.Get(nameof(TreeDemotionToolTip));
-        public static string TreeInsertChildToolTip => Localizer.Get(nameof(TreeInsertChildToolTip));
-        public static string TreeInsertSiblingAfterToolTip => Localizer.Get(nameof(TreeInsertSiblingAfterToolTip));
-        public static string TreeInsertSiblingBeforeToolTip => Localizer.Get(nameof(TreeInsertSiblingBeforeToolTip));
-        public static string TreeMoveDownToolTip => Localizer.Get(nameof(TreeMoveDownToolTip));
-        public static string TreeMoveUpToolTip => Localizer.Get(nameof(TreeMoveUpToolTip));
-        public static string TreePromotionToolTip => Localizer.Get(nameof(TreePromotionToolTip));
+        public static string MustKeepOneItem => Localizer.Translate(nameof(MustKeepOneItem));
+        public static string TableDeleteColumnToolTip => Localizer.Translate(nameof(TableDeleteColumnToolTip));
+        public static string TableDeleteRowToolTip => Localizer.Translate(nameof(TableDeleteRowToolTip));
+        public static string TableInsertColumnAfterToolTip => Localizer.Translate(nameof(TableInsertColumnAfterToolTip));
+        public static string TableInsertColumnBeforeToolTip => Localizer.Translate(nameof(TableInsertColumnBeforeToolTip));
+        public static string TableInsertRowAboveToolTip => Localizer.Translate(nameof(TableInsertRowAboveToolTip));
+        public static string TableInsertRowAfterToolTip => Localizer.Translate(nameof(TableInsertRowAfterToolTip));
+        public static string TreeDeleteToolTip => Localizer.Translate(nameof(TreeDeleteToolTip));
+        public static string TreeDemotionToolTip => Localizer.Translate(nameof(TreeDemotionToolTip));
+        public static string TreeInsertChildToolTip => Localizer.Translate(nameof(TreeInsertChildToolTip));
+        public static string TreeInsertSiblingAfterToolTip => Localizer.Translate(nameof(TreeInsertSiblingAfterToolTip));
+        public static string TreeInsertSiblingBeforeToolTip => Localizer.Translate(nameof(TreeInsertSiblingBeforeToolTip));
+        public static string TreeMoveDownToolTip => Localizer.Translate(nameof(TreeMoveDownToolTip));
+        public static string TreeMoveUpToolTip => Localizer.Translate(nameof(TreeMoveUpToolTip));
+        public static string TreePromotionToolTip => Localizer.Translate(nameof(TreePromotionToolTip));
     }
 }

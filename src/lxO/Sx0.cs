@@ -2,6 +2,7 @@ using Quaratia.Document;
 using Quaratia.Platform;
 using gdH;
 using czA;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace lxO
 {

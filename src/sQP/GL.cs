@@ -7,6 +7,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using SizeD = global::Geometry.Size2D;
 using RectangleD = global::Geometry.Rect;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace sQP
 {

@@ -1,6 +1,7 @@
 using Quaratia.Constants;
 using Quaratia.Events;
 using Quaratia.Interface;
+using AxSize = global::Geometry.Size2D;
 
 namespace stp
 {

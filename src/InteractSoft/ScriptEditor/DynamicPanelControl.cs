@@ -7,6 +7,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Outlines;
 using QuaratiaRP;
 using Quaratia.Diagram;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace InteractSoft.ScriptEditor
 {

@@ -12,6 +12,9 @@ using AxControl = global::Qw3.kwG;
 using AxFont = global::orKY.DrKi;
 using AxGraphics = global::lrbk.FrbA;
 using AxPaintEventArgs = global::N7s.v7P;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 namespace MelsaVan.CustomControls
 {

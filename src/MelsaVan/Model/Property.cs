@@ -11,6 +11,9 @@ using Quaratia.Platform.Drawing;
 
 using QuaratiaRP.Model;
 using Quaratia.EventArgs;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 namespace MelsaVan.Model
 {

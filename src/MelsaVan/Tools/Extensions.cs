@@ -19,6 +19,7 @@ using Quaratia.Rg.Document.Behaviors.Events;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using AxColor = global::XrKJ.WrKo;
+using AxBrush = global::PrKP.xrK4;
 
 namespace MelsaVan.Tools
 {

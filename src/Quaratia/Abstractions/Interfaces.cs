@@ -17,6 +17,9 @@ using static Quaratia.Win32Wrapper.User32;
 using static Quaratia.Win32Wrapper.User32.Experimental;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Abstractions
 {

@@ -12,6 +12,11 @@ using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxCursor = global::srkn.frkx;
+using AxThickness = global::NrVy.prKz;
+using AxPen = global::Rendering.Stroke;
 
 namespace Quaratia.Adaptive
 {

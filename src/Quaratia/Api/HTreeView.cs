@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.UIText;
 using AxUIKit;
+using AxLabel = global::eCr.MCy;
 
 namespace Quaratia.Api
 {

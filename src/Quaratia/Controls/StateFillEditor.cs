@@ -5,6 +5,9 @@ using Quaratia.Localization;
 using V0H;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
+using AxSize = global::Geometry.Size2D;
+using AxThickness = global::NrVy.prKz;
 
 namespace Quaratia.Controls
 {

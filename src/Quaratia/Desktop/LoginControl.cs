@@ -22,6 +22,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
 using AxControl = global::Qw3.kwG;
 using AxGraphics = global::lrbk.FrbA;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Desktop
 {

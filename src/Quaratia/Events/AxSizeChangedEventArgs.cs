@@ -1,4 +1,5 @@
 using Quaratia.Platform;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Events
 {

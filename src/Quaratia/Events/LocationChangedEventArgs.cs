@@ -1,4 +1,5 @@
 using Quaratia.Platform;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Events
 {

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
 using V0H;
+using AxSize = global::Geometry.Size2D;
+using AxThickness = global::NrVy.prKz;
 
 namespace Quaratia.Expressions
 {

@@ -8,6 +8,7 @@ using Quaratia.Core.GenerationEngine;
 using Quaratia.Constants;
 using Quaratia.Utils;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.Generation {
     public static partial class XMLGeneration

@@ -19,6 +19,7 @@ using Quaratia.ClientResources.Core;
 using Quaratia.ClientResources.Helpers;
 using Quaratia.ClientResources.Platform.AxInterop;
 using Rect = global::Geometry.Rect;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Impl
 {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Quaratia.Platform.Interop;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Platform
 {

@@ -9,6 +9,9 @@ using System.Text;
 using System.Xml.Linq;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
+using AxBrush = global::PrKP.xrK4;
+using AxImage = global::BrbP.Jrb4;
+using AxPen = global::Rendering.Stroke;
 
 namespace Quaratia.Platform
 {

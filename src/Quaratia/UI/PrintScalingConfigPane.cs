@@ -4,6 +4,7 @@ using Quaratia.DocumentModel;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using AlignmentPanel = global::sO9.UIBase;
+using AxLabel = global::eCr.MCy;
 
 namespace Quaratia.UI
 {

@@ -8,6 +8,7 @@ using Quaratia.Localization;
 using Quaratia.Shared;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using TextHelper = global::MelsaVan.StringExtensions;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.UIControls
 {

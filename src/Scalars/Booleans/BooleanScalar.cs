@@ -1,4 +1,5 @@
 using Quaratia.Platform;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Scalars.Booleans
 {

@@ -1,5 +1,6 @@
 using System;
 using Quaratia.Platform;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Scalars.Strings
 {

@@ -5,6 +5,9 @@ using Quaratia.Platform.WindowlessControls;
 using AxColor = global::XrKJ.WrKo;
 using AlignmentPanel = global::sO9.UIBase;
 using TextHelper = global::MelsaVan.StringExtensions;
+using AxSize = global::Geometry.Size2D;
+using AxBrush = global::PrKP.xrK4;
+using AxLabel = global::eCr.MCy;
 
 namespace Views.BelfastStylePublish
 {

@@ -1,4 +1,4 @@
-using Localizer = Quaratia.International.Localizer;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace Editor.IntEvtSdb.Config
 {
@@ -9,9 +9,9 @@ namespace Editor.IntEvtSdb.Config
     /// </summary>
     public static class Strings
     {
-        public static string BringToFront => Localizer.Get(nameof(BringToFront));
-        public static string LiveView => Localizer.Get(nameof(LiveView));
-        public static string OtherActions => Localizer.Get(nameof(OtherActions));
-        public static string SendToBack => Localizer.Get(nameof(SendToBack));
+        public static string BringToFront => Localizer.Translate(nameof(BringToFront));
+        public static string LiveView => Localizer.Translate(nameof(LiveView));
+        public static string OtherActions => Localizer.Translate(nameof(OtherActions));
+        public static string SendToBack => Localizer.Translate(nameof(SendToBack));
     }
 }

@@ -16,6 +16,7 @@ using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
+using AxBrush = global::PrKP.xrK4;
 
 namespace MelsaVan.Core.BuildEditorActivatedByDefault
 {

@@ -15,6 +15,7 @@ using ClickEventArgs = global::C20.a2t;
 using AxFont = global::orKY.DrKi;
 using AxGraphics = global::lrbk.FrbA;
 using AxPaintEventArgs = global::N7s.v7P;
+using AxPen = global::Rendering.Stroke;
 
 namespace MelsaVan.Model.Controls
 {

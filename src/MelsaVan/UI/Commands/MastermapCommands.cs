@@ -11,6 +11,9 @@ using Quaratia.Rp2.Plugins;
 using MelsaVan.Properties;
 using TextUtil = global::MelsaVan.StringExtensions;
 using AxControl = global::Qw3.kwG;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxCursor = global::srkn.frkx;
 
 namespace MelsaVan.UI.Commands
 {

@@ -12,6 +12,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Localization;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.Client.DiagramEditing
 {

@@ -8,6 +8,8 @@ namespace Quaratia.Client.Handlers
     using Platform;
     using Quaratia.Localization;
     using AxRect = global::Geometry.Rect;
+    using AxPoint = global::Quaratia.Geometry.Vector2D;
+    using AxSize = global::Geometry.Size2D;
 
     /// <summary>
     /// Toolbar across the top of the scroll view. Slice buttons and crop buttons are never shown

@@ -13,6 +13,8 @@ using V0H;
 using ClickEventArgs = global::C20.a2t;
 using IconButton = global::sWC.MWO;
 using StringHelper = global::MelsaVan.StringExtensions;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Client.Views
 {

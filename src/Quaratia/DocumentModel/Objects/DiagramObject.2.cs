@@ -17,6 +17,8 @@ using kUtils;
 using AxColor = global::XrKJ.WrKo;
 
 using static System.MidpointRounding;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 public abstract partial class DiagramObject : IInteractive, IEvaluationContext, IAttributedObject
 {

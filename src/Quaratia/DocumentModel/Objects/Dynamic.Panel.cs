@@ -5,6 +5,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects
 {

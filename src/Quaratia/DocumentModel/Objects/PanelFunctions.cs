@@ -2,6 +2,7 @@ using Quaratia.Document;
 using Quaratia.Platform;
 using System.Collections.Generic;
 using System.Linq;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.DocumentModel.Objects
 {

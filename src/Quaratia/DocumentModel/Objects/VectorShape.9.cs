@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Platform;
+using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 
 namespace Quaratia.DocumentModel.Objects
 {

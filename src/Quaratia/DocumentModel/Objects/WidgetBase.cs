@@ -12,6 +12,7 @@ using AxColor = global::XrKJ.WrKo;
 using static Quaratia.Utils.Extensions;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using AxGraphics = global::lrbk.FrbA;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 
 namespace Quaratia.DocumentModel.Objects

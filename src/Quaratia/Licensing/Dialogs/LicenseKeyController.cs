@@ -11,6 +11,7 @@ using Quaratia.Utilities;
 using Quaratia.Web;
 using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
+using AxLabel = global::eCr.MCy;
 
 namespace Quaratia.Licensing.Dialogs
 {

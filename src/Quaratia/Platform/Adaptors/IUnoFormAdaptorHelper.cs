@@ -9,6 +9,9 @@ using Quaratia.Platform.RichTextServices;
 using AxColor = global::XrKJ.WrKo;
 using TextFormat = global::TextFormatting.TextFormat;
 using AxFont = global::orKY.DrKi;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Platform.Adaptors
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Quaratia.Platform;
 using Quaratia.Platform.Controls;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Platform.Client
 {

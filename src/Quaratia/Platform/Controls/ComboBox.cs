@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using AxRect = global::Geometry.Rect;
 using AxGraphics = global::lrbk.FrbA;
 using PaintEventArgs = global::N7s.v7P;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
+using AxCursor = global::srkn.frkx;
 
 namespace Quaratia.Platform.Controls
 {

@@ -4,6 +4,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Drawing;
 using geom = Quaratia.DocumentModel.Geometry;
 using Rect = global::Geometry.Rect;
+using AxCursor = global::srkn.frkx;
 
 namespace Quaratia.Platform.Handles {
     public partial class ResizePreserveCorners : Handle {

@@ -10,6 +10,9 @@ using TextFormat = global::TextFormatting.TextFormat;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
 using AxPaintEventArgs = global::N7s.v7P;
+using AxSize = global::Geometry.Size2D;
+using AxBrush = global::PrKP.xrK4;
+using AxImage = global::BrbP.Jrb4;
 
 namespace Quaratia.Platform.Widgets
 {

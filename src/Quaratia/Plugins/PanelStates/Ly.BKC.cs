@@ -7,6 +7,7 @@ namespace Quaratia.Plugins.PanelStates
 	using Quaratia.Constants;
 	using Quaratia.DocumentModel.Objects;
 	using Quaratia.UI.Model;
+	using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 	public class AllStatesPlugin : DiagramPlugin, IAllStatesLayout, IDisposable
 	{

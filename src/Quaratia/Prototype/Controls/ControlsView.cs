@@ -16,6 +16,8 @@ using Quaratia.Localization;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Prototype.Controls
 {

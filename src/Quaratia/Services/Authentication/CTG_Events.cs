@@ -1,4 +1,5 @@
 using System;
+using Quaratia.Platform.Storage.RevisionTracking;
 
 namespace Quaratia.Services.Authentication {
     /// <summary>

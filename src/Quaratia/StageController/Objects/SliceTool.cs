@@ -11,6 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Rendering;
 using Quaratia.Serialization;
 using AxGraphics = global::lrbk.FrbA;
+using AxCursor = global::srkn.frkx;
 
 namespace Quaratia.StageController.Objects
 {

@@ -19,6 +19,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
+using PanelState = global::Quaratia.Diagram.Interface.PanelState;
 
 namespace Quaratia.WireframeClient.Core
 {

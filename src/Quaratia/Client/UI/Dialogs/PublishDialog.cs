@@ -10,6 +10,8 @@ using Quaratia.Platform.Configuration;
 using Quaratia.Platform.Storage.RevisionTracking;
 using Quaratia.Platform.WindowlessControls;
 using Newtonsoft.Json;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Client.UI.Dialogs
 {

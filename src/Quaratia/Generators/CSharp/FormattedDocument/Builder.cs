@@ -7,6 +7,7 @@ using Quaratia.Generators.FormattedDocument.Inlines;
 using Quaratia.Generators.FormattedDocument.Styles;
 using Quaratia.Types.Shape.AxSize;
 using TextUtil = global::MelsaVan.StringExtensions;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -7,6 +7,9 @@ using Quaratia.Types.Shape.AxSize;
 using AxRect = global::Geometry.Rect;
 using AxColor = global::XrKJ.WrKo;
 using AxFont = global::orKY.DrKi;
+using AxSize = global::Geometry.Size2D;
+using AxBrush = global::PrKP.xrK4;
+using AxPen = global::Rendering.Stroke;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -9,6 +9,7 @@ namespace Quaratia.Host.Windows.msgLoading
 	using Quaratia.Host.Commands;
 	using Quaratia.Host.Commands.Actions;
 	using Quaratia.Platform;
+	using AxThickness = global::NrVy.prKz;
 
 	#endregion
 

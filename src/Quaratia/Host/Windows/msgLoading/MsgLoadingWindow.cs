@@ -20,6 +20,7 @@ namespace Quaratia.Host.Windows.msgLoading
 	using Quaratia.Resources;
 	using Quaratia.WorkspaceManagement;
 	using AxRect = global::Geometry.Rect;
+	using AxThickness = global::NrVy.prKz;
 
 	#endregion
 

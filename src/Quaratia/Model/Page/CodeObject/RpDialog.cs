@@ -22,6 +22,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using StringUtil = global::MelsaVan.StringExtensions;
 using AxPaintEventArgs = global::N7s.v7P;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.Model.Page.CodeObject
 {

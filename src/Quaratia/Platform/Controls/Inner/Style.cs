@@ -14,6 +14,8 @@ using Quaratia.Resources;
 using AxRect = global::Geometry.Rect;
 using TextUtil = global::MelsaVan.StringExtensions;
 using AxColor = global::XrKJ.WrKo;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 namespace Quaratia.Platform.Controls.Inner
 {
 	[System.Diagnostics.DebuggerDisplay("{ToString()} -ID:{Id} -Lib:{LibraryName}")]

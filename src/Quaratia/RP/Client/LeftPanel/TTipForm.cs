@@ -31,6 +31,8 @@ using Quaratia.RP.Core.App;
 using Quaratia.RP.Core.Core;
 using AxColor = global::XrKJ.WrKo;
 using AxControl = global::Qw3.kwG;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.RP.Client.LeftPanel
 {

@@ -6,6 +6,7 @@ using Quaratia.UI.CommonControls;
 using Quaratia.UI.Windows;
 using Quaratia.UI.Windows.Panes;
 using AxControl = global::Qw3.kwG;
+using AxLabel = global::eCr.MCy;
 
 namespace Quaratia.UI.DebugWindows.Panes
 {

@@ -12,6 +12,8 @@ using V0H;
 using AxRect = global::Geometry.Rect;
 using ClickEventArgs = global::C20.a2t;
 using AxFont = global::orKY.DrKi;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxPen = global::Rendering.Stroke;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

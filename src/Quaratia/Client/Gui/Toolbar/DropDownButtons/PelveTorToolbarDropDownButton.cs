@@ -7,6 +7,8 @@ using AxColor = global::XrKJ.WrKo;
 using AxGraphics = global::lrbk.FrbA;
 using AxMouseEventArgs = global::K7T.C7v;
 using AxPaintEventArgs = global::N7s.v7P;
+using AxPoint = global::Quaratia.Geometry.Vector2D;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Client.Gui.Toolbar.DropDownButtons
 {

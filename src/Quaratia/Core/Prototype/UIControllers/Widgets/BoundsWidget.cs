@@ -11,6 +11,7 @@ using Size = global::Geometry.Size2D;
 using TextFormat = global::TextFormatting.TextFormat;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
+using AxCursor = global::srkn.frkx;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

@@ -4,6 +4,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.UIText;
 using AxUIKit;
+using AxSize = global::Geometry.Size2D;
+using AxLabel = global::eCr.MCy;
 
 namespace Quaratia.DocumentModel.Actions.Var.Env
 {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using AxColor = global::XrKJ.WrKo;
+using AxSize = global::Geometry.Size2D;
 
 namespace Quaratia.Main.Settings.Form.Tabs
 {

@@ -1,0 +1,168 @@
+using System;
+using System.Collections.Concurrent;
+using Quaratia.Platform;
+
+namespace Y1pD
+{
+    /// <summary>
+    /// Build A's application-wide editor settings: default folders, proxy, connector and
+    /// remembered widget styles, color mode, the grouping of consecutive edits into one undo step
+    /// and the cache of user profiles by user id. Build B holds them as B76.u7H, build C as DvI.Yv1.
+    /// </summary>
+    public static class T1p7
+    {
+        public enum RememberedStyle
+        {
+            None = 0,
+            Vector = 1,
+            Rect = 2,
+            Text = 3,
+            Misc = 4
+        }
+
+        /// <summary>Raised after a profile is stored in the cache; wM4r is the user id.</summary>
+        public class RM4x : EventArgs
+        {
+            public readonly Guid wM4r;
+
+            public RM4x(Guid userId)
+            {
+                wM4r = userId;
+            }
+        }
+
+        private static readonly ConcurrentDictionary<Guid, yUET.bUEH> users = new ConcurrentDictionary<Guid, yUET.bUEH>();
+
+        private static readonly lIy9.WeakEvent<RM4x> userCached = new lIy9.WeakEvent<RM4x>();
+
+        private static UiColorMode colorMode = UiColorMode.Auto;
+
+        private static string documentsPath;
+
+        private static int groupDepth;
+
+        private static bool newGroup;
+
+        public static string DefaultPrototypePath { get; set; }
+
+        public static string DefaultLibraryPath { get; set; }
+
+        public static string DefaultTeamPath { get; set; }
+
+        public static string DefaultReportPath { get; set; }
+
+        public static string DefaultSpecificationPath { get; set; }
+
+        public static ConnectorType ConnectorType { get; set; } = ConnectorType.RoundedTurn;
+
+        public static bool ProxyEnabled { get; set; }
+
+        public static string ProxyServer { get; set; } = "";
+
+        public static string ProxyUser { get; set; } = "";
+
+        /// <summary>Whether values typed into the numeric fields snap.</summary>
+        public static bool e1zP { get; set; }
+
+        public static UO8i.zO8b ConnectorStyle { get; set; }
+
+        public static UO8i.zO8b VectorStyle { get; set; }
+
+        public static UO8i.zO8b RectStyle { get; set; }
+
+        public static UO8i.zO8b ShapeStyle { get; set; }
+
+        public static UO8i.zO8b TextStyle { get; set; }
+
+        /// <summary>The user's documents folder for the program, the fallback of the other folders.</summary>
+        public static string c1zt()
+        {
+            return documentsPath;
+        }
+
+        public static void t1zd(string value)
+        {
+            documentsPath = value;
+        }
+
+        public static UiColorMode z1zq()
+        {
+            return colorMode;
+        }
+
+        public static void w1zL(UiColorMode mode)
+        {
+            colorMode = mode;
+        }
+
+        /// <summary>
+        /// The cached profile of the user, or null when none has been fetched.
+        /// </summary>
+        public static yUET.bUEH S1pz(Guid userId)
+        {
+            yUET.bUEH info;
+            return users.TryGetValue(userId, out info) ? info : null;
+        }
+
+        /// <summary>
+        /// Stores (or replaces) a user's profile, then tells the handlers; the profile class
+        /// (yUET.bUEH) fills the cache through this, as build B's profiles do through u7H.Add.
+        /// </summary>
+        public static void Add(Guid userId, yUET.bUEH info)
+        {
+            users[userId] = info;
+            userCached.Raise(null, new RM4x(userId));
+        }
+
+        public static void T1zW(EventHandler<RM4x> handler)
+        {
+            userCached.Add(handler, true);
+        }
+
+        public static void p1zX(EventHandler<RM4x> handler)
+        {
+            userCached.Remove(handler);
+        }
+
+        /// <summary>True inside a k1p2 scope: edits made there join the open undo step.</summary>
+        public static bool f1zR
+        {
+            get { return groupDepth > 0; }
+        }
+
+        /// <summary>Opens a scope (nestable) in which consecutive edits are grouped into one undo step.</summary>
+        public static IDisposable k1p2()
+        {
+            groupDepth++;
+            return new GroupScope();
+        }
+
+        /// <summary>
+        /// True when the next edit must start a new undo step even inside a grouping scope.
+        /// </summary>
+        public static bool P1zs()
+        {
+            return newGroup;
+        }
+
+        public static void e1z9(bool value)
+        {
+            newGroup = value;
+        }
+
+        private sealed class GroupScope : IDisposable
+        {
+            private bool disposed;
+
+            public void Dispose()
+            {
+                if (disposed)
+                {
+                    return;
+                }
+                disposed = true;
+                groupDepth--;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace brkM
+{
+    public class Lrks
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace qJV
+{
+    public interface qJK
+    {
+    }
+}

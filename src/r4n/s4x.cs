@@ -1,0 +1,6 @@
+namespace r4n
+{
+    public class s4x
+    {
+    }
+}
