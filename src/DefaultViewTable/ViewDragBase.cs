@@ -90,7 +90,7 @@ namespace DefaultViewTable
                 {
                     return AxCursor.Default;
                 }
-                return AxCursor.SizeAll;
+                return AxCursor.Sc9S();
             }
             set { base.Cursor = value; }
         }

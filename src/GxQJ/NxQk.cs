@@ -17,26 +17,26 @@ namespace GxQJ
     /// </summary>
     public abstract class NxQk : ICloneable
     {
-        public static Rlk<NxQk> FillCache;
+        public static Rlk<NxQk> JmAt;
 
-        public static Rlk<NxQk> AlternateFillCache;
+        public static Rlk<NxQk> rmAh;
 
-        public static frO<Dxup> FirstPartCache;
+        public static frO<Dxup> zmAM;
 
-        public static frO<LinearGradient> SecondPartCache;
+        public static frO<LinearGradient> OmAy;
 
-        public static frO<ThreePointGradient> ThirdPartCache;
+        public static frO<ThreePointGradient> KmAT;
 
         /// <summary>
         /// The caches are created once per process and are shared by every paint instance.
         /// </summary>
         static NxQk()
         {
-            NxQk.FillCache = new Rlk<NxQk>(20, null);
-            NxQk.AlternateFillCache = new Rlk<NxQk>(18, null);
-            NxQk.FirstPartCache = new frO<Dxup>(100);
-            NxQk.SecondPartCache = new frO<LinearGradient>(100);
-            NxQk.ThirdPartCache = new frO<ThreePointGradient>(100);
+            NxQk.JmAt = new Rlk<NxQk>(20, null);
+            NxQk.rmAh = new Rlk<NxQk>(18, null);
+            NxQk.zmAM = new frO<Dxup>(100);
+            NxQk.OmAy = new frO<LinearGradient>(100);
+            NxQk.KmAT = new frO<ThreePointGradient>(100);
         }
 
         protected NxQk()
@@ -45,25 +45,33 @@ namespace GxQJ
 
         public abstract NxAU Color { get; set; }
 
-        public abstract bool IsVisible();
+        public abstract bool wCxn();
 
         public abstract bool IsTransparent { get; }
 
-        public abstract bool IsSolid();
+        public abstract bool pCxt();
 
-        public abstract bool HasGradient();
+        public abstract bool uCxl();
 
-        public abstract GxAR CreateFill(SxqR shape, bool flag = false);
+        public abstract GxAR MCx1(SxqR shape, bool flag = false);
 
-        public abstract GxAR CreateFillFor(Qxqy geometry);
+        public abstract GxAR aCxG(Qxqy geometry);
 
-        public abstract NxQk CloneFill();
+        public abstract NxQk yCxE();
 
         public abstract override bool Equals(object obj);
 
         public abstract override int GetHashCode();
 
         public abstract double Evaluate(out NxQk result);
+
+        /// <summary>
+        /// Changes the paint's saturation in place; only paints that override this support it.
+        /// </summary>
+        public virtual void gCxy(double saturation)
+        {
+            throw new NotImplementedException();
+        }
 
         public virtual bool Indeterminate
         {
@@ -97,7 +105,7 @@ namespace GxQJ
         /// </summary>
         public object Clone()
         {
-            return this.CloneFill();
+            return this.yCxE();
         }
 
         public override string ToString()

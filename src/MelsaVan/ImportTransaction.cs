@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Quaratia.Client.Import;
 using Quaratia.Platform;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace MelsaVan
 {

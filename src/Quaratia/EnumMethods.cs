@@ -1456,16 +1456,16 @@ namespace Quaratia {
             switch (position) {
                 case Position.Left:
                 case Position.Right:
-                    return AxCursor.SizeWE();
+                    return AxCursor.jc93();
                 case Position.Top:
                 case Position.Bottom:
-                    return AxCursor.SizeNS();
+                    return AxCursor.hc9u();
                 case Position.TopLeft:
                 case Position.BottomRight:
-                    return AxCursor.SizeNWSE();
+                    return AxCursor.Pc9e();
                 case Position.TopRight:
                 case Position.BottomLeft:
-                    return AxCursor.SizeNESW();
+                    return AxCursor.Mc9R();
                 default:
                     return AxCursor.Default;
             }

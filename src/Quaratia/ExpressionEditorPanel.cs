@@ -3,6 +3,7 @@ namespace Quaratia
 	using System;
 	using Quaratia.Platform;
 	using Quaratia.International;
+	using Localizer = Quaratia.Localization.Localizer;
 	using V0H;
 	using StringUtil = global::MelsaVan.StringExtensions;
 	using ClickEventArgs = global::C20.a2t;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using Quaratia.Platform.WindowlessControls;

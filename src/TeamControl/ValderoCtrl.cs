@@ -5,6 +5,7 @@ namespace TeamControl
 	using Quaratia.Client.Operations;
 	using Quaratia.Exceptions;
 	using Quaratia.International;
+	using Localizer = Quaratia.Localization.Localizer;
 	using Quaratia.IO;
 	using Quaratia.Platform;
 	using Quaratia.Platform.Client;

@@ -5,6 +5,7 @@ using Quaratia.Client.WindowlessControls;
 using Quaratia.Platform;
 using WindowlessMenus;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace WidgetManager
 {

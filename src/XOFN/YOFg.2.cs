@@ -16,7 +16,7 @@ namespace XOFN
                 return true;
             }
 
-            return eVaz.mVap.AV7e<YOFg>(EOjW, new LVaf.gVah<YOFg, bool>(bha.ltf.ltl));
+            return eVaz.mVap.AV7e<YOFg>(EOjW, new LVaf.gVah<YOFg, bool>(child => child.YOs8()));
         }
 
         public global::Geometry.Rect rOs2()

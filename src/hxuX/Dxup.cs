@@ -21,31 +21,31 @@ namespace hxuX
         /// <summary>The transparent paint.</summary>
         public static Dxup VWuF() { return new Dxup(NxAU.Lmoe()); }
 
-        public override bool IsVisible() { return Color.smV5(); }
+        public override bool wCxn() { return Color.smV5(); }
 
         public override bool IsTransparent { get { return Color.SmVc(); } }
 
-        public override bool IsSolid() { return Color.KmVU(); }
+        public override bool pCxt() { return Color.KmVU(); }
 
-        public override bool HasGradient() { return Color.kmV6(); }
+        public override bool uCxl() { return Color.kmV6(); }
 
-        public override GxAR CreateFill(SxqR shape, bool flag = false)
+        public override GxAR MCx1(SxqR shape, bool flag = false)
         {
             return new bxAi.MxAy(Color);
         }
 
-        public override GxAR CreateFillFor(Qxqy geometry)
+        public override GxAR aCxG(Qxqy geometry)
         {
             // Made at alpha 255, so this path ignores the paint's own opacity.
             return new bxAi.MxAy(NxAU.Ym79(255, Color));
         }
 
-        public override NxQk CloneFill()
+        public override NxQk yCxE()
         {
             return new Dxup(Color);
         }
 
-        public void gCxy(double saturation)
+        public override void gCxy(double saturation)
         {
             // Replaces Color, so copies made before keep the old colour.
             Color = Color.nm7U(saturation);

@@ -257,5 +257,8 @@ namespace lIy9
     /// The same as Raise, under the name that the readable files call it by.
     /// </summary>
     public void Invoke(object sender, TEventArgs args) => Raise(sender, args);
+
+    /// <summary>The same as Raise, under the name that build A's callers use.</summary>
+    public void vIyi(object sender, TEventArgs args) => Raise(sender, args);
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace pxsC
 {
@@ -77,6 +78,33 @@ namespace pxsC
         /// <summary>Writes the object's own data before it is saved; objects without data of their own do nothing.</summary>
         public virtual void CommitObjectData()
         {
+        }
+
+        /// <summary>A copy of the object for the same owner, with a new id.</summary>
+        public gxsT Copy()
+        {
+            return Copy(Vmsi());
+        }
+
+        /// <summary>A copy of the object for newOwner, with a new id.</summary>
+        public gxsT Copy(gzw.qzn newOwner)
+        {
+            Dictionary<Guid, Guid> oldIdsToNewIds;
+            return Copy(newOwner, out oldIdsToNewIds);
+        }
+
+        /// <summary>
+        /// A copy for newOwner under a fresh id, so it never equals the source; oldIdsToNewIds
+        /// maps the source id to the copy's. The copy shares the source's field values: types
+        /// that own further stored objects override this to copy those too.
+        /// </summary>
+        public virtual gxsT Copy(gzw.qzn newOwner, out Dictionary<Guid, Guid> oldIdsToNewIds)
+        {
+            gxsT copy = (gxsT)MemberwiseClone();
+            copy.owner = newOwner;
+            copy.id = Guid.NewGuid();
+            oldIdsToNewIds = new Dictionary<Guid, Guid> { { id, copy.id } };
+            return copy;
         }
 
         /// <summary>Runs once the whole document has been loaded.</summary>

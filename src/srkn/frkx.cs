@@ -28,6 +28,7 @@ namespace srkn
         private static readonly frkx lockCursor = new frkx(AxCursorType.Custom);
         private static readonly frkx firstCustomCursor = new frkx(AxCursorType.Custom);
         private static readonly frkx secondCustomCursor = new frkx(AxCursorType.Custom);
+        private static readonly frkx rotateCursor = new frkx(AxCursorType.Custom);
 
         private readonly AxCursorType cursorType;
         private readonly string resourceName;
@@ -63,6 +64,8 @@ namespace srkn
         public static frkx Remove => removeCursor;
 
         public static frkx Lock => lockCursor;
+
+        public static frkx Rotate => rotateCursor;
 
         /// <summary>The grab cursor shown before the mouse goes down.</summary>
         public static frkx tc9m() => firstCustomCursor;

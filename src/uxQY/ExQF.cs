@@ -83,6 +83,10 @@ namespace uxQY
         {
             return zmA0().yCxE();
         }
+        public override double Evaluate(out NxQk result)
+        {
+            return zmA0().Evaluate(out result);
+        }
         public override bool Equals(object obj)
         {
             // Any two ExQF instances compare equal whatever setting they wrap, so one mixed marker

@@ -1,4 +1,5 @@
 using System;
+using Utilities;
 
 namespace FSharpPlugin.Classes
 {

@@ -7,6 +7,7 @@ using Quaratia.Operations;
 using Quaratia.Platform;
 using Quaratia.Rp.UI.Dialogs;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace Quaratia.DocumentModel
 {

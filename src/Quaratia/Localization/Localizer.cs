@@ -230,6 +230,10 @@ namespace Quaratia.Localization {
 		{
 			return Translate(text);
 		}
+		public static string Get(object text)
+		{
+			return Translate(text);
+		}
 		public static string GetText(object text)
 		{
 			return Translate(text);

@@ -6,6 +6,7 @@ using System.Resources;
 using Quaratia.Platform;
 using Quaratia.Util.Infrastructure;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 
 namespace Quaratia.Resgen
 {

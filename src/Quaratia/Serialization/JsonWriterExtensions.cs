@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json;
+using Disposable = global::RUk.lUN;
 
 namespace Quaratia.Serialization
 {

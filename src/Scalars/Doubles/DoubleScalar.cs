@@ -15,6 +15,11 @@ namespace Scalars.Doubles
 
 		public static DoubleScalar Zero => zero;
 
+		public DoubleScalar(double val)
+		{
+			number = val;
+		}
+
 		public override int lCEO()
 		{
 			return (int)number;

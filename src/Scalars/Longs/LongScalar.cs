@@ -15,6 +15,11 @@ namespace Scalars.Longs
 
 		public static LongScalar Zero => zero;
 
+		public LongScalar(long val)
+		{
+			number = val;
+		}
+
 		public override int lCEO()
 		{
 			// Unchecked cast, so values outside int range wrap: 4294967297 becomes 1.

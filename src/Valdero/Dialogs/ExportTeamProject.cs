@@ -1,4 +1,5 @@
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using Quaratia.ModeProviders;
 using Quaratia.Platform;
 using Quaratia.Resources.Text;

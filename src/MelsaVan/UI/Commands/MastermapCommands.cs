@@ -202,7 +202,7 @@ namespace MelsaVan.UI.Commands
 						selectedList = dlg.SelectedPackages.Where(teamPkgsSet.Contains).ToList();
 					}
 
-					AppHost.Current.SetCursor(AxCursor.Wait);
+					AppHost.Current.SetCursor(AxCursor.Ac9q());
 					foreach (PackageEntry item in new PackageEnumerable(Client.ProjectWorkspace, selectedList))
 					{
 						// Garbage collection is deferred for each page separately, so a long run
@@ -296,7 +296,7 @@ namespace MelsaVan.UI.Commands
 					deletionPackages = dlg.SelectedPackages.Where(checker.Contains).ToList();
 				}
 
-				AppHost.Current.SetCursor(AxCursor.Wait);
+				AppHost.Current.SetCursor(AxCursor.Ac9q());
 				foreach (PackageEntry item in new PackageEnumerable(Client.ProjectWorkspace, deletionPackages))
 				{
 					using (AppHost.Current.DeferGarbageCollection(GCLevel.Normal))

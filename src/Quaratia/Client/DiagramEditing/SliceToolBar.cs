@@ -9,6 +9,7 @@ using Quaratia.Rendering;
 using Quaratia.Serialization;
 using WinApis;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using AxColor = global::XrKJ.WrKo;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;

@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Panels;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using AlignmentPanel = global::sO9.UIBase;
 
 namespace Quaratia.CustomObjects.Defined

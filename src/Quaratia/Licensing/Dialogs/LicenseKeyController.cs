@@ -3,6 +3,7 @@ using Quaratia.Controls;
 using Quaratia.Controls.Layout;
 using Quaratia.Dialogs;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using Quaratia.Licensing;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;

@@ -93,7 +93,7 @@ namespace Quaratia.Platform.Controls
             this.editorHost = new EditorHost
             {
                 Size = ZeroSize,
-                Cursor = AxCursor.IBeam()
+                Cursor = AxCursor.Jc9n()
             };
             this.editorHost.AddActivatedHandler(this.OnEditorHostActivated);
 
@@ -1480,7 +1480,7 @@ namespace Quaratia.Platform.Controls
         protected override void OnEnabledChanged(EventArgs e)
         {
             // Disabled boxes show the default cursor over the text area.
-            this.editorHost.Cursor = this.IsInteractive() ? AxCursor.IBeam() : AxCursor.Default;
+            this.editorHost.Cursor = this.IsInteractive() ? AxCursor.Jc9n() : AxCursor.Default;
             base.OnEnabledChanged(e);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.International;
+using Localizer = Quaratia.Localization.Localizer;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
