@@ -11,6 +11,9 @@ namespace B148
     {
         private readonly XOFN.YOFg control;
 
+        // Set by the sender before raising; a validator clears it to reject an edit (twin: evs).
+        private bool flag;
+
         public r144(XOFN.YOFg control)
         {
             dLvA.DLvO.MTTr();
@@ -21,6 +24,16 @@ namespace B148
         public XOFN.YOFg o147()
         {
             return control;
+        }
+
+        public bool J14C()
+        {
+            return flag;
+        }
+
+        public void C14R(bool value)
+        {
+            flag = value;
         }
     }
 }

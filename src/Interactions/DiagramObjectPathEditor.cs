@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Interactions
 {

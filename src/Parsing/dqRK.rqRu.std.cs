@@ -5,9 +5,9 @@ using FSharp.Text.Lexing;
 using FSharp.Text.Parsing;
 using Microsoft.FSharp.Core;
 
-namespace Parsing
+namespace mqZo
 {
-	public abstract partial class Parser
+	public abstract partial class TqZh
 	{
 		/// <summary>
 		/// Maps a terminal tag from the parser tables to its symbol. Any tag outside 0..26 and 28
@@ -159,7 +159,7 @@ namespace Parsing
 		/// </summary>
 		public static string TokenToString(object token)
 		{
-			switch (((Token)token).yquM)
+			switch (((wqST)token).yquM)
 			{
 			case 1:
 				return lLQ0.ELQe.ULf1(554566);
@@ -222,22 +222,22 @@ namespace Parsing
 		/// </summary>
 		public static object DataOfToken(object token)
 		{
-			switch (((Token)token).yquM)
+			switch (((wqST)token).yquM)
 			{
 			case 19:
-				return ((Token.IqKS)token).oqKl;
+				return ((wqST.IqKS)token).oqKl;
 			case 20:
-				return ((Token.sqKa)token).dqKD;
+				return ((wqST.DoubleCase)token).number;
 			case 21:
-				return ((Token.IqKC)token).dqKP;
+				return ((wqST.IntCase)token).integer;
 			case 22:
-				return ((Token.eqK5)token).oqKJ;
+				return ((wqST.StringCase22)token).text;
 			case 23:
-				return ((Token.EqK2)token).Jqlx;
+				return ((wqST.StringCase23)token).text;
 			case 24:
-				return ((Token.Rqlr)token).Lqlc;
+				return ((wqST.StringCase24)token).text;
 			case 25:
-				return ((Token.YqlV)token).hql1;
+				return ((wqST.StringCase25)token).text;
 			default:
 				return null;
 			}
@@ -287,19 +287,19 @@ namespace Parsing
 			};
 		}
 
-		public static Tables<Token> Tables()
+		public static Tables<wqST> Tables()
 		{
 			// The 28 before the tables is the end-of-input tag and must match EndOfInputTag; 29 is
 			// the tag count (0..28) and 26 the error terminal tag from TagOfErrorTerminal.
 			// Changing the token set means updating all three together.
-			return new Tables<Token>(Reductions(), 28, MqRG.tqRE, oqRw.AqRt, ActionTableElements, ActionTableRowOffsets, ReductionSymbolCounts, ImmediateActions, Gotos, SparseGotoTableRowOffsets, StateToProdIdxsTableElements, StateToProdIdxsTableRowOffsets, ProductionToNonTerminalTable, IqRd.AqRm, 29, 26);
+			return new Tables<wqST>(Reductions(), 28, MqRG.tqRE, oqRw.AqRt, ActionTableElements, ActionTableRowOffsets, ReductionSymbolCounts, ImmediateActions, Gotos, SparseGotoTableRowOffsets, StateToProdIdxsTableElements, StateToProdIdxsTableRowOffsets, ProductionToNonTerminalTable, IqRd.AqRm, 29, 26);
 		}
 
 		/// <summary>
 		/// Runs the tables from state 0 without catching anything, so parse errors reach the
 		/// caller; the result is cast to the start symbol's tree type.
 		/// </summary>
-		public static object Engine<TChar>(FSharpFunc<LexBuffer<TChar>, Token> lexer, LexBuffer<TChar> lexbuf, int startState)
+		public static object Engine<TChar>(FSharpFunc<LexBuffer<TChar>, wqST> lexer, LexBuffer<TChar> lexbuf, int startState)
 		{
 			return Tables().Interpret<TChar>(lexer, lexbuf, startState);
 		}
@@ -307,7 +307,7 @@ namespace Parsing
 		/// <summary>
 		/// Entry point for a whole input: always starts in state 0.
 		/// </summary>
-		public static dqRK.rqRu.zqRa start<TChar>(FSharpFunc<LexBuffer<TChar>, Token> lexer, LexBuffer<TChar> lexbuf)
+		public static dqRK.rqRu.zqRa start<TChar>(FSharpFunc<LexBuffer<TChar>, wqST> lexer, LexBuffer<TChar> lexbuf)
 		{
 			return (dqRK.rqRu.zqRa)Tables().Interpret<TChar>(lexer, lexbuf, 0);
 		}
@@ -316,7 +316,7 @@ namespace Parsing
 		/// Assigns and reads vqRS so the static data holder is initialised before any table
 		/// property is used.
 		/// </summary>
-		static Parser()
+		static TqZh()
 		{
 			dLvA.DLvO.MTTr();
 			CqRo.pqRh.vqRS = 0;
@@ -325,76 +325,76 @@ namespace Parsing
 
 		[Serializable]
 		[DebuggerDisplay("{__DebugDisplay(),nq}")]
-		public partial class Token : IEquatable<Token>, IStructuralEquatable, IComparable<Token>, IComparable, IStructuralComparable
+		public partial class wqST : IEquatable<wqST>, IStructuralEquatable, IComparable<wqST>, IComparable, IStructuralComparable
 		{
 			/// <summary>
-			/// Token kind; the tag used by TokenToString, DataOfToken and the Is* properties.
+			/// wqST kind; the tag used by TokenToString, DataOfToken and the Is* properties.
 			/// </summary>
-			internal readonly int _tag;
+			internal readonly int vqKi;
 
-			internal static readonly Token _uniqueEOF;
+			internal static readonly wqST _uniqueEOF;
 
-			internal static readonly Token _uniqueLPAREN;
+			internal static readonly wqST _uniqueLPAREN;
 
-			internal static readonly Token _uniqueRPAREN;
+			internal static readonly wqST _uniqueRPAREN;
 
-			internal static readonly Token _uniqueDOT;
+			internal static readonly wqST _uniqueDOT;
 
-			internal static readonly Token _uniqueTag4;
+			internal static readonly wqST _uniqueTag4;
 
-			internal static readonly Token _uniqueTag5;
+			internal static readonly wqST _uniqueTag5;
 
-			internal static readonly Token _uniqueTag6;
+			internal static readonly wqST _uniqueTag6;
 
-			internal static readonly Token _uniqueTag7;
+			internal static readonly wqST _uniqueTag7;
 
-			internal static readonly Token _uniqueTag8;
+			internal static readonly wqST _uniqueTag8;
 
-			internal static readonly Token _uniqueTag9;
+			internal static readonly wqST _uniqueTag9;
 
-			internal static readonly Token _uniqueTag10;
+			internal static readonly wqST _uniqueTag10;
 
-			internal static readonly Token _uniqueTag11;
+			internal static readonly wqST _uniqueTag11;
 
-			internal static readonly Token _uniqueTag12;
+			internal static readonly wqST _uniqueTag12;
 
-			internal static readonly Token _uniqueTag13;
+			internal static readonly wqST _uniqueTag13;
 
-			internal static readonly Token _uniqueTag14;
+			internal static readonly wqST _uniqueTag14;
 
-			internal static readonly Token _uniqueTag15;
+			internal static readonly wqST _uniqueTag15;
 
-			internal static readonly Token _uniqueTag16;
+			internal static readonly wqST _uniqueTag16;
 
-			internal static readonly Token _uniqueTag17;
+			internal static readonly wqST _uniqueTag17;
 
-			internal static readonly Token _uniqueTag18;
+			internal static readonly wqST _uniqueTag18;
 
 			/// <summary>
 			/// Payload-free kinds reuse the shared instances below instead of new tokens.
 			/// </summary>
-			internal Token(int tag)
+			internal wqST(int tag)
 			{
 				dLvA.DLvO.MTTr();
-				_tag = tag;
+				vqKi = tag;
 			}
 
-			public static Token EOF => _uniqueEOF;
+			public static wqST EOF => _uniqueEOF;
 
 			/// <summary>
 			/// Tag 0 is the end-of-file token, distinct from the parser's end-of-input tag 28.
 			/// </summary>
 			public bool IsEOF => yquM == 0;
 
-			public static Token LPAREN => _uniqueLPAREN;
+			public static wqST LPAREN => _uniqueLPAREN;
 
 			public bool IsLPAREN => yquM == 1;
 
-			public static Token RPAREN => _uniqueRPAREN;
+			public static wqST RPAREN => _uniqueRPAREN;
 
 			public bool IsRPAREN => yquM == 2;
 
-			public static Token DOT => _uniqueDOT;
+			public static wqST DOT => _uniqueDOT;
 
 			public bool IsDOT => yquM == 3;
 		}

@@ -62,5 +62,6 @@ namespace PtI
         global::Geometry.Vector2D tCtn(nfA.afH info);
         void pCtH(bxT8.rxTa info, bool value);
         void MCtb(bxT8.rxTa info);
+        UtL.Wtj NClj(bool empty = false);
     }
 }

@@ -436,7 +436,7 @@ namespace Q4Y
 
         private void LicenseSettings_Changed(object sender, Qvm.Rvw e)
         {
-            int? changeKind = e.cvFP();
+            int? changeKind = e.GetValue();
             // A missing change kind is treated like kind 0. Both refresh the message, and every
             // other kind is ignored.
             if (!changeKind.HasValue || changeKind.Value == 0)

@@ -20,7 +20,7 @@ namespace QrPV
     /// </summary>
     public static int BIKe(object a)
     {
-      int tag = ((XrPK.WrPx) a).aIfM;
+      int tag = ((XrPK.WrPx) a).Tag;
       if (tag >= 0 && tag <= 25)
         return tag;
       return 0;
@@ -35,61 +35,61 @@ namespace QrPV
       switch (a)
       {
         case 0:
-          return frPQ.fIPB;
+          return frPQ.case0;
         case 1:
-          return frPQ.sIPC;
+          return frPQ.case1;
         case 2:
-          return frPQ.aIWr;
+          return frPQ.case2;
         case 3:
-          return frPQ.rIWO;
+          return frPQ.case3;
         case 4:
-          return frPQ.EIWY;
+          return frPQ.case4;
         case 5:
-          return frPQ.LIWE;
+          return frPQ.case5;
         case 6:
-          return frPQ.DIWl;
+          return frPQ.case6;
         case 7:
-          return frPQ.wIWF;
+          return frPQ.case7;
         case 8:
-          return frPQ.jIWJ;
+          return frPQ.case8;
         case 9:
-          return frPQ.AIWA;
+          return frPQ.case9;
         case 10:
-          return frPQ.oIW9;
+          return frPQ.case10;
         case 11:
-          return frPQ.XIWL;
+          return frPQ.case11;
         case 12:
-          return frPQ.RIWf;
+          return frPQ.case12;
         case 13:
-          return frPQ.RIWW;
+          return frPQ.case13;
         case 14:
-          return frPQ.cIWH;
+          return frPQ.case14;
         case 15:
-          return frPQ.CIWv;
+          return frPQ.case15;
         case 16:
-          return frPQ.JIWN;
+          return frPQ.case16;
         case 17:
-          return frPQ.hIWt;
+          return frPQ.case17;
         case 18:
-          return frPQ.WIw7;
+          return frPQ.case18;
         case 19:
-          return frPQ.JIwg;
+          return frPQ.case19;
         case 20:
-          return frPQ.rIwc;
+          return frPQ.case20;
         case 21:
-          return frPQ.VIw1;
+          return frPQ.case21;
         case 22:
-          return frPQ.BIwi;
+          return frPQ.case22;
         case 23:
-          return frPQ.bIw5;
+          return frPQ.case23;
         case 24:
-          return frPQ.uIwd;
+          return frPQ.case24;
         case 25:
-          return frPQ.XIws;
+          return frPQ.case25;
         case 26:
-          return frPQ.mIwo;
+          return frPQ.case26;
         case 28:
-          return frPQ.zIwU;
+          return frPQ.case27;
         default:
           throw new Exception(xraI.qESJ(565258));
       }
@@ -104,41 +104,41 @@ namespace QrPV
       switch (a)
       {
         case 0:
-          return XrPK.XrPB.eIMU;
+          return XrPK.XrPB.Case0;
         case 1:
-          return XrPK.XrPB.PIMo;
+          return XrPK.XrPB.Case1;
         case 2:
         case 3:
         case 4:
-          return XrPK.XrPB.OIMZ;
+          return XrPK.XrPB.Case2;
         case 5:
         case 6:
         case 7:
-          return XrPK.XrPB.cIMM;
+          return XrPK.XrPB.Case3;
         case 8:
         case 9:
         case 10:
         case 11:
         case 12:
-          return XrPK.XrPB.gIMD;
+          return XrPK.XrPB.Case4;
         case 13:
         case 14:
         case 15:
-          return XrPK.XrPB.oIMB;
+          return XrPK.XrPB.Case5;
         case 16:
         case 17:
         case 18:
         case 19:
-          return XrPK.XrPB.gIMC;
+          return XrPK.XrPB.Case6;
         case 20:
         case 21:
         case 22:
         case 23:
-          return XrPK.XrPB.lIar;
+          return XrPK.XrPB.Case7;
         case 24:
         case 25:
         case 26:
-          return XrPK.XrPB.VIaO;
+          return XrPK.XrPB.Case8;
         case 27:
         case 28:
         case 29:
@@ -147,7 +147,7 @@ namespace QrPV
         case 32:
         case 33:
         case 34:
-          return XrPK.XrPB.zIaY;
+          return XrPK.XrPB.Case9;
         case 35:
         case 36:
         case 37:
@@ -183,7 +183,7 @@ namespace QrPV
     /// </summary>
     public static string VIKl(object a)
     {
-      switch (((XrPK.WrPx) a).aIfM)
+      switch (((XrPK.WrPx) a).Tag)
       {
         case 1:
           return xraI.qESJ(565416);
@@ -246,7 +246,7 @@ namespace QrPV
     /// </summary>
     public static object GIKR(object a)
     {
-      switch (((XrPK.WrPx) a).aIfM)
+      switch (((XrPK.WrPx) a).Tag)
       {
         case 19:
           // Each cast relies on tag 19 to 25 always being paired with the matching case subclass;

@@ -89,6 +89,8 @@ namespace QrPV
       public class srPA:WrPx {
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         internal readonly int iIZ5;
+        [DebuggerNonUserCodeAttribute]
+        internal srPA(int item) : base(((int) 21)) { this.iIZ5 = item; }
         /// <summary>
         /// Case number 21 must match the mapping on Case21Proxy.
         /// </summary>

@@ -120,88 +120,88 @@ namespace QrPV
       internal static frPQ shared;
 
       /// <summary>
-      /// Each IsCase property reads qIPv, not the tag field directly. Only cases 0 to 19 get a test
+      /// Each IsCase property reads tag, not the tag field directly. Only cases 0 to 19 get a test
       /// here. A value built with 20 to 27 answers false to every one of these properties.
       /// </summary>
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase0 => qIPv == 0;
+      public bool IsCase0 => tag == 0;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase1 => qIPv == 1;
+      public bool IsCase1 => tag == 1;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase2 => qIPv == 2;
+      public bool IsCase2 => tag == 2;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase3 => qIPv == 3;
+      public bool IsCase3 => tag == 3;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase4 => qIPv == 4;
+      public bool IsCase4 => tag == 4;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase5 => qIPv == 5;
+      public bool IsCase5 => tag == 5;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase6 => qIPv == 6;
+      public bool IsCase6 => tag == 6;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase7 => qIPv == 7;
+      public bool IsCase7 => tag == 7;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase8 => qIPv == 8;
+      public bool IsCase8 => tag == 8;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase9 => qIPv == 9;
+      public bool IsCase9 => tag == 9;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase10 => qIPv == 10;
+      public bool IsCase10 => tag == 10;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase11 => qIPv == 11;
+      public bool IsCase11 => tag == 11;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase12 => qIPv == 12;
+      public bool IsCase12 => tag == 12;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase13 => qIPv == 13;
+      public bool IsCase13 => tag == 13;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase14 => qIPv == 14;
+      public bool IsCase14 => tag == 14;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase15 => qIPv == 15;
+      public bool IsCase15 => tag == 15;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase16 => qIPv == 16;
+      public bool IsCase16 => tag == 16;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase17 => qIPv == 17;
+      public bool IsCase17 => tag == 17;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase18 => qIPv == 18;
+      public bool IsCase18 => tag == 18;
 
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      public bool IsCase19 => qIPv == 19;
+      public bool IsCase19 => tag == 19;
 
       /// <summary>
       /// Only cases 0 to 19 have a public accessor. Cases 20 to 27 are reachable only through their

@@ -22,7 +22,7 @@ namespace QrPV
         {
           // The getter returns a stored static field and does not build a new object. Repeated
           // reads give the same reference.
-          return frPQ.AIMr;
+          return frPQ.case20;
         }
       }
 
@@ -44,7 +44,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 21)] get
         {
-          return frPQ.TIMj;
+          return frPQ.case21;
         }
       }
 
@@ -64,7 +64,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 22)] get
         {
-          return frPQ.uIM7;
+          return frPQ.case22;
         }
       }
 
@@ -84,7 +84,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 23)] get
         {
-          return frPQ.jIMG;
+          return frPQ.case23;
         }
       }
 
@@ -104,7 +104,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 24)] get
         {
-          return frPQ.kIMO;
+          return frPQ.case24;
         }
       }
 
@@ -124,7 +124,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 25)] get
         {
-          return frPQ.aIM2;
+          return frPQ.case25;
         }
       }
 
@@ -144,7 +144,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 26)] get
         {
-          return frPQ.uIMg;
+          return frPQ.case26;
         }
       }
 
@@ -164,7 +164,7 @@ namespace QrPV
       {
         [CompilationMapping(SourceConstructFlags.UnionCase, 27)] get
         {
-          return frPQ.mIMq;
+          return frPQ.case27;
         }
       }
 
@@ -184,9 +184,9 @@ namespace QrPV
       {
         [DebuggerNonUserCode] get
         {
-          // Tag just exposes FIwT. Every IsCase check, comparison, equality test and hash in this
+          // Tag just exposes tag. Every IsCase check, comparison, equality test and hash in this
           // class reads that value.
-          return this.FIwT;
+          return this.tag;
         }
       }
 
@@ -211,10 +211,10 @@ namespace QrPV
         // with null returns 1.
         if (this == null)
           return other == null ? 0 : -1;
-        int tag = this.FIwT;
+        int tag = this.tag;
         // Order comes from the numeric tag alone, so Case20 sorts before Case21, and Case27 sorts
         // after every other case shown here.
-        return other == null ? 1 : tag.CompareTo(other.FIwT);
+        return other == null ? 1 : tag.CompareTo(other.tag);
       }
 
       public int CompareTo(object obj)
@@ -231,7 +231,7 @@ namespace QrPV
         frPQ other = (XrPK.frPQ) obj;
         // The comparer gets the two boxed int tags, not the instances. A custom comparer therefore
         // orders by tag only.
-        return other == null ? 1 : comp.Compare((object) this.FIwT, (object) other.FIwT);
+        return other == null ? 1 : comp.Compare((object) this.tag, (object) other.tag);
       }
 
       public int GetHashCode(IEqualityComparer comp)
@@ -240,7 +240,7 @@ namespace QrPV
           return 0;
         // The hash is built from the tag alone. This keeps it consistent with Equals, which also
         // looks only at the tag.
-        return comp.GetHashCode((object) this.FIwT);
+        return comp.GetHashCode((object) this.tag);
       }
 
       public sealed override int GetHashCode()
@@ -257,7 +257,7 @@ namespace QrPV
         frPQ other = obj as frPQ;
         // An object of another type gives false here instead of throwing. This differs from the
         // casts in CompareTo.
-        return other != null && comp.Equals((object) this.FIwT, (object) other.FIwT);
+        return other != null && comp.Equals((object) this.tag, (object) other.tag);
       }
 
       public bool Equals(frPQ obj)
@@ -266,7 +266,7 @@ namespace QrPV
           return obj == null;
         // Equality compares only the tag. Two separate instances with the same tag are equal even
         // if they are different references.
-        return obj != null && this.FIwT == obj.FIwT;
+        return obj != null && this.tag == obj.tag;
       }
 
       public sealed override bool Equals(object obj)

@@ -22,7 +22,7 @@ namespace QrPV
                 [CompilationMapping(SourceConstructFlags.UnionCase, 10)]
                 get
                 {
-                    return SIad;
+                    return UniqueCase10;
                 }
             }
 
@@ -45,7 +45,7 @@ namespace QrPV
                 [DebuggerNonUserCode]
                 get
                 {
-                    return NIau;
+                    return _tag;
                 }
             }
 
@@ -74,7 +74,7 @@ namespace QrPV
                 {
                     return 1;
                 }
-                return NIau - other.NIau;
+                return _tag - other._tag;
             }
 
             /// <summary>
@@ -97,7 +97,7 @@ namespace QrPV
                 {
                     return 1;
                 }
-                return NIau - otherCase.NIau;
+                return _tag - otherCase._tag;
             }
 
             /// <summary>
@@ -106,7 +106,7 @@ namespace QrPV
             /// </summary>
             public int GetHashCode(IEqualityComparer comparer)
             {
-                return NIau;
+                return _tag;
             }
 
             public sealed override int GetHashCode()
@@ -125,7 +125,7 @@ namespace QrPV
                 {
                     return false;
                 }
-                return NIau == otherCase.NIau;
+                return _tag == otherCase._tag;
             }
 
             public bool Equals(XrPB other)
@@ -134,7 +134,7 @@ namespace QrPV
                 {
                     return false;
                 }
-                return NIau == other.NIau;
+                return _tag == other._tag;
             }
 
             public sealed override bool Equals(object other)
@@ -407,6 +407,14 @@ namespace QrPV
             internal NrPi()
             {
                 Lraj.eraw.uYtZJ6();
+            }
+
+            /// <summary>
+            /// Production 14, the sum of the two operands either side of the operator (tag 11).
+            /// </summary>
+            public override object Invoke(IParseState parseState)
+            {
+                return rrsS.Ursn.brsg.BIat((rrsS.Ursn.brsg)parseState.GetInput(1), (rrsS.Ursn.brsg)parseState.GetInput(3));
             }
         }
     }

@@ -14,7 +14,7 @@ namespace QrPV
             IComparer comparer;
             // Dispatch is on the tag of a only. b is cast to the same case without a check, so
             // callers must pass two values with the same tag or the cast throws.
-            switch (((XrPK.WrPx)a).aIfM)
+            switch (((XrPK.WrPx)a).Tag)
             {
                 case 19:
                 {
@@ -112,7 +112,7 @@ namespace QrPV
         /// </summary>
         internal static int PIKn(object a, object b, object c, object d)
         {
-            switch (((XrPK.WrPx)b).aIfM)
+            switch (((XrPK.WrPx)b).Tag)
             {
                 case 19:
                 {
@@ -196,7 +196,7 @@ namespace QrPV
         {
             int hash = 0;
             string text;
-            switch (((XrPK.WrPx)b).aIfM)
+            switch (((XrPK.WrPx)b).Tag)
             {
                 case 19:
                 {
@@ -275,7 +275,7 @@ namespace QrPV
         /// </summary>
         internal static bool UIKI(object a, object b, object c)
         {
-            switch (((XrPK.WrPx)a).aIfM)
+            switch (((XrPK.WrPx)a).Tag)
             {
                 case 19:
                     return ((XrPK.WrPx.rrPS)a).gIZl == ((XrPK.WrPx.rrPS)b).gIZl;
@@ -304,7 +304,7 @@ namespace QrPV
         /// </summary>
         internal static bool MIKE(object a, object b, object c)
         {
-            switch (((XrPK.WrPx)a).aIfM)
+            switch (((XrPK.WrPx)a).Tag)
             {
                 case 19:
                     return ((XrPK.WrPx.rrPS)a).gIZl == ((XrPK.WrPx.rrPS)b).gIZl;

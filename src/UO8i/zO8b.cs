@@ -136,12 +136,22 @@ namespace UO8i
             {
                 using (HO4G())
                 {
-                    this[PName.FONT_NAME].eA1Z(value.Family, value.wAoi, value.XAoB, false);
-                    this[PName.FONT_WEIGHT].eA1Z(value.Weight, value.pAhn(), value.mAhW(), true);
-                    this[PName.FONT_STYLE].eA1Z(value.Style, value.EAot, value.zAod, true);
-                    this[PName.FONT_STRETCH].eA1Z(value.Stretch, value.OAoh, value.zAoo, true);
+                    SetFontPart(PName.FONT_NAME, value.Family, value.wAoi, value.XAoB, false);
+                    SetFontPart(PName.FONT_WEIGHT, value.Weight, value.pAhn(), value.mAhW(), true);
+                    SetFontPart(PName.FONT_STYLE, value.Style, value.EAot, value.zAod, true);
+                    SetFontPart(PName.FONT_STRETCH, value.Stretch, value.OAoh, value.zAoo, true);
                 }
             }
+        }
+
+        /// <summary>A setting the style does not hold yet is added first.</summary>
+        private void SetFontPart(PName name, object value, bool overridden, bool indeterminate, bool notifyIfUnchanged)
+        {
+            if (this[name] == null)
+            {
+                dO4j(name, value, indeterminate);
+            }
+            this[name].eA1Z(value, overridden, indeterminate, notifyIfUnchanged);
         }
 
         /// <summary>
@@ -339,6 +349,30 @@ namespace UO8i
         {
             get { return ValueOf<Dast.Effects.Shadow>(PName.TEXT_SHADOW); }
             set { dO4j(PName.TEXT_SHADOW, value); }
+        }
+
+        public double LineSpacing
+        {
+            get { return ValueOf<double>(PName.LINE_SPACING); }
+            set { dO4j(PName.LINE_SPACING, value); }
+        }
+
+        public double CharacterSpacing
+        {
+            get { return ValueOf<double>(PName.CHARACTER_SPACING); }
+            set { dO4j(PName.CHARACTER_SPACING, value); }
+        }
+
+        public Quaratia.Platform.Baseline TextBaseline
+        {
+            get { return ValueOf<Quaratia.Platform.Baseline>(PName.TEXT_BASELINE); }
+            set { dO4j(PName.TEXT_BASELINE, value); }
+        }
+
+        public DAAo.LAAh ListInfo
+        {
+            get { return ValueOf<DAAo.LAAh>(PName.BULLETED_LIST); }
+            set { dO4j(PName.BULLETED_LIST, value); }
         }
 
         public override string TypeName

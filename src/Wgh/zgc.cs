@@ -14,7 +14,7 @@ namespace Wgh
     public static class zgc
     {
         /// <summary>A new list holding the items (ToList).</summary>
-        public static List<T> ITqD<T>(IEnumerable<T> source)
+        public static List<T> ITqD<T>(this IEnumerable<T> source)
         {
             return new List<T>(source);
         }
@@ -828,6 +828,29 @@ namespace Wgh
             return builder.ToString();
         }
 
+        /// <summary>Folds the items into one value, starting from seed (Aggregate with a seed).</summary>
+        public static TAccumulate OT4v<T, TAccumulate>(this IEnumerable<T> source, TAccumulate seed, Func<TAccumulate, T, TAccumulate> func)
+        {
+            TAccumulate result = seed;
+            foreach (T item in source)
+            {
+                result = func(result, item);
+            }
+            return result;
+        }
+
+        /// <summary>A new array holding the items (ToArray).</summary>
+        public static T[] OWa6<T>(this IEnumerable<T> source)
+        {
+            return new List<T>(source).ToArray();
+        }
+
+        /// <summary>A new set holding just the one item.</summary>
+        public static global::Jr9.brh<T> GTqU<T>(T item)
+        {
+            return new global::Jr9.brh<T> { item };
+        }
+
         /// <summary>Folds the items into one value, starting from the default of TAccumulate.</summary>
         public static TAccumulate BT40<T, TAccumulate>(IEnumerable<T> source, Func<TAccumulate, T, TAccumulate> func)
         {
@@ -969,7 +992,7 @@ namespace Wgh
         /// Whether both sequences hold the same items: in the same order when ordered is set,
         /// otherwise in any order, with repeats counted.
         /// </summary>
-        public static bool LTqb<T>(IEnumerable<T> first, IEnumerable<T> second, bool ordered)
+        public static bool LTqb<T>(this IEnumerable<T> first, IEnumerable<T> second, bool ordered)
         {
             if (ordered)
             {

@@ -109,7 +109,7 @@ namespace XOFN
 		public IEnumerable<YOFg> dOFR(dAPE area)
 		{
 			return from n in mOsB()
-				where n.wO9U().tAPW(area)
+				where n.wO9U().Contains(area)
 				select n;
 		}
 

@@ -23,9 +23,13 @@ namespace XOFN
         private string toolTip;
         private Quaratia.Platform.Position anchor;
         private bool acceptsInput;
+        private bool focusable;
         private bool locked;
         private bool clipsChildren;
         private bool disposed;
+        private static readonly IDisposable[] EmptyDisposables = new IDisposable[0];
+        // Objects disposed with this element; the shared empty array until the first pOFV.
+        private IEnumerable<IDisposable> disposables = EmptyDisposables;
         // Where the last mouse event happened, in root coordinates; the host sets it before
         // dispatching (twin: SharedContext).
         public static global::Quaratia.Geometry.Vector2D WOjC;
@@ -71,7 +75,8 @@ namespace XOFN
         private bool jObD;
         private bool zOb2;
         private BMwZ.mMwX NOb6;
-        public static readonly NOib.cOiT<string> XObJ;
+        // The text an inline edit started from, attached to the edited element (read by AFrF).
+        public static readonly NOib.cOiT<string> XObJ = new NOib.cOiT<string>(nameof(XObJ), null);
         internal readonly VVJB.cVJj<object, object> jObz;
 
         public YOFg()
@@ -129,6 +134,22 @@ namespace XOFN
             acceptsInput = value;
         }
 
+        /// <summary>Focusable and editable: effectively enabled and not read-only.</summary>
+        public bool jOsr()
+        {
+            return focusable && CO95() && !ReadOnly;
+        }
+
+        /// <summary>The dotted path of this element through its parents, for messages.</summary>
+        public string OOsw()
+        {
+            if (vO9I() == null)
+            {
+                return ToString();
+            }
+            return vO9I().OOsw() + "/" + ToString();
+        }
+
         /// <summary>A focus scope: tab navigation restarts inside it.</summary>
         public bool IOs3()
         {
@@ -157,6 +178,28 @@ namespace XOFN
             Host.WOiR(this);
         }
 
+        /// <summary>Adds an object to dispose together with this element; null is stored and skipped.</summary>
+        public void pOFV(IDisposable obj)
+        {
+            // The shared empty array is not a List, so the first add swaps in a private list.
+            List<IDisposable> list = disposables as List<IDisposable>;
+            if (list == null)
+            {
+                list = new List<IDisposable>();
+                disposables = list;
+            }
+            list.Add(obj);
+        }
+
+        public void POFI(IDisposable obj)
+        {
+            List<IDisposable> list = disposables as List<IDisposable>;
+            if (list != null)
+            {
+                list.Remove(obj);
+            }
+        }
+
         public bool xOsn()
         {
             return disposed;
@@ -170,6 +213,16 @@ namespace XOFN
         {
             disposed = true;
             cOFv(true);
+            foreach (IDisposable item in disposables)
+            {
+                if (item != null)
+                {
+                    item.Dispose();
+                }
+            }
+            // Reset rather than cleared, so each object is disposed once and a later pOFV starts
+            // a fresh list.
+            disposables = EmptyDisposables;
             foreach (YOFg child in eVaz.mVap.lVD1<YOFg>(mOsB()))
             {
                 ALWB(child);

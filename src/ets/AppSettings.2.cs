@@ -9,6 +9,18 @@ namespace ets
     /// </summary>
     public abstract partial class AppSettings
     {
+        /// <summary>Adds a listener of login changes (LoginChanged).</summary>
+        public static void rv2p(svn.ActionEventHandler handler)
+        {
+            _loginChangedListeners.Add(handler, true);
+        }
+
+        /// <summary>Removes a listener of login changes (LoginChanged).</summary>
+        public static void Av2X(svn.ActionEventHandler handler)
+        {
+            _loginChangedListeners.Remove(handler);
+        }
+
         /// <summary>The auto-save interval in minutes (AutoSaveInterval).</summary>
         public static int UvFj()
         {

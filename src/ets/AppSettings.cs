@@ -725,6 +725,7 @@ namespace ets
 
     public static bool HadChanceToActivate
     {
+      get { return Store[wxDc.FxDB.bJku(384506)] == null ? false : bool.Parse(Store[wxDc.FxDB.bJku(384506)]); }
       set
       {
         Store[wxDc.FxDB.bJku(384506)] = value.ToString();
@@ -752,6 +753,7 @@ namespace ets
 
     public static bool HasShownTourPopUpDialog
     {
+      get { return Store[wxDc.FxDB.bJku(384666)] == null ? false : bool.Parse(Store[wxDc.FxDB.bJku(384666)]); }
       set { Store[wxDc.FxDB.bJku(384666)] = value.ToString(); }
     }
 
@@ -774,6 +776,7 @@ namespace ets
 
     public static bool CheckForUpdate
     {
+      get { return Store[wxDc.FxDB.bJku(7472)] == null ? true : bool.Parse(Store[wxDc.FxDB.bJku(7472)]); }
       set { Store[wxDc.FxDB.bJku(7472)] = value.ToString(); }
     }
 
@@ -784,6 +787,7 @@ namespace ets
 
     public static long LastLicenseUpdateTime
     {
+      get { return Store[wxDc.FxDB.bJku(384836)] == null ? 0L : long.Parse(Store[wxDc.FxDB.bJku(384836)]); }
       set { Store[wxDc.FxDB.bJku(384836)] = value.ToString(); }
     }
 
@@ -794,6 +798,7 @@ namespace ets
 
     public static long LastUpdateCheckTime
     {
+      get { return Store[wxDc.FxDB.bJku(384918)] == null ? 0L : long.Parse(Store[wxDc.FxDB.bJku(384918)]); }
       set { Store[wxDc.FxDB.bJku(384918)] = value.ToString(); }
     }
 

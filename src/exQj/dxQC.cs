@@ -179,5 +179,90 @@ namespace exQj
         {
             return Imrt(shape, unit.X, unit.Y);
         }
+
+        /// <summary>
+        /// Where a line through the centre of the frame at angle degrees meets the frame's edges:
+        /// start comes out on the side the angle points away from (0 gives left to right, 90 top
+        /// to bottom), both in page space, so a turned frame turns them too.
+        /// </summary>
+        public static void tm6f(object frame, double angle, out global::Geometry.Vector2D start, out global::Geometry.Vector2D end)
+        {
+            nxqb.IPointQuad quad = (nxqb.IPointQuad)frame;
+            Qxqy e = quad.RCh7();
+            double f = angle % 360;
+            if (f < 0)
+            {
+                f += 360;
+            }
+            global::Geometry.Vector2D g = e.Center;
+            global::Geometry.Vector2D i, j;
+            if (f == 0)
+            {
+                i = new global::Geometry.Vector2D(e.Left, g.Y);
+                j = new global::Geometry.Vector2D(e.Right, g.Y);
+            }
+            else if (f == 90)
+            {
+                i = new global::Geometry.Vector2D(g.X, e.Top);
+                j = new global::Geometry.Vector2D(g.X, e.Bottom);
+            }
+            else if (f == 180)
+            {
+                i = new global::Geometry.Vector2D(e.Right, g.Y);
+                j = new global::Geometry.Vector2D(e.Left, g.Y);
+            }
+            else if (f == 270)
+            {
+                i = new global::Geometry.Vector2D(g.X, e.Bottom);
+                j = new global::Geometry.Vector2D(g.X, e.Top);
+            }
+            else
+            {
+                // The perpendiculars through the two corners on the line's ends cut the line at
+                // the start and end points.
+                double k = f * Math.PI / 180;
+                global::Geometry.Vector2D l = e.wChI(), m = e.QChL();
+                if (f > 270)
+                {
+                    l = e.LChf();
+                    m = e.dCh9();
+                }
+                else if (f > 180)
+                {
+                    l = e.QChL();
+                    m = e.wChI();
+                }
+                else if (f > 90)
+                {
+                    l = e.dCh9();
+                    m = e.LChf();
+                }
+                double n = Math.Tan(k);
+                double o = g.Y - n * g.X;
+                double w = Math.Tan(k - Math.PI / 2);
+                double r = l.Y - w * l.X;
+                double s = Math.Tan(Math.PI / 2 + k);
+                double t = m.Y - s * m.X;
+                i = IntersectLines(n, o, w, r);
+                j = IntersectLines(n, o, s, t);
+            }
+            if (Shared.Numerics.NumberExtensions.IsZero(quad.Rotation, 0.00001) || e.Width == 0 || e.Height == 0)
+            {
+                start = i;
+                end = j;
+                return;
+            }
+            // Rect points go to unit coordinates, which the frame's transform maps onto the page.
+            global::Geometry.AffineTransform toPage = quad.RChr();
+            start = toPage * new global::Geometry.Vector2D((i.X - e.Left) / e.Width, (i.Y - e.Top) / e.Height);
+            end = toPage * new global::Geometry.Vector2D((j.X - e.Left) / e.Width, (j.Y - e.Top) / e.Height);
+        }
+
+        /// <summary>The crossing of the lines y = a x + b and y = c x + d.</summary>
+        private static global::Geometry.Vector2D IntersectLines(double a, double b, double c, double d)
+        {
+            double x = (d - b) / (a - c);
+            return new global::Geometry.Vector2D(x, a * x + b);
+        }
     }
 }

@@ -12,7 +12,7 @@ using DictOfPNameObject = System.Collections.Generic.Dictionary<Quaratia.Constan
 
 namespace iO8F
 {
-	public class FilledTextStyle : WidgetStyle
+	public class FilledTextStyle : UO8i.zO8b
 	{
 		public new static readonly ListOfPName SupportedProperties =
 			new ListOfPName

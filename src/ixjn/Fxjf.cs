@@ -640,7 +640,7 @@ namespace ixjn
 
         public UtL.Wtj NClj(bool empty = false)
         {
-            return new nxL5.vxLg(new DataObject());
+            return new Quaratia.Platform.WF.WinFormsImageData(new DataObject());
         }
 
         #endregion

@@ -18,34 +18,34 @@ namespace mqZo
                 // DLvO.MTTr runs before any field is assigned, here and in the instance
                 // constructor.
                 DLvO.MTTr();
-                Rq7Y = new Uqln(0);
-                Mq73 = new Uqln(1);
-                kq7G = new Uqln(2);
-                Gq7E = new Uqln(3);
-                aq7w = new Uqln(4);
-                Qq7t = new Uqln(5);
-                fq7d = new Uqln(6);
-                kq7m = new Uqln(7);
-                uq7h = new Uqln(8);
-                wq7o = new Uqln(9);
-                aq7Q = new Uqln(10);
-                Kq7f = new Uqln(11);
-                Tq7v = new Uqln(12);
-                wq7n = new Uqln(13);
-                iq7e = new Uqln(14);
-                Wq70 = new Uqln(15);
-                hq7W = new Uqln(16);
-                kq7X = new Uqln(17);
-                Sq7Z = new Uqln(18);
-                Yq7S = new Uqln(19);
-                bq7u = new Uqln(20);
-                Iq7K = new Uqln(21);
-                Nq7l = new Uqln(22);
-                sq7a = new Uqln(23);
-                rq7k = new Uqln(24);
-                Vq77 = new Uqln(25);
-                Jq7D = new Uqln(26);
-                Vq7C = new Uqln(27);
+                Case0Instance = new Uqln(0);
+                Case1Instance = new Uqln(1);
+                Case2Instance = new Uqln(2);
+                Case3Instance = new Uqln(3);
+                Case4Instance = new Uqln(4);
+                Case5Instance = new Uqln(5);
+                Case6Instance = new Uqln(6);
+                Case7Instance = new Uqln(7);
+                Case8Instance = new Uqln(8);
+                Case9Instance = new Uqln(9);
+                Case10Instance = new Uqln(10);
+                Case11Instance = new Uqln(11);
+                Case12Instance = new Uqln(12);
+                Case13Instance = new Uqln(13);
+                Case14Instance = new Uqln(14);
+                Case15Instance = new Uqln(15);
+                Case16Instance = new Uqln(16);
+                Case17Instance = new Uqln(17);
+                Case18Instance = new Uqln(18);
+                Case19Instance = new Uqln(19);
+                Case20Instance = new Uqln(20);
+                Case21Instance = new Uqln(21);
+                Case22Instance = new Uqln(22);
+                Case23Instance = new Uqln(23);
+                Case24Instance = new Uqln(24);
+                Case25Instance = new Uqln(25);
+                Case26Instance = new Uqln(26);
+                Case27Instance = new Uqln(27);
             }
             
             /// <summary>
@@ -57,7 +57,7 @@ namespace mqZo
                 DLvO.MTTr();
                 // The tag is fixed at construction and never reassigned in this class, so an
                 // instance never changes case.
-                Hq7B = tag;
+                Tag = tag;
             }
             
             /// <summary>
@@ -65,7 +65,7 @@ namespace mqZo
             /// same case.
             /// </summary>
             public static Uqln mqav {
-                get => Rq7Y;
+                get => Case0Instance;
             }
             
             /// <summary>
@@ -78,7 +78,7 @@ namespace mqZo
             }
             
             public static Uqln MqaW {
-                get => Mq73;
+                get => Case1Instance;
             }
             
             public bool LqaZ {
@@ -86,7 +86,7 @@ namespace mqZo
             }
             
             public static Uqln Gqau {
-                get => kq7G;
+                get => Case2Instance;
             }
             
             public bool vqal {
@@ -94,7 +94,7 @@ namespace mqZo
             }
             
             public static Uqln Lqak {
-                get => Gq7E;
+                get => Case3Instance;
             }
             
             public bool XqaD {
@@ -102,7 +102,7 @@ namespace mqZo
             }
             
             public static Uqln cqaR {
-                get => aq7w;
+                get => Case4Instance;
             }
             
             public bool KqaP {
@@ -110,7 +110,7 @@ namespace mqZo
             }
             
             public static Uqln Pqa4 {
-                get => Qq7t;
+                get => Case5Instance;
             }
             
             public bool YqaJ {
@@ -118,7 +118,7 @@ namespace mqZo
             }
             
             public static Uqln Mqap {
-                get => fq7d;
+                get => Case6Instance;
             }
             
             public bool Hqkx {
@@ -126,7 +126,7 @@ namespace mqZo
             }
             
             public static Uqln hqkg {
-                get => kq7m;
+                get => Case7Instance;
             }
             
             public bool wqkc {
@@ -134,7 +134,7 @@ namespace mqZo
             }
             
             public static Uqln rqkI {
-                get => uq7h;
+                get => Case8Instance;
             }
             
             public bool Gqk1 {
@@ -142,7 +142,7 @@ namespace mqZo
             }
             
             public static Uqln bqkO {
-                get => wq7o;
+                get => Case9Instance;
             }
             
             public bool qqkM {
@@ -150,7 +150,7 @@ namespace mqZo
             }
             
             public static Uqln XqkL {
-                get => aq7Q;
+                get => Case10Instance;
             }
             
             public bool Jqks {
@@ -158,7 +158,7 @@ namespace mqZo
             }
             
             public static Uqln hqkH {
-                get => Kq7f;
+                get => Case11Instance;
             }
             
             public bool Dqkj {
@@ -166,7 +166,7 @@ namespace mqZo
             }
             
             public static Uqln sqki {
-                get => Tq7v;
+                get => Case12Instance;
             }
             
             public bool EqkY {
@@ -174,7 +174,7 @@ namespace mqZo
             }
             
             public static Uqln XqkG {
-                get => wq7n;
+                get => Case13Instance;
             }
             
             public bool Dqkw {
@@ -182,7 +182,7 @@ namespace mqZo
             }
             
             public static Uqln Tqkd {
-                get => iq7e;
+                get => Case14Instance;
             }
             
             public bool Bqkh {
@@ -190,7 +190,7 @@ namespace mqZo
             }
             
             public static Uqln gqkQ {
-                get => Wq70;
+                get => Case15Instance;
             }
             
             public bool Tqkv {
@@ -198,7 +198,7 @@ namespace mqZo
             }
             
             public static Uqln aqke {
-                get => hq7W;
+                get => Case16Instance;
             }
             
             public bool cqkW {
@@ -206,7 +206,7 @@ namespace mqZo
             }
             
             public static Uqln iqkZ {
-                get => kq7X;
+                get => Case17Instance;
             }
             
             public bool Hqku {
@@ -214,7 +214,7 @@ namespace mqZo
             }
             
             public static Uqln rqkl {
-                get => Sq7Z;
+                get => Case18Instance;
             }
             
             public bool oqkk {
@@ -222,7 +222,7 @@ namespace mqZo
             }
             
             public static Uqln HqkD {
-                get => Yq7S;
+                get => Case19Instance;
             }
             
             public bool yqkR {
@@ -230,7 +230,7 @@ namespace mqZo
             }
             
             public static Uqln xqkP {
-                get => bq7u;
+                get => Case20Instance;
             }
             
             public bool Mqk4 {
@@ -238,7 +238,7 @@ namespace mqZo
             }
             
             public static Uqln rqkJ {
-                get => Iq7K;
+                get => Case21Instance;
             }
             
             public bool iqkp {
@@ -251,7 +251,7 @@ namespace mqZo
             /// different case than its accessor returns.
             /// </summary>
             public static Uqln Oq7x {
-                get => Nq7l;
+                get => Case22Instance;
             }
             
             public bool Cq7g {
@@ -259,7 +259,7 @@ namespace mqZo
             }
             
             public static Uqln qq7c {
-                get => sq7a;
+                get => Case23Instance;
             }
             
             public bool Sq7I {
@@ -267,7 +267,7 @@ namespace mqZo
             }
             
             public static Uqln oq71 {
-                get => rq7k;
+                get => Case24Instance;
             }
             
             public bool Sq7O {
@@ -275,7 +275,7 @@ namespace mqZo
             }
             
             public static Uqln Aq7M {
-                get => Vq77;
+                get => Case25Instance;
             }
             
             public bool Cq7L {
@@ -283,7 +283,7 @@ namespace mqZo
             }
             
             public static Uqln Tq7s {
-                get => Jq7D;
+                get => Case26Instance;
             }
             
             public bool rq7H {

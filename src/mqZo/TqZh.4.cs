@@ -24,7 +24,7 @@ namespace mqZo
                 [CompilationMapping(SourceConstructFlags.UnionCase, 27)]
                 get
                 {
-                    return TqZh.Uqln.Vq7C;
+                    return TqZh.Uqln.Case27Instance;
                 }
             }
 
@@ -50,7 +50,7 @@ namespace mqZo
                 {
                     // The case number alone identifies the value. Ordering, equality and hashing
                     // below all read only this number.
-                    return Hq7B;
+                    return Tag;
                 }
             }
 
@@ -78,8 +78,8 @@ namespace mqZo
                 {
                     if (other != null)
                     {
-                        int num = this.Hq7B;
-                        int num2 = other.Hq7B;
+                        int num = this.Tag;
+                        int num2 = other.Tag;
                         // Values are ordered by case number, and callers should rely only on the
                         // sign of the result. For example, case 3 against case 27 gives -24.
                         if (num != num2)
@@ -110,8 +110,8 @@ namespace mqZo
                 {
                     if (uqln2 != null)
                     {
-                        int num1 = this.Hq7B;
-                        int num2 = uqln2.Hq7B;
+                        int num1 = this.Tag;
+                        int num2 = uqln2.Tag;
                         if (num1 != num2)
                             return num1 - num2;
                         return 0;
@@ -129,7 +129,7 @@ namespace mqZo
                 // The hash is the case number itself, so equal values hash equally, as the Equals
                 // methods below require.
                 if (this != null)
-                    return this.Hq7B;
+                    return this.Tag;
                 else
                     return 0;
             }
@@ -148,7 +148,7 @@ namespace mqZo
                     // Any object that is not this type, including null, is unequal.
                     TqZh.Uqln uqln2 = obj as TqZh.Uqln;
                     if (uqln2 != null)
-                        return this.Hq7B == uqln2.Hq7B;
+                        return this.Tag == uqln2.Tag;
                     return false;
                 }
                 return obj == null;
@@ -162,8 +162,8 @@ namespace mqZo
                 {
                     if (other != null)
                     {
-                        num = this.Hq7B;
-                        num1 = other.Hq7B;
+                        num = this.Tag;
+                        num1 = other.Tag;
                     }
                     else
                         return false;

@@ -86,14 +86,7 @@ namespace tA1v
         /// <summary>The entry stored under key, or null when there is none.</summary>
         internal static jO6I.xO6V ReadEntry(qOZB.iOZi propDict, string key)
         {
-            foreach (System.Collections.Generic.KeyValuePair<eO6M.RO6A, jO6I.xO6V> entry in (System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<eO6M.RO6A, jO6I.xO6V>>)propDict)
-            {
-                if ((string)entry.Key == key)
-                {
-                    return entry.Value;
-                }
-            }
-            return null;
+            return propDict.DOZG(key);
         }
 
         private abstract class Builder

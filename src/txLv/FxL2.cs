@@ -1855,7 +1855,7 @@ namespace txLv
 		/// <returns>The data object.</returns>
 		public static I2Z.b24 tBxe(this object clipboardObject)
 		{
-			return new I2Z.b24(new nxL5.vxLg((System.Windows.Forms.IDataObject)clipboardObject));
+			return new I2Z.b24(new Quaratia.Platform.WF.WinFormsImageData((System.Windows.Forms.IDataObject)clipboardObject));
 		}
 
 		/// <summary>
@@ -1865,7 +1865,7 @@ namespace txLv
 		/// <returns>The data object.</returns>
 		public static I2Z.b24 sBxc(this object clipboardObject)
 		{
-			return new I2Z.b24(new nxL5.vxLg((System.Windows.Forms.IDataObject)clipboardObject));
+			return new I2Z.b24(new Quaratia.Platform.WF.WinFormsImageData((System.Windows.Forms.IDataObject)clipboardObject));
 		}
 
 		/// <summary>
@@ -1875,7 +1875,7 @@ namespace txLv
 		/// <returns>The data object.</returns>
 		public static I2Z.b24 ABxN(this object data)
 		{
-			return new I2Z.b24(new nxL5.vxLg(new System.Windows.Forms.DataObject(data)));
+			return new I2Z.b24(new Quaratia.Platform.WF.WinFormsImageData(new System.Windows.Forms.DataObject(data)));
 		}
 
 		/// <summary>

@@ -711,11 +711,11 @@ namespace vAUD
                 var style = (UO8i.zO8b) target;
                 if (!style.qOJF().Overridden)
                 {
-                    style.qOJF().hAUZ(true);
+                    style.qOJF().SetIsTrue(true);
                 }
                 if (!style.SOJ9().Overridden)
                 {
-                    style.SOJ9().hAUZ(true);
+                    style.SOJ9().SetIsTrue(true);
                 }
                 if (!style.hOJT().Overridden)
                 {

@@ -142,7 +142,7 @@ namespace xcrY
                 eVaz.mVap.Select<int, string>(
                     Enumerable.Range(0, 3),
                     new LVaf.gVah<int, string>(index => pcrq.scrM.Jcrs(index)))));
-            this.ValueLabel_AliasField_Combo.pOOj(new EventHandler(this.FootprintOptionChanged));
+            this.ValueLabel_AliasField_Combo.SelectionChanged += new EventHandler(this.FootprintOptionChanged);
 
             this.ValueLabel_AliasField_Description = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near,
                 Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

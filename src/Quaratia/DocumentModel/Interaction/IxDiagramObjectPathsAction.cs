@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -24,7 +24,7 @@ using Quaratia.PropertyStates;
 using Quaratia.Utils;
 using Quaratia.Wpf.Utils;
 using Newtonsoft.Json;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

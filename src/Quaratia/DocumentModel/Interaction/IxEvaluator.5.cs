@@ -11,7 +11,7 @@ using Quaratia.DocumentModel.Data;
 using Quaratia.Packaging;
 using Quaratia.Utils;
 using Wintellect.PowerCollections;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction {
     public partial class IxEvaluator {

@@ -8,7 +8,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Properties;
 using Quaratia.Platform;
 using Wintellect.PowerCollections;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -5,7 +5,7 @@ using Quaratia.DocumentModel.Attributes;
 using Quaratia.DocumentModel.Publishing;
 using Quaratia.Platform;
 using Quaratia.Web.Publishing;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -3,7 +3,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using System;
 using System.Collections.Generic;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 namespace Quaratia.DocumentModel.Interaction
 {
     public class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>

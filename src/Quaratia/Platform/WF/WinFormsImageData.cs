@@ -14,6 +14,10 @@ namespace Quaratia.Platform.WF
 	{
 		private IDataObject dataObject;
 		public override object NativeObject => dataObject;
+		public WinFormsImageData(IDataObject data) : base(new WinFormsDataObject(data))
+		{
+			dataObject = data;
+		}
 		protected override object aCd5()
 		{
 			// The stream is read as a 36-byte header whose first two fields are little-endian

@@ -16,7 +16,7 @@ using Quaratia.Platform.WindowlessControls;
 using Quaratia.Platform.WindowlessControls.Events;
 using Quaratia.Platform.WindowlessControls.Extension;
 using Quaratia.Platform.WindowlessControls.Layout;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 using StringUtils = global::MelsaVan.StringExtensions;
 
 namespace Quaratia.Client.DiagramManagers.CaseProperties

@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Model;
 using Quaratia.Client.Resources;
 using Quaratia.Platform;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ActionInspectors
 {

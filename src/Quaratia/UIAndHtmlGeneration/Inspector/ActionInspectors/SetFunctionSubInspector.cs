@@ -7,7 +7,7 @@ using Quaratia.Client.Resources;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Client.Interaction;
-using DiagramObjectPath = global::J9E.k9T;
+using DiagramObjectPath = global::iygO.AygU;
 
 namespace Quaratia.UIAndHtmlGeneration.Inspector.ActionInspectors
 {

@@ -1,0 +1,10 @@
+namespace SxqS
+{
+	public partial class SxqM
+	{
+		/// <summary>The rect turned by rotation degrees about its own center.</summary>
+		public SxqM(gxqi.Qxqy rect, double rotation) : this(rect, rect.Center, rotation)
+		{
+		}
+	}
+}
