@@ -12,7 +12,7 @@ public abstract class Quaratia_StringFunctionsEvaluator
     /// Wraps the generated lexer's token function as the F# function the parser expects.
     /// </summary>
     private static readonly FSharpFunc<LexBuffer<char>, mqZo.TqZh.wqST> Tokenizer =
-      FSharpFunc<LexBuffer<char>, mqZo.TqZh.wqST>.FromConverter(lexbuf => cqXr.JqXx.token(lexbuf));
+      FSharpFunc<LexBuffer<char>, mqZo.TqZh.wqST>.FromConverter(lexbuf => ExpressionLexing.Lexer.token(lexbuf));
 
     /// <summary>
     /// Maps each syntax node to a code object by its tag; children are evaluated first,
@@ -20,144 +20,144 @@ public abstract class Quaratia_StringFunctionsEvaluator
     /// </summary>
     public static eLxi.mLxb Eval(object n)
     {
-      dqRK.rqRu.zqRa node = (dqRK.rqRu.zqRa)n;
-      switch (node.nq6W)
+      Expressions.Ast.Expr node = (Expressions.Ast.Expr)n;
+      switch (node.Tag)
       {
         case 1:
           {
-            dqRK.rqRu.zqRa.MqPZ item = (dqRK.rqRu.zqRa.MqPZ)n;
+            Expressions.Ast.Expr.Variable item = (Expressions.Ast.Expr.Variable)n;
             // The true flag here and false in the default case distinguish the two item node
             // kinds; positions are character offsets into the source.
-            return uqp8.kqp4.Item(item.LqP7, item.pqPD.pos_cnum, true);
+            return uqp8.kqp4.Item(item.Name, item.Position.pos_cnum, true);
           }
         case 2:
           {
-            dqRK.rqRu.zqRa.gqPC id = (dqRK.rqRu.zqRa.gqPC)n;
-            return uqp8.kqp4.ID(id.pqPJ, id.YqP2.pos_cnum);
+            Expressions.Ast.Expr.Reference id = (Expressions.Ast.Expr.Reference)n;
+            return uqp8.kqp4.ID(id.Name, id.Position.pos_cnum);
           }
         case 3:
           {
-            dqRK.rqRu.zqRa.XqPp str = (dqRK.rqRu.zqRa.XqPp)n;
-            return uqp8.kqp4.String(str.yq5r);
+            Expressions.Ast.Expr.StringLiteral str = (Expressions.Ast.Expr.StringLiteral)n;
+            return uqp8.kqp4.String(str.Item);
           }
         case 4:
           {
-            dqRK.rqRu.zqRa.cq5g lit = (dqRK.rqRu.zqRa.cq5g)n;
+            Expressions.Ast.Expr.IntegerLiteral lit = (Expressions.Ast.Expr.IntegerLiteral)n;
             // Integer literals are widened to double but keep the Int type tag.
-            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Int, (object)(double)lit.zq5V);
+            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Int, (object)(double)lit.Item);
           }
         case 5:
           {
-            dqRK.rqRu.zqRa.Sq5I lit = (dqRK.rqRu.zqRa.Sq5I)n;
-            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Float, (object)lit.qq5U);
+            Expressions.Ast.Expr.NumberLiteral lit = (Expressions.Ast.Expr.NumberLiteral)n;
+            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Float, (object)lit.Item);
           }
         case 6:
           {
-            dqRK.rqRu.zqRa.Qq5O lit = (dqRK.rqRu.zqRa.Qq5O)n;
-            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Boolean, (object)lit.wq5q);
+            Expressions.Ast.Expr.BooleanLiteral lit = (Expressions.Ast.Expr.BooleanLiteral)n;
+            return new SLxn.xLxv(Quaratia.StringFunctionsParser.Type.Boolean, (object)lit.Item);
           }
         case 7:
           {
-            dqRK.rqRu.zqRa.dq5L op = (dqRK.rqRu.zqRa.dq5L)n;
-            return uqp8.kqp4.XqzN(Eval(op.jq59));
+            Expressions.Ast.Expr.Negate op = (Expressions.Ast.Expr.Negate)n;
+            return uqp8.kqp4.XqzN(Eval(op.Item));
           }
         case 8:
           {
-            dqRK.rqRu.zqRa.eq5H op = (dqRK.rqRu.zqRa.eq5H)n;
-            return uqp8.kqp4.AqzO(Eval(op.Nq5b), qqzz.Vqzp.MLxr);
+            Expressions.Ast.Expr.Not op = (Expressions.Ast.Expr.Not)n;
+            return uqp8.kqp4.AqzO(Eval(op.Item), qqzz.Vqzp.MLxr);
           }
         case 9:
           {
-            dqRK.rqRu.zqRa.Oq5i op = (dqRK.rqRu.zqRa.Oq5i)n;
-            return uqp8.kqp4.AqzO(Eval(op.nq53), qqzz.Vqzp.aLxg);
+            Expressions.Ast.Expr.Parenthesized op = (Expressions.Ast.Expr.Parenthesized)n;
+            return uqp8.kqp4.AqzO(Eval(op.Item), qqzz.Vqzp.aLxg);
           }
         case 10:
           {
-            dqRK.rqRu.zqRa.Oq5G op = (dqRK.rqRu.zqRa.Oq5G)n;
-            return uqp8.kqp4.AqzO(Eval(op.Sq5t), qqzz.Vqzp.OLxN);
+            Expressions.Ast.Expr.UnaryPlus op = (Expressions.Ast.Expr.UnaryPlus)n;
+            return uqp8.kqp4.AqzO(Eval(op.Item), qqzz.Vqzp.OLxN);
           }
         case 11:
           {
-            dqRK.rqRu.zqRa.Xq5d op = (dqRK.rqRu.zqRa.Xq5d)n;
-            return uqp8.kqp4.nqzU(Eval(op.vq5n), Eval(op.Xq5e), eqzj.NqzT.yqzb);
+            Expressions.Ast.Expr.Add op = (Expressions.Ast.Expr.Add)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.yqzb);
           }
         case 12:
           {
-            dqRK.rqRu.zqRa.qq50 op = (dqRK.rqRu.zqRa.qq50)n;
-            return uqp8.kqp4.nqzU(Eval(op.wq5l), Eval(op.wq5a), eqzj.NqzT.yqzi);
+            Expressions.Ast.Expr.Subtract op = (Expressions.Ast.Expr.Subtract)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.yqzi);
           }
         case 13:
           {
-            dqRK.rqRu.zqRa.Oq5k op = (dqRK.rqRu.zqRa.Oq5k)n;
-            return uqp8.kqp4.nqzU(Eval(op.yq55), Eval(op.gq54), eqzj.NqzT.AqzB);
+            Expressions.Ast.Expr.Multiply op = (Expressions.Ast.Expr.Multiply)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.AqzB);
           }
         case 14:
           {
-            dqRK.rqRu.zqRa.eq58 op = (dqRK.rqRu.zqRa.eq58)n;
-            return uqp8.kqp4.nqzU(Eval(op.cq4g), Eval(op.Bq4N), eqzj.NqzT.RqzY);
+            Expressions.Ast.Expr.Divide op = (Expressions.Ast.Expr.Divide)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.RqzY);
           }
         case 15:
           {
-            dqRK.rqRu.zqRa.mq4c op = (dqRK.rqRu.zqRa.mq4c)n;
-            return uqp8.kqp4.nqzU(Eval(op.Iq4A), Eval(op.zq4M), eqzj.NqzT.Mqz3);
+            Expressions.Ast.Expr.Modulo op = (Expressions.Ast.Expr.Modulo)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.Mqz3);
           }
         case 16:
           {
-            dqRK.rqRu.zqRa.Aq4q op = (dqRK.rqRu.zqRa.Aq4q)n;
-            return uqp8.kqp4.nqzU(Eval(op.iq4j), Eval(op.Lq4b), eqzj.NqzT.JqzG);
+            Expressions.Ast.Expr.Equal op = (Expressions.Ast.Expr.Equal)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.JqzG);
           }
         case 17:
           {
-            dqRK.rqRu.zqRa.Nq4i op = (dqRK.rqRu.zqRa.Nq4i)n;
-            return uqp8.kqp4.nqzU(Eval(op.dq4t), Eval(op.tq4d), eqzj.NqzT.nqzE);
+            Expressions.Ast.Expr.NotEqual op = (Expressions.Ast.Expr.NotEqual)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.nqzE);
           }
         case 18:
           {
-            dqRK.rqRu.zqRa.Dq4m op = (dqRK.rqRu.zqRa.Dq4m)n;
-            return uqp8.kqp4.nqzU(Eval(op.zq4e), Eval(op.Cq40), eqzj.NqzT.Cqzw);
+            Expressions.Ast.Expr.LessThan op = (Expressions.Ast.Expr.LessThan)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.Cqzw);
           }
         case 19:
           {
-            dqRK.rqRu.zqRa.Mq4W op = (dqRK.rqRu.zqRa.Mq4W)n;
-            return uqp8.kqp4.nqzU(Eval(op.cq4a), Eval(op.Uq4k), eqzj.NqzT.kqzt);
+            Expressions.Ast.Expr.LessOrEqual op = (Expressions.Ast.Expr.LessOrEqual)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.kqzt);
           }
         case 20:
           {
-            dqRK.rqRu.zqRa.Sq47 op = (dqRK.rqRu.zqRa.Sq47)n;
-            return uqp8.kqp4.nqzU(Eval(op.xq44), Eval(op.Mq48), eqzj.NqzT.Aqzd);
+            Expressions.Ast.Expr.GreaterThan op = (Expressions.Ast.Expr.GreaterThan)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.Aqzd);
           }
         case 21:
           {
-            dqRK.rqRu.zqRa.rq4J op = (dqRK.rqRu.zqRa.rq4J)n;
-            return uqp8.kqp4.nqzU(Eval(op.bq8N), Eval(op.hq8c), eqzj.NqzT.Tqzm);
+            Expressions.Ast.Expr.GreaterOrEqual op = (Expressions.Ast.Expr.GreaterOrEqual)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.Tqzm);
           }
         case 22:
           {
-            dqRK.rqRu.zqRa.eq8V op = (dqRK.rqRu.zqRa.eq8V)n;
-            return uqp8.kqp4.nqzU(Eval(op.pq8M), Eval(op.Iq8q), eqzj.NqzT.Tqzh);
+            Expressions.Ast.Expr.And op = (Expressions.Ast.Expr.And)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.Tqzh);
           }
         case 23:
           {
-            dqRK.rqRu.zqRa.Mq8L op = (dqRK.rqRu.zqRa.Mq8L)n;
-            return uqp8.kqp4.nqzU(Eval(op.Dq8b), Eval(op.mq8i), eqzj.NqzT.lqzo);
+            Expressions.Ast.Expr.Or op = (Expressions.Ast.Expr.Or)n;
+            return uqp8.kqp4.nqzU(Eval(op.Left), Eval(op.Right), eqzj.NqzT.lqzo);
           }
         case 24:
           {
-            dqRK.rqRu.zqRa.Mq8B call = (dqRK.rqRu.zqRa.Mq8B)n;
-            return uqp8.kqp4.Qqz1(Eval(call.lq8o), uqp8.kqp4.oqzc(call.Sq8Q), EvalArguments(call.Sq8f));
+            Expressions.Ast.Expr.MethodCall call = (Expressions.Ast.Expr.MethodCall)n;
+            return uqp8.kqp4.Qqz1(Eval(call.Target), uqp8.kqp4.oqzc(call.Name), EvalArguments(call.Arguments));
           }
         case 25:
           {
-            dqRK.rqRu.zqRa.Jq8v access = (dqRK.rqRu.zqRa.Jq8v)n;
-            return uqp8.kqp4.cqzy(Eval(access.gq8S), uqp8.kqp4.xqzV(access.Vq8u));
+            Expressions.Ast.Expr.MemberAccess access = (Expressions.Ast.Expr.MemberAccess)n;
+            return uqp8.kqp4.cqzy(Eval(access.Target), uqp8.kqp4.xqzV(access.Name));
           }
         // Tag 0 and any unrecognised tag are treated as this item kind; an unexpected node type
         // fails the cast and throws.
         case 0:
         default:
           {
-            dqRK.rqRu.zqRa.XqPo item = (dqRK.rqRu.zqRa.XqPo)n;
-            return uqp8.kqp4.Item(item.fqPW, item.YqPX.pos_cnum, false);
+            Expressions.Ast.Expr.Identifier item = (Expressions.Ast.Expr.Identifier)n;
+            return uqp8.kqp4.Item(item.Name, item.Position.pos_cnum, false);
           }
       }
     }
@@ -165,7 +165,7 @@ public abstract class Quaratia_StringFunctionsEvaluator
     /// <summary>
     /// Copies the F# list into a mutable list, keeping argument order.
     /// </summary>
-    public static List<eLxi.mLxb> EvalArguments(FSharpList<dqRK.rqRu.zqRa> nodes)
+    public static List<eLxi.mLxb> EvalArguments(FSharpList<Expressions.Ast.Expr> nodes)
     {
       List<eLxi.mLxb> result = new List<eLxi.mLxb>();
       foreach (eLxi.mLxb code in EvalList(nodes))
@@ -179,7 +179,7 @@ public abstract class Quaratia_StringFunctionsEvaluator
     /// Recursion depth grows with the argument count, so a very long argument list uses one stack
     /// frame per element.
     /// </summary>
-    public static FSharpList<eLxi.mLxb> EvalList(FSharpList<dqRK.rqRu.zqRa> nodes)
+    public static FSharpList<eLxi.mLxb> EvalList(FSharpList<Expressions.Ast.Expr> nodes)
     {
       if (nodes.IsEmpty)
       {
@@ -195,8 +195,8 @@ public abstract class Quaratia_StringFunctionsEvaluator
         // The source is read as one character array; the lexer works on the whole expression at
         // once.
         LexBuffer<char> lexbuf = LexBuffer<char>.FromChars(((string)source).ToCharArray());
-        object tree = mqZo.TqZh.RqZK().Interpret<char>(Tokenizer, lexbuf, 0);
-        return Eval((dqRK.rqRu.zqRa)tree);
+        object tree = mqZo.TqZh.Tables().Interpret<char>(Tokenizer, lexbuf, 0);
+        return Eval((Expressions.Ast.Expr)tree);
       }
       catch (Exception ex)
       {

@@ -243,13 +243,13 @@ namespace mqZo
 			}
 		}
 
-		public static ushort[] Gotos => CqRo.pqRh.vqRQ;
+		public static ushort[] Gotos => CqRo.pqRh.Gotos;
 
-		public static ushort[] SparseGotoTableRowOffsets => CqRo.pqRh.kqRf;
+		public static ushort[] SparseGotoTableRowOffsets => CqRo.pqRh.SparseGotoTableRowOffsets;
 
-		public static ushort[] StateToProdIdxsTableElements => CqRo.pqRh.BqRv;
+		public static ushort[] StateToProdIdxsTableElements => CqRo.pqRh.StateToProductionIndexesTableElements;
 
-		public static ushort[] StateToProdIdxsTableRowOffsets => CqRo.pqRh.YqRn;
+		public static ushort[] StateToProdIdxsTableRowOffsets => CqRo.pqRh.StateToProductionIndexesTableRowOffsets;
 
 		/// <summary>
 		/// Number of rows in the action table; it has to match the row offsets array when the
@@ -260,15 +260,15 @@ namespace mqZo
 			return 60;
 		}
 
-		public static ushort[] ActionTableElements => CqRo.pqRh.VqRe;
+		public static ushort[] ActionTableElements => CqRo.pqRh.ActionTableElements;
 
-		public static ushort[] ActionTableRowOffsets => CqRo.pqRh.vqR0;
+		public static ushort[] ActionTableRowOffsets => CqRo.pqRh.ActionTableRowOffsets;
 
-		public static ushort[] ReductionSymbolCounts => CqRo.pqRh.rqRW;
+		public static ushort[] ReductionSymbolCounts => CqRo.pqRh.ReductionSymbolCounts;
 
-		public static ushort[] ProductionToNonTerminalTable => CqRo.pqRh.TqRX;
+		public static ushort[] ProductionToNonTerminalTable => CqRo.pqRh.ProductionToNonTerminalTable;
 
-		public static ushort[] ImmediateActions => CqRo.pqRh.jqRZ;
+		public static ushort[] ImmediateActions => CqRo.pqRh.ImmediateActions;
 
 		/// <summary>
 		/// Reduction actions indexed by production number, so the order here is the production
@@ -282,8 +282,8 @@ namespace mqZo
 				QqCM.jqCq, DqCL.OqCF, TqCs.LqC9, nqCH.LqCT, lqCj.UqCb, qqCi.rqCB, RqCY.bqC3, gqCG.wqCE,
 				eqCw.SqCt, rqCd.CqCm, AqCh.hqCo, MqCQ.TqCf, aqCv.GqCn, VqCe.WqC0, IqCW.AqCX, VqCZ.bqCS,
 				kqCu.IqCK, OqCl.BqCa, kqCk.xqC7, aqCD.TqCC, iqCR.cqC6, WqCP.eqC5, hqC4.YqC8, UqCJ.AqC2,
-				EqCp.yqCz, CqRx.YqRr, sqRg.QqRN, AqRc.bqRV, VqRI.WqRy, gqR1.kqRU, eqRO.LqRA, GqRM.QqRq,
-				qqRL.TqRF, lqRs.iqR9, GqRH.vqRT, IqRj.fqRb, fqRi.jqRB, YqRY.cqR3
+				EqCp.yqCz, CqRx.YqRr, sqRg.QqRN, AqRc.bqRV, VqRI.WqRy, StringTokenReduction.Instance, IntTokenReduction.Instance, DoubleTokenReduction.Instance,
+				BoolTokenReduction.Instance, StringValueReduction.Instance, ParenthesizedReduction.Instance, EmptyListReduction.Instance, SingletonListReduction.Instance, ConsListReduction.Instance
 			};
 		}
 
@@ -292,7 +292,7 @@ namespace mqZo
 			// The 28 before the tables is the end-of-input tag and must match EndOfInputTag; 29 is
 			// the tag count (0..28) and 26 the error terminal tag from TagOfErrorTerminal.
 			// Changing the token set means updating all three together.
-			return new Tables<wqST>(Reductions(), 28, MqRG.tqRE, oqRw.AqRt, ActionTableElements, ActionTableRowOffsets, ReductionSymbolCounts, ImmediateActions, Gotos, SparseGotoTableRowOffsets, StateToProdIdxsTableElements, StateToProdIdxsTableRowOffsets, ProductionToNonTerminalTable, IqRd.AqRm, 29, 26);
+			return new Tables<wqST>(Reductions(), 28, TagOfTokenFunction.Instance, DataOfTokenFunction.Instance, ActionTableElements, ActionTableRowOffsets, ReductionSymbolCounts, ImmediateActions, Gotos, SparseGotoTableRowOffsets, StateToProdIdxsTableElements, StateToProdIdxsTableRowOffsets, ProductionToNonTerminalTable, ParseErrorFunction.Instance, 29, 26);
 		}
 
 		/// <summary>
@@ -307,9 +307,9 @@ namespace mqZo
 		/// <summary>
 		/// Entry point for a whole input: always starts in state 0.
 		/// </summary>
-		public static dqRK.rqRu.zqRa start<TChar>(FSharpFunc<LexBuffer<TChar>, wqST> lexer, LexBuffer<TChar> lexbuf)
+		public static Expressions.Ast.Expr start<TChar>(FSharpFunc<LexBuffer<TChar>, wqST> lexer, LexBuffer<TChar> lexbuf)
 		{
-			return (dqRK.rqRu.zqRa)Tables().Interpret<TChar>(lexer, lexbuf, 0);
+			return (Expressions.Ast.Expr)Tables().Interpret<TChar>(lexer, lexbuf, 0);
 		}
 
 		/// <summary>

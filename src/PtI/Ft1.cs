@@ -8,7 +8,7 @@ namespace PtI
     /// assets, text and image services, message boxes, the keyboard, timers, the browser and the
     /// file system. ixjn.Fxjf is the Windows implementation.
     /// </summary>
-    public interface Ft1
+    public interface Ft1 : IFontParser
     {
         jta.Jtu eCt4();
         aty.Gtb GCtU();

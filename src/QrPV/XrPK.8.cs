@@ -11,8 +11,8 @@ namespace QrPV
     /// DIKi, sIKu and uIK3), in the same order and with the same right-hand sides as build A's
     /// parser (mqZo.TqZh): 15 subtract; 16 to 19 the multiplicative level; 20 to 23 the unary
     /// level (operand is symbol 2; tags 7, 8 and 10 in production order, as Expressions.Ast names
-    /// them); 24 to 26 calls and member access; 27 to 34 the atoms; 35 to 37 the argument list,
-    /// built right-recursively.
+    /// them); 24 to 26 call, member access, atom; 27 to 34 the atoms (the three names, then int,
+    /// float, bool, string and the grouping); 35 to 37 the argument list, built right-recursively.
     /// </summary>
     public abstract partial class XrPK
     {
@@ -27,22 +27,19 @@ namespace QrPV
         [Serializable] internal sealed class DrPL : FSharpFunc<IParseState, object> { internal DrPL() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.IIaB(In(s, 2)); }
         [Serializable] internal sealed class WrPc : FSharpFunc<IParseState, object> { internal WrPc() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.cIaN(In(s, 2)); }
         [Serializable] internal sealed class yrP1 : FSharpFunc<IParseState, object> { internal yrP1() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.pIaC(In(s, 2)); }
-        [Serializable] internal sealed class UrPF : FSharpFunc<IParseState, object> { internal UrPF() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => In(s, 1); }
-
-        /// <summary>target DOT name LPAREN arguments RPAREN: a method call.</summary>
-        [Serializable] internal sealed class RrP5 : FSharpFunc<IParseState, object> { internal RrP5() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.iIHJ(In(s, 1), (string)s.GetInput(3), (FSharpList<Ursn.brsg>)s.GetInput(5)); }
-
-        /// <summary>target DOT name: a member access.</summary>
-        [Serializable] internal sealed class OrP7 : FSharpFunc<IParseState, object> { internal OrP7() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.tIHd(In(s, 1), (string)s.GetInput(3)); }
+        /// <summary>target DOT name LPAREN arguments RPAREN: a method call; then target DOT name.</summary>
+        [Serializable] internal sealed class UrPF : FSharpFunc<IParseState, object> { internal UrPF() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.iIHJ(In(s, 1), (string)s.GetInput(3), (FSharpList<Ursn.brsg>)s.GetInput(5)); }
+        [Serializable] internal sealed class RrP5 : FSharpFunc<IParseState, object> { internal RrP5() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.tIHd(In(s, 1), (string)s.GetInput(3)); }
+        [Serializable] internal sealed class OrP7 : FSharpFunc<IParseState, object> { internal OrP7() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => In(s, 1); }
 
         /// <summary>Names keep where their token ends, for the evaluator's error offsets.</summary>
         [Serializable] internal sealed class prPO : FSharpFunc<IParseState, object> { internal prPO() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.lIao((string)s.GetInput(1), s.InputEndPosition(1)); }
         [Serializable] internal sealed class arPC : FSharpFunc<IParseState, object> { internal arPC() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.CIaf((string)s.GetInput(1), s.InputEndPosition(1)); }
         [Serializable] internal sealed class QrP2 : FSharpFunc<IParseState, object> { internal QrP2() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.BIaZ((string)s.GetInput(1), s.InputEndPosition(1)); }
-        [Serializable] internal sealed class urPW : FSharpFunc<IParseState, object> { internal urPW() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.qIaW((string)s.GetInput(1)); }
-        [Serializable] internal sealed class ArPw : FSharpFunc<IParseState, object> { internal ArPw() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.NIaM((int)s.GetInput(1)); }
-        [Serializable] internal sealed class qrPj : FSharpFunc<IParseState, object> { internal qrPj() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.uIaH((double)s.GetInput(1)); }
-        [Serializable] internal sealed class OrPl : FSharpFunc<IParseState, object> { internal OrPl() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.GIaD((bool)s.GetInput(1)); }
+        [Serializable] internal sealed class urPW : FSharpFunc<IParseState, object> { internal urPW() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.NIaM((int)s.GetInput(1)); }
+        [Serializable] internal sealed class ArPw : FSharpFunc<IParseState, object> { internal ArPw() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.uIaH((double)s.GetInput(1)); }
+        [Serializable] internal sealed class qrPj : FSharpFunc<IParseState, object> { internal qrPj() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.GIaD((bool)s.GetInput(1)); }
+        [Serializable] internal sealed class OrPl : FSharpFunc<IParseState, object> { internal OrPl() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.qIaW((string)s.GetInput(1)); }
 
         /// <summary>LPAREN expr RPAREN: the grouping keeps its own node (tag 9, as in Expressions.Ast).</summary>
         [Serializable] internal sealed class trPz : FSharpFunc<IParseState, object> { internal trPz() { Lraj.eraw.uYtZJ6(); } public override object Invoke(IParseState s) => Ursn.brsg.eIav(In(s, 2)); }

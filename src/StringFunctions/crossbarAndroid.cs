@@ -9,78 +9,78 @@ namespace StringFunctions {
 	public abstract class ExpressionConverter {
 		public static YxyQ.Token ConvertNode(object node) {
 			switch (node) {
-			case txRG.Syntax.VxRT.kxRL caseNode:
+			case txRG.Syntax.Expr.Variable caseNode:
 				// The final argument marks this Item as the kxRL form; the jxRj fallback below
 				// builds the same Item with false.
-				return QxbM.axbi.Item(caseNode.qBn1, caseNode.EBnK.pos_cnum, true);
-			case txRG.Syntax.VxRT.UxR4 caseNode:
-				return QxbM.axbi.ID(caseNode.SBnC, caseNode.MBnb.pos_cnum);
-			case txRG.Syntax.VxRT.lxRZ caseNode:
-				return QxbM.axbi.String(caseNode.gBno);
-			case txRG.Syntax.VxRT.GxR6 caseNode:
+				return QxbM.axbi.Item(caseNode.Item1, caseNode.Item2.pos_cnum, true);
+			case txRG.Syntax.Expr.Reference caseNode:
+				return QxbM.axbi.ID(caseNode.Item1, caseNode.Item2.pos_cnum);
+			case txRG.Syntax.Expr.StringLiteral caseNode:
+				return QxbM.axbi.String(caseNode.Item);
+			case txRG.Syntax.Expr.IntLiteral caseNode:
 				// The integer literal is widened to double so that all numeric constants share one
 				// value type and only the Type tag tells them apart.
-				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Int, (double)caseNode.VBn9);
-			case txRG.Syntax.VxRT.SxRR caseNode:
-				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Float, caseNode.HBnV);
-			case txRG.Syntax.VxRT.DxRb caseNode:
-				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Boolean, caseNode.OBn5);
-			case txRG.Syntax.VxRT.dxRy caseNode:
-				return QxbM.axbi.aBpC(ConvertNode(caseNode.wBnN));
-			case txRG.Syntax.VxRT.KxRi caseNode:
-				return QxbM.axbi.rBp9(ConvertNode(caseNode.nBnU), Fxb0.rxbt.YBpz);
-			case txRG.Syntax.VxRT.PxRM caseNode:
-				return QxbM.axbi.rBp9(ConvertNode(caseNode.WBnr), Fxb0.rxbt.YBXw);
-			case txRG.Syntax.VxRT.JxRS caseNode:
-				return QxbM.axbi.rBp9(ConvertNode(caseNode.xBnA), Fxb0.rxbt.HBXt);
-			case txRG.Syntax.VxRT.rxRK caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.HBUM), ConvertNode(caseNode.iBUy), fxbD.Fxbe.mBpe);
-			case txRG.Syntax.VxRT.lxRe caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.KBUB), ConvertNode(caseNode.JBUJ), fxbD.Fxbe.aBpc);
-			case txRG.Syntax.VxRT.RxRD caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.oBUa), ConvertNode(caseNode.VBUi), fxbD.Fxbe.WBpN);
-			case txRG.Syntax.VxRT.lxRW caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.LBUQ), ConvertNode(caseNode.fBUG), fxbD.Fxbe.DBpS);
-			case txRG.Syntax.VxRT.xxRp caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.pBUD), ConvertNode(caseNode.iBU7), fxbD.Fxbe.pBpn);
-			case txRG.Syntax.VxRT.DxRX caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.SBUV), ConvertNode(caseNode.SBU2), fxbD.Fxbe.EBpU);
-			case txRG.Syntax.VxRT.NxRU caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.cBUn), ConvertNode(caseNode.PBUU), fxbD.Fxbe.rBpY);
-			case txRG.Syntax.VxRT.AxRg caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.QBUj), ConvertNode(caseNode.NBUL), fxbD.Fxbe.ABp6);
-			case txRG.Syntax.VxRT.PxR5 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.iBYT), ConvertNode(caseNode.sBY0), fxbD.Fxbe.VBpr);
-			case txRG.Syntax.VxRT.gxR1 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.RBYu), ConvertNode(caseNode.rBYq), fxbD.Fxbe.pBpp);
-			case txRG.Syntax.VxRT.rxRI caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.NBYg), ConvertNode(caseNode.yBYP), fxbD.Fxbe.rBpX);
-			case txRG.Syntax.VxRT.RxRr caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.gBYE), ConvertNode(caseNode.YBYI), fxbD.Fxbe.mBpA);
-			case txRG.Syntax.VxRT.FxRl caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.MBYo), ConvertNode(caseNode.CBY8), fxbD.Fxbe.KBpj);
-			case txRG.Syntax.VxRT.VxRP caseNode:
-				return QxbM.axbi.sBp8(ConvertNode(caseNode.hBYc), QxbM.axbi.BBpb(caseNode.sBYN), ConvertNodeList(caseNode.aBYS));
-			case txRG.Syntax.VxRT.fxRV caseNode:
-				return QxbM.axbi.iBpo(ConvertNode(caseNode.KBYX), QxbM.axbi.FBpD(caseNode.SBYA));
+				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Int, (double)caseNode.Item);
+			case txRG.Syntax.Expr.FloatLiteral caseNode:
+				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Float, caseNode.Item);
+			case txRG.Syntax.Expr.BoolLiteral caseNode:
+				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Boolean, caseNode.Item);
+			case txRG.Syntax.Expr.Unary7 caseNode:
+				return QxbM.axbi.aBpC(ConvertNode(caseNode.Item));
+			case txRG.Syntax.Expr.Unary8 caseNode:
+				return QxbM.axbi.rBp9(ConvertNode(caseNode.Item), Fxb0.rxbt.YBpz);
+			case txRG.Syntax.Expr.Unary9 caseNode:
+				return QxbM.axbi.rBp9(ConvertNode(caseNode.Item), Fxb0.rxbt.YBXw);
+			case txRG.Syntax.Expr.Unary10 caseNode:
+				return QxbM.axbi.rBp9(ConvertNode(caseNode.Item), Fxb0.rxbt.HBXt);
+			case txRG.Syntax.Expr.Binary11 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.mBpe);
+			case txRG.Syntax.Expr.Binary12 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.aBpc);
+			case txRG.Syntax.Expr.Binary13 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.WBpN);
+			case txRG.Syntax.Expr.Binary14 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.DBpS);
+			case txRG.Syntax.Expr.Binary15 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.pBpn);
+			case txRG.Syntax.Expr.Binary16 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.EBpU);
+			case txRG.Syntax.Expr.Binary17 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.rBpY);
+			case txRG.Syntax.Expr.Binary18 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.ABp6);
+			case txRG.Syntax.Expr.Binary19 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.VBpr);
+			case txRG.Syntax.Expr.Binary20 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.pBpp);
+			case txRG.Syntax.Expr.Binary21 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.rBpX);
+			case txRG.Syntax.Expr.Binary22 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.mBpA);
+			case txRG.Syntax.Expr.Binary23 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.Item1), ConvertNode(caseNode.Item2), fxbD.Fxbe.KBpj);
+			case txRG.Syntax.Expr.Call caseNode:
+				return QxbM.axbi.sBp8(ConvertNode(caseNode.Item1), QxbM.axbi.BBpb(caseNode.Item2), ConvertNodeList(caseNode.Item3));
+			case txRG.Syntax.Expr.Member caseNode:
+				return QxbM.axbi.iBpo(ConvertNode(caseNode.Item1), QxbM.axbi.FBpD(caseNode.Item2));
 			default:
 				// Any node type not matched above is cast here, so an unexpected node type throws
 				// InvalidCastException; inside ParseExpression that becomes an error result.
-				txRG.Syntax.VxRT.jxRj reference = (txRG.Syntax.VxRT.jxRj)node;
-				return QxbM.axbi.Item(reference.HBnR, reference.uBnx.pos_cnum, false);
+				txRG.Syntax.Expr.Identifier reference = (txRG.Syntax.Expr.Identifier)node;
+				return QxbM.axbi.Item(reference.Item1, reference.Item2.pos_cnum, false);
 			}
 		}
 		/// <summary>
 		/// Copies the converted F# list into a mutable List in the same order as the input.
 		/// </summary>
-		public static List<YxyQ.Token> ConvertNodeList(FSharpList<txRG.Syntax.VxRT> nodes) {
+		public static List<YxyQ.Token> ConvertNodeList(FSharpList<txRG.Syntax.Expr> nodes) {
 			List<YxyQ.Token> results = new List<YxyQ.Token>();
 			foreach (YxyQ.Token converted in ConvertNodes(nodes)) {
 				results.Add(converted);
 			}
 			return results;
 		}
-		public static FSharpList<YxyQ.Token> ConvertNodes(FSharpList<txRG.Syntax.VxRT> nodes) {
+		public static FSharpList<YxyQ.Token> ConvertNodes(FSharpList<txRG.Syntax.Expr> nodes) {
 			if (nodes.IsEmpty) {
 				return FSharpList<YxyQ.Token>.Empty;
 			}
@@ -94,7 +94,7 @@ namespace StringFunctions {
 				// The whole parse sits in the try so that lexer errors, parser errors and
 				// conversion errors all become an error result instead of propagating to callers.
 				LexBuffer<char> buffer = LexBuffer<char>.FromChars(((string)text).ToCharArray());
-				result = ConvertNode((txRG.Syntax.VxRT)lx6q.ex67.KBHs().Interpret<char>(new LexerTokenFunc(), buffer, 0));
+				result = ConvertNode((txRG.Syntax.Expr)lx6q.ex67.KBHs().Interpret<char>(new LexerTokenFunc(), buffer, 0));
 			} catch (Exception ex) {
 				result = sxyK.UnknownToken.Create(ex);
 			}

@@ -258,6 +258,62 @@ namespace exQj
             end = toPage * new global::Geometry.Vector2D((j.X - e.Left) / e.Width, (j.Y - e.Top) / e.Height);
         }
 
+        /// <summary>The point turned by angle degrees about pivot.</summary>
+        public static global::Geometry.Vector2D CmrH(global::Geometry.Vector2D point, global::Geometry.Vector2D pivot, double angle)
+        {
+            double radians = Shared.Numerics.NumberExtensions.ToRadians(angle);
+            return global::Geometry.Vector2D.CreateRotation(pivot, Math.Sin(radians), Math.Cos(radians)) * point;
+        }
+
+        /// <summary>
+        /// Separating-axis test: true as soon as one of a's four edges has all of b's corners
+        /// strictly on the far side, meaning the two turned rects do not overlap.
+        /// </summary>
+        public static bool am6n(object a, object b)
+        {
+            nxqb.IPointQuad q = (nxqb.IPointQuad)a;
+            return IsSeparatingEdge(q.wChI(), q.LChf(), q.dCh9(), b)
+                || IsSeparatingEdge(q.wChI(), q.dCh9(), q.LChf(), b)
+                || IsSeparatingEdge(q.dCh9(), q.QChL(), q.wChI(), b)
+                || IsSeparatingEdge(q.LChf(), q.QChL(), q.wChI(), b);
+        }
+
+        /// <summary>
+        /// Edge a-b separates when every corner of d lies on the opposite side from c, a's own
+        /// corner off that edge. A degenerate edge (a equals b) never separates.
+        /// </summary>
+        private static bool IsSeparatingEdge(global::Geometry.Vector2D a, global::Geometry.Vector2D b, global::Geometry.Vector2D c, object d)
+        {
+            if (a == b)
+            {
+                return false;
+            }
+            nxqb.IPointQuad q = (nxqb.IPointQuad)d;
+            global::Geometry.Vector2D[] corners = { q.wChI(), q.dCh9(), q.LChf(), q.QChL() };
+            double e = SideOfLine(a, b, c);
+            // If the reference corner lies on the edge line, all four corners of d must lie on one
+            // common side.
+            if (e == 0)
+            {
+                double f = SideOfLine(a, b, corners[0]);
+                return Array.TrueForAll(corners, corner => SideOfLine(a, b, corner) == f);
+            }
+            // Any corner of d that touches the line or sits on c's side means the shapes can still
+            // overlap.
+            return Array.TrueForAll(corners, corner =>
+            {
+                double side = SideOfLine(a, b, corner);
+                return side != 0 && side != e;
+            });
+        }
+
+        /// <summary>-1, 0 or 1: the side of the line through a and b that c lies on.</summary>
+        private static double SideOfLine(global::Geometry.Vector2D a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
+        {
+            global::Geometry.Vector2D d = a - b;
+            return Math.Sign(-d.Y * (c.X - b.X) + d.X * (c.Y - b.Y));
+        }
+
         /// <summary>The crossing of the lines y = a x + b and y = c x + d.</summary>
         private static global::Geometry.Vector2D IntersectLines(double a, double b, double c, double d)
         {

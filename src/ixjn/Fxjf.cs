@@ -24,7 +24,7 @@ namespace ixjn
         private readonly wxjk.vxjN componentServices;
         private readonly bxjt.Ixjv resourceServices;
         private readonly Bxjc.JxjB textServices;
-        private readonly TxLy.VxLb windowServices;
+        private readonly Quaratia.Platform.D2D.D2DDisplay windowServices;
         private readonly rxLN.XxL3 imageServices;
         private readonly KtM.oti drawingServices;
         private readonly itG.bt8 systemServices;
@@ -76,7 +76,7 @@ namespace ixjn
 
             LoadCursors();
 
-            windowServices = new TxLy.VxLb(this);
+            windowServices = new Quaratia.Platform.D2D.D2DDisplay(this);
         }
 
         public jta.Jtu eCt4()

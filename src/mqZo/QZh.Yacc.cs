@@ -16,7 +16,7 @@ public abstract partial class TqZh
     {
       // Operands come from positions 1 and 3. Position 2, between them, is matched but not read,
       // so which builder is called here decides the operation.
-      return dqRK.rqRu.zqRa.dq6w(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewGreaterOrEqual(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
     /// <summary>
     /// Runs once before the type is first used, so GqCn holds one instance that every reduction of
@@ -39,7 +39,7 @@ public abstract partial class TqZh
     {
       // Passes symbol 1 through unchanged, so this rule adds no node of its own. UnboxGeneric
       // throws if the value at that position is not a zqRa.
-      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
     }
   }
   
@@ -49,7 +49,7 @@ public abstract partial class TqZh
     internal static readonly IqCW AqCX = new IqCW();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return dqRK.rqRu.zqRa.Dq61(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewAdd(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
   }
   
@@ -61,7 +61,7 @@ public abstract partial class TqZh
     {
       // Same two-operand layout as the other binary rules. Swapping the 1 and 3 arguments would
       // swap the operands in the built node.
-      return dqRK.rqRu.zqRa.vq6O(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewSubtract(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
   }
   
@@ -71,7 +71,7 @@ public abstract partial class TqZh
     internal static readonly kqCu IqCK = new kqCu();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
     }
   }
   
@@ -81,7 +81,7 @@ public abstract partial class TqZh
     internal static readonly OqCl BqCa = new OqCl();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return dqRK.rqRu.zqRa.eq6M(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewMultiply(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
   }
   
@@ -91,7 +91,7 @@ public abstract partial class TqZh
     internal static readonly kqCk xqC7 = new kqCk();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return dqRK.rqRu.zqRa.Rq6L(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewDivide(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
   }
   
@@ -101,7 +101,7 @@ public abstract partial class TqZh
     internal static readonly aqCD TqCC;
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return dqRK.rqRu.zqRa.vq6s(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(3)));
+      return Expressions.Ast.Expr.NewModulo(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
     }
   }
   
@@ -111,7 +111,7 @@ public abstract partial class TqZh
     internal static readonly iqCR cqC6 = new iqCR();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
     }
   }
   
@@ -123,7 +123,7 @@ public abstract partial class TqZh
     {
       // Only the middle symbol is read. Positions 1 and 3 are matched by the rule but add nothing
       // to the node, so the grouping itself leaves no trace in the tree.
-      return dqRK.rqRu.zqRa.nq6I(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(2)));
+      return Expressions.Ast.Expr.NewNegate(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2)));
     }
   }
   
@@ -135,7 +135,7 @@ public abstract partial class TqZh
     {
       // Like the other single-symbol rules here, this reads only position 2 and passes it to its
       // own builder.
-      return dqRK.rqRu.zqRa.Jq6g(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(2)));
+      return Expressions.Ast.Expr.NewNot(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2)));
     }
   }
   
@@ -145,7 +145,7 @@ public abstract partial class TqZh
     internal static readonly UqCJ AqC2 = new UqCJ();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return dqRK.rqRu.zqRa.Oq6c(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(2)));
+      return Expressions.Ast.Expr.NewUnaryPlus(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2)));
     }
   }
   
@@ -158,7 +158,7 @@ public abstract partial class TqZh
       // Indices are 1-based over the rule's right-hand side. The target is at 1, the name string
       // at 3 and the argument list at 5, while 2 and 4 are matched but not read. Adding or
       // removing a symbol in the rule shifts every index after it.
-      return dqRK.rqRu.zqRa.kq6Q(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), (string)(object)parseState.GetInput(3), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<dqRK.rqRu.zqRa>>(parseState.GetInput(5)));
+      return Expressions.Ast.Expr.NewMethodCall(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), (string)(object)parseState.GetInput(3), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Expressions.Ast.Expr>>(parseState.GetInput(5)));
     }
   }
   
@@ -170,7 +170,7 @@ public abstract partial class TqZh
     {
       // Same layout as the call rule up to position 3 but with no argument list. The string cast
       // lets a null through and throws on any other type.
-      return dqRK.rqRu.zqRa.oq6v(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1)), (string)(object)parseState.GetInput(3));
+      return Expressions.Ast.Expr.NewMemberAccess(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), (string)(object)parseState.GetInput(3));
     }
   }
   
@@ -180,7 +180,7 @@ public abstract partial class TqZh
     internal static readonly sqRg QqRN = new sqRg();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
-      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+      return Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
     }
   }
   
@@ -192,7 +192,7 @@ public abstract partial class TqZh
     {
       // Only the end position of symbol 1 is passed, not its start, so the node is tagged with
       // where the identifier text stops.
-      return dqRK.rqRu.zqRa.xqRk((string)(object)parseState.GetInput(1), parseState.InputEndPosition(1));
+      return Expressions.Ast.Expr.NewIdentifier((string)(object)parseState.GetInput(1), parseState.InputEndPosition(1));
     }
   }
   

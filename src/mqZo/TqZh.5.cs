@@ -105,7 +105,7 @@ namespace mqZo
             /// the accepted result, so nothing after this runs and the return type is never
             /// produced.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => throw new Accept((object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)));
+            public override object Invoke(IParseState _parseState) => throw new Accept((object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)));
 
             /// <summary>
             /// DLvO.MTTr runs before the shared instance is built, so it has already run when jqCq
@@ -144,7 +144,7 @@ namespace mqZo
             {
                 // Pass-through reduction: the operand at input 1 is unboxed and re-boxed
                 // unchanged. UnboxGeneric throws if that slot holds something other than a zqRa.
-                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1));
+                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1));
             }
 
             static DqCL()
@@ -176,7 +176,7 @@ namespace mqZo
             public override object Invoke(IParseState _parseState)
             {
                 // Pass-through reduction like DqCL: returns the operand at input 1 as it is.
-                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1));
+                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1));
             }
 
             static TqCs()
@@ -209,7 +209,7 @@ namespace mqZo
             /// Binary reduction: inputs 1 and 3 are the two operands. Input 2 is the symbol between
             /// them and is not read, so its value does not reach pq6d.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.pq6d(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewAnd(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static nqCH()
             {
@@ -237,7 +237,7 @@ namespace mqZo
             /// Same shape as the other binary reductions: operands at inputs 1 and 3, combined by
             /// Xq6h. Swapping the indexes would swap the operand order passed in.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Xq6h(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewOr(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static lqCj()
             {
@@ -268,7 +268,7 @@ namespace mqZo
             public override object Invoke(IParseState _parseState)
             {
                 // Pass-through reduction: only input 1 is read.
-                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1));
+                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1));
             }
 
             static qqCi()
@@ -300,7 +300,7 @@ namespace mqZo
             /// Combines inputs 1 and 3 with Xq6H, which is a different member from Xq6h used by
             /// lqCj; the two differ only in case.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Xq6H(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewEqual(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static RqCY()
             {
@@ -328,7 +328,7 @@ namespace mqZo
             /// <summary>
             /// Combines inputs 1 and 3 with Eq6j; input 2 is skipped.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Eq6j(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewNotEqual(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static gqCG()
             {
@@ -356,7 +356,7 @@ namespace mqZo
             public override object Invoke(IParseState _parseState)
             {
                 // Pass-through reduction: only input 1 is read.
-                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1));
+                return (object)LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1));
             }
 
             static eqCw()
@@ -387,7 +387,7 @@ namespace mqZo
             /// <summary>
             /// Combines inputs 1 and 3 with Iq6i; input 2 is skipped.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Iq6i(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewLessThan(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static rqCd()
             {
@@ -415,7 +415,7 @@ namespace mqZo
             /// <summary>
             /// Combines inputs 1 and 3 with Xq6Y; input 2 is skipped.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Xq6Y(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewLessOrEqual(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static AqCh()
             {
@@ -443,7 +443,7 @@ namespace mqZo
             /// <summary>
             /// Combines inputs 1 and 3 with Jq6G; input 2 is skipped.
             /// </summary>
-            public override object Invoke(IParseState _parseState) => (object)dqRK.rqRu.zqRa.Jq6G(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(_parseState.GetInput(3)));
+            public override object Invoke(IParseState _parseState) => (object)Expressions.Ast.Expr.NewGreaterThan(LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(1)), LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(_parseState.GetInput(3)));
 
             static MqCQ()
             {
@@ -462,7 +462,6 @@ namespace mqZo
             }
         }
 
-        [Serializable]
         internal sealed partial class aqCv : FSharpFunc<IParseState, object>
         {
             /// <summary>

@@ -17,7 +17,7 @@ namespace mqZo
                 string text = (string)parseState.GetInput(1);
                 // The end position of the token is passed with the text, so the built node can
                 // report where the token finished in the input.
-                return dqRK.rqRu.zqRa.bqRD(text, parseState.InputEndPosition(1));
+                return Expressions.Ast.Expr.NewVariable(text, parseState.InputEndPosition(1));
             }
         }
 
@@ -47,7 +47,7 @@ namespace mqZo
                 string text = (string)parseState.GetInput(1);
                 // Same input and end position as the other text reduction, but the node comes from
                 // a different factory member, so the two grammar rules yield different nodes.
-                return dqRK.rqRu.zqRa.QqRR(text, parseState.InputEndPosition(1));
+                return Expressions.Ast.Expr.NewReference(text, parseState.InputEndPosition(1));
             }
         }
 
@@ -73,7 +73,7 @@ namespace mqZo
                 // Unboxing with a cast needs the token data to be boxed exactly as int; a boxed
                 // long or double throws InvalidCastException here.
                 int value = (int)parseState.GetInput(1);
-                return dqRK.rqRu.zqRa.UqR4(value);
+                return Expressions.Ast.Expr.NewIntegerLiteral(value);
             }
         }
 
@@ -99,7 +99,7 @@ namespace mqZo
                 // The cast requires a boxed double; an integer literal boxed as int would not
                 // convert and would throw.
                 double value = (double)parseState.GetInput(1);
-                return dqRK.rqRu.zqRa.rqRJ(value);
+                return Expressions.Ast.Expr.NewNumberLiteral(value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace mqZo
             public override object Invoke(IParseState parseState)
             {
                 bool value = (bool)parseState.GetInput(1);
-                return dqRK.rqRu.zqRa.aqRp(value);
+                return Expressions.Ast.Expr.NewBooleanLiteral(value);
             }
         }
 
@@ -149,7 +149,7 @@ namespace mqZo
                 string text = (string)parseState.GetInput(1);
                 // Unlike the text reductions above, no position is passed, so this node carries
                 // only the text.
-                return dqRK.rqRu.zqRa.cqRP(text);
+                return Expressions.Ast.Expr.NewStringLiteral(text);
             }
         }
 
@@ -175,8 +175,8 @@ namespace mqZo
                 // GetInput is 1-based over the right-hand-side symbols, so input 2 is the inner
                 // expression between the opening and closing parenthesis tokens; inputs 1 and 3
                 // are the delimiters and carry nothing used here.
-                dqRK.rqRu.zqRa inner = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(2));
-                return dqRK.rqRu.zqRa.mq6x(inner);
+                Expressions.Ast.Expr inner = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(2));
+                return Expressions.Ast.Expr.NewParenthesized(inner);
             }
         }
 
@@ -201,7 +201,7 @@ namespace mqZo
             {
                 // The shared empty list is returned, so every empty list reduction yields the same
                 // instance and allocates nothing.
-                return FSharpList<dqRK.rqRu.zqRa>.Empty;
+                return FSharpList<Expressions.Ast.Expr>.Empty;
             }
         }
 
@@ -224,10 +224,10 @@ namespace mqZo
 
             public override object Invoke(IParseState parseState)
             {
-                dqRK.rqRu.zqRa head = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+                Expressions.Ast.Expr head = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
                 // A one-element list ends in the shared empty list, so a single item and the end
                 // of a longer list reduce to the same shape.
-                return FSharpList<dqRK.rqRu.zqRa>.Cons(head, FSharpList<dqRK.rqRu.zqRa>.Empty);
+                return FSharpList<Expressions.Ast.Expr>.Cons(head, FSharpList<Expressions.Ast.Expr>.Empty);
             }
         }
 
@@ -250,12 +250,12 @@ namespace mqZo
 
             public override object Invoke(IParseState parseState)
             {
-                dqRK.rqRu.zqRa head = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<dqRK.rqRu.zqRa>(parseState.GetInput(1));
+                Expressions.Ast.Expr head = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1));
                 // Input 3 is the already-reduced tail list, so input 2 is the separator between
                 // head and tail and is not read. The list is built right-recursively, which keeps
                 // the source order without a reverse.
-                FSharpList<dqRK.rqRu.zqRa> tail = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<dqRK.rqRu.zqRa>>(parseState.GetInput(3));
-                return FSharpList<dqRK.rqRu.zqRa>.Cons(head, tail);
+                FSharpList<Expressions.Ast.Expr> tail = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<Expressions.Ast.Expr>>(parseState.GetInput(3));
+                return FSharpList<Expressions.Ast.Expr>.Cons(head, tail);
             }
         }
 
@@ -305,7 +305,7 @@ namespace mqZo
             {
                 // Supplies the value that reductions later read back through GetInput, so its
                 // runtime type must match the casts in the reductions.
-                return TqZh.iqZS(token);
+                return TqZh.DataOfToken(token);
             }
         }
 
@@ -342,7 +342,7 @@ namespace CqRo
     /// Holds the generated parser tables as parallel arrays; the row offsets index into the element
     /// arrays, so the paired arrays must be changed together or lookups read the wrong rows.
     /// </summary>
-    internal abstract class pqRh
+    internal abstract partial class pqRh
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly ushort[] ActionTableElements;
@@ -380,5 +380,8 @@ namespace CqRo
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static int TagOfErrorTerminal;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static int vqRS;
     }
 }

@@ -36,6 +36,42 @@ namespace qOZB
             return value;
         }
 
+        /// <summary>
+        /// Stores a plain value under a text key: stored values go in as they are, text, numbers,
+        /// ids and flags as their key values.
+        /// </summary>
+        public void COZ3(string key, object value)
+        {
+            jO6I.xO6V stored = value as jO6I.xO6V;
+            if (stored == null && value != null)
+            {
+                stored = ToKey(value);
+            }
+            Add(key, stored);
+        }
+
+        /// <summary>
+        /// The value under a text key: text, numbers, ids and flags come back as plain values,
+        /// nested lists and dictionaries as they are; a missing key gives null.
+        /// </summary>
+        public object rOZE(string key)
+        {
+            jO6I.xO6V value = DOZG(key);
+            eO6M.RO6A plain = value as eO6M.RO6A;
+            return plain != null ? plain.qFrS() : value;
+        }
+
+        private static eO6M.RO6A ToKey(object value)
+        {
+            if (value is string) return (string)value;
+            if (value is int) return (int)value;
+            if (value is long) return (long)value;
+            if (value is float) return (float)value;
+            if (value is double) return (double)value;
+            if (value is System.Guid) return (System.Guid)value;
+            return (bool)value;
+        }
+
         public IEnumerable<eO6M.RO6A> zOSr()
         {
             return values.Keys;

@@ -1,0 +1,6 @@
+namespace HxxX
+{
+    public class lxxp : XxxR.jxx6
+    {
+    }
+}

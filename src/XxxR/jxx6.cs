@@ -1,0 +1,6 @@
+namespace XxxR
+{
+    public abstract class jxx6
+    {
+    }
+}

@@ -1,0 +1,93 @@
+using System.IO;
+using Quaratia.Platform;
+using Quaratia.Platform.RichTextServices;
+
+namespace rxLN
+{
+    /// <summary>
+    /// The Windows image services (build C's port of build A's SqLT.tqLH): Direct2D bitmaps
+    /// (txLz.OxLm) and the graphics that draw on them (mxL9.QxLE).
+    /// </summary>
+    public class XxL3 : bx7T.vx7G
+    {
+        public XxL3()
+        {
+            VxDz.txDm.oWct5B();
+        }
+
+        /// <summary>A copy of the image drawn at the given size, rounded up; null for an empty size.</summary>
+        public ox7b.IImage qCxm(ox7b.IImage image, global::Quaratia.SizeD size, bool flag = true)
+        {
+            size = size.Ceiling();
+            if (size.Width <= 0.0 || size.Height <= 0.0)
+            {
+                return null;
+            }
+            Ix7j.jx7C graphics;
+            ox7b.IImage target = iCx8(size, LineHeightOptions.Default, out graphics, false, true);
+            try
+            {
+                ((mxL9.QxLE)graphics).hBO7(image, size);
+            }
+            finally
+            {
+                graphics.Dispose();
+            }
+            return target;
+        }
+
+        /// <summary>The image resized to the given size (Fxjf re-encodes it).</summary>
+        public ox7b.IImage EB4K(ox7b.IImage image, global::Quaratia.SizeD size)
+        {
+            return qCxm(image, size);
+        }
+
+        public ox7b.IImage iCx8(global::Quaratia.SizeD size, LineHeightOptions options, out Ix7j.jx7C graphics, bool flagA = false, bool flagB = true)
+        {
+            txLz.OxLm bitmap = new txLz.OxLm(size, null);
+            graphics = bitmap.gBaQ(options);
+            return bitmap;
+        }
+
+        public ox7b.IImage rCxk(Stream stream, bool flagA = false, bool flagB = true)
+        {
+            return new txLz.OxLm(stream, flagA);
+        }
+
+        /// <summary>
+        /// A graphics for measuring: it draws on a one-pixel bitmap that nothing shows.
+        /// </summary>
+        public Ix7j.jx7C QChJ(LineHeightOptions options)
+        {
+            return new txLz.OxLm(new global::Quaratia.SizeD(1d, 1d), null).gBaQ(options);
+        }
+
+        public void ICxs()
+        {
+        }
+
+        /// <summary>
+        /// An SVG file is rendered to PNG at the size; any other image file is read and drawn at
+        /// the size, truncated to whole pixels (the tree has no shell thumbnailer for build C).
+        /// </summary>
+        public ox7b.IImage PCx3(string path, global::Quaratia.SizeD size)
+        {
+            if (Path.GetExtension(path).ToLower() == ".svg")
+            {
+                MemoryStream buffer = new MemoryStream();
+                using (FileStream file = File.OpenRead(path))
+                {
+                    file.CopyTo(buffer);
+                }
+                buffer.Seek(0L, SeekOrigin.Begin);
+                Stream converted = AppRuntime.AppHost.Services.PrepareStreamForImage(buffer, AxImageFormat.Svg, size, AxImageFormat.Png);
+                return AppRuntime.AppHost.DebugConsole.rCxk(converted, false, true);
+            }
+            using (FileStream file = File.OpenRead(path))
+            using (ox7b.IImage image = rCxk(file, false, true))
+            {
+                return qCxm(image, new global::Quaratia.SizeD((int)size.Width, (int)size.Height));
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace vzf
+{
+    public class wzO
+    {
+    }
+}

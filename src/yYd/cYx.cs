@@ -1,0 +1,6 @@
+namespace yYd
+{
+    public class cYx
+    {
+    }
+}
