@@ -189,20 +189,20 @@ namespace SZF
             return false;
         }
 
-        protected override G1Ch.m1Cm mLXv()
+        protected override G1Ch.m1Cm GetDataObject()
         {
             if (!this.jOsr())
-                return base.mLXv();
+                return base.GetDataObject();
             fD0.rDe node = this.CZS(bOLz.Y);
             if (node == null)
-                return base.mLXv();
+                return base.GetDataObject();
             // Dragging an unselected row selects it first, so the drag carries that row and not
             // the old selection.
             if (!eVaz.mVap.IVRU<fD0.rDe>(this.FuT(), node))
                 this.Cu9(node);
             List<fD0.rDe> nodes = eVaz.mVap.lVD1<fD0.rDe>(this.FuT());
             if (!this.cLXn((IEnumerable<fD0.rDe>) nodes))
-                return base.mLXv();
+                return base.GetDataObject();
             G1Ch.m1Cm data = new G1Ch.m1Cm(true);
             // Drop and drag-over read the list back under the same key.
             data.Q1CZ(lLQ0.ELQe.ULf1(31638), nodes);

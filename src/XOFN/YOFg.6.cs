@@ -156,6 +156,11 @@ namespace XOFN
             return locked;
         }
 
+        public void OOsG(bool value)
+        {
+            locked = value;
+        }
+
         /// <summary>Whether painting is clipped to the element's bounds.</summary>
         public bool iOsM()
         {
@@ -304,8 +309,10 @@ namespace XOFN
         public void hOHz(EventHandler<P1J1> handler) { Add(ref mObc, handler); }
         public void AOTx(EventHandler<P1J1> handler) { mObc?.Remove(handler); }
         public void FOTV(EventHandler<P1J1> handler) { Add(ref gObV, handler); }
-        public void BOHJ(EventHandler<P1J1> handler) { Add(ref oOby, handler); }
+        public void BOHJ(EventHandler<P1J1> handler) { Add(ref HObI, handler); }
+        public void NOTg(EventHandler<P1J1> handler) { Add(ref oOby, handler); }
         public void XOT1(EventHandler<P1J1> handler) { Add(ref SOb1, handler); }
+        public void pOTA(EventHandler<P1J1> handler) { Add(ref rObU, handler); }
         public void SOTL(EventHandler handler) { Add(ref tObO, handler); }
         public void OOH6(EventHandler<i1Ju> handler) { Add(ref hObg, handler); }
         public void oOHP(EventHandler<i1Ju> handler) { hObg?.Remove(handler); }

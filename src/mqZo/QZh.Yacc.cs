@@ -98,7 +98,7 @@ public abstract partial class TqZh
   [global::System.Serializable]
   internal sealed class aqCD : FSharpFunc<FSharp.Text.Parsing.IParseState, object>
   {
-    internal static readonly aqCD TqCC;
+    internal static readonly aqCD TqCC = new aqCD();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
       return Expressions.Ast.Expr.NewModulo(Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(1)), Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expressions.Ast.Expr>(parseState.GetInput(3)));
@@ -118,7 +118,7 @@ public abstract partial class TqZh
   [global::System.Serializable]
   internal sealed class WqCP : FSharpFunc<FSharp.Text.Parsing.IParseState, object>
   {
-    internal static readonly WqCP eqC5;
+    internal static readonly WqCP eqC5 = new WqCP();
     public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
     {
       // Only the middle symbol is read. Positions 1 and 3 are matched by the rule but add nothing
@@ -199,7 +199,7 @@ public abstract partial class TqZh
   [global::System.Serializable]
   internal sealed partial class VqRI : FSharpFunc<FSharp.Text.Parsing.IParseState, object>
   {
-    internal static readonly VqRI WqRy;
+    internal static readonly VqRI WqRy = new VqRI();
   }
 }
 

@@ -1,6 +1,0 @@
-namespace HxxX
-{
-    public class lxxp : XxxR.jxx6
-    {
-    }
-}

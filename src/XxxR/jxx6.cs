@@ -1,6 +1,0 @@
-namespace XxxR
-{
-    public abstract class jxx6
-    {
-    }
-}

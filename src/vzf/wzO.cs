@@ -1,6 +1,0 @@
-namespace vzf
-{
-    public class wzO
-    {
-    }
-}
