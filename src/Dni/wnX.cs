@@ -30,7 +30,7 @@ namespace Dni
                 _fontNameBox            = hEV.TEK.q7Ds(97d, ToolSize, ToolContext, false, true);
                 _fontNameBox.FF7y(fraD.xraI.qESJ(202996));
                 mjyb                    = new TwoWayCollections.TwoWayDictionary<string, string>();
-                mjyb.Add(KRZ.XRB.n2N9, DfF.nf1.i2JE(fraD.xraI.qESJ(51206)));
+                mjyb.Add(AnnotationModel.Annotation.DefaultFieldName, DfF.nf1.i2JE(fraD.xraI.qESJ(51206)));
                 // RjyT maps each control to the property it edits, so font name and typeface
                 // updates reach the right property.
                 RjyT[_fontNameBox]      = Quaratia.Constants.PName.FONT_NAME;

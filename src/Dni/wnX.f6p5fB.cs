@@ -33,7 +33,7 @@ namespace Dni
             if (_annotated != annotated) { OYUP(); _annotated = annotated; VYLW(_annotated != null && _annotated.CanAnnotate); ResetView(true); }
         }
 
-        private KRZ.XRB GetAnnotation()
+        private AnnotationModel.Annotation GetAnnotation()
         {
             if (jjmI() == null) return null; return jjmI().Annotation;
         }
@@ -432,7 +432,7 @@ namespace Dni
             element.Select(start, length);
         }
 
-        public void Replace(KRZ.XRB ann, DocumentDataNames.PropertyNameData propName, int start, int length, string text)
+        public void Replace(AnnotationModel.Annotation ann, DocumentDataNames.PropertyNameData propName, int start, int length, string text)
         {
             Mnk.SnA element = FindNodeEditor(ann.vngU(), propName);
 

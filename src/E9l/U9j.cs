@@ -8,7 +8,7 @@ using FRF;
 using GrVi;
 using irxv;
 using KryN;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using KrrO;
 using Mrn8;
 using mRL;

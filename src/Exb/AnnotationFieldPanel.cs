@@ -22,7 +22,7 @@ namespace Exb
         private sWC.MWO overflowButton;
         private cwp.AwM fieldsPanel;
         private bool immediateMode;
-        private KRZ.XRB target;
+        private AnnotationModel.Annotation target;
         private string footnote;
         private mRL.NRt diagram;
         private readonly gD8.eDa context;
@@ -254,7 +254,7 @@ namespace Exb
             }
         }
 
-        public KRZ.XRB Target
+        public AnnotationModel.Annotation Target
         {
             get => target;
             set
@@ -276,7 +276,7 @@ namespace Exb
                 if (!updating)
                     ResetView();
                 SubscribeTarget();
-                overflowButton.Visible = Target is not null && Target.H2Nl();
+                overflowButton.Visible = Target is not null && Target.IsDiagramObjectAnnotation();
             }
         }
 
@@ -284,8 +284,8 @@ namespace Exb
         {
             if (Target != null)
             {
-                Target.I2N5(new EventHandler(OnTargetFieldsChanged));
-                Target.g2N4(new EventHandler(OnTargetOwnerChanged));
+                Target.AddValueChangedHandler(new EventHandler(OnTargetFieldsChanged));
+                Target.AddOwnerChangedHandler(new EventHandler(OnTargetOwnerChanged));
             }
         }
 
@@ -293,8 +293,8 @@ namespace Exb
         {
             if (Target != null)
             {
-                Target.F2Ny(new EventHandler(OnTargetFieldsChanged));
-                Target.u2Nd(new EventHandler(OnTargetOwnerChanged));
+                Target.RemoveValueChangedHandler(new EventHandler(OnTargetFieldsChanged));
+                Target.RemoveOwnerChangedHandler(new EventHandler(OnTargetOwnerChanged));
             }
         }
 
@@ -447,9 +447,9 @@ namespace Exb
                 Guid fieldId = AnnotationFields.cn6w(fieldName);
                 P5x.t5b current;
                 if (Target != null)
-                    current = Target.C2Nr(fieldId);
+                    current = Target.GetValueById(fieldId);
                 else
-                    current = KRZ.XRB.G2N7().Tq1O();
+                    current = AnnotationModel.Annotation.GetEmptyValue().Tq1O();
 
                 value.cq1G();
                 // Only a changed value produces an undoable edit; an equal value raises
@@ -459,14 +459,14 @@ namespace Exb
                     // When the target is not yet part of the diagram's collection, the first
                     // committed value inserts the object as one undoable edit instead of recording
                     // a field edit.
-                    if (Target.q2N1() && !Diagram.wFbF().D2Na(Target))
+                    if (Target.HasOwner() && !Diagram.wFbF().D2Na(Target))
                     {
                         // The insert edit is created before the field is set and the object added,
                         // so the change it records spans both steps.
                         TLQ.aLm insertEdit = TLQ.aLm.hg8A(Diagram);
                         OnLayoutChanging(EventArgs.Empty);
-                        Target.L2b8(Target.P2NF().An6H(fieldId).Name, value);
-                        CR0.cRQ selection = new CR0.cRQ(new KRZ.XRB[] { Target });
+                        Target.SetValue(Target.GetFieldSet().An6H(fieldId).Name, value);
+                        CR0.cRQ selection = new CR0.cRQ(new AnnotationModel.Annotation[] { Target });
                         selection.Root = QRP.DR4.r2bS(Diagram.wFbF(), Indent, null);
                         Diagram.wFbF().j2NZ(selection, default(Guid?));
                         OnLayoutChanging(EventArgs.Empty);
@@ -630,7 +630,7 @@ namespace Exb
 
                 // The two static fields are added last, and only when the target reports static
                 // fields, so they always follow the regular annotation fields.
-                if (Target != null && Target.H2Nl())
+                if (Target != null && Target.IsDiagramObjectAnnotation())
                 {
                     if (l50.i5Q.Text(Target.StaticFields))
                         AddField(nnm.inp.RjkM, Quaratia.Platform.DocumentDataType.Static);
@@ -850,7 +850,7 @@ namespace Exb
 
         private void RefreshValues()
         {
-            KRZ.XRB current = Target;
+            AnnotationModel.Annotation current = Target;
             foreach (Mnk.SnA field in Fields)
             {
                 nnm.inp staticField = field as nnm.inp;
@@ -866,7 +866,7 @@ namespace Exb
                 }
                 else
                 {
-                    field.Value = current?.Q2bt(field.Name);
+                    field.Value = current?.GetValue(field.Name);
                 }
             }
         }
@@ -905,7 +905,7 @@ namespace Exb
                 UnsubscribeLinkedDocument();
                 linkedDocument = value;
                 SubscribeLinkedDocument();
-                overflowButton.Visible = Target.H2Nl();
+                overflowButton.Visible = Target.IsDiagramObjectAnnotation();
             }
         }
 
@@ -978,14 +978,14 @@ namespace Exb
 
             // As in CommitFieldValue, a target not yet in the diagram is inserted together with
             // its new static fields as one undoable edit.
-            if (Target.q2N1() && !Diagram.wFbF().D2Na(Target))
+            if (Target.HasOwner() && !Diagram.wFbF().D2Na(Target))
             {
                 OnContentChanged(EventArgs.Empty);
                 TLQ.aLm insertEdit = TLQ.aLm.hg8A(Diagram);
                 Target.StaticFields = staticFieldsEditor.TDO();
                 RebuildFields();
                 OnLayoutChanging(EventArgs.Empty);
-                CR0.cRQ selection = new CR0.cRQ(new KRZ.XRB[] { Target });
+                CR0.cRQ selection = new CR0.cRQ(new AnnotationModel.Annotation[] { Target });
                 selection.Root = QRP.DR4.r2bS(Diagram.wFbF(), Indent, null);
                 Diagram.wFbF().j2NZ(selection, default(Guid?));
                 Client.jF3w().oFY5(insertEdit, false);

@@ -30,7 +30,7 @@ using vrr2;
 using wUt;
 using xrnm;
 using XrKJ;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 
 namespace FRF
 {

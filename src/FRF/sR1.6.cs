@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using FHt;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
@@ -169,7 +169,7 @@ namespace FRF
 		{
 			XRB xRB = new XRB(TngZ());
 			xRB.OwnerId = vngU();
-			xRB.C2N2(fraD.xraI.qESJ(52584));
+			xRB.SetKind(fraD.xraI.qESJ(52584));
 			EgOy().B2zR(xRB);
 			return xRB;
 		}

@@ -74,7 +74,7 @@ namespace FRF
         public readonly O9k.s9A ggqo;
         protected bool mgqK;
         public bool ugqf;
-        private KRZ.XRB VgqT;
+        private AnnotationModel.Annotation VgqT;
         internal StJ.Gto wgqZ;
         private static readonly IxEventType[] JgqP;
         private static readonly IxEventType[] GgqW;

@@ -243,7 +243,7 @@ namespace ILU
 			// redo the stored value is put back on the diagram.
 			if (!SFsj())
 			{
-				Diagram.B2zR((KRZ.XRB)jgtK()[fraD.xraI.qESJ(35244)]);
+				Diagram.B2zR((AnnotationModel.Annotation)jgtK()[fraD.xraI.qESJ(35244)]);
 			}
 			else
 			{
@@ -253,7 +253,7 @@ namespace ILU
 
 		private void RemoveAnnotation()
 		{
-			Diagram.Q2z3((KRZ.XRB)jgtK()[fraD.xraI.qESJ(35244)]);
+			Diagram.Q2z3((AnnotationModel.Annotation)jgtK()[fraD.xraI.qESJ(35244)]);
 		}
 
 		/// <summary>

@@ -47,10 +47,10 @@ namespace Mnk
 			set
 			{
 				P5x.t5b copy;
-				// Null is stored as KRZ.XRB.r2N6. Either value is copied and has Pjkh applied
+				// Null is stored as AnnotationModel.Annotation.EmptyValue. Either value is copied and has Pjkh applied
 				// before it is stored.
 				if((object)value==null)
-					copy=KRZ.XRB.r2N6;
+					copy=AnnotationModel.Annotation.EmptyValue;
 				else
 					copy=value;
 				copy=copy.Tq1O();

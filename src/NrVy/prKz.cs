@@ -41,5 +41,7 @@ namespace NrVy
         public bool Equals(prKz other) => Left.Equals(other.Left) && Top.Equals(other.Top) && Right.Equals(other.Right) && Bottom.Equals(other.Bottom);
         public override bool Equals(object obj) => obj is prKz t && Equals(t);
         public override int GetHashCode() => ((Left.GetHashCode() * 397 ^ Top.GetHashCode()) * 397 ^ Right.GetHashCode()) * 397 ^ Bottom.GetHashCode();
+        public static bool operator ==(prKz a, prKz b) => a.Equals(b);
+        public static bool operator !=(prKz a, prKz b) => !a.Equals(b);
     }
 }

@@ -6,7 +6,7 @@ namespace QRP
 {
     public class DR4 : vcx.lcb
     {
-        readonly KRZ.XRB _Ann;
+        readonly AnnotationModel.Annotation _Ann;
         readonly mRL.NRt _Diagram;
         readonly System.Guid _Id;
         readonly P5x.t5b _NewValue;
@@ -16,7 +16,7 @@ namespace QRP
         /// The old value is read once, at construction, so rollback restores the value seen when
         /// the step was built, not at commit time. With a null note the old value stays default.
         /// </summary>
-        DR4(KRZ.XRB Ann, mRL.NRt Diagram, System.Guid Id, P5x.t5b Val)
+        DR4(AnnotationModel.Annotation Ann, mRL.NRt Diagram, System.Guid Id, P5x.t5b Val)
         {
             _Ann = Ann;
             _Diagram = Diagram;
@@ -24,7 +24,7 @@ namespace QRP
             _Id = Id;
             if (_Ann != null)
             {
-                _OldValue = _Ann.C2Nr(Id);
+                _OldValue = _Ann.GetValueById(Id);
             }
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace QRP
         /// </summary>
         public static CL3.EditBase GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0)
         {
-            return new DR4((KRZ.XRB)ann, (mRL.NRt)diagram, id, (P5x.t5b)val);
+            return new DR4((AnnotationModel.Annotation)ann, (mRL.NRt)diagram, id, (P5x.t5b)val);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ namespace QRP
             if (n == 0)
             {
                 if (tn is u9d.B93) return System.Guid.Empty;
-                return ((KRZ.XRB)((fIG.OIq)a).agJs(tn)).vngU();
+                return ((AnnotationModel.Annotation)((fIG.OIq)a).agJs(tn)).vngU();
             }
             return r2bS(a, n - 1, FHt.jHD.Last<s9X.g9f>(tn.Children));
         }
@@ -57,7 +57,7 @@ namespace QRP
         /// </summary>
         public override uRC.iRO HFZk()
         {
-            if (_Ann.T2Ni())
+            if (_Ann.IsPageFragmentAnnotation())
             {
                 return _Diagram.PageFragment;
             }
@@ -85,10 +85,10 @@ namespace QRP
         /// </summary>
         void SetValue(P5x.t5b val)
         {
-            var meta = _Ann.P2NF().An6H(_Id);
+            var meta = _Ann.GetFieldSet().An6H(_Id);
             while (meta != null)
             {
-                _Ann.L2b8(meta.Name, val);
+                _Ann.SetValue(meta.Name, val);
                 break;
             }
         }
@@ -113,7 +113,7 @@ namespace CRM
 {
     public class iRs : vcx.lcb
     {
-        readonly KRZ.XRB _Ann;
+        readonly AnnotationModel.Annotation _Ann;
         readonly System.Guid _NewOwnerId;
         readonly System.Guid _OldOwnerId;
         readonly mRL.NRt _Diagram;
@@ -122,7 +122,7 @@ namespace CRM
         /// A null new owner detaches the note by storing Guid.Empty. The old owner is captured now,
         /// so ann must not be null.
         /// </summary>
-        public iRs(KRZ.XRB ann, mRL.NRt diagram, FRF.sR1 newOwner)
+        public iRs(AnnotationModel.Annotation ann, mRL.NRt diagram, FRF.sR1 newOwner)
         {
             _Ann = ann;
             _OldOwnerId = ann.OwnerId;
@@ -170,7 +170,7 @@ namespace CRm
 {
     public class JRp: vcx.lcb
     {
-        readonly KRZ.XRB _Ann;
+        readonly AnnotationModel.Annotation _Ann;
         readonly Quaratia.Platform.AnnotationFieldFilter _OldValue;
         readonly Quaratia.Platform.AnnotationFieldFilter _NewValue;
         readonly FRF.sR1 _Page;
@@ -178,7 +178,7 @@ namespace CRm
         /// <summary>
         /// The current filter is captured before any change so rollback can restore it.
         /// </summary>
-        public JRp(KRZ.XRB ann, Quaratia.Platform.AnnotationFieldFilter newVal, FRF.sR1 page)
+        public JRp(AnnotationModel.Annotation ann, Quaratia.Platform.AnnotationFieldFilter newVal, FRF.sR1 page)
         {
             _Ann = ann;
             _OldValue = ann.StaticFields;

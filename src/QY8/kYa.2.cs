@@ -695,7 +695,7 @@ namespace QY8
                 }
 
                 object obj = pageRepeaters.Xjj().AgG(loader.Name);
-                j2Zu(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)obj, KRZ.XRB.d2Nx)));
+                j2Zu(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)obj, AnnotationModel.Annotation.DefaultStyle)));
             }
 
             // With xg6o and without kgAR, each distinct page (by HjA) gets its own heading and
@@ -712,7 +712,7 @@ namespace QY8
                         if (!other.Xjj().fg7(loader.Name))	// if no data from this repeater, then skip
                         {
                             F2Z1(LYm.sYp.P2fh(other.sjs(), 4));
-                            j2Zu(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)obj, KRZ.XRB.d2Nx)));
+                            j2Zu(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)obj, AnnotationModel.Annotation.DefaultStyle)));
                         }
 
                         passedPages.Add(item.TO2().HjA());

@@ -493,7 +493,7 @@ namespace QY8
 				if (widgetAnnotation.JgO(key))
 				{
 					object richText = widgetAnnotation.AgG(key);
-					rowValues.Add(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)richText, KRZ.XRB.d2Nx)));
+					rowValues.Add(FHt.jHD.j2EX<UiD.HiI>(LYm.sYp.r2fX((P5x.t5b)richText, AnnotationModel.Annotation.DefaultStyle)));
 				}
 				else
 				{

@@ -318,7 +318,7 @@ namespace Qw3 {
 		public virtual void SetStateName(string stateName) {
 			nYfQ = stateName;
 			foreach (kwG child in FYQI()) {
-				child.SetStateName(stateName);
+				child.FF7y(stateName);
 			}
 		}
 

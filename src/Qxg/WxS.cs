@@ -16,7 +16,7 @@ namespace Qxg
 
     public class WxS : bV0.OwnedItem
     {
-        private KRZ.XRB annotation;
+        private AnnotationModel.Annotation annotation;
         private Exb.AnnotationFieldPanel editor;
         private jVJ.OVo focusedItem;
 
@@ -225,7 +225,7 @@ namespace Qxg
             if (GetNode().OFmY() == null)
                 return string.Format(fraD.xraI.qESJ(52726),
                     GetDocument().Tree.Children.Count + num1);
-            KRZ.XRB parentAnnotation = ((vxn.oxx)GetNode().OFmY()).Annotation;
+            AnnotationModel.Annotation parentAnnotation = ((vxn.oxx)GetNode().OFmY()).Annotation;
             string str = GetDocument().e2NH(parentAnnotation);
             return string.Format(fraD.xraI.qESJ(52736),
                 str, GetDocument().SgJm(parentAnnotation).Children.Count + num1);

@@ -186,11 +186,11 @@ namespace RSq
                 {
                     continue;
                 }
-                foreach (KRZ.XRB annotation in obj.Ngge())
+                foreach (AnnotationModel.Annotation annotation in obj.Ngge())
                 {
-                    foreach (DocumentDataNames.PropertyNameData field in annotation.P2NF().bn6t())
+                    foreach (DocumentDataNames.PropertyNameData field in annotation.GetFieldSet().bn6t())
                     {
-                        string value = annotation.l2bz(field.Name);
+                        string value = annotation.GetText(field.Name);
                         TextBlurb fieldBlurb = new TextBlurb();
                         fieldBlurb.Target = obj;
                         fieldBlurb.Type = TextBlurbType.AnnotationField;
@@ -207,15 +207,15 @@ namespace RSq
             {
                 yield break;
             }
-            KRZ.XRB notes = page.Annotation;
-            foreach (DocumentDataNames.PropertyNameData field in notes.P2NF().bn6t())
+            AnnotationModel.Annotation notes = page.Annotation;
+            foreach (DocumentDataNames.PropertyNameData field in notes.GetFieldSet().bn6t())
             {
                 TextBlurb notesBlurb = new TextBlurb();
                 notesBlurb.Target = this.Context.Editor.Diagram;
                 notesBlurb.Type = TextBlurbType.PageNotes;
                 notesBlurb.Properties[fraD.xraI.qESJ(35214)] = field;
                 notesBlurb.Properties[fraD.xraI.qESJ(68444)] = page;
-                notesBlurb.Text = notes.l2bz(field.Name);
+                notesBlurb.Text = notes.GetText(field.Name);
                 yield return notesBlurb;
             }
         }
@@ -489,10 +489,10 @@ namespace RSq
                 case TextBlurbType.AnnotationField:
                     {
                         DocumentDataNames.PropertyNameData field = (DocumentDataNames.PropertyNameData)blurb.Properties[fraD.xraI.qESJ(35214)];
-                        KRZ.XRB annotation = (KRZ.XRB)blurb.Properties[fraD.xraI.qESJ(35244)];
-                        P5x.t5b value = annotation.Q2bt(field.Name).Tq1O();
+                        AnnotationModel.Annotation annotation = (AnnotationModel.Annotation)blurb.Properties[fraD.xraI.qESJ(35244)];
+                        P5x.t5b value = annotation.GetValue(field.Name).Tq1O();
                         value.Qq1I(position, error.GetWord().Length, replaceWord);
-                        annotation.L2b8(field.Name, value);
+                        annotation.SetValue(field.Name, value);
                         // The selection is cleared and then set again on the same widget, after
                         // the annotation value has been written back.
                         this.Context.Editor.PGv3(null, false, true);
@@ -513,9 +513,9 @@ namespace RSq
                     {
                         E92.f9C page = (E92.f9C)blurb.Properties[fraD.xraI.qESJ(68444)];
                         DocumentDataNames.PropertyNameData field = (DocumentDataNames.PropertyNameData)blurb.Properties[fraD.xraI.qESJ(35214)];
-                        P5x.t5b value = page.Annotation.Q2bt(field.Name).Tq1O();
+                        P5x.t5b value = page.Annotation.GetValue(field.Name).Tq1O();
                         value.Qq1I(position, error.GetWord().Length, replaceWord);
-                        page.Annotation.L2b8(field.Name, value);
+                        page.Annotation.SetValue(field.Name, value);
                         break;
                     }
             }

@@ -14,7 +14,7 @@ namespace Unv {
 		textBox.nqCh(Name);
 		textBox.pq8x(2);
 		textBox.cq8h(true);
-		textBox.AttributedString=KRZ.XRB.r2N6;
+		textBox.AttributedString=AnnotationModel.Annotation.EmptyValue;
 		textBox.PYL2(new NrVy.prKz(14,0,14,0));
 		textBox.Iq81(0.7);
 		textBox.gq8I(Quaratia.Platform.ControlContext.AnnEditor);

@@ -551,7 +551,7 @@ namespace Wtt
 		/// </summary>
 		public void WriteAnnotation(K95.f9F tag)
 		{
-			string text = tag?.Annotation?.l2bz(fraD.xraI.qESJ(319792));
+			string text = tag?.Annotation?.GetText(fraD.xraI.qESJ(319792));
 			if (!hUM.aUs.Y2qf(text))
 			{
 				return;

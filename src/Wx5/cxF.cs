@@ -16,7 +16,7 @@ using FRF;
 using hrN1;
 using hrNL;
 using iej;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using Mnk;
 using mRL;
 using mryS;

@@ -2,7 +2,7 @@ namespace bQH{
 using System;
 using Quaratia;
 using Quaratia.Framework;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using FRF;
 using y0d;
 using mRL;
@@ -133,7 +133,7 @@ return;
 }
 // The wanted ids are the union of annotation owner ids and the ids of visible objects on the
 // current page.
-var ownerIds=FHt.jHD.Select<KRZ.XRB, System.Guid>(Diagram.OFbe(), ann => ann.OwnerId);
+var ownerIds=FHt.jHD.Select<AnnotationModel.Annotation, System.Guid>(Diagram.OFbe(), ann => ann.OwnerId);
 var visibleObjects=FHt.jHD.f2eV<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.TopLevel(current.DiagramObjects), obj => obj.Bg7V()));
 var ids=FHt.jHD.I2eH<System.Guid>(FHt.jHD.b2e3<System.Guid>(ownerIds, FHt.jHD.Select<FRF.sR1, System.Guid>(visibleObjects, obj => obj.vngU())));
 foreach(var shown in FHt.jHD.c2ed<FRF.sR1>(overlays.Keys)){

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using iJ;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using qrw;
 
 namespace drD
@@ -32,7 +32,7 @@ namespace drD
 
         public virtual IEnumerable<string> tFKn()
         {
-            foreach (var field in sgZ<XRB>().P2NF().bn6t())
+            foreach (var field in sgZ<XRB>().GetFieldSet().bn6t())
             {
                 yield return field.Name;
             }
@@ -45,12 +45,12 @@ namespace drD
 
         public object AgG(string name)
         {
-            return sgZ<XRB>().Q2bt(name);
+            return sgZ<XRB>().GetValue(name);
         }
 
         public virtual string TFKJ(string name)
         {
-            return sgZ<XRB>().l2bz(name);
+            return sgZ<XRB>().GetText(name);
         }
 
         /// <summary>

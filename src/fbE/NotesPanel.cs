@@ -19,7 +19,7 @@ namespace fbE {
     using iw7;
     using K7T;
     using kWb;
-    using KRZ;
+    using XRB = AnnotationModel.Annotation;
     using mbP;
     using NrVy;
     using DocumentDataNames;

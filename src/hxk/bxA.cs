@@ -90,8 +90,8 @@ namespace hxk
 
             vxn.oxx ret = new vxn.oxx();
             // The result's Annotation is null when the value found at the location is not a
-            // KRZ.XRB.
-            ret.Annotation = state as KRZ.XRB;
+            // AnnotationModel.Annotation.
+            ret.Annotation = state as AnnotationModel.Annotation;
             ret.Text = fraD.xraI.qESJ(52846);
             return ret;
         }
@@ -170,8 +170,8 @@ namespace hxk
 
         protected override void RFrG()
         {
-            KRZ.XRB annotation = new KRZ.XRB(njeL().TngZ());
-            annotation.C2N2("DynamicPanelStateDataSource.NoCommentsAnnotation");
+            AnnotationModel.Annotation annotation = new AnnotationModel.Annotation(njeL().TngZ());
+            annotation.SetKind("DynamicPanelStateDataSource.NoCommentsAnnotation");
             this.EjQI(annotation);
         }
 
@@ -286,8 +286,8 @@ namespace hxk
 			Guid currentLayer = layer != null ? layer.vngU() : Guid.Empty;
 
             vxn.oxx none = new vxn.oxx();
-            KRZ.XRB annotation = new KRZ.XRB(njeL().TngZ());
-            annotation.C2N2("DynamicPanelStateDataSource.NoCommentsAnnotation");
+            AnnotationModel.Annotation annotation = new AnnotationModel.Annotation(njeL().TngZ());
+            annotation.SetKind("DynamicPanelStateDataSource.NoCommentsAnnotation");
             annotation.OwnerId = currentLayer;
             none.Annotation = annotation;
             none.Text = fraD.xraI.qESJ(52856);

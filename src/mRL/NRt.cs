@@ -938,7 +938,7 @@ namespace mRL {
         /// Looks up the label through BaseDiagram's annotations, so nested diagrams share numbering
         /// with their base.
         /// </summary>
-        public string b2ze(global::KRZ.XRB annotation) {
+        public string b2ze(global::AnnotationModel.Annotation annotation) {
             return this.BaseDiagram.annotations.e2NH(annotation);
         }
 
@@ -971,7 +971,7 @@ namespace mRL {
             this.DiagramObjects.Remove(panel);
             global::Quaratia.DocumentModel.Objects.VectorShape shape = global::Quaratia.DocumentModel.Objects.VectorShape.CreateFromLegacyRichTextPanel(panel);
             this.DiagramObjects.Insert(index, shape);
-            foreach (global::KRZ.XRB annotation in this.v2zJ(panel)) {
+            foreach (global::AnnotationModel.Annotation annotation in this.v2zJ(panel)) {
                 annotation.OwnerId = shape.vngU();
             }
             if ((this.pendingLayerGroups == null)) {
@@ -1045,7 +1045,7 @@ namespace mRL {
             this.WFZG(value, true);
         }
 
-        public virtual global::System.Collections.Generic.IEnumerable<global::KRZ.XRB> OFbe() {
+        public virtual global::System.Collections.Generic.IEnumerable<global::AnnotationModel.Annotation> OFbe() {
             return this.annotations.R2NX();
         }
 
@@ -1055,17 +1055,17 @@ namespace mRL {
             }
         }
 
-        public void B2zR(global::KRZ.XRB annotation) {
-            this.wFb0(new global::KRZ.XRB[] { annotation });
+        public void B2zR(global::AnnotationModel.Annotation annotation) {
+            this.wFb0(new global::AnnotationModel.Annotation[] { annotation });
         }
 
         /// <summary>
         /// Every added annotation is hooked for changes, so edits raise StructureUpdated. Removal
         /// in BFbP unhooks it to match.
         /// </summary>
-        public virtual void wFb0(global::System.Collections.Generic.IEnumerable<global::KRZ.XRB> newAnnotations) {
-            foreach (global::KRZ.XRB annotation in newAnnotations) {
-                annotation.g2N4(new global::System.EventHandler(this.OnAnnotationChanged));
+        public virtual void wFb0(global::System.Collections.Generic.IEnumerable<global::AnnotationModel.Annotation> newAnnotations) {
+            foreach (global::AnnotationModel.Annotation annotation in newAnnotations) {
+                annotation.AddOwnerChangedHandler(new global::System.EventHandler(this.OnAnnotationChanged));
                 this.annotations.Add(annotation);
             }
         }
@@ -1079,19 +1079,19 @@ namespace mRL {
             this.AddAnnotationNodes(clip, clip.t2bV(), (clip.Root != global::System.Guid.Empty ? (this.annotations.M2Nw(clip.Root) ?? this.annotations.Tree) : this.annotations.Tree));
         }
 
-        private void AddAnnotationNodes(global::CR0.cRQ clip, global::System.Collections.Generic.IEnumerable<global::KRZ.XRB> items, global::s9X.g9f parent) {
-            foreach (global::KRZ.XRB annotation in items) {
+        private void AddAnnotationNodes(global::CR0.cRQ clip, global::System.Collections.Generic.IEnumerable<global::AnnotationModel.Annotation> items, global::s9X.g9f parent) {
+            foreach (global::AnnotationModel.Annotation annotation in items) {
                 this.AddAnnotationNodes(clip, clip.R2bo(annotation), this.annotations.SgJf(null, parent, parent.tguf(), annotation));
             }
         }
 
-        public void Q2z3(global::KRZ.XRB annotation) {
-            this.BFbP(new global::KRZ.XRB[] { annotation });
+        public void Q2z3(global::AnnotationModel.Annotation annotation) {
+            this.BFbP(new global::AnnotationModel.Annotation[] { annotation });
         }
 
-        public virtual void BFbP(global::System.Collections.Generic.IEnumerable<global::KRZ.XRB> oldAnnotations) {
-            foreach (global::KRZ.XRB annotation in oldAnnotations) {
-                annotation.u2Nd(new global::System.EventHandler(this.OnAnnotationChanged));
+        public virtual void BFbP(global::System.Collections.Generic.IEnumerable<global::AnnotationModel.Annotation> oldAnnotations) {
+            foreach (global::AnnotationModel.Annotation annotation in oldAnnotations) {
+                annotation.RemoveOwnerChangedHandler(new global::System.EventHandler(this.OnAnnotationChanged));
                 this.annotations.Remove(annotation);
             }
         }
@@ -1130,17 +1130,17 @@ namespace mRL {
             return 1;
         }
 
-        public global::FRF.sR1 S2zy(global::KRZ.XRB annotation) {
+        public global::FRF.sR1 S2zy(global::AnnotationModel.Annotation annotation) {
             return this.DiagramObjects.pgnS(annotation.OwnerId, true, false, false);
         }
 
-        public global::System.Collections.Generic.List<global::KRZ.XRB> v2zJ(global::FRF.sR1 obj) {
+        public global::System.Collections.Generic.List<global::AnnotationModel.Annotation> v2zJ(global::FRF.sR1 obj) {
             return this.H2z4(new global::FRF.sR1[] { obj });
         }
 
-        public global::System.Collections.Generic.List<global::KRZ.XRB> H2z4(global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects) {
+        public global::System.Collections.Generic.List<global::AnnotationModel.Annotation> H2z4(global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects) {
             global::System.Collections.Generic.List<global::System.Guid> objIds = global::FHt.jHD.c2ed<global::System.Guid>(global::FHt.jHD.Select<global::FRF.sR1, global::System.Guid>(objects, (global::FRF.sR1 obj) => obj.vngU()));
-            return global::FHt.jHD.c2ed<global::KRZ.XRB>(global::FHt.jHD.G2Em<global::KRZ.XRB>(this.OFbe(), (global::KRZ.XRB ann) => objIds.Contains(ann.OwnerId)));
+            return global::FHt.jHD.c2ed<global::AnnotationModel.Annotation>(global::FHt.jHD.G2Em<global::AnnotationModel.Annotation>(this.OFbe(), (global::AnnotationModel.Annotation ann) => objIds.Contains(ann.OwnerId)));
         }
 
         /// <summary>
@@ -1201,10 +1201,10 @@ namespace mRL {
             global::t3s.q3E<global::FRF.sR1, global::s9X.g9f> byOwner = new global::t3s.q3E<global::FRF.sR1, global::s9X.g9f>();
             global::System.Collections.Generic.List<global::s9X.g9f> unowned = new global::System.Collections.Generic.List<global::s9X.g9f>();
             foreach (global::s9X.g9f child in children) {
-                global::KRZ.XRB annotation = ((global::KRZ.XRB)(tree.agJs(child)));
+                global::AnnotationModel.Annotation annotation = ((global::AnnotationModel.Annotation)(tree.agJs(child)));
                 // A node whose annotation fails this check, or whose owner is no longer on the
                 // page, falls into the unowned group. It is kept rather than dropped.
-                if (annotation.q2N1()) {
+                if (annotation.HasOwner()) {
                     global::FRF.sR1 owner = this.DiagramObjects.rgn5(annotation.OwnerId, true, true, false, true, false, null);
                     if ((owner != null)) {
                         byOwner.Add(owner, child);
@@ -1340,7 +1340,7 @@ namespace mRL {
             this.renderSubset = null;
         }
 
-        private global::FRF.sR1 FindAnnotationOwner(global::KRZ.XRB annotation) {
+        private global::FRF.sR1 FindAnnotationOwner(global::AnnotationModel.Annotation annotation) {
             return this.DiagramObjects.pgnS(annotation.OwnerId, false, false, false);
         }
 

@@ -12,7 +12,7 @@ namespace onP {
 		list.PYL2(new NrVy.prKz(14,0,14,0));
 		list.GYyb(Name);
 		list.OYyv(true);
-		list.xYSv(KRZ.XRB.d2Nx);
+		list.xYSv(AnnotationModel.Annotation.DefaultStyle);
 		list.SYSM(Quaratia.Platform.ControlContext.AnnEditor);
 		list.TYJj(fraD.xraI.qESJ(52644));
 		// List changes go through pjkl, the same path as text edits, so Vjk6 subscribers are

@@ -18,7 +18,7 @@ using J9E;
 using jIK;
 using Kdn;
 using kHp;
-using KRZ;
+using XRB = AnnotationModel.Annotation;
 using mRL;
 using mryS;
 using N9O;

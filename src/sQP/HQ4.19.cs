@@ -182,7 +182,7 @@ namespace sQP
                     }
                 }
             }
-            foreach (KRZ.XRB annotation in item.Diagram.OFbe())
+            foreach (AnnotationModel.Annotation annotation in item.Diagram.OFbe())
             {
                 HQ4.ud ud = new HQ4.ud();
                 ud.ann = annotation;

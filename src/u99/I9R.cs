@@ -151,7 +151,7 @@ namespace u99 {
             if (Is(18328)) return new XIe.CIr(context, id);
             if (Is(296642)) return new s9X.g9f(context, id);
             if (Is(296414)) return new u9d.B93(context, id);
-            if (Is(289638)) return new KRZ.XRB(context, id);
+            if (Is(289638)) return new AnnotationModel.Annotation(context, id);
             if (Is(299022)) return new eIb.YIV(context, id);
             if (Is(290246)) return new FRJ.cRo(context, id);
             if (Is(295666)) return new B9m.k9p(context, id);

@@ -10,6 +10,8 @@ public class Resource : dxdh.jxdc
 
   public Guid GetIdentifier() => this.identifier;
 
+  public Guid RCFy() => this.identifier;
+
   /// <summary>
   /// Children start as the shared empty array; the identifier is read once from the source and is
   /// readonly afterwards.
