@@ -8,7 +8,7 @@ namespace DOZ1
     /// <summary>
     /// Build A's interaction styles: the style of each interaction state (mouse over, selected
     /// and so on) keyed by the state name. Styles whose state is not known yet wait in a pending
-    /// list until vOZ7 applies them. Build C holds the same class as wmY.fmF.
+    /// list until ApplyPendingStyles applies them. Build C holds the same class as wmY.fmF.
     /// </summary>
     public class SOZy : IEnumerable<zO8b>
     {
@@ -39,16 +39,11 @@ namespace DOZ1
             }
         }
 
-        public Dictionary<string, zO8b> StateStyles
-        {
-            get { return stateStyles; }
-        }
-
         /// <summary>
         /// Moves the pending styles in under their own names, later duplicates overwriting earlier
         /// ones; a second call does nothing.
         /// </summary>
-        public void vOZ7()
+        public void ApplyPendingStyles()
         {
             if (unappliedStyles == null)
             {

@@ -5,7 +5,6 @@ using vxqL = global::Geometry.Vector2D;
 using QxQ9;
 using LxQh;
 using exQj;
-using pxay;
 using yxAb;
 using nxqb;
 using gxqi;

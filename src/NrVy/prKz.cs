@@ -29,6 +29,9 @@ namespace NrVy
         /// <summary>The same thickness on all four sides.</summary>
         public static implicit operator prKz(double uniform) => new prKz(uniform);
 
+        /// <summary>The readable thickness that readable callers pass for margins.</summary>
+        public static implicit operator prKz(Quaratia.Platform.Thickness t) => new prKz(t.Left, t.Top, t.Right, t.Bottom);
+
         /// <summary>The zero thickness.</summary>
         public static prKz Enpm() => new prKz(0d, 0d, 0d, 0d);
 

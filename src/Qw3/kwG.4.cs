@@ -340,7 +340,7 @@ namespace Qw3 {
 
 		public XrKJ.WrKo BackgroundColor {
 			get {
-				return hOX.TOf.Uqam().Iqdx(GetBackgroundColorName());
+				return hOX.TOf.Uqam().Iqdx(kFr0());
 			}
 		}
 

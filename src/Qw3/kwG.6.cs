@@ -167,7 +167,7 @@ namespace Qw3 {
 			UpdateLayout();
 		}
 
-		private static M2U jYKQ => ToolTipTimer;
+		private static I2H.M2U jYKQ => ToolTipTimer;
 
 		/// <summary>The lambdas without captured state that the other halves of this class use.</summary>
 		[Serializable]

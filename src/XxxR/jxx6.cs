@@ -207,6 +207,41 @@ namespace XxxR
             }
         }
 
+        /// <summary>
+        /// Copies the source props whose names this style holds (with c, only names held both here
+        /// and in the source), skipping props outside its capabilities. The whole copy raises one
+        /// change. Returns whether any source prop applied.
+        /// </summary>
+        public bool smWr(IEnumerable<PropertyValue> a, bool b = true, bool c = false)
+        {
+            using (EmWn())
+            {
+                HashSet<PName> names = new HashSet<PName>(QmBB());
+                if (c)
+                {
+                    HashSet<PName> sourceNames = new HashSet<PName>();
+                    foreach (PropertyValue prop in a)
+                    {
+                        sourceNames.Add(prop.Name);
+                    }
+                    names.IntersectWith(sourceNames);
+                }
+                List<PropertyValue> applied = new List<PropertyValue>();
+                foreach (PropertyValue prop in a)
+                {
+                    if (prop != null && names.Contains(prop.Name) && prop.IsSupported(Capabilities))
+                    {
+                        applied.Add(prop);
+                    }
+                }
+                foreach (PropertyValue prop in applied)
+                {
+                    OmWp(prop, b, Vmsi());
+                }
+                return applied.Count > 0;
+            }
+        }
+
         /// <summary>Reading returns null for an absent name. Assigning null removes the entry.</summary>
         public PropertyValue this[PName a]
         {

@@ -15,8 +15,7 @@ namespace gUig
             bool enabled = !global::Quaratia.Platform.PlatformEnumExtensions.n1P5(state);
             bool hovered = enabled && global::Quaratia.Platform.PlatformEnumExtensions.O1P6(state);
             bool down = enabled && (pressedLook || global::Quaratia.Platform.PlatformEnumExtensions.w1P8(state) || global::Quaratia.Platform.PlatformEnumExtensions.a1PP(state));
-            AAfl.ShapePath box = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
-            box.AddRoundedRectangle((NA5v.GA5f)bounds, cornerRadius, Quaratia.Platform.Position.All);
+            AAfl.ShapePath box = AAfl.ShapePath.CreateRoundedRectangle(bounds, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, cornerRadius);
             // Pressed beats hover, and hover beats the idle background; a flat control shows only
             // the pressed and hover fills.
             KABK.fABu? fill = down ? (pressed ?? hover ?? zUBD().ButtonMouseoverColor)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
 
 namespace yFn
 {
@@ -8,7 +10,29 @@ namespace yFn
     /// </summary>
     public abstract class SFf : gzw.qzn
     {
+        private static readonly IxEventType[] supportedEvents =
+        {
+            IxEventType.OnLoad,
+            IxEventType.OnResize,
+            IxEventType.OnScroll,
+            IxEventType.OnScrollUp,
+            IxEventType.OnScrollDown,
+            IxEventType.OnClick,
+            IxEventType.OnDoubleClick,
+            IxEventType.OnContextMenu,
+            IxEventType.OnMouseMove,
+            IxEventType.OnKeyDown,
+            IxEventType.OnKeyUp,
+            IxEventType.OnAdaptiveViewChange
+        };
+
         private pJE.tJh diagram;
+
+        /// <summary>
+        /// Set to true when this object has no adaptive view set of its own yet (read from older
+        /// files); null when the file did not say.
+        /// </summary>
+        public bool? q0if;
 
         protected SFf(Guid id, Guid packageId) : base(id, packageId)
         {
@@ -23,6 +47,12 @@ namespace yFn
         public nF8.qFa DiagramObjects
         {
             get { return Diagram.DiagramObjects; }
+        }
+
+        /// <summary>The interaction events a page, master or panel state can handle.</summary>
+        public IEnumerable<IxEventType> u0ix()
+        {
+            return supportedEvents;
         }
 
         public virtual bool CanAnnotate

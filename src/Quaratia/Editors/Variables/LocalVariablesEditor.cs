@@ -121,12 +121,12 @@ namespace Quaratia.Editors.Variables
             this.removedHandlers.Raise(this, e);
         }
 
-        protected override void OnAttached(EventArgs e)
+        protected override void MFdD(EventArgs e)
         {
             // Popups from the row expression editors are owned by the list's scroll host. This is
             // set when the panel is attached, not in the constructor.
             this.editorContext.SetPopupOwner(this.variableList.GetScrollHost());
-            base.OnAttached(e);
+            base.MFdD(e);
         }
 
         private void InitializeControls()

@@ -821,7 +821,7 @@ namespace Quaratia.UI.Controls
 		{
 			foreach (YOL6.TOLR item in this.m_dismissables)
 			{
-				item.FOL8();
+				item.ResetMouseDown();
 			}
 			this.m_dismissables.Clear();
 			ControlHost parent = this.ParentHost;

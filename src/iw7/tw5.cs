@@ -1,0 +1,6 @@
+namespace iw7
+{
+    public abstract class tw5
+    {
+    }
+}
