@@ -4,12 +4,13 @@ using Quaratia.DocumentModel.Objects;
 namespace yYd
 {
     /// <summary>
-    /// Build C's diagram of one dynamic panel state; it knows the panel it belongs to.
-    /// The readable twin is PanelStateDiagram.
+    /// Build C's diagram of one dynamic panel state; it knows the panel it belongs to. Build B
+    /// holds the same class as EIy.G9z; the readable twin is PanelStateDiagram.
     /// </summary>
-    public class cYx : pJE.tJh
+    public class cYx : OYs.oFz
     {
-        private DynamicPanel panel;
+        private DynamicPanel dynamicPanel;
+        private pJE.tJh lastPanelDiagram;
 
         public cYx(gzw.qzn owner, Guid id) : base(owner, id)
         {
@@ -18,12 +19,68 @@ namespace yYd
         /// <summary>The dynamic panel this state belongs to.</summary>
         public DynamicPanel j0gK()
         {
-            return panel;
+            return dynamicPanel;
         }
 
-        public void SetPanel(DynamicPanel value)
+        /// <summary>
+        /// When the panel is detached, its current diagram is remembered so NCYN still has one to
+        /// return; attaching a panel clears it again.
+        /// </summary>
+        public void SetPanel(DynamicPanel panel)
         {
-            panel = value;
+            if (dynamicPanel != null)
+            {
+                lastPanelDiagram = (object)dynamicPanel.CurrentPanelDiagram as pJE.tJh;
+            }
+            dynamicPanel = panel;
+            if (dynamicPanel != null)
+            {
+                lastPanelDiagram = null;
+            }
+        }
+
+        protected override pJE.tJh NCYN()
+        {
+            return lastPanelDiagram;
+        }
+
+        public override YJv.oJ2 PCYZ()
+        {
+            return (object)j0gK() as YJv.oJ2;
+        }
+
+        /// <summary>A state is stored in the package of the state object that owns it.</summary>
+        public override Guid PackageId
+        {
+            get { return Vmsi().PackageId; }
+        }
+
+        public override string TypeName
+        {
+            get { return wxDc.FxDB.bJku(18288); }
+        }
+
+        public override bool IsSubPackage
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// The panel's name (or the default panel name when it has none), a separator and the
+        /// state's name; just the state's name when no panel name results.
+        /// </summary>
+        public override string NCYJ()
+        {
+            string panelName = j0gK().Name;
+            if (string.IsNullOrEmpty(panelName))
+            {
+                panelName = hVv.VV2.DT1g(wxDc.FxDB.bJku(303426));
+            }
+            if (!string.IsNullOrWhiteSpace(panelName))
+            {
+                return panelName + wxDc.FxDB.bJku(68620) + Name;
+            }
+            return Name;
         }
     }
 }

@@ -1,6 +1,0 @@
-namespace iw7
-{
-    public abstract class tw5
-    {
-    }
-}
