@@ -23,7 +23,7 @@ using NrVy;
 using orKY;
 using P7V;
 using QwD;
-using rfW;
+using MemoryManagement;
 using srkn;
 using xrnm;
 using XrKJ;
@@ -343,7 +343,7 @@ namespace Qw3 {
 				nFrK(item);
 				item.Dispose();
 			}
-			Sf2.l24o(this);
+			MemoryCollector.SuppressFinalize(this);
 		}
 
 		public virtual string ToolTip {
