@@ -688,7 +688,7 @@ namespace Crv2
 
     public OUX.PUf uF7Y(GCLevel gcLevel)
     {
-      return new OUX.PUf(new gHU.FHJ(() => rfW.Sf2.X24f(gcLevel)), null);
+      return new OUX.PUf(new gHU.FHJ(() => MemoryManagement.MemoryCollector.CollectIfNeeded(gcLevel)), null);
     }
 
     public bool uF7v(FileInfo fileInfo)

@@ -1599,7 +1599,7 @@ namespace INV
 			{
 				yN4.LNE.Generate(Client.MF3x(), options, Client);
 			}
-			rfW.Sf2.o24h();
+			MemoryManagement.MemoryCollector.ForceCollect();
 		}
 
 		private void OnShowAccountSettings(object sender, EventArgs e)

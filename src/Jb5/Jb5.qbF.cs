@@ -466,7 +466,7 @@ namespace Jb5
 
 		private static void CollectGarbage(object sender, object e)
 		{
-			rfW.Sf2.o24h();
+			MemoryManagement.MemoryCollector.ForceCollect();
 		}
 
 		private void BuildMenus()
@@ -1165,13 +1165,13 @@ namespace Jb5
 				{
 					var startClients = FHt.jHD.I2eH<doC.coO>(xeq.peu.AYg().JFKk());
 					Client.hFYu(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, false);
-					rfW.Sf2.o24h();
+					MemoryManagement.MemoryCollector.ForceCollect();
 					foreach (doC.coO item in FHt.jHD.G2Em<doC.coO>(xeq.peu.AYg().JFKk(), x => !startClients.Contains(x)))
 					{
 						item.CloseClient();
 					}
 				}
-				rfW.Sf2.o24h();
+				MemoryManagement.MemoryCollector.ForceCollect();
 				B7o.O78.jq5V().tF7k();
 			}
 		}

@@ -37,6 +37,11 @@ namespace Qw3 {
 			SetStateName(value);
 		}
 
+		/// <summary>The foreground colour, looked up from the foreground colour name.</summary>
+		public XrKJ.WrKo CYLN() {
+			return GetStateColor();
+		}
+
 		public virtual string kFr0() {
 			return GetBackgroundColorName();
 		}

@@ -10,7 +10,7 @@ using fraD;
 using GridSizing;
 using KEF;
 using Qw3;
-using rfW;
+using MemoryManagement;
 using UVn;
 using GridDefinitions;
 using Quaratia.Platform;

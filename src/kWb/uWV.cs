@@ -15,7 +15,7 @@ using n2u;
 using OO6;
 using Qw3;
 using k2w;
-using rfW;
+using MemoryManagement;
 using s2d;
 using irxv;
 using P7V;
@@ -157,7 +157,7 @@ namespace kWb {
 			Content = null;
 			RYFJ = null;
 			XYF4 = null;
-			rfW.Sf2.l24o(this);
+			MemoryManagement.MemoryCollector.SuppressFinalize(this);
 		}
 
 		public void LYF3(EventHandler a) { if (hostChangedHandlers == null) hostChangedHandlers = new WeakEvent(); hostChangedHandlers.Add(a, true); }

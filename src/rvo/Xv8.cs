@@ -126,7 +126,7 @@ namespace rvo
                     // The source is released only after its optimized copy is stored, so every
                     // stored key still has a usable image.
                     pair.Value.RemoveFromCache();
-                    rfW.Sf2.o24h();
+                    MemoryManagement.MemoryCollector.ForceCollect();
                 }
             }, token);
         }
@@ -151,7 +151,7 @@ namespace rvo
                 // On failure partial results are dropped and collection is run, so memory is freed
                 // before the window continues.
                 this.SetOptimizedImages(null);
-                rfW.Sf2.o24h();
+                MemoryManagement.MemoryCollector.ForceCollect();
             }
             this.optimizeTask = null;
             this.D7NI().V7Nw();

@@ -71,7 +71,7 @@ namespace yYd
         /// </summary>
         public override string NCYJ()
         {
-            string panelName = j0gK().Name;
+            string panelName = PCYZ().Name;
             if (string.IsNullOrEmpty(panelName))
             {
                 panelName = hVv.VV2.DT1g(wxDc.FxDB.bJku(303426));

@@ -1,0 +1,497 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using LVaf;
+
+namespace eVaz
+{
+    public static partial class mVap
+    {
+        /// <summary>
+        /// True when the sequence has at least one item; only the first item is read.
+        /// </summary>
+        public static bool yV7Q<T>(IEnumerable<T> source)
+        {
+            return source.Any();
+        }
+
+        public static bool jV7v<T>(IEnumerable<T> source)
+        {
+            return source.Any();
+        }
+
+        /// <summary>
+        /// True when any item passes the test, e.g. a library with the given name is loading.
+        /// </summary>
+        public static bool AV7e<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return source.Any(item => predicate(item));
+        }
+
+        public static bool All<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return source.All(item => predicate(item));
+        }
+
+        public static IEnumerable<TResult> Select<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector)
+        {
+            return source.Select(item => selector(item));
+        }
+
+        public static IEnumerable<TResult> mVkR<T, TResult>(IEnumerable<T> source, gVah<T, IEnumerable<TResult>> selector, bool ignoreNull)
+        {
+            return source.eVbb(selector, ignoreNull);
+        }
+
+        public static T First<T>(IEnumerable<T> source)
+        {
+            return source.First();
+        }
+
+        public static T First<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return source.First(item => predicate(item));
+        }
+
+        /// <summary>
+        /// The first item, or the default value when the sequence is empty.
+        /// </summary>
+        public static T WV7Y<T>(IEnumerable<T> source)
+        {
+            return source.FirstOrDefault();
+        }
+
+        public static T IV7D<T>(IEnumerable<T> source)
+        {
+            return source.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The first item that passes the test, or the default value when none does.
+        /// </summary>
+        public static T vV7G<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return source.FirstOrDefault(item => predicate(item));
+        }
+
+        public static T Last<T>(IEnumerable<T> source)
+        {
+            return source.Last();
+        }
+
+        /// <summary>
+        /// The last item, or the default value when the sequence is empty (e.g. the top of an empty undo stack).
+        /// </summary>
+        public static T BV7R<T>(IEnumerable<T> source)
+        {
+            return source.LastOrDefault();
+        }
+
+        /// <summary>
+        /// The top of a list used as a stack; throws when it is empty.
+        /// </summary>
+        public static T cVCr<T>(IList<T> stack)
+        {
+            return stack[stack.Count - 1];
+        }
+
+        public static void WVDJ<T>(IList<T> stack, T item)
+        {
+            stack.Add(item);
+        }
+
+        public static T lVDz<T>(IList<T> stack)
+        {
+            T top = stack[stack.Count - 1];
+            stack.RemoveAt(stack.Count - 1);
+            return top;
+        }
+
+        public static void XVDo<T>(IList<T> stack)
+        {
+            stack.RemoveAt(stack.Count - 1);
+        }
+
+        public static T yVRs<T>(IEnumerable<T> source, int index)
+        {
+            return source.ElementAt(index);
+        }
+
+        public static int eVRb<T>(IEnumerable<T> source, T item)
+        {
+            int index = 0;
+            foreach (T current in source)
+            {
+                if (EqualityComparer<T>.Default.Equals(current, item))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Index of the first item that passes the test, or -1.
+        /// </summary>
+        public static int BV7w<T>(IEnumerable<T> source, pVaY.jVai<T> predicate)
+        {
+            int index = 0;
+            foreach (T current in source)
+            {
+                if (predicate(current))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        public static int CV6u(object source)
+        {
+            return Count(source) - 1;
+        }
+
+        public static bool VV6S(object source, int index)
+        {
+            return index >= 0 && index <= CV6u(source);
+        }
+
+        public static bool IVRU<T>(IEnumerable<T> source, T item)
+        {
+            return source.Contains(item);
+        }
+
+        public static int Count<T>(IEnumerable<T> source)
+        {
+            return source.Count();
+        }
+
+        public static int Count<T>(IEnumerable<T> source, Predicate<T> predicate)
+        {
+            return source.Count(item => predicate(item));
+        }
+
+        /// <summary>
+        /// An ICollection answers in constant time; anything else must be IEnumerable and is fully walked.
+        /// </summary>
+        public static int Count(object source)
+        {
+            if (source is ICollection collection)
+            {
+                return collection.Count;
+            }
+            int count = 0;
+            foreach (object item in (IEnumerable)source)
+            {
+                count++;
+            }
+            return count;
+        }
+
+        public static bool IsEmpty(object source)
+        {
+            if (source is ICollection collection)
+            {
+                return collection.Count == 0;
+            }
+            IEnumerator enumerator = ((IEnumerable)source).GetEnumerator();
+            try
+            {
+                return !enumerator.MoveNext();
+            }
+            finally
+            {
+                (enumerator as IDisposable)?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// True for a null or an empty sequence.
+        /// </summary>
+        public static bool owv(object source)
+        {
+            return source == null || IsEmpty(source);
+        }
+
+        public static bool WV67(object source)
+        {
+            return owv(source);
+        }
+
+        public static IEnumerable<T> qVk1<T>(IEnumerable source)
+        {
+            return OfTypeIterator<T>(source);
+        }
+
+        public static IEnumerable<T> qVkl<T>(IEnumerable source)
+        {
+            return OfTypeIterator<T>(source);
+        }
+
+        /// <summary>
+        /// A new list holding just the one item.
+        /// </summary>
+        public static List<T> yVDZ<T>(T item)
+        {
+            return new List<T> { item };
+        }
+
+        public static zVPW.PVPe<T> hVCN<T>(IEnumerable<T> source)
+        {
+            return new zVPW.PVPe<T>(source);
+        }
+
+        public static T[] eVCO<T>(IEnumerable<T> source)
+        {
+            return source.ToArray();
+        }
+
+        /// <summary>
+        /// Stable ascending sort by the key, run when the result is enumerated.
+        /// </summary>
+        public static IEnumerable<T> vV7r<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            return source.OrderBy(item => keySelector(item));
+        }
+
+        public static void OVRL<T>(IEnumerable<T> source, Action<T> action)
+        {
+            foreach (T item in source)
+            {
+                action(item);
+            }
+        }
+
+        public static IEnumerable<T> IV74<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return first.Concat(second);
+        }
+
+        public static IEnumerable<T> gV7p<T>(IEnumerable<T> source, params T[] items)
+        {
+            return source.Concat(items);
+        }
+
+        public static IEnumerable<T> dVDx<T>(IEnumerable<T> source, params T[] items)
+        {
+            return source.Concat(items);
+        }
+
+        /// <summary>
+        /// The items that are not null.
+        /// </summary>
+        public static IEnumerable<T> DVkI<T>(IEnumerable<T> source) where T : class
+        {
+            return WhereNotNullIterator(source);
+        }
+
+        public static TValue bV6M<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
+        {
+            TValue value;
+            return dictionary.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        public static IEnumerable<T> qVCM<T>(IEnumerable<T> source, int count)
+        {
+            return source.Skip(count);
+        }
+
+        public static IEnumerable<T> gVkc<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return CVkx(source, predicate);
+        }
+
+        public static IEnumerable<T> JVRQ<T>(IEnumerable<T> source)
+        {
+            return vVRd(source);
+        }
+
+        /// <summary>
+        /// The items of source that other does not hold, in source order.
+        /// </summary>
+        public static IEnumerable<T> wVks<T>(IEnumerable<T> source, IEnumerable<T> other)
+        {
+            foreach (T item in source)
+            {
+                if (!IVRU(other, item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        public static IEnumerable<T> QVkB<T>(IEnumerable<T> source, T[] other)
+        {
+            return wVks(source, other);
+        }
+
+        public static IEnumerable<T> EVkH<T>(IEnumerable<T> source, zVPW.PVPe<T> set)
+        {
+            foreach (T item in source)
+            {
+                if (!set.Contains(item))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        public static IEnumerable<T> Intersect<T>(IEnumerable<T> source, IEnumerable<T> other)
+        {
+            return source.Intersection(other);
+        }
+
+        public static IEnumerable<T> VVCV<T>(IEnumerable<T> source)
+        {
+            return source.Distinct();
+        }
+
+        public static TResult IVC2<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector)
+        {
+            return source.Max(item => selector(item));
+        }
+
+        public static TResult NVCk<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector)
+        {
+            return source.Min(item => selector(item));
+        }
+
+        public static double gVCS(IEnumerable<double> source)
+        {
+            return source.Min();
+        }
+
+        public static double rVCP(IEnumerable<double> source)
+        {
+            return source.Max();
+        }
+
+        public static int lVCQ(IEnumerable<int> source)
+        {
+            return source.Sum();
+        }
+
+        public static int jVC0<T>(IEnumerable<T> source, gVah<T, int> selector)
+        {
+            return source.Sum(item => selector(item));
+        }
+
+        public static double XVCn<T>(IEnumerable<T> source, gVah<T, double> selector)
+        {
+            return source.Sum(item => selector(item));
+        }
+
+        public static TAccumulate NVCd<T, TAccumulate>(IEnumerable<T> source, TAccumulate seed, Func<TAccumulate, T, TAccumulate> func)
+        {
+            return source.Aggregate(seed, func);
+        }
+
+        /// <summary>
+        /// Joins the selected strings with no separator; selectors add their own, e.g. "a:b;".
+        /// </summary>
+        public static string yVCi<T>(IEnumerable<T> source, gVah<T, string> selector)
+        {
+            return string.Concat(source.Select(item => selector(item)));
+        }
+
+        public static IEnumerable<T> bVCL<T>(IEnumerable<T> source, long count)
+        {
+            return source.Take((int)count);
+        }
+
+        public static bool EV7h<T>(IEnumerable source, out T single)
+        {
+            List<T> items = OfTypeIterator<T>(source).Take(2).ToList();
+            single = items.Count == 1 ? items[0] : default(T);
+            return items.Count == 1;
+        }
+
+        public static bool CV7d<T>(IEnumerable source)
+        {
+            T single;
+            return EV7h(source, out single);
+        }
+
+        public static IEnumerable<sVPy.lVPc<TKey, T>> RV7y<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            return source.GroupBy(item => keySelector(item)).Select(group => (sVPy.lVPc<TKey, T>)new Grouping<TKey, T>(group.Key, group.ToList()));
+        }
+
+        public static T[] QVDO<T>(IEnumerable<T> source)
+        {
+            return source.ToArray();
+        }
+
+        public static void QV6r<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in pairs)
+            {
+                dictionary[pair.Key] = pair.Value;
+            }
+        }
+
+        public static void GV6c<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            QV6r(dictionary, pairs);
+        }
+
+        /// <summary>
+        /// Both sequences hold the same items in the same order.
+        /// </summary>
+        public static bool tVDc<T>(IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return first.SequenceEqual(second);
+        }
+
+        public static Dictionary<TKey, TValue> AVRZ<T, TKey, TValue>(IEnumerable<T> source, gVah<T, TKey> keySelector, gVah<T, TValue> valueSelector)
+        {
+            return source.ToDictionary(item => keySelector(item), item => valueSelector(item));
+        }
+
+        public static Dictionary<TKey, TValue> QVRl<T, TKey, TValue>(IEnumerable<T> source, gVah<T, KeyValuePair<TKey, TValue>> selector, bool overwrite)
+        {
+            Dictionary<TKey, TValue> result = new Dictionary<TKey, TValue>();
+            foreach (T item in source)
+            {
+                KeyValuePair<TKey, TValue> pair = selector(item);
+                if (overwrite)
+                {
+                    result[pair.Key] = pair.Value;
+                }
+                else
+                {
+                    result.Add(pair.Key, pair.Value);
+                }
+            }
+            return result;
+        }
+
+        private sealed class Grouping<TKey, T> : sVPy.lVPc<TKey, T>
+        {
+            private readonly List<T> items;
+
+            public Grouping(TKey key, List<T> items)
+            {
+                Key = key;
+                this.items = items;
+            }
+
+            public TKey Key { get; }
+
+            public IEnumerable<T> Group => items;
+
+            public IEnumerator<T> GetEnumerator()
+            {
+                return items.GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return items.GetEnumerator();
+            }
+        }
+    }
+}
