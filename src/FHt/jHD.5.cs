@@ -12,7 +12,7 @@ namespace FHt
             // Without a delegate, each value goes through a shared format string. An empty
             // sequence gives an empty string.
             @delegate = @delegate ?? (val => string.Format(fraD.xraI.qESJ(260614), val));
-            return String.Join(seperator, enumerable.Select(@delegate));
+            return String.Join(seperator, Select(enumerable, @delegate));
         }
 
         public static IEnumerable<TValue> Values<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> keyValuePairs)

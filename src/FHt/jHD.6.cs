@@ -15,7 +15,7 @@ namespace FHt
     /// </summary>
     public static partial class jHD
     {
-        public static IEnumerable<TResult> Select<T, TResult>(this IEnumerable<T> source, VHP<T, TResult> selector)
+        public static IEnumerable<TResult> Select<T, TResult>(IEnumerable<T> source, VHP<T, TResult> selector)
         {
             return new abp<T, TResult>(-2) { gqe = source, gqf = selector };
         }
@@ -70,6 +70,11 @@ namespace FHt
         }
 
         public static bool b2eI<T>(this IEnumerable<T> source, VHP<T, bool> predicate)
+        {
+            return Enumerable.Any(source, item => predicate(item));
+        }
+
+        public static bool K2eo<T>(this IEnumerable<T> source, VHP<T, bool> predicate)
         {
             return Enumerable.Any(source, item => predicate(item));
         }

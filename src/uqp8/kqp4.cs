@@ -10,7 +10,7 @@ namespace uqp8
     /// Builds build A's expression nodes for the parser's syntax tree (build B's twin: frMp.SrMM). Names
     /// are bound through a stack of scope tables; an error node passed in is passed on unchanged.
     /// </summary>
-    public abstract class kqp4
+    public abstract partial class kqp4
     {
         private static NLr6.nLrR parser = new NLr6.nLrR();
 
