@@ -9,4 +9,20 @@ public static class ResourceStrings
     {
         return StringTable.Get(id);
     }
+
+    /// <summary>The program's named text resources, read by key: each is the key's translation.</summary>
+    public static readonly Resources ResourceManager = new Resources();
+
+    /// <summary>Nothing is loaded ahead: each lookup reads the translation table as it stands.</summary>
+    public static void EnsureStaticInittedByThread()
+    {
+    }
+
+    public sealed class Resources
+    {
+        public string GetString(string name)
+        {
+            return Quaratia.Localization.Localizer.Translate(name);
+        }
+    }
 }

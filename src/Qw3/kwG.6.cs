@@ -106,6 +106,11 @@ namespace Qw3 {
 			VYLW(value);
 		}
 
+		/// <summary>Sets only the minimum (requested) height; the minimum width is kept.</summary>
+		public void SetMinHeight(double height) {
+			LYL7(new xrnm.wrnp(tYLj().Width, height));
+		}
+
 		public void AddChildren(params kwG[] controls) {
 			AddControls(controls);
 		}

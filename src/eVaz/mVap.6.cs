@@ -19,7 +19,7 @@ namespace eVaz
         /// </summary>
         public static IEnumerable<T> CVkx<T>(IEnumerable<T> source, gVah<T, bool> predicate)
         {
-            return source.Where(item => predicate(item));
+            return Enumerable.Where(source, item => predicate(item));
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace eVaz
         /// </summary>
         public static IEnumerable<T> vVRd<T>(IEnumerable<T> source)
         {
-            return source.Reverse();
+            return Enumerable.Reverse(source);
         }
     }
 }

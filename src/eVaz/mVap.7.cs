@@ -469,6 +469,351 @@ namespace eVaz
             return result;
         }
 
+        public static int UVR3<T>(IEnumerable<T> source, T item)
+        {
+            return eVRb(source, item);
+        }
+
+        /// <summary>
+        /// Index of the last item that passes the test, or -1.
+        /// </summary>
+        public static int BV6K<T>(IEnumerable<T> source, pVaY.jVai<T> predicate)
+        {
+            int last = -1;
+            int index = 0;
+            foreach (T current in source)
+            {
+                if (predicate(current))
+                {
+                    last = index;
+                }
+                index++;
+            }
+            return last;
+        }
+
+        public static IEnumerable<T> MVkg<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            return WhereIterator(source, predicate);
+        }
+
+        public static bool eV7W<T>(IEnumerable<T> source, Func<T, int, bool> predicate)
+        {
+            return WhereIterator(source, predicate).Any();
+        }
+
+        public static List<T> fVDD<T>(T item)
+        {
+            return yVDZ(item);
+        }
+
+        /// <summary>
+        /// The items that are instances of type (or of a type derived from it).
+        /// </summary>
+        public static IEnumerable<T> NVkO<T>(IEnumerable<T> source, Type type)
+        {
+            return source.Where(item => type.IsInstanceOfType(item));
+        }
+
+        /// <summary>
+        /// Counts the items but stops once limit is reached, so a long sequence is not walked to its end.
+        /// </summary>
+        public static int EV6Z(object source, int limit)
+        {
+            if (source is ICollection collection)
+            {
+                return collection.Count;
+            }
+            int count = 0;
+            foreach (object item in (IEnumerable)source)
+            {
+                count++;
+                if (count >= limit)
+                {
+                    break;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// The largest selected value, or defaultValue for an empty sequence.
+        /// </summary>
+        public static TResult aVRr<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector, TResult defaultValue)
+        {
+            return source.Any() ? source.Max(item => selector(item)) : defaultValue;
+        }
+
+        public static int RVC5(IEnumerable<int> source)
+        {
+            return source.Max();
+        }
+
+        public static int mVCu(IEnumerable<int> source)
+        {
+            return source.Min();
+        }
+
+        public static double sVCv(IEnumerable<double> source)
+        {
+            return source.Sum();
+        }
+
+        public static T kVC8<T>(IEnumerable<T> source)
+        {
+            return source.Max();
+        }
+
+        public static IEnumerable<T> FVkD<T>(IEnumerable<IEnumerable<T>> source)
+        {
+            return source.eVbc();
+        }
+
+        public static IEnumerable<T> zVkw<T>(IEnumerable<T> source, IEnumerable<T> other)
+        {
+            return source.Intersection(other);
+        }
+
+        public static IEnumerable<T> hVCH<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return CVkx(source, predicate);
+        }
+
+        public static IEnumerable<T> EVCj<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return CVkx(source, predicate);
+        }
+
+        public static IEnumerable<T> TV64<T>()
+        {
+            return Enumerable.Empty<T>();
+        }
+
+        /// <summary>
+        /// Each item followed by what selector gives for it; a recursive selector gives every descendant.
+        /// </summary>
+        public static IEnumerable<T> hVk5<T>(IEnumerable<T> source, gVah<T, IEnumerable<T>> selector)
+        {
+            return source.eVba(selector);
+        }
+
+        /// <summary>
+        /// Skips the leading items that pass the test and yields the rest.
+        /// </summary>
+        public static IEnumerable<T> OVCs<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        {
+            return source.SkipWhile(item => predicate(item));
+        }
+
+        public static List<T> hVDL<T>(IEnumerable<T> source, Comparison<T> comparison)
+        {
+            List<T> list = new List<T>(source);
+            list.Sort(comparison);
+            return list;
+        }
+
+        /// <summary>
+        /// The first key whose value equals value, or the default key.
+        /// </summary>
+        public static TKey GV6d<TKey, TValue>(IDictionary<TKey, TValue> dictionary, TValue value)
+        {
+            foreach (KeyValuePair<TKey, TValue> pair in dictionary)
+            {
+                if (EqualityComparer<TValue>.Default.Equals(pair.Value, value))
+                {
+                    return pair.Key;
+                }
+            }
+            return default(TKey);
+        }
+
+        /// <summary>
+        /// The first item for each distinct key, in source order.
+        /// </summary>
+        public static IEnumerable<T> yVCy<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            HashSet<TKey> seen = new HashSet<TKey>();
+            foreach (T item in source)
+            {
+                if (seen.Add(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        public static IEnumerable<sVPy.lVPc<TKey, TValue>> rV7O<T, TKey, TValue>(IEnumerable<T> source, gVah<T, TKey> keySelector, gVah<T, TValue> valueSelector)
+        {
+            return source.GroupBy(item => keySelector(item), item => valueSelector(item)).Select(group => (sVPy.lVPc<TKey, TValue>)new Grouping<TKey, TValue>(group.Key, group.ToList()));
+        }
+
+        /// <summary>
+        /// The item with the smallest key (the first such item); throws on an empty sequence.
+        /// </summary>
+        public static T DVCC<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            return source.OrderBy(item => keySelector(item)).First();
+        }
+
+        /// <summary>
+        /// The item with the largest key (the first such item); throws on an empty sequence.
+        /// </summary>
+        public static T mVRV<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            return source.OrderByDescending(item => keySelector(item)).First();
+        }
+
+        public static IEnumerable<TValue> pV6n<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            return pairs.Select(pair => pair.Value);
+        }
+
+        /// <summary>
+        /// True when source holds any of items.
+        /// </summary>
+        public static bool CVRM<T>(IEnumerable<T> source, T[] items)
+        {
+            return source.Any(item => items.Contains(item));
+        }
+
+        /// <summary>
+        /// How many items of source are among items.
+        /// </summary>
+        public static int tVDE<T>(IEnumerable<T> source, T[] items)
+        {
+            return source.Count(item => items.Contains(item));
+        }
+
+        public static T OVRH<T>(IEnumerable<T> source, int index)
+        {
+            return source.ElementAtOrDefault(index);
+        }
+
+        /// <summary>
+        /// The items whose key is in keys.
+        /// </summary>
+        public static IEnumerable<T> KVkh<T, TKey>(IEnumerable<T> source, IEnumerable<TKey> keys, gVah<T, TKey> keySelector)
+        {
+            return source.Where(item => IVRU(keys, keySelector(item)));
+        }
+
+        public static bool cV7S<T>(IEnumerable<T> source, T item)
+        {
+            return IVRU(source, item);
+        }
+
+        public static bool lV7l<T>(IEnumerable<T> source, T item)
+        {
+            return IVRU(source, item);
+        }
+
+        public static bool lV7l<T>(IEnumerable<T> source, IEnumerable<T> items)
+        {
+            return items.All(item => IVRU(source, item));
+        }
+
+        /// <summary>
+        /// Folds the items starting from the default value, e.g. xor-ing hash codes from 0.
+        /// </summary>
+        public static TAccumulate VVCG<T, TAccumulate>(IEnumerable<T> source, Func<TAccumulate, T, TAccumulate> func)
+        {
+            return source.Aggregate(default(TAccumulate), func);
+        }
+
+        /// <summary>
+        /// Each formatted item followed by the separator; the last separator is left for the caller to trim.
+        /// </summary>
+        public static string QVCY<T>(IEnumerable<T> source, string separator, gVah<T, string> formatter)
+        {
+            return string.Concat(source.Select(item => formatter(item) + separator));
+        }
+
+        public static Dictionary<TKey, T> aVR0<T, TKey>(IEnumerable<T> source, gVah<T, TKey> keySelector)
+        {
+            return source.ToDictionary(item => keySelector(item));
+        }
+
+        public static void uVD0<T>(IList<T> list, int from, int to)
+        {
+            T item = list[from];
+            list[from] = list[to];
+            list[to] = item;
+        }
+
+        public static Dictionary<TKey, TValue> AVRP<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> pairs, bool overwrite)
+        {
+            return QVRl(pairs, pair => pair, overwrite);
+        }
+
+        /// <summary>
+        /// A new list with the items last to first.
+        /// </summary>
+        public static List<T> pVDM<T>(IEnumerable<T> source)
+        {
+            List<T> list = new List<T>(source);
+            list.Reverse();
+            return list;
+        }
+
+        public static IEnumerable<T> XVRw<T>(IEnumerable<T> source)
+        {
+            return pVDM(source);
+        }
+
+        public static List<T> nVDP<T>(T item)
+        {
+            return yVDZ(item);
+        }
+
+        public static void VVkz<T>(IEnumerable<T> source) where T : IDisposable
+        {
+            foreach (T item in source)
+            {
+                item.Dispose();
+            }
+        }
+
+        public static bool FVDY<T>(ICollection<T> collection, T item)
+        {
+            return collection.Remove(item);
+        }
+
+        /// <summary>
+        /// Removes every item that passes the test; returns how many went.
+        /// </summary>
+        public static int wVDf<T>(List<T> list, Predicate<T> predicate)
+        {
+            return list.RemoveAll(predicate);
+        }
+
+        /// <summary>
+        /// With ordered, the same items in the same order; otherwise the same set of items.
+        /// </summary>
+        public static bool QVDI<T>(IEnumerable<T> first, IEnumerable<T> second, bool ordered)
+        {
+            return ordered ? first.SequenceEqual(second) : new HashSet<T>(first).SetEquals(second);
+        }
+
+        /// <summary>
+        /// The values of the given keys that the dictionary holds, in key order.
+        /// </summary>
+        public static IEnumerable<TValue> NV6B<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<TKey> keys)
+        {
+            return keys.Where(dictionary.ContainsKey).Select(key => dictionary[key]);
+        }
+
+        /// <summary>
+        /// Puts replacement where item was; does nothing when item is absent.
+        /// </summary>
+        public static void Replace<T>(IList<T> list, T item, T replacement)
+        {
+            int index = list.IndexOf(item);
+            if (index >= 0)
+            {
+                list[index] = replacement;
+            }
+        }
+
         private sealed class Grouping<TKey, T> : sVPy.lVPc<TKey, T>
         {
             private readonly List<T> items;
