@@ -1,4 +1,3 @@
-using Quaratia.StringFunctionsParser;
 using Type = Quaratia.StringFunctionsParser.Type;
 
 namespace eLxi
@@ -56,11 +55,19 @@ namespace eLxi
         }
 
         /// <summary>
+        /// Only Int and Float count as numeric (as Quaratia.StringFunctionsParser.TypeUtils has it).
+        /// </summary>
+        private static bool IsNumeric(Type a)
+        {
+            return a == Type.Int || a == Type.Float;
+        }
+
+        /// <summary>
         /// Wraps the value only when a numeric use meets a non-numeric own type.
         /// </summary>
         public override string ToString()
         {
-            if (!aLx3().IsNumeric() || Type.IsNumeric())
+            if (!IsNumeric(aLx3()) || IsNumeric(Type))
             {
                 return Value;
             }

@@ -24,11 +24,6 @@ namespace uqp8
         /// </summary>
         private static readonly List<mLxb> found = new List<mLxb>();
 
-        public static void AddName(string jsName, string csName)
-        {
-            names.Add(jsName.ToLower(), csName);
-        }
-
         /// <summary>
         /// Discards the scope stack and starts a new one holding only a, if a is given.
         /// </summary>
