@@ -70,7 +70,7 @@ namespace eVaz
         /// <summary>
         /// The first item that passes the test, or the default value when none does.
         /// </summary>
-        public static T vV7G<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        public static T vV7G<T>(IEnumerable<T> source, pVaY.jVai<T> predicate)
         {
             return source.FirstOrDefault(item => predicate(item));
         }
@@ -420,9 +420,9 @@ namespace eVaz
             return source.GroupBy(item => keySelector(item)).Select(group => (sVPy.lVPc<TKey, T>)new Grouping<TKey, T>(group.Key, group.ToList()));
         }
 
-        public static T[] QVDO<T>(IEnumerable<T> source)
+        public static List<T> QVDO<T>(IEnumerable<T> source)
         {
-            return source.ToArray();
+            return new List<T>(source);
         }
 
         public static void QV6r<TKey, TValue>(IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
@@ -502,9 +502,12 @@ namespace eVaz
             return WhereIterator(source, predicate).Any();
         }
 
-        public static List<T> fVDD<T>(T item)
+        /// <summary>
+        /// A new set holding just the one item.
+        /// </summary>
+        public static zVPW.PVPe<T> fVDD<T>(T item)
         {
-            return yVDZ(item);
+            return new zVPW.PVPe<T> { item };
         }
 
         /// <summary>
