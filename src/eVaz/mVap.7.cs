@@ -11,7 +11,7 @@ namespace eVaz
         /// <summary>
         /// True when the sequence has at least one item; only the first item is read.
         /// </summary>
-        public static bool yV7Q<T>(IEnumerable<T> source)
+        public static bool yV7Q<T>(this IEnumerable<T> source)
         {
             return source.Any();
         }
@@ -24,7 +24,7 @@ namespace eVaz
         /// <summary>
         /// True when any item passes the test, e.g. a library with the given name is loading.
         /// </summary>
-        public static bool AV7e<T>(IEnumerable<T> source, gVah<T, bool> predicate)
+        public static bool AV7e<T>(this IEnumerable<T> source, gVah<T, bool> predicate)
         {
             return source.Any(item => predicate(item));
         }
@@ -57,7 +57,7 @@ namespace eVaz
         /// <summary>
         /// The first item, or the default value when the sequence is empty.
         /// </summary>
-        public static T WV7Y<T>(IEnumerable<T> source)
+        public static T WV7Y<T>(this IEnumerable<T> source)
         {
             return source.FirstOrDefault();
         }
@@ -70,7 +70,7 @@ namespace eVaz
         /// <summary>
         /// The first item that passes the test, or the default value when none does.
         /// </summary>
-        public static T vV7G<T>(IEnumerable<T> source, pVaY.jVai<T> predicate)
+        public static T vV7G<T>(this IEnumerable<T> source, pVaY.jVai<T> predicate)
         {
             return source.FirstOrDefault(item => predicate(item));
         }
@@ -159,7 +159,7 @@ namespace eVaz
             return index >= 0 && index <= CV6u(source);
         }
 
-        public static bool IVRU<T>(IEnumerable<T> source, T item)
+        public static bool IVRU<T>(this IEnumerable<T> source, T item)
         {
             return source.Contains(item);
         }
@@ -211,12 +211,12 @@ namespace eVaz
         /// <summary>
         /// True for a null or an empty sequence.
         /// </summary>
-        public static bool owv(object source)
+        public static bool owv(this object source)
         {
             return source == null || IsEmpty(source);
         }
 
-        public static bool WV67(object source)
+        public static bool WV67(this object source)
         {
             return owv(source);
         }
@@ -339,6 +339,11 @@ namespace eVaz
             }
         }
 
+        public static IEnumerable<T> oVDg<T>(IEnumerable<T> source, zVPW.PVPe<T> set)
+        {
+            return EVkH(source, set);
+        }
+
         public static IEnumerable<T> Intersect<T>(IEnumerable<T> source, IEnumerable<T> other)
         {
             return source.Intersection(other);
@@ -349,12 +354,12 @@ namespace eVaz
             return source.Distinct();
         }
 
-        public static TResult IVC2<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector)
+        public static TResult IVC2<T, TResult>(this IEnumerable<T> source, gVah<T, TResult> selector)
         {
             return source.Max(item => selector(item));
         }
 
-        public static TResult NVCk<T, TResult>(IEnumerable<T> source, gVah<T, TResult> selector)
+        public static TResult NVCk<T, TResult>(this IEnumerable<T> source, gVah<T, TResult> selector)
         {
             return source.Min(item => selector(item));
         }
@@ -384,7 +389,7 @@ namespace eVaz
             return source.Sum(item => selector(item));
         }
 
-        public static TAccumulate NVCd<T, TAccumulate>(IEnumerable<T> source, TAccumulate seed, Func<TAccumulate, T, TAccumulate> func)
+        public static TAccumulate NVCd<T, TAccumulate>(this IEnumerable<T> source, TAccumulate seed, Func<TAccumulate, T, TAccumulate> func)
         {
             return source.Aggregate(seed, func);
         }
@@ -402,7 +407,7 @@ namespace eVaz
             return source.Take((int)count);
         }
 
-        public static bool EV7h<T>(IEnumerable source, out T single)
+        public static bool EV7h<T>(this IEnumerable source, out T single)
         {
             List<T> items = OfTypeIterator<T>(source).Take(2).ToList();
             single = items.Count == 1 ? items[0] : default(T);
@@ -674,7 +679,7 @@ namespace eVaz
         /// <summary>
         /// True when source holds any of items.
         /// </summary>
-        public static bool CVRM<T>(IEnumerable<T> source, T[] items)
+        public static bool CVRM<T>(this IEnumerable<T> source, T[] items)
         {
             return source.Any(item => items.Contains(item));
         }
