@@ -822,6 +822,47 @@ namespace eVaz
             }
         }
 
+        /// <summary>
+        /// The keys of the pairs, e.g. of a dictionary, in its order.
+        /// </summary>
+        public static IEnumerable<TKey> AV6Q<TKey, TValue>(IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            return pairs.Select(pair => pair.Key);
+        }
+
+        /// <summary>
+        /// Removes in place every item that equals an earlier one, keeping the first of each.
+        /// </summary>
+        public static void DVDn<T>(List<T> list, Func<T, T, bool> equals)
+        {
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                for (int j = 0; j < i; j++)
+                {
+                    if (equals(list[j], list[i]))
+                    {
+                        list.RemoveAt(i);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Stable in-place sort: items the comparer calls equal keep their order.
+        /// </summary>
+        public static void RVDH<T>(List<T> list, IComparer<T> comparer)
+        {
+            List<T> sorted = list.OrderBy(item => item, comparer).ToList();
+            list.Clear();
+            list.AddRange(sorted);
+        }
+
+        public static string VV6C<T>(IEnumerable<T> items, bool compact)
+        {
+            return LinqExt.ToListString(items, compact);
+        }
+
         private sealed class Grouping<TKey, T> : sVPy.lVPc<TKey, T>
         {
             private readonly List<T> items;
