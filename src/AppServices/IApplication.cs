@@ -40,7 +40,7 @@ namespace AppServices {
         /// Writes out buffered log entries; call before reading the log stream or exiting.
         /// </summary>
         void FlushLog();
-        GOf1.VOfy CreateTextLayout(T1Db.CompositeTextSpan style, LineHeightOptions lineHeight);
+        TextRendering.TextRendererBase CreateTextLayout(T1Db.CompositeTextSpan style, LineHeightOptions lineHeight);
         bool IsKeyDown(Quaratia.Constants.AxKeys key);
         [System.Runtime.CompilerServices.SpecialName] Quaratia.Constants.AxKeys GetModifierKeys();
         [System.Runtime.CompilerServices.SpecialName] bool GetIsBusy();

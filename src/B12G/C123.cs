@@ -203,18 +203,18 @@ namespace B12G
         /// </summary>
         public static global::Geometry.Size2D I12h(object a, object b, LineHeightOptions c, double d = 10000.0, bool e = true)
         {
-            return T12Q(new T1Db.CompositeTextSpan((string)a, (FontServices.FontSpec)b, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), c).RLk4(d, e).Size;
+            return T12Q(new T1Db.CompositeTextSpan((string)a, (FontServices.FontSpec)b, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), c).Layout(d, e).Size;
         }
 
         /// <summary>
         /// Lays out a rich text with no text properties of its own.
         /// </summary>
-        public static GOf1.VOfy g12o(object a, LineHeightOptions b)
+        public static TextRendering.TextRendererBase g12o(object a, LineHeightOptions b)
         {
             return services.hL2k(new T1Db.CompositeTextSpan((c17M.P17A)a, (VMcZ.XMcX)null), b);
         }
 
-        public static GOf1.VOfy T12Q(object a, LineHeightOptions b)
+        public static TextRendering.TextRendererBase T12Q(object a, LineHeightOptions b)
         {
             return services.hL2k((T1Db.CompositeTextSpan)a, b);
         }

@@ -9,7 +9,7 @@ using Quaratia.Platform.RichTextServices;
 using dLvA;
 using eAhI;
 using eVaz;
-using GOf1;
+using TextRendering;
 using gUig;
 using Size2D = global::Geometry.Size2D;
 using Utilities.Numerics;
@@ -434,7 +434,7 @@ namespace FontServices
 				try
 				{
 					FontSpec font = new FontSpec(item, yUir.Current.sUYx());
-					VOfy.IOfM(item, font, LineHeightOptions.Default, 10000.0, true);
+					TextRendererBase.MeasureText(item, font, LineHeightOptions.Default, 10000.0, true);
 				}
 				catch (Exception)
 				{

@@ -18,7 +18,7 @@ using f1JK;
 using fD0;
 using Menus;
 using Gg2p;
-using GOf1;
+using TextRendering;
 using gUig;
 using h1Jz;
 using iAr7;
@@ -238,7 +238,7 @@ namespace IgNh
 			ReadOnly = false;
 			SS5(0.0);
 			BrushButton = new mOIV(HU1M.@add, sIVi.UIVh(ELQe.ULf1(82824)), 5.0);
-			Size2D xMN = VOfy.IOfM(BrushButton.Text, C123.v128().YU3z(), LineHeightOptions.Default, 10000.0, true);
+			Size2D xMN = TextRendererBase.MeasureText(BrushButton.Text, C123.v128().YU3z(), LineHeightOptions.Default, 10000.0, true);
 			// The text is measured with 10000 as the width limit, so it does not wrap. Padding of
 			// 10 is added, so text 60 wide gives 70.
 			double num = xMN.Width + 10.0;

@@ -901,7 +901,7 @@ namespace KUQl
             {
                 using (eAZd.PAZt.iAZm(a, default(global::Quaratia.Geometry.Vector2D), tUvL(), double.NaN))
                 {
-                    B12G.C123.g12o(richText, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).BLk5(a, cUnc.GO90(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
+                    B12G.C123.g12o(richText, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Draw(a, cUnc.GO90(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
                 }
             }
         }

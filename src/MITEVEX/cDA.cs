@@ -283,7 +283,7 @@ namespace MITEVEX
             // measure.
             var rectangle2D = global::Quaratia.Platform.PlatformEnumExtensions.Wrap(c7X().TuO()) || global::Quaratia.Platform.PlatformEnumExtensions.s15q(c7X().TuO())
                         // limited to the available width
-                        ? B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).RLk4(
+                        ? B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Layout(
                             Math.Max(0d, c7X().Width - v - h7t().HLZK()), true).Size
                         : B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).jOfA(true);
 

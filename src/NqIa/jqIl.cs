@@ -27,7 +27,7 @@ using eVaz;
 using fM5D;
 using GIVS;
 using gUig;
-using GOf1;
+using TextRendering;
 using GUT5;
 using JU8a;
 using KABK;
@@ -188,7 +188,7 @@ namespace NqIa
       }
     }
 
-    public VOfy hL2k(CompositeTextSpan text, LineHeightOptions lineHeight)
+    public TextRendererBase hL2k(CompositeTextSpan text, LineHeightOptions lineHeight)
     {
       return new QqB5.gqBP(text, lineHeight);
     }

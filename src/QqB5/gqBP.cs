@@ -2,7 +2,7 @@
   using System.Linq;
   using Quaratia.Platform.RichTextServices;
   using DAAo;
-  using GOf1;
+  using TextRendering;
   using pA5n = global::Geometry.Rect;
   using S1C1;
   using SharpDX.Direct2D1;
@@ -21,7 +21,7 @@
   
   namespace QqB5 {
   
-  public partial class gqBP : GOf1.VOfy {
+  public partial class gqBP : TextRendering.TextRendererBase {
   
   private class ParagraphLayout : IDisposable , uqhO.TqhU {
   
@@ -374,14 +374,14 @@
   /// One cache per thread, because DirectWrite layouts and their drawing effects here are changed
   /// in place while being laid out.
   /// </summary>
-  private static System.Threading.ThreadLocal<IV4S.RV4W<GOf1.VOfy.CMp9, gqBP.RichTextLayout>> threadLayoutCache;
+  private static System.Threading.ThreadLocal<IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>> threadLayoutCache;
   
   public gqBP(T1Db.CompositeTextSpan renderString, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) : base(renderString, lineHeightOption) {
   
   }
   
   
-  private static IV4S.RV4W<GOf1.VOfy.CMp9, gqBP.RichTextLayout> LayoutCache {
+  private static IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout> LayoutCache {
   
   get {
   
@@ -391,7 +391,7 @@
   
   }
   
-  private static void OnLayoutRemoved(object sender, pV4t.KV4G<GOf1.VOfy.CMp9, gqBP.RichTextLayout> args) {
+  private static void OnLayoutRemoved(object sender, pV4t.KV4G<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout> args) {
   
   args.Value.Dispose();
   
@@ -613,7 +613,7 @@
   
   }
   
-  public override double HLkp(UO8i.zO8b style) {
+  public override double GetOffset(UO8i.zO8b style) {
   
   var format = rqd1.DxTextPropsExtensions.FromStyle(style);
   
@@ -640,7 +640,7 @@
   
   }
   
-  public override void BLk5(xAkU.PAk1 context, pA5n rect, AxStringAlignment hAlign = AxStringAlignment.Near, bool drawCaret = false, AxStringTrimming trimming = AxStringTrimming.Word) {
+  public override void Draw(xAkU.PAk1 context, pA5n rect, AxStringAlignment hAlign = AxStringAlignment.Near, bool drawCaret = false, AxStringTrimming trimming = AxStringTrimming.Word) {
   
   if (rect.Width <= 0 || rect.Height <= 0) {
   
@@ -775,7 +775,7 @@
   return rect.Y;
   }
   
-  public override List<int> LLkJ(double maxWidth) {
+  public override List<int> GetLineOffsets(double maxWidth) {
   
   var result = new List<int>();
   for (var position = 0; position < RenderString.j1Dh.Count; position++) {
@@ -798,7 +798,7 @@
   
   }
   
-  public override List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> lLk2(pA5n rect) {
+  public override List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(pA5n rect) {
   
   
   
@@ -902,7 +902,7 @@
   return width;
   }
   
-  protected override GOf1.VOfy.LMpd XLk8(double maxWidth) {
+  protected override TextRendering.TextRendererBase.LayoutResult Measure(double maxWidth) {
   
   
   
@@ -945,13 +945,13 @@
   multiLine = multiLine || paragraph.Layout.GetLineMetrics().Length > 1;
   }
   
-  return new VOfy.LMpd(new global::Geometry.Size2D(width, height).Ceiling(), rects, multiLine);
+  return new TextRendererBase.LayoutResult(new global::Geometry.Size2D(width, height).Ceiling(), rects, multiLine);
   
   }
   
   static gqBP() {
   
-  threadLayoutCache = new System.Threading.ThreadLocal<IV4S.RV4W<GOf1.VOfy.CMp9, gqBP.RichTextLayout>>(CreateLayoutCache);
+  threadLayoutCache = new System.Threading.ThreadLocal<IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>>(CreateLayoutCache);
   
   }
   }

@@ -325,6 +325,15 @@ namespace TextLayout {
             }
         }
         
+        /// <summary>
+        /// The text with a paragraph break at its end: "\n" is added unless the text already ends
+        /// with one, as the lines of a split plain string do.
+        /// </summary>
+        public string NvOo() {
+            string text = Text;
+            return text.EndsWith("\n") ? text : text + "\n";
+        }
+
         public static bool op_Equality(object a, object b) {
             if (a == null) {
                 return b == null;

@@ -519,7 +519,7 @@ namespace XOFN
 
         public static global::Geometry.Size2D bOFb( object? text, object? font, double maxWidth = 10000d, bool flag = true )
         {
-            return GOf1.VOfy.IOfM( text , font , Quaratia.Platform.RichTextServices.LineHeightOptions.Default , maxWidth , flag );
+            return TextRendering.TextRendererBase.MeasureText( text , font , Quaratia.Platform.RichTextServices.LineHeightOptions.Default , maxWidth , flag );
         }
 
         public static string fOFi( object? text, double maxWidth, object? font, bool appendSuffix, bool trim )

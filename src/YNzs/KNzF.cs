@@ -12,7 +12,7 @@ using CNaS;
 using eVaz;
 using EOVT;
 using FNaU;
-using GOf1;
+using TextRendering;
 using hOM0;
 using HUwh;
 using iU02;
@@ -183,7 +183,7 @@ namespace YNzs
 			// These rows go into the owner control rather than into Content directly, and the
 			// owner control is added to Content last, after its callout is placed.
 			ownerControl.Utw().WOFX(repeatPanel, bringToFrontCheckBox, showTypePanel, compressPanel, compressAnimationPanel);
-			Size2D textSize = VOfy.IOfM(ownerControl.Text, C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000.0, true);
+			Size2D textSize = TextRendererBase.MeasureText(ownerControl.Text, C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000.0, true);
 			// The callout sits 6 units to the right of the owner's text; text 80 wide puts it at x
 			// = 86.
 			double calloutX = textSize.Width + 6.0;

@@ -54,6 +54,25 @@ namespace YwE
 
         public abstract List<int> UCSM(double width);
 
+        public Dictionary<VNQ.sNA, List<gxqi.Qxqy>> Vs6r(double width)
+        {
+            return ECSA(width, true).Fragments;
+        }
+
+        /// <summary>
+        /// The width returned is the width asked for; only the height comes from the layout.
+        /// </summary>
+        public global::Quaratia.SizeD Qs6p(double width, bool cache = true)
+        {
+            return new global::Quaratia.SizeD(width, ECSA(width, cache).Size.Height);
+        }
+
+        /// <summary>A width of 10000 stands in for unbounded.</summary>
+        public global::Quaratia.SizeD Vs6X(bool cache = true)
+        {
+            return ECSA(10000d, cache).Size;
+        }
+
         public virtual MxCO ECSA(double width, bool wrap = true)
         {
             // The key always uses the default line height and non-strict matching.

@@ -8,7 +8,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Platform.RichTextServices;
 using dO8q;
 using g1kx;
-using GOf1;
+using TextRendering;
 using J1aX;
 using Size2D = global::Geometry.Size2D;
 using M1k1;
@@ -813,9 +813,9 @@ namespace c17M
 			w17H(style);
 		}
 
-		public VOfy.LMpd w176(double width, LineHeightOptions options)
+		public TextRendererBase.LayoutResult w176(double width, LineHeightOptions options)
 		{
-			return B12G.C123.g12o(this, options).RLk4(width, true);
+			return B12G.C123.g12o(this, options).Layout(width, true);
 		}
 
 		public Size2D y17P(double width, LineHeightOptions options)

@@ -275,9 +275,12 @@ namespace eVaz
             return source.Concat(items);
         }
 
+        /// <summary>
+        /// The given items first, in array order, then the source, e.g. a default entry as row 0.
+        /// </summary>
         public static IEnumerable<T> dVDx<T>(IEnumerable<T> source, params T[] items)
         {
-            return source.Concat(items);
+            return items.Concat(source);
         }
 
         /// <summary>
@@ -344,9 +347,12 @@ namespace eVaz
             return EVkH(source, set);
         }
 
+        /// <summary>
+        /// The items both sequences hold, without duplicates.
+        /// </summary>
         public static IEnumerable<T> Intersect<T>(IEnumerable<T> source, IEnumerable<T> other)
         {
-            return source.Intersection(other);
+            return new zVPW.PVPe<T>(source).Intersection(other);
         }
 
         public static IEnumerable<T> VVCV<T>(IEnumerable<T> source)
@@ -407,14 +413,40 @@ namespace eVaz
             return source.Take((int)count);
         }
 
-        public static bool EV7h<T>(this IEnumerable source, out T single)
+        /// <summary>
+        /// True when the sequence holds exactly one non-null item and it is a T (nulls are
+        /// skipped), e.g. a single dynamic panel is selected; single gets it, else null.
+        /// </summary>
+        public static bool EV7h<T>(this IEnumerable source, out T single) where T : class
         {
-            List<T> items = OfTypeIterator<T>(source).Take(2).ToList();
-            single = items.Count == 1 ? items[0] : default(T);
-            return items.Count == 1;
+            single = null;
+            object first = null;
+            IEnumerator enumerator = source.GetEnumerator();
+            try
+            {
+                while (enumerator.MoveNext())
+                {
+                    object item = enumerator.Current;
+                    if (item == null)
+                    {
+                        continue;
+                    }
+                    if (first != null)
+                    {
+                        return false;
+                    }
+                    first = item;
+                }
+            }
+            finally
+            {
+                (enumerator as IDisposable)?.Dispose();
+            }
+            single = first as T;
+            return single != null;
         }
 
-        public static bool CV7d<T>(IEnumerable source)
+        public static bool CV7d<T>(IEnumerable source) where T : class
         {
             T single;
             return EV7h(source, out single);

@@ -59,7 +59,7 @@ namespace gUig
             {
                 // Rich text is drawn at offset only and does not move past the badge, unlike the
                 // plain text branch below.
-                B12G.C123.g12o(richTextSource, RichTextServices.LineHeightOptions.Default).BLk5(p, rect + new global::Quaratia.Geometry.Vector2D(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
+                B12G.C123.g12o(richTextSource, RichTextServices.LineHeightOptions.Default).Draw(p, rect + new global::Quaratia.Geometry.Vector2D(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
             }
             else
             {
@@ -297,7 +297,7 @@ namespace gUig
             else if (!isDisabled)
                 textBlock.Color = zUBD().HUgI();
             bool trim = textFit == TreeNodeFit.Trim;
-            B12G.C123.T12Q(textBlock, RichTextServices.LineHeightOptions.Default).BLk5(g, textRect, textAlignment, false, trim ? AxStringTrimming.EllipsisCharacter : AxStringTrimming.Word);
+            B12G.C123.T12Q(textBlock, RichTextServices.LineHeightOptions.Default).Draw(g, textRect, textAlignment, false, trim ? AxStringTrimming.EllipsisCharacter : AxStringTrimming.Word);
             g.XFg0(context);
         }
         public void GUBv(xAkU.PAk1 g, global::Quaratia.Geometry.Vector2D p, IconModifierType modifierType, bool hasColor)

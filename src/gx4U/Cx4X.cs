@@ -38,7 +38,7 @@ namespace gx4U
         private class ParagraphLayout : Lx4h.dx4c, IDisposable
         {
             private SharpDX.DirectWrite.TextLayout1 _layout;
-            private Q2C.z2T _textItem;
+            private TextLayout.Paragraph _textItem;
             private Quaratia.Platform.RichTextServices.LineHeightOptions _lineHeightOption;
             private Jx4p.LineInfo[] _lineInfos;
             private global::Quaratia.SizeD _size;
@@ -52,12 +52,12 @@ namespace gx4U
                 set { _layout = value; }
             }
 
-            public new Q2C.z2T gBD6()
+            public new TextLayout.Paragraph gBD6()
             {
                 return _textItem;
             }
 
-            public new void kBDr(Q2C.z2T textItem)
+            public new void kBDr(TextLayout.Paragraph textItem)
             {
                 _textItem = textItem;
             }
@@ -761,7 +761,7 @@ namespace gx4U
 
                         // The run split follows the line's length, and the run state passes from
                         // one line to the next.
-                        var runs = textItem.fvOR(length, ref clusterStart, ref itemOffset);
+                        var runs = textItem.SplitRuns(length, ref clusterStart, ref itemOffset);
 
                         double[] runWidths = new double[runs.Count];
                         for (var j = 0; j < runs.Count; j++)
@@ -785,7 +785,7 @@ namespace gx4U
             return result;
         }
 
-        private static double[] GetLeftPositions(System.Collections.Generic.List<G2L.B2j> runs, Q2C.z2T textItem,
+        private static double[] GetLeftPositions(System.Collections.Generic.List<G2L.B2j> runs, TextLayout.Paragraph textItem,
             SharpDX.DirectWrite.TextMetrics metrics, double[] runWidths)
         {
             var leftPositions = new double[runs.Count];
@@ -838,7 +838,7 @@ namespace gx4U
             var textOffset = 0;
             foreach (var paragraph in textLayout.Paragraphs)
             {
-                foreach (var range in paragraph.gBD6().ovO9)
+                foreach (var range in paragraph.gBD6().Ranges)
                 {
                     // Hit testing uses positions local to the paragraph. The text offset counts
                     // one extra position per paragraph for its separator.

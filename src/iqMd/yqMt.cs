@@ -7,6 +7,11 @@ namespace iqMd
 	{
 		private System.Windows.Forms.IDataObject DataObject { get;  set; }
 
+		public yqMt(System.Windows.Forms.IDataObject data) : base(new QqMY.jqMB(data))
+		{
+			DataObject = data;
+		}
+
 		public override object NativeObject
 		{
 			get

@@ -164,7 +164,7 @@ namespace kgHz {
             // at width 300 this leaves 250 or 242.
             var actionsPadding = this.wgbq ().Width - (27 + (this.ActionItem.ngw8 ().XLZD () ? 8 : 16) + 15);
 
-            var size = GOf1.VOfy.IOfM (text, ggjI<Dg9N.Dg9g>.OgjG (), LineHeightOptions.Default, actionsPadding, true);
+            var size = TextRendering.TextRendererBase.MeasureText (text, ggjI<Dg9N.Dg9g>.OgjG (), LineHeightOptions.Default, actionsPadding, true);
             // The measured height plus 7 padding passes through jVu5 with 23, for example 16 + 7 =
             // 23, before agbh is added.
             var height = global::Utilities.Numerics.NumericExtensions.Max (size.Height + this.IndentPad, 23d) + this.agbh ();

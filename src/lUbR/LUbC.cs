@@ -28,7 +28,7 @@ namespace lUbR
 
         gUig.yUir mL20();
 
-        GOf1.VOfy hL2k(T1Db.CompositeTextSpan text, LineHeightOptions lineHeight);
+        TextRendering.TextRendererBase hL2k(T1Db.CompositeTextSpan text, LineHeightOptions lineHeight);
 
         /// <summary>Locks the file or folder for writing while others may still read it.</summary>
         bool NL2J(string path);

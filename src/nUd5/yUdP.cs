@@ -339,8 +339,8 @@ namespace nUd5
             }
             else if (this.isRichText)
             {
-                GOf1.VOfy layout = B12G.C123.g12o(this.AttributedString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
-                layout.BLk5(pak1, this.wO9U(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
+                TextRendering.TextRendererBase layout = B12G.C123.g12o(this.AttributedString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
+                layout.Draw(pak1, this.wO9U(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
                 // Link rectangles are recorded on every rich paint. Hover and click hit-testing
                 // therefore use the layout from the most recent paint.
                 Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds = layout.nOfU(this.Width);

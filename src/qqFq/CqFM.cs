@@ -884,7 +884,7 @@ namespace qqFq
             {
                 wordWrapping = Quaratia.Platform.AxWordWrapping.WrapWithOverflow;
             }
-            new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, brush.Color, info.HorizontalAlignment, wordWrapping, info.Trimming), pqFa()).BLk5(this, rect, info.VerticalAlignment, trimmed, info.Trimming);
+            new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, brush.Color, info.HorizontalAlignment, wordWrapping, info.Trimming), pqFa()).Draw(this, rect, info.VerticalAlignment, trimmed, info.Trimming);
         }
 
         public void OFNx()
@@ -1078,7 +1078,7 @@ namespace qqFq
         /// </summary>
         public global::Geometry.Size2D dFNg(string text, FontServices.FontSpec font, double maxWidth = 65000.0, bool allowMultiline = true)
         {
-            return new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), pqFa()).RLk4(maxWidth, true).Size;
+            return new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), pqFa()).Layout(maxWidth, true).Size;
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace xN21
             bringToFrontOption.uUtw(new System.EventHandler(OnBringToFrontChanged));
             b.Utw().WOFX(new XOFN.YOFg[] { showTypeRow, compressRow, placementRow, fillRow, bringToFrontOption });
             double v;
-            var textSize = GOf1.VOfy.IOfM(b.Text, B12G.C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
+            var textSize = TextRendering.TextRendererBase.MeasureText(b.Text, B12G.C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
             v = textSize.Width + 6d;
             new kUe9.QUes(b, kUe9.QUes.CalloutId.PushPull, new global::Quaratia.Geometry.Vector2D(v, -3d), new global::Quaratia.Geometry.Vector2D(-kUe9.QUes.AUev / 2d, 10d), tAU.EA1.HAL());
             Content.vOFS(b, true);

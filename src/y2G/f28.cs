@@ -10,7 +10,7 @@ namespace y2G
     /// </summary>
     public class f28
     {
-        public readonly List<Q2C.z2T> NvOq;
+        public readonly List<TextLayout.Paragraph> NvOq;
 
         /// <summary>
         /// Each paragraph gets the character offset where it starts in the whole text, so
@@ -19,11 +19,11 @@ namespace y2G
         public f28(Y2a.I2u text, ixuW.hxuD context)
         {
             VxDz.txDm.oWct5B();
-            NvOq = new List<Q2C.z2T>();
+            NvOq = new List<TextLayout.Paragraph>();
             int index = 0;
             foreach (T2Q.M2A paragraph in text.Paragraphs)
             {
-                Q2C.z2T p = new Q2C.z2T(paragraph, index);
+                TextLayout.Paragraph p = new TextLayout.Paragraph(paragraph, index);
                 NvOq.Add(p);
                 index += p.Length;
             }
@@ -32,12 +32,12 @@ namespace y2G
         public f28(string text, pxAF.gxAJ font, nxAg.NxAU color, AxStringAlignment alignment, AxWordWrapping wrapping = AxWordWrapping.Wrap, AxStringTrimming trimming = AxStringTrimming.None)
         {
             VxDz.txDm.oWct5B();
-            NvOq = new List<Q2C.z2T>();
+            NvOq = new List<TextLayout.Paragraph>();
             // "a\nb" gives the paragraphs "a\n" and "b": every line but the last keeps its newline.
             string[] lines = text.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
             for (int i = 0; i < lines.Length; i++)
             {
-                NvOq.Add(new Q2C.z2T(i < lines.Length - 1 ? lines[i] + "\n" : lines[i], font, color, alignment, wrapping, trimming));
+                NvOq.Add(new TextLayout.Paragraph(i < lines.Length - 1 ? lines[i] + "\n" : lines[i], font, color, alignment, wrapping, trimming));
             }
         }
 
@@ -45,9 +45,20 @@ namespace y2G
         {
             set
             {
-                foreach (Q2C.z2T paragraph in NvOq)
+                foreach (TextLayout.Paragraph paragraph in NvOq)
                 {
                     paragraph.Color = value;
+                }
+            }
+        }
+
+        public int FontWeight
+        {
+            set
+            {
+                foreach (TextLayout.Paragraph paragraph in NvOq)
+                {
+                    paragraph.FontWeight = value;
                 }
             }
         }
@@ -80,7 +91,7 @@ namespace y2G
         public override int GetHashCode()
         {
             int hash = 0;
-            foreach (Q2C.z2T paragraph in NvOq)
+            foreach (TextLayout.Paragraph paragraph in NvOq)
             {
                 hash = hash * 397 ^ paragraph.GetHashCode();
             }

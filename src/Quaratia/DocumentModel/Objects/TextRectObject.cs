@@ -503,7 +503,7 @@ namespace Quaratia.DocumentModel.Objects
       stringBuilder.Append(lLQ0.ELQe.ULf1(246096));
 
       string casedText = casingFunction.Invoke(stringBuilder.ToString());
-      List<int> lineLengths = CreateTextLayout(casedText).LLkJ(textBlockLimits.Width);
+      List<int> lineLengths = CreateTextLayout(casedText).GetLineOffsets(textBlockLimits.Width);
 
       int overflowLength = 0;
       // Characters on lines past the last whole line that fits are counted as overflow and trimmed
@@ -519,11 +519,11 @@ namespace Quaratia.DocumentModel.Objects
 
     private global::Geometry.Size2D StretchMeasure(Func<string, string> casingFunction, global::Geometry.Size2D textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
     {
-      GOf1.VOfy layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
+      TextRendering.TextRendererBase layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
 
-      List<int> lineLengths = layout.LLkJ(textBlockLimits.Width);
+      List<int> lineLengths = layout.GetLineOffsets(textBlockLimits.Width);
 
-      GOf1.VOfy.LMpd after = layout.RLk4(textBlockLimits.Width, true);
+      TextRendering.TextRendererBase.LayoutResult after = layout.Layout(textBlockLimits.Width, true);
 
       numberOfLines = lineLengths.Count;
       if (!eVaz.mVap.yV7Q<int>(lineLengths))
@@ -627,15 +627,15 @@ namespace Quaratia.DocumentModel.Objects
       AttributedString = BuildAttributedString(BuildRepeatedLines(lines).ToString(), wI8D());
     }
 
-    private GOf1.VOfy CreateTextLayout(string text)
+    private TextRendering.TextRendererBase CreateTextLayout(string text)
     {
       T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(c17M.P17A.g17T(text, wI8D()), (VMcZ.XMcX)null);
       return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
     }
 
-    public GOf1.VOfy.LMpd MeasureSampleLines()
+    public TextRendering.TextRendererBase.LayoutResult MeasureSampleLines()
     {
-      return CreateTextLayout(GetCasingFunction(wI8D().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).RLk4(10000d, true);
+      return CreateTextLayout(GetCasingFunction(wI8D().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).Layout(10000d, true);
     }
 
     private Func<string, string> GetCasingFunction(Quaratia.Platform.LetterCasing letterCasing)
