@@ -285,7 +285,7 @@ namespace MITEVEX
                         // limited to the available width
                         ? B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).Layout(
                             Math.Max(0d, c7X().Width - v - h7t().HLZK()), true).Size
-                        : B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).jOfA(true);
+                        : B12G.C123.T12Q(RenderString, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).GetNaturalSize(true);
 
             // oLZl is taken off at both top and bottom. For example, nodeHeight 26 with oLZl 3
             // gives a height of 20 starting at y 3.

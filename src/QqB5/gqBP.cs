@@ -945,7 +945,7 @@
   multiLine = multiLine || paragraph.Layout.GetLineMetrics().Length > 1;
   }
   
-  return new TextRendererBase.LayoutResult(new global::Geometry.Size2D(width, height).Ceiling(), rects, multiLine);
+  return new TextRendering.TextRendererBase.LayoutResult(new global::Geometry.Size2D(width, height).Ceiling(), rects, multiLine);
   
   }
   

@@ -820,12 +820,12 @@ namespace c17M
 
 		public Size2D y17P(double width, LineHeightOptions options)
 		{
-			return B12G.C123.g12o(this, options).SOfO(width, true);
+			return B12G.C123.g12o(this, options).MeasureSize(width, true);
 		}
 
 		public Size2D g175(LineHeightOptions options)
 		{
-			return B12G.C123.g12o(this, options).jOfA(true);
+			return B12G.C123.g12o(this, options).GetNaturalSize(true);
 		}
 	}
 }

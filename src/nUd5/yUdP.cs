@@ -343,7 +343,7 @@ namespace nUd5
                 layout.Draw(pak1, this.wO9U(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
                 // Link rectangles are recorded on every rich paint. Hover and click hit-testing
                 // therefore use the layout from the most recent paint.
-                Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds = layout.nOfU(this.Width);
+                Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds = layout.GetFragments(this.Width);
                 this.SetLinkBounds(bounds);
             }
             else
