@@ -436,7 +436,7 @@ namespace BUaS
 
 		private readonly pIyO.SimpleWeakEvent clearClickedHandlers = new pIyO.SimpleWeakEvent();
 
-		private static readonly IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource> layoutCache = new IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource>(50, null, false);
+		private static readonly global::Caching.LruCache<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource> layoutCache = new global::Caching.LruCache<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource>(50, null, false);
 
 		private SOWk.CacheableImageSource currentValue = SOWk.CacheableImageSource.Empty;
 

@@ -29,7 +29,7 @@ namespace Lc1K
 				return null;
 			}
 			eI6b.FI6j instance;
-			if (BcBM.bV4P(a))
+			if (BcBM.ContainsKey(a))
 			{
 				instance = BcBM[a];
 			}

@@ -288,15 +288,15 @@ namespace Lc1K
 
         internal void wcOl(bool full = true)
         {
-            this.scBA.iV4l();
+            this.scBA.Clear();
             this.RcsS().TcuK();
             // A partial reset keeps the cached snappable items and the two collections cleared
             // below.
             if (full)
             {
                 this.qcBO = null;
-                this.BcBM.iV4l();
-                this.ecBq.iV4l();
+                this.BcBM.Clear();
+                this.ecBq.Clear();
             }
         }
 

@@ -19,7 +19,7 @@ namespace Lc1K
                 // cache and the scan.
                 if (xciJ != null)
                     return xciJ;
-                if (scBA.bV4P(id))
+                if (scBA.ContainsKey(id))
                     return scBA[id];
             }
 
@@ -82,7 +82,7 @@ namespace Lc1K
         /// </summary>
         eI6b.FI6j McOD(global::Quaratia.Geometry.Vector2D id)
         {
-            if (!ecBq.bV4P(id))
+            if (!ecBq.ContainsKey(id))
                 return ecBq[id] = tcOa(id, true) as eI6b.FI6j;
 
             return ecBq[id];

@@ -58,9 +58,9 @@ namespace Lc1K
         private bool GcB1;
         private bool AcBU;
         private zVPW.PVPe<eI6b.FI6j> qcBO;
-        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, object> scBA;
-        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> BcBM;
-        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> ecBq;
+        private readonly global::Caching.LruCache<global::Quaratia.Geometry.Vector2D, object> scBA;
+        private readonly global::Caching.LruCache<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> BcBM;
+        private readonly global::Caching.LruCache<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> ecBq;
         private qsM.MsA icBL;
         private readonly zVPW.PVPe<eI6b.FI6j> ycBF;
         private readonly List<global::Geometry.Rect> AcBs;

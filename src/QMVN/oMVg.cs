@@ -5,7 +5,7 @@ namespace QMVN
 {
     public partial class oMVg
     {
-        private static readonly IV4S.RV4W<oMVg.VqNm, oMVg.dqNZ> EMIG;
+        private static readonly global::Caching.LruCache<oMVg.VqNm, oMVg.dqNZ> EMIG;
         public List<List<fAJO.cAJU>> cMIE;
         public List<List<fAJO.cAJU>> aMIw;
         public List<List<fAJO.cAJU>> gMIt;
@@ -26,7 +26,7 @@ namespace QMVN
         {
             dLvA.DLvO.MTTr();
             // The cache holds up to 500 entries, shared by every instance because it is static.
-            EMIG = new IV4S.RV4W<oMVg.VqNm, oMVg.dqNZ>(500, null, false);
+            EMIG = new global::Caching.LruCache<oMVg.VqNm, oMVg.dqNZ>(500, null, false);
         }
 
         public void aMVc(SVST.kVS9<gAg0.QAge> style)

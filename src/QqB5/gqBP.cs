@@ -374,14 +374,14 @@
   /// One cache per thread, because DirectWrite layouts and their drawing effects here are changed
   /// in place while being laid out.
   /// </summary>
-  private static System.Threading.ThreadLocal<IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>> threadLayoutCache;
+  private static System.Threading.ThreadLocal<global::Caching.LruCache<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>> threadLayoutCache;
   
   public gqBP(T1Db.CompositeTextSpan renderString, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) : base(renderString, lineHeightOption) {
   
   }
   
   
-  private static IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout> LayoutCache {
+  private static global::Caching.LruCache<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout> LayoutCache {
   
   get {
   
@@ -951,7 +951,7 @@
   
   static gqBP() {
   
-  threadLayoutCache = new System.Threading.ThreadLocal<IV4S.RV4W<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>>(CreateLayoutCache);
+  threadLayoutCache = new System.Threading.ThreadLocal<global::Caching.LruCache<TextRendering.TextRendererBase.MeasureKey, gqBP.RichTextLayout>>(CreateLayoutCache);
   
   }
   }

@@ -7,7 +7,7 @@ namespace Qv5
     public class bvP : jv7.avk
     {
     	private readonly EAkj.xAkT defaultImage;
-    	private static IV4S.RV4W<ImageKey, EAkj.xAkT> imageCache = new IV4S.RV4W<ImageKey, EAkj.xAkT>(50, null, false);
+    	private static global::Caching.LruCache<ImageKey, EAkj.xAkT> imageCache = new global::Caching.LruCache<ImageKey, EAkj.xAkT>(50, null, false);
     	private SOWk.CacheableImageSource target; //field
     	private bool labelVisible; //field
     	private EAkj.xAkT DefaultImage => defaultImage;

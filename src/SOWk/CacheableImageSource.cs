@@ -10,7 +10,7 @@ using Logging;
 using EAkj;
 using eVaz;
 using EVXj;
-using IV4S;
+using Caching;
 using KABK;
 using lIcW;
 using lLQ0;
@@ -33,9 +33,9 @@ namespace SOWk
         public static readonly CacheableImageSource Empty;
         public static readonly CacheableImageSource Missing;
         private bool stretched;
-        private static readonly RV4W<string, xAkT> smallImages;
-        private static readonly RV4W<string, xAkT> mediumImages;
-        private static readonly RV4W<string, xAkT> largeImages;
+        private static readonly LruCache<string, xAkT> smallImages;
+        private static readonly LruCache<string, xAkT> mediumImages;
+        private static readonly LruCache<string, xAkT> largeImages;
         private readonly Stream sourceStream;
         private string contentType;
         private AxImageFormat? format;
@@ -44,8 +44,8 @@ namespace SOWk
         private double dpi;
         public readonly bool Transpilable;
         private Size2D? cachedSize;
-        private static readonly RV4W<string, VectorCache> smallVectorCaches;
-        private static readonly RV4W<string, VectorCache> largeVectorCaches;
+        private static readonly LruCache<string, VectorCache> smallVectorCaches;
+        private static readonly LruCache<string, VectorCache> largeVectorCaches;
 
         public static CacheableImageSource FromPath(string fileName)
         {
@@ -70,11 +70,11 @@ namespace SOWk
 
         public static void ClearAllCaches()
         {
-            smallImages.iV4l();
-            mediumImages.iV4l();
-            largeImages.iV4l();
-            smallVectorCaches.iV4l();
-            largeVectorCaches.iV4l();
+            smallImages.Clear();
+            mediumImages.Clear();
+            largeImages.Clear();
+            smallVectorCaches.Clear();
+            largeVectorCaches.Clear();
             C123.D1px().AFN3();
         }
 
@@ -591,14 +591,14 @@ namespace SOWk
             public bool HasWarning;
             private readonly string hash;
             private readonly hMyZ document;
-            private readonly RV4W<Size2D, xAkT> renderedImages;
+            private readonly LruCache<Size2D, xAkT> renderedImages;
             // if this size is smaller than the size of the endpoint you are
             // using this in, this might start to look pixelated
             private static readonly Size2D MaxRenderSize = new Size2D(2000d, 2000d);
 
             public VectorCache(CacheableImageSource source)
             {
-                renderedImages = new RV4W<Size2D, xAkT>(5, null, true);
+                renderedImages = new LruCache<Size2D, xAkT>(5, null, true);
                 hash = source.GetHash();
                 XmlReader reader;
                 document = hMyZ.UMya(source.SourceStream, out reader);
@@ -645,7 +645,7 @@ namespace SOWk
                 // its size, so no new render happens.
                 if (reuseAny && renderedImages.Count > 0)
                 {
-                    return mVap.mVRV<xAkT, double>(renderedImages.GV8N(), image => image.Size.rMci());
+                    return mVap.mVRV<xAkT, double>(renderedImages.Values, image => image.Size.rMci());
                 }
 
                 var pngStream = C123.O127().eL2h(renderStream, AxImageFormat.Svg, renderSize, AxImageFormat.Png);
@@ -658,7 +658,7 @@ namespace SOWk
 
             public void DisposeImages()
             {
-                foreach (var cachedImage in renderedImages.GV8N())
+                foreach (var cachedImage in renderedImages.Values)
                 {
                     cachedImage.Dispose();
                 }

@@ -17,11 +17,11 @@ namespace TextRendering
         /// Each thread gets its own caches, so the caches need no locking. Entries from one thread
         /// are never visible to another.
         /// </summary>
-        private static System.Threading.ThreadLocal<IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_recentCache;
+        private static System.Threading.ThreadLocal<global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_recentCache;
 
-        private static System.Threading.ThreadLocal<IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_mainCache;
+        private static System.Threading.ThreadLocal<global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_mainCache;
 
-        private static System.Threading.ThreadLocal<IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_alternateCache;
+        private static System.Threading.ThreadLocal<global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult>> s_alternateCache;
 
         private LineHeightOptions _lineHeight;
 
@@ -36,7 +36,7 @@ namespace TextRendering
             LineHeight = lineHeight;
         }
 
-        private static IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> StoreCache
+        private static global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> StoreCache
         {
             get
             {
@@ -48,7 +48,7 @@ namespace TextRendering
             }
         }
 
-        public static IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> RecentCache
+        public static global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> RecentCache
         {
             get
             {
@@ -56,7 +56,7 @@ namespace TextRendering
             }
         }
 
-        public static IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> MainCache
+        public static global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> MainCache
         {
             get
             {
@@ -64,7 +64,7 @@ namespace TextRendering
             }
         }
 
-        public static IV4S.RV4W<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> AlternateCache
+        public static global::Caching.LruCache<TextRendererBase.MeasureKey, TextRendererBase.LayoutResult> AlternateCache
         {
             get
             {

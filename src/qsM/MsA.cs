@@ -13,8 +13,8 @@ namespace qsM
         private readonly sOKS.GOKZ tracker;
         private readonly Dictionary<cOam.GOad, string> itemNames;
         private readonly Dictionary<cOam.GOad, IEnumerable<cOam.GOad>> itemChildren;
-        private readonly IV4S.RV4W<Guid, List<R1w1.D1wy>> pendingChangesById;
-        private readonly IV4S.RV4W<Guid, List<R1w1.D1wy>> appliedChangesById;
+        private readonly global::Caching.LruCache<Guid, List<R1w1.D1wy>> pendingChangesById;
+        private readonly global::Caching.LruCache<Guid, List<R1w1.D1wy>> appliedChangesById;
         private readonly Dictionary<string, oVno.pVnh> pagesByKey;
         private readonly YMms.mMmF startupMonitor;
         private readonly pIyO.SimpleWeakEvent forwardedHandlers;

@@ -16,7 +16,7 @@ namespace yMIZ
         /// Geometry is shared across instances by value of GeometryKey, holding at most 500
         /// entries; evicted entries need no cleanup.
         /// </summary>
-        private static readonly IV4S.RV4W<JMIX.GeometryKey, JMIX.GeometryEntry> geometryCache = new(500, null, false);
+        private static readonly global::Caching.LruCache<JMIX.GeometryKey, JMIX.GeometryEntry> geometryCache = new(500, null, false);
 
         public List<List<fAJO>> cMyO;
 
@@ -52,7 +52,7 @@ namespace yMIZ
         /// Holds up to 50 rendered fill and inner-shadow images; the eviction callback disposes
         /// each image, so a cached image must not be disposed elsewhere.
         /// </summary>
-        private static readonly IV4S.RV4W<OMyv.ImageGridStyle, rMgl.OMgK> imageCache = new(50, new JVaR.kVa7<OMyv.ImageGridStyle, rMgl.OMgK>((key, entry) => entry.Image.Dispose()), false);
+        private static readonly global::Caching.LruCache<OMyv.ImageGridStyle, rMgl.OMgK> imageCache = new(50, new JVaR.kVa7<OMyv.ImageGridStyle, rMgl.OMgK>((key, entry) => entry.Image.Dispose()), false);
 
         [System.Runtime.CompilerServices.SpecialName]
         public double SMyV() => this.iMyi.Width + this.NMy9;
