@@ -980,7 +980,7 @@ namespace Abw
 		{
 			J73.F7G uri = new J73.F7G((string)url);
 			string host = uri.Uqd3() + fraD.xraI.qESJ(50512) + uri.Host;
-			G7q.N7u session = userId != Guid.Empty ? n7l.f7j.bqTl(userId) : n7l.f7j.xqTi(url, false);
+			Quaratia.User session = userId != Guid.Empty ? n7l.f7j.bqTl(userId) : n7l.f7j.xqTi(url, false);
 			if (session == null)
 			{
 				error = DfF.nf1.K2JI(fraD.xraI.qESJ(50522), new object[] { host });
@@ -1049,7 +1049,7 @@ namespace Abw
 				CookieContainer cookieContainer = null;
 				if (type == ShortcutFileType.TeamLib)
 				{
-					G7q.N7u session = userId != Guid.Empty ? n7l.f7j.bqTl(userId) : n7l.f7j.xqTi(url, false);
+					Quaratia.User session = userId != Guid.Empty ? n7l.f7j.bqTl(userId) : n7l.f7j.xqTi(url, false);
 					if (session != null)
 					{
 						cookieContainer = new CookieContainer();

@@ -16,7 +16,7 @@ namespace AccountResults {
         /// Initializes the result of an account request
         /// </summary>
         /// <param name="resultFromGateway">The result of the request from the gateway</param>
-        public AccountResult(G7q.N7u.ErhZ resultFromGateway) {
+        public AccountResult(Quaratia.User.LoginResult resultFromGateway) {
             Lraj.eraw.uYtZJ6();
             Success = resultFromGateway.Success;
             if (Success) return;

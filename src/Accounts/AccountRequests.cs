@@ -50,10 +50,10 @@ namespace Accounts {
                 [fraD.xraI.qESJ(68920)] = fraD.xraI.qESJ(1678),
                 [fraD.xraI.qESJ(68940)] = DfF.nf1.b2JF
             };
-            ((G7q.N7u)quaratiaService).mq47(null, null, null, null, null, null, null, Dwz.fwl.PYWy());
-            // mq47 runs with null account values before the request; markAsUserActive calls it
+            ((Quaratia.User)quaratiaService).Update(null, null, null, null, null, null, null, Dwz.fwl.PYWy());
+            // Update runs with null account values before the request; markAsUserActive calls it
             // with the account values only after success.
-            var resultFromGateway = G7q.N7u.Kq4q(Dwz.fwl.hYWO(((G7q.N7u)quaratiaService).Host + fraD.xraI.qESJ(68980), args, null, null, null));
+            var resultFromGateway = Quaratia.User.ParseLoginResponse(Dwz.fwl.hYWO(((Quaratia.User)quaratiaService).Host + fraD.xraI.qESJ(68980), args, null, null, null));
             var result = new RegistrationResult(resultFromGateway);
             if (result.Success) {
                 // Sign-up passes savedCredential and true for onlyIfRememberMe, while LogIn passes
@@ -67,10 +67,10 @@ namespace Accounts {
         /// </summary>
         /// <returns>The result of the login.</returns>
         public static AccountResult LogIn(object quaratiaService, object email, object password, bool rememberMe) {
-            ((G7q.N7u)quaratiaService).mq47(null, null, null, null, null, null, null, Dwz.fwl.PYWy());
+            ((Quaratia.User)quaratiaService).Update(null, null, null, null, null, null, null, Dwz.fwl.PYWy());
             // On failure the result returns before markAsUserActive, so no session values are
             // stored.
-            var resultFromGateway = G7q.N7u.Kq4q(G7q.N7u.mq4n(email, password, Dwz.fwl.PYWy(), false, string.Empty));
+            var resultFromGateway = Quaratia.User.ParseLoginResponse(Quaratia.User.PostLogin(email, password, Dwz.fwl.PYWy(), false, string.Empty));
             AccountResult result = new AccountResult(resultFromGateway);
             if (!result.Success) {
                 return result;
@@ -82,9 +82,9 @@ namespace Accounts {
         /// Stores the session of the signed-in user.
         /// </summary>
         private static void markAsUserActive(object quaratiaService, object email, object credential, object logInResult, bool rememberMe, bool onlyIfRememberMe) {
-            var gatewayResult = (G7q.N7u.ErhZ)logInResult;
-            ((G7q.N7u)quaratiaService).mq47((string)email, dUb.sUV.J2qq(credential), gatewayResult.Token, gatewayResult.UserId, false, string.Empty, null, null);
-            // Runs after mq47 has stored the e-mail, token and user id from the gateway result.
+            var gatewayResult = (Quaratia.User.LoginResult)logInResult;
+            ((Quaratia.User)quaratiaService).Update((string)email, dUb.sUV.J2qq(credential), gatewayResult.Token, gatewayResult.UserId, false, string.Empty, null, null);
+            // Runs after Update has stored the e-mail, token and user id from the gateway result.
             YOU.PingPayload.SendSignInPing(rememberMe, onlyIfRememberMe);
             arKb.wrKV.ynx5(true, false);
         }

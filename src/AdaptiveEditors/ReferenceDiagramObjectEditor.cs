@@ -14,6 +14,8 @@ using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
 using StringUtils = global::MelsaVan.StringExtensions;
+using Grid = global::Quaratia.Platform.GridPanel;
+using AdaptiveView = global::dln.ulx;
 
 namespace AdaptiveEditors
 {

@@ -25,12 +25,12 @@ namespace AppServices {
         [System.Runtime.CompilerServices.SpecialName] gUig.yUir GetModeManager();
         QUb8.RUb4 Help { get; }
         [System.Runtime.CompilerServices.SpecialName] bool GetIsInitialized();
-        XOFN.YOFg GetHostContext(NOih.xOim host);
+        XOFN.YOFg GetHostContext(Quaratia.UI.Controls.ControlHost host);
         /// <summary>
         /// When host is null the menu is shown without a specific control host.
         /// </summary>
-        void ShowMenu(JU8a.Popup menu, global::Quaratia.Geometry.Vector2D location, NOih.xOim host = null);
-        void CloseMenu(NOih.xOim host);
+        void ShowMenu(JU8a.Popup menu, global::Quaratia.Geometry.Vector2D location, Quaratia.UI.Controls.ControlHost host = null);
+        void CloseMenu(Quaratia.UI.Controls.ControlHost host);
         global::Quaratia.Geometry.Vector2D GetMenuLocation(JU8a.Popup menu);
         /// <summary>
         /// Uses a composite format string, so args must match its placeholders.
@@ -107,8 +107,8 @@ namespace AppServices {
         /// Gives the scale that applies at a screen point, which can differ between monitors with
         /// different DPI.
         /// </summary>
-        double GetScaleAt(global::Quaratia.Geometry.Vector2D point, double scale, NOih.xOim host);
-        double GetHostScale(NOih.xOim host);
+        double GetScaleAt(global::Quaratia.Geometry.Vector2D point, double scale, Quaratia.UI.Controls.ControlHost host);
+        double GetHostScale(Quaratia.UI.Controls.ControlHost host);
         Exception WrapException(Exception exception);
         /// <summary>
         /// An empty subfolder gives the temporary directory itself.

@@ -6,7 +6,7 @@ namespace AppUI {
     /// </summary>
     public interface IControlHost : XUkp.FUk2, IDisposable
     {
-        NOih.xOim WindowlessControlHost { get; }
+        Quaratia.UI.Controls.ControlHost WindowlessControlHost { get; }
         [System.Runtime.CompilerServices.SpecialName] global::Geometry.Size2D GetContentSize();
         /// <summary>
         /// Viewport is the visible area; when content is larger, ScrollLocation selects the shown

@@ -96,7 +96,7 @@ namespace Bq0e
 						// Returns the existing output without regenerating when no page changed
 						// after the refreshed file was written and no refresh happened after it
 						// either.
-						if (!PIyp.KIy2.cIUR()
+						if (!DebugTools.DebugSettings.Switch11
 							&& (!lastModified.HasValue || lastModified.Value <= writeTime)
 							&& lastRefreshTime <= writeTime)
 						{

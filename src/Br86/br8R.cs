@@ -85,7 +85,7 @@ namespace Br86
 				{
 					// The cleanup runs on success and on failure, so a thrown step still leaves
 					// the harness in its closing state.
-					if (PIyp.KIy2.OI1p())
+					if (DebugTools.DebugSettings.Switch9)
 					{
 						C123.n12P().fL5C();
 						gVZ9.dVZu(null, null);
@@ -113,9 +113,9 @@ namespace Br86
 				int num = 1 + 4 * eVaz.mVap.Count<mOlh>(application.QLna().gyor().zODK(), (Predicate<mOlh>)((mOlh file) => file.fOl5() == lLQ0.ELQe.ULf1(2338) || file.fOl5() == lLQ0.ELQe.ULf1(12554)));
 				// Random page openings each advance progress once, so they are added to the step
 				// count when the setting is positive.
-				if (PIyp.KIy2.aIO2 > 0)
+				if (DebugTools.DebugSettings.IntSetting > 0)
 				{
-					num += PIyp.KIy2.aIO2;
+					num += DebugTools.DebugSettings.IntSetting;
 				}
 				// Each file gets an equal share of 100, split evenly over its steps; with 4 files
 				// and 13 steps every step moves the bar by about 1.92.
@@ -139,9 +139,9 @@ namespace Br86
 			}
 			try
 			{
-				if (PIyp.KIy2.aIO2 > 0)
+				if (DebugTools.DebugSettings.IntSetting > 0)
 				{
-					OpenRandomPages(application, application.QLna(), PIyp.KIy2.aIO2);
+					OpenRandomPages(application, application.QLna(), DebugTools.DebugSettings.IntSetting);
 				}
 			}
 			catch (Exception inner3)
@@ -172,7 +172,7 @@ namespace Br86
 			}
 			try
 			{
-				if (!PIyp.KIy2.kIUc())
+				if (!DebugTools.DebugSettings.Switch10)
 				{
 					gVZ9.AVZe(lLQ0.ELQe.ULf1(74780), (Action)delegate
 					{

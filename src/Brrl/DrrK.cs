@@ -16,7 +16,7 @@ using I14L;
 using iU02;
 using JrBZ;
 using lLQ0;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using OMn7;
 using OrH6;
 using q1JU;
@@ -248,7 +248,7 @@ namespace Brrl
 			jUpJ.eUzG(true);
 			jUpJ.RO9Q(260.0);
 			MrgV(jUpJ);
-			GetWidgetEditorStack().Host.FOYS(ArNM);
+			GetWidgetEditorStack().Host.PreviewMouseDown += ArNM;
 			SetPageSettingsEditor(new WrHR(Client));
 			PageStyleEditor = new Orbm(Client);
 			wOMe pageEditorStack = new wOMe(true);

@@ -161,7 +161,7 @@ public abstract class RsV : mEc.hEL
     /// 获取库选项对应的根节点路径。
     /// </summary>
     /// <returns></returns>
-    public G7q.N7u iGRg()
+    public Quaratia.User iGRg()
     {
         return n7l.f7j.dqTy(_rootSelector.sYSN());
     }
@@ -172,7 +172,7 @@ public abstract class RsV : mEc.hEL
     private void RefreshServerItems()
     {
         List<string> menus = new List<string>();
-        List<G7q.N7u> list = FHt.jHD.c2ed<G7q.N7u>(n7l.f7j.hqZa());
+        List<Quaratia.User> list = FHt.jHD.c2ed<Quaratia.User>(n7l.f7j.hqZa());
         menus.Add(GetServerDisplayName(n7l.f7j.OqZV()));
 
         if (Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
@@ -199,9 +199,9 @@ public abstract class RsV : mEc.hEL
         _isLinked = false;
     }
 
-    private string GetServerDisplayName(G7q.N7u serv)
+    private string GetServerDisplayName(Quaratia.User serv)
     {
-        if (serv.Jq4a())
+        if (serv.IsQuaratia())
         {
             return dFE2() + fraD.xraI.qESJ(165060);
         }

@@ -232,10 +232,10 @@ namespace CNUY
         /// </summary>
         public void pNUt()
         {
-            NOih.xOim host = Host;
+            Quaratia.UI.Controls.ControlHost host = Host;
             if (host != null)
             {
-                host.SFrm();
+                host.Clear();
             }
         }
         /// <summary>

@@ -58,7 +58,7 @@ namespace CTn
 			base.Dispose();
 		}
 
-		protected G7q.N7u X7Kw()
+		protected Quaratia.User X7Kw()
 		{
 			return serverSelector.EGOg();
 		}
@@ -103,7 +103,7 @@ namespace CTn
 			string text;
 			// Falls back to the placeholder text when no server is selected or the check on it
 			// fails.
-			if (X7Kw() != null && X7Kw().Dq4V())
+			if (X7Kw() != null && X7Kw().IsLoggedIn())
 			{
 				text = X7Kw().Email;
 			}

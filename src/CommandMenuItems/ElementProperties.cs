@@ -36,7 +36,7 @@ namespace CommandMenuItems {
 		/// cast.
 		/// </summary>
 		public static CommandMenuItem Create(object text,object command,int itemOrder=0) { var item=new CommandMenuItem();
-			item.Text=(string)text; item.sMQs((CommandModel.Command)command); item.SetOrder(itemOrder); return item; }
+			item.Text=(string)text; item.sMQs((HMfC.RMfD)command); item.SetOrder(itemOrder); return item; }
 
 		readonly Quaratia.Platform.Component.Menus.MenuItemLocation location;
 	} // CommandMenuItem
@@ -72,11 +72,11 @@ namespace SubMenuItems {
 		public int GetRows()=>rows;
 		public void SetRows(int value) { rows=value; }
 
-		public static SubMenuItem FromCommandMap(object text,object keys,System.Collections.Generic.Dictionary<string,CommandModel.Command> commandMap,object labels,object extras,EAkj.xAkT[] images=null) =>new SubMenuItem((string)text,fMQr(keys,commandMap,labels,extras,images));
+		public static SubMenuItem FromCommandMap(object text,object keys,System.Collections.Generic.Dictionary<string,HMfC.RMfD> commandMap,object labels,object extras,EAkj.xAkT[] images=null) =>new SubMenuItem((string)text,fMQr(keys,commandMap,labels,extras,images));
 		/// <summary>
 		/// Zero columns or rows is stored as given.
 		/// </summary>
-		public static SubMenuItem FromCommands(object text,List<CommandModel.Command> commands,int columnCount=0,int rowCount=0) { var item=new SubMenuItem((string)text,vMQx(commands).ToArray());
+		public static SubMenuItem FromCommands(object text,List<HMfC.RMfD> commands,int columnCount=0,int rowCount=0) { var item=new SubMenuItem((string)text,vMQx(commands).ToArray());
 			item.SetColumns(columnCount); item.SetRows(rowCount); return item; }
 
 		ButtonCommands.ButtonCommand headerButton;
@@ -114,106 +114,6 @@ namespace ButtonCommands {
 		void AddAltShortcut(CommandModel.Shortcuts.CommandShortcut shortcut)=>iMnI().Add(shortcut);
 	} // ButtonCommand
 } // ButtonCommands
-namespace CommandModel {
-	using Commands=zLIk.gLIL;
-
-	public class Command {
-		public Command(string commandName,WMvJ.EMv8 commandInfo,string locIconLabelText=null,EAkj.xAkT locIconImageValue=null,string iconLabelText=null,EAkj.xAkT iconImageValue=null) {
-			visible=true; enabled=true;
-			name=commandName;
-			// Registers this command with its info object, so each EMv8 is tied to the Command
-			// built around it. A null commandInfo throws here.
-			info=commandInfo; commandInfo.KMnA(this);
-			locIconLabel=locIconLabelText; locIconImage=locIconImageValue; SetIconLabel(iconLabelText); SetIconImage(iconImageValue);
-		}
-
-		public string Name {
-			get=>name;
-		}
-
-		public string GetLocName()=>locName;
-		public void SetLocName(string value)=>locName=value;
-
-		public WMvJ.EMv8 Info {
-			get=>info;
-		}
-
-		public Quaratia.Constants.AxKeys Shortcut {
-			get { return Info.Shortcut.KeyData; }
-		}
-
-		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.PMnN().KeyData; }
-
-		public string GetLocIconLabel()=>locIconLabel;
-
-		public EAkj.xAkT GetLocIconImage()=>locIconImage;
-
-		public string GetIconLabel() {
-			// An empty or null own label falls back to the localized label given at construction.
-			return EVXj.StringExtensions.IsNullOrEmpty(iconLabel) ? GetLocIconLabel() : iconLabel;
-		}
-
-		public void SetIconLabel(string value) { iconLabel=value; }
-
-		/// <summary>
-		/// An explicit image set later takes precedence over the localized image. Setting null
-		/// restores the fallback.
-		/// </summary>
-		public EAkj.xAkT GetIconImage() { return iconImage ?? GetLocIconImage(); }
-		public void SetIconImage(EAkj.xAkT value) { iconImage=value; }
-
-		bool visible;
-
-		public bool Visible {
-			get=>visible;
-			// Assigning an equal value raises nothing. Handlers run only on a real change.
-			set { if(visible==value) return; visible=value; visibleChanged?.Raise(this,EventArgs.Empty); }
-		}
-
-		pIyO.SimpleWeakEvent visibleChanged;
-
-		/// <summary>
-		/// The handler list is created only when the first handler is added. Raising the event with
-		/// no handlers is a no-op.
-		/// </summary>
-		public void AddVisibleChanged(EventHandler handler) { if(visibleChanged==null) visibleChanged=new pIyO.SimpleWeakEvent(); visibleChanged.Add(handler,true); }
-		public void RemoveVisibleChanged(EventHandler handler) { visibleChanged?.Remove(handler); }
-
-		bool enabled;
-		public bool GetEnabled()=>enabled;
-		/// <summary>
-		/// Same rule as Visible: no event unless the value actually changes.
-		/// </summary>
-		public void SetEnabled(bool value) { if(enabled==value) return; enabled=value; enabledChanged?.Raise(this,EventArgs.Empty); }
-
-		pIyO.SimpleWeakEvent enabledChanged;
-
-		public void AddEnabledChanged(EventHandler handler) { if(enabledChanged==null) enabledChanged=new pIyO.SimpleWeakEvent(); enabledChanged.Add(handler,true); }
-		public void RemoveEnabledChanged(EventHandler handler) { enabledChanged?.Remove(handler); }
-
-		/// <summary>
-		/// names and infos must be object arrays. infos needs at least as many entries as names, or
-		/// indexing throws. Each pair is matched by position.
-		/// </summary>
-		public static IEnumerable<Command> CreateAll(object names,object infos) {
-			var commands=new Command[((Array)names).Length];
-			for(var i=0; i<((Array)names).Length; ++i) { var command=new Command((string)((object[])names)[i],(WMvJ.EMv8)((object[])infos)[i]); commands[i]=command; } return commands;
-		}
-
-		public void Fire()=>Info.Fire();
-		public void AddFired(EventHandler handler)=>Info.sMnj(handler);
-
-		public override string ToString()=>string.Format("{0} | {1}",Name,GetEnabled());
-
-		readonly string name;
-		string locName;
-		readonly WMvJ.EMv8 info;
-		readonly string locIconLabel;
-		readonly EAkj.xAkT locIconImage;
-		string iconLabel;
-		EAkj.xAkT iconImage;
-	}
-} // CommandModel
 namespace StyleEditCommands {
 	using Commands=zLIk.gLIL;
 

@@ -23,7 +23,7 @@ namespace ControlImplementation
         /// Maps a host to the implementation opened for it; entries are removed by implementation
         /// value when that implementation closes.
         /// </summary>
-        private readonly global::TwoWayCollections.TwoWayDictionary<NOih.xOim, GUT5.uUTP> hostImplementations;
+        private readonly global::TwoWayCollections.TwoWayDictionary<Quaratia.UI.Controls.ControlHost, GUT5.uUTP> hostImplementations;
         /// <summary>
         /// Holds the mouse-down point of a drag; reset to the sentinel whenever the left button is
         /// not held.
@@ -38,7 +38,7 @@ namespace ControlImplementation
         abstract public void ApplyContent(BMwZ.mMwX content);
         public abstract Stream ConvertImage(Stream stream, Quaratia.Platform.AxImageFormat sourceFormat, global::Geometry.Size2D size, Quaratia.Platform.AxImageFormat targetFormat);
 
-        public XOFN.YOFg GetOwner(NOih.xOim host)
+        public XOFN.YOFg GetOwner(Quaratia.UI.Controls.ControlHost host)
         {
             if (!hostImplementations.ContainsKey(host)) {
                 return null;
@@ -47,7 +47,7 @@ namespace ControlImplementation
             return popupImplementations.GetKeyFromValue(hostImplementations[host]).zUJR();
         }
 
-        public void Open(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location, NOih.xOim host = null)
+        public void Open(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location, Quaratia.UI.Controls.ControlHost host = null)
         {
             // Indexing returns null for an absent popup, so this lookup doubles as the
             // duplicate-open check.
@@ -76,7 +76,7 @@ namespace ControlImplementation
 
             // The adapter forwards context menus to the host's own adapter, which is null when no
             // host is given.
-            implementation.WindowlessControlHost.sOBS(new PopupHostAdapter(popup, host?.LOBZ()));
+            implementation.WindowlessControlHost.sOBS(new PopupHostAdapter(popup, host?.View));
 
             if (host != null) {
                 hostImplementations[host] = implementation;
@@ -185,7 +185,7 @@ namespace ControlImplementation
             }
         }
 
-        public void Close(NOih.xOim host)
+        public void Close(Quaratia.UI.Controls.ControlHost host)
         {
             if (hostImplementations.ContainsKey(host)) {
                 CloseImplementation(hostImplementations[host]);
@@ -294,7 +294,7 @@ namespace ControlImplementation
             // through LogTiming.
             var state = new OptimizationInfo() { originalImageRef = originalImageRef, sw = null };
 
-            if (PIyp.KIy2.kIUJ()) {
+            if (DebugTools.DebugSettings.Switch13) {
                 state.sw = new Stopwatch();
                 state.sw.Start();
             }
@@ -320,7 +320,7 @@ namespace ControlImplementation
 
                 state.optimizedImageRef = new SOWk.CacheableImageSource(output, lLQ0.ELQe.ULf1(2594), null, true);
 
-                if (PIyp.KIy2.kIUJ()) {
+                if (DebugTools.DebugSettings.Switch13) {
                     state.sw.Stop();
                     // Identify reads the stream, so its position is saved and restored afterwards.
                     long position = state.originalImageRef.SOXM().Position;
@@ -367,7 +367,7 @@ namespace ControlImplementation
         protected ImplBase()
         {
             popupImplementations = new global::TwoWayCollections.TwoWayDictionary<JU8a.Popup, GUT5.uUTP>();
-            hostImplementations = new global::TwoWayCollections.TwoWayDictionary<NOih.xOim, GUT5.uUTP>();
+            hostImplementations = new global::TwoWayCollections.TwoWayDictionary<Quaratia.UI.Controls.ControlHost, GUT5.uUTP>();
             dragStartLocation = global::Quaratia.Geometry.Vector2D.NaN;
         }
 

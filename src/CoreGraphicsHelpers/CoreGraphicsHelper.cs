@@ -10,6 +10,7 @@ using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxPen = global::Rendering.Stroke;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace CoreGraphicsHelpers
 {

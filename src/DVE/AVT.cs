@@ -1,3 +1,4 @@
+using Theme = global::Quaratia.RP.Core.Theme;
 namespace DVE
 {
 	using System;

@@ -1691,10 +1691,10 @@ namespace Dg9N
                 this.NgHn.QVOQ(view.aVAW);
             }
 
-            NOih.xOim host = row.Host;
+            Quaratia.UI.Controls.ControlHost host = row.Host;
             if (host != null)
             {
-                host.tFrb();
+                host.Refresh();
             }
 
             this.Gg9X(row.MLKV());

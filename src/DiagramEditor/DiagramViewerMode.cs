@@ -9,6 +9,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Reinforced.Typings.Attributes;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using Quaratia.Utils;
 
 namespace DiagramEditor
 {

@@ -4,7 +4,7 @@ namespace Diagrams {
     /// </summary>
     public interface IOuterObjectOwner
     {
-        [System.Runtime.CompilerServices.SpecialName] NOih.xOim GetOuterObjectHost();
+        [System.Runtime.CompilerServices.SpecialName] Quaratia.UI.Controls.ControlHost GetOuterObjectHost();
         void CloseOuterObjects();
     }
 }

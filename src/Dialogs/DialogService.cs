@@ -41,7 +41,7 @@ namespace Dialogs
             NcI9.wcIs window = null;
 
             // When this check holds no dialog is shown and None is returned.
-            if (PIyp.KIy2.OI1p())
+            if (DebugTools.DebugSettings.Switch9)
             {
                 return Quaratia.Platform.AxDialogResult.None;
             }

@@ -247,7 +247,7 @@ namespace Dr4r
                         // Takes the latest change time across the page and its package ids; null
                         // means none has a recorded change.
                         DateTime? lastChange = Enumerable.Max<Guid, DateTime?>(Enumerable.Union<Guid>(packageIds, requestedPage), (Guid pkgId) => document.QLna().GyhM(pkgId));
-                        if (!PIyp.KIy2.cIUR())
+                        if (!DebugTools.DebugSettings.Switch11)
                         {
                             if ((!lastChange.HasValue || lastChange.Value <= fileTime) && invalidatedAt <= fileTime)
                             {

@@ -10,7 +10,7 @@ using HVnm;
 using I14L;
 using iU02;
 using Newtonsoft.Json;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using OMn7;
 using pU1q;
 using qMh0;
@@ -374,15 +374,15 @@ namespace DrNV
 		{
 		}
 		
-		protected NOih.xOim wrNC;
+		protected Quaratia.UI.Controls.ControlHost wrNC;
 		
-		public virtual NOih.xOim NLee()
+		public virtual Quaratia.UI.Controls.ControlHost NLee()
 		{
 			// Without an explicit host, the pane only reports Host if that host's dock claims this
 			// pane. Otherwise it reports no host.
 			if (wrNC == null)
 			{
-				var dock = Host.jOYb();
+				var dock = Host.FocusedControl;
 				if (dock != null)
 				{
 					if (dock.COFm(this))
@@ -395,7 +395,7 @@ namespace DrNV
 			return wrNC;
 		}
 		
-		public virtual void oLSG(NOih.xOim host)
+		public virtual void oLSG(Quaratia.UI.Controls.ControlHost host)
 		{
 			// Reassigning the same host does nothing, so handlers are not attached twice.
 			if (!ReferenceEquals(wrNC, host))
@@ -404,14 +404,14 @@ namespace DrNV
 				{
 					// Handlers come off the old host before the field changes. Otherwise the old
 					// host would keep calling back into this pane.
-					wrNC.iOYw(OnHostChanged);
-					wrNC.sOYD(OnHostChanged);
+					wrNC.Changed -= OnHostChanged;
+					wrNC.FocusedControlChanged -= OnHostChanged;
 				}
 				wrNC = host;
 				if (wrNC != null)
 				{
-					wrNC.cOYE(OnHostChanged);
-					wrNC.pOY7(OnHostChanged);
+					wrNC.Changed += OnHostChanged;
+					wrNC.FocusedControlChanged += OnHostChanged;
 				}
 				// The client is told about every real host change, including a change to null.
 				aLe0();
@@ -435,7 +435,7 @@ namespace DrNV
 		
 		protected void ArNM(object sender, q1JU.P1J1 e)
 		{
-			lLSA((NOih.xOim)sender, I14L.g14q.HandlingType.None);
+			lLSA((Quaratia.UI.Controls.ControlHost)sender, I14L.g14q.HandlingType.None);
 		}
 		
 		protected void wrNq(object sender, q1JU.P1J1 e)
@@ -448,7 +448,7 @@ namespace DrNV
 			lLSA(((XOFN.YOFg)sender).Host, I14L.g14q.HandlingType.None);
 		}
 		
-		public virtual void lLSA(NOih.xOim host, I14L.g14q.HandlingType handling = I14L.g14q.HandlingType.None)
+		public virtual void lLSA(Quaratia.UI.Controls.ControlHost host, I14L.g14q.HandlingType handling = I14L.g14q.HandlingType.None)
 		{
 			// The host is recorded before the client is notified, so the client sees the new host
 			// when it handles the activation.

@@ -16,6 +16,7 @@ using Quaratia.Utils.Extensions;
 using Quaratia.Utils.Safe;
 
 using Actions = Quaratia.Model.Actions;
+using Quaratia.Platform;
 
 namespace ECv
 {

@@ -71,7 +71,7 @@ namespace EOAm
         {
             // Called before the release is raised so slider handlers see the thumb already
             // released.
-            this.Host.COiZ();
+            this.Host.ResetCursor();
             this.COF6(false, false);
             base.zLWM(e);
             this.uOAQ().RaiseThumbReleased(e);
@@ -107,7 +107,7 @@ namespace EOAm
             }
             else
             {
-                this.Host.COiZ();
+                this.Host.ResetCursor();
             }
         }
     }

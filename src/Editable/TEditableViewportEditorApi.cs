@@ -9,6 +9,7 @@ using Helper;
 using Utility;
 using ViewInterface;
 using RectD = global::Geometry.Rect;
+using S2p;
 
 #endregion
 

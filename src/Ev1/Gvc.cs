@@ -12,9 +12,9 @@ namespace Ev1
 		private sWC.MWO BtnDelete;
 		private rCi.QCX PanelUserList;
 		
-		private readonly List<global::G7q.N7u> LoginServerList = new List<global::G7q.N7u>();
-		private List<global::G7q.N7u> AddedServerList = new List<global::G7q.N7u>();
-		private global::G7q.N7u User_Current = null;
+		private readonly List<global::Quaratia.User> LoginServerList = new List<global::Quaratia.User>();
+		private List<global::Quaratia.User> AddedServerList = new List<global::Quaratia.User>();
+		private global::Quaratia.User User_Current = null;
 		
 		private void InitializeComponent()
 		{
@@ -95,14 +95,14 @@ namespace Ev1
 			PanelUserList.dY7H();
 		}
 
-		private void AddUser(global::G7q.N7u p)
+		private void AddUser(global::Quaratia.User p)
 		{
 			LoginServerList.Add(p);
 			AddUserRow(p);
 			AddedServerList.Add(p);
 		}
 
-		private void AddUserRow(global::G7q.N7u loginServer)
+		private void AddUserRow(global::Quaratia.User loginServer)
 		{
 			AddRow(getUserAddress(loginServer), getUserStatus(loginServer));
 		}
@@ -114,7 +114,7 @@ namespace Ev1
 		
 		private void DeleteUser(int delIndex)
 		{
-			Guid deletedGuid = getCurUser().kq45();
+			Guid deletedGuid = getCurUser().GetSid();
 			AddedServerList.Remove(getCurUser());
 			LoginServerList.RemoveAt(delIndex);
 			PanelUserList.hYjB(delIndex);
@@ -133,8 +133,8 @@ namespace Ev1
 
 		private void EditUser()
 		{
-			var edited = getCurUser().Hq41();
-			if (aQn.sQx.kGwi(edited, false, false, false) != AxDialogResult.OK && !(edited.eq4J() == 0 && edited.Dq4V()))
+			var edited = getCurUser().Clone();
+			if (aQn.sQx.kGwi(edited, false, false, false) != AxDialogResult.OK && !(edited.GetLoginType() == 0 && edited.IsLoggedIn()))
 				return;
 			
 			int selection = PanelUserList.EYO7();
@@ -142,25 +142,25 @@ namespace Ev1
 			RefreshCtrl(selection);
 		}
 
-		private string getUserStatus(global::G7q.N7u p)
+		private string getUserStatus(global::Quaratia.User p)
 		{
 			if (hUM.aUs.D2qK(p.Email))
 				return "";
 			
-			string strDef = p.Iq4U();
-			Guid defaultGuid = (User_Current != null ? User_Current.kq45() : n7l.f7j.KqZp());
-			if (p.kq45() == defaultGuid) {
+			string strDef = p.DisplayName;
+			Guid defaultGuid = (User_Current != null ? User_Current.GetSid() : n7l.f7j.KqZp());
+			if (p.GetSid() == defaultGuid) {
 				strDef = string.Concat(strDef, fraD.xraI.qESJ(114344));
 			}
-			if (!p.Dq4V()) {
+			if (!p.IsLoggedIn()) {
 				strDef = string.Concat(strDef, fraD.xraI.qESJ(22062), DfF.nf1.i2JE(fraD.xraI.qESJ(114368)), fraD.xraI.qESJ(22070));
 			}
 			return strDef;
 		}
 		
-		private string getUserAddress(global::G7q.N7u p)
+		private string getUserAddress(global::Quaratia.User p)
 		{
-			if (p.Jq4a()) {
+			if (p.IsQuaratia()) {
 				return DfF.nf1.i2JE(fraD.xraI.qESJ(114392));
 			}
 			return p.Host;
@@ -197,12 +197,12 @@ namespace Ev1
 		private void BtnDelete_Click(object sender, P57.H55 e)
 		{
 			int delIndex = PanelUserList.EYO7();
-			Guid selectedGuid = getCurUser().kq45();
+			Guid selectedGuid = getCurUser().GetSid();
 			
-			if (User_Current != null && selectedGuid == User_Current.kq45()) {
+			if (User_Current != null && selectedGuid == User_Current.GetSid()) {
 				User_Current = null;
 			}
-			if (getCurUser().kq45() == n7l.f7j.KqZp()) {
+			if (getCurUser().GetSid() == n7l.f7j.KqZp()) {
 				User_Current = LoginServerList[0];
 			}
 			
@@ -210,12 +210,12 @@ namespace Ev1
 			RefreshCtrl(Math.Min(delIndex, LoginServerList.Count - 1));
 		}
 		
-		private global::G7q.N7u getCurUser()
+		private global::Quaratia.User getCurUser()
 		{
 			return LoginServerList[PanelUserList.EYO7()];
 		}
 
-		public global::G7q.N7u Y79y()
+		public global::Quaratia.User Y79y()
 		{
 			return User_Current;
 		}
@@ -232,7 +232,7 @@ namespace Ev1
 			if (selection < 0 || selection >= LoginServerList.Count)
 				return;
 			
-			LoginServerList[selection].Gq4g();
+			LoginServerList[selection].ClearCredentials();
 			RefreshCtrl(selection);
 		}
 
@@ -245,7 +245,7 @@ namespace Ev1
 		{
 			int newId = n7l.f7j.WqTE();
 			var loginType = (AddTypeList.sYSN() != 0 ? LoginType.Enterprise : LoginType.Account);
-			var userNew = new global::G7q.N7u(newId, loginType, Guid.NewGuid());
+			var userNew = new global::Quaratia.User(newId, loginType, Guid.NewGuid());
 			AddTypeList.sYUa();
 			
 			if (aQn.sQx.kGwi(userNew, false, false, false) == AxDialogResult.OK || n7l.f7j.DqTJ(newId) != null) {

@@ -7,6 +7,7 @@ using Quaratia.Platform.Entities;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.AxDM.StyleInternal;
 using AxBrush = global::PrKP.xrK4;
+using AdaptiveView = global::dln.ulx;
 
 namespace FRF
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
+using AdaptiveView = global::dln.ulx;
 
 namespace FRF
 {

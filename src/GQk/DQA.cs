@@ -26,7 +26,7 @@ namespace GQk
 
 		private sWC.MWO moreInfoLink;
 
-		private readonly G7q.N7u account;
+		private readonly Quaratia.User account;
 
 		private bool isCreatingAccount;
 
@@ -141,7 +141,7 @@ namespace GQk
 					else
 						mode = Mode.LicensedKey;
 				}
-				else if (account.Dq4V())
+				else if (account.IsLoggedIn())
 					mode = Mode.UnlicensedSignedIn;
 				else
 					mode = Mode.UnlicensedSignedOut;
@@ -156,7 +156,7 @@ namespace GQk
 		{
 			// The flag is set only on the transition from signed out to signed in without a
 			// license. This picks the matching title in RefreshView.
-			if (mode == Mode.UnlicensedSignedOut && account.Dq4V() && !arKb.wrKV.Tn99())
+			if (mode == Mode.UnlicensedSignedOut && account.IsLoggedIn() && !arKb.wrKV.Tn99())
 				signedInWithoutLicense = true;
 
 			RefreshView();
@@ -680,11 +680,11 @@ namespace GQk
 					// cannot process the same session twice.
 					StopPolling();
 
-					account.mq47(ssoResponse.userEmail, dUb.sUV.J2qq(fraD.xraI.qESJ(132962)), ssoResponse.authToken, ssoResponse.userId, true, "", null, null);
+					account.Update(ssoResponse.userEmail, dUb.sUV.J2qq(fraD.xraI.qESJ(132962)), ssoResponse.authToken, ssoResponse.userId, true, "", null, null);
 
 					// pollingActive stays true if the stored credentials do not report signed in,
 					// so a later window activation can poll again.
-					if (!account.Dq4V())
+					if (!account.IsLoggedIn())
 						return;
 
 					pollingActive = false;
@@ -754,7 +754,7 @@ namespace GQk
 				title = DfF.nf1.i2JE(fraD.xraI.qESJ(187108));
 			else if (isCreatingAccount)
 				title = DfF.nf1.i2JE(fraD.xraI.qESJ(185728));
-			else if (IsSignIn() && account.Dq4V())
+			else if (IsSignIn() && account.IsLoggedIn())
 				title = DfF.nf1.i2JE(fraD.xraI.qESJ(187072));
 			else
 				title = DfF.nf1.i2JE(fraD.xraI.qESJ(185666));
@@ -772,7 +772,7 @@ namespace GQk
 				description = DfF.nf1.i2JE(fraD.xraI.qESJ(187628));
 			else if (isCreatingAccount)
 				description = DfF.nf1.i2JE(fraD.xraI.qESJ(187482));
-			else if (IsSignIn() && account.Dq4V())
+			else if (IsSignIn() && account.IsLoggedIn())
 				description = DfF.nf1.i2JE(fraD.xraI.qESJ(187372));
 			else
 				description = DfF.nf1.i2JE(fraD.xraI.qESJ(187264));
@@ -795,7 +795,7 @@ namespace GQk
 				primaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(186912));
 			else if (isCreatingAccount)
 				primaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(188502));
-			else if (account.Dq4V())
+			else if (account.IsLoggedIn())
 				primaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(188438));
 			else
 				primaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(186010));
@@ -818,7 +818,7 @@ namespace GQk
 				secondaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(188628));
 			else if (isCreatingAccount)
 				secondaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(186010));
-			else if (account.Dq4V())
+			else if (account.IsLoggedIn())
 				secondaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(188584));
 			else
 				secondaryText = DfF.nf1.i2JE(fraD.xraI.qESJ(188502));
@@ -852,7 +852,7 @@ namespace GQk
 
 			// The e-mail is shown only in states where an account is signed in. A null Email
 			// becomes an empty label.
-			if ((IsSignIn() && account.Dq4V()) || IsUnlicensedSignedIn() || IsLicensedAssigned())
+			if ((IsSignIn() && account.IsLoggedIn()) || IsUnlicensedSignedIn() || IsLicensedAssigned())
 				emailLabel.Text = account.Email ?? "";
 			else
 				emailLabel.Text = "";

@@ -1191,7 +1191,7 @@ namespace HrFi
             }
             staticFieldsEditor.CRa();
             staticFieldsPopup.Position = new global::Quaratia.Geometry.Vector2D(0, overflowButton.Height);
-            overflowButton.Host.DOiv(staticFieldsPopup);
+            overflowButton.Host.BeginDrag(staticFieldsPopup);
         }
 
         private void OnStaticFieldsApplied(object sender, System.EventArgs e)

@@ -31,7 +31,7 @@ namespace I45 {
 		private wWE.mWT secondaryDropDown;
 		private sWC.MWO optionsControl;
 		private XLx.eLb serverConfiguration;
-		private readonly TwoWayCollections.TwoWayDictionary<int, G7q.N7u> loginsByIndex = new TwoWayCollections.TwoWayDictionary<int, G7q.N7u>();
+		private readonly TwoWayCollections.TwoWayDictionary<int, Quaratia.User> loginsByIndex = new TwoWayCollections.TwoWayDictionary<int, Quaratia.User>();
 		private int addServerIndex = -1;
 		private int previousServerIndex;
 		private bool changingServer;
@@ -109,7 +109,7 @@ namespace I45 {
 			// The Update panel needs the prototype info for the selected login before it is shown.
 			if (initialPublishType == Quaratia.Platform.WindowlessControls.PublishType.Update)
 			{
-				updatePanel.IG7F(XG2O().Lq42(PrototypeId));
+				updatePanel.IG7F(XG2O().GetEndPoint(PrototypeId));
 				aFE5(updatePanel);
 			}
 			D7NI().H7Cg(OnDialogLoaded);
@@ -183,7 +183,7 @@ namespace I45 {
 			loginsByIndex.Clear();
 			var list = new List<string>();
 			bool allowMultipleServers = Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers;
-			List<G7q.N7u> logins = n7l.f7j.hqZa().ToList();
+			List<Quaratia.User> logins = n7l.f7j.hqZa().ToList();
 			string item = DfF.nf1.i2JE(fraD.xraI.qESJ(149378));
 			list.Add(item);
 			loginsByIndex.Add(0, logins[0]);
@@ -230,11 +230,11 @@ namespace I45 {
 		/// Priority: the login saved by id, then by last publish host, then by last publish
 		/// address, then the team workspace login, then the fallback from QqZB.
 		/// </summary>
-		private G7q.N7u GetDefaultLogin()
+		private Quaratia.User GetDefaultLogin()
 		{
 			Quaratia.Core.Document documentSettings = Client.MF3x().DocumentSettings;
 			var    team             = Client.MF3x().Team;
-			G7q.N7u result;
+			Quaratia.User result;
 			if (team == null || team.HqnK() is not { } teamWorkspace)
 			{
 				result = null;
@@ -244,7 +244,7 @@ namespace I45 {
 				result = teamWorkspace.wYap();
 			}
 			var lastUsedLogin = result;
-			G7q.N7u decision;
+			Quaratia.User decision;
 			if (documentSettings.LastUsedLoginId != Guid.Empty)
 			{
 				decision = n7l.f7j.DqTR(documentSettings.LastUsedLoginId);
@@ -254,7 +254,7 @@ namespace I45 {
 				decision = null;
 			}
 			var value = decision;
-			G7q.N7u n7u;
+			Quaratia.User n7u;
 			if ((!hUM.aUs.D2qK(documentSettings.LastUsedPublishHost)))
 			{
 				n7u = n7l.f7j.xqTi(documentSettings.LastUsedPublishHost, false);
@@ -264,7 +264,7 @@ namespace I45 {
 				n7u = null;
 			}
 			var n7u2 = n7u;
-			G7q.N7u n7u3;
+			Quaratia.User n7u3;
 			if ((!hUM.aUs.D2qK(documentSettings.LastUsedPublishAddress)))
 			{
 				n7u3 = n7l.f7j.xqTi(documentSettings.LastUsedPublishAddress, true);
@@ -289,9 +289,9 @@ namespace I45 {
 		/// Matches on host, email and token together. Two logins for the same host with different
 		/// accounts stay distinct. Returns -1 when nothing matches.
 		/// </summary>
-		private int IndexOfLogin(G7q.N7u login)
+		private int IndexOfLogin(Quaratia.User login)
 		{
-			KeyValuePair<int,G7q.N7u> keyValuePair = loginsByIndex.FirstOrDefault(pair =>
+			KeyValuePair<int,Quaratia.User> keyValuePair = loginsByIndex.FirstOrDefault(pair =>
 				pair.Value.Host == login.Host && pair.Value.Email == login.Email && pair.Value.Token == login.Token);
 			if (keyValuePair.Value != null)
 			{
@@ -309,23 +309,23 @@ namespace I45 {
 			string result;
 			try
 			{
-				result = new Uri(((G7q.N7u) login).Host).Host;
+				result = new Uri(((Quaratia.User) login).Host).Host;
 			}
 			catch
 			{
-				result = ((G7q.N7u) login).Host;
+				result = ((Quaratia.User) login).Host;
 			}
-			if (!string.IsNullOrWhiteSpace(((G7q.N7u) login).Email))
+			if (!string.IsNullOrWhiteSpace(((Quaratia.User) login).Email))
 			{
-				result = string.Concat(result, fraD.xraI.qESJ(35694), ((G7q.N7u) login).Email);
+				result = string.Concat(result, fraD.xraI.qESJ(35694), ((Quaratia.User) login).Email);
 			}
 			return result;
 		}
 		
 		[SpecialName]
-		public G7q.N7u XG2O()
+		public Quaratia.User XG2O()
 		{
-			G7q.N7u result;
+			Quaratia.User result;
 			// The local entry and the add-server entry have no mapping, so the result is null for
 			// them.
 			if (loginsByIndex.TryGetValue(serverDropDown.sYSN(), out var n7u)) result = n7u;
@@ -334,7 +334,7 @@ namespace I45 {
 		}
 		
 		[SpecialName]
-		public void AG22(G7q.N7u login)
+		public void AG22(Quaratia.User login)
 		{
 			serverDropDown.fYS0(loginsByIndex.GetKeyFromValue(login));
 		}
@@ -485,10 +485,10 @@ namespace I45 {
 			if (!h7z8()) return;
 			Aj8.tja teamWorkspace = Client.MF3x().Team.HqnK();
 			if (teamWorkspace == null) return;
-			G7q.N7u login = teamWorkspace.wYap();
+			Quaratia.User login = teamWorkspace.wYap();
 			if (login == null) return;
 			// Ignores revision events for logins other than the team workspace login.
-			if (e.NqT2() != login.yq43()) return;
+			if (e.NqT2() != login.GetId()) return;
 			RefreshTeamWorkspace(teamWorkspace);
 		}
 		
@@ -649,7 +649,7 @@ namespace I45 {
 					aFE5(newPrototypePanel);
 					break;
 				case Quaratia.Platform.WindowlessControls.PublishType.Update:
-					updatePanel.IG7F(XG2O().Lq42(PrototypeId));
+					updatePanel.IG7F(XG2O().GetEndPoint(PrototypeId));
 					aFE5(updatePanel);
 					break;
 				case Quaratia.Platform.WindowlessControls.PublishType.Overwrite:
@@ -805,8 +805,8 @@ namespace I45 {
 			// message. Local output is not affected.
 			if (W7zH() != localPanel && Quaratia.Platform.Configuration.Configurations.IsBeta)
 			{
-				G7q.N7u n7u = XG2O();
-				if (n7u != null && n7u.eq4J() == Quaratia.Platform.LoginType.Onprem)
+				Quaratia.User n7u = XG2O();
+				if (n7u != null && n7u.GetLoginType() == Quaratia.Platform.LoginType.Onprem)
 				{
 					B7o.O78.oq5W(DfF.nf1.i2JE(fraD.xraI.qESJ(149532)), DfF.nf1.i2JE(fraD.xraI.qESJ(149804)));
 					return;
@@ -888,11 +888,11 @@ namespace I45 {
 			dictionary[fraD.xraI.qESJ(149874)] = length.ToString();
 			dictionary[fraD.xraI.qESJ(4998)] = xiV.HiK.c2mf.ToString();
 			dictionary[fraD.xraI.qESJ(74100)] = dUb.sUV.U2qY(XG2O().Password);
-			dictionary[fraD.xraI.qESJ(74010)] = XG2O().vq4T();
+			dictionary[fraD.xraI.qESJ(74010)] = XG2O().GetObserverCode();
 			dictionary[fraD.xraI.qESJ(68940)] = DfF.nf1.b2JF;
 			bool isNewDesign = AG2n() == Quaratia.Platform.WindowlessControls.PublishType.Initial || AG2n() == Quaratia.Platform.WindowlessControls.PublishType.Overwrite;
 			dictionary[fraD.xraI.qESJ(74056)] = isNewDesign.ToString();
-			if (XG2O().rq4W())
+			if (XG2O().GetObserverMode())
 			{
 				dictionary[fraD.xraI.qESJ(74072)] = XG2O().Token;
 			}
@@ -953,7 +953,7 @@ namespace I45 {
 			{
 				return true;
 			}
-			// An expired login is marked through Gq4g, and the server's message is shown.
+			// An expired login is marked through ClearCredentials, and the server's message is shown.
 			if (HandleLoginExpired(response))
 			{
 				error = (string)response[fraD.xraI.qESJ(68828)];
@@ -984,7 +984,7 @@ namespace I45 {
 		{
 			if (response.ContainsKey(fraD.xraI.qESJ(73612)) && (bool)response[fraD.xraI.qESJ(73612)])
 			{
-				XG2O().Gq4g();
+				XG2O().ClearCredentials();
 				return true;
 			}
 			return false;

@@ -366,7 +366,7 @@ namespace INV
 			{
 				return;
 			}
-			Wrkl.irkj.SignOutValdeRo.fchP(n7l.f7j.OqZV().Dq4V());
+			Wrkl.irkj.SignOutValdeRo.fchP(n7l.f7j.OqZV().IsLoggedIn());
 		}
 
 		private void OnRecentFileCommandRemoved(object sender, C5a.j5B<DrkD.irkI> e)
@@ -1609,7 +1609,7 @@ namespace INV
 
 		private void OnAccountAction(object sender, EventArgs e)
 		{
-			n7l.f7j.OqZV().Gq4g();
+			n7l.f7j.OqZV().ClearCredentials();
 		}
 
 		public static void Gkl(object sender, object e)
@@ -2056,7 +2056,7 @@ namespace INV
 				EFY6().GcUm(fraD.xraI.qESJ(28162)).Visible = false;
 			}
 			UpdateTeamMenuVisibility();
-			Wrkl.irkj.SignOutValdeRo.fchP(n7l.f7j.OqZV().Dq4V());
+			Wrkl.irkj.SignOutValdeRo.fchP(n7l.f7j.OqZV().IsLoggedIn());
 		}
 
 		/// <summary>
@@ -2093,7 +2093,7 @@ namespace INV
 
 		private void OnActivityTimer(object sender, EventArgs e)
 		{
-			G7q.N7u user = n7l.f7j.QqZB();
+			Quaratia.User user = n7l.f7j.QqZB();
 			zOY.UserLoginInfo account = B76.u7H.tqy0(n7l.f7j.QqZB().UserId);
 			DateTime? lastActivity;
 			if (account == null)

@@ -87,7 +87,7 @@ namespace IcPJ
             this.auxiliaryEditor = auxiliary;
         }
 
-        public NOih.xOim NLee()
+        public Quaratia.UI.Controls.ControlHost NLee()
         {
             return this.Editor.Host;
         }
@@ -97,8 +97,8 @@ namespace IcPJ
             // The editor may have no host yet, so hooking and unhooking are skipped then.
             if (this.NLee() != null)
             {
-                this.NLee().FOYS(OnHostEvent);
-                this.NLee().cOYE(OnHostNotified);
+                this.NLee().PreviewMouseDown += OnHostEvent;
+                this.NLee().Changed += OnHostNotified;
             }
         }
 
@@ -106,8 +106,8 @@ namespace IcPJ
         {
             if (this.NLee() != null)
             {
-                this.NLee().GOYu(OnHostEvent);
-                this.NLee().iOYw(OnHostNotified);
+                this.NLee().PreviewMouseDown -= OnHostEvent;
+                this.NLee().Changed -= OnHostNotified;
             }
         }
 

@@ -34,7 +34,7 @@ using Size2D = global::Geometry.Size2D;
 using lMoT;
 using m12L;
 using Ngb0;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using OMvo;
 using pU1q;
 using pA5n = global::Geometry.Rect;
@@ -746,7 +746,7 @@ namespace IgNh
 			if (!bup())
 			{
 				xOim host = Host;
-				YOFg focused = ((host != null) ? host.jOYb() : null);
+				YOFg focused = ((host != null) ? host.FocusedControl : null);
 				i7G current = LZs(Sus());
 				// The selection is cleared when focus has moved to something other than the
 				// selected item or one of its parts.

@@ -8,6 +8,7 @@ using Utilities;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
 using GridLayout = global::Quaratia.Platform.GridPanel;
+using Label = global::eCr.MCy;
 
 namespace Inclusion
 {

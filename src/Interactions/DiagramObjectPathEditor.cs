@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using DiagramObjectPath = global::iygO.AygU;
+using S2p;
 
 namespace Interactions
 {

@@ -16,7 +16,7 @@ namespace JU8a
     using Size2D = global::Geometry.Size2D;
     using lIy9;
     using m12L;
-    using NOih;
+    using xOim = Quaratia.UI.Controls.ControlHost;
     using pIyO;
     using pA5n = global::Geometry.Rect;
     using q1JU;
@@ -721,7 +721,7 @@ namespace JU8a
             {
                 return false;
             }
-            YUR4 editor = hostView.LOBZ();
+            YUR4 editor = hostView.View;
             if (editor == null)
             {
                 return false;

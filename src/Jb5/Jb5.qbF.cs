@@ -642,7 +642,7 @@ namespace Jb5
 					SelectLibrary(item.Caption, !item.Fj1Q && !item.hj1K);
 					return;
 				}
-				G7q.N7u nN = item.GetUser();
+				Quaratia.User nN = item.GetUser();
 				// The shortcut type is resolved once and cached on the item. Only library and
 				// team-library targets are accepted; anything else reports an error and selects
 				// nothing.

@@ -27,7 +27,7 @@ using rVaK;
 using vOfd;
 using QOEi;
 using YbhT;
-using PIyp;
+using DebugTools;
 using YVS5;
 using bOe7;
 using ilBQ;
@@ -123,7 +123,7 @@ public partial class IymE : jODF, IDisposable {
 
 /// <summary>
 /// Starts collecting load errors instead of throwing them. Returns null, leaving any current list
-/// untouched, when collection is already active or when PIyp.KIy2.OI1p() holds; the caller's using
+/// untouched, when collection is already active or when DebugTools.DebugSettings.Switch9 holds; the caller's using
 /// block then disposes nothing.
 /// </summary>
 public IDisposable tyhq(bool throwErrors = true) {
@@ -133,7 +133,7 @@ public IDisposable tyhq(bool throwErrors = true) {
 	if(kyoi()) {
 		return null;
 	}
-	if(PIyp.KIy2.OI1p()) {
+	if(DebugTools.DebugSettings.Switch9) {
 		return null;
 	}
 	uyQc = new List<GVXO>();

@@ -1174,10 +1174,10 @@ namespace KUQl
             UpdateLayout();
             if (editing)
             {
-                NOih.xOim host = Host;
+                Quaratia.UI.Controls.ControlHost host = Host;
                 // While editing, a resize asks the host to keep the control in view with a 10-unit
                 // margin.
-                host?.iOiC(rOs2() + 10d, false);
+                host?.ScrollIntoView(rOs2() + 10d, false);
             }
             base.OnResize(a);
         }

@@ -16,7 +16,7 @@ namespace Kxm
 
         public ShortcutFileType FileType;
 
-        private G7q.N7u user;
+        private Quaratia.User user;
 
         private bool isActive;
 
@@ -44,7 +44,7 @@ namespace Kxm
         {
             get
             {
-                G7q.N7u owner = GetUser();
+                Quaratia.User owner = GetUser();
                 if (owner != null)
                 {
                     return owner.UserId;
@@ -53,12 +53,12 @@ namespace Kxm
             }
         }
 
-        public G7q.N7u GetUser()
+        public Quaratia.User GetUser()
         {
             return this.user;
         }
 
-        public void SetUser(G7q.N7u value)
+        public void SetUser(Quaratia.User value)
         {
             this.user = value;
         }

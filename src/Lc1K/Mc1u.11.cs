@@ -82,7 +82,7 @@ namespace Lc1K
             CenterView(false);
             if (!yVal.HasValue)
                 return;
-            NOih.xOim scroller = Hcsj();
+            Quaratia.UI.Controls.ControlHost scroller = Hcsj();
             PointD scrollLocation = Hcsj().ScrollLocation;
             scroller.ScrollLocation = new PointD(scrollLocation.X, yVal.Value);
         }
@@ -121,7 +121,7 @@ namespace Lc1K
             // Never scroll to a negative X, so a page wider than the client is pinned to its left
             // edge instead of centered.
             diagramBounds.X = Math.Max(0d, diagramBounds.X);
-            NOih.xOim scroller = Hcsj();
+            Quaratia.UI.Controls.ControlHost scroller = Hcsj();
             double x = -diagramBounds.X;
             int y;
             // A page with zero height gets no top band.

@@ -40,8 +40,8 @@ namespace Lc1K
 		/// </summary>
 		public IDisposable ecMO()
 		{
-			NOih.xOim source = this.Hcsj();
-			return source != null ? source.XFre() : null;
+			Quaratia.UI.Controls.ControlHost source = this.Hcsj();
+			return source != null ? source.BeginUpdate() : null;
 		}
 
 		private void xcMA(object a, R1w1.D1wy.m1lL b)

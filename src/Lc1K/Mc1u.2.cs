@@ -278,7 +278,7 @@ namespace Lc1K
 
         private void ocUN()
         {
-            global::Geometry.Size2D frame = HciR.Host.BFxx();
+            global::Geometry.Size2D frame = HciR.Host.ViewportSize;
             if (frame.IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
             {
                 return;
@@ -353,7 +353,7 @@ namespace Lc1K
 
         private void ocUI()
         {
-            if (HciR.Host.BFxx().IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
+            if (HciR.Host.ViewportSize.IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
             {
                 return;
             }
@@ -376,7 +376,7 @@ namespace Lc1K
 
         private void RcUy()
         {
-            global::Geometry.Size2D frame = HciR.Host.BFxx();
+            global::Geometry.Size2D frame = HciR.Host.ViewportSize;
             if (frame.IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
             {
                 return;

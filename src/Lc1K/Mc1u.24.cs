@@ -66,7 +66,7 @@ namespace Lc1K
 
 			double scale = Dc31 / BcTy();
 			global::Quaratia.Geometry.Vector2D size = vcsg() * Dc31;
-			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.BFxx();
+			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.ViewportSize;
 			global::Quaratia.Geometry.Vector2D limit = bounds.ToPoint();
 			// Shifts the scroll so the anchor stays under the same screen point: the anchor scaled
 			// by the ratio minus its old position.

@@ -240,7 +240,7 @@ public partial class Mc1u : GridDefinition
 		{
 			gcUB();
 		}
-		pA5n extents = Host.uOY1();
+		pA5n extents = Host.ViewportBounds;
 		if (extents.IsEmpty(includeEmptyGroups: false) || !ShowGrid)
 		{
 			return;
@@ -270,7 +270,7 @@ public partial class Mc1u : GridDefinition
 		{
 			jcif = zcUb();
 		}
-		pA5n extents = Host.uOY1();
+		pA5n extents = Host.ViewportBounds;
 		if (!extents.IsEmpty(includeEmptyGroups: false) && TcbS())
 		{
 			ycUT(graphics, jcif);
@@ -283,7 +283,7 @@ public partial class Mc1u : GridDefinition
 		int subdivision = 1;
 		// With repeats 10 and subdivision 1, a tile is 10 by 10 units.
 		Size2D tile = new Size2D(repeats * subdivision, repeats * subdivision);
-		pA5n extents = Host.uOY1();
+		pA5n extents = Host.ViewportBounds;
 		Size2D size = extents.Size / (2.0 * BcTy());
 		size = size.Floor(tile);
 		Size2D snapped = size.Max(tile);
@@ -336,7 +336,7 @@ public partial class Mc1u : GridDefinition
 
 	private void gcUB()
 	{
-		pA5n extents = Host.uOY1();
+		pA5n extents = Host.ViewportBounds;
 		Size2D size = extents.Size / (2.0 * BcTy());
 		size = size.Floor(GridSize);
 		Size2D tileSize = size.Max(GridSize);

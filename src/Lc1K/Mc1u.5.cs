@@ -259,7 +259,7 @@ namespace Lc1K
 		private void McUP(WAPr.LAPx node, global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
 			var host = HciR.Host;
-			host?.MLkv(node, centerPoint);
+			host?.Invalidate(node, centerPoint);
 		}
 
 		public void IcU5(WAPr.LAPx fromNode, IReadOnlyCollection<global::Geometry.Rect> pointsOnCanvas)

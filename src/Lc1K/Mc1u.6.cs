@@ -18,7 +18,7 @@ using Size2D = global::Geometry.Size2D;
 using LVaf;
 using Mcac;
 using mcdv;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using o12O;
 using q1JU;
 using pA5n = global::Geometry.Rect;
@@ -49,7 +49,7 @@ namespace Lc1K
 			pA5n visible = region.GetValueOrDefault();
 			if (!region.HasValue)
 			{
-				visible = Host.uOY1();
+				visible = Host.ViewportBounds;
 				region = visible;
 			}
 			McUP(aciY, region);
@@ -443,27 +443,27 @@ namespace Lc1K
 		{
 			iOs5(true);
 			base.DL04(a);
-			Host.FOiW();
+			Host.UpdateCursor();
 		}
 
 		public override void zLWM(P1J1 a)
 		{
 			base.zLWM(a);
 			iOs5(false);
-			Host.FOiW();
+			Host.UpdateCursor();
 		}
 
 		public override void TL0C(P1J1 a)
 		{
 			base.TL0C(a);
-			Host.FOiW();
+			Host.UpdateCursor();
 		}
 
 		protected internal override void LLX0(u18g a)
 		{
 			base.LLX0(a);
 			iOs5(false);
-			Host.FOiW();
+			Host.UpdateCursor();
 		}
 
 		protected override bool xLXk()
@@ -486,7 +486,7 @@ namespace Lc1K
 			xOim host = Host;
 			if (host != null)
 			{
-				host.vOiQ();
+				host.UpdateControls();
 			}
 		}
 

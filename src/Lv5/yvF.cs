@@ -30,7 +30,7 @@ namespace Lv5
         {
             get
             {
-                return G7ye().eq4J();
+                return G7ye().GetLoginType();
             }
         }
 
@@ -99,8 +99,8 @@ namespace Lv5
 
                 // Only the server URL is stored before the request; every other field is passed as
                 // null or empty.
-                G7q.N7u settings = G7ye();
-                settings.mq47(null, null, null, default(Guid?), default(bool?), null, null, serverUrl);
+                Quaratia.User settings = G7ye();
+                settings.Update(null, null, null, default(Guid?), default(bool?), null, null, serverUrl);
                 // OK stays disabled while the request runs. The finally block turns it back on
                 // unless sign-up is still blocked by the unchecked terms box.
                 D7NI().A70P(false);
@@ -120,11 +120,11 @@ namespace Lv5
                 string rememberedPassword;
                 // A remembered password is reused only when the password box and the settings both
                 // report one, so the stored value is not read from the box.
-                if (e7yJ.hYuW() && G7ye().Dq4V())
+                if (e7yJ.hYuW() && G7ye().IsLoggedIn())
                 {
-                    isPasswordEmpty = G7ye().rq4W();
+                    isPasswordEmpty = G7ye().GetObserverMode();
                     password = dUb.sUV.U2qY(G7ye().Password);
-                    rememberedPassword = G7ye().vq4T();
+                    rememberedPassword = G7ye().GetObserverCode();
                 }
                 else
                 {
@@ -132,7 +132,7 @@ namespace Lv5
                     password = e7yJ.RYlO();
                     // Nothing is remembered when the settings say so; otherwise the entered
                     // password is stored in processed form.
-                    rememberedPassword = G7ye().yq4p() ? "" : dUb.sUV.J2qq(e7yJ.Password);
+                    rememberedPassword = G7ye().IsCloud() ? "" : dUb.sUV.J2qq(e7yJ.Password);
                 }
 
                 hdO.ydF<string, object> response;
@@ -148,10 +148,10 @@ namespace Lv5
                 }
                 else
                 {
-                    response = G7q.N7u.mq4n(b7y5.Text.Trim(), password, serverUrl, isPasswordEmpty, rememberedPassword);
+                    response = Quaratia.User.PostLogin(b7y5.Text.Trim(), password, serverUrl, isPasswordEmpty, rememberedPassword);
                 }
 
-                G7q.N7u.ErhZ result = G7q.N7u.Kq4q(response);
+                Quaratia.User.LoginResult result = Quaratia.User.ParseLoginResponse(response);
                 if (!result.Success)
                 {
                     // A single sign-on redirect with a usable target is handed to a separate flow.
@@ -204,7 +204,7 @@ namespace Lv5
 
                 // The credentials are saved only after a successful result, together with the
                 // token and user id the server returned.
-                G7ye().mq47(b7y5.Text.Trim(), dUb.sUV.J2qq(password), result.Token, new Guid?(result.UserId), new bool?(false), rememberedPassword, null, null);
+                G7ye().Update(b7y5.Text.Trim(), dUb.sUV.J2qq(password), result.Token, new Guid?(result.UserId), new bool?(false), rememberedPassword, null, null);
                 arKb.wrKV.ynx5(true, false);
             }
             finally
@@ -257,7 +257,7 @@ namespace Lv5
             }
 
             // With saved credentials, focus stays where the dialog put it.
-            if (G7ye().Dq4V())
+            if (G7ye().IsLoggedIn())
             {
                 return;
             }

@@ -342,13 +342,13 @@ namespace MITEVEX
             // Wrapping text narrower than the host viewport ends the buttons at the control's
             // width. Otherwise they end at the viewport edge less the uO9r X offset.
             if ((global::Quaratia.Platform.PlatformEnumExtensions.Wrap(c7X().TuO()) || global::Quaratia.Platform.PlatformEnumExtensions.s15q(c7X().TuO()))
-                && c7X().Width < c7X().Host.BFxx().Width)
+                && c7X().Width < c7X().Host.ViewportSize.Width)
             {
                 width = c7X().Width;
             }
             else
             {
-                width = c7X().Host.BFxx().Width - c7X().uO9r().X;
+                width = c7X().Host.ViewportSize.Width - c7X().uO9r().X;
             }
 
             return scrollX + width;

@@ -99,7 +99,7 @@ namespace MIyr
       // A full collection runs only if 60 seconds have passed since the last check, so frequent
       // thresholds cannot collect more than about once a minute.
       bool elapsed = NumericExtensions.IsWithinSecondsOfNow(lastCollection, 60d);
-      if (PIyp.KIy2.RunDebug)
+      if (DebugTools.DebugSettings.RunDebug)
       {
         string header = String.Format(ELQe.ULf1(257114), PendingEvents, StringExtensions.FormatMegabytes(PendingBytes, false));
         var dur = NumericExtensions.SecondsSince(lastCollection);
@@ -114,7 +114,7 @@ namespace MIyr
           suffix = ELQe.ULf1(257292);
         }
 
-        PIyp.KIy2.vI1O(header + String.Format(ELQe.ULf1(257242), dur, suffix), true);
+        DebugTools.DebugSettings.WriteLog(header + String.Format(ELQe.ULf1(257242), dur, suffix), true);
       }
 
       if (elapsed)

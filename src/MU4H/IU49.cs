@@ -11,7 +11,7 @@ using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using m12L;
 using NA5v;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using O155;
 using o12O;
 using S18i;
@@ -40,7 +40,7 @@ namespace MU4H
         public override void Dispose()
         {
             base.Dispose();
-            PIyp.KIy2.Print(ELQe.ULf1(404562), new object[]
+            DebugTools.DebugSettings.Print(ELQe.ULf1(404562), new object[]
             {
                 this,
                 this.item
@@ -113,7 +113,7 @@ namespace MU4H
             xOim host = this.Host;
             if (host != null)
             {
-                host.HOBb(this);
+                host.SetFocusedInput(this);
             }
             this.OnGotFocus(a);
         }
@@ -127,7 +127,7 @@ namespace MU4H
             xOim host = this.Host;
             if (host != null)
             {
-                host.HOBb(null);
+                host.SetFocusedInput(null);
             }
             this.cLSa(a);
         }
@@ -206,7 +206,7 @@ namespace MU4H
         {
             // Unlike the focus forwarders, this does not check Host for null or honour
             // suppression.
-            this.Host.OOBQ(a, this);
+            this.Host.ProcessPreviewKeyDown(a, this);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace MU4H
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Control, global::Quaratia.Constants.AxKeysExtensions.HasControlKey(C123.O127().UL2D()));
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Alt, global::Quaratia.Constants.AxKeysExtensions.HasAltKey(C123.O127().UL2D()));
             keys = global::Quaratia.Constants.AxKeysExtensions.Set(keys, AxKeys.Shift, global::Quaratia.Constants.AxKeysExtensions.HasShiftKey(C123.O127().UL2D()));
-            this.Host.dOBo(new p18b(keys, new char?('\0')), this);
+            this.Host.ProcessKeyDown(new p18b(keys, new char?('\0')), this);
         }
 
         public void TU43(r1JR a)
@@ -229,7 +229,7 @@ namespace MU4H
 
         public void yU4G(p18b a)
         {
-            this.Host.COBm(a);
+            this.Host.ProcessKeyUp(a);
         }
 
         public void gU4E()
@@ -237,7 +237,7 @@ namespace MU4H
             xOim host = this.Host;
             if (host != null)
             {
-                host.zFrB(this);
+                host.UpdateTextInput(this);
             }
         }
 
@@ -294,7 +294,7 @@ namespace MU4H
             {
                 return;
             }
-            this.Host.nFrY(this);
+            this.Host.DetachTextInput(this);
             this.isRegistered = false;
         }
 
@@ -312,13 +312,13 @@ namespace MU4H
             {
                 return;
             }
-            this.Host.mFri(this);
+            this.Host.AttachTextInput(this);
             // Host.MOBi runs inside a scope built from SetSuppressEvents and the current
             // suppressEvents value, so callbacks it triggers can be kept from reaching the
             // forwarders below.
             using (dVSP scope = dVSP.QVS4(new tVal<bool>(this.SetSuppressEvents), this.suppressEvents))
             {
-                this.Host.MOBi(this);
+                this.Host.RefocusInput(this);
             }
             // The flag is set only after both Host calls complete; if MOBi throws, the element
             // stays unregistered and a later Register retries.
@@ -352,7 +352,7 @@ namespace MU4H
                 this.Register();
                 // The Host layout is refreshed right after registering, so the element is placed
                 // correctly before any scroll arrives.
-                this.Host.zFrB(this);
+                this.Host.UpdateTextInput(this);
                 this.Host.Scrolled += new EventHandler<T12U>(this.OnHostScrolled);
             }
             base.NLXy(a);
@@ -363,7 +363,7 @@ namespace MU4H
             xOim host = this.Host;
             if (host != null)
             {
-                host.zFrB(this);
+                host.UpdateTextInput(this);
             }
         }
 

@@ -2,6 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Quaratia.Visual.Drawing;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan
 {

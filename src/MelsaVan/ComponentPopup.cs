@@ -5,6 +5,8 @@ using System.IO;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
+using Label = global::eCr.MCy;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
+using S2p;
 
 namespace MelsaVan
 {

@@ -5,6 +5,7 @@ using Quaratia.Client.Import;
 using Quaratia.Platform;
 using Quaratia.International;
 using Localizer = Quaratia.Localization.Localizer;
+using AdaptiveView = global::dln.ulx;
 
 namespace MelsaVan
 {

@@ -6,6 +6,7 @@ using Quaratia.Visual.Drawing;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.FontAbstraction;
 using ClickEventArgs = global::C20.a2t;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace MelsaVan
 {

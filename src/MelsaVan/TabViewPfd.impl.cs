@@ -1,3 +1,4 @@
+using Theme = global::Quaratia.RP.Core.Theme;
 namespace MelsaVan
 {
     using PaintEventArgs = global::N7s.v7P;

@@ -65,7 +65,7 @@ namespace NNv9
         /// </summary>
         private static void ShowErrorDialog(object title, object details, object exception)
         {
-            if (PIyp.KIy2.OI1p())
+            if (DebugTools.DebugSettings.Switch9)
             {
                 WVZH.gVZ9.dVZu((System.Exception)exception, (string)details);
             }
@@ -85,7 +85,7 @@ namespace NNv9
         /// <param name="rawInfo">Raw information about the error.</param>
         public static void MNvb(object exception, object rawInfo)
         {
-            if (PIyp.KIy2.OI1p())
+            if (DebugTools.DebugSettings.Switch9)
             {
                 WVZH.gVZ9.OVZW(lLQ0.ELQe.ULf1(12212) + (string)rawInfo);
                 WVZH.gVZ9.dVZu(null, null);

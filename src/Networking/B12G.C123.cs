@@ -28,7 +28,7 @@ namespace Networking
 		/// </summary>
 		public static void Execute(object url, Action<HttpWebRequest> configureRequest, bool retryAfterCancel = true)
 		{
-			if (PIyp.KIy2.tIOh)
+			if (DebugTools.DebugSettings.FlagSetting4)
 			{
 				return;
 			}
@@ -37,27 +37,27 @@ namespace Networking
 			{
 				if (Y1pD.T1p7.ProxyEnabled)
 				{
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (!retryAfterCancel && ProxyAuthenticationCancelled)
 					{
 						throw new Exception(string.Concat(lLQ0.ELQe.ULf1(409690), Y1pD.T1p7.ProxyServer, lLQ0.ELQe.ULf1(409792)));
 					}
 					ExecuteThroughProxy(url, configureRequest, Y1pD.T1p7.ProxyServer, Y1pD.T1p7.ProxyUser);
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 				}
 				else
 				{
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create((string)url);
 					httpWebRequest.ServicePoint.ConnectionLimit = 20;
 					ApplyUserAgent(httpWebRequest);
 					configureRequest.Invoke(httpWebRequest);
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 				}
 			}
 			catch (WebException ex)
 			{
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				HttpWebResponse response = ex.Response as HttpWebResponse;
 				if (response != null)
 				{
@@ -76,7 +76,7 @@ namespace Networking
 
 		private static void ExecuteThroughProxy(object url, Action<HttpWebRequest> configureRequest, object proxyServer, object proxyUser)
 		{
-			if (PIyp.KIy2.tIOh)
+			if (DebugTools.DebugSettings.FlagSetting4)
 			{
 				return;
 			}

@@ -40,7 +40,7 @@ using LUTz;
 using MIyr;
 using MqYG;
 using nqj7;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using O155;
 using oM5h;
 using oqVl;
@@ -48,7 +48,7 @@ using oU71;
 using oU7I;
 using oUT7;
 using Quaratia.Constants;
-using PIyp;
+using DebugTools;
 using pA5n = global::Geometry.Rect;
 using QqHV;
 using QUb8;
@@ -260,8 +260,8 @@ namespace NqIa
       // The location is set before the host is sized and the content attached, because the
       // placement uses the current window size.
       window.AxLocation = CalculateLocation(window, location);
-      window.Host.LOYA(info.Content.Size);
-      window.Host.UOiS(info.Content);
+      window.Host.ContentSize = info.Content.Size;
+      window.Host.AddControl(info.Content);
       window.QqUd();
       // The event is raised before the info is made visible, so handlers run while it is still
       // hidden.
@@ -280,7 +280,7 @@ namespace NqIa
       // Content size is in logical units; multiplying by the window's content scale gives the host
       // and window size.
       Size2D size = container.ContainerInfo.vUJ5().Size * window.ContentScale;
-      window.WindowlessControlHost.LOYA(size);
+      window.WindowlessControlHost.ContentSize = size;
       window.Size = KqVK.cqVk(size);
     }
 
@@ -368,7 +368,7 @@ namespace NqIa
     {
       // When the check passes, caption and text are also written out through gVZ9 before the box
       // is shown.
-      if (KIy2.OI1p())
+      if (DebugTools.DebugSettings.Switch9)
         gVZ9.dVZu(null, ELQe.ULf1(548324) + caption + ELQe.ULf1(39938) + text);
       AxMessageBoxButtons effectiveButtons;
       // Save/Discard/Cancel has no WinForms counterpart, so it is shown as Yes/No/Cancel. The
@@ -606,7 +606,7 @@ namespace NqIa
       if (typeof(T) == typeof(gU7y))
       {
         WqF1 browser = new WqF1(false);
-        browser.Host.jOBW(text);
+        browser.Host.Name = text;
         return (T)(object)browser;
       }
       if (typeof(T) == typeof(JUad))

@@ -625,7 +625,7 @@ namespace NrCD
 		{
 			if (!e.L18v() && e.Q18m() == AxKeys.Enter)
 			{
-				XOFN.YOFg focused = Host.jOYb();
+				XOFN.YOFg focused = Host.FocusedControl;
 				// Enter triggers the focused button. From the suggestion list it acts as Change,
 				// and anywhere else it skips the current mistake.
 				if (focused is oOIL.zOIq button)

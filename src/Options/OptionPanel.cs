@@ -5,6 +5,7 @@ using Gui;
 using Quaratia.Localization;
 using Settings;
 using Utilities;
+using Label = global::eCr.MCy;
 
 namespace Options
 {

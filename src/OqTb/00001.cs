@@ -334,7 +334,7 @@ namespace EqT2
 		{
 			// The position is made relative to the scrolled content by subtracting the scroll
 			// location.
-			Host?.GOBs(new f1JK.i1Ju(args, args.dFgj() - Host.ScrollLocation));
+			Host?.Paint(new f1JK.i1Ju(args, args.dFgj() - Host.ScrollLocation));
 		}
 	}
 }

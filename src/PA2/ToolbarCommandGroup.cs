@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Transport;
 using PaintEventArgs = global::N7s.v7P;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace PA2
 {

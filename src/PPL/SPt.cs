@@ -74,7 +74,7 @@ namespace PPL
 			base.Content = layout;
 		}
 
-		public G7q.N7u jG11()
+		public Quaratia.User jG11()
 		{
 			return n7l.f7j.dqTy(this.serverCombo.sYSN());
 		}
@@ -82,7 +82,7 @@ namespace PPL
 		private void FillServers(int selectedIndex = -1)
 		{
 			List<string> list = new List<string>();
-			List<G7q.N7u> list2 = FHt.jHD.c2ed<G7q.N7u>(n7l.f7j.hqZa());
+			List<Quaratia.User> list2 = FHt.jHD.c2ed<Quaratia.User>(n7l.f7j.hqZa());
 			string value = SPt.FormatServer(n7l.f7j.OqZV());
 			list.Add(value);
 			if (Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
@@ -110,11 +110,11 @@ namespace PPL
 
 		private static string FormatServer(object server)
 		{
-			if (!((G7q.N7u)server).Jq4a())
+			if (!((Quaratia.User)server).IsQuaratia())
 			{
-				return ((G7q.N7u)server).Host + fraD.xraI.qESJ(35694) + ((G7q.N7u)server).Email;
+				return ((Quaratia.User)server).Host + fraD.xraI.qESJ(35694) + ((Quaratia.User)server).Email;
 			}
-			return fraD.xraI.qESJ(161530) + ((G7q.N7u)server).Email;
+			return fraD.xraI.qESJ(161530) + ((Quaratia.User)server).Email;
 		}
 
 		private void OnServerSelectionChanged(object sender, B5z.g5l e)

@@ -84,10 +84,10 @@ namespace PVQa
 			// is used for the host and the form.
 			var size = rect.Size * u.ContentScale;
 			u.Init(false, size);
-			u.Host.UOiS((XOFN.YOFg)container);
-			u.Host.LOYA(size);
+			u.Host.AddControl((XOFN.YOFg)container);
+			u.Host.ContentSize = size;
 			u.Size = oqVl.KqVK.cqVk(size);
-			u.Host.hOYI(false);
+			u.Host.ScrollEnabled = false;
 			var content = new UVmF.hVmL(u);
 			u.Content.wLVU = content;
 			u.CommandKeyPressed += u.OnCommandKeyPressed;
@@ -124,9 +124,9 @@ namespace PVQa
 			var size = oqVl.KqVK.cqV2(base.ClientSize) / Fqiv.nqif.Scale(Content);
 			if (Host != null)
 			{
-				if (Host.rOB2().Any())
+				if (Host.Controls.Any())
 				{
-					Host.rOB2().First().Size = size;
+					Host.Controls.First().Size = size;
 				}
 			}
 			if (ToolboxContainer != null)
@@ -290,7 +290,7 @@ namespace PVQa
 		{
 			// A standalone window scales the given size, while a toolbox window uses it as given.
 			var size = rect.Size * (IsStandalone() ? ContentScale : 1);
-			Host.LOYA(size);
+			Host.ContentSize = size;
 			base.Size = oqVl.KqVK.cqVk(size);
 			base.Location = oqVl.KqVK.GqVa(rect.Location);
 		}

@@ -61,7 +61,7 @@ namespace QMVN
             }
             catch (System.Exception)
             {
-                if (PIyp.KIy2.RunDebug)
+                if (DebugTools.DebugSettings.RunDebug)
                 {
                     throw;
                 }

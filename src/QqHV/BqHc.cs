@@ -7,7 +7,7 @@ using static Quaratia.Win32Wrapper.User32;
 
 namespace QqHV
 {
-    public class BqHc : NOih.xOim, sLGA.ILGO, IDisposable
+    public class BqHc : Quaratia.UI.Controls.ControlHost, sLGA.ILGO, IDisposable
     {
         private bool _isDragging;
 
@@ -48,30 +48,27 @@ namespace QqHV
             rqHL()?.Dispose();
         }
 
-        public override global::Geometry.Size2D BFxx() {
+        public override global::Geometry.Size2D ViewportSize { get {
             lqHN.yqHg view = rqHL();
             global::Geometry.Size2D size = view != null ? view.Rect.Size : global::Geometry.Size2D.Zero;
             // Divides by the display scale to give logical units. With no view, the fallback size
             // is used instead.
             return size / (double)Fqiv.nqif.Scale(rqHL());
-        }
+        } }
 
-        public override global::Geometry.Size2D uLzz() {
+        public override global::Geometry.Size2D Size { get {
             return rqHL().Rect.Size;
-        }
+        } }
 
-        public override global::Quaratia.Geometry.Vector2D FFrQ() {
+        public override global::Quaratia.Geometry.Vector2D MousePosition { get {
             dLmz.oLmp cursor;
             hLHR.dLHC.VLjQ(out cursor);
             return global::Quaratia.Platform.Tools.WindowsHelper.ToPointD(cursor);
-        }
+        } }
 
-        public override bool OFrf() {
-            return _flag;
-        }
-
-        public override void lFrv(bool value) {
-            _flag = value;
+        public override bool HasFocus {
+            get { return _flag; }
+            set { _flag = value; }
         }
 
         private YqMn.bqMv GetRoot() {
@@ -86,13 +83,13 @@ namespace QqHV
         /// An overlay is attached to the root and positioned at once by zFrB. A frame is only
         /// handed to the view and is not positioned here.
         /// </summary>
-        public override void mFri(MU4H.IU49 element) {
+        public override void AttachTextInput(MU4H.IU49 element) {
             _elements.Add(element);
             object content = element.vU4o().HLzF();
             if (content is MqYG.cqY3 overlay) {
                 SetRoot(rqHL().Root);
                 GetRoot().kLVN(overlay, null);
-                zFrB(element);
+                UpdateTextInput(element);
                 return;
             }
             hqiW.yqi0 frame;
@@ -100,25 +97,25 @@ namespace QqHV
                 rqHL().uFVZ(frame);
         }
 
-        public override xAkU.PAk1 mFrd(LineHeightOptions lineHeight) {
+        public override xAkU.PAk1 CreateGraphics(LineHeightOptions lineHeight) {
             return rqHL().fFVe(lineHeight);
         }
 
-        public override void uFr3() {
+        public override void HideToolTip() {
         }
 
         /// <summary>
         /// The flag is reset before the blocking native call. The result is always allowedEffects,
         /// not the effect reported in the effect array.
         /// </summary>
-        public override AxDragDropEffects kFrt(G1Ch.m1Cm data, AxDragDropEffects allowedEffects) {
+        public override AxDragDropEffects DoDragDrop(G1Ch.m1Cm data, AxDragDropEffects allowedEffects) {
             EndDrag();
             int[] effect = new int[1];
             DoDragDrop((System.Runtime.InteropServices.ComTypes.IDataObject)data.J1CC().NativeObject, this, (int)allowedEffects, effect);
             return allowedEffects;
         }
 
-        public override void tFrb() {
+        public override void Refresh() {
             rqHL()?.Root?.Window?.RqOH();
         }
 
@@ -126,7 +123,7 @@ namespace QqHV
         /// Converts from the view's space and divides by the scale. Without a view, the point is
         /// returned unchanged.
         /// </summary>
-        public override global::Quaratia.Geometry.Vector2D tFrT(global::Quaratia.Geometry.Vector2D point) {
+        public override global::Quaratia.Geometry.Vector2D PointToClient(global::Quaratia.Geometry.Vector2D point) {
             if (rqHL() != null)
                 return rqHL().hFVk(point) / (double)Fqiv.nqif.Scale(rqHL());
             return point;
@@ -135,13 +132,13 @@ namespace QqHV
         /// <summary>
         /// Inverse of tFrT: multiplies by the scale before the view converts the point.
         /// </summary>
-        public override global::Quaratia.Geometry.Vector2D pFrH(global::Quaratia.Geometry.Vector2D point) {
+        public override global::Quaratia.Geometry.Vector2D PointToScreen(global::Quaratia.Geometry.Vector2D point) {
             if (rqHL() != null)
                 return rqHL().jFVa(point * (double)Fqiv.nqif.Scale(rqHL()));
             return point;
         }
 
-        public override void MLkv(global::Geometry.Rect rect) {
+        public override void Invalidate(global::Geometry.Rect rect) {
             lqHN.yqHg view = rqHL();
             if (view != null)
                 view.jFV4().dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()));
@@ -150,7 +147,7 @@ namespace QqHV
         /// <summary>
         /// Requires a non-null view, since the overlay is built from it and registered with it.
         /// </summary>
-        public override void KFrG(WAPr.LAPx key) {
+        public override void Render(WAPr.LAPx key) {
             Aqjg.nqjr overlay = new Aqjg.nqjr(rqHL(), key);
             rqHL().tFV0(overlay);
             // Dictionary.Add throws on a duplicate key, but only after the overlay has already
@@ -162,7 +159,7 @@ namespace QqHV
         /// Unknown keys are ignored. The rectangle is scaled to device pixels, then the view's
         /// scroll offset is subtracted.
         /// </summary>
-        public override void MLkv(WAPr.LAPx key, global::Geometry.Rect? rect = null) {
+        public override void Invalidate(WAPr.LAPx key, global::Geometry.Rect? rect = null) {
             if (_overlays.ContainsKey(key))
                 _overlays[key].dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()) - rqHL().wFVK());
         }
@@ -171,7 +168,7 @@ namespace QqHV
         /// Removes the element from the list before detaching its content. This relies on GetRoot
         /// having been set by an earlier overlay add.
         /// </summary>
-        public override void nFrY(MU4H.IU49 element) {
+        public override void DetachTextInput(MU4H.IU49 element) {
             object content = element.vU4o().HLzF();
             _elements.Remove(element);
             MqYG.cqY3 overlay;
@@ -184,7 +181,7 @@ namespace QqHV
             }
         }
 
-        public override void IFrj(XOFN.YOFg source, global::Quaratia.Geometry.Vector2D location, string text) {
+        public override void ShowToolTip(XOFN.YOFg source, global::Quaratia.Geometry.Vector2D location, string text) {
             global::Quaratia.Geometry.Vector2D point = source.uOFt(location);
             YqMn.bqMv root = rqHL().Root;
             if (root != null)
@@ -195,7 +192,7 @@ namespace QqHV
         /// Only the first caller gets a token. Disposing it runs EndDrag. While a drag is flagged,
         /// later calls return null, so callers must handle null.
         /// </summary>
-        public override IDisposable XFre() {
+        public override IDisposable BeginUpdate() {
             if (!_isDragging) {
                 EndDrag();
                 _isDragging = true;
@@ -220,7 +217,7 @@ namespace QqHV
 
         public void fqHU() {
             foreach (MU4H.IU49 element in _elements)
-                zFrB(element);
+                UpdateTextInput(element);
 
         }
 
@@ -238,7 +235,7 @@ namespace QqHV
             return result;
         }
 
-        public override void zFrB(MU4H.IU49 element) {
+        public override void UpdateTextInput(MU4H.IU49 element) {
             if (element.vU4o() == null)
                 return;
             object content = element.vU4o().HLzF();
@@ -266,7 +263,7 @@ namespace QqHV
             }
         }
 
-        protected override void gFrE() {
+        protected override void CaptureMouse() {
             rqHL().gFIx();
         }
 
@@ -274,9 +271,9 @@ namespace QqHV
         /// The root window takes keyboard focus only when JOY5 is false. The view is activated
         /// either way, and this instance becomes LO3H.
         /// </summary>
-        protected override bool SFrn()
+        protected override bool FocusHost()
         {
-            if (!NOih.xOim.JOY5)
+            if (!Quaratia.UI.Controls.ControlHost.GlobalFlag)
             {
                 YqMn.bqMv root = rqHL().Root;
                 if (root != null)
@@ -286,11 +283,11 @@ namespace QqHV
             }
 
             rqHL().rFVp();
-            NOih.xOim.LO3H = this;
+            Quaratia.UI.Controls.ControlHost.FocusedHost = this;
             return true;
         }
 
-        protected override void UFrw() {
+        protected override void ReleaseMouse() {
             rqHL().RFV8();
         }
 
@@ -299,7 +296,7 @@ namespace QqHV
         /// offset again so the result is in the caller's coordinates.
         /// </summary>
         private global::Geometry.Rect ClipToBounds(global::Geometry.Rect rect, global::Geometry.Size2D offset) {
-            global::Geometry.Size2D bounds = BFxx();
+            global::Geometry.Size2D bounds = ViewportSize;
             global::Geometry.Rect shifted = new global::Geometry.Rect(rect.X + offset.Width, rect.Y + offset.Height, rect.Width, rect.Height);
             double left = Math.Max(0.0, shifted.X);
             double top = Math.Max(0.0, shifted.Y);
@@ -316,11 +313,11 @@ namespace QqHV
                 return rqHL().wFVK() / (double)Fqiv.nqif.Scale(rqHL());
             }
             set {
-                GOi6(value);
+                ScrollTo(value);
             }
         }
 
-        protected override global::Quaratia.Geometry.Vector2D xFrs(global::Quaratia.Geometry.Vector2D point) {
+        protected override global::Quaratia.Geometry.Vector2D AdjustScrollLocation(global::Quaratia.Geometry.Vector2D point) {
             float scale = Fqiv.nqif.Scale(rqHL());
             global::Quaratia.Geometry.Vector2D scaled = point * (double)scale;
             // Snaps a logical point to whole device pixels. With scale 1.5, x = 10.1 becomes
@@ -328,7 +325,7 @@ namespace QqHV
             return scaled.Round(0, MidpointRounding.AwayFromZero) / (double)scale;
         }
 
-        protected override void bFr9(global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to) {
+        protected override void ApplyScroll(global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to) {
             // The scroll delta is taken in device pixels and rounded away from zero before
             // reaching the view, so the view only ever scrolls by whole pixels.
             global::Quaratia.Geometry.Vector2D delta = (from - to) * (double)Fqiv.nqif.Scale(rqHL());

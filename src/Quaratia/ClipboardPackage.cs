@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.DocumentModel.Styles;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia
 {

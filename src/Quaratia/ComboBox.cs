@@ -706,7 +706,7 @@ namespace Quaratia
                     var host = ItemList.Host;
                     if (host != null)
                     {
-                        host.WOiR(SelectedItem);
+                        host.ScrollControlIntoView(SelectedItem);
                     }
                 }
             }

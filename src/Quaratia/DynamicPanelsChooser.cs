@@ -6,6 +6,8 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using IconButton = global::sWC.MWO;
+using S2p;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using S2p;
 
 #nullable disable
 namespace Quaratia

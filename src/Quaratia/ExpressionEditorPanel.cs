@@ -1,3 +1,5 @@
+using Theme = global::Quaratia.RP.Core.Theme;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 namespace Quaratia
 {
 	using System;

@@ -197,7 +197,7 @@ namespace Quaratia
                 return null;
             Scfi(cell);
             var children = eVaz.mVap.DVkI<HMfC.RMfD>(BcvZ.OMQb()
-                .Select(_x => _x as HMfC.RMfD));
+                .Select(_x => _x.IMQF()));
             foreach (var child in children)
                 child.oMvq(TcQl());
             // Only one of the two submenu items is shown: UcvS when there is no submenu, Ccvu when
@@ -316,7 +316,7 @@ namespace Quaratia
             if (((eI6b.FI6j)sender).iI8B())
                 return null;
             var items = eVaz.mVap.DVkI<HMfC.RMfD>(bcvR.OMQb()
-                .Select(_x => _x as HMfC.RMfD));
+                .Select(_x => _x.IMQF()));
             foreach (var item in items)
                 item.oMvq(TcQl());
             // A second pass updates the entries nested under each menu item, which the first pass
@@ -324,7 +324,7 @@ namespace Quaratia
             var menuItems = eVaz.mVap.qVk1<NMoE.tMoG>(bcvR.OMQb());
             var subItems = eVaz.mVap.mVkR<NMoE.tMoG, global::Menus.MenuItem>(menuItems, _x => _x.OMQb(), false);
             items = eVaz.mVap.DVkI<HMfC.RMfD>(subItems
-                .Select(_x => _x as HMfC.RMfD));
+                .Select(_x => _x.IMQF()));
             foreach (var item in items)
                 item.oMvq(TcQl());
             return bcvR;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.DocumentModel.Objects;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using S2p;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia
 {

@@ -339,7 +339,7 @@ namespace Quaratia
 				HqnK().vYHj(c, d.PqpI());
 				return new System.ValueTuple<System.Guid, zOY.UserLoginInfo>(c, d);
 			}
-			public string rqqH(string a, string b, string c, Quaratia.Platform.ShortcutFileType d, G7q.N7u e, string f = null)
+			public string rqqH(string a, string b, string c, Quaratia.Platform.ShortcutFileType d, Quaratia.User e, string f = null)
 			{
 				TeamProjectObserver l = this;
 				ttG.qtq m = new ttG.qtq((SzW.rz2)Uqc7.agK7());
@@ -420,7 +420,7 @@ namespace Quaratia
 				}
 				return g;
 			}
-			public static void GetTeamProject(object projectName, object workspaceName, object filePath, G7q.N7u login = null, string shortcut = null, Quaratia.Platform.ShortcutFileType fileType = Quaratia.Platform.ShortcutFileType.Unknown)
+			public static void GetTeamProject(object projectName, object workspaceName, object filePath, Quaratia.User login = null, string shortcut = null, Quaratia.Platform.ShortcutFileType fileType = Quaratia.Platform.ShortcutFileType.Unknown)
 			{
 				ttG.qtq g = new ttG.qtq((SzW.rz2)null);
 				g.egZq((string)projectName);

@@ -13,6 +13,7 @@ using Quaratia.DocumentModel.Type;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.DocumentModel.Annotation;
 using TextUtil = global::MelsaVan.StringExtensions;
+using S2p;
 
 namespace Quaratia
 {

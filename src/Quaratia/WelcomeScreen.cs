@@ -33,6 +33,7 @@ using AxGraphics = global::lrbk.FrbA;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 
 namespace Quaratia

@@ -10,6 +10,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
 using Size = global::Geometry.Size2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia
 {

@@ -9,6 +9,8 @@ using Quaratia.Widgets;
 using Quaratia.Controls.Trees;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using S2p;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace QuaratiaMasterGenerator
 {

@@ -6,6 +6,8 @@ using Quaratia.Platform;
 using Quaratia.Scripting;
 using Quaratia.Widgets;
 using Quaratia.Localization;
+using Label = global::eCr.MCy;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace QuaratiaMasterGenerator
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using S2p;
 
 namespace QuaratiaPlugin
 {

@@ -555,7 +555,7 @@ namespace QuaratiaRP
 
             if (helpPopup.jUJA())
             {
-                Host.DOiv(helpPopup);
+                Host.BeginDrag(helpPopup);
             }
         }
 
@@ -818,7 +818,7 @@ namespace QuaratiaRP
         {
             // While this flag is set the tick returns before the counter below, so those ticks
             // neither poll nor use up the limit.
-            if (PIyp.KIy2.tIOh)
+            if (DebugTools.DebugSettings.FlagSetting4)
             {
                 return;
             }

@@ -4,6 +4,9 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using Grid = global::Quaratia.Platform.GridPanel;
+using AdaptiveView = global::dln.ulx;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace QuaratiaRP
 {

@@ -27,7 +27,7 @@ namespace MwC {
             object tp, object id, out string errorMessage) {
             errorMessage = "";
             var parameters = new hdO.ydF<string, string> ();
-            parameters["token"] = ((G7q.N7u) tp).Token;
+            parameters["token"] = ((Quaratia.User) tp).Token;
             parameters["key"] = (string) id;
             var response =
                 Dwz.fwl.BYW5<Kdn.rdV<string, Quaratia.Platform.ShortcutFileType>?> ("/mockups/shortcut/download",

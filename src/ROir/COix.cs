@@ -110,9 +110,9 @@ namespace ROir
 			}
 			if (!includeHosts)
 				yield break;
-			if (current.Host?.KOBK() == null)
+			if (current.Host?.OwnerControl == null)
 				yield break;
-			foreach (XOFN.YOFg hostControl in current.Host.KOBK().COiq(ancestor, true))
+			foreach (XOFN.YOFg hostControl in current.Host.OwnerControl.COiq(ancestor, true))
 				yield return hostControl;
 		}
 

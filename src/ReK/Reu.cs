@@ -321,7 +321,7 @@ namespace ReK
             }
             catch (Exception)
             {
-                if (PIyp.KIy2.RunDebug)
+                if (DebugTools.DebugSettings.RunDebug)
                 {
                     throw;
                 }

@@ -19,7 +19,7 @@ namespace Registration {
         private bool hasPasswordError;
         /// <summary>Initializes the result of a registration request</summary>
         /// <param name="resultFromGateway">The result of the registration request from the gateway</param>
-        public RegistrationResult(G7q.N7u.ErhZ resultFromGateway) : base(resultFromGateway) {
+        public RegistrationResult(Quaratia.User.LoginResult resultFromGateway) : base(resultFromGateway) {
             Lraj.eraw.uYtZJ6();
             // Success is already set by the base constructor.
             if (Success) return;

@@ -91,7 +91,7 @@ namespace SZF
         
         private int Huo()
         {
-            global::Geometry.Size2D bounds = Host.BFxx();
+            global::Geometry.Size2D bounds = Host.ViewportSize;
             // This is the number of first-row heights that fit the host, minus one. With a host
             // height of 260 and rows of 26, it gives 9. A first row of height 0 would divide by
             // zero.
@@ -417,7 +417,7 @@ namespace SZF
             {
                 if (HLWK() == true)
                 {
-                    Host.pOYo(OZl);
+                    Host.Layout -= OZl;
                 }
         
                 Host.Scrolled -= kZ6;
@@ -447,7 +447,7 @@ namespace SZF
             {
                 if (HLWK() == true)
                 {
-                    Host.kOYh(OZl);
+                    Host.Layout += OZl;
                 }
         
                 Host.Scrolled += kZ6;
@@ -543,7 +543,7 @@ namespace SZF
             // deferred request arrived while this pass ran.
             using var updateScope = lZa();
         
-            using (Host.XFre())
+            using (Host.BeginUpdate())
             {
                 zVPW.PVPe<fD0.rDe> visibleRows = new zVPW.PVPe<fD0.rDe>();
                 double offsetY = gOF3(global::Quaratia.Geometry.Vector2D.Zero, true).Y;
@@ -572,7 +572,7 @@ namespace SZF
                             firstHeight = (((!Qu8()) ? 26 : rowHeight));
                         }
         
-                        var bounds = Host.uLzz();
+                        var bounds = Host.Size;
                         // The loop stops once the filled height passes the viewport height less
                         // any positive offset, plus that slack. For example, a 200-pixel viewport
                         // with 26-pixel rows gives 9 rows, the first past 226.

@@ -8,19 +8,19 @@ namespace SZF
 		{
 			// The host is resized to fit only when this control is the last child of its host;
 			// other rows keep their own size.
-			bool isLastChild = Host != null && (object)eVaz.mVap.WV7Y<XOFN.YOFg>(Host.rOB2()) == (object)this;
+			bool isLastChild = Host != null && (object)eVaz.mVap.WV7Y<XOFN.YOFg>(Host.Controls) == (object)this;
 			double minimumHeight = Cuv() + BSP();
 			global::Geometry.Size2D hostSize;
 
 			if (isLastChild)
 			{
-				hostSize = Host.BFxx();
+				hostSize = Host.ViewportSize;
 				// Width grows to the host when the host is wider, but never shrinks below MLWl(),
 				// the content width.
-				Width = hostSize.Width > MLWl() ? Host.BFxx().Width : MLWl();
-				hostSize = Host.BFxx();
-				Height = hostSize.Height > minimumHeight ? Host.BFxx().Height : minimumHeight;
-				Host.LOYA(new global::Geometry.Size2D(Width, Height));
+				Width = hostSize.Width > MLWl() ? Host.ViewportSize.Width : MLWl();
+				hostSize = Host.ViewportSize;
+				Height = hostSize.Height > minimumHeight ? Host.ViewportSize.Height : minimumHeight;
+				Host.ContentSize = new global::Geometry.Size2D(Width, Height);
 				return;
 			}
 
@@ -29,7 +29,7 @@ namespace SZF
 			Height = minimumHeight;
 			if (global::Quaratia.Platform.PlatformEnumExtensions.Wrap(TuO()))
 			{
-				hostSize = Host.BFxx();
+				hostSize = Host.ViewportSize;
 				Width = hostSize.Width;
 				return;
 			}

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using dAPE = global::Quaratia.Geometry.Vector2D;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using pA5n = global::Geometry.Rect;
 using zVPW;
 using zMdA;
@@ -129,7 +129,7 @@ namespace SZF
                 return;
             }
 
-            var viewport = new pA5n(Host.ScrollLocation, Host.BFxx());
+            var viewport = new pA5n(Host.ScrollLocation, Host.ViewportSize);
             // Row offset plus the content origin gives the node's top in host coordinates. For
             // example, a row at 40 with origin 10 sits at 50.
             double top = UZu(index) + uO9r().Y;
@@ -172,7 +172,7 @@ namespace SZF
                 return false;
             }
 
-            var viewport = new pA5n(Host.ScrollLocation, Host.BFxx());
+            var viewport = new pA5n(Host.ScrollLocation, Host.ViewportSize);
             double top = UZu(index) + uO9r().Y;
             return viewport.Contains(new dAPE(Host.ScrollLocation.X, top));
         }
@@ -365,13 +365,13 @@ namespace SZF
                 index = JZH(node);
             }
 
-            Size2D size = Host.BFxx();
+            Size2D size = Host.ViewportSize;
             double width;
             // Uses the wider of the host viewport and the control, so the target rectangle covers
             // a full row.
             if (size.Width > Width)
             {
-                size = Host.BFxx();
+                size = Host.ViewportSize;
                 width = size.Width;
             }
             else
@@ -380,7 +380,7 @@ namespace SZF
             }
             double top = UZu(index);
             double height = item.Height;
-            Host.GOi0(new pA5n(0.0, top, width, height), this);
+            Host.InvalidateBounds(new pA5n(0.0, top, width, height), this);
         }
 
         public void LSI()

@@ -13,8 +13,8 @@ namespace SZF
         {
             if (Host != null)
             {
-                Host.iOie(this, false);
-                Host.GOi0(QLXV(), this);
+                Host.InvalidateControl(this, false);
+                Host.InvalidateBounds(QLXV(), this);
             }
 
             // Nodes are disposed before HKn is emptied, while they can still be listed.
@@ -211,7 +211,7 @@ namespace SZF
             YZD(false);
 
             var host = Host;
-            if (host != null) host.iOie(this, false);
+            if (host != null) host.InvalidateControl(this, false);
 
             BSF();
 
@@ -271,7 +271,7 @@ namespace SZF
                 {
                     YZD(false);
                     USr();
-                    Host.iOie(this, false);
+                    Host.InvalidateControl(this, false);
                 }
 
                 if (selectFirstFilteredNode)
@@ -410,7 +410,7 @@ namespace SZF
             this.UuA(Quaratia.Platform.TreeNodeFit.Scroll);
         }
 
-        public override NOih.xOim Host
+        public override Quaratia.UI.Controls.ControlHost Host
         {
             get
             {

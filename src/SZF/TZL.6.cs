@@ -63,7 +63,7 @@ namespace SZF
             // The location is shifted down by the node's row offset so the content lines up with
             // that row.
             location.Y += (double)this.UZu(this.JZH(node));
-            this.Host.VOik(this, location, options);
+            this.Host.ShowContextMenu(this, location, options);
         }
 
         private bool HKx() => this.yli;
@@ -105,12 +105,12 @@ namespace SZF
             // edge.
             if (this.xLXo())
             {
-                hostBounds = this.Host.uOY1();
+                hostBounds = this.Host.ViewportBounds;
                 left = hostBounds.Left - frame.Width;
             }
             else
             {
-                hostBounds = this.Host.uOY1();
+                hostBounds = this.Host.ViewportBounds;
                 left = hostBounds.Right;
             }
             // The vertical position starts at 0 here; vSY then adds the node's row offset.
@@ -127,7 +127,7 @@ namespace SZF
             location.Y += (double)this.UZu(this.JZH(node));
             popup.Position = location;
             popup.Owner = this;
-            this.Host.DOiv(popup);
+            this.Host.BeginDrag(popup);
         }
 
         internal void kS3(fD0.rDe node, string message, bool anchorToNode = false)
@@ -146,15 +146,15 @@ namespace SZF
             }
             else
             {
-                global::Geometry.Size2D hostSize = this.Host.BFxx();
+                global::Geometry.Size2D hostSize = this.Host.ViewportSize;
                 x = hostSize.Width - 15.0;
             }
-            this.Host.IFrj(this, new global::Quaratia.Geometry.Vector2D(x, (double) y), message);
+            this.Host.ShowToolTip(this, new global::Quaratia.Geometry.Vector2D(x, (double) y), message);
         }
 
         internal void nSG()
         {
-            this.Host.tFrb();
+            this.Host.Refresh();
         }
 
         public static bool dSE(object ancestor, object descendant)

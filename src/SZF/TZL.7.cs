@@ -82,14 +82,14 @@ namespace SZF
 			dAPE location = args.Location;
 			double scrollY = location.Y;
 			double contentY = scrollY + uO9r().Y;
-			pA5n viewport = Host.uOY1();
+			pA5n viewport = Host.ViewportBounds;
 			// Within 10 units of either viewport edge, the scroll target moves 10 units that way,
 			// so holding a drag there keeps scrolling.
 			if (contentY - viewport.Location.Y < 10.0)
 			{
 				scrollY -= 10.0;
 			}
-			viewport = Host.uOY1();
+			viewport = Host.ViewportBounds;
 			if (viewport.Bottom - contentY < 10.0)
 			{
 				scrollY += 10.0;
@@ -334,11 +334,11 @@ namespace SZF
 
 		private void InvalidateRow(int row)
 		{
-			Size2D extent = Host.BFxx();
+			Size2D extent = Host.ViewportSize;
 			double width;
 			if (extent.Width > Width)
 			{
-				extent = Host.BFxx();
+				extent = Host.ViewportSize;
 				width = extent.Width;
 			}
 			else
@@ -349,7 +349,7 @@ namespace SZF
 			if (row == -1)
 			{
 				// Row -1 has no item, so only a half-row strip above the first row is repainted.
-				Host.GOi0(new pA5n(-1.0, -1.0, width, gUig.yUir.WUEO.Height / 2.0 + 2.0), this);
+				Host.InvalidateBounds(new pA5n(-1.0, -1.0, width, gUig.yUir.WUEO.Height / 2.0 + 2.0), this);
 				return;
 			}
 			if (row < 0 || row >= ySD())
@@ -363,7 +363,7 @@ namespace SZF
 			}
 			double top = UZu(row) - gUig.yUir.WUEO.Height / 2.0;
 			double height = item.Height + gUig.yUir.WUEO.Height + 2.0;
-			Host.GOi0(new pA5n(-1.0, top, width, height), this);
+			Host.InvalidateBounds(new pA5n(-1.0, top, width, height), this);
 		}
 
 		public virtual bool qLXl(List<rDe> nodes, rDe target)

@@ -287,7 +287,7 @@ if(mVap.owv(zuB())&&id==Guid.Empty)return;
 if(zuB().Count==1&&zuB()[0]==id)return;
 // Everything in this scope runs as one batch under Host.XFre, so listeners see the finished
 // selection only.
-using(Host.XFre()){
+using(Host.BeginUpdate()){
 // Items selected before the change are redrawn first, while they are still in the list.
 yLWR();
 // Guid.Empty maps to an empty array, which clears the selection.

@@ -7,6 +7,8 @@ using Quaratia.Utility;
 using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
+using Label = global::eCr.MCy;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace SettingsInputs
 {

@@ -86,7 +86,7 @@ namespace TNew
         public static string RestoreCurrentDocumentBackup()
         {
             // In this state no backup is offered and an empty string is returned.
-            if (PIyp.KIy2.YI1K())
+            if (DebugTools.DebugSettings.Switch7)
             {
                 global::Logging.Logger.xVzQ(double.MinValue);
                 return "";

@@ -5,6 +5,7 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Toolbars
 {

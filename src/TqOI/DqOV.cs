@@ -265,8 +265,8 @@ namespace TqOI {
             Content = YqMn.bqMv.Create(this, flag, ContentRect);
             var newHost = new QqHV.BqHc();
             var contentHost = Host = newHost;
-            contentHost.sOBS(this);
-            contentHost.hOYI(false);
+            contentHost.View = this;
+            contentHost.ScrollEnabled = false;
             var root = new hqiW.yqi0();
             root.Host = contentHost;
             contentHost.GqHF(root);

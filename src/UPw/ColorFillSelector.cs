@@ -474,7 +474,7 @@ namespace UPw
 			// DetachPopupHandlers removes them when the popup hides, unless gUJc() holds.
 			AttachPopupHandlers(Popup);
 			_popupOpening.Raise(this, EventArgs.Empty);
-			Button.Host.DOiv(Popup);
+			Button.Host.BeginDrag(Popup);
 		}
 
 		private void AttachPopupHandlers(JU8a.Popup popup)

@@ -81,13 +81,13 @@ namespace VTk
             // A fresh sign-in is needed when no account is signed in or the typed email differs
             // from the signed-in one. If already signed in, the stored password is reused for the
             // new email.
-            bool signedIn = e7yJ.hYuW() && G7ye().Dq4V();
+            bool signedIn = e7yJ.hYuW() && G7ye().IsLoggedIn();
             if (!signedIn || b7y5.Text != G7ye().Email)
             {
-                G7q.N7u account = G7ye();
+                Quaratia.User account = G7ye();
                 string email = b7y5.Text;
                 string password = signedIn ? G7ye().Password : e7yJ.NYlg();
-                account.mq47(email, password, null, Guid.Empty, false, "", null, null);
+                account.Update(email, password, null, Guid.Empty, false, "", null, null);
             }
             // The license state is refreshed after sign-in so the check just below sees the
             // account's current license. The dialog stays open unless that check passes.
@@ -292,7 +292,7 @@ namespace VTk
             k7y7();
             // Errors are reported only after a sign-in attempt. A missing email is checked first,
             // then a missing password, then the service's own message.
-            if (!G7ye().Dq4V() & signInAttempted)
+            if (!G7ye().IsLoggedIn() & signInAttempted)
             {
                 k7yk.FF7y(fraD.xraI.qESJ(93964));
                 if (string.IsNullOrWhiteSpace(G7ye().Email))
@@ -317,7 +317,7 @@ namespace VTk
             }
             // The account is signed in but carries no valid license, so the no-subscription
             // message is shown.
-            if (G7ye().Dq4V())
+            if (G7ye().IsLoggedIn())
             {
                 k7yk.FF7y(fraD.xraI.qESJ(93964));
                 k7yk.Text = rfc.RfL.r2yZ(LicenseErrorType.NoSubscription, "");

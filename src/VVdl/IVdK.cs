@@ -119,7 +119,7 @@ namespace VVdl
         }
         protected override void QLnm()
         {
-            string test = PIyp.KIy2.pIUr();
+            string test = DebugTools.DebugSettings.StringSetting6;
             if (!EVXj.StringExtensions.IsNullOrEmpty(test))
                 DebugRunTestingSuite(test);
 
@@ -413,8 +413,8 @@ namespace VVdl
         /// </summary>
         public override fVnE.sVnG LLnv()
         {
-            NOih.xOim document = NOih.xOim.LO3H;
-            XOFN.YOFg view = document?.jOYb();
+            Quaratia.UI.Controls.ControlHost document = Quaratia.UI.Controls.ControlHost.FocusedHost;
+            XOFN.YOFg view = document?.FocusedControl;
             MU4H.IU49 frame = view as MU4H.IU49;
             sqj4.Mqj5 host = frame?.vU4o() as sqj4.Mqj5;
 

@@ -8,7 +8,16 @@ namespace Variables
   {
     private readonly string name;
     private readonly Expr expression;
-    private readonly Guid id;
+    private readonly Guid id = Guid.NewGuid();
+
+    /// <summary>
+    /// Every instance gets its own id, copies included.
+    /// </summary>
+    public Variable(string name, Expr expression)
+    {
+      this.name = name;
+      this.expression = expression;
+    }
 
     public string Name => this.name;
 

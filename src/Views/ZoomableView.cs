@@ -61,7 +61,7 @@ namespace Views
             }
         }
         private readonly lIy9.WeakEvent<ZoomEventArgs> zoomedHandlers;
-        protected ZoomableView(string name, NOih.xOim registry, global::Geometry.Size2D document, JVaR.kVa7<object, f1JK.i1Ju> eventHandler, bool interactive = true, bool locked = false)
+        protected ZoomableView(string name, Quaratia.UI.Controls.ControlHost registry, global::Geometry.Size2D document, JVaR.kVa7<object, f1JK.i1Ju> eventHandler, bool interactive = true, bool locked = false)
         {
             dLvA.DLvO.MTTr();
             // Scale starts at 1 so an unzoomed view has a neutral factor.
@@ -73,7 +73,7 @@ namespace Views
             isInteractive = interactive;
             // Registration comes last, so the registry sees a view whose fields are all set.
             SetLocked(locked);
-            registry.KFrG(this);
+            registry.Render(this);
         }
         private readonly JVaR.kVa7<object, f1JK.i1Ju> eventHandler;
         private readonly string name;

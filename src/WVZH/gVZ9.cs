@@ -48,7 +48,7 @@ namespace WVZH
 
         public static void signpost_start(object a, SignPostColor b = SignPostColor.NameBased)
         {
-            if (!PIyp.KIy2.LIUq())
+            if (!DebugTools.DebugSettings.Switch12)
                 return;
             var (code, color) = PrepareSignPostArgs(a, b);
             kdebug_signpost_start(code, 0, 0, 0, color);
@@ -56,7 +56,7 @@ namespace WVZH
 
         public static void signpost_end(object a, SignPostColor b = SignPostColor.NameBased)
         {
-            if (!PIyp.KIy2.LIUq())
+            if (!DebugTools.DebugSettings.Switch12)
                 return;
             var (code, color) = PrepareSignPostArgs(a, b);
             kdebug_signpost_end(code, 0, 0, 0, color);
@@ -98,14 +98,14 @@ namespace WVZH
 
         static void Print(object a, params object[] args)
         {
-            if (!PIyp.KIy2.OI1p())
+            if (!DebugTools.DebugSettings.Switch9)
                 return;
             Console.Out.WriteLine("{0} - {1}", GetCurrentTimeOffset(DateTime.Now), string.Format((string)a, args));
         }
 
         static void console_print(object a, params object[] args)
         {
-            if (!PIyp.KIy2.OI1p())
+            if (!DebugTools.DebugSettings.Switch9)
                 return;
             Console.Out.WriteLine(string.Format((string)a, args));
         }
@@ -313,7 +313,7 @@ namespace WVZH
         /// </summary>
         public static void CrashIfPatchMessage(System.Exception a = null, string b = null)
         {
-            if (!PIyp.KIy2.OI1p())
+            if (!DebugTools.DebugSettings.Switch9)
                 return;
 
             // An active label takes priority; the given message b is then ignored.

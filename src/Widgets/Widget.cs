@@ -67,7 +67,7 @@ namespace Widgets
         private lIy9.WeakEvent<k18N.u18g> signal22;
         private lIy9.WeakEvent<k18N.u18g> signal23;
         private lIy9.WeakEvent<k18N.u18g> signal24;
-        protected NOih.xOim textSource;
+        protected Quaratia.UI.Controls.ControlHost textSource;
         private YUp2.JUpJ layout;
         private Widget linkedWidget;
         private global::Geometry.Size2D measuredSize;

@@ -40,7 +40,7 @@ namespace WqUY
             }
         }
 
-        public NOih.xOim WindowlessControlHost
+        public Quaratia.UI.Controls.ControlHost WindowlessControlHost
         {
             get => Host;
         }
@@ -226,7 +226,7 @@ namespace WqUY
             if (IsDisposed)
                 return;
 
-            WindowlessControlHost.HOiu(ContainerInfo.Content, ContainerInfo.sU8p());
+            WindowlessControlHost.RemoveControl(ContainerInfo.Content, ContainerInfo.sU8p());
             Dispose();
             // Raising VisibleChanged after Dispose lets listeners through the interface see that
             // the popup closed.
@@ -276,7 +276,7 @@ namespace WqUY
         {
             // Focus goes to the first Window in the host only when activation is allowed and
             // nothing already holds focus there.
-            if (ContainerInfo.AllowFocus && Host.jOYb() == null && eVaz.mVap.WV7Y<Window>(Host.rOB2()) is Window window)
+            if (ContainerInfo.AllowFocus && Host.FocusedControl == null && eVaz.mVap.WV7Y<Window>(Host.Controls) is Window window)
             {
                 window.Focus();
             }

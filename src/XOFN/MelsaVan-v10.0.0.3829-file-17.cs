@@ -308,7 +308,7 @@ namespace XOFN
             // The host is told only when notify is true, so batch callers can hold off.
             if (this.Host != null && notify)
             {
-                this.Host.HOBc();
+                this.Host.PerformLayout();
             }
         }
 

@@ -11,7 +11,7 @@ namespace XOFN
                 return false;
             }
 
-            if ((object)Host.dOBz() == this)
+            if ((object)Host.CapturedControl == this)
             {
                 return true;
             }
@@ -70,7 +70,7 @@ namespace XOFN
             var host = Host;
             if (host != null)
             {
-                var rootSlot = host.KOBK();
+                var rootSlot = host.OwnerControl;
                 if (rootSlot != null)
                 {
                     result = new System.Nullable<global::Quaratia.Geometry.Vector2D>(rootSlot.OOFG(gOF3(point, includeScroll), true));
@@ -111,7 +111,7 @@ namespace XOFN
             var host = Host;
             if (host != null)
             {
-                var rootSlot = host.KOBK();
+                var rootSlot = host.OwnerControl;
                 if (rootSlot != null)
                 {
                     // Scrolling is always included here and in the fallback; UOFw has no flag,
@@ -141,12 +141,12 @@ namespace XOFN
         /// </summary>
         public global::Quaratia.Geometry.Vector2D uOFt(global::Quaratia.Geometry.Vector2D point)
         {
-            return Host.pFrH(gOF3(point, true));
+            return Host.PointToScreen(gOF3(point, true));
         }
 
         public global::Quaratia.Geometry.Vector2D UOFd(global::Quaratia.Geometry.Vector2D point)
         {
-            return kOFE(Host.tFrT(point), true);
+            return kOFE(Host.PointToClient(point), true);
         }
 
         public YUp2.JUpJ eO9N()
@@ -301,7 +301,7 @@ namespace XOFN
                     var item = child as MU4H.IU49;
                     if (item != null)
                     {
-                        Host.zFrB(item);
+                        Host.UpdateTextInput(item);
                     }
 
                     child.COFh();

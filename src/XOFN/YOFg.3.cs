@@ -11,7 +11,7 @@ using j1J6;
 using B148;
 using KABK;
 using AxShape;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using pA5n = global::Geometry.Rect;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using JU8a;
@@ -122,7 +122,7 @@ namespace XOFN
 		public void COF6(bool recursive = false, bool flag = false)
 		{
 			xOim host = Host;
-			host?.iOie(this, flag);
+			host?.InvalidateControl(this, flag);
 			if (recursive)
 			{
 				// Children get the default flag of false, whatever flag this call received.
@@ -136,7 +136,7 @@ namespace XOFN
 		public void uOFP(pA5n point)
 		{
 			xOim host = Host;
-			host?.GOi0(point, this);
+			host?.InvalidateBounds(point, this);
 		}
 
 		/// <summary>
@@ -206,9 +206,9 @@ namespace XOFN
 			{
 				return;
 			}
-			YOFg previous = Host.jOYb();
+			YOFg previous = Host.FocusedControl;
 			Host.Focus(cLen());
-			if (previous != null && !(previous is MU4H.IU49) && Host.jOYb() != previous)
+			if (previous != null && !(previous is MU4H.IU49) && Host.FocusedControl != previous)
 			{
 				previous.cLSa(EventArgs.Empty);
 				if (previous.xLXk())
@@ -218,7 +218,7 @@ namespace XOFN
 			}
 			// Got-focus fires only when the host actually reports this element as focused. The
 			// redraw is skipped when this element already held focus.
-			if (Host.jOYb() == cLen())
+			if (Host.FocusedControl == cLen())
 			{
 				cLen().OnGotFocus(EventArgs.Empty);
 				if (xLXk() && previous != cLen())
@@ -239,7 +239,7 @@ namespace XOFN
 				YOFg focused = IFxS();
 				if (focused != null)
 				{
-					focused.Host.OOBB();
+					focused.Host.ClearFocus();
 					if (!(focused.cLen() is MU4H.IU49))
 					{
 						focused.cLen().cLSa(EventArgs.Empty);
@@ -258,7 +258,7 @@ namespace XOFN
 		/// </summary>
 		public virtual YOFg IFxS()
 		{
-			if (Host.jOYb() == cLen())
+			if (Host.FocusedControl == cLen())
 			{
 				return this;
 			}
@@ -277,7 +277,7 @@ namespace XOFN
 		{
 			if (Host != null)
 			{
-				return Host.jOYb() == cLen();
+				return Host.FocusedControl == cLen();
 			}
 			return false;
 		}
@@ -403,23 +403,23 @@ namespace XOFN
 			// The item is bound to this element before it is handed to the host. Host must be
 			// non-null.
 			item.Owner = this;
-			Host.DOiv(item);
+			Host.BeginDrag(item);
 		}
 
 		public void MOF8(dAPE size, MMoH options)
 		{
-			Host.VOik(this, size, options);
+			Host.ShowContextMenu(this, size, options);
 		}
 
 		public void NOFJ(MMoH options)
 		{
-			Host.YOi7(this, wO9U(), options);
+			Host.ShowContextMenu(this, wO9U(), options);
 		}
 
 		public void SOF2()
 		{
 			xOim host = Host;
-			host?.mOin();
+			host?.EndDrag();
 		}
 
 		protected virtual int hLK8()

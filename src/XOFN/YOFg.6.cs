@@ -54,7 +54,7 @@ namespace XOFN
         private WeakEvent<p18b> oObP, COb5, wOb8;
         private WeakEvent<r1JR> bOb4;
         private WeakEvent<r144> HObp;
-        protected NOih.xOim sObE;
+        protected Quaratia.UI.Controls.ControlHost sObE;
         private YUp2.JUpJ KObw;
         private YOFg pObt;
         private global::Geometry.Size2D RObd;
@@ -180,7 +180,7 @@ namespace XOFN
         public virtual void rLSC()
         {
             Focus();
-            Host.WOiR(this);
+            Host.ScrollControlIntoView(this);
         }
 
         /// <summary>Adds an object to dispose together with this element; null is stored and skipped.</summary>

@@ -52,7 +52,7 @@ namespace XOFN
             {
                 return false;
             }
-            return this.Host.lOBg( this );
+            return this.Host.IsHovered( this );
         }
 
         [SpecialName]
@@ -460,7 +460,7 @@ namespace XOFN
             }
         }
 
-        public virtual NOih.xOim Host
+        public virtual Quaratia.UI.Controls.ControlHost Host
         {
             get
             {
@@ -512,7 +512,7 @@ namespace XOFN
             // is placed.
             if ( this.Host != null )
             {
-                return this.Host.mFrd( Quaratia.Platform.RichTextServices.LineHeightOptions.Default );
+                return this.Host.CreateGraphics( Quaratia.Platform.RichTextServices.LineHeightOptions.Default );
             }
             return B12G.C123.D1px().wFN6( Quaratia.Platform.RichTextServices.LineHeightOptions.Default );
         }
@@ -575,7 +575,7 @@ namespace XOFN
             }
             // Selection means the host's current item is this instance, so only one element per
             // host counts as selected.
-            return this.Host.dOBz() == this;
+            return this.Host.CapturedControl == this;
         }
 
         [SpecialName]
@@ -594,13 +594,13 @@ namespace XOFN
             }
             if ( value )
             {
-                this.Host.POil( this );
+                this.Host.SetCapture( this );
             }
             else
             {
                 // Deselecting clears the host's selection as a whole and does not check which
                 // element holds it. The check above makes sure this element is the one selected.
-                this.Host.COia();
+                this.Host.ReleaseCapture();
             }
             this.vLpl( System.EventArgs.Empty );
         }

@@ -566,9 +566,9 @@ namespace XVoj
 				ownerDisabled = null;
 				TLwF.JLwL.FLwT(Content.WLIb(), true);
 			}
-			if (dialogInfo.wNOC() && Host.jOYb() == null)
+			if (dialogInfo.wNOC() && Host.FocusedControl == null)
 			{
-				XOFN.YOFg page = eVaz.mVap.WV7Y<XOFN.YOFg>(Host.rOB2());
+				XOFN.YOFg page = eVaz.mVap.WV7Y<XOFN.YOFg>(Host.Controls);
 				if (page != null)
 				{
 					page.Focus();
@@ -594,7 +594,7 @@ namespace XVoj
 
 		public void wVo0(XOFN.YOFg a)
 		{
-			Host.UOiS(a);
+			Host.AddControl(a);
 			ResizeContentPage();
 		}
 
@@ -602,9 +602,9 @@ namespace XVoj
 		{
 			// The page is sized in logical units, which is why the pixel ContentRect size is
 			// divided by ContentScale.
-			if (Host != null && eVaz.mVap.yV7Q<XOFN.YOFg>(Host.rOB2()))
+			if (Host != null && eVaz.mVap.yV7Q<XOFN.YOFg>(Host.Controls))
 			{
-				XOFN.YOFg page = eVaz.mVap.First<XOFN.YOFg>(Host.rOB2());
+				XOFN.YOFg page = eVaz.mVap.First<XOFN.YOFg>(Host.Controls);
 				page.Size = ContentRect.Size / ContentScale;
 			}
 		}

@@ -6,7 +6,7 @@ using System.Linq;
 using Quaratia.Platform.Configuration;
 using dryh;
 using ejZ;
-using G7q;
+using User = Quaratia.User;
 using T7w;
 using UfB;
 using ElI;
@@ -44,7 +44,7 @@ namespace XjD
 
 		private string valdeRoLoginEmail;
 
-		private N7u account;
+		private User account;
 
 		private readonly ConcurrentDictionary<string, int> pathIds = new ConcurrentDictionary<string, int>();
 
@@ -190,17 +190,17 @@ namespace XjD
 			}
 		}
 
-		public N7u YYv8()
+		public User YYv8()
 		{
 			return account;
 		}
 
-		public void qYvt(N7u value)
+		public void qYvt(User value)
 		{
 			account = value;
 		}
 
-		public N7u MYvS()
+		public User MYvS()
 		{
 			// A cached account wins; it is cleared to null on configuration or notification events
 			// so the next call searches again.
@@ -212,12 +212,12 @@ namespace XjD
 			if (Configurations.Active.AllowMultipleServers)
 			{
 				string email = (ValdeRoLoginEmail ?? "").ToLower().Trim();
-				IEnumerable<N7u> accounts = n7l.f7j.hqZa();
-				N7u match = accounts.FirstOrDefault((N7u x) => x.Email.ToLower().Trim() == email && (x.Host.ToLower().Contains(server) || server.Contains(x.Host.ToLower())));
+				IEnumerable<User> accounts = n7l.f7j.hqZa();
+				User match = accounts.FirstOrDefault((User x) => x.Email.ToLower().Trim() == email && (x.Host.ToLower().Contains(server) || server.Contains(x.Host.ToLower())));
 				if (match == null)
 				{
 					// Falls back to a host-only match when no account has the stored login email.
-					match = accounts.FirstOrDefault((N7u x) => x.Host.ToLower().Contains(server) || server.Contains(x.Host.ToLower()));
+					match = accounts.FirstOrDefault((User x) => x.Host.ToLower().Contains(server) || server.Contains(x.Host.ToLower()));
 				}
 				// When nothing matches, a fresh account is built from the stored server and email
 				// and cached, so later calls return it rather than searching again.

@@ -76,7 +76,7 @@ namespace YOL6
             // The press flag is cleared before the drag-and-drop call, so the same press cannot
             // start a second drag.
             _isMouseDown = false;
-            sObE.kFrt(data, AxDragDropEffects.Copy | AxDragDropEffects.Move);
+            sObE.DoDragDrop(data, AxDragDropEffects.Copy | AxDragDropEffects.Move);
 
             return true;
         }
@@ -127,7 +127,7 @@ namespace YOL6
 
             _isMouseDown = true;
             _mouseDownLocation = location;
-            Host.COBr(this);
+            Host.RegisterDismissable(this);
         }
 
         public TOLR()

@@ -78,25 +78,25 @@ namespace YUp2
 		}
 
 		[SpecialName]
-		protected NOih.xOim EUzH()
+		protected Quaratia.UI.Controls.ControlHost EUzH()
 		{
 		  if (qUzD != null)
 			return qUzD.WindowlessControlHost;
-		  return (NOih.xOim) null;
+		  return (Quaratia.UI.Controls.ControlHost) null;
 		}
 
 		[SpecialName]
 		public void MUzj(bool isDisposing)
 		{
-		  this.EUzH().lFrv(isDisposing);
+		  this.EUzH().HasFocus = isDisposing;
 		}
 
-		void AttachHost(NOih.xOim swcHost)
+		void AttachHost(Quaratia.UI.Controls.ControlHost swcHost)
 		{
 		  if (swcHost != null)
 		  {
 			swcHost.Scrolled += new System.EventHandler<o12O.T12U>(this.OnHostScrolled);
-			swcHost.VOYf(new System.EventHandler(this.HostNotified));
+			swcHost.ContentSizeChanged += new System.EventHandler(this.HostNotified);
 			swcHost.MouseDown += new System.EventHandler<q1JU.P1J1>(this.OnHostMouseDown);
 		  }
 		}
@@ -108,20 +108,20 @@ namespace YUp2
 		  // The nested args carry the press location translated by gOF3, so the host sees
 		  // coordinates relative to this container.
 		  q1JU.P1J1 nestedMouseEventArgs = new q1JU.P1J1(e, new System.Nullable<global::Quaratia.Geometry.Vector2D>(this.gOF3(e.Location, true)));
-		  Host.lOiJ(nestedMouseEventArgs);
+		  Host.RaisePreviewMouseDown(nestedMouseEventArgs);
 		  // dOi8 runs only if lOiJ left the nested press unhandled.
 		  if (!nestedMouseEventArgs.V1Jd())
-			Host.dOi8(nestedMouseEventArgs);
+			Host.RaiseMouseDown(nestedMouseEventArgs);
 		  // Copies the handled state back, so the outer event reports what happened inside.
 		  e.b1Jm(nestedMouseEventArgs.V1Jd());
 		}
 
-		void DetachHost(NOih.xOim swcHost)
+		void DetachHost(Quaratia.UI.Controls.ControlHost swcHost)
 		{
 		  if (swcHost != null)
 		  {
 			swcHost.Scrolled -= new System.EventHandler<o12O.T12U>(this.OnHostScrolled);
-			swcHost.OOYv(new System.EventHandler(this.HostNotified));
+			swcHost.ContentSizeChanged -= new System.EventHandler(this.HostNotified);
 			swcHost.MouseDown -= new System.EventHandler<q1JU.P1J1>(this.OnHostMouseDown);
 		  }
 		}
@@ -133,7 +133,7 @@ namespace YUp2
 		  // offset and adding the current scroll offset. The caller's position is only left
 		  // changed when a child is found.
 		  position = position - UUzC.Location + ScrollLocation;
-		  XOFN.YOFg yofg = ROir.COix.gOi1(EUzH().rOB2(), position);
+		  XOFN.YOFg yofg = ROir.COix.gOi1(EUzH().Controls, position);
 		  if (yofg != null)
 			return yofg;
 		  // Nothing was hit inside the host, so the caller's original position is restored before
@@ -246,7 +246,7 @@ namespace YUp2
 			  this.Content.rO9c((XOFN.YOFg) null);
 			}
 			if (this.content != null)
-			  this.EUzH().UOiS(this.content);
+			  this.EUzH().AddControl(this.content);
 			this.content = value;
 			if (this.content == null)
 			  return;
@@ -258,8 +258,8 @@ namespace YUp2
 			// Content from a document is not added to the host here.
 			if (!fromDoc)
 			{
-			  NOih.xOim host = this.EUzH();
-			  host.HOiu(this.content, true);
+			  Quaratia.UI.Controls.ControlHost host = this.EUzH();
+			  host.RemoveControl(this.content, true);
 			}
 			this.Content.rO9c((XOFN.YOFg) this);
 			this.Content.nO94(CO95());
@@ -270,7 +270,7 @@ namespace YUp2
 		{
 		  // If the host already points at this container, the container answers itself and doesn't
 		  // search the content.
-		  if ((object) this.Host.jOYb() == (object) this)
+		  if ((object) this.Host.FocusedControl == (object) this)
 			return this;
 		  if (this.Content != null)
 			return this.Content.IFxS();
@@ -281,12 +281,12 @@ namespace YUp2
 		{
 		  // The request goes to the inner host first, and to the outer host only if it is still
 		  // unhandled.
-		  this.EUzH()?.OOBQ(e, this);
+		  this.EUzH()?.ProcessPreviewKeyDown(e, this);
 		  if (e.L18v())
 			return;
-		  NOih.xOim host = this.Host;
+		  Quaratia.UI.Controls.ControlHost host = this.Host;
 		  if (host != null)
-			host.OOBQ(e, this);
+			host.ProcessPreviewKeyDown(e, this);
 		}
 
 		void OnContentResized(object sender, System.EventArgs e)
@@ -329,7 +329,7 @@ namespace YUp2
 		protected override void NLXy(System.EventArgs e)
 		{
 		  if (Host != null)
-			eUz1(Host.LOBZ());
+			eUz1(Host.View);
 		  qUzD.WindowlessControlHost.uOBl(this);
 		  base.NLXy(e);
 		}
@@ -342,7 +342,7 @@ namespace YUp2
 
 		public void eUz1(DUR8.YUR4 A_0)
 		{
-		  EUzH()?.sOBS(A_0);
+		  if (EUzH() != null) EUzH().View = A_0;
 		}
 
 		public override void OnMouseEnter(q1JU.P1J1 e)
@@ -413,12 +413,12 @@ namespace YUp2
 
 		public void CUzA(global::Geometry.Rect A_0)
 		{
-			EUzH().iOiC(A_0, false);
+			EUzH().ScrollIntoView(A_0, false);
 		}
 
 		public void LUzM(XOFN.YOFg A_0)
 		{
-		  EUzH().WOiR(A_0);
+		  EUzH().ScrollControlIntoView(A_0);
 		}
 
 		[SpecialName]
@@ -430,7 +430,7 @@ namespace YUp2
 		[SpecialName]
 		public global::Geometry.Rect cUzn()
 		{
-		  return EUzH().uOY1();
+		  return EUzH().ViewportBounds;
 		}
 
 		[SpecialName]

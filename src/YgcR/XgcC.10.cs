@@ -216,7 +216,7 @@ namespace YgcR
 				// The popup is shown only when jUJA returns true.
 				if (Info.jUJA())
 				{
-					Host.DOiv(Info);
+					Host.BeginDrag(Info);
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 using Quaratia.Platform;
 using doC;
 using FHt;
-using G7q;
+using User = Quaratia.User;
 using GQk;
 using KQg;
 using Lv5;
@@ -13,20 +13,20 @@ namespace aQn
     public abstract class sQx
     {
         /// <summary>
-        /// Checks run in this order: stretch always gives kQS; otherwise DQA only when eq4J() is 0;
-        /// else yvF. Target must be an N7u.
+        /// Checks run in this order: stretch always gives kQS; otherwise DQA only when GetLoginType() is 0;
+        /// else yvF. Target must be an User.
         /// </summary>
         static hEL CreateDialog(object target, bool stratchToContents, bool detailed, bool showIconInTitle, object options)
         {
             if (stratchToContents)
-                return new kQS((N7u)target, showIconInTitle);
+                return new kQS((User)target, showIconInTitle);
 
-            if (((N7u)target).eq4J() == 0)
+            if (((User)target).GetLoginType() == 0)
             {
-                return new DQA((N7u)target, detailed, showIconInTitle, (coO)options);
+                return new DQA((User)target, detailed, showIconInTitle, (coO)options);
             }
 
-            return new yvF((N7u)target);
+            return new yvF((User)target);
         }
 
         public static AxDialogResult kGwi(object target, bool stratchToContents = false, bool detailed = false,

@@ -682,7 +682,7 @@ namespace arKb
             {
                 return;
             }
-            if (n7l.f7j.OqZV().Dq4V())
+            if (n7l.f7j.OqZV().IsLoggedIn())
             {
                 return;
             }
@@ -835,8 +835,8 @@ namespace arKb
                     {
                         LastResponse = null;
                         LastErrorMessage = "";
-                        G7q.N7u account = n7l.f7j.OqZV();
-                        if (account.yq4I())
+                        Quaratia.User account = n7l.f7j.OqZV();
+                        if (account.HasCredentials())
                         {
                             string url = string.Concat(Dwz.fwl.MYWd(), fraD.xraI.qESJ(439192));
                             hdO.ydF<string, string> form = new hdO.ydF<string, string>();
@@ -855,10 +855,10 @@ namespace arKb
                             LastErrorMessage = error;
                             if (LastResponse != null && LastResponse.ErrorType == ValderoErrorType.AuthenticationFailed)
                             {
-                                account.Gq4g();
+                                account.ClearCredentials();
                             }
                         }
-                        else if (account.Lq4E())
+                        else if (account.HasObserverToken())
                         {
                             LastResponse = Dwz.fwl.iYWu<RpResponseObject<LicenseInfoResponse>>(string.Concat(Dwz.fwl.MYWd(), fraD.xraI.qESJ(439240), Uri.EscapeDataString(account.Token)), new hdO.ydF<string, string>(), null, null, true, !background, null);
                             string error;
@@ -873,7 +873,7 @@ namespace arKb
                             LastErrorMessage = error;
                             if (LastResponse != null && LastResponse.ErrorType == ValderoErrorType.AuthenticationFailed)
                             {
-                                account.Gq4g();
+                                account.ClearCredentials();
                             }
                         }
                     }

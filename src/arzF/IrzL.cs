@@ -6,7 +6,7 @@ using b14t;
 using BAW8;
 using BIpd;
 using CU60;
-using CyIM;
+using Variables;
 using dLvA;
 using erzD;
 using eVaz;
@@ -154,7 +154,7 @@ namespace arzF
 			_dataGridView1.LUzM(mVap.Last<rrz7>(_dataGridView1.DU5J.Items));
 		}
 
-		private void AddRow(tyIA variable)
+		private void AddRow(Variable variable)
 		{
 			rrz7 row = new rrz7(Client, _Controller, variable);
 			row.KO99(new BoundingBox(0d, 3d, 0d, 3d));
@@ -223,7 +223,7 @@ namespace arzF
 					return;
 				}
 				_dataGridView1.dU6k();
-				foreach (tyIA item in value)
+				foreach (Variable item in value)
 				{
 					AddRow(item);
 				}

@@ -191,11 +191,11 @@ namespace bNgR {
                 return;
             }
 
-            NOih.xOim host = Host;
+            Quaratia.UI.Controls.ControlHost host = Host;
             if (host == null) {
                 return;
             }
-            host.COiZ();
+            host.ResetCursor();
         }
 
         /// <summary>
@@ -204,14 +204,14 @@ namespace bNgR {
         /// </summary>
         public override void OnMouseEnter(q1JU.P1J1 e) {
             if (tNNz()) {
-                Host.lOiX(BMwZ.mMwX.wMwR(), false);
+                Host.SetCursor(BMwZ.mMwX.wMwR(), false);
             }
             base.OnMouseEnter(e);
         }
 
         public override void iL06(System.EventArgs e) {
             if (tNNz()) {
-                Host.COiZ();
+                Host.ResetCursor();
             }
             base.iL06(e);
         }

@@ -70,7 +70,7 @@ namespace bx0
       foreach (var loginId in this.libCachesPerUser.Keys.ToList())
       {
         var login = n7l.f7j.bqTl(loginId);
-        if (login != null && login.Dq4V())
+        if (login != null && login.IsLoggedIn())
           continue;
         if (!this.libCachesPerUser.TryRemove(loginId, out _))
           continue;
@@ -82,36 +82,36 @@ namespace bx0
     {
       var accountLogins = n7l.f7j.hqZa();
       foreach (var login in accountLogins)
-        if (login.Dq4V())
+        if (login.IsLoggedIn())
         {
           // A login whose load is still running is skipped, so each login has at most one running
           // load.
-          if (this.loginHandling.TryGetValue(login.yq43(), out var task))
+          if (this.loginHandling.TryGetValue(login.GetId(), out var task))
             if (!task.IsCompleted)
               continue;
-          this.loginHandling.TryAdd(login.yq43(), this.StartLoadingLibraries(login));
+          this.loginHandling.TryAdd(login.GetId(), this.StartLoadingLibraries(login));
         }
         else
         {
           // Signed-out logins lose their pending entry, their cache and their listed items.
-          this.loginHandling.TryRemove(login.yq43(), out _);
+          this.loginHandling.TryRemove(login.GetId(), out _);
           if (this.libCachesPerUser.TryRemove(login.UserId, out _))
             this.Vj1D(login.UserId);
         }
     }
 
-    private Task StartLoadingLibraries(G7q.N7u login)
+    private Task StartLoadingLibraries(Quaratia.User login)
     {
       return Task.Run(() =>
       {
         try
         {
-          // An empty UserId is filled in by Mq4c first; if it is still empty or the login is no
+          // An empty UserId is filled in by RefreshUserDetails first; if it is still empty or the login is no
           // longer signed in, nothing is loaded.
           if (login.UserId == Guid.Empty)
           {
-            login.Mq4c();
-            if (!login.Dq4V() || login.UserId == Guid.Empty)
+            login.RefreshUserDetails();
+            if (!login.IsLoggedIn() || login.UserId == Guid.Empty)
               return;
           }
 
@@ -120,7 +120,7 @@ namespace bx0
 
           // The login may have signed out or switched user while loading; in that case the result
           // is dropped so it never lands under the wrong account.
-          if (!login.Dq4V() || login.UserId != loginUserId)
+          if (!login.IsLoggedIn() || login.UserId != loginUserId)
           {
             return;
           }
@@ -158,7 +158,7 @@ namespace bx0
         {
           // This entry must be removed before the emptiness check below, or the last finishing
           // load would never see the dictionary empty and errors would never be shown.
-          this.loginHandling.TryRemove(login.yq43(), out _);
+          this.loginHandling.TryRemove(login.GetId(), out _);
 
           // Errors are held back until no load is still running, so one tip lists every failed
           // library instead of one tip per account.
@@ -195,7 +195,7 @@ namespace bx0
       tipConfig.Show(position);
     }
 
-    private List<Cv7.raQ> LoadLibraryNodes(G7q.N7u a)
+    private List<Cv7.raQ> LoadLibraryNodes(Quaratia.User a)
     {
       var result = new List<Cv7.raQ>();
       if (Cv7.z7mE(a, out var rootInfo, out var shortcutBaseFolderId, true,
@@ -213,7 +213,7 @@ namespace bx0
         }
 
         // A successful load forgets the last reported error, so a later failure is reported again.
-        this.needPopupLoginErrors.TryRemove(a.kq45(), out _);
+        this.needPopupLoginErrors.TryRemove(a.GetSid(), out _);
       }
       else
       {
@@ -224,9 +224,9 @@ namespace bx0
           APIUrl = a.Host;
         // A failure is queued only when this account has no reported error yet or its failing URL
         // changed since the last tip.
-        if (!this.needPopupLoginErrors.TryGetValue(a.kq45(), out var cacheUrl) || cacheUrl != APIUrl)
+        if (!this.needPopupLoginErrors.TryGetValue(a.GetSid(), out var cacheUrl) || cacheUrl != APIUrl)
         {
-          this.loginTheadErrorsPool.TryAdd(a.kq45(), APIUrl);
+          this.loginTheadErrorsPool.TryAdd(a.GetSid(), APIUrl);
         }
       }
 
@@ -290,12 +290,12 @@ namespace bx0
         return;
 
       var login = n7l.f7j.bqTl(userId);
-      if (login == null || !login.Dq4V())
+      if (login == null || !login.IsLoggedIn())
         return;
       using var batch = this.cYUy(true);
       // The account entry goes before the first existing account entry whose key is not lower,
       // which keeps accounts ordered by key; with no such entry it is appended.
-      var pos = this.Items.ToList().FindIndex(i => i is KxM.uxs loginItem && loginItem.SFNR().yq43() >= login.yq43());
+      var pos = this.Items.ToList().FindIndex(i => i is KxM.uxs loginItem && loginItem.SFNR().GetId() >= login.GetId());
       if (pos == -1)
         pos = this.Items.Count();
       // The account entry is inserted first and its libraries follow it, each at the next

@@ -248,7 +248,7 @@ namespace cIjK
 
         private IDisposable BeginErrorCollection()
         {
-            if (this.IsCollectingErrors() || PIyp.KIy2.OI1p())
+            if (this.IsCollectingErrors() || DebugTools.DebugSettings.Switch9)
             {
                 return null;
             }
@@ -327,7 +327,7 @@ namespace cIjK
                 string text = lLQ0.ELQe.ULf1(70114);
                 // Only debug runs pick an alternate entry page based on the view option; other
                 // options keep the default.
-                if (PIyp.KIy2.RunDebug)
+                if (DebugTools.DebugSettings.RunDebug)
                 {
                     switch (yUsD.YUs7.nUHj())
                     {
@@ -343,7 +343,7 @@ namespace cIjK
                 try
                 {
                     string item = B12G.C123.O127().JLpv(text2);
-                    Browser browser = (!PIyp.KIy2.RunDebug) ? yUsD.YUs7.SUHB() : yUsD.YUs7.VUH9();
+                    Browser browser = (!DebugTools.DebugSettings.RunDebug) ? yUsD.YUs7.SUHB() : yUsD.YUs7.VUH9();
                     B12G.C123.O127().WL2d(item, browser);
                 }
                 catch (Exception ex)
@@ -1553,7 +1553,7 @@ namespace cIjK
         /// </summary>
         private void OptimizeImages(IEnumerable<string> images)
         {
-            if (PIyp.KIy2.BI13())
+            if (DebugTools.DebugSettings.Switch5)
             {
                 return;
             }

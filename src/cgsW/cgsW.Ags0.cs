@@ -86,7 +86,7 @@ namespace cgsW
 				// the popup handler.
 				optionsTextBox.Text=string.Join(ELQe.ULf1(44076),(IEnumerable<string>)igsk());
 			}
-			Host.DOiv(optionsPopup);
+			Host.BeginDrag(optionsPopup);
 		}
 
 		private void OnOptionsPopupVisibleChanged(object sender,EventArgs args)

@@ -29,7 +29,7 @@ namespace cjE
       /// Kept alongside the user name and server so handlers know which kind of account the details
       /// belong to.
       /// </summary>
-      private G7q.N7u accountType;
+      private Quaratia.User accountType;
 
       public string GetUserName()
       {
@@ -111,12 +111,12 @@ namespace cjE
          }
       }
 
-      public G7q.N7u GetAccountType()
+      public Quaratia.User GetAccountType()
       {
          return this.accountType;
       }
 
-      public void SetAccountType(G7q.N7u value)
+      public void SetAccountType(Quaratia.User value)
       {
          this.accountType = value;
       }

@@ -186,7 +186,7 @@ namespace cryr
             if (isUpdatingLayout || Host == null) return;
 
             isUpdatingLayout = true;
-            double availableWidth = Host.BFxx().Width;
+            double availableWidth = Host.ViewportSize.Width;
 
             if (availableWidth > visibilityRight)
             {

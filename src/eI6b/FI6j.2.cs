@@ -398,7 +398,7 @@ namespace eI6b
 
         protected void zIPU(PAk1 ctx)
         {
-            if (PIyp.KIy2.NIOw)
+            if (DebugTools.DebugSettings.FlagSetting2)
             {
                 ctx.tFgK(new AxShape.AxLinePen(KABK.fABu.nAwY(), 3.0), this.BoundingRect);
 

@@ -277,7 +277,7 @@ namespace eVhz
 
         public void cLlk()
         {
-            if (PIyp.KIy2.OI1p())
+            if (DebugTools.DebugSettings.Switch9)
                 return;
 
             if (yUsD.YUs7.HasShownSingleKeyPref)

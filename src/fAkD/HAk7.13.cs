@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform.Drawing;
 using Rect = global::Geometry.Rect;
+using Quaratia.Utils;
 
 namespace fAkD
 {

@@ -251,7 +251,7 @@ namespace frvO
             // was last picked.
             ire2.dOrf(CrdO.GetKeyFromValue(Controller.sMdv(rrdc[ire2]).SFgy()));
             kreJ.uLWN(Controller.Style[kreJ.oL0p()]);
-            Host.DOiv(Are8);
+            Host.BeginDrag(Are8);
         }
 
         protected void OnBorderOptionsRequested(object sender, System.EventArgs args)

@@ -45,7 +45,7 @@ namespace gUig
             catch (Exception)
             {
                 // Rethrows only in debug runs so drawing faults surface while developing.
-                if (PIyp.KIy2.RunDebug)
+                if (DebugTools.DebugSettings.RunDebug)
                     throw;
             }
         }

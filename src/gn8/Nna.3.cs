@@ -19,6 +19,8 @@ using Quaratia.Rp.Helpers.Application;
 using Quaratia.Rp.PageSettings;
 using ClickEventArgs = global::C20.a2t;
 using Size = global::Geometry.Size2D;
+using S2p;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace gn8
 {

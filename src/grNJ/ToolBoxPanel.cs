@@ -509,9 +509,9 @@ namespace grNJ
                     return;
                 isDragging = value;
                 if (isDragging)
-                    Host.lOiX(BMwZ.mMwX.KMtL(), false);
+                    Host.SetCursor(BMwZ.mMwX.KMtL(), false);
                 else
-                    Host.COiZ();
+                    Host.ResetCursor();
             }
         }
 
@@ -692,7 +692,7 @@ namespace grNJ
 
             FloatingWindow.WindowManager.gde(FloatingWindow, screenLocation, FloatingWindow.MouseDownWindowRect.Location, delta, FloatingWindow.MouseDownAttachedWindowsForMove);
             MainWindow.KL5(this, screenLocation);
-            Host.lOiX(BMwZ.mMwX.KMtL(), true);
+            Host.SetCursor(BMwZ.mMwX.KMtL(), true);
             IsDragging = true;
         }
 

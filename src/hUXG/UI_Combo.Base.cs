@@ -398,9 +398,9 @@ namespace hUXG
                 location.X = location.X + cUSV().hUPM().ScrollLocation.X;
             }
 
-            NOih.xOim view = cUSV().hUPM();
+            Quaratia.UI.Controls.ControlHost view = cUSV().hUPM();
             // The 10-unit margin keeps the item clear of the view's edge after scrolling.
-            view.iOiC(item.Size.SizeMove(location) + 10d, true);
+            view.ScrollIntoView(item.Size.SizeMove(location) + 10d, true);
         }
 
         protected void bUZT(int index, int subIndex)

@@ -189,7 +189,7 @@ namespace igaX {
             fgCk = TUSv().Take(LgCS).Sum() + Math.Max(0, LgCS - 1) * sLlg();
             RgCl = 30d + fgCk + offset;
             UgCa = 0d;
-            Host.lOiX(BMwZ.mMwX.KMtL(), false);
+            Host.SetCursor(BMwZ.mMwX.KMtL(), false);
         }
 
         private void BeginRowDrag(cVMk row, double offset) {
@@ -206,7 +206,7 @@ namespace igaX {
             jgC5 = cgCD * QgCR;
             EgC6 = jgC5 + offset;
             jgCP = 0d;
-            Host.lOiX(BMwZ.mMwX.KMtL(), false);
+            Host.SetCursor(BMwZ.mMwX.KMtL(), false);
         }
 
         private void ActivateRowDrag() {
@@ -221,7 +221,7 @@ namespace igaX {
                 Rg7U(cgCD, ogCC, false);
                 bUZ9();
             }
-            Host.COiZ();
+            Host.ResetCursor();
             qgC4.OVM4(false);
             qgC4 = null;
             Ngkg();
@@ -251,7 +251,7 @@ namespace igaX {
                     RUZb(new MV8j.aV89<int, int>(cUS2(), tUu1()));
                 }
             }
-            Host.COiZ();
+            Host.ResetCursor();
             PgC7.sgaf(false);
             if (hLlA()) {
                 wgRC.lgRD feedback = qUKf.mOFa(PgC7.vLzc()) as wgRC.lgRD;

@@ -63,22 +63,22 @@ namespace kUe9
 		private void UpdateHost()
 		{
 			XOFN.YOFg element = this.WUet();
-			NOih.xOim host = (element != null) ? element.Host : null;
+			Quaratia.UI.Controls.ControlHost host = (element != null) ? element.Host : null;
 			// Adds to the new host before removing from the old one; the Contains check keeps
 			// repeated target-change events from adding duplicates.
-			if (host != null && !host.YO3F.Contains(this))
+			if (host != null && !host.Callouts.Contains(this))
 			{
-				host.YO3F.Add(this);
+				host.Callouts.Add(this);
 			}
 			// Only drops the registration from the old host when the host actually changed, so
 			// re-running this for the same host keeps the callout in that host's YO3F list exactly
 			// once.
 			if (this.FUee != ((this.WUet() != null) ? this.WUet().Host : null))
 			{
-				NOih.xOim previousHost = this.FUee;
+				Quaratia.UI.Controls.ControlHost previousHost = this.FUee;
 				if (previousHost != null)
 				{
-					previousHost.YO3F.Remove(this);
+					previousHost.Callouts.Remove(this);
 				}
 			}
 			// FUee always ends up equal to the target's current host, or null when there is no
@@ -97,9 +97,9 @@ namespace kUe9
 			{
 				this.target.POFI(this);
 			}
-			if (this.FUee != null && this.FUee.YO3F.Contains(this))
+			if (this.FUee != null && this.FUee.Callouts.Contains(this))
 			{
-				this.FUee.YO3F.Remove(this);
+				this.FUee.Callouts.Remove(this);
 			}
 			base.Dispose();
 		}
@@ -181,7 +181,7 @@ namespace kUe9
 		{
 			// Assumes a target with a non-null Host is set whenever the popup raises this event; a
 			// null target or host would throw here.
-			this.WUet().Host.MLkv(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, this.WUet().Host.uLzz()));
+			this.WUet().Host.Invalidate(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, this.WUet().Host.Size));
 		}
 		/// <summary>
 		/// Shows the popup at most once; after KUeo(true), later calls do nothing until the shown
@@ -219,7 +219,7 @@ namespace kUe9
 		}
 		public global::Quaratia.Geometry.Vector2D qUeS;
 		public QUes.CalloutId bUe0;
-		public NOih.xOim FUee;
+		public Quaratia.UI.Controls.ControlHost FUee;
 		public tV0a.TV0l IUeW;
 		public global::Quaratia.Geometry.Vector2D BUeX;
 		public JU8a.Popup BUeZ;

@@ -143,10 +143,10 @@ namespace lNa
 
         private void UserUpdated(object a, B76.u7H.prhB b)
         {
-            if (b.zcNV == n7l.f7j.QqZB().UserId && n7l.f7j.QqZB().Dq4V())
+            if (b.zcNV == n7l.f7j.QqZB().UserId && n7l.f7j.QqZB().IsLoggedIn())
             {
                 // Replacement is handed to MF7g instead of being run here. It happens only for the
-                // current user, and only when Dq4V() is true.
+                // current user, and only when IsLoggedIn() is true.
                 B7o.O78.jq5V().MF7g(new gHU.FHJ(ReplaceAccountButtonLocked), true);
             }
         }
@@ -581,14 +581,14 @@ namespace lNa
         /// </summary>
         public static YKi d9r(object a, ControlContext b, int c = 15)
         {
-            G7q.N7u user = n7l.f7j.QqZB();
+            Quaratia.User user = n7l.f7j.QqZB();
             // With no user, or D2qK true for its email, and more than one entry in hqZa(), the
             // entry at index 1 is made current and read again.
             if (user == null || hUM.aUs.D2qK(user.Email))
             {
                 if (jHD.Count((object)n7l.f7j.hqZa()) > 1)
                 {
-                    n7l.f7j.nqZb(jHD.S21S<G7q.N7u>(n7l.f7j.hqZa(), 1));
+                    n7l.f7j.nqZb(jHD.S21S<Quaratia.User>(n7l.f7j.hqZa(), 1));
                     user = n7l.f7j.QqZB();
                 }
             }
@@ -596,8 +596,8 @@ namespace lNa
             {
                 return new eKO.AccountToolbarButton(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
             }
-            // A sole entry with Dq4V() false also gets the sign-in button.
-            if (jHD.Count((object)n7l.f7j.hqZa()) == 1 && !user.Dq4V())
+            // A sole entry with IsLoggedIn() false also gets the sign-in button.
+            if (jHD.Count((object)n7l.f7j.hqZa()) == 1 && !user.IsLoggedIn())
             {
                 return new eKO.AccountToolbarButton(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
             }

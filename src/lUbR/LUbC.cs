@@ -109,9 +109,9 @@ namespace lUbR
 
         pA5n NLpi(dAPE point);
 
-        double YLpB(dAPE point, double height, NOih.xOim view);
+        double YLpB(dAPE point, double height, Quaratia.UI.Controls.ControlHost view);
 
-        double rLpY(NOih.xOim view);
+        double rLpY(Quaratia.UI.Controls.ControlHost view);
 
         Exception zLp3(Exception error);
 
@@ -128,13 +128,13 @@ namespace lUbR
         string JLpv(string text);
 
         /// <summary>The control being dragged in the view, or null.</summary>
-        XOFN.YOFg qL2Z(NOih.xOim view);
+        XOFN.YOFg qL2Z(Quaratia.UI.Controls.ControlHost view);
 
         /// <summary>Shows the popup at the location, or starts dragging it from the view.</summary>
-        void dL2S(JU8a.Popup info, dAPE location, NOih.xOim view);
+        void dL2S(JU8a.Popup info, dAPE location, Quaratia.UI.Controls.ControlHost view);
 
         /// <summary>Ends the drag that dL2S started from the view.</summary>
-        void wL2u(NOih.xOim view);
+        void wL2u(Quaratia.UI.Controls.ControlHost view);
 
         /// <summary>Where the popup is on the screen.</summary>
         dAPE SL2K(JU8a.Popup info);

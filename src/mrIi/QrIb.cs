@@ -132,12 +132,12 @@ namespace mrIi
             {
                 if (TrIJ.ggys().hrfc(e.Location))
                 {
-                    lLSA((NOih.xOim)sender!, I14L.g14q.HandlingType.SkipWidgetIxTreeView);
+                    lLSA((Quaratia.UI.Controls.ControlHost)sender!, I14L.g14q.HandlingType.SkipWidgetIxTreeView);
                     return;
                 }
                 if (TrIJ.Ygc8(e.Location))
                 {
-                    lLSA((NOih.xOim)sender!, I14L.g14q.HandlingType.SkipIxStyleTreeView);
+                    lLSA((Quaratia.UI.Controls.ControlHost)sender!, I14L.g14q.HandlingType.SkipIxStyleTreeView);
                     return;
                 }
             }
@@ -149,7 +149,7 @@ namespace mrIi
         {
             if (jrI2.Visible && jrI2.sr0Q().hrfc(e.Location))
             {
-                lLSA((NOih.xOim)sender!, I14L.g14q.HandlingType.SkipPageIxTreeView);
+                lLSA((Quaratia.UI.Controls.ControlHost)sender!, I14L.g14q.HandlingType.SkipPageIxTreeView);
                 return;
             }
 

@@ -32,7 +32,7 @@ namespace oryK
 
         public override string pLSg => AIVB.sIVi.UIVh("CtlMainMenu.ViewProperties");
 
-        public override NOih.xOim NLee => Host;
+        public override Quaratia.UI.Controls.ControlHost NLee => Host;
 
         public override void FL0X()
         {

@@ -280,7 +280,7 @@ namespace qsM
 				displayName = name + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(13120));
 			}
 			string title = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(13092), new object[] { displayName, details, AATQ.QATo.AAT0() });
-			if (PIyp.KIy2.KIUy())
+			if (DebugTools.DebugSettings.Switch15)
 			{
 				title = title + string.Format(lLQ0.ELQe.ULf1(13148), Process.GetCurrentProcess().Id);
 			}

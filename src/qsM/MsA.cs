@@ -536,7 +536,7 @@ namespace qsM
         {
             // When this check returns true, the method returns without setting
             // HasShownTourPopUpDialog, so the prompt can still be shown on a later call.
-            if (PIyp.KIy2.OI1p())
+            if (DebugTools.DebugSettings.Switch9)
             {
                 return;
             }

@@ -6,6 +6,8 @@ using System.Text.RegularExpressions;
 using Common.Main;
 using StringUtil = global::MelsaVan.StringExtensions;
 using GridLayout = global::Quaratia.Platform.GridPanel;
+using Label = global::eCr.MCy;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace rRe
 {

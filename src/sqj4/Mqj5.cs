@@ -537,7 +537,7 @@ namespace sqj4
             Oqbm[lLQ0.ELQe.ULf1(551694)].Visible = SMtk.XMta.Links(Capabilities);
             // Host is dereferenced without a null check, so a context menu raised with no
             // container attached will throw.
-            Host.LOBZ().ShowContextMenu(Menu, (global::Geometry.Rect)(Editor.mqYE(b.Point), global::Geometry.Size2D.Zero));
+            Host.View.ShowContextMenu(Menu, (global::Geometry.Rect)(Editor.mqYE(b.Point), global::Geometry.Size2D.Zero));
         }
 
         /// <summary>
@@ -566,8 +566,8 @@ namespace sqj4
             {
                 return;
             }
-            NOih.xOim b = a.Host;
-            b?.vOiQ();
+            Quaratia.UI.Controls.ControlHost b = a.Host;
+            b?.UpdateControls();
         }
 
         void OnEditorInputEvent(object a, j1J6.r1JR b)

@@ -484,7 +484,7 @@ namespace tNID
 			_progress.Visible = false;
 
 			// The action button is only given this call when the condition checked here holds.
-			if (PIyp.KIy2.OI1p())
+			if (DebugTools.DebugSettings.Switch9)
 			{
 				_actionButton.POLP();
 			}

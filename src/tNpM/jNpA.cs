@@ -703,7 +703,7 @@ namespace tNpM
                 {
                     string expressionText = null;
                     lyIT.IyIH directionVariables = null;
-                    CyIM.tyIA variable = null;
+                    Variables.Variable variable = null;
                     string direction = IxConstants.s1Bf(directionDropDown.gOra());
                     MoveBehavior behavior = widget.xgEj();
 
@@ -719,12 +719,12 @@ namespace tNpM
                         }
                         if (direction == lLQ0.ELQe.ULf1(80024))
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(212986), widget.ogEO());
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(212986), widget.ogEO());
                             expressionText = string.Concat(lLQ0.ELQe.ULf1(1982), variable.Name, lLQ0.ELQe.ULf1(213004));
                         }
                         else if (direction == lLQ0.ELQe.ULf1(80038))
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(213042), widget.OgEM());
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(213042), widget.OgEM());
                             expressionText = string.Concat(lLQ0.ELQe.ULf1(1982), variable.Name, lLQ0.ELQe.ULf1(213060));
                         }
                     }
@@ -732,11 +732,11 @@ namespace tNpM
                     {
                         if (direction.Equals(lLQ0.ELQe.ULf1(80002)) || direction.Equals(lLQ0.ELQe.ULf1(80038)))
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(212906), widget.OgEM());
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(212906), widget.OgEM());
                         }
                         else
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(212930), widget.ogEO());
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(212930), widget.ogEO());
                         }
                         expressionText = string.Concat(new string[] { lLQ0.ELQe.ULf1(212954), direction, lLQ0.ELQe.ULf1(212976), variable.Name, lLQ0.ELQe.ULf1(1990) });
                     }
@@ -744,11 +744,11 @@ namespace tNpM
                     {
                         if (direction.Equals(lLQ0.ELQe.ULf1(80002)) || direction.Equals(lLQ0.ELQe.ULf1(80038)))
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(213100), new StringLiteral(ExpressionOwner, lLQ0.ELQe.ULf1(31112), (lyIT.IyIH)null, (RIkh.WIkm)null, (RIkh.WIkm)null));
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(213100), new StringLiteral(ExpressionOwner, lLQ0.ELQe.ULf1(31112), (lyIT.IyIH)null, (RIkh.WIkm)null, (RIkh.WIkm)null));
                         }
                         else
                         {
-                            variable = new CyIM.tyIA(lLQ0.ELQe.ULf1(213114), new StringLiteral(ExpressionOwner, lLQ0.ELQe.ULf1(31112), (lyIT.IyIH)null, (RIkh.WIkm)null, (RIkh.WIkm)null));
+                            variable = new Variables.Variable(lLQ0.ELQe.ULf1(213114), new StringLiteral(ExpressionOwner, lLQ0.ELQe.ULf1(31112), (lyIT.IyIH)null, (RIkh.WIkm)null, (RIkh.WIkm)null));
                         }
                         expressionText = string.Concat(new string[] { lLQ0.ELQe.ULf1(212954), direction, lLQ0.ELQe.ULf1(212976), variable.Name, lLQ0.ELQe.ULf1(1990) });
                     }

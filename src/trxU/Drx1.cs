@@ -16,7 +16,7 @@ using Lc1K;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
 using mUmu;
-using NOih;
+using xOim = Quaratia.UI.Controls.ControlHost;
 using oJ0;
 using pIyO;
 using pU1q;
@@ -276,8 +276,8 @@ namespace trxU
             // used.
             if (l1RN.U16i(C123.Information.oLJQ()))
             {
-                pA5n displays = Drx1.displayMap.uOY1();
-                if (!displays.Contains(Drx1.displayMap.tFrT(a)))
+                pA5n displays = Drx1.displayMap.ViewportBounds;
+                if (!displays.Contains(Drx1.displayMap.PointToClient(a)))
                 {
                     fABu? color = jOl.COR(a);
                     if (color.HasValue)

@@ -70,7 +70,7 @@ namespace uryR
             iUWR(new global::iU02.GridSize[] { global::iU02.GridSize.PUWI });
             KO99(DrNV.VrNc.orNh);
             WOFX(new global::XOFN.YOFg[] { filters, YUp2.JUpJ.IUpp(outline, "ObjectDrilldownPageFilter") });
-            outline.Host.FOYS(new System.EventHandler<q1JU.P1J1>(ArNM));
+            outline.Host.PreviewMouseDown += new System.EventHandler<q1JU.P1J1>(ArNM);
             aOT9(new System.EventHandler<q1JU.P1J1>(YrNA));
         }
         public void kry6()
@@ -395,7 +395,7 @@ namespace uryR
                 }
             }
             filterMenu.Position = new global::Quaratia.Geometry.Vector2D(0, filterButton.Height);
-            filterButton.Host.DOiv(filterMenu);
+            filterButton.Host.BeginDrag(filterMenu);
         }
         private void UpdateFilterButton()
         {

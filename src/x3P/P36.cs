@@ -492,7 +492,7 @@ namespace x3P
 			recentFiles.Clear();
 			yUsD.YUs7.nU9L(recentFiles, 10);
 			IEnumerable<string> items;
-			if (PIyp.KIy2.pI1Z())
+			if (DebugTools.DebugSettings.Switch4)
 			{
 				items = yUsD.YUs7.EU9q(10);
 			}
@@ -1938,7 +1938,7 @@ namespace x3P
 			}
 
 			hLev().MMh6(fileMenu);
-			if (PIyp.KIy2.RunDebug)
+			if (DebugTools.DebugSettings.RunDebug)
 			{
 				NMoE.tMoG menu = hLev().bMhS(FileMenuName);
 				// In debug builds the convert command goes right after Save As. The position is
@@ -2170,7 +2170,7 @@ namespace x3P
 		/// </summary>
 		public void wEC()
 		{
-			if (!PIyp.KIy2.RunDebug)
+			if (!DebugTools.DebugSettings.RunDebug)
 			{
 				return;
 			}

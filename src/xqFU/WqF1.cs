@@ -6,7 +6,7 @@ namespace xqFU
   using System.Runtime.CompilerServices;
   using QqHV;
   using hqiW;
-  using NOih;
+  using xOim = Quaratia.UI.Controls.ControlHost;
   using Size2D = global::Geometry.Size2D;
   using XUkp;
   using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -50,13 +50,13 @@ namespace xqFU
     [SpecialName]
     public Size2D qFxr()
     {
-      return this.OqFO().XOYO();
+      return this.OqFO().ContentSize;
     }
 
     [SpecialName]
     public void WFxg(Size2D value)
     {
-      this.OqFO().LOYA(value);
+      this.OqFO().ContentSize = value;
     }
 
     public dAPE ScrollLocation

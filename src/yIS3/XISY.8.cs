@@ -220,7 +220,7 @@ namespace yIS3
             var writer = (UVpG.nVp3)b;
             using (writer.aVpW())
             {
-                foreach (CyIM.tyIA current in (lyIT.IyIH)a) 
+                foreach (Variables.Variable current in (lyIT.IyIH)a) 
                 {
                     writer.vLDT(current.Name.ToLower(), false);
                     // A null value is not skipped. It reaches the null branch of nIuD.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using cwp;
-using G7q;
+using User = Quaratia.User;
 using NrVy;
 using orKY;
 using P57;
@@ -28,9 +28,9 @@ namespace yQv
         private AwM currentAccountPanel;
         private string caption;
         private AwM otherAccountsPanel;
-        private Dictionary<object, N7u> hostLabelLogins;
+        private Dictionary<object, User> hostLabelLogins;
         private TwoWayDictionary<Guid, AwM> accountPanels;
-        private List<N7u> logins;
+        private List<User> logins;
 
         private DrKi textFont;
         private DrKi nameFont;
@@ -59,7 +59,7 @@ namespace yQv
         }
 
         /// <summary>
-        /// Every row is keyed by kq45(), so accountPanels, the rows in otherAccountsPanel and the
+        /// Every row is keyed by GetSid(), so accountPanels, the rows in otherAccountsPanel and the
         /// lookups in the click and change handlers all rely on that key being unique.
         /// </summary>
         public AccountsPopup(nWe.TWr context) : base(context)
@@ -68,27 +68,27 @@ namespace yQv
             nameFont = B7o.O78.cq50().Rqa8();
             currentNameFont = B7o.O78.cq50().uqHr();
 
-            logins = new List<N7u>();
+            logins = new List<User>();
             logins.AddRange(n7l.f7j.hqZa());
 
             B76.u7H.iqJL(new EventHandler<B76.u7H.prhB>(OnUserInfoChanged));
 
-            N7u currentLogin = n7l.f7j.QqZB();
-            hostLabelLogins = new Dictionary<object, N7u>();
+            User currentLogin = n7l.f7j.QqZB();
+            hostLabelLogins = new Dictionary<object, User>();
             accountPanels = new TwoWayDictionary<Guid, AwM>();
             otherAccountsPanel = new AwM(true, 0.0, true, null);
 
-            foreach (N7u login in logins)
+            foreach (User login in logins)
             {
-                // When two logins share a kq45() key, only the first one gets a row and the rest
+                // When two logins share a GetSid() key, only the first one gets a row and the rest
                 // are logged and skipped. Adding them would throw on the duplicate dictionary key.
-                if (accountPanels.ContainsKey(login.kq45()))
+                if (accountPanels.ContainsKey(login.GetSid()))
                 {
-                    VXn.XXx.q24z(string.Format(fraD.xraI.qESJ(188668), login.kq45(), login.Iq4U()));
+                    VXn.XXx.q24z(string.Format(fraD.xraI.qESJ(188668), login.GetSid(), login.DisplayName));
                     continue;
                 }
 
-                if (login.kq45() == currentLogin.kq45())
+                if (login.GetSid() == currentLogin.GetSid())
                 {
                     zOY.UserLoginInfo currentUser = B76.u7H.tqy0(currentLogin.UserId);
                     if (currentUser == null)
@@ -98,7 +98,7 @@ namespace yQv
                     }
 
                     currentAccountPanel = CreateCurrentAccountRow(currentLogin, currentUser, GFrc());
-                    accountPanels.Add(login.kq45(), currentAccountPanel);
+                    accountPanels.Add(login.GetSid(), currentAccountPanel);
                 }
                 else
                 {
@@ -110,12 +110,12 @@ namespace yQv
                     }
 
                     AwM row = CreateAccountRow(user, login, GFrc());
-                    if (!login.Dq4V())
+                    if (!login.IsLoggedIn())
                     {
                         row.Cursor = srkn.frkx.Oc9I();
                     }
 
-                    accountPanels.Add(login.kq45(), row);
+                    accountPanels.Add(login.GetSid(), row);
                     // Each row in the other-accounts list is followed by its own separator.
                     otherAccountsPanel.lYUx(row, true);
                     otherAccountsPanel.lYUx(CKr.OKy.BLY(), true);
@@ -154,7 +154,7 @@ namespace yQv
             footer.lYUx(signInButton, true);
             Content = qL1;
 
-            foreach (N7u login in logins)
+            foreach (User login in logins)
             {
                 if (!hUM.aUs.D2qK(login.Email))
                 {
@@ -194,10 +194,10 @@ namespace yQv
             // the time it runs, not when the event fired.
             B7o.O78.jq5V().MF7g(new gHU.FHJ(delegate
             {
-                IEnumerable<N7u> changedLogins = FHt.jHD.G2Em<N7u>(n7l.f7j.hqZa(),
-                    new kHp.VHP<N7u, bool>(item => item.UserId == e.zcNV));
+                IEnumerable<User> changedLogins = FHt.jHD.G2Em<User>(n7l.f7j.hqZa(),
+                    new kHp.VHP<User, bool>(item => item.UserId == e.zcNV));
 
-                foreach (N7u login in changedLogins)
+                foreach (User login in changedLogins)
                 {
                     // Checked before each login rather than once, so an emptied popup stops the
                     // rebuild partway through.
@@ -206,12 +206,12 @@ namespace yQv
                         return;
                     }
 
-                    if (!accountPanels.ContainsKey(login.kq45()))
+                    if (!accountPanels.ContainsKey(login.GetSid()))
                     {
                         continue;
                     }
 
-                    AwM oldPanel = accountPanels[login.kq45()];
+                    AwM oldPanel = accountPanels[login.GetSid()];
                     // The current account is replaced by removing it and inserting a new row at
                     // index 0. Only the other rows are swapped in place inside otherAccountsPanel.
                     if (oldPanel.Equals(currentAccountPanel))
@@ -223,7 +223,7 @@ namespace yQv
                     else
                     {
                         AwM newPanel = CreateAccountRow(e.qcND, login, GFrc());
-                        accountPanels[login.kq45()] = newPanel;
+                        accountPanels[login.GetSid()] = newPanel;
                         qL1.YYUQ(2).VYUh(oldPanel, newPanel);
                     }
                 }
@@ -233,7 +233,7 @@ namespace yQv
             }), true);
         }
 
-        public AwM CreateAccountRow(zOY.UserLoginInfo user, N7u login, int width)
+        public AwM CreateAccountRow(zOY.UserLoginInfo user, User login, int width)
         {
             AwM row = new AwM(false, 14.0, true, null);
             row.PYL2(new prKz(oFrL().Width + 8.5, oFrL().Height + 7.0,
@@ -248,7 +248,7 @@ namespace yQv
             double availableWidth = width - (oFrL().Width + 8.5) * 2.0 - CFru().Width - 14.0;
 
             AddUserName(details, user, login, availableWidth, nameFont);
-            if (!login.Dq4V())
+            if (!login.IsLoggedIn())
             {
                 AwM hostLine = new AwM(false, 0.0, true, null);
                 // The host gets about two thirds of the text width, 126 of 191 in the example
@@ -273,7 +273,7 @@ namespace yQv
                 hostLine.Cursor = srkn.frkx.Oc9I();
                 row.eYmH(new EventHandler<H55>(OnAccountClicked));
             }
-            else if (login.yq4p())
+            else if (login.IsCloud())
             {
                 AddLicenseStatus(details, login, textFont, false);
             }
@@ -286,9 +286,9 @@ namespace yQv
 
             aKN.HKe avatar = new aKN.HKe(user, null, CFru());
             avatar.Padding = new prKz(0.0, 0.0, 0.0, 0.0);
-            avatar.VYLW(login.Dq4V());
+            avatar.VYLW(login.IsLoggedIn());
 
-            if (!login.Dq4V())
+            if (!login.IsLoggedIn())
             {
                 avatar.Cursor = srkn.frkx.Oc9I();
                 details.Cursor = srkn.frkx.Oc9I();
@@ -304,7 +304,7 @@ namespace yQv
             return row;
         }
 
-        public AwM CreateCurrentAccountRow(N7u login, zOY.UserLoginInfo user, int width)
+        public AwM CreateCurrentAccountRow(User login, zOY.UserLoginInfo user, int width)
         {
             DrKi font = currentNameFont;
             // With width 290, this gives 290 - 20 - 48 = 222.
@@ -320,12 +320,12 @@ namespace yQv
 
             aKN.HKe avatar = new aKN.HKe(user, null, bFrp());
             avatar.Padding = new prKz(0.0, 0.0, 0.0, 0.0);
-            avatar.VYLW(login.Dq4V());
+            avatar.VYLW(login.IsLoggedIn());
             panel.lYUx(avatar, true);
 
             AddUserName(panel, user, login, availableWidth, nameFont);
 
-            if (login.yq4p())
+            if (login.IsCloud())
             {
                 AddLicenseStatus(panel, login, font, true);
             }
@@ -337,8 +337,8 @@ namespace yQv
             AddEmail(panel, login, availableWidth, font);
 
             // From here on, the current account row also gets the click handler and the tag. That
-            // happens only when Dq4V() is false.
-            if (login.Dq4V())
+            // happens only when IsLoggedIn() is false.
+            if (login.IsLoggedIn())
             {
                 return panel;
             }
@@ -355,12 +355,12 @@ namespace yQv
             return panel;
         }
 
-        public void AddUserName(AwM parent, zOY.UserLoginInfo user, N7u login, double maxWidth, DrKi font)
+        public void AddUserName(AwM parent, zOY.UserLoginInfo user, User login, double maxWidth, DrKi font)
         {
             string name = user.userName;
             if (string.IsNullOrWhiteSpace(name))
             {
-                name = login.Iq4U();
+                name = login.DisplayName;
             }
 
             if (!hUM.aUs.Y2qf(name))
@@ -374,8 +374,8 @@ namespace yQv
                 Quaratia.Platform.ControlSize.Regular,
                 true);
 
-            label.VYLW(login.Dq4V());
-            if (!login.Dq4V())
+            label.VYLW(login.IsLoggedIn());
+            if (!login.IsLoggedIn())
             {
                 label.Cursor = srkn.frkx.Oc9I();
             }
@@ -395,7 +395,7 @@ namespace yQv
             parent.lYUx(label, true);
         }
 
-        public void AddHost(AwM parent, N7u login, double maxWidth,
+        public void AddHost(AwM parent, User login, double maxWidth,
             DrKi font)
         {
             // The raw Host string is shown whenever it cannot be parsed as an absolute URI.
@@ -421,17 +421,17 @@ namespace yQv
                 Quaratia.Platform.ControlSize.Regular,
                 true);
 
-            label.VYLW(login.Dq4V());
-            if (!login.Dq4V())
+            label.VYLW(login.IsLoggedIn());
+            if (!login.IsLoggedIn())
             {
                 label.Cursor = srkn.frkx.Oc9I();
             }
 
             if (label.Width > maxWidth)
             {
-                // Unlike name and e-mail, the full host goes into a tooltip only when Dq4V() is
+                // Unlike name and e-mail, the full host goes into a tooltip only when IsLoggedIn() is
                 // true.
-                if (login.Dq4V())
+                if (login.IsLoggedIn())
                 {
                     label.ToolTip = host;
                 }
@@ -442,7 +442,7 @@ namespace yQv
                 label.Text = hUM.aUs.e2qh(host, length, false);
             }
 
-            if (login.Dq4V())
+            if (login.IsLoggedIn())
             {
                 label.eYmH(new EventHandler<H55>(OnHostClicked));
                 label.jYoy(new EventHandler(OnLinkHoverChanged));
@@ -455,7 +455,7 @@ namespace yQv
             hostLabelLogins.Add(label, login);
         }
 
-        public void AddEmail(AwM parent, N7u login, double maxWidth,
+        public void AddEmail(AwM parent, User login, double maxWidth,
             DrKi font)
         {
             string email = login.Email;
@@ -469,12 +469,12 @@ namespace yQv
                 Quaratia.Platform.AxStringAlignment.Center,
                 Quaratia.Platform.ControlSize.Regular,
                 true);
-            label.PYL2(login.Dq4V()
+            label.PYL2(login.IsLoggedIn()
                 ? new prKz(0.0, 0.0, 0.0, 1.0)
                 : new prKz(0.0, 0.0, 0.0, 2.0));
-            label.VYLW(login.Dq4V());
+            label.VYLW(login.IsLoggedIn());
 
-            if (!login.Dq4V())
+            if (!login.IsLoggedIn())
             {
                 label.Cursor = srkn.frkx.Oc9I();
             }
@@ -491,11 +491,11 @@ namespace yQv
             parent.lYUx(label, true);
         }
 
-        public void AddLicenseStatus(AwM parent, N7u login, DrKi font,
+        public void AddLicenseStatus(AwM parent, User login, DrKi font,
             bool isCurrent)
         {
             qWs.DWP status = new qWs.DWP(StatusText);
-            status.VYLW(login.Dq4V());
+            status.VYLW(login.IsLoggedIn());
             status.PYL2(!isCurrent
                 ? new prKz(0.0, 0.0, 5.0, 0.0)
                 : new prKz(0.0, 0.0, 10.0, 0.0));
@@ -510,7 +510,7 @@ namespace yQv
             divider.Vertical = true;
             divider.Padding = 7;
 
-            if (login.Dq4V())
+            if (login.IsLoggedIn())
             {
                 // The status control shares OnHostClicked. Since it is not in hostLabelLogins, it
                 // opens the default address.
@@ -537,7 +537,7 @@ namespace yQv
                 return;
             }
 
-            N7u login = n7l.f7j.DqTR(accountPanels.GetKeyFromValue(panel));
+            User login = n7l.f7j.DqTR(accountPanels.GetKeyFromValue(panel));
             // The popup is hidden before switching, even when the login can no longer be found.
             gLc.Hide();
 

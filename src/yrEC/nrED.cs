@@ -398,7 +398,7 @@ namespace yrEC
         {
             if (Host != null)
             {
-                Host.LOYA(Size);
+                Host.ContentSize = Size;
             }
             base.NLXy(a);
         }

@@ -5,7 +5,7 @@ using B7o;
 using BrbP;
 using Dwz;
 using fraD;
-using G7q;
+using User = Quaratia.User;
 using hdO;
 using hUM;
 using sjK;

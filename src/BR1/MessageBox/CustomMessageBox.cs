@@ -11,6 +11,8 @@ using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using ClickEventArgs = global::C20.a2t;
 using StringHelper = global::MelsaVan.StringExtensions;
+using Label = global::eCr.MCy;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace BR1.MessageBox
 {

@@ -3,6 +3,8 @@ using Quaratia.Platform.Interfaces;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using BR1.WindowlessControls;
+using Label = global::eCr.MCy;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace BR1.WindowlessControls
 {

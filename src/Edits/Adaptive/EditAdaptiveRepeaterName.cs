@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Edits.Adaptive
 {

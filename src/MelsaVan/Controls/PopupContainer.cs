@@ -10,6 +10,7 @@ using MelsaVan.Model;
 using MelsaVan.View;
 using QuaratiaRPInterfaces;
 using Rect = global::Geometry.Rect;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace MelsaVan.Controls
 {

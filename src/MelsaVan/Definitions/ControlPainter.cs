@@ -4,6 +4,7 @@ using Quaratia.Platform.WindowlessControls;
 using System;
 using System.Collections.Generic;
 using TextFormat = global::TextFormatting.TextFormat;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan.Definitions
 {

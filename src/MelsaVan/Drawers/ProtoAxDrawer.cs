@@ -5,6 +5,7 @@ using Quaratia.Constants;
 using MelsaVan.Editing;
 using MelsaVan.Events;
 using MelsaVan.Model;
+using S2p;
 
 namespace MelsaVan.Drawers
 {

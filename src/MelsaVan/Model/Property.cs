@@ -14,6 +14,7 @@ using Quaratia.EventArgs;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
+using S2p;
 
 namespace MelsaVan.Model
 {

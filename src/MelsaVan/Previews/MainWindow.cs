@@ -6,6 +6,7 @@ using MelsaVan;
 using SizeD = global::Geometry.Size2D;
 using RectD = global::Geometry.Rect;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan.Previews
 {

@@ -5,6 +5,9 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
+using Label = global::eCr.MCy;
+using Grid = global::Quaratia.Platform.GridPanel;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace MelsaVan.Selection
 {

@@ -1,6 +1,6 @@
 namespace PageStyles.Copies
 {
-  public class PageStyleCopy : PageStyles.PageStyle
+  public class PageStyleCopy : OOzw.gOzE
   {
     /// <summary>
     /// Property names this copy variant publishes, kept apart from the base page properties.
@@ -48,7 +48,7 @@ namespace PageStyles.Copies
       this.Capabilities = this.Capabilities & (Quaratia.Platform.Controls.Capabilities) (-16777217L);
       if (!this.JO8c)
         return;
-      foreach (Quaratia.Constants.PName key in PageStyles.PageStyle.PageProperties)
+      foreach (Quaratia.Constants.PName key in OOzw.gOzE.nOzl)
         this.OO4b(tA1v.lA1f.Create(key, this.BFr8(key), (object) (lLQ0.ELQe.ULf1(418722) + this.Name)));
     }
   }

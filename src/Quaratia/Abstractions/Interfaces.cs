@@ -20,6 +20,7 @@ using AxMouseEventArgs = global::K7T.C7v;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
+using Quaratia.Utils;
 
 namespace Quaratia.Abstractions
 {

@@ -17,6 +17,9 @@ using AxSize = global::Geometry.Size2D;
 using AxCursor = global::srkn.frkx;
 using AxThickness = global::NrVy.prKz;
 using AxPen = global::Rendering.Stroke;
+using Quaratia.Utils;
+using Theme = global::Quaratia.RP.Core.Theme;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.Adaptive
 {

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using Quaratia.WindowlessControls;
 using Quaratia.WindowlessControls.OData;
 using System.Windows.Forms;
+using Quaratia.Platform;
 
 namespace Quaratia.Adaptive {
 	/// <summary>

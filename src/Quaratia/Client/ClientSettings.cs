@@ -185,7 +185,7 @@ namespace Quaratia.Client {
                 }
                 // Runs after loading, so it receives the default prototype and team paths as they
                 // stand after the settings file has been applied.
-                PIyp.KIy2.cI1N(Y1pD.T1p7.DefaultPrototypePath, Y1pD.T1p7.DefaultTeamPath);
+                DebugTools.DebugSettings.ResolvePaths(Y1pD.T1p7.DefaultPrototypePath, Y1pD.T1p7.DefaultTeamPath);
             } catch {
             }
         }

@@ -1,3 +1,5 @@
+using Label = global::eCr.MCy;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 namespace Quaratia.ConfigurationPanels
 {
     using System;

@@ -58,6 +58,7 @@ using System.IO.Compression;
 using Quaratia.Localization;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using StringHelper = global::MelsaVan.StringExtensions;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.Controller
 {

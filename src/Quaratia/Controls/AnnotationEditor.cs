@@ -9,6 +9,9 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using Quaratia.Localization;
+using S2p;
+using AdaptiveView = global::dln.ulx;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Quaratia.Controls
 {

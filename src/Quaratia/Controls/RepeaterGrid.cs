@@ -20,6 +20,7 @@ using Quaratia.IconInternals.Drawings;
 using Quaratia.Data.Objects;
 using Quaratia.Forms.TaskRunners;
 using Quaratia.DocumentModel.Expressions;
+using Quaratia.Utils;
 namespace Quaratia.Controls
 {
     public partial class RepeaterGrid : DataGrid<RepeaterDataSet>

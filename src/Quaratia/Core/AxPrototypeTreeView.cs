@@ -7,6 +7,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
+using Quaratia.Utils;
 
 namespace Quaratia.Core
 {

@@ -73,7 +73,7 @@ namespace Quaratia.Designer
 
         private void ShowToolTip(string text, global::Quaratia.Geometry.Vector2D location)
         {
-            Host.IFrj(this, location.Offset(0d, 39d), text);
+            Host.ShowToolTip(this, location.Offset(0d, 39d), text);
         }
 
         private void SetupContextMenus()
@@ -912,7 +912,7 @@ namespace Quaratia.Designer
             // The tab releases its event handlers before it leaves the list.
             LogTabAction(lLQ0.ELQe.ULf1(56218), tab);
             tab.Close();
-            Host.tFrb();
+            Host.Refresh();
 
             int index = tabs.IndexOf(tab);
             tabs.RemoveAt(index);
@@ -1171,7 +1171,7 @@ namespace Quaratia.Designer
                 OuterObjectTab tab = draggingTab;
                 G1Ch.m1Cm data = new G1Ch.m1Cm(false);
                 data.P1CX(draggingTab);
-                Host.kFrt(data, Quaratia.Platform.AxDragDropEffects.Move);
+                Host.DoDragDrop(data, Quaratia.Platform.AxDragDropEffects.Move);
 
                 Client.nLec(tab.PackageId, tab.ObjectId, false);
                 draggingTab = null;
@@ -1185,7 +1185,7 @@ namespace Quaratia.Designer
 
             if (hoverTab == null && !menuButtonHovering)
             {
-                Host.tFrb();
+                Host.Refresh();
             }
 
             e.b1Jm(true);
@@ -1235,7 +1235,7 @@ namespace Quaratia.Designer
             // show the full name only for tabs that are cut off
             if (tab.Width != gUig.yUir.Current.lUGE())
             {
-                Host.tFrb();
+                Host.Refresh();
             }
             else
             {
@@ -1247,7 +1247,7 @@ namespace Quaratia.Designer
         {
             if (!YOs7())
             {
-                Host.tFrb();
+                Host.Refresh();
             }
 
             base.cLWe(e);

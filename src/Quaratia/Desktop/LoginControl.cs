@@ -23,6 +23,7 @@ using RectangleD = global::Geometry.Rect;
 using AxControl = global::Qw3.kwG;
 using AxGraphics = global::lrbk.FrbA;
 using AxImage = global::BrbP.Jrb4;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Desktop
 {

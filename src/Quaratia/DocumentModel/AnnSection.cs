@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Annotations;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel
 {

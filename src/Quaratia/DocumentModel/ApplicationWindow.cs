@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.Rp.UI.Dialogs;
 using Quaratia.International;
 using Localizer = Quaratia.Localization.Localizer;
+using Quaratia.Utils;
 
 namespace Quaratia.DocumentModel
 {

@@ -4,6 +4,7 @@ using Quaratia.Core.Drawing.Path;
 using Quaratia.Core.Diagnostics;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Drawing
 {

@@ -9,6 +9,7 @@ using Quaratia.Constants;
 using Quaratia.Utils;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.Generation {
     public static partial class XMLGeneration

@@ -14,6 +14,8 @@ using Quaratia.Platform;
 using Quaratia.Utilities;
 using Quaratia.Localization;
 using StringUtil = global::MelsaVan.StringExtensions;
+using Quaratia.Utils;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.Generators
 {

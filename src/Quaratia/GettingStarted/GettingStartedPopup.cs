@@ -14,6 +14,7 @@ using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
 using AxFont = global::orKY.DrKi;
 using TextHelper = global::MelsaVan.StringExtensions;
+using Label = global::eCr.MCy;
 
 
 namespace Quaratia.GettingStarted

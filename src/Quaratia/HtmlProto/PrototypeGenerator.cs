@@ -11,6 +11,8 @@ using Quaratia.GarbageCollection;
 using Quaratia.Platform;
 using StringUtil = global::MelsaVan.StringExtensions;
 using TextUtil = global::MelsaVan.StringExtensions;
+using Quaratia.Utils;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.HtmlProto
 {

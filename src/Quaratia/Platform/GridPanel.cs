@@ -29,6 +29,18 @@ namespace Quaratia.Platform
             CYrC(sizes);
         }
 
+        /// <summary>Adds a row of each given size, in order, as SetRows.</summary>
+        public void SetRowDefinitions(params GridSizing.GridSize[] sizes)
+        {
+            qYrN(sizes);
+        }
+
+        /// <summary>Adds a column of each given size, in order, as SetColumns.</summary>
+        public void SetColumnDefinitions(params GridSizing.GridSize[] sizes)
+        {
+            CYrC(sizes);
+        }
+
         /// <summary>Set in an initializer: adds the rows, as SetRows.</summary>
         public IEnumerable<GridSizing.GridSize> Rows
         {

@@ -289,7 +289,7 @@ namespace Quaratia.RP
 						// already applied.
 						painter.jFgP(-Host.wFVK() / (double)scale);
 						Render(painter);
-						if (PIyp.KIy2.eIOt)
+						if (DebugTools.DebugSettings.FlagSetting6)
 						{
 							if (Name == lLQ0.ELQe.ULf1(335656) || DebugHighlight)
 							{

@@ -9,6 +9,8 @@ using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
 using StringHelper = global::MelsaVan.StringExtensions;
+using Label = global::eCr.MCy;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Quaratia.Recovery
 {

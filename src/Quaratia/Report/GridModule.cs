@@ -1,4 +1,5 @@
 using System;
+using Quaratia.Utils;
 
 namespace Quaratia.Report
 {

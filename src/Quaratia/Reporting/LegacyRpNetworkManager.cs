@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Data = InteractionMap.GeneratedCode.Data;
 using DataModel = InteractionMap.GeneratedCode.DataModel;
 using UrlUtil = InteractionMap.GeneratedCode.UrlUtil;
+using Quaratia.Utils;
 
 namespace Quaratia.Reporting
 {

@@ -34,6 +34,7 @@ using Quaratia.Rp5.RolesAndFeatures.Outline;
 using Newtonsoft.Json;
 using System.Collections;
 using Quaratia.DocumentModel.JsonConverters;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.Rp10
 {

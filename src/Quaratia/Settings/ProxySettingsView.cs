@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
+using Label = global::eCr.MCy;
 
 namespace Quaratia.Settings
 {

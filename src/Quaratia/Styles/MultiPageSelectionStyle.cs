@@ -10,6 +10,9 @@ using Quaratia.Util;
 using Trex;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
+using Label = global::eCr.MCy;
+using Grid = global::Quaratia.Platform.GridPanel;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Quaratia.Styles
 {

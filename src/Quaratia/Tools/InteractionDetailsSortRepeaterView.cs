@@ -7,6 +7,7 @@ using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Quaratia.Utils;
 
 namespace Quaratia.Tools
 {

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Common;
 using Scoping;
+using Quaratia.Utils;
 
 namespace RepeaterActions.Filter
 {

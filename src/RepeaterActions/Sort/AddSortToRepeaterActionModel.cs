@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ActionModels;
 using Quaratia.DocumentModel.Interaction;
 using Common;
+using Quaratia.Utils;
 
 namespace RepeaterActions.Sort
 {

@@ -8,6 +8,7 @@ using Quaratia.Platform.Configuration;
 using Quaratia.Platform.Security;
 using Newtonsoft.Json;
 using RPConfiguration;
+using Quaratia.Utils;
 
 namespace ShareClient.Legacy
 {

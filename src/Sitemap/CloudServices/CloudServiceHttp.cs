@@ -48,16 +48,16 @@ namespace Sitemap.CloudServices {
 			// Configured timeouts are in seconds and are stored here in milliseconds. A configured
 			// 30 becomes 30000. When nothing is configured, the literal default in milliseconds is
 			// used instead.
-			requestStreamTimeout = PIyp.KIy2.tIUw().HasValue ? PIyp.KIy2.tIUw().Value * 1000 : 15000;
+			requestStreamTimeout = DebugTools.DebugSettings.Number4.HasValue ? DebugTools.DebugSettings.Number4.Value * 1000 : 15000;
 			backupServerResponseTimeout = 240000;
-			responseTimeout = PIyp.KIy2.fIUm().HasValue ? PIyp.KIy2.fIUm().Value * 1000 : 120000;
-			uploadResponseTimeout = PIyp.KIy2.xIUQ().HasValue ? PIyp.KIy2.xIUQ().Value * 1000 : 900000;
-			streamResponseTimeout = PIyp.KIy2.dIUn().HasValue ? PIyp.KIy2.dIUn().Value * 1000 : 1500000;
+			responseTimeout = DebugTools.DebugSettings.Number5.HasValue ? DebugTools.DebugSettings.Number5.Value * 1000 : 120000;
+			uploadResponseTimeout = DebugTools.DebugSettings.Number8.HasValue ? DebugTools.DebugSettings.Number8.Value * 1000 : 900000;
+			streamResponseTimeout = DebugTools.DebugSettings.Number6.HasValue ? DebugTools.DebugSettings.Number6.Value * 1000 : 1500000;
 			backupServerWaitTimeout = 45000;
-			callbackWaitTimeout = PIyp.KIy2.wIUT().HasValue ? PIyp.KIy2.wIUT().Value * 1000 : 15000;
-			readWriteTimeout = PIyp.KIy2.iIUi().HasValue ? PIyp.KIy2.iIUi().Value * 1000 : 3600000;
-			chunkWriteTimeout = PIyp.KIy2.vIU3().HasValue ? PIyp.KIy2.vIU3().Value * 1000 : 300000;
-			requestTimeout = PIyp.KIy2.JIUW().HasValue ? PIyp.KIy2.JIUW().Value * 1000 : 7200000;
+			callbackWaitTimeout = DebugTools.DebugSettings.Number1.HasValue ? DebugTools.DebugSettings.Number1.Value * 1000 : 15000;
+			readWriteTimeout = DebugTools.DebugSettings.Number2.HasValue ? DebugTools.DebugSettings.Number2.Value * 1000 : 3600000;
+			chunkWriteTimeout = DebugTools.DebugSettings.Number3.HasValue ? DebugTools.DebugSettings.Number3.Value * 1000 : 300000;
+			requestTimeout = DebugTools.DebugSettings.Number7.HasValue ? DebugTools.DebugSettings.Number7.Value * 1000 : 7200000;
 			// A refresh timeout of 0 makes each new connection resolve DNS again, so a server
 			// switch takes effect at once. Turning off Expect: 100-continue avoids an extra round
 			// trip before each POST body.
@@ -77,8 +77,8 @@ namespace Sitemap.CloudServices {
 		}
 		
 		public static void InitializeServer() {
-			if (!EVXj.StringExtensions.IsNullOrEmpty(PIyp.KIy2.bION)) {
-				server = EVXj.StringExtensions.IfEmpty(PIyp.KIy2.bION, lLQ0.ELQe.ULf1(39502));
+			if (!EVXj.StringExtensions.IsNullOrEmpty(DebugTools.DebugSettings.StringSetting1)) {
+				server = EVXj.StringExtensions.IfEmpty(DebugTools.DebugSettings.StringSetting1, lLQ0.ELQe.ULf1(39502));
 				return;
 			}
 			if (!EVXj.StringExtensions.IsNullOrEmpty(server)) {
@@ -103,15 +103,15 @@ namespace Sitemap.CloudServices {
 				}
 				server = value;
 				account.MUxM();
-				if (EVXj.StringExtensions.IsNullOrEmpty(PIyp.KIy2.XIOq)) {
+				if (EVXj.StringExtensions.IsNullOrEmpty(DebugTools.DebugSettings.SettingsFilePath)) {
 					return;
 				}
-				if (!File.Exists(PIyp.KIy2.XIOq)) {
+				if (!File.Exists(DebugTools.DebugSettings.SettingsFilePath)) {
 					return;
 				}
-				PIyp.KIy2.bION = server;
+				DebugTools.DebugSettings.StringSetting1 = server;
 				string line = lLQ0.ELQe.ULf1(406386) + server;
-				List<string> lines = eVaz.mVap.lVD1<string>(File.ReadAllLines(PIyp.KIy2.XIOq));
+				List<string> lines = eVaz.mVap.lVD1<string>(File.ReadAllLines(DebugTools.DebugSettings.SettingsFilePath));
 				int index = eVaz.mVap.BV7w<string>(lines, l => l.StartsWith(lLQ0.ELQe.ULf1(545822)));
 				if (index < 0) {
 					lines.Add(line);
@@ -119,7 +119,7 @@ namespace Sitemap.CloudServices {
 				else {
 					lines[index] = line;
 				}
-				File.WriteAllLines(PIyp.KIy2.XIOq, lines);
+				File.WriteAllLines(DebugTools.DebugSettings.SettingsFilePath, lines);
 			}
 		}
 		
@@ -181,7 +181,7 @@ namespace Sitemap.CloudServices {
 		
 		public static string ServiceUrl {
 			get {
-				string configured = PIyp.KIy2.YIOy;
+				string configured = DebugTools.DebugSettings.StringSetting4;
 				string serverUrl = ServerUrl;
 				string path;
 				if (!Configurations.IsBeta) {
@@ -208,19 +208,19 @@ namespace Sitemap.CloudServices {
 		
 		public static string AccountServiceUrl {
 			get {
-				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
+				return EVXj.StringExtensions.IfEmpty(DebugTools.DebugSettings.StringSetting2, lLQ0.ELQe.ULf1(406896));
 			}
 		}
 		
 		public static string LoginServiceUrl {
 			get {
-				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
+				return EVXj.StringExtensions.IfEmpty(DebugTools.DebugSettings.StringSetting2, lLQ0.ELQe.ULf1(406896));
 			}
 		}
 		
 		public static string CustomServerUrl {
 			get {
-				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.KIOV, lLQ0.ELQe.ULf1(406468));
+				return EVXj.StringExtensions.IfEmpty(DebugTools.DebugSettings.StringSetting3, lLQ0.ELQe.ULf1(406468));
 			}
 		}
 		
@@ -268,14 +268,14 @@ namespace Sitemap.CloudServices {
 			using (MultipartFormDataContent form = new MultipartFormDataContent()) {
 				// Files are read fully into memory here, so the whole upload is held in RAM once
 				// in the form. Very large files multiply memory use.
-				PIyp.KIy2.eIUS();
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
+				_ = DebugTools.DebugSettings.Switch14;
 				foreach (KeyValuePair<string, string> field in fields) {
 					form.Add(new StringContent(field.Value ?? "", Encoding.UTF8), field.Key);
 					progressUpdate?.Invoke();
 				}
 				if (files != null) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (fileStore == null) {
 						foreach (KeyValuePair<string, string> file in files) {
 							using (FileStream fileStream = new FileStream(file.Value, FileMode.Open, FileAccess.Read)) {
@@ -316,14 +316,14 @@ namespace Sitemap.CloudServices {
 					LogPost = logPost,
 					IsBackupServer = request.RequestUri.ToString().Contains(lLQ0.ELQe.ULf1(407040))
 				};
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				Exception error;
 				if (!TryBegin(() => request.BeginGetRequestStream(OnRequestStream, state), requestStreamTimeout, out error)) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					state.Abort();
 					throw error ?? new WebException(string.Format(lLQ0.ELQe.ULf1(407060), request.RequestUri), WebExceptionStatus.Timeout);
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				// The callbacks signal Completed on success and on every Fail path, so this wait
 				// bounds the whole upload. Without it an upload whose callback never ran would
 				// block the caller forever.
@@ -331,7 +331,7 @@ namespace Sitemap.CloudServices {
 					state.Abort();
 					throw new WebException(string.Format(lLQ0.ELQe.ULf1(407216), request.RequestUri), WebExceptionStatus.Timeout);
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				// Error is set only by Fail(Exception); Fail(string) leaves a failure dictionary
 				// in Result without an error, and that case is returned below rather than thrown.
 				if (state.Error != null) {
@@ -358,15 +358,15 @@ namespace Sitemap.CloudServices {
 			if (state.Aborted) {
 				return;
 			}
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			try {
 				// The callback may run before the operation is fully done, so it waits up to
 				// callbackWaitTimeout, 15 s by default, for the handle before ending the request
 				// stream.
 				result.AsyncWaitHandle.WaitOne(callbackWaitTimeout);
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				if (!result.IsCompleted) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (state.LogPost) {
 						WriteLog(string.Format(lLQ0.ELQe.ULf1(407466), request.RequestUri, callbackWaitTimeout / 1000));
 					}
@@ -376,48 +376,48 @@ namespace Sitemap.CloudServices {
 					return;
 				}
 				using (Stream requestStream = request.EndGetRequestStream(result)) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (state.LogPost) {
 						WriteLog(lLQ0.ELQe.ULf1(407650));
 					}
 					if (state.Files != null) {
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						// With files the body is streamed in 512 KiB chunks so progress can be
 						// reported and the caller can cancel. Without files the whole form is
 						// buffered and written in one call, which is acceptable for small
 						// field-only posts.
 						Task<bool> writeTask = WriteFormAsync(state, requestStream);
 						if (!writeTask.Wait(readWriteTimeout)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							if (state.LogPost) {
 								WriteLog(string.Format(lLQ0.ELQe.ULf1(407696), request.RequestUri, readWriteTimeout / 1000));
 							}
 							throw new WebException(string.Format(lLQ0.ELQe.ULf1(407786), request.RequestUri), WebExceptionStatus.Timeout);
 						}
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						// A false result means either an abort or a cancel request from the Update
 						// callback. This ends the upload through Fail(string), which records no
 						// exception, so SendMultipart returns the failure dictionary instead of
 						// throwing.
 						if (!writeTask.Result) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							state.Fail(lLQ0.ELQe.ULf1(407930));
 							return;
 						}
 					}
 					else {
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						if (!Task.Factory.StartNew(() => {
 							if (state.Aborted) {
 								return;
 							}
 							Task<byte[]> readTask = state.Form.ReadAsByteArrayAsync();
 							readTask.Wait();
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							byte[] bytes = readTask.Result;
 							requestStream.Write(bytes, 0, bytes.Length);
 						}).Wait(readWriteTimeout)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							if (state.LogPost) {
 								WriteLog(string.Format(lLQ0.ELQe.ULf1(407964), request.RequestUri, readWriteTimeout / 1000));
 							}
@@ -426,7 +426,7 @@ namespace Sitemap.CloudServices {
 					}
 					state.ProgressUpdate?.Invoke();
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				if (state.LogPost) {
 					WriteLog(lLQ0.ELQe.ULf1(408140));
 				}
@@ -450,7 +450,7 @@ namespace Sitemap.CloudServices {
 				}
 				Exception error;
 				if (!TryBegin(() => request.BeginGetResponse(OnResponse, state), timeout, out error)) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (state.LogPost) {
 						WriteLog(string.Format(lLQ0.ELQe.ULf1(408194), request.RequestUri, timeout / 1000));
 					}
@@ -472,12 +472,12 @@ namespace Sitemap.CloudServices {
 			if (state.Aborted) {
 				return;
 			}
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			try {
 				result.AsyncWaitHandle.WaitOne(state.IsBackupServer ? backupServerWaitTimeout : callbackWaitTimeout);
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				if (!result.IsCompleted) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (state.LogPost) {
 						WriteLog(string.Format(lLQ0.ELQe.ULf1(408466), request.RequestUri, callbackWaitTimeout / 1000));
 					}
@@ -487,14 +487,14 @@ namespace Sitemap.CloudServices {
 					return;
 				}
 				using (WebResponse response = request.EndGetResponse(result)) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					using (Stream responseStream = response.GetResponseStream()) {
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						if (state.LogPost) {
 							WriteLog(lLQ0.ELQe.ULf1(408626));
 						}
 						if (responseStream == null) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							if (state.LogPost) {
 								WriteLog(lLQ0.ELQe.ULf1(408676));
 							}
@@ -505,13 +505,13 @@ namespace Sitemap.CloudServices {
 							return;
 						}
 						using (StreamReader reader = new StreamReader(responseStream)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							string responseFromServer = reader.ReadToEnd();
 							if (state.Aborted) {
 								return;
 							}
 							state.Complete(responseFromServer);
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 						}
 					}
 				}
@@ -537,27 +537,27 @@ namespace Sitemap.CloudServices {
 		private static Task<bool> WriteFormAsync(object state, object requestStream) {
 			UploadState upload = (UploadState)state;
 			Stream target = (Stream)requestStream;
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			return Task.Factory.StartNew(() => {
 				int read;
 				long written = 0L;
 				byte[] buffer = new byte[524288];
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				Task<Stream> readTask = upload.Form.ReadAsStreamAsync();
 				readTask.Wait();
 				using (Stream content = readTask.Result) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					while ((read = content.Read(buffer, 0, buffer.Length)) > 0) {
 						if (upload.Aborted) {
 							return false;
 						}
 						written += read;
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						// Each chunk has its own timeout of chunkWriteTimeout, 300 s by default,
 						// so a stalled connection is detected even when the overall read/write
 						// budget is much larger.
 						if (!target.WriteAsync(buffer, 0, read).Wait(chunkWriteTimeout)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							throw new WebException(lLQ0.ELQe.ULf1(545852), WebExceptionStatus.Timeout);
 						}
 						target.Flush();
@@ -566,12 +566,12 @@ namespace Sitemap.CloudServices {
 						// example, after three full chunks of a 2,000,000-byte form it gets
 						// 1572864 and 2000000. Returning true stops the upload.
 						if (upload.Update != null && upload.Update(written, content.Length)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							return false;
 						}
 					}
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				return true;
 			});
 		}
@@ -626,16 +626,16 @@ namespace Sitemap.CloudServices {
 			try {
 				parameters[lLQ0.ELQe.ULf1(406946)] = lLQ0.ELQe.ULf1(406956);
 				parameters[lLQ0.ELQe.ULf1(406978)] = CultureInfo.CurrentUICulture.Name;
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				IOGu.OOGS.HOGK(url, request => {
 					retVal = PostAndDeserialize<TOut>(request, parameters, files, update, null, logPost, fileStore);
 				}, allowRetry);
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 			}
 			catch (Exception ex) {
 				try {
 					global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 				}
 				catch {
 				}
@@ -644,23 +644,23 @@ namespace Sitemap.CloudServices {
 		}
 		
 		private static TOut PostAndDeserialize<TOut>(object url, VVJB.cVJj<string, string> fields, VVJB.cVJj<string, string> files, Func<long, long, bool> update, Action progressUpdate = null, bool logPost = true, WIxj.HIxT fileStore = null) {
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			string text = SendMultipart(url, fields, files, update, progressUpdate, logPost, null, fileStore).Item1;
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			TOut result = default(TOut);
 			if (text != null) {
 				try {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					// A response that is not valid JSON for TOut also yields default(TOut), so
 					// null cannot tell a transport failure from a parse failure.
 					result = JsonConvert.DeserializeObject<TOut>(text);
 				}
 				catch {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 				}
 				return result;
 			}
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			return result;
 		}
 
@@ -668,7 +668,7 @@ namespace Sitemap.CloudServices {
 			string address = (string)url;
 			string path = (string)destPath;
 			try {
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				IOGu.OOGS.HOGK(address, request => {
 					request.ReadWriteTimeout = readWriteTimeout;
 					if (cookie != null) {
@@ -679,19 +679,19 @@ namespace Sitemap.CloudServices {
 						FilePath = path,
 						Decompress = decompress
 					};
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					Exception error;
 					if (!TryBegin(() => request.BeginGetResponse(OnDownloadResponse, state), responseTimeout, out error)) {
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						state.Abort();
 						throw error ?? new WebException(lLQ0.ELQe.ULf1(545992) + address, WebExceptionStatus.Timeout);
 					}
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (!state.Completed.WaitOne(requestTimeout)) {
 						state.Abort();
 						throw new WebException(lLQ0.ELQe.ULf1(546060) + address, WebExceptionStatus.Timeout);
 					}
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (state.Error != null) {
 						throw state.Error;
 					}
@@ -708,19 +708,19 @@ namespace Sitemap.CloudServices {
 			IAsyncResult result = (IAsyncResult)asyncResult;
 			DownloadState state = (DownloadState)result.AsyncState;
 			HttpWebRequest request = state.Request;
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			if (state.Aborted) {
 				return;
 			}
 			try {
 				result.AsyncWaitHandle.WaitOne(callbackWaitTimeout);
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				if (!result.IsCompleted) {
 					throw new WebException(lLQ0.ELQe.ULf1(409334) + state.FilePath, WebExceptionStatus.Timeout);
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				using (WebResponse response = request.EndGetResponse(result)) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					using (Stream responseStream = response.GetResponseStream()) {
 						if (responseStream == null) {
 							throw new Exception(state.FilePath + lLQ0.ELQe.ULf1(409400));
@@ -743,7 +743,7 @@ namespace Sitemap.CloudServices {
 						}
 					}
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				state.Complete();
 			}
 			catch (Exception ex) {
@@ -760,7 +760,7 @@ namespace Sitemap.CloudServices {
 			Stream target = (Stream)stream;
 			do {
 				try {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					IOGu.OOGS.HOGK(address, request => {
 						if (login != null) {
 							request.Headers.Add(lLQ0.ELQe.ULf1(546160), login.Token);
@@ -772,14 +772,14 @@ namespace Sitemap.CloudServices {
 							StoreAction = storeAction,
 							Decompress = decompress
 						};
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						Exception error;
 						if (!TryBegin(() => request.BeginGetResponse(OnStreamResponse, state), streamResponseTimeout, out error)) {
-							PIyp.KIy2.eIUS();
+							_ = DebugTools.DebugSettings.Switch14;
 							state.Abort();
 							throw error ?? new WebException(lLQ0.ELQe.ULf1(545992) + address, WebExceptionStatus.Timeout);
 						}
-						PIyp.KIy2.eIUS();
+						_ = DebugTools.DebugSettings.Switch14;
 						if (!state.Completed.WaitOne(requestTimeout)) {
 							state.Abort();
 							throw new WebException(lLQ0.ELQe.ULf1(546060) + address, WebExceptionStatus.Timeout);
@@ -791,7 +791,7 @@ namespace Sitemap.CloudServices {
 					return true;
 				}
 				catch (Exception ex) {
-					PIyp.KIy2.eIUS();
+					_ = DebugTools.DebugSettings.Switch14;
 					if (retry > 0) {
 						global::Logging.Logger.zVzF(lLQ0.ELQe.ULf1(409504) + address + lLQ0.ELQe.ULf1(409526) + ex.Message);
 						Thread.Sleep(wait);
@@ -819,10 +819,10 @@ namespace Sitemap.CloudServices {
 			if (state.Aborted) {
 				return;
 			}
-			PIyp.KIy2.eIUS();
+			_ = DebugTools.DebugSettings.Switch14;
 			try {
 				result.AsyncWaitHandle.WaitOne(callbackWaitTimeout);
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				if (!result.IsCompleted) {
 					throw new WebException(string.Format(lLQ0.ELQe.ULf1(409546), request.RequestUri), WebExceptionStatus.Timeout);
 				}
@@ -856,7 +856,7 @@ namespace Sitemap.CloudServices {
 						}
 					}
 				}
-				PIyp.KIy2.eIUS();
+				_ = DebugTools.DebugSettings.Switch14;
 				state.Complete();
 			}
 			catch (Exception ex) {
@@ -977,7 +977,7 @@ namespace Sitemap.CloudServices {
 			/// waiting thread sees Error once it wakes.
 			/// </summary>
 			public void Fail(Exception exception) {
-				PIyp.KIy2.vI1O(nIy6.ExceptionExtensions.ToDetailedString(exception), false);
+				DebugTools.DebugSettings.WriteLog(nIy6.ExceptionExtensions.ToDetailedString(exception), false);
 				Error = exception;
 				Fail(exception.Message);
 			}

@@ -1,4 +1,5 @@
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Label = global::eCr.MCy;
 namespace Studio.PropGrid
 {
 	using System;

@@ -3,6 +3,7 @@ using Ui.Drawing;
 using Ui.Events;
 using Quaratia.Platform;
 using System;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Ui.Widgets
 {

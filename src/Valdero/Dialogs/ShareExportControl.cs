@@ -2,6 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Resources.Text;
 using System;
 using RectangleD = global::Geometry.Rect;
+using Label = global::eCr.MCy;
 
 namespace Valdero.Dialogs {
   /// <summary>

@@ -8,6 +8,8 @@ using TextHelper = global::MelsaVan.StringExtensions;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxLabel = global::eCr.MCy;
+using Theme = global::Quaratia.RP.Core.Theme;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Views.BelfastStylePublish
 {

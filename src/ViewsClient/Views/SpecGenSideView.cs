@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.SpecGen;
 using Quaratia.Constants;
+using Quaratia.Utils;
 
 namespace ViewsClient.Views
 {

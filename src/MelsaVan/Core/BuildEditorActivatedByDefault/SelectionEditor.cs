@@ -17,6 +17,7 @@ using Size = global::Geometry.Size2D;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
 using AxBrush = global::PrKP.xrK4;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan.Core.BuildEditorActivatedByDefault
 {

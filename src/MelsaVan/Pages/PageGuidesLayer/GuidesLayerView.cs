@@ -10,6 +10,9 @@ using Quaratia.Client.Dependencies.RP10.Models;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using TextFormat = global::TextFormatting.TextFormat;
 using RectangleD = global::Geometry.Rect;
+using Quaratia.Utils;
+using Theme = global::Quaratia.RP.Core.Theme;
+using AdaptiveView = global::dln.ulx;
 
 namespace MelsaVan.Pages.PageGuidesLayer {
 	public partial class GuidesLayerView : BaseGeneratedRendererLayerView {

@@ -84,11 +84,11 @@ namespace Prototype.Library.Core
             }
             if (!includeHosts)
                 yield break;
-            if (current.Host?.KOBK() == null)
+            if (current.Host?.OwnerControl == null)
                 yield break;
             // Once the walk crosses into a host, hosts are always included, whatever was passed
             // in.
-            foreach (XOFN.YOFg hostControl in current.Host.KOBK().SelfAndAncestorsUntil(ancestor, true))
+            foreach (XOFN.YOFg hostControl in current.Host.OwnerControl.SelfAndAncestorsUntil(ancestor, true))
                 yield return hostControl;
         }
 
@@ -101,7 +101,7 @@ namespace Prototype.Library.Core
             // either.
             if (yofg.Host == null)
                 return;
-            yofg.Host.iOie(yofg, arrangeHosts_);
+            yofg.Host.InvalidateControl(yofg, arrangeHosts_);
             if (!arrangeChildren_)
                 return;
             foreach (XOFN.YOFg child in yofg.mOsB())
@@ -112,7 +112,7 @@ namespace Prototype.Library.Core
         {
             if (control == null)
                 return;
-            ((XOFN.YOFg)control).Host?.GOi0(value, (XOFN.YOFg)control);
+            ((XOFN.YOFg)control).Host?.InvalidateBounds(value, (XOFN.YOFg)control);
         }
 
         public static void Paint(this IEnumerable<XOFN.YOFg> controls, object graphics, global::Geometry.Rect clipRect)

@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using RectangleD = global::Geometry.Rect;
 using TextHelper = global::MelsaVan.StringExtensions;
+using S2p;
 
 namespace Quaratia.AmLibrary.CustomMap
 {

@@ -3,6 +3,7 @@ using Quaratia.DocumentModel.Edit;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Utilities;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.App.Edit
 {

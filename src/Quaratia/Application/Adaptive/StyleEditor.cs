@@ -14,6 +14,7 @@ using Quaratia.AxDM.StyleInternal;
 using Quaratia.UI.Adaptive;
 using static Quaratia.UI.Util;
 using Quaratia.Localization;
+using S2p;
 
 namespace Quaratia.Application.Adaptive {
     public abstract partial class StyleEditor : ObjectEditor {

@@ -7,6 +7,7 @@ using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
+using Quaratia.Utils;
 
 namespace Quaratia.CAB.Interaction
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
+using Quaratia.Utils;
 
 namespace Quaratia.CAB.Interaction
 {

@@ -15,6 +15,7 @@ using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using GridLayout = global::Quaratia.Platform.GridPanel;
 using AxGraphics = global::lrbk.FrbA;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Client.DiagramEditing
 {

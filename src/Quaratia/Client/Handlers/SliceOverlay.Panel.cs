@@ -1,3 +1,4 @@
+using Label = global::eCr.MCy;
 namespace Quaratia.Client.Handlers
 {
     using Quaratia.Client.DiagramEditing;

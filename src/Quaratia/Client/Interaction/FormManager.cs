@@ -14,6 +14,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.Platform;
 using V0H;
 using Size = global::Geometry.Size2D;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.Client.Interaction
 {

@@ -15,6 +15,8 @@ using IconButton = global::sWC.MWO;
 using StringHelper = global::MelsaVan.StringExtensions;
 using AxSize = global::Geometry.Size2D;
 using AxImage = global::BrbP.Jrb4;
+using ModelObject = global::eI6b.FI6j;
+using Quaratia.Utils;
 
 namespace Quaratia.Client.Views
 {

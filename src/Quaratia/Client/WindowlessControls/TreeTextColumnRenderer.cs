@@ -1,6 +1,7 @@
 using SharpDX;
 using Quaratia.Platform;
 using Quaratia.Constants;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Client.WindowlessControls
 {

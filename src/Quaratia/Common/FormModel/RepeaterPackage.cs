@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.ErrorManagement;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel;
 using StringUtil = global::MelsaVan.StringExtensions;
+using Quaratia.Utils;
 
 namespace Quaratia.Common.FormModel
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Quaratia.Platform;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.Compiler.Dialogs
 {

@@ -7,6 +7,7 @@ using Quaratia.Platform.Controls.Text;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Text;
 using Quaratia.Utility;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Components.TextBox
 {

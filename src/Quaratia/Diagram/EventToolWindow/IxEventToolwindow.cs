@@ -9,6 +9,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.Localization;
 using Quaratia.Platform;
 using IconButton = global::sWC.MWO;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.Diagram.EventToolWindow
 {

@@ -8,6 +8,7 @@ using Quaratia.Platform;
 using AxColor = global::XrKJ.WrKo;
 using ClickEventArgs = global::C20.a2t;
 using AxControl = global::Qw3.kwG;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Diagram.Panels
 {

@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 
 using Quaratia.Compile;
 using Quaratia.Platform;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.DocumentModel.Expressions
 {

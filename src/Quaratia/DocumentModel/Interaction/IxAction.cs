@@ -6,6 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Options;
 using Quaratia.Platform;
 using Newtonsoft.Json.Linq;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Interaction
 {

@@ -10,6 +10,7 @@ using Quaratia.Platform;
 using Quaratia.Constants;
 using Quaratia.Localization;
 using DiagramObjectPath = global::iygO.AygU;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.DocumentModel.Interaction
 {

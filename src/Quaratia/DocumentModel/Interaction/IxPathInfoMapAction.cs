@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Core;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Interaction
 {

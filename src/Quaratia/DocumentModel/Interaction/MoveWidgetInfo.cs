@@ -1,7 +1,7 @@
 using AIVB;
 using c17M;
 using cOam;
-using CyIM;
+using Variables;
 using dLvA;
 using eLxi;
 using eqzj;
@@ -389,7 +389,7 @@ namespace Quaratia.DocumentModel.Interaction
 					BinaryExpr binaryExpr = expr as BinaryExpr;
 					if (binaryExpr != null)
 					{
-						tyIA boundVar = new tyIA(ELQe.ULf1(352690) + index.ToString(), binaryExpr.RightExpr);
+						Variable boundVar = new Variable(ELQe.ULf1(352690) + index.ToString(), binaryExpr.RightExpr);
 						this.BoundaryVars.iyIj(boundVar);
 						nLx6.KLxR variable = new KLxR(boundVar.Name, Type.Unknown, boundVar.Name);
 						string directionString = ((BoundaryDirectionLiteral)binaryExpr.LeftExpr).DirectionString;
@@ -403,7 +403,7 @@ namespace Quaratia.DocumentModel.Interaction
 							// order.
 							if (firstBound == null)
 							{
-								tyIA leftVar = new tyIA(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
+								Variable leftVar = new Variable(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
 								this.BoundaryVars.iyIj(leftVar);
 								firstBound = new KLxR(leftVar.Name, Type.Unknown, leftVar.Name);
 							}
@@ -421,7 +421,7 @@ namespace Quaratia.DocumentModel.Interaction
 							}
 							if (firstBound == null)
 							{
-								tyIA leftVar = new tyIA(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
+								Variable leftVar = new Variable(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
 								this.BoundaryVars.iyIj(leftVar);
 								nLx6.KLxR leftVariable = new KLxR(leftVar.Name, Type.Unknown, leftVar.Name);
 								firstBound = new OLrd(ELQe.ULf1(18804), "", NqzT.yqzi, leftVariable, firstOffset);
@@ -433,7 +433,7 @@ namespace Quaratia.DocumentModel.Interaction
 						{
 							if (secondBound == null)
 							{
-								tyIA leftVar = new tyIA(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
+								Variable leftVar = new Variable(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
 								this.BoundaryVars.iyIj(leftVar);
 								secondBound = new KLxR(leftVar.Name, Type.Unknown, leftVar.Name);
 							}
@@ -449,7 +449,7 @@ namespace Quaratia.DocumentModel.Interaction
 							}
 							if (secondBound == null)
 							{
-								tyIA leftVar = new tyIA(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
+								Variable leftVar = new Variable(ELQe.ULf1(352710) + index.ToString(), binaryExpr.LeftExpr);
 								this.BoundaryVars.iyIj(leftVar);
 								nLx6.KLxR leftVariable = new KLxR(leftVar.Name, Type.Unknown, leftVar.Name);
 								secondBound = new OLrd(ELQe.ULf1(18804), "", NqzT.yqzi, leftVariable, secondOffset);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Interaction
 {

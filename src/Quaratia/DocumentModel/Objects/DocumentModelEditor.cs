@@ -5,6 +5,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.DocumentModel.Objects
 {

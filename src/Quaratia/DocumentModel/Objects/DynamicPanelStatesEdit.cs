@@ -5,6 +5,7 @@ using JetBrains.Annotations;
 
 using Quaratia.DocumentModel.Repeater;
 using Quaratia.DocumentModel.Undo;
+using Quaratia.Utils;
 
 namespace Quaratia.DocumentModel.Objects
 {

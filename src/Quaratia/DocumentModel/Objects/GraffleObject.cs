@@ -8,6 +8,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.Objects
 {

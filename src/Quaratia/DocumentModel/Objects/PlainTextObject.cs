@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Size = global::Geometry.Size2D;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.DocumentModel.Objects
 {

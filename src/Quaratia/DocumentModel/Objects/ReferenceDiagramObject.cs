@@ -887,7 +887,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 		this.qy6C(renderer, this.Rect);
 
-		if (PIyp.KIy2.NIOw)
+		if (DebugTools.DebugSettings.FlagSetting2)
 		{
 			canvas.tFgK(new AxShape.AxLinePen(KABK.fABu.Black, 5.0), rect);
 			this.zIPU(canvas);

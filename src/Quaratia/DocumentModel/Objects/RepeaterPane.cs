@@ -1,4 +1,5 @@
 using Size = global::Geometry.Size2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 namespace Quaratia.DocumentModel.Objects
 {
 	using System;

@@ -1,3 +1,4 @@
+using Quaratia.Utils;
 namespace Quaratia.DocumentModel.Objects;
 
 using System ;

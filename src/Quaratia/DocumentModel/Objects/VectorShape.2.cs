@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             catch (Exception)
             {
-                if (PIyp.KIy2.RunDebug)
+                if (DebugTools.DebugSettings.RunDebug)
                 {
                     throw;
                 }

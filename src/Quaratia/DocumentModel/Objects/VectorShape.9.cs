@@ -4,6 +4,8 @@ using System.Linq;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Utils;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.DocumentModel.Objects
 {

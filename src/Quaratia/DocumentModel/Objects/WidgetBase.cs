@@ -13,6 +13,8 @@ using static Quaratia.Utils.Extensions;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using AxGraphics = global::lrbk.FrbA;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using ModelObject = global::eI6b.FI6j;
+using AdaptiveView = global::dln.ulx;
 
 
 namespace Quaratia.DocumentModel.Objects

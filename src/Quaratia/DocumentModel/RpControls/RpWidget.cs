@@ -1,4 +1,5 @@
 using System;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.DocumentModel.RpControls
 {

@@ -5,6 +5,7 @@ using Quaratia.Platform.Controls;
 using Quaratia.Localization;
 using V0H;
 using StringUtils = global::MelsaVan.StringExtensions;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Editor.Interactions
 {

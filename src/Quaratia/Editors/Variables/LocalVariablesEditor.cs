@@ -1,3 +1,4 @@
+using S2p;
 namespace Quaratia.Editors.Variables
 {
     using System;

@@ -1,3 +1,4 @@
+using AdaptiveView = global::dln.ulx;
 namespace Quaratia.Epub.Components
 {
     public class AdaptiveViewItem : CheckListItem

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AdaptiveView = global::dln.ulx;
+using Quaratia.Platform;
 
 namespace Quaratia.Epub.Components
 {

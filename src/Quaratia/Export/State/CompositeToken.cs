@@ -1,3 +1,4 @@
+using ModelObject = global::eI6b.FI6j;
 namespace Quaratia.Export.State
 {
   public class CompositeToken : SerializableToken

@@ -1,6 +1,7 @@
 using Quaratia;
 using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
+using Label = global::eCr.MCy;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {

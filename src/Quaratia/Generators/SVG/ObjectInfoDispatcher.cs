@@ -10,6 +10,7 @@ using Quaratia.Generators.SvgDraw;
 using Quaratia.Generators.Info;
 using Quaratia.Generators.Common;
 using Quaratia.Generators.Extension;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.Generators.SVG
 {

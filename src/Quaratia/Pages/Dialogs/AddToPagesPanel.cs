@@ -6,6 +6,7 @@ using Quaratia.Utilities;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
 using IconButton = global::sWC.MWO;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Pages.Dialogs
 {

@@ -6,6 +6,7 @@ using PaintEventArgs = global::N7s.v7P;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
 using AxCursor = global::srkn.frkx;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Platform.Controls
 {

@@ -5,6 +5,7 @@ using Quaratia.Platform.Drawing;
 using geom = Quaratia.DocumentModel.Geometry;
 using Rect = global::Geometry.Rect;
 using AxCursor = global::srkn.frkx;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Platform.Handles {
     public partial class ResizePreserveCorners : Handle {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform.WindowlessControls;
+using S2p;
 
 namespace Quaratia.Platform.ListWidgets
 {

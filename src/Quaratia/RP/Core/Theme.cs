@@ -28,6 +28,15 @@ namespace Quaratia.RP.Core
         /// </summary>
         private static readonly Dictionary<String, ThemeColor> ThemeColors = new Dictionary<String, ThemeColor>();
 
+        /// <summary>The theme in use: the pool's active theme, read again on each call.</summary>
+        public static Theme Current => ThemePool.ActiveTheme;
+
+        /// <summary>The colours of the theme in use; a theme is its own colour set.</summary>
+        public static Theme GetColors()
+        {
+            return ThemePool.ActiveTheme;
+        }
+
         public abstract ThemeColor PrimaryBackgroundColor { get; }
         public abstract ThemeColor MediumUiColor { get; }
 

@@ -8,6 +8,8 @@ using Quaratia.Client.Common.Team;
 using Quaratia.DocumentModel.Saving;
 using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
+using S2p;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 
 namespace Quaratia.RP.Panels

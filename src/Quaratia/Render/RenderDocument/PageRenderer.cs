@@ -1,3 +1,4 @@
+using Quaratia.Utils;
 namespace Quaratia.Render.RenderDocument;
 using System;
 using System.Collections.Generic;

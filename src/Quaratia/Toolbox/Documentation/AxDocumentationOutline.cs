@@ -7,6 +7,7 @@ using Quaratia.Widgets;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using AxMouseEventArgs = global::K7T.C7v;
+using S2p;
 
 namespace Quaratia.Toolbox.Documentation
 {

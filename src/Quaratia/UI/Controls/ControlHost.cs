@@ -1636,7 +1636,7 @@ namespace Quaratia.UI.Controls
 		public static void DebugInvalidate(object recorder, global::Geometry.Rect? bounds = null, bool all = false)
 		{
 			string message;
-			if (!PIyp.KIy2.EIOE)
+			if (!DebugTools.DebugSettings.FlagSetting8)
 			{
 				message = lLQ0.ELQe.ULf1(405930);
 			}

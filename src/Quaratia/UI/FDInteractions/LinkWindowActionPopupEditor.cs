@@ -4,6 +4,7 @@ using Quaratia.UI.PlatformLayoutEngine;
 using System;
 using Quaratia.Model;
 using System.Text;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 #pragma warning disable 1591
 

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Localization;
+using Label = global::eCr.MCy;
 
 namespace Quaratia.UI.Widgets
 {

@@ -12,6 +12,8 @@ using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
 using Quaratia.Platform.Storage.RevisionTracking;
 using Newtonsoft.Json;
+using Quaratia.Utils;
+using S2p;
 
 namespace Quaratia.ValdeRo.Core
 {

@@ -8,6 +8,7 @@ using Quaratia.Constants;
 using Quaratia.Controlls;
 using Quaratia.Platform;
 using Quaratia.Rp;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Quaratia.Views.RepositoryManager
 {

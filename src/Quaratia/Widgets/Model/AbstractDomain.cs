@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Widgets.Model.WysiwygText.Annotations;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.Widgets.Model
 {

@@ -20,6 +20,7 @@ using Quaratia.Platform;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
 using PanelState = global::Quaratia.Diagram.Interface.PanelState;
+using ModelObject = global::eI6b.FI6j;
 
 namespace Quaratia.WireframeClient.Core
 {

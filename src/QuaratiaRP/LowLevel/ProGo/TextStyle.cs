@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Constants;
 using Quaratia.Platform;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
+using S2p;
 
 namespace QuaratiaRP.LowLevel.ProGo
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Quaratia.Client;
 using Quaratia.Platform;
 using IconButton = global::sWC.MWO;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace QuaratiaRP.Utility.Buttons
 {

@@ -5,6 +5,7 @@ using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace QuaratiaRP.Views.Dialogs
 {

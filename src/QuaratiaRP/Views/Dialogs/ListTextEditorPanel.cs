@@ -5,6 +5,7 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace QuaratiaRP.Views.Dialogs
 {

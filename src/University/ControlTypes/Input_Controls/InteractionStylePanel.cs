@@ -8,6 +8,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Util;
 using Quaratia.Localization;
 using AxColor = global::XrKJ.WrKo;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace University.ControlTypes.Input_Controls
 {

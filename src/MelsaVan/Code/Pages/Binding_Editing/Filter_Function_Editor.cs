@@ -1,3 +1,4 @@
+using Quaratia.Utils;
 namespace MelsaVan.Code.Pages.Binding_Editing
 {
     using System;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
+using AdaptiveView = global::dln.ulx;
 
 namespace MelsaVan.Quaratia.Utilies.Elements
 {

@@ -16,6 +16,8 @@ using MelsaVan.UI.Client;
 using MelsaVan.UI.Components.Win;
 using MelsaVan.UI.Dialogs;
 using Size = global::Geometry.Size2D;
+using Label = global::eCr.MCy;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace MelsaVan.UI.Authoring.Windows
 {

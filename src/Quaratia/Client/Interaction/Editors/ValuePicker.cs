@@ -15,6 +15,11 @@ using Quaratia.Localization;
 using Rect = global::Geometry.Rect;
 using IconButton = global::sWC.MWO;
 using PaintEventArgs = global::N7s.v7P;
+using Label = global::eCr.MCy;
+using Quaratia.Utils;
+using Theme = global::Quaratia.RP.Core.Theme;
+using AdaptiveView = global::dln.ulx;
+using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
 
 namespace Quaratia.Client.Interaction.Editors
 {

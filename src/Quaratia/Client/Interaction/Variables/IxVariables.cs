@@ -8,6 +8,7 @@ using Quaratia.DocumentModel.Expressions;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Localization;
 using Quaratia.Utils;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Client.Interaction.Variables
 {

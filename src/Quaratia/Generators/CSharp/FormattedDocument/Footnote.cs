@@ -10,6 +10,7 @@ using AxFont = global::orKY.DrKi;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxPen = global::Rendering.Stroke;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Generators.CSharp.FormattedDocument
 {

@@ -1,3 +1,4 @@
+using S2p;
 namespace Quaratia.Host.Windows.msgLoading
 {
 	#region Usings

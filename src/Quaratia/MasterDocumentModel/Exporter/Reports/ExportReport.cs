@@ -8,6 +8,7 @@ using Quaratia.MasterDocumentModel.SpecGen;
 using Quaratia.MasterDocumentModel.Exporter.Docx;
 using Quaratia.Localization;
 using StringUtil = global::MelsaVan.StringExtensions;
+using Quaratia.Utils;
 
 namespace Quaratia.MasterDocumentModel.Exporter.Reports {
     public partial class ExportReport : ReportExport {

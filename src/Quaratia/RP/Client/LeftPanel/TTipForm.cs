@@ -33,6 +33,7 @@ using AxColor = global::XrKJ.WrKo;
 using AxControl = global::Qw3.kwG;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxSize = global::Geometry.Size2D;
+using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace Quaratia.RP.Client.LeftPanel
 {

@@ -9,6 +9,7 @@ using Quaratia.Platform.Core;
 using EventHandlerUtils;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
+using AdaptiveView = global::dln.ulx;
 
 namespace Quaratia.RP.Controls.Shapes
 {

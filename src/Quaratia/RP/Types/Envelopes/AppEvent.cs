@@ -295,7 +295,7 @@ namespace Quaratia.RP.Types.Envelopes
             info.IncludeBeta = includeBeta;
             info.ManualCheck = manualCheck;
             // ForDebug is true whenever that value is non-empty. Null and "" both give false.
-            info.ForDebug = !string.IsNullOrEmpty(PIyp.KIy2.YIOy);
+            info.ForDebug = !string.IsNullOrEmpty(DebugTools.DebugSettings.StringSetting4);
             return info;
         }
 

@@ -14,6 +14,7 @@ using ClickEventArgs = global::C20.a2t;
 using AxFont = global::orKY.DrKi;
 using AxPoint = global::Quaratia.Geometry.Vector2D;
 using AxPen = global::Rendering.Stroke;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace RP.Administration.Interactions.Events {
 	/// <summary>

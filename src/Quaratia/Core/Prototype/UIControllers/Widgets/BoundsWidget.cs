@@ -12,6 +12,7 @@ using TextFormat = global::TextFormatting.TextFormat;
 using AxFont = global::orKY.DrKi;
 using AxMouseEventArgs = global::K7T.C7v;
 using AxCursor = global::srkn.frkx;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Core.Prototype.UIControllers.Widgets
 {

@@ -1,6 +1,7 @@
 using System;
 using Quaratia.Platform;
 using eApp.Functions;
+using Quaratia.Utils;
 
 namespace eApp.Diagrams.DiagramModels.Edit.Base
 {

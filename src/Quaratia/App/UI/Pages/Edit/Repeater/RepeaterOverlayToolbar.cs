@@ -21,6 +21,7 @@ using Quaratia.Win.Drawing;
 using Quaratia.Win.Primitives;
 using Quaratia.Win.UI.Pages;
 using Size = global::Geometry.Size2D;
+using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.App.UI.Pages.Edit.Repeater
 {

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.Client.Dialogs.Aml.Interactions;
 using Quaratia.Platform;
 using GridLayout = global::Quaratia.Platform.GridPanel;
+using Quaratia.Utils;
 
 namespace Quaratia.Client.Dialogs.Aml.Interactions.RepeatersAndDataSets
 {

@@ -7,7 +7,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
     {
         private readonly wWE.mWT _serverList;
         private readonly EventHelpers.WeakEvent _serverChanged;
-        private G7q.N7u _server;
+        private Quaratia.User _server;
         private readonly sO9.UIBase _serverLabelItem;
         private readonly sWC.MWO _addHostUrlLabel;
 
@@ -23,7 +23,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
             }
         }
 
-        public G7q.N7u Server
+        public Quaratia.User Server
         {
             get
             {
@@ -35,7 +35,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
 
                 // A null server maps to index -1; otherwise the server's own index is used, so the
                 // list selection follows the property.
-                var index = _server != null ? value.yq43() : -1;
+                var index = _server != null ? value.GetId() : -1;
                 // Selecting only on a real change keeps the list's selection event from setting
                 // Server again in a loop.
                 if (_serverList.sYSN() != index)
@@ -104,7 +104,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
         {
             // A null argument counts as a change to every server; otherwise only a change to the
             // current server is passed on. Server must not be null here.
-            if (e == null || e.NqT2() == Server.yq43())
+            if (e == null || e.NqT2() == Server.GetId())
             {
                 _serverChanged.Raise(this, EventArgs.Empty);
             }
@@ -127,7 +127,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
         {
             // The list text is built from the store's servers in store order, so list positions
             // line up with server indexes.
-            List<string> servers = FHt.jHD.c2ed<string>(FHt.jHD.Select<G7q.N7u, string>(n7l.f7j.hqZa(), new kHp.VHP<G7q.N7u, string>(FormatServer)));
+            List<string> servers = FHt.jHD.c2ed<string>(FHt.jHD.Select<Quaratia.User, string>(n7l.f7j.hqZa(), new kHp.VHP<Quaratia.User, string>(FormatServer)));
 
             _serverList.bYyf(servers);
             // The stored index is clamped into the list: a negative index selects 0, and one past
@@ -135,10 +135,10 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
             _serverList.fYS0(Math.Min(Math.Max(n7l.f7j.fqZ0(), 0), servers.Count - 1));
         }
 
-        private static string FormatServer(G7q.N7u server)
+        private static string FormatServer(Quaratia.User server)
         {
             // The cloud server shows a fixed label in place of its host.
-            string text = server.Jq4a() ? DfF.nf1.i2JE(fraD.xraI.qESJ(149214)) : server.Host;
+            string text = server.IsQuaratia() ? DfF.nf1.i2JE(fraD.xraI.qESJ(149214)) : server.Host;
 
             if (!string.IsNullOrWhiteSpace(server.Email))
             {

@@ -1,40 +1,41 @@
-namespace PageStyles
+namespace OOzw
 {
-  public class PageStyle : CO4U.gO41
+  public class gOzE : CO4U.gO41
   {
-    public static readonly zVPW.PVPe<Quaratia.Constants.PName> PageProperties;
+    public static readonly zVPW.PVPe<Quaratia.Constants.PName> nOzl;
     private static readonly System.Collections.Generic.Dictionary<Quaratia.Constants.PName, object> defaultValues;
     private string baseStyleName;
 
-    public static readonly PageStyle DefaultPageStyle;
+    public static readonly gOzE HOzk;
 
     protected override object BFr8(Quaratia.Constants.PName a)
     {
-      if (PageStyle.defaultValues.ContainsKey(a))
-        return PageStyle.defaultValues[a];
+      if (gOzE.defaultValues.ContainsKey(a))
+        return gOzE.defaultValues[a];
       return base.BFr8(a);
     }
 
-    public override CO4U.gO41 DefaultStyle => (CO4U.gO41) PageStyle.DefaultPageStyle;
+    public override CO4U.gO41 DefaultStyle => (CO4U.gO41) gOzE.HOzk;
 
-    public PageStyle(cOam.GOad parent, string name, bool ignoreDefaultStyle = false)
+    public gOzE(cOam.GOad parent, string name, bool ignoreDefaultStyle = false)
       : base(parent, name, ignoreDefaultStyle)
     {
       dLvA.DLvO.MTTr();
     }
 
-    public PageStyle(cOam.GOad parent, System.Guid id)
-      : base(parent, id)
+    public gOzE(cOam.GOad parent, System.Guid id)
+      : base(parent, (string) null)
     {
       dLvA.DLvO.MTTr();
+      this.Id = id;
     }
 
-    public static PageStyles.PageStyle Create(
+    public static gOzE Create(
       System.Collections.Generic.IEnumerable<tA1v.lA1f> props,
       object name,
       cOam.GOad owner = null)
     {
-      PageStyles.PageStyle pageStyle = new PageStyles.PageStyle(owner, (string) name);
+      gOzE pageStyle = new gOzE(owner, (string) name);
       pageStyle.hO4m(props, false, true);
       return pageStyle;
     }
@@ -46,7 +47,7 @@ namespace PageStyles
       this.Capabilities = this.Capabilities & (Quaratia.Platform.Controls.Capabilities) (-1048577L);
       if (!this.JO8c)
         return;
-      foreach (Quaratia.Constants.PName key in PageStyle.PageProperties)
+      foreach (Quaratia.Constants.PName key in gOzE.nOzl)
         this.OO4b(tA1v.lA1f.Create(key, this.BFr8(key), (object) (lLQ0.ELQe.ULf1(418722) + this.Name)));
     }
 
@@ -60,7 +61,7 @@ namespace PageStyles
       this.baseStyleName = baseStyle == null ? this.baseStyleName : baseStyle.Name;
     }
 
-    public Quaratia.DataModel.Properties.DataProperty<System.Guid> BaseStyleIdProperty() => (Quaratia.DataModel.Properties.DataProperty<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
+    public Quaratia.DataModel.Properties.DataProperty<System.Guid> UOzm() => (Quaratia.DataModel.Properties.DataProperty<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
 
     public UO7f.QO7Q StyleSheet => this.rFrX().PageStyleSheet;
 
@@ -68,7 +69,7 @@ namespace PageStyles
     {
       get
       {
-        Quaratia.DataModel.Properties.DataProperty<System.Guid> baseStyleId = this.BaseStyleIdProperty();
+        Quaratia.DataModel.Properties.DataProperty<System.Guid> baseStyleId = this.UOzm();
         // A missing property and a kAOB id both mean no base style.
         if (!XA19.eA1s.eA1T(baseStyleId) || baseStyleId.Value == vAUD.LAU7.kAOB)
           return (CO4U.gO41) null;
@@ -76,13 +77,13 @@ namespace PageStyles
       }
     }
 
-    public Quaratia.DataModel.Properties.DataProperty<double> SketchFactorProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.SKETCH_FACTOR];
+    public Quaratia.DataModel.Properties.DataProperty<double> yOzW() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.SKETCH_FACTOR];
 
-    public Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle> ColorStyleProperty() => (Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle>) this[Quaratia.Constants.PName.COLOR_STYLE];
+    public Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle> COzv() => (Quaratia.DataModel.Properties.DataProperty<Quaratia.Platform.Drawing.ColorStyle>) this[Quaratia.Constants.PName.COLOR_STYLE];
 
-    public Quaratia.DataModel.Properties.DataProperty<string> FontNameProperty() => (Quaratia.DataModel.Properties.DataProperty<string>) this[Quaratia.Constants.PName.FONT_NAME];
+    public Quaratia.DataModel.Properties.DataProperty<string> bOze() => (Quaratia.DataModel.Properties.DataProperty<string>) this[Quaratia.Constants.PName.FONT_NAME];
 
-    public Quaratia.DataModel.Properties.DataProperty<double> BorderWidthProperty() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
+    public Quaratia.DataModel.Properties.DataProperty<double> OOzQ() => (Quaratia.DataModel.Properties.DataProperty<double>) this[Quaratia.Constants.PName.BORDER_WIDTH];
 
     public Quaratia.DataModel.Properties.DataProperty<global::Alignment.AlignmentPair> ImageAlignmentProperty() => (Quaratia.DataModel.Properties.DataProperty<global::Alignment.AlignmentPair>) this[Quaratia.Constants.PName.IMAGE_ALIGNMENT];
 
@@ -93,7 +94,7 @@ namespace PageStyles
         // Falls back to the shared default style when this style has no image alignment of its
         // own.
         if (!XA19.eA1s.eA1T(this.ImageAlignmentProperty()))
-          return PageStyles.PageStyle.DefaultPageStyle.ImageAlignment;
+          return gOzE.HOzk.ImageAlignment;
         return this.ImageAlignmentProperty().Value;
       }
       set
@@ -106,7 +107,7 @@ namespace PageStyles
     /// Styles are equal only when both are null, or both have the same Id and DL7z agrees; non-null
     /// arguments must be gO41, or the cast throws.
     /// </summary>
-    public static bool AreSameStyle(object first, object second)
+    public static bool eOzt(object first, object second)
     {
       if (first == null && second == null)
         return true;
@@ -123,12 +124,12 @@ namespace PageStyles
       Quaratia.DataModel.Properties.DataProperty<System.Guid> baseStyleId = (Quaratia.DataModel.Properties.DataProperty<System.Guid>) this[Quaratia.Constants.PName.BASE_STYLE];
       if (baseStyleId == null)
         return;
-      PageStyle currentBaseStyle = this.StyleSheet.GAO5(baseStyleId.Value, true);
+      gOzE currentBaseStyle = this.StyleSheet.GAO5(baseStyleId.Value, true);
       // A base style that still resolves and passes PO5B is kept as is; repair runs only when it
       // is missing or fails that check.
       if (currentBaseStyle != null && !VOPp.oOP2.PO5B(currentBaseStyle))
         return;
-      PageStyle resolvedBaseStyle = null;
+      gOzE resolvedBaseStyle = null;
       // The name cached by lFr2 lets a base style be found again after its id changed; when the
       // name lookup fails, the style found by id, even a null one, is used instead.
       if (EVXj.StringExtensions.IsNotNullOrEmpty(this.baseStyleName))
@@ -143,7 +144,7 @@ namespace PageStyles
     }
 
     /// <summary>
-    /// The copy takes over Id, Name, lO8I and JO8c, so AreSameStyle compares it by the same Id as
+    /// The copy takes over Id, Name, lO8I and JO8c, so eOzt compares it by the same Id as
     /// the source.
     /// </summary>
     public PageStyles.Copies.PageStyleCopy CreateCopy()
@@ -157,10 +158,10 @@ namespace PageStyles
     }
 
     /// <summary>
-    /// PageProperties and defaultValues are filled before DefaultPageStyle is built, so that
+    /// nOzl and defaultValues are filled before HOzk is built, so that
     /// style's constructor can already see both tables.
     /// </summary>
-    static PageStyle()
+    static gOzE()
     {
       dLvA.DLvO.MTTr();
       zVPW.PVPe<Quaratia.Constants.PName> dictionaryEntryBag1 = new zVPW.PVPe<Quaratia.Constants.PName>();
@@ -181,15 +182,15 @@ namespace PageStyles
       dictionaryEntryBag1.Add(Quaratia.Constants.PName.CORNER_VISIBILITY);
       dictionaryEntryBag1.Add(Quaratia.Constants.PName.OUTER_SHADOW);
       dictionaryEntryBag1.Add(Quaratia.Constants.PName.SIZE);
-      PageStyles.PageStyle.PageProperties = dictionaryEntryBag1;
+      gOzE.nOzl = dictionaryEntryBag1;
       System.Collections.Generic.Dictionary<Quaratia.Constants.PName, object> dictionary1 = new System.Collections.Generic.Dictionary<Quaratia.Constants.PName, object>();
       dictionary1.Add(Quaratia.Constants.PName.FONT_NAME, (object) lLQ0.ELQe.ULf1(212730));
       // A border width of 0.0 by default, so pages get no visible border unless it is set.
       dictionary1.Add(Quaratia.Constants.PName.BORDER_WIDTH, (object) 0.0);
-      PageStyles.PageStyle.defaultValues = dictionary1;
+      gOzE.defaultValues = dictionary1;
       // The default style passes true for ignoreDefaultStyle, so it does not take defaults from
       // itself.
-      PageStyles.PageStyle.DefaultPageStyle = new PageStyles.PageStyle((cOam.GOad) null, lLQ0.ELQe.ULf1(419164), true);
+      gOzE.HOzk = new gOzE((cOam.GOad) null, lLQ0.ELQe.ULf1(419164), true);
     }
   }
 }

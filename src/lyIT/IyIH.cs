@@ -3,21 +3,21 @@ using UqpC;
 using Variables;
 using wqp6;
 
-namespace VariableScopes
+namespace lyIT
 {
-  public class VariableCollection : OqpR, IEnumerable<Variable>, System.Collections.IEnumerable
+  public class IyIH : OqpR, IEnumerable<Variable>, System.Collections.IEnumerable
   {
     private readonly List<Variable> variables;
 
-    public VariableCollection()
+    public IyIH()
     {
       dLvA.DLvO.MTTr();
       this.variables = new List<Variable>();
     }
 
-    public void Add(Variable v) => this.variables.Add(v);
+    public void iyIj(Variable v) => this.variables.Add(v);
 
-    public void Clear() => this.variables.Clear();
+    public void vyIb() => this.variables.Clear();
 
     /// <summary>
     /// Name matching ignores case by lowering both sides, so "Total" and "TOTAL" match; a null name
@@ -36,7 +36,7 @@ namespace VariableScopes
       return this.GetEnumerator();
     }
 
-    public IEnumerable<string> GetNames()
+    public IEnumerable<string> oyIi()
     {
       return eVaz.mVap.Select<Variable, string>(this.variables, variable => variable.Name);
     }
@@ -44,11 +44,11 @@ namespace VariableScopes
     /// <summary>
     /// Each variable is copied too, so editing the copy never changes this collection's variables.
     /// </summary>
-    public VariableCollection Copy()
+    public IyIH Copy()
     {
-      VariableCollection copy = new VariableCollection();
+      IyIH copy = new IyIH();
       foreach (Variable variable in this)
-        copy.Add(variable.Copy());
+        copy.iyIj(variable.Copy());
       return copy;
     }
   }

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace CF6
+{
+    /// <summary>
+    /// Build C's widget path: the ids of the master references to walk from the current page,
+    /// the scope ids, and the target object's id (or one of the fixed special ids). Build B holds
+    /// the same class as J9E.k9T, build A as iygO.AygU.
+    /// </summary>
+    public class oFZ : pxsC.gxsT
+    {
+        // The fixed special target ids. Their stored values are not known here; these stand for
+        // them, each distinct. The build B names are given for each.
+        private static readonly Guid anyTarget = new Guid("2b6f0c51-7e3a-4d98-a1c4-5f8e2d9b3a01"); // egIo
+        public static readonly Guid O0Jn = new Guid("7d1e4a92-3b5c-4f06-8e27-9a4c6b1d2e02"); // sgIK
+        public static readonly Guid W0JU = new Guid("c4a83f16-9d2e-4b71-b5a0-3e7d1f6c8b03"); // DgIf
+        public static readonly Guid O0JY = new Guid("e9f25b07-6a4d-4c3e-9b18-2d5a7c0e4f04"); // CgIT
+        public static readonly Guid m0J6 = new Guid("1a7c9e34-5f8b-4d2a-8c61-7b3e9d0a5c05"); // DgIZ
+        public static readonly Guid u0Jr = new Guid("5e3b8d20-1c9f-4a67-a4d3-6f2c8e1b7d06"); // UgIP
+        public static readonly Guid V0Jp = new Guid("8f4d2c63-7a1e-4b95-9e07-4c6a2f8d1e07"); // dgIW
+        public static readonly Guid O0JX = new Guid("3c9a6e18-4b2d-4f7c-b8e5-1d7f3a9c6b08"); // WgIw
+
+        /// <summary>The label of the placeholder target u0Jr.</summary>
+        public static readonly string R0uh = "";
+
+        private static readonly EqualityComparer<oFZ> pathComparer = new PathComparer();
+        private static pJE.tJh currentDiagram;
+        private bool isCustomTarget;
+        private List<Guid> scopeIds;
+        private List<Guid> pathIds;
+        private Guid targetId;
+
+        // The id is build B's (294964) taken to build C by the distance between the builds'
+        // repeater style names (B and A differ by 8082 here, A and C by 7732).
+        public override string TypeName
+        {
+            get { return wxDc.FxDB.bJku(295314); }
+        }
+
+        /// <summary>
+        /// Null path or scope becomes a new empty list; a default target of Guid.Empty is stored
+        /// unchanged.
+        /// </summary>
+        public oFZ(gzw.qzn owner, List<Guid> path = null, List<Guid> scope = null, Guid target = default(Guid))
+            : base(owner)
+        {
+            scopeIds = scope ?? new List<Guid>();
+            pathIds = path ?? new List<Guid>();
+            targetId = target;
+        }
+
+        public oFZ(gzw.qzn owner, Guid id)
+            : base(owner, id)
+        {
+        }
+
+        /// <summary>A path to the "this widget" target.</summary>
+        public static oFZ e0Bz(object owner)
+        {
+            return new oFZ((gzw.qzn)owner, null, null, O0Jn);
+        }
+
+        public static EqualityComparer<oFZ> s0Jq()
+        {
+            return pathComparer;
+        }
+
+        public bool l0JB()
+        {
+            return isCustomTarget;
+        }
+
+        public bool q0JQ()
+        {
+            return d0J3() == anyTarget;
+        }
+
+        public bool f0Jl()
+        {
+            return d0J3() == O0Jn;
+        }
+
+        public bool M0JE()
+        {
+            return d0J3() == O0JY;
+        }
+
+        public bool L0JC()
+        {
+            return d0J3() == W0JU;
+        }
+
+        public bool R0Jd()
+        {
+            return d0J3() == V0Jp;
+        }
+
+        public bool d0JH()
+        {
+            return d0J3() == O0JX;
+        }
+
+        /// <summary>True for every fixed special id; such targets have no widget path to walk.</summary>
+        public bool y0Jf()
+        {
+            Guid id = d0J3();
+            return id == anyTarget || id == O0Jn || id == W0JU || id == O0JY || id == m0J6 || id == u0Jr || id == V0Jp || id == O0JX;
+        }
+
+        /// <summary>Created lazily because the id-only constructor leaves both lists unset.</summary>
+        public List<Guid> F0Ja()
+        {
+            return pathIds ?? (pathIds = new List<Guid>());
+        }
+
+        public List<Guid> H0JO()
+        {
+            return scopeIds ?? (scopeIds = new List<Guid>());
+        }
+
+        public Guid d0J3()
+        {
+            return targetId;
+        }
+
+        /// <summary>The path followed by the target id: the full address compared in v0Js.</summary>
+        public IEnumerable<Guid> c0JP()
+        {
+            return F0Ja().Concat(new Guid[] { d0J3() });
+        }
+
+        public bool v0Js(IEnumerable<Guid> ids)
+        {
+            return c0JP().SequenceEqual(ids);
+        }
+
+        /// <summary>Whether the override path matches the object, by the object's id alone.</summary>
+        public static bool AZkJ(oFZ subPath, YJv.oJ2 obj)
+        {
+            return subPath.v0Js(new Guid[] { obj.EmsJ() });
+        }
+
+        public override bool Equals(object obj)
+        {
+            return q0Jy(obj as oFZ);
+        }
+
+        /// <summary>
+        /// Two paths are equal when they have the same target id and the same path ids in the same
+        /// order; the scope list is not compared.
+        /// </summary>
+        public bool q0Jy(oFZ other)
+        {
+            if ((object)other == null || d0J3() != other.d0J3())
+            {
+                return false;
+            }
+            return F0Ja().SequenceEqual(other.F0Ja());
+        }
+
+        /// <summary>
+        /// This hash does not follow the path-based Equals; hashed collections keyed by paths use
+        /// the comparer from s0Jq.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        /// <summary>
+        /// Temporarily makes the given diagram the static current diagram. Returns null when it is
+        /// already current; disposing a real token restores the previous diagram.
+        /// </summary>
+        public static IDisposable f0J0(object diagram)
+        {
+            if (currentDiagram == diagram)
+            {
+                return null;
+            }
+            pJE.tJh old = currentDiagram;
+            currentDiagram = (pJE.tJh)diagram;
+            return new Scope(() => currentDiagram = old);
+        }
+
+        /// <summary>
+        /// The object with the target id, on the given (or current, or the owner's) diagram. With
+        /// master references on the path the search goes into the referenced masters; ids are
+        /// unique, so the target is the one found there.
+        /// </summary>
+        public YJv.oJ2 j0JW(pJE.tJh diagram)
+        {
+            diagram = diagram ?? currentDiagram ?? (Vmsi()?.qCEh() as yFn.SFf)?.Diagram;
+            if (diagram == null)
+            {
+                return null;
+            }
+            if (F0Ja().Count == 0)
+            {
+                return diagram.DiagramObjects.B0WC(d0J3(), true);
+            }
+            return diagram.DiagramObjects.J0Wb(d0J3(), true, true, true, false);
+        }
+
+        private sealed class Scope : IDisposable
+        {
+            private readonly Action action;
+
+            public Scope(Action action)
+            {
+                this.action = action;
+            }
+
+            public void Dispose()
+            {
+                action();
+            }
+        }
+
+        private class PathComparer : EqualityComparer<oFZ>
+        {
+            public override bool Equals(oFZ x, oFZ y)
+            {
+                return (object)x == null ? (object)y == null : x.q0Jy(y);
+            }
+
+            /// <summary>
+            /// XOR ignores order, so paths that differ only in order hash alike; equal paths still
+            /// get equal hashes.
+            /// </summary>
+            public override int GetHashCode(oFZ target)
+            {
+                int hash = target.d0J3().GetHashCode();
+                foreach (Guid id in target.F0Ja())
+                {
+                    hash ^= id.GetHashCode();
+                }
+                return hash;
+            }
+        }
+    }
+}

@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace IVT
+{
+    /// <summary>
+    /// Build C's static helpers for splitting paths and URLs, listing, sorting and deleting files.
+    /// Build B holds the same class as Gfg.FileHelper. Every object parameter is cast to string (or
+    /// FileSystemInfo), so any other type throws InvalidCastException.
+    /// </summary>
+    public static class HVG
+    {
+        private static readonly char DirectorySeparator = Path.DirectorySeparatorChar;
+
+        /// <summary>
+        /// The extensions JTxE accepts. The ids are build B's; those above 70000 are moved by the
+        /// distance the two builds' ids have there (+388, as for B 68140 and C 68528).
+        /// </summary>
+        private static readonly string[] NameList = new string[]
+        {
+            wxDc.FxDB.bJku(72554),
+            wxDc.FxDB.bJku(72610),
+            wxDc.FxDB.bJku(72622),
+            wxDc.FxDB.bJku(2594),
+            wxDc.FxDB.bJku(80206),
+            wxDc.FxDB.bJku(2606)
+        };
+
+        public static bool JTxE(object value)
+        {
+            return NameList.Contains((string)value);
+        }
+
+        /// <summary>The file name portion of a full path, by default without its extension.</summary>
+        public static string FileName(this object path, bool withExtension = false)
+        {
+            return LastSegment(path, DirectorySeparator, withExtension);
+        }
+
+        /// <summary>
+        /// The folder portion of a file path. Throws ArgumentOutOfRangeException when the path has
+        /// no separator.
+        /// </summary>
+        public static string Folder(this object path)
+        {
+            return ((string)path).Substring(0, ((string)path).LastIndexOf(DirectorySeparator));
+        }
+
+        /// <summary>
+        /// The extension portion of a full file path, from its last dot; no dot gives "".
+        /// </summary>
+        public static string Extension(this object path)
+        {
+            int index = LastDot(path);
+            return index < 0 ? "" : ((string)path).Substring(index);
+        }
+
+        /// <summary>
+        /// The path without its extension; a path with no extension is kept whole.
+        /// </summary>
+        private static string RemoveExtension(object path)
+        {
+            int index = LastDot(path);
+            return index <= 0 ? (string)path : ((string)path).Remove(index);
+        }
+
+        /// <summary>
+        /// The last dot after the name's first character, or -1: the search runs back from the end
+        /// over the last segment, so a dot in a folder name, or one that starts the name, is not taken.
+        /// </summary>
+        private static int LastDot(object path)
+        {
+            int start = SegmentStart(path, DirectorySeparator);
+            int index = ((string)path).LastIndexOf(wxDc.FxDB.bJku(1512), StringComparison.Ordinal);
+            return index > start ? index : -1;
+        }
+
+        private static string LastSegment(object path, char separator, bool withExtension)
+        {
+            path = ((string)path).Substring(SegmentStart(path, separator));
+            return withExtension ? (string)path : RemoveExtension(path);
+        }
+
+        /// <summary>The index just past the last separator, or 0 when there is none.</summary>
+        private static int SegmentStart(object path, char separator)
+        {
+            int index = ((string)path).LastIndexOf(separator);
+            return index < 0 ? 0 : index + 1;
+        }
+
+        /// <summary>The file name portion of a URL.</summary>
+        public static string zTxe(this object url, bool withExtension = false)
+        {
+            return LastSegment(url, '/', withExtension);
+        }
+
+        /// <summary>
+        /// Joins path parts with '/'. The trailing '/' is trimmed from the whole result; no parts
+        /// give an empty string.
+        /// </summary>
+        public static string tTxS(params string[] paths)
+        {
+            StringBuilder builder = new StringBuilder();
+            foreach (string part in paths)
+            {
+                builder.Append(part).Append('/');
+            }
+            return builder.ToString().TrimEnd('/');
+        }
+
+        /// <summary>The files of a directory, with those of its subdirectories depth-first when asked.</summary>
+        private static IEnumerable<string> GetAllFiles(object directory, bool recurse)
+        {
+            List<string> files = new List<string>(Directory.GetFiles((string)directory));
+            if (recurse)
+            {
+                foreach (string subdirectory in Directory.GetDirectories((string)directory))
+                {
+                    files.AddRange(GetAllFiles(subdirectory, true));
+                }
+            }
+            return files;
+        }
+
+        /// <summary>The files of a directory (a DirectoryInfo) whose extension matches.</summary>
+        public static IEnumerable<FileInfo> XTxY(this object directory, object extension, bool recurse)
+        {
+            return pTx6(((FileSystemInfo)directory).FullName, extension, recurse).Select(file => new FileInfo(file));
+        }
+
+        /// <summary>
+        /// The files of a directory whose extension matches, compared lower-cased on both sides.
+        /// Files are listed only when enumeration starts. Unlike Extension, the dot is searched in
+        /// the whole path; a dot at position 0, or none, counts as no extension.
+        /// </summary>
+        public static IEnumerable<string> pTx6(object directory, object extension, bool recurse)
+        {
+            string wanted = ((string)extension).ToLower();
+            foreach (string file in GetAllFiles(directory, recurse))
+            {
+                int index = file.LastIndexOf(wxDc.FxDB.bJku(1512), StringComparison.Ordinal);
+                string fileExtension = index > 0 ? file.Substring(index) : "";
+                if (fileExtension.ToLower() == wanted)
+                {
+                    yield return file;
+                }
+            }
+        }
+
+        /// <summary>Sorts files by their access, write and creation times, newest first.</summary>
+        public static IEnumerable<string> BTxr(IEnumerable<string> files)
+        {
+            List<string> sorted = new List<string>(files);
+            sorted.Sort(CompareByFileTimes);
+            return sorted;
+        }
+
+        /// <summary>
+        /// Arguments are reversed so newer times sort first; ties fall through from access time to
+        /// write time to creation time. A file that cannot be read compares equal.
+        /// </summary>
+        private static int CompareByFileTimes(string x, string y)
+        {
+            try
+            {
+                FileInfo first = new FileInfo(x);
+                FileInfo second = new FileInfo(y);
+                int result = second.LastAccessTime.CompareTo(first.LastAccessTime);
+                if (result == 0)
+                {
+                    result = second.LastWriteTime.CompareTo(first.LastWriteTime);
+                    if (result == 0)
+                    {
+                        result = second.CreationTime.CompareTo(first.CreationTime);
+                    }
+                }
+                return result;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the files of the directory last written more than the given number of days ago.
+        /// Attributes are reset first, so read-only files go too; a file that cannot be deleted is
+        /// skipped.
+        /// </summary>
+        public static void jTxj(object path, double days = 30.0)
+        {
+            foreach (string file in Directory.GetFiles((string)path))
+            {
+                try
+                {
+                    if (DateTime.Now.Subtract(File.GetLastWriteTime(file)).TotalDays > days)
+                    {
+                        File.SetAttributes(file, FileAttributes.Normal);
+                        File.Delete(file);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes a directory with all its files and subdirectories. Attributes are reset first,
+        /// since File.Delete throws on a read-only file; a directory that is locked or already gone
+        /// is logged instead of aborting the caller.
+        /// </summary>
+        public static void VTxX(object path)
+        {
+            if (!Directory.Exists((string)path))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles((string)path))
+            {
+                File.SetAttributes(file, FileAttributes.Normal);
+                File.Delete(file);
+            }
+            foreach (string directory in Directory.GetDirectories((string)path))
+            {
+                VTxX(directory);
+            }
+            try
+            {
+                Directory.Delete((string)path, false);
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                UVR.EV6.RTi4(ex);
+            }
+            catch (DirectoryNotFoundException ex)
+            {
+                UVR.EV6.RTi4(ex);
+            }
+        }
+    }
+}

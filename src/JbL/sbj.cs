@@ -1,0 +1,237 @@
+using System;
+using GnV;
+using Quaratia.Platform;
+using MelsaVan.Models.Grid;
+
+namespace JbL
+{
+    /// <summary>
+    /// Base of the interaction action editors: a content host (Content, Padding, Visible) with the
+    /// shared builders for captions, value rows and option buttons. Build A holds it as
+    /// FNaU.aNa1. Builders whose build A twin shows a fixed caption leave the caption out, as
+    /// build C's id for that text is not known here.
+    /// </summary>
+    public class sbj : Tto.JnPProvider
+    {
+        /// <summary>The font of the captions: the current theme's section header font.</summary>
+        public static pxAF.gxAJ lMG8 => (pxAF.gxAJ)norratra.HtN.Current.xvNC();
+
+        private Quaratia.Platform.CollapsibleHeaderPanel section;
+
+        /// <summary>The expander section this editor sits in; null when it has none.</summary>
+        public Quaratia.Platform.CollapsibleHeaderPanel nMGZ() => section;
+
+        /// <summary>The height the editor needs: never less than its current height.</summary>
+        public double wCsO() => Math.Max(Height, 0d);
+
+        /// <summary>Empty hook; editors that follow an item by id override it.</summary>
+        public virtual void dCsb(Guid id)
+        {
+        }
+
+        /// <summary>Empty hook for editors to override.</summary>
+        public virtual void sCs3()
+        {
+        }
+
+        /// <summary>
+        /// A caption made from the text stacked above the content; with no content the stack
+        /// holds only the caption.
+        /// </summary>
+        public static VnM.jni IMGv(string caption, JnP content, bool upperCase = true) => gMGs(GMGm(caption, upperCase), content, upperCase);
+
+        public static VnM.jni gMGs(JnP caption, JnP content, bool upperCase = true)
+        {
+            VnM.jni stack = new VnM.jni(true, 4.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
+            stack.Es7T(caption, true);
+            if (content != null)
+            {
+                stack.Es7T(content, true);
+            }
+            return stack;
+        }
+
+        /// <summary>A caption label, upper-cased when asked.</summary>
+        public static V0H.TextLabel GMGm(string text, bool upperCase = true)
+        {
+            V0H.TextLabel label = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.Text = upperCase ? text.ToUpper() : text;
+            label.VerticalAlignment = AxStringAlignment.Center;
+            label.Font = lMG8;
+            return label;
+        }
+
+        /// <summary>A plain label, such as the unit beside an input.</summary>
+        public static V0H.TextLabel vMGu(string text)
+        {
+            V0H.TextLabel label = new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.XsoH(new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0));
+            return label;
+        }
+
+        /// <summary>
+        /// A row of text box, caption (only when there is one) and button; maxWidth caps the text
+        /// box column.
+        /// </summary>
+        public static GridTrackSizeList bMGB(string caption, out P0y.H0b textBox, out Kfp.bfW button, double maxWidth = double.MaxValue)
+        {
+            GridTrackSizeList grid = new GridTrackSizeList();
+            grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+            textBox = new P0y.H0b();
+            Tto.JnPProvider buttonHost = uMGJ(out button);
+            if (!string.IsNullOrEmpty(caption))
+            {
+                grid.Oshq(new GridTrackSize[] { GridTrackSize.Proportional(1.0, 20.0, maxWidth), GridTrackSize.Fit, GridTrackSize.Fit });
+                grid.ks7M(new JnP[] { textBox, vMGu(caption), buttonHost });
+            }
+            else
+            {
+                grid.Oshq(new GridTrackSize[] { GridTrackSize.Proportional(1.0, 20.0, maxWidth), GridTrackSize.Fit });
+                grid.ks7M(new JnP[] { textBox, buttonHost });
+            }
+            return grid;
+        }
+
+        /// <summary>A host whose Content is a new button; the caller keeps the button.</summary>
+        public static Tto.JnPProvider uMGJ(out Kfp.bfW button)
+        {
+            button = new Kfp.bfW();
+            Tto.JnPProvider host = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Near, default(global::Quaratia.RectD));
+            host.Content = button;
+            return host;
+        }
+
+        /// <summary>A small text button shown as a tab.</summary>
+        public static Eff.wfO XMG3(string text)
+        {
+            Eff.wfO button = new Eff.wfO(text, ControlSize.Mini, false, false, ControlContext.Panel);
+            button.msQ7(ControlContext.Tab);
+            button.XsoH(new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0));
+            return button;
+        }
+
+        /// <summary>A tab button with the icon above the text.</summary>
+        public static Eff.wfO FMG1(ox7b.IImage icon, string text)
+        {
+            Eff.wfO button = new Eff.wfO(icon, text, Position.Top, 0, ControlSize.Micro);
+            button.msQ7(ControlContext.Tab);
+            button.XsoH(new global::Quaratia.RectD(0.0, 3.0, 0.0, 3.0));
+            return button;
+        }
+
+        /// <summary>The buttons as one group of which one is selected at a time.</summary>
+        public static Sns.mfz WMGK(params Eff.wfO[] buttons)
+        {
+            Sns.mfz group = new Sns.mfz(ControlSize.Micro, false, buttons);
+            group.ExclusiveSelection = true;
+            return group;
+        }
+
+        private static Qf6.QfZ CreateList()
+        {
+            return new Qf6.QfZ();
+        }
+
+        /// <summary>An easing list beside a duration input; spacing is the gap between them.</summary>
+        private static GridTrackSizeList CreateAnimationGrid(out Qf6.QfZ easing, out R0q.G07 duration, double spacing)
+        {
+            GridTrackSizeList grid = new GridTrackSizeList();
+            grid.Oshq(new GridTrackSize[] { GridTrackSize.Fixed(120.0, double.MinValue), GridTrackSize.OneProportion });
+            grid.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+            grid.eshP(spacing);
+            easing = CreateList();
+            duration = new R0q.G07(true);
+            duration.nvLH(ControlSize.Regular);
+            grid.ks7M(new JnP[] { easing, duration });
+            return grid;
+        }
+
+        /// <summary>The easing and duration row, under the caption when one is given.</summary>
+        public static VnM.jni JMGO(out Qf6.QfZ easing, out R0q.G07 duration, string caption = null, double spacing = 18.0)
+        {
+            GridTrackSizeList grid = CreateAnimationGrid(out easing, out duration, spacing);
+            return caption == null ? gMGs(grid, null) : IMGv(caption, grid);
+        }
+
+        /// <summary>JMGO with a second list below it that starts hidden.</summary>
+        public static VnM.jni AMGx(out Qf6.QfZ easing, out Qf6.QfZ secondEasing, out R0q.G07 duration, string caption = null)
+        {
+            VnM.jni stack = JMGO(out easing, out duration, caption);
+            secondEasing = CreateList();
+            secondEasing.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
+            secondEasing.Visible = false;
+            stack.Es7T(secondEasing, true);
+            return stack;
+        }
+
+        public static VnM.jni gMGa(out Qf6.QfZ list)
+        {
+            list = CreateList();
+            return gMGs(list, null);
+        }
+
+        public static VnM.jni LMGi(out Qf6.QfZ easing, out R0q.G07 duration)
+        {
+            VnM.jni outer = new VnM.jni(true, 4.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
+            outer.Es7T(CreateAnimationGrid(out easing, out duration, 18.0), true);
+            return outer;
+        }
+
+        /// <summary>A list above a row of text box and button (the row is returned as well).</summary>
+        public static VnM.jni UMGg(out Qf6.QfZ list, out JnP row, out P0y.H0b textBox, out Kfp.bfW button)
+        {
+            VnM.jni stack = new VnM.jni(true, 14.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
+            list = CreateList();
+            row = bMGB("", out textBox, out button);
+            stack.ks7M(new JnP[] { list, row });
+            return stack;
+        }
+
+        /// <summary>The two controls side by side, above an anchor picker.</summary>
+        public static GridTrackSizeList PMGG(JnP first, JnP second, out bi7.GiQ anchorPicker)
+        {
+            GridTrackSizeList row = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion });
+            row.eshP(4.0);
+            row.ks7M(new JnP[] { first, second });
+            GridTrackSizeList grid = new GridTrackSizeList(new GridTrackSize[] { GridTrackSize.Fit }, new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
+            grid.eshP(18.0);
+            anchorPicker = new bi7.GiQ(2.95) { Size = new global::Geometry.Size2D(29.0, 29.0) };
+            grid.ks7M(new JnP[] { row, new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0)) { Content = anchorPicker } });
+            return grid;
+        }
+
+        /// <summary>A text box with a button beside it, in a block that starts hidden.</summary>
+        public static GridTrackSizeList wMGE(out P0y.H0b textBox, out Kfp.bfW button)
+        {
+            GridTrackSizeList outer = new GridTrackSizeList();
+            outer.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+            outer.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion });
+            outer.Visible = false;
+            GridTrackSizeList inputRow = new GridTrackSizeList();
+            inputRow.nshJ(new GridTrackSize[] { GridTrackSize.Fit });
+            inputRow.Oshq(new GridTrackSize[] { GridTrackSize.OneProportion, GridTrackSize.Fit });
+            inputRow.eshP(0.0);
+            textBox = new P0y.H0b();
+            button = new Kfp.bfW();
+            inputRow.ks7M(new JnP[] { textBox, button });
+            outer.ks7M(new JnP[] { inputRow });
+            return outer;
+        }
+
+        /// <summary>
+        /// An expanded section whose content is a stack that callers add their controls into.
+        /// </summary>
+        public static Quaratia.Platform.CollapsibleHeaderPanel mMGk()
+        {
+            Quaratia.Platform.CollapsibleHeaderPanel expander = new Quaratia.Platform.CollapsibleHeaderPanel("", null, false, true, -1.0, true);
+            expander.HeaderFont = lMG8;
+            expander.kEc(false);
+            expander.Indent = 0.0;
+            expander.aEr(0.0);
+            VnM.jni content = new VnM.jni(true, 14.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
+            content.XsoH(new global::Quaratia.RectD(0.0, 14.0, 0.0, 0.0));
+            expander.PEC(content);
+            return expander;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace PIyp
+{
+    public static class KIy2
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SyMy
+{
+    public class ByMI
+    {
+    }
+}

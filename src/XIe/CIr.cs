@@ -1,0 +1,8 @@
+#pragma warning disable 1591
+
+namespace XIe
+{
+    public class CIr
+    {
+    }
+}

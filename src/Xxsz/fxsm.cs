@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.Platform.Controls;
+using dxd7;
+using yxda;
+
+namespace Xxsz
+{
+    /// <summary>
+    /// Build C's helpers on styles, style chains and lists of style settings. Build A holds the
+    /// same class as VOPp.oOP2.
+    /// </summary>
+    public static class fxsm
+    {
+        /// <summary>
+        /// The shared empty style's id. The stored id is hidden in the string table, so the id is
+        /// made once per run; Vmm5 matches on it alone.
+        /// </summary>
+        private static readonly Guid EmptyStyleId = Guid.NewGuid();
+
+        /// <summary>
+        /// One instance is shared by every caller, so any change made to it shows up everywhere
+        /// Qmmf hands it out.
+        /// </summary>
+        private static readonly HxxX.lxxp EmptyWidgetStyle = new HxxX.lxxp(null, EmptyStyleId)
+        {
+            // Build A's id (418626) moved as the style label's (A 418722, C 407902).
+            Name = wxDc.FxDB.bJku(407806)
+        };
+
+        /// <summary>The font parts of a typeface besides its family.</summary>
+        public static readonly HashSet<PName> omWK = new HashSet<PName>
+        {
+            PName.FONT_WEIGHT,
+            PName.FONT_STYLE,
+            PName.FONT_STRETCH
+        };
+
+        /// <summary>The layout settings.</summary>
+        public static readonly HashSet<PName> NmWQ = new HashSet<PName>
+        {
+            PName.PLACED,
+            PName.VISIBLE,
+            PName.LOCATION,
+            PName.SIZE,
+            PName.PIN_HORIZONTAL,
+            PName.PIN_VERTICAL,
+            PName.FIXED_WIDTH,
+            PName.FIXED_HEIGHT
+        };
+
+        /// <summary>The empty placeholder style; the cast throws for a style type it is not.</summary>
+        public static T Qmmf<T>() where T : XxxR.jxx6
+        {
+            return (T)(object)EmptyWidgetStyle;
+        }
+
+        /// <summary>Whether the style is the empty placeholder; a non-null non-style throws.</summary>
+        public static bool Vmm5(this object style)
+        {
+            return style != null && ((XxxR.jxx6)style).Id == EmptyStyleId;
+        }
+
+        public static bool ummn(this object style)
+        {
+            return style == null;
+        }
+
+        /// <summary>Null counts as empty, so immU is true only for a non-null style that has content.</summary>
+        public static bool SmmS(this object style)
+        {
+            return style == null || ((XxxR.jxx6)style).IsEmpty();
+        }
+
+        public static bool immU(this object style)
+        {
+            return !SmmS(style);
+        }
+
+        public static IEnumerable<PName> hmmp(this IEnumerable<PropertyValue> props)
+        {
+            return props.Select(prop => prop.Name);
+        }
+
+        /// <summary>A null name list means no filter at all: every setting passes, rather than none.</summary>
+        public static IEnumerable<PropertyValue> immX(this IEnumerable<PropertyValue> props, IEnumerable<PName> propNames)
+        {
+            if (propNames == null)
+            {
+                return props;
+            }
+            return props.Where(prop => propNames.Contains(prop.Name));
+        }
+
+        /// <summary>A null list likewise removes nothing.</summary>
+        public static IEnumerable<PropertyValue> TmmA(this IEnumerable<PropertyValue> props, IEnumerable<PName> propNames)
+        {
+            if (propNames == null)
+            {
+                return props;
+            }
+            return props.Where(prop => !propNames.Contains(prop.Name));
+        }
+
+        public static IEnumerable<PropertyValue> Pmmz(this IEnumerable<PropertyValue> props)
+        {
+            return props.Where(prop => prop.Overridden);
+        }
+
+        public static IEnumerable<PropertyValue> kmWw(this IEnumerable<PropertyValue> props, Capabilities capabilities)
+        {
+            return props.Where(prop => prop.IsSupported(capabilities));
+        }
+
+        /// <summary>
+        /// Each typed lookup casts the first match. The result is null when the name is absent, and
+        /// the cast throws if the setting has another value type.
+        /// </summary>
+        public static Cxdq<Guid> omWs(this IEnumerable<PropertyValue> props)
+        {
+            return (Cxdq<Guid>)props.FirstOrDefault(prop => prop.Name == PName.BASE_STYLE);
+        }
+
+        public static Cxdq<string> amWm(this IEnumerable<PropertyValue> props)
+        {
+            return (Cxdq<string>)props.FirstOrDefault(prop => prop.Name == PName.FONT_NAME);
+        }
+
+        /// <summary>The chain's layout settings.</summary>
+        public static IEnumerable<PropertyValue> GmWT(this nxxY.StyleStack<HxxX.lxxp> chain)
+        {
+            return chain.SelectProps(NmWQ);
+        }
+
+        /// <summary>The chain's settings of every name a full style carries.</summary>
+        public static IEnumerable<PropertyValue> CmW0(this nxxY.StyleStack<HxxX.lxxp> chain)
+        {
+            return chain.SelectProps(HxxX.lxxp.gm4Q);
+        }
+
+        /// <summary>
+        /// A new chain of the same kind with the style ahead of all existing entries. With c the
+        /// new style becomes the head; otherwise the same style stays the head, one slot further on.
+        /// </summary>
+        public static TChain Smmc<TChain, T>(this TChain chain, T style, bool c = false) where TChain : nxxY.StyleStack<T> where T : XxxR.jxx6
+        {
+            TChain result = (TChain)chain.Create();
+            if (style != null)
+            {
+                result.Add(style);
+            }
+            result.AddRange(chain);
+            if (c)
+            {
+                result.SetHeadIndex(0);
+            }
+            else if (style != null)
+            {
+                result.SetHeadIndex(chain.GetHeadIndex() + 1);
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace cBB
+{
+    public class QBo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace hKg
+{
+    public static class eKU
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace yUsD
+{
+    public static class YUs7
+    {
+    }
+}
