@@ -1,4 +1,4 @@
-using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO;using hAJm;using pA5n = global::Geometry.Rect;using dAPE = global::Quaratia.Geometry.Vector2D;using zAia;namespace xMrV{
+using System;using System.Collections.Generic;using Quaratia.Platform;using cAJU = global::PathGeometry.PathSegment;using hAJm;using pA5n = global::Geometry.Rect;using dAPE = global::Quaratia.Geometry.Vector2D;using zAia;namespace xMrV{
 	internal class UMrc:CA2X.YA2W
 	{
 		/// <summary>
@@ -51,7 +51,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			yAz3.AddRange(jA2R(outerPaths,this.BorderWidth));
 			var innerPath=eVaz.mVap.lVD1(BuildPath(eAzo));
 			if(eVaz.mVap.AV7e(innerPath,segment=>!segment.vAJI))
-			{yAz3.AddRange(jA2R(eVaz.mVap.yVDZ(cAJU.mAJM(innerPath)),this.BorderWidth));}}
+			{yAz3.AddRange(jA2R(eVaz.mVap.yVDZ(cAJU.ReverseAll(innerPath)),this.BorderWidth));}}
 			else
 			{var borderPaths=eVaz.mVap.yVDZ(eVaz.mVap.lVD1(BuildPath(iAzm)));
 			yAz3.AddRange(jA2R(borderPaths,this.BorderWidth));}
@@ -70,9 +70,9 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			{if(arcCorners.Count<=3)return GetWedgeTriangle();}
 			bool positive=inwardDisplacement>0;
 			var vec1Lina=new hAJm.XAJd(wedge[0].Start,wedge[1].Start);
-			var halfPlane1=vec1Lina.rFcb(inwardDisplacement,true);
+			var halfPlane1=vec1Lina.Offset(inwardDisplacement,true);
 			var vec1Linb=new hAJm.XAJd(wedge[1].Start,wedge[2].Start);
-			var halfPlane2=vec1Linb.rFcb(inwardDisplacement,true);
+			var halfPlane2=vec1Linb.Offset(inwardDisplacement,true);
 			var curves=QMVN.oMVg.LMIA(eVaz.mVap.lVD1(eVaz.mVap.Select(arcCorners,p=>CA2X.YA2W.BApN(p,inwardDisplacement,yAzV()))));
 			var intersected1=eVaz.mVap.lVD1(eVaz.mVap.CVkx(curves,curve=>!curve.vAJI));
 			bool sameDir=(vec1Lina.QAJe()^vec1Linb.QAJe())<0;
@@ -123,9 +123,9 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 				var arc0=new oAJZ.dAJX(new dAPE(0,0.5),new dAPE(1,0.5),new dAPE(0.5,0.5),0.5,true);
 				var vec1=new hAJm.XAJd(trans2*halfPlane1.mAJg,trans2*halfPlane1.SAJr);
 				var vec2=new hAJm.XAJd(trans2*halfPlane2.mAJg,trans2*halfPlane2.SAJr);
-				var ch1=arc0.rFcj(vec1,true,true,false);var mtop=ch1[0];foreach(var ipt in eVaz.mVap.qVCM(ch1,1))
+				var ch1=arc0.Intersect(vec1,true,true,false);var mtop=ch1[0];foreach(var ipt in eVaz.mVap.qVCM(ch1,1))
 				{if(ipt[1].AAJw<mtop[1].AAJw)mtop=ipt;}
-				var ch2=arc0.rFcj(vec2,true,true,false);var mdwn=ch2[0];foreach(var ipt in eVaz.mVap.qVCM(ch2,1))
+				var ch2=arc0.Intersect(vec2,true,true,false);var mdwn=ch2[0];foreach(var ipt in eVaz.mVap.qVCM(ch2,1))
 				{if(ipt[1].AAJw>mdwn[1].AAJw)mdwn=ipt;}
 				var pRem1=trans*mtop[1].GAJt;var pRem2=trans*mdwn[1].GAJt;
 				var rv=new List<iA8Z.nA8X>(intersected1);
@@ -163,7 +163,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			}
 			else
 			{
-				var lt=firstEdge.rFcj(secondEdge,false,false,false);
+				var lt=firstEdge.Intersect(secondEdge,false,false,false);
 				if(eVaz.mVap.yV7Q(lt))
 				{
 					path.Add(new XAJd(start,lt[0][0].GAJt));

@@ -8,14 +8,14 @@ namespace AAbz
 {
     public class ArrowHeadEndpointCalculator : HAiF.DAiL
     {
-        public List<List<fAJO.cAJU>> newPathsForArrowHeads;
-        public List<fAJO.cAJU> changedSegments;
+        public List<List<global::PathGeometry.PathSegment>> newPathsForArrowHeads;
+        public List<global::PathGeometry.PathSegment> changedSegments;
 
         public void ChangeBeforePathsComputation()
         {
             // Reset on every call, so circle-head paths from an earlier computation never carry
             // over.
-            newPathsForArrowHeads = new List<List<fAJO.cAJU>>();
+            newPathsForArrowHeads = new List<List<global::PathGeometry.PathSegment>>();
 
             FixFirstSegmentForOverlappingPointsAndAdjustForArrows();
             FixLastSegmentForArrowAndForOverlappingPoints();
@@ -38,7 +38,7 @@ namespace AAbz
             var arrowLength = vAib(startArrow, RAiZ);
             if (arrowLength > 0.0001)
             {
-                arrowPoint = SAi0(changedSegments, arrowLength, out direction, out fAJO.cAJU _);
+                arrowPoint = SAi0(changedSegments, arrowLength, out direction, out global::PathGeometry.PathSegment _);
             }
 
             // If either point or direction is degenerate, nothing is added and the segments are
@@ -71,7 +71,7 @@ namespace AAbz
             if (secondFigure != None)
             {
                 var secondOffset = SAii(startArrow, RAiZ);
-                var secondPoint = SAi0(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
+                var secondPoint = SAi0(changedSegments, secondOffset, out var secondDirection, out global::PathGeometry.PathSegment _);
                 if (!secondPoint.HasNaN && !secondDirection.HasNaN)
                 {
                     CAiu.AddRange(PAiB(-secondDirection / secondDirection.Length(), secondPoint, secondFigure));
@@ -101,7 +101,7 @@ namespace AAbz
             var arrowLength = vAib(endArrow, RAiZ);
             if (arrowLength > 0.0001)
             {
-                arrowPoint = EAiX(changedSegments, arrowLength, out direction, out fAJO.cAJU _);
+                arrowPoint = EAiX(changedSegments, arrowLength, out direction, out global::PathGeometry.PathSegment _);
                 // EAiX measures from the end, so its direction is flipped here. The end figure can
                 // then be passed with direction unchanged, mirroring the negated direction at the
                 // start.
@@ -130,7 +130,7 @@ namespace AAbz
             if (secondFigure != None)
             {
                 var secondOffset = SAii(endArrow, RAiZ);
-                var secondPoint = EAiX(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
+                var secondPoint = EAiX(changedSegments, secondOffset, out var secondDirection, out global::PathGeometry.PathSegment _);
                 if (!secondPoint.HasNaN && !secondDirection.HasNaN)
                 {
                     CAiu.AddRange(PAiB(-secondDirection / secondDirection.Length(), secondPoint, secondFigure));
@@ -261,11 +261,11 @@ namespace AAbz
             return new global::Geometry.Rect(left, top, right - left, bottom - top);
         }
 
-        private static List<fAJO.cAJU> TrimStart(List<fAJO.cAJU> segments, double length)
+        private static List<global::PathGeometry.PathSegment> TrimStart(List<global::PathGeometry.PathSegment> segments, double length)
         {
             var point = SAi0(segments, length, out _, out var segment);
             // A null segment means the length used up the whole line, so nothing remains.
-            if (segment == null) return new List<fAJO.cAJU>();
+            if (segment == null) return new List<global::PathGeometry.PathSegment>();
 
             if (!ReferenceEquals(segment, segments[0]))
             {
@@ -274,21 +274,21 @@ namespace AAbz
                 return segments.GetRange(1, segments.Count - 1);
             }
 
-            var trimmed = new List<fAJO.cAJU>(segments);
+            var trimmed = new List<global::PathGeometry.PathSegment>(segments);
             var first = trimmed[0];
             if (point != first.mAJg)
             {
                 // The part after the cut point is kept. Splitting is skipped when the point is
                 // already the segment start.
-                trimmed[0] = first.AAJL(point).Last();
+                trimmed[0] = first.SplitAt(point).Last();
             }
 
             return trimmed;
         }
 
-        private static List<fAJO.cAJU> GetSegmentsNearEnd(List<fAJO.cAJU> segments, double length)
+        private static List<global::PathGeometry.PathSegment> GetSegmentsNearEnd(List<global::PathGeometry.PathSegment> segments, double length)
         {
-            var result = new List<fAJO.cAJU>();
+            var result = new List<global::PathGeometry.PathSegment>();
             var point = EAiX(segments, length, out _, out var segment);
             // An empty result is returned when no segment holds the point. Only the containing
             // segment and the ones after it are collected.
@@ -305,7 +305,7 @@ namespace AAbz
                     }
                     else
                     {
-                        result.Add(current.AAJL(point).Last());
+                        result.Add(current.SplitAt(point).Last());
                     }
 
                     found = true;
@@ -319,10 +319,10 @@ namespace AAbz
             return result;
         }
 
-        private static List<fAJO.cAJU> TrimEnd(List<fAJO.cAJU> segments, double length, bool includePartial)
+        private static List<global::PathGeometry.PathSegment> TrimEnd(List<global::PathGeometry.PathSegment> segments, double length, bool includePartial)
         {
             var point = EAiX(segments, length, out _, out var segment);
-            if (segment == null) return new List<fAJO.cAJU>();
+            if (segment == null) return new List<global::PathGeometry.PathSegment>();
 
             var lastIndex = segments.Count - 1;
             if (!ReferenceEquals(segment, segments[lastIndex]))
@@ -330,21 +330,21 @@ namespace AAbz
                 return segments.GetRange(0, lastIndex);
             }
 
-            var trimmed = new List<fAJO.cAJU>(segments);
+            var trimmed = new List<global::PathGeometry.PathSegment>(segments);
             var last = trimmed[lastIndex];
             if (point != last.SAJr)
             {
                 // The part before the cut point is kept. TrimStart does the mirror of this by
                 // keeping the part after.
-                trimmed[lastIndex] = last.AAJL(point).First();
+                trimmed[lastIndex] = last.SplitAt(point).First();
             }
 
             return trimmed;
         }
 
-        private static List<fAJO.cAJU> GetSegmentsNearStart(List<fAJO.cAJU> segments, double length)
+        private static List<global::PathGeometry.PathSegment> GetSegmentsNearStart(List<global::PathGeometry.PathSegment> segments, double length)
         {
-            var result = new List<fAJO.cAJU>();
+            var result = new List<global::PathGeometry.PathSegment>();
             var point = SAi0(segments, length, out _, out var segment);
             // The segments up to and including the one that holds the point are collected, cutting
             // that one at the point.
@@ -361,7 +361,7 @@ namespace AAbz
                     }
                     else
                     {
-                        result.Add(current.AAJL(point).First());
+                        result.Add(current.SplitAt(point).First());
                     }
 
                     beforePoint = false;
@@ -375,7 +375,7 @@ namespace AAbz
             return result;
         }
 
-        public void DrawArrowHeadPaths(xAkU.PAk1 canvas, IEnumerable<List<fAJO.cAJU>> paths, AxShape.AxLinePen context)
+        public void DrawArrowHeadPaths(xAkU.PAk1 canvas, IEnumerable<List<global::PathGeometry.PathSegment>> paths, AxShape.AxLinePen context)
         {
             var shapes = paths.Select(path => CreateShapeForPath(path)).ToList();
             // The canvas is called only when at least one shape exists.
@@ -395,7 +395,7 @@ namespace AAbz
             return shape;
         }
 
-        private AAfl.ShapePath CreateShapeForPath(List<fAJO.cAJU> path) =>
-            CreateShape(path.Select<fAJO.cAJU, iA8Z.nA8X>(segment => segment).ToList());
+        private AAfl.ShapePath CreateShapeForPath(List<global::PathGeometry.PathSegment> path) =>
+            CreateShape(path.Select<global::PathGeometry.PathSegment, iA8Z.nA8X>(segment => segment).ToList());
     }
 }

@@ -21,7 +21,7 @@ namespace AccountResults {
             Success = resultFromGateway.Success;
             if (Success) return;
             // Error is read only on failure, so it stays null after a success.
-            Error = resultFromGateway.FcNX();
+            Error = resultFromGateway.GetMessage();
         }
     }
 }

@@ -261,7 +261,7 @@ namespace Brrl
 			jUpJ2.eUzG(true);
 			jUpJ2.RO9Q(260.0);
 			SetPageStylePage(jUpJ2);
-			PageStyleEditor.Host.FOYS(ArNM);
+			PageStyleEditor.Host.PreviewMouseDown += ArNM;
 			YOFg newSeparator = new YOFg();
 			double height = 1.0;
 			EO9n(height);

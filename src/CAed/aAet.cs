@@ -1171,7 +1171,7 @@ namespace CAed
 			return (startX + startY) / 16.0;
 		}
 
-		internal fAJO.cAJU hA0r()
+		internal global::PathGeometry.PathSegment hA0r()
 		{
 			if (vAJI)
 			{
@@ -1546,37 +1546,37 @@ namespace CAed
 		/// Splits the curve recursively at t = 0.5 until each piece is within lineLength of its
 		/// line or arc approximation. A curve that never converges keeps halving.
 		/// </summary>
-		internal IEnumerable<fAJO.cAJU> XA0L(double lineLength)
+		internal IEnumerable<global::PathGeometry.PathSegment> XA0L(double lineLength)
 		{
-			fAJO.cAJU approximation = hA0r();
+			global::PathGeometry.PathSegment approximation = hA0r();
 			if (SquaredDeviation(approximation) < lineLength * lineLength)
 			{
-				List<fAJO.cAJU> list = new List<fAJO.cAJU>();
+				List<global::PathGeometry.PathSegment> list = new List<global::PathGeometry.PathSegment>();
 				list.Add(approximation);
 				return list;
 			}
 
 			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.NaN, 0.5));
-			IEnumerable<fAJO.cAJU> first = eVaz.mVap.First<aAet>(halves).XA0L(lineLength);
-			IEnumerable<fAJO.cAJU> second = eVaz.mVap.Last<aAet>(halves).XA0L(lineLength);
-			return eVaz.mVap.IV74<fAJO.cAJU>(first, second);
+			IEnumerable<global::PathGeometry.PathSegment> first = eVaz.mVap.First<aAet>(halves).XA0L(lineLength);
+			IEnumerable<global::PathGeometry.PathSegment> second = eVaz.mVap.Last<aAet>(halves).XA0L(lineLength);
+			return eVaz.mVap.IV74<global::PathGeometry.PathSegment>(first, second);
 		}
 
-		internal IEnumerable<MV8j.aV89<fAJO.cAJU, dAPE>> nA0F(double lineLength)
+		internal IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> nA0F(double lineLength)
 		{
-			fAJO.cAJU approximation = hA0r();
+			global::PathGeometry.PathSegment approximation = hA0r();
 			if (SquaredDeviation(approximation) < lineLength * lineLength)
 			{
 				EnsurePolynomials();
-				List<MV8j.aV89<fAJO.cAJU, dAPE>> list = new List<MV8j.aV89<fAJO.cAJU, dAPE>>();
-				list.Add(new MV8j.aV89<fAJO.cAJU, dAPE>(approximation, WAeo(0.0)));
+				List<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> list = new List<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>>();
+				list.Add(new MV8j.aV89<global::PathGeometry.PathSegment, dAPE>(approximation, WAeo(0.0)));
 				return list;
 			}
 
 			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.NaN, 0.5));
-			IEnumerable<MV8j.aV89<fAJO.cAJU, dAPE>> first = eVaz.mVap.First<aAet>(halves).nA0F(lineLength);
-			IEnumerable<MV8j.aV89<fAJO.cAJU, dAPE>> second = eVaz.mVap.Last<aAet>(halves).nA0F(lineLength);
-			return eVaz.mVap.IV74<MV8j.aV89<fAJO.cAJU, dAPE>>(first, second);
+			IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> first = eVaz.mVap.First<aAet>(halves).nA0F(lineLength);
+			IEnumerable<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>> second = eVaz.mVap.Last<aAet>(halves).nA0F(lineLength);
+			return eVaz.mVap.IV74<MV8j.aV89<global::PathGeometry.PathSegment, dAPE>>(first, second);
 		}
 
 		/// <summary>

@@ -76,7 +76,7 @@ namespace ControlImplementation
 
             // The adapter forwards context menus to the host's own adapter, which is null when no
             // host is given.
-            implementation.WindowlessControlHost.sOBS(new PopupHostAdapter(popup, host?.View));
+            implementation.WindowlessControlHost.View = new PopupHostAdapter(popup, host?.View);
 
             if (host != null) {
                 hostImplementations[host] = implementation;

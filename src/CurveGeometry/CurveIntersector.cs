@@ -51,7 +51,7 @@ namespace CurveGeometry
             {
                 var firstSegment = new XAJd(FirstCurve.HAef(FirstRange.First, FirstParameter), FirstCurve.HAef(FirstRange.BV8v(), FirstParameter));
                 var secondSegment = new XAJd(SecondCurve.HAef(SecondRange.First, SecondParameter), SecondCurve.HAef(SecondRange.BV8v(), SecondParameter));
-                var crosses = firstSegment.rFcj(secondSegment);
+                var crosses = firstSegment.Intersect(secondSegment);
                 if (crosses.yV7Q())
                 {
                     var firstValue = FirstCurve.eAeC(crosses[0][0].GAJt, crosses[0][0].AAJw);

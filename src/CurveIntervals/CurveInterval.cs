@@ -128,10 +128,10 @@ namespace CurveIntervals {
         /// A result for which yFNE(0.0001) is true yields an empty list; the new OffsetEdge is kept
         /// in either case.
         /// </summary>
-        internal List<fAJO.cAJU> BuildOffsetSegments(double offset, double margin) {
+        internal List<global::PathGeometry.PathSegment> BuildOffsetSegments(double offset, double margin) {
             OffsetEdge = new nA0X.BA0W(GetExtendedCurve(margin));
             if (OffsetEdge.yFNE(0.0001)) {
-                return new List<fAJO.cAJU>();
+                return new List<global::PathGeometry.PathSegment>();
             }
 
             OffsetEdge.wA0J(OffsetEdge, 1);

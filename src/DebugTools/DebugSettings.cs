@@ -288,16 +288,16 @@ namespace DebugTools
 
             // A rooted path that exists is used as given. Anything else is searched for with
             // FindPath, which may leave the resolved path null.
-            if (TextCheck.HasText(firstPathSetting))
+            if (!string.IsNullOrEmpty(firstPathSetting))
             {
-                ResolvedFilePath = PathCheck.IsRooted(firstPathSetting) && File.Exists(firstPathSetting)
+                ResolvedFilePath = Path.IsPathRooted(firstPathSetting) && File.Exists(firstPathSetting)
                     ? firstPathSetting
                     : FindPath(firstPathSetting, true);
             }
 
-            if (!TextCheck.HasText(secondPathSetting))
+            if (string.IsNullOrEmpty(secondPathSetting))
                 return;
-            ResolvedSecondFilePath = PathCheck.IsRooted(secondPathSetting) && File.Exists(secondPathSetting)
+            ResolvedSecondFilePath = Path.IsPathRooted(secondPathSetting) && File.Exists(secondPathSetting)
                 ? secondPathSetting
                 : FindPath(secondPathSetting, true);
         }
@@ -370,7 +370,7 @@ namespace DebugTools
         /// </summary>
         private static string ResolveFolder()
         {
-            if (TextCheck.IsEmpty(folderSetting))
+            if (string.IsNullOrEmpty(folderSetting))
                 return null;
             if (Directory.Exists(folderSetting))
                 return folderSetting;
@@ -387,7 +387,7 @@ namespace DebugTools
             string path;
             if (isFile)
             {
-                if (PathCheck.HasExtension(name))
+                if (Path.HasExtension((string)name))
                 {
                     // The extension is stripped to name a subfolder. "abc.x" is looked for at
                     // source/abc/abc.x.

@@ -818,7 +818,7 @@ namespace Dg9N
         private void RestoreView(List<Guid> expanded, double scrollY, Guid selectedId, Guid focusedId)
         {
             this.xLW7(expanded);
-            this.Host.GOi6(new global::Quaratia.Geometry.Vector2D(this.Host.ScrollLocation.X, scrollY));
+            this.Host.ScrollTo(new global::Quaratia.Geometry.Vector2D(this.Host.ScrollLocation.X, scrollY));
             this.xuZ(selectedId);
             this.zuK(focusedId);
         }
@@ -1479,7 +1479,7 @@ namespace Dg9N
         {
             if (this.dLKs())
             {
-                XOFN.YOFg focused = this.Host.jOYb();
+                XOFN.YOFg focused = this.Host.FocusedControl;
                 l7E.i7G selectedView = this.LZs(this.Sus());
 
                 if (focused == null || (!ReferenceEquals(focused, selectedView) && !focused.COFm(selectedView)))

@@ -67,7 +67,7 @@ namespace EdgeOverlaps {
         internal static void TraceLoops(
             List<nA0X.BA0W> edges,
             List<EdgeOverlap> overlaps,
-            List<List<fAJO.cAJU>> loops,
+            List<List<global::PathGeometry.PathSegment>> loops,
             List<CurveIntervals.CurveInterval> intervals
         ) {
             // With no crossings there is nothing to trace and loops stays unchanged.
@@ -190,7 +190,7 @@ namespace EdgeOverlaps {
 
                 // Joins consecutive points into segments, starting with a segment from the last
                 // point back to the first, which closes the outline.
-                var loop = new List<fAJO.cAJU>();
+                var loop = new List<global::PathGeometry.PathSegment>();
                 var last = points.Last();
                 foreach (var point in points) {
                     loop.Add(new hAJm.XAJd(last, point));

@@ -40,8 +40,8 @@ namespace HAiF
         /// <summary>
         /// Marker outlines. Each inner list is one closed path of segments.
         /// </summary>
-        public readonly System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> CAiu =
-            new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>>();
+        public readonly System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> CAiu =
+            new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>>();
 
         public Quaratia.Platform.BoxModel LAiK;
 
@@ -227,7 +227,7 @@ namespace HAiF
         /// at vTo - vFrom * k, so vFrom points toward the tip and vVertex gives the sideways
         /// offset. None, and any style not handled, yields an empty list rather than null.
         /// </summary>
-        protected System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> PAiB(
+        protected System.Collections.Generic.IEnumerable<System.Collections.Generic.List<global::PathGeometry.PathSegment>> PAiB(
             global::Quaratia.Geometry.Vector2D vFrom, global::Quaratia.Geometry.Vector2D vTo, Quaratia.Platform.ArrowStyle arrowStyle)
         {
             // Sideways axis used for marker width. All left and right points are offsets along it.
@@ -235,7 +235,7 @@ namespace HAiF
             switch (arrowStyle)
             {
                 case Quaratia.Platform.ArrowStyle.None:
-                    return new List<List<fAJO.cAJU>>();
+                    return new List<List<global::PathGeometry.PathSegment>>();
                 case Quaratia.Platform.ArrowStyle.OpenArrow:
                 {
                     // Both barbs sit 5 + 0.7 * RAiZ behind the tip and 5 to either side. The apex
@@ -247,7 +247,7 @@ namespace HAiF
                     curves.Add(new CAed.aAet(lp, mp, -1));
                     curves.Add(new CAed.aAet(mp, rp, -1));
 
-                    return new List<List<fAJO.cAJU>> {KAiv(curves)};
+                    return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
                 case Quaratia.Platform.ArrowStyle.SolidArrow:
                     return CreateSolidArrow(vTo, vFrom, vVertex);
@@ -260,13 +260,13 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D left = basePoint + side;
                     global::Quaratia.Geometry.Vector2D right = basePoint - side;
                     global::Quaratia.Geometry.Vector2D notch = vTo - vFrom * (3.0 + this.RAiZ * 1.4);
-                    List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+                    List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
                     segments.Add(new hAJm.XAJd(left, vTo));
                     segments.Add(new hAJm.XAJd(vTo, right));
                     segments.Add(new hAJm.XAJd(right, notch));
                     segments.Add(new hAJm.XAJd(notch, left));
 
-                    return new List<List<fAJO.cAJU>> {segments};
+                    return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
                 case Quaratia.Platform.ArrowStyle.KiteArrow:
                     return CreateKite(vTo, vFrom, vVertex);
@@ -283,13 +283,13 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D p2 = back + side;
                     global::Quaratia.Geometry.Vector2D p3 = front + side;
                     global::Quaratia.Geometry.Vector2D p4 = front - side;
-                    List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+                    List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
                     segments.Add(new hAJm.XAJd(p1, p2));
                     segments.Add(new hAJm.XAJd(p2, p3));
                     segments.Add(new hAJm.XAJd(p3, p4));
                     segments.Add(new hAJm.XAJd(p4, p1));
 
-                    return new List<List<fAJO.cAJU>> {segments};
+                    return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
                 case Quaratia.Platform.ArrowStyle.HalfArrow:
                 {
@@ -298,16 +298,16 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D end = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
                     List<CAed.aAet> curves = new List<CAed.aAet>();
                     curves.Add(new CAed.aAet(start, end, -1));
-                    List<fAJO.cAJU> outline = this.KAiv(curves);
+                    List<global::PathGeometry.PathSegment> outline = this.KAiv(curves);
                     // This relies on KAiv returning at least four segments for this one-curve
                     // input. Segment 3 is split at a tip point offset sideways, so the stroked
                     // outline gets a point on that side.
-                    fAJO.cAJU segment = outline[3];
+                    global::PathGeometry.PathSegment segment = outline[3];
                     global::Quaratia.Geometry.Vector2D tip = vTo + vVertex * (this.RAiZ * 0.5);
                     outline[3] = new hAJm.XAJd(segment.mAJg, tip);
                     outline.Add(new hAJm.XAJd(tip, segment.SAJr));
 
-                    return new List<List<fAJO.cAJU>> {outline};
+                    return new List<List<global::PathGeometry.PathSegment>> {outline};
                 }
                 case Quaratia.Platform.ArrowStyle.BowArrow:
                 {
@@ -321,7 +321,7 @@ namespace HAiF
                     curves.Add(new CAed.aAet(lp, global::Quaratia.Geometry.Vector2D.NaN, dp, mp, -1));
                     curves.Add(new CAed.aAet(mp, dp, global::Quaratia.Geometry.Vector2D.NaN, rp, -1));
 
-                    return new List<List<fAJO.cAJU>> {KAiv(curves)};
+                    return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
                 case Quaratia.Platform.ArrowStyle.ReverseArrow:
                 {
@@ -335,13 +335,13 @@ namespace HAiF
                     curves.Add(new CAed.aAet(left, tip, -1));
                     curves.Add(new CAed.aAet(tip, right, -1));
 
-                    return new List<List<fAJO.cAJU>> {KAiv(curves)};
+                    return new List<List<global::PathGeometry.PathSegment>> {KAiv(curves)};
                 }
                 case Quaratia.Platform.ArrowStyle.EmptyArrow:
                 {
                     // The hollow styles build the filled outline first and then append an inner
                     // path to the same list. The outer path is always at index 0.
-                    List<List<fAJO.cAJU>> paths = CreateSolidArrow(vTo, vFrom, vVertex);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateSolidArrow(vTo, vFrom, vVertex);
                     AddInnerArrow(vTo, vFrom, vVertex, paths);
 
                     return paths;
@@ -359,17 +359,17 @@ namespace HAiF
                     global::Quaratia.Geometry.Vector2D a2 = p2 + side;
                     global::Quaratia.Geometry.Vector2D a3 = p4 - side;
                     global::Quaratia.Geometry.Vector2D a4 = p3 - side;
-                    List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+                    List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
                     segments.Add(new hAJm.XAJd(a1, a2));
                     segments.Add(new hAJm.XAJd(a2, a3));
                     segments.Add(new hAJm.XAJd(a3, a4));
                     segments.Add(new hAJm.XAJd(a4, a1));
 
-                    return new List<List<fAJO.cAJU>> {segments};
+                    return new List<List<global::PathGeometry.PathSegment>> {segments};
                 }
                 case Quaratia.Platform.ArrowStyle.EmptyKiteArrow:
                 {
-                    List<List<fAJO.cAJU>> paths = CreateKite(vTo, vFrom, vVertex);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateKite(vTo, vFrom, vVertex);
                     AddInnerKite(vTo, vFrom, vVertex, paths);
 
                     return paths;
@@ -378,7 +378,7 @@ namespace HAiF
                     return CreateCircle(vTo);
                 case Quaratia.Platform.ArrowStyle.EmptyCircle:
                 {
-                    List<List<fAJO.cAJU>> paths = CreateCircle(vTo);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateCircle(vTo);
                     AddInnerCircle(vTo, paths);
 
                     return paths;
@@ -387,14 +387,14 @@ namespace HAiF
                     return CreateSquare(vTo, vFrom, vVertex);
                 case Quaratia.Platform.ArrowStyle.EmptySquare:
                 {
-                    List<List<fAJO.cAJU>> paths = CreateSquare(vTo, vFrom, vVertex);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateSquare(vTo, vFrom, vVertex);
                     AddInnerSquare(vTo, vFrom, vVertex, paths);
 
                     return paths;
                 }
                 case Quaratia.Platform.ArrowStyle.EmptyTriangle:
                 {
-                    List<List<fAJO.cAJU>> paths = CreateTriangle(vTo, vFrom, vVertex);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateTriangle(vTo, vFrom, vVertex);
                     AddInnerTriangle(vTo, vFrom, vVertex, paths);
 
                     return paths;
@@ -403,7 +403,7 @@ namespace HAiF
                     return CreateTriangle(vTo, vFrom, vVertex);
                 case Quaratia.Platform.ArrowStyle.EmptyDiamond:
                 {
-                    List<List<fAJO.cAJU>> paths = CreateDiamond(vTo, vFrom, vVertex);
+                    List<List<global::PathGeometry.PathSegment>> paths = CreateDiamond(vTo, vFrom, vVertex);
                     AddInnerDiamond(vTo, vFrom, vVertex, paths);
 
                     return paths;
@@ -412,7 +412,7 @@ namespace HAiF
                     return CreateDiamond(vTo, vFrom, vVertex);
             }
 
-            return new List<List<fAJO.cAJU>>();
+            return new List<List<global::PathGeometry.PathSegment>>();
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace HAiF
         /// RAiZ). Its points run right, front, left, back, the other way round from the outer one.
         /// </summary>
         private void AddInnerDiamond(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
-            List<List<fAJO.cAJU>> paths)
+            List<List<global::PathGeometry.PathSegment>> paths)
         {
             global::Quaratia.Geometry.Vector2D offset = direction * (8.0 + this.RAiZ * 1.1);
             global::Quaratia.Geometry.Vector2D front = endPoint + offset;
@@ -428,7 +428,7 @@ namespace HAiF
             global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 0.7);
             global::Quaratia.Geometry.Vector2D right = endPoint - side;
             global::Quaratia.Geometry.Vector2D left = endPoint + side;
-            List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+            List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(right, front));
             segments.Add(new hAJm.XAJd(front, left));
             segments.Add(new hAJm.XAJd(left, back));
@@ -440,7 +440,7 @@ namespace HAiF
         /// Diamond centred on endPoint, reaching 8 + 2.6 * RAiZ ahead and behind. The same term
         /// appears in vAib for the diamond styles.
         /// </summary>
-        private List<List<fAJO.cAJU>> CreateDiamond(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
+        private List<List<global::PathGeometry.PathSegment>> CreateDiamond(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             global::Quaratia.Geometry.Vector2D offset = direction * (8.0 + this.RAiZ * 2.6);
             global::Quaratia.Geometry.Vector2D front = endPoint + offset;
@@ -448,13 +448,13 @@ namespace HAiF
             global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 2.0);
             global::Quaratia.Geometry.Vector2D left = endPoint + side;
             global::Quaratia.Geometry.Vector2D right = endPoint - side;
-            List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+            List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(left, front));
             segments.Add(new hAJm.XAJd(front, right));
             segments.Add(new hAJm.XAJd(right, back));
             segments.Add(new hAJm.XAJd(back, left));
 
-            var paths = new List<List<fAJO.cAJU>>();
+            var paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(segments);
 
             return paths;
@@ -465,14 +465,14 @@ namespace HAiF
         /// other way round from the outer left, tip, right.
         /// </summary>
         private void AddInnerTriangle(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
-            List<List<fAJO.cAJU>> paths)
+            List<List<global::PathGeometry.PathSegment>> paths)
         {
             global::Quaratia.Geometry.Vector2D tip = endPoint - direction * (0.5 + this.RAiZ * 1.3);
             global::Quaratia.Geometry.Vector2D basePoint = endPoint - direction * (8.0 + System.Math.Ceiling(this.RAiZ * 1.6));
             global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 0.2);
             global::Quaratia.Geometry.Vector2D left = basePoint + side;
             global::Quaratia.Geometry.Vector2D right = basePoint - side;
-            List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+            List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(left, right));
             segments.Add(new hAJm.XAJd(right, tip));
             segments.Add(new hAJm.XAJd(tip, left));
@@ -480,7 +480,7 @@ namespace HAiF
             paths.Add(segments);
         }
 
-        private List<List<fAJO.cAJU>> CreateTriangle(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
+        private List<List<global::PathGeometry.PathSegment>> CreateTriangle(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // Ceiling keeps the base distance a whole number of units beyond 8. For RAiZ 2,
             // ceil(5.2) = 6 gives a base 14 behind the tip.
@@ -488,11 +488,11 @@ namespace HAiF
             global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 2.0);
             global::Quaratia.Geometry.Vector2D left = basePoint + side;
             global::Quaratia.Geometry.Vector2D right = basePoint - side;
-            var segments = new List<fAJO.cAJU>();
+            var segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(left, endPoint));
             segments.Add(new hAJm.XAJd(endPoint, right));
             segments.Add(new hAJm.XAJd(right, left));
-            var paths = new List<List<fAJO.cAJU>>();
+            var paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(segments);
 
             return paths;
@@ -504,7 +504,7 @@ namespace HAiF
         /// outer kite.
         /// </summary>
         private void AddInnerKite(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
-            List<List<fAJO.cAJU>> paths)
+            List<List<global::PathGeometry.PathSegment>> paths)
         {
             if (this.RAiZ < 4.5)
             {
@@ -514,7 +514,7 @@ namespace HAiF
                 global::Quaratia.Geometry.Vector2D right = wingBase - side;
                 global::Quaratia.Geometry.Vector2D left = wingBase + side;
                 global::Quaratia.Geometry.Vector2D back = endPoint - direction * (6.0 - this.RAiZ * 0.5);
-                List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
+                List<global::PathGeometry.PathSegment> segments = new List<global::PathGeometry.PathSegment>();
                 segments.Add(new hAJm.XAJd(right, tip));
                 segments.Add(new hAJm.XAJd(tip, left));
                 segments.Add(new hAJm.XAJd(left, back));
@@ -524,7 +524,7 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateKite(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
+        private List<List<global::PathGeometry.PathSegment>> CreateKite(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // The kite tip lies 0.8 * RAiZ ahead of endPoint. vAib gives the same 0.8 * d for the
             // kite styles.
@@ -534,12 +534,12 @@ namespace HAiF
             global::Quaratia.Geometry.Vector2D left = wingBase + side;
             global::Quaratia.Geometry.Vector2D right = wingBase - side;
             global::Quaratia.Geometry.Vector2D back = endPoint - direction * (this.RAiZ * 0.9 + 6.0);
-            var segments = new List<fAJO.cAJU>();
+            var segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(left, tip));
             segments.Add(new hAJm.XAJd(tip, right));
             segments.Add(new hAJm.XAJd(right, back));
             segments.Add(new hAJm.XAJd(back, left));
-            var paths = new List<List<fAJO.cAJU>>();
+            var paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(segments);
 
             return paths;
@@ -551,7 +551,7 @@ namespace HAiF
         /// opposite to CreateSolidArrow's.
         /// </summary>
         private void AddInnerArrow(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
-            List<List<fAJO.cAJU>> paths)
+            List<List<global::PathGeometry.PathSegment>> paths)
         {
             if (this.RAiZ * 1.1 < 4.0)
             {
@@ -560,7 +560,7 @@ namespace HAiF
                 global::Quaratia.Geometry.Vector2D side = normal * (5.0 - this.RAiZ * 1.1);
                 global::Quaratia.Geometry.Vector2D left = basePoint + side;
                 global::Quaratia.Geometry.Vector2D right = basePoint - side;
-                var segments = new List<fAJO.cAJU>();
+                var segments = new List<global::PathGeometry.PathSegment>();
                 segments.Add(new hAJm.XAJd(left, right));
                 segments.Add(new hAJm.XAJd(right, tip));
                 segments.Add(new hAJm.XAJd(tip, left));
@@ -569,7 +569,7 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateSolidArrow(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
+        private List<List<global::PathGeometry.PathSegment>> CreateSolidArrow(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // For RAiZ 2 the base is 4 + ceil(3) = 7 behind the tip and the half width is 5 + 2.6
             // = 7.6.
@@ -577,18 +577,18 @@ namespace HAiF
             global::Quaratia.Geometry.Vector2D side = normal * (5.0 + this.RAiZ * 1.3);
             global::Quaratia.Geometry.Vector2D left = basePoint + side;
             global::Quaratia.Geometry.Vector2D right = basePoint - side;
-            var segments = new List<fAJO.cAJU>();
+            var segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(left, endPoint));
             segments.Add(new hAJm.XAJd(endPoint, right));
             segments.Add(new hAJm.XAJd(right, left));
-            var paths = new List<List<fAJO.cAJU>>();
+            var paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(segments);
 
             return paths;
         }
 
         private void AddInnerSquare(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
-            List<List<fAJO.cAJU>> paths)
+            List<List<global::PathGeometry.PathSegment>> paths)
         {
             // The inner half side shrinks as the outer one grows (outer is 2 + RAiZ / 2). For RAiZ
             // 2, outer 3 and inner 1. At RAiZ 4 or more the hole vanishes, and the 0.0001 guard
@@ -598,7 +598,7 @@ namespace HAiF
             {
                 global::Quaratia.Geometry.Vector2D along = direction * half;
                 global::Quaratia.Geometry.Vector2D across = normal * half;
-                var segments = new List<fAJO.cAJU>();
+                var segments = new List<global::PathGeometry.PathSegment>();
                 segments.Add(new hAJm.XAJd(endPoint - along - across, endPoint + along - across));
                 segments.Add(new hAJm.XAJd(endPoint + along - across, endPoint + along + across));
                 segments.Add(new hAJm.XAJd(endPoint + along + across, endPoint - along + across));
@@ -607,23 +607,23 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateSquare(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
+        private List<List<global::PathGeometry.PathSegment>> CreateSquare(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             double half = 2.0 + this.RAiZ / 2.0;
             global::Quaratia.Geometry.Vector2D along = direction * half;
             global::Quaratia.Geometry.Vector2D across = normal * half;
-            var segments = new List<fAJO.cAJU>();
+            var segments = new List<global::PathGeometry.PathSegment>();
             segments.Add(new hAJm.XAJd(endPoint - along - across, endPoint - along + across));
             segments.Add(new hAJm.XAJd(endPoint - along + across, endPoint + along + across));
             segments.Add(new hAJm.XAJd(endPoint + along + across, endPoint + along - across));
             segments.Add(new hAJm.XAJd(endPoint + along - across, endPoint - along - across));
-            var paths = new List<List<fAJO.cAJU>>();
+            var paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(segments);
 
             return paths;
         }
 
-        private void AddInnerCircle(global::Quaratia.Geometry.Vector2D point, List<List<fAJO.cAJU>> paths)
+        private void AddInnerCircle(global::Quaratia.Geometry.Vector2D point, List<List<global::PathGeometry.PathSegment>> paths)
         {
             // Inner radius 2.5 - RAiZ / 2, against outer 2.5 + RAiZ / 2. For RAiZ 5 or more it is
             // not positive and no inner circle is added. The last PAJz argument differs from
@@ -635,11 +635,11 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateCircle(global::Quaratia.Geometry.Vector2D point)
+        private List<List<global::PathGeometry.PathSegment>> CreateCircle(global::Quaratia.Geometry.Vector2D point)
         {
             double radius = 2.5 + this.RAiZ / 2.0;
-            List<fAJO.cAJU> circle = oAJZ.dAJX.PAJz(point, radius, true);
-            List<List<fAJO.cAJU>> paths = new List<List<fAJO.cAJU>>();
+            List<global::PathGeometry.PathSegment> circle = oAJZ.dAJX.PAJz(point, radius, true);
+            List<List<global::PathGeometry.PathSegment>> paths = new List<List<global::PathGeometry.PathSegment>>();
             paths.Add(circle);
 
             return paths;
@@ -651,7 +651,7 @@ namespace HAiF
         /// strokeSegments, without that closing segment, reach WMVd. path must not be empty,
         /// because First and Last throw on an empty list.
         /// </summary>
-        protected System.Collections.Generic.List<fAJO.cAJU> KAiv(System.Collections.Generic.List<CAed.aAet> path)
+        protected System.Collections.Generic.List<global::PathGeometry.PathSegment> KAiv(System.Collections.Generic.List<CAed.aAet> path)
         {
             List<nA0X.BA0W> strokeSegments = path.Select(x => new nA0X.BA0W(x)).ToList();
             global::Quaratia.Geometry.Vector2D lastPoint = path.Last().SAJr;
@@ -683,8 +683,8 @@ namespace HAiF
             object arrow, double lengthW, out global::Quaratia.Geometry.Vector2D vec)
         {
             global::Quaratia.Geometry.Vector2D point = SAi0(
-                ((nA0X.BA0W)arrow).cA0u(0).Select<CARt.FARw, fAJO.cAJU>(x => x.jA6x),
-                lengthW, out vec, out fAJO.cAJU segment);
+                ((nA0X.BA0W)arrow).cA0u(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
+                lengthW, out vec, out global::PathGeometry.PathSegment segment);
 
             double len = vec.Length();
             vec = vec / len;
@@ -722,10 +722,10 @@ namespace HAiF
         /// are wA5i and lastPath_ stays null. A lengthW of 0 lands on the first segment at
         /// parameter 0.
         /// </summary>
-        protected static global::Quaratia.Geometry.Vector2D SAi0(System.Collections.Generic.IEnumerable<fAJO.cAJU> list,
+        protected static global::Quaratia.Geometry.Vector2D SAi0(System.Collections.Generic.IEnumerable<global::PathGeometry.PathSegment> list,
             double lengthW,
             out global::Quaratia.Geometry.Vector2D vec,
-            out fAJO.cAJU lastPath_)
+            out global::PathGeometry.PathSegment lastPath_)
         {
             lastPath_ = null;
             foreach (var segment in list)
@@ -759,8 +759,8 @@ namespace HAiF
         protected static global::Quaratia.Geometry.Vector2D vAiW(object pnt_, double val_, out global::Quaratia.Geometry.Vector2D pnt2_)
         {
             global::Quaratia.Geometry.Vector2D point = SAi0(
-                ((nA0X.BA0W)pnt_).VA0S(0).Select<CARt.FARw, fAJO.cAJU>(x => x.jA6x),
-                val_, out pnt2_, out fAJO.cAJU segment);
+                ((nA0X.BA0W)pnt_).VA0S(0).Select<CARt.FARw, global::PathGeometry.PathSegment>(x => x.jA6x),
+                val_, out pnt2_, out global::PathGeometry.PathSegment segment);
 
             pnt2_ = -pnt2_ / pnt2_.Length();
 
@@ -773,7 +773,7 @@ namespace HAiF
         /// backward and is not normalised. If the list runs out, wA5i is returned and path_ stays
         /// null.
         /// </summary>
-        protected static global::Quaratia.Geometry.Vector2D EAiX(List<fAJO.cAJU> list_, double d_, out global::Quaratia.Geometry.Vector2D pnt3_, out fAJO.cAJU path_)
+        protected static global::Quaratia.Geometry.Vector2D EAiX(List<global::PathGeometry.PathSegment> list_, double d_, out global::Quaratia.Geometry.Vector2D pnt3_, out global::PathGeometry.PathSegment path_)
         {
             path_ = null;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using CARt;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using HAiF;
 using nA0X;
 using oA6g;

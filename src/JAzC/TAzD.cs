@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Platform; using static AAfl.ShapePath; using nA8X = iA8Z.nA8X; using fAJO; using XAJd = hAJm.XAJd; using dAPE = global::Quaratia.Geometry.Vector2D; using oAJZ; using CA2X; using SVST; using gAg0; using pA5n = global::Geometry.Rect; using NMgO; using NA5v;
+using Quaratia.Platform; using static AAfl.ShapePath; using nA8X = iA8Z.nA8X; using cAJU = global::PathGeometry.PathSegment; using XAJd = hAJm.XAJd; using dAPE = global::Quaratia.Geometry.Vector2D; using oAJZ; using CA2X; using SVST; using gAg0; using pA5n = global::Geometry.Rect; using NMgO; using NA5v;
 
 namespace JAzC
 {
@@ -223,7 +223,7 @@ namespace JAzC
 
 			var segments = BuildSegments(inset, corners, true).ToList();
 			// The reversed outline produces the opposite winding, for the inner edge.
-			var ordered = reverse ? cAJU.mAJM<nA8X>(segments) : segments;
+			var ordered = reverse ? cAJU.ReverseAll<nA8X>(segments) : segments;
 
 			return ordered.Where(segment => !segment.yFNE(0.01)).ToList();
 		}

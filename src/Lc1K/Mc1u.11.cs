@@ -197,7 +197,7 @@ namespace Lc1K
         {
             double zoom = Zoom;
             Hcsj().aOYN(vcsg() * zoom);
-            Hcsj().LOYA(lciS * zoom);
+            Hcsj().ContentSize = lciS * zoom;
             SizeD size = dcsL();
             HciR.JO9W(size.SizeMove(vcsg()) * zoom);
             // The ratio of new to old ruler zoom rescales the stored ruler range. Example: going

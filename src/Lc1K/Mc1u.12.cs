@@ -381,12 +381,12 @@ namespace Lc1K {
         public global::Geometry.Rect ycT3()
         {
             // The same rectangle as ncTE, but divided by BcTy to give unscaled coordinates.
-            return Hcsj().uOY1() / BcTy();
+            return Hcsj().ViewportBounds / BcTy();
         }
 
         public global::Geometry.Rect ncTE()
         {
-            return Hcsj().uOY1();
+            return Hcsj().ViewportBounds;
         }
 
         public void JcMc(xcSS.tcSZ item)

@@ -238,7 +238,7 @@ namespace Lc1K
 
         private global::Geometry.Rect wcUr(iA1F.HA1L style)
         {
-            global::Geometry.Rect bounds = Hcsj().uOY1() / BcTy();
+            global::Geometry.Rect bounds = Hcsj().ViewportBounds / BcTy();
             global::Geometry.Size2D size = hcUA();
             // With a positive height, the background takes that size and its top is clamped to at
             // least 0.
@@ -346,7 +346,7 @@ namespace Lc1K
                 // FitToContent uses the visible area in unscaled units; otherwise the
                 // placeholder's own rectangle is used.
                 global::Geometry.Rect bounds = placeholder.FitToContent ?
-                    Hcsj().uOY1() / BcTy() : placeholder.Rect.mA4m();
+                    Hcsj().ViewportBounds / BcTy() : placeholder.Rect.mA4m();
                 placeholder.HyDN(target, bounds, master);
             }
         }
@@ -415,7 +415,7 @@ namespace Lc1K
                 target = ucU9(graphics);
                 using (vcOf(target, true))
                 {
-                    repeatingDiagram.Repeater.gy5L(target, Hcsj().uOY1() / BcTy(), true, true);
+                    repeatingDiagram.Repeater.gy5L(target, Hcsj().ViewportBounds / BcTy(), true, true);
                 }
             }
         }

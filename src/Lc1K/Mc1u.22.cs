@@ -196,7 +196,7 @@ namespace Lc1K
 				}
 				jcYw = AcBj.wICE(Rc92(), ScY5);
 				// The drag allows both Copy and Move. The drop target decides which one happens.
-				Hcsj().kFrt(AcBj.wICE(Rc92(), ScY5), AxDragDropEffects.Copy | AxDragDropEffects.Move);
+				Hcsj().DoDragDrop(AcBj.wICE(Rc92(), ScY5), AxDragDropEffects.Copy | AxDragDropEffects.Move);
 			}
 			// The state is cleared after kFrt returns, so whatever happened during the drag is
 			// discarded.

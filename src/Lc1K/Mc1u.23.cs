@@ -5,20 +5,20 @@ namespace Lc1K {
   public partial class Mc1u : WUWq.GridDefinition {
 
     public void CcL0(BMwZ.mMwX newCursor) {
-      Hcsj().lOiX(newCursor, false);
+      Hcsj().SetCursor(newCursor, false);
     }
 
     public void EcLW() {
-      Hcsj().COiZ();
+      Hcsj().ResetCursor();
     }
 
     public void JcLX() {
-      Hcsj().uFr3();
+      Hcsj().HideToolTip();
     }
 
     public void jcbs(BMwZ.mMwX cursor) {
       HciR.Cursor = cursor;
-      Hcsj().FOiW();
+      Hcsj().UpdateCursor();
     }
 
     void FcLZ() {
@@ -217,7 +217,7 @@ namespace Lc1K {
     }
 
     public void KcLD() {
-      var viewport = Hcsj().uOY1();
+      var viewport = Hcsj().ViewportBounds;
       var screenMouseLocationlx = dcYf;
 
       if ((rcjM() || dcsK()) && !viewport.Contains(screenMouseLocationlx)) {
@@ -358,7 +358,7 @@ namespace Lc1K {
     }
 
     public bool YcL5() {
-      var WorkArea = Hcsj().BFxx();
+      var WorkArea = Hcsj().ViewportSize;
       double heightChange = WorkArea.Height;
 
       // Scrolls one work-area height minus an overlap of a tenth of it, held within 20..150. For
@@ -368,7 +368,7 @@ namespace Lc1K {
     }
 
     public bool ScL4() {
-      var WorkArea = Hcsj().BFxx();
+      var WorkArea = Hcsj().ViewportSize;
       double heightChange = WorkArea.Height;
 
       ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(0d, heightChange - global::Utilities.Numerics.NumericExtensions.Clamp(heightChange / 10d, 20d, 150d));
@@ -376,7 +376,7 @@ namespace Lc1K {
     }
 
     public bool TcL8() {
-      var WorkArea = Hcsj().BFxx();
+      var WorkArea = Hcsj().ViewportSize;
       double widthChange = WorkArea.Width;
 
       ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(widthChange - global::Utilities.Numerics.NumericExtensions.Clamp(widthChange / 10d, 20d, 150d), 0d);
@@ -384,7 +384,7 @@ namespace Lc1K {
     }
 
     public bool dcLJ() {
-      var WorkArea = Hcsj().BFxx();
+      var WorkArea = Hcsj().ViewportSize;
       double widthChange = WorkArea.Width;
 
       ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(widthChange - global::Utilities.Numerics.NumericExtensions.Clamp(widthChange / 10d, 20d, 150d), 0d);

@@ -353,7 +353,7 @@ namespace Lc1K
 
 		internal void kcOr(global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
-			this.McUP(this.iciB, new global::Geometry.Rect?(centerPoint ?? this.Hcsj().uOY1()));
+			this.McUP(this.iciB, new global::Geometry.Rect?(centerPoint ?? this.Hcsj().ViewportBounds));
 		}
 
 		public void qcOg(global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))

@@ -83,7 +83,7 @@ namespace Lc1K
             McsB(JUpJ.XUpz(HciR, Client.KLnS()));
             HciR.Size = dcsL();
             Hcsj().Scrolled += ocOH;
-            Hcsj().kOYh(ucO9);
+            Hcsj().Layout += ucO9;
             // The same two options are passed to both calls.
             bUWD(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
             iUWR(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
@@ -314,7 +314,7 @@ namespace Lc1K
             pA5n bounds = Diagram.Bounds;
             double offsetX = 0.0;
             double offsetY = 0.0;
-            Size2D size = PAZt.EASg(Hcsj().BFxx(), layout);
+            Size2D size = PAZt.EASg(Hcsj().ViewportSize, layout);
             // Only a page narrower than the measured layout moves it: offset is half the spare
             // width, e.g. layout 800 wide on a 600 page shifts by (800-600)/2 = 100; a wider page
             // leaves 0.

@@ -324,7 +324,7 @@ namespace Lc1K
                     // Scrolling and the other view event both mark the view as moved;
                     // DetachViewHandlers removes the same pair.
                     Editor.Hcsj().Scrolled += OnViewMoved;
-                    Editor.Hcsj().kOYh(OnViewMoved);
+                    Editor.Hcsj().Layout += OnViewMoved;
                 }
             }
 
@@ -333,7 +333,7 @@ namespace Lc1K
                 if (Editor.Hcsj() != null)
                 {
                     Editor.Hcsj().Scrolled -= OnViewMoved;
-                    Editor.Hcsj().pOYo(OnViewMoved);
+                    Editor.Hcsj().Layout -= OnViewMoved;
                 }
             }
 

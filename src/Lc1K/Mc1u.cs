@@ -311,7 +311,7 @@ namespace Lc1K
             iciB = new gVTb(this, lLQ0.ELQe.ULf1(194956), lcUU, true, false);
             aciY = new gVTb(this, lLQ0.ELQe.ULf1(16560), Vc16, true, false);
             cci3 = new gVTb(this, lLQ0.ELQe.ULf1(194980), sc1P, false, false);
-            Hcsj().YOYJ = cci3;
+            Hcsj().InvalidationRecorder = cci3;
         }
 
         private void Ec17()
@@ -392,7 +392,7 @@ namespace Lc1K
 
         private void Mc1R(xAkU.PAk1 graphics)
         {
-            global::Geometry.Rect viewport = Hcsj().uOY1();
+            global::Geometry.Rect viewport = Hcsj().ViewportBounds;
             // A 3x3 marker at the diagram origin is mapped to screen space; only its position is
             // used to place the two guide lines.
             global::Geometry.Rect marker = new global::Geometry.Rect(0d, 0d, 3d, 3d);
@@ -528,9 +528,9 @@ namespace Lc1K
             Cc1z(sender, args);
             // The host paint step is forwarded only when the host has a canvas and a non-empty
             // collection.
-            if (Hcsj().YOYJ != null && !eVaz.mVap.owv(Hcsj().YO3F))
+            if (Hcsj().InvalidationRecorder != null && !eVaz.mVap.owv(Hcsj().Callouts))
             {
-                Hcsj().xOB9(args);
+                Hcsj().PaintCallouts(args);
             }
         }
 

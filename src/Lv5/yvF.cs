@@ -157,9 +157,9 @@ namespace Lv5
                     // A single sign-on redirect with a usable target is handed to a separate flow.
                     // The dialog stays open only if that flow is cancelled; otherwise it closes
                     // with no error shown.
-                    if (result.ErrorType == Quaratia.International.ValderoErrorType.SamlRedirectToIdp && hUM.aUs.Y2qf(result.Dc0r()))
+                    if (result.ErrorType == Quaratia.International.ValderoErrorType.SamlRedirectToIdp && hUM.aUs.Y2qf(result.GetAdminEmail()))
                     {
-                        if (new yT8.HTa(G7ye()).u7WE(result.Dc0r(), b7y5.Text) == Quaratia.Platform.AxDialogResult.Cancel)
+                        if (new yT8.HTa(G7ye()).u7WE(result.GetAdminEmail(), b7y5.Text) == Quaratia.Platform.AxDialogResult.Cancel)
                         {
                             C7yn();
                             e.nq3w(true);
@@ -172,9 +172,9 @@ namespace Lv5
                     e.nq3w(true);
                     // For hosted and on-premises servers, the generic no-response text is replaced
                     // by the dialog's own message.
-                    string message = UsesCustomServer && result.FcNX() == rfc.RfL.e2yK(Quaratia.International.ValderoErrorType.ServerNoResponse, "", "")
+                    string message = UsesCustomServer && result.GetMessage() == rfc.RfL.e2yK(Quaratia.International.ValderoErrorType.ServerNoResponse, "", "")
                         ? _serverNoResponseMessage
-                        : result.FcNX();
+                        : result.GetMessage();
                     // During sign-up, email and password errors go next to their fields and the
                     // general error label is left unchanged.
                     if (IsSignUpMode)

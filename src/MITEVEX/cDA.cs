@@ -27,7 +27,7 @@ namespace MITEVEX
             var left = Math.Max(x.X, Host.ScrollLocation.X);
 
             var width =
-                Host.BFxx().Width -
+                Host.ViewportSize.Width -
                 (left - Host.ScrollLocation.X + h7t().HLZK());
 
             return new global::Geometry.Rect(

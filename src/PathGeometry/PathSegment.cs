@@ -175,7 +175,7 @@ namespace PathGeometry
 					PathSegment current = enumerator2.Current;
 					if (!current.mAJg.IsZero)
 					{
-						current.SAJr.IsZero;
+						_ = current.SAJr.IsZero;
 					}
 				}
 			}
@@ -229,5 +229,10 @@ namespace PathGeometry
 		{
 			return double.NaN;
 		}
+
+		/// <summary>
+		/// The segment's bounds, as IFNm computes and caches them.
+		/// </summary>
+		public pA5n Bounds => IFNm();
 	}
 }

@@ -38,6 +38,7 @@ namespace PtI
         void Exit();
         string WClC();
         void dClV(string path);
+        void wClw(string fileName, string arguments);
         RUk.lUN pClX(Quaratia.GarbageCollection.GCLevel level);
         bool WClB(System.IO.FileInfo info);
         System.IO.Stream WClT();

@@ -1,104 +1,104 @@
-using Quaratia.Events;
-using Quaratia.Interface;
-using Quaratia.NewPopup;
+using Hjg.Pngcs;
+using Hjg.Pngcs.Chunks;
 using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using stp;
-using AxSize = global::Geometry.Size2D;
 
 namespace PtU
 {
 	/// <summary>
 	/// Tracks the live controller of each popup container, plus the windowless control host that
-	/// opened it, and wires container events to those controllers.
+	/// opened it, and wires container events to those controllers. Build C's popup part of the
+	/// platform services (ixjn.Fxjf): the containers are nfA.afH, the controllers RtD.Dte.
 	/// </summary>
 	public abstract class PopupHandlerBackend
 	{
-		private readonly LinkMap<PopupContainerInfo, PopupControllerBase> PopupMap;
+		private readonly TwoWayCollections.TwoWayDictionary<nfA.afH, RtD.Dte> PopupMap;
 
-		private readonly LinkMap<WindowlessControlHost, PopupControllerBase> WindowlessPopupMap;
+		private readonly TwoWayCollections.TwoWayDictionary<tn0.Vnt, RtD.Dte> WindowlessPopupMap;
 
-		private Location dragLocation;
+		private global::Geometry.Vector2D dragLocation;
 		protected bool isProcessCommandKey;
 
-        protected abstract PopupControllerBase CreatePopupController(PopupContainerInfo containerInfo, Location location);
+        protected abstract RtD.Dte CreatePopupController(nfA.afH containerInfo, global::Geometry.Vector2D location);
 
-        protected abstract void InitPopupController(PopupControllerBase controller);
+        protected abstract void InitPopupController(RtD.Dte controller);
 
-		protected abstract void BringDependantWindow(PopupControllerBase controller);
+		protected abstract void BringDependantWindow(RtD.Dte controller);
 
-		protected abstract void RefreshWindow(PopupControllerBase controller);
+		protected abstract void RefreshWindow(RtD.Dte controller);
 
-		public abstract void ActivateForm(ClientOptionFlag flag);
+		public abstract void ActivateForm(bxT8.rxTa flag);
 
-		public abstract Stream PrepareStreamForImage(Stream xformedStream, AxImageFormat srcFormat, AxSize imageSize, AxImageFormat dstFormat);
+		public abstract Stream PrepareStreamForImage(Stream xformedStream, AxImageFormat srcFormat, global::Quaratia.SizeD imageSize, AxImageFormat dstFormat);
 
-		public PopupParent GetPopupParentFromControlHost(WindowlessControlHost controlHost)
+		public GnV.JnP GetPopupParentFromControlHost(tn0.Vnt controlHost)
 		{
 			// A control host with no open popup yields null rather than throwing.
 			if (!WindowlessPopupMap.ContainsKey(controlHost))
 			{
 				return null;
 			}
-			return PopupMap.GetKeyFromValue(WindowlessPopupMap[controlHost]).GetParent();
+			return PopupMap.GetKeyFromValue(WindowlessPopupMap[controlHost]).gsxe();
 		}
 
-		public void AddPopup(PopupContainerInfo containerInfo, Location location, WindowlessControlHost controlHost = null)
+		public void AddPopup(nfA.afH containerInfo, global::Geometry.Vector2D location, tn0.Vnt controlHost = null)
 		{
 			// The indexer is expected to yield null for an unknown container, since that result is
 			// tested here.
-			PopupControllerBase existingController = PopupMap[containerInfo];
+			RtD.Dte existingController = PopupMap[containerInfo];
 			if (existingController != null)
 			{
-				Logger.LogMessage(StringResources.Get(385262) + (containerInfo.GetName() ?? StringResources.Get(31236)) + StringResources.Get(13720) + DateTime.Now.ToString() + StringResources.Get(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
+				aUS.hUM.QTmn(wxDc.FxDB.bJku(385262) + (containerInfo.vsRA() ?? wxDc.FxDB.bJku(31236)) + wxDc.FxDB.bJku(13720) + DateTime.Now.ToString() + wxDc.FxDB.bJku(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
 				// The replacing flag is set only while the old controller is torn down, so closing
 				// handlers can tell a replacement from a real close.
-				containerInfo.SetReplacing(true);
+				containerInfo.Csxw(true);
 				RemovePopupController(existingController);
-				containerInfo.SetReplacing(false);
+				containerInfo.Csxw(false);
 			}
-			PopupControllerBase popupControllerBase = CreatePopupController(containerInfo, location);
+			RtD.Dte popupControllerBase = CreatePopupController(containerInfo, location);
 			// The new host forwards context menus to the opening control's host when there is one.
-			popupControllerBase.WindowlessControlHost.InitWindowEvent(new ContainerPopupHost(containerInfo, controlHost?.GetPopupHost()));
+			popupControllerBase.WindowlessControlHost.InitWindowEvent(new ContainerPopupHost(containerInfo, controlHost?.FsVc()));
 			if (controlHost != null)
 			{
 				WindowlessPopupMap[controlHost] = popupControllerBase;
 			}
-			if (containerInfo.GetParent() != null)
+			if (containerInfo.gsxe() != null)
 			{
-				// Only the first open popup whose parent owns this id is told of the new window.
-				foreach (PopupContainerInfo key in PopupMap.Keys)
+				// Only the first open popup whose content holds the new popup's owner is told of
+				// the new window.
+				foreach (nfA.afH key in PopupMap.Keys)
 				{
-					if (!containerInfo.GetParent().IsParentOf(key.GetId()))
+					if (!containerInfo.gsxe().IsDescendantOf(key.gsxS()))
 					{
 						continue;
 					}
-					key.RaiseRegisterContainerWindow(new WindowIdEventArgs(containerInfo.GetId()));
+					key.bsRf(new tvx.evs(containerInfo.gsxS()));
 					break;
 				}
 			}
 			// The creation trace and the container's time and tick count match the duplicate
 			// message above.
-			containerInfo.SetCreationTrace(DateTime.Now.ToString() + StringResources.Get(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
+			containerInfo.ssRj(DateTime.Now.ToString() + wxDc.FxDB.bJku(222150) + Environment.TickCount + Environment.NewLine + Environment.StackTrace);
 			PopupMap[containerInfo] = popupControllerBase;
-			containerInfo.CloseRequest += HandleContainerInfoCloseRequest;
-			containerInfo.Changed += HandleContainerInfoChanged;
-			containerInfo.CloseOnOuterMouseClickChanged += HandleCloseOnOuterMouseClickChanged;
-			containerInfo.RegisterContainerWindow += HandleRegisterContainerWindow;
-			containerInfo.LocationChanged += HandleContainerInfoLocationChanged;
+			containerInfo.QsaZ(HandleContainerInfoCloseRequest);
+			containerInfo.zsaH(HandleContainerInfoChanged);
+			containerInfo.QsaD(HandleCloseOnOuterMouseClickChanged);
+			containerInfo.OsaE(HandleRegisterContainerWindow);
+			containerInfo.usa8(HandleContainerInfoLocationChanged);
 			popupControllerBase.VisibleChanged += HandlePopupVisibleChanged;
 			// Drag handlers are attached only for draggable containers and are not detached on
 			// removal.
-			if (containerInfo.IsDraggable)
+			if (containerInfo.zsiP)
 			{
-				containerInfo.DragMove += HandleDragMove;
-				containerInfo.DragStart += StartDragPopup;
+				containerInfo.Usa2(HandleDragMove);
+				containerInfo.Gsae(StartDragPopup);
 			}
 			InitPopupController(popupControllerBase);
-			IPopup popup = containerInfo.GetPopup();
+			LO1.jO5 popup = containerInfo.lsa0();
 			if (popup == null)
 			{
 				return;
@@ -106,56 +106,56 @@ namespace PtU
 			popup.Start();
 		}
 
-        private void HandleDragMove(object sender, LocationEventArgs e)
+        private void HandleDragMove(object sender, QvZ.Sv4 e)
         {
-            // Releasing the left button ends the drag; dragLocation stays NULL until the next
+            // Releasing the left button ends the drag; dragLocation stays NaN until the next
             // DragStart.
-            if (!MouseButtonState.Left(e.GetButtons()))
+            if (!G2e.a2K.Left(e.HvP5()))
             {
-                dragLocation = Location.NULL;
+                dragLocation = global::Geometry.Vector2D.NaN;
                 return;
             }
             // Movement under 4 units from the start point does not start a drag, so a plain click
             // does not move the popup.
-            if (dragLocation.IsNull() || GeometryUtil.Distance(dragLocation, e.Location) < 4d)
+            if (dragLocation.IsNaN() || exQj.dxQC.xmrq(dragLocation, e.Location) < 4d)
             {
                 return;
             }
-            PopupContainerInfo containerInfo = (PopupContainerInfo)sender;
-            PopupControllerBase popupControllerBase = PopupMap.ContainsKey(containerInfo) ? PopupMap[containerInfo] : null;
+            nfA.afH containerInfo = (nfA.afH)sender;
+            RtD.Dte popupControllerBase = PopupMap.ContainsKey(containerInfo) ? PopupMap[containerInfo] : null;
             if (popupControllerBase != null)
             {
                 popupControllerBase.DragPopup();
             }
         }
 
-        private void StartDragPopup(object sender, LocationEventArgs e)
+        private void StartDragPopup(object sender, QvZ.Sv4 e)
         {
             dragLocation = e.Location;
         }
 
-		public Location GetPopupWindowLocation(PopupContainerInfo popup)
+		public global::Geometry.Vector2D GetPopupWindowLocation(nfA.afH popup)
 		{
-			// Unknown popups give Location.EMPTY.
-			PopupControllerBase popupControllerBase = PopupMap[popup];
+			// Unknown popups give the zero point.
+			RtD.Dte popupControllerBase = PopupMap[popup];
 			if (popupControllerBase != null)
 			{
 				return popupControllerBase.AxLocation;
 			}
-			return Location.EMPTY;
+			return global::Geometry.Vector2D.Zero;
 		}
 
 		private void HandleContainerInfoLocationChanged(object sender, EventArgs e)
 		{
-			PopupContainerInfo containerInfo = (PopupContainerInfo)sender;
-			PopupControllerBase popupControllerBase = PopupMap.ContainsKey(containerInfo) ? PopupMap[containerInfo] : null;
+			nfA.afH containerInfo = (nfA.afH)sender;
+			RtD.Dte popupControllerBase = PopupMap.ContainsKey(containerInfo) ? PopupMap[containerInfo] : null;
 			if (popupControllerBase != null)
 			{
-				popupControllerBase.AxLocation = containerInfo.GetLocation();
+				popupControllerBase.AxLocation = containerInfo.ysxK();
 			}
 		}
 
-		public void RemovePopup(WindowlessControlHost controlHost)
+		public void RemovePopup(tn0.Vnt controlHost)
 		{
 			if (WindowlessPopupMap.ContainsKey(controlHost))
 			{
@@ -163,17 +163,17 @@ namespace PtU
 			}
 		}
 
-		private void RemovePopupController(PopupControllerBase controller)
+		private void RemovePopupController(RtD.Dte controller)
 		{
 			// OnClosing runs before handlers are detached and the popup is hidden, so listeners
 			// still see a registered popup.
-			controller.ContainerInfo.OnClosing(EventArgs.Empty);
+			controller.ContainerInfo.GsR2(EventArgs.Empty);
 			controller.VisibleChanged -= HandlePopupVisibleChanged;
-			controller.ContainerInfo.CloseRequest -= HandleContainerInfoCloseRequest;
-			controller.ContainerInfo.CloseOnOuterMouseClickChanged -= HandleCloseOnOuterMouseClickChanged;
-			controller.ContainerInfo.Changed -= HandleContainerInfoChanged;
-			controller.ContainerInfo.RegisterContainerWindow -= HandleRegisterContainerWindow;
-			controller.ContainerInfo.LocationChanged -= HandleContainerInfoLocationChanged;
+			controller.ContainerInfo.SsaC(HandleContainerInfoCloseRequest);
+			controller.ContainerInfo.rsa7(HandleCloseOnOuterMouseClickChanged);
+			controller.ContainerInfo.nsaF(HandleContainerInfoChanged);
+			controller.ContainerInfo.jsaI(HandleRegisterContainerWindow);
+			controller.ContainerInfo.Esad(HandleContainerInfoLocationChanged);
 			// Handlers are removed first, so hiding the container and closing the popup do not
 			// call back into this class for a controller that is being removed.
 			controller.ContainerInfo.Visible = false;
@@ -186,14 +186,14 @@ namespace PtU
 
 		private void HandleCloseOnOuterMouseClickChanged(object sender, EventArgs e)
 		{
-			PopupContainerInfo containerInfo = (PopupContainerInfo)sender;
-			PopupMap[containerInfo].CloseOnOuterMouseClick = containerInfo.IsCloseOnOuterMouseClick();
+			nfA.afH containerInfo = (nfA.afH)sender;
+			PopupMap[containerInfo].CloseOnOuterMouseClick = containerInfo.lsxq();
 		}
 
-        private void HandleRegisterContainerWindow(object sender, WindowIdEventArgs e)
+        private void HandleRegisterContainerWindow(object sender, tvx.evs e)
         {
-            PopupControllerBase popupControllerBase = PopupMap[(PopupContainerInfo)sender];
-            popupControllerBase.AddWindow(e.GetWindowId());
+            RtD.Dte popupControllerBase = PopupMap[(nfA.afH)sender];
+            popupControllerBase.AddWindow(e.nvgd());
         }
 
         public virtual void OpenInBrowser(string url, Browser browser)
@@ -203,7 +203,7 @@ namespace PtU
             {
                 return;
             }
-            Dictionary<Browser, string> browserPaths = AppPlatform.Current().GetBrowserPaths();
+            Dictionary<Browser, string> browserPaths = AppRuntime.AppHost.Services.PClq();
             if (!browserPaths.ContainsKey(browser))
             {
                 // A browser with no known path falls back to the default browser.
@@ -211,20 +211,20 @@ namespace PtU
             }
             if (browser == Browser.Default)
             {
-                AppPlatform.Current().OpenWithDefaultBrowser(url);
+                AppRuntime.AppHost.Services.dClV(url);
                 return;
             }
             // Quotes are escaped because the URL is passed between quote strings as a single
             // process argument; a null URL gives an empty argument.
             string safeUrl = url?.Replace("\"", "%22");
-            AppPlatform.Current().StartProcess(browserPaths[browser], StringResources.Get(38276) + safeUrl + StringResources.Get(38276));
+            AppRuntime.AppHost.Services.wClw(browserPaths[browser], wxDc.FxDB.bJku(38276) + safeUrl + wxDc.FxDB.bJku(38276));
         }
 
 		/// <summary>
 		/// The flag is set to true after activation, so any command keys raised during ActivateForm
 		/// see the earlier value unless resetFlag clears it first.
 		/// </summary>
-		public void ActivatePopupForm(ClientOptionFlag flag, bool resetFlag = false)
+		public void ActivatePopupForm(bxT8.rxTa flag, bool resetFlag = false)
 		{
 			if (resetFlag)
 			{
@@ -234,7 +234,7 @@ namespace PtU
 			isProcessCommandKey = true;
 		}
 
-		public void ActivateFormUnflagged(ClientOptionFlag flag)
+		public void ActivateFormUnflagged(bxT8.rxTa flag)
 		{
 			isProcessCommandKey = false;
 			ActivateForm(flag);
@@ -243,7 +243,7 @@ namespace PtU
 		public static string CleanText(object value)
 		{
 			// Throws if the value is not a string or is null.
-			return ((string)value).Replace(StringResources.Get(385384), "").Trim();
+			return ((string)value).Replace(wxDc.FxDB.bJku(385384), "").Trim();
 		}
 
         #region Helper Functions
@@ -251,7 +251,7 @@ namespace PtU
         /// Writes an 8-bit indexed PNG whose PLTE holds RGB and whose tRNS holds alpha for each
         /// palette entry.
         /// </summary>
-        protected ImageResource EncodeIndexedPng(byte[] indexedPixels, LiqPalette palette, int width, int height)
+        protected BmV.ImageAsset EncodeIndexedPng(byte[] indexedPixels, LiqPalette palette, int width, int height)
 		{
 			MemoryStream memoryStream = new MemoryStream();
 			// 8 bits per index allows up to 256 entries, the fixed size of LiqPalette.Entries.
@@ -286,12 +286,12 @@ namespace PtU
 				pngWriter.WriteRowByte(row, rowIndex);
 			}
 			pngWriter.End();
-			return new ImageResource(memoryStream, StringResources.Get(2594), null, true);
+			return new BmV.ImageAsset(memoryStream, wxDc.FxDB.bJku(2594), null, true);
 		}
 
 		private void HandlePopupVisibleChanged(object sender, EventArgs e)
 		{
-			PopupControllerBase popupControllerBase = (PopupControllerBase)sender;
+			RtD.Dte popupControllerBase = (RtD.Dte)sender;
 			// Hiding a popup removes it for good; it is not kept for reuse.
 			if (!popupControllerBase.Visible)
 			{
@@ -301,7 +301,7 @@ namespace PtU
 
 		private void HandleContainerInfoCloseRequest(object sender, EventArgs e)
 		{
-			PopupContainerInfo containerInfo = (PopupContainerInfo)sender;
+			nfA.afH containerInfo = (nfA.afH)sender;
 			if (PopupMap.ContainsKey(containerInfo))
 			{
 				RemovePopupController(PopupMap[containerInfo]);
@@ -310,11 +310,11 @@ namespace PtU
 
         private void HandleContainerInfoChanged(object sender, EventArgs eventArgs)
         {
-            PopupContainerInfo containerInfo = (PopupContainerInfo)sender;
+            nfA.afH containerInfo = (nfA.afH)sender;
             BringDependantWindow(PopupMap[containerInfo]);
             // BringDependantWindow runs on every change; a refresh only when the container asks
             // for one.
-            if (!containerInfo.NeedsRefresh())
+            if (!containerInfo.fsxY())
             {
                 return;
             }
@@ -323,9 +323,9 @@ namespace PtU
 
         protected PopupHandlerBackend()
         {
-            PopupMap = new LinkMap<PopupContainerInfo, PopupControllerBase>();
-            WindowlessPopupMap = new LinkMap<WindowlessControlHost, PopupControllerBase>();
-            dragLocation = Location.NULL;
+            PopupMap = new TwoWayCollections.TwoWayDictionary<nfA.afH, RtD.Dte>();
+            WindowlessPopupMap = new TwoWayCollections.TwoWayDictionary<tn0.Vnt, RtD.Dte>();
+            dragLocation = global::Geometry.Vector2D.NaN;
         }
 
 		protected struct LiqPalette

@@ -94,7 +94,7 @@ namespace QMVN
       {
          return value < 0 || global::Utilities.Numerics.NumericExtensions.IsZero(value, 1.0E-05);
       }
-      private void AppendFigureOutlines(List<List<nA0X.BA0W>> figures, int index, List<List<fAJO.cAJU>> outlines, List<List<fAJO.cAJU>> fills, List<List<CAed.aAet>> vertices)
+      private void AppendFigureOutlines(List<List<nA0X.BA0W>> figures, int index, List<List<global::PathGeometry.PathSegment>> outlines, List<List<global::PathGeometry.PathSegment>> fills, List<List<CAed.aAet>> vertices)
       {
          List<nA0X.BA0W> figure = figures[index];
          if (!eVaz.mVap.yV7Q<nA0X.BA0W>(figure))
@@ -141,7 +141,7 @@ namespace QMVN
          // outline, and nothing is added to fills.
          if (isSmall)
          {
-            List<fAJO.cAJU> points = new List<fAJO.cAJU>();
+            List<global::PathGeometry.PathSegment> points = new List<global::PathGeometry.PathSegment>();
             List<nA0X.BA0W>.Enumerator pointEnumerator = figure.GetEnumerator();
             try
             {
@@ -150,8 +150,8 @@ namespace QMVN
                   nA0X.BA0W segment = pointEnumerator.Current;
                   // Each segment is processed with itself and 1 before its eAWN points are read.
                   segment.wA0J(segment, 1);
-                  oMVg.bvb.nzf ??= new LVaf.gVah<CARt.FARw, fAJO.cAJU>(oMVg.bvb.nyv.oav);
-                  points.AddRange(eVaz.mVap.Select<CARt.FARw, fAJO.cAJU>((IEnumerable<CARt.FARw>)segment.eAWN, oMVg.bvb.nzf));
+                  oMVg.bvb.nzf ??= new LVaf.gVah<CARt.FARw, global::PathGeometry.PathSegment>(oMVg.bvb.nyv.oav);
+                  points.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>((IEnumerable<CARt.FARw>)segment.eAWN, oMVg.bvb.nzf));
                }
             }
             finally
@@ -166,8 +166,8 @@ namespace QMVN
          // results.
          nACI.XACV builder = new nACI.XACV(figures, index, size);
          builder.cACy();
-         outlines.AddRange((IEnumerable<List<fAJO.cAJU>>)builder.hACt(vertices));
-         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)builder.Fill());
+         outlines.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)builder.hACt(vertices));
+         fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)builder.Fill());
       }
       /// <summary>
       /// Same early-exit bounds test as in AppendFigureOutlines. It passes false rather than true
@@ -206,7 +206,7 @@ namespace QMVN
 
          return isSmall;
       }
-      private void AppendPathOutline(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills, List<List<fAJO.cAJU>> outlines)
+      private void AppendPathOutline(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> fills, List<List<global::PathGeometry.PathSegment>> outlines)
       {
          int lastIndex = eVaz.mVap.Last<nA0X.BA0W>((IList<nA0X.BA0W>)segments).YAJV;
          int firstIndex = eVaz.mVap.First<nA0X.BA0W>((IEnumerable<nA0X.BA0W>)segments).YAJV;
@@ -218,9 +218,9 @@ namespace QMVN
          // side is 1 when TAgu(false) is false and 0 otherwise. It picks which offset side is used
          // below.
          int side = !lMIY().TAgu(false) ? 1 : 0;
-         List<fAJO.cAJU> outline;
-         List<List<fAJO.cAJU>> edges;
-         List<List<fAJO.cAJU>> boundaries;
+         List<global::PathGeometry.PathSegment> outline;
+         List<List<global::PathGeometry.PathSegment>> edges;
+         List<List<global::PathGeometry.PathSegment>> boundaries;
          if (isPath)
          {
             fMIr(shapes, lastIndex, firstIndex, 1);
@@ -229,27 +229,27 @@ namespace QMVN
                if (solid)
                {
                   fMIr(shapes, lastIndex, firstIndex, 0);
-                  List<List<fAJO.cAJU>> sides = new List<List<fAJO.cAJU>>();
+                  List<List<global::PathGeometry.PathSegment>> sides = new List<List<global::PathGeometry.PathSegment>>();
                   sides.Add(pMVQ(segments, false, true, 0, zMI0));
                   sides.Add(pMVQ(segments, true, true, 0, zMI0));
                   edges = sides;
                   // The two side outlines are normalised with UMIg and EMII before being combined,
                   // and only a non-empty result reaches fills.
-                  UMIg<fAJO.cAJU>(ref edges);
-                  EMII<fAJO.cAJU>(edges);
-                  if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(edges))
+                  UMIg<global::PathGeometry.PathSegment>(ref edges);
+                  EMII<global::PathGeometry.PathSegment>(edges);
+                  if (eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(edges))
                   {
-                     fills.AddRange((IEnumerable<List<fAJO.cAJU>>)fAkD.HAk7.JA7E(edges));
+                     fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)fAkD.HAk7.JA7E(edges));
                   }
                }
                else
                {
-                  boundaries = new List<List<fAJO.cAJU>>();
+                  boundaries = new List<List<global::PathGeometry.PathSegment>>();
                   AppendBoundaryOutlines(segments, boundaries, true);
-                  fills.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+                  fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)boundaries);
                }
             }
-            List<fAJO.cAJU> pathOutline;
+            List<global::PathGeometry.PathSegment> pathOutline;
             // A non-solid stroke uses the iMIF stroke polygon as the outline. A solid one uses the
             // offset outline for the chosen side.
             if (!solid)
@@ -261,18 +261,18 @@ namespace QMVN
                pathOutline = pMVQ(segments, true, true, side, zMI0);
             }
             outline = pathOutline;
-            outlines.Add(fAJO.cAJU.mAJM<fAJO.cAJU>(outline));
+            outlines.Add(global::PathGeometry.PathSegment.ReverseAll<global::PathGeometry.PathSegment>(outline));
             return;
          }
-         List<fAJO.cAJU> stroke = iMIF(shapes, firstIndex, lastIndex);
+         List<global::PathGeometry.PathSegment> stroke = iMIF(shapes, firstIndex, lastIndex);
          // Without a stroke polygon there is nothing to outline, so no outlines or fills are
          // added.
-         if (!eVaz.mVap.yV7Q<fAJO.cAJU>(stroke))
+         if (!eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(stroke))
          {
             return;
          }
          double[] offsets;
-         List<List<fAJO.cAJU>> result;
+         List<List<global::PathGeometry.PathSegment>> result;
          List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
          try
          {
@@ -289,9 +289,9 @@ namespace QMVN
             enumerator.Dispose();
          }
 
-         List<List<fAJO.cAJU>> rawOutlines = IMV7(segments, side, stroke, zMI0, out offsets);
-         oMVg.bvb.nzg ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oaw);
-         result = eVaz.mVap.lVD1<List<fAJO.cAJU>>(eVaz.mVap.CVkx<List<fAJO.cAJU>>(rawOutlines, oMVg.bvb.nzg));
+         List<List<global::PathGeometry.PathSegment>> rawOutlines = IMV7(segments, side, stroke, zMI0, out offsets);
+         oMVg.bvb.nzg ??= new LVaf.gVah<List<global::PathGeometry.PathSegment>, bool>(oMVg.bvb.nyv.oaw);
+         result = eVaz.mVap.lVD1<List<global::PathGeometry.PathSegment>>(eVaz.mVap.CVkx<List<global::PathGeometry.PathSegment>>(rawOutlines, oMVg.bvb.nzg));
          // The stroke itself is kept as an outline only when the offset for the chosen side is not
          // zero within 1e-5.
          if (offsets != null && !global::Utilities.Numerics.NumericExtensions.IsZero(offsets[side], 1.0E-05))
@@ -299,11 +299,11 @@ namespace QMVN
             result.Add(stroke);
          }
          // Fills are added only when at least one outline survived the filter.
-         if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(result))
+         if (eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(result))
          {
             AppendFillOutline(segments, fills, solid, stroke);
-            oMVg.bvb.nzj ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oax);
-            IEnumerable<List<fAJO.cAJU>> validOutlines = eVaz.mVap.CVkx<List<fAJO.cAJU>>(result, oMVg.bvb.nzj);
+            oMVg.bvb.nzj ??= new LVaf.gVah<List<global::PathGeometry.PathSegment>, bool>(oMVg.bvb.nyv.oax);
+            IEnumerable<List<global::PathGeometry.PathSegment>> validOutlines = eVaz.mVap.CVkx<List<global::PathGeometry.PathSegment>>(result, oMVg.bvb.nzj);
             outlines.AddRange(validOutlines);
          }
       }
@@ -311,30 +311,30 @@ namespace QMVN
       /// Non-solid strokes fill with dash boundary outlines. Solid strokes fill with the stroke
       /// polygon first, followed by the side-0 offset outlines when the check allows them.
       /// </summary>
-      private void AppendFillOutline(List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills, bool solid, List<fAJO.cAJU> stroke)
+      private void AppendFillOutline(List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> fills, bool solid, List<global::PathGeometry.PathSegment> stroke)
       {
-         List<List<fAJO.cAJU>> boundaries;
+         List<List<global::PathGeometry.PathSegment>> boundaries;
          if (!solid)
          {
-            boundaries = new List<List<fAJO.cAJU>>();
+            boundaries = new List<List<global::PathGeometry.PathSegment>>();
             AppendBoundaryOutlines(segments, boundaries, false);
-            fills.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+            fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)boundaries);
             return;
          }
-         List<List<fAJO.cAJU>> strokeList = new List<List<fAJO.cAJU>>();
+         List<List<global::PathGeometry.PathSegment>> strokeList = new List<List<global::PathGeometry.PathSegment>>();
          strokeList.Add(stroke);
-         List<List<fAJO.cAJU>> combined = strokeList;
-         List<List<fAJO.cAJU>> sideOutlines;
+         List<List<global::PathGeometry.PathSegment>> combined = strokeList;
+         List<List<global::PathGeometry.PathSegment>> sideOutlines;
          double[] offsets;
          sideOutlines = IMV7(segments, 0, stroke, zMI0, out offsets);
-         oMVg.bvb.nzk ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oaz);
-         if (eVaz.mVap.AV7e<List<fAJO.cAJU>>(sideOutlines, oMVg.bvb.nzk))
+         oMVg.bvb.nzk ??= new LVaf.gVah<List<global::PathGeometry.PathSegment>, bool>(oMVg.bvb.nyv.oaz);
+         if (eVaz.mVap.AV7e<List<global::PathGeometry.PathSegment>>(sideOutlines, oMVg.bvb.nzk))
          {
-            combined.AddRange((IEnumerable<List<fAJO.cAJU>>)sideOutlines);
+            combined.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)sideOutlines);
          }
-         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)combined);
+         fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)combined);
       }
-      private void AppendVertexLists(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills)
+      private void AppendVertexLists(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> fills)
       {
          List<CAed.aAet> vertices;
          List<CAed.aAet> terminatedVertices;
@@ -356,8 +356,8 @@ namespace QMVN
             int firstIndex = eVaz.mVap.First<nA0X.BA0W>((IEnumerable<nA0X.BA0W>)segments).YAJV;
             YMIx(shapes, lastIndex, firstIndex, 1);
             YMIx(shapes, lastIndex, firstIndex, 0);
-            List<fAJO.cAJU> stroke = iMIF(shapes, firstIndex, lastIndex);
-            if (!eVaz.mVap.yV7Q<fAJO.cAJU>(stroke))
+            List<global::PathGeometry.PathSegment> stroke = iMIF(shapes, firstIndex, lastIndex);
+            if (!eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(stroke))
             {
                return;
             }
@@ -375,7 +375,7 @@ namespace QMVN
             vertexLists.Add(eVaz.mVap.lVD1<CAed.aAet>(eVaz.mVap.Select<nA0X.BA0W, CAed.aAet>((IEnumerable<nA0X.BA0W>)source, selector)));
          }
       }
-      private void AppendLineOutline(nA0X.BA0W[] shapes, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> outlines, List<List<fAJO.cAJU>> fills)
+      private void AppendLineOutline(nA0X.BA0W[] shapes, List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> outlines, List<List<global::PathGeometry.PathSegment>> fills)
       {
          // display holds the shapes so that the selectors built below can map run indices back to
          // segments.
@@ -389,17 +389,17 @@ namespace QMVN
          YMIx(display.shapeIndex, lastIndex, firstIndex, 0);
          fMIr(display.shapeIndex, lastIndex, firstIndex, 1);
          fMIr(display.shapeIndex, lastIndex, firstIndex, 0);
-         List<List<fAJO.cAJU>> innerOutlines = new List<List<fAJO.cAJU>>();
-         List<List<fAJO.cAJU>> figureOutlines = new List<List<fAJO.cAJU>>();
-         List<List<fAJO.cAJU>> arrowOutlines = new List<List<fAJO.cAJU>>();
+         List<List<global::PathGeometry.PathSegment>> innerOutlines = new List<List<global::PathGeometry.PathSegment>>();
+         List<List<global::PathGeometry.PathSegment>> figureOutlines = new List<List<global::PathGeometry.PathSegment>>();
+         List<List<global::PathGeometry.PathSegment>> arrowOutlines = new List<List<global::PathGeometry.PathSegment>>();
          // Arrows, dash boundaries and outlines are built per visible run, not for the whole
          // segment list.
          List<List<int>> runs = EMVE<nA0X.BA0W>(segments);
          LinkStyles.ArrowPair lineEnds = lMIY().LineEnds; //Arrow type
          // Arrows are drawn when either line end has a type other than None.
          bool hasArrows = !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.Start) || !global::Quaratia.Platform.PlatformEnumExtensions.None(lineEnds.End);
-         List<List<fAJO.cAJU>> lineOutlines;
-         List<List<fAJO.cAJU>> strokes;
+         List<List<global::PathGeometry.PathSegment>> lineOutlines;
+         List<List<global::PathGeometry.PathSegment>> strokes;
          List<List<int>>.Enumerator runEnumerator = runs.GetEnumerator();
          try
          {
@@ -414,15 +414,15 @@ namespace QMVN
                }
                if (!solid)
                {
-                  List<List<fAJO.cAJU>> boundaries = new List<List<fAJO.cAJU>>();
+                  List<List<global::PathGeometry.PathSegment>> boundaries = new List<List<global::PathGeometry.PathSegment>>();
                   AppendBoundaryOutlines(runSegments, boundaries, true);
-                  figureOutlines.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+                  figureOutlines.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)boundaries);
                }
                else
                {
                   // The first pass builds side-0 outlines for fills. The second pass builds side-1
                   // outlines used as inner shapes.
-                  List<fAJO.cAJU> outline = WMVd(runSegments, 0, zMI0, LMIe.Width + KMIQ);
+                  List<global::PathGeometry.PathSegment> outline = WMVd(runSegments, 0, zMI0, LMIe.Width + KMIQ);
                   if (outline != null)
                   {
                      figureOutlines.Add(outline);
@@ -435,7 +435,7 @@ namespace QMVN
             runEnumerator.Dispose();
          }
 
-         UMIg<fAJO.cAJU>(ref figureOutlines);
+         UMIg<global::PathGeometry.PathSegment>(ref figureOutlines);
 
          runEnumerator = runs.GetEnumerator();
          try
@@ -445,7 +445,7 @@ namespace QMVN
                List<int> run = runEnumerator.Current;
                display.ocm ??= new LVaf.gVah<int, nA0X.BA0W>(display.oco);
                List<nA0X.BA0W> runSegments = eVaz.mVap.lVD1<nA0X.BA0W>(eVaz.mVap.Select<int, nA0X.BA0W>((IEnumerable<int>)run, display.ocm));
-               List<fAJO.cAJU> outline = WMVd(runSegments, 1, zMI0, LMIe.Width + KMIQ);
+               List<global::PathGeometry.PathSegment> outline = WMVd(runSegments, 1, zMI0, LMIe.Width + KMIQ);
                if (outline != null)
                {
                   innerOutlines.Add(outline);
@@ -457,7 +457,7 @@ namespace QMVN
             runEnumerator.Dispose();
          }
 
-         strokes = new List<List<fAJO.cAJU>>()
+         strokes = new List<List<global::PathGeometry.PathSegment>>()
          {
             iMIF(display.shapeIndex, firstIndex, lastIndex)
          };
@@ -468,62 +468,62 @@ namespace QMVN
          // and the inner shapes are ignored.
          if (global::Utilities.Numerics.NumericExtensions.IsZero(eVaz.mVap.WV7Y<double>(eVaz.mVap.Select<nA0X.BA0W, double>(filteredSegments, oMVg.bvb.nzo)), 1.0E-05))
          {
-            lineOutlines = new List<List<fAJO.cAJU>>((IEnumerable<List<fAJO.cAJU>>)strokes);
+            lineOutlines = new List<List<global::PathGeometry.PathSegment>>((IEnumerable<List<global::PathGeometry.PathSegment>>)strokes);
          }
          else
          {
-            UMIg<fAJO.cAJU>(ref strokes);
-            EMII<fAJO.cAJU>(strokes);
-            List<List<fAJO.cAJU>> outerShapes;
-            if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(strokes))
+            UMIg<global::PathGeometry.PathSegment>(ref strokes);
+            EMII<global::PathGeometry.PathSegment>(strokes);
+            List<List<global::PathGeometry.PathSegment>> outerShapes;
+            if (eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(strokes))
             {
                outerShapes = fAkD.HAk7.JA7E(strokes);
-               UMIg<fAJO.cAJU>(ref outerShapes);
-               EMII<fAJO.cAJU>(outerShapes);
+               UMIg<global::PathGeometry.PathSegment>(ref outerShapes);
+               EMII<global::PathGeometry.PathSegment>(outerShapes);
             }
             else
             {
-               outerShapes = new List<List<fAJO.cAJU>>();
+               outerShapes = new List<List<global::PathGeometry.PathSegment>>();
             }
-            UMIg<fAJO.cAJU>(ref innerOutlines);
-            EMII<fAJO.cAJU>(innerOutlines);
-            List<List<fAJO.cAJU>> innerShapes;
-            if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(innerOutlines))
+            UMIg<global::PathGeometry.PathSegment>(ref innerOutlines);
+            EMII<global::PathGeometry.PathSegment>(innerOutlines);
+            List<List<global::PathGeometry.PathSegment>> innerShapes;
+            if (eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(innerOutlines))
             {
                innerShapes = fAkD.HAk7.JA7E(innerOutlines);
-               UMIg<fAJO.cAJU>(ref innerShapes);
-               EMII<fAJO.cAJU>(innerShapes);
+               UMIg<global::PathGeometry.PathSegment>(ref innerShapes);
+               EMII<global::PathGeometry.PathSegment>(innerShapes);
             }
             else
             {
-               innerShapes = new List<List<fAJO.cAJU>>();
+               innerShapes = new List<List<global::PathGeometry.PathSegment>>();
             }
             // No outer shapes gives an empty result. No inner shapes keeps the outer shapes
             // unchanged. Otherwise the two sets are combined with uADh.
-            if (!eVaz.mVap.yV7Q<List<fAJO.cAJU>>(outerShapes))
+            if (!eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(outerShapes))
             {
-               lineOutlines = new List<List<fAJO.cAJU>>();
+               lineOutlines = new List<List<global::PathGeometry.PathSegment>>();
             }
-            else if (!eVaz.mVap.yV7Q<List<fAJO.cAJU>>(innerShapes))
+            else if (!eVaz.mVap.yV7Q<List<global::PathGeometry.PathSegment>>(innerShapes))
             {
                lineOutlines = outerShapes;
             }
             else
             {
-               lineOutlines = fAkD.HAk7.uADh<fAJO.cAJU>(outerShapes, innerShapes, false);
+               lineOutlines = fAkD.HAk7.uADh<global::PathGeometry.PathSegment>(outerShapes, innerShapes, false);
             }
          }
          if (lineOutlines != null)
          {
-            oMVg.bvb.nzp ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.obe);
-            if (eVaz.mVap.AV7e<List<fAJO.cAJU>>(lineOutlines, oMVg.bvb.nzp))
+            oMVg.bvb.nzp ??= new LVaf.gVah<List<global::PathGeometry.PathSegment>, bool>(oMVg.bvb.nyv.obe);
+            if (eVaz.mVap.AV7e<List<global::PathGeometry.PathSegment>>(lineOutlines, oMVg.bvb.nzp))
             {
-               outlines.AddRange((IEnumerable<List<fAJO.cAJU>>)lineOutlines);
+               outlines.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)lineOutlines);
             }
          }
          // Figure outlines go into fills before arrow outlines.
-         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)figureOutlines);
-         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)arrowOutlines);
+         fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)figureOutlines);
+         fills.AddRange((IEnumerable<List<global::PathGeometry.PathSegment>>)arrowOutlines);
       }
       /// <summary>
       /// Splits a closed vertex ring into runs of consecutive vertices whose UA0e flag is set and
@@ -590,7 +590,7 @@ namespace QMVN
          }
          return runs;
       }
-      private void AppendBoundaryOutlines(List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> outlines, bool outer)
+      private void AppendBoundaryOutlines(List<nA0X.BA0W> segments, List<List<global::PathGeometry.PathSegment>> outlines, bool outer)
       {
          FA6W.fA60 settings = new FA6W.fA60();
          // Settings come from the stroke and the same width-plus-KMIQ size. Every segment's pAWy

@@ -7,22 +7,22 @@ namespace QMVN
 #nullable disable warnings
 public partial class oMVg
 {
-    internal static List<fAJO.cAJU> WMVd(List<nA0X.BA0W> segments, int displacementIndex, Quaratia.Platform.Drawing.LineJoin lineJoin, double width)
+    internal static List<global::PathGeometry.PathSegment> WMVd(List<nA0X.BA0W> segments, int displacementIndex, Quaratia.Platform.Drawing.LineJoin lineJoin, double width)
     {
-        List<fAJO.cAJU> outline = new List<fAJO.cAJU>();
-        List<fAJO.cAJU> forward = pMVQ(segments, false, false, displacementIndex, lineJoin);
-        List<fAJO.cAJU> backward = pMVQ(segments, true, false, displacementIndex, lineJoin);
+        List<global::PathGeometry.PathSegment> outline = new List<global::PathGeometry.PathSegment>();
+        List<global::PathGeometry.PathSegment> forward = pMVQ(segments, false, false, displacementIndex, lineJoin);
+        List<global::PathGeometry.PathSegment> backward = pMVQ(segments, true, false, displacementIndex, lineJoin);
         // Both sides must have curves, otherwise no closed outline can be formed and null is
         // returned.
-        if (!eVaz.mVap.yV7Q<fAJO.cAJU>(forward) || !eVaz.mVap.yV7Q<fAJO.cAJU>(backward))
+        if (!eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(forward) || !eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(backward))
         {
             return null;
         }
 
         // Each cap links the end of one side to the start of the other, so the outline order
         // forward, end cap, backward, start cap closes the loop.
-        IEnumerable<fAJO.cAJU> endCap = BuildEndCap(eVaz.mVap.Last<fAJO.cAJU>(forward), eVaz.mVap.First<fAJO.cAJU>(backward), width / 2d);
-        IEnumerable<fAJO.cAJU> startCap = BuildEndCap(eVaz.mVap.Last<fAJO.cAJU>(backward), eVaz.mVap.First<fAJO.cAJU>(forward), width / 2d);
+        IEnumerable<global::PathGeometry.PathSegment> endCap = BuildEndCap(eVaz.mVap.Last<global::PathGeometry.PathSegment>(forward), eVaz.mVap.First<global::PathGeometry.PathSegment>(backward), width / 2d);
+        IEnumerable<global::PathGeometry.PathSegment> startCap = BuildEndCap(eVaz.mVap.Last<global::PathGeometry.PathSegment>(backward), eVaz.mVap.First<global::PathGeometry.PathSegment>(forward), width / 2d);
         outline.AddRange(forward);
         outline.AddRange(endCap);
         outline.AddRange(backward);
@@ -30,9 +30,9 @@ public partial class oMVg
         return outline;
     }
 
-    private static IEnumerable<fAJO.cAJU> BuildEndCap(fAJO.cAJU from, fAJO.cAJU to, double radius)
+    private static IEnumerable<global::PathGeometry.PathSegment> BuildEndCap(global::PathGeometry.PathSegment from, global::PathGeometry.PathSegment to, double radius)
     {
-        List<fAJO.cAJU> cap = new List<fAJO.cAJU>();
+        List<global::PathGeometry.PathSegment> cap = new List<global::PathGeometry.PathSegment>();
         // The cap is a single straight line, so ends are squared off flat; radius is not used.
         cap.Add(new hAJm.XAJd(((iA8Z.nA8X)from).SAJr, ((iA8Z.nA8X)to).mAJg));
         return cap;
@@ -123,18 +123,18 @@ public partial class oMVg
         }
     }
 
-    internal static List<fAJO.cAJU> pMVQ(List<nA0X.BA0W> segments, bool invert, bool includeFirstJoin, int displacementIndex, Quaratia.Platform.Drawing.LineJoin lineJoin)
+    internal static List<global::PathGeometry.PathSegment> pMVQ(List<nA0X.BA0W> segments, bool invert, bool includeFirstJoin, int displacementIndex, Quaratia.Platform.Drawing.LineJoin lineJoin)
     {
         bvh offsetter = new bvh();
         offsetter.invert = invert;
         offsetter.displacementIndex = displacementIndex;
-        List<fAJO.cAJU> result = new List<fAJO.cAJU>();
+        List<global::PathGeometry.PathSegment> result = new List<global::PathGeometry.PathSegment>();
         int count = segments.Count;
         bool miter = lineJoin == Quaratia.Platform.Drawing.LineJoin.Miter;
         double offset = 0d;
         bool forceRound = false;
         nA0X.BA0W previous = null;
-        List<fAJO.cAJU>[] offsetCurves = eVaz.mVap.eVCO<List<fAJO.cAJU>>(eVaz.mVap.Select<nA0X.BA0W, List<fAJO.cAJU>>(segments, new LVaf.gVah<nA0X.BA0W, List<fAJO.cAJU>>(offsetter.ocs)));
+        List<global::PathGeometry.PathSegment>[] offsetCurves = eVaz.mVap.eVCO<List<global::PathGeometry.PathSegment>>(eVaz.mVap.Select<nA0X.BA0W, List<global::PathGeometry.PathSegment>>(segments, new LVaf.gVah<nA0X.BA0W, List<global::PathGeometry.PathSegment>>(offsetter.ocs)));
         int previousIndex = -1;
 
         for (int r = 0; r < count; r++)
@@ -142,7 +142,7 @@ public partial class oMVg
             // The seed loop walks in the opposite order to the main loop, so it picks the last
             // non-empty segment of the traversal as the starting "previous".
             int index = invert ? r : count - 1 - r;
-            if (eVaz.mVap.yV7Q<fAJO.cAJU>(offsetCurves[index]))
+            if (eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(offsetCurves[index]))
             {
                 previous = segments[index];
                 previousIndex = index;
@@ -161,12 +161,12 @@ public partial class oMVg
             global::Quaratia.Geometry.Vector2D displacement = global::Quaratia.Geometry.Vector2D.NaN;
             int index = invert ? count - 1 - t : t;
             nA0X.BA0W segment = segments[index];
-            if (!eVaz.mVap.yV7Q<fAJO.cAJU>(offsetCurves[index]))
+            if (!eVaz.mVap.yV7Q<global::PathGeometry.PathSegment>(offsetCurves[index]))
             {
                 continue;
             }
 
-            global::Quaratia.Geometry.Vector2D previousEnd = eVaz.mVap.Last<fAJO.cAJU>(offsetCurves[previousIndex]).SAJr;
+            global::Quaratia.Geometry.Vector2D previousEnd = eVaz.mVap.Last<global::PathGeometry.PathSegment>(offsetCurves[previousIndex]).SAJr;
             if (invert)
             {
                 if (previous.UA0e)
@@ -198,7 +198,7 @@ public partial class oMVg
                 tangent = line != null ? line.SAJr - line.mAJg : global::Quaratia.Geometry.Vector2D.NaN;
             }
 
-            global::Quaratia.Geometry.Vector2D currentStart = eVaz.mVap.First<fAJO.cAJU>(offsetCurves[index]).mAJg;
+            global::Quaratia.Geometry.Vector2D currentStart = eVaz.mVap.First<global::PathGeometry.PathSegment>(offsetCurves[index]).mAJg;
             // A join is added only when the previous end and the current start differ and both
             // points and the join point are usable.
             if (!previousEnd.IsZero && previousEnd != currentStart && !joinPoint.IsZero)
@@ -276,7 +276,7 @@ public partial class oMVg
         return false;
     }
 
-    private static void AddJoin(ref List<fAJO.cAJU> result, Quaratia.Platform.Drawing.LineJoin lineJoin, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to, global::Quaratia.Geometry.Vector2D center, double radius, global::Quaratia.Geometry.Vector2D displacement, global::Quaratia.Geometry.Vector2D tangent)
+    private static void AddJoin(ref List<global::PathGeometry.PathSegment> result, Quaratia.Platform.Drawing.LineJoin lineJoin, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to, global::Quaratia.Geometry.Vector2D center, double radius, global::Quaratia.Geometry.Vector2D displacement, global::Quaratia.Geometry.Vector2D tangent)
     {
         switch (lineJoin)
         {
@@ -331,7 +331,7 @@ public partial class oMVg
                     oAJZ.dAJX arc = new oAJZ.dAJX(from, to, center, radius, true);
                     hAJm.XAJd chord = new hAJm.XAJd(from, to);
                     hAJm.XAJd tangentLine = new hAJm.XAJd(center, center + tangent);
-                    List<IAJY.aAJB[]> intersections = chord.rFcj(tangentLine, false, true, false);
+                    List<IAJY.aAJB[]> intersections = chord.Intersect(tangentLine, false, true, false);
                     // The crossing must lie strictly inside the chord (0 < t < 1) and behind the
                     // center on the tangent line (t < 0).
                     bool crosses = eVaz.mVap.yV7Q<IAJY.aAJB[]>(intersections)
@@ -364,10 +364,10 @@ public partial class oMVg
         }
     }
 
-    public void WMVn(xAkU.PAk1 a, IEnumerable<List<fAJO.cAJU>> b, IEnumerable<List<fAJO.cAJU>> c, IEnumerable<List<fAJO.cAJU>> d, IEnumerable<List<fAJO.cAJU>> e, IEnumerable<List<CAed.aAet>> f, IEnumerable<List<CAed.aAet>> g) { zMVS(a, b, c, null); DrawOutline(a, d, e, f, g); }
+    public void WMVn(xAkU.PAk1 a, IEnumerable<List<global::PathGeometry.PathSegment>> b, IEnumerable<List<global::PathGeometry.PathSegment>> c, IEnumerable<List<global::PathGeometry.PathSegment>> d, IEnumerable<List<global::PathGeometry.PathSegment>> e, IEnumerable<List<CAed.aAet>> f, IEnumerable<List<CAed.aAet>> g) { zMVS(a, b, c, null); DrawOutline(a, d, e, f, g); }
     public void QMVe(xAkU.PAk1 a) { DrawOutline(a, aMIw, AMId, dMIm, VMIh); }
     public void VMV0(xAkU.PAk1 a) { zMVS(a, cMIE, gMIt, wMIo); }
-    private void DrawOutline(xAkU.PAk1 a, IEnumerable<List<fAJO.cAJU>> b, IEnumerable<List<fAJO.cAJU>> c, IEnumerable<List<CAed.aAet>> d, IEnumerable<List<CAed.aAet>> e)
+    private void DrawOutline(xAkU.PAk1 a, IEnumerable<List<global::PathGeometry.PathSegment>> b, IEnumerable<List<global::PathGeometry.PathSegment>> c, IEnumerable<List<CAed.aAet>> d, IEnumerable<List<CAed.aAet>> e)
     {
         bvi state = new bvi();
         state.gfx = a;
@@ -385,12 +385,12 @@ public partial class oMVg
             // block.
             LMIe.Width = 1d;
             List<AAfl.ShapePath> list = eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.IV74<AAfl.ShapePath>(
-                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.ShapePath>(b, (List<fAJO.cAJU> l) => new AAfl.ShapePath
+                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(b, (List<global::PathGeometry.PathSegment> l) => new AAfl.ShapePath
                 {
                     WAgq = l,
                     zAg2 = false
                 }),
-                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.ShapePath>(c, (List<fAJO.cAJU> l) => new AAfl.ShapePath
+                eVaz.mVap.Select<List<global::PathGeometry.PathSegment>, AAfl.ShapePath>(c, (List<global::PathGeometry.PathSegment> l) => new AAfl.ShapePath
                 {
                     WAgq = l,
                     zAg2 = true

@@ -26,12 +26,12 @@ namespace QMVN
             // An empty input gives a new empty list rather than the copied result.
             return new System.Collections.Generic.List<iA8Z.nA8X> { };
         }
-        public void zMVS(xAkU.PAk1 canvas, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> outlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> extraOutlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<CAed.aAet>> segmentOutlines)
+        public void zMVS(xAkU.PAk1 canvas, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<global::PathGeometry.PathSegment>> outlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<global::PathGeometry.PathSegment>> extraOutlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<CAed.aAet>> segmentOutlines)
         {
-            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(outlines, (System.Collections.Generic.List<fAJO.cAJU> outline) => pMIs(outline)));
+            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(outlines, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => pMIs(outline)));
             if (extraOutlines != null)
             {
-                paths.AddRange(eVaz.mVap.Select(extraOutlines, (System.Collections.Generic.List<fAJO.cAJU> outline) => oMI9(outline)));
+                paths.AddRange(eVaz.mVap.Select(extraOutlines, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => oMI9(outline)));
             }
             if (segmentOutlines != null)
             {
@@ -101,14 +101,14 @@ namespace QMVN
         }
         public System.Collections.Generic.List<AAfl.ShapePath> xMVa()
         {
-            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(cMIE, (System.Collections.Generic.List<fAJO.cAJU> outline) => zMIT(outline)));
-            paths.AddRange(eVaz.mVap.Select(gMIt, (System.Collections.Generic.List<fAJO.cAJU> outline) => GMIj(outline)));
+            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(cMIE, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => zMIT(outline)));
+            paths.AddRange(eVaz.mVap.Select(gMIt, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => GMIj(outline)));
             paths.AddRange(eVaz.mVap.Select(wMIo, (System.Collections.Generic.List<CAed.aAet> outline) => lMIb(outline)));
-            paths.AddRange(eVaz.mVap.Select(aMIw, (System.Collections.Generic.List<fAJO.cAJU> outline) => hMIi(outline)));
-            paths.AddRange(eVaz.mVap.Select(AMId, (System.Collections.Generic.List<fAJO.cAJU> outline) => WMIB(outline)));
+            paths.AddRange(eVaz.mVap.Select(aMIw, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => hMIi(outline)));
+            paths.AddRange(eVaz.mVap.Select(AMId, (System.Collections.Generic.List<global::PathGeometry.PathSegment> outline) => WMIB(outline)));
             return paths;
         }
-        private void EMVk(System.Collections.Generic.List<nA0X.BA0W> items, LinkStyles.ArrowPair style, System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> output)
+        private void EMVk(System.Collections.Generic.List<nA0X.BA0W> items, LinkStyles.ArrowPair style, System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> output)
         {
             // Only items with UA0e set are used; the builder runs from the first to the last of
             // these.
@@ -127,9 +127,9 @@ namespace QMVN
             builder.oAbD();
             output.AddRange(builder.CAiu);
         }
-        internal static System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> IMV7(System.Collections.Generic.List<nA0X.BA0W> items, int index, System.Collections.Generic.List<fAJO.cAJU> clip, Quaratia.Platform.Drawing.LineJoin lineJoin, out System.Double[] limits)
+        internal static System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> IMV7(System.Collections.Generic.List<nA0X.BA0W> items, int index, System.Collections.Generic.List<global::PathGeometry.PathSegment> clip, Quaratia.Platform.Drawing.LineJoin lineJoin, out System.Double[] limits)
         {
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> rejected = null;
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> rejected = null;
             var parts = new System.Collections.Generic.List<CARt.FARw>();
             limits = null;
             // Items are walked from last to first, so parts and the first non-empty limits come
@@ -146,9 +146,9 @@ namespace QMVN
                     }
                 }
             }
-            System.Collections.Generic.List<fAJO.cAJU> outline = pMVQ(items, true, true, index, lineJoin);
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> outlineList = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { outline };
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> outlines = outlineList;
+            System.Collections.Generic.List<global::PathGeometry.PathSegment> outline = pMVQ(items, true, true, index, lineJoin);
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> outlineList = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { outline };
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> outlines = outlineList;
             UMIg(ref outlines);
             EMII(outlines);
             if (!eVaz.mVap.yV7Q(outlines))
@@ -157,12 +157,12 @@ namespace QMVN
             }
             // Pieces come from splitting the cleaned outlines; an empty result is returned as is,
             // before the clip is looked at.
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> pieces = fAkD.HAk7.dA7m(fAkD.HAk7.qAk2(outlines, System.Double.NaN));
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> pieces = fAkD.HAk7.dA7m(fAkD.HAk7.qAk2(outlines, System.Double.NaN));
             if (!eVaz.mVap.yV7Q(pieces))
             {
                 return pieces;
             }
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> clips = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { clip };
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> clips = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { clip };
             // An empty clip returns a list holding that empty clip, not the pieces, so callers get
             // no outline pieces in that case.
             if (!eVaz.mVap.yV7Q(clip))
@@ -171,32 +171,32 @@ namespace QMVN
             }
             UMIg(ref clips);
             EMII(clips);
-            var clipIndex = new UMq8.Polygon<fAJO.cAJU>(clips, 0.5);
-            rejected = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { };
+            var clipIndex = new UMq8.Polygon<global::PathGeometry.PathSegment>(clips, 0.5);
+            rejected = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { };
             UMIg(ref pieces);
             EMII(pieces);
             // limits is only set when some visible item has a non-empty NAWc; if none does, limits
             // is still null here and indexing it throws.
             if (global::Utilities.Numerics.NumericExtensions.IsZero(limits[index], 0.00001))
             {
-                var copy = fAJO.cAJU.mAJM(clip);
+                var copy = global::PathGeometry.PathSegment.ReverseAll(clip);
                 foreach (var segment in copy)
                 {
                     segment.XAJy = true;
                 }
-                return new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { copy };
+                return new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { copy };
             }
             // If the clip fits inside limits[0] on both axes but the outline does not fit inside
             // limits[index], nothing is returned at all.
             if (NMVC(clip, limits[0]) && !NMVC(outline, limits[index]))
             {
-                return new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { };
+                return new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { };
             }
             if (!eVaz.mVap.yV7Q(pieces))
             {
                 return pieces;
             }
-            var pieceIndex = new UMq8.Polygon<fAJO.cAJU>(pieces, 0.5);
+            var pieceIndex = new UMq8.Polygon<global::PathGeometry.PathSegment>(pieces, 0.5);
             var pairs = fAkD.HAk7.TA7L(pieceIndex.original, clipIndex.original);
             var touching = false;
             var hitsByPiece = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>();
@@ -225,8 +225,8 @@ namespace QMVN
                 System.Collections.Generic.List<IAJY.aAJB[]> hits = new System.Collections.Generic.List<IAJY.aAJB[]> { };
                 foreach (var clipSegmentIndex in entry.Value)
                 {
-                    fAJO.cAJU clipSegment = clipIndex.original[clipSegmentIndex];
-                    System.Collections.Generic.List<IAJY.aAJB[]> crossings = slicedSegment.rFcj(clipSegment, no_hits_is_failure: false, only_start: false, only_end: false);
+                    global::PathGeometry.PathSegment clipSegment = clipIndex.original[clipSegmentIndex];
+                    System.Collections.Generic.List<IAJY.aAJB[]> crossings = slicedSegment.Intersect(clipSegment, no_hits_is_failure: false, only_start: false, only_end: false);
                     // Crossings are kept only when the two segments do not also overlap within
                     // 0.0001, so collinear runs along the clip do not count as crossings.
                     if (eVaz.mVap.yV7Q(crossings) && !eVaz.mVap.yV7Q(slicedSegment.tFNG(clipSegment, 0.0001, ref touching)))
@@ -278,10 +278,10 @@ namespace QMVN
             // Pieces with no crossing hits, or hits that never put them on both sides, are kept.
             return eVaz.mVap.lVD1(eVaz.mVap.CVkx(pieces, candidate => !rejected.Contains(candidate)));
         }
-        private static System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> eMVD(System.Collections.Generic.List<nA0X.BA0W> items, int index, System.Collections.Generic.List<fAJO.cAJU> clip, Quaratia.Platform.Drawing.LineJoin lineJoin)
+        private static System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> eMVD(System.Collections.Generic.List<nA0X.BA0W> items, int index, System.Collections.Generic.List<global::PathGeometry.PathSegment> clip, Quaratia.Platform.Drawing.LineJoin lineJoin)
         {
-            System.Collections.Generic.List<fAJO.cAJU> outline = pMVQ(items, true, true, index, lineJoin);
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> outlines = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { outline };
+            System.Collections.Generic.List<global::PathGeometry.PathSegment> outline = pMVQ(items, true, true, index, lineJoin);
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> outlines = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { outline };
             UMIg(ref outlines);
             EMII(outlines);
             if (!eVaz.mVap.yV7Q(outlines))
@@ -289,20 +289,20 @@ namespace QMVN
                 return outlines;
             }
             System.Collections.Generic.List<fAkD.HAk7> graph = fAkD.HAk7.qAk2(outlines, System.Double.NaN);
-            System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> clips = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { clip };
+            System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> clips = new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { clip };
             UMIg(ref clips);
             EMII(clips);
             if (!eVaz.mVap.yV7Q(clips))
             {
                 return clips;
             }
-            var clipIndex = new UMq8.Polygon<fAJO.cAJU>(clips, 0.5);
+            var clipIndex = new UMq8.Polygon<global::PathGeometry.PathSegment>(clips, 0.5);
             // Limits come from the first item's first NAWc entry, so items and that NAWc must be
             // non-empty.
             System.Double[] limits = items[0].NAWc[0].uAR8;
             if (NMVC(clip, limits[0]) && !NMVC(outline, limits[index]))
             {
-                return new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { };
+                return new System.Collections.Generic.List<System.Collections.Generic.List<global::PathGeometry.PathSegment>> { };
             }
             System.Collections.Generic.List<zAXv.VAXf> regions = fAkD.HAk7.nA7Q(graph);
             System.Int32 count = 0;
@@ -310,7 +310,7 @@ namespace QMVN
             {
                 // Segments flagged XAJy get consecutive YAJV numbers and are then taken out of
                 // their region, so count equals the number of flagged segments.
-                foreach (fAJO.cAJU segment in eVaz.mVap.CVkx(region.mAXe, candidate => candidate.XAJy))
+                foreach (global::PathGeometry.PathSegment segment in eVaz.mVap.CVkx(region.mAXe, candidate => candidate.XAJy))
                 {
                     segment.YAJV = count++;
                 }
@@ -318,10 +318,10 @@ namespace QMVN
             }
             // Only segments still in a region after removal are written here, at their YAJV slot;
             // a segment whose YAJV is outside 0..count-1 throws.
-            fAJO.cAJU[] segments = new fAJO.cAJU[count];
+            global::PathGeometry.PathSegment[] segments = new global::PathGeometry.PathSegment[count];
             foreach (zAXv.VAXf region in regions)
             {
-                foreach (fAJO.cAJU segment in region.mAXe)
+                foreach (global::PathGeometry.PathSegment segment in region.mAXe)
                 {
                     segments[segment.YAJV] = segment;
                 }
@@ -342,7 +342,7 @@ namespace QMVN
             }
             foreach (zAXv.VAXf region in regions)
             {
-                foreach (fAJO.cAJU segment in region.mAXe)
+                foreach (global::PathGeometry.PathSegment segment in region.mAXe)
                 {
                     if (hitsBySegment.ContainsKey(segment.YAJV))
                     {
@@ -351,7 +351,7 @@ namespace QMVN
                             // One real crossing is enough to mark the whole region; the inner
                             // break stops the clip loop and the outer break stops scanning that
                             // region.
-                            if (eVaz.mVap.yV7Q(segments[segment.YAJV].rFcj(clipIndex.original[clipSegmentIndex], no_hits_is_failure: false, only_start: false, only_end: false)))
+                            if (eVaz.mVap.yV7Q(segments[segment.YAJV].Intersect(clipIndex.original[clipSegmentIndex], no_hits_is_failure: false, only_start: false, only_end: false)))
                             {
                                 region.IAX0 = true;
                                 break;
@@ -376,12 +376,12 @@ namespace QMVN
             }
             return YAXk.IAXa.gAXC(loops);
         }
-        internal static System.Boolean NMVC(System.Collections.Generic.IEnumerable<fAJO.cAJU> outline, System.Double limit)
+        internal static System.Boolean NMVC(System.Collections.Generic.IEnumerable<global::PathGeometry.PathSegment> outline, System.Double limit)
         {
             // Bounds start from 10000000 and -1, so coordinates are assumed to be non-negative and
             // below 10000000.
             System.Double minX = 10000000d, maxX = -1d, minY = 10000000d, maxY = -1d;
-            foreach (global::Geometry.Rect bounds in eVaz.mVap.Select(outline, segment => segment.mAJE))
+            foreach (global::Geometry.Rect bounds in eVaz.mVap.Select(outline, segment => segment.Bounds))
             {
                 minX = System.Math.Min(minX, bounds.Left);
                 maxX = System.Math.Max(maxX, bounds.Right);

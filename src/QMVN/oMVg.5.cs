@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using eAZd;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using hAJm;
 using iA8Z;
 using IAJY;
@@ -105,7 +105,7 @@ public partial class oMVg
                 {
                     First = PAZt.lAZC(points)
                 };
-                arc.CV8n(cAJU.IAJF(points));
+                arc.CV8n(cAJU.CreatePolygon(points));
                 result.Add(arc);
                 // After the arc is added, the junction's own corner point is carried on to the
                 // second arc.
@@ -124,7 +124,7 @@ public partial class oMVg
                 {
                     First = PAZt.lAZC(points)
                 };
-                arc.CV8n(cAJU.IAJF(points));
+                arc.CV8n(cAJU.CreatePolygon(points));
                 result.Add(arc);
             }
             foreach (CARt.FARw part in junction.NAWc)
@@ -233,9 +233,9 @@ public partial class oMVg
             segment.tEVLAREL[index] = null;
             segment.gAR4[index] = global::Quaratia.Geometry.Vector2D.NaN;
         }
-        // AAJL splits the curve at the point. The piece keeps the junction reference of the
+        // SplitAt splits the curve at the point. The piece keeps the junction reference of the
         // original curve.
-        fAJO.cAJU piece = ((fAJO.cAJU)curve).AAJL(point).Last();
+        global::PathGeometry.PathSegment piece = ((global::PathGeometry.PathSegment)curve).SplitAt(point).Last();
         piece.dAJ1 = ((iA8Z.nA8X)curve).dAJ1;
         // When the trimmed curve is the tail curve, it becomes the only curve, and the head curve
         // is dropped.
@@ -282,7 +282,7 @@ public partial class oMVg
                 clearing = true;
             }
         }
-        fAJO.cAJU piece = ((fAJO.cAJU)curve).AAJL(point).First();
+        global::PathGeometry.PathSegment piece = ((global::PathGeometry.PathSegment)curve).SplitAt(point).First();
         piece.dAJ1 = ((iA8Z.nA8X)curve).dAJ1;
         if (curve == ((CARt.FARw)splitSegment).dAR5[index])
         {
@@ -309,8 +309,8 @@ public partial class oMVg
     {
         CARt.FARw lastPrevious = previous.Last();
         CARt.FARw firstNext = next.First();
-        fAJO.cAJU lastCurve = lastPrevious.tEVLAREL[index];
-        fAJO.cAJU firstCurve = firstNext.tEVLAREL[index];
+        global::PathGeometry.PathSegment lastCurve = lastPrevious.tEVLAREL[index];
+        global::PathGeometry.PathSegment firstCurve = firstNext.tEVLAREL[index];
         // A fallback point on either side stops the crossing trim below.
         bool hasFallback = !lastPrevious.gAR4[index].IsZero || !firstNext.gAR4[index].IsZero;
         nA0X.BA0W startJunction = lastCurve.dAJ1;
@@ -345,13 +345,13 @@ public partial class oMVg
                 startJunction = endJunction.tA82() as nA0X.BA0W;
             }
             CARt.FARw fromSegment = forward ? startJunction.NAWc.Last() : startJunction.eAWN.Last();
-            fAJO.cAJU fromCurve = fromSegment.BAR6[index];
+            global::PathGeometry.PathSegment fromCurve = fromSegment.BAR6[index];
             CARt.FARw toSegment = forward ? endJunction.NAWc.First() : endJunction.eAWN.First();
-            fAJO.cAJU toCurve = toSegment.BAR6[index];
+            global::PathGeometry.PathSegment toCurve = toSegment.BAR6[index];
             // Without a BAR6 curve, the segment's own head curve is used.
             fromCurve ??= lastCurve;
             toCurve ??= firstCurve;
-            List<aAJB[]> crossings = fromCurve.rFcj(toCurve, false, true, false);
+            List<aAJB[]> crossings = fromCurve.Intersect(toCurve, false, true, false);
             List<aAJB[]> validCrossings = crossings.Where(x => x != null && x.Length > 0).ToList();
             aAJB[] crossing;
             int count = validCrossings.Count;
@@ -389,10 +389,10 @@ public partial class oMVg
                 // shifted toward the same side.
                 bool clockwise = (startJunction.yAWg == 1) ^ forward;
                 XAJd fromEdge = forward ? startJunction.QA0p() : startJunction.lAWx();
-                fAJO.cAJU fromOffset = fromEdge.rFcb(spacing, clockwise);
+                global::PathGeometry.PathSegment fromOffset = fromEdge.Offset(spacing, clockwise);
                 XAJd toEdge = forward ? endJunction.lAWx() : endJunction.QA0p();
-                fAJO.cAJU toOffset = toEdge.rFcb(spacing, clockwise);
-                List<aAJB[]> offsetCrossings = fromOffset.rFcj(toOffset, false, true, false);
+                global::PathGeometry.PathSegment toOffset = toEdge.Offset(spacing, clockwise);
+                List<aAJB[]> offsetCrossings = fromOffset.Intersect(toOffset, false, true, false);
                 dAPE corner = dAPE.NaN;
                 if (offsetCrossings.Any())
                 {
@@ -555,7 +555,7 @@ public partial class oMVg
                     {
                         chain.AddRange(current.NAWc.ToList());
                     }
-                    fAJO.cAJU cutCurve = null;
+                    global::PathGeometry.PathSegment cutCurve = null;
                     dAPE cutPoint = dAPE.NaN;
                     for (int nextIndex = next.Count - 1; nextIndex >= 0; nextIndex--)
                     {
@@ -564,11 +564,11 @@ public partial class oMVg
                         {
                             if (displaced.dAR5[index] != null)
                             {
-                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.dAR5[index].rFcj(element.tEVLAREL[index], false, true, false));
+                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
                                 List<List<aAJB[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
                                 if (tailHits.Any())
                                 {
-                                    double furthest = tailHits.Max(element => ((fAJO.cAJU)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                    double furthest = tailHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
                                     // A parameter step of 0.01 past the furthest hit keeps the cut
                                     // clear of the crossing, clamped to the end of the curve at 1.
                                     furthest = Math.Min(1, furthest + 1e-2);
@@ -578,11 +578,11 @@ public partial class oMVg
                                     break;
                                 }
                             }
-                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.tEVLAREL[index].rFcj(element.tEVLAREL[index], false, true, false));
+                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
                             List<List<aAJB[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
                             if (headHits.Any())
                             {
-                                double furthest = headHits.Max(element => ((fAJO.cAJU)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                double furthest = headHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
                                 furthest = Math.Min(1, furthest + 1e-2);
                                 cutCurve = displaced.tEVLAREL[index];
                                 cutPoint = cutCurve.hFNj(furthest);
@@ -608,11 +608,11 @@ public partial class oMVg
                     {
                         if (displacedPrevious.tEVLAREL[index] != null)
                         {
-                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.tEVLAREL[index].rFcj(element.tEVLAREL[index], false, true, false));
+                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
                             List<List<aAJB[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
                             if (headHits.Any())
                             {
-                                double nearest = headHits.Min(element => ((fAJO.cAJU)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                double nearest = headHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
                                 // The cut steps 0.01 before the nearest hit and is clamped at 0.
                                 nearest = Math.Max(0, nearest - 1e-2);
                                 cutCurve = displacedPrevious.tEVLAREL[index];
@@ -622,11 +622,11 @@ public partial class oMVg
                             }
                             if (displacedPrevious.dAR5[index] != null)
                             {
-                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.dAR5[index].rFcj(element.tEVLAREL[index], false, true, false));
+                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
                                 List<List<aAJB[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
                                 if (tailHits.Any())
                                 {
-                                    double nearest = tailHits.Min(element => ((fAJO.cAJU)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                    double nearest = tailHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
                                     nearest = Math.Max(0, nearest - 1e-2);
                                     cutCurve = displacedPrevious.tEVLAREL[index];
                                     cutPoint = cutCurve.hFNj(nearest);

@@ -313,12 +313,12 @@ namespace QMVN
         /// <summary>
         /// startIndex and endIndex are both inclusive.
         /// </summary>
-        internal static List<fAJO.cAJU> iMIF(object items, int startIndex, int endIndex)
+        internal static List<global::PathGeometry.PathSegment> iMIF(object items, int startIndex, int endIndex)
         {
-            var components = new List<fAJO.cAJU>();
+            var components = new List<global::PathGeometry.PathSegment>();
             for (int i = startIndex; i <= endIndex; i++)
             {
-                components.AddRange(eVaz.mVap.Select<CARt.FARw, fAJO.cAJU>(((nA0X.BA0W)((object[])items)[i]).eAWN, node => (fAJO.cAJU)node));
+                components.AddRange(eVaz.mVap.Select<CARt.FARw, global::PathGeometry.PathSegment>(((nA0X.BA0W)((object[])items)[i]).eAWN, node => (global::PathGeometry.PathSegment)node));
             }
             return components;
         }
@@ -329,12 +329,12 @@ namespace QMVN
             AMIW = new SVST.kVS9<gAg0.QAge>(new gAg0.QAge(new UO8i.zO8b[] { new UO8i.zO8b((cOam.GOad)null!, lLQ0.ELQe.ULf1(514638), false), UO8i.zO8b.UOzq }), true);
         }
 
-        private AAfl.ShapePath pMIs(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath pMIs(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.ShapePath oMI9(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath oMI9(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, true, true);
         }
@@ -344,12 +344,12 @@ namespace QMVN
             return iMVK(connectors, true, true);
         }
 
-        private AAfl.ShapePath zMIT(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath zMIT(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.ShapePath GMIj(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath GMIj(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, true, true);
         }
@@ -359,12 +359,12 @@ namespace QMVN
             return iMVK(connectors, true, true);
         }
 
-        private AAfl.ShapePath hMIi(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath hMIi(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.ShapePath WMIB(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath WMIB(List<global::PathGeometry.PathSegment> nodes)
         {
             return iMVK(nodes, true, true);
         }
@@ -550,10 +550,10 @@ namespace QMVN
 
         private partial class dqNZ
         {
-            private List<List<fAJO.cAJU>> yqcV;
-            private List<List<fAJO.cAJU>> WqcI;
-            private List<List<fAJO.cAJU>> zqcy;
-            private List<List<fAJO.cAJU>> tqc1;
+            private List<List<global::PathGeometry.PathSegment>> yqcV;
+            private List<List<global::PathGeometry.PathSegment>> WqcI;
+            private List<List<global::PathGeometry.PathSegment>> zqcy;
+            private List<List<global::PathGeometry.PathSegment>> tqc1;
             private List<List<CAed.aAet>> MqcU;
             private List<List<CAed.aAet>> WqcO;
             private List<List<CAed.aAet>> GqcA;
@@ -562,43 +562,43 @@ namespace QMVN
             internal static oMVg.dqNZ rHnr;
 
             [System.Runtime.CompilerServices.SpecialName]
-            public List<List<fAJO.cAJU>> MqNS()
+            public List<List<global::PathGeometry.PathSegment>> MqNS()
             {
                 return yqcV;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public void UqNu(List<List<fAJO.cAJU>> value)
+            public void UqNu(List<List<global::PathGeometry.PathSegment>> value)
             {
                 yqcV = value;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public List<List<fAJO.cAJU>> mqNl()
+            public List<List<global::PathGeometry.PathSegment>> mqNl()
             {
                 return WqcI;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public void YqNa(List<List<fAJO.cAJU>> value)
+            public void YqNa(List<List<global::PathGeometry.PathSegment>> value)
             {
                 WqcI = value;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public List<List<fAJO.cAJU>> CqN7()
+            public List<List<global::PathGeometry.PathSegment>> CqN7()
             {
                 return zqcy;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public void iqND(List<List<fAJO.cAJU>> value)
+            public void iqND(List<List<global::PathGeometry.PathSegment>> value)
             {
                 zqcy = value;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public List<List<fAJO.cAJU>> rqNR()
+            public List<List<global::PathGeometry.PathSegment>> rqNR()
             {
                 return tqc1;
             }

@@ -26,7 +26,7 @@ namespace QMVN
 			/// Write-only: the loops are passed in for later stages and are not read back through
 			/// this property.
 			/// </summary>
-			public List<List<fAJO.cAJU>> SegmentLoops
+			public List<List<global::PathGeometry.PathSegment>> SegmentLoops
 			{
 				set
 				{
@@ -216,35 +216,35 @@ namespace QMVN
 				return curve.yFNE(0.0001);
 			}
 
-			internal fAJO.cAJU GetSegment(FARw frag)
+			internal global::PathGeometry.PathSegment GetSegment(FARw frag)
 			{
 				return frag.jA6x;
 			}
 
-			internal bool HasSegments(List<fAJO.cAJU> shavedLoop)
+			internal bool HasSegments(List<global::PathGeometry.PathSegment> shavedLoop)
 			{
-				return mVap.yV7Q<fAJO.cAJU>(shavedLoop);
+				return mVap.yV7Q<global::PathGeometry.PathSegment>(shavedLoop);
 			}
 
-			internal bool TestLoopSegments(List<fAJO.cAJU> closedLoop)
+			internal bool TestLoopSegments(List<global::PathGeometry.PathSegment> closedLoop)
 			{
-				List<fAJO.cAJU> source = closedLoop;
-				gVah<fAJO.cAJU, bool> gVah;
+				List<global::PathGeometry.PathSegment> source = closedLoop;
+				gVah<global::PathGeometry.PathSegment, bool> gVah;
 				if ((gVah = CurveLambdas.isSegmentFlaggedFunc) == null)
 				{
-					 gVah = (CurveLambdas.isSegmentFlaggedFunc = new gVah<fAJO.cAJU, bool>(CurveLambdas.Instance.IsSegmentFlagged));
+					 gVah = (CurveLambdas.isSegmentFlaggedFunc = new gVah<global::PathGeometry.PathSegment, bool>(CurveLambdas.Instance.IsSegmentFlagged));
 				}
-				return mVap.AV7e<fAJO.cAJU>(source, gVah);
+				return mVap.AV7e<global::PathGeometry.PathSegment>(source, gVah);
 			}
 
-			internal bool IsSegmentFlagged(fAJO.cAJU x)
+			internal bool IsSegmentFlagged(global::PathGeometry.PathSegment x)
 			{
 				return x.XAJy;
 			}
 
-			internal bool IsNonEmpty(List<fAJO.cAJU> x)
+			internal bool IsNonEmpty(List<global::PathGeometry.PathSegment> x)
 			{
-				return mVap.yV7Q<fAJO.cAJU>(x);
+				return mVap.yV7Q<global::PathGeometry.PathSegment>(x);
 			}
 
 			internal CAed.aAet AsCurve(BA0W x)
@@ -272,9 +272,9 @@ namespace QMVN
 				return curve.eAWN[0].uAR8[1];
 			}
 
-			internal bool IsNonEmptyLoop(List<fAJO.cAJU> x)
+			internal bool IsNonEmptyLoop(List<global::PathGeometry.PathSegment> x)
 			{
-				return mVap.yV7Q<fAJO.cAJU>(x);
+				return mVap.yV7Q<global::PathGeometry.PathSegment>(x);
 			}
 
 			internal bool IsUnmarkedCurve(BA0W x)
@@ -305,22 +305,22 @@ namespace QMVN
 				return x;
 			}
 
-			internal bool IsPresent(fAJO.cAJU segment)
+			internal bool IsPresent(global::PathGeometry.PathSegment segment)
 			{
 				return segment != null;
 			}
 
-			internal bool IsMissing(fAJO.cAJU x)
+			internal bool IsMissing(global::PathGeometry.PathSegment x)
 			{
 				return x == null;
 			}
 
-			internal bool IsMissingSegment(fAJO.cAJU x)
+			internal bool IsMissingSegment(global::PathGeometry.PathSegment x)
 			{
 				return x == null;
 			}
 
-			internal pA5n SegmentBounds(fAJO.cAJU segment)
+			internal pA5n SegmentBounds(global::PathGeometry.PathSegment segment)
 			{
 				return segment.IFNm();
 			}
@@ -387,7 +387,7 @@ namespace QMVN
 				return !x.HigherSegmentExists;
 			}
 
-			internal fAJO.cAJU FragmentSegment(FARw x)
+			internal global::PathGeometry.PathSegment FragmentSegment(FARw x)
 			{
 				return x.jA6x;
 			}
@@ -412,15 +412,15 @@ namespace QMVN
 
 			public static Predicate<CAed.aAet> isNegligibleCurvePredicate;
 
-			public static gVah<FARw, fAJO.cAJU> getSegmentFunc;
+			public static gVah<FARw, global::PathGeometry.PathSegment> getSegmentFunc;
 
-			public static gVah<List<fAJO.cAJU>, bool> hasSegmentsFunc;
+			public static gVah<List<global::PathGeometry.PathSegment>, bool> hasSegmentsFunc;
 
-			public static gVah<fAJO.cAJU, bool> isSegmentFlaggedFunc;
+			public static gVah<global::PathGeometry.PathSegment, bool> isSegmentFlaggedFunc;
 
-			public static gVah<List<fAJO.cAJU>, bool> testLoopSegmentsFunc;
+			public static gVah<List<global::PathGeometry.PathSegment>, bool> testLoopSegmentsFunc;
 
-			public static gVah<List<fAJO.cAJU>, bool> isNonEmptyFunc;
+			public static gVah<List<global::PathGeometry.PathSegment>, bool> isNonEmptyFunc;
 
 			public static gVah<BA0W, CAed.aAet> asCurveFunc;
 
@@ -430,7 +430,7 @@ namespace QMVN
 
 			public static gVah<BA0W, double> firstFragmentYFunc;
 
-			public static gVah<List<fAJO.cAJU>, bool> isNonEmptyLoopFunc;
+			public static gVah<List<global::PathGeometry.PathSegment>, bool> isNonEmptyLoopFunc;
 
 			public static gVah<BA0W, bool> isUnmarkedCurveFunc;
 
@@ -442,13 +442,13 @@ namespace QMVN
 
 			public static gVah<double, double> identityFunc;
 
-			public static gVah<fAJO.cAJU, bool> isPresentFunc;
+			public static gVah<global::PathGeometry.PathSegment, bool> isPresentFunc;
 
-			public static Predicate<fAJO.cAJU> isMissingPredicate;
+			public static Predicate<global::PathGeometry.PathSegment> isMissingPredicate;
 
-			public static Predicate<fAJO.cAJU> isMissingSegmentPredicate;
+			public static Predicate<global::PathGeometry.PathSegment> isMissingSegmentPredicate;
 
-			public static gVah<fAJO.cAJU, pA5n> segmentBoundsFunc;
+			public static gVah<global::PathGeometry.PathSegment, pA5n> segmentBoundsFunc;
 
 			public static gVah<nA8X, pA5n> shapeBoundsFunc;
 
@@ -472,7 +472,7 @@ namespace QMVN
 
 			public static gVah<PathAdjuster, bool> hasNoHigherSegmentFunc;
 
-			public static gVah<FARw, fAJO.cAJU> fragmentSegmentFunc;
+			public static gVah<FARw, global::PathGeometry.PathSegment> fragmentSegmentFunc;
 		}
 
 		/// <summary>
@@ -590,7 +590,7 @@ namespace QMVN
 			/// Closure over the inversion flag and index so one displacement query can be mapped
 			/// over many shapes.
 			/// </summary>
-			internal List<fAJO.cAJU> GetDisplacedSegments(BA0W x)
+			internal List<global::PathGeometry.PathSegment> GetDisplacedSegments(BA0W x)
 			{
 				return x.CA0K(this.invert, this.displacementIndex);
 			}
@@ -611,14 +611,14 @@ namespace QMVN
 			/// The two path builders differ only in the first flag passed to iMVK; both pass true
 			/// for the second.
 			/// </summary>
-			internal ShapePath BuildPath(List<fAJO.cAJU> path)
+			internal ShapePath BuildPath(List<global::PathGeometry.PathSegment> path)
 			{
-				return this.owner.iMVK<fAJO.cAJU>(path, false, true);
+				return this.owner.iMVK<global::PathGeometry.PathSegment>(path, false, true);
 			}
 
-			internal ShapePath BuildPathAlternate(List<fAJO.cAJU> path)
+			internal ShapePath BuildPathAlternate(List<global::PathGeometry.PathSegment> path)
 			{
-				return this.owner.iMVK<fAJO.cAJU>(path, true, true);
+				return this.owner.iMVK<global::PathGeometry.PathSegment>(path, true, true);
 			}
 
 			public PAk1 gfx;
@@ -665,12 +665,12 @@ namespace QMVN
 			/// Uses List.Contains, which compares loops by reference, so only the very list objects
 			/// placed in rejected are filtered out.
 			/// </summary>
-			internal bool IsNotRejected(List<fAJO.cAJU> x)
+			internal bool IsNotRejected(List<global::PathGeometry.PathSegment> x)
 			{
 				return !this.rejected.Contains(x);
 			}
 
-			public List<List<fAJO.cAJU>> rejected;
+			public List<List<global::PathGeometry.PathSegment>> rejected;
 		}
 
 		private sealed class SlicedSegmentScope
@@ -679,12 +679,12 @@ namespace QMVN
 			/// Matches the sliced segment by the element type's equality, which is by reference
 			/// unless cAJU overrides it.
 			/// </summary>
-			internal bool ContainsSlicedSegment(List<fAJO.cAJU> x)
+			internal bool ContainsSlicedSegment(List<global::PathGeometry.PathSegment> x)
 			{
 				return x.Contains(this.slicedSegment);
 			}
 
-			public fAJO.cAJU slicedSegment;
+			public global::PathGeometry.PathSegment slicedSegment;
 		}
 
 		private sealed class JunctionScope
@@ -721,16 +721,16 @@ namespace QMVN
 		{
 			/// <summary>
 			/// Intersects one side of the displaced outline at junction.displacementIndex with the
-			/// offset's segment; the three false flags are passed unchanged to rFcj.
+			/// offset's segment; the three false flags are passed unchanged to Intersect.
 			/// </summary>
 			internal List<IAJY.aAJB[]> IntersectFirstSide(FARw offset)
 			{
-				return this.displaced.dAR5[this.junction.displacementIndex].rFcj(offset.jA6x, false, false, false);
+				return this.displaced.dAR5[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
 			internal List<IAJY.aAJB[]> IntersectSecondSide(FARw offset)
 			{
-				return this.displaced.tEVLAREL[this.junction.displacementIndex].rFcj(offset.jA6x, false, false, false);
+				return this.displaced.tEVLAREL[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
 			public FARw displaced;
@@ -746,12 +746,12 @@ namespace QMVN
 			/// </summary>
 			internal List<IAJY.aAJB[]> IntersectSecondSide(FARw offset)
 			{
-				return this.displaced1.tEVLAREL[this.junction.displacementIndex].rFcj(offset.jA6x, false, false, false);
+				return this.displaced1.tEVLAREL[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
 			internal List<IAJY.aAJB[]> IntersectFirstSide(FARw offset)
 			{
-				return this.displaced1.dAR5[this.junction.displacementIndex].rFcj(offset.jA6x, false, false, false);
+				return this.displaced1.dAR5[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
 			public FARw displaced1;

@@ -6,10 +6,10 @@ namespace QMVN
     public partial class oMVg
     {
         private static readonly global::Caching.LruCache<oMVg.VqNm, oMVg.dqNZ> EMIG;
-        public List<List<fAJO.cAJU>> cMIE;
-        public List<List<fAJO.cAJU>> aMIw;
-        public List<List<fAJO.cAJU>> gMIt;
-        public List<List<fAJO.cAJU>> AMId;
+        public List<List<global::PathGeometry.PathSegment>> cMIE;
+        public List<List<global::PathGeometry.PathSegment>> aMIw;
+        public List<List<global::PathGeometry.PathSegment>> gMIt;
+        public List<List<global::PathGeometry.PathSegment>> AMId;
         public List<List<CAed.aAet>> dMIm;
         public List<List<CAed.aAet>> VMIh;
         public List<List<CAed.aAet>> wMIo;
@@ -126,10 +126,10 @@ namespace QMVN
                 segments = fAkD.HAk7.xA7e(BMIf);
             }
 
-            List<List<fAJO.cAJU>> capPaths = new List<List<fAJO.cAJU>>();
-            List<List<fAJO.cAJU>> borderPaths = new List<List<fAJO.cAJU>>();
-            List<List<fAJO.cAJU>> altCapPaths = new List<List<fAJO.cAJU>>();
-            List<List<fAJO.cAJU>> altBorderPaths = new List<List<fAJO.cAJU>>();
+            List<List<global::PathGeometry.PathSegment>> capPaths = new List<List<global::PathGeometry.PathSegment>>();
+            List<List<global::PathGeometry.PathSegment>> borderPaths = new List<List<global::PathGeometry.PathSegment>>();
+            List<List<global::PathGeometry.PathSegment>> altCapPaths = new List<List<global::PathGeometry.PathSegment>>();
+            List<List<global::PathGeometry.PathSegment>> altBorderPaths = new List<List<global::PathGeometry.PathSegment>>();
             dMIm = new List<List<CAed.aAet>>();
             VMIh = new List<List<CAed.aAet>>();
             wMIo = new List<List<CAed.aAet>>();
@@ -165,7 +165,7 @@ namespace QMVN
                 // A run goes to the alternate lists only when there is no offset and the oap test
                 // fails for at least one of its segments.
                 bool useAlternate = !eVaz.mVap.AV7e(run, oMVg.bvb.nyz ?? (oMVg.bvb.nyz = oMVg.bvb.nyv.oap)) && !offsetOutline;
-                List<List<fAJO.cAJU>> capTarget;
+                List<List<global::PathGeometry.PathSegment>> capTarget;
                 if (useAlternate)
                 {
                     capTarget = altCapPaths;
@@ -175,7 +175,7 @@ namespace QMVN
                     capTarget = capPaths;
                 }
 
-                List<List<fAJO.cAJU>> borderTarget;
+                List<List<global::PathGeometry.PathSegment>> borderTarget;
                 if (useAlternate)
                 {
                     borderTarget = altBorderPaths;
@@ -186,7 +186,7 @@ namespace QMVN
                 }
 
                 bool isOpen = eVaz.mVap.AV7e(run, oMVg.bvb.nza ?? (oMVg.bvb.nza = oMVg.bvb.nyv.oaq));
-                // When jMVj reports the width case, a closed run is closed with mAJM and an open
+                // When jMVj reports the width case, a closed run is closed with ReverseAll and an open
                 // run kept as is; no caps or fills are built.
                 if (flag)
                 {
@@ -196,11 +196,11 @@ namespace QMVN
                         continue;
                     }
 
-                    List<fAJO.cAJU> item = iMIF(segmentsByIndex, eVaz.mVap.First(run).YAJV, eVaz.mVap.Last(run).YAJV);
-                    List<fAJO.cAJU> path;
+                    List<global::PathGeometry.PathSegment> item = iMIF(segmentsByIndex, eVaz.mVap.First(run).YAJV, eVaz.mVap.Last(run).YAJV);
+                    List<global::PathGeometry.PathSegment> path;
                     if (!isOpen)
                     {
-                        path = fAJO.cAJU.mAJM(item);
+                        path = global::PathGeometry.PathSegment.ReverseAll(item);
                     }
                     else
                     {
@@ -309,7 +309,7 @@ namespace QMVN
                     }
 
                     dMIm.Add(innerOutline);
-                    wMIo.Add(fAJO.cAJU.mAJM(outerOutline));
+                    wMIo.Add(global::PathGeometry.PathSegment.ReverseAll(outerOutline));
                     continue;
                 }
 
@@ -367,10 +367,10 @@ namespace QMVN
         /// </summary>
         public void gMVy()
         {
-            cMIE = new List<List<fAJO.cAJU>>();
-            aMIw = new List<List<fAJO.cAJU>>();
-            gMIt = new List<List<fAJO.cAJU>>();
-            AMId = new List<List<fAJO.cAJU>>();
+            cMIE = new List<List<global::PathGeometry.PathSegment>>();
+            aMIw = new List<List<global::PathGeometry.PathSegment>>();
+            gMIt = new List<List<global::PathGeometry.PathSegment>>();
+            AMId = new List<List<global::PathGeometry.PathSegment>>();
             dMIm = new List<List<CAed.aAet>>();
             VMIh = new List<List<CAed.aAet>>();
         }
@@ -460,7 +460,7 @@ namespace QMVN
         /// Builds line-end caps for each index run: the first and last segments are split off so
         /// the caps can trim them, then the run is joined back together as start, middle, end.
         /// </summary>
-        private void KMVq(List<nA0X.BA0W> run, nA0X.BA0W[] segmentsByIndex, List<List<fAJO.cAJU>> capPaths, bool expandCurves)
+        private void KMVq(List<nA0X.BA0W> run, nA0X.BA0W[] segmentsByIndex, List<List<global::PathGeometry.PathSegment>> capPaths, bool expandCurves)
         {
             List<List<int>> indexRuns = EMVE(run);
             LinkStyles.ArrowPair lineEnds = lMIY().LineEnds;

@@ -285,10 +285,10 @@ namespace ReK
             global::Geometry.Rect bounds = c.lA5l(0);
             try
             {
-                List<List<fAJO.cAJU>> f;
-                List<List<fAJO.cAJU>> g;
-                List<List<fAJO.cAJU>> i;
-                List<List<fAJO.cAJU>> n;
+                List<List<global::PathGeometry.PathSegment>> f;
+                List<List<global::PathGeometry.PathSegment>> g;
+                List<List<global::PathGeometry.PathSegment>> i;
+                List<List<global::PathGeometry.PathSegment>> n;
                 List<List<CAed.aAet>> k;
                 List<List<CAed.aAet>> p;
                 if (icon == null)
@@ -304,10 +304,10 @@ namespace ReK
                 else
                 {
                     global::Quaratia.Geometry.Vector2D offset = c.Location;
-                    f = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.cMIE, offset);
-                    g = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.aMIw, offset);
-                    i = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.gMIt, offset);
-                    n = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.AMId, offset);
+                    f = iA8Z.nA8X.IA8P<global::PathGeometry.PathSegment>(icon.cMIE, offset);
+                    g = iA8Z.nA8X.IA8P<global::PathGeometry.PathSegment>(icon.aMIw, offset);
+                    i = iA8Z.nA8X.IA8P<global::PathGeometry.PathSegment>(icon.gMIt, offset);
+                    n = iA8Z.nA8X.IA8P<global::PathGeometry.PathSegment>(icon.AMId, offset);
                     k = iA8Z.nA8X.IA8P<CAed.aAet>(icon.dMIm, offset);
                     p = iA8Z.nA8X.IA8P<CAed.aAet>(icon.VMIh, offset);
                 }

@@ -130,7 +130,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
     {
       this.Pgjx().SLKt();
       this.Pgjx().Focus();
-      this.Pgjx().Host.HOBc();
+      this.Pgjx().Host.PerformLayout();
     }
     this.nCS().YZD(false);
   }
@@ -450,14 +450,14 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushText
     protected override void KLXI(EventArgs e)
     {
       if (this.Host != null)
-        this.Host.sOYD(new EventHandler(this.TgjO));
+        this.Host.FocusedControlChanged -= new EventHandler(this.TgjO);
       base.KLXI(e);
     }
 
     protected override void NLXy(EventArgs e)
     {
       if (this.Host != null)
-        this.Host.pOY7(new EventHandler(this.TgjO));
+        this.Host.FocusedControlChanged += new EventHandler(this.TgjO);
       base.NLXy(e);
     }
 

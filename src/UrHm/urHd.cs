@@ -175,7 +175,7 @@ namespace UrHm
 		{
 			xLW7(selected);
 			var size = Host.ScrollLocation;
-			Host.GOi6(new global::Quaratia.Geometry.Vector2D(size.X, scrollY));
+			Host.ScrollTo(new global::Quaratia.Geometry.Vector2D(size.X, scrollY));
 			xuZ(guid);
 			zuK(clickedGuid);
 		}

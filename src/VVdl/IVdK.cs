@@ -232,7 +232,7 @@ namespace VVdl
             });
             cHr(dispatcher);
 
-            ((TqOI.DqOV)KLnS()).Host.UOiS(uHx());
+            ((TqOI.DqOV)KLnS()).Host.AddControl(uHx());
         }
         protected override void wLvP()
         {

@@ -7,7 +7,7 @@ using K4os.Compression.LZ4.Legacy;
 using Typed = DINx.ItemGroup;
 using haz = hIg9.EIgs;
 using raz = rINE.fING;
-using yaz = PIyp.KIy2;
+using yaz = DebugTools.DebugSettings;
 using vaz = Quaratia.IO.AccessMode;
 using Quaratia.IO;
 
@@ -186,7 +186,7 @@ namespace WIxj
 						throw new Exception(string.Format(lLQ0.ELQe.ULf1(267470), a));
 					}
 
-					if (yaz.OIU7())
+					if (yaz.Switch16)
 					{
 						// On the first page, the bytes right after the 4-byte id must be 31 and
 						// 139 when this check is on.
@@ -330,7 +330,7 @@ namespace WIxj
 					// The first write on an item's first page must begin with bytes 31 and 139
 					// when this check is on. filePosition 4 means nothing has been written after
 					// the id yet.
-					if (yaz.OIU7() && checkCompression && filePosition == 4L && (a[b] != 31 || a[b + 1] != 139))
+					if (yaz.Switch16 && checkCompression && filePosition == 4L && (a[b] != 31 || a[b + 1] != 139))
 					{
 						throw new Exception(lLQ0.ELQe.ULf1(268044));
 					}

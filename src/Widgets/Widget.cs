@@ -206,7 +206,7 @@ namespace Widgets
         public virtual void Activate()
         {
             Focus();
-            Host.WOiR(this);
+            Host.ScrollControlIntoView(this);
         }
 
         public static Widget Create(KABK.fABu? kind = null, global::Geometry.Size2D? size = null)

@@ -108,7 +108,7 @@ namespace YAWH
             if (((vAW9)first).bAWX.vAJI && ((vAW9)second).bAWX.vAJI)
             {
                 hAJm.XAJd firstLine = new hAJm.XAJd(((vAW9)first).dAWS, ((vAW9)first).tAWu), secondLine = new hAJm.XAJd(((vAW9)second).dAWS, ((vAW9)second).tAWu);
-                System.Collections.Generic.List<IAJY.aAJB[]> crossings = firstLine.rFcj(secondLine, false, false, false);
+                System.Collections.Generic.List<IAJY.aAJB[]> crossings = firstLine.Intersect(secondLine, false, false, false);
                 if (eVaz.mVap.yV7Q(crossings))
                 {
                     global::Quaratia.Geometry.Vector2D crossing = crossings[0][0].GAJt; double firstT = ParameterAtX(first, crossing.X, precision), secondT = ParameterAtX(second, crossing.X, precision);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using l1RN = global::Quaratia.Platform.PlatformEnumExtensions;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using Utilities.Numerics;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using Quaratia.Platform;

@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Platform.Drawing;
 using iA8Z;
 using eVaz;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using MV8j;
 using QMVN;
 using UMq8;
@@ -195,9 +195,9 @@ namespace fAkD
                 {
                     break;
                 }
-                // When innerShape is set, the collected segments pass through cAJU.mAJM before
+                // When innerShape is set, the collected segments pass through cAJU.ReverseAll before
                 // being stored.
-                result.Add(innerShape ? cAJU.mAJM(intersection) : intersection);
+                result.Add(innerShape ? cAJU.ReverseAll(intersection) : intersection);
             }
             // Loops made only of uncrossed nodes are added after the traced paths, with invert set
             // to false.

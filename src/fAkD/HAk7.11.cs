@@ -23,7 +23,7 @@ using QC7r;
 using QC7O;
 using KC7X;
 using KC7p;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using vAJE;
 using vAJp;
 using AAi2;
@@ -418,7 +418,7 @@ namespace fAkD
                 {
                     break;
                 }
-                list2.Add(flag ? cAJU.mAJM(list3) : list3);
+                list2.Add(flag ? cAJU.ReverseAll(list3) : list3);
             }
             // Runs once, after all outlines are traced, and receives every traced outline.
             dADE(list, list2, true);

@@ -264,7 +264,7 @@ namespace fAkD
 					// the level that contains it.
 					array3[i] = (array2[i] == array2[num3] ^ array3[num3]);
 				}
-				list3.Add(array3[i] ? fAJO.cAJU.mAJM<kA7T>(a[i]) : a[i]);
+				list3.Add(array3[i] ? global::PathGeometry.PathSegment.ReverseAll<kA7T>(a[i]) : a[i]);
 			}
 			return list3;
 		}
@@ -382,14 +382,14 @@ namespace fAkD
 			return list;
 		}
 
-		public static List<List<fAJO.cAJU>> JA7E(List<List<fAJO.cAJU>> a)
+		public static List<List<global::PathGeometry.PathSegment>> JA7E(List<List<global::PathGeometry.PathSegment>> a)
 		{
-			if (!mVap.yV7Q<List<fAJO.cAJU>>(a))
+			if (!mVap.yV7Q<List<global::PathGeometry.PathSegment>>(a))
 			{
 				return a;
 			}
-			List<List<fAJO.cAJU>> list = HAk7.Outline<fAJO.cAJU>(HAk7.qAk2<fAJO.cAJU>(a, (0.0 / 0.0)), false);
-			if (!mVap.yV7Q<List<fAJO.cAJU>>(list))
+			List<List<global::PathGeometry.PathSegment>> list = HAk7.Outline<global::PathGeometry.PathSegment>(HAk7.qAk2<global::PathGeometry.PathSegment>(a, (0.0 / 0.0)), false);
+			if (!mVap.yV7Q<List<global::PathGeometry.PathSegment>>(list))
 			{
 				return a;
 			}

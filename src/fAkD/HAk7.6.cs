@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform.Drawing;
 using CAed;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using iA8Z;
 using MV8j;
 using nA0X;
@@ -168,7 +168,7 @@ namespace fAkD
                     // is tagged with the original index.
                     if (lowerPoint != current.SAJr)
                     {
-                        cAJU piece = eVaz.mVap.Last<cAJU>(((cAJU)current).AAJL(lowerPoint));
+                        cAJU piece = eVaz.mVap.Last<cAJU>(((cAJU)current).SplitAt(lowerPoint));
                         piece.YAJV = lowerIndex;
                         result.Add((nA8X)piece);
                     }
@@ -188,7 +188,7 @@ namespace fAkD
                     // upperPoint is already the segment's end.
                     if (upperPoint != current.mAJg)
                     {
-                        cAJU piece = eVaz.mVap.First<cAJU>(((cAJU)current).AAJL(upperPoint));
+                        cAJU piece = eVaz.mVap.First<cAJU>(((cAJU)current).SplitAt(upperPoint));
                         piece.YAJV = upperIndex;
                         result.Add((nA8X)piece);
                     }

@@ -423,22 +423,22 @@ namespace fAkD {
         /// <param name="multi2">The outlines of the second shape.</param>
         /// <param name="starts">Starting points with their directions; used entries are removed.</param>
         /// <returns>The traced outlines.</returns>
-        internal static List<List<fAJO.cAJU>> Trace(
-            List<List<fAJO.cAJU>> multi1, 
-            List<List<fAJO.cAJU>> multi2, 
+        internal static List<List<global::PathGeometry.PathSegment>> Trace(
+            List<List<global::PathGeometry.PathSegment>> multi1, 
+            List<List<global::PathGeometry.PathSegment>> multi2, 
             List<MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>> starts) {
 
             // Requires multi2 to hold at least two outlines, each non-empty.
             multi2[1][0].YAJV = 1;
-            var polygon1 = new UMq8.Polygon<fAJO.cAJU>(multi1, 0.5);
-            var polygon2 = new UMq8.Polygon<fAJO.cAJU>(multi2, 0.5);
+            var polygon1 = new UMq8.Polygon<global::PathGeometry.PathSegment>(multi1, 0.5);
+            var polygon2 = new UMq8.Polygon<global::PathGeometry.PathSegment>(multi2, 0.5);
 
-            List<List<fAJO.cAJU>> first_half_arm_1, first_half_arm_2;
+            List<List<global::PathGeometry.PathSegment>> first_half_arm_1, first_half_arm_2;
             List<MV8j.aV89<int, int>> pairs;
-            jADe<fAJO.cAJU>(polygon1, polygon2, out first_half_arm_1, out first_half_arm_2, out pairs);
+            jADe<global::PathGeometry.PathSegment>(polygon1, polygon2, out first_half_arm_1, out first_half_arm_2, out pairs);
 
-            var arms = hA7K<fAJO.cAJU>(first_half_arm_1, first_half_arm_2, polygon1, polygon2, pairs);
-            var results = new List<List<fAJO.cAJU>>();
+            var arms = hA7K<global::PathGeometry.PathSegment>(first_half_arm_1, first_half_arm_2, polygon1, polygon2, pairs);
+            var results = new List<List<global::PathGeometry.PathSegment>>();
 
             // Only arms with a divider on the first shape can start a trace; each starting point
             // is used at most once because it is removed from starts.
@@ -457,7 +457,7 @@ namespace fAkD {
             }
 
             while (true) {
-                var path = new List<fAJO.cAJU>();
+                var path = new List<global::PathGeometry.PathSegment>();
                 // Marked arms are collected again on every pass; the walk is expected to clear
                 // tADk marks, since the loop ends only when a pass yields an empty path.
                 var marked = arms.Where(x => x.tADk.ContainsValue(true)).ToList();
@@ -482,7 +482,7 @@ namespace fAkD {
                             // A link without a divider adds no segment to the path but the walk
                             // still follows it.
                             if (current.DADC[next] != null)
-                                path.Add((fAJO.cAJU)current.DADC[next]);
+                                path.Add((global::PathGeometry.PathSegment)current.DADC[next]);
                             current = current.mA7Y(next, false);
                             direction = next;
                             // Reaching the arm the trace began from closes the outline.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform.Drawing;
 using eAZd;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using FMqW;
 using iA8Z;
 using IAJY;
@@ -19,6 +19,13 @@ namespace hAJm
     public partial class XAJd : cAJU
     {
         private dAPE cachedDirection;
+
+        public XAJd(dAPE start, dAPE end)
+        {
+            vAJI = false;
+            mAJg = start;
+            SAJr = end;
+        }
 
         public dAPE QAJe()
         {
@@ -63,7 +70,7 @@ namespace hAJm
             return new XAJd(a(this.mAJg), a(this.SAJr)) { YAJV = this.YAJV };
         }
 
-        public override cAJU rFcb(double a, bool b)
+        public override cAJU Offset(double a, bool b)
         {
             dAPE offset = XAJd.xAJh(QAJe(), a, b);
             return new XAJd(this.mAJg + offset, this.SAJr + offset);
@@ -96,7 +103,7 @@ namespace hAJm
             base.PFNY(a);
         }
 
-        internal override double SFci(dAPE a)
+        internal override double GetDistance(dAPE a)
         {
             dAPE direction;
             if (!this.mAJg.XEquals(this.SAJr))
@@ -203,7 +210,7 @@ namespace hAJm
             return side;
         }
 
-        public override List<aAJB[]> rFcj(cAJU a, bool b, bool c, bool d = false)
+        public override List<aAJB[]> Intersect(cAJU a, bool b, bool c, bool d = false)
         {
             var list = new List<aAJB[]>();
             if (a.OFcH() == PathDataType.Line)
@@ -292,7 +299,7 @@ namespace hAJm
 
                 // Curve-versus-line crossings are computed by the curve, and each pair is swapped
                 // back so this segment's hit comes first.
-                List<aAJB[]> reversed = a.rFcj(this, b, c, false);
+                List<aAJB[]> reversed = a.Intersect(this, b, c, false);
                 return reversed.Select(pair => new[] { pair[1], pair[0] }).ToList();
             }
 
@@ -411,7 +418,7 @@ namespace hAJm
 
             f = true;
             dAPE projected = projection.OAmw();
-            double targetParameter = ((cAJU)b).SFci(projected);
+            double targetParameter = ((cAJU)b).GetDistance(projected);
 
             // In the reverse pass, the target entry comes first and its parameter is neither
             // range-checked nor snapped, so each pair still lists this segment first.
@@ -456,10 +463,10 @@ namespace hAJm
             };
         }
 
-        internal override cAJU[] aFcT(double a)
+        internal override cAJU[] Subdivide(double a)
         {
-            cAJU left = this.rFcb(a, true);
-            cAJU right = this.rFcb(a, false);
+            cAJU left = this.Offset(a, true);
+            cAJU right = this.Offset(a, false);
             // The two offset sides are joined by caps at the end and at the start, giving a closed
             // outline of width a on each side.
             return new cAJU[]
@@ -486,16 +493,16 @@ namespace hAJm
                 {
                     YAJV = this.YAJV,
                     XAJy = this.XAJy,
-                    nAJb = this.nAJb,
-                    MAJi = this.MAJi,
+                    SegmentIndex = this.SegmentIndex,
+                    Marked = this.Marked,
                     dAJ1 = this.dAJ1
                 },
                 new XAJd(a, this.SAJr)
                 {
                     YAJV = this.YAJV,
                     XAJy = this.XAJy,
-                    nAJb = this.nAJb,
-                    MAJi = this.MAJi,
+                    SegmentIndex = this.SegmentIndex,
+                    Marked = this.Marked,
                     dAJ1 = this.dAJ1
                 }
             };

@@ -79,7 +79,7 @@ namespace iA8Z
 		{
 			if (OFcH() != PathDataType.Bezier)
 			{
-				return ((fAJO.cAJU)this).rFcj((fAJO.cAJU)a, b, c, d);
+				return ((global::PathGeometry.PathSegment)this).Intersect((global::PathGeometry.PathSegment)a, b, c, d);
 			}
 			return ((CAed.aAet)this).qAeJ((CAed.aAet)a, b);
 		}
@@ -362,7 +362,7 @@ namespace iA8Z
 						}
 						else if (System.Linq.Enumerable.Any(source))
 						{
-							double parameter = (((nA8X)curve).OFcH() == Quaratia.Platform.Drawing.PathDataType.Bezier ? (curve as CAed.aAet).eAeC(startPoint, System.Linq.Enumerable.First(source).BV8v(), 0.5) : (curve as fAJO.cAJU).SFci(startPoint));
+							double parameter = (((nA8X)curve).OFcH() == Quaratia.Platform.Drawing.PathDataType.Bezier ? (curve as CAed.aAet).eAeC(startPoint, System.Linq.Enumerable.First(source).BV8v(), 0.5) : (curve as global::PathGeometry.PathSegment).GetDistance(startPoint));
 							((nA8X)curve).uFNt(startPoint, parameter, out var result, out var result4);
 							if (firstTotal == null)
 							{
@@ -466,11 +466,11 @@ namespace iA8Z
 			{
 				return (this as CAed.aAet).sA0O(a, b, c);
 			}
-			fAJO.cAJU cAJU = (fAJO.cAJU)this;
+			global::PathGeometry.PathSegment cAJU = (global::PathGeometry.PathSegment)this;
 			int count = a.Count;
 			if (count == 1)
 			{
-				return cAJU.AAJL(a.First());
+				return cAJU.SplitAt(a.First());
 			}
 			if (count == 0)
 			{
@@ -482,7 +482,7 @@ namespace iA8Z
 			System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> firstPoints = a.GetRange(0, num - 1);
 			System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> secondPoints = a.GetRange(num, count - num);
 			global::Quaratia.Geometry.Vector2D splitPoint = a[num - 1];
-			fAJO.cAJU[] array = cAJU.AAJL(splitPoint).ToArray();
+			global::PathGeometry.PathSegment[] array = cAJU.SplitAt(splitPoint).ToArray();
 			System.Collections.Generic.IEnumerable<nA8X> first = array[0].RA8R(firstPoints);
 			System.Collections.Generic.IEnumerable<nA8X> second = array[1].RA8R(secondPoints);
 			// Union drops duplicate segment references, and the halves keep their order.

@@ -53,13 +53,7 @@ namespace iw7
 
         private WeakEvent<C7v> mouseDown;
 
-        private WeakEvent<C7v> previewMouseDown;
-
         private readonly List<Ywq.Gwu> dismissables = new List<Ywq.Gwu>();
-
-        private bool hoverSuspended;
-
-        private bool hoverRefreshPending;
 
         private WeakEvent<C7v> mouseMove;
 
@@ -349,12 +343,6 @@ namespace iw7
         }
 
         [SpecialName]
-        public srxh pYZl()
-        {
-            return contentOrigin;
-        }
-
-        [SpecialName]
         public void rYZQ(srxh value)
         {
             contentOrigin = value;
@@ -478,7 +466,7 @@ namespace iw7
         /// </summary>
         public void FYT4(srxh location)
         {
-            location = sFVr(ClampLocation(location, pYZl()).kcrv(0, MidpointRounding.AwayFromZero));
+            location = sFVr(ClampLocation(location, contentOrigin).kcrv(0, MidpointRounding.AwayFromZero));
             if (yFxh() != location)
             {
                 srxh oldLocation = yFxh();
@@ -490,7 +478,7 @@ namespace iw7
 
         private void ClampScrollLocation()
         {
-            XFxe(ClampLocation(yFxh(), pYZl()));
+            XFxe(ClampLocation(yFxh(), contentOrigin));
         }
 
         private srxh ClampLocation(srxh location, srxh min)
@@ -530,13 +518,26 @@ namespace iw7
             mouseDown?.Raise(this, e);
         }
 
+        /// <summary>
+        /// The early step of a press: pending drags are dropped, as a new press starts over.
+        /// </summary>
         public void fYTs(C7v e)
         {
-            if (previewMouseDown == null)
+            DismissAll();
+        }
+
+        /// <summary>
+        /// Dismissal walks up through every parent host, so a press in a nested host also drops
+        /// the drags registered on its ancestors.
+        /// </summary>
+        private void DismissAll()
+        {
+            foreach (Ywq.Gwu item in dismissables)
             {
-                return;
+                item.ResetDrag();
             }
-            previewMouseDown.Raise(this, e);
+            dismissables.Clear();
+            ParentHost?.DismissAll();
         }
 
         /// <summary>
@@ -553,17 +554,11 @@ namespace iw7
         }
 
         /// <summary>
-        /// While hover is suspended, the refresh is only recorded and replayed when suspension
-        /// ends. Otherwise hover is worked out again at the current mouse position, but only when
-        /// the pointer lies within the viewport.
+        /// Works hover out again at the current mouse position, but only when the pointer lies
+        /// within the viewport.
         /// </summary>
         public void CYTn()
         {
-            if (hoverSuspended)
-            {
-                hoverRefreshPending = true;
-                return;
-            }
             srxh location = mFVN(UFV7());
             wrnp size = RFxg();
             if (size.IsEmpty())

@@ -265,21 +265,21 @@ namespace ixjn
                 gxqi.Qxqy anchor = ((sxLR.dxL6)info.TsaM()).Rect;
                 switch (info.FsxE())
                 {
-                    case StartupLocationMode.CenterParent:
+                    case StartupLocationMode.CenterOwner:
                         // The 8 unit subtraction is applied in every parent-relative mode except
                         // the Y of TopRight, so the window sits flush with the anchor top there.
                         location.X = anchor.Center.X - size.Width / 2 + info.isiv.X - 8d;
                         location.Y = anchor.Center.Y - size.Height / 2 + info.isiv.Y - 8d;
                         break;
-                    case StartupLocationMode.TopRight:
+                    case StartupLocationMode.TopRightOwner:
                         location.X = anchor.Right - size.Width + info.isiv.X - 8d;
                         location.Y = anchor.Top + info.isiv.Y;
                         break;
-                    case StartupLocationMode.BottomRight:
+                    case StartupLocationMode.BottomRightOwner:
                         location.X = anchor.Right - size.Width + info.isiv.X - 8d;
                         location.Y = anchor.Bottom - size.Height + info.isiv.Y - 8d;
                         break;
-                    case StartupLocationMode.BottomCenter:
+                    case StartupLocationMode.BottomCenterOwner:
                         location.X = anchor.Center.X - size.Width / 2 + info.isiv.X - 8d;
                         location.Y = anchor.Bottom - size.Height + info.isiv.Y - 8d;
                         break;
@@ -345,7 +345,7 @@ namespace ixjn
         private static AxDialogResult ShowSaveFileDialog(object dialogInfo)
         {
             var info = (JxCi.txCy)dialogInfo;
-            var saveFileDialog = new SaveFileDialog();
+            var saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             saveFileDialog.Filter = info.Filter;
             saveFileDialog.FilterIndex = info.CWXS();
             saveFileDialog.InitialDirectory = info.RWXL();
@@ -369,7 +369,7 @@ namespace ixjn
         private static AxDialogResult ShowOpenFileDialog(object dialogInfo)
         {
             var info = (DxCS.ixCM)dialogInfo;
-            var dialog = new OpenFileDialog
+            var dialog = new System.Windows.Forms.OpenFileDialog
             {
                 Filter = info.Filter,
                 FilterIndex = info.CWXS(),
@@ -728,6 +728,73 @@ namespace ixjn
                 return new BmV.ImageAsset(stream, wxDc.FxDB.bJku(72610), null, true);
             }
             return BmV.ImageAsset.Empty;
+        }
+
+        /// <summary>
+        /// Quantizes the PNG to at most 256 colours with libimagequant and writes it again as an
+        /// 8-bit indexed PNG. Like OptimizeRenderedImage, the result is kept only when it is
+        /// smaller than the source; otherwise, or when quantizing fails, Empty is returned.
+        /// </summary>
+        private BmV.ImageAsset OptimizePng(BmV.ImageAsset image)
+        {
+            byte[] rgba;
+            int width;
+            int height;
+            var source = image.GetStream();
+            source.Seek(0L, SeekOrigin.Begin);
+            using (var bitmap = new System.Drawing.Bitmap(source))
+            {
+                width = bitmap.Width;
+                height = bitmap.Height;
+                var data = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                try
+                {
+                    // Rows are copied one by one because the stride may be padded; the pixels
+                    // come as BGRA and libimagequant wants RGBA.
+                    rgba = new byte[width * height * 4];
+                    for (int row = 0; row < height; row++)
+                        Marshal.Copy(data.Scan0 + row * data.Stride, rgba, row * width * 4, width * 4);
+                    for (int index = 0; index < rgba.Length; index += 4)
+                    {
+                        byte blue = rgba[index];
+                        rgba[index] = rgba[index + 2];
+                        rgba[index + 2] = blue;
+                    }
+                }
+                finally
+                {
+                    bitmap.UnlockBits(data);
+                }
+            }
+            IntPtr attr = liq_attr_create();
+            IntPtr liqImage = IntPtr.Zero;
+            IntPtr result = IntPtr.Zero;
+            try
+            {
+                // Speed 4 is libimagequant's own default balance of speed and quality.
+                liq_set_speed(attr, 4);
+                liqImage = liq_image_create_rgba(attr, rgba, width, height, 0d);
+                result = liq_quantize_image(attr, liqImage);
+                if (result == IntPtr.Zero)
+                    return BmV.ImageAsset.Empty;
+                var indexed = new byte[width * height];
+                if (liq_write_remapped_image(result, liqImage, indexed, (UIntPtr)indexed.Length) != liq_error.LIQ_OK)
+                    return BmV.ImageAsset.Empty;
+                // The palette is read after remapping, which may refine it.
+                var palette = Marshal.PtrToStructure<LiqPalette>(yBsX(result));
+                var optimized = EncodeIndexedPng(indexed, palette, width, height);
+                if (optimized.Length < image.Length)
+                    return optimized;
+                return BmV.ImageAsset.Empty;
+            }
+            finally
+            {
+                if (result != IntPtr.Zero)
+                    liq_result_destroy(result);
+                if (liqImage != IntPtr.Zero)
+                    liq_image_destroy(liqImage);
+                liq_attr_destroy(attr);
+            }
         }
 
         #endregion
@@ -1158,8 +1225,8 @@ namespace ixjn
             }
             var magickReadSettings = new MagickReadSettings
             {
-                Width = width,
-                Height = height
+                Width = (uint)width,
+                Height = (uint)height
             };
             var memoryStream = new MemoryStream();
             // The source is rewound first because it may have been read before; it must be

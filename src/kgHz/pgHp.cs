@@ -118,7 +118,7 @@ namespace kgHz {
                 this.Pgjx ().QLZI ();
                 this.Pgjx ().Focus ();
                 if (this.Pgjx ().Host != null) {
-                    this.Pgjx ().Host.HOBc ();
+                    this.Pgjx ().Host.PerformLayout ();
                 }
             }
 

@@ -20,6 +20,9 @@ namespace lUbR
     {
         y1l8.k1l4 HL2Q();
 
+        /// <summary>The store of the user's settings.</summary>
+        zUTC.YUTD GL2f();
+
         UAky.SAkI NL2o();
 
         xUTo.yUTh QL2n();

@@ -118,8 +118,8 @@ namespace nA0X {
         }
 
 
-        internal    System.Collections.Generic.List<fAJO.cAJU> CollectSegments(bool showNothingLine, int index) {
-            System.Collections.Generic.List<fAJO.cAJU> result = new System.Collections.Generic.List<fAJO.cAJU>();
+        internal    System.Collections.Generic.List<global::PathGeometry.PathSegment> CollectSegments(bool showNothingLine, int index) {
+            System.Collections.Generic.List<global::PathGeometry.PathSegment> result = new System.Collections.Generic.List<global::PathGeometry.PathSegment>();
             System.Collections.Generic.IEnumerable<CARt.FARw> enumerable;
             if (!showNothingLine) enumerable = SegmentRowsAt(index);
             else enumerable = MarginRowsAt(index);
@@ -172,25 +172,25 @@ namespace nA0X {
             int id = 0;
             CARt.FARw[] rows = segmentRows;
             for (int i = 0; i < rows.Length; i++) {
-                rows[i].jA6x.nAJb = id;
+                rows[i].jA6x.SegmentIndex = id;
                 id++;
             }
         }
 
 
         /// <summary>
-        /// The first slot's segment is marked MAJi false and its paired dAR5 segment true, both
+        /// The first slot's segment is marked Marked false and its paired dAR5 segment true, both
         /// carrying the row id.
         /// </summary>
         private static void AssignMarginRowId(CARt.FARw row, int id) {
             row.gAR2 = id;
             if (row.tEVLAREL[0] != null) {
-                row.tEVLAREL[0].nAJb = id;
-                row.tEVLAREL[0].MAJi = false;
+                row.tEVLAREL[0].SegmentIndex = id;
+                row.tEVLAREL[0].Marked = false;
             }
             if (row.dAR5[0] != null) {
-                row.dAR5[0].nAJb = id;
-                row.dAR5[0].MAJi = true;
+                row.dAR5[0].SegmentIndex = id;
+                row.dAR5[0].Marked = true;
             }
         }
 
@@ -461,16 +461,16 @@ listCopy[pair.First].Y));
         /// not necessarily this one.
         /// </summary>
         internal    void BuildSegmentRows(BA0W owner, int numberOfMargins) {
-            System.Collections.Generic.List<fAJO.cAJU> segments;
+            System.Collections.Generic.List<global::PathGeometry.PathSegment> segments;
             if (parts != null) {
-                segments = new System.Collections.Generic.List<fAJO.cAJU>();
+                segments = new System.Collections.Generic.List<global::PathGeometry.PathSegment>();
                 foreach (CAed.aAet part in parts) {
                     segments.AddRange(part.XA0L(0.1));
                 }
             }
-            else segments = eVaz.mVap.lVD1<fAJO.cAJU>(XA0L(0.1));
-            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<fAJO.cAJU, CARt.FARw>(segments, x => new CARt.FARw(x, numberOfMargins)));
-            foreach (fAJO.cAJU segment in segments) {
+            else segments = eVaz.mVap.lVD1<global::PathGeometry.PathSegment>(XA0L(0.1));
+            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<global::PathGeometry.PathSegment, CARt.FARw>(segments, x => new CARt.FARw(x, numberOfMargins)));
+            foreach (global::PathGeometry.PathSegment segment in segments) {
                 segment.dAJ1 = owner;
             }
         }
@@ -481,16 +481,16 @@ listCopy[pair.First].Y));
         /// owner.UpdateCoveredRange must already have run.
         /// </summary>
         internal    void BuildSplitSegmentRows(BA0W owner, int numberOfMargins) {
-            System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>> pieces;
+            System.Collections.Generic.List<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>> pieces;
             if (parts != null) {
-                pieces = new System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>>();
+                pieces = new System.Collections.Generic.List<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>();
                 foreach (CAed.aAet part in parts) {
                     pieces.AddRange(part.nA0F(0.1));
                 }
             }
-            else pieces = eVaz.mVap.lVD1<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
-            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.BV8v())));
-            foreach (MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D> piece in pieces) {
+            else pieces = eVaz.mVap.lVD1<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
+            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.BV8v())));
+            foreach (MV8j.aV89<global::PathGeometry.PathSegment, global::Quaratia.Geometry.Vector2D> piece in pieces) {
                 piece.First.dAJ1 = owner;
             }
         }

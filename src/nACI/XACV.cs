@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq; 
 using aAe1; 
 using gACS; 
-using fAJO; 
+using cAJU = global::PathGeometry.PathSegment; 
 using LVaf; 
 using MV8j; 
 using nA0X; 
@@ -359,7 +359,7 @@ namespace nACI
                 // closes.
                 XAJd backward = new XAJd(nextStart, nextStart - nextTangent);
                 XAJd forward = new XAJd(prevEnd, prevEnd + prevTangent);
-                List<aAJB[]> hits = backward.rFcj(forward, false, true, false);
+                List<aAJB[]> hits = backward.Intersect(forward, false, true, false);
                 bool extended = false;
                 if (eVaz.mVap.yV7Q<aAJB[]>(hits))
                 {
@@ -411,7 +411,7 @@ namespace nACI
                 // This loop does not end if every interval reachable through uART has oARs set.
                 while (next.oARs)
                     next = next.uART;
-                corners.Add(cAJU.IAJF(new List<dAPE> { interval.DARj.zARA.mAJg, interval.zARA.mAJg, interval.zARA.SAJr, next.zARA.mAJg }));
+                corners.Add(cAJU.CreatePolygon(new List<dAPE> { interval.DARj.zARA.mAJg, interval.zARA.mAJg, interval.zARA.SAJr, next.zARA.mAJg }));
             }
             Polygon<cAJU> cornerRegion = null;
             if (eVaz.mVap.yV7Q<List<cAJU>>(corners))

@@ -3,7 +3,7 @@ namespace oAJZ
     using static AAfl.ShapePath;
     using Quaratia.Platform.Drawing;
     using eAZd;
-    using fAJO;
+    using cAJU = global::PathGeometry.PathSegment;
     using FMqW;
     using hAJm;
     using iA8Z;
@@ -133,13 +133,13 @@ namespace oAJZ
         /// Builds a parallel arc by moving each endpoint along its radius. The centre and both
         /// angles stay the same because radial directions do not change.
         /// </summary>
-        public override cAJU rFcb(double distance, bool reverse)
+        public override cAJU Offset(double distance, bool reverse)
         {
             // When the offset points toward the centre and is larger than the radius, no arc
             // exists, so the chord is offset as a straight segment instead.
             if (distance > xA2r && (fA2c ^ reverse))
             {
-                return new XAJd(mAJg, SAJr).rFcb(distance, reverse);
+                return new XAJd(mAJg, SAJr).Offset(distance, reverse);
             }
 
             double offset = reverse ? -distance : distance;
@@ -185,7 +185,7 @@ namespace oAJZ
         /// Exact endpoint matches return 0 or 1 directly, which avoids Atan2 rounding at the two
         /// ends.
         /// </summary>
-        internal override double SFci(dAPE point)
+        internal override double GetDistance(dAPE point)
         {
             if (point == mAJg)
             {
@@ -202,7 +202,7 @@ namespace oAJZ
         }
 
         /// <summary>
-        /// Like SFci, but values within 1E-05 of 0 or 1 are snapped to exactly 0 or 1.
+        /// Like GetDistance, but values within 1E-05 of 0 or 1 are snapped to exactly 0 or 1.
         /// </summary>
         internal double mAJK(dAPE point)
         {
@@ -417,7 +417,7 @@ namespace oAJZ
         /// Only arcs and straight segments are handled. Any other segment type yields null rather
         /// than an empty list.
         /// </summary>
-        public override List<aAJB[]> rFcj(cAJU other, bool extendOwn, bool ignoreBounds, bool extendOther = false)
+        public override List<aAJB[]> Intersect(cAJU other, bool extendOwn, bool ignoreBounds, bool extendOther = false)
         {
             if (other.GetType() == typeof(dAJX))
             {
@@ -557,14 +557,14 @@ namespace oAJZ
             IEnumerable<nA8X> otherParts = other.RA8R(otherPoints, otherPositions, 0.5);
             dAJX ownMiddle = ownParts.ElementAt(1) as dAJX;
             dAJX otherMiddle = otherParts.ElementAt(1) as dAJX;
-            cAJU outer = ownMiddle.rFcb(tolerance, true);
-            cAJU inner = ownMiddle.rFcb(tolerance, false);
-            if (otherMiddle.rFcj(outer, false, false, false).Any())
+            cAJU outer = ownMiddle.Offset(tolerance, true);
+            cAJU inner = ownMiddle.Offset(tolerance, false);
+            if (otherMiddle.Intersect(outer, false, false, false).Any())
             {
                 return new aAJB[0];
             }
 
-            if (otherMiddle.rFcj(inner, false, false, false).Any())
+            if (otherMiddle.Intersect(inner, false, false, false).Any())
             {
                 return new aAJB[0];
             }
@@ -605,7 +605,7 @@ namespace oAJZ
                 return null;
             }
 
-            double arcPosition = ((cAJU)arc).SFci(point);
+            double arcPosition = ((cAJU)arc).GetDistance(point);
             dAPE arcTangent = ((nA8X)arc).iFNH(arcPosition);
             bool tangentsMatch = arcPosition > 0.0 && arcPosition < 1.0 && tangent.IsParallel(arcTangent, 0.0001);
             bool onStart = PAZt.cAZP(point, ((nA8X)arc).mAJg, tolerance);
@@ -655,10 +655,10 @@ namespace oAJZ
         /// Returns the outline of a band of the given width around the arc. If one side cannot be
         /// built, spokes from the centre close the shape.
         /// </summary>
-        internal override cAJU[] aFcT(double distance)
+        internal override cAJU[] Subdivide(double distance)
         {
-            cAJU outer = rFcb(distance, false);
-            cAJU inner = rFcb(distance, true);
+            cAJU outer = Offset(distance, false);
+            cAJU inner = Offset(distance, true);
             if (outer == null)
             {
                 return new cAJU[3]
@@ -700,7 +700,7 @@ namespace oAJZ
             // Squared lengths are compared, so the 1E-05 tolerance applies to r² and not to r.
             if (NumericExtensions.IsNear(radiusSquared, distanceSquared, 1E-05))
             {
-                double position = SFci(point);
+                double position = GetDistance(point);
                 if (position >= 0.0 && position <= 1.0)
                 {
                     return 0;
@@ -929,8 +929,8 @@ namespace oAJZ
             first.xA2N = splitAngle;
             first.YAJV = YAJV;
             first.XAJy = XAJy;
-            first.nAJb = nAJb;
-            first.MAJi = MAJi;
+            first.SegmentIndex = SegmentIndex;
+            first.Marked = Marked;
             first.dAJ1 = dAJ1;
             dAJX second = new dAJX();
             second.vAJI = false;
@@ -943,8 +943,8 @@ namespace oAJZ
             second.xA2N = xA2N;
             second.YAJV = YAJV;
             second.XAJy = XAJy;
-            second.nAJb = nAJb;
-            second.MAJi = MAJi;
+            second.SegmentIndex = SegmentIndex;
+            second.Marked = Marked;
             second.dAJ1 = dAJ1;
             return new List<dAJX>
             {

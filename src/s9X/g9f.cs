@@ -18,7 +18,7 @@ namespace s9X
 
         private List<g9f> children;
 
-        private g9f tree;
+        private u9d.B93 tree;
 
         protected g9f(SzW.rz2 context)
             : this(context, (g9f)null, 0)
@@ -42,8 +42,8 @@ namespace s9X
                 parent.mgu4(this, index);
                 return;
             }
-            // A parentless node is its own tree.
-            Tree = this;
+            // A parentless node is its own tree, so this cast holds only for a B93.
+            Tree = (u9d.B93)this;
         }
 
         public override void Dispose()
@@ -118,7 +118,7 @@ namespace s9X
             return parentNode.aguL() + 1;
         }
 
-        public g9f Tree
+        public u9d.B93 Tree
         {
             get
             {
@@ -130,7 +130,7 @@ namespace s9X
             }
         }
 
-        public void ngu5(g9f tree)
+        public void ngu5(u9d.B93 tree)
         {
             Tree = tree;
         }

@@ -1,26 +1,24 @@
 using Quaratia.Constants;
-using Quaratia.Events;
-using Quaratia.Interface;
-using AxSize = global::Geometry.Size2D;
 
 namespace stp
 {
     /// <summary>
     /// Popup host handed to a windowless control inside a popup container; context menus go to the
-    /// parent host and Escape or Enter hide the container.
+    /// parent host and Escape hides the container (build C's containers, nfA.afH, have no
+    /// close-on-Enter setting).
     /// </summary>
-    public class ContainerPopupHost : IPopupHost
+    public class ContainerPopupHost : FOr.eOI
     {
-        private readonly PopupContainerInfo popupContainerInfo;
+        private readonly nfA.afH popupContainerInfo;
 
-        private readonly IPopupHost parentPopupHost;
+        private readonly FOr.eOI parentPopupHost;
 
         /// <summary>
         /// With no parent host the menu is dropped without being shown.
         /// </summary>
-        public void ShowContextMenu(AxContextMenu menu, AxRectangle location)
+        public void ShowContextMenu(mxTP.VxTl menu, gxqi.Qxqy location)
         {
-            IPopupHost parentHost = parentPopupHost;
+            FOr.eOI parentHost = parentPopupHost;
             if (parentHost != null)
             {
                 parentHost.ShowContextMenu(menu, location);
@@ -28,26 +26,20 @@ namespace stp
             }
         }
 
-        public void ProcessCommandKey(CommandKeyMessage msg)
+        public void ProcessCommandKey(Cvq.gv7 msg)
         {
-            // Escape is checked first, so a key that matches both settings takes the Escape
-            // branch; the message is marked handled only when one of them hides the popup.
-            if (popupContainerInfo.IsCloseOnEscape() && msg.GetKeyCode() == AxKeys.Escape)
+            // The message is marked handled only when Escape hides the popup.
+            if (popupContainerInfo.Asaw() && msg.evPk() == AxKeys.Escape)
             {
                 popupContainerInfo.Visible = false;
-                msg.SetHandled(true);
-            }
-            else if (popupContainerInfo.IsCloseOnEnter() && msg.GetKeyCode() == AxKeys.Enter)
-            {
-                popupContainerInfo.Visible = false;
-                msg.SetHandled(true);
+                msg.RvPa(true);
             }
         }
 
         /// <summary>
         /// Dialog size pushes and pops are ignored for popup containers.
         /// </summary>
-        public void PushDialogSize(AxSize size, bool ignoreOriginalSize)
+        public void PushDialogSize(global::Quaratia.SizeD size, bool ignoreOriginalSize = true)
         {
         }
 
@@ -55,16 +47,16 @@ namespace stp
         {
         }
 
-        public AxRectangle EditorRect
+        public gxqi.Qxqy EditorRect
         {
             get
             {
                 // A popup container reports no editor area.
-                return AxRectangle.Empty;
+                return gxqi.Qxqy.rWyH;
             }
         }
 
-        public ContainerPopupHost(PopupContainerInfo popupContainerInfo, IPopupHost parentPopupHost)
+        public ContainerPopupHost(nfA.afH popupContainerInfo, FOr.eOI parentPopupHost)
         {
             this.popupContainerInfo = popupContainerInfo;
             this.parentPopupHost = parentPopupHost;

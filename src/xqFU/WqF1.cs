@@ -24,13 +24,13 @@ namespace xqFU
     [SpecialName]
     public Size2D uLzz()
     {
-      return this.OqFO().uLzz();
+      return this.OqFO().Size;
     }
 
     [SpecialName]
     public Size2D BFxx()
     {
-      return this.OqFO().BFxx();
+      return this.OqFO().ViewportSize;
     }
 
     public WqF1(bool disabled = false)

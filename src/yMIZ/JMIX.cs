@@ -4,7 +4,7 @@ namespace yMIZ
 {
     using AAfl = AAfl.ShapePath;
     using CAed = CAed.aAet;
-    using fAJO = fAJO.cAJU;
+    using fAJO = global::PathGeometry.PathSegment;
     using nA0X = nA0X.BA0W;
     using iA8Z = iA8Z.nA8X;
     using QA5e = global::Geometry.Rect;

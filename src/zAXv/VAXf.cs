@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using YAXk;
 using zAXv;
-using fAJO;
+using cAJU = global::PathGeometry.PathSegment;
 using fAkD;
 #pragma warning disable 1591 // Ignore "Missing XML comment for publicly visible type or member"
 

@@ -3,7 +3,7 @@ namespace Quaratia.Utils
     /// <summary>
     /// Mutable public fields; a copy of the struct does not share changes.
     /// </summary>
-    internal struct Pair<TFirst, TSecond>
+    public struct Pair<TFirst, TSecond>
     {
         public TFirst First;
         public TSecond Second;

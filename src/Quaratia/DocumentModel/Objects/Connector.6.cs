@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Objects
         /// segment resumes where this one stopped. Intersections must be ordered by this
         /// connector's segment index for that resumption to work.
         /// </summary>
-        private void BuildSegmentPath(int segmentIndex, List<fAJO.cAJU> segments, ref global::Quaratia.Geometry.Vector2D current, ref int intersectionIndex)
+        private void BuildSegmentPath(int segmentIndex, List<global::PathGeometry.PathSegment> segments, ref global::Quaratia.Geometry.Vector2D current, ref int intersectionIndex)
         {
             var offset = 0.0;
             // When the border width passes this test, lines are nudged by half a pixel so a
@@ -682,9 +682,9 @@ namespace Quaratia.DocumentModel.Objects
         /// Wraps the path's segment list without copying, so changes made through the result reach
         /// segmentPath.segments.
         /// </summary>
-        private static List<List<fAJO.cAJU>> ToSegmentLists(ref aqs segmentPath)
+        private static List<List<global::PathGeometry.PathSegment>> ToSegmentLists(ref aqs segmentPath)
         {
-            var list = new List<List<fAJO.cAJU>>();
+            var list = new List<List<global::PathGeometry.PathSegment>>();
             list.Add(segmentPath.segments);
             return list;
         }
@@ -692,9 +692,9 @@ namespace Quaratia.DocumentModel.Objects
         /// <summary>
         /// Adds a standalone one-line list, kept apart from any existing path.
         /// </summary>
-        internal static void AddLine(List<List<fAJO.cAJU>> lists, double x1, double y1, double x2, double y2)
+        internal static void AddLine(List<List<global::PathGeometry.PathSegment>> lists, double x1, double y1, double x2, double y2)
         {
-            lists.Add(new List<fAJO.cAJU>
+            lists.Add(new List<global::PathGeometry.PathSegment>
     {
         new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2))
     });

@@ -1,6 +1,0 @@
-namespace PIyp
-{
-    public static class KIy2
-    {
-    }
-}

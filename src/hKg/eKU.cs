@@ -1,6 +1,0 @@
-namespace hKg
-{
-    public static class eKU
-    {
-    }
-}
