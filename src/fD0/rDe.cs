@@ -61,6 +61,11 @@ namespace fD0
                 buttonState = state;
         }
 
+        /// <summary>
+        /// A row is current while the tree's selection holds its id.
+        /// </summary>
+        public bool Current { get { return nCS().wZG(XLZw()); } }
+
         public bool BCb() { return Quaratia.Platform.PlatformEnumExtensions.Selected(kCH()); }
         public void YCi(bool value) { YCT(value ? Quaratia.Platform.ButtonState.Selected : Quaratia.Platform.ButtonState.Unselected); }
 
