@@ -39,7 +39,8 @@ namespace yUsD
             nameof(HasShownTourPopUpDialog), nameof(HasShownSingleKeyPref), nameof(HasShownScreenRecordingWarning),
             nameof(CompletedGettingStarted), nameof(TrialStartDate), nameof(LastUpdateShown),
             nameof(LastUpdateShownTime), nameof(LastUpdateSkipped), nameof(LastUpdateSkippedTime),
-            nameof(DownloadUpdateTime), nameof(RedemptionKeyFromServer), ActiveServerKey
+            nameof(DownloadUpdateTime), nameof(RedemptionKeyFromServer), nameof(InstanceGuid),
+            nameof(VersionAtLastPing), ActiveServerKey
         };
 
         private static zUTC.YUTD Store => B12G.C123.O127().GL2f();
@@ -398,6 +399,35 @@ namespace yUsD
         #endregion
 
         #region Stored values
+
+        /// <summary>
+        /// The id of this installation: made and stored the first time it is read.
+        /// </summary>
+        public static Guid InstanceGuid
+        {
+            get
+            {
+                if (Guid.TryParse(Store[nameof(InstanceGuid)], out Guid id))
+                    return id;
+                id = Guid.NewGuid();
+                Store[nameof(InstanceGuid)] = id.ToString();
+                return id;
+            }
+        }
+
+        /// <summary>
+        /// Reading stores the running version and returns the one stored before, null the first
+        /// time; a second read in the same run gives the running version.
+        /// </summary>
+        public static string VersionAtLastPing
+        {
+            get
+            {
+                string previous = Store[nameof(VersionAtLastPing)];
+                Store[nameof(VersionAtLastPing)] = xIFu.xIFS.cIsQ.ToString();
+                return previous;
+            }
+        }
 
         public static long LastUpdateCheckTime
         {
