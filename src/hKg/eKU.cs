@@ -12,12 +12,20 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.ObjectPersistanceContext;
 using Quaratia.Platform.RichTextServices;
 using TextUtil = global::MelsaVan.StringExtensions;
-using PointD = global::Quaratia.Geometry.Vector2D;
+using PointD = global::Geometry.Vector2D;
+using ImageData = BmV.ImageAsset;
+using DiagramObject = YJv.oJ2;
+using BitmapImage = ox7b.IImage;
+using RectD = gxqi.Qxqy;
+using SizeD = global::Quaratia.SizeD;
+using CompoundCommand = gcD.wce;
+using CommandEditBase = MelsaVanLib.Edits.CommandEditBase;
+using SetPropertiesCommand = eh0.dht;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
-namespace Quaratia.Client.Extensions
+namespace hKg
 {
-    public static partial class ImageExtension
+    public static partial class eKU
     {
         /// <summary>
         /// Converts an image to svg and replaces the original image.
@@ -30,7 +38,7 @@ namespace Quaratia.Client.Extensions
             IEnumerable<ImageBox> imageBoxesFiltered = selection.OfType<ImageBox>().Where(image => image.Image.IsSvg());
 
             // go through each image and replace it with the converted objects
-            var edits = new List<CommandProcessor.ICommand>();
+            var edits = new List<CommandEditBase>();
             foreach (ImageBox imageBox in imageBoxesFiltered)
             {
                 SizingRect imageBoxSizing = imageBox.SizingRect;
@@ -83,7 +91,7 @@ namespace Quaratia.Client.Extensions
         /// <param name="imageBoxSizing">The sizing attributes of the original image</param>
         /// <param name="rotationMatrix">The rotation as a matrix</param>
         /// <param name="edits">The list of performed edits to append to</param>
-        public static void ConvertTextToLabels(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandProcessor.ICommand> edits)
+        public static void ConvertTextToLabels(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits)
         {
             DiagramObject image = (DiagramObject)imageBox;
             SizingRect sizing = (SizingRect)imageBoxSizing;
@@ -103,7 +111,7 @@ namespace Quaratia.Client.Extensions
         /// <param name="imageBoxSizing">The sizing attributes of the original image</param>
         /// <param name="rotationMatrix">The rotation as a matrix</param>
         /// <param name="edits">The list of performed edits to append to</param>
-        public static void ConvertTree(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandProcessor.ICommand> edits)
+        public static void ConvertTree(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits)
         {
             // Layers returns null for empty groups and single-block text. No z-order step is added
             // then.
@@ -142,7 +150,7 @@ namespace Quaratia.Client.Extensions
             return GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(targetPage, sameStyleGroup, graphic.ViewportSizing, Transform2D.Identity())).ToList();
         }
 
-        private static DiagramObject Layers(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandProcessor.ICommand> edits)
+        private static DiagramObject Layers(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandEditBase> edits)
         {
             // if we have a set of elements, they become a layer
             SvgGroupElement group = tree as SvgGroupElement;
@@ -189,7 +197,7 @@ namespace Quaratia.Client.Extensions
             return newLayer;
         }
 
-        private static TextRectObject StringIntoLabel(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandProcessor.ICommand> edits, object element)
+        private static TextRectObject StringIntoLabel(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits, object element)
         {
             ((SvgElement)element).SetProcessed(true);
             TextRectObject label = AlignedIntoLabel(((DiagramObject)imageBox).GetContainer(), new List<SvgElement> { (SvgElement)element }, imageBoxSizing, rotationMatrix);
@@ -197,7 +205,7 @@ namespace Quaratia.Client.Extensions
             return label;
         }
 
-        private static DiagramObject GroupLayer(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandProcessor.ICommand> edits, List<SvgElement> incoming, object title)
+        private static DiagramObject GroupLayer(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandEditBase> edits, List<SvgElement> incoming, object title)
         {
             if (incoming.Count == 0) // nothing to convert
             {
@@ -237,7 +245,7 @@ namespace Quaratia.Client.Extensions
             return newLayer;
         }
 
-        private static Layer StorageLayer(object imageBox, List<CommandProcessor.ICommand> edits, List<DiagramObject> vectorCandidates)
+        private static Layer StorageLayer(object imageBox, List<CommandEditBase> edits, List<DiagramObject> vectorCandidates)
         {
             Layer newLayer = new Layer(((DiagramObject)imageBox).GetContainer());
             var addLayer = ObjectsCommand.CreateAdd(new List<Layer> { newLayer }, ((DiagramObject)imageBox).GetDiagram(), ((DiagramObject)imageBox).GetParentLayer(), default(PointD), null);
@@ -329,7 +337,7 @@ namespace Quaratia.Client.Extensions
                 }
                 ImageBox imageBox = new ImageBox((ObjectContainer)page);
                 // Passing true keeps the original data alongside the converted image.
-                imageBox.Image = CreateImageData(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
+                imageBox.Image = IyKk(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
                 imageBox.SetRect(imageSizing.ToRect(), false);
                 imageBox.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
                 AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, imageBox, first);
@@ -822,7 +830,7 @@ namespace Quaratia.Client.Extensions
             return SvgDocument.Flatten(elements, true);
         }
 
-        public static ImageData? LoadBackImageFromFile(object path, bool allowVector,
+        public static ImageData? eyKR(object path, bool allowVector,
             // for not telling the user about failures
             bool silent = false,
             // whether to offer optimizing large images
@@ -830,7 +838,7 @@ namespace Quaratia.Client.Extensions
             bool storeOriginal = true)
         {
             // figure out where we can get a file
-            if (TextUtil.IsNullOrEmpty(path)) path = ChooseImageFile(allowVector);
+            if (TextUtil.IsNullOrEmpty(path)) path = JyKQ(allowVector);
             if (TextUtil.IsNullOrEmpty(path)) return null;
             try
             {
@@ -860,7 +868,7 @@ namespace Quaratia.Client.Extensions
                 }
 
                 // load in an image to the software
-                return CreateImageData(ReadFileIntoImage(path, out extension), extension, optimizeMode, storeOriginal);
+                return IyKk(ReadFileIntoImage(path, out extension), extension, optimizeMode, storeOriginal);
             }
             catch (Exception)
             {
@@ -921,7 +929,7 @@ namespace Quaratia.Client.Extensions
         /// </summary>
         /// <param name="editor">The current editor</param>
         /// <param name="horizontal">True to flip horizontally, false to flip vertically</param>
-        public static void FlipSelectedImages(object editor, bool horizontal = false)
+        public static void EyKg(object editor, bool horizontal = false)
         {
             List<ImageBox> imageBoxes = ((IMutationPerformer)editor).Selection.OfType<ImageBox>().ToList();
             List<SetPropertiesCommand> commands = new List<SetPropertiesCommand>();
@@ -933,7 +941,7 @@ namespace Quaratia.Client.Extensions
                 {
                     image = imageBox.Image;
                     ImageData flippedImage = ImageDataFactory.FromBitmap(flipped, image.GetExtension(), -1d, true);
-                    commands.Add(SetImage<ImageBox>(imageBox, flippedImage));
+                    commands.Add(myKK<ImageBox>(imageBox, flippedImage));
                 }
                 finally
                 {
@@ -946,12 +954,12 @@ namespace Quaratia.Client.Extensions
             ((IMutationPerformer)editor).PerformMutations(new CompoundCommand(commands), true);
         }
 
-        public static ImageData? ChooseAndLoadImage(bool allowVector = false)
+        public static ImageData? OyKP(bool allowVector = false)
         {
-            return LoadBackImageFromFile(null, allowVector, false, 0, true);
+            return eyKR(null, allowVector, false, 0, true);
         }
 
-        public static ImageData CreateImageData(object bitmap, string extension = "", int optimizeMode = 0, bool storeOriginal = true)
+        public static ImageData IyKk(object bitmap, string extension = "", int optimizeMode = 0, bool storeOriginal = true)
         {
             BitmapImage source = (BitmapImage)bitmap;
             double resolution = source.GetResolution();
@@ -1004,24 +1012,24 @@ namespace Quaratia.Client.Extensions
         /// </summary>
         /// <param name="editor">The current editor</param>
         /// <param name="shapes">True for the selected shapes, false for the selected image boxes</param>
-        public static void ReplaceSelectedImages(object editor, bool shapes)
+        public static void yyK3(object editor, bool shapes)
         {
-            ImageData? image = LoadBackImageFromFile(null, true, false, 0, true);
+            ImageData? image = eyKR(null, true, false, 0, true);
             if (!image.HasValue)
             {
                 return;
             }
             if (shapes)
             {
-                ((IMutationPerformer)editor).PerformMutations(SetImages<VectorShape>(((IMutationPerformer)editor).Selection.OfType<VectorShape>(), image.Value, editor), true);
+                ((IMutationPerformer)editor).PerformMutations(oyK1<VectorShape>(((IMutationPerformer)editor).Selection.OfType<VectorShape>(), image.Value, editor), true);
             }
             else
             {
-                ((IMutationPerformer)editor).PerformMutations(SetImages<ImageBox>(((IMutationPerformer)editor).Selection.OfType<ImageBox>(), image.Value, editor), true);
+                ((IMutationPerformer)editor).PerformMutations(oyK1<ImageBox>(((IMutationPerformer)editor).Selection.OfType<ImageBox>(), image.Value, editor), true);
             }
         }
 
-        public static CommandProcessor.ICommand SetImages<T>(IEnumerable<T> objects, ImageData image, object editor) where T : DiagramObject
+        public static CommandEditBase oyK1<T>(IEnumerable<T> objects, ImageData image, object editor) where T : DiagramObject
         {
             // The sequence is materialized so that it is enumerated only once for the warning and
             // the commands.
@@ -1035,10 +1043,10 @@ namespace Quaratia.Client.Extensions
                     EditorDlgs.ShowMessage(warning.Item1, warning.Item2, ((IEditorView)editor).ToScreenPoint(((DiagramObject)objects.First()).Location + PointD.One), true);
                 }
             }
-            return new CompoundCommand(objects.Select(obj => SetImage<T>(obj, image)));
+            return new CompoundCommand(objects.Select(obj => myKK<T>(obj, image)));
         }
 
-        public static SetPropertiesCommand SetImage<T>(T obj, ImageData image) where T : DiagramObject
+        public static SetPropertiesCommand myKK<T>(T obj, ImageData image) where T : DiagramObject
         {
             // The command is created before the property changes, so it can capture the earlier
             // values.
@@ -1050,7 +1058,7 @@ namespace Quaratia.Client.Extensions
             return command;
         }
 
-        public static string ChooseImageFile(bool allowVector = false)
+        public static string JyKQ(bool allowVector = false)
         {
             string path = null;
             ImageFileDialog dialog = new ImageFileDialog();
@@ -1171,7 +1179,7 @@ namespace Quaratia.Client.Extensions
             return ImageData.Empty;
         }
 
-        public static Dictionary<DiagramObject, ImageData> FindLargeImages(object diagram)
+        public static Dictionary<DiagramObject, ImageData> PyKC(object diagram)
         {
             Dictionary<DiagramObject, ImageData> result = new Dictionary<DiagramObject, ImageData>();
             foreach (DiagramObject diagramObject in ((Quaratia.DocumentModel.Objects.Diagram)diagram).DiagramObjects)
@@ -1202,7 +1210,7 @@ namespace Quaratia.Client.Extensions
             return result;
         }
 
-        public static Dictionary<DiagramObject, ImageData> FilterLargeImages(Dictionary<DiagramObject, ImageData> images)
+        public static Dictionary<DiagramObject, ImageData> fyKb(Dictionary<DiagramObject, ImageData> images)
         {
             Dictionary<DiagramObject, ImageData> result = new Dictionary<DiagramObject, ImageData>();
             foreach (KeyValuePair<DiagramObject, ImageData> entry in images)
@@ -1241,7 +1249,7 @@ namespace Quaratia.Client.Extensions
         /// <summary>
         /// Copies the objects as svg markup to the clipboard
         /// </summary>
-        public static void CopySvgToClipboard(IEnumerable<DiagramObject> objects, object exportContext, bool exportOption)
+        public static void YyK7(IEnumerable<DiagramObject> objects, object exportContext, bool exportOption)
         {
             try
             {
@@ -1261,7 +1269,7 @@ namespace Quaratia.Client.Extensions
             }
         }
 
-        public static void CropAllStates(object diagramObject, RectD bounds, RectD cropRect)
+        public static void LyKo(object diagramObject, RectD bounds, RectD cropRect)
         {
             // The same crop is applied to every interaction state so that their images stay in
             // step. States without a style are skipped inside.
@@ -1309,7 +1317,7 @@ namespace Quaratia.Client.Extensions
             }
         }
 
-        public static void CropAllStatesFromEdge(object diagramObject, RectD bounds, double offset, CropDirection direction)
+        public static void VyKd(object diagramObject, RectD bounds, double offset, CropDirection direction)
         {
             // Every state is cropped from the same bounds and offset, so the interaction states
             // stay pixel-aligned with each other.
