@@ -105,14 +105,14 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using cAJU
 				}
 				if(!eVaz.mVap.yV7Q(inscet1)||!eVaz.mVap.yV7Q(inscet2))return new List<iA8Z.nA8X>();
 				var rv=new List<iA8Z.nA8X>(intersected1);
-				var cutCurve1=curve2.bA0q(inscet2[0][1].AAJw,inscet2[0][1].GAJt,0.5);
+				var cutCurve1=curve2.bA0q(inscet2[0][1].Parameter,inscet2[0][1].Point,0.5);
 				rv[0]=eVaz.mVap.Last(cutCurve1);
 				// When only one curve remains, the second cut must act on the already trimmed
 				// curve, not on the original.
 				if(ReferenceEquals(curve1,curve2))curve1=(CAed.aAet)rv[0];
-				var cutCurve2=curve1.bA0q(inscet1[0][1].AAJw,inscet1[0][1].GAJt,0.5);
+				var cutCurve2=curve1.bA0q(inscet1[0][1].Parameter,inscet1[0][1].Point,0.5);
 				rv[rv.Count-1]=eVaz.mVap.First(cutCurve2);
-				var pRem1=inscet1[0][1].GAJt;var pRem2=inscet2[0][1].GAJt;
+				var pRem1=inscet1[0][1].Point;var pRem2=inscet2[0][1].Point;
 				CloseWedge(inwardDisplacement,sameDir,halfPlane1,halfPlane2,rv,pRem1,pRem2);
 				return rv;
 			}
@@ -124,10 +124,10 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using cAJU
 				var vec1=new hAJm.XAJd(trans2*halfPlane1.mAJg,trans2*halfPlane1.SAJr);
 				var vec2=new hAJm.XAJd(trans2*halfPlane2.mAJg,trans2*halfPlane2.SAJr);
 				var ch1=arc0.Intersect(vec1,true,true,false);var mtop=ch1[0];foreach(var ipt in eVaz.mVap.qVCM(ch1,1))
-				{if(ipt[1].AAJw<mtop[1].AAJw)mtop=ipt;}
+				{if(ipt[1].Parameter<mtop[1].Parameter)mtop=ipt;}
 				var ch2=arc0.Intersect(vec2,true,true,false);var mdwn=ch2[0];foreach(var ipt in eVaz.mVap.qVCM(ch2,1))
-				{if(ipt[1].AAJw>mdwn[1].AAJw)mdwn=ipt;}
-				var pRem1=trans*mtop[1].GAJt;var pRem2=trans*mdwn[1].GAJt;
+				{if(ipt[1].Parameter>mdwn[1].Parameter)mdwn=ipt;}
+				var pRem1=trans*mtop[1].Point;var pRem2=trans*mdwn[1].Point;
 				var rv=new List<iA8Z.nA8X>(intersected1);
 				rv.Add(new XAJd(eVaz.mVap.Last(rv).SAJr,pRem1));
 				rv.Insert(0,new XAJd(pRem2,eVaz.mVap.First(rv).mAJg));
@@ -166,8 +166,8 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using cAJU
 				var lt=firstEdge.Intersect(secondEdge,false,false,false);
 				if(eVaz.mVap.yV7Q(lt))
 				{
-					path.Add(new XAJd(start,lt[0][0].GAJt));
-					path.Add(new XAJd(lt[0][1].GAJt,end));
+					path.Add(new XAJd(start,lt[0][0].Point));
+					path.Add(new XAJd(lt[0][1].Point,end));
 					return;
 				}
 				if(!positive)

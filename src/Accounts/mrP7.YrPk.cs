@@ -61,9 +61,9 @@ namespace Accounts
         public static LoginResults.LoginResult LogInWithHashedKey(object account, object email, object hashedKey, object password, bool remember)
         {
             VVJB.cVJj<string, string> parameters = null;
-            WUxI.mUxV.LM4N response = null;
+            Accounts.LoginAccount.LoginResult response = null;
 
-            ((WUxI.mUxV)account).KUx1(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
 
             parameters = new VVJB.cVJj<string, string>();
             parameters["email"] = (string)email;
@@ -72,7 +72,7 @@ namespace Accounts
             parameters["client_id"] = "password";
             parameters["application"] = AIVB.sIVi.IIVW;
 
-            response = WUxI.mUxV.qUxq(sO3u.SO3S.yO37(((WUxI.mUxV)account).Host + "/authentication/login", parameters, null, null, null));
+            response = Accounts.LoginAccount.ParseLoginResult(sO3u.SO3S.yO37(((Accounts.LoginAccount)account).Host + "/authentication/login", parameters, null, null, null));
             LoginResults.LoginResult result = new LoginResults.LoginResult(response);
 
             if (result.Success)
@@ -88,9 +88,9 @@ namespace Accounts
 
         public static lr5A.Pr5O LogIn(object account, object email, object password, bool remember)
         {
-            ((WUxI.mUxV)account).KUx1(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
+            ((Accounts.LoginAccount)account).Update(null, null, null, null, null, null, null, sO3u.SO3S.eOGU());
 
-            WUxI.mUxV.LM4N response = WUxI.mUxV.qUxq(WUxI.mUxV.KUxF(email, password, sO3u.SO3S.eOGU(), false, string.Empty));
+            Accounts.LoginAccount.LoginResult response = Accounts.LoginAccount.ParseLoginResult(Accounts.LoginAccount.PostTokenRequest(email, password, sO3u.SO3S.eOGU(), false, string.Empty));
 
             lr5A.Pr5O result = new lr5A.Pr5O(response);
 
@@ -109,7 +109,7 @@ namespace Accounts
         private static void SaveLogin(object account, object email, object password, object response, bool remember, bool usedHashedKey)
         {
             AATQ.QATo.MATS(true, false);
-            ((WUxI.mUxV)account).KUx1((string)email, HVW7.qVWk.yVWC(password), ((WUxI.mUxV.LM4N)response).Token, ((WUxI.mUxV.LM4N)response).UserId, false, string.Empty, null, null);
+            ((Accounts.LoginAccount)account).Update((string)email, HVW7.qVWk.yVWC(password), ((Accounts.LoginAccount.LoginResult)response).Token, ((Accounts.LoginAccount.LoginResult)response).UserId, false, string.Empty, null, null);
 
             yUjb.JUjj.UUjE(usedHashedKey);
         }

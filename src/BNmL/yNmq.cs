@@ -2,7 +2,7 @@ namespace BNmL
 {
     public partial class yNmq
     {
-        public WUxI.mUxV sNmj()
+        public Accounts.LoginAccount sNmj()
         {
             return yUsD.YUs7.NU9U(serverList.cOrm());
         }
@@ -11,7 +11,7 @@ namespace BNmL
             var items = new System.Collections.Generic.List<string>();
             string currentLabel;
             // Index 0 is replaced by the current server's label below, so the loop starts at 1.
-            System.Collections.Generic.List<WUxI.mUxV> servers = eVaz.mVap.lVD1<WUxI.mUxV>(yUsD.YUs7.bUHt());
+            System.Collections.Generic.List<Accounts.LoginAccount> servers = eVaz.mVap.lVD1<Accounts.LoginAccount>(yUsD.YUs7.bUHt());
             currentLabel = GetServerLabel(yUsD.YUs7.VUHm());
             items.Add(currentLabel);
             if (Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
@@ -38,11 +38,11 @@ namespace BNmL
         }
         private static string GetServerLabel(object server)
         {
-            if (!((WUxI.mUxV)server).uUxP())
+            if (!((Accounts.LoginAccount)server).IsQuaratiaLogin())
             {
-                return ((WUxI.mUxV)server).Host + "," + ((WUxI.mUxV)server).Email;
+                return ((Accounts.LoginAccount)server).Host + "," + ((Accounts.LoginAccount)server).Email;
             }
-            return "Manage for " + ((WUxI.mUxV)server).Email;
+            return "Manage for " + ((Accounts.LoginAccount)server).Email;
         }
         private void OnServerListSelectionChanged(object sender, B148.r144 e)
         {

@@ -593,13 +593,13 @@ namespace Bcc7
 
             void ImportImage_Clicked(object sender, b14t.c14w e)
             {
-                string path = FcC7.kcCk.EcRb(true);
+                string path = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.ShowImageFileDialog(true);
                 // A null path means nothing was picked, and an image that fails to load leaves the
                 // value unchanged.
                 if (path == null)
                     return;
 
-                SOWk.CacheableImageSource? image = FcC7.kcCk.tcRy(path, true, false, 0, true);
+                SOWk.CacheableImageSource? image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.LoadImage(path, true, false, 0, true);
                 if (!image.HasValue)
                     return;
 

@@ -451,13 +451,13 @@ namespace CAed
 		/// Nearest point under an axis skew. A line segment is projected directly. The projection's
 		/// parameter is then refined on the curve, unless it lies outside [lowBound, highBound].
 		/// </summary>
-		public IAJY.aAJB IAeu(dAPE skewPoint, double skewX, double skewY, out double D, double granularity = 0.1, double lowBound = 0.0, double highBound = 1.0)
+		public PathGeometry.Intersections.SegmentIntersection IAeu(dAPE skewPoint, double skewX, double skewY, out double D, double granularity = 0.1, double lowBound = 0.0, double highBound = 1.0)
 		{
 			if (!vAJI)
 			{
 				double distance = oAeK(skewPoint, skewX, skewY, granularity, lowBound, highBound, out double soln);
 				D = distance;
-				return new IAJY.aAJB(this, soln, hFNj(soln));
+				return new PathGeometry.Intersections.SegmentIntersection(this, soln, hFNj(soln));
 			}
 
 			dAPE skewedPoint = new dAPE(skewX * skewPoint.X, skewY * skewPoint.Y);
@@ -472,7 +472,7 @@ namespace CAed
 			dAPE point = new dAPE(closest.X / skewX, closest.Y / skewY);
 			if (lineParam < lowBound || lineParam > highBound)
 			{
-				return new IAJY.aAJB(this, lineParam, point);
+				return new PathGeometry.Intersections.SegmentIntersection(this, lineParam, point);
 			}
 
 			dAPE offset = closest - skewedStart;
@@ -480,7 +480,7 @@ namespace CAed
 			offset = skewedEnd - skewedStart;
 			double suggestedParam = length / offset.ManhattanLength();
 			double param = eAeC(point, suggestedParam, 0.01);
-			return new IAJY.aAJB(this, param, point);
+			return new PathGeometry.Intersections.SegmentIntersection(this, param, point);
 		}
 
 		/// <summary>
@@ -545,9 +545,9 @@ namespace CAed
 		/// Returns the nearest point and the farthest point of the curve from `point`, in that
 		/// order.
 		/// </summary>
-		internal IAJY.aAJB[] dAek(dAPE point, double granularity = 0.1)
+		internal PathGeometry.Intersections.SegmentIntersection[] dAek(dAPE point, double granularity = 0.1)
 		{
-			IAJY.aAJB[] result = new IAJY.aAJB[2];
+			PathGeometry.Intersections.SegmentIntersection[] result = new PathGeometry.Intersections.SegmentIntersection[2];
 			PVlx dy = WA0t.aVlV(point.Y);
 			PVlx dx = LA0w.aVlV(point.X);
 			PVlx squaredDistance = dy.rVlc(dy).Plus(dx.rVlc(dx));
@@ -583,8 +583,8 @@ namespace CAed
 				maximumParam = 1.0;
 			}
 
-			result[0] = new IAJY.aAJB(this, minimumParam, hFNj(minimumParam));
-			result[1] = new IAJY.aAJB(this, maximumParam, hFNj(maximumParam));
+			result[0] = new PathGeometry.Intersections.SegmentIntersection(this, minimumParam, hFNj(minimumParam));
+			result[1] = new PathGeometry.Intersections.SegmentIntersection(this, maximumParam, hFNj(maximumParam));
 			return result;
 		}
 
@@ -898,12 +898,12 @@ namespace CAed
 		/// curve. An overlap needs at least two contacts, and the bounds of the middle pieces must
 		/// agree within D.
 		/// </summary>
-		internal override IAJY.aAJB[] tFNG(nA8X other, double D, ref bool pathsMayAppearToIntersectDueToFlattening)
+		internal override PathGeometry.Intersections.SegmentIntersection[] tFNG(nA8X other, double D, ref bool pathsMayAppearToIntersectDueToFlattening)
 		{
-			List<IAJY.aAJB[]> hits = new List<IAJY.aAJB[]>();
+			List<PathGeometry.Intersections.SegmentIntersection[]> hits = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 			if (other.OFcH() != PathDataType.Bezier)
 			{
-				return new IAJY.aAJB[0];
+				return new PathGeometry.Intersections.SegmentIntersection[0];
 			}
 
 			aAet otherCurve = other as aAet;
@@ -922,7 +922,7 @@ namespace CAed
 			span = other.SAJr - other.mAJg;
 			double otherTolerance = Math.Max(Math.Min(span.ManhattanLength() / 100.0, 0.01), 0.0001);
 
-			IAJY.aAJB[] hit = FindEndpointContact(this, otherCurve, otherTolerance, D, threshold, selfStartTangent, true, true, ref selfStartHit, ref otherStartHit, ref otherEndHit);
+			PathGeometry.Intersections.SegmentIntersection[] hit = FindEndpointContact(this, otherCurve, otherTolerance, D, threshold, selfStartTangent, true, true, ref selfStartHit, ref otherStartHit, ref otherEndHit);
 			if (hit != null)
 			{
 				hits.Add(hit);
@@ -957,27 +957,27 @@ namespace CAed
 
 			if (nA8X.rA8u(selfStartHit, selfEndHit, otherStartHit, otherEndHit, hits) < 2)
 			{
-				return new IAJY.aAJB[0];
+				return new PathGeometry.Intersections.SegmentIntersection[0];
 			}
 
 			if (hits.Count < 2)
 			{
-				return new IAJY.aAJB[0];
+				return new PathGeometry.Intersections.SegmentIntersection[0];
 			}
 
-			nA8X.WA8K(hits, out IAJY.aAJB selfFirst, out IAJY.aAJB selfSecond, out IAJY.aAJB otherFirst, out IAJY.aAJB otherSecond, out bool selfFlag, out bool otherFlag);
-			IEnumerable<nA8X> selfPieces = RA8R(new List<dAPE> { selfFirst.GAJt, selfSecond.GAJt }, new List<double> { selfFirst.AAJw, selfSecond.AAJw }, 0.5);
-			IEnumerable<nA8X> otherPieces = other.RA8R(new List<dAPE> { otherFirst.GAJt, otherSecond.GAJt }, new List<double> { otherFirst.AAJw, otherSecond.AAJw }, 0.5);
+			nA8X.WA8K(hits, out PathGeometry.Intersections.SegmentIntersection selfFirst, out PathGeometry.Intersections.SegmentIntersection selfSecond, out PathGeometry.Intersections.SegmentIntersection otherFirst, out PathGeometry.Intersections.SegmentIntersection otherSecond, out bool selfFlag, out bool otherFlag);
+			IEnumerable<nA8X> selfPieces = RA8R(new List<dAPE> { selfFirst.Point, selfSecond.Point }, new List<double> { selfFirst.Parameter, selfSecond.Parameter }, 0.5);
+			IEnumerable<nA8X> otherPieces = other.RA8R(new List<dAPE> { otherFirst.Point, otherSecond.Point }, new List<double> { otherFirst.Parameter, otherSecond.Parameter }, 0.5);
 			global::Geometry.Rect selfBounds = eVaz.mVap.lVD1<nA8X>(selfPieces)[1].IFNm();
 			global::Geometry.Rect otherBounds = eVaz.mVap.lVD1<nA8X>(otherPieces)[1].IFNm();
 			if (!eAZd.PAZt.cAZP(selfBounds.rFN8(), otherBounds.rFN8(), D))
 			{
-				return new IAJY.aAJB[0];
+				return new PathGeometry.Intersections.SegmentIntersection[0];
 			}
 
 			if (!eAZd.PAZt.cAZP(selfBounds.WFNp(), otherBounds.WFNp(), D))
 			{
-				return new IAJY.aAJB[0];
+				return new PathGeometry.Intersections.SegmentIntersection[0];
 			}
 
 			pathsMayAppearToIntersectDueToFlattening = selfFlag == otherFlag;
@@ -989,7 +989,7 @@ namespace CAed
 		/// is most perpendicular to `direction`. When `first` is this curve, a contact next to an
 		/// end of `second` snaps onto that end.
 		/// </summary>
-		private static IAJY.aAJB[] FindEndpointContact(nA8X first, aAet second, double tolerance, double granularity, double threshold, dAPE direction, bool atStart, bool firstIsSelf, ref bool found, ref bool secondStartHit, ref bool secondEndHit)
+		private static PathGeometry.Intersections.SegmentIntersection[] FindEndpointContact(nA8X first, aAet second, double tolerance, double granularity, double threshold, dAPE direction, bool atStart, bool firstIsSelf, ref bool found, ref bool secondStartHit, ref bool secondEndHit)
 		{
 			dAPE point;
 			double param;
@@ -1029,8 +1029,8 @@ namespace CAed
 			{
 				return new[]
 				{
-					new IAJY.aAJB(second, otherParam, otherPoint),
-					new IAJY.aAJB(first, param, point)
+					new PathGeometry.Intersections.SegmentIntersection(second, otherParam, otherPoint),
+					new PathGeometry.Intersections.SegmentIntersection(first, param, point)
 				};
 			}
 
@@ -1050,14 +1050,14 @@ namespace CAed
 
 			return new[]
 			{
-				new IAJY.aAJB(first, param, point),
-				new IAJY.aAJB(second, otherParam, otherPoint)
+				new PathGeometry.Intersections.SegmentIntersection(first, param, point),
+				new PathGeometry.Intersections.SegmentIntersection(second, otherParam, otherPoint)
 			};
 		}
 
-		public List<IAJY.aAJB[]> qAeJ(aAet other, bool includeEndpointCollisions)
+		public List<PathGeometry.Intersections.SegmentIntersection[]> qAeJ(aAet other, bool includeEndpointCollisions)
 		{
-			List<IAJY.aAJB[]> list = new List<IAJY.aAJB[]>();
+			List<PathGeometry.Intersections.SegmentIntersection[]> list = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 			global::Geometry.Rect bounds = IFNm();
 			global::Geometry.Rect otherBounds = other.IFNm();
 			if (!bounds.gA5P(otherBounds))
@@ -1089,8 +1089,8 @@ namespace CAed
 						if (num > 0.1 || num < -0.1 || !isSelf)
 						{
 							list.Add(new[] {
-								new IAJY.aAJB(item[0]),
-								new IAJY.aAJB(item[1]),
+								new PathGeometry.Intersections.SegmentIntersection(item[0]),
+								new PathGeometry.Intersections.SegmentIntersection(item[1]),
 							});
 						}
 					}
@@ -1251,10 +1251,10 @@ namespace CAed
 			}
 
 			oAJZ.dAJX arc = (oAJZ.dAJX)approximation;
-			IAJY.aAJB[] extremes = dAek(arc.XA2x, 0.0001);
-			dAPE offset = extremes[0].GAJt - arc.XA2x;
+			PathGeometry.Intersections.SegmentIntersection[] extremes = dAek(arc.XA2x, 0.0001);
+			dAPE offset = extremes[0].Point - arc.XA2x;
 			double nearest = offset.Length();
-			offset = extremes[1].GAJt - arc.XA2x;
+			offset = extremes[1].Point - arc.XA2x;
 			double farthest = offset.Length();
 			// The deviation is the larger of how far the curve dips inside the arc radius and how
 			// far it reaches outside it.

@@ -30,7 +30,7 @@ using Size2D = global::Geometry.Size2D;
 using Alignment;
 using qAkw;
 using qOZB;
-using SMtk;
+using StyleSupport;
 using SOWk;
 using V15o;
 using vAUD;
@@ -269,7 +269,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     {
         return (a == null)
             ? false
-            : XMta.eMt6(Capabilities, a.Name, a.SFgy());
+            : CapabilityExtensions.SupportsProperty(Capabilities, a.Name, a.SFgy());
     }
     public virtual gO41 DefaultStyle
     {
@@ -636,12 +636,12 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
         foreach (PName name in b) {
             tA1v.lA1f? c = this[name];
             if (c == null
-                || !XMta.eMt6(a2, name, null) && XMta.eMt6(b2, name, null)) {
+                || !CapabilityExtensions.SupportsProperty(a2, name, null) && CapabilityExtensions.SupportsProperty(b2, name, null)) {
                 this.LO4h(a[name], true);
                 continue;
             }
 
-            if (!c.Indeterminate && XMta.eMt6(b2, name, null))
+            if (!c.Indeterminate && CapabilityExtensions.SupportsProperty(b2, name, null))
                 c.Indeterminate = a[name].Indeterminate || !c.WA1W(a[name]);
         }
     }

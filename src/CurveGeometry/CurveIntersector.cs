@@ -54,8 +54,8 @@ namespace CurveGeometry
                 var crosses = firstSegment.Intersect(secondSegment);
                 if (crosses.yV7Q())
                 {
-                    var firstValue = FirstCurve.eAeC(crosses[0][0].GAJt, crosses[0][0].AAJw);
-                    var secondValue = SecondCurve.eAeC(crosses[0][1].GAJt, crosses[0][1].AAJw);
+                    var firstValue = FirstCurve.eAeC(crosses[0][0].Point, crosses[0][0].Parameter);
+                    var secondValue = SecondCurve.eAeC(crosses[0][1].Point, crosses[0][1].Parameter);
                     return new List<global::Quaratia.Geometry.Vector2D> { new global::Quaratia.Geometry.Vector2D(firstValue, secondValue) };
                 }
                 return retVal;

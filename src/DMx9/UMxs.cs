@@ -381,11 +381,11 @@ internal class UMxs : CA2X.YA2W {
 
         // Inset stars are offset by YApF, which works on the whole polygon. The final true
         // argument differs from the cross, which passes false.
-        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_starPoints), bounds, inset, true);
+        PathGeometry.Intersections.SegmentIntersection[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_starPoints), bounds, inset, true);
 
-        return eVaz.mVap.Select<IAJY.aAJB, global::Quaratia.Geometry.Vector2D>(
-            (IEnumerable<IAJY.aAJB>)_junctions,
-            (IAJY.aAJB junction) => { return junction.GAJt; }
+        return eVaz.mVap.Select<PathGeometry.Intersections.SegmentIntersection, global::Quaratia.Geometry.Vector2D>(
+            (IEnumerable<PathGeometry.Intersections.SegmentIntersection>)_junctions,
+            (PathGeometry.Intersections.SegmentIntersection junction) => { return junction.Point; }
         );
     }
 
@@ -433,11 +433,11 @@ internal class UMxs : CA2X.YA2W {
 
         // The cross is inset by YApF with the bounds. A null bounds argument only reaches this
         // point if the inset is non-zero.
-        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_crossPoints), bounds, inset, false);
+        PathGeometry.Intersections.SegmentIntersection[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_crossPoints), bounds, inset, false);
 
-        return eVaz.mVap.Select<IAJY.aAJB, global::Quaratia.Geometry.Vector2D>(
-            (IEnumerable<IAJY.aAJB>)_junctions,
-            (IAJY.aAJB junction) => { return junction.GAJt; }
+        return eVaz.mVap.Select<PathGeometry.Intersections.SegmentIntersection, global::Quaratia.Geometry.Vector2D>(
+            (IEnumerable<PathGeometry.Intersections.SegmentIntersection>)_junctions,
+            (PathGeometry.Intersections.SegmentIntersection junction) => { return junction.Point; }
         );
     }
 

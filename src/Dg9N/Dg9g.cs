@@ -849,7 +849,7 @@ namespace Dg9N
 
         public void fg9T(Guid raisedEventInfoId)
         {
-            MyI3.fyIY master = this.HgH1().Wyc2();
+            MasterEvents.MasterRootObject master = this.HgH1().Wyc2();
 
             if (master == null)
             {

@@ -16,14 +16,14 @@ namespace Dialogs
             // A forced resize always uses the McVG window, ignoring the other options and the
             // resolver.
             if (forceResize)
-                return new ocVE.McVG((WUxI.mUxV)viewModel, false);
+                return new ocVE.McVG((Accounts.LoginAccount)viewModel, false);
 
-            // A view model whose sUxm value is not the default gets the KglV window instead of the
+            // A view model whose GetLoginType() value is not the default gets the KglV window instead of the
             // standard wcIs window.
-            if (((WUxI.mUxV)viewModel).sUxm() != default)
-                return new hglI.KglV((WUxI.mUxV)viewModel);
+            if (((Accounts.LoginAccount)viewModel).GetLoginType() != default)
+                return new hglI.KglV((Accounts.LoginAccount)viewModel);
 
-            return new NcI9.wcIs((WUxI.mUxV)viewModel,
+            return new NcI9.wcIs((Accounts.LoginAccount)viewModel,
                 isOkButtonEnabled, isTilePatternPath, (rVnT.aVnH)resolver);
         }
 

@@ -1,7 +1,7 @@
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
-using MyI3;
+using MasterEvents;
 using System;
 using System.Collections.Generic;
 
@@ -62,7 +62,7 @@ namespace ENds
 
 		private Dictionary<string, Guid> raisedEventIdsByName;
 
-		private fyIY eventContext;
+		private MasterRootObject eventContext;
 
 		public lNdF()
 		{
@@ -208,7 +208,7 @@ namespace ENds
 				raisedEventIdsByName.Clear();
 				// For a referenced master the rows come from the master's own raised events, keyed
 				// by name, and the dictionary is rebuilt on each refresh.
-				raisedEventIdsByName = eVaz.mVap.QVRl<IxRaisedEventInfo, string, Guid>(EventContext.syIo(), info => new KeyValuePair<string, Guid>(info.Name, info.RaisedEventInfoId), false);
+				raisedEventIdsByName = eVaz.mVap.QVRl<IxRaisedEventInfo, string, Guid>(EventContext.GetRaisedEvents(), info => new KeyValuePair<string, Guid>(info.Name, info.RaisedEventInfoId), false);
 				foreach (KeyValuePair<string, Guid> current in raisedEventIdsByName)
 				{
 					// Events already on the widget get a row with a remove button; the rest go
@@ -265,7 +265,7 @@ namespace ENds
 			promptLabel.nO94(eVaz.mVap.yV7Q<string>(list));
 		}
 
-		private fyIY EventContext
+		private MasterRootObject EventContext
 		{
 			get
 			{

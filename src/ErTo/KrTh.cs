@@ -40,12 +40,12 @@ namespace ErTo
         /// <summary>
         /// User id and host are read-only, so they are fixed here; only kind can change later.
         /// </summary>
-        public KrTh(WUxI.mUxV a) : this()
+        public KrTh(Accounts.LoginAccount a) : this()
         {
             dLvA.DLvO.MTTr();
             userId = a.UserId;
             host = a.Host;
-            wrTn(a.TUxG());
+            wrTn(a.GetVersion());
         }
     }
 }

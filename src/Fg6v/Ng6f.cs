@@ -22,7 +22,7 @@ using rVnT;
 using SIc5;
 using tO3b;
 using VOVB;
-using WUxI;
+using Accounts;
 using XOFN;
 
 namespace Fg6v
@@ -97,7 +97,7 @@ namespace Fg6v
 			base.Dispose();
 		}
 
-		protected mUxV Wg6J()
+		protected LoginAccount Wg6J()
 		{
 			return serverSelector.NNjY();
 		}
@@ -120,7 +120,7 @@ namespace Fg6v
 			serverSelector.Visible = Configurations.Active.AllowMultipleServers && yUsD.YUs7.gUsJ() > 1;
 			// Show the signed-in email when there is a signed-in account; otherwise show the
 			// fallback text.
-			accountPanel.ANje().Text = ((Wg6J() != null && Wg6J().QUx4()) ? Wg6J().Email : KglV.LglB);
+			accountPanel.ANje().Text = ((Wg6J() != null && Wg6J().HasLogin()) ? Wg6J().Email : KglV.LglB);
 		}
 
 		private void OnDialogClosing(object sender, J15P e)

@@ -51,7 +51,7 @@ namespace JOtS
         private sealed class AutoGenInfoCapture
         {
             public AutoGenInfo agi;
-            public WUxI.mUxV login;
+            public Accounts.LoginAccount login;
             public AutoGenInfoCapture()
             {
                 dLvA.DLvO.MTTr();
@@ -468,7 +468,7 @@ namespace JOtS
             public HIxT store;
             public ROmR repoInfo;
             public bool updateRepoInfo;
-            public WUxI.mUxV login;
+            public Accounts.LoginAccount login;
             public string shortcut;
             public KeyStoreScope()
             {

@@ -24,7 +24,7 @@ using V15o;
 using VVJB;
 using WIxj;
 using wORE;
-using WUxI;
+using Accounts;
 using PackageStore.Keys;
 using zVPW;
 
@@ -219,7 +219,7 @@ namespace JOtS
 			{
 				return yOme.Value;
 			}
-			mUxV uOhh = hOtK();
+			LoginAccount uOhh = hOtK();
 			if (uOhh.Host == ELQe.ULf1(39502))
 			{
 				yOme = true;
@@ -254,7 +254,7 @@ namespace JOtS
 			try
 			{
 				bool result = false;
-				mUxV login = hOtK();
+				LoginAccount login = hOtK();
 				Manifest manifest = rOmr().QOhV();
 				RpResponseObject<cVJj<string, string>> rpResponseObject = SO3S.qOGy<cVJj<string, string>>(ELQe.ULf1(411510), new cVJj<string, string>
 				{
@@ -315,11 +315,11 @@ namespace JOtS
 			}
 		}
 
-		private void BackgroundUpdate(mUxV login, Manifest newManifest = null)
+		private void BackgroundUpdate(LoginAccount login, Manifest newManifest = null)
 		{
 			lock (yOmo)
 			{
-				if (qOmL() && login != null && login.QUx4())
+				if (qOmL() && login != null && login.HasLogin())
 				{
 					gOmh = Task.Run(() => GetUpdateResult(interactWithUi: false, skipLoggingPost: false, newManifest));
 				}
@@ -333,7 +333,7 @@ namespace JOtS
 				Manifest manifest = rOmr().QOhV();
 				if (newManifest == null)
 				{
-					mUxV login = hOtK();
+					LoginAccount login = hOtK();
 					RpResponseObject<Manifest> response = SO3S.qOGy<Manifest>(ELQe.ULf1(411174), new cVJj<string, string>
 					{
 						{
@@ -568,7 +568,7 @@ namespace JOtS
 			rOmr().yOh1().Save();
 		}
 
-		public static bool EOdB(mUxV login)
+		public static bool EOdB(LoginAccount login)
 		{
 			var prompt = new eOwp();
 			prompt.COtU(true);

@@ -4,7 +4,7 @@ using Fyv4;
 using Iyv3;
 using lLQ0;
 using uOlo;
-using WUxI;
+using Accounts;
 using zVPW;
 
 namespace Jymw
@@ -188,7 +188,7 @@ namespace Jymw
 
 
   #region S10o
-  public System.String S10o(System.String projectName, System.String workspaceName, System.String folder, Quaratia.Platform.ShortcutFileType fileType, mUxV login, System.String shortcut = null)
+  public System.String S10o(System.String projectName, System.String workspaceName, System.String folder, Quaratia.Platform.ShortcutFileType fileType, LoginAccount login, System.String shortcut = null)
   {
    FynD.Hyn7 settings = new FynD.Hyn7(i1Xp.gyor());
    settings.fyn5(projectName);
@@ -238,7 +238,7 @@ namespace Jymw
 
 
   #region GetTeamProject 
-  public static void GetTeamProject(object projectName, object workspaceName, object filePath, mUxV login = null, System.String shortcut = default(System.String), ShortcutFileType fileType = ShortcutFileType.Unknown)
+  public static void GetTeamProject(object projectName, object workspaceName, object filePath, LoginAccount login = null, System.String shortcut = default(System.String), ShortcutFileType fileType = ShortcutFileType.Unknown)
   {
    FynD.Hyn7 settings = new FynD.Hyn7(null);
    settings.fyn5((System.String)projectName);

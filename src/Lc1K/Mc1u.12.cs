@@ -35,7 +35,7 @@ namespace Lc1K {
                 // region keeps just the overlapping piece.
                 var duplicate = image.XyC9(default(global::Geometry.Rect));
                 duplicate.xI6J(intersection, true);
-                FcC7.kcCk.DcRm(duplicate, bounds, region);
+                global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CropImage(duplicate, bounds, region);
                 duplicates[image] = duplicate;
                 if (copyOnly)
                     continue;
@@ -155,7 +155,7 @@ namespace Lc1K {
                             var location = original.dI66(view);
                             IcAp(BcMr(state.viewToStyles, view), leftPart, location);
                         }
-                        FcC7.kcCk.ocRo(leftPart, rect, left, CropDirection.Left);
+                        global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CropImageEdge(leftPart, rect, left, CropDirection.Left);
                         leftPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         leftPart.Text = "";
                         imageBoxList.Add(leftPart);
@@ -173,7 +173,7 @@ namespace Lc1K {
                             var width = state.viewToStyles[view][leftPart].Size.Width;
                             IcAp(BcMr(state.viewToStyles, view), rightPart, new global::Quaratia.Geometry.Vector2D(location.X + width, location.Y));
                         }
-                        FcC7.kcCk.ocRo(rightPart, rect, left, CropDirection.Right);
+                        global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CropImageEdge(rightPart, rect, left, CropDirection.Right);
                         rightPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         rightPart.Text = "";
                         imageBoxList.Add(rightPart);
@@ -213,7 +213,7 @@ namespace Lc1K {
                             var location = state.viewToStyles[view][im].Location;
                             IcAp(BcMr(state.viewToStyles, view), topPart, location);
                         }
-                        FcC7.kcCk.ocRo(topPart, rect, top, CropDirection.Top);
+                        global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CropImageEdge(topPart, rect, top, CropDirection.Top);
                         topPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         topPart.Text = "";
                         parts.Add(topPart);
@@ -231,7 +231,7 @@ namespace Lc1K {
                             var locationX = state.viewToStyles[view][im].Location.X;
                             IcAp(BcMr(state.viewToStyles, view), bottomPart, new global::Quaratia.Geometry.Vector2D(locationX, originalLocation.Y + height));
                         }
-                        FcC7.kcCk.ocRo(bottomPart, rect, top, CropDirection.Bottom);
+                        global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CropImageEdge(bottomPart, rect, top, CropDirection.Bottom);
                         bottomPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         bottomPart.Text = "";
                         parts.Add(bottomPart);
@@ -320,7 +320,7 @@ namespace Lc1K {
         {
             if (!Jc9d())
                 return;
-            var path = FcC7.kcCk.EcRb(true);
+            var path = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.ShowImageFileDialog(true);
             if (path == null)
                 return;
             var paths = new List<string>();

@@ -129,7 +129,7 @@ namespace Lc1K
 
 		public bool Limbo()
 		{
-			if (!SMtk.XMta.Limbo(this.Client.Capabilities))
+			if (!StyleSupport.CapabilityExtensions.Limbo(this.Client.Capabilities))
 				return false;
 
 			List<eI6b.FI6j> list = eVaz.mVap.lVD1<eI6b.FI6j>(this.Selection);
@@ -197,7 +197,7 @@ namespace Lc1K
 
 		public void HcML()
 		{
-			FcC7.kcCk.XcRd(this.Selection, Quaratia.DocumentModel.Objects.ImageBox.ryCw(), false);
+			global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.SendInspectorImages(this.Selection, Quaratia.DocumentModel.Objects.ImageBox.ryCw(), false);
 		}
 
 		public void ucMF()
@@ -211,7 +211,7 @@ namespace Lc1K
 			{
 				this.pcUx(image.VyNY());
 			}
-			FcC7.kcCk.XcRd(Diagram.DiagramObjects, image, true);
+			global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.SendInspectorImages(Diagram.DiagramObjects, image, true);
 		}
 
 		public void CombineToImage(bool svg)

@@ -25,7 +25,7 @@ namespace Lc1K
   using AppUI;
   using lyUF;
   using mIKp;
-  using MyI3;
+  using MasterEvents;
   using O1GB;
   using orZX;
   using oyUQ;
@@ -79,7 +79,7 @@ namespace Lc1K
       state.boundingRect = DiagramObjectExtensions.OutlineBounds(selection);
       Guid masterId = Guid.NewGuid();
       mOlh masterNode = page.rFrX().pODe(masterId, ELQe.ULf1(2338), name);
-      state.newMaster = new fyIY(page.rFrX(), page.FORD().GLnl());
+      state.newMaster = new MasterRootObject(page.rFrX(), page.FORD().GLnl());
       state.newMaster.sOan(masterId);
       state.masterMode = ObjectPersistanceContext.MasterMode.Normal;
       ((kOSb.MasterBlobLink)(object)masterNode).SetMasterMode(state.masterMode);
@@ -132,7 +132,7 @@ namespace Lc1K
     private static void LcMi(object view, object referenceObject, object master, ObjectPersistanceContext.MasterMode masterMode, Dictionary<eOn7, IDictionary<FI6j, zO8b>> viewToObjectsToStyles, Dictionary<FI6j, FI6j> oldToNew, Dictionary<eOn7, dAPE> viewToOffset)
     {
       Mc1u.tg state = new Mc1u.tg();
-      state.master = (fyIY)master;
+      state.master = (MasterRootObject)master;
       state.oldToNew = oldToNew;
       eOn7 sourceView = (eOn7)view;
       eOn7 masterView;

@@ -32,7 +32,7 @@ namespace Lc1K
             if (sourceDiagram == null)
             {
                 var source = (oyUQ.gyUo)data.g1CQ(typeof(oyUQ.gyUo));
-                isItemSource = source is MyI3.fyIY;
+                isItemSource = source is MasterEvents.MasterRootObject;
                 sourceDiagram = source.Diagram;
             }
 

@@ -390,7 +390,7 @@ namespace Lc1K
 				}
 				else
 				{
-					FcC7.kcCk.BcRL(this, false);
+					global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.ReplaceImage(this, false);
 				}
 				return true;
 			}

@@ -438,7 +438,7 @@ namespace Lc1K
             {
                 ayq1.iyqy bundle = new ayq1.iyqy(Diagram.FORD(), Client.DLe9());
                 Quaratia.Axvg.Exports.mInA(svg, bundle.Diagram, Diagram.FORD().GLnl());
-                Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> images = FcC7.kcCk.IcRE(bundle.Diagram);
+                Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> images = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.FindLargeImages(bundle.Diagram);
                 Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> loadedImages = null;
                 if (images.Count > 0)
                 {

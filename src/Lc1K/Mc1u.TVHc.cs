@@ -103,11 +103,11 @@ namespace Lc1K
                 // at 200 by 150.
                 var originalSize = VUyP.qUy6.IU11(image) / scale;
                 var fileName = GetImageFileName(image);
-                var imageData = FcC7.kcCk.acRq(image, fileName, 0, true);
+                var imageData = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(image, fileName, 0, true);
                 var imageBox = new Quaratia.DocumentModel.Objects.ImageBox(Diagram.FORD());
                 // With no location given, the image is centred in the current view.
                 imageBox.xI6J(location.HasValue ? new global::Geometry.Rect(location.Value, originalSize) : eAZd.PAZt.Center(originalSize, sVHe()), true);
-                var task = FcC7.kcCk.hcRH<Quaratia.DocumentModel.Objects.ImageBox>(imageBox, imageData);
+                var task = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CreateImageCommand<Quaratia.DocumentModel.Objects.ImageBox>(imageBox, imageData);
                 task.Commit();
                 task.nL5j();
                 Editor.mcqA(imageBox, true);
@@ -148,7 +148,7 @@ namespace Lc1K
                 {
                     // Any file that cannot be read makes the whole call return false before any
                     // image is added.
-                    var info = FcC7.kcCk.tcRy(file, true, option, -1, true);
+                    var info = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.LoadImage(file, true, option, -1, true);
                     if (!info.HasValue)
                         return false;
 
@@ -188,7 +188,7 @@ namespace Lc1K
                     placement.offset++;
                 }
 
-                var imported = FcC7.kcCk.CcRw(images);
+                var imported = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.FilterLargeImages(images);
                 System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> updated = null;
                 if (eVaz.mVap.Count<System.Collections.Generic.KeyValuePair<eI6b.FI6j, SOWk.CacheableImageSource>>(imported) > 0)
                 {
@@ -226,7 +226,7 @@ namespace Lc1K
                     // positioned and selected.
                     if (pair.Key is Quaratia.DocumentModel.Objects.ImageBox)
                     {
-                        var task = FcC7.kcCk.hcRH<eI6b.FI6j>(pair.Key, pair.Value);
+                        var task = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.CreateImageCommand<eI6b.FI6j>(pair.Key, pair.Value);
                         task.Commit();
                         task.nL5j();
                     }

@@ -10,7 +10,7 @@ namespace LoginResults
 
         private bool passwordError;
 
-        public LoginResult(WUxI.mUxV.LM4N response) : base(response)
+        public LoginResult(Accounts.LoginAccount.LoginResult response) : base(response)
         {
             // On success both flags remain false.
             if (Success)

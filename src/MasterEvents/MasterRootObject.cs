@@ -23,6 +23,14 @@ namespace MasterEvents
       this.DiagramOffsets = new Dictionary<string, dAPE>();
     }
 
+    public MasterRootObject(uODH.DOD9 context, eOKA.DOKO typeInfo)
+      : base(context, typeInfo)
+    {
+      dLvA.DLvO.MTTr();
+      this.raisedEvents = new List<IxRaisedEventInfo>();
+      this.DiagramOffsets = new Dictionary<string, dAPE>();
+    }
+
     public IEnumerable<IxRaisedEventInfo> GetRaisedEvents() => (IEnumerable<IxRaisedEventInfo>) this.raisedEvents;
 
     public IEnumerable<string> GetRaisedEventNames()

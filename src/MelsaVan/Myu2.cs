@@ -7,13 +7,13 @@ namespace MelsaVan
     public static partial class Myu2
     {
         #region Element Rendering
-        private static string DyKp(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
+        private static string DyKp(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, string baseName,
             global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
         {
             return element.tyKz(writer, baseName, state, element.Rect);
         }
 
-        private static string tyKz(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
+        private static string tyKz(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, string baseName,
             global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, global::Geometry.Rect bounds)
         {
             string path;
@@ -24,17 +24,17 @@ namespace MelsaVan
             else
                 using (element.tI62(0d))
                 {
-                    path = element.Aylr(writer, bounds + element.dIPB(writer.pyZL(), true, false), aylx(writer, baseName, state), double.NaN);
+                    path = element.Aylr(writer, bounds + element.dIPB(writer.OutputStates, true, false), aylx(writer, baseName, state), double.NaN);
                     writer.fyXj(element, state, path);
                 }
 
-            // baseName is passed on only when writer.ayZG() is set; otherwise null goes in its
+            // baseName is passed on only when writer.CurrentReference is set; otherwise null goes in its
             // place.
-            writer.nyXO(element, path, state, null, writer.ayZG() == null ? null : baseName);
+            writer.XAddStyleProperty(element, path, state, null, writer.CurrentReference == null ? null : baseName);
             return path;
         }
 
-        private static string aylx(kyWe.nyWn writer, string baseName, global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        private static string aylx(OutputGeneration.HtmlOutputGenerator writer, string baseName, global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
         {
             // The name is baseName, then the view suffix, then the state suffix, each suffix led
             // by the same separator. For Normal state in a view where fOvT is true, the name is
@@ -48,7 +48,7 @@ namespace MelsaVan
             return baseName + viewSuffix + stateSuffix;
         }
 
-        private static string Aylr(this eI6b.FI6j element, kyWe.nyWn writer, global::Geometry.Rect bounds, string name,
+        private static string Aylr(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, global::Geometry.Rect bounds, string name,
             double adjustment = double.NaN)
         {
             string path;
@@ -66,7 +66,7 @@ namespace MelsaVan
             return path;
         }
 
-        private static iyuh.Dyum Kylg(this eI6b.FI6j element, kyWe.nyWn writer, global::Geometry.Rect bounds, string name,
+        private static iyuh.Dyum Kylg(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, global::Geometry.Rect bounds, string name,
             double adjustment = double.NaN)
         {
             var imageBox = element as global::Quaratia.DocumentModel.Objects.ImageBox;
@@ -85,7 +85,7 @@ namespace MelsaVan
             }
 
             // A null key disables caching for this element, so it is rendered every time.
-            var cacheKey = Lyuv.Ayuf.Syun(element, writer.pyZL(), overrides);
+            var cacheKey = Lyuv.Ayuf.Syun(element, writer.OutputStates, overrides);
             if (cacheKey != null && writer.jyS9.ContainsKey(cacheKey))
                 return new iyuh.Dyum(writer.jyS9[cacheKey]);
 
@@ -108,7 +108,7 @@ namespace MelsaVan
                 // The drawing is disposed before the GC scope ends, since using blocks unwind in
                 // reverse order.
                 using (B12G.C123.O127().kLp9(global::Quaratia.GarbageCollection.GCLevel.Normal))
-                using (var drawing = element.NIPi(bounds, writer.pyZL(), default(global::Geometry.Rect), adjustment, default(global::Geometry.Size2D), false))
+                using (var drawing = element.NIPi(bounds, writer.OutputStates, default(global::Geometry.Rect), adjustment, default(global::Geometry.Size2D), false))
                 {
                     image = VUyP.qUy6.YUyJ(drawing);
                 }
@@ -126,7 +126,7 @@ namespace MelsaVan
 
         public static string Sylc(this SOWk.CacheableImageSource source, object fileName, object htmlWriter)
         {
-            var writer = (kyWe.nyWn)htmlWriter;
+            var writer = (OutputGeneration.HtmlOutputGenerator)htmlWriter;
             var name = (string)fileName;
             // Without GyZr the source is written as an ordinary image. Otherwise it is rendered as
             // text, and results are reused by the key from wyXy.
@@ -141,7 +141,7 @@ namespace MelsaVan
             using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.GetSize(), global::Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
             {
                 context.aFg7((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
-                using (var renderer = VMcZ.XMcX.zMcS(context, writer.pyZL(), true))
+                using (var renderer = VMcZ.XMcX.zMcS(context, writer.OutputStates, true))
                 {
                     renderer.bFg8(source.GetRenderedImage(), global::Quaratia.Geometry.Vector2D.Zero);
                 }
@@ -157,12 +157,12 @@ namespace MelsaVan
             }
         }
 
-        private static string OylV(this eI6b.FI6j element, kyWe.nyWn writer, iyuh.Dyum image, string name)
+        private static string OylV(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, iyuh.Dyum image, string name)
         {
             return QylI(image, writer.TyXc(name, element.Name), writer);
         }
 
-        private static string QylI(iyuh.Dyum image, string fileName, kyWe.nyWn writer)
+        private static string QylI(iyuh.Dyum image, string fileName, OutputGeneration.HtmlOutputGenerator writer)
         {
             // Each image is written at most once; later requests return the file name already
             // recorded for pyuo.
@@ -175,7 +175,7 @@ namespace MelsaVan
                 return fylL;
 
             var extension = source.WOX9();
-            fileName = writer.NyXV(fileName, source) + extension;
+            fileName = writer.MakeResourceId(fileName, source) + extension;
             var resolvePath = new LVaf.gVah<string, string>(writer.oyXN);
             // For qOXN sources the stream is copied as-is. Its position is reset first because it
             // may already have been read.
@@ -224,7 +224,7 @@ namespace MelsaVan
             return fileName;
         }
 
-        private static void nyly(this eI6b.FI6j element, kyWe.nyWn writer)
+        private static void nyly(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer)
         {
             bool referencesPackage;
             if (element is global::Quaratia.DocumentModel.Objects.VectorShape shape && shape.ReferencePagePackageInfo != null)
@@ -244,10 +244,10 @@ namespace MelsaVan
                 attributes[lLQ0.ELQe.ULf1(272372)] = lLQ0.ELQe.ULf1(331954);
             writer.QyXe().nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
             // A 1x1 rect at the element's WFNp() position shifted back by (8, 10).
-            writer.tyXX().ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(global::Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            writer.StyleWriter.ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(global::Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
         }
 
-        private static void ryl1(this eI6b.FI6j element, kyWe.nyWn writer, string cssClass = null)
+        private static void ryl1(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, string cssClass = null)
         {
             writer.QyXe().YyS8(element, cssClass);
             writer.myW5(element);
@@ -261,9 +261,9 @@ namespace MelsaVan
 
         private class X1SK : IDisposable
         {
-            private readonly kyWe.nyWn writer;
+            private readonly OutputGeneration.HtmlOutputGenerator writer;
 
-            internal static X1SK d1Sl(eI6b.FI6j element, kyWe.nyWn writer)
+            internal static X1SK d1Sl(eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer)
             {
                 // A null return means no link markup. Using a null object in a using statement is
                 // allowed, so callers need no check.
@@ -276,7 +276,7 @@ namespace MelsaVan
                 return new X1SK(element, writer, link);
             }
 
-            private X1SK(eI6b.FI6j element, kyWe.nyWn writer, global::Quaratia.DocumentModel.Interaction.IxLinkAction link)
+            private X1SK(eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, global::Quaratia.DocumentModel.Interaction.IxLinkAction link)
             {
                 this.writer = writer;
                 string tooltip = "";

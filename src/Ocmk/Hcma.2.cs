@@ -8,7 +8,7 @@ using Quaratia.Platform;
 using eI6b;
 using eIpl;
 using eVaz;
-using FcC7;
+using Quaratia.Client.DiagramEditing.Helpers;
 using Menus;
 using hM6v;
 using JVaR;
@@ -415,7 +415,7 @@ namespace Ocmk
                 case 3:
                     // The custom choice asks for a value first. When the user cancels, nothing
                     // changes, and the early return keeps the None default from being applied.
-                    CacheableImageSource? customPreview = kcCk.pcRM(false);
+                    CacheableImageSource? customPreview = ReadWriteHelpers.PickImage(false);
                     if (customPreview.HasValue)
                     {
                         // The kind is set before the custom value, giving two separate edits in

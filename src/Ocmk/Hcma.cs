@@ -9,7 +9,7 @@ using eI6b;
 using eIpl;
 using eVaz;
 using F1Q5;
-using FcC7;
+using Quaratia.Client.DiagramEditing.Helpers;
 using Menus;
 using HIz6;
 using HMfC;
@@ -379,12 +379,12 @@ namespace Ocmk
 
         private static void Nchr(object parameter, object context)
         {
-            kcCk.BcRL(Hcma.WcQS(), false);
+            ReadWriteHelpers.ReplaceImage(Hcma.WcQS(), false);
         }
 
         private static void vchg(object parameter, object context)
         {
-            kcCk.OptimizeImageFromCommand(Hcma.WcQS());
+            ReadWriteHelpers.OptimizeImageFromCommand(Hcma.WcQS());
         }
 
         /// <summary>
@@ -397,17 +397,17 @@ namespace Ocmk
 
         private static void Lchc(object parameter, object context)
         {
-            kcCk.ConvertToSvg(Hcma.WcQS(), Hcma.Selection);
+            ReadWriteHelpers.ConvertToSvg(Hcma.WcQS(), Hcma.Selection);
         }
 
         private static void SchV(object parameter, object context)
         {
-            kcCk.McRA(Hcma.WcQS(), true);
+            ReadWriteHelpers.FlipImages(Hcma.WcQS(), true);
         }
 
         private static void nchI(object parameter, object context)
         {
-            kcCk.McRA(Hcma.WcQS(), false);
+            ReadWriteHelpers.FlipImages(Hcma.WcQS(), false);
         }
 
         /// <summary>

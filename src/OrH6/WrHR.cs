@@ -11,7 +11,7 @@ using e1GS;
 using EAkj;
 using eAZd;
 using F1G3;
-using FcC7;
+using Quaratia.Client.DiagramEditing.Helpers;
 using FUkl;
 using FUoH;
 using KUQl;
@@ -266,7 +266,7 @@ namespace OrH6
 
         private void ImportImage(double dim, bool retina)
         {
-            SOWk.CacheableImageSource? picked = kcCk.tcRy(null, false, false, 0, true);
+            SOWk.CacheableImageSource? picked = ReadWriteHelpers.LoadImage(null, false, false, 0, true);
             // A cancelled file dialog leaves the settings untouched.
             if (!picked.HasValue)
             {

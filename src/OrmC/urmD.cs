@@ -36,7 +36,7 @@ using OMn7;
 using pU1q;
 using pA5n = global::Geometry.Rect;
 using qsM;
-using SMtk;
+using StyleSupport;
 using Utilities.Numerics;
 using vUEa;
 using WUWq;
@@ -260,7 +260,7 @@ namespace OrmC
 
         private void UpdateRotationEnabled()
         {
-            Hrh6().nO94(XMta.Rotation(Client.Capabilities));
+            Hrh6().nO94(CapabilityExtensions.Rotation(Client.Capabilities));
         }
 
         [SpecialName]

@@ -331,13 +331,13 @@ public partial class oMVg
                     oAJZ.dAJX arc = new oAJZ.dAJX(from, to, center, radius, true);
                     hAJm.XAJd chord = new hAJm.XAJd(from, to);
                     hAJm.XAJd tangentLine = new hAJm.XAJd(center, center + tangent);
-                    List<IAJY.aAJB[]> intersections = chord.Intersect(tangentLine, false, true, false);
+                    List<PathGeometry.Intersections.SegmentIntersection[]> intersections = chord.Intersect(tangentLine, false, true, false);
                     // The crossing must lie strictly inside the chord (0 < t < 1) and behind the
                     // center on the tangent line (t < 0).
-                    bool crosses = eVaz.mVap.yV7Q<IAJY.aAJB[]>(intersections)
-                        && intersections[0][0].AAJw > 0d
-                        && intersections[0][0].AAJw < 1d
-                        && intersections[0][1].AAJw < 0d;
+                    bool crosses = eVaz.mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(intersections)
+                        && intersections[0][0].Parameter > 0d
+                        && intersections[0][0].Parameter < 1d
+                        && intersections[0][1].Parameter < 0d;
                     // The arc flips to the other direction when the chord–tangent crossing
                     // disagrees with whether the arc spans more than pi, but only for arcs over 2
                     // radians; smaller ones keep their first direction.

@@ -222,11 +222,11 @@ namespace QMVN
                 {
                     continue;
                 }
-                System.Collections.Generic.List<IAJY.aAJB[]> hits = new System.Collections.Generic.List<IAJY.aAJB[]> { };
+                System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> hits = new System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> { };
                 foreach (var clipSegmentIndex in entry.Value)
                 {
                     global::PathGeometry.PathSegment clipSegment = clipIndex.original[clipSegmentIndex];
-                    System.Collections.Generic.List<IAJY.aAJB[]> crossings = slicedSegment.Intersect(clipSegment, no_hits_is_failure: false, only_start: false, only_end: false);
+                    System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> crossings = slicedSegment.Intersect(clipSegment, no_hits_is_failure: false, only_start: false, only_end: false);
                     // Crossings are kept only when the two segments do not also overlap within
                     // 0.0001, so collinear runs along the clip do not count as crossings.
                     if (eVaz.mVap.yV7Q(crossings) && !eVaz.mVap.yV7Q(slicedSegment.tFNG(clipSegment, 0.0001, ref touching)))
@@ -252,7 +252,7 @@ namespace QMVN
                     // is probed at its midpoint; for crossings at 0.2 and 0.6 the probe is at 0.4.
                     if (endInside == startInside)
                     {
-                        var positions = eVaz.mVap.vV7r(eVaz.mVap.Select(hits, (IAJY.aAJB[] hit) => hit[0].Left), (double position) => position);
+                        var positions = eVaz.mVap.vV7r(eVaz.mVap.Select(hits, (PathGeometry.Intersections.SegmentIntersection[] hit) => hit[0].Parameter), (double position) => position);
                         double previous = eVaz.mVap.First(positions);
                         foreach (double position in eVaz.mVap.qVCM(positions, 1))
                         {

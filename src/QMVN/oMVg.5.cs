@@ -7,7 +7,7 @@ using eAZd;
 using cAJU = global::PathGeometry.PathSegment;
 using hAJm;
 using iA8Z;
-using IAJY;
+using PathGeometry.Intersections;
 using MV8j;
 using nA0X;
 using dAPE = global::Quaratia.Geometry.Vector2D;
@@ -351,11 +351,11 @@ public partial class oMVg
             // Without a BAR6 curve, the segment's own head curve is used.
             fromCurve ??= lastCurve;
             toCurve ??= firstCurve;
-            List<aAJB[]> crossings = fromCurve.Intersect(toCurve, false, true, false);
-            List<aAJB[]> validCrossings = crossings.Where(x => x != null && x.Length > 0).ToList();
-            aAJB[] crossing;
+            List<SegmentIntersection[]> crossings = fromCurve.Intersect(toCurve, false, true, false);
+            List<SegmentIntersection[]> validCrossings = crossings.Where(x => x != null && x.Length > 0).ToList();
+            SegmentIntersection[] crossing;
             int count = validCrossings.Count;
-            // One crossing is used as it is. Two crossings are reduced by aAJB.sAJ3. Any other
+            // One crossing is used as it is. Two crossings are reduced by SegmentIntersection.SelectBest. Any other
             // count leaves no crossing, and the offset-edge fallback is used.
             if (count != 1)
             {
@@ -365,7 +365,7 @@ public partial class oMVg
                 }
                 else
                 {
-                    crossing = aAJB.sAJ3(validCrossings);
+                    crossing = SegmentIntersection.SelectBest(validCrossings);
                 }
             }
             else
@@ -376,11 +376,11 @@ public partial class oMVg
             {
                 if (forward)
                 {
-                    lastCurve.dAJ1.dAWV[index] = crossing[0].GAJt;
+                    lastCurve.dAJ1.dAWV[index] = crossing[0].Point;
                 }
                 else
                 {
-                    lastCurve.dAJ1.xAWI[index] = crossing[0].GAJt;
+                    lastCurve.dAJ1.xAWI[index] = crossing[0].Point;
                 }
             }
             else
@@ -392,11 +392,11 @@ public partial class oMVg
                 global::PathGeometry.PathSegment fromOffset = fromEdge.Offset(spacing, clockwise);
                 XAJd toEdge = forward ? endJunction.lAWx() : endJunction.QA0p();
                 global::PathGeometry.PathSegment toOffset = toEdge.Offset(spacing, clockwise);
-                List<aAJB[]> offsetCrossings = fromOffset.Intersect(toOffset, false, true, false);
+                List<SegmentIntersection[]> offsetCrossings = fromOffset.Intersect(toOffset, false, true, false);
                 dAPE corner = dAPE.NaN;
                 if (offsetCrossings.Any())
                 {
-                    corner = offsetCrossings[0][0].GAJt;
+                    corner = offsetCrossings[0][0].Point;
                     if (!corner.IsZero)
                     {
                         dAPE delta = corner - origin;
@@ -481,7 +481,7 @@ public partial class oMVg
                     obstacles.Add(endJunction.SAJr);
                 }
             }
-            List<aAJB[]> junctionCrossings = startJunction.qAeJ(endJunction, false);
+            List<SegmentIntersection[]> junctionCrossings = startJunction.qAeJ(endJunction, false);
             dAPE startDirection = startEdge.SAJr - startEdge.mAJg;
             dAPE endDirection = endEdge.SAJr - endEdge.mAJg;
             double dot = startDirection * endDirection;
@@ -493,7 +493,7 @@ public partial class oMVg
             // used, so the threshold is the same whichever way the edges point. Edges at right
             // angles give spacing² / 2.
             double distanceThreshold2 = spacing * spacing / (2 - 2 * Math.Sqrt(cos2));
-            obstacles.AddRange(junctionCrossings.Select(element => element[nearStartIndex].GAJt).Where(element => (element - originalJunction).LengthSquared() < distanceThreshold2));
+            obstacles.AddRange(junctionCrossings.Select(element => element[nearStartIndex].Point).Where(element => (element - originalJunction).LengthSquared() < distanceThreshold2));
             // Trimming happens only when the next route does not already begin where the previous
             // one ends.
             if (next.First().tEVLAREL[index].mAJg != previous.Last().tEVLAREL[index].SAJr)
@@ -501,18 +501,18 @@ public partial class oMVg
                 CARt.FARw nextMatch = null;
                 CARt.FARw previousMatch = null;
                 bool found = false;
-                aAJB[] match = null;
+                SegmentIntersection[] match = null;
                 foreach (CARt.FARw nextSegment in next)
                 {
                     // The previous segments are searched from the end and the next segments from
                     // the start, so the first crossing found lies nearest the junction.
                     for (int previousIndex = previous.Count - 1; previousIndex >= 0; previousIndex--)
                     {
-                        List<aAJB[]> segmentCrossings = previous[previousIndex].SAR7(nextSegment, index);
+                        List<SegmentIntersection[]> segmentCrossings = previous[previousIndex].SAR7(nextSegment, index);
                         if (segmentCrossings.Any())
                         {
-                            match = aAJB.sAJ3(segmentCrossings);
-                            if (dMVJ(originalJunction, match[0].GAJt, obstacles))
+                            match = SegmentIntersection.SelectBest(segmentCrossings);
+                            if (dMVJ(originalJunction, match[0].Point, obstacles))
                             {
                                 nextMatch = nextSegment;
                                 previousMatch = previous[previousIndex];
@@ -534,15 +534,15 @@ public partial class oMVg
                         previous,
                         index,
                         previousMatch,
-                        match[0].GAJt,
-                        match[0].zAJE
+                        match[0].Point,
+                        match[0].Segment
                     );
                     OMV2(
                         next,
                         index,
                         nextMatch,
-                        match[1].GAJt,
-                        match[1].zAJE
+                        match[1].Point,
+                        match[1].Segment
                     );
                     return;
                 }
@@ -564,11 +564,11 @@ public partial class oMVg
                         {
                             if (displaced.dAR5[index] != null)
                             {
-                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
-                                List<List<aAJB[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
+                                IEnumerable<List<SegmentIntersection[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
+                                List<List<SegmentIntersection[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
                                 if (tailHits.Any())
                                 {
-                                    double furthest = tailHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                    double furthest = tailHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].Segment).hFNI(element[0][0].Point));
                                     // A parameter step of 0.01 past the furthest hit keeps the cut
                                     // clear of the crossing, clamped to the end of the curve at 1.
                                     furthest = Math.Min(1, furthest + 1e-2);
@@ -578,11 +578,11 @@ public partial class oMVg
                                     break;
                                 }
                             }
-                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
-                            List<List<aAJB[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
+                            IEnumerable<List<SegmentIntersection[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displaced.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
+                            List<List<SegmentIntersection[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
                             if (headHits.Any())
                             {
-                                double furthest = headHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                double furthest = headHits.Max(element => ((global::PathGeometry.PathSegment)element[0][0].Segment).hFNI(element[0][0].Point));
                                 furthest = Math.Min(1, furthest + 1e-2);
                                 cutCurve = displaced.tEVLAREL[index];
                                 cutPoint = cutCurve.hFNj(furthest);
@@ -608,11 +608,11 @@ public partial class oMVg
                     {
                         if (displacedPrevious.tEVLAREL[index] != null)
                         {
-                            IEnumerable<List<aAJB[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
-                            List<List<aAJB[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
+                            IEnumerable<List<SegmentIntersection[]>> headCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.tEVLAREL[index].Intersect(element.tEVLAREL[index], false, true, false));
+                            List<List<SegmentIntersection[]>> headHits = headCandidates.Where(element => element != null && element.Count != 0).ToList();
                             if (headHits.Any())
                             {
-                                double nearest = headHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                double nearest = headHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].Segment).hFNI(element[0][0].Point));
                                 // The cut steps 0.01 before the nearest hit and is clamped at 0.
                                 nearest = Math.Max(0, nearest - 1e-2);
                                 cutCurve = displacedPrevious.tEVLAREL[index];
@@ -622,11 +622,11 @@ public partial class oMVg
                             }
                             if (displacedPrevious.dAR5[index] != null)
                             {
-                                IEnumerable<List<aAJB[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
-                                List<List<aAJB[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
+                                IEnumerable<List<SegmentIntersection[]>> tailCandidates = chain.Select(element => element.tEVLAREL[index] == null ? null : displacedPrevious.dAR5[index].Intersect(element.tEVLAREL[index], false, true, false));
+                                List<List<SegmentIntersection[]>> tailHits = tailCandidates.Where(element => element != null && element.Count != 0).ToList();
                                 if (tailHits.Any())
                                 {
-                                    double nearest = tailHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].zAJE).hFNI(element[0][0].GAJt));
+                                    double nearest = tailHits.Min(element => ((global::PathGeometry.PathSegment)element[0][0].Segment).hFNI(element[0][0].Point));
                                     nearest = Math.Max(0, nearest - 1e-2);
                                     cutCurve = displacedPrevious.tEVLAREL[index];
                                     cutPoint = cutCurve.hFNj(nearest);

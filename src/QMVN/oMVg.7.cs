@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CARt;
-using IAJY;
+using PathGeometry.Intersections;
 using NA5v;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using LVaf;
@@ -295,9 +295,9 @@ namespace QMVN
 			/// <summary>
 			/// Reads only the first element of the pair; the array must be non-empty.
 			/// </summary>
-			internal double JunctionParameter(IAJY.aAJB[] junction)
+			internal double JunctionParameter(PathGeometry.Intersections.SegmentIntersection[] junction)
 			{
-				return junction[0].AAJw;
+				return junction[0].Parameter;
 			}
 
 			internal double Identity(double x)
@@ -333,53 +333,53 @@ namespace QMVN
 			/// <summary>
 			/// Indexes both elements, so the array must hold at least two entries.
 			/// </summary>
-			internal bool HasEndJunction(IAJY.aAJB[] junction)
+			internal bool HasEndJunction(PathGeometry.Intersections.SegmentIntersection[] junction)
 			{
-				return junction[0].eAJG() || junction[1].eAJG();
+				return junction[0].IsNearEnd() || junction[1].IsNearEnd();
 			}
 
-			internal bool HasFirstIntersection(List<IAJY.aAJB[]> intersection1)
+			internal bool HasFirstIntersection(List<PathGeometry.Intersections.SegmentIntersection[]> intersection1)
 			{
-				return mVap.yV7Q<IAJY.aAJB[]>(intersection1);
+				return mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(intersection1);
 			}
 
 			/// <summary>
 			/// Each of these parameter readers takes element [0][0] and must follow the matching
 			/// Has...Intersection check, or an empty list throws.
 			/// </summary>
-			internal double FirstIntersectionParameter(List<IAJY.aAJB[]> intersection)
+			internal double FirstIntersectionParameter(List<PathGeometry.Intersections.SegmentIntersection[]> intersection)
 			{
-				return intersection[0][0].AAJw;
+				return intersection[0][0].Parameter;
 			}
 
-			internal bool HasSecondIntersection(List<IAJY.aAJB[]> intersection1)
+			internal bool HasSecondIntersection(List<PathGeometry.Intersections.SegmentIntersection[]> intersection1)
 			{
-				return mVap.yV7Q<IAJY.aAJB[]>(intersection1);
+				return mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(intersection1);
 			}
 
-			internal double SecondIntersectionParameter(List<IAJY.aAJB[]> intersection)
+			internal double SecondIntersectionParameter(List<PathGeometry.Intersections.SegmentIntersection[]> intersection)
 			{
-				return intersection[0][0].AAJw;
+				return intersection[0][0].Parameter;
 			}
 
-			internal bool HasThirdIntersection(List<IAJY.aAJB[]> intersection1)
+			internal bool HasThirdIntersection(List<PathGeometry.Intersections.SegmentIntersection[]> intersection1)
 			{
-				return mVap.yV7Q<IAJY.aAJB[]>(intersection1);
+				return mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(intersection1);
 			}
 
-			internal double ThirdIntersectionParameter(List<IAJY.aAJB[]> intersection)
+			internal double ThirdIntersectionParameter(List<PathGeometry.Intersections.SegmentIntersection[]> intersection)
 			{
-				return intersection[0][0].AAJw;
+				return intersection[0][0].Parameter;
 			}
 
-			internal bool HasFourthIntersection(List<IAJY.aAJB[]> intersection1)
+			internal bool HasFourthIntersection(List<PathGeometry.Intersections.SegmentIntersection[]> intersection1)
 			{
-				return mVap.yV7Q<IAJY.aAJB[]>(intersection1);
+				return mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(intersection1);
 			}
 
-			internal double FourthIntersectionParameter(List<IAJY.aAJB[]> intersection)
+			internal double FourthIntersectionParameter(List<PathGeometry.Intersections.SegmentIntersection[]> intersection)
 			{
-				return intersection[0][0].AAJw;
+				return intersection[0][0].Parameter;
 			}
 
 			internal bool HasNoHigherSegment(PathAdjuster x)
@@ -438,7 +438,7 @@ namespace QMVN
 
 			public static gVah<BA0W, bool> isNotNegligibleFunc;
 
-			public static gVah<IAJY.aAJB[], double> junctionParameterFunc;
+			public static gVah<PathGeometry.Intersections.SegmentIntersection[], double> junctionParameterFunc;
 
 			public static gVah<double, double> identityFunc;
 
@@ -452,23 +452,23 @@ namespace QMVN
 
 			public static gVah<nA8X, pA5n> shapeBoundsFunc;
 
-			public static gVah<IAJY.aAJB[], bool> hasEndJunctionFunc;
+			public static gVah<PathGeometry.Intersections.SegmentIntersection[], bool> hasEndJunctionFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, bool> hasFirstIntersectionFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, bool> hasFirstIntersectionFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, double> firstIntersectionParameterFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, double> firstIntersectionParameterFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, bool> hasSecondIntersectionFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, bool> hasSecondIntersectionFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, double> secondIntersectionParameterFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, double> secondIntersectionParameterFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, bool> hasThirdIntersectionFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, bool> hasThirdIntersectionFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, double> thirdIntersectionParameterFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, double> thirdIntersectionParameterFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, bool> hasFourthIntersectionFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, bool> hasFourthIntersectionFunc;
 
-			public static gVah<List<IAJY.aAJB[]>, double> fourthIntersectionParameterFunc;
+			public static gVah<List<PathGeometry.Intersections.SegmentIntersection[]>, double> fourthIntersectionParameterFunc;
 
 			public static gVah<PathAdjuster, bool> hasNoHigherSegmentFunc;
 
@@ -693,9 +693,9 @@ namespace QMVN
 			/// whichOneIsNearStart selects which entry of the intersection pair is the point on the
 			/// main curve.
 			/// </summary>
-			internal dAPE JunctionPoint(IAJY.aAJB[] t)
+			internal dAPE JunctionPoint(PathGeometry.Intersections.SegmentIntersection[] t)
 			{
-				return t[this.whichOneIsNearStart].GAJt;
+				return t[this.whichOneIsNearStart].Point;
 			}
 
 			/// <summary>
@@ -723,12 +723,12 @@ namespace QMVN
 			/// Intersects one side of the displaced outline at junction.displacementIndex with the
 			/// offset's segment; the three false flags are passed unchanged to Intersect.
 			/// </summary>
-			internal List<IAJY.aAJB[]> IntersectFirstSide(FARw offset)
+			internal List<PathGeometry.Intersections.SegmentIntersection[]> IntersectFirstSide(FARw offset)
 			{
 				return this.displaced.dAR5[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
-			internal List<IAJY.aAJB[]> IntersectSecondSide(FARw offset)
+			internal List<PathGeometry.Intersections.SegmentIntersection[]> IntersectSecondSide(FARw offset)
 			{
 				return this.displaced.tEVLAREL[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
@@ -744,12 +744,12 @@ namespace QMVN
 			/// Same as DisplacedScope but over displaced1, so two displaced outlines can be tested
 			/// against the same junction.
 			/// </summary>
-			internal List<IAJY.aAJB[]> IntersectSecondSide(FARw offset)
+			internal List<PathGeometry.Intersections.SegmentIntersection[]> IntersectSecondSide(FARw offset)
 			{
 				return this.displaced1.tEVLAREL[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}
 
-			internal List<IAJY.aAJB[]> IntersectFirstSide(FARw offset)
+			internal List<PathGeometry.Intersections.SegmentIntersection[]> IntersectFirstSide(FARw offset)
 			{
 				return this.displaced1.dAR5[this.junction.displacementIndex].Intersect(offset.jA6x, false, false, false);
 			}

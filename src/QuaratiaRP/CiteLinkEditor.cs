@@ -127,7 +127,7 @@ namespace QuaratiaRP
             editStack.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 
             jUo0.bUoe textbox = new jUo0.bUoe();
-            textbox.Capabilities = SMtk.XMta.Remove(Quaratia.Platform.Controls.Capabilities.AllFont | Quaratia.Platform.Controls.Capabilities.NumberedList | Quaratia.Platform.Controls.Capabilities.AllHorizontalAlign | Quaratia.Platform.Controls.Capabilities.Links | Quaratia.Platform.Controls.Capabilities.CharacterSpacing | Quaratia.Platform.Controls.Capabilities.TextBaseline | Quaratia.Platform.Controls.Capabilities.Strikethrough, Quaratia.Platform.Controls.Capabilities.Links);
+            textbox.Capabilities = StyleSupport.CapabilityExtensions.Remove(Quaratia.Platform.Controls.Capabilities.AllFont | Quaratia.Platform.Controls.Capabilities.NumberedList | Quaratia.Platform.Controls.Capabilities.AllHorizontalAlign | Quaratia.Platform.Controls.Capabilities.Links | Quaratia.Platform.Controls.Capabilities.CharacterSpacing | Quaratia.Platform.Controls.Capabilities.TextBaseline | Quaratia.Platform.Controls.Capabilities.Strikethrough, Quaratia.Platform.Controls.Capabilities.Links);
             textbox.rUoz(true);
             textbox.dUoa(true);
             textbox.DLlo(lLQ0.ELQe.ULf1(78658));

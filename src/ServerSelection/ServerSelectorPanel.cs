@@ -4,7 +4,7 @@ namespace ServerSelection
     {
         private readonly Quaratia.Components.ComboBox serverList;
         private readonly pIyO.SimpleWeakEvent selectedServerChangedHandlers;
-        private WUxI.mUxV selectedServer;
+        private Accounts.LoginAccount selectedServer;
         private readonly vUEa.oUEl serverLabelCell;
         private readonly oOIL.zOIq manageLink;
 
@@ -20,7 +20,7 @@ namespace ServerSelection
             }
         }
 
-        public WUxI.mUxV SelectedServer
+        public Accounts.LoginAccount SelectedServer
         {
             get
             {
@@ -30,7 +30,7 @@ namespace ServerSelection
             {
                 selectedServer = value;
                 // A null server maps to index -1.
-                int index = selectedServer != null ? value.TUxG() : -1;
+                int index = selectedServer != null ? value.GetVersion() : -1;
                 // The list is only re-selected when the index differs, since its selection handler
                 // assigns SelectedServer again and would otherwise loop.
                 if (serverList.cOrm() != index)
@@ -44,7 +44,7 @@ namespace ServerSelection
         {
             // A null argument notifies unconditionally, otherwise only updates to the selected
             // server's index do.
-            if (e == null || e.vUsl() == SelectedServer.TUxG())
+            if (e == null || e.vUsl() == SelectedServer.GetVersion())
                 selectedServerChangedHandlers.Raise(this, System.EventArgs.Empty);
         }
 
@@ -107,9 +107,9 @@ namespace ServerSelection
             serverList.MOrh(System.Math.Min(System.Math.Max(yUsD.YUs7.dUH0(), 0), names.Count - 1));
         }
 
-        private static string GetServerDisplayName(WUxI.mUxV server)
+        private static string GetServerDisplayName(Accounts.LoginAccount server)
         {
-            string name = server.uUxP() ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(147624)) : server.Host;
+            string name = server.IsQuaratiaLogin() ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(147624)) : server.Host;
             if (!string.IsNullOrWhiteSpace(server.Email))
                 name += lLQ0.ELQe.ULf1(21116) + server.Email + lLQ0.ELQe.ULf1(21124);
             return name;

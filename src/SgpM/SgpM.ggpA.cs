@@ -11,7 +11,7 @@ using iAr7;
 using MAOu;
 using pA5n = global::Geometry.Rect;
 using rVnT;
-using SMtk;
+using StyleSupport;
 using tA1v;
 using UO8i;
 using VOPp;
@@ -160,7 +160,7 @@ namespace SgpM
 
 		private IEnumerable<FI6j> StyledSelection()
 		{
-			return mVap.CVkx<FI6j>(Editor.Selection, obj => XMta.StyleName(obj.Capabilities));
+			return mVap.CVkx<FI6j>(Editor.Selection, obj => CapabilityExtensions.StyleName(obj.Capabilities));
 		}
 
 		private mAra<zO8b> SelectionStyleChain()

@@ -383,7 +383,7 @@ namespace SharePointStorage
             VVJB.cVJj<string, string> parameters = new VVJB.cVJj<string, string>
             {
                 { "org", (string)organization },
-                { "token", ((WUxI.mUxV)session).Token },
+                { "token", ((Accounts.LoginAccount)session).Token },
                 { "project", (string)project },
                 { "localOnly", localOnly.ToString() },
             };

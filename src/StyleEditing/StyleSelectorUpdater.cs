@@ -13,7 +13,7 @@ namespace StyleEditing
         public void Update(Quaratia.Components.ComboBox selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, eVaz.LinqExt<List<tA1v.lA1f>> newProps)
         {
             bool enabled;
-            if (!SMtk.XMta.StyleName(capabilities) || customStyle == null)
+            if (!StyleSupport.CapabilityExtensions.StyleName(capabilities) || customStyle == null)
             {
                 enabled = false;
             }

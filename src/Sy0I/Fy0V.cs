@@ -2,7 +2,7 @@ namespace Sy0I {
 	public partial class Fy0V {
 		private readonly System.Text.StringBuilder builder;
 
-		private readonly kyWe.nyWn context;
+		private readonly OutputGeneration.HtmlOutputGenerator context;
 
 		private bool suspended;
 
@@ -14,7 +14,7 @@ namespace Sy0I {
 			return this.builder;
 		}
 
-		public kyWe.nyWn Ey0J() {
+		public OutputGeneration.HtmlOutputGenerator Ey0J() {
 			return this.context;
 		}
 
@@ -26,7 +26,7 @@ namespace Sy0I {
 			this.suspended = value;
 		}
 
-		public Fy0V(kyWe.nyWn exportContext) : this() {
+		public Fy0V(OutputGeneration.HtmlOutputGenerator exportContext) : this() {
 			this.context = exportContext;
 		}
 
@@ -310,7 +310,7 @@ namespace Sy0I {
 			this.ky0U(id, raw, "", dictionary);
 		}
 
-		public void ay0F(kyWe.nyWn exportContext, eI6b.FI6j widget) {
+		public void ay0F(OutputGeneration.HtmlOutputGenerator exportContext, eI6b.FI6j widget) {
 			this.Dy0L(exportContext.HyWR(widget), widget, true);
 		}
 
@@ -327,7 +327,7 @@ namespace Sy0I {
 				return;
 			}
 			System.Collections.Generic.List<MV8j.aV89<string, string>> list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
-			double saturation = VOPp.oOP2.ColorSaturation(this.Ey0J().pyZL());
+			double saturation = VOPp.oOP2.ColorSaturation(this.Ey0J().OutputStates);
 			double borderWidth = widget.BorderWidth;
 			// saturation is the page's colour saturation. Every colour below is adjusted by it, so
 			// exported colours follow the page setting.
@@ -340,7 +340,7 @@ namespace Sy0I {
 					// The exported path is also registered with the context for this state.
 					SOWk.CacheableImageSource source = image.IsVector() ? image.BestEffortResample(vectorShape.wI8D().ImageRepeat, true) : image;
 					string imagePath = zyup.Myu2.Sylc(source, id, this.Ey0J());
-					this.Ey0J().nyXO(widget, imagePath, state, null, null);
+					this.Ey0J().XAddStyleProperty(widget, imagePath, state, null, null);
 					list.AddRange(this.ImageProperties(id, bounds, vectorShape, imagePath));
 				}
 			}
@@ -618,7 +618,7 @@ namespace Sy0I {
 			}
 		}
 
-		public void Xy0t(Quaratia.DocumentModel.Objects.PlainTextObject widget, string id, kyWe.nyWn exportContext, bool reserved, global::Geometry.Rect bounds, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+		public void Xy0t(Quaratia.DocumentModel.Objects.PlainTextObject widget, string id, OutputGeneration.HtmlOutputGenerator exportContext, bool reserved, global::Geometry.Rect bounds, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
 			if (this.Fy0p()) {
 				return;
 			}
@@ -658,7 +658,7 @@ namespace Sy0I {
 			System.Collections.Generic.Dictionary<string, string> dictionary = PyWO.gyWU.ByWt(widget.wI8D(), exportContext, false, null, false);
 			// Widgets without this capability lose one style key. One other key is always dropped
 			// before the style is written.
-			if (!SMtk.XMta.uMt5(capabilities)) {
+			if (!StyleSupport.CapabilityExtensions.HasAnyHorizontalAlign(capabilities)) {
 				dictionary.Remove(lLQ0.ELQe.ULf1(325206));
 			}
 			dictionary.Remove(lLQ0.ELQe.ULf1(325230));
@@ -668,7 +668,7 @@ namespace Sy0I {
 			// This block runs only when the context says so. Its two colour entries come after the
 			// fixed colour values written just above, so they take their place in the output.
 			if (exportContext.GyZr()) {
-				iA1F.HA1L pageStyle = exportContext.pyZL();
+				iA1F.HA1L pageStyle = exportContext.OutputStates;
 				if (dictionary.ContainsKey(lLQ0.ELQe.ULf1(291186)) && !FontServices.FontSpec.rAQr(dictionary[lLQ0.ELQe.ULf1(291186)])) {
 					this.WriteProperty(lLQ0.ELQe.ULf1(291186), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325282), new object[] {
 						pageStyle.jAy2().Value
@@ -746,7 +746,7 @@ namespace Sy0I {
 		}
 
 		internal void yy0Q(UO8i.zO8b style) {
-			this.OpenScopedRule(this.Ey0J().TyWu(style));
+			this.OpenScopedRule(this.Ey0J().StyleId(style));
 			System.Collections.Generic.Dictionary<string, string> dictionary = PyWO.gyWU.ByWt(style, this.Ey0J(), true, style.StyleSheet.KAUC(style).Typeface, false);
 			dictionary.Remove(lLQ0.ELQe.ULf1(325312));
 			this.WriteProperties(dictionary);
@@ -757,7 +757,7 @@ namespace Sy0I {
 		/// Opens its first rule directly instead of through OpenRule, so that rule is never scoped.
 		/// The second rule is always scoped.
 		/// </summary>
-		public void Uy0f(qyUr.IyUx page, kyWe.nyWn exportContext) {
+		public void Uy0f(qyUr.IyUx page, OutputGeneration.HtmlOutputGenerator exportContext) {
 			this.vy04().Append(lLQ0.ELQe.ULf1(325346)).AppendLine();
 			this.WriteProperty(lLQ0.ELQe.ULf1(325362), lLQ0.ELQe.ULf1(323812));
 			this.WritePageBackground(page, exportContext, null);
@@ -779,7 +779,7 @@ namespace Sy0I {
 			this.CloseRule();
 		}
 
-		public void Qy0e(qyUr.IyUx page, kyWe.nyWn exportContext) {
+		public void Qy0e(qyUr.IyUx page, OutputGeneration.HtmlOutputGenerator exportContext) {
 			this.vy04().AppendFormat(lLQ0.ELQe.ULf1(325440), exportContext.CyZi());
 			this.WritePageBackground(page, exportContext, exportContext.CurrentAdaptiveView);
 			this.CloseRule();
@@ -789,17 +789,17 @@ namespace Sy0I {
 		/// A null view writes the page-level background. A non-null view adds a suffix to the image
 		/// name and registers the background under that view's id.
 		/// </summary>
-		private void WritePageBackground(qyUr.IyUx page, kyWe.nyWn exportContext, COnD.eOn7 view) {
+		private void WritePageBackground(qyUr.IyUx page, OutputGeneration.HtmlOutputGenerator exportContext, COnD.eOn7 view) {
 			string viewSuffix = "";
 			if (view != null) {
-				viewSuffix = lLQ0.ELQe.ULf1(67674) + exportContext.cyW6(view.Id);
+				viewSuffix = lLQ0.ELQe.ULf1(67674) + exportContext.AdaptiveViewId(view.Id);
 			}
 			iA1F.HA1L pageStyle = page.nyOu();
 			System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
 			SOWk.CacheableImageSource image = this.sy0W<OOzw.gOzE>(exportContext, pageStyle, view != null, true, false, lLQ0.ELQe.ULf1(325466) + viewSuffix, dictionary, out string imagePath);
 			this.WriteProperties(dictionary);
 			if (!image.IsEmpty()) {
-				kyWe.nyWn.U1SL background = new kyWe.nyWn.U1SL();
+				OutputGeneration.HtmlOutputGenerator.ReferenceInfo background = new OutputGeneration.HtmlOutputGenerator.ReferenceInfo();
 				background.C1SH(image.Size);
 				background.Path = imagePath;
 				if (view == null) {
@@ -853,14 +853,14 @@ namespace Sy0I {
 		/// the fill is not transparent and is either wanted by default or differs from that
 		/// default. Returns the empty image when the style has none, after writing a reset entry.
 		/// </summary>
-		public SOWk.CacheableImageSource sy0W<TStyle>(kyWe.nyWn exportContext, FAyf.kAyo<TStyle> style, bool forceColor, bool fixedAttachment, bool includeDefaultColor, string imageName, System.Collections.Generic.Dictionary<string, string> properties, out string imagePath) where TStyle : OOzw.gOzE {
+		public SOWk.CacheableImageSource sy0W<TStyle>(OutputGeneration.HtmlOutputGenerator exportContext, FAyf.kAyo<TStyle> style, bool forceColor, bool fixedAttachment, bool includeDefaultColor, string imageName, System.Collections.Generic.Dictionary<string, string> properties, out string imagePath) where TStyle : OOzw.gOzE {
 			imagePath = "";
 			global::QuaratiaRP.QMc4 fill = style.sAyK().Value as global::QuaratiaRP.QMc4;
 			if (fill != null) {
 				if (exportContext.GyZr()) {
 					// This call adjusts the style's fill for saturation in place before the colour
 					// is read.
-					fill.EFNX(VOPp.oOP2.ColorSaturation(exportContext.pyZL()));
+					fill.EFNX(VOPp.oOP2.ColorSaturation(exportContext.OutputStates));
 				}
 				if (forceColor || (!fill.IsTransparent && (includeDefaultColor || fill.Color != KABK.fABu.jAt1()))) {
 					properties[lLQ0.ELQe.ULf1(324280)] = PyWO.gyWU.iyWF(fill.Color);

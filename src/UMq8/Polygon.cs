@@ -34,7 +34,7 @@ namespace UMq8
 
         internal readonly double tolerance;
 
-        internal List<IAJY.aAJB[]> TE_intersections;
+        internal List<PathGeometry.Intersections.SegmentIntersection[]> TE_intersections;
 
         /// <summary>
         /// Index pairs of segments that may intersect.
@@ -535,7 +535,7 @@ namespace UMq8
         internal void CollectOverlaps()
         {
             IP_Segments = FindCandidatePairs(original);
-            TE_intersections = new List<IAJY.aAJB[]>();
+            TE_intersections = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 
             foreach (var pair in IP_Segments)
             {
@@ -548,17 +548,17 @@ namespace UMq8
                 bool flag = true;
                 // The hit test runs with a fifth of the tolerance. With the default 0.5 that is
                 // 0.1.
-                IAJY.aAJB[] hits = ((iA8Z.nA8X)original[pair.First]).tFNG((iA8Z.nA8X)original[pair.BV8v()], tolerance / 5d, ref flag);
+                PathGeometry.Intersections.SegmentIntersection[] hits = ((iA8Z.nA8X)original[pair.First]).tFNG((iA8Z.nA8X)original[pair.BV8v()], tolerance / 5d, ref flag);
 
                 if (!hits.Any())
                 {
                     continue;
                 }
 
-                // The first hit's zAJE length times the parameter span between the two hits
+                // The first hit's Segment length times the parameter span between the two hits
                 // estimates the overlap length. It must exceed 90% of the tolerance, which is 0.45
                 // with the default 0.5. At least two hits are needed here.
-                if (hits[0].zAJE.Length() * (hits[1].AAJw - hits[0].AAJw) > tolerance * 0.9)
+                if (hits[0].Segment.Length() * (hits[1].Parameter - hits[0].Parameter) > tolerance * 0.9)
                 {
                     TE_intersections.Add(hits);
                 }
@@ -815,8 +815,8 @@ namespace UMq8
                     // The horizontal line through the ordinate is built from two points one unit
                     // apart. Only hits with a segment parameter in [0, 1] count.
                     var X = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0d, ordinate), new global::Quaratia.Geometry.Vector2D(1d, ordinate));
-                    var linIntersections = X.bA8S(localCurve, true, true, true).Where(hj => hj[1].AAJw >= 0 && hj[1].AAJw <= 1);
-                    var Xdouble = linIntersections.Select(hj => hj[0].GAJt.X);
+                    var linIntersections = X.bA8S(localCurve, true, true, true).Where(hj => hj[1].Parameter >= 0 && hj[1].Parameter <= 1);
+                    var Xdouble = linIntersections.Select(hj => hj[0].Point.X);
 
                     // The bounds are strict, so hits exactly at either event X are dropped.
                     outp.AddRange(Xdouble.Where(value => lowerStop < value && higherStop > value));
@@ -995,8 +995,8 @@ namespace UMq8
                     }
                 }
 
-                var leftside = new List<IAJY.aAJB>();
-                var rightSide = new List<IAJY.aAJB>();
+                var leftside = new List<PathGeometry.Intersections.SegmentIntersection>();
+                var rightSide = new List<PathGeometry.Intersections.SegmentIntersection>();
 
                 // Segments that start or end at the point itself are uncounted once per matching
                 // end. They are then collected as left or right side ends, depending on their
@@ -1005,7 +1005,7 @@ namespace UMq8
                 {
                     if (item.mAJg.XEquals(point))
                     {
-                        rightSide.Add(new IAJY.aAJB(item, 0d, item.mAJg));
+                        rightSide.Add(new PathGeometry.Intersections.SegmentIntersection(item, 0d, item.mAJg));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
                         {
                             localWindingNumbers[item.YAJV]--;
@@ -1014,7 +1014,7 @@ namespace UMq8
 
                     if (item.SAJr.XEquals(point))
                     {
-                        leftside.Add(new IAJY.aAJB(item, 1d, item.SAJr));
+                        leftside.Add(new PathGeometry.Intersections.SegmentIntersection(item, 1d, item.SAJr));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
                         {
                             localWindingNumbers[item.YAJV]--;
@@ -1026,7 +1026,7 @@ namespace UMq8
                 {
                     if (item.mAJg.XEquals(point))
                     {
-                        leftside.Add(new IAJY.aAJB(item, 0d, item.mAJg));
+                        leftside.Add(new PathGeometry.Intersections.SegmentIntersection(item, 0d, item.mAJg));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
                         {
                             localWindingNumbers[item.YAJV]--;
@@ -1035,7 +1035,7 @@ namespace UMq8
 
                     if (item.SAJr.XEquals(point))
                     {
-                        rightSide.Add(new IAJY.aAJB(item, 1d, item.SAJr));
+                        rightSide.Add(new PathGeometry.Intersections.SegmentIntersection(item, 1d, item.SAJr));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
                         {
                             localWindingNumbers[item.YAJV]--;
@@ -1047,14 +1047,14 @@ namespace UMq8
                 int leftBigger = 0;
                 // Only the ends at or below the point's Y are counted. Ends with parameter above
                 // 0.5 are segment ends, and the rest are starts.
-                foreach (var item4 in leftside.OrderBy(hj => hj.GAJt.Y))
+                foreach (var item4 in leftside.OrderBy(hj => hj.Point.Y))
                 {
-                    if (item4.GAJt.Y > point.Y)
+                    if (item4.Point.Y > point.Y)
                     {
                         break;
                     }
 
-                    if (item4.AAJw > 0.5)
+                    if (item4.Parameter > 0.5)
                     {
                         leftSmallerThan++;
                     }
@@ -1066,14 +1066,14 @@ namespace UMq8
 
                 int rightSmallerThan = 0;
                 int rightBigger = 0;
-                foreach (var item4 in rightSide.OrderBy(hj => hj.GAJt.Y))
+                foreach (var item4 in rightSide.OrderBy(hj => hj.Point.Y))
                 {
-                    if (item4.GAJt.Y > point.Y)
+                    if (item4.Point.Y > point.Y)
                     {
                         break;
                     }
 
-                    if (item4.AAJw > 0.5)
+                    if (item4.Parameter > 0.5)
                     {
                         rightSmallerThan++;
                     }
@@ -1167,9 +1167,9 @@ namespace UMq8
                         continue;
                     }
 
-                    var hits = ray.bA8S(segments[index], true, true, true).Where(hj => hj[1].AAJw >= 0 && hj[1].AAJw <= 1).ToList();
+                    var hits = ray.bA8S(segments[index], true, true, true).Where(hj => hj[1].Parameter >= 0 && hj[1].Parameter <= 1).ToList();
                     AddMissedLineHit(point.X, hits, index, ray);
-                    var found = hits.Select(hj => new Tuple<double, double, iA8Z.nA8X>(hj[0].GAJt.Y, hj[1].AAJw, hj[1].zAJE)).ToList();
+                    var found = hits.Select(hj => new Tuple<double, double, iA8Z.nA8X>(hj[0].Point.Y, hj[1].Parameter, hj[1].Segment)).ToList();
                     crossings.AddRange(found);
 
                     if (index == thisCurve.YAJV)
@@ -1191,7 +1191,7 @@ namespace UMq8
                         {
                             // The ray runs from (x,0) to (x,1), so its parameter equals Y. The
                             // closer of the first two hits is taken as the curve's own crossing.
-                            var distances = hits.Select(hj => Math.Abs(hj[0].AAJw - point.Y)).ToList();
+                            var distances = hits.Select(hj => Math.Abs(hj[0].Parameter - point.Y)).ToList();
                             ownCrossing = distances[0] < distances[1] ? found.First() : found.Last();
                         }
                     }
@@ -1291,7 +1291,7 @@ namespace UMq8
         /// <summary>
         /// Adds the crossing of a vertical ray with a line when the hit test found none.
         /// </summary>
-        private void AddMissedLineHit(double x, List<IAJY.aAJB[]> hits, int index, hAJm.XAJd ray)
+        private void AddMissedLineHit(double x, List<PathGeometry.Intersections.SegmentIntersection[]> hits, int index, hAJm.XAJd ray)
         {
             // This runs only when the hit test returned nothing, and only for lines whose box
             // strictly contains x in its X range.
@@ -1310,7 +1310,7 @@ namespace UMq8
                     double y = start.Y + t * (end.Y - start.Y);
                     var hitPoint = new global::Quaratia.Geometry.Vector2D(offset, y);
 
-                    hits.Add(new IAJY.aAJB[] { new IAJY.aAJB((iA8Z.nA8X)ray, y, hitPoint), new IAJY.aAJB(segments[index], t, hitPoint) });
+                    hits.Add(new PathGeometry.Intersections.SegmentIntersection[] { new PathGeometry.Intersections.SegmentIntersection((iA8Z.nA8X)ray, y, hitPoint), new PathGeometry.Intersections.SegmentIntersection(segments[index], t, hitPoint) });
                 }
             }
         }
@@ -1356,14 +1356,14 @@ namespace UMq8
                     }
                 }
 
-                var leftside = new List<IAJY.aAJB>();
-                var rightSide = new List<IAJY.aAJB>();
+                var leftside = new List<PathGeometry.Intersections.SegmentIntersection>();
+                var rightSide = new List<PathGeometry.Intersections.SegmentIntersection>();
 
                 foreach (var item in contribEvents[lowerBound].Increasing)
                 {
                     if (item.mAJg.XEquals(point))
                     {
-                        rightSide.Add(new IAJY.aAJB(item, 0d, item.mAJg));
+                        rightSide.Add(new PathGeometry.Intersections.SegmentIntersection(item, 0d, item.mAJg));
                         // Unlike PredictWindingNumbers, the key is not checked first. A listed
                         // segment is expected to be in the merged totals.
                         localWindingNumbers[item.YAJV]--;
@@ -1371,7 +1371,7 @@ namespace UMq8
 
                     if (item.SAJr.XEquals(point))
                     {
-                        leftside.Add(new IAJY.aAJB(item, 1d, item.SAJr));
+                        leftside.Add(new PathGeometry.Intersections.SegmentIntersection(item, 1d, item.SAJr));
                         localWindingNumbers[item.YAJV]--;
                     }
                 }
@@ -1380,27 +1380,27 @@ namespace UMq8
                 {
                     if (item.mAJg.XEquals(point))
                     {
-                        leftside.Add(new IAJY.aAJB(item, 0d, item.mAJg));
+                        leftside.Add(new PathGeometry.Intersections.SegmentIntersection(item, 0d, item.mAJg));
                         localWindingNumbers[item.YAJV]--;
                     }
 
                     if (item.SAJr.XEquals(point))
                     {
-                        rightSide.Add(new IAJY.aAJB(item, 1d, item.SAJr));
+                        rightSide.Add(new PathGeometry.Intersections.SegmentIntersection(item, 1d, item.SAJr));
                         localWindingNumbers[item.YAJV]--;
                     }
                 }
 
                 int leftSmallerThan = 0;
                 int leftBigger = 0;
-                foreach (var item4 in leftside.OrderBy(hj => hj.GAJt.Y))
+                foreach (var item4 in leftside.OrderBy(hj => hj.Point.Y))
                 {
-                    if (item4.GAJt.Y > point.Y)
+                    if (item4.Point.Y > point.Y)
                     {
                         break;
                     }
 
-                    if (item4.AAJw > 0.5)
+                    if (item4.Parameter > 0.5)
                     {
                         leftSmallerThan++;
                     }
@@ -1412,14 +1412,14 @@ namespace UMq8
 
                 int rightSmallerThan = 0;
                 int rightBigger = 0;
-                foreach (var item4 in rightSide.OrderBy(hj => hj.GAJt.Y))
+                foreach (var item4 in rightSide.OrderBy(hj => hj.Point.Y))
                 {
-                    if (item4.GAJt.Y > point.Y)
+                    if (item4.Point.Y > point.Y)
                     {
                         break;
                     }
 
-                    if (item4.AAJw > 0.5)
+                    if (item4.Parameter > 0.5)
                     {
                         rightSmallerThan++;
                     }
@@ -1469,32 +1469,32 @@ namespace UMq8
 
             //Use ray algorithm to see if we're in the polygon
             var rayCompare = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(point.X, 0d), new global::Quaratia.Geometry.Vector2D(point.X, 1d));
-            var comparisonList = new List<IAJY.aAJB[]>();
+            var comparisonList = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 
             foreach (var a in dict.Keys)
             {
-                var hits = rayCompare.bA8S(segments[a], true, true, true).Where(hj => hj[1].AAJw >= 0 && hj[1].AAJw <= 1).ToList();
+                var hits = rayCompare.bA8S(segments[a], true, true, true).Where(hj => hj[1].Parameter >= 0 && hj[1].Parameter <= 1).ToList();
                 AddMissedLineHit(point.X, hits, a, rayCompare);
                 comparisonList.AddRange(hits);
             }
 
-            foreach (var children in comparisonList.OrderBy(hj => hj[0].GAJt.Y))
+            foreach (var children in comparisonList.OrderBy(hj => hj[0].Point.Y))
             {
                 // Hits are sorted by Y, so the first hit above the point ends the count.
-                if (children[0].GAJt.Y > point.Y)
+                if (children[0].Point.Y > point.Y)
                 {
                     return localWind;
                 }
 
                 bool increasing;
-                if (children[1].zAJE.OFcH() != Quaratia.Platform.Drawing.PathDataType.TrueArc)
+                if (children[1].Segment.OFcH() != Quaratia.Platform.Drawing.PathDataType.TrueArc)
                 {
-                    increasing = children[1].zAJE.mAJg.X < children[1].zAJE.SAJr.X;
+                    increasing = children[1].Segment.mAJg.X < children[1].Segment.SAJr.X;
                 }
                 else
                 {
-                    var arc = (oAJZ.dAJX)(object)children[1].zAJE;
-                    increasing = (arc.TAJP(children[1].AAJw) < 0d) ^ arc.fA2c;
+                    var arc = (oAJZ.dAJX)(object)children[1].Segment;
+                    increasing = (arc.TAJP(children[1].Parameter) < 0d) ^ arc.fA2c;
                 }
 
                 if (increasing)

@@ -9,7 +9,7 @@ using VVJB;
 using sO3u;
 using Size2D = global::Geometry.Size2D;
 using B12G;
-using WUxI;
+using Accounts;
 using EVXj;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
@@ -72,13 +72,13 @@ namespace UserProfiles
 		/// </summary>
 		public static void RefreshUserProfile(object login, bool forTeammate, DateTime? lastCheckedDate, Guid id = default, string shortcut = null)
 		{
-			mUxV userLogin = (mUxV)login;
+			LoginAccount userLogin = (LoginAccount)login;
 			// For the signed-in user the session's own id wins over any id passed in.
 			if (!forTeammate && userLogin != null)
 			{
 				id = userLogin.UserId;
 			}
-			if (userLogin == null || !userLogin.QUx4())
+			if (userLogin == null || !userLogin.HasLogin())
 			{
 				return;
 			}
@@ -125,13 +125,13 @@ namespace UserProfiles
 							{
 								Guid? userId = new Guid?(payload.userId);
 								bool? flag = default(bool?);
-								userLogin.KUx1(null, null, null, userId, flag, null, null, null);
+								userLogin.Update(null, null, null, userId, flag, null, null, null);
 							}
 							if (!EVXj.StringExtensions.IsNullOrEmpty(payload.nickname))
 							{
 								Guid? userId = default(Guid?);
 								bool? flag = default(bool?);
-								userLogin.KUx1(null, null, null, userId, flag, null, payload.nickname, null);
+								userLogin.Update(null, null, null, userId, flag, null, payload.nickname, null);
 							}
 						}
 						UserProfileInfo.StoreUserProfile(payload);

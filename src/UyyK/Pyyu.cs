@@ -103,7 +103,7 @@ namespace UyyK
             if (type == ELQe.ULf1(307968)) return new uOlo.mOlh(parent, id);
             if (type == ELQe.ULf1(308006)) return new kOSb.MasterBlobLink(parent, id);
             // This object is built from id and contextId alone, with no parent passed in.
-            if (type == ELQe.ULf1(2338)) return new MyI3.fyIY(id, contextId);
+            if (type == ELQe.ULf1(2338)) return new MasterEvents.MasterRootObject(id, contextId);
             if (type == ELQe.ULf1(308056)) return new tA9I.jA9V(parent, id);
             if (type == ELQe.ULf1(17342)) return new Fyya.fyyl(parent, id);
             // Both names map to Fyya.fyyl, so either stored spelling yields the same object.

@@ -2,7 +2,7 @@ using CO4U;
 using FAyf;
 using iAr7;
 using zVPW;
-using SMtk;
+using StyleSupport;
 using tA1v;
 using tV0a;
 using Utilities.Numerics;
@@ -381,7 +381,7 @@ namespace VOPp
 
         public static IEnumerable<lA1f> UO5d(this IEnumerable<lA1f> props, Capabilities capabilities)
         {
-            return props.CVkx((prop) => XMta.eMt6(capabilities, prop.Name, null));
+            return props.CVkx((prop) => CapabilityExtensions.SupportsProperty(capabilities, prop.Name, null));
         }
 
         public static T NO5m<T>(this IEnumerable<T> styles, object source) where T : gO41

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using gAg0;
-using SMtk;
+using StyleSupport;
 using UO8i;
 using vAUD;
 
@@ -23,7 +23,7 @@ namespace WidgetFiltering
     {
       if (this.GetMatchAll())
         return true;
-      if (!XMta.StyleName(item.Capabilities))
+      if (!CapabilityExtensions.StyleName(item.Capabilities))
         return false;
       // When the selection contains the id LAU7.kAOB, every item that passes the capability check
       // matches.

@@ -114,7 +114,7 @@ namespace XrSz
         {
             // The new diagram package and the component entry share one package id, so the
             // component links to the diagram it creates.
-            MyI3.fyIY diagram = new MyI3.fyIY((uODH.DOD9)qrKW(), Client.GLnl());
+            MasterEvents.MasterRootObject diagram = new MasterEvents.MasterRootObject((uODH.DOD9)qrKW(), Client.GLnl());
             dIDy.DesignDocument document = qrKW();
             kOSb.MasterBlobLink master = new kOSb.MasterBlobLink((uODH.DOD9)qrKW());
             master.PackageId = diagram.PackageId;
@@ -270,7 +270,7 @@ namespace XrSz
 
                     // The reference package is built with a null parent and only carries the
                     // component id, which tells the new reference which component it points to.
-                    MyI3.fyIY masterReference = new MyI3.fyIY((uODH.DOD9)qrKW(), (eOKA.DOKO)null);
+                    MasterEvents.MasterRootObject masterReference = new MasterEvents.MasterRootObject((uODH.DOD9)qrKW(), (eOKA.DOKO)null);
 
                     masterReference.sOan(masterId);
 
@@ -330,7 +330,7 @@ namespace XrSz
             }
             else if (packageType == lLQ0.ELQe.ULf1(2338))
             {
-                package = new MyI3.fyIY((uODH.DOD9)qrKW(), (eOKA.DOKO)null);
+                package = new MasterEvents.MasterRootObject((uODH.DOD9)qrKW(), (eOKA.DOKO)null);
             }
             else
             {

@@ -108,10 +108,10 @@ namespace YAWH
             if (((vAW9)first).bAWX.vAJI && ((vAW9)second).bAWX.vAJI)
             {
                 hAJm.XAJd firstLine = new hAJm.XAJd(((vAW9)first).dAWS, ((vAW9)first).tAWu), secondLine = new hAJm.XAJd(((vAW9)second).dAWS, ((vAW9)second).tAWu);
-                System.Collections.Generic.List<IAJY.aAJB[]> crossings = firstLine.Intersect(secondLine, false, false, false);
+                System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> crossings = firstLine.Intersect(secondLine, false, false, false);
                 if (eVaz.mVap.yV7Q(crossings))
                 {
-                    global::Quaratia.Geometry.Vector2D crossing = crossings[0][0].GAJt; double firstT = ParameterAtX(first, crossing.X, precision), secondT = ParameterAtX(second, crossing.X, precision);
+                    global::Quaratia.Geometry.Vector2D crossing = crossings[0][0].Point; double firstT = ParameterAtX(first, crossing.X, precision), secondT = ParameterAtX(second, crossing.X, precision);
                     System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
                 }
                 return new System.Collections.Generic.List<vAW9[]>();

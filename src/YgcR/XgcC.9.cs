@@ -390,7 +390,7 @@ namespace YgcR
 						{
 							return;
 						}
-						Editor.XgVG(FcC7.kcCk.BcRF<ImageBox>(imageBoxes, imageRef, Editor.DiagramEditor), true);
+						Editor.XgVG(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.SetImage<ImageBox>(imageBoxes, imageRef, Editor.DiagramEditor), true);
 					}
 					else if (Path.Contains(ELQe.ULf1(16710)))
 					{
@@ -400,7 +400,7 @@ namespace YgcR
 						{
 							return;
 						}
-						Editor.XgVG(FcC7.kcCk.BcRF<VectorShape>(shapes, imageRef, Editor.DiagramEditor), true);
+						Editor.XgVG(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.SetImage<VectorShape>(shapes, imageRef, Editor.DiagramEditor), true);
 					}
 				}
 				else if (kind == Quaratia.Platform.Controls.WidgetSpecificProps.FramePreview)
@@ -423,7 +423,7 @@ namespace YgcR
 			private void OnImportClick(object sender, EventArgs e)
 			{
 				// No value means the import was cancelled, and the current image stays.
-				SOWk.CacheableImageSource? image = FcC7.kcCk.pcRM(true);
+				SOWk.CacheableImageSource? image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
 				if (!image.HasValue)
 				{
 					return;

@@ -9,9 +9,9 @@ namespace YrTl
 
         private readonly System.Guid userId;
         public System.Guid UserId { get => userId; init { userId = value; } }
-        private WUxI.mUxV account;
-        public WUxI.mUxV WrT7() => account;
-        public void srTD(WUxI.mUxV a) { account = a; }
+        private Accounts.LoginAccount account;
+        public Accounts.LoginAccount WrT7() => account;
+        public void srTD(Accounts.LoginAccount a) { account = a; }
 
         private bool flag;
         public bool CrTR() => flag;
@@ -54,7 +54,7 @@ namespace YrTl
         public void RrTa(EAkj.xAkT a)
         {
             var image = new BUaS.PUaZ();
-            image.aUk9(FcC7.kcCk.acRq(a, "", 0, true));
+            image.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(a, "", 0, true));
             image.dUaa(false);
             image.SUa2(false);
             // Each call adds 25 units of width for the icon, so calling it twice widens the entry

@@ -1103,7 +1103,7 @@ namespace bNgR {
                 SetProperty((Quaratia.DataModel.Properties.DataProperty<TValue>)(object)prop);
                 // The row is enabled only when a property is bound and the capabilities allow its
                 // name.
-                nO94(prop == null ? false : SMtk.XMta.eMt6(capabilities, prop.Name, null));
+                nO94(prop == null ? false : StyleSupport.CapabilityExtensions.SupportsProperty(capabilities, prop.Name, null));
             }
 
             [System.Runtime.CompilerServices.SpecialName]
@@ -1724,8 +1724,8 @@ namespace bNgR {
                     return;
                 }
 
-                oVFE.u5d(SMtk.XMta.kMtD(capabilities, prop.Name));
-                oVFE.W5o(SMtk.XMta.vMtC(capabilities, prop.Name));
+                oVFE.u5d(StyleSupport.CapabilityExtensions.SupportsGradient(capabilities, prop.Name));
+                oVFE.W5o(StyleSupport.CapabilityExtensions.SupportsAlpha(capabilities, prop.Name));
             }
 
             protected override gAlY.qAlB Value {
@@ -1804,7 +1804,7 @@ namespace bNgR {
 
                 // Info is turned off during the pick and back on after it; a cancelled pick
                 // changes nothing.
-                System.Nullable<SOWk.CacheableImageSource> picked = FcC7.kcCk.pcRM(true);
+                System.Nullable<SOWk.CacheableImageSource> picked = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
                 if (Info != null) {
                     Info.CloseOnClickOutside = true;
                 }

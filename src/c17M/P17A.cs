@@ -754,58 +754,58 @@ namespace c17M
 		{
 			// Unsupported links are removed from the text itself; the other checks only clear
 			// properties in the style.
-			if (!SMtk.XMta.Links(capabilities))
+			if (!StyleSupport.CapabilityExtensions.Links(capabilities))
 			{
 				RemoveLinks();
 			}
-			if (SMtk.XMta.FontFamily(capabilities))
+			if (StyleSupport.CapabilityExtensions.FontFamily(capabilities))
 			{
 				style[PName.FONT_NAME] = null;
 				style[PName.FONT_WEIGHT] = null;
 				style[PName.FONT_STYLE] = null;
 				style[PName.FONT_STRETCH] = null;
 			}
-			if (SMtk.XMta.FontSize(capabilities))
+			if (StyleSupport.CapabilityExtensions.FontSize(capabilities))
 			{
 				style[PName.FONT_SIZE] = null;
 			}
-			if (SMtk.XMta.Bold(capabilities))
+			if (StyleSupport.CapabilityExtensions.Bold(capabilities))
 			{
 				style[PName.BOLD] = null;
 			}
-			if (SMtk.XMta.Italic(capabilities))
+			if (StyleSupport.CapabilityExtensions.Italic(capabilities))
 			{
 				style[PName.ITALIC] = null;
 			}
-			if (SMtk.XMta.Underline(capabilities))
+			if (StyleSupport.CapabilityExtensions.Underline(capabilities))
 			{
 				style[PName.UNDERLINE] = null;
 			}
-			if (SMtk.XMta.Strikethrough(capabilities))
+			if (StyleSupport.CapabilityExtensions.Strikethrough(capabilities))
 			{
 				style[PName.STRIKETHROUGH] = null;
 			}
-			if (SMtk.XMta.TextBaseline(capabilities))
+			if (StyleSupport.CapabilityExtensions.TextBaseline(capabilities))
 			{
 				style[PName.TEXT_BASELINE] = null;
 			}
-			if (SMtk.XMta.FontFill(capabilities))
+			if (StyleSupport.CapabilityExtensions.FontFill(capabilities))
 			{
 				style[PName.FORE_GROUND_FILL] = null;
 			}
-			if (SMtk.XMta.XMtP(capabilities))
+			if (StyleSupport.CapabilityExtensions.HasAllHorizontalAlign(capabilities))
 			{
 				style[PName.HORIZONTAL_ALIGNMENT] = null;
 			}
-			if (SMtk.XMta.LineSpacing(capabilities))
+			if (StyleSupport.CapabilityExtensions.LineSpacing(capabilities))
 			{
 				style[PName.LINE_SPACING] = null;
 			}
-			if (SMtk.XMta.BulletedList(capabilities))
+			if (StyleSupport.CapabilityExtensions.BulletedList(capabilities))
 			{
 				style[PName.BULLETED_LIST] = null;
 			}
-			if (SMtk.XMta.LetterCase(capabilities))
+			if (StyleSupport.CapabilityExtensions.LetterCase(capabilities))
 			{
 				style[PName.LETTER_CASE] = null;
 			}

@@ -20,7 +20,7 @@ namespace cBB
         private global::TwoWayCollections.TwoWayDictionary<PathKey, string> _idsByPath;
         private Dictionary<string, List<string>> _idsByObject;
         private Dictionary<string, List<OverrideEntry>> _overridesByObject;
-        private Dictionary<Guid, PathInfo> _pathInfos;
+        private Dictionary<Guid, e9W> _pathInfos;
         private readonly Dictionary<ViewKey, string> _viewSuffixes;
         public readonly Jr9.brh<string> UniqueNames;
         private int _nextViewSuffix;
@@ -77,7 +77,7 @@ namespace cBB
             _idsByObject = new Dictionary<string, List<string>>();
             _overridesByObject = new Dictionary<string, List<OverrideEntry>>();
             CurrentPathInfo = null;
-            _pathInfos = new Dictionary<Guid, PathInfo>();
+            _pathInfos = new Dictionary<Guid, e9W>();
             RepeaterItemInfo = new OBh.dBc();
             StyleWriter = new OBk.HBN(this);
             MasterPath = new List<ReferenceDiagramObject>();
@@ -131,9 +131,9 @@ namespace cBB
 
         public List<string> AdditionalStyles { get; set; }
 
-        public PathInfo CurrentPathInfo { get; set; }
+        public e9W CurrentPathInfo { get; set; }
 
-        public IEnumerable<KeyValuePair<Guid, PathInfo>> PathInfos => _pathInfos;
+        public IEnumerable<KeyValuePair<Guid, e9W>> PathInfos => _pathInfos;
 
         public string RelativeFolder { get; set; }
 
@@ -349,7 +349,7 @@ namespace cBB
         }
         #endregion
 
-        public void SetPathInfo(Guid id, PathInfo info)
+        public void SetPathInfo(Guid id, e9W info)
         {
             _pathInfos[id] = info;
         }
@@ -1040,6 +1040,26 @@ namespace cBB
         public IEnumerable<string> h05G(string id) => GetWidgetStates(id);
 
         public bool s05E(string id, string state, IxStyleState expectedState, bool defaultValue) => IsWidgetStateActive(id, state, expectedState, defaultValue);
+
+        /// <summary>The markup writer the page is written through.</summary>
+        public OBh.dBc k0eT() => RepeaterItemInfo;
+
+        public bool W0cw() => IsInRepeater;
+
+        public string s0eX() => CurrentMasterId;
+
+        public string q05R(Jm8.Pma view) => GetViewName(view);
+
+        public IEnumerable<(object, Jm8.Pma, string, string)> p05F(YJv.oJ2 obj) => GetRecordedOverrides(obj);
+
+        public void F05d(YJv.oJ2 obj, string path, object value, string qualifier = null, string tag = null) => AddOverride(obj, path, value, qualifier, tag);
+
+        public string U058(string key, string suffix) => GetFileForView(key, suffix);
+
+        public void X05m(Guid id, e9W info) => SetPathInfo(id, info);
+
+        /// <summary>The background image path of a page written without an adaptive view.</summary>
+        public void b0ew(e9W info) => CurrentPathInfo = info;
         #endregion
 
         /// <summary>
@@ -1079,11 +1099,13 @@ namespace cBB
             }
         }
 
-        public class PathInfo
+        public class e9W
         {
             public string Path { get; set; }
 
             public global::Quaratia.SizeD Value { get; set; }
+
+            public void gvJk(global::Quaratia.SizeD value) => Value = value;
         }
 
         private struct ViewKey

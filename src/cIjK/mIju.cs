@@ -24,11 +24,11 @@ namespace cIjK
     using hIje;
     using iygO;
     using Jymw;
-    using kyWe;
+    using OutputGeneration;
     using mIKp;
     using MV8j;
     using MyfS;
-    using MyI3;
+    using MasterEvents;
     using NOWU;
     using OOzw;
     using oyUQ;
@@ -55,7 +55,7 @@ namespace cIjK
 
         private readonly PVPe<string> usedPageNames;
 
-        private nyWn context;
+        private HtmlOutputGenerator context;
 
         private bool styleSheetFlag;
 
@@ -405,7 +405,7 @@ namespace cIjK
                 {
                     foreach (zO8b style in styleSheet.zAAI())
                     {
-                        jsWriter.vLDT(context.TyWu(style), false);
+                        jsWriter.vLDT(context.StyleId(style), false);
                         yIS3.XISY.kISW(style, jsWriter, context, yIS3.XISY.IIKO, true, null);
                     }
                 }
@@ -651,7 +651,7 @@ namespace cIjK
         /// </summary>
         private void CreateContext()
         {
-            nyWn newContext = new nyWn(this.solution);
+            HtmlOutputGenerator newContext = new HtmlOutputGenerator(this.solution);
             List<string> fields;
             if (!this.solution.I1s6() && !this.solution.R1s2())
             {
@@ -790,11 +790,11 @@ namespace cIjK
             context.QyXe().wySa();
             if (page != null)
             {
-                context.tyXX().Uy0f(page, context);
+                context.StyleWriter.Uy0f(page, context);
                 string name2 = lLQ0.ELQe.ULf1(271890);
                 context.QyXe().nySm(name2, "", null, null, true, null, false, null);
-                context.tyXX().My0n(name2);
-                context.DyXF(page.QL6A());
+                context.StyleWriter.My0n(name2);
+                context.AddImageData(page.QL6A());
                 zyup.Myu2.ryK9(page.Diagram, context);
                 context.QyXe().aySh();
                 zyup.Myu2.eyKr(page, context);
@@ -804,7 +804,7 @@ namespace cIjK
             // Extra content is added only when o19h is set and Y19f is not empty, and only when
             // styles are present either from the page or from the stylesheet flag.
             string text = (!this.solution.o19h() || string.IsNullOrEmpty(this.solution.Y19f()) || (!this.context.gyXp() && !this.HasStyleSheetFlag())) ? "" : this.solution.Y19f();
-            int num2 = mIju.WriteChunks(this.context.tyXX().vy04(), this.context.SyZW(), lLQ0.ELQe.ULf1(271364));
+            int num2 = mIju.WriteChunks(this.context.StyleWriter.vy04(), this.context.SyZW(), lLQ0.ELQe.ULf1(271364));
             using (StreamWriter streamWriter = mIju.CreateWriter(this.OutputDirectory() + lLQ0.ELQe.ULf1(28644) + name + lLQ0.ELQe.ULf1(71096)))
             {
                 streamWriter.Write(this.context.QyXe().Oyuc(text, num2, this.context.MyZn()));
@@ -919,31 +919,31 @@ namespace cIjK
                 jsWriter.vLDT(lLQ0.ELQe.ULf1(272080), false);
                 IEnumerable<string> source = iidi.GlobalVariableSet.COWX();
                 jsWriter.sVpu(eVaz.mVap.Select<string, string>(source, gv => gv));
-                if (context.fyXh() != null)
+                if (context.CurrentReferenceInfo != null)
                 {
                     jsWriter.vLDT(lLQ0.ELQe.ULf1(272102), false);
                     using (jsWriter.aVpW())
                     {
-                        jsWriter.DVp7(lLQ0.ELQe.ULf1(272158), context.fyXh().Path, false, false);
-                        jsWriter.MVpR(lLQ0.ELQe.ULf1(79924), context.fyXh().e1S9().Width, false);
-                        jsWriter.MVpR(lLQ0.ELQe.ULf1(79938), context.fyXh().e1S9().Height, false);
+                        jsWriter.DVp7(lLQ0.ELQe.ULf1(272158), context.CurrentReferenceInfo.Path, false, false);
+                        jsWriter.MVpR(lLQ0.ELQe.ULf1(79924), context.CurrentReferenceInfo.Data.Width, false);
+                        jsWriter.MVpR(lLQ0.ELQe.ULf1(79938), context.CurrentReferenceInfo.Data.Height, false);
                     }
                     jsWriter.vLDT(lLQ0.ELQe.ULf1(272170), false);
                     using (jsWriter.aVpW())
                     {
-                        foreach (KeyValuePair<Guid, nyWn.U1SL> current2 in context.nyXf())
+                        foreach (KeyValuePair<Guid, HtmlOutputGenerator.ReferenceInfo> current2 in context.ReferenceInfos)
                         {
-                            jsWriter.vLDT(context.cyW6(current2.Key), false);
+                            jsWriter.vLDT(context.AdaptiveViewId(current2.Key), false);
                             using (jsWriter.aVpW())
                             {
-                                jsWriter.DVp7(lLQ0.ELQe.ULf1(272158), context.fyXh().Path, false, false);
-                                jsWriter.MVpR(lLQ0.ELQe.ULf1(79924), context.fyXh().e1S9().Width, false);
-                                jsWriter.MVpR(lLQ0.ELQe.ULf1(79938), context.fyXh().e1S9().Height, false);
+                                jsWriter.DVp7(lLQ0.ELQe.ULf1(272158), context.CurrentReferenceInfo.Path, false, false);
+                                jsWriter.MVpR(lLQ0.ELQe.ULf1(79924), context.CurrentReferenceInfo.Data.Width, false);
+                                jsWriter.MVpR(lLQ0.ELQe.ULf1(79938), context.CurrentReferenceInfo.Data.Height, false);
                             }
                         }
                     }
                 }
-                Dictionary<Guid, fyIY> dictionary = new Dictionary<Guid, fyIY>();
+                Dictionary<Guid, MasterRootObject> dictionary = new Dictionary<Guid, MasterRootObject>();
                 using (page.Diagram.DiagramObjects.hyxX(dictionary))
                 {
                     jsWriter.vLDT(lLQ0.ELQe.ULf1(272228), false);
@@ -953,7 +953,7 @@ namespace cIjK
                     {
                         foreach (Guid key in dictionary.Keys)
                         {
-                            fyIY master = dictionary[key];
+                            MasterRootObject master = dictionary[key];
                             if (master.rFrX().gODS(key) != null)
                             {
                                 jsWriter.vLDT(key);
@@ -979,7 +979,7 @@ namespace cIjK
         /// the origin. For example, X -20 and width 300 become X 0 and width 260. Centre-aligned
         /// pages use the width, and other pages use the right edge.
         /// </summary>
-        private void WriteAdaptiveView(IyUx page, eOn7 view, nyWn ctx, nVp3 jsWriter)
+        private void WriteAdaptiveView(IyUx page, eOn7 view, HtmlOutputGenerator ctx, nVp3 jsWriter)
         {
             if (view.Size.Width == 0d)
             {
@@ -1010,7 +1010,7 @@ namespace cIjK
             using (context.HyWk(view))
             {
                 context.oySV.Add(context.fyZT());
-                jsWriter.DVp7(context.SyWP(view), context.fyZT(), false, false);
+                jsWriter.DVp7(context.AdaptiveViewId(view), context.fyZT(), false, false);
             }
         }
 
@@ -1140,7 +1140,7 @@ namespace cIjK
                 WriteAnnotations(jsWriter, widget);
                 jsWriter.vLDT(lLQ0.ELQe.ULf1(272372), false);
                 yIS3.XISY.xISS(widget.nyOu(), jsWriter, context, gOzE.nOzl);
-                if ((object)widget is fyIY master)
+                if ((object)widget is MasterRootObject master)
                 {
                     jsWriter.vLDT(lLQ0.ELQe.ULf1(272026), false);
                     using (jsWriter.tVpX())
@@ -1158,7 +1158,7 @@ namespace cIjK
                     {
                         foreach (KeyValuePair<Guid, gOzE> current in widget.PyOP())
                         {
-                            jsWriter.vLDT(context.cyW6(current.Key), false);
+                            jsWriter.vLDT(context.AdaptiveViewId(current.Key), false);
                             yIS3.XISY.kISW(current.Value, jsWriter, context, null, false, null);
                         }
                     }

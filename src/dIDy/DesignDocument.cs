@@ -137,12 +137,12 @@ namespace dIDy {
             for (var i = 0; i < (nodes.Length - 1); i++) {
                 byyy.NyyI node = nodes[i + 1];
                 object value = this.GetPackageTree().dy9E(node);
-                // Tree values are either a bare Guid or a MyI3.fyIY entry whose PackageId is
+                // Tree values are either a bare Guid or a MasterEvents.MasterRootObject entry whose PackageId is
                 // taken; any other value type is left out of the result.
                 if (value is Guid) {
                     ids.Add((Guid)value);
-                } else if (value is MyI3.fyIY) {
-                    Guid packageId = ((MyI3.fyIY)value).PackageId;
+                } else if (value is MasterEvents.MasterRootObject) {
+                    Guid packageId = ((MasterEvents.MasterRootObject)value).PackageId;
                     ids.Add(packageId);
                 }
             }

@@ -12,7 +12,7 @@ namespace eI6b
         private void mI59(string styleData)
         {
             // Elements whose capabilities exclude named styles ignore saved style data entirely.
-            if (!SMtk.XMta.StyleName(Capabilities))
+            if (!StyleSupport.CapabilityExtensions.StyleName(Capabilities))
             {
                 return;
             }

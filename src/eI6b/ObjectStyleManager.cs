@@ -24,7 +24,7 @@ using lPT9;
 using LVaf;
 using nu2n;
 using FontServices;
-using SMtk;
+using StyleSupport;
 using tA1v;
 using Utilities.Numerics;
 using wORE;

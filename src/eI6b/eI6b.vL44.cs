@@ -120,7 +120,7 @@ namespace eI6b {
         /// <summary>Sets the StyleName property, if supported, to the specified style.</summary>
         /// <param name="styleName">The style to use.</param>
         public void fIPu(CO4U.gO41 styleName) {
-            if (!SMtk.XMta.StyleName(Capabilities)) {
+            if (!StyleSupport.CapabilityExtensions.StyleName(Capabilities)) {
                 return;
             }
             gAg0.QAge chain;

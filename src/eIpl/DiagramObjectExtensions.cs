@@ -21,7 +21,7 @@ namespace eIpl
           this IEnumerable<FI6j> objects,
           PName pname)
         {
-            return eVaz.mVap.CVkx<FI6j>(objects, obj => SMtk.XMta.eMt6(obj.Capabilities, pname, null));
+            return eVaz.mVap.CVkx<FI6j>(objects, obj => StyleSupport.CapabilityExtensions.SupportsProperty(obj.Capabilities, pname, null));
         }
 
         public static Quaratia.Platform.Controls.Capabilities Capabilities(this IEnumerable<FI6j> objects)

@@ -9,9 +9,8 @@ using HALw;
 using MV8j;
 using QMVN;
 using UMq8;
-using IAJY;
+using PathGeometry.Intersections;
 using eVaz;
-using aAJB;
 using CAed;
 using bAed;
 using dAed;
@@ -511,8 +510,8 @@ namespace fAkD
                 var otherLoop = array2[overlap.BV8v()];
                 if (!mVap.AV7e(list3, pair => pair.First == thisLoop && pair.BV8v() == otherLoop))
                 {
-                    if (((nA8X)a.original[overlap.First]).bA8S(b.original[overlap.BV8v()], false, false, false).Any<aAJB[]>()
-                        || ((nA8X)a.original[overlap.First]).tFNG(b.original[overlap.BV8v()], 0.001, ref flag).Any<aAJB>())
+                    if (((nA8X)a.original[overlap.First]).bA8S(b.original[overlap.BV8v()], false, false, false).Any<SegmentIntersection[]>()
+                        || ((nA8X)a.original[overlap.First]).tFNG(b.original[overlap.BV8v()], 0.001, ref flag).Any<SegmentIntersection>())
                     {
                         list3.Add(new aV89<int, int>(thisLoop, otherLoop));
                     }
@@ -662,12 +661,12 @@ namespace fAkD
         /// used when neither value fails QA5A and the keys differ. Equal keys on two vAJI curves
         /// count as equal. In every other case the BFNT key at the same parameter decides.
         /// </summary>
-        private class IntersectionComparer : IComparer<aAJB>
+        private class IntersectionComparer : IComparer<SegmentIntersection>
         {
-            public int Compare(aAJB a, aAJB b)
+            public int Compare(SegmentIntersection a, SegmentIntersection b)
             {
-                var first = a.zAJE.iFNH(a.AAJw);
-                var second = b.zAJE.iFNH(b.AAJw);
+                var first = a.Segment.iFNH(a.Parameter);
+                var second = b.Segment.iFNH(b.Parameter);
                 if (!first.IsNaN && !second.IsNaN)
                 {
                     var num = new WAmj(first).CompareTo(new WAmj(second));
@@ -675,12 +674,12 @@ namespace fAkD
                     {
                         return num;
                     }
-                    if (a.zAJE.vAJI && b.zAJE.vAJI)
+                    if (a.Segment.vAJI && b.Segment.vAJI)
                     {
                         return num;
                     }
                 }
-                return new WAmj(a.zAJE.BFNT(a.AAJw)).CompareTo(new WAmj(b.zAJE.BFNT(b.AAJw)));
+                return new WAmj(a.Segment.BFNT(a.Parameter)).CompareTo(new WAmj(b.Segment.BFNT(b.Parameter)));
             }
         }
         private partial class DecomposedShape

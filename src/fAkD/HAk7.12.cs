@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using LVaf;
 using eVaz;
 using Quaratia.Platform.Drawing;
-using IAJY;
+using PathGeometry.Intersections;
 using iA8Z;
 using Utilities.Numerics;
 using CAed;
@@ -247,13 +247,13 @@ namespace fAkD
 			/// minCross and maxCross. Entry 1 is not inspected, so every overlap array needs at
 			/// least three entries.
 			/// </summary>
-			internal bool nej(aAJB[] overlap)
+			internal bool nej(SegmentIntersection[] overlap)
 			{
-				if (overlap[0].zAJE.YAJV != minCross)
+				if (overlap[0].Segment.YAJV != minCross)
 				{
 					return false;
 				}
-				return overlap[2].zAJE.YAJV == maxCross;
+				return overlap[2].Segment.YAJV == maxCross;
 			}
 		}
 
@@ -287,13 +287,13 @@ namespace fAkD
 			/// Unlike nej, this matches overlaps by segment identity, checking entries 0 and 2
 			/// against the two indices held in pair1.
 			/// </summary>
-			internal bool nen(aAJB[] x)
+			internal bool nen(SegmentIntersection[] x)
 			{
-				if ((object)x[0].zAJE != (object)nem.segmentArray[pair1.First])
+				if ((object)x[0].Segment != (object)nem.segmentArray[pair1.First])
 				{
 					return false;
 				}
-				return (object)x[2].zAJE == (object)nem.segmentArray[pair1.BV8v()];
+				return (object)x[2].Segment == (object)nem.segmentArray[pair1.BV8v()];
 			}
 		}
 
@@ -302,9 +302,9 @@ namespace fAkD
 		{
 			public static readonly bqs<T> neo;
 
-			public static gVah<aAJB[], bool> nep;
+			public static gVah<SegmentIntersection[], bool> nep;
 
-			public static gVah<aAJB[], bool> neq;
+			public static gVah<SegmentIntersection[], bool> neq;
 
 			public static gVah<HAk7, double> ner;
 
@@ -313,12 +313,12 @@ namespace fAkD
 				neo = new bqs<T>();
 			}
 
-			internal bool nes(aAJB[] x)
+			internal bool nes(SegmentIntersection[] x)
 			{
 				return !CA71(x);
 			}
 
-			internal bool net(aAJB[] x)
+			internal bool net(SegmentIntersection[] x)
 			{
 				return !CA71(x);
 			}

@@ -1,6 +1,6 @@
 using Quaratia.Platform.Drawing;
 using CAed;
-using IAJY;
+using PathGeometry.Intersections;
 using iA8Z;
 using hAJm;
 using oAJZ;
@@ -149,41 +149,41 @@ namespace fAkD
 			// For each curve id this keeps the lowest and highest positions covered by overlaps.
 			// In each crossing, entries 0 and 1 bound the first curve and entries 2 and 3 bound
 			// the second.
-			foreach (aAJB[] crossing in crossings.TE_intersections)
+			foreach (SegmentIntersection[] crossing in crossings.TE_intersections)
 			{
-				int firstId = crossing[0].zAJE.YAJV;
+				int firstId = crossing[0].Segment.YAJV;
 				if (minPositions.ContainsKey(firstId))
 				{
-					if (minPositions[firstId] > crossing[0].AAJw)
+					if (minPositions[firstId] > crossing[0].Parameter)
 					{
-						minPositions[firstId] = crossing[0].AAJw;
+						minPositions[firstId] = crossing[0].Parameter;
 					}
-					if (maxPositions[firstId] < crossing[1].AAJw)
+					if (maxPositions[firstId] < crossing[1].Parameter)
 					{
-						maxPositions[firstId] = crossing[1].AAJw;
+						maxPositions[firstId] = crossing[1].Parameter;
 					}
 				}
 				else
 				{
-					minPositions[firstId] = crossing[0].AAJw;
-					maxPositions[firstId] = crossing[1].AAJw;
+					minPositions[firstId] = crossing[0].Parameter;
+					maxPositions[firstId] = crossing[1].Parameter;
 				}
-				int secondId = crossing[2].zAJE.YAJV;
+				int secondId = crossing[2].Segment.YAJV;
 				if (minPositions.ContainsKey(secondId))
 				{
-					if (minPositions[secondId] > crossing[2].AAJw)
+					if (minPositions[secondId] > crossing[2].Parameter)
 					{
-						minPositions[secondId] = crossing[2].AAJw;
+						minPositions[secondId] = crossing[2].Parameter;
 					}
-					if (maxPositions[secondId] < crossing[3].AAJw)
+					if (maxPositions[secondId] < crossing[3].Parameter)
 					{
-						maxPositions[secondId] = crossing[3].AAJw;
+						maxPositions[secondId] = crossing[3].Parameter;
 					}
 				}
 				else
 				{
-					minPositions[secondId] = crossing[2].AAJw;
-					maxPositions[secondId] = crossing[3].AAJw;
+					minPositions[secondId] = crossing[2].Parameter;
+					maxPositions[secondId] = crossing[3].Parameter;
 				}
 			}
 			IEnumerable<HAk7> found = rA7U<TCurve>(closenessThreshold, crossings, list);

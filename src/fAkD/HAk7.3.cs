@@ -142,7 +142,7 @@ namespace fAkD
     /// second-curve index but their first curves differ, the second's first-curve index is used, so
     /// the lookup does not compare a curve with itself.
     /// </summary>
-    private static bool vA7N(object first, object second, List<IAJY.aAJB[]> overlaps)
+    private static bool vA7N(object first, object second, List<PathGeometry.Intersections.SegmentIntersection[]> overlaps)
     {
       if (!((HAk7) first).jADK || !((HAk7) second).jADK)
         return false;
@@ -152,7 +152,7 @@ namespace fAkD
       if (firstIndex == secondIndex && ((HAk7) second).TADP.YAJV != ((HAk7) first).TADP.YAJV)
         secondIndex = ((HAk7) second).TADP.YAJV;
       NumericExtensions.Order(firstIndex, secondIndex, out closure.minCross, out closure.maxCross);
-      return mVap.AV7e<IAJY.aAJB[]>(overlaps, new gVah<IAJY.aAJB[], bool>(closure.nej));
+      return mVap.AV7e<PathGeometry.Intersections.SegmentIntersection[]>(overlaps, new gVah<PathGeometry.Intersections.SegmentIntersection[], bool>(closure.nej));
     }
 
     /// <summary>
@@ -268,11 +268,11 @@ namespace fAkD
     private static bool CA71(object target)
     {
       object[] points = (object[]) target;
-      IAJY.aAJB first = (IAJY.aAJB) points[0];
-      IAJY.aAJB second = (IAJY.aAJB) points[1];
-      if (NumericExtensions.IsZero(first.AAJw, 1E-05) && NumericExtensions.IsOne(second.AAJw, 1E-05))
+      PathGeometry.Intersections.SegmentIntersection first = (PathGeometry.Intersections.SegmentIntersection) points[0];
+      PathGeometry.Intersections.SegmentIntersection second = (PathGeometry.Intersections.SegmentIntersection) points[1];
+      if (NumericExtensions.IsZero(first.Parameter, 1E-05) && NumericExtensions.IsOne(second.Parameter, 1E-05))
         return true;
-      return NumericExtensions.IsZero(second.AAJw, 1E-05) && NumericExtensions.IsOne(first.AAJw, 1E-05);
+      return NumericExtensions.IsZero(second.Parameter, 1E-05) && NumericExtensions.IsOne(first.Parameter, 1E-05);
     }
 
     /// <summary>
@@ -295,8 +295,8 @@ namespace fAkD
         // Only Bezier segments can cross themselves, so other types skip the self test.
         if (segment != null && segment.OFcH() == PathDataType.Bezier)
         {
-          List<IAJY.aAJB[]> selfIntersections = segment.bA8S(segment, true, false, false);
-          if (mVap.yV7Q<IAJY.aAJB[]>(selfIntersections))
+          List<PathGeometry.Intersections.SegmentIntersection[]> selfIntersections = segment.bA8S(segment, true, false, false);
+          if (mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(selfIntersections))
             gA7q(selfIntersections, result);
         }
       }
@@ -305,43 +305,43 @@ namespace fAkD
         HAk7.bqr<TSegment> pairClosure = new HAk7.bqr<TSegment>();
         pairClosure.nem = closure;
         pairClosure.pair1 = pair;
-        IEnumerable<IAJY.aAJB[]> source = mVap.CVkx<IAJY.aAJB[]>(segments.TE_intersections, new gVah<IAJY.aAJB[], bool>(pairClosure.nen));
-        List<IAJY.aAJB[]> points;
-        if (mVap.yV7Q<IAJY.aAJB[]>(source))
+        IEnumerable<PathGeometry.Intersections.SegmentIntersection[]> source = mVap.CVkx<PathGeometry.Intersections.SegmentIntersection[]>(segments.TE_intersections, new gVah<PathGeometry.Intersections.SegmentIntersection[], bool>(pairClosure.nen));
+        List<PathGeometry.Intersections.SegmentIntersection[]> points;
+        if (mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(source))
         {
-          IAJY.aAJB[] overlap = mVap.First<IAJY.aAJB[]>(source);
-          List<IAJY.aAJB[]> splitPairs;
+          PathGeometry.Intersections.SegmentIntersection[] overlap = mVap.First<PathGeometry.Intersections.SegmentIntersection[]>(source);
+          List<PathGeometry.Intersections.SegmentIntersection[]> splitPairs;
           // Pairs the overlap ends by the sign test on the differences, so each end on one curve
           // matches the nearer-ordered end on the other.
-          if (eAZd.PAZt.eAZ5(overlap[0].GAJt - overlap[2].GAJt, overlap[0].GAJt - overlap[3].GAJt))
+          if (eAZd.PAZt.eAZ5(overlap[0].Point - overlap[2].Point, overlap[0].Point - overlap[3].Point))
           {
-            splitPairs = new List<IAJY.aAJB[]>();
-            splitPairs.Add(new IAJY.aAJB[2]
+            splitPairs = new List<PathGeometry.Intersections.SegmentIntersection[]>();
+            splitPairs.Add(new PathGeometry.Intersections.SegmentIntersection[2]
             {
               overlap[0],
               overlap[2]
             });
-            splitPairs.Add(new IAJY.aAJB[2]
+            splitPairs.Add(new PathGeometry.Intersections.SegmentIntersection[2]
             {
               overlap[1],
               overlap[3]
             });
-            points = mVap.lVD1<IAJY.aAJB[]>(mVap.CVkx<IAJY.aAJB[]>(splitPairs, HAk7.bqs<TSegment>.nep ?? (HAk7.bqs<TSegment>.nep = new gVah<IAJY.aAJB[], bool>(HAk7.bqs<TSegment>.neo.nes))));
+            points = mVap.lVD1<PathGeometry.Intersections.SegmentIntersection[]>(mVap.CVkx<PathGeometry.Intersections.SegmentIntersection[]>(splitPairs, HAk7.bqs<TSegment>.nep ?? (HAk7.bqs<TSegment>.nep = new gVah<PathGeometry.Intersections.SegmentIntersection[], bool>(HAk7.bqs<TSegment>.neo.nes))));
           }
           else
           {
-            splitPairs = new List<IAJY.aAJB[]>();
-            splitPairs.Add(new IAJY.aAJB[2]
+            splitPairs = new List<PathGeometry.Intersections.SegmentIntersection[]>();
+            splitPairs.Add(new PathGeometry.Intersections.SegmentIntersection[2]
             {
               overlap[0],
               overlap[3]
             });
-            splitPairs.Add(new IAJY.aAJB[2]
+            splitPairs.Add(new PathGeometry.Intersections.SegmentIntersection[2]
             {
               overlap[1],
               overlap[2]
             });
-            points = mVap.lVD1<IAJY.aAJB[]>(mVap.CVkx<IAJY.aAJB[]>(splitPairs, HAk7.bqs<TSegment>.neq ?? (HAk7.bqs<TSegment>.neq = new gVah<IAJY.aAJB[], bool>(HAk7.bqs<TSegment>.neo.net))));
+            points = mVap.lVD1<PathGeometry.Intersections.SegmentIntersection[]>(mVap.CVkx<PathGeometry.Intersections.SegmentIntersection[]>(splitPairs, HAk7.bqs<TSegment>.neq ?? (HAk7.bqs<TSegment>.neq = new gVah<PathGeometry.Intersections.SegmentIntersection[], bool>(HAk7.bqs<TSegment>.neo.net))));
           }
           gA7q(points, overlapResult);
         }
@@ -349,7 +349,7 @@ namespace fAkD
         {
           points = pairClosure.nem.segmentArray[pair.First].bA8S(pairClosure.nem.segmentArray[pair.BV8v()], true, false, false);
           // Crossings of segments the UA86 test picks are first adjusted with the tolerance.
-          if (mVap.yV7Q<IAJY.aAJB[]>(points) && pairClosure.nem.segmentArray[pair.First].UA86(pairClosure.nem.segmentArray[pair.BV8v()]))
+          if (mVap.yV7Q<PathGeometry.Intersections.SegmentIntersection[]>(points) && pairClosure.nem.segmentArray[pair.First].UA86(pairClosure.nem.segmentArray[pair.BV8v()]))
             SA7s(points, tolerance);
           gA7q(points, result);
         }

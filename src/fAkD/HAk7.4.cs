@@ -85,25 +85,25 @@ namespace fAkD
 			eADa.wADp = true;
 		}
 
-		private static void gA7q(List<IAJY.aAJB[]> a, List<HAk7> b)
+		private static void gA7q(List<PathGeometry.Intersections.SegmentIntersection[]> a, List<HAk7> b)
 		{
-			foreach (IAJY.aAJB[] array in a)
+			foreach (PathGeometry.Intersections.SegmentIntersection[] array in a)
 			{
 				HAk7 h = new HAk7();
 				HAk7 i = new HAk7();
-				h.GADJ = array[0].GAJt;
-				h.TADP = array[0].zAJE;
-				h.lAD5 = array[1].zAJE;
-				h.PADR = array[0].AAJw;
-				h.tAD6 = array[1].AAJw;
+				h.GADJ = array[0].Point;
+				h.TADP = array[0].Segment;
+				h.lAD5 = array[1].Segment;
+				h.PADR = array[0].Parameter;
+				h.tAD6 = array[1].Parameter;
 				h.jADK = true;
 				h.PAD2 = false;
 				h.wADp = false;
-				i.GADJ = array[0].GAJt;
-				i.TADP = array[1].zAJE;
-				i.lAD5 = array[0].zAJE;
-				i.PADR = array[1].AAJw;
-				i.tAD6 = array[0].AAJw;
+				i.GADJ = array[0].Point;
+				i.TADP = array[1].Segment;
+				i.lAD5 = array[0].Segment;
+				i.PADR = array[1].Parameter;
+				i.tAD6 = array[0].Parameter;
 				i.jADK = true;
 				i.PAD2 = false;
 				i.wADp = false;
@@ -153,26 +153,26 @@ namespace fAkD
 			return list6;
 		}
 
-		internal static bool SA7s(List<IAJY.aAJB[]> a, double b)
+		internal static bool SA7s(List<PathGeometry.Intersections.SegmentIntersection[]> a, double b)
 		{
-			List<IAJY.aAJB[]> source = new List<IAJY.aAJB[]>();
+			List<PathGeometry.Intersections.SegmentIntersection[]> source = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 			bool result = false;
-			foreach (IAJY.aAJB[] array in a)
+			foreach (PathGeometry.Intersections.SegmentIntersection[] array in a)
 			{
 				// Only crossings that sit near a curve end (parameter below 0.1 or above 0.9) on
 				// both curves are candidates for removal.
-				bool flag = array[0].AAJw < 0.1;
-				bool flag2 = array[0].AAJw > 0.9;
-				bool flag3 = array[1].AAJw < 0.1;
-				bool flag4 = array[1].AAJw > 0.9;
-				global::Quaratia.Geometry.Vector2D point0 = flag ? array[0].zAJE.mAJg : array[0].zAJE.SAJr;
-				global::Quaratia.Geometry.Vector2D point1 = flag3 ? array[1].zAJE.mAJg : array[1].zAJE.SAJr;
+				bool flag = array[0].Parameter < 0.1;
+				bool flag2 = array[0].Parameter > 0.9;
+				bool flag3 = array[1].Parameter < 0.1;
+				bool flag4 = array[1].Parameter > 0.9;
+				global::Quaratia.Geometry.Vector2D point0 = flag ? array[0].Segment.mAJg : array[0].Segment.SAJr;
+				global::Quaratia.Geometry.Vector2D point1 = flag3 ? array[1].Segment.mAJg : array[1].Segment.SAJr;
 				if (eAZd.PAZt.cAZP(point0, point1, b) && (flag || flag2) && (flag3 || flag4))
 				{
-					global::Quaratia.Geometry.Vector2D tangent0 = array[0].zAJE.BFNT(array[0].AAJw);
-					global::Quaratia.Geometry.Vector2D endTangent0 = flag ? array[0].zAJE.BFNT(0.0) : array[0].zAJE.BFNT(1.0);
-					global::Quaratia.Geometry.Vector2D tangent1 = array[1].zAJE.BFNT(array[1].AAJw);
-					global::Quaratia.Geometry.Vector2D endTangent1 = flag3 ? array[1].zAJE.BFNT(0.0) : array[1].zAJE.BFNT(1.0);
+					global::Quaratia.Geometry.Vector2D tangent0 = array[0].Segment.BFNT(array[0].Parameter);
+					global::Quaratia.Geometry.Vector2D endTangent0 = flag ? array[0].Segment.BFNT(0.0) : array[0].Segment.BFNT(1.0);
+					global::Quaratia.Geometry.Vector2D tangent1 = array[1].Segment.BFNT(array[1].Parameter);
+					global::Quaratia.Geometry.Vector2D endTangent1 = flag3 ? array[1].Segment.BFNT(0.0) : array[1].Segment.BFNT(1.0);
 					double num = tangent0 ^ tangent1;
 					double num2 = endTangent0 ^ endTangent1;
 					// The crossing is dropped when the sign of the cross product at the crossing
@@ -199,7 +199,7 @@ namespace fAkD
 			}
 			// Matches are collected first and removed afterwards because `a` cannot change while
 			// the foreach enumerates it.
-			foreach (IAJY.aAJB[] item in source)
+			foreach (PathGeometry.Intersections.SegmentIntersection[] item in source)
 			{
 				a.Remove(item);
 			}

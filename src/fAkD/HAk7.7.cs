@@ -1,5 +1,5 @@
 using Quaratia.Platform.Drawing;
-using IAJY;
+using PathGeometry.Intersections;
 using LVaf;
 using MV8j;
 using nA0X;
@@ -122,20 +122,20 @@ namespace fAkD
 			yAkR<TSegment>(contours1, nodes);
 			HAkP<TSegment>(contours2, nodes);
 			// 收集具有交点的线段
-			List<IAJY.aAJB[]> overlaps = new List<IAJY.aAJB[]>();
+			List<PathGeometry.Intersections.SegmentIntersection[]> overlaps = new List<PathGeometry.Intersections.SegmentIntersection[]>();
 			foreach (aV89<int, int> pair in segmentPairs)
 			{
 				bool flag = true;
 				// Finds where a path-1 segment overlaps its paired path-2 segment, using a
 				// tolerance of 0.1. The flag is passed by reference and its value afterwards is
 				// not used.
-				IAJY.aAJB[] overlap = path1.original[pair.First].tFNG(path2.original[pair.BV8v()], 0.1, ref flag);
+				PathGeometry.Intersections.SegmentIntersection[] overlap = path1.original[pair.First].tFNG(path2.original[pair.BV8v()], 0.1, ref flag);
 				// 过滤掉和路径长度相比过短的线段
-				if (overlap.Any() && overlap[0].zAJE.Length() * (overlap[1].AAJw - overlap[0].AAJw) > path1.tolerance)
+				if (overlap.Any() && overlap[0].Segment.Length() * (overlap[1].Parameter - overlap[0].Parameter) > path1.tolerance)
 					overlaps.Add(overlap);
 			}
 			// 分类用列表
-			List<List<IAJY.aAJB[]>> groups = new List<List<aAJB[]>>();
+			List<List<PathGeometry.Intersections.SegmentIntersection[]>> groups = new List<List<SegmentIntersection[]>>();
 			VA7D<TSegment>(segmentPairs, path1.original, path2.original, nodes, overlaps, path1.tolerance, groups);
 			// 交点节点仅保留其中一条路径的信息，两条路径都没有上值线段时移除
 			foreach (HAk7 node in nodes.Where(n => n.jADK).ToList())
@@ -328,7 +328,7 @@ namespace fAkD
 						double endParam = node.TADP != next.TADP ? 1.0D : next.PADR;
 						double midParam = (node.PADR + endParam) * 0.5D;
 						// 对于交点项对应的交点，尝试进行接头连接(两个连接线段的参数中值有交点)
-						if ((from list in groups where list.Any(range => range[0].AAJw < midParam && midParam < range[1].AAJw)
+						if ((from list in groups where list.Any(range => range[0].Parameter < midParam && midParam < range[1].Parameter)
 							 select list).Any())
 						{
 							node.GAD7[ExitDirection.Shape1Higher] = RelativeOrientation.Parallel;
@@ -423,7 +423,7 @@ namespace fAkD
 						double endParam = node.lAD5 != next.lAD5 ? 1.0D : next.tAD6;
 						double midParam = (node.tAD6 + endParam) * 0.5D;
 						// 对于交点项对应的交点，尝试进行接头连接
-						if ((from list in groups where list.Any(range => range[0].AAJw < midParam && midParam < range[1].AAJw)
+						if ((from list in groups where list.Any(range => range[0].Parameter < midParam && midParam < range[1].Parameter)
 							 select list).Any())
 						{
 							node.GAD7[ExitDirection.Shape2Higher] = RelativeOrientation.Parallel;

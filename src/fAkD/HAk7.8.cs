@@ -84,9 +84,9 @@ namespace fAkD {
             IList<TSegment> thisSegmentArray, 
             IList<TSegment> otherSegmentArray, 
             List<HAk7> arms, 
-            List<IAJY.aAJB[]> overlaps, 
+            List<PathGeometry.Intersections.SegmentIntersection[]> overlaps, 
             double para, 
-            List<List<IAJY.aAJB[]>> overlapPairs) where TSegment : iA8Z.nA8X {
+            List<List<PathGeometry.Intersections.SegmentIntersection[]>> overlapPairs) where TSegment : iA8Z.nA8X {
 
             var overlapArms = new List<HAk7>();
             var crossArms = new List<HAk7>();
@@ -95,14 +95,14 @@ namespace fAkD {
                 var found = overlaps.Where(x => IsOverlapOf(x, thisSegmentArray[pair.First], otherSegmentArray[pair.BV8v()]));
                 if (found.Any()) {
                     var quad = found.First();
-                    List<IAJY.aAJB[]> matched;
+                    List<PathGeometry.Intersections.SegmentIntersection[]> matched;
                     // Pairs each end of the first segment with the end of the second that
                     // eAZd.PAZt.eAZ5 matches for the two offsets from quad[0], so each arm joins
                     // points of both shapes.
-                    if (eAZd.PAZt.eAZ5(quad[0].GAJt - quad[2].GAJt, quad[0].GAJt - quad[3].GAJt))
-                        matched = new List<IAJY.aAJB[]> { new[] { quad[0], quad[2] }, new[] { quad[1], quad[3] } };
+                    if (eAZd.PAZt.eAZ5(quad[0].Point - quad[2].Point, quad[0].Point - quad[3].Point))
+                        matched = new List<PathGeometry.Intersections.SegmentIntersection[]> { new[] { quad[0], quad[2] }, new[] { quad[1], quad[3] } };
                     else
-                        matched = new List<IAJY.aAJB[]> { new[] { quad[0], quad[3] }, new[] { quad[1], quad[2] } };
+                        matched = new List<PathGeometry.Intersections.SegmentIntersection[]> { new[] { quad[0], quad[3] }, new[] { quad[1], quad[2] } };
                     overlapArms.AddRange(matched.Select(x => new HAk7(x)));
                     overlapPairs.Add(matched);
                 } else {

@@ -45,12 +45,12 @@ namespace fAkD
         {
             // The lower exits use the reversed segment with the complementary position, 1 - PADR,
             // so a position of 0.25 gives 0.75 on the reversed segment.
-            var n = new IAJY.aAJB(TADP.SFNb(), 1.0 - PADR, global::Quaratia.Geometry.Vector2D.NaN);
-            var b = new IAJY.aAJB(lAD5.SFNb(), 1.0 - tAD6, global::Quaratia.Geometry.Vector2D.NaN);
-            var c = new IAJY.aAJB(TADP, PADR, global::Quaratia.Geometry.Vector2D.NaN);
-            var d = new IAJY.aAJB(lAD5, tAD6, global::Quaratia.Geometry.Vector2D.NaN);
+            var n = new PathGeometry.Intersections.SegmentIntersection(TADP.SFNb(), 1.0 - PADR, global::Quaratia.Geometry.Vector2D.NaN);
+            var b = new PathGeometry.Intersections.SegmentIntersection(lAD5.SFNb(), 1.0 - tAD6, global::Quaratia.Geometry.Vector2D.NaN);
+            var c = new PathGeometry.Intersections.SegmentIntersection(TADP, PADR, global::Quaratia.Geometry.Vector2D.NaN);
+            var d = new PathGeometry.Intersections.SegmentIntersection(lAD5, tAD6, global::Quaratia.Geometry.Vector2D.NaN);
 
-            var magnets = new Dictionary<IAJY.aAJB, ExitDirection>{[n] = ExitDirection.Shape1Lower, [c] = ExitDirection.Shape1Higher, [b] = ExitDirection.Shape2Lower, [d] = ExitDirection.Shape2Higher};
+            var magnets = new Dictionary<PathGeometry.Intersections.SegmentIntersection, ExitDirection>{[n] = ExitDirection.Shape1Lower, [c] = ExitDirection.Shape1Higher, [b] = ExitDirection.Shape2Lower, [d] = ExitDirection.Shape2Higher};
 
             // Link every exit to its neighbours in sorted order, closing the ring from the last to the first.
             var sorted = eVaz.mVap.lVD1(magnets.Keys);

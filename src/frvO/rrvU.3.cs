@@ -76,7 +76,7 @@ namespace frvO
             {
                 // A null result means no color was chosen. The swatch then keeps its current
                 // color.
-                var color = FcC7.kcCk.pcRM(true);
+                var color = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
                 if (!color.HasValue) return;
                 Swatch.aUk9(color.Value);
             }

@@ -360,7 +360,7 @@ namespace fyuM
         {
             // The context style is applied to the run and the filter is set before GetStyle reads
             // the run. Moving these after it changes the emitted style.
-            iA1F.HA1L contextStyle = context != null ? ((kyWe.nyWn)context).pyZL() : null;
+            iA1F.HA1L contextStyle = context != null ? ((OutputGeneration.HtmlOutputGenerator)context).OutputStates : null;
             ((Y1ko.g1kh)run).L1kQ(contextStyle);
             ((Y1ko.g1kh)run).Filter = (gAg0.QAge)baseStyles;
             string style = GetStyle(run, context, true);

@@ -18,7 +18,7 @@ namespace ggJy
 
 		private readonly Guid requestId;
 
-		private readonly WUxI.mUxV user;
+		private readonly Accounts.LoginAccount user;
 
 		private int pollCount;
 
@@ -103,7 +103,7 @@ namespace ggJy
 				// closes.
 				pollTimer.Dispose();
 				pollTimer = null;
-				user.KUx1(response.userEmail, HVW7.qVWk.yVWC(lLQ0.ELQe.ULf1(132068)), response.authToken, new Guid?(response.userId), new bool?(true), "", null, null);
+				user.Update(response.userEmail, HVW7.qVWk.yVWC(lLQ0.ELQe.ULf1(132068)), response.authToken, new Guid?(response.userId), new bool?(true), "", null, null);
 				TNUd().Accept();
 			}
 			catch (Exception ex)

@@ -6,7 +6,7 @@ using eAZd;
 using cAJU = global::PathGeometry.PathSegment;
 using FMqW;
 using iA8Z;
-using IAJY;
+using PathGeometry.Intersections;
 using kVK3 = global::Geometry.Matrix;
 using oAJZ;
 using oAmG;
@@ -210,9 +210,9 @@ namespace hAJm
             return side;
         }
 
-        public override List<aAJB[]> Intersect(cAJU a, bool b, bool c, bool d = false)
+        public override List<SegmentIntersection[]> Intersect(cAJU a, bool b, bool c, bool d = false)
         {
-            var list = new List<aAJB[]>();
+            var list = new List<SegmentIntersection[]>();
             if (a.OFcH() == PathDataType.Line)
             {
                 // A segment tested against itself reports no crossings; without this check every
@@ -280,8 +280,8 @@ namespace hAJm
 
                 list.Add(new[]
                 {
-                    new aAJB(this, ownParameter, intersection),
-                    new aAJB(a, otherParameter, intersection)
+                    new SegmentIntersection(this, ownParameter, intersection),
+                    new SegmentIntersection(a, otherParameter, intersection)
                 });
                 return list;
             }
@@ -299,7 +299,7 @@ namespace hAJm
 
                 // Curve-versus-line crossings are computed by the curve, and each pair is swapped
                 // back so this segment's hit comes first.
-                List<aAJB[]> reversed = a.Intersect(this, b, c, false);
+                List<SegmentIntersection[]> reversed = a.Intersect(this, b, c, false);
                 return reversed.Select(pair => new[] { pair[1], pair[0] }).ToList();
             }
 
@@ -307,18 +307,18 @@ namespace hAJm
             return null;
         }
 
-        internal override aAJB[] tFNG(nA8X a, double b, ref bool c)
+        internal override SegmentIntersection[] tFNG(nA8X a, double b, ref bool c)
         {
-            var hits = new List<aAJB[]>();
+            var hits = new List<SegmentIntersection[]>();
             if (a.OFcH() != PathDataType.Line)
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             pA5n bounds = IFNm();
             if (!bounds.gA5P(a.IFNm()))
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             XAJd other = (XAJd)a;
@@ -327,7 +327,7 @@ namespace hAJm
             // collinear segments are rejected here.
             if (!direction.IsParallel(other.QAJe(), 0.0001))
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             bool startOnOther = false;
@@ -335,7 +335,7 @@ namespace hAJm
             bool otherStartOnThis = false;
             bool otherEndOnThis = false;
 
-            aAJB[] hit = ProjectEndpoint(this, other, b, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
+            SegmentIntersection[] hit = ProjectEndpoint(this, other, b, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
             if (hit != null)
             {
                 hits.Add(hit);
@@ -373,15 +373,15 @@ namespace hAJm
 
             if (nA8X.rA8u(startOnOther, endOnOther, otherStartOnThis, otherEndOnThis, hits) < 2)
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             if (hits.Count < 2)
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
-            nA8X.WA8K(hits, out aAJB first, out aAJB second, out aAJB third, out aAJB fourth, out bool firstFlag, out bool secondFlag);
+            nA8X.WA8K(hits, out SegmentIntersection first, out SegmentIntersection second, out SegmentIntersection third, out SegmentIntersection fourth, out bool firstFlag, out bool secondFlag);
             // c reports whether the two flags from WA8K agree.
             c = firstFlag == secondFlag;
             return new[]
@@ -390,7 +390,7 @@ namespace hAJm
             };
         }
 
-        private static aAJB[] ProjectEndpoint(object a, object b, double c, bool d, bool e, ref bool f, ref bool g, ref bool i)
+        private static SegmentIntersection[] ProjectEndpoint(object a, object b, double c, bool d, bool e, ref bool f, ref bool g, ref bool i)
         {
             nA8X segment = (nA8X)a;
             nA8X target = (nA8X)b;
@@ -426,7 +426,7 @@ namespace hAJm
             {
                 return new[]
                 {
-                    new aAJB(target, targetParameter, projected), new aAJB(segment, ownParameter, point)
+                    new SegmentIntersection(target, targetParameter, projected), new SegmentIntersection(segment, ownParameter, point)
                 };
             }
 
@@ -459,7 +459,7 @@ namespace hAJm
 
             return new[]
             {
-                new aAJB(segment, ownParameter, point), new aAJB(target, targetParameter, projected)
+                new SegmentIntersection(segment, ownParameter, point), new SegmentIntersection(target, targetParameter, projected)
             };
         }
 

@@ -21,815 +21,21 @@ using SizeD = global::Quaratia.SizeD;
 using CompoundCommand = gcD.wce;
 using CommandEditBase = MelsaVanLib.Edits.CommandEditBase;
 using SetPropertiesCommand = eh0.dht;
+using L10N = hVv.VV2;
+using PlatformServices = AppRuntime.AppHost;
+using IMutationPerformer = PM6.RMZ;
+using IEditorView = PM6.RMZ;
+using EditorDlgs = g0X.r0p;
+using BitmapCanvas = Ix7j.jx7C;
+using ClipboardContent = I2Z.b24;
+using ImageDataFactory = lvt.gvv;
+using FileTypes = IVT.HVG;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace hKg
 {
     public static partial class eKU
     {
-        /// <summary>
-        /// Converts an image to svg and replaces the original image.
-        /// </summary>
-        /// <param name="editor">The current editor</param>
-        /// <param name="selection">The selected object to convert</param>
-        internal static void ConvertToSvg(object editor, IEnumerable<DiagramObject> selection)
-        {
-            // filter to only selected svg images
-            IEnumerable<ImageBox> imageBoxesFiltered = selection.OfType<ImageBox>().Where(image => image.Image.IsSvg());
-
-            // go through each image and replace it with the converted objects
-            var edits = new List<CommandEditBase>();
-            foreach (ImageBox imageBox in imageBoxesFiltered)
-            {
-                SizingRect imageBoxSizing = imageBox.SizingRect;
-                Transform2D rotationMatrix = PointD.CreateTransform(imageBoxSizing.Center, imageBoxSizing.GetAngle(), imageBoxSizing.GetScale());
-
-                try
-                {
-                    StreamReader mem;
-                    try
-                    {
-                        // read input from the start
-                        ImageData image = imageBox.Image;
-                        // The stream is rewound because the image's stream may already have been
-                        // read.
-                        Stream svgStream = image.OpenStream();
-                        svgStream.Position = 0;
-                        mem = new StreamReader(svgStream);
-                    }
-                    catch (Exception ex)
-                    {
-                        // Read failures are wrapped so the dialog below shows one message for
-                        // them. The image is then skipped and the others still convert.
-                        throw new Exception(L10N.T("Failed to read Image"), ex);
-                    }
-                    // translate SVG into a tree of svg elements
-                    var converter = new SvgParser(mem, imageBox.Size);
-
-                    // remove the image being converted
-                    edits.Add(ObjectsCommand.CreateRemove(new List<ImageBox> { imageBox }, imageBox.GetDiagram(), imageBox.GetParentLayer(), RetainAnn.All));
-
-                    // convert the tree recursively
-                    ConvertTree(converter.Graphic, imageBox, imageBoxSizing, rotationMatrix, edits);
-                }
-                catch (Exception ex)
-                {
-                    // The message is placed at the image's screen location.
-                    EditorDlgs.ShowMessage(L10N.T("An Image cannot be converted."), L10N.T("Failed to convert an Image to Svg\r\n" + ex.Message), ((IEditorView)editor).ToScreenPoint(imageBoxSizing.Location), true);
-                }
-            }
-
-            // apply group of edits
-            ((IMutationPerformer)editor).PerformMutations(new CompoundCommand(edits), true);
-        }
-
-        /// <summary>
-        /// Converts the text of an svg tree into labels, one for each group of elements with the same style.
-        /// </summary>
-        /// <param name="tree">The svg tree</param>
-        /// <param name="imageBox">The original image</param>
-        /// <param name="imageBoxSizing">The sizing attributes of the original image</param>
-        /// <param name="rotationMatrix">The rotation as a matrix</param>
-        /// <param name="edits">The list of performed edits to append to</param>
-        public static void ConvertTextToLabels(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits)
-        {
-            DiagramObject image = (DiagramObject)imageBox;
-            SizingRect sizing = (SizingRect)imageBoxSizing;
-            List<SvgElement> elements = new List<SvgElement>();
-            CollectElements(tree, image.GetContainer(), ref elements);
-            // Elements are grouped by shared style, and each group becomes one object, added in a
-            // single command.
-            List<TextRectObject> labels = GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(image.GetContainer(), sameStyleGroup, sizing, rotationMatrix)).ToList();
-            edits.Add(ObjectsCommand.CreateAdd(labels, image.GetDiagram(), image.GetParentLayer(), default(PointD), null));
-        }
-
-        /// <summary>
-        /// Applies conversion from svg elements to vector shapes/labels/images onto the diagram of the original image.
-        /// </summary>
-        /// <param name="tree">The parent of the svg elements</param>
-        /// <param name="imageBox">The original image</param>
-        /// <param name="imageBoxSizing">The sizing attributes of the original image</param>
-        /// <param name="rotationMatrix">The rotation as a matrix</param>
-        /// <param name="edits">The list of performed edits to append to</param>
-        public static void ConvertTree(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits)
-        {
-            // Layers returns null for empty groups and single-block text. No z-order step is added
-            // then.
-            DiagramObject result = Layers(tree, imageBox, imageBoxSizing, rotationMatrix, ref edits);
-            if (result == null)
-            {
-                return;
-            }
-            // take over the notes of the image and its place in the z order
-            result.GetNotes().CopyFrom(((DiagramObject)imageBox).GetNotes());
-            result.UpdateIxMap();
-            // The result takes the image's z position, so the converted objects replace it in the
-            // stacking order.
-            edits.Add(ZOrderCommand.MoveTo(((DiagramObject)imageBox).GetDiagram(), result, ((DiagramObject)imageBox).GetZOrder()));
-        }
-
-        /// <summary>
-        /// Reads an svg file and turns its elements into labels for a page.
-        /// </summary>
-        /// <param name="path">The path of the svg file</param>
-        /// <param name="page">The page the labels will be on</param>
-        /// <returns>The labels, one for each group of elements with the same style</returns>
-        public static List<TextRectObject> LoadLabelsFromSvgFile(object path, object page)
-        {
-            Page targetPage = (Page)page;
-            SvgDocument graphic;
-            using (TextReader reader = File.OpenText((string)path))
-            {
-                SvgParser converter = new SvgParser(reader, SizeD.Empty);
-                graphic = converter.Graphic;
-            }
-            List<SvgElement> elements = new List<SvgElement>();
-            CollectElements(graphic, targetPage, ref elements);
-            // A file load has no image to follow, so the svg viewport is used as the sizing and no
-            // rotation is applied.
-            return GetSimilarGroupList(elements).Select(sameStyleGroup => AlignedIntoLabel(targetPage, sameStyleGroup, graphic.ViewportSizing, Transform2D.Identity())).ToList();
-        }
-
-        private static DiagramObject Layers(object tree, object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandEditBase> edits)
-        {
-            // if we have a set of elements, they become a layer
-            SvgGroupElement group = tree as SvgGroupElement;
-            if (group != null)
-            {
-                // Groups and the document root become layers. The root's layer gets an empty
-                // title.
-                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, group.Children, group.Id);
-            }
-            // the document root is handled like a group
-            SvgDocument document = tree as SvgDocument;
-            if (document != null)
-            {
-                return GroupLayer(imageBox, imageBoxSizing, rotationMatrix, ref edits, document.Children, "");
-            }
-            SvgElement element = tree as SvgElement;
-            if (element == null)
-            {
-                return null;
-            }
-            SvgTextElement text = element as SvgTextElement;
-            if (text == null)
-            {
-                // shapes and images become a single object
-                return StringIntoLabel(imageBox, imageBoxSizing, rotationMatrix, edits, element);
-            }
-            // text is split into aligned blocks, each of them becoming a label
-            List<SvgTextElement> blocks = SplitTextElement(((DiagramObject)imageBox).GetContainer(), text);
-            string name = HumanReadableName(text);
-            // A text that forms a single block becomes one named label. Null is returned, so the
-            // caller adds no z-order or notes step for it.
-            if (blocks.Count == 1)
-            {
-                StringIntoLabel(imageBox, imageBoxSizing, rotationMatrix, edits, blocks[0]).Name = name;
-                return null;
-            }
-            List<DiagramObject> children = new List<DiagramObject>();
-            foreach (SvgTextElement block in blocks)
-            {
-                children.Add(StringIntoLabel(imageBox, imageBoxSizing, rotationMatrix, edits, block));
-            }
-            Layer newLayer = StorageLayer(imageBox, edits, children);
-            newLayer.Name = name;
-            return newLayer;
-        }
-
-        private static TextRectObject StringIntoLabel(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, List<CommandEditBase> edits, object element)
-        {
-            ((SvgElement)element).SetProcessed(true);
-            TextRectObject label = AlignedIntoLabel(((DiagramObject)imageBox).GetContainer(), new List<SvgElement> { (SvgElement)element }, imageBoxSizing, rotationMatrix);
-            edits.Add(ObjectsCommand.CreateAdd(new List<TextRectObject> { label }, ((DiagramObject)imageBox).GetDiagram(), ((DiagramObject)imageBox).GetParentLayer(), default(PointD), null));
-            return label;
-        }
-
-        private static DiagramObject GroupLayer(object imageBox, object imageBoxSizing, Transform2D rotationMatrix, ref List<CommandEditBase> edits, List<SvgElement> incoming, object title)
-        {
-            if (incoming.Count == 0) // nothing to convert
-            {
-                return null;
-            }
-            if (incoming.Count == 1) // a single child needs no layer
-            {
-                // A lone child gets no wrapping layer and is converted directly.
-                return Layers(Flatten(incoming).First(), imageBox, imageBoxSizing, rotationMatrix, ref edits);
-            }
-            List<DiagramObject> children = new List<DiagramObject>();
-            List<SvgElement> flattened = Flatten(incoming).ToList();
-            // If flattening leaves a single element, that element takes over the group's id, so it
-            // is named after the group.
-            if (flattened.Count == 1) // a single child takes over the title
-            {
-                SvgElement single = flattened.First();
-                single.Id = (string)title;
-                return Layers(single, imageBox, imageBoxSizing, rotationMatrix, ref edits);
-            }
-            // recurse through each child
-            foreach (SvgElement element in flattened)
-            {
-                DiagramObject newChild = Layers(element, imageBox, imageBoxSizing, rotationMatrix, ref edits);
-                if (newChild != null)
-                {
-                    children.Add(newChild);
-                }
-            }
-            // A group whose children produced nothing gives no layer.
-            if (!children.Any())
-            {
-                return null;
-            }
-            Layer newLayer = StorageLayer(imageBox, edits, children);
-            newLayer.Name = ((string)title).Replace('-', ' ');
-            return newLayer;
-        }
-
-        private static Layer StorageLayer(object imageBox, List<CommandEditBase> edits, List<DiagramObject> vectorCandidates)
-        {
-            Layer newLayer = new Layer(((DiagramObject)imageBox).GetContainer());
-            var addLayer = ObjectsCommand.CreateAdd(new List<Layer> { newLayer }, ((DiagramObject)imageBox).GetDiagram(), ((DiagramObject)imageBox).GetParentLayer(), default(PointD), null);
-            // The layer is added and the children are moved into it through a single command.
-            edits.Add(new MoveToLayerCommand(((DiagramObject)imageBox).GetDiagram(), vectorCandidates, newLayer, addLayer, false, false));
-            return newLayer;
-        }
-
-        /// <summary>
-        /// Builds a vector shape, label or image from svg elements with the same style
-        /// </summary>
-        /// <param name="page">The container in which the object will be</param>
-        /// <param name="elements">The svg elements to be described in the object</param>
-        /// <param name="userLocationAdjustment">The sizing of the original image</param>
-        /// <param name="rotationMatrix">The original image's rotation</param>
-        /// <returns>The new object</returns>
-        private static TextRectObject AlignedIntoLabel(object page, List<SvgElement> elements, object userLocationAdjustment, Transform2D rotationMatrix)
-        {
-            SvgElement first = elements.First();
-            VectorishElement vectorish = first as VectorishElement;
-            SvgImageElement svgImage = first as SvgImageElement;
-            if (vectorish != null)
-            {
-                SvgPaint stroke = vectorish.GetStroke();
-                double strokeWidth = vectorish.StrokeWidth;
-                SvgPaint fill = vectorish.Fill;
-                VectorShape shape;
-                if (!(vectorish is SvgTextElement))
-                {
-                    // a vector with border, fill and shadows
-                    shape = new VectorShape((ObjectContainer)page, Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
-                    // A NaN stroke width means no border.
-                    shape.BorderWidth = DoubleUtil.IsNaN(strokeWidth) ? 0d : strokeWidth;
-                    PromoteLabel(elements, shape);
-                    shape.Fill = fill == null ? new SolidFill(ColorValue.Transparent()) : fill.ToFill(shape.SizingRect);
-                    shape.BorderFill = stroke == null ? new SolidFill(ColorValue.Transparent()) : stroke.ToFill(shape.SizingRect);
-
-                    // copy border dash pattern
-                    double[] border = null;
-                    // Dash lengths are stored as multiples of the border width. Example: a dash of
-                    // 6 on a width of 2 becomes 3. A near-zero width skips this step and avoids
-                    // dividing by zero.
-                    if (!DoubleUtil.IsNearZero(shape.BorderWidth, 1e-05) && vectorish.DashArray != null)
-                    {
-                        border = vectorish.DashArray.Select(dashLength => dashLength / shape.BorderWidth).ToArray();
-                    }
-                    shape.LinePattern = LinePattern.FromDashPattern(border);
-
-                    // copy shadows, default to none
-                    shape.OuterShadow = vectorish.OuterShadow ?? new ShadowStyle(false, 0d, 0d, 10d, 0d, null);
-                    shape.InnerShadow = vectorish.InnerShadow ?? new ShadowStyle(false, 0d, 0d, 10d, 0d, null);
-
-                    // default line end styles, copy opacity, set visibility
-                    shape.LineEnds = new LineEndStyles(ArrowStyle.None, ArrowStyle.None);
-                    shape.GetStyleProps().CornerVisibility = Position.All;
-                    shape.GetStyleProps().BorderVisibility = Position.All;
-                    shape.GetStyleProps().Opacity = vectorish.Opacity;
-                }
-                else // text becomes a paragraph label
-                {
-                    shape = new VectorShape((ObjectContainer)page, Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
-                    PromoteLabel(elements, shape);
-                }
-                AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, shape, first); // apply location changes + rotation
-                return shape;
-            }
-            if (svgImage != null)
-            {
-                SizingRect imageSizing = svgImage.Bounds.ToSizingRect();
-                SvgClipPath clipPath = svgImage.ClipPath;
-                List<VectorishElement> clipShapes = clipPath == null ? null : clipPath.Shapes;
-                // Clip shapes are marked processed so they are not converted again as separate
-                // objects.
-                if (clipShapes != null && svgImage.ClipPath.Shapes.Any())
-                {
-                    // build the clip outline to cut the image down to
-                    VectorShape clip = new VectorShape((ObjectContainer)page, Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
-                    clip.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
-                    List<SvgElement> clipElements = svgImage.ClipPath.Shapes.Select(shape => (SvgElement)shape).ToList();
-                    foreach (SvgElement clipElement in clipElements)
-                    {
-                        clipElement.SetProcessed(true);
-                    }
-                    PromoteLabel(clipElements, clip);
-                    SizingRect clipSizing = clip.SizingRect;
-                    // The image's sizing and bitmap are cut down to the clip outline before the
-                    // image box is created.
-                    FitImageToClip(ref imageSizing, clipSizing, svgImage);
-                }
-                ImageBox imageBox = new ImageBox((ObjectContainer)page);
-                // Passing true keeps the original data alongside the converted image.
-                imageBox.Image = IyKk(svgImage.Bitmap, svgImage.Extension, svgImage.OptimizeMode, true);
-                imageBox.SetRect(imageSizing.ToRect(), false);
-                imageBox.SetRotation(imageSizing.Rotation, imageSizing.Rotation);
-                AdjustLabelAndUser(userLocationAdjustment, rotationMatrix, imageBox, first);
-                return imageBox;
-            }
-            // Elements that are neither vectors nor images become an empty image box.
-            return new ImageBox((ObjectContainer)page);
-        }
-
-        private static void AdjustLabelAndUser(object userLocationAdjustment, Transform2D rotationMatrix, object shape, object element)
-        {
-            DiagramObject label = (DiagramObject)shape;
-            // set label location to original image location, following the image rotation
-            label.SetLocation(GetCombinedLabelSizingLocation(label.Rect, userLocationAdjustment, rotationMatrix), false, true);
-            // set label rotation to combination of current rotation + original image rotation
-            double angle = ((SizingRect)userLocationAdjustment).Rotation + label.Rotation;
-            label.SetRotation(angle, angle);
-            // name the label after the svg element
-            label.Name = HumanReadableName(element);
-        }
-
-        /// <summary>
-        /// Make a name human-readable from an svg element
-        /// </summary>
-        /// <param name="controlled">the svg element to check the id for</param>
-        /// <returns>the element name in a human-readable format</returns>
-        private static string HumanReadableName(object controlled)
-        {
-            SvgElement element = (SvgElement)controlled;
-            // a guid id is no good as a name, use the element's name then
-            string name = Guid.TryParse(element.Id, out _) ? element.Name : element.Id;
-            return name?.Replace('-', ' ') ?? "";
-        }
-
-        /// <summary>
-        /// Cuts an image down to its clip outline and adjusts its sizing accordingly
-        /// </summary>
-        /// <param name="imageSizing">The sizing of the image</param>
-        /// <param name="clipSizing">The sizing of the clip outline</param>
-        /// <param name="image">The svg image element</param>
-        private static void FitImageToClip(ref SizingRect imageSizing, object clipSizing, object image)
-        {
-            SvgImageElement svgImage = (SvgImageElement)image;
-            double rotation = imageSizing.Rotation;
-            // An unrotated image and clip are both reduced to plain rectangles before the insets
-            // are measured.
-            if (DoubleUtil.IsNearZero(rotation, 1e-05))
-            {
-                // without rotation both are plain rectangles
-                imageSizing = (SizingRect)imageSizing.ToRect();
-                clipSizing = ((SizingRect)clipSizing).ToRect();
-            }
-            PointD leadingInset;
-            PointD trailingInset;
-            SizingMath.GetInsets(imageSizing, clipSizing, out leadingInset, out trailingInset);
-            // For this scale mode, the image is re-cropped to its full size, which keeps it whole
-            // instead of clipping it.
-            if (svgImage.ScaleMode == SvgImageScaleMode.None)
-            {
-                // keep the whole image
-                BitmapImage bitmap = svgImage.Bitmap;
-                try
-                {
-                    svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(bitmap, "", -1d, true), new RectD(PointD.Zero, bitmap.Size));
-                }
-                finally
-                {
-                    if (bitmap != null)
-                    {
-                        bitmap.Dispose();
-                    }
-                }
-                return;
-            }
-            // The insets are clamped into the unit rectangle as fractions of the image. The
-            // trailing inset is negative, so it is clamped by negating it twice.
-            PointD start = leadingInset.Clamp(RectD.Unit);
-            PointD end = -(-trailingInset).Clamp(RectD.Unit);
-            double maxStart = Math.Max(start.X, start.Y);
-            double minEnd = Math.Min(end.X, end.Y);
-            // A leading inset of at least 1, or a trailing inset of at most -1, means the clip
-            // covers none of the image.
-            if (maxStart > 1d || DoubleUtil.IsOne(maxStart, 1e-05) || minEnd < -1d || DoubleUtil.AreClose(minEnd, -1d, 1e-05))
-            {
-                // the clip hides the whole image
-                BitmapImage hidden = svgImage.Bitmap;
-                try
-                {
-                    // A fully clipped image is reduced to a one-unit crop and a one-unit sizing.
-                    svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(hidden, "", -1d, true), RectD.Unit);
-                }
-                finally
-                {
-                    if (hidden != null)
-                    {
-                        hidden.Dispose();
-                    }
-                }
-                imageSizing = (SizingRect)new RectD(imageSizing.Location, SizeD.One);
-                return;
-            }
-            // The same fractional insets cut both the bitmap pixels and the image sizing, so the
-            // two stay proportional.
-            RectD imageRect = new RectD(PointD.Zero, svgImage.Bitmap.Size);
-            RectD cropRect = imageRect.ApplyInsets(start, end);
-            RectD clippedRect = imageSizing.ApplyInsets(start, end);
-            // The old bitmap is disposed only after its replacement has been assigned, so the
-            // cropped copy is taken from it while it is still live.
-            BitmapImage original = svgImage.Bitmap;
-            try
-            {
-                svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(original, "", -1d, true), cropRect);
-            }
-            finally
-            {
-                if (original != null)
-                {
-                    original.Dispose();
-                }
-            }
-            // The clipped rectangle gets the original rotation back.
-            imageSizing = SizingMath.FromRect(clippedRect, rotation);
-        }
-
-        private static PointD GetCombinedLabelSizingLocation(object labelRect, object userLocationAdjustment, Transform2D rotationMatrix)
-        {
-            SizingRect rect = (SizingRect)labelRect;
-            SizingRect userSizing = (SizingRect)userLocationAdjustment;
-            // With no rotation, the label only needs shifting by the image location.
-            if (DoubleUtil.IsZero(userSizing.Rotation))
-            {
-                // no rotation, just offset by the image location
-                return rect.Location + userSizing.Location;
-            }
-            // rotate the label center around the image
-            PointD center = rect.Center + userSizing.Location;
-            // The shifted center is rotated around the image, then moved back by half the label
-            // size, because the location is the top-left corner.
-            return rotationMatrix * center - new PointD(rect.Width * 0.5, rect.Height * 0.5);
-        }
-
-        /// <summary>
-        /// Applies elements to a vector shape
-        /// </summary>
-        /// <param name="content">The elements to be included in the vector shape</param>
-        /// <param name="vector">The current vector shape</param>
-        private static void PromoteLabel(List<SvgElement> content, object vector)
-        {
-            // if we have one element in the vector
-            if (content.Count() == 1)
-            {
-                ((VectorShape)vector).FromVectorishElement((object)content.First() as VectorishElement);
-                return;
-            }
-            // otherwise combine the outlines of all elements
-            List<List<PathPoint>> list = new List<List<PathPoint>>();
-            foreach (SvgElement item in content)
-            {
-                SvgPathElement path = (object)item as SvgPathElement;
-                if (path != null)
-                {
-                    list.Add(path.GetPathPoints(true).ToList());
-                }
-                SvgColoredPathList svgColoredPathList = (object)item as SvgColoredPathList;
-                if (svgColoredPathList != null)
-                {
-                    list.AddRange(svgColoredPathList.Paths);
-                }
-                // A line becomes a two-point path, where only the start point is flagged true.
-                SvgLineElement line = (object)item as SvgLineElement;
-                if (line != null)
-                {
-                    PointD start;
-                    PointD end;
-                    line.GetEndpoints(out start, out end);
-                    List<PathPoint> items = new List<PathPoint>();
-                    items.Add(new PathPoint(start, true));
-                    items.Add(new PathPoint(end, false));
-                    list.Add(items);
-                }
-            }
-            ((VectorShape)vector).SetLocSizeAndControlPoints(list, false);
-        }
-
-        /// <summary>
-        /// Get groups of neighbouring shapes with the same style that don't overlap
-        /// </summary>
-        /// <param name="content">The elements to be sorted into groups</param>
-        /// <returns>An enumerable of lists containing shapes with the same style</returns>
-        private static IEnumerable<List<SvgElement>> GetSimilarGroupList(List<SvgElement> content)
-        {
-            List<List<SvgElement>> groupList = new List<List<SvgElement>>();
-            // Empty input yields no groups. Otherwise every element lands in exactly one group, in
-            // input order.
-            if (!content.Any())
-            {
-                return groupList;
-            }
-            SvgElement element = content.First();
-            List<SvgElement> group = new List<SvgElement> { element };
-            VectorishElement node = (object)element as VectorishElement;
-            bool nodeIsVector = node != null;
-            foreach (SvgElement item in content.Skip(1))
-            {
-                VectorishElement vectorish = (object)item as VectorishElement;
-                bool itemIsVector = vectorish != null;
-                // An item joins the current group only if both it and the preceding element are
-                // vectors with the same style, and it intersects none of the group's bounds. Style
-                // is compared with the immediately preceding element, not the group's first.
-                if (nodeIsVector && itemIsVector && HasSameStyle(node, vectorish) && !group.Any(other => vectorish.Bounds.IntersectsWith(other.Bounds)))
-                {
-                    group.Add(item);
-                }
-                else
-                {
-                    groupList.Add(group);
-                    group = new List<SvgElement> { item };
-                }
-                // The comparison element moves on with every item, whether or not it joined.
-                node = vectorish;
-                nodeIsVector = itemIsVector;
-            }
-            groupList.Add(group);
-            return groupList;
-        }
-
-        /// <summary>
-        /// Checks fill, stroke, stroke width and opacity of two elements
-        /// </summary>
-        /// <param name="current">the current element</param>
-        /// <param name="incoming">the element to compare with</param>
-        /// <returns>If the element is to be merged into the same group</returns>
-        private static bool HasSameStyle(object current, object incoming)
-        {
-            VectorishElement a = (VectorishElement)current;
-            VectorishElement b = (VectorishElement)incoming;
-            // Widths and opacity are compared within 1e-05, so rounding noise from parsing does
-            // not split groups.
-            return SvgPaint.AreEqual(a.Fill, b.Fill)
-                && SvgPaint.AreEqual(a.GetStroke(), b.GetStroke())
-                && DoubleUtil.AreClose(a.StrokeWidth, b.StrokeWidth, 1e-05)
-                && DoubleUtil.AreClose(a.Opacity, b.Opacity, 1e-05);
-        }
-
-        private static void CollectElements(object tree, object container, ref List<SvgElement> result)
-        {
-            SvgGroupElement group = tree as SvgGroupElement;
-            if (group != null)
-            {
-                foreach (SvgElement child in Flatten(group.Children))
-                {
-                    CollectElements(child, container, ref result);
-                }
-                return;
-            }
-            SvgDocument document = tree as SvgDocument;
-            if (document != null)
-            {
-                foreach (SvgElement child in document.Children)
-                {
-                    CollectElements(child, container, ref result);
-                }
-                return;
-            }
-            SvgElement element = tree as SvgElement;
-            if (element == null)
-            {
-                return;
-            }
-            SvgTextElement text = (object)element as SvgTextElement;
-            if (text == null)
-            {
-                element.SetProcessed(true);
-                result.Add(element);
-                return;
-            }
-            // text is split into aligned blocks
-            List<SvgTextElement> blocks = SplitTextElement(container, text);
-            foreach (SvgTextElement block in blocks)
-            {
-                block.SetProcessed(true);
-            }
-            result.AddRange(blocks);
-        }
-
-        /// <summary>
-        /// Splits a text element into blocks of spans that form aligned lines
-        /// </summary>
-        /// <param name="container">The container used to measure the spans</param>
-        /// <param name="textElement">The text element to split</param>
-        /// <returns>The text blocks</returns>
-        public static List<SvgTextElement> SplitTextElement(object container, object textElement)
-        {
-            SvgTextElement text = (SvgTextElement)textElement;
-            // Text with no spans is returned unchanged as a single block.
-            if (!text.Spans.Any())
-            {
-                return new List<SvgTextElement> { text };
-            }
-            // spans without a position continue at the previous position
-            PointD location = text.BoundingRect.Location;
-            double x = location.X;
-            location = text.BoundingRect.Location;
-            PointD position = SvgParser.CreatePoint(x, location.Y);
-            SvgTextSpan firstSpan = text.Spans[0];
-            // The first span falls back to the text's bounding location when its coordinates are
-            // NaN.
-            if (DoubleUtil.IsNaN(firstSpan.X))
-            {
-                firstSpan.X = position.X;
-            }
-            if (DoubleUtil.IsNaN(firstSpan.Y))
-            {
-                firstSpan.Y = position.Y;
-            }
-            // Spans with no X or Y inherit the last known position, so later bounds and line
-            // offsets have real coordinates. A span's own value updates the running position.
-            foreach (SvgTextSpan span in text.Spans.Skip(1))
-            {
-                if (!DoubleUtil.IsNaN(span.X))
-                {
-                    position.X = span.X;
-                }
-                else
-                {
-                    span.X = position.X;
-                }
-                if (!DoubleUtil.IsNaN(span.Y))
-                {
-                    position.Y = span.Y;
-                }
-                else
-                {
-                    span.Y = position.Y;
-                }
-            }
-
-            SvgTextSpan previous = text.Spans.First();
-            TextLine line = new TextLine();
-            List<TextLine> lines = new List<TextLine> { line };
-            // shape used to measure the span widths
-            VectorShape measure = new VectorShape((ObjectContainer)container, Quaratia.Platform.Shape.Paragraph, "", VectorLegacyType.None, true);
-            // The text is laid out in a scratch paragraph shape only to measure each span's width.
-            // Height comes from the font's line height.
-            measure.FitTextSpanToSize(previous.ToRichText(1d));
-            SizeD spanSize = new SizeD(measure.Width, previous.Font.GetLineHeight());
-            List<SvgTextElement> result = new List<SvgTextElement>();
-            RectD spanBounds = TextLine.GetSpanBounds(previous, spanSize.Width);
-            line.Add(previous, spanBounds);
-            double lineHeight = text.LineHeight;
-            foreach (SvgTextSpan span in text.Spans.Skip(1))
-            {
-                bool joined = false;
-                measure.FitTextSpanToSize(span.ToRichText(1d));
-                spanSize = new SizeD(measure.Width, span.Font.GetLineHeight());
-                spanBounds = TextLine.GetSpanBounds(span, spanSize.Width);
-                // Only spans of equal font size can join a block. A size change always starts a
-                // new block.
-                if (DoubleUtil.AreClose(previous.Font.GetSize(), span.Font.GetSize(), 1e-05))
-                {
-                    // how many lines the span is below the previous one
-                    double lineOffset;
-                    // Without a line height, the first vertical step between same-size spans
-                    // defines it. Equal Y means the same line.
-                    if (DoubleUtil.IsNaN(lineHeight))
-                    {
-                        if (DoubleUtil.IsNearZero(span.Y - previous.Y, 1e-05))
-                        {
-                            lineOffset = 0d;
-                        }
-                        else
-                        {
-                            lineOffset = 1d;
-                            lineHeight = span.Y - previous.Y;
-                        }
-                    }
-                    else
-                    {
-                        // With a known line height, the vertical distance is expressed in lines.
-                        // Example: spans 24 apart with height 20 give 1.2, which falls outside
-                        // both windows and so starts a new block.
-                        lineOffset = (span.Y - previous.Y) / lineHeight;
-                    }
-                    // An offset of 1 to 1.1 lines counts as the next line of the same block. A
-                    // newline is appended to the previous span only if it does not already end
-                    // with one.
-                    if (lineOffset >= 1d && lineOffset <= 1.1)
-                    {
-                        // the next line of the same block
-                        int length = previous.Text.Length;
-                        int newLineLength = Environment.NewLine.Length;
-                        if (length < newLineLength || !previous.Text.Substring(length - newLineLength, newLineLength).Equals(Environment.NewLine))
-                        {
-                            previous.Text = previous.Text + Environment.NewLine;
-                        }
-                        line = new TextLine();
-                        lines.Add(line);
-                        joined = true;
-                    }
-                    // The span continues the current line only when it sits within a tenth of a
-                    // line vertically and starts no more than half a line height before the
-                    // previous span's right edge. Overlapping spans start a new block.
-                    if (lineOffset >= 0d && lineOffset <= 0.1 && line.LastBounds.Right <= spanBounds.Left + span.Font.GetLineHeight() * 0.5)
-                    {
-                        // continues the same line
-                        joined = true;
-                    }
-                }
-                if (!joined)
-                {
-                    // start a new block
-                    AddTextElement(lines, result, lineHeight);
-                    line = new TextLine();
-                    lines = new List<TextLine> { line };
-                    // Each block learns its own line height, so the height is reset to the
-                    // element's value for the next block.
-                    lineHeight = text.LineHeight;
-                }
-                line.Add(span, spanBounds);
-                previous = span;
-            }
-            AddTextElement(lines, result, lineHeight);
-            // Every block inherits the transform of the source text element.
-            foreach (SvgTextElement block in result)
-            {
-                block.SetTransform(text.GetTransform());
-            }
-            return result;
-        }
-
-        private static void AddTextElement(List<TextLine> lines, List<SvgTextElement> result, double lineHeight)
-        {
-            List<double> lefts = new List<double>();
-            List<double> centers = new List<double>();
-            List<double> rights = new List<double>();
-            List<SvgTextSpan> spans = new List<SvgTextSpan>();
-            foreach (TextLine line in lines)
-            {
-                spans.AddRange(line.Spans);
-                lefts.Add(line.Left);
-                double lineRight = line.LastBounds.Right;
-                rights.Add(lineRight);
-                centers.Add((line.Left + lineRight) * 0.5);
-            }
-            SvgTextSpan first = spans.First();
-            // the alignment with the least varying edge wins
-            double meanOfSquares;
-            double x = Mean(lefts, out meanOfSquares);
-            // The variance is computed as E[x²] - E[x]².
-            double variance = meanOfSquares - x * x;
-            AxStringAlignment alignment = AxStringAlignment.Near;
-            double rightX = Mean(rights, out meanOfSquares);
-            double rightVariance = meanOfSquares - rightX * rightX;
-            if (rightVariance < variance)
-            {
-                x = rightX;
-                variance = rightVariance;
-                alignment = AxStringAlignment.Far;
-            }
-            double centerX = Mean(centers, out meanOfSquares);
-            double centerVariance = meanOfSquares - centerX * centerX;
-            if (centerVariance < variance)
-            {
-                x = centerX;
-                alignment = AxStringAlignment.Center;
-            }
-            // A block that never measured a line height falls back to the font's line height.
-            if (DoubleUtil.IsNaN(lineHeight))
-            {
-                lineHeight = first.Font.GetLineHeight();
-            }
-            SvgTextElement text = new SvgTextElement(new RectD(x, first.Y, 1d, 1d), first.Font, alignment, double.NaN, (SvgPaint)null, (double[])null, (SvgPaint)null, FillRuleSvg.Unspecified);
-            text.Spans = spans;
-            text.LineHeight = lineHeight;
-            result.Add(text);
-        }
-
-        private static double Mean(List<double> values, out double meanOfSquares)
-        {
-            double sum = values.Sum();
-            double sumOfSquares = values.Select(position => position * position).Sum();
-            int count = values.Count;
-            // An empty list divides by zero here. The callers always pass at least one line.
-            meanOfSquares = sumOfSquares / count;
-            return sum / count;
-        }
-
-        private static IEnumerable<SvgElement> Flatten(IEnumerable<SvgElement> elements)
-        {
-            return SvgDocument.Flatten(elements, true);
-        }
-
         public static ImageData? eyKR(object path, bool allowVector,
             // for not telling the user about failures
             bool silent = false,
@@ -846,7 +52,7 @@ namespace hKg
                 string extension = FileTypes.Extension(path);
 
                 // don't optimize vector images
-                if (FileTypes.IsVectorExtension(extension) & allowVector)
+                if (FileTypes.yTxF(extension) & allowVector)
                 {
                     if (File.Exists((string)path))
                     {
@@ -874,7 +80,7 @@ namespace hKg
             {
                 if (!silent)
                 {
-                    PlatformServices.ShowMessage(L10N.Format(StringTable.Get(197684), new object[] { path }), L10N.T(StringTable.Get(197750)));
+                    PlatformServices.ShowMessage(L10N.IT1i(StringTable.Get(197684), new object[] { path }), L10N.DT1g(StringTable.Get(197750)));
                 }
                 return null;
             }
@@ -893,10 +99,10 @@ namespace hKg
         private static BitmapImage ConvertToStandardDepth(object bitmap)
         {
             BitmapCanvas canvas;
-            BitmapImage result = PlatformServices.Graphics().CreateBitmap(((BitmapImage)bitmap).Size, LineHeightOptions.Browser, out canvas, false, true);
+            BitmapImage result = PlatformServices.DebugConsole.iCx8(((BitmapImage)bitmap).Size, LineHeightOptions.Browser, out canvas, false, true);
             using (canvas)
             {
-                canvas.DrawImage((BitmapImage)bitmap, PointD.Zero);
+                canvas.yCxI((BitmapImage)bitmap, PointD.Zero);
             }
             return result;
         }
@@ -905,21 +111,21 @@ namespace hKg
         {
             BitmapImage source = (BitmapImage)bitmap;
             BitmapCanvas canvas;
-            BitmapImage result = PlatformServices.Graphics().CreateBitmap(source.Size, LineHeightOptions.Browser, out canvas, false, true);
+            BitmapImage result = PlatformServices.DebugConsole.iCx8(source.Size, LineHeightOptions.Browser, out canvas, false, true);
             // The drawing is mirrored along one axis and translated back by the full width or
             // height, so it lands inside the bitmap.
             int scaleX = horizontal ? -1 : 1;
             int scaleY = horizontal ? 1 : -1;
-            canvas.Scale(scaleX, scaleY);
+            canvas.LCxJ(scaleX, scaleY);
             if (horizontal)
             {
-                canvas.Translate((double)(-source.Width), 0d);
+                canvas.BCxN((double)(-source.Width), 0d);
             }
             else
             {
-                canvas.Translate(0d, (double)(-source.Height));
+                canvas.BCxN(0d, (double)(-source.Height));
             }
-            canvas.DrawImage(source, PointD.Zero);
+            canvas.yCxI(source, PointD.Zero);
             canvas.Dispose();
             return result;
         }
@@ -936,11 +142,11 @@ namespace hKg
             foreach (ImageBox imageBox in imageBoxes)
             {
                 ImageData image = imageBox.Image;
-                BitmapImage flipped = FlipBitmap(image.ToBitmap(), horizontal);
+                BitmapImage flipped = FlipBitmap(image.GetImage(), horizontal);
                 try
                 {
                     image = imageBox.Image;
-                    ImageData flippedImage = ImageDataFactory.FromBitmap(flipped, image.GetExtension(), -1d, true);
+                    ImageData flippedImage = ImageDataFactory.LvCe(flipped, image.GetExtension(), -1d, true);
                     commands.Add(myKK<ImageBox>(imageBox, flippedImage));
                 }
                 finally
@@ -951,7 +157,7 @@ namespace hKg
                     }
                 }
             }
-            ((IMutationPerformer)editor).PerformMutations(new CompoundCommand(commands), true);
+            ((IMutationPerformer)editor).mMUh(new CompoundCommand(commands), true);
         }
 
         public static ImageData? OyKP(bool allowVector = false)
@@ -962,13 +168,13 @@ namespace hKg
         public static ImageData IyKk(object bitmap, string extension = "", int optimizeMode = 0, bool storeOriginal = true)
         {
             BitmapImage source = (BitmapImage)bitmap;
-            double resolution = source.GetResolution();
+            double resolution = source.GetScaleFactor();
             // Unknown and in-memory bitmaps are converted to a standard format first, and the
             // original is disposed.
             if (source.GetFormat() == AxImageFormat.Unknown || source.GetFormat() == AxImageFormat.MemoryBmp)
             {
                 // in-memory bitmaps get a real format first
-                BitmapImage converted = ImageDataFactory.ToStandardFormat(source);
+                BitmapImage converted = ImageDataFactory.tvCF(source);
                 source.Dispose();
                 source = converted;
                 extension = StringTable.Get(2594);
@@ -978,10 +184,10 @@ namespace hKg
             // optimizes without asking.
             if (optimizeMode != -1)
             {
-                optimized = OptimizeIfLarge(ImageDataFactory.FromBitmap(source, "", -1d, true), optimizeMode);
-                if (optimized.IsValid())
+                optimized = OptimizeIfLarge(ImageDataFactory.LvCe(source, "", -1d, true), optimizeMode);
+                if (optimized.HasStream())
                 {
-                    source = optimized.ToBitmap();
+                    source = optimized.GetImage();
                 }
             }
             // 48 and 64 bit-per-pixel images are redrawn at standard depth before storing.
@@ -990,7 +196,7 @@ namespace hKg
                 BitmapImage standard = ConvertToStandardDepth(source);
                 try
                 {
-                    return ImageDataFactory.FromBitmap(standard, extension, resolution, storeOriginal);
+                    return ImageDataFactory.LvCe(standard, extension, resolution, storeOriginal);
                 }
                 finally
                 {
@@ -1000,9 +206,9 @@ namespace hKg
                     }
                 }
             }
-            if (!optimized.IsValid())
+            if (!optimized.HasStream())
             {
-                return ImageDataFactory.FromBitmap(source, "", -1d, true);
+                return ImageDataFactory.LvCe(source, "", -1d, true);
             }
             return optimized;
         }
@@ -1021,11 +227,11 @@ namespace hKg
             }
             if (shapes)
             {
-                ((IMutationPerformer)editor).PerformMutations(oyK1<VectorShape>(((IMutationPerformer)editor).Selection.OfType<VectorShape>(), image.Value, editor), true);
+                ((IMutationPerformer)editor).mMUh(oyK1<VectorShape>(((IMutationPerformer)editor).Selection.OfType<VectorShape>(), image.Value, editor), true);
             }
             else
             {
-                ((IMutationPerformer)editor).PerformMutations(oyK1<ImageBox>(((IMutationPerformer)editor).Selection.OfType<ImageBox>(), image.Value, editor), true);
+                ((IMutationPerformer)editor).mMUh(oyK1<ImageBox>(((IMutationPerformer)editor).Selection.OfType<ImageBox>(), image.Value, editor), true);
             }
         }
 
@@ -1037,10 +243,10 @@ namespace hKg
             if (objects.Any())
             {
                 // tell the user about problems with the image
-                Tuple<string, string> warning = image.GetWarning();
+                Tuple<string, string> warning = image.GetSvgWarning();
                 if ((object)warning != null)
                 {
-                    EditorDlgs.ShowMessage(warning.Item1, warning.Item2, ((IEditorView)editor).ToScreenPoint(((DiagramObject)objects.First()).Location + PointD.One), true);
+                    EditorDlgs.VswQ(warning.Item1, warning.Item2, ((IEditorView)editor).vsDY(((DiagramObject)objects.First()).Location + PointD.One), true);
                 }
             }
             return new CompoundCommand(objects.Select(obj => myKK<T>(obj, image)));
@@ -1053,7 +259,7 @@ namespace hKg
             SetPropertiesCommand command = new SetPropertiesCommand(new List<T> { obj }, false, null);
             DiagramObject target = (DiagramObject)obj;
             // Anything that is "none" is stored as the None value rather than as the given image.
-            ImageData value = !image.IsNone() ? image : ImageData.None;
+            ImageData value = image.HasStream() ? image : ImageData.Placeholder;
             target.SetProperty(PName.IMAGE, (object)value, true, true);
             return command;
         }
@@ -1062,32 +268,32 @@ namespace hKg
         {
             string path = null;
             ImageFileDialog dialog = new ImageFileDialog();
-            dialog.SetInitialDirectory(RecentFolders.GetImageFolder());
+            dialog.SetInitialDirectory(ets.AppSettings.LastImportFolder);
             string allImagesFilter = allowVector ? StringTable.Get(197880) : StringTable.Get(197792);
             List<string> filters = new List<string>();
-            filters.Add(L10N.T(StringTable.Get(197980)));
+            filters.Add(L10N.DT1g(StringTable.Get(197980)));
             filters.Add(allImagesFilter);
-            filters.Add(L10N.T(StringTable.Get(198014)));
+            filters.Add(L10N.DT1g(StringTable.Get(198014)));
             filters.Add(StringTable.Get(198042));
-            filters.Add(L10N.T(StringTable.Get(198082)));
+            filters.Add(L10N.DT1g(StringTable.Get(198082)));
             filters.Add(StringTable.Get(18626));
-            filters.Add(L10N.T(StringTable.Get(18688)));
+            filters.Add(L10N.DT1g(StringTable.Get(18688)));
             filters.Add(StringTable.Get(18704));
-            filters.Add(L10N.T(StringTable.Get(198134)));
+            filters.Add(L10N.DT1g(StringTable.Get(198134)));
             filters.Add(StringTable.Get(198144));
-            filters.Add(L10N.T(StringTable.Get(198158)));
+            filters.Add(L10N.DT1g(StringTable.Get(198158)));
             filters.Add(StringTable.Get(198168));
-            filters.Add(L10N.T(StringTable.Get(198182)));
+            filters.Add(L10N.DT1g(StringTable.Get(198182)));
             filters.Add(StringTable.Get(2584));
             if (allowVector)
             {
                 // offer vector images before the last filters
-                filters.InsertRange(filters.Count - 6, new List<string> { L10N.T(StringTable.Get(198204)), StringTable.Get(198256) });
+                filters.InsertRange(filters.Count - 6, new List<string> { L10N.DT1g(StringTable.Get(198204)), StringTable.Get(198256) });
             }
             dialog.SetFilters(filters.ToArray());
-            if (PlatformServices.Ui().ShowFileDialog(dialog) == AxDialogResult.OK)
+            if (PlatformServices.Services.VCtd(dialog) == AxDialogResult.OK)
             {
-                RecentFolders.SetImageFolder(dialog.GetDirectory());
+                ets.AppSettings.LastImportFolder = dialog.GetDirectory();
                 path = dialog.FileName;
             }
             return path;
@@ -1114,13 +320,13 @@ namespace hKg
             file.Close();
             file.Dispose();
             extension = FileTypes.Extension(path);
-            bitmap = PlatformServices.Graphics().LoadBitmap(stream, false, true);
+            bitmap = PlatformServices.DebugConsole.rCxk(stream, false, true);
             return bitmap;
         }
 
         private static Stream CopyToMemoryStream(object source)
         {
-            Stream result = PlatformServices.Ui().CreateMemoryStream();
+            Stream result = PlatformServices.Services.WClT();
             // The copy is rewound so readers start at the beginning.
             byte[] buffer = new byte[4000];
             int read;
@@ -1153,7 +359,7 @@ namespace hKg
                     diagramObject.SetStyle(style.Props.ToList(), false);
                 }
             }
-            ((IMutationPerformer)editor).PerformMutations(command, true);
+            ((IMutationPerformer)editor).mMUh(command, true);
             ShowOptimizationMessage(message);
         }
 
@@ -1166,12 +372,12 @@ namespace hKg
                 if (mode == 0)
                 {
                     // ask the user whether to optimize
-                    mode = PlatformServices.Confirm(L10N.T(StringTable.Get(198344)), null) ? 1 : -1;
+                    mode = PlatformServices.AskYesQuestion(L10N.DT1g(StringTable.Get(198344)), null) ? 1 : -1;
                 }
                 if (mode == 1)
                 {
                     string message;
-                    ImageData optimized = OptimizeImage(image, L10N.T(StringTable.Get(198548)), out message);
+                    ImageData optimized = OptimizeImage(image, L10N.DT1g(StringTable.Get(198548)), out message);
                     ShowOptimizationMessage(message);
                     return optimized;
                 }
@@ -1199,7 +405,7 @@ namespace hKg
                     {
                         // The user is asked once, before the first large image is added. Declining
                         // returns the empty result.
-                        if (result.Count == 0 && !PlatformServices.Confirm(L10N.T(StringTable.Get(198562)), null))
+                        if (result.Count == 0 && !PlatformServices.AskYesQuestion(L10N.DT1g(StringTable.Get(198562)), null))
                         {
                             return result;
                         }
@@ -1218,7 +424,7 @@ namespace hKg
                 ImageData image = entry.Value;
                 if (image.Length > 500000L || image.Width > 2000d || image.Height > 4000d)
                 {
-                    if (result.Count == 0 && !PlatformServices.Confirm(L10N.T(StringTable.Get(198562)), null))
+                    if (result.Count == 0 && !PlatformServices.AskYesQuestion(L10N.DT1g(StringTable.Get(198562)), null))
                     {
                         return result;
                     }
@@ -1234,14 +440,14 @@ namespace hKg
 
         public static ImageData OptimizeImage(ImageData image, object imageName, out string message)
         {
-            ImageData optimized = PlatformServices.Ui().OptimizeImage(image);
-            if (!optimized.IsValid())
+            ImageData optimized = PlatformServices.Services.OptimizeImage(image);
+            if (!optimized.HasStream())
             {
-                message = L10N.Format(StringTable.Get(198906), new object[] { imageName });
+                message = L10N.IT1i(StringTable.Get(198906), new object[] { imageName });
             }
             else
             {
-                message = L10N.Format(StringTable.Get(198802), new object[] { imageName, (object)image.Length, (object)optimized.Length });
+                message = L10N.IT1i(StringTable.Get(198802), new object[] { imageName, (object)image.Length, (object)optimized.Length });
             }
             return optimized;
         }
@@ -1259,13 +465,13 @@ namespace hKg
                 // An empty export still replaces the clipboard, with empty content.
                 if (!string.IsNullOrEmpty(svg))
                 {
-                    content.SetData(StringTable.Get(79806), svg);
+                    content.gvR4(StringTable.Get(79806), svg);
                 }
-                PlatformServices.Ui().Clipboard().SetContent(content);
+                PlatformServices.Services.qCt5().mCnH(content);
             }
             catch
             {
-                PlatformServices.ShowMessage(L10N.T(StringTable.Get(189700)), null);
+                PlatformServices.ShowMessage(L10N.DT1g(StringTable.Get(189700)), null);
             }
         }
 
@@ -1289,7 +495,7 @@ namespace hKg
             }
             ObjectStyle style = target.GetStyleForState(state, true);
             ImageData image = style.ImageProperty().Value;
-            SizeD imageSize = image.ToBitmap().Size;
+            SizeD imageSize = image.GetImage().Size;
             // Intersecting with the bounds keeps the mapped pixel rectangle inside the bitmap even
             // when the crop reaches past the object.
             cropRect = cropRect.Intersection(bounds);
@@ -1302,11 +508,11 @@ namespace hKg
             double width = DoubleUtil.AtLeast(DoubleUtil.Round(cropRect.Width / bounds.Width * imageSize.Width, 0), 1d);
             double height = DoubleUtil.AtLeast(DoubleUtil.Round(cropRect.Height / bounds.Height * imageSize.Height, 0), 1d);
             RectD pixelRect = new RectD(x, y, width, height);
-            BitmapImage cropped = PlatformServices.Graphics().Crop(image, pixelRect);
+            BitmapImage cropped = PlatformServices.DebugConsole.Crop(image, pixelRect);
             try
             {
                 StyleValue<ImageData> imageProperty = style.ImageProperty();
-                imageProperty.Value = cropped != null ? ImageDataFactory.FromBitmapInFormat(cropped, image.GetImageFormat()) : ImageData.Empty;
+                imageProperty.Value = cropped != null ? ImageDataFactory.FromBitmapInFormat(cropped, image.GetFormat()) : ImageData.Empty;
             }
             finally
             {
@@ -1356,24 +562,24 @@ namespace hKg
             }
             // The cropped bitmap is re-encoded in the source image's format before the bitmap is
             // disposed.
-            style.Image = ImageDataFactory.FromBitmapInFormat(cropped, image.GetImageFormat());
+            style.Image = ImageDataFactory.FromBitmapInFormat(cropped, image.GetFormat());
             cropped.Dispose();
         }
 
         private static BitmapImage CropRight(ImageData image, RectD bounds, double offset)
         {
-            SizeD size = image.ToBitmap().Size;
+            SizeD size = image.GetImage().Size;
             // This keeps the right part of the image. The kept width is the share of the bounds
             // left after the offset. Example: offset 50 of 200 on 400 pixels keeps round(0.75*400)
             // = 300 pixels, starting at x = 100. It never drops below one pixel.
             double width = Math.Max(1d, DoubleUtil.Round((1d - offset / bounds.Width) * size.Width, 0, MidpointRounding.AwayFromZero));
             RectD rect = new RectD(size.Width - width, 0d, width, size.Height);
-            return PlatformServices.Graphics().Crop(image, rect);
+            return PlatformServices.DebugConsole.Crop(image, rect);
         }
 
         public static BitmapImage CropLeft(ImageData image, RectD bounds, double offset)
         {
-            SizeD size = image.ToBitmap().Size;
+            SizeD size = image.GetImage().Size;
             // This keeps only the leading part, offset/width of the image. Example: offset 50 of
             // 200 on 400 pixels keeps 100 pixels. A zero result is raised to one pixel below.
             double width = DoubleUtil.Round(offset / bounds.Width * size.Width, 0, MidpointRounding.AwayFromZero);
@@ -1382,12 +588,12 @@ namespace hKg
                 width = 1d;
             }
             RectD rect = new RectD(0d, 0d, width, size.Height);
-            return PlatformServices.Graphics().Crop(image, rect);
+            return PlatformServices.DebugConsole.Crop(image, rect);
         }
 
         public static BitmapImage CropTop(ImageData image, RectD bounds, double offset)
         {
-            SizeD size = image.ToBitmap().Size;
+            SizeD size = image.GetImage().Size;
             // This keeps the top offset/height share of the image. A result of zero is raised to
             // one pixel.
             double height = DoubleUtil.Round(offset / bounds.Height * size.Height, 0, MidpointRounding.AwayFromZero);
@@ -1396,12 +602,12 @@ namespace hKg
                 height = 1d;
             }
             RectD rect = new RectD(0d, 0d, size.Width, height);
-            return PlatformServices.Graphics().Crop(image, rect);
+            return PlatformServices.DebugConsole.Crop(image, rect);
         }
 
         public static BitmapImage CropBottom(ImageData image, RectD bounds, double offset)
         {
-            SizeD size = image.ToBitmap().Size;
+            SizeD size = image.GetImage().Size;
             // This keeps the part below the offset. Example: offset 30 of 120 on 240 pixels keeps
             // round(0.75*240) = 180 rows, starting at y = 60.
             double height = DoubleUtil.Round((1d - offset / bounds.Height) * size.Height, 0, MidpointRounding.AwayFromZero);
@@ -1410,52 +616,7 @@ namespace hKg
                 height = 1d;
             }
             RectD rect = new RectD(0d, size.Height - height, size.Width, height);
-            return PlatformServices.Graphics().Crop(image, rect);
-        }
-
-        /// <summary>
-        /// A line of text spans, remembering where it starts and where its last span ends
-        /// </summary>
-        private class TextLine
-        {
-            internal readonly List<SvgTextSpan> Spans;
-            internal RectD LastBounds;
-            internal double Left;
-
-            internal TextLine()
-            {
-                Spans = new List<SvgTextSpan>();
-            }
-
-            internal void Add(SvgTextSpan span, RectD bounds)
-            {
-                LastBounds = bounds;
-                if (!Spans.Any())
-                {
-                    Left = bounds.Left;
-                }
-                Spans.Add(span);
-            }
-
-            internal static RectD GetSpanBounds(object span, double width)
-            {
-                SvgTextSpan textSpan = (SvgTextSpan)span;
-                double left;
-                AxStringAlignment alignment = textSpan.Alignment;
-                if (alignment == AxStringAlignment.Center)
-                {
-                    left = textSpan.X - width * 0.5;
-                }
-                else if (alignment == AxStringAlignment.Far)
-                {
-                    left = textSpan.X - width;
-                }
-                else
-                {
-                    left = textSpan.X;
-                }
-                return new RectD(left, 0d, width, 0d);
-            }
+            return PlatformServices.DebugConsole.Crop(image, rect);
         }
     }
 }

@@ -70,12 +70,12 @@ namespace iA8Z
 			return eAZd.PAZt.cAZP(mAJg, SAJr, a);
 		}
 
-		internal virtual IAJY.aAJB[] tFNG(nA8X a, double b, ref bool c)
+		internal virtual PathGeometry.Intersections.SegmentIntersection[] tFNG(nA8X a, double b, ref bool c)
 		{
 			return null;
 		}
 
-		public System.Collections.Generic.List<IAJY.aAJB[]> bA8S(nA8X a, bool b, bool c, bool d = false)
+		public System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> bA8S(nA8X a, bool b, bool c, bool d = false)
 		{
 			if (OFcH() != PathDataType.Bezier)
 			{
@@ -89,7 +89,7 @@ namespace iA8Z
 		/// at an endpoint. For example, with all four flags set and one pair at parameters 0 and 1,
 		/// the result is 4 - 1 = 3. A kind found several times is only subtracted once.
 		/// </summary>
-		protected static int rA8u(bool a, bool b, bool c, bool d, System.Collections.Generic.IEnumerable<IAJY.aAJB[]> e)
+		protected static int rA8u(bool a, bool b, bool c, bool d, System.Collections.Generic.IEnumerable<PathGeometry.Intersections.SegmentIntersection[]> e)
 		{
 			int result = 0;
 			if (a)
@@ -112,31 +112,31 @@ namespace iA8Z
 			bool endMeetsEnd = false;
 			bool startMeetsStart = false;
 			bool endMeetsStart = false;
-			System.Collections.Generic.IEnumerator<IAJY.aAJB[]> enumerator = e.GetEnumerator();
+			System.Collections.Generic.IEnumerator<PathGeometry.Intersections.SegmentIntersection[]> enumerator = e.GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
 				{
-					IAJY.aAJB[] current = enumerator.Current;
+					PathGeometry.Intersections.SegmentIntersection[] current = enumerator.Current;
 					// Parameters within 1E-05 of the start or end count as lying on that end.
-					if (global::Utilities.Numerics.NumericExtensions.IsZero(current[0].AAJw, 1E-05))
+					if (global::Utilities.Numerics.NumericExtensions.IsZero(current[0].Parameter, 1E-05))
 					{
-						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].Parameter, 1E-05))
 						{
 							startMeetsStart = true;
 						}
-						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].Parameter, 1E-05))
 						{
 							startMeetsEnd = true;
 						}
 					}
-					if (global::Utilities.Numerics.NumericExtensions.IsOne(current[0].AAJw, 1E-05))
+					if (global::Utilities.Numerics.NumericExtensions.IsOne(current[0].Parameter, 1E-05))
 					{
-						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsZero(current[1].Parameter, 1E-05))
 						{
 							endMeetsStart = true;
 						}
-						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].AAJw, 1E-05))
+						if (global::Utilities.Numerics.NumericExtensions.IsOne(current[1].Parameter, 1E-05))
 						{
 							endMeetsEnd = true;
 						}
@@ -173,21 +173,21 @@ namespace iA8Z
 		/// Needs at least two entries, because a[0] and a[1] are read. With more than two, it keeps
 		/// only the extreme pair along whichever side has the larger parameter spread.
 		/// </summary>
-		protected static void WA8K(System.Collections.Generic.List<IAJY.aAJB[]> a, out IAJY.aAJB b, out IAJY.aAJB c, out IAJY.aAJB d, out IAJY.aAJB e, out bool f, out bool g)
+		protected static void WA8K(System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]> a, out PathGeometry.Intersections.SegmentIntersection b, out PathGeometry.Intersections.SegmentIntersection c, out PathGeometry.Intersections.SegmentIntersection d, out PathGeometry.Intersections.SegmentIntersection e, out bool f, out bool g)
 		{
 			if (a.Count > 2)
 			{
-				int paramToSort = ((IEnumerable<IAJY.aAJB[]>)a).Max((IAJY.aAJB[] x) => x[1].AAJw) - ((IEnumerable<IAJY.aAJB[]>)a).Min((IAJY.aAJB[] x) => x[1].AAJw) > ((IEnumerable<IAJY.aAJB[]>)a).Max((IAJY.aAJB[] x) => x[0].AAJw) - ((IEnumerable<IAJY.aAJB[]>)a).Min((IAJY.aAJB[] x) => x[0].AAJw) ? 1 : 0;
-				IOrderedEnumerable<IAJY.aAJB[]> source = ((IEnumerable<IAJY.aAJB[]>)a).OrderBy((IAJY.aAJB[] x) => x[paramToSort].AAJw);
-				a = new System.Collections.Generic.List<IAJY.aAJB[]>
+				int paramToSort = ((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)a).Max((PathGeometry.Intersections.SegmentIntersection[] x) => x[1].Parameter) - ((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)a).Min((PathGeometry.Intersections.SegmentIntersection[] x) => x[1].Parameter) > ((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)a).Max((PathGeometry.Intersections.SegmentIntersection[] x) => x[0].Parameter) - ((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)a).Min((PathGeometry.Intersections.SegmentIntersection[] x) => x[0].Parameter) ? 1 : 0;
+				IOrderedEnumerable<PathGeometry.Intersections.SegmentIntersection[]> source = ((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)a).OrderBy((PathGeometry.Intersections.SegmentIntersection[] x) => x[paramToSort].Parameter);
+				a = new System.Collections.Generic.List<PathGeometry.Intersections.SegmentIntersection[]>
 				{
-					((IEnumerable<IAJY.aAJB[]>)source).First(),
-					((IEnumerable<IAJY.aAJB[]>)source).Last()
+					((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)source).First(),
+					((IEnumerable<PathGeometry.Intersections.SegmentIntersection[]>)source).Last()
 				};
 			}
 			// f and g report whether the list order already matches ascending parameter order on
 			// each side. b and d are always the lower ends.
-			f = a[0][0].AAJw < a[1][0].AAJw;
+			f = a[0][0].Parameter < a[1][0].Parameter;
 			if (f)
 			{
 				b = a[0][0];
@@ -198,7 +198,7 @@ namespace iA8Z
 				b = a[1][0];
 				c = a[0][0];
 			}
-			g = a[0][1].AAJw < a[1][1].AAJw;
+			g = a[0][1].Parameter < a[1][1].Parameter;
 			if (g)
 			{
 				d = a[0][1];
@@ -272,7 +272,7 @@ namespace iA8Z
 		/// them into c and d. The two totals differ only in how pA8D and the curves that touch it
 		/// split at that point. The 0.5 in f is the tolerance used to match the start point.
 		/// </summary>
-		internal static void QA8a<aA8k, pA87>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<pA87>> a, aA8k pA8D, double b, out int c, out int d, System.Collections.Generic.IEnumerable<IAJY.aAJB[]> e = null, double f = 0.5) where aA8k : pA87 where pA87 : nA8X
+		internal static void QA8a<aA8k, pA87>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<pA87>> a, aA8k pA8D, double b, out int c, out int d, System.Collections.Generic.IEnumerable<PathGeometry.Intersections.SegmentIntersection[]> e = null, double f = 0.5) where aA8k : pA87 where pA87 : nA8X
 		{
 			global::Quaratia.Geometry.Vector2D startPoint = pA8D.hFNj(b);
 			c = 0;
@@ -280,29 +280,29 @@ namespace iA8Z
 			System.Collections.Generic.List<MV8j.aV89<int, double>> injectionPoints = new System.Collections.Generic.List<MV8j.aV89<int, double>>();
 			if (e != null)
 			{
-				System.Collections.Generic.IEnumerator<IAJY.aAJB[]> enumerator = e.GetEnumerator();
+				System.Collections.Generic.IEnumerator<PathGeometry.Intersections.SegmentIntersection[]> enumerator = e.GetEnumerator();
 				try
 				{
 					while (enumerator.MoveNext())
 					{
-						IAJY.aAJB[] current = enumerator.Current;
+						PathGeometry.Intersections.SegmentIntersection[] current = enumerator.Current;
 						// Each intersection entry holds two ranges, [0]-[1] and [2]-[3]. If b
 						// falls inside the range on pA8D, the matching parameter on the other
 						// curve is found by linear interpolation. The range is reversed when
 						// eAZd.PAZt.eAZ5 is false. For example, with b midway through 0.2..0.4 and
 						// the other range 0.6..1.0 not reversed, the result is 0.8.
-						if (current[0].zAJE.YAJV != pA8D.YAJV || (!(current[0].AAJw < b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[0].AAJw, b, 1E-05)) || (!(current[1].AAJw > b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[1].AAJw, b, 1E-05)))
+						if (current[0].Segment.YAJV != pA8D.YAJV || (!(current[0].Parameter < b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[0].Parameter, b, 1E-05)) || (!(current[1].Parameter > b) && !global::Utilities.Numerics.NumericExtensions.IsNear(current[1].Parameter, b, 1E-05)))
 						{
-							if (current[2].zAJE.YAJV == pA8D.YAJV && (current[2].AAJw < b || global::Utilities.Numerics.NumericExtensions.IsNear(current[2].AAJw, b, 1E-05)) && (current[3].AAJw > b || global::Utilities.Numerics.NumericExtensions.IsNear(current[3].AAJw, b, 1E-05)))
+							if (current[2].Segment.YAJV == pA8D.YAJV && (current[2].Parameter < b || global::Utilities.Numerics.NumericExtensions.IsNear(current[2].Parameter, b, 1E-05)) && (current[3].Parameter > b || global::Utilities.Numerics.NumericExtensions.IsNear(current[3].Parameter, b, 1E-05)))
 							{
-								double otherParameter = (eAZd.PAZt.eAZ5(current[0].GAJt - current[2].GAJt, current[1].GAJt - current[2].GAJt) ? (current[0].AAJw + (current[1].AAJw - current[0].AAJw) * (b - current[2].AAJw) / (current[3].AAJw - current[2].AAJw)) : (current[1].AAJw - (current[1].AAJw - current[0].AAJw) * (b - current[2].AAJw) / (current[3].AAJw - current[2].AAJw)));
-								injectionPoints.Add(new MV8j.aV89<int, double>(current[0].zAJE.YAJV, otherParameter));
+								double otherParameter = (eAZd.PAZt.eAZ5(current[0].Point - current[2].Point, current[1].Point - current[2].Point) ? (current[0].Parameter + (current[1].Parameter - current[0].Parameter) * (b - current[2].Parameter) / (current[3].Parameter - current[2].Parameter)) : (current[1].Parameter - (current[1].Parameter - current[0].Parameter) * (b - current[2].Parameter) / (current[3].Parameter - current[2].Parameter)));
+								injectionPoints.Add(new MV8j.aV89<int, double>(current[0].Segment.YAJV, otherParameter));
 							}
 						}
 						else
 						{
-							double otherParameter2 = (eAZd.PAZt.eAZ5(current[0].GAJt - current[2].GAJt, current[1].GAJt - current[2].GAJt) ? (current[2].AAJw + (current[3].AAJw - current[2].AAJw) * (b - current[0].AAJw) / (current[1].AAJw - current[0].AAJw)) : (current[3].AAJw - (current[3].AAJw - current[2].AAJw) * (b - current[0].AAJw) / (current[1].AAJw - current[0].AAJw)));
-							injectionPoints.Add(new MV8j.aV89<int, double>(current[2].zAJE.YAJV, otherParameter2));
+							double otherParameter2 = (eAZd.PAZt.eAZ5(current[0].Point - current[2].Point, current[1].Point - current[2].Point) ? (current[2].Parameter + (current[3].Parameter - current[2].Parameter) * (b - current[0].Parameter) / (current[1].Parameter - current[0].Parameter)) : (current[3].Parameter - (current[3].Parameter - current[2].Parameter) * (b - current[0].Parameter) / (current[1].Parameter - current[0].Parameter)));
+							injectionPoints.Add(new MV8j.aV89<int, double>(current[2].Segment.YAJV, otherParameter2));
 						}
 					}
 				}

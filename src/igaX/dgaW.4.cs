@@ -6,7 +6,7 @@ using a1mv;
 using B1dh;
 using C18p;
 using e1m3;
-using FcC7;
+using Quaratia.Client.DiagramEditing.Helpers;
 using G1mV;
 using GNek;
 using H1ms;
@@ -343,12 +343,12 @@ namespace igaX
 
 		private void Mg7j(int row, int column)
 		{
-			string fullPath = kcCk.EcRb(true);
+			string fullPath = ReadWriteHelpers.ShowImageFileDialog(true);
 			if (fullPath == null)
 			{
 				return;
 			}
-			CacheableImageSource? fileType = kcCk.tcRy(fullPath, true, false, 0, true);
+			CacheableImageSource? fileType = ReadWriteHelpers.LoadImage(fullPath, true, false, 0, true);
 			if (!fileType.HasValue)
 			{
 				return;

@@ -44,7 +44,7 @@ namespace lgfC {
 
             footerIcon = new BUaS.PUaZ();
             footerIcon.MUkO(new global::Geometry.Size2D(16.000, 17.000));
-            footerIcon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.palm_tree, "", 0, true));
+            footerIcon.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(pU1q.HU1M.palm_tree, "", 0, true));
             footerIcon.dUaa(false);
             footerIcon.SUa2(false);
             footerIcon.KO99(new BAW8.BoundingBox(0.000, 0.000, 0.000, 9.000));

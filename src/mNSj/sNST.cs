@@ -2,7 +2,7 @@ using b14t;
 using BAW8;
 using BUaS;
 using CNUY;
-using FcC7;
+using Quaratia.Client.DiagramEditing.Helpers;
 using hOM0;
 using HUwh;
 using iU02;
@@ -163,7 +163,7 @@ namespace mNSj
     {
       // A result without a value leaves the current image untouched, so cancelling the import
       // changes nothing.
-      System.Nullable<SOWk.CacheableImageSource> image = FcC7.kcCk.pcRM(false);
+      System.Nullable<SOWk.CacheableImageSource> image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(false);
       if (image.HasValue)
       {
         collapsedImagePicker.aUk9(image.Value);
@@ -178,7 +178,7 @@ namespace mNSj
     void OnImportExpandedClick(object sender, b14t.c14w args)
     {
       // As with the collapsed icon, an empty result keeps the existing expanded image.
-      System.Nullable<SOWk.CacheableImageSource> image = FcC7.kcCk.pcRM(false);
+      System.Nullable<SOWk.CacheableImageSource> image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(false);
       if (image.HasValue)
       {
         expandedImagePicker.aUk9(image.Value);

@@ -512,7 +512,7 @@ namespace mrIi
             {
                 return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35518));
             }
-            if (Client.fLer() is MyI3.fyIY)
+            if (Client.fLer() is MasterEvents.MasterRootObject)
             {
                 return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35544));
             }

@@ -9,7 +9,7 @@ using nA0X;
 using dAPE = global::Quaratia.Geometry.Vector2D; 
 using hAJm; 
 using iA8Z; 
-using IAJY;  
+using PathGeometry.Intersections;  
 using System; 
 using Quaratia.Platform.Drawing;
 using CACp;
@@ -128,12 +128,12 @@ namespace nACI
               // Adjacent extension curves meet at their shared corner by construction, so their
               // crossing is not recorded again.
               if (c1.UA86(c2)) continue;//两个extCurve是相邻的
-              List<aAJB[]> intxs = c1.bA8S(c2, false, false, false);
-              if (!eVaz.mVap.yV7Q<aAJB[]>(intxs)) continue;
-              aAJB[] firstInt = intxs[0];
+              List<SegmentIntersection[]> intxs = c1.bA8S(c2, false, false, false);
+              if (!eVaz.mVap.yV7Q<SegmentIntersection[]>(intxs)) continue;
+              SegmentIntersection[] firstInt = intxs[0];
               // Only the first crossing of a pair is kept. The node is marked as both a junction
               // and an extension-side node (AACP and gAC5 true).
-              offsetNodes.Add(new iACZ { mAC7 = c1, dACD = c2, XACC = firstInt[0].GAJt, DACR = firstInt[0].AAJw, YAC6 = firstInt[1].AAJw, AACP = true, gAC5 = true, sACJ = OffsetNodeType.Junction });
+              offsetNodes.Add(new iACZ { mAC7 = c1, dACD = c2, XACC = firstInt[0].Point, DACR = firstInt[0].Parameter, YAC6 = firstInt[1].Parameter, AACP = true, gAC5 = true, sACJ = OffsetNodeType.Junction });
             }
           }
 
@@ -359,24 +359,24 @@ namespace nACI
                 // closes.
                 XAJd backward = new XAJd(nextStart, nextStart - nextTangent);
                 XAJd forward = new XAJd(prevEnd, prevEnd + prevTangent);
-                List<aAJB[]> hits = backward.Intersect(forward, false, true, false);
+                List<SegmentIntersection[]> hits = backward.Intersect(forward, false, true, false);
                 bool extended = false;
-                if (eVaz.mVap.yV7Q<aAJB[]>(hits))
+                if (eVaz.mVap.yV7Q<SegmentIntersection[]>(hits))
                 {
-                    aAJB[] hit = hits[0];
+                    SegmentIntersection[] hit = hits[0];
                     // Both hit parameters must be positive, meaning the corner lies ahead of both
                     // rays. Otherwise the joint falls back to a straight link.
-                    if (hit[0].AAJw > 0 && hit[1].AAJw > 0)
+                    if (hit[0].Parameter > 0 && hit[1].Parameter > 0)
                     {
                         extended = true;
-                        dAPE corner = hit[1].GAJt;
+                        dAPE corner = hit[1].Point;
                         // Each extension segment takes a fresh level above the curves' levels.
                         // This keeps the YAJV indexing of extensions unique.
                         level++;
-                        aAet prevExt = new aAet(prevEnd, hit[1].GAJt, level);
+                        aAet prevExt = new aAet(prevEnd, hit[1].Point, level);
                         OAC2 prevExtension = new OAC2 { uACz = prevCurve, UARx = false, uARr = prevExt };
                         level++;
-                        aAet nextExt = new aAet(hit[0].GAJt, nextStart, level);
+                        aAet nextExt = new aAet(hit[0].Point, nextStart, level);
                         OAC2 nextExtension = new OAC2 { uACz = nextCurve, UARx = true, uARr = nextExt };
                         // These three nodes chain prevCurve's trimmed end to prevExt, prevExt to
                         // nextExt at the corner, and nextExt to nextCurve's trimmed start.

@@ -27,7 +27,7 @@ namespace nOQI
 
 		private string valdeRoLoginEmail;
 
-		private WUxI.mUxV loginInfo;
+		private Accounts.LoginAccount loginInfo;
 
 		private readonly ConcurrentDictionary<string, int> fileVersions;
 
@@ -193,17 +193,17 @@ namespace nOQI
 			}
 		}
 
-		public WUxI.mUxV GetLoginInfo()
+		public Accounts.LoginAccount GetLoginInfo()
 		{
 			return loginInfo;
 		}
 
-		public void SetLoginInfo(WUxI.mUxV value)
+		public void SetLoginInfo(Accounts.LoginAccount value)
 		{
 			loginInfo = value;
 		}
 
-		public WUxI.mUxV ResolveLoginInfo()
+		public Accounts.LoginAccount ResolveLoginInfo()
 		{
 			if (GetLoginInfo() != null)
 			{
@@ -225,17 +225,17 @@ namespace nOQI
 				return GetLoginInfo();
 			}
 			string email = (ValdeRoLoginEmail ?? "").ToLower().Trim();
-			IEnumerable<WUxI.mUxV> loginInfos = yUsD.YUs7.bUHt();
+			IEnumerable<Accounts.LoginAccount> loginInfos = yUsD.YUs7.bUHt();
 			// Prefer a login with both the same e-mail and a matching host, then any login with a
 			// matching host; only then create a new login for the saved server and e-mail.
-			WUxI.mUxV match = eVaz.mVap.vV7G<WUxI.mUxV>(loginInfos, new pVaY.jVai<WUxI.mUxV>((WUxI.mUxV x) => x.Email.ToLower().Trim() == email && HostMatches(x.Host, server)));
+			Accounts.LoginAccount match = eVaz.mVap.vV7G<Accounts.LoginAccount>(loginInfos, new pVaY.jVai<Accounts.LoginAccount>((Accounts.LoginAccount x) => x.Email.ToLower().Trim() == email && HostMatches(x.Host, server)));
 			if (match == null)
 			{
-				match = eVaz.mVap.vV7G<WUxI.mUxV>(loginInfos, new pVaY.jVai<WUxI.mUxV>((WUxI.mUxV x) => HostMatches(x.Host, server)));
+				match = eVaz.mVap.vV7G<Accounts.LoginAccount>(loginInfos, new pVaY.jVai<Accounts.LoginAccount>((Accounts.LoginAccount x) => HostMatches(x.Host, server)));
 			}
 			if (match == null)
 			{
-				Quaratia.Platform.LoginType loginType = EVXj.StringExtensions.IsNullOrEmpty(server) ? Quaratia.Platform.LoginType.Quaratia : WUxI.mUxV.JUxB(server);
+				Quaratia.Platform.LoginType loginType = EVXj.StringExtensions.IsNullOrEmpty(server) ? Quaratia.Platform.LoginType.Quaratia : Accounts.LoginAccount.LoginTypeFromUrl(server);
 				match = yUsD.YUs7.hU9I(loginType);
 				// A newly created login is bound to the saved server and e-mail before it is
 				// cached.

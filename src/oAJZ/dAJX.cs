@@ -7,7 +7,7 @@ namespace oAJZ
     using FMqW;
     using hAJm;
     using iA8Z;
-    using IAJY;
+    using PathGeometry.Intersections;
     using oAmG;
     using pA5n = global::Geometry.Rect;
     using System;
@@ -344,12 +344,12 @@ namespace oAJZ
         }
 
         /// <summary>
-        /// Each hit is a pair of aAJB entries: the first gives the position on this arc, and the
+        /// Each hit is a pair of SegmentIntersection entries: the first gives the position on this arc, and the
         /// second gives the position on the line.
         /// </summary>
-        private List<aAJB[]> IntersectLine(XAJd line, bool ignoreBounds)
+        private List<SegmentIntersection[]> IntersectLine(XAJd line, bool ignoreBounds)
         {
-            List<aAJB[]> list = new List<aAJB[]>();
+            List<SegmentIntersection[]> list = new List<SegmentIntersection[]>();
             // A cheap rejection on bounding boxes, done before any square roots.
             if (!ignoreBounds)
             {
@@ -389,10 +389,10 @@ namespace oAJZ
                 // Distance along the line as a fraction of its length. The sign of the dot product
                 // makes points behind the start negative.
                 double linePosition = Math.Sqrt(along.LengthSquared() / lengthSquared) * Math.Sign(along * line.QAJe());
-                list.Add(new aAJB[2]
+                list.Add(new SegmentIntersection[2]
                 {
-                    new aAJB((nA8X)this, GetPosition(firstAngle), first),
-                    new aAJB((nA8X)line, linePosition, first)
+                    new SegmentIntersection((nA8X)this, GetPosition(firstAngle), first),
+                    new SegmentIntersection((nA8X)line, linePosition, first)
                 });
             }
 
@@ -403,10 +403,10 @@ namespace oAJZ
             {
                 dAPE along = second - line.mAJg;
                 double linePosition = Math.Sqrt(along.LengthSquared() / lengthSquared) * Math.Sign(along * line.QAJe());
-                list.Add(new aAJB[2]
+                list.Add(new SegmentIntersection[2]
                 {
-                    new aAJB((nA8X)this, GetPosition(secondAngle), second),
-                    new aAJB((nA8X)line, linePosition, second)
+                    new SegmentIntersection((nA8X)this, GetPosition(secondAngle), second),
+                    new SegmentIntersection((nA8X)line, linePosition, second)
                 });
             }
 
@@ -417,7 +417,7 @@ namespace oAJZ
         /// Only arcs and straight segments are handled. Any other segment type yields null rather
         /// than an empty list.
         /// </summary>
-        public override List<aAJB[]> Intersect(cAJU other, bool extendOwn, bool ignoreBounds, bool extendOther = false)
+        public override List<SegmentIntersection[]> Intersect(cAJU other, bool extendOwn, bool ignoreBounds, bool extendOther = false)
         {
             if (other.GetType() == typeof(dAJX))
             {
@@ -432,9 +432,9 @@ namespace oAJZ
             return null;
         }
 
-        private List<aAJB[]> IntersectArc(dAJX other, bool ignoreBounds)
+        private List<SegmentIntersection[]> IntersectArc(dAJX other, bool ignoreBounds)
         {
-            List<aAJB[]> list = new List<aAJB[]>();
+            List<SegmentIntersection[]> list = new List<SegmentIntersection[]>();
             // An arc is never intersected with itself, because that would return its whole length.
             if ((object)this == (object)other)
             {
@@ -455,10 +455,10 @@ namespace oAJZ
             {
                 if (ignoreBounds || ContainsAngle(angles[i]) && other.ContainsAngle(otherAngles[i]))
                 {
-                    list.Add(new aAJB[2]
+                    list.Add(new SegmentIntersection[2]
                     {
-                        new aAJB((nA8X)this, GetPosition(angles[i]), points[i]),
-                        new aAJB((nA8X)other, other.GetPosition(otherAngles[i]), points[i])
+                        new SegmentIntersection((nA8X)this, GetPosition(angles[i]), points[i]),
+                        new SegmentIntersection((nA8X)other, other.GetPosition(otherAngles[i]), points[i])
                     });
                 }
             }
@@ -472,18 +472,18 @@ namespace oAJZ
         /// on both sides. If the other arc's middle part crosses either offset, the arcs diverge
         /// and no overlap is reported.
         /// </summary>
-        internal override aAJB[] tFNG(nA8X other, double tolerance, ref bool matched)
+        internal override SegmentIntersection[] tFNG(nA8X other, double tolerance, ref bool matched)
         {
-            List<aAJB[]> hits = new List<aAJB[]>();
+            List<SegmentIntersection[]> hits = new List<SegmentIntersection[]>();
             if (other.OFcH() != PathDataType.TrueArc)
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             pA5n bounds = IFNm();
             if (!bounds.gA5P(other.IFNm()))
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             dAJX arc = other as dAJX;
@@ -491,7 +491,7 @@ namespace oAJZ
             bool endTouches = false;
             bool otherStartTouches = false;
             bool otherEndTouches = false;
-            aAJB[] hit = MatchEndpoint(this, arc, tolerance, true, true, ref startTouches, ref otherStartTouches, ref otherEndTouches);
+            SegmentIntersection[] hit = MatchEndpoint(this, arc, tolerance, true, true, ref startTouches, ref otherStartTouches, ref otherEndTouches);
             if (hit != null)
             {
                 hits.Add(hit);
@@ -528,31 +528,31 @@ namespace oAJZ
 
             if (nA8X.rA8u(startTouches, endTouches, otherStartTouches, otherEndTouches, hits) < 2 || hits.Count < 2)
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
-            nA8X.WA8K(hits, out aAJB first, out aAJB second, out aAJB third, out aAJB fourth, out bool firstOrientation, out bool secondOrientation);
+            nA8X.WA8K(hits, out SegmentIntersection first, out SegmentIntersection second, out SegmentIntersection third, out SegmentIntersection fourth, out bool firstOrientation, out bool secondOrientation);
             List<dAPE> ownPoints = new List<dAPE>
             {
-                first.GAJt,
-                second.GAJt
+                first.Point,
+                second.Point
             };
             List<double> ownPositions = new List<double>
             {
-                first.AAJw,
-                second.AAJw
+                first.Parameter,
+                second.Parameter
             };
             // Splitting at the two hit points makes element 1 the shared middle piece.
             IEnumerable<nA8X> ownParts = RA8R(ownPoints, ownPositions, 0.5);
             List<dAPE> otherPoints = new List<dAPE>
             {
-                third.GAJt,
-                fourth.GAJt
+                third.Point,
+                fourth.Point
             };
             List<double> otherPositions = new List<double>
             {
-                third.AAJw,
-                fourth.AAJw
+                third.Parameter,
+                fourth.Parameter
             };
             IEnumerable<nA8X> otherParts = other.RA8R(otherPoints, otherPositions, 0.5);
             dAJX ownMiddle = ownParts.ElementAt(1) as dAJX;
@@ -561,17 +561,17 @@ namespace oAJZ
             cAJU inner = ownMiddle.Offset(tolerance, false);
             if (otherMiddle.Intersect(outer, false, false, false).Any())
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             if (otherMiddle.Intersect(inner, false, false, false).Any())
             {
-                return new aAJB[0];
+                return new SegmentIntersection[0];
             }
 
             // matched is true only when both arcs run the same way across the overlap.
             matched = firstOrientation == secondOrientation;
-            return new aAJB[4] { first, second, third, fourth };
+            return new SegmentIntersection[4] { first, second, third, fourth };
         }
 
         /// <summary>
@@ -579,7 +579,7 @@ namespace oAJZ
         /// the tolerance, and either touches an endpoint of that arc or meets it inside its span
         /// with a matching tangent.
         /// </summary>
-        private static aAJB[] MatchEndpoint(object first, object second, double tolerance, bool atStart, bool firstLeads, ref bool found, ref bool startHit, ref bool endHit)
+        private static SegmentIntersection[] MatchEndpoint(object first, object second, double tolerance, bool atStart, bool firstLeads, ref bool found, ref bool startHit, ref bool endHit)
         {
             nA8X curve = (nA8X)first;
             dAJX arc = (dAJX)second;
@@ -621,10 +621,10 @@ namespace oAJZ
             // snapped to an endpoint.
             if (!firstLeads)
             {
-                return new aAJB[2]
+                return new SegmentIntersection[2]
                 {
-                    new aAJB((nA8X)arc, arcPosition, arcPoint),
-                    new aAJB(curve, position, point)
+                    new SegmentIntersection((nA8X)arc, arcPosition, arcPoint),
+                    new SegmentIntersection(curve, position, point)
                 };
             }
 
@@ -644,10 +644,10 @@ namespace oAJZ
                 arcPosition = 1.0;
             }
 
-            return new aAJB[2]
+            return new SegmentIntersection[2]
             {
-                new aAJB(curve, position, point),
-                new aAJB((nA8X)arc, arcPosition, arcPoint)
+                new SegmentIntersection(curve, position, point),
+                new SegmentIntersection((nA8X)arc, arcPosition, arcPoint)
             };
         }
 

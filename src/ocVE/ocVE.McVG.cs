@@ -8,7 +8,7 @@ namespace ocVE
 		private bool CanSkipDialog()
 		{
 			// Skipping is only possible before the first dialog has been shown.
-			return !yUsD.YUs7.VUHm().QUx4() && !hasShown && yUsD.YUs7.mUHS();
+			return !yUsD.YUs7.VUHm().HasLogin() && !hasShown && yUsD.YUs7.mUHS();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -164,7 +164,7 @@ namespace ocVE
 		{
 			// Keeps only the typed email and blanks the other account fields, so the reset request
 			// carries no stale sign-in data.
-			account.KUx1(emailBox.Text, string.Empty, null, new Guid?(Guid.Empty), null, string.Empty, null, null);
+			account.Update(emailBox.Text, string.Empty, null, new Guid?(Guid.Empty), null, string.Empty, null, null);
 		}
 
 		private void ShowEmailError(string message)
@@ -265,7 +265,7 @@ namespace ocVE
 
 		private oOIL.zOIq switchModeButton;
 
-		private readonly WUxI.mUxV account;
+		private readonly Accounts.LoginAccount account;
 
 		private bool isCreateMode;
 

@@ -43,7 +43,7 @@ using lOnM;
 using LVaf;
 using LVWU;
 using mIKp;
-using MyI3;
+using MasterEvents;
 using OOzw;
 using pIyO;
 using q15X;
@@ -849,7 +849,7 @@ namespace oyUQ
                 {
                     return rFrX().FODE(page.qyAo);
                 }
-                fyIY master = PFrl() as fyIY;
+                MasterRootObject master = PFrl() as MasterRootObject;
                 if (master != null)
                 {
                     return master.ownViewSet;
@@ -875,9 +875,9 @@ namespace oyUQ
 
         public void AyOg(AdaptiveViewSet viewSet)
         {
-            // Only masters (fyIY) own a view set. Handlers get the old and new view counts, with
+            // Only masters (MasterRootObject) own a view set. Handlers get the old and new view counts, with
             // -1 meaning no set, and are raised before the field changes.
-            if (!(this is fyIY))
+            if (!(this is MasterRootObject))
             {
                 return;
             }
@@ -1257,7 +1257,7 @@ namespace oyUQ
                 {
                     qyAo = mVap.First<AdaptiveViewSet>(rFrX().AdaptiveViewSets).Id;
                 }
-                else if (this is fyIY)
+                else if (this is MasterRootObject)
                 {
                     Dictionary<Guid, Guid> idMap;
                     ownViewSet = JyOL(mVap.First<AdaptiveViewSet>(rFrX().AdaptiveViewSets), this, out idMap);
@@ -1292,16 +1292,16 @@ namespace oyUQ
                 }
                 foreach (ReferenceDiagramObject rdo in Diagram.XICY<ReferenceDiagramObject>(true, false, true))
                 {
-                    fyIY referredMaster = rdo.ReferredMaster;
+                    MasterRootObject referredMaster = rdo.ReferredMaster;
                     if (referredMaster == null || !referredMaster.syAx())
                     {
                         continue;
                     }
                     Dictionary<eOn7, dAPE> viewToOriginalLocation = null;
-                    // Original locations are captured only when the master's lOSt flag and the
+                    // Original locations are captured only when the master's background mode and the
                     // reference's background flag disagree; ApplyMasterView then shifts by the
                     // master's offset.
-                    if ((referredMaster.ayIn().lOSt() && !rdo.IsBackground) || (!referredMaster.ayIn().lOSt() && rdo.IsBackground))
+                    if ((referredMaster.GetMaster().MasterModeIsBackground() && !rdo.IsBackground) || (!referredMaster.GetMaster().MasterModeIsBackground() && rdo.IsBackground))
                     {
                         viewToOriginalLocation = new Dictionary<eOn7, dAPE>();
                         lyUF.QyUL.PyUj(this, new bVak.tVal<eOn7>(view => viewToOriginalLocation[view] = rdo.dI66(view)), true);
@@ -1387,7 +1387,7 @@ namespace oyUQ
             return copy;
         }
 
-        private void ApplyMasterView(ReferenceDiagramObject rdo, bool wasBackground, fyIY master, eOn7 view, Dictionary<eOn7, dAPE> originalLocations)
+        private void ApplyMasterView(ReferenceDiagramObject rdo, bool wasBackground, MasterRootObject master, eOn7 view, Dictionary<eOn7, dAPE> originalLocations)
         {
             eOn7 masterView = master.AdaptiveViewSet.oOnY(view.Id, view.Name);
             if (masterView != null)
@@ -1399,10 +1399,10 @@ namespace oyUQ
                 // A non-zero offset stored by the master for the view is applied: it is negated
                 // for foreground references, and a background reference becomes a locked
                 // foreground one.
-                if ((master.ayIn().lOSt() && !wasBackground) || (!master.ayIn().lOSt() & wasBackground))
+                if ((master.GetMaster().MasterModeIsBackground() && !wasBackground) || (!master.GetMaster().MasterModeIsBackground() & wasBackground))
                 {
                     dAPE offset;
-                    if (master.FyIW.TryGetValue(view.aOeq(), out offset) && !offset.IsNaN)
+                    if (master.DiagramOffsets.TryGetValue(view.aOeq(), out offset) && !offset.IsNaN)
                     {
                         if (!wasBackground)
                         {

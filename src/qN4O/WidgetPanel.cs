@@ -311,7 +311,7 @@ namespace CN57
 
 		private void OnPickRequested(object sender, b14t.c14w e)
 		{
-			SOWk.CacheableImageSource? picked = FcC7.kcCk.pcRM(true);
+			SOWk.CacheableImageSource? picked = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
 			if (picked.HasValue)
 			{
 				swatchButton.aUk9(picked.Value);

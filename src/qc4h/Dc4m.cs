@@ -168,7 +168,7 @@ namespace qc4h
 			captionLabel.KO99(new BAW8.BoundingBox(10d, 0d, 7d, 0d));
 			BUaS.PUaZ documentIcon = new BUaS.PUaZ();
 			documentIcon.MUkO(new global::Geometry.Size2D(10d, 13d));
-			documentIcon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.generation, "", 0, true));
+			documentIcon.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(pU1q.HU1M.generation, "", 0, true));
 			documentIcon.dUaa(false);
 			documentIcon.SUa2(false);
 			string title = document.SOlJ();
@@ -187,7 +187,7 @@ namespace qc4h
 			BUaS.PUaZ stateIcon = new BUaS.PUaZ();
 			stateIcon.dUaa(false);
 			stateIcon.SUa2(false);
-			stateIcon.aUk9(FcC7.kcCk.acRq(gUig.yUir.Current.VUBn(state.Syew()), "", 0, true));
+			stateIcon.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(gUig.yUir.Current.VUBn(state.Syew()), "", 0, true));
 			string stateText = "";
 			// The first matching state picks the text, so the order of these checks decides it
 			// when several hold. If none holds, the label stays empty.

@@ -97,7 +97,7 @@ namespace qg8D
 			icon = new BUaS.PUaZ();
 			icon.dUaa(false);
 			icon.SUa2(false);
-			icon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.valdero_error, "", 0, true));
+			icon.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(pU1q.HU1M.valdero_error, "", 0, true));
 			icon.BO9L(new global::Geometry.Size2D(20d, 20d));
 
 			vUEa.oUEl iconPanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.BoundingBox));

@@ -1,4 +1,4 @@
-using MyI3;
+using MasterEvents;
 using System;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
@@ -25,7 +25,7 @@ namespace rgHl
             get { return Ggca().o11V(OcJ9()); }
         }
 
-        public fyIY EventType
+        public MasterRootObject EventType
         {
             get { return Ggca().k111(OcJ9()); }
         }
@@ -63,7 +63,7 @@ namespace rgHl
         /// <summary>
         /// Unlike the other members, this call passes no OcJ9 value.
         /// </summary>
-        public void ShowMasterInterations(fyIY type, Guid widget)
+        public void ShowMasterInterations(MasterRootObject type, Guid widget)
         {
             Ggca().G11F(type, widget);
         }

@@ -454,7 +454,7 @@ namespace sqj4
         /// </summary>
         public bool vLeu()
         {
-            return SMtk.XMta.Links(Capabilities) && !ReadOnly && mqb3();
+            return StyleSupport.CapabilityExtensions.Links(Capabilities) && !ReadOnly && mqb3();
         }
 
         /// <summary>
@@ -534,7 +534,7 @@ namespace sqj4
             Oqbm[lLQ0.ELQe.ULf1(551616)].oMvq(!c);
             Oqbm[lLQ0.ELQe.ULf1(551694)].oMvq(vLeu());
             // When links are not in the capabilities the item is hidden, not merely disabled.
-            Oqbm[lLQ0.ELQe.ULf1(551694)].Visible = SMtk.XMta.Links(Capabilities);
+            Oqbm[lLQ0.ELQe.ULf1(551694)].Visible = StyleSupport.CapabilityExtensions.Links(Capabilities);
             // Host is dereferenced without a null check, so a context menu raised with no
             // container attached will throw.
             Host.View.ShowContextMenu(Menu, (global::Geometry.Rect)(Editor.mqYE(b.Point), global::Geometry.Size2D.Zero));

@@ -232,7 +232,7 @@ namespace tNID
 				Visible = false,
 			};
 			loadingIcon.MUkO(new global::Geometry.Size2D(17, 17));
-			loadingIcon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.team_checkedout, "", 0, true));
+			loadingIcon.aUk9(global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PrepareImage(pU1q.HU1M.team_checkedout, "", 0, true));
 			_loadingIcon = loadingIcon;
 
 			descRow.WOFX(new XOFN.YOFg[] { _loadingIcon, _descLabel });

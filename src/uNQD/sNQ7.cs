@@ -105,7 +105,7 @@ namespace uNQD
 		/// <summary>
 		/// The server that is selected in the server list.
 		/// </summary>
-		public WUxI.mUxV QNfV()
+		public Accounts.LoginAccount QNfV()
 		{
 			return yUsD.YUs7.NU9U(serverList.cOrm());
 		}
@@ -116,7 +116,7 @@ namespace uNQD
 		private void PopulateServerList()
 		{
 			List<string> items = new List<string>();
-			List<WUxI.mUxV> servers = eVaz.mVap.lVD1<WUxI.mUxV>(yUsD.YUs7.bUHt());
+			List<Accounts.LoginAccount> servers = eVaz.mVap.lVD1<Accounts.LoginAccount>(yUsD.YUs7.bUHt());
 			items.Add(GetServerDisplayText(yUsD.YUs7.VUHm()));
 			// Without the multiple-server setting the list holds only the current server, with no
 			// entry for adding one, so addServerIndex keeps its earlier value.
@@ -145,9 +145,9 @@ namespace uNQD
 		/// Builds the text shown for a server in the server list.
 		/// </summary>
 		/// <param name="server">Current item.</param>
-		private string GetServerDisplayText(WUxI.mUxV server)
+		private string GetServerDisplayText(Accounts.LoginAccount server)
 		{
-			if (!server.uUxP())
+			if (!server.IsQuaratiaLogin())
 			{
 				return qLaN() + lLQ0.ELQe.ULf1(3272) + server.Host;
 			}

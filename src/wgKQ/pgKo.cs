@@ -122,7 +122,7 @@ namespace wgKQ
         {
             // Rows are appended in list order, and the first row is selected.
             this.accounts.AddRange(yUsD.YUs7.bUHt());
-            this.accounts.ForEach(new Action<WUxI.mUxV>(this.AddRow));
+            this.accounts.ForEach(new Action<Accounts.LoginAccount>(this.AddRow));
             this.accountGrid.WUuI(0);
         }
 
@@ -133,7 +133,7 @@ namespace wgKQ
         private void RefreshGrid(int selectedIndex = 0)
         {
             this.accountGrid.eUZK();
-            this.accounts.ForEach(new Action<WUxI.mUxV>(this.AddRow));
+            this.accounts.ForEach(new Action<Accounts.LoginAccount>(this.AddRow));
             this.accountGrid.WUuI(selectedIndex);
             this.accountGrid.BUZ7();
         }
@@ -142,14 +142,14 @@ namespace wgKQ
         /// Accounts added here are recorded separately, so a cancelled dialog can undo them on
         /// close.
         /// </summary>
-        private void AddAccount(WUxI.mUxV account)
+        private void AddAccount(Accounts.LoginAccount account)
         {
             this.accounts.Add(account);
             this.AddRow(account);
             this.addedAccounts.Add(account);
         }
 
-        private void AddRow(WUxI.mUxV account)
+        private void AddRow(Accounts.LoginAccount account)
         {
             this.AddGridRow(this.GetServerText(account), this.GetAccountText(account));
         }
@@ -167,7 +167,7 @@ namespace wgKQ
         {
             // The id is captured and addedAccounts is updated before RemoveAt. After RemoveAt,
             // SelectedAccount() would index the shifted list and return a different account.
-            Guid removedId = this.SelectedAccount().mUxt();
+            Guid removedId = this.SelectedAccount().Key;
             this.addedAccounts.Remove(this.SelectedAccount());
             this.accounts.RemoveAt(index);
             this.accountGrid.EUX5(index);
@@ -180,7 +180,7 @@ namespace wgKQ
             // After a removal the first row may be an entry with an empty email. If so, and
             // another account exists, index 1 becomes the default and the selection instead.
             // Otherwise index 0 does, which throws if the list is now empty.
-            if (EVXj.StringExtensions.IsNullOrEmpty(this.accounts[0].Email) && eVaz.mVap.Count<WUxI.mUxV>(this.accounts) > 1)
+            if (EVXj.StringExtensions.IsNullOrEmpty(this.accounts[0].Email) && eVaz.mVap.Count<Accounts.LoginAccount>(this.accounts) > 1)
             {
                 this.defaultAccount = this.accounts[1];
                 this.RefreshGrid(1);
@@ -196,46 +196,46 @@ namespace wgKQ
         {
             // Editing works on a copy. A cancelled dialog leaves the listed account untouched
             // until Replace swaps the copy in.
-            WUxI.mUxV copy = this.SelectedAccount().MUxj();
+            Accounts.LoginAccount copy = this.SelectedAccount().Copy();
             // An edit counts as a change when the dialog returns OK. It also counts when the copy
-            // reports sUxm() == 0 and QUx4() is true, even though the dialog was not confirmed.
+            // reports GetLoginType() == 0 and HasLogin() is true, even though the dialog was not confirmed.
             bool changed = WcVB.ncVi.PcV3(copy, false, false, false) == AxDialogResult.OK
-                || (copy.sUxm() == 0 && copy.QUx4());
+                || (copy.GetLoginType() == 0 && copy.HasLogin());
             if (changed)
             {
                 int selectedIndex = this.accountGrid.HUuV();
-                eVaz.mVap.Replace<WUxI.mUxV>(this.accounts, this.SelectedAccount(), copy);
+                eVaz.mVap.Replace<Accounts.LoginAccount>(this.accounts, this.SelectedAccount(), copy);
                 this.RefreshGrid(selectedIndex);
             }
         }
 
-        private string GetAccountText(WUxI.mUxV account)
+        private string GetAccountText(Accounts.LoginAccount account)
         {
             // Accounts with an empty email show a blank account column.
             if (EVXj.StringExtensions.IsNullOrEmpty(account.Email))
             {
                 return "";
             }
-            string text = account.KUxX();
-            WUxI.mUxV current = this.defaultAccount;
+            string text = account.GetDisplayName();
+            Accounts.LoginAccount current = this.defaultAccount;
             // With no default picked in this dialog, the account whose id matches mUHo() is marked
             // as the default.
-            Guid defaultId = (current != null) ? current.mUxt() : yUsD.YUs7.mUHo();
-            if (account.mUxt() == defaultId)
+            Guid defaultId = (current != null) ? current.Key : yUsD.YUs7.mUHo();
+            if (account.Key == defaultId)
             {
                 text += lLQ0.ELQe.ULf1(113802);
             }
-            // The suffix text is appended for accounts where QUx4() is false.
-            if (!account.QUx4())
+            // The suffix text is appended for accounts where HasLogin() is false.
+            if (!account.HasLogin())
             {
                 text = text + lLQ0.ELQe.ULf1(21116) + AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(113826)) + lLQ0.ELQe.ULf1(21124);
             }
             return text;
         }
 
-        private string GetServerText(WUxI.mUxV account)
+        private string GetServerText(Accounts.LoginAccount account)
         {
-            if (account.uUxP())
+            if (account.IsQuaratiaLogin())
             {
                 return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(113850));
             }
@@ -268,17 +268,17 @@ namespace wgKQ
         private void OnDeleteClicked(object sender, b14t.c14w e)
         {
             int index = this.accountGrid.HUuV();
-            Guid selectedId = this.SelectedAccount().mUxt();
-            WUxI.mUxV current = this.defaultAccount;
+            Guid selectedId = this.SelectedAccount().Key;
+            Accounts.LoginAccount current = this.defaultAccount;
             // Deleting the chosen default clears it, so the closing step never saves a removed
             // account as default.
-            if (current != null && selectedId == current.mUxt())
+            if (current != null && selectedId == current.Key)
             {
                 this.defaultAccount = null;
             }
             // This is tested again after the default may have been cleared above. It uses the same
             // mUHo() id that RemoveAccount checks.
-            if (this.SelectedAccount().mUxt() == yUsD.YUs7.mUHo())
+            if (this.SelectedAccount().Key == yUsD.YUs7.mUHo())
             {
                 this.defaultAccount = this.accounts[0];
             }
@@ -288,14 +288,14 @@ namespace wgKQ
             this.RefreshGrid(Math.Min(index, this.accounts.Count - 1));
         }
 
-        private WUxI.mUxV SelectedAccount()
+        private Accounts.LoginAccount SelectedAccount()
         {
             // Grid rows mirror the accounts list one-for-one and in order. A selection index
             // outside the list throws here.
             return this.accounts[this.accountGrid.HUuV()];
         }
 
-        public WUxI.mUxV XgKD()
+        public Accounts.LoginAccount XgKD()
         {
             return this.defaultAccount;
         }
@@ -312,7 +312,7 @@ namespace wgKQ
             // Sign-out checks bounds itself, so a missing selection does nothing.
             if (index >= 0 && index < this.accounts.Count)
             {
-                this.accounts[index].MUxM();
+                this.accounts[index].ClearCredentials();
                 this.RefreshGrid(index);
             }
         }
@@ -328,7 +328,7 @@ namespace wgKQ
             // Index 0 of the drop-down is the first of the two option strings given to addButton.
             // Any other index is treated as OnPremise, so the option order must match this test.
             LoginType loginType = (this.loginTypeList.cOrm() == 0) ? LoginType.Cloud : LoginType.OnPremise;
-            WUxI.mUxV account = new WUxI.mUxV(id, loginType, Guid.NewGuid());
+            Accounts.LoginAccount account = new Accounts.LoginAccount(id, loginType, Guid.NewGuid());
             // The drop-down is reset before the dialog opens. Its caption is restored at the end,
             // whether or not an account was added.
             this.loginTypeList.SOF2();
@@ -337,7 +337,7 @@ namespace wgKQ
             if (WcVB.ncVi.PcV3(account, false, false, false) == AxDialogResult.OK || yUsD.YUs7.HU9O(id) != null)
             {
                 this.AddAccount(account);
-                this.RefreshGrid(eVaz.mVap.Count<WUxI.mUxV>(this.accounts) - 1);
+                this.RefreshGrid(eVaz.mVap.Count<Accounts.LoginAccount>(this.accounts) - 1);
                 // When this is the second account and the account from aUHv() has an empty email,
                 // the new account becomes the default and row 1 is selected.
                 if (this.accounts.Count == 2 && EVXj.StringExtensions.IsNullOrEmpty(yUsD.YUs7.aUHv().Email))
@@ -355,7 +355,7 @@ namespace wgKQ
             // SUs8, and nothing is saved.
             if (this.TNUd().GLln() != AxDialogResult.OK)
             {
-                foreach (WUxI.mUxV account in this.addedAccounts)
+                foreach (Accounts.LoginAccount account in this.addedAccounts)
                 {
                     yUsD.YUs7.SUs8(account);
                 }
@@ -383,10 +383,10 @@ namespace wgKQ
 
         private VUXB.cUXi accountGrid;
 
-        private readonly List<WUxI.mUxV> accounts;
+        private readonly List<Accounts.LoginAccount> accounts;
 
-        private List<WUxI.mUxV> addedAccounts;
+        private List<Accounts.LoginAccount> addedAccounts;
 
-        private WUxI.mUxV defaultAccount;
+        private Accounts.LoginAccount defaultAccount;
     }
 }

@@ -209,7 +209,7 @@ namespace x3P
 				return;
 			}
 
-			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().QUx4());
+			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasLogin());
 		}
 
 		private void OnRecentCommandRemoved(object sender, N15m<HMfC.RMfD> e)
@@ -1561,7 +1561,7 @@ namespace x3P
 
 		private void OnRefreshAccount(object sender, EventArgs e)
 		{
-			yUsD.YUs7.VUHm().MUxM();
+			yUsD.YUs7.VUHm().ClearCredentials();
 		}
 
 		public static void zEU(object a, object b)
@@ -2067,7 +2067,7 @@ namespace x3P
 			}
 
 			UpdateTeamMenus();
-			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().QUx4());
+			OMn7.VMnk.SignOutValdeRo.oMvq(yUsD.YUs7.VUHm().HasLogin());
 		}
 
 		private void UpdateTeamMenus()
@@ -2102,7 +2102,7 @@ namespace x3P
 
 		private void OnStatusTimer(object sender, EventArgs e)
 		{
-			WUxI.mUxV user = yUsD.YUs7.aUHv();
+			Accounts.LoginAccount user = yUsD.YUs7.aUHv();
 			yUET.bUEH license = Y1pD.T1p7.S1pz(yUsD.YUs7.aUHv().UserId);
 			DateTime? lastChecked;
 			if (license == null)

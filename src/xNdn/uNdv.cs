@@ -21,7 +21,7 @@ using iOII;
 using iU02;
 using kgcm;
 using lLQ0;
-using MyI3;
+using MasterEvents;
 using nUd5;
 using oOIL;
 using oyUQ;
@@ -59,7 +59,7 @@ namespace xNdn
     };
 
     private readonly Dictionary<string, IxEventType> eventTypesByName;
-    private fyIY owner;
+    private MasterRootObject owner;
     private bool nameErrorShown;
 
     private bool Raised
@@ -91,7 +91,7 @@ namespace xNdn
     /// Owner-bound constructor: raised is set before ANdp so that its RefreshItems builds the
     /// raised-event list.
     /// </summary>
-    public uNdv(aVnH client, fyIY owner)
+    public uNdv(aVnH client, MasterRootObject owner)
     {
       eventTypesByName = new Dictionary<string, IxEventType>();
       this.client = client;
@@ -205,7 +205,7 @@ namespace xNdn
     {
       if (ShowsRaisedEvents())
       {
-        List<IOPt> raisedItems = mVap.lVD1(mVap.Select<IxRaisedEventInfo, IOPt>(RNd2().syIo(), CreateRaisedEventItem));
+        List<IOPt> raisedItems = mVap.lVD1(mVap.Select<IxRaisedEventInfo, IOPt>(RNd2().GetRaisedEvents(), CreateRaisedEventItem));
         // A null list is passed when there are no items, rather than an empty one.
         eventList.Aa9(mVap.yV7Q(raisedItems) ? raisedItems : null);
         return;
@@ -255,12 +255,12 @@ namespace xNdn
       return new IOPt(document, (object) property, selected);
     }
 
-    protected fyIY RNd2()
+    protected MasterRootObject RNd2()
     {
       return owner;
     }
 
-    protected void ANdp(fyIY value)
+    protected void ANdp(MasterRootObject value)
     {
       owner = value;
       RefreshItems();
@@ -294,7 +294,7 @@ namespace xNdn
         return false;
       }
 
-      if (RNd2().gyIE(name) != null)
+      if (RNd2().FindRaisedEventByName(name) != null)
       {
         error = sIVi.CIVm(ELQe.ULf1(157956), name);
         return false;
@@ -312,7 +312,7 @@ namespace xNdn
 
     private void OnAddClick(object sender, c14w e)
     {
-      RNd2().xyIw(yUir.lUiN(sIVi.UIVh(ELQe.ULf1(158332)), RNd2().syIf(), false, false));
+      RNd2().AddRaisedEvent(yUir.lUiN(sIVi.UIVh(ELQe.ULf1(158332)), RNd2().GetRaisedEventNames(), false, false));
       RNd2().RL6h(true);
       Client.DLnw();
       RefreshItems();
@@ -326,14 +326,14 @@ namespace xNdn
     /// </summary>
     private void OnUpClick(object sender, c14w e)
     {
-      RNd2().lyId(GetSelectedEventId(), -1);
+      RNd2().MoveRaisedEvent(GetSelectedEventId(), -1);
       eventList.qUPc();
       RNd2().RL6h(true);
     }
 
     private void OnDownClick(object sender, c14w e)
     {
-      RNd2().lyId(GetSelectedEventId(), 1);
+      RNd2().MoveRaisedEvent(GetSelectedEventId(), 1);
       eventList.oUPV();
       RNd2().RL6h(true);
     }
@@ -362,7 +362,7 @@ namespace xNdn
         target.MgHC(guid);
       }
 
-      RNd2().GyIt(guid);
+      RNd2().RemoveRaisedEvent(guid);
       RNd2().RL6h(true);
       RefreshItems();
       eventList.AU6l(false, false);
@@ -426,7 +426,7 @@ namespace xNdn
       nameErrorShown = false;
       if (ValidateName(newName, out var error))
       {
-        RNd2().HyIG(GetSelectedEventId()).Name = newName;
+        RNd2().FindRaisedEvent(GetSelectedEventId()).Name = newName;
         ((yUdP) e.o147()).Text = newName;
         RNd2().RL6h(true);
         return;

@@ -8,7 +8,7 @@ using cuce;
 using lLQ0;
 using fyuM;
 using Quaratia.Constants;
-using kyWe;
+using OutputGeneration;
 using pyDi;
 using IQP8;
 using KABK;
@@ -75,7 +75,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public IxEvent @event;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             internal void Write()
             {
@@ -120,7 +120,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public IxCase @case;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             /// <summary>
             /// Field order here fixes the order of keys in the output: description, display text,
@@ -175,7 +175,7 @@ namespace yIS3
         private sealed class TargetListWriter
         {
             public UVpG.nVp3 writer;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             internal void WriteTarget(IxTarget x)
             {
@@ -190,7 +190,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public IxTarget target;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             internal void Write()
             {
@@ -215,7 +215,7 @@ namespace yIS3
             public UVpG.nVp3 writer;
             public SetPanelStateInfo stateInfo;
             public DynamicPanel dObj;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             internal void Write()
             {
@@ -291,7 +291,7 @@ namespace yIS3
         private sealed class FadeListWriter
         {
             public UVpG.nVp3 writer;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
 
             internal void WriteFade(FadeWidgetInfo x)
             {
@@ -303,7 +303,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public FadeWidgetInfo fadeInfo;
-            public nyWn hrc;
+            public HtmlOutputGenerator hrc;
             public rVaK.dVau hqf;
 
             /// <summary>

@@ -59,13 +59,13 @@ namespace yIS3
             // This is the default typeface. It is replaced only when the metrics and capability
             // checks below both pass.
             eAhI.tAhV typeface = textFormat.Typeface;
-            iA1F.HA1L metrics = ((kyWe.nyWn)xaml).pyZL();
+            iA1F.HA1L metrics = ((OutputGeneration.HtmlOutputGenerator)xaml).OutputStates;
             if (metrics != null)
             {
                 // Under theme metrics the font name always comes from the metrics. Weight, style
                 // and stretch come from diff only when they were already saved, so diff never adds
                 // a key.
-                if (SMtk.XMta.FontFamily(textFormat.Capabilities) && VOPp.oOP2.TO5C(metrics))
+                if (StyleSupport.CapabilityExtensions.FontFamily(textFormat.Capabilities) && VOPp.oOP2.TO5C(metrics))
                 {
                     if (diff != null)
                     {
@@ -92,7 +92,7 @@ namespace yIS3
                     typeface = typeface.mAhE();
                 }
 
-                if (SMtk.XMta.FontFill(textFormat.Capabilities) && VOPp.oOP2.TO5C(metrics))
+                if (StyleSupport.CapabilityExtensions.FontFill(textFormat.Capabilities) && VOPp.oOP2.TO5C(metrics))
                 {
                     // Unlike the font values, the fill from diff is added only when none was
                     // saved. An existing own fill wins over diff.

@@ -20,12 +20,12 @@ namespace yIS3
                 if ((object)solidFill != null)
                 {
                     KABK.fABu color = solidFill.Color;
-                    var hrc = (kyWe.nyWn)context;
+                    var hrc = (OutputGeneration.HtmlOutputGenerator)context;
                     // The saturation adjustment is applied only to solid fills; gradient stop
                     // colors below are written as stored, without it.
-                    if (VOPp.oOP2.TO5C(hrc.pyZL()))
+                    if (VOPp.oOP2.TO5C(hrc.OutputStates))
                     {
-                        color = color.tAYx(VOPp.oOP2.ColorSaturation(hrc.pyZL()));
+                        color = color.tAYx(VOPp.oOP2.ColorSaturation(hrc.OutputStates));
                     }
                     writer.DVp7(lLQ0.ELQe.ULf1(291476), lLQ0.ELQe.ULf1(40184), false, false);
                     writer.vLDT(lLQ0.ELQe.ULf1(277688), false);
@@ -290,7 +290,7 @@ namespace yIS3
             var state = new ahg();
             state.ixMap = (TycJ.pyc8)map;
             state.writer = (UVpG.nVp3)writer;
-            state.hrc = (kyWe.nyWn)context;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             state.writer.nVp0(new rVaK.dVau(state.hpl));
         }
 
@@ -303,7 +303,7 @@ namespace yIS3
             var state = new ahh();
             state.writer = (UVpG.nVp3)writer;
             state.@event = (Quaratia.DocumentModel.Interaction.IxEvent)interactionEvent;
-            state.hrc = (kyWe.nyWn)context;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             state.writer.nVp0(new rVaK.dVau(state.hpn));
         }
     }

@@ -112,7 +112,7 @@ namespace yIS3
             {
                 @case = (IxCase)a,
                 writer = (UVpG.nVp3)b,
-                hrc = (kyWe.nyWn)c
+                hrc = (OutputGeneration.HtmlOutputGenerator)c
             };
             context.writer.nVp0(new rVaK.dVau(xiSo.oSot));
         }
@@ -432,7 +432,7 @@ namespace yIS3
             var context = new
             {
                 writer = (UVpG.nVp3)b,
-                hrc = (kyWe.nyWn)c
+                hrc = (OutputGeneration.HtmlOutputGenerator)c
             };
             ((UVpG.nVp3)b).DVp7(lLQ0.ELQe.ULf1(294110), pIuk(((IxLinkAction)a).CurrentLinkType), false, false);
             if (((IxLinkAction)a).CurrentLinkType == LinkType.Frame)
@@ -453,7 +453,7 @@ namespace yIS3
             {
                 target = (IxTarget)a,
                 writer = (UVpG.nVp3)b,
-                hrc = (kyWe.nyWn)c
+                hrc = (OutputGeneration.HtmlOutputGenerator)c
             };
             ((UVpG.nVp3)context.writer).nVp0(new rVaK.dVau(xiSk.kSoH));
         }

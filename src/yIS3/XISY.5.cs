@@ -65,7 +65,7 @@ namespace yIS3
             closure.writer = (UVpG.nVp3)writer;
             closure.stateInfo = (SetPanelStateInfo)stateInfo;
             closure.dObj = (DynamicPanel)panel;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.nVp0(new rVaK.dVau(closure.hqa));
         }
 
@@ -73,7 +73,7 @@ namespace yIS3
         {
             XISY.aho closure = new XISY.aho();
             closure.writer = (UVpG.nVp3)writer;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294276), false);
             // OIux is shared by the fade, move, rotate, size and opacity writers. Each passes the
             // same path key, its own value key and a per-entry callback.
@@ -85,7 +85,7 @@ namespace yIS3
             XISY.ahp closure = new XISY.ahp();
             closure.writer = (UVpG.nVp3)writer;
             closure.fadeInfo = (FadeWidgetInfo)fadeInfo;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.nVp0(new rVaK.dVau(closure.hqh));
         }
 
@@ -93,7 +93,7 @@ namespace yIS3
         {
             XISY.ahq closure = new XISY.ahq();
             closure.writer = (UVpG.nVp3)writer;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294352), false);
             OIux(closure.writer, ((IxPathInfoMapAction<MoveWidgetInfo>)action).ActualPathInfoMap, lLQ0.ELQe.ULf1(294308), lLQ0.ELQe.ULf1(294384), new bVak.tVal<MoveWidgetInfo>(closure.hqk));
             // Move is the only action that writes a trailing value after its map, derived from the
@@ -106,7 +106,7 @@ namespace yIS3
             XISY.ahr closure = new XISY.ahr();
             closure.writer = (UVpG.nVp3)writer;
             closure.moveInfo = (MoveWidgetInfo)moveInfo;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.nVp0(new rVaK.dVau(closure.hqn));
         }
 
@@ -114,7 +114,7 @@ namespace yIS3
         {
             XISY.ahs closure = new XISY.ahs();
             closure.writer = (UVpG.nVp3)writer;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294438), false);
             OIux(closure.writer, ((IxPathInfoMapAction<RotateWidgetInfo>)action).ActualPathInfoMap, lLQ0.ELQe.ULf1(294308), lLQ0.ELQe.ULf1(294472), new bVak.tVal<RotateWidgetInfo>(closure.hqq));
         }
@@ -124,7 +124,7 @@ namespace yIS3
             XISY.ahu closure = new XISY.ahu();
             closure.writer = (UVpG.nVp3)writer;
             closure.rotateInfo = (RotateWidgetInfo)rotateInfo;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.nVp0(new rVaK.dVau(closure.hqt));
         }
 
@@ -132,7 +132,7 @@ namespace yIS3
         {
             XISY.ahv closure = new XISY.ahv();
             closure.writer = (UVpG.nVp3)writer;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294496), false);
             // Reordering uses the same path key as the panel-state writer rather than the one the
             // other widget actions use.
@@ -158,7 +158,7 @@ namespace yIS3
         {
             XISY.ahw closure = new XISY.ahw();
             closure.writer = (UVpG.nVp3)writer;
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294576), false);
             OIux(closure.writer, ((IxPathInfoMapAction<SetWidgetSizeInfo>)action).ActualPathInfoMap, lLQ0.ELQe.ULf1(294308), lLQ0.ELQe.ULf1(294610), new bVak.tVal<SetWidgetSizeInfo>(closure.hqw));
         }
@@ -172,7 +172,7 @@ namespace yIS3
             XISY.ahx closure = new XISY.ahx();
             closure.writer = (UVpG.nVp3)b;
             closure.sizeInfo = (SetWidgetSizeInfo)a;
-            closure.hrc = (kyWe.nyWn)c;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             closure.writer.nVp0(new rVaK.dVau(closure.hqx));
         }
 
@@ -180,7 +180,7 @@ namespace yIS3
         {
             XISY.ahy closure = new XISY.ahy();
             closure.writer = (UVpG.nVp3)b;
-            closure.hrc = (kyWe.nyWn)c;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             closure.writer.vLDT(lLQ0.ELQe.ULf1(294630), false);
             OIux(closure.writer, ((IxPathInfoMapAction<SetOpacityInfo>)a).ActualPathInfoMap, lLQ0.ELQe.ULf1(294308), lLQ0.ELQe.ULf1(294672), new bVak.tVal<SetOpacityInfo>(closure.hqy));
         }
@@ -276,11 +276,11 @@ namespace yIS3
                                             view = views.Current;
                                             string key;
                                             // The view key comes from the context unless PFrl() is
-                                            // an fyIY. In that case the view's Guid is formatted
+                                            // an MasterRootObject. In that case the view's Guid is formatted
                                             // with the given format string instead.
-                                            if (!(((wORE.RORG)action).PFrl() is MyI3.fyIY))
+                                            if (!(((wORE.RORG)action).PFrl() is MasterEvents.MasterRootObject))
                                             {
-                                                key = ((kyWe.nyWn)context).SyWP(view);
+                                                key = ((OutputGeneration.HtmlOutputGenerator)context).AdaptiveViewId(view);
                                             }
                                             else
                                             {

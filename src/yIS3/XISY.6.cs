@@ -10,7 +10,7 @@ namespace yIS3
         /// state, it falls back as shown below, and it writes nothing when the fallback rules find
         /// no image to use.
         /// </summary>
-        private static void WriteImageState(UVpG.nVp3 writer, kyWe.nyWn context, eI6b.FI6j widget, string propertyName, Quaratia.DocumentModel.Interaction.SetImageStatesInfo imageStates, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, COnD.eOn7 view = null)
+        private static void WriteImageState(UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context, eI6b.FI6j widget, string propertyName, Quaratia.DocumentModel.Interaction.SetImageStatesInfo imageStates, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, COnD.eOn7 view = null)
         {
             XISY.ahz closure = new XISY.ahz();
             closure.view = view;
@@ -107,7 +107,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteScrollToWidget(this Quaratia.DocumentModel.Interaction.IxScrollToWidgetAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteScrollToWidget(this Quaratia.DocumentModel.Interaction.IxScrollToWidgetAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             XISY.aia closure = new XISY.aia();
             closure.writer = writer;
@@ -131,7 +131,7 @@ namespace yIS3
             closure.writer.nVp0(new rVaK.dVau(closure.hrb));
         }
 
-        private static void WriteSetAdaptiveView(this Quaratia.DocumentModel.Interaction.IxSetAdaptiveViewAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteSetAdaptiveView(this Quaratia.DocumentModel.Interaction.IxSetAdaptiveViewAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             // The view id is written only when w1Ok returns one. A null id produces no field.
             string viewId = action.w1Ok();
@@ -141,7 +141,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteEnableDisableWidgets(this Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo> action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteEnableDisableWidgets(this Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo> action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             XISY.aib closure = new XISY.aib();
             closure.writer = writer;
@@ -167,7 +167,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteSetFocusOnWidget(this Quaratia.DocumentModel.Interaction.IxSetFocusOnWidgetAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteSetFocusOnWidget(this Quaratia.DocumentModel.Interaction.IxSetFocusOnWidgetAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             // The target paths are written before the select-text flag, so both land in the same
             // object.
@@ -175,7 +175,7 @@ namespace yIS3
             writer.BVp6(lLQ0.ELQe.ULf1(294936), action.SelectTextOnFocus, false);
         }
 
-        private static void WriteTargetPaths(Quaratia.DocumentModel.Interaction.IxDiagramObjectPathsAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteTargetPaths(Quaratia.DocumentModel.Interaction.IxDiagramObjectPathsAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             XISY.aic closure = new XISY.aic();
             closure.writer = writer;
@@ -208,7 +208,7 @@ namespace yIS3
             closure.writer.zVpZ<iygO.AygU>(targets, new bVak.tVal<iygO.AygU>(closure.hre));
         }
 
-        private static void WriteExpandCollapseTree(this Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo> action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteExpandCollapseTree(this Quaratia.DocumentModel.Interaction.IxPathInfoMapAction<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo> action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             XISY.aid closure = new XISY.aid();
             closure.writer = writer;
@@ -217,7 +217,7 @@ namespace yIS3
             OIux<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(closure.writer, action.ActualPathInfoMap, lLQ0.ELQe.ULf1(294960), lLQ0.ELQe.ULf1(294988), new bVak.tVal<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(closure.hrf));
         }
 
-        private static void WriteExpandCollapseTreeInfo(this Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo info, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteExpandCollapseTreeInfo(this Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo info, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             using (writer.aVpW())
             {
@@ -225,7 +225,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteModifyEditItems(this Quaratia.DocumentModel.Interaction.IxModifyDataSetEditItemsAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteModifyEditItems(this Quaratia.DocumentModel.Interaction.IxModifyDataSetEditItemsAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             string propertyName;
             // The property name depends on Add. The row-selection body is the same for add and
@@ -260,7 +260,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteAddItemsToDataSet(this Quaratia.DocumentModel.Interaction.IxAddItemsToDataSetAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteAddItemsToDataSet(this Quaratia.DocumentModel.Interaction.IxAddItemsToDataSetAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             writer.vLDT(lLQ0.ELQe.ULf1(295126), false);
             using (writer.tVpX())
@@ -288,7 +288,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteDeleteItemsFromDataSet(this Quaratia.DocumentModel.Interaction.IxDeleteItemsFromDataSetAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteDeleteItemsFromDataSet(this Quaratia.DocumentModel.Interaction.IxDeleteItemsFromDataSetAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             writer.vLDT(lLQ0.ELQe.ULf1(295160), false);
             using (writer.tVpX())
@@ -310,7 +310,7 @@ namespace yIS3
             }
         }
 
-        private static void WriteUpdateItemsInDataSet(this Quaratia.DocumentModel.Interaction.IxUpdateItemsInDataSetAction action, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteUpdateItemsInDataSet(this Quaratia.DocumentModel.Interaction.IxUpdateItemsInDataSetAction action, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             writer.vLDT(lLQ0.ELQe.ULf1(295204), false);
             using (writer.tVpX())
@@ -352,7 +352,7 @@ namespace yIS3
         /// The selection type is always written. The rule body is added only for Rule and RowIndex
         /// selections, and other types write the type alone.
         /// </summary>
-        private static void WriteRowSelection(this Quaratia.DocumentModel.Interaction.DataSetInfoWithRowSelection info, UVpG.nVp3 writer, kyWe.nyWn context)
+        private static void WriteRowSelection(this Quaratia.DocumentModel.Interaction.DataSetInfoWithRowSelection info, UVpG.nVp3 writer, OutputGeneration.HtmlOutputGenerator context)
         {
             writer.DVp7(lLQ0.ELQe.ULf1(220278), pIuk(info.SelectionType), false, false);
             if (info.SelectionType == Quaratia.DocumentModel.Interaction.ItemSelectionType.Rule)

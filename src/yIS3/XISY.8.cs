@@ -106,7 +106,7 @@ namespace yIS3
             var state = new aif();
             state.writer = (UVpG.nVp3)b;
             state.expr = (ArrayExpr)a;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             state.writer.nVp0(new rVaK.dVau(state.hri));
         }
 
@@ -115,7 +115,7 @@ namespace yIS3
             var state = new aig();
             state.writer = (UVpG.nVp3)b;
             state.expr = (BinaryExpr)a;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             state.writer.nVp0(new rVaK.dVau(state.hrk));
         }
 
@@ -124,7 +124,7 @@ namespace yIS3
             var state = new aih();
             state.writer = (UVpG.nVp3)b;
             state.expr = (Block)a;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             state.writer.nVp0(new rVaK.dVau(state.hrm));
         }
 
@@ -167,7 +167,7 @@ namespace yIS3
             var state = new aim();
             state.writer = (UVpG.nVp3)b;
             state.expr = (FCall)a;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             state.writer.nVp0(new rVaK.dVau(state.hrt));
         }
 
@@ -183,7 +183,7 @@ namespace yIS3
         {
             var state = new aio();
             state.writer = (UVpG.nVp3)b;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             // Rich text is written twice. The flattened string from ByuT goes into an attribute,
             // and the chunks parsed from the raw Text are written after the scope.
             c17M.P17A richText = (c17M.P17A)((LiteralExpr)a).LiteralValue;
@@ -233,7 +233,7 @@ namespace yIS3
         {
             var state = new aip();
             state.writer = (UVpG.nVp3)b;
-            state.hrc = (kyWe.nyWn)c;
+            state.hrc = (OutputGeneration.HtmlOutputGenerator)c;
             // Unlike rich text, the stored literal text is written as is, and the chunks are
             // parsed from that same string.
             string text = ((LiteralExpr)a).LiteralTextValue;
@@ -275,16 +275,16 @@ namespace yIS3
             using (writer.aVpW())
             {
                 writer.DVp7(lLQ0.ELQe.ULf1(296992), lLQ0.ELQe.ULf1(297164), false, false);
-                // When the owner returned by PFrl is a MyI3.fyIY, ViewId is written as stored.
-                // Otherwise it is first converted through c, so c must be a kyWe.nyWn on that
+                // When the owner returned by PFrl is a MasterEvents.MasterRootObject, ViewId is written as stored.
+                // Otherwise it is first converted through c, so c must be a OutputGeneration.HtmlOutputGenerator on that
                 // path.
-                if (((wORE.RORG)a).PFrl() is MyI3.fyIY)
+                if (((wORE.RORG)a).PFrl() is MasterEvents.MasterRootObject)
                 {
                     writer.vVp5(lLQ0.ELQe.ULf1(52506), literal.ViewId, false);
                 }
                 else
                 {
-                    writer.DVp7(lLQ0.ELQe.ULf1(52506), ((kyWe.nyWn)c).cyW6(literal.ViewId), false, false);
+                    writer.DVp7(lLQ0.ELQe.ULf1(52506), ((OutputGeneration.HtmlOutputGenerator)c).AdaptiveViewId(literal.ViewId), false, false);
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace yIS3
         {
             aiq scope = new aiq();
             scope.writer = (UVpG.nVp3)writer;
-            scope.hrc = (kyWe.nyWn)hrc;
+            scope.hrc = (OutputGeneration.HtmlOutputGenerator)hrc;
             UVpG.nVp3 output = scope.writer;
             // The object scope is closed in the finally block, so the object is closed even when
             // an unknown kind throws partway through.
@@ -244,7 +244,7 @@ namespace yIS3
             }
 
             UVpG.nVp3 output = (UVpG.nVp3)writer;
-            kyWe.nyWn map = (kyWe.nyWn)hrc;
+            OutputGeneration.HtmlOutputGenerator map = (OutputGeneration.HtmlOutputGenerator)hrc;
             // The lowered widget name becomes the property key of the cell object.
             output.vLDT(((string)widgetName).ToLower(), false);
             UVpG.nVp3.uIHJ cellScope = output.aVpW();
@@ -401,7 +401,7 @@ namespace yIS3
         {
             public TycJ.pyc8 ixMap;
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
         }
     }
 }

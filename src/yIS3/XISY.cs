@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using JsonWriter = UVpG.nVp3;
 using WidgetBase = eI6b.FI6j;
-using ExportContext = kyWe.nyWn;
+using ExportContext = OutputGeneration.HtmlOutputGenerator;
 using PanelStateItem = oyUQ.gyUo;
 using ModelObject = wORE.RORG;
-using GuidKeyedOwner = MyI3.fyIY;
+using GuidKeyedOwner = MasterEvents.MasterRootObject;
 using InteractionEvent = COnD.eOn7;
 using InteractionScope = JOzB.eOzi;
 using PropertyObject = CO4U.gO41;
@@ -235,7 +235,7 @@ namespace yIS3
 			{
 				// The event id is empty when fOvT holds for the event, so the key then ends in a
 				// bare "-".
-				string eventId = EventFunctions.fOvT(interactionEvent) ? "" : context.cyW6(interactionEvent.Id);
+				string eventId = EventFunctions.fOvT(interactionEvent) ? "" : context.AdaptiveViewId(interactionEvent.Id);
 				// A prefix, when present, leads the key with its own dash, e.g. "p-" + target +
 				// "-" + event id.
 				string prefixPart = StringFunctions.IsNullOrEmpty(prefix) ? "" : string.Concat(prefix, "-");
@@ -326,7 +326,7 @@ namespace yIS3
 						// Case keys are written as "D"-format GUIDs when the owner is a
 						// GuidKeyedOwner, otherwise mapped through the context; a null mapping
 						// drops that case.
-						string item = (((ModelObject)stateObject).PFrl() is GuidKeyedOwner) ? current.Key.ToString("D") : ((ExportContext)contextObject).cyW6(current.Key);
+						string item = (((ModelObject)stateObject).PFrl() is GuidKeyedOwner) ? current.Key.ToString("D") : ((ExportContext)contextObject).AdaptiveViewId(current.Key);
 						if (item != null)
 						{
 							writer.vLDT(item, false);

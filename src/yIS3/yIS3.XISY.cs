@@ -90,7 +90,7 @@ namespace yIS3
         private sealed class ahq
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hqk(MoveWidgetInfo x)
             {
@@ -102,7 +102,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public MoveWidgetInfo moveInfo;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             /// <summary>
             /// Writes the move type, then the X and Y values, then a nested settings object built
@@ -172,7 +172,7 @@ namespace yIS3
         private sealed class ahs
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hqq(RotateWidgetInfo x)
             {
@@ -184,7 +184,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public RotateWidgetInfo rotateInfo;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             /// <summary>
             /// Writes the rotate type, the degree and X and Y offset literals, the anchor, then
@@ -223,7 +223,7 @@ namespace yIS3
         private sealed class ahv
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hqv(SetPanelOrderInfo x)
             {
@@ -234,7 +234,7 @@ namespace yIS3
         private sealed class ahw
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hqw(SetWidgetSizeInfo x)
             {
@@ -246,7 +246,7 @@ namespace yIS3
         {
             public UVpG.nVp3 writer;
             public SetWidgetSizeInfo sizeInfo;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             /// <summary>
             /// Unlike the move, rotate and fade writers, resize writes easing and duration even
@@ -267,7 +267,7 @@ namespace yIS3
         private sealed class ahy
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hqy(SetOpacityInfo x)
             {
@@ -312,7 +312,7 @@ namespace yIS3
         private sealed class aib
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hrd(EnableDisableWidgetsInfo x)
             {
@@ -335,7 +335,7 @@ namespace yIS3
         private sealed class aid
         {
             public UVpG.nVp3 writer;
-            public kyWe.nyWn hrc;
+            public OutputGeneration.HtmlOutputGenerator hrc;
 
             internal void hrf(ExpandCollapseTreeInfo x)
             {

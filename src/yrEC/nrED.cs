@@ -1476,7 +1476,7 @@ namespace yrEC
             {
                 jrdr.Info.CloseOnClickOutside = false;
             }
-            SOWk.CacheableImageSource? image = FcC7.kcCk.pcRM(true);
+            SOWk.CacheableImageSource? image = global::Quaratia.Client.DiagramEditing.Helpers.ReadWriteHelpers.PickImage(true);
             if (jrdr.Info != null)
             {
                 jrdr.Info.CloseOnClickOutside = true;
@@ -1553,13 +1553,13 @@ namespace yrEC
             if (boldButton != null)
             {
                 boldButton.eOI3(typeface.Bold, typeface.mAhW());
-                boldButton.nO94(SMtk.XMta.Bold(Capabilities) && typeface.XAoI());
+                boldButton.nO94(StyleSupport.CapabilityExtensions.Bold(Capabilities) && typeface.XAoI());
             }
             oOIL.zOIq italicButton = crtz.GetKeyFromValue(PName.ITALIC);
             if (italicButton != null)
             {
                 italicButton.eOI3(typeface.Italic, typeface.zAod);
-                italicButton.nO94(SMtk.XMta.Italic(Capabilities) && typeface.KAoO());
+                italicButton.nO94(StyleSupport.CapabilityExtensions.Italic(Capabilities) && typeface.KAoO());
             }
             refreshingTypeface = false;
         }
@@ -1664,7 +1664,7 @@ namespace yrEC
             // the dropdown stays disabled.
             IEnumerable<gAm5.fAmP> typefaces = !fontName.Indeterminate ? gAm5.fAmP.XAm4(fontName.Value) : gAm5.fAmP.lAhx();
             typefaceDropDown.Items = typefaces;
-            typefaceDropDown.nO94(SMtk.XMta.FontFamily(Capabilities) && !fontName.Indeterminate);
+            typefaceDropDown.nO94(StyleSupport.CapabilityExtensions.FontFamily(Capabilities) && !fontName.Indeterminate);
         }
 
         /// <summary>
@@ -1886,10 +1886,10 @@ namespace yrEC
                 switch (property)
                 {
                     case PName.BOLD:
-                        button.nO94(SMtk.XMta.Bold(Capabilities) && Controller.Style.Typeface.XAoI());
+                        button.nO94(StyleSupport.CapabilityExtensions.Bold(Capabilities) && Controller.Style.Typeface.XAoI());
                         continue;
                     case PName.ITALIC:
-                        button.nO94(SMtk.XMta.Italic(Capabilities) && Controller.Style.Typeface.KAoO());
+                        button.nO94(StyleSupport.CapabilityExtensions.Italic(Capabilities) && Controller.Style.Typeface.KAoO());
                         continue;
                     case PName.FORE_GROUND_FILL:
                         colorPickers[property].W5o(true);

@@ -68,7 +68,7 @@ namespace yrjO
 				this.RemoveStaleLogins();
 				return;
 			}
-			WUxI.mUxV login = yUsD.YUs7.NU9U(e.vUsl().Value);
+			Accounts.LoginAccount login = yUsD.YUs7.NU9U(e.vUsl().Value);
 			List<Pglm.Cgld.YVMi> removed;
 			if (this.libraries.TryRemove(login.UserId, out removed))
 			{
@@ -83,8 +83,8 @@ namespace yrjO
 			List<Guid> userIds = eVaz.mVap.lVD1<Guid>(eVaz.mVap.gVkc<Guid>(this.libraries.Keys, (Guid id) => CloudLibsPool.IsHostLib(id)));
 			foreach (Guid userId in userIds)
 			{
-				WUxI.mUxV login = yUsD.YUs7.IU9x(userId, true);
-				if (login != null && login.QUx4())
+				Accounts.LoginAccount login = yUsD.YUs7.IU9x(userId, true);
+				if (login != null && login.HasLogin())
 				{
 					continue;
 				}
@@ -107,15 +107,15 @@ namespace yrjO
 			this.RemoveStaleLogins();
 			// Only signed-in accounts with no load already running are started, so repeated load
 			// requests do not duplicate fetches.
-			foreach (WUxI.mUxV login in eVaz.mVap.CVkx<WUxI.mUxV>(yUsD.YUs7.bUHt(), this.CanLoad))
+			foreach (Accounts.LoginAccount login in eVaz.mVap.CVkx<Accounts.LoginAccount>(yUsD.YUs7.bUHt(), this.CanLoad))
 			{
 				this.loadTasks.TryAdd(login.UserId, this.LoadLibraries(login));
 			}
 		}
 
-		private bool CanLoad(WUxI.mUxV login)
+		private bool CanLoad(Accounts.LoginAccount login)
 		{
-			return login.QUx4() && !this.loadTasks.ContainsKey(login.UserId);
+			return login.HasLogin() && !this.loadTasks.ContainsKey(login.UserId);
 		}
 
 		private Task LoadHostLibraries()
@@ -194,7 +194,7 @@ namespace yrjO
 			}
 		}
 
-		private Task LoadLibraries(WUxI.mUxV login)
+		private Task LoadLibraries(Accounts.LoginAccount login)
 		{
 			return Task.Run(delegate()
 			{
@@ -204,8 +204,8 @@ namespace yrjO
 					// signed in, the load ends without touching the pane.
 					if (login.UserId == Guid.Empty)
 					{
-						login.YUxs();
-						if (!login.QUx4() || login.UserId == Guid.Empty)
+						login.Login();
+						if (!login.HasLogin() || login.UserId == Guid.Empty)
 						{
 							return;
 						}
@@ -214,7 +214,7 @@ namespace yrjO
 					// signs out or switches account while the fetch runs.
 					Guid userId = login.UserId;
 					List<Pglm.Cgld.YVMi> list = this.FetchLibraries(login);
-					if (login.QUx4() && userId == login.UserId)
+					if (login.HasLogin() && userId == login.UserId)
 					{
 						this.UpdateLibraries(userId, list);
 					}
@@ -279,7 +279,7 @@ namespace yrjO
 			}), true);
 		}
 
-		private List<Pglm.Cgld.YVMi> FetchLibraries(WUxI.mUxV login)
+		private List<Pglm.Cgld.YVMi> FetchLibraries(Accounts.LoginAccount login)
 		{
 			List<Pglm.Cgld.YVMi> list = new List<Pglm.Cgld.YVMi>();
 			VVJB.cVJj<string, object> metaData;
@@ -389,7 +389,7 @@ namespace yrjO
 			{
 				return;
 			}
-			WUxI.mUxV login = null;
+			Accounts.LoginAccount login = null;
 			ErTo.KrTh header;
 			if (forQuaratiaHosted)
 			{
@@ -398,12 +398,12 @@ namespace yrjO
 			else
 			{
 				login = yUsD.YUs7.IU9x(userId, true);
-				if (login == null || !login.QUx4())
+				if (login == null || !login.HasLogin())
 				{
 					return;
 				}
 				// Such logins share the host header instead of getting a header of their own.
-				if (login.uUxP())
+				if (login.IsQuaratiaLogin())
 				{
 					header = this.hostLibsHeader;
 				}

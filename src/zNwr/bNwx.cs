@@ -306,7 +306,7 @@ namespace zNwr
             }
             else
             {
-                fragment = new MyI3.fyIY((uODH.DOD9)File.gyor(), (eOKA.DOKO)null);
+                fragment = new MasterEvents.MasterRootObject((uODH.DOD9)File.gyor(), (eOKA.DOKO)null);
             }
 
             fragment.sOan(a.PackageId);

@@ -7,17 +7,17 @@ namespace zyup
         	Quaratia.DocumentModel.Objects.SelectionButton button = default;
         	button = (Quaratia.DocumentModel.Objects.SelectionButton)widget;
         	Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceObject = default;
-        	referenceObject = ((kyWe.nyWn)context).ayZG();
+        	referenceObject = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
         	COnD.eOn7 currentAdaptive = (object)referenceObject != null ? referenceObject.CurrentView : null;
         	if ((object)currentAdaptive == null) {
-        	 currentAdaptive = ((kyWe.nyWn)context).CurrentAdaptiveView;
+        	 currentAdaptive = ((OutputGeneration.HtmlOutputGenerator)context).CurrentAdaptiveView;
         	}
         	// A default adaptive view is treated as no view, so state lookups below fall back to
         	// the widget's base definition.
         	if (currentAdaptive != null && currentAdaptive.Default)
         	 currentAdaptive = null;
-        	string origInstanceID = ((kyWe.nyWn)context).HyWR(button);
-        	string styleId = ((kyWe.nyWn)context).CyZi();
+        	string origInstanceID = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(button);
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
         	jyKL(button, context, false, false);
         	// Everything inside this scope is measured with the scope active. The Normal styles
         	// and every state pass therefore share the same location and field ids.
@@ -28,8 +28,8 @@ namespace zyup
         		var boxFieldId = origInstanceID + lLQ0.ELQe.ULf1(323768);
         		global::Geometry.Rect boxLocation;
         		VyKE(button, context, origInstanceID, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, out boxLocation);
-        		((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, boxLocation, 0.0, 1.0, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
-        		((kyWe.nyWn)context).tyXX().Cy0y(origInstanceID, locationPt, 0.0, button.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, boxLocation, 0.0, 1.0, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(origInstanceID, locationPt, 0.0, button.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         		// Only states that RIPP resolves for this widget and view are exported. States
         		// that return null produce no style rules at all.
         		foreach (Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls, new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, bool>((Quaratia.Platform.ObjectPersistanceContext.IxStyleState candidate) => {
@@ -40,8 +40,8 @@ namespace zyup
         		 // normal look.
         		 using (button.RIPP(state, currentAdaptive, true, false)) {
         		  VyKE(button, context, origInstanceID, state, out boxLocation);
-        		  ((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, boxLocation, 0.0, 1.0, styleId, state, null);
-        		  ((kyWe.nyWn)context).tyXX().Cy0y(origInstanceID, locationPt, 0.0, button.Opacity, styleId, state, null);
+        		  ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, boxLocation, 0.0, 1.0, styleId, state, null);
+        		  ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(origInstanceID, locationPt, 0.0, button.Opacity, styleId, state, null);
         		 }
         		}
         	}
@@ -50,36 +50,36 @@ namespace zyup
         	string link_style_id = null, frame_instance_id = null;
         	// Frames get one style rule keyed by instance id plus style id. No per-state pass is
         	// made.
-        	frame_instance_id = Fyuz(((kyWe.nyWn)context).HyWR((eI6b.FI6j)frame));
-        	link_style_id = ((kyWe.nyWn)context).CyZi();
-        	((kyWe.nyWn)context).tyXX().ey0M(frame_instance_id + lLQ0.ELQe.ULf1(1512) + link_style_id, Sy0I.Fy0V.dy0o(frame).mA4m(), 0, 1, null, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, ((Quaratia.DocumentModel.Objects.InlineFrame)frame).ShowBorder, false);
+        	frame_instance_id = Fyuz(((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)frame));
+        	link_style_id = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(frame_instance_id + lLQ0.ELQe.ULf1(1512) + link_style_id, Sy0I.Fy0V.dy0o(frame).mA4m(), 0, 1, null, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, ((Quaratia.DocumentModel.Objects.InlineFrame)frame).ShowBorder, false);
         }
         public static void UyKA(this object widget, object context) {
         	Quaratia.DocumentModel.Objects.PlainTextObject pto = (Quaratia.DocumentModel.Objects.PlainTextObject)widget;
-        	Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceObject = ((kyWe.nyWn)context).ayZG();
+        	Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceObject = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
         	COnD.eOn7 currentAdaptive = (object)referenceObject == null ? null : referenceObject.CurrentView;
         	if ((object)currentAdaptive == null) {
-        	 currentAdaptive = ((kyWe.nyWn)context).CurrentAdaptiveView;
+        	 currentAdaptive = ((OutputGeneration.HtmlOutputGenerator)context).CurrentAdaptiveView;
         	}
         	if (currentAdaptive != null && currentAdaptive.Default)
         	 currentAdaptive = null;
         	// The text is hidden only when the widget isn't shown in the current view, it isn't
         	// inside a reference object, and GyZr is false. Even hidden, its box and container
         	// styles are still written.
-        	bool isHidden = !pto.oIP5(currentAdaptive) && referenceObject == null && !((kyWe.nyWn)context).GyZr();
-        	string instanceId = ((kyWe.nyWn)context).HyWR(pto);
+        	bool isHidden = !pto.oIP5(currentAdaptive) && referenceObject == null && !((OutputGeneration.HtmlOutputGenerator)context).GyZr();
+        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(pto);
         	var boxFieldId = instanceId + lLQ0.ELQe.ULf1(323768);
         	var textFieldId = instanceId + lLQ0.ELQe.ULf1(329802);
-        	string styleId = ((kyWe.nyWn)context).CyZi();
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
         	// The result is read once and reused for every state. A state cannot switch a widget
         	// between field output and Ay0s output.
         	bool showField = pto.ULPs(false);
         	double rotation = pto.Rotation;
         	global::Geometry.Rect locationPt = pto.Rect;
-        	((kyWe.nyWn)context).tyXX().Xy0t(pto, Fyuz(instanceId), (kyWe.nyWn)context, showField, locationPt.mA4m(), styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Xy0t(pto, Fyuz(instanceId), (OutputGeneration.HtmlOutputGenerator)context, showField, locationPt.mA4m(), styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
         	if (!showField)
         	{
-        		((kyWe.nyWn)context).tyXX().Ay0s(textFieldId, pto.xI4u(), pto, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, styleId);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ay0s(textFieldId, pto.xI4u(), pto, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, styleId);
         	}
         	else
         	{
@@ -87,27 +87,27 @@ namespace zyup
         		// every state keeps the same set of ids.
         		if (!isHidden)
         			DyKp(pto, context, instanceId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
-        		((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, pto.dIPB(((kyWe.nyWn)context).pyZL(), true, false) + locationPt.Size, 0.0, pto.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, pto.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false) + locationPt.Size, 0.0, pto.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         	}
-        	((kyWe.nyWn)context).tyXX().Cy0y(instanceId, Sy0I.Fy0V.dy0o(pto), rotation, pto.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(instanceId, Sy0I.Fy0V.dy0o(pto), rotation, pto.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         	foreach (Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls, new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, bool>((Quaratia.Platform.ObjectPersistanceContext.IxStyleState candidate) => {
         		return pto.RIPP(candidate, currentAdaptive, true, false) != null;
         	})))
         	{
         		using (pto.RIPP(state, currentAdaptive, true, false))
         		{
-        			((kyWe.nyWn)context).tyXX().Xy0t(pto, Fyuz(instanceId), (kyWe.nyWn)context, showField, locationPt.mA4m(), styleId, state);
+        			((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Xy0t(pto, Fyuz(instanceId), (OutputGeneration.HtmlOutputGenerator)context, showField, locationPt.mA4m(), styleId, state);
         			if (!showField)
         			{
-        				((kyWe.nyWn)context).tyXX().Ay0s(textFieldId, pto.xI4u(), pto, state, styleId);
+        				((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ay0s(textFieldId, pto.xI4u(), pto, state, styleId);
         			}
         			else
         			{
         				if (!isHidden)
         					DyKp(pto, context, instanceId, state);
-        				((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, pto.dIPB(((kyWe.nyWn)context).pyZL(), true, false) + locationPt.Size, 0.0, pto.Opacity, styleId, state, null);
+        				((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, pto.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false) + locationPt.Size, 0.0, pto.Opacity, styleId, state, null);
         			}
-        			((kyWe.nyWn)context).tyXX().Cy0y(instanceId, Sy0I.Fy0V.dy0o(pto), rotation, pto.Opacity, styleId, state, null);
+        			((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(instanceId, Sy0I.Fy0V.dy0o(pto), rotation, pto.Opacity, styleId, state, null);
         		}
         	}
         }
@@ -115,30 +115,30 @@ namespace zyup
         	Quaratia.DocumentModel.Objects.TextRectObject shape = default;
         	shape = (Quaratia.DocumentModel.Objects.TextRectObject)widget;
         	Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceObject = default;
-        	referenceObject = ((kyWe.nyWn)context).ayZG();
+        	referenceObject = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
         	COnD.eOn7 currentAdaptive = null;
         	if ((object)referenceObject != null) {
         		currentAdaptive = referenceObject.CurrentView;
         	}
         	if ((object)currentAdaptive == null) {
-        		currentAdaptive = ((kyWe.nyWn)context).CurrentAdaptiveView;
+        		currentAdaptive = ((OutputGeneration.HtmlOutputGenerator)context).CurrentAdaptiveView;
         	}
         	if (currentAdaptive != null)
         	 if (currentAdaptive.Default)
         	  currentAdaptive = null;
         	// Unlike the plain-text case, hiding also requires that oySV holds exactly one entry.
         	// With zero or several entries, the shape is treated as visible.
-        	bool isHidden = !shape.oIP5(currentAdaptive) && referenceObject == null && eVaz.mVap.Count<string>((ICollection<string>)((kyWe.nyWn)context).oySV) == 1;
-        	string instanceId = ((kyWe.nyWn)context).HyWR(shape);
+        	bool isHidden = !shape.oIP5(currentAdaptive) && referenceObject == null && eVaz.mVap.Count<string>((ICollection<string>)((OutputGeneration.HtmlOutputGenerator)context).oySV) == 1;
+        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(shape);
         	var boxFieldId = instanceId + lLQ0.ELQe.ULf1(323768);
         	var textFieldId = instanceId + lLQ0.ELQe.ULf1(329802);
-        	string styleId = ((kyWe.nyWn)context).CyZi();
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
         	Quaratia.DocumentModel.Objects.VectorShape labelPlacementOwnerShape = default;
         	labelPlacementOwnerShape = shape as Quaratia.DocumentModel.Objects.VectorShape;
         	bool hasPlacedLabels = labelPlacementOwnerShape != null && labelPlacementOwnerShape.rypD(false);
         	// A shape with placed labels is always exported as a field, whatever ULPs would
         	// return.
-        	bool showField = hasPlacedLabels || shape.ULPs(false, (kyWe.nyWn)context);
+        	bool showField = hasPlacedLabels || shape.ULPs(false, (OutputGeneration.HtmlOutputGenerator)context);
         	double rotation = default;
         	rotation = shape.Rotation;
         	global::Geometry.Rect locationPt = default;
@@ -151,7 +151,7 @@ namespace zyup
         	List<FA45.EA4P> labelPlacements = new List<FA45.EA4P>();
         	double opacityFactor = 1.0;
         	if (!showField) {
-        		((kyWe.nyWn)context).tyXX().Ay0s(textFieldId, shape.xI4u(), shape, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, styleId);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ay0s(textFieldId, shape.xI4u(), shape, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, styleId);
         	} else {
         		// BorderFill is captured before label processing and put back afterwards, because
         		// the calls in between may change it.
@@ -165,7 +165,7 @@ namespace zyup
         		if (!isHidden) {
         			DyKp(shape, context, instanceId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
         		}
-        		((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, shape.dIPB(((kyWe.nyWn)context).pyZL(), true, false) + locationPt.Size, 0.0, shape.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, shape.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false) + locationPt.Size, 0.0, shape.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         		if (hasPlacedLabels) {
         			// This must run before Q1xj is read so the placements are current.
         			labelPlacementOwnerShape.wypn();
@@ -186,7 +186,7 @@ namespace zyup
         			labelPlacementOwnerShape.BorderFill = borderFill;
         		}
         	}
-        	((kyWe.nyWn)context).tyXX().Cy0y(instanceId, Sy0I.Fy0V.dy0o(shape), rotation, shape.Opacity * opacityFactor, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(instanceId, Sy0I.Fy0V.dy0o(shape), rotation, shape.Opacity * opacityFactor, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         	foreach (Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls, new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, bool>((Quaratia.Platform.ObjectPersistanceContext.IxStyleState candidate) => {
         		return shape.RIPP(candidate, currentAdaptive, true, false) != null;
         	})))
@@ -194,12 +194,12 @@ namespace zyup
         		using (shape.RIPP(state, currentAdaptive, true, false))
         		{
         			if (!showField) {
-        				((kyWe.nyWn)context).tyXX().Ay0s(textFieldId, shape.xI4u(), shape, state, styleId);
+        				((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ay0s(textFieldId, shape.xI4u(), shape, state, styleId);
         			} else {
         				if (!isHidden) {
         					DyKp(shape, context, instanceId, state);
         				}
-        				((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, shape.dIPB(((kyWe.nyWn)context).pyZL(), true, false) + locationPt.Size, 0.0, shape.Opacity, styleId, state, null);
+        				((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(boxFieldId, shape.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false) + locationPt.Size, 0.0, shape.Opacity, styleId, state, null);
         				// State passes reuse the placements computed in the Normal pass. The
         				// rotation transform is not applied again here.
         				if (hasPlacedLabels) {
@@ -215,7 +215,7 @@ namespace zyup
         					ByKq(labelPlacementOwnerShape, context, instanceId, styleId, state, labelPlacements, statePoints);
         				}
         			}
-        			((kyWe.nyWn)context).tyXX().Cy0y(instanceId, Sy0I.Fy0V.dy0o(shape), rotation, shape.Opacity, styleId, state, null);
+        			((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(instanceId, Sy0I.Fy0V.dy0o(shape), rotation, shape.Opacity, styleId, state, null);
         		}
         	}
         	// Called after all state passes, with different flags than in the button export.
@@ -235,7 +235,7 @@ namespace zyup
         	// Padding is passed in top, right, bottom, left order, the same order as the CSS
         	// shorthand.
         	textStyles[lLQ0.ELQe.ULf1(323990)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] { padding.Top, padding.Right, padding.Bottom, padding.Left });
-        	((kyWe.nyWn)context).tyXX().ky0U(instanceId, false, ((kyWe.nyWn)context).CyZi(), textStyles);
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0U(instanceId, false, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), textStyles);
         }
         /// <summary>
         /// Writes a label element and a label-text element for each placement, indexed from 0. When
@@ -246,7 +246,7 @@ namespace zyup
         	string[] labelIds = new string[placements.Count];
         	// Explicit points already give absolute text positions, so no shape offset is added to
         	// them.
-        	global::Geometry.Rect offset = points != null ? global::Geometry.Rect.NaN : ((eI6b.FI6j)shape).dIPB(((kyWe.nyWn)context).pyZL(), false, true);
+        	global::Geometry.Rect offset = points != null ? global::Geometry.Rect.NaN : ((eI6b.FI6j)shape).dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, false, true);
         	foreach (FA45.EA4P placement in placements)
         	{
         		labelIds[index] = (string)instanceId + string.Format(lLQ0.ELQe.ULf1(290896), index);
@@ -258,8 +258,8 @@ namespace zyup
         		// The difference between text and label is rotated back by the placement rotation,
         		// so the offset is expressed in the label's own unrotated frame.
         		global::Quaratia.Geometry.Vector2D textOffset = eAZd.PAZt.Rotate(textPlacement.rFN8() - labelPlacement.rFN8(), -placement.Rotation);
-        		((kyWe.nyWn)context).tyXX().Cy0y(labelIds[index], labelPlacement.UA8i(), placement.Rotation, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
-        		((kyWe.nyWn)context).tyXX().Cy0y(labelIds[index] + lLQ0.ELQe.ULf1(323768), textPlacement.UA8i().YA50(textOffset), 0.0, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(labelIds[index], labelPlacement.UA8i(), placement.Rotation, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
+        		((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(labelIds[index] + lLQ0.ELQe.ULf1(323768), textPlacement.UA8i().YA50(textOffset), 0.0, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
         		++index;
         	}
         }

@@ -15,7 +15,7 @@ namespace zyup
         {
             var scope = new aqb();
             scope.pto = (PlainTextObject)widget;
-            var reference = ((kyWe.nyWn)context).ayZG();
+            var reference = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
             // A default view counts as no view, so styles are resolved without a view override.
             scope.viewToRender = reference != null ? reference.CurrentView : null;
             if (scope.viewToRender != null && scope.viewToRender.Default)
@@ -28,18 +28,18 @@ namespace zyup
             // current-state choice.
             scope.pto.Disabled = false;
             double rotation = scope.pto.Rotation;
-            bool hasStates = scope.pto.ULPs(!((kyWe.nyWn)context).VyZo());
+            bool hasStates = scope.pto.ULPs(!((OutputGeneration.HtmlOutputGenerator)context).VyZo());
             var bounds = scope.pto.xI4u();
 
             using (scope.pto.RIPP(IxStyleState.Normal, scope.viewToRender, true, false))
             {
-                ((kyWe.nyWn)context).tyXX().Xy0t(scope.pto, Fyuz(id), (kyWe.nyWn)context, hasStates, bounds.mA4m(), "", IxStyleState.Normal);
+                ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Xy0t(scope.pto, Fyuz(id), (OutputGeneration.HtmlOutputGenerator)context, hasStates, bounds.mA4m(), "", IxStyleState.Normal);
                 foreach (var state in eVaz.mVap.CVkx(vyls, new LVaf.gVah<IxStyleState, bool>(scope.jej)))
                 {
                     using (scope.pto.RIPP(state, scope.viewToRender, true, false))
                     using (scope.pto.tI62(0d))
                     {
-                        ((kyWe.nyWn)context).tyXX().Xy0t(scope.pto, Fyuz(id), (kyWe.nyWn)context, hasStates, bounds.mA4m(), "", state);
+                        ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Xy0t(scope.pto, Fyuz(id), (OutputGeneration.HtmlOutputGenerator)context, hasStates, bounds.mA4m(), "", state);
                     }
                 }
 
@@ -52,17 +52,17 @@ namespace zyup
                     // flag, not from the cleared one.
                     IxStyleState currentState = SyKx(scope.pto.Selected, scope.pto.Error, disabled);
                     string currentHtml = null;
-                    var offset = scope.pto.dIPB(((kyWe.nyWn)context).pyZL(), true, false);
+                    var offset = scope.pto.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false);
                     using (scope.pto.RIPP(IxStyleState.Normal, scope.viewToRender, true, false))
                     {
-                        ((kyWe.nyWn)context).tyXX().ey0M(suffixedId, offset + scope.pto.Rect.Size, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+                        ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(suffixedId, offset + scope.pto.Rect.Size, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
                         // Normal HTML is the fallback; it is replaced only when one of the looped
                         // states equals the current state.
                         currentHtml = DyKp(scope.pto, context, id, IxStyleState.Normal);
                     }
 
-                    ((kyWe.nyWn)context).tyXX().ey0M((string)id, bounds, rotation, scope.pto.Opacity, scope.pto, null, null, false, default(FrameScrollBars), false, true);
-                    ((kyWe.nyWn)context).QyXe().nySm((string)id, ((kyWe.nyWn)context).qyW0(scope.pto, disabled, scope.pto.Selected, false), scope.pto.Name, scope.pto.ToolTip, JylU(scope.pto), TyKt(context, scope.pto.SelectedStyleGroup), false, fyKf(bounds, ((kyWe.nyWn)context).tyXX().Fy0p(), true, null));
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M((string)id, bounds, rotation, scope.pto.Opacity, scope.pto, null, null, false, default(FrameScrollBars), false, true);
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().nySm((string)id, ((OutputGeneration.HtmlOutputGenerator)context).qyW0(scope.pto, disabled, scope.pto.Selected, false), scope.pto.Name, scope.pto.ToolTip, JylU(scope.pto), TyKt(context, scope.pto.SelectedStyleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
 
                     foreach (var state in eVaz.mVap.CVkx(vyls, new LVaf.gVah<IxStyleState, bool>(scope.jek)))
                     {
@@ -73,13 +73,13 @@ namespace zyup
                             // only the one matching the current state is kept.
                             if (currentState == state)
                                 currentHtml = stateHtml;
-                            var stateOffset = scope.pto.dIPB(((kyWe.nyWn)context).pyZL(), true, false);
-                            ((kyWe.nyWn)context).tyXX().Cy0y(suffixedId, stateOffset + scope.pto.Rect.Size, 0d, 1d, "", state, null);
-                            ((kyWe.nyWn)context).tyXX().Cy0y((string)id, bounds, scope.pto.Rotation, scope.pto.Opacity, "", state, null);
+                            var stateOffset = scope.pto.dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false);
+                            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(suffixedId, stateOffset + scope.pto.Rect.Size, 0d, 1d, "", state, null);
+                            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y((string)id, bounds, scope.pto.Rotation, scope.pto.Opacity, "", state, null);
                         }
                     }
 
-                    ((kyWe.nyWn)context).QyXe().BySW(suffixedId, currentHtml, "", lLQ0.ELQe.ULf1(329844) + (((kyWe.nyWn)context).tyXX().EyWr() ? suffixedId : ""));
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().BySW(suffixedId, currentHtml, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
                 }
                 else
                 {
@@ -92,7 +92,7 @@ namespace zyup
 
         private static void ByK3(object context)
         {
-            ((kyWe.nyWn)context).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator)context).QyXe().aySh();
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace zyup
         {
             var scope = new aqc();
             scope.box = (SelectionButton)widget;
-            var reference = ((kyWe.nyWn)context).ayZG();
+            var reference = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
             scope.viewToRender = reference != null ? reference.CurrentView : null;
             if (scope.viewToRender != null && scope.viewToRender.Default)
                 scope.viewToRender = null;
@@ -120,7 +120,7 @@ namespace zyup
 
             using (scope.box.ny8T(false, false))
             {
-                string id = ((kyWe.nyWn)context).HyWR(scope.box);
+                string id = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(scope.box);
                 var bounds = scope.box.xI4u();
                 string inputId = Fyuz(id);
                 string suffixedId = id + lLQ0.ELQe.ULf1(323768);
@@ -131,18 +131,18 @@ namespace zyup
                     // A radio button takes its style group from RadioGroup, so buttons of one
                     // radio group share selection styling.
                     string styleGroup = radio == null ? scope.box.SelectedStyleGroup : radio.RadioGroup;
-                    ((kyWe.nyWn)context).QyXe().nySm(id, ((kyWe.nyWn)context).qyW0(scope.box, disabled, selected, scope.box.Error), scope.box.Name, scope.box.ToolTip, JylU(scope.box), TyKt(context, styleGroup), false, fyKf(bounds, ((kyWe.nyWn)context).tyXX().Fy0p(), true, null));
-                    ((kyWe.nyWn)context).QyXe().UySf(inputId);
-                    ((kyWe.nyWn)context).tyXX().Iy0O(id);
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)context).qyW0(scope.box, disabled, selected, scope.box.Error), scope.box.Name, scope.box.ToolTip, JylU(scope.box), TyKt(context, styleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().UySf(inputId);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Iy0O(id);
 
                     using (scope.box.RIPP(IxStyleState.Normal, scope.viewToRender, true, false))
                     {
                         global::Geometry.Rect normalBounds;
                         normalHtml = VyKE(scope.box, context, id, IxStyleState.Normal, out normalBounds);
-                        ((kyWe.nyWn)context).tyXX().ey0M(suffixedId, normalBounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+                        ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(suffixedId, normalBounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
                     }
 
-                    ((kyWe.nyWn)context).tyXX().ey0M(id, bounds, 0d, scope.box.Opacity, scope.box, null, null, false, default(FrameScrollBars), false, true);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(id, bounds, 0d, scope.box.Opacity, scope.box, null, null, false, default(FrameScrollBars), false, true);
 
                     foreach (var state in eVaz.mVap.CVkx(vyls, new LVaf.gVah<IxStyleState, bool>(scope.jem)))
                     {
@@ -154,8 +154,8 @@ namespace zyup
                                 currentHtml = stateHtml;
                             if (state == IxStyleState.Selected)
                                 selectedHtml = stateHtml;
-                            ((kyWe.nyWn)context).tyXX().Cy0y(suffixedId, stateBounds, 0d, 1d, "", state, null);
-                            ((kyWe.nyWn)context).tyXX().Cy0y(id, bounds, 0d, scope.box.Opacity, "", state, null);
+                            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(suffixedId, stateBounds, 0d, 1d, "", state, null);
+                            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(id, bounds, 0d, scope.box.Opacity, "", state, null);
                         }
                     }
 
@@ -163,9 +163,9 @@ namespace zyup
                     // Selected variant when the box is selected, else to Normal; selectedHtml may
                     // itself be null when Selected was not among the looped states.
                     string html = currentHtml ?? (selected ? selectedHtml : normalHtml);
-                    ((kyWe.nyWn)context).QyXe().BySW(suffixedId, html, "", lLQ0.ELQe.ULf1(329844) + (((kyWe.nyWn)context).tyXX().EyWr() ? suffixedId : ""));
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().BySW(suffixedId, html, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
                     KyKe(scope.box, context, false);
-                    ((kyWe.nyWn)context).QyXe().NySv();
+                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().NySv();
 
                     if (radio != null)
                     {
@@ -173,7 +173,7 @@ namespace zyup
                         // a group of its own.
                         if (string.IsNullOrEmpty(radio.RadioGroup))
                         {
-                            groupName = ((kyWe.nyWn)context).QyXe().eySB(id);
+                            groupName = ((OutputGeneration.HtmlOutputGenerator)context).QyXe().eySB(id);
                         }
                         else
                         {
@@ -181,19 +181,19 @@ namespace zyup
                             // Isolation suffixes are appended in this order, first the referenced
                             // component's suffix, then a separator and a number, so the same group
                             // name in different components yields different names.
-                            if (((kyWe.nyWn)context).ayZG() != null && ((kyWe.nyWn)context).ayZG().IsolateRadioGroups)
-                                groupName = groupName + ((kyWe.nyWn)context).dyZw();
-                            if (((kyWe.nyWn)context).VyZo() && ((kyWe.nyWn)context).myZd().IsolateRadioGroups)
-                                groupName = groupName + lLQ0.ELQe.ULf1(18804) + ((kyWe.nyWn)context).eyZA().ToString();
+                            if (((OutputGeneration.HtmlOutputGenerator)context).CurrentReference != null && ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference.IsolateRadioGroups)
+                                groupName = groupName + ((OutputGeneration.HtmlOutputGenerator)context).dyZw();
+                            if (((OutputGeneration.HtmlOutputGenerator)context).VyZo() && ((OutputGeneration.HtmlOutputGenerator)context).myZd().IsolateRadioGroups)
+                                groupName = groupName + lLQ0.ELQe.ULf1(18804) + ((OutputGeneration.HtmlOutputGenerator)context).eyZA().ToString();
                         }
                     }
                 }
 
                 string inputType = scope.box is RadioButton ? lLQ0.ELQe.ULf1(329876) : lLQ0.ELQe.ULf1(329856);
-                string labelFor = ((kyWe.nyWn)context).tyXX().EyWr() ? inputId : "";
-                ((kyWe.nyWn)context).QyXe().GyS3(inputId, inputType, inputType, labelFor, null, scope.box.ToolTip, false, false, int.MaxValue, selected, groupName);
-                ((kyWe.nyWn)context).tyXX().ey0M(inputId, global::Geometry.Rect.Empty, 0d, 0d, null, null, null, false, default(FrameScrollBars), false, false);
-                ((kyWe.nyWn)context).QyXe().aySh();
+                string labelFor = ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? inputId : "";
+                ((OutputGeneration.HtmlOutputGenerator)context).QyXe().GyS3(inputId, inputType, inputType, labelFor, null, scope.box.ToolTip, false, false, int.MaxValue, selected, groupName);
+                ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(inputId, global::Geometry.Rect.Empty, 0d, 0d, null, null, null, false, default(FrameScrollBars), false, false);
+                ((OutputGeneration.HtmlOutputGenerator)context).QyXe().aySh();
             }
         }
 
@@ -207,7 +207,7 @@ namespace zyup
             global::Geometry.Rect innerBounds;
             // The returned bounds are the input bounds relative to the widget, shifted by the
             // widget's offset in the page.
-            bounds = UyKw(widget, out innerBounds) + ((eI6b.FI6j)widget).dIPB(((kyWe.nyWn)context).pyZL(), true, false);
+            bounds = UyKw(widget, out innerBounds) + ((eI6b.FI6j)widget).dIPB(((OutputGeneration.HtmlOutputGenerator)context).OutputStates, true, false);
             bool wasSelected = ((eI6b.FI6j)widget).Selected;
             if (state.HasFlag(IxStyleState.Selected))
                 ((eI6b.FI6j)widget).Selected = true;
@@ -234,13 +234,13 @@ namespace zyup
         {
             if (string.IsNullOrEmpty((string)group))
                 return (string)group;
-            var reference = ((kyWe.nyWn)context).ayZG();
+            var reference = ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference;
             // The reference setting is checked first; when it applies, the second rule is never
             // tried.
             if (reference != null && reference.IsolateSelectionGroups)
-                return ((kyWe.nyWn)context).dyZw() + (string)group;
-            if (((kyWe.nyWn)context).VyZo() && ((kyWe.nyWn)context).myZd().IsolateSelectionGroups)
-                return string.Format(lLQ0.ELQe.ULf1(31858), group, ((kyWe.nyWn)context).eyZA());
+                return ((OutputGeneration.HtmlOutputGenerator)context).dyZw() + (string)group;
+            if (((OutputGeneration.HtmlOutputGenerator)context).VyZo() && ((OutputGeneration.HtmlOutputGenerator)context).myZd().IsolateSelectionGroups)
+                return string.Format(lLQ0.ELQe.ULf1(31858), group, ((OutputGeneration.HtmlOutputGenerator)context).eyZA());
             return (string)group;
         }
     }

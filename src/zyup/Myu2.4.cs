@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 public static partial class Myu2 {
 private static void OyKd(this object shapeObject, object renderContext, bool forceSelected=false) {
-kyWe.nyWn context=(kyWe.nyWn)renderContext;
+OutputGeneration.HtmlOutputGenerator context=(OutputGeneration.HtmlOutputGenerator)renderContext;
 Quaratia.DocumentModel.Objects.ReferenceDiagramObject referenceObject;
 Quaratia.DocumentModel.Objects.VectorShape vectorShape;
 bool isSplitPath;
@@ -12,7 +12,7 @@ bool rotatePaths;
 bool needsStateStyles;
 Myu2.aqd closure=new Myu2.aqd();
 closure.shape=(Quaratia.DocumentModel.Objects.TextRectObject)shapeObject;
-referenceObject=context.ayZG();
+referenceObject=context.CurrentReference;
 closure.viewToRender=referenceObject?.CurrentView;
 // A default view counts as no view, so the state scopes below fall back to the shape's own styles.
 if(closure.viewToRender!=null&&closure.viewToRender.Default)closure.viewToRender=null;
@@ -55,7 +55,7 @@ bool selected=forceSelected||closure.shape.Selected;
 Quaratia.Platform.ObjectPersistanceContext.IxStyleState selectedState=SyKx(selected,closure.shape.Error,wasDisabled);
 string textHtml=null;
 List<string> partTextHtml=null;
-global::Geometry.Rect textLocation=closure.shape.dIPB(context.pyZL(),true,false);
+global::Geometry.Rect textLocation=closure.shape.dIPB(context.OutputStates,true,false);
 // Save the border fill before lyKm, which may replace it. It is put back after the main element is
 // written.
 gAlY.qAlB borderFill=vectorShape?.BorderFill;
@@ -63,7 +63,7 @@ gAlY.qAlB borderFill=vectorShape?.BorderFill;
 // parts are not faded twice.
 double borderOpacity=isSplitPath?lyKm(vectorShape):1;
 using(IDisposable textScope=closure.shape.RIPP(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState),closure.viewToRender,!context.eyZA().HasValue,false)){
-context.tyXX().ey0M(textId,textLocation+closure.shape.Rect.Size,0,1,null,(textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
+context.StyleWriter.ey0M(textId,textLocation+closure.shape.Rect.Size,0,1,null,(textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 textHtml=DyKp(closure.shape,renderContext,elementId,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
 }if(isSplitPath){
 textAttributes=new Dictionary<string,string>(){{"height",EVXj.StringExtensions.ToInvariantString(bounds.Height)},{"width",EVXj.StringExtensions.ToInvariantString(bounds.Width)},{"vertical-align","middle"}};
@@ -85,21 +85,21 @@ FA45.EA4P textPath=new FA45.EA4P(partTextBounds[partIndex],path.Rotation);
 // expressed in the part's unrotated frame.
 global::Quaratia.Geometry.Vector2D textOffset=eAZd.PAZt.Rotate(textPath.rFN8()-path.rFN8(),-path.Rotation);
 Dictionary<string,string> partStyles=((textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null);
-context.tyXX().ey0M(partIds[partIndex],path.UA8i()-vectorShape.Location,path.Rotation,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
-context.tyXX().ey0M(partIds[partIndex]+textSuffix,textPath.UA8i().YA50(textOffset),0,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
+context.StyleWriter.ey0M(partIds[partIndex],path.UA8i()-vectorShape.Location,path.Rotation,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
+context.StyleWriter.ey0M(partIds[partIndex]+textSuffix,textPath.UA8i().YA50(textOffset),0,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 partIndex++;
 }
-if(!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape))context.tyXX().Cy01(elementId+"_clip",new Dictionary<string,string>(){{"overflow",lLQ0.ELQe.ULf1(323812)},{"background-color",lLQ0.ELQe.ULf1(323812)}});
-context.tyXX().ey0M(elementId,bounds,rotation,closure.shape.Opacity*borderOpacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
+if(!global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape))context.StyleWriter.Cy01(elementId+"_clip",new Dictionary<string,string>(){{"overflow",lLQ0.ELQe.ULf1(323812)},{"background-color",lLQ0.ELQe.ULf1(323812)}});
+context.StyleWriter.ey0M(elementId,bounds,rotation,closure.shape.Opacity*borderOpacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
 // Undo the fill swap made by lyKm.
 vectorShape.BorderFill=borderFill;
-}else context.tyXX().ey0M(elementId,bounds,rotation,closure.shape.Opacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
+}else context.StyleWriter.ey0M(elementId,bounds,rotation,closure.shape.Opacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
 bool shapeFlag=JylU(closure.shape);
 using(IDisposable normalScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,false)){
 // The flag is re-checked under the Normal scope and can only go from true to false, never the
 // other way.
 if(shapeFlag)shapeFlag=JylU(closure.shape);
-context.QyXe().nySm(elementId,(isSplitPath?lLQ0.ELQe.ULf1(330010):"")+context.qyW0(closure.shape,wasDisabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.tyXX().Fy0p(),true,textAttributes));
+context.QyXe().nySm(elementId,(isSplitPath?lLQ0.ELQe.ULf1(330010):"")+context.qyW0(closure.shape,wasDisabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,textAttributes));
 }foreach(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls,(closure.jen??=new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState,bool>(closure.jeo))))using(IDisposable styleScope=closure.shape.RIPP(state,closure.viewToRender,true,false))using(eI6b.FI6j.k1nl rotationScope=closure.shape.tI62(0)){
 gAlY.qAlB stateBorderFill=vectorShape?.BorderFill;
 double stateBorderOpacity=isSplitPath?lyKm(vectorShape):1;
@@ -107,7 +107,7 @@ string stateTextHtml=DyKp(closure.shape,renderContext,elementId,state);
 // Only the selected state's markup is kept for the final text element. Otherwise the text rendered
 // under Normal stays.
 if(selectedState==state)textHtml=stateTextHtml;
-context.tyXX().Cy0y(textId,closure.shape.dIPB(context.pyZL(),true,false)+closure.shape.Rect.Size,0,1,"",state,null);
+context.StyleWriter.Cy0y(textId,closure.shape.dIPB(context.OutputStates,true,false)+closure.shape.Rect.Size,0,1,"",state,null);
 if(isSplitPath){
 List<global::Geometry.Rect> statePartBounds;
 List<string> statePartHtml=cyK2((Quaratia.DocumentModel.Objects.VectorShape)(object)closure.shape,renderContext,elementId,state,out statePartBounds);
@@ -118,18 +118,18 @@ int statePartIndex=0;
 foreach(FA45.EA4P statePath in paths){
 FA45.EA4P stateTextPath=new FA45.EA4P(statePartBounds[statePartIndex],statePath.Rotation);
 global::Quaratia.Geometry.Vector2D stateTextOffset=eAZd.PAZt.Rotate(stateTextPath.rFN8()-statePath.rFN8(),-statePath.Rotation);
-context.tyXX().Cy0y(partIds[statePartIndex],statePath.UA8i()-vectorShape.Location,statePath.Rotation,1,"",state,null);
-context.tyXX().Cy0y(partIds[statePartIndex]+textSuffix,stateTextPath.UA8i().YA50(stateTextOffset),0,1,"",state,null);
+context.StyleWriter.Cy0y(partIds[statePartIndex],statePath.UA8i()-vectorShape.Location,statePath.Rotation,1,"",state,null);
+context.StyleWriter.Cy0y(partIds[statePartIndex]+textSuffix,stateTextPath.UA8i().YA50(stateTextOffset),0,1,"",state,null);
 statePartIndex++;
 }
-context.tyXX().Cy0y(elementId,bounds,closure.shape.Rotation,closure.shape.Opacity*stateBorderOpacity,"",state,null);
+context.StyleWriter.Cy0y(elementId,bounds,closure.shape.Rotation,closure.shape.Opacity*stateBorderOpacity,"",state,null);
 // Each state scope can have its border fill replaced by lyKm, so it is restored before the scope
 // closes.
 vectorShape.BorderFill=stateBorderFill;
-}else context.tyXX().Cy0y(elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
+}else context.StyleWriter.Cy0y(elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
 }
 if(isSplitPath){
-context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(330032)+(context.tyXX().EyWr()?textId:""));
+context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(330032)+(context.StyleWriter.EyWr()?textId:""));
 Quaratia.DocumentModel.Objects.VectorShape splitShape=(Quaratia.DocumentModel.Objects.VectorShape)(object)closure.shape;
 int partNumber=0;
 foreach(FA45.EA4P part in splitShape.Q1xj){
@@ -150,13 +150,13 @@ cornerAttributes["data-left-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(l
 cornerAttributes["data-left-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(leftBottom.Y);
 cornerAttributes["data-right-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(rightBottom.X);
 cornerAttributes["data-right-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(rightBottom.Y);}
-context.QyXe().nySm(partIds[partNumber],lLQ0.ELQe.ULf1(330352)+(context.tyXX().EyWr()?" "+partIds[partNumber]:""),closure.shape.Name,closure.shape.ToolTip,true,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,cornerAttributes);
-context.QyXe().BySW(partIds[partNumber]+textSuffix,partTextHtml[partNumber],linkUrl,lLQ0.ELQe.ULf1(329844)+(context.tyXX().EyWr()?partIds[partNumber]+textSuffix:""));
+context.QyXe().nySm(partIds[partNumber],lLQ0.ELQe.ULf1(330352)+(context.StyleWriter.EyWr()?" "+partIds[partNumber]:""),closure.shape.Name,closure.shape.ToolTip,true,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,cornerAttributes);
+context.QyXe().BySW(partIds[partNumber]+textSuffix,partTextHtml[partNumber],linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?partIds[partNumber]+textSuffix:""));
 // Closes the part element opened by nySm above, so every part stays a sibling inside the shape
 // element.
 context.QyXe().aySh();
 partNumber++;
-}}else context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(329844)+(context.tyXX().EyWr()?textId:""));
+}}else context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?textId:""));
 }else{
 HyKh(closure.shape,renderContext,bounds,elementId,rotation,wasDisabled,closure.viewToRender);
 }KyKe(closure.shape,renderContext,true);
@@ -169,7 +169,7 @@ if(!global::Utilities.Numerics.NumericExtensions.IsOne(opacity,0.00001))((eI6b.F
 // Plain text box path. It writes a "_tb" child with per-state text styles inside the shape
 // element.
 return opacity;}private static void HyKh(object shapeObject,object renderContext,global::Geometry.Rect bounds,object elementId,double rotation,bool disabled,object viewToRender){
-kyWe.nyWn context=(kyWe.nyWn)renderContext;
+OutputGeneration.HtmlOutputGenerator context=(OutputGeneration.HtmlOutputGenerator)renderContext;
 Myu2.aqe closure=new Myu2.aqe();
 closure.shape=(eI6b.FI6j)shapeObject;
 closure.viewToRender=(COnD.eOn7)viewToRender;
@@ -177,14 +177,14 @@ string textBoxId=((string)elementId+"_tb");
 bool shapeFlag=JylU(closure.shape);
 using(IDisposable normalScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,false)){
 if(shapeFlag)shapeFlag=JylU(closure.shape);
-context.tyXX().Ay0s(textBoxId,bounds,closure.shape,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,"");
-context.tyXX().ey0M((string)elementId,bounds,rotation,closure.shape.Opacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
-context.QyXe().nySm((string)elementId,context.qyW0(closure.shape,disabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.tyXX().Fy0p(),true,null));
+context.StyleWriter.Ay0s(textBoxId,bounds,closure.shape,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,"");
+context.StyleWriter.ey0M((string)elementId,bounds,rotation,closure.shape.Opacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
+context.QyXe().nySm((string)elementId,context.qyW0(closure.shape,disabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,null));
 foreach(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls,(closure.jep??=new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState,bool>(closure.jeq))))using(IDisposable styleScope=closure.shape.RIPP(state,closure.viewToRender,true,false)){
-context.tyXX().Ay0s(textBoxId,bounds,closure.shape,state,"");
-context.tyXX().Cy0y((string)elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
+context.StyleWriter.Ay0s(textBoxId,bounds,closure.shape,state,"");
+context.StyleWriter.Cy0y((string)elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
 }}List<string> classNames=new List<string>();
-if(context.tyXX().EyWr())classNames.Add(textBoxId);
+if(context.StyleWriter.EyWr())classNames.Add(textBoxId);
 if(disabled)classNames.Add("disabled");
 if(closure.shape.Selected)classNames.Add("selected");
 if(closure.shape.Error)classNames.Add("error");
@@ -192,7 +192,7 @@ if(closure.shape.Error)classNames.Add("error");
 // reduced by the same amount, so the shape can then be drawn unrotated. Example: shape rotation 90
 // and path rotation 90 give a path rotation of 0. The caller's list is replaced, not changed in
 // place.
-context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
+context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.StyleWriter.Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
 double radians=global::Utilities.Numerics.NumericExtensions.ToRadians(rotation);
 matrix=global::Quaratia.Geometry.Vector2D.CreateRotation(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
 List<FA45.EA4P> originalPaths=paths;

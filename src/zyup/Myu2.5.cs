@@ -56,7 +56,7 @@ namespace zyup
             FI6j widget = (FI6j) target;
             // The suffix keeps the panel's id distinct from the widget's own id, so both can
             // appear in the output.
-            string id = ((kyWe.nyWn) exporter).HyWR(widget) + lLQ0.ELQe.ULf1(329814);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR(widget) + lLQ0.ELQe.ULf1(329814);
             bool flag = X1aG.H1a3.F1aw(((FI6j) target).AttributedString);
             RichTextPanel panel = ((RichTextObject) target).RichTextPanel;
             // A widget without a panel yields no output at all, not even an empty container.
@@ -66,10 +66,10 @@ namespace zyup
             }
 
             gAg0.QAge style = widget.aIPK(null);
-            CyK0(panel, ((kyWe.nyWn) exporter).tyXX(), widget, id, flag, autoBounds, VOPp.oOP2.ColorSaturation(((kyWe.nyWn) exporter).pyZL()), style);
+            CyK0(panel, ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter, widget, id, flag, autoBounds, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator) exporter).OutputStates), style);
             Dictionary<string, string> dictionary = null;
-            ((kyWe.nyWn) exporter).QyXe().nySm(id, lLQ0.ELQe.ULf1(330500) + (((kyWe.nyWn) exporter).tyXX().EyWr() ? id : ""), null, null, flag, null, false, dictionary);
-            MasterOverrides overrides = ((kyWe.nyWn) exporter).JyXx(((wORE.RORG) target).bORZ());
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, lLQ0.ELQe.ULf1(330500) + (((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.EyWr() ? id : ""), null, null, flag, null, false, dictionary);
+            MasterOverrides overrides = ((OutputGeneration.HtmlOutputGenerator) exporter).JyXx(((wORE.RORG) target).bORZ());
             c17M.P17A text = widget.AttributedString;
             // Override text is rebuilt with the widget's own style, so only the characters change,
             // not the formatting.
@@ -78,8 +78,8 @@ namespace zyup
                 text = c17M.P17A.g17T(overrides.Text, widget.wI8D());
             }
 
-            ((kyWe.nyWn) exporter).QyXe().qySX(fyuM.TextMarkup.DocumentToMarkup(text, exporter, style, true, false));
-            ((kyWe.nyWn) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().qySX(fyuM.TextMarkup.DocumentToMarkup(text, exporter, style, true, false));
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
         }
 
         /// <summary>
@@ -193,11 +193,11 @@ namespace zyup
         public static string qyKX(this object link, object exporter)
         {
             InlineLink inlineLink = (InlineLink) ((g1kx.e1az) link).U1kN();
-            string idProp = ((kyWe.nyWn) exporter).myW5(inlineLink);
+            string idProp = ((OutputGeneration.HtmlOutputGenerator) exporter).myW5(inlineLink);
             wySi.sySb widgetConfigWriter = new wySi.sySb();
-            widgetConfigWriter.LyuU = ((kyWe.nyWn) exporter).eyZA();
+            widgetConfigWriter.LyuU = ((OutputGeneration.HtmlOutputGenerator) exporter).eyZA();
             IxLinkAction linkAction = null;
-            if (((kyWe.nyWn) exporter).LyX4())
+            if (((OutputGeneration.HtmlOutputGenerator) exporter).LyX4())
             {
                 linkAction = inlineLink.fIJ8();
             }
@@ -205,7 +205,7 @@ namespace zyup
             if (linkAction != null && !linkAction.IsDynamicLink)
             {
                 widgetConfigWriter.CySQ(idProp, lLQ0.ELQe.ULf1(330884), inlineLink.Name, inlineLink.ToolTip, 
-                    linkAction.Target.S1qu(((kyWe.nyWn) exporter).hyXu(), false, false), lLQ0.ELQe.ULf1(330906));
+                    linkAction.Target.S1qu(((OutputGeneration.HtmlOutputGenerator) exporter).hyXu(), false, false), lLQ0.ELQe.ULf1(330906));
             }
             else
             {
@@ -217,30 +217,30 @@ namespace zyup
 
         private static void uyKZ(this object table, object exporter)
         {
-            string id = ((kyWe.nyWn) exporter).HyWR((FI6j) table);
-            ((kyWe.nyWn) exporter).QyXe().nySm(id, ((kyWe.nyWn) exporter).qyW0((FI6j) table, false, false, false), 
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) table);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) table, false, false, false), 
                 ((FI6j) table).Name, ((FI6j) table).ToolTip, Myu2.JylU(table), null, false, null);
-            ((kyWe.nyWn) exporter).tyXX().ey0M(id, Sy0I.Fy0V.dy0o(table), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(table), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
             // Each cell is written inside the table's container and before it is closed.
             foreach (TableCell current in ((Table) table).AllTableCells)
             {
                 Myu2.vyKH(current, exporter);
             }
 
-            ((kyWe.nyWn) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
         }
 
         private static void kyKS(this object menu, object exporter)
         {
-            string id = ((kyWe.nyWn) exporter).HyWR((FI6j) menu);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) menu);
             // A menu nested in another menu gets an extra class suffix, and the renderer flag is
             // negated for it.
             bool flag = ((FI6j) menu).wI8j() is MenuObject;
-            ((kyWe.nyWn) exporter).QyXe().nySm(id, ((kyWe.nyWn) exporter).qyW0((FI6j) menu, false, false, false) + (flag ? lLQ0.ELQe.ULf1(330984) : ""), 
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) menu, false, false, false) + (flag ? lLQ0.ELQe.ULf1(330984) : ""), 
                 ((FI6j) menu).Name, ((FI6j) menu).ToolTip, Myu2.JylU(menu), null, false, null);
             Dictionary<string, string> dictionary = null;
-            ((kyWe.nyWn) exporter).tyXX().Ay0w(!flag, ref dictionary);
-            ((kyWe.nyWn) exporter).tyXX().ey0M(id, Sy0I.Fy0V.dy0o(menu), 0.0, 1.0, null, dictionary, null, false, default(FrameScrollBars), false, false);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.Ay0w(!flag, ref dictionary);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(menu), 0.0, 1.0, null, dictionary, null, false, default(FrameScrollBars), false, false);
             Myu2.LyKJ(menu, exporter, id, lLQ0.ELQe.ULf1(331006), ((FI6j) menu).Rect, true, null, null, double.NaN);
             Myu2.vyKH(((MenuObject) menu).ContainedTable, exporter);
             // Submenus are looked up per cell after the menu's own table is written, so they nest
@@ -254,33 +254,33 @@ namespace zyup
                 }
             }
 
-            ((kyWe.nyWn) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
         }
 
         private static void NyKu(this object treeNode, object exporter)
         {
-            string id = ((kyWe.nyWn) exporter).HyWR((FI6j) treeNode);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) treeNode);
             // The root writes only its container and children, and returns before any of the node
             // parts.
             if (((TreeNodeObject) treeNode).IsTreeRoot)
             {
-                ((kyWe.nyWn) exporter).QyXe().nySm(id, ((kyWe.nyWn) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
+                ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
                 {
                     lLQ0.ELQe.ULf1(326660)
                 }), 
                     ((FI6j) treeNode).Name, ((FI6j) treeNode).ToolTip, Myu2.JylU(treeNode), null, false, null);
-                ((kyWe.nyWn) exporter).tyXX().ey0M(id, Sy0I.Fy0V.dy0o(treeNode), 0.0, 1.0, (FI6j) treeNode, null, null, false, default(FrameScrollBars), false, false);
+                ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(treeNode), 0.0, 1.0, (FI6j) treeNode, null, null, false, default(FrameScrollBars), false, false);
                 Myu2.qyKK(exporter, treeNode);
-                ((kyWe.nyWn) exporter).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
                 return;
             }
 
-            ((kyWe.nyWn) exporter).QyXe().nySm(id, ((kyWe.nyWn) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
             {
                 lLQ0.ELQe.ULf1(326680)
             }), 
                 ((FI6j) treeNode).Name, null, Myu2.JylU(treeNode), null, false, null);
-            ((kyWe.nyWn) exporter).tyXX().ey0M(id, ((FI6j) treeNode).xI4u(), 0.0, 1.0, (FI6j) treeNode, null, null, false, default(FrameScrollBars), false, false);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, ((FI6j) treeNode).xI4u(), 0.0, 1.0, (FI6j) treeNode, null, null, false, default(FrameScrollBars), false, false);
 
             // The image is set before the expand box is written, so that write uses it.
             if (((TreeNodeObject) treeNode).ShowPlusMinus)
@@ -295,12 +295,12 @@ namespace zyup
                 Myu2.vyKH(((TreeNodeObject) treeNode).IconImageBox, exporter);
             }
 
-            ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = ((kyWe.nyWn) exporter).HyWR(((TreeNodeObject) treeNode).RootNode) + lLQ0.ELQe.ULf1(331018);
+            ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR(((TreeNodeObject) treeNode).RootNode) + lLQ0.ELQe.ULf1(331018);
             Myu2.vyKH(((TreeNodeObject) treeNode).VectorShape, exporter);
             ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = "";
             // Children are written after the node's own parts and before its container is closed.
             Myu2.qyKK(exporter, treeNode);
-            ((kyWe.nyWn) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace zyup
 	{
 		static void qyKK(object platformObject, object nodeObject)
 		{
-			kyWe.nyWn platform = (kyWe.nyWn)platformObject;
+			OutputGeneration.HtmlOutputGenerator platform = (OutputGeneration.HtmlOutputGenerator)platformObject;
 			TreeNodeObject node = (TreeNodeObject)nodeObject;
 			if (!node.HasChildNodes)
 			{
@@ -21,8 +21,8 @@ namespace zyup
 			// are written inside it.
 			platform.QyXe().UySd(id, id, ((eI6b.FI6j)nodeObject).Name, node.IsExpanded);
 			Dictionary<string, string> styles = null;
-			platform.tyXX().Ay0w(node.IsExpanded, ref styles);
-			platform.tyXX().ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, styles, null, false, default(FrameScrollBars), false, false);
+			platform.StyleWriter.Ay0w(node.IsExpanded, ref styles);
+			platform.StyleWriter.ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, styles, null, false, default(FrameScrollBars), false, false);
 			// Children are visited in their stored order; each one may open and close its own
 			// elements, which must stay balanced inside this folder.
 			foreach (TreeNodeObject child in node.ChildNodes)
@@ -34,7 +34,7 @@ namespace zyup
 
 		static void HyKl(this object layerObject, object platformObject)
 		{
-			kyWe.nyWn platform = (kyWe.nyWn)platformObject;
+			OutputGeneration.HtmlOutputGenerator platform = (OutputGeneration.HtmlOutputGenerator)platformObject;
 			aqf closure = new aqf();
 			closure.layer = (Layer)layerObject;
 			string id = platform.HyWR(closure.layer);
@@ -66,9 +66,9 @@ namespace zyup
 			};
 			// When Fy0p is false, disabled, selected and error are always passed as false, so the
 			// layer's own flags do not change the class.
-			bool includeStates = platform.tyXX().Fy0p();
+			bool includeStates = platform.StyleWriter.Fy0p();
 			platform.QyXe().nySm(id, platform.qyW0(closure.layer, includeStates ? closure.layer.Disabled : false, includeStates ? closure.layer.Selected : false, includeStates ? closure.layer.Error : false, Array.Empty<string>()), closure.layer.Name, closure.layer.ToolTip, JylU(closure.layer), TyKt(platformObject, closure.layer.SelectedStyleGroup), false, position);
-			platform.tyXX().ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+			platform.StyleWriter.ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
 			// Child objects are written inside this scope, so the setting bound to closure.jes
 			// lasts for every child and ends before the layer element is closed.
 			using (YVS5.dVSP scope = YVS5.dVSP.lVSp<bool>(new bVak.tVal<bool>(closure.jes), closure.layer.YI49(), true))
@@ -83,8 +83,8 @@ namespace zyup
 
 		static void TyKa(this object panelObject, object platformObject)
 		{
-			kyWe.nyWn platform = (kyWe.nyWn)platformObject;
-			ReferenceDiagramObject reference = platform.ayZG();
+			OutputGeneration.HtmlOutputGenerator platform = (OutputGeneration.HtmlOutputGenerator)platformObject;
+			ReferenceDiagramObject reference = platform.CurrentReference;
 			COnD.eOn7 view = reference is null ? null : reference.CurrentView;
 			// A default view counts as no view, so state content is not switched to it.
 			if (view != null && view.Default)
@@ -98,7 +98,7 @@ namespace zyup
 			{
 				string id = platform.HyWR(element);
 				FyKn(panelObject);
-				bool includeStates = platform.tyXX().Fy0p();
+				bool includeStates = platform.StyleWriter.Fy0p();
 				platform.QyXe().nySm(id, platform.qyW0(element, includeStates ? element.Disabled : false, includeStates ? element.Selected : false, includeStates ? element.Error : false, Array.Empty<string>()), element.Name, element.ToolTip, JylU(panelObject), TyKt(platformObject, element.SelectedStyleGroup), false, null);
 
 				Dictionary<string, string> attributes = new Dictionary<string, string>();
@@ -136,16 +136,16 @@ namespace zyup
 				// fit-to-content branch even when both are set.
 				if (panel.IsFixed)
 				{
-					platform.tyXX().xy0E(id, panel, true, element.YI49(), !panel.FitToContent, 0d, attributes);
+					platform.StyleWriter.xy0E(id, panel, true, element.YI49(), !panel.FitToContent, 0d, attributes);
 				}
 				else if (panel.FitToContent)
 				{
-					platform.tyXX().Uy03(id, element.xI4u().Location, element.YI49(), attributes);
+					platform.StyleWriter.Uy03(id, element.xI4u().Location, element.YI49(), attributes);
 				}
 				else
 				{
-					platform.tyXX().Ay0w(element.YI49(), ref attributes);
-					platform.tyXX().ey0M(id, Sy0I.Fy0V.dy0o(panelObject), 0d, 1d, null, attributes, null, false, default(FrameScrollBars), false, false);
+					platform.StyleWriter.Ay0w(element.YI49(), ref attributes);
+					platform.StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(panelObject), 0d, 1d, null, attributes, null, false, default(FrameScrollBars), false, false);
 				}
 
 				int index = 0;
@@ -173,7 +173,7 @@ namespace zyup
 							{
 								stateAttributes[lLQ0.ELQe.ULf1(323902)] = lLQ0.ELQe.ULf1(325166);
 							}
-							platform.tyXX().ky0G(stateId, stateBounds, index == 0, stateAttributes);
+							platform.StyleWriter.ky0G(stateId, stateBounds, index == 0, stateAttributes);
 						}
 						else
 						{
@@ -201,31 +201,31 @@ namespace zyup
 							// plus padding, so all states have the same size.
 							stateBounds = rect.mA4m() + panel.DYNAMIC_PANEL_PADDING;
 							// Only the first state, at index 0, is passed true.
-							platform.tyXX().Ay0w(index == 0, ref stateAttributes);
-							platform.tyXX().ey0M(stateId, stateBounds, 0d, 1d, null, stateAttributes, null, false, default(FrameScrollBars), false, false);
+							platform.StyleWriter.Ay0w(index == 0, ref stateAttributes);
+							platform.StyleWriter.ey0M(stateId, stateBounds, 0d, 1d, null, stateAttributes, null, false, default(FrameScrollBars), false, false);
 						}
 
 						string cssClass = lLQ0.ELQe.ULf1(331346);
-						if (platform.tyXX().EyWr())
+						if (platform.StyleWriter.EyWr())
 						{
 							cssClass = cssClass + lLQ0.ELQe.ULf1(3272) + stateId;
 						}
 						int stateIndex = index;
 						// With Fy0p off, the kMcn size is passed, and WyKk omits the size whenever
 						// YMcw is true for it.
-						global::Geometry.Size2D stateSize = platform.tyXX().Fy0p() ? stateBounds.Size : global::Geometry.Size2D.Unset;
+						global::Geometry.Size2D stateSize = platform.StyleWriter.Fy0p() ? stateBounds.Size : global::Geometry.Size2D.Unset;
 						Dictionary<string, string> stateStyle = WyKk(stateIndex, stateSize);
 						platform.QyXe().nySm(stateId, cssClass, state.Name, null, true, null, false, stateStyle);
 
 						string contentId = stateId + lLQ0.ELQe.ULf1(331372);
 						cssClass = lLQ0.ELQe.ULf1(331392);
-						if (platform.tyXX().EyWr())
+						if (platform.StyleWriter.EyWr())
 						{
 							cssClass = cssClass + lLQ0.ELQe.ULf1(3272) + contentId;
 						}
 						platform.QyXe().nySm(contentId, cssClass, null, null, true, null, false, null);
-						platform.tyXX().ey0M(contentId, new global::Geometry.Rect(0d, 0d, 1d, 1d), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
-						platform.tyXX().Ky0Y(contentId, state.nyOu());
+						platform.StyleWriter.ey0M(contentId, new global::Geometry.Rect(0d, 0d, 1d, 1d), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+						platform.StyleWriter.Ky0Y(contentId, state.nyOu());
 						ryK9(state.Diagram, platformObject);
 						platform.QyXe().aySh();
 						platform.QyXe().aySh();
@@ -260,9 +260,9 @@ namespace zyup
 
 		static void YyK7(object platformObject, object sourceObject, bool flag, object id, Dictionary<string, string> attributes)
 		{
-			kyWe.nyWn platform = (kyWe.nyWn)platformObject;
+			OutputGeneration.HtmlOutputGenerator platform = (OutputGeneration.HtmlOutputGenerator)platformObject;
 			FAyf.kAyo<OOzw.gOzE> source = (FAyf.kAyo<OOzw.gOzE>)sourceObject;
-			platform.tyXX().sy0W<OOzw.gOzE>(platform, source, flag, false, true, (string)id, attributes, out _);
+			platform.StyleWriter.sy0W<OOzw.gOzE>(platform, source, flag, false, true, (string)id, attributes, out _);
 
 			IEnumerable<MV8j.aV89<string, string>> borderStyles = Sy0I.Fy0V.ey0B(source.OAyz().Value, Quaratia.Platform.LineStyle.Solid, source.OA1r().Value, source.nA1V().Value, source.FA1N().Value, source.rA1y().Value, platform.BoxModel, 1d);
 			// The selector delegates are created once and kept in static fields, so later calls

@@ -20,19 +20,19 @@ namespace zyup
             if (re.IsInnerRepeater)
                 return;
 
-            var atc = (kyWe.nyWn)b;
-            atc.iyX9(re);
+            var atc = (OutputGeneration.HtmlOutputGenerator)b;
+            atc.AddRepeaterData(re);
             var id = atc.HyWR(re);
 
             atc.QyXe().nySm(id, atc.qyW0(re), re.Name, re.ToolTip, JylU(re));
 
             var styles = new List<MV8j.aV89<string, string>>();
-            styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.pyZL()), global::Geometry.Rect.Unit));
-            styles.AddRange(Sy0I.Fy0V.ey0B(re.BorderWidth, re.BorderStyle, re.BorderColor, re.BorderVisibility, re.CornerRadius, re.CornerVisibility, re.BoxModel, VOPp.oOP2.ColorSaturation(atc.pyZL())));
+            styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.OutputStates), global::Geometry.Rect.Unit));
+            styles.AddRange(Sy0I.Fy0V.ey0B(re.BorderWidth, re.BorderStyle, re.BorderColor, re.BorderVisibility, re.CornerRadius, re.CornerVisibility, re.BoxModel, VOPp.oOP2.ColorSaturation(atc.OutputStates)));
 
             // The base diagram is written once first as a template, outside any item scope, and
             // its element is closed before the per-item copies.
-            using (atc.JyWD(null))
+            using (atc.EnterRepeaterItem(null))
             {
                 atc.QyXe().HySe(id + lLQ0.ELQe.ULf1(331538), lLQ0.ELQe.ULf1(331556), re.Name, re.ToolTip);
                 ryK9(re.BaseDiagram, b);
@@ -44,7 +44,7 @@ namespace zyup
             if (order.Count > 0)
             {
                 using (re.uyPa())
-                using (atc.hyXr(re, id))
+                using (atc.EnterRepeater(re, id))
                 {
                     var unknown = re.CachedUnknown;
                     var lists = re.ty51(!unknown, null, false);
@@ -83,8 +83,8 @@ namespace zyup
                             // Each item frame is placed at its slice rectangle shifted by offset,
                             // which pulls it back over the border when the border lies inside the
                             // box.
-                            atc.tyXX().ey0M(wySi.sySb.NySY(id, itemId), sizes + offset, 0, 1, null, null, null, true, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
-                            using (atc.JyWD(itemId))
+                            atc.StyleWriter.ey0M(wySi.sySb.NySY(id, itemId), sizes + offset, 0, 1, null, null, null, true, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+                            using (atc.EnterRepeaterItem(itemId))
                                 ryK9(re.BaseDiagram, b);
                         }
 
@@ -107,13 +107,13 @@ namespace zyup
 
             // The outer frame is positioned last so it can use the size recomputed for unknown
             // items; it carries the background and border styles.
-            atc.tyXX().ey0M(id, size, 0, 1, null, null, styles, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            atc.StyleWriter.ey0M(id, size, 0, 1, null, null, styles, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
             atc.QyXe().aySh();
         }
 
         static void GyKR(this object a, object b)
         {
-            var atc = (kyWe.nyWn)b;
+            var atc = (OutputGeneration.HtmlOutputGenerator)b;
             var inlineframe = (Quaratia.DocumentModel.Objects.InlineFrame)a;
             var shape = (eI6b.FI6j)a;
             var id = atc.HyWR(shape);
@@ -131,32 +131,32 @@ namespace zyup
 
             atc.QyXe().nySm(id, atc.qyW0(shape), shape.Name, shape.ToolTip, JylU(shape));
             var frameId = Fyuz(id);
-            atc.QyXe().MySt(frameId, shape.Name, inlineframe.ShowBorder, inlineframe.Scrollbars, box, atc.tyXX().EyWr());
+            atc.QyXe().MySt(frameId, shape.Name, inlineframe.ShowBorder, inlineframe.Scrollbars, box, atc.StyleWriter.EyWr());
             atc.QyXe().aySh();
             var frect = Sy0I.Fy0V.dy0o(a);
-            atc.tyXX().ey0M(id, frect, 0, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            atc.StyleWriter.ey0M(id, frect, 0, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
             // The inner frame takes the rectangle derived from the outer one and carries the
             // scrollbar and border settings, while the outer frame keeps the defaults.
-            atc.tyXX().ey0M(frameId, frect.mA4m(), 0, 1, null, null, null, false, inlineframe.Scrollbars, inlineframe.ShowBorder, false);
+            atc.StyleWriter.ey0M(frameId, frect.mA4m(), 0, 1, null, null, null, false, inlineframe.Scrollbars, inlineframe.ShowBorder, false);
         }
 
         static void QyK6(this object a, object b)
         {
-            var id = ((kyWe.nyWn)b).HyWR((eI6b.FI6j)a);
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
             using (var rasterizeContext = Myu2.X1SK.d1Sl(a, b))
             {
-                ((kyWe.nyWn)b).QyXe().nySm(id, ((kyWe.nyWn)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
+                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
                 var rasterizeContents = new Dictionary<string, string>() { { lLQ0.ELQe.ULf1(324406), string.Concat(lLQ0.ELQe.ULf1(331702), Myu2.fylL, lLQ0.ELQe.ULf1(331728)) } };
-                ((kyWe.nyWn)b).tyXX().ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, 1, null, rasterizeContents, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Hidden, false, false);
-                ((kyWe.nyWn)b).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, 1, null, rasterizeContents, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Hidden, false, false);
+                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().aySh();
             }
         }
         
         static void jyKP(this object a, object b)
         {
-            var id = ((kyWe.nyWn)b).HyWR((eI6b.FI6j)a);
-            ((kyWe.nyWn)b).QyXe().nySm(id, ((kyWe.nyWn)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
-            ((kyWe.nyWn)b).tyXX().ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, ((eI6b.FI6j)a).Opacity, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
+            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
+            ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, ((eI6b.FI6j)a).Opacity, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             string parent;
             // The parent image is produced inside a scope whose predicate always returns true.
@@ -170,11 +170,11 @@ namespace zyup
                 // unrotated.
                 using (((eI6b.FI6j)a).tI62(0))
                 {
-                    ((kyWe.nyWn)b).tyXX().ey0M(imageId, ((eI6b.FI6j)a).dIPB(((kyWe.nyWn)b).pyZL(), true, false) + ((eI6b.FI6j)a).Rect.Size, 0, 1, null, rasterizeContext == null ? (Dictionary<string, string>)null : new Dictionary<string, string>() { { lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840) } }, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+                    ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(imageId, ((eI6b.FI6j)a).dIPB(((OutputGeneration.HtmlOutputGenerator)b).OutputStates, true, false) + ((eI6b.FI6j)a).Rect.Size, 0, 1, null, rasterizeContext == null ? (Dictionary<string, string>)null : new Dictionary<string, string>() { { lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840) } }, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
                 }
 
-                ((kyWe.nyWn)b).QyXe().BySW(imageId, parent, "", lLQ0.ELQe.ULf1(329844) + (((kyWe.nyWn)b).tyXX().EyWr() ? imageId : ""));
-                ((kyWe.nyWn)b).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().BySW(imageId, parent, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? imageId : ""));
+                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().aySh();
             }
         }
 
@@ -188,34 +188,34 @@ namespace zyup
             else using (((eI6b.FI6j)a).tI62(0))
             {
                 var imageRelPath = aylx(b, c, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
-                parentFileName = Aylr(a, b, ((eI6b.FI6j)a).Rect + ((eI6b.FI6j)a).dIPB(((kyWe.nyWn)b).pyZL(), true, false), imageRelPath, double.NaN);
+                parentFileName = Aylr(a, b, ((eI6b.FI6j)a).Rect + ((eI6b.FI6j)a).dIPB(((OutputGeneration.HtmlOutputGenerator)b).OutputStates, true, false), imageRelPath, double.NaN);
             }
 
-            ((kyWe.nyWn)b).nyXO((eI6b.FI6j)a, parentFileName, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null, null);
+            ((OutputGeneration.HtmlOutputGenerator)b).XAddStyleProperty((eI6b.FI6j)a, parentFileName, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null, null);
 
             return parentFileName;
         }
 
         static void CyK4(this object a, object b)
         {
-            Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdoa = ((kyWe.nyWn)b).ayZG();
+            Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdoa = ((OutputGeneration.HtmlOutputGenerator)b).CurrentReference;
             COnD.eOn7 wView = rdoa?.CurrentView;
             // A view marked as default is treated like no view, so the master is drawn in its
             // normal state.
             if (wView != null && wView.Default)
                 wView = null;
-            var id = ((kyWe.nyWn)b).HyWR((eI6b.FI6j)a);
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
             // The reference object is pushed onto a stack before its master's components are
             // written and popped at the end, so nested references see the right parent.
-            eVaz.mVap.WVDJ<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((kyWe.nyWn)b).OyXD(), (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a);
+            eVaz.mVap.WVDJ<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).OyXD(), (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a);
             ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).Uy6k();
             // A bad master writes no components, but the closing element and the stack pop still
             // happen.
             if (!((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).BadMaster)
             {
-                ((kyWe.nyWn)b).DyXF(((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).ReferredMaster.QL6A());
-                using (((eI6b.FI6j)a).RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, wView, !((kyWe.nyWn)b).eyZA().HasValue, false))
-                using (((kyWe.nyWn)b).SyX6().u1Vw((eI6b.FI6j)a, null))
+                ((OutputGeneration.HtmlOutputGenerator)b).AddImageData(((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).ReferredMaster.QL6A());
+                using (((eI6b.FI6j)a).RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, wView, !((OutputGeneration.HtmlOutputGenerator)b).eyZA().HasValue, false))
+                using (((OutputGeneration.HtmlOutputGenerator)b).SyX6().u1Vw((eI6b.FI6j)a, null))
                 {
                     var ss = ((wORE.RORG)a).rFrX();
                     var initi = ss.dOCi();
@@ -228,20 +228,20 @@ namespace zyup
                 }
             }
 
-            ((kyWe.nyWn)b).QyXe().eySo(id);
-            eVaz.mVap.lVDz<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((kyWe.nyWn)b).OyXD());
+            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().eySo(id);
+            eVaz.mVap.lVDz<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).OyXD());
         }
 
         static void SyK8(this object a, object b)
         {
             var con = (Quaratia.DocumentModel.Objects.Connector)a;
-            var atc = (kyWe.nyWn)b;
+            var atc = (OutputGeneration.HtmlOutputGenerator)b;
 
             var id = atc.HyWR(con);
             atc.QyXe().nySm(id, atc.qyW0(con), con.Name, con.ToolTip, JylU(con));
 
             var sizeRect = Sy0I.Fy0V.dy0o(con).KA5W(global::Geometry.Size2D.Zero);
-            atc.tyXX().ey0M(id, sizeRect, 0, 1, con, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            atc.StyleWriter.ey0M(id, sizeRect, 0, 1, con, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             var index = 0;
             // Null segments are dropped before numbering, so indexes stay contiguous over the
@@ -251,7 +251,7 @@ namespace zyup
             // name gets the index of its own segment.
             foreach (var fileName in eVaz.mVap.Select<NA5v.GA5f, string>(segments, segment => LyKJ(con, atc, id, string.Format(lLQ0.ELQe.ULf1(290896), index), Sy0I.Fy0V.dy0o(segment))))
             {
-                atc.nyXO(con, fileName, index, null, null);
+                atc.XAddStyleProperty(con, fileName, index, null, null);
                 index++;
             }
 
@@ -268,8 +268,8 @@ namespace zyup
             // from e.
             var actual = g ?? e;
 
-            ((kyWe.nyWn)b).QyXe().BySW(folderName, fileName, folderName, lLQ0.ELQe.ULf1(329844) + (((kyWe.nyWn)b).tyXX().EyWr() ? folderName : ""));
-            ((kyWe.nyWn)b).tyXX().ey0M(folderName, f ? actual - ((eI6b.FI6j)a).Location : actual, j, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().BySW(folderName, fileName, folderName, lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? folderName : ""));
+            ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(folderName, f ? actual - ((eI6b.FI6j)a).Location : actual, j, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             return fileName;
         }
@@ -279,8 +279,8 @@ namespace zyup
             var rimgs = new System.Collections.Generic.List<string>();
             var i = 0;
             var vsFileName = aylx(b, c, d);
-            var masterOverridesB = ((kyWe.nyWn)b).JyXx(((wORE.RORG)a).bORZ());
-            using (var p = ((Quaratia.DocumentModel.Objects.VectorShape)a).Iypu((kyWe.nyWn)b, out e).GetEnumerator())
+            var masterOverridesB = ((OutputGeneration.HtmlOutputGenerator)b).JyXx(((wORE.RORG)a).bORZ());
+            using (var p = ((Quaratia.DocumentModel.Objects.VectorShape)a).Iypu((OutputGeneration.HtmlOutputGenerator)b, out e).GetEnumerator())
                 while (p.MoveNext())
                 {
                     var r = p.Current;
@@ -292,22 +292,22 @@ namespace zyup
                         continue;
                     }
 
-                    var rk = new uyuS.jyuZ((Quaratia.DocumentModel.Objects.VectorShape)a, ((kyWe.nyWn)b).pyZL(), masterOverridesB, true);
+                    var rk = new uyuS.jyuZ((Quaratia.DocumentModel.Objects.VectorShape)a, ((OutputGeneration.HtmlOutputGenerator)b).OutputStates, masterOverridesB, true);
                     // A cached entry for this shape, zoom and override set is used in place of the
                     // freshly computed region.
-                    var rv = !((kyWe.nyWn)b).jyS9.ContainsKey(rk)
+                    var rv = !((OutputGeneration.HtmlOutputGenerator)b).jyS9.ContainsKey(rk)
                         ? new iyuh.Dyum(r)
-                        : new iyuh.Dyum(((kyWe.nyWn)b).jyS9[rk]);
+                        : new iyuh.Dyum(((OutputGeneration.HtmlOutputGenerator)b).jyS9[rk]);
                     try
                     {
                         var labelid = string.Format(lLQ0.ELQe.ULf1(290896), i);
                         var labelpath = aylx(b, c + labelid, d);
-                        var srcPath = Sylc(rv.IyuQ, ((kyWe.nyWn)b).TyXc(labelpath, ((eI6b.FI6j)a).Name), b);
+                        var srcPath = Sylc(rv.IyuQ, ((OutputGeneration.HtmlOutputGenerator)b).TyXc(labelpath, ((eI6b.FI6j)a).Name), b);
 
                         OylV(a, b, rv, labelpath);
-                        string.Concat(((kyWe.nyWn)b).NyXV(((kyWe.nyWn)b).TyXc(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
+                        string.Concat(((OutputGeneration.HtmlOutputGenerator)b).MakeResourceId(((OutputGeneration.HtmlOutputGenerator)b).TyXc(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
                         rimgs.Add(srcPath);
-                        ((kyWe.nyWn)b).nyXO((eI6b.FI6j)a, srcPath, d, labelid, ((kyWe.nyWn)b).ayZG() != null ? (string)c : null);
+                        ((OutputGeneration.HtmlOutputGenerator)b).XAddStyleProperty((eI6b.FI6j)a, srcPath, d, labelid, ((OutputGeneration.HtmlOutputGenerator)b).CurrentReference != null ? (string)c : null);
                     }
                     catch (ArgumentOutOfRangeException ex)
                     {

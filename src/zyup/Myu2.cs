@@ -49,7 +49,7 @@ namespace zyup
         public static void eyKr(this object page, object context)
         {
             Myu2.apv closure = new Myu2.apv();
-            closure.hrc = (kyWe.nyWn)context;
+            closure.hrc = (OutputGeneration.HtmlOutputGenerator)context;
             closure.page = (qyUr.IyUx)page;
             // The adaptive views are handed to yyUT only when the check on them passes; otherwise
             // the page is not walked.
@@ -69,11 +69,11 @@ namespace zyup
 
         public static void vyKN(this object widget, object context)
         {
-            string widgetId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)widget);
+            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)widget);
             // Uncontained widgets also register QL6A() with the context.
             if (!((eI6b.FI6j)widget).IsContained)
             {
-                ((kyWe.nyWn)context).DyXF(((eI6b.FI6j)widget).QL6A());
+                ((OutputGeneration.HtmlOutputGenerator)context).AddImageData(((eI6b.FI6j)widget).QL6A());
             }
             // Plain text takes UyKA instead of nyKc; every other widget gets its box from nyKc
             // before its type-specific pass.
@@ -137,7 +137,7 @@ namespace zyup
 
         private static void nyKc(object widget, object context, object widgetId)
         {
-            string styleId = ((kyWe.nyWn)context).CyZi();
+            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
             string elementId = string.Concat((string)widgetId, lLQ0.ELQe.ULf1(1512), styleId);
             DynamicPanel dynamicPanel = widget as DynamicPanel;
             if (dynamicPanel != null)
@@ -146,16 +146,16 @@ namespace zyup
                 // here, so they are always opposite.
                 if (dynamicPanel.IsFixed)
                 {
-                    ((kyWe.nyWn)context).tyXX().xy0E(elementId, dynamicPanel, dynamicPanel.FitToContent, true, !dynamicPanel.FitToContent, 0d, null);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.xy0E(elementId, dynamicPanel, dynamicPanel.FitToContent, true, !dynamicPanel.FitToContent, 0d, null);
                 }
                 else if (dynamicPanel.FitToContent)
                 {
                     global::Geometry.Rect bounds = dynamicPanel.xI4u();
-                    ((kyWe.nyWn)context).tyXX().Uy03(elementId, bounds.Location, true, null);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Uy03(elementId, bounds.Location, true, null);
                 }
                 else
                 {
-                    ((kyWe.nyWn)context).tyXX().ey0M(elementId, Sy0I.Fy0V.dy0o(dynamicPanel), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(elementId, Sy0I.Fy0V.dy0o(dynamicPanel), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
                 }
                 // Panels return here because their states are registered later by FyKy with their
                 // own geometry.
@@ -165,7 +165,7 @@ namespace zyup
             {
                 // Connectors use their bounds adjusted by KA5W rather than the raw rect.
                 global::Geometry.Rect bounds = Sy0I.Fy0V.dy0o(widget);
-                ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, bounds.KA5W(global::Geometry.Size2D.Zero), ((eI6b.FI6j)widget).Rotation, ((eI6b.FI6j)widget).Opacity, styleId, IxStyleState.Normal, null);
+                ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y((string)widgetId, bounds.KA5W(global::Geometry.Size2D.Zero), ((eI6b.FI6j)widget).Rotation, ((eI6b.FI6j)widget).Opacity, styleId, IxStyleState.Normal, null);
                 return;
             }
             // Layers and repeaters register no box here; repeaters are registered by YyK1 with
@@ -183,15 +183,15 @@ namespace zyup
                 if (vectorShape.rypD(false))
                     opacity *= vectorShape.BorderFill.aFNZ(out gAlY.qAlB _);
             }
-            ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, Sy0I.Fy0V.dy0o(widget), ((eI6b.FI6j)widget).Rotation, opacity, styleId, IxStyleState.Normal, null);
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y((string)widgetId, Sy0I.Fy0V.dy0o(widget), ((eI6b.FI6j)widget).Rotation, opacity, styleId, IxStyleState.Normal, null);
         }
 
         private static void HyKV(this object screenshot, object context)
         {
-            string widgetId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)screenshot);
+            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)screenshot);
             global::Geometry.Rect bounds = Sy0I.Fy0V.dy0o(screenshot);
-            string styleId = ((kyWe.nyWn)context).CyZi();
-            ((kyWe.nyWn)context).tyXX().ey0M(string.Concat(widgetId, lLQ0.ELQe.ULf1(1512), styleId), bounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(string.Concat(widgetId, lLQ0.ELQe.ULf1(1512), styleId), bounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
             eyK5(screenshot, context, widgetId);
         }
 
@@ -199,21 +199,21 @@ namespace zyup
         {
             // The reference is pushed on OyXD() for the nested walk and popped at the end, even
             // for a bad master, so push and pop always pair.
-            eVaz.mVap.WVDJ<ReferenceDiagramObject>(((kyWe.nyWn)context).OyXD(), (ReferenceDiagramObject)reference);
+            eVaz.mVap.WVDJ<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).OyXD(), (ReferenceDiagramObject)reference);
             ((ReferenceDiagramObject)reference).Uy6k();
             // A bad master registers nothing and its page is not walked.
             if (!((ReferenceDiagramObject)reference).BadMaster)
             {
-                ((kyWe.nyWn)context).DyXF(((ReferenceDiagramObject)reference).ReferredMaster.QL6A());
+                ((OutputGeneration.HtmlOutputGenerator)context).AddImageData(((ReferenceDiagramObject)reference).ReferredMaster.QL6A());
                 ((ReferenceDiagramObject)reference).vy6K();
                 KyKg(((ReferenceDiagramObject)reference).ReferredPage.Diagram, context);
             }
-            eVaz.mVap.lVDz<ReferenceDiagramObject>(((kyWe.nyWn)context).OyXD());
+            eVaz.mVap.lVDz<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).OyXD());
         }
 
         public static void FyKy(this object panel, object context)
         {
-            string panelId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)panel);
+            string panelId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)panel);
             DynamicPanel dynamicPanel = (DynamicPanel)panel;
             // Panel diagrams are walked before any state is registered, so nested widgets get
             // their ids and styles first.
@@ -230,8 +230,8 @@ namespace zyup
                 Dictionary<string, string> styles = new Dictionary<string, string>();
                 // The view suffix is added only inside an adaptive view; the base view keeps the
                 // bare state id.
-                string viewSuffix = ((kyWe.nyWn)context).CurrentAdaptiveView != null
-                    ? string.Concat(lLQ0.ELQe.ULf1(67674), ((kyWe.nyWn)context).CyZi())
+                string viewSuffix = ((OutputGeneration.HtmlOutputGenerator)context).CurrentAdaptiveView != null
+                    ? string.Concat(lLQ0.ELQe.ULf1(67674), ((OutputGeneration.HtmlOutputGenerator)context).CyZi())
                     : "";
                 YyK7(context, panelState.nyOu(), true, string.Concat(stateId, viewSuffix), styles);
                 if (dynamicPanel.FitToContent)
@@ -241,17 +241,17 @@ namespace zyup
                     // as the initially shown one.
                     global::Geometry.Size2D stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
                     global::Geometry.Rect stateRect = stateBounds.ToRect();
-                    ((kyWe.nyWn)context).tyXX().ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((kyWe.nyWn)context).CyZi()), stateRect, stateIndex == 0, styles);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((OutputGeneration.HtmlOutputGenerator)context).CyZi()), stateRect, stateIndex == 0, styles);
                 }
                 else
                 {
                     // Without fit-to-content every state shares the panel's rect, padded the same
                     // way, so switching states keeps the size fixed.
                     global::Geometry.Rect panelRect = ((eI6b.FI6j)panel).Rect;
-                    ((kyWe.nyWn)context).tyXX().Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((kyWe.nyWn)context).CyZi(), IxStyleState.Normal, styles);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), IxStyleState.Normal, styles);
                 }
-                string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((kyWe.nyWn)context).CyZi());
-                ((kyWe.nyWn)context).tyXX().Ky0Y(contentId, panelState.nyOu());
+                string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((OutputGeneration.HtmlOutputGenerator)context).CyZi());
+                ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ky0Y(contentId, panelState.nyOu());
                 stateIndex++;
             }
         }
@@ -264,23 +264,23 @@ namespace zyup
             {
                 return;
             }
-            ((kyWe.nyWn)context).iyX9((Repeater)repeater);
+            ((OutputGeneration.HtmlOutputGenerator)context).AddRepeaterData((Repeater)repeater);
             Dictionary<string, string> styles = new Dictionary<string, string>();
             // Later pairs overwrite earlier ones with the same key, so border styles win over back
             // styles on clashes.
-            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL()), global::Geometry.Rect.Unit))
+            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates), global::Geometry.Rect.Unit))
             {
                 styles[backStyle.First] = backStyle.BV8v();
             }
-            foreach (MV8j.aV89<string, string> borderStyle in Sy0I.Fy0V.ey0B(((Repeater)repeater).BorderWidth, ((Repeater)repeater).BorderStyle, ((Repeater)repeater).BorderColor, ((eI6b.FI6j)repeater).BorderVisibility, ((Repeater)repeater).CornerRadius, ((eI6b.FI6j)repeater).CornerVisibility, ((eI6b.FI6j)repeater).BoxModel, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL())))
+            foreach (MV8j.aV89<string, string> borderStyle in Sy0I.Fy0V.ey0B(((Repeater)repeater).BorderWidth, ((Repeater)repeater).BorderStyle, ((Repeater)repeater).BorderColor, ((eI6b.FI6j)repeater).BorderVisibility, ((Repeater)repeater).CornerRadius, ((eI6b.FI6j)repeater).CornerVisibility, ((eI6b.FI6j)repeater).BoxModel, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator)context).OutputStates)))
             {
                 styles[borderStyle.First] = borderStyle.BV8v();
             }
-            string repeaterId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)repeater);
-            ((kyWe.nyWn)context).tyXX().Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((kyWe.nyWn)context).CyZi(), IxStyleState.Normal, styles);
-            ((kyWe.nyWn)context).tyXX().iyWg(true);
+            string repeaterId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)repeater);
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), IxStyleState.Normal, styles);
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.iyWg(true);
             KyKg(((Repeater)repeater).BaseDiagram, context);
-            ((kyWe.nyWn)context).tyXX().iyWg(false);
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.iyWg(false);
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.DocumentModel.Objects;
 using eI6b;
-using kyWe;
+using OutputGeneration;
 using lLQ0;
 using LVaf;
 using NA5v;
@@ -26,7 +26,7 @@ namespace zyup
                 return;
             // The panel id is the widget's client id plus a fixed suffix, so it stays tied to its
             // owning widget.
-            var id = ((nyWn) b).HyWR((FI6j) a) + ELQe.ULf1(329814);
+            var id = ((HtmlOutputGenerator) b).HyWR((FI6j) a) + ELQe.ULf1(329814);
             double rotation = 0.0;
             var referenceDiagramObject = a as TextRectObject;
             // Only a TextRectObject has its own rotation. For any other widget the panel's
@@ -40,8 +40,8 @@ namespace zyup
             // When d is set, the panel's own position and width are replaced by pA5n.NaN.
             if (d)
                 bounds = pA5n.NaN;
-            ((nyWn) b).tyXX()
-                .Cy0y(id, bounds, rotation, 1.0, ((nyWn) b).CyZi(), ObjectPersistanceContext.IxStyleState.Normal, null);
+            ((HtmlOutputGenerator) b).StyleWriter
+                .Cy0y(id, bounds, rotation, 1.0, ((HtmlOutputGenerator) b).CyZi(), ObjectPersistanceContext.IxStyleState.Normal, null);
         }
         
         public static void pyKF(this object a, object b)
@@ -54,7 +54,7 @@ namespace zyup
         {
             var expressionHandler = new Myu2.apz();
             expressionHandler.conn = (Connector) a;
-            expressionHandler.hrc = (nyWn) b;
+            expressionHandler.hrc = (HtmlOutputGenerator) b;
             expressionHandler.id = expressionHandler.hrc.HyWR((FI6j) expressionHandler.conn);
             // The two delegates are created once and then reused from their cache fields.
             using (IEnumerator<string> enumerator = eVaz.mVap.Select<GA5f, string>(
@@ -68,7 +68,7 @@ namespace zyup
                 {
                     // Each label gets its running position among the labels that pass the filter,
                     // starting at 0, not its index among all points.
-                    expressionHandler.hrc.nyXO(expressionHandler.conn, enumerator.Current, expressionHandler.index[0], null, null);
+                    expressionHandler.hrc.XAddStyleProperty(expressionHandler.conn, enumerator.Current, expressionHandler.index[0], null, null);
                     ++expressionHandler.index[0];
                 }
             }
@@ -88,7 +88,7 @@ namespace zyup
             // Only widgets that are not contained write this extra output. Contained widgets skip
             // it.
             if (!((FI6j) a).IsContained)
-                ((nyWn) b).DyXF(((FI6j) a).QL6A());
+                ((HtmlOutputGenerator) b).AddImageData(((FI6j) a).QL6A());
 
             // Dispatch uses the type name string, not the runtime type. A type name not listed
             // here gets only the shared steps before and after.
@@ -141,12 +141,12 @@ namespace zyup
 
         static void JyKT(this object a, object b)
         {
-            var clientId = ((nyWn) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
             // The form input id comes from the client id, so the wrapper from yyKY and the input
             // stay linked.
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((nyWn) b).QyXe()
+            ((HtmlOutputGenerator) b).QyXe()
                 .GyS3(inputId, InputTypeFunctions.jy6A(((PlainTextObject) a).Type), ((FI6j) a).Text, inputId, null,
                     ((FI6j) a).ToolTip, ((FI6j) a).Disabled, ((PlainTextObject) a).ReadOnly,
                     ((TextBox) a).MaxLength, false, null);
@@ -157,10 +157,10 @@ namespace zyup
 
         static void RyKj(this object a, object b)
         {
-            var clientId = ((nyWn) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((nyWn) b).QyXe()
+            ((HtmlOutputGenerator) b).QyXe()
                 .GyS3(inputId, ELQe.ULf1(329828), ((FI6j) a).Text, inputId, null, ((FI6j) a).ToolTip,
                     ((FI6j) a).Disabled, false, int.MaxValue, false, null);
             ByK3(b);
@@ -168,10 +168,10 @@ namespace zyup
         
         static void ByKb(this object a, object b)
         {
-            var clientId = ((nyWn) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((nyWn) b).QyXe()
+            ((HtmlOutputGenerator) b).QyXe()
                 .uySG(inputId, ((FI6j) a).Text, inputId, null, ((FI6j) a).Disabled,
                     ((PlainTextObject) a).ReadOnly, int.MaxValue, ((FI6j) a).ToolTip);
             ByK3(b);
@@ -179,11 +179,11 @@ namespace zyup
 
         static void WyKi(this object a, object b)
         {
-            var clientId = ((nyWn) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((nyWn) b).tyXX().ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
-            ((nyWn) b).QyXe()
+            ((HtmlOutputGenerator) b).StyleWriter.ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
+            ((HtmlOutputGenerator) b).QyXe()
                 .iySE(inputId, ((ListObject) a).Options, inputId, null, ((FI6j) a).Disabled,
                     ((FI6j) a).ToolTip, false, -1);
             ByK3(b);
@@ -191,11 +191,11 @@ namespace zyup
 
         static void eyKB(this object a, object b)
         {
-            var clientId = ((nyWn) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((nyWn) b).tyXX().ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
-            ((nyWn) b).QyXe()
+            ((HtmlOutputGenerator) b).StyleWriter.ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
+            ((HtmlOutputGenerator) b).QyXe()
                 .iySE(inputId, ((ListObject) a).Options, inputId, null, ((FI6j) a).Disabled,
                     ((FI6j) a).ToolTip, ((ListObject) a).Multiple, 2);
             ByK3(b);

@@ -157,23 +157,23 @@ namespace DocumentGeneration.Shapes
             // The intersection results are indexed [0][0] and [0][1] with no check, so this
             // assumes bA8S always finds at least one crossing.
             var topOuterStepCrossing = topRightOuterCurve.bA8S(topRightStepCurve, true, false, false);
-            var topOuterParts = topRightOuterCurve.bA0q(topOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
-            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var topOuterParts = topRightOuterCurve.bA0q(topOuterStepCrossing[0][0].Parameter, dAPE.NaN, 0.5).ToList();
+            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
             // The second split works on topStepParts[1], the step arc left after the first cut,
             // not on the full step curve.
             var topStepInnerCrossing = topStepParts[1].bA8S(topRightInnerCurve, true, false, false);
-            var topStepInnerParts = topStepParts[1].bA0q(topStepInnerCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
-            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var topStepInnerParts = topStepParts[1].bA0q(topStepInnerCrossing[0][0].Parameter, dAPE.NaN, 0.5).ToList();
+            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
 
             var bottomLeftInnerCurve = ToBezier(bottomLeftInner.ToList());
             var bottomLeftStepCurve = ToBezier(bottomLeftStep.ToList());
             var bottomLeftOuterCurve = ToBezier(bottomLeftOuter.ToList());
             var bottomOuterStepCrossing = bottomLeftOuterCurve.bA8S(bottomLeftStepCurve, true, false, false);
-            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
-            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].Parameter, dAPE.NaN, 0.5).ToList();
+            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
             var bottomStepInnerCrossing = bottomStepParts[1].bA8S(bottomLeftInnerCurve, true, false, false);
-            var bottomStepInnerParts = bottomStepParts[1].bA0q(bottomStepInnerCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
-            var bottomInnerParts = bottomLeftInnerCurve.bA0q(bottomStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomStepInnerParts = bottomStepParts[1].bA0q(bottomStepInnerCrossing[0][0].Parameter, dAPE.NaN, 0.5).ToList();
+            var bottomInnerParts = bottomLeftInnerCurve.bA0q(bottomStepInnerCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
 
             var bottomRightPoints = bottomRight.ToArray();
             var topLeftPoints = topLeft.ToArray();
@@ -304,15 +304,15 @@ namespace DocumentGeneration.Shapes
             var topRightStepCurve = ToBezier(topRightStep.ToList());
             var topRightInnerCurve = ToBezier(topRightInner.ToList());
             var topOuterStepCrossing = topRightOuterCurve.bA8S(topRightStepCurve, true, false, false);
-            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
             var topStepInnerCrossing = topStepParts[1].bA8S(topRightInnerCurve, true, false, false);
-            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
 
             var bottomLeftStepCurve = ToBezier(bottomLeftStep.ToList());
             var bottomLeftOuterCurve = ToBezier(bottomLeftOuter.ToList());
             var bottomOuterStepCrossing = bottomLeftOuterCurve.bA8S(bottomLeftStepCurve, true, false, false);
-            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
-            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].Parameter, dAPE.NaN, 0.5).ToList();
+            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].Parameter, dAPE.NaN, 0.5).ToList();
 
             double lineStrokeX, lineStrokeY;
             if (global::Quaratia.Platform.PlatformEnumExtensions.y1RF(boxModel))

@@ -268,7 +268,7 @@ namespace DocumentModel.Documents
 			{
 				return new PagePackage(page, this);
 			}
-			MyI3.fyIY master = DocumentFile.Lyhs(id.Value, value: false, null, default(Guid), null) as MyI3.fyIY;
+			MasterEvents.MasterRootObject master = DocumentFile.Lyhs(id.Value, value: false, null, default(Guid), null) as MasterEvents.MasterRootObject;
 			if (master != null)
 			{
 				return new MasterPackage(master, this);
@@ -314,7 +314,7 @@ namespace DocumentModel.Masters
 {
 	public class MasterPackage : DiagramPackage
 	{
-		internal MasterPackage(MyI3.fyIY master, Document document)
+		internal MasterPackage(MasterEvents.MasterRootObject master, Document document)
 			: base(master, document)
 		{
 		}

@@ -16,6 +16,13 @@ namespace PathGeometry.Intersections
 
 		public dAPE Point;
 
+		public SegmentIntersection(nA8X segment, double parameter, dAPE point)
+		{
+			Segment = segment;
+			Parameter = parameter;
+			Point = point;
+		}
+
 		internal SegmentIntersection(vAW9 source)
 		{
 			Segment = source.bAWX;

@@ -1433,22 +1433,22 @@ namespace Quaratia.Client {
         
         /// <summary>
         /// With checkConfiguration set, returns false at once when bMmQ returns true. Otherwise
-        /// returns true when QUx4 already holds; if not, calls YUxs once and, if QUx4 is still
-        /// false, calls PcV3 before returning QUx4's final result.
+        /// returns true when HasLogin already holds; if not, calls Login once and, if HasLogin is still
+        /// false, calls PcV3 before returning HasLogin's final result.
         /// </summary>
         public static bool WAR(object target, bool checkConfiguration = false) {
-            WUxI.mUxV item = (WUxI.mUxV)target;
+            Accounts.LoginAccount item = (Accounts.LoginAccount)target;
             if (checkConfiguration && Quaratia.Platform.Configuration.Configurations.bMmQ(target, true)) {
                 return false;
             }
-            if (item.QUx4()) {
+            if (item.HasLogin()) {
                 return true;
             }
-            item.YUxs();
-            if (!item.QUx4()) {
+            item.Login();
+            if (!item.HasLogin()) {
                 WcVB.ncVi.PcV3(target, false, false, false);
             }
-            return item.QUx4();
+            return item.HasLogin();
         }
         
         /// <summary>

@@ -132,7 +132,7 @@ namespace Quaratia.Styling {
         public tA1v.lA1f ResolveProp(PName name, bool determinateOnly = false) {
           // Properties outside the capabilities skip the stack walk and take the last style's
           // value, falling back to the default style.
-          if (!SMtk.XMta.eMt6(Capabilities, name, null)) {
+          if (!StyleSupport.CapabilityExtensions.SupportsProperty(Capabilities, name, null)) {
             var last = eVaz.mVap.Last<TStyle>(this)[name];
             return last ?? DefaultStyle[name];
           }

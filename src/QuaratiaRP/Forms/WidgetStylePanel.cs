@@ -133,7 +133,7 @@ namespace QuaratiaRP.Forms
 
         private bool IsPageStyle
         {
-            get { return (object)CurrentComponentOrNull is MyI3.fyIY; }
+            get { return (object)CurrentComponentOrNull is MasterEvents.MasterRootObject; }
         }
 
         private oyUQ.gyUo CurrentComponentOrNull

@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 namespace Sitemap.CloudServices {
 	public static class CloudServiceHttp {
 		
-		private readonly static WUxI.mUxV account;
+		private readonly static Accounts.LoginAccount account;
 		
 		private static string server;
 		
@@ -102,7 +102,7 @@ namespace Sitemap.CloudServices {
 					return;
 				}
 				server = value;
-				account.MUxM();
+				account.ClearCredentials();
 				if (EVXj.StringExtensions.IsNullOrEmpty(DebugTools.DebugSettings.SettingsFilePath)) {
 					return;
 				}
@@ -225,7 +225,7 @@ namespace Sitemap.CloudServices {
 		}
 		
 		public static void AddTokenCookie(this object container, object login) {
-			((CookieContainer)container).Add(new Uri(((WUxI.mUxV)login).Host), new Cookie(lLQ0.ELQe.ULf1(73544), ((WUxI.mUxV)login).Token));
+			((CookieContainer)container).Add(new Uri(((Accounts.LoginAccount)login).Host), new Cookie(lLQ0.ELQe.ULf1(73544), ((Accounts.LoginAccount)login).Token));
 		}
 		
 		/// <summary>
@@ -755,7 +755,7 @@ namespace Sitemap.CloudServices {
 		/// The loop runs retry + 1 times, 6 by default, sleeping wait ms between attempts. Only the
 		/// final failure is logged with a stack trace, and false is returned instead of throwing.
 		/// </summary>
-		public static bool DownloadStream(object url, object stream, Action<Stream> storeAction, bool decompress, WUxI.mUxV login = null, int retry = 5, int wait = 200) {
+		public static bool DownloadStream(object url, object stream, Action<Stream> storeAction, bool decompress, Accounts.LoginAccount login = null, int retry = 5, int wait = 200) {
 			string address = (string)url;
 			Stream target = (Stream)stream;
 			do {
@@ -865,7 +865,7 @@ namespace Sitemap.CloudServices {
 		}
 		
 		public static RpResponseObject<TPayload> CallApi<TPayload>(object endpoint, VVJB.cVJj<string, string> parameters, object login, object apiPath, bool allowRetry = true, bool throwOnFailure = true, bool sensitive = false, VVJB.cVJj<string, string> files = null, bool isRetry = false, WIxj.HIxT fileStore = null) {
-			WUxI.mUxV user = (WUxI.mUxV)login;
+			Accounts.LoginAccount user = (Accounts.LoginAccount)login;
 			RpResponseObject<TPayload> apiResponse = Post<RpResponseObject<TPayload>>(user.Host + lLQ0.ELQe.ULf1(28644) + (string)apiPath + lLQ0.ELQe.ULf1(28644) + (string)endpoint, parameters, files, null, !sensitive, allowRetry, fileStore);
 			if (apiResponse == null) {
 				if (throwOnFailure) {
@@ -886,13 +886,13 @@ namespace Sitemap.CloudServices {
 			// the new token, with isRetry keeping it from looping.
 			if (apiResponse.ErrorType == ValderoErrorType.TokenExpired) {
 				string token = apiResponse.AuthToken;
-				if (EVXj.StringExtensions.IsNullOrEmpty(token) && !isRetry && user.MUx9()) {
-					VVJB.cVJj<string, object> relogin = WUxI.mUxV.hUxL(login);
+				if (EVXj.StringExtensions.IsNullOrEmpty(token) && !isRetry && user.CanTryLogin()) {
+					VVJB.cVJj<string, object> relogin = Accounts.LoginAccount.RequestToken(login);
 					if ((bool)relogin[lLQ0.ELQe.ULf1(68096)]) {
 						token = (string)relogin[lLQ0.ELQe.ULf1(377580)];
 					}
 				}
-				user.jUxU(token ?? "");
+				user.UpdateToken(token ?? "");
 				if (!isRetry && eVaz.mVap.jV7v<char>(user.Token)) {
 					parameters[lLQ0.ELQe.ULf1(50256)] = user.Token;
 					return CallApi<TPayload>(endpoint, parameters, login, apiPath, allowRetry, throwOnFailure, sensitive, files, true, null);
@@ -903,8 +903,8 @@ namespace Sitemap.CloudServices {
 			// re-authentication. Otherwise it throws or returns the failed response, depending on
 			// throwOnFailure.
 			if (authenticationFailed) {
-				user.MUxM();
-				if (!isRetry && allowRetry && JOtS.NOtZ.EOdB(login)) {
+				user.ClearCredentials();
+				if (!isRetry && allowRetry && JOtS.NOtZ.EOdB(user)) {
 					parameters[lLQ0.ELQe.ULf1(50256)] = user.Token;
 					return CallApi<TPayload>(endpoint, parameters, login, apiPath, true, throwOnFailure, sensitive, files, true, null);
 				}

@@ -161,7 +161,7 @@ namespace Quaratia.Actions.Direct
         private void DropLibraryItem(Mr2o.jr2h dropData)
         {
             object data = dropData.Sr2v().g1CQ(typeof(oyUQ.gyUo));
-            MyI3.fyIY master = data as MyI3.fyIY;
+            MasterEvents.MasterRootObject master = data as MasterEvents.MasterRootObject;
             if (master != null)
             {
                 DropMaster(master);
@@ -283,7 +283,7 @@ namespace Quaratia.Actions.Direct
             StartObjectDrag(diagram, new List<Guid>(viewMapping.Values));
         }
 
-        private void DropMaster(MyI3.fyIY master)
+        private void DropMaster(MasterEvents.MasterRootObject master)
         {
             kOSb.MasterBlobLink package = (kOSb.MasterBlobLink)master.rFrX().gODS(master.PackageId);
             // Nothing is dropped when the master's package is not available in the local document.
@@ -295,7 +295,7 @@ namespace Quaratia.Actions.Direct
             // reference.
             if (package.GetMasterMode() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
             {
-                MyI3.fyIY localMaster = (MyI3.fyIY)Client.QLna().jyh9(master.PackageId, master.TypeName);
+                MasterEvents.MasterRootObject localMaster = (MasterEvents.MasterRootObject)Client.QLna().jyh9(master.PackageId, master.TypeName);
                 SIDp.xID2 masterDiagram = localMaster.Diagram;
                 global::Geometry.Rect bounds = masterDiagram.DiagramObjects.yyxD();
                 foreach (eI6b.FI6j diagramObject in masterDiagram.DiagramObjects)
@@ -333,7 +333,7 @@ namespace Quaratia.Actions.Direct
             StartObjectDrag(diagram, null);
         }
 
-        private void ApplyMatchingMasterView(ReferenceDiagramObject reference, MyI3.fyIY master, COnD.eOn7 view)
+        private void ApplyMatchingMasterView(ReferenceDiagramObject reference, MasterEvents.MasterRootObject master, COnD.eOn7 view)
         {
             // The master view is matched by the page view's key; when none matches, the reference
             // keeps its default view.

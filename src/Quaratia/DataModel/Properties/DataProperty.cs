@@ -171,7 +171,7 @@ namespace Quaratia.DataModel.Properties
 
         public override bool jFgO(Capabilities VAUl)
       {
-          return SMtk.XMta.eMt6(VAUl, Name, Value);
+          return StyleSupport.CapabilityExtensions.SupportsProperty(VAUl, Name, Value);
       }
 
         public override string ToString()

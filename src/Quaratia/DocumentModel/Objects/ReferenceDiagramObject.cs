@@ -154,9 +154,9 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public MyI3.fyIY ReferredMaster {
+	public MasterEvents.MasterRootObject ReferredMaster {
 		get {
-			return this.ReferredPage as MyI3.fyIY;
+			return this.ReferredPage as MasterEvents.MasterRootObject;
 		}
 	}
 
@@ -768,7 +768,7 @@ namespace Quaratia.DocumentModel.Objects {
 		// to keep.
 		int count = 0;
 		if (this.ReferredMaster != null) {
-			foreach (Interaction.IxRaisedEventInfo raisedEventInfo in this.ReferredMaster.syIo()) {
+			foreach (Interaction.IxRaisedEventInfo raisedEventInfo in this.ReferredMaster.GetRaisedEvents()) {
 				count++;
 
 				if (raisedEventInfo == null)

@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             get
             {
-                return Diagram != null && Diagram.FORD() is MyI3.fyIY;
+                return Diagram != null && Diagram.FORD() is MasterEvents.MasterRootObject;
             }
         }
 

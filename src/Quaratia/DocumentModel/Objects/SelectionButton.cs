@@ -260,7 +260,7 @@ namespace Quaratia.DocumentModel.Objects
             base.KLZy(ctx);
         }
 
-        internal override bool ULPs(bool a, kyWe.nyWn b)
+        internal override bool ULPs(bool a, OutputGeneration.HtmlOutputGenerator b)
         {
             return false;
         }

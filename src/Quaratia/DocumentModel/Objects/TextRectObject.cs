@@ -668,7 +668,7 @@ namespace Quaratia.DocumentModel.Objects
       return true;
     }
 
-    internal virtual bool IsAllowed(bool a, kyWe.nyWn b)
+    internal virtual bool IsAllowed(bool a, OutputGeneration.HtmlOutputGenerator b)
     {
       return true;
     }

@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
         public static global::Geometry.Size2D DefaultScale;
         public List<FA45.EA4P> Handles;
         private List<List<CAed.aAet>> cachedPolyLines;
-        private IAJY.aAJB cachedPath;
+        private PathGeometry.Intersections.SegmentIntersection cachedPath;
         private List<global::Quaratia.Geometry.Vector2D> cachedOutlinePoints;
         private List<global::Quaratia.Geometry.Vector2D> cachedHandlePoints;
         public VectorLegacyType LegacyType;
@@ -93,12 +93,12 @@ namespace Quaratia.DocumentModel.Objects
                         capabilities |= Capabilities.BorderVisibility;
                         break;
                     case Shape.Placeholder:
-                        capabilities = SMtk.XMta.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         break;
                     case Shape.HorizontalLine:
                     case Shape.VerticalLine:
                     case Shape.Vector:
-                        capabilities = SMtk.XMta.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        capabilities = StyleSupport.CapabilityExtensions.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
                         // Line ends are offered for shapes where d1PB is false, and for the others
                         // only when pyp2 holds.
                         if (!global::Quaratia.Platform.PlatformEnumExtensions.d1PB(Shape) || pyp2())

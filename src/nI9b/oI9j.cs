@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using PName = Quaratia.Constants.PName;
 using BoolOverride = Quaratia.Constants.BoolOverride;
 
-namespace Quaratia.PropertyNames {
-    public static class PNameExtensions {
+namespace nI9b {
+    public static class oI9j {
         /// <summary>
         /// Built once when the class is first used. Name(PName) indexes this dictionary directly,
         /// so a PName that has no entry throws KeyNotFoundException.
@@ -16,7 +16,7 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if doa name is overridden.</summary>
         public static bool Overridden(this int doaName) { return ((doaName & (1 << 30)) == (1 << 30)); }
         /// <summary>Gets doa name from PName with label and override flags.</summary>
-        public static int ToDoaName(this PName prop, bool hasLabel, bool overridden) { var doaName = (int)prop; if (hasLabel) doaName|=int.MinValue; if (overridden) doaName |= (1 << 30); return doaName; }
+        public static int cI9B(this PName prop, bool hasLabel, bool overridden) { var doaName = (int)prop; if (hasLabel) doaName|=int.MinValue; if (overridden) doaName |= (1 << 30); return doaName; }
 
         /// <summary>Gets if PName is location.</summary>
         public static bool IsLocation(this PName prop) { return prop == PName.LOCATION; }
@@ -27,7 +27,7 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if PName is placed.</summary>
         public static bool IsPlaced(this PName prop) { return prop == PName.PLACED; }
         /// <summary>Gets if PName is base_style.</summary>
-        public static bool IsBaseStyle(this PName prop) { return prop == PName.BASE_STYLE; }
+        public static bool LI9w(this PName prop) { return prop == PName.BASE_STYLE; }
         /// <summary>Gets if PName is font_name.</summary>
         public static bool IsFontName(this PName prop) { return prop == PName.FONT_NAME; }
         /// <summary>Gets if PName is typeface.</summary>
@@ -39,7 +39,7 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if PName is font_stretch.</summary>
         public static bool IsFontStretch(this PName prop) { return prop == PName.FONT_STRETCH; }
         /// <summary>Gets if PName is font_size.</summary>
-        public static bool IsFontSize(this PName prop) { return prop == PName.FONT_SIZE; }
+        public static bool vI9Q(this PName prop) { return prop == PName.FONT_SIZE; }
         /// <summary>Gets if PName is bold.</summary>
         public static bool IsBold(this PName prop) { return prop == PName.BOLD; }
         /// <summary>Gets if PName is italic.</summary>
@@ -47,13 +47,13 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if PName is underline.</summary>
         public static bool IsUnderline(this PName prop) { return prop == PName.UNDERLINE; }
         /// <summary>Gets if PName is fore_ground_fill.</summary>
-        public static bool IsForeGroundFill(this PName prop) { return prop == PName.FORE_GROUND_FILL; }
+        public static bool BI9e(this PName prop) { return prop == PName.FORE_GROUND_FILL; }
         /// <summary>Gets if prop is fill.</summary>
         public static bool FILL(this PName prop) { return prop == PName.FILL; }
         /// <summary>Gets if PName is border_fill.</summary>
         public static bool IsBorderFill(this PName prop) { return prop == PName.BORDER_FILL; }
         /// <summary>Gets if PName is horizontal_alignment.</summary>
-        public static bool IsHorizontalAlignment(this PName prop) { return prop == PName.HORIZONTAL_ALIGNMENT; }
+        public static bool YI9W(this PName prop) { return prop == PName.HORIZONTAL_ALIGNMENT; }
         /// <summary>Gets if PName is vertical_alignment.</summary>
         public static bool IsVerticalAlignment(this PName prop) { return prop == PName.VERTICAL_ALIGNMENT; }
         /// <summary>Gets if PName is padding_left.</summary>
@@ -75,7 +75,7 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if PName is numbered_list.</summary>
        public static bool IsNumberedList(this PName prop) { return prop == PName.NUMBERED_LIST; }
         /// <summary>Gets if PName is line_spacing.</summary>
-        public static bool IsLineSpacing(this PName prop) { return prop == PName.LINE_SPACING; }
+        public static bool GI9C(this PName prop) { return prop == PName.LINE_SPACING; }
         /// <summary>Gets if PName is interactionStyle.</summary>
         public static bool IsInteractionStyles(this PName prop) { return prop == PName.IX_STYLES; }
         /// <summary>Gets if PName is rotation.</summary>
@@ -123,11 +123,11 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets if PName is corner_visibility.</summary>
        public static bool IsCornerVisibility(this PName prop) { return prop == PName.CORNER_VISIBILITY; }
         /// <summary>Gets if PName is opacity.</summary>
-       public static bool IsOpacity(this PName prop) { return prop == PName.OPACITY; }
+       public static bool jIHM(this PName prop) { return prop == PName.OPACITY; }
         /// <summary>Gets property name from specified prop.</summary>
         public static string Name(this PName prop) { return PropertyNames[prop]; }
         /// <summary>Gets the bool override matching the specified value.</summary>
-        public static BoolOverride ToBoolOverride(this bool value) { if ((value)) { return BoolOverride.TRUE; } else { return BoolOverride.FALSE; } }
+        public static BoolOverride VIHq(this bool value) { if ((value)) { return BoolOverride.TRUE; } else { return BoolOverride.FALSE; } }
         /// <summary>Gets true if value is ignore otherwise false.</summary>
         public static bool Ignore(this BoolOverride value) { return value == BoolOverride.IGNORE; }
         /// <summary>Gets true if value is true otherwise false.</summary>
@@ -135,6 +135,6 @@ namespace Quaratia.PropertyNames {
         /// <summary>Gets true if value is false otherwise false.</summary>
         public static bool False(this BoolOverride value) { return value == BoolOverride.FALSE; }
         /// <summary>Gets true if value is set and not ignore.</summary>
-        public static bool IsNotIgnored(this BoolOverride? value) { if ((value.HasValue)) { return !(value.Value.Ignore()); } else { return false; } }
+        public static bool fIHL(this BoolOverride? value) { if ((value.HasValue)) { return !(value.Value.Ignore()); } else { return false; } }
     }
 }

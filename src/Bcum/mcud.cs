@@ -1,0 +1,6 @@
+namespace Bcum
+{
+    public static class mcud
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace CyeG
+{
+    public class Rye3
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace KOa
+{
+    public static class jOl
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace OUrW
+{
+    public abstract class oUr0
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace fO0g
+{
+    public static class YO0r
+    {
+    }
+}

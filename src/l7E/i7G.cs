@@ -1,0 +1,6 @@
+namespace l7E
+{
+    public abstract class i7G
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace oM1j
+{
+    public class fM1T
+    {
+    }
+}
