@@ -741,6 +741,18 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
         return;
     }
 
+    /// <summary>
+    /// As in builds B and C, a style keeps no object data of its own beyond its properties, so the
+    /// save and load hooks add nothing.
+    /// </summary>
+    public override void TLCO()
+    {
+    }
+
+    public override void sLCA()
+    {
+    }
+
     #region Protected methods
 
     /// <summary>

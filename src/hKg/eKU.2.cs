@@ -21,6 +21,12 @@ using SizeD = global::Quaratia.SizeD;
 using CompoundCommand = gcD.wce;
 using CommandEditBase = MelsaVanLib.Edits.CommandEditBase;
 using SetPropertiesCommand = eh0.dht;
+using L10N = hVv.VV2;
+using PlatformServices = AppRuntime.AppHost;
+using IMutationPerformer = PM6.RMZ;
+using IEditorView = PM6.RMZ;
+using EditorDlgs = g0X.r0p;
+using ImageDataFactory = lvt.gvv;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace hKg
@@ -53,7 +59,7 @@ namespace hKg
                         ImageData image = imageBox.Image;
                         // The stream is rewound because the image's stream may already have been
                         // read.
-                        Stream svgStream = image.OpenStream();
+                        Stream svgStream = image.GetStream();
                         svgStream.Position = 0;
                         mem = new StreamReader(svgStream);
                     }
@@ -61,7 +67,7 @@ namespace hKg
                     {
                         // Read failures are wrapped so the dialog below shows one message for
                         // them. The image is then skipped and the others still convert.
-                        throw new Exception(L10N.T("Failed to read Image"), ex);
+                        throw new Exception(L10N.DT1g("Failed to read Image"), ex);
                     }
                     // translate SVG into a tree of svg elements
                     var converter = new SvgParser(mem, imageBox.Size);
@@ -75,12 +81,12 @@ namespace hKg
                 catch (Exception ex)
                 {
                     // The message is placed at the image's screen location.
-                    EditorDlgs.ShowMessage(L10N.T("An Image cannot be converted."), L10N.T("Failed to convert an Image to Svg\r\n" + ex.Message), ((IEditorView)editor).ToScreenPoint(imageBoxSizing.Location), true);
+                    EditorDlgs.VswQ(L10N.DT1g("An Image cannot be converted."), L10N.DT1g("Failed to convert an Image to Svg\r\n" + ex.Message), ((IEditorView)editor).vsDY(imageBoxSizing.Location), true);
                 }
             }
 
             // apply group of edits
-            ((IMutationPerformer)editor).PerformMutations(new CompoundCommand(edits), true);
+            ((IMutationPerformer)editor).mMUh(new CompoundCommand(edits), true);
         }
 
         /// <summary>
@@ -401,7 +407,7 @@ namespace hKg
                 BitmapImage bitmap = svgImage.Bitmap;
                 try
                 {
-                    svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(bitmap, "", -1d, true), new RectD(PointD.Zero, bitmap.Size));
+                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(bitmap, "", -1d, true), new RectD(PointD.Zero, bitmap.Size));
                 }
                 finally
                 {
@@ -427,7 +433,7 @@ namespace hKg
                 try
                 {
                     // A fully clipped image is reduced to a one-unit crop and a one-unit sizing.
-                    svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(hidden, "", -1d, true), RectD.Unit);
+                    svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(hidden, "", -1d, true), RectD.Unit);
                 }
                 finally
                 {
@@ -449,7 +455,7 @@ namespace hKg
             BitmapImage original = svgImage.Bitmap;
             try
             {
-                svgImage.Bitmap = PlatformServices.Graphics().Crop(ImageDataFactory.FromBitmap(original, "", -1d, true), cropRect);
+                svgImage.Bitmap = PlatformServices.DebugConsole.Crop(ImageDataFactory.LvCe(original, "", -1d, true), cropRect);
             }
             finally
             {

@@ -30,6 +30,8 @@ using BitmapCanvas = Ix7j.jx7C;
 using ClipboardContent = I2Z.b24;
 using ImageDataFactory = lvt.gvv;
 using FileTypes = IVT.HVG;
+using ObjectStyle = HxxX.lxxp;
+using ObjectContainer = gzw.qzn;
 using DoubleUtil = global::Quaratia.Platform.MathUtil;
 
 namespace hKg
@@ -346,7 +348,7 @@ namespace hKg
             {
                 // work on a copy of the image styles
                 ObjectStyle style = new ObjectStyle((ObjectContainer)null, StringTable.Get(198270), false);
-                style.ApplyProperties(diagramObject.GetStyleProps().GetProperties(new PName[] { PName.IMAGE, PName.IX_STYLES }), true, true);
+                style.smWr(diagramObject.GetStyleProps().GetProperties(new PName[] { PName.IMAGE, PName.IX_STYLES }), true, true);
                 // Single | makes every state get optimized. With || the states after the first
                 // success would be skipped.
                 if (OptimizeStyleImage(style, IxStyleState.Normal, ref message)
@@ -511,7 +513,7 @@ namespace hKg
             BitmapImage cropped = PlatformServices.DebugConsole.Crop(image, pixelRect);
             try
             {
-                StyleValue<ImageData> imageProperty = style.ImageProperty();
+                yxda.Cxdq<ImageData> imageProperty = style.ImageProperty();
                 imageProperty.Value = cropped != null ? ImageDataFactory.FromBitmapInFormat(cropped, image.GetFormat()) : ImageData.Empty;
             }
             finally

@@ -24,7 +24,7 @@ namespace lOnM
             ValueModel.ValueList list = new ValueModel.ValueList();
             foreach (COnD.eOn7 view in views)
             {
-                list.Add(new wORE.pO6L(view.Id, view.Name));
+                list.Add(new UO6F.pO6L(view.Id, view.Name));
             }
             return list;
         }
@@ -32,7 +32,7 @@ namespace lOnM
         /// <summary>The references that GOnq stored.</summary>
         public static IEnumerable<AOnA> iOnL(ValueModel.ValueList list)
         {
-            foreach (wORE.pO6L entry in list)
+            foreach (UO6F.pO6L entry in list)
             {
                 yield return new AOnA(entry.Value, entry.TO6T());
             }
