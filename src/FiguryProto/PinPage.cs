@@ -6,7 +6,7 @@ using Quaratia.Localization;
 using V0H;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace FiguryProto
 {

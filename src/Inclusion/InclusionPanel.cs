@@ -8,7 +8,7 @@ using Utilities;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace Inclusion
 {

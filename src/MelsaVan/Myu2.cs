@@ -25,7 +25,7 @@ namespace MelsaVan
                 using (element.tI62(0d))
                 {
                     path = element.Aylr(writer, bounds + element.dIPB(writer.OutputStates, true, false), aylx(writer, baseName, state), double.NaN);
-                    writer.fyXj(element, state, path);
+                    writer.ApplyEventStyleProperty(element, state, path);
                 }
 
             // baseName is passed on only when writer.CurrentReference is set; otherwise null goes in its
@@ -41,7 +41,7 @@ namespace MelsaVan
             // just baseName.
             string viewSuffix = cOvH.nOv9.fOvT(writer.CurrentAdaptiveView)
                 ? ""
-                : lLQ0.ELQe.ULf1(67674) + writer.CyZi();
+                : lLQ0.ELQe.ULf1(67674) + writer.StateSetId;
             string stateSuffix = state != global::Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal
                 ? lLQ0.ELQe.ULf1(67674) + yIS3.XISY.fISP(state)
                 : "";
@@ -70,24 +70,24 @@ namespace MelsaVan
             double adjustment = double.NaN)
         {
             var imageBox = element as global::Quaratia.DocumentModel.Objects.ImageBox;
-            var overrides = writer.JyXx(element.bORZ());
+            var overrides = writer.GetMasterOverrides(element.bORZ());
             var useOwnImage = false;
             if (imageBox != null)
             {
                 useOwnImage = !imageBox.HyCs(true)
                     && (imageBox.OuterShadow == null || !imageBox.OuterShadow.On)
                     && !imageBox.ImageFilter.On
-                    && !writer.GyZr();
+                    && !writer.PageHasStates;
                 // This early return hands back the image box's own image. It skips the cache
-                // lookup and is never stored in jyS9.
+                // lookup and is never stored in ItemIds.
                 if (useOwnImage && imageBox.ImageFilter.JAZ1() && !imageBox.IsBaseImageVector && !overrides.HasImage)
                     return new iyuh.Dyum(imageBox.Image);
             }
 
             // A null key disables caching for this element, so it is rendered every time.
             var cacheKey = Lyuv.Ayuf.Syun(element, writer.OutputStates, overrides);
-            if (cacheKey != null && writer.jyS9.ContainsKey(cacheKey))
-                return new iyuh.Dyum(writer.jyS9[cacheKey]);
+            if (cacheKey != null && writer.ItemIds.ContainsKey(cacheKey))
+                return new iyuh.Dyum(writer.ItemIds[cacheKey]);
 
             SOWk.CacheableImageSource image;
             if (imageBox != null)
@@ -115,7 +115,7 @@ namespace MelsaVan
             }
 
             if (cacheKey != null)
-                writer.jyS9[cacheKey] = image.GetHash();
+                writer.ItemIds[cacheKey] = image.GetHash();
             return new iyuh.Dyum(image);
         }
 
@@ -129,13 +129,13 @@ namespace MelsaVan
             var writer = (OutputGeneration.HtmlOutputGenerator)htmlWriter;
             var name = (string)fileName;
             // Without GyZr the source is written as an ordinary image. Otherwise it is rendered as
-            // text, and results are reused by the key from wyXy.
-            if (!writer.GyZr())
+            // text, and results are reused by the key from GetVariant.
+            if (!writer.PageHasStates)
                 return QylI(new iyuh.Dyum(source), name, writer);
 
-            var key = writer.wyXy(source.GetHash());
-            if (writer.QySs.ContainsKey(key))
-                return writer.QySs[key];
+            var key = writer.GetVariant(source.GetHash());
+            if (writer.ResourcePaths.ContainsKey(key))
+                return writer.ResourcePaths[key];
 
             xAkU.PAk1 context;
             using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.GetSize(), global::Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
@@ -151,32 +151,32 @@ namespace MelsaVan
                 var image = new iyuh.Dyum(VUyP.qUy6.YUyJ(text));
                 name = QylI(image, name, writer);
                 // The rendered image is recorded under the source's nOXB() so the next call with
-                // the same source hits QySs.
-                writer.zyXI(source.GetHash(), image.pyuo);
+                // the same source hits ResourcePaths.
+                writer.SetVariant(source.GetHash(), image.pyuo);
                 return name;
             }
         }
 
         private static string OylV(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, iyuh.Dyum image, string name)
         {
-            return QylI(image, writer.TyXc(name, element.Name), writer);
+            return QylI(image, writer.PrependText(name, element.Name), writer);
         }
 
         private static string QylI(iyuh.Dyum image, string fileName, OutputGeneration.HtmlOutputGenerator writer)
         {
             // Each image is written at most once; later requests return the file name already
             // recorded for pyuo.
-            if (writer.QySs.ContainsKey(image.pyuo))
-                return writer.QySs[image.pyuo];
+            if (writer.ResourcePaths.ContainsKey(image.pyuo))
+                return writer.ResourcePaths[image.pyuo];
 
             var source = image.IyuQ;
-            // A null or oOXu source yields fylL and is not recorded in QySs.
+            // A null or oOXu source yields fylL and is not recorded in ResourcePaths.
             if (source == SOWk.CacheableImageSource.Empty || source == default(SOWk.CacheableImageSource))
                 return fylL;
 
             var extension = source.WOX9();
             fileName = writer.MakeResourceId(fileName, source) + extension;
-            var resolvePath = new LVaf.gVah<string, string>(writer.oyXN);
+            var resolvePath = new LVaf.gVah<string, string>(writer.FullPath);
             // For qOXN sources the stream is copied as-is. Its position is reset first because it
             // may already have been read.
             if (source.qOXN())
@@ -220,7 +220,7 @@ namespace MelsaVan
 
             // The name is recorded even when saving failed, so the failure is not retried for the
             // same image.
-            writer.QySs[image.pyuo] = fileName;
+            writer.ResourcePaths[image.pyuo] = fileName;
             return fileName;
         }
 
@@ -236,21 +236,21 @@ namespace MelsaVan
             if (!referencesPackage)
                 return;
 
-            var id = writer.HyWR(element) + lLQ0.ELQe.ULf1(331910);
-            writer.QyXe().YyS8(element, lLQ0.ELQe.ULf1(331922));
+            var id = writer.GetOrCreateWidgetId(element) + lLQ0.ELQe.ULf1(331910);
+            writer.RepeaterContext.YyS8(element, lLQ0.ELQe.ULf1(331922));
             var attributes = new Dictionary<string, string>();
             // The extra attribute is added when YI49() is false or the element is not placed.
             if (!element.YI49() || !element.Placed)
                 attributes[lLQ0.ELQe.ULf1(272372)] = lLQ0.ELQe.ULf1(331954);
-            writer.QyXe().nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
+            writer.RepeaterContext.nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
             // A 1x1 rect at the element's WFNp() position shifted back by (8, 10).
             writer.StyleWriter.ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(global::Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
         }
 
         private static void ryl1(this eI6b.FI6j element, OutputGeneration.HtmlOutputGenerator writer, string cssClass = null)
         {
-            writer.QyXe().YyS8(element, cssClass);
-            writer.myW5(element);
+            writer.RepeaterContext.YyS8(element, cssClass);
+            writer.CreateWidgetId(element);
         }
 
         private static bool JylU(this eI6b.FI6j element)
@@ -267,7 +267,7 @@ namespace MelsaVan
             {
                 // A null return means no link markup. Using a null object in a using statement is
                 // allowed, so callers need no check.
-                if (!writer.LyX4() || !element.CL69())
+                if (!writer.IsInRepeater || !element.CL69())
                     return null;
                 var link = element.fIJ8();
                 // Dynamic links get no static wrapper.
@@ -288,8 +288,8 @@ namespace MelsaVan
                         tooltip = fyuM.TextMarkup.Qyus(text, true);
                 }
 
-                var output = this.writer.QyXe().fyuI();
-                var target = link.Target.S1qu(this.writer.hyXu(), false, false);
+                var output = this.writer.RepeaterContext.fyuI();
+                var target = link.Target.S1qu(this.writer.Ids, false, false);
                 // A title attribute is emitted only when the notes text is non-empty.
                 var titleAttribute = tooltip == ""
                     ? ""
@@ -301,7 +301,7 @@ namespace MelsaVan
 
             public void Dispose()
             {
-                writer.QyXe().fyuI().AppendFormat(lLQ0.ELQe.ULf1(372960));
+                writer.RepeaterContext.fyuI().AppendFormat(lLQ0.ELQe.ULf1(372960));
             }
         }
     }

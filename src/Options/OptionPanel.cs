@@ -5,7 +5,7 @@ using Gui;
 using Quaratia.Localization;
 using Settings;
 using Utilities;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace Options
 {

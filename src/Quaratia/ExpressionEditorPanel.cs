@@ -1,5 +1,5 @@
 using Theme = global::Quaratia.RP.Core.Theme;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia
 {
 	using System;

@@ -10,7 +10,7 @@ using Quaratia.Controls.Trees;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using S2p;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaMasterGenerator
 {

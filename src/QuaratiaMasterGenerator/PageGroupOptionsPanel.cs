@@ -6,8 +6,8 @@ using Quaratia.Platform;
 using Quaratia.Scripting;
 using Quaratia.Widgets;
 using Quaratia.Localization;
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaMasterGenerator
 {

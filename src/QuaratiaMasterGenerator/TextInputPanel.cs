@@ -4,8 +4,8 @@ using Quaratia.DocumentModel;
 using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Localization;
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaMasterGenerator
 {

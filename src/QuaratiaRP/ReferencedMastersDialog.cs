@@ -6,7 +6,7 @@ using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using Grid = global::Quaratia.Platform.GridPanel;
 using AdaptiveView = global::dln.ulx;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaRP
 {

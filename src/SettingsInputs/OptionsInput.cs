@@ -7,8 +7,8 @@ using Quaratia.Utility;
 using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace SettingsInputs
 {

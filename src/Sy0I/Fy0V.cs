@@ -311,7 +311,7 @@ namespace Sy0I {
 		}
 
 		public void ay0F(OutputGeneration.HtmlOutputGenerator exportContext, eI6b.FI6j widget) {
-			this.Dy0L(exportContext.HyWR(widget), widget, true);
+			this.Dy0L(exportContext.GetOrCreateWidgetId(widget), widget, true);
 		}
 
 		public void Ay0s(string id, global::Geometry.Rect bounds, eI6b.FI6j widget, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, string suffix = "") {
@@ -667,7 +667,7 @@ namespace Sy0I {
 			this.WriteProperty(lLQ0.ELQe.ULf1(321898), lLQ0.ELQe.ULf1(325256));
 			// This block runs only when the context says so. Its two colour entries come after the
 			// fixed colour values written just above, so they take their place in the output.
-			if (exportContext.GyZr()) {
+			if (exportContext.PageHasStates) {
 				iA1F.HA1L pageStyle = exportContext.OutputStates;
 				if (dictionary.ContainsKey(lLQ0.ELQe.ULf1(291186)) && !FontServices.FontSpec.rAQr(dictionary[lLQ0.ELQe.ULf1(291186)])) {
 					this.WriteProperty(lLQ0.ELQe.ULf1(291186), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325282), new object[] {
@@ -780,7 +780,7 @@ namespace Sy0I {
 		}
 
 		public void Qy0e(qyUr.IyUx page, OutputGeneration.HtmlOutputGenerator exportContext) {
-			this.vy04().AppendFormat(lLQ0.ELQe.ULf1(325440), exportContext.CyZi());
+			this.vy04().AppendFormat(lLQ0.ELQe.ULf1(325440), exportContext.StateSetId);
 			this.WritePageBackground(page, exportContext, exportContext.CurrentAdaptiveView);
 			this.CloseRule();
 		}
@@ -800,12 +800,12 @@ namespace Sy0I {
 			this.WriteProperties(dictionary);
 			if (!image.IsEmpty()) {
 				OutputGeneration.HtmlOutputGenerator.ReferenceInfo background = new OutputGeneration.HtmlOutputGenerator.ReferenceInfo();
-				background.C1SH(image.Size);
+				background.Data = image.Size;
 				background.Path = imagePath;
 				if (view == null) {
-					exportContext.lyXo(background);
+					exportContext.CurrentReferenceInfo = background;
 				} else {
-					exportContext.byWl(view.Id, background);
+					exportContext.SetReferenceInfo(view.Id, background);
 				}
 			}
 			global::Geometry.Rect area = page.Diagram.rICB(false);
@@ -857,7 +857,7 @@ namespace Sy0I {
 			imagePath = "";
 			global::QuaratiaRP.QMc4 fill = style.sAyK().Value as global::QuaratiaRP.QMc4;
 			if (fill != null) {
-				if (exportContext.GyZr()) {
+				if (exportContext.PageHasStates) {
 					// This call adjusts the style's fill for saturation in place before the colour
 					// is read.
 					fill.EFNX(VOPp.oOP2.ColorSaturation(exportContext.OutputStates));

@@ -7,7 +7,7 @@ using Gui;
 using Quaratia.Localization;
 using Utilities;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace TextList
 {

@@ -100,7 +100,7 @@ namespace cIjK
 
         public Hashtable IIbZ()
         {
-            return this.context.hyXu();
+            return this.context.Ids;
         }
 
         private bool HasStyleSheetFlag()
@@ -451,7 +451,7 @@ namespace cIjK
                 jsWriter.BVp6(lLQ0.ELQe.ULf1(270066), solution.T1s4(), false);
                 jsWriter.BVp6(lLQ0.ELQe.ULf1(270088), true, false);
                 // This updates the context as a side effect, between configuration values.
-                context.iyWX(document.rODt());
+                context.GenerateIdDictionary(document.rODt());
                 jsWriter.BVp6(lLQ0.ELQe.ULf1(270108), this.solution.LoadFeedbackPlugin, false);
                 if (this.solution.LoadFeedbackPlugin)
                 {
@@ -524,11 +524,11 @@ namespace cIjK
                             WritePrototypeResources(file.gyor());
                             using (page.rFrX().DODY(lyUF.QyUL.AdaptiveViewSet(page)))
                             {
-                                context.EyWa(page, solution.X19T());
+                                context.SetMasterPage(page, solution.X19T());
                                 string text = (string)IIbZ()[page.PackageId];
                                 if (!string.IsNullOrEmpty(text))
                                 {
-                                    context.NyXg(text, c);
+                                    context.SetOutputFolder(text, c);
                                     WritePageHtml(page.PackageId, page, googleFonts, sketchFonts);
                                     using (uqp8.kqp4.pqpJ(solution.rFrX().GlobalVariableSet))
                                     {
@@ -563,8 +563,8 @@ namespace cIjK
                     // the image list below holds only that page's images.
                     if (pageIdsToGenerate != null)
                     {
-                        context.QySs.Clear();
-                        context.jyS9.Clear();
+                        context.ResourcePaths.Clear();
+                        context.ItemIds.Clear();
                     }
                     try
                     {
@@ -587,7 +587,7 @@ namespace cIjK
                 }
                 // Distinct image paths gathered while writing pages; only PNGs among them are
                 // optimized.
-                OptimizeImages(eVaz.mVap.hVCN<string>(context.QySs.Values));
+                OptimizeImages(eVaz.mVap.hVCN<string>(context.ResourcePaths.Values));
             }
             return true;
         }
@@ -617,7 +617,7 @@ namespace cIjK
                     {
                         using (RepeaterFunctions.WyPt(page.Diagram))
                         {
-                            context.EyWa(page, solution.X19T());
+                            context.SetMasterPage(page, solution.X19T());
                             string text = (string)IIbZ()[item.PackageId];
                             // Pages with no assigned file name are skipped without writing
                             // anything.
@@ -629,7 +629,7 @@ namespace cIjK
                                 {
                                     return false;
                                 }
-                                context.NyXg(text, false);
+                                context.SetOutputFolder(text, false);
                                 WritePageHtml(item.PackageId, page, googleFonts, sketchFonts);
                                 using (uqp8.kqp4.pqpJ(solution.rFrX().GlobalVariableSet))
                                 {
@@ -663,7 +663,7 @@ namespace cIjK
                     eVaz.mVap.CVkx<IOPt>(this.solution.I1sC(), f => f.Selected && EVXj.StringExtensions.IsNotNullOrEmpty(f.HOPn())),
                     f => f.HOPn()));
             }
-            newContext.hyXd(fields);
+            newContext.ChangingStyles = fields;
             this.context = newContext;
         }
 
@@ -696,19 +696,19 @@ namespace cIjK
         /// </summary>
         private void AddPageScripts()
         {
-            this.context.QyXe().GyS7(lLQ0.ELQe.ULf1(270938), null);
+            this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(270938), null);
             if (mIju.KIiT)
             {
-                this.context.QyXe().GyS7(lLQ0.ELQe.ULf1(271016), null);
-                this.context.QyXe().GyS7(lLQ0.ELQe.ULf1(269414), null);
-                this.context.QyXe().GyS7(lLQ0.ELQe.ULf1(271086), null);
-                this.context.QyXe().GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.MyZn(), lLQ0.ELQe.ULf1(271158) }), null);
+                this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(271016), null);
+                this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(269414), null);
+                this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(271086), null);
+                this.context.RepeaterContext.GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
                 return;
             }
             eVaz.mVap.OVRL<string>(baseScriptFiles, new Action<string>(this.AddScript));
             eVaz.mVap.OVRL<string>(pageScriptFiles, new Action<string>(this.AddScript));
-            this.context.QyXe().GyS7(lLQ0.ELQe.ULf1(269414), null);
-            this.context.QyXe().GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.MyZn(), lLQ0.ELQe.ULf1(271158) }), null);
+            this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(269414), null);
+            this.context.RepeaterContext.GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
         }
 
         public PVPe<string> aIby(IyUx page, Dictionary<string, string> googleFonts)
@@ -758,56 +758,56 @@ namespace cIjK
         private void WritePageHtml(Guid pageId, IyUx page, Dictionary<string, string> googleFonts = null, List<string> sketchFonts = null)
         {
             string name = (string)IIbZ()[pageId];
-            context.QyXe().eySZ();
-            context.QyXe().zySS(false);
-            context.QyXe().sySD(fyuM.TextMarkup.Qyus(solution.rFrX().gODS(pageId).SOlJ(), true));
-            context.QyXe().JyS6(lLQ0.ELQe.ULf1(271194), null, lLQ0.ELQe.ULf1(271212));
-            context.QyXe().JyS6(lLQ0.ELQe.ULf1(271246), null, lLQ0.ELQe.ULf1(271298));
-            context.QyXe().NySP(page);
-            context.QyXe().TySC(zV2Y.bV2B.PV2l(new string[] { zyup.Myu2.tylO, lLQ0.ELQe.ULf1(271326) }));
-            context.QyXe().TySC(zyup.Myu2.pylF);
-            context.QyXe().TySC(zV2Y.bV2B.PV2l(new string[] { context.MyZn(), lLQ0.ELQe.ULf1(271364) }));
+            context.RepeaterContext.eySZ();
+            context.RepeaterContext.zySS(false);
+            context.RepeaterContext.sySD(fyuM.TextMarkup.Qyus(solution.rFrX().gODS(pageId).SOlJ(), true));
+            context.RepeaterContext.JyS6(lLQ0.ELQe.ULf1(271194), null, lLQ0.ELQe.ULf1(271212));
+            context.RepeaterContext.JyS6(lLQ0.ELQe.ULf1(271246), null, lLQ0.ELQe.ULf1(271298));
+            context.RepeaterContext.NySP(page);
+            context.RepeaterContext.TySC(zV2Y.bV2B.PV2l(new string[] { zyup.Myu2.tylO, lLQ0.ELQe.ULf1(271326) }));
+            context.RepeaterContext.TySC(zyup.Myu2.pylF);
+            context.RepeaterContext.TySC(zV2Y.bV2B.PV2l(new string[] { context.RelativeFolder, lLQ0.ELQe.ULf1(271364) }));
             if (solution.Y196())
             {
-                context.QyXe().DyS5(solution.M194());
+                context.RepeaterContext.DyS5(solution.M194());
             }
             if (page != null && googleFonts != null)
             {
                 PVPe<string> fonts = aIby(page, googleFonts);
-                context.QyXe().jyS4(fonts);
+                context.RepeaterContext.jyS4(fonts);
             }
             if (page != null && sketchFonts != null)
             {
-                context.QyXe().jyS4(sketchFonts);
+                context.RepeaterContext.jyS4(sketchFonts);
             }
             AddPageScripts();
-            context.QyXe().IySK();
-            context.QyXe().qySX(lLQ0.ELQe.ULf1(271388));
-            context.QyXe().qySX(lLQ0.ELQe.ULf1(271582));
-            context.QyXe().qySX(lLQ0.ELQe.ULf1(271734));
-            context.QyXe().fySl();
-            context.QyXe().CySu();
-            context.QyXe().wySa();
+            context.RepeaterContext.IySK();
+            context.RepeaterContext.qySX(lLQ0.ELQe.ULf1(271388));
+            context.RepeaterContext.qySX(lLQ0.ELQe.ULf1(271582));
+            context.RepeaterContext.qySX(lLQ0.ELQe.ULf1(271734));
+            context.RepeaterContext.fySl();
+            context.RepeaterContext.CySu();
+            context.RepeaterContext.wySa();
             if (page != null)
             {
                 context.StyleWriter.Uy0f(page, context);
                 string name2 = lLQ0.ELQe.ULf1(271890);
-                context.QyXe().nySm(name2, "", null, null, true, null, false, null);
+                context.RepeaterContext.nySm(name2, "", null, null, true, null, false, null);
                 context.StyleWriter.My0n(name2);
                 context.AddImageData(page.QL6A());
                 zyup.Myu2.ryK9(page.Diagram, context);
-                context.QyXe().aySh();
+                context.RepeaterContext.aySh();
                 zyup.Myu2.eyKr(page, context);
             }
-            context.QyXe().GyS7(mIju.extraPageScript, null);
-            context.QyXe().NySk();
+            context.RepeaterContext.GyS7(mIju.extraPageScript, null);
+            context.RepeaterContext.NySk();
             // Extra content is added only when o19h is set and Y19f is not empty, and only when
             // styles are present either from the page or from the stylesheet flag.
             string text = (!this.solution.o19h() || string.IsNullOrEmpty(this.solution.Y19f()) || (!this.context.gyXp() && !this.HasStyleSheetFlag())) ? "" : this.solution.Y19f();
-            int num2 = mIju.WriteChunks(this.context.StyleWriter.vy04(), this.context.SyZW(), lLQ0.ELQe.ULf1(271364));
+            int num2 = mIju.WriteChunks(this.context.StyleWriter.vy04(), this.context.OutputFolder, lLQ0.ELQe.ULf1(271364));
             using (StreamWriter streamWriter = mIju.CreateWriter(this.OutputDirectory() + lLQ0.ELQe.ULf1(28644) + name + lLQ0.ELQe.ULf1(71096)))
             {
-                streamWriter.Write(this.context.QyXe().Oyuc(text, num2, this.context.MyZn()));
+                streamWriter.Write(this.context.RepeaterContext.Oyuc(text, num2, this.context.RelativeFolder));
             }
         }
 
@@ -879,7 +879,7 @@ namespace cIjK
         private void WritePageData(Guid pageId, IyUx page)
         {
             DesignDocument iidi = (DesignDocument)(object)this.solution.rFrX();
-            StreamWriter streamWriter = CreateWriter(Path.Combine(context.SyZW(), lLQ0.ELQe.ULf1(271158)));
+            StreamWriter streamWriter = CreateWriter(Path.Combine(context.OutputFolder, lLQ0.ELQe.ULf1(271158)));
             streamWriter.Write(lLQ0.ELQe.ULf1(271902));
             nVp3 jsWriter = nVp3.Create(streamWriter);
             using (jsWriter.aVpW())
@@ -913,7 +913,7 @@ namespace cIjK
                 using (jsWriter.aVpW())
                 {
                     // Cleared first so the list holds only this page's view styles.
-                    context.oySV.Clear();
+                    context.UsedNames.Clear();
                     lyUF.QyUL.yyUT(page, new tVal<eOn7>(view => WriteViewStyle(jsWriter, view)), true, false);
                 }
                 jsWriter.vLDT(lLQ0.ELQe.ULf1(272080), false);
@@ -1007,10 +1007,10 @@ namespace cIjK
 
         private void WriteViewStyle(nVp3 jsWriter, eOn7 view)
         {
-            using (context.HyWk(view))
+            using (context.EnterAdaptiveView(view))
             {
-                context.oySV.Add(context.fyZT());
-                jsWriter.DVp7(context.AdaptiveViewId(view), context.fyZT(), false, false);
+                context.UsedNames.Add(context.StateSetId);
+                jsWriter.DVp7(context.AdaptiveViewId(view), context.StateSetId, false, false);
             }
         }
 
@@ -1037,7 +1037,7 @@ namespace cIjK
                     }
                 }
             }
-            if (this.context.EyXt().Count <= 0)
+            if (this.context.ChangingStyles.Count <= 0)
             {
                 return;
             }
@@ -1047,7 +1047,7 @@ namespace cIjK
                 foreach (QIK2 item in widget.Diagram.LLCS())
                 {
                     List<aV89<string, string>> values = new List<aV89<string, string>>();
-                    foreach (string fieldName in this.context.EyXt())
+                    foreach (string fieldName in this.context.ChangingStyles)
                     {
                         switch (dybB.kybi.UybY(fieldName))
                         {
@@ -1211,7 +1211,7 @@ namespace cIjK
         private void WriteInteractionTree(nVp3 jsWriter)
         {
             jsWriter.cLDi();
-            List<aV89<List<Guid>, string>> list = eVaz.mVap.lVD1<aV89<List<Guid>, string>>(this.context.IyWJ());
+            List<aV89<List<Guid>, string>> list = eVaz.mVap.lVD1<aV89<List<Guid>, string>>(this.context.GetPossibleAvailablePaths());
             PVPe<Guid> parentIds = this.GetParentIds(eVaz.mVap.Select<aV89<List<Guid>, string>, List<Guid>>(list, x => x.First));
             List<Guid> openPath = new List<Guid>();
             foreach (aV89<List<Guid>, string> current in list)
@@ -1360,7 +1360,7 @@ namespace cIjK
 
         private void ApplyStyleSheet(LAU7 styleSheet)
         {
-            context.xyWZ(styleSheet);
+            context.UpdateAvailabilityPaths(styleSheet);
             SetStyleSheetFlag(context.gyXp());
         }
 
@@ -1368,7 +1368,7 @@ namespace cIjK
         {
             using (StreamWriter writer = CreateWriter(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), zyup.Myu2.pylF })))
             {
-                writer.Write(context.SyWK(styleSheet));
+                writer.Write(context.GenerateStyleSheet(styleSheet));
             }
         }
 
@@ -1630,7 +1630,7 @@ namespace cIjK
 
         private void AddScript(string script)
         {
-            this.context.QyXe().GyS7(script, null);
+            this.context.RepeaterContext.GyS7(script, null);
         }
     }
 }

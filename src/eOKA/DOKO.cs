@@ -8,7 +8,7 @@ namespace eOKA
     public interface DOKO
     {
         /// <summary>The cached package, or null when it is not loaded.</summary>
-        cOam.GOad this[System.Guid packageId, System.Guid revisionId] { get; }
+        cOam.GOad this[System.Guid packageId, System.Guid revisionId] { get; set; }
 
         bool ContainsKey(System.Guid packageId, System.Guid revisionId, bool loadedOnly);
 

@@ -20,7 +20,7 @@ using LJz;
 using global::MelsaVanLib.Edits;
 using nF8;
 using IconButton = global::sWC.MWO;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace hGr
 {

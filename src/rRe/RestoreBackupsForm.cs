@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using Common.Main;
 using StringUtil = global::MelsaVan.StringExtensions;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace rRe

@@ -201,10 +201,10 @@ namespace yIS3
                     writer.vLDT(lLQ0.ELQe.ULf1(368188), false);
                     hIKx(target.LinkLiteral, writer, hrc);
                 }
-                else if (target.TargetType == IxTargetType.Page && hrc.hyXu().ContainsKey(target.TargetPagePackageId))
+                else if (target.TargetType == IxTargetType.Page && hrc.Ids.ContainsKey(target.TargetPagePackageId))
                 {
                     // The output name is the looked-up page name with a fixed suffix appended.
-                    writer.DVp7(lLQ0.ELQe.ULf1(152), (string)hrc.hyXu()[target.TargetPagePackageId] + lLQ0.ELQe.ULf1(71096), false, false);
+                    writer.DVp7(lLQ0.ELQe.ULf1(152), (string)hrc.Ids[target.TargetPagePackageId] + lLQ0.ELQe.ULf1(71096), false, false);
                 }
                 writer.BVp6(lLQ0.ELQe.ULf1(368212), target.IncludeQuerystringForPrototoype, false);
             }

@@ -89,12 +89,12 @@ namespace yIS3
             {
                 if (stateInfo.IsStaticImage)
                 {
-                    // A static image is written once per key in context.oySV, with the value
+                    // A static image is written once per key in context.UsedNames, with the value
                     // resolved for that key. The output therefore holds one field per key.
-                    foreach (string key in context.oySV)
+                    foreach (string key in context.UsedNames)
                     {
                         SOWk.CacheableImageSource staticImage = stateInfo.StaticImage;
-                        writer.DVp7(key, context.iyXU(staticImage.GetHash(), key), false, false);
+                        writer.DVp7(key, context.GetResourcePathForVariant(staticImage.GetHash(), key), false, false);
                     }
                 }
                 else
@@ -278,7 +278,7 @@ namespace yIS3
                         // runs and the context sees the items before they are serialized.
                         RIkh.WIkm items = action.r1rt(path);
                         items.gIkk();
-                        context.dyXH(items);
+                        context.AddRepeaterData(items);
                         writer.vLDT(lLQ0.ELQe.ULf1(272158), false);
                         writer.YVpa(target.jygQ());
                         writer.vLDT(lLQ0.ELQe.ULf1(272488), false);
@@ -331,7 +331,7 @@ namespace yIS3
                         // name and column 1 holds its value. Each row becomes one field of the
                         // values object, so a repeated name yields a repeated field.
                         RIkh.WIkm values = action.x1LN(entry.Key);
-                        context.dyXH(values);
+                        context.AddRepeaterData(values);
                         writer.vLDT(lLQ0.ELQe.ULf1(295240), false);
                         using (writer.aVpW())
                         {

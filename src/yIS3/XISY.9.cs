@@ -260,9 +260,9 @@ namespace yIS3
                         Guid target = cell.WIkV();
                         // A page target is written only when the map knows its Guid. Unknown
                         // targets are left out without an error.
-                        if (map.hyXu().ContainsKey(target))
+                        if (map.Ids.ContainsKey(target))
                         {
-                            output.DVp7(lLQ0.ELQe.ULf1(152), (string)map.hyXu()[target] + lLQ0.ELQe.ULf1(71096), false, false);
+                            output.DVp7(lLQ0.ELQe.ULf1(152), (string)map.Ids[target] + lLQ0.ELQe.ULf1(71096), false, false);
                         }
                         break;
                     case DataType.Image:
@@ -272,10 +272,10 @@ namespace yIS3
                         {
                             // One image variant is written for each key in the map, with the key
                             // itself as the property name.
-                            foreach (string key in map.oySV)
+                            foreach (string key in map.UsedNames)
                             {
                                 SOWk.CacheableImageSource reference = cell.AIkI();
-                                output.DVp7(key, map.iyXU(reference.GetHash(), key), false, false);
+                                output.DVp7(key, map.GetResourcePathForVariant(reference.GetHash(), key), false, false);
                             }
                         }
                         finally

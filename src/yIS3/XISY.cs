@@ -164,7 +164,7 @@ namespace yIS3
 						var polygonEvents = writer.aVpW();
 						try
 						{
-							var events = context.DyXL((WidgetBase)shapeObject, item2);
+							var events = context.StylePropertiesFor((WidgetBase)shapeObject, item2);
 							if (events != null)
 							{
 								NISf(writerObject, contextObject, events);
@@ -177,7 +177,7 @@ namespace yIS3
 					}
 					// Events on the whole shape are written into the same "source" object after
 					// the per-polygon entries, not nested under a polygon.
-					var shapeEvents = context.IyXq((WidgetBase)shapeObject);
+					var shapeEvents = context.StylePropertiesFor((WidgetBase)shapeObject);
 					if (shapeEvents != null)
 					{
 						NISf(writerObject, contextObject, shapeEvents);
@@ -220,11 +220,11 @@ namespace yIS3
 			{
 				return;
 			}
-			if (!context.hyXu().ContainsKey(shape.ReferencePageOrFolderId))
+			if (!context.Ids.ContainsKey(shape.ReferencePageOrFolderId))
 			{
 				return;
 			}
-			writer.DVp7("referenceShapeLocation", string.Concat((string)context.hyXu()[shape.ReferencePageOrFolderId], ".html"), false, false);
+			writer.DVp7("referenceShapeLocation", string.Concat((string)context.Ids[shape.ReferencePageOrFolderId], ".html"), false, false);
 		}
 
 		private static void NISf(object writerObject, object contextObject, IEnumerable<ValueTuple<object, InteractionEvent, string, string>> events)
@@ -259,11 +259,11 @@ namespace yIS3
 			{
 				return;
 			}
-			if (!context.hyXu().ContainsKey(screenshot.ReferredPackageId))
+			if (!context.Ids.ContainsKey(screenshot.ReferredPackageId))
 			{
 				return;
 			}
-			string reference = string.Concat((string)context.hyXu()[screenshot.ReferredPackageId], ".html");
+			string reference = string.Concat((string)context.Ids[screenshot.ReferredPackageId], ".html");
 			writer.DVp7("referenceShapeLocation", reference, false, false);
 		}
 

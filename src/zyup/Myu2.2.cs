@@ -16,8 +16,8 @@ namespace zyup
         	// the widget's base definition.
         	if (currentAdaptive != null && currentAdaptive.Default)
         	 currentAdaptive = null;
-        	string origInstanceID = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(button);
-        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+        	string origInstanceID = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId(button);
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
         	jyKL(button, context, false, false);
         	// Everything inside this scope is measured with the scope active. The Normal styles
         	// and every state pass therefore share the same location and field ids.
@@ -50,8 +50,8 @@ namespace zyup
         	string link_style_id = null, frame_instance_id = null;
         	// Frames get one style rule keyed by instance id plus style id. No per-state pass is
         	// made.
-        	frame_instance_id = Fyuz(((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)frame));
-        	link_style_id = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+        	frame_instance_id = Fyuz(((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)frame));
+        	link_style_id = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
         	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(frame_instance_id + lLQ0.ELQe.ULf1(1512) + link_style_id, Sy0I.Fy0V.dy0o(frame).mA4m(), 0, 1, null, null, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.AsNeeded, ((Quaratia.DocumentModel.Objects.InlineFrame)frame).ShowBorder, false);
         }
         public static void UyKA(this object widget, object context) {
@@ -66,11 +66,11 @@ namespace zyup
         	// The text is hidden only when the widget isn't shown in the current view, it isn't
         	// inside a reference object, and GyZr is false. Even hidden, its box and container
         	// styles are still written.
-        	bool isHidden = !pto.oIP5(currentAdaptive) && referenceObject == null && !((OutputGeneration.HtmlOutputGenerator)context).GyZr();
-        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(pto);
+        	bool isHidden = !pto.oIP5(currentAdaptive) && referenceObject == null && !((OutputGeneration.HtmlOutputGenerator)context).PageHasStates;
+        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId(pto);
         	var boxFieldId = instanceId + lLQ0.ELQe.ULf1(323768);
         	var textFieldId = instanceId + lLQ0.ELQe.ULf1(329802);
-        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
         	// The result is read once and reused for every state. A state cannot switch a widget
         	// between field output and Ay0s output.
         	bool showField = pto.ULPs(false);
@@ -126,13 +126,13 @@ namespace zyup
         	if (currentAdaptive != null)
         	 if (currentAdaptive.Default)
         	  currentAdaptive = null;
-        	// Unlike the plain-text case, hiding also requires that oySV holds exactly one entry.
+        	// Unlike the plain-text case, hiding also requires that UsedNames holds exactly one entry.
         	// With zero or several entries, the shape is treated as visible.
-        	bool isHidden = !shape.oIP5(currentAdaptive) && referenceObject == null && eVaz.mVap.Count<string>((ICollection<string>)((OutputGeneration.HtmlOutputGenerator)context).oySV) == 1;
-        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(shape);
+        	bool isHidden = !shape.oIP5(currentAdaptive) && referenceObject == null && eVaz.mVap.Count<string>((ICollection<string>)((OutputGeneration.HtmlOutputGenerator)context).UsedNames) == 1;
+        	string instanceId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId(shape);
         	var boxFieldId = instanceId + lLQ0.ELQe.ULf1(323768);
         	var textFieldId = instanceId + lLQ0.ELQe.ULf1(329802);
-        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+        	string styleId = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
         	Quaratia.DocumentModel.Objects.VectorShape labelPlacementOwnerShape = default;
         	labelPlacementOwnerShape = shape as Quaratia.DocumentModel.Objects.VectorShape;
         	bool hasPlacedLabels = labelPlacementOwnerShape != null && labelPlacementOwnerShape.rypD(false);
@@ -235,7 +235,7 @@ namespace zyup
         	// Padding is passed in top, right, bottom, left order, the same order as the CSS
         	// shorthand.
         	textStyles[lLQ0.ELQe.ULf1(323990)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] { padding.Top, padding.Right, padding.Bottom, padding.Left });
-        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0U(instanceId, false, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), textStyles);
+        	((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0U(instanceId, false, ((OutputGeneration.HtmlOutputGenerator)context).StateSetId, textStyles);
         }
         /// <summary>
         /// Writes a label element and a label-text element for each placement, indexed from 0. When

@@ -62,7 +62,7 @@ namespace zyup
                     }
 
                     ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M((string)id, bounds, rotation, scope.pto.Opacity, scope.pto, null, null, false, default(FrameScrollBars), false, true);
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().nySm((string)id, ((OutputGeneration.HtmlOutputGenerator)context).qyW0(scope.pto, disabled, scope.pto.Selected, false), scope.pto.Name, scope.pto.ToolTip, JylU(scope.pto), TyKt(context, scope.pto.SelectedStyleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.nySm((string)id, ((OutputGeneration.HtmlOutputGenerator)context).HtmlStyle(scope.pto, disabled, scope.pto.Selected, false), scope.pto.Name, scope.pto.ToolTip, JylU(scope.pto), TyKt(context, scope.pto.SelectedStyleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
 
                     foreach (var state in eVaz.mVap.CVkx(vyls, new LVaf.gVah<IxStyleState, bool>(scope.jek)))
                     {
@@ -79,7 +79,7 @@ namespace zyup
                         }
                     }
 
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().BySW(suffixedId, currentHtml, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.BySW(suffixedId, currentHtml, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
                 }
                 else
                 {
@@ -92,7 +92,7 @@ namespace zyup
 
         private static void ByK3(object context)
         {
-            ((OutputGeneration.HtmlOutputGenerator)context).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.aySh();
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace zyup
 
             using (scope.box.ny8T(false, false))
             {
-                string id = ((OutputGeneration.HtmlOutputGenerator)context).HyWR(scope.box);
+                string id = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId(scope.box);
                 var bounds = scope.box.xI4u();
                 string inputId = Fyuz(id);
                 string suffixedId = id + lLQ0.ELQe.ULf1(323768);
@@ -131,8 +131,8 @@ namespace zyup
                     // A radio button takes its style group from RadioGroup, so buttons of one
                     // radio group share selection styling.
                     string styleGroup = radio == null ? scope.box.SelectedStyleGroup : radio.RadioGroup;
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)context).qyW0(scope.box, disabled, selected, scope.box.Error), scope.box.Name, scope.box.ToolTip, JylU(scope.box), TyKt(context, styleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().UySf(inputId);
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator)context).HtmlStyle(scope.box, disabled, selected, scope.box.Error), scope.box.Name, scope.box.ToolTip, JylU(scope.box), TyKt(context, styleGroup), false, fyKf(bounds, ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Fy0p(), true, null));
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.UySf(inputId);
                     ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Iy0O(id);
 
                     using (scope.box.RIPP(IxStyleState.Normal, scope.viewToRender, true, false))
@@ -163,9 +163,9 @@ namespace zyup
                     // Selected variant when the box is selected, else to Normal; selectedHtml may
                     // itself be null when Selected was not among the looped states.
                     string html = currentHtml ?? (selected ? selectedHtml : normalHtml);
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().BySW(suffixedId, html, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.BySW(suffixedId, html, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? suffixedId : ""));
                     KyKe(scope.box, context, false);
-                    ((OutputGeneration.HtmlOutputGenerator)context).QyXe().NySv();
+                    ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.NySv();
 
                     if (radio != null)
                     {
@@ -173,7 +173,7 @@ namespace zyup
                         // a group of its own.
                         if (string.IsNullOrEmpty(radio.RadioGroup))
                         {
-                            groupName = ((OutputGeneration.HtmlOutputGenerator)context).QyXe().eySB(id);
+                            groupName = ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.eySB(id);
                         }
                         else
                         {
@@ -182,18 +182,18 @@ namespace zyup
                             // component's suffix, then a separator and a number, so the same group
                             // name in different components yields different names.
                             if (((OutputGeneration.HtmlOutputGenerator)context).CurrentReference != null && ((OutputGeneration.HtmlOutputGenerator)context).CurrentReference.IsolateRadioGroups)
-                                groupName = groupName + ((OutputGeneration.HtmlOutputGenerator)context).dyZw();
+                                groupName = groupName + ((OutputGeneration.HtmlOutputGenerator)context).CurrentReferenceId;
                             if (((OutputGeneration.HtmlOutputGenerator)context).VyZo() && ((OutputGeneration.HtmlOutputGenerator)context).myZd().IsolateRadioGroups)
-                                groupName = groupName + lLQ0.ELQe.ULf1(18804) + ((OutputGeneration.HtmlOutputGenerator)context).eyZA().ToString();
+                                groupName = groupName + lLQ0.ELQe.ULf1(18804) + ((OutputGeneration.HtmlOutputGenerator)context).CurrentRepeaterItemId.ToString();
                         }
                     }
                 }
 
                 string inputType = scope.box is RadioButton ? lLQ0.ELQe.ULf1(329876) : lLQ0.ELQe.ULf1(329856);
                 string labelFor = ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.EyWr() ? inputId : "";
-                ((OutputGeneration.HtmlOutputGenerator)context).QyXe().GyS3(inputId, inputType, inputType, labelFor, null, scope.box.ToolTip, false, false, int.MaxValue, selected, groupName);
+                ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.GyS3(inputId, inputType, inputType, labelFor, null, scope.box.ToolTip, false, false, int.MaxValue, selected, groupName);
                 ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(inputId, global::Geometry.Rect.Empty, 0d, 0d, null, null, null, false, default(FrameScrollBars), false, false);
-                ((OutputGeneration.HtmlOutputGenerator)context).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator)context).RepeaterContext.aySh();
             }
         }
 
@@ -238,9 +238,9 @@ namespace zyup
             // The reference setting is checked first; when it applies, the second rule is never
             // tried.
             if (reference != null && reference.IsolateSelectionGroups)
-                return ((OutputGeneration.HtmlOutputGenerator)context).dyZw() + (string)group;
+                return ((OutputGeneration.HtmlOutputGenerator)context).CurrentReferenceId + (string)group;
             if (((OutputGeneration.HtmlOutputGenerator)context).VyZo() && ((OutputGeneration.HtmlOutputGenerator)context).myZd().IsolateSelectionGroups)
-                return string.Format(lLQ0.ELQe.ULf1(31858), group, ((OutputGeneration.HtmlOutputGenerator)context).eyZA());
+                return string.Format(lLQ0.ELQe.ULf1(31858), group, ((OutputGeneration.HtmlOutputGenerator)context).CurrentRepeaterItemId);
             return (string)group;
         }
     }

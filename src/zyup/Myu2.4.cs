@@ -27,21 +27,21 @@ global::Geometry.Matrix rotationMatrix=global::Geometry.Matrix.BVK6();
 isSplitPath=vectorShape!=null&&vectorShape.rypD(!context.VyZo())&&string.IsNullOrEmpty(vectorShape.Text);
 needsStateStyles=isSplitPath||closure.shape.ULPs(!context.VyZo(),context);
 rotatePaths=vectorShape!=null&&global::Quaratia.Platform.PlatformEnumExtensions.J1Po(vectorShape.Shape)&&!global::Utilities.Numerics.NumericExtensions.Is0Degrees(rotation);
-string elementId=context.HyWR(closure.shape);
+string elementId=context.GetOrCreateWidgetId(closure.shape);
 string textSuffix=lLQ0.ELQe.ULf1(323768);
 Quaratia.DocumentModel.Objects.TextRectObject scopeShape=closure.shape;
 Quaratia.Platform.ObjectPersistanceContext.IxStyleState scopeState=default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState);
 COnD.eOn7 scopeView=closure.viewToRender;
-System.Nullable<int> previewState=context.eyZA();
+System.Nullable<int> previewState=context.CurrentRepeaterItemId;
 using(IDisposable stateScope=scopeShape.RIPP(scopeState,scopeView,!previewState.HasValue,true)){
 using(Myu2.X1SK textColorScope=Myu2.X1SK.d1Sl(closure.shape,renderContext)){
 global::Geometry.Rect bounds=closure.shape.xI4u();
 // With a preview state active, the outer scope holds that state. The bounds are re-read under
 // Normal so the element keeps its normal geometry.
-if(context.eyZA().HasValue)using(IDisposable boundsScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,true))bounds=closure.shape.xI4u();
+if(context.CurrentRepeaterItemId.HasValue)using(IDisposable boundsScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,true))bounds=closure.shape.xI4u();
 string textId=(elementId+textSuffix);
 string linkUrl="";
-if(context.LyX4()&&closure.shape.CL6H()){
+if(context.IsInRepeater&&closure.shape.CL6H()){
 Quaratia.DocumentModel.Interaction.IxLinkAction linkAction=closure.shape.fIJ8();
 if(linkAction==null||!linkAction.IsDynamicLink){
 string href=eVaz.mVap.First<mIKp.QIK2>(closure.shape.wIJ2()).GIlc("href");
@@ -62,7 +62,7 @@ gAlY.qAlB borderFill=vectorShape?.BorderFill;
 // lyKm returns the border fill's opacity. It is multiplied into the element opacity so the split
 // parts are not faded twice.
 double borderOpacity=isSplitPath?lyKm(vectorShape):1;
-using(IDisposable textScope=closure.shape.RIPP(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState),closure.viewToRender,!context.eyZA().HasValue,false)){
+using(IDisposable textScope=closure.shape.RIPP(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState),closure.viewToRender,!context.CurrentRepeaterItemId.HasValue,false)){
 context.StyleWriter.ey0M(textId,textLocation+closure.shape.Rect.Size,0,1,null,(textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 textHtml=DyKp(closure.shape,renderContext,elementId,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
 }if(isSplitPath){
@@ -99,7 +99,7 @@ using(IDisposable normalScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersist
 // The flag is re-checked under the Normal scope and can only go from true to false, never the
 // other way.
 if(shapeFlag)shapeFlag=JylU(closure.shape);
-context.QyXe().nySm(elementId,(isSplitPath?lLQ0.ELQe.ULf1(330010):"")+context.qyW0(closure.shape,wasDisabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,textAttributes));
+context.RepeaterContext.nySm(elementId,(isSplitPath?lLQ0.ELQe.ULf1(330010):"")+context.HtmlStyle(closure.shape,wasDisabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,textAttributes));
 }foreach(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls,(closure.jen??=new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState,bool>(closure.jeo))))using(IDisposable styleScope=closure.shape.RIPP(state,closure.viewToRender,true,false))using(eI6b.FI6j.k1nl rotationScope=closure.shape.tI62(0)){
 gAlY.qAlB stateBorderFill=vectorShape?.BorderFill;
 double stateBorderOpacity=isSplitPath?lyKm(vectorShape):1;
@@ -129,7 +129,7 @@ vectorShape.BorderFill=stateBorderFill;
 }else context.StyleWriter.Cy0y(elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
 }
 if(isSplitPath){
-context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(330032)+(context.StyleWriter.EyWr()?textId:""));
+context.RepeaterContext.BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(330032)+(context.StyleWriter.EyWr()?textId:""));
 Quaratia.DocumentModel.Objects.VectorShape splitShape=(Quaratia.DocumentModel.Objects.VectorShape)(object)closure.shape;
 int partNumber=0;
 foreach(FA45.EA4P part in splitShape.Q1xj){
@@ -150,18 +150,18 @@ cornerAttributes["data-left-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(l
 cornerAttributes["data-left-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(leftBottom.Y);
 cornerAttributes["data-right-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(rightBottom.X);
 cornerAttributes["data-right-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(rightBottom.Y);}
-context.QyXe().nySm(partIds[partNumber],lLQ0.ELQe.ULf1(330352)+(context.StyleWriter.EyWr()?" "+partIds[partNumber]:""),closure.shape.Name,closure.shape.ToolTip,true,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,cornerAttributes);
-context.QyXe().BySW(partIds[partNumber]+textSuffix,partTextHtml[partNumber],linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?partIds[partNumber]+textSuffix:""));
+context.RepeaterContext.nySm(partIds[partNumber],lLQ0.ELQe.ULf1(330352)+(context.StyleWriter.EyWr()?" "+partIds[partNumber]:""),closure.shape.Name,closure.shape.ToolTip,true,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,cornerAttributes);
+context.RepeaterContext.BySW(partIds[partNumber]+textSuffix,partTextHtml[partNumber],linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?partIds[partNumber]+textSuffix:""));
 // Closes the part element opened by nySm above, so every part stays a sibling inside the shape
 // element.
-context.QyXe().aySh();
+context.RepeaterContext.aySh();
 partNumber++;
-}}else context.QyXe().BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?textId:""));
+}}else context.RepeaterContext.BySW(textId,textHtml,linkUrl,lLQ0.ELQe.ULf1(329844)+(context.StyleWriter.EyWr()?textId:""));
 }else{
 HyKh(closure.shape,renderContext,bounds,elementId,rotation,wasDisabled,closure.viewToRender);
 }KyKe(closure.shape,renderContext,true);
 // Closes the shape element, after KyKe has written into it.
-context.QyXe().aySh();
+context.RepeaterContext.aySh();
 }}closure.shape.Disabled=wasDisabled;}private static double lyKm(object shapeObject){
 gAlY.qAlB adjustedFill;
 double opacity=((eI6b.FI6j)shapeObject).BorderFill.aFNZ(out adjustedFill);
@@ -179,7 +179,7 @@ using(IDisposable normalScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersist
 if(shapeFlag)shapeFlag=JylU(closure.shape);
 context.StyleWriter.Ay0s(textBoxId,bounds,closure.shape,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,"");
 context.StyleWriter.ey0M((string)elementId,bounds,rotation,closure.shape.Opacity,closure.shape,null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,true);
-context.QyXe().nySm((string)elementId,context.qyW0(closure.shape,disabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,null));
+context.RepeaterContext.nySm((string)elementId,context.HtmlStyle(closure.shape,disabled,closure.shape.Selected,closure.shape.Error),closure.shape.Name,closure.shape.ToolTip,shapeFlag,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,fyKf(bounds,context.StyleWriter.Fy0p(),true,null));
 foreach(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state in eVaz.mVap.CVkx<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(vyls,(closure.jep??=new LVaf.gVah<Quaratia.Platform.ObjectPersistanceContext.IxStyleState,bool>(closure.jeq))))using(IDisposable styleScope=closure.shape.RIPP(state,closure.viewToRender,true,false)){
 context.StyleWriter.Ay0s(textBoxId,bounds,closure.shape,state,"");
 context.StyleWriter.Cy0y((string)elementId,bounds,closure.shape.Rotation,closure.shape.Opacity,"",state,null);
@@ -192,7 +192,7 @@ if(closure.shape.Error)classNames.Add("error");
 // reduced by the same amount, so the shape can then be drawn unrotated. Example: shape rotation 90
 // and path rotation 90 give a path rotation of 0. The caller's list is replaced, not changed in
 // place.
-context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.StyleWriter.Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
+context.RepeaterContext.nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.StyleWriter.Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref global::Geometry.Matrix matrix,ref List<FA45.EA4P> paths){
 double radians=global::Utilities.Numerics.NumericExtensions.ToRadians(rotation);
 matrix=global::Quaratia.Geometry.Vector2D.CreateRotation(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
 List<FA45.EA4P> originalPaths=paths;

@@ -56,7 +56,7 @@ namespace zyup
             FI6j widget = (FI6j) target;
             // The suffix keeps the panel's id distinct from the widget's own id, so both can
             // appear in the output.
-            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR(widget) + lLQ0.ELQe.ULf1(329814);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).GetOrCreateWidgetId(widget) + lLQ0.ELQe.ULf1(329814);
             bool flag = X1aG.H1a3.F1aw(((FI6j) target).AttributedString);
             RichTextPanel panel = ((RichTextObject) target).RichTextPanel;
             // A widget without a panel yields no output at all, not even an empty container.
@@ -68,8 +68,8 @@ namespace zyup
             gAg0.QAge style = widget.aIPK(null);
             CyK0(panel, ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter, widget, id, flag, autoBounds, VOPp.oOP2.ColorSaturation(((OutputGeneration.HtmlOutputGenerator) exporter).OutputStates), style);
             Dictionary<string, string> dictionary = null;
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, lLQ0.ELQe.ULf1(330500) + (((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.EyWr() ? id : ""), null, null, flag, null, false, dictionary);
-            MasterOverrides overrides = ((OutputGeneration.HtmlOutputGenerator) exporter).JyXx(((wORE.RORG) target).bORZ());
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.nySm(id, lLQ0.ELQe.ULf1(330500) + (((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.EyWr() ? id : ""), null, null, flag, null, false, dictionary);
+            MasterOverrides overrides = ((OutputGeneration.HtmlOutputGenerator) exporter).GetMasterOverrides(((wORE.RORG) target).bORZ());
             c17M.P17A text = widget.AttributedString;
             // Override text is rebuilt with the widget's own style, so only the characters change,
             // not the formatting.
@@ -78,8 +78,8 @@ namespace zyup
                 text = c17M.P17A.g17T(overrides.Text, widget.wI8D());
             }
 
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().qySX(fyuM.TextMarkup.DocumentToMarkup(text, exporter, style, true, false));
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.qySX(fyuM.TextMarkup.DocumentToMarkup(text, exporter, style, true, false));
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.aySh();
         }
 
         /// <summary>
@@ -193,11 +193,11 @@ namespace zyup
         public static string qyKX(this object link, object exporter)
         {
             InlineLink inlineLink = (InlineLink) ((g1kx.e1az) link).U1kN();
-            string idProp = ((OutputGeneration.HtmlOutputGenerator) exporter).myW5(inlineLink);
+            string idProp = ((OutputGeneration.HtmlOutputGenerator) exporter).CreateWidgetId(inlineLink);
             wySi.sySb widgetConfigWriter = new wySi.sySb();
-            widgetConfigWriter.LyuU = ((OutputGeneration.HtmlOutputGenerator) exporter).eyZA();
+            widgetConfigWriter.LyuU = ((OutputGeneration.HtmlOutputGenerator) exporter).CurrentRepeaterItemId;
             IxLinkAction linkAction = null;
-            if (((OutputGeneration.HtmlOutputGenerator) exporter).LyX4())
+            if (((OutputGeneration.HtmlOutputGenerator) exporter).IsInRepeater)
             {
                 linkAction = inlineLink.fIJ8();
             }
@@ -205,7 +205,7 @@ namespace zyup
             if (linkAction != null && !linkAction.IsDynamicLink)
             {
                 widgetConfigWriter.CySQ(idProp, lLQ0.ELQe.ULf1(330884), inlineLink.Name, inlineLink.ToolTip, 
-                    linkAction.Target.S1qu(((OutputGeneration.HtmlOutputGenerator) exporter).hyXu(), false, false), lLQ0.ELQe.ULf1(330906));
+                    linkAction.Target.S1qu(((OutputGeneration.HtmlOutputGenerator) exporter).Ids, false, false), lLQ0.ELQe.ULf1(330906));
             }
             else
             {
@@ -217,8 +217,8 @@ namespace zyup
 
         private static void uyKZ(this object table, object exporter)
         {
-            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) table);
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) table, false, false, false), 
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).GetOrCreateWidgetId((FI6j) table);
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).HtmlStyle((FI6j) table, false, false, false), 
                 ((FI6j) table).Name, ((FI6j) table).ToolTip, Myu2.JylU(table), null, false, null);
             ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(table), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
             // Each cell is written inside the table's container and before it is closed.
@@ -227,16 +227,16 @@ namespace zyup
                 Myu2.vyKH(current, exporter);
             }
 
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.aySh();
         }
 
         private static void kyKS(this object menu, object exporter)
         {
-            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) menu);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).GetOrCreateWidgetId((FI6j) menu);
             // A menu nested in another menu gets an extra class suffix, and the renderer flag is
             // negated for it.
             bool flag = ((FI6j) menu).wI8j() is MenuObject;
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) menu, false, false, false) + (flag ? lLQ0.ELQe.ULf1(330984) : ""), 
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).HtmlStyle((FI6j) menu, false, false, false) + (flag ? lLQ0.ELQe.ULf1(330984) : ""), 
                 ((FI6j) menu).Name, ((FI6j) menu).ToolTip, Myu2.JylU(menu), null, false, null);
             Dictionary<string, string> dictionary = null;
             ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.Ay0w(!flag, ref dictionary);
@@ -254,28 +254,28 @@ namespace zyup
                 }
             }
 
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.aySh();
         }
 
         private static void NyKu(this object treeNode, object exporter)
         {
-            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR((FI6j) treeNode);
+            string id = ((OutputGeneration.HtmlOutputGenerator) exporter).GetOrCreateWidgetId((FI6j) treeNode);
             // The root writes only its container and children, and returns before any of the node
             // parts.
             if (((TreeNodeObject) treeNode).IsTreeRoot)
             {
-                ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
+                ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).HtmlStyle((FI6j) treeNode, false, false, false, new string[]
                 {
                     lLQ0.ELQe.ULf1(326660)
                 }), 
                     ((FI6j) treeNode).Name, ((FI6j) treeNode).ToolTip, Myu2.JylU(treeNode), null, false, null);
                 ((OutputGeneration.HtmlOutputGenerator) exporter).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(treeNode), 0.0, 1.0, (FI6j) treeNode, null, null, false, default(FrameScrollBars), false, false);
                 Myu2.qyKK(exporter, treeNode);
-                ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.aySh();
                 return;
             }
 
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).qyW0((FI6j) treeNode, false, false, false, new string[]
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator) exporter).HtmlStyle((FI6j) treeNode, false, false, false, new string[]
             {
                 lLQ0.ELQe.ULf1(326680)
             }), 
@@ -295,12 +295,12 @@ namespace zyup
                 Myu2.vyKH(((TreeNodeObject) treeNode).IconImageBox, exporter);
             }
 
-            ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = ((OutputGeneration.HtmlOutputGenerator) exporter).HyWR(((TreeNodeObject) treeNode).RootNode) + lLQ0.ELQe.ULf1(331018);
+            ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = ((OutputGeneration.HtmlOutputGenerator) exporter).GetOrCreateWidgetId(((TreeNodeObject) treeNode).RootNode) + lLQ0.ELQe.ULf1(331018);
             Myu2.vyKH(((TreeNodeObject) treeNode).VectorShape, exporter);
             ((TreeNodeObject) treeNode).VectorShape.SelectedStyleGroup = "";
             // Children are written after the node's own parts and before its container is closed.
             Myu2.qyKK(exporter, treeNode);
-            ((OutputGeneration.HtmlOutputGenerator) exporter).QyXe().aySh();
+            ((OutputGeneration.HtmlOutputGenerator) exporter).RepeaterContext.aySh();
         }
     }
 }

@@ -16,10 +16,10 @@ namespace zyup
 			}
 			// A folder node without children returns before this point, so it writes no element
 			// and no close.
-			string id = platform.HyWR((eI6b.FI6j)nodeObject) + lLQ0.ELQe.ULf1(331044);
+			string id = platform.GetOrCreateWidgetId((eI6b.FI6j)nodeObject) + lLQ0.ELQe.ULf1(331044);
 			// This opens an element that the aySh call after the children closes, so the children
 			// are written inside it.
-			platform.QyXe().UySd(id, id, ((eI6b.FI6j)nodeObject).Name, node.IsExpanded);
+			platform.RepeaterContext.UySd(id, id, ((eI6b.FI6j)nodeObject).Name, node.IsExpanded);
 			Dictionary<string, string> styles = null;
 			platform.StyleWriter.Ay0w(node.IsExpanded, ref styles);
 			platform.StyleWriter.ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, styles, null, false, default(FrameScrollBars), false, false);
@@ -29,7 +29,7 @@ namespace zyup
 			{
 				vyKH(child, platformObject);
 			}
-			platform.QyXe().aySh();
+			platform.RepeaterContext.aySh();
 		}
 
 		static void HyKl(this object layerObject, object platformObject)
@@ -37,7 +37,7 @@ namespace zyup
 			OutputGeneration.HtmlOutputGenerator platform = (OutputGeneration.HtmlOutputGenerator)platformObject;
 			aqf closure = new aqf();
 			closure.layer = (Layer)layerObject;
-			string id = platform.HyWR(closure.layer);
+			string id = platform.GetOrCreateWidgetId(closure.layer);
 			FyKn(closure.layer);
 			global::Geometry.Size2D offset;
 			// Only when u1RL accepts the layer's box model is the bounds shifted by one unit on
@@ -67,7 +67,7 @@ namespace zyup
 			// When Fy0p is false, disabled, selected and error are always passed as false, so the
 			// layer's own flags do not change the class.
 			bool includeStates = platform.StyleWriter.Fy0p();
-			platform.QyXe().nySm(id, platform.qyW0(closure.layer, includeStates ? closure.layer.Disabled : false, includeStates ? closure.layer.Selected : false, includeStates ? closure.layer.Error : false, Array.Empty<string>()), closure.layer.Name, closure.layer.ToolTip, JylU(closure.layer), TyKt(platformObject, closure.layer.SelectedStyleGroup), false, position);
+			platform.RepeaterContext.nySm(id, platform.HtmlStyle(closure.layer, includeStates ? closure.layer.Disabled : false, includeStates ? closure.layer.Selected : false, includeStates ? closure.layer.Error : false, Array.Empty<string>()), closure.layer.Name, closure.layer.ToolTip, JylU(closure.layer), TyKt(platformObject, closure.layer.SelectedStyleGroup), false, position);
 			platform.StyleWriter.ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
 			// Child objects are written inside this scope, so the setting bound to closure.jes
 			// lasts for every child and ends before the layer element is closed.
@@ -78,7 +78,7 @@ namespace zyup
 					vyKH(diagramObject, platformObject);
 				}
 			}
-			platform.QyXe().aySh();
+			platform.RepeaterContext.aySh();
 		}
 
 		static void TyKa(this object panelObject, object platformObject)
@@ -91,15 +91,15 @@ namespace zyup
 			{
 				view = null;
 			}
-			bool noOverride = !platform.eyZA().HasValue;
+			bool noOverride = !platform.CurrentRepeaterItemId.HasValue;
 			eI6b.FI6j element = (eI6b.FI6j)panelObject;
 			// The style scope covers all output for the panel, including every state.
 			using (IDisposable styleScope = element.RIPP(default(Quaratia.Platform.ObjectPersistanceContext.IxStyleState), view, noOverride, false))
 			{
-				string id = platform.HyWR(element);
+				string id = platform.GetOrCreateWidgetId(element);
 				FyKn(panelObject);
 				bool includeStates = platform.StyleWriter.Fy0p();
-				platform.QyXe().nySm(id, platform.qyW0(element, includeStates ? element.Disabled : false, includeStates ? element.Selected : false, includeStates ? element.Error : false, Array.Empty<string>()), element.Name, element.ToolTip, JylU(panelObject), TyKt(platformObject, element.SelectedStyleGroup), false, null);
+				platform.RepeaterContext.nySm(id, platform.HtmlStyle(element, includeStates ? element.Disabled : false, includeStates ? element.Selected : false, includeStates ? element.Error : false, Array.Empty<string>()), element.Name, element.ToolTip, JylU(panelObject), TyKt(platformObject, element.SelectedStyleGroup), false, null);
 
 				Dictionary<string, string> attributes = new Dictionary<string, string>();
 				// Any drag handler takes precedence, and swipe handlers are not checked at all.
@@ -215,7 +215,7 @@ namespace zyup
 						// YMcw is true for it.
 						global::Geometry.Size2D stateSize = platform.StyleWriter.Fy0p() ? stateBounds.Size : global::Geometry.Size2D.Unset;
 						Dictionary<string, string> stateStyle = WyKk(stateIndex, stateSize);
-						platform.QyXe().nySm(stateId, cssClass, state.Name, null, true, null, false, stateStyle);
+						platform.RepeaterContext.nySm(stateId, cssClass, state.Name, null, true, null, false, stateStyle);
 
 						string contentId = stateId + lLQ0.ELQe.ULf1(331372);
 						cssClass = lLQ0.ELQe.ULf1(331392);
@@ -223,19 +223,19 @@ namespace zyup
 						{
 							cssClass = cssClass + lLQ0.ELQe.ULf1(3272) + contentId;
 						}
-						platform.QyXe().nySm(contentId, cssClass, null, null, true, null, false, null);
+						platform.RepeaterContext.nySm(contentId, cssClass, null, null, true, null, false, null);
 						platform.StyleWriter.ey0M(contentId, new global::Geometry.Rect(0d, 0d, 1d, 1d), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
 						platform.StyleWriter.Ky0Y(contentId, state.nyOu());
 						ryK9(state.Diagram, platformObject);
-						platform.QyXe().aySh();
-						platform.QyXe().aySh();
+						platform.RepeaterContext.aySh();
+						platform.RepeaterContext.aySh();
 						// The index grows only after both elements are closed, so the next state
 						// gets the next id.
 						index = index + 1;
 					}
 				}
 				// This closes the panel element opened before the attributes were built.
-				platform.QyXe().aySh();
+				platform.RepeaterContext.aySh();
 			}
 		}
 

@@ -22,9 +22,9 @@ namespace zyup
 
             var atc = (OutputGeneration.HtmlOutputGenerator)b;
             atc.AddRepeaterData(re);
-            var id = atc.HyWR(re);
+            var id = atc.GetOrCreateWidgetId(re);
 
-            atc.QyXe().nySm(id, atc.qyW0(re), re.Name, re.ToolTip, JylU(re));
+            atc.RepeaterContext.nySm(id, atc.HtmlStyle(re), re.Name, re.ToolTip, JylU(re));
 
             var styles = new List<MV8j.aV89<string, string>>();
             styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.OutputStates), global::Geometry.Rect.Unit));
@@ -34,9 +34,9 @@ namespace zyup
             // its element is closed before the per-item copies.
             using (atc.EnterRepeaterItem(null))
             {
-                atc.QyXe().HySe(id + lLQ0.ELQe.ULf1(331538), lLQ0.ELQe.ULf1(331556), re.Name, re.ToolTip);
+                atc.RepeaterContext.HySe(id + lLQ0.ELQe.ULf1(331538), lLQ0.ELQe.ULf1(331556), re.Name, re.ToolTip);
                 ryK9(re.BaseDiagram, b);
-                atc.QyXe().YyS0();
+                atc.RepeaterContext.YyS0();
             }
 
             var order = re.CachedOrderedIds;
@@ -79,7 +79,7 @@ namespace zyup
                             // becomes 11 and 10.4 becomes 10.
                             var height = (int)global::Utilities.Numerics.NumericExtensions.Round(sizes.Height, 0, MidpointRounding.AwayFromZero);
                             var width = (int)global::Utilities.Numerics.NumericExtensions.Round(sizes.Width, 0, MidpointRounding.AwayFromZero);
-                            atc.QyXe().nySm(wySi.sySb.NySY(id, itemId), unknown ? "" : lLQ0.ELQe.ULf1(331606), null, null, true, null, false, new Dictionary<string, string> { { lLQ0.ELQe.ULf1(272372), string.Format(lLQ0.ELQe.ULf1(330386), width, height) } });
+                            atc.RepeaterContext.nySm(wySi.sySb.NySY(id, itemId), unknown ? "" : lLQ0.ELQe.ULf1(331606), null, null, true, null, false, new Dictionary<string, string> { { lLQ0.ELQe.ULf1(272372), string.Format(lLQ0.ELQe.ULf1(330386), width, height) } });
                             // Each item frame is placed at its slice rectangle shifted by offset,
                             // which pulls it back over the border when the border lies inside the
                             // box.
@@ -88,7 +88,7 @@ namespace zyup
                                 ryK9(re.BaseDiagram, b);
                         }
 
-                        atc.QyXe().aySh();
+                        atc.RepeaterContext.aySh();
                     }
 
                     // With unknown items the declared size does not describe the content, so the
@@ -108,7 +108,7 @@ namespace zyup
             // The outer frame is positioned last so it can use the size recomputed for unknown
             // items; it carries the background and border styles.
             atc.StyleWriter.ey0M(id, size, 0, 1, null, null, styles, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
-            atc.QyXe().aySh();
+            atc.RepeaterContext.aySh();
         }
 
         static void GyKR(this object a, object b)
@@ -116,7 +116,7 @@ namespace zyup
             var atc = (OutputGeneration.HtmlOutputGenerator)b;
             var inlineframe = (Quaratia.DocumentModel.Objects.InlineFrame)a;
             var shape = (eI6b.FI6j)a;
-            var id = atc.HyWR(shape);
+            var id = atc.GetOrCreateWidgetId(shape);
             string box = null;
 
             var properties = eVaz.mVap.WV7Y<mIKp.QIK2>(shape.wIJ2());
@@ -129,10 +129,10 @@ namespace zyup
                     box = lLQ0.ELQe.ULf1(331652) + link + lLQ0.ELQe.ULf1(331676);
             }
 
-            atc.QyXe().nySm(id, atc.qyW0(shape), shape.Name, shape.ToolTip, JylU(shape));
+            atc.RepeaterContext.nySm(id, atc.HtmlStyle(shape), shape.Name, shape.ToolTip, JylU(shape));
             var frameId = Fyuz(id);
-            atc.QyXe().MySt(frameId, shape.Name, inlineframe.ShowBorder, inlineframe.Scrollbars, box, atc.StyleWriter.EyWr());
-            atc.QyXe().aySh();
+            atc.RepeaterContext.MySt(frameId, shape.Name, inlineframe.ShowBorder, inlineframe.Scrollbars, box, atc.StyleWriter.EyWr());
+            atc.RepeaterContext.aySh();
             var frect = Sy0I.Fy0V.dy0o(a);
             atc.StyleWriter.ey0M(id, frect, 0, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
             // The inner frame takes the rectangle derived from the outer one and carries the
@@ -142,20 +142,20 @@ namespace zyup
 
         static void QyK6(this object a, object b)
         {
-            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).GetOrCreateWidgetId((eI6b.FI6j)a);
             using (var rasterizeContext = Myu2.X1SK.d1Sl(a, b))
             {
-                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
+                ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).HtmlStyle((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
                 var rasterizeContents = new Dictionary<string, string>() { { lLQ0.ELQe.ULf1(324406), string.Concat(lLQ0.ELQe.ULf1(331702), Myu2.fylL, lLQ0.ELQe.ULf1(331728)) } };
                 ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, 1, null, rasterizeContents, null, false, Quaratia.DocumentModel.Objects.FrameScrollBars.Hidden, false, false);
-                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.aySh();
             }
         }
         
         static void jyKP(this object a, object b)
         {
-            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
-            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).qyW0((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).GetOrCreateWidgetId((eI6b.FI6j)a);
+            ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.nySm(id, ((OutputGeneration.HtmlOutputGenerator)b).HtmlStyle((eI6b.FI6j)a), ((eI6b.FI6j)a).Name, ((eI6b.FI6j)a).ToolTip, JylU(a));
             ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(id, Sy0I.Fy0V.dy0o(a), ((eI6b.FI6j)a).Rotation, ((eI6b.FI6j)a).Opacity, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             string parent;
@@ -173,8 +173,8 @@ namespace zyup
                     ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(imageId, ((eI6b.FI6j)a).dIPB(((OutputGeneration.HtmlOutputGenerator)b).OutputStates, true, false) + ((eI6b.FI6j)a).Rect.Size, 0, 1, null, rasterizeContext == null ? (Dictionary<string, string>)null : new Dictionary<string, string>() { { lLQ0.ELQe.ULf1(324784), lLQ0.ELQe.ULf1(277840) } }, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
                 }
 
-                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().BySW(imageId, parent, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? imageId : ""));
-                ((OutputGeneration.HtmlOutputGenerator)b).QyXe().aySh();
+                ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.BySW(imageId, parent, "", lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? imageId : ""));
+                ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.aySh();
             }
         }
 
@@ -204,18 +204,18 @@ namespace zyup
             // normal state.
             if (wView != null && wView.Default)
                 wView = null;
-            var id = ((OutputGeneration.HtmlOutputGenerator)b).HyWR((eI6b.FI6j)a);
+            var id = ((OutputGeneration.HtmlOutputGenerator)b).GetOrCreateWidgetId((eI6b.FI6j)a);
             // The reference object is pushed onto a stack before its master's components are
             // written and popped at the end, so nested references see the right parent.
-            eVaz.mVap.WVDJ<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).OyXD(), (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a);
+            eVaz.mVap.WVDJ<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).ReferenceDiagramObjects, (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a);
             ((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).Uy6k();
             // A bad master writes no components, but the closing element and the stack pop still
             // happen.
             if (!((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).BadMaster)
             {
                 ((OutputGeneration.HtmlOutputGenerator)b).AddImageData(((Quaratia.DocumentModel.Objects.ReferenceDiagramObject)a).ReferredMaster.QL6A());
-                using (((eI6b.FI6j)a).RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, wView, !((OutputGeneration.HtmlOutputGenerator)b).eyZA().HasValue, false))
-                using (((OutputGeneration.HtmlOutputGenerator)b).SyX6().u1Vw((eI6b.FI6j)a, null))
+                using (((eI6b.FI6j)a).RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, wView, !((OutputGeneration.HtmlOutputGenerator)b).CurrentRepeaterItemId.HasValue, false))
+                using (((OutputGeneration.HtmlOutputGenerator)b).Evaluator.u1Vw((eI6b.FI6j)a, null))
                 {
                     var ss = ((wORE.RORG)a).rFrX();
                     var initi = ss.dOCi();
@@ -228,8 +228,8 @@ namespace zyup
                 }
             }
 
-            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().eySo(id);
-            eVaz.mVap.lVDz<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).OyXD());
+            ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.eySo(id);
+            eVaz.mVap.lVDz<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)b).ReferenceDiagramObjects);
         }
 
         static void SyK8(this object a, object b)
@@ -237,8 +237,8 @@ namespace zyup
             var con = (Quaratia.DocumentModel.Objects.Connector)a;
             var atc = (OutputGeneration.HtmlOutputGenerator)b;
 
-            var id = atc.HyWR(con);
-            atc.QyXe().nySm(id, atc.qyW0(con), con.Name, con.ToolTip, JylU(con));
+            var id = atc.GetOrCreateWidgetId(con);
+            atc.RepeaterContext.nySm(id, atc.HtmlStyle(con), con.Name, con.ToolTip, JylU(con));
 
             var sizeRect = Sy0I.Fy0V.dy0o(con).KA5W(global::Geometry.Size2D.Zero);
             atc.StyleWriter.ey0M(id, sizeRect, 0, 1, con, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
@@ -256,7 +256,7 @@ namespace zyup
             }
 
             KyKe(con, atc, false);
-            atc.QyXe().aySh();
+            atc.RepeaterContext.aySh();
         }
 
         static string LyKJ(this object a, object b, object c, object d, global::Geometry.Rect e, bool f = true, global::Geometry.Rect? g = null, string i = null, double j = Double.NaN)
@@ -268,7 +268,7 @@ namespace zyup
             // from e.
             var actual = g ?? e;
 
-            ((OutputGeneration.HtmlOutputGenerator)b).QyXe().BySW(folderName, fileName, folderName, lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? folderName : ""));
+            ((OutputGeneration.HtmlOutputGenerator)b).RepeaterContext.BySW(folderName, fileName, folderName, lLQ0.ELQe.ULf1(329844) + (((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.EyWr() ? folderName : ""));
             ((OutputGeneration.HtmlOutputGenerator)b).StyleWriter.ey0M(folderName, f ? actual - ((eI6b.FI6j)a).Location : actual, j, 1, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             return fileName;
@@ -279,7 +279,7 @@ namespace zyup
             var rimgs = new System.Collections.Generic.List<string>();
             var i = 0;
             var vsFileName = aylx(b, c, d);
-            var masterOverridesB = ((OutputGeneration.HtmlOutputGenerator)b).JyXx(((wORE.RORG)a).bORZ());
+            var masterOverridesB = ((OutputGeneration.HtmlOutputGenerator)b).GetMasterOverrides(((wORE.RORG)a).bORZ());
             using (var p = ((Quaratia.DocumentModel.Objects.VectorShape)a).Iypu((OutputGeneration.HtmlOutputGenerator)b, out e).GetEnumerator())
                 while (p.MoveNext())
                 {
@@ -295,17 +295,17 @@ namespace zyup
                     var rk = new uyuS.jyuZ((Quaratia.DocumentModel.Objects.VectorShape)a, ((OutputGeneration.HtmlOutputGenerator)b).OutputStates, masterOverridesB, true);
                     // A cached entry for this shape, zoom and override set is used in place of the
                     // freshly computed region.
-                    var rv = !((OutputGeneration.HtmlOutputGenerator)b).jyS9.ContainsKey(rk)
+                    var rv = !((OutputGeneration.HtmlOutputGenerator)b).ItemIds.ContainsKey(rk)
                         ? new iyuh.Dyum(r)
-                        : new iyuh.Dyum(((OutputGeneration.HtmlOutputGenerator)b).jyS9[rk]);
+                        : new iyuh.Dyum(((OutputGeneration.HtmlOutputGenerator)b).ItemIds[rk]);
                     try
                     {
                         var labelid = string.Format(lLQ0.ELQe.ULf1(290896), i);
                         var labelpath = aylx(b, c + labelid, d);
-                        var srcPath = Sylc(rv.IyuQ, ((OutputGeneration.HtmlOutputGenerator)b).TyXc(labelpath, ((eI6b.FI6j)a).Name), b);
+                        var srcPath = Sylc(rv.IyuQ, ((OutputGeneration.HtmlOutputGenerator)b).PrependText(labelpath, ((eI6b.FI6j)a).Name), b);
 
                         OylV(a, b, rv, labelpath);
-                        string.Concat(((OutputGeneration.HtmlOutputGenerator)b).MakeResourceId(((OutputGeneration.HtmlOutputGenerator)b).TyXc(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
+                        string.Concat(((OutputGeneration.HtmlOutputGenerator)b).MakeResourceId(((OutputGeneration.HtmlOutputGenerator)b).PrependText(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
                         rimgs.Add(srcPath);
                         ((OutputGeneration.HtmlOutputGenerator)b).XAddStyleProperty((eI6b.FI6j)a, srcPath, d, labelid, ((OutputGeneration.HtmlOutputGenerator)b).CurrentReference != null ? (string)c : null);
                     }

@@ -69,7 +69,7 @@ namespace zyup
 
         public static void vyKN(this object widget, object context)
         {
-            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)widget);
+            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)widget);
             // Uncontained widgets also register QL6A() with the context.
             if (!((eI6b.FI6j)widget).IsContained)
             {
@@ -137,7 +137,7 @@ namespace zyup
 
         private static void nyKc(object widget, object context, object widgetId)
         {
-            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
             string elementId = string.Concat((string)widgetId, lLQ0.ELQe.ULf1(1512), styleId);
             DynamicPanel dynamicPanel = widget as DynamicPanel;
             if (dynamicPanel != null)
@@ -188,9 +188,9 @@ namespace zyup
 
         private static void HyKV(this object screenshot, object context)
         {
-            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)screenshot);
+            string widgetId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)screenshot);
             global::Geometry.Rect bounds = Sy0I.Fy0V.dy0o(screenshot);
-            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).CyZi();
+            string styleId = ((OutputGeneration.HtmlOutputGenerator)context).StateSetId;
             ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ey0M(string.Concat(widgetId, lLQ0.ELQe.ULf1(1512), styleId), bounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
             eyK5(screenshot, context, widgetId);
         }
@@ -199,7 +199,7 @@ namespace zyup
         {
             // The reference is pushed on OyXD() for the nested walk and popped at the end, even
             // for a bad master, so push and pop always pair.
-            eVaz.mVap.WVDJ<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).OyXD(), (ReferenceDiagramObject)reference);
+            eVaz.mVap.WVDJ<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).ReferenceDiagramObjects, (ReferenceDiagramObject)reference);
             ((ReferenceDiagramObject)reference).Uy6k();
             // A bad master registers nothing and its page is not walked.
             if (!((ReferenceDiagramObject)reference).BadMaster)
@@ -208,12 +208,12 @@ namespace zyup
                 ((ReferenceDiagramObject)reference).vy6K();
                 KyKg(((ReferenceDiagramObject)reference).ReferredPage.Diagram, context);
             }
-            eVaz.mVap.lVDz<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).OyXD());
+            eVaz.mVap.lVDz<ReferenceDiagramObject>(((OutputGeneration.HtmlOutputGenerator)context).ReferenceDiagramObjects);
         }
 
         public static void FyKy(this object panel, object context)
         {
-            string panelId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)panel);
+            string panelId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)panel);
             DynamicPanel dynamicPanel = (DynamicPanel)panel;
             // Panel diagrams are walked before any state is registered, so nested widgets get
             // their ids and styles first.
@@ -231,7 +231,7 @@ namespace zyup
                 // The view suffix is added only inside an adaptive view; the base view keeps the
                 // bare state id.
                 string viewSuffix = ((OutputGeneration.HtmlOutputGenerator)context).CurrentAdaptiveView != null
-                    ? string.Concat(lLQ0.ELQe.ULf1(67674), ((OutputGeneration.HtmlOutputGenerator)context).CyZi())
+                    ? string.Concat(lLQ0.ELQe.ULf1(67674), ((OutputGeneration.HtmlOutputGenerator)context).StateSetId)
                     : "";
                 YyK7(context, panelState.nyOu(), true, string.Concat(stateId, viewSuffix), styles);
                 if (dynamicPanel.FitToContent)
@@ -241,16 +241,16 @@ namespace zyup
                     // as the initially shown one.
                     global::Geometry.Size2D stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
                     global::Geometry.Rect stateRect = stateBounds.ToRect();
-                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((OutputGeneration.HtmlOutputGenerator)context).CyZi()), stateRect, stateIndex == 0, styles);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((OutputGeneration.HtmlOutputGenerator)context).StateSetId), stateRect, stateIndex == 0, styles);
                 }
                 else
                 {
                     // Without fit-to-content every state shares the panel's rect, padded the same
                     // way, so switching states keeps the size fixed.
                     global::Geometry.Rect panelRect = ((eI6b.FI6j)panel).Rect;
-                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), IxStyleState.Normal, styles);
+                    ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((OutputGeneration.HtmlOutputGenerator)context).StateSetId, IxStyleState.Normal, styles);
                 }
-                string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((OutputGeneration.HtmlOutputGenerator)context).CyZi());
+                string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((OutputGeneration.HtmlOutputGenerator)context).StateSetId);
                 ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Ky0Y(contentId, panelState.nyOu());
                 stateIndex++;
             }
@@ -276,8 +276,8 @@ namespace zyup
             {
                 styles[borderStyle.First] = borderStyle.BV8v();
             }
-            string repeaterId = ((OutputGeneration.HtmlOutputGenerator)context).HyWR((eI6b.FI6j)repeater);
-            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((OutputGeneration.HtmlOutputGenerator)context).CyZi(), IxStyleState.Normal, styles);
+            string repeaterId = ((OutputGeneration.HtmlOutputGenerator)context).GetOrCreateWidgetId((eI6b.FI6j)repeater);
+            ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((OutputGeneration.HtmlOutputGenerator)context).StateSetId, IxStyleState.Normal, styles);
             ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.iyWg(true);
             KyKg(((Repeater)repeater).BaseDiagram, context);
             ((OutputGeneration.HtmlOutputGenerator)context).StyleWriter.iyWg(false);

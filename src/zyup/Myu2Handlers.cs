@@ -26,7 +26,7 @@ namespace zyup
                 return;
             // The panel id is the widget's client id plus a fixed suffix, so it stays tied to its
             // owning widget.
-            var id = ((HtmlOutputGenerator) b).HyWR((FI6j) a) + ELQe.ULf1(329814);
+            var id = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a) + ELQe.ULf1(329814);
             double rotation = 0.0;
             var referenceDiagramObject = a as TextRectObject;
             // Only a TextRectObject has its own rotation. For any other widget the panel's
@@ -41,7 +41,7 @@ namespace zyup
             if (d)
                 bounds = pA5n.NaN;
             ((HtmlOutputGenerator) b).StyleWriter
-                .Cy0y(id, bounds, rotation, 1.0, ((HtmlOutputGenerator) b).CyZi(), ObjectPersistanceContext.IxStyleState.Normal, null);
+                .Cy0y(id, bounds, rotation, 1.0, ((HtmlOutputGenerator) b).StateSetId, ObjectPersistanceContext.IxStyleState.Normal, null);
         }
         
         public static void pyKF(this object a, object b)
@@ -55,7 +55,7 @@ namespace zyup
             var expressionHandler = new Myu2.apz();
             expressionHandler.conn = (Connector) a;
             expressionHandler.hrc = (HtmlOutputGenerator) b;
-            expressionHandler.id = expressionHandler.hrc.HyWR((FI6j) expressionHandler.conn);
+            expressionHandler.id = expressionHandler.hrc.GetOrCreateWidgetId((FI6j) expressionHandler.conn);
             // The two delegates are created once and then reused from their cache fields.
             using (IEnumerator<string> enumerator = eVaz.mVap.Select<GA5f, string>(
                 eVaz.mVap.CVkx<GA5f>(expressionHandler.conn.kylS(),
@@ -141,12 +141,12 @@ namespace zyup
 
         static void JyKT(this object a, object b)
         {
-            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a);
             // The form input id comes from the client id, so the wrapper from yyKY and the input
             // stay linked.
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((HtmlOutputGenerator) b).QyXe()
+            ((HtmlOutputGenerator) b).RepeaterContext
                 .GyS3(inputId, InputTypeFunctions.jy6A(((PlainTextObject) a).Type), ((FI6j) a).Text, inputId, null,
                     ((FI6j) a).ToolTip, ((FI6j) a).Disabled, ((PlainTextObject) a).ReadOnly,
                     ((TextBox) a).MaxLength, false, null);
@@ -157,10 +157,10 @@ namespace zyup
 
         static void RyKj(this object a, object b)
         {
-            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((HtmlOutputGenerator) b).QyXe()
+            ((HtmlOutputGenerator) b).RepeaterContext
                 .GyS3(inputId, ELQe.ULf1(329828), ((FI6j) a).Text, inputId, null, ((FI6j) a).ToolTip,
                     ((FI6j) a).Disabled, false, int.MaxValue, false, null);
             ByK3(b);
@@ -168,10 +168,10 @@ namespace zyup
         
         static void ByKb(this object a, object b)
         {
-            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
-            ((HtmlOutputGenerator) b).QyXe()
+            ((HtmlOutputGenerator) b).RepeaterContext
                 .uySG(inputId, ((FI6j) a).Text, inputId, null, ((FI6j) a).Disabled,
                     ((PlainTextObject) a).ReadOnly, int.MaxValue, ((FI6j) a).ToolTip);
             ByK3(b);
@@ -179,11 +179,11 @@ namespace zyup
 
         static void WyKi(this object a, object b)
         {
-            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
             ((HtmlOutputGenerator) b).StyleWriter.ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
-            ((HtmlOutputGenerator) b).QyXe()
+            ((HtmlOutputGenerator) b).RepeaterContext
                 .iySE(inputId, ((ListObject) a).Options, inputId, null, ((FI6j) a).Disabled,
                     ((FI6j) a).ToolTip, false, -1);
             ByK3(b);
@@ -191,11 +191,11 @@ namespace zyup
 
         static void eyKB(this object a, object b)
         {
-            var clientId = ((HtmlOutputGenerator) b).HyWR((FI6j) a);
+            var clientId = ((HtmlOutputGenerator) b).GetOrCreateWidgetId((FI6j) a);
             var inputId = Fyuz(clientId);
             yyKY(a, b, clientId);
             ((HtmlOutputGenerator) b).StyleWriter.ly0h(inputId + ELQe.ULf1(326906), (ListObject) a);
-            ((HtmlOutputGenerator) b).QyXe()
+            ((HtmlOutputGenerator) b).RepeaterContext
                 .iySE(inputId, ((ListObject) a).Options, inputId, null, ((FI6j) a).Disabled,
                     ((FI6j) a).ToolTip, ((ListObject) a).Multiple, 2);
             ByK3(b);

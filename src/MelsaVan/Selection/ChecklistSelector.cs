@@ -5,9 +5,9 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace MelsaVan.Selection
 {

@@ -8,9 +8,9 @@ using ClickEventArgs = global::C20.a2t;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace PublishPanels.Team
 {

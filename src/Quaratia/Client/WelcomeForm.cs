@@ -14,10 +14,10 @@ using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using PaintEventArgs = global::N7s.v7P;
 using TextHelper = global::MelsaVan.StringExtensions;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 using Theme = global::Quaratia.RP.Core.Theme;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Client
 {

@@ -1,5 +1,5 @@
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia.ConfigurationPanels
 {
     using System;

@@ -11,7 +11,7 @@ using Quaratia.Platform.Configuration;
 using Quaratia.Localization;
 using S2p;
 using AdaptiveView = global::dln.ulx;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Controls
 {

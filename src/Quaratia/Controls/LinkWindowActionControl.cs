@@ -2,7 +2,7 @@ using System;
 using Quaratia.DocumentModel.Interaction;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Controls
 {

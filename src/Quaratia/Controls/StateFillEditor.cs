@@ -8,7 +8,7 @@ using ClickEventArgs = global::C20.a2t;
 using ObjectPersistanceContext = Quaratia.Platform.ObjectPersistanceContext;
 using AxSize = global::Geometry.Size2D;
 using AxThickness = global::NrVy.prKz;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Controls
 {

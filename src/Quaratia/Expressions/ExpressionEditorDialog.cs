@@ -6,7 +6,7 @@ using Quaratia.Localization;
 using V0H;
 using AxSize = global::Geometry.Size2D;
 using AxThickness = global::NrVy.prKz;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Expressions
 {

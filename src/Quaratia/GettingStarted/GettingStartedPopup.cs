@@ -14,7 +14,7 @@ using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
 using AxFont = global::orKY.DrKi;
 using TextHelper = global::MelsaVan.StringExtensions;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 
 namespace Quaratia.GettingStarted

@@ -9,8 +9,8 @@ using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
 using StringHelper = global::MelsaVan.StringExtensions;
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Recovery
 {

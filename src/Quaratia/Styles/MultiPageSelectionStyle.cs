@@ -10,9 +10,9 @@ using Quaratia.Util;
 using Trex;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Styles
 {

@@ -5,7 +5,7 @@ using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using AlignmentPanel = global::sO9.UIBase;
 using AxLabel = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.UI
 {

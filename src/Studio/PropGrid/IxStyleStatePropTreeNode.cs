@@ -1,5 +1,5 @@
 using PointD = global::Quaratia.Geometry.Vector2D;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 namespace Studio.PropGrid
 {
 	using System;

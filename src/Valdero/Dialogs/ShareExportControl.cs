@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Resources.Text;
 using System;
 using RectangleD = global::Geometry.Rect;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace Valdero.Dialogs {
   /// <summary>

@@ -9,7 +9,7 @@ using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
 using AxLabel = global::eCr.MCy;
 using Theme = global::Quaratia.RP.Core.Theme;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Views.BelfastStylePublish
 {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Adaptive.ButtonShape.Config
 {

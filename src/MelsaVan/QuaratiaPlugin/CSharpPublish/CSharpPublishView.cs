@@ -11,7 +11,7 @@ using Quaratia.Platform;
 using Quaratia.Model;
 using StringUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace MelsaVan.QuaratiaPlugin.CSharpPublish
 {

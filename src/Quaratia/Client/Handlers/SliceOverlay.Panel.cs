@@ -1,4 +1,4 @@
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 namespace Quaratia.Client.Handlers
 {
     using Quaratia.Client.DiagramEditing;

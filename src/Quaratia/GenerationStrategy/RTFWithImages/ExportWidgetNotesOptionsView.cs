@@ -1,7 +1,7 @@
 using Quaratia;
 using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {

@@ -5,7 +5,7 @@ using Localizer = Quaratia.Localization.Localizer;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
 using PointD = global::Quaratia.Geometry.Vector2D;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Platform.Controls
 {

@@ -1,7 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 
 namespace Quaratia.UI.Widgets
 {

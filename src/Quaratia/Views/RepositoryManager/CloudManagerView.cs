@@ -8,7 +8,7 @@ using Quaratia.Constants;
 using Quaratia.Controlls;
 using Quaratia.Platform;
 using Quaratia.Rp;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Views.RepositoryManager
 {

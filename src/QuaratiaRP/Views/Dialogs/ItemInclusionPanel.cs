@@ -5,7 +5,7 @@ using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaRP.Views.Dialogs
 {

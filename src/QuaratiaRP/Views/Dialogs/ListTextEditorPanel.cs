@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace QuaratiaRP.Views.Dialogs
 {

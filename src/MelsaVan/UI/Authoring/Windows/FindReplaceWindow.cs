@@ -16,8 +16,8 @@ using MelsaVan.UI.Client;
 using MelsaVan.UI.Components.Win;
 using MelsaVan.UI.Dialogs;
 using Size = global::Geometry.Size2D;
-using Label = global::eCr.MCy;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using Label = global::Quaratia.Platform.Label;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace MelsaVan.UI.Authoring.Windows
 {

@@ -15,11 +15,11 @@ using Quaratia.Localization;
 using Rect = global::Geometry.Rect;
 using IconButton = global::sWC.MWO;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Quaratia.Utils;
 using Theme = global::Quaratia.RP.Core.Theme;
 using AdaptiveView = global::dln.ulx;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Client.Interaction.Editors
 {

@@ -1,4 +1,4 @@
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia.Old_Stuff.Inspector.Control_Panes
 {
     using Quaratia.Core.Class.Factory;

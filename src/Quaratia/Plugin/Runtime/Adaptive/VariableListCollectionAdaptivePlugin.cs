@@ -8,7 +8,7 @@ using QuaratiaRP.Plugin.Runtime.Adaptive;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
-using Label = global::eCr.MCy;
+using Label = global::Quaratia.Platform.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Plugin.Runtime.Adaptive

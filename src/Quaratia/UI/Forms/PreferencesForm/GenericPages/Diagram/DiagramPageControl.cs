@@ -12,7 +12,7 @@ using Quaratia.Platform.UserInterface.Controls;
 using Quaratia.Services;
 using V0H;
 using AxColor = global::XrKJ.WrKo;
-using StackPanel = global::yw0.gwm<global::Qw3.kwG>;
+using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 {

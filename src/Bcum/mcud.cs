@@ -1,6 +1,0 @@
-namespace Bcum
-{
-    public static class mcud
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace CyeG
-{
-    public class Rye3
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace KOa
-{
-    public static class jOl
-    {
-    }
-}

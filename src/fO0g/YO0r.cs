@@ -1,6 +1,0 @@
-namespace fO0g
-{
-    public static class YO0r
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace oM1j
-{
-    public class fM1T
-    {
-    }
-}
