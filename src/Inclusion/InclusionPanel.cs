@@ -8,7 +8,10 @@ using Utilities;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
+using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using StackLayout = global::Quaratia.Platform.StackPanel;
+using Control = global::Qw3.kwG;
 
 namespace Inclusion
 {

@@ -5,7 +5,7 @@ using System.IO;
 using AxColor = global::XrKJ.WrKo;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using RectangleD = global::Geometry.Rect;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan

@@ -5,7 +5,10 @@ using Gui;
 using Quaratia.Localization;
 using Settings;
 using Utilities;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
+using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using StackLayout = global::Quaratia.Platform.StackPanel;
+using Control = global::Qw3.kwG;
 
 namespace Options
 {

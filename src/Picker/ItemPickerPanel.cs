@@ -7,7 +7,9 @@ using Gui;
 using Quaratia.Localization;
 using Utilities;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
+using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using Control = global::Qw3.kwG;
 
 namespace Picker
 {

@@ -11,6 +11,7 @@ using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using S2p;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using BoxPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
 
 namespace QuaratiaMasterGenerator
 {

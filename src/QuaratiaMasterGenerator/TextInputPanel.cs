@@ -4,8 +4,9 @@ using Quaratia.DocumentModel;
 using Quaratia.Platform;
 using Quaratia.Widgets;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using BoxPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
 
 namespace QuaratiaMasterGenerator
 {

@@ -14,7 +14,7 @@ namespace QuaratiaRp {
     using AxControl = global::Qw3.kwG;
     using AxMouseEventArgs = global::K7T.C7v;
     using AxThickness = global::NrVy.prKz;
-    using AxLabel = global::eCr.MCy;
+    using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 
 
     public class TargetEditDialog : AxDialog

@@ -7,7 +7,7 @@ using Quaratia.Utility;
 using System;
 using System.Collections.Generic;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace SettingsInputs

@@ -346,7 +346,7 @@ public class mcJZ : SZF.TZL
     {
         TextBox textBox = new TextBox((cOam.GOad)diagram, iygO.AygU.VyNc);
         string name;
-        // A diagram that is not an MasterRootObject gets a fixed label; otherwise the page entry uses the
+        // A diagram that is not a MasterRootObject gets a fixed label; otherwise the page entry uses the
         // diagram's own name.
         if (!(diagram is MasterEvents.MasterRootObject))
             name = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35566));

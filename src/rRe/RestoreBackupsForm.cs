@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using Common.Main;
 using StringUtil = global::MelsaVan.StringExtensions;
 using GridLayout = global::Quaratia.Platform.GridPanel;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace rRe

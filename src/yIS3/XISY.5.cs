@@ -276,7 +276,7 @@ namespace yIS3
                                             view = views.Current;
                                             string key;
                                             // The view key comes from the context unless PFrl() is
-                                            // an MasterRootObject. In that case the view's Guid is formatted
+                                            // a MasterRootObject. In that case the view's Guid is formatted
                                             // with the given format string instead.
                                             if (!(((wORE.RORG)action).PFrl() is MasterEvents.MasterRootObject))
                                             {

@@ -11,7 +11,7 @@ using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using ClickEventArgs = global::C20.a2t;
 using StringHelper = global::MelsaVan.StringExtensions;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace BR1.MessageBox

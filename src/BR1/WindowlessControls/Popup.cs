@@ -3,7 +3,7 @@ using Quaratia.Platform.Interfaces;
 using Quaratia.Platform.Layout;
 using Quaratia.Platform.WindowlessControls;
 using BR1.WindowlessControls;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 
 namespace BR1.WindowlessControls

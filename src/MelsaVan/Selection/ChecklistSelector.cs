@@ -5,9 +5,10 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using ContentPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
 
 namespace MelsaVan.Selection
 {

@@ -8,7 +8,7 @@ using ClickEventArgs = global::C20.a2t;
 using Rect = global::Geometry.Rect;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Platform;
 using Quaratia.UIText;
 using AxUIKit;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Api
 {

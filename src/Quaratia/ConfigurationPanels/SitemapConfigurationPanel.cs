@@ -1,4 +1,4 @@
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 namespace Quaratia.ConfigurationPanels
 {

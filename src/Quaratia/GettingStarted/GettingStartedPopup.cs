@@ -14,7 +14,7 @@ using AxColor = global::XrKJ.WrKo;
 using Size = global::Geometry.Size2D;
 using AxFont = global::orKY.DrKi;
 using TextHelper = global::MelsaVan.StringExtensions;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 
 namespace Quaratia.GettingStarted

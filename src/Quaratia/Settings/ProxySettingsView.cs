@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using Quaratia.UI;
 using Quaratia.UI.Controls;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Settings
 {

@@ -10,7 +10,7 @@ using Quaratia.Util;
 using Trex;
 using Size = global::Geometry.Size2D;
 using IconButton = global::sWC.MWO;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 

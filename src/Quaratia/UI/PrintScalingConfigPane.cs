@@ -4,7 +4,7 @@ using Quaratia.DocumentModel;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using AlignmentPanel = global::sO9.UIBase;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.UI

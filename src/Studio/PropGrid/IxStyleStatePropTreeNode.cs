@@ -1,5 +1,5 @@
 using PointD = global::Quaratia.Geometry.Vector2D;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 namespace Studio.PropGrid
 {
 	using System;

@@ -1,4 +1,5 @@
 using System;
+using ContentPanel = global::Quaratia.Platform.UI.Controls.DialogContent;
 
 namespace Valdero.Dialogs {
   /// <summary>

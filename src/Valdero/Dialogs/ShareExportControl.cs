@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using Quaratia.Resources.Text;
 using System;
 using RectangleD = global::Geometry.Rect;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Valdero.Dialogs {
   /// <summary>

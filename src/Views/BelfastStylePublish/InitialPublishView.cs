@@ -7,7 +7,7 @@ using AlignmentPanel = global::sO9.UIBase;
 using TextHelper = global::MelsaVan.StringExtensions;
 using AxSize = global::Geometry.Size2D;
 using AxBrush = global::PrKP.xrK4;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 

@@ -16,7 +16,7 @@ using AxFont = global::orKY.DrKi;
 using AxGraphics = global::lrbk.FrbA;
 using AxPaintEventArgs = global::N7s.v7P;
 using AxPen = global::Rendering.Stroke;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace MelsaVan.Model.Controls

@@ -1,4 +1,4 @@
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 namespace Quaratia.Client.Handlers
 {
     using Quaratia.Client.DiagramEditing;

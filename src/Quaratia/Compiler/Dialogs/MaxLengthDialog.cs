@@ -1,5 +1,8 @@
 using System;
 using Quaratia.Platform;
+using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
+using ControlBase = global::Qw3.kwG;
 
 namespace Quaratia.Compiler.Dialogs
 {

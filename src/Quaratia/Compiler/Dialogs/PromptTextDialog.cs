@@ -1,6 +1,9 @@
 using System;
 using Quaratia.Platform;
 using Size = global::Geometry.Size2D;
+using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
+using ControlBase = global::Qw3.kwG;
 
 namespace Quaratia.Compiler.Dialogs
 {

@@ -1,4 +1,6 @@
 using Quaratia.Platform;
+using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Compiler.Dialogs
 {

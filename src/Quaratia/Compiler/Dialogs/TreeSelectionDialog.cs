@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using Quaratia.Platform;
 using ModelObject = global::eI6b.FI6j;
+using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
+using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
+using ControlBase = global::Qw3.kwG;
 
 namespace Quaratia.Compiler.Dialogs
 {

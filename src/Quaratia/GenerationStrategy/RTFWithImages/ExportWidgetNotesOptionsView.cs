@@ -1,7 +1,7 @@
 using Quaratia;
 using Quaratia.Parser.DocumentScripting;
 using Quaratia.Platform;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.GenerationStrategy.RTFWithImages
 {

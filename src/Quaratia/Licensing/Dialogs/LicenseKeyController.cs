@@ -12,7 +12,7 @@ using Quaratia.Utilities;
 using Quaratia.Web;
 using TextUtil = global::MelsaVan.StringExtensions;
 using ClickEventArgs = global::C20.a2t;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Licensing.Dialogs
 {

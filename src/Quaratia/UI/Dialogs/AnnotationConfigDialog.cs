@@ -6,7 +6,7 @@ using QuaratiaRP.UI.ControlLibrary;
 using Quaratia.Utilities.Localization;
 using Quaratia.Platform;
 using AxControl = global::Qw3.kwG;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.UI.Dialogs
 {

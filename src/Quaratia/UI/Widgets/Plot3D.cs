@@ -1,7 +1,7 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Localization;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.UI.Widgets
 {

@@ -16,7 +16,7 @@ using MelsaVan.UI.Client;
 using MelsaVan.UI.Components.Win;
 using MelsaVan.UI.Dialogs;
 using Size = global::Geometry.Size2D;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using StackPanel = global::Quaratia.Platform.StackPanel;
 
 namespace MelsaVan.UI.Authoring.Windows

@@ -15,7 +15,7 @@ using Quaratia.Localization;
 using Rect = global::Geometry.Rect;
 using IconButton = global::sWC.MWO;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Quaratia.Utils;
 using Theme = global::Quaratia.RP.Core.Theme;
 using AdaptiveView = global::dln.ulx;

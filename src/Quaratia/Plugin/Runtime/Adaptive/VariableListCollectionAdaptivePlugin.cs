@@ -8,7 +8,7 @@ using QuaratiaRP.Plugin.Runtime.Adaptive;
 using Quaratia.Localization;
 using ClickEventArgs = global::C20.a2t;
 using AlignmentPanel = global::sO9.UIBase;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 
 namespace Quaratia.Plugin.Runtime.Adaptive

@@ -13,7 +13,7 @@ using IconButton = global::sWC.MWO;
 using GridLayout = global::Quaratia.Platform.GridPanel;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {

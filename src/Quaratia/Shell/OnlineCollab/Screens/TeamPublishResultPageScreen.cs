@@ -10,7 +10,7 @@ using Quaratia.Localization;
 using IconButton = global::sWC.MWO;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {

@@ -6,7 +6,7 @@ using Quaratia.UI.CommonControls;
 using Quaratia.UI.Windows;
 using Quaratia.UI.Windows.Panes;
 using AxControl = global::Qw3.kwG;
-using AxLabel = global::eCr.MCy;
+using AxLabel = global::Quaratia.Platform.UI.Controls.Label;
 
 namespace Quaratia.UI.DebugWindows.Panes
 {

@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ClickEventArgs = global::C20.a2t;
 using IconButton = global::sWC.MWO;
-using Label = global::Quaratia.Platform.Label;
+using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Grid = global::Quaratia.Platform.GridPanel;
 using S2p;
 using Theme = global::Quaratia.RP.Core.Theme;

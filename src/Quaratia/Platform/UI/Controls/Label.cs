@@ -1,6 +1,7 @@
 using System;
+using Quaratia.Platform;
 
-namespace Quaratia.Platform
+namespace Quaratia.Platform.UI.Controls
 {
     /// <summary>
     /// The text label under the name the readable callers use: the build's label (eCr.MCy), with
@@ -47,11 +48,43 @@ namespace Quaratia.Platform
             set { fqBU(value); }
         }
 
+        /// <summary>Set in an initializer: picks the font of this size, as ControlSize.</summary>
+        public ControlSize SizeType
+        {
+            set { fqBU(value); }
+        }
+
+        public void SetName(string name)
+        {
+            Name = name;
+        }
+
         /// <summary>The widest the label grows; -1 for no limit.</summary>
         public double MaxWidth
         {
             get { return mqBL(); }
             set { fqBh(value); }
+        }
+
+        public double GetMaxWidth()
+        {
+            return mqBL();
+        }
+
+        public void SetMaxWidth(double value)
+        {
+            fqBh(value);
+        }
+
+        /// <summary>The size the text needs, unwrapped.</summary>
+        public xrnm.wrnp GetPreferredSize()
+        {
+            return KqBK();
+        }
+
+        public bool IsShown()
+        {
+            return GetShown();
         }
 
         /// <summary>The name of the theme colour the text is drawn in.</summary>

@@ -1,0 +1,6 @@
+namespace LrTF
+{
+    public static class GrT1
+    {
+    }
+}

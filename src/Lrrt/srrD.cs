@@ -1,0 +1,6 @@
+namespace Lrrt
+{
+    public class srrD
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace M0m
+{
+    public class A0p : P09.T0R
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace drnJ
+{
+    public class trno
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace jIK
+{
+    public class zIN
+    {
+    }
+}

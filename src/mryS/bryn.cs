@@ -1,0 +1,6 @@
+namespace mryS
+{
+    public class bryn
+    {
+    }
+}

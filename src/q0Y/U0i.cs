@@ -1,0 +1,6 @@
+namespace q0Y
+{
+    public static class U0i
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace rfc
+{
+    public static class RfL
+    {
+    }
+}

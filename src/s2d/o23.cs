@@ -1,0 +1,6 @@
+namespace s2d
+{
+    public class o23
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace t5S
+{
+    public class a5n
+    {
+    }
+}

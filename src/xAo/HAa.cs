@@ -1,0 +1,6 @@
+namespace xAo
+{
+    public class HAa<T>
+    {
+    }
+}
