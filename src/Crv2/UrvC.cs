@@ -388,7 +388,7 @@ namespace Crv2
     public AxKeys TFR2()
     {
       // A held space key is reported as an extra modifier bit on top of the real modifier keys.
-      AxKeys axKeys = LrTF.GrT1.oIRj();
+      AxKeys axKeys = DirectXInterop.PlatformExtensions.GetModifierKeys();
       if (!this.CFRt())
         return axKeys;
       axKeys |= AxKeys.SpaceModifier;

@@ -1,6 +1,6 @@
 using Quaratia.Platform.Win32.Direct2d.Text;
 
-using LrTF;
+using DirectXInterop;
 
 using Newtonsoft.Json;
 

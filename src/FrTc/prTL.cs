@@ -152,11 +152,11 @@ namespace FrTc
 				Matrix3x2 matrix3x = current.yImZ();
 				if (!matrix3x.IsIdentity)
 				{
-					prxs2 = LrTF.GrT1.tIut(current.yImZ(), prxs2);
+					prxs2 = DirectXInterop.PlatformExtensions.TransformBounds(current.yImZ(), prxs2);
 				}
 				prxs = prxs.Intersection(prxs2);
 			}
-			return LrTF.GrT1.tIut(Matrix3x2.Invert((Matrix3x2)JI1p().Transform), prxs);
+			return DirectXInterop.PlatformExtensions.TransformBounds(Matrix3x2.Invert((Matrix3x2)JI1p().Transform), prxs);
 		}
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace FrTc
 				return FHt.jHD.B2eT<DrxM.prxs>(gF5Z());
 			}
 			Matrix3x2 ctm_inv = Matrix3x2.Invert((Matrix3x2)JI1p().Transform);
-			return FHt.jHD.Select<DrxM.prxs, DrxM.prxs>((IEnumerable<DrxM.prxs>)clipRegions, (DrxM.prxs x) => LrTF.GrT1.tIut(ctm_inv, x));
+			return FHt.jHD.Select<DrxM.prxs, DrxM.prxs>((IEnumerable<DrxM.prxs>)clipRegions, (DrxM.prxs x) => DirectXInterop.PlatformExtensions.TransformBounds(ctm_inv, x));
 		}
 
 		public double AF5i()
@@ -310,7 +310,7 @@ namespace FrTc
 			JI1p().BeginDraw();
 			// The offscreen bitmap starts cleared to the colour from znLg, so only what is drawn
 			// afterwards casts a shadow.
-			JI1p().Clear(LrTF.GrT1.nIuV(XrKJ.WrKo.znLg()));
+			JI1p().Clear(DirectXInterop.PlatformExtensions.ToRawColor4(XrKJ.WrKo.znLg()));
 		}
 
 		private void OffsetTransform(DeviceContext context, float dx, float dy)
@@ -332,7 +332,7 @@ namespace FrTc
 
 		public void Clear(XrKJ.WrKo color)
 		{
-			JI1p().Clear(LrTF.GrT1.nIuV(color));
+			JI1p().Clear(DirectXInterop.PlatformExtensions.ToRawColor4(color));
 		}
 
 		public void Dispose()
@@ -349,15 +349,15 @@ namespace FrTc
 
 		public void uF54(Rendering.Stroke pen, DrxM.prxs bounds)
 		{
-			using (Brush brush = LrTF.GrT1.VIuv(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
-				using (StrokeStyle strokeStyle = LrTF.GrT1.qIlG(pen))
+				using (StrokeStyle strokeStyle = DirectXInterop.PlatformExtensions.CreateStrokeStyle(pen))
 				{
 					if (brushTransform.HasValue)
 					{
 						throw new ArgumentException(fraD.xraI.qESJ(562188));
 					}
-					JI1p().DrawEllipse(LrTF.GrT1.EIlr(bounds), brush, (float)pen.Width, strokeStyle);
+					JI1p().DrawEllipse(DirectXInterop.PlatformExtensions.ToEllipse(bounds), brush, (float)pen.Width, strokeStyle);
 				}
 			}
 		}
@@ -414,13 +414,13 @@ namespace FrTc
 				{
 					using (GetBitmap(source, null, out Bitmap bitmap))
 					{
-						DrawBitmapAt(bitmap, LrTF.GrT1.kIub(p.Location), p.Size, cmmEffect);
+						DrawBitmapAt(bitmap, DirectXInterop.PlatformExtensions.ToRawVector2(p.Location), p.Size, cmmEffect);
 					}
 					return;
 				}
 				using (Effect scaleEffect = CreateScaleEffect(p.Size, source.Size * source.oIRv(), out float num, out float num2))
 				{
-					DrawScaledImage(source, new DrxM.prxs(irxv.srxh.BcjK, image.Size), num, num2, LrTF.GrT1.kIub(p.Location), scaleEffect, cmmEffect);
+					DrawScaledImage(source, new DrxM.prxs(irxv.srxh.BcjK, image.Size), num, num2, DirectXInterop.PlatformExtensions.ToRawVector2(p.Location), scaleEffect, cmmEffect);
 				}
 			}
 		}
@@ -443,7 +443,7 @@ namespace FrTc
 			}
 			using (GetBitmap(source, p.Size * source.NIR0(), out Bitmap bitmap))
 			{
-				JI1p().DrawBitmap(bitmap, LrTF.GrT1.QIuP(p), (float)opacity, BitmapInterpolationMode.Linear);
+				JI1p().DrawBitmap(bitmap, DirectXInterop.PlatformExtensions.ToRawRectangleF(p), (float)opacity, BitmapInterpolationMode.Linear);
 			}
 		}
 
@@ -593,7 +593,7 @@ namespace FrTc
 		private Effect CreateCropEffect(DrxM.prxs r)
 		{
 			Effect effect = new Effect(GetTargetContext(), Effect.Crop);
-			((Properties)effect).SetValue(0, LrTF.GrT1.QIuP(r));
+			((Properties)effect).SetValue(0, DirectXInterop.PlatformExtensions.ToRawRectangleF(r));
 			return effect;
 		}
 
@@ -607,16 +607,16 @@ namespace FrTc
 			DeviceContext context = new DeviceContext(outlineShadow.CreateRenderTarget().NativePointer);
 			// The outline shadow has its own bitmap context: shapes are filled there, then
 			// dilated, blurred and drawn onto the current context in Draw.
-			using (LrTF.GrT1.aIlh(context))
+			using (DirectXInterop.PlatformExtensions.BeginDrawScope(context))
 			{
-				context.Clear(LrTF.GrT1.nIuV(XrKJ.WrKo.znLg()));
+				context.Clear(DirectXInterop.PlatformExtensions.ToRawColor4(XrKJ.WrKo.znLg()));
 				using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 				{
-					using (Brush brush = LrTF.GrT1.VIuv(fill, context, out NU7.LU5? brushTransform))
+					using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, context, out NU7.LU5? brushTransform))
 					{
 						if (!brushTransform.HasValue)
 						{
-							LrTF.GrT1.MIl2(pathGeometry, shapes, null, true, null, FillMode.Alternate);
+							DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, true, null, FillMode.Alternate);
 							context.FillGeometry(pathGeometry, brush);
 						}
 						else
@@ -632,9 +632,9 @@ namespace FrTc
 
 		public void dF52(Rendering.Stroke prs, irxv.srxh from, irxv.srxh to)
 		{
-			using (Brush brush = LrTF.GrT1.VIuv(prs.SnaC(), JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(prs.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
-				using (StrokeStyle style = LrTF.GrT1.qIlG(prs))
+				using (StrokeStyle style = DirectXInterop.PlatformExtensions.CreateStrokeStyle(prs))
 				{
 					if (brushTransform.HasValue)
 					{
@@ -648,7 +648,7 @@ namespace FrTc
 		private void DrawLineSegment(Rendering.Stroke pen, irxv.srxh from, irxv.srxh to, Brush brush, StrokeStyle style)
 		{
 			ShapeGeometry.ShapePath.AdaptLinePoints(from, to, pen.Width, out irxv.srxh start, out irxv.srxh end);
-			JI1p().DrawLine(LrTF.GrT1.kIub(start), LrTF.GrT1.kIub(end), brush, (float)pen.Width, style);
+			JI1p().DrawLine(DirectXInterop.PlatformExtensions.ToRawVector2(start), DirectXInterop.PlatformExtensions.ToRawVector2(end), brush, (float)pen.Width, style);
 		}
 
 		public void dF52(Rendering.Stroke prs, double X1, double Y1, double X2, double Y2)
@@ -662,13 +662,13 @@ namespace FrTc
 			{
 				return;
 			}
-			using (Brush brush = LrTF.GrT1.VIuv(prs.SnaC(), JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(prs.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
 				if (brushTransform.HasValue)
 				{
 					throw new NotSupportedException();
 				}
-				DrawPolyline(prs, FHt.jHD.Select<irxv.srxh, RawVector2>((IEnumerable<irxv.srxh>)points, (irxv.srxh point) => LrTF.GrT1.kIub(point)), brush);
+				DrawPolyline(prs, FHt.jHD.Select<irxv.srxh, RawVector2>((IEnumerable<irxv.srxh>)points, (irxv.srxh point) => DirectXInterop.PlatformExtensions.ToRawVector2(point)), brush);
 			}
 		}
 
@@ -683,7 +683,7 @@ namespace FrTc
 			{
 				using (GeometrySink geometrySink = pathGeometry.Open())
 				{
-					using (StrokeStyle style = LrTF.GrT1.qIlG(pen))
+					using (StrokeStyle style = DirectXInterop.PlatformExtensions.CreateStrokeStyle(pen))
 					{
 						geometrySink.BeginFigure(list[0], FigureBegin.Hollow);
 						geometrySink.AddLines(FHt.jHD.T2ep<RawVector2>(FHt.jHD.b2ev<RawVector2>(list, 1)));
@@ -705,7 +705,7 @@ namespace FrTc
 		private RawMatrix3x2 ApplyBrushTransform(NU7.LU5 brushTransform, out NU7.LU5 shapeTransform)
 		{
 			RawMatrix3x2 result = JI1p().Transform;
-			JI1p().Transform = (RawMatrix3x2)(LrTF.GrT1.RIlj(brushTransform) * (Matrix3x2)JI1p().Transform);
+			JI1p().Transform = (RawMatrix3x2)(DirectXInterop.PlatformExtensions.ToMatrix3x2(brushTransform) * (Matrix3x2)JI1p().Transform);
 			NU7.LU5 linear = brushTransform;
 			linear.A2Ie(0.0);
 			linear.q2Il(0.0);
@@ -718,13 +718,13 @@ namespace FrTc
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
-				using (Brush brush = LrTF.GrT1.VIuv(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
+				using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(pen.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 				{
-					using (StrokeStyle style = LrTF.GrT1.qIlG(pen))
+					using (StrokeStyle style = DirectXInterop.PlatformExtensions.CreateStrokeStyle(pen))
 					{
 						if (!brushTransform.HasValue)
 						{
-							LrTF.GrT1.MIl2(pathGeometry, shapes, null, false, null, FillMode.Winding);
+							DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, false, null, FillMode.Winding);
 							JI1p().DrawGeometry(pathGeometry, brush, (float)pen.Width, style);
 						}
 						else
@@ -732,7 +732,7 @@ namespace FrTc
 							// The transform is put back only after drawing, since the geometry was
 							// built against the changed transform.
 							RawMatrix3x2 result = ApplyBrushTransform(brushTransform.Value, out NU7.LU5 shapeTransform);
-							LrTF.GrT1.MIl2(pathGeometry, shapes, null, false, shapeTransform, FillMode.Winding);
+							DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, false, shapeTransform, FillMode.Winding);
 							JI1p().DrawGeometry(pathGeometry, brush, (float)pen.Width, style);
 							JI1p().Transform = result;
 						}
@@ -748,7 +748,7 @@ namespace FrTc
 
 		public void rF5z(Rendering.Stroke pen, DrxM.prxs p)
 		{
-			DrawRectangleOutline(pen, LrTF.GrT1.QIuP(p));
+			DrawRectangleOutline(pen, DirectXInterop.PlatformExtensions.ToRawRectangleF(p));
 		}
 
 		private void DrawRectangleOutline(Rendering.Stroke pen, RawRectangleF rect)
@@ -756,7 +756,7 @@ namespace FrTc
 			NrVy.prKz? a = null;
 			ShapeGeometry.ShapePath shape = new ShapeGeometry.ShapePath(a, Quaratia.Platform.BoxModel.BorderBox);
 			shape.Snas(new NrVy.prKz(pen.Width));
-			shape.PlainRectangle((zrxP.Erx4)LrTF.GrT1.tIua(rect));
+			shape.PlainRectangle((zrxP.Erx4)DirectXInterop.PlatformExtensions.ToAxRect(rect));
 			shape.ClosePath();
 			yF5q(pen, shape);
 		}
@@ -786,7 +786,7 @@ namespace FrTc
 			}
 			bool word_wrap = stringFormat.Trimming != Quaratia.Platform.AxStringTrimming.None;
 			Quaratia.Platform.AxWordWrapping aWordWrapping;
-			if (LrTF.GrT1.qIl9(stringFormat.Trimming))
+			if (DirectXInterop.PlatformExtensions.UsesEllipsis(stringFormat.Trimming))
 			{
 				aWordWrapping = Quaratia.Platform.AxWordWrapping.NoWrap;
 			}
@@ -821,13 +821,13 @@ namespace FrTc
 
 		public void YFQo(PrKP.xrK4 fill, DrxM.prxs p)
 		{
-			using (Brush brush = LrTF.GrT1.VIuv(fill, JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, JI1p(), out NU7.LU5? brushTransform))
 			{
 				if (brushTransform.HasValue)
 				{
 					throw new ArgumentException(fraD.xraI.qESJ(562264));
 				}
-				JI1p().FillEllipse(LrTF.GrT1.EIlr(p), brush);
+				JI1p().FillEllipse(DirectXInterop.PlatformExtensions.ToEllipse(p), brush);
 			}
 		}
 
@@ -835,11 +835,11 @@ namespace FrTc
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
-				using (Brush brush = LrTF.GrT1.VIuv(fill, JI1p(), out NU7.LU5? brushTransform))
+				using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, JI1p(), out NU7.LU5? brushTransform))
 				{
 					if (!brushTransform.HasValue)
 					{
-						LrTF.GrT1.MIl2(pathGeometry, shapes, null, true, null, FillMode.Winding);
+						DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, true, null, FillMode.Winding);
 						JI1p().FillGeometry(pathGeometry, brush);
 					}
 					else
@@ -857,7 +857,7 @@ namespace FrTc
 
 		public void FFQD(PrKP.xrK4 fill, DrxM.prxs rect)
 		{
-			using (Brush brush = LrTF.GrT1.VIuv(fill, JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(fill, JI1p(), out NU7.LU5? brushTransform))
 			{
 				if (brushTransform.HasValue)
 				{
@@ -866,7 +866,7 @@ namespace FrTc
 				}
 				else
 				{
-					JI1p().FillRectangle(LrTF.GrT1.QIuP(rect), brush);
+					JI1p().FillRectangle(DirectXInterop.PlatformExtensions.ToRawRectangleF(rect), brush);
 				}
 			}
 		}
@@ -886,7 +886,7 @@ namespace FrTc
 			RawMatrix3x2 result = ApplyBrushTransform(brushTransform, out NU7.LU5 shapeTransform);
 			using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 			{
-				LrTF.GrT1.MIl2(pathGeometry, shapes, null, true, shapeTransform, FillMode.Winding);
+				DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, shapes, null, true, shapeTransform, FillMode.Winding);
 				JI1p().FillGeometry(pathGeometry, brush);
 			}
 			JI1p().Transform = result;
@@ -985,9 +985,9 @@ namespace FrTc
 			Size2F size = new Size2F((float)k.Size.Width, (float)k.Size.Height);
 			using (BitmapRenderTarget bitmapRenderTarget = new BitmapRenderTarget(JI1p(), CompatibleRenderTargetOptions.None, size))
 			{
-				using (LrTF.GrT1.aIlh(bitmapRenderTarget))
+				using (DirectXInterop.PlatformExtensions.BeginDrawScope(bitmapRenderTarget))
 				{
-					using (Brush brush = LrTF.GrT1.VIuv(new FrKM.ErKs(XrKJ.WrKo.InhV()), bitmapRenderTarget, out NU7.LU5? brushTransform))
+					using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(new FrKM.ErKs(XrKJ.WrKo.InhV()), bitmapRenderTarget, out NU7.LU5? brushTransform))
 					{
 						// A fixed 10000 x 10000 fill covers the whole compatible target whatever
 						// its size.
@@ -1000,7 +1000,7 @@ namespace FrTc
 					item.ClosePath();
 					using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 					{
-						LrTF.GrT1.MIl2(pathGeometry, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(item), null, true, null, FillMode.Winding);
+						DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, FHt.jHD.B2eT<ShapeGeometry.ShapePath>(item), null, true, null, FillMode.Winding);
 						JI1p().FillGeometry(pathGeometry, bitmapBrush);
 					}
 				}
@@ -1015,11 +1015,11 @@ namespace FrTc
 			// composites it at once with nFQ0.
 			DrxM.prxs object_rect = x.Jc7W() - 50.0;
 			Rendering.Stroke p2 = new Rendering.Stroke((PrKP.xrK4)new FrKM.ErKs(XrKJ.WrKo.InhV()));
-			using (Brush brush = LrTF.GrT1.VIuv(p2.SnaC(), JI1p(), out NU7.LU5? brushTransform))
+			using (Brush brush = DirectXInterop.PlatformExtensions.CreateBrush(p2.SnaC(), JI1p(), out NU7.LU5? brushTransform))
 			{
-				using (StrokeStyle strokeStyle = LrTF.GrT1.qIlG(p2))
+				using (StrokeStyle strokeStyle = DirectXInterop.PlatformExtensions.CreateStrokeStyle(p2))
 				{
-					JI1p().DrawRectangle(LrTF.GrT1.QIuP(object_rect), brush, 3f, strokeStyle);
+					JI1p().DrawRectangle(DirectXInterop.PlatformExtensions.ToRawRectangleF(object_rect), brush, 3f, strokeStyle);
 				}
 			}
 			nFQ0();
@@ -1111,14 +1111,14 @@ namespace FrTc
 				{
 					// Page to world applies the base transform and then the inverse of the current
 					// transform. Every other pair of differing spaces runs the reverse direction.
-					points[i] = LrTF.GrT1.WIuz(inverse, LrTF.GrT1.WIuz(WIuO(), points[i]));
+					points[i] = DirectXInterop.PlatformExtensions.Transform(inverse, DirectXInterop.PlatformExtensions.Transform(WIuO(), points[i]));
 				}
 				return;
 			}
 			Matrix3x2 inverseBase = Matrix3x2.Invert(WIuO());
 			for (int j = 0; j < points.Length; j++)
 			{
-				points[j] = LrTF.GrT1.WIuz(inverseBase, LrTF.GrT1.WIuz(current, points[j]));
+				points[j] = DirectXInterop.PlatformExtensions.Transform(inverseBase, DirectXInterop.PlatformExtensions.Transform(current, points[j]));
 			}
 		}
 
@@ -1221,7 +1221,7 @@ namespace FrTc
 					}
 					// limitLayerBounds clips layer content to the rectangle from sGb1/cGbd;
 					// otherwise the layer is unbounded.
-					RawRectangleF value = (limitLayerBounds ? LrTF.GrT1.QIuP(new DrxM.prxs(sQP.HQ4.sGb1(), sQP.HQ4.cGbd())) : ((RawRectangleF)SharpDX.RectangleF.Infinite));
+					RawRectangleF value = (limitLayerBounds ? DirectXInterop.PlatformExtensions.ToRawRectangleF(new DrxM.prxs(sQP.HQ4.sGb1(), sQP.HQ4.cGbd())) : ((RawRectangleF)SharpDX.RectangleF.Infinite));
 					LayerParameters layerParameters2 = default(LayerParameters);
 					layerParameters2.ContentBounds = value;
 					layerParameters2.GeometricMask = geo;
@@ -1287,14 +1287,14 @@ namespace FrTc
 		public void nI1V(BrbP.Jrb4 image, DrxM.prxs dest, DrxM.prxs source)
 		{
 			Bitmap bitmap = ((HrTj.VrTw)(object)image).zIR9(JI1p(), dest);
-			JI1p().DrawBitmap(bitmap, LrTF.GrT1.QIuP(source), 1f, BitmapInterpolationMode.Linear);
+			JI1p().DrawBitmap(bitmap, DirectXInterop.PlatformExtensions.ToRawRectangleF(source), 1f, BitmapInterpolationMode.Linear);
 		}
 
 		public void eI1D(BrbP.Jrb4 image, double r)
 		{
 			Bitmap bitmap = ((HrTj.VrTw)(object)image).vIRm(JI1p(), r);
 			DrxM.prxs objectBounds = qrxm.Irxp.fcGq(new DrxM.prxs(irxv.srxh.BcjK, image.Size), r).BoundingRect;
-			JI1p().DrawBitmap(bitmap, LrTF.GrT1.QIuP(new DrxM.prxs(0.0, 0.0, objectBounds.Width, objectBounds.Height)), 1f, BitmapInterpolationMode.Linear);
+			JI1p().DrawBitmap(bitmap, DirectXInterop.PlatformExtensions.ToRawRectangleF(new DrxM.prxs(0.0, 0.0, objectBounds.Width, objectBounds.Height)), 1f, BitmapInterpolationMode.Linear);
 		}
 
 		private class SavedState : Brbv.Jrbh, WO4.BOE
@@ -1371,7 +1371,7 @@ namespace FrTc
 				shadowEffect = CreateShadowEffect();
 				// One pixel wider and taller than the bounds to absorb rounding. Premultiplied
 				// BGRA is what the shadow and composite effects read.
-				renderTarget = new BitmapRenderTarget(TargetContext, CompatibleRenderTargetOptions.None, LrTF.GrT1.yIuK(Bounds.Size + 1.0), null, new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied));
+				renderTarget = new BitmapRenderTarget(TargetContext, CompatibleRenderTargetOptions.None, DirectXInterop.PlatformExtensions.ToSize2F(Bounds.Size + 1.0), null, new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied));
 				if (!global::MathUtilities.MathExtensions.IsOne(Scale, 1E-05))
 				{
 					renderTarget.Transform = (RawMatrix3x2)((Matrix3x2)renderTarget.Transform * Matrix3x2.Scaling((float)Scale));
@@ -1404,7 +1404,7 @@ namespace FrTc
 
 			internal void Draw()
 			{
-				TargetContext.DrawImage(compositeEffect, LrTF.GrT1.kIub(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
+				TargetContext.DrawImage(compositeEffect, DirectXInterop.PlatformExtensions.ToRawVector2(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
 			}
 
 			internal DrxM.prxs GetShadowBounds(DrxM.prxs bounds)
@@ -1437,7 +1437,7 @@ namespace FrTc
 			private Effect CreateShadowEffect()
 			{
 				Effect effect = new Effect(TargetContext, Effect.Shadow);
-				((Properties)effect).SetValue(1, LrTF.GrT1.nIuV(color));
+				((Properties)effect).SetValue(1, DirectXInterop.PlatformExtensions.ToRawColor4(color));
 				((Properties)effect).SetValue(0, (float)(blurRadius * Scale) * 0.5f);
 				return effect;
 			}
@@ -1477,7 +1477,7 @@ namespace FrTc
 			internal RenderTarget CreateRenderTarget()
 			{
 				dilateEffect = CreateMorphologyEffect();
-				renderTarget = new BitmapRenderTarget(TargetContext, CompatibleRenderTargetOptions.None, LrTF.GrT1.yIuK(Bounds.Size));
+				renderTarget = new BitmapRenderTarget(TargetContext, CompatibleRenderTargetOptions.None, DirectXInterop.PlatformExtensions.ToSize2F(Bounds.Size));
 				using (Bitmap bitmap = renderTarget.Bitmap)
 				{
 					dilateEffect.SetInput(0, bitmap, false);
@@ -1493,7 +1493,7 @@ namespace FrTc
 
 			internal void Draw()
 			{
-				TargetContext.DrawImage(blurEffect, LrTF.GrT1.kIub(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
+				TargetContext.DrawImage(blurEffect, DirectXInterop.PlatformExtensions.ToRawVector2(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
 			}
 
 			public void Dispose()
@@ -1626,12 +1626,12 @@ namespace FrTc
 				Geometry result;
 				using (PathGeometry pathGeometry = new PathGeometry(urTp.SrTM.tIIO().vIIS()))
 				{
-					LrTF.GrT1.MIl2(pathGeometry, nImk(), DIms(), true, null, fillMode);
+					DirectXInterop.PlatformExtensions.AddPaths(pathGeometry, nImk(), DIms(), true, null, fillMode);
 					TransformedGeometry transformedGeometry = new TransformedGeometry(urTp.SrTM.tIIO().vIIS(), pathGeometry, (RawMatrix3x2)Matrix3x2.Identity);
 					// The mask's bounds and the transform in effect when it was pushed are
 					// recorded. gF5Z maps the bounds through that transform to intersect clips
 					// across transform changes.
-					SetBounds(LrTF.GrT1.tIua(transformedGeometry.GetBounds()));
+					SetBounds(DirectXInterop.PlatformExtensions.ToAxRect(transformedGeometry.GetBounds()));
 					SetTransform((Matrix3x2)target.JI1p().Transform);
 					result = transformedGeometry;
 				}

@@ -60,7 +60,7 @@ namespace Hosting
         {
             // The native background handle is converted from the colour, stored on the window
             // class, then released; any window later created from that class picks up the brush.
-            IntPtr background = LrTF.GrT1.aIuD(value);
+            IntPtr background = DirectXInterop.PlatformExtensions.ToColorRef(value);
             mr0t.br0D.gEg5(
                 GetView().Host.FIRe().bFXF(),
                 Quaratia.Win32Wrapper.User32.ClassLongFlags.GCL_HBRBACKGROUND,

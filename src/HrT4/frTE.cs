@@ -18,7 +18,7 @@ using fraD;
 using hOX;
 using irxv;
 using Lraj;
-using LrTF;
+using DirectXInterop;
 using lrVk;
 using mr0t;
 using n2u;
@@ -586,7 +586,7 @@ namespace HrT4
       prxs contentRect = this.ContentRect;
       KrT3.krTG content = this.Content;
       if (content != null)
-        content.AI8G(GrT1.gIum(contentRect));
+        content.AI8G(PlatformExtensions.ToIntRect(contentRect));
       // The root rect is updated only for a non-empty client area, so minimising does not shrink
       // the element tree to zero.
       if (this.Host != null && contentRect.Width > 0.0 && contentRect.Height > 0.0)
@@ -600,7 +600,7 @@ namespace HrT4
       // Uses the monitor nearest the window, so a window that is off-screen still centres on a
       // real work area.
       br0D.jEgH(erBK.lEqt(this.Handle, Quaratia.Win32Wrapper.User32.MonitorFlag.MONITOR_DEFAULTTONEAREST), out monitorInfo);
-      prxs workArea = GrT1.CIu9(monitorInfo.zEEW);
+      prxs workArea = PlatformExtensions.ToAxRect(monitorInfo.zEEW);
       this.DesktopBounds = YrvR.GetRectangle(hrVA.Center(YrvR.ToAxRectangle(this.DesktopBounds), workArea));
     }
 

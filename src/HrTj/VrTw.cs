@@ -141,7 +141,7 @@ namespace HrTj
             resolution = 96;
             contentSize = 32;
             SetWicBitmap(bitmapSrc);
-            pixelSize = LrTF.GrT1.pIuo(GetWicBitmap().Size);
+            pixelSize = DirectXInterop.PlatformExtensions.ToAxSize(GetWicBitmap().Size);
             // Bitmaps passed in are treated as 32 bits per pixel, matching the format used by the
             // other constructor.
             bitsPerPixel = 32;
@@ -161,7 +161,7 @@ namespace HrTj
                     //由于一部分图片的source的dpi是0, 因此我们使用默认值
                     SetResolution(U75.t7F.Mq9o(horzDpi) ? horzDpi : 96);
 
-                    pixelSize = LrTF.GrT1.pIuo(frame0.Size);
+                    pixelSize = DirectXInterop.PlatformExtensions.ToAxSize(frame0.Size);
                     bitsPerPixel = SharpDX.WIC.PixelFormat.GetBitsPerPixel(frame0.PixelFormat);
                 }
             }
@@ -172,7 +172,7 @@ namespace HrTj
         {
             using (var frame = decoder.GetFrame(0))
             {
-                return LrTF.GrT1.pIuo(frame.Size);
+                return DirectXInterop.PlatformExtensions.ToAxSize(frame.Size);
             }
         }
 
@@ -199,7 +199,7 @@ namespace HrTj
         {
             using (var frmBeforcangeSize = decoder.GetFrame(0))
             {
-                var frameSize = LrTF.GrT1.pIuo(frmBeforcangeSize.Size);
+                var frameSize = DirectXInterop.PlatformExtensions.ToAxSize(frmBeforcangeSize.Size);
                 size = size ?? frameSize;
                 size = FitToMaxSize(size.Value, frameSize);
                 // Taking the smaller axis ratio keeps the aspect ratio. For example, 2048x1024
@@ -290,7 +290,7 @@ namespace HrTj
                 if (!scaledDownSize.HasValue)
                     return true;
                 var size = scaledDownSize.Value;
-                var myBaseSize = LrTF.GrT1.QIuh(x.Bitmap.Size);
+                var myBaseSize = DirectXInterop.PlatformExtensions.ToAxSize(x.Bitmap.Size);
                 if (size.Width <= myBaseSize.Width && size.Height <= myBaseSize.Height)
                 {
                     return true;
@@ -511,7 +511,7 @@ namespace HrTj
             // from the decoder, then the GPU bitmap drawn through the device context.
             if (GetWicBitmap() != null)
             {
-                using (var encoder = new SharpDX.WIC.BitmapEncoder(urTp.SrTM.lIIe().DISt(), LrTF.GrT1.wIlL(fmt, true), stream))
+                using (var encoder = new SharpDX.WIC.BitmapEncoder(urTp.SrTM.lIIe().DISt(), DirectXInterop.PlatformExtensions.ToContainerFormat(fmt, true), stream))
                 {
                     using (var frameEncode = new SharpDX.WIC.BitmapFrameEncode(encoder))
                     {
@@ -539,7 +539,7 @@ namespace HrTj
                 // image is saved in its shrunk size.
                 using (var bmp = CreateScaledSource(out var _, null))
                 {
-                    using (var encoder = new SharpDX.WIC.BitmapEncoder(urTp.SrTM.lIIe().DISt(), LrTF.GrT1.wIlL(fmt, true), stream))
+                    using (var encoder = new SharpDX.WIC.BitmapEncoder(urTp.SrTM.lIIe().DISt(), DirectXInterop.PlatformExtensions.ToContainerFormat(fmt, true), stream))
                     {
                         using (var frameEncode = new SharpDX.WIC.BitmapFrameEncode(encoder))
                         {
@@ -565,7 +565,7 @@ namespace HrTj
             {
                 using (var device = jIRK().Device)
                 {
-                    using (var encoder = new SharpDX.WIC.BitmapEncoder(factory, LrTF.GrT1.wIlL(fmt, true)))
+                    using (var encoder = new SharpDX.WIC.BitmapEncoder(factory, DirectXInterop.PlatformExtensions.ToContainerFormat(fmt, true)))
                     {
                         encoder.Initialize(stream);
                         using (var frameEncode = new SharpDX.WIC.BitmapFrameEncode(encoder))
@@ -578,7 +578,7 @@ namespace HrTj
                             frameEncode.Initialize();
                             using (var imageEncode = new SharpDX.WIC.ImageEncoder(factory, device))
                             {
-                                var p = new SharpDX.WIC.ImageParameters(LrTF.GrT1.AIRO, 96f, 96f, 0f, 0f,
+                                var p = new SharpDX.WIC.ImageParameters(DirectXInterop.PlatformExtensions.DefaultPixelFormat, 96f, 96f, 0f, 0f,
                                     (int)pixelSize.Width, (int)pixelSize.Height);
                                 // This path encodes the target bitmap set by sIRo, written at
                                 // pixelSize and 96 dpi.
@@ -617,7 +617,7 @@ namespace HrTj
             }
 
             using (var bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(jIRK(),
-                SharpDX.Direct2D1.CompatibleRenderTargetOptions.None, LrTF.GrT1.yIuK(pixelSize)))
+                SharpDX.Direct2D1.CompatibleRenderTargetOptions.None, DirectXInterop.PlatformExtensions.ToSize2F(pixelSize)))
             {
                 // The target bitmap is stored so that rIRx returns it and WriteTo encodes it from
                 // then on.
@@ -626,7 +626,7 @@ namespace HrTj
                 // BeginDraw is called on the bitmap's context before it is handed to the provider.
                 jIRZ().BeginDraw();
                 return new FrTc.prTL(jIRZ(), lineHeightOptions, null,
-                    LrTF.GrT1.QIuh(GetTargetBitmap().Size).CcIg(), true, false);
+                    DirectXInterop.PlatformExtensions.ToAxSize(GetTargetBitmap().Size).CcIg(), true, false);
             }
         }
 

@@ -101,7 +101,7 @@ namespace KrT3
                 new xrmT.Brmv());
 
             if (rect.HasValue)
-                elem.AI8G(LrTF.GrT1.gIum(rect.Value));
+                elem.AI8G(DirectXInterop.PlatformExtensions.ToIntRect(rect.Value));
             elem.Window = (HrT4.frTE)parent;
             var size = elem.dI8c().Size;
             elem.fIIC(size, supportTransparency);
@@ -162,9 +162,9 @@ namespace KrT3
             return XrKJ.WrKo.snU8(a, c[0], c[1], c[2]);
         }
         public PrKP.xrK4 GIEQ() => new FrKM.ErKs(krTG.TIIz());
-        public xrnm.wrnp lIEh() => LrTF.GrT1.XIuL(EI8I());
-        public void WIEo(xrnm.wrnp a) => AIC0(LrTF.GrT1.nIus(a));
-        public DrxM.prxs Rect { get => (DrxM.prxs)(irxv.srxh.BcjK, this.lIEh()); set => AI8G(LrTF.GrT1.gIum(value)); }
+        public xrnm.wrnp lIEh() => DirectXInterop.PlatformExtensions.ToAxSize(EI8I());
+        public void WIEo(xrnm.wrnp a) => AIC0(DirectXInterop.PlatformExtensions.ToIntSize(a));
+        public DrxM.prxs Rect { get => (DrxM.prxs)(irxv.srxh.BcjK, this.lIEh()); set => AI8G(DirectXInterop.PlatformExtensions.ToIntRect(value)); }
 
         public arTW.YrT2 Host { get => elementHost; set => elementHost = value; }
         public void qFHX(ArEx.rrEb a)
@@ -194,7 +194,7 @@ namespace KrT3
         {
             if (a.HasValue)
             {
-                XraB.ura0 b = LrTF.GrT1.gIum(a.Value);
+                XraB.ura0 b = DirectXInterop.PlatformExtensions.ToIntRect(a.Value);
                 bI8s(ref b, false);
                 return;
             }
@@ -207,7 +207,7 @@ namespace KrT3
             if (bitmap == null || bitmap.Size.Width < a.Width || bitmap.Size.Height < a.Height)
             {
                 SharpDX.Size2F? currentSize = bitmap != null ? bitmap.Size : default(SharpDX.Size2F?);
-                xrnm.wrnp oldSize = currentSize.HasValue ? LrTF.GrT1.QIuh(currentSize.GetValueOrDefault()) : xrnm.wrnp.ncIT;
+                xrnm.wrnp oldSize = currentSize.HasValue ? DirectXInterop.PlatformExtensions.ToAxSize(currentSize.GetValueOrDefault()) : xrnm.wrnp.ncIT;
                 // The scratch bitmap is disposed before it is replaced, so the returned bitmap is
                 // valid only until a larger request arrives. Callers must not keep it.
                 GetScratchBitmap()?.Dispose();
@@ -215,7 +215,7 @@ namespace KrT3
                 // changes reuse it. For example, a 200x100 request on a 150x150 bitmap gives a new
                 // 220x150 bitmap.
                 xrnm.wrnp newSize = new xrnm.wrnp(Math.Max(oldSize.Width, a.Width * 1.1), Math.Max(oldSize.Height, a.Height * 1.1));
-                bitmap = new Direct2D1.Bitmap1(yFHW().tIIf(), LrTF.GrT1.dIuf(newSize), LrTF.GrT1.QIRG);
+                bitmap = new Direct2D1.Bitmap1(yFHW().tIIf(), DirectXInterop.PlatformExtensions.ToSize2(newSize), DirectXInterop.PlatformExtensions.DefaultBitmapProperties);
                 SetScratchBitmap(bitmap);
             }
             return bitmap;
@@ -318,7 +318,7 @@ namespace KrT3
                             source.Size = source.Size / node.AI3E();
                         }
                     }
-                    yFHW().tIIf().DrawBitmap(node.Bitmap, LrTF.GrT1.QIuP(target), 1f, Direct2D1.BitmapInterpolationMode.Linear, LrTF.GrT1.QIuP(source));
+                    yFHW().tIIf().DrawBitmap(node.Bitmap, DirectXInterop.PlatformExtensions.ToRawRectangleF(target), 1f, Direct2D1.BitmapInterpolationMode.Linear, DirectXInterop.PlatformExtensions.ToRawRectangleF(source));
                 }
                 foreach (QrEs.KrEP child in a.Children)
                     DrawChild(child, origin, c.Intersection(a.Rect + b));
@@ -348,7 +348,7 @@ namespace KrT3
                     // fIIC creates a new presenter and renderer, so both old ones must be disposed
                     // first, and the scratch bitmap must be dropped because it was tied to the old
                     // device.
-                    fIIC(LrTF.GrT1.nIus(lIEh()), supportsTransparency);
+                    fIIC(DirectXInterop.PlatformExtensions.ToIntSize(lIEh()), supportsTransparency);
                     HrTj.VrTw.AIR4();
                     Reset();
                 }
@@ -377,9 +377,9 @@ namespace KrT3
 
         private void RenderFrame(List<DrxM.prxs> a)
         {
-            LrTF.GrT1.CIu9(dI8c());
+            DirectXInterop.PlatformExtensions.ToAxRect(dI8c());
             using (irEN.MrEe.AIiT(Quaratia.Platform.Win32.Direct2d.DxEvent.DrawingControlRender, null))
-            using (LrTF.GrT1.aIlh(yFHW().tIIf()))
+            using (DirectXInterop.PlatformExtensions.BeginDrawScope(yFHW().tIIf()))
             using (var context = new FrTc.prTL(yFHW().tIIf(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, a, Rect, false, false))
             using (lrVk.hrVA.vnvb(context, default(irxv.srxh), double.NaN, double.NaN))
             {
@@ -449,7 +449,7 @@ namespace KrT3
                 IntPtr region = JrZC.mrZO.mEl6(0, 0, 0, 0);
                 XrBV.erBK.lEcz(EI8h(), region, false);
                 XraB.ura0[] regionRects = wrZ7.CrZ5.cEld(region);
-                rects = regionRects.Select(x => LrTF.GrT1.CIu9(x)).ToList();
+                rects = regionRects.Select(x => DirectXInterop.PlatformExtensions.ToAxRect(x)).ToList();
                 JrZC.mrZO.gEls(region);
                 XraB.ura0 updateRect;
                 // Rendering happens only when the window reports a non-empty update rectangle.
@@ -465,7 +465,7 @@ namespace KrT3
                 System.IO.Directory.CreateDirectory(fraD.xraI.qESJ(561994));
             using (var fout = System.IO.File.Create(string.Format(fraD.xraI.qESJ(562038), krTG.dumpCounter++)))
             using (var factory2 = urTp.SrTM.lIIe().DISt().QueryInterface<ImagingFactory2>())
-            using (var bitmapEncoder = new BitmapEncoder(factory2, LrTF.GrT1.wIlL(Quaratia.Platform.AxImageFormat.Png, true)))
+            using (var bitmapEncoder = new BitmapEncoder(factory2, DirectXInterop.PlatformExtensions.ToContainerFormat(Quaratia.Platform.AxImageFormat.Png, true)))
             {
                 bitmapEncoder.Initialize((System.IO.Stream)fout);
                 using (var frameEncode = new BitmapFrameEncode(bitmapEncoder))
@@ -473,7 +473,7 @@ namespace KrT3
                     frameEncode.Initialize();
                     using (var imageEncoder = new ImageEncoder(factory2, (Direct2D1.Device)b))
                     {
-                        var imageParameters = new ImageParameters(LrTF.GrT1.AIRO, 96f, 96f, 0f, 0f, ((Direct2D1.Bitmap)a).PixelSize.Width, ((Direct2D1.Bitmap)a).PixelSize.Height);
+                        var imageParameters = new ImageParameters(DirectXInterop.PlatformExtensions.DefaultPixelFormat, 96f, 96f, 0f, 0f, ((Direct2D1.Bitmap)a).PixelSize.Width, ((Direct2D1.Bitmap)a).PixelSize.Height);
                         imageEncoder.WriteFrame((Direct2D1.Image)a, frameEncode, ref imageParameters);
                     }
                     frameEncode.Commit();
@@ -584,7 +584,7 @@ namespace KrT3
         }
         protected internal override void bFHG(ref LrQm.urQp a)
         {
-            K7T.C7v b = LrTF.GrT1.gIlV(a, 1f, default(irxv.srxh));
+            K7T.C7v b = DirectXInterop.PlatformExtensions.ToMouseEvent(a, 1f, default(irxv.srxh));
             lastMouseEvent = b;
             // The double-click is sent as a button-down followed by the double-click event, so
             // hosts see a press before the double-click.
@@ -594,7 +594,7 @@ namespace KrT3
         }
         protected internal override void zF6p(ref jrQM.frQs a)
         {
-            K7T.C7v d = LrTF.GrT1.dIlD(a, 1f, default(irxv.srxh));
+            K7T.C7v d = DirectXInterop.PlatformExtensions.ToMouseEvent(a, 1f, default(irxv.srxh));
             if (a.uErv())
             {
                 // When a child accepts the drag at the press location, the whole press, move and
@@ -652,10 +652,10 @@ namespace KrT3
                 XrBV.erBK.oEn1(ref track);
                 SetTrackingMouseLeave(true);
             }
-            UpdateHover(LrTF.GrT1.nIuT(a.Point));
+            UpdateHover(DirectXInterop.PlatformExtensions.ToAxPoint(a.Point));
             if (childDragging)
-                dragChild.tISi(LrTF.GrT1.nIuT(a.Point));
-            K7T.C7v b = LrTF.GrT1.HIlp(a, 1f, default(irxv.srxh));
+                dragChild.tISi(DirectXInterop.PlatformExtensions.ToAxPoint(a.Point));
+            K7T.C7v b = DirectXInterop.PlatformExtensions.ToMouseEvent(a, 1f, default(irxv.srxh));
             if (a.oEro())
                 lastMouseEvent = b;
             this.RouteMouseEvent((host, args) => host.kYTo(args), b);
@@ -663,8 +663,8 @@ namespace KrT3
         }
         protected internal override void QFVo(ref UrQ0.LrQQ a)
         {
-            var d = hFHz(LrTF.GrT1.nIuT(a.Point));
-            this.RouteMouseEvent((host, args) => host.DYTk(args), LrTF.GrT1.IIlv(a, d, 1f));
+            var d = hFHz(DirectXInterop.PlatformExtensions.ToAxPoint(a.Point));
+            this.RouteMouseEvent((host, args) => host.DYTk(args), DirectXInterop.PlatformExtensions.ToMouseEvent(a, d, 1f));
             base.QFVo(ref a);
         }
         protected internal override void zFvX(ref Irm5.QrmF a)
@@ -677,13 +677,13 @@ namespace KrT3
 
         public irxv.srxh OFHq(irxv.srxh a)
         {
-            XraB.ura0 b = LrTF.GrT1.gIum(new DrxM.prxs(a, xrnm.wrnp.ncIT));
+            XraB.ura0 b = DirectXInterop.PlatformExtensions.ToIntRect(new DrxM.prxs(a, xrnm.wrnp.ncIT));
             XraB.ura0 c = wI8m(ref b);
             return new irxv.srxh(c.LE3u, c.UE3l);
         }
         public irxv.srxh hFHz(irxv.srxh a)
         {
-            XraB.ura0 b = LrTF.GrT1.gIum(new DrxM.prxs(a, new xrnm.wrnp(0d, 0d)));
+            XraB.ura0 b = DirectXInterop.PlatformExtensions.ToIntRect(new DrxM.prxs(a, new xrnm.wrnp(0d, 0d)));
             XraB.ura0 c = OI8U(ref b);
             return new irxv.srxh(c.LE3u, c.UE3l);
         }
@@ -716,11 +716,11 @@ namespace KrT3
                 }
                 double elapsed = lastGestureTime != 0L ? (a.REEz - lastGestureTime) / 1000d : 0d;
                 lastGestureTime = a.REEz;
-                b = LrTF.GrT1.cIlX(a, zoomOrigin, elapsed, false);
+                b = DirectXInterop.PlatformExtensions.ToMouseEvent(a, zoomOrigin, elapsed, false);
             }
             else
             {
-                b = LrTF.GrT1.cIlX(a, zoomOrigin, 0d, true);
+                b = DirectXInterop.PlatformExtensions.ToMouseEvent(a, zoomOrigin, 0d, true);
                 zoomStarted = false;
             }
             this.RouteMouseEvent((host, args) => host.VYTA(args), b);
@@ -753,9 +753,9 @@ namespace KrT3
                 // The drop target is cleared first, so UpdateDropTarget records the new target
                 // without notifying a stale previous one.
                 SetDropTarget(null);
-                irxv.srxh e = LrTF.GrT1.nIuT(c);
+                irxv.srxh e = DirectXInterop.PlatformExtensions.ToAxPoint(c);
                 UpdateDropTarget(e);
-                SetDragData(LrTF.GrT1.tIlt(a));
+                SetDragData(DirectXInterop.PlatformExtensions.FromComDataObject(a));
             } catch (Exception) {
             }
             return 0;
@@ -763,7 +763,7 @@ namespace KrT3
         uint PrZs.srZP.FFX9(int a, Wras.kraP b, ref int c)
         {
             try {
-                irxv.srxh d = LrTF.GrT1.nIuT(b);
+                irxv.srxh d = DirectXInterop.PlatformExtensions.ToAxPoint(b);
                 UpdateDropTarget(d);
                 G7N.I7e e = new G7N.I7e(GetDragData(), (Quaratia.Platform.AxDragDropEffects)c, Quaratia.Platform.AxDragDropEffects.None, d);
                 orTC.yrTO f = GetDropTarget();
@@ -791,7 +791,7 @@ namespace KrT3
         uint PrZs.srZP.Drop(object a, int b, Wras.kraP c, ref int d)
         {
             try {
-                irxv.srxh e = LrTF.GrT1.nIuT(c);
+                irxv.srxh e = DirectXInterop.PlatformExtensions.ToAxPoint(c);
                 UpdateDropTarget(e);
                 G7N.I7e f = new G7N.I7e(GetDragData(), (Quaratia.Platform.AxDragDropEffects)d, Quaratia.Platform.AxDragDropEffects.None, e);
                 orTC.yrTO g = GetDropTarget();
@@ -811,7 +811,7 @@ namespace KrT3
                 base.sFX1(ref a);
                 return;
             }
-            P7V.y7K d = LrTF.GrT1.hIlb(a, true);
+            P7V.y7K d = DirectXInterop.PlatformExtensions.ToKeyEvent(a, true);
             if (a.UErS())
             {
                 target.Host?.eYZO(d, null);
@@ -848,7 +848,7 @@ namespace KrT3
                 base.pFXc(ref a);
                 return;
             }
-            c7p.z7M d = LrTF.GrT1.jIl0(a);
+            c7p.z7M d = DirectXInterop.PlatformExtensions.ToTextInput(a);
             if (d != null)
             {
                 target.Host?.NYZ7(d, null);

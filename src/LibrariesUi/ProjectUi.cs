@@ -14,6 +14,7 @@ namespace LibrariesUi
     using Quaratia.Platform;
     using Quaratia.Platform.Component.Menus;
     using Quaratia.Platform.WindowlessControls;
+    using Icons = global::t7O.c77;
 
     public class ProjectUi : ToolBoxItem
     {

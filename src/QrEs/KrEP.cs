@@ -12,7 +12,7 @@ using irxv;
 using IrTB;
 using KrT3;
 using lrbk;
-using LrTF;
+using DirectXInterop;
 using lrVk;
 using orTC;
 using OUX;
@@ -410,14 +410,14 @@ namespace QrEs
 					// The pixels go through a temporary bitmap because source and target overlap
 					// inside the same bitmap.
 					Bitmap1 copy = this.Root.bIEj(source.Size);
-					copy.CopyFromBitmap(caretaker.Bitmap, new RawPoint(0, 0), GrT1.kIuw(source));
+					copy.CopyFromBitmap(caretaker.Bitmap, new RawPoint(0, 0), PlatformExtensions.ToRawRectangle(source));
 					// The target is cleared to transparent before the copy, so areas the copy does
 					// not cover hold no stale pixels.
-					using (GrT1.aIlh(caretaker.KI3O()))
+					using (PlatformExtensions.BeginDrawScope(caretaker.KI3O()))
 					{
 						((RenderTarget)caretaker.KI3O()).Clear(new RawColor4?(new RawColor4(0f, 0f, 0f, 0f)));
 					}
-					caretaker.Bitmap.CopyFromBitmap(copy, GrT1.eIuW(target));
+					caretaker.Bitmap.CopyFromBitmap(copy, PlatformExtensions.ToRawPoint(target));
 				}
 				foreach (DrxM.prxs strip in exposedStrips)
 				{

@@ -5,7 +5,7 @@ using FHt;
 using Quaratia.Platform.RichTextServices;
 using SharpDX.DirectWrite;
 using Quaratia.Platform.Win32.Direct2d.Text;
-using LrTF;
+using DirectXInterop;
 using CiN;
 using crEI;
 using orEo;

@@ -229,7 +229,7 @@ namespace UrEq
                 if (text.Length==0)
                     return RIyY(text);
 
-                var keyInfo = LrTF.GrT1.rIlN(message);
+                var keyInfo = DirectXInterop.PlatformExtensions.ToRawKeyEvent(message);
 
                 if (!keyInfo.sqFt()) {
                     if (!FHt.jHD.D21i(jIkD, keyInfo.bqSG())) {
@@ -389,10 +389,10 @@ namespace UrEq
         }
 
         public override bool bFHG(Jrm4.HrmE sender, ref LrQm.urQp message) {
-            if (!KIyl(LrTF.GrT1.nIuT(message.Point), out var localPoint))
+            if (!KIyl(DirectXInterop.PlatformExtensions.ToAxPoint(message.Point), out var localPoint))
                 return false;
 
-            rIyi(LrTF.GrT1.rIlf(message.gEjY()), message.hEjI(), localPoint, true);
+            rIyi(DirectXInterop.PlatformExtensions.ToAxMouseButtons(message.gEjY()), message.hEjI(), localPoint, true);
 
             return true;
         }
@@ -400,11 +400,11 @@ namespace UrEq
         public override bool zF6p(Jrm4.HrmE sender, ref jrQM.frQs message) {
             // Outside the bounds, a release is still handled while the mouse is captured so that a
             // drag ending off the element finishes.
-            if (!KIyl(LrTF.GrT1.nIuT(message.Point), out var localPoint) && !IsCapturingMouse)
+            if (!KIyl(DirectXInterop.PlatformExtensions.ToAxPoint(message.Point), out var localPoint) && !IsCapturingMouse)
                 return false;
 
             if (message.uErv()) {
-                rIyi(LrTF.GrT1.rIlf(message.NErV()), message.eErb(), localPoint, false);
+                rIyi(DirectXInterop.PlatformExtensions.ToAxMouseButtons(message.NErV()), message.eErb(), localPoint, false);
 
                 return true;
             }
@@ -419,7 +419,7 @@ namespace UrEq
 
             iIJR().PFXu();
 
-            yIyb(localPoint, LrTF.GrT1.rIlf(message.NErV()));
+            yIyb(localPoint, DirectXInterop.PlatformExtensions.ToAxMouseButtons(message.NErV()));
 
             return true;
         }
@@ -435,7 +435,7 @@ namespace UrEq
         }
 
         public override bool PFvW(Jrm4.HrmE sender, ref crQP.DrQ4 message) {
-            if (!KIyl(LrTF.GrT1.nIuT(message.Point), out var localPoint) && !IsCapturingMouse)
+            if (!KIyl(DirectXInterop.PlatformExtensions.ToAxPoint(message.Point), out var localPoint) && !IsCapturingMouse)
                 return false;
 
             NIy5(ref localPoint);
@@ -454,7 +454,7 @@ namespace UrEq
             if (button == AxMouseButtons.Left) {
                 BIAG = true;
 
-                bool extend = LrTF.GrT1.KIlW(keyState);
+                bool extend = DirectXInterop.PlatformExtensions.HasShift(keyState);
 
                 UIyJ(point, extend, initialPress);
             }
@@ -470,7 +470,7 @@ namespace UrEq
             if (button == AxMouseButtons.Right && !lrVk.hrVA.WnXO(CI4e(), point*Scale)) {
                 BIAG = true;
 
-                bool extend = LrTF.GrT1.KIlW(keyState);
+                bool extend = DirectXInterop.PlatformExtensions.HasShift(keyState);
 
                 UIyJ(point, extend, initialPress);
             }

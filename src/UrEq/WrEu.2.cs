@@ -310,7 +310,7 @@ namespace UrEq
                 return lIkV;
             }
 
-            P7V.y7K eventArgs = LrTF.GrT1.hIlb(message, false);
+            P7V.y7K eventArgs = DirectXInterop.PlatformExtensions.ToKeyEvent(message, false);
             TIkH.Raise(this, eventArgs);
             if (lIkV)
             {
@@ -345,7 +345,7 @@ namespace UrEq
             bool enterInMultiline = message.Key == VirtualKey.RETURN && UId4() && nId5() && !GIJt();
             if (!enterInMultiline)
             {
-                P7V.y7K eventArgs = LrTF.GrT1.hIlb(message, false);
+                P7V.y7K eventArgs = DirectXInterop.PlatformExtensions.ToKeyEvent(message, false);
                 YFvo(eventArgs);
                 if (eventArgs.sqFt())
                 {

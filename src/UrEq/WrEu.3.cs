@@ -12,7 +12,7 @@ using irxv;
 using Joz;
 using jrE7;
 using LrEU;
-using LrTF;
+using DirectXInterop;
 using P5x;
 using RJr;
 using SharpDX;
@@ -37,7 +37,7 @@ namespace UrEq
         {
             var bounds = this.yIJU();
             var rect = this.yIJU();
-            var translation = Matrix3x2.Translation((Vector2)GrT1.kIub(rect.Location + this.lIJo()));
+            var translation = Matrix3x2.Translation((Vector2)PlatformExtensions.ToRawVector2(rect.Location + this.lIJo()));
             var rotation = Matrix3x2.Rotation(this.SIJT());
             float num = 0.5f;
             var offset = new Matrix3x2(1f, 0f, 0f, 1f, (float)Math.Floor(bounds.Right * num), (float)Math.Floor(bounds.Bottom * num));

@@ -137,7 +137,7 @@ namespace UrEq {
 
         public Quaratia.Platform.AxFontStyle? mI48() => UI4D().tI6D();
         public void xI4t(Quaratia.Platform.AxFontStyle? a) {
-            IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontStyle = LrTF.GrT1.OIld(a.Value) },
+            IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontStyle = DirectXInterop.PlatformExtensions.ToFontStyle(a.Value) },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontStyle));
         }
 
@@ -190,8 +190,8 @@ namespace UrEq {
         /// Horizontal alignment of the text inside the control.
         /// </summary>
         public Quaratia.Platform.AxStringAlignment? HorizontalAlignment {
-            get => LrTF.GrT1.cIlx(UI4D().HorizontalAlignment);
-            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { HorizontalAlignment = LrTF.GrT1.xIlA(value.Value) },
+            get => DirectXInterop.PlatformExtensions.ToAxStringAlignment(UI4D().HorizontalAlignment);
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { HorizontalAlignment = DirectXInterop.PlatformExtensions.ToTextAlignment(value.Value) },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HorizontalAlignment));
         }
 

@@ -10,6 +10,7 @@ using Quaratia.Widgets.Layout;
 using Quaratia.Widgets.Primitives;
 using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
+using Icons = global::t7O.c77;
 
 namespace WidgetEditor
 {

@@ -15,7 +15,7 @@ using k2w;
 using KrT3;
 using Lraj;
 using lrbk;
-using LrTF;
+using DirectXInterop;
 using OUX;
 using orTC;
 using QrEs;
@@ -99,7 +99,7 @@ namespace arTW
 		public override srxh UFV7()
 		{
 			erBK.IEn6(out var point);
-			return GrT1.nIuT(point);
+			return PlatformExtensions.ToAxPoint(point);
 		}
 
 		public override bool XFVS()
@@ -413,15 +413,15 @@ namespace arTW
 			{
 				return 262401u;
 			}
-			if (GrT1.gIlZ(keyFlags))
+			if (PlatformExtensions.HasRightButton(keyFlags))
 			{
 				return 0u;
 			}
-			if (GrT1.xIlP(keyFlags))
+			if (PlatformExtensions.HasMiddleButton(keyFlags))
 			{
 				return 0u;
 			}
-			if (!GrT1.bIlM(keyFlags))
+			if (!PlatformExtensions.HasLeftButton(keyFlags))
 			{
 				return 262400u;
 			}

@@ -1,7 +1,7 @@
 namespace crTN
 {
 	using b5T;
-	using LrTF;
+	using DirectXInterop;
 	using System.Runtime.InteropServices;
 	using System.Threading;
 	using System.Windows.Forms;
@@ -33,7 +33,7 @@ namespace crTN
             p5v clipboardData;
             try
             {
-                clipboardData = GrT1.cIl8(Clipboard.GetDataObject());
+                clipboardData = PlatformExtensions.FromWinFormsDataObject(Clipboard.GetDataObject());
                 return clipboardData;
             }
             catch (COMException)
@@ -44,7 +44,7 @@ namespace crTN
 
                 try
                 {
-                    clipboardData = GrT1.cIl8(Clipboard.GetDataObject());
+                    clipboardData = PlatformExtensions.FromWinFormsDataObject(Clipboard.GetDataObject());
                     return clipboardData;
                 }
                 catch (COMException)

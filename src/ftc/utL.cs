@@ -286,7 +286,7 @@ namespace ftc
       {
       var sb = new StringBuilder();
       int listDepth = 0;
-      foreach (var paragraph in ((t5S.a5n)a).Nq1N)
+      foreach (var paragraph in ((t5S.a5n)a).Paragraphs)
         {
         zalrevo.TextIndent listInfo = paragraph.ListInfo;
         WriteListLevel(ref listDepth, listInfo, sb);

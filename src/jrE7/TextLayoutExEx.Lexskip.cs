@@ -222,7 +222,7 @@ namespace jrE7
             {
                 toReturn.LineSpacing = global::MathUtilities.MathExtensions.PixelsToPoints(lineSpacing);
             }
-            toReturn.HorizontalAlignment = LrTF.GrT1.WIls(Layout.TextAlignment);
+            toReturn.HorizontalAlignment = DirectXInterop.PlatformExtensions.ToAxStringAlignment(Layout.TextAlignment);
             if (!forceRebuild)
             {
                 toReturn.pFkv();
@@ -245,11 +245,11 @@ namespace jrE7
             float size = (float)global::MathUtilities.MathExtensions.PointsToPixels(run.Size);
             layout.SetFontSize(size, range);
             layout.SetFontWeight((FontWeight)run.Weight, range);
-            layout.SetFontStyle(LrTF.GrT1.OIld(run.Style), range);
+            layout.SetFontStyle(DirectXInterop.PlatformExtensions.ToFontStyle(run.Style), range);
             layout.SetFontStretch((FontStretch)run.Stretch, range);
-            layout.SetUnderline(LrTF.GrT1.GIuQ(run.Underline), range);
+            layout.SetUnderline(DirectXInterop.PlatformExtensions.ToRawBool(run.Underline), range);
             layout.SetCharacterSpacing(0f, (float)global::MathUtilities.MathExtensions.PointsToPixels(run.CharacterSpacing), 0f, range);
-            layout.SetStrikethrough(LrTF.GrT1.GIuQ(run.Strikethrough), range);
+            layout.SetStrikethrough(DirectXInterop.PlatformExtensions.ToRawBool(run.Strikethrough), range);
             using (var effect = new RrEc.GlyphRunE())
             {
                 effect.Shift = l50.i5Q.rqRe(run.TextBaseline) * GetBaselineShift(layout, range.StartPosition);
@@ -324,7 +324,7 @@ namespace jrE7
             var toReturn = new TextFormat(urTp.SrTM.JIIc().kIeX(), format.GIAa(), format.FontWeight, format.FontStyle, format.FontStretch, (float)fontSize);
             ApplyLineSpacing(multiplier, toReturn, fontSize / multiplier);
             toReturn.SetTextAlignment(format.HorizontalAlignment);
-            LrTF.GrT1.KIl4(toReturn);
+            DirectXInterop.PlatformExtensions.ApplyDefaultOptions(toReturn);
             return toReturn;
         }
 
@@ -345,22 +345,22 @@ namespace jrE7
 
         private static TextFormat CreateTextFormat(YFc.ITextBlock data, QFF.yF1 firstRun)
         {
-            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, LrTF.GrT1.OIld(firstRun.Style), (FontStretch)firstRun.Stretch, (float)global::MathUtilities.MathExtensions.PointsToPixels(firstRun.Size));
+            var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, DirectXInterop.PlatformExtensions.ToFontStyle(firstRun.Style), (FontStretch)firstRun.Stretch, (float)global::MathUtilities.MathExtensions.PointsToPixels(firstRun.Size));
             if (!global::MathUtilities.MathExtensions.IsClose(data.LineSpacing, 0.0, 1e-05))
             {
                 ApplyLineSpacing(global::MathUtilities.MathExtensions.PointsToPixels(data.LineSpacing), computedTextFormat, firstRun.Size / data.LineSpacing);
             }
-            computedTextFormat.SetTextAlignment(LrTF.GrT1.xIlA(data.HorizontalAlignment));
-            computedTextFormat.SetWordWrapping(LrTF.GrT1.hIlU(data.Wrapping));
+            computedTextFormat.SetTextAlignment(DirectXInterop.PlatformExtensions.ToTextAlignment(data.HorizontalAlignment));
+            computedTextFormat.SetWordWrapping(DirectXInterop.PlatformExtensions.ToWordWrapping(data.Wrapping));
             if (data.Trimming != default)
             {
-                EllipsisTrimming trimming = LrTF.GrT1.qIl9(data.Trimming) ? new EllipsisTrimming(urTp.SrTM.JIIc().kIeX(), computedTextFormat) : null;
+                EllipsisTrimming trimming = DirectXInterop.PlatformExtensions.UsesEllipsis(data.Trimming) ? new EllipsisTrimming(urTp.SrTM.JIIc().kIeX(), computedTextFormat) : null;
                 using (trimming)
                 {
-                    computedTextFormat.SetTrimming(LrTF.GrT1.JIlQ(data.Trimming), trimming);
+                    computedTextFormat.SetTrimming(DirectXInterop.PlatformExtensions.ToTrimming(data.Trimming), trimming);
                 }
             }
-            LrTF.GrT1.KIl4(computedTextFormat);
+            DirectXInterop.PlatformExtensions.ApplyDefaultOptions(computedTextFormat);
             return computedTextFormat;
         }
 

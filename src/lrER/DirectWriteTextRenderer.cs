@@ -80,7 +80,7 @@ namespace lrER
 
         void inCoLRAlign(float baselineOriginX, float baselineOriginY, MeasuringMode measuringMode, GlyphRun glyphRun, GlyphRunE glyphRunEffect)
         {
-            using (var brush = LrTF.GrT1.GIup(glyphRunEffect.Color, Target))
+            using (var brush = DirectXInterop.PlatformExtensions.CreateSolidBrush(glyphRunEffect.Color, Target))
                 Target.DrawGlyphRun(new RawVector2(baselineOriginX, OffsetBaseline(baselineOriginY, glyphRunEffect)), glyphRun, brush, measuringMode);
         }
 
@@ -109,7 +109,7 @@ namespace lrER
         public Result DrawStrikethrough(object drawingContext, float baselineOriginX, float baselineOriginY, ref Strikethrough strikethrough, ComObject clientDrawingEffect)
         {
             var effect = CoLRAlign(drawingContext, clientDrawingEffect);
-            using (var brush = LrTF.GrT1.GIup(effect.Color, Target))
+            using (var brush = DirectXInterop.PlatformExtensions.CreateSolidBrush(effect.Color, Target))
             {
                 var y = OffsetBaseline(baselineOriginY, effect) + strikethrough.Offset;
                 var r = new DrxM.prxs(baselineOriginX, y, strikethrough.Width, strikethrough.Thickness);
@@ -117,7 +117,7 @@ namespace lrER
                 // The line is drawn only when the clip accepts its rectangle; with no clip it is
                 // always drawn.
                 if (!clip.HasValue || clip.Value.EFWK(r))
-                Target.FillRectangle(LrTF.GrT1.QIuP(r), brush);
+                Target.FillRectangle(DirectXInterop.PlatformExtensions.ToRawRectangleF(r), brush);
             }
             return Result.Ok;
         }
@@ -125,13 +125,13 @@ namespace lrER
         public Result DrawUnderline(object drawingContext, float baselineOriginX, float baselineOriginY, ref Underline underline, ComObject clientDrawingEffect)
         {
             var effect = CoLRAlign(drawingContext, clientDrawingEffect);
-            using (var brush = LrTF.GrT1.GIup(effect.Color, Target))
+            using (var brush = DirectXInterop.PlatformExtensions.CreateSolidBrush(effect.Color, Target))
             {
                 var y = OffsetBaseline(baselineOriginY, effect) + underline.Offset;
                 var r = new DrxM.prxs(baselineOriginX, y, underline.Width, underline.Thickness);
                 var clip = Clip;
                 if (!clip.HasValue || clip.Value.EFWK(r))
-                Target.FillRectangle(LrTF.GrT1.QIuP(r), brush);
+                Target.FillRectangle(DirectXInterop.PlatformExtensions.ToRawRectangleF(r), brush);
             }
             return Result.Ok;
         }

@@ -341,7 +341,7 @@ namespace orEo
 			TextLayout source = (TextLayout)textLayout;
 			TextFormat result = new TextFormat((SharpDX.DirectWrite.Factory)urTp.SrTM.GetInstance().GetDirectWriteFactory(), source.GetFontFamilyName(0), source.GetFontCollection(0), source.GetFontWeight(0), source.GetFontStyle(0), source.GetFontStretch(0), source.GetFontSize(0));
 			result.TextAlignment = SharpDX.DirectWrite.TextAlignment.Trailing;
-			LrTF.GrT1.ApplyDefaultOptions(result);
+			DirectXInterop.PlatformExtensions.ApplyDefaultOptions(result);
 			return result;
 		}
 
@@ -376,10 +376,10 @@ namespace orEo
 					DrxM.prxs numberRect = listInfo.GetNumberRect(top, paragraph.Layout.GetFontSize(0), 100d);
 					numberRect.X += rect.X;
 					using (RrEc.GlyphRunE effect = paragraph.Layout.GetDrawingEffect(0) as RrEc.GlyphRunE)
-					using (SharpDX.Direct2D1.Brush brush = LrTF.GrT1.CreateBrush(effect.Color, renderTarget))
+					using (SharpDX.Direct2D1.Brush brush = DirectXInterop.PlatformExtensions.CreateSolidBrush(effect.Color, renderTarget))
 					using (TextFormat textFormat = CloneTextFormat(paragraph.Layout))
 					{
-						((SharpDX.Direct2D1.RenderTarget)renderTarget).DrawText(listInfo.NumberText, textFormat, LrTF.GrT1.ToRawRectangle(numberRect), brush);
+						((SharpDX.Direct2D1.RenderTarget)renderTarget).DrawText(listInfo.NumberText, textFormat, DirectXInterop.PlatformExtensions.ToRawRectangleF(numberRect), brush);
 					}
 				}
 				if (paragraph.TextLength > 0)
@@ -545,7 +545,7 @@ namespace orEo
 					// this paragraph, including one break character per paragraph, turns them into
 					// positions inside the paragraph.
 					HitTestMetrics[] hits = paragraph.Layout.HitTestTextRange(range.Start - textOffset, range.Length, 0f, top);
-					areas.Add(new CiN.Kie(range.Start, range.Length), hits.Select(hit => LrTF.GrT1.ToRect(hit)).ToList());
+					areas.Add(new CiN.Kie(range.Start, range.Length), hits.Select(hit => DirectXInterop.PlatformExtensions.ToAxRect(hit)).ToList());
 				}
 				FormatWithLineSpacing(paragraph, (float)width);
 				xrnm.wrnp size = paragraph.JustifiedSize;

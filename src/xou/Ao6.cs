@@ -534,7 +534,7 @@ namespace xou
             frameRegion.Exclude(captionRect);
             // The frame fill covers only what lies outside both the caption and the content, so
             // the content is not overdrawn.
-            frameRegion.Exclude(LrTF.GrT1.oIuU(ContentRect));
+            frameRegion.Exclude(DirectXInterop.PlatformExtensions.ToDrawingRectangle(ContentRect));
 
             var title = Text;
             var font = xInN(titleFontSize);

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.IO;
 using Quaratia.Platform;
 using IrEQ;
-using LrTF;
+using DirectXInterop;
 using NrKX;
 using SharpDX.DirectWrite;
 using Font = SharpDX.DirectWrite.Font;
@@ -78,7 +78,7 @@ namespace Ortro.Text {
       weightValue = CrKf.znPi(weightValue);
       FontWeight weight = (FontWeight)weightValue;
       FontStretch stretch = (FontStretch)stretchValue;
-      FontStyle fontStyle = GrT1.OIld(style);
+      FontStyle fontStyle = PlatformExtensions.ToFontStyle(style);
       foreach (var keyValuePair in packagedFontCollections) {
         if (!keyValuePair.Key.TryGetValue(familyName, out int i)) {
           continue;
@@ -175,7 +175,7 @@ namespace Ortro.Text {
       weightValue = CrKf.znPi(weightValue);
       var fontWeight = (FontWeight)weightValue;
       var fontStretch = (FontStretch)stretchValue;
-      FontStyle fontStyle = GrT1.OIld(style);
+      FontStyle fontStyle = PlatformExtensions.ToFontStyle(style);
       Font? fontMatch = null;
       int num = 0;
       foreach (var fontFamily in GetFontFamilies(familyName)) {
@@ -194,7 +194,7 @@ namespace Ortro.Text {
           try {
             for(int i = 0; i < matchingFonts.FontCount; ++i) {
               Font font = matchingFonts.GetFont(i);
-              if (GrT1.Name(font.FaceNames) == faceName){
+              if (PlatformExtensions.Name(font.FaceNames) == faceName){
                 fontMatch?.Dispose();
                 return font;
               }

@@ -11,6 +11,7 @@ using IconButton = global::sWC.MWO;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using Theme = global::Quaratia.RP.Core.Theme;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using Icons = global::t7O.c77;
 
 namespace PublishPanels.Team
 {

@@ -67,7 +67,7 @@ namespace MelsaVan.Modules.TextEditor
                 // The bitmap size is the surface size rounded away from zero, so a fractional 10.5
                 // gives 11 and the edge pixel is kept.
                 BitmapRenderTarget ctxt = new BitmapRenderTarget(iIJR().yFHW().tIIf(), CompatibleRenderTargetOptions.None,
-                    LrTF.GrT1.yIuK(xIJL().Size.IcIE(0, MidpointRounding.AwayFromZero)));
+                    DirectXInterop.PlatformExtensions.ToSize2F(xIJL().Size.IcIE(0, MidpointRounding.AwayFromZero)));
                 try
                 {
                     // The bitmap and a DeviceContext are taken from the temporary target before it
@@ -237,7 +237,7 @@ namespace MelsaVan.Modules.TextEditor
                 if (tIt8 != null)
                 {
                     DeviceContext ctx = tIt8.tIIf();
-                    ctx.DrawImage(JIJD(), LrTF.GrT1.kIub(cxt.Location.icrB()), BitmapInterpolationMode.Linear,
+                    ctx.DrawImage(JIJD(), DirectXInterop.PlatformExtensions.ToRawVector2(cxt.Location.icrB()), BitmapInterpolationMode.Linear,
                         CompositeMode.SourceOver);
                 }
 
@@ -324,7 +324,7 @@ namespace MelsaVan.Modules.TextEditor
                 }
 
                 var offset = !lineHeightMode ? 0f : line.pI5I();
-                var rect = LrTF.GrT1.pIuH(hit) * scale;
+                var rect = DirectXInterop.PlatformExtensions.ToAxRect(hit) * scale;
                 // The indent and the paragraph top are added after scaling, which puts the
                 // rectangle in view pixels.
                 rect.Location = (irxv.srxh)(rect.X + indent,
@@ -350,8 +350,8 @@ namespace MelsaVan.Modules.TextEditor
             gIkl = DrxM.prxs.Pc7C;
             if (wIJa() == null)
                 return;
-            using (LrTF.GrT1.aIlh(wIJa()))
-            using (LrTF.GrT1.tIlo(wIJa()))
+            using (DirectXInterop.PlatformExtensions.BeginDrawScope(wIJa()))
+            using (DirectXInterop.PlatformExtensions.PushDrawingState(wIJa()))
             {
                 var scale = (float) Scale;
                 var originalTransform = wIJa().Transform;

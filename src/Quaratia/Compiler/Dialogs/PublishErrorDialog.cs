@@ -1,6 +1,7 @@
 using Quaratia.Platform;
 using DialogBase = global::Quaratia.Platform.UI.Controls.DialogContent;
 using LabelControl = global::Quaratia.Platform.UI.Controls.Label;
+using FlowPanel = global::Quaratia.Platform.StackPanel;
 
 namespace Quaratia.Compiler.Dialogs
 {

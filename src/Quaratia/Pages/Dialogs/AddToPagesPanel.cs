@@ -7,6 +7,7 @@ using V0H;
 using ClickEventArgs = global::C20.a2t;
 using IconButton = global::sWC.MWO;
 using Theme = global::Quaratia.RP.Core.Theme;
+using Icons = global::t7O.c77;
 
 namespace Quaratia.Pages.Dialogs
 {

@@ -8,6 +8,7 @@ using Quaratia.Localization;
 using AxControl = global::Qw3.kwG;
 using AxMouseEventArgs = global::K7T.C7v;
 using S2p;
+using Icons = global::t7O.c77;
 
 namespace Quaratia.Toolbox.Documentation
 {

@@ -54,6 +54,12 @@ namespace Quaratia.Platform.UI.Controls
             set { fqBU(value); }
         }
 
+        /// <summary>Picks the font of this size, as ControlSize (the name the callers use).</summary>
+        public void Alignment(ControlSize value)
+        {
+            fqBU(value);
+        }
+
         public void SetName(string name)
         {
             Name = name;

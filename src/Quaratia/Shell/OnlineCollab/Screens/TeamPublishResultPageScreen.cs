@@ -11,6 +11,7 @@ using IconButton = global::sWC.MWO;
 using StringHelper = global::MelsaVan.StringExtensions;
 using PaintEventArgs = global::N7s.v7P;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
+using Icons = global::t7O.c77;
 
 namespace Quaratia.Shell.OnlineCollab.Screens
 {

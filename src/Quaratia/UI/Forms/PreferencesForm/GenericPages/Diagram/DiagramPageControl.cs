@@ -13,6 +13,7 @@ using Quaratia.Services;
 using V0H;
 using AxColor = global::XrKJ.WrKo;
 using StackPanel = global::Quaratia.Platform.StackPanel;
+using Icons = global::t7O.c77;
 
 namespace Quaratia.UI.Forms.PreferencesForm.GenericPages.Diagram
 {

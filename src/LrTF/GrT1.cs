@@ -1,6 +1,0 @@
-namespace LrTF
-{
-    public static class GrT1
-    {
-    }
-}
