@@ -1,4 +1,5 @@
 using System;
+using MessagePanel = global::Quaratia.Platform.UI.Controls.DialogContent;
 
 namespace MelsaVan
 {

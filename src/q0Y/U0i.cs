@@ -1,6 +1,82 @@
 namespace q0Y
 {
+    /// <summary>
+    /// Type tests on the editor's current tool (build B's twin of the readable
+    /// jSk.DiagramModeExtMethods); each returns false for null or for any other type.
+    /// </summary>
     public static class U0i
     {
+        public static bool Select(object mode)
+        {
+            return mode is c0L.n0t;
+        }
+
+        public static bool vOF3(object mode)
+        {
+            return mode is OBy.P0z;
+        }
+
+        public static bool Connector(object mode)
+        {
+            return mode is o0H.D0U;
+        }
+
+        public static bool KOFR(object mode)
+        {
+            return mode is M0m.A0p;
+        }
+
+        public static bool Rectangle(object mode)
+        {
+            Q0K.K0N shapeMode = mode as Q0K.K0N;
+            if (shapeMode == null)
+            {
+                return false;
+            }
+            return shapeMode.BOez();
+        }
+
+        public static bool Oval(object mode)
+        {
+            Q0K.K0N shapeMode = mode as Q0K.K0N;
+            if (shapeMode == null)
+            {
+                return false;
+            }
+            return shapeMode.YO1r();
+        }
+
+        public static bool Paragraph(object mode)
+        {
+            return mode is P0g.p0S;
+        }
+
+        public static bool Line(object mode)
+        {
+            return mode is A0k.o0A;
+        }
+
+        /// <summary>
+        /// True only for a pen tool whose path is not closed, that is, one still drawing.
+        /// </summary>
+        public static bool aOFi(object mode)
+        {
+            M0m.A0p penMode = mode as M0m.A0p;
+            if (penMode != null)
+            {
+                return !penMode.HORQ();
+            }
+            return false;
+        }
+
+        public static bool VOFl(object mode)
+        {
+            return mode is e0J.u0o;
+        }
+
+        public static bool KOFS(object mode)
+        {
+            return mode is eQJ.CQo;
+        }
     }
 }

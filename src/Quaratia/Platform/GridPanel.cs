@@ -115,6 +115,18 @@ namespace Quaratia.Platform
             AddControls(controls);
         }
 
+        /// <summary>Puts newControl in oldControl's place; newControl keeps its place if it is already in the grid.</summary>
+        public void ReplaceChild(Qw3.kwG oldControl, Qw3.kwG newControl)
+        {
+            ReplaceControl(oldControl, newControl);
+        }
+
+        public bool Enabled
+        {
+            get { return yYLP(); }
+            set { VYLW(value); }
+        }
+
         public void Remove(Qw3.kwG control)
         {
             RemoveControl(control);

@@ -63,6 +63,28 @@ namespace Quaratia.Platform
             ClearControls();
         }
 
+        public void ClearChildren()
+        {
+            ClearControls();
+        }
+
+        /// <summary>The control at this place in the stack, counted from 0.</summary>
+        public Qw3.kwG GetChild(int index)
+        {
+            return GetControl(index);
+        }
+
+        /// <summary>Set in an initializer: whether children are stretched across the stack.</summary>
+        public bool StretchChildren
+        {
+            set { GYxz(value); }
+        }
+
+        public void SetWidth(double value)
+        {
+            Width = value;
+        }
+
         public void SetVisible(bool value)
         {
             Visible = value;

@@ -1,6 +1,0 @@
-namespace Lrrt
-{
-    public class srrD
-    {
-    }
-}

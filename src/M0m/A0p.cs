@@ -1,6 +1,0 @@
-namespace M0m
-{
-    public class A0p : P09.T0R
-    {
-    }
-}

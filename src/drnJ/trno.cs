@@ -1,6 +1,0 @@
-namespace drnJ
-{
-    public class trno
-    {
-    }
-}

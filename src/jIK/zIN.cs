@@ -1,6 +1,0 @@
-namespace jIK
-{
-    public class zIN
-    {
-    }
-}

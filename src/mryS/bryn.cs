@@ -1,6 +1,0 @@
-namespace mryS
-{
-    public class bryn
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace rfc
-{
-    public static class RfL
-    {
-    }
-}
