@@ -13,7 +13,7 @@ using Fgc;
 using Quaratia.Platform.Controls;
 using gR7;
 using GSV;
-using GWa;
+using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
 using GridSizing;
 using hUM;
 using iej;
@@ -150,7 +150,7 @@ namespace CpD
 			urlTextBox.SYKr(OnUrlTextChanged);
 
 			editValueButton = new DWZ();
-			editValueButton.eY4Q(true);
+			editValueButton.Compact = true;
 			editValueButton.eYmH(OnEditValueClick);
 
 			reloadRadio = new HO2("", ControlSize.Regular, true, false, false, true);

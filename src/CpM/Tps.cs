@@ -91,7 +91,7 @@ public class Tps : xAo.HAa<BkF.Rk1>
             new GridSizing.GridSize[] { GridSizing.GridSize.Fixed(40d, double.MinValue), GridSizing.GridSize.Star });
         tCU3.eYjO(10d);
         GridDefinitions.GridDefinition behaviorGrid = tCU3;
-        GWa.DWZ targetEditButton;
+        QuaratiaRPHelper.RPComponents.Contexts.FunctionButton targetEditButton;
         behaviorGrid.LYU6(new Qw3.kwG[]
         {
             moveBehaviorCombo,
@@ -113,11 +113,11 @@ public class Tps : xAo.HAa<BkF.Rk1>
         easingCombo.bYyf(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
         durationTextBox.uq8N(new EventHandler(OnDurationChanged));
         Content.lYUx(easingPanel, true);
-        GWa.DWZ offsetXEditButton;
+        QuaratiaRPHelper.RPComponents.Contexts.FunctionButton offsetXEditButton;
         GridDefinitions.GridDefinition left = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80440)), out offsetXTextBox, out offsetXEditButton, double.MaxValue);
         offsetXTextBox.uq8N(new EventHandler(OnOffsetXTextChanged));
         offsetXEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetXClick));
-        GWa.DWZ offsetYEditButton;
+        QuaratiaRPHelper.RPComponents.Contexts.FunctionButton offsetYEditButton;
         GridDefinitions.GridDefinition right = rMT.uMv.pGko(DfF.nf1.i2JE(fraD.xraI.qESJ(80446)), out offsetYTextBox, out offsetYEditButton, double.MaxValue);
         offsetYTextBox.uq8N(new EventHandler(OnOffsetYTextChanged));
         offsetYEditButton.eYmH(new EventHandler<P57.H55>(OnEditOffsetYClick));

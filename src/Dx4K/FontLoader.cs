@@ -16,7 +16,7 @@ namespace Dx4K
 		public unsafe FontFileEnumerator CreateEnumeratorFromKey(Factory factory, DataPointer collectionKey)
 		{
 			int index = *(int*)(void*)collectionKey.Pointer;
-			return new hx4e(factory, RxLi.FBJz().xB4r[index]);
+			return new hx4e(factory, RxLi.FBJz().CollectionFiles[index]);
 		}
 
 		public FontLoader()

@@ -6,7 +6,7 @@ namespace FormatPanels
     using DfF;
     using eCr;
     using fraD;
-    using GWa;
+    using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
     using GridSizing;
     using hNx;
     using hOX;
@@ -148,7 +148,7 @@ namespace FormatPanels
             UIBase textBoxPanel = CreateTextBoxPanel(out textBox);
             // The text box is configured right after it is created and before it is placed in a
             // row, so both row layouts get the same setting.
-            textBox.eY4Q(false);
+            textBox.Compact = false;
             // This test on the label picks the layout: when it passes, a caption column sits
             // between the check box and the text box, otherwise the row has just two columns.
             if (aUs.Y2qf(label))

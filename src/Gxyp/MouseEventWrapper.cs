@@ -14,6 +14,12 @@ namespace Gxyp
         /// Starts false; only SetHandled changes it.
         /// </summary>
         private bool handled;
+
+        public MouseEventWrapper(MouseEventArgs mouseEventArgs)
+        {
+            this.mouseEventArgs = mouseEventArgs;
+        }
+
         [SpecialName]
         public MouseEventArgs GetMouseEventArgs()
         {

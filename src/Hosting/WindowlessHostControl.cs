@@ -6,15 +6,15 @@ namespace Hosting
     using QrEs;
     using Math = System.Math;
 
-    public class WindowlessHostControl : grTz.LrTl, m2k.D2A, R2e.t2r, System.IDisposable
+    public class WindowlessHostControl : App, m2k.D2A, R2e.t2r, System.IDisposable
     {
         /// <summary>
-        /// Both host accessors resolve through WIi1(), so they follow whatever control that
+        /// Both host accessors resolve through GetView(), so they follow whatever control that
         /// returns.
         /// </summary>
-        iw7.tw5 m2k.D2A.WindowlessControlHost { get { return WIi1().Host; } }
+        iw7.tw5 m2k.D2A.WindowlessControlHost { get { return GetView().Host; } }
         [System.Runtime.CompilerServices.SpecialName]
-        public arTW.YrT2 GetHost() { return WIi1().Host; }
+        public arTW.YrT2 GetHost() { return GetView().Host; }
         [System.Runtime.CompilerServices.SpecialName]
         public xrnm.wrnp GetPrimary() { return GetHost().xFxC(); }
         [System.Runtime.CompilerServices.SpecialName]
@@ -37,8 +37,8 @@ namespace Hosting
         [System.Runtime.CompilerServices.SpecialName]
         public bool GetIsActive()
         {
-            // When WIi1() does not return a KrEP, the control is reported as inactive.
-            QrEs.KrEP control = WIi1() as QrEs.KrEP;
+            // When GetView() does not return a KrEP, the control is reported as inactive.
+            QrEs.KrEP control = GetView() as QrEs.KrEP;
             if (control == null)
             {
                 return false;
@@ -49,7 +49,7 @@ namespace Hosting
         public void SetIsActive(bool value)
         {
             // Without a KrEP control the new value is silently dropped.
-            QrEs.KrEP control = WIi1() as QrEs.KrEP;
+            QrEs.KrEP control = GetView() as QrEs.KrEP;
             if (control != null)
             {
                 control.SISK(value);
@@ -67,13 +67,13 @@ namespace Hosting
             // The inactive flag is inverted, so a default construction yields an active control.
             control.SISK(!inactive);
             host.cIR1(control);
-            VIiu(Host.FIRe());
+            SetView(Host.FIRe());
         }
 
         public void TriggerPrimary()
         {
-            // Both triggers do nothing when WIi1() does not return a KrEP.
-            QrEs.KrEP control = WIi1() as QrEs.KrEP;
+            // Both triggers do nothing when GetView() does not return a KrEP.
+            QrEs.KrEP control = GetView() as QrEs.KrEP;
             if (control == null)
             {
                 return;
@@ -82,7 +82,7 @@ namespace Hosting
         }
         public void TriggerSecondary()
         {
-            QrEs.KrEP control = WIi1() as QrEs.KrEP;
+            QrEs.KrEP control = GetView() as QrEs.KrEP;
             if (control == null)
             {
                 return;

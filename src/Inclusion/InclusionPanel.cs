@@ -5,13 +5,16 @@ using Quaratia.Platform;
 using Gui;
 using Quaratia.Localization;
 using Utilities;
-using ClickEventArgs = global::C20.a2t;
+using ClickEventArgs = global::P57.H55;
 using AlignmentPanel = global::sO9.UIBase;
 using GridLayout = global::Quaratia.Platform.GridPanel;
 using Label = global::Quaratia.Platform.UI.Controls.Label;
 using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
 using StackLayout = global::Quaratia.Platform.StackPanel;
 using Control = global::Qw3.kwG;
+using TableRow = global::cwp.AwM;
+using Thickness = global::NrVy.prKz;
+using DialogClosingEventArgs = global::f5i.F5X;
 
 namespace Inclusion
 {
@@ -97,7 +100,7 @@ namespace Inclusion
 
         private void IncludeButton_Click(object sender, ClickEventArgs e)
         {
-            StackLayout row = m_table.GetSelectedRow();
+            TableRow row = m_table.GetSelectedRow();
             if (row == null)
                 return;
 
@@ -109,7 +112,7 @@ namespace Inclusion
 
         private void ExcludeButton_Click(object sender, ClickEventArgs e)
         {
-            StackLayout row = m_table.GetSelectedRow();
+            TableRow row = m_table.GetSelectedRow();
             if (row == null)
                 return;
 
@@ -121,7 +124,7 @@ namespace Inclusion
 
         private void IncludeAllButton_Click(object sender, ClickEventArgs e)
         {
-            foreach (StackLayout row in m_table.Items)
+            foreach (TableRow row in m_table.Items)
                 ((Label)row.GetChild(0)).Text = IncludedText;
 
             // Rebuilt from every id in the row map, so the list matches the rows shown and holds
@@ -133,7 +136,7 @@ namespace Inclusion
         {
             m_includedIds = new List<Guid>();
 
-            foreach (StackLayout row in m_table.Items)
+            foreach (TableRow row in m_table.Items)
                 ((Label)row.GetChild(0)).Text = ExcludedText;
         }
     }

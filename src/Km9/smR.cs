@@ -30,7 +30,7 @@ namespace Km9
 
 		private nCs.HCP valueTextBox;
 
-		private GWa.DWZ valuePopup;
+		private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton valuePopup;
 
 		public smR()
 			: base(rMT.uMv.sx6V(DfF.nf1.i2JE(parD.parD.LGxf(172)), null, new IMG.o2xm(284.0, -1.0, 100.0, 0.0), false, true, false, false, 0.5, 0.5, 0.5, 0.5, 0.5, 0.5))

@@ -293,7 +293,7 @@ namespace Lx4f
         /// </summary>
         public lx4J.Ax4k GetCommonTextProps(IEnumerable<(int, VNQ.sNA)> ranges)
         {
-            Lx43 reference = null;
+            Qx4N.TextStyle reference = null;
             DxTextProps dxTextProps = DxTextProps.All;
             foreach (ValueTuple<int, VNQ.sNA> valueTuple in ranges)
             {
@@ -309,7 +309,7 @@ namespace Lx4f
                 }
                 (reference, dxTextProps) = MergeTextProps(paragraph.yBZD(range).Select(x =>
                 {
-                    Lx43 style = x.Item2;
+                    Qx4N.TextStyle style = x.Item2;
                     // The list info lives on the paragraph, not on each run. It is copied onto
                     // every style so that the ListInfo comparison can see a difference between
                     // paragraphs.
@@ -332,12 +332,12 @@ namespace Lx4f
         /// given, every style is compared against it. An empty sequence returns initial and props
         /// unchanged.
         /// </summary>
-        public static (Lx43, DxTextProps) MergeTextProps(IEnumerable<Lx43> styles, Lx43? initial = null, DxTextProps props = DxTextProps.All)
+        public static (Qx4N.TextStyle, DxTextProps) MergeTextProps(IEnumerable<Qx4N.TextStyle> styles, Qx4N.TextStyle? initial = null, DxTextProps props = DxTextProps.All)
         {
             DxTextProps value = props;
-            Lx43 reference = initial;
+            Qx4N.TextStyle reference = initial;
             bool isFirst = initial == null;
-            foreach (Lx43 style in styles)
+            foreach (Qx4N.TextStyle style in styles)
             {
                 if (isFirst)
                 {

@@ -236,7 +236,7 @@ namespace Ppr
                 RefreshFrame();
                 // Margins of -1 on every side extend the system frame over the whole window.
                 exDa.txDu margins = new(-1, -1, -1, -1);
-                HxDq.WxD7.QJar(Handle, ref margins);
+                Prototyping.Native.DwmNative.ExtendFrameIntoClientArea(Handle, ref margins);
                 break;
             case User32.WM.ERASEBKGND:
                 // Reporting the background as erased avoids a flash before OnPaint fills the
@@ -253,7 +253,7 @@ namespace Ppr
             case User32.WM.NCHITTEST:
                 // The desktop window manager gets the first chance at hit testing. When it claims
                 // the point, its answer is used as is.
-                if (HxDq.WxD7.nJap(Handle, (uint) m.Msg, m.WParam, m.LParam, out nint result))
+                if (Prototyping.Native.DwmNative.DefWindowProc(Handle, (uint) m.Msg, m.WParam, m.LParam, out nint result))
                 {
                     m.Result = result;
                     return;
@@ -469,7 +469,7 @@ namespace Ppr
             // grey that depends on the theme.
             if (sBJS && WindowState != FormWindowState.Maximized)
             {
-                borderColor = HxDq.WxD7.OJaX(out int colorization, out bool _) == 0
+                borderColor = Prototyping.Native.DwmNative.GetColorizationColor(out int colorization, out bool _) == 0
                     ? Color.FromArgb(colorization)
                     : Color.Blue;
             }

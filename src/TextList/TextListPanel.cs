@@ -11,6 +11,7 @@ using Label = global::Quaratia.Platform.UI.Controls.Label;
 using PanelBase = global::Quaratia.Platform.UI.Controls.DialogContent;
 using StackLayout = global::Quaratia.Platform.StackPanel;
 using Control = global::Qw3.kwG;
+using DialogClosingEventArgs = global::f5i.F5X;
 
 namespace TextList
 {

@@ -31,9 +31,9 @@ namespace Tmn
 	    private Q98.Q9a	 firstValueInfo;
         private Q98.Q9a	 secondValueInfo;
 		private nCs.HCP	 firstValueBox;
-		private GWa.DWZ	 firstValueButton;
+		private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton	 firstValueButton;
         private nCs.HCP  secondValueBox;
-        private GWa.DWZ  secondValueButton;
+        private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton  secondValueButton;
         private Qmb.PmV  anchorPicker;
 		
 		private wWE.mWT 	  easingList;

@@ -25,7 +25,7 @@ namespace Tx40
             size = size.Min(global::Quaratia.SizeD.Zero);
             TextLayout1 returnValue;
             using (var textFormat = CreateTextFormat(source, source.FirstRun))
-            using (var textLayout = new SharpDX.DirectWrite.TextLayout((Factory)OxLM.RxLi.FBJz().xB4F(), textString, textFormat, (float)size.Width, (float)size.Height))
+            using (var textLayout = new SharpDX.DirectWrite.TextLayout((Factory)OxLM.RxLi.FBJz().Factory, textString, textFormat, (float)size.Width, (float)size.Height))
             {
                 // Only the TextLayout1 interface is kept. The temporary format and base layout are
                 // released when the using block ends.
@@ -103,10 +103,10 @@ namespace Tx40
         /// <summary>A text format with the given text properties' font, spacing and alignment.</summary>
         public static TextFormat rBZP(object format)
         {
-            var properties = (Qx4N.Lx43)format;
+            var properties = (Qx4N.TextStyle)format;
             var fontSize = properties.FontSize;
             var lineSpacing = properties.LineSpacing;
-            var returnValue = new TextFormat((Factory)OxLM.RxLi.FBJz().xB4F(), properties.UBI7(), properties.FontWeight, properties.FontStyle, properties.FontStretch, (float)fontSize);
+            var returnValue = new TextFormat((Factory)OxLM.RxLi.FBJz().Factory, properties.GetFontFamily(), properties.FontWeight, properties.FontStyle, properties.FontStretch, (float)fontSize);
             // The ratio is font size over line spacing; it is used only when spacing is non-zero.
             SetLineSpacing(lineSpacing, returnValue, fontSize / lineSpacing);
             returnValue.TextAlignment = properties.HorizontalAlignment;
@@ -135,7 +135,7 @@ namespace Tx40
 
         private static TextFormat CreateTextFormat(TextLayout.Paragraph paragraph, G2L.B2j defaultRun)
         {
-            var factory = (Factory)OxLM.RxLi.FBJz().xB4F();
+            var factory = (Factory)OxLM.RxLi.FBJz().Factory;
             var returnValue = new TextFormat(factory, defaultRun.Family, (FontWeight)defaultRun.Weight, txLv.FxL2.RBx4(defaultRun.Style), (FontStretch)defaultRun.Stretch, (float)global::Shared.Numerics.NumberExtensions.PointsToPixels(defaultRun.Size));
             // Explicit spacing is applied only when non-zero. Otherwise the format keeps
             // DirectWrite's default spacing.
@@ -180,7 +180,7 @@ namespace Tx40
         private static bool TryGetFontMetrics(string familyName, FontWeight fontWeight, FontStretch stretch, FontStyle style, out FontMetrics metrics)
         {
             var weight = (FontWeight)xxAk.dxAN.Imft((int)fontWeight);
-            foreach (FontFamily family in OxLM.RxLi.FBJz().kB4o(familyName))
+            foreach (FontFamily family in OxLM.RxLi.FBJz().GetFontFamilies(familyName))
             {
                 using (family)
                 {

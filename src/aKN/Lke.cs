@@ -336,7 +336,7 @@ namespace AkN
             adaptiveViewDropDown.CY5A(0);
             adaptiveViewDropDown.TYJG(OnAdaptiveViewSelected);
 
-            global::GWa.DWZ fxButton = new global::GWa.DWZ();
+            global::QuaratiaRPHelper.RPComponents.Contexts.FunctionButton fxButton = new global::QuaratiaRPHelper.RPComponents.Contexts.FunctionButton();
             fxButton.Width = 22d;
             fxButton.eYL5(22d);
             fxButton.PYL2(new global::NrVy.prKz(2d, 0d, 0d, 0d));

@@ -587,7 +587,7 @@ namespace gx4U
         public static SharpDX.DirectWrite.TextFormat EB3J(object textLayout)
         {
             var layout = (SharpDX.DirectWrite.TextLayout)textLayout;
-            var textFormat = new SharpDX.DirectWrite.TextFormat((SharpDX.DirectWrite.Factory)OxLM.RxLi.FBJz().xB4F(), layout.GetFontFamilyName(0),
+            var textFormat = new SharpDX.DirectWrite.TextFormat((SharpDX.DirectWrite.Factory)OxLM.RxLi.FBJz().Factory, layout.GetFontFamilyName(0),
                 layout.GetFontCollection(0), layout.GetFontWeight(0), layout.GetFontStyle(0),
                 layout.GetFontStretch(0), layout.GetFontSize(0));
             textFormat.SetTextAlignment(SharpDX.DirectWrite.TextAlignment.Trailing);

@@ -324,7 +324,7 @@ namespace jrE7
             var toReturn = new TextFormat(urTp.SrTM.JIIc().kIeX(), format.GIAa(), format.FontWeight, format.FontStyle, format.FontStretch, (float)fontSize);
             ApplyLineSpacing(multiplier, toReturn, fontSize / multiplier);
             toReturn.SetTextAlignment(format.HorizontalAlignment);
-            DirectXInterop.PlatformExtensions.ApplyDefaultOptions(toReturn);
+            DirectXInterop.PlatformExtensions.Ignore(toReturn);
             return toReturn;
         }
 
@@ -360,7 +360,7 @@ namespace jrE7
                     computedTextFormat.SetTrimming(DirectXInterop.PlatformExtensions.ToTrimming(data.Trimming), trimming);
                 }
             }
-            DirectXInterop.PlatformExtensions.ApplyDefaultOptions(computedTextFormat);
+            DirectXInterop.PlatformExtensions.Ignore(computedTextFormat);
             return computedTextFormat;
         }
 

@@ -196,7 +196,7 @@ namespace kxj2
 		[System.Runtime.CompilerServices.SpecialName]
 		public System.Collections.Generic.IEnumerable<string> NCnc()
 		{
-			return OxLM.RxLi.FBJz().pB47(false);
+			return OxLM.RxLi.FBJz().GetFamilyNames(false);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -210,7 +210,7 @@ namespace kxj2
 			Jr9.brh<xxAk.dxAN> fonts = new Jr9.brh<xxAk.dxAN>();
 			// Null families are skipped; each family and font is disposed after its data is copied
 			// into the result list.
-			foreach (SharpDX.DirectWrite.FontFamily family in OxLM.RxLi.FBJz().kB4o(name))
+			foreach (SharpDX.DirectWrite.FontFamily family in OxLM.RxLi.FBJz().GetFontFamilies(name))
 			{
 				if (family != null)
 				{
@@ -271,7 +271,7 @@ namespace kxj2
 
 		public bool WCnl(string family)
 		{
-			foreach (SharpDX.DirectWrite.FontFamily fontFamily in OxLM.RxLi.FBJz().kB4o(family))
+			foreach (SharpDX.DirectWrite.FontFamily fontFamily in OxLM.RxLi.FBJz().GetFontFamilies(family))
 			{
 				if (fontFamily == null)
 				{

@@ -17,14 +17,14 @@ namespace lx4J
         /// Format is a mutable class held by reference, so copying this struct shares one format
         /// until Clone is called.
         /// </summary>
-        private Lx43 format;
+        private Qx4N.TextStyle format;
         /// <summary>
         /// Only properties whose flag is set here count; values in the format for unset flags are
         /// ignored by every getter, ApplyTo, Matches and Differs.
         /// </summary>
         private DxTextProps props;
 
-        public Lx43 Format
+        public Qx4N.TextStyle Format
         {
             readonly get
             {
@@ -60,7 +60,7 @@ namespace lx4J
         {
             // Every other value of the new format is left at its default, but only the weight flag
             // is set, so those defaults are never read.
-            Lx43 Format = new Lx43();
+            Qx4N.TextStyle Format = new Qx4N.TextStyle();
             // Passing false gives an explicit Normal weight rather than leaving weight unset, so
             // Bold(false) still overrides an inherited bold.
             Format.FontWeight = (val ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal);
@@ -74,7 +74,7 @@ namespace lx4J
         /// <returns>The formatting to apply.</returns>
         public static Ax4k Italic(bool val = true)
         {
-            Lx43 Format = new Lx43();
+            Qx4N.TextStyle Format = new Qx4N.TextStyle();
             // As with Bold, false sets Normal with the flag on, so it clears italic rather than
             // leaving it alone.
             Format.FontStyle = (val ? SharpDX.DirectWrite.FontStyle.Italic : SharpDX.DirectWrite.FontStyle.Normal);
@@ -88,7 +88,7 @@ namespace lx4J
         /// <returns>The formatting to apply.</returns>
         public static Ax4k Underline(bool val = true)
         {
-            Lx43 Format = new Lx43();
+            Qx4N.TextStyle Format = new Qx4N.TextStyle();
             // False is stored with the underline flag set, so Underline(false) removes underlining
             // when applied.
             Format.uBIU(val);
@@ -109,7 +109,7 @@ namespace lx4J
         /// <summary>
         /// Lets a (format, props) tuple stand for a style, which Clone uses.
         /// </summary>
-        public static implicit operator Ax4k((Lx43 Format, DxTextProps Props) tuple)
+        public static implicit operator Ax4k((Qx4N.TextStyle Format, DxTextProps Props) tuple)
         {
             return new Ax4k(tuple.Format, tuple.Props);
         }
@@ -117,7 +117,7 @@ namespace lx4J
         /// <summary>
         /// Gives out the shared format, not a copy, so changes made through it affect this style.
         /// </summary>
-        public void Deconstruct(out Lx43 Format, out DxTextProps Props)
+        public void Deconstruct(out Qx4N.TextStyle Format, out DxTextProps Props)
         {
             Format = this.Format;
             Props = this.Props;
@@ -390,7 +390,7 @@ namespace lx4J
         /// Copies every value this style specifies into the given format.
         /// </summary>
         /// <param name="Format">The format to fill in</param>
-        public void ApplyTo(Lx43 Format)
+        public void ApplyTo(Qx4N.TextStyle Format)
         {
             // Only flagged values are written; every other value of the target keeps what it had.
             // Steps are independent, so their order does not matter.
@@ -460,7 +460,7 @@ namespace lx4J
         /// </summary>
         /// <param name="Format">The format object to check against</param>
         /// <returns>Whether or not the format object holds the values specified here.</returns>
-        public bool Matches(Lx43 Format)
+        public bool Matches(Qx4N.TextStyle Format)
         {
             if (Ix4V.dx4P.qBIu(this.Props) && this.Format.UBI7() != Format.UBI7())
             {

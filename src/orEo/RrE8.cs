@@ -341,7 +341,7 @@ namespace orEo
 			TextLayout source = (TextLayout)textLayout;
 			TextFormat result = new TextFormat((SharpDX.DirectWrite.Factory)urTp.SrTM.GetInstance().GetDirectWriteFactory(), source.GetFontFamilyName(0), source.GetFontCollection(0), source.GetFontWeight(0), source.GetFontStyle(0), source.GetFontStretch(0), source.GetFontSize(0));
 			result.TextAlignment = SharpDX.DirectWrite.TextAlignment.Trailing;
-			DirectXInterop.PlatformExtensions.ApplyDefaultOptions(result);
+			DirectXInterop.PlatformExtensions.Ignore(result);
 			return result;
 		}
 

@@ -146,7 +146,7 @@ namespace sxLR
 			{
 				return false;
 			}
-			HxDq.WxD7.BJa6(out bool enabled);
+			Prototyping.Native.DwmNative.IsCompositionEnabled(out bool enabled);
 			return enabled;
 		}
 
@@ -287,7 +287,7 @@ namespace sxLR
 					margins.HJaA = 1;
 					margins.jJaj = 1;
 					margins.HJaL = 1;
-					HxDq.WxD7.QJar(base.Handle, ref margins);
+					Prototyping.Native.DwmNative.ExtendFrameIntoClientArea(base.Handle, ref margins);
 				}
 			}
 			else if (msg == WmDpiChanged)
@@ -318,7 +318,7 @@ namespace sxLR
 			nint iconType = m.WParam;
 			// A positive wParam asks for the small or the small2 icon and is answered from
 			// WindowIcon; ICON_BIG (0) falls through to the default handling.
-			if (iconType.ToInt64() > 0L)
+			if ((long)iconType > 0L)
 			{
 				Icon? icon = WindowIcon;
 				// A zero result tells Windows the window has no icon of this type.

@@ -576,11 +576,11 @@ namespace txLv
 			// the constructor without one.
 			if (!solid)
 			{
-				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().zBuW(), strokeStyleProperties, dashes);
+				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().vIIS(), strokeStyleProperties, dashes);
 			}
 			else
 			{
-				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().zBuW(), strokeStyleProperties);
+				return new SharpDX.Direct2D1.StrokeStyle(OxLM.RxLi.TBJr().vIIS(), strokeStyleProperties);
 			}
 		}
 
@@ -1117,7 +1117,7 @@ namespace txLv
 			{
 				// Weights outside 1 to 999 are rejected because DirectWrite font weights lie in
 				// that range.
-				return OxLM.RxLi.FBJz().DB49(source.Family, source.Style, source.Weight, source.Stretch, source.Am5q);
+				return OxLM.RxLi.FBJz().FindFont(source.Family, source.Style, source.Weight, source.Stretch, source.Am5q);
 			}
 			throw new System.Exception(string.Format("Bad weight with Font.Family: {0}, Font.FamilySecondary: {1}, Font.FallbackFamilyName: {2}, Font.FontNames: {3}", font, source.nmfu(), global::MelsaVan.StringExtensions.ToText(source.emfO()), global::MelsaVan.StringExtensions.ToText(!source.rmfa())));
 		}
@@ -1510,7 +1510,7 @@ namespace txLv
 			SharpDX.Direct2D1.RenderTarget target = (SharpDX.Direct2D1.RenderTarget)renderTarget;
 			// The state block is created from the shared factory and is disposed only after the
 			// state is restored.
-			SharpDX.Direct2D1.DrawingStateBlock block = new SharpDX.Direct2D1.DrawingStateBlock(OxLM.RxLi.TBJr().zBuW());
+			SharpDX.Direct2D1.DrawingStateBlock block = new SharpDX.Direct2D1.DrawingStateBlock(OxLM.RxLi.TBJr().vIIS());
 			target.SaveDrawingState(block);
 			// Return.
 			return new RUk.lUN(new Lg5.Ogg(() =>

@@ -145,7 +145,7 @@ namespace txLz
 			// bitmap.
 			if (deviceContext == null || fXY.SXF.op_LessThan(AppRuntime.AppHost.Options.cCnU(), new fXY.SXF(6, 2, 0, 0)))
 			{
-				this.SetWicBitmap(new SharpDX.WIC.Bitmap(OxLM.RxLi.aBuh().NBkN(), (int)size.Width, (int)size.Height, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapCreateCacheOption.CacheOnLoad));
+				this.SetWicBitmap(new SharpDX.WIC.Bitmap(OxLM.RxLi.aBuh().Factory, (int)size.Width, (int)size.Height, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapCreateCacheOption.CacheOnLoad));
 				return;
 			}
 			this.SetDeviceContext(deviceContext);
@@ -179,7 +179,7 @@ namespace txLz
 				this.SetFileSize(stream.Length);
 				// CacheOnLoad makes the decoder read the data up front rather than on demand from
 				// the stream.
-				this.decoder = new BitmapDecoder(OxLM.RxLi.aBuh().NBkN(), stream, DecodeOptions.CacheOnLoad);
+				this.decoder = new BitmapDecoder(OxLM.RxLi.aBuh().Factory, stream, DecodeOptions.CacheOnLoad);
 				using (BitmapFrameDecode frame = this.decoder.GetFrame(0))
 				{
 					frame.GetResolution(out double dpiX, out double dpiY);
@@ -242,13 +242,13 @@ namespace txLz
 				// source is only ever shrunk, never enlarged.
 				scale = Math.Min(targetSize.Width / frameSize.Width, targetSize.Height / frameSize.Height);
 				scale = Math.Min(scale, 1.0);
-				using (BitmapScaler scaler = new BitmapScaler(OxLM.RxLi.aBuh().NBkN()))
+				using (BitmapScaler scaler = new BitmapScaler(OxLM.RxLi.aBuh().Factory))
 				{
 					// Rounding up keeps at least one pixel on each side for very small scales.
 					scaler.Initialize(frame, (int)Math.Ceiling(frameSize.Width * scale), (int)Math.Ceiling(frameSize.Height * scale), SharpDX.WIC.BitmapInterpolationMode.Linear);
 					// The converter is returned outside the scaler's using block, so the caller
 					// owns it and must dispose it.
-					FormatConverter converter = new FormatConverter(OxLM.RxLi.aBuh().NBkN());
+					FormatConverter converter = new FormatConverter(OxLM.RxLi.aBuh().Factory);
 					converter.Initialize(scaler, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapDitherType.None, null, 0.0, BitmapPaletteType.Custom);
 					return converter;
 				}
@@ -361,7 +361,7 @@ namespace txLz
 
 		public Bitmap bBag(DeviceContext ctx, gxqi.Qxqy rect)
 		{
-			using (BitmapClipper clipper = new BitmapClipper(OxLM.RxLi.aBuh().NBkN()))
+			using (BitmapClipper clipper = new BitmapClipper(OxLM.RxLi.aBuh().Factory))
 			{
 				BitmapSource bitmapSource;
 				double scale;
@@ -383,7 +383,7 @@ namespace txLz
 					// so partial pixels at the edges are included.
 					RawBox sourceRectangle = new RawBox((int)Math.Floor(x), (int)Math.Floor(y), (int)Math.Ceiling(width), (int)Math.Ceiling(height));
 					clipper.Initialize(bitmapSource, sourceRectangle);
-					using (FormatConverter formatConverter = new FormatConverter(OxLM.RxLi.aBuh().NBkN()))
+					using (FormatConverter formatConverter = new FormatConverter(OxLM.RxLi.aBuh().Factory))
 					{
 						formatConverter.Initialize(clipper, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapDitherType.None, null, 0.0, BitmapPaletteType.Custom);
 						return Bitmap.FromWicBitmap(ctx, formatConverter);
@@ -405,10 +405,10 @@ namespace txLz
 			double scale;
 			using (this.OpenSource(out bitmapSource, out scale))
 			{
-				using (BitmapFlipRotator bitmapFlipRotator = new BitmapFlipRotator(OxLM.RxLi.aBuh().NBkN()))
+				using (BitmapFlipRotator bitmapFlipRotator = new BitmapFlipRotator(OxLM.RxLi.aBuh().Factory))
 				{
 					bitmapFlipRotator.Initialize(bitmapSource, options);
-					using (FormatConverter formatConverter = new FormatConverter(OxLM.RxLi.aBuh().NBkN()))
+					using (FormatConverter formatConverter = new FormatConverter(OxLM.RxLi.aBuh().Factory))
 					{
 						formatConverter.Initialize(bitmapFlipRotator, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapDitherType.None, null, 0.0, BitmapPaletteType.Custom);
 						return Bitmap.FromWicBitmap(ctx, formatConverter);
@@ -562,7 +562,7 @@ namespace txLz
 			}
 			if (this.GetWicBitmap() != null)
 			{
-				using (BitmapEncoder bitmapEncoder = new BitmapEncoder(OxLM.RxLi.aBuh().NBkN(), txLv.FxL2.kBx1(format, true), stream))
+				using (BitmapEncoder bitmapEncoder = new BitmapEncoder(OxLM.RxLi.aBuh().Factory, txLv.FxL2.kBx1(format, true), stream))
 				{
 					using (BitmapFrameEncode bitmapFrameEncode = new BitmapFrameEncode(bitmapEncoder))
 					{
@@ -584,7 +584,7 @@ namespace txLz
 			{
 				using (BitmapSource bitmapSource = this.CreateScaledSource(out _, null))
 				{
-					using (BitmapEncoder bitmapEncoder = new BitmapEncoder(OxLM.RxLi.aBuh().NBkN(), txLv.FxL2.kBx1(format, true), stream))
+					using (BitmapEncoder bitmapEncoder = new BitmapEncoder(OxLM.RxLi.aBuh().Factory, txLv.FxL2.kBx1(format, true), stream))
 					{
 						using (BitmapFrameEncode bitmapFrameEncode = new BitmapFrameEncode(bitmapEncoder))
 						{
@@ -603,7 +603,7 @@ namespace txLz
 			}
 			// The remaining case encodes the GPU render bitmap, which only exists after gBaQ has
 			// opened a drawing session.
-			using (ImagingFactory2 imagingFactory = OxLM.RxLi.aBuh().NBkN().QueryInterface<ImagingFactory2>())
+			using (ImagingFactory2 imagingFactory = OxLM.RxLi.aBuh().Factory.QueryInterface<ImagingFactory2>())
 			{
 				using (SharpDX.Direct2D1.Device device = this.YBaG().Device)
 				{
@@ -655,7 +655,7 @@ namespace txLz
 			renderTargetProperties.PixelFormat = new SharpDX.Direct2D1.PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied);
 			// The fallback path draws directly into the WIC bitmap, so it needs the CPU surface
 			// made by the size or bitmap constructors.
-			using (WicRenderTarget wicRenderTarget = new WicRenderTarget(OxLM.RxLi.TBJr().zBuW(), this.GetWicBitmap(), renderTargetProperties))
+			using (WicRenderTarget wicRenderTarget = new WicRenderTarget(OxLM.RxLi.TBJr().vIIS(), this.GetWicBitmap(), renderTargetProperties))
 			{
 				DeviceContext context = wicRenderTarget.QueryInterface<DeviceContext>();
 				context.BeginDraw();

@@ -644,7 +644,7 @@ namespace uxLV
             int index = _screenshotCounter++;
             var bitmap = (SharpDX.Direct2D1.Bitmap) image;
             using (var stream = File.Create(string.Format(fileNameFormat, index)))
-            using (var factory = OxLM.RxLi.aBuh().NBkN().QueryInterface<SharpDX.WIC.ImagingFactory2>())
+            using (var factory = OxLM.RxLi.aBuh().Factory.QueryInterface<SharpDX.WIC.ImagingFactory2>())
             using (var encoder = new SharpDX.WIC.BitmapEncoder(factory, txLv.FxL2.kBx1(Quaratia.Platform.AxImageFormat.Png, true)))
             {
                 encoder.Initialize(stream);

@@ -13,7 +13,7 @@ namespace vmE
         wWE.mWT repeaterDataGrid;
         GridDefinitions.GridDefinition caseFilterControl;
         nCs.HCP caseNameControl;
-        GWa.DWZ caseNameButton;
+        QuaratiaRPHelper.RPComponents.Contexts.FunctionButton caseNameButton;
         LOj.XOw removeOtherFiltersControl;
         cwp.AwM filterTypeSection;
         oWl.uWj filterTypeConditionRadioList;
@@ -87,7 +87,7 @@ namespace vmE
             this.caseNameControl.nqCh(Sf7.Kf5.G2J9);
             this.caseNameControl.uq8N(CaseNameControlChanged);
 
-            this.caseNameButton = new GWa.DWZ();
+            this.caseNameButton = new QuaratiaRPHelper.RPComponents.Contexts.FunctionButton();
             this.caseNameButton.eYmH(CaseNameButtonClicked);
 
             eCr.MCy caseNameLabel = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

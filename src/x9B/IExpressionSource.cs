@@ -8,7 +8,7 @@ namespace x9B
     /// </summary>
     public interface IExpressionSource
     {
-        IEnumerable<j27> GetIdentifiers();
-        j27 GetExpression();
+        IEnumerable<j27> cCYH();
+        j27 eCYb();
     }
 }

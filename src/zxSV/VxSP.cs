@@ -10,7 +10,7 @@ namespace zxSV
         /// </summary>
         public static bool iJvc(ref zxSj.SxSC messageData)
         {
-            return HxDq.WxD7.nJap(messageData.mJvy, (uint)messageData.kJvT, messageData.GJv0, messageData.wJvv, out messageData.qJvs);
+            return Prototyping.Native.DwmNative.DefWindowProc(messageData.mJvy, (uint)messageData.kJvT, messageData.GJv0, messageData.wJvv, out messageData.qJvs);
         }
         public static void hJvN(int result = 0)
         {

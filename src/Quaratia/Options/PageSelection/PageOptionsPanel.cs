@@ -1,5 +1,7 @@
 using System;
 using Quaratia.Localization;
+using Thickness = global::Quaratia.RectD;
+using Element = global::GnV.JnP;
 
 namespace Quaratia.Options.PageSelection {
 /// <summary>
@@ -48,14 +50,14 @@ public class PageOptionsPanel:
     firstText.SetWidth(120d);
     firstTextBox=firstText;
     firstTextBox.AddTextChanged(new EventHandler(OnFirstTextChanged));
-    Layout.AlignmentBox firstTextHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    Layout.AlignmentBox firstTextHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     firstTextHolder.VerticalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
     firstTextHolder.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
-    firstTextHolder.SetMargin(new Layout.Thickness(20d,0d,0d,0d));
+    firstTextHolder.SetMargin(new Thickness(20d,0d,0d,0d));
     firstTextHolder.Content=firstTextBox;
     Controls.HeaderLabel secondHeader=new Controls.HeaderLabel("");
     secondHeader.Text=Localizer.Translate(StringTable.Get(151190));
-    secondHeader.SetMargin(new Layout.Thickness(0d,Theming.Metrics.HeaderTopMargin,0d,0d));
+    secondHeader.SetMargin(new Thickness(0d,Theming.Metrics.HeaderTopMargin,0d,0d));
     Controls.CheckBox secondBox=new Controls.CheckBox("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
     secondBox.Text=Localizer.Translate(StringTable.Get(151222));
     secondOption=secondBox;
@@ -69,10 +71,10 @@ public class PageOptionsPanel:
     secondText.SetWidth(120d);
     secondTextBox=secondText;
     secondTextBox.AddTextChanged(new EventHandler(OnSecondTextChanged));
-    Layout.AlignmentBox secondTextHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    Layout.AlignmentBox secondTextHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     secondTextHolder.VerticalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
     secondTextHolder.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
-    secondTextHolder.SetMargin(new Layout.Thickness(20d,0d,0d,0d));
+    secondTextHolder.SetMargin(new Thickness(20d,0d,0d,0d));
     secondTextHolder.Content=secondTextBox;
     Controls.CheckBox secondDetailBox=new Controls.CheckBox("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
     secondDetailBox.SetControlSize(Quaratia.Platform.ControlSize.Small);
@@ -81,7 +83,7 @@ public class PageOptionsPanel:
     secondDetailOption.AddCheckedChanged(new EventHandler(OnSecondDetailOptionChanged));
     Controls.HeaderLabel thirdHeader=new Controls.HeaderLabel("");
     thirdHeader.Text=Localizer.Translate(StringTable.Get(151442));
-    thirdHeader.SetMargin(new Layout.Thickness(0d,Theming.Metrics.HeaderTopMargin,0d,0d));
+    thirdHeader.SetMargin(new Thickness(0d,Theming.Metrics.HeaderTopMargin,0d,0d));
     Controls.CheckBox thirdBox=new Controls.CheckBox("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
     thirdBox.Text=Localizer.Translate(StringTable.Get(151490));
     thirdOption=thirdBox;
@@ -90,7 +92,7 @@ public class PageOptionsPanel:
     fourthBox.Text=Localizer.Translate(StringTable.Get(151590));
     fourthOption=fourthBox;
     fourthOption.AddCheckedChanged(new EventHandler(OnFourthOptionChanged));
-    mainOptionsStack.AddChildren(new Layout.Element[]{firstTextOption,firstTextHolder,secondHeader,secondOption,secondTextOption,secondTextHolder,secondDetailOption,thirdHeader,thirdOption,fourthOption});
+    mainOptionsStack.AddChildren(new Element[]{firstTextOption,firstTextHolder,secondHeader,secondOption,secondTextOption,secondTextHolder,secondDetailOption,thirdHeader,thirdOption,fourthOption});
     Controls.CheckBox allPagesBox=new Controls.CheckBox("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
     allPagesBox.Text=Localizer.Translate(StringTable.Get(151682));
     allPagesOption=allPagesBox;
@@ -106,10 +108,10 @@ public class PageOptionsPanel:
     Layout.Border treeBorder=new Layout.Border();
     treeBorder.Content=pageTree;
     treeBorder.SetBorderColor(Theming.Colors.BorderColor);
-    Layout.AlignmentBox treeHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    Layout.AlignmentBox treeHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     treeHolder.VerticalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
     treeHolder.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
-    treeHolder.Padding=new Layout.Thickness(10d,0d,0d,0d);
+    treeHolder.Padding=new Thickness(10d,0d,0d,0d);
     treeHolder.Content=treeBorder;
     Controls.CheckBox extraBox=new Controls.CheckBox("",Quaratia.Platform.ControlSize.Regular,true,false,false,true);
     extraBox.SetControlSize(Quaratia.Platform.ControlSize.Small);
@@ -126,12 +128,12 @@ public class PageOptionsPanel:
     extraSecondBox.Text=Localizer.Translate(StringTable.Get(151884));
     extraSecondOption=extraSecondBox;
     extraSecondOption.AddCheckedChanged(new EventHandler(OnExtraSecondOptionChanged));
-    extras.AddChildren(new Layout.Element[]{extraOption,extraFirstOption,extraSecondOption});
-    root.AddChildren(new Layout.Element[]{header,mainOption,mainOptionsStack,allPagesOption,treeHolder,extras});
-    Layout.AlignmentBox outer=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    extras.AddChildren(new Element[]{extraOption,extraFirstOption,extraSecondOption});
+    root.AddChildren(new Element[]{header,mainOption,mainOptionsStack,allPagesOption,treeHolder,extras});
+    Layout.AlignmentBox outer=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     outer.VerticalAlignment=Quaratia.Platform.LayoutAlignment.FitCenter;
     outer.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fill;
-    outer.Padding=Theming.Metrics.PanelPadding+new Layout.Thickness(-5d,0d,0d,0d);
+    outer.Padding=Theming.Metrics.PanelPadding+new Thickness(-5d,0d,0d,0d);
     outer.Content=root;
     Content=outer;
   }

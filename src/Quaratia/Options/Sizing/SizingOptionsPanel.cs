@@ -1,5 +1,7 @@
 using System;
 using Quaratia.Localization;
+using Thickness = global::Quaratia.RectD;
+using Element = global::GnV.JnP;
 
 namespace Quaratia.Options.Sizing {
 /// <summary>
@@ -41,8 +43,8 @@ public class SizingOptionsPanel:
     numberBox.Width=30d;
     percentBox=numberBox;
     percentBox.AddValueChanged(new EventHandler(OnPercentChanged));
-    percentRow.AddChildren(new Layout.Element[]{percentLabel,percentBox});
-    optionsRow.AddChildren(new Layout.Element[]{fixedOption,percentOption,percentRow});
+    percentRow.AddChildren(new Element[]{percentLabel,percentBox});
+    optionsRow.AddChildren(new Element[]{fixedOption,percentOption,percentRow});
     modeGroup.SetContent(optionsRow,true);
     Controls.Label previewLabel=new Controls.Label("",null,Quaratia.Platform.AxStringAlignment.Near,Quaratia.Platform.AxStringAlignment.Center,Quaratia.Platform.ControlSize.Regular,true);
     previewLabel.Text=Localizer.Translate(StringTable.Get(150856));
@@ -51,15 +53,15 @@ public class SizingOptionsPanel:
     sizingPreview.SetHeight(100d);
     sizingPreview.SetShowBorder(true);
     preview=sizingPreview;
-    Layout.AlignmentBox previewHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    Layout.AlignmentBox previewHolder=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     previewHolder.VerticalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
     previewHolder.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fit;
     previewHolder.Content=preview;
-    rootStack.AddChildren(new Layout.Element[]{header,modeGroup,previewLabel,previewHolder});
-    Layout.AlignmentBox outer=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Layout.Thickness));
+    rootStack.AddChildren(new Element[]{header,modeGroup,previewLabel,previewHolder});
+    Layout.AlignmentBox outer=new Layout.AlignmentBox(Quaratia.Platform.LayoutAlignment.Stretch,Quaratia.Platform.LayoutAlignment.Stretch,default(Thickness));
     outer.VerticalAlignment=Quaratia.Platform.LayoutAlignment.FitCenter;
     outer.HorizontalAlignment=Quaratia.Platform.LayoutAlignment.Fill;
-    outer.Padding=Theming.Metrics.PanelPadding+new Layout.Thickness(-5d,0d,0d,0d);
+    outer.Padding=Theming.Metrics.PanelPadding+new Thickness(-5d,0d,0d,0d);
     outer.Content=rootStack;
     Content=outer;
   }

@@ -5,7 +5,11 @@ using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
 using ClickEventArgs = global::C20.a2t;
-using StackPanel = global::Quaratia.Platform.StackPanel;
+using StackPanel = QuaratiaRP.Ui.StackPanel;
+using GridPanel = QuaratiaRP.Ui.GridPanel;
+using UiControl = GnV.JnP;
+using ClosingEventArgs = h2J.VariableEventArgs;
+using Thickness = global::Quaratia.RectD;
 
 namespace QuaratiaRP.Views.Dialogs
 {

@@ -4,6 +4,12 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
+using GridPanel = QuaratiaRP.Ui.GridPanel;
+using UiControl = GnV.JnP;
+using PickerData = VJc.ProjectDocument;
+using DialogInput = k4n.n4f;
+using DialogOutput = KZs.PersistentPropertyAttribute;
+using ItemClickedEventArgs = k2n.VariableEventArgs<GnV.JnP>;
 
 namespace QuaratiaRP.Views.Dialogs
 {
@@ -50,20 +56,20 @@ namespace QuaratiaRP.Views.Dialogs
             _itemList.Focus();
         }
 
-        private void OnItemClicked(object sender, ItemEventArgs<UiControl> e)
+        private void OnItemClicked(object sender, ItemClickedEventArgs e)
         {
             // Marks the click consumed so the list does not handle it further.
             e.Handled = true;
             // Shown names may carry padding and a one-character suffix, which must be stripped to
             // match the dictionary keys.
-            string name = ((TextLabel)e.Item).Text.Trim();
+            string name = ((TextLabel)e.Value).Text.Trim();
             if (name.EndsWith(EncodedStrings.Get(162)))
             {
                 name = name.Substring(0, name.Length - 1);
             }
             // Throws if the cleaned name has no entry in the name map.
             SelectedId = _idsByName[name];
-            GetHostDialog().Close();
+            GetHostDialog().BhXx();
         }
     }
 }

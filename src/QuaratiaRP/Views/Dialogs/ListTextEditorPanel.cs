@@ -5,7 +5,10 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
-using StackPanel = global::Quaratia.Platform.StackPanel;
+using StackPanel = QuaratiaRP.Ui.StackPanel;
+using GridPanel = QuaratiaRP.Ui.GridPanel;
+using UiControl = GnV.JnP;
+using ClosingEventArgs = h2J.VariableEventArgs;
 
 namespace QuaratiaRP.Views.Dialogs
 {

@@ -3,7 +3,8 @@ using Quaratia.Platform;
 using QuaratiaRP.Ui;
 using Quaratia.Localization;
 using V0H;
-using StackPanel = global::Quaratia.Platform.StackPanel;
+using StackPanel = QuaratiaRP.Ui.StackPanel;
+using UiControl = GnV.JnP;
 
 namespace QuaratiaRP.Views.Dialogs
 {

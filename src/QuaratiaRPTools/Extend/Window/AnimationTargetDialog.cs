@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Expressions;
 using cwp;
 using Quaratia;
-using GWa;
+using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
 using iej;
 using Mk7;
 using nCs;

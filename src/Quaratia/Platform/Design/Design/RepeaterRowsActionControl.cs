@@ -25,7 +25,7 @@ namespace Quaratia.Platform.Design.Design
         private nCs.HCP rowsTextbox;
         private GridDefinitions.GridDefinition rulePanel;
         private nCs.HCP ruleTextbox;
-        private GWa.DWZ ruleButton;
+        private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton ruleButton;
         private OR9.TRR valuesTable;
         private cwp.AwM columnRows;
         private eCr.MCy addColumnLink;
@@ -96,7 +96,7 @@ namespace Quaratia.Platform.Design.Design
             ruleTextbox = rMT.uMv.mGkT();
             ruleTextbox.uq8N(new EventHandler(OnRuleTextChanged));
 
-            ruleButton = new GWa.DWZ();
+            ruleButton = new QuaratiaRPHelper.RPComponents.Contexts.FunctionButton();
             ruleButton.eYmH(new EventHandler<P57.H55>(OnRuleButtonClick));
 
             eCr.MCy ruleHint = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -408,7 +408,7 @@ namespace Quaratia.Platform.Design.Design
             private readonly GridDefinitions.GridDefinition valueGrid;
             private GridDefinitions.GridDefinition textEditor;
             private nCs.HCP valueTextbox;
-            private GWa.DWZ expressionButton;
+            private QuaratiaRPHelper.RPComponents.Contexts.FunctionButton expressionButton;
             private cwp.AwM imageEditor;
             private pCw.ECW imagePicker;
             private readonly RepeaterRowsActionControl owner;
