@@ -345,7 +345,7 @@ namespace Lx4f
                 }
                 else
                 {
-                    if (value.qBIu() && style.UBI7() != reference.UBI7())
+                    if (value.qBIu() && style.GetFontFamily() != reference.GetFontFamily())
                     {
                         value = value.vBIO();
                     }
@@ -375,11 +375,11 @@ namespace Lx4f
                     {
                         value = value.sBIP();
                     }
-                    if (value.HBIq() && style.wBIn() != reference.wBIn())
+                    if (value.HBIq() && style.GetUnderline() != reference.GetUnderline())
                     {
                         value = value.GBIk();
                     }
-                    if (value.HBI4() && style.RBI6() != reference.RBI6())
+                    if (value.HBI4() && style.GetStrikethrough() != reference.GetStrikethrough())
                     {
                         value = value.ABI3();
                     }

@@ -272,7 +272,7 @@ namespace PM6
 
             internal bool ffu(YJv.oJ2 obj)
             {
-                return cxTT.QxTG.EWbU(obj.Capabilities, propName);
+                return cxTT.QxTG.SupportsGradient(obj.Capabilities, propName);
             }
         }
 

@@ -993,7 +993,7 @@ namespace PropertyPanels {
 			/// </summary>
 			public override void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities) {
 				ModelProp = (yxda.Cxdq<T>) prop;
-				ts8x(prop != null && cxTT.QxTG.aWbr(capabilities, prop.Name, null));
+				ts8x(prop != null && cxTT.QxTG.SupportsProperty(capabilities, prop.Name, null));
 			}
 
 			protected override dxd7.PropertyValue EvaluatedProp {
@@ -1576,8 +1576,8 @@ namespace PropertyPanels {
 				base.SetFromProp(prop, capabilities);
 				if (prop == null)
 					return;
-				ColorControl.OU1(cxTT.QxTG.EWbU(capabilities, prop.Name));
-				ColorControl.EUG(cxTT.QxTG.oWbY(capabilities, prop.Name));
+				ColorControl.OU1(cxTT.QxTG.SupportsGradient(capabilities, prop.Name));
+				ColorControl.EUG(cxTT.QxTG.SupportsAlpha(capabilities, prop.Name));
 			}
 
 			protected override GxQJ.NxQk Value {

@@ -913,7 +913,7 @@ namespace Y2a
             }
 
             // Clears horizontal alignment.
-            if (cxTT.QxTG.LWbp(a))
+            if (cxTT.QxTG.AllHorizontalAlign(a))
             {
                 b[Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT] = null;
             }

@@ -340,7 +340,7 @@ namespace gL8
             {
                 // Properties whose name fails the capability check for this element are ignored
                 // entirely.
-                if (property == null || !cxTT.QxTG.aWbr(capabilities, property.Name, null)) return;
+                if (property == null || !cxTT.QxTG.SupportsProperty(capabilities, property.Name, null)) return;
                 if (!property.Overridden && OhSY(property.Name, false, -1) == null) return;
                 GetOrAddEditor(property.Name)?.wCSb(property, capabilities);
             }

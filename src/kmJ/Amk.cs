@@ -115,7 +115,7 @@ namespace kmJ
                 case IxStyleState.Custom3:
                 case IxStyleState.Custom4:
                 case IxStyleState.Custom5:
-                    return QxTG.PWDh(capabilities);
+                    return QxTG.CustomStyleStates(capabilities);
 
                 default:
                     return false;

@@ -91,7 +91,7 @@ namespace lx4J
             Qx4N.TextStyle Format = new Qx4N.TextStyle();
             // False is stored with the underline flag set, so Underline(false) removes underlining
             // when applied.
-            Format.uBIU(val);
+            Format.SetUnderline(val);
             return new Ax4k(Format, DxTextProps.HasUnderline);
         }
 
@@ -103,7 +103,7 @@ namespace lx4J
         {
             // Only the format is copied; Props is a value and is taken as is. Without the copy,
             // changing the clone's format would change this style too.
-            return (Ax4k)(this.Format.rBIb(), this.Props);
+            return (Ax4k)(this.Format.Clone(), this.Props);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace lx4J
             {
                 if (Ix4V.dx4P.qBIu(this.Props))
                 {
-                    return this.Format.UBI7();
+                    return this.Format.GetFontFamily();
                 }
                 return null;
             }
@@ -290,7 +290,7 @@ namespace lx4J
             get
             {
                 bool? result;
-                result = ((!Ix4V.dx4P.HBIq(this.Props)) ? default(bool?) : new bool?(this.Format.wBIn()));
+                result = ((!Ix4V.dx4P.HBIq(this.Props)) ? default(bool?) : new bool?(this.Format.GetUnderline()));
                 return result;
             }
         }
@@ -303,7 +303,7 @@ namespace lx4J
             get
             {
                 bool? result;
-                result = ((!Ix4V.dx4P.HBI4(this.Props)) ? default(bool?) : new bool?(this.Format.RBI6()));
+                result = ((!Ix4V.dx4P.HBI4(this.Props)) ? default(bool?) : new bool?(this.Format.GetStrikethrough()));
                 return result;
             }
         }
@@ -396,7 +396,7 @@ namespace lx4J
             // Steps are independent, so their order does not matter.
             if (Ix4V.dx4P.qBIu(this.Props))
             {
-                Format.VBIo(this.Format.UBI7());
+                Format.SetFontFamily(this.Format.GetFontFamily());
             }
             if (Ix4V.dx4P.FontSize(this.Props))
             {
@@ -426,11 +426,11 @@ namespace lx4J
             {
                 // Underline and strikethrough go through methods rather than setters, but follow
                 // the same rule.
-                Format.uBIU(this.Format.wBIn());
+                Format.SetUnderline(this.Format.GetUnderline());
             }
             if (Ix4V.dx4P.HBI4(this.Props))
             {
-                Format.hBIr(this.Format.RBI6());
+                Format.SetStrikethrough(this.Format.GetStrikethrough());
             }
             if (Ix4V.dx4P.CharacterSpacing(this.Props))
             {
@@ -462,7 +462,7 @@ namespace lx4J
         /// <returns>Whether or not the format object holds the values specified here.</returns>
         public bool Matches(Qx4N.TextStyle Format)
         {
-            if (Ix4V.dx4P.qBIu(this.Props) && this.Format.UBI7() != Format.UBI7())
+            if (Ix4V.dx4P.qBIu(this.Props) && this.Format.GetFontFamily() != Format.GetFontFamily())
             {
                 return false;
             }
@@ -494,11 +494,11 @@ namespace lx4J
             {
                 return false;
             }
-            if (Ix4V.dx4P.HBIq(this.Props) && this.Format.wBIn() != Format.wBIn())
+            if (Ix4V.dx4P.HBIq(this.Props) && this.Format.GetUnderline() != Format.GetUnderline())
             {
                 return false;
             }
-            if (Ix4V.dx4P.HBI4(this.Props) && this.Format.RBI6() != Format.RBI6())
+            if (Ix4V.dx4P.HBI4(this.Props) && this.Format.GetStrikethrough() != Format.GetStrikethrough())
             {
                 return false;
             }
@@ -536,7 +536,7 @@ namespace lx4J
             // Each check is true if other sets a value that differs from this format, or that this
             // style does not set at all. An equal value stored in this format still counts as a
             // change when this style's flag is clear.
-            if (Ix4V.dx4P.qBIu(other.Props) && (this.Format.UBI7() != other.Format.UBI7() || !Ix4V.dx4P.qBIu(this.Props)))
+            if (Ix4V.dx4P.qBIu(other.Props) && (this.Format.GetFontFamily() != other.Format.GetFontFamily() || !Ix4V.dx4P.qBIu(this.Props)))
             {
                 return true;
             }
@@ -565,11 +565,11 @@ namespace lx4J
             {
                 return true;
             }
-            if (Ix4V.dx4P.HBIq(other.Props) && (this.Format.wBIn() != other.Format.wBIn() || !Ix4V.dx4P.HBIq(this.Props)))
+            if (Ix4V.dx4P.HBIq(other.Props) && (this.Format.GetUnderline() != other.Format.GetUnderline() || !Ix4V.dx4P.HBIq(this.Props)))
             {
                 return true;
             }
-            if (Ix4V.dx4P.HBI4(other.Props) && (this.Format.RBI6() != other.Format.RBI6() || !Ix4V.dx4P.HBI4(this.Props)))
+            if (Ix4V.dx4P.HBI4(other.Props) && (this.Format.GetStrikethrough() != other.Format.GetStrikethrough() || !Ix4V.dx4P.HBI4(this.Props)))
             {
                 return true;
             }

@@ -168,7 +168,7 @@ namespace nxxY
     {
       // A property the capabilities do not cover skips the search and reads the last style in the
       // list, falling back to the default style.
-      if (!QxTG.aWbr(this.Capabilities, name, null))
+      if (!QxTG.SupportsProperty(this.Capabilities, name, null))
       {
         PropertyValue lastValue = ((jxx6) Wgh.zgc.Last<TStyle>((IList<TStyle>) this))[name];
         if ((object) lastValue != null)

@@ -141,7 +141,7 @@ namespace yxda
             }
         }
 
-        public override bool NCyX(Capabilities capabilities) => cxTT.QxTG.aWbr(capabilities, this.Name, (object) this.Value);
+        public override bool NCyX(Capabilities capabilities) => cxTT.QxTG.SupportsProperty(capabilities, this.Name, (object) this.Value);
 
         public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.ToText(this.Overridden), (object) uUy.ToText(!this.Indeterminate));
     }

@@ -1,4 +1,4 @@
-namespace Quaratia.UI.Styles
+namespace cxTT
 {
     using Quaratia.Constants;
     using Quaratia.Platform.Controls;
@@ -10,11 +10,11 @@ namespace Quaratia.UI.Styles
     /// and fill values. Most helpers test one flag, and HasFlag returns true only when every bit of
     /// that flag is set.
     /// </summary>
-    public static class CapabilitiesExtensions
+    public static class QxTG
     {
         public static bool SupportsStyleState(this Capabilities a, IxStyleState b)
         {
-            return kmJ.Amk.rsLX(b, a);
+            return kmJ.Amk.IsSupported(b, a);
         }
 
         /// <summary>

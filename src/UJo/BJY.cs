@@ -1,0 +1,6 @@
+namespace UJo
+{
+    public class BJY
+    {
+    }
+}
