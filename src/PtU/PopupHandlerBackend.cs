@@ -260,7 +260,7 @@ namespace PtU
 			PngChunkPLTE paletteChunk = new PngChunkPLTE(imageInfo);
 			paletteChunk.SetNentries(palette.Count);
 			PngChunkSRGB srgbChunk = new PngChunkSRGB(imageInfo);
-			srgbChunk.SetIntent(0);
+			srgbChunk.Intent = 0;
 			PngChunkTRNS transparencyChunk = new PngChunkTRNS(imageInfo);
 			int[] alphas = new int[palette.Count];
 			for (int colorIndex = 0; colorIndex < palette.Count; colorIndex++)
@@ -272,8 +272,8 @@ namespace PtU
 			transparencyChunk.SetPalletteAlpha(alphas);
 			// PLTE and tRNS are marked priority so they are written before the image data as PNG
 			// requires.
-			transparencyChunk.SetPriority(true);
-			paletteChunk.SetPriority(true);
+			transparencyChunk.Priority = true;
+			paletteChunk.Priority = true;
 			pngWriter.GetChunksList().Queue(paletteChunk);
 			pngWriter.GetChunksList().Queue(transparencyChunk);
 			pngWriter.GetChunksList().Queue(srgbChunk);

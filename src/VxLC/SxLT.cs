@@ -115,7 +115,11 @@ namespace VxLC
             }
         }
 
-        protected override bool ShowWithoutActivation => true;
+        /// <summary>
+        /// The popup takes focus on show only when its container asks for it (asxj, the flag the
+        /// container is made with); otherwise it opens without activating.
+        /// </summary>
+        protected override bool ShowWithoutActivation => !ContainerInfo.asxj();
 
         public void AddWindow(GnV.JnP window)
         {

@@ -386,7 +386,7 @@ namespace ixjn
                 info.aWXn(dialog.FilterIndex);
                 var c = new h2J.VariableEventArgs(false);
                 info.AWAm(c);
-                args.Cancel = c.Svgh();
+                args.Cancel = c.Value;
             };
             var result = (AxDialogResult)dialog.ShowDialog();
             dialog.Dispose();

@@ -424,6 +424,56 @@ namespace x2q
             sb.Append(Text);
         }
 
+        /// <summary>
+        /// Steps the size one grid step up or down (in pixels, then back to points), kept within
+        /// the font size limits, so repeated steps stop there.
+        /// </summary>
+        public void CvqK(bool toBigger)
+        {
+            Size = toBigger ? Math.Min(NextLargerSize(Size), norratra.HtN.CvnY) : Math.Max(NextSmallerSize(Size), norratra.HtN.mvnU);
+        }
+
+        /// <summary>
+        /// One step is added before flooring to the step, so an off-grid size lands on the next
+        /// grid point above it, never past it.
+        /// </summary>
+        private static double NextLargerSize(double points)
+        {
+            double pixels = Shared.Numerics.NumberExtensions.PointsToPixels(points);
+            double step = SizeStep(pixels);
+            return Shared.Numerics.NumberExtensions.PixelsToPoints(Shared.Numerics.NumberExtensions.FloorToMultiple(pixels + step, step));
+        }
+
+        /// <summary>
+        /// A size on the grid drops a full step; an off-grid size only drops to the grid point
+        /// below it.
+        /// </summary>
+        private static double NextSmallerSize(double points)
+        {
+            double pixels = Shared.Numerics.NumberExtensions.PointsToPixels(points);
+            double step = SizeStep(pixels);
+            double result = Shared.Numerics.NumberExtensions.FloorToMultiple(pixels, step);
+            if (result == pixels)
+            {
+                result -= step;
+            }
+            return Shared.Numerics.NumberExtensions.PixelsToPoints(result);
+        }
+
+        /// <summary>Steps are 1 below 14 px, 2 below 32 px and 4 from 32 px up.</summary>
+        private static double SizeStep(double pixels)
+        {
+            if (pixels < 14.0)
+            {
+                return 1.0;
+            }
+            if (pixels < 32.0)
+            {
+                return 2.0;
+            }
+            return 4.0;
+        }
+
         /// <summary>Drops the first chars characters; throws if chars exceeds Length.</summary>
         public override void CCiV(int chars)
         {

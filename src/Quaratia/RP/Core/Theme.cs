@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Icons.Shared;
-using Quaratia.Icons.Shared.Color;
+using ThemeColor = global::XrKJ.WrKo;
 using Quaratia.RP.Core;
-using Quaratia.RP.Core.Shared.Utils;
-using Quaratia.RP.Core.Style.Properties;
 using StringUtils = global::MelsaVan.StringExtensions;
+using Quaratia.RP.Core.Style.Properties;
 
 namespace Quaratia.RP.Core
 {
@@ -206,11 +205,11 @@ namespace Quaratia.RP.Core
 
         public ThemeColor SelectionColor => ThemeColor.Selection;
 
-        public ThemeColor SecondarySelectionColor => ThemeColor.SecondarySelection;
+        public ThemeColor SecondarySelectionColor => ThemeColor.knfX();
 
-        public ThemeColor WarningColor => ThemeColor.Warning;
+        public ThemeColor WarningColor => ThemeColor.BnTp();
 
-        public ThemeColor SuccessColor => ThemeColor.Success;
+        public ThemeColor SuccessColor => ThemeColor.Rnfp();
 
         public ThemeColor EmphasisColor => StrongContrastUiColor;
 
@@ -234,17 +233,17 @@ namespace Quaratia.RP.Core
 
         public ThemeColor NodeTextEditingColor => MediumTextColor;
 
-        public ThemeColor InfoColor => ThemeColor.Info;
+        public ThemeColor InfoColor => ThemeColor.unfx();
 
         public ThemeColor FloatingButtonBorderColor => PrimaryTextColor;
 
-        public ThemeColor FloatingButtonTextColor => ThemeColor.DarkText;
+        public ThemeColor FloatingButtonTextColor => ThemeColor.Hnf8();
 
         public ThemeColor FloatingPanelBackgroundColor => SecondaryBackgroundColor;
 
         public ThemeColor FloatingToolboxHeaderColor => PrimaryBorderColor;
 
-        public ThemeColor PrimaryButtonColor => ThemeColor.PrimaryButton;
+        public ThemeColor PrimaryButtonColor => ThemeColor.RnfP();
 
         public ThemeColor PrimaryButtonForegroundColor => PrimaryButtonTextColor;
 
@@ -257,13 +256,13 @@ namespace Quaratia.RP.Core
 
         public ThemeColor PrimaryButtonPressedColor => Darken(PrimaryButtonColor);
 
-        public ThemeColor DangerButtonColor => ThemeColor.Danger;
+        public ThemeColor DangerButtonColor => ThemeColor.qnTz();
 
         public ThemeColor DangerButtonPressedColor => Darken(DangerButtonColor);
 
         public ThemeColor AccentButtonColor => PrimaryUiAccentColor;
 
-        public ThemeColor PrimaryButtonTextColor => ThemeColor.White;
+        public ThemeColor PrimaryButtonTextColor => ThemeColor.White();
 
         public ThemeColor AccentButtonDisabledTextColor => Fade(PrimaryButtonTextColor);
 
@@ -294,9 +293,9 @@ namespace Quaratia.RP.Core
 
         public ThemeColor ToggleOnColor => ThemeColor.FromArgb(4279940418u);
 
-        public ThemeColor ToggleOffColor => ThemeColor.MediumGray;
+        public ThemeColor ToggleOffColor => ThemeColor.NnTn();
 
-        public ThemeColor ToggleKnobColor => ThemeColor.LightGray;
+        public ThemeColor ToggleKnobColor => ThemeColor.InTI();
 
         public ThemeColor TextBoxLinkMouseOverColor => StrongContrastUiColor;
 
@@ -319,13 +318,13 @@ namespace Quaratia.RP.Core
 
         public ThemeColor SliderDisabledColor => Fade(SliderColor);
 
-        public ThemeColor RichTextBoxBackgroundColor => ThemeColor.White;
+        public ThemeColor RichTextBoxBackgroundColor => ThemeColor.White();
 
         public ThemeColor RichTextBoxHintColor => TextBoxHintColor;
 
-        public ThemeColor TooltipTextColor => ThemeColor.White;
+        public ThemeColor TooltipTextColor => ThemeColor.White();
 
-        public ThemeColor TooltipBackgroundColor => ThemeColor.LightGray;
+        public ThemeColor TooltipBackgroundColor => ThemeColor.InTI();
 
         public ThemeColor CoachMarkTextColor => PrimaryTextColor;
 
@@ -342,7 +341,7 @@ namespace Quaratia.RP.Core
 
         public ThemeColor OverlayTextColor => MediumUiColor;
 
-        public ThemeColor ValidColor => ThemeColor.Success;
+        public ThemeColor ValidColor => ThemeColor.Rnfp();
 
         /// <summary>
         /// Black at alpha 50, the same for every theme.
@@ -360,15 +359,15 @@ namespace Quaratia.RP.Core
         /// </summary>
         public ThemeColor SelectionFillColor => SelectionFillBaseColor.WithAlpha(50);
 
-        public ThemeColor GuideColor => ThemeColor.Guide;
+        public ThemeColor GuideColor => ThemeColor.JnfS();
 
         public ThemeColor SnapGuideColor => PrimaryUiAccentColor;
 
-        public ThemeColor ExtBackColor => ThemeColor.Ext;
+        public ThemeColor ExtBackColor => ThemeColor.xnTq();
 
-        public ThemeColor ExtTextColor => ThemeColor.White;
+        public ThemeColor ExtTextColor => ThemeColor.White();
 
-        public ThemeColor ComponentColor => ThemeColor.Component;
+        public ThemeColor ComponentColor => ThemeColor.inTy();
 
         public ThemeColor ComponentLightColor => ThemeColor.FromArgb(4291277048u);
 
@@ -377,21 +376,21 @@ namespace Quaratia.RP.Core
         /// <summary>
         /// Mixes the component colour with white, passing 0.2 as the blend amount.
         /// </summary>
-        public ThemeColor ComponentFadedColor => ComponentColor.Blend(ThemeColor.White, 0.2);
+        public ThemeColor ComponentFadedColor => ComponentColor.unQJ(ThemeColor.White(), 0.2);
 
         public ThemeColor ComponentBorderColor => ComponentColor;
 
         public ThemeColor DynamicPanelColor => ThemeColor.FromArgb(4291414473u);
 
-        public ThemeColor RepeaterColor => ThemeColor.Repeater;
+        public ThemeColor RepeaterColor => ThemeColor.LnfV();
 
         /// <summary>
         /// Mixes the repeater colour with black, passing 0.25 as the amount. This is stronger than
         /// the 0.1 used by Darken.
         /// </summary>
-        public ThemeColor RepeaterDarkColor => RepeaterColor.Blend(ShadeBaseColor, 0.25);
+        public ThemeColor RepeaterDarkColor => RepeaterColor.unQJ(ShadeBaseColor, 0.25);
 
-        public ThemeColor PanelExtBackColor => ThemeColor.Ext.WithAlpha(185);
+        public ThemeColor PanelExtBackColor => ThemeColor.xnTq().WithAlpha(185);
 
         public ThemeColor PanelBackColor => PanelUIColor;
 
@@ -399,15 +398,15 @@ namespace Quaratia.RP.Core
 
         public ThemeColor PanelSelectionColor => ThemeColor.Selection;
 
-        public ThemeColor SliceTextColor => ThemeColor.White;
+        public ThemeColor SliceTextColor => ThemeColor.White();
 
-        public ThemeColor SliceBorderColor => ThemeColor.MediumGray;
+        public ThemeColor SliceBorderColor => ThemeColor.NnTn();
 
-        public ThemeColor SliceColor => ThemeColor.Slice;
+        public ThemeColor SliceColor => ThemeColor.ynT4();
 
         public ThemeColor SliceFillColor => SliceColor.WithAlpha(128);
 
-        public ThemeColor SliceExtBackColor => ThemeColor.SliceExt;
+        public ThemeColor SliceExtBackColor => ThemeColor.rnfw();
 
         public ThemeColor HotspotBorderColor => SelectionColor;
 
@@ -417,17 +416,17 @@ namespace Quaratia.RP.Core
 
         public ThemeColor NoticeColor => ThemeColor.FromArgb(4288404479u);
 
-        public ThemeColor ExtHighlightColor => ThemeColor.Ext;
+        public ThemeColor ExtHighlightColor => ThemeColor.xnTq();
 
         public ThemeColor ValidationWarningColor => WarningColor;
 
-        public ThemeColor ValidationErrorColor => ThemeColor.Error;
+        public ThemeColor ValidationErrorColor => ThemeColor.OnTb();
 
         public ThemeColor ValidationNeutralColor => ThemeColor.FromArgb(4284732736u);
 
-        public ThemeColor ValidationInfoColor => ThemeColor.Note;
+        public ThemeColor ValidationInfoColor => ThemeColor.qnL4();
 
-        public ThemeColor ArchivedTextColor => ThemeColor.Archived;
+        public ThemeColor ArchivedTextColor => ThemeColor.GnKQ();
 
         public ThemeColor DataGridRowNumberTextColor => DataGridTextColor;
 
@@ -450,7 +449,7 @@ namespace Quaratia.RP.Core
 
         public ThemeColor CanvasGridColor => SoftContrastUiColor;
 
-        public ThemeColor FootnoteTextColor => ThemeColor.DefaultText;
+        public ThemeColor FootnoteTextColor => ThemeColor.BnTe();
 
         public ThemeColor FootnoteBackgroundColor => ThemeColor.FromArgb(4294961975u);
 
@@ -481,34 +480,34 @@ namespace Quaratia.RP.Core
 
         public ThemeColor WelcomeScreenTileShadowColor => ThemeColor.FromArgb(2854969952u);
 
-        public ThemeColor DefaultTextColor => ThemeColor.DefaultText;
+        public ThemeColor DefaultTextColor => ThemeColor.BnTe();
 
-        public ThemeColor DefaultTextBoxActiveBackgroundColor => ThemeColor.White;
+        public ThemeColor DefaultTextBoxActiveBackgroundColor => ThemeColor.White();
 
-        protected ThemeColor BaseTextColor => ThemeColor.DefaultText;
+        protected ThemeColor BaseTextColor => ThemeColor.BnTe();
 
-        protected ThemeColor BaseBackgroundColor => ThemeColor.LightGray;
+        protected ThemeColor BaseBackgroundColor => ThemeColor.InTI();
 
         /// <summary>
-        /// Same value as ThemeColor.Transparent. GetThemeColor returns it for unknown names.
+        /// Transparent white, ThemeColor.znLg(). GetThemeColor returns it for unknown names.
         /// </summary>
-        public ThemeColor TRANSPARENT_COLOR => ThemeColor.Transparent;
+        public ThemeColor TRANSPARENT_COLOR => ThemeColor.znLg();
 
-        private ThemeColor DefaultUnsetColor => ThemeColor.Unset;
+        private ThemeColor DefaultUnsetColor => ThemeColor.NnLO();
 
-        public ThemeColor ArchivedStyleColor => ThemeColor.Archived;
+        public ThemeColor ArchivedStyleColor => ThemeColor.GnKQ();
 
-        public ThemeColor TourPopUpHeader => ThemeColor.TourHeader;
+        public ThemeColor TourPopUpHeader => ThemeColor.InTu();
 
-        public ThemeColor TourPopUpHeaderTextColor => ThemeColor.White;
+        public ThemeColor TourPopUpHeaderTextColor => ThemeColor.White();
 
         public ThemeColor TourPopUpBodyColor => ThemeColor.FromArgb(4293980657u);
 
-        public ThemeColor TourPopUpTextColor => ThemeColor.DarkText;
+        public ThemeColor TourPopUpTextColor => ThemeColor.Hnf8();
 
-        public ThemeColor TourPopUpPrevTextColor => ThemeColor.TourPrevText;
+        public ThemeColor TourPopUpPrevTextColor => ThemeColor.anTG();
 
-        public ThemeColor UnsetColor => ThemeColor.Unset;
+        public ThemeColor UnsetColor => ThemeColor.NnLO();
 
         /// <summary>
         /// Static, so Darken, ShadowColor and CheckMarkColor use black in every theme.
@@ -538,9 +537,9 @@ namespace Quaratia.RP.Core
             get
             {
                 var replacements = new ColorMap<ThemeColor, ThemeColor>();
-                replacements.Add(ThemeColor.LightGray, ThemeColor.IconLight);
-                replacements.Add(ThemeColor.MediumGray, ThemeColor.IconLight);
-                replacements.Add(ThemeColor.DefaultText, ThemeColor.IconLight);
+                replacements.Add(ThemeColor.InTI(), ThemeColor.onTk());
+                replacements.Add(ThemeColor.NnTn(), ThemeColor.onTk());
+                replacements.Add(ThemeColor.BnTe(), ThemeColor.onTk());
                 return replacements;
             }
         }
@@ -561,7 +560,7 @@ namespace Quaratia.RP.Core
         /// </summary>
         public ThemeColor Darken(ThemeColor c)
         {
-            return c.Blend(ShadeBaseColor, DarkenAmount);
+            return c.unQJ(ShadeBaseColor, DarkenAmount);
         }
 
         /// <summary>
@@ -570,7 +569,7 @@ namespace Quaratia.RP.Core
         /// </summary>
         public ThemeColor Fade(ThemeColor c)
         {
-            return c.Blend(FadeTargetColor, FadeAmount);
+            return c.unQJ(FadeTargetColor, FadeAmount);
         }
 
         /// <summary>
@@ -583,7 +582,7 @@ namespace Quaratia.RP.Core
             // A null, empty or blank name gives Transparent without touching either dictionary.
             if (StringUtils.IsBlank(colorName))
             {
-                return ThemeColor.Transparent;
+                return ThemeColor.znLg();
             }
 
             ThemeColor color;
@@ -643,12 +642,12 @@ namespace Quaratia.RP.Core
         {
             // With forceContrast set, an unset background goes on to the IsDark test instead of
             // falling back to the active theme.
-            if (!forceContrast && backgroundColor.IsUnset())
+            if (!forceContrast && backgroundColor.InZG())
             {
                 return ThemePool.ActiveTheme.IconStrokeColor;
             }
 
-            if (backgroundColor.IsDark())
+            if (backgroundColor.RnZI())
             {
                 return ThemePool.Current.DarkTheme.IconStrokeColor;
             }
@@ -661,12 +660,12 @@ namespace Quaratia.RP.Core
         /// </summary>
         public static ThemeColor GetIconFillColor(ThemeColor backgroundColor, bool forceContrast)
         {
-            if (!forceContrast && backgroundColor.IsUnset())
+            if (!forceContrast && backgroundColor.InZG())
             {
                 return ThemePool.ActiveTheme.IconFillColor;
             }
 
-            if (backgroundColor.IsDark())
+            if (backgroundColor.RnZI())
             {
                 return ThemePool.Current.DarkTheme.IconFillColor;
             }

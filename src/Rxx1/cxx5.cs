@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+
+namespace Rxx1
+{
+    /// <summary>
+    /// A page style (build C; build A's OOzw.gOzE): the page settings of a page style sheet, with a
+    /// shared default style.
+    /// </summary>
+    public class cxx5 : XxxR.jxx6
+    {
+        /// <summary>The settings a page style carries.</summary>
+        public static readonly List<PName> Lm4D = new List<PName>
+        {
+            PName.BASE_STYLE, PName.PAGE_ALIGNMENT, PName.FILL, PName.IMAGE, PName.IMAGE_ALIGNMENT,
+            PName.IMAGE_REPEAT, PName.FAVICON, PName.SKETCH_FACTOR, PName.COLOR_STYLE, PName.FONT_NAME,
+            PName.BORDER_WIDTH, PName.BORDER_VISIBILITY, PName.BORDER_FILL, PName.CORNER_RADIUS,
+            PName.CORNER_VISIBILITY, PName.OUTER_SHADOW, PName.SIZE,
+        };
+
+        /// <summary>
+        /// The default style. Its name id is build A's (419164) moved as the full style's default
+        /// name (A 419034, C 408214).
+        /// </summary>
+        public static readonly cxx5 Um4E = new cxx5(null, wxDc.FxDB.bJku(408344), true);
+
+        public cxx5(gzw.qzn owner, string name, bool isDefault = false)
+            : base(owner, name, isDefault)
+        {
+        }
+
+        /// <summary>A stored style being loaded: its id is the stored one.</summary>
+        public cxx5(gzw.qzn owner, Guid id)
+            : base(owner, id)
+        {
+            Id = id;
+        }
+
+        public override string TypeName
+        {
+            // The id is build A's (309124) moved as the full style's type name (A 307674, C 299942).
+            get { return wxDc.FxDB.bJku(301392); }
+        }
+
+        public override XxxR.jxx6 DefaultStyle
+        {
+            get { return Um4E; }
+        }
+
+        /// <summary>
+        /// Only a default style gets its settings here, each at its default value; page styles
+        /// leave out the capability of bit 20 as build A's do.
+        /// </summary>
+        public override void uCMR()
+        {
+            Capabilities &= (Quaratia.Platform.Controls.Capabilities)(-1048577L);
+            if (!omBQ)
+            {
+                return;
+            }
+            foreach (PName name in Lm4D)
+            {
+                if (hmB3.ContainsKey(name))
+                {
+                    CmW5(dxd7.PropertyValue.Create(name, oCyN(name), wxDc.FxDB.bJku(407902) + Name));
+                }
+            }
+        }
+            /// <summary>
+        /// Styles are equal only when both are null, or both have the same Id, as many settings and
+        /// every setting matching its counterpart.
+        /// </summary>
+        public static bool Lm49(cxx5 first, cxx5 second)
+        {
+            if (first == null || second == null)
+            {
+                return (object)first == second;
+            }
+            if (first.Id != second.Id)
+            {
+                return false;
+            }
+            int count = 0;
+            foreach (dxd7.PropertyValue prop in first.Props)
+            {
+                count++;
+                if (!prop.Matches(second[prop.Name]))
+                {
+                    return false;
+                }
+            }
+            foreach (dxd7.PropertyValue prop in second.Props)
+            {
+                count--;
+            }
+            return count == 0;
+        }
+    }
+}
