@@ -10,6 +10,7 @@ namespace Mrn8
     public partial class Xrna : drVX
     {
 		public override WrKo Color { get; set; }
+		public Xrna(WrKo color) { Color = color; }
 		public override bool rFQH() { return Color.XnZj(); }
 		public override bool IsTransparent { get { return Color.InZG(); } }
 		public override bool TFQX() { return Color.BnZq(); }

@@ -10,22 +10,22 @@ namespace OBh
     public class dBc
     {
         private readonly StringBuilder _builder;
-        public int? ViewIndex;
+        public int? g0Nd;
         /// <summary>
         /// Starts out null; appending a tab to null yields a single tab, so the first OpenTag still
         /// indents correctly.
         /// </summary>
         private string _indent;
 
-        public StringBuilder Builder => _builder;
+        public StringBuilder B0N7() => _builder;
 
         /// <summary>
         /// Every GroupName that must be unique per adaptive view goes through this, so the same
         /// widget written for several views gets distinct names.
         /// </summary>
-        public string ScopedName(string name) => ApplySuffix(name, ViewIndex);
+        public string S0cY(string name) => N0c6(name, g0Nd);
 
-        public static string ApplySuffix(object name, int? suffix)
+        public static string N0c6(object name, int? suffix)
         {
             // With no view index the name passes through unchanged, so single-view output keeps
             // the plain names.
@@ -53,7 +53,7 @@ namespace OBh
         /// </summary>
         private void Outdent() => _indent = _indent.Remove(_indent.Length - "\t".Length);
 
-        public void WriteRepeater(
+        public void k0cr(
           string name
           , string itemName
           , string foreColor
@@ -70,7 +70,7 @@ namespace OBh
         {
             OpenTag("repeater");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             WriteAttribute("ItemName", itemName);
 
@@ -128,7 +128,7 @@ namespace OBh
             CloseEmptyTag();
         }
 
-        public void WriteDynamicPanel(
+        public void I0cp(
           string name
           , string diagram
           , string objectName = null
@@ -141,7 +141,7 @@ namespace OBh
         {
             OpenTag("dynamicPanel");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             if (!string.IsNullOrEmpty(objectName))
             {
@@ -178,12 +178,12 @@ namespace OBh
             // The diagram text follows the start tag on the same line; non-breaking space entities
             // are turned into numeric form so the output does not rely on a named entity being
             // defined.
-            Builder.Append(VB9.SBE.F0N2(diagram, true).Replace("&nbsp;", "&#160;"));
+            B0N7().Append(VB9.SBE.F0N2(diagram, true).Replace("&nbsp;", "&#160;"));
 
             CloseTag("dynamicPanel", true);
         }
 
-        public void WriteStateGroup(
+        public void D0cX(
           string name
           , IEnumerable<Bxsc.sxsB> states
           , string objectName
@@ -195,7 +195,7 @@ namespace OBh
           )
         {
             OpenTag("stateGroup");
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
             // -1 means no default state, so the attribute is omitted rather than written as -1.
             if (defaultIndex != -1)
             {
@@ -244,11 +244,11 @@ namespace OBh
             }
             WriteAttribute("ForeColor", VB9.SBE.P0NV(content));
             CloseStartTag(true);
-            Builder.Append(VB9.SBE.F0N2(content, true));
+            B0N7().Append(VB9.SBE.F0N2(content, true));
             CloseTag("state", true);
         }
 
-        public void WriteInlineFrame(
+        public void E0cj(
           string name
           , string url
           , bool isWindow
@@ -259,7 +259,7 @@ namespace OBh
         {
             OpenTag("inlineFrame");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             if (writeName)
             {
@@ -274,13 +274,13 @@ namespace OBh
             // Scroll bar values outside these three cases write no Target attribute.
             switch (scrollBars)
             {
-                case FrameScrollBars.Always:
+                case FrameScrollBars.Scroll:
                     WriteAttribute("Target", "[[Window.Target]]");
                     break;
-                case FrameScrollBars.Never:
+                case FrameScrollBars.Hidden:
                     WriteAttribute("Target", "[[Target.Target]]");
                     break;
-                case FrameScrollBars.Vertical:
+                case FrameScrollBars.Auto:
                     WriteAttribute("Target", "[[Frame.Target]]");
                     break;
             }
@@ -295,13 +295,13 @@ namespace OBh
 
             if (!string.IsNullOrEmpty(content))
             {
-                Builder.Append(content);
+                B0N7().Append(content);
             }
 
             CloseTag("inlineFrame", true);
         }
 
-        public void WriteTreeNode(
+        public void d0cL(
           string name
           , string objectName
           , string borderColor
@@ -309,7 +309,7 @@ namespace OBh
          )
         {
             OpenTag("treeNodeObject");
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
             WriteAttribute("Name", objectName);
             if (!string.IsNullOrEmpty(borderColor))
             {
@@ -323,7 +323,7 @@ namespace OBh
             CloseStartTag();
         }
 
-        public void BeginTreeNodeObject(
+        public void p0cz(
           string name
           , string objectName
           , string borderColor = null
@@ -336,7 +336,7 @@ namespace OBh
         {
             OpenTag("treeNodeObject");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             WriteAttribute("Name", objectName);
 
@@ -371,7 +371,7 @@ namespace OBh
                     WriteAttribute("IsRoot", " [[Adaptive.View]]");
                 }
             }
-            else if (ViewIndex.HasValue)
+            else if (g0Nd.HasValue)
             {
                 if (attributes != null
                     && attributes.ContainsKey("IsRoot"))
@@ -396,7 +396,7 @@ namespace OBh
             }
 
             // An empty node is closed at once and leaves the indent balanced; otherwise the caller
-            // must call EndTreeNodeObject.
+            // must call h0Nw.
             if (isEmpty)
             {
                 CloseStartTag(true);
@@ -407,21 +407,21 @@ namespace OBh
         }
 
         /// <summary>
-        /// Pairs with a non-empty BeginTreeNodeObject; calling it after an empty one unbalances the
+        /// Pairs with a non-empty p0cz; calling it after an empty one unbalances the
         /// indent.
         /// </summary>
-        public void EndTreeNodeObject()
+        public void h0Nw()
         {
             CloseTag("treeNodeObject");
         }
 
-        public void WritePausedTreeNode(
+        public void l0Nt(
           string name
           )
         {
             OpenTag("treeNodeObject");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             WriteAttribute("IsRoot", " [[Panel.Paused]]");
 
@@ -430,7 +430,7 @@ namespace OBh
             CloseTag("treeNodeObject", true);
         }
 
-        public void WriteTreeNodeTemplate(
+        public void l0Nh(
           string name
           , string objectName
           , string borderColor
@@ -441,7 +441,7 @@ namespace OBh
         {
             OpenTag("treeNodeTemplate");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             if (!string.IsNullOrEmpty(key))
             {
@@ -470,7 +470,7 @@ namespace OBh
             CloseStartTag(true);
         }
 
-        public void BeginPropagate(
+        public void J0NM(
           string name
           )
         {
@@ -480,14 +480,14 @@ namespace OBh
             // view-scoped name.
             WriteAttribute("GroupName", name + "-node");
 
-            WriteAttribute("referenceDiagramObject", ScopedName(name));
+            WriteAttribute("referenceDiagramObject", S0cY(name));
 
             WriteAttribute("IsRoot", "Target Diagram");
 
             CloseStartTag();
         }
 
-        public void EndPropagate()
+        public void y0Ny()
         {
             CloseTag("propagate");
         }
@@ -503,7 +503,7 @@ namespace OBh
             CloseEmptyTag();
         }
 
-        public void BeginInertGroup(
+        public void C0N0(
           string name
           , string itemName
           , string borderColor = null
@@ -529,12 +529,12 @@ namespace OBh
             CloseStartTag();
         }
 
-        public void EndInertGroup()
+        public void E0Nv()
         {
             CloseTag("inertGroup");
         }
 
-        public void WritePanelDefinition(
+        public void D0Ns(
           string name
           , string width
           , string inputFieldWidth
@@ -543,7 +543,7 @@ namespace OBh
         {
             OpenTag("panelDefinition");
 
-            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("GroupName", S0cY(name));
 
             WriteAttribute("Name", objectName);
 
@@ -557,24 +557,24 @@ namespace OBh
             CloseEmptyTag();
         }
 
-        public void WriteLine(
+        public void t0Nm(
           string text
           )
         {
-            Builder.Append(_indent + text);
+            B0N7().Append(_indent + text);
             NewLine();
         }
 
         public void WriteLoadingComment()
         {
-            Builder.Append("<!--loading data file-->").AppendLine();
+            B0N7().Append("<!--loading data file-->").AppendLine();
         }
 
         /// <summary>
-        /// Opens two nested elements; EndStatesList closes only the inner one, and EndStateButton
+        /// Opens two nested elements; e0NJ closes only the inner one, and D0NO
         /// closes the outer stateContent as well.
         /// </summary>
-        public void BeginStatesList(bool withFocusableItem = false)
+        public void M0NB(bool withFocusableItem = false)
         {
             OpenTag("stateContent");
             if (withFocusableItem)
@@ -586,7 +586,7 @@ namespace OBh
             CloseStartTag();
         }
 
-        public void EndStatesList()
+        public void e0NJ()
         {
             CloseTag("stateslist");
         }
@@ -603,16 +603,16 @@ namespace OBh
             CloseTag("inertGroup");
         }
 
-        public void BeginStateButton()
+        public void A0N4()
         {
             OpenTag("statebutton");
             CloseStartTag();
         }
 
         /// <summary>
-        /// Closes stateContent too, so it must come after EndStatesList for the nesting to match.
+        /// Closes stateContent too, so it must come after e0NJ for the nesting to match.
         /// </summary>
-        public void EndStateButton()
+        public void D0NO()
         {
             CloseTag("statebutton");
             CloseTag("stateContent");
@@ -637,11 +637,11 @@ namespace OBh
         {
             OpenTag("overridableHtml");
             CloseStartTag(true);
-            Builder.Append(html);
+            B0N7().Append(html);
             CloseTag("overridableHtml", true);
         }
 
-        public void WriteStyledText(
+        public void b0Na(
           string key
          )
         {
@@ -724,12 +724,12 @@ namespace OBh
                     CloseStartTag();
                     // Raw text is appended without encoding and with trailing whitespace removed,
                     // so the span ends on its own line before the closing tag.
-                    Builder.AppendLine("<span>" + @event.Text.TrimEnd() + "</span>");
+                    B0N7().AppendLine("<span>" + @event.Text.TrimEnd() + "</span>");
                     CloseTag("IsRoot");
                 }
                 else
                 {
-                    WriteStyledText(@event.Text);
+                    b0Na(@event.Text);
                 }
             }
         }
@@ -741,12 +741,12 @@ namespace OBh
                 OpenTag("IsRoot");
                 WriteAttribute("ItemName", "Styled_Text_54061");
                 CloseStartTag();
-                Builder.AppendLine(item);
+                B0N7().AppendLine(item);
                 CloseTag("IsRoot");
             }
         }
 
-        public void WriteElementHeader(YJv.oJ2 element, string closingTag = null)
+        public void E0N1(YJv.oJ2 element, string closingTag = null)
         {
             if (!element.IsContained)
             {
@@ -758,14 +758,14 @@ namespace OBh
                 : hVv.VV2.DT1g("Unnamed");
             // The current indent string is placed inside the id, so the id changes with nesting
             // depth.
-            Builder.AppendFormat("<li id=\"u{0}u-{1}-{2}\">", _indent, elementName, element.FriendlyTypeName);
+            B0N7().AppendFormat("<li id=\"u{0}u-{1}-{2}\">", _indent, elementName, element.FriendlyTypeName);
             if (!string.IsNullOrEmpty(closingTag))
             {
-                Builder.AppendFormat("</{0}>", closingTag);
+                B0N7().AppendFormat("</{0}>", closingTag);
             }
             else
             {
-                Builder.Append("</li>");
+                B0N7().Append("</li>");
             }
             NewLine();
         }
@@ -774,7 +774,7 @@ namespace OBh
         {
             // The format is applied to the arguments first, so braces in the arguments are not
             // reinterpreted by the outer format.
-            Builder.AppendFormat("{0}{1}", _indent, string.Format(format, args));
+            B0N7().AppendFormat("{0}{1}", _indent, string.Format(format, args));
             NewLine();
         }
 
@@ -784,7 +784,7 @@ namespace OBh
         /// </summary>
         private void OpenTag(string tagName)
         {
-            Builder.AppendFormat("{0}<{1}>", _indent, tagName);
+            B0N7().AppendFormat("{0}<{1}>", _indent, tagName);
             Indent();
         }
 
@@ -794,7 +794,7 @@ namespace OBh
         /// </summary>
         private void CloseStartTag(bool keepOnLine = false)
         {
-            Builder.Append(" />");
+            B0N7().Append(" />");
             if (!keepOnLine)
             {
                 NewLine();
@@ -807,7 +807,7 @@ namespace OBh
         /// </summary>
         private void CloseEmptyTag()
         {
-            Builder.Append("</");
+            B0N7().Append("</");
             NewLine();
             Outdent();
         }
@@ -821,25 +821,25 @@ namespace OBh
             Outdent();
             if (!inline)
             {
-                Builder.Append(_indent);
+                B0N7().Append(_indent);
             }
-            Builder.AppendFormat("</{0}>", tagName);
+            B0N7().AppendFormat("</{0}>", tagName);
             NewLine();
         }
 
         private void NewLine()
         {
-            Builder.AppendLine();
+            B0N7().AppendLine();
         }
 
         private void WriteAttribute(string parameterName, string value)
         {
-            Builder.AppendFormat(" {0}=\"{1}\"", parameterName, value);
+            B0N7().AppendFormat(" {0}=\"{1}\"", parameterName, value);
         }
 
         private void WriteFlag(string parameterName)
         {
-            Builder.AppendFormat(" {0}=\"true\"", parameterName);
+            B0N7().AppendFormat(" {0}=\"true\"", parameterName);
         }
 
         public string ExpandRepetitions(string variable, int count, string condition)
@@ -847,7 +847,7 @@ namespace OBh
             // With nothing to set and at most one repetition the buffer is returned as is.
             if (string.IsNullOrEmpty(variable) && count <= 1)
             {
-                return Builder.ToString();
+                return B0N7().ToString();
             }
 
             // The marker built for the condition is searched for in the current output and
@@ -870,7 +870,7 @@ namespace OBh
                 expanded.AppendFormat("{0}<!--_set({1}) --> <!--_eval()-->", "\t", variable);
             }
 
-            return global::MelsaVan.StringExtensions.ReplaceFirst(Builder.ToString(), marker, expanded.ToString(), 0);
+            return global::MelsaVan.StringExtensions.ReplaceFirst(B0N7().ToString(), marker, expanded.ToString(), 0);
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using PointD = global::Quaratia.Geometry.Vector2D;
 using IconButton = global::sWC.MWO;
 using S2p;
 using Theme = global::Quaratia.RP.Core.Theme;
+using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {

@@ -5,6 +5,7 @@ using Quaratia.DocumentModel.Objects;
 using PointD = global::Quaratia.Geometry.Vector2D;
 using S2p;
 using Theme = global::Quaratia.RP.Core.Theme;
+using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia
 {

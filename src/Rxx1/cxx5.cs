@@ -23,7 +23,7 @@ namespace Rxx1
         /// The default style. Its name id is build A's (419164) moved as the full style's default
         /// name (A 419034, C 408214).
         /// </summary>
-        public static readonly cxx5 Um4E = new cxx5(null, wxDc.FxDB.bJku(408344), true);
+        public static readonly cxx5 fm4j = new cxx5(null, wxDc.FxDB.bJku(408344), true);
 
         public cxx5(gzw.qzn owner, string name, bool isDefault = false)
             : base(owner, name, isDefault)
@@ -37,6 +37,17 @@ namespace Rxx1
             Id = id;
         }
 
+        /// <summary>
+        /// A page style with the given settings; the name is cast to string, so another non-null
+        /// type throws.
+        /// </summary>
+        public static cxx5 Create(IEnumerable<dxd7.PropertyValue> props, object name, gzw.qzn owner = null)
+        {
+            cxx5 pageStyle = new cxx5(owner, (string)name);
+            pageStyle.smWr(props, false, true);
+            return pageStyle;
+        }
+
         public override string TypeName
         {
             // The id is build A's (309124) moved as the full style's type name (A 307674, C 299942).
@@ -45,7 +56,7 @@ namespace Rxx1
 
         public override XxxR.jxx6 DefaultStyle
         {
-            get { return Um4E; }
+            get { return fm4j; }
         }
 
         /// <summary>

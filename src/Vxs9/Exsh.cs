@@ -4,7 +4,7 @@ namespace Vxs9
     /// An entry of a style list or combo box: the style and the name it is shown under, with the
     /// default style of the list it belongs to.
     /// </summary>
-    public class Exsh<T> where T : XxxR.jxx6
+    public class Exsh<T> : GnV.JnP where T : XxxR.jxx6
     {
         private readonly T defaultStyle;
 

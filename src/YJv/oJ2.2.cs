@@ -17,7 +17,7 @@ namespace YJv
 {
     using Dm = Quaratia.DocumentModel.Objects;
 
-    public abstract partial class oJ2 : RP.Element, IElement, IPageElement, IStateContainerElement
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         #region 相对于编辑器图的偏移
 

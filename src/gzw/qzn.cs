@@ -21,6 +21,8 @@ namespace gzw
         /// </summary>
         public qzn KmMd;
 
+        private wxsG.ixs8 document;
+
         /// <summary>
         /// A package with the given id and package id. It gets no owner, so it becomes its own.
         /// Its unique id starts as its id.
@@ -105,6 +107,18 @@ namespace gzw
         /// A sub-package belongs to the package that holds it (KmMd when set, else its owner); a
         /// top-level package is its own unless KmMd names another.
         /// </summary>
+        /// <summary>The document the package was loaded into or created for.</summary>
+        public override wxsG.ixs8 uCEn()
+        {
+            return document;
+        }
+
+        /// <summary>Binds the package to its document.</summary>
+        public void SmMg(wxsG.ixs8 value)
+        {
+            document = value;
+        }
+
         public override qzn qCEh()
         {
             if (IsSubPackage)

@@ -70,6 +70,12 @@ namespace pxsC
             return owner;
         }
 
+        /// <summary>The document the object belongs to: its owner's document.</summary>
+        public virtual wxsG.ixs8 uCEn()
+        {
+            return owner.uCEn();
+        }
+
         /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
         public virtual void LoadObjectData()
         {

@@ -4,6 +4,7 @@ using Ui.Events;
 using Quaratia.Platform;
 using System;
 using Theme = global::Quaratia.RP.Core.Theme;
+using ThemeColor = global::XrKJ.WrKo;
 
 namespace Ui.Widgets
 {

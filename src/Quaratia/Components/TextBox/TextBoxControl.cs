@@ -8,6 +8,7 @@ using Quaratia.Platform.Drawing;
 using Quaratia.Platform.Text;
 using Quaratia.Utility;
 using Theme = global::Quaratia.RP.Core.Theme;
+using ThemeColor = global::XrKJ.WrKo;
 
 namespace Quaratia.Components.TextBox
 {
