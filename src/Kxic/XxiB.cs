@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Text;
 using Quaratia.Win32Wrapper;
 
@@ -317,6 +318,23 @@ public partial class XxiB : Wxio.qxiY
     NxDD.OxDe result;
     rCdH(ref rect, out result);
     return result;
+  }
+
+  [DllImport("user32.dll")]
+  private static extern int MapWindowPoints(nint from, nint to, ref NxDD.OxDe rect, int count);
+
+  // Client to screen coordinates.
+  private void wCdd(ref NxDD.OxDe rect, out NxDD.OxDe result)
+  {
+    result = rect;
+    MapWindowPoints(VBzK(), IntPtr.Zero, ref result, 2);
+  }
+
+  // Screen to client coordinates.
+  private void rCdH(ref NxDD.OxDe rect, out NxDD.OxDe result)
+  {
+    result = rect;
+    MapWindowPoints(IntPtr.Zero, VBzK(), ref result, 2);
   }
 
   public void XBz3(bool useWorkArea = true)

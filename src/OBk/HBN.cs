@@ -785,7 +785,7 @@ namespace OBk
             Dictionary<string, string> style = NBF.s0fp(textObject.r00O(), context, false, null, false);
             // This key is kept only when the capabilities allow it. The other key is always
             // removed.
-            if (!QxTG.XWbX(capabilities))
+            if (!QxTG.AnyHorizontalAlign(capabilities))
             {
                 style.Remove(wxDc.FxDB.bJku(317434));
             }

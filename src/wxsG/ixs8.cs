@@ -8,7 +8,7 @@ namespace wxsG
     /// through uCEn() (build A holds it as uODH.DOD9). VJc.ProjectDocument is the concrete
     /// document.
     /// </summary>
-    public abstract class ixs8 : gzw.qzn
+    public abstract partial class ixs8 : gzw.qzn
     {
         private readonly DesignDocumentType documentType;
 
@@ -18,13 +18,8 @@ namespace wxsG
             SmMg(this);
         }
 
-        /// <summary>A new document of the given type and name.</summary>
-        protected ixs8(DesignDocumentType type, string name) : base(Guid.NewGuid(), Guid.NewGuid())
-        {
-            SmMg(this);
-            documentType = type;
-            Name = name;
-        }
+        /// <summary>The kind of document: a project or a widget library.</summary>
+        public DesignDocumentType sm03() => documentType;
 
         /// <summary>Documents measure their objects' sizes on the border box.</summary>
         public Quaratia.Platform.BoxModel BoxModel => Quaratia.Platform.BoxModel.BorderBox;

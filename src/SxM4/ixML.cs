@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+
+namespace SxM4
+{
+    /// <summary>
+    /// A WM_CHAR message as the window framework hands it on (build C).
+    /// </summary>
+    public struct ixML
+    {
+        internal Message m;
+
+        internal ixML(Message message)
+        {
+            m = message;
+        }
+
+        public char Key => (char) (long) m.WParam;
+
+        /// <summary>
+        /// The character code that wParam carries.
+        /// </summary>
+        public int oJtS()
+        {
+            return (int) (long) m.WParam;
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace wxsG
+{
+    /// <summary>
+    /// The document's package infos: one vzf.wzO for each package of the project, keyed by the
+    /// package id (build A keeps them the same way in uODH.DOD9).
+    /// </summary>
+    public abstract partial class ixs8
+    {
+        private readonly Dictionary<Guid, vzf.wzO> packageInfos = new Dictionary<Guid, vzf.wzO>();
+
+        /// <summary>A new document of the given type and name, with empty note field sets.</summary>
+        protected ixs8(DesignDocumentType type, string name) : base(Guid.NewGuid(), Guid.NewGuid())
+        {
+            SmMg(this);
+            documentType = type;
+            Name = name;
+            DiagramObjectAnnotationFieldSet = new wxHE.VxHh(this);
+            PageFragmentAnnotationFieldSet = new wxHE.VxHh(this);
+        }
+
+        /// <summary>The note fields of the document's widgets.</summary>
+        public wxHE.VxHh DiagramObjectAnnotationFieldSet { get; set; }
+
+        /// <summary>The note fields of the document's pages.</summary>
+        public wxHE.VxHh PageFragmentAnnotationFieldSet { get; set; }
+
+        /// <summary>
+        /// Stores a new info for the package, replacing any info held for the same id.
+        /// </summary>
+        public vzf.wzO Am0W(Guid packageId, string type, string name)
+        {
+            vzf.wzO info = new vzf.wzO(this, Guid.NewGuid());
+            info.PackageId = packageId;
+            info.Mmhd(type);
+            info.QmhF(name);
+            packageInfos[packageId] = info;
+            return info;
+        }
+
+        /// <summary>Null when the document has no package with that id.</summary>
+        public vzf.wzO Wm04(Guid packageId) => packageInfos.TryGetValue(packageId, out vzf.wzO info) ? info : null;
+
+        public IEnumerable<vzf.wzO> Dm0R() => packageInfos.Values;
+
+        /// <summary>An unknown id throws.</summary>
+        public void im0x(Guid packageId)
+        {
+            vzf.wzO info = packageInfos[packageId];
+            packageInfos.Remove(info.PackageId);
+        }
+
+        /// <summary>Replaces any info held for the same package id.</summary>
+        public void im0a(vzf.wzO info)
+        {
+            packageInfos[info.PackageId] = info;
+        }
+    }
+}
