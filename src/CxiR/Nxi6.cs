@@ -70,6 +70,13 @@ namespace CxiR
 
         private void WndProc(ref Message m)
         {
+            var raw = new zxSj.SxSC { mJvy = m.HWnd, kJvT = (User32.WM) m.Msg, GJv0 = m.WParam, wJvv = m.LParam };
+            if (Handled(h => h.LCHH(this, ref raw)))
+            {
+                m.Result = raw.qJvs;
+                return;
+            }
+
             switch ((User32.WM) m.Msg)
             {
             case User32.WM.SIZE:
@@ -166,6 +173,14 @@ namespace CxiR
                 m.Result = a.m.Result;
                 return;
             }
+            case User32.WM.DPICHANGED:
+            {
+                var a = new cxMO.KxM0(m);
+                if (!Handled(h => h.OnDpiChanged(this, ref a)))
+                    OnDpiChanged(ref a);
+                m.Result = a.m.Result;
+                return;
+            }
             case User32.WM.NCDESTROY:
                 hook.DefWndProc(ref m);
                 KBzQ(IntPtr.Zero);
@@ -225,6 +240,11 @@ namespace CxiR
         }
 
         protected internal virtual void GCdz(ref SxM4.ixML a)
+        {
+            hook.DefWndProc(ref a.m);
+        }
+
+        protected internal virtual void OnDpiChanged(ref cxMO.KxM0 a)
         {
             hook.DefWndProc(ref a.m);
         }

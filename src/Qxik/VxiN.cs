@@ -6,6 +6,11 @@ namespace Qxik
     /// </summary>
     public interface VxiN
     {
+        /// <summary>
+        /// Asked first about every message, before it is turned into a typed message.
+        /// </summary>
+        bool LCHH(CxiR.Nxi6 window, ref zxSj.SxSC message);
+
         bool ACdy(CxiR.Nxi6 window, ref ExiO.fxi0 message);
 
         bool OnPaint(CxiR.Nxi6 window, ref Pxim.bxiw message);
@@ -25,5 +30,7 @@ namespace Qxik
         bool uCdk(CxiR.Nxi6 window, ref uxM6.UxMZ message);
 
         bool GCdz(CxiR.Nxi6 window, ref SxM4.ixML message);
+
+        bool OnDpiChanged(CxiR.Nxi6 window, ref cxMO.KxM0 message);
     }
 }
