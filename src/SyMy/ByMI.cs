@@ -1,6 +1,0 @@
-namespace SyMy
-{
-    public class ByMI
-    {
-    }
-}
