@@ -69,7 +69,7 @@ namespace DxLa
 
 		protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs a)
 		{
-			Font font = sxLR.dxL6.sBBf(a.Item.Font.Size);
+			Font font = sxLR.dxL6.GetFont(a.Item.Font.Size);
 			Graphics graphics = a.Graphics;
 			// Outside a MenuStrip, text that differs from the item's own Text is taken as the
 			// shortcut string and drawn right-aligned, and the normal text path is skipped.

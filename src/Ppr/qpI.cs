@@ -225,7 +225,7 @@ namespace Ppr
             else
                 column = 2;
 
-            return sxLR.dxL6.NBJN[row][column];
+            return sxLR.dxL6.HitTestGrid[row][column];
         }
 
         protected override void WndProc(ref Message m)
@@ -366,7 +366,7 @@ namespace Ppr
 
         public void lThb(bool restoreOwner)
         {
-            if (restoreOwner && !sBJS)
+            if (restoreOwner && !isActive)
                 ownerState = jxeJ.ixek.SJRG(Content.VBzK(), out nint _, true);
             ShowDialog();
         }
@@ -453,7 +453,7 @@ namespace Ppr
             frame.Exclude(txLv.FxL2.FBRk(ContentRect));
 
             string text = Text;
-            Font font = sxLR.dxL6.sBBf(captionFontSize);
+            Font font = sxLR.dxL6.GetFont(captionFontSize);
             SizeF textSize = graphics.MeasureString(text, font);
             // The title starts 5 pixels right of the logo and is centred vertically, with a 2
             // pixel downward nudge.
@@ -467,7 +467,7 @@ namespace Ppr
             // While active and not maximized, the border uses the system colorization colour. If
             // that lookup returns nonzero, the border is blue. Inactive or maximized windows use a
             // grey that depends on the theme.
-            if (sBJS && WindowState != FormWindowState.Maximized)
+            if (isActive && WindowState != FormWindowState.Maximized)
             {
                 borderColor = Prototyping.Native.DwmNative.GetColorizationColor(out int colorization, out bool _) == 0
                     ? Color.FromArgb(colorization)

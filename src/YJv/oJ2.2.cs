@@ -12,6 +12,9 @@ using Quaratia.Design.UI;
 using Quaratia.Platform.Graphics;
 using Quaratia.Design.User.DOME;
 using Quaratia.RP;
+using Rect = gxqi.Qxqy;
+using Vector = global::Geometry.Vector2D;
+using SizeRect = nxqb.IPointQuad;
 
 namespace YJv
 {

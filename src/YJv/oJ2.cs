@@ -339,11 +339,11 @@ namespace YJv
             }
         }
 
-        private System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy> rectsById;
+        private System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy> Q0sa;
 
-        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy> rectsByKey;
+        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy> l0sg;
 
-        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>> sizingRectsByKey;
+        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>> M0sP;
 
         /// <summary>
         /// The base returns a new empty list on every read. Subclasses that own links override
@@ -379,23 +379,23 @@ namespace YJv
 
         protected double cachedMeasure;
 
-        private readonly global::Overrides.OverridableValue<bool> cachedFlagA;
+        private readonly global::Overrides.OverridableValue<bool> S0sy;
 
-        private readonly global::Overrides.OverridableValue<bool> cachedFlagB;
+        private readonly global::Overrides.OverridableValue<bool> e0sT;
 
-        private readonly global::Overrides.OverridableValue<bool> cachedFlagC;
+        private readonly global::Overrides.OverridableValue<bool> s0sJ;
 
         private rVz.qVm eventHandlersA;
 
-        private readonly global::Overrides.OverridableValue<bool> cachedFlagD;
+        private readonly global::Overrides.OverridableValue<bool> u0ss;
 
-        private System.Nullable<bool> cachedOptionalFlag;
+        private System.Nullable<bool> K0sm;
 
         private bool flagA;
 
         private bool flagB;
 
-        private readonly global::Overrides.OverridableValue<bool> cachedFlagE;
+        private readonly global::Overrides.OverridableValue<bool> n0se;
 
         private rVz.qVm eventHandlersB;
 
@@ -409,45 +409,45 @@ namespace YJv
 
         private readonly global::Overrides.OverridableValue<global::Quaratia.SizeD> cachedGeometry;
 
-        public static readonly global::Quaratia.SizeD DefaultGeometry;
+        public static readonly global::Quaratia.SizeD a0sk;
 
-        private static readonly nxAg.NxAU sharedSettings;
+        private static readonly nxAg.NxAU A0s3;
 
-        public static readonly bxAi.MxAy DescriptorA;
+        public static readonly bxAi.MxAy J0s1;
 
-        public static readonly global::Strokes.StrokePen AnchorDescriptor;
+        public static readonly global::Strokes.StrokePen H0sK;
 
-        public static readonly bxAi.MxAy DescriptorB;
+        public static readonly bxAi.MxAy c0sQ;
 
-        public static readonly bxAi.MxAy DescriptorC;
+        public static readonly bxAi.MxAy c0sG;
 
-        public static readonly bxAi.MxAy DescriptorD;
+        public static readonly bxAi.MxAy V0sE;
 
-        public static readonly bxAi.MxAy DescriptorE;
+        public static readonly bxAi.MxAy i0sI;
 
-        public static readonly bxAi.MxAy DescriptorF;
+        public static readonly bxAi.MxAy X0sl;
 
         private Quaratia.DocumentModel.Objects.Layer layer;
 
-        private Quaratia.DocumentModel.Objects.IDiagramObjectContainer container;
+        private Quaratia.DocumentModel.Objects.IDiagramObjectContainer j0sb;
 
         private rVz.qVm eventHandlersE;
 
-        private string cachedText;
+        private string G0s7;
 
-        protected static bool sharedFlag;
+        protected static bool N0sZ;
 
         private bool flagC;
 
         private bool flagD;
 
-        private readonly global::Overrides.OverridableValue<Sxxh.ixxc> cachedRenderState;
+        private readonly global::Overrides.OverridableValue<Sxxh.ixxc> e0sd;
 
         private HxxX.lxxp renderingA;
 
         private Jm8.Pma renderKey;
 
-        internal readonly System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp> renderingsById;
+        internal readonly System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp> G0sF;
 
         private System.Guid renderId;
 
@@ -471,11 +471,11 @@ namespace YJv
 
         internal bBg.PropertyTransfer serializedState;
 
-        private static readonly Quaratia.Constants.IxEventType[] eventTypesA;
+        private static readonly Quaratia.Constants.IxEventType[] N0sr;
 
-        private static readonly Quaratia.Constants.IxEventType[] eventTypesB;
+        private static readonly Quaratia.Constants.IxEventType[] G0sp;
 
-        private readonly Jr9.brh<Quaratia.Constants.IxEventType> eventTypes;
+        private readonly Jr9.brh<Quaratia.Constants.IxEventType> u0sX;
 
         private IFe.lFK attachedService;
 
@@ -483,27 +483,27 @@ namespace YJv
 
         protected oJ2(gzw.qzn document, System.Guid id) : base(document, id)
         {
-            cachedFlagA = new global::Overrides.OverridableValue<bool>(false, false);
-            cachedFlagB = new global::Overrides.OverridableValue<bool>(false, false);
-            cachedFlagC = new global::Overrides.OverridableValue<bool>(false, false);
+            S0sy = new global::Overrides.OverridableValue<bool>(false, false);
+            e0sT = new global::Overrides.OverridableValue<bool>(false, false);
+            s0sJ = new global::Overrides.OverridableValue<bool>(false, false);
             // The first constructor argument of these eU5.MUU wrappers differs: D and E start
             // true, A to C false.
-            cachedFlagD = new global::Overrides.OverridableValue<bool>(true, true);
-            cachedFlagE = new global::Overrides.OverridableValue<bool>(true, true);
+            u0ss = new global::Overrides.OverridableValue<bool>(true, true);
+            n0se = new global::Overrides.OverridableValue<bool>(true, true);
             cachedPoint = new global::Overrides.OverridableValue<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
             cachedGeometry = new global::Overrides.OverridableValue<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
             cachedMeasure = -3.702276e+07;
-            rectsById = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
-            rectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
-            sizingRectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
-            cachedRenderState = new global::Overrides.OverridableValue<Sxxh.ixxc>(null, true);
-            renderingsById = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
+            Q0sa = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
+            l0sg = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
+            M0sP = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
+            e0sd = new global::Overrides.OverridableValue<Sxxh.ixxc>(null, true);
+            G0sF = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
             renderId = Jm8.Pma.IsA0;
             styleState = new global::Overrides.OverridableValue<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
-            eventTypes = new Jr9.brh<Quaratia.Constants.IxEventType>();
+            u0sX = new Jr9.brh<Quaratia.Constants.IxEventType>();
             InteractionStyles = new fFj.WidgetStateStyleManager(this);
-            // Sets cachedFlagE again after its construction above, through the Value setter.
-            cachedFlagE.Value = true;
+            // Sets n0se again after its construction above, through the Value setter.
+            n0se.Value = true;
         }
 
         public override void Dispose()

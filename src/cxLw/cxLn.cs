@@ -114,7 +114,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
                 var window=root.Window;
                 if((object)window==null) {
                 } else {
-                    window.UBB6();
+                    window.HideToolTip();
                 }
             }
         }
@@ -215,7 +215,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         if(root==null) {
             return;
         } else {
-            root.Window.gBBY(location,c);
+            root.Window.ShowToolTip(location,c);
         }
     }
     /// <summary>

@@ -3,11 +3,19 @@ namespace tn0
     /// <summary>
     /// The host of windowless controls in build C: it shows diagrams and elements, maps points
     /// between its client area and the diagram, scrolls and starts drag and drop. cxLw.cxLn is
-    /// the implementation. Only the members the implementation overrides and the shared state are
-    /// declared so far.
+    /// the implementation. Only the members the implementation overrides, the shared state, the
+    /// frame, the controls and the content size are declared so far.
     /// </summary>
     public abstract class Vnt
     {
+        private FOr.eOI view;
+
+        private readonly System.Collections.Generic.List<GnV.JnP> controls = new System.Collections.Generic.List<GnV.JnP>();
+
+        private global::Quaratia.SizeD contentSize;
+
+        private bool scrollEnabled;
+
         /// <summary>Whether a search is running; shared by every host.</summary>
         public static bool Psfw;
 
@@ -65,5 +73,112 @@ namespace tn0
         protected abstract global::Geometry.Vector2D kCEq(global::Geometry.Vector2D a);
 
         protected abstract void ECE0(global::Geometry.Vector2D a, global::Geometry.Vector2D b);
+
+        /// <summary>
+        /// The frame that shows context menus and gets the command keys.
+        /// </summary>
+        public FOr.eOI FsVc()
+        {
+            return view;
+        }
+
+        /// <summary>
+        /// Setting the frame also passes it down to every panel among the controls.
+        /// </summary>
+        public void qsVN(FOr.eOI value)
+        {
+            view = value;
+            foreach (GnV.JnP control in Hs2M())
+            {
+                ApplyView(control);
+            }
+        }
+
+        /// <summary>
+        /// Sets the frame, as qsVN does; the popup code calls it by this name.
+        /// </summary>
+        public void InitWindowEvent(FOr.eOI value)
+        {
+            qsVN(value);
+        }
+
+        private void ApplyView(GnV.JnP control)
+        {
+            if (control is wfu.Ofq panel)
+            {
+                panel.Csiz(FsVc());
+            }
+            foreach (GnV.JnP child in control.rs7e())
+            {
+                ApplyView(child);
+            }
+        }
+
+        public void js2J(bool value)
+        {
+            scrollEnabled = value;
+        }
+
+        public System.Collections.Generic.IEnumerable<GnV.JnP> Hs2M()
+        {
+            return controls;
+        }
+
+        public void ksFn(GnV.JnP control)
+        {
+            control.Host = this;
+            controls.Add(control);
+            ApplyView(control);
+            dsF5(control, false);
+        }
+
+        /// <summary>
+        /// Invalidates the control's own area.
+        /// </summary>
+        public void dsF5(GnV.JnP control, bool immediate = false)
+        {
+            qsFe(control.asoC(), control);
+        }
+
+        /// <summary>
+        /// The bounds are in the control's coordinates and are moved into the host's before they
+        /// are invalidated. A control inside an update block also keeps the invalidation pending.
+        /// </summary>
+        public void qsFe(gxqi.Qxqy bounds, GnV.JnP control)
+        {
+            if (control.IsUpdating())
+            {
+                control.SetInvalidatePending(true);
+            }
+            HCSw(new gxqi.Qxqy(control.PointToHost(bounds.Location, true), bounds.Size));
+        }
+
+        /// <summary>
+        /// Sets the size of the scrollable content; the scroll position is then clamped to it.
+        /// </summary>
+        public void Ms2R(global::Quaratia.SizeD value)
+        {
+            if (contentSize != value)
+            {
+                contentSize = value;
+                NCGf(ClampLocation(GCG9()));
+            }
+        }
+
+        /// <summary>
+        /// Keeps the scroll position between the origin and the content size less the viewport
+        /// size; where the viewport is larger than the content, the position settles at 0.
+        /// </summary>
+        private global::Geometry.Vector2D ClampLocation(global::Geometry.Vector2D location)
+        {
+            global::Quaratia.SizeD viewport = SCGZ();
+            return new global::Geometry.Vector2D(Clamp(location.X, 0d, contentSize.Width - viewport.Width),
+                Clamp(location.Y, 0d, contentSize.Height - viewport.Height));
+        }
+
+        private static double Clamp(double value, double min, double max)
+        {
+            return System.Math.Min(System.Math.Max(value, min), System.Math.Max(min, max));
+        }
     }
 }

@@ -381,7 +381,7 @@ namespace uxLV
         {
             if (Window != null)
             {
-                return Window.gBJT();
+                return Window.Dpi;
             }
 
             var dpi = oxKq.CxK7.fJJ2(VBzK());
@@ -1191,7 +1191,7 @@ namespace uxLV
         /// </summary>
         public void cBqm(LxL0.kxLt focus)
         {
-            if (!Window.RBJW())
+            if (!Window.UserFlag)
             {
                 return;
             }

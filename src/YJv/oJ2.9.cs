@@ -1,0 +1,229 @@
+using System;
+using Quaratia.Constants;
+
+namespace YJv
+{
+    /// <summary>
+    /// Layout, state flags and naming of a diagram object. The shape of these members follows the
+    /// readable twins Quaratia.RP.Controls.Shapes.DiagramObject (layout) and
+    /// Quaratia.DocumentModel.Objects.ObjectBase (state flags).
+    /// </summary>
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
+    {
+        /// <summary>
+        /// Area invalidated since the last GetAndClearInvalidArea; grows by union.
+        /// </summary>
+        private gxqi.Qxqy l0si;
+
+        public fFj.WidgetStateStyleManager q0sS
+        {
+            get { return InteractionStyles; }
+        }
+
+        public IFe.lFK jCaS()
+        {
+            return attachedService;
+        }
+
+        /// <summary>
+        /// The resolved value of a property in the current style chain.
+        /// </summary>
+        private T StyleValue<T>(PName name)
+        {
+            return ((yxda.Cxdq<T>)r00O()[name]).Value;
+        }
+
+        private global::Geometry.Vector2D LocalLocation
+        {
+            // A contained object keeps its own location; its style chain is the container's.
+            get { return !IsContained ? StyleValue<global::Geometry.Vector2D>(PName.LOCATION) : cachedPoint.Value; }
+        }
+
+        public virtual global::Geometry.Vector2D Location
+        {
+            // Contained objects round half to even and others half away from zero, so a stored 2.5
+            // reads as 2 inside a container but 3 outside it.
+            get { return LocalLocation.Round(0, IsContained ? MidpointRounding.ToEven : MidpointRounding.AwayFromZero); }
+        }
+
+        public virtual global::Quaratia.SizeD Size
+        {
+            get { return (!IsContained ? StyleValue<global::Quaratia.SizeD>(PName.SIZE) : cachedGeometry.Value).Round(0, MidpointRounding.AwayFromZero); }
+        }
+
+        public virtual gxqi.Qxqy Rect
+        {
+            get { return new gxqi.Qxqy(Location, Size); }
+        }
+
+        public double X
+        {
+            get { return Location.X; }
+        }
+
+        public double Y
+        {
+            get { return Location.Y; }
+        }
+
+        public double Width
+        {
+            get { return Size.Width; }
+        }
+
+        public double Height
+        {
+            get { return Size.Height; }
+        }
+
+        public double Left
+        {
+            get { return X; }
+        }
+
+        public double Top
+        {
+            get { return Y; }
+        }
+
+        public double Right
+        {
+            get { return Location.X + Size.Width; }
+        }
+
+        public double Bottom
+        {
+            get { return Location.Y + Size.Height; }
+        }
+
+        public virtual double Rotation
+        {
+            get
+            {
+                // Any value other than the sentinel overrides the stored rotation, even when the
+                // object does not support rotation.
+                if (cachedMeasure != -3.702276e+07)
+                {
+                    return cachedMeasure;
+                }
+                if (!cxTT.QxTG.Rotation(Capabilities))
+                {
+                    return 0d;
+                }
+                return StyleValue<double>(PName.ROTATION);
+            }
+        }
+
+        public virtual double Opacity
+        {
+            get { return StyleValue<double>(PName.OPACITY); }
+        }
+
+        public GxQJ.NxQk Fill
+        {
+            get { return StyleValue<GxQJ.NxQk>(PName.FILL); }
+        }
+
+        public GxQJ.NxQk BorderFill
+        {
+            get { return StyleValue<GxQJ.NxQk>(PName.BORDER_FILL); }
+        }
+
+        public double BorderWidth
+        {
+            get { return StyleValue<double>(PName.BORDER_WIDTH); }
+        }
+
+        /// <summary>
+        /// Locations are relative to the parent object, so a parent at (10, 20) and a child at
+        /// (5, 5) gives (15, 25) in the diagram.
+        /// </summary>
+        public virtual global::Geometry.Vector2D LocationInDiagram
+        {
+            get
+            {
+                oJ2 parent = JCa9();
+                return parent == null ? Location : Location + parent.LocationInDiagram;
+            }
+        }
+
+        /// <summary>
+        /// The location in editor coordinates: the location in the diagram plus the diagram's
+        /// offset in the editor. Subtracting it turns an editor rect into one local to this object.
+        /// </summary>
+        public global::Geometry.Vector2D W0Tq()
+        {
+            return LocationInDiagram + OffsetToEditorDiagram(null);
+        }
+
+        public bool Disabled
+        {
+            get
+            {
+                // A contained object always reports its container's state.
+                if (IsContained)
+                {
+                    return JCa9().Disabled;
+                }
+                return S0sy.Value;
+            }
+            set
+            {
+                if (S0sy.Value == value)
+                {
+                    return;
+                }
+                S0sy.Value = value;
+                q0sS.ResetStyleCache(true);
+            }
+        }
+
+        public bool Selected
+        {
+            get { return e0sT.Value; }
+            set
+            {
+                if (e0sT.Value == value)
+                {
+                    return;
+                }
+                e0sT.Value = value;
+                q0sS.ResetStyleCache(true);
+            }
+        }
+
+        private readonly global::Overrides.OverridableValue<bool> d0s0 = new global::Overrides.OverridableValue<bool>(false, false);
+
+        public bool Error
+        {
+            get { return d0s0.Value; }
+            set
+            {
+                if (d0s0.Value == value)
+                {
+                    return;
+                }
+                d0s0.Value = value;
+                q0sS.ResetStyleCache(true);
+            }
+        }
+
+        /// <summary>
+        /// Placed is read from the style chain, where unplacing writes BoolOverride.FALSE.
+        /// </summary>
+        public bool Placed
+        {
+            get { return BoolOverrideExtensions.True(StyleValue<BoolOverride>(PName.PLACED)); }
+        }
+
+        public virtual string ActualTypeName
+        {
+            get { return TypeName; }
+        }
+
+        public virtual string FriendlyTypeName
+        {
+            get { return hmT.NmG.XsAJ(ActualTypeName); }
+        }
+    }
+}
