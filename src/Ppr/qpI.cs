@@ -114,7 +114,7 @@ namespace Ppr
             closeButtonPanel.Controls.Add(closeButton);
             Controls.Add(closeButtonPanel);
             CreateBrushes();
-            ApplyScale(UBBc());
+            ApplyScale(GetDpiScale());
         }
 
         private void OnThemeChanged(object sender, EventArgs e)
@@ -395,35 +395,37 @@ namespace Ppr
             NxDD.OxDe captionRect = default;
             captionRect.sJgT = 0;
             captionRect.VJgy = 0;
-            captionRect.Width = windowRect.Width;
-            captionRect.Height = CaptionBarHeight();
+            // The caption starts at the origin, so its right and bottom edges are its width and
+            // height.
+            captionRect.nJg0 = windowRect.Width;
+            captionRect.BJgv = CaptionBarHeight();
             oxKq.CxK7.yJmj(Handle, ref captionRect, true);
             closeButton?.Invalidate();
         }
 
         private static Color BackgroundColor()
         {
-            return Color.FromArgb(norratra.HtN.avcn().yCed().rm7e());
+            return System.Drawing.Color.FromArgb(norratra.HtN.avcn().yCed().rm7e());
         }
 
         private static Color HoverColor()
         {
-            return Color.FromArgb(norratra.HtN.avcn().qCeH().rm7e());
+            return System.Drawing.Color.FromArgb(norratra.HtN.avcn().qCeH().rm7e());
         }
 
         private static Color GlyphColor()
         {
-            return Color.FromArgb(norratra.HtN.avcn().Wvl0().rm7e());
+            return System.Drawing.Color.FromArgb(norratra.HtN.avcn().Wvl0().rm7e());
         }
 
         private static Color CaptionTextColor()
         {
-            return Color.FromArgb(norratra.HtN.avcn().qCeb().rm7e());
+            return System.Drawing.Color.FromArgb(norratra.HtN.avcn().qCeb().rm7e());
         }
 
         private static Color FrameColor()
         {
-            return Color.FromArgb(norratra.HtN.avcn().PrimaryBackgroundColor.rm7e());
+            return System.Drawing.Color.FromArgb(norratra.HtN.avcn().PrimaryBackgroundColor.rm7e());
         }
 
         private void CreateBrushes()
@@ -440,7 +442,7 @@ namespace Ppr
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (CBJK())
+            if (IsClosed)
                 return;
 
             Graphics graphics = e.Graphics;
@@ -470,12 +472,12 @@ namespace Ppr
             if (isActive && WindowState != FormWindowState.Maximized)
             {
                 borderColor = Prototyping.Native.DwmNative.GetColorizationColor(out int colorization, out bool _) == 0
-                    ? Color.FromArgb(colorization)
-                    : Color.Blue;
+                    ? System.Drawing.Color.FromArgb(colorization)
+                    : System.Drawing.Color.Blue;
             }
             else
             {
-                borderColor = norratra.HtN.Current.OvcY() ? Color.Gray : Color.LightGray;
+                borderColor = norratra.HtN.Current.OvcY() ? System.Drawing.Color.Gray : System.Drawing.Color.LightGray;
             }
 
             graphics.FillRegion(frameBrush, frame);
@@ -485,7 +487,7 @@ namespace Ppr
             if (norratra.HtN.Current.OvcY())
             {
                 nxAg.NxAU primaryBorderColor = norratra.HtN.avcn().PrimaryBorderColor;
-                Pen separatorPen = new(Color.FromArgb(primaryBorderColor.rm7e()));
+                Pen separatorPen = new(System.Drawing.Color.FromArgb(primaryBorderColor.rm7e()));
                 Point start = new(caption.Left, caption.Bottom);
                 Point end = new(caption.Right, start.Y);
                 graphics.DrawLine(separatorPen, start, end);
@@ -509,7 +511,7 @@ namespace Ppr
 
         protected override void OnClosed(EventArgs e)
         {
-            fCd4(EventArgs.Empty);
+            OnBeforeClosed(EventArgs.Empty);
             base.OnClosed(e);
             // Unsubscribing from the theme event stops the shared theme source from keeping this
             // closed dialog alive.
@@ -578,19 +580,19 @@ namespace Ppr
             // Sizes are stored divided by ContentScale, so a pop after a display scale change
             // still restores the same logical size. For example, 600 wide at scale 1.5 is stored
             // as 400 and comes back as 500 at scale 1.25.
-            dialogSizes.Push((rect.Size / ContentScale, uBJi() / ContentScale, CBJk() / ContentScale));
+            dialogSizes.Push((rect.Size / ContentScale, Min / ContentScale, Max / ContentScale));
             hOP.fOl.Lsuk(this, scaled);
             if (fixedSize)
             {
-                xBJg(scaled);
-                oBJ3(scaled);
+                Min = scaled;
+                Max = scaled;
             }
             else
             {
-                xBJg(scaled);
+                Min = scaled;
                 // For a resizable size, the upper bound is twice the requested size. For example,
                 // a request of 300x200 can grow to 600x400.
-                oBJ3(scaled * 2.0);
+                Max = scaled * 2.0;
                 FormBorderStyle = FormBorderStyle.Sizable;
             }
         }
@@ -605,11 +607,11 @@ namespace Ppr
             (global::Quaratia.SizeD size, global::Quaratia.SizeD minimumSize, global::Quaratia.SizeD maximumSize) =
                 dialogSizes.Count == 1 ? dialogSizes.Peek() : dialogSizes.Pop();
 
-            xBJg(minimumSize * ContentScale);
-            oBJ3(maximumSize * ContentScale);
+            Min = minimumSize * ContentScale;
+            Max = maximumSize * ContentScale;
             // If the restored lower and upper bounds are equal, the dialog cannot be resized, so
             // the border goes back to fixed.
-            if (uBJi() == CBJk())
+            if (Min == Max)
                 FormBorderStyle = FormBorderStyle.FixedSingle;
             hOP.fOl.Lsuk(this, size * ContentScale);
         }

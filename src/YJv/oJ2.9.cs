@@ -134,6 +134,16 @@ namespace YJv
             get { return StyleValue<double>(PName.BORDER_WIDTH); }
         }
 
+        public Uxqk.uxqN OuterShadow
+        {
+            get { return StyleValue<Uxqk.uxqN>(PName.OUTER_SHADOW); }
+        }
+
+        public Uxqk.uxqN InnerShadow
+        {
+            get { return StyleValue<Uxqk.uxqN>(PName.INNER_SHADOW); }
+        }
+
         /// <summary>
         /// Locations are relative to the parent object, so a parent at (10, 20) and a child at
         /// (5, 5) gives (15, 25) in the diagram.

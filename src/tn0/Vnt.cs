@@ -16,6 +16,8 @@ namespace tn0
 
         private bool scrollEnabled;
 
+        private GnV.JnP focusedControl;
+
         /// <summary>Whether a search is running; shared by every host.</summary>
         public static bool Psfw;
 
@@ -163,6 +165,28 @@ namespace tn0
                 contentSize = value;
                 NCGf(ClampLocation(GCG9()));
             }
+        }
+
+        public global::Quaratia.SizeD As2O()
+        {
+            return contentSize;
+        }
+
+        /// <summary>
+        /// The control that has the keyboard focus.
+        /// </summary>
+        public GnV.JnP Js2G()
+        {
+            return focusedControl;
+        }
+
+        /// <summary>
+        /// Focuses the host's window, then records the control as the focused one.
+        /// </summary>
+        public void Focus(GnV.JnP control)
+        {
+            FCEa();
+            focusedControl = control;
         }
 
         /// <summary>
