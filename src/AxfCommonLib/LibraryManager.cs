@@ -127,7 +127,7 @@ namespace AxfCommonLib
             protected override void WLuP()
             {
                 ///加载缓存文件.
-                var libraryFiles = eVaz.mVap.lVD1(zV2Y.bV2B.nV2D(B12G.C123.n12P().sL5Z(), LibraryExtension, false));
+                var libraryFiles = eVaz.mVap.lVD1(FileHelpers.FileUtils.EnumerateFiles(B12G.C123.n12P().sL5Z(), LibraryExtension, false));
                 // Local libraries are seeded with TryAdd, so entries already placed by
                 // StartLoading keep their key. StartLoading places them with a null cache.
                 var localLibraries = LibraryManager.LoadLocalLibraries(false, out var changed);
@@ -777,7 +777,7 @@ namespace AxfCommonLib
             {
                 files = !Directory.Exists(Y1pD.T1p7.DefaultLibraryPath)
                     ? new List<string>()
-                    : eVaz.mVap.lVD1(zV2Y.bV2B.nV2D(Y1pD.T1p7.DefaultLibraryPath, LibraryExtension, false));
+                    : eVaz.mVap.lVD1(FileHelpers.FileUtils.EnumerateFiles(Y1pD.T1p7.DefaultLibraryPath, LibraryExtension, false));
             }
             catch (UnauthorizedAccessException ex)
             {
@@ -817,7 +817,7 @@ namespace AxfCommonLib
 
             if (Directory.Exists(DownloadFolder))
             {
-                foreach (var file in eVaz.mVap.lVD1(zV2Y.bV2B.nV2D(DownloadFolder, LibraryExtension, false)))
+                foreach (var file in eVaz.mVap.lVD1(FileHelpers.FileUtils.EnumerateFiles(DownloadFolder, LibraryExtension, false)))
                 {
                     var infoFile = file + CacheInfoExtension;
 
@@ -893,7 +893,7 @@ namespace AxfCommonLib
         /// </summary>
         public void StartLoading(string libraryPath = null)
         {
-            foreach (var file in eVaz.mVap.lVD1(zV2Y.bV2B.nV2D(B12G.C123.n12P().sL5Z(), LibraryExtension, false)))
+            foreach (var file in eVaz.mVap.lVD1(FileHelpers.FileUtils.EnumerateFiles(B12G.C123.n12P().sL5Z(), LibraryExtension, false)))
             {
                 // Scanned paths are reserved with an empty entry before the worker starts, so
                 // Libraries skips them until they have loaded.
@@ -1422,7 +1422,7 @@ namespace AxfCommonLib
             var uri = new tUrH.yUr9(sourceUri);
             var host = uri.NUrd() + lLQ0.ELQe.ULf1(49502) + uri.Host;
 
-            var cacheFile = Path.Combine(DownloadFolder, string.Format(lLQ0.ELQe.ULf1(49512), zV2Y.bV2B.eV2S(sourceUri, false), DateTime.Now.Ticks, LibraryExtension));
+            var cacheFile = Path.Combine(DownloadFolder, string.Format(lLQ0.ELQe.ULf1(49512), FileHelpers.FileUtils.UrlFileName(sourceUri, false), DateTime.Now.Ticks, LibraryExtension));
 
             // Only Lib and TeamLib shortcuts can be downloaded. Any other known type is refused
             // after the cache path is built, and nothing is written.

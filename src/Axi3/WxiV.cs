@@ -29,7 +29,7 @@ public class WxiV : IMessageFilter
     var keyCode = m.WParam;
     if (keyCode.ToInt32() == VkProcessKey)
     {
-      dBLV = (VirtualKey)cxeY.VxeF.NJRY(m.HWnd);
+      dBLV = (VirtualKey)Imm32.ImmGetVirtualKey(m.HWnd);
     }
 
     return false;

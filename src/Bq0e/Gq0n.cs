@@ -187,7 +187,7 @@ namespace Bq0e
 
 		public void eFId()
 		{
-			zV2Y.bV2B.hV26(tempDirectory);
+			FileHelpers.FileUtils.DeleteDirectory(tempDirectory);
 		}
 
 		/// <summary>

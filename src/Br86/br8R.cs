@@ -47,7 +47,7 @@ namespace Br86
 			this.application = (qsM.MsA)application;
 			isFolder = !zV2Y.bV2B.OV2G(path);
 			currentPath = path;
-			folder = ((!isFolder) ? zV2Y.bV2B.Folder(path) : path);
+			folder = ((!isFolder) ? FileHelpers.FileUtils.Folder(path) : path);
 		}
 
 		private static void AdvanceProgress()
@@ -102,7 +102,7 @@ namespace Br86
 			currentPath = projectFile;
 			try
 			{
-				global::Logging.Logger.wVz3(lLQ0.ELQe.ULf1(74376), new object[1] { zV2Y.bV2B.FileName(projectFile, false) });
+				global::Logging.Logger.wVz3(lLQ0.ELQe.ULf1(74376), new object[1] { FileHelpers.FileUtils.FileName(projectFile, false) });
 				gVZ9.AVZe(lLQ0.ELQe.ULf1(74420), (Action)delegate
 				{
 					application.OpenDocument(projectFile, false);
@@ -163,7 +163,7 @@ namespace Br86
 			{
 				gVZ9.AVZe(lLQ0.ELQe.ULf1(74722), (Action)delegate
 				{
-					tr8z(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), zV2Y.bV2B.FileName(projectFile, false)), false, false);
+					tr8z(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), FileHelpers.FileUtils.FileName(projectFile, false)), false, false);
 				});
 			}
 			catch (Exception inner5)
@@ -176,7 +176,7 @@ namespace Br86
 				{
 					gVZ9.AVZe(lLQ0.ELQe.ULf1(74780), (Action)delegate
 					{
-						OrJx(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), zV2Y.bV2B.FileName(projectFile, false), lLQ0.ELQe.ULf1(208676)));
+						OrJx(application.QLna(), Path.Combine(folder, lLQ0.ELQe.ULf1(208642), FileHelpers.FileUtils.FileName(projectFile, false), lLQ0.ELQe.ULf1(208676)));
 					});
 				}
 			}
@@ -203,7 +203,7 @@ namespace Br86
 			}
 			// Working set in whole megabytes, truncated; 157,286,400 bytes reports 150.
 			int num2 = (int)(Process.GetCurrentProcess().WorkingSet64 / 1024.0 / 1024.0);
-			gVZ9.bVZ0(lLQ0.ELQe.ULf1(74994) + zV2Y.bV2B.FileName(projectFile, false), num2.ToString());
+			gVZ9.bVZ0(lLQ0.ELQe.ULf1(74994) + FileHelpers.FileUtils.FileName(projectFile, false), num2.ToString());
 		}
 
 		private void OpenAllPages(rVnT.aVnH provider, IymE project)

@@ -16,6 +16,21 @@ namespace CRT
 		private zfd.ffx userPassword;
 		private Htz.utm _checkbox;
 
+		/// <summary>
+		/// The message line shows the server that asks for the sign-in, the name field starts with
+		/// the given user name, and the save checkbox is shown only when saving is offered.
+		/// </summary>
+		public GRG(string server, string name, bool offerSave)
+		{
+			VxDz.txDm.oWct5B();
+			_Initialize();
+			_text.Text = server;
+			userName.Text = name;
+			SetSaveVisible(offerSave);
+			qhp5().Shown += new EventHandler(OnInitialFocus);
+			qhp5().VhA8(new EventHandler<h2J.VariableEventArgs>(OnAccept));
+		}
+
 		private void _Initialize()
 		{
 			// Eight children fill a grid of four rows and two columns in order: heading and

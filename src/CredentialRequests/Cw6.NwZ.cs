@@ -61,20 +61,20 @@ namespace CredentialRequests
 			rememberPassword = value;
 		}
 		/// <summary>
-		/// Marks a request repeated after an earlier attempt, letting a handler tell a first prompt
-		/// from a retry.
+		/// Set for the sign-in of a stored login (the context): the handler then shows the login's
+		/// sign-in dialog instead of the user name and password form.
 		/// </summary>
-		private bool isRetry;
+		private bool useBrowserLogin;
 		[SpecialName]
-		public bool GetIsRetry()
+		public bool UseBrowserLogin()
 		{
-			return isRetry;
+			return useBrowserLogin;
 		}
 
 		[SpecialName]
-		public void SetIsRetry(bool value)
+		public void SetUseBrowserLogin(bool value)
 		{
-			isRetry = value;
+			useBrowserLogin = value;
 		}
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Dr4r
                 return;
             }
 
-            zV2Y.bV2B.hV26(tempFolder);
+            FileHelpers.FileUtils.DeleteDirectory(tempFolder);
             GeneratePrototype(client, Guid.Empty, null);
         }
 
@@ -185,7 +185,7 @@ namespace Dr4r
             }
 
             previewStarted = false;
-            zV2Y.bV2B.hV26(tempFolder);
+            FileHelpers.FileUtils.DeleteDirectory(tempFolder);
             base.Stop();
 
             int? a = lr4L();

@@ -169,7 +169,7 @@ namespace Editor
 
             protected override void pCUc()
             {
-                NyPK(Lyvp.ToRect(dynamicPanel.LocationInDiagram));
+                SetRectangle(Lyvp.ToRect(dynamicPanel.LocationInDiagram));
             }
 
             /// <summary>
@@ -464,7 +464,7 @@ namespace Editor
                 // The zoom and pan are recorded at the moment panning mode is switched on.
                 Ly6q = Dy6s.Zoom;
                 ay64 = new Vector(Dy6s.PanX, Dy6s.PanY);
-                NyPK(VyvN());
+                SetRectangle(VyvN());
                 Visible = true;
             }
         }

@@ -9,7 +9,7 @@ namespace FileHelpers
 {
     public static class FileUtils
     {
-        public static readonly char PathSeparator;
+        public static readonly char PathSeparator = Path.DirectorySeparatorChar;
 
         public static readonly string Pattern1;
 

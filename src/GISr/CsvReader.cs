@@ -320,7 +320,7 @@ namespace GISr
                             stream.Write(bytes, 0, bytes.Length);
                             // The value supplies both the file extension for the image and the
                             // text stored with the cell.
-                            image = new SOWk.CacheableImageSource(stream, zV2Y.bV2B.Extension(value), null, true);
+                            image = new SOWk.CacheableImageSource(stream, FileHelpers.FileUtils.Extension(value), null, true);
                         }
                         return new CIa2.SIaJ(image, value);
                     }

@@ -5,7 +5,7 @@ namespace GMs
     /// <summary>
     /// Command that adds or edits the items of an interaction's data set.
     /// </summary>
-    public class Giz : hGS.LGi<uCH.kCd>
+    public class Giz : hGS.LGi<Models.Interactions.WindowsAndPanels.AddItemActionModel>
     {
         public Giz(pJE.tJh commandInstance, IxAction ix, hdw.Xdn r) :
             base(commandInstance, ix, r)
@@ -16,10 +16,10 @@ namespace GMs
                 hVv.VV2.DT1g(wxDc.FxDB.bJku(185540)));
         }
 
-        protected override jGp.oGD<uCH.kCd> MC6H(hdw.Xdn target)
+        protected override jGp.oGD<Models.Interactions.WindowsAndPanels.AddItemActionModel> MC6H(hdw.Xdn target)
         {
             XiX.gip workItem = new XiX.gip(target, PMIH.DataSet);
-            workItem.KtpZ((uCH.kCd)uMIE().QFi());
+            workItem.KtpZ((Models.Interactions.WindowsAndPanels.AddItemActionModel)uMIE().QFi());
             return workItem;
         }
     }

@@ -32,7 +32,7 @@ namespace H4h
         /// </summary>
         public Quaratia.Platform.AxDialogResult Khp2()
         {
-            return qhp5().TCsW();
+            return qhp5().ShowDialog();
         }
 
         /// <summary>

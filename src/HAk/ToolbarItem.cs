@@ -7,7 +7,6 @@ using GnV;
 using jxTc;
 using mxTP;
 using AppRuntime;
-using oxTm;
 using pdN;
 using Tto;
 using uAE;

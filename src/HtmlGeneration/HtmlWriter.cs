@@ -728,13 +728,13 @@ namespace HtmlGeneration
             // So the marker already stands for the first item, and the loop below adds only
             // indices 1 to count - 1. For example, count 3 keeps the marker line and adds one line
             // for index 1 and one for index 2.
-            string marker = ELQe.ULf1(327988) + zV2Y.bV2B.PV2l(new string[] { prefix, ELQe.ULf1(271364) }) + ELQe.ULf1(328016);
+            string marker = ELQe.ULf1(327988) + FileHelpers.FileUtils.CombineUrl(new string[] { prefix, ELQe.ULf1(271364) }) + ELQe.ULf1(328016);
             StringBuilder expanded = new StringBuilder(marker);
             expanded.AppendLine();
             int index = 1;
             while (index < count)
             {
-                expanded.AppendFormat(ELQe.ULf1(328092), ELQe.ULf1(89608), zV2Y.bV2B.PV2l(new string[] { prefix, IndexSuffix(index) })).AppendLine();
+                expanded.AppendFormat(ELQe.ULf1(328092), ELQe.ULf1(89608), FileHelpers.FileUtils.CombineUrl(new string[] { prefix, IndexSuffix(index) })).AppendLine();
                 index += 1;
             }
             // The extra text comes after all the indexed entries, with the same indent unit as

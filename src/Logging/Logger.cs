@@ -448,7 +448,7 @@ namespace Logging
                         // The file name must parse as a process id. A file with any other name
                         // makes int.Parse throw, and the catch below then ends the whole scan with
                         // an empty result.
-                        int key = int.Parse(zV2Y.bV2B.FileName(path, false));
+                        int key = int.Parse(FileHelpers.FileUtils.FileName(path, false));
                         // A recorded id whose process is gone, or whose id now belongs to a
                         // process with another name, counts as a session that ended without
                         // removing its status file. The name check guards against the operating
@@ -512,7 +512,7 @@ namespace Logging
             {
                 if (Directory.Exists(ProcessStatusDirectory))
                 {
-                    zV2Y.bV2B.RV25(ProcessStatusDirectory, age);
+                    FileHelpers.FileUtils.DeleteOldFiles(ProcessStatusDirectory, age);
                 }
             }
             catch (Exception e)

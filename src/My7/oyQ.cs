@@ -12,7 +12,7 @@ namespace My7
 		{
 			if (Itpl() != null)
 			{
-				EnableActionType actionType = Itpl().BhJf();
+				EnableActionType actionType = Itpl().EnableAction;
 				if (actionType != EnableActionType.Disable)
 				{
 					if (actionType != EnableActionType.Toggle)
@@ -47,15 +47,15 @@ namespace My7
 			{
 				if (enableOption.VsE0())
 				{
-					Itpl().ehJ5(EnableActionType.Enable);
+					Itpl().EnableAction = EnableActionType.Enable;
 				}
 				else if (disableOption.VsE0())
 				{
-					Itpl().ehJ5(EnableActionType.Disable);
+					Itpl().EnableAction = EnableActionType.Disable;
 				}
 				else if (toggleOption.VsE0())
 				{
-					Itpl().ehJ5(EnableActionType.Toggle);
+					Itpl().EnableAction = EnableActionType.Toggle;
 				}
 			}
 		}

@@ -27,5 +27,18 @@ namespace NxDD
         public int Width => nJg0 - VJgy;
 
         public int Height => BJgv - sJgT;
+
+        public QxD5.Size2 Size => new QxD5.Size2(Width, Height);
+
+        /// <summary>
+        /// Subtracts each edge of <paramref name="rvalue"/> from the same edge of <paramref name="lvalue"/>.
+        /// </summary>
+        public static void Subtract(ref OxDe lvalue, ref OxDe rvalue)
+        {
+            lvalue.VJgy -= rvalue.VJgy;
+            lvalue.sJgT -= rvalue.sJgT;
+            lvalue.nJg0 -= rvalue.nJg0;
+            lvalue.BJgv -= rvalue.BJgv;
+        }
     }
 }

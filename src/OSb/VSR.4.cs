@@ -296,7 +296,7 @@ namespace OSb
 
 		    protected override void pCUc() {
 		        vxqL m = Location;
-				NyPK(m.SquareAt(8, Position.Center));
+				SetRectangle(m.SquareAt(8, Position.Center));
 				DyXn.Update();
 				uyXU.Update();
 				// Neighbouring vertices also refresh their facing handles, because those handles'

@@ -302,7 +302,7 @@ namespace OSb
                 // the point to the pending handle position.
                 if (HyXX.HasNaN())
                 {
-                    exQj.dxQC.hmrE(view, XyPE(view), false, Selected);
+                    exQj.dxQC.hmrE(view, GetDeviceRect(view), false, Selected);
                     return;
                 }
                 CWt.uyXj(view, exQj.dxQC.emru(Location, view), exQj.dxQC.emru(HyXX + pyve(), view));

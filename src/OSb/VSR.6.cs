@@ -86,7 +86,7 @@ namespace OSb
 				{
 					// The invalidated area is grown by 3.0 so that the handle outline is
 					// repainted.
-					NyPK(new Qxqy(Location, global::Quaratia.SizeD.Zero) + 3.0);
+					SetRectangle(new Qxqy(Location, global::Quaratia.SizeD.Zero) + 3.0);
 				}
 			}
 
@@ -176,7 +176,7 @@ namespace OSb
 				{
 					return;
 				}
-				Qxqy bounds = XyPE(context);
+				Qxqy bounds = GetDeviceRect(context);
 				// A connector line is drawn from WyA0's location to this handle's center before
 				// the handle itself.
 				uyXj(context, dxQC.emru(WyA0.Location, context), bounds.Center);

@@ -602,8 +602,8 @@ namespace OutputGeneration
         {
             // RelativeFolder is set before the folder is created, so it has already changed when
             // creation fails.
-            RelativeFolder = zV2Y.bV2B.PV2l(new[] { lLQ0.ELQe.ULf1(301182), folderName });
-            var folder = zV2Y.bV2B.PV2l(new[] { BaseFolderPath, RelativeFolder });
+            RelativeFolder = FileHelpers.FileUtils.CombineUrl(new[] { lLQ0.ELQe.ULf1(301182), folderName });
+            var folder = FileHelpers.FileUtils.CombineUrl(new[] { BaseFolderPath, RelativeFolder });
             try
             {
                 if (!Directory.Exists(folder))
@@ -621,13 +621,13 @@ namespace OutputGeneration
             OutputFolder = folder;
             // The resources folder is set from the folder name, not from BaseFolderPath, so
             // resource ids stay relative to the output root.
-            XResourcesFolder = zV2Y.bV2B.PV2l(new[] { lLQ0.ELQe.ULf1(272500), folderName });
+            XResourcesFolder = FileHelpers.FileUtils.CombineUrl(new[] { lLQ0.ELQe.ULf1(272500), folderName });
             if (appendSuffix)
             {
-                XResourcesFolder = zV2Y.bV2B.PV2l(new[] { XResourcesFolder, lLQ0.ELQe.ULf1(326618) });
+                XResourcesFolder = FileHelpers.FileUtils.CombineUrl(new[] { XResourcesFolder, lLQ0.ELQe.ULf1(326618) });
             }
 
-            var resourcesPath = zV2Y.bV2B.PV2l(new[] { BaseFolderPath, XResourcesFolder });
+            var resourcesPath = FileHelpers.FileUtils.CombineUrl(new[] { BaseFolderPath, XResourcesFolder });
             if (!Directory.Exists(resourcesPath))
             {
                 Directory.CreateDirectory(resourcesPath);
@@ -636,7 +636,7 @@ namespace OutputGeneration
 
         public string FullPath(string relativePath)
         {
-            return zV2Y.bV2B.PV2l(new[] { BaseFolderPath, relativePath });
+            return FileHelpers.FileUtils.CombineUrl(new[] { BaseFolderPath, relativePath });
         }
 
         public string PrependText(string htmlStyle, string text)
@@ -655,7 +655,7 @@ namespace OutputGeneration
         /// </summary>
         public string MakeResourceId(string name, SOWk.CacheableImageSource data = default)
         {
-            var id = zV2Y.bV2B.PV2l(new[] { XResourcesFolder, name })
+            var id = FileHelpers.FileUtils.CombineUrl(new[] { XResourcesFolder, name })
                 .Replace(lLQ0.ELQe.ULf1(44670), lLQ0.ELQe.ULf1(326632))
                 .Replace(lLQ0.ELQe.ULf1(45470), lLQ0.ELQe.ULf1(326640));
             // Without data the id is returned unchanged, even if another resource already uses it.
@@ -669,7 +669,7 @@ namespace OutputGeneration
             // The id gets a rising index until it differs from the value nV2W returns for every
             // stored resource path; with index counting from 0, the first retry carries 0.
             while (eVaz.mVap.IVRU<string>(
-                       eVaz.mVap.Select<string, string>(ResourcePaths.Values, p => zV2Y.bV2B.nV2W(p)), id))
+                       eVaz.mVap.Select<string, string>(ResourcePaths.Values, p => FileHelpers.FileUtils.WithoutExtension(p)), id))
             {
                 id = string.Format(lLQ0.ELQe.ULf1(31858), baseId, index++);
             }

@@ -6,7 +6,7 @@ namespace PiF {
 	/// Editor with two exclusive options: a fixed first choice, or a text value typed or built
 	/// through the edit button.
 	/// </summary>
-	public class CiJ : jGp.oGD<QCC.kCT> {
+	public class CiJ : jGp.oGD<Models.Interactions.Repeaters.SetItemsPerPageActionModel> {
 
 		private readonly hdw.Xdn target;
 		private lFX.aFp label;
@@ -58,14 +58,14 @@ namespace PiF {
 			}
 
 			// When the item reports the first choice, the text box and label are left untouched.
-			if (Itpl().Uhqm()) {
+			if (Itpl().GetNoLimit()) {
 				firstOption.Selected = true;
 				return;
 			}
 
 			secondOption.Selected = true;
-			label = Itpl().Phqq();
-			textBox.Text = Itpl().JhqJ();
+			label = Itpl().GetItemsPerPage();
+			textBox.Text = Itpl().GetItemsPerPageText();
 		}
 
 		bool FirstOptionSelected {
@@ -74,22 +74,22 @@ namespace PiF {
 					return false;
 				}
 
-				return Itpl().Uhqm();
+				return Itpl().GetNoLimit();
 			}
 			set {
 				// GtpQ returns a scope disposed in finally, so it ends even if the item throws.
 				IDisposable p = GtpQ(default(bool?));
 
 				try {
-					Itpl().nhqW(value);
+					Itpl().SetNoLimit(value);
 					// Under btpb no default text is filled in; only the choice itself is stored.
 					if (!btpb) {
 						if (!FirstOptionSelected)
 						{
-							Itpl().Uhqs();
+							Itpl().SetItemsPerPageDefault();
 							// After switching to the text choice, the box shows the item's reset
 							// value at once.
-							textBox.Text = Itpl().JhqJ();
+							textBox.Text = Itpl().GetItemsPerPageText();
 						}
 					}
 				}
@@ -104,7 +104,7 @@ namespace PiF {
 		private void OnTextChanged(object a, EventArgs b) {
 			// Text changes under btpb are not written back to the item.
 			if (!btpb) {
-				Itpl().Khqv(textBox.Text, label);
+				Itpl().SetItemsPerPage(textBox.Text, label);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace PiF {
 		private void OnEdited(lFX.aFp a, string b) {
 			label = a;
 			textBox.Text = b;
-			Itpl().Khqv(textBox.Text, label);
+			Itpl().SetItemsPerPage(textBox.Text, label);
 		}
 	}
 }

@@ -350,7 +350,7 @@ namespace Q4Y
             global::MelsaVan.Models.Grid.GridTrackSizeList grid = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             grid.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fixed(logoPanel.Height, double.MinValue), global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
             grid.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            grid.Caption = wxDc.FxDB.bJku(144168);
+            grid.Name = wxDc.FxDB.bJku(144168);
             grid.ks7M(new GnV.JnP[] { logoPanel, bottomGrid });
             return grid;
         }
@@ -384,7 +384,7 @@ namespace Q4Y
             // fixed offsets next to it.
             canvas.yCxI(uvO.Hv0.quaratia_welcome_logo_2x, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, logoSize));
 
-            string productName = Configurations.ProductName(true, false);
+            string productName = Configurations.AppendVersion(true, false);
             pxAF.gxAJ productFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 22.5);
             // The 10000 width keeps the measured name on one line in practice.
             global::Quaratia.SizeD productSize = AppRuntime.AppHost.MeasureString(productName, productFont, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
@@ -431,7 +431,7 @@ namespace Q4Y
 
         private void UpdateTitle()
         {
-            qhp5().Title = hVv.VV2.IT1i(wxDc.FxDB.bJku(144236), new object[] { Configurations.ProductName(true, false) });
+            qhp5().Title = hVv.VV2.IT1i(wxDc.FxDB.bJku(144236), new object[] { Configurations.AppendVersion(true, false) });
         }
 
         private void LicenseSettings_Changed(object sender, Qvm.Rvw e)
@@ -529,7 +529,7 @@ namespace Q4Y
             // The license panel is cleared and both labels are added back in their fixed order
             // (context, then link). The context label's margin is reset first, so it carries no
             // margin into the new layout.
-            this.m_licensePanel.pClk();
+            this.m_licensePanel.ClearControls();
             this.m_licenseContextLabel.XsoH(global::Quaratia.RectD.Zero);
             this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
 
@@ -546,7 +546,7 @@ namespace Q4Y
                 return string.Concat(hVv.VV2.DT1g(wxDc.FxDB.bJku(144278)), wxDc.FxDB.bJku(3272), yV0.hVt.hT1f);
             }
 
-            return string.Concat(Configurations.EditionName(), wxDc.FxDB.bJku(3272), yV0.hVt.hT1f);
+            return string.Concat(Configurations.GetEditionVersionString(), wxDc.FxDB.bJku(3272), yV0.hVt.hT1f);
         }
 
         private static void OpenHelpLink(object sender, object e)
@@ -737,7 +737,7 @@ namespace Q4Y
 
         public void Close()
         {
-            qhp5().mhXR();
+            qhp5().Cancel();
         }
 
         protected internal override void JCQx(Cvq.gv7 a)

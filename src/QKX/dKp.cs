@@ -68,8 +68,8 @@ namespace QKX
 
 		public override void Render(Ix7j.jx7C a)
 		{
-			gxqi.Qxqy bounds = XyPE(a);
-			gxqi.Qxqy neighbourBounds = cy1G().zy3X().XyPE(a);
+			gxqi.Qxqy bounds = GetDeviceRect(a);
+			gxqi.Qxqy neighbourBounds = cy1G().zy3X().GetDeviceRect(a);
 			if (bounds.Right >= neighbourBounds.Left)
 			{
 				// Shrinks the width by the overlap so the right edge lands on the neighbour's left

@@ -214,7 +214,7 @@ namespace QOEi {
             if (File.Exists (NOws ()))
                 File.Delete (NOws ());
 
-            zV2Y.bV2B.hV26 (GetProjectDirectory ());
+            FileHelpers.FileUtils.DeleteDirectory (GetProjectDirectory ());
         }
 
         /// <summary>
@@ -429,7 +429,7 @@ namespace QOEi {
                 var keepFile = System.IO.Path.Combine (GetProjectDirectory (), string.Format (lLQ0.ELQe.ULf1 (372168), xIFu.xIFS.FIs0));
                 // Every matching file except keepFile is removed. The attribute is reset first so
                 // that read-only files can be deleted.
-                foreach (var file in eVaz.mVap.lVD1<System.IO.FileInfo> (zV2Y.bV2B.LV27 (directoryInfo, lLQ0.ELQe.ULf1 (207240), false))) {
+                foreach (var file in eVaz.mVap.lVD1<System.IO.FileInfo> (FileHelpers.FileUtils.GetFileInfos (directoryInfo, lLQ0.ELQe.ULf1 (207240), false))) {
                     if (file.FullName == keepFile)
                         continue;
                     file.Attributes = System.IO.FileAttributes.Normal;
@@ -627,7 +627,7 @@ namespace QOEi {
             // On failure the newly created directory is removed, and the working directory and
             // store path stay as they were.
             if (!loaded) {
-                zV2Y.bV2B.hV26 (temp);
+                FileHelpers.FileUtils.DeleteDirectory (temp);
                 return null;
             }
 

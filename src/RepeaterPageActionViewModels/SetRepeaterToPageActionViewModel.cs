@@ -9,7 +9,7 @@ namespace RepeaterPageActionViewModels
       /// The page type is exposed as an index so a list control can bind to it;
       /// SetPageTypeFunctions converts both ways.
       /// </summary>
-      public int GetSetPageTypeIndex() => Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.GetIndex(this.ntp7().GetSetPageType(this.VylF()));
+      public int GetSetPageTypeIndex() => Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToInt(this.ntp7().GetSetPageType(this.VylF()));
       public void SetSetPageTypeIndex(int a) => this.ntp7().SetSetPageType(this.VylF(), Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToSetPageType(a));
       public string GetPageValueText() => this.ntp7().GetPageValueText(this.VylF());
       public lFX.aFp GetPageValueScope() => this.ntp7().GetPageValue(this.VylF()).Scope;

@@ -19,7 +19,6 @@ using UAky;
 using Wqyb;
 using xAkU;
 using dAPE = global::Quaratia.Geometry.Vector2D;
-using zV2Y;
 
 namespace SqLT
 {
@@ -105,7 +104,7 @@ namespace SqLT
 
 		public xAkT LFNk(string path, Size2D size)
 		{
-			if (bV2B.Extension(path).ToLower() == ELQe.ULf1(2606))
+			if (FileHelpers.FileUtils.Extension(path).ToLower() == ELQe.ULf1(2606))
 			{
 				MemoryStream buffer = new MemoryStream();
 				using (FileStream file = File.OpenRead(path))

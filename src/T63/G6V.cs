@@ -188,13 +188,13 @@ namespace T63
             {
                 // The name must be present from the last RefreshEvents; an unknown name throws
                 // KeyNotFoundException.
-                Itpl().thsT(raisedEventIdsByName[name]);
+                Itpl().AddFiredEvent(raisedEventIdsByName[name]);
                 Interactions.tCaO(true);
             }
             else
             {
                 IxEventType eventType = eventTypesByName[name];
-                Itpl().Whs0(eventType);
+                Itpl().AddFiredEvent(eventType);
             }
             RefreshEvents();
             // Refresh runs first so the combo box already holds the updated unused list when this
@@ -218,13 +218,13 @@ namespace T63
             GnV.JnP button = (GnV.JnP)sender;
             if (IsReferenceDiagram)
             {
-                Itpl().Thsv(((EventItem)(object)button.LsoI().LsoI()).RaisedEventId);
+                Itpl().RemoveFiredEvent(((EventItem)(object)button.LsoI().LsoI()).RaisedEventId);
                 Interactions.tCaO(true);
             }
             else
             {
                 string name = ((EventItem)(object)button.LsoI().LsoI()).Text;
-                Itpl().thss(eventTypesByName[name]);
+                Itpl().RemoveFiredEvent(eventTypesByName[name]);
             }
             RefreshEvents();
         }
@@ -236,7 +236,7 @@ namespace T63
         {
             if (Itpl() != null)
             {
-                Interactions = Itpl().zhsq();
+                Interactions = Itpl().MyMaster;
             }
             else
             {
@@ -260,7 +260,7 @@ namespace T63
                 raisedEventIdsByName = Wgh.zgc.mT4H<IxRaisedEventInfo, string, Guid>(Interactions.r0O0(), (IxRaisedEventInfo info) => new KeyValuePair<string, Guid>(info.Name, info.RaisedEventInfoId), false);
                 foreach (KeyValuePair<string, Guid> entry in raisedEventIdsByName)
                 {
-                    if (Itpl().ChsM(entry.Value))
+                    if (Itpl().ContainsFiredEvent(entry.Value))
                     {
                         EventItem item = new EventItem(entry.Key, entry.Value);
                         item.RemoveButton.osDP(OnRemoveEventClicked);
@@ -286,7 +286,7 @@ namespace T63
                     // The indexer overwrites on a name clash, so two types with the same text map
                     // to the last one seen.
                     eventTypesByName[text] = eventType;
-                    if (!Itpl().fhsy(eventType))
+                    if (!Itpl().ContainsFiredEvent(eventType))
                     {
                         unusedEvents.Add(text);
                         continue;

@@ -157,8 +157,8 @@ namespace TNew
             var backupDir = new DirectoryInfo(B12G.C123.O127().HL2Q().oL5e());
             // The map is cleared with the list so it never holds rows that are no longer shown.
             this.backupFiles.Clear();
-            this.AddBackups(zV2Y.bV2B.LV27(backupDir, lLQ0.ELQe.ULf1(8570), false), new Regex(lLQ0.ELQe.ULf1(172824), RegexOptions.IgnoreCase), lLQ0.ELQe.ULf1(8570));
-            this.AddBackups(zV2Y.bV2B.LV27(backupDir, lLQ0.ELQe.ULf1(10466), false), new Regex(lLQ0.ELQe.ULf1(172864), RegexOptions.IgnoreCase), lLQ0.ELQe.ULf1(10466));
+            this.AddBackups(FileHelpers.FileUtils.GetFileInfos(backupDir, lLQ0.ELQe.ULf1(8570), false), new Regex(lLQ0.ELQe.ULf1(172824), RegexOptions.IgnoreCase), lLQ0.ELQe.ULf1(8570));
+            this.AddBackups(FileHelpers.FileUtils.GetFileInfos(backupDir, lLQ0.ELQe.ULf1(10466), false), new Regex(lLQ0.ELQe.ULf1(172864), RegexOptions.IgnoreCase), lLQ0.ELQe.ULf1(10466));
             // Sorts by the first column, the backup time, after both backup kinds have been added.
             this.backupList.fUXe(0, true);
 
@@ -223,7 +223,7 @@ namespace TNew
             string backupPath = this.backupFiles[row];
 
             bool alternateFormat = zV2Y.bV2B.CV2w(backupPath);
-            string fileName = zV2Y.bV2B.FileName(backupPath, false);
+            string fileName = FileHelpers.FileUtils.FileName(backupPath, false);
             // Cuts the name one character before its last '-'; a name with no '-' makes
             // LastIndexOf return -1 and Remove throws.
             fileName = fileName.Remove(fileName.LastIndexOf('-') - 1);

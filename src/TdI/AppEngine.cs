@@ -1,8 +1,7 @@
 using Quaratia.Platform;
+using CredentialRequests;
 using CRT;
-using Cw6;
 using EO3;
-using fFo;
 using HMu;
 using Lg5;
 using mZd;
@@ -11,8 +10,6 @@ using nxAg;
 using pdN;
 using PM6;
 using vxqL = global::Geometry.Vector2D;
-using Wzu;
-using Ydv;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -23,10 +20,9 @@ namespace TdI
     {
         public static MainForm MainWindow { get; private set; }
 
-        private static void Initialize()
-        {
-            MessageFilters.Add(new Throttler());
-        }
+        // A private Initialize, called from nowhere, registered an object of a type that the tree
+        // does not hold (named MessageFilters.Add(new Throttler()) here; build A's twin, ClientApp.
+        // AppHost, registers the stored-object factory there); it is left out.
 
         public static void EnsureInitialized()
         {
@@ -38,7 +34,7 @@ namespace TdI
         /// </summary>
         private static void OnLoginRequested(object sender, object e)
         {
-            var args = (LoginRequestEventArgs)e;
+            var args = (CredentialRequestEventArgs)e;
             if (args.UseBrowserLogin())
             {
                 // The browser sign-in dialog is shown on the UI thread, with the invoke's second
@@ -46,13 +42,13 @@ namespace TdI
                 AppHost.Services.AClZ(new Ogg(() =>
                 {
                     bool cancel;
-                    if (LoginDialogs.Show(args.GetLoginRequest(), false, false, false) != AxDialogResult.OK)
+                    if (TMq.kMfY(args.GetContext(), false, false, false) != AxDialogResult.OK)
                     {
-                        // When the dialog is not confirmed and no error was recorded, the request
-                        // still proceeds if a sign-in already completed.
-                        if (args.GetLoginRequest().GetError() == LoginError.None)
+                        // When the dialog is not confirmed, a Quaratia login still proceeds if it is
+                        // signed in already; any other login type cancels.
+                        if (args.GetContext().NvK2() == LoginType.Quaratia)
                         {
-                            cancel = !args.GetLoginRequest().IsSignedIn();
+                            cancel = !args.GetContext().HvQv();
                         }
                         else
                         {
@@ -68,15 +64,15 @@ namespace TdI
                 return;
             }
 
-            var loginForm = new LoginForm(args.GetServerUrl(), args.GetUserName(), args.GetMessage());
+            var loginForm = new GRG(args.GetServer(), args.GetUserName(), args.GetRememberPassword());
             // Closing the credentials form without OK cancels the request and leaves the user name
             // and password unset.
-            if (loginForm.ShowModal() != AxDialogResult.OK)
+            if (loginForm.Khp2() != AxDialogResult.OK)
             {
                 args.Cancel = true;
                 return;
             }
-            args.SetUserName(loginForm.GetUserName());
+            args.SetUserName(loginForm.fMxd());
             args.Password = loginForm.Password;
             args.Save = loginForm.Save;
         }
@@ -87,7 +83,7 @@ namespace TdI
             // MainWindow.
             MainWindow = (MainForm)mainWindow;
             AppHost.Storage.Start();
-            StartupTasks.Run();
+            Yd3.qs1();
             // Preload runs in the background and is not awaited, so Start returns before it
             // finishes.
             Task.Run(() => AppHost.Storage.Preload());
@@ -108,7 +104,7 @@ namespace TdI
             return dialogService;
         }
 
-        public static DocumentView ActiveView
+        public static Ppf.opO ActiveView
         {
             get
             {
@@ -119,20 +115,20 @@ namespace TdI
         #region Helper 
 
         /// <summary>
-        /// Returns the location from the first view whose bounds contain the point, or null when no
-        /// view contains it.
+        /// Returns the colour at the screen point from the diagram editor of the first client whose
+        /// window bounds contain it, or null when no window contains it.
         /// </summary>
-        public static DocLocation? GetDocWithLocation(ScreenPoint p)
+        public static NxAU? GetDocWithLocation(vxqL p)
         {
-            foreach (var view in MainWindow.GetViews())
+            foreach (var view in MainWindow.LCvR())
             {
-                // Every view's node is assumed to be an AdaptiveViewNode; any other node type
+                // Every client's window is assumed to be a kOV window; any other window type
                 // makes this cast throw.
-                var adaptiveView = (AdaptiveViewNode)(view.GetNode());
+                var adaptiveView = (kOV)(view.RCAD());
                 var bounds = adaptiveView.Rect;
                 if (bounds.Contains(p))
                 {
-                    return ((DiagramEditor)view.DiagramEditor).GetDocLocation(p);
+                    return ((RMZ)view.DiagramEditor).pMS4(p);
                 }
             }
             return null;

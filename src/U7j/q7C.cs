@@ -322,11 +322,11 @@ namespace U7j
 				return AppHost.Services.zClo(point);
 			}
 			Qxqy screens = screenInfo.ss2q();
-			// Xd1.OsT is tried only for points whose screen is not in the list; when it gives no
+			// GetDocWithLocation is tried only for points whose screen is not in the list; when it gives no
 			// value, sampling falls back to the general path.
 			if (!screens.Contains(screenInfo.XCEg(point)))
 			{
-				NxAU? color = AppEngine.OsT(point);
+				NxAU? color = AppEngine.GetDocWithLocation(point);
 				if (color.HasValue)
 				{
 					return color.Value;

@@ -1,7 +1,7 @@
 namespace UiO {
     using Quaratia.DocumentModel.Interaction;
 
-    public class Hi0 : hGS.LGi<pCM.WCi> {
+    public class Hi0 : hGS.LGi<DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel> {
         private Sin.yif configuration;
 
         public Hi0(pJE.tJh a, IxAction b, hdw.Xdn c)
@@ -12,9 +12,9 @@ namespace UiO {
         /// <summary>
         /// Keeps the editor in a field, and fills it from the action's list with a false flag.
         /// </summary>
-        protected override jGp.oGD<pCM.WCi> MC6H(hdw.Xdn a) {
+        protected override jGp.oGD<DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel> MC6H(hdw.Xdn a) {
             Sin.yif dataSetConfiguration = new Sin.yif(a, PMIH.DataSet);
-            dataSetConfiguration.KtpZ((pCM.WCi)(object)uMIE().QFi());
+            dataSetConfiguration.KtpZ((DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel)(object)uMIE().QFi());
             configuration = dataSetConfiguration;
             configuration.fMfx(uMIE().dyZk(), false);
             return configuration;
@@ -28,10 +28,10 @@ namespace UiO {
         /// The item is refreshed before base editors run so they read its current state.
         /// </summary>
         protected override void UpdateEditors() {
-            pCM.WCi item = (object)uMIE().QFi() as pCM.WCi;
+            DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel item = (object)uMIE().QFi() as DataSetItemsActionViewModels.UpdateItemsInDataSetActionViewModel;
 
             if (item != null) {
-                item.lhq6();
+                item.AssignRepeater();
             }
 
             base.UpdateEditors();

@@ -183,7 +183,7 @@ namespace tSd
                     // wide as the track the upper bound is zero or below.
                     thumbOffset = global::Shared.Numerics.NumberExtensions.Clamp(thumbOffset, 0d, track.Width - thumbSize.Width);
                     vxqL thumbLocation = new vxqL(track.X + thumbOffset, track.Y);
-                    NyPK(new Qxqy(thumbLocation, thumbSize));
+                    SetRectangle(new Qxqy(thumbLocation, thumbSize));
                 }
                 else
                 {
@@ -195,7 +195,7 @@ namespace tSd
                     double thumbOffset = (viewport.Y - PM6.RMZ.GMrN().Y * Editor.BMAA()) * ratio.Height - thumbSize.Height / 2d;
                     thumbOffset = global::Shared.Numerics.NumberExtensions.Clamp(thumbOffset, 0d, track.Height - thumbSize.Height);
                     vxqL thumbLocation = new vxqL(track.X, track.Y + thumbOffset);
-                    NyPK(new Qxqy(thumbLocation, thumbSize));
+                    SetRectangle(new Qxqy(thumbLocation, thumbSize));
                 }
             }
 

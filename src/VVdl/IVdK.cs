@@ -284,7 +284,7 @@ namespace VVdl
             // name never overwrite each other.
             string dir = System.IO.Path.Combine(os, Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
-            name = string.Concat(dir, lLQ0.ELQe.ULf1(28650), zV2Y.bV2B.VV20(file));
+            name = string.Concat(dir, lLQ0.ELQe.ULf1(28650), FileHelpers.FileUtils.UrlFileNameWithExtension(file));
             B12G.C123.o12u(name, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(148308)));
 
             Stream content = null;

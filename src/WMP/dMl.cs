@@ -25,16 +25,16 @@ namespace WMP
 			switch (Jyvg)
 			{
 				case Position.Left:
-					NyPK(new gxqi.Qxqy(rect.X-6d, rect.Y-6d, 6d, rect.Height+12d));
+					SetRectangle(new gxqi.Qxqy(rect.X-6d, rect.Y-6d, 6d, rect.Height+12d));
 					break;
 				case Position.Top:
-					NyPK(new gxqi.Qxqy(rect.X-6d, rect.Y-6d, rect.Width+12d, 6d));
+					SetRectangle(new gxqi.Qxqy(rect.X-6d, rect.Y-6d, rect.Width+12d, 6d));
 					break;
 				case Position.Right:
-					NyPK(new gxqi.Qxqy(rect.X+rect.Width, rect.Y-6d, 6d, rect.Height+12d));
+					SetRectangle(new gxqi.Qxqy(rect.X+rect.Width, rect.Y-6d, 6d, rect.Height+12d));
 					break;
 				case Position.Bottom:
-					NyPK(new gxqi.Qxqy(rect.X-6d, rect.Y+rect.Height, rect.Width+12d, 6d));
+					SetRectangle(new gxqi.Qxqy(rect.X-6d, rect.Y+rect.Height, rect.Width+12d, 6d));
 					break;
 			}
 		}

@@ -1,6 +1,5 @@
 using Quaratia.Platform;
 using gxqi;
-using TdI;
 
 namespace Y4O
 {
@@ -21,12 +20,16 @@ namespace Y4O
         #endregion
 
         #region Methods
-        public virtual DialogPlacement GetPlacement()
+        /// <summary>
+        /// The bounds the dialog's window was last closed with, in content units; the base keeps
+        /// none and gives an empty rectangle.
+        /// </summary>
+        public virtual Qxqy GetPlacement()
         {
-            return DialogPlacement.Default;
+            return default(Qxqy);
         }
 
-        public virtual void SetPlacement(DialogPlacement placement)
+        public virtual void SetPlacement(Qxqy placement)
         {
         }
 
@@ -35,7 +38,7 @@ namespace Y4O
         /// </summary>
         public virtual AxDialogResult ShowDialog()
         {
-            DialogHost.GetInstance().ShowModal(this);
+            TdI.AppEngine.esm().ACs4(this);
             return DialogResult;
         }
         #endregion

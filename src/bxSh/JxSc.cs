@@ -1,10 +1,6 @@
 using Quaratia.Win32Wrapper;
-using lJW8;
-using oxKL;
 using oxKM;
 using oxKq;
-using OxW8;
-using pJWG;
 using System;
 using System.Runtime.InteropServices;
 
@@ -87,7 +83,7 @@ namespace bxSh
                     Cursor = openGLInfo.EJuP,
                     Background = openGLInfo.aJuQ,
                     SmallIcon = openGLInfo.BJui,
-                    WindowProc = Marshal.GetDelegateForFunctionPointer<MxKa.TxKu>(openGLInfo.nJux),
+                    WindowProc = Marshal.GetDelegateForFunctionPointer<Prototyping.Native.WindowProc>(openGLInfo.nJux),
                     ClassName = Marshal.PtrToStringAuto(openGLInfo.AJuK)
                 };
             }

@@ -362,7 +362,7 @@ namespace cIjK
         /// </summary>
         private void WriteDocumentData(DesignDocument document)
         {
-            StreamWriter value = CreateWriter(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(269414) }));
+            StreamWriter value = CreateWriter(FileHelpers.FileUtils.CombineUrl(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(269414) }));
             value.Write(lLQ0.ELQe.ULf1(269450));
             nVp3 jsWriter = nVp3.Create(value);
             using (jsWriter.aVpW())
@@ -702,13 +702,13 @@ namespace cIjK
                 this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(271016), null);
                 this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(269414), null);
                 this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(271086), null);
-                this.context.RepeaterContext.GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
+                this.context.RepeaterContext.GyS7(FileHelpers.FileUtils.CombineUrl(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
                 return;
             }
             eVaz.mVap.OVRL<string>(baseScriptFiles, new Action<string>(this.AddScript));
             eVaz.mVap.OVRL<string>(pageScriptFiles, new Action<string>(this.AddScript));
             this.context.RepeaterContext.GyS7(lLQ0.ELQe.ULf1(269414), null);
-            this.context.RepeaterContext.GyS7(zV2Y.bV2B.PV2l(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
+            this.context.RepeaterContext.GyS7(FileHelpers.FileUtils.CombineUrl(new string[] { this.context.RelativeFolder, lLQ0.ELQe.ULf1(271158) }), null);
         }
 
         public PVPe<string> aIby(IyUx page, Dictionary<string, string> googleFonts)
@@ -764,9 +764,9 @@ namespace cIjK
             context.RepeaterContext.JyS6(lLQ0.ELQe.ULf1(271194), null, lLQ0.ELQe.ULf1(271212));
             context.RepeaterContext.JyS6(lLQ0.ELQe.ULf1(271246), null, lLQ0.ELQe.ULf1(271298));
             context.RepeaterContext.NySP(page);
-            context.RepeaterContext.TySC(zV2Y.bV2B.PV2l(new string[] { zyup.Myu2.tylO, lLQ0.ELQe.ULf1(271326) }));
+            context.RepeaterContext.TySC(FileHelpers.FileUtils.CombineUrl(new string[] { zyup.Myu2.tylO, lLQ0.ELQe.ULf1(271326) }));
             context.RepeaterContext.TySC(zyup.Myu2.pylF);
-            context.RepeaterContext.TySC(zV2Y.bV2B.PV2l(new string[] { context.RelativeFolder, lLQ0.ELQe.ULf1(271364) }));
+            context.RepeaterContext.TySC(FileHelpers.FileUtils.CombineUrl(new string[] { context.RelativeFolder, lLQ0.ELQe.ULf1(271364) }));
             if (solution.Y196())
             {
                 context.RepeaterContext.DyS5(solution.M194());
@@ -839,7 +839,7 @@ namespace cIjK
             }
             for (int i = 0; i < list.Count; i++)
             {
-                using (StreamWriter writer = mIju.CreateWriter(zV2Y.bV2B.PV2l(new string[] { (string)directory, wySi.sySb.ryuV(i) })))
+                using (StreamWriter writer = mIju.CreateWriter(FileHelpers.FileUtils.CombineUrl(new string[] { (string)directory, wySi.sySb.ryuV(i) })))
                 {
                     writer.Write(list[i]);
                 }
@@ -1268,9 +1268,9 @@ namespace cIjK
         /// </summary>
         private void WritePrototypeResources(DesignDocument document)
         {
-            Directory.CreateDirectory(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(272488) }));
-            Directory.CreateDirectory(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), zyup.Myu2.tylM }));
-            Directory.CreateDirectory(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(272500) }));
+            Directory.CreateDirectory(FileHelpers.FileUtils.CombineUrl(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(272488) }));
+            Directory.CreateDirectory(FileHelpers.FileUtils.CombineUrl(new string[] { OutputDirectory(), zyup.Myu2.tylM }));
+            Directory.CreateDirectory(FileHelpers.FileUtils.CombineUrl(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(272500) }));
             WriteDocumentData(document);
             try
             {
@@ -1304,7 +1304,7 @@ namespace cIjK
                 List<string> pluginScripts = eVaz.mVap.lVD1<string>(eVaz.mVap.Select<string, string>(pluginScriptFiles, js => new FileInfo(Path.Combine(sourcePrototypeResDir, js)).FullName));
                 // The concatenated paths serve only as an exclusion filter for the folder copy.
                 IEnumerable<string> allJsSourcePaths = eVaz.mVap.IV74<string>(eVaz.mVap.IV74<string>(eVaz.mVap.IV74<string>(baseScripts, pageScripts), pluginScripts), pluginScripts);
-                zV2Y.bV2B.DV24(sourcePrototypeResDir, targetDirectory, new Predicate<FileSystemInfo>(fInfo => eVaz.mVap.IVRU<string>(allJsSourcePaths, fInfo.FullName)));
+                FileHelpers.FileUtils.CopyDirectory(sourcePrototypeResDir, targetDirectory, new Predicate<FileSystemInfo>(fInfo => eVaz.mVap.IVRU<string>(allJsSourcePaths, fInfo.FullName)));
                 File.Copy(Path.Combine(sourcePrototypeResDir, lLQ0.ELQe.ULf1(272594)), Path.Combine((string)targetDirectory, lLQ0.ELQe.ULf1(272594)), true);
                 cIb3(baseScripts, Path.Combine((string)targetDirectory, lLQ0.ELQe.ULf1(271016)));
                 cIb3(pageScripts, Path.Combine((string)targetDirectory, lLQ0.ELQe.ULf1(271086)));
@@ -1315,7 +1315,7 @@ namespace cIjK
             }
             else
             {
-                zV2Y.bV2B.DV24(sourcePrototypeResDir, targetDirectory, null);
+                FileHelpers.FileUtils.CopyDirectory(sourcePrototypeResDir, targetDirectory, null);
                 if (!KIiT)
                 {
                     eVaz.mVap.OVRL<string>(startScriptFiles, js => preStartHtml.GyS7(js, null));
@@ -1366,7 +1366,7 @@ namespace cIjK
 
         private void WriteStyleSheet(LAU7 styleSheet)
         {
-            using (StreamWriter writer = CreateWriter(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), zyup.Myu2.pylF })))
+            using (StreamWriter writer = CreateWriter(FileHelpers.FileUtils.CombineUrl(new string[] { OutputDirectory(), zyup.Myu2.pylF })))
             {
                 writer.Write(context.GenerateStyleSheet(styleSheet));
             }

@@ -547,7 +547,7 @@ namespace dS4
                 // Header width is 28 units converted through the editor's scaling, so it stays
                 // constant on screen at any zoom.
                 double size = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 28.0, 28.0)).Width;
-                NyPK(G2e.a2K.Horizontal(orientation)
+                SetRectangle(G2e.a2K.Horizontal(orientation)
                     ? new gxqi.Qxqy(bounds.X - size, bounds.Y, size, bounds.Height)
                     : new gxqi.Qxqy(bounds.X, bounds.Y - size, bounds.Width, size));
             }
@@ -968,7 +968,7 @@ namespace dS4
                     double bottom = Wgh.zgc.First<TableCell>(typH.GetRow(_Index)).Bottom + origin.Y;
                     // The border handle is a 6-unit strip centred on the bottom edge of its row,
                     // spanning the full table width.
-                    NyPK(new gxqi.Qxqy(origin.X, bottom - 3.0, typH.Width, 6.0));
+                    SetRectangle(new gxqi.Qxqy(origin.X, bottom - 3.0, typH.Width, 6.0));
                 }
                 else
                 {
@@ -977,7 +977,7 @@ namespace dS4
                     double right = Wgh.zgc.First<TableCell>(typH.GetColumn(_Index)).Right + origin.X;
                     // The border handle is a 6-unit strip centred on the right edge of its column,
                     // spanning the full table height.
-                    NyPK(new gxqi.Qxqy(right - 3.0, origin.Y, 6.0, typH.Height));
+                    SetRectangle(new gxqi.Qxqy(right - 3.0, origin.Y, 6.0, typH.Height));
                 }
             }
 
@@ -1059,7 +1059,7 @@ namespace dS4
 
             protected override void pCUc()
             {
-                NyPK(Xypb());
+                SetRectangle(Xypb());
             }
 
             public override bool xCUT(global::Geometry.Vector2D point)
@@ -1110,7 +1110,7 @@ namespace dS4
                 double width = c.Width;
                 // The handle sits at the table's top-left corner, 34 units square on screen,
                 // extending to the bottom-right of that point's opposite side.
-                NyPK(Qyp7().SquareAt(width, Position.BottomRight));
+                SetRectangle(Qyp7().SquareAt(width, Position.BottomRight));
             }
 
             public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)

@@ -22,7 +22,6 @@ using System.Linq;
 using UNhG;
 using uNQD;
 using XOFN;
-using zV2Y;
 
 namespace eNoc
 {
@@ -364,7 +363,7 @@ namespace eNoc
                 }
                 // All cleanup errors are swallowed so that closing the dialog is never blocked by
                 // a locked or missing file.
-                bV2B.hV26(tempDirectory);
+                FileHelpers.FileUtils.DeleteDirectory(tempDirectory);
             }
             catch (Exception)
             {

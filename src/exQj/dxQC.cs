@@ -8,7 +8,7 @@ namespace exQj
     /// Build C's geometry helpers for points and rects (build A's twin is eAZd.PAZt): blending,
     /// distances, unions and bounds, centring and turning.
     /// </summary>
-    public static class dxQC
+    public static partial class dxQC
     {
         /// <summary>
         /// Linear interpolation: t = 0 gives a, t = 1 gives b, and 0.5 gives the midpoint.

@@ -98,11 +98,11 @@ namespace h49
         /// after the base call returns, and only when this dialog owns it and release on close is
         /// set; with both flags on, a null Content fails at the release call.
         /// </summary>
-        public override Quaratia.Platform.AxDialogResult TCsW() {
+        public override Quaratia.Platform.AxDialogResult ShowDialog() {
             if (AutoCreateButtons && Content != null && Content.xhpN() == null) {
                 Content.HhpV();
             }
-            Quaratia.Platform.AxDialogResult result = base.TCsW();
+            Quaratia.Platform.AxDialogResult result = base.ShowDialog();
             if (OwnsContent && ReleaseContentOnClose) {
                 Content.Whpf();
             }
@@ -173,7 +173,7 @@ namespace h49
         /// result sees Cancel.
         /// </summary>
         public void Cancel() {
-            ghji(Quaratia.Platform.AxDialogResult.Cancel);
+            DialogResult = Quaratia.Platform.AxDialogResult.Cancel;
             _cancelled.Raise(this, EventArgs.Empty);
         }
 
@@ -186,7 +186,7 @@ namespace h49
         /// As with Cancel, handlers see the OK result already set.
         /// </summary>
         public void Accept() {
-            ghji(Quaratia.Platform.AxDialogResult.OK);
+            DialogResult = Quaratia.Platform.AxDialogResult.OK;
             _accepted.Raise(this, EventArgs.Empty);
         }
 
@@ -272,9 +272,9 @@ namespace h49
         /// Saved state is keyed by the content's TypeName, so all dialogs sharing a content type
         /// share one saved state, and Content must be set.
         /// </summary>
-        public override gxqi.Qxqy qCsr() { return pdN.Yd3.tsK(Content.TypeName); }
+        public override gxqi.Qxqy GetPlacement() { return pdN.Yd3.tsK(Content.TypeName); }
 
-        public override void aCsv(gxqi.Qxqy state) { pdN.Yd3.nsQ(Content.TypeName, state); }
+        public override void SetPlacement(gxqi.Qxqy state) { pdN.Yd3.nsQ(Content.TypeName, state); }
 
         public object this[string name] { get { return _properties[name]; } set { _properties[name] = value; } }
 

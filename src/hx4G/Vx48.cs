@@ -190,7 +190,7 @@ namespace hx4G
 			UxuM hostSize = hostRect.Size;
 			UxuM newSize = hostSize.Floor();
 			UxuM requestedSize = newSize;
-			if ((this.SBiL() == requestedSize && this.SBiU().GetContext().zBuE() == this.rBgW && this.Bitmap != null) || requestedSize.Area <= 0.0)
+			if ((this.SBiL() == requestedSize && this.SBiU().GetContext().GetDeviceContext() == this.rBgW && this.Bitmap != null) || requestedSize.Area <= 0.0)
 			{
 				this.TBiz(requestedSize.Max((UxuM)(0.0, 0.0)));
 			}
@@ -246,7 +246,7 @@ namespace hx4G
 				BitmapOptions = BitmapOptions.Target,
 				PixelFormat = new SharpDX.Direct2D1.PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)
 			};
-			this.rBgW = this.SBiU().GetContext().zBuE();
+			this.rBgW = this.SBiU().GetContext().GetDeviceContext();
 			// The bitmap is allocated 10% larger than the host so small resizes can reuse it. For
 			// example, a 500x300 host gets a 550x330 bitmap, limited to the device's maximum
 			// bitmap size. The logical size stays 500x300.
@@ -255,7 +255,7 @@ namespace hx4G
 			UxuM clampedSize = allocationSize.Clamp(UxuM.Zero, new UxuM(this.rBgW.MaximumBitmapSize, this.rBgW.MaximumBitmapSize));
 			this.TBiz(bitmapSize);
 			this.Bitmap = new Bitmap1(this.rBgW, FxL2.WBRE(clampedSize), properties);
-			this.SetDeviceContext(new DeviceContext(this.SBiU().GetContext().DBu3(), DeviceContextOptions.None));
+			this.SetDeviceContext(new DeviceContext(this.SBiU().GetContext().GetDevice(), DeviceContextOptions.None));
 			this.lBir().Target = this.Bitmap;
 			using (FxL2.iBxK(this.lBir()))
 			{
@@ -387,7 +387,7 @@ namespace hx4G
 								this.lBir().PopAxisAlignedClip();
 							}
 
-							context.ABOC(rects, CombineMode.Intersect);
+							context.ABOC(rects, Quaratia.Platform.Drawing.CombineMode.Intersect);
 						}
 						else
 						{

@@ -33,7 +33,7 @@ namespace ii2 {
             KTf.ATO item = (object)uMIE().QFi() as KTf.ATO;
 
             if (item != null) {
-                item.XhJ3();
+                item.UpdateDataSetFromDiagram();
             }
 
             base.UpdateEditors();

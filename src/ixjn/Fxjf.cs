@@ -596,7 +596,7 @@ namespace ixjn
                 }
                 if ((typeof(T) == typeof(nOj.IWindowlessControlHost)))
                 {
-                    var svgComponent = new dxLh.mxLc(false);
+                    var svgComponent = new global::Controls.WindowlessHostControl(false);
                     svgComponent.Host.NsV5(content);
                     return (T)(object)svgComponent;
                 }
@@ -611,7 +611,7 @@ namespace ixjn
         public nOj.IWindowlessControlHost aClL(EO3.kOV owner = null)
         {
             _ = (sxLR.dxL6)owner;
-            return new dxLh.mxLc(true);
+            return new global::Controls.WindowlessHostControl(true);
         }
 
         public FtZ.Mt4 BClK()

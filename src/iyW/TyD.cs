@@ -15,7 +15,7 @@ namespace iyW
 	/// Style editor for an interaction with one panel per style state, kept in editorsByState keyed
 	/// by state.
 	/// </summary>
-	internal class TyD : LGi<hC8> {
+	internal class TyD : LGi<Models.Interactions.Widgets.SetImageActionModel> {
 
 		/// <summary>
 		/// Order matters: the first state gets the leading panel, the rest go to the grouped
@@ -36,7 +36,7 @@ namespace iyW
 				Htpa(qyp);
 				qyp.State = b;
 			
-			qyp.KtpZ((hC8) uMIE().QFi());
+			qyp.KtpZ((Models.Interactions.Widgets.SetImageActionModel) uMIE().QFi());
 
 				fyX.Qyp val = qyp;
 				// Indexer assignment, so rebuilding replaces the earlier editor for a state
@@ -46,7 +46,7 @@ namespace iyW
 			return qyp;
 		}
 
-		protected override jGp.oGD<hC8> MC6H(hdw.Xdn a) {
+		protected override jGp.oGD<Models.Interactions.Widgets.SetImageActionModel> MC6H(hdw.Xdn a) {
 			return new fyX.Qyp(a);
 		}
 

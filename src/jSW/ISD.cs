@@ -228,9 +228,9 @@ namespace jSW
         private void UpdateLayout()
         {
             gxqi.Qxqy bounds = this.Editor.OMjx();
-            this.leftEdge.NyPK(new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
-            this.rightEdge.NyPK(new gxqi.Qxqy(bounds.dCh9() - new global::Geometry.Vector2D(3d, 0d), new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
-            this.bottomEdge.NyPK(new gxqi.Qxqy(bounds.LChf() - new global::Geometry.Vector2D(0d, 3d), new global::Quaratia.SizeD(bounds.Width, 3d)) / this.Editor.BMAA());
+            this.leftEdge.SetRectangle(new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
+            this.rightEdge.SetRectangle(new gxqi.Qxqy(bounds.dCh9() - new global::Geometry.Vector2D(3d, 0d), new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
+            this.bottomEdge.SetRectangle(new gxqi.Qxqy(bounds.LChf() - new global::Geometry.Vector2D(0d, 3d), new global::Quaratia.SizeD(bounds.Width, 3d)) / this.Editor.BMAA());
             this.toolbar.Update(this.sliceType, bounds);
         }
 
@@ -420,7 +420,7 @@ namespace jSW
             /// </summary>
             public override void Render(Ix7j.jx7C context)
             {
-                gxqi.Qxqy bounds = this.XyPE(context);
+                gxqi.Qxqy bounds = this.GetDeviceRect(context);
                 global::Strokes.StrokePen solidPen = new global::Strokes.StrokePen(nxAg.NxAU.gmHA(), 2d);
                 solidPen.jmNj(Quaratia.Platform.AxDashStyle.Solid);
                 global::Strokes.StrokePen dashedPen = new global::Strokes.StrokePen(nxAg.NxAU.Black, 2d);
@@ -449,11 +449,11 @@ namespace jSW
             {
                 if (G2e.a2K.Vertical(this.Orientation))
                 {
-                    this.NyPK(new gxqi.Qxqy(this.owner.Editor.OMzs().X, PM6.RMZ.GMrN().Y, 1d, PM6.RMZ.iMrz().Height));
+                    this.SetRectangle(new gxqi.Qxqy(this.owner.Editor.OMzs().X, PM6.RMZ.GMrN().Y, 1d, PM6.RMZ.iMrz().Height));
                 }
                 else
                 {
-                    this.NyPK(new gxqi.Qxqy(PM6.RMZ.GMrN().X, this.owner.Editor.OMzs().Y, PM6.RMZ.iMrz().Width, 1d));
+                    this.SetRectangle(new gxqi.Qxqy(PM6.RMZ.GMrN().X, this.owner.Editor.OMzs().Y, PM6.RMZ.iMrz().Width, 1d));
                 }
             }
         }
@@ -518,7 +518,7 @@ namespace jSW
             [System.Runtime.CompilerServices.SpecialName]
             private void SetCropBounds(gxqi.Qxqy bounds)
             {
-                this.NyPK(bounds + 10d);
+                this.SetRectangle(bounds + 10d);
             }
 
             public void Move(global::Geometry.Vector2D point)

@@ -29,7 +29,7 @@ namespace kMS
         internal void myyG(vxqL a)
         {
             Yyy8 = a;
-            NyPK(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
+            SetRectangle(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
         }
 
         public override void eCUB(double a, double b, vxqL c, jx7C d)
@@ -75,7 +75,7 @@ namespace kMS
         public void cyyl(vxqL a)
         {
             Yyy8 = Ayy1.Invert() * a;
-            NyPK(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
+            SetRectangle(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
             HCSw();
         }
 
@@ -129,7 +129,7 @@ namespace kMS
 
         public override void Render(jx7C a)
         {
-            dxQC.rmrI(a, XyPE(a), false, Selected);
+            dxQC.rmrI(a, GetDeviceRect(a), false, Selected);
             // Extra drag feedback is drawn only while a drag is in progress.
             if (dragging)
             {

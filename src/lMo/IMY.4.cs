@@ -25,7 +25,7 @@ namespace lMo
 				double previousPanX;
 				double previousPanY;
 				Editor.oMYA(true);
-				NyPK(Qxqy.rWyH);
+				SetRectangle(Qxqy.rWyH);
 				Visible = false;
 				// The current zoom and pan are captured before being overwritten so the undo step
 				// records the prior view rather than the reset one.
@@ -83,7 +83,7 @@ namespace lMo
 
 			protected override void pCUc()
 			{
-				NyPK(selectionButton.GetSelectionBoxRectangle() + pyve());
+				SetRectangle(selectionButton.GetSelectionBoxRectangle() + pyve());
 			}
 
 			public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
@@ -307,7 +307,7 @@ namespace lMo
 					bCUY(nSg.PSU.WyaZ());
 					tCUn(null);
 				}
-				NyPK(JyvH(SyvF().v0hu(Id), Ky6Q()));
+				SetRectangle(JyvH(SyvF().v0hu(Id), Ky6Q()));
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]

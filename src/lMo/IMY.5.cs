@@ -50,7 +50,7 @@ namespace lMo
 			/// <param name="dc">The drawing context.</param>
 			public override void Render(Ix7j.jx7C dc)
 			{
-			    var rect = XyPE(dc);
+			    var rect = GetDeviceRect(dc);
 			    exQj.dxQC.hmrG(dc, rect, false, Jy6d().AutoReflowInEditor, false);
 			}
 
@@ -89,7 +89,7 @@ namespace lMo
 			{
 			    // Connection points are generated around the current middle point, with 6 passed
 			    // to JyvH.
-			    NyPK(JyvH(Jy6d().MiddlePoint, 6));
+			    SetRectangle(JyvH(Jy6d().MiddlePoint, 6));
 			}
 
 			#endregion
@@ -127,7 +127,7 @@ namespace lMo
 			/// <param name="dc">The drawing context.</param>
 			public override void Render(Ix7j.jx7C dc)
 			{
-			    var rect = XyPE(dc);
+			    var rect = GetDeviceRect(dc);
 			    exQj.dxQC.hmrG(dc, rect, false, Jy6d().AutoReflowInEditor, false);
 			}
 

@@ -6,7 +6,7 @@ namespace lit {
     /// <summary>
     /// Editor for a page type list and, for type 0 only, a text value with a label.
     /// </summary>
-    public class Riv : jGp.oGD<kCR.GC6> {
+    public class Riv : jGp.oGD<RepeaterPageActionViewModels.SetRepeaterToPageActionViewModel> {
         private readonly hdw.Xdn target;
         private lFX.aFp label;
         private Qf6.QfZ typeList;
@@ -26,7 +26,7 @@ namespace lit {
             Qf6.QfZ list = new Qf6.QfZ();
             list.zskA(false);
             list.ys3i(true);
-            list.Ms3A(SetPageTypeFunctions.GetPageTypeDisplayStrings());
+            list.Ms3A(SetPageTypeFunctions.ToStringList());
             typeList = list;
             typeList.Bs1I(new EventHandler<tvx.evs>(OnTypeChanged));
 
@@ -53,13 +53,13 @@ namespace lit {
                 return;
             }
 
-            typeList.Fsku(Itpl().xhql());
+            typeList.Fsku(Itpl().GetSetPageTypeIndex());
 
             // Index 0 is the only type that uses the text value; other types hide the row.
             if (typeList.sskJ() == 0) {
                 SetTextVisible(true);
-                label = Itpl().zhq7();
-                textBox.Text = Itpl().Nhqb();
+                label = Itpl().GetPageValueScope();
+                textBox.Text = Itpl().GetPageValueText();
             }
             else {
                 SetTextVisible(false);
@@ -78,7 +78,7 @@ namespace lit {
 			try
 			{
 				// The type is stored first, so the checks below read the new index.
-				Itpl().xhqZ(typeList.sskJ());
+				Itpl().SetSetPageTypeIndex(typeList.sskJ());
 
 				if (typeList.sskJ() == 0)
 				{
@@ -92,9 +92,9 @@ namespace lit {
 				// Under btpb the item is not reset and the box and label are not reloaded.
 				if (!btpb)
 				{
-					Itpl().ohqI();
-					textBox.Text = Itpl().Nhqb();
-					label = Itpl().zhq7();
+					Itpl().SetPageValueDefault();
+					textBox.Text = Itpl().GetPageValueText();
+					label = Itpl().GetPageValueScope();
 				}
 			}
 			finally
@@ -108,7 +108,7 @@ namespace lit {
 
 		private void OnTextChanged(object a, EventArgs b) {
 			// Unlike the other editor this writes even under btpb.
-			Itpl().qhqE(textBox.Text, label);
+			Itpl().SetPageValue(textBox.Text, label);
 		}
 
 		private void OnEditClicked(object a, C20.a2t b) {
@@ -121,7 +121,7 @@ namespace lit {
 		private void OnEdited(lFX.aFp a, string b) {
 			label = a;
 			textBox.Text = b;
-			Itpl().qhqE(textBox.Text, label);
+			Itpl().SetPageValue(textBox.Text, label);
 		}
     }
 

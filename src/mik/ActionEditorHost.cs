@@ -3,7 +3,7 @@ namespace mik
   /// <summary>
   /// Titled action editor page whose editor is built from the action's own data.
   /// </summary>
-  public class ActionEditorHost : hGS.LGi<QCC.kCT>
+  public class ActionEditorHost : hGS.LGi<Models.Interactions.Repeaters.SetItemsPerPageActionModel>
   {
     public ActionEditorHost(pJE.tJh host, Quaratia.DocumentModel.Interaction.IxAction action, hdw.Xdn context) : base(host, action, context)
     {
@@ -11,12 +11,12 @@ namespace mik
       UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(184646)));
     }
     
-    protected override jGp.oGD<QCC.kCT> MC6H(hdw.Xdn context)
+    protected override jGp.oGD<Models.Interactions.Repeaters.SetItemsPerPageActionModel> MC6H(hdw.Xdn context)
     {
       PiF.CiJ editor = new PiF.CiJ(context);
       
       // The editor is given the edited data before it is returned to the base class.
-      editor.KtpZ((QCC.kCT)(object)uMIE().QFi());
+      editor.KtpZ((Models.Interactions.Repeaters.SetItemsPerPageActionModel)(object)uMIE().QFi());
       return editor;
     }
   }

@@ -19,7 +19,7 @@ namespace nMe
 
         public HMK(qMR a, WxQE b) : base(a, b)
         {
-            NyPK(new Qxqy(Location, YyyH));
+            SetRectangle(new Qxqy(Location, YyyH));
         }
 
         public override void eCUB(double a, double b, vxqL c, jx7C d)
@@ -34,7 +34,7 @@ namespace nMe
             // The new angle is stored before the bounds are recomputed, because Location is
             // derived from it.
             xyy3.QmAG(num);
-            NyPK(new Qxqy(Location, YyyH));
+            SetRectangle(new Qxqy(Location, YyyH));
             HCSw();
             cyyP().gyM7();
             cyyP().WyMR();
@@ -46,7 +46,7 @@ namespace nMe
         /// </summary>
         public void Uyyd()
         {
-            this.NyPK(new Qxqy(this.Location, HMK.YyyH));
+            this.SetRectangle(new Qxqy(this.Location, HMK.YyyH));
             this.HCSw();
         }
 
@@ -79,7 +79,7 @@ namespace nMe
         public override void Render(jx7C a)
         {
             // Drawn as selected only when its zyyF matches the designer's current index.
-            dxQC.rmrI(a, XyPE(a), false, cyyP().uyyt() == zyyF);
+            dxQC.rmrI(a, GetDeviceRect(a), false, cyyP().uyyt() == zyyF);
         }
 
         public override void Moved(double dx, double dy)

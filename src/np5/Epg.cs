@@ -14,9 +14,9 @@ namespace np5
 		{
 			h49.O4E dialog = Wgh.zgc.dTqq<Y4O.AxDialogBase>(openDialogs, new HgT.ag8<Y4O.AxDialogBase>(delegate (Y4O.AxDialogBase item)
 			{
-				return item is h49.O4E && ((h49.O4E)item).bhXr() is TContent;
+				return item is h49.O4E && ((h49.O4E)item).Content is TContent;
 			})) as h49.O4E;
-			return (dialog == null ? null : dialog.bhXr()) as TContent;
+			return (dialog == null ? null : dialog.Content) as TContent;
 		}
 
 		public override bool YCsP()
@@ -91,7 +91,7 @@ namespace np5
 
 		private static void OnFormActivated(object sender, object e)
 		{
-			dialogForms.GetKeyFromValue((Ppr.qpI)sender).mhXi(EventArgs.Empty);
+			dialogForms.GetKeyFromValue((Ppr.qpI)sender).OnDialogActivated(EventArgs.Empty);
 		}
 
 		public override void GCss(h49.O4E dialog, global::Geometry.Vector2D location)
@@ -141,14 +141,14 @@ namespace np5
 			h49.O4E dialog = dialogForms.GetKeyFromValue(form);
 			// The bounds are stored in content units before any veto, so a cancelled close still
 			// records where the form was.
-			dialog.aCsv(form.Rect / form.ContentScale);
+			dialog.SetPlacement(form.Rect / form.ContentScale);
 			h2J.VariableEventArgs closingArgs = (h2J.VariableEventArgs)e;
 			// PackageEdit dialogs route the closing args through their content's handler instead
 			// of the dialog's own closing handler; both paths share the same args, so either can
 			// veto the close.
-			if (dialog.ohA3() == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
+			if (dialog.Mode == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
 			{
-				((rQu.ILayoutNode)(object)dialog.bhXr()).tCRa().X2o(closingArgs);
+				((rQu.ILayoutNode)(object)dialog.Content).tCRa().X2o(closingArgs);
 			}
 			else
 			{
@@ -158,7 +158,7 @@ namespace np5
 			// dialog stays in both openDialogs and dialogForms so its form can still be found.
 			if (closingArgs.Value)
 			{
-				dialog.ghji(AxDialogResult.None);
+				dialog.DialogResult = AxDialogResult.None;
 				closingArgs.Value = true;
 				return;
 			}
@@ -175,7 +175,7 @@ namespace np5
 			h49.O4E dialog = dialogForms.GetKeyFromValue((Ppr.qpI)sender);
 			if (dialog != null)
 			{
-				dialog.nhXP((EventArgs)e);
+				dialog.OnDialogClosed((EventArgs)e);
 			}
 		}
 
@@ -291,7 +291,7 @@ namespace np5
 			progressForm.FTMZ(style);
 			progressForm.sTMI(progress.Chjr());
 			progressForm.jTM1(progress.phjN());
-			ApplyStartupLocation(progressForm, dialog.nhAQ());
+			ApplyStartupLocation(progressForm, dialog.StartupLocation);
 			// A non-modal progress form returns OK right away, before any work finishes.
 			if (!dialog.whXL())
 			{

@@ -6,7 +6,6 @@ using pA5n = global::Geometry.Rect;
 using UO8i;
 using wySi;
 using Sy0I;
-using zV2Y;
 using zyup;
 
 namespace nycW
@@ -44,7 +43,7 @@ namespace nycW
             NextStyleId();
             styleCollector.Dy0L(currentStyleId, richText, true);
             builder.zySS(true);
-            builder.TySC(bV2B.PV2l(new[]
+            builder.TySC(FileHelpers.FileUtils.CombineUrl(new[]
             {
                 "<customMetadata>",
                 "<customMetadata>",
@@ -52,7 +51,7 @@ namespace nycW
                 "</customMetadata>"
             }));
             builder.TySC("<b>" + Myu2.pylF);
-            builder.TySC(bV2B.PV2l(new[]
+            builder.TySC(FileHelpers.FileUtils.CombineUrl(new[]
             {
                 "<customMetadata>",
                 "<customMetadata>",

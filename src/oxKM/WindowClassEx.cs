@@ -22,7 +22,7 @@ namespace oxKM
         /// calls it.
         /// </summary>
         [MarshalAs(UnmanagedType.FunctionPtr)]
-        public MxKa.TxKu WindowProc;
+        public Prototyping.Native.WindowProc WindowProc;
         /// <summary>
         /// <para>The number of extra bytes to allocate following the window-class structure.</para>
         /// <para>The system initializes the bytes to zero.</para>

@@ -252,7 +252,7 @@ namespace pMg
         }
         // Bounds are divided by the editor scale, so at scale 2 a 100-wide object gets a 50-wide
         // zone; Render uses the same factor.
-        NyPK(DiagramObject.R0he().Scale(1.0/Editor.BMAA()));
+        SetRectangle(DiagramObject.R0he().Scale(1.0/Editor.BMAA()));
       }
 
       public override void eCUB(double a, double b, global::Geometry.Vector2D c)

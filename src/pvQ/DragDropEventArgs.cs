@@ -8,9 +8,9 @@ namespace pvQ
 {
   public class DragDropEventArgs : EventArgs
   {
-    public IDataObject Data { get; }
+    public b24 Data { get; }
 
-    public Point Location { get; private set; }
+    public vxqL Location { get; private set; }
 
     public bool ShowIndicator { get; set; }
 
@@ -20,7 +20,7 @@ namespace pvQ
 
 
 
-    public DragDropEventArgs(IDataObject data, AxDragDropEffects allowedDropEffect, AxDragDropEffects dropEffect, Point location)
+    public DragDropEventArgs(b24 data, AxDragDropEffects allowedDropEffect, AxDragDropEffects dropEffect, vxqL location)
     {
       Data = data;
       AllowedDropEffect = allowedDropEffect;
@@ -43,11 +43,11 @@ namespace pvQ
     /// Disposing the result puts back the location held before this call, so nested moves must be
     /// disposed in reverse order.
     /// </summary>
-    public IDisposable SetLocation(Point location)
+    public IDisposable SetLocation(vxqL location)
     {
       var oldLocation = Location;
       Location = location;
-      return new Disposable(() => { Location = oldLocation; }, null);
+      return new lUN(() => { Location = oldLocation; }, null);
     }
   }
 }

@@ -66,7 +66,7 @@ namespace qSj
                 // Places the box to the right of the end point when dragging rightward, otherwise
                 // fully to its left.
                 double left = this.startPoint.X < this.endPoint.X ? this.endPoint.X + offset.X : this.endPoint.X - width - offset.X;
-                this.NyPK(new Qxqy(left, top, width, 37.0));
+                this.SetRectangle(new Qxqy(left, top, width, 37.0));
             }
 
             protected override ScalingMode YCUX()

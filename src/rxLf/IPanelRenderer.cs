@@ -15,10 +15,10 @@ namespace rxLf
         gxqi.Qxqy Rect { set;  get; }
         bool Visible { set;  get; }
         int GetDpi();
-        sxLD.CxLe GetContext();
-        nint GetHandle();
+        Quaratia.Platform.D2D.D2DRenderSurface GetContext();
+        nint LCH9();
         cxLw.cxLn Host { set;  get; }
-        ox4q.Mx47 GetDevice();
+        Rendering.Composition.CompositionSwapChain iBqx();
         IEnumerable<ox4y.jx4b> Children { get; } 
         void AddChild(ox4y.jx4b child);
         void RemoveChild(ox4y.jx4b child);
@@ -26,11 +26,11 @@ namespace rxLf
         void SetContent(nxAg.NxAU content);
         Ix7j.jx7C MeasureText(LineHeightOptions options);
         /// <summary>
-        /// ClientToPage and PageToClient convert between the two coordinate spaces and are meant to
+        /// wCdd (to the screen) and rCdH (from the screen) convert between the two coordinate spaces and are meant to
         /// be inverses.
         /// </summary>
-        global::Geometry.Vector2D ClientToPage(global::Geometry.Vector2D point);
-        global::Geometry.Vector2D PageToClient(global::Geometry.Vector2D point);
+        global::Geometry.Vector2D wCdd(global::Geometry.Vector2D point);
+        global::Geometry.Vector2D rCdH(global::Geometry.Vector2D point);
         /// <summary>
         /// With no rectangle given, the whole panel is invalidated.
         /// </summary>
@@ -41,8 +41,8 @@ namespace rxLf
         void Scroll(double dx, double dy, bool redraw = true);
         void Update();
         void Activate();
-        void Deactivate();
-        void Clear();
+        void DCHN();
+        void oCHf();
         void AddElement(Px4a.Qx4u element);
         void RemoveElement(Px4a.Qx4u element);
         IEnumerable<hx4G.Vx48> GetElements();

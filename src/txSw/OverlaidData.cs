@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using RxS0;
 using hxSv;
 using mxSf;
 
@@ -13,7 +12,7 @@ namespace txSw
     public struct OverlaidData
     {
         [FieldOffset(0)]
-        public txSt First;
+        public NativeInterop.MouseInput First;
         [FieldOffset(0)]
         public uxSO Second;
         [FieldOffset(0)]

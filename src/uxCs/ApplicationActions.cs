@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace uxCs
 {
-    public partial class ApplicationActions
+    public partial class jxTz
     {
         /// <summary>
         /// Every command property here has a private setter, so the commands can be assigned only
@@ -113,7 +113,7 @@ namespace uxCs
         /// Static, unlike every other command here, so one ValdeRo function is shared across all
         /// instances and can be read without one. It stays null until the private setter has run.
         /// </summary>
-        public static jxTc.fxTB getValdeRoFunction() { return ApplicationActions.OWUR; }
+        public static jxTc.fxTB getValdeRoFunction() { return jxTz.OWUR; }
         /// <summary>
         /// Takes Object and casts it, so a value of any other type throws InvalidCastException when
         /// the setter runs, not when the value is read. Null passes the cast and clears the shared
@@ -121,7 +121,7 @@ namespace uxCs
         /// </summary>
         private static void setValdeRoFunction(Object value)
         {
-            ApplicationActions.OWUR = (jxTc.fxTB)value;
+            jxTz.OWUR = (jxTc.fxTB)value;
         }
 
         public jxTc.fxTB ProxySettings { get { return vWUx; } private set { vWUx = value; } }

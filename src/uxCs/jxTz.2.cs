@@ -7,7 +7,6 @@ using MelsaVan.Commands;
 using hVv;
 using ixT2;
 using nxT0;
-using oxTm;
 using sPO;
 using uxTo;
 using UxTF;

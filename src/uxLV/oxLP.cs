@@ -25,8 +25,8 @@ namespace uxLV
         private List<ox4y.jx4b> _children;
         private static readonly FxSb.KxSR WindowClass;
         private bool _supportTransparency;
-        private nxLB.mxLo _device;
-        private sxLD.CxLe _surface;
+        private Rendering.Composition.CompositionSwapChain _device;
+        private Quaratia.Platform.D2D.D2DRenderSurface _surface;
         private global::Events.WeakEvent<EventArgs> _changedHandlers;
         private global::Events.WeakEvent<Cvq.gv7> _keyHandlers;
         private static Random rand;
@@ -83,12 +83,12 @@ namespace uxLV
             return _artboards;
         }
 
-        public nxLB.mxLo iBqx()
+        public Rendering.Composition.CompositionSwapChain iBqx()
         {
             return _device;
         }
 
-        public sxLD.CxLe GetContext()
+        public Quaratia.Platform.D2D.D2DRenderSurface GetContext()
         {
             return _surface;
         }
@@ -157,10 +157,10 @@ namespace uxLV
         public void iBue(QxD5.Size2 size, bool supportTransparency)
         {
             _supportTransparency = supportTransparency;
-            _device = new nxLB.mxLo();
-            _device.VB4z(VBzK(), size, supportTransparency);
-            _surface = new sxLD.CxLe();
-            _surface.jBuR(VBzK(), _device, size);
+            _device = new Rendering.Composition.CompositionSwapChain();
+            _device.Initialize(VBzK(), size, supportTransparency);
+            _surface = new Quaratia.Platform.D2D.D2DRenderSurface();
+            _surface.Initialize(VBzK(), _device, size);
         }
 
         private void OnWindowDeactivate(object sender, EventArgs e)
@@ -217,7 +217,7 @@ namespace uxLV
 
         public Ix7j.jx7C MeasureText(Quaratia.Platform.RichTextServices.LineHeightOptions options)
         {
-            return new mxL9.QxLE(_surface.zBuE(), options, null, null, false, false);
+            return new mxL9.QxLE(_surface.GetDeviceContext(), options, null, null, false, false);
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace uxLV
             // bitmap is alive at a time.
             _bitmap?.Dispose();
             var newSize = new global::Quaratia.SizeD(Math.Max(currentSize.Width, size.Width * 1.1), Math.Max(currentSize.Height, size.Height * 1.1));
-            bitmap = new Bitmap1(_surface.zBuE(), txLv.FxL2.WBRE(newSize), txLv.FxL2.cBx6);
+            bitmap = new Bitmap1(_surface.GetDeviceContext(), txLv.FxL2.WBRE(newSize), txLv.FxL2.cBx6);
             _bitmap = bitmap;
             return bitmap;
         }
@@ -367,9 +367,9 @@ namespace uxLV
             }
 
             var size = eBzw();
-            _surface.oBua();
-            _device.wBOw(size.OJPw, size.eJPt);
-            _surface.ABui(size.OJPw, size.eJPt);
+            _surface.ReleaseDeviceContext();
+            _device.Resize(size.Width, size.Height);
+            _surface.Resize(size.Width, size.Height);
             _artboards.ForEach(artboard => artboard.wBi2());
             foreach (var child in _children)
             {
@@ -449,7 +449,7 @@ namespace uxLV
                         }
                     }
 
-                    _surface.zBuE().DrawBitmap(artboard.Bitmap, txLv.FxL2.hBRZ(target), 1f, BitmapInterpolationMode.Linear, txLv.FxL2.hBRZ(source));
+                    _surface.GetDeviceContext().DrawBitmap(artboard.Bitmap, txLv.FxL2.hBRZ(target), 1f, BitmapInterpolationMode.Linear, txLv.FxL2.hBRZ(source));
                 }
 
                 foreach (var child in view.Children)
@@ -528,8 +528,8 @@ namespace uxLV
         {
             txLv.FxL2.ABRg(EBLz());
             using (Yx4Q.Mx4A.hBiI(Quaratia.Platform.Win32.Direct2d.DxEvent.DrawingControlRender, null))
-            using (txLv.FxL2.iBxK(_surface.zBuE()))
-            using (var context = new mxL9.QxLE(_surface.zBuE(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, rects, Rect, false, false))
+            using (txLv.FxL2.iBxK(_surface.GetDeviceContext()))
+            using (var context = new mxL9.QxLE(_surface.GetDeviceContext(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, rects, Rect, false, false))
             using (exQj.dxQC.km68(context, default(global::Geometry.Vector2D), double.NaN, double.NaN))
             {
                 foreach (var child in _children)
@@ -548,7 +548,7 @@ namespace uxLV
                     {
                         if (artboard.Bitmap != null)
                         {
-                            _surface.zBuE().DrawBitmap(artboard.Bitmap, 1f, BitmapInterpolationMode.Linear);
+                            _surface.GetDeviceContext().DrawBitmap(artboard.Bitmap, 1f, BitmapInterpolationMode.Linear);
                         }
                     }
                 }
@@ -571,9 +571,9 @@ namespace uxLV
                 }
             }
 
-            if (_device.RBOt() != null)
+            if (_device.SwapChain != null)
             {
-                _device.RBOt().Present(0, SharpDX.DXGI.PresentFlags.None);
+                _device.SwapChain.Present(0, SharpDX.DXGI.PresentFlags.None);
             }
 
             // The accumulated scroll delta is cleared only after a frame completes. A frame that
@@ -654,7 +654,7 @@ namespace uxLV
                     using (var imageEncoder = new SharpDX.WIC.ImageEncoder(factory, (SharpDX.Direct2D1.Device) device))
                     {
                         var parameters = new SharpDX.WIC.ImageParameters(txLv.FxL2.GBxr, 96f, 96f, 0f, 0f, bitmap.PixelSize.Width, bitmap.PixelSize.Height);
-                        imageEncoder.WriteFrame(bitmap, frame, ref parameters);
+                        imageEncoder.WriteFrame(bitmap, frame, parameters);
                     }
 
                     frame.Commit();

@@ -10,7 +10,6 @@ using t7r;
 using oxTW;
 using Ipz;
 using GnV;
-using oxTm;
 using ixT2;
 using VnM;
 using L2v;

@@ -31,7 +31,7 @@ namespace vyt
     using Sns;
     
     
-    public class Ayv : oGD<dCA>
+    public class Ayv : oGD<Models.Interactions.WindowsAndPanels.FadeWidgetActionModel>
     {
         
         private readonly sQv lightboxColorPicker;
@@ -192,17 +192,17 @@ namespace vyt
             {
                 this.ts8x(true);
                 this.showEasingCombo.Fsku(this.Itpl().Easing);
-                this.showDurationBox.Text = this.Itpl().yhu9();
-                this.showSlideEasingCombo.Fsku(this.Itpl().bhu0());
+                this.showDurationBox.Text = this.Itpl().GetDurationText();
+                this.showSlideEasingCombo.Fsku(this.Itpl().GetAnimationShow());
                 this.hideEasingCombo.Fsku(this.Itpl().EasingHide);
-                this.hideDurationBox.Text = this.Itpl().whuF();
-                this.hideSlideEasingCombo.Fsku(this.Itpl().jhuu());
-                this.customDistanceData = this.Itpl().ahu7();
-                this.customDistanceBox.Text = this.Itpl().ahu8();
+                this.hideDurationBox.Text = this.Itpl().GetDurationHideText();
+                this.hideSlideEasingCombo.Fsku(this.Itpl().GetAnimationHide());
+                this.customDistanceData = this.Itpl().GetCompressScope();
+                this.customDistanceBox.Text = this.Itpl().GetCompressText();
                 this.bringToFrontBox.Selected = this.Itpl().BringToFront;
                 // Selecting a radio raises OnActionTypeChanged, which rebuilds the show type list
                 // and the option panels for that type.
-                switch (this.Itpl().Ihux())
+                switch (this.Itpl().GetFadeAction())
                 {
                     case Quaratia.DocumentModel.Interaction.FadeActionType.Hide:
                         this.hideRadio.KsEv(true);
@@ -216,7 +216,7 @@ namespace vyt
                 }
                 // Compress settings are loaded only when the show type is a compress type.
                 // Otherwise the compress controls keep whatever they held before.
-                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().Thug()))
+                if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().GetShowType()))
                 {
                     this.LoadCompressAnimation();
                 }
@@ -241,7 +241,7 @@ namespace vyt
         /// </summary>
         private void UpdateOptionPanels()
         {
-            if (this.Itpl().Thug() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
+            if (this.Itpl().GetShowType() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
             {
                 // The colour is reloaded each time the row is shown, so it reflects the bound
                 // action rather than an earlier one.
@@ -252,7 +252,7 @@ namespace vyt
             {
                 this.lightboxPanel.Visible = false;
             }
-            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().Thug()))
+            if (Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().GetShowType()))
             {
                 this.LoadCompressAnimation();
                 this.compressAnimationPanel.Visible = true;
@@ -267,18 +267,18 @@ namespace vyt
 
         private void LoadLightboxColor()
         {
-            this.lightboxColorPicker.WUa(this.Itpl().whu3().Cm7N());
+            this.lightboxColorPicker.WUa(this.Itpl().GetLightbox().Cm7N());
         }
 
         private void LoadCompressAnimation()
         {
-            this.compressDurationBox.Value = this.Itpl().fhuI();
-            this.compressEasingCombo.Fsku(this.Itpl().chuQ());
+            this.compressDurationBox.Value = this.Itpl().GetCompressDuration();
+            this.compressEasingCombo.Fsku(this.Itpl().GetCompressEasing());
         }
 
         private void OnLightboxColorChanged(object sender, System.EventArgs e)
         {
-            this.Itpl().uhu1(this.lightboxColorPicker.dUx().Color);
+            this.Itpl().SetLightbox(this.lightboxColorPicker.dUx().Color);
         }
         
         public System.IDisposable VM8Z()
@@ -296,7 +296,7 @@ namespace vyt
                     // Outside Toggle mode, editing the show easing always mirrors to the hide
                     // side. In Toggle mode it mirrors only while Xhu2() holds, so the two sides
                     // stay independent once they differ.
-                    if (this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().Xhu2())
+                    if (this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().IsEasingReversed())
                     {
                         this.SyncEasing(true);
                     }
@@ -318,12 +318,12 @@ namespace vyt
             {
                 if (!this.isSyncing)
                 {
-                    if (this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().Xhu2())
+                    if (this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().IsEasingReversed())
                     {
                         this.SyncSlideEasing(true);
                     }
                 }
-                this.Itpl().Ohuv(this.showSlideEasingCombo.sskJ());
+                this.Itpl().SetAnimationShow(this.showSlideEasingCombo.sskJ());
             }
         }
         
@@ -336,7 +336,7 @@ namespace vyt
                     // In Toggle mode the show duration mirrors to the hide side only while both
                     // durations are still equal. For example, 500 and 500 stay linked, but 500 and
                     // 300 do not.
-                    if (this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().Duration == this.Itpl().DurationHide)
+                    if (this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle || this.Itpl().Duration == this.Itpl().DurationHide)
                     {
                         this.SyncDuration(true);
                     }
@@ -351,7 +351,7 @@ namespace vyt
             {
                 // The hide side never mirrors in Toggle mode. In Show or Hide mode only one panel
                 // is visible, and this keeps the hidden side matching it.
-                if (!this.isSyncing && this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
+                if (!this.isSyncing && this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
                 {
                     this.SyncEasing(false);
                 }
@@ -365,11 +365,11 @@ namespace vyt
         {
             using (this.GtpQ(default))
             {
-                if (!this.isSyncing && this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
+                if (!this.isSyncing && this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
                 {
                     this.SyncSlideEasing(false);
                 }
-                this.Itpl().Xhuq(this.hideSlideEasingCombo.sskJ());
+                this.Itpl().SetAnimationHide(this.hideSlideEasingCombo.sskJ());
             }
         }
         
@@ -377,7 +377,7 @@ namespace vyt
         {
             using (this.GtpQ(default))
             {
-                if (!this.isSyncing && this.Itpl().Ihux() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
+                if (!this.isSyncing && this.Itpl().GetFadeAction() != Quaratia.DocumentModel.Interaction.FadeActionType.Toggle)
                 {
                     this.SyncDuration(false);
                 }
@@ -438,7 +438,7 @@ namespace vyt
         /// </summary>
         private void UpdateShowTypeItems()
         {
-            if (this.Itpl().Ihux() == Quaratia.DocumentModel.Interaction.FadeActionType.Show)
+            if (this.Itpl().GetFadeAction() == Quaratia.DocumentModel.Interaction.FadeActionType.Show)
             {
                 this.showTypeCombo.Items = new eb4[] {
                         new eb4(Quaratia.DocumentModel.Interaction.ShowType.None, Quaratia.DocumentModel.Interaction.FadeActionType.Show),
@@ -450,9 +450,9 @@ namespace vyt
             else
             {
                 this.showTypeCombo.Items = new eb4[] {
-                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.None, this.Itpl().Ihux()),
-                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.CompressVertical, this.Itpl().Ihux()),
-                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.CompressRight, this.Itpl().Ihux())};
+                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.None, this.Itpl().GetFadeAction()),
+                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.CompressVertical, this.Itpl().GetFadeAction()),
+                    new eb4(Quaratia.DocumentModel.Interaction.ShowType.CompressRight, this.Itpl().GetFadeAction())};
             }
             // If the current show type is not in the new list, the selection falls back to index
             // 0, which is None in both lists.
@@ -464,9 +464,9 @@ namespace vyt
         {
             // The distance choices and the tooltip differ for vertical and horizontal compress
             // types. The combo index is the CompressDistance value cast to int.
-            this.compressDistanceCombo.Ms3A(JbL.sbj.XMGP(false, Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(this.Itpl().Thug())));
-            this.compressDistanceCombo.Fsku((int)this.Itpl().OhuC());
-            this.customDistanceBox.tvjr(this.BuildDistanceTip(Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(this.Itpl().Thug())));
+            this.compressDistanceCombo.Ms3A(JbL.sbj.XMGP(false, Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(this.Itpl().GetShowType())));
+            this.compressDistanceCombo.Fsku((int)this.Itpl().GetCompressDistanceType());
+            this.customDistanceBox.tvjr(this.BuildDistanceTip(Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Vertical(this.Itpl().GetShowType())));
         }
         
         /// <summary>
@@ -494,9 +494,9 @@ namespace vyt
             {
                 if (this.showRadio.VsE0())
                 {
-                    this.Itpl().Bhua(Quaratia.DocumentModel.Interaction.FadeActionType.Show);
+                    this.Itpl().SetFadeAction(Quaratia.DocumentModel.Interaction.FadeActionType.Show);
                     this.UpdateShowTypeItems();
-                    if (this.Itpl().Thug() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
+                    if (this.Itpl().GetShowType() == Quaratia.DocumentModel.Interaction.ShowType.Lightbox)
                     {
                         this.LoadLightboxColor();
                         this.lightboxPanel.Visible = true;
@@ -512,7 +512,7 @@ namespace vyt
                 {
                     if (this.hideRadio.VsE0())
                     {
-                        this.Itpl().Bhua(Quaratia.DocumentModel.Interaction.FadeActionType.Hide);
+                        this.Itpl().SetFadeAction(Quaratia.DocumentModel.Interaction.FadeActionType.Hide);
                         this.UpdateShowTypeItems();
                         this.hideAnimationLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(0x2C6C0));
                         this.hideAnimationPanel.Visible = true;
@@ -525,7 +525,7 @@ namespace vyt
                     {
                         if (this.toggleRadio.VsE0())
                         {
-                            this.Itpl().Bhua(Quaratia.DocumentModel.Interaction.FadeActionType.Toggle);
+                            this.Itpl().SetFadeAction(Quaratia.DocumentModel.Interaction.FadeActionType.Toggle);
                             this.UpdateShowTypeItems();
                             this.showAnimationLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(0x2C6D2));
                             this.showAnimationPanel.Visible = true;
@@ -537,9 +537,9 @@ namespace vyt
                     // Hide and Toggle have no lightbox. Any show type not in their list is reset
                     // to None, so the model never keeps a choice that the combo cannot show.
                     this.lightboxPanel.Visible = false;
-                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().Thug()))
+                    if (!Quaratia.DocumentModel.Interaction.ShowTypeExtensions.Compress(this.Itpl().GetShowType()))
                     {
-                        this.Itpl().WhuP(Quaratia.DocumentModel.Interaction.ShowType.None);
+                        this.Itpl().SetShowType(Quaratia.DocumentModel.Interaction.ShowType.None);
                     }
                 }
                 // Runs for all three action types, so panel visibility follows the show type that
@@ -574,33 +574,33 @@ namespace vyt
         /// </summary>
         private void OnShowTypeChanged(object sender, evs e)
         {
-            this.Itpl().WhuP(((eb4)this.showTypeCombo.isk4()).iMGd());
+            this.Itpl().SetShowType(((eb4)this.showTypeCombo.isk4()).iMGd());
             this.UpdateOptionPanels();
             this.UpdateCompressDistance();
         }
         
         private void OnCompressEasingChanged(object sender, evs e)
         {
-            this.Itpl().GhuG(this.compressEasingCombo.sskJ());
+            this.Itpl().SetCompressEasing(this.compressEasingCombo.sskJ());
             // The duration is editable only when a compress easing above 0 is chosen.
-            this.compressDurationBox.ts8x(this.Itpl().chuQ() > 0);
+            this.compressDurationBox.ts8x(this.Itpl().GetCompressEasing() > 0);
         }
         
         private void OnCompressDistanceChanged(object sender, evs e)
         {
-            this.Itpl().whub((Quaratia.DocumentModel.Interaction.CompressDistance)this.compressDistanceCombo.sskJ());
+            this.Itpl().SetCompressDistanceType((Quaratia.DocumentModel.Interaction.CompressDistance)this.compressDistanceCombo.sskJ());
             // The custom value row is visible only for CompressDistance.Custom.
-            this.customDistanceRow.Visible = this.Itpl().OhuC() == Quaratia.DocumentModel.Interaction.CompressDistance.Custom;
+            this.customDistanceRow.Visible = this.Itpl().GetCompressDistanceType() == Quaratia.DocumentModel.Interaction.CompressDistance.Custom;
         }
         
         private void OnCustomDistanceChanged(object sender, System.EventArgs e)
         {
-            dCA action = this.Itpl();
+            Models.Interactions.WindowsAndPanels.FadeWidgetActionModel action = this.Itpl();
             // This handler can fire while no action is bound, for example when the box text is
             // set.
             if (action != null)
             {
-                action.ihut(this.customDistanceBox.Text, this.customDistanceData);
+                action.SetCustomCompressValue(this.customDistanceBox.Text, this.customDistanceData);
             }
         }
         
@@ -613,7 +613,7 @@ namespace vyt
         
         private void OnCompressDurationChanged(object sender, System.EventArgs e)
         {
-            this.Itpl().Ehul(this.compressDurationBox.Value);
+            this.Itpl().SetCompressDuration(this.compressDurationBox.Value);
         }
         
         private void OnBringToFrontChanged(object sender, System.EventArgs e)
@@ -628,7 +628,7 @@ namespace vyt
         
         private bool MatchesShowType(JnP item)
         {
-            return (((eb4)item).iMGd() == this.Itpl().Thug());
+            return (((eb4)item).iMGd() == this.Itpl().GetShowType());
         }
         
         private void OnDistanceEdited(aFp data, string text)
@@ -637,7 +637,7 @@ namespace vyt
             // Setting the text may already raise OnCustomDistanceChanged with the new data. The
             // explicit ihut call makes sure the model gets both values.
             this.customDistanceBox.Text = text;
-            this.Itpl().ihut(this.customDistanceBox.Text, this.customDistanceData);
+            this.Itpl().SetCustomCompressValue(this.customDistanceBox.Text, this.customDistanceData);
         }
     }
 }

@@ -1165,7 +1165,7 @@ namespace x3P
 				return false;
 			}
 
-			Quaratia.Client.ClientSettings.WAK(Client.hLn7().IODR(), zV2Y.bV2B.Folder(fM5H.FileName));
+			Quaratia.Client.ClientSettings.WAK(Client.hLn7().IODR(), FileHelpers.FileUtils.Folder(fM5H.FileName));
 			Client.CommitOuterObject(true);
 			// Timers are stopped and backups cleared before writing, so an autosave cannot back up
 			// the old path halfway through the rename.

@@ -85,32 +85,32 @@ namespace xiW
       }
       else
       {
-        if (Itpl().YhvU())
+        if (Itpl().IsThisSelection)
         {
-          Itpl().GhvN();
+          Itpl().SelectRule();
         }
         defaultOption.Visible = false;
       }
       
       // Checked in order, so the default wins over the alternate, which wins over the address
       // option.
-      if (Itpl().YhvU())
+      if (Itpl().IsThisSelection)
       {
         defaultOption.Selected = true;
       }
-      else if (Itpl().Xhvp())
+      else if (Itpl().IsMarkedSelection)
       {
         alternateOption.Selected = true;
       }
-      else if (Itpl().rhv6())
+      else if (Itpl().IsRuleSelection)
       {
-        linkTarget = Itpl().yhvL();
-        urlTextBox.Text = Itpl().PhvA();
+        linkTarget = Itpl().RuleScope;
+        urlTextBox.Text = Itpl().RuleText;
         urlOption.Selected = true;
       }
       
       // The address box shows only when the item holds an address, matching the selected option.
-      urlPanel.Visible = Itpl().rhv6();
+      urlPanel.Visible = Itpl().IsRuleSelection;
     }
     
     private void OnOptionChanged(object sender, tvx.evs e)
@@ -128,18 +128,18 @@ namespace xiW
         
         if (defaultOption.Selected)
         {
-          Itpl().dhvc();
+          Itpl().SelectThis();
         }
         else if (alternateOption.Selected)
         {
-          Itpl().PhvS();
+          Itpl().SelectMarked();
         }
         else
         {
           // Picking the address option clears the default setting first, then stores the current
           // text and target.
-          Itpl().GhvN();
-          Itpl().Fhvn(urlTextBox.Text, linkTarget);
+          Itpl().SelectRule();
+          Itpl().SetRule(urlTextBox.Text, linkTarget);
         }
       }
     }
@@ -155,7 +155,7 @@ namespace xiW
     {
       if (Itpl() != null && !btpb)
       {
-        Itpl().Fhvn(urlTextBox.Text, linkTarget);
+        Itpl().SetRule(urlTextBox.Text, linkTarget);
       }
     }
     
@@ -166,7 +166,7 @@ namespace xiW
     {
       linkTarget = target;
       urlTextBox.Text = text;
-      Itpl().Fhvn(urlTextBox.Text, linkTarget);
+      Itpl().SetRule(urlTextBox.Text, linkTarget);
     }
   }
 }

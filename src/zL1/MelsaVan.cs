@@ -55,7 +55,7 @@ namespace zL1
                 SetUpdateInfo(null);
                 String responseStr = null;
                 String theirHash = null;
-                IOGu.OOGS.HOGK(zV2Y.bV2B.PV2l(new String[] { sO3u.SO3S.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
+                IOGu.OOGS.HOGK(FileHelpers.FileUtils.CombineUrl(new String[] { sO3u.SO3S.sOGH(), lLQ0.ELQe.ULf1(7562) }), delegate(HttpWebRequest webRequest)
                 {
                     webRequest.Method = lLQ0.ELQe.ULf1(68400);
                     webRequest.ContentType = lLQ0.ELQe.ULf1(207596);
@@ -258,7 +258,7 @@ namespace DLY
             List<String> files = new List<String>();
             if (directory.Exists)
             {
-                files.AddRange(zV2Y.bV2B.LV27(directory, lLQ0.ELQe.ULf1(2606), true).Select((i) => i.FullName));
+                files.AddRange(FileHelpers.FileUtils.GetFileInfos(directory, lLQ0.ELQe.ULf1(2606), true).Select((i) => i.FullName));
             }
             else if (File.Exists(path))
             {

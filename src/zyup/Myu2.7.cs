@@ -305,7 +305,7 @@ namespace zyup
                         var srcPath = Sylc(rv.IyuQ, ((OutputGeneration.HtmlOutputGenerator)b).PrependText(labelpath, ((eI6b.FI6j)a).Name), b);
 
                         OylV(a, b, rv, labelpath);
-                        string.Concat(((OutputGeneration.HtmlOutputGenerator)b).MakeResourceId(((OutputGeneration.HtmlOutputGenerator)b).PrependText(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
+                        string.Concat(((OutputGeneration.HtmlOutputGenerator)b).MakeResourceId(((OutputGeneration.HtmlOutputGenerator)b).PrependText(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), FileHelpers.FileUtils.Extension(srcPath));
                         rimgs.Add(srcPath);
                         ((OutputGeneration.HtmlOutputGenerator)b).XAddStyleProperty((eI6b.FI6j)a, srcPath, d, labelid, ((OutputGeneration.HtmlOutputGenerator)b).CurrentReference != null ? (string)c : null);
                     }

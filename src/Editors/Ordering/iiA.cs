@@ -6,7 +6,7 @@ using Quaratia.Platform;
 
 namespace Editors.Ordering
 {
-    public class BringToFrontEditor : jGp.oGD<iCL.KCj>
+    public class BringToFrontEditor : jGp.oGD<Models.Objects.Panels.SetPanelOrderActionModel>
     {
         private readonly Sns.mfz directionSelector;
         private readonly Eff.wfO frontItem;
@@ -333,7 +333,7 @@ namespace Editors.Positioning
 
 namespace Editors.Fading
 {
-    internal class FadeActionPanel : hGS.LGi<kCQ.dCA>
+    internal class FadeActionPanel : hGS.LGi<Models.Interactions.WindowsAndPanels.FadeWidgetActionModel>
     {
         public FadeActionPanel(pJE.tJh context, IxAction action, hdw.Xdn host) : base(context, action, host)
         {
@@ -341,13 +341,13 @@ namespace Editors.Fading
             UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(182952)));
         }
 
-        protected override jGp.oGD<kCQ.dCA> MC6H(hdw.Xdn host)
+        protected override jGp.oGD<Models.Interactions.WindowsAndPanels.FadeWidgetActionModel> MC6H(hdw.Xdn host)
         {
             LMGC(JbL.sbj.mMGk());
             vyt.Ayv editor = new vyt.Ayv(host, nMGZ());
-            editor.KtpZ((kCQ.dCA)uMIE().QFi());
+            editor.KtpZ((Models.Interactions.WindowsAndPanels.FadeWidgetActionModel)uMIE().QFi());
             if (editor.Itpl() != null)
-                editor.Itpl().ntp7().DefaultFadeAction = editor.Itpl().Ihux();
+                editor.Itpl().ntp7().DefaultFadeAction = editor.Itpl().GetFadeAction();
             return editor;
         }
     }
@@ -355,7 +355,7 @@ namespace Editors.Fading
 
 namespace Editors.Moving
 {
-    internal class MoveActionPanel : hGS.LGi<oCK.aCS>
+    internal class MoveActionPanel : hGS.LGi<MoveWidgetActionViewModels.MoveWidgetActionViewModel>
     {
         private pJE.tJh context;
         private IxEventType eventType;
@@ -373,11 +373,11 @@ namespace Editors.Moving
             get { return (cyO.ly0)Editor; }
         }
 
-        protected override jGp.oGD<oCK.aCS> MC6H(hdw.Xdn host)
+        protected override jGp.oGD<MoveWidgetActionViewModels.MoveWidgetActionViewModel> MC6H(hdw.Xdn host)
         {
             LMGC(JbL.sbj.mMGk());
             cyO.ly0 editor = new cyO.ly0(host, nMGZ());
-            editor.KtpZ((oCK.aCS)uMIE().QFi());
+            editor.KtpZ((MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().QFi());
             return editor;
         }
 
@@ -400,7 +400,7 @@ namespace Editors.Moving
             if (Editor == null || !initialize)
                 return;
 
-            oCK.aCS moveAction = (oCK.aCS)uMIE().QFi();
+            MoveWidgetActionViewModels.MoveWidgetActionViewModel moveAction = (MoveWidgetActionViewModels.MoveWidgetActionViewModel)uMIE().QFi();
             if (moveAction == null)
                 return;
 
@@ -409,13 +409,13 @@ namespace Editors.Moving
             switch (eventType)
             {
                 case IxEventType.DragMove:
-                    moveAction.Bh4g(MoveBehavior.Drag);
+                    moveAction.SetMoveType(MoveBehavior.Drag);
                     break;
                 case IxEventType.DragMoveInit:
-                    moveAction.Bh4g(MoveBehavior.LocationBeforeDrag);
+                    moveAction.SetMoveType(MoveBehavior.LocationBeforeDrag);
                     break;
                 case IxEventType.MoveFinished:
-                    moveAction.Bh4g(MoveBehavior.WithThis);
+                    moveAction.SetMoveType(MoveBehavior.WithThis);
                     break;
             }
         }

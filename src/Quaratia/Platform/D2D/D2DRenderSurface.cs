@@ -10,15 +10,15 @@ namespace Quaratia.Platform.D2D
 	/// </summary>
 	public class D2DRenderSurface : IDisposable
 	{
-		private nxLB.mxLo swapChainHost;
+		private Rendering.Composition.CompositionSwapChain swapChainHost;
 		private Device device;
 		private WindowRenderTarget target;
 		private DeviceContext deviceContext;
-		public nxLB.mxLo GetSwapChainHost()
+		public Rendering.Composition.CompositionSwapChain GetSwapChainHost()
 		{
 			return swapChainHost;
 		}
-		private void SetSwapChainHost(nxLB.mxLo value)
+		private void SetSwapChainHost(Rendering.Composition.CompositionSwapChain value)
 		{
 			swapChainHost = value;
 		}
@@ -53,12 +53,12 @@ namespace Quaratia.Platform.D2D
 		/// With a swap chain, the device wraps that chain's DXGI device and Target stays null;
 		/// otherwise the device comes from the window target's context.
 		/// </summary>
-		public void Initialize(IntPtr windowHandle, nxLB.mxLo host, QxD5.Size2 size)
+		public void Initialize(IntPtr windowHandle, Rendering.Composition.CompositionSwapChain host, QxD5.Size2 size)
 		{
-			if (host.RBOt() != null)
+			if (host.SwapChain != null)
 			{
 				SetSwapChainHost(host);
-				SetDevice(new Device(D2DRuntime.GetFactories().GetFactory1(), GetSwapChainHost().RBOt().GetDevice<SharpDX.DXGI.Device>()));
+				SetDevice(new Device(OxLM.RxLi.TBJr().sIIJ(), GetSwapChainHost().SwapChain.GetDevice<SharpDX.DXGI.Device>()));
 				CreateDeviceContext();
 				return;
 			}
@@ -69,7 +69,7 @@ namespace Quaratia.Platform.D2D
 			hwndRenderTargetProperties.PresentOptions = PresentOptions.Immediately;
 			// Starts at 1x1 and is resized straight to the requested size on the next lines.
 			hwndRenderTargetProperties.PixelSize = new Size2(1, 1);
-			Target = new WindowRenderTarget(D2DRuntime.GetFactories().GetFactory(), renderTargetProperties, hwndRenderTargetProperties);
+			Target = new WindowRenderTarget(OxLM.RxLi.TBJr().vIIS(), renderTargetProperties, hwndRenderTargetProperties);
 			Target.Resize(new Size2(size.Width, size.Height));
 			SetDeviceContext(Target.QueryInterface<DeviceContext>());
 			SetDevice(GetDeviceContext().Device);
@@ -79,11 +79,11 @@ namespace Quaratia.Platform.D2D
 		/// </summary>
 		public void Dispose()
 		{
-			nxLB.mxLo host = GetSwapChainHost();
+			Rendering.Composition.CompositionSwapChain host = GetSwapChainHost();
 			SharpDX.DXGI.SwapChain1 swapChain = null;
 			if (host != null)
 			{
-				swapChain = host.RBOt();
+				swapChain = host.SwapChain;
 			}
 			if (swapChain != null)
 			{
@@ -115,7 +115,7 @@ namespace Quaratia.Platform.D2D
 		{
 			// The back buffer is released after this block; the bitmap still keeps the surface in
 			// use as the context target.
-			using (SharpDX.DXGI.Surface backBuffer = GetSwapChainHost().RBOt().GetBackBuffer<SharpDX.DXGI.Surface>(0))
+			using (SharpDX.DXGI.Surface backBuffer = GetSwapChainHost().SwapChain.GetBackBuffer<SharpDX.DXGI.Surface>(0))
 			{
 				SetDeviceContext(new DeviceContext(GetDevice(), DeviceContextOptions.None));
 				// CannotDraw makes the bitmap usable only as a render target, not as a draw
@@ -137,11 +137,11 @@ namespace Quaratia.Platform.D2D
 		/// </summary>
 		public void ReleaseDeviceContext()
 		{
-			nxLB.mxLo host = GetSwapChainHost();
+			Rendering.Composition.CompositionSwapChain host = GetSwapChainHost();
 			SharpDX.DXGI.SwapChain1 swapChain = null;
 			if (host != null)
 			{
-				swapChain = host.RBOt();
+				swapChain = host.SwapChain;
 			}
 			if (swapChain == null)
 			{
@@ -160,11 +160,11 @@ namespace Quaratia.Platform.D2D
 		/// </summary>
 		public void Resize(int width, int height)
 		{
-			nxLB.mxLo host = GetSwapChainHost();
+			Rendering.Composition.CompositionSwapChain host = GetSwapChainHost();
 			SharpDX.DXGI.SwapChain1 swapChain = null;
 			if (host != null)
 			{
-				swapChain = host.RBOt();
+				swapChain = host.SwapChain;
 			}
 			if (swapChain != null)
 			{

@@ -771,7 +771,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
             try
             {
-                var extension = zV2Y.bV2B.Extension(source);
+                var extension = FileHelpers.FileUtils.Extension(source);
 
                 // & evaluates both sides. Vector-format files are read as raw data only when
                 // onlyVector is set; otherwise they fall through to raster reading.
@@ -988,7 +988,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var stream = CopyToMemory(file);
             file.Close();
             file.Dispose();
-            extension = zV2Y.bV2B.Extension(path);
+            extension = FileHelpers.FileUtils.Extension(path);
             image = B12G.C123.D1px().zFNC(stream, false, true);
 
             return image;

@@ -25,7 +25,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         public override void Render(jx7C context)
         {
-            var bounds = XyPE(context);
+            var bounds = GetDeviceRect(context);
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
             HtN.Current.rvce(context, dxQC.Center(IconSize, bounds), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);

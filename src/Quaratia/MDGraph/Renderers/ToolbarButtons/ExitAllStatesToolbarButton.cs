@@ -22,7 +22,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         public override void Render(jx7C context)
         {
-            var bounds = XyPE(context);
+            var bounds = GetDeviceRect(context);
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
             var box = rxAc.PathData.FromRoundedCorners(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
@@ -55,7 +55,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         internal void UpdatePosition()
         {
             var editorBounds = Editor.OMjx();
-            NyPK(new Qxqy(editorBounds.wChI() + GetOffset(), HtN.PvUJ));
+            SetRectangle(new Qxqy(editorBounds.wChI() + GetOffset(), HtN.PvUJ));
         }
     }
 }

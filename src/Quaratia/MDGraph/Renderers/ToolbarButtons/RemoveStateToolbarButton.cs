@@ -26,7 +26,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         public override void Render(jx7C context)
         {
-            var bounds = XyPE(context);
+            var bounds = GetDeviceRect(context);
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
             // The icon is shifted up 2 pixels from centre to line up visually with its sibling

@@ -32,7 +32,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         public override void Render(jx7C context)
         {
-            var bounds = XyPE(context);
+            var bounds = GetDeviceRect(context);
             using (var _ = dxQC.fm6d(context, default(vxqL)))
             {
                 var box = rxAc.PathData.FromRoundedCorners(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);

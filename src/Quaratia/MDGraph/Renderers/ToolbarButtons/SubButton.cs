@@ -28,7 +28,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         public override void Render(jx7C context)
         {
-            var bounds = XyPE(context);
+            var bounds = GetDeviceRect(context);
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
             // The icon is shifted up 1 pixel from centre.

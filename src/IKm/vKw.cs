@@ -1,0 +1,6 @@
+namespace IKm
+{
+    public class vKw
+    {
+    }
+}

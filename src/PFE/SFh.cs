@@ -1,0 +1,6 @@
+namespace PFE
+{
+    public class SFh
+    {
+    }
+}

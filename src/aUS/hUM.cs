@@ -1,0 +1,118 @@
+using System;
+using System.Diagnostics;
+using System.Text;
+
+namespace aUS
+{
+    /// <summary>
+    /// The run report of the test and diagnostic modes: notes, messages, timed steps, test cases
+    /// and values are collected in order and written out to the trace listeners when the report is
+    /// sent (FTmr).
+    /// </summary>
+    public static class hUM
+    {
+        private static readonly object sync = new object();
+
+        private static readonly StringBuilder report = new StringBuilder();
+
+        /// <summary>
+        /// Records a note.
+        /// </summary>
+        public static void QTmn(string text)
+        {
+            Append(text);
+        }
+
+        /// <summary>
+        /// Records a message; the arguments fill the format's placeholders.
+        /// </summary>
+        public static void Message(string format, params object[] args)
+        {
+            Append(args == null || args.Length == 0 ? format : string.Format(format, args));
+        }
+
+        /// <summary>
+        /// Records a named value, such as the memory used after a file.
+        /// </summary>
+        public static void QTmS(string name, string value)
+        {
+            Append(name + ": " + value);
+        }
+
+        /// <summary>
+        /// Runs a step and records how long it took; an exception from the step reaches the caller
+        /// after the time is recorded.
+        /// </summary>
+        public static void hTmN(string name, Action step)
+        {
+            Stopwatch stopwatch = Stopwatch.StartNew();
+            try
+            {
+                step();
+            }
+            finally
+            {
+                stopwatch.Stop();
+                Append(name + ": " + stopwatch.ElapsedMilliseconds + " ms");
+            }
+        }
+
+        /// <summary>
+        /// Runs a test case; a failure is recorded and sent with the report, and the run goes on
+        /// with the next case.
+        /// </summary>
+        public static void oTmc(string name, Action test)
+        {
+            Append(name);
+            try
+            {
+                test();
+            }
+            catch (Exception ex)
+            {
+                FTmr(ex, name);
+            }
+        }
+
+        /// <summary>
+        /// Sends the report: the message and the exception, when given, are added last, the whole
+        /// report goes to the trace listeners and a new report starts.
+        /// </summary>
+        public static void FTmr(Exception exception, string message)
+        {
+            string text;
+            lock (sync)
+            {
+                if (message != null)
+                {
+                    AppendLine(message);
+                }
+                if (exception != null)
+                {
+                    AppendLine(exception.ToString());
+                }
+                text = report.ToString();
+                report.Clear();
+            }
+            if (text.Length == 0)
+            {
+                return;
+            }
+            Trace.Write(text);
+            Trace.Flush();
+        }
+
+        private static void Append(string text)
+        {
+            lock (sync)
+            {
+                AppendLine(text);
+            }
+        }
+
+        private static void AppendLine(string text)
+        {
+            report.Append(DateTime.Now.ToString("o")).Append(' ').AppendLine(text);
+        }
+    }
+}

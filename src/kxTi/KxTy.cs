@@ -1,0 +1,6 @@
+namespace kxTi
+{
+    public class KxTy
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace nxde
+{
+    public class UxdK
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace uBJ
+{
+    public class YBo
+    {
+    }
+}

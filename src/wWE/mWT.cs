@@ -1,0 +1,6 @@
+namespace wWE
+{
+    public class mWT : Qw3.kwG
+    {
+    }
+}

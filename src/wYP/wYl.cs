@@ -1,0 +1,6 @@
+namespace wYP
+{
+    public class wYl
+    {
+    }
+}
