@@ -20,7 +20,7 @@ using sPO;
 using cw3;
 using xwk;
 using RU8;
-using MV9;
+using OVE = global::Quaratia.Export.Messages.ExportMessages;
 using fXY;
 using oP8;
 using d3i = d3M.d3i;

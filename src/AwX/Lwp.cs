@@ -159,7 +159,7 @@ namespace AwX
       Quaratia.Platform.Configuration.RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> rpResponseObject = this.osSo(account, this.CurrentAccount.Lsnp().Shortcut);
       if (!rpResponseObject.success)
       {
-        msg = rpResponseObject.errorMessage ?? MV9.OVE.nT3c(rpResponseObject.ErrorType, "", this.CurrentAccount.Lsnp().Shortcut);
+        msg = rpResponseObject.errorMessage ?? global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(rpResponseObject.ErrorType, "", this.CurrentAccount.Lsnp().Shortcut);
         return false;
       }
       this.CurrentAccount.Lsnp().ValdeRoServer = account.Host;

@@ -185,13 +185,13 @@ namespace Bay
                 {
                     // The warning is placed 10 units to the right of the offending object,
                     // converted to editor coordinates.
-                    g0X.r0p.VswQ(MV9.OVE.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
                         DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 else
                 {
-                    g0X.r0p.VswQ(MV9.OVE.OT36,
-                        MV9.OVE.dT3e(Wgh.zgc.Select<Guid, string>(closure.badRdo.CircularChainIds, closure.dvu), false),
+                    g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.OT36,
+                        global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(closure.badRdo.CircularChainIds, closure.dvu), false),
                         DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 return true;
@@ -202,8 +202,8 @@ namespace Bay
                 closure.dvv);
             if (closure.badScreenshot != null)
             {
-                g0X.r0p.VswQ(MV9.OVE.CT3r,
-                    MV9.OVE.dT3e(Wgh.zgc.Select<Guid, string>(closure.badScreenshot.CircularChainIds, closure.dvw), true),
+                g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.CT3r,
+                    global::Quaratia.Export.Messages.ExportMessages.FormatNameList(Wgh.zgc.Select<Guid, string>(closure.badScreenshot.CircularChainIds, closure.dvw), true),
                     DiagramEditor.vsDY(closure.badScreenshot.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }
@@ -216,7 +216,7 @@ namespace Bay
                 // The repeater's own bad-reference state is refreshed before the warning is shown,
                 // so the repeater reflects the loop as well.
                 badRepeater.EnsureBadReferenceCheck();
-                g0X.r0p.VswQ(MV9.OVE.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
+                g0X.r0p.VswQ(global::Quaratia.Export.Messages.ExportMessages.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
                     DiagramEditor.vsDY(badRepeater.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }

@@ -23,7 +23,7 @@ using fO8A;
 using gAlY;
 using QMc4 = global::QuaratiaRP.QMc4;
 using LinkStyles;
-using iAr7;
+using Quaratia.Styling;
 using lIy9;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
@@ -527,10 +527,10 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
         return hO4m(a.Props, b, c);
     }
 
-    public bool AO4t<LO4d>(mAra<LO4d> a, bool b = true)
+    public bool AO4t<LO4d>(StyleStack<LO4d> a, bool b = true)
         where LO4d : gO41
     {
-        return hO4m(a.XAgq(RO4D()), b, false);
+        return hO4m(a.GetProps(RO4D()), b, false);
     }
 
     public bool hO4m(IEnumerable<tA1v.lA1f> a, bool b = true, bool c = false)
@@ -600,7 +600,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     }
 
     [SpecialName]
-    public void BO4Q<kO4f>(mAra<kO4f> a)
+    public void BO4Q<kO4f>(StyleStack<kO4f> a)
         where kO4f : gO41
     {
         foreach (tA1v.lA1f prop in Props)
@@ -659,9 +659,9 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     }
 
 
-    public List<tA1v.lA1f> GetEdit<T>(mAra<T> chain) where T : gO41
+    public List<tA1v.lA1f> GetEdit<T>(StyleStack<T> chain) where T : gO41
     {
-        return GetEdit(chain.XAgq(RO4D()), chain.Capabilities);
+        return GetEdit(chain.GetProps(RO4D()), chain.Capabilities);
     }
 
     /// <summary>

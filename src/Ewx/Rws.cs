@@ -301,14 +301,14 @@ namespace Ewx
             catch (Exception ex)
             {
                 UVR.EV6.nTiJ(k3T.x3G.NTQi(k3T.x3G.bTQk(ex, new StackTrace())));
-                string strError = MV9.OVE.nT3c(ValderoErrorType.ServerNoResponse, "", "");
+                string strError = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
                 // A 403 response, or an exception message containing the given text, is reported
                 // with its own error. Anything else is reported as "no response".
                 if (ex is WebException webException
                     && (webException.Response is HttpWebResponse response && response.StatusCode == HttpStatusCode.Forbidden
                         || webException.Message.Contains(wxDc.FxDB.bJku(395910))))
                 {
-                    strError = MV9.OVE.VT1B;
+                    strError = global::Quaratia.Export.Messages.ExportMessages.VT1B;
                 }
 
                 var error = new LPv<string, object>();

@@ -7,7 +7,7 @@ namespace FAyf
     using Quaratia.Platform.Drawing;
     using Quaratia.DataModel.Properties;
     using gAlY;
-    using iAr7;
+    using Quaratia.Styling;
     using Dast.Effects;
     using Size2D = global::Geometry.Size2D;
     using OOzw;
@@ -18,7 +18,7 @@ namespace FAyf
     /// Base for page-like styles, shared by concrete types through TStyle so that size, background
     /// and border keys are read the same way.
     /// </summary>
-    public abstract class kAyo<TStyle> : mAra<TStyle>
+    public abstract class kAyo<TStyle> : StyleStack<TStyle>
         where TStyle : gOzE
     {
         protected kAyo(params TStyle[] styles)
@@ -47,7 +47,7 @@ namespace FAyf
         public Size2D Size
         {
             get => this.iAy0().Value;
-            set => this.VArz(PName.SIZE, (object)value);
+            set => this.SetValue(PName.SIZE, (object)value);
         }
 
         public DataProperty<LayoutAlignment> AAyS()
@@ -133,7 +133,7 @@ namespace FAyf
         public AlignmentPair ImageAlignment
         {
             get => this.wAy7().Value;
-            set => this.VArz(PName.IMAGE_ALIGNMENT, (object)value);
+            set => this.SetValue(PName.IMAGE_ALIGNMENT, (object)value);
         }
 
         /// <summary>

@@ -718,7 +718,7 @@ namespace GnV
 			}
 		}
 
-		public virtual void OnMouseDown(QvZ.Sv4 e)
+		public virtual void lCMn(QvZ.Sv4 e)
 		{
 			var list = qsHQ;
 			if (list != null)

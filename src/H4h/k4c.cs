@@ -11,6 +11,8 @@ namespace H4h
     {
         private readonly h49.O4E host;
         private GnV.JnP content;
+        private Gfl.ffr okButton;
+        private Eff.wfO cancelButton;
 
         public k4c()
         {
@@ -58,6 +60,86 @@ namespace H4h
                     AddControl(content, true);
                 }
             }
+        }
+
+        /// <summary>
+        /// The OK button, once the button row is built (HhpV) or a content sets its own.
+        /// </summary>
+        public Gfl.ffr xhpN()
+        {
+            return okButton;
+        }
+
+        public void BhpS(Gfl.ffr value)
+        {
+            okButton = value;
+        }
+
+        /// <summary>
+        /// The cancel button, once the button row is built.
+        /// </summary>
+        public Eff.wfO phpU()
+        {
+            return cancelButton;
+        }
+
+        /// <summary>
+        /// Puts the content in the top row of a new grid, above a row with the OK and cancel
+        /// buttons at its right; OK accepts the dialog and cancel cancels it, with the host's
+        /// button texts. The host calls it before showing a content that has no OK button.
+        /// </summary>
+        public void HhpV()
+        {
+            GnV.JnP original = Content;
+            BhpS(new Gfl.ffr());
+            cancelButton = new Eff.wfO();
+            xhpN().osDP(new EventHandler<C20.a2t>(OnOkClicked));
+            phpU().osDP(new EventHandler<C20.a2t>(OnCancelClicked));
+            xhpN().Text = qhp5().OkText;
+            phpU().Text = qhp5().CancelText;
+
+            global::MelsaVan.Models.Grid.GridTrackSizeList buttonRow = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+            buttonRow.eshP(10d);
+            buttonRow.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            buttonRow.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            // An empty element fills the first column, so the buttons sit at the right.
+            buttonRow.ks7M(new GnV.JnP[] { new GnV.JnP(), xhpN(), phpU() });
+
+            global::MelsaVan.Models.Grid.GridTrackSizeList layout = new global::MelsaVan.Models.Grid.GridTrackSizeList();
+            layout.eshP(15d);
+            layout.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
+            layout.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::MelsaVan.Models.Grid.GridTrackSize.Fit });
+            // The old content leaves this content before the grid takes it.
+            Content = null;
+            layout.ks7M(new GnV.JnP[] { original, buttonRow });
+            Content = layout;
+        }
+
+        private void OnOkClicked(object sender, C20.a2t e)
+        {
+            qhp5().Accept();
+        }
+
+        private void OnCancelClicked(object sender, C20.a2t e)
+        {
+            qhp5().Cancel();
+        }
+
+        /// <summary>
+        /// Takes the content out of the control host it was shown in, once its dialog has closed.
+        /// </summary>
+        public void Whpf()
+        {
+            Host = null;
+        }
+
+        /// <summary>
+        /// The name the host stores the dialog's window bounds under, so every dialog with this
+        /// content type shares them.
+        /// </summary>
+        public virtual string TypeName
+        {
+            get { return GetType().Name; }
         }
 
         /// <summary>

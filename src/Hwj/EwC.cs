@@ -1022,7 +1022,7 @@ namespace Hwj
 						return result;
 					}
 
-					message = MV9.OVE.pT3U(version, isNewer);
+					message = global::Quaratia.Export.Messages.ExportMessages.FormatComparison(version, isNewer);
 					return result;
 				}
 				else if (name == wxDc.FxDB.bJku(399184))

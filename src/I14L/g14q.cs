@@ -22,5 +22,23 @@ namespace I14L
         {
             this.handling = handling;
         }
+
+        /// <summary>
+        /// True unless the notification came from the widget interactions tree, which then keeps
+        /// its selected node.
+        /// </summary>
+        public bool P14b()
+        {
+            return handling != HandlingType.SkipWidgetIxTreeView;
+        }
+
+        /// <summary>
+        /// True unless the notification came from the interaction style tree, whose current editor
+        /// then keeps its state.
+        /// </summary>
+        public bool i143()
+        {
+            return handling != HandlingType.SkipIxStyleTreeView;
+        }
     }
 }

@@ -21,7 +21,7 @@ using Gg2p;
 using TextRendering;
 using gUig;
 using h1Jz;
-using iAr7;
+using Quaratia.Styling;
 using iOII;
 using jg2L;
 using K1oZ;
@@ -678,7 +678,7 @@ namespace IgNh
 					InteractiveBrushGroup obj = ((brushGroup != null) ? brushGroup.wgiy() : ((InteractiveBrushGroup)item2));
 					foreach (WidgetObject widget2 in obj.Widgets)
 					{
-						List<lA1f> edit = sOZy.GetEdit<zO8b>((mAra<zO8b>)widget2.wI8D());
+						List<lA1f> edit = sOZy.GetEdit<zO8b>((StyleStack<zO8b>)widget2.wI8D());
 						if (mVap.yV7Q<lA1f>(edit))
 						{
 							v1GM.Add(c1oX.T1oS(widget2, edit));

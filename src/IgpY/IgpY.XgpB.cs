@@ -1,7 +1,7 @@
 using Dgpd;
 using eVaz;
 using FVnq;
-using iAr7;
+using Quaratia.Styling;
 using MAOu;
 using OOzw;
 using oyUQ;
@@ -78,7 +78,7 @@ namespace IgpY
 			base.xLl3();
 		}
 
-		private mAra<gOzE> PageStyleChain()
+		private StyleStack<gOzE> PageStyleChain()
 		{
 			if (bVnM.pVnL(Client) == null)
 			{
@@ -96,7 +96,7 @@ namespace IgpY
 		protected override void ILlE()
 		{
 			// Only one chain entry is skipped here, against two for the widget dialog.
-			gOzE mergedStyle = PageStyleChain().iAgM(lLQ0.ELQe.ULf1(132358));
+			gOzE mergedStyle = PageStyleChain().CreateStyle(lLQ0.ELQe.ULf1(132358));
 			mergedStyle.Overrides = false;
 			foreach (gOzE style in PageStyleChain().vVRd().qVCM(1))
 			{

@@ -425,7 +425,7 @@ namespace Lc1K
                 foreach (eI6b.FI6j obj in Selection)
                 {
                     // The style is applied only to objects for which it yields at least one edit.
-                    List<tA1v.lA1f> edits = style.GetEdit<UO8i.zO8b>((iAr7.mAra<UO8i.zO8b>)obj.wI8D());
+                    List<tA1v.lA1f> edits = style.GetEdit<UO8i.zO8b>((Quaratia.Styling.StyleStack<UO8i.zO8b>)obj.wI8D());
                     if (eVaz.mVap.yV7Q<tA1v.lA1f>(edits))
                     {
                         obj.PLR2(edits, false);

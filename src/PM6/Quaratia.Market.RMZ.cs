@@ -10,7 +10,7 @@ using gxqi;
 using Ix7j;
 using Jr9;
 using AppRuntime;
-using PFE.SFh;
+using static PFE.SFh;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;

@@ -13,7 +13,7 @@ using AppRuntime;
 using Nxuv;
 using NxqP;
 using pdN;
-using PFE.SFh;
+using static PFE.SFh;
 using rxAc;
 using S2p;
 using zxA9 = global::Strokes.StrokePen;

@@ -65,14 +65,14 @@ namespace PageStyleSheetEdits
             newStyle = OOzw.gOzE.Create(props, lLQ0.ELQe.ULf1(367448), null);
             // Captures the page's current values for just the properties being edited, so vLCy can
             // put them back.
-            oldPageStyle = OOzw.gOzE.Create(page.nyOu().XAgq(VOPp.oOP2.HO5Y(props)), lLQ0.ELQe.ULf1(367448), null);
+            oldPageStyle = OOzw.gOzE.Create(page.nyOu().GetProps(VOPp.oOP2.HO5Y(props)), lLQ0.ELQe.ULf1(367448), null);
             this.page = page;
         }
 
         public override void Commit()
         {
             CurrentStyle().GO4w(NewStyle(), false, false);
-            Page.nyOu().IAg1();
+            Page.nyOu().RefreshAll();
             Page.rFrX().PageStyleSheet.YAOz(EventArgs.Empty);
             base.Commit();
         }

@@ -52,11 +52,11 @@ namespace Ppr
             form.dialogInfo = hostInfo;
             // The info size is logical. It is converted to device pixels before it is given to the
             // form and to Init.
-            global::Quaratia.SizeD size = hostInfo.thXo() * form.ContentScale;
+            global::Quaratia.SizeD size = hostInfo.DialogSize * form.ContentScale;
             form.Size = mxjo.VxjY.bBst(size);
             form.Init(false, size);
             // The info object gets the form only after Init, when the controls exist.
-            hostInfo.ohX2(form);
+            hostInfo.Host = form;
             return form;
         }
 
@@ -110,7 +110,7 @@ namespace Ppr
             closeButton.Click += OnCloseButtonClick;
             closeButton.MouseEnter += OnButtonMouseEnter;
             closeButton.MouseLeave += OnButtonMouseLeave;
-            dialogInfo.thA5(OnInfoTitleChanged);
+            dialogInfo.TitleChanged += OnInfoTitleChanged;
             closeButtonPanel.Controls.Add(closeButton);
             Controls.Add(closeButtonPanel);
             CreateBrushes();
@@ -527,7 +527,7 @@ namespace Ppr
                 jxeJ.ixek.bJRE(Content.VBzK(), true);
             }
 
-            if (dialogInfo.whXL() && Host.Js2G() == null)
+            if (dialogInfo.Modal && Host.Js2G() == null)
             {
                 GnV.JnP focusable = Wgh.zgc.RTqu<GnV.JnP>(Host.Hs2M());
                 if (focusable != null)
@@ -575,7 +575,7 @@ namespace Ppr
         {
             // The pushed size is scaled to device pixels before it is applied. The stack entry, by
             // contrast, keeps the current size in logical units.
-            global::Quaratia.SizeD scaled = np5.Epg.hThW(size, dialogInfo.whAy()) * ContentScale;
+            global::Quaratia.SizeD scaled = np5.Epg.hThW(size, dialogInfo.ShowButtons) * ContentScale;
             gxqi.Qxqy rect = Rect;
             // Sizes are stored divided by ContentScale, so a pop after a display scale change
             // still restores the same logical size. For example, 600 wide at scale 1.5 is stored

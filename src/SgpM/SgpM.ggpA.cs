@@ -7,7 +7,7 @@ using eI6b;
 using eIpl;
 using eVaz;
 using FVnq;
-using iAr7;
+using Quaratia.Styling;
 using MAOu;
 using pA5n = global::Geometry.Rect;
 using rVnT;
@@ -163,7 +163,7 @@ namespace SgpM
 			return mVap.CVkx<FI6j>(Editor.Selection, obj => CapabilityExtensions.StyleName(obj.Capabilities));
 		}
 
-		private mAra<zO8b> SelectionStyleChain()
+		private StyleStack<zO8b> SelectionStyleChain()
 		{
 			List<FI6j> selection = StyledSelection().lVD1();
 			if (selection.WV67())

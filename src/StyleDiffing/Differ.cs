@@ -15,15 +15,15 @@ public abstract class StyleSignature
 
 	protected abstract IEnumerable<Quaratia.Constants.PName> ComparedProperties();
 
-	protected StyleSignature(gAg0.QAge a, iAr7.mAra<OOzw.gOzE> b, MasterOverrides c)
+	protected StyleSignature(gAg0.QAge a, Quaratia.Styling.StyleStack<OOzw.gOzE> b, MasterOverrides c)
 	{
 		masterOverrides=c;
-		propertyValues = eVaz.mVap.lVD1(eVaz.mVap.Select(a.XAgq(ComparedProperties()), ValueOf));
+		propertyValues = eVaz.mVap.lVD1(eVaz.mVap.Select(a.GetProps(ComparedProperties()), ValueOf));
 		// Without overrides the list is empty, and an empty list compares equal only to another
 		// empty one.
 		overrideValues = b is null
 			? new List<object>()
-			: eVaz.mVap.lVD1(eVaz.mVap.Select<tA1v.lA1f, object>(b.XAgq(OverrideProperties), p => p.QFgN()));
+			: eVaz.mVap.lVD1(eVaz.mVap.Select<tA1v.lA1f, object>(b.GetProps(OverrideProperties), p => p.QFgN()));
 	}
 
 	public virtual object ValueOf(tA1v.lA1f a)
@@ -43,7 +43,7 @@ public abstract class StyleSignature
 		OverrideProperties = new List<Quaratia.Constants.PName>{ Quaratia.Constants.PName.SKETCH_FACTOR, Quaratia.Constants.PName.COLOR_STYLE, Quaratia.Constants.PName.BORDER_WIDTH };
 	}
 
-	public static StyleSignature Create(object a, iAr7.mAra<OOzw.gOzE> b, object c)
+	public static StyleSignature Create(object a, Quaratia.Styling.StyleStack<OOzw.gOzE> b, object c)
 	{
 		switch (a)
 		{
@@ -111,13 +111,13 @@ public partial class ShapeSignature : StyleDiffing.StyleSignature
 	readonly bool isAlternate;
 	static readonly zVPW.PVPe<Quaratia.Constants.PName> ShapeProperties;
 
-	internal ShapeSignature(VectorShape a,iAr7.mAra<OOzw.gOzE> b,MasterOverrides c,bool d)
+	internal ShapeSignature(VectorShape a,Quaratia.Styling.StyleStack<OOzw.gOzE> b,MasterOverrides c,bool d)
 		: this(a,b,c)
 	{
 		isAlternate = d;
 	}
 
-	internal static ShapeSignature CreateAlternate(object a,iAr7.mAra<OOzw.gOzE> b,object c)
+	internal static ShapeSignature CreateAlternate(object a,Quaratia.Styling.StyleStack<OOzw.gOzE> b,object c)
 	{
 		return new ShapeSignature((VectorShape)a,b,(MasterOverrides)c,true);
 	}

@@ -51,8 +51,8 @@ namespace StyleEdits
             CurrentStyle().GO4w(NewStyle(), false, false);
             foreach (var iDiagramObject in x1t7)
             {
-                // Each affected object runs IAg1 so it picks up the changed style.
-                iDiagramObject.wI8D().IAg1();
+                // Each affected object runs RefreshAll so it picks up the changed style.
+                iDiagramObject.wI8D().RefreshAll();
             }
             Diagram.PageFragment.yyU6(true, null);
             Diagram.rFrX().StyleSheet.YAOz(EventArgs.Empty);
@@ -61,7 +61,7 @@ namespace StyleEdits
 
         public override void vLCy()
         {
-            // Undo writes the old values back; unlike Commit, it does not run IAg1 on each object.
+            // Undo writes the old values back; unlike Commit, it does not run RefreshAll on each object.
             CurrentStyle().GO4w(OldStyle(), false, false);
             Diagram.PageFragment.yyU6(true, null);
             Diagram.rFrX().StyleSheet.YAOz(EventArgs.Empty);

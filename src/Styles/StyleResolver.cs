@@ -95,7 +95,7 @@ namespace Styles
             UO8i.zO8b namedStyle = FindStyle(name);
             // The legacy style comes first in the chain. Either entry may be null when no match is
             // found.
-            style.BO4Q<UO8i.zO8b>(new iAr7.mAra<UO8i.zO8b>(new UO8i.zO8b[]{ legacyStyle, namedStyle }));
+            style.BO4Q<UO8i.zO8b>(new Quaratia.Styling.StyleStack<UO8i.zO8b>(new UO8i.zO8b[]{ legacyStyle, namedStyle }));
             style.LOzI(defGuid);
         }
 

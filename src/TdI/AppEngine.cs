@@ -20,10 +20,25 @@ namespace TdI
     {
         public static MainForm MainWindow { get; private set; }
 
-        // A private Initialize, called from nowhere, registered an object of a type that the tree
-        // does not hold (named MessageFilters.Add(new Throttler()) here; build A's twin, ClientApp.
-        // AppHost, registers the stored-object factory there); it is left out.
+        static AppEngine()
+        {
+            Initialize();
+        }
 
+        /// <summary>
+        /// Makes OnLoginRequested the handler of the program's credential requests. The first
+        /// version here also registered an object of a type that the tree does not hold (named
+        /// MessageFilters.Add(new Throttler()); build A's twin, ClientApp.AppHost, registers the
+        /// stored-object factory at this place); that call is left out.
+        /// </summary>
+        private static void Initialize()
+        {
+            CredentialPrompts.CredentialRequestBroker.AddCredentialRequested(OnLoginRequested);
+        }
+
+        /// <summary>
+        /// Does nothing itself: calling it runs the static constructor, and so Initialize, once.
+        /// </summary>
         public static void EnsureInitialized()
         {
         }

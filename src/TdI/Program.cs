@@ -22,6 +22,8 @@ namespace TdI
             // OperatingSystem, IsWindows and IsMac checks read it.
             AppRuntime.AppHost.SetInformation(new kxj2.Sxj9());
             AppRuntime.AppHost.Initialize(new ixjn.Fxjf());
+            // Sets up the handler of credential requests before anything can ask for a sign-in.
+            AppEngine.EnsureInitialized();
             WXG.XX8 window = WXG.XX8.Create(AppRuntime.AppHost.DefaultCaption);
             // The client binds itself to the window, becomes the current client and starts its
             // startup timer.

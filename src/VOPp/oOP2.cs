@@ -1,6 +1,6 @@
 using CO4U;
 using FAyf;
-using iAr7;
+using Quaratia.Styling;
 using zVPW;
 using StyleSupport;
 using tA1v;
@@ -223,7 +223,7 @@ namespace VOPp
             return items.vV7G((item) => item.Style.Id == id);
         }
 
-        public static T MO5I<T, U>(this T chain, U style, bool clearSelection = false) where T : mAra<U> where U : gO41
+        public static T MO5I<T, U>(this T chain, U style, bool clearSelection = false) where T : StyleStack<U> where U : gO41
         {
             // Create() gives a new chain of the same kind, and the cast assumes it returns T. The
             // new style goes first, ahead of all existing entries.
@@ -236,20 +236,20 @@ namespace VOPp
             val.AddRange(chain);
             if (clearSelection)
             {
-                val.PAgG(false);
+                val.ResolveInheritance = false;
             }
             else if (style != null)
             {
                 // Everything shifted down one slot by the insert at the front, so adding 1 keeps
                 // the same style selected. With no style nothing was inserted and the index is
                 // left unchanged.
-                val.rAgH(chain.SAg9() + 1);
+                val.HeadIndex = chain.HeadIndex + 1;
             }
 
             return val;
         }
 
-        public static TChain QO5q<TChain, T>(this TChain chain, T style, bool clearSelection = false) where TChain : mAra<T> where T : gO41
+        public static TChain QO5q<TChain, T>(this TChain chain, T style, bool clearSelection = false) where TChain : StyleStack<T> where T : gO41
         {
             TChain newChain = (TChain)chain.Create();
             // Removal compares by reference, so every entry that is this exact object is dropped,
@@ -257,19 +257,19 @@ namespace VOPp
             newChain.AddRange(chain.CVkx((s) => s != style));
             if (clearSelection)
             {
-                newChain.PAgG(false);
+                newChain.ResolveInheritance = false;
             }
             else
             {
                 // Selection follows the old head into the new chain. If the head was the removed
                 // style, IndexOf gives a negative index, and the old selected index is clamped
                 // into the new range instead.
-                newChain.rAgH(newChain.IndexOf(chain.Head));
-                if (newChain.SAg9() < 0)
+                newChain.HeadIndex = newChain.IndexOf(chain.Head);
+                if (newChain.HeadIndex < 0)
                 {
                     // If the new chain is empty, Count - 1 is -1, so the clamp bounds are 0 and -1
                     // and the result depends on how TVKN treats an inverted range.
-                    newChain.rAgH(NumericExtensions.Clamp(chain.SAg9(), 0, newChain.Count - 1));
+                    newChain.HeadIndex = NumericExtensions.Clamp(chain.HeadIndex, 0, newChain.Count - 1);
                 }
             }
 
@@ -445,14 +445,14 @@ namespace VOPp
             return props.WO53(CO5z);
         }
 
-        public static IEnumerable<lA1f> yO5v(this mAra<zO8b> chain)
+        public static IEnumerable<lA1f> yO5v(this StyleStack<zO8b> chain)
         {
-            return chain.XAgq(CO5z);
+            return chain.GetProps(CO5z);
         }
 
-        public static IEnumerable<lA1f> CO5n(this mAra<zO8b> chain)
+        public static IEnumerable<lA1f> CO5n(this StyleStack<zO8b> chain)
         {
-            return chain.XAgq(iO5P());
+            return chain.GetProps(iO5P());
         }
 
         public static lA1f QO5e(this IEnumerable<lA1f> props, PName name)
@@ -498,11 +498,11 @@ namespace VOPp
         /// <summary>
         /// Null gives a null chain, not an empty one.
         /// </summary>
-        public static mAra<T> iO5l<T>(this T style) where T : gO41
+        public static StyleStack<T> iO5l<T>(this T style) where T : gO41
         {
             if (style != null)
             {
-                return new mAra<T>(new T[] { style });
+                return new StyleStack<T>(new T[] { style });
             }
 
             return null;

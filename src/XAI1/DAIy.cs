@@ -7,9 +7,9 @@ namespace XAI1
     using Quaratia.Platform;
     using Quaratia.DataModel.Properties;
     using gAlY;
-    using iAr7;
+    using Quaratia.Styling;
 
-    public class DAIy : mAra<eOzD>
+    public class DAIy : StyleStack<eOzD>
     {
         public DAIy(params eOzD[] styles)
             : base(styles)
@@ -25,7 +25,7 @@ namespace XAI1
         /// Returns an empty instance of this same type, so a caller holding only the base type
         /// still gets repeater-style accessors on the result.
         /// </summary>
-        public override mAra<eOzD> Create() => new DAIy(System.Array.Empty<eOzD>());
+        public override StyleStack<eOzD> Create() => new DAIy(System.Array.Empty<eOzD>());
 
         /// <summary>
         /// Each accessor below reads the property stored under its key and casts it to the typed
@@ -142,18 +142,18 @@ namespace XAI1
         }
 
         /// <summary>
-        /// Setters write by key through VArz, not through the wrapper returned by the accessor.
+        /// Setters write by key through SetValue, not through the wrapper returned by the accessor.
         /// </summary>
         public void pAIk(qAlB value)
         {
-            this.VArz(PName.BORDER_FILL, value);
+            this.SetValue(PName.BORDER_FILL, value);
         }
 
         public double BorderWidth
         {
             get => this.SAIA().Value;
             // The value is boxed to object before it is stored.
-            set => this.VArz(PName.BORDER_WIDTH, (object)value);
+            set => this.SetValue(PName.BORDER_WIDTH, (object)value);
         }
 
         public LineStyle SAIR()
@@ -163,13 +163,13 @@ namespace XAI1
 
         public void uAI6(LineStyle value)
         {
-            this.VArz(PName.LINE_PATTERN, (object)value);
+            this.SetValue(PName.LINE_PATTERN, (object)value);
         }
 
         public double CornerRadius
         {
             get => this.AAIF().Value;
-            set => this.VArz(PName.CORNER_RADIUS, (object)value);
+            set => this.SetValue(PName.CORNER_RADIUS, (object)value);
         }
 
         public qAlB QAI8()
@@ -180,43 +180,43 @@ namespace XAI1
         public void NAIJ(qAlB value)
         {
             // FILL is the same key the page style base type uses for its background fill.
-            this.VArz(PName.FILL, value);
+            this.SetValue(PName.FILL, value);
         }
 
         public double PaddingLeft
         {
             get => this.UAIT().Value;
-            set => this.VArz(PName.PADDING_LEFT, (object)value);
+            set => this.SetValue(PName.PADDING_LEFT, (object)value);
         }
 
         public double PaddingTop
         {
             get => this.TAIb().Value;
-            set => this.VArz(PName.PADDING_TOP, (object)value);
+            set => this.SetValue(PName.PADDING_TOP, (object)value);
         }
 
         public double PaddingRight
         {
             get => this.gAIB().Value;
-            set => this.VArz(PName.PADDING_RIGHT, (object)value);
+            set => this.SetValue(PName.PADDING_RIGHT, (object)value);
         }
 
         public double PaddingBottom
         {
             get => this.gAI3().Value;
-            set => this.VArz(PName.PADDING_BOTTOM, (object)value);
+            set => this.SetValue(PName.PADDING_BOTTOM, (object)value);
         }
 
         public int Wrap
         {
             get => this.QAIE().Value;
-            set => this.VArz(PName.WRAP, (object)value);
+            set => this.SetValue(PName.WRAP, (object)value);
         }
 
         public bool Vertical
         {
             get => this.IAIt().Value;
-            set => this.VArz(PName.VERTICAL, (object)value);
+            set => this.SetValue(PName.VERTICAL, (object)value);
         }
 
         public double XAyO()
@@ -226,7 +226,7 @@ namespace XAI1
 
         public void iAyA(double value)
         {
-            this.VArz(PName.HORIZONTAL_SPACING, (object)value);
+            this.SetValue(PName.HORIZONTAL_SPACING, (object)value);
         }
 
         public double HAyq()
@@ -236,7 +236,7 @@ namespace XAI1
 
         public void QAyL(double value)
         {
-            this.VArz(PName.VERTICAL_SPACING, (object)value);
+            this.SetValue(PName.VERTICAL_SPACING, (object)value);
         }
 
         public qAlB QAys()
@@ -246,7 +246,7 @@ namespace XAI1
 
         public void OAy9(qAlB value)
         {
-            this.VArz(PName.ITEM_BACK_COLOR, value);
+            this.SetValue(PName.ITEM_BACK_COLOR, value);
         }
 
         public bool pAyT()
@@ -260,7 +260,7 @@ namespace XAI1
         /// </summary>
         public void lAyj(bool value)
         {
-            this.VArz(PName.ITEM_HAS_ALT_COLOR, (object)value);
+            this.SetValue(PName.ITEM_HAS_ALT_COLOR, (object)value);
         }
 
         public qAlB cAyi()
@@ -270,7 +270,7 @@ namespace XAI1
 
         public void xAyB(qAlB value)
         {
-            this.VArz(PName.ITEM_ALT_COLOR, value);
+            this.SetValue(PName.ITEM_ALT_COLOR, value);
         }
 
         public int pAy3()
@@ -284,13 +284,13 @@ namespace XAI1
         /// </summary>
         public void fAyG(int value)
         {
-            this.VArz(PName.ITEMS_PER_PAGE, (object)value);
+            this.SetValue(PName.ITEMS_PER_PAGE, (object)value);
         }
 
         public int StartPage
         {
             get => this.AAIS().Value;
-            set => this.VArz(PName.START_PAGE, (object)value);
+            set => this.SetValue(PName.START_PAGE, (object)value);
         }
 
         public bool iAyd()
@@ -300,7 +300,7 @@ namespace XAI1
 
         public void vAym(bool value)
         {
-            this.VArz(PName.LOAD_LOCAL_DEFAULT, (object)value);
+            this.SetValue(PName.LOAD_LOCAL_DEFAULT, (object)value);
         }
     }
 }

@@ -23,6 +23,12 @@ namespace cyM2
         /// <summary>Set when the state's diagram changes.</summary>
         public bool oyqI { get; set; }
 
+        /// <summary>A state's diagram is a panel state diagram.</summary>
+        protected override SIDp.xID2 uL6f()
+        {
+            return new SyMy.ByMI(this, System.Guid.NewGuid());
+        }
+
         /// <summary>The state's diagram.</summary>
         public SyMy.ByMI nyqg()
         {

@@ -8,7 +8,7 @@ using YVS5;
 using rVaK;
 using bVak;
 using pA5n = global::Geometry.Rect;
-using iAr7;
+using Quaratia.Styling;
 using UO8i;
 using eVaz;
 using Quaratia.AxDM.StyleInternal;
@@ -190,10 +190,10 @@ namespace cyrE
 			// wygc is reset to its current value when the block ends, even on exception.
 			using (dVSP.QVS4(new tVal<bool>(SetWygc), wygc))
 			{
-				mAra<zO8b> styles = _owner.lIPp(state);
+				StyleStack<zO8b> styles = _owner.lIPp(state);
 				QAge item = new QAge(mVap.IV74<zO8b>(styles, _owner.wI8D()));
-				// Example: if wI8D().SAg9() is 3 and two styles are found, the value set is 5.
-				item.rAgH(_owner.wI8D().SAg9() + styles.Count);
+				// Example: if wI8D().HeadIndex is 3 and two styles are found, the value set is 5.
+				item.HeadIndex = _owner.wI8D().HeadIndex + styles.Count;
 				return new kVS9<QAge>(item, true);
 			}
 		}

@@ -783,14 +783,14 @@ namespace dxAu {
                             fields[wxDc.FxDB.bJku(69118)] = account.Email;
                             fields[wxDc.FxDB.bJku(69266)] = sUu.uUq.KTsR(account.Password);
                             SetLicenseResponse(Ewx.Rws.Hsfr<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(url, fields, null, null, true, !quiet, null));
-                            CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
+                            CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
                             if (GetLicenseResponse() != null && GetLicenseResponse().ErrorType == Quaratia.International.ValderoErrorType.AuthenticationFailed) {
                                 account.HvKK();
                             }
                         }
                         else if (account.hvKZ()) {
                             SetLicenseResponse(Ewx.Rws.Hsfr<Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse>>(string.Concat(Ewx.Rws.Us5y(), wxDc.FxDB.bJku(439318), System.Uri.EscapeDataString(account.Token)), new sPO.LPv<string, string>(), null, null, true, !quiet, null));
-                            CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
+                            CmCL(GetLicenseResponse() != null ? GetLicenseResponse().errorMessage ?? "" : global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ServerNoResponse, "", ""));
                             if (GetLicenseResponse() != null && GetLicenseResponse().ErrorType == Quaratia.International.ValderoErrorType.AuthenticationFailed) {
                                 account.HvKK();
                             }

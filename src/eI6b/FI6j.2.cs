@@ -239,10 +239,10 @@ namespace eI6b
                 // Contained widgets skip the snapshot and only clear their caches.
                 if (!this.IsContained)
                 {
-                    this.wI8D().tAgx();
+                    this.wI8D().ClearResolved();
 
                     foreach (var child in this.PI8l().DVSB())
-                        child.tAgx();
+                        child.ClearResolved();
                 }
             }
 

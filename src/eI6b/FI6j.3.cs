@@ -290,7 +290,7 @@ namespace eI6b
 
         public UO8i.zO8b GetFirstBaseStyle() => (UO8i.zO8b)eVaz.mVap.First<UO8i.zO8b>((IEnumerable<UO8i.zO8b>)this.GetStyleTuple(), new LVaf.gVah<UO8i.zO8b, bool>(hyb)).BaseStyle;
 
-        public bool ContainsAll(IEnumerable<UO8i.zO8b> styles) => eVaz.mVap.AV7e<UO8i.zO8b>(styles, new LVaf.gVah<UO8i.zO8b, bool>(this.GetStyleTuple().EAr5));
+        public bool ContainsAll(IEnumerable<UO8i.zO8b> styles) => eVaz.mVap.AV7e<UO8i.zO8b>(styles, new LVaf.gVah<UO8i.zO8b, bool>(this.GetStyleTuple().ContainsStyle));
 
         protected vAUD.LAU7 StyleSheet => this.rFrX().StyleSheet;
 
@@ -312,15 +312,15 @@ namespace eI6b
                 this.EIP7(new PName[1] { name });
             // The default tuple takes the value and the current tuple is then notified of the
             // property, so both stay in step.
-            this.GetDefaultStyleTuple().VArz(name, value);
-            this.GetStyleTuple().rAgr(name);
+            this.GetDefaultStyleTuple().SetValue(name, value);
+            this.GetStyleTuple().Invalidate(name);
             if (raiseChanged)
                 this.GI6Y(new C18p.L18J<PName>(name), true);
         }
 
         public void SetAdaptiveStyleProperty(PName name, object value, COnD.eOn7 view)
         {
-            this.aIPK(view).VArz(name, value);
+            this.aIPK(view).SetValue(name, value);
             // Adaptive values are written only to that view's tuple; the refresh afterwards
             // applies them.
             this.rIPI(true, true);
@@ -334,7 +334,7 @@ namespace eI6b
                 // Only properties that have a value are copied, so unset ones keep the view's
                 // existing value.
                 if (fA1v.QFgN() != null)
-                    qage.VArz(fA1v.Name, fA1v.QFgN());
+                    qage.SetValue(fA1v.Name, fA1v.QFgN());
             }
             this.rIPI(true, true);
         }
@@ -364,8 +364,8 @@ namespace eI6b
             // than the given tuple itself.
             if (this.eIp1.Overridden)
             {
-                var overriddenTuple = new gAg0.QAge(new UO8i.zO8b[] { tuple.iAgM("undo") });
-                overriddenTuple.PAgG(false);
+                var overriddenTuple = new gAg0.QAge(new UO8i.zO8b[] { tuple.CreateStyle("undo") });
+                overriddenTuple.ResolveInheritance = false;
                 this.eIp1.Value = overriddenTuple;
             }
             else
@@ -373,7 +373,7 @@ namespace eI6b
                 this.eIp1.Value = tuple;
                 // The change handler is attached only to non-overridden, non-null tuples.
                 if (this.eIp1.Value != null && !this.eIp1.Overridden)
-                    this.eIp1.Value.xAgd(new EventHandler<C18p.L18J<PName>>(this.DIPR));
+                    this.eIp1.Value.PropertiesChanged += new EventHandler<C18p.L18J<PName>>(this.DIPR);
             }
         }
 

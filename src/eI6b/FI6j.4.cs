@@ -30,7 +30,7 @@ namespace eI6b
                 foreach (var item in lyUF.QyUL.WyUi(this))
                 {
                     var itemStyle = aIPK(item);
-                    foreach (var property in itemStyle.XAgq(vAUD.LAU7.TAO9()))
+                    foreach (var property in itemStyle.GetProps(vAUD.LAU7.TAO9()))
                     {
                         var name = property.Name;
                         // Only properties still holding the default style instance are candidates;
@@ -43,7 +43,7 @@ namespace eI6b
 
                         // The saved value is passed through SFgy before assignment, so the part
                         // receives its own value rather than the one held in the parsed sheet.
-                        itemStyle.VArz(name, ourStyle[name].SFgy());
+                        itemStyle.SetValue(name, ourStyle[name].SFgy());
                     }
                 }
             }

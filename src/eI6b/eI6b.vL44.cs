@@ -37,7 +37,7 @@ namespace eI6b {
             System.Guid viewId = cOvH.nOv9.jOvj(view);
             state.overridden = PI8l().Overridden;
             if (state.overridden) {
-                wI8D().Head.hO4m(aIPK(view).XAgq(UO8i.zO8b.AOzM), true, true);
+                wI8D().Head.hO4m(aIPK(view).GetProps(UO8i.zO8b.AOzM), true, true);
                 XI5o(ref state);
                 return;
             }
@@ -187,7 +187,7 @@ namespace eI6b {
                     if (!chain.PANy().Placed) {
                         continue;
                     }
-                    UO8i.zO8b style = aIPK(ancestor).iAgM(lLQ0.ELQe.ULf1(301568));
+                    UO8i.zO8b style = aIPK(ancestor).CreateStyle(lLQ0.ELQe.ULf1(301568));
                     style.hORm(FORD());
                     // Layers get a further adjustment to the returned style.
                     if (this is Quaratia.DocumentModel.Objects.Layer) {
@@ -289,7 +289,7 @@ namespace eI6b {
         public virtual void FLR5(COnD.eOn7 view, bool resetPlaced = true) {
             // The view's layer is cleared first; overrides and the Placed state are reset
             // afterwards.
-            WI8u().aAgc(VOPp.oOP2.FO5D(BIPl(view)), null, null);
+            WI8u().ApplyProps(VOPp.oOP2.FO5D(BIPl(view)), null, null);
             mIPk();
             rIPI(true, true);
             // When Placed is reset, the property is set to Ignore and the component is marked

@@ -48,6 +48,36 @@ namespace fnN
 			return controls.Where(control => control.Visible);
 		}
 
+		/// <summary>The topmost visible control whose bounds contain the point, or null.</summary>
+		public static GnV.JnP hsFK(this IEnumerable<GnV.JnP> controls, global::Geometry.Vector2D point)
+		{
+			return controls.Visible().Reverse().FirstOrDefault(control => control.ms8t().Contains(point));
+		}
+
+		/// <summary>All descendants of the control, depth first, each before its own children.</summary>
+		public static IEnumerable<GnV.JnP> RsFE(object control)
+		{
+			foreach (GnV.JnP child in ((GnV.JnP)control).rs7e())
+			{
+				yield return child;
+				foreach (GnV.JnP descendant in RsFE(child))
+					yield return descendant;
+			}
+		}
+
+		/// <summary>
+		/// Paints the visible controls that meet the clip, each with the origin moved to its
+		/// location and the clip moved into its coordinates.
+		/// </summary>
+		public static void OsFb(IEnumerable<GnV.JnP> controls, Ix7j.jx7C graphics, gxqi.Qxqy clip)
+		{
+			foreach (GnV.JnP control in controls.Where(child => child.Visible && clip.MChw(child.ms8t())))
+			{
+				using (exQj.dxQC.km68(graphics, control.Location, double.NaN, double.NaN))
+					control.DoPaint(new rvy.pvb(graphics, clip - control.Location));
+			}
+		}
+
 		/// <summary>
 		/// The control's drawing state. The flags combine, so a control can be Focused, Captured
 		/// and MouseOver at the same time.

@@ -1086,13 +1086,13 @@ namespace g7n
             {
                 if (response == null)
                 {
-                    failureMessage = MV9.OVE.nT3c(ValderoErrorType.ServerNoResponse, "", "");
+                    failureMessage = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.ServerNoResponse, "", "");
                 }
                 else
                 {
                     if (response.ErrorType == ValderoErrorType.ShortcutTypeMissMatch)
                     {
-                        failureMessage = MV9.OVE.nT3c(ValderoErrorType.ShortcutTypeMissMatch, hVv.VV2.DT1g("This shortcut is the {0} type. Please login with the appropriate account."), (string)shortcutId);
+                        failureMessage = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.ShortcutTypeMissMatch, hVv.VV2.DT1g("This shortcut is the {0} type. Please login with the appropriate account."), (string)shortcutId);
                     }
                     else
                     {

@@ -13,7 +13,7 @@ using Alignment;
 using DAAo;
 using dAPE = global::Quaratia.Geometry.Vector2D;
 using Size2D = global::Geometry.Size2D;
-using iAr7;
+using Quaratia.Styling;
 using SOWk;
 using XA19;
 using dLvA;
@@ -31,7 +31,7 @@ namespace gAg0
     /// accessors cast that entry to the value type its name carries. A cast fails at runtime if an
     /// entry of another type is stored under that name.
     /// </summary>
-    public class QAge : mAra<zO8b>, qO8M
+    public class QAge : StyleStack<zO8b>, qO8M
     {
         /// <summary>
         /// Both constructors run the same static call after the base has stored the styles.
@@ -50,7 +50,7 @@ namespace gAg0
         /// Returns an empty set of this type, so base-class code that copies or builds sets keeps
         /// the derived type.
         /// </summary>
-        public override mAra<zO8b> Create() => new QAge();
+        public override StyleStack<zO8b> Create() => new QAge();
 
         /// <summary>
         /// Returns the entry's value as an object, for callers that work with settings by name
@@ -82,7 +82,7 @@ namespace gAg0
             get => QAg7().Value;
             set
             {
-                VArz(PName.FONT_NAME, value);
+                SetValue(PName.FONT_NAME, value);
             }
         }
 
@@ -240,7 +240,7 @@ namespace gAg0
             get => RAg6().Value;
             set
             {
-                VArz(PName.LOCATION, value);
+                SetValue(PName.LOCATION, value);
             }
         }
 
@@ -249,7 +249,7 @@ namespace gAg0
             get => eAg5().Value;
             set
             {
-                VArz(PName.SIZE, value);
+                SetValue(PName.SIZE, value);
             }
         }
 
@@ -257,28 +257,28 @@ namespace gAg0
 
         public void YAch(Position a)
         {
-            VArz(PName.PIN_HORIZONTAL, a);
+            SetValue(PName.PIN_HORIZONTAL, a);
         }
 
         public Position VAcQ() => QAgz().Value;
 
         public void AAcf(Position a)
         {
-            VArz(PName.PIN_VERTICAL, a);
+            SetValue(PName.PIN_VERTICAL, a);
         }
 
         public bool oAcn() => AANr().Value;
 
         public void lAce(bool a)
         {
-            VArz(PName.FIXED_HEIGHT, a);
+            SetValue(PName.FIXED_HEIGHT, a);
         }
 
         public bool DAcW() => DANN().Value;
 
         public void LAcX(bool a)
         {
-            VArz(PName.FIXED_WIDTH, a);
+            SetValue(PName.FIXED_WIDTH, a);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace gAg0
             get => WANV().Value;
             set
             {
-                VArz(PName.VISIBLE, value);
+                SetValue(PName.VISIBLE, value);
             }
         }
 
@@ -316,7 +316,7 @@ namespace gAg0
             get => PANy().Value;
             set
             {
-                VArz(PName.PLACED, value);
+                SetValue(PName.PLACED, value);
             }
         }
 
@@ -325,7 +325,7 @@ namespace gAg0
             get => JANU().Value;
             set
             {
-                VArz(PName.FONT_WEIGHT, value);
+                SetValue(PName.FONT_WEIGHT, value);
             }
         }
 
@@ -334,7 +334,7 @@ namespace gAg0
             get => IANA().Value;
             set
             {
-                VArz(PName.FONT_STYLE, value);
+                SetValue(PName.FONT_STYLE, value);
             }
         }
 
@@ -343,7 +343,7 @@ namespace gAg0
             get => jANq().Value;
             set
             {
-                VArz(PName.FONT_STRETCH, value);
+                SetValue(PName.FONT_STRETCH, value);
             }
         }
 
@@ -352,7 +352,7 @@ namespace gAg0
             get => hANF().Value;
             set
             {
-                VArz(PName.FONT_SIZE, value);
+                SetValue(PName.FONT_SIZE, value);
             }
         }
 
@@ -361,7 +361,7 @@ namespace gAg0
             get => aAN9().Value;
             set
             {
-                VArz(PName.BOLD, value);
+                SetValue(PName.BOLD, value);
             }
         }
 
@@ -370,7 +370,7 @@ namespace gAg0
             get => hANT().Value;
             set
             {
-                VArz(PName.ITALIC, value);
+                SetValue(PName.ITALIC, value);
             }
         }
 
@@ -379,7 +379,7 @@ namespace gAg0
             get => nANb().Value;
             set
             {
-                VArz(PName.UNDERLINE, value);
+                SetValue(PName.UNDERLINE, value);
             }
         }
 
@@ -388,7 +388,7 @@ namespace gAg0
             get => sAc9().Value;
             set
             {
-                VArz(PName.CHARACTER_SPACING, value);
+                SetValue(PName.CHARACTER_SPACING, value);
             }
         }
 
@@ -397,7 +397,7 @@ namespace gAg0
             get => lAcT().Value;
             set
             {
-                VArz(PName.TEXT_BASELINE, value);
+                SetValue(PName.TEXT_BASELINE, value);
             }
         }
 
@@ -406,7 +406,7 @@ namespace gAg0
             get => eAcb().Value;
             set
             {
-                VArz(PName.LETTER_CASE, value);
+                SetValue(PName.LETTER_CASE, value);
             }
         }
 
@@ -415,7 +415,7 @@ namespace gAg0
             get => xAcB().Value;
             set
             {
-                VArz(PName.STRIKETHROUGH, value);
+                SetValue(PName.STRIKETHROUGH, value);
             }
         }
 
@@ -423,7 +423,7 @@ namespace gAg0
 
         public void yAV1(Guid a)
         {
-            VArz(PName.MASTER_VIEW, a);
+            SetValue(PName.MASTER_VIEW, a);
         }
 
         public qAlB ForeGroundFill
@@ -431,7 +431,7 @@ namespace gAg0
             get => LANB().Value;
             set
             {
-                VArz(PName.FORE_GROUND_FILL, value);
+                SetValue(PName.FORE_GROUND_FILL, value);
             }
         }
 
@@ -440,7 +440,7 @@ namespace gAg0
             get => HAN3().Value;
             set
             {
-                VArz(PName.FILL, value);
+                SetValue(PName.FILL, value);
             }
         }
 
@@ -449,7 +449,7 @@ namespace gAg0
             get => SANE().Value;
             set
             {
-                VArz(PName.BORDER_FILL, value);
+                SetValue(PName.BORDER_FILL, value);
             }
         }
 
@@ -458,7 +458,7 @@ namespace gAg0
             get => KANt().Value;
             set
             {
-                VArz(PName.OPACITY, value);
+                SetValue(PName.OPACITY, value);
             }
         }
 
@@ -467,7 +467,7 @@ namespace gAg0
             get => oANm().Value;
             set
             {
-                VArz(PName.CORNER_RADIUS, value);
+                SetValue(PName.CORNER_RADIUS, value);
             }
         }
 
@@ -476,7 +476,7 @@ namespace gAg0
             get => SANo().Value;
             set
             {
-                VArz(PName.HORIZONTAL_ALIGNMENT, value);
+                SetValue(PName.HORIZONTAL_ALIGNMENT, value);
             }
         }
 
@@ -485,7 +485,7 @@ namespace gAg0
             get => UANf().Value;
             set
             {
-                VArz(PName.VERTICAL_ALIGNMENT, value);
+                SetValue(PName.VERTICAL_ALIGNMENT, value);
             }
         }
 
@@ -494,7 +494,7 @@ namespace gAg0
             get => rANn().Value;
             set
             {
-                VArz(PName.PADDING_LEFT, value);
+                SetValue(PName.PADDING_LEFT, value);
             }
         }
 
@@ -503,7 +503,7 @@ namespace gAg0
             get => EAN0().Value;
             set
             {
-                VArz(PName.PADDING_TOP, value);
+                SetValue(PName.PADDING_TOP, value);
             }
         }
 
@@ -512,7 +512,7 @@ namespace gAg0
             get => iANX().Value;
             set
             {
-                VArz(PName.PADDING_RIGHT, value);
+                SetValue(PName.PADDING_RIGHT, value);
             }
         }
 
@@ -521,7 +521,7 @@ namespace gAg0
             get => QANS().Value;
             set
             {
-                VArz(PName.PADDING_BOTTOM, value);
+                SetValue(PName.PADDING_BOTTOM, value);
             }
         }
 
@@ -530,7 +530,7 @@ namespace gAg0
             get => OANK().Value;
             set
             {
-                VArz(PName.BORDER_WIDTH, value);
+                SetValue(PName.BORDER_WIDTH, value);
             }
         }
 
@@ -539,7 +539,7 @@ namespace gAg0
             get => qANa().Value;
             set
             {
-                VArz(PName.LINE_PATTERN, value);
+                SetValue(PName.LINE_PATTERN, value);
             }
         }
 
@@ -548,7 +548,7 @@ namespace gAg0
             get => kAN7().Value;
             set
             {
-                VArz(PName.LINE_ENDS, value);
+                SetValue(PName.LINE_ENDS, value);
             }
         }
 
@@ -557,7 +557,7 @@ namespace gAg0
             get => uANC().Value;
             set
             {
-                VArz(PName.LINE_SPACING, value);
+                SetValue(PName.LINE_SPACING, value);
             }
         }
 
@@ -566,7 +566,7 @@ namespace gAg0
             get => YAN6().Value;
             set
             {
-                VArz(PName.BULLETED_LIST, value);
+                SetValue(PName.BULLETED_LIST, value);
             }
         }
 
@@ -575,7 +575,7 @@ namespace gAg0
             get => fAN5().Value;
             set
             {
-                VArz(PName.IMAGE, value);
+                SetValue(PName.IMAGE, value);
             }
         }
 
@@ -584,7 +584,7 @@ namespace gAg0
             get => iAN8().Value;
             set
             {
-                VArz(PName.BACK_IMAGE, value);
+                SetValue(PName.BACK_IMAGE, value);
             }
         }
 
@@ -593,7 +593,7 @@ namespace gAg0
             get => HAN2().Value;
             set
             {
-                VArz(PName.IMAGE_ALIGNMENT, value);
+                SetValue(PName.IMAGE_ALIGNMENT, value);
             }
         }
 
@@ -602,7 +602,7 @@ namespace gAg0
             get => GANz().Value;
             set
             {
-                VArz(PName.IMAGE_REPEAT, value);
+                SetValue(PName.IMAGE_REPEAT, value);
             }
         }
 
@@ -611,7 +611,7 @@ namespace gAg0
             get => VAcr().Value;
             set
             {
-                VArz(PName.IMAGE_FILTER, value);
+                SetValue(PName.IMAGE_FILTER, value);
             }
         }
 
@@ -619,7 +619,7 @@ namespace gAg0
 
         public void vAV6(SOZy a)
         {
-            VArz(PName.IX_STYLES, a);
+            SetValue(PName.IX_STYLES, a);
         }
 
         public double Rotation
@@ -627,7 +627,7 @@ namespace gAg0
             get => rAcV().Value;
             set
             {
-                VArz(PName.ROTATION, value);
+                SetValue(PName.ROTATION, value);
             }
         }
 
@@ -636,7 +636,7 @@ namespace gAg0
             get => vAcy().Value;
             set
             {
-                VArz(PName.OUTER_SHADOW, value);
+                SetValue(PName.OUTER_SHADOW, value);
             }
         }
 
@@ -645,7 +645,7 @@ namespace gAg0
             get => WAcU().Value;
             set
             {
-                VArz(PName.INNER_SHADOW, value);
+                SetValue(PName.INNER_SHADOW, value);
             }
         }
 
@@ -654,7 +654,7 @@ namespace gAg0
             get => mAcA().Value;
             set
             {
-                VArz(PName.TEXT_SHADOW, value);
+                SetValue(PName.TEXT_SHADOW, value);
             }
         }
 
@@ -663,7 +663,7 @@ namespace gAg0
             get => iAcq().Value;
             set
             {
-                VArz(PName.BORDER_VISIBILITY, value);
+                SetValue(PName.BORDER_VISIBILITY, value);
             }
         }
 
@@ -672,7 +672,7 @@ namespace gAg0
             get => mAcF().Value;
             set
             {
-                VArz(PName.CORNER_VISIBILITY, value);
+                SetValue(PName.CORNER_VISIBILITY, value);
             }
         }
 
@@ -681,7 +681,7 @@ namespace gAg0
             get => fAg8().Value;
             set
             {
-                VArz(PName.BUTTON_SIZE, value);
+                SetValue(PName.BUTTON_SIZE, value);
             }
         }
 
@@ -689,26 +689,26 @@ namespace gAg0
         /// Puts the given styles in front of the current ones. The leading count grows by their
         /// number, so a later removal takes all of them out.
         /// </summary>
-        public void DAgZ(mAra<zO8b> a)
+        public void DAgZ(StyleStack<zO8b> a)
         {
             // Inserting at index 0 keeps the added entries ahead of the element's own, so they are
             // met first in the list's order.
             InsertRange(0, a);
             // Example: with 2 leading entries and 3 inserted, the count becomes 5.
-            rAgH(SAg9() + a.Count);
-            tAgx();
+            HeadIndex = HeadIndex + a.Count;
+            ClearResolved();
         }
 
         /// <summary>
-        /// Undoes every leading insertion at once: the first SAg9() entries are dropped and the
+        /// Undoes every leading insertion at once: the first HeadIndex entries are dropped and the
         /// count is reset to 0.
         /// </summary>
         public void hAgS()
         {
             // Removal must use the count before it is reset. Resetting first would remove nothing.
-            RemoveRange(0, SAg9());
-            rAgH(0);
-            tAgx();
+            RemoveRange(0, HeadIndex);
+            HeadIndex = 0;
+            ClearResolved();
         }
 
         /// <summary>

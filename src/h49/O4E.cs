@@ -22,6 +22,7 @@ namespace h49
         private bool _showCancelButton;
         private Quaratia.Client.Dialogs.DialogButton _defaultButton;
         private bool _showInTaskbar;
+        private bool _modal;
         private readonly rVz.qVm _cancelled = new rVz.qVm();
         private readonly rVz.qVm _accepted = new rVz.qVm();
         private readonly global::Events.WeakEvent<h2J.VariableEventArgs> _opened = new global::Events.WeakEvent<h2J.VariableEventArgs>();
@@ -141,6 +142,12 @@ namespace h49
         public bool ShowInTaskbar { get { return _showInTaskbar; } set { _showInTaskbar = value; } }
 
         /// <summary>
+        /// Whether the dialog's window blocks the rest of the program while open; dialogs are modal
+        /// unless this is cleared, as find and replace does.
+        /// </summary>
+        public bool Modal { get { return _modal; } set { _modal = value; } }
+
+        /// <summary>
         /// Setting ShowHeader, ShowButtons and ShowCancelButton here calls the update methods,
         /// which return early because Content is still null; a content assigned later is not
         /// updated until the flags change or the update methods are called.
@@ -157,6 +164,7 @@ namespace h49
             ShowCancelButton = true;
             StartupLocation = Quaratia.Platform.StartupLocationMode.CenterOwner;
             ShowInTaskbar = false;
+            Modal = true;
             MinSize = global::Quaratia.SizeD.Ten;
             // The upper limit is 20000 by 20000, so a dialog with no explicit MaxSize is in
             // practice unbounded without an infinite size.

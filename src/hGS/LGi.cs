@@ -8,6 +8,15 @@ namespace hGS
     {
         readonly pJE.tJh diagram;
 
+        /// <summary>
+        /// The path picker builds its rows with DtpP, so each row is a T bound to this action.
+        /// </summary>
+        protected LGi(pJE.tJh diagram, Quaratia.DocumentModel.Interaction.IxAction action, hdw.Xdn client)
+            : base(client, diagram, action, DtpP)
+        {
+            this.diagram = diagram;
+        }
+
         protected abstract jGp.oGD<T> MC6H(hdw.Xdn context);
 
         protected pJE.tJh Diagram => diagram;

@@ -27,7 +27,7 @@ using ix7i;
 using norratra;
 using LJz;
 using lvt;
-using MV9;
+using OVE = global::Quaratia.Export.Messages.ExportMessages;
 using AppRuntime;
 using nxAg;
 using oEe;
@@ -372,7 +372,7 @@ namespace hGr
         if (circularCheck.badScreenShot != null)
         {
           string title = OVE.CT3r;
-          string message = OVE.dT3e(zgc.ITqD<string>(zgc.Select<Guid, string>((IEnumerable<Guid>) circularCheck.badScreenShot.CircularChainIds, new igb<Guid, string>(circularCheck.ehm))), true);
+          string message = OVE.FormatNameList(zgc.ITqD<string>(zgc.Select<Guid, string>((IEnumerable<Guid>) circularCheck.badScreenShot.CircularChainIds, new igb<Guid, string>(circularCheck.ehm))), true);
           Qxqy rect = circularCheck.badScreenShot.Rect;
           r0p.VswQ(title, message, ((JnP) a).vsDY(rect.dCh9() + new vxqL(10.0, 0.0)), true);
           return;

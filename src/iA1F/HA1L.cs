@@ -4,7 +4,7 @@ namespace iA1F
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using FAyf;
-    using iAr7;
+    using Quaratia.Styling;
     using OOzw;
 
     public class HA1L : kAyo<gOzE>
@@ -22,6 +22,6 @@ namespace iA1F
         /// <summary>
         /// Returns an empty instance of this same type, matching the repeater style's factory.
         /// </summary>
-        public override mAra<gOzE> Create() => new HA1L(System.Array.Empty<gOzE>());
+        public override StyleStack<gOzE> Create() => new HA1L(System.Array.Empty<gOzE>());
     }
 }

@@ -17,6 +17,7 @@ namespace jp2
     using Fgc;
     using FHt;
     using fraD;
+    using nCs;
     using DWZ = QuaratiaRPHelper.RPComponents.Contexts.FunctionButton;
     using H5N;
     using GridSizing;

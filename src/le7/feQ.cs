@@ -59,7 +59,7 @@ namespace le7
         // Warn that the file is not a team project.
         private static void ShowNotATeamProject()
         {
-            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.NotATeamProject, "", ""));
+            AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.NotATeamProject, "", ""));
         }
 
         // Execute commit of the requested values.
@@ -509,7 +509,7 @@ namespace le7
                                     text = text + current2 + FxDB.bJku(77220);
                                 }
                             }
-                            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesCheckedOutByOthers, text, ""));
+                            AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.FilesCheckedOutByOthers, text, ""));
                         }
                         HandleLockedPackages(a, true, forceLockBreakPackages);
                         teamController.ovs6(false);
@@ -622,7 +622,7 @@ namespace le7
                 }
                 if (flag)
                 {
-                    AppRuntime.AppHost.ShowWarningMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.HaveConflicts, text, ""), hVv.VV2.DT1g(FxDB.bJku(200636)));
+                    AppRuntime.AppHost.ShowWarningMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.HaveConflicts, text, ""), hVv.VV2.DT1g(FxDB.bJku(200636)));
                 }
             }
         }
@@ -743,7 +743,7 @@ namespace le7
             bool workingCopyLocked = providerError != null && providerError.KsYd() == 155004;
             if (workingCopyLocked || ((Exception)b).GetType().Name == FxDB.bJku(200656))
             {
-                details = MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.WorkingCopyLocked, (string)a, "");
+                details = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.WorkingCopyLocked, (string)a, "");
                 // The error is wrapped in RU8.iUa. cylB returns true at once for that type.
                 b = new RU8.iUa((Exception)b);
             }
@@ -787,7 +787,7 @@ namespace le7
             {
                 return;
             }
-            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesDeleted, text, ""));
+            AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.FilesDeleted, text, ""));
         }
 
         // Confirm overwrites by the user.
@@ -910,7 +910,7 @@ namespace le7
             // An existing file that is read-only is refused before any export work starts.
             if (file.Exists && AppExtensions.AppHostExtensions.Exists(file))
             {
-                AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ExportPathReadOnly, "", ""));
+                AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ExportPathReadOnly, "", ""));
                 return null;
             }
 
@@ -1053,16 +1053,16 @@ namespace le7
                     }
                     else
                     {
-                        AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.InReadonlyMode, "", ""));
+                        AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.InReadonlyMode, "", ""));
                         result = false;
                     }
                     break;
                 case Quaratia.Platform.Storage.RevisionTracking.RevisionProviderState.Offline:
-                    AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ConnectionErrorOffline, (string)fileName, ""));
+                    AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.ConnectionErrorOffline, (string)fileName, ""));
                     result = false;
                     break;
                 case Quaratia.Platform.Storage.RevisionTracking.RevisionProviderState.PartiallyOnline:
-                    AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.SVNCannotFindTeamDirectory, (string)fileName, ""));
+                    AppRuntime.AppHost.ShowInformationMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.SVNCannotFindTeamDirectory, (string)fileName, ""));
                     result = false;
                     break;
                 // States not listed here are accepted without any message.
@@ -1094,7 +1094,7 @@ namespace le7
                         // The method returns with b still false.
                         if (stream == null || stream.Length == 0L)
                         {
-                            AppRuntime.AppHost.ShowWarningMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().esSe().Shortcut, ""), null);
+                            AppRuntime.AppHost.ShowWarningMessage(global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().esSe().Shortcut, ""), null);
                             return;
                         }
                         else

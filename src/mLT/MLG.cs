@@ -279,7 +279,7 @@ namespace mLT
                 return true;
             }
 
-            string message = MV9.OVE.NT3n(licenseError,
+            string message = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(licenseError,
                 Quaratia.Platform.Configuration.Configurations.ProductName(true, false));
             // Licensee errors go under the name field. Key-format and key errors, and all other
             // errors, go to the shared status label with different styles.
@@ -312,13 +312,13 @@ namespace mLT
                 zhkc.bClt(wxDc.FxDB.bJku(94314));
                 if (string.IsNullOrWhiteSpace(lhkb().Email))
                 {
-                    zhkc.Text = MV9.OVE.nT3c(ValderoErrorType.EmailIsInvalid, "", "");
+                    zhkc.Text = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.EmailIsInvalid, "", "");
                     return;
                 }
 
                 if (string.IsNullOrWhiteSpace(Dhkf.Password))
                 {
-                    zhkc.Text = MV9.OVE.nT3c(ValderoErrorType.EmptyPassword, "", "");
+                    zhkc.Text = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.EmptyPassword, "", "");
                     return;
                 }
 
@@ -338,7 +338,7 @@ namespace mLT
             if (lhkb().HvQv())
             {
                 zhkc.bClt(wxDc.FxDB.bJku(94314));
-                zhkc.Text = MV9.OVE.NT3n(LicenseErrorType.NoSubscription, "");
+                zhkc.Text = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(LicenseErrorType.NoSubscription, "");
             }
         }
     }

@@ -1,8 +1,6 @@
 using System.Drawing;
 using Quaratia.Constants;
-using Quaratia.Core.Models.Widgets;
 using Quaratia.Platform;
-using Scenegraph.Widgets;
 
 namespace mxjo
 {
@@ -17,21 +15,21 @@ namespace mxjo
         public static Rectangle yBsh(this gxqi.Qxqy a) => new Rectangle((int)a.X, (int)a.Y, (int)a.Width, (int)a.Height);
 
         /// <summary>
-        /// The argument is typed as object and cast, so anything other than eo6.moZ.g97 throws
+        /// The argument is typed as object and cast, so anything other than PrintSetup.Margins throws
         /// InvalidCastException, and null throws NullReferenceException.
         /// </summary>
         public static System.Drawing.Printing.Margins bBsM(this object a) => new System.Drawing.Printing.Margins
         {
-            Left = ((eo6.moZ.g97)a).Left,
-            Right = ((eo6.moZ.g97)a).Right,
-            Bottom = ((eo6.moZ.g97)a).Bottom,
-            Top = ((eo6.moZ.g97)a).Top,
+            Left = ((Quaratia.DocumentModel.Printing.PrintSetup.Margins)a).Left,
+            Right = ((Quaratia.DocumentModel.Printing.PrintSetup.Margins)a).Right,
+            Bottom = ((Quaratia.DocumentModel.Printing.PrintSetup.Margins)a).Bottom,
+            Top = ((Quaratia.DocumentModel.Printing.PrintSetup.Margins)a).Top,
         };
 
         public static System.Drawing.Printing.PaperSource tBsy(this object a) => new System.Drawing.Printing.PaperSource
         {
-            RawKind = ((eo6.moZ.E9u)a).nvsC(),
-            SourceName = ((eo6.moZ.E9u)a).vvs7(),
+            RawKind = ((Quaratia.DocumentModel.Printing.PrintSetup.PaperSource)a).GetKind(),
+            SourceName = ((Quaratia.DocumentModel.Printing.PrintSetup.PaperSource)a).GetName(),
         };
 
         /// <summary>
@@ -80,7 +78,7 @@ namespace mxjo
         /// <summary>
         /// Mirrors bBsM in the other direction; a non-Margins argument throws InvalidCastException.
         /// </summary>
-        public static eo6.moZ.g97 MBsq(this object a) => new eo6.moZ.g97
+        public static Quaratia.DocumentModel.Printing.PrintSetup.Margins MBsq(this object a) => new Quaratia.DocumentModel.Printing.PrintSetup.Margins
         {
             Left = ((System.Drawing.Printing.Margins)a).Left,
             Right = ((System.Drawing.Printing.Margins)a).Right,
@@ -92,11 +90,11 @@ namespace mxjo
         /// RawKind is set before SourceName; both come from the same PaperSource, so the round trip
         /// through tBsy keeps both values.
         /// </summary>
-        public static eo6.moZ.E9u aBs4(this object a)
+        public static Quaratia.DocumentModel.Printing.PrintSetup.PaperSource aBs4(this object a)
         {
-            var source = new eo6.moZ.E9u();
-            source.hvsb(((System.Drawing.Printing.PaperSource)a).RawKind);
-            source.pvso(((System.Drawing.Printing.PaperSource)a).SourceName);
+            var source = new Quaratia.DocumentModel.Printing.PrintSetup.PaperSource();
+            source.SetKind(((System.Drawing.Printing.PaperSource)a).RawKind);
+            source.SetName(((System.Drawing.Printing.PaperSource)a).SourceName);
             return source;
         }
     }

@@ -401,7 +401,7 @@ namespace nCs
         {
             get
             {
-                if (editing && editor != null)
+                if (editing)
                 {
                     return editor.AttributedString;
                 }
@@ -409,7 +409,7 @@ namespace nCs
             }
             set
             {
-                if (editing && editor != null && value != editor.AttributedString)
+                if (editing && value != editor.AttributedString)
                 {
                     editor.AttributedString = value;
                     return;
@@ -568,16 +568,14 @@ namespace nCs
                 return;
             }
             editing = true;
+            // The factory's k2S text control is a VrEh.HrEk.
             xqtO = B7o.O78.jq5V().lF7e<v2g.k2S>(false, null, acceptsReturn);
-            editor = xqtO as VrEh.HrEk;
+            editor = (VrEh.HrEk)xqtO;
             xqtO.gFSG(wordWrap, acceptsReturn, false, true);
             xqtO.Capabilities = Quaratia.Platform.Controls.Capabilities.None;
-            if (editor != null)
-            {
-                editor.Font = Font;
-                editor.ReadOnly = ReadOnly;
-            }
-            if (richTextMode && editor != null)
+            editor.Font = Font;
+            editor.ReadOnly = ReadOnly;
+            if (richTextMode)
             {
                 xqtO.Capabilities = pasteAsPlainText ? Quaratia.Platform.Controls.Capabilities.None : editorCapabilities;
                 editor.AttributedString = richText;
@@ -586,7 +584,7 @@ namespace nCs
             {
                 xqtO.Text = LF7a();
             }
-            host.UYuR((R2e.t2r)xqtO);
+            host.UYuR(editor);
             // Handlers are attached only after the editor is filled, so filling it raises nothing.
             OF7f();
             WYUT(false, false);
@@ -617,7 +615,7 @@ namespace nCs
             {
                 BeginEdit();
                 host.Focus();
-                if (editor != null && placeCaretAtClick)
+                if (placeCaretAtClick)
                 {
                     editor.zFSm(a);
                 }

@@ -59,6 +59,60 @@ namespace np5
 		}
 
 		/// <summary>
+		/// Shows the dialog in a dialog window of its own (Ppr.qpI), owned by the current form and
+		/// modal unless the dialog is not: the window takes the bounds the dialog was last closed
+		/// with, when there are any, is placed by the dialog's startup location, and its result
+		/// becomes the dialog's. The dialog and its window stay registered until the window closes
+		/// (OnFormClosing).
+		/// </summary>
+		private static AxDialogResult ATht(h49.O4E dialog)
+		{
+			// A dialog whose minimum and maximum sizes are equal gets a window that cannot be
+			// resized.
+			Ppr.qpI form = Ppr.qpI.Create(dialog, dialog.FixedSize != global::Quaratia.SizeD.Zero);
+			form.Owner = arTr.FormRunner.Current.getCurrentForm();
+			form.ShowInTaskbar = dialog.ShowInTaskbar;
+			openDialogs.Add(dialog);
+			dialogForms.Add(dialog, form);
+			form.Activated += OnFormActivated;
+			form.Shown += OnFormShown;
+			form.BeforeClose += OnFormClosing;
+			form.FormClosed += OnFormClosed;
+			dialog.Accepted += OnDialogAccepted;
+			dialog.Cancelled += OnDialogCancelled;
+			// The stored bounds are in content units; they are scaled to the window's pixels.
+			gxqi.Qxqy placement = dialog.GetPlacement();
+			if (!placement.IsEmpty(false))
+			{
+				form.DesktopBounds = mxjo.VxjY.yBsh(placement * form.ContentScale);
+			}
+			ApplyStartupLocation(form, dialog.StartupLocation);
+			// A modeless dialog (find and replace) is shown and reported as OK at once; it stays
+			// registered until its window closes.
+			if (!dialog.Modal)
+			{
+				((Control)form).Show();
+				return AxDialogResult.OK;
+			}
+			AxDialogResult result;
+			try
+			{
+				using (EnterModal(form))
+				{
+					// AxDialogResult numbers its members as DialogResult does.
+					result = (AxDialogResult)form.ShowDialog();
+				}
+			}
+			finally
+			{
+				dialog.Accepted -= OnDialogAccepted;
+				dialog.Cancelled -= OnDialogCancelled;
+			}
+			dialog.DialogResult = result;
+			return result;
+		}
+
+		/// <summary>
 		/// Swaps in the given modal and returns a handle that, on dispose, restores the previous
 		/// modal and refocuses its window, so nested modals unwind in order.
 		/// </summary>
@@ -130,9 +184,13 @@ namespace np5
 			}
 		}
 
-		private static void OnFormDeactivated(object sender, object e)
+		/// <summary>
+		/// Passes the window's first showing on to the dialog (its Shown event); build B's dialog
+		/// service has the same handler at this place.
+		/// </summary>
+		private static void OnFormShown(object sender, object e)
 		{
-			dialogForms.GetKeyFromValue((Ppr.qpI)sender).BhXa(EventArgs.Empty);
+			dialogForms.GetKeyFromValue((Ppr.qpI)sender).OnShown(EventArgs.Empty);
 		}
 
 		private static void OnFormClosing(object sender, object e)
@@ -272,7 +330,7 @@ namespace np5
 		{
 			eZu.PasswordLinkWindow progress = (eZu.PasswordLinkWindow)dialogObject;
 			h49.O4E dialog = (h49.O4E)dialogObject;
-			if (progress.Chjr() is H85.BackgroundOperation && !dialog.whXL())
+			if (progress.Chjr() is H85.BackgroundOperation && !dialog.Modal)
 			{
 				throw new NotImplementedException();
 			}
@@ -293,7 +351,7 @@ namespace np5
 			progressForm.jTM1(progress.phjN());
 			ApplyStartupLocation(progressForm, dialog.StartupLocation);
 			// A non-modal progress form returns OK right away, before any work finishes.
-			if (!dialog.whXL())
+			if (!dialog.Modal)
 			{
 				((Control)progressForm).Show();
 				return AxDialogResult.OK;
@@ -313,8 +371,8 @@ namespace np5
 			if (findReplace == null)
 			{
 				h49.O4E dialog = new h49.O4E();
-				dialog.YhXz(false);
-				dialog.chAT(false);
+				dialog.Modal = false;
+				dialog.ShowButtons = false;
 				findReplace = new uLn.HLf(dialog);
 				findReplace.Client = client;
 			}

@@ -402,8 +402,8 @@ namespace oyUQ
             if (TyAG.Overridden)
             {
                 kVS9<HA1L> holder = TyAG;
-                HA1L overrideChain = new HA1L(new gOzE[] { chain.iAgM(ELQe.ULf1(310374)) });
-                overrideChain.PAgG(false);
+                HA1L overrideChain = new HA1L(new gOzE[] { chain.CreateStyle(ELQe.ULf1(310374)) });
+                overrideChain.ResolveInheritance = false;
                 holder.Value = overrideChain;
                 return;
             }
@@ -411,14 +411,14 @@ namespace oyUQ
             // no longer raise GyUa on this object.
             if (TyAG.Value != null)
             {
-                TyAG.Value.tAgm(new EventHandler<L18J<PName>>(OnStyleChainChanged));
+                TyAG.Value.PropertiesChanged -= new EventHandler<L18J<PName>>(OnStyleChainChanged);
             }
             TyAG.Value = chain;
             if (TyAG.Value == null || TyAG.Overridden)
             {
                 return;
             }
-            TyAG.Value.xAgd(new EventHandler<L18J<PName>>(OnStyleChainChanged));
+            TyAG.Value.PropertiesChanged += new EventHandler<L18J<PName>>(OnStyleChainChanged);
         }
 
         private void OnStyleChainChanged(object sender, L18J<PName> args)
@@ -447,9 +447,9 @@ namespace oyUQ
 
         public void GyUa(L18J<PName> args = null)
         {
-            // tAgx is called on the active chain before handlers are notified, so listeners read
+            // ClearResolved is called on the active chain before handlers are notified, so listeners read
             // the updated chain; a null args value becomes an empty L18J.
-            nyOu().tAgx();
+            nyOu().ClearResolved();
             WeakEvent<L18J<PName>> handlers = styleChangedHandlers;
             if (handlers == null)
             {
@@ -602,7 +602,7 @@ namespace oyUQ
                 // reset from the chain for the new view.
                 if (TyAG.Overridden)
                 {
-                    nyOu().Head.hO4m(CurrentStyleChain().XAgq(gOzE.nOzl), true, true);
+                    nyOu().Head.hO4m(CurrentStyleChain().GetProps(gOzE.nOzl), true, true);
                 }
                 else
                 {
@@ -614,7 +614,7 @@ namespace oyUQ
                 }
                 else
                 {
-                    nyOu().tAgx();
+                    nyOu().ClearResolved();
                 }
             }
             else if (info.hOv1)
@@ -721,7 +721,7 @@ namespace oyUQ
             TyAG.TVSQ(action, new gVah<HA1L, HA1L>(chain => oOP2.MO5I<HA1L, gOzE>(chain, new gOzE(FORD(), ELQe.ULf1(302536), false), true)));
             if (action.Reset)
             {
-                TyAG.RVSo(action.aVSg, new bVak.tVal<HA1L>(chain => chain.Head.hO4m(CurrentStyleChain().XAgq(gOzE.nOzl), true, true)));
+                TyAG.RVSo(action.aVSg, new bVak.tVal<HA1L>(chain => chain.Head.hO4m(CurrentStyleChain().GetProps(gOzE.nOzl), true, true)));
             }
             Diagram.WICr(action);
         }
@@ -825,11 +825,11 @@ namespace oyUQ
             {
                 RemoveProps(mVap.Select<lA1f, PName>(oOP2.Overridden(props), new gVah<lA1f, PName>(prop => prop.Name)));
 
-                BaseStyleChain().aAgc(props, d, null);
+                BaseStyleChain().ApplyProps(props, d, null);
                 GyUa(null);
                 return;
             }
-            nyOu().aAgc(props, d, null);
+            nyOu().ApplyProps(props, d, null);
         }
 
         public Guid AdaptiveViewSetId
@@ -1085,7 +1085,7 @@ namespace oyUQ
         {
             // The view's chain of styles is flattened into the base chain, and the per-view
             // override flags are then cleared.
-            BaseStyleChain().aAgc(oOP2.FO5D(ayUp(view)), null, null);
+            BaseStyleChain().ApplyProps(oOP2.FO5D(ayUp(view)), null, null);
             ClearOverrides();
             foreach (FI6j obj in DiagramObjects)
             {

@@ -20,7 +20,7 @@ using KVB;
 using Lg5;
 using Lv5;
 using MF2;
-using MV9;
+using OVE = global::Quaratia.Export.Messages.ExportMessages;
 using OBr;
 using oP8;
 using pxsa;
@@ -265,7 +265,7 @@ namespace qoX
 				// touched.
 				if (AppExtensions.AppHostExtensions.Exists(new FileInfo(fileName)))
 				{
-					errorMessage = OVE.nT3c(ValderoErrorType.OpenFileReadOnly, FxDB.bJku(278233), FxDB.bJku(278236));
+					errorMessage = OVE.GetValderoErrorMessage(ValderoErrorType.OpenFileReadOnly, FxDB.bJku(278233), FxDB.bJku(278236));
 					return false;
 				}
 				coy openArgs = new coy(fileName);

@@ -46,5 +46,9 @@ namespace rxLf
         void AddElement(Px4a.Qx4u element);
         void RemoveElement(Px4a.Qx4u element);
         IEnumerable<hx4G.Vx48> GetElements();
+        /// <summary>
+        /// The layer that the panel's host draws its content into.
+        /// </summary>
+        hx4G.Vx48 eCHJ();
     }
 }

@@ -6,7 +6,7 @@ namespace tn0
     /// the implementation. Only the members the implementation overrides, the shared state, the
     /// frame, the controls and the content size are declared so far.
     /// </summary>
-    public abstract class Vnt
+    public abstract partial class Vnt
     {
         private FOr.eOI view;
 

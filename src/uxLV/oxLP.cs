@@ -48,6 +48,7 @@ namespace uxLV
         private rxLf.IPanelRenderer _dragOverView;
         private ox4y.jx4b _capturedChild;
         private LxL0.kxLt _focused;
+        private hx4G.Vx48 _contentLayer;
 
         public oxLP Root => this;
 
@@ -81,6 +82,20 @@ namespace uxLV
         public IEnumerable<hx4G.Vx48> GetElements()
         {
             return _artboards;
+        }
+
+        /// <summary>
+        /// The layer this control's own host draws its content into. It is made when first asked
+        /// for and drawn under the artboards.
+        /// </summary>
+        public hx4G.Vx48 eCHJ()
+        {
+            if (_contentLayer == null)
+            {
+                _contentLayer = new ContentLayer(this);
+            }
+
+            return _contentLayer;
         }
 
         public Rendering.Composition.CompositionSwapChain iBqx()
@@ -177,6 +192,7 @@ namespace uxLV
         {
             _bitmap?.Dispose();
             _bitmap = null;
+            _contentLayer?.sBiF();
 
             _surface.Dispose();
             _surface = null;
@@ -370,6 +386,7 @@ namespace uxLV
             _surface.ReleaseDeviceContext();
             _device.Resize(size.Width, size.Height);
             _surface.Resize(size.Width, size.Height);
+            _contentLayer?.wBi2();
             _artboards.ForEach(artboard => artboard.wBi2());
             foreach (var child in _children)
             {
@@ -507,6 +524,7 @@ namespace uxLV
 
         public void Reset()
         {
+            _contentLayer?.Reset();
             foreach (var artboard in GetElements())
             {
                 artboard.Reset();
@@ -540,6 +558,15 @@ namespace uxLV
                 using (Yx4Q.Mx4A.hBiI(Quaratia.Platform.Win32.Direct2d.DxEvent.DrawingControlBackground, null))
                 {
                     context.Clear(GetContent());
+                }
+
+                if (_contentLayer != null)
+                {
+                    _contentLayer.Update();
+                    if (_contentLayer.Bitmap != null)
+                    {
+                        _surface.GetDeviceContext().DrawBitmap(_contentLayer.Bitmap, 1f, BitmapInterpolationMode.Linear);
+                    }
                 }
 
                 foreach (var artboard in _artboards)
@@ -1261,6 +1288,32 @@ namespace uxLV
         private void EndPaint()
         {
             _painting = false;
+        }
+
+        /// <summary>
+        /// The layer that the control's host draws its content into, over the visible part of the
+        /// content.
+        /// </summary>
+        private sealed class ContentLayer : hx4G.Vx48
+        {
+            private readonly oxLP owner;
+
+            public ContentLayer(oxLP owner)
+                : base(owner)
+            {
+                this.owner = owner;
+            }
+
+            public override void hCHo(mxL9.QxLE context)
+            {
+                var host = owner.Host;
+                if (host == null)
+                {
+                    return;
+                }
+
+                host.csVk(new rvy.pvb(context, new gxqi.Qxqy(host.GCG9(), host.SCGZ())));
+            }
         }
     }
 }

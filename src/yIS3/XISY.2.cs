@@ -170,7 +170,7 @@ namespace yIS3
             var scope = ((UVpG.nVp3)writer).aVpW();
             try
             {
-                ((iAr7.mAra<OOzw.gOzE>)val).XAgq(diff).WriteProps(writer, xaml, diff);
+                ((Quaratia.Styling.StyleStack<OOzw.gOzE>)val).GetProps(diff).WriteProps(writer, xaml, diff);
             }
             finally
             {

@@ -860,7 +860,7 @@ namespace yrEC
         private List<tA1v.lA1f> GetStyleOverrides()
         {
             List<tA1v.lA1f> overrides = new List<tA1v.lA1f>();
-            var styleProperties = StyleSheet.KAUC(CurrentBaseStyle()).XAgq(vAUD.LAU7.TAO9());
+            var styleProperties = StyleSheet.KAUC(CurrentBaseStyle()).GetProps(vAUD.LAU7.TAO9());
             foreach (var baseProperty in VOPp.oOP2.UO5d(styleProperties, Capabilities))
             {
                 tA1v.lA1f current = Controller.sMdv(baseProperty.Name);

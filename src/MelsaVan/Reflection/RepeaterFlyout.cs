@@ -193,7 +193,7 @@ namespace MelsaVan.Reflection
 			}), this.updating))
 			{
 				func();
-				List<tA1v.lA1f> operations = this.updater.GetEdit<aOzC.eOzD>((iAr7.mAra<aOzC.eOzD>)this.Repeater.RepeaterChain);
+				List<tA1v.lA1f> operations = this.updater.GetEdit<aOzC.eOzD>((Quaratia.Styling.StyleStack<aOzC.eOzD>)this.Repeater.RepeaterChain);
 				this.Repeater.byPR(operations);
 			}
 			// Only padding, layout, wrap, spacing and pagination edits pass true here.

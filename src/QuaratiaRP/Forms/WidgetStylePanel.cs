@@ -106,7 +106,7 @@ namespace QuaratiaRP.Forms
         {
             // This does not commit; the name change stays in the open batch until a later value
             // change commits it.
-            ChangeStyle(() => CurrentComponent.nyOu().VArz(e.Value.Name, e.Value.SFgy()), false);
+            ChangeStyle(() => CurrentComponent.nyOu().SetValue(e.Value.Name, e.Value.SFgy()), false);
         }
 
         private void OnStyleValueChanged(object sender, C18p.L18J<Quaratia.Constants.PName> e)
@@ -118,7 +118,7 @@ namespace QuaratiaRP.Forms
                     // Only the first changed property name of the event is written back to the
                     // component.
                     Quaratia.Constants.PName name = eVaz.mVap.First<Quaratia.Constants.PName>(e.k1JV());
-                    CurrentComponent.nyOu().VArz(name, Style[name].SFgy());
+                    CurrentComponent.nyOu().SetValue(name, Style[name].SFgy());
                 }, true);
             }
         }
@@ -278,7 +278,7 @@ namespace QuaratiaRP.Forms
         {
             List<tA1v.lA1f> styles = new List<tA1v.lA1f>();
 
-            foreach (tA1v.lA1f styleKV in StyleSheet.PO7v(new OOzw.gOzE[] { GetStyle() }).XAgq(UO7f.QO7Q.pO7X))
+            foreach (tA1v.lA1f styleKV in StyleSheet.PO7v(new OOzw.gOzE[] { GetStyle() }).GetProps(UO7f.QO7Q.pO7X))
             {
                 tA1v.lA1f value = CurrentStyle[styleKV.Name];
                 if (XA19.eA1s.eA1T(value) && !value.WA1W(styleKV))

@@ -176,7 +176,7 @@ namespace Quaratia.DocumentModel.Interaction
             }
         }
 
-        public IDisposable SuspendActionChangedEvents(bool? doFire = null)
+        public IDisposable TrapActionChanged(bool? doFire = null)
         {
             return Bam.SI.Util.BoxHelpers.SetAndRestore(val =>
             {
@@ -197,7 +197,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (ActionChangedSuspended)
             {
                 // Only the first suppressed change is recorded, and only when no explicit doFire
-                // value was given. An explicit false from SuspendActionChangedEvents is never
+                // value was given. An explicit false from TrapActionChanged is never
                 // overwritten here.
                 if(_pendingFire == null)
                     _pendingFire = true;
@@ -226,7 +226,7 @@ namespace Quaratia.DocumentModel.Interaction
             // Assigning ThisObject and running OnIxMapMappedObject can both cause change
             // notifications. These are held back for the scope and released as at most one event
             // when it is disposed.
-            using (SuspendActionChangedEvents())
+            using (TrapActionChanged())
             {
                 ThisObject = e.Value as PageObject;
                 var mappedObject = e.Value as PageObject;

@@ -283,7 +283,7 @@ namespace Quaratia.DocumentModel.Objects
             set
             {
                 this.isEmptyPaste = value;
-                this.wI8D().tAgO();
+                this.wI8D().ResetAllProps();
                 this.Text = "";
             }
         }

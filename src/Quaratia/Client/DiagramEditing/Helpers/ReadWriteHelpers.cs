@@ -1017,7 +1017,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             foreach (var obj in selection)
             {
                 var props = new UO8i.zO8b((cOam.GOad)null, "Image", false);
-                props.hO4m(obj.wI8D().QAgL(new[] { Quaratia.Constants.PName.IMAGE, Quaratia.Constants.PName.IX_STYLES }), true, true);
+                props.hO4m(obj.wI8D().GetProps(new[] { Quaratia.Constants.PName.IMAGE, Quaratia.Constants.PName.IX_STYLES }), true, true);
 
                 // Single | is used so that all five states are checked and optimized. With || the
                 // later states would be skipped after the first hit.

@@ -1,6 +1,0 @@
-namespace GVD
-{
-    public class dVe
-    {
-    }
-}

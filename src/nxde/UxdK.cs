@@ -1,6 +1,0 @@
-namespace nxde
-{
-    public class UxdK
-    {
-    }
-}

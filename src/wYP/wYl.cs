@@ -1,6 +1,0 @@
-namespace wYP
-{
-    public class wYl
-    {
-    }
-}
