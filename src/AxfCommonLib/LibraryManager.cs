@@ -169,7 +169,7 @@ namespace AxfCommonLib
                 // on the UI dispatcher. Otherwise it is raised at once.
                 if (changed)
                 {
-                    KOa.jOl.nO6().ELvl(new[] { RefreshKey }).ContinueWith(new Action<Task<int>>(OnRefreshed));
+                    ClientApp.AppHost.GetInstance().ELvl(new[] { RefreshKey }).ContinueWith(new Action<Task<int>>(OnRefreshed));
                 }
                 else
                 {
@@ -655,7 +655,7 @@ namespace AxfCommonLib
 
             isRefreshing = true;
 
-            KOa.jOl.nO6().ELvl(new[] { RefreshKey }).ContinueWith(t => isRefreshing = false);
+            ClientApp.AppHost.GetInstance().ELvl(new[] { RefreshKey }).ContinueWith(t => isRefreshing = false);
         }
 
         /// <summary>
@@ -1334,7 +1334,7 @@ namespace AxfCommonLib
             // isRefreshing keeps IsIdle false until the refresh task finishes.
             isRefreshing = true;
 
-            KOa.jOl.nO6().ELvl(new[] { RefreshKey }).ContinueWith(t => { isRefreshing = false; });
+            ClientApp.AppHost.GetInstance().ELvl(new[] { RefreshKey }).ContinueWith(t => { isRefreshing = false; });
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace CxiR
     {
         private readonly Hook hook;
         private Qxik.VxiN classHandler;
+        private readonly List<Qxik.VxiN> observers = new List<Qxik.VxiN>();
 
         public Nxi6()
         {
@@ -32,14 +33,39 @@ namespace CxiR
         public Qxik.VxiN MBL9 { get; set; }
 
         /// <summary>
-        /// The handlers in the order they are asked.
+        /// The handlers in the order they are asked: the extra handler, the added ones from the
+        /// last added to the first, so a later one can take a message before an earlier one, and
+        /// the one given at creation.
         /// </summary>
         public IEnumerable<Qxik.VxiN> MBL8()
         {
             if (MBL9 != null)
                 yield return MBL9;
+            for (var i = observers.Count - 1; i >= 0; i--)
+                yield return observers[i];
             if (classHandler != null)
                 yield return classHandler;
+        }
+
+        /// <summary>
+        /// Adds a handler (an element embedded in the window). With an index it is put at that
+        /// place in the list, which throws outside the list; without one it is added last and so
+        /// is asked first. Adding the same handler twice adds it twice.
+        /// </summary>
+        public void OBLb(Qxik.VxiN handler, int? index = null)
+        {
+            if (index.HasValue)
+                observers.Insert(index.Value, handler);
+            else
+                observers.Add(handler);
+        }
+
+        /// <summary>
+        /// Removes the first registration of the handler; one not added is ignored.
+        /// </summary>
+        public void BBLD(Qxik.VxiN handler)
+        {
+            observers.Remove(handler);
         }
 
         internal void CreateHandle(CreateParams createParams, Qxik.VxiN handler)

@@ -46,7 +46,7 @@ namespace Dialogs
                 return Quaratia.Platform.AxDialogResult.None;
             }
 
-            resolver = eVaz.mVap.WV7Y<rVnT.aVnH>(KOa.jOl.nO6().XLvX());
+            resolver = eVaz.mVap.WV7Y<rVnT.aVnH>(ClientApp.AppHost.GetInstance().XLvX());
             CNUY.lNUB dialog = CreateDialog(viewModel,
                 forceResize, isOkButtonEnabled, isTilePatternPath, resolver);
             var result = dialog.cNUw();

@@ -194,7 +194,7 @@ namespace Dr4r
                 return;
             }
 
-            foreach (rVnT.aVnH document in KOa.jOl.nO6().XLvX())
+            foreach (rVnT.aVnH document in ClientApp.AppHost.GetInstance().XLvX())
             {
                 document.lLnE();
             }

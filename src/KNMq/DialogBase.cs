@@ -1,5 +1,5 @@
 using Quaratia.Platform;
-using KOa;
+using ClientApp;
 using pA5n = global::Geometry.Rect;
 
 namespace KNMq
@@ -40,7 +40,7 @@ namespace KNMq
         /// </summary>
         public virtual AxDialogResult ShowDialog()
         {
-            jOl.YO4().qLl7(this);
+            AppHost.GetConnections().qLl7(this);
             return this.GetDialogResult();
         }
     }

@@ -51,7 +51,7 @@ namespace NNv9
             }
             if (TNUd().GLln() == Quaratia.Platform.AxDialogResult.OK)
             {
-                KOa.jOl.YO4().qLl7(new BNME.ErrorReportDialog(this.Error));
+                ClientApp.AppHost.GetConnections().qLl7(new BNME.ErrorReportDialog(this.Error));
             }
             else
             {

@@ -185,7 +185,7 @@ namespace PublishGeneration
             if (typeName == ELQe.ULf1(28480))
             {
                 // Print options are reset only when the print setting allows it.
-                if (printOptions != null && KOa.jOl.nO6().Print.FLvt())
+                if (printOptions != null && ClientApp.AppHost.GetInstance().Print.FLvt())
                 {
                     printOptions.Cancel();
                     printOptions.SetValue(ELQe.ULf1(29300), false);
@@ -301,7 +301,7 @@ namespace PublishGeneration
                 setting.Client = (rVnT.aVnH)client;
                 generationSetting = setting;
 
-                KOa.jOl.YO4().qLl7(generationSetting);
+                ClientApp.AppHost.GetConnections().qLl7(generationSetting);
             }
             else if (TypeName == ELQe.ULf1(28190))
             {
@@ -311,7 +311,7 @@ namespace PublishGeneration
                 setting.NNM2(true);
                 generationSetting = setting;
 
-                KOa.jOl.YO4().qLl7(generationSetting);
+                ClientApp.AppHost.GetConnections().qLl7(generationSetting);
             }
             else if (TypeName == ELQe.ULf1(28092))
             {

@@ -54,7 +54,7 @@ namespace SOp
 				try
 				{
 					B12G.C123.n12P().FL0X();
-					KOa.jOl.iO7();
+					ClientApp.AppHost.Initialize();
 					Quaratia.Client.ClientSettings.CAB();
 					IrMg.srMr.JrMH(true, out bool _);
 				}

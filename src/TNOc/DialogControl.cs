@@ -227,8 +227,8 @@ namespace TNOc
 
         public global::Quaratia.Geometry.Vector2D Location
         {
-            get => KOa.jOl.YO4().nLlC(this);
-            set => KOa.jOl.YO4().ELlD(this, value);
+            get => ClientApp.AppHost.GetConnections().nLlC(this);
+            set => ClientApp.AppHost.GetConnections().ELlD(this, value);
         }
 
         public bool ButtonBarVisible

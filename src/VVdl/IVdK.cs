@@ -181,7 +181,7 @@ namespace VVdl
             dialog.ENqx(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(216290), new object[] { xIFu.xIFS.rIFl().jV07(2) }));
             dialog.NNM2(false);
 
-            KOa.jOl.YO4().qLl7(dialog);
+            ClientApp.AppHost.GetConnections().qLl7(dialog);
         }
         /// <summary>
         /// The bounds are moved back by the offset before the child window is created. The original
@@ -382,7 +382,7 @@ namespace VVdl
 
             // Only runs when no document path was set by startup or a stored session.
             if (xVd2() == null && (yUsD.YUs7.UUHI() | shown))
-                KOa.jOl.YO4().qLlK(this);
+                ClientApp.AppHost.GetConnections().qLlK(this);
 
             if (yUsD.YUs7.mUHS() && !yUsD.YUs7.bUHX())
                 psh(this);

@@ -132,10 +132,16 @@ namespace XrBV
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool IEn6(out Wras.kraP point);
 
-        /// <summary>GetWindowPlacement.</summary>
+        /// <summary>GetWindowPlacement; the length the call needs is filled in first.</summary>
+        public static bool PEcG(IntPtr hWnd, out HrT4.irB8 placement)
+        {
+            placement = new HrT4.irB8 { Length = Marshal.SizeOf(typeof(HrT4.irB8)) };
+            return GetPlacement(hWnd, ref placement);
+        }
+
         [DllImport("user32.dll", EntryPoint = "GetWindowPlacement", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
-        public static extern bool PEcG(IntPtr hWnd, out HrT4.irB8 placement);
+        private static extern bool GetPlacement(IntPtr hWnd, ref HrT4.irB8 placement);
 
         /// <summary>SetWindowPlacement.</summary>
         [DllImport("user32.dll", EntryPoint = "SetWindowPlacement", SetLastError = true)]

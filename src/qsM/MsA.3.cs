@@ -232,17 +232,17 @@ namespace qsM
 
 		private void OnReplace(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().PLlS(this, FindReplaceMode.Replace);
+			ClientApp.AppHost.GetConnections().PLlS(this, FindReplaceMode.Replace);
 		}
 
 		private void OnFindAll(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().PLlS(this, FindReplaceMode.SearchAll);
+			ClientApp.AppHost.GetConnections().PLlS(this, FindReplaceMode.SearchAll);
 		}
 
 		private void OnFind(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().PLlS(this, FindReplaceMode.Search);
+			ClientApp.AppHost.GetConnections().PLlS(this, FindReplaceMode.Search);
 		}
 
 		[SpecialName]

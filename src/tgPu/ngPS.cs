@@ -90,7 +90,7 @@ namespace tgPu {
 		private void OnPanelVisibleChanged(object sender, EventArgs e) {
 			if (cU05.Visible) {
 				Client.qLnu().ResetView.Info.Value = true;
-				KOa.jOl.YO4().iLll();
+				ClientApp.AppHost.GetConnections().iLll();
 				return;
 			}
 

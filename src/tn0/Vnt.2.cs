@@ -30,6 +30,10 @@ namespace tn0
 
         private global::Events.WeakEvent<QvZ.Sv4> gesture;
 
+        private global::Events.WeakEvent<YvD.Ave> scrolled;
+
+        private readonly List<Gnl.Unr> pressedButtons = new List<Gnl.Unr>();
+
         /// <summary>
         /// The control of an outer host that this host is shown in, or null for a root host.
         /// </summary>
@@ -88,10 +92,34 @@ namespace tn0
             NCGf(ClampLocation(GCG9()));
         }
 
+        public event EventHandler<YvD.Ave> Scrolled
+        {
+            add
+            {
+                if (scrolled == null)
+                {
+                    scrolled = new global::Events.WeakEvent<YvD.Ave>();
+                }
+                scrolled.Add(value, true);
+            }
+            remove
+            {
+                scrolled?.Remove(value);
+            }
+        }
+
+        /// <summary>
+        /// The part of the content the viewport shows: the scroll position and the viewport size.
+        /// </summary>
+        public gxqi.Qxqy ss2q()
+        {
+            return new gxqi.Qxqy(GCG9(), SCGZ());
+        }
+
         /// <summary>
         /// The scroll position is clamped to the content, rounded to whole units and snapped by
-        /// kCEq; only a real change scrolls, and then hover is worked out again because the content
-        /// moved under a pointer that stayed still.
+        /// kCEq; only a real change scrolls and raises Scrolled, and then hover is worked out again
+        /// because the content moved under a pointer that stayed still.
         /// </summary>
         public void rsFz(global::Geometry.Vector2D location)
         {
@@ -102,7 +130,149 @@ namespace tn0
                 return;
             }
             ECE0(location, previous);
+            scrolled?.Raise(this, new YvD.Ave(previous, location));
             HsVB();
+        }
+
+        /// <summary>
+        /// Scrolls only as far as needed to bring the bounds into view, on the axes where they
+        /// stick out; the left edge is pulled in only with includeLeft. Bounds larger than the
+        /// viewport swap the two limits. An empty viewport does nothing.
+        /// </summary>
+        public void hsFj(gxqi.Qxqy bounds, bool includeLeft = false)
+        {
+            gxqi.Qxqy viewport = ss2q();
+            if (viewport.IsEmpty(false))
+            {
+                return;
+            }
+            if (bounds.Top < viewport.Top || bounds.Bottom > viewport.Bottom)
+            {
+                viewport.Y = ClampBetween(viewport.Y, bounds.Top, bounds.Bottom - viewport.Height);
+            }
+            if ((includeLeft && bounds.Left < viewport.Left) || bounds.Right > viewport.Right)
+            {
+                viewport.X = ClampBetween(viewport.X, bounds.Left, bounds.Right - viewport.Width);
+            }
+            rsFz(viewport.Location);
+        }
+
+        private static double ClampBetween(double value, double first, double second)
+        {
+            return first <= second ? Clamp(value, first, second) : Clamp(value, second, first);
+        }
+
+        /// <summary>
+        /// The control's bounds are padded by 10, so it does not end flush with the viewport's
+        /// edge; only the right and bottom edges are forced into view.
+        /// </summary>
+        public void LsFL(GnV.JnP control)
+        {
+            hsFj(control.HostBounds + 10d, false);
+        }
+
+        /// <summary>
+        /// Removing a control that is not in the list does nothing. The area is invalidated after
+        /// Host has been cleared.
+        /// </summary>
+        public void hsFU(GnV.JnP control, bool dispose)
+        {
+            if (!controls.Remove(control))
+            {
+                return;
+            }
+            control.Host = null;
+            dsF5(control, false);
+            if (dispose)
+            {
+                control.Dispose();
+            }
+        }
+
+        public void LsFN(bxT8.rxTa cursor, bool force = false)
+        {
+            AppRuntime.AppHost.Services.pCtH(cursor, force);
+        }
+
+        /// <summary>
+        /// Ends a cursor set through LsFN: the hovered control's cursor, or the default one.
+        /// </summary>
+        public void BsFS()
+        {
+            AppRuntime.AppHost.Services.MCtb(HoveredControl != null ? HoveredControl.Cursor : bxT8.rxTa.Default);
+        }
+
+        /// <summary>
+        /// Shows the popup at its location, taken relative to its owner control and moved onto the
+        /// screen.
+        /// </summary>
+        public void vsF2(nfA.afH popup)
+        {
+            AppRuntime.AppHost.Services.xCti(popup, popup.gsxe().vsDY(popup.ysxK()), this);
+        }
+
+        /// <summary>
+        /// Closes the popup this host opened.
+        /// </summary>
+        public void GsFf()
+        {
+            AppRuntime.AppHost.Services.zCte(this);
+        }
+
+        /// <summary>
+        /// The owner control of the popup this host has open, or null.
+        /// </summary>
+        public GnV.JnP csVA()
+        {
+            return AppRuntime.AppHost.Services.UCtY(this);
+        }
+
+        /// <summary>
+        /// When another host had the focus, its window takes the focus back after this host took
+        /// it; with none, no host is left recorded. The focused control is cleared.
+        /// </summary>
+        public void CsVE()
+        {
+            if (ysf3 == this)
+            {
+                FCEa();
+            }
+            else
+            {
+                Vnt previous = ysf3;
+                FCEa();
+                if (previous == null)
+                {
+                    ysf3 = null;
+                }
+                else
+                {
+                    previous.FCEa();
+                }
+            }
+            focusedControl = null;
+        }
+
+        /// <summary>
+        /// Registers a button whose press is dropped on the next press or release.
+        /// </summary>
+        public void qsVs(Gnl.Unr button)
+        {
+            pressedButtons.Add(button);
+        }
+
+        /// <summary>
+        /// Goes up through every parent host, so a press in a nested host also drops the presses
+        /// registered on its ancestors.
+        /// </summary>
+        private void ResetPresses()
+        {
+            foreach (Gnl.Unr button in pressedButtons)
+            {
+                button.ResetPress();
+            }
+            pressedButtons.Clear();
+            ParentHost?.ResetPresses();
         }
 
         /// <summary>
@@ -209,6 +379,16 @@ namespace tn0
             }
         }
 
+        public void isVM(QvZ.Sv4 e)
+        {
+            mouseDown?.Raise(this, e);
+        }
+
+        public void lsVy(QvZ.Sv4 e)
+        {
+            previewMouseDown?.Raise(this, e);
+        }
+
         /// <summary>
         /// Adds a handler that sees a press before the MouseDown handlers and the controls.
         /// </summary>
@@ -254,10 +434,11 @@ namespace tn0
         /// </summary>
         public void asVT(QvZ.Sv4 e)
         {
-            previewMouseDown?.Raise(this, e);
+            ResetPresses();
+            lsVy(e);
             if (!e.Mvkh())
             {
-                mouseDown?.Raise(this, e);
+                isVM(e);
             }
             if (!FCEa())
             {
@@ -273,9 +454,13 @@ namespace tn0
             DispatchMouseEvent(e, (control, args) => control.nCEw(args), (control, args) => control.yC2m(args));
         }
 
+        /// <summary>
+        /// The presses are dropped after the controls saw the release, so a button still clicks.
+        /// </summary>
         public void hsV0(QvZ.Sv4 e)
         {
             DispatchMouseEvent(e, (control, args) => control.kCEV(args), (control, args) => control.qC2J(args));
+            ResetPresses();
         }
 
         public void QsVJ(QvZ.Sv4 e)

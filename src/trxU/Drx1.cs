@@ -11,7 +11,7 @@ using f8u;
 using hOM0;
 using iU02;
 using KABK;
-using KOa;
+using ClientApp;
 using Lc1K;
 using lLQ0;
 using Size2D = global::Geometry.Size2D;
@@ -272,14 +272,14 @@ namespace trxU
         private static fABu ReadScreenColor(dAPE a)
         {
             // When the platform check passes and the point's display is not in the listed set, the
-            // color comes from jOl.COR; if that yields no value, the general screen read below is
+            // color comes from AppHost.FindDiagramItemAt; if that yields no value, the general screen read below is
             // used.
             if (l1RN.U16i(C123.Information.oLJQ()))
             {
                 pA5n displays = Drx1.displayMap.ViewportBounds;
                 if (!displays.Contains(Drx1.displayMap.PointToClient(a)))
                 {
-                    fABu? color = jOl.COR(a);
+                    fABu? color = AppHost.FindDiagramItemAt(a);
                     if (color.HasValue)
                     {
                         return color.Value;

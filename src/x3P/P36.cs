@@ -195,7 +195,7 @@ namespace x3P
 
 		private void OnControllerCommand(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().CLlu(Client);
+			ClientApp.AppHost.GetConnections().CLlu(Client);
 		}
 
 		/// <summary>
@@ -623,7 +623,7 @@ namespace x3P
 
 		private void OnShowSettingsDialog(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().qLl7(new BNME.ErrorReportDialog());
+			ClientApp.AppHost.GetConnections().qLl7(new BNME.ErrorReportDialog());
 		}
 
 		private void OnManageAccount(object sender, EventArgs e)
@@ -1333,7 +1333,7 @@ namespace x3P
 
 		private void OnShowStartPage(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().OLla(kg4G.xg43.Mg8H);
+			ClientApp.AppHost.GetConnections().OLla(kg4G.xg43.Mg8H);
 		}
 
 		private void OnOpenFromLocation(object sender, EventArgs e)
@@ -1420,7 +1420,7 @@ namespace x3P
 
 		private void OnShowDefaultPage(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().OLla("");
+			ClientApp.AppHost.GetConnections().OLla("");
 		}
 
 		private void OnUndo(object sender, EventArgs e)
@@ -1460,12 +1460,12 @@ namespace x3P
 
 		private void OnFind(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().PLlS(Client, FindReplaceMode.Search);
+			ClientApp.AppHost.GetConnections().PLlS(Client, FindReplaceMode.Search);
 		}
 
 		private void OnReplace(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().PLlS(Client, FindReplaceMode.Replace);
+			ClientApp.AppHost.GetConnections().PLlS(Client, FindReplaceMode.Replace);
 		}
 
 		private void OnSpellCheck(object sender, EventArgs e)
@@ -1710,7 +1710,7 @@ namespace x3P
 
 		private void OnShowControllerWindow(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().qLlK(Client);
+			ClientApp.AppHost.GetConnections().qLlK(Client);
 		}
 
 		private void OnOpenPrimaryLink(object sender, EventArgs e)
@@ -1725,7 +1725,7 @@ namespace x3P
 
 		private void OnShowControllerDialog(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().MLlX(Client);
+			ClientApp.AppHost.GetConnections().MLlX(Client);
 		}
 
 		private void OnResetLayout(object sender, EventArgs e)

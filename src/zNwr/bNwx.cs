@@ -193,7 +193,7 @@ namespace zNwr
             // Printing goes ahead only when the scaling passes this check.
             if (bNEa.kNEl.gNEk(scaling))
             {
-                KOa.jOl.nO6().Print.lLvm(Client, diagrams, scaling, File.DocumentSettings, TNUd());
+                ClientApp.AppHost.GetInstance().Print.lLvm(Client, diagrams, scaling, File.DocumentSettings, TNUd());
             }
         }
 
@@ -234,7 +234,7 @@ namespace zNwr
 
             if (bNEa.kNEl.gNEk(scaling))
             {
-                KOa.jOl.nO6().Print.rLvd(Client, diagrams, scaling, File.DocumentSettings, TNUd());
+                ClientApp.AppHost.GetInstance().Print.rLvd(Client, diagrams, scaling, File.DocumentSettings, TNUd());
             }
         }
 

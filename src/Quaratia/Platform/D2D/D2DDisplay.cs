@@ -30,7 +30,7 @@ namespace Quaratia.Platform.D2D
 			// Registers with the shared registry, so D2DRuntime.Initialize must have run before
 			// any display is constructed.
 			VxDz.txDm.oWct5B();
-			D2DRuntime.GetDisplayRegistry().QB4d(owner.eCt4().rCYa());
+			D2DRuntime.GetDisplayRegistry().LoadFontsFromDirectory(owner.eCt4().rCYa());
 		}
 	}
 }

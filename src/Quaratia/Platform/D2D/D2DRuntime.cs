@@ -1,5 +1,4 @@
 using Hx4M;
-using ixLY;
 using OxLJ;
 
 namespace Quaratia.Platform.D2D
@@ -12,9 +11,9 @@ namespace Quaratia.Platform.D2D
 	{
 		private static D3DDeviceHost direct3D;
 		private static D2DFactories factories;
-		private static uxLF sharedCache;
-		private static pxLk displayRegistry;
-		private static Vx4i sharedState;
+		private static global::Rendering.GraphicsFactory sharedCache;
+		private static OxLJ.FontManager displayRegistry;
+		private static Hx4M.WicFactory sharedState;
 		public static D3DDeviceHost GetDirect3D()
 		{
 			return direct3D;
@@ -31,29 +30,29 @@ namespace Quaratia.Platform.D2D
 		{
 			factories = (D2DFactories)value;
 		}
-		public static uxLF GetSharedCache()
+		public static global::Rendering.GraphicsFactory GetSharedCache()
 		{
 			return sharedCache;
 		}
 		private static void SetSharedCache(object value)
 		{
-			sharedCache = (uxLF)value;
+			sharedCache = (global::Rendering.GraphicsFactory)value;
 		}
-		public static pxLk GetDisplayRegistry()
+		public static OxLJ.FontManager GetDisplayRegistry()
 		{
 			return displayRegistry;
 		}
 		private static void SetDisplayRegistry(object value)
 		{
-			displayRegistry = (pxLk)value;
+			displayRegistry = (OxLJ.FontManager)value;
 		}
-		public static Vx4i GetSharedState()
+		public static Hx4M.WicFactory GetSharedState()
 		{
 			return sharedState;
 		}
 		private static void SetSharedState(object value)
 		{
-			sharedState = (Vx4i)value;
+			sharedState = (Hx4M.WicFactory)value;
 		}
 		/// <summary>
 		/// Creates every shared object anew; calling it again replaces the previous instances
@@ -64,9 +63,9 @@ namespace Quaratia.Platform.D2D
 			// The Direct3D host comes first, so it exists before anything else is created.
 			SetDirect3D(new D3DDeviceHost());
 			SetFactories(new D2DFactories());
-			SetSharedCache(new uxLF());
-			SetDisplayRegistry(new pxLk());
-			SetSharedState(new Vx4i());
+			SetSharedCache(new global::Rendering.GraphicsFactory());
+			SetDisplayRegistry(new OxLJ.FontManager());
+			SetSharedState(new Hx4M.WicFactory());
 		}
 
 		public D2DRuntime()

@@ -1,6 +1,0 @@
-namespace uBJ
-{
-    public class YBo
-    {
-    }
-}
