@@ -254,6 +254,26 @@ namespace tn0
         }
 
         /// <summary>
+        /// Records the text input that took the keyboard focus (null when it lost it), without
+        /// focusing the host's window.
+        /// </summary>
+        public void AsVQ(GOm.vOw input)
+        {
+            focusedControl = input;
+        }
+
+        /// <summary>
+        /// Gives the focus back to a text input that was attached while it was the focused one.
+        /// </summary>
+        public void fsVG(GOm.vOw input)
+        {
+            if (input == focusedControl)
+            {
+                input.Focus();
+            }
+        }
+
+        /// <summary>
         /// Registers a button whose press is dropped on the next press or release.
         /// </summary>
         public void qsVs(Gnl.Unr button)

@@ -2,12 +2,7 @@ using System.Windows.Forms;
 using System.Web;
 using System.Security.Cryptography;
 using System.Drawing.Drawing2D;
-using Quaratia.RP.Desktop;
-using mxjo;
-using Quaratia.Core;
-using Quaratia.RP;
 using Microsoft.Win32;
-using Quaratia.Platform.Configuration;
 
 namespace zxjE
 {
