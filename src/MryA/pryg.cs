@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace MryA
 {
@@ -53,6 +54,63 @@ namespace MryA
         public SzW.rz2 TngZ()
         {
             return owner;
+        }
+
+        /// <summary>The object's id, as the merge of two documents keys objects by it.</summary>
+        public Guid GetId()
+        {
+            return vngU();
+        }
+
+        /// <summary>Moves the object to another owner; its id stays.</summary>
+        public void Yngy(SzW.rz2 newOwner)
+        {
+            owner = newOwner;
+        }
+
+        /// <summary>A copy of the object for the same owner, with a new id.</summary>
+        public pryg Copy()
+        {
+            return Copy(TngZ());
+        }
+
+        /// <summary>A copy of the object for newOwner, with a new id.</summary>
+        public pryg Copy(SzW.rz2 newOwner)
+        {
+            Dictionary<Guid, Guid> oldIdsToNewIds;
+            return Copy(newOwner, out oldIdsToNewIds);
+        }
+
+        /// <summary>
+        /// A copy for newOwner under a fresh id, so it never equals the source; oldIdsToNewIds
+        /// maps the source id to the copy's. The copy is made by KngJ, so types that own further
+        /// data override that.
+        /// </summary>
+        public virtual pryg Copy(SzW.rz2 newOwner, out Dictionary<Guid, Guid> oldIdsToNewIds)
+        {
+            pryg copy = KngJ(newOwner, false);
+            copy.id = Guid.NewGuid();
+            oldIdsToNewIds = new Dictionary<Guid, Guid> { { id, copy.id } };
+            return copy;
+        }
+
+        /// <summary>
+        /// A copy for newOwner that keeps the id, so it equals the source under ==: do not keep
+        /// both in one hashed collection. The copy shares the source's field values; types that
+        /// own further stored objects override this to copy those too (saveExternally then says
+        /// whether sub-packages stay outside the copy).
+        /// </summary>
+        public virtual pryg KngJ(SzW.rz2 newOwner, bool saveExternally = false)
+        {
+            pryg copy = (pryg)MemberwiseClone();
+            copy.owner = newOwner;
+            return copy;
+        }
+
+        /// <summary>A copy for the same owner that keeps the id (see KngJ).</summary>
+        public virtual pryg UFi4()
+        {
+            return KngJ(TngZ(), false);
         }
 
         /// <summary>

@@ -604,5 +604,36 @@ namespace XOFN
             }
             this.vLpl( System.EventArgs.Empty );
         }
+
+        /// <summary>The element that has the keyboard focus on this element's host; null without a host.</summary>
+        [SpecialName]
+        public YOFg? MOsl( )
+        {
+            if ( this.Host == null )
+            {
+                return null;
+            }
+            return this.Host.FocusedControl;
+        }
+
+        /// <summary>
+        /// Moves the host's focus to value; null clears it. Without a host nothing happens.
+        /// </summary>
+        [SpecialName]
+        public void jOsa( YOFg? value )
+        {
+            if ( this.Host == null )
+            {
+                return;
+            }
+            if ( value == null )
+            {
+                this.Host.ClearFocus();
+            }
+            else
+            {
+                this.Host.Focus( value );
+            }
+        }
     }
 }
