@@ -202,15 +202,15 @@ namespace bp5
 						// the search list.
 						if (IsWebUrlButtonVisible() && jOHJ.CYhI())
 						{
-							jOHJ.FYmW();
+							jOHJ.ManualDrag();
 						}
 						else if (IsReloadButtonVisible() && GOH4.CYhI())
 						{
-							GOH4.FYmW();
+							GOH4.ManualDrag();
 						}
 						else if (IsBackButtonVisible() && vOHd.CYhI())
 						{
-							vOHd.FYmW();
+							vOHd.ManualDrag();
 						}
 						else
 						{

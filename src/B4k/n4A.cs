@@ -222,7 +222,7 @@ public class n4A : hEL
 
     private String GetDefaultValue()
     {
-        return CrKf.WnWl;
+        return CrKf.DefaultFamily;
     }
 
     private void ShowEmptyState()

@@ -364,6 +364,6 @@ public partial class ServerFetchDialog : mEc.hEL
         {
             return;
         }
-        actionButton.FYmW();
+        actionButton.ManualDrag();
     }
 }

@@ -105,7 +105,7 @@ namespace BM8
             RequestEmailLink();
             // The general label shows the message from Ot5g for the typed e-mail, not a result of
             // the request just sent.
-            generalErrorLabel.Text = Waz.Fam.Ot5g(emailBox.Text, Ewx.Rws.Ns5t()).Message;
+            generalErrorLabel.Text = Waz.Fam.Ot5g(emailBox.Text, Ewx.Rws.ServerUrl).Message;
         }
         private void OnTermsSelectionChanged(object sender, System.EventArgs e)
         {

@@ -190,7 +190,7 @@ namespace Cku
 		internal override void PFdq(srxh point){
 			base.PFdq(point);
 			if (HFdY() && H7n6.Visible) {
-				W7nA.FYmW();
+				W7nA.ManualDrag();
 			}
 		}
 		

@@ -525,7 +525,7 @@ namespace DalvoBex
             {
                 stream.Seek(0L, SeekOrigin.Begin);
             }
-            object loaded = vm4.cmL.Load(stream, 96d, false);
+            object loaded = global::Quaratia.Platform.ObjectPersistence.Load(stream, 96d, false);
             // Newer data loads as a generic value. Anything else is read with the older
             // serializer, using the same stream.
             if (loaded is QxsL.kxsj)

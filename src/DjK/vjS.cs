@@ -71,7 +71,7 @@ namespace DjK
             _currentPage = _wizard.Phab();
             // The page is given the same attached value of 1 that the body gets 2 in BuildLayout,
             // which places it in the layout row between the header and the button area.
-            fnN.xn3.TsF3<int>(_currentPage, G0r.W0I.YstV, 1);
+            fnN.xn3.TsF3<int>(_currentPage, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
             _layout.Es7T(_currentPage, true);
             _optionButton.Visible = _wizard.Jhg3();
             // The check box is hidden on every page change, whatever the page before it showed.
@@ -147,7 +147,7 @@ namespace DjK
             global::MelsaVan.Models.Grid.GridTrackSizeList body = new global::MelsaVan.Models.Grid.GridTrackSizeList();
             body.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
             body.Oshq(new global::MelsaVan.Models.Grid.GridTrackSize[3] { global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-            fnN.xn3.TsF3<int>(body, G0r.W0I.YstV, 2);
+            fnN.xn3.TsF3<int>(body, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 2);
             _optionButton = new Eff.wfO();
             _optionButton.Qs8T(true);
             _optionButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(93974));

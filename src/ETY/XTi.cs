@@ -275,7 +275,7 @@ namespace ETY
             }
             // Writes are batched so the style change notifications fire once after all values are
             // set.
-            using (base.Style.PnnI())
+            using (base.Style.SuspendPropChanged())
             {
                 base.Style.Onnu(this.d7a2() ? mergedStyle.YnnL() : mergedStyle.Props, false, false);
                 this.v7MM().b7DW();

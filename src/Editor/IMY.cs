@@ -154,7 +154,7 @@ namespace Editor
             {
                 dynamicPanel = panel;
                 AyPb(true);
-                IyPo(16);
+                SetOrder(16);
                 Update();
             }
 

@@ -158,10 +158,13 @@ namespace Err8
             }
         }
 
-        /// <summary>The settings this style overrides.</summary>
-        public IEnumerable<PropertyValue> YnnL()
+        /// <summary>
+        /// Picks the default style out of a style chain: the styles of a style sheet are the
+        /// local default ones (the element's own style is not).
+        /// </summary>
+        public static bool F8tN(rrra a)
         {
-            return OverriddenProps;
+            return a != null && a.CnnV;
         }
 
         public void Onnl(PropertyValue a, bool b = true, SzW.rz2 c = null)
@@ -186,25 +189,10 @@ namespace Err8
             Clear(a);
         }
 
-        public void rnn2(PName a, object b, bool c = false)
-        {
-            GetSetPropValue(a, b, c);
-        }
-
-        // Adding and removing handlers of the setting-changed and setting-object-changed events.
-        public void tnnf(EventHandler<u7n.R7b<PName>> a)
-        {
-            PropChanged += a;
-        }
-
+        // Removing handlers of the setting-changed and setting-object-changed events (GroupElement adds them).
         public void TnnT(EventHandler<u7n.R7b<PName>> a)
         {
             PropChanged -= a;
-        }
-
-        public void EnnP(EventHandler<C5a.j5B<PropertyValue>> a)
-        {
-            PropObjectChanged += a;
         }
 
         public void GnnW(EventHandler<C5a.j5B<PropertyValue>> a)

@@ -67,7 +67,7 @@ namespace FMi
             xyy3 = b;
             AyPb(true);
             aCS7(MovementFreedom.All);
-            IyPo(4096);
+            SetOrder(4096);
             // Ayy1 is read once here; Center and cyyl rely on this same snapshot, so it must be
             // set before either runs.
             Ayy1 = cyyP().xyyB.RChr();

@@ -320,10 +320,10 @@ namespace FRF {
             // reports whether the chain actually changed, not merely whether an update was
             // applied.
             var previous = this.GetStyleChain().Nnl8().Value;
-            this.MyStyle.RF5e(update);
+            this.MyStyle.AfterLoad(update);
             this.Tg2S().TY8J(update);
             foreach (Err8.rrra style in this.vgqs.Values) {
-                style.RF5e(update);
+                style.AfterLoad(update);
                 hrem.zrep overrides = style.XnIH();
                 if (overrides != null) {
                     overrides.Value.TY8J(update);
@@ -335,9 +335,9 @@ namespace FRF {
         }
 
         public void RefreshStyles() {
-            this.MyStyle.RF5g();
+            this.MyStyle.LocalDefaultStyleChanged();
             foreach (var style in this.vgqs.Values) {
-                style.RF5g();
+                style.LocalDefaultStyleChanged();
             }
         }
 

@@ -166,8 +166,8 @@ namespace G0o
                     Qs0p = new Gnl.Unr();
                     Qs0p.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(185188));
                     Qs0p.esd4(gC4b);
-                    fnN.xn3.TsF3<int>(Qs0p, G0r.W0I.Ast2, 0);
-                    fnN.xn3.TsF3<int>(Qs0p, G0r.W0I.YstV, 0);
+                    fnN.xn3.TsF3<int>(Qs0p, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 0);
+                    fnN.xn3.TsF3<int>(Qs0p, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 0);
                     Es7T(Qs0p, true);
                 }
 
@@ -177,8 +177,8 @@ namespace G0o
                 Cs06 = new GnV.JnP();
                 Cs06.bs7o(true);
                 Cs06.Gsoz(GC4l());
-                fnN.xn3.TsF3<int>(Cs06, G0r.W0I.Ast2, 1);
-                fnN.xn3.TsF3<int>(Cs06, G0r.W0I.YstV, 0);
+                fnN.xn3.TsF3<int>(Cs06, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 1);
+                fnN.xn3.TsF3<int>(Cs06, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 0);
                 Cs06.esd4(gC4b);
                 Gs0U = new VnM.jni(true, 0d, true, null);
                 Gs0U.Vertical = false;
@@ -245,16 +245,16 @@ namespace G0o
         {
             var spacer = new GnV.JnP();
             spacer.esd4(IC48);
-            fnN.xn3.TsF3<int>(spacer, G0r.W0I.Ast2, 0);
-            fnN.xn3.TsF3<int>(spacer, G0r.W0I.YstV, 1);
+            fnN.xn3.TsF3<int>(spacer, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 0);
+            fnN.xn3.TsF3<int>(spacer, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
             Es7T(spacer, true);
             Us0r?.Dispose();
             Us0r = new GnV.JnP();
             Us0r.bs7o(true);
             Us0r.Gsoz(GC4l());
             Us0r.esd4(IC48);
-            fnN.xn3.TsF3<int>(Us0r, G0r.W0I.Ast2, 1);
-            fnN.xn3.TsF3<int>(Us0r, G0r.W0I.YstV, 1);
+            fnN.xn3.TsF3<int>(Us0r, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, 1);
+            fnN.xn3.TsF3<int>(Us0r, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
             Bs0Y = new VnM.jni(true, 0d, true, null);
             Bs0Y.Vertical = false;
             Bs0Y.Height = GC4l();

@@ -212,27 +212,6 @@ namespace GnV
 			}
 		}
 
-		public event EventHandler VisibleChanged
-		{
-			add
-			{
-				if (WsHi == null)
-				{
-					WsHi = new rVz.qVm();
-				}
-				WsHi.Add(value, true);
-			}
-			remove
-			{
-				var list = WsHi;
-				if (list == null)
-				{
-					return;
-				}
-				list.Remove(value);
-			}
-		}
-
 		public event EventHandler EnabledChanged
 		{
 			add
@@ -676,15 +655,6 @@ namespace GnV
 		protected virtual void OnResize(Uvp.DvW e)
 		{
 			var list = BsHa;
-			if (list != null)
-			{
-				list.Raise(this, e);
-			}
-		}
-
-		protected virtual void OnVisibleChanged(EventArgs e)
-		{
-			var list = WsHi;
 			if (list != null)
 			{
 				list.Raise(this, e);

@@ -36,7 +36,7 @@ namespace GnV
                 {
                     return false;
                 }
-                if ((object)Host.fs2T() == (object)this)
+                if ((object)Host.Js2G() == (object)this)
                 {
                     return true;
                 }
@@ -252,7 +252,7 @@ namespace GnV
             }
         }
 
-        public global::Quaratia.RectD Anchor
+        public global::Quaratia.RectD Margin
         {
             get
             {
@@ -263,7 +263,7 @@ namespace GnV
                 if (isHp != value)
                 {
                     // The old size is captured so that resize handlers get a change event even
-                    // though the size itself does not change when only the anchor does.
+                    // though the size itself does not change when only the margin does.
                     global::Quaratia.SizeD oldSize = Size;
                     isHp = value;
                     OnResize(new Uvp.DvW(oldSize, Size));
@@ -443,10 +443,6 @@ namespace GnV
             }
         }
 
-        protected virtual void OnActiveChanged(EventArgs e)
-        {
-        }
-
         public bool Active
         {
             get
@@ -456,7 +452,7 @@ namespace GnV
             set
             {
                 osHA = value;
-                OnActiveChanged(EventArgs.Empty);
+                LCRI(EventArgs.Empty);
             }
         }
 

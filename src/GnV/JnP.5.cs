@@ -39,7 +39,7 @@ namespace GnV
 			handlers.Remove(handler);
 		}
 
-		protected virtual void OnActiveChanged(EventArgs e)
+		protected virtual void LCRI(EventArgs e)
 		{
 			qVm handlers = GsFw;
 			if (handlers == null)
@@ -93,7 +93,7 @@ namespace GnV
 
 		private void PropagateActiveChanged()
 		{
-			OnActiveChanged(EventArgs.Empty);
+			LCRI(EventArgs.Empty);
 			Ts74(false, false);
 			foreach (JnP item in Wgh.zgc.bTuF<JnP>(QsHh, (JnP c) => c.IsShown()))
 			{

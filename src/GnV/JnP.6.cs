@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using pnc;
-using env;
 
 namespace GnV
 {
@@ -40,16 +39,16 @@ namespace GnV
 
         protected virtual void HC1f(GOm.vOw dialog)
         {
-            dialog.HmOd += vCET;
-            dialog.DAhL += XC4H;
-            dialog.Activated += OnEditDialogDone;
+            dialog.gsO5(vCET);
+            dialog.is9d(XC4H);
+            dialog.fsOZ(OnEditDialogDone);
         }
 
         protected virtual void pC1L(GOm.vOw dialog)
         {
-            dialog.Activated -= OnEditDialogDone;
-            dialog.HmOd -= vCET;
-            dialog.DAhL -= XC4H;
+            dialog.as8v().Remove(new EventHandler(OnEditDialogDone));
+            dialog.DsOe(vCET);
+            dialog.os99(XC4H);
         }
 
         public event EventHandler<tvx.evs> TextValidating

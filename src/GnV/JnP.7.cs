@@ -5,7 +5,7 @@ namespace GnV
 {
     /// <summary>
     /// The names build C's callers use for members this element already has under readable names
-    /// (parent, minimum size, capture, child removal, style name, update batches), and the
+    /// (parent, minimum size, capture, child removal, background colour name, update batches), and the
     /// auto-size and keyboard-focus state.
     /// </summary>
     public partial class JnP : IDisposable
@@ -62,11 +62,17 @@ namespace GnV
         }
 
         /// <summary>
-        /// Sets the theme style name, which is passed on to every child.
+        /// Sets the theme colour name (or colour text) the background is painted with; callers
+        /// give rows alternating backgrounds through it and read it back with rC29.
         /// </summary>
-        public void tCsB(string styleName)
+        public virtual void tCsB(string colorName)
         {
-            SetStyleName(styleName);
+            if (YsFW == colorName)
+            {
+                return;
+            }
+            YsFW = colorName;
+            Ts74(false, false);
         }
 
         /// <summary>

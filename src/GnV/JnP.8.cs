@@ -149,9 +149,9 @@ namespace GnV
         /// <summary>
         /// The element that takes the keyboard focus when this one is focused.
         /// </summary>
-        public virtual JnP FocusTarget
+        public virtual JnP XCQA()
         {
-            get { return this; }
+            return this;
         }
 
         protected virtual bool RedrawOnFocusChange
@@ -172,7 +172,7 @@ namespace GnV
         }
 
         /// <summary>
-        /// Moves the host's keyboard focus to FocusTarget. The element that had the focus is told
+        /// Moves the host's keyboard focus to XCQA(). The element that had the focus is told
         /// it lost it only when the focus really moved (never a GOm.vOw), and the target is told
         /// it got it only when the host now holds it; both repaint unless the focus stayed where
         /// it was. Does nothing without a host.
@@ -184,19 +184,19 @@ namespace GnV
                 return;
             }
             JnP previous = Host.Js2G();
-            Host.Focus(FocusTarget);
+            Host.Focus(XCQA());
             if (previous != null && !(previous is GOm.vOw) && Host.Js2G() != previous)
             {
-                previous.OnLostFocus(EventArgs.Empty);
+                previous.DCDD(EventArgs.Empty);
                 if (previous.RedrawOnFocusChange)
                 {
                     previous.Ts74(false, false);
                 }
             }
-            if (Host.Js2G() == FocusTarget)
+            if (Host.Js2G() == XCQA())
             {
-                FocusTarget.OnGotFocus(EventArgs.Empty);
-                if (RedrawOnFocusChange && previous != FocusTarget)
+                XCQA().OnGotFocus(EventArgs.Empty);
+                if (RedrawOnFocusChange && previous != XCQA())
                 {
                     Ts74(false, false);
                 }

@@ -214,15 +214,15 @@ namespace GnV
             {
                 return;
             }
-            JnP focused = FindFocusedDescendant();
+            JnP focused = rCGt();
             if (focused == null)
             {
                 return;
             }
             focused.Host.CsVE();
-            if (!(focused.FocusTarget is GOm.vOw))
+            if (!(focused.XCQA() is GOm.vOw))
             {
-                focused.FocusTarget.OnLostFocus(EventArgs.Empty);
+                focused.XCQA().DCDD(EventArgs.Empty);
             }
             if (RedrawOnFocusChange)
             {
@@ -235,15 +235,15 @@ namespace GnV
         /// Depth-first search, this element before its children, for the element whose focus
         /// target the host reports as focused.
         /// </summary>
-        private JnP FindFocusedDescendant()
+        public virtual JnP rCGt()
         {
-            if (Host != null && Host.Js2G() == FocusTarget)
+            if (Host != null && Host.Js2G() == XCQA())
             {
                 return this;
             }
             foreach (JnP child in rs7e())
             {
-                JnP found = child.FindFocusedDescendant();
+                JnP found = child.rCGt();
                 if (found != null)
                 {
                     return found;

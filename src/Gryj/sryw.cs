@@ -12,6 +12,40 @@ namespace Gryj
     public static class sryw
     {
         /// <summary>
+        /// The placement settings: placed, visible, pinning and fixed size. A layer's inherited
+        /// style keeps only these.
+        /// </summary>
+        public static readonly BGc.IGt<PName> FnYD = new BGc.IGt<PName>
+        {
+            PName.PLACED,
+            PName.VISIBLE,
+            PName.PIN_HORIZONTAL,
+            PName.PIN_VERTICAL,
+            PName.FIXED_HEIGHT,
+            PName.FIXED_WIDTH
+        };
+
+        /// <summary>
+        /// The settings left out when a style's settings are handed on with the image alignment
+        /// split in two (see Vrr4.GroupElement.ExpandImageAlignment).
+        /// </summary>
+        public static readonly BGc.IGt<PName> bnYB = new BGc.IGt<PName>
+        {
+            PName.PIN_HORIZONTAL,
+            PName.PIN_VERTICAL,
+            PName.IMAGE_FILTER,
+            PName.BUTTON_SIZE,
+            PName.CHARACTER_SPACING,
+            PName.TEXT_BASELINE,
+            PName.LETTER_CASE,
+            PName.STRIKETHROUGH,
+            PName.IMAGE_ALIGNMENT,
+            PName.MASTER_VIEW,
+            PName.FIXED_HEIGHT,
+            PName.FIXED_WIDTH
+        };
+
+        /// <summary>
         /// True when the style overrides its colour style with a value other than the first
         /// (plain colour); null gives false. A style that is not a background style throws on the
         /// cast.
@@ -76,6 +110,25 @@ namespace Gryj
             }
 
             return props.Where(prop => names.Contains(prop.Name));
+        }
+
+        /// <summary>
+        /// The property values whose names are not listed; a null name list leaves every value in.
+        /// </summary>
+        public static IEnumerable<qreK.PropertyValue> qnYi(IEnumerable<qreK.PropertyValue> props, IEnumerable<PName> names)
+        {
+            if (names == null)
+            {
+                return props;
+            }
+
+            return props.Where(prop => !names.Contains(prop.Name));
+        }
+
+        /// <summary>The property values that are not overridden.</summary>
+        public static IEnumerable<qreK.PropertyValue> WnY3(IEnumerable<qreK.PropertyValue> props)
+        {
+            return props.Where(prop => !prop.Overridden);
         }
 
         /// <summary>The property values that are overridden.</summary>

@@ -116,7 +116,7 @@ namespace Hvl
         public string Host
         {
             // Quaratia logins ignore the stored host and always report the service address.
-            get { return !SvQT() ? host : Ewx.Rws.Ns5t(); }
+            get { return !SvQT() ? host : Ewx.Rws.ServerUrl; }
             set { host = value; }
         }
 
@@ -222,7 +222,7 @@ namespace Hvl
             kvr user = (kvr)login;
             LPv<string, string> fields = new LPv<string, string>();
             fields.Add(wxDc.FxDB.bJku(69118), user.Email);
-            fields.Add(wxDc.FxDB.bJku(69266), sUu.uUq.KTsR(user.Password));
+            fields.Add(wxDc.FxDB.bJku(69266), global::MelsaVan.Crypto.StringEncryption.Decrypt(user.Password));
             fields.Add(wxDc.FxDB.bJku(369546), user.AvKz() ?? "");
             fields.Add(wxDc.FxDB.bJku(369572), false.ToString());
             return Ewx.Rws.PostForm(string.Concat(user.Host, wxDc.FxDB.bJku(369496)), fields, null, null, null);
@@ -291,7 +291,7 @@ namespace Hvl
         private static LoginType DetectLoginType(object host)
         {
             string value = (string)host;
-            string service = Ewx.Rws.Ns5t();
+            string service = Ewx.Rws.ServerUrl;
             if (value != null && !string.IsNullOrEmpty(service) && value.IndexOf(service, StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 return LoginType.Quaratia;

@@ -391,6 +391,12 @@ namespace HxxX
             set { JmWf(PName.FONT_SIZE, value); }
         }
 
+        public double LineSpacing
+        {
+            get { return ValueOf<double>(PName.LINE_SPACING); }
+            set { JmWf(PName.LINE_SPACING, value); }
+        }
+
         public BoolOverride Bold
         {
             get { return ValueOf<BoolOverride>(PName.BOLD); }

@@ -6,10 +6,10 @@ using LSO;
 using System.Collections.Generic;
 namespace ISP
 {
-	public abstract partial class ModeHotZone : HotZone
+	public abstract partial class ModeHotZone : Zone
 	{
 		private readonly DiagramMode _mode;
-		protected ModeHotZone(DiagramMode mode)
+		protected ModeHotZone(DiagramMode mode) : base(mode.Editor)
 		{
 			_mode = mode;
 		}

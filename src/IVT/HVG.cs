@@ -34,6 +34,31 @@ namespace IVT
             return NameList.Contains((string)value);
         }
 
+        /// <summary>
+        /// Whether the path names a document the program opens: a project file or a team project
+        /// file, by its extension, ignoring case. The extensions are the ones the welcome screen
+        /// draws the file and team file icons for; libraries do not count. Null gives false.
+        /// </summary>
+        public static bool qTxI(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(8480)) || kTxC(path);
+        }
+
+        /// <summary>
+        /// Whether the path names a team project file (either of its two extensions, ignoring
+        /// case). Null gives false.
+        /// </summary>
+        public static bool kTxC(object path)
+        {
+            return HasExtension(path, wxDc.FxDB.bJku(10366)) || HasExtension(path, wxDc.FxDB.bJku(144504));
+        }
+
+        private static bool HasExtension(object path, string extension)
+        {
+            // EndsWith rather than Path.GetExtension, which throws on characters a path cannot hold.
+            return path != null && ((string)path).EndsWith(extension, StringComparison.OrdinalIgnoreCase);
+        }
+
         /// <summary>The file name portion of a full path, by default without its extension.</summary>
         public static string FileName(this object path, bool withExtension = false)
         {

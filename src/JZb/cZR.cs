@@ -643,4 +643,14 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(ECsi));
 		base.Dispose();
 	}
+
+	// The layout-node interface (rQu.ILayoutNode) under its declared names, joined to this
+	// class's own members.
+	Guid rQu.ILayoutNode.GetId() => BCRU();
+	void rQu.ILayoutNode.Initialize() => ACRS();
+	void rQu.ILayoutNode.Invalidate() => bCR5();
+	bool rQu.ILayoutNode.GetIsDirty() => QCRF();
+	void rQu.ILayoutNode.SetIsDirty(bool isDirty) => yCRc(isDirty);
+	sQ7.KQQ rQu.ILayoutNode.GetProperties() => tCRa();
+	void rQu.ILayoutNode.SetProperties(sQ7.KQQ properties) => YCRY(properties);
 }

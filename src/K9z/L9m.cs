@@ -15,6 +15,14 @@ namespace K9z
 		/// </summary>
 		public IEnumerable<M2A> Paragraphs => Inlines.Select(inline => (M2A)inline);
 
+		/// <summary>
+		/// A container of the text's paragraphs; they are taken over, not copied, so pass a copy
+		/// of a text that must stay as it is.
+		/// </summary>
+		public L9m(Y2a.I2u text) : base(text.Paragraphs)
+		{
+		}
+
 		public override object Clone()
 		{
 			return null;

@@ -45,7 +45,7 @@ namespace Mwc
 				Stream stream = this.store.sC5h(new VV5.HVg(this.settingsPath), null);
 				try
 				{
-					vm4.cmL.Save(this.BsYX(), stream, iNq.lN7.TTb0());
+					global::Quaratia.Platform.ObjectPersistence.Save(this.BsYX(), stream, iNq.lN7.TTb0());
 				}
 				finally
 				{
@@ -75,7 +75,7 @@ namespace Mwc
 				Stream stream = store.NC5e(this.settingsPath);
 				try
 				{
-					CmB.kmo data = (CmB.kmo)vm4.cmL.Load(stream, 96.0, false);
+					CmB.kmo data = (CmB.kmo)global::Quaratia.Platform.ObjectPersistence.Load(stream, 96.0, false);
 					this.QsYA(data);
 				}
 				finally

@@ -60,7 +60,7 @@ namespace OSb
                 VxDz.txDm.oWct5B();
                 AyPb(true);
                 popup = new JA1.aA5(base.DyiS().Client, false, true);
-                IyPo(256);
+                SetOrder(256);
                 base.Visible = false;
                 base.Update();
             }

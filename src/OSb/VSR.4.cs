@@ -93,9 +93,9 @@ namespace OSb
 		{
 		    public YW2(VSR a) : base(a)
 			{
-				// The handle starts in the state set by AyPb(false), with 80 passed to IyPo.
+				// The handle starts in the state set by AyPb(false), with 80 passed to SetOrder.
 				AyPb(false);
-				IyPo(80);
+				SetOrder(80);
 			}
 
 			public override MovementFreedom UCSV()

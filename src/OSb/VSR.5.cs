@@ -351,7 +351,7 @@ namespace OSb
                 WyA0 = point;
                 eyAv = isSecondHandle;
                 bCUY(OSi.xSy.tyxR());
-                IyPo(256);
+                SetOrder(256);
                 aCS7(MovementFreedom.All);
             }
 

@@ -141,6 +141,35 @@ namespace OUrW
             return replacements;
         }
 
+
+        private readonly System.Collections.Generic.Dictionary<string, KABK.fABu> colorsByName = new System.Collections.Generic.Dictionary<string, KABK.fABu>();
+
+        /// <summary>
+        /// The colour of this scheme named by one of its colour properties (a style key). An
+        /// empty name or a name no property has gives the transparent colour; found colours are
+        /// cached per name.
+        /// </summary>
+        public KABK.fABu zUru(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return TRANSPARENT_COLOR;
+            }
+            KABK.fABu color;
+            if (colorsByName.TryGetValue(name, out color))
+            {
+                return color;
+            }
+            System.Reflection.PropertyInfo property = GetType().GetProperty(name);
+            if (property == null || property.PropertyType != typeof(KABK.fABu))
+            {
+                return TRANSPARENT_COLOR;
+            }
+            color = (KABK.fABu)property.GetValue(this, null);
+            colorsByName.Add(name, color);
+            return color;
+        }
+
         protected oUr0()
         {
         }

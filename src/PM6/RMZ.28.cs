@@ -210,7 +210,7 @@ namespace PM6
                 zzz.yzm writer = new zzz.yzm(package, null);
                 writer.Kmy5(Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling.SaveAllInternally);
                 writer.fmMN();
-                vm4.cmL.Save(writer, packageStream);
+                global::Quaratia.Platform.ObjectPersistence.Save(writer, packageStream);
 
                 I2Z.b24 dataObject = new I2Z.b24(true);
                 dataObject.gvR4(R2i.w2y.XvRI, KVB.pVo.oT3o(packageStream));

@@ -83,7 +83,7 @@ namespace PagedStorage
         private void LoadHeader()
         {
             // The directory is itself a page stream, with file id 0, starting at page 0.
-            var header = (kmo)vm4.cmL.Load(new PageStream(0, this, 0), 96d, false);
+            var header = (kmo)global::Quaratia.Platform.ObjectPersistence.Load(new PageStream(0, this, 0), 96d, false);
             index = new EntryIndex();
             index.lmEk(header);
         }
@@ -92,7 +92,7 @@ namespace PagedStorage
         {
             kmo header = index.cmEP();
             var stream = new PageStream(0, this, 0);
-            vm4.cmL.Save(header, stream, iNq.lN7.WTbJ());
+            global::Quaratia.Platform.ObjectPersistence.Save(header, stream, iNq.lN7.WTbJ());
             stream.Close();
         }
 

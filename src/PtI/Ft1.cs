@@ -53,6 +53,7 @@ namespace PtI
         bool KCl0(gxqi.Qxqy rect);
         gxqi.Qxqy XClW(global::Geometry.Vector2D point);
         double TClg(global::Geometry.Vector2D point, double height, tn0.Vnt view);
+        double QClr(tn0.Vnt view);
         System.IO.Stream PrepareStreamForImage(System.IO.Stream source, AxImageFormat sourceFormat, global::Quaratia.SizeD size, AxImageFormat targetFormat);
         bool RCta();
         void oCls();

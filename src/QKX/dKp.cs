@@ -29,7 +29,7 @@ namespace QKX
 		{
 			VxDz.txDm.oWct5B();
 			wy1U(target);
-			IyPo(16);
+			SetOrder(16);
 		}
 
 		public yYd.cYx Oy1n()

@@ -26,6 +26,9 @@ namespace Quaratia
             this.Left = a;
         }
 
+        /// <summary>The same width on every side (build B's twin NrVy.prKz converts the same way).</summary>
+        public static implicit operator RectD(double a) => new RectD(a);
+
         /// <summary>
         /// The first value sets the horizontal edges and the second the vertical ones, so RectD(2,
         /// 3) has Width 4 and Height 6.

@@ -73,11 +73,11 @@ namespace QuaratiaRP
                 searchButton = button;
                 if (addMargins)
                     searchButton.XsoH(new global::Quaratia.RectD(1d, 1d, 0d, 0d));
-                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, G0r.W0I.Ast2, new GnV.JnP[] { searchButton });
+                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, new GnV.JnP[] { searchButton });
                 column++;
             }
 
-            Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, G0r.W0I.Ast2, new GnV.JnP[] { filterTextField });
+            Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, new GnV.JnP[] { filterTextField });
             column++;
 
             if (showFilter)
@@ -95,7 +95,7 @@ namespace QuaratiaRP
                 _widgetFilterObject = new PQP.GQl(_widgetFilter, _visibilityFilter, _namedOnly);
                 _widgetFilterObject.hSB(new EventHandler(OnFilterOptionsChanged));
 
-                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, G0r.W0I.Ast2, new GnV.JnP[] { filterButton });
+                Astz(column, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, new GnV.JnP[] { filterButton });
             }
         }
 

@@ -149,6 +149,10 @@ namespace Qw3 {
 			GotFocus += handler;
 		}
 
+		public void SYKr(EventHandler handler) {
+			LostFocus += handler;
+		}
+
 		/// <summary>Sets the mouse-over flag read by FYQh; raises nothing.</summary>
 		private void TYQo(bool value) {
 			SetFlag(value);

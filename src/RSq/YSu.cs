@@ -662,11 +662,11 @@ namespace RSq
                 Qw3.kwG focused = this.Host.EYZp();
                 if (focused is sWC.MWO button)
                 {
-                    button.FYmW();
+                    button.ManualDrag();
                 }
                 else if (object.ReferenceEquals(focused, this.suggestionsList))
                 {
-                    this.changeButton.FYmW();
+                    this.changeButton.ManualDrag();
                 }
                 else
                 {

@@ -522,46 +522,6 @@ public partial class TextFormat
         }
     }
 
-    public static TextFormat TopCenter {
-        get {
-            var format = new TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-            format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
-            return format;
-        }
-    }
-
-    public static TextFormat MiddleLeft {
-        get {
-            var format = new TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
-            return format;
-        }
-    }
-
-    public static TextFormat Centered {
-        get {
-            var format = new TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            format.Trimming = Quaratia.Platform.AxStringTrimming.None;
-            return format;
-        }
-    }
-
-    public static TextFormat TopLeftUntrimmed {
-        get {
-            var format = new TextFormat(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
-            format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-            format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-            format.Trimming = Quaratia.Platform.AxStringTrimming.None;
-            return format;
-        }
-    }
-
     public Quaratia.Platform.AxStringAlignment HorizontalAlignment
     {
         get

@@ -22,7 +22,7 @@ namespace StyleMigration
 				{
 					// Stream is closed once the sheet is loaded, before any of the sheet calls
 					// below.
-					sheet = (zzz.yzm)vm4.cmL.Load(stream, 96d, false);
+					sheet = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, 96d, false);
 				}
 				sheet.smMX(project.VmwR().Vmsi().uCEn());
 				zzz.yzm.nmML(sheet, false);

@@ -21,6 +21,11 @@ namespace T2Q
         {
         }
 
+        /// <summary>A paragraph of one run holding the text, formatted from properties when given.</summary>
+        public M2A(string text, txxe.IMaster properties = null) : base(new z9O[] { new j27(text, properties) })
+        {
+        }
+
         public M2A(IEnumerable<z9O> inlines, Quaratia.Platform.AxStringAlignment alignment, double spacing = 0, global::TextLists.TextListStyle list = default) : base(inlines, null)
         {
             HorizontalAlignment = alignment;

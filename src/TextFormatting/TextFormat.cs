@@ -2,26 +2,11 @@ namespace TextFormatting
 {
     /// <summary>
     /// Preset text layout settings: horizontal and vertical alignment plus trimming. Each preset
-    /// returns a new instance, so callers may change the result freely.
+    /// returns a new instance, so callers may change the result freely. The settings themselves
+    /// and Default are in the other half (Rendering/MelsaVan.cs).
     /// </summary>
-    public class TextFormat
+    public partial class TextFormat
     {
-        /// <summary>
-        /// Top-left with word trimming, unlike the constructor's default of no trimming. A new
-        /// object is built on every read.
-        /// </summary>
-        public static TextFormat Default
-        {
-            get
-            {
-                var retVal = new TextFormat();
-                retVal.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-                retVal.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-                retVal.Trimming = Quaratia.Platform.AxStringTrimming.Word;
-                return retVal;
-            }
-        }
-
         /// <summary>
         /// FormatFlags_ is accepted but never stored, so passing flags has no effect on the
         /// instance.
@@ -74,10 +59,6 @@ namespace TextFormatting
             retVal.Trimming = Quaratia.Platform.AxStringTrimming.None;
             return retVal;
         }
-        
-        public Quaratia.Platform.AxStringAlignment HorizontalAlignment { get; set; }
-        public Quaratia.Platform.AxStringAlignment VerticalAlignment { get; set; }
-        public Quaratia.Platform.AxStringTrimming Trimming { get; set; }
     }
     
 }

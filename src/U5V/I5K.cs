@@ -28,7 +28,7 @@ namespace U5V
 
 	public class I5K : InlineElement, yF1, kF5, BrrQ
 	{
-		private string family = CrKf.WnWl;
+		private string family = CrKf.DefaultFamily;
 		private double size = 9.75;
 		private int weight = 400;
 		private AxFontStyle style;

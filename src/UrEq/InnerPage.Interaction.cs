@@ -135,7 +135,7 @@ namespace UrEq
                 if (listInfo.bnJt()) {
                     var change = default(DrEi.MaskedFormat);
                     change.sI6o(DxTextProps.ListInfo);
-                    change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.yn4j };
+                    change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.NoIndent };
 
                     IIyC(change, null);
 

@@ -507,7 +507,7 @@ namespace UrEq
                     // adding a new item.
                     if (listInfo.HasIndent() && GI49().yFXb() == 0)
                     {
-                        ListInfo = new zalrevo.TextIndent?(zalrevo.TextIndent.yn4j);
+                        ListInfo = new zalrevo.TextIndent?(zalrevo.TextIndent.NoIndent);
                         return;
                     }
                 }

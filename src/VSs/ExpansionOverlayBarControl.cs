@@ -135,7 +135,7 @@ namespace tSd
                     freedom = MovementFreedom.Horizontal;
                 // Movement is restricted to the bar's own axis.
                 aCS7(freedom);
-                IyPo(16);
+                SetOrder(16);
             }
 
             [System.Runtime.CompilerServices.SpecialName]

@@ -24,7 +24,7 @@ namespace Vrr4
             { PName.VISIBLE, true },
             { PName.PLACED, BoolOverride.TRUE },
             { PName.BASE_STYLE, Xre0.zreQ.snyN },
-            { PName.FONT_NAME, NrKX.CrKf.WnWl },
+            { PName.FONT_NAME, NrKX.CrKf.DefaultFamily },
             { PName.FONT_SIZE, 9.75 },
             { PName.FONT_WEIGHT, 400 },
             { PName.FONT_STYLE, AxFontStyle.Normal },
@@ -47,7 +47,7 @@ namespace Vrr4
             { PName.PADDING_TOP, 2.0 },
             { PName.PADDING_RIGHT, 2.0 },
             { PName.PADDING_BOTTOM, 2.0 },
-            { PName.BULLETED_LIST, zalrevo.TextIndent.yn4j },
+            { PName.BULLETED_LIST, zalrevo.TextIndent.NoIndent },
             { PName.BULLETED_LIST_LEGACY, false },
             { PName.NUMBERED_LIST, false },
             { PName.IMAGE, Yl3.ImageAsset.Default },
@@ -216,7 +216,7 @@ namespace Vrr4
         protected bool IsApplied(qreK.PropertyValue prop)
         {
             return prop != null
-                && Jrkg.lrkS.ycmc(Capabilities, prop.Name, prop.uF5J());
+                && Jrkg.lrkS.ycmc(Capabilities, prop.Name, prop.fF50());
         }
 
         public virtual GroupElement DefaultStyle
@@ -614,7 +614,7 @@ namespace Vrr4
             // the result false, since the check below only walks this element's props.
             if (FHt.jHD.Count(Props) != FHt.jHD.Count(style.Props))
                 return false;
-            return FHt.jHD.All<qreK.PropertyValue>(Props, prop => prop.in5m(style[prop.Name]));
+            return FHt.jHD.All<qreK.PropertyValue>(Props, prop => prop.IsSameAs(style[prop.Name]));
         }
 
         /// Determines whether the overridden props of this GDE match those of another.
@@ -624,7 +624,7 @@ namespace Vrr4
             // sets hold the same names and values.
             if (FHt.jHD.Count(OverriddenProps) != FHt.jHD.Count(other.OverriddenProps))
                 return false;
-            return FHt.jHD.All<qreK.PropertyValue>(OverriddenProps, prop => prop.in5m(other[prop.Name]));
+            return FHt.jHD.All<qreK.PropertyValue>(OverriddenProps, prop => prop.IsSameAs(other[prop.Name]));
         }
 
         public static IEnumerable<qreK.PropertyValue> ExpandImageAlignment(IEnumerable<qreK.PropertyValue> props)
@@ -643,8 +643,8 @@ namespace Vrr4
                 // combined alignment.
                 FHt.jHD.h2eS<qreK.PropertyValue>(result, new qreK.PropertyValue[]
                 {
-                    new Trex.GreV<LayoutAlignment>(alignment.Value.AcmJ, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
-                    new Trex.GreV<LayoutAlignment>(alignment.Value.ocm4, PName.IMAGE_VERTICAL_ALIGNMENT, true)
+                    new Trex.GreV<LayoutAlignment>(alignment.Value.Horizontal, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
+                    new Trex.GreV<LayoutAlignment>(alignment.Value.Vertical, PName.IMAGE_VERTICAL_ALIGNMENT, true)
                 });
             }
 

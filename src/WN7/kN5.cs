@@ -139,22 +139,22 @@ namespace WN7 {
         return;
       prxs bounds = this.topLeftCorner.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.topLeftCorner.FYmW();
+        this.topLeftCorner.ManualDrag();
         return;
       }
       bounds = this.topRightCorner.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.topRightCorner.FYmW();
+        this.topRightCorner.ManualDrag();
         return;
       }
       bounds = this.bottomLeftCorner.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.bottomLeftCorner.FYmW();
+        this.bottomLeftCorner.ManualDrag();
         return;
       }
       bounds = this.bottomRightCorner.xYLk();
       if (bounds.Contains(e.xqFg()))
-        this.bottomRightCorner.FYmW();
+        this.bottomRightCorner.ManualDrag();
     }
 
     public override void sFr9(PropertyValue state) {

@@ -30,7 +30,6 @@ using hxuX;
 using GxQJ;
 using Gx7D;
 using Jx7p;
-using G0r;
 using P0y;
 
 namespace X4N
@@ -186,7 +185,7 @@ namespace X4N
 
                 // Columns are label, preview and page stack; the column definitions make the
                 // middle column the differently sized one.
-                grid.Astz(row++, GridTrackSize.Fit, W0I.YstV, new JnP[] { label, item, stack });
+                grid.Astz(row++, GridTrackSize.Fit, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, new JnP[] { label, item, stack });
             }
 
             var summary = new Ofq();

@@ -162,5 +162,20 @@ namespace Xxsz
             }
             return result;
         }
+
+        /// <summary>
+        /// The saturation a page style draws with (build A's oOP2.ColorSaturation): a full 1.0, or
+        /// 0.0 when the style overrides its colour style with anything but Normal. No values in
+        /// between are produced; no style gives 1.0.
+        /// </summary>
+        public static double ColorSaturation(object style)
+        {
+            if (style == null)
+            {
+                return 1.0;
+            }
+            Cxdq<Quaratia.Platform.Drawing.ColorStyle> colorStyle = (Cxdq<Quaratia.Platform.Drawing.ColorStyle>)((lxxt.cxx2<Rxx1.cxx5>)style)[PName.COLOR_STYLE];
+            return Jxxn.nxxf.Overridden(colorStyle) && (int)colorStyle.Value != 0 ? 0.0 : 1.0;
+        }
     }
 }

@@ -995,6 +995,12 @@ namespace a3j
             ReadSettingsFile(directory, FxDB.bJku(253594), false);
         }
 
+        /// <summary>
+        /// The obfuscator's instance slot that uygi checks (not the program's logic); nothing sets
+        /// it, so uygi is always true.
+        /// </summary>
+        private static object Uygt;
+
         internal static bool uygi()
         {
             return Uygt == null;

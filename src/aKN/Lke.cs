@@ -1440,7 +1440,7 @@ namespace AkN
         {
             if (widgetTextBox != null && widgetTextBox.Visible)
             {
-                widgetTextBox.FYmW();
+                widgetTextBox.ManualDrag();
             }
         }
 

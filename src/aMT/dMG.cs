@@ -697,7 +697,7 @@ namespace aMT
 						// account then reports no sign-in. From then on only window activation can
 						// poll again.
 						this.StopPollTimer();
-						this.account.evKP(ssoResponse.userEmail, sUu.uUq.oTsO(wxDc.FxDB.bJku(133312)), ssoResponse.authToken, new Guid?(ssoResponse.userId), new bool?(true), "", null, null);
+						this.account.evKP(ssoResponse.userEmail, global::MelsaVan.Crypto.StringEncryption.Encrypt(wxDc.FxDB.bJku(133312)), ssoResponse.authToken, new Guid?(ssoResponse.userId), new bool?(true), "", null, null);
 						// If the account still reports signed out after evKP, waitingForSignIn
 						// stays true and the dialog keeps waiting.
 						if (!this.account.HvQv())

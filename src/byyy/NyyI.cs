@@ -182,6 +182,18 @@ namespace byyy
 			get { return ELQe.ULf1(304724); }
 		}
 
+		/// <summary>
+		/// A node keeps no stored data of its own: its place in the tree is rebuilt by the objects
+		/// that own the tree (build B's twin s9X.g9f writes and reads nothing here either).
+		/// </summary>
+		public override void TLCO()
+		{
+		}
+
+		public override void sLCA()
+		{
+		}
+
 		void CollectNodes(IList nodes)
 		{
 			nodes.Add(this);

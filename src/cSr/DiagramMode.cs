@@ -15,7 +15,7 @@ namespace cSr
 	/// </summary>
 	public abstract class DiagramMode
 	{
-		private readonly HotZoneCollection _zones;
+		private readonly hSt.ZoneCollection _zones;
 		private bool _canUndo;
 		private IDiagramEditor _editor;
 		/// <summary>
@@ -25,29 +25,29 @@ namespace cSr
 		internal Edit edit;
 		protected DiagramMode(IDiagramEditor editor, bool canUndo = true)
 		{
-			_zones = new HotZoneCollection();
+			_zones = new hSt.ZoneCollection();
 			CanUndo = canUndo;
 			Editor = editor;
 		}
-		public IEnumerable<HotZone> HotZones
+		public IEnumerable<Zone> HotZones
 		{
 			get
 			{
 				return _zones;
 			}
 		}
-		internal void AddHotZones(params HotZone[] zones)
+		internal void AddHotZones(params Zone[] zones)
 		{
-			ExtensionMethods.ForEach(zones, new Action<HotZone>(AddHotZone));
+			ExtensionMethods.ForEach(zones, new Action<Zone>(AddHotZone));
 		}
-		internal void AddHotZone(HotZone zone)
+		internal void AddHotZone(Zone zone)
 		{
 			_zones.Add(zone);
 			// Every zone is routed to HandleMouseOperation on activation; RemoveHotZone detaches
 			// the same handler so a removed zone stops driving this mode.
 			zone.AddActivatedHandler(new EventHandler(HandleMouseOperation));
 		}
-		internal void RemoveHotZone(HotZone zone)
+		internal void RemoveHotZone(Zone zone)
 		{
 			_zones.Remove(zone);
 			zone.RemoveActivatedHandler(new EventHandler(HandleMouseOperation));
@@ -284,7 +284,7 @@ namespace cSr
 			{
 				return;
 			}
-			HotZone zone = (HotZone)sender;
+			Zone zone = (Zone)sender;
 			// Drawing and inline-text zones commit any open inline edit before the guide handling
 			// below.
 			if (zone is DrawingHotZone || zone is InlineTextEditor.TextZone || zone is InlineTextEditor.CaretZone)

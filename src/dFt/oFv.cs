@@ -7,7 +7,7 @@ using CmB;
 using Hwj;
 using qoX;
 using Ww8;
-using vm4;
+using cmL = global::Quaratia.Platform.ObjectPersistence;
 using PVM;
 using GVD;
 using AppRuntime;

@@ -938,7 +938,7 @@ namespace dS4
 
             public BorderHandle(SSL owner) : base(owner)
             {
-                IyPo(2);
+                SetOrder(2);
             }
 
             public override bool gCU1()
@@ -1047,7 +1047,7 @@ namespace dS4
                 // starts from a position that touches no cell.
                 pressPoint = new global::Geometry.Vector2D(-10.0, -10.0);
                 Oyp9 = owner;
-                IyPo(1);
+                SetOrder(1);
                 bCUY(CellSelectCursor);
                 aCS7(MovementFreedom.All);
             }
@@ -1088,7 +1088,7 @@ namespace dS4
         {
             public MoveHandle(SSL owner) : base(owner)
             {
-                IyPo(8);
+                SetOrder(8);
                 aCS7(MovementFreedom.All);
                 AyPb(true);
                 Visible = false;

@@ -136,7 +136,7 @@ namespace eI6b
 		{
 			ajm batch = new ajm();
 			batch.hwk = this;
-			if (base.IsContained)
+			if (this.IsContained)
 			{
 				return this.iLRZ().zI6B();
 			}
@@ -144,7 +144,7 @@ namespace eI6b
 			{
 				return null;
 			}
-			// While this set is non-null, OnPropertiesChanged records names here instead of
+			// While this set is non-null, GI6Y records names here instead of
 			// notifying.
 			this.pendingChangedProperties = new PVPe<Quaratia.Constants.PName>();
 			// Starts out false and turns true only if a change arrives during the batch, so an
@@ -156,7 +156,7 @@ namespace eI6b
 			return new dVSP(new dVau(batch.hwl), null);
 		}
 
-		private void OnPropertiesChanged(C18p.L18J<Quaratia.Constants.PName> changedProperties, bool notify = true)
+		private void GI6Y(C18p.L18J<Quaratia.Constants.PName> changedProperties, bool notify = true)
 		{
 			// A change made during a batch is collected and applied when the batch ends. Notifying
 			// now would raise events once per property instead of once per batch.
@@ -240,7 +240,7 @@ namespace eI6b
 		/// </summary>
 		public virtual void nLC5(N15m<object> change, bool styleChanged = false)
 		{
-			if (base.IsContained)
+			if (this.IsContained)
 			{
 				this.iLRZ().nLC5(change, false);
 				return;
@@ -338,7 +338,7 @@ namespace eI6b
 		{
 			set
 			{
-				if (base.IsContained)
+				if (this.IsContained)
 				{
 					this.iLRZ().LinksVisible = value;
 					return;
@@ -358,7 +358,7 @@ namespace eI6b
 		{
 			DLvO.MTTr();
 			this.iIpT = new LyrG(this);
-			base.IsContained = isContained;
+			this.IsContained = isContained;
 			this.OIPX(label);
 			this.cL6O();
 			this.SelectedStyleGroup = "";
@@ -381,7 +381,7 @@ namespace eI6b
 			if (this.QL6A() != null)
 			{
 				this.QL6A().Dispose();
-				this.disposableResource = null;
+				this.jIpE = null;
 			}
 			base.Dispose();
 		}
@@ -608,27 +608,27 @@ namespace eI6b
 
 		internal Kyfz QIpB;
 
-		private Layer layer;
+		private Layer cIpg;
 
-		private IDiagramObjectContainer container;
+		private IDiagramObjectContainer SIpN;
 
 		private SimpleWeakEvent eventHandlers5;
 
-		private string stringValue;
+		private string tIpV;
 
-		private bool flagValue3;
+		private bool QIpL;
 
 		private bool flagValue4;
 
-		private readonly kVS9<QAge> observableItem = new kVS9<QAge>(null, true);
+		private readonly kVS9<QAge> eIp1 = new kVS9<QAge>(null, true);
 
-		private zO8b entryA;
+		private zO8b AIpU;
 
-		private eOn7 referenceObject;
+		private eOn7 fIpO;
 
 		internal readonly Dictionary<Guid, zO8b> xIpA = new Dictionary<Guid, zO8b>();
 
-		private Guid referenceId = eOn7.bOeu;
+		private Guid QIpM = eOn7.bOeu;
 
 		private bool flagValue5;
 
@@ -640,32 +640,15 @@ namespace eI6b
 
 		private zO8b entryC;
 
-		private static readonly Quaratia.Constants.IxEventType[] mouseEventTypes = new Quaratia.Constants.IxEventType[]
-		{
-			Quaratia.Constants.IxEventType.MouseDown,
-			Quaratia.Constants.IxEventType.MouseMove,
-			Quaratia.Constants.IxEventType.MouseUp,
-			Quaratia.Constants.IxEventType.KeyUp,
-			Quaratia.Constants.IxEventType.MouseDoubleClicked,
-			Quaratia.Constants.IxEventType.MouseEnter,
-			Quaratia.Constants.IxEventType.MouseLeave
-		};
+		protected static readonly Quaratia.Constants.IxEventType[] kIpY;
 
-		private static readonly Quaratia.Constants.IxEventType[] itemMouseEventTypes = new Quaratia.Constants.IxEventType[]
-		{
-			Quaratia.Constants.IxEventType.ItemMouseDown,
-			Quaratia.Constants.IxEventType.ItemMouseMove,
-			Quaratia.Constants.IxEventType.ItemMouseUp,
-			Quaratia.Constants.IxEventType.ItemMouseDoubleClicked,
-			Quaratia.Constants.IxEventType.ItemMouseEnter,
-			Quaratia.Constants.IxEventType.ItemMouseLeave
-		};
+		protected static readonly Quaratia.Constants.IxEventType[] PIp3;
 
-		private readonly PVPe<Quaratia.Constants.IxEventType> eventTypes = new PVPe<Quaratia.Constants.IxEventType>();
+		private readonly PVPe<Quaratia.Constants.IxEventType> tIpG = new PVPe<Quaratia.Constants.IxEventType>();
 
-		private bool flagValue2;
+		private bool EIpy;
 
-		private TycJ.pyc8 disposableResource;
+		private TycJ.pyc8 jIpE;
 
 		private SimpleWeakEvent eventHandlers6;
 
@@ -675,27 +658,27 @@ namespace eI6b
 
 		private AygU submitButton;
 
-		private SimpleWeakEvent eventHandlers1;
+		private SimpleWeakEvent xIpc;
 
-		private readonly Dictionary<Guid, pA5n> rectsById = new Dictionary<Guid, pA5n>();
+		private readonly Dictionary<Guid, pA5n> gI26 = new Dictionary<Guid, pA5n>();
 
 		private pA5n pendingInvalidRect;
 
-		private readonly Dictionary<FI6j.X1nk, pA5n> rectsByKey = new Dictionary<FI6j.X1nk, pA5n>();
+		private readonly Dictionary<FI6j.X1nk, pA5n> xI25 = new Dictionary<FI6j.X1nk, pA5n>();
 
-		private readonly Dictionary<FI6j.X1nk, List<NA5v.GA5f>> rectListsByKey = new Dictionary<FI6j.X1nk, List<NA5v.GA5f>>();
+		private readonly Dictionary<FI6j.X1nk, List<NA5v.GA5f>> VI24 = new Dictionary<FI6j.X1nk, List<NA5v.GA5f>>();
 
-		private static readonly fABu textProperty = EAXI.BAXg<string>("");
+		public static readonly fABu EI2J;
 
-		public static readonly Size2D TI28 = Size2D.Zero;
+		public static readonly Size2D TI28;
 
-		public static readonly ColorBrush sI22 = FAB2.hABd<double>("Y", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush sI22;
 
-		public static readonly ColorBrush yI2p = FAB2.hABd<double>("X", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush yI2p;
 
-		public static readonly ColorBrush LI2z = FAB2.hABd<double>("Width", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush LI2z;
 
-		public static readonly ColorBrush QIpx = FAB2.hABd<double>("Height", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush QIpx;
 
 		private readonly kVS9<bool> stateFlag1 = new kVS9<bool>(false, false);
 
@@ -705,21 +688,21 @@ namespace eI6b
 
 		private readonly kVS9<bool> stateFlag4 = new kVS9<bool>(true, true);
 
-		private bool? nullableFlag;
+		protected bool? pI2S;
 
-		private bool flagValue1;
+		private bool oIpI;
 
 		private readonly kVS9<bool> stateFlag5 = new kVS9<bool>(true, true);
 
 		private readonly kVS9<dAPE> observablePoint = new kVS9<dAPE>(dAPE.Zero, true);
 
-		private SimpleWeakEvent eventHandlers2;
+		private SimpleWeakEvent EIpw;
 
 		private SimpleWeakEvent connectorPointsChangedHandlers;
 
 		protected static bool SIpr = !ANAu.RpwC<string>(ANAu.d7lT(), "AnnotationMode");
 
-		private SimpleWeakEvent eventHandlers3;
+		private SimpleWeakEvent resizedHandlers;
 
 		private SimpleWeakEvent rotationChangedHandlers;
 

@@ -65,9 +65,9 @@ namespace errH
 		/// Properties listed in the defaults table resolve here first; any other property falls
 		/// through to the base class.
 		/// </summary>
-		protected override object tF5u(prop a)
+		protected override object GetDefaultValue(prop a)
 		{
-			return defaults.ContainsKey(a) ? defaults[a] : base.tF5u(a);
+			return defaults.ContainsKey(a) ? defaults[a] : base.GetDefaultValue(a);
 		}
 
 		public zrrU(rz2 a, String b, bool c = false) : base(a, b, c) { }
@@ -83,7 +83,7 @@ namespace errH
 
 		public override string TypeName { get { return Gbk.qESJ(301042); } }
 
-		public override void iFvk()
+		public override void InitializeDefaults()
 		{
 			//Remove MasterCompatibility when serializing styles. No sense on having it on them.
 			this.Capabilities &= ~Capabilities.MasterCompatibility;//IsMasterCompatible := False
@@ -94,13 +94,13 @@ namespace errH
 			// Each property in sn1R is written out with its resolved value, so inherited defaults
 			// are saved too, not only values set on this style.
 			foreach (var name in sn1R)
-				Hnng(pVal.Create(name, this.tF5u(name), Gbk.qESJ(407824) + this.Name));
+				AddProp(pVal.Create(name, this.GetDefaultValue(name), Gbk.qESJ(407824) + this.Name));
 		}
 		
-		public override void RF5g()
+		public override void LocalDefaultStyleChanged()
 		{
 			var baseStyle = this.BaseStyle;
-			// The base style's name is kept for later, so RF5e can find the base again by name if
+			// The base style's name is kept for later, so AfterLoad can find the base again by name if
 			// its Id no longer resolves. If the base is gone, the last known name is kept.
 			this.baseStyleName = baseStyle != null ? baseStyle.Name : this.baseStyleName;
 		}
@@ -159,7 +159,7 @@ namespace errH
 			return ((GroupElement)a).BF6j((SHI.gH9)b);
 		}
 
-		public override void RF5e(HrrX.Brrf a)
+		public override void AfterLoad(HrrX.Brrf a)
 		{
 			var b = (Trex.GreV<Guid>)this[prop.BASE_STYLE];
 			if (b == null)

@@ -80,5 +80,62 @@ namespace ets
         {
             return GetServerfromHost((string)host, isOcWorkspaceUrl);
         }
+
+        /// <summary>The login at index 0, the Quaratia cloud login (DefaultLogin).</summary>
+        public static Hvl.kvr Tv2y()
+        {
+            return DefaultLogin;
+        }
+
+        /// <summary>Whether settings of an older version were found when the store was opened (HasStoredSettings).</summary>
+        public static bool mv2q()
+        {
+            return HasStoredSettings;
+        }
+
+        /// <summary>Whether this is the first run of the program on this machine (IsFirstRun).</summary>
+        public static bool fv2O()
+        {
+            return IsFirstRun;
+        }
+
+        /// <summary>
+        /// Whether the welcome screen is shown at start-up. The key is the name build A's settings
+        /// (yUsD.YUs7) store it under; build C's own key is a hidden string that no caller gives.
+        /// </summary>
+        private static bool ShowStartupDialog
+        {
+            set { Store[nameof(ShowStartupDialog)] = value.ToString(); }
+        }
+
+        /// <summary>Turns the welcome screen at start-up on or off (ShowStartupDialog).</summary>
+        public static void UvVF(bool show)
+        {
+            ShowStartupDialog = show;
+        }
+
+        /// <summary>
+        /// Runs once per session: with no first-run date stored, this run is the first one and now
+        /// is stored as its date. The key is the name build A's settings (yUsD.YUs7) use.
+        /// </summary>
+        private static void hvF5()
+        {
+            if (_firstRunDate.HasValue)
+            {
+                return;
+            }
+            long stored;
+            if (!long.TryParse(Store[nameof(FirstRunDate)], out stored))
+            {
+                stored = 0L;
+            }
+            _isFirstRun = stored == 0L;
+            if (_isFirstRun)
+            {
+                stored = DateTime.UtcNow.Ticks;
+                Store[nameof(FirstRunDate)] = stored.ToString();
+            }
+            _firstRunDate = stored;
+        }
     }
 }

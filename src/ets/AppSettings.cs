@@ -497,7 +497,7 @@ namespace ets
       // Workspace-management URLs are matched against a fixed host rather than their own scheme
       // and host.
       if (isOcWorkspaceUrl && IsOCWorkspaceManagementUrl(url.Host))
-        hostnameToUse = Ewx.Rws.Cs5s();
+        hostnameToUse = Ewx.Rws.ServerUrl;
       else
         hostnameToUse = url.HvQd() + wxDc.FxDB.bJku(50876) + url.Host;
       return Wgh.zgc.dTqq<Hvl.kvr>(Logins, x =>
@@ -575,7 +575,7 @@ namespace ets
       if (fields == null)
       {
         login = new Hvl.kvr(index, Quaratia.Platform.LoginType.Quaratia, Guid.NewGuid());
-        login.Host = Ewx.Rws.Ns5t();
+        login.Host = Ewx.Rws.ServerUrl;
         SaveLogin(login, index);
 
         return login;
@@ -748,6 +748,7 @@ namespace ets
 
     public static bool HasShownSingleKeyPref
     {
+      get { return Store[wxDc.FxDB.bJku(384620)] == null ? false : bool.Parse(Store[wxDc.FxDB.bJku(384620)]); }
       set { Store[wxDc.FxDB.bJku(384620)] = value.ToString(); }
     }
 

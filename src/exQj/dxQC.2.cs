@@ -33,5 +33,33 @@ namespace exQj
 
             return new RUk.lUN(() => gfx.kCyG(state), null);
         }
+
+        /// <summary>
+        /// The rectangle taken from world to page units through graphics. Only the top-left and
+        /// bottom-right corners are moved, so a rotation is not carried into the result (build A's
+        /// twin is eAZd.PAZt.WAZz).
+        /// </summary>
+        public static gxqi.Qxqy Cmr0(gxqi.Qxqy rect, object graphics)
+        {
+            var corners = new[] { rect.Location, new global::Geometry.Vector2D(rect.Right, rect.Bottom) };
+            ((Ix7j.jx7C)graphics).UCxu(Quaratia.Platform.Drawing.AxCoordinateSpace.Page, Quaratia.Platform.Drawing.AxCoordinateSpace.World, corners);
+            return corners[0].RectTo(corners[1]);
+        }
+
+        /// <summary>
+        /// The scope an element paints in: the drawing state is saved and painting is clipped to
+        /// the element's own area; Dispose pops the clip and puts the saved state back.
+        /// </summary>
+        public static IDisposable Bm6H(object graphics, GnV.JnP element)
+        {
+            var gfx = (Ix7j.jx7C)graphics;
+            var state = gfx.Save();
+            gfx.UCx7(element.asoC(), Quaratia.Platform.Drawing.CombineMode.Intersect);
+            return new RUk.lUN(() =>
+            {
+                gfx.mCxC();
+                gfx.kCyG(state);
+            }, null);
+        }
     }
 }

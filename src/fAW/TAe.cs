@@ -31,11 +31,11 @@ namespace fAW {
 			// along the main axis.
 			if (Vertical) {
 				Oshq(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-				this.indexProperty = G0r.W0I.YstV;
+				this.indexProperty = global::Quaratia.RP.Native.Grid.GridLayout.RowProperty;
 				this.lines = gshb;
 			} else {
 				nshJ(new System.Collections.Generic.List<global::MelsaVan.Models.Grid.GridTrackSize>{global::MelsaVan.Models.Grid.GridTrackSize.OneProportion });
-				this.indexProperty = G0r.W0I.Ast2;
+				this.indexProperty = global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty;
 				this.lines = Columns;
 			}
 

@@ -79,6 +79,31 @@ namespace fnN
 		}
 
 		/// <summary>
+		/// True when the point (in screen coordinates) lies in the screen bounds of one of the
+		/// hosted controls: the control's own rectangle, its size scaled by the host's factor and
+		/// its corner moved to the screen; for a sub-menu the bounds are moved up by their height.
+		/// Controls without a host never count. Build A's ROir.COix.dOi9.
+		/// </summary>
+		public static bool rsFD(this IEnumerable<GnV.JnP> controls, global::Geometry.Vector2D point, bool subMenu)
+		{
+			foreach (GnV.JnP control in controls)
+			{
+				gxqi.Qxqy bounds = control.ClientRectangle;
+				if (control.Host != null)
+				{
+					bounds.Size = bounds.Size * AppRuntime.AppHost.Services.QClr(control.Host);
+					global::Geometry.Vector2D location = control.PointToScreen(bounds.Location);
+					if (subMenu)
+						location = location - new global::Geometry.Vector2D(0.0, bounds.Height);
+					bounds.Location = location;
+					if (bounds.Contains(point))
+						return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// The control's drawing state. The flags combine, so a control can be Focused, Captured
 		/// and MouseOver at the same time.
 		/// </summary>

@@ -50,7 +50,7 @@ namespace gMW
             base.AyPb(false);
             this.designer = a;
             // Lower value than the 4096 the handles use.
-            base.IyPo(1280);
+            base.SetOrder(1280);
         }
 
         /// <summary>

@@ -316,7 +316,7 @@ namespace hEV
 			}
 			// The four writes happen inside one PnnI scope, so they are applied to the style as a
 			// group.
-			using (this.Style.PnnI())
+			using (this.Style.SuspendPropChanged())
 			{
 				this.Style[PName.FONT_NAME].SetValue(value.Family, value.rnWi, value.anW3, false);
 				this.Style[PName.FONT_WEIGHT].SetValue(value.Weight, value.cnPm(), value.rnPL(), true);
@@ -600,7 +600,7 @@ namespace hEV
 			}
 			else
 			{
-				text = NrKX.CrKf.WnWl;
+				text = NrKX.CrKf.DefaultFamily;
 			}
 			mwt.hY5I(text);
 			return mwt;

@@ -158,13 +158,13 @@ namespace hKA
 		}
 
 		/// <summary>
-		/// Visible zones in range, ordered by X of the zone's point, then by HyP7 to break ties.
+		/// Visible zones in range, ordered by X of the zone's point, then by GetOrder to break ties.
 		/// </summary>
 		protected IEnumerable<pM1.mM5.UWK> LykI(double minValue, double maxValue)
 		{
 			return from zone in mCS0()
 				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
-				orderby zone.GyPd().pWTJ().X, zone.HyP7()
+				orderby zone.GyPd().pWTJ().X, zone.GetOrder()
 				select zone;
 		}
 
@@ -175,7 +175,7 @@ namespace hKA
 		{
 			return from zone in mCS0()
 				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
-				orderby zone.GyPd().pWTJ().Y descending, zone.HyP7()
+				orderby zone.GyPd().pWTJ().Y descending, zone.GetOrder()
 				select zone;
 		}
 

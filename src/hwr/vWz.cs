@@ -223,7 +223,7 @@ namespace hwr
             {
                 // Presses the focused button. Fails if focusIndex is out of range, for example
                 // when the group is empty.
-                this[GY6F()].FYmW();
+                this[GY6F()].ManualDrag();
                 pE.CqFz(true);
             }
             else if (axKeys == AxKeys.Left)

@@ -191,7 +191,7 @@ namespace jPJ
             if (e.sqFb() == AxKeys.Enter)
             {
                 e.CqFz(true);
-                _printButton.FYmW();
+                _printButton.ManualDrag();
                 return;
             }
 

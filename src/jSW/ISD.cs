@@ -405,8 +405,8 @@ namespace jSW
             {
                 this.owner = owner;
                 this.orientation = orientation;
-                // Sets 4096 through IyPo when the line is created.
-                this.IyPo(4096);
+                // Sets 4096 through SetOrder when the line is created.
+                this.SetOrder(4096);
             }
 
             [System.Runtime.CompilerServices.SpecialName]

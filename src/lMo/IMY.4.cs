@@ -77,7 +77,7 @@ namespace lMo
 				selectionButton = button;
 				bCUY(bxT8.rxTa.OWCp());
 				Visible = false;
-				IyPo(65536);
+				SetOrder(65536);
 				Update();
 			}
 
@@ -108,7 +108,7 @@ namespace lMo
 				: base(null, owner)
 			{
 				AyPb(false);
-				IyPo(1280);
+				SetOrder(1280);
 				bCUY(OSi.xSy.fyxm());
 			}
 
@@ -260,7 +260,7 @@ namespace lMo
 			public PW1(oJ2 shape, IMY owner)
 				: base(shape, owner)
 			{
-				IyPo(1296);
+				SetOrder(1296);
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]

@@ -70,7 +70,7 @@ namespace lMo
 			    AyPb(true);
 			    aCS7(Quaratia.Platform.MovementFreedom.All);
 			    bCUY(OSi.xSy.tyxR());
-			    IyPo(256);
+			    SetOrder(256);
 			}
 
 			/// <summary>Gets the ellipse DrawingLibraryID.</summary>

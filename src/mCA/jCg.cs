@@ -24,7 +24,7 @@ namespace mCA {
             frrZ.JrrB b = new frrZ.JrrB("Segoe UI", false);
             b.FontSize = 9.75d;
             b.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
-            b.ListInfo = zalrevo.TextIndent.yn4j;
+            b.ListInfo = zalrevo.TextIndent.NoIndent;
             b.Capabilities = Quaratia.Platform.Controls.Capabilities.FontFamily | Quaratia.Platform.Controls.Capabilities.Bold | Quaratia.Platform.Controls.Capabilities.Italic | Quaratia.Platform.Controls.Capabilities.Underline | Quaratia.Platform.Controls.Capabilities.FontFill;
             b.FontName = B7o.O78.cq50().kqah();
             Iq0i = b;

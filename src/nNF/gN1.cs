@@ -140,22 +140,22 @@ namespace nNF {
         return;
       prxs bounds = this.topLine.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.topLine.FYmW();
+        this.topLine.ManualDrag();
         return;
       }
       bounds = this.bottomLine.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.bottomLine.FYmW();
+        this.bottomLine.ManualDrag();
         return;
       }
       bounds = this.leftLine.xYLk();
       if (bounds.Contains(e.xqFg())) {
-        this.leftLine.FYmW();
+        this.leftLine.ManualDrag();
         return;
       }
       bounds = this.rightLine.xYLk();
       if (bounds.Contains(e.xqFg()))
-        this.rightLine.FYmW();
+        this.rightLine.ManualDrag();
     }
 
     public override void PFvW(C7v e) {

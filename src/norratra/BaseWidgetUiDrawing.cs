@@ -1,24 +1,24 @@
 namespace norratra
 {
-    public abstract partial class BaseWidgetUiDrawing
+    public abstract partial class HtN
     {
         /// <summary>
         /// Fills the whole bounds with the background first, then draws a horizontal and a vertical
         /// line through the centre, shortened at each end by the inset.
         /// </summary>
-        public static void FillWithCenterLines(object graphics, gxqi.Qxqy bounds, nxAg.NxAU backgroundColor, nxAg.NxAU lineColor, double lineWidth, global::Quaratia.RectD inset)
+        public static void JveF(object graphics, gxqi.Qxqy bounds, nxAg.NxAU backgroundColor, nxAg.NxAU lineColor, double lineWidth, global::Quaratia.RectD inset)
         {
             var brush = new bxAi.MxAy(backgroundColor);
             ((Ix7j.jx7C)graphics).uCyb(brush, bounds);
             var pen = new global::Strokes.StrokePen(lineColor, lineWidth);
-            DrawCenterLines(graphics, bounds, pen, inset);
+            CveV(graphics, bounds, pen, inset);
         }
 
         /// <summary>
         /// Expects graphics to be an Ix7j.jx7C and pen a global::Strokes.StrokePen; other types throw an
         /// InvalidCastException.
         /// </summary>
-        public static void DrawCenterLines(object graphics, gxqi.Qxqy bounds, object pen, global::Quaratia.RectD inset)
+        public static void CveV(object graphics, gxqi.Qxqy bounds, object pen, global::Quaratia.RectD inset)
         {
             var device = (Ix7j.jx7C)graphics;
             var linePen = (global::Strokes.StrokePen)pen;
@@ -197,7 +197,7 @@ namespace norratra
         /// The glyph is a fixed-size box anchored at the top-left of bounds, not centred; its size
         /// comes only from the control size.
         /// </summary>
-        private static void DrawMenuGlyph(object graphics, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, double lineWidth, bool highlighted, bool selected, bool showPlus)
+        private static void ove5(object graphics, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, double lineWidth, bool highlighted, bool selected, bool showPlus)
         {
             global::Strokes.StrokePen pen;
             // Both flags use the same colour, so the non-short-circuit operator gives the same

@@ -9,7 +9,7 @@ namespace norratra {
   {
     public double DefaultLineThickness => 1.0;
 
-    public static (bool parsedSuccessfully, double value) TryParseZeroableValue(
+    public static (bool parsedSuccessfully, double value) IveJ(
       object input,
       double scale)
     {
@@ -22,7 +22,7 @@ namespace norratra {
         // rvnn[0] is the text for zero, and it is matched before the general parser, so it maps to
         // exactly 0.0 and round-trips with FormatZeroableValue.
         double appliedValue = (string) input != rvnn[0] ? pxAF.gxAJ.Bm5l(input, scale) : 0.0;
-        // Zero passes here because the lower bound is 0.0, while TryParseBoundedValue uses mvnU
+        // Zero passes here because the lower bound is 0.0, while yveR uses mvnU
         // instead; the upper bound CvnY is the same for both.
         if (!global::Shared.Numerics.NumberExtensions.IsBetween(appliedValue, 0.0, CvnY, true))
           return (parsedSuccessfully: false, value: -1.0);
@@ -45,7 +45,7 @@ namespace norratra {
 
     public static string FormatOptionalValue(yxda.Cxdq<double> value, double scale) => FormatZeroableValue(value, scale);
 
-    public static (bool parsedSuccessfully, double value) TryParseBoundedValue(
+    public static (bool parsedSuccessfully, double value) yveR(
       object input,
       double scale)
     {
@@ -64,14 +64,19 @@ namespace norratra {
       }
     }
 
-    public static string FormatBoundedValue(yxda.Cxdq<double> value, double scale)
+    /// <summary>
+    /// Writes a font size typed as text into target, checked by yveR; empty text leaves it as it was.
+    /// </summary>
+    public static bool OveO(yxda.Cxdq<double> target, object text, double scale) => HveB(target, text, scale, yveR);
+
+    public static string bvex(yxda.Cxdq<double> value, double scale)
     {
       if (!value.Indeterminate)
         return pxAF.gxAJ.Rm5I(value.Value, scale);
       return "";
     }
 
-    public static bool TrySetValue(yxda.Cxdq<double> target, object input)
+    public static bool mvea(yxda.Cxdq<double> target, object input)
     {
       // The cast throws InvalidCastException for non-string input; only FormatException is caught
       // below. Empty or null input counts as success and leaves the target as it was.
@@ -97,7 +102,7 @@ namespace norratra {
       return "";
     }
 
-    public static void DrawHorizontalGuide(
+    public static void fveg(
       object graphics,
       global::Geometry.Vector2D start,
       double endX,
@@ -107,7 +112,7 @@ namespace norratra {
       DrawGuide(graphics, start, new global::Geometry.Vector2D(endX, start.Y), highlighted, drawMarker);
     }
 
-    public static void DrawVerticalGuide(
+    public static void LveP(
       object graphics,
       global::Geometry.Vector2D start,
       double endY,
@@ -140,7 +145,7 @@ namespace norratra {
       ((Ix7j.jx7C) graphics).tCyd(pen, marker);
     }
 
-    public void DrawSeparator(
+    public void vve3(
       Ix7j.jx7C graphics,
       GnV.JnP control,
       nxAg.NxAU color,
@@ -220,7 +225,7 @@ namespace norratra {
       graphics.fCxL(text, font, avcn().PrimaryTextColor.Pm7S(), rect);
     }
 
-    public void DrawClippedText(
+    public void gveK(
       Ix7j.jx7C graphics,
       string text,
       pxAF.gxAJ font,
@@ -248,7 +253,7 @@ namespace norratra {
       graphics.kCyG(state);
     }
 
-    public static void DrawButtonGroup(
+    public static void zveG(
       object graphics,
       gxqi.Qxqy bounds,
       object segments,
@@ -261,13 +266,13 @@ namespace norratra {
       if (1 == count)
       {
         GnV.JnP single = (GnV.JnP) ((object[]) segments)[0];
-        DrawButtonFrame(graphics, bounds, single.RsoB(), single.os8R() & enabled, true, false);
+        qveI(graphics, bounds, single.RsoB(), single.os8R() & enabled, true, false);
         return;
       }
 
       // With two or more segments, the outer frame is drawn once unhighlighted, and each segment
       // then adds its own part.
-      DrawButtonFrame(graphics, bounds, false, enabled, true, false);
+      qveI(graphics, bounds, false, enabled, true, false);
       for (int index = 0; index < count; ++index)
       {
         GnV.JnP segment = (GnV.JnP) ((object[]) segments)[index];
@@ -281,7 +286,7 @@ namespace norratra {
         // segments draw a divider instead; a selected middle segment gets a full rectangle.
         if (!isMiddle & selected)
         {
-          DrawButtonFrame(graphics, segmentBounds, selected, segmentEnabled, true, false,
+          qveI(graphics, segmentBounds, selected, segmentEnabled, true, false,
             isFirst ? Quaratia.Platform.Position.Left : Quaratia.Platform.Position.Right);
         }
         else if (!isLast)
@@ -298,13 +303,13 @@ namespace norratra {
     private static global::Strokes.StrokePen GetBorderPen(bool highlighted, bool enabled)
     {
       nxAg.NxAU color = highlighted & enabled ? avcn().UCeT() : avcn().pCeB();
-      // Disabled colours stay at 0.2 alpha through Dim, whichever base colour was chosen.
+      // Disabled colours stay at 0.2 alpha through rveZ, whichever base colour was chosen.
       if (!enabled)
-        color = Dim(color);
+        color = rveZ(color);
       return color.lm7n(1.0);
     }
 
-    public static void DrawSplitButton(
+    public static void WveE(
       object graphics,
       gxqi.Qxqy bounds,
       bool mainHighlighted,
@@ -352,7 +357,7 @@ namespace norratra {
       ((Ix7j.jx7C) graphics).tCyd(GetBorderPen(mainHighlighted | dropDownHighlighted, enabled), border);
     }
 
-    public static void DrawButtonFrame(
+    public static void qveI(
       object graphics,
       gxqi.Qxqy bounds,
       bool highlighted,
@@ -373,7 +378,7 @@ namespace norratra {
         {
           nxAg.NxAU color = enabled
             ? fillColor.Value
-            : Dim(fillColor.Value);
+            : rveZ(fillColor.Value);
           ((Ix7j.jx7C) graphics).gCy3(color.Pm7S(), fxAb);
         }
         else if (enabled & highlighted)
@@ -385,12 +390,12 @@ namespace norratra {
       ((Ix7j.jx7C) graphics).tCyd(GetBorderPen(highlighted, enabled), fxAb);
     }
 
-    public static nxAg.NxAU Dim(nxAg.NxAU color) => color.WithAlpha(0.2);
-    public double ShortInterval => 1000.0;
-    public double LongInterval => 3000.0;
-    public global::Geometry.Vector2D DefaultOffset => new global::Geometry.Vector2D(0.0, 20.0);
+    public static nxAg.NxAU rveZ(nxAg.NxAU color) => color.WithAlpha(0.2);
+    public double rvN2() => 1000.0;
+    public double hvN5() => 3000.0;
+    public global::Geometry.Vector2D yvNc() => new global::Geometry.Vector2D(0.0, 20.0);
 
-    public void DrawControl(Ix7j.jx7C graphics, WvJ.yvk control)
+    public void vveQ(Ix7j.jx7C graphics, WvJ.yvk control)
     {
       gxqi.Qxqy bounds = control.tvZw();
       // Zero-sized controls are skipped before dispatch, so the drawing routines below never see

@@ -83,7 +83,7 @@ namespace norratra
         public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<global::Strokes.StrokePen, global::Strokes.StrokePen> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, global::Quaratia.SizeD? imageSize = default)
         {
             // Zero or negative arrowWidth renders the control as a split button.
-            Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.SegmentedControl : Quaratia.Platform.ControlType.SplitButton;
+            Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.ButtonGroup : Quaratia.Platform.ControlType.SplitButton;
             var model = new WvJ.yvk();
             model.pvl6(context);
             model.evlX(size);

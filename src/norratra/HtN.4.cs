@@ -143,7 +143,7 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Page:
                     // The page icon is drawn by ove5 with a pen width of 1.
-                    ove5(graphics, bounds, controlSize, 1.0, drawMouseOver, drawSelected);
+                    ove5(graphics, bounds, controlSize, 1.0, drawMouseOver, drawSelected, false);
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.VerticalLine: {
                         double penWidth = 2.0;
@@ -174,7 +174,7 @@ namespace norratra
                         // Each corner glyph sits in an 8x8 box. The box is shifted by 3 on the
                         // sides the glyph faces and by 2 on the other sides, so the four corners
                         // line up in mirror image.
-                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_top_left, new gxqi.Qxqy(3.0, 3.0, 8.0, 8.0), 1.0, p => brush);
+                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_top_left, new gxqi.Qxqy(3.0, 3.0, 8.0, 8.0), 1.0, p => brush, null);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomLeft: {
@@ -182,7 +182,7 @@ namespace norratra
                             graphics.tCym(avcn().HighlightColor.Pm7S(), bounds);
                         nxAg.NxAU cornerColor = !enabled ? avcn().FvEm().WithAlpha(100) : (!drawSelected ? avcn().FvEt() : avcn().QvET());
                         yxAb.GxAR brush = cornerColor.Pm7S();
-                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_bottom_left, new gxqi.Qxqy(3.0, 2.0, 8.0, 8.0), 1.0, p => brush);
+                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_bottom_left, new gxqi.Qxqy(3.0, 2.0, 8.0, 8.0), 1.0, p => brush, null);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight: {
@@ -190,7 +190,7 @@ namespace norratra
                             graphics.tCym(avcn().HighlightColor.Pm7S(), bounds);
                         nxAg.NxAU cornerColor = !enabled ? avcn().FvEm().WithAlpha(100) : (!drawSelected ? avcn().FvEt() : avcn().QvET());
                         yxAb.GxAR brush = cornerColor.Pm7S();
-                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_top_right, new gxqi.Qxqy(2.0, 3.0, 8.0, 8.0), 1.0, p => brush);
+                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_top_right, new gxqi.Qxqy(2.0, 3.0, 8.0, 8.0), 1.0, p => brush, null);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight: {
@@ -198,7 +198,7 @@ namespace norratra
                             graphics.tCym(avcn().HighlightColor.Pm7S(), bounds);
                         nxAg.NxAU cornerColor = !enabled ? avcn().FvEm().WithAlpha(100) : (!drawSelected ? avcn().FvEt() : avcn().QvET());
                         yxAb.GxAR brush = cornerColor.Pm7S();
-                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_bottom_right, new gxqi.Qxqy(2.0, 2.0, 8.0, 8.0), 1.0, p => brush);
+                        hve8(graphics, (PxAo.FxAY)uvO.Hv0.corner_bottom_right, new gxqi.Qxqy(2.0, 2.0, 8.0, 8.0), 1.0, p => brush, null);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ReverseCrow:
@@ -230,8 +230,8 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SlantedBar:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CurvedReverseCrow:
                     // Left-facing end styles are converted to an ArrowStyle through pvnX. A
-                    // drawType missing from that map depends on how GetKeyFromValue handles it.
-                    Pvec(graphics, pvnX.GetKeyFromValue(drawType), Quaratia.Platform.Direction.Left, bounds, drawMouseOver, drawSelected);
+                    // drawType missing from that map throws InvalidOperationException.
+                    Pvec(graphics, System.Linq.Enumerable.First(pvnX, pair => pair.Value == drawType).Key, Quaratia.Platform.Direction.Left, bounds, drawMouseOver, drawSelected);
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.NoArrow:
                     // NoArrow is drawn as the None style facing right.
@@ -319,7 +319,7 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SlantedBarRight:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CurvedReverseCrowRight:
                     // Right-facing end styles use their own map, VvnA, and are drawn facing right.
-                    Pvec(graphics, VvnA.GetKeyFromValue(drawType), Quaratia.Platform.Direction.Right, bounds, drawMouseOver, drawSelected);
+                    Pvec(graphics, System.Linq.Enumerable.First(VvnA, pair => pair.Value == drawType).Key, Quaratia.Platform.Direction.Right, bounds, drawMouseOver, drawSelected);
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRect: {
                         // This one colour is used for both the outline and the text.

@@ -1,19 +1,6 @@
 using System;
-using Quaratia.Platform.AxEx.Extensions;
-using Quaratia.Platform.AxEvents;
-using Quaratia.Platform.AxNativeUI;
-using Quaratia.Platform.Geometry;
-using Quaratia.Platform.ImageUtilities;
-using Quaratia.Platform.WindowsPlatform.Extensions;
-using Quaratia.Platform.WindowsPlatform.Wng.Extensions;
-using Quaratia.Platform.WindowsPlatform.Wng.Drawing;
-using Quaratia.Platform.Extensibility;
 using Quaratia.Platform.Drawing;
 using Quaratia.Platform;
-using Quaratia.Platform.WindowsPlatform.Threading;
-using Quaratia.Platform.WindowsPlatform;
-using GEO2D = Quaratia.Platform.WindowsPlatform.Geometry;
-using GEO3D = Quaratia.Platform.Geometry3D;
 namespace norratra
 {
     public abstract partial class HtN
@@ -40,15 +27,15 @@ namespace norratra
             // from the base shape.
             path.AddTriangle(new SxqS.SxqM(new gxqi.Qxqy(rounded.X - 6d, rounded.Y - 2d, 9d, 5d), angle + 180d), 0d, TurnDirection.None);
             if (!highlighted)
-                color = this.avcn().StrongContrastUiColor;
+                color = avcn().StrongContrastUiColor;
             else
-                color = this.avcn().fvEB();
+                color = avcn().fvEB();
             brush = color.Pm7S();
             yxAb.GxAR fill;
             // An inactive arrow is filled with a separate flat colour and the contrast or
             // highlight brush is ignored; only an active arrow uses the colour picked above.
             if (!active)
-                fill = new bxAi.MxAy(this.avcn().HCiA());
+                fill = new bxAi.MxAy(avcn().HCiA());
             else
                 fill = brush;
             graphics.gCy3(fill, path);
@@ -71,9 +58,9 @@ namespace norratra
             bxAi.MxAy selectedBrush, normalBrush;
             nxAg.NxAU textColor;
             if (selected | hovered)
-                textColor = this.avcn().ECie();
+                textColor = avcn().ECie();
             else
-                textColor = this.avcn().nCin();
+                textColor = avcn().nCin();
             format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
             {
                 Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter,
@@ -91,12 +78,12 @@ namespace norratra
             path.AddRoundedTop((nxqb.IPointQuad)(frame - new global::Quaratia.SizeD(1d, 1d)), 0d, 0d);
             if (selected)
             {
-                selectedBrush = new bxAi.MxAy(this.avcn().aCiY());
+                selectedBrush = new bxAi.MxAy(avcn().aCiY());
                 graphics.gCy3(selectedBrush, path);
             }
             else
             {
-                normalBrush = new bxAi.MxAy(this.avcn().sCii());
+                normalBrush = new bxAi.MxAy(avcn().sCii());
                 graphics.gCy3(normalBrush, path);
             }
             // Nudges the text 3 right and 1 up after the frame is built, so the frame above keeps
@@ -109,9 +96,9 @@ namespace norratra
             nxAg.NxAU color;
             global::Strokes.StrokePen pen;
             if (highlighted)
-                color = this.avcn().ECie();
+                color = avcn().ECie();
             else
-                color = this.avcn().nCin();
+                color = avcn().nCin();
             pen = new global::Strokes.StrokePen(color.Pm7S(), 1d);
             // The two diagonals are inset by 4 on every side, so a 16 by 16 box gives a cross 8
             // units across.
@@ -124,17 +111,17 @@ namespace norratra
         public void hvcC(Ix7j.jx7C graphics, gxqi.Qxqy bounds)
         {
             bxAi.MxAy brush;
-            using (brush = new bxAi.MxAy(this.avcn().PrimaryBackgroundColor))
+            using (brush = new bxAi.MxAy(avcn().PrimaryBackgroundColor))
                 graphics.tCym(brush, bounds);
             // This pen is created and released at once and never draws anything; only the fill
             // above affects the output.
-            new global::Strokes.StrokePen(this.avcn().PrimaryBorderColor).HmNl();
+            new global::Strokes.StrokePen(avcn().PrimaryBorderColor).HmNl();
         }
         public void Mvcb(Ix7j.jx7C graphics, gxqi.Qxqy bounds)
         {
             nxAg.NxAU color;
             yxAb.GxAR brush;
-            color = this.avcn().XCia();
+            color = avcn().XCia();
             using (brush = color.Pm7S())
                 graphics.tCym(brush, bounds);
         }
@@ -200,13 +187,13 @@ namespace norratra
             if (G2e.a2K.RviP(control.State))
             {
                 if (enabled)
-                    text.Color = this.avcn().rvG4();
+                    text.Color = avcn().rvG4();
                 else
-                    text.Color = this.avcn().zvGR();
+                    text.Color = avcn().zvGR();
             }
             else if (!enabled)
             {
-                text.Color = this.avcn().ovGu();
+                text.Color = avcn().ovGu();
             }
             layout = AppRuntime.AppHost.RichTextMeasureString(text, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
             // Trim fit ends cut text with an ellipsis; every other fit, None included, trims at
@@ -232,11 +219,11 @@ namespace norratra
                     return uvO.Hv0.team_checkedout;
                 case Quaratia.Platform.IconModifierType.Conflict:
                     return uvO.Hv0.team_conflict;
-                case Quaratia.Platform.IconModifierType.NewItem:
+                case Quaratia.Platform.IconModifierType.NewLocal:
                     return uvO.Hv0.team_new;
-                case Quaratia.Platform.IconModifierType.Unsafe:
+                case Quaratia.Platform.IconModifierType.UnsafeCheckOut:
                     return uvO.Hv0.team_unsafe;
-                case Quaratia.Platform.IconModifierType.External:
+                case Quaratia.Platform.IconModifierType.ExternalCheckedOut:
                     return uvO.Hv0.team_externalcheckedout;
                 default:
                     return null;
@@ -265,9 +252,9 @@ namespace norratra
             global::Strokes.StrokePen pen;
             rxAc.PathData path;
             if (highlighted)
-                pen = new global::Strokes.StrokePen(this.avcn().pvE2(), 2d);
+                pen = new global::Strokes.StrokePen(avcn().pvE2(), 2d);
             else
-                pen = new global::Strokes.StrokePen(this.avcn().StrongContrastUiColor, 2d);
+                pen = new global::Strokes.StrokePen(avcn().StrongContrastUiColor, 2d);
             path = new rxAc.PathData(2d, Quaratia.Platform.BoxModel.BorderBox);
             // The five points are offsets from two corners of bounds, so the shape keeps a fixed
             // size and does not scale with bounds.
@@ -328,12 +315,12 @@ namespace norratra
         public nxAg.NxAU svc5(bool mouseOver, bool disabled, bool selected, bool primary = true)
         {
             if (disabled)
-                return this.avcn().FvEm();
+                return avcn().FvEm();
             if (mouseOver | selected)
-                return this.avcn().QvET();
+                return avcn().QvET();
             if (primary)
-                return this.avcn().evEr();
-            return this.avcn().PanelUIColor;
+                return avcn().evEr();
+            return avcn().PanelUIColor;
         }
         public void rvce(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, global::Geometry.Vector2D offset, bool disabled = false, bool isCanvas = true)
         {
@@ -372,6 +359,48 @@ namespace norratra
             vectorIcon.tmej(new Func<yxAb.GxAR, yxAb.GxAR>(state.mfm));
             using (exQj.dxQC.km68(graphics, bounds.Location + offset, double.NaN, double.NaN))
                 vectorIcon.FmeY(graphics, icon.Size);
+        }
+    
+
+        // The state the icon colour transforms above capture: bfw and bfx colour the layer and
+        // add-state icons by hover alone, bfy and bfz the duplicate and trash icons through svc5.
+        sealed class bfw
+        {
+            public bool mouseOver;
+            internal global::Strokes.StrokePen mfg(global::Strokes.StrokePen p)
+            {
+                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().StrongContrastUiColor).lm7n(1d);
+            }
+        }
+        sealed class bfx
+        {
+            public bool mouseOver;
+            internal yxAb.GxAR mfh(yxAb.GxAR brush)
+            {
+                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().StrongContrastUiColor).Pm7S();
+            }
+        }
+        sealed class bfy
+        {
+            public HtN mfi;
+            public bool mouseOver;
+            public bool disabled;
+            public bool isCanvas;
+            internal yxAb.GxAR mfk(yxAb.GxAR brush)
+            {
+                return mfi.svc5(mouseOver, disabled, false, isCanvas).Pm7S();
+            }
+        }
+        sealed class bfz
+        {
+            public HtN mfl;
+            public bool mouseOver;
+            public bool disabled;
+            public bool isCanvas;
+            internal yxAb.GxAR mfm(yxAb.GxAR brush)
+            {
+                return mfl.svc5(mouseOver, disabled, false, isCanvas).Pm7S();
+            }
         }
     }
 }

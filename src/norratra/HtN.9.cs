@@ -1,35 +1,35 @@
 using System;
-using SizeD = global::Geometry.Size2D;
+using SizeD = global::Quaratia.SizeD;
 
 namespace norratra {
 public abstract partial class HtN {
 
-   public void Render (RenderContext rc, WidgetModel widget, bool mouseOver,
-      PointOffset offset, bool disabled = false, bool isCanvas = true)
+   public void TvcN (Ix7j.jx7C rc, gxqi.Qxqy widget, bool mouseOver,
+      global::Geometry.Vector2D offset, bool disabled = false, bool isCanvas = true)
    {
-      EditState state = EditorSession.edit_state;
-      var painter = state as ShapePainter;
+      ox7b.IImage state = uvO.Hv0.edit_state;
+      var painter = state as PxAo.FxAY;
 
-      // Only a ShapePainter edit state can draw; any other state, or null, leaves the widget
+      // Only a vector icon can draw; any other image, or null, leaves the widget
       // unpainted.
       if (painter == null)
          return;
 
       // The brush passed in is ignored; every fill becomes the colour chosen from hover, disabled
       // and canvas state, so the painter's own fill never shows.
-      painter.SetFillTransform(new Func<FillBrush, FillBrush>(brush => GetFillColor(mouseOver, disabled, false, isCanvas).ToBrush()));
+      painter.tmej(new Func<yxAb.GxAR, yxAb.GxAR>(brush => svc5(mouseOver, disabled, false, isCanvas).Pm7S()));
 
       // The scope places drawing at the widget location shifted by offset; NaN width and height
       // are passed so no size is fixed here, and the scope is undone on exit even if painting
       // throws.
-      using (RenderScope.Push(rc, widget.Location + offset, double.NaN, double.NaN)) {
-         painter.Paint(rc, new SizeD?(state.Size));
+      using (exQj.dxQC.km68(rc, widget.Location + offset, double.NaN, double.NaN)) {
+         painter.FmeY(rc, new SizeD?(state.Size));
       }
    }
 
-   private static ColorMapping<ThemeColor, ThemeColor> ColorTransform
+   private static sPO.LPv<nxAg.NxAU, nxAg.NxAU> Gvn2()
    {
-      get { return CurrentTheme().GetColorTransform(); }
+      return avcn().ColorReplacements;
    }
 
    static HtN ()
@@ -90,8 +90,8 @@ public abstract partial class HtN {
       };
       // Both values go through DisplayScale at type load, so they follow the display scale current
       // at that moment.
-      mvnU = DisplayScale.Scale(1.0);
-      CvnY = DisplayScale.Scale(1638.0);
+      mvnU = global::Shared.Numerics.NumberExtensions.PixelsToPoints(1.0);
+      CvnY = global::Shared.Numerics.NumberExtensions.PixelsToPoints(1638.0);
       ovn6 = new SizeD(12.0, 12.0);
       cvnr = new SizeD(13.0, 13.0);
       Vvnp = 28.0;

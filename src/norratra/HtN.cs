@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
-using Cv2;
 using UxuM = global::Quaratia.SizeD;
 using nxAg;
 using PtI;
 using pxAF;
 using rVz;
-using ttP;
-using xvN;
 using yxda;
 
 namespace norratra
@@ -27,9 +24,9 @@ namespace norratra
 
         public static readonly double CvnY;
 
-        public static readonly GeometryType ovn6;
+        public static readonly UxuM ovn6;
 
-        public static readonly GeometryType cvnr;
+        public static readonly UxuM cvnr;
 
         public static readonly double Vvnp;
 
@@ -37,41 +34,41 @@ namespace norratra
 
         public static Dictionary<ArrowStyle, CustomDrawType> VvnA;
 
-        private IAppNotifications Wvnj;
+        private global::Themes.ColorTheme Wvnj;
 
-        public readonly IAppNotifications vvnL = new AppNotifications();
+        public readonly global::Themes.ColorTheme vvnL = new AppNotifications();
 
         public readonly FrameworkHost hvnz = new FrameworkHost();
 
-        private readonly WeakHandler mvUw = new WeakHandler();
+        private readonly qVm mvUw = new qVm();
 
         private UiColorMode? MvUt;
 
-        private IFontInfo XvUh;
+        private gxAJ XvUh;
 
-        private IFontInfo OvUM;
+        private gxAJ OvUM;
 
-        private IFontInfo DvUy;
+        private gxAJ DvUy;
 
-        private IFontInfo OvUT;
+        private gxAJ OvUT;
 
-        private IFontInfo FvU0;
+        private gxAJ FvU0;
 
-        private IFontInfo ovUv;
+        private gxAJ ovUv;
 
-        private IFontInfo UvUs;
+        private gxAJ UvUs;
 
-        private IFontInfo AvUm;
+        private gxAJ AvUm;
 
-        private IFontInfo GvUW;
+        private gxAJ GvUW;
 
-        public static GeometryType rvUB;
+        public static UxuM rvUB;
 
-        public static readonly GeometryType PvUJ;
+        public static readonly UxuM PvUJ;
 
-        private ThemeManager nvUu;
+        private NxAU nvUu;
 
-        private ThemeManager xvUq;
+        private NxAU xvUq;
 
         public readonly List<string> XvU4 = new List<string> { "Rev", "Revert" };
 
@@ -146,8 +143,8 @@ namespace norratra
         /// </summary>
         protected HtN(IFontParser fontParser)
         {
-            nvUu = ThemeManager.smFS();
-            xvUq = ThemeManager.BmFU();
+            nvUu = NxAU.smFS();
+            xvUq = NxAU.BmFU();
             Fves(fontParser);
             // These maps are static but rebuilt by every constructor, so the most recently built
             // instance decides their contents. The first map gives the default drawing shape for
@@ -161,7 +158,7 @@ namespace norratra
         /// Lazily picks the notification target for the current color mode. Dark mode uses hvnz,
         /// and other modes use vvnL. The choice is cached until mvev clears it.
         /// </summary>
-        public static IAppNotifications avcn()
+        public static global::Themes.ColorTheme avcn()
         {
             if (Current.Wvnj == null)
             {
@@ -172,7 +169,7 @@ namespace norratra
 
         public void Svn5(EventHandler handler)
         {
-            // Handlers are held through WeakHandler, and Uvne removes them again.
+            // Handlers are held through qVm, and Uvne removes them again.
             mvUw.Add(handler, true);
         }
 
@@ -282,92 +279,92 @@ namespace norratra
             return 7.5;
         }
 
-        public IFontInfo SvNm()
+        public gxAJ SvNm()
         {
             return XvUh;
         }
 
-        private void avNW(IFontInfo font)
+        private void avNW(gxAJ font)
         {
             XvUh = font;
         }
 
-        public IFontInfo OvNJ()
+        public gxAJ OvNJ()
         {
             return OvUM;
         }
 
-        private void UvNu(IFontInfo font)
+        private void UvNu(gxAJ font)
         {
             OvUM = font;
         }
 
-        public IFontInfo PvN4()
+        public gxAJ PvN4()
         {
             return DvUy;
         }
 
-        private void rvNO(IFontInfo font)
+        private void rvNO(gxAJ font)
         {
             DvUy = font;
         }
 
-        public IFontInfo BvNx()
+        public gxAJ BvNx()
         {
             return OvUT;
         }
 
-        private void DvNa(IFontInfo font)
+        private void DvNa(gxAJ font)
         {
             OvUT = font;
         }
 
-        public IFontInfo AvNg()
+        public gxAJ AvNg()
         {
             return FvU0;
         }
 
-        private void hvNP(IFontInfo font)
+        private void hvNP(gxAJ font)
         {
             FvU0 = font;
         }
 
-        public IFontInfo yvN3()
+        public gxAJ yvN3()
         {
             return ovUv;
         }
 
-        private void CvN1(IFontInfo font)
+        private void CvN1(gxAJ font)
         {
             ovUv = font;
         }
 
-        public IFontInfo ovNQ()
+        public gxAJ ovNQ()
         {
             return UvUs;
         }
 
-        private void dvNG(IFontInfo font)
+        private void dvNG(gxAJ font)
         {
             UvUs = font;
         }
 
-        public IFontInfo cvNI()
+        public gxAJ cvNI()
         {
             return AvUm;
         }
 
-        private void jvNl(IFontInfo font)
+        private void jvNl(gxAJ font)
         {
             AvUm = font;
         }
 
-        public IFontInfo xvNC()
+        public gxAJ xvNC()
         {
             return GvUW;
         }
 
-        private void SvNb(IFontInfo font)
+        private void SvNb(gxAJ font)
         {
             GvUW = font;
         }
@@ -375,7 +372,7 @@ namespace norratra
         /// <summary>
         /// By default, derived classes get the font sized by WvNT. They may override this.
         /// </summary>
-        public virtual IFontInfo TClS()
+        public virtual gxAJ TClS()
         {
             return yvN3();
         }
@@ -432,8 +429,8 @@ namespace norratra
                 case ControlSize.Mini:
                 case ControlSize.Small:
                     return WvNT();
-                case ControlSize.Large:
-                case ControlSize.ExtraLarge:
+                case ControlSize.RegularLargeFont:
+                case ControlSize.RegularTallLargeFont:
                     return evNt();
                 default:
                     return lvNM();

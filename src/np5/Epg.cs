@@ -206,7 +206,7 @@ namespace np5
 			// veto the close.
 			if (dialog.Mode == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
 			{
-				((rQu.ILayoutNode)(object)dialog.Content).tCRa().X2o(closingArgs);
+				((rQu.ILayoutNode)(object)dialog.Content).GetProperties().X2o(closingArgs);
 			}
 			else
 			{

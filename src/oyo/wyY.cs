@@ -62,7 +62,7 @@ namespace oyo
             }
             {
                 this.targetTypeGroup = new x0G.g08();
-                fnN.xn3.TsF3<int>(this.targetTypeGroup, G0r.W0I.YstV, 1);
+                fnN.xn3.TsF3<int>(this.targetTypeGroup, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
                 this.targetTypeGroup.cvXz(new System.EventHandler<tvx.evs>(this.OnTargetTypeSelected));
             }
             {

@@ -207,7 +207,7 @@ namespace pMg
           movementFreedom=Quaratia.Platform.MovementFreedom.None;
         }
         aCS7(movementFreedom);
-        IyPo(16);
+        SetOrder(16);
       }
 
       [System.Runtime.CompilerServices.SpecialName]

@@ -35,7 +35,7 @@ using Quaratia.Platform;
 using iNq;
 using Quaratia.Client.DiagramEditing;
 using uEFx;
-using vm4;
+using cmL = global::Quaratia.Platform.ObjectPersistence;
 using hVv;
 using Xcf;
 using wxDc;

@@ -14,6 +14,7 @@ namespace pxsC
     {
         private Guid id;
         private gzw.qzn owner;
+        private Wzu.ezq storedData;
 
         /// <summary>A new object of owner with a fresh id.</summary>
         protected gxsT(gzw.qzn owner) : this(owner, Guid.NewGuid())
@@ -76,6 +77,25 @@ namespace pxsC
             return owner.uCEn();
         }
 
+        /// <summary>
+        /// The stored data the object is attached to while it is loaded or saved (build A's
+        /// RORG.qOR6), or null: CommitObjectData writes its values there and LoadObjectData reads
+        /// them back.
+        /// </summary>
+        public Wzu.ezq Lmsk()
+        {
+            return storedData;
+        }
+
+        /// <summary>
+        /// Attaches the object to its stored data, or detaches it with null (build A's RORG.OORn
+        /// and VORe); the loader and saver call it around LoadObjectData and CommitObjectData.
+        /// </summary>
+        public void AttachStoredData(Wzu.ezq data)
+        {
+            storedData = data;
+        }
+
         /// <summary>Reads the object's own data after it was loaded; objects without data of their own do nothing.</summary>
         public virtual void LoadObjectData()
         {
@@ -109,6 +129,8 @@ namespace pxsC
             gxsT copy = (gxsT)MemberwiseClone();
             copy.owner = newOwner;
             copy.id = Guid.NewGuid();
+            // The copy is not attached to the source's stored data.
+            copy.storedData = null;
             oldIdsToNewIds = new Dictionary<Guid, Guid> { { id, copy.id } };
             return copy;
         }

@@ -413,7 +413,7 @@ public partial class Dop
                     {
                         if (s != null)
                         {
-                            VJc.ProjectDocument loaded = (VJc.ProjectDocument)vm4.cmL.Load(KVB.pVo.jT39(s), 96, false);
+                            VJc.ProjectDocument loaded = (VJc.ProjectDocument)global::Quaratia.Platform.ObjectPersistence.Load(KVB.pVo.jT39(s), 96, false);
                             VV5.HVg resource = LvBK;
                             nvmF(loaded, resource.Path, ivWS());
                         }

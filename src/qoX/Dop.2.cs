@@ -529,7 +529,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			settings.fmMN();
 			using (global::System.IO.Stream stream = global::KVB.pVo.pT3d(g09R().Create(default(global::System.Guid), default(global::System.Guid), wxDc.FxDB.bJku(223856))))
 			{
-				global::vm4.cmL.Save(settings, stream);
+				global::Quaratia.Platform.ObjectPersistence.Save(settings, stream);
 			}
 		}
 		finally
@@ -564,7 +564,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			global::zzz.yzm settings;
 			using (var stream = global::KVB.pVo.jT39(rawStream))
 			{
-				settings = (global::zzz.yzm)global::vm4.cmL.Load(stream, 96d, false);
+				settings = (global::zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, 96d, false);
 			}
 			settings.smMX(this.Q09P());
 			global::zzz.yzm.nmML(settings, false);

@@ -346,7 +346,7 @@ namespace qoX
 
         private pxsC.gxsT I09M(Stream stream, gzw.qzn parent, bool flag, lzI.xz1 settings, gzw.qzn owner)
         {
-            zzz.yzm reader = (zzz.yzm)vm4.cmL.Load(stream, Q09P().Gm0l(), false);
+            zzz.yzm reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
             // The stream is closed as soon as loading ends; callers must not reuse it afterwards.
             stream.Close();
             if (reader == null)
@@ -431,7 +431,7 @@ namespace qoX
                     }
                     try
                     {
-                        reader = (zzz.yzm)vm4.cmL.Load(stream, Q09P().Gm0l(), false);
+                        reader = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(stream, Q09P().Gm0l(), false);
                     }
                     catch (TUb.EUR ex)
                     {
@@ -459,7 +459,7 @@ namespace qoX
         private static zzz.yzm z090(object source, bool flag, object target, Guid annotationId = default(Guid))
         {
             // Loading here uses a fixed value of 96.0 instead of the project value used elsewhere.
-            zzz.yzm obj = (zzz.yzm)vm4.cmL.Load(source, 96.0, false);
+            zzz.yzm obj = (zzz.yzm)global::Quaratia.Platform.ObjectPersistence.Load(source, 96.0, false);
             if (obj.Umy3() == wxDc.FxDB.bJku(292044))
             {
                 obj.fmMr();

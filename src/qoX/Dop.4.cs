@@ -146,7 +146,7 @@ namespace qoX
                         writer.nmyP(false);
                         writer.nmya(tempDoc);
                         writer.fmMN();
-                        vm4.cmL.Save(writer, stream);
+                        global::Quaratia.Platform.ObjectPersistence.Save(writer, stream);
                     }
                     finally
                     {

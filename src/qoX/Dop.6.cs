@@ -28,7 +28,7 @@ using qBP;
 using Qoi;
 using RUk;
 using VJc;
-using vm4;
+using cmL = global::Quaratia.Platform.ObjectPersistence;
 using VV5;
 using vzf;
 using wxDc;

@@ -303,8 +303,8 @@ namespace r7A
 
         protected void PositionAddButton()
         {
-            fnN.xn3.TsF3<int>(addButton, G0r.W0I.YstV, -1);
-            fnN.xn3.TsF3<int>(addButton, G0r.W0I.Ast2, -1);
+            fnN.xn3.TsF3<int>(addButton, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, -1);
+            fnN.xn3.TsF3<int>(addButton, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty, -1);
         }
 
         protected void RebuildSwatches()

@@ -122,7 +122,7 @@ namespace sQ7
 			{
 				value.Client = Client;
 				content = (JnP)value;
-				value.yCRc(Client.PCAU().Team.FvBh());
+				value.SetIsDirty(Client.PCAU().Team.FvBh());
 			}
 		}
 
@@ -130,14 +130,14 @@ namespace sQ7
 		{
 			banner.gyIM(s2V());
 			Ts74(true, false);
-			Content.ACRS();
+			Content.Initialize();
 			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.yCRc(!team.Y02P());
+			Content.SetIsDirty(!team.Y02P());
 		}
 
 		public Guid s2V()
 		{
-			return Content.BCRU();
+			return Content.GetId();
 		}
 
 		public Ppf.opO Client
@@ -165,7 +165,7 @@ namespace sQ7
 			_ = guid == Guid.Empty;
 			// Content starts read-only and becomes editable only when team mode is on and the
 			// item's status allows it.
-			Content.yCRc(false);
+			Content.SetIsDirty(false);
 			if (!Client.PCAU().Team.FvBh())
 			{
 				banner.Visible = false;
@@ -174,7 +174,7 @@ namespace sQ7
 			banner.Visible = true;
 			banner.gyIM(s2V());
 			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.yCRc(!team.Y02P());
+			Content.SetIsDirty(!team.Y02P());
 		}
 
 		private void OnTeamStatusChanged(object a, TeamPackageActionsEventArgs b)
@@ -189,7 +189,7 @@ namespace sQ7
 				banner.gyIM(s2V());
 				EBV team = Client.PCAU().Team.BvsA(s2V());
 				rQu.ILayoutNode view = Content;
-				view.yCRc(!(team.q02J() || team.H02y()));
+				view.SetIsDirty(!(team.q02J() || team.H02y()));
 			}
 			else
 			{
@@ -205,26 +205,26 @@ namespace sQ7
 		{
 			// The content action runs unless the editor's prompt is cancelled.
 			if (B28().uhja() != AxDialogResult.Cancel)
-				Content.bCR5();
+				Content.Invalidate();
 		}
 
 		private void OnBannerReload(object a, EventArgs b)
 		{
-			Content.ACRS();
+			Content.Initialize();
 		}
 
 		private void OnBannerGetChanges(object a, EventArgs b)
 		{
-			Content.ACRS();
+			Content.Initialize();
 			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.yCRc(!team.Y02P());
+			Content.SetIsDirty(!team.Y02P());
 		}
 
 		private void OnBannerCheckOut(object a, EventArgs b)
 		{
-			Content.ACRS();
+			Content.Initialize();
 			EBV team = Client.PCAU().Team.BvsA(s2V());
-			Content.yCRc(!team.Y02P());
+			Content.SetIsDirty(!team.Y02P());
 		}
 
 		public bool M2e()

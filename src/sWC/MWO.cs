@@ -981,7 +981,7 @@ namespace sWC
 					{
 						if (XYkp())
 						{
-							FYmW();
+							ManualDrag();
 							args.CqFz(true);
 						}
 						break;

@@ -180,14 +180,14 @@ namespace trea {
         }
 
         /// <summary>
-        /// Sets CnnV before calling Hnnj and Ynn7 with the same names; force is passed only to
-        /// Ynn7.
+        /// Sets CnnV before calling Hnnj and AddDefaultProps with the same names; force is passed only to
+        /// AddDefaultProps.
         /// </summary>
         protected static void gnJ5(GroupElement style, BGc.IGt<PName> names, bool force = false)
         {
             style.CnnV = true;
             style.Hnnj(names);
-            style.Ynn7(names, force);
+            style.AddDefaultProps(names, force);
         }
 
         /// <summary>

@@ -224,7 +224,7 @@ namespace uLn
 			findButtonsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			findButtonsPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			findButtonsPanel.Content = jni3;
-			fnN.xn3.TsF3(findButtonsPanel, G0r.W0I.YstV, 4);
+			fnN.xn3.TsF3(findButtonsPanel, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 4);
 			Eff.wfO wfO3 = new Eff.wfO();
 			wfO3.ksoA(100.0);
 			wfO3.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134910));
@@ -252,7 +252,7 @@ namespace uLn
 			replaceButtonsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			replaceButtonsPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			replaceButtonsPanel.Content = jni4;
-			fnN.xn3.TsF3(replaceButtonsPanel, G0r.W0I.YstV, 4);
+			fnN.xn3.TsF3(replaceButtonsPanel, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 4);
 			global::MelsaVan.Models.Grid.GridTrackSizeList h2 = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			h2.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[5]
 			{

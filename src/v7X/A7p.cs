@@ -598,7 +598,7 @@ namespace v7X
 			int insertIndex = 1;
 			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
-				int tabIndex = fnN.xn3.AsF1<int>(tab, G0r.W0I.Ast2);
+				int tabIndex = fnN.xn3.AsF1<int>(tab, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty);
 				if (order < Ptwn().Vtt9(tab.ID))
 				{
 					insertIndex = tabIndex;
@@ -726,7 +726,7 @@ namespace v7X
 				{
 					if (uCMs() is Tel)
 					{
-						Mtwm(other.Ptwn(), fnN.xn3.AsF1<int>(uCMs(), G0r.W0I.Ast2));
+						Mtwm(other.Ptwn(), fnN.xn3.AsF1<int>(uCMs(), global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty));
 					}
 					else
 					{
@@ -898,8 +898,8 @@ namespace v7X
 
 		private void MoveTab(i7i.ToolButton a, i7i.ToolButton b)
 		{
-			int targetIndex = fnN.xn3.AsF1<int>(a, G0r.W0I.Ast2);
-			int movedIndex = fnN.xn3.AsF1<int>(b, G0r.W0I.Ast2);
+			int targetIndex = fnN.xn3.AsF1<int>(a, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty);
+			int movedIndex = fnN.xn3.AsF1<int>(b, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty);
 			if (targetIndex == -1 || movedIndex == -1)
 			{
 				return;

@@ -27,8 +27,27 @@ namespace wORE
 
 				public abstract void sLCA();
 
+				/// <summary>
+				/// Writes the data that the base stored object keeps besides a subclass's own. The
+				/// base keeps none in the stored object (id and owner live in the package), so
+				/// this is the hook a package's TLCO ends in.
+				/// </summary>
+				protected virtual void CORW()
+				{
+				}
+
+				/// <summary>Reads back what CORW wrote; the counterpart a package's sLCA ends in.</summary>
+				protected virtual void sORX()
+				{
+				}
+
 				#endregion ##################################################################
 				#region Constructors
+
+				/// <summary>A new stored object of owner with a fresh id.</summary>
+				protected RORG(cOam.GOad owner) : this(owner, Guid.NewGuid())
+				{
+				}
 
 				protected RORG(cOam.GOad owner, Guid id)
 				{

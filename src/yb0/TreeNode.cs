@@ -183,7 +183,7 @@ namespace yb0
             }
 
             /// <summary>
-            /// FYmW is called on the icon only while the content is hidden.
+            /// ManualDrag is called on the icon only while the content is hidden.
             /// </summary>
             protected override void JFvA(P57.H55 args)
             {
@@ -192,7 +192,7 @@ namespace yb0
                 {
                     return;
                 }
-                bOLq.FYmW();
+                bOLq.ManualDrag();
             }
         }
 

@@ -53,7 +53,7 @@ namespace zCN
 			global::MelsaVan.Models.Grid.GridTrackSizeList navigationBar = new global::MelsaVan.Models.Grid.GridTrackSizeList();
 			navigationBar.nshJ(global::MelsaVan.Models.Grid.GridTrackSize.Fit);
 			navigationBar.Oshq(global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.Fit, global::MelsaVan.Models.Grid.GridTrackSize.OneProportion);
-			fnN.xn3.TsF3<int>(navigationBar, G0r.W0I.YstV, 2);
+			fnN.xn3.TsF3<int>(navigationBar, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 2);
 			backButton = new tfi(hVv.VV2.DT1g(wxDc.FxDB.bJku(93974)));
 			backButton.osDP(OnBackClicked);
 			utm checkBox = new utm("", ControlSize.Regular, true, false, false, true);
@@ -119,7 +119,7 @@ namespace zCN
 				pageLayout.cC2p(currentPage);
 			}
 			currentPage = importController.Phab();
-			fnN.xn3.TsF3<int>(currentPage, G0r.W0I.YstV, 1);
+			fnN.xn3.TsF3<int>(currentPage, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty, 1);
 			pageLayout.Es7T(currentPage, true);
 			backButton.Visible = importController.Jhg3();
 			optionCheckBox.Visible = false;

@@ -39,6 +39,15 @@ namespace zVPW
             }
         }
 
+        /// <summary>Adds each of the values; values the set already holds change nothing.</summary>
+        public void Add(IEnumerable<T> items)
+        {
+            foreach (T item in items)
+            {
+                Add(item);
+            }
+        }
+
         /// <summary>
         /// Puts the values in ascending order of the default comparer, so that enumeration and the
         /// indexer give them sorted.

@@ -712,7 +712,7 @@ namespace znZ
 
 		/// <summary>
 		/// Runs only for a visible events panel and a selection of at most one element. It calls
-		/// yY3a on the events panel, then FYmW on the add-event button.
+		/// yY3a on the events panel, then ManualDrag on the add-event button.
 		/// </summary>
 		public void SjAn()
 		{
@@ -726,7 +726,7 @@ namespace znZ
 				return;
 			}
 			this.yY3a(this.eventsPanel);
-			this.addEventButton.FYmW();
+			this.addEventButton.ManualDrag();
 		}
 
 		/// <summary>

@@ -132,8 +132,8 @@ namespace Editors.Positioning
             {
                 // When nothing is selected this returns (-1, -1) rather than a real column and
                 // row.
-                int column = selectedCell == null ? -1 : fnN.xn3.AsF1<int>(selectedCell, G0r.W0I.Ast2);
-                int row = selectedCell == null ? -1 : fnN.xn3.AsF1<int>(selectedCell, G0r.W0I.YstV);
+                int column = selectedCell == null ? -1 : fnN.xn3.AsF1<int>(selectedCell, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty);
+                int row = selectedCell == null ? -1 : fnN.xn3.AsF1<int>(selectedCell, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty);
                 return new ValueTuple<int, int>(column, row);
             }
             set
@@ -161,7 +161,7 @@ namespace Editors.Positioning
         {
             foreach (PositionCell candidate in Wgh.zgc.ATu5<PositionCell>(rs7e()))
             {
-                if (fnN.xn3.AsF1<int>(candidate, G0r.W0I.Ast2) == cell.Item1 && fnN.xn3.AsF1<int>(candidate, G0r.W0I.YstV) == cell.Item2)
+                if (fnN.xn3.AsF1<int>(candidate, global::Quaratia.RP.Native.Grid.GridLayout.ColumnProperty) == cell.Item1 && fnN.xn3.AsF1<int>(candidate, global::Quaratia.RP.Native.Grid.GridLayout.RowProperty) == cell.Item2)
                     return candidate;
             }
             return null;

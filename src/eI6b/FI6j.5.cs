@@ -4,14 +4,14 @@ using System.Diagnostics;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 
-namespace Quaratia.Platform.Controls
+namespace eI6b
 {
-	public abstract partial class WidgetControl : wORE.RORG, BIpd.yIpt, VIph.eIpm, YAA2.NAAJ
+	public abstract partial class FI6j : wORE.RORG, BIpd.yIpt, VIph.eIpm, YAA2.NAAJ
 	{
 		[DebuggerDisplay("Shadow:{_Shadow.ToLetter()}, Border:{_Border.ToLetter()}, Footnote:{_Footnote.ToLetter()}, Hidden:{_Hidden.ToLetter()}, Fixed:{_Fixed.ToLetter()}")]
-		internal struct DecorationKey
+		internal struct X1nk
 		{
-			public DecorationKey(bool shadow, bool border, bool footnote, bool hidden, bool fixedValue, string id, System.Guid masterGuid)
+			public X1nk(bool shadow, bool border, bool footnote, bool hidden, bool fixedValue, string id, System.Guid masterGuid)
 			{
 				_Shadow = shadow;
 				_Border = border;
@@ -31,7 +31,7 @@ namespace Quaratia.Platform.Controls
 			private System.Guid _MasterGuid;
 		}
 
-		static WidgetControl()
+		static FI6j()
 		{
 			TI28 = new global::Geometry.Size2D(14d, 14d);
 			var color = gUig.yUir.zUBD().vUNZ();
@@ -137,13 +137,13 @@ namespace Quaratia.Platform.Controls
 
 		public class k1nl : IDisposable
 		{
-			private readonly WidgetControl control;
+			private readonly FI6j control;
 
 			/// <summary>
 			/// While an instance is alive, sI2R holds the given value; the default leaves it at the
 			/// same value Dispose restores.
 			/// </summary>
-			public k1nl(WidgetControl owner, double value = -3.702276E+07)
+			public k1nl(FI6j owner, double value = -3.702276E+07)
 			{
 				control = owner;
 				control.sI2R = value;
