@@ -197,19 +197,19 @@ namespace ES6
       protected override void pCUc()
       {
         Qxqy rectangle = this.QyXT.GetPlusMinusRectangle();
-        this.VyPQ(rectangle.Translate(this.pyve()));
+        this.SetGeometry(rectangle.Translate(this.pyve()));
       }
 
-      public override rxTa kCU0()
+      public override rxTa GetStyle()
       {
         if (!this.Visible)
-          return base.kCU0();
+          return base.GetStyle();
         return rxTa.OWCp();
       }
 
-      public override void bCUY(rxTa color)
+      public override void SetStyle(rxTa color)
       {
-        base.bCUY(color);
+        base.SetStyle(color);
       }
 
       public override bool fCUi(AxMouseButtons buttons = AxMouseButtons.Left)

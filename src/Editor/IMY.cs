@@ -115,7 +115,7 @@ namespace Editor
 
                 public override void Render(ICanvas canvas)
                 {
-                    var thumb = GyPd();
+                    var thumb = GetBounds();
                     var pen = new Pen(nxAg.NxAU.ImHq(), 1d);
                     pen.jmNj(AxDashStyle.Dash);
 
@@ -164,7 +164,7 @@ namespace Editor
 
             public override void Render(ICanvas canvas)
             {
-                norratra.HtN.uvcs(canvas, GyPd().pWTJ());
+                norratra.HtN.uvcs(canvas, GetBounds().pWTJ());
             }
 
             protected override void pCUc()
@@ -176,7 +176,7 @@ namespace Editor
             /// The pin keeps a fixed size and stays anchored at its upper-left corner regardless of
             /// zoom.
             /// </summary>
-            protected override ScalingMode YCUX() => ScalingMode.FixedSize | ScalingMode.FixedUpperLeft;
+            protected override ScalingMode GetScalingMode() => ScalingMode.FixedSize | ScalingMode.FixedUpperLeft;
 
             public override bool SCUa()
             {
@@ -186,7 +186,7 @@ namespace Editor
                 return false;
             }
 
-            public override PointerType kCU0() => PointerType.Default;
+            public override PointerType GetStyle() => PointerType.Default;
         }
 
         private partial class yWU : tMk.YMN
@@ -244,7 +244,7 @@ namespace Editor
                 yy6W = location;
             }
 
-            public override PointerType kCU0() => MouseDown ? PointerType.aWbx() : PointerType.IWbO();
+            public override PointerType GetStyle() => MouseDown ? PointerType.aWbx() : PointerType.IWbO();
 
             public override bool xCUT(Vector clickLocation)
             {

@@ -10,7 +10,7 @@ namespace EditorHandles
             VxDz.txDm.oWct5B();
             this.target = target;
             // The handle is allowed to move freely in every direction.
-            aCS7(Quaratia.Platform.MovementFreedom.All);
+            SetMovementFreedom(Quaratia.Platform.MovementFreedom.All);
         }
 
         public override void eCUB(double x, double y, global::Geometry.Vector2D offset)

@@ -28,7 +28,7 @@ namespace FMi
         protected bool QyyK;
         private bool toggled;
 
-        public override int nCU7()
+        public override int GetPriority()
         {
             return 1;
         }
@@ -38,7 +38,7 @@ namespace FMi
             return false;
         }
 
-        protected override ScalingMode YCUX()
+        protected override ScalingMode GetScalingMode()
         {
             return ScalingMode.FixedCenter | ScalingMode.FixedSize;
         }
@@ -66,7 +66,7 @@ namespace FMi
         {
             xyy3 = b;
             AyPb(true);
-            aCS7(MovementFreedom.All);
+            SetMovementFreedom(MovementFreedom.All);
             SetOrder(4096);
             // Ayy1 is read once here; Center and cyyl rely on this same snapshot, so it must be
             // set before either runs.

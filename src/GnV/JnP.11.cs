@@ -437,6 +437,15 @@ namespace GnV
         }
 
         /// <summary>
+        /// Whether the element takes part as a focusable control; labels, links, item rows and
+        /// docked panels override it to false. Nothing in this build reads it yet.
+        /// </summary>
+        public virtual bool QCD6()
+        {
+            return true;
+        }
+
+        /// <summary>
         /// Records that the popup text editor is open over one of the children.
         /// </summary>
         private void ws8N(bool value)

@@ -660,5 +660,15 @@ namespace H6X
             File.b0da(Configuration, null);
             Client.UCAX();
         }
+
+        // The layout-node interface (rQu.ILayoutNode) under its declared names, joined to this
+        // dialog's members (build C's other layout node, JZb.cZR, does the same).
+        Guid rQu.ILayoutNode.GetId() => PackageId;
+        void rQu.ILayoutNode.Initialize() => ReloadConfiguration();
+        void rQu.ILayoutNode.Invalidate() => SaveConfiguration();
+        bool rQu.ILayoutNode.GetIsDirty() => Locked;
+        void rQu.ILayoutNode.SetIsDirty(bool isDirty) => Locked = isDirty;
+        sQ7.KQQ rQu.ILayoutNode.GetProperties() => AccessoryControl;
+        void rQu.ILayoutNode.SetProperties(sQ7.KQQ properties) => AccessoryControl = properties;
     }
 }

@@ -59,6 +59,19 @@ namespace IVT
             return path != null && ((string)path).EndsWith(extension, StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// The project and team project files (qTxI) directly in the folder; a missing folder gives
+        /// none. Build B's twin is Gfg.FileHelper.GetMatchingFiles.
+        /// </summary>
+        public static IEnumerable<string> TTxn(object directory)
+        {
+            if (!Directory.Exists((string)directory))
+            {
+                return new List<string>();
+            }
+            return Directory.GetFiles((string)directory).Where(file => qTxI(file)).ToList();
+        }
+
         /// <summary>The file name portion of a full path, by default without its extension.</summary>
         public static string FileName(this object path, bool withExtension = false)
         {

@@ -268,6 +268,15 @@ namespace LxAn
 			LmUt = true;
 		}
 
+		/// <summary>
+		/// A straight segment from P0 to P3: both handles are left out, so it is drawn and measured
+		/// as the chord.
+		/// </summary>
+		public xxAf(global::Geometry.Vector2D P0, global::Geometry.Vector2D P3, int parentIndex = 0)
+			: this(P0, global::Geometry.Vector2D.NaN, global::Geometry.Vector2D.NaN, P3, parentIndex)
+		{
+		}
+
 		protected xxAf()
 		{
 		}

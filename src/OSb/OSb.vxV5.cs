@@ -66,7 +66,7 @@ namespace OSb
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            protected override Quaratia.Platform.ScalingMode YCUX()
+            protected override Quaratia.Platform.ScalingMode GetScalingMode()
             {
                 return Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedCenter;
             }
@@ -90,7 +90,7 @@ namespace OSb
                 {
                     return false;
                 }
-                return !jSk.DiagramModeExtMethods.fygt(JyPl());
+                return !jSk.DiagramModeExtMethods.fygt(GetContext());
             }
 
             /// <summary>
@@ -102,9 +102,9 @@ namespace OSb
                 gxqi.Qxqy bounds = VyvN();
                 global::Geometry.Vector2D corner = bounds.dCh9();
                 gxqi.Qxqy rect = corner.SquareAt(8d, tMk.YMN.VyvX, Quaratia.Platform.Position.BottomRight);
-                SxqS.SxqM placement = GyPd();
+                SxqS.SxqM placement = GetBounds();
                 bounds = VyvN();
-                ryP1(new SxqS.SxqM(rect, bounds.Center, placement.Rotation));
+                SetBounds(new SxqS.SxqM(rect, bounds.Center, placement.Rotation));
             }
 
             /// <summary>
@@ -131,7 +131,7 @@ namespace OSb
 
             public override bool fCUi(Quaratia.Platform.AxMouseButtons button = Quaratia.Platform.AxMouseButtons.Left)
             {
-                gxqi.Qxqy bounds = base.GyPd().BoundingRect;
+                gxqi.Qxqy bounds = base.GetBounds().BoundingRect;
                 // Opens the popup 3 units below the button's bounding rect.
                 base.Editor.VM64(popup, bounds.LChf() + new global::Geometry.Vector2D(0d, 3d));
                 return true;
@@ -139,7 +139,7 @@ namespace OSb
 
             public override void Render(Ix7j.jx7C graphics)
             {
-                SxqS.SxqM placement = GyPd();
+                SxqS.SxqM placement = GetBounds();
                 gxqi.Qxqy rect = placement.pWTJ();
                 rxAc.PathData box = rxAc.PathData.FromEllipse((object)new gxqi.Qxqy(new SxqS.SxqM(rect, placement.pChV(), placement.Rotation).Center -
                                                                      rect.Size / 2d, rect.Size), 1d,
@@ -181,7 +181,7 @@ namespace OSb
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            protected override Quaratia.Platform.ScalingMode YCUX()
+            protected override Quaratia.Platform.ScalingMode GetScalingMode()
             {
                 return Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedCenter;
             }
@@ -253,11 +253,11 @@ namespace OSb
                         rect.Y = rect.Y - (4d + offset);
                         break;
                 }
-                ryP1(new SxqS.SxqM(rect, shape.Rotation));
+                SetBounds(new SxqS.SxqM(rect, shape.Rotation));
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public override bxT8.rxTa kCU0()
+            public override bxT8.rxTa GetStyle()
             {
                 switch (oyXq)
                 {

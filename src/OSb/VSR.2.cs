@@ -363,7 +363,7 @@ namespace OSb
 			}
 			Wyv3().DyiN = null;
 			WyRX = lxAZ.Im74;
-			yyRc?.bCUY(null);
+			yyRc?.SetStyle(null);
 		}
 
 		private void dyO5(bool closing, int index)

@@ -28,7 +28,7 @@ namespace OSb
 			    }
 			    // The marker is drawn at the current editor zoom, rotated by the angle chosen
 			    // above.
-			    exQj.dxQC.vmr1(a, GyPd(), angle, Editor.BMAA(), true);
+			    exQj.dxQC.vmr1(a, GetBounds(), angle, Editor.BMAA(), true);
 			}
 
 			private Direction ArrowDirection()
@@ -119,10 +119,10 @@ namespace OSb
 				// The outline margin is 3 units at zoom 1 or below, or when zoom is treated as
 				// zero within 1e-05. Above 1 it shrinks as 3 / zoom, so at zoom 4 it is 0.75.
 				double scale = global::Shared.Numerics.NumberExtensions.IsOne(zoom, 1e-05) || zoom < 1 ? 3d : 3d / zoom;
-				VyPQ(kyvY().Plus(scale));
+				SetGeometry(kyvY().Plus(scale));
 			}
 
-			public override int nCU7()
+			public override int GetPriority()
 			{
 				return 2;
 			}
@@ -132,7 +132,7 @@ namespace OSb
 				return true;
 			}
 
-			protected override ScalingMode YCUX()
+			protected override ScalingMode GetScalingMode()
 			{
 				return ScalingMode.Scalable;
 			}
@@ -144,13 +144,13 @@ namespace OSb
 					vxqL closest = Shape.ClosestPath(a - pyve(), Editor.BMAA());
 					bool canInsertPoints = closest.IsNaN();
 					bxT8.rxTa cursor;
-					// Which cursor appears depends on the JyPl test and on whether points can be
+					// Which cursor appears depends on the GetContext test and on whether points can be
 					// inserted at the closest spot on the path. Labels leave the cursor unchanged.
-					if (jSk.DiagramModeExtMethods.fygt(JyPl()))
+					if (jSk.DiagramModeExtMethods.fygt(GetContext()))
 						cursor = !canInsertPoints ? OSi.xSy.fyxm() : SyXi().wyRl() ? OSi.xSy.PyxB() : OSi.xSy.fyxm();
 					else
 						cursor = canInsertPoints ? null : OSi.xSy.lyx4();
-					bCUY(cursor);
+					SetStyle(cursor);
 				}
 				return base.KCUW(a);
 			}
@@ -165,16 +165,16 @@ namespace OSb
 					return false;
 				else if (!Visible)
 					return false;
-				else if (kCU0() == OSi.xSy.lyx4())
+				else if (GetStyle() == OSi.xSy.lyx4())
 					return true;
 				else
-					return kCU0() == OSi.xSy.fyxm();
+					return GetStyle() == OSi.xSy.fyxm();
 			}
 
 			public override bool fCUi(AxMouseButtons a = AxMouseButtons.Left)
 			{
 				// A point is only inserted when the insert cursor was chosen over the outline.
-				if (kCU0() != OSi.xSy.fyxm())
+				if (GetStyle() != OSi.xSy.fyxm())
 					return false;
 
 				sPq<int, int> byStartAndEnd = Shape.AddPoint(out vxqL[] selected);
@@ -202,7 +202,7 @@ namespace OSb
 
 			public override bool BCSX()
 			{
-				if (kCU0() != OSi.xSy.lyx4())
+				if (GetStyle() != OSi.xSy.lyx4())
 					return false;
 				DyiS().dyiE().ThirdTool.Tyxy(true, Editor);
 				return true;
@@ -220,7 +220,7 @@ namespace OSb
 
 			public override void eCUB(double a, double b, vxqL c)
 			{
-				if (!jSk.DiagramModeExtMethods.fygt(JyPl()) && !Shape.IsLocked)
+				if (!jSk.DiagramModeExtMethods.fygt(GetContext()) && !Shape.IsLocked)
 					Editor.fM6k(Shape);
 				base.eCUB(a, b, c);
 			}
@@ -289,7 +289,7 @@ namespace OSb
 		        if (!base.SCUa())
 		            return false;
 
-		        if (!jSk.DiagramModeExtMethods.fygt(JyPl()))
+		        if (!jSk.DiagramModeExtMethods.fygt(GetContext()))
 		            return false;
 		        return !Hidden;
 		    }
@@ -356,7 +356,7 @@ namespace OSb
 			}
 
 		    [System.Runtime.CompilerServices.SpecialName]
-		    public override int nCU7()
+		    public override int GetPriority()
 		    {
 		        return 2;
 		    }
@@ -368,7 +368,7 @@ namespace OSb
 		    }
 
 		    [System.Runtime.CompilerServices.SpecialName]
-		    protected override ScalingMode YCUX()
+		    protected override ScalingMode GetScalingMode()
 		    {
 		        return ScalingMode.FixedSize | ScalingMode.FixedCenter;
 		    }

@@ -92,7 +92,7 @@ namespace OSb
             public override bool fCUq(global::Geometry.Vector2D point)
             {
                 SyXi().eyxh = this;
-                SyXi().yyRc.bCUY(OSi.xSy.PyxB());
+                SyXi().yyRc.SetStyle(OSi.xSy.PyxB());
                 return base.fCUq(point);
             }
 
@@ -350,12 +350,12 @@ namespace OSb
             {
                 WyA0 = point;
                 eyAv = isSecondHandle;
-                bCUY(OSi.xSy.tyxR());
+                SetStyle(OSi.xSy.tyxR());
                 SetOrder(256);
-                aCS7(MovementFreedom.All);
+                SetMovementFreedom(MovementFreedom.All);
             }
 
-            public override int nCU7()
+            public override int GetPriority()
             {
                 return 2;
             }
@@ -365,7 +365,7 @@ namespace OSb
                 return true;
             }
 
-            protected override ScalingMode YCUX()
+            protected override ScalingMode GetScalingMode()
             {
                 return ScalingMode.FixedSize | ScalingMode.FixedCenter;
             }
@@ -376,7 +376,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (!jSk.DiagramModeExtMethods.fygt(JyPl()))
+                if (!jSk.DiagramModeExtMethods.fygt(GetContext()))
                 {
                     return false;
                 }

@@ -32,10 +32,10 @@ namespace PM6
 				return;
 			}
 			LSO.Zone item = vMjj() ?? wMS2(mMzT()) as LSO.Zone;
-			bxT8.rxTa target = item != null ? item.kCU0() : null;
+			bxT8.rxTa target = item != null ? item.GetStyle() : null;
 			if (target != null && (wMXR() || !item.lCSo()))
 			{
-				HMzM(item.kCU0());
+				HMzM(item.GetStyle());
 				return;
 			}
 			if (vMYf(mMzT()) == null)

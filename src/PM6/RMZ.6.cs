@@ -18,22 +18,22 @@ namespace PM6
 			// collecting, so off-screen zones are never queued.
 			foreach (LSO.Zone zone in zgc.JT4o<LSO.Zone>(owner.HotZones))
 			{
-				if (zone.nCU7() <= 1 && zone.Visible)
+				if (zone.GetPriority() <= 1 && zone.Visible)
 				{
-					if (!(zone is MS3.DrawingHotZone) && zone.GyPd().fWyr(context.FCyP()))
+					if (!(zone is MS3.DrawingHotZone) && zone.GetBounds().fWyr(context.FCyP()))
 					{
 						zone.Render(context);
 					}
 				}
-				else if (zone.GyPd().fWyr(context.FCyP()))
+				else if (zone.GetBounds().fWyr(context.FCyP()))
 				{
-					if (zonesByLevel.ContainsKey(zone.nCU7()))
+					if (zonesByLevel.ContainsKey(zone.GetPriority()))
 					{
-						zonesByLevel[zone.nCU7()].Add(zone);
+						zonesByLevel[zone.GetPriority()].Add(zone);
 					}
 					else
 					{
-						zonesByLevel[zone.nCU7()] = new List<LSO.Zone> { zone };
+						zonesByLevel[zone.GetPriority()] = new List<LSO.Zone> { zone };
 					}
 				}
 			}
@@ -49,17 +49,17 @@ namespace PM6
 			IEnumerable<LSO.Zone> zones = zgc.bTuF<LSO.Zone>(owner.HotZones, (LSO.Zone zone) => Client.cCQu() && !zone.cNCh());
 			foreach (LSO.Zone zone in zgc.JT4o<LSO.Zone>(zones))
 			{
-				if (zone.nCU7() <= 1 && zone.Visible)
+				if (zone.GetPriority() <= 1 && zone.Visible)
 				{
 					zone.Render(context);
 				}
-				else if (zonesByLevel.ContainsKey(zone.nCU7()))
+				else if (zonesByLevel.ContainsKey(zone.GetPriority()))
 				{
-					zonesByLevel[zone.nCU7()].Add(zone);
+					zonesByLevel[zone.GetPriority()].Add(zone);
 				}
 				else
 				{
-					zonesByLevel[zone.nCU7()] = new List<LSO.Zone> { zone };
+					zonesByLevel[zone.GetPriority()] = new List<LSO.Zone> { zone };
 				}
 			}
 		}

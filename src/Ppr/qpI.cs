@@ -314,7 +314,7 @@ namespace Ppr
             if (themed)
                 drawable.tmej(color => norratra.HtN.Current.OvcY() ? nxAg.NxAU.vm72(4293717228u).Pm7S() : color);
             drawable.FmeY(canvas, size);
-            return Image.FromStream(Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, canvas).HCxg(AxImageFormat.Png, false));
+            return Image.FromStream(Jx78.rx7a.Xmju(AppRuntime.AppHost.DebugConsole, canvas).GetStream(AxImageFormat.Png, false));
         }
 
         private void LayoutLogo()

@@ -238,7 +238,7 @@ namespace QJL
             // instrumentedText is built from the raw Text together with the scope.
             Y2a.I2u literalRichText = (Y2a.I2u) ((LiteralExpr) a).LiteralValue;
             IEnumerable<YxyQ.Token> instrumentedText =
-                LxZ0.jxZt.nBdi(literalRichText.Text, ((Expr) a).Scope);
+                global::StringFunctions.ExpressionConverter.ParseAll(literalRichText.Text, ((Expr) a).Scope);
             string text = VB9.SBE.d0Ne(literalRichText, state.hrc, null, false, true);
             using (state.writer.zTa9())
             {
@@ -291,7 +291,7 @@ namespace QJL
             // instrumentedText.
             string literalTextValue = ((LiteralExpr) a).LiteralTextValue;
             IEnumerable<YxyQ.Token> instrumentedText =
-                LxZ0.jxZt.nBdi(literalTextValue, ((Expr) a).Scope);
+                global::StringFunctions.ExpressionConverter.ParseAll(literalTextValue, ((Expr) a).Scope);
             using (state.writer.zTa9())
             {
                 state.writer.NTac("type", "text", false, false);

@@ -12,7 +12,7 @@ namespace QKX
 
 		private yYd.cYx item;
 
-		protected override ScalingMode YCUX()
+		protected override ScalingMode GetScalingMode()
 		{
 			return ScalingMode.FixedSize | ScalingMode.FixedLowerLeft;
 		}

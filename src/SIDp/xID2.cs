@@ -9,9 +9,10 @@ namespace SIDp
     /// The diagram keeps no data of its own in the stored object: its widgets and annotations are
     /// stored objects of their own.
     /// </summary>
-    public partial class xID2 : wORE.RORG
+    public partial class xID2 : wORE.RORG, global::Quaratia.DocumentModel.Objects.IDiagramObjectContainer
     {
         private EventHandler propagateHandlers;
+        private readonly vyxV.tyxc diagramObjects = new vyxV.tyxc();
         private global::Quaratia.Geometry.Vector2D offset;
 
         /// <summary>A new diagram of package with a fresh id.</summary>
@@ -56,6 +57,25 @@ namespace SIDp
             {
                 return this.FORD().Name;
             }
+        }
+
+        /// <summary>The widgets placed directly on the diagram, in drawing order.</summary>
+        public vyxV.tyxc DiagramObjects
+        {
+            get
+            {
+                return this.diagramObjects;
+            }
+        }
+
+        /// <summary>
+        /// The widgets of type T on the diagram and, as asked, inside dynamic panels, masters and
+        /// repeaters (the flags go to eIpl.DiagramObjectExtensions.Descendants in the order build
+        /// B's twin mRL.NRt passes them).
+        /// </summary>
+        public IEnumerable<T> XICY<T>(bool recursePanels, bool recurseMasters, bool recurseRepeaters) where T : eI6b.FI6j
+        {
+            return eVaz.mVap.qVk1<T>(eIpl.DiagramObjectExtensions.Descendants(this.DiagramObjects, false, recursePanels, recurseMasters, recurseRepeaters, false, false, null));
         }
 
         /// <summary>

@@ -139,6 +139,20 @@ namespace StringFunctions {
 			ParseExpression(text);
 			return string.Concat(wxDc.FxDB.bJku(1982), QxbM.axbi.JBp7(text), wxDc.FxDB.bJku(1990));
 		}
+		/// <summary>
+		/// The text with the tokens of its expressions replaced where the replacer has a
+		/// replacement for their name (build C's callers write LxZ0.jxZt.ABdP): names are looked
+		/// up in the variables table, the replacer's earlier tokens are dropped first, so one
+		/// replacer with its replacements serves text after text, and the rest of the text is kept.
+		/// </summary>
+		public static string ABdP(object text, HxbR.mxb6 variables, Uxyx.TokenReplacer replacer) {
+			SetState(variables);
+			replacer.Clear();
+			foreach (YxyQ.Token token in ParseAll(text, null)) {
+				replacer.AddToken(token);
+			}
+			return replacer.Apply((string)text);
+		}
 		public static void SetState(object state) {
 			QxbM.axbi.SBpQ((HxbR.mxb6)state);
 		}

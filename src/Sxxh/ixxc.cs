@@ -57,5 +57,23 @@ namespace Sxxh
             get => ((Cxdq<GxQJ.NxQk>)this[PName.FORE_GROUND_FILL]).Value;
             set => SetProp(PName.FORE_GROUND_FILL, value);
         }
+
+        public GxQJ.NxQk Fill
+        {
+            get => ((Cxdq<GxQJ.NxQk>)this[PName.FILL]).Value;
+            set => SetProp(PName.FILL, value);
+        }
+
+        public LineStyle LinePattern
+        {
+            get => ((Cxdq<LineStyle>)this[PName.LINE_PATTERN]).Value;
+            set => SetProp(PName.LINE_PATTERN, value);
+        }
+
+        public VxT4.pxTL LineEnds
+        {
+            get => ((Cxdq<VxT4.pxTL>)this[PName.LINE_ENDS]).Value;
+            set => SetProp(PName.LINE_ENDS, value);
+        }
     }
 }

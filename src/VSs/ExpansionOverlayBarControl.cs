@@ -107,11 +107,11 @@ namespace tSd
         {
             if (_horizontalBar.Visible)
             {
-                yield return _horizontalBar.FyPH();
+                yield return _horizontalBar.GetBoundingRect();
             }
             if (_verticalBar.Visible)
             {
-                yield return _verticalBar.FyPH();
+                yield return _verticalBar.GetBoundingRect();
             }
         }
 
@@ -134,18 +134,18 @@ namespace tSd
                 else
                     freedom = MovementFreedom.Horizontal;
                 // Movement is restricted to the bar's own axis.
-                aCS7(freedom);
+                SetMovementFreedom(freedom);
                 SetOrder(16);
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            protected override ScalingMode YCUX()
+            protected override ScalingMode GetScalingMode()
             {
                 return ScalingMode.FixedSize | ScalingMode.FixedOverallPosition;
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public override int nCU7()
+            public override int GetPriority()
             {
                 return 0;
             }
@@ -207,7 +207,7 @@ namespace tSd
                 // The grab point is kept relative to the thumb centre and scaled by the same
                 // factor as the view, so the thumb does not jump to the pointer when a drag
                 // starts.
-                _grabOffset = (point - GyPd().Center) * Editor.BMAA();
+                _grabOffset = (point - GetBounds().Center) * Editor.BMAA();
                 return base.xCUT(point);
             }
 

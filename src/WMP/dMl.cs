@@ -42,7 +42,7 @@ namespace WMP
 		/// Locked objects, or ones failing K0TA, get the sWCc cursor and are not passed to fM6k
 		/// when dragged.
 		/// </summary>
-		public override bxT8.rxTa kCU0()
+		public override bxT8.rxTa GetStyle()
 		{
 			if (!SyvF().IsLocked&&SyvF().K0TA())
 				return bxT8.rxTa.hWby();
@@ -50,7 +50,7 @@ namespace WMP
 				return bxT8.rxTa.sWCc();
 		}
 
-		public override void bCUY(bxT8.rxTa cursor) => base.bCUY(cursor);
+		public override void SetStyle(bxT8.rxTa cursor) => base.SetStyle(cursor);
 
 		public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
 		{
@@ -82,7 +82,7 @@ namespace WMP
 			return true;
 		}
 
-		public override void Render(Ix7j.jx7C context) => context.tCym(new bxAi.MxAy(nxAg.NxAU.Ym79(48, nxAg.NxAU.kmFW())), GyPd().pWTJ());
+		public override void Render(Ix7j.jx7C context) => context.tCym(new bxAi.MxAy(nxAg.NxAU.Ym79(48, nxAg.NxAU.kmFW())), GetBounds().pWTJ());
 
 		public override yxTX.GxTp wCUe()
 		{
@@ -92,6 +92,6 @@ namespace WMP
 			return base.wCUe();
 		}
 		public override void tCUn(yxTX.GxTp value) => base.tCUn(value);
-		public override int nCU7()=>0;
+		public override int GetPriority()=>0;
 	}
 }

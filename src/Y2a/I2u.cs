@@ -809,7 +809,7 @@ namespace Y2a
         {
             foreach (var run in cCYH())
             {
-                run.Text = LxZ0.jxZt.ABdP(run.Text, a, b);
+                run.Text = global::StringFunctions.ExpressionConverter.ABdP(run.Text, a, b);
             }
         }
 

@@ -192,7 +192,7 @@ namespace cKE {
         // the bar at 74.
         targetLeftTopScreen = target.Location - new vxqL(0.0, 26.0);
       }
-      this.HyGT.iyPX(new Qxqy(targetLeftTopScreen, num, 26.0));
+      this.HyGT.SetRectangle(new Qxqy(targetLeftTopScreen, num, 26.0));
       this.panelPicker.Jyri();
     }
 

@@ -27,6 +27,12 @@ namespace cyrE
 		public Nullable<IxStyleState> HygN;
 		private bool _suppressed;
 
+		/// <summary>The style-state helper of one widget.</summary>
+		public LyrG(FI6j owner)
+		{
+			_owner = owner;
+		}
+
 		public kVS9<QAge> Uyr0()
 		{
 			if (!GetStyleState().HasValue)

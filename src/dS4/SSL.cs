@@ -557,17 +557,17 @@ namespace dS4
                 orientation = value;
                 if (G2e.a2K.Horizontal(value))
                 {
-                    aCS7(MovementFreedom.Vertical);
+                    SetMovementFreedom(MovementFreedom.Vertical);
                     tCUn(gM2.bM9.Gyu9);
                 }
                 else
                 {
-                    aCS7(MovementFreedom.Horizontal);
+                    SetMovementFreedom(MovementFreedom.Horizontal);
                     tCUn(gM2.bM9.uyuD);
                 }
             }
 
-            public override bxT8.rxTa kCU0()
+            public override bxT8.rxTa GetStyle()
             {
                 if (CanMoveSelection())
                 {
@@ -891,7 +891,7 @@ namespace dS4
 
             public override void Render(Ix7j.jx7C context)
             {
-                gxqi.Qxqy bounds = GyPd().pWTJ();
+                gxqi.Qxqy bounds = GetBounds().pWTJ();
                 double offset = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 10.0, 10.0)).Width;
                 bounds = G2e.a2K.Horizontal(orientation)
                     ? bounds - new global::Quaratia.SizeD(offset, 0.0)
@@ -963,8 +963,8 @@ namespace dS4
                 global::Geometry.Vector2D origin = Qyp7();
                 if (G2e.a2K.Horizontal(_Orientation))
                 {
-                    bCUY(bxT8.rxTa.DWb0());
-                    aCS7(MovementFreedom.Vertical);
+                    SetStyle(bxT8.rxTa.DWb0());
+                    SetMovementFreedom(MovementFreedom.Vertical);
                     double bottom = Wgh.zgc.First<TableCell>(typH.GetRow(_Index)).Bottom + origin.Y;
                     // The border handle is a 6-unit strip centred on the bottom edge of its row,
                     // spanning the full table width.
@@ -972,8 +972,8 @@ namespace dS4
                 }
                 else
                 {
-                    bCUY(bxT8.rxTa.gWbs());
-                    aCS7(MovementFreedom.Horizontal);
+                    SetStyle(bxT8.rxTa.gWbs());
+                    SetMovementFreedom(MovementFreedom.Horizontal);
                     double right = Wgh.zgc.First<TableCell>(typH.GetColumn(_Index)).Right + origin.X;
                     // The border handle is a 6-unit strip centred on the right edge of its column,
                     // spanning the full table height.
@@ -1048,8 +1048,8 @@ namespace dS4
                 pressPoint = new global::Geometry.Vector2D(-10.0, -10.0);
                 Oyp9 = owner;
                 SetOrder(1);
-                bCUY(CellSelectCursor);
-                aCS7(MovementFreedom.All);
+                SetStyle(CellSelectCursor);
+                SetMovementFreedom(MovementFreedom.All);
             }
 
             public override bool gCU1()
@@ -1089,12 +1089,12 @@ namespace dS4
             public MoveHandle(SSL owner) : base(owner)
             {
                 SetOrder(8);
-                aCS7(MovementFreedom.All);
+                SetMovementFreedom(MovementFreedom.All);
                 AyPb(true);
                 Visible = false;
             }
 
-            public override bxT8.rxTa kCU0()
+            public override bxT8.rxTa GetStyle()
             {
                 // A locked table shows a different cursor and is never moved by a drag.
                 if (typH.IsLocked)
@@ -1142,7 +1142,7 @@ namespace dS4
                 double width = radiusBox.Width;
                 gxqi.Qxqy offsetBox = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 10.0, 10.0));
                 global::Quaratia.SizeD size = offsetBox.Size;
-                rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(GyPd().pWTJ() - size, width, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
+                rxAc.PathData shape = rxAc.PathData.FromRoundedCorners(GetBounds().pWTJ() - size, width, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                 context.gCy3(brush, shape);
             }
         }

@@ -359,7 +359,7 @@ namespace eI6b
 			DLvO.MTTr();
 			this.iIpT = new LyrG(this);
 			this.IsContained = isContained;
-			this.OIPX(label);
+			this.SetNewStyle(label);
 			this.cL6O();
 			this.SelectedStyleGroup = "";
 			this.ToolTip = "";
@@ -497,10 +497,10 @@ namespace eI6b
 		private Dictionary<Guid, ConnectorPoint> CreateDefaultConnectorPoints()
 		{
 			Dictionary<Guid, ConnectorPoint> points = new Dictionary<Guid, ConnectorPoint>();
-			points.Add(ConnectorPoint.dykp, new ConnectorPoint(new dAPE(0.5, 0.0)));
-			points.Add(ConnectorPoint.Oykz, new ConnectorPoint(new dAPE(0.0, 0.5)));
-			points.Add(ConnectorPoint.my7x, new ConnectorPoint(new dAPE(1.0, 0.5)));
-			points.Add(ConnectorPoint.ly7r, new ConnectorPoint(new dAPE(0.5, 1.0)));
+			points.Add(ConnectorPoint.North, new ConnectorPoint(new dAPE(0.5, 0.0)));
+			points.Add(ConnectorPoint.West, new ConnectorPoint(new dAPE(0.0, 0.5)));
+			points.Add(ConnectorPoint.East, new ConnectorPoint(new dAPE(1.0, 0.5)));
+			points.Add(ConnectorPoint.South, new ConnectorPoint(new dAPE(0.5, 1.0)));
 			return points;
 		}
 

@@ -785,7 +785,7 @@ namespace eMb
             // A press on no handle outside the colour bar is sent to the host as Escape and not
             // consumed.
             global::Geometry.Vector2D mouseDown = this.Editor.DMLM();
-            if (this.colorBar.vyPG(mouseDown))
+            if (this.colorBar.Contains(mouseDown))
             {
                 this.colorBarPressed = true;
                 if (G2e.a2K.Left(mouse.HvP5()))
@@ -813,7 +813,7 @@ namespace eMb
                 selection.Moved(delta.X, delta.Y);
             }
             this.mouseIsDown = false;
-            if (this.colorBarPressed && this.colorBar.vyPG(this.Editor.dMLn()))
+            if (this.colorBarPressed && this.colorBar.Contains(this.Editor.dMLn()))
             {
                 this.colorBarPressed = false;
                 if (G2e.a2K.Left(mouse.HvP5()))
@@ -837,7 +837,7 @@ namespace eMb
                 global::Geometry.Vector2D delta = (this.Editor.mMzT() - this.Editor.DMLM());
                 selection.eCUB(delta.X, delta.Y, this.Editor.mMzT(), context);
             }
-            if (this.colorBar.vyPG(this.Editor.mMzT()))
+            if (this.colorBar.Contains(this.Editor.mMzT()))
             {
                 this.colorBar.KCUW(this.Editor.mMzT());
             }
@@ -861,7 +861,7 @@ namespace eMb
 
         private bool ContainsMouseDownPoint(FMi.OMy zone)
         {
-            return zone.vyPG(this.Editor.DMLM());
+            return zone.Contains(this.Editor.DMLM());
         }
     }
 }

@@ -25,7 +25,7 @@ namespace gMW
         private readonly qMR designer;
         private double pendingValue;
 
-        public override int nCU7()
+        public override int GetPriority()
         {
             return 1;
         }
@@ -35,12 +35,12 @@ namespace gMW
             return true;
         }
 
-        protected override ScalingMode YCUX()
+        protected override ScalingMode GetScalingMode()
         {
             return ScalingMode.Scalable;
         }
 
-        public override rxTa kCU0()
+        public override rxTa GetStyle()
         {
             return OSi.xSy.fyxm();
         }
@@ -61,7 +61,7 @@ namespace gMW
         {
             designer.NyM8(out vxqL start, out vxqL a);
             vxqL a2 = (start + a) * 0.5;
-            ryP1(SxqM.wWyY(a2, a, 20.0));
+            SetBounds(SxqM.wWyY(a2, a, 20.0));
         }
 
         public override bool KCUW(vxqL a)

@@ -164,7 +164,7 @@ namespace hKA
 		{
 			return from zone in mCS0()
 				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
-				orderby zone.GyPd().pWTJ().X, zone.GetOrder()
+				orderby zone.GetBounds().pWTJ().X, zone.GetOrder()
 				select zone;
 		}
 
@@ -175,7 +175,7 @@ namespace hKA
 		{
 			return from zone in mCS0()
 				where zone.Visible && global::Shared.Numerics.NumberExtensions.IsBetween(zone.qyYB(), minValue, maxValue, true)
-				orderby zone.GyPd().pWTJ().Y descending, zone.GetOrder()
+				orderby zone.GetBounds().pWTJ().Y descending, zone.GetOrder()
 				select zone;
 		}
 

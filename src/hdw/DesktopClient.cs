@@ -85,9 +85,31 @@ namespace hdw
             kRj(e);
         }
 
+        /// <summary>
+        /// Floats the tool box container in its own child window at the bounds moved back by the
+        /// offset (build A: IVdK.SLv5), and gives it the focus.
+        /// </summary>
+        public override void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default)
+        {
+            Ep3.kpV child = Ep3.kpV.prr(content, Bridge, new gxqi.Qxqy(anchor.Location - offset, anchor.Size));
+            child.Show();
+            child.Focus();
+        }
+
+        /// <summary>
+        /// Shows the repeater data view in its own child window at the bounds (build A: IVdK.fLv4);
+        /// unlike a tool box, the focus goes back to the diagram editor.
+        /// </summary>
+        public override void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor)
+        {
+            Ep3.kpV child = Ep3.kpV.Create(content, Bridge, anchor);
+            child.Show();
+            Editor.Focus();
+        }
+
         // The members below have no build C counterpart of the build A client's behaviour in the
-        // tree yet (its toolbox child windows, stored session and test runner use build A types),
-        // so they do nothing for now.
+        // tree yet (its stored session and test runner use build A types), so they do nothing for
+        // now.
 
         protected override void LoadContent()
         {
@@ -99,14 +121,6 @@ namespace hdw
         }
 
         public override void DebugRunTestingSuite(string file)
-        {
-        }
-
-        public override void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default)
-        {
-        }
-
-        public override void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor)
         {
         }
 

@@ -68,6 +68,9 @@ namespace hdw
             view.Closed += new EventHandler(Pxy);
             view.Closed += new EventHandler(WxT);
             bRU();
+            // Licence and edition changes show in the title; WxT detaches both on close.
+            dxAu.IxAq.wmbb(new EventHandler(QO6));
+            Quaratia.Platform.Configuration.Configurations.ActiveChanged += xOY;
             lx9(this);
             startupTimer = AppRuntime.AppHost.TimeoutInvoke(1.0, false, new EventHandler(OnStartupTimerTick), string.Empty, true);
         }

@@ -597,7 +597,7 @@ namespace ixjn
                 if ((typeof(T) == typeof(nOj.IWindowlessControlHost)))
                 {
                     var svgComponent = new global::Controls.WindowlessHostControl(false);
-                    svgComponent.Host.NsV5(content);
+                    svgComponent.WindowlessHost.NsV5(content);
                     return (T)(object)svgComponent;
                 }
                 if ((typeof(T) == typeof(E0O.B00)))

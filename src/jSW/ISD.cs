@@ -292,7 +292,7 @@ namespace jSW
             else if (this.cropBox.TyAl())
             {
                 this.cropBox.byAq(point);
-                this.Editor.HMzM(this.cropBox.kCU0());
+                this.Editor.HMzM(this.cropBox.GetStyle());
             }
             return base.ECUp(e, context);
         }
@@ -410,7 +410,7 @@ namespace jSW
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedUpperLeft;
+            protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedUpperLeft;
 
             private Quaratia.Platform.Orientation Orientation => this.orientation;
 
@@ -493,7 +493,7 @@ namespace jSW
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public override bxT8.rxTa kCU0()
+            public override bxT8.rxTa GetStyle()
             {
                 if (G2e.a2K.None(this.gyAb()))
                 {
@@ -513,7 +513,7 @@ namespace jSW
             /// gives the real crop area. For example, stored 0,0,120,80 becomes 10,10,100,60.
             /// </summary>
             [System.Runtime.CompilerServices.SpecialName]
-            public gxqi.Qxqy AyAG() => this.GyPd().pWTJ() - 10d;
+            public gxqi.Qxqy AyAG() => this.GetBounds().pWTJ() - 10d;
 
             [System.Runtime.CompilerServices.SpecialName]
             private void SetCropBounds(gxqi.Qxqy bounds)
@@ -646,7 +646,7 @@ namespace jSW
                     return false;
                 }
                 global::Geometry.Vector2D point = this.Editor.mMzT();
-                bool overBox = this.Visible && this.vyPG(point);
+                bool overBox = this.Visible && this.Contains(point);
                 double tolerance = 3d / this.Editor.BMAA();
                 gxqi.Qxqy bounds = this.AyAG();
                 // The order of the tests decides which handle wins where zones overlap on small
@@ -692,7 +692,7 @@ namespace jSW
                 this.SetHovered(overBox || !G2e.a2K.None(this.gyAb()));
                 if (this.TyAl())
                 {
-                    this.Editor.HMzM(this.kCU0());
+                    this.Editor.HMzM(this.GetStyle());
                 }
                 return this.TyAl();
             }

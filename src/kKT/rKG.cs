@@ -170,7 +170,7 @@ namespace kKT
 
 		private void DrawGuideTick(jx7C graphics, UWK guide)
 		{
-			Qxqy bounds = guide.GyPd().pWTJ();
+			Qxqy bounds = guide.GetBounds().pWTJ();
 			vxqL location = bounds.Location;
 			double position = location.Y * this.EykX() - this.rykN().Y;
 			zxA9 pen = new zxA9(guide.Color, 1.0);
@@ -180,7 +180,7 @@ namespace kKT
 		protected override void LCSg(jx7C graphics, UWK guide)
 		{
 			Nx7L state = graphics.Save();
-			double position = guide.GyPd().pWTJ().Y * this.EykX() - this.rykN().Y;
+			double position = guide.GetBounds().pWTJ().Y * this.EykX() - this.rykN().Y;
 			graphics.BCxN(0.0, position + 1.0);
 			graphics.MCyz(-90.0);
 			base.LCSg(graphics, guide);

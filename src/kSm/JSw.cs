@@ -36,7 +36,7 @@ namespace kSm {
 				// Without a page, shading starts at the first hidden zone, clamped to zero so it
 				// never begins left of the ruler.
 				if (hiddenZones.Any())
-					this.FillOutsidePage(g, Math.Max(0.0, hiddenZones.First().GyPd().pWTJ().X * this.EykX() - this.rykN().X), this.asoC().Width);
+					this.FillOutsidePage(g, Math.Max(0.0, hiddenZones.First().GetBounds().pWTJ().X * this.EykX() - this.rykN().X), this.asoC().Width);
 			}
 			g.oCyy(this.Dyko(), 0.0, this.Bottom - 1.0, this.Width, this.Bottom - 1.0);
 			this.DrawTicks(g);
@@ -119,7 +119,7 @@ namespace kSm {
 		}
 
 		private void DrawZoneLine(Ix7j.jx7C g, UWK zone) { 
-			gxqi.Qxqy bounds = zone.GyPd().pWTJ();
+			gxqi.Qxqy bounds = zone.GetBounds().pWTJ();
 			double x = bounds.Location.X * this.EykX() - this.rykN().X;
 			global::Strokes.StrokePen pen = new global::Strokes.StrokePen(zone.Color, 1.0);
 			g.oCyy(pen, x, 0.0, x, this.Height);
@@ -129,7 +129,7 @@ namespace kSm {
 			// Graphics state is saved and restored so the translation to the zone position does
 			// not leak into later drawing.
 			Qx74.Nx7L state = g.Save();
-			g.BCxN(zone.GyPd().pWTJ().X * this.EykX() - this.rykN().X, 0.0);
+			g.BCxN(zone.GetBounds().pWTJ().X * this.EykX() - this.rykN().X, 0.0);
 			base.LCSg(g, zone);
 			g.kCyG(state);
 		}

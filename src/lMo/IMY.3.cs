@@ -296,7 +296,7 @@ namespace lMo
                     myvj.EyiR(hint);
                 }
 
-                aCS7(MovementFreedom.Horizontal);
+                SetMovementFreedom(MovementFreedom.Horizontal);
                 ayYD = 180;
 
                 Visible = false;
@@ -304,7 +304,7 @@ namespace lMo
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            protected override ScalingMode YCUX()
+            protected override ScalingMode GetScalingMode()
             {
                 return ScalingMode.FixedSize | ScalingMode.FixedCenter;
             }
@@ -330,7 +330,7 @@ namespace lMo
             {
                 var bounds = VyvN();
                 var location = new gxqi.Qxqy(bounds.Location + yyYE(SyvF().CornerRadius, bounds), tMk.YMN.Xyvr);
-                ryP1(new SxqS.SxqM(location, bounds.Center,
+                SetBounds(new SxqS.SxqM(location, bounds.Center,
                     SyvF().Rotation));
             }
 
@@ -359,32 +359,32 @@ namespace lMo
 
                 if (G2e.a2K.UvaU(shape))
                 {
-                    aCS7(MovementFreedom.Vertical);
+                    SetMovementFreedom(MovementFreedom.Vertical);
                     ayYD = 90;
                     return new global::Geometry.Vector2D(-padding - 7d, global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.OvaY(shape))
                 {
-                    aCS7(MovementFreedom.Vertical);
+                    SetMovementFreedom(MovementFreedom.Vertical);
                     ayYD = -90;
                     return new global::Geometry.Vector2D(bounds.Width + padding, global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.ova6(shape))
                 {
-                    aCS7(MovementFreedom.Horizontal);
+                    SetMovementFreedom(MovementFreedom.Horizontal);
                     ayYD = 0;
                     return new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
                 }
 
-                aCS7(MovementFreedom.Horizontal);
+                SetMovementFreedom(MovementFreedom.Horizontal);
                 ayYD = 180;
                 return new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Min(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
             }
 
             [System.Runtime.CompilerServices.SpecialName]
-            public override bxT8.rxTa kCU0()
+            public override bxT8.rxTa GetStyle()
             {
                 switch (G2e.a2K.Rotated(UCSV(), Rotation))
                 {
@@ -401,7 +401,7 @@ namespace lMo
 
             public override void Render(Ix7j.jx7C a)
             {
-                exQj.dxQC.vmr1(a, GyPd(), ayYD, Editor.BMAA(), false);
+                exQj.dxQC.vmr1(a, GetBounds(), ayYD, Editor.BMAA(), false);
             }
 
             public eh0.dht Edit => (eh0.dht)DyiS().DyiN;

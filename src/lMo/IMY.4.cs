@@ -75,7 +75,7 @@ namespace lMo
 				: base(button, owner)
 			{
 				selectionButton = button;
-				bCUY(bxT8.rxTa.OWCp());
+				SetStyle(bxT8.rxTa.OWCp());
 				Visible = false;
 				SetOrder(65536);
 				Update();
@@ -109,7 +109,7 @@ namespace lMo
 			{
 				AyPb(false);
 				SetOrder(1280);
-				bCUY(OSi.xSy.fyxm());
+				SetStyle(OSi.xSy.fyxm());
 			}
 
 			public void Update(oJ2 obj)
@@ -126,11 +126,11 @@ namespace lMo
 
 			protected override void pCUc()
 			{
-				VyPQ(kyvY());
+				SetGeometry(kyvY());
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]
-			public override int nCU7()
+			public override int GetPriority()
 			{
 				return 1;
 			}
@@ -142,7 +142,7 @@ namespace lMo
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]
-			protected override ScalingMode YCUX()
+			protected override ScalingMode GetScalingMode()
 			{
 				return ScalingMode.Scalable;
 			}
@@ -264,13 +264,13 @@ namespace lMo
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]
-			protected override ScalingMode YCUX()
+			protected override ScalingMode GetScalingMode()
 			{
 				return ScalingMode.FixedSize | ScalingMode.FixedCenter;
 			}
 
 			[System.Runtime.CompilerServices.SpecialName]
-			public override int nCU7()
+			public override int GetPriority()
 			{
 				return 2;
 			}
@@ -295,16 +295,16 @@ namespace lMo
 			{
 				// Outside connector-point editing the zone cannot be dragged and has no drag
 				// handler, so clicks only select.
-				if (jSk.DiagramModeExtMethods.EditConnectorPoints(JyPl()))
+				if (jSk.DiagramModeExtMethods.EditConnectorPoints(GetContext()))
 				{
-					aCS7(MovementFreedom.All);
-					bCUY(OSi.xSy.tyxR());
+					SetMovementFreedom(MovementFreedom.All);
+					SetStyle(OSi.xSy.tyxR());
 					tCUn(gM2.bM9.myqk);
 				}
 				else
 				{
-					aCS7(MovementFreedom.None);
-					bCUY(nSg.PSU.WyaZ());
+					SetMovementFreedom(MovementFreedom.None);
+					SetStyle(nSg.PSU.WyaZ());
 					tCUn(null);
 				}
 				SetRectangle(JyvH(SyvF().v0hu(Id), Ky6Q()));
@@ -321,7 +321,7 @@ namespace lMo
 
 			public override bool jCSB()
 			{
-				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
 					DyiS().dyiE().HyPs.lyaY(SyvF());
 					DyiS().dyiE().HyPs.Wyap(Id);
@@ -334,7 +334,7 @@ namespace lMo
 
 			public override bool OCST()
 			{
-				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
 					DyiS().dyiE().HyPs.lyaY(null);
 					DyiS().dyiE().HyPs.Wyap(Guid.Empty);
@@ -346,7 +346,7 @@ namespace lMo
 
 			public override bool xCUT(vxqL location)
 			{
-				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
 					DyiS().dyiE().HyPs.cyaH(SyvF());
 					DyiS().dyiE().HyPs.Kya2(Id);
@@ -371,7 +371,7 @@ namespace lMo
 
 			public override bool vCUg()
 			{
-				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
 					DyiS().dyiE().HyPs.Fyae(SyvF());
 					DyiS().dyiE().HyPs.ByaS(Id);
@@ -390,7 +390,7 @@ namespace lMo
 				myvj.Mysm(this, AppHost.IsShiftKeyDown, a2K.Right(button), true);
 				if (!a2K.Right(button))
 				{
-					return !jSk.DiagramModeExtMethods.Connector(JyPl());
+					return !jSk.DiagramModeExtMethods.Connector(GetContext());
 				}
 				return false;
 			}

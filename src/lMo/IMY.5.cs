@@ -68,19 +68,19 @@ namespace lMo
 			{
 			    VxDz.txDm.oWct5B();
 			    AyPb(true);
-			    aCS7(Quaratia.Platform.MovementFreedom.All);
-			    bCUY(OSi.xSy.tyxR());
+			    SetMovementFreedom(Quaratia.Platform.MovementFreedom.All);
+			    SetStyle(OSi.xSy.tyxR());
 			    SetOrder(256);
 			}
 
 			/// <summary>Gets the ellipse DrawingLibraryID.</summary>
-			public override Int32 nCU7() => 2;
+			public override Int32 GetPriority() => 2;
 
 			/// <summary>Gets a flag indicating that the ellipse supports flowchart connection points.</summary>
 			public override Boolean WCUw() => true;
 
 			/// <summary>Gets ellipse scaling mode.</summary>
-			protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedCenter;
+			protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedCenter;
 
 			public override Boolean SCUa() => base.SCUa() && G2e.a2K.hvRc(Jy6d().ConnType);
 

@@ -139,7 +139,7 @@ namespace norratra
             badgeWidth = badgeWidth + badgeMargin;
 
             if(l != null)
-                AppRuntime.AppHost.MeasureRichText(l, RichTextServices.LineHeightOptions.Default).TCSv(a, c + new vxqL(f, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
+                AppRuntime.AppHost.MeasureRichText(l, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).TCSv(a, c + new vxqL(f, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
             else
                 a.fCxL(b, g, i, new gxqi.Qxqy(c.X + badgeWidth + f, c.Y, c.Width - badgeWidth, c.Height), format);
 

@@ -369,7 +369,7 @@ namespace norratra
             public bool mouseOver;
             internal global::Strokes.StrokePen mfg(global::Strokes.StrokePen p)
             {
-                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().StrongContrastUiColor).lm7n(1d);
+                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().FvEt()).lm7n(1d);
             }
         }
         sealed class bfx
@@ -377,7 +377,7 @@ namespace norratra
             public bool mouseOver;
             internal yxAb.GxAR mfh(yxAb.GxAR brush)
             {
-                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().StrongContrastUiColor).Pm7S();
+                return (mouseOver ? avcn().PrimaryUiAccentColor : avcn().FvEt()).Pm7S();
             }
         }
         sealed class bfy

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
+using Cv2;
 using UxuM = global::Quaratia.SizeD;
 using nxAg;
 using PtI;
 using pxAF;
 using rVz;
+using ttP;
 using yxda;
 
 namespace norratra

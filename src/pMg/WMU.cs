@@ -206,12 +206,12 @@ namespace pMg
         {
           movementFreedom=Quaratia.Platform.MovementFreedom.None;
         }
-        aCS7(movementFreedom);
+        SetMovementFreedom(movementFreedom);
         SetOrder(16);
       }
 
       [System.Runtime.CompilerServices.SpecialName]
-      public override int nCU7()
+      public override int GetPriority()
       {
         return 0;
       }
@@ -234,7 +234,7 @@ namespace pMg
       }
 
       [System.Runtime.CompilerServices.SpecialName]
-      protected override Quaratia.Platform.ScalingMode YCUX()
+      protected override Quaratia.Platform.ScalingMode GetScalingMode()
       {
         return Quaratia.Platform.ScalingMode.FixedUpperLeft;
       }

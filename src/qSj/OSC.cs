@@ -69,7 +69,7 @@ namespace qSj
                 this.SetRectangle(new Qxqy(left, top, width, 37.0));
             }
 
-            protected override ScalingMode YCUX()
+            protected override ScalingMode GetScalingMode()
             {
                 return ScalingMode.FixedSize;
             }

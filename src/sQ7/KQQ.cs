@@ -117,7 +117,7 @@ namespace sQ7
 		/// </summary>
 		public new rQu.ILayoutNode Content
 		{
-			get { return content; }
+			get { return (rQu.ILayoutNode)content; }
 			set
 			{
 				value.Client = Client;

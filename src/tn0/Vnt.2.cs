@@ -829,6 +829,15 @@ namespace tn0
             Js2G()?.iC4U(e);
         }
 
+        /// <summary>
+        /// A key-up (or a change of the modifier keys alone) for the given control, else the
+        /// focused one; text inputs send it when the modifiers change while they have the focus.
+        /// </summary>
+        public void AsVd(Cvq.gv7 e, GnV.JnP control = null)
+        {
+            (control ?? Js2G())?.iC4U(e);
+        }
+
         public void msV8(UvM.vvi e, GnV.JnP control = null)
         {
             (control ?? Js2G())?.BCUL(e);

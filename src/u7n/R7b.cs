@@ -9,6 +9,10 @@ namespace u7n {
       this.items = items;
     }
 
+    /// <summary>The items given one by one; none gives an empty sequence.</summary>
+    public R7b(params T[] items) : this((System.Collections.Generic.IEnumerable<T>)items) {
+    }
+
     /// <summary>
     /// Gets the enumerable value.
     /// </summary>

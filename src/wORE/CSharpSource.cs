@@ -111,6 +111,20 @@ namespace wORE
 
 				#endregion ##################################################################
 				#region General Helper Functions
+				/// <summary>
+				/// The == test for callers that hold the two sides as objects: both null, or two stored
+				/// objects with the same id. A side that is not a stored object throws on the cast.
+				/// </summary>
+				public static bool op_Equality(object a, object b)
+				{
+					return (RORG)a == (RORG)b;
+				}
+
+				public static bool op_Inequality(object a, object b)
+				{
+					return !op_Equality(a, b);
+				}
+
 				public static bool operator ==(RORG a, RORG b)
 				{
 					// Checking reference identity first also covers the case where both sides are

@@ -1,13 +1,14 @@
 namespace Quaratia.Platform
 {
 	/// <summary>
-	/// How a tree node's text fits its bounds: None lets it run past them, Trim cuts it with an
-	/// ellipsis, Wrap breaks it at words.
+	/// How a tree node's text is fitted to its bounds. The theme (norratra.HtN.dvc7) draws None
+	/// unbounded in width, Trim cut with an ellipsis, and the others broken at words.
 	/// </summary>
 	public enum TreeNodeFit
 	{
 		None,
-		Trim,
-		Wrap
+		Scroll,
+		Wrap,
+		Trim
 	}
 }

@@ -11,7 +11,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 {
     public class AddNewStateToolbarButton : ToolbarButton
     {
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
 
         public AddNewStateToolbarButton(BKC owner)
             : base(owner)

@@ -17,7 +17,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     {
         public static readonly UxuM IconSize = Hv0.duplicate.Size;
 
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
 
         public DuplicateSubButton(BKC owner)
             : base(owner)

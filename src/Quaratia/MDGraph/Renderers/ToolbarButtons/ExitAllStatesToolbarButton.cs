@@ -14,7 +14,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     /// </summary>
     public class ExitAllStatesToolbarButton : ToolbarButton
     {
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
 
         public ExitAllStatesToolbarButton(BKC owner)
             : base(owner)

@@ -13,7 +13,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     {
         public static readonly UxuM IconSize = Hv0.remove.Size;
 
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
 
         public RemoveStateToolbarButton(BKC owner)
             : base(owner)

@@ -22,7 +22,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 
         readonly static UxuM LabelSize = UxuM.Size(48, 15);
 
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedOverallPosition;
 
         gxAJ Font => HtN.Current.BvNx();
 

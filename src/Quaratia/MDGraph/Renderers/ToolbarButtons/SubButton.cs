@@ -14,7 +14,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     {
         public static readonly global::Quaratia.SizeD IconSize = global::Quaratia.SizeD.Zero;
 
-        protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
+        protected override Quaratia.Platform.ScalingMode GetScalingMode() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
 
         /// <summary>
         /// Always invisible, so Render and the click handler have no visible effect while this
