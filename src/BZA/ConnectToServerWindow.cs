@@ -61,6 +61,12 @@ namespace BZA
             }
         }
 
+        /// <summary>The processed error the window reports (Error), under the name build C's callers use.</summary>
+        public Exception Xhjk()
+        {
+            return Error;
+        }
+
         public string ServiceUrl
         {
             get { return _serviceUrl; }

@@ -1,8 +1,8 @@
 namespace C99
 {
     /// <summary>
-    /// Paragraph-level text properties. Wrapping and trimming default to Wrap and None unless an
-    /// implementation overrides them.
+    /// Paragraph-level text properties. Each implementation gives its wrapping and trimming (net48
+    /// has no default interface members; paragraphs of attributed text wrap and do not trim).
     /// </summary>
     public interface H9E : N90.Q9t
     {
@@ -17,20 +17,8 @@ namespace C99
 
         global::TextLists.TextListStyle ListInfo { get; }
 
-        Quaratia.Platform.AxWordWrapping Wrapping
-        {
-            get
-            {
-                return Quaratia.Platform.AxWordWrapping.Wrap;
-            }
-        }
+        Quaratia.Platform.AxWordWrapping Wrapping { get; }
 
-        Quaratia.Platform.AxStringTrimming Trimming
-        {
-            get
-            {
-                return Quaratia.Platform.AxStringTrimming.None;
-            }
-        }
+        Quaratia.Platform.AxStringTrimming Trimming { get; }
     }
 }

@@ -13,14 +13,14 @@ namespace Editor
         {
             private partial class UpL : mpj
             {
-                public override void eCUB(double dx, double dy, Vector point)
+                public override void Scaled(double dx, double dy, Vector point)
                 {
                     // While dragging, the model is written directly for live feedback. The
                     // undoable edit is recorded only in Moved.
                     Oyzv.PreserveCornersRect = CyzM(new Vector(dx, dy), Orientation, eyzy());
                     Oyvo();
                     Lyz0.JyYe(true);
-                    base.eCUB(dx, dy, point);
+                    base.Scaled(dx, dy, point);
                 }
 
                 /// <summary>

@@ -13,11 +13,11 @@ namespace EditorHandles
             SetMovementFreedom(Quaratia.Platform.MovementFreedom.All);
         }
 
-        public override void eCUB(double x, double y, global::Geometry.Vector2D offset)
+        public override void Scaled(double x, double y, global::Geometry.Vector2D offset)
         {
             // Before the base move handling runs, this opens the target of the handle.
             Editor.fM6k(target.qyQz());
-            base.eCUB(x, y, offset);
+            base.Scaled(x, y, offset);
         }
     }
 }

@@ -229,7 +229,7 @@ namespace GnV
         /// </summary>
         public GxQJ.NxQk Ts8D()
         {
-            return norratra.HtN.avcn().CvQn(rC29()).Cm7N();
+            return norratra.HtN.avcn().GetColorByName(rC29()).Cm7N();
         }
 
         /// <summary>

@@ -430,7 +430,7 @@ namespace GnV
 
 		public nxAg.NxAU GetStyle()
 		{
-			return norratra.HtN.avcn().CvQn(GetStyleName());
+			return norratra.HtN.avcn().GetColorByName(GetStyleName());
 		}
 	}
 }

@@ -272,7 +272,7 @@ namespace GnV
         public virtual void OnPaint(rvy.pvb e)
         {
             Ix7j.jx7C graphics = e.uvkq();
-            nxAg.NxAU backgroundColor = norratra.HtN.avcn().CvQn(YsFW);
+            nxAg.NxAU backgroundColor = norratra.HtN.avcn().GetColorByName(YsFW);
             GxQJ.NxQk backgroundDrawingColor = backgroundColor.Cm7N();
             yxAb.GxAR brush = backgroundDrawingColor.IsTransparent ? null : backgroundDrawingColor.MCx1((nxqb.IPointQuad)asoC(), false);
 
@@ -297,7 +297,7 @@ namespace GnV
             // The border is drawn after the fill so it stays on top.
             if (is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
             {
-                GxQJ.NxQk borderFill = norratra.HtN.avcn().CvQn(XsFB).Cm7N();
+                GxQJ.NxQk borderFill = norratra.HtN.avcn().GetColorByName(XsFB).Cm7N();
                 graphics.tCyd(new global::Strokes.StrokePen(borderFill.aCxG(asoC())), rect);
             }
             else if (YsFJ)

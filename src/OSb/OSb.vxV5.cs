@@ -294,7 +294,7 @@ namespace OSb
             /// holds) is reused on every later call so the constraint area does not shift during
             /// the drag.
             /// </summary>
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D location)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D location)
             {
                 if (gyvd())
                 {
@@ -337,7 +337,7 @@ namespace OSb
                 // returns a fraction of the shape size.
                 shape.UpdatePoint(oyXq, ConstrainPoint(location - qyvn()), null);
                 Oyvo();
-                base.eCUB(dx, dy, location);
+                base.Scaled(dx, dy, location);
             }
 
             public override void Moved(double dx, double dy)

@@ -218,11 +218,11 @@ namespace OSb
 				SyXi().vyO1(a);
 			}
 
-			public override void eCUB(double a, double b, vxqL c)
+			public override void Scaled(double a, double b, vxqL c)
 			{
 				if (!jSk.DiagramModeExtMethods.fygt(GetContext()) && !Shape.IsLocked)
 					Editor.fM6k(Shape);
-				base.eCUB(a, b, c);
+				base.Scaled(a, b, c);
 			}
 		}
 

@@ -8,7 +8,7 @@ namespace OSb
     {
         public partial class cWv : SW9
         {
-            public override void eCUB(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C view)
+            public override void Scaled(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C view)
             {
                 bool pathSelected = SyXi().byOR();
                 // Selection and the drag setup run once, when the drag starts or when the path was
@@ -39,7 +39,7 @@ namespace OSb
                     SyXi().fyRR(false);
                 }
                 Oyvo();
-                base.eCUB(x, y, point);
+                base.Scaled(x, y, point);
             }
 
             private void SyXE()

@@ -108,7 +108,7 @@ namespace OSb
 			/// is true or multi-select is active. The offset may be adjusted before xyRa receives
 			/// it, and snapping is on when either key check passes on the current modifier state.
 			/// </summary>
-			public override void eCUB(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C context)
+			public override void Scaled(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C context)
 			{
 				global::Geometry.Vector2D offset = point - pyve();
 				bool multiSelect = SyXi().byOR();
@@ -127,13 +127,13 @@ namespace OSb
 				bool a_ = VyAt();
 				bool snapping = DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.iTDu(AppRuntime.AppHost.Services.yCtE());
 				owner.xyRa(zone, circleCenter, a_, snapping, AppRuntime.AppHost.IsAltKeyDown);
-				// The edit scope is disposed as soon as fyRR(false) returns, and base.eCUB runs
+				// The edit scope is disposed as soon as fyRR(false) returns, and base.Scaled runs
 				// after that.
 				using (lUN edit = Edit.cvyZ(SyvF(), true))
 				{
 					SyXi().fyRR(false);
 				}
-				base.eCUB(x, y, point);
+				base.Scaled(x, y, point);
 			}
 
 			public override bool xCUT(global::Geometry.Vector2D point)

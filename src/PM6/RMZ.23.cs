@@ -83,7 +83,7 @@ namespace PM6
 					// displacement from that point, not the step since the last event.
 					global::Geometry.Vector2D offset = this.zyhG - this.dyhQ;
 
-					this.vMjj().eCUB(offset.X, offset.Y, this.mMzT(), view);
+					this.vMjj().Scaled(offset.X, offset.Y, this.mMzT(), view);
 					return true;
 				}
 			}

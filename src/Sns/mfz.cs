@@ -1,22 +1,28 @@
-using System.Collections.Generic;
 using Eff;
 using Quaratia.Platform;
 
 namespace Sns
 {
-    public class mfz : e0V.k0l<wfO>
+    /// <summary>
+    /// Button group of plain wfO buttons. Build A holds it as POUh.SimpleButtonGroup.
+    /// </summary>
+    public class mfz : fnH.qnx<wfO>
     {
-        public bool ExclusiveSelection;
-
-        public mfz(ControlSize size, bool autoSizeButtons, params wfO[] buttons)
+        /// <summary>
+        /// Exclusive selection stays off; the minimum button width is left at double.MinValue.
+        /// </summary>
+        public mfz(ControlSize size, bool autoSizeButtons = true, params wfO[] buttons) : base(buttons, size, false, autoSizeButtons, double.MinValue)
         {
         }
 
-        public mfz(bool autoSizeButtons, params wfO[] buttons)
+        public mfz(bool autoSizeButtons = true, params wfO[] buttons) : base(buttons, ControlSize.Regular, false, autoSizeButtons, double.MinValue)
         {
         }
 
-        public mfz(double minButtonWidth, bool autoSizeButtons, params wfO[] buttons)
+        /// <summary>
+        /// Unlike the other constructors, this one turns exclusive selection on.
+        /// </summary>
+        public mfz(double minButtonWidth, bool autoSizeButtons = true, params wfO[] buttons) : base(buttons, ControlSize.Regular, true, autoSizeButtons, minButtonWidth)
         {
         }
     }

@@ -104,6 +104,12 @@ namespace T2Q
 
         a9v.l92 H9E.eCYb() => eCYb();
 
+        /// <summary>A paragraph of attributed text always wraps at words.</summary>
+        public Quaratia.Platform.AxWordWrapping Wrapping => Quaratia.Platform.AxWordWrapping.Wrap;
+
+        /// <summary>A paragraph of attributed text is never trimmed.</summary>
+        public Quaratia.Platform.AxStringTrimming Trimming => Quaratia.Platform.AxStringTrimming.None;
+
         public bool Vvqs(object key)
         {
             foreach (var tn in Inlines)

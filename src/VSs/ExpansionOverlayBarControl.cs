@@ -211,7 +211,7 @@ namespace tSd
                 return base.xCUT(point);
             }
 
-            public override void eCUB(double deltaX, double deltaY, vxqL point)
+            public override void Scaled(double deltaX, double deltaY, vxqL point)
             {
                 _isDragging = true;
                 // The scrollable size is computed here by dividing by BMAA, while Nyp4 multiplies
@@ -237,7 +237,7 @@ namespace tSd
                 // The viewport is re-read after each scroll so the next drag step divides by the
                 // current view size.
                 _viewport = Editor.OMjx();
-                base.eCUB(deltaX, deltaY, point);
+                base.Scaled(deltaX, deltaY, point);
             }
 
             public override void Moved(double dx, double dy)

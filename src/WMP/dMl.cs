@@ -52,12 +52,12 @@ namespace WMP
 
 		public override void SetStyle(bxT8.rxTa cursor) => base.SetStyle(cursor);
 
-		public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+		public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
 		{
 			if (!SyvF().IsLocked&&SyvF().K0TA())
 				Editor.fM6k(SyvF());
 
-			base.eCUB(dx, dy, point);
+			base.Scaled(dx, dy, point);
 		}
 
 		/// <summary>

@@ -724,7 +724,7 @@ namespace dS4
                 return true;
             }
 
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
             {
                 // A drag that did not start on a selected header extends the selection across the
                 // rows or columns swept by the pointer.
@@ -986,7 +986,7 @@ namespace dS4
                 return new Table.ResizeCellsEdit(typH, null);
             }
 
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
             {
                 gyvd();
                 if (G2e.a2K.Horizontal(_Orientation))
@@ -998,7 +998,7 @@ namespace dS4
                 {
                     typH.MoveColumnBorder(_Index + 1, point - Qyp7(), AppRuntime.AppHost.IsControlKeyDown);
                 }
-                base.eCUB(dx, dy, point);
+                base.Scaled(dx, dy, point);
             }
 
             public override void Moved(double dx, double dy)
@@ -1069,14 +1069,14 @@ namespace dS4
                 return base.xCUT(point);
             }
 
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
             {
                 // The drag rectangle runs from the press point to the current point; every cell it
                 // touches becomes the selection.
                 gxqi.Qxqy rect = pressPoint.RectTo(point);
                 rect.Size = rect.Size.Max(global::Quaratia.SizeD.One);
                 Editor.fMUp(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
-                base.eCUB(dx, dy, point);
+                base.Scaled(dx, dy, point);
             }
 
             public override void Render(Ix7j.jx7C context)
@@ -1113,13 +1113,13 @@ namespace dS4
                 SetRectangle(Qyp7().SquareAt(width, Position.BottomRight));
             }
 
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
             {
                 if (!typH.IsLocked)
                 {
                     Editor.fM6k(typH);
                 }
-                base.eCUB(dx, dy, point);
+                base.Scaled(dx, dy, point);
             }
 
             public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)

@@ -191,6 +191,41 @@ namespace eI6b
             return this.oIps.Value;
         }
 
+        /// <summary>The outermost widget of the chain of holding widgets (see GetOutermostObject).</summary>
+        public FI6j iI83()
+        {
+            return this.GetOutermostObject();
+        }
+
+        /// <summary>
+        /// Draws the widget even where it is hidden. Only a widget that is not held by another
+        /// stores the flag; a held widget reads and writes its holder's, so the whole tree shares
+        /// one value. A change is announced like any other change of the widget.
+        /// </summary>
+        public virtual bool ForceVisible
+        {
+            get
+            {
+                FI6j parent = this.iLRZ();
+                return parent == null ? this.forceVisible : parent.ForceVisible;
+            }
+            set
+            {
+                FI6j parent = this.iLRZ();
+                if (parent != null)
+                {
+                    parent.ForceVisible = value;
+                    return;
+                }
+                if (this.forceVisible == value)
+                {
+                    return;
+                }
+                this.forceVisible = value;
+                this.lI6G(false, null);
+            }
+        }
+
         /// <summary>Sets the flag that stops DIPR from handling style changes while it is on.</summary>
         private void eI5e(bool value)
         {

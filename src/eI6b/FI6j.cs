@@ -618,7 +618,7 @@ namespace eI6b
 
 		private bool QIpL;
 
-		private bool flagValue4;
+		private bool forceVisible;
 
 		private readonly kVS9<QAge> eIp1 = new kVS9<QAge>(null, true);
 

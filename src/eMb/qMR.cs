@@ -835,7 +835,7 @@ namespace eMb
             if (this.mouseIsDown && selection != null && selection.Oyya())
             {
                 global::Geometry.Vector2D delta = (this.Editor.mMzT() - this.Editor.DMLM());
-                selection.eCUB(delta.X, delta.Y, this.Editor.mMzT(), context);
+                selection.Scaled(delta.X, delta.Y, this.Editor.mMzT(), context);
             }
             if (this.colorBar.Contains(this.Editor.mMzT()))
             {

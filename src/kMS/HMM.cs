@@ -32,7 +32,7 @@ namespace kMS
             SetRectangle(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
         }
 
-        public override void eCUB(double a, double b, vxqL c, jx7C d)
+        public override void Scaled(double a, double b, vxqL c, jx7C d)
         {
             // The first move of a drag notifies the designer and records every handle's start
             // position, so offsets are measured from where the drag began.
@@ -49,7 +49,7 @@ namespace kMS
             cyyl(target);
             cyyP().qyMK(eyyD);
             cyyP().lyMO();
-            base.eCUB(a + offset.Width, b + offset.Height, c, d);
+            base.Scaled(a + offset.Width, b + offset.Height, c, d);
         }
 
         private void ResetDragOrigins()
@@ -80,7 +80,7 @@ namespace kMS
         }
 
         /// <summary>
-        /// Clearing dragging here makes the next eCUB start a fresh drag with new origins.
+        /// Clearing dragging here makes the next Scaled start a fresh drag with new origins.
         /// </summary>
         public override void Moved(double dx, double dy)
         {

@@ -414,7 +414,7 @@ namespace lMo
                     widget => widget.AllowCornerRadius), false, null);
             }
 
-            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
+            public override void Scaled(double dx, double dy, global::Geometry.Vector2D point)
             {
                 gyvd();
                 var num = eyYI(point);
@@ -424,7 +424,7 @@ namespace lMo
 
                 ryYl();
 
-                base.eCUB(dx, dy, point);
+                base.Scaled(dx, dy, point);
             }
 
             public override void Moved(double dx, double dy)

@@ -17,7 +17,7 @@ namespace lMo
 			/// <param name="x">X position of the cursor.</param>
 			/// <param name="y">Y position of the cursor.</param>
 			/// <param name="position">Position of the cursor.</param>
-			public override void eCUB(Double x, Double y, global::Geometry.Vector2D position)
+			public override void Scaled(Double x, Double y, global::Geometry.Vector2D position)
 			{
 				if (gyvd())
 				{
@@ -33,7 +33,7 @@ namespace lMo
 				// Storing the current point makes the next call's offset relative to this one;
 				// without it the segment would move by the full distance again on every call.
 				xy6U = current;
-				base.eCUB(x, y, position);
+				base.Scaled(x, y, position);
 			}
 
 			/// <summary>Called when the object is moved.</summary>
@@ -100,7 +100,7 @@ namespace lMo
 			/// <param name="dX">X position of the cursor.</param>
 			/// <param name="dY">Y position of the cursor.</param>
 			/// <param name="pPosition">Position of the cursor.</param>
-			public override void eCUB(Double dX, Double dY, global::Geometry.Vector2D pPosition)
+			public override void Scaled(Double dX, Double dY, global::Geometry.Vector2D pPosition)
 			{
 			    if (gyvd())
 			    {
@@ -113,7 +113,7 @@ namespace lMo
 			    // Update runs after the middle point changes and before the base handler sees the
 			    // new cursor position.
 			    Update();
-			    base.eCUB(dX, dY, pPosition);
+			    base.Scaled(dX, dY, pPosition);
 			}
 
 			/// <summary>Called when the object is moved.</summary>

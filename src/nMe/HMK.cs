@@ -22,7 +22,7 @@ namespace nMe
             SetRectangle(new Qxqy(Location, YyyH));
         }
 
-        public override void eCUB(double a, double b, vxqL c, jx7C d)
+        public override void Scaled(double a, double b, vxqL c, jx7C d)
         {
             // Angle computed from the pointer; when the check on it holds, the drag is ignored and
             // nothing is updated.
@@ -38,7 +38,7 @@ namespace nMe
             HCSw();
             cyyP().gyM7();
             cyyP().WyMR();
-            this.eCUB(a, b, c);
+            this.Scaled(a, b, c);
         }
 
         /// <summary>

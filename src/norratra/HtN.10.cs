@@ -35,12 +35,60 @@ namespace norratra
 
         /// <summary>
         /// Outlines the focused segment of a button group with the focus colour, 1 unit wide, with
-        /// the given corner radius.
+        /// the given corner radius (readable twin: MelsaVan.Definitions.ControlPainter.DrawFocusRectangle).
         /// </summary>
         private static void mvcB(object graphics, gxqi.Qxqy bounds, double cornerRadius)
         {
             rxAc.PathData outline = rxAc.PathData.FromRoundedRectangle(bounds, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, cornerRadius);
             ((Ix7j.jx7C)graphics).tCyd(avcn().FocusColor.lm7n(1d), outline);
+        }
+    
+
+        /// <summary>
+        /// Fills bounds with stripes rowHeight high, cycling through the theme colours named in
+        /// colorNames; the last stripe may run past the bottom. The list must not be empty and
+        /// rowHeight must be positive (readable twin: MelsaVan.Definitions.ControlPainter.DrawStripes).
+        /// </summary>
+        public void mvcy(Ix7j.jx7C graphics, gxqi.Qxqy bounds, double rowHeight, System.Collections.Generic.List<string> colorNames)
+        {
+            int index = 0;
+            for (double y = bounds.Y; y < bounds.Bottom; y += rowHeight)
+            {
+                rxAc.PathData stripe = rxAc.PathData.FromRoundedRectangle(new gxqi.Qxqy(bounds.X, y, bounds.Width, rowHeight), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                graphics.gCy3(new bxAi.MxAy(avcn().GetColorByName(colorNames[index])), stripe);
+                index = (index + 1) % colorNames.Count;
+            }
+        }
+
+        /// <summary>
+        /// Paints a drop-down list through vveQ (readable twin: ControlPainter.DrawDropDownList).
+        /// The control description of this build has no edit-all flag, so editAll is not passed on.
+        /// </summary>
+        public void ivc0(Ix7j.jx7C graphics, gxqi.Qxqy bounds, Quaratia.Platform.ButtonRenderState state, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, bool editAll)
+        {
+            vveQ(graphics, ListControl(Quaratia.Platform.ControlType.DropDownList, bounds, state, size, context));
+        }
+
+        /// <summary>
+        /// Paints an editable combo box through vveQ (readable twin: ControlPainter.DrawComboBox);
+        /// editAll is not passed on, as in ivc0.
+        /// </summary>
+        public void Cvcv(Ix7j.jx7C graphics, gxqi.Qxqy bounds, Quaratia.Platform.ButtonRenderState state, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, bool editAll)
+        {
+            vveQ(graphics, ListControl(Quaratia.Platform.ControlType.ComboBox, bounds, state, size, context));
+        }
+
+        private static WvJ.yvk ListControl(Quaratia.Platform.ControlType type, gxqi.Qxqy bounds, Quaratia.Platform.ButtonRenderState state, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context)
+        {
+            WvJ.yvk control = new WvJ.yvk();
+            control.pvl6(context);
+            control.MvlN(type);
+            control.State = G2e.a2K.WviK(state);
+            control.evlX(size);
+            control.KvZt(bounds);
+            // The list draws no label of its own; the selected item is painted by the box.
+            control.Text = "";
+            return control;
         }
     }
 }

@@ -255,7 +255,7 @@ namespace pMg
         SetRectangle(DiagramObject.R0he().Scale(1.0/Editor.BMAA()));
       }
 
-      public override void eCUB(double a, double b, global::Geometry.Vector2D c)
+      public override void Scaled(double a, double b, global::Geometry.Vector2D c)
       {
         // Moving a zone selects its object only when that object is unlocked; the base move still
         // runs either way.
@@ -263,7 +263,7 @@ namespace pMg
         {
           Editor.fM6k(DiagramObject);
         }
-        base.eCUB(a, b, c);
+        base.Scaled(a, b, c);
       }
     }
   }

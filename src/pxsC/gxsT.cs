@@ -173,6 +173,21 @@ namespace pxsC
             return !(a == b);
         }
 
+        /// <summary>
+        /// The == test under the name build C's callers write (gxsT.op_Equality(a, b)); a
+        /// non-null argument that is not a gxsT throws on the cast.
+        /// </summary>
+        public static bool op_Equality(object a, object b)
+        {
+            return (gxsT)a == (gxsT)b;
+        }
+
+        /// <summary>The != test under the name build C's callers write.</summary>
+        public static bool op_Inequality(object a, object b)
+        {
+            return !op_Equality(a, b);
+        }
+
         public override bool Equals(object other)
         {
             return SameObject(other as gxsT);

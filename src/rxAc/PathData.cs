@@ -1555,6 +1555,36 @@ namespace rxAc
                 this.isLarge = isLarge;
                 this.rotation = rotation;
             }
+
+            /// <summary>Build C's callers' name for StartAngle.</summary>
+            public double GByA() => StartAngle;
+
+            /// <summary>Build C's callers' name for EndAngle.</summary>
+            public double qByz() => EndAngle;
+
+            /// <summary>
+            /// Build C's callers' name for the arc's one flag (IsLarge), which they read as the
+            /// arc running counter-clockwise.
+            /// </summary>
+            public bool EByr() => IsLarge;
+
+            /// <summary>Build C's callers' name for FromX.</summary>
+            public double WByf() => FromX;
+
+            /// <summary>Build C's callers' name for FromY.</summary>
+            public double XBye() => FromY;
+
+            /// <summary>Build C's callers' name for ToX.</summary>
+            public double yByN() => ToX;
+
+            /// <summary>Build C's callers' name for ToY.</summary>
+            public double LByn() => ToY;
+
+            /// <summary>Build C's callers' name for CenterX.</summary>
+            public double SBTh() => CenterX;
+
+            /// <summary>Build C's callers' name for CenterY.</summary>
+            public double kBTT() => CenterY;
         }
 
         public class CloseData : PathDataItem

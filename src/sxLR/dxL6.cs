@@ -557,8 +557,8 @@ namespace sxLR
 			ToolTip toolTip = new ToolTip();
 			// Owner drawing is required for the theme's back and fore colors to take effect.
 			toolTip.OwnerDraw = true;
-			toolTip.BackColor = System.Drawing.Color.FromArgb(norratra.HtN.avcn().dvE3().rm7e());
-			toolTip.ForeColor = System.Drawing.Color.FromArgb(norratra.HtN.avcn().LvEP().rm7e());
+			toolTip.BackColor = System.Drawing.Color.FromArgb(norratra.HtN.avcn().TooltipBackgroundColor.rm7e());
+			toolTip.ForeColor = System.Drawing.Color.FromArgb(norratra.HtN.avcn().TooltipTextColor.rm7e());
 			ActiveToolTip = toolTip;
 			ActiveToolTip.Draw += OnToolTipDraw;
 			Point point = base.PointToClient(mxjo.VxjY.DBsw(pos));

@@ -725,27 +725,27 @@ namespace txLv
 					AddArc(data, sink);
 					break;
 				// If closed arc.
-				case rxAc.PathData.axjj data:
+				case rxAc.PathData.EllipseData data:
 					AddClosedArc(data, sink);
 					break;
 				// If elliptical arc.
-				case rxAc.PathData.KxjT data:
+				case rxAc.PathData.TrueArcData data:
 					AddEllipticalArc(data, sink);
 					break;
 				// If we're dealing with a line.
-				case rxAc.PathData.fxjL data:
+				case rxAc.PathData.LineData data:
 					AddLine(data, sink);
 					break;
 				// If we're dealing with a bezier.
-				case rxAc.PathData.BxjZ data:
+				case rxAc.PathData.BezierData data:
 					AddBezier(data, sink);
 					break;
 				// If we're dealing with a poly bezier.
-				case rxAc.PathData.Bxj6 data:
+				case rxAc.PathData.PolyBezierData data:
 					AddPolyBezier(data, sink);
 					break;
 				// If closed.
-				case rxAc.PathData.gxjC _:
+				case rxAc.PathData.CloseData _:
 					// A close entry ends the current figure; any entries after it in the same
 					// geometry go to a figure that was never begun.
 					sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
@@ -778,16 +778,16 @@ namespace txLv
 					hasClose = true;
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Line:
-					AddTransformedLine(pathData as rxAc.PathData.fxjL, sink, transform);
+					AddTransformedLine(pathData as rxAc.PathData.LineData, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Bezier:
-					AddTransformedBezier(pathData as rxAc.PathData.BxjZ, sink, transform);
+					AddTransformedBezier(pathData as rxAc.PathData.BezierData, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.TrueArc:
-					AddTransformedEllipticalArc(pathData as rxAc.PathData.KxjT, sink, transform);
+					AddTransformedEllipticalArc(pathData as rxAc.PathData.TrueArcData, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.PolyBezier:
-					AddTransformedPolyBezier(pathData as rxAc.PathData.Bxj6, sink, transform);
+					AddTransformedPolyBezier(pathData as rxAc.PathData.PolyBezierData, sink, transform);
 					break;
 				default:
 					throw new System.ArgumentException("Unknown geometry type", nameof(pathData));
@@ -817,7 +817,7 @@ namespace txLv
 		/// </summary>
 		private static void AddTransformedArc(rxAc.PathData.ArcData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
-			var bezier = new rxAc.PathData.BxjZ();
+			var bezier = new rxAc.PathData.BezierData();
 			bezier.ControlPoints = rxAc.PathData.GetArcControlPoints(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);
 			AddTransformedBezier(bezier, sink, transform);
 		}
@@ -826,7 +826,7 @@ namespace txLv
 		/// A closed arc is always drawn clockwise as the large arc, so it covers more than half the
 		/// ellipse.
 		/// </summary>
-		private static void AddClosedArc(rxAc.PathData.axjj pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddClosedArc(rxAc.PathData.EllipseData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddArc(new SharpDX.Direct2D1.ArcSegment
 			{
@@ -842,7 +842,7 @@ namespace txLv
 		/// The sweep is taken as the difference of the two converted angles and then wrapped to
 		/// match the drawing direction.
 		/// </summary>
-		private static void AddEllipticalArc(rxAc.PathData.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddEllipticalArc(rxAc.PathData.TrueArcData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			double startAngle = Kxq3.kxqV.eW0E(pathData.GByA());
 
@@ -879,11 +879,11 @@ namespace txLv
 		/// The arc is rebuilt from its start and end points as a bezier so it can be transformed
 		/// point by point.
 		/// </summary>
-		private static void AddTransformedEllipticalArc(rxAc.PathData.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
+		private static void AddTransformedEllipticalArc(rxAc.PathData.TrueArcData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			global::Geometry.Vector2D s = new global::Geometry.Vector2D(pathData.WByf(), pathData.XBye());
 			global::Geometry.Vector2D e = new global::Geometry.Vector2D(pathData.yByN(), pathData.LByn());
-			var seg = new rxAc.PathData.BxjZ();
+			var seg = new rxAc.PathData.BezierData();
 			seg.ControlPoints = rxAc.PathData.GetArcControlPoints(s, e, pathData.SBTh(), pathData.kBTT(), pathData.EByr());
 			AddTransformedBezier(seg, sink, transform);
 		}
@@ -891,12 +891,12 @@ namespace txLv
 		/// <summary>
 		/// Only the end point is needed; the start is the current point of the figure.
 		/// </summary>
-		private static void AddLine(rxAc.PathData.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddLine(rxAc.PathData.LineData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddLine(pathData.End.wBR2());
 		}
 
-		private static void AddTransformedLine(rxAc.PathData.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
+		private static void AddTransformedLine(rxAc.PathData.LineData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			sink.AddLine(pathData.End.zBRf(transform));
 		}
@@ -904,7 +904,7 @@ namespace txLv
 		/// <summary>
 		/// Control point 0 is the current point and is skipped; points 1 to 3 form the segment.
 		/// </summary>
-		private static void AddBezier(rxAc.PathData.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddBezier(rxAc.PathData.BezierData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddBezier(new SharpDX.Direct2D1.BezierSegment
 			{
@@ -914,7 +914,7 @@ namespace txLv
 			});
 		}
 
-		private static void AddTransformedBezier(rxAc.PathData.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
+		private static void AddTransformedBezier(rxAc.PathData.BezierData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			sink.AddBezier(new SharpDX.Direct2D1.BezierSegment
 			{
@@ -928,7 +928,7 @@ namespace txLv
 		/// Points are taken in groups of three; any leftover points after the last full group are
 		/// dropped.
 		/// </summary>
-		private static void AddPolyBezier(rxAc.PathData.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddPolyBezier(rxAc.PathData.PolyBezierData pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			// Values.
 			int curves = pathData.ControlPoints.Length / 3;
@@ -949,7 +949,7 @@ namespace txLv
 		/// <summary>
 		/// Same grouping as the untransformed version, with each point transformed first.
 		/// </summary>
-		private static void AddTransformedPolyBezier(rxAc.PathData.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
+		private static void AddTransformedPolyBezier(rxAc.PathData.PolyBezierData pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			// Values.
 			int curves = pathData.ControlPoints.Length / 3;
