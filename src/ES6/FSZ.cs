@@ -29,7 +29,7 @@ namespace ES6
 
     private void AddHandle(YMN handle)
     {
-      this.Wyv3().EyiR(handle);
+      this.Wyv3().AddHotZone(handle);
     }
 
     public FSZ(Quaratia.DocumentModel.Objects.TreeNodeObject treeNode, IMY host) : base(treeNode, host)
@@ -212,7 +212,7 @@ namespace ES6
         base.SetStyle(color);
       }
 
-      public override bool fCUi(AxMouseButtons buttons = AxMouseButtons.Left)
+      public override bool HandlesButton(AxMouseButtons buttons = AxMouseButtons.Left)
       {
         return this.ToggleExpanded();
       }

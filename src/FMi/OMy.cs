@@ -55,7 +55,7 @@ namespace FMi
 
         protected qMR cyyP()
         {
-            return (qMR)DyiS();
+            return (qMR)Mode;
         }
 
         /// <summary>

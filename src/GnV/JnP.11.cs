@@ -383,11 +383,15 @@ namespace GnV
 
         /// <summary>
         /// Shows the context menu at the point, given in this element's coordinates, through the
-        /// frame window of the host.
+        /// frame window of the host (nothing without one).
         /// </summary>
         public void Hs7a(global::Geometry.Vector2D location, yxTX.GxTp menu)
         {
-            Host.FsVc().ShowContextMenu(menu, new gxqi.Qxqy(PointToScreen(location), global::Quaratia.SizeD.Zero));
+            FOr.eOI frame = Host?.FsVc();
+            if (frame != null)
+            {
+                frame.ShowContextMenu(menu, new gxqi.Qxqy(PointToScreen(location), global::Quaratia.SizeD.Zero));
+            }
         }
 
         /// <summary>
@@ -396,8 +400,12 @@ namespace GnV
         /// </summary>
         public void Es7i(yxTX.GxTp menu)
         {
-            global::Geometry.Vector2D bottomLeft = PointToScreen(new global::Geometry.Vector2D(0d, Height));
-            Host.FsVc().ShowContextMenu(menu, new gxqi.Qxqy(bottomLeft, new global::Quaratia.SizeD(Width, 0d)));
+            FOr.eOI frame = Host?.FsVc();
+            if (frame != null)
+            {
+                global::Geometry.Vector2D bottomLeft = PointToScreen(new global::Geometry.Vector2D(0d, Height));
+                frame.ShowContextMenu(menu, new gxqi.Qxqy(bottomLeft, new global::Quaratia.SizeD(Width, 0d)));
+            }
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace JbL
         public static Sns.mfz WMGK(params Eff.wfO[] buttons)
         {
             Sns.mfz group = new Sns.mfz(ControlSize.Micro, false, buttons);
-            group.ExclusiveSelection = true;
+            group.zslK = true;
             return group;
         }
 

@@ -59,7 +59,7 @@ namespace OSb
             {
                 VxDz.txDm.oWct5B();
                 AyPb(true);
-                popup = new JA1.aA5(base.DyiS().Client, false, true);
+                popup = new JA1.aA5(base.Mode.Client, false, true);
                 SetOrder(256);
                 base.Visible = false;
                 base.Update();
@@ -129,7 +129,7 @@ namespace OSb
                 return base.OCST();
             }
 
-            public override bool fCUi(Quaratia.Platform.AxMouseButtons button = Quaratia.Platform.AxMouseButtons.Left)
+            public override bool HandlesButton(Quaratia.Platform.AxMouseButtons button = Quaratia.Platform.AxMouseButtons.Left)
             {
                 gxqi.Qxqy bounds = base.GetBounds().BoundingRect;
                 // Opens the popup 3 units below the button's bounding rect.

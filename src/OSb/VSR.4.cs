@@ -98,7 +98,7 @@ namespace OSb
 				SetOrder(80);
 			}
 
-			public override MovementFreedom UCSV()
+			public override MovementFreedom GetMovementFreedom()
 			{
 				// A point inside this handle's own bounds gives no movement, and any other point
 				// allows movement in all directions.
@@ -171,7 +171,7 @@ namespace OSb
 					return GetStyle() == OSi.xSy.fyxm();
 			}
 
-			public override bool fCUi(AxMouseButtons a = AxMouseButtons.Left)
+			public override bool HandlesButton(AxMouseButtons a = AxMouseButtons.Left)
 			{
 				// A point is only inserted when the insert cursor was chosen over the outline.
 				if (GetStyle() != OSi.xSy.fyxm())
@@ -204,7 +204,7 @@ namespace OSb
 			{
 				if (GetStyle() != OSi.xSy.lyx4())
 					return false;
-				DyiS().dyiE().ThirdTool.Tyxy(true, Editor);
+				Mode.dyiE().ThirdTool.Tyxy(true, Editor);
 				return true;
 			}
 
@@ -373,7 +373,7 @@ namespace OSb
 		        return ScalingMode.FixedSize | ScalingMode.FixedCenter;
 		    }
 
-		    public VectorShapeEdit Edit => (VectorShapeEdit)DyiS().DyiN;
+		    public VectorShapeEdit Edit => (VectorShapeEdit)Mode.DyiN;
 
 		    public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
 			{

@@ -72,7 +72,7 @@ namespace OSb
                 return true;
             }
 
-            public override bool fCUi(AxMouseButtons buttons = AxMouseButtons.Left)
+            public override bool HandlesButton(AxMouseButtons buttons = AxMouseButtons.Left)
             {
                 // Right clicks, hidden points and a click that follows a drag are ignored, and the
                 // drag flag is cleared.

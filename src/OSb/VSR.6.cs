@@ -94,7 +94,7 @@ namespace OSb
 			{
 				get
 				{
-					return (VectorShapeEdit)DyiS().DyiN;
+					return (VectorShapeEdit)Mode.DyiN;
 				}
 			}
 

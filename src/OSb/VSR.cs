@@ -80,7 +80,7 @@ namespace OSb
         private void VyOv(YMN handle)
         {
             ryRe.Add(handle);
-            Wyv3().EyiR(handle);
+            Wyv3().AddHotZone(handle);
         }
 
         private void TyOs(YMN handle)

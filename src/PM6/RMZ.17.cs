@@ -299,7 +299,7 @@ namespace PM6
 			{
 				if (point.X <= bounds.Left)
 				{
-					if (!a2K.Vertical(handle.UCSV()))
+					if (!a2K.Vertical(handle.GetMovementFreedom()))
 					{
 						return SFh.C0R6;
 					}
@@ -318,7 +318,7 @@ namespace PM6
 			{
 				if (point.X >= bounds.Right)
 				{
-					if (!a2K.Vertical(handle.UCSV()))
+					if (!a2K.Vertical(handle.GetMovementFreedom()))
 					{
 						return SFh.C0R6;
 					}
@@ -335,7 +335,7 @@ namespace PM6
 			{
 				if (point.Y <= bounds.Top)
 				{
-					if (collapsedHorizontally || !a2K.Horizontal(handle.UCSV()))
+					if (collapsedHorizontally || !a2K.Horizontal(handle.GetMovementFreedom()))
 					{
 						return SFh.C0R6;
 					}
@@ -347,7 +347,7 @@ namespace PM6
 			{
 				if (point.Y >= bounds.Bottom)
 				{
-					if (collapsedHorizontally || !a2K.Horizontal(handle.UCSV()))
+					if (collapsedHorizontally || !a2K.Horizontal(handle.GetMovementFreedom()))
 					{
 						return SFh.C0R6;
 					}

@@ -129,9 +129,9 @@ namespace PM6
 			}
 			this.KMjL(item);
 			this.dyhQ = item.VCSj();
-			// A left press is handled when xCUT takes it or UCSV is not zero; otherwise a right
+			// A left press is handled when xCUT takes it or GetMovementFreedom is not zero; otherwise a right
 			// press is handled if fCUq takes it.
-			bool handled = G2e.a2K.Left(mouseArgs.HvP5()) && (item.xCUT(this.DMLM()) || item.UCSV() != 0);
+			bool handled = G2e.a2K.Left(mouseArgs.HvP5()) && (item.xCUT(this.DMLM()) || item.GetMovementFreedom() != 0);
 			if (!handled)
 			{
 				handled = G2e.a2K.Right(mouseArgs.HvP5()) && item.fCUq(this.DMLM());

@@ -223,13 +223,13 @@ namespace PM6
                     return false;
                 }
 
-                handled = handled | vMjj().fCUi(args.HvP5());
+                handled = handled | vMjj().HandlesButton(args.HvP5());
                 // The context menu appears only on a right button release that nothing else
                 // handled, and only when the object supplies a menu.
-                if (!handled && G2e.a2K.Right(args.HvP5()) && vMjj().wCUe() != null)
+                if (!handled && G2e.a2K.Right(args.HvP5()) && vMjj().GetTag() != null)
                 {
                     global::Geometry.Vector2D menuLocation = mywd.vsDY(Hyh3 - GMrN() * BMAA());
-                    Client.ShowContextMenu(vMjj().wCUe(), menuLocation);
+                    Client.ShowContextMenu(vMjj().GetTag(), menuLocation);
                     handled = true;
                 }
             }

@@ -40,8 +40,8 @@ namespace PM6
 						target = this.wMS2(this.DMLM()) as LSO.Zone;
 
 					// A left-button drag starts only when the item under the press point is the
-					// same instance as vMjj() and its UCSV() is non-zero.
-					dragging = target != null && object.ReferenceEquals(target, this.vMjj()) && target.UCSV() != 0;
+					// same instance as vMjj() and its GetMovementFreedom() is non-zero.
+					dragging = target != null && object.ReferenceEquals(target, this.vMjj()) && target.GetMovementFreedom() != 0;
 
 					// Returning false here leaves the event unhandled, so no drag begins for a
 					// target whose lCSo() holds while wMXR() is false.

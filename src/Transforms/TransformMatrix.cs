@@ -137,6 +137,12 @@ namespace Transforms
 					return offsetY;
 				}
 			}
+			public TranslateOperation(double a, double b)
+			{
+				VxDz.txDm.oWct5B();
+				offsetX = a;
+				offsetY = b;
+			}
 		}
 		/// <summary>
 		/// Holds separate horizontal and vertical factors; nothing here rejects zero or negative

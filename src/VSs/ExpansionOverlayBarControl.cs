@@ -53,10 +53,10 @@ namespace tSd
             VxDz.txDm.oWct5B();
             fWN verticalBar = new fWN(this, Orientation.Vertical);
             _verticalBar = verticalBar;
-            EyiR(verticalBar);
+            AddHotZone(verticalBar);
             fWN horizontalBar = new fWN(this, Orientation.Horizontal);
             _horizontalBar = horizontalBar;
-            EyiR(horizontalBar);
+            AddHotZone(horizontalBar);
             // Both owner events re-layout the bars so they follow scrolling and resizing.
             owner.WMzX(new EventHandler(OnViewChanged));
             owner.nMz6(new EventHandler(OnViewChanged));

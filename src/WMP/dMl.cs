@@ -64,7 +64,7 @@ namespace WMP
 		/// A non-right button returns true after WMSn(obj,false); a right click uses WMSn(obj,true)
 		/// and falls to the base only when Q0Tn is false.
 		/// </summary>
-		public override bool fCUi(AxMouseButtons button=AxMouseButtons.Left)
+		public override bool HandlesButton(AxMouseButtons button=AxMouseButtons.Left)
 		{
 			if (!G2e.a2K.Right(button))
 			{
@@ -75,7 +75,7 @@ namespace WMP
 			Editor.WMSn(SyvF(), true);
 
 			if (!SyvF().Q0Tn())
-				return base.fCUi(button);
+				return base.HandlesButton(button);
 
 			Editor.IM6q(SyvF());
 
@@ -84,14 +84,14 @@ namespace WMP
 
 		public override void Render(Ix7j.jx7C context) => context.tCym(new bxAi.MxAy(nxAg.NxAU.Ym79(48, nxAg.NxAU.kmFW())), GetBounds().pWTJ());
 
-		public override yxTX.GxTp wCUe()
+		public override yxTX.GxTp GetTag()
 		{
 			if (!SyvF().Q0Tn())
 				return gM2.bM9.gyqw;
 
-			return base.wCUe();
+			return base.GetTag();
 		}
-		public override void tCUn(yxTX.GxTp value) => base.tCUn(value);
+		public override void SetTag(yxTX.GxTp value) => base.SetTag(value);
 		public override int GetPriority()=>0;
 	}
 }

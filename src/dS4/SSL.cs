@@ -38,7 +38,7 @@ namespace dS4
         private void AddHandle(tMk.YMN handle)
         {
             Oy4A.Add(handle);
-            Wyv3().EyiR(handle);
+            Wyv3().AddHotZone(handle);
         }
 
         private void RemoveHandle(tMk.YMN handle)
@@ -508,15 +508,15 @@ namespace dS4
             private global::Geometry.Vector2D pressPoint;
             private Table.RowColumnEdit previewEdit;
 
-            public override yxTX.GxTp wCUe()
+            public override yxTX.GxTp GetTag()
             {
                 gM2.bM9.UyWK(typH, CurrentIndex());
-                return base.wCUe();
+                return base.GetTag();
             }
 
-            public override void tCUn(yxTX.GxTp value)
+            public override void SetTag(yxTX.GxTp value)
             {
-                base.tCUn(value);
+                base.SetTag(value);
             }
 
             private int CurrentIndex()
@@ -558,12 +558,12 @@ namespace dS4
                 if (G2e.a2K.Horizontal(value))
                 {
                     SetMovementFreedom(MovementFreedom.Vertical);
-                    tCUn(gM2.bM9.Gyu9);
+                    SetTag(gM2.bM9.Gyu9);
                 }
                 else
                 {
                     SetMovementFreedom(MovementFreedom.Horizontal);
-                    tCUn(gM2.bM9.uyuD);
+                    SetTag(gM2.bM9.uyuD);
                 }
             }
 
@@ -591,7 +591,7 @@ namespace dS4
                 return Wgh.zgc.All<TableCell>(cells ?? Cells(), new YgM.igb<TableCell, bool>(Editor.Selection.j0Wm));
             }
 
-            public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+            public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
             {
                 if (G2e.a2K.Right(button))
                 {
@@ -625,7 +625,7 @@ namespace dS4
                     {
                         Editor.fMUp(Cells(), false, true);
                     }
-                    return base.fCUi(button);
+                    return base.HandlesButton(button);
                 }
                 // A click on a header that was already fully selected on press either toggles
                 // those cells or selects only them, depending on modifier state; releasing after a
@@ -1027,7 +1027,7 @@ namespace dS4
                 return base.BCSX();
             }
 
-            public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+            public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
             {
                 return true;
             }
@@ -1065,7 +1065,7 @@ namespace dS4
             public override bool xCUT(global::Geometry.Vector2D point)
             {
                 pressPoint = point;
-                DyiS().dyiE().FirstTool.gCSu(AxMouseButtons.Left, false, false, false);
+                Mode.dyiE().FirstTool.gCSu(AxMouseButtons.Left, false, false, false);
                 return base.xCUT(point);
             }
 
@@ -1122,7 +1122,7 @@ namespace dS4
                 base.Scaled(dx, dy, point);
             }
 
-            public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+            public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
             {
                 if (G2e.a2K.Right(button))
                 {

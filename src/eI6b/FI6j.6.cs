@@ -226,6 +226,65 @@ namespace eI6b
             }
         }
 
+        /// <summary>
+        /// The widget shows its disabled style. A held widget always reports its holder's state.
+        /// A change drops the cached style so the state style is picked again.
+        /// </summary>
+        public bool Disabled
+        {
+            get
+            {
+                if (this.IsContained)
+                {
+                    return this.iLRZ().Disabled;
+                }
+                return this.disabledFlag.Value;
+            }
+            set
+            {
+                if (this.disabledFlag.Value == value)
+                {
+                    return;
+                }
+                this.disabledFlag.Value = value;
+                this.iIpT.nyrQ(true);
+            }
+        }
+
+        public bool Selected
+        {
+            get
+            {
+                return this.selectedFlag.Value;
+            }
+            set
+            {
+                if (this.selectedFlag.Value == value)
+                {
+                    return;
+                }
+                this.selectedFlag.Value = value;
+                this.iIpT.nyrQ(true);
+            }
+        }
+
+        public bool Error
+        {
+            get
+            {
+                return this.errorFlag.Value;
+            }
+            set
+            {
+                if (this.errorFlag.Value == value)
+                {
+                    return;
+                }
+                this.errorFlag.Value = value;
+                this.iIpT.nyrQ(true);
+            }
+        }
+
         /// <summary>Sets the flag that stops DIPR from handling style changes while it is on.</summary>
         private void eI5e(bool value)
         {

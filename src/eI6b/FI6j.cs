@@ -680,11 +680,11 @@ namespace eI6b
 
 		public static readonly ColorBrush QIpx;
 
-		private readonly kVS9<bool> stateFlag1 = new kVS9<bool>(false, false);
+		private readonly kVS9<bool> disabledFlag = new kVS9<bool>(false, false);
 
-		private readonly kVS9<bool> stateFlag2 = new kVS9<bool>(false, false);
+		private readonly kVS9<bool> selectedFlag = new kVS9<bool>(false, false);
 
-		private readonly kVS9<bool> stateFlag3 = new kVS9<bool>(false, false);
+		private readonly kVS9<bool> errorFlag = new kVS9<bool>(false, false);
 
 		private readonly kVS9<bool> stateFlag4 = new kVS9<bool>(true, true);
 

@@ -188,7 +188,7 @@ namespace eMb
         private void ShowZone(ISP.ModeHotZone zone)
         {
             zone.Visible = true;
-            this.EyiR(zone);
+            this.AddHotZone(zone);
         }
 
         private void HideZone(ISP.ModeHotZone zone)

@@ -43,28 +43,28 @@ namespace jSW
         private static readonly double[] DashPattern;
 
         /// <summary>
-        /// Each overlay is registered with EyiR right after it is created; the constructor ends
+        /// Each overlay is registered with AddHotZone right after it is created; the constructor ends
         /// with Kyxp, so toolbar and hot zones start hidden until vyxj is called.
         /// </summary>
         public ISD(PM6.RMZ editor, BRISANEX.ESp host) : base(editor)
         {
             this.host = host;
             this.toolbar = new nSe.qSK(editor);
-            EyiR(this.toolbar.pyxD);
+            AddHotZone(this.toolbar.pyxD);
             this.cropBox = new ISD.IWO(this);
-            EyiR(this.cropBox);
+            AddHotZone(this.cropBox);
             this.verticalSliceLine = new ISD.cW0(this, Quaratia.Platform.Orientation.Vertical);
-            EyiR(this.verticalSliceLine);
+            AddHotZone(this.verticalSliceLine);
             this.horizontalSliceLine = new ISD.cW0(this, Quaratia.Platform.Orientation.Horizontal);
-            EyiR(this.horizontalSliceLine);
+            AddHotZone(this.horizontalSliceLine);
             // The three edge strips share one style value so they draw alike.
             string edgeStyle = wxDc.FxDB.bJku(197026);
             this.leftEdge = new VSs.wMz(this, edgeStyle);
             this.rightEdge = new VSs.wMz(this, edgeStyle);
             this.bottomEdge = new VSs.wMz(this, edgeStyle);
-            EyiR(this.leftEdge);
-            EyiR(this.rightEdge);
-            EyiR(this.bottomEdge);
+            AddHotZone(this.leftEdge);
+            AddHotZone(this.rightEdge);
+            AddHotZone(this.bottomEdge);
             this.toolbar.oyx9.osDP(new EventHandler<C20.a2t>(this.OnCropClicked));
             this.toolbar.kyxF.osDP(new EventHandler<C20.a2t>(this.OnCutClicked));
             this.toolbar.FyxH.osDP(new EventHandler<C20.a2t>(this.OnCopyClicked));
@@ -77,7 +77,7 @@ namespace jSW
             UKd.SKx.dWw label = new UKd.SKx.dWw(this);
             label.Visible = false;
             this.sizeLabel = label;
-            EyiR(label);
+            AddHotZone(label);
             this.Kyxp();
         }
 

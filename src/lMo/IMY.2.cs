@@ -23,17 +23,17 @@ namespace lMo
       }
       var dynamicPanel = obj as DynamicPanel;
       if (dynamicPanel != null) {
-        EyiR(new IMY.EWX(dynamicPanel, this));
+        AddHotZone(new IMY.EWX(dynamicPanel, this));
         return;
       }
       var screenshot = obj as Screenshot;
       if (screenshot != null) {
-        EyiR(new IMY.yWU(screenshot, this));
+        AddHotZone(new IMY.yWU(screenshot, this));
         return;
       }
       var selectionButton = obj as SelectionButton;
       if (selectionButton != null) {
-        EyiR(new IMY.DWg(selectionButton, this));
+        AddHotZone(new IMY.DWg(selectionButton, this));
         return;
       }
       var connector = obj as Connector;
@@ -131,7 +131,7 @@ namespace lMo
 
     private void when_key_left(YJv.oJ2 obj)
     {
-      EyiR(new IMY.PWD(obj, this));
+      AddHotZone(new IMY.PWD(obj, this));
     }
 
     public void RemoveHandler(tMk.YMN handler)

@@ -293,7 +293,7 @@ namespace lMo
                 {
                     var hint = new IMY.eWW(Editor);
                     myvj.UysY = hint;
-                    myvj.EyiR(hint);
+                    myvj.AddHotZone(hint);
                 }
 
                 SetMovementFreedom(MovementFreedom.Horizontal);
@@ -386,7 +386,7 @@ namespace lMo
             [System.Runtime.CompilerServices.SpecialName]
             public override bxT8.rxTa GetStyle()
             {
-                switch (G2e.a2K.Rotated(UCSV(), Rotation))
+                switch (G2e.a2K.Rotated(GetMovementFreedom(), Rotation))
                 {
                     case MovementFreedom.Horizontal:
                         return bxT8.rxTa.gWbs();
@@ -404,7 +404,7 @@ namespace lMo
                 exQj.dxQC.vmr1(a, GetBounds(), ayYD, Editor.BMAA(), false);
             }
 
-            public eh0.dht Edit => (eh0.dht)DyiS().DyiN;
+            public eh0.dht Edit => (eh0.dht)Mode.DyiN;
 
             public override global::MelsaVanLib.Edits.CommandEditBase fCUt()
             {

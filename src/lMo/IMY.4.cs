@@ -86,7 +86,7 @@ namespace lMo
 				SetRectangle(selectionButton.GetSelectionBoxRectangle() + pyve());
 			}
 
-			public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+			public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
 			{
 				// Writes the inverse of this button's current state, so each click flips it; the
 				// one-button collection passes through the same batch path used for multiple
@@ -121,7 +121,7 @@ namespace lMo
 			[System.Runtime.CompilerServices.SpecialName]
 			public override bool SCUa()
 			{
-				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.DiagramModeExtMethods.EditConnectorPoints(DyiS().byil());
+				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.DiagramModeExtMethods.EditConnectorPoints(Mode.byil());
 			}
 
 			protected override void pCUc()
@@ -160,7 +160,7 @@ namespace lMo
 				return new ConnPointEdit(SyvF(), null);
 			}
 
-			public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+			public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
 			{
 				if ((object)SyvF() is VectorShape vectorShape)
 				{
@@ -176,7 +176,7 @@ namespace lMo
 				// and no connector point is added.
 				if (clickPoint.IsNaN())
 				{
-					return base.fCUi(button);
+					return base.HandlesButton(button);
 				}
 				Guid id;
 				// The scope is disposed in finally so it is closed even if adding the point
@@ -299,13 +299,13 @@ namespace lMo
 				{
 					SetMovementFreedom(MovementFreedom.All);
 					SetStyle(OSi.xSy.tyxR());
-					tCUn(gM2.bM9.myqk);
+					SetTag(gM2.bM9.myqk);
 				}
 				else
 				{
 					SetMovementFreedom(MovementFreedom.None);
 					SetStyle(nSg.PSU.WyaZ());
-					tCUn(null);
+					SetTag(null);
 				}
 				SetRectangle(JyvH(SyvF().v0hu(Id), Ky6Q()));
 			}
@@ -323,8 +323,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					DyiS().dyiE().HyPs.lyaY(SyvF());
-					DyiS().dyiE().HyPs.Wyap(Id);
+					Mode.dyiE().HyPs.lyaY(SyvF());
+					Mode.dyiE().HyPs.Wyap(Id);
 				}
 				// The hover flag is set after the connector-tool hint so the repaint sees both.
 				vy6Z = true;
@@ -336,8 +336,8 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					DyiS().dyiE().HyPs.lyaY(null);
-					DyiS().dyiE().HyPs.Wyap(Guid.Empty);
+					Mode.dyiE().HyPs.lyaY(null);
+					Mode.dyiE().HyPs.Wyap(Guid.Empty);
 				}
 				vy6Z = false;
 				HCSw();
@@ -348,9 +348,9 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					DyiS().dyiE().HyPs.cyaH(SyvF());
-					DyiS().dyiE().HyPs.Kya2(Id);
-					DyiS().dyiE().HyPs.wyaQ(new vxqL(0.0, 0.0));
+					Mode.dyiE().HyPs.cyaH(SyvF());
+					Mode.dyiE().HyPs.Kya2(Id);
+					Mode.dyiE().HyPs.wyaQ(new vxqL(0.0, 0.0));
 				}
 				else
 				{
@@ -373,13 +373,13 @@ namespace lMo
 			{
 				if (jSk.DiagramModeExtMethods.Connector(GetContext()))
 				{
-					DyiS().dyiE().HyPs.Fyae(SyvF());
-					DyiS().dyiE().HyPs.ByaS(Id);
+					Mode.dyiE().HyPs.Fyae(SyvF());
+					Mode.dyiE().HyPs.ByaS(Id);
 				}
 				return false;
 			}
 
-			public override bool fCUi(AxMouseButtons button = AxMouseButtons.Left)
+			public override bool HandlesButton(AxMouseButtons button = AxMouseButtons.Left)
 			{
 				if (!Visible)
 				{
@@ -404,7 +404,7 @@ namespace lMo
 			{
 				get
 				{
-					return (ConnPointEdit)(object)DyiS().DyiN;
+					return (ConnPointEdit)(object)Mode.DyiN;
 				}
 			}
 

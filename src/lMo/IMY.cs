@@ -218,7 +218,7 @@ namespace lMo{
 				IMY.PW1 hotZone = Wgh.zgc.OT4l<IMY.PW1>(hotZones, index);
 				if(hotZone == null){
 					hotZone = new IMY.PW1(ActiveConnector,this);
-					EyiR(hotZone);
+					AddHotZone(hotZone);
 				}
 				hotZone.Update(ActiveConnector, Wgh.zgc.OT4l<KeyValuePair<Guid, ConnectorPoint>>(points, index));
 				index+=1;
@@ -233,9 +233,9 @@ namespace lMo{
 				IMY owner = this;
 				IMY.NW5 newHotZone = new IMY.NW5(this);
 				this.connectorHotZone=newHotZone;
-				owner.EyiR(newHotZone);
+				owner.AddHotZone(newHotZone);
 			}else if(!Wgh.zgc.zT4Q<LSO.Zone>(HotZones, this.connectorHotZone)){
-				EyiR(this.connectorHotZone);
+				AddHotZone(this.connectorHotZone);
 			}
 			this.connectorHotZone.Update(ActiveConnector);
 		}

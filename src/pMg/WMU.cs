@@ -80,7 +80,7 @@ namespace pMg
         return;
       }
       RWS rWS=new RWS(this, a);
-      EyiR(rWS);
+      AddHotZone(rWS);
       rWS.myUQ();
       zonesByObject[a]=rWS;
     }

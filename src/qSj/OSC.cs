@@ -17,8 +17,8 @@ namespace qSj
         public OSC(RMZ context, bool enabled = true)
             : base(context, enabled)
         {
-            this.EyiR(this.By4b = new UKd.SKx.dWw(this) { Visible = false });
-            this.EyiR(this.Cy4D = new wWk(this) { Visible = false });
+            this.AddHotZone(this.By4b = new UKd.SKx.dWw(this) { Visible = false });
+            this.AddHotZone(this.Cy4D = new wWk(this) { Visible = false });
         }
 
         public class wWk : DrawingHotZone
@@ -41,7 +41,7 @@ namespace qSj
                         return false;
                     }
 
-                    return this.DyiS().Editor.ShowLocSizeTooltip;
+                    return this.Mode.Editor.ShowLocSizeTooltip;
                 }
             }
 

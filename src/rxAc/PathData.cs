@@ -387,7 +387,7 @@ namespace rxAc
             return paths;
         }
 
-        public void AddTransform(QxAE.GxAh matrix)
+        public void AddTransform(global::Transforms.TransformMatrix matrix)
         {
             paths.Add(new PathData.TransformData(matrix));
         }
@@ -897,12 +897,12 @@ namespace rxAc
             // The matrix moves to the top-left corner, undoes the rotation, scales Y by
             // height/width, rotates back and moves back. This turns a circle defined in width
             // units into the rectangle's ellipse.
-            QxAE.GxAh matrix = new QxAE.GxAh(1.0, 0.0, 0.0, 1.0, 0.0, 0.0);
-            matrix.mmN3(bounds.wChI().X, bounds.wChI().Y);
+            global::Transforms.TransformMatrix matrix = new global::Transforms.TransformMatrix(1.0, 0.0, 0.0, 1.0, 0.0, 0.0);
+            matrix.Translate(bounds.wChI().X, bounds.wChI().Y);
             matrix.Rotate(bounds.Rotation);
             matrix.Scale(1.0, bounds.Height / bounds.Width);
             matrix.Rotate(-bounds.Rotation);
-            matrix.mmN3(-bounds.wChI().X, -bounds.wChI().Y);
+            matrix.Translate(-bounds.wChI().X, -bounds.wChI().Y);
             PathData.TransformData transform = new PathData.TransformData(matrix);
             foreach (PathData.PathDataItem item in items)
             {
@@ -1733,7 +1733,7 @@ namespace rxAc
 
         public class TransformData : PathDataItem
         {
-            private readonly QxAE.GxAh matrix;
+            private readonly global::Transforms.TransformMatrix matrix;
 
             public override PathDataType PathType
             {
@@ -1753,7 +1753,7 @@ namespace rxAc
                 return new List<global::Geometry.Vector2D>();
             }
 
-            public QxAE.GxAh Matrix
+            public global::Transforms.TransformMatrix Matrix
             {
                 get
                 {
@@ -1761,7 +1761,7 @@ namespace rxAc
                 }
             }
 
-            public TransformData(QxAE.GxAh matrix)
+            public TransformData(global::Transforms.TransformMatrix matrix)
             {
                 this.matrix = matrix;
             }

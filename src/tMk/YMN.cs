@@ -68,9 +68,9 @@ namespace tMk
 		}
 		public void Oyvo() => Editor.nMSv(SyvF(), null);
 
-		public void Tyv8(global::MelsaVanLib.Edits.CommandEditBase value)=>DyiS().Lyia(value, true);
+		public void Tyv8(global::MelsaVanLib.Edits.CommandEditBase value)=>Mode.Lyia(value, true);
 
-		public bool Uyvf() => DyiS().Eyi2();
+		public bool Uyvf() => Mode.Eyi2();
 
 		/// <summary>
 		/// Returns false without touching DyiN when Uyvf already holds.
@@ -80,14 +80,14 @@ namespace tMk
 			if (Uyvf())
 				return false;
 
-			DyiS().DyiN=fCUt();
+			Mode.DyiN=fCUt();
 
 			return true;
 		}
 
 		internal virtual void ECUl(bool getFocus=true)
 		{
-			DyiS().ECUl(getFocus);
+			Mode.ECUl(getFocus);
 			Update();
 		}
 
@@ -124,7 +124,7 @@ namespace tMk
 			}
 		}
 
-		protected global::Geometry.Vector2D pyve() => DyiS().CyiQ();
+		protected global::Geometry.Vector2D pyve() => Mode.CyiQ();
 		protected gxqi.Qxqy VyvN()=>SyvF().Rect+pyve();
 		protected global::Geometry.Vector2D qyvn()=>SyvF().Location+pyve();
 		protected nxqb.IPointQuad kyvY()=>SyvF().SizingRect.Translate(pyve());

@@ -16,7 +16,7 @@ namespace vMr
 		readonly dS4.SSL tableAdorner;
 		readonly List<WMI> subMenus=new List<WMI>();
 
-		void AddEdgeHandle(tMk.YMN handle) => Wyv3().EyiR(handle);
+		void AddEdgeHandle(tMk.YMN handle) => Wyv3().AddHotZone(handle);
 
 		public WMI(MenuObject menuObject, lMo.IMY owner): base(menuObject, owner)
 		{

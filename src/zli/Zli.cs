@@ -334,9 +334,9 @@ namespace nlR
             {
                 if (item.Value != null)
                 {
-                    // The flag is cleared before RF5e runs for each style.
+                    // The flag is cleared before AfterLoad runs for each style.
                     item.Value.CnnV = false;
-                    item.Value.RF5e(a);
+                    item.Value.AfterLoad(a);
                     continue;
                 }
                 // Null entries, which the pair constructor can store, are removed here.

@@ -124,7 +124,7 @@ namespace Quaratia.Interfaces
                 if (vrr2.wrrC.Kn5y(styleId))
                 {
                     state.dict[obj] = styleId.Value;
-                    obj.MyStyle.RF5e(null);
+                    obj.MyStyle.AfterLoad(null);
                 }
             }
             sourceDiagram.I2tH(new mrrd.brr3(true));

@@ -42,7 +42,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
         public DynamicPanelToolbar(PM6.RMZ editor) : base(editor, true)
         {
             navigatorHost = new cKE.rKh(this, editor);
-            EyiR(navigatorHost.HyGT);
+            AddHotZone(navigatorHost.HyGT);
             HideHotzoneMarkers();
             PCUK();
         }

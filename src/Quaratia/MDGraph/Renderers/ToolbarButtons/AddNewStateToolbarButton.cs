@@ -45,7 +45,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
         /// <summary>
         /// Claims every mouse button, not only left.
         /// </summary>
-        public override bool fCUi(Quaratia.Platform.AxMouseButtons button = Quaratia.Platform.AxMouseButtons.Left) => true;
+        public override bool HandlesButton(Quaratia.Platform.AxMouseButtons button = Quaratia.Platform.AxMouseButtons.Left) => true;
 
         public override bool BCSX() => true;
     }

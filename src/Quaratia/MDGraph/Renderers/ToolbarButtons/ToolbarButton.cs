@@ -13,7 +13,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     {
         private bool isHovered = false;
 
-        protected BKC GetOwner() => (BKC)DyiS();
+        protected BKC GetOwner() => (BKC)Mode;
 
         protected Quaratia.DocumentModel.Objects.DynamicPanel GetDynamicPanel() => GetOwner().Qy1t();
 
