@@ -465,6 +465,12 @@ namespace Geometry
 			return string.Format(wxDc.FxDB.bJku(526650), X, Y);
 		}
 
+		/// <summary>The short form of the point (ToShortString), under the name build C's callers use.</summary>
+		public string jWhL()
+		{
+			return ToShortString();
+		}
+
 		internal string ToFormattedString()
 		{
 			return uUy.FormatWith(wxDc.FxDB.bJku(526674), X, Y);

@@ -150,19 +150,19 @@ namespace UVR
         {
             Process curr = Process.GetCurrentProcess();
             if (a)
-                return "Process Memory Working Set64: " + curr.WorkingSet64.DTmv(true) +
-                "\nPeak Working Set64: " + curr.PeakWorkingSet64.DTmv(true) +
-                "\nPrivate Memory Size64: " + curr.PrivateMemorySize64.DTmv(true) +
-                "\nVirtual Memory Size64: " + curr.VirtualMemorySize64.DTmv(true) +
-                "\nPeak Virtual Memory Size64: " + curr.PeakVirtualMemorySize64.DTmv(true) +
-                "\nPaged Memory Size64: " + curr.PagedMemorySize64.DTmv(true) +
-                "\nPeak Paged Memory Size64: " + curr.PeakPagedMemorySize64.DTmv(true) +
-                "\nPaged System Memory Size64: " + curr.PagedSystemMemorySize64.DTmv(true) +
-                "\nNonpaged System Memory Size64: " + curr.NonpagedSystemMemorySize64.DTmv(true) +
+                return "Process Memory Working Set64: " + curr.WorkingSet64.ToMegabytes(true) +
+                "\nPeak Working Set64: " + curr.PeakWorkingSet64.ToMegabytes(true) +
+                "\nPrivate Memory Size64: " + curr.PrivateMemorySize64.ToMegabytes(true) +
+                "\nVirtual Memory Size64: " + curr.VirtualMemorySize64.ToMegabytes(true) +
+                "\nPeak Virtual Memory Size64: " + curr.PeakVirtualMemorySize64.ToMegabytes(true) +
+                "\nPaged Memory Size64: " + curr.PagedMemorySize64.ToMegabytes(true) +
+                "\nPeak Paged Memory Size64: " + curr.PeakPagedMemorySize64.ToMegabytes(true) +
+                "\nPaged System Memory Size64: " + curr.PagedSystemMemorySize64.ToMegabytes(true) +
+                "\nNonpaged System Memory Size64: " + curr.NonpagedSystemMemorySize64.ToMegabytes(true) +
                 "\n";
-            return "Private Memory: " + curr.WorkingSet64.DTmv(true) +
-                ", Managed Memory: " + curr.PrivateMemorySize64.DTmv(true) +
-                ", Virtual Memory: " + curr.VirtualMemorySize64.DTmv(true);
+            return "Private Memory: " + curr.WorkingSet64.ToMegabytes(true) +
+                ", Managed Memory: " + curr.PrivateMemorySize64.ToMegabytes(true) +
+                ", Virtual Memory: " + curr.VirtualMemorySize64.ToMegabytes(true);
         }
 
         static string FormatEntry(object a, LogType b, bool c = false)
@@ -216,7 +216,7 @@ namespace UVR
             {
                 // The report holds the debug log text, if any, followed by the buffered errors. If
                 // reading the log fails, the buffered errors are still returned.
-                errorToSend = errorBuffer.VTsS() ? $"Error:{errorBuffer}" : "";
+                errorToSend = errorBuffer.HasContent() ? $"Error:{errorBuffer}" : "";
                 if (File.Exists(GetDebugLogFile()))
                 {
                     var sr = File.OpenText(GetDebugLogFile());

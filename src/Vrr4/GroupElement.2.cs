@@ -27,6 +27,13 @@ namespace Vrr4
             }
         }
 
+        /// Sets this element's props from the given ones: SetFromProps, with actual as its
+        /// dropIfDefault and fromOverride as its excludeSourceNames.
+        public bool Onnu(IEnumerable<qreK.PropertyValue> source, bool actual = true, bool fromOverride = false)
+        {
+            return SetFromProps(source, actual, fromOverride);
+        }
+
         public void rnn2(PName name, object value, bool markIndeterminate = false)
         {
             GetSetPropValue(name, value, markIndeterminate);

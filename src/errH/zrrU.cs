@@ -185,7 +185,7 @@ namespace errH
 			hrrJ.Yrro c=new hrrJ.Yrro(this.TngZ(), this.vngU());
 			c.Id = this.Id;
 			c.Name = this.Name;
-			c.rnnp = this.rnnp;
+			c.props = this.props;
 			c.CnnV = this.CnnV;
 			return c;
 		}

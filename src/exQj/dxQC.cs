@@ -320,5 +320,18 @@ namespace exQj
             double x = (d - b) / (a - c);
             return new global::Geometry.Vector2D(x, a * x + b);
         }
+
+        /// <summary>
+        /// Gives radius on each side whose flag is set in the position and 0 on every other side
+        /// (left, top, right, bottom; build A's PAZt.WAZ6).
+        /// </summary>
+        public static global::Quaratia.RectD Um6L(Quaratia.Platform.Position position, double radius)
+        {
+            return new global::Quaratia.RectD(
+                (position & Quaratia.Platform.Position.Left) != 0 ? radius : 0.0,
+                (position & Quaratia.Platform.Position.Top) != 0 ? radius : 0.0,
+                (position & Quaratia.Platform.Position.Right) != 0 ? radius : 0.0,
+                (position & Quaratia.Platform.Position.Bottom) != 0 ? radius : 0.0);
+        }
     }
 }

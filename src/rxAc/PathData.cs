@@ -52,6 +52,24 @@ namespace rxAc
             BoxModel = boxModel;
         }
 
+        /// <summary>
+        /// A path of straight lines through the points, in order, with the standard size left
+        /// unset (build B's ShapePath does the same); FromPoints closes it afterwards.
+        /// </summary>
+        public PathData(params global::Geometry.Vector2D[] points) : this((SxQx?)null, BoxModel.BorderBox)
+        {
+            AddLines(points);
+        }
+
+        /// <summary>
+        /// A path along the four edges of the rectangle (turned as it is), with the standard size
+        /// left unset; callers close it afterwards.
+        /// </summary>
+        public PathData(IPointQuad rect) : this((SxQx?)null, BoxModel.BorderBox)
+        {
+            AddRectangle(rect);
+        }
+
         public static PathData FromRoundedRectangle(object rectData, SxQx? standardSize = default, BoxModel boxModel = BoxModel.BorderBox, double radius = 0.0)
         {
             PathData pathData = new PathData(standardSize ?? PathData.StdSize, boxModel);

@@ -1,0 +1,6 @@
+namespace QOo
+{
+    public class LOY : MelsaVan.DotNet.Forms.Controls.LinesPanel<GnV.JnP>
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace k3T
+{
+    /// <summary>
+    /// Build C's exception helpers (build A's nIy6.ExceptionExtensions).
+    /// </summary>
+    public static class x3G
+    {
+        /// <summary>
+        /// The exception in full for a log: type, message, the chain of inner exceptions and the
+        /// stack traces (build A's ToDetailedString). Anything but an exception throws on the cast.
+        /// </summary>
+        public static string NTQi(object exception)
+        {
+            return ((Exception)exception).ToString();
+        }
+    }
+}
