@@ -294,7 +294,7 @@ namespace A7P
             if(rC29() != currentName)
             {
                 tCsB(currentName);
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 

@@ -89,7 +89,7 @@ namespace AH9
 				break;
 			}
 			hbn.Raise(this, EventArgs.Empty);
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public override void QCMc(QvZ.Sv4 a)
@@ -118,7 +118,7 @@ namespace AH9
 			// Repaints only when the hovered band changes, not on every mouse move.
 			if (hoverPosition != previousPosition)
 			{
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 
@@ -152,7 +152,7 @@ namespace AH9
 		public override void jCMY(EventArgs a)
 		{
 			hoverPosition = Position.None;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public override void pCMd(dxd7.PropertyValue a)

@@ -81,7 +81,7 @@ namespace AHf
 
 		private void OnContentRefresh(object sender, EventArgs e)
 		{
-			gsxS().Ts74(false, false);
+			gsxS().Invalidate(false, false);
 		}
 
 		public override void pCMd(dxd7.PropertyValue a)
@@ -134,7 +134,7 @@ namespace AHf
 			// Any user edit replaces a mixed multi-selection state with one concrete value.
 			Indeterminate = false;
 			Vbd.Raise(this, EventArgs.Empty);
-			gsxS().Ts74(false, false);
+			gsxS().Invalidate(false, false);
 		}
 
 		private void OnResetClicked(object sender, EventArgs e)
@@ -151,7 +151,7 @@ namespace AHf
 			hueSlider.Value = 0.0;
 			Indeterminate = false;
 			Vbd.Raise(this, EventArgs.Empty);
-			gsxS().Ts74(false, false);
+			gsxS().Invalidate(false, false);
 		}
 
 		public override object nCMH()

@@ -21,7 +21,7 @@ namespace AHw
 		{
 			if (A7h().Isx0())
 			{
-				is7x(A7h());
+				Register(A7h());
 			}
 		}
 

@@ -57,7 +57,7 @@ namespace Af4
                     EditBox().Text = value;
                 }
                 bs3S(false);
-                Ts74(true, false);
+                Invalidate(true, false);
             }
         }
 
@@ -185,7 +185,7 @@ namespace Af4
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public override GnV.JnP XCQA() => EditBox().XCQA();
+        public override GnV.JnP FocusTarget() => EditBox().FocusTarget();
 
         private void OnEditorCommitted(object sender, EventArgs e)
         {
@@ -211,8 +211,8 @@ namespace Af4
             }
             // The edit box is cleared on every commit, whether or not an entry matched.
             EditBox().Text = "";
-            DCDD(EventArgs.Empty);
-            Ts74(true, true);
+            OnLostFocus(EventArgs.Empty);
+            Invalidate(true, true);
         }
 
         private void OnControlGotFocus(object sender, EventArgs e)
@@ -239,13 +239,13 @@ namespace Af4
                 }
             }
             OnGotFocus(e);
-            Ts74(true, false);
+            Invalidate(true, false);
             JsKQ = sskJ();
         }
 
         private void ForwardEditorEvent(object sender, Cvq.gv7 e)
         {
-            JCQx(e);
+            OnKeyStroke(e);
         }
 
         private void SetAutoCompleting(bool value)

@@ -102,8 +102,8 @@ namespace AyE
 			linkTextBox = new P0y.H0b();
 			linkTextBox.Text = "Target:";
 			linkTextBox.qvzJ(new System.EventHandler(OnLinkTextChanged));
-			linkTextBox.rs97(new System.EventHandler(OnLinkTextCommitted));
-			linkTextBox.Ls9C(new System.EventHandler(OnLinkTextEntered));
+			linkTextBox.LostFocus += new System.EventHandler(OnLinkTextCommitted);
+			linkTextBox.GotFocus += new System.EventHandler(OnLinkTextEntered);
 			Tto.JnPProvider configureButtonView = JbL.sbj.uMGJ(out configureButton);
 			configureButton.osDP(new System.EventHandler<C20.a2t>(OnConfigureClicked));
 			global::MelsaVan.Models.Grid.GridTrackSizeList urlRow = new global::MelsaVan.Models.Grid.GridTrackSizeList(new global::MelsaVan.Models.Grid.GridTrackSize[1] { global::MelsaVan.Models.Grid.GridTrackSize.Fit }, new global::MelsaVan.Models.Grid.GridTrackSize[2]

@@ -250,7 +250,7 @@ namespace BM8
         {
             ClearErrors();
             UpdateOkEnabled();
-            actionLink.Ts74(false, false);
+            actionLink.Invalidate(false, false);
             emailLinkButton.Visible = !isCreateMode;
             qhp5().Title = isCreateMode ? hVv.VV2.DT1g(wxDc.FxDB.bJku(185918)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(31248));
             passwordBox.SsRy(isCreateMode ? hVv.VV2.DT1g(wxDc.FxDB.bJku(185978)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(185936)));
@@ -276,13 +276,13 @@ namespace BM8
         {
             emailBox.Error =true;
             emailErrorLabel.Text= message;
-            emailBorder.bClt(wxDc.FxDB.bJku(94314));
+            emailBorder.SetStyleName(wxDc.FxDB.bJku(94314));
         }
               private void ShowPasswordError(string message)
         {
             passwordBox.Error= true;
             passwordErrorLabel.Text= message;
-            passwordBorder.bClt(wxDc.FxDB.bJku(94314));
+            passwordBorder.SetStyleName(wxDc.FxDB.bJku(94314));
         }
         private void ClearErrors()
         {
@@ -302,7 +302,7 @@ namespace BM8
             }
             emailBox.Error = false;
             emailErrorLabel.Text = string.Empty;
-            emailBorder.bClt(normalBorderColor);
+            emailBorder.SetStyleName(normalBorderColor);
         }
         private void ClearPasswordError()
         {
@@ -312,7 +312,7 @@ namespace BM8
             }
             passwordBox.Error = false;
             passwordErrorLabel.Text = string.Empty;
-            passwordBorder.bClt(normalBorderColor);
+            passwordBorder.SetStyleName(normalBorderColor);
         }
         private void ClearGeneralError()
         {

@@ -166,11 +166,11 @@ namespace Bay
             return true;
         }
 
-        protected internal override void JCQx(gv7 keyEvent)
+        protected internal override void OnKeyStroke(gv7 keyEvent)
         {
             if (oCRB())
             {
-                base.JCQx(keyEvent);
+                base.OnKeyStroke(keyEvent);
                 return;
             }
             AxKeys axKeys = keyEvent.ivPu();
@@ -202,7 +202,7 @@ namespace Bay
             // diagram editor, so canvas shortcuts still work while the outline has focus.
             if (keyEvent.rvPx())
             {
-                base.JCQx(keyEvent);
+                base.OnKeyStroke(keyEvent);
             }
             else
             {

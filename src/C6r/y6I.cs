@@ -160,14 +160,14 @@ public class y6I : k4c {
                 widthTextBox = new G07(true);
                 widthTextBox.hvp5(false);
                 widthTextBox.ksoA(50d);
-                widthTextBox.rs97(new EventHandler(widthTextBox_Validating));
+                widthTextBox.LostFocus += new EventHandler(widthTextBox_Validating);
 
                 TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
                 heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
                 heightTextBox = new G07(true);
                 heightTextBox.hvp5(false);
                 heightTextBox.ksoA(50d);
-                heightTextBox.rs97(new EventHandler(heightTextBox_Validating));
+                heightTextBox.LostFocus += new EventHandler(heightTextBox_Validating);
 
                 slicer.ks7M(new JnP[] {widthLabel, widthTextBox, heightLabel, heightTextBox});
                 sizer.ks7M(new JnP[] {label, slicer});
@@ -181,12 +181,12 @@ public class y6I : k4c {
 
                 TextLabel widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
                 printCenterWidthTextBox = CreateNumberBox(50d);
-                printCenterWidthTextBox.rs97(new EventHandler(printCenterWidthTextBox_Validating));
+                printCenterWidthTextBox.LostFocus += new EventHandler(printCenterWidthTextBox_Validating);
 
                 TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
                 heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
                 printCenterHeightTextBox = CreateNumberBox(50d);
-                printCenterHeightTextBox.rs97(new EventHandler(printCenterHeight_Validating));
+                printCenterHeightTextBox.LostFocus += new EventHandler(printCenterHeight_Validating);
 
                 slicer.ks7M(new JnP[] {widthLabel, printCenterWidthTextBox, heightLabel, printCenterHeightTextBox});
                 sizer.ks7M(new JnP[] {label, slicer});
@@ -202,25 +202,25 @@ public class y6I : k4c {
                 TextLabel topLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159088)));
                 topLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 topTextBox = CreateNumberBox(35d);
-                topTextBox.rs97(new EventHandler(topTextBox_Validating));
+                topTextBox.LostFocus += new EventHandler(topTextBox_Validating);
 
                 jni bottomRow = CreateRow();
                 TextLabel bottomLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159094)));
                 bottomLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 bottomTextBox = CreateNumberBox(35d);
-                bottomTextBox.rs97(new EventHandler(bottomTextBox_Validating));
+                bottomTextBox.LostFocus += new EventHandler(bottomTextBox_Validating);
 
                 jni leftRow = CreateRow();
                 TextLabel leftLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159100)));
                 leftLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 leftTextBox = CreateNumberBox(35d);
-                leftTextBox.rs97(new EventHandler(leftTextBox_Validating));
+                leftTextBox.LostFocus += new EventHandler(leftTextBox_Validating);
 
                 jni rightRow = CreateRow();
                 TextLabel rightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(57716)));
                 rightLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 rightTextBox = CreateNumberBox(35d);
-                rightTextBox.rs97(new EventHandler(rightTextBox_Validating));
+                rightTextBox.LostFocus += new EventHandler(rightTextBox_Validating);
 
                 rightRow.ks7M(new JnP[] {rightLabel, rightTextBox});
                 leftRow.ks7M(new JnP[] {leftLabel, leftTextBox});

@@ -110,7 +110,7 @@ namespace CAo
 
             private void QybA(object a, EventArgs b)
             {
-                Ts74();
+                Invalidate();
             }
         }
     }

@@ -136,7 +136,7 @@ namespace CHz
 						Image = BaseImage();
 						graphics.Dispose();
 						N7T(f7J());
-						Ts74(false, false);
+						Invalidate(false, false);
 						RsQr(new System.Nullable<global::Quaratia.SizeD>(new global::Quaratia.SizeD(14.0, 14.0)));
 						return;
 					}
@@ -168,7 +168,7 @@ namespace CHz
 			// is assigned again.
 			Image = null;
 			Image = image;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		static iHm()

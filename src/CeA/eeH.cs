@@ -121,7 +121,7 @@ namespace CeA {
 			}
 			// The item handler is attached again on every rebuild; it was detached above, so it is
 			// never attached twice.
-			this.pClk();
+			this.ClearControls();
 			item.AmhL(new EventHandler(this.OnItemChanged));
 			vB3.EBV status = this.Client.PCAU().Team.mvmM(id);
 			this.actionButton.Action = status.R02i()
@@ -199,7 +199,7 @@ namespace CeA {
 			// Clearing the id stops OnItemChanged and DetachItemHandler from acting on the old
 			// item.
 			this.itemId = Guid.Empty;
-			this.pClk();
+			this.ClearControls();
 			this.Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199932)), AppRuntime.AppHost.Assets.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
 		}
 

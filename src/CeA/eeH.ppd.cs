@@ -151,7 +151,7 @@ namespace CeA {
 				this.UndoCheckOutItem.SWoF().eWdI(status.T02x());
 				this.CheckInItem.SWoF().eWdI(status.R02i());
 				this.SendChangesItem.SWoF().eWdI(status.q02J());
-				target.Es7i(this.menu);
+				target.ShowPopup(this.menu);
 			}
 
 			private void OnGetChanges(object sender, EventArgs e) {

@@ -22,7 +22,7 @@ namespace CeA {
 				}
 				set {
 					this.action = value;
-					this.Ts74(false, false);
+					this.Invalidate(false, false);
 				}
 			}
 
@@ -38,12 +38,12 @@ namespace CeA {
 				}
 				set {
 					this.menuOpen = value;
-					this.Ts74(false, false);
+					this.Invalidate(false, false);
 				}
 			}
 
 			protected override void mC2Q(EventArgs a) {
-				this.Ts74(false, false);
+				this.Invalidate(false, false);
 				base.mC2Q(a);
 			}
 

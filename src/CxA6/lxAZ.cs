@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using vxqL = global::Geometry.Vector2D;
 using YgM;
 using Shared.Numerics;

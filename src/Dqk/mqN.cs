@@ -145,7 +145,7 @@ namespace Dqk
 
 		private void OnPageProcessed(object sender, L2v.n22 e)
 		{
-			Rs7R();
+			Blur();
 		}
 
 		private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)

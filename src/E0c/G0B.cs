@@ -151,7 +151,7 @@ namespace E0c
                 if (nearEdge != showsResizeCursor)
                 {
                     Cursor = nearEdge ? Psv6 : rxTa.Default;
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
             if (!Tsvo())

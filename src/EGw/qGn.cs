@@ -141,7 +141,7 @@ namespace EGw
             // The outer panel is the widget plus the search box height, with 2 and 3 pixels extra,
             // e.g. a 300x200 widget under a 24-pixel box gives 302x227.
             searchPanel3V.Size = new global::Quaratia.SizeD(iWidget.Width + 2, iWidget.Height + tbLa.Height + 3);
-            searchPanel3V.is9d(new System.EventHandler<Cvq.gv7>(this.OnSearchKeyDown));
+            searchPanel3V.KeyStroke += new System.EventHandler<Cvq.gv7>(this.OnSearchKeyDown);
             searchPanel3V.Es7T(searchPanel, true);
 
             nfA.afH olt = new nfA.afH(true);

@@ -305,7 +305,7 @@ namespace EMj
                     // The map must point at the new panel, because click handlers look a login up
                     // by its panel instance.
                     userPanels[login.cvKF()] = currentUserPanel;
-                    J7Q.Fs70(0, currentUserPanel, true);
+                    J7Q.InsertControl(0, currentUserPanel, true);
                 } else {
                     StackPanel row = CreateUserRow(e.fWAo, login, mCM3());
                     userPanels[login.cvKF()] = row;
@@ -314,7 +314,7 @@ namespace EMj
                     J7Q.Js7m(2).is7B(panel, row);
                 }
             }
-            Ts74(true, false);
+            Invalidate(true, false);
         }
         #endregion
         #region eventhandler

@@ -108,9 +108,9 @@ using Quaratia.Platform.WindowlessControls;
             // This call is needed because WsGT ignores a value equal to the current one, so a
             // fresh Regular button would otherwise never get its font and height applied.
             ApplyControlSize();
-            // The checked color key is copied from FCll() here, so later changes to FCll() do not
+            // The checked color key is copied from GetStyleName() here, so later changes to GetStyleName() do not
             // reach this button until MsEP is called again.
-            MsEP(FCll());
+            MsEP(GetStyleName());
         }
 
         public wfO(string buttonText, ControlSize buttonSize = ControlSize.Regular, bool makeThin = false, bool showBorder = true, ControlContext buttonContext = ControlContext.Panel)
@@ -157,7 +157,7 @@ using Quaratia.Platform.WindowlessControls;
         public void rsQ2(bool value)
         {
             drawOverlay = value;
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public Func<yxAb.GxAR, yxAb.GxAR> OsQ5()
@@ -232,7 +232,7 @@ using Quaratia.Platform.WindowlessControls;
 
         protected override void LCRI(EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             base.LCRI(e);
         }
 
@@ -249,7 +249,7 @@ using Quaratia.Platform.WindowlessControls;
                 image = value;
                 SetMode(ButtonMode.Picture, true);
                 RecalculateSize();
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 
@@ -284,7 +284,7 @@ using Quaratia.Platform.WindowlessControls;
             // Setting a draw type always forces CustomDraw mode in addition to any mode already
             // set.
             SetMode(ButtonMode.CustomDraw, true);
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public int FsGt()
@@ -352,13 +352,13 @@ using Quaratia.Platform.WindowlessControls;
                     // recalculates the text size under vs8y().
                     Font = AppRuntime.AppHost.Assets.yvN3();
                     break;
-                case ControlSize.Large:
+                case ControlSize.Micro:
                     Font = AppRuntime.AppHost.Assets.ovNQ();
                     break;
-                case ControlSize.Medium:
+                case ControlSize.RegularDoubleTallRegularFont:
                     Font = AppRuntime.AppHost.Assets.BvNx();
                     break;
-                case ControlSize.ExtraLarge:
+                case ControlSize.RegularDoubleTall:
                     Font = AppRuntime.AppHost.Assets.OvNJ();
                     break;
                 default:
@@ -427,7 +427,7 @@ using Quaratia.Platform.WindowlessControls;
                     {
                         RecalculateTextSize();
                     }
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
         }
@@ -852,7 +852,7 @@ using Quaratia.Platform.WindowlessControls;
             Indeterminate = false;
             isChecked = value;
             CCDp(EventArgs.Empty);
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         /// <summary>
@@ -865,7 +865,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 Indeterminate = false;
                 isChecked = value;
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 
@@ -884,7 +884,7 @@ using Quaratia.Platform.WindowlessControls;
             // An indeterminate state is always stored as unchecked, whatever value is passed in.
             isChecked = value && !indeterminate;
             CCDp(EventArgs.Empty);
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         protected override void UCMD(C20.a2t keys)
@@ -899,7 +899,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 KsEv(!VsE0());
             }
-            Ts74(false, false);
+            Invalidate(false, false);
             base.UCMD(keys);
         }
 
@@ -931,7 +931,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 base.lCMn(e);
             }
-            Ts74(false, false);
+            Invalidate(false, false);
             // The event is marked handled on the enabled path; a disabled button passes the event
             // to the base handler and leaves it unmarked.
             e.evkM(true);
@@ -957,7 +957,7 @@ using Quaratia.Platform.WindowlessControls;
             return openOnUpKey;
         }
 
-        protected internal override void JCQx(Cvq.gv7 a)
+        protected internal override void OnKeyStroke(Cvq.gv7 a)
         {
             AxKeys key = a.ivPu();
             if (key == AxKeys.Space)
@@ -990,7 +990,7 @@ using Quaratia.Platform.WindowlessControls;
                     a.RvPa(true);
                 }
             }
-            base.JCQx(a);
+            base.OnKeyStroke(a);
         }
 
         public nfA.afH bsEx()
@@ -1036,7 +1036,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // This handler is only attached while a menu is assigned, so bsEx() is set here.
             menuOpen = bsEx().Visible;
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public override void qC2J(QvZ.Sv4 e)
@@ -1051,13 +1051,13 @@ using Quaratia.Platform.WindowlessControls;
 
         protected internal override void VCln(System.EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             base.VCln(e);
         }
 
         protected override void mC2Q(System.EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             base.mC2Q(e);
         }
 
@@ -1156,7 +1156,7 @@ using Quaratia.Platform.WindowlessControls;
                 // The picture-only branch below also uses it in the Disabled state.
                 bool useSelectedImage = asQX() != null && G2e.a2K.Selected(state);
                 ox7b.IImage picture = useSelectedImage ? asQX() : Image;
-                nxAg.NxAU textColor = VsE0() ? VsE3() : ds8I();
+                nxAg.NxAU textColor = VsE0() ? VsE3() : GetStyle();
                 renderer.wvez(graphics, state, Text, Link, Font, picture, esGv(), DsGG(), esGl(), osQ8(), asoC(), gsGy(), HsQD(), KsG6(), jsGX(), textColor, CornerRadius, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), useSelectedImage, OsQ5(), xsQN(), BsQ6());
             }
             else if (asGb())
@@ -1205,7 +1205,7 @@ using Quaratia.Platform.WindowlessControls;
                         gxqi.Qxqy textBounds = asoC();
                         // The text is shifted upward by WveA for the size class before drawing.
                         textBounds.Y = textBounds.Y - AppRuntime.AppHost.Assets.WveA(gsGy());
-                        nxAg.NxAU normalColor = ds8I();
+                        nxAg.NxAU normalColor = GetStyle();
                         nxAg.NxAU checkedColor = VsE3();
                         if (HsQD() == ControlContext.AdaptiveBar)
                         {

@@ -298,6 +298,16 @@ namespace FA45 {
 
 		#region Constructors
 
+		/// Constructs a transform that rotates the rectangle about its center by the rotation in degrees.
+		public EA4P(global::Geometry.Rect rect, double rotation)
+			: this(rect, Math.Cos(global::Utilities.Numerics.NumericExtensions.ToRadians(rotation)), Math.Sin(global::Utilities.Numerics.NumericExtensions.ToRadians(rotation))) {
+		}
+
+		/// Constructs a transform that rotates the rectangle about its center by the angle given by its cosine and sine.
+		public EA4P(global::Geometry.Rect rect, double cos, double sin)
+			: this(rect, cos, sin, rect.Center) {
+		}
+
 		/// Constructs a transform that rotates the rectangle about the pivot by the angle given by its cosine and sine.
 		public EA4P(global::Geometry.Rect rect, double cos, double sin, global::Quaratia.Geometry.Vector2D pivot) {
 			dLvA.DLvO.MTTr();

@@ -332,7 +332,7 @@ namespace G0o
 			{
 				GnV.JnP last = Wgh.zgc.Last<GnV.JnP>((IEnumerable<GnV.JnP>)ls0A);
 				ls0A.cC2p(last);
-				Ds0X.Ts74(false, false);
+				Ds0X.Invalidate(false, false);
 				last.Dispose();
 			}
 		}

@@ -276,7 +276,7 @@ namespace G0o
 			{
 				return;
 			}
-			global::Geometry.Vector2D location = item.Qso1();
+			global::Geometry.Vector2D location = item.AbsoluteLocation;
 			if (YsTi() == -1 && resetRow)
 			{
 				location.Y = 0d;

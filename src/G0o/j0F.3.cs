@@ -9,13 +9,13 @@ namespace G0o
         {
             var headerCell = Gs0U.Js7m(index);
             Gs0U.cC2p(headerCell);
-            Gs0U.Fs70(newIndex, headerCell, true);
+            Gs0U.InsertControl(newIndex, headerCell, true);
 
             if (fC43())
             {
                 var filterCell = Bs0Y.Js7m(index);
                 Bs0Y.cC2p(filterCell);
-                Bs0Y.Fs70(newIndex, filterCell, true);
+                Bs0Y.InsertControl(newIndex, filterCell, true);
             }
 
             // The column list is reordered after the cells, because the cells are looked up by the
@@ -31,7 +31,7 @@ namespace G0o
                 var row = (VnM.jni)Wgh.zgc.uT4I<GnV.JnP>(Hsyk(), i);
                 var cell = row.Js7m(index);
                 row.cC2p(cell);
-                row.Fs70(newIndex, cell, true);
+                row.InsertControl(newIndex, cell, true);
             }
 
             // When Vsy2 holds, the last header cell is taken out and appended again so it stays at
@@ -58,7 +58,7 @@ namespace G0o
             var content = Hsyk().Content;
             var child = content.Js7m(index);
             content.cC2p(child);
-            content.Fs70(newIndex, child, true);
+            content.InsertControl(newIndex, child, true);
         }
 
         public VnM.jni MsMu(params string[] strings) =>
@@ -120,7 +120,7 @@ namespace G0o
         private Tto.JnPProvider lsMx(V0H.TextLabel label)
         {
             // The label is shrunk by the padding size so that label plus padding fits the cell.
-            label.oso8(label.qsoo() - nsvT.Size);
+            label.oso8(label.MinimumSize - nsvT.Size);
 
             var cell = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
             // The cell is at least as tall as the label's own height and the value from ssoL.
@@ -317,17 +317,17 @@ namespace G0o
             // other count skips the header and only the rows are sized.
             if (Gs0U != null && Gs0U.vs7s() == ssyN().Count)
             {
-                Gs0U.FsDL(true);
+                Gs0U.BeginUpdate(true);
                 for (var i = 0; i < ssyN().Count; ++i)
                 {
                     Gs0U.Js7m(i).ksoA(ssyN()[i].Width);
                 }
-                Gs0U.tsDz();
+                Gs0U.EndUpdate();
             }
 
             foreach (var row in Items)
             {
-                row.FsDL(true);
+                row.BeginUpdate(true);
                 var index = ssyN().Count;
                 // When Vsy2 holds, the last column gets no row cell width, so rows are sized one
                 // column short.
@@ -366,10 +366,10 @@ namespace G0o
                         fnN.xn3.TsF3<string>(cell, GnV.JnP.ksFi, ((V0H.TextLabel)cell).Text);
                 }
 
-                row.tsDz();
+                row.EndUpdate();
             }
 
-            Ts74(false, false);
+            Invalidate(false, false);
             base.iCQb();
         }
 

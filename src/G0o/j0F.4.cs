@@ -96,7 +96,7 @@ namespace G0o
 							flag2 = true;
 							JnP jnP2 = jnP.Js7m(col);
 							jnP2.tCsB(cellStyle);
-							jnP2.Ts74(false, false);
+							jnP2.Invalidate(false, false);
 						}
 					}
 					else
@@ -158,7 +158,7 @@ namespace G0o
 			{
 				JnP jnP = ls0A.Js7m(number);
 				jnP.tCsB(style);
-				jnP.Ts74(false, false);
+				jnP.Invalidate(false, false);
 			}
 		}
 
@@ -166,13 +166,13 @@ namespace G0o
 		{
 			JnP jnP = Gs0U.Js7m(number);
 			jnP.tCsB(style);
-			jnP.Ts74(false, false);
+			jnP.Invalidate(false, false);
 			// The second header strip is only touched for whole-column styling.
 			if (fC43() && forColumn)
 			{
 				JnP jnP2 = Bs0Y.Js7m(number);
 				jnP2.tCsB(style);
-				jnP2.Ts74(false, false);
+				jnP2.Invalidate(false, false);
 			}
 		}
 
@@ -437,18 +437,18 @@ namespace G0o
 		public void isML()
 		{
 			Hsyk().zsup();
-			FsDL(true);
+			BeginUpdate(true);
 		}
 
 		public void YsMz()
 		{
 			Hsyk().usuX();
-			tsDz();
+			EndUpdate();
 		}
 
 		public bool WsTe()
 		{
-			if (Rs8K())
+			if (IsUpdating())
 			{
 				return true;
 			}
@@ -470,7 +470,7 @@ namespace G0o
 			if (Hsyk().FsuY() != 0)
 			{
 				Hsyk().Nsur();
-				ls0A.pClk();
+				ls0A.ClearControls();
 				xsMg();
 			}
 		}

@@ -75,22 +75,22 @@ namespace G0o
             if (this.Gs0U != null && this.Gs0U.X != x)
             {
                 this.Gs0U.X = x;
-                this.Gs0U.Ts74(false, false);
+                this.Gs0U.Invalidate(false, false);
             }
 
             if (this.fC43() && this.Bs0Y.X != x)
             {
                 this.Bs0Y.X = x;
-                this.Bs0Y.Ts74(false, false);
+                this.Bs0Y.Invalidate(false, false);
             }
 
             if (NsyZ() && this.ls0A.Y != y)
             {
                 this.ls0A.Y = y;
-                this.Ds0X.Ts74(false, false);
+                this.Ds0X.Invalidate(false, false);
             }
 
-            this.Hsyk().Content.Ts74(false, false);
+            this.Hsyk().Content.Invalidate(false, false);
         }
 
         private void FshA(object sender, rvy.pvb e)
@@ -222,7 +222,7 @@ namespace G0o
             var headerItem = eC4c(header, item.Width, index, this, FsyE());
             if (fC43())
             {
-                Bs0Y.Fs70(index, xC4m(item.Width, index), true);
+                Bs0Y.InsertControl(index, xC4m(item.Width, index), true);
             }
 
             if (isLast)
@@ -232,7 +232,7 @@ namespace G0o
             }
 
             RsMP(headerItem);
-            Gs0U.Fs70(index, headerItem, true);
+            Gs0U.InsertControl(index, headerItem, true);
             Wgh.zgc.uT4I(Columns, index).Header = headerItem;
         }
 
@@ -356,11 +356,11 @@ namespace G0o
                 Hsyk().Width = Hsyk().isoX();
             }
 
-            Ts74(false, false);
+            Invalidate(false, false);
             HsMH();
         }
 
-        protected internal override void JCQx(Cvq.gv7 a)
+        protected internal override void OnKeyStroke(Cvq.gv7 a)
         {
             if (FsyE())
             {
@@ -373,7 +373,7 @@ namespace G0o
                 return;
             }
 
-            base.JCQx(a);
+            base.OnKeyStroke(a);
         }
 
         

@@ -105,7 +105,7 @@ namespace GOm
 				{
 					host.AsVQ(null);
 				}
-				this.DCDD(a);
+				this.OnLostFocus(a);
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace GOm
 
 		public void asOK(vvi a)
 		{
-			this.BCUL(a);
+			this.OnTextInput(a);
 		}
 
 		public void wsOQ(Cvq.gv7 a)
@@ -294,7 +294,7 @@ namespace GOm
 
 		public override void OnPaint(pvb a)
 		{
-			a.uvkq().tCym(this.Ts8D().MCx1((IPointQuad)asoC(), false), asoC());
+			a.uvkq().tCym(this.BackgroundDrawingColor.MCx1((IPointQuad)asoC(), false), asoC());
 			base.OnPaint(a);
 		}
 
@@ -340,7 +340,7 @@ namespace GOm
 
 		public void fsOZ(EventHandler a)
 		{
-			this.as8v().Add(a, false);
+			this.VisibleChangedHandlers.Add(a, false);
 		}
 
 		private void SetSuppressEvents(bool a)

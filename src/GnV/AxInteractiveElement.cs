@@ -2,11 +2,11 @@ namespace GnV
 {
 	using System;
 
-	public partial class AxInteractiveElement : IDisposable
+	public partial class JnP : IDisposable
 	{
 		public GxQJ.NxQk DrawingForeColor
 		{
-			get { return this.ds8I().Cm7N(); }
+			get { return this.GetStyle().Cm7N(); }
 		}
 
 		public virtual string BackColorWidget
@@ -17,7 +17,7 @@ namespace GnV
 
 		public nxAg.NxAU BackgroundColor
 		{
-			get { return norratra.HtN.avcn().CvQn(this.BackColorWidget); }
+			get { return norratra.HtN.avcn().GetColorByName(this.BackColorWidget); }
 		}
 
 		public GxQJ.NxQk BackgroundDrawingColor
@@ -46,7 +46,7 @@ namespace GnV
 
 		public nxAg.NxAU BorderFillColor
 		{
-			get { return norratra.HtN.avcn().CvQn(this.BorderFillWidget); }
+			get { return norratra.HtN.avcn().GetColorByName(this.BorderFillWidget); }
 		}
 
 		public GxQJ.NxQk BorderFill
@@ -130,7 +130,7 @@ namespace GnV
 			// update flag.
 			if (recursive)
 			{
-				foreach (AxInteractiveElement child in this.rs7e())
+				foreach (JnP child in this.rs7e())
 				{
 					child.Invalidate(true, false);
 				}
@@ -211,9 +211,9 @@ namespace GnV
 			get { return true; }
 		}
 
-		public virtual AxInteractiveElement FocusTarget
+		public virtual JnP FocusTarget()
 		{
-			get { return this; }
+			return this;
 		}
 
 		public void Focus()
@@ -225,8 +225,8 @@ namespace GnV
 
 			// Capture the focused element before the host changes it, so the old and new owners
 			// can be told apart afterwards.
-			AxInteractiveElement previous = this.Host.Js2G();
-			this.Host.Focus(this.FocusTarget);
+			JnP previous = this.Host.Js2G();
+			this.Host.Focus(this.FocusTarget());
 
 			// Lost-focus fires only when focus actually moved away, and never for a GOm.vOw
 			// element.
@@ -241,12 +241,12 @@ namespace GnV
 
 			// The host may refuse or redirect focus, so got-focus fires only if it now holds
 			// FocusTarget.
-			if (this.Host.Js2G() == this.FocusTarget)
+			if (this.Host.Js2G() == this.FocusTarget())
 			{
-				this.FocusTarget.OnGotFocus(EventArgs.Empty);
+				this.FocusTarget().OnGotFocus(EventArgs.Empty);
 				// No redraw when focus was already on the target, so repeated Focus calls do not
 				// repaint.
-				if (this.RedrawOnFocusChange && previous != this.FocusTarget)
+				if (this.RedrawOnFocusChange && previous != this.FocusTarget())
 				{
 					this.Invalidate(false, false);
 				}
@@ -262,16 +262,16 @@ namespace GnV
 
 			// Works on this element or any descendant holding focus, not only on this element
 			// itself.
-			AxInteractiveElement focused = this.FindFocused();
+			JnP focused = this.FindFocused();
 			if (focused == null)
 			{
 				return;
 			}
 
 			focused.Host.CsVE();
-			if (!(focused.FocusTarget is GOm.vOw))
+			if (!(focused.FocusTarget() is GOm.vOw))
 			{
-				focused.FocusTarget.OnLostFocus(EventArgs.Empty);
+				focused.FocusTarget().OnLostFocus(EventArgs.Empty);
 			}
 
 			if (this.RedrawOnFocusChange)
@@ -281,18 +281,18 @@ namespace GnV
 			}
 		}
 
-		public virtual AxInteractiveElement FindFocused()
+		public virtual JnP FindFocused()
 		{
 			// Depth-first search that returns the first match, checking this element before its
 			// children.
-			if (this.Host.Js2G() == this.FocusTarget)
+			if (this.Host.Js2G() == this.FocusTarget())
 			{
 				return this;
 			}
 
-			foreach (AxInteractiveElement child in this.rs7e())
+			foreach (JnP child in this.rs7e())
 			{
-				AxInteractiveElement found = child.FindFocused();
+				JnP found = child.FindFocused();
 				if (found != null)
 				{
 					return found;
@@ -313,7 +313,7 @@ namespace GnV
 
 				// Compared against FocusTarget, so an element that hands focus to another reports
 				// true when that target is focused.
-				return this.Host.Js2G() == this.FocusTarget;
+				return this.Host.Js2G() == this.FocusTarget();
 			}
 		}
 
@@ -338,13 +338,13 @@ namespace GnV
 
 		public virtual void UpdateState()
 		{
-			foreach (AxInteractiveElement child in this.rs7e())
+			foreach (JnP child in this.rs7e())
 			{
 				child.UpdateState();
 			}
 		}
 
-		public event EventHandler<Cvq.gv7> MouseDown
+		public event EventHandler<Cvq.gv7> KeyStroke
 		{
 			add
 			{
@@ -365,7 +365,7 @@ namespace GnV
 			}
 		}
 
-		protected internal virtual void OnMouseDown(Cvq.gv7 e)
+		protected internal virtual void OnKeyStroke(Cvq.gv7 e)
 		{
 			// Read into a local so the null check and the call use the same store.
 			global::Events.WeakEvent<Cvq.gv7> handlers = YsFO;
@@ -375,7 +375,7 @@ namespace GnV
 			}
 		}
 
-		public event EventHandler<Cvq.gv7> MouseUp
+		public event EventHandler<Cvq.gv7> KeyRelease
 		{
 			add
 			{
@@ -396,7 +396,7 @@ namespace GnV
 			}
 		}
 
-		protected internal virtual void OnMouseUp(Cvq.gv7 e)
+		protected internal virtual void OnKeyRelease(Cvq.gv7 e)
 		{
 			global::Events.WeakEvent<Cvq.gv7> handlers = isFR;
 			if (handlers != null)
@@ -405,7 +405,7 @@ namespace GnV
 			}
 		}
 
-		public event EventHandler<UvM.vvi> MouseWheel
+		public event EventHandler<UvM.vvi> TextInput
 		{
 			add
 			{
@@ -426,7 +426,7 @@ namespace GnV
 			}
 		}
 
-		protected internal virtual void OnMouseWheel(UvM.vvi e)
+		protected internal virtual void OnTextInput(UvM.vvi e)
 		{
 			global::Events.WeakEvent<UvM.vvi> handlers = PsFx;
 			if (handlers != null)
@@ -435,7 +435,7 @@ namespace GnV
 			}
 		}
 
-		public event EventHandler<Cvq.gv7> MouseMove
+		public event EventHandler<Cvq.gv7> KeyMessage
 		{
 			add
 			{
@@ -456,7 +456,7 @@ namespace GnV
 			}
 		}
 
-		protected internal virtual void OnMouseMove(Cvq.gv7 e)
+		protected internal virtual void OnKeyMessage(Cvq.gv7 e)
 		{
 			global::Events.WeakEvent<Cvq.gv7> handlers = rsFa;
 			if (handlers != null)
@@ -473,12 +473,23 @@ namespace GnV
 
 		public void ShowPopupAt(global::Geometry.Vector2D location, yxTX.GxTp popup)
 		{
-			this.Host.BsFp(this, location, popup);
+			// The menu opens at the point through the host's frame window (nothing without one).
+			FOr.eOI frame = this.Host?.FsVc();
+			if (frame != null)
+			{
+				frame.ShowContextMenu(popup, new gxqi.Qxqy(this.PointToScreen(location), global::Quaratia.SizeD.Zero));
+			}
 		}
 
 		public void ShowPopup(yxTX.GxTp popup)
 		{
-			this.Host.psFX(this, this.asoC(), popup);
+			// A drop-down of this element: it opens at the bottom-left corner, as wide as the element.
+			FOr.eOI frame = this.Host?.FsVc();
+			if (frame != null)
+			{
+				global::Geometry.Vector2D bottomLeft = this.PointToScreen(new global::Geometry.Vector2D(0d, this.Height));
+				frame.ShowContextMenu(popup, new gxqi.Qxqy(bottomLeft, new global::Quaratia.SizeD(this.Width, 0d)));
+			}
 		}
 
 		public void DismissPopup()

@@ -115,7 +115,7 @@ namespace GnV
 			}
 
 			var host = xsHq.Host;
-			var location = xsHq.dsDU(vsHu);
+			var location = xsHq.PointFromRoot(vsHu);
 			// The hint is placed at the item's point for vsHu, shifted by the offset from
 			// nvU.jvX.kv34().
 			host.HCEr(xsHq, location + AppRuntime.AppHost.Assets.yvNc(), xsHq.ToolTip);
@@ -246,27 +246,6 @@ namespace GnV
 			remove
 			{
 				var list = zsHP;
-				if (list == null)
-				{
-					return;
-				}
-				list.Remove(value);
-			}
-		}
-
-		public event EventHandler LostFocus
-		{
-			add
-			{
-				if (RsHk == null)
-				{
-					RsHk = new rVz.qVm();
-				}
-				RsHk.Add(value, true);
-			}
-			remove
-			{
-				var list = RsHk;
 				if (list == null)
 				{
 					return;
@@ -655,15 +634,6 @@ namespace GnV
 		protected virtual void OnResize(Uvp.DvW e)
 		{
 			var list = BsHa;
-			if (list != null)
-			{
-				list.Raise(this, e);
-			}
-		}
-
-		protected virtual void OnLostFocus(EventArgs e)
-		{
-			var list = RsHk;
 			if (list != null)
 			{
 				list.Raise(this, e);

@@ -606,8 +606,8 @@ namespace GnV
 						// Only cleared when this element is the one the old host reports through
 						// Qsos, so detaching an element leaves another element's state on that
 						// host untouched.
-						if (ReferenceEquals(this, this.Qsos())) {
-							this.jsom(null);
+						if (ReferenceEquals(this, GetCurrent())) {
+							SetCurrent(null);
 						}
 						// Reset only on full removal from a host, and only when the old host
 						// reports this element through fs2T.

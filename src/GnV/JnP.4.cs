@@ -217,11 +217,11 @@ namespace GnV
                 {
                     return;
                 }
-                // When Rs8K() is true the resize goes through xs8g(true) instead of OnResize, so
+                // When IsUpdating() is true the resize goes through SetResizePending(true) instead of OnResize, so
                 // OnResize subscribers are not called on that path.
-                if (Rs8K())
+                if (IsUpdating())
                 {
-                    xs8g(true);
+                    SetResizePending(true);
                 }
                 else
                 {
@@ -231,7 +231,7 @@ namespace GnV
                 {
                     // The repaint area is taken from the old size combined with the new one, so
                     // after a shrink the area the element used to cover is redrawn as well.
-                    cs7O(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, oldSize.Max(usH6)));
+                    Notify(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, oldSize.Max(usH6)));
                 }
             }
         }
@@ -555,7 +555,7 @@ namespace GnV
             }
             set
             {
-                // VisibleFlagChanged fires for every flag change, but UsDX only runs when the
+                // VisibleFlagChanged fires for every flag change, but PropagateVisibleChanged only runs when the
                 // parent would actually show this element.
                 if (VisibleFlag == value)
                 {
@@ -569,7 +569,7 @@ namespace GnV
                 }
                 if (Parent == null || Parent.IsChildVisible(this))
                 {
-                    UsDX();
+                    PropagateVisibleChanged();
                 }
             }
         }

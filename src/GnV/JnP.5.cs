@@ -13,7 +13,7 @@ namespace GnV
 		internal void PropagateVisibleChanged()
 		{
 			OnVisibleChanged(EventArgs.Empty);
-			Ts74(false, false);
+			Invalidate(false, false);
 			foreach (JnP item in Wgh.zgc.bTuF<JnP>(QsHh, (JnP c) => c.IsShown()))
 			{
 				item.PropagateVisibleChanged();
@@ -94,7 +94,7 @@ namespace GnV
 		private void PropagateActiveChanged()
 		{
 			LCRI(EventArgs.Empty);
-			Ts74(false, false);
+			Invalidate(false, false);
 			foreach (JnP item in Wgh.zgc.bTuF<JnP>(QsHh, (JnP c) => c.IsShown()))
 			{
 				item.PropagateActiveChanged();
@@ -182,7 +182,7 @@ namespace GnV
 			UpdateLayout();
 			if (IsInvalidatePending())
 			{
-				Ts74(false, false);
+				Invalidate(false, false);
 				SetInvalidatePending(false);
 			}
 		}
@@ -279,7 +279,7 @@ namespace GnV
 					Size = grownSize;
 				}
 			}
-			control.Ts74(false, false);
+			control.Invalidate(false, false);
 			// A child joining a hidden or inactive parent is told at once, so its state follows
 			// its new place in the tree.
 			if (!Visible && control.ks8m())
@@ -323,12 +323,12 @@ namespace GnV
 			// Bounds are read before the child is detached, so the area it covered can still be
 			// passed on afterwards.
 			gxqi.Qxqy bounds = control.ms8t();
-			control.Rs7R();
+			control.Blur();
 			control.bsoR(false);
 			control.Host = null;
 			control.Qsol(null);
 			MClY(new evs(control));
-			cs7O(bounds);
+			Notify(bounds);
 		}
 
 		public bool RemoveDescendant(JnP control)
@@ -371,7 +371,7 @@ namespace GnV
 				QsHh.Remove(current);
 				MClY(new evs(current));
 			}
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public void PaintTo(jx7C graphics)
@@ -397,7 +397,7 @@ namespace GnV
 			set
 			{
 				TsFv = value;
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 

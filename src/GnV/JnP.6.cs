@@ -16,23 +16,23 @@ namespace GnV
             var editor = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
             editor.kC1x(false, true, false, true);
             editor.Text = text;
-            editor.wC1b(control.ds8I());
+            editor.wC1b(control.GetStyle());
 
             env.Un2 gridView = control as env.Un2;
             if (gridView != null) editor.Font = gridView.Font;
 
             // The popup is placed at the control's position plus two offsets added in turn.
-            gxqi.Qxqy location = control.asoC() + new global::Quaratia.SizeD(EC4Y(), kC4a());
-            location = location + new global::Geometry.Vector2D(FC4i(), mC4e());
+            gxqi.Qxqy location = control.asoC() + new global::Quaratia.SizeD(OffsetRight, OffsetBottom);
+            location = location + new global::Geometry.Vector2D(OffsetLeft, OffsetTop);
 
             var dialog = new GOm.vOw();
             dialog.fsOD(editor);
-            dialog.Is8h(location);
+            dialog.Bounds = location;
             dialog.tCsB(wxDc.FxDB.bJku(394746));
 
             control.Es7T(dialog, true);
             dialog.Focus();
-            ws8N(true);
+            IsActive = true;
             editor.SelectAll();
             HC1f(dialog);
         }
@@ -40,15 +40,15 @@ namespace GnV
         protected virtual void HC1f(GOm.vOw dialog)
         {
             dialog.gsO5(vCET);
-            dialog.is9d(XC4H);
+            dialog.KeyStroke += XC4H;
             dialog.fsOZ(OnEditDialogDone);
         }
 
         protected virtual void pC1L(GOm.vOw dialog)
         {
-            dialog.as8v().Remove(new EventHandler(OnEditDialogDone));
+            dialog.VisibleChangedHandlers.Remove(new EventHandler(OnEditDialogDone));
             dialog.DsOe(vCET);
-            dialog.os99(XC4H);
+            dialog.KeyStroke -= XC4H;
         }
 
         public event EventHandler<tvx.evs> TextValidating
@@ -110,7 +110,7 @@ namespace GnV
             pC1L(dialog);
             dialog.LsoI().cC2p(dialog);
             dialog.Dispose();
-            ws8N(false);
+            IsActive = false;
         }
 
         protected virtual void XC4H(Object sender, Cvq.gv7 e)

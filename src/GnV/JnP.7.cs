@@ -72,7 +72,7 @@ namespace GnV
                 return;
             }
             YsFW = colorName;
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         /// <summary>

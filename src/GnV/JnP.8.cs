@@ -6,8 +6,7 @@ namespace GnV
     /// The names build C's callers use for the child-list operations this element has under
     /// readable names (adding one child, adding several, swapping one child for another, counting
     /// and indexing the children, enabling, its area and bounds, the point on the screen), and
-    /// repainting, focusing and the cursor, ported from the readable half of this class in
-    /// AxInteractiveElement.cs (its Invalidate, Focus and Cursor).
+    /// adding a paint handler.
     /// </summary>
     public partial class JnP : IDisposable
     {
@@ -94,26 +93,6 @@ namespace GnV
         }
 
         /// <summary>
-        /// The mouse cursor over this element; a cursor that was never set reads as Default. A new
-        /// cursor is shown at once while the mouse is over the element (Hsoq).
-        /// </summary>
-        public virtual bxT8.rxTa Cursor
-        {
-            get { return QsF4 ?? bxT8.rxTa.Default; }
-            set
-            {
-                if (QsF4 != value)
-                {
-                    QsF4 = value;
-                    if (Hsoq())
-                    {
-                        AppRuntime.AppHost.Services.ActivateForm(QsF4);
-                    }
-                }
-            }
-        }
-
-        /// <summary>
         /// Adds a paint handler; the handlers run with the paint arguments (graphics and clip)
         /// each time the element paints (the list JnP.2.cs declares as the KeyPress event).
         /// </summary>
@@ -124,83 +103,6 @@ namespace GnV
                 LsHK = new global::Events.WeakEvent<rvy.pvb>();
             }
             LsHK.Add(handler, true);
-        }
-
-        /// <summary>
-        /// Asks the host to repaint this element (update repaints at once); with recursive set,
-        /// every descendant is invalidated as well, always without update.
-        /// </summary>
-        public void Ts74(bool recursive = false, bool update = false)
-        {
-            tn0.Vnt host = Host;
-            if (host != null)
-            {
-                host.dsF5(this, update);
-            }
-            if (recursive)
-            {
-                foreach (JnP child in rs7e())
-                {
-                    child.Ts74(true, false);
-                }
-            }
-        }
-
-        /// <summary>
-        /// The element that takes the keyboard focus when this one is focused.
-        /// </summary>
-        public virtual JnP XCQA()
-        {
-            return this;
-        }
-
-        protected virtual bool RedrawOnFocusChange
-        {
-            get { return true; }
-        }
-
-        /// <summary>
-        /// Raises the GotFocus handlers.
-        /// </summary>
-        public virtual void OnGotFocus(EventArgs e)
-        {
-            rVz.qVm handlers = BsH5;
-            if (handlers != null)
-            {
-                handlers.Raise(this, e);
-            }
-        }
-
-        /// <summary>
-        /// Moves the host's keyboard focus to XCQA(). The element that had the focus is told
-        /// it lost it only when the focus really moved (never a GOm.vOw), and the target is told
-        /// it got it only when the host now holds it; both repaint unless the focus stayed where
-        /// it was. Does nothing without a host.
-        /// </summary>
-        public void Focus()
-        {
-            if (Host == null)
-            {
-                return;
-            }
-            JnP previous = Host.Js2G();
-            Host.Focus(XCQA());
-            if (previous != null && !(previous is GOm.vOw) && Host.Js2G() != previous)
-            {
-                previous.DCDD(EventArgs.Empty);
-                if (previous.RedrawOnFocusChange)
-                {
-                    previous.Ts74(false, false);
-                }
-            }
-            if (Host.Js2G() == XCQA())
-            {
-                XCQA().OnGotFocus(EventArgs.Empty);
-                if (RedrawOnFocusChange && previous != XCQA())
-                {
-                    Ts74(false, false);
-                }
-            }
         }
     }
 }

@@ -5,9 +5,8 @@ namespace GnV
     /// <summary>
     /// The names build C's callers use for the enabled check, the margin, the requested size,
     /// the layout request and the resize, visibility and requested-size handler lists, and the
-    /// virtual hooks subclasses override (paint, key down, capture change, layout, child added
-    /// and removed, requested size changed), ported from the readable half of this class in
-    /// AxInteractiveElement.cs and from the element bases of builds A and B.
+    /// virtual hooks subclasses override (capture change, layout, child added and removed,
+    /// requested size changed), after the element bases of builds A and B.
     /// </summary>
     public partial class JnP : IDisposable
     {
@@ -190,129 +189,6 @@ namespace GnV
         /// </summary>
         protected virtual void BCsl(EventArgs e)
         {
-        }
-
-        /// <summary>
-        /// Tells the host that the given area, in this element's coordinates, needs repainting.
-        /// </summary>
-        public void cs7O(gxqi.Qxqy area)
-        {
-            var host = Host;
-            if (host != null)
-            {
-                host.qsFe(area, this);
-            }
-        }
-
-        /// <summary>
-        /// Takes the keyboard focus away from this element or whichever descendant holds it,
-        /// telling that element it lost the focus.
-        /// </summary>
-        public void Rs7R()
-        {
-            if (Host == null)
-            {
-                return;
-            }
-            JnP focused = rCGt();
-            if (focused == null)
-            {
-                return;
-            }
-            focused.Host.CsVE();
-            if (!(focused.XCQA() is GOm.vOw))
-            {
-                focused.XCQA().DCDD(EventArgs.Empty);
-            }
-            if (RedrawOnFocusChange)
-            {
-                // Unlike Focus, this repaint passes update as true.
-                focused.Ts74(false, true);
-            }
-        }
-
-        /// <summary>
-        /// Depth-first search, this element before its children, for the element whose focus
-        /// target the host reports as focused.
-        /// </summary>
-        public virtual JnP rCGt()
-        {
-            if (Host != null && Host.Js2G() == XCQA())
-            {
-                return this;
-            }
-            foreach (JnP child in rs7e())
-            {
-                JnP found = child.rCGt();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        /// <summary>
-        /// A key went down while the element had the keyboard focus; raises the key-down handlers.
-        /// </summary>
-        protected internal virtual void JCQx(Cvq.gv7 e)
-        {
-            global::Events.WeakEvent<Cvq.gv7> handlers = YsFO;
-            if (handlers != null)
-            {
-                handlers.Raise(this, e);
-            }
-        }
-
-        /// <summary>
-        /// Paints the background (rounded by CornerRadius) and, for a FixedSingle border style, the
-        /// border, or the pop-up border for a pop-up; then the paint handlers, then the children on
-        /// top.
-        /// </summary>
-        public virtual void OnPaint(rvy.pvb e)
-        {
-            Ix7j.jx7C graphics = e.uvkq();
-            nxAg.NxAU backgroundColor = norratra.HtN.avcn().GetColorByName(YsFW);
-            GxQJ.NxQk backgroundDrawingColor = backgroundColor.Cm7N();
-            yxAb.GxAR brush = backgroundDrawingColor.IsTransparent ? null : backgroundDrawingColor.MCx1((nxqb.IPointQuad)asoC(), false);
-
-            rxAc.PathData rect;
-            if (is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
-            {
-                // Fill and border share one rectangle so the border follows the same rounded
-                // outline as the fill.
-                rect = rxAc.PathData.FromRoundedRectangle(asoC(), new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
-            }
-            else
-            {
-                rect = rxAc.PathData.FromRoundedRectangle(asoC(), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
-            }
-
-            // The background is null for a transparent color, and the fill is then skipped.
-            if (brush != null)
-            {
-                graphics.gCy3(brush, rect);
-            }
-
-            // The border is drawn after the fill so it stays on top.
-            if (is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
-            {
-                GxQJ.NxQk borderFill = norratra.HtN.avcn().GetColorByName(XsFB).Cm7N();
-                graphics.tCyd(new global::Strokes.StrokePen(borderFill.aCxG(asoC())), rect);
-            }
-            else if (YsFJ)
-            {
-                nxAg.NxAU popupBorderColor = norratra.HtN.avcn().PopupBorderColor;
-                graphics.JCyH(popupBorderColor.lm7n(1d), asoC());
-            }
-
-            global::Events.WeakEvent<rvy.pvb> paintHandlers = LsHK;
-            if (paintHandlers != null)
-            {
-                paintHandlers.Raise(this, e);
-            }
-
-            fnN.xn3.OsFb(rs7e(), e.uvkq(), e.HvkO());
         }
     }
 }

@@ -281,8 +281,8 @@ namespace GnV
             CsFm = wxDc.FxDB.bJku(53518);
             XsFB = wxDc.FxDB.bJku(32224);
             DsFk = new LPv<object, object>();
-            hsoM(AppRuntime.AppHost.Assets.rvN2());
-            sso0(AppRuntime.AppHost.Assets.hvN5());
+            SetInitialDelay(AppRuntime.AppHost.Assets.rvN2());
+            SetAutoPopDelay(AppRuntime.AppHost.Assets.hvN5());
             Anchor = Quaratia.Platform.Position.TopLeft;
             hs7F(Quaratia.Platform.BorderStyle.None);
             rCEj(false);
@@ -341,7 +341,7 @@ namespace GnV
         public virtual void Dispose()
         {
             SetDisposed(true);
-            FsDL(true);
+            BeginUpdate(true);
             IEnumerator<IDisposable> enumerator = vs72().GetEnumerator();
             // Disposes every attached resource before the children. A null entry in the list is
             // skipped.

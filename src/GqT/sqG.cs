@@ -153,7 +153,7 @@ public VJX.JJp GtuX() {
         return base.oCRB() ? true : Client.Ma3();
     }
 
-    protected internal override void JCQx(Cvq.gv7 args)
+    protected internal override void OnKeyStroke(Cvq.gv7 args)
     {
         // When oCRB is true, no key is handled here and the base handler is skipped as well.
         if (oCRB()) return;
@@ -172,7 +172,7 @@ public VJX.JJp GtuX() {
                 break;
         }
 
-        base.JCQx(args);
+        base.OnKeyStroke(args);
     }
 
     public override bool yCDR()
@@ -273,11 +273,11 @@ public override bool tC26() {
         }
     }
 
-    public override void DCDD(EventArgs e)
+    public override void OnLostFocus(EventArgs e)
     {
         // NFg is cleared before the base handler runs.
         NFg(null);
-        base.DCDD(e);
+        base.OnLostFocus(e);
     }
 
     internal tQX.ElementBase dtuY(Guid annotationId)

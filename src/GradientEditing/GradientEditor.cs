@@ -96,7 +96,7 @@ namespace GradientEditing {
                 }
                 stops.Add(new QxQ9.WxQE(1.1, nxAg.NxAU.Black));
                 SortStops();
-                gradientBar.pClk();
+                gradientBar.ClearControls();
                 for (int i = 1; i < stops.Count - 1; i++) {
                     StopHandle button = new StopHandle(this, stops[i]);
                     gradientBar.Es7T(button, true);
@@ -112,7 +112,7 @@ namespace GradientEditing {
         }
 
         private void InvalidateBar() {
-            gradientBar.Ts74(false, false);
+            gradientBar.Invalidate(false, false);
         }
 
         internal QxQ9.WxQE GetLastStop() {
@@ -151,7 +151,7 @@ namespace GradientEditing {
                 } else {
                     SelectedButton = null;
                 }
-                Ts74(true, false);
+                Invalidate(true, false);
             }
         }
 
@@ -280,7 +280,7 @@ namespace GradientEditing {
             gradientBar.cC2p(button);
             SelectStopAtOrBefore(removed.umAQ());
             InvalidateBar();
-            Ts74(false, false);
+            Invalidate(false, false);
             return true;
         }
 
@@ -310,7 +310,7 @@ namespace GradientEditing {
             // Sentinels copy their neighbour colors so the bar's ends show the outer real stops'
             // colors instead of fixed ones.
             SyncEdgeColors();
-            button.Ts74(false, false);
+            button.Invalidate(false, false);
             InvalidateBar();
         }
 
@@ -446,7 +446,7 @@ namespace GradientEditing {
                 set {
                     if (selected != value) {
                         selected = value;
-                        Ts74(false, false);
+                        Invalidate(false, false);
                     }
                 }
             }
@@ -511,19 +511,19 @@ namespace GradientEditing {
                 }
                 global::Geometry.Vector2D screenPoint = vsDY(e.Location);
                 Gnl.Unr bar = editor.gradientBar;
-                global::Geometry.Vector2D barPoint = bar.tsD6(screenPoint);
+                global::Geometry.Vector2D barPoint = bar.PointFromScreen(screenPoint);
                 // Positions past the right limit are ignored rather than clamped, while the left
                 // side is clamped to 11, the offset-zero position.
                 if (barPoint.X <= bar.Width - 11d) {
                     barPoint.X = Math.Max(barPoint.X, 11d);
                     Stop.QmAG(OffsetFromPosition(barPoint.X, bar.Width));
                     screenPoint = bar.vsDY(barPoint);
-                    global::Geometry.Vector2D parentPoint = LsoI().tsD6(screenPoint);
+                    global::Geometry.Vector2D parentPoint = LsoI().PointFromScreen(screenPoint);
                     // 11 is the same inset OffsetFromPosition subtracts, so the handle is drawn
                     // where its offset maps.
                     Location = new global::Geometry.Vector2D(parentPoint.X - 11d, Location.Y);
                     editor.SortStops();
-                    editor.Ts74(false, false);
+                    editor.Invalidate(false, false);
                     editor.InvalidateBar();
                 }
                 // Dragging more than 10 pixels beyond the handle's bounds detaches the stop;
@@ -543,7 +543,7 @@ namespace GradientEditing {
                     editor.stops.Remove(Stop);
                     Stop = detached;
                     Removed = true;
-                    Ts74(false, false);
+                    Invalidate(false, false);
                     editor.SortStops();
                     editor.InvalidateBar();
                     return;
@@ -558,7 +558,7 @@ namespace GradientEditing {
                 editor.stops.Add(Stop);
                 editor.SortStops();
                 Removed = false;
-                Ts74(false, false);
+                Invalidate(false, false);
                 editor.InvalidateBar();
             }
 
@@ -570,7 +570,7 @@ namespace GradientEditing {
 
             protected override void OnLocationChanged(EventArgs e) {
                 base.OnLocationChanged(e);
-                Ts74(false, false);
+                Invalidate(false, false);
             }
 
             public override void OnPaint(rvy.pvb e) {

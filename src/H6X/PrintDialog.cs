@@ -140,7 +140,7 @@ namespace H6X
             _newConfigurationName.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146976)));
             _newConfigurationName.XsoH(new global::Quaratia.RectD(0d, 0d, 10d, 0d));
             _newConfigurationName.qvzJ(new EventHandler(OnNameTextChanged));
-            _newConfigurationName.is9d(new EventHandler<Cvq.gv7>(OnNameKeyDown));
+            _newConfigurationName.KeyStroke += new EventHandler<Cvq.gv7>(OnNameKeyDown);
 
             var cancelLink = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(68986)));
             cancelLink.osDP(new EventHandler<C20.a2t>(OnCancelNewConfigurationClicked));
@@ -223,7 +223,7 @@ namespace H6X
             }
         }
 
-        protected internal override void JCQx(Cvq.gv7 e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
             // A return key triggers the print button
             if (e.ivPu() == Quaratia.Constants.AxKeys.Enter)
@@ -233,7 +233,7 @@ namespace H6X
             }
             else
             {
-                base.JCQx(e);
+                base.OnKeyStroke(e);
             }
         }
 
@@ -453,7 +453,7 @@ namespace H6X
             _tabs.ts8x(false);
             _newConfigurationName.Clear();
             _configurationPanel.is7B(_configurationDropdown, _newConfigurationRow);
-            _configurationPanel.Ts74(false, false);
+            _configurationPanel.Invalidate(false, false);
             _newConfigurationName.Focus();
         }
 
@@ -461,7 +461,7 @@ namespace H6X
         {
             _tabs.ts8x(true);
             _configurationPanel.is7B(_newConfigurationRow, _configurationDropdown);
-            _configurationPanel.Ts74(false, false);
+            _configurationPanel.Invalidate(false, false);
         }
 
         private void OnNameKeyDown(object sender, Cvq.gv7 e)

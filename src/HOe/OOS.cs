@@ -739,7 +739,7 @@ Visible = item.ks8m()
 };
 // Usui tracks the largest PsWQ over all rows, so adding a row can only raise it.
 this.SsJ1(System.Math.Max(this.gsJ3(), BOy.PsWQ()));
-this.Fs70(index, BOy, true);
+this.InsertControl(index, BOy, true);
 this.dsW6(BOy);
 item.rCEj(false);
 item.Qs8T(false);
@@ -902,10 +902,10 @@ GnV.JnP control = (GnV.JnP) sender;
 control.LsoI().Visible = control.ks8m();
 }
 
-protected internal override void JCQx (Cvq.gv7 a)
+protected internal override void OnKeyStroke (Cvq.gv7 a)
 {
 this.osBs(a);
-base.JCQx(a);
+base.OnKeyStroke(a);
 }
 public void osBs (Cvq.gv7 a)
 {

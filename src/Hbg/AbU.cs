@@ -194,7 +194,7 @@ namespace Hbg {
 			// The left margin adds the scroller's padding so the header lines up with the tree
 			// content.
 			treeHeader.XsoH(new SxQx(16.0 + scrollerPadding.Left, 10.0));
-			treeHeader.bClt(FxDB.bJku(32816));
+			treeHeader.SetStyleName(FxDB.bJku(32816));
 			headerGrid.ks7M(new JnP[2] { treeHeader, treeScroller });
 
 			JnPProvider panel = new JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(SxQx));
@@ -213,7 +213,7 @@ namespace Hbg {
 			TextLabel propertiesHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;
 			propertiesHeader.XsoH(new SxQx(16.0, 10.0, 16.0, 0.0));
-			propertiesHeader.bClt(FxDB.bJku(32816));
+			propertiesHeader.SetStyleName(FxDB.bJku(32816));
 			propertiesGrid.ks7M(new JnP[2] { propertiesHeader, propertiesScroller });
 
 			// Order must match the row definitions above. The r0i separators sit in the 1-unit
@@ -275,7 +275,7 @@ namespace Hbg {
 			{
 				interactionTree.tCsB(text);
 				headerGrid.tCsB(text);
-				headerGrid.Ts74(false, false);
+				headerGrid.Invalidate(false, false);
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace Hbg {
 		public override void OnPaint(pvb e)
 		{
 			base.OnPaint(e);
-			Qxqy bounds = rootGrid.rsog();
+			Qxqy bounds = rootGrid.AbsoluteBounds;
 			NxAU borderColor = norratra.HtN.avcn().PrimaryBorderColor;
 			e.uvkq().oCyy(borderColor.lm7n(1.0), bounds.wChI(), bounds.dCh9());
 			borderColor = norratra.HtN.avcn().PrimaryBorderColor;
@@ -414,7 +414,7 @@ namespace Hbg {
 			{
 				ShowEventsTab();
 				propertiesPanel.Content = null;
-				propertiesScroller.Ts74(false, false);
+				propertiesScroller.Invalidate(false, false);
 				return;
 			}
 			ShowActionsTab();
@@ -431,7 +431,7 @@ namespace Hbg {
 				propertiesPanel.Content = null;
 			}
 			// Layout is refreshed in both branches, because the content size changed.
-			propertiesScroller.Ts74(false, false);
+			propertiesScroller.Invalidate(false, false);
 		}
 
 		private void OnTreePaint(object sender, pvb e)

@@ -84,7 +84,7 @@ namespace Htz
             if (boxVisible == value)
                 return;
             boxVisible = value;
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace Htz
                 if (state == ButtonState.Undetermined && !allowIndeterminate)
                     state = ButtonState.Unselected;
                 stateChangedHandlers.Raise(this, EventArgs.Empty);
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 
@@ -325,14 +325,14 @@ namespace Htz
             e.BvgC(true);
         }
 
-        protected internal override void JCQx(Cvq.gv7 e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
             if (e.ivPu() == Quaratia.Constants.AxKeys.Space && toggleOnSpace)
             {
                 ToggleState();
                 e.RvPa(true);
             }
-            base.JCQx(e);
+            base.OnKeyStroke(e);
         }
 
         protected override void UCMD(C20.a2t e)
@@ -363,13 +363,13 @@ namespace Htz
 
         protected internal override void VCln(EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             base.VCln(e);
         }
 
         protected override void mC2Q(EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             base.mC2Q(e);
         }
 
@@ -378,7 +378,7 @@ namespace Htz
             if (boxHovered == value)
                 return;
             boxHovered = value;
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public override void QCMc(QvZ.Sv4 e)

@@ -207,7 +207,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		newConfigurationNameBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146976)));
 		newConfigurationNameBox.XsoH(new SxQx(0d, 0d, 10d, 0d));
 		newConfigurationNameBox.qvzJ(new EventHandler(OnNewConfigurationNameChanged));
-		newConfigurationNameBox.is9d(new EventHandler<Cvq.gv7>(OnNewConfigurationNameKeyDown));
+		newConfigurationNameBox.KeyStroke += new EventHandler<Cvq.gv7>(OnNewConfigurationNameKeyDown);
 
 		nfy.Dfb cancelLink = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(68986)));
 		cancelLink.osDP(new EventHandler<C20.a2t>(OnCancelNewConfigurationClick));
@@ -254,7 +254,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		{
 			Expand(false);
 		}
-		Ts74(false, false);
+		Invalidate(false, false);
 	}
 
 	/// <summary>
@@ -476,7 +476,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		pageTabs.ts8x(false);
 		newConfigurationNameBox.Clear();
 		selectorRow.is7B(configurationSelector, newConfigurationPanel);
-		selectorRow.Ts74(false, false);
+		selectorRow.Invalidate(false, false);
 		newConfigurationNameBox.Focus();
 	}
 
@@ -484,7 +484,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	{
 		pageTabs.ts8x(true);
 		selectorRow.is7B(newConfigurationPanel, configurationSelector);
-		selectorRow.Ts74(false, false);
+		selectorRow.Invalidate(false, false);
 	}
 
 	private void OnNewConfigurationNameKeyDown(object sender, Cvq.gv7 e)
@@ -573,7 +573,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 		}
 		SetSideContent(a);
 		// Row 2 is the stretching row reserved for side content in BuildToggleLayout.
-		toggleLayout.Fs70(2, SMwg(), true);
+		toggleLayout.InsertControl(2, SMwg(), true);
 		contentChanged.Raise(this, EventArgs.Empty);
 	}
 
@@ -599,7 +599,7 @@ public abstract class cZR : k4c, rQu.ILayoutNode
 	public virtual void ECsi(object A_0, h2J.VariableEventArgs A_1)
 	{
 		bCR5();
-		Rs7R();
+		Blur();
 	}
 
 	public virtual bool QCRF()

@@ -23,7 +23,7 @@ namespace Jne
             this.vertical = vertical;
             this.zsCZ(spacing);
             this.ksCD(stretch);
-            this.js7y(controls);
+            this.AddControlRange(controls);
         }
         public double asCl() {
             return this.spacing;
@@ -193,7 +193,7 @@ namespace Jne
             }
             // Runs after both layout scopes are disposed, so layingOut and resizingSelf are
             // already cleared.
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
         }
         protected override void rCla(tvx.evs e) {
             GnV.JnP control = e.nvgd();

@@ -192,7 +192,7 @@ namespace Jqt
             }
             foreach (Qf6.QfZ combo in kt3w.Keys)
             {
-                combo.rs97(OnComboTextCommitted);
+                combo.LostFocus += OnComboTextCommitted;
                 combo.Bs1I(OnComboItemSelected);
                 combo.js1C(OnComboKeyDown);
                 // Preview handlers are attached only when withPreview is set and qCDV() allows
@@ -209,7 +209,7 @@ namespace Jqt
                     }
                     else
                     {
-                        combo.Ls9C(OnComboPreviewStart);
+                        combo.GotFocus += OnComboPreviewStart;
                     }
                     combo.Os13(OnComboItemHovered);
                     combo.Ds1Q(OnComboTextPreview);
@@ -275,7 +275,7 @@ namespace Jqt
 
         private void OnClientRefresh(object sender, L2v.n22 e)
         {
-            Rs7R();
+            Blur();
         }
 
         private void OnStyleSheetChanged(object sender, EventArgs e)
@@ -825,7 +825,7 @@ namespace Jqt
                 : hVv.VV2.DT1g(wxDc.FxDB.bJku(56026) + suffix);
             if (visibilityButton.RsoB())
             {
-                GnV.JnP.TsD7();
+                GnV.JnP.Reshow();
             }
         }
 
@@ -1279,7 +1279,7 @@ namespace Jqt
 
         private void OnComboKeyDown(object sender, h2J.VariableEventArgs e)
         {
-            ((Qf6.QfZ)sender).Rs7R();
+            ((Qf6.QfZ)sender).Blur();
             e.Value = true;
             CommitChanges();
         }
@@ -1321,7 +1321,7 @@ namespace Jqt
             }
             // Every path ends by refreshing the combo, committing and marking the event as
             // handled.
-            combo.Rs7R();
+            combo.Blur();
             CommitChanges();
             e.IvgF(true);
         }
@@ -1597,13 +1597,13 @@ namespace Jqt
                 if (style != null && Xxsz.fxsm.lmmY(style))
                 {
                     ((Qf6.QfZ)comp).SskE(style.Name);
-                    ((GnV.JnP)comp).bClt(wxDc.FxDB.bJku(56146));
+                    ((GnV.JnP)comp).SetStyleName(wxDc.FxDB.bJku(56146));
                     return;
                 }
                 ((Qf6.QfZ)comp).SskE("");
                 return;
             }
-            ((GnV.JnP)comp).bClt(wxDc.FxDB.bJku(53518));
+            ((GnV.JnP)comp).SetStyleName(wxDc.FxDB.bJku(53518));
             ((Qf6.QfZ)comp).UskO(item);
         }
 
@@ -1933,7 +1933,7 @@ namespace Jqt
             kt3w[typefaceCombo] = PName.TYPEFACE;
             // The size box is limited to the range set by HtN's minimum and maximum constants.
             R0q.G07 fontSizeBox = xtPF((long)norratra.HtN.mvnU, (long)norratra.HtN.CvnY, 48.0, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
-            fontSizeBox.rs97(OnFontSizeCommitted);
+            fontSizeBox.LostFocus += OnFontSizeCommitted;
             fontSizeBox.hvp5(false);
             fontSizeBox.XsoH(new global::Quaratia.RectD(19.0, 0.0, 0.0, 0.0));
             Eff.wfO fontColorButton = htP4(uvO.Hv0.font_color_12, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
@@ -2078,7 +2078,7 @@ namespace Jqt
         {
             int padding = 15;
             V0H.TextLabel textStyleLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56866)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            textStyleLabel.bClt(wxDc.FxDB.bJku(32304));
+            textStyleLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             textStyleLabel.XsoH(new global::Quaratia.RectD(padding, 10.0, padding, 0.0));
             VnM.jni styleButtons = new VnM.jni(true, 0.0, true, null);
             styleButtons.Vertical = false;
@@ -2094,7 +2094,7 @@ namespace Jqt
             styleButtons.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
             Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.Baseline>());
             V0H.TextLabel baselineLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            baselineLabel.bClt(wxDc.FxDB.bJku(32304));
+            baselineLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             VnM.jni baselinePanel = new VnM.jni(true, 0.0, true, null);
             baselinePanel.zsCZ(10.0);
             baselinePanel.ks7M(new GnV.JnP[] { baselineLabel, baselineCombo });
@@ -2102,7 +2102,7 @@ namespace Jqt
             kt3w[baselineCombo] = PName.TEXT_BASELINE;
             Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new global::TwoWayCollections.TwoWayDictionary<GnV.JnP, Quaratia.Platform.LetterCasing>());
             V0H.TextLabel letterCaseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            letterCaseLabel.bClt(wxDc.FxDB.bJku(32304));
+            letterCaseLabel.SetStyleName(wxDc.FxDB.bJku(32304));
             letterCaseLabel.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0));
             // The letter-case combo is registered even in the OK-dialog form, where it is not
             // shown.
@@ -2118,7 +2118,7 @@ namespace Jqt
             else
             {
                 V0H.TextLabel shadowLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56984)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                shadowLabel.bClt(wxDc.FxDB.bJku(32304));
+                shadowLabel.SetStyleName(wxDc.FxDB.bJku(32304));
                 shadowLabel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
                 GnV.JnP shadowControl = StPw(PName.TEXT_SHADOW, true, null).ebo;
                 shadowControl.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 10.0));

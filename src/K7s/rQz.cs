@@ -54,7 +54,7 @@ namespace K7s
         protected override void OnLocationChanged(EventArgs e)
         {
             base.OnLocationChanged(e);
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public override void OnGotFocus(EventArgs e)
@@ -75,7 +75,7 @@ namespace K7s
         public override void qC2J(Sv4 e)
         {
             Host.BsFS();
-            Ts74(false, false);
+            Invalidate(false, false);
             base.qC2J(e);
         }
 
@@ -97,10 +97,10 @@ namespace K7s
 
         void MoveTo(vxqL point)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
             // The point is converted into the picker's coordinates before clamping, so the limits
             // below are the picker's own width and height.
-            vxqL vxqL = picker.tsD6(point);
+            vxqL vxqL = picker.PointFromScreen(point);
             // Clamping keeps the centre within 0..Width and 0..Height of the picker; the marker's
             // edges may still stick out by half its size.
             if (vxqL.X < 0.0)

@@ -30,7 +30,7 @@ namespace KHL
 
 		private void InitializeLayout()
 		{
-			FsDL(true);
+			BeginUpdate(true);
 			hs7F(Quaratia.Platform.BorderStyle.None);
 			zsCZ(H4h.k4c.thXy);
 
@@ -170,7 +170,7 @@ namespace KHL
 			// is shown, since the list is filled from the plain settings.
 			KIz(ColumnList, settings.OnlyWidgetsWithFootnotes);
 			ks7M(new GnV.JnP[] { headerGrid, columnsLabel, columnListHost, optionsPanel });
-			tsDz();
+			EndUpdate();
 		}
 
 		/// <summary>

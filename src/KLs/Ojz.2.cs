@@ -70,8 +70,8 @@ namespace KLs
         {
             // Both the content surface and this control are repainted, since each draws part of
             // the drag feedback.
-            this.Hsyk().Content.Ts74(false, false);
-            this.Ts74(false, false);
+            this.Hsyk().Content.Invalidate(false, false);
+            this.Invalidate(false, false);
         }
 
         private void Khbe(object sender, Sv4 e)

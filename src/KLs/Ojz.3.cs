@@ -216,7 +216,7 @@ namespace KLs
                 return;
             this.vhop(cell);
             this.jh75(header);
-            header.Hs7a(location, this.oh8d);
+            header.ShowPopupAt(location, this.oh8d);
         }
 
         public override void ShowContextMenu(global::Geometry.Vector2D location, GnV.JnP cell) {
@@ -240,7 +240,7 @@ namespace KLs
                 }
             }
             // Table cells and other cells show different menus.
-            cell.Hs7a(location, isTable ? this.Ah88 : this.sh8o);
+            cell.ShowPopupAt(location, isTable ? this.Ah88 : this.sh8o);
         }
 
         private void ahDB(object sender, QvZ.Sv4 e) {

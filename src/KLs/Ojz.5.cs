@@ -162,12 +162,12 @@ namespace KLs
             var action = sender as dhZ.xh4;
             JsTQ(msMf(action.Row, action.Column));
         }
-        protected internal override void JCQx(Cvq.gv7 args)
+        protected internal override void OnKeyStroke(Cvq.gv7 args)
         {
             var key = args.evPk();
             if (key != AxKeys.Back && key != AxKeys.Delete)
             {
-                base.JCQx(args);
+                base.OnKeyStroke(args);
                 return;
             }
             // This returns without marking the key handled, so Delete and Backspace fall through

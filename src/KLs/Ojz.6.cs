@@ -123,7 +123,7 @@ namespace KLs
             // above the control rather than over it, flush with the control's right edge.
             popup.ssxQ(new global::Geometry.Vector2D(control.Width, new double?(0.0 - image.Height - 2.0)));
             popup.dsRp(requestFocus: true);
-            host.is7x(popup);
+            host.Register(popup);
             // Records that a preview popup is open; the hover, leave and refresh handlers below
             // act only while this is true.
             khdh = true;
@@ -133,7 +133,7 @@ namespace KLs
         {
             if (khdh)
             {
-                ((GnV.JnP)sender).Ms7g();
+                ((GnV.JnP)sender).DismissPopup();
                 khdh = false;
             }
         }
@@ -142,7 +142,7 @@ namespace KLs
         {
             if (khdh)
             {
-                ((GnV.JnP)sender).Ms7g();
+                ((GnV.JnP)sender).DismissPopup();
             }
         }
 
@@ -189,8 +189,8 @@ namespace KLs
             colorButton.osDP(Eh7B);
             colorButton.osdD(Ph7J);
             colorButton.Jsd8(Ih7q);
-            colorButton.hsdw(ch74);
-            colorButton.LsdM(Gh7O);
+            colorButton.EnabledChanged -= ch74;
+            colorButton.TextChanged -= Gh7O;
         }
 
         private Eff.wfO Ah7g(int row, int column, ox7b.IImage kind)

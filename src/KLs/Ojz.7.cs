@@ -103,7 +103,7 @@ namespace KLs
 					{
 						// Every row gets an empty cell at the new index, so row cell counts match
 						// the column count.
-						rows.Current.Fs70(closure.columnIndex, this.msMR(string.Empty, this.zC4t(), closure.columnIndex, false), true);
+						rows.Current.InsertControl(closure.columnIndex, this.msMR(string.Empty, this.zC4t(), closure.columnIndex, false), true);
 					}
 				}
 			}
@@ -427,7 +427,7 @@ namespace KLs
 		{
 			Ojz.nDD header = new Ojz.nDD(this, size, index);
 			header.Font = this.Wsye();
-			header.bClt(wxDc.FxDB.bJku(117476));
+			header.SetStyleName(wxDc.FxDB.bJku(117476));
 			header.MouseDown += new EventHandler<QvZ.Sv4>(this.Mh7f);
 			return header;
 		}
@@ -626,7 +626,7 @@ namespace KLs
 				{
 					this.zyet = value;
 					this.tCsB(this.zyet ? this.my5n().GC4x() : wxDc.FxDB.bJku(31036));
-					this.Ts74(false, false);
+					this.Invalidate(false, false);
 				}
 			}
 

@@ -21,20 +21,20 @@ namespace KLs
 
 			private void ty5S()
 			{
-				// The cursor is assigned and Ts74 is called only when the wanted cursor differs
+				// The cursor is assigned and Invalidate is called only when the wanted cursor differs
 				// from the current one, so repeated pointer events do not redo that work.
 				if (this.ty5j())
 				{
 					if (this.Cursor != bxT8.rxTa.IWbO())
 					{
 						this.Cursor = bxT8.rxTa.IWbO();
-						this.Ts74(false, false);
+						this.Invalidate(false, false);
 					}
 				}
 				else if (this.Cursor != bxT8.rxTa.Default)
 				{
 					this.Cursor = bxT8.rxTa.Default;
-					this.Ts74(false, false);
+					this.Invalidate(false, false);
 				}
 			}
 

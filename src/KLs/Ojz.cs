@@ -107,7 +107,7 @@ namespace KLs {
             int row = esTl() ? -1 : bsv1.First;
             int column = bsv1.OTRD();
 
-            Rect bounds = msMf(row, column).rsog();
+            Rect bounds = msMf(row, column).AbsoluteBounds;
             if (row != -1) {
                 // The cell bounds are moved into viewport coordinates for body rows, below the
                 // header height and shifted by the scroll offset, so that they can be compared

@@ -53,7 +53,7 @@ public class wtO : JnP
 
     private void OnTick(object a, EventArgs b)
     {
-        Ts74(false, false);
+        Invalidate(false, false);
         // One full turn flips the phase; the colour moves on every second turn, so each colour
         // lasts two turns.
         angle = (angle + StepDegrees) % 360.0;

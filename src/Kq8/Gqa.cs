@@ -149,7 +149,7 @@ namespace Kq8
 			editControl.GtJP(new EventHandler(OnEditChanged));
 			editControl.EtJ1(new EventHandler(OnEditCommitted));
 			editControl.BtWe(false);
-			Ts74(false, false);
+			Invalidate(false, false);
 			selectedNode = null;
 		}
 
@@ -186,7 +186,7 @@ namespace Kq8
 				selectedNode = GetDiagram().XCDP()[0];
 				GetDiagram().X96(false);
 				double width = Host.SCGZ().Width > Width ? Host.SCGZ().Width : Width;
-				global::Geometry.Vector2D location = Qso1();
+				global::Geometry.Vector2D location = AbsoluteLocation;
 				double y = location.Y;
 				// Scrolls to a band from the control's top that is 150 units taller than the
 				// control, and as wide as the wider of host and control.

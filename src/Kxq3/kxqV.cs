@@ -8,13 +8,11 @@ using vxqL = global::Geometry.Vector2D;
 using gxqi;
 using Shared.Numerics;
 using lxqe;
-using vxaF;
 using hxAP;
 using exQj;
 using Bxqr;
 using rxAc;
 using Gxa9;
-using uxDH;
 using VxDz;
 
 namespace Kxq3 {

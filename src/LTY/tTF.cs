@@ -52,7 +52,7 @@ namespace LTY
 
         protected override void mC2Q(EventArgs a)
         {
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
             base.mC2Q(a);
         }
 

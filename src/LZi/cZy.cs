@@ -108,7 +108,7 @@ namespace LZi
     }
 
     private void OnLocationLabelStateChanged(object a, EventArgs b) {
-      locationLabel.bClt((locationLabel.RsoB() ? wxDc.FxDB.bJku(147336) : wxDc.FxDB.bJku(53518)));
+      locationLabel.SetStyleName((locationLabel.RsoB() ? wxDc.FxDB.bJku(147336) : wxDc.FxDB.bJku(53518)));
     }
 
     /// <summary>

@@ -100,7 +100,7 @@ namespace Lq1
 
         void fqW.XqD.UCD5()
         {
-            this.Rs7R();
+            this.Blur();
         }
     }
 }

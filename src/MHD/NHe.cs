@@ -196,7 +196,7 @@ namespace MHD
 
 		private void OnAccountSettingChanged(object a, EventArgs b)
 		{
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace MHD
 
 		private void OnThemeChanged(object a, L2v.n22 b)
 		{
-			Rs7R();
+			Blur();
 		}
 
 		private static GnV.JnP CreateSeparator()

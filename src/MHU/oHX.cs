@@ -121,7 +121,7 @@ public abstract class oHX : GridTrackSizeList
 	protected virtual void bCMa(Sv4 e)
 	{
 		ECp.OnMouseEnter(e);
-		ECp.Ts74(false, false);
+		ECp.Invalidate(false, false);
 		ApplyHoverTransforms();
 	}
 
@@ -154,7 +154,7 @@ public abstract class oHX : GridTrackSizeList
 		{
 			GetHoverTarget().tmej(nCY());
 			GetHoverTarget().dmcw(sCS());
-			buttonLayout.Ts74(false, false);
+			buttonLayout.Invalidate(false, false);
 		}
 	}
 
@@ -165,7 +165,7 @@ public abstract class oHX : GridTrackSizeList
 			// Clearing passes null to both setters so the button goes back to its plain look.
 			GetHoverTarget().tmej(null);
 			GetHoverTarget().dmcw(null);
-			buttonLayout.Ts74(false, false);
+			buttonLayout.Invalidate(false, false);
 		}
 	}
 

@@ -62,7 +62,7 @@ namespace MRu
 
 				_state = value;
 				// Repaint so the new state is drawn.
-				Ts74(false, false);
+				Invalidate(false, false);
 
 			}
 		}
@@ -85,7 +85,7 @@ namespace MRu
 		protected override void mC2Q(EventArgs e)
 		{
 			base.mC2Q(e);
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace MZ6 {
 			// above.
 			if (IstK.isiv== global::Geometry.Vector2D.Zero) {
 				var diagram= (PM6.RMZ)editor.DiagramEditor;
-				var x= diagram.Qso1().X+ diagram.ms8t().Width- ((EO3.kOV)editor.RCAD()).Rect.Width;
+				var x= diagram.AbsoluteLocation.X+ diagram.ms8t().Width- ((EO3.kOV)editor.RCAD()).Rect.Width;
 				if (AppRuntime.AppHost.Options.wCns()== OS.PC) {
 					x += 16d;
 				}
@@ -126,7 +126,7 @@ namespace MZ6 {
 
 			urlLink= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			urlLink.JvrU(ControlSize.Small);
-			urlLink.bClt(wxDc.FxDB.bJku(137302));
+			urlLink.SetStyleName(wxDc.FxDB.bJku(137302));
 			urlLink.Visible= false;
 			urlLink.Cursor= bxT8.rxTa.OWCp();
 			urlLink.vsdj(new EventHandler(OnLinkMouseChanged));

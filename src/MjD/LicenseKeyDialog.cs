@@ -226,7 +226,7 @@ namespace MjD
             {
                 if (global::MelsaVan.StringExtensions.IsNotEmpty(this.Licensee) & showLicensee)
                 {
-                    this.zhkc.bClt(wxDc.FxDB.bJku(106034));
+                    this.zhkc.SetStyleName(wxDc.FxDB.bJku(106034));
                     this.zhkc.Text = hVv.VV2.DT1g(this.Licensee.ToLowerInvariant().Equals(wxDc.FxDB.bJku(105920)) ? wxDc.FxDB.bJku(106114) : wxDc.FxDB.bJku(106062));
                 }
                 return true;
@@ -239,7 +239,7 @@ namespace MjD
                 this.licenseeErrorLabel.Text = message;
                 if (this.challengeMode)
                 {
-                    this.zhkc.bClt(wxDc.FxDB.bJku(94314));
+                    this.zhkc.SetStyleName(wxDc.FxDB.bJku(94314));
                     this.zhkc.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(105962));
                 }
                 return false;
@@ -248,11 +248,11 @@ namespace MjD
             // instead of plain text.
             if (error == LicenseErrorType.Expired || error == LicenseErrorType.VersionNotSupported)
             {
-                this.zhkc.bClt(wxDc.FxDB.bJku(53518));
+                this.zhkc.SetStyleName(wxDc.FxDB.bJku(53518));
                 this.zhkc.evr9(message, null, null);
                 return false;
             }
-            this.zhkc.bClt(wxDc.FxDB.bJku(94314));
+            this.zhkc.SetStyleName(wxDc.FxDB.bJku(94314));
             if (!this.challengeMode)
             {
                 this.zhkc.Text = message;

@@ -45,7 +45,7 @@ namespace NZr
             TextLabel message = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             message.Text = VV2.DT1g(FxDB.bJku(148512));
             message.HorizontalAlignment = AxStringAlignment.Center;
-            message.bClt(FxDB.bJku(32816));
+            message.SetStyleName(FxDB.bJku(32816));
             message.XsoH(new SxQx(0.0, 0.0, 0.0, 10.0));
 
             jni shortBars = new jni(true, 0.0, true, (IEnumerable<JnP>) null);
@@ -96,7 +96,7 @@ namespace NZr
             set
             {
                 this.configuration = value;
-                this.rowsPanel.pClk();
+                this.rowsPanel.ClearControls();
                 // An empty font list shows the placeholder instead of an empty scroll area.
                 if (zgc.PTqx<vYV>(this.configuration.s0ry()))
                 {
@@ -106,7 +106,7 @@ namespace NZr
                         this.AddRow(font);
                     }
                     this.UpdateSeparators();
-                    this.rowsPanel.Ts74(false, false);
+                    this.rowsPanel.Invalidate(false, false);
                 }
                 else
                 {
@@ -169,7 +169,7 @@ namespace NZr
             this.configuration.s0ry().Add(font);
             this.AddRow(font);
             this.UpdateSeparators();
-            this.scrollViewer.Msgh(zgc.Last<JnP>(this.rowsPanel.rs7e()).rsog());
+            this.scrollViewer.Msgh(zgc.Last<JnP>(this.rowsPanel.rs7e()).AbsoluteBounds);
         }
 
         private void OnDialogClicked(object sender, C20.a2t e)

@@ -16,7 +16,7 @@ namespace NnC
         protected override void CCEK(vxqL location)
         {
             var parent = xsZ1();
-            var p = parent.tsD6(location);
+            var p = parent.PointFromScreen(location);
             if (p.Y < 0)
             {
                 p.Y = 0;
@@ -26,7 +26,7 @@ namespace NnC
                 p.Y = fsZE();
             }
             location = parent.vsDY(p);
-            var l = parent.tsD6(location);
+            var l = parent.PointFromScreen(location);
             Location = new vxqL(Location.X, System.Math.Max(0, l.Y - Height / 2));
         }
 
@@ -39,7 +39,7 @@ namespace NnC
         public override void JCEL(double relative)
         {
             Y = relative * (xsZ1().Height - Height);
-            xsZ1().Ts74(false, false);
+            xsZ1().Invalidate(false, false);
         }
     }
 }

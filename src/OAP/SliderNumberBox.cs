@@ -51,7 +51,7 @@ namespace OAP
 			this.ks7M(sliderFirst ? new JnP[2] { Slider, NumberBox } : new JnP[2] { NumberBox, Slider });
 			NumberBox.LsZt(NumberBox_ValueChanged);
 			Slider.Ls9I(Slider_Stepped);
-			Slider.rs97(Slider_ValidationPerformed);
+			Slider.LostFocus += Slider_ValidationPerformed;
 			Slider.pvXv(Slider_ValueChanged);
 		}
 

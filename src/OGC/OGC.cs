@@ -138,7 +138,7 @@ namespace kGL
         /// </summary>
         protected override void mC2Q(EventArgs e)
         {
-            Ts74(false, false);
+            Invalidate(false, false);
         }
     }
 }

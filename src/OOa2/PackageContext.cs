@@ -84,7 +84,7 @@ public void Reload() { Dictionary<yOlc.Dependency, object> dependencies; Collect
 private void BuildDependencies(yOlc.Dependency parent, out Dictionary<yOlc.Dependency, object> dependencies) {
 Dictionary<Guid, cOam.GOad> documents; Dictionary<Guid, yOlc.Dependency> dependencyMap; Dictionary<Guid, EO07.QO0k> externals;
 rootPackage = new hOS0.ProjectObjectReference(this);
-rootPackage.COSZ(RootObject);
+rootPackage.SetConnectedBlob(RootObject);
 RootObject.OORn(rootPackage);
 RootObject.TLCO();
 RootObject.VORe();
@@ -137,7 +137,7 @@ dependencies[external.MOuq()] = dependency;
 if (IsIsolated || !(external.mOus().NOWr().FORD() == RootObject.FORD())) return;
 else if (packagesByObject.Contains(external.mOus().NOWr())) return;
 hOS0.ProjectObjectReference package = new hOS0.ProjectObjectReference(this);
-package.COSZ(external.mOus().NOWr());
+package.SetConnectedBlob(external.mOus().NOWr());
 external.mOus().NOWr().OORn(package);
 external.mOus().NOWr().TLCO();
 external.mOus().NOWr().VORe();
@@ -156,7 +156,7 @@ return; } }
 // and from registering an object twice.
 if (subPackage.FFrK() || packagesByObject.Contains(subPackage.rFru())) return;
 hOS0.ProjectObjectReference package = new hOS0.ProjectObjectReference(this);
-package.COSZ(subPackage.rFru());
+package.SetConnectedBlob(subPackage.rFru());
 subPackage.rFru().OORn(package);
 subPackage.rFru().TLCO();
 subPackage.rFru().VORe();
@@ -296,10 +296,10 @@ throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 public IEnumerable<wORE.RORG> GetReferencedObjects(jO6I.xO6V node) {
 // Packages are keyed by their object's id rather than the package id, so this lookup relies on the
 // two matching, as ResolveReferences sets up when ids are renewed.
-var packagesById = eVaz.mVap.QVRl<hOS0.ProjectObjectReference, Guid, hOS0.ProjectObjectReference>(Packages, x => new KeyValuePair<Guid, hOS0.ProjectObjectReference>(x.hOSP().bORZ(), x), false);
+var packagesById = eVaz.mVap.QVRl<hOS0.ProjectObjectReference, Guid, hOS0.ProjectObjectReference>(Packages, x => new KeyValuePair<Guid, hOS0.ProjectObjectReference>(x.GetBlob().bORZ(), x), false);
 var found = new zVPW.PVPe<hOS0.ProjectObjectReference>();
 CollectReferencedPackages(node, packagesById, found, true);
-return eVaz.mVap.Select<hOS0.ProjectObjectReference, wORE.RORG>(found, x => x.hOSP()); }
+return eVaz.mVap.Select<hOS0.ProjectObjectReference, wORE.RORG>(found, x => x.GetBlob()); }
 private void CollectReferencedPackages(jO6I.xO6V node, Dictionary<Guid, hOS0.ProjectObjectReference> packagesById, zVPW.PVPe<hOS0.ProjectObjectReference> found, bool followSpecial) {
 if (node is QOuy.InternalObjectReference) {
 var subPackage = (QOuy.InternalObjectReference)node;

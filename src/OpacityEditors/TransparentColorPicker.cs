@@ -159,7 +159,7 @@ namespace OpacitySliders
 			{
 				baseColor = value;
 				// Repaints so the gradient follows the new base colour.
-				Ts74(true, false);
+				Invalidate(true, false);
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace HueSliders
 			set
 			{
 				Value = value;
-				Ts74(true, false);
+				Invalidate(true, false);
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace HueThumbs
 		{
 			base.OnGotFocus(e);
 			// Repaints on focus so the thumb can show its focused look.
-			Ts74(true, false);
+			Invalidate(true, false);
 		}
 
 		private nxAg.NxAU ThumbColor

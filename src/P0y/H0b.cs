@@ -36,7 +36,7 @@ namespace P0y
 		public bool Error
 		{
 			get { return error; }
-			set { if (error == value) return; error = value; Ts74(false, false); }
+			set { if (error == value) return; error = value; Invalidate(false, false); }
 		}
 
 		bool editable;
@@ -80,7 +80,7 @@ namespace P0y
 
 		string hint;
 		public string Vvj6() { return this.hint; }
-		public void tvjr(string a) { this.hint = a; Ts74(false, false); }
+		public void tvjr(string a) { this.hint = a; Invalidate(false, false); }
 		
 		GnV.JnP accessory = null;
 
@@ -147,7 +147,7 @@ namespace P0y
 			hs7F(Quaratia.Platform.BorderStyle.Fixed3D);
 			Qs8T(false);
 			Font = norratra.HtN.Current.BvNx();
-			bClt(wxDc.FxDB.bJku(392858));
+			SetStyleName(wxDc.FxDB.bJku(392858));
 			horizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
 			verticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
 			Jvje(true);
@@ -161,7 +161,7 @@ namespace P0y
 			zvLU(-1);
 			HvLT(false);
 			Es7T(tvzg, true);
-			tvzg.Ls9C(new System.EventHandler(this.OnInnerGotFocus));
+			tvzg.GotFocus += new System.EventHandler(this.OnInnerGotFocus);
 			LvLE(Quaratia.Platform.ControlContext.Panel);
 		}
 
@@ -217,9 +217,9 @@ namespace P0y
 			public H0b Sender; public System.EventArgs Args;
 		}
 
-		public override GnV.JnP XCQA()
+		public override GnV.JnP FocusTarget()
 		{
-			return this.tvzg.XCQA();
+			return this.tvzg.FocusTarget();
 		}
 
 		/// <summary>
@@ -255,10 +255,10 @@ namespace P0y
 			base.OnGotFocus(a);
 		}
 
-		public override void DCDD(System.EventArgs a)
+		public override void OnLostFocus(System.EventArgs a)
 		{
 			cvjT();
-			base.DCDD(a);
+			base.OnLostFocus(a);
 		}
 
 		/// <summary>
@@ -280,7 +280,7 @@ namespace P0y
 			if (xvLO()) ConvertToNumber();
 			if (wvLt()) return;
 			EndEdit();
-			DCDD(b);
+			OnLostFocus(b);
 		}
 
 		protected override void LCRI(System.EventArgs a)
@@ -297,14 +297,14 @@ namespace P0y
 
 		protected override void mC2Q(System.EventArgs a)
 		{
-			Ts74(false, false);
+			Invalidate(false, false);
 			base.mC2Q(a);
 		} 
 
 
 		void OnInnerTextInput(object a, UvM.vvi b)
 		{			
-			BCUL(b);
+			OnTextInput(b);
 		}
 
 		System.Text.RegularExpressions.Regex pattern = null;
@@ -315,13 +315,13 @@ namespace P0y
 		/// Input not already handled is marked rejected when the resulting text would fail the
 		/// pattern.
 		/// </summary>
-		protected internal override void BCUL(UvM.vvi a)
+		protected internal override void OnTextInput(UvM.vvi a)
 		{
 			if (!a.Xvkg())
 			{
 				a.EvkP(!IsAcceptable(a.Text));
 			}
-			base.BCUL(a);
+			base.OnTextInput(a);
 		}
 
 		/// <summary>
@@ -365,7 +365,7 @@ namespace P0y
 			{
 				if (this.textChanged != null) this.textChanged.Raise(this,a); 
 			}
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public override string Text
@@ -459,7 +459,7 @@ namespace P0y
 
 		}
 
-		protected internal override void JCQx(Cvq.gv7 a)
+		protected internal override void OnKeyStroke(Cvq.gv7 a)
 		{
 			// With acceptsReturn set, Enter goes straight to the base so the editor can insert a
 			// line break.
@@ -467,7 +467,7 @@ namespace P0y
 			{
 				a.RvPa(XvjJ());
 			}
-			base.JCQx(a);
+			base.OnKeyStroke(a);
 		}
 
 		public void SelectAll()
@@ -635,7 +635,7 @@ namespace P0y
 			else
 			{
 				if (editing) return;
-				k = Ds8Z();
+				k = DrawingForeColor;
 				// Prefix and suffix are added only to the drawn text and are never part of Text.
 				jswd = SvLW() + xClm() + yvLu();
 			}
@@ -870,7 +870,7 @@ namespace P0y
 				tn0.Vnt mpif = Host;
 				// While editing, asks the host to scroll so the control's extent plus a margin of
 				// 10 stays visible.
-				if (mpif!=null) mpif.hsFj(rsog()+10, false);
+				if (mpif!=null) mpif.hsFj(AbsoluteBounds+10, false);
 			}
 			base.OnResize(a);
 		}
@@ -952,7 +952,7 @@ namespace P0y
 			// The editor is attached before the handlers are connected in oCl1, which reads FvzP.
 			tvzg.fsOD(FvzP);
 			oCl1();
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 
@@ -989,7 +989,7 @@ namespace P0y
 		
 		private void OnEditorChanged(object a, System.EventArgs b)
 		{
-			Ts74(false, false);
+			Invalidate(false, false);
 			if (contentChanged != null) contentChanged.Raise(this,System.EventArgs.Empty);
 		}
 
@@ -1003,7 +1003,7 @@ namespace P0y
 		{
 			this.tvzg.zs9f(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
 			this.tvzg.Ms8p(new EventHandler<Uvp.DvW>(this.OnInnerResize));
-			this.tvzg.rs97(new EventHandler(this.OnInnerLostFocus));
+			this.tvzg.LostFocus += new EventHandler(this.OnInnerLostFocus);
 
 			((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
 			((JOT.cOG)FvzP).YC14(new EventHandler(this.OnEditorTextChanged));
@@ -1014,7 +1014,7 @@ namespace P0y
 		{
 			this.tvzg.Js95(new EventHandler<UvM.vvi>(this.OnInnerTextInput));
 			this.tvzg.Vs8X(new EventHandler<Uvp.DvW>(this.OnInnerResize));
-			this.tvzg.Is9o(new EventHandler(this.OnInnerLostFocus));
+			this.tvzg.LostFocus -= new EventHandler(this.OnInnerLostFocus);
 
 			((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
 			((JOT.cOG)FvzP).JC1s(new EventHandler(this.OnEditorTextChanged));
@@ -1032,7 +1032,7 @@ namespace P0y
 			hClG();
 			this.tvzg.fsOD(null);
 			FvzP = null;
-			Ts74(false, true);
+			Invalidate(false, true);
 		}
 		
 		public DxT6.rxTZ gvzW()

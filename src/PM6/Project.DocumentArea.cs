@@ -12,7 +12,7 @@ using Lg5;
 using LJz;
 using AppRuntime;
 using ox7b;
-using PFE;
+using SnapEvaluation = global::Quaratia.Events.SnapEvaluation;
 using pJE;
 using uUy = global::MelsaVan.StringExtensions;
 using pvQ;
@@ -266,12 +266,12 @@ namespace PM6
 		internal void tMYK(bool a = true)
 		{
 			// Guides are rebuilt from scratch on every call.
-			uMjq(new SFh());
-			using (iMju().l0Rm())
+			uMjq(new SnapEvaluation());
+			using (iMju().TargetBake())
 			{
 				tz state = new tz();
-				iMju().E0RJ(EMNW());
-				// With snapping off, only the E0RJ bounds remain as guides.
+				iMju().AddVerticalSnaps(EMNW());
+				// With snapping off, only the AddVerticalSnaps bounds remain as guides.
 				if (!SnapToObjects)
 				{
 					return;
@@ -281,7 +281,7 @@ namespace PM6
 				state.currentLayer = mMLF();
 				foreach (oJ2 current in zgc.bTuF<oJ2>(DiagramObjects, new igb<oJ2, bool>(state.fhm)))
 				{
-					SFh guides = iMju();
+					SnapEvaluation guides = iMju();
 					Qxqy bounds = current.BoundingRect + current.OffsetToEditorDiagram(null);
 					// Selected objects are marked only when a is true and JMpd is false.
 					guides.Add(bounds, a && !JMpd() && selected.Contains(current));

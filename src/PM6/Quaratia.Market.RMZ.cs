@@ -10,7 +10,7 @@ using gxqi;
 using Ix7j;
 using Jr9;
 using AppRuntime;
-using static PFE.SFh;
+using static Quaratia.Events.SnapEvaluation;
 using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
@@ -33,10 +33,10 @@ namespace PM6
 			double threshold = exQj.dxQC.jmrm(new UxuM(OMAr(), 0d), c).Width;
 			Qxqy rect = a;
 			vxqL result = vxqL.Zero;
-			XyMy = new List<a9s>();
-			eyMM = new List<K9x>();
-			Dictionary<SnappingLocation, K9x> xResults = new Dictionary<SnappingLocation, K9x>();
-			Dictionary<SnappingLocation, a9s> yResults = new Dictionary<SnappingLocation, a9s>();
+			XyMy = new List<HorizontalGuide>();
+			eyMM = new List<VerticalGuide>();
+			Dictionary<SnappingLocation, VerticalGuide> xResults = new Dictionary<SnappingLocation, VerticalGuide>();
+			Dictionary<SnappingLocation, HorizontalGuide> yResults = new Dictionary<SnappingLocation, HorizontalGuide>();
 			bool snappedY = false;
 			bool snappedX = false;
 
@@ -65,8 +65,8 @@ namespace PM6
 					// Copy is set again before every query so the object snapper works from the
 					// current LMLz() value.
 					iMju().Copy = LMLz();
-					double objectDeltaY = iMju().c0R4(rect, a, threshold, b, out yResults);
-					if (Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, a9s>>(yResults))
+					double objectDeltaY = iMju().EvaluateVerticalSnap(rect, a, threshold, b, out yResults);
+					if (Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, HorizontalGuide>>(yResults))
 					{
 						snappedY = true;
 						bool doubleY = false;
@@ -76,13 +76,13 @@ namespace PM6
 						{
 							// This is a lazily cached delegate, built once and then reused from
 							// si.fbz.
-							YgM.igb<KeyValuePair<SnappingLocation, a9s>, bool> yPredicate = si.fbz;
+							YgM.igb<KeyValuePair<SnappingLocation, HorizontalGuide>, bool> yPredicate = si.fbz;
 							if (yPredicate == null)
 							{
-								yPredicate = new YgM.igb<KeyValuePair<SnappingLocation, a9s>, bool>(si.faa.fei);
+								yPredicate = new YgM.igb<KeyValuePair<SnappingLocation, HorizontalGuide>, bool>(si.faa.fei);
 								si.fbz = yPredicate;
 							}
-							doubleY = Wgh.zgc.WTqi<KeyValuePair<SnappingLocation, a9s>>(yResults, yPredicate);
+							doubleY = Wgh.zgc.WTqi<KeyValuePair<SnappingLocation, HorizontalGuide>>(yResults, yPredicate);
 						}
 						result.Y = objectDeltaY * (doubleY ? 2 : 1);
 					}
@@ -124,20 +124,20 @@ namespace PM6
 				if (!snappedX && (SnapToObjects || SnapToGuides) && iMju() != null)
 				{
 					iMju().Copy = LMLz();
-					double objectDeltaX = iMju().K0RO(rect, a, threshold, b, out xResults);
-					if (Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, K9x>>(xResults))
+					double objectDeltaX = iMju().BestHorizontalSnap(rect, a, threshold, b, out xResults);
+					if (Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, VerticalGuide>>(xResults))
 					{
 						snappedX = true;
 						bool doubleX = false;
 						if (G2e.a2K.HvxU(b) || G2e.a2K.ivxp(b))
 						{
-							YgM.igb<KeyValuePair<SnappingLocation, K9x>, bool> xPredicate = si.fca;
+							YgM.igb<KeyValuePair<SnappingLocation, VerticalGuide>, bool> xPredicate = si.fca;
 							if (xPredicate == null)
 							{
-								xPredicate = new YgM.igb<KeyValuePair<SnappingLocation, K9x>, bool>(si.faa.fej);
+								xPredicate = new YgM.igb<KeyValuePair<SnappingLocation, VerticalGuide>, bool>(si.faa.fej);
 								si.fca = xPredicate;
 							}
-							doubleX = Wgh.zgc.WTqi<KeyValuePair<SnappingLocation, K9x>>(xResults, xPredicate);
+							doubleX = Wgh.zgc.WTqi<KeyValuePair<SnappingLocation, VerticalGuide>>(xResults, xPredicate);
 						}
 						result.X = objectDeltaX * (doubleX ? 2 : 1);
 					}
@@ -203,111 +203,111 @@ namespace PM6
 			// A line end that coincides with the shape's original edge is moved by the shift, so
 			// the line follows the snapped shape. A dragged edge is excluded because it never
 			// moves in X.
-			if (snappedY && Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, a9s>>(yResults))
+			if (snappedY && Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, HorizontalGuide>>(yResults))
 			{
 				if (yResults.ContainsKey(SnappingLocation.Begin))
 				{
-					a9s beginLine = yResults[SnappingLocation.Begin];
-					double beginLeft = beginLine.evvN;
+					HorizontalGuide beginLine = yResults[SnappingLocation.Begin];
+					double beginLeft = beginLine.Left;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(beginLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						beginLeft += result.X;
 					}
-					double beginRight = beginLine.lvvS;
+					double beginRight = beginLine.Right;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(beginRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						beginRight += result.X;
 					}
-					Qxqy beginRect = new Qxqy(beginLeft, beginLine.Nvvc, beginRight - beginLeft, 0d);
-					XyMy.Add(new a9s(beginRect.Y, beginRect.X, beginRect.Right, lineThickness, beginLine.TvvU));
+					Qxqy beginRect = new Qxqy(beginLeft, beginLine.Value, beginRight - beginLeft, 0d);
+					XyMy.Add(new HorizontalGuide(beginRect.Y, beginRect.X, beginRect.Right, lineThickness, beginLine.Rects));
 				}
 				if (yResults.ContainsKey(SnappingLocation.Center))
 				{
-					a9s centerLine = yResults[SnappingLocation.Center];
-					double centerLeft = centerLine.evvN;
+					HorizontalGuide centerLine = yResults[SnappingLocation.Center];
+					double centerLeft = centerLine.Left;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(centerLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						centerLeft += result.X;
 					}
-					double centerRight = centerLine.lvvS;
+					double centerRight = centerLine.Right;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(centerRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						centerRight += result.X;
 					}
-					Qxqy centerRect = new Qxqy(centerLeft, centerLine.Nvvc, centerRight - centerLeft, 0d);
-					XyMy.Add(new a9s(centerRect.Y, centerRect.X, centerRect.Right, lineThickness, centerLine.TvvU));
+					Qxqy centerRect = new Qxqy(centerLeft, centerLine.Value, centerRight - centerLeft, 0d);
+					XyMy.Add(new HorizontalGuide(centerRect.Y, centerRect.X, centerRect.Right, lineThickness, centerLine.Rects));
 				}
 				if (yResults.ContainsKey(SnappingLocation.End))
 				{
-					a9s endLine = yResults[SnappingLocation.End];
-					double endLeft = endLine.evvN;
+					HorizontalGuide endLine = yResults[SnappingLocation.End];
+					double endLeft = endLine.Left;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(endLeft, a.X, 1E-05) && !G2e.a2K.HvxU(b))
 					{
 						endLeft += result.X;
 					}
-					double endRight = endLine.lvvS;
+					double endRight = endLine.Right;
 					if (global::Shared.Numerics.NumberExtensions.IsNear(endRight, a.Right, 1E-05) && !G2e.a2K.ivxp(b))
 					{
 						endRight += result.X;
 					}
-					Qxqy endRect = new Qxqy(endLeft, endLine.Nvvc, endRight - endLeft, 0d);
-					XyMy.Add(new a9s(endRect.Y + offset, endRect.X, endRect.Right, lineThickness, endLine.TvvU));
+					Qxqy endRect = new Qxqy(endLeft, endLine.Value, endRight - endLeft, 0d);
+					XyMy.Add(new HorizontalGuide(endRect.Y + offset, endRect.X, endRect.Right, lineThickness, endLine.Rects));
 				}
 			}
 
 			// Without an object X snap, no vertical lines are added and the Y lines alone are
 			// returned.
-			if (!snappedX || !Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, K9x>>(xResults))
+			if (!snappedX || !Wgh.zgc.PTqx<KeyValuePair<SnappingLocation, VerticalGuide>>(xResults))
 			{
 				return result;
 			}
 			if (xResults.ContainsKey(SnappingLocation.Begin))
 			{
-				K9x beginLine = xResults[SnappingLocation.Begin];
-				double beginTop = beginLine.lvv6;
+				VerticalGuide beginLine = xResults[SnappingLocation.Begin];
+				double beginTop = beginLine.Top;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(beginTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					beginTop += result.Y;
 				}
-				double beginBottom = beginLine.svvr;
+				double beginBottom = beginLine.Bottom;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(beginBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					beginBottom += result.Y;
 				}
-				Qxqy beginRect = new Qxqy(beginLine.wvvY, beginTop, 0d, beginBottom - beginTop);
-				eyMM.Add(new K9x(beginRect.X, beginRect.Y, beginRect.Bottom, lineThickness, beginLine.AvvX));
+				Qxqy beginRect = new Qxqy(beginLine.Value, beginTop, 0d, beginBottom - beginTop);
+				eyMM.Add(new VerticalGuide(beginRect.X, beginRect.Y, beginRect.Bottom, lineThickness, beginLine.Rects));
 			}
 			if (xResults.ContainsKey(SnappingLocation.Center))
 			{
-				K9x centerLine = xResults[SnappingLocation.Center];
-				double centerTop = centerLine.lvv6;
+				VerticalGuide centerLine = xResults[SnappingLocation.Center];
+				double centerTop = centerLine.Top;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(centerTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					centerTop += result.Y;
 				}
-				double centerBottom = centerLine.svvr;
+				double centerBottom = centerLine.Bottom;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(centerBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					centerBottom += result.Y;
 				}
-				Qxqy centerRect = new Qxqy(centerLine.wvvY, centerTop, 0d, centerBottom - centerTop);
-				eyMM.Add(new K9x(centerRect.X, centerRect.Y, centerRect.Bottom, lineThickness, centerLine.AvvX));
+				Qxqy centerRect = new Qxqy(centerLine.Value, centerTop, 0d, centerBottom - centerTop);
+				eyMM.Add(new VerticalGuide(centerRect.X, centerRect.Y, centerRect.Bottom, lineThickness, centerLine.Rects));
 			}
 			if (xResults.ContainsKey(SnappingLocation.End))
 			{
-				K9x endLine = xResults[SnappingLocation.End];
-				double endTop = endLine.lvv6;
+				VerticalGuide endLine = xResults[SnappingLocation.End];
+				double endTop = endLine.Top;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(endTop, a.Y, 1E-05) && !G2e.a2K.Rvx6(b))
 				{
 					endTop += result.Y;
 				}
-				double endBottom = endLine.svvr;
+				double endBottom = endLine.Bottom;
 				if (global::Shared.Numerics.NumberExtensions.IsNear(endBottom, a.Bottom, 1E-05) && !G2e.a2K.HvxA(b))
 				{
 					endBottom += result.Y;
 				}
-				Qxqy endRect = new Qxqy(endLine.wvvY, endTop, 0d, endBottom - endTop);
-				eyMM.Add(new K9x(endRect.X + offset, endRect.Y, endRect.Bottom, lineThickness, endLine.AvvX));
+				Qxqy endRect = new Qxqy(endLine.Value, endTop, 0d, endBottom - endTop);
+				eyMM.Add(new VerticalGuide(endRect.X + offset, endRect.Y, endRect.Bottom, lineThickness, endLine.Rects));
 			}
 			return result;
 		}

@@ -192,8 +192,8 @@ namespace PM6
                 GMNj(false);
             if (!bytd || all)
                 kMpJ().MyTp();
-            uywo.Ts74(false, false);
-            pyw8.Ts74(false, false);
+            uywo.Invalidate(false, false);
+            pyw8.Invalidate(false, false);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -394,12 +394,12 @@ namespace PM6
         [System.Runtime.CompilerServices.SpecialName]
         public void PMAY(bool value)
         {
-            // Writes through only on a real change and mirrors the value into PFE.SFh.c0xv so both
+            // Writes through only on a real change and mirrors the value into global::Quaratia.Events.SnapEvaluation.PaddingEnabled so both
             // stay equal.
             if (pdN.Yd3.VJF != value)
             {
                 pdN.Yd3.VJF = value;
-                PFE.SFh.c0xv = value;
+                global::Quaratia.Events.SnapEvaluation.PaddingEnabled = value;
             }
         }
 

@@ -170,7 +170,7 @@ namespace PM6
             double BMAAA = BMAA();
             OMpT().as2m(GMrN() * BMAAA);
             OMpT().Ms2R(BywI * BMAAA);
-            mywd.Is8h(iMrz().ToRect(GMrN()) * BMAAA);
+            mywd.Bounds = iMrz().ToRect(GMrN()) * BMAAA;
             // The ratio of the new zoom to the old one rescales Fyt5, so it keeps its meaning in
             // screen units.
             double jjyl = BMAAA / uywo.EykX();

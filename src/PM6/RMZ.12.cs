@@ -361,12 +361,12 @@ namespace PM6 {
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public PFE.SFh iMju() {
+        public global::Quaratia.Events.SnapEvaluation iMju() {
             return aytp;
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public void uMjq(PFE.SFh value) {
+        public void uMjq(global::Quaratia.Events.SnapEvaluation value) {
             aytp = value;
         }
         

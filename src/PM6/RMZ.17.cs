@@ -5,7 +5,7 @@ using UKd.SKx;
 using gxqi;
 using Shared.Numerics;
 using vxqL = global::Geometry.Vector2D;
-using PFE;
+using SnapEvaluation = global::Quaratia.Events.SnapEvaluation;
 using AppRuntime;
 using DNa;
 using G2e;
@@ -263,7 +263,7 @@ namespace PM6
 
 		/// <summary>
 		/// Turns a dragged point into new selection bounds for the active handle. It returns
-		/// SFh.C0R6 when the drag crosses the opposite edge and the handle cannot collapse to zero
+		/// SnapEvaluation.NoClip when the drag crosses the opposite edge and the handle cannot collapse to zero
 		/// size on that axis.
 		/// </summary>
 		private Qxqy EMYT(vxqL point)
@@ -301,7 +301,7 @@ namespace PM6
 				{
 					if (!a2K.Vertical(handle.GetMovementFreedom()))
 					{
-						return SFh.C0R6;
+						return SnapEvaluation.NoClip;
 					}
 					// Collapsing to zero width is allowed only for a handle on the vertical axis.
 					// It is remembered so the vertical pass cannot also collapse and leave an
@@ -320,7 +320,7 @@ namespace PM6
 				{
 					if (!a2K.Vertical(handle.GetMovementFreedom()))
 					{
-						return SFh.C0R6;
+						return SnapEvaluation.NoClip;
 					}
 					collapsedHorizontally = true;
 					bounds = new Qxqy(bounds.Right, bounds.Y, 0.0, bounds.Height);
@@ -337,7 +337,7 @@ namespace PM6
 				{
 					if (collapsedHorizontally || !a2K.Horizontal(handle.GetMovementFreedom()))
 					{
-						return SFh.C0R6;
+						return SnapEvaluation.NoClip;
 					}
 					return new Qxqy(bounds.X, bounds.Y, bounds.Width, 0.0);
 				}
@@ -349,7 +349,7 @@ namespace PM6
 				{
 					if (collapsedHorizontally || !a2K.Horizontal(handle.GetMovementFreedom()))
 					{
-						return SFh.C0R6;
+						return SnapEvaluation.NoClip;
 					}
 					return new Qxqy(bounds.X, bounds.Bottom, bounds.Width, 0.0);
 				}

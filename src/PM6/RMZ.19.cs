@@ -273,8 +273,8 @@ namespace PM6
 		public void aMY7()
 		{
 			this.sM6S();
-			this.eyMM = new List<PFE.SFh.K9x>();
-			this.XyMy = new List<PFE.SFh.a9s>();
+			this.eyMM = new List<global::Quaratia.Events.SnapEvaluation.VerticalGuide>();
+			this.XyMy = new List<global::Quaratia.Events.SnapEvaluation.HorizontalGuide>();
 			this.CMSV();
 		}
 

@@ -87,7 +87,7 @@ namespace PM6
             // no longer hold the edited values.
             DxT6.rxTZ state = editor == null ? null : editor.cCh3();
             controller.pWDg(state);
-            eMLs().Rs7R();
+            eMLs().Blur();
             eMLs().Visible = false;
             XMLq(null);
             fMLm(null);

@@ -253,7 +253,7 @@ namespace PM6
         public void VM64(nfA.afH movingItem, global::Geometry.Vector2D location)
         {
             movingItem.ssxQ((location - GMrN()) * BMAA());
-            mywd.is7x(movingItem);
+            mywd.Register(movingItem);
         }
 
         public global::Geometry.Vector2D dMLn()

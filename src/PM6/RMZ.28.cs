@@ -171,8 +171,8 @@ namespace PM6
                 targetId = Guid.Empty;
                 containerId = Guid.Empty;
 
-                Editor.mywd.LsdM(bynK);
-                Editor.mywd.hsdw(NynQ);
+                Editor.mywd.TextChanged -= bynK;
+                Editor.mywd.EnabledChanged -= NynQ;
             }
 
             public void IynW()

@@ -34,9 +34,9 @@ using YgM;
 using YJv;
 using yxAb;
 using yYd;
-using a9s = PFE.SFh.a9s;
-using K9x = PFE.SFh.K9x;
-using SnappingLocation = PFE.SFh.SnappingLocation;
+using HorizontalGuide = global::Quaratia.Events.SnapEvaluation.HorizontalGuide;
+using VerticalGuide = global::Quaratia.Events.SnapEvaluation.VerticalGuide;
+using SnappingLocation = global::Quaratia.Events.SnapEvaluation.SnappingLocation;
 
 namespace PM6
 {
@@ -159,8 +159,8 @@ namespace PM6
             public static igb<oJ2, NxAU> fae;
             public static igS<NxAU, NxAU, NxAU> faf;
             public static igb<cYx, Qxqy> fag;
-            public static igb<a9s, txql> fah;
-            public static igb<K9x, txql> fai;
+            public static igb<HorizontalGuide, txql> fah;
+            public static igb<VerticalGuide, txql> fai;
             public static igb<DiagramMode, bool> faj;
             public static igb<DiagramMode, IEnumerable<Zone>> fak;
             public static igb<DiagramMode, bool> fal;
@@ -200,8 +200,8 @@ namespace PM6
             public static igb<oJ2, bool> fbw;
             public static igb<oJ2, oJ2> fbx;
             public static igb<oJ2, bool> fby;
-            public static igb<KeyValuePair<SnappingLocation, a9s>, bool> fbz;
-            public static igb<KeyValuePair<SnappingLocation, K9x>, bool> fca;
+            public static igb<KeyValuePair<SnappingLocation, HorizontalGuide>, bool> fbz;
+            public static igb<KeyValuePair<SnappingLocation, VerticalGuide>, bool> fca;
             public static igb<oJ2, bool> fcb;
             public static igb<IxExprAction, Block> fcc;
             public static igb<oJ2, bool> fcd;
@@ -232,17 +232,17 @@ namespace PM6
             internal Qxqy fco(cYx pd) => pd.GetAndClearInvalidArea();
 
             /// <summary>
-            /// A horizontal snapping line keeps one coordinate, Nvvc, for both ends and varies only
+            /// A horizontal snapping line keeps one coordinate, Value, for both ends and varies only
             /// along X. Every coordinate is rounded half away from zero, so 2.5 becomes 3 and -2.5
             /// becomes -3.
             /// </summary>
-            internal txql fcp(a9s line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)));
+            internal txql fcp(HorizontalGuide line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero)));
 
             /// <summary>
-            /// A vertical snapping line keeps wvvY for both ends and varies only along Y, with the
+            /// A vertical snapping line keeps Value for both ends and varies only along Y, with the
             /// same rounding as the horizontal case.
             /// </summary>
-            internal txql fcq(K9x line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)));
+            internal txql fcq(VerticalGuide line) => new txql(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)));
 
             internal bool fcr(DiagramMode e) => e.wyi3();
 
@@ -326,9 +326,9 @@ namespace PM6
 
             internal bool feh(oJ2 obj) => !obj.K0TA();
 
-            internal bool fei(KeyValuePair<SnappingLocation, a9s> snap) => snap.Key == SnappingLocation.Center;
+            internal bool fei(KeyValuePair<SnappingLocation, HorizontalGuide> snap) => snap.Key == SnappingLocation.Center;
 
-            internal bool fej(KeyValuePair<SnappingLocation, K9x> snap) => snap.Key == SnappingLocation.Center;
+            internal bool fej(KeyValuePair<SnappingLocation, VerticalGuide> snap) => snap.Key == SnappingLocation.Center;
 
             internal bool fel(oJ2 obj) => !obj.IsContained;
 
@@ -455,7 +455,7 @@ namespace PM6
             /// Both ends are rounded first and then mapped through dxQC.emru with the captured gfx,
             /// so the drawn line follows that graphics context.
             /// </summary>
-            internal txql ffe(a9s line) => new txql(dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx), dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Nvvc, 0, MidpointRounding.AwayFromZero)), this.gfx));
+            internal txql ffe(HorizontalGuide line) => new txql(dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero)), this.gfx), dxQC.emru(new vxqL(global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero)), this.gfx));
         }
     }
 }

@@ -9,12 +9,12 @@ namespace PM6
     {
         private sealed partial class sr
         {
-            internal NxqP.txql fff(PFE.SFh.K9x line)
+            internal NxqP.txql fff(global::Quaratia.Events.SnapEvaluation.VerticalGuide line)
             {
                 // Builds a screen-space segment from a vertical guide; the coordinates are rounded
                 // to whole units with midpoint-away-from-zero before transforming, so 2.5 becomes
                 // 3 and -2.5 becomes -3, and both ends share the same rounded X.
-                return new NxqP.txql(exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.wvvY, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
+                return new NxqP.txql(exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new global::Geometry.Vector2D(global::Shared.Numerics.NumberExtensions.Round(line.Value, 0, MidpointRounding.AwayFromZero), global::Shared.Numerics.NumberExtensions.Round(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
             }
         }
 
@@ -27,18 +27,18 @@ namespace PM6
             /// unit, so a guide starting at 10 and ending at 40 gives a rect at X 10.5 with width
             /// 30.
             /// </summary>
-            internal gxqi.Qxqy ffg(PFE.SFh.a9s line)
+            internal gxqi.Qxqy ffg(global::Quaratia.Events.SnapEvaluation.HorizontalGuide line)
             {
-                return exQj.dxQC.Cmr0(new gxqi.Qxqy(line.Start() + 0.5, line.Nvvc, line.End() - line.Start(), 0d), gfx);
+                return exQj.dxQC.Cmr0(new gxqi.Qxqy(line.Start() + 0.5, line.Value, line.End() - line.Start(), 0d), gfx);
             }
 
             /// <summary>
             /// Vertical counterpart of ffg: zero width, start shifted by half a unit along Y,
             /// height equal to End minus Start.
             /// </summary>
-            internal gxqi.Qxqy ffh(PFE.SFh.K9x line)
+            internal gxqi.Qxqy ffh(global::Quaratia.Events.SnapEvaluation.VerticalGuide line)
             {
-                return exQj.dxQC.Cmr0(new gxqi.Qxqy(line.wvvY, line.Start() + 0.5, 0d, line.End() - line.Start()), gfx);
+                return exQj.dxQC.Cmr0(new gxqi.Qxqy(line.Value, line.Start() + 0.5, 0d, line.End() - line.Start()), gfx);
             }
         }
 

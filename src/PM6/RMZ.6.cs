@@ -516,7 +516,7 @@ namespace PM6
 		{
 			// The control location is mapped into diagram space, offset by the scroll origin
 			// scaled by zoom, and rounded half away from zero to whole units.
-			global::Geometry.Vector2D point = (mywd.tsD6(location) + GMrN() * BMAA()).Round(0, MidpointRounding.AwayFromZero);
+			global::Geometry.Vector2D point = (mywd.PointFromScreen(location) + GMrN() * BMAA()).Round(0, MidpointRounding.AwayFromZero);
 			Qxqy visibleArea = OMjx();
 			if (!visibleArea.Contains(point))
 			{

@@ -13,7 +13,7 @@ using AppRuntime;
 using Nxuv;
 using NxqP;
 using pdN;
-using static PFE.SFh;
+using static Quaratia.Events.SnapEvaluation;
 using rxAc;
 using S2p;
 using zxA9 = global::Strokes.StrokePen;
@@ -282,13 +282,13 @@ namespace PM6
 			// context. In both cases XyMy lines come before eyMM lines.
 			if (closure.gfx == null)
 			{
-				list.AddRange(zgc.Select<a9s, txql>(this.XyMy, new igb<a9s, txql>(RMZ.si.faa.fcp)));
-				list.AddRange(zgc.Select<K9x, txql>(this.eyMM, new igb<K9x, txql>(RMZ.si.faa.fcq)));
+				list.AddRange(zgc.Select<HorizontalGuide, txql>(this.XyMy, new igb<HorizontalGuide, txql>(RMZ.si.faa.fcp)));
+				list.AddRange(zgc.Select<VerticalGuide, txql>(this.eyMM, new igb<VerticalGuide, txql>(RMZ.si.faa.fcq)));
 			}
 			else
 			{
-				list.AddRange(zgc.Select<a9s, txql>(this.XyMy, new igb<a9s, txql>(closure.ffe)));
-				list.AddRange(zgc.Select<K9x, txql>(this.eyMM, new igb<K9x, txql>(closure.fff)));
+				list.AddRange(zgc.Select<HorizontalGuide, txql>(this.XyMy, new igb<HorizontalGuide, txql>(closure.ffe)));
+				list.AddRange(zgc.Select<VerticalGuide, txql>(this.eyMM, new igb<VerticalGuide, txql>(closure.fff)));
 			}
 			return list;
 		}
@@ -304,11 +304,11 @@ namespace PM6
 			Qxqy source = new Qxqy(0.0, rect.Y, rect.Width, rect.Height);
 			Qxqy snapResult = Qxqy.BWy2;
 			double best = 10000.0;
-			foreach (K9x guide in this.eyMM)
+			foreach (VerticalGuide guide in this.eyMM)
 			{
-				foreach (Qxqy candidate in guide.AvvX)
+				foreach (Qxqy candidate in guide.Rects)
 				{
-					if (!NumberExtensions.IsNear(guide.wvvY, rect.X, 1E-05) && !NumberExtensions.IsNear(guide.wvvY, rect.Center.X, 1E-05) && !NumberExtensions.IsNear(guide.wvvY, rect.Right, 1E-05))
+					if (!NumberExtensions.IsNear(guide.Value, rect.X, 1E-05) && !NumberExtensions.IsNear(guide.Value, rect.Center.X, 1E-05) && !NumberExtensions.IsNear(guide.Value, rect.Right, 1E-05))
 					{
 						continue;
 					}
@@ -335,11 +335,11 @@ namespace PM6
 			Qxqy source = new Qxqy(rect.X, 0.0, rect.Width, rect.Height);
 			Qxqy snapResult = Qxqy.BWy2;
 			double best = 10000.0;
-			foreach (a9s guide in this.XyMy)
+			foreach (HorizontalGuide guide in this.XyMy)
 			{
-				foreach (Qxqy candidate in guide.TvvU)
+				foreach (Qxqy candidate in guide.Rects)
 				{
-					if (!NumberExtensions.IsNear(guide.Nvvc, rect.Y, 1E-05) && !NumberExtensions.IsNear(guide.Nvvc, rect.Center.Y, 1E-05) && !NumberExtensions.IsNear(guide.Nvvc, rect.Bottom, 1E-05))
+					if (!NumberExtensions.IsNear(guide.Value, rect.Y, 1E-05) && !NumberExtensions.IsNear(guide.Value, rect.Center.Y, 1E-05) && !NumberExtensions.IsNear(guide.Value, rect.Bottom, 1E-05))
 					{
 						continue;
 					}

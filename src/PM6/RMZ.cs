@@ -111,7 +111,7 @@ namespace PM6 {
     private bool mytY;
     public bool lyt6;
     private HSE.EditorTools Fytr;
-    private PFE.SFh aytp;
+    private global::Quaratia.Events.SnapEvaluation aytp;
     private bool BytX;
     private LO1.jO5 NytA;
     private g0X.r0p Mytj;
@@ -182,8 +182,8 @@ namespace PM6 {
     private global::Geometry.Vector2D cyMw;
     private bool pyMt;
     private readonly double[] nyMh;
-    private System.Collections.Generic.List<PFE.SFh.K9x> eyMM;
-    private System.Collections.Generic.List<PFE.SFh.a9s> XyMy;
+    private System.Collections.Generic.List<global::Quaratia.Events.SnapEvaluation.VerticalGuide> eyMM;
+    private System.Collections.Generic.List<global::Quaratia.Events.SnapEvaluation.HorizontalGuide> XyMy;
     private bool ayMT;
     private readonly global::Events.WeakEvent<S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>> xyM0;
     private rVz.qVm uyMv;

@@ -139,8 +139,8 @@ namespace PM6
         vytv = true;
         return;
       }
-      pyw8.Ts74(false, false);
-      uywo.Ts74(false, false);
+      pyw8.Invalidate(false, false);
+      uywo.Invalidate(false, false);
     }
 
     public void aMSj(EventArgs a)

@@ -17,9 +17,9 @@ namespace PM6 {
 			System.Collections.Generic.List<gxqi.Qxqy> lines;
 			
 			try {
-				lines = Wgh.zgc.ITqD<gxqi.Qxqy>(Wgh.zgc.Select<PFE.SFh.a9s, gxqi.Qxqy>(this.XyMy, new YgM.igb<PFE.SFh.a9s, gxqi.Qxqy>(state.ffg)));
+				lines = Wgh.zgc.ITqD<gxqi.Qxqy>(Wgh.zgc.Select<global::Quaratia.Events.SnapEvaluation.HorizontalGuide, gxqi.Qxqy>(this.XyMy, new YgM.igb<global::Quaratia.Events.SnapEvaluation.HorizontalGuide, gxqi.Qxqy>(state.ffg)));
 				
-				lines.AddRange(Wgh.zgc.Select<PFE.SFh.K9x, gxqi.Qxqy>(this.eyMM, new YgM.igb<PFE.SFh.K9x, gxqi.Qxqy>(state.ffh)));
+				lines.AddRange(Wgh.zgc.Select<global::Quaratia.Events.SnapEvaluation.VerticalGuide, gxqi.Qxqy>(this.eyMM, new YgM.igb<global::Quaratia.Events.SnapEvaluation.VerticalGuide, gxqi.Qxqy>(state.ffh)));
 			} finally {
 				if (scope != null) {
 					scope.Dispose();

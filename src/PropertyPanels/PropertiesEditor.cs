@@ -94,7 +94,7 @@ namespace PropertyPanels {
 			title.Ns84(true);
 			title.Visible = false;
 			title.Font = norratra.HtN.Current.OvNJ().rm5E();
-			title.bClt(wxDc.FxDB.bJku(137302));
+			title.SetStyleName(wxDc.FxDB.bJku(137302));
 			title.Qs8T(true);
 			title.XsoH(new global::Quaratia.RectD(5, 0, 0, 0));
 			title.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(137342));
@@ -659,7 +659,7 @@ namespace PropertyPanels {
 			picker.OsmU.Qs8T(false);
 			picker.OsmU.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(138002));
 			picker.OsmU.ksoA(wide ? 92 : 49);
-			picker.OsmU.Size = picker.OsmU.qsoo();
+			picker.OsmU.Size = picker.OsmU.MinimumSize;
 			return picker;
 		}
 
@@ -1415,9 +1415,9 @@ namespace PropertyPanels {
 					}
 				}
 
-				Stepper.Ls9C(Control_EditStarted);
+				Stepper.GotFocus += Control_EditStarted;
 				Stepper.pvXv(Stepper_ValueCommitted);
-				Stepper.rs97(Stepper_TextCommitted);
+				Stepper.LostFocus += Stepper_TextCommitted;
 			}
 
 			/// <summary>

@@ -205,11 +205,11 @@ namespace Q4Y
                 pxAF.gxAJ titleFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 21d);
                 titleFont.Bold = true;
                 V0H.TextLabel title = new V0H.TextLabel(titleText, titleFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-                title.bClt(wxDc.FxDB.bJku(142646));
+                title.SetStyleName(wxDc.FxDB.bJku(142646));
                 messagePanel.Es7T(title, true);
 
                 V0H.TextLabel message = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(142710)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-                message.bClt(wxDc.FxDB.bJku(142646));
+                message.SetStyleName(wxDc.FxDB.bJku(142646));
                 messagePanel.Es7T(message, true);
 
                 this.m_rightSplitPanel.Es7T(messagePanel, true);
@@ -265,7 +265,7 @@ namespace Q4Y
             csDE(this.m_updatePanel);
 
             V0H.TextLabel label = new V0H.TextLabel(m_licenseMessage, norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            label.bClt(wxDc.FxDB.bJku(143190));
+            label.SetStyleName(wxDc.FxDB.bJku(143190));
             this.m_updateLabel = label;
 
             Eff.wfO button = new Eff.wfO();
@@ -302,7 +302,7 @@ namespace Q4Y
             this.m_licensePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 
             V0H.TextLabel contextLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            contextLabel.bClt(wxDc.FxDB.bJku(143190));
+            contextLabel.SetStyleName(wxDc.FxDB.bJku(143190));
             this.m_licenseContextLabel = contextLabel;
             this.m_licenseContextLabel.osDP(new EventHandler<C20.a2t>(LicenseContextLabel_Click));
 
@@ -740,7 +740,7 @@ namespace Q4Y
             qhp5().Cancel();
         }
 
-        protected internal override void JCQx(Cvq.gv7 a)
+        protected internal override void OnKeyStroke(Cvq.gv7 a)
         {
             AxKeys key = a.ivPu();
             // Enter runs the prompt action while a license is required, and creates a new file
@@ -771,7 +771,7 @@ namespace Q4Y
                 }
             }
 
-            base.JCQx(a);
+            base.OnKeyStroke(a);
         }
 
         private void OpenFileButton_Click(object sender, C20.a2t e)

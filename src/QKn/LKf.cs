@@ -55,14 +55,14 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
       // reports host changes to this panel.
       if (this.editor != null)
       {
-        this.editor.Ysdt(new EventHandler(OnEditorHostDetaching));
-        this.editor.asdy(new EventHandler(OnEditorHostAttached));
+        this.editor.EnabledChanged += new EventHandler(OnEditorHostDetaching);
+        this.editor.TextChanged += new EventHandler(OnEditorHostAttached);
       }
       this.editor = value;
       if (this.editor != null)
       {
-        this.editor.hsdw(new EventHandler(OnEditorHostDetaching));
-        this.editor.LsdM(new EventHandler(OnEditorHostAttached));
+        this.editor.EnabledChanged -= new EventHandler(OnEditorHostDetaching);
+        this.editor.TextChanged -= new EventHandler(OnEditorHostAttached);
       }
     }
   }
@@ -131,8 +131,8 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
   {
     // Both editors are used without a null check, so the secondary editor must be set before the
     // client raises this event.
-    JyGn().Rs7R();
-    Editor.Rs7R();
+    JyGn().Blur();
+    Editor.Blur();
   }
 
   public virtual void Dispose()
@@ -197,7 +197,7 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCac
     }
     set
     {
-      Layout.Location = DiagramEditor.tsD6(value);
+      Layout.Location = DiagramEditor.PointFromScreen(value);
     }
   }
 

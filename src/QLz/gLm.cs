@@ -19,7 +19,7 @@ namespace QLz
 
         private void OnDetach(object a, h2J.VariableEventArgs b)
         {
-            this.Rs7R();
+            this.Blur();
             this.Style = null;
             // The document-change handler is removed while Client is still set, since it is
             // cleared at the end of this method.
@@ -194,7 +194,7 @@ namespace QLz
 
         private void OnCreateStyle(object a, C20.a2t b)
         {
-            this.Rs7R();
+            this.Blur();
             // The new style is built from a copy of the current style, under the name given by
             // resource 136022.
             HxxX.lxxp style = HxxX.lxxp.Create(this.Style.SmBq(), wxDc.FxDB.bJku(136022), null, Quaratia.Platform.Controls.Capabilities.All);

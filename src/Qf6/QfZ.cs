@@ -161,9 +161,9 @@ namespace Qf6
 					((JOT.cOG)editor).Text = value;
 				}
 				bs3S(false);
-				// Assigning text always triggers Ts74(true, false), even when the value is
+				// Assigning text always triggers Invalidate(true, false), even when the value is
 				// unchanged.
-				Ts74(true, false);
+				Invalidate(true, false);
 			}
 		}
 		public PxxW.gxxD hskv()
@@ -287,10 +287,10 @@ namespace Qf6
 				xskC().TsWn();
 			}
 			// When the control draws the selected item itself, a change of selection needs
-			// Ts74(false, false), unless the selected item is hidden.
+			// Invalidate(false, false), unless the selected item is hidden.
 			if (Gs3u() && !bs3P())
 			{
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 		public GnV.JnP isk4()
@@ -610,7 +610,7 @@ namespace Qf6
 		{
 			// Order matters. Flags are set before any child exists, and wCG1 must create zsKT
 			// before xskC() is first used further down.
-			bClt("QfZ");
+			SetStyleName("QfZ");
 			hs7b(true);
 			rCEj(true);
 			lskN(true);
@@ -623,7 +623,7 @@ namespace Qf6
 			host.Size = hs1n;
 			host.Cursor = bxT8.rxTa.FWC6();
 			editorHost = host;
-			editorHost.Ls9C(new EventHandler(OnEditorHostFocused));
+			editorHost.GotFocus += new EventHandler(OnEditorHostFocused);
 			TsKM = new GnV.JnP();
 			GnV.JnP button = new GnV.JnP();
 			button.Size = new global::Quaratia.SizeD(buttonWidth, Height);
@@ -665,11 +665,11 @@ namespace Qf6
 		}
 		private void OnButtonAreaClick(object sender, EventArgs e)
 		{
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 		private void OnTextAreaClick(object sender, EventArgs e)
 		{
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 		public void rsPg(Gnl.Unr control)
 		{
@@ -829,13 +829,13 @@ namespace Qf6
 			editor = null;
 			editorHost.fsOD(null);
 			BsPj();
-			DCDD(EventArgs.Empty);
+			OnLostFocus(EventArgs.Empty);
 			// Runs last, after the editor is detached and the popup is closed.
-			Ts74(true, true);
+			Invalidate(true, true);
 		}
-		public override GnV.JnP XCQA()
+		public override GnV.JnP FocusTarget()
 		{
-			return editorHost.XCQA();
+			return editorHost.FocusTarget();
 		}
 		public override void mCDS()
 		{
@@ -855,7 +855,7 @@ namespace Qf6
 			// and writable. Otherwise it uses the theme's disabled color.
 			if (os8R() && !ReadOnly)
 			{
-				((JOT.cOG)editor).wC1b(Ds8Z().Color);
+				((JOT.cOG)editor).wC1b(DrawingForeColor.Color);
 				if (!global::MelsaVan.StringExtensions.IsEmpty(Ns1x()))
 				{
 					((VOA.JOH)editor).OC1q(norratra.HtN.avcn().CvQn(Ns1x()));
@@ -881,7 +881,7 @@ namespace Qf6
 			updatingText = false;
 			// The editor is offset horizontally from the text bounds by a theme value.
 			editorHost.Location = textBounds.Location + new global::Geometry.Vector2D(norratra.HtN.Current.gvSq(), (double)0);
-			Ts74(true, false);
+			Invalidate(true, false);
 		}
 		public override string ToString()
 		{
@@ -890,12 +890,12 @@ namespace Qf6
 		private void AttachEditorEvents()
 		{
 			((JOT.cOG)editor).YC14(new EventHandler(vsPI));
-			editorHost.rs97(new EventHandler(OnEditorHostUnfocused));
+			editorHost.LostFocus += new EventHandler(OnEditorHostUnfocused);
 		}
 		private void DetachEditorEvents()
 		{
 			((JOT.cOG)editor).JC1s(new EventHandler(vsPI));
-			editorHost.Is9o(new EventHandler(OnEditorHostUnfocused));
+			editorHost.LostFocus -= new EventHandler(OnEditorHostUnfocused);
 		}
 		protected virtual double cCGO()
 		{
@@ -1054,7 +1054,7 @@ namespace Qf6
 			}
 			handlers.Raise(this, e);
 		}
-		protected internal override void JCQx(Cvq.gv7 a)
+		protected internal override void OnKeyStroke(Cvq.gv7 a)
 		{
 			// Backspace and Delete set the deleting flag, which stops type-ahead from
 			// re-completing the text just removed.
@@ -1157,7 +1157,7 @@ namespace Qf6
 				}
 			}
 			xskC().xsuO = false;
-			base.JCQx(a);
+			base.OnKeyStroke(a);
 		}
 		private void ApplyHighlightedText()
 		{
@@ -1462,7 +1462,7 @@ namespace Qf6
 				JsKQ = sskJ();
 			}
 			RaiseItemActivated(e.nvgd());
-			Ts74(true, false);
+			Invalidate(true, false);
 		}
 		private void RaiseItemActivated(GnV.JnP item)
 		{
@@ -1558,12 +1558,12 @@ namespace Qf6
 			global::Geometry.Vector2D location = new global::Geometry.Vector2D(0d, Height + 2d);
 			if (Js1y())
 			{
-				global::Geometry.Vector2D ownerLocation = msDn(LsoI().ksDN(LsoI().Location, true), true);
+				global::Geometry.Vector2D ownerLocation = PointFromHost(LsoI().PointToHost(LsoI().Location, true), true);
 				location.X = ownerLocation.X;
 			}
 			else if (Xs1t())
 			{
-				global::Geometry.Vector2D ownLocation = msDn(Location, true);
+				global::Geometry.Vector2D ownLocation = PointFromHost(Location, true);
 				location.X = ownLocation.X;
 			}
 			AskD().ssxQ(location);
@@ -1608,7 +1608,7 @@ namespace Qf6
 			{
 				return;
 			}
-			is7x(AskD());
+			Register(AskD());
 			// Scrolls so the highlighted item's owner sits about 100 above the top. For example, a
 			// top of 350 scrolls to 250. With no selection it scrolls to the origin.
 			global::Geometry.Vector2D scrollPosition = new global::Geometry.Vector2D(0d, Math.Floor(top - 100d));
@@ -1687,9 +1687,9 @@ namespace Qf6
 			if (us31())
 			{
 				// In button style, popup visibility changes the look, so the state is recorded and
-				// Ts74(false, false) is called.
+				// Invalidate(false, false) is called.
 				popupWasVisible = AskD().Visible;
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 			if (uskl())
 			{
@@ -1702,11 +1702,11 @@ namespace Qf6
 			}
 			if (Gs3u())
 			{
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 			if (UskX())
 			{
-				Rs7R();
+				Blur();
 			}
 		}
 		public bool fs1v()
@@ -1761,7 +1761,7 @@ namespace Qf6
 			HCGG();
 			if (!Gs3u() && UskX())
 			{
-				editorHost.Is8h(textBounds);
+				editorHost.Bounds = textBounds;
 			}
 			buttonArea.Size = new global::Quaratia.SizeD(buttonWidth, Size.Height);
 			buttonArea.X = textArea.Right;
@@ -1870,12 +1870,12 @@ namespace Qf6
 				// normally has.
 				if (selected is V0H.TextLabel)
 				{
-					selected.bClt(style);
+					selected.SetStyleName(style);
 				}
-				selected.gs7J(a.uvkq());
+				selected.PaintTo(a.uvkq());
 				if (selected is V0H.TextLabel)
 				{
-					selected.bClt("#A0A0A0");
+					selected.SetStyleName("#A0A0A0");
 				}
 				graphics.kCyG(saved);
 			}
@@ -1888,7 +1888,7 @@ namespace Qf6
 		public void Ns1B(string value)
 		{
 			placeholder = value;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 		public Quaratia.Platform.AxStringTrimming Trimming
 		{
@@ -1909,13 +1909,13 @@ namespace Qf6
 		{
 			textOpacity = value;
 		}
-		public override string FCll()
+		public override string GetStyleName()
 		{
-			return base.FCll();
+			return base.GetStyleName();
 		}
-		public override void bClt(string a)
+		public override void SetStyleName(string a)
 		{
-			base.bClt(a);
+			base.SetStyleName(a);
 		}
 		public string Ns1x()
 		{
@@ -1933,7 +1933,7 @@ namespace Qf6
 				return;
 			}
 			gxqi.Qxqy bounds = textBounds;
-			GxQJ.NxQk color = Ds8Z();
+			GxQJ.NxQk color = DrawingForeColor;
 			string text = global::MelsaVan.StringExtensions.WithSuffix(Text, as3v());
 			pxAF.gxAJ font = Font;
 			bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);

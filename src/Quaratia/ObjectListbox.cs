@@ -196,7 +196,7 @@ namespace Quaratia
       set { FilterBox.nvLH(value); }
     }
 
-    internal protected override void JCQx(gv7 args)
+    internal protected override void OnKeyStroke(gv7 args)
     {
       if (HandlesNavigationKeys)
       {
@@ -219,7 +219,7 @@ namespace Quaratia
             if (FilterBox.gs8e())
             {
               FilterBox.Text = "";
-              FilterBox.Rs7R();
+              FilterBox.Blur();
               InnerList.WsWI();
               args.RvPa(true);
             }
@@ -259,7 +259,7 @@ namespace Quaratia
         InnerList.xsuO = false;
       }
 
-      base.JCQx(args);
+      base.OnKeyStroke(args);
     }
   }
 }

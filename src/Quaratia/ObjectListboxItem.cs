@@ -19,7 +19,7 @@ namespace Quaratia
         {
           selected = value;
           tCsB(value ? FxDB.bJku(32850) : FxDB.bJku(31036));
-          Ts74(true, false);
+          Invalidate(true, false);
         }
       }
     }

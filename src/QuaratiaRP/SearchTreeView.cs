@@ -58,7 +58,7 @@ namespace QuaratiaRP
             if (addMargins)
                 filterTextField.XsoH(new global::Quaratia.RectD(showSearchButton ? 0d : 1d, 1d, showFilter ? 0d : 1d, 0d));
             filterTextField.qvzJ(new EventHandler(OnFilterTextFieldChanged));
-            filterTextField.is9d(new EventHandler<Cvq.gv7>(OnFilterTextKeyDown));
+            filterTextField.KeyStroke += new EventHandler<Cvq.gv7>(OnFilterTextKeyDown);
 
             nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[] { global::MelsaVan.Models.Grid.GridTrackSize.Fit });
 
@@ -241,9 +241,9 @@ namespace QuaratiaRP
             filterButton.Host.vsF2(_filterPopup);
         }
 
-        public override GnV.JnP XCQA()
+        public override GnV.JnP FocusTarget()
         {
-            return filterTextField.XCQA();
+            return filterTextField.FocusTarget();
         }
 
         public override void mCDS()
@@ -266,13 +266,13 @@ namespace QuaratiaRP
                 if (_treeView != null)
                 {
                     _treeView.AFJ(null);
-                    _treeView.os99(new EventHandler<Cvq.gv7>(OnTreeViewKeyDown));
+                    _treeView.KeyStroke -= new EventHandler<Cvq.gv7>(OnTreeViewKeyDown);
                 }
                 _treeView = value;
                 if (_treeView != null)
                 {
                     _treeView.AFJ(this);
-                    _treeView.is9d(new EventHandler<Cvq.gv7>(OnTreeViewKeyDown));
+                    _treeView.KeyStroke += new EventHandler<Cvq.gv7>(OnTreeViewKeyDown);
                 }
             }
         }
@@ -346,7 +346,7 @@ namespace QuaratiaRP
             return true;
         }
 
-        protected internal override void JCQx(Cvq.gv7 e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
             if (handleKeysInPanel)
             {
@@ -394,12 +394,12 @@ namespace QuaratiaRP
                         break;
                 }
             }
-            base.JCQx(e);
+            base.OnKeyStroke(e);
         }
 
         private void OnFilterTextKeyDown(object sender, Cvq.gv7 e)
         {
-            // In panel key mode, JCQx handles these keys instead.
+            // In panel key mode, OnKeyStroke handles these keys instead.
             if (TreeView == null || handleKeysInPanel)
                 return;
 

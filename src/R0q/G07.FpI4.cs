@@ -86,11 +86,11 @@ public partial class G07 : H0b
     blankText = text;
   }
 
-  public override string FCll()
+  public override string GetStyleName()
   {
     if (RvpY() && Text == blankText)
       return blankDisplayText;
-    return base.FCll();
+    return base.GetStyleName();
   }
 
   protected override void oCl1()
@@ -245,11 +245,11 @@ public partial class G07 : H0b
 
   public void JvpX(bool value) => hideSpinButton = value;
 
-  protected internal override void BCUL(vvi input)
+  protected internal override void OnTextInput(vvi input)
   {
     if (!input.Xvkg())
       input.EvkP(!IsValidInput(input.Text));
-    base.BCUL(input);
+    base.OnTextInput(input);
   }
 
   private bool IsValidInput(string input)
@@ -331,14 +331,14 @@ public partial class G07 : H0b
     base.OnGotFocus(e);
   }
 
-  public override void DCDD(EventArgs e)
+  public override void OnLostFocus(EventArgs e)
   {
     // Commits typed text when focus leaves, which clamps and reformats it.
     if (Vvpc())
       CvpP();
     if (RsoB() && os8R() && !xvpp())
       spinButton.Visible = true;
-    base.DCDD(e);
+    base.OnLostFocus(e);
   }
 
   protected override void mC2Q(EventArgs e)
@@ -402,7 +402,7 @@ public partial class G07 : H0b
 
   public void nvpL(double value) => step = value;
 
-  protected internal override void JCQx(Cvq.gv7 e)
+  protected internal override void OnKeyStroke(Cvq.gv7 e)
   {
     if (Hvpo())
     {
@@ -430,7 +430,7 @@ public partial class G07 : H0b
       }
     }
 
-    base.JCQx(e);
+    base.OnKeyStroke(e);
   }
 
   public static G07 jvXw() => activeControl;

@@ -64,7 +64,7 @@ VxDz.txDm.oWct5B();
 		public void tsQM (bool selected)
 		{
 			isSelected = selected;
-			Ts74 (false, false);
+			Invalidate (false, false);
 		}
 
 		public override void OnPaint (rvy.pvb e)

@@ -111,7 +111,7 @@ namespace Rq3 {
                     Quaratia.Platform.ControlSize.Regular, true), true);
                 Button = new V0H.TextLabel(string.Empty, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true);
-                Button.bClt(Strings.ToolTips_CloseMenu);
+                Button.SetStyleName(Strings.ToolTips_CloseMenu);
                 var p = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Fill, new global::Quaratia.RectD());
                 p.Es7T(Button, true);
                 Es7T(p, true);

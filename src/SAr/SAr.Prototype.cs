@@ -142,7 +142,7 @@ public override void jCMY(System.EventArgs a)
 {
 // Leaving the grid clears the highlight and the tooltip.
 HoverIndex = -1;
-Ts74(false, false);
+Invalidate(false, false);
 ToolTip = "";
 }
 
@@ -346,7 +346,7 @@ int j = g + d * 6;
 // Repaints only when the hovered cell changes, so moving inside one cell does not redraw.
 if (j != b)
 {
-Ts74(false, false);
+Invalidate(false, false);
 }
 
 return j;

@@ -14,6 +14,7 @@ namespace SIDp
         private EventHandler propagateHandlers;
         private readonly vyxV.tyxc diagramObjects = new vyxV.tyxc();
         private global::Quaratia.Geometry.Vector2D offset;
+        private readonly List<mIKp.QIK2> annotations = new List<mIKp.QIK2>();
 
         /// <summary>A new diagram of package with a fresh id.</summary>
         public xID2(cOam.GOad package) : this(package, Guid.NewGuid())
@@ -118,6 +119,29 @@ namespace SIDp
         public void zIR8(EventHandler handler)
         {
             this.propagateHandlers -= handler;
+        }
+
+        /// <summary>The annotations (notes) placed on the diagram, in the order they were added.</summary>
+        public IEnumerable<mIKp.QIK2> LLCS()
+        {
+            return this.annotations;
+        }
+
+        /// <summary>The annotations owned by the given widget (matched by its id).</summary>
+        public List<mIKp.QIK2> oIC5(eI6b.FI6j widget)
+        {
+            Guid ownerId = widget.bORZ();
+            return this.annotations.FindAll(annotation => annotation.OwnerId == ownerId);
+        }
+
+        public void MICk(mIKp.QIK2 annotation)
+        {
+            this.annotations.Add(annotation);
+        }
+
+        public void CICD(mIKp.QIK2 annotation)
+        {
+            this.annotations.Remove(annotation);
         }
 
         /// <summary>Raises the change notice on BaseDiagram's handlers.</summary>

@@ -122,7 +122,7 @@ namespace ServerSelection
                 return;
             }
 
-            serverPicker.Ms7g();
+            serverPicker.DismissPopup();
 
             // If the add dialog is not confirmed, the previous selection comes back; if it is, the
             // list is rebuilt with the default selection.

@@ -250,7 +250,7 @@ namespace T63
         /// </summary>
         private void RefreshEvents()
         {
-            eventList.pClk();
+            eventList.ClearControls();
             List<string> unusedEvents = new List<string>();
             if (IsReferenceDiagram)
             {

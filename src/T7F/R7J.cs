@@ -151,9 +151,9 @@ namespace T7F
             nLp.FhfJ(widgetTree);
             nLp.chfx(true);
             searchBox = nLp;
-            searchBox.is9d(OnSearchKeyDown);
+            searchBox.KeyStroke += OnSearchKeyDown;
             searchBox.Hhfk(OnSearchBoxDeactivated);
-            searchBox.nhfK.Ls9C(Rz1);
+            searchBox.nhfK.GotFocus += Rz1;
             searchHeader = new v7S.s7M.seI(searchBox, OtML().yW6s());
             searchHeader.Lyou.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37514));
             filterButton = new O7e.S7K

@@ -63,16 +63,16 @@ public class jH1 : oHX
 	{
 		base.bCMa(e);
 		tCsB(FxDB.bJku(31434));
-		Ts74(true, false);
+		Invalidate(true, false);
 	}
 
 	private void RefreshDisplay(EventArgs e)
 	{
 		GetSelectList().jCMY(e);
-		GetSelectList().Rs7R();
+		GetSelectList().Blur();
 		tCsB(FxDB.bJku(31478));
-		Ts74(true, false);
-		GetSelectList().Ts74(false, false);
+		Invalidate(true, false);
+		GetSelectList().Invalidate(false, false);
 	}
 
 	public override void jCMY(EventArgs e)

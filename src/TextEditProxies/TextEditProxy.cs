@@ -110,7 +110,7 @@ namespace TextEditProxies
                 editor.SelectAll();
             editor.gC1k();
             // Showing or hiding the editor control drives attach and detach through this handler.
-            EditorControl.as8v().Add(new EventHandler(OnEditorVisibleChanged), false);
+            EditorControl.VisibleChangedHandlers.Add(new EventHandler(OnEditorVisibleChanged), false);
             ((VOA.JOH)editor).OC1q(backgroundColor.WithAlpha(0));
             editor.cC13(true);
             editor.iC1G(true);
@@ -145,7 +145,7 @@ namespace TextEditProxies
                 textRectangle = textRectangle * zoom;
             else
                 textRectangle.Location = textRectangle.Location * zoom;
-            EditorControl.Is8h(textRectangle - PM6.RMZ.GMrN() * zoom);
+            EditorControl.Bounds = textRectangle - PM6.RMZ.GMrN() * zoom;
             editor.eC18(zoom);
         }
 

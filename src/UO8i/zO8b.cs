@@ -34,6 +34,8 @@ namespace UO8i
             PName.MASTER_VIEW
         });
 
+        private zO8b baseStyle;
+
         /// <summary>The default style, with every setting of AOzM at its default value.</summary>
         public static readonly zO8b UOzq = new zO8b(null, lLQ0.ELQe.ULf1(419034), true);
 
@@ -119,6 +121,40 @@ namespace UO8i
         public void LOp6(DOZ1.SOZy styles)
         {
             dO4j(PName.IX_STYLES, styles);
+        }
+
+        /// <summary>
+        /// The style set as base; only kept while the stored base id is still that style's.
+        /// </summary>
+        public override CO4U.gO41? BaseStyle
+        {
+            get { return eOz1(); }
+            set
+            {
+                base.BaseStyle = value;
+                baseStyle = value as zO8b;
+            }
+        }
+
+        public zO8b eOz1()
+        {
+            DataProperty<Guid> id = cO8X();
+            if (baseStyle == null || id == null || id.Value != baseStyle.Id)
+            {
+                return null;
+            }
+            return baseStyle;
+        }
+
+        /// <summary>The styles of the style's interaction states; none when it has no such setting.</summary>
+        public IEnumerable<zO8b> gOpR()
+        {
+            StylesProperty styles = OO2A();
+            if (styles == null || styles.Value == null)
+            {
+                return new zO8b[0];
+            }
+            return styles.Value;
         }
 
         public DataProperty<string> tO8u()

@@ -67,7 +67,7 @@ namespace UZT
             V0H.TextLabel titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(145712));
             titleLabel.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            titleLabel.bClt(wxDc.FxDB.bJku(32816));
+            titleLabel.SetStyleName(wxDc.FxDB.bJku(32816));
             titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 10.0));
 
             VnM.jni barRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
@@ -172,7 +172,7 @@ namespace UZT
             AddMappingRow(mapping);
             // Scroll so the newly appended row, which is always last in the panel, comes into
             // view.
-            this.mappingsScrollView.Msgh(Wgh.zgc.Last<GnV.JnP>(this.mappingsPanel.rs7e()).rsog());
+            this.mappingsScrollView.Msgh(Wgh.zgc.Last<GnV.JnP>(this.mappingsPanel.rs7e()).AbsoluteBounds);
         }
 
         private string GetNewMappingFontName()

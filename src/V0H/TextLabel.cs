@@ -49,7 +49,7 @@ namespace V0H
             Qs8T(selectable); 
         }
 
-        public I2u AttributedString { get { return attributedString; } set { isAttributed = true; attributedString = value; updateSize(); Ts74(false, false); } }
+        public I2u AttributedString { get { return attributedString; } set { isAttributed = true; attributedString = value; updateSize(); Invalidate(false, false); } }
 
         public override string Text
         {
@@ -65,14 +65,14 @@ namespace V0H
                     {
                         attributedString.Text = value;
                         updateSize();
-                        Ts74(false, false);
+                        Invalidate(false, false);
                     }
                 }
                 else if (this.plainText != value)
                 {
                     this.plainText = value;
                     updateSize();
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace V0H
                 {
                     base.Font = value;
                     updateSize();
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
         }
@@ -104,9 +104,9 @@ namespace V0H
             
         }
 
-        public AxStringAlignment HorizontalAlignment { get { return horizontalAlignment; } set { if (HorizontalAlignment != value) { horizontalAlignment = value; Ts74(false, false); } } }
-        public AxStringAlignment VerticalAlignment { get { return verticalAlignment; } set { if (VerticalAlignment != value) { verticalAlignment = value; Ts74(false, false); } } }
-        public AxStringTrimming Trimming { get { return trimming; } set { if (trimming != value) { trimming = value; Ts74(false, false); } } }
+        public AxStringAlignment HorizontalAlignment { get { return horizontalAlignment; } set { if (HorizontalAlignment != value) { horizontalAlignment = value; Invalidate(false, false); } } }
+        public AxStringAlignment VerticalAlignment { get { return verticalAlignment; } set { if (VerticalAlignment != value) { verticalAlignment = value; Invalidate(false, false); } } }
+        public AxStringTrimming Trimming { get { return trimming; } set { if (trimming != value) { trimming = value; Invalidate(false, false); } } }
 
         /// <summary>
         /// The font is only reset when the size setting changes, so a font set by hand survives
@@ -193,15 +193,15 @@ namespace V0H
                 case ControlSize.Mini:
                     Font = AppHost.Assets.yvN3();
                     break;
-                case ControlSize.Large: Font = AppHost.Assets.ovNQ(); break;
-                case ControlSize.ExtraLarge: Font = AppHost.Assets.OvNJ(); break;
+                case ControlSize.Micro: Font = AppHost.Assets.ovNQ(); break;
+                case ControlSize.RegularDoubleTall: Font = AppHost.Assets.OvNJ(); break;
                 default: Font = AppHost.Assets.BvNx(); break;
             }
         }
 
-        public override void bClt(string val)
+        public override void SetStyleName(string val)
         {
-            base.bClt(val);
+            base.SetStyleName(val);
 
             if (isAttributed) {
                 var range = new gxxD(FxDB.bJku(392666), false)
@@ -212,7 +212,7 @@ namespace V0H
 
             }
 
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public double getFixedMaxWidth() => fixedMaxWidth;
@@ -296,7 +296,7 @@ namespace V0H
             // Hovering only needs a repaint when a hover colour exists, because otherwise the
             // painted colour does not change.
             if (getHoverFillColor().HasValue)
-                Ts74(false, false);
+                Invalidate(false, false);
         }
 
         void refreshAutoSize()
@@ -304,7 +304,7 @@ namespace V0H
             if (vs8y())
             {
                 updateSize();
-                Ts74(false, false);
+                Invalidate(false, false);
                 return;
             }
             oso8(UxuM.Zero);
@@ -369,7 +369,7 @@ namespace V0H
                 if (hoverColor.HasValue && (gs8e() || RsoB()))
                     color = hoverColor.Value;
                 else
-                    color = ds8I();
+                    color = GetStyle();
             }
             bounds.fCxL(Text ?? "", Font, color.Pm7S(), asoC(), parms);
         }
@@ -389,7 +389,7 @@ namespace V0H
             links.Clear();
             attributedString = I2u.cv4W(val, links, getPlainStringAttributes(), getUnderlineStringAttributes());
             updateSize();
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         public void setString(string text, gxxD attributes = null, gxxD defaultAttributes = null)
@@ -398,7 +398,7 @@ namespace V0H
             links.Clear();
             attributedString = I2u.vv4B(text, links, attributes ?? getPlainStringAttributes(), defaultAttributes ?? getUnderlineStringAttributes());
             updateSize();
-            Ts74(false, false);
+            Invalidate(false, false);
         }
         
         gxxD getPlainStringAttributes()
@@ -408,7 +408,7 @@ namespace V0H
                 FontName = Font.Family,
                 FontSize = Font.nm5U(),
                 HorizontalAlignment = this.HorizontalAlignment,
-                ForeGroundFill = Ds8Z()
+                ForeGroundFill = DrawingForeColor
             };
         }
 

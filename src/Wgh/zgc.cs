@@ -494,6 +494,22 @@ namespace Wgh
             }
         }
 
+        /// <summary>
+        /// True when the sequence holds exactly one item and it is of type T (rTqR without the
+        /// item; build A's mVap.CV7d).
+        /// </summary>
+        public static bool VTqO<T>(IEnumerable source)
+        {
+            T single;
+            return rTqR(source, out single);
+        }
+
+        /// <summary>Removes the item from the collection; false when it was not there (Remove).</summary>
+        public static bool QTqF<T>(ICollection<T> collection, T item)
+        {
+            return collection.Remove(item);
+        }
+
         /// <summary>Runs the action on every item in turn.</summary>
         public static void IT4E<T>(IEnumerable<T> source, Action<T> action)
         {

@@ -302,7 +302,7 @@ namespace Wire
         private void AttachPicker(nfA.afH popup)
         {
             t78.U7a gsxS = (t78.U7a)popup.gsxS();
-            gsxS.is9d(new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown));
+            gsxS.KeyStroke += new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown);
             gsxS.hpU(new System.EventHandler(this.OnPickerModeChanged));
             gsxS.spA(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillPreview));
             gsxS.Dpz(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnPickerOpacityPreview));
@@ -317,7 +317,7 @@ namespace Wire
         private void DetachPicker(nfA.afH popup)
         {
             t78.U7a gsxS = (t78.U7a)popup.gsxS();
-            gsxS.os99(new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown));
+            gsxS.KeyStroke -= new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown);
             gsxS.FpY(new System.EventHandler(this.OnPickerModeChanged));
             gsxS.apj(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillPreview));
             gsxS.GXw(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnPickerOpacityPreview));
@@ -483,7 +483,7 @@ namespace Wire
             if (this.ImageSource is PxAo.FxAY)
             {
                 this.Editor.usEQ(this.Fill);
-                this.Editor.Ts74(false, false);
+                this.Editor.Invalidate(false, false);
                 return;
             }
 
@@ -521,7 +521,7 @@ namespace Wire
                 this.Editor.Image?.Dispose();
                 this.Editor.Image = null;
                 this.Editor.Image = lvt.gvv.tvCF(a);
-                this.Editor.Ts74(false, false);
+                this.Editor.Invalidate(false, false);
             }
         }
 

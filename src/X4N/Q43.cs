@@ -128,7 +128,7 @@ namespace X4N
         {
             // The output grid is emptied first so pressing the button again replaces the earlier
             // results instead of appending a second copy.
-            outputGrid.pClk();
+            outputGrid.ClearControls();
 
             var grid = new GridTrackSizeList();
             grid.Oshq(new GridTrackSize[] { GridTrackSize.Fit, GridTrackSize.OneProportion, GridTrackSize.Fit });

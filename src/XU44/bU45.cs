@@ -260,28 +260,28 @@ namespace XU44
             double height;
             switch (controlSize)
             {
-                case Quaratia.Platform.ControlSize.Medium:
+                case Quaratia.Platform.ControlSize.Small:
                 {
                     Font = B12G.C123.v128().TUYB();
                     height = B12G.C123.v128().JUYz();
 
                     break;
                 }
-                case Quaratia.Platform.ControlSize.Tall:
+                case Quaratia.Platform.ControlSize.Mini:
                 {
                     Font = B12G.C123.v128().TUYB();
                     height = B12G.C123.v128().BU3r();
 
                     break;
                 }
-                case Quaratia.Platform.ControlSize.Small:
+                case Quaratia.Platform.ControlSize.RegularTall:
                 {
                     Font = B12G.C123.v128().iUY9();
                     height = B12G.C123.v128().FUY8();
 
                     break;
                 }
-                case Quaratia.Platform.ControlSize.Large:
+                case Quaratia.Platform.ControlSize.RegularDoubleTall:
                 {
                     Font = B12G.C123.v128().wUYA();
                     height = B12G.C123.v128().cUY5();

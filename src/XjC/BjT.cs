@@ -164,8 +164,8 @@ if (lhkb() != null && lhkb().HvQv())
 {
 Dhkf.TsOL();
 }
-Dhkf.Ls9C(OnPasswordTextChanged);
-Dhkf.rs97(OnPasswordLeave);
+Dhkf.GotFocus += OnPasswordTextChanged;
+Dhkf.LostFocus += OnPasswordLeave;
 if (lhkb() == null || lhkb().rvQm())
 {
 grid.ks7M(new GnV.JnP[] {
@@ -239,9 +239,9 @@ protected static VnM.jni Phk3(object message, out V0H.TextLabel valueLabel, glob
 var row = new VnM.jni(false, 10d, true, (IEnumerable<GnV.JnP>)null);
 row.XsoH(margin);
 var textLabel = new V0H.TextLabel((string)message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Font = AppRuntime.AppHost.Assets.yvN3().Pm5K() };
-textLabel.bClt(FxDB.bJku(32816));
+textLabel.SetStyleName(FxDB.bJku(32816));
 valueLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-valueLabel.bClt(FxDB.bJku(94314));
+valueLabel.SetStyleName(FxDB.bJku(94314));
 row.ks7M(new GnV.JnP[] { textLabel, valueLabel });
 return row;
 }

@@ -167,7 +167,7 @@ namespace YCI
 				if (Item().zCPo())
 				{
 					expander.Visible = true;
-					expander.Is8h(new Qxqy(0, jhWd().bhW1() + 2, 20, 20));
+					expander.Bounds = new Qxqy(0, jhWd().bhW1() + 2, 20, 20);
 				}
 				else
 					expander.Visible = false;

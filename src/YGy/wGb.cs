@@ -82,7 +82,7 @@ namespace YGy
 		}
 		private void ResetAddButton(object sender,EventArgs e)
 		{
-			ftph().Ts74(false,false);
+			ftph().Invalidate(false,false);
 		}
 		private void PaintAddButton(object sender,rvy.pvb e)
 		{
@@ -369,7 +369,7 @@ namespace YGy
 			}
 			return true;
 		}
-		protected internal override void JCQx(Cvq.gv7 e)
+		protected internal override void OnKeyStroke(Cvq.gv7 e)
 		{
 			Quaratia.Constants.AxKeys key=e.ivPu();
 			switch(key)
@@ -426,7 +426,7 @@ namespace YGy
 					}
 				}
 			}
-			base.JCQx(e);
+			base.OnKeyStroke(e);
 		}
 		private bool EditSelectedState()
 		{
@@ -642,18 +642,18 @@ namespace YGy
 		/// Clears the selection when focus leaves and the focused node is neither the host node nor
 		/// inside it.
 		/// </summary>
-		public override void DCDD(System.EventArgs e)
+		public override void OnLostFocus(System.EventArgs e)
 		{
 			if(!DVh())
 			{
 				GnV.JnP hostNode=Host?.Js2G();
 				nQS.jQM selectedNode=q9i(QFi());
-				if(hostNode==null||(!object.ReferenceEquals(hostNode,selectedNode)&&!hostNode.gsDr(selectedNode)))
+				if(hostNode==null||(!object.ReferenceEquals(hostNode,selectedNode)&&!hostNode.IsDescendantOf(selectedNode)))
 				{
 					NFg(null);
 				}
 			}
-			base.DCDD(e);
+			base.OnLostFocus(e);
 		}
 		
 		protected override void sC2z(Ix7j.jx7C g){}

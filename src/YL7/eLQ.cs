@@ -43,7 +43,7 @@ namespace YL7 {
 
 		public void ThdI(bool value) {
 			this.highlighted = value;
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 		}
 
 		private void OnUnlinkClick(object _, C20.a2t __) {
@@ -133,7 +133,7 @@ namespace YL7 {
 			// If refreshing the helper changed Text, the Text setter already reset the layout;
 			// otherwise only a repaint is needed.
 			if (text.Equals(this.Text)) {
-				this.Ts74(false, false);
+				this.Invalidate(false, false);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace YL7 {
 		}
 
 		private void OnShapeResized(object _, EventArgs __) {
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 		}
 
 		private void OnWidgetTextChanged(object _, S2p.ValueEventArgs<object> args) {

@@ -568,7 +568,7 @@ namespace YuN {
 		}
 
 		/// <summary>
-		/// A change of target clears focus with Rs7R, enables the panel only when the new target is
+		/// A change of target clears focus with Blur, enables the panel only when the new target is
 		/// non-null and CanAnnotate, then forces a page reset.
 		/// </summary>
 		[System.Runtime.CompilerServices.SpecialName]
@@ -576,7 +576,7 @@ namespace YuN {
 		{
 			if (currentTarget != a)
 			{
-				Rs7R();
+				Blur();
 				currentTarget = a;
 				this.ts8x(currentTarget != null && currentTarget.CanAnnotate);
 				ResetView(true);
@@ -672,12 +672,12 @@ namespace YuN {
 			private GnV.JnP BuildToolbar()
 			{
 				fontNameBox = h4Q.M4A.nhnM(97.0, GetControlSize(), GetControlContext(), false, true);
-				fontNameBox.bClt(wxDc.FxDB.bJku(203346));
+				fontNameBox.SetStyleName(wxDc.FxDB.bJku(203346));
 				at3q = new global::TwoWayCollections.TwoWayDictionary<string, string>();
 				at3q.Add(YJW.mJD.dTXf, hVv.VV2.DT1g(wxDc.FxDB.bJku(51570)));
 				kt3w[fontNameBox] = Quaratia.Constants.PName.FONT_NAME;
 				typefaceBox = h4Q.M4A.Thn0(90.0, GetControlSize(), GetControlContext());
-				typefaceBox.bClt(wxDc.FxDB.bJku(203346));
+				typefaceBox.SetStyleName(wxDc.FxDB.bJku(203346));
 				typefaceBox.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
 				kt3w[typefaceBox] = Quaratia.Constants.PName.TYPEFACE;
 				VnM.jni styleButtons = new VnM.jni(false, 0.0, true, null);

@@ -72,7 +72,7 @@ public class GHr : wfO
 	{
 		if (obu().Isx0())
 		{
-			is7x(obu());
+			Register(obu());
 		}
 	}
 

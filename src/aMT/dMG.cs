@@ -744,7 +744,7 @@ namespace aMT
 		{
 			this.UpdateMode();
 			this.PrepareUpdate();
-			this.bannerPanel.Ts74(false, false);
+			this.bannerPanel.Invalidate(false, false);
 			this.qhp5().Title = (this.licenseMode ? hVv.VV2.DT1g(wxDc.FxDB.bJku(117842)) : (this.createAccountMode ? hVv.VV2.DT1g(wxDc.FxDB.bJku(186378)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(31248))));
 
 			// The order sets precedence. An applied key wins over an alternate licence, which wins
@@ -931,12 +931,12 @@ namespace aMT
 		}
 
 		/// <summary>
-		/// The links panel is cleared with pClk and refilled for the current mode on every view
+		/// The links panel is cleared with ClearControls and refilled for the current mode on every view
 		/// update. Links are therefore rebuilt each time rather than reused.
 		/// </summary>
 		private void UpdateActions()
 		{
-			this.linksPanel.pClk();
+			this.linksPanel.ClearControls();
 			bool isPc = AppRuntime.AppHost.Options.wCns() == OS.PC;
 			if (!this.licenseMode)
 			{

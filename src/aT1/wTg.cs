@@ -98,8 +98,8 @@ namespace aT1
 				return;
 			}
 			// Activation goes ahead only if the host's current element is this panel or accepts it
-			// through gsDr.
-			if (!ReferenceEquals(Host.Js2G(), this) && !Host.Js2G().gsDr(this))
+			// through IsDescendantOf.
+			if (!ReferenceEquals(Host.Js2G(), this) && !Host.Js2G().IsDescendantOf(this))
 			{
 				return;
 			}
@@ -114,7 +114,7 @@ namespace aT1
 		protected void CreateTitleLabel(string text = "")
 		{
 			V0H.TextLabel label = new V0H.TextLabel(text, MhmE(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
-			label.bClt(wxDc.FxDB.bJku(63758));
+			label.SetStyleName(wxDc.FxDB.bJku(63758));
 			SetTitleLabel(label);
 			GetTitleLabel().vsdj(UpdateTitleLabelState);
 			GetTitleLabel().MouseDown += new System.EventHandler<QvZ.Sv4>(OnTitleLabelMouseDown);
@@ -147,7 +147,7 @@ namespace aT1
 		{
 			// The title label's state is cleared whenever content is shown.
 			GetTitleLabel().jvrC(!chmd() && GetTitleLabel().RsoB() && os8R());
-			GetTitleLabel().Ts74(false, false);
+			GetTitleLabel().Invalidate(false, false);
 		}
 	
 		public override void uC2K(QvZ.Sv4 a)

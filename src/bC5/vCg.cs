@@ -50,7 +50,7 @@ namespace bC5
 			VxDz.txDm.oWct5B();
 			V0H.TextLabel h0H = new V0H.TextLabel(a.Text, GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-			h0H.bClt("AnnotationTitle");
+			h0H.SetStyleName("AnnotationTitle");
 			XhRN = h0H;
 			V0H.TextLabel h0H2 = new V0H.TextLabel("", GetConditionFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H2.Cursor = bxT8.rxTa.OWCp();
@@ -59,7 +59,7 @@ namespace bC5
 			MhRY.osDP(OnMarkMenuClick);
 			MhRY.Visible = false;
 			V0H.TextLabel h0H3 = new V0H.TextLabel("[" + Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + "]", GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			h0H3.bClt("AnnotationCaseText");
+			h0H3.SetStyleName("AnnotationCaseText");
 			h0H3.Visible = false;
 			caseTextLabel = h0H3;
 			expander = new LTY.tTF(this);
@@ -107,7 +107,7 @@ namespace bC5
 			{
 				V0H.TextLabel label = conditionLabel;
 				label.jvrC(conditionLabel.RsoB() && os8R());
-				conditionLabel.Ts74(false, false);
+				conditionLabel.Invalidate(false, false);
 			}
 		}
 
@@ -159,7 +159,7 @@ namespace bC5
 			a = 20;
 			// The expander is a 20 by 20 box at x 8, placed 2 units below bhW1 of the node from
 			// jhWd.
-			expander.Is8h(new gxqi.Qxqy(8.0, jhWd().bhW1() + 2, a, a));
+			expander.Bounds = new gxqi.Qxqy(8.0, jhWd().bhW1() + 2, a, a);
 			if (global::MelsaVan.StringExtensions.IsNotEmpty(conditionLabel.Text))
 			{
 				MhRY.Visible = false;
@@ -248,7 +248,7 @@ namespace bC5
 			if (conditionLabel.Width > WhRV().fhRE())
 			{
 				conditionLabel.Width = WhRV().fhRE();
-				conditionLabel.Size = conditionLabel.qsoo();
+				conditionLabel.Size = conditionLabel.MinimumSize;
 			}
 		}
 

@@ -173,6 +173,13 @@ namespace bxT8
             this.resourceName = name;
         }
 
+        /// <summary>
+        /// A cursor made from a resource alone: a custom cursor, drawn from the named resource.
+        /// </summary>
+        public rxTa(string name) : this(AxCursorType.Custom, name)
+        {
+        }
+
         public AxCursorType uWbk()
         {
             return this.cursorType;

@@ -41,7 +41,7 @@ namespace cH0
             });
             pCME(new EventHandler(VbQ));
             QsaZ(new EventHandler(HbG));
-            VD8().is9d(kbK);
+            VD8().KeyStroke += kbK;
             fsxn(VD8());
             trailingControl = a;
             // The trailing control is optional; only BuildWideLayout places it in the grid.
@@ -57,14 +57,14 @@ namespace cH0
             };
             offsetXBox.hClx(false);
             offsetXBox.pvXv(OnInputChanged);
-            offsetXBox.rs97(OnSpinnerCommitted);
+            offsetXBox.LostFocus += OnSpinnerCommitted;
             offsetYBox = new G07(true)
             {
                 Width = 28d
             };
             offsetYBox.hClx(false);
             offsetYBox.pvXv(OnInputChanged);
-            offsetYBox.rs97(OnSpinnerCommitted);
+            offsetYBox.LostFocus += OnSpinnerCommitted;
             {
                 var c = new cQt.sQv((GxQJ.NxQk)(new Dxup(nxAg.NxAU.Rm8y())), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
                 c.EUG(true);
@@ -88,14 +88,14 @@ namespace cH0
             blurBox.gvpC(200d);
             blurBox.hClx(false);
             blurBox.pvXv(OnInputChanged);
-            blurBox.rs97(OnSpinnerCommitted);
+            blurBox.LostFocus += OnSpinnerCommitted;
             spreadBox = new G07(true)
             {
                 Width = 28d
             };
             spreadBox.hClx(false);
             spreadBox.pvXv(OnInputChanged);
-            spreadBox.rs97(OnSpinnerCommitted);
+            spreadBox.LostFocus += OnSpinnerCommitted;
         }
         /// <summary>
         /// Two-row grid with the color and offsets on top and spread and blur below; a sets whether

@@ -158,12 +158,12 @@ namespace cKE {
       // The state list is inserted at the front only when there are other panels; otherwise it is
       // removed.
       if (zgc.PTqx<DynamicPanel>(otherPanels)) {
-        Fs70(0, stateList, true);
+        InsertControl(0, stateList, true);
       } else {
         cC2p(stateList);
       }
       uyQA();
-      Ts74(false, false);
+      Invalidate(false, false);
     }
 
     internal void FyQX(

@@ -11,7 +11,7 @@ namespace cMA
             get { return dataSource.qhoT(); }
         }
 
-        protected internal override void JCQx(Cvq.gv7 args)
+        protected internal override void OnKeyStroke(Cvq.gv7 args)
         {
             AxKeys key = args.ivPu();
 
@@ -29,13 +29,13 @@ namespace cMA
             }
 
             // The base handler runs after the shortcuts, so it still sees every key.
-            base.JCQx(args);
+            base.OnKeyStroke(args);
         }
 
-        protected internal override void BCUL(UvM.vvi args)
+        protected internal override void OnTextInput(UvM.vvi args)
         {
             // Base processing runs first, then the data source receives the same arguments.
-            base.BCUL(args);
+            base.OnTextInput(args);
             this.dataSource.ssMv(args);
         }
     }

@@ -211,7 +211,7 @@ namespace cd9
         {
             foreach (v7S.s7M box in this.toolboxes.Values)
             {
-                box.Ts74(true, false);
+                box.Invalidate(true, false);
             }
         }
 
@@ -422,10 +422,10 @@ namespace cd9
                 gxqi.Qxqy windowBounds = window.Rect;
                 if (windowBounds.Contains(location))
                 {
-                    return window.ToolboxContainer.FCM4(window.ToolboxContainer.tsD6(location));
+                    return window.ToolboxContainer.FCM4(window.ToolboxContainer.PointFromScreen(location));
                 }
             }
-            global::Geometry.Vector2D panelLocation = this.dockPanel.tsD6(location);
+            global::Geometry.Vector2D panelLocation = this.dockPanel.PointFromScreen(location);
             gxqi.Qxqy panelBounds = this.dockPanel.asoC();
             if (panelBounds.Contains(panelLocation))
             {

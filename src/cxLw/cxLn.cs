@@ -273,7 +273,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         return bounds;
     }
 	public override void CCEQ(GOm.vOw a) {
-        var position=a.ksDN(a.RsOd(),true);
+        var position=a.PointToHost(a.RsOd(),true);
         var scale=Px4R.ControlScaleExtensions.Scale(this.wBah());
         var scaledPosition=position * scale;
         global::Quaratia.SizeD size;

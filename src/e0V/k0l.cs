@@ -572,7 +572,7 @@ namespace e0V
 
 			// LayingOut is cleared only after the children are updated, so their change events
 			// in this call are still ignored.
-			Ts74(false, false);
+			Invalidate(false, false);
 			LayingOut = false;
 		}
 

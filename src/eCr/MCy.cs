@@ -195,10 +195,10 @@ namespace eCr
                 case ControlSize.Mini:
                     this.Font = B7o.O78.cq50().EqHg();
                     break;
-                case ControlSize.Large:
+                case ControlSize.Micro:
                     this.Font = B7o.O78.cq50().VqHn();
                     break;
-                case ControlSize.Header:
+                case ControlSize.RegularDoubleTall:
                     this.Font = B7o.O78.cq50().BqaN();
                     break;
                 // Regular and any other size use the default font.

@@ -200,7 +200,7 @@ namespace eI6b
         protected void mIPT(RenderContext ctx)
         {
             global::Geometry.Rect boundingRect = BoundingRect;
-            global::Geometry.Rect shadowRect = ctx.VyNY().AFNr(Rect, OuterShadow);
+            global::Geometry.Rect shadowRect = ctx.GetRenderModel().AFNr(Rect, OuterShadow);
             global::Quaratia.Geometry.Vector2D offset = shadowRect.Location - Location;
             global::Geometry.Size2D scale = shadowRect.Size / Size;
             // The bitmap is drawn at four times the bounding size, scaled like the shadow; a
@@ -222,13 +222,13 @@ namespace eI6b
                 // The drawing context is disposed before the bitmap is used, so all drawing is
                 // finished when it is copied.
                 bitmapContext.Dispose();
-                ctx.VyNY().bFg8(VUyP.qUy6.NUy5(bitmap), new global::Geometry.Rect(Location + offset, shadowRect.Size));
+                ctx.GetRenderModel().bFg8(VUyP.qUy6.NUy5(bitmap), new global::Geometry.Rect(Location + offset, shadowRect.Size));
             }
         }
 
-        public virtual void KLZy(RenderContext ctx) { if (ctx.VyNl() && ctx.lyNd() && this.wI8j() is xID2) { this.oIPj(ctx.EyNG(), yI2p); } }
+        public virtual void KLZy(RenderContext ctx) { if (ctx.VyNl() && ctx.lyNd() && this.wI8j() is xID2) { this.oIPj(ctx.GetParentModel(), yI2p); } }
 
-        public virtual void RLRf(RenderContext ctx) { if (ctx.MaskHiddenObjects) { this.oIPj(ctx.EyNG(), sI22); } }
+        public virtual void RLRf(RenderContext ctx) { if (ctx.MaskHiddenObjects) { this.oIPj(ctx.GetParentModel(), sI22); } }
 
         #region cache-management support methods
 

@@ -441,5 +441,13 @@ namespace eI6b
         }
 
         public IEnumerable<KeyValuePair<Guid, UO8i.zO8b>> GetAdaptiveStyles() => eVaz.mVap.Select<COnD.eOn7, KeyValuePair<Guid, UO8i.zO8b>>(lyUF.QyUL.AdaptiveViews(this), new LVaf.gVah<COnD.eOn7, KeyValuePair<Guid, UO8i.zO8b>>(this.WI5h));
+
+        private KeyValuePair<Guid, UO8i.zO8b> WI5h(COnD.eOn7 view) => new KeyValuePair<Guid, UO8i.zO8b>(view.Id, this.AdaptiveStyle(view.Id));
+
+        private UO8i.zO8b hxz(UO8i.zO8b style) => style.eOz1();
+
+        private UO8i.zO8b hya(UO8i.zO8b style) => style.eOz1();
+
+        private bool hyb(UO8i.zO8b style) => XA19.eA1s.Overridden(style.cO8X());
     }
 }

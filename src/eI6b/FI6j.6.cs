@@ -170,6 +170,8 @@ namespace eI6b
             }
         }
 
+        public virtual string FriendlyTypeName => bOe7.NOek.fOeR(this.ActualTypeName);
+
         /// <summary>Whether the widget keeps its own styles per adaptive view.</summary>
         protected virtual bool AllowAdaptive => true;
 
@@ -444,6 +446,19 @@ namespace eI6b
             internal bool iay((IxEventType eventType, string label) interaction)
             {
                 return !this.currentTypes.Contains(interaction.eventType);
+            }
+        }
+
+        /// <summary>The filter of PIPa: the adaptive style keys equal to the given view id.</summary>
+        private sealed class akb
+        {
+            public Guid id;
+
+            public LVaf.gVah<Guid, bool> iai;
+
+            internal bool iaj(Guid key)
+            {
+                return key == this.id;
             }
         }
     }

@@ -410,7 +410,7 @@ namespace eI6b {
         }
 
         public System.IDisposable iIP6(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
-            return RIPP(state, lI84(), true, false);
+            return RIPP(state, GetAdaptiveViewOverride(), true, false);
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace eI6b {
             // kept so the previous state can be restored then.
             closure.oldBlockDrawingChain = iIpT.wygc;
             iIpT.wygc = true;
-            closure.oldView = lI84();
+            closure.oldView = GetAdaptiveViewOverride();
             // Forcing applies only to normal states with a real view.
             closure.force = global::Quaratia.AxDM.StyleInternal.IxStyleStateExt.Normal(state) ? !cOvH.nOv9.fOvT(view) : false;
             closure.oldVisible = YI49();
@@ -439,7 +439,7 @@ namespace eI6b {
             if (view is null) {
                 target = uODH.DOD9.cOC4;
             }
-            AI88(target);
+            SetAdaptiveViewOverride(target);
             if (closure.doUpdate) {
                 // The refresh runs before the new state is applied, so the state is laid over
                 // up-to-date view styles.

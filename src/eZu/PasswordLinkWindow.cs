@@ -1,122 +1,77 @@
-using Quaratia.Platform;
 using UxuM = global::Quaratia.SizeD;
-using h49;
-using hVv;
-using norratra;
-using o8J;
-using pxAF;
-using X5SG;
-using gxqi;
-using System;
 
 
 namespace eZu
 {
     /// <summary>
-    /// 展示密码和链接的弹框
+    /// Build C's progress-dialog options (the shape of build A's mNMR.LoginDialog): the operation
+    /// to run and how its progress window shows. The dialog service (np5.Epg) shows it in a
+    /// progress form and starts the operation.
     /// </summary>
-    public class PasswordLinkWindow : AxFramelessDialogWindow
+    public class PasswordLinkWindow : h49.O4E
     {
         private bool _customSetting;
-        private bool _isInternet;
-        private string _password;
-        private ITokenWithLink _publishToken;
-        private bool _showPassword;
-        private bool _success = false;
-        private Exception _error;
-        private bool _copyNotification;
+        private bool _marquee;
+        private bool _showCancel;
+        private o8J.u8k _operation;
 
         /// <summary>
-        /// Both arguments are optional; a null token is stored as is.
+        /// Both arguments are optional; a null operation is stored as is. The height is fixed at
+        /// 190 when expanded and at 100 otherwise, and only the width can grow, up to 1000.
         /// </summary>
-        public PasswordLinkWindow(ITokenWithLink publishToken = null, bool showPassword = false)
+        public PasswordLinkWindow(o8J.u8k operation = null, bool expanded = false)
         {
-            Title = Str.InvitationWindowTitle;
-            PublishToken = publishToken;
-            ShowPassword = showPassword;
-        }
-
-        /// <summary>
-        /// Write-only: it only resizes the window and does not store the flag; PasswordShown holds
-        /// the separate state.
-        /// </summary>
-        public bool ShowPassword
-        {
-            set
+            Chjp(operation);
+            if (expanded)
             {
-                if (value)
-                {
-                    // With the password row the height is fixed at 190, so only the width can
-                    // grow, up to 1000.
-                    Size = new WPFSize(300, 190);
-                    MaximumSize = new WPFSize(1000, 190);
-                }
-                else
-                {
-                    // Without the password the height is fixed at 100, for example 150 by 100 at
-                    // start.
-                    Size = new WPFSize(150, 100);
-                    MaximumSize = new WPFSize(1000, 100);
-                }
+                DialogSize = new UxuM(300, 190);
+                MaxSize = new UxuM(1000, 190);
             }
+            else
+            {
+                DialogSize = new UxuM(150, 100);
+                MaxSize = new UxuM(1000, 100);
+            }
+            // Never resizable, so these sizes stay in force.
+            AllowResize = false;
         }
 
-        public bool CustomSetting
+        /// <summary>The operation the progress window runs.</summary>
+        public o8J.u8k Chjr()
         {
-            get => _customSetting;
-            set => _customSetting = value;
+            return _operation;
         }
 
-        public bool IsInternet
+        public void Chjp(o8J.u8k value)
         {
-            get => _isInternet;
-            set => _isInternet = value;
+            _operation = value;
         }
 
-        public string Password
+        /// <summary>True for a progress bar that only shows activity (marquee).</summary>
+        public bool PhjA()
         {
-            get => _password;
-            set => _password = value;
+            return _marquee;
         }
 
-        public ITokenWithLink PublishToken
+        public void Jhjj(bool value)
         {
-            get => _publishToken;
-            set => _publishToken = value;
+            _marquee = value;
         }
 
-        public bool PasswordShown
+        /// <summary>Whether the progress form shows its cancel button.</summary>
+        public bool phjN()
         {
-            get => _showPassword;
-            set => _showPassword = value;
+            return _showCancel;
         }
 
-        public bool Success
+        public void AhjS(bool value)
         {
-            get => _success;
-            set => _success = value;
+            _showCancel = value;
         }
 
-        public Exception Error
+        public void Uhje(bool value)
         {
-            get => _error;
-            set => _error = value;
-        }
-
-        public bool CopyNotification
-        {
-            get => _copyNotification;
-            set => _copyNotification = value;
-        }
-
-        /// <summary>
-        /// Always false, and assignments are ignored, so the sizes chosen by ShowPassword stay in
-        /// force.
-        /// </summary>
-        public override bool Resizable
-        {
-            get => false;
-            set { }
+            _customSetting = value;
         }
     }
 }

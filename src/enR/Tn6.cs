@@ -41,7 +41,7 @@ namespace enR
         {
             // The toggle's pressed state follows the list's open and closed state.
             dropDownButton.lsG2(false);
-            dropDownButton.Ts74(false, false);
+            dropDownButton.Invalidate(false, false);
         }
 
         private void OnDropDownOpened(object sender, tvx.evs args)

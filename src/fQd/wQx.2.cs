@@ -323,7 +323,7 @@ namespace fQd
                 using( Host.rCEY() )
                 {
                     Jr9.brh<tQX.ElementBase> visibleItems = new Jr9.brh<tQX.ElementBase>();
-                    global::Geometry.Vector2D scroll = ksDN( global::Geometry.Vector2D.Zero, true );
+                    global::Geometry.Vector2D scroll = PointToHost( global::Geometry.Vector2D.Zero, true );
                     double scrollY = scroll.Y;
                     // A negative scroll Y means the content is shifted up. Its magnitude is the
                     // content offset at the top of the viewport, clamped at 0 so a positive offset
@@ -395,7 +395,7 @@ namespace fQd
                     W9r();
                 }
 
-                Ts74( false, false );
+                Invalidate( false, false );
             }
         }
 
@@ -435,7 +435,7 @@ namespace fQd
             foreach( nQS.jQM node in nodes )
                 node.Width = Width;
 
-            Ts74( false, false );
+            Invalidate( false, false );
         }
 
         private void UpdateSize()

@@ -420,7 +420,7 @@ namespace fQd
             V0H.TextLabel h0d = new("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             h0d.JvrU(Quaratia.Platform.ControlSize.Small);
             h0d.Font = AppRuntime.AppHost.Assets.yvN3();
-            h0d.bClt(wxDc.FxDB.bJku(32816));
+            h0d.SetStyleName(wxDc.FxDB.bJku(32816));
             h0d.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             gV9 = h0d;
             hVH = new SeK();
@@ -468,8 +468,8 @@ namespace fQd
                     E2k = new GOm.vOw();
                     E2k.fsOD(o23);
                     E2k.tCsB(wxDc.FxDB.bJku(31478));
-                    E2k.rs97(new EventHandler(vH3));
-                    E2k.is9d(new EventHandler<Cvq.gv7>(zHg));
+                    E2k.LostFocus += new EventHandler(vH3);
+                    E2k.KeyStroke += new EventHandler<Cvq.gv7>(zHg);
                 }
                 base.Host = value;
             }

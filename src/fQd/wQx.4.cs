@@ -25,7 +25,7 @@ namespace fQd
       // Scroll offset is in viewport terms; position adds the current scroll origin to get the
       // content coordinate.
       double scroll = args.Location.Y;
-      double position = scroll + this.Qso1().Y;
+      double position = scroll + this.AbsoluteLocation.Y;
       gxqi.Qxqy view = Host.ss2q();
       // Within 10 units of the visible top or bottom edge the view is nudged by 10 so dragging
       // near an edge keeps scrolling.
@@ -340,7 +340,7 @@ namespace fQd
       if (this.SVC < 0)
       {
         this.KHd(0);
-        this.Ts74(false, false);
+        this.Invalidate(false, false);
         return;
       }
       if (this.sVD && this.ms71() && this.SVC >= 0)

@@ -23,12 +23,12 @@ namespace fQd
                 return;
             }
             // When tC26 is false, every item in hVH is passed to bC25, with duplicate ids removed
-            // by ITqD. Ts74 runs either way, even when that step was skipped.
+            // by ITqD. Invalidate runs either way, even when that step was skipped.
             if (!tC26())
             {
                 bC25(Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.Select<tQX.ElementBase, System.Guid>(hVH, new YgM.igb<tQX.ElementBase, System.Guid>(eb.cuu.cvk))));
             }
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         protected internal void qHh(tQX.ElementBase item, QvZ.Sv4 mouse, bool ignoreModifiers = false)
@@ -235,7 +235,7 @@ namespace fQd
                 return;
             }
             gxqi.Qxqy view = new gxqi.Qxqy(Host.GCG9(), Host.SCGZ());
-            double top = V9c(index) + Qso1().Y;
+            double top = V9c(index) + AbsoluteLocation.Y;
             // If the row's top is off screen, the view scrolls so the top is at the view's upper
             // edge.
             if (!view.Contains(new global::Geometry.Vector2D(Host.GCG9().X, top)))
@@ -261,7 +261,7 @@ namespace fQd
                 return false;
             }
             gxqi.Qxqy view = new gxqi.Qxqy(Host.GCG9(), Host.SCGZ());
-            double top = V9c(index) + Qso1().Y;
+            double top = V9c(index) + AbsoluteLocation.Y;
             return view.Contains(new global::Geometry.Vector2D(Host.GCG9().X, top));
         }
 

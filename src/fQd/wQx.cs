@@ -689,10 +689,10 @@ public partial class wQx : Gnl.Unr
 		/// <summary>
 		/// Q9D runs before the base handling of the same arguments.
 		/// </summary>
-		protected internal override void JCQx(Cvq.gv7 args)
+		protected internal override void OnKeyStroke(Cvq.gv7 args)
 		{
 			Q9D(args);
-			base.JCQx(args);
+			base.OnKeyStroke(args);
 		}
 }
 }

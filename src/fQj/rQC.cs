@@ -253,8 +253,8 @@ namespace fQj
 				Qxqy bounds = new Qxqy(0.0, header.Top, Host.SCGZ().Width, 30.0);
 				if (bounds != control.ms8t())
 				{
-					control.Is8h(bounds);
-					control.Ts74(false, false);
+					control.Bounds = bounds;
+					control.Invalidate(false, false);
 				}
 				Qxqy viewport = TsHn.ss2q();
 				// For a collapsed header, every item it owns is hidden.
@@ -327,7 +327,7 @@ namespace fQj
 				cC2p(lastControl);
 				Wgh.zgc.cTq5(headerControls);
 			}
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		private void OnHeaderExpandedChanged(object a, a2t b)
@@ -467,7 +467,7 @@ namespace fQj
 				if (!global::Shared.Numerics.NumberExtensions.IsNear(current.Width, width, 1E-05))
 				{
 					current.Width = width;
-					current.Ts74(false, false);
+					current.Invalidate(false, false);
 				}
 			}
 			Update(updateItems: true, updateItemSize: true);
@@ -482,7 +482,7 @@ namespace fQj
 			}
 		}
 
-		protected internal override void JCQx(gv7 a)
+		protected internal override void OnKeyStroke(gv7 a)
 		{
 			if (Sff() != null)
 			{
@@ -499,7 +499,7 @@ namespace fQj
 					a.RvPa(true);
 				}
 			}
-			base.JCQx(a);
+			base.OnKeyStroke(a);
 		}
 
 		protected override void UCMD(a2t a)

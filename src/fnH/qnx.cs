@@ -225,15 +225,15 @@ namespace fnH
                 // only when another button is selected.
                 button.KsEv(true);
             }
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
         }
 
         private void Button_StateChanged(object sender, EventArgs e)
         {
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
         }
 
-        protected internal override void JCQx(Cvq.gv7 e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
             AxKeys key = e.ivPu();
             if (key == AxKeys.Space)
@@ -246,17 +246,17 @@ namespace fnH
             {
                 // Moving left from index 0 wraps to the last button.
                 this.focusedIndex = this.focusedIndex != 0 ? this.focusedIndex - 1 : this.GetControlCount() - 1;
-                this.Ts74(false, false);
+                this.Invalidate(false, false);
                 e.RvPa(true);
             }
             else if (key == AxKeys.Right)
             {
                 // Moving right from the last button wraps to index 0.
                 this.focusedIndex = (this.focusedIndex + 1) % this.GetControlCount();
-                this.Ts74(false, false);
+                this.Invalidate(false, false);
                 e.RvPa(true);
             }
-            base.JCQx(e);
+            base.OnKeyStroke(e);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace fnH
         public void Pslm(bool value)
         {
             this.isSegmented = value;
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
         }
     }
 }

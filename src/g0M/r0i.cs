@@ -33,7 +33,7 @@ namespace g0M
 				if (vertical != value)
 				{
 					vertical = value;
-					Ts74(false, false);
+					Invalidate(false, false);
 				}
 			}
 		}
@@ -49,7 +49,7 @@ namespace g0M
 				if (padding != value)
 				{
 					padding = value;
-					Ts74(false, false);
+					Invalidate(false, false);
 				}
 			}
 		}
@@ -61,7 +61,7 @@ namespace g0M
 		public void Xsw0(string name)
 		{
 			colorName = name;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		private bool IsVertical()

@@ -156,7 +156,7 @@ namespace gL3
 
         public void yh5Q(object sender, h2J.VariableEventArgs e)
         {
-            this.Rs7R();
+            this.Blur();
             this.FhfV();
             this.Style.ImBa(this.eCsN);
         }

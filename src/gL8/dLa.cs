@@ -58,7 +58,7 @@ namespace gL8
             // list it is 230.
             dhfS().Ms8p((sender, args) => Height = zh9j.Height + 10 + dhfS().Height);
             var statesLink = new V0H.TextLabel(string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g("_HOVER_STATES_LINK_TITLE")), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            statesLink.bClt("States");
+            statesLink.SetStyleName("States");
             statesLink.tvpw(norratra.HtN.avcn().LinkMouseoverColor);
             statesLink.Cursor = bxT8.rxTa.OWCp();
             statesLink.rCEj(true);
@@ -301,7 +301,7 @@ namespace gL8
                 int index = Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, name);
                 var control = Wgh.zgc.dTqq<h4Q.M4A.gDp>(Wgh.zgc.ATu5<h4Q.M4A.gDp>(rs7e()), IsAfter);
 
-                Fs70(control == null ? Wgh.zgc.Count((object)rs7e()) : Wgh.zgc.GT4Z<GnV.JnP>(rs7e(), control), editor, true);
+                InsertControl(control == null ? Wgh.zgc.Count((object)rs7e()) : Wgh.zgc.GT4Z<GnV.JnP>(rs7e(), control), editor, true);
                 return editor;
 
                 bool IsAfter(h4Q.M4A.gDp other)

@@ -129,7 +129,7 @@ namespace gR7
 			value.OMRg(new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged));
 			contentHost.Content = value;
 			teamSession.VhC9(new EventHandler<fQd.wQx.Pee>(value.ACs1));
-			Ts74(true, false);
+			Invalidate(true, false);
 		}
 
 		protected void uMRG(bool isNewServer, GnV.JnP owner)
@@ -282,7 +282,7 @@ namespace gR7
 				// Selecting the "add server" entry must never stay selected. If the dialog is
 				// cancelled, the list goes back to the last real selection. On OK the list is
 				// rebuilt so the new server appears.
-				serverList.Ms7g();
+				serverList.DismissPopup();
 				if (new cjE.pjh().Khp2() != Quaratia.Platform.AxDialogResult.OK)
 				{
 					serverList.Fsku(selectedServerIndex);
@@ -379,7 +379,7 @@ namespace gR7
 			try
 			{
 				PM6.RMZ editor = (PM6.RMZ)VMxT.DiagramEditor;
-				global::Geometry.Vector2D location = editor.Qso1();
+				global::Geometry.Vector2D location = editor.AbsoluteLocation;
 				double x = location.X;
 				gxqi.Qxqy rectangle = editor.ms8t();
 				double editorRight = x + rectangle.Width;
@@ -409,7 +409,7 @@ namespace gR7
 			form.Show(global::Geometry.Vector2D.Zero);
 		}
 
-		protected internal override void JCQx(Cvq.gv7 args)
+		protected internal override void OnKeyStroke(Cvq.gv7 args)
 		{
 			if (args.ivPu() == Quaratia.Constants.AxKeys.Enter)
 			{
@@ -419,7 +419,7 @@ namespace gR7
 				if (teamButton.os8R())
 					teamButton.qsDx();
 			}
-			base.JCQx(args);
+			base.OnKeyStroke(args);
 		}
 
 		public override void Dispose()

@@ -60,7 +60,7 @@ namespace gUig
         public double BU3r() { return 20; }
 
         /// <summary>
-        /// Control height per size. Mini and Micro share 20, Small is 24, Large 30, XLarge 36, and
+        /// Control height per size. Mini and Micro share 20, Small is 24, RegularTall 30, RegularDoubleTall 36, and
         /// any other size falls back to 26.
         /// </summary>
         public double kUik(Quaratia.Platform.ControlSize a)
@@ -72,9 +72,9 @@ namespace gUig
                 case Quaratia.Platform.ControlSize.Mini:
                 case Quaratia.Platform.ControlSize.Micro:
                     return BU3r();
-                case Quaratia.Platform.ControlSize.Large:
+                case Quaratia.Platform.ControlSize.RegularTall:
                     return FUY8();
-                case Quaratia.Platform.ControlSize.XLarge:
+                case Quaratia.Platform.ControlSize.RegularDoubleTall:
                     return cUY5();
                 default:
                     return QUY2();
@@ -138,15 +138,15 @@ namespace gUig
         }
 
         /// <summary>
-        /// 15 for XLarge and Medium, 5 for every other size.
+        /// 15 for RegularDoubleTall and RegularDoubleTallRegularFont, 5 for every other size.
         /// </summary>
         public double qUiR(Quaratia.Platform.ControlSize a)
         {
-            return ((a == Quaratia.Platform.ControlSize.XLarge || a == Quaratia.Platform.ControlSize.Medium) ? 15 : 5);
+            return ((a == Quaratia.Platform.ControlSize.RegularDoubleTall || a == Quaratia.Platform.ControlSize.RegularDoubleTallRegularFont) ? 15 : 5);
         }
 
         /// <summary>
-        /// Font size per control size: 10 for Small and Mini, 15 for Medium and XLarge, 12
+        /// Font size per control size: 10 for Small and Mini, 15 for RegularDoubleTallRegularFont and RegularDoubleTall, 12
         /// otherwise.
         /// </summary>
         public double iUi6(Quaratia.Platform.ControlSize a)
@@ -156,8 +156,8 @@ namespace gUig
                 case Quaratia.Platform.ControlSize.Small:
                 case Quaratia.Platform.ControlSize.Mini:
                     return 10;
-                case Quaratia.Platform.ControlSize.Medium:
-                case Quaratia.Platform.ControlSize.XLarge:
+                case Quaratia.Platform.ControlSize.RegularDoubleTallRegularFont:
+                case Quaratia.Platform.ControlSize.RegularDoubleTall:
                     return 15;
                 default:
                     return 12;

@@ -15,8 +15,8 @@ namespace gUig
                 case ControlSize.Mini:
                 case ControlSize.Small:
                     return this.TUYc();
-                case ControlSize.Large:
-                case ControlSize.ExtraLarge:
+                case ControlSize.RegularLargeFont:
+                case ControlSize.RegularTallLargeFont:
                     return this.sUYx();
                 default:
                     return this.DUYg();

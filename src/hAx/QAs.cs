@@ -133,7 +133,7 @@ namespace hAx
         /// <summary>
         /// Escape is consumed only while I7k is showing, so other handlers still get it otherwise.
         /// </summary>
-        protected internal override void JCQx(Cvq.gv7 keyEvent)
+        protected internal override void OnKeyStroke(Cvq.gv7 keyEvent)
         {
             if (keyEvent.ivPu() == Quaratia.Constants.AxKeys.Escape && I7k.Visible)
             {

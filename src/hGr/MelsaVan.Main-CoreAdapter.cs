@@ -328,7 +328,7 @@ namespace hGr {
 
             Etjc[textBox] = ids;
             dtjN[textBox] = prop;
-            textBox.rs97(ytA9);
+            textBox.LostFocus += ytA9;
             // When the label check passes, the bare text box is returned with no labelled row
             // around it.
             if (global::MelsaVan.StringExtensions.IsEmpty(label)) {
@@ -384,7 +384,7 @@ namespace hGr {
         private void ztAV() {
             GnV.JnP focusTarget = null;
             using (atjZ.PsDj(true)) {
-                atjZ.pClk();
+                atjZ.ClearControls();
                 rtjI.xtLP(ftjD);
                 otjl.xtLP(Ptj7);
                 int numSpecificWidgets;
@@ -397,7 +397,7 @@ namespace hGr {
                             .ToString()
                         : "";
                     VnM.jni rows = group.EtLB();
-                    rows.pClk();
+                    rows.ClearControls();
                     if (!group.Header.oEX()) {
                         focusTarget = qtAf(group, ref rows);
                     }
@@ -477,7 +477,7 @@ namespace hGr {
                     entry.Value.XsoH(new global::Quaratia.RectD(0d, 0d));
                 }
 
-                rows.Fs70(index, entry.Value, true);
+                rows.InsertControl(index, entry.Value, true);
                 index = index + 1;
                 lastProp = entry.Key;
                 // Focus is looked for only when a property was requested, and the first inserted

@@ -85,7 +85,7 @@ namespace hGr
         private void Ytpp(HGE section)
         {
             jni panel = section.EtLB();
-            panel.pClk();
+            panel.ClearControls();
             qtAf(section, ref panel);
         }
 

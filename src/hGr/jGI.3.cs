@@ -108,7 +108,7 @@ namespace hGr
                     // SelectionGroup and AssignRadio combos are editable and refresh their items
                     // through itXW when opened or on the tvx.evs event, so the list reflects the
                     // current groups.
-                    control.yskr(true); control.lskN(true); control.CskU(true); control.rs97(JtXB); control.Ys1d(JtXm); control.Ls9C(ItXs); break;
+                    control.yskr(true); control.lskN(true); control.CskU(true); control.LostFocus += JtXB; control.Ys1d(JtXm); control.GotFocus += ItXs; break;
                 // DPScrollBars and InputType use a fixed item list and fire JtXB on index change;
                 // other property kinds get a combo with no items or handlers.
                 case Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars: control.zskA(false); control.ys3i(true); control.Ms3A(Quaratia.DocumentModel.Objects.PanelFunctions.ScrollBarNames); control.Ns1g(JtXB); break;

@@ -237,7 +237,7 @@ namespace hGr
         }
       }
       button.Image = icon;
-      button.Ts74(false, false);
+      button.Invalidate(false, false);
     }
 
     /// <summary>

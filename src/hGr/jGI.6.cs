@@ -144,11 +144,11 @@ namespace hGr
                                     if (cell != null)
                                     {
                                         // Only the last sub-editor's tooltip changes. Which text
-                                        // it shows depends on whether the cell has a submenu. TsD7
+                                        // it shows depends on whether the cell has a submenu. Reshow
                                         // is called afterwards, and only when a cell was found.
                                         GnV.JnP lastEditor = cachedEditor.Key.rs7e().Last();
                                         lastEditor.ToolTip = hVv.VV2.DT1g(cell.HasSubmenu ? wxDc.FxDB.bJku(87894) : wxDc.FxDB.bJku(87868));
-                                        GnV.JnP.TsD7();
+                                        GnV.JnP.Reshow();
                                     }
                                     break;
                                 }

@@ -172,7 +172,7 @@ namespace hGr
 
         /// <summary>
         /// The first editor for which cCAR holds becomes focused. Failing that, one accepted by
-        /// bxo().gsDr is taken; a null bxo() skips that test. With no match the focus is cleared
+        /// bxo().IsDescendantOf is taken; a null bxo() skips that test. With no match the focus is cleared
         /// and false is returned.
         /// </summary>
         public bool xtpf()
@@ -186,7 +186,7 @@ namespace hGr
                         continue;
                     }
 
-                    if (!Client.bxo().gsDr(item))
+                    if (!Client.bxo().IsDescendantOf(item))
                     {
                         continue;
                     }

@@ -186,7 +186,7 @@ namespace hKA
 		}
 
 		/// <summary>
-		/// The row list is created before InitializeDefaults, because rykA inside it calls Ts74,
+		/// The row list is created before InitializeDefaults, because rykA inside it calls Invalidate,
 		/// which may already read state.
 		/// </summary>
 		protected pKH()
@@ -249,13 +249,13 @@ namespace hKA
 		}
 
 		/// <summary>
-		/// Changing the scale calls Ts74 so the element is refreshed.
+		/// Changing the scale calls Invalidate so the element is refreshed.
 		/// </summary>
 		[SpecialName]
 		public void rykA(double value)
 		{
 			scale = value;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		[SpecialName]
@@ -267,13 +267,13 @@ namespace hKA
 		public void Xykb(int num, double height)
 		{
 			NykL().Add(new YWz(num, height));
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public void bykD(int num, double height, string ann)
 		{
 			NykL().Add(new YWz(num, height, ann));
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public override void qC2J(QvZ.Sv4 e)

@@ -11,6 +11,9 @@ using wORE;
 using cOam;
 using qOZB;
 using xIFu;
+using Blob = wORE.RORG;
+using Package = cOam.GOad;
+using ProjectOwner = OOa2.PackageContext;
 
 namespace hOS0
 {
@@ -116,9 +119,9 @@ namespace hOS0
         /** Generates an ID for the project owner if it doesn't have one, then connects the blob for the given package. */
         public void EnsureBlobHasNonEmptyId(Package package)
         {
-            if (GetProjRef().dOku() == Guid.Empty)
+            if (GetProjRef().OwnerPackageId == Guid.Empty)
             {
-                GetProjRef().YOkK(Guid.NewGuid());
+                GetProjRef().OwnerPackageId = Guid.NewGuid();
             }
             this.SetBlob(ProjectReferenceFactory.GetOrCreateForProject(this, package));
         }
@@ -129,7 +132,7 @@ namespace hOS0
         public void SetConnectedBlob(Blob o)
         {
             SetBlob(o);
-            this.id = o.GetId();
+            this.id = o.bORZ();
             this.SetTypeName(o.TypeName);
         }
     }

@@ -87,8 +87,8 @@ namespace hOX {
         public double cqHW => 24;
         public double GqHM => 20;
         /// <summary>
-        /// Returns the checkbox size per control size: Micro 24, Mini and Tall 20, DoubleTall 30
-        /// (shared with the callout line value), Large 36, and 26 for everything else.
+        /// Returns the checkbox size per control size: Small 24, Mini and Micro 20, RegularTall 30
+        /// (shared with the callout line value), RegularDoubleTall 36, and 26 for everything else.
         /// </summary>
         public double uqM9(ControlSize a)
         {
@@ -97,17 +97,17 @@ namespace hOX {
             {
                 switch (a)
                 {
-                    case ControlSize.Micro:
+                    case ControlSize.Small:
                         return cqHW;
 
                     case ControlSize.Mini:
-                    case ControlSize.Tall:
+                    case ControlSize.Micro:
                         return GqHM;
 
-                    case ControlSize.DoubleTall:
+                    case ControlSize.RegularTall:
                         return OqHf;
 
-                    case ControlSize.Large:
+                    case ControlSize.RegularDoubleTall:
                         return sqHo;
 
                     default:
@@ -195,8 +195,8 @@ namespace hOX {
             {
                 switch (a)
                 {
-                    case ControlSize.Large:
-                    case ControlSize.Largest:
+                    case ControlSize.RegularDoubleTall:
+                    case ControlSize.RegularDoubleTallRegularFont:
                         return 15;
                     default:
                         return 5;
@@ -210,11 +210,11 @@ namespace hOX {
             {
                 switch (a)
                 {
-                    case ControlSize.Micro:
+                    case ControlSize.Small:
                     case ControlSize.Mini:
                         return 10;
-                    case ControlSize.Large:
-                    case ControlSize.Largest:
+                    case ControlSize.RegularDoubleTall:
+                    case ControlSize.RegularDoubleTallRegularFont:
                         return 15;
                     default:
                         return 12;

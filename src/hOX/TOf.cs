@@ -391,7 +391,7 @@ namespace hOX {
     }
 
     /// <summary>
-    /// Maps a control size to a font size: Small and Mini use the small size, Tiny and Large the
+    /// Maps a control size to a font size: Small and Mini use the small size, RegularLargeFont and RegularTallLargeFont the
     /// normal size, all others the medium size.
     /// </summary>
     public double sqwB(ControlSize size) {
@@ -399,8 +399,8 @@ namespace hOX {
       case ControlSize.Small:
       case ControlSize.Mini:
         return hqaV();
-      case ControlSize.Tiny:
-      case ControlSize.Large:
+      case ControlSize.RegularLargeFont:
+      case ControlSize.RegularTallLargeFont:
         return bqaw();
       default: return dqaa();
       }

@@ -410,7 +410,7 @@ namespace hdw
 
 		public void lRm()
 		{
-			this.BxP().Ts74(true, false);
+			this.BxP().Invalidate(true, false);
 			this.fxV().i4a();
 		}
 

@@ -50,7 +50,7 @@ namespace hnq
                 // 40 + 10 = 20.
                 Value = SsZW.xCFm() * (Fsl5() - FslN()) + FslN();
                 RaiseUserValueChanged(args);
-                Ts74(true, false);
+                Invalidate(true, false);
             }
         }
         public void LsZt(System.EventHandler handler)
@@ -108,7 +108,7 @@ namespace hnq
             SsZW.Location = IsZB ?
                 new vxqL(SsZW.Location.X, mouseArgs.Location.Y) :
                 new vxqL(mouseArgs.Location.X, SsZW.Location.Y);
-            Ts74(true, false);
+            Invalidate(true, false);
             SsZW.Focus();
         }
         public AxTickStyle MslH()

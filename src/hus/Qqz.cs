@@ -492,7 +492,7 @@ namespace hus {
 				FtKe.XsoH(new SxQx(5d, 0d, 5d, 0d));
 				jni toolbarRow = new jni(false, 0d, true, new JnP[] { btK1(), otKG(), FtKl(), FtKe, mtKb() });
 				// The toolbar layout sizes the whole panel to the row's preferred size.
-				Size = toolbarRow.Size = toolbarRow.qsoo();
+				Size = toolbarRow.Size = toolbarRow.MinimumSize;
 				Es7T(toolbarRow, true);
 			}
 			else if (mode == GeometryEditorMode.Inspector) {

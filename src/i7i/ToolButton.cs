@@ -97,7 +97,7 @@ namespace i7i
                     Truncate_Level = value;
                     Truncate();
                     // Repaints only after Text and Width have been updated for the new level.
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
         }
@@ -129,7 +129,7 @@ namespace i7i
                 return;
             }
 
-            BaseButton.Ts74(false, false);
+            BaseButton.Invalidate(false, false);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace i7i
                 isCursor = value;
                 // Keeps the tool's own selection flag in step with the button before it repaints.
                 Tool.AzN = value;
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 
@@ -288,7 +288,7 @@ namespace i7i
             // the button is not the cursor.
             if (!IsCursor)
             {
-                Ts74(false, false);
+                Invalidate(false, false);
             }
 
             base.mC2Q(e);

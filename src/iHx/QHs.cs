@@ -83,7 +83,7 @@ namespace iHx
                 editor = value;
             }
         }
-        public override GnV.JnP XCQA() { return Editor.XCQA(); } 
+        public override GnV.JnP FocusTarget() { return Editor.FocusTarget(); } 
         public tn0.Vnt GetCache() { return Editor.OMpT(); } 
         public HSE.EditorTools N3a() { return Editor.xMjy(); } 
         private iqm.Gqw tabManager;
@@ -158,7 +158,7 @@ namespace iHx
             messagePanel.tCsB("tap0");
             messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
                 { Font = norratra.HtN.Current.BvNx() };
-            messageLabel.bClt("progressLabel");
+            messageLabel.SetStyleName("progressLabel");
             messagePanel.Content = messageLabel;
             // Four rows for the four children passed to ks7M below, in the same order: tab strip,
             // notification bar, editor, message panel. Adding a child without adding a row here
@@ -250,7 +250,7 @@ namespace iHx
         /// <summary>
         /// On an appearance change the page refreshes itself and then notifies the client.
         /// </summary>
-        private void OnAppearanceChanged(object sender, System.EventArgs e) { Ts74(true, false); Client.lRm(); }
+        private void OnAppearanceChanged(object sender, System.EventArgs e) { Invalidate(true, false); Client.lRm(); }
         private void OnEditorStateChanged(object sender, System.EventArgs e) { Clear(); }        
         
         private readonly System.Collections.Generic.Dictionary<string, SxTg.ExTU> entriesByKey;

@@ -57,7 +57,7 @@ namespace iOd
             }
             // Invalidates the sender's bounds grown by one unit on each side so the outline edges
             // repaint too.
-            cs7O(((v0w)a).asoC() - new vxqL(1.0, 1.0) + new UxuM(2.0, 2.0));
+            Notify(((v0w)a).asoC() - new vxqL(1.0, 1.0) + new UxuM(2.0, 2.0));
         }
     }
 }

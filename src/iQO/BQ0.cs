@@ -255,7 +255,7 @@ namespace qQm
 			{
 				// Thumb movement recomputes state unless a change notification from the thumb is
 				// in progress.
-				Ts74(true, false);
+				Invalidate(true, false);
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace qQm
 			if (!s6t.RsoB())
 			{
 				s6t.P6v(e.Location);
-				Ts74(true, false);
+				Invalidate(true, false);
 				s6t.Focus();
 			}
 		}
@@ -327,7 +327,7 @@ namespace qQm
 		{
 			SetSaturation(color.Gmo9());
 			Value = color.Value;
-			Ts74(true, false);
+			Invalidate(true, false);
 		}
 
 		private double GetHue()

@@ -74,9 +74,9 @@ namespace ibA
 			this.SetResultText(this.textBox.Text);
 		}
 
-		public override GnV.JnP XCQA()
+		public override GnV.JnP FocusTarget()
 		{
-			return this.textBox.XCQA();
+			return this.textBox.FocusTarget();
 		}
 
 		public string zMQv()

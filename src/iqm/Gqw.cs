@@ -263,7 +263,7 @@ namespace iqm
                 Name = package.rmhH();
                 UpdateWidth();
                 Owner.LayoutTabs();
-                Owner.Ts74(false, false);
+                Owner.Invalidate(false, false);
             }
 
             /// <summary>
@@ -731,7 +731,7 @@ namespace iqm
             visibleTabs.Clear();
             LoadTabs();
             LayoutTabs();
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         private void OnPackageClosed(object sender, Bxsq.vxs7 e)
@@ -1061,7 +1061,7 @@ namespace iqm
             {
                 return;
             }
-            cs7O(tabBounds[tab] + new global::Quaratia.SizeD(0d, 1d));
+            Notify(tabBounds[tab] + new global::Quaratia.SizeD(0d, 1d));
         }
 
         private Tab TabAt(global::Geometry.Vector2D location)
@@ -1097,7 +1097,7 @@ namespace iqm
                 currentTab.UpdateWidth();
             }
             LayoutTabs();
-            Ts74(false, false);
+            Invalidate(false, false);
             SyncOpenTabsSelection();
         }
 
@@ -1162,7 +1162,7 @@ namespace iqm
             {
                 Client.DCAH(Guid.Empty, Guid.Empty, false);
                 LayoutTabs();
-                Ts74(false, false);
+                Invalidate(false, false);
                 history.Clear();
                 if (saveTabs)
                 {
@@ -1180,7 +1180,7 @@ namespace iqm
             else
             {
                 LayoutTabs();
-                Ts74(false, false);
+                Invalidate(false, false);
             }
             HistoryEntry entry = FindHistoryEntry(tab);
             if (entry != null)
@@ -1275,7 +1275,7 @@ namespace iqm
             }
             hoverTab = null;
             menuButtonHovered = false;
-            cs7O(menuButtonBounds);
+            Notify(menuButtonBounds);
             base.jCMY(e);
         }
 
@@ -1460,7 +1460,7 @@ namespace iqm
                 return;
             }
             menuButtonHovered = hovered;
-            cs7O(menuButtonBounds);
+            Notify(menuButtonBounds);
             if (hovered)
             {
                 ShowTooltip(hVv.VV2.DT1g(wxDc.FxDB.bJku(57474)), menuButtonBounds.Location);
@@ -1513,7 +1513,7 @@ namespace iqm
                 tabs.RemoveAt(oldIndex);
                 tabs.Insert(newIndex, dragged);
                 LayoutTabs();
-                Ts74(false, false);
+                Invalidate(false, false);
             }
             base.VCRD(e);
         }

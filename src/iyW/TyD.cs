@@ -59,7 +59,7 @@ namespace iyW
 
 			// Skips the first state, already added above, and builds one editor for each remaining
 			// state.
-			nMGZ().GEZ().js7y(Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.fTqz(EditedStates, 1), new igb<IxStyleState, fyX.Qyp>(
+			nMGZ().GEZ().AddControlRange(Wgh.zgc.ITqD(Wgh.zgc.Select(Wgh.zgc.fTqz(EditedStates, 1), new igb<IxStyleState, fyX.Qyp>(
 				state => this.CreateStateEditor(a, state)
 			))));
 			

@@ -185,12 +185,12 @@ namespace j6u
 			{
 				// Unsubscribing before removal keeps a hidden editor from refreshing the list
 				// through a stale handler.
-				current.BlR.Is9o(OnFieldEditorChanged);
+				current.BlR.LostFocus -= OnFieldEditorChanged;
 				fieldsPanel.cC2p(current);
 			}
 			KHL.CHj cHj = fieldEditors[a];
-			cHj.BlR.rs97(OnFieldEditorChanged);
-			fieldsPanel.Fs70(num, cHj, true);
+			cHj.BlR.LostFocus += OnFieldEditorChanged;
+			fieldsPanel.InsertControl(num, cHj, true);
 		}
 
 		private void OnFieldEditorChanged(object a, EventArgs b)

@@ -274,10 +274,10 @@ namespace jRE
 			pdN.Yd3.cJf = this.SnapSensitivity;
 			pdN.Yd3.XJc = this.ObjectSnapSensitivity;
 			// These copies must follow the two assignments above so they pick up the new values.
-			// They cross over: D0xT takes the object snap sensitivity and M0x0 takes the snap
+			// They cross over: HorizontalOffset takes the object snap sensitivity and VerticalOffset takes the snap
 			// sensitivity.
-			PFE.SFh.D0xT = pdN.Yd3.XJc;
-			PFE.SFh.M0x0 = pdN.Yd3.cJf;
+			global::Quaratia.Events.SnapEvaluation.HorizontalOffset = pdN.Yd3.XJc;
+			global::Quaratia.Events.SnapEvaluation.VerticalOffset = pdN.Yd3.cJf;
 			pdN.Yd3.ObjectSnapLineColor = this.ObjectSnapLineColor;
 		}
 

@@ -164,7 +164,7 @@ namespace kKT
 
 		public override void qCSW(vxqL location)
 		{
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 			base.qCSW(location);
 		}
 

@@ -114,7 +114,7 @@ namespace kSm {
 
 		public override void qCSW(global::Geometry.Vector2D offset) {
 			// Cleared before the base scroll so the ruler repaints at the new offset.
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 			base.qCSW(offset);
 		}
 

@@ -17,9 +17,9 @@ namespace kmA
             // Fixed width of 20 with height 0 passed to dsGB.
             dsGB(new UxuM(20d, 0d));
             Page = page;
-            hsoM(0d);
+            SetInitialDelay(0d);
             ToolTip = toolTip;
-            bClt("");
+            SetStyleName("");
             // Set after the base constructor, which received Panel, so the button uses the
             // adaptive bar context.
             msQ7(ControlContext.AdaptiveBar);

@@ -75,7 +75,7 @@ namespace lGZ
 			searchBox.mCDS();
 		}
 
-		protected internal override void JCQx(Cvq.gv7 a)
+		protected internal override void OnKeyStroke(Cvq.gv7 a)
 		{
 			Quaratia.Constants.AxKeys aXKeys = a.ivPu();
 			if (aXKeys == Quaratia.Constants.AxKeys.Enter || aXKeys == Quaratia.Constants.AxKeys.Escape)
@@ -85,7 +85,7 @@ namespace lGZ
 				popup.Hide();
 				a.RvPa(true);
 			}
-			base.JCQx(a);
+			base.OnKeyStroke(a);
 		}
 
 		private void OnLinkChosen(object sender, lGR.nG6.dez e)

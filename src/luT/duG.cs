@@ -78,9 +78,9 @@ namespace luT
             return middlePanel;
         }
 
-        public override JnP XCQA()
+        public override JnP FocusTarget()
         {
-            return JtQ9().XCQA();
+            return JtQ9().FocusTarget();
         }
 
         public virtual bool ECDE()
@@ -191,7 +191,7 @@ namespace luT
             header.XsoH(new KfW8Q(0.0, 0.0, 0.0, norratra.HtN.Current.jvN9()));
             QnL label = new QnL(name, norratra.HtN.Current.ovNQ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.XsoH(new KfW8Q(14, 0, 0, 0));
-            label.bClt(wxDc.FxDB.bJku(58024));
+            label.SetStyleName(wxDc.FxDB.bJku(58024));
             this.nameLabel = label;
             header.ks7M(new JnP[]{qtQ8(), ytQ2()});
             ks7M(new JnP[]{header, ztQ5(), JtQ9()});

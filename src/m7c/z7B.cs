@@ -142,9 +142,9 @@ namespace m7c
             // The box starts hidden; its chfx state follows the search command, as in
             // SearchCommandChanged.
             qtye.chfx(!IsSearchVisible);
-            qtye.is9d(SearchBoxKeyDown);
+            qtye.KeyStroke += SearchBoxKeyDown;
             qtye.Hhfk(SearchBoxLeave);
-            qtye.nhfK.Ls9C(new System.EventHandler(Rz1));
+            qtye.nhfK.GotFocus += new System.EventHandler(Rz1);
             yty6 = new(qtye, Uty9().yW6s());
             ktyr = new O7e.S7K()
             {

@@ -145,7 +145,7 @@ public class HGE
         // raising HeaderClicked.
         if (Header.oEX())
         {
-            EtLB().pClk();
+            EtLB().ClearControls();
         }
         else
         {
@@ -244,7 +244,7 @@ public class HGE
             }
             else
             {
-                Header.Ts74(true, false);
+                Header.Invalidate(true, false);
             }
 
             foreach (var ascendingAnchorTreePanel in anchorTreePanels)

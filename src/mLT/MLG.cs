@@ -60,7 +60,7 @@ namespace mLT
                 UpdateCloudStatus(false);
             }
 
-            Ts74(true, false);
+            Invalidate(true, false);
         }
 
         private void OnDialogClosing(object sender, h2J.VariableEventArgs e)
@@ -272,7 +272,7 @@ namespace mLT
                 // shows a positive status.
                 if (global::MelsaVan.StringExtensions.IsNotEmpty(Licensee) && showStatus)
                 {
-                    zhkc.bClt(wxDc.FxDB.bJku(106034));
+                    zhkc.SetStyleName(wxDc.FxDB.bJku(106034));
                     zhkc.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(106062));
                 }
 
@@ -290,12 +290,12 @@ namespace mLT
             else if (licenseError == LicenseErrorType.IncorrectRegistrationKeyFormat ||
                      licenseError == LicenseErrorType.IncorrectRegistrationKey)
             {
-                zhkc.bClt(wxDc.FxDB.bJku(53518));
+                zhkc.SetStyleName(wxDc.FxDB.bJku(53518));
                 zhkc.evr9(message, null, null);
             }
             else
             {
-                zhkc.bClt(wxDc.FxDB.bJku(94314));
+                zhkc.SetStyleName(wxDc.FxDB.bJku(94314));
                 zhkc.Text = message;
             }
 
@@ -309,7 +309,7 @@ namespace mLT
             // then missing password, then the session's own message.
             if (!lhkb().HvQv() && showErrors)
             {
-                zhkc.bClt(wxDc.FxDB.bJku(94314));
+                zhkc.SetStyleName(wxDc.FxDB.bJku(94314));
                 if (string.IsNullOrWhiteSpace(lhkb().Email))
                 {
                     zhkc.Text = global::Quaratia.Export.Messages.ExportMessages.GetValderoErrorMessage(ValderoErrorType.EmailIsInvalid, "", "");
@@ -328,7 +328,7 @@ namespace mLT
 
             if (dxAu.IxAq.zmbm())
             {
-                zhkc.bClt(wxDc.FxDB.bJku(106034));
+                zhkc.SetStyleName(wxDc.FxDB.bJku(106034));
                 zhkc.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(118912));
                 return;
             }
@@ -337,7 +337,7 @@ namespace mLT
             // subscription.
             if (lhkb().HvQv())
             {
-                zhkc.bClt(wxDc.FxDB.bJku(94314));
+                zhkc.SetStyleName(wxDc.FxDB.bJku(94314));
                 zhkc.Text = global::Quaratia.Export.Messages.ExportMessages.GetLicenseErrorMessage(LicenseErrorType.NoSubscription, "");
             }
         }

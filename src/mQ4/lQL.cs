@@ -15,7 +15,7 @@ namespace mQ4 {
 				// nothing.
 				if (text != value) {
 					text = value;
-					Ts74(false, false);
+					Invalidate(false, false);
 				}
 			}
 		}
@@ -27,7 +27,7 @@ namespace mQ4 {
 		public void wfA(bool a) {
 			if (expanded != a) {
 				expanded = a;
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 
@@ -90,7 +90,7 @@ namespace mQ4 {
 		}
 
 		protected override void mC2Q(System.EventArgs a) {
-			Ts74(false, false);
+			Invalidate(false, false);
 			base.mC2Q(a);
 		}
 

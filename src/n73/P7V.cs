@@ -134,7 +134,7 @@ namespace n73
                 if (!rs7e().Contains(alignmentGroup))
                 {
                     overflowPanel.cC2p(alignmentGroup);
-                    Fs70(alignmentGroupIndex, alignmentGroup, true);
+                    InsertControl(alignmentGroupIndex, alignmentGroup, true);
                 }
                 moreButton.Visible = false;
                 alignmentSeparator.Visible = true;
@@ -147,7 +147,7 @@ namespace n73
                     // The overflow panel starts with two 9-wide spacers, so index 1 puts a group
                     // between them. A group inserted later at 1 ends up ahead of one inserted
                     // earlier.
-                    overflowPanel.Fs70(1, alignmentGroup, true);
+                    overflowPanel.InsertControl(1, alignmentGroup, true);
                 }
                 moreButton.Visible = true;
                 alignmentSeparator.Visible = false;
@@ -157,7 +157,7 @@ namespace n73
                 if (!fontGroup.rs7e().Contains(textStyleGroup))
                 {
                     overflowPanel.cC2p(textStyleGroup);
-                    fontGroup.Fs70(textStyleGroupIndex, textStyleGroup, true);
+                    fontGroup.InsertControl(textStyleGroupIndex, textStyleGroup, true);
                 }
                 // The trailing separator inside the text style group is shown only while that
                 // group sits in the overflow panel.
@@ -167,7 +167,7 @@ namespace n73
             {
                 if (!overflowPanel.rs7e().Contains(textStyleGroup))
                 {
-                    overflowPanel.Fs70(1, textStyleGroup, true);
+                    overflowPanel.InsertControl(1, textStyleGroup, true);
                 }
                 textStyleSeparator.Visible = true;
             }
@@ -179,7 +179,7 @@ namespace n73
                     // visibilityGroupIndex was recorded while alignmentGroup, which comes before
                     // it, was still in this panel. While the more button is visible, alignment
                     // sits in the overflow panel, so every later index is one lower.
-                    Fs70(visibilityGroupIndex - ((!moreButton.Visible) ? 0 : 1), visibilityGroup, true);
+                    InsertControl(visibilityGroupIndex - ((!moreButton.Visible) ? 0 : 1), visibilityGroup, true);
                 }
             }
             else
@@ -189,7 +189,7 @@ namespace n73
                     cC2p(visibilityGroup);
                     // Index 3 puts the visibility group after the second spacer, below the other
                     // overflow groups.
-                    overflowPanel.Fs70(3, visibilityGroup, true);
+                    overflowPanel.InsertControl(3, visibilityGroup, true);
                 }
                 alignmentSeparator.Visible = true;
             }

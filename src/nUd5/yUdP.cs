@@ -177,13 +177,13 @@ namespace nUd5
             switch (this.controlSize)
             {
                 case Quaratia.Platform.ControlSize.Mini:
-                case Quaratia.Platform.ControlSize.Tiny:
+                case Quaratia.Platform.ControlSize.Small:
                     this.Font = B12G.C123.v128().TUYB();
                     break;
-                case Quaratia.Platform.ControlSize.Small:
+                case Quaratia.Platform.ControlSize.Micro:
                     this.Font = B12G.C123.v128().HUYG();
                     break;
-                case Quaratia.Platform.ControlSize.Large:
+                case Quaratia.Platform.ControlSize.RegularDoubleTall:
                     this.Font = B12G.C123.v128().wUYA();
                     break;
                 default:

@@ -208,7 +208,7 @@ namespace nfA
         public void Show()
         {
             // Showing is left to the owner, so Show requires an owner to be set first.
-            gsxe().is7x(this);
+            gsxe().Register(this);
         }
         public void Hide()
         {
@@ -497,9 +497,9 @@ namespace nfA
             if (content != null)
             {
                 content.Vs8X(new System.EventHandler<Uvp.DvW>(OnContentEvent));
-                content.qsd3(new System.EventHandler<QvZ.Sv4>(OnContentNotified));
+                content.MouseMove -= new System.EventHandler<QvZ.Sv4>(OnContentNotified);
                 content.MouseDown -= new System.EventHandler<QvZ.Sv4>(OnContentMouseDown);
-                content.Gs8f(false);
+                content.PopupTypeSet = false;
                 if (gsxe() != null)
                 {
                     gsxe().ksDI(content);
@@ -513,9 +513,9 @@ namespace nfA
                 return;
             }
             content.Ms8p(new System.EventHandler<Uvp.DvW>(OnContentEvent));
-            content.Esdk(new System.EventHandler<QvZ.Sv4>(OnContentNotified));
+            content.MouseMove += new System.EventHandler<QvZ.Sv4>(OnContentNotified);
             content.MouseDown += new System.EventHandler<QvZ.Sv4>(OnContentMouseDown);
-            content.Gs8f(true);
+            content.PopupTypeSet = true;
             if (gsxe() != null)
             {
                 gsxe().csDE(content);

@@ -107,15 +107,15 @@ namespace njM
             {
                 Visible = false
             };
-            _errorLabel.bClt(wxDc.FxDB.bJku(94314));
+            _errorLabel.SetStyleName(wxDc.FxDB.bJku(94314));
             _passwordBox = new W0C.d0T();
-            _passwordBox.bClt(wxDc.FxDB.bJku(53518));
+            _passwordBox.SetStyleName(wxDc.FxDB.bJku(53518));
             _passwordBox.SvAJ(false);
             _warningLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false
             };
-            _warningLabel.bClt(wxDc.FxDB.bJku(94314));
+            _warningLabel.SetStyleName(wxDc.FxDB.bJku(94314));
             _warningLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(104016));
             _footerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {

@@ -62,7 +62,7 @@ public class VtB<TContent> : Unr where TContent : JnP
             if (Content == value)
                 return;
 
-            pClk();
+            ClearControls();
             if (value != null)
                 Es7T(value, true);
         }
@@ -111,7 +111,7 @@ public class VtB<TContent> : Unr where TContent : JnP
     {
         // Ignores child resizes that occur while this container is itself laying out, which would
         // otherwise recurse.
-        if (Rs8K())
+        if (IsUpdating())
         {
             return;
         }
@@ -137,7 +137,7 @@ public class VtB<TContent> : Unr where TContent : JnP
     private void ApplyPreferredSize()
     {
         var content = Js7m(0);
-        var preferredSize = content.qsoo();
+        var preferredSize = content.MinimumSize;
         var height = preferredSize.Height;
         var width = preferredSize.Width;
         // A preferred size of zero or less means "none", and a Fill axis ignores it because layout
@@ -265,7 +265,7 @@ public class VtB<TContent> : Unr where TContent : JnP
                 throw new ArgumentOutOfRangeException();
         }
 
-        jnP.Is8h(rectangleF);
+        jnP.Bounds = rectangleF;
     }
 
     /// <summary>

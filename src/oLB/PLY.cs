@@ -216,7 +216,7 @@ namespace oLB
 
         private void OnContextRequested(object sender, VariableEventArgs e)
         {
-            Rs7R();
+            Blur();
             e.Value = GetActiveList().mCRX();
         }
 

@@ -105,9 +105,9 @@ namespace ojl
 
 		private void OnApply(object a, h2J.VariableEventArgs b)
 		{
-			// The grid is asked for its result only after Rs7R, and the editor is refreshed only
+			// The grid is asked for its result only after Blur, and the editor is refreshed only
 			// when names or the entry list changed.
-			this.Rs7R();
+			this.Blur();
 			b.Value = this._grid.mCRX();
 			this.Client.UCAX();
 			if (this._modified)

@@ -135,7 +135,7 @@ namespace oyo
             {
                 this.urlTextBox = new P0y.H0b();
                 this.urlTextBox.qvzJ(new System.EventHandler(this.OnUrlTextChanged));
-                this.urlTextBox.rs97(new System.EventHandler(this.OnUrlEditFinished));
+                this.urlTextBox.LostFocus += new System.EventHandler(this.OnUrlEditFinished);
             }
             {
                 this.expressionButton = new Kfp.bfW();

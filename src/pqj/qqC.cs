@@ -114,7 +114,7 @@ namespace pqj
 			h0b.XvjH(true);
 			h0b.rvjz(false);
 			this.nameBox = h0b;
-			this.nameBox.rs97(new global::System.EventHandler(this.OnNameChanged));
+			this.nameBox.LostFocus += new global::System.EventHandler(this.OnNameChanged);
 			jni.Es7T(this.nameBox, true);
 			eH.PEC(jni);
 			base.Es7T(eH, true);

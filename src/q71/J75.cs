@@ -162,7 +162,7 @@ namespace q71
                 if (dropZone.Contains(pt))
                 {
                     GCMU(dockContainer);
-                    RttE(dockContainer.rsog());
+                    RttE(dockContainer.AbsoluteBounds);
                     return this;
                 }
                 // Children are scanned left to right, so once the pointer lies left of a zone no

@@ -46,7 +46,7 @@ namespace qAc
 
         private void OnInvalidated(object a, EventArgs b)
         {
-            Ts74();
+            Invalidate();
         }
         private void OnMouseDown(object a, a2t b)
         {

@@ -59,13 +59,13 @@ Size = new UxuM(340, 340);
 var versionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 Font = AppRuntime.AppHost.Assets.PvN4(), Text = hVt.hT1f,
             };
-versionLabel.bClt(FxDB.bJku(14756));
+versionLabel.SetStyleName(FxDB.bJku(14756));
 versionLabel.Location = new global::Geometry.Vector2D(30, 100);
 
 var editionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 Font = AppRuntime.AppHost.Assets.PvN4(), Text = Quaratia.Platform.Configuration.Configurations.EditionName(),
             };
-editionLabel.bClt(FxDB.bJku(14756));
+editionLabel.SetStyleName(FxDB.bJku(14756));
 // Edition sits 18 units above the version label, so the version label must be positioned first.
 editionLabel.Location = new global::Geometry.Vector2D(30, versionLabel.Location.Y - 18);
 
@@ -120,7 +120,7 @@ public override void lCMn(Sv4 evt)
 zhkg.Hide();
 }
 
-protected internal override void iC4U(gv7 evt)
+protected internal override void OnKeyRelease(gv7 evt)
         { 
 zhkg.Hide();
 }

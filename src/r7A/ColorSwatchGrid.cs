@@ -260,7 +260,7 @@ namespace r7A
                 // Setting the selection always repaints and raises SelectedFillChanged, even when
                 // the value is unchanged.
                 selectedFill = value;
-                Ts74(true, false);
+                Invalidate(true, false);
                 RaiseSelectedFillChanged(EventArgs.Empty);
             }
         }
@@ -478,7 +478,7 @@ namespace r7A
                 }
 
                 dropIndex = value;
-                Ts74(false, false);
+                Invalidate(false, false);
             }
         }
 

@@ -129,7 +129,7 @@ namespace sQ7
 		public void w2l()
 		{
 			banner.gyIM(s2V());
-			Ts74(true, false);
+			Invalidate(true, false);
 			Content.Initialize();
 			EBV team = Client.PCAU().Team.BvsA(s2V());
 			Content.SetIsDirty(!team.Y02P());

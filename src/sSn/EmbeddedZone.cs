@@ -27,7 +27,7 @@ namespace sSn
         {
             // The element is positioned in screen coordinates shifted by an offset scaled by BMAA,
             // while the zone stores the same rectangle divided by BMAA.
-            element.Is8h(screenRect - RMZ.GMrN() * Editor.BMAA());
+            element.Bounds = screenRect - RMZ.GMrN() * Editor.BMAA();
             SetRectangle(screenRect / Editor.BMAA());
         }
         public override void Render(jx7C graphics)

@@ -299,25 +299,25 @@ namespace sWC
 			switch (controlSize)
 			{
 				case Quaratia.Platform.ControlSize.Small:
-				case Quaratia.Platform.ControlSize.ExtraSmall:
+				case Quaratia.Platform.ControlSize.Mini:
 					{
 						Font = B7o.O78.cq50().EqHg();
 						break;
 					}
 
-				case Quaratia.Platform.ControlSize.Huge:
+				case Quaratia.Platform.ControlSize.Micro:
 					{
 						Font = B7o.O78.cq50().VqHn();
 						break;
 					}
 
-				case Quaratia.Platform.ControlSize.Large:
+				case Quaratia.Platform.ControlSize.RegularDoubleTallRegularFont:
 					{
 						Font = B7o.O78.cq50().uqHr();
 						break;
 					}
 
-				case Quaratia.Platform.ControlSize.ExtraLarge:
+				case Quaratia.Platform.ControlSize.RegularDoubleTall:
 					{
 						Font = B7o.O78.cq50().BqaN();
 						break;

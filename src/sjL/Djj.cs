@@ -365,7 +365,7 @@ namespace sjL
 
         private void OnCommitting(object sender, h2J.VariableEventArgs e)
         {
-            Rs7R();
+            Blur();
             e.Value = viewList.mCRX();
         }
 
@@ -444,7 +444,7 @@ namespace sjL
             P0y.H0b name = new P0y.H0b();
             name.nvLH(Quaratia.Platform.ControlSize.Regular);
             nameBox = name;
-            nameBox.rs97(new System.EventHandler(OnNameChanged));
+            nameBox.LostFocus += new System.EventHandler(OnNameChanged);
 
             Qf6.QfZ baseViews = new Qf6.QfZ();
             baseViews.Cs1s(true);

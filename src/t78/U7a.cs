@@ -343,7 +343,7 @@ namespace t78
 			colorPicker.wrI(OnColorChanged);
 			A7G editor = (stopEditor = new A7G(this));
 			editor.XsoH(new SxQx(0.0, 0.0, 0.0, 5.0));
-			colorPicker.Fs70(1, stopEditor, true);
+			colorPicker.InsertControl(1, stopEditor, true);
 			modeSelector.Bs1I(OnModeChanged);
 			colorPicker.Vrb.mAj(OnColorPickerChanged);
 			colorPicker.Vrb.DiagramEditor = mXo;
@@ -650,13 +650,13 @@ namespace t78
 		}
 
 		/// <summary>
-		/// Listeners are told first, then Ts74(false, false) runs; the order matches ips, which
+		/// Listeners are told first, then Invalidate(false, false) runs; the order matches ips, which
 		/// also notifies before returning.
 		/// </summary>
 		private void CommitFill(NxQk fill)
 		{
 			Ppv(fill);
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		internal void Ppv(NxQk fill)
@@ -751,7 +751,7 @@ namespace t78
 			NxQk fill = JpZ();
 			modeChangedHandlers.Raise(this, new S2p.ValueEventArgs<NxQk>(fill));
 			tpT(fill);
-			FsDL(true);
+			BeginUpdate(true);
 			stopEditor.Visible = vpN();
 			if (vpN())
 			{
@@ -792,7 +792,7 @@ namespace t78
 				textKey = 34582;
 			}
 			swatchSection.Text = VV2.DT1g(FxDB.bJku(textKey)).ToUpper();
-			tsDz();
+			EndUpdate();
 			Focus();
 		}
 

@@ -257,7 +257,7 @@ namespace tAn
             // Items are rebuilt on every opening so check marks and the default command
             // subscription reflect the present state.
             this.popup.fsxn(new MHD.NHe.yeR(this.popup, this.CreateMenuItems(true)));
-            global::Geometry.Vector2D size = this.Qso1();
+            global::Geometry.Vector2D size = this.AbsoluteLocation;
             // Placement is derived from the control's size: with a height of 40 the offset is
             // (-14, 20).
             global::Geometry.Vector2D location = this.vsDY((global::Geometry.Vector2D)(-14d, 60d - size.Y));
@@ -394,7 +394,7 @@ namespace tAn
             {
                 base.mC2Q(a);
                 // Called after the base handler so this state is applied last.
-                this.Ts74(false, false);
+                this.Invalidate(false, false);
             }
 
             public override void OnPaint(rvy.pvb a)

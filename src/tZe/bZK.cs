@@ -133,7 +133,7 @@ namespace tZe
                 {
                     this.prototypeUrlChangedHandlers.Raise(this, EventArgs.Empty);
                 }
-                this.urlContainer.Ts74(false, false);
+                this.urlContainer.Invalidate(false, false);
             }
         }
 
@@ -189,7 +189,7 @@ namespace tZe
                 bool flag = label.RsoB();
                 // The font is swapped on each hover event, based on the label's current font.
                 label.Font = label.Font.rm5E();
-                label.bClt(flag ? wxDc.FxDB.bJku(147336) : wxDc.FxDB.bJku(53518));
+                label.SetStyleName(flag ? wxDc.FxDB.bJku(147336) : wxDc.FxDB.bJku(53518));
             }
         }
 

@@ -820,13 +820,13 @@ namespace tn0
         {
             for (GnV.JnP target = control; target != null && !e.rvPx(); target = target.LsoI())
             {
-                target.JCQx(e);
+                target.OnKeyStroke(e);
             }
         }
 
         public void DsVo(Cvq.gv7 e)
         {
-            Js2G()?.iC4U(e);
+            Js2G()?.OnKeyRelease(e);
         }
 
         /// <summary>
@@ -835,12 +835,12 @@ namespace tn0
         /// </summary>
         public void AsVd(Cvq.gv7 e, GnV.JnP control = null)
         {
-            (control ?? Js2G())?.iC4U(e);
+            (control ?? Js2G())?.OnKeyRelease(e);
         }
 
         public void msV8(UvM.vvi e, GnV.JnP control = null)
         {
-            (control ?? Js2G())?.BCUL(e);
+            (control ?? Js2G())?.OnTextInput(e);
         }
     }
 }

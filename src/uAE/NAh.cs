@@ -154,7 +154,7 @@ namespace uAE
             // With the third constructor flag set, no repaint is requested here, since s8S paints
             // the highlight instead.
             if (this.Jdh) { return; }
-            Ts74();
+            Invalidate();
         }
 
         public override void OnPaint(pvb a)

@@ -108,7 +108,7 @@ namespace uLn
 
 		private void OnHostChanged(object a, h2J.VariableEventArgs b)
 		{
-			Rs7R();
+			Blur();
 		}
 
 		private void OnHostActivated(object a, EventArgs b)
@@ -366,7 +366,7 @@ namespace uLn
 
 		private void OnClientViewChanged(object a, L2v.n22 b)
 		{
-			Rs7R();
+			Blur();
 		}
 
 		private void OnClientContentChanged(object a, EventArgs b)
@@ -623,11 +623,11 @@ namespace uLn
 			Focus();
 		}
 
-		protected internal override void JCQx(Cvq.gv7 a)
+		protected internal override void OnKeyStroke(Cvq.gv7 a)
 		{
 			if (!a.rvPx())
 			{
-				// Each handled key is marked handled, but base.JCQx still runs for every key.
+				// Each handled key is marked handled, but base.OnKeyStroke still runs for every key.
 				if (AppRuntime.AppHost.SitePageFileLookup.PCnC(a.ivPu(), Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control))
 				{
 					FhcX(Quaratia.Platform.FindReplaceMode.Replace);
@@ -670,7 +670,7 @@ namespace uLn
 					a.RvPa(true);
 				}
 			}
-			base.JCQx(a);
+			base.OnKeyStroke(a);
 		}
 
 		/// <summary>

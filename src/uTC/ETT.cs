@@ -966,7 +966,7 @@ namespace uTC
             JCDQ(new S2p.ValueEventArgs<global::MelsaVanLib.Edits.CommandEditBase>(new YcN.kc3(commands)));
         }
 
-        protected internal override void JCQx(Cvq.gv7 a)
+        protected internal override void OnKeyStroke(Cvq.gv7 a)
         {
             AxKeys key = a.ivPu();
             switch (key)
@@ -1021,7 +1021,7 @@ namespace uTC
                     a.RvPa(true);
                 }
             }
-            base.JCQx(a);
+            base.OnKeyStroke(a);
         }
 
         [SpecialName]
@@ -1150,7 +1150,7 @@ namespace uTC
             return !DVh();
         }
 
-        public override void DCDD(EventArgs a)
+        public override void OnLostFocus(EventArgs a)
         {
             if (wC4J())
             {
@@ -1158,12 +1158,12 @@ namespace uTC
                 nQS.jQM current = q9i(QFi());
                 // The selection is cleared when focus leaves the selected row and its children,
                 // but only if wC4J() allows it.
-                if (focused == null || (!ReferenceEquals(focused, current) && !focused.gsDr(current)))
+                if (focused == null || (!ReferenceEquals(focused, current) && !focused.IsDescendantOf(current)))
                 {
                     NFg(null);
                 }
             }
-            base.DCDD(a);
+            base.OnLostFocus(a);
         }
 
         protected override Guid GC2d(int a, int b)

@@ -299,7 +299,7 @@ namespace uqr
 
         private void OnClientRefreshed(object sender, L2v.n22 e)
         {
-            Rs7R();
+            Blur();
         }
 
         private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)

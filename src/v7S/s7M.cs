@@ -367,7 +367,7 @@ namespace v7S
 			{
 				return null;
 			}
-			if (Host.Js2G().gsDr(this))
+			if (Host.Js2G().IsDescendantOf(this))
 			{
 				return Host;
 			}

@@ -16,12 +16,12 @@ namespace v7X
 				{
 					return;
 				}
-				if (Rs8K())
+				if (IsUpdating())
 				{
 					return;
 				}
 				// A divider is drawn only for a zero-width separator that is neither IC2u() nor
-				// Rs8K(). It is a 1-pixel vertical stroke from y 16 down to 10 above the bottom.
+				// IsUpdating(). It is a 1-pixel vertical stroke from y 16 down to 10 above the bottom.
 				if (!(Width <= 0.0))
 				{
 					return;
@@ -426,7 +426,7 @@ namespace v7X
 				{
 					lastWidth = Width;
 				}
-				if (needsRelayout && !Rs8K())
+				if (needsRelayout && !IsUpdating())
 				{
 					needsRelayout = !Lyol();
 				}
@@ -519,12 +519,12 @@ namespace v7X
 			closeButtonHost.tCsB(wxDc.FxDB.bJku(36132));
 			closeButtonHost.MouseDown += OnCloseHostMouseDown;
 			closeButtonHost.zsdi(OnWindowDragMouseUp);
-			closeButtonHost.Esdk(OnWindowDragMouseMove);
+			closeButtonHost.MouseMove += OnWindowDragMouseMove;
 			gtwD(new uer());
 			ttwb().qyo5 += OnSelectedTabChanged;
 			ttwb().MouseDown += OnTabsMouseDown;
 			ttwb().zsdi(OnTabsMouseUp);
-			ttwb().Esdk(OnTabsMouseMove);
+			ttwb().MouseMove += OnTabsMouseMove;
 			ttwb().osdK(OnTabsDoubleClick);
 			g0M.r0i divider = new g0M.r0i(false);
 			divider.Vertical = false;
@@ -758,13 +758,13 @@ namespace v7X
 			if (pressedTab != null)
 			{
 				pressedTab.WzO = false;
-				pressedTab.Ts74(false, false);
+				pressedTab.Invalidate(false, false);
 			}
 			pressedTab = a;
 			if (pressedTab != null)
 			{
 				pressedTab.WzO = true;
-				pressedTab.Ts74(false, false);
+				pressedTab.Invalidate(false, false);
 			}
 		}
 
@@ -1059,7 +1059,7 @@ namespace v7X
 				Ptwn().xthx.Clear();
 				Rtwz.J4J(Ptwn());
 			}
-			Rs7R();
+			Blur();
 			RemoveSelectedContent();
 			Ptwn().DttL(null);
 			OtwU(null);
@@ -1100,14 +1100,14 @@ namespace v7X
 		{
 			ttwb().MouseDown += OnTabsWindowMouseDown;
 			ttwb().zsdi(OnWindowDragMouseUp);
-			ttwb().Esdk(OnWindowDragMouseMove);
+			ttwb().MouseMove += OnWindowDragMouseMove;
 		}
 
 		private void DetachWindowHandlers()
 		{
 			ttwb().MouseDown -= OnTabsWindowMouseDown;
 			ttwb().esdg(OnWindowDragMouseUp);
-			ttwb().qsd3(OnWindowDragMouseMove);
+			ttwb().MouseMove -= OnWindowDragMouseMove;
 			ttwb().bsoR(false);
 		}
 

@@ -217,7 +217,7 @@ namespace w7g
                 if (a2.Contains(a))
                 {
                     this.GCMU(splitter);
-                    this.CttP(splitter.rsog());
+                    this.CttP(splitter.AbsoluteBounds);
                     return this;
                 }
             }

@@ -239,7 +239,7 @@ namespace wORE
 
 				protected OOa2.PackageContext lOR4()
 				{
-					return this.qOR6().mOSk();
+					return this.qOR6().GetProjRef();
 				}
 				#endregion ##################################################################
 				#region Associated AnnotationHolder Object
@@ -355,8 +355,8 @@ namespace wORE
 					// The order of the three setup calls matters: the mode must be set before QOkN
 					// captures the object graph.
 					result.lOke(false);
-					result.eO7x(mode);
-					result.QOkN();
+					result.SubPackageHandling = mode;
+					result.Reload();
 					return result;
 				}
 
@@ -364,14 +364,14 @@ namespace wORE
 				{
 					// With a null owner, both the project context and the owner are passed on as
 					// null.
-					value.DOkh(newOwner != null ? ((cOam.GOad)newOwner).GLnl() : null);
+					value.Settings = newOwner != null ? ((cOam.GOad)newOwner).GLnl() : null;
 					value.GOkA((cOam.GOad)newOwner);
 					// The steps are ordered: ids are remapped before the fix-up calls xOkM and
 					// kOkq, and only then is the restored root taken.
-					OOa2.PackageContext.IOks(value, updateGuids, out idmap);
+					OOa2.PackageContext.ResolveReferences(value, updateGuids, out idmap);
 					value.xOkM();
 					value.kOkq();
-					return value.jOk6();
+					return value.RootObject;
 				}
 
 				#endregion ##################################################################
@@ -381,7 +381,7 @@ namespace wORE
 					this.SetProjectInterface(value);
 					// The annotation holder is taken from the new interface, so it must not be
 					// null here. VORe clears only the interface, not the annotation holder.
-					this.SetAnnotationHolder(this.qOR6().LOSD());
+					this.SetAnnotationHolder(this.qOR6().GetProjRef().Services);
 				}
 
 				/// <summary>
@@ -532,7 +532,7 @@ namespace jO6I
 		{
 			// This throws InvalidCastException unless the instance is a zOui and the referenced
 			// object is a T.
-			return (T)(object)((zOuB.ObjectReference)(object)this).rFru();
+			return (T)(object)((zOuB.ObjectReference)(object)this).GetBlob();
 		}
 
 		public Guid XO6U()

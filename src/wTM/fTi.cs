@@ -545,7 +545,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 // The x offset is 27 plus 16 when the LhRs node is not sCPS, else plus 8, giving
                 // 43 or 35.
                 this.Xhme.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8), 6.0);
-                this.mhmC().bClt(wxDc.FxDB.bJku(63758));
+                this.mhmC().SetStyleName(wxDc.FxDB.bJku(63758));
                 this.mhmC().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
                 this.mhmC().X = this.Xhme.Right + 4.0;
                 this.mhmC().Y = this.shs2().Jhsi();
@@ -558,7 +558,7 @@ public class fTi : aT1.wTg<uTC.ETT>
             this.mhmC().jvrC(this.mhmC().RsoB() && this.os8R() && !this.mCRX());
             if (this.mCRX())
             {
-                this.mhmC().bClt(wxDc.FxDB.bJku(92874));
+                this.mhmC().SetStyleName(wxDc.FxDB.bJku(92874));
                 this.mhmC().X = 16.0;
                 this.mhmC().Y = this.shs2().Jhsi() + 1;
             }

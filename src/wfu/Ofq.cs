@@ -126,12 +126,12 @@ namespace wfu
                 hsgv(new SxQx(1d));
                 // A fixed bottom reserves a gap of 1 below the fusion panel and draws a single
                 // border.
-                wsgV.Is8h(asoC() - Lsg0());
+                wsgV.Bounds = asoC() - Lsg0();
                 hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
             }
             else
             {
-                wsgV.Is8h(asoC());
+                wsgV.Bounds = asoC();
             }
             #endregion
 
@@ -172,9 +172,9 @@ namespace wfu
             {
                 return;
             }
-            // The location is translated through ksDN before the event is offered to Host; the
+            // The location is translated through PointToHost before the event is offered to Host; the
             // original event is marked handled only if Host handled the copy.
-            var event2 = new Sv4(e, ksDN(e.Location, true));
+            var event2 = new Sv4(e, PointToHost(e.Location, true));
             Host.lsVy(event2);
             // isVM is only reached when lsVy left the copy unhandled.
             if (!event2.Mvkh())
@@ -262,7 +262,7 @@ namespace wfu
         protected override void OnResize(DvW e)
         {
             // The fusion panel is resized to the client size minus the bottom gap on every resize.
-            wsgV.Is8h(asoC() - Lsg0());
+            wsgV.Bounds = asoC() - Lsg0();
             if (zsgO())
             {
                 LayoutContent();
@@ -327,13 +327,13 @@ namespace wfu
                 if (this.Content != null)
                 {
                     Content.Vs8X(OnContentResized);
-                    Content.os99(OnContentChanged);
+                    Content.KeyStroke -= OnContentChanged;
                     var host = wsgm();
                     if (host != null)
                     {
                         host.hsFU(Content, true);
                     }
-                    this.Content.XsoG(null);
+                    this.Content.Owner = null;
                 }
 
                 content = value;
@@ -346,10 +346,10 @@ namespace wfu
                     // never subscribes to OnContentChanged.
                     if (!isContainer)
                     {
-                        Content.is9d(OnContentChanged);
+                        Content.KeyStroke += OnContentChanged;
                     }
                     Content.ts8x(os8R());
-                    Content.XsoG(this);
+                    Content.Owner = this;
                 }
             }
         }
@@ -357,9 +357,9 @@ namespace wfu
         /// <summary>
         /// The actual component hosted.
         /// </summary>
-        public override JnP rCGt()
+        public override JnP FindFocused()
         {
-            return Host.Js2G() == this ? this : Content?.rCGt();
+            return Host.Js2G() == this ? this : Content?.FindFocused();
         }
 
         /// <summary>
@@ -509,8 +509,8 @@ namespace wfu
         void OnHostScrolled(object sender, EventArgs e)
         {
             OnScrolled(e);
-            // Scroll handlers are notified before Ts74 is called.
-            Ts74(false, false);
+            // Scroll handlers are notified before Invalidate is called.
+            Invalidate(false, false);
         }
 
         protected override void LCRI(EventArgs e)

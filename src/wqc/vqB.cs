@@ -245,9 +245,9 @@ namespace wqc
         private GnV.JnP CreateBorderRow()
         {
             borderWidthBox = Ata8(0L, 10000L, 30.0, null);
-            borderWidthBox.Ls9C(OnEditStarting);
+            borderWidthBox.GotFocus += OnEditStarting;
             borderWidthBox.pvXv(OnBorderWidthChanged);
-            borderWidthBox.rs97(OnEditFinished);
+            borderWidthBox.LostFocus += OnEditFinished;
 
             borderColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.pencil_with_knockout, Quaratia.Platform.ControlSize.RegularWide, false);
             borderColorPicker.EUG(true);
@@ -310,9 +310,9 @@ namespace wqc
         {
             // Maximum is 10000, the same range the border width and padding boxes use.
             HtiE = Ata8(0L, 10000L, 32.0, null);
-            HtiE.Ls9C(OnEditStarting);
+            HtiE.GotFocus += OnEditStarting;
             HtiE.pvXv(OnCornerRadiusChanged);
-            HtiE.rs97(OnEditFinished);
+            HtiE.LostFocus += OnEditFinished;
         }
 
         private void OnCornerRadiusChanged(object sender, EventArgs e)
@@ -323,24 +323,24 @@ namespace wqc
         private global::Quaratia.Platform.CollapsibleHeaderPanel CreatePaddingRow()
         {
             paddingLeftBox = Ata8(0L, 10000L, 29.0, null);
-            paddingLeftBox.Ls9C(OnEditStarting);
+            paddingLeftBox.GotFocus += OnEditStarting;
             paddingLeftBox.pvXv(OnPaddingLeftChanged);
-            paddingLeftBox.rs97(OnEditFinished);
+            paddingLeftBox.LostFocus += OnEditFinished;
 
             paddingTopBox = Ata8(0L, 10000L, 29.0, null);
-            paddingTopBox.Ls9C(OnEditStarting);
+            paddingTopBox.GotFocus += OnEditStarting;
             paddingTopBox.pvXv(OnPaddingTopChanged);
-            paddingTopBox.rs97(OnEditFinished);
+            paddingTopBox.LostFocus += OnEditFinished;
 
             paddingRightBox = Ata8(0L, 10000L, 29.0, null);
-            paddingRightBox.Ls9C(OnEditStarting);
+            paddingRightBox.GotFocus += OnEditStarting;
             paddingRightBox.pvXv(OnPaddingRightChanged);
-            paddingRightBox.rs97(OnEditFinished);
+            paddingRightBox.LostFocus += OnEditFinished;
 
             paddingBottomBox = Ata8(0L, 10000L, 29.0, null);
-            paddingBottomBox.Ls9C(OnEditStarting);
+            paddingBottomBox.GotFocus += OnEditStarting;
             paddingBottomBox.pvXv(OnPaddingBottomChanged);
-            paddingBottomBox.rs97(OnEditFinished);
+            paddingBottomBox.LostFocus += OnEditFinished;
 
             return wuW.NuD.TtIv(paddingLeftBox, paddingTopBox, paddingRightBox, paddingBottomBox);
         }
@@ -435,9 +435,9 @@ namespace wqc
             wrapLabel.ts8x(false);
             wrapBox.ts8x(false);
 
-            wrapBox.Ls9C(OnEditStarting);
+            wrapBox.GotFocus += OnEditStarting;
             wrapBox.pvXv(OnWrapCountChanged);
-            wrapBox.rs97(OnEditFinished);
+            wrapBox.LostFocus += OnEditFinished;
 
             VnM.jni wrapCountRow = new VnM.jni(false, 0.0, true, (IEnumerable<GnV.JnP>)null);
             wrapCountRow.ks7M(new GnV.JnP[] { wrapLabel, wrapBox });
@@ -676,9 +676,9 @@ namespace wqc
             itemsPerPageLabel.ts8x(false);
             itemsPerPageBox.ts8x(false);
 
-            itemsPerPageBox.Ls9C(OnEditStarting);
+            itemsPerPageBox.GotFocus += OnEditStarting;
             itemsPerPageBox.pvXv(OnItemsPerPageChanged);
-            itemsPerPageBox.rs97(OnEditFinished);
+            itemsPerPageBox.LostFocus += OnEditFinished;
 
             string startPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55652));
 
@@ -696,9 +696,9 @@ namespace wqc
             startPageLabel.ts8x(false);
             startPageBox.ts8x(false);
 
-            startPageBox.Ls9C(OnEditStarting);
+            startPageBox.GotFocus += OnEditStarting;
             startPageBox.pvXv(OnStartPageChanged);
-            startPageBox.rs97(OnEditFinished);
+            startPageBox.LostFocus += OnEditFinished;
 
             pageGrid.ks7M(new GnV.JnP[] { itemsPerPageLabel, itemsPerPageBox, new GnV.JnP(), startPageLabel, startPageBox });
 
@@ -775,9 +775,9 @@ namespace wqc
             verticalSpacingBox.jvpI(0.0);
             verticalSpacingBox.nvLH(Quaratia.Platform.ControlSize.Regular);
 
-            verticalSpacingBox.Ls9C(OnEditStarting);
+            verticalSpacingBox.GotFocus += OnEditStarting;
             verticalSpacingBox.pvXv(OnVerticalSpacingChanged);
-            verticalSpacingBox.rs97(OnEditFinished);
+            verticalSpacingBox.LostFocus += OnEditFinished;
 
             horizontalSpacingBox = new R0q.G07(true);
             horizontalSpacingBox.Width = 29.0;
@@ -785,9 +785,9 @@ namespace wqc
             horizontalSpacingBox.jvpI(0.0);
             horizontalSpacingBox.nvLH(Quaratia.Platform.ControlSize.Regular);
 
-            horizontalSpacingBox.Ls9C(OnEditStarting);
+            horizontalSpacingBox.GotFocus += OnEditStarting;
             horizontalSpacingBox.pvXv(OnHorizontalSpacingChanged);
-            horizontalSpacingBox.rs97(OnEditFinished);
+            horizontalSpacingBox.LostFocus += OnEditFinished;
 
             horizontalSpacingRow = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(55740)), horizontalSpacingBox, 2, Quaratia.Platform.ControlSize.Micro);
             // Horizontal spacing starts hidden and vertical spacing starts shown, matching a

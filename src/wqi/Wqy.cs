@@ -68,7 +68,7 @@ namespace wqi
             {
                 disabled = value;
                 // Restyles the label on every assignment, even when the value does not change.
-                this.label.bClt(disabled ? wxDc.FxDB.bJku(53554) : wxDc.FxDB.bJku(53518));
+                this.label.SetStyleName(disabled ? wxDc.FxDB.bJku(53554) : wxDc.FxDB.bJku(53518));
             }
         }
 

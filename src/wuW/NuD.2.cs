@@ -128,25 +128,25 @@ namespace wuW {
             var leftSpinner = new R0q.G07(true);
             leftSpinner.Width = 29;
             Ptln = leftSpinner;
-            Ptln.rs97(new EventHandler(OnPaddingChanged));
+            Ptln.LostFocus += new EventHandler(OnPaddingChanged);
             Ptln.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var rightSpinner = new R0q.G07(true);
             rightSpinner.Width = 29;
             WtlU = rightSpinner;
-            WtlU.rs97(new EventHandler(OnPaddingChanged));
+            WtlU.LostFocus += new EventHandler(OnPaddingChanged);
             WtlU.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var topSpinner = new R0q.G07(true);
             topSpinner.Width = 29;
             jtlY = topSpinner;
-            jtlY.rs97(new EventHandler(OnPaddingChanged));
+            jtlY.LostFocus += new EventHandler(OnPaddingChanged);
             jtlY.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var bottomSpinner = new R0q.G07(true);
             bottomSpinner.Width = 29;
             Xtl6 = bottomSpinner;
-            Xtl6.rs97(new EventHandler(OnPaddingChanged));
+            Xtl6.LostFocus += new EventHandler(OnPaddingChanged);
             Xtl6.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             // Each spinner is wrapped in a labelled field with its own tooltip; the row lays them
@@ -222,7 +222,7 @@ namespace wuW {
             using (CF6.oFZ.f0J0(screenshot.Diagram)) {
                 foreach (var interaction in screenshot.PreviewMap.o0qc()) {
                     var label = new V0H.TextLabel(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                    label.bClt(wxDc.FxDB.bJku(63758));
+                    label.SetStyleName(wxDc.FxDB.bJku(63758));
                     btlr.Es7T(label, true);
                 }
             }

@@ -21,7 +21,7 @@ namespace wuW
             // The inner shadow editor is built without a button and sits only inside the popup.
             // The outer shadow editor on line 45 gets the overflow button that opens it.
             GnV.JnP innerShadow = StPw(PName.INNER_SHADOW, false, null).ebo;
-            innerShadow.Gs8f(false);
+            innerShadow.PopupTypeSet = false;
             popupContent.ks7M(new GnV.JnP[]
             {
                 header,
@@ -414,7 +414,7 @@ namespace wuW
                 panX.Width = 29.0;
                 panX.TvjC(false);
                 panXEditor = panX;
-                panXEditor.rs97(new System.EventHandler(Fy9T));
+                panXEditor.LostFocus += new System.EventHandler(Fy9T);
                 panXEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(Fy9T));
                 R0q.G07 panY = new R0q.G07(true);
                 panY.nvLH(ControlSize.Regular);
@@ -422,7 +422,7 @@ namespace wuW
                 panY.Width = 29.0;
                 panY.TvjC(false);
                 panYEditor = panY;
-                panYEditor.rs97(new System.EventHandler(by9v));
+                panYEditor.LostFocus += new System.EventHandler(by9v);
                 panYEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(by9v));
                 R0q.G07 zoom = new R0q.G07(true);
                 zoom.nvLH(ControlSize.Regular);
@@ -433,7 +433,7 @@ namespace wuW
                 // against 29 for the pan editors.
                 zoom.GvLq(wxDc.FxDB.bJku(19288));
                 zoomEditor = zoom;
-                zoomEditor.rs97(new System.EventHandler(cy9m));
+                zoomEditor.LostFocus += new System.EventHandler(cy9m);
                 zoomEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(cy9m));
                 // Each editor is wrapped with a caption at micro size. The order pan X, pan Y,
                 // zoom sets the order they appear in the row.

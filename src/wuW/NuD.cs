@@ -43,7 +43,7 @@ namespace wuW
             {
                 IEnumerable<Screenshot> screenshots = DiagramObjectExtensions.OfTypeName<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224)));
                 Guid packageId = jGI.jtpL<Guid, Screenshot>(Guid.Empty, screenshots, new igb<Screenshot, Guid>(jGI.dtAn));
-                btlr.pClk();
+                btlr.ClearControls();
                 string packageName = null;
                 // An empty package id means the screenshots do not agree on one package, or none
                 // of them has a package; the check below picks which of the two cases applies.

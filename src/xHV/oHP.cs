@@ -45,7 +45,7 @@ public class oHP : tfi
 	{
 		if (tbx().Isx0())
 		{
-			is7x(tbx());
+			Register(tbx());
 		}
 	}
 

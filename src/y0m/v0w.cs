@@ -69,7 +69,7 @@ namespace y0m
 		public void Ass6(bool a)
 		{
 			showClearButton = a;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>
@@ -95,13 +95,13 @@ namespace y0m
 		public void Wsmt(bool blockInvalidated)
 		{
 			drawOutline = blockInvalidated;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		public void Wsmy(AxDashStyle style)
 		{
 			outlineDashStyle = style;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>
@@ -110,7 +110,7 @@ namespace y0m
 		public void Bsmm(bool blockInvalidated)
 		{
 			fitToContent = blockInvalidated;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>
@@ -213,7 +213,7 @@ namespace y0m
 				MinimumSize = size;
 				Size = size;
 			}
-			Ts74(false, false);
+			Invalidate(false, false);
 			valueChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 

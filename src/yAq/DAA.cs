@@ -48,7 +48,7 @@ namespace yAq
                 iCMz(control);
             }
 
-            itemStack.pClk();
+            itemStack.ClearControls();
         }
 
         protected virtual void iCMz(TControl control)
@@ -70,7 +70,7 @@ namespace yAq
             if (csDK && itemStack.SsBM() > 1)
             {
                 MoveDraggedControl(mouseEvent);
-                Ts74(true, false);
+                Invalidate(true, false);
             }
 
             draggedControl = default(TControl);
@@ -96,7 +96,7 @@ namespace yAq
             mouseLocation = mouseEvent.Location;
             if (csDK && itemStack.SsBM() > 1)
             {
-                Ts74(false, false);
+                Invalidate(false, false);
             }
 
             base.QCMc(mouseEvent);

@@ -91,7 +91,7 @@ namespace yq7
 			if (ntB8() != note)
 			{
 				DetachNote();
-				Rs7R();
+				Blur();
 				_note = note;
 				if (IsDiagramObject)
 				{
@@ -244,11 +244,11 @@ namespace yq7
 			_footnoteBox = new RfY.SfF();
 			_footnoteBox.nvLH(Quaratia.Platform.ControlSize.Micro);
 			_footnoteBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(52816));
-			_footnoteBox.bClt(wxDc.FxDB.bJku(52838));
+			_footnoteBox.SetStyleName(wxDc.FxDB.bJku(52838));
 			_footnoteBox.LvLA(true);
 			_footnoteBox.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 1d));
 			_footnoteBox.zvz4(new EventHandler<h2J.VariableEventArgs>(OnFootnoteCommitted));
-			_footnoteBox.rs97(new EventHandler(OnFootnoteLostFocus));
+			_footnoteBox.LostFocus += new EventHandler(OnFootnoteLostFocus);
 
 			_headerSpacer = new GnV.JnP();
 
@@ -307,7 +307,7 @@ namespace yq7
 		/// Key commands go to the controller only while a rich editor is active; they are marked
 		/// handled so the base class does not process them again.
 		/// </summary>
-		protected internal override void JCQx(Cvq.gv7 e)
+		protected internal override void OnKeyStroke(Cvq.gv7 e)
 		{
 			if (_activeEditor != null)
 			{
@@ -328,7 +328,7 @@ namespace yq7
 					e.RvPa(true);
 				}
 			}
-			base.JCQx(e);
+			base.OnKeyStroke(e);
 		}
 
 		protected override void OnResize(Uvp.DvW e)
@@ -637,7 +637,7 @@ namespace yq7
 			}
 			if (rtWj())
 			{
-				_activeControl.DCDD(EventArgs.Empty);
+				_activeControl.OnLostFocus(EventArgs.Empty);
 			}
 		}
 
@@ -701,7 +701,7 @@ namespace yq7
 
 		public void Blur()
 		{
-			_activeControl?.Rs7R();
+			_activeControl?.Blur();
 		}
 
 		public void LtBT()
@@ -745,7 +745,7 @@ namespace yq7
 			{
 				foreach (luT.duG field in Wgh.zgc.ITqD<luT.duG>(Fields))
 				{
-					field.JtQ9().Is9o(new EventHandler(OnFieldLostFocus));
+					field.JtQ9().LostFocus -= new EventHandler(OnFieldLostFocus);
 					field.jtQn(new EventHandler(OnFieldValueChanged));
 					_fieldsPanel.cC2p(field);
 				}
@@ -779,7 +779,7 @@ namespace yq7
 					field.ptQS(new EventHandler(OnFieldValueChanged));
 				}
 			}
-			_rootPanel.Fs70(index, _fieldsPanel, true);
+			_rootPanel.InsertControl(index, _fieldsPanel, true);
 		}
 
 		/// <summary>
@@ -810,9 +810,9 @@ namespace yq7
 			}
 
 			field.ReadOnly = ReadOnly;
-			field.XCQA().Ls9C(new EventHandler(OnFieldGotFocus));
-			field.XCQA().rs97(new EventHandler(OnFieldLostFocus));
-			field.XCQA().is9d(new EventHandler<Cvq.gv7>(OnFieldKeyDown));
+			field.FocusTarget().GotFocus += new EventHandler(OnFieldGotFocus);
+			field.FocusTarget().LostFocus += new EventHandler(OnFieldLostFocus);
+			field.FocusTarget().KeyStroke += new EventHandler<Cvq.gv7>(OnFieldKeyDown);
 
 			global::Quaratia.RectD margin;
 			if (_fieldsPanel.vs7s() != 0)

@@ -75,7 +75,7 @@ namespace yqg
                 {
                     // The current editor is removed before the other is added, so only one sits at
                     // index 0.
-                    pClk();
+                    ClearControls();
                     Es7T(multiObjectEditor, true);
                 }
 
@@ -85,7 +85,7 @@ namespace yqg
             {
                 if (Js7m(0) is du7.wuQ)
                 {
-                    pClk();
+                    ClearControls();
                     Es7T(singleObjectEditor, true);
                 }
 
@@ -123,7 +123,7 @@ namespace yqg
 
         void XqD.UCD5()
         {
-            Rs7R();
+            Blur();
         }
     }
 }

@@ -111,7 +111,7 @@ namespace z4y
             Es7T(nhUT, true);
             // Passes the whole width-affecting list, so the groups appear in the same order as
             // WidthAffectingPNames.
-            js7y(SelectStyleGroups(WidthAffectingPNames));
+            AddControlRange(SelectStyleGroups(WidthAffectingPNames));
             Es7T(new JnP(), true);
         }
         private IEnumerable<gDp> SelectStyleGroups(params PName[] pNames)

@@ -7,6 +7,8 @@ using wORE;
 using lLQ0;
 using cOam;
 using MO7T;
+using Blob = wORE.RORG;
+using Package = cOam.GOad;
 
 namespace zOuB
 {
@@ -36,7 +38,7 @@ namespace zOuB
             SetBlob(o);
 
             // For a package the package id is stored; for any other blob, its own id.
-            SetPkgId((o as Package) == null ? o.GetId() : ((Package)o).PackageId);
+            SetPkgId((o as Package) == null ? o.bORZ() : ((Package)o).PackageId);
             this.type = ObjectReferenceType;
             // Read back from pkgId after it is set, so id ends up equal to the stored package or
             // blob id.
@@ -97,7 +99,7 @@ namespace zOuB
         internal void UnsafeSetBlobDoNotCall(Blob blob)
         {
             SetBlob(blob);
-            SetPkgId(blob != null ? blob.GetId() : Guid.Empty);
+            SetPkgId(blob != null ? blob.bORZ() : Guid.Empty);
         }
 
         public override R1 ConvertTo<R1>()

@@ -300,7 +300,7 @@ namespace zQ6
             // it is always hidden.
             hintButton.Visible = IsNewButton ? RsoB() : false;
 
-            Ts74(false, false);
+            Invalidate(false, false);
 
             if (Host != null)
             {
@@ -353,7 +353,7 @@ namespace zQ6
                 Icon = HostMaster.dC6l(ImageId, false);
             }
 
-            Ts74(false, false);
+            Invalidate(false, false);
         }
 
         protected override I2Z.b24 lCRg()
@@ -390,7 +390,7 @@ namespace zQ6
                     if (MouseOver != value)
                     {
                         mouseOver = value;
-                        Ts74(false, false);
+                        Invalidate(false, false);
                     }
                 }
             }

@@ -33,8 +33,8 @@ namespace zfd
 			// size is the field's default.
 			controlSize = size;
 			ApplyControlSize();
-			innerBox.Ls9C(OnInnerBoxGotFocus);
-			innerBox.rs97(OnInnerBoxLostFocus);
+			innerBox.GotFocus += OnInnerBoxGotFocus;
+			innerBox.LostFocus += OnInnerBoxLostFocus;
 		}
 
 		/// <summary>Whether the error state is drawn; the control is redrawn only on a change.</summary>
@@ -45,7 +45,7 @@ namespace zfd
 			{
 				if (error == value) return;
 				error = value;
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace zfd
 			set
 			{
 				passwordInput.Text = value;
-				Ts74(false, false);
+				Invalidate(false, false);
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace zfd
 		public void SsRy(string value)
 		{
 			hint = value;
-			Ts74(false, false);
+			Invalidate(false, false);
 		}
 
 		/// <summary>Changes the control size; an unchanged size skips the font and layout work.</summary>
@@ -100,9 +100,9 @@ namespace zfd
 			Password = "";
 		}
 
-		public override GnV.JnP XCQA()
+		public override GnV.JnP FocusTarget()
 		{
-			return innerBox.XCQA();
+			return innerBox.FocusTarget();
 		}
 
 		/// <summary>The editor gets the control's font; the line height is measured with it, plus one.</summary>
@@ -172,15 +172,15 @@ namespace zfd
 		private void OnInnerBoxGotFocus(object sender, EventArgs e)
 		{
 			focused = true;
-			Ts74(false, false);
+			Invalidate(false, false);
 			OnGotFocus(e);
 		}
 
 		private void OnInnerBoxLostFocus(object sender, EventArgs e)
 		{
 			focused = false;
-			Ts74(false, false);
-			DCDD(e);
+			Invalidate(false, false);
+			OnLostFocus(e);
 		}
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace zfd
 		public override void Dispose()
 		{
 			innerBox.ss9W(OnInnerBoxGotFocus);
-			innerBox.Is9o(OnInnerBoxLostFocus);
+			innerBox.LostFocus -= OnInnerBoxLostFocus;
 			base.Dispose();
 		}
 	}

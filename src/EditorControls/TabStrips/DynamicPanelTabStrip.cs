@@ -132,7 +132,7 @@ namespace EditorControls.TabStrips
             // The index is capped at 10 here and again in GetTabText when overflowing, so the
             // indent used for the text width never exceeds that of level 10.
             Eff.wfO content = new Eff.wfO(uvO.Hv0.dynamic_panel_icon, GetTabText(panel, Math.Min(index, 10)), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Regular);
-            content.bClt("1");
+            content.SetStyleName("1");
             content.esGr(false);
             content.vsGA(false);
             content.KsQe(new Func<yxAb.GxAR, yxAb.GxAR>(_ => norratra.HtN.avcn().PanelUIColor.Pm7S()));

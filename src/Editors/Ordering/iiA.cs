@@ -180,12 +180,12 @@ namespace Editors.Positioning
             FocusedCell = new ValueTuple<int, int>(0, 0);
         }
 
-        public override void DCDD(EventArgs e)
+        public override void OnLostFocus(EventArgs e)
         {
-            base.DCDD(e);
+            base.OnLostFocus(e);
         }
 
-        protected internal override void JCQx(Cvq.gv7 keyEvent)
+        protected internal override void OnKeyStroke(Cvq.gv7 keyEvent)
         {
             switch (keyEvent.ivPu())
             {
@@ -202,7 +202,7 @@ namespace Editors.Positioning
                     // Left wraps from column 0 to the last column instead of going negative, so on
                     // three columns focus moves 0 → 2 → 1 → 0.
                     FocusedCell = new ValueTuple<int, int>(FocusedCell.Item1 == 0 ? Columns.Count - 1 : FocusedCell.Item1 - 1, FocusedCell.Item2);
-                    Ts74(false, false);
+                    Invalidate(false, false);
                     keyEvent.RvPa(true);
                     break;
                 case AxKeys.Up:
@@ -210,7 +210,7 @@ namespace Editors.Positioning
                     // so on the three-row grid focus cycles 0 → 2 → 1 → 0 and never leaves the
                     // grid.
                     FocusedCell = new ValueTuple<int, int>(FocusedCell.Item1, FocusedCell.Item2 == 0 ? gshb.Count - 1 : FocusedCell.Item2 - 1);
-                    Ts74(false, false);
+                    Invalidate(false, false);
                     keyEvent.RvPa(true);
                     break;
                 case AxKeys.Right:
@@ -218,18 +218,18 @@ namespace Editors.Positioning
                     // column stays negative here, which is why focus is set to (0, 0) before keys
                     // can move it.
                     FocusedCell = new ValueTuple<int, int>((FocusedCell.Item1 + 1) % Columns.Count, FocusedCell.Item2);
-                    Ts74(false, false);
+                    Invalidate(false, false);
                     keyEvent.RvPa(true);
                     break;
                 case AxKeys.Down:
                     // Down wraps with modulo over the row count, so row 2 plus one goes back to
                     // row 0.
                     FocusedCell = new ValueTuple<int, int>(FocusedCell.Item1, (FocusedCell.Item2 + 1) % gshb.Count);
-                    Ts74(false, false);
+                    Invalidate(false, false);
                     keyEvent.RvPa(true);
                     break;
             }
-            base.JCQx(keyEvent);
+            base.OnKeyStroke(keyEvent);
         }
 
         public override void OnPaint(rvy.pvb e)
@@ -289,7 +289,7 @@ namespace Editors.Positioning
                     if (isSelected == value)
                         return;
                     isSelected = value;
-                    Ts74(false, false);
+                    Invalidate(false, false);
                 }
             }
 
@@ -297,7 +297,7 @@ namespace Editors.Positioning
             {
                 base.mC2Q(e);
                 if (os8R())
-                    Ts74(false, false);
+                    Invalidate(false, false);
             }
 
             public override void OnPaint(rvy.pvb e)

@@ -73,7 +73,7 @@ namespace Interactions.UIComponents
 
         public void InsertContent(GnV.JnP content)
         {
-            ContentStack.Fs70(1, content, true);
+            ContentStack.InsertControl(1, content, true);
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace Interactions.UIComponents
                 // puts it at the top of the list.
                 if (!Wgh.zgc.zT4Q<GnV.JnP>(_suggestionsList, InsertLinkSuggestion))
                 {
-                    _suggestionsList.Fs70(0, InsertLinkSuggestion, true);
+                    _suggestionsList.InsertControl(0, InsertLinkSuggestion, true);
                 }
             }
             else if (Wgh.zgc.zT4Q<GnV.JnP>(_suggestionsList, InsertLinkSuggestion))
@@ -534,7 +534,7 @@ namespace Interactions.UIComponents
             {
                 var suggestionsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62260)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
                 suggestionsLabel.XsoH(new global::Quaratia.RectD(0d, 40d, 0d, 5d));
-                suggestionsLabel.bClt(wxDc.FxDB.bJku(32816));
+                suggestionsLabel.SetStyleName(wxDc.FxDB.bJku(32816));
                 _suggestionsLabel = suggestionsLabel;
 
                 var suggestionsList = new VnM.jni(true, 8d, true, (IEnumerable<GnV.JnP>)null);
@@ -556,7 +556,7 @@ namespace Interactions.UIComponents
             imageHost.Content = image;
 
             var emptyLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62302)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
-            emptyLabel.bClt(wxDc.FxDB.bJku(32816));
+            emptyLabel.SetStyleName(wxDc.FxDB.bJku(32816));
 
             _emptyIndicator.ks7M(new GnV.JnP[] {imageHost, emptyLabel});
             _newInteractionPanel.ks7M(new GnV.JnP[] {_newInteractionButton, _eventPicker, _emptyIndicator});
@@ -777,7 +777,7 @@ namespace Interactions.UIComponents
                 return;
             }
 
-            _suggestionsList.pClk();
+            _suggestionsList.ClearControls();
             if (Wgh.zgc.Count(Targets) == 1)
             {
                 YJv.oJ2 target = Wgh.zgc.First<YJv.oJ2>(Targets);
@@ -881,7 +881,7 @@ namespace Interactions.UIComponents
             protected override void mC2Q(EventArgs args)
             {
                 base.mC2Q(args);
-                Ts74(false, false);
+                Invalidate(false, false);
             }
 
             /// <summary>
@@ -948,7 +948,7 @@ namespace Interactions.UIComponents
                     // The selectable flag is also written to a shared property (Qf6.QfZ.Rs1f), and
                     // the label style follows it.
                     fnN.xn3.TsF3<bool>(this, Qf6.QfZ.Rs1f, _isSelectable);
-                    _label.bClt(_isSelectable ? wxDc.FxDB.bJku(53518) : wxDc.FxDB.bJku(53554));
+                    _label.SetStyleName(_isSelectable ? wxDc.FxDB.bJku(53518) : wxDc.FxDB.bJku(53554));
                 }
             }
 
@@ -1084,20 +1084,20 @@ namespace Interactions.UIComponents
             public override void lCMn(QvZ.Sv4 args)
             {
                 bsoR(true);
-                Ts74(false, false);
+                Invalidate(false, false);
                 base.lCMn(args);
             }
 
             public override void qC2J(QvZ.Sv4 args)
             {
                 bsoR(false);
-                Ts74(false, false);
+                Invalidate(false, false);
                 base.qC2J(args);
             }
 
             protected override void mC2Q(EventArgs args)
             {
-                Ts74(false, false);
+                Invalidate(false, false);
                 base.mC2Q(args);
             }
 

@@ -223,7 +223,7 @@ namespace Quaratia.Client
             AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(ShowCompletedState), true);
         }
 
-        protected internal override void JCQx(Cvq.gv7 args)
+        protected internal override void OnKeyStroke(Cvq.gv7 args)
         {
             if (args.ivPu() == Quaratia.Constants.AxKeys.Escape)
             {
@@ -239,7 +239,7 @@ namespace Quaratia.Client
                     }
                 }
             }
-            base.JCQx(args);
+            base.OnKeyStroke(args);
         }
 
         private void HandleFinished()

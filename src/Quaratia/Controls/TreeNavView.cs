@@ -56,7 +56,7 @@ namespace Quaratia.Controls
 		{
 			// The row bounds are shifted down by the row's vertical offset and narrowed by 3 so
 			// the editor sits over the row cell.
-			E2k.Is8h(bounds + new global::Geometry.Vector2D(0.0, V9c(m9P(node))) + new global::Quaratia.SizeD(-3.0, 0.0));
+			E2k.Bounds = bounds + new global::Geometry.Vector2D(0.0, V9c(m9P(node))) + new global::Quaratia.SizeD(-3.0, 0.0);
 			o23.Text = initialVal;
 			o23.Font = AppRuntime.AppHost.Assets.BvNx();
 			o23.wC1b(norratra.HtN.avcn().NodeTextColor);

@@ -142,7 +142,7 @@ namespace Quaratia.Custom
                 // each editor is looked up in OverrideKeys by its control.
                 _idChain.Clear();
                 _viewSelector.DsPf();
-                _overridesLayout.pClk();
+                _overridesLayout.ClearControls();
                 OverrideKeys.Clear();
                 if (ReferenceDiagramObjectInstance != null)
                 {
@@ -303,7 +303,7 @@ namespace Quaratia.Custom
             }
 
             OverrideKeys[textBox] = key;
-            textBox.rs97(new EventHandler(TextOverrideChanged));
+            textBox.LostFocus += new EventHandler(TextOverrideChanged);
             return textBox;
         }
 

@@ -120,12 +120,12 @@ namespace Quaratia.Dialogs {
         /// <summary>
         /// Enter is handled like OK. The event is marked handled before the base handler runs.
         /// </summary>
-        protected internal override void JCQx(Cvq.gv7 args) {
+        protected internal override void OnKeyStroke(Cvq.gv7 args) {
             if (args.evPk() == Quaratia.Constants.AxKeys.Enter) {
                 qhp5().BhXx();
                 args.RvPa(true);
             }
-            base.JCQx(args);
+            base.OnKeyStroke(args);
         }
 
         private void OnOkButtonClick(object sender, C20.a2t e) {

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Quaratia.Types;
+using Shared.Numerics;
+using G2e;
 
 using Quaratia.Platform;
-using Rect = global::Geometry.Rect;
-using Size = global::Geometry.Size2D;
+using Rect = global::gxqi.Qxqy;
+using Size = global::Quaratia.SizeD;
 
 namespace Quaratia.Events
 {
@@ -201,7 +203,7 @@ namespace Quaratia.Events
             /// </summary>
             public int CompareTo(Snap other)
             {
-                if (Value.NearlyEquals(other.Value, 1e-05)) return 0;
+                if (Value.IsNear(other.Value, 1e-05)) return 0;
                 if (Value < other.Value) return -1;
                 return 1;
             }
@@ -243,9 +245,9 @@ namespace Quaratia.Events
             }
         }
 
-        public ToggleOption TargetBake()
+        public IDisposable TargetBake()
         {
-            return ToggleOption.Create(new ValueSetter<bool>(SetBakeSnaps), Bake);
+            return new BakeScope(this, Bake);
         }
 
         /// <summary>
@@ -752,7 +754,7 @@ namespace Quaratia.Events
             foreach (var snap in CurrentTargetSnapsHorizontalLine)
             {
                 double value = snap.Value;
-                if (top.NearlyEquals(value, 1e-05))
+                if (top.IsNear(value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.Begin);
                     break;
@@ -764,7 +766,7 @@ namespace Quaratia.Events
             foreach (var snap in CurrentTargetSnapsHorizontalCenter)
             {
                 double value = snap.Value;
-                if (center2.NearlyEquals(value, 1e-05))
+                if (center2.IsNear(value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.Center);
                     break;
@@ -776,7 +778,7 @@ namespace Quaratia.Events
             foreach (var snap in CurrentTargetSnapsHorizontalLine)
             {
                 double value = snap.Value;
-                if (bottom.NearlyEquals(value, 1e-05))
+                if (bottom.IsNear(value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.End);
                     break;
@@ -909,7 +911,7 @@ namespace Quaratia.Events
             locations = snaps;
 
             // Returns bestScore, which is near zero here, rather than bestValue.
-            if (bestScore.IsNearlyZero(1e-05))
+            if (bestScore.IsZero(1e-05))
             {
                 return bestScore;
             }
@@ -920,7 +922,7 @@ namespace Quaratia.Events
                 // Finds the first value not below the target and stops there, whether or not it
                 // matches.
                 if (snap.Value < top) continue;
-                if (top.NearlyEquals(snap.Value, 1e-05))
+                if (top.IsNear(snap.Value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.Begin);
                 }
@@ -931,7 +933,7 @@ namespace Quaratia.Events
             foreach (var snap in CurrentTargetSnapsHorizontalCenter)
             {
                 if (snap.Value < centerValue) continue;
-                if (centerValue.NearlyEquals(snap.Value, 1e-05))
+                if (centerValue.IsNear(snap.Value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.Center);
                 }
@@ -942,7 +944,7 @@ namespace Quaratia.Events
             foreach (var snap in CurrentTargetSnapsHorizontalLine)
             {
                 if (snap.Value < bottom) continue;
-                if (bottom.NearlyEquals(snap.Value, 1e-05))
+                if (bottom.IsNear(snap.Value, 1e-05))
                 {
                     snaps.Add(SnappingLocation.End);
                 }
@@ -975,7 +977,7 @@ namespace Quaratia.Events
 
             // A pinned top edge cannot move. Instead of scanning, it reports shapes whose top
             // already coincides with it.
-            if (!placement.IsTopFixed())
+            if (!placement.Rvx6())
             {
                 // The order matters. Index 0 gets full weight regardless of position, index 1 gets
                 // full weight when overlapping, and index 2 gets half weight when overlapping. For
@@ -1012,7 +1014,7 @@ namespace Quaratia.Events
             double centerDist;
             // With either edge pinned only half the distance is searched for centre snaps. For
             // example, dist 8 gives centre snaps within 4.
-            if (placement.IsTopFixed() || placement.IsBottomFixed())
+            if (placement.Rvx6() || placement.HvxA())
                 centerDist = dist / 2;
             else
                 centerDist = dist;
@@ -1028,7 +1030,7 @@ namespace Quaratia.Events
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, null);
 
             var bottomGuides = new List<HorizontalGuide>();
-            if (!placement.IsBottomFixed())
+            if (!placement.HvxA())
             {
                 // The mirror of the top ordering: another bottom, a padded top, then a plain top.
                 var locations = new[] { SnapToLocation.End, SnapToLocation.PaddedBegin, SnapToLocation.Begin };
@@ -1112,7 +1114,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateYGuide(wDestinationRect, snapValue, guides, sourceCenter, CenterY(wDestinationRect), dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1120,11 +1122,11 @@ namespace Quaratia.Events
             }
             // A shape of the same height whose centre lines up also lines up at both edges, so the
             // edge passes already count it. It is skipped here to avoid weighting it twice.
-            if (!snapRect.Height.NearlyEquals(wDestinationRect.Height, 1e-05))
+            if (!snapRect.Height.IsNear(wDestinationRect.Height, 1e-05))
             {
                 // When one edge of the destination is pinned, centre alignment is weighted at 0.2
                 // rather than 1, so the free edge's own snaps usually win.
-                double weight = !placement.IsTopFixed() && !placement.IsBottomFixed() ? 1 : 0.2;
+                double weight = !placement.Rvx6() && !placement.HvxA() ? 1 : 0.2;
                 currentWeight = currentWeight + weight / penalty;
                 currentGuide.Expand(snapRect);
             }
@@ -1145,7 +1147,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateYGuide(wDestinationRect, snapValue, guides, sourceEdge, targetEdge, dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1189,7 +1191,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateYGuide(wDestinationRect, snapValue, guides, sourceEdge, targetEdge, dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1222,21 +1224,21 @@ namespace Quaratia.Events
                 anchor = wDestinationRect.Top;
                 // The lambda captures anchor, so the assignment above must stay ahead of any call
                 // to the filter.
-                rectFilter = snapRect => anchor.NearlyEquals(snapRect.Top, 1e-05);
+                rectFilter = snapRect => anchor.IsNear(snapRect.Top, 1e-05);
                 snappingLocation = SnappingLocation.Begin;
                 location = SnapToLocation.Begin;
             }
             else
             {
                 anchor = wDestinationRect.Bottom;
-                rectFilter = snapRect => anchor.NearlyEquals(snapRect.Bottom, 1e-05);
+                rectFilter = snapRect => anchor.IsNear(snapRect.Bottom, 1e-05);
                 snappingLocation = SnappingLocation.End;
                 location = SnapToLocation.End;
             }
 
             // Empty means no match was found. NaN as the first distance lets TakeClosest accept
             // the first candidate.
-            var closest = Rect.Empty;
+            var closest = Rect.rWyH;
             var closestDistance = double.NaN;
 
             foreach (var snap in CurrentTargetSnapsHorizontalLine)
@@ -1248,7 +1250,7 @@ namespace Quaratia.Events
             }
             foreach (var snap in CurrentTargetSnapsHorizontalCenter)
             {
-                if (anchor.NearlyEquals(snap.Value, 1e-05))
+                if (anchor.IsNear(snap.Value, 1e-05))
                 {
                     TakeClosest(wDestinationRect, snap.Rect, false, ref closestDistance, ref closest);
                 }
@@ -1262,7 +1264,7 @@ namespace Quaratia.Events
                 snaps[snappingLocation] = currentGuide;
                 // Only a zero best weight is replaced. Any scored run before this keeps its
                 // offset, so a bottom-pinned shape can still shift to a top snap.
-                if (bestWeight.IsNearlyZero(1e-05))
+                if (bestWeight.IsZero(1e-05))
                 {
                     bestOffset = 0;
                     currentOffset = 0;
@@ -1303,7 +1305,7 @@ namespace Quaratia.Events
             // A tolerance comparison rather than ==, so snaps whose values differ by less than
             // 1e-05 join the same run. The first call always differs, because currentOffset starts
             // at -100000.
-            if (!offset.NearlyEquals(currentOffset, 1e-05))
+            if (!offset.IsNear(currentOffset, 1e-05))
             {
                 // Strictly greater, so on a tie the earlier run keeps the best offset. Earlier
                 // means top before center before bottom, lower value before higher.
@@ -1344,11 +1346,11 @@ namespace Quaratia.Events
         private static void MatchYGuides(double snapValue, double targetValue, List<HorizontalGuide> guides,
             Dictionary<SnappingLocation, HorizontalGuide> snaps, SnappingLocation location)
         {
-            if (snapValue.NearlyEquals(targetValue, 1e-05))
+            if (snapValue.IsNear(targetValue, 1e-05))
             {
                 foreach (var guide in guides)
                 {
-                    if (guide.Value.NearlyEquals(targetValue, 1e-05))
+                    if (guide.Value.IsNear(targetValue, 1e-05))
                     {
                         snaps[location] = guide;
                     }
@@ -1376,7 +1378,7 @@ namespace Quaratia.Events
             var leftGuides = new List<VerticalGuide>();
 
             // A pinned left edge is not scanned. It only reports shapes already sharing it.
-            if (!placement.IsLeftFixed())
+            if (!placement.HvxU())
             {
                 // Index 0 takes full weight anywhere, index 1 full weight and index 2 half weight
                 // only with vertical overlap.
@@ -1410,7 +1412,7 @@ namespace Quaratia.Events
             var centerGuides = new List<VerticalGuide>();
             double centerDist;
             // Centre snaps search half the distance when either side is pinned.
-            if (!placement.IsLeftFixed() && !placement.IsRightFixed())
+            if (!placement.HvxU() && !placement.ivxp())
                 centerDist = dist;
             else
                 centerDist = dist / 2;
@@ -1426,7 +1428,7 @@ namespace Quaratia.Events
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, null);
 
             var rightGuides = new List<VerticalGuide>();
-            if (!placement.IsRightFixed())
+            if (!placement.ivxp())
             {
                 var locations = new[] { SnapToLocation.End, SnapToLocation.PaddedBegin, SnapToLocation.Begin };
                 foreach (var snap in CurrentTargetSnapsVerticalLine)
@@ -1505,7 +1507,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateXGuide(wDestinationRect, snapValue, guides, sourceCenter, CenterX(wDestinationRect), dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1516,7 +1518,7 @@ namespace Quaratia.Events
             if (snapRect.Width != wDestinationRect.Width)
             {
                 // A pinned side weights centre alignment at 0.2 instead of 1.
-                double weight = !placement.IsLeftFixed() && !placement.IsRightFixed() ? 1 : 0.2;
+                double weight = !placement.HvxU() && !placement.ivxp() ? 1 : 0.2;
                 currentWeight = currentWeight + weight / penalty;
                 currentGuide.Expand(snapRect);
             }
@@ -1535,7 +1537,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateXGuide(wDestinationRect, snapValue, guides, sourceEdge, targetEdge, dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1573,7 +1575,7 @@ namespace Quaratia.Events
                 return true;
             }
             double penalty = 0;
-            Rect snapRect = snap?.Rect ?? Rect.Zero;
+            Rect snapRect = snap?.Rect ?? Rect.rWyH;
             if (UpdateXGuide(wDestinationRect, snapValue, guides, sourceEdge, targetEdge, dist, snapRect,
                 ref currentOffset, ref currentWeight, ref bestWeight, ref bestOffset, ref currentGuide, ref penalty))
             {
@@ -1600,19 +1602,19 @@ namespace Quaratia.Events
             if (start)
             {
                 anchor = wDestinationRect.Left;
-                rectFilter = snapRect => anchor.NearlyEquals(snapRect.Left, 1e-05);
+                rectFilter = snapRect => anchor.IsNear(snapRect.Left, 1e-05);
                 snappingLocation = SnappingLocation.Begin;
                 location = SnapToLocation.Begin;
             }
             else
             {
                 anchor = wDestinationRect.Right;
-                rectFilter = snapRect => anchor.NearlyEquals(snapRect.Right, 1e-05);
+                rectFilter = snapRect => anchor.IsNear(snapRect.Right, 1e-05);
                 snappingLocation = SnappingLocation.End;
                 location = SnapToLocation.End;
             }
 
-            var closest = Rect.Empty;
+            var closest = Rect.rWyH;
             var closestDistance = double.NaN;
 
             foreach (var snap in CurrentTargetSnapsVerticalLine)
@@ -1624,7 +1626,7 @@ namespace Quaratia.Events
             }
             foreach (var snap in CurrentTargetSnapsVerticalCenter)
             {
-                if (anchor.NearlyEquals(snap.Value, 1e-05))
+                if (anchor.IsNear(snap.Value, 1e-05))
                 {
                     TakeClosest(wDestinationRect, snap.Rect, true, ref closestDistance, ref closest);
                 }
@@ -1637,7 +1639,7 @@ namespace Quaratia.Events
                 guides.Add(currentGuide);
                 snaps[snappingLocation] = currentGuide;
                 // The offset is forced to 0 only while no scored run exists.
-                if (bestWeight.IsNearlyZero(1e-05))
+                if (bestWeight.IsZero(1e-05))
                 {
                     bestOffset = 0;
                     currentOffset = 0;
@@ -1655,7 +1657,7 @@ namespace Quaratia.Events
             ref double bestWeight, ref double bestOffset, ref VerticalGuide currentGuide, ref double penalty)
         {
             double offset = snapValue - targetEdge;
-            if (!offset.NearlyEquals(currentOffset, 1e-05))
+            if (!offset.IsNear(currentOffset, 1e-05))
             {
                 if (currentWeight > bestWeight)
                 {
@@ -1687,11 +1689,11 @@ namespace Quaratia.Events
         private static void MatchXGuides(double snapValue, double targetValue, List<VerticalGuide> guides,
             Dictionary<SnappingLocation, VerticalGuide> snaps, SnappingLocation location)
         {
-            if (snapValue.NearlyEquals(targetValue, 1e-05))
+            if (snapValue.IsNear(targetValue, 1e-05))
             {
                 foreach (var guide in guides)
                 {
-                    if (guide.Value.NearlyEquals(targetValue, 1e-05))
+                    if (guide.Value.IsNear(targetValue, 1e-05))
                     {
                         snaps[location] = guide;
                     }

@@ -152,19 +152,19 @@ namespace Quaratia.Platform {
         }
 
         private void OnHeaderStateChanged(object sender, System.EventArgs e) {
-            this.headerControl.Ts74(false, false);
+            this.headerControl.Invalidate(false, false);
         }
 
         private void OnHeaderMouseUp(object sender, QvZ.Sv4 e) {
             // The pressed state is set on mouse down and cleared on mouse up, and the header is
             // repainted each time.
             this.headerControl.bsoR(false);
-            this.headerControl.Ts74(false, false);
+            this.headerControl.Invalidate(false, false);
         }
 
         private void OnHeaderMouseDown(object sender, QvZ.Sv4 e) {
             this.headerControl.bsoR(true);
-            this.headerControl.Ts74(false, false);
+            this.headerControl.Invalidate(false, false);
         }
 
         private void OnHeaderClick(object sender, C20.a2t e) {
@@ -182,7 +182,7 @@ namespace Quaratia.Platform {
         private void OnHeaderMouseAction(object sender, QvZ.Sv4 e) {
         }
 
-        protected internal override void JCQx(Cvq.gv7 e) {
+        protected internal override void OnKeyStroke(Cvq.gv7 e) {
             // Space toggles only when the header's gs8e check holds, and the key is then marked
             // handled before the base handler runs.
             if (this.headerControl.gs8e() && e.ivPu() == AxKeys.Space) {
@@ -190,7 +190,7 @@ namespace Quaratia.Platform {
                 e.RvPa(true);
             }
 
-            base.JCQx(e);
+            base.OnKeyStroke(e);
         }
 
         public JnP Accessory {
@@ -339,7 +339,7 @@ namespace Quaratia.Platform {
                 this.UpdateHeaderSize();
                 // The check covers calls made before the constructor assigns headerControl.
                 if (this.headerControl != null) {
-                    this.headerControl.Ts74(false, false);
+                    this.headerControl.Invalidate(false, false);
                 }
             }
         }
@@ -361,7 +361,7 @@ namespace Quaratia.Platform {
                     this.resizingContent = false;
                 }
 
-                this.Ts74(false, false);
+                this.Invalidate(false, false);
             }
         }
 
@@ -429,7 +429,7 @@ namespace Quaratia.Platform {
             }
 
             base.OnResize(e);
-            this.Ts74(false, false);
+            this.Invalidate(false, false);
         }
 
         protected override void iCQb() {

@@ -13,9 +13,9 @@ namespace QuaratiaRP.Ui
         }
 
         /// <summary>The control that takes the focus when the dialog opens.</summary>
-        public virtual GnV.JnP FocusControl => base.XCQA();
+        public virtual GnV.JnP FocusControl => base.FocusTarget();
 
-        public override GnV.JnP XCQA()
+        public override GnV.JnP FocusTarget()
         {
             return FocusControl;
         }

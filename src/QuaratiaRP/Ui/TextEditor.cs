@@ -23,6 +23,6 @@ namespace QuaratiaRP.Ui
         }
 
         /// <summary>The control inside that takes the focus.</summary>
-        public GnV.JnP FocusControl => XCQA();
+        public GnV.JnP FocusControl => FocusTarget();
     }
 }

@@ -52,7 +52,7 @@ namespace Quaratia.Platform.Annotation
 		protected override void mC2Q(EventArgs e)
 		{
 			base.mC2Q(e);
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 		}
 
 		public event EventHandler SelectionChanged
@@ -101,7 +101,7 @@ namespace Quaratia.Platform.Annotation
 					return;
 				}
 				this.selected = value;
-				this.Ts74(false, false);
+				this.Invalidate(false, false);
 				this.OnSelectionChanged();
 			}
 		}

@@ -66,7 +66,7 @@ namespace Quaratia.Platform.Annotation
 					return;
 				}
 				this.position = value;
-				this.Ts74(false, false);
+				this.Invalidate(false, false);
 				this.OnSelectionChanged();
 			}
 		}
@@ -101,7 +101,7 @@ namespace Quaratia.Platform.Annotation
 				this.hoverHorizontal = false;
 				this.hoverVertical = false;
 			}
-			this.Ts74(false, false);
+			this.Invalidate(false, false);
 		}
 
 		public override void QCMc(QvZ.Sv4 mouse)
@@ -119,8 +119,8 @@ namespace Quaratia.Platform.Annotation
 				return;
 			}
 			this.ToolTip = PinHandle.GetToolTip(this.hoverHorizontal ? Position.CenterHorizontal : Position.CenterVertical);
-			this.Ts74(false, false);
-			GnV.JnP.TsD7();
+			this.Invalidate(false, false);
+			GnV.JnP.Reshow();
 		}
 
 		public override void OnPaint(rvy.pvb graphics)

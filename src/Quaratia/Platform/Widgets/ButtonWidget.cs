@@ -355,10 +355,10 @@ namespace Quaratia.Platform.Widgets
                 case ControlSize.Small:
                     Font = UiTheme.Instance().SmallFont();
                     break;
-                case ControlSize.Medium:
+                case ControlSize.RegularDoubleTallRegularFont:
                     Font = UiTheme.Instance().RegularFont();
                     break;
-                case ControlSize.Large:
+                case ControlSize.RegularDoubleTall:
                     Font = UiTheme.Instance().LargeFont();
                     break;
                 default:

@@ -33,7 +33,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void OnHostClosing(object sender, h2J.VariableEventArgs e)
         {
-            SpecTree.Rs7R();
+            SpecTree.Blur();
             IsCloseInExport = true;
             // When the host dialog closes with OK, the close is flagged on the event argument and
             // the selected setting's dialog opens at once; IsCloseInExport is set first so

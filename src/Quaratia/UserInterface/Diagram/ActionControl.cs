@@ -411,7 +411,7 @@ namespace Quaratia.UserInterface.Diagram {
 				VxDz.txDm.oWct5B();
 				var title = new V0H.TextLabel(a.Text, AppRuntime.AppHost.Assets.AvNg(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 				title.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-				title.bClt(wxDc.FxDB.bJku(93160));
+				title.SetStyleName(wxDc.FxDB.bJku(93160));
 				TitleLabel = title;
 				ShWn(Owner.cC4u());
 				Es7T(TitleLabel, true);

@@ -157,11 +157,11 @@ namespace MelsaVan.DotNet.Forms.Controls
         {
             get
             {
-                if (this.Rs8K())
+                if (this.IsUpdating())
                 {
                     return true;
                 }
-                return this.InternalListBox.Rs8K();
+                return this.InternalListBox.IsUpdating();
             }
         }
 
@@ -631,14 +631,14 @@ namespace MelsaVan.DotNet.Forms.Controls
         /// </summary>
         public void BeginUpdate()
         {
-            this.FsDL(true);
-            this.InternalListBox.FsDL(true);
+            this.BeginUpdate(true);
+            this.InternalListBox.BeginUpdate(true);
         }
 
         public void EndUpdate()
         {
-            this.tsDz();
-            this.InternalListBox.tsDz();
+            this.EndUpdate();
+            this.InternalListBox.EndUpdate();
         }
 
         private static void OnInlineEditModeTimedOut(object sender, EventArgs args)
@@ -680,10 +680,10 @@ namespace MelsaVan.DotNet.Forms.Controls
             }
         }
 
-        protected internal override void JCQx(Cvq.gv7 e)
+        protected internal override void OnKeyStroke(Cvq.gv7 e)
         {
             this.InternalListBox.osBs(e);
-            base.JCQx(e);
+            base.OnKeyStroke(e);
         }
 
         protected override void XC4H(object sender, Cvq.gv7 e)

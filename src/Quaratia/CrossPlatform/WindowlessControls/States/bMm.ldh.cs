@@ -334,7 +334,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
             private void MenuItemChanged(object sender, EventArgs e)
             {
-                ((GnV.JnP)sender).Ts74(false, false);
+                ((GnV.JnP)sender).Invalidate(false, false);
             }
 
             private void PaintMenuItem(object sender, rvy.pvb e)
@@ -352,7 +352,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             private Eff.wfO CreateMenuButton(ox7b.IImage icon, string text)
             {
                 var button = new Eff.wfO(icon, hVv.VV2.DT1g(text), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Regular);
-                button.bClt(wxDc.FxDB.bJku(143190));
+                button.SetStyleName(wxDc.FxDB.bJku(143190));
                 button.esGr(false);
                 button.vsGA(false);
                 return button;
@@ -530,12 +530,12 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
             private void SubscribeKeys()
             {
-                DropDown.gsxS().is9d(new EventHandler<Cvq.gv7>(DropDownKeyDown));
+                DropDown.gsxS().KeyStroke += new EventHandler<Cvq.gv7>(DropDownKeyDown);
             }
 
             private void UnsubscribeKeys()
             {
-                DropDown.gsxS().os99(new EventHandler<Cvq.gv7>(DropDownKeyDown));
+                DropDown.gsxS().KeyStroke -= new EventHandler<Cvq.gv7>(DropDownKeyDown);
             }
 
             private void DropDownKeyDown(object sender, Cvq.gv7 e)

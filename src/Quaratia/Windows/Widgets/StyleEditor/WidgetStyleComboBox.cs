@@ -287,10 +287,10 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       this.keyPressBox.hs7F(BorderStyle.FixedSingle);
       this.keyPressBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(90358));
       this.keyPressBox.osDP(new EventHandler<C20.a2t>(this.OnKeyPressBoxClicked));
-      this.keyPressBox.is9d(new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyDown));
+      this.keyPressBox.KeyStroke += new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyDown);
       this.keyPressBox.us9c(new EventHandler<Cvq.gv7>(this.OnKeyPressBoxKeyUp));
-      this.keyPressBox.Ls9C(new EventHandler(this.OnKeyPressBoxEntered));
-      this.keyPressBox.rs97(new EventHandler(this.OnKeyPressBoxLeft));
+      this.keyPressBox.GotFocus += new EventHandler(this.OnKeyPressBoxEntered);
+      this.keyPressBox.LostFocus += new EventHandler(this.OnKeyPressBoxLeft);
 
       this.textPanel = new global::MelsaVan.Models.Grid.GridTrackSizeList();
       this.textPanel.nshJ(new global::MelsaVan.Models.Grid.GridTrackSize[1]
